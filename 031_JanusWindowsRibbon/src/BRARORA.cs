@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
 
-                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
+                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
                 textRenderer.a(false);
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
@@ -233,7 +233,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.mv)
             {
-                JNSDJ.a(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.c, this.Command.SizeStyle, false, colorScheme);
+                JNSDJ.a(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.Command.SizeStyle, false, colorScheme);
             }
         }
 

@@ -158,7 +158,7 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g,
             JNSDL textRender, Font font)
         {
-            mv = JNSDJ.a(tab.Icon, tab.Image, Owner.GetImageList(Owner), tab.ImageIndex, tab.ImageKey);
+            mv = JNSDJ.a(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
             Width = ((int)textRender.a(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
             if (mv)
             {
@@ -382,7 +382,7 @@ namespace Janus.Windows.Ribbon
             if (mv)
             {
                 JNSDJ.a(g, tab.Icon, tab.Image, tab.ImageIndex,
-                    tab.ImageKey, Owner.GetImageList(Owner), c,
+                    tab.ImageKey, Owner.GetImageList(this.Command), c,
                     tab.h(), false, colorScheme);
             }
 

@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
 		{
-			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
 			Width = (int)textRender.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), ((JNSV)this).c, true, false, colorScheme);
+				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).a())
 			{

@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             if (CliSmall)
-                JNSDJ.a(g, DDCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), c, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.a(g, DDCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
         

@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
                 setbold = true;
             }
-            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (Owner),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
             this.itemWidth = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
             if (this.mv)
             {
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             this.ml = new Rectangle(left, top, width, itemHeight);
 
             int iconWidth = 0;
-            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(Owner), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
 
             if (this.mv)
             {
@@ -127,7 +127,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.a(StringAlignment.Center);
             if (this.mv && !this.Ribbon.isContextualTabInvisible)
             {
-                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(Owner), this.c,this.ContextualTab.d(), false, colorScheme);
+                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.yc;
                 if (this.ContextualTab.e())
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(Owner), this.c,this.ContextualTab.d(), false, colorScheme);
+                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
 
                 }
                 if(setbold==true)

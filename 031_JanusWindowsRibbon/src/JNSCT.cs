@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin;
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
+                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
 
                 textRenderer.a(false);
                 this.textWidth = 0;
@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon
                         if (this.mv)
                         {
                             // si se muestra
-                            JNSDJ.a(g, this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.c, CommandSizeStyle.Small ,false, colorScheme);
+                            JNSDJ.a(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Small ,false, colorScheme);
 
                         }
 
