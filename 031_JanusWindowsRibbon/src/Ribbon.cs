@@ -202,6 +202,30 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Shows the tab headers only; a click on a tab opens its groups over the form. A change
+        /// sets the height again, lays the ribbon out and raises MinimizedChanged.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Specifies whether the ribbon shows its tab headers only.")]
+        public bool Minimized
+        {
+            get
+            {
+                return _minimized;
+            }
+            set
+            {
+                if (_minimized != value)
+                {
+                    MinimizedState = value;
+                    UpdateHeight();
+                    InvalidateRibbonLayout();
+                    OnMinimizedChanged(EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>
         /// Read by the header layout as the caption indent. On a classic frame with a shadow it
         /// also becomes the caption area's width in UpdateHeight.
         /// </summary>
