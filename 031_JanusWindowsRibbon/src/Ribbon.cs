@@ -202,6 +202,42 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Returns the tabs in the Ribbon.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonTabCollection Tabs
+        {
+            get { return bdz; }
+        }
+
+        /// <summary>
+        /// Returns the collection of contextual tabs in the Ribbon.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonContextualTabCollection ContextualTabs
+        {
+            get { return bea; }
+        }
+
+        /// <summary>
+        /// Returns the collection that contains all the commands placed in the Quick Access Toolbar.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public CommandCollection QuickAccessCommands
+        {
+            get { return bdx; }
+        }
+
+        /// <summary>
+        /// Gets the Control Box Menu.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public ControlBoxMenu ControlBoxMenu
+        {
+            get { return bdy; }
+        }
+
+        /// <summary>
         /// Shows the tab headers only; a click on a tab opens its groups over the form. A change
         /// sets the height again, lays the ribbon out and raises MinimizedChanged.
         /// </summary>
