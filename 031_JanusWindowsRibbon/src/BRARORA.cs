@@ -125,10 +125,10 @@ namespace Janus.Windows.Ribbon
                     else if (this.mw)
                         textBoxWidth += 4;//number of pixels for no image and text
                 }
-                this.itemWidth = imageWidth + this.textWidth + textBoxWidth;
+                this.Width = imageWidth + this.textWidth + textBoxWidth;
             }
 
-            base.AssignItemWidth(this.itemWidth);
+            base.AssignItemWidth(this.Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)

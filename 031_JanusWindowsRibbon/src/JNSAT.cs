@@ -258,13 +258,13 @@ namespace Janus.Windows.Ribbon
                     {
                         maxX += subWidth + itemWidth;
                         subY = i;
-                        subWidth = item.optimalWidth;
+                        subWidth = item.Width;
                     }
                     else
                     {
-                        if (item.optimalWidth > subWidth)
+                        if (item.Width > subWidth)
                         {
-                            subWidth = item.optimalWidth;
+                            subWidth = item.Width;
                             subY += i + itemWidth;
                         }
                         else
@@ -441,13 +441,13 @@ namespace Janus.Windows.Ribbon
                         }
                     }
 
-                    subWidth = item.optimalWidth;
+                    subWidth = item.Width;
                 }
                 else
                 {
-                    if (item.optimalWidth > subWidth)
+                    if (item.Width > subWidth)
                     {
-                        subWidth = item.optimalWidth;
+                        subWidth = item.Width;
                         totalHeight += heightMargin + itemWidth;
                     }
                     else
@@ -526,13 +526,13 @@ namespace Janus.Windows.Ribbon
                     totalWidth += subWidth + itemWidth;
                     totalHeight = heightMargin + itemWidth;
 
-                    subWidth = item.optimalWidth;
+                    subWidth = item.Width;
                 }
                 else
                 {
-                    if (item.optimalWidth > subWidth)
+                    if (item.Width > subWidth)
                     {
-                        subWidth = item.optimalWidth;
+                        subWidth = item.Width;
                         totalHeight += heightMargin + itemWidth;
                     }
                     else

@@ -77,14 +77,14 @@ namespace Janus.Windows.Ribbon
                 setbold = true;
             }
             this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
-            this.itemWidth = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
+            this.Width = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
             if (this.mv)
             {
-                this.itemWidth += Owner.SmallImageSize.Width + 4;
+                this.Width += Owner.SmallImageSize.Width + 4;
             }
             //añadimos de manera provisional unos pixeles
-            this.itemWidth += 6;
-            this.AssignItemWidth(itemWidth);
+            this.Width += 6;
+            this.AssignItemWidth(Width);
             if (setbold==true)
             {
                 textFont.Dispose();

@@ -116,16 +116,16 @@ namespace Janus.Windows.Ribbon
                 if (this.SizeStyle == CommandSizeStyle.Large)
                 {
                     this.imageWidth = this.Owner.LargeImageSize.Width + 12;
-                    this.itemWidth = iImageAndMargin + textBoxWidth + 20;
+                    this.Width = iImageAndMargin + textBoxWidth + 20;
                 }
                 else
                 {
                     this.imageWidth = this.Owner.SmallItemHeight;
-                    this.itemWidth = iImageAndMargin + textBoxWidth + 20 ;
+                    this.Width = iImageAndMargin + textBoxWidth + 20 ;
                 }
             }
 
-            base.AssignItemWidth(this.itemWidth);
+            base.AssignItemWidth(this.Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)

@@ -100,10 +100,10 @@ namespace Janus.Windows.Ribbon
                         textBoxWidth += (3) * 2;
                     }
                 }
-                this.itemWidth = iImageAndMargin + this.textWidth + textBoxWidth;
+                this.Width = iImageAndMargin + this.textWidth + textBoxWidth;
             }
 
-            base.AssignItemWidth(this.itemWidth);
+            base.AssignItemWidth(this.Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)

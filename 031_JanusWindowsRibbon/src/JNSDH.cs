@@ -195,8 +195,8 @@ namespace Janus.Windows.Ribbon
                             curColumn = new JNSDK(Ribbon, columnType);
                             mColumns.Add(curColumn);
                         }
-                        item.mColumn = curRow;
-                        item.mIndexColumn = mColumns.Count - 1;
+                        item.rowIndex = curRow;
+                        item.groupIndex = mColumns.Count - 1;
                         curColumn.Items.Add(item);
                         mItems.Add(item);
                         curRow++;
@@ -216,8 +216,8 @@ namespace Janus.Windows.Ribbon
                         // Prepare layout item.
                         JNSW item = CreateLayoutItem(command);
                         item.CalculateFullItemWidth(g, textRenderer, font);
-                        item.mColumn = 0;
-                        item.mIndexColumn = 0;
+                        item.rowIndex = 0;
+                        item.groupIndex = 0;
                         if (curColumn == null)
                         {
                             CommandType commandType = item.CommandType;
@@ -392,12 +392,12 @@ namespace Janus.Windows.Ribbon
                     return true;
                 return false;
             }
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsLastItem(selectedItem))
                 return true;
 
             int row = 0;
-            int column = selectedItem.mIndexColumn + 1;
+            int column = selectedItem.groupIndex + 1;
             return SelectItem(column, row, true);
         }
 
@@ -410,12 +410,12 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsFirstItem(selectedItem))
                 return true;
             
             int row = 0;
-            int column = selectedItem.mIndexColumn - 1;
+            int column = selectedItem.groupIndex - 1;
             return SelectItem(column, row, false);
         }
 
@@ -426,12 +426,12 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectFirstItem();
             }
 
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsLastColumnItem(selectedItem))
                 return true;
 
-            int row = selectedItem.mColumn;
-            int column = selectedItem.mIndexColumn + 1;
+            int row = selectedItem.rowIndex;
+            int column = selectedItem.groupIndex + 1;
 
             if (selectedItem.CommandType == CommandType.LargeButton)
                 row = Ribbon.MaxItemRows / 2;
@@ -448,12 +448,12 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectLastItem();
             }
 
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsFirstColumnItem(selectedItem))
                 return true;
 
-            int row = selectedItem.mColumn;
-            int column = selectedItem.mIndexColumn - 1;
+            int row = selectedItem.rowIndex;
+            int column = selectedItem.groupIndex - 1;
 
             if (selectedItem.CommandType == CommandType.LargeButton)
                 row = Ribbon.MaxItemRows / 2;
@@ -490,7 +490,7 @@ namespace Janus.Windows.Ribbon
                     if (selectedItem == null)
                         return false;
 
-                    colNum = selectedItem.mIndexColumn;
+                    colNum = selectedItem.groupIndex;
                 }
                 JNSDK colDone = null;
                 if (colNum >= 0)
@@ -526,7 +526,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (selectedItem == null)
                         return false;
-                    colNum = selectedItem.mIndexColumn;
+                    colNum = selectedItem.groupIndex;
                 }
                 JNSDK colDone = null;
                 if (colNum >= 0)

@@ -387,18 +387,18 @@ namespace Janus.Windows.Ribbon
 				// kept, then B (nc 0) replaces it, then a later C (nc 1) ends the scan.
 				if (candidate.ml.X > current.ml.X)
 				{
-					if (current.nc == candidate.nc)
+					if (current.rowIndex == candidate.rowIndex)
 					{
 						target = candidate;
 						break;
 					}
 
-					if (candidate.nc < current.nc)
+					if (candidate.rowIndex < current.rowIndex)
 					{
 						target = candidate;
 						continue;
 					}
-					if (target == null || target.nc > candidate.nc)
+					if (target == null || target.rowIndex > candidate.rowIndex)
 					{
 						target = candidate;
 						continue;
@@ -454,13 +454,13 @@ namespace Janus.Windows.Ribbon
 				// the left replaces the target, so the last one met (lowest index) wins.
 				if (candidate.ml.X < current.ml.X)
 				{
-					if (current.nc == candidate.nc)
+					if (current.rowIndex == candidate.rowIndex)
 					{
 						target = candidate;
 						break;
 					}
 
-					if (candidate.nc < current.nc)
+					if (candidate.rowIndex < current.rowIndex)
 					{
 						target = candidate;
 					}
@@ -499,7 +499,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW item = items[i];
 
-				if (current != null && current.nc >= item.nc)
+				if (current != null && current.rowIndex >= item.rowIndex)
 				{
 					break;
 				}
@@ -530,7 +530,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW item = items[i];
 
-				if (current != null && current.nc <= item.nc)
+				if (current != null && current.rowIndex <= item.rowIndex)
 				{
 					break;
 				}

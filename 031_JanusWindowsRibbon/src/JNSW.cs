@@ -16,6 +16,9 @@ namespace Janus.Windows.Ribbon
 		internal Rectangle mm;
 		internal bool mv;
 		internal bool mw;
+		// The column and the row a container's layout puts the item in.
+		internal int groupIndex;
+		internal int rowIndex;
 		private object component;
 		private Ribbon ribbon;
 		private ICommandHost owner;

@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
 
                 layoutItem.CalculateFullItemWidth(g, textRenderer, font);
 
-                panelWidth += layoutItem.itemWidth;
+                panelWidth += layoutItem.Width;
 
                 if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
                 {
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
             {
                 JNSW layoutItem = layoutItems_[i];
 
-                count += layoutItem.itemWidth;
+                count += layoutItem.Width;
 
                 if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
                 {
@@ -225,16 +225,16 @@ namespace Janus.Windows.Ribbon
             {
                 JNSW layoutItem = layoutItems_[i];
 
-                if (x + layoutItem.itemWidth > bounds.Right || x < 0)
+                if (x + layoutItem.Width > bounds.Right || x < 0)
                 {
                     layoutItem.mn = false;
-                    x += layoutItem.itemWidth;
+                    x += layoutItem.Width;
                 }
                 else
                 {
                     layoutItem.mn = true;
 
-                    layoutItem.ComputeLayout(g, textRenderer, x, bounds.Top + separatorOffset, layoutItem.itemWidth, bounds.Height - separatorOffset - 1);
+                    layoutItem.ComputeLayout(g, textRenderer, x, bounds.Top + separatorOffset, layoutItem.Width, bounds.Height - separatorOffset - 1);
 
                     x += layoutItem.ml.Width;
 
