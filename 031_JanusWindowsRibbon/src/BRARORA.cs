@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
                 {
-                    this.textWidth = (int)textRenderer.a(g, this.Command.Text, this.Command.ForegroundStyle, font, 0, 0).Width + 1;
+                    this.textWidth = (int)textRenderer.MeasureText(g, this.Command.Text, this.Command.ForegroundStyle, font, 0, 0).Width + 1;
                     this.mw = true;
                 }
                 else
@@ -227,7 +227,7 @@ namespace Janus.Windows.Ribbon
             {
                 textRenderer.b(StringAlignment.Center);
                 textRenderer.a(StringAlignment.Near);
-                textRenderer.a(g, this.Command.Text, this.mm, this.Command.ForegroundStyle, font, 
+                textRenderer.DrawText(g, this.Command.Text, this.mm, this.Command.ForegroundStyle, font, 
                     foreColor, colorScheme.en, this.Owner.IsEnabled);
             }
 
@@ -268,7 +268,7 @@ namespace Janus.Windows.Ribbon
             }
 
             //keytip width
-            int modKeyTip = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+            int modKeyTip = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 
             // x is the same
             x = r.X + (r.Width - modKeyTip) / 2;

@@ -72,7 +72,7 @@ namespace Janus.Windows.Ribbon
 			textRenderer.DisableMnemonics = false;
 			this.textstartwidth = 12;
 
-			int width = (int)textRenderer.MeasureString(g, StringResources.AddCmdStr, null, font, 0, 0).Width + 2;
+			int width = (int)textRenderer.MeasureText(g, StringResources.AddCmdStr, null, font, 0, 0).Width + 2;
 			this.IsImageContainer = true;
 			this.fullItemWidth = width + textstartwidth;
 		}

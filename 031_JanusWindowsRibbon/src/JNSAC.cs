@@ -46,7 +46,7 @@ namespace Janus.Windows.Ribbon
                 int num = 0;
                 if (this.TabText.Length > 0)
                 {
-                    num = (int)textRenderer.a(g, this.TabText, this.backstageTab.ForegroundStyle, font, 0, 0).Width;
+                    num = (int)textRenderer.MeasureText(g, this.TabText, this.backstageTab.ForegroundStyle, font, 0, 0).Width;
                     this.d = true;
                     if (!this.f)
                     {
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
                         System.Drawing.Rectangle rectangle = this.i;
                         textRenderer.a(System.Drawing.StringAlignment.Center);
                         textRenderer.b(System.Drawing.StringAlignment.Near);
-                        textRenderer.a(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.Owner.IsEnabled);
+                        textRenderer.DrawText(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.Owner.IsEnabled);
                         textRenderer.c(false);
                     }
                     if (this.f)
@@ -352,7 +352,7 @@ namespace Janus.Windows.Ribbon
             {
                 keyTip = global::a.bpk("ᓀ");
             }
-            System.Drawing.SizeF sizeF = textRenderer.a(g, keyTip, font, 0, 0);
+            System.Drawing.SizeF sizeF = textRenderer.DrawText(g, keyTip, font, 0, 0);
             int x = this.i.X - (int)sizeF.Width + 4;
             int y = this.i.Y + this.i.Height / 2 - (int)sizeF.Height - 4;
             return new System.Drawing.Point(x, y);

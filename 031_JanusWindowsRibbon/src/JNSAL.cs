@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
                 keyTip = " ";
             }
 
-            int width = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+            int width = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
             int x = ml.X + (ml.Width - width) / 2;
             int y = ml.Y + (ml.Height - font.Height) / 2 + font.Height;
 
@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
             JNSDL textRender, Font font)
         {
             mv = JNSDJ.a(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
-            Width = ((int)textRender.a(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
+            Width = ((int)textRender.MeasureText(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
             if (mv)
             {
                 Width += Owner.SmallImageSize.Width + 4;
@@ -221,7 +221,7 @@ namespace Janus.Windows.Ribbon
 
             int extraWidth = width + spacingWidth + 8;//For left and right padding
 
-            int desiredWidth = ((int)textRenderer.a(g, tab.Text, tab.ForegroundStyle, Owner.Font, 0, 0).Width) + 1;
+            int desiredWidth = ((int)textRenderer.MeasureText(g, tab.Text, tab.ForegroundStyle, Owner.Font, 0, 0).Width) + 1;
 
             if (desiredWidth > extraWidth)
             {
@@ -396,7 +396,7 @@ namespace Janus.Windows.Ribbon
                     SmoothingMode mode = g.SmoothingMode;
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                    renderer.a(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.h());
+                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.h());
                     renderer.brk();
                     g.SmoothingMode = mode;
                     g.TextRenderingHint = hint;
@@ -409,7 +409,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                textRenderer.a(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
+                textRenderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
                     tab.h());
             }
         }

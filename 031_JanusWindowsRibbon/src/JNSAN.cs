@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
 		{
 			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
-			Width = (int)textRender.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
+			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
 				Width += ((JNSW)this).Owner.SmallImageSize.Width + 4;
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 				((JNSV)this).c = Rectangle.Empty;
 			}
 			int num2 = width + ty + 8;
-			int num3 = (int)textRenderer.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
+			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{
 				mm = new Rectangle(left + num, top, num2, itemHeight);
@@ -324,12 +324,12 @@ namespace Janus.Windows.Ribbon
 			if (((JNSAL)this).a())
 			{
 				JNSDL jNSDL = new JNSDL(false);
-				jNSDL.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 				jNSDL.brk();
 			}
 			else
 			{
-				textRenderer.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				textRenderer.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 			}
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)

@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
 			{
 				keyTip = global::a.bpk("ᓀ");
 			}
-			int val = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+			int val = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 			Rectangle bga = Ribbon.bga;
 			int x = bga.X + (bga.Width - val) / 2;
 			int y = bga.Y + bga.Height / 2 - 8;

@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
 		{
 			textRenderer.a(false);
 			arrowWidth = 12;
-			int num = (int)textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
+			int num = (int)textRenderer.MeasureText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
 			mw = true;
 			Width = num + arrowWidth;
 		}
@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 			textRenderer.a(StringAlignment.Center);
 			using (Brush brush = new SolidBrush(foreColor))
 			{
-				textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), c, font, brush);
+				textRenderer.DrawText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), c, font, brush);
 			}
 			textRenderer.a(false);
 			c.Y += 2;

@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
                 if (this.mw)
                 {
                     Font font = base.Item.Font;
-                    int textWidth = (int)textRenderer.MeasureString(g, _galleryItem.Text, _galleryItem.ForegroundStyle, font, width, 0).Width + 1;
+                    int textWidth = (int)textRenderer.MeasureText(g, _galleryItem.Text, _galleryItem.ForegroundStyle, font, width, 0).Width + 1;
 
                     if (this._showDescription)
                     {

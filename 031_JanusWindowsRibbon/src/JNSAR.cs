@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            this._rectanglePrefWidth = (int)textRenderer.MeasureString(g, "__more_options__", font, 0, 0).Width + 4;
+            this._rectanglePrefWidth = (int)textRenderer.MeasureText(g, "__more_options__", font, 0, 0).Width + 4;
             base.a(this._rectanglePrefWidth);
         }
 

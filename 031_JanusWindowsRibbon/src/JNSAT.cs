@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
         {
             if (vertical)
             {
-                titleWidth = (int)textRenderer.MeasureString(g, "AAA", GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                titleWidth = (int)textRenderer.MeasureText(g, "AAA", GroupStyle.ForegroundStyle, font, 0, 0).Width;
                 if (titleWidth < 12)
                     titleWidth = 12;
 
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    maxWidth = (int)textRenderer.MeasureString(g, Group.Text, GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                    maxWidth = (int)textRenderer.MeasureText(g, Group.Text, GroupStyle.ForegroundStyle, font, 0, 0).Width;
                 }
 
                 if (maxWidth > Parent.LargeImageSize.Width + 10)
@@ -380,7 +380,7 @@ namespace Janus.Windows.Ribbon
         {
             if (keyTip.Length == 1)
                 keyTip = ".";
-            int textWidth = (int)textRenderer.MeasureString(g, keyTip, font, 0, 0).Width;
+            int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
             int x = Rectangle.X + (Rectangle.Width - textWidth) / 2;
             int y = Rectangle.Bottom - 1;
             return new Point(x, y);
@@ -574,7 +574,7 @@ namespace Janus.Windows.Ribbon
             this.width = optimalWidth;
 
             // calculeaza latimea titlului
-            int titleWidth = (int)textRenderer.MeasureString(g, Text, GroupStyle.ForegroundStyle, font, 0, 0).Width + 1;
+            int titleWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, font, 0, 0).Width + 1;
             if (vertical)
                 titleWidth += 2;
 
@@ -681,7 +681,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                textWidth = (int)textRenderer.MeasureString(g, Text, GroupStyle.ForegroundStyle, Parent.Font, 0, 0).Width;
+                textWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, Parent.Font, 0, 0).Width;
 
                 dialogBox = null;
                 textWidth = width;
@@ -896,7 +896,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.VerticalAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.Render(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -957,7 +957,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.VerticalAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.Render(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -1591,7 +1591,7 @@ namespace Janus.Windows.Ribbon
 
                 foreColor = Ribbon.ForeColorDark;
 
-                textRenderer.Render(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1648,7 +1648,7 @@ namespace Janus.Windows.Ribbon
                 textRenderer.VerticalAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
-                textRenderer.Render(g, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(g, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 

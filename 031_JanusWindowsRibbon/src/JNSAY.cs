@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
         {
             if (keyTip.Length == 1)
                 keyTip = "Z";
-            int width = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+            int width = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
             int x = ml.X + (ml.Width - width) / 2;
             int y = ml.Bottom + 2;
 

@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
 					textRenderer.b(StringAlignment.Center);
 					textRenderer.a(StringAlignment.Near);
 				}
-				textRenderer.a(g, base.Text, item, base.Command.ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).Command.IsEnabled);
+				textRenderer.DrawText(g, base.Text, item, base.Command.ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).Command.IsEnabled);
 				// Resetting to false after every text draw keeps the setting made for Large from
 				// staying on the renderer for later draws.
 				textRenderer.a(false);

@@ -24,7 +24,7 @@ namespace Janus.Windows.Ribbon
             int textWidth = 0;
             if (buttonCommand.Text.Length > 0)
             {
-                textWidth = (int)textRenderer.a(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font).Width + 1;
+                textWidth = (int)textRenderer.MeasureText(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font).Width + 1;
                 CliText = true;
                 if (!CliSmall)
                     textWidth += 4;
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle rectangle = mm;
                 textRenderer.b(StringAlignment.Center);
                 textRenderer.a(StringAlignment.Near);
-                textRenderer.a(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
+                textRenderer.DrawText(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
                 textRenderer.a(false);
             }
             if (CliSmall)

@@ -192,7 +192,7 @@ namespace Janus.Windows.Ribbon
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)
                     val += "   |   " + JNSDJ.a(this.DDCommand.Shortcut);
-                int textWidth = (int)textRenderer.a(g,val, this.DDCommand.ForegroundStyle, ContainerControl.Font).Width + 1 + 8;
+                int textWidth = (int)textRenderer.MeasureText(g,val, this.DDCommand.ForegroundStyle, ContainerControl.Font).Width + 1 + 8;
                 CliItemWidth = imageWidth + textWidth + dropWidth;
             }
         }
@@ -258,11 +258,11 @@ namespace Janus.Windows.Ribbon
 
             textRenderer.b(StringAlignment.Center);
             textRenderer.a(StringAlignment.Near);
-            textRenderer.a(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+            textRenderer.DrawText(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
             if (ShowShortcut)
             {
                 textRenderer.a(StringAlignment.Far);
-                textRenderer.a(g, JNSDJ.a(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+                textRenderer.DrawText(g, JNSDJ.a(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
                 textRenderer.a(StringAlignment.Near);
             }
             if (DDCommand != null)

@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 					imageWidth = ((JNSW)this).Owner.SmallImageSize.Width + 8;
 				}
 				// The measured width is truncated, then 5 pixels of padding are added.
-				int textWidth = ((int)textRenderer.a(g, base.Command.Text, base.Command.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
+				int textWidth = ((int)textRenderer.MeasureText(g, base.Command.Text, base.Command.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
 				// Example: a 16-pixel image gives 24, text measuring 50.7 gives 55, so mu = 24 +
 				// 55 + 18 = 97.
 				Width = imageWidth + textWidth + dropDownButtonWidth;

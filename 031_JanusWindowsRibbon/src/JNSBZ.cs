@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			this.arrowWidth = (int)textRenderer.a(g, global::a.bpk("ᒉᒉ"), this.Command().ForegroundStyle, font, 0, 0).Width - 1;
+			this.arrowWidth = (int)textRenderer.MeasureText(g, global::a.bpk("ᒉᒉ"), this.Command().ForegroundStyle, font, 0, 0).Width - 1;
 			if (this.arrowWidth < 12)
 			{
 				this.arrowWidth = 12;

@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
 			{
 				keyTip = (global::a.bpk("ᓀ"));
 			}
-			int keyTipWidth = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+			int keyTipWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
 			int keyTipY = this.ml.Bottom - 10;
 			if (this.mn)

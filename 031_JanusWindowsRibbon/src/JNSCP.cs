@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
                 setbold = true;
             }
             this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
-            this.Width = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
+            this.Width = (int)textRender.MeasureText(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
             if (this.mv)
             {
                 this.Width += Owner.SmallImageSize.Width + 4;
@@ -152,12 +152,12 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
                         traslucent_holoPen_VistaGlass_Softkey_Mask.a(StringTrimming.EllipsisCharacter);
-                        traslucent_holoPen_VistaGlass_Softkey_Mask.a(g, this.ContextualTab.Text, this.textBounds, textFont, foreColor);
+                        traslucent_holoPen_VistaGlass_Softkey_Mask.DrawText(g, this.ContextualTab.Text, this.textBounds, textFont, foreColor);
                     }
                     else
                     {
                         textRenderer.a(StringTrimming.EllipsisCharacter);
-                        textRenderer.a(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
+                        textRenderer.DrawText(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
                     }
                 }
                 if (this.mv && this.Ribbon.isContextualTabInvisible)

@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
                 this.textWidth = 0;
                 if (this.ShowImage && base.Command.Text.Length > 0)
                 {
-                    this.textWidth = (int)textRenderer.a(g, base.Command.Text, base.Command.ForegroundStyle, font, 0, 0).Width + 1 * 2;
+                    this.textWidth = (int)textRenderer.MeasureText(g, base.Command.Text, base.Command.ForegroundStyle, font, 0, 0).Width + 1 * 2;
                     this.mw = true;
                 }
                 else
@@ -175,7 +175,7 @@ namespace Janus.Windows.Ribbon
                     DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
                         textRenderer.b(StringAlignment.Center);
                         textRenderer.a(StringAlignment.Near);
-                        textRenderer.a(g, base.Command.Text, this.mm, base.Command.ForegroundStyle, font, 
+                        textRenderer.DrawText(g, base.Command.Text, this.mm, base.Command.ForegroundStyle, font, 
                             foreColor, colorScheme.en, this.Command.IsEnabled);
 
                 if (this.Command != null && this.Command.Checked)

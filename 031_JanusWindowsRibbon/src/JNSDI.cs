@@ -508,7 +508,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (item.Text.Length > 0 && item.b() != CommandStyle.Image)
                 {
-                    int textWidth = (int)textRenderer.a(g, item.Text, item.ForegroundStyle, font, 0, 0).Width + 3;
+                    int textWidth = (int)textRenderer.MeasureText(g, item.Text, item.ForegroundStyle, font, 0, 0).Width + 3;
                     if (sideBySide | imageSize.IsEmpty)
                     {
                         if (item.Description.Length > 0)

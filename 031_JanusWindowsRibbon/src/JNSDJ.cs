@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
 			int[] charWidth = new int[split.Length];
 			int count;
 			for (count = 0; count < split.Length; count++)
-				charWidth[count] = (int)ribbonLayoutAlgorithm.MeasureString(g, split[count], foregroundStyle, font, 0, 0).Width;
+				charWidth[count] = (int)ribbonLayoutAlgorithm.MeasureText(g, split[count], foregroundStyle, font, 0, 0).Width;
 
 			int len = 0;
 			int sum = 0;
@@ -1152,7 +1152,7 @@ namespace Janus.Windows.Ribbon
 				case HorizontalAlignment.Left:
 					left = rect.Left + 2;
 
-					SizeF stringSize = ribbonLayoutAlgorithm.MeasureString(g, displayText, foregroundStyle, font, marginRight, 0);
+					SizeF stringSize = ribbonLayoutAlgorithm.MeasureText(g, displayText, foregroundStyle, font, marginRight, 0);
 					int undisplayText = (int)stringSize.Width + 1;
 					if (alignStyle == StringAlignment.Center)
 					{
@@ -1172,7 +1172,7 @@ namespace Janus.Windows.Ribbon
 					return left;
 				case HorizontalAlignment.Right:
 					left = rect.Right - imageSize.Width - 2;
-					undisplayText = (int)(ribbonLayoutAlgorithm.MeasureString(g, displayText, foregroundStyle, font, marginRight, 0).Width) + 1;
+					undisplayText = (int)(ribbonLayoutAlgorithm.MeasureText(g, displayText, foregroundStyle, font, marginRight, 0).Width) + 1;
 
 					if (alignStyle == StringAlignment.Center)
 					{

@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			this.fullItemWidth = (int)textRenderer.MeasureString(g, "+ Add new tab", font, 0, 0).Width + 4;
+			this.fullItemWidth = (int)textRenderer.MeasureText(g, "+ Add new tab", font, 0, 0).Width + 4;
 			this.SetFullItemWidth(this.fullItemWidth);
 		}
 

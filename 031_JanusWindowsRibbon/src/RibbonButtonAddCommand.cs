@@ -65,7 +65,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			this.textstartwidth = (int)textRenderer.MeasureString(g, "++", null, font, 0, 0).Width - 1;
+			this.textstartwidth = (int)textRenderer.MeasureText(g, "++", null, font, 0, 0).Width - 1;
 			if (this.textstartwidth < 12)
 				this.textstartwidth = 12;
 

@@ -816,7 +816,7 @@ namespace Janus.Windows.Ribbon
             if (tabsLeft != -1)
             {
                 string text = this.DocumentText + ApplicationText;
-                int captionWidth = (int)textRenderer.a(g, text, CaptionFont, 0, 0).Width;
+                int captionWidth = (int)textRenderer.MeasureText(g, text, CaptionFont, 0, 0).Width;
                 Rectangle leftArea = new Rectangle(captionArea.Left, captionArea.Top, tabsLeft - captionArea.Left, this.layoutBounds.Height);
                 if ((captionArea.Right - captionWidth) / 2 > tabsRight)
                 {
@@ -845,15 +845,15 @@ namespace Janus.Windows.Ribbon
             }
             if (!textArea.IsEmpty)
             {
-                int documentWidth = (int)textRenderer.a(g, DocumentText, CaptionFont, 0, 0).Width;
+                int documentWidth = (int)textRenderer.MeasureText(g, DocumentText, CaptionFont, 0, 0).Width;
                 int applicationWidth = 0;
                 if (ApplicationText.Length > 0)
                 {
-                    applicationWidth = (int)textRenderer.a(g, ApplicationText, CaptionFont, 0, 0).Width;
+                    applicationWidth = (int)textRenderer.MeasureText(g, ApplicationText, CaptionFont, 0, 0).Width;
                 }
                 if (documentWidth + applicationWidth > textArea.Width)
                 {
-                    int minimumWidth = (int)textRenderer.a(g, "Placeholder", CaptionFont, 0, 0).Width;
+                    int minimumWidth = (int)textRenderer.MeasureText(g, "Placeholder", CaptionFont, 0, 0).Width;
                     applicationWidth = minimumWidth;
                     if (textArea.Width - documentWidth <= minimumWidth)
                     {
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.Ribbon
                                 Brush documentBrush = new SolidBrush(documentColor);
                                 try
                                 {
-                                    textRenderer.a(g, this.DocumentText, this.documentNameBounds, this.CaptionFont, documentBrush);
+                                    textRenderer.DrawText(g, this.DocumentText, this.documentNameBounds, this.CaptionFont, documentBrush);
                                 }
                                 finally
                                 {
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.Ribbon
                                 Brush applicationBrush = new SolidBrush(applicationColor);
                                 try
                                 {
-                                    textRenderer.a(g, this.ApplicationText, this.applicationNameBounds, this.CaptionFont, applicationBrush);
+                                    textRenderer.DrawText(g, this.ApplicationText, this.applicationNameBounds, this.CaptionFont, applicationBrush);
                                 }
                                 finally
                                 {
