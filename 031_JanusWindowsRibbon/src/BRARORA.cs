@@ -97,7 +97,7 @@ namespace Janus.Windows.Ribbon
             {
 
                 this.mv = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
-                textRenderer.a(false);
+                textRenderer.WordWrap = false;
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
                 {
@@ -225,8 +225,8 @@ namespace Janus.Windows.Ribbon
 
             if (this.mw)
             {
-                textRenderer.b(StringAlignment.Center);
-                textRenderer.a(StringAlignment.Near);
+                textRenderer.LineAlignment = StringAlignment.Center;
+                textRenderer.Alignment = StringAlignment.Near;
                 textRenderer.DrawText(g, this.Command.Text, this.mm, this.Command.ForegroundStyle, font, 
                     foreColor, colorScheme.en, this.Owner.IsEnabled);
             }

@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			textRenderer.DisableMnemonics = false;
+			textRenderer.ShowHotkeyPrefix = true;
 			this.textstartwidth = 12;
 
 			int width = (int)textRenderer.MeasureText(g, StringResources.AddCmdStr, null, font, 0, 0).Width + 2;
@@ -110,14 +110,14 @@ namespace Janus.Windows.Ribbon
 			else
 				VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, true);
 			Rectangle displayRectangle = this.displayRectangle;
-			textRenderer.DisableMnemonics = true;
+			textRenderer.ShowHotkeyPrefix = false;
 			textRenderer.StringAlignment = StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			displayRectangle.Y += 2;
 			using (Brush foreBrush = new SolidBrush(foreColor))
 				textRenderer.DrawText(g, StringResources.AddCmdStr, displayRectangle, font, foreBrush);
 
-			textRenderer.DisableMnemonics = false;
+			textRenderer.ShowHotkeyPrefix = true;
 			displayRectangle = this.vector;
 			displayRectangle.Offset(0, 1);
 			

@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
             if (base.Owner != null)
             {
                 this.f = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
-                textRenderer.c(false);
+                textRenderer.ShowHotkeyPrefix = false;
                 int num = 0;
                 if (this.TabText.Length > 0)
                 {
@@ -313,10 +313,10 @@ namespace Janus.Windows.Ribbon
                     if (this.d)
                     {
                         System.Drawing.Rectangle rectangle = this.i;
-                        textRenderer.a(System.Drawing.StringAlignment.Center);
-                        textRenderer.b(System.Drawing.StringAlignment.Near);
+                        textRenderer.Alignment = System.Drawing.StringAlignment.Center;
+                        textRenderer.LineAlignment = System.Drawing.StringAlignment.Near;
                         textRenderer.DrawText(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.Owner.IsEnabled);
-                        textRenderer.c(false);
+                        textRenderer.ShowHotkeyPrefix = false;
                     }
                     if (this.f)
                     {

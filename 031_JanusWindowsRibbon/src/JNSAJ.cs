@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 			int num = 0;
 			qn = new System.Collections.ArrayList();
 			JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
-			textRenderer.c(true);
+			textRenderer.ShowHotkeyPrefix = true;
 			int height = sr.Height;
 			rw = 0;
 			int num2 = 0;
@@ -520,7 +520,7 @@ namespace Janus.Windows.Ribbon
 			if ((qn != null) && (qn.Count > 0))
 			{
 				JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
-				textRenderer.c(true);
+				textRenderer.ShowHotkeyPrefix = true;
 				if (qs)
 				{
 					ComputeMenuBounds(e.Graphics);

@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			textRenderer.a(false);
+			textRenderer.WordWrap = false;
 			arrowWidth = 12;
 			int num = (int)textRenderer.MeasureText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
 			mw = true;
@@ -55,13 +55,13 @@ namespace Janus.Windows.Ribbon
 				JNSBY.e(g, ml, colorScheme, true);
 			}
 			Rectangle c = mm;
-			textRenderer.b(StringAlignment.Center);
-			textRenderer.a(StringAlignment.Center);
+			textRenderer.LineAlignment = StringAlignment.Center;
+			textRenderer.Alignment = StringAlignment.Center;
 			using (Brush brush = new SolidBrush(foreColor))
 			{
 				textRenderer.DrawText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), c, font, brush);
 			}
-			textRenderer.a(false);
+			textRenderer.WordWrap = false;
 			c.Y += 2;
 			c = arrowBounds;
 			c.Offset(0, 1);

@@ -39,20 +39,20 @@ namespace Janus.Windows.Ribbon
 				Rectangle item = mm;
 				if (base.SizeStyle == CommandSizeStyle.Large)
 				{
-					textRenderer.a(true);
-					textRenderer.b(StringAlignment.Near);
-					textRenderer.a(StringAlignment.Center);
+					textRenderer.WordWrap = true;
+					textRenderer.LineAlignment = StringAlignment.Near;
+					textRenderer.Alignment = StringAlignment.Center;
 					item.Y += 2;
 				}
 				else
 				{
-					textRenderer.b(StringAlignment.Center);
-					textRenderer.a(StringAlignment.Near);
+					textRenderer.LineAlignment = StringAlignment.Center;
+					textRenderer.Alignment = StringAlignment.Near;
 				}
 				textRenderer.DrawText(g, base.Text, item, base.Command.ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).Command.IsEnabled);
 				// Resetting to false after every text draw keeps the setting made for Large from
 				// staying on the renderer for later draws.
-				textRenderer.a(false);
+				textRenderer.WordWrap = false;
 			}
 			// The image goes in the bounds held in c, taken from the large or small image list by
 			// size style.

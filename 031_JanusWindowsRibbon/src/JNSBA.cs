@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
 
             CliSmall = JNSDJ.a(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
 
-            textRenderer.a(false);
+            textRenderer.WordWrap = false;
             int textWidth = 0;
             if (buttonCommand.Text.Length > 0)
             {
@@ -75,10 +75,10 @@ namespace Janus.Windows.Ribbon
             if (CliText)
             {
                 Rectangle rectangle = mm;
-                textRenderer.b(StringAlignment.Center);
-                textRenderer.a(StringAlignment.Near);
+                textRenderer.LineAlignment = StringAlignment.Center;
+                textRenderer.Alignment = StringAlignment.Near;
                 textRenderer.DrawText(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
-                textRenderer.a(false);
+                textRenderer.WordWrap = false;
             }
             if (CliSmall)
             {

@@ -256,14 +256,14 @@ namespace Janus.Windows.Ribbon
                 arrowPen.Dispose();
             }
 
-            textRenderer.b(StringAlignment.Center);
-            textRenderer.a(StringAlignment.Near);
+            textRenderer.LineAlignment = StringAlignment.Center;
+            textRenderer.Alignment = StringAlignment.Near;
             textRenderer.DrawText(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
             if (ShowShortcut)
             {
-                textRenderer.a(StringAlignment.Far);
+                textRenderer.Alignment = StringAlignment.Far;
                 textRenderer.DrawText(g, JNSDJ.a(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
-                textRenderer.a(StringAlignment.Near);
+                textRenderer.Alignment = StringAlignment.Near;
             }
             if (DDCommand != null)
             {

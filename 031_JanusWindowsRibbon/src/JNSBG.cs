@@ -107,13 +107,13 @@ namespace Janus.Windows.Ribbon
 					switch (this.Command.TextAlignment)
 					{
 						case HorizontalAlignment.Left:
-							textRenderer.SetStringAlignment(StringAlignment.Near);
+							textRenderer.Alignment = StringAlignment.Near;
 							break;
 						case HorizontalAlignment.Center:
-							textRenderer.SetStringAlignment(StringAlignment.Center);
+							textRenderer.Alignment = StringAlignment.Center;
 							break;
 						case HorizontalAlignment.Right:
-							textRenderer.SetStringAlignment(StringAlignment.Far);
+							textRenderer.Alignment = StringAlignment.Far;
 							break;
 					}
 
@@ -144,13 +144,13 @@ namespace Janus.Windows.Ribbon
 			switch (this.Command.TextAlignment)
 			{
 				case HorizontalAlignment.Left:
-					textRenderer.SetStringAlignment(StringAlignment.Near);
+					textRenderer.Alignment = StringAlignment.Near;
 					break;
 				case HorizontalAlignment.Center:
-					textRenderer.SetStringAlignment(StringAlignment.Center);
+					textRenderer.Alignment = StringAlignment.Center;
 					break;
 				case HorizontalAlignment.Right:
-					textRenderer.SetStringAlignment(StringAlignment.Far);
+					textRenderer.Alignment = StringAlignment.Far;
 					break;
 			}
 
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 			if (this.UseTopText)
 			{
 				Rectangle txtBounds = this.textArea;
-				textRenderer.SetStringAlignment(StringAlignment.Center);
+				textRenderer.Alignment = StringAlignment.Center;
 				textRenderer.ShowMnemonic(false);
 				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
 			}

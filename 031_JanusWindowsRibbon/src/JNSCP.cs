@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
                 setbold = true;
                 textFont = new Font(font, FontStyle.Bold);
             }
-            textRenderer.a(StringAlignment.Center);
+            textRenderer.Alignment = StringAlignment.Center;
             if (this.mv && !this.Ribbon.isContextualTabInvisible)
             {
                 JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
@@ -151,12 +151,12 @@ namespace Janus.Windows.Ribbon
                     if (this.Ribbon.t())
                     {
                         JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
-                        traslucent_holoPen_VistaGlass_Softkey_Mask.a(StringTrimming.EllipsisCharacter);
+                        traslucent_holoPen_VistaGlass_Softkey_Mask.Trimming = StringTrimming.EllipsisCharacter;
                         traslucent_holoPen_VistaGlass_Softkey_Mask.DrawText(g, this.ContextualTab.Text, this.textBounds, textFont, foreColor);
                     }
                     else
                     {
-                        textRenderer.a(StringTrimming.EllipsisCharacter);
+                        textRenderer.Trimming = StringTrimming.EllipsisCharacter;
                         textRenderer.DrawText(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
                     }
                 }

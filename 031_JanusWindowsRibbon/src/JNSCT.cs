@@ -79,7 +79,7 @@ namespace Janus.Windows.Ribbon
 
                 this.mv = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
 
-                textRenderer.a(false);
+                textRenderer.WordWrap = false;
                 this.textWidth = 0;
                 if (this.ShowImage && base.Command.Text.Length > 0)
                 {
@@ -173,8 +173,8 @@ namespace Janus.Windows.Ribbon
                 Pen pen = new Pen(colorScheme.r);
                 if(this.Owner.IsEnabled && this.Hot)
                     DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
-                        textRenderer.b(StringAlignment.Center);
-                        textRenderer.a(StringAlignment.Near);
+                        textRenderer.LineAlignment = StringAlignment.Center;
+                        textRenderer.Alignment = StringAlignment.Near;
                         textRenderer.DrawText(g, base.Command.Text, this.mm, base.Command.ForegroundStyle, font, 
                             foreColor, colorScheme.en, this.Command.IsEnabled);
 

@@ -1147,16 +1147,16 @@ namespace Janus.Windows.Ribbon
             ContentAlignment verticalAlignment = this.gallery.ItemsTextAlignment;
             if (verticalAlignment == ContentAlignment.BottomLeft || verticalAlignment == ContentAlignment.BottomCenter || verticalAlignment == ContentAlignment.BottomRight)
             {
-                textRenderer.b(StringAlignment.Far);
+                textRenderer.LineAlignment = StringAlignment.Far;
             }
             else
             if (verticalAlignment == ContentAlignment.TopLeft || verticalAlignment == ContentAlignment.TopCenter || verticalAlignment == ContentAlignment.TopRight)
             {
-                textRenderer.b(StringAlignment.Near);
+                textRenderer.LineAlignment = StringAlignment.Near;
             }
             else
             {
-                textRenderer.b(StringAlignment.Center);
+                textRenderer.LineAlignment = StringAlignment.Center;
             }
             ContentAlignment horizontalAlignment = this.gallery.ItemsTextAlignment;
             switch (horizontalAlignment)
@@ -1164,21 +1164,21 @@ namespace Janus.Windows.Ribbon
                 case ContentAlignment.BottomLeft:
                 case ContentAlignment.TopLeft:
                 case ContentAlignment.MiddleLeft:
-                    textRenderer.a(StringAlignment.Near);
+                    textRenderer.Alignment = StringAlignment.Near;
                     break;
                 case ContentAlignment.BottomRight:
                 case ContentAlignment.TopRight:
                 case ContentAlignment.MiddleRight:
-                    textRenderer.a(StringAlignment.Far);
+                    textRenderer.Alignment = StringAlignment.Far;
                     break;
                 default:
-                    textRenderer.a(StringAlignment.Center);
+                    textRenderer.Alignment = StringAlignment.Center;
                     break;
             }
             Region region = g.Clip;
             Region region2 = new Region(this.ml);
             g.Clip = region2;
-            textRenderer.a(StringTrimming.EllipsisCharacter);
+            textRenderer.Trimming = StringTrimming.EllipsisCharacter;
             foreach (JNSW item in this.items)
             {
                 item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);

@@ -973,8 +973,8 @@ namespace Janus.Windows.Ribbon
                 }
             }
             JNSDL format = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
-            format.a(StringAlignment.Near);
-            format.b(StringAlignment.Center);
+            format.Alignment = StringAlignment.Near;
+            format.LineAlignment = StringAlignment.Center;
             if (!this.IsGlassMode)
             {
                 using (System.Drawing.Brush brush = new SolidBrush(this.ribbon.h()))

@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
 			VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, false);
-			textRenderer.DisableMnemonics = true;
+			textRenderer.ShowHotkeyPrefix = false;
 			textRenderer.StringAlignment = StringAlignment.Center;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			using (Brush b = new SolidBrush(foreColor))

@@ -123,14 +123,14 @@ namespace Janus.Windows.Ribbon
 				VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, true);
 			
 			Rectangle displayRectangle = this.displayRectangle;
-			textRenderer.DisableMnemonics = true;
+			textRenderer.ShowHotkeyPrefix = false;
 			textRenderer.StringAlignment = StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			displayRectangle.Y += 2;
 			using (Brush foreBrush = new SolidBrush(foreColor))
 				textRenderer.DrawText(g, StringResources.AddCmdStr, displayRectangle, font, foreBrush);
 
-			textRenderer.DisableMnemonics = false;
+			textRenderer.ShowHotkeyPrefix = true;
 			displayRectangle = this.vector;
 			displayRectangle.Offset(0, 1);
 			

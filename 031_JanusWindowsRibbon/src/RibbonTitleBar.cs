@@ -812,7 +812,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             Rectangle textArea = Rectangle.Empty;
-            textRenderer.a(StringAlignment.Center);
+            textRenderer.Alignment = StringAlignment.Center;
             if (tabsLeft != -1)
             {
                 string text = this.DocumentText + ApplicationText;
@@ -1018,7 +1018,7 @@ namespace Janus.Windows.Ribbon
                     compatibleText = false;
                 }
                 JNSDL textRenderer = new JNSDL(compatibleText);
-                textRenderer.b(true);
+                textRenderer.NoPadding = true;
                 this.PaintContextualTabs(g, textRenderer);
             }
         }
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.Ribbon
                     compatibleText = false;
                 }
                 JNSDL textRenderer = new JNSDL(compatibleText);
-                textRenderer.b(true);
+                textRenderer.NoPadding = true;
                 if (this.layoutDirty)
                 {
                     this.ComputeLayout(g, textRenderer);
@@ -1151,9 +1151,9 @@ namespace Janus.Windows.Ribbon
                         }
                         else
                         {
-                            textRenderer.a(StringAlignment.Near);
-                            textRenderer.b(StringAlignment.Center);
-                            textRenderer.a(StringTrimming.EllipsisCharacter);
+                            textRenderer.Alignment = StringAlignment.Near;
+                            textRenderer.LineAlignment = StringAlignment.Center;
+                            textRenderer.Trimming = StringTrimming.EllipsisCharacter;
                             if (this.DocumentText.Length > 0 && this.documentNameBounds.Width > 0)
                             {
                                 Brush documentBrush = new SolidBrush(documentColor);
