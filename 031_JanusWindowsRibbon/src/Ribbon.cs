@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (_officeColorScheme == OfficeColorScheme.Default)
                 {
-                    return RibbonHelper.ConvertFromOffice2007ColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+                    return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
                 return _officeColorScheme;
             }
@@ -809,7 +809,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         // Walks from the form's focused control up its parent chain using
-                        // RibbonHelper.GetParent, stopping at the first control the tab is
+                        // JNSDJ.GetParent, stopping at the first control the tab is
                         // associated with.
                         Control tempC = GetHookForm().ActiveControl;
                         while (tempC != null)
@@ -819,7 +819,7 @@ namespace Janus.Windows.Ribbon
                                 contextualTab.Active = true;
                                 break;
                             }
-                            tempC = RibbonHelper.GetParent(tempC);
+                            tempC = JNSDJ.GetParent(tempC);
                         }
                     }
                 }
@@ -1898,7 +1898,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         bool containsFocus = false;
-                        for (Control c = GetHookForm().ActiveControl; c != null; c = RibbonHelper.GetParent(c))
+                        for (Control c = GetHookForm().ActiveControl; c != null; c = JNSDJ.GetParent(c))
                         {
                             if (contextualTab.Controls.Contains(c))
                             {
@@ -1959,7 +1959,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!IsInThemeChanging() || this._inThemeChangingTermination)
                     {
-                        Form parentForm = RibbonHelper.GetParentForm(this);
+                        Form parentForm = JNSDJ.GetTopForm(this);
                         HookForm(parentForm);
                     }
                 }

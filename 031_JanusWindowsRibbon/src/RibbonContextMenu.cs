@@ -866,7 +866,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (officeColorScheme == OfficeColorScheme.Default)
 				{
-					return RibbonHelper.ConvertFromOffice2007ColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+					return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
 				}
 				return officeColorScheme; 
 			}
@@ -892,8 +892,8 @@ namespace Janus.Windows.Ribbon
 		[Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme
         {
-            get { return RibbonHelper.ToOffice2007ColorScheme(OfficeColorScheme); }
-            set { OfficeColorScheme = RibbonHelper.ToOfficeColorScheme(value); }
+            get { return JNSDJ.ConvertToOffice2007OfficeColorScheme(OfficeColorScheme); }
+            set { OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value); }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1060,11 +1060,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
             else
             {
-                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
         }
 
@@ -1564,7 +1564,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (this.sourceControl != null)
 				{
-					Form form = RibbonHelper.GetParentForm(this.sourceControl);
+					Form form = JNSDJ.GetTopForm(this.sourceControl);
 					if (form != null)
 						return form.Font;
 					return this.sourceControl.Font;
@@ -1664,7 +1664,7 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				if (this.sourceControl != null)
-					return RibbonHelper.GetParentForm(this.sourceControl);
+					return JNSDJ.GetTopForm(this.sourceControl);
 				return null;
 			}
 		}

@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
 
         Form ICommandHost.ParentForm
         {
-            get { return RibbonHelper.GetParentForm(this); }
+            get { return JNSDJ.GetTopForm(this); }
         }
 
         JNSW ICommandHost.SelectedItem
@@ -525,9 +525,9 @@ namespace Janus.Windows.Ribbon
         private void InitColorScheme()
         {
             if (this.VisualStyle == VisualStyle.Office2010)
-                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             else
-                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
@@ -957,7 +957,7 @@ namespace Janus.Windows.Ribbon
 
                 SuperTipSettings tipSettings = command.superTipSettings.Clone();
                 tipSettings.HeaderText += hintText;
-                this.toolTip.OfficeColorScheme = RibbonHelper.ToCommonColorScheme(this.OfficeColorScheme);
+                this.toolTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme);
                 this.toolTip.OfficeCustomColor = OfficeCustomColor;
                 this.toolTip.InitialDelay = 900;
                 if (toolTipDelay <= 0)
@@ -1222,8 +1222,8 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme 
         {
-            get { return RibbonHelper.ToOffice2007ColorScheme(this.OfficeColorScheme); }
-            set { this.OfficeColorScheme = RibbonHelper.ToOfficeColorScheme(value); }
+            get { return JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme); }
+            set { this.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value); }
         }
         [EditorBrowsable(EditorBrowsableState.Never), Obsolete()]
         public bool ShouldSerializeOffice2007ColorScheme()

@@ -107,8 +107,8 @@ namespace Janus.Windows.Ribbon
                 if (colorSchemeCache == null || colorSchemeStyle != _visualStyle || colorSchemeScheme != scheme || colorSchemeCustomColor != customColor)
                 {
                     Color[] colors = _visualStyle == VisualStyle.Office2010
-                        ? Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(scheme), customColor)
-                        : Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(scheme), customColor);
+                        ? Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor)
+                        : Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor);
                     colorSchemeCache = new JNSDF(colors, _visualStyle);
                     colorSchemeStyle = _visualStyle;
                     colorSchemeScheme = scheme;
