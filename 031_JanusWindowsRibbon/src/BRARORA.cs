@@ -233,7 +233,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.mv)
             {
-                JNSDJ.a(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.Command.SizeStyle, false, colorScheme);
+                JNSDJ.CommandButtonDrawImage(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.Command.SizeStyle, false, colorScheme);
             }
         }
 

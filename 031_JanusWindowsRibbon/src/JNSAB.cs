@@ -268,8 +268,8 @@ namespace Janus.Windows.Ribbon
                 case OfficeColorScheme.Custom:
                     {
                         Color baseColor = this.nf.D();
-                        color = JNSDJ.a(baseColor, Color.White, 0.43f);
-                        color2 = JNSDJ.a(baseColor, Color.White, 0.6f);
+                        color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
+                        color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
                         break;
                     }
                 case OfficeColorScheme.Blue:

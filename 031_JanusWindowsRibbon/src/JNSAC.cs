@@ -220,7 +220,7 @@ namespace Janus.Windows.Ribbon
             double num5 = System.Math.Min(baseColor.R * num2, 255.0);
             double num6 = System.Math.Min(baseColor.G * num3, 255.0);
             double num7 = System.Math.Min(baseColor.B * num4, 255.0);
-            System.Drawing.Color color = System.Drawing.Color.FromArgb(255, Janus.Windows.Ribbon.JNSDJ.a(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.85f));
+            System.Drawing.Color color = System.Drawing.Color.FromArgb(255, Janus.Windows.Ribbon.JNSDJ.BlendColors(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.85f));
             glowBounds = new System.Drawing.Rectangle(bounds.X - bounds.Width / 2, bounds.Top - bounds.Height / 2, bounds.Width + bounds.Width / 2 * 2, bounds.Height * 3);
             graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
             graphicsPath.AddEllipse(glowBounds);
@@ -237,7 +237,7 @@ namespace Janus.Windows.Ribbon
             graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
             graphicsPath.AddEllipse(glowBounds);
             pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(graphicsPath);
-            color = System.Drawing.Color.FromArgb(160, Janus.Windows.Ribbon.JNSDJ.a(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.65f));
+            color = System.Drawing.Color.FromArgb(160, Janus.Windows.Ribbon.JNSDJ.BlendColors(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.65f));
             pathGradientBrush.CenterColor = color;
             System.Drawing.Color[] array3 = new System.Drawing.Color[1];
             array3[0] = System.Drawing.Color.Transparent;
@@ -268,12 +268,12 @@ namespace Janus.Windows.Ribbon
                 System.Drawing.Color color3;
                 if (num > 120)
                 {
-                    color3 = Janus.Windows.Ribbon.JNSDJ.a(color, System.Drawing.Color.White, 0.25f);
+                    color3 = Janus.Windows.Ribbon.JNSDJ.BlendColors(color, System.Drawing.Color.White, 0.25f);
                     color2 = Janus.Windows.Ribbon.JNSDJ.a(color, 0.3f);
                 }
                 else
                 {
-                    color3 = Janus.Windows.Ribbon.JNSDJ.a(color, System.Drawing.Color.White, 0.15f);
+                    color3 = Janus.Windows.Ribbon.JNSDJ.BlendColors(color, System.Drawing.Color.White, 0.15f);
                     color2 = Janus.Windows.Ribbon.JNSDJ.a(color, 0.6f);
                 }
                 using (System.Drawing.Pen pen = new System.Drawing.Pen(color2))
@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (this.f)
                     {
-                        Janus.Windows.Ribbon.JNSDJ.a(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.bd(), colorScheme);
+                        Janus.Windows.Ribbon.JNSDJ.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.bd(), colorScheme);
                     }
                 }
             }

@@ -623,7 +623,7 @@ namespace Janus.Windows.Ribbon
 					rectangle.Inflate(-6, -6);
 					rectangle.X++;
 					rectangle.Y++;
-					JNSDJ.a(g, sp.r(), rectangle, true, System.Drawing.SystemColors.Window, sp.t());
+					JNSDJ.DrawImage(g, sp.r(), rectangle, true, System.Drawing.SystemColors.Window, sp.t());
 				}
 			}
 		}

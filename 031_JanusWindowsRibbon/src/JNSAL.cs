@@ -158,7 +158,7 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g,
             JNSDL textRender, Font font)
         {
-            mv = JNSDJ.a(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
+            mv = JNSDJ.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
             Width = ((int)textRender.MeasureText(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
             if (mv)
             {
@@ -381,7 +381,7 @@ namespace Janus.Windows.Ribbon
 
             if (mv)
             {
-                JNSDJ.a(g, tab.Icon, tab.Image, tab.ImageIndex,
+                JNSDJ.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
                     tab.ImageKey, Owner.GetImageList(this.Command), c,
                     tab.h(), false, colorScheme);
             }
@@ -593,7 +593,7 @@ namespace Janus.Windows.Ribbon
                 Color backColor = colorScheme.aM;
                 if (contextualTab)
                 {
-                    backColor = Color.FromArgb(120, JNSDJ.a(cntxBackColor, Color.White, 0.5f));
+                    backColor = Color.FromArgb(120, JNSDJ.BlendColors(cntxBackColor, Color.White, 0.5f));
                 }
                 using (LinearGradientBrush innerBrush = new LinearGradientBrush(rect2, backColor, colorScheme.ap, LinearGradientMode.Vertical))
                 {
@@ -606,7 +606,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (contextualTab)
                 {
-                    JNSBY.a(graphics, rect, JNSDJ.a(Color.White, cntxBackColor, 0.85f));
+                    JNSBY.a(graphics, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
             }
             myPath.Dispose();
@@ -624,7 +624,7 @@ namespace Janus.Windows.Ribbon
             Color penColor = Color.FromArgb(223, 159, 2);
             if (contextualTab)
             {
-                penColor = JNSDJ.a(Color.White, cntxBackColor, 0.3f);
+                penColor = JNSDJ.BlendColors(Color.White, cntxBackColor, 0.3f);
                 using (Pen pen = new Pen(penColor))
                 {
                     graphics.DrawPath(pen, myPath);
@@ -726,7 +726,7 @@ namespace Janus.Windows.Ribbon
 
                 if (contextualTab)
                 {
-                    JNSBY.a(g, rect, JNSDJ.a(Color.White, cntxBackColor, 0.85f));
+                    JNSBY.a(g, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
 
             }
@@ -745,8 +745,8 @@ namespace Janus.Windows.Ribbon
             Color borderColor = colorScheme.C;
             if (contextualTab)
             {
-                borderColor = JNSDJ.a(borderColor, cntxBackColor, 0.1f);
-                borderColor = JNSDJ.a(borderColor, Color.White, 0.6f);
+                borderColor = JNSDJ.BlendColors(borderColor, cntxBackColor, 0.1f);
+                borderColor = JNSDJ.BlendColors(borderColor, Color.White, 0.6f);
             }
 
             Pen pen = new Pen(borderColor);
@@ -819,7 +819,7 @@ namespace Janus.Windows.Ribbon
                 Blend blend;
                 if (contextualTab)
                 {
-                    topColor = Color.FromArgb(190, JNSDJ.a(Color.White, cntxBackColor, 0.8f));
+                    topColor = Color.FromArgb(190, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.8f));
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0f, 0.33f, 0.4f, 1f };
                     blend.Factors = new float[] { 0f, 0.6f, 0.8f, 1f };
@@ -872,7 +872,7 @@ namespace Janus.Windows.Ribbon
             Color borderColor = colorScheme.cK;
             if (contextualTab)
             {
-                borderColor = JNSDJ.a(borderColor, cntxBackColor, 0.3f);
+                borderColor = JNSDJ.BlendColors(borderColor, cntxBackColor, 0.3f);
             }
 
             Pen borderPen = new Pen(borderColor);

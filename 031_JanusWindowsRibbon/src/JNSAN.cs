@@ -38,7 +38,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
 		{
-			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			mv = JNSDJ.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
 			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
@@ -105,10 +105,10 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color = JNSDJ.a(backstageMenu.b(), backstageMenu.BackColor, 0.5f);
+			Color color = JNSDJ.BlendColors(backstageMenu.b(), backstageMenu.BackColor, 0.5f);
 			if (base.Hot)
 			{
-				color = JNSDJ.a(color, Color.White, 0.7f);
+				color = JNSDJ.BlendColors(color, Color.White, 0.7f);
 			}
 			using (Pen pen = new Pen(color))
 			{
@@ -162,7 +162,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color2 = JNSDJ.a(backstageMenu.b(), backstageMenu.BackColor, 0.1f);
+			Color color2 = JNSDJ.BlendColors(backstageMenu.b(), backstageMenu.BackColor, 0.1f);
 			using (Pen pen = new Pen(color2))
 			{
 				g.DrawPath(pen, graphicsPath);
@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon
 			Color c3 = backstageMenu.b();
 			if (base.Hot)
 			{
-				c3 = JNSDJ.a(c3, Color.White, 0.4f);
+				c3 = JNSDJ.BlendColors(c3, Color.White, 0.4f);
 			}
 			graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(empty);
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
+				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).a())
 			{

@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 
             // Checking if we have images.
             if (_galleryItem.Style != CommandStyle.Text)
-                this.mv = JNSDJ.a(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
+                this.mv = JNSDJ.PreviewAvailable(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
             else
                 this.mv = false;
 
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
 
             // Drawing the icon.
             if (this.mv)
-                JNSDJ.a(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
+                JNSDJ.DrawButtonImage(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
         }
 
         #endregion

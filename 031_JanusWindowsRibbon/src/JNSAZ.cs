@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
 			// size style.
 			if (mv)
 			{
-				JNSDJ.a(g, base.a(), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
+				JNSDJ.CommandButtonDrawImage(g, base.a(), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
 			}
 
 		}

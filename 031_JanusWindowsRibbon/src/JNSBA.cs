@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
             }
             if (CliSmall)
             {
-                JNSDJ.a(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.CommandButtonDrawImage(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
             }
         }
         private void DrawRectangle(Graphics g, JNSDF colorScheme)

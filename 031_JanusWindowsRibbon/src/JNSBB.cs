@@ -191,7 +191,7 @@ namespace Janus.Windows.Ribbon
                 int imageWidth = ContainerControl.SmallImageSize.Width + 8;
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)
-                    val += "   |   " + JNSDJ.a(this.DDCommand.Shortcut);
+                    val += "   |   " + JNSDJ.ShortcutToText(this.DDCommand.Shortcut);
                 int textWidth = (int)textRenderer.MeasureText(g,val, this.DDCommand.ForegroundStyle, ContainerControl.Font).Width + 1 + 8;
                 CliItemWidth = imageWidth + textWidth + dropWidth;
             }
@@ -262,7 +262,7 @@ namespace Janus.Windows.Ribbon
             if (ShowShortcut)
             {
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, JNSDJ.a(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+                textRenderer.DrawText(g, JNSDJ.ShortcutToText(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (DDCommand != null)
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             if (CliSmall)
-                JNSDJ.a(g, DDCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.CommandButtonDrawImage(g, DDCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
         

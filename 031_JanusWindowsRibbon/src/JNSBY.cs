@@ -1264,8 +1264,8 @@ namespace Janus.Windows.Ribbon
 			if (selected)
 			{
 				amount = 1f;
-				Color bottomStart = JNSDJ.a(colors.bd, colors.bw, 0.75f);
-				Color bottomEnd = JNSDJ.a(colors.be, colors.bw, 0.75f);
+				Color bottomStart = JNSDJ.BlendColors(colors.bd, colors.bw, 0.75f);
+				Color bottomEnd = JNSDJ.BlendColors(colors.be, colors.bw, 0.75f);
 				rectangle = FillLightenedGradient(graphics, rectangle, bounds, false, colors.aZ, colors.ba, bottomStart, bottomEnd, amount);
 				DrawGlow(graphics, Rectangle.Inflate(rectangle, 1, 0), colors.bw, true);
 				DrawGlow(graphics, Rectangle.Inflate(rectangle, 1, 0), colors.bx, true);
@@ -1273,7 +1273,7 @@ namespace Janus.Windows.Ribbon
 			else if (hot)
 			{
 				amount = 1f;
-				rectangle = FillLightenedGradient(graphics, rectangle, bounds, false, JNSDJ.a(colors.aZ, Color.White, 0.75f), colors.aZ, colors.bA, colors.bA, amount);
+				rectangle = FillLightenedGradient(graphics, rectangle, bounds, false, JNSDJ.BlendColors(colors.aZ, Color.White, 0.75f), colors.aZ, colors.bA, colors.bA, amount);
 				DrawGlow(graphics, rectangle, colors.bw, false);
 				DrawGlow(graphics, rectangle, colors.bx, false);
 			}
@@ -1286,7 +1286,7 @@ namespace Janus.Windows.Ribbon
 			rectangle = original;
 			if (!hot)
 			{
-				using (Pen pen = new Pen(JNSDJ.a(colors.bi, Color.White, 0.5f)))
+				using (Pen pen = new Pen(JNSDJ.BlendColors(colors.bi, Color.White, 0.5f)))
 				{
 					graphics.DrawLine(pen, rectangle.X, rectangle.Y, rectangle.Right - 1, rectangle.Y);
 					if (selected)
@@ -2203,7 +2203,7 @@ namespace Janus.Windows.Ribbon
 			Image image = JNSDJ.a(JNSBM.c());
 			if (image != null)
 			{
-				JNSDJ.a(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
+				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
 			}
 		}
 		internal static void d(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
@@ -2212,7 +2212,7 @@ namespace Janus.Windows.Ribbon
 			Image image = JNSDJ.a(JNSBM.h());
 			if (image != null)
 			{
-				JNSDJ.a(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);
+				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);
 			}
 		}
 		internal static void e(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)

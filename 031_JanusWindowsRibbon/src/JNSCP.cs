@@ -127,7 +127,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.Alignment = StringAlignment.Center;
             if (this.mv && !this.Ribbon.isContextualTabInvisible)
             {
-                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
+                JNSDJ.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.yc;
                 if (this.ContextualTab.e())
@@ -136,7 +136,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (ActTab != null && ActTab.t() && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
                 {
-                    JNSDJ.a(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
+                    JNSDJ.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
                     if (this.VisualStyle == VisualStyle.Office2007)
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.aB);
                     else

@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon
                         if (this.mv)
                         {
                             // si se muestra
-                            JNSDJ.a(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Small ,false, colorScheme);
+                            JNSDJ.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, CommandSizeStyle.Small ,false, colorScheme);
 
                         }
 

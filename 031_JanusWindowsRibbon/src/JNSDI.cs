@@ -463,7 +463,7 @@ namespace Janus.Windows.Ribbon
         #region | Sizes |
         private Size GetImageSize(GalleryItem item)
         {
-            bool hasImage = JNSDJ.a(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
+            bool hasImage = JNSDJ.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
             if (hasImage)
             {
                 if (!this.gallery.ImageSize.IsEmpty)

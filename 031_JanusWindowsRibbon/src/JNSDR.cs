@@ -1163,7 +1163,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return;
                 }
-                Color color = JNSDJ.a(group.Command.BackColor, Color.White, 0.75f);
+                Color color = JNSDJ.BlendColors(group.Command.BackColor, Color.White, 0.75f);
                 LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rect, Color.FromArgb(170, color), Color.FromArgb(5, color), LinearGradientMode.Vertical);
                 var positions = new float[5];
                 positions[1] = 0.5f;
@@ -1241,7 +1241,7 @@ namespace Janus.Windows.Ribbon
                 CompositingQuality compositingQuality = graphics.CompositingQuality;
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
                 System.Drawing.Rectangle dstRect = new System.Drawing.Rectangle(this.helpButton.ml.X + (this.helpButton.ml.Width - width) / 2, this.helpButton.ml.Y + (this.helpButton.ml.Height - height) / 2, width, height);
-                JNSDJ.a(graphics, this.ribbon.HelpButton, this.ribbon.LargeImageList, this.ribbon.ImageList, dstRect, CommandSizeStyle.Small, this.IsGlassMode, colors);
+                JNSDJ.CommandButtonDrawImage(graphics, this.ribbon.HelpButton, this.ribbon.LargeImageList, this.ribbon.ImageList, dstRect, CommandSizeStyle.Small, this.IsGlassMode, colors);
                 graphics.CompositingQuality = compositingQuality;
             }
         }

@@ -1112,7 +1112,7 @@ namespace Janus.Windows.Ribbon
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.w() != null && this.ribbon.w().ShowIcon)
                             {
-                                JNSDJ.a(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
+                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
                             }
                         }
                     }
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.Ribbon
                                 Rectangle textBounds = this.documentNameBounds;
                                 textBounds.Width += this.applicationNameBounds.Width;
                                 string text = this.DocumentText + this.ApplicationText;
-                                JNSDJ.a(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                                JNSDJ.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
                             }
                             else
                             {
@@ -1140,12 +1140,12 @@ namespace Janus.Windows.Ribbon
                                 {
                                     Rectangle documentBounds = this.documentNameBounds;
                                     string documentText = this.DocumentText;
-                                    JNSDJ.a(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                    JNSDJ.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
                                 }
                                 if (this.ApplicationText.Length > 0)
                                 {
                                     Rectangle applicationBounds = this.applicationNameBounds;
-                                    JNSDJ.a(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                    JNSDJ.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
                                 }
                             }
                         }

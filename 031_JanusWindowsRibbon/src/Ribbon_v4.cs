@@ -1342,7 +1342,7 @@ namespace Janus.Windows.Ribbon
                 // text for that Shortcut is added to the header text between two further strings.
                 if (ShowShortcutInToolTips && buttonCommand != null && buttonCommand.Shortcut != Shortcut.None)
                 {
-                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), JNSDJ.a(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
+                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), JNSDJ.ShortcutToText(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
                 }
                 // The header change is made on the object Clone() returns, not on settings itself.
                 SuperTipSettings tipSettings = settings.Clone();
