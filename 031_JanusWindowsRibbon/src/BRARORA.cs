@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
 
-                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.mv = JNSDJ.ButtonCommandImageAvailable(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
                 textRenderer.WordWrap = false;
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)

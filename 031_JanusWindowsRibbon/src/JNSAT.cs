@@ -1338,7 +1338,7 @@ namespace Janus.Windows.Ribbon
             if (Ribbon.IsContextual)
             {
                 Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
-                topBottomColorWhite = Color.FromArgb(178, JNSDJ.Shade(Color.White, JNSDJ.Shade(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
+                topBottomColorWhite = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
             LinearGradientBrush brush = new LinearGradientBrush(r2, colorScheme.DarkTabGroupTopColor1, topBottomColorWhite, LinearGradientMode.Vertical);
@@ -1400,7 +1400,7 @@ namespace Janus.Windows.Ribbon
             if (Ribbon.IsContextual)
             {
                 Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
-                endColor = Color.FromArgb(178, JNSDJ.Shade(Color.White, JNSDJ.Shade(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
+                endColor = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
             LinearGradientBrush brush = new LinearGradientBrush(r2, colorScheme.DarkTabGroupTopColor1, endColor, LinearGradientMode.Vertical);

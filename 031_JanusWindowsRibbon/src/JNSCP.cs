@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
                 setbold = true;
             }
-            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.mv = JNSDJ.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (this.Command),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
             this.Width = (int)textRender.MeasureText(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
             if (this.mv)
             {
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             this.ml = new Rectangle(left, top, width, itemHeight);
 
             int iconWidth = 0;
-            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+            this.mv = JNSDJ.PreviewAvailable(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(this.Command), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
 
             if (this.mv)
             {

@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin;
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
+                this.mv = JNSDJ.ButtonCommandImageAvailable(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Command), this.Owner.GetLargeImageList(this.Command));
 
                 textRenderer.WordWrap = false;
                 this.textWidth = 0;
