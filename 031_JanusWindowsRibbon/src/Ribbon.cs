@@ -229,6 +229,15 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Returns the layouts saved for the Ribbon.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonLayoutCollection Layouts
+        {
+            get { return bgi; }
+        }
+
+        /// <summary>
         /// Gets the Control Box Menu.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]

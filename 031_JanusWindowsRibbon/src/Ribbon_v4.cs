@@ -91,6 +91,8 @@ namespace Janus.Windows.Ribbon
         private int _tabRowHeight;
         private object _stateTag;
 
+        internal RibbonLayoutCollection bgi;
+
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
         private OfficeColorScheme colorSchemeScheme;
