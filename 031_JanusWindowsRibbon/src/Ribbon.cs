@@ -238,6 +238,26 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Indicates the position of the QuickAccessToolbar in the Ribbon. A change sets the
+        /// height again and lays the ribbon out.
+        /// </summary>
+        [Description("Specifies the location of the quick access bar in the Ribbon.")]
+        [DefaultValue(QuickAccessPosition.AboveRibbon)]
+        public QuickAccessPosition QuickAccessPosition
+        {
+            get { return bgk; }
+            set
+            {
+                if (bgk != value)
+                {
+                    bgk = value;
+                    UpdateHeight();
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets the Control Box Menu.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
@@ -1174,7 +1194,7 @@ namespace Janus.Windows.Ribbon
 
                 // A quick access toolbar below the ribbon adds a fixed 26 px and is created here
                 // if it does not exist yet.
-                if (_quickAccessToolbarPosition == QuickAccessPosition.BelowRibbon)
+                if (QuickAccessPosition == QuickAccessPosition.BelowRibbon)
                 {
                     int quickAccessHeight = 26;
                     _setBodyHeight += quickAccessHeight;

@@ -92,6 +92,7 @@ namespace Janus.Windows.Ribbon
         private object _stateTag;
 
         internal RibbonLayoutCollection bgi;
+        internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
 
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
