@@ -258,6 +258,108 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// The color scheme used when VisualStyle is Office2007 or Office2010; Default takes the
+        /// VisualStyleManager's scheme.
+        /// </summary>
+        [DefaultValue(OfficeColorScheme.Default)]
+        [Description("Specifies the color scheme used when VisualStyle of the control is Office2007 or Office2010.")]
+        public OfficeColorScheme OfficeColorScheme
+        {
+            get { return _officeColorScheme; }
+            set
+            {
+                if (_officeColorScheme != value)
+                {
+                    _officeColorScheme = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Base color used to paint the control when the OfficeColorScheme is set to Custom.
+        /// </summary>
+        [Description("Base color used to paint the control when the OfficeColorScheme is set to Custom.")]
+        public Color OfficeCustomColor
+        {
+            get { return _officeCustomColor; }
+            set
+            {
+                if (_officeCustomColor != value)
+                {
+                    _officeCustomColor = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colours the ribbon and its items paint with.
+        /// </summary>
+        internal JNSDF ColorScheme
+        {
+            get { return bes; }
+        }
+
+        /// <summary>
+        /// The ImageList to use when displaying commands as small icons.
+        /// </summary>
+        [Localizable(true)]
+        [Description("The ImageList to use when displaying commands as small icons."), DefaultValue(null)]
+        public ImageList ImageList
+        {
+            get { return _imageList; }
+            set
+            {
+                if (_imageList != value)
+                {
+                    _imageList = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The ImageList to use when displaying commands as large icons.
+        /// </summary>
+        [Description("The ImageList to use when displaying commands as large icons."), DefaultValue(null)]
+        public ImageList LargeImageList
+        {
+            get { return _largeImageList; }
+            set
+            {
+                if (_largeImageList != value)
+                {
+                    _largeImageList = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Specifies whether the text rendering should be compatible with previous release of
+        /// Windows Forms; unset, the VisualStyleManager's default holds.
+        /// </summary>
+        [Description("Specifies whether the text rendering should be compatible with previous release of Windows Forms.")]
+        public bool UseCompatibleTextRendering
+        {
+            get
+            {
+                if (!_useCompatibleTextRendering.HasValue)
+                    return VisualStyleManager.DefaultUseCompatibleTextRendering;
+                return _useCompatibleTextRendering.Value;
+            }
+            set
+            {
+                if (_useCompatibleTextRendering != value)
+                {
+                    _useCompatibleTextRendering = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets the Control Box Menu.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]

@@ -93,6 +93,9 @@ namespace Janus.Windows.Ribbon
 
         internal RibbonLayoutCollection bgi;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
+        private ImageList _imageList;
+        private ImageList _largeImageList;
+        private bool? _useCompatibleTextRendering;
 
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
