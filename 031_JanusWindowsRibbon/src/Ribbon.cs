@@ -360,6 +360,51 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Represents the name of the application that will be displayed in the title bar of Form.
+        /// </summary>
+        [Localizable(true), Description("Represents the name of the application that will be displayed in the title bar of Form."), DefaultValue("")]
+        public string ApplicationName
+        {
+            get { return _applicationName; }
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("ApplicationName");
+                if (_applicationName != value)
+                {
+                    _applicationName = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Represents the name of the document displayed in the title bar of Form; when empty,
+        /// the Text of the form that holds the Ribbon.
+        /// </summary>
+        [Localizable(true), Description("Represents the name of the document that will be displayed in the title bar of Form."), DefaultValue("")]
+        public string DocumentName
+        {
+            get
+            {
+                Form form = JNSDJ.GetTopForm(this);
+                if (_documentName.Length == 0 && form != null)
+                    return form.Text;
+                return _documentName;
+            }
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("DocumentName");
+                if (_documentName != value)
+                {
+                    _documentName = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets the Control Box Menu.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]

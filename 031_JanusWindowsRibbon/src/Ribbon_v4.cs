@@ -96,6 +96,8 @@ namespace Janus.Windows.Ribbon
         private ImageList _imageList;
         private ImageList _largeImageList;
         private bool? _useCompatibleTextRendering;
+        private string _applicationName = "";
+        private string _documentName = "";
 
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
