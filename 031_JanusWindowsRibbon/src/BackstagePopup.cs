@@ -422,9 +422,9 @@ namespace Janus.Windows.Ribbon
 
 		internal bool HandleMouseDown(System.Windows.Forms.MouseEventArgs o)
 		{
-			if (ribbon != null && ribbon.w() != null)
+			if (ribbon != null && ribbon.GetHookForm() != null)
 			{
-				ribbon.w().Activate();
+				ribbon.GetHookForm().Activate();
 			}
 			JNSDJ.bre(this);
 			if (itemsPanel.ml.Contains(o.X, o.Y))

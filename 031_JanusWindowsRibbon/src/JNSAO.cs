@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
 			{
-				if (Ribbon.w() != null)
+				if (Ribbon.GetHookForm() != null)
 				{
 					JNSDJ.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.t());
 				}
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSBY.a(g, ml, colorScheme);
 			}
-			if (Ribbon.w() != null)
+			if (Ribbon.GetHookForm() != null)
 			{
 				Rectangle b = ml;
 				b.Inflate(-6, -6);

@@ -405,6 +405,14 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// The form the ribbon sits on, whose frame, caption and messages it takes over.
+        /// </summary>
+        internal Form GetHookForm()
+        {
+            return JNSDJ.GetTopForm(this);
+        }
+
+        /// <summary>
         /// Gets the Control Box Menu.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]

@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                if (this.ribbon != null && this.ribbon.w() != null)
+                if (this.ribbon != null && this.ribbon.GetHookForm() != null)
                 {
                     text = this.ribbon.DocumentName;
                     if (text.Length > 0 && this.ribbon.ApplicationName.Length > 0)
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                if (this.ribbon != null && this.ribbon.w() != null)
+                if (this.ribbon != null && this.ribbon.GetHookForm() != null)
                 {
                     text = this.ribbon.ApplicationName;
                 }
@@ -196,7 +196,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                if (this.ribbon != null && this.ribbon.w() != null)
+                if (this.ribbon != null && this.ribbon.GetHookForm() != null)
                 {
                     text = this.ribbon.DocumentName;
                     if (text.Length > 0 && this.ribbon.ApplicationName.Length > 0)
@@ -389,7 +389,7 @@ namespace Janus.Windows.Ribbon
         {
             this.showingSystemMenu = true;
             this.menuPoint = point;
-            JNSDP.a(this.ribbon.w().Handle, message, wParam, IntPtr.Zero);
+            JNSDP.a(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
             this.showingSystemMenu = false;
             this.menuPoint = Point.Empty;
 
@@ -419,9 +419,9 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.w() != null)
+                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
                 {
-                    this.ribbon.w().Close();
+                    this.ribbon.GetHookForm().Close();
                 }
                 return true;
             }
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.Ribbon
             Rectangle area = this.Bounds;
             if (area.Width != 0 && this.Bounds.Height != 0)
             {
-                if (this.formHandle == IntPtr.Zero || (this.ribbon.w() != null && this.ribbon.w().FormBorderStyle == FormBorderStyle.None))
+                if (this.formHandle == IntPtr.Zero || (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().FormBorderStyle == FormBorderStyle.None))
                 {
                     Brush brush = new SolidBrush(this.ribbon.h());
                     try
@@ -1110,7 +1110,7 @@ namespace Janus.Windows.Ribbon
                         if (!this.iconBounds.IsEmpty)
                         {
                             Rectangle iconArea = this.iconBounds;
-                            if (this.ribbon.w() != null && this.ribbon.w().ShowIcon)
+                            if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
                                 JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
                             }
@@ -1288,7 +1288,7 @@ namespace Janus.Windows.Ribbon
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 JNSBY.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
-                if (this.ribbon.w().WindowState == FormWindowState.Maximized)
+                if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
                     JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
@@ -1297,7 +1297,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             JNSBY.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
-            if (this.ribbon.w().WindowState == FormWindowState.Maximized)
+            if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
                 JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;

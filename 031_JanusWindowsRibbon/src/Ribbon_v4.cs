@@ -228,14 +228,14 @@ namespace Janus.Windows.Ribbon
         #region Parent form events
 
         /// <summary>
-        /// Acts only when bew exists. It passes the form's new handle, read through w(), to
+        /// Acts only when bew exists. It passes the form's new handle, read through GetHookForm(), to
         /// JNSDP.b.
         /// </summary>
         private void ParentForm_HandleCreated(object sender, EventArgs e)
         {
             if (bew != null)
             {
-                JNSDP.b(w().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
             }
         }
 
@@ -255,10 +255,10 @@ namespace Janus.Windows.Ribbon
                     // The old handle is released before the new one is assigned, so bex is never
                     // left bound to the destroyed window.
                     bex.ReleaseHandle();
-                    bex.AssignHandle(w().Handle);
+                    bex.AssignHandle(GetHookForm().Handle);
                     return;
                 }
-                JNSDP.b(w().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 bex.Dispose();
             }
             this.a(!z(), true);
@@ -301,7 +301,7 @@ namespace Janus.Windows.Ribbon
             // when both this ribbon and that one allow merging. bjr records that a merge was made.
             // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
             // happened before.
-            if (w().IsMdiContainer)
+            if (GetHookForm().IsMdiContainer)
             {
                 if (bgc != null && AllowMerge)
                 {
@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
         {
             // An added MdiClient is passed to JNSCC.a only at run time, after the form handle
             // exists and while u() is true.
-            if (!DesignMode && w().IsHandleCreated && e.Control is MdiClient && u())
+            if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
             {
                 JNSCC.a((MdiClient)e.Control);
             }
@@ -406,14 +406,14 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            if (w() != null && w().Visible && w().WindowState != FormWindowState.Minimized)
+            if (GetHookForm() != null && GetHookForm().Visible && GetHookForm().WindowState != FormWindowState.Minimized)
             {
-                if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= w().Width)
+                if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHookForm().Width)
                 {
                     Visible = false;
                     return;
                 }
-                if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= w().Height)
+                if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHookForm().Height)
                 {
                     Visible = false;
                     return;
@@ -422,7 +422,7 @@ namespace Janus.Windows.Ribbon
                 Visible = bhc;
                 // For an MDI child form, N() runs again when aB() is true and the ribbon already
                 // has a height.
-                if (w().IsMdiChild && aB() && Height > 0)
+                if (GetHookForm().IsMdiChild && aB() && Height > 0)
                 {
                     N();
                 }
@@ -434,9 +434,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                // False when w() returns no form, as well as when either the ribbon or its form is
+                // False when GetHookForm() returns no form, as well as when either the ribbon or its form is
                 // hidden.
-                return Visible && w() != null && w().Visible;
+                return Visible && GetHookForm() != null && GetHookForm().Visible;
             }
         }
         #endregion
