@@ -571,16 +571,16 @@ namespace Janus.Windows.Ribbon
                     if ((parent is Ribbon) ||
                         (parent is BackstageMenu))
                     {
-                        newCommand.SetLoadLayoutToCommand(true);
+                        newCommand.SetIsRibbonOperation(true);
                     }
                     else
                     {
-                        newCommand.SetLoadLayoutToCommand(parent.Ribbon, true);
+                        newCommand.SetIsRibbonOperation(parent.Ribbon, true);
                     }
                 }
                 else
                 {
-                    newCommand.SetLoadLayoutToCommand(true);
+                    newCommand.SetIsRibbonOperation(true);
                 }
                 newCommand.loadLayoutTo = parent.Ribbon;
 
@@ -701,11 +701,11 @@ namespace Janus.Windows.Ribbon
                             command.holderCommand = null;
                             if (parent != null)
                             {
-                                command.SetLoadLayoutToCommand(parent.Ribbon, false);
+                                command.SetIsRibbonOperation(parent.Ribbon, false);
                             }
                             else
                             {
-                                command.SetLoadLayoutToCommand(false);
+                                command.SetIsRibbonOperation(false);
                             }
                             command.loadLayoutTo = null;
                         }
@@ -718,11 +718,11 @@ namespace Janus.Windows.Ribbon
                         {
                             if (parent != null)
                             {
-                                command.SetLoadLayoutToCommand(parent.Ribbon, false);
+                                command.SetIsRibbonOperation(parent.Ribbon, false);
                             }
                             else
                             {
-                                command.SetLoadLayoutToCommand(false);
+                                command.SetIsRibbonOperation(false);
                             }
                             command.loadLayoutTo = null;
                         }
