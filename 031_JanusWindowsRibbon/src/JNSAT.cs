@@ -316,29 +316,29 @@ namespace Janus.Windows.Ribbon
             {
                 JNSDK tabGroup = groupLayout[groupIndex];
                 int maxRows = Parent.MaxItemRows - 1;
-                if ((tabGroup.commands.Count - 2) > (maxRows) && (tabGroup.commands.Count % 3) != 0)
+                if ((tabGroup.items.Count - 2) > (maxRows) && (tabGroup.items.Count % 3) != 0)
                 {
-                    maxRows = tabGroup.commands.Count % 3;
+                    maxRows = tabGroup.items.Count % 3;
                 }
 
                 if (groupItemRow > maxRows)
                     groupItemRow = maxRows;
 
-                if (groupItemRow > tabGroup.commands.Count - 1)
-                    groupItemRow = tabGroup.commands.Count - 1;
+                if (groupItemRow > tabGroup.items.Count - 1)
+                    groupItemRow = tabGroup.items.Count - 1;
 
-                if (tabGroup.CommandType == CommandType.LargeButton)
+                if (tabGroup.commandsType == CommandType.LargeButton)
                     groupItemRow = 0;
 
                 JNSW item;
                 if (forward)
-                    item = tabGroup.commands[groupItemRow];
+                    item = tabGroup.items[groupItemRow];
                 else
                 {
-                    int overlap = tabGroup.commands.Count % 3;
+                    int overlap = tabGroup.items.Count % 3;
                     if (groupItemRow > 0 && overlap > 0 && Parent.MaxItemRows > overlap)
                         groupItemRow--;
-                    item = tabGroup.commands[tabGroup.commands.Count - groupItemRow - 1];
+                    item = tabGroup.items[tabGroup.items.Count - groupItemRow - 1];
                 }
 
                 if (item.Command is SeparatorCommand)
@@ -484,7 +484,7 @@ namespace Janus.Windows.Ribbon
                 item.rowIndex = row;
                 item.groupIndex = groupLayout.Count - 1;
 
-                lastGroup.commands.Add(item);
+                lastGroup.items.Add(item);
                 Layouts.Add(item);
 
                 row++;
@@ -498,7 +498,7 @@ namespace Janus.Windows.Ribbon
             for (int groupIndex = 0; groupIndex < groupLayout.Count; groupIndex++)
             {
                 JNSDK itemGroup = groupLayout[groupIndex];
-                foreach (JNSW item in itemGroup.commands)
+                foreach (JNSW item in itemGroup.items)
                 {
                     if (item.CommandType == CommandType.ContainerControl)
                     {
@@ -551,7 +551,7 @@ namespace Janus.Windows.Ribbon
 
                 item.rowIndex = row;
                 item.groupIndex = groupLayout.Count - 1;
-                lastGroup.commands.Add(item);
+                lastGroup.items.Add(item);
                 Layouts.Add(item);
 
                 row++;
@@ -605,13 +605,13 @@ namespace Janus.Windows.Ribbon
                 {
                     JNSDK nextGroup = groupLayout[groupIndex + 1];
                     int nextGroupTotalHeight = 0;
-                    foreach (JNSW subItem in nextGroup.commands)
+                    foreach (JNSW subItem in nextGroup.items)
                     {
                         nextGroupTotalHeight += GetAdjustedHeight(subItem, width);
                     }
 
                     int groupTotalHeight = 0;
-                    foreach (JNSW subItem in itemGroup.commands)
+                    foreach (JNSW subItem in itemGroup.items)
                     {
                         if (subItem == item)
                             break;
@@ -1779,20 +1779,20 @@ namespace Janus.Windows.Ribbon
                     if (r.X <= pt.X && r.Right >= pt.X)
                     {
                         // calculam ce item trebuie
-                        if (subGroup.commands.Count == 1 && subGroup.commands[0].Command == command)
+                        if (subGroup.items.Count == 1 && subGroup.items[0].Command == command)
                             return null;
 
                         if (pt.Y < r.Y)
                         {
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
-                            JNSW firstcommand = subGroup.commands[0];
+                            JNSW firstcommand = subGroup.items[0];
                             di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
                             di.Index = Layouts.IndexOf(firstcommand);
                             return di;
                         }
                         else
                         {
-                            JNSW lastCommand = subGroup.commands[subGroup.commands.Count - 1];
+                            JNSW lastCommand = subGroup.items[subGroup.items.Count - 1];
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
                             di.Index = Layouts.IndexOf(lastCommand);

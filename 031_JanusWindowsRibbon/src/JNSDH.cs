@@ -94,19 +94,19 @@ namespace Janus.Windows.Ribbon
                 {
                     if (colRect.X > pt.X || colRect.Right < pt.X)
                         continue;
-                    if (!ctrlPressed && col.Items.Count == 1 && col.Items[0].GetInternalCommand() == command)
+                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].GetInternalCommand() == command)
                         return null;
                     if (pt.Y < colRect.Y)
                     {
                         JNSE tgl = new JNSE();
-                        JNSW firstItem = col.Items[0];
+                        JNSW firstItem = col.items[0];
                         tgl.Ruq = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
                         tgl.Ref = mItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
-                        JNSW lastItem = col.Items[col.Items.Count - 1];
+                        JNSW lastItem = col.items[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
                         tgl.Ref = mItems.IndexOf(lastItem);
@@ -119,19 +119,19 @@ namespace Janus.Windows.Ribbon
                 {
                     if (colRect.Y > pt.Y || colRect.Bottom < pt.Y)
                         continue;
-                    if (!ctrlPressed && col.Items.Count == 1 && col.Items[0].GetInternalCommand() == command)
+                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].GetInternalCommand() == command)
                             return null;
                     if (pt.X < colRect.X)
                     {
                         JNSE tgl = new JNSE();
-                        JNSW firstItem = col.Items[0];
+                        JNSW firstItem = col.items[0];
                         tgl.Ruq = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
                         tgl.Ref = mItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
-                        JNSW lastItem = col.Layout()[col.Items.Count - 1];
+                        JNSW lastItem = col.Layout()[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
                         }
                         item.rowIndex = curRow;
                         item.groupIndex = mColumns.Count - 1;
-                        curColumn.Items.Add(item);
+                        curColumn.items.Add(item);
                         mItems.Add(item);
                         curRow++;
                         if (curRow >= Ribbon.MaxItemRows)
@@ -226,7 +226,7 @@ namespace Janus.Windows.Ribbon
                             curColumn = new JNSDK(Ribbon, commandType);
                             mColumns.Add(curColumn);
                         }
-                        curColumn.Items.Add(item);
+                        curColumn.items.Add(item);
                         mItems.Add(item);
                         totalWidth += item.Width;
                     }
@@ -340,26 +340,26 @@ namespace Janus.Windows.Ribbon
             {
                 JNSDK col = mColumns[column];
                 int maxRowIndex = Ribbon.MaxItemRows - 1;
-                if (col.Items.Count - 2 > maxRowIndex && col.Items.Count % 3 != 0)
-                    maxRowIndex = col.Items.Count % 3;
+                if (col.items.Count - 2 > maxRowIndex && col.items.Count % 3 != 0)
+                    maxRowIndex = col.items.Count % 3;
             
                 if (row > maxRowIndex)
                     row = maxRowIndex;
-                if (row > col.Items.Count - 1)
-                    row = col.Items.Count - 1;
+                if (row > col.items.Count - 1)
+                    row = col.items.Count - 1;
                 if (col.ColumnType == CommandType.LargeButton)
                     row = 0;
                 JNSW itemToGo;
                 if (goDown)
                 {
-                    itemToGo = col.Items[row];
+                    itemToGo = col.items[row];
                 }
                 else
                 {
-                    int rest = col.Items.Count % 3;
+                    int rest = col.items.Count % 3;
                     if (row > 0 && rest > 0 && Ribbon.MaxItemRows > rest)
                         row--;
-                    itemToGo = col.Items[col.Items.Count - row - 1];
+                    itemToGo = col.items[col.items.Count - row - 1];
                 }
 
                 if (itemToGo.Command is SeparatorCommand)
