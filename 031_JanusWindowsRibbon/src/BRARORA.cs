@@ -228,7 +228,7 @@ namespace Janus.Windows.Ribbon
                 textRenderer.LineAlignment = StringAlignment.Center;
                 textRenderer.Alignment = StringAlignment.Near;
                 textRenderer.DrawText(g, this.Command.Text, this.mm, this.Command.ForegroundStyle, font, 
-                    foreColor, colorScheme.en, this.Owner.IsEnabled);
+                    foreColor, colorScheme.en, this.Command.IsEnabled);
             }
 
             if (this.mv)

@@ -198,7 +198,7 @@ namespace Janus.Windows.Ribbon
 				Graphics graphics = CreateGraphics();
 				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
 				itemsPanel.CalculateFullItemWidth(graphics, textRenderer, ribbon.Font);
-				if (itemsPanel.mu > 0)
+				if (itemsPanel.Width > 0)
 				{
 					Location = point;
 					if (ribbon.Parent != null)
@@ -283,7 +283,7 @@ namespace Janus.Windows.Ribbon
 				return;
 			}
 			int num = Math.Max(MinSize.Height, ClientRectangle.Height);
-			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.mu, num);
+			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
 			foreach (JNSW item in itemsPanel.nj)
 			{
 				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
@@ -293,10 +293,10 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 			int height = num - 2;
-			int num2 = Math.Max(ClientRectangle.Width, MinSize.Width) - itemsPanel.mu;
+			int num2 = Math.Max(ClientRectangle.Width, MinSize.Width) - itemsPanel.Width;
 			int width = Math.Max(MinSize.Width, num2);
-			int left = itemsPanel.mu - ScrollPosition.X;
-			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.mu + ScrollPosition.X, ClientRectangle.Height - 2);
+			int left = itemsPanel.Width - ScrollPosition.X;
+			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.Width + ScrollPosition.X, ClientRectangle.Height - 2);
 			if (selectedItem != null && selectedItem is JNSAC)
 			{
 				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).a();
@@ -338,7 +338,7 @@ namespace Janus.Windows.Ribbon
 			JNSDL p = new JNSDL(!ribbon.UseCompatibleTextRendering);
 			if (itemsPanel != null)
 			{
-				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.mu - ScrollPosition.X, ClientRectangle.Height);
+				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.Width - ScrollPosition.X, ClientRectangle.Height);
 				Region clip = e.Graphics.Clip;
 				Region region = new Region(rectangle);
 				e.Graphics.Clip = region;
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
 				{
-					((JNSAA)(object)itemsPanel).a().a().InvokeOnClick();
+					((JNSAA)(object)itemsPanel).Command.Command.InvokeOnClick();
 				}
 				return true;
 			}

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
         public JNSAB(BackstageMenu backStageMenu, ICommandHost owner) : base(null, owner, null)
         {
             this.backstageMenu = backStageMenu;
-            this.nf = backStageMenu.Ribbon;
+            this.Ribbon = backStageMenu.Ribbon;
         }
 
         [SpecialName]
@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
         {
             if (((JNSW) this).a() != null)
             {
-                ((JNSW) this).a().SelectedItem = g;
+                ((JNSW) this).Owner.SelectedItem = g;
             }
         }
 
@@ -67,9 +67,9 @@ namespace Janus.Windows.Ribbon
                 base.a(this.nj[0]);
                 this.nm = false;
             }
-            if (this.nf.z())
+            if (this.Ribbon.z())
             {
-                JNSAP jnsap = new JNSAP(this.nf, this);
+                JNSAP jnsap = new JNSAP(this.Ribbon, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
                 val = Math.Max(jnsap.Width, val);
                 this.nj.Add(jnsap);
@@ -80,19 +80,19 @@ namespace Janus.Windows.Ribbon
             }
             if (val == 0)
             {
-                if (this.nf.z() || (this.nj.Count > 0))
+                if (this.Ribbon.z() || (this.nj.Count > 0))
                 {
                     val = 150;
                 }
                 else
                 {
-                    this.mu = 0;
+                    this.Width = 0;
                     this.a(0);
                     return;
                 }
             }
-            this.mu = val + 12;
-            this.a(this.mu);
+            this.Width = val + 12;
+            this.a(this.Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int barHeight)
@@ -103,16 +103,16 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW jnsw in this.nj)
                 {
-                    int num3 = this.a(jnsw, ((JNSW) this).a().SmallItemHeight * ((JNSW) this).a().MaxItemRows) + 4;
+                    int num3 = this.a(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
-                    if (num3 < (((JNSW) this).a().SmallItemHeight + 4))
+                    if (num3 < (((JNSW) this).Owner.SmallItemHeight + 4))
                     {
-                        num3 = ((JNSW) this).a().SmallItemHeight + 4;
+                        num3 = ((JNSW) this).Owner.SmallItemHeight + 4;
                     }
                     num2 += num3 + 2;
                 }
             }
-            this.ml = new Rectangle(left, top, this.mu, barHeight);
+            this.ml = new Rectangle(left, top, this.Width, barHeight);
         }
 
         public override void OnMouseDown(MouseEventArgs e)
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                ((JNSW) this).a().MouseDownItem = item;
+                ((JNSW) this).Owner.MouseDownItem = item;
             }
             if (item != null)
             {
@@ -133,21 +133,21 @@ namespace Janus.Windows.Ribbon
                     item.Pushed = true;
                 }
                 item.OnMouseDown(e);
-                if (((this.nf != null) && this.nf.z()) && (item.a() != null))
+                if (((this.Ribbon != null) && this.Ribbon.z()) && (item.a() != null))
                 {
-                    this.nf.a((Component) item.a());
+                    this.Ribbon.a((Component) item.a());
                 }
             }
             else
             {
-                ((JNSW) this).a().MouseDownItem = this;
+                ((JNSW) this).Owner.MouseDownItem = this;
             }
         }
 
         public override void OnMouseMove(MouseEventArgs e)
         {
             JNSW item = this.a(e.X, e.Y);
-            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).a().MouseDownItem))
+            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).Owner.MouseDownItem))
             {
                 base.a((JNSW) null);
             }
@@ -158,9 +158,9 @@ namespace Janus.Windows.Ribbon
                 {
                     item.OnMouseMove(e);
                 }
-                else if (this.nf != null)
+                else if (this.Ribbon != null)
                 {
-                    this.nf.d((JNSW) null);
+                    this.Ribbon.d((JNSW) null);
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon
         {
             this.PaintBackground(g, colorScheme, this.ml);
             foreColor = Color.Black;
-            if ((this.nf != null) && this.nf.y())
+            if ((this.Ribbon != null) && this.Ribbon.y())
             {
                 foreColor = Color.White;
             }
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon
                     jnsw.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
                 }
             }
-            if ((this.nf != null) && this.nf.z())
+            if ((this.Ribbon != null) && this.Ribbon.z())
             {
                 this.a(g);
             }
@@ -198,9 +198,9 @@ namespace Janus.Windows.Ribbon
 
         protected void a(Graphics g)
         {
-            if (this.nf.Site != null)
+            if (this.Ribbon.Site != null)
             {
-                ISelectionService service = (ISelectionService) this.nf.Site.GetService(typeof(ISelectionService));
+                ISelectionService service = (ISelectionService) this.Ribbon.Site.GetService(typeof(ISelectionService));
                 if (service != null)
                 {
                     foreach (Component component in service.GetSelectedComponents())
@@ -251,9 +251,9 @@ namespace Janus.Windows.Ribbon
         {
             if (this.backstageMenu != null)
             {
-                if (this.nf != null)
+                if (this.Ribbon != null)
                 {
-                    this.nf.a(this.backstageMenu, "Add");
+                    this.Ribbon.a(this.backstageMenu, "Add");
                 }
                 this.backstageMenu.Commands.Add(command);
             }
@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
         {
             Color color = Color.Empty;
             Color color2 = Color.Empty;
-            switch (this.nf.C())
+            switch (this.Ribbon.C())
             {
                 case OfficeColorScheme.Custom:
                     {
-                        Color baseColor = this.nf.D();
+                        Color baseColor = this.Ribbon.D();
                         color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
                         color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
                         break;
@@ -360,9 +360,9 @@ namespace Janus.Windows.Ribbon
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
                             this.a(item);
-                            if ((((JNSW) this).a() != null) && (((JNSW) this).a().ParentControl != null))
+                            if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.bre(((JNSW) this).a().ParentControl);
+                                JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                             }
                         }
                         base.a(this.nj[i]);
@@ -422,9 +422,9 @@ namespace Janus.Windows.Ribbon
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                 {
                     this.a(jnsw);
-                    if ((((JNSW) this).a() != null) && (((JNSW) this).a().ParentControl != null))
+                    if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.bre(((JNSW) this).a().ParentControl);
+                        JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                     }
                 }
                 base.a(this.nj[num3]);

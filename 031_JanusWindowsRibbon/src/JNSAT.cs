@@ -64,8 +64,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.Parent != null && this.Parent.AccessibleRole != AccessibleRole.Default)
-                    return this.Parent.AccessibleRole;
+                if (this.Group != null && this.Group.AccessibleRole != AccessibleRole.Default)
+                    return this.Group.AccessibleRole;
                 return AccessibleRole.ToolBar;
             }
         }
@@ -74,8 +74,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (Parent != null && Parent.AccessibleName != null && Parent.AccessibleName.Length > 0)
-                    return Parent.AccessibleName;
+                if (Group != null && Group.AccessibleName != null && Group.AccessibleName.Length > 0)
+                    return Group.AccessibleName;
                 if (Group != null && Group.Text != null)
                 {
                     string s = Group.Text.Replace(Environment.NewLine, "");
@@ -92,8 +92,8 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.Group != null)
                 {
-                    if (Parent.AccessibleDescription != null && Parent.AccessibleDescription.Length > 0)
-                        return Parent.AccessibleDescription;
+                    if (Group.AccessibleDescription != null && Group.AccessibleDescription.Length > 0)
+                        return Group.AccessibleDescription;
                     if (this.Group.SuperTipSettings != null)
                     {
                         string s = this.Group.SuperTipSettings.Text;
@@ -215,7 +215,7 @@ namespace Janus.Windows.Ribbon
                 {
                     maxWidth = JNSDJ.FindBestWidth(g, textRenderer, Group, GroupStyle.ForegroundStyle, font, 0, titleWidth);
                     RectangleF layoutRectangle = JNSDJ.MeasureString(g, Group.Text,
-                        new Rectangle(0, 0, maxWidth, font.Height * 2), Parent.Font
+                        new Rectangle(0, 0, maxWidth, font.Height * 2), Owner.Font
                     );
 
                     if (layoutRectangle.Right > maxWidth - 4)
@@ -226,13 +226,13 @@ namespace Janus.Windows.Ribbon
                     maxWidth = (int)textRenderer.MeasureText(g, Group.Text, GroupStyle.ForegroundStyle, font, 0, 0).Width;
                 }
 
-                if (maxWidth > Parent.LargeImageSize.Width + 10)
-                    optimalWidth = maxWidth;
+                if (maxWidth > Owner.LargeImageSize.Width + 10)
+                    Width = maxWidth;
                 else
-                    optimalWidth = Parent.LargeImageSize.Width + 10;
+                    Width = Owner.LargeImageSize.Width + 10;
 
-                if (Parent.VisualStyle == VisualStyle.Office2010)
-                    optimalWidth += 2;
+                if (Owner.VisualStyle == VisualStyle.Office2010)
+                    Width += 2;
 
 
                 textRenderer.Translate(false);
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
                 int itemWidth = Group.ItemsSpace;
 
                 int subWidth = 0;
-                int subHeight = Parent.SmallItemHeight * Parent.MaxItemRows;
+                int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
 
                 int subY = 0;
                 int maxX = 0;
@@ -291,10 +291,10 @@ namespace Janus.Windows.Ribbon
 
                 if (!vertical)
                 {
-                    optimalWidth = maxX + margin.Left + margin.Right;
+                    Width = maxX + margin.Left + margin.Right;
                 }
                 else
-                    optimalWidth = maxX + 4;
+                    Width = maxX + 4;
             }
 
         }
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
             if (groupIndex < groupLayout.Count && groupIndex >= 0)
             {
                 JNSDK tabGroup = groupLayout[groupIndex];
-                int maxRows = Parent.MaxItemRows - 1;
+                int maxRows = Owner.MaxItemRows - 1;
                 if ((tabGroup.items.Count - 2) > (maxRows) && (tabGroup.items.Count % 3) != 0)
                 {
                     maxRows = tabGroup.items.Count % 3;
@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon
                 else
                 {
                     int overlap = tabGroup.items.Count % 3;
-                    if (groupItemRow > 0 && overlap > 0 && Parent.MaxItemRows > overlap)
+                    if (groupItemRow > 0 && overlap > 0 && Owner.MaxItemRows > overlap)
                         groupItemRow--;
                     item = tabGroup.items[tabGroup.items.Count - groupItemRow - 1];
                 }
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
                         return ((ILayoutNavigator)item).SelectLastItem();
                 }
 
-                Parent.ActiveInputItem = item;
+                Owner.ActiveInputItem = item;
 
                 return true;
             }
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
 
             int itemWidth = Group.ItemsSpace;
             int subWidth = 0;
-            int width = Parent.SmallItemHeight * Parent.MaxItemRows;
+            int width = Owner.SmallItemHeight * Owner.MaxItemRows;
 
             int totalHeight = 0;
             int totalWidth = 0;
@@ -488,7 +488,7 @@ namespace Janus.Windows.Ribbon
                 Layouts.Add(item);
 
                 row++;
-                if (row >= Parent.MaxItemRows)
+                if (row >= Owner.MaxItemRows)
                     row = 0;
             }
 
@@ -514,7 +514,7 @@ namespace Janus.Windows.Ribbon
             }
 
 
-            if (HasDialogBox && Parent.ShowDialogBox)
+            if (HasDialogBox && Group.ShowDialogBox)
             {
                 JNSW item = new JNSAV(Ribbon, this);
                 item.CalculateFullItemWidth(g, textRenderer, font);
@@ -556,7 +556,7 @@ namespace Janus.Windows.Ribbon
 
                 row++;
 
-                if (row >= Parent.MaxItemRows)
+                if (row >= Owner.MaxItemRows)
                     row = 0;
             }
 
@@ -566,12 +566,12 @@ namespace Janus.Windows.Ribbon
             Padding margin = Ribbon != null ? Ribbon.GroupPadding : new Padding(4);
             if (!vertical)
             {
-                optimalWidth = totalWidth + margin.Left + margin.Right;
+                Width = totalWidth + margin.Left + margin.Right;
             }
             else
-                optimalWidth = totalWidth + 4;
+                Width = totalWidth + 4;
 
-            this.width = optimalWidth;
+            this.width = Width;
 
             // calculeaza latimea titlului
             int titleWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, font, 0, 0).Width + 1;
@@ -583,8 +583,8 @@ namespace Janus.Windows.Ribbon
             fullWidth = fullHeight;
             height = Ribbon.SmallItemSize + galleryGroupWidth + 2;
 
-            if (fullHeight > optimalWidth)
-                optimalWidth = fullHeight;
+            if (fullHeight > Width)
+                Width = fullHeight;
         }
 
 
@@ -593,12 +593,12 @@ namespace Janus.Windows.Ribbon
         {
             JNSDK itemGroup = groupLayout[groupIndex];
 
-            if (item != null && Parent.VisualStyle == VisualStyle.Office2010)
+            if (item != null && Owner.VisualStyle == VisualStyle.Office2010)
             {
                 if (groupIndex == groupLayout.Count - 1)
                 {
                     item.ShowItemSplitters = false;
-                    item.optimalWidth -= 6;
+                    item.Width -= 6;
                     totalHeight -= 6;
                 }
                 else
@@ -622,7 +622,7 @@ namespace Janus.Windows.Ribbon
                     if (groupTotalHeight >= nextGroupTotalHeight)
                     {
                         item.ShowItemSplitters = false;
-                        item.optimalWidth -= 6;
+                        item.Width -= 6;
                     }
                 }
             }
@@ -634,10 +634,10 @@ namespace Janus.Windows.Ribbon
         {
             if (HasLargeItem || vertical)
             {
-                int top2 = Parent.VisualStyle == VisualStyle.Office2007 ? 5 : 1;
+                int top2 = Owner.VisualStyle == VisualStyle.Office2007 ? 5 : 1;
 
-                pictureRectangle = new Rectangle(left, top + top2, Parent.LargeImageSize.Width, Parent.LargeImageSize.Height);
-                Size size = Parent.SmallImageSize;
+                pictureRectangle = new Rectangle(left, top + top2, Owner.LargeImageSize.Width, Owner.LargeImageSize.Height);
+                Size size = Owner.SmallImageSize;
                 int h = (int)(pictureRectangle.Height * 0.2) + 1;
 
                 Rectangle imageRectangle = new Rectangle(
@@ -666,37 +666,37 @@ namespace Janus.Windows.Ribbon
 
                 if (Group.DialogButtonVisible)
                 {
-                    dialogBox = new JNSAY(Parent, this);
+                    dialogBox = new JNSAY(Owner, this);
                     dialogBox.ml = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
                     textWidth -= 18;
 
-                    if (Parent.VisualStyle == VisualStyle.Office2010)
+                    if (Owner.VisualStyle == VisualStyle.Office2010)
                         dialogBox.ml.Offset(-1, 3);
                 }
                 else
                     dialogBox = null;
 
-                textRectangle = new Rectangle(left, top + itemHeight - Ribbon.GroupCaptionHeight - 1,
+                mm = new Rectangle(left, top + itemHeight - Ribbon.GroupCaptionHeight - 1,
                     textWidth, Ribbon.GroupCaptionHeight + 1);
             }
             else
             {
-                textWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, Parent.Font, 0, 0).Width;
+                textWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, Owner.Font, 0, 0).Width;
 
                 dialogBox = null;
                 textWidth = width;
 
-                titleTop = top + Parent.LargeImageSize.Height;
-                if (Parent.VisualStyle == VisualStyle.Office2007)
+                titleTop = top + Owner.LargeImageSize.Height;
+                if (Owner.VisualStyle == VisualStyle.Office2007)
                     titleTop += 12;
                 else
                     titleTop += 4;
 
-                textRectangle = new Rectangle(left, titleTop, textWidth, Parent.Font.Height * 2);
+                mm = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
 
-                Font font = GroupStyle.ForegroundStyle.GetFont(Parent.Font);
-                titleTextBounds = JNSDJ.MeasureString(g, textRenderer, Group.Text, textRectangle, font, titleWidth, isSingleRow);
-                if (Parent.VisualStyle == VisualStyle.Office2010)
+                Font font = GroupStyle.ForegroundStyle.GetFont(Owner.Font);
+                titleTextBounds = JNSDJ.MeasureString(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
+                if (Owner.VisualStyle == VisualStyle.Office2010)
                     titleTextBounds.Y -= 3;
 
                 GroupStyle.ForegroundStyle.ReleaseFont();
@@ -725,11 +725,11 @@ namespace Janus.Windows.Ribbon
             int itemWidth = Group.ItemsSpace;
 
             int maxWidth = 0;
-            int subHeight = Parent.SmallItemHeight * Parent.MaxItemRows;
+            int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
 
             foreach (JNSW item in Layouts)
             {
-                int realHeight = GetAdjustedHeight(item, Parent.SmallItemHeight * Parent.MaxItemRows);
+                int realHeight = GetAdjustedHeight(item, Owner.SmallItemHeight * Owner.MaxItemRows);
 
                 if ((y + realHeight) > Rectangle.Top + subHeight + 2)
                 {
@@ -741,8 +741,8 @@ namespace Janus.Windows.Ribbon
                 item.ComputeFrom = Rectangle.Bottom;
                 item.ComputeLayout(g, textRenderer, x, y, item.Width, realHeight);
 
-                if (realHeight < Parent.SmallItemHeight)
-                    realHeight = Parent.SmallItemHeight;
+                if (realHeight < Owner.SmallItemHeight)
+                    realHeight = Owner.SmallItemHeight;
 
                 y += realHeight + itemWidth;
 
@@ -762,7 +762,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         private void AdjustSubItemHeight()
         {
-            int subHeight = Parent.SmallItemHeight * Parent.MaxItemRows;
+            int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
             foreach (JNSDK group in groupLayout)
             {
                 group.AdjustHeigh(subHeight, Group.ItemsSpace);
@@ -865,10 +865,10 @@ namespace Janus.Windows.Ribbon
             tabPopup.Disposed += new EventHandler(OnPopupDisposed);
             Rectangle r = Rectangle;
 
-            if (Parent.VisualStyle == VisualStyle.Office2010)
+            if (Owner.VisualStyle == VisualStyle.Office2010)
                 r.Y += 2;
 
-            tabPopup.Show(Parent.PointToScreen(new Point(r.X, r.Top)));
+            tabPopup.Show(Owner.PointToScreen(new Point(r.X, r.Top)));
         }
 
         private void OnPopupDisposed(object sender, EventArgs e)
@@ -896,7 +896,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.VerticalAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -957,7 +957,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.VerticalAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -1216,7 +1216,7 @@ namespace Janus.Windows.Ribbon
             graphics.FillRectangle(brush, bottomRectangle);
             brush.Dispose();
 
-            inflatedRectangle = this.Rectangle;
+            inflatedRectangle = this.ml;
             inflatedRectangle.Inflate(-1, 0);
             inflatedRectangle.Height = 4;
 
@@ -1237,7 +1237,7 @@ namespace Janus.Windows.Ribbon
 
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-            inflatedRectangle = new Rectangle(this.Rectangle.X, this.Rectangle.Top - 1, this.Rectangle.Width, this.Rectangle.Height + 2);
+            inflatedRectangle = new Rectangle(this.ml.X, this.ml.Top - 1, this.ml.Width, this.ml.Height + 2);
             LinearGradientBrush normalOutlineBrush = new LinearGradientBrush(inflatedRectangle,
                 colorScheme.DarkTabGroupOuterStrokeTopEnd, colorScheme.DarkTabGroupOuterStrokeBottom, LinearGradientMode.Vertical);
 
@@ -1591,7 +1591,7 @@ namespace Janus.Windows.Ribbon
 
                 foreColor = Ribbon.ForeColorDark;
 
-                textRenderer.DrawText(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1606,7 +1606,7 @@ namespace Janus.Windows.Ribbon
 
                     JNSDJ.DrawIcon(graphics, Group.Icon, Group.Image, Group.ImageIndex,
                        Group.ImageKey,
-                       Parent.GetImageList(Parent),
+                       Owner.GetImageList(Owner),
                        this.subImageRectangle, Group.IsEnabled, false, colorScheme
                        );
                 }
@@ -1630,7 +1630,7 @@ namespace Janus.Windows.Ribbon
         public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
 
-            if (Parent.VisualStyle == VisualStyle.Office2010)
+            if (Owner.VisualStyle == VisualStyle.Office2010)
             {
                 InternalPaintOffice2010(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
                 return;
@@ -1648,7 +1648,7 @@ namespace Janus.Windows.Ribbon
                 textRenderer.VerticalAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
-                textRenderer.DrawText(g, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(g, this.Text, mm, this.GroupStyle.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1689,7 +1689,7 @@ namespace Janus.Windows.Ribbon
                 DrawSubImageBox(g, colorScheme);
 
                 JNSDJ.DrawIcon(g, Group.Icon, Group.Image, Group.ImageIndex,
-                    Group.ImageKey, Parent.GetImageList(Parent),
+                    Group.ImageKey, Owner.GetImageList(Owner),
                     this.subImageRectangle, Group.IsEnabled, false, colorScheme);
             }
         }
@@ -1870,12 +1870,12 @@ namespace Janus.Windows.Ribbon
 
             }
 
-            if (Parent != null && Parent.ParentControl != null)
+            if (Owner != null && Owner.ParentControl != null)
             {
                 Rectangle r = Rectangle;
                 r.Inflate(2, 2);
-                Parent.ParentControl.Invalidate(r);
-                Parent.ParentControl.Update();
+                Owner.ParentControl.Invalidate(r);
+                Owner.ParentControl.Update();
             }
         }
         #endregion
@@ -1893,7 +1893,7 @@ namespace Janus.Windows.Ribbon
                         if (((ILayoutNavigator)item).SelectLastItem())
                             return true;
 
-                    Parent.ActiveInputItem = item;
+                    Owner.ActiveInputItem = item;
                     return true;
                 }
             }
@@ -1909,7 +1909,7 @@ namespace Janus.Windows.Ribbon
                     if (item is ILayoutNavigator)
                         if (((ILayoutNavigator)item).SelectFirstItem())
                             return true;
-                    Parent.ActiveInputItem = item;
+                    Owner.ActiveInputItem = item;
                     return true;
                 }
             }
@@ -1925,7 +1925,7 @@ namespace Janus.Windows.Ribbon
 
                 if (dialogBox != null)
                 {
-                    Parent.ActiveInputItem = dialogBox;
+                    Owner.ActiveInputItem = dialogBox;
                     return true;
                 }
 
@@ -1951,7 +1951,7 @@ namespace Janus.Windows.Ribbon
 
                 if (dialogBox != null)
                 {
-                    Parent.ActiveInputItem = dialogBox;
+                    Owner.ActiveInputItem = dialogBox;
                     return true;
                 }
 
@@ -1981,7 +1981,7 @@ namespace Janus.Windows.Ribbon
             int groupIndex = selectedItem.groupIndex + 1;
 
             if (selectedItem.CommandType == CommandType.LargeButton)
-                row = Parent.MaxItemRows / 2;
+                row = Owner.MaxItemRows / 2;
 
             return MoveIntoDirection(groupIndex, row, true);
         }
@@ -1999,7 +1999,7 @@ namespace Janus.Windows.Ribbon
             int groupIndex = selectedItem.groupIndex - 1;
 
             if (selectedItem.CommandType == CommandType.LargeButton)
-                row = Parent.MaxItemRows / 2;
+                row = Owner.MaxItemRows / 2;
 
             return MoveIntoDirection(groupIndex, row, false);
         }
@@ -2016,7 +2016,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return Ribbon.QuickAccessBar != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon
-                        && Ribbon.QuickAccessBar.SetHoveringItem(this.Rectangle.X + this.Rectangle.Width / 2);
+                        && Ribbon.QuickAccessBar.SetHoveringItem(this.ml.X + this.ml.Width / 2);
                 }
 
                 if (selectedItem.Owner != this)
@@ -2063,7 +2063,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else if (Ribbon.QuickAccessBar != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
-                        nextCommandHovered = Ribbon.QuickAccessBar.SetHoveringItem(this.Rectangle.X + this.Rectangle.Width / 2);
+                        nextCommandHovered = Ribbon.QuickAccessBar.SetHoveringItem(this.ml.X + this.ml.Width / 2);
                 }
 
                 return nextCommandHovered;
@@ -2171,7 +2171,7 @@ namespace Janus.Windows.Ribbon
 
         void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
-            bool useCompatibleTextRendering = Parent.UseCompatibleTextRendering;
+            bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
             if (dialogBox != null && Group.DialogButtonKeyTip.Length > 0)
             {
                 JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
@@ -2184,7 +2184,7 @@ namespace Janus.Windows.Ribbon
                 if (!vertical)
                 {
                     if (showToolTip)
-                        keyTipToolTip.Show(Parent.ParentControl, Parent.PointToScreen(dialogBox.GetKeyTipLocation(g, textRenderer, font, Group.DialogButtonKeyTip)));
+                        keyTipToolTip.Show(Owner.ParentControl, Owner.PointToScreen(dialogBox.GetKeyTipLocation(g, textRenderer, font, Group.DialogButtonKeyTip)));
                 }
 
                 JNSCO keyTip = new JNSCO(Group.DialogButtonKeyTip, Group, dialogBox, keyTipToolTip, keyTipToolTip.IsEnabled);
@@ -2203,7 +2203,7 @@ namespace Janus.Windows.Ribbon
                     if (currentCommand.HasKeyTip)
                     {
                         JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
-                            currentCommand.KeyTip, Parent, Group.Ribbon.ColorScheme
+                            currentCommand.KeyTip, Owner, Group.Ribbon.ColorScheme
                             );
 
                         keyTipToolTip.CenterText = true;
@@ -2213,8 +2213,8 @@ namespace Janus.Windows.Ribbon
                         if (!vertical)
                         {
                             if (showToolTip)
-                                keyTipToolTip.Show(Parent.ParentControl,
-                                    Parent.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, currentCommand.KeyTip)));
+                                keyTipToolTip.Show(Owner.ParentControl,
+                                    Owner.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, currentCommand.KeyTip)));
                         }
 
                         JNSCO keyTip = new JNSCO(currentCommand.KeyTip, item.Command, item, keyTipToolTip, keyTipToolTip.IsEnabled);
@@ -2232,7 +2232,7 @@ namespace Janus.Windows.Ribbon
                 if (subCommand.HasKeyTip)
                 {
                     JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
-                        subCommand.KeyTip, Parent, Group.Ribbon.ColorScheme
+                        subCommand.KeyTip, Owner, Group.Ribbon.ColorScheme
                         );
 
 
@@ -2241,8 +2241,8 @@ namespace Janus.Windows.Ribbon
                     keyTipToolTip.IsEnabled = Group.IsEnabled;
 
                     if (showToolTip)
-                        keyTipToolTip.Show(Parent.ParentControl,
-                            Parent.PointToScreen(GetKeyTipLocation(g, textRenderer, font, subCommand.KeyTip)));
+                        keyTipToolTip.Show(Owner.ParentControl,
+                            Owner.PointToScreen(GetKeyTipLocation(g, textRenderer, font, subCommand.KeyTip)));
 
                     JNSCO keyTip = new JNSCO(subCommand.KeyTip, Group, this, keyTipToolTip, keyTipToolTip.IsEnabled);
                     keyTips.Add(keyTip);

@@ -25,8 +25,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (Owner != null && Owner.AccessibleRole != AccessibleRole.Default)
-                    return Owner.AccessibleRole;
+                if (Command != null && Command.AccessibleRole != AccessibleRole.Default)
+                    return Command.AccessibleRole;
                 if (HasChildren)
                     return AccessibleRole.MenuPopup;
                 else

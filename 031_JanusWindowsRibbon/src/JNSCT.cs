@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
                 Pen pen = new Pen(colorScheme.r);
-                if(this.Owner.IsEnabled && this.Hot)
+                if(this.Command.IsEnabled && this.Hot)
                     DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
                         textRenderer.LineAlignment = StringAlignment.Center;
                         textRenderer.Alignment = StringAlignment.Near;

@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
             _tabContent.IsOffice2007 = VisualStyle == VisualStyle.Office2007;
             _tabContent.CalculateFullItemWidth(g, textRenderer, Font);
             _menuPanels.Add(_tabContent);
-            width += _tabContent.Bounds.Width;
+            width += _tabContent.ml.Width;
 
             int itemHeight = MenuGroup.ItemRowHeight;
             int minHeight = Font.Height;

@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 				minWidth += CommandBase.SmallImageSize.Width;
 			}
 
-			ItemWidth = minWidth;
+			Width = minWidth;
 
 			base.CalculateFullItemWidth(minWidth);
 		}

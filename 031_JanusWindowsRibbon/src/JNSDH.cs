@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
             if (mItems.Count == 0)
             {
                 JNSE tgl = new JNSE();
-                tgl.Ruq = ML;
+                tgl.Ruq = ml;
                 tgl.Ref = 0;
                 return tgl;
             }
@@ -94,7 +94,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (colRect.X > pt.X || colRect.Right < pt.X)
                         continue;
-                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].GetInternalCommand() == command)
+                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].Command == command)
                         return null;
                     if (pt.Y < colRect.Y)
                     {
@@ -119,7 +119,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (colRect.Y > pt.Y || colRect.Bottom < pt.Y)
                         continue;
-                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].GetInternalCommand() == command)
+                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].Command == command)
                             return null;
                     if (pt.X < colRect.X)
                     {
@@ -238,16 +238,16 @@ namespace Janus.Windows.Ribbon
             {
                 totalWidth = height;
             }
-            mFullItemWidth = totalWidth;
+            Width = totalWidth;
             
-            base.SetFullItemWidth(mFullItemWidth);
+            base.SetFullItemWidth(Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
         {
-            ML = new Rectangle(left, top, width, height);
-            int x = ML.Left;
-            int y = ML.Top;
+            ml = new Rectangle(left, top, width, height);
+            int x = ml.Left;
+            int y = ml.Top;
             int maxWidth = 0;
 
             int realHeight = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
@@ -258,9 +258,9 @@ namespace Janus.Windows.Ribbon
                 foreach (JNSW item in mItems)
                 {
                     int itemMinHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
-                    if (y + itemMinHeight > ML.Top + realHeight + 2)
+                    if (y + itemMinHeight > ml.Top + realHeight + 2)
                     {
-                        y = ML.Top;
+                        y = ml.Top;
                         x += maxWidth;
                         maxWidth = 0;
                     }
@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon
 
         private void CenterColumns()
         {
-            int total = this.ML.Height;
+            int total = this.ml.Height;
             foreach (JNSDK column in mColumns)
             {
                 column.Center(total, Command.ItemsSpace);
@@ -611,7 +611,7 @@ namespace Janus.Windows.Ribbon
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (ML.Contains(x, y))
+            if (ml.Contains(x, y))
             {
                 foreach (JNSW item in mItems)
                 {
@@ -669,7 +669,7 @@ namespace Janus.Windows.Ribbon
             {
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = DashStyle.Dot;
-                JNSDJ.JNSDI(g, pen, ML);                
+                JNSDJ.JNSDI(g, pen, ml);                
                 pen.Dispose();
             }
             foreach (JNSW item in mItems)

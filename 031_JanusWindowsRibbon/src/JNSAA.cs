@@ -1,0 +1,42 @@
+/*
+ * A layout item that holds other layout items: a ribbon group, a button group, a menu column or
+ * a backstage panel. CommandLayoutItems are the items it lays out, in order; a() is the child
+ * item that is selected in it, which the container repaints as the selection moves.
+ */
+using System.Collections.Generic;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSAA : JNSW
+	{
+		internal List<JNSW> CommandLayoutItems = new List<JNSW>();
+		private JNSW selectedItem;
+
+		public JNSAA(object component, ICommandHost owner, JNSW layoutItemOwner)
+			: base(component, owner, layoutItemOwner)
+		{
+		}
+
+		public override bool HasChildren
+		{
+			get { return this.CommandLayoutItems.Count > 0; }
+		}
+
+		internal JNSW a()
+		{
+			return this.selectedItem;
+		}
+
+		internal void a(JNSW item)
+		{
+			if (this.selectedItem == item)
+				return;
+			JNSW previous = this.selectedItem;
+			this.selectedItem = item;
+			if (previous != null)
+				previous.Invalidate();
+			if (item != null)
+				item.Invalidate();
+		}
+	}
+}
