@@ -85,9 +85,9 @@ namespace Janus.Windows.Ribbon
 		{
 			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() == null)
 			{
-				if (itemsPanel.nj.Count > 0)
+				if (itemsPanel.CommandLayoutItems.Count > 0)
 				{
-					((JNSAA)(object)itemsPanel).a(itemsPanel.nj[0]);
+					((JNSAA)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
 				}
 				else
 				{
@@ -284,7 +284,7 @@ namespace Janus.Windows.Ribbon
 			}
 			int num = Math.Max(MinSize.Height, ClientRectangle.Height);
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
-			foreach (JNSW item in itemsPanel.nj)
+			foreach (JNSW item in itemsPanel.CommandLayoutItems)
 			{
 				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
 				{
@@ -549,7 +549,7 @@ namespace Janus.Windows.Ribbon
 			if (ribbon != null)
 			{
 				ribbon.a((object)OwnerMenu);
-				foreach (JNSW item in itemsPanel.nj)
+				foreach (JNSW item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.a() is IKeyTipProvider)
 					{

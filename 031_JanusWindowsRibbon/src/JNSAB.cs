@@ -41,7 +41,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            this.nj = new List<JNSW>();
+            this.CommandLayoutItems = new List<JNSW>();
             JNSW item = null;
             int val = 0;
             JNSW j = null;
@@ -59,12 +59,12 @@ namespace Janus.Windows.Ribbon
                     }
                     item.CalculateFullItemWidth(g, textRenderer, font);
                     val = Math.Max(item.Width, val);
-                    this.nj.Add(item);
+                    this.CommandLayoutItems.Add(item);
                 }
             }
-            if ((this.nm && (this.nj.Count > 0)) && (base.a() == null))
+            if ((this.nm && (this.CommandLayoutItems.Count > 0)) && (base.a() == null))
             {
-                base.a(this.nj[0]);
+                base.a(this.CommandLayoutItems[0]);
                 this.nm = false;
             }
             if (this.Ribbon.z())
@@ -72,7 +72,7 @@ namespace Janus.Windows.Ribbon
                 JNSAP jnsap = new JNSAP(this.Ribbon, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
                 val = Math.Max(jnsap.Width, val);
-                this.nj.Add(jnsap);
+                this.CommandLayoutItems.Add(jnsap);
             }
             if (this.a() == null)
             {
@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon
             }
             if (val == 0)
             {
-                if (this.Ribbon.z() || (this.nj.Count > 0))
+                if (this.Ribbon.z() || (this.CommandLayoutItems.Count > 0))
                 {
                     val = 150;
                 }
@@ -99,9 +99,9 @@ namespace Janus.Windows.Ribbon
         {
             int num = left;
             int num2 = top + 6;
-            if (this.nj != null)
+            if (this.CommandLayoutItems != null)
             {
-                foreach (JNSW jnsw in this.nj)
+                foreach (JNSW jnsw in this.CommandLayoutItems)
                 {
                     int num3 = this.a(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreColor = Color.White;
             }
-            foreach (JNSW jnsw in this.nj)
+            foreach (JNSW jnsw in this.CommandLayoutItems)
             {
                 Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.ml);
                 if ((rectangle.Width > 0) && (rectangle.Height > 0))
@@ -207,7 +207,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (component is CommandBase)
                         {
-                            foreach (JNSW jnsw in this.nj)
+                            foreach (JNSW jnsw in this.CommandLayoutItems)
                             {
                                 if (jnsw.Component == component)
                                 {
@@ -323,25 +323,25 @@ namespace Janus.Windows.Ribbon
 
         public virtual void SelectNext()
         {
-            if (this.nj == null)
+            if (this.CommandLayoutItems == null)
             {
                 return;
             }
             int index = 0;
             if (base.a() != null)
             {
-                index = this.nj.IndexOf(base.a()) + 1;
+                index = this.CommandLayoutItems.IndexOf(base.a()) + 1;
             }
             else if (this.a() != null)
             {
-                index = this.nj.IndexOf(this.a()) + 1;
+                index = this.CommandLayoutItems.IndexOf(this.a()) + 1;
             }
-            int count = this.nj.Count;
+            int count = this.CommandLayoutItems.Count;
             if (count <= 0)
             {
                 return;
             }
-            JNSW jnsw = this.nj[count - 1];
+            JNSW jnsw = this.CommandLayoutItems[count - 1];
             if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
             {
                 count--;
@@ -352,7 +352,7 @@ namespace Janus.Windows.Ribbon
             }
             for (int i = index; i < count; i++)
             {
-                JNSW item = this.nj[i];
+                JNSW item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).bqz())
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
                                 JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                             }
                         }
-                        base.a(this.nj[i]);
+                        base.a(this.CommandLayoutItems[i]);
                         return;
                     }
                 }
@@ -379,33 +379,33 @@ namespace Janus.Windows.Ribbon
 
         public virtual void SelectPrevious()
         {
-            if (this.nj == null)
+            if (this.CommandLayoutItems == null)
             {
                 return;
             }
             int index = -1;
             if (base.a() != null)
             {
-                index = this.nj.IndexOf(base.a()) - 1;
+                index = this.CommandLayoutItems.IndexOf(base.a()) - 1;
             }
             else if (this.a() != null)
             {
-                index = this.nj.IndexOf(this.a()) - 1;
+                index = this.CommandLayoutItems.IndexOf(this.a()) - 1;
             }
-            int count = this.nj.Count;
+            int count = this.CommandLayoutItems.Count;
             if (count <= 0)
             {
                 return;
             }
             if (index < 0)
             {
-                index = this.nj.Count - 1;
+                index = this.CommandLayoutItems.Count - 1;
             }
             int num3 = 0;
             for (int i = index; i >= 0; i--)
             {
                 num3 = i;
-                JNSW jnsw = this.nj[i];
+                JNSW jnsw = this.CommandLayoutItems[i];
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if (index != 0)
@@ -427,16 +427,16 @@ namespace Janus.Windows.Ribbon
                         JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                     }
                 }
-                base.a(this.nj[num3]);
+                base.a(this.CommandLayoutItems[num3]);
                 return;
             }
         }
 
         private JNSW GetLastSelectableItem()
         {
-            for (int i = this.nj.Count - 1; i >= 0; i--)
+            for (int i = this.CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = this.nj[i];
+                JNSW item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     return item;

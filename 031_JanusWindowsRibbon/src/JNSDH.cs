@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
             if (Command.BoxStyle == BoxStyle.Horizontal)
             {
                 int h = Command.SmallItemHeight;
-                foreach (JNSW item in this.mItems)
+                foreach (JNSW item in this.CommandLayoutItems)
                 {
                     int max = GetMinSmallHeight(item, height);
                     if (max > h)
@@ -79,7 +79,7 @@ namespace Janus.Windows.Ribbon
         }
 		internal override JNSE GetDropInfo(Point pt, CommandBase command)
         {
-            if (mItems.Count == 0)
+            if (CommandLayoutItems.Count == 0)
             {
                 JNSE tgl = new JNSE();
                 tgl.Ruq = ml;
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.items[0];
                         tgl.Ruq = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
-                        tgl.Ref = mItems.IndexOf(firstItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
@@ -109,7 +109,7 @@ namespace Janus.Windows.Ribbon
                         JNSW lastItem = col.items[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
-                        tgl.Ref = mItems.IndexOf(lastItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Includes(command))
                             tgl.Ref++;
                         return tgl;
@@ -126,7 +126,7 @@ namespace Janus.Windows.Ribbon
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.items[0];
                         tgl.Ruq = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
-                        tgl.Ref = mItems.IndexOf(firstItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
-                        tgl.Ref = mItems.IndexOf(lastItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Includes(command))
                             tgl.Ref++;
                         return tgl;
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            mItems = new List<JNSW>();
+            CommandLayoutItems = new List<JNSW>();
              
             int maxWidth = 0;
             int height = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
@@ -198,7 +198,7 @@ namespace Janus.Windows.Ribbon
                         item.rowIndex = curRow;
                         item.groupIndex = mColumns.Count - 1;
                         curColumn.items.Add(item);
-                        mItems.Add(item);
+                        CommandLayoutItems.Add(item);
                         curRow++;
                         if (curRow >= Ribbon.MaxItemRows)
                             curRow = 0;
@@ -227,11 +227,11 @@ namespace Janus.Windows.Ribbon
                             mColumns.Add(curColumn);
                         }
                         curColumn.items.Add(item);
-                        mItems.Add(item);
+                        CommandLayoutItems.Add(item);
                         totalWidth += item.Width;
                     }
                 }
-                totalWidth += (mItems.Count - 1) * space;
+                totalWidth += (CommandLayoutItems.Count - 1) * space;
             }
 
             if (totalWidth == 0 && Ribbon.IsInDesignMode)
@@ -255,7 +255,7 @@ namespace Janus.Windows.Ribbon
 
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     int itemMinHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     if (y + itemMinHeight > ml.Top + realHeight + 2)
@@ -273,7 +273,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     int itemHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     item.mRTLEnabled = mRTLEnabled;
@@ -328,7 +328,7 @@ namespace Janus.Windows.Ribbon
         public override void MoveY(int y)
         {
             base.MoveY(y);
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 item.MoveY(y);
             }
@@ -539,9 +539,9 @@ namespace Janus.Windows.Ribbon
         
         bool ILayoutNavigator.SelectLastItem()
         {
-            for (int i = mItems.Count - 1; i >= 0; i--)
+            for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = mItems[i];
+                JNSW item = CommandLayoutItems[i];
                 if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
@@ -561,7 +561,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectFirstItem()
         {
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
@@ -583,7 +583,7 @@ namespace Janus.Windows.Ribbon
         void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useGDI = Ribbon.UseCompatibleTextRendering;
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item is ILayoutNavigator)
                 {
@@ -613,7 +613,7 @@ namespace Janus.Windows.Ribbon
         {
             if (ml.Contains(x, y))
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -629,7 +629,7 @@ namespace Janus.Windows.Ribbon
         }
         JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item.Command == command)
                     return item;
@@ -647,7 +647,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Command != null && Command.ParentControl != null)
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item is BRARORA)
                     {
@@ -672,7 +672,7 @@ namespace Janus.Windows.Ribbon
                 JNSDJ.JNSDI(g, pen, ml);                
                 pen.Dispose();
             }
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ml);
                 if (intersect.Width > 0 && intersect.Height > 0)
