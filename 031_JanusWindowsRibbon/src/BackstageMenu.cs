@@ -21,6 +21,8 @@ namespace Janus.Windows.Ribbon
     {
         #region Static
 
+        // The ribbon the menu belongs to, given when it is made.
+        private Ribbon ribbon;
         private static readonly object selectedTabChangedEvent = new object();
         private static readonly object changingSelectedTabEvent = new object();
 
