@@ -85,9 +85,9 @@ namespace Janus.Windows.Ribbon
 		{
 			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() == null)
 			{
-				if (itemsPanel.nj.Count > 0)
+				if (itemsPanel.CommandLayoutItems.Count > 0)
 				{
-					((JNSAA)(object)itemsPanel).a(itemsPanel.nj[0]);
+					((JNSAA)(object)itemsPanel).a(itemsPanel.CommandLayoutItems[0]);
 				}
 				else
 				{
@@ -198,7 +198,7 @@ namespace Janus.Windows.Ribbon
 				Graphics graphics = CreateGraphics();
 				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
 				itemsPanel.CalculateFullItemWidth(graphics, textRenderer, ribbon.Font);
-				if (itemsPanel.mu > 0)
+				if (itemsPanel.Width > 0)
 				{
 					Location = point;
 					if (ribbon.Parent != null)
@@ -283,8 +283,8 @@ namespace Janus.Windows.Ribbon
 				return;
 			}
 			int num = Math.Max(MinSize.Height, ClientRectangle.Height);
-			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.mu, num);
-			foreach (JNSW item in itemsPanel.nj)
+			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
+			foreach (JNSW item in itemsPanel.CommandLayoutItems)
 			{
 				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
 				{
@@ -293,10 +293,10 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 			int height = num - 2;
-			int num2 = Math.Max(ClientRectangle.Width, MinSize.Width) - itemsPanel.mu;
+			int num2 = Math.Max(ClientRectangle.Width, MinSize.Width) - itemsPanel.Width;
 			int width = Math.Max(MinSize.Width, num2);
-			int left = itemsPanel.mu - ScrollPosition.X;
-			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.mu + ScrollPosition.X, ClientRectangle.Height - 2);
+			int left = itemsPanel.Width - ScrollPosition.X;
+			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.Width + ScrollPosition.X, ClientRectangle.Height - 2);
 			if (selectedItem != null && selectedItem is JNSAC)
 			{
 				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).a();
@@ -310,14 +310,14 @@ namespace Janus.Windows.Ribbon
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-			Color color = JNSDJ.a(backstageMenu.b(), Color.White, 0.85f);
+			Color color = JNSDJ.BlendColors(backstageMenu.b(), Color.White, 0.85f);
 			System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen = new Pen(linearGradientBrush))
 			{
 				e.Graphics.DrawLine(pen, 0, 0, Right - 1, 0);
 			}
 			linearGradientBrush.Dispose();
-			color = JNSDJ.a(backstageMenu.BackColor, backstageMenu.b(), 0.3f);
+			color = JNSDJ.BlendColors(backstageMenu.BackColor, backstageMenu.b(), 0.3f);
 			linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen2 = new Pen(linearGradientBrush))
 			{
@@ -338,7 +338,7 @@ namespace Janus.Windows.Ribbon
 			JNSDL p = new JNSDL(!ribbon.UseCompatibleTextRendering);
 			if (itemsPanel != null)
 			{
-				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.mu - ScrollPosition.X, ClientRectangle.Height);
+				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.Width - ScrollPosition.X, ClientRectangle.Height);
 				Region clip = e.Graphics.Clip;
 				Region region = new Region(rectangle);
 				e.Graphics.Clip = region;
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
 				{
-					((JNSAA)(object)itemsPanel).a().a().InvokeOnClick();
+					((JNSAA)(object)itemsPanel).Command.Command.InvokeOnClick();
 				}
 				return true;
 			}
@@ -422,9 +422,9 @@ namespace Janus.Windows.Ribbon
 
 		internal bool HandleMouseDown(System.Windows.Forms.MouseEventArgs o)
 		{
-			if (ribbon != null && ribbon.w() != null)
+			if (ribbon != null && ribbon.GetHookForm() != null)
 			{
-				ribbon.w().Activate();
+				ribbon.GetHookForm().Activate();
 			}
 			JNSDJ.bre(this);
 			if (itemsPanel.ml.Contains(o.X, o.Y))
@@ -549,7 +549,7 @@ namespace Janus.Windows.Ribbon
 			if (ribbon != null)
 			{
 				ribbon.a((object)OwnerMenu);
-				foreach (JNSW item in itemsPanel.nj)
+				foreach (JNSW item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.a() is IKeyTipProvider)
 					{

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
         public JNSAB(BackstageMenu backStageMenu, ICommandHost owner) : base(null, owner, null)
         {
             this.backstageMenu = backStageMenu;
-            this.nf = backStageMenu.Ribbon;
+            this.Ribbon = backStageMenu.Ribbon;
         }
 
         [SpecialName]
@@ -35,13 +35,13 @@ namespace Janus.Windows.Ribbon
         {
             if (((JNSW) this).a() != null)
             {
-                ((JNSW) this).a().SelectedItem = g;
+                ((JNSW) this).Owner.SelectedItem = g;
             }
         }
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            this.nj = new List<JNSW>();
+            this.CommandLayoutItems = new List<JNSW>();
             JNSW item = null;
             int val = 0;
             JNSW j = null;
@@ -59,20 +59,20 @@ namespace Janus.Windows.Ribbon
                     }
                     item.CalculateFullItemWidth(g, textRenderer, font);
                     val = Math.Max(item.Width, val);
-                    this.nj.Add(item);
+                    this.CommandLayoutItems.Add(item);
                 }
             }
-            if ((this.nm && (this.nj.Count > 0)) && (base.a() == null))
+            if ((this.nm && (this.CommandLayoutItems.Count > 0)) && (base.a() == null))
             {
-                base.a(this.nj[0]);
+                base.a(this.CommandLayoutItems[0]);
                 this.nm = false;
             }
-            if (this.nf.z())
+            if (this.Ribbon.z())
             {
-                JNSAP jnsap = new JNSAP(this.nf, this);
+                JNSAP jnsap = new JNSAP(this.Ribbon, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
                 val = Math.Max(jnsap.Width, val);
-                this.nj.Add(jnsap);
+                this.CommandLayoutItems.Add(jnsap);
             }
             if (this.a() == null)
             {
@@ -80,39 +80,39 @@ namespace Janus.Windows.Ribbon
             }
             if (val == 0)
             {
-                if (this.nf.z() || (this.nj.Count > 0))
+                if (this.Ribbon.z() || (this.CommandLayoutItems.Count > 0))
                 {
                     val = 150;
                 }
                 else
                 {
-                    this.mu = 0;
+                    this.Width = 0;
                     this.a(0);
                     return;
                 }
             }
-            this.mu = val + 12;
-            this.a(this.mu);
+            this.Width = val + 12;
+            this.a(this.Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int barHeight)
         {
             int num = left;
             int num2 = top + 6;
-            if (this.nj != null)
+            if (this.CommandLayoutItems != null)
             {
-                foreach (JNSW jnsw in this.nj)
+                foreach (JNSW jnsw in this.CommandLayoutItems)
                 {
-                    int num3 = this.a(jnsw, ((JNSW) this).a().SmallItemHeight * ((JNSW) this).a().MaxItemRows) + 4;
+                    int num3 = this.a(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
-                    if (num3 < (((JNSW) this).a().SmallItemHeight + 4))
+                    if (num3 < (((JNSW) this).Owner.SmallItemHeight + 4))
                     {
-                        num3 = ((JNSW) this).a().SmallItemHeight + 4;
+                        num3 = ((JNSW) this).Owner.SmallItemHeight + 4;
                     }
                     num2 += num3 + 2;
                 }
             }
-            this.ml = new Rectangle(left, top, this.mu, barHeight);
+            this.ml = new Rectangle(left, top, this.Width, barHeight);
         }
 
         public override void OnMouseDown(MouseEventArgs e)
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                ((JNSW) this).a().MouseDownItem = item;
+                ((JNSW) this).Owner.MouseDownItem = item;
             }
             if (item != null)
             {
@@ -133,21 +133,21 @@ namespace Janus.Windows.Ribbon
                     item.Pushed = true;
                 }
                 item.OnMouseDown(e);
-                if (((this.nf != null) && this.nf.z()) && (item.a() != null))
+                if (((this.Ribbon != null) && this.Ribbon.z()) && (item.a() != null))
                 {
-                    this.nf.a((Component) item.a());
+                    this.Ribbon.a((Component) item.a());
                 }
             }
             else
             {
-                ((JNSW) this).a().MouseDownItem = this;
+                ((JNSW) this).Owner.MouseDownItem = this;
             }
         }
 
         public override void OnMouseMove(MouseEventArgs e)
         {
             JNSW item = this.a(e.X, e.Y);
-            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).a().MouseDownItem))
+            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).Owner.MouseDownItem))
             {
                 base.a((JNSW) null);
             }
@@ -158,9 +158,9 @@ namespace Janus.Windows.Ribbon
                 {
                     item.OnMouseMove(e);
                 }
-                else if (this.nf != null)
+                else if (this.Ribbon != null)
                 {
-                    this.nf.d((JNSW) null);
+                    this.Ribbon.d((JNSW) null);
                 }
             }
         }
@@ -178,11 +178,11 @@ namespace Janus.Windows.Ribbon
         {
             this.PaintBackground(g, colorScheme, this.ml);
             foreColor = Color.Black;
-            if ((this.nf != null) && this.nf.y())
+            if ((this.Ribbon != null) && this.Ribbon.y())
             {
                 foreColor = Color.White;
             }
-            foreach (JNSW jnsw in this.nj)
+            foreach (JNSW jnsw in this.CommandLayoutItems)
             {
                 Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.ml);
                 if ((rectangle.Width > 0) && (rectangle.Height > 0))
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon
                     jnsw.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
                 }
             }
-            if ((this.nf != null) && this.nf.z())
+            if ((this.Ribbon != null) && this.Ribbon.z())
             {
                 this.a(g);
             }
@@ -198,16 +198,16 @@ namespace Janus.Windows.Ribbon
 
         protected void a(Graphics g)
         {
-            if (this.nf.Site != null)
+            if (this.Ribbon.Site != null)
             {
-                ISelectionService service = (ISelectionService) this.nf.Site.GetService(typeof(ISelectionService));
+                ISelectionService service = (ISelectionService) this.Ribbon.Site.GetService(typeof(ISelectionService));
                 if (service != null)
                 {
                     foreach (Component component in service.GetSelectedComponents())
                     {
                         if (component is CommandBase)
                         {
-                            foreach (JNSW jnsw in this.nj)
+                            foreach (JNSW jnsw in this.CommandLayoutItems)
                             {
                                 if (jnsw.Component == component)
                                 {
@@ -251,9 +251,9 @@ namespace Janus.Windows.Ribbon
         {
             if (this.backstageMenu != null)
             {
-                if (this.nf != null)
+                if (this.Ribbon != null)
                 {
-                    this.nf.a(this.backstageMenu, "Add");
+                    this.Ribbon.a(this.backstageMenu, "Add");
                 }
                 this.backstageMenu.Commands.Add(command);
             }
@@ -263,13 +263,13 @@ namespace Janus.Windows.Ribbon
         {
             Color color = Color.Empty;
             Color color2 = Color.Empty;
-            switch (this.nf.C())
+            switch (this.Ribbon.C())
             {
                 case OfficeColorScheme.Custom:
                     {
-                        Color baseColor = this.nf.D();
-                        color = JNSDJ.a(baseColor, Color.White, 0.43f);
-                        color2 = JNSDJ.a(baseColor, Color.White, 0.6f);
+                        Color baseColor = this.Ribbon.D();
+                        color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
+                        color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
                         break;
                     }
                 case OfficeColorScheme.Blue:
@@ -323,25 +323,25 @@ namespace Janus.Windows.Ribbon
 
         public virtual void SelectNext()
         {
-            if (this.nj == null)
+            if (this.CommandLayoutItems == null)
             {
                 return;
             }
             int index = 0;
             if (base.a() != null)
             {
-                index = this.nj.IndexOf(base.a()) + 1;
+                index = this.CommandLayoutItems.IndexOf(base.a()) + 1;
             }
             else if (this.a() != null)
             {
-                index = this.nj.IndexOf(this.a()) + 1;
+                index = this.CommandLayoutItems.IndexOf(this.a()) + 1;
             }
-            int count = this.nj.Count;
+            int count = this.CommandLayoutItems.Count;
             if (count <= 0)
             {
                 return;
             }
-            JNSW jnsw = this.nj[count - 1];
+            JNSW jnsw = this.CommandLayoutItems[count - 1];
             if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
             {
                 count--;
@@ -352,7 +352,7 @@ namespace Janus.Windows.Ribbon
             }
             for (int i = index; i < count; i++)
             {
-                JNSW item = this.nj[i];
+                JNSW item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).bqz())
@@ -360,12 +360,12 @@ namespace Janus.Windows.Ribbon
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
                             this.a(item);
-                            if ((((JNSW) this).a() != null) && (((JNSW) this).a().ParentControl != null))
+                            if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.bre(((JNSW) this).a().ParentControl);
+                                JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                             }
                         }
-                        base.a(this.nj[i]);
+                        base.a(this.CommandLayoutItems[i]);
                         return;
                     }
                 }
@@ -379,33 +379,33 @@ namespace Janus.Windows.Ribbon
 
         public virtual void SelectPrevious()
         {
-            if (this.nj == null)
+            if (this.CommandLayoutItems == null)
             {
                 return;
             }
             int index = -1;
             if (base.a() != null)
             {
-                index = this.nj.IndexOf(base.a()) - 1;
+                index = this.CommandLayoutItems.IndexOf(base.a()) - 1;
             }
             else if (this.a() != null)
             {
-                index = this.nj.IndexOf(this.a()) - 1;
+                index = this.CommandLayoutItems.IndexOf(this.a()) - 1;
             }
-            int count = this.nj.Count;
+            int count = this.CommandLayoutItems.Count;
             if (count <= 0)
             {
                 return;
             }
             if (index < 0)
             {
-                index = this.nj.Count - 1;
+                index = this.CommandLayoutItems.Count - 1;
             }
             int num3 = 0;
             for (int i = index; i >= 0; i--)
             {
                 num3 = i;
-                JNSW jnsw = this.nj[i];
+                JNSW jnsw = this.CommandLayoutItems[i];
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     if (index != 0)
@@ -422,21 +422,21 @@ namespace Janus.Windows.Ribbon
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                 {
                     this.a(jnsw);
-                    if ((((JNSW) this).a() != null) && (((JNSW) this).a().ParentControl != null))
+                    if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.bre(((JNSW) this).a().ParentControl);
+                        JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                     }
                 }
-                base.a(this.nj[num3]);
+                base.a(this.CommandLayoutItems[num3]);
                 return;
             }
         }
 
         private JNSW GetLastSelectableItem()
         {
-            for (int i = this.nj.Count - 1; i >= 0; i--)
+            for (int i = this.CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = this.nj[i];
+                JNSW item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
                     return item;

@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
         public JNSAL(RibbonTab tab, Ribbon ribbon, bool contextualTab)
             : base(null, ribbon, null)
         {
-            nf = ribbon;
+            Ribbon = ribbon;
             this.tab = tab;
             this.contextualTab = contextualTab;
         }
@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return (nf != null && VisualStyle == VisualStyle.Office2010 && nf.p() && nf.t());
+                return (Ribbon != null && VisualStyle == VisualStyle.Office2010 && Ribbon.p() && Ribbon.t());
             }
         }
         #endregion
@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
                 keyTip = " ";
             }
 
-            int width = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+            int width = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
             int x = ml.X + (ml.Width - width) / 2;
             int y = ml.Y + (ml.Height - font.Height) / 2 + font.Height;
 
@@ -158,8 +158,8 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g,
             JNSDL textRender, Font font)
         {
-            mv = JNSDJ.a(tab.Icon, tab.Image, Owner.GetImageList(Owner), tab.ImageIndex, tab.ImageKey);
-            Width = ((int)textRender.a(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
+            mv = JNSDJ.PreviewAvailable(tab.Icon, tab.Image, Owner.GetImageList(this.Command), tab.ImageIndex, tab.ImageKey);
+            Width = ((int)textRender.MeasureText(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
             if (mv)
             {
                 Width += Owner.SmallImageSize.Width + 4;
@@ -221,7 +221,7 @@ namespace Janus.Windows.Ribbon
 
             int extraWidth = width + spacingWidth + 8;//For left and right padding
 
-            int desiredWidth = ((int)textRenderer.a(g, tab.Text, tab.ForegroundStyle, Owner.Font, 0, 0).Width) + 1;
+            int desiredWidth = ((int)textRenderer.MeasureText(g, tab.Text, tab.ForegroundStyle, Owner.Font, 0, 0).Width) + 1;
 
             if (desiredWidth > extraWidth)
             {
@@ -295,7 +295,7 @@ namespace Janus.Windows.Ribbon
         {
             if (RendersOnGlass)
             {
-                nf.g(true);
+                Ribbon.g(true);
                 return;
             }
             base.Invalidate();
@@ -381,8 +381,8 @@ namespace Janus.Windows.Ribbon
 
             if (mv)
             {
-                JNSDJ.a(g, tab.Icon, tab.Image, tab.ImageIndex,
-                    tab.ImageKey, Owner.GetImageList(Owner), c,
+                JNSDJ.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
+                    tab.ImageKey, Owner.GetImageList(this.Command), c,
                     tab.h(), false, colorScheme);
             }
 
@@ -396,7 +396,7 @@ namespace Janus.Windows.Ribbon
                     SmoothingMode mode = g.SmoothingMode;
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                    renderer.a(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.h());
+                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.h());
                     renderer.brk();
                     g.SmoothingMode = mode;
                     g.TextRenderingHint = hint;
@@ -409,7 +409,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                textRenderer.a(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
+                textRenderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
                     tab.h());
             }
         }
@@ -593,7 +593,7 @@ namespace Janus.Windows.Ribbon
                 Color backColor = colorScheme.aM;
                 if (contextualTab)
                 {
-                    backColor = Color.FromArgb(120, JNSDJ.a(cntxBackColor, Color.White, 0.5f));
+                    backColor = Color.FromArgb(120, JNSDJ.BlendColors(cntxBackColor, Color.White, 0.5f));
                 }
                 using (LinearGradientBrush innerBrush = new LinearGradientBrush(rect2, backColor, colorScheme.ap, LinearGradientMode.Vertical))
                 {
@@ -606,7 +606,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (contextualTab)
                 {
-                    JNSBY.a(graphics, rect, JNSDJ.a(Color.White, cntxBackColor, 0.85f));
+                    JNSBY.a(graphics, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
             }
             myPath.Dispose();
@@ -624,7 +624,7 @@ namespace Janus.Windows.Ribbon
             Color penColor = Color.FromArgb(223, 159, 2);
             if (contextualTab)
             {
-                penColor = JNSDJ.a(Color.White, cntxBackColor, 0.3f);
+                penColor = JNSDJ.BlendColors(Color.White, cntxBackColor, 0.3f);
                 using (Pen pen = new Pen(penColor))
                 {
                     graphics.DrawPath(pen, myPath);
@@ -632,7 +632,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                Brush borderBrush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), penColor, nf.i(), LinearGradientMode.Vertical);
+                Brush borderBrush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), penColor, Ribbon.i(), LinearGradientMode.Vertical);
                 using (Pen pen = new Pen(borderBrush))
                 {
                     graphics.DrawPath(pen, myPath);
@@ -698,7 +698,7 @@ namespace Janus.Windows.Ribbon
                 Color color = colorScheme.ao;
                 if (contextualTab)
                 {
-                    int num = (nf != null) ? nf.bgq - 5 : 0;
+                    int num = (Ribbon != null) ? Ribbon.bgq - 5 : 0;
                     Rectangle r2 = new Rectangle(rect.X + 1, rect.Y - num, rect.Width - 2, rect.Height / 2 + num);
                     if (r2.Width <= 0 || r2.Height <= 0)
                     {
@@ -726,7 +726,7 @@ namespace Janus.Windows.Ribbon
 
                 if (contextualTab)
                 {
-                    JNSBY.a(g, rect, JNSDJ.a(Color.White, cntxBackColor, 0.85f));
+                    JNSBY.a(g, rect, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.85f));
                 }
 
             }
@@ -745,8 +745,8 @@ namespace Janus.Windows.Ribbon
             Color borderColor = colorScheme.C;
             if (contextualTab)
             {
-                borderColor = JNSDJ.a(borderColor, cntxBackColor, 0.1f);
-                borderColor = JNSDJ.a(borderColor, Color.White, 0.6f);
+                borderColor = JNSDJ.BlendColors(borderColor, cntxBackColor, 0.1f);
+                borderColor = JNSDJ.BlendColors(borderColor, Color.White, 0.6f);
             }
 
             Pen pen = new Pen(borderColor);
@@ -819,7 +819,7 @@ namespace Janus.Windows.Ribbon
                 Blend blend;
                 if (contextualTab)
                 {
-                    topColor = Color.FromArgb(190, JNSDJ.a(Color.White, cntxBackColor, 0.8f));
+                    topColor = Color.FromArgb(190, JNSDJ.BlendColors(Color.White, cntxBackColor, 0.8f));
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0f, 0.33f, 0.4f, 1f };
                     blend.Factors = new float[] { 0f, 0.6f, 0.8f, 1f };
@@ -842,7 +842,7 @@ namespace Janus.Windows.Ribbon
             {
                 Color topColor;
                 Color bottomColor;
-                if (nf.y())
+                if (Ribbon.y())
                 {
                     highlightColor = Color.FromArgb(140, Color.White);
                     topColor = Color.FromArgb(75, Color.White);
@@ -872,7 +872,7 @@ namespace Janus.Windows.Ribbon
             Color borderColor = colorScheme.cK;
             if (contextualTab)
             {
-                borderColor = JNSDJ.a(borderColor, cntxBackColor, 0.3f);
+                borderColor = JNSDJ.BlendColors(borderColor, cntxBackColor, 0.3f);
             }
 
             Pen borderPen = new Pen(borderColor);

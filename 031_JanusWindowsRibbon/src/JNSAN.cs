@@ -38,8 +38,8 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
 		{
-			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), backstageMenu.ImageIndex, backstageMenu.ImageKey);
-			Width = (int)textRender.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
+			mv = JNSDJ.PreviewAvailable(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			Width = (int)textRender.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
 				Width += ((JNSW)this).Owner.SmallImageSize.Width + 4;
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
 				((JNSV)this).c = Rectangle.Empty;
 			}
 			int num2 = width + ty + 8;
-			int num3 = (int)textRenderer.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
+			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{
 				mm = new Rectangle(left + num, top, num2, itemHeight);
@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			Rectangle tabBounds = ml;
 			tabBounds.Height += 1;
-			if (nf.q())
+			if (Ribbon.q())
 			{
 				tabBounds.Height += 1;
 			}
@@ -105,10 +105,10 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color = JNSDJ.a(backstageMenu.b(), backstageMenu.BackColor, 0.5f);
+			Color color = JNSDJ.BlendColors(backstageMenu.b(), backstageMenu.BackColor, 0.5f);
 			if (base.Hot)
 			{
-				color = JNSDJ.a(color, Color.White, 0.7f);
+				color = JNSDJ.BlendColors(color, Color.White, 0.7f);
 			}
 			using (Pen pen = new Pen(color))
 			{
@@ -162,7 +162,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color2 = JNSDJ.a(backstageMenu.b(), backstageMenu.BackColor, 0.1f);
+			Color color2 = JNSDJ.BlendColors(backstageMenu.b(), backstageMenu.BackColor, 0.1f);
 			using (Pen pen = new Pen(color2))
 			{
 				g.DrawPath(pen, graphicsPath);
@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon
 			Color c3 = backstageMenu.b();
 			if (base.Hot)
 			{
-				c3 = JNSDJ.a(c3, Color.White, 0.4f);
+				c3 = JNSDJ.BlendColors(c3, Color.White, 0.4f);
 			}
 			graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(empty);
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
-			if (Selected || nf.q())
+			if (Selected || Ribbon.q())
 			{
 				PaintSelectedTab(g, colorScheme);
 			}
@@ -319,24 +319,24 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), ((JNSV)this).c, true, false, colorScheme);
+				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).a())
 			{
 				JNSDL jNSDL = new JNSDL(false);
-				jNSDL.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 				jNSDL.brk();
 			}
 			else
 			{
-				textRenderer.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				textRenderer.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 			}
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
-			if (nf != null)
+			if (Ribbon != null)
 			{
-				nf.a(this);
+				Ribbon.a(this);
 			}
 		}
 	}

@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		internal JNSAP(Ribbon ribbon, ICommandLayout owner)
 			: base((Control)ribbon)
 		{
-			nf = ribbon;
+			Ribbon = ribbon;
 			this.owner = owner;
 		}
 		public override CommandType CommandType => CommandType.SmallButton;
@@ -31,9 +31,9 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			textRenderer.a(false);
+			textRenderer.WordWrap = false;
 			arrowWidth = 12;
-			int num = (int)textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
+			int num = (int)textRenderer.MeasureText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
 			mw = true;
 			Width = num + arrowWidth;
 		}
@@ -55,13 +55,13 @@ namespace Janus.Windows.Ribbon
 				JNSBY.e(g, ml, colorScheme, true);
 			}
 			Rectangle c = mm;
-			textRenderer.b(StringAlignment.Center);
-			textRenderer.a(StringAlignment.Center);
+			textRenderer.LineAlignment = StringAlignment.Center;
+			textRenderer.Alignment = StringAlignment.Center;
 			using (Brush brush = new SolidBrush(foreColor))
 			{
-				textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), c, font, brush);
+				textRenderer.DrawText(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), c, font, brush);
 			}
-			textRenderer.a(false);
+			textRenderer.WordWrap = false;
 			c.Y += 2;
 			c = arrowBounds;
 			c.Offset(0, 1);
@@ -80,10 +80,10 @@ namespace Janus.Windows.Ribbon
 			{
 				Point location = owner.PointToScreen(new Point(ml.Left, ml.Bottom));
 				base.Pushed = true;
-				nf.bgz = true;
+				Ribbon.bgz = true;
 				a().akq = ml.Height;
 				a().Show(location);
-				nf.bgz = false;
+				Ribbon.bgz = false;
 				base.Pushed = false;
 			}
 		}
@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
 			{
 				((BackstageTab)commandBase).Text = commandBase.Key;
 			}
-			nf.d(commandBase);
+			Ribbon.d(commandBase);
 		}
 	}
 }

@@ -20,11 +20,11 @@ namespace Janus.Windows.Ribbon
 
             CliSmall = JNSDJ.a(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
 
-            textRenderer.a(false);
+            textRenderer.WordWrap = false;
             int textWidth = 0;
             if (buttonCommand.Text.Length > 0)
             {
-                textWidth = (int)textRenderer.a(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font).Width + 1;
+                textWidth = (int)textRenderer.MeasureText(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font).Width + 1;
                 CliText = true;
                 if (!CliSmall)
                     textWidth += 4;
@@ -45,12 +45,12 @@ namespace Janus.Windows.Ribbon
             {
                 int imageWidth = smallImageSize.Width;
                 int imageHeight = smallImageSize.Height;
-                ImageBounds = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
-                CliTextBounds = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
+                c = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
+                mm = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
             }
             else
             {
-                CliTextBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
+                mm = new Rectangle(left + 2, top, width - 4, itemHeight);
             }
             ml = new Rectangle(left, top, width, itemHeight);
         }
@@ -74,15 +74,15 @@ namespace Janus.Windows.Ribbon
                 DrawRectangle(g, colorScheme);
             if (CliText)
             {
-                Rectangle rectangle = CliTextBounds;
-                textRenderer.b(StringAlignment.Center);
-                textRenderer.a(StringAlignment.Near);
-                textRenderer.a(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
-                textRenderer.a(false);
+                Rectangle rectangle = mm;
+                textRenderer.LineAlignment = StringAlignment.Center;
+                textRenderer.Alignment = StringAlignment.Near;
+                textRenderer.DrawText(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
+                textRenderer.WordWrap = false;
             }
             if (CliSmall)
             {
-                JNSDJ.a(g, buttonCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.CommandButtonDrawImage(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
             }
         }
         private void DrawRectangle(Graphics g, JNSDF colorScheme)

@@ -91,13 +91,13 @@ namespace Janus.Windows.Ribbon
 			base.CalculateFullItemWidth(g, textRenderer, font);
 			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
 			{
-				fullItemWidth = this.Command.Width;
+				Width = this.Command.Width;
 			}
 		}
 
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
-			this.Bounds = new Rectangle(left, top, width, itemHeight);
+			this.ml = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
 			{
 				if (imageAndTextAreaExists)
@@ -107,13 +107,13 @@ namespace Janus.Windows.Ribbon
 					switch (this.Command.TextAlignment)
 					{
 						case HorizontalAlignment.Left:
-							textRenderer.SetStringAlignment(StringAlignment.Near);
+							textRenderer.Alignment = StringAlignment.Near;
 							break;
 						case HorizontalAlignment.Center:
-							textRenderer.SetStringAlignment(StringAlignment.Center);
+							textRenderer.Alignment = StringAlignment.Center;
 							break;
 						case HorizontalAlignment.Right:
-							textRenderer.SetStringAlignment(StringAlignment.Far);
+							textRenderer.Alignment = StringAlignment.Far;
 							break;
 					}
 
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
 					itemImageHeight = this.SmallItemSize.Height;
 					imgBounds = SmallItemSize;
 
-					Rectangle textBounds = this.Bounds;
+					Rectangle textBounds = this.ml;
 
 					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Command.Font, this.Command.ForegroundStyle);
 					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
@@ -144,13 +144,13 @@ namespace Janus.Windows.Ribbon
 			switch (this.Command.TextAlignment)
 			{
 				case HorizontalAlignment.Left:
-					textRenderer.SetStringAlignment(StringAlignment.Near);
+					textRenderer.Alignment = StringAlignment.Near;
 					break;
 				case HorizontalAlignment.Center:
-					textRenderer.SetStringAlignment(StringAlignment.Center);
+					textRenderer.Alignment = StringAlignment.Center;
 					break;
 				case HorizontalAlignment.Right:
-					textRenderer.SetStringAlignment(StringAlignment.Far);
+					textRenderer.Alignment = StringAlignment.Far;
 					break;
 			}
 
@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (hot || selected || pushed)
 				{
-					DrawButtonBackground(g, this.Bounds, colorScheme, this.SizeStyle, hot, selected, pushed);
+					DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
 				}
 			}
 
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 			if (this.UseTopText)
 			{
 				Rectangle txtBounds = this.textArea;
-				textRenderer.SetStringAlignment(StringAlignment.Center);
+				textRenderer.Alignment = StringAlignment.Center;
 				textRenderer.ShowMnemonic(false);
 				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
 			}

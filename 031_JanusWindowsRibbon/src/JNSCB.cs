@@ -16,11 +16,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				if (this.mz.i() && this.mz.a() != null)
+				if (this.Component.i() && this.Component.a() != null)
 				{
-					return ((JNSW)this).a().a().t();
+					return ((JNSW)this).Command.Command.t();
 				}
-				return (((JNSW)this).a().Ribbon != null && ((JNSW)this).a().Ribbon.t());
+				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.t());
 			}
 		}
 
@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
 			{
 				keyTip = (global::a.bpk("ᓀ"));
 			}
-			int keyTipWidth = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+			int keyTipWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
 			int keyTipY = this.ml.Bottom - 10;
 			if (this.mn)
@@ -84,7 +84,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (((JNSW)this).a() != null)
 			{
-				return ((JNSW)this).a().Ribbon;
+				return ((JNSW)this).Owner.Ribbon;
 			}
 			return null;
 		}

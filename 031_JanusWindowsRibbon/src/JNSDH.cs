@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
             if (Command.BoxStyle == BoxStyle.Horizontal)
             {
                 int h = Command.SmallItemHeight;
-                foreach (JNSW item in this.mItems)
+                foreach (JNSW item in this.CommandLayoutItems)
                 {
                     int max = GetMinSmallHeight(item, height);
                     if (max > h)
@@ -79,10 +79,10 @@ namespace Janus.Windows.Ribbon
         }
 		internal override JNSE GetDropInfo(Point pt, CommandBase command)
         {
-            if (mItems.Count == 0)
+            if (CommandLayoutItems.Count == 0)
             {
                 JNSE tgl = new JNSE();
-                tgl.Ruq = ML;
+                tgl.Ruq = ml;
                 tgl.Ref = 0;
                 return tgl;
             }
@@ -94,22 +94,22 @@ namespace Janus.Windows.Ribbon
                 {
                     if (colRect.X > pt.X || colRect.Right < pt.X)
                         continue;
-                    if (!ctrlPressed && col.Items.Count == 1 && col.Items[0].GetInternalCommand() == command)
+                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].Command == command)
                         return null;
                     if (pt.Y < colRect.Y)
                     {
                         JNSE tgl = new JNSE();
-                        JNSW firstItem = col.Items[0];
+                        JNSW firstItem = col.items[0];
                         tgl.Ruq = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
-                        tgl.Ref = mItems.IndexOf(firstItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
-                        JNSW lastItem = col.Items[col.Items.Count - 1];
+                        JNSW lastItem = col.items[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
-                        tgl.Ref = mItems.IndexOf(lastItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Includes(command))
                             tgl.Ref++;
                         return tgl;
@@ -119,23 +119,23 @@ namespace Janus.Windows.Ribbon
                 {
                     if (colRect.Y > pt.Y || colRect.Bottom < pt.Y)
                         continue;
-                    if (!ctrlPressed && col.Items.Count == 1 && col.Items[0].GetInternalCommand() == command)
+                    if (!ctrlPressed && col.items.Count == 1 && col.items[0].Command == command)
                             return null;
                     if (pt.X < colRect.X)
                     {
                         JNSE tgl = new JNSE();
-                        JNSW firstItem = col.Items[0];
+                        JNSW firstItem = col.items[0];
                         tgl.Ruq = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
-                        tgl.Ref = mItems.IndexOf(firstItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
-                        JNSW lastItem = col.Layout()[col.Items.Count - 1];
+                        JNSW lastItem = col.Layout()[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
-                        tgl.Ref = mItems.IndexOf(lastItem);
+                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Includes(command))
                             tgl.Ref++;
                         return tgl;
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            mItems = new List<JNSW>();
+            CommandLayoutItems = new List<JNSW>();
              
             int maxWidth = 0;
             int height = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
@@ -195,10 +195,10 @@ namespace Janus.Windows.Ribbon
                             curColumn = new JNSDK(Ribbon, columnType);
                             mColumns.Add(curColumn);
                         }
-                        item.mColumn = curRow;
-                        item.mIndexColumn = mColumns.Count - 1;
-                        curColumn.Items.Add(item);
-                        mItems.Add(item);
+                        item.rowIndex = curRow;
+                        item.groupIndex = mColumns.Count - 1;
+                        curColumn.items.Add(item);
+                        CommandLayoutItems.Add(item);
                         curRow++;
                         if (curRow >= Ribbon.MaxItemRows)
                             curRow = 0;
@@ -216,8 +216,8 @@ namespace Janus.Windows.Ribbon
                         // Prepare layout item.
                         JNSW item = CreateLayoutItem(command);
                         item.CalculateFullItemWidth(g, textRenderer, font);
-                        item.mColumn = 0;
-                        item.mIndexColumn = 0;
+                        item.rowIndex = 0;
+                        item.groupIndex = 0;
                         if (curColumn == null)
                         {
                             CommandType commandType = item.CommandType;
@@ -226,28 +226,28 @@ namespace Janus.Windows.Ribbon
                             curColumn = new JNSDK(Ribbon, commandType);
                             mColumns.Add(curColumn);
                         }
-                        curColumn.Items.Add(item);
-                        mItems.Add(item);
+                        curColumn.items.Add(item);
+                        CommandLayoutItems.Add(item);
                         totalWidth += item.Width;
                     }
                 }
-                totalWidth += (mItems.Count - 1) * space;
+                totalWidth += (CommandLayoutItems.Count - 1) * space;
             }
 
             if (totalWidth == 0 && Ribbon.IsInDesignMode)
             {
                 totalWidth = height;
             }
-            mFullItemWidth = totalWidth;
+            Width = totalWidth;
             
-            base.SetFullItemWidth(mFullItemWidth);
+            base.SetFullItemWidth(Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
         {
-            ML = new Rectangle(left, top, width, height);
-            int x = ML.Left;
-            int y = ML.Top;
+            ml = new Rectangle(left, top, width, height);
+            int x = ml.Left;
+            int y = ml.Top;
             int maxWidth = 0;
 
             int realHeight = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
@@ -255,12 +255,12 @@ namespace Janus.Windows.Ribbon
 
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     int itemMinHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
-                    if (y + itemMinHeight > ML.Top + realHeight + 2)
+                    if (y + itemMinHeight > ml.Top + realHeight + 2)
                     {
-                        y = ML.Top;
+                        y = ml.Top;
                         x += maxWidth;
                         maxWidth = 0;
                     }
@@ -273,7 +273,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     int itemHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     item.mRTLEnabled = mRTLEnabled;
@@ -289,7 +289,7 @@ namespace Janus.Windows.Ribbon
 
         private void CenterColumns()
         {
-            int total = this.ML.Height;
+            int total = this.ml.Height;
             foreach (JNSDK column in mColumns)
             {
                 column.Center(total, Command.ItemsSpace);
@@ -328,7 +328,7 @@ namespace Janus.Windows.Ribbon
         public override void MoveY(int y)
         {
             base.MoveY(y);
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 item.MoveY(y);
             }
@@ -340,26 +340,26 @@ namespace Janus.Windows.Ribbon
             {
                 JNSDK col = mColumns[column];
                 int maxRowIndex = Ribbon.MaxItemRows - 1;
-                if (col.Items.Count - 2 > maxRowIndex && col.Items.Count % 3 != 0)
-                    maxRowIndex = col.Items.Count % 3;
+                if (col.items.Count - 2 > maxRowIndex && col.items.Count % 3 != 0)
+                    maxRowIndex = col.items.Count % 3;
             
                 if (row > maxRowIndex)
                     row = maxRowIndex;
-                if (row > col.Items.Count - 1)
-                    row = col.Items.Count - 1;
+                if (row > col.items.Count - 1)
+                    row = col.items.Count - 1;
                 if (col.ColumnType == CommandType.LargeButton)
                     row = 0;
                 JNSW itemToGo;
                 if (goDown)
                 {
-                    itemToGo = col.Items[row];
+                    itemToGo = col.items[row];
                 }
                 else
                 {
-                    int rest = col.Items.Count % 3;
+                    int rest = col.items.Count % 3;
                     if (row > 0 && rest > 0 && Ribbon.MaxItemRows > rest)
                         row--;
-                    itemToGo = col.Items[col.Items.Count - row - 1];
+                    itemToGo = col.items[col.items.Count - row - 1];
                 }
 
                 if (itemToGo.Command is SeparatorCommand)
@@ -392,12 +392,12 @@ namespace Janus.Windows.Ribbon
                     return true;
                 return false;
             }
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsLastItem(selectedItem))
                 return true;
 
             int row = 0;
-            int column = selectedItem.mIndexColumn + 1;
+            int column = selectedItem.groupIndex + 1;
             return SelectItem(column, row, true);
         }
 
@@ -410,12 +410,12 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
 
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsFirstItem(selectedItem))
                 return true;
             
             int row = 0;
-            int column = selectedItem.mIndexColumn - 1;
+            int column = selectedItem.groupIndex - 1;
             return SelectItem(column, row, false);
         }
 
@@ -426,12 +426,12 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectFirstItem();
             }
 
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsLastColumnItem(selectedItem))
                 return true;
 
-            int row = selectedItem.mColumn;
-            int column = selectedItem.mIndexColumn + 1;
+            int row = selectedItem.rowIndex;
+            int column = selectedItem.groupIndex + 1;
 
             if (selectedItem.CommandType == CommandType.LargeButton)
                 row = Ribbon.MaxItemRows / 2;
@@ -448,12 +448,12 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectLastItem();
             }
 
-            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            JNSDK colDone = mColumns[selectedItem.groupIndex];
             if (colDone.IsFirstColumnItem(selectedItem))
                 return true;
 
-            int row = selectedItem.mColumn;
-            int column = selectedItem.mIndexColumn - 1;
+            int row = selectedItem.rowIndex;
+            int column = selectedItem.groupIndex - 1;
 
             if (selectedItem.CommandType == CommandType.LargeButton)
                 row = Ribbon.MaxItemRows / 2;
@@ -490,7 +490,7 @@ namespace Janus.Windows.Ribbon
                     if (selectedItem == null)
                         return false;
 
-                    colNum = selectedItem.mIndexColumn;
+                    colNum = selectedItem.groupIndex;
                 }
                 JNSDK colDone = null;
                 if (colNum >= 0)
@@ -526,7 +526,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (selectedItem == null)
                         return false;
-                    colNum = selectedItem.mIndexColumn;
+                    colNum = selectedItem.groupIndex;
                 }
                 JNSDK colDone = null;
                 if (colNum >= 0)
@@ -539,9 +539,9 @@ namespace Janus.Windows.Ribbon
         
         bool ILayoutNavigator.SelectLastItem()
         {
-            for (int i = mItems.Count - 1; i >= 0; i--)
+            for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = mItems[i];
+                JNSW item = CommandLayoutItems[i];
                 if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
@@ -561,7 +561,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectFirstItem()
         {
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
@@ -583,7 +583,7 @@ namespace Janus.Windows.Ribbon
         void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useGDI = Ribbon.UseCompatibleTextRendering;
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item is ILayoutNavigator)
                 {
@@ -611,9 +611,9 @@ namespace Janus.Windows.Ribbon
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (ML.Contains(x, y))
+            if (ml.Contains(x, y))
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -629,7 +629,7 @@ namespace Janus.Windows.Ribbon
         }
         JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item.Command == command)
                     return item;
@@ -647,7 +647,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Command != null && Command.ParentControl != null)
             {
-                foreach (JNSW item in mItems)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item is BRARORA)
                     {
@@ -669,10 +669,10 @@ namespace Janus.Windows.Ribbon
             {
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = DashStyle.Dot;
-                JNSDJ.JNSDI(g, pen, ML);                
+                JNSDJ.JNSDI(g, pen, ml);                
                 pen.Dispose();
             }
-            foreach (JNSW item in mItems)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ml);
                 if (intersect.Width > 0 && intersect.Height > 0)

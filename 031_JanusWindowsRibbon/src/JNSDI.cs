@@ -463,7 +463,7 @@ namespace Janus.Windows.Ribbon
         #region | Sizes |
         private Size GetImageSize(GalleryItem item)
         {
-            bool hasImage = JNSDJ.a(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
+            bool hasImage = JNSDJ.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
             if (hasImage)
             {
                 if (!this.gallery.ImageSize.IsEmpty)
@@ -508,7 +508,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (item.Text.Length > 0 && item.b() != CommandStyle.Image)
                 {
-                    int textWidth = (int)textRenderer.a(g, item.Text, item.ForegroundStyle, font, 0, 0).Width + 3;
+                    int textWidth = (int)textRenderer.MeasureText(g, item.Text, item.ForegroundStyle, font, 0, 0).Width + 3;
                     if (sideBySide | imageSize.IsEmpty)
                     {
                         if (item.Description.Length > 0)
@@ -1147,16 +1147,16 @@ namespace Janus.Windows.Ribbon
             ContentAlignment verticalAlignment = this.gallery.ItemsTextAlignment;
             if (verticalAlignment == ContentAlignment.BottomLeft || verticalAlignment == ContentAlignment.BottomCenter || verticalAlignment == ContentAlignment.BottomRight)
             {
-                textRenderer.b(StringAlignment.Far);
+                textRenderer.LineAlignment = StringAlignment.Far;
             }
             else
             if (verticalAlignment == ContentAlignment.TopLeft || verticalAlignment == ContentAlignment.TopCenter || verticalAlignment == ContentAlignment.TopRight)
             {
-                textRenderer.b(StringAlignment.Near);
+                textRenderer.LineAlignment = StringAlignment.Near;
             }
             else
             {
-                textRenderer.b(StringAlignment.Center);
+                textRenderer.LineAlignment = StringAlignment.Center;
             }
             ContentAlignment horizontalAlignment = this.gallery.ItemsTextAlignment;
             switch (horizontalAlignment)
@@ -1164,21 +1164,21 @@ namespace Janus.Windows.Ribbon
                 case ContentAlignment.BottomLeft:
                 case ContentAlignment.TopLeft:
                 case ContentAlignment.MiddleLeft:
-                    textRenderer.a(StringAlignment.Near);
+                    textRenderer.Alignment = StringAlignment.Near;
                     break;
                 case ContentAlignment.BottomRight:
                 case ContentAlignment.TopRight:
                 case ContentAlignment.MiddleRight:
-                    textRenderer.a(StringAlignment.Far);
+                    textRenderer.Alignment = StringAlignment.Far;
                     break;
                 default:
-                    textRenderer.a(StringAlignment.Center);
+                    textRenderer.Alignment = StringAlignment.Center;
                     break;
             }
             Region region = g.Clip;
             Region region2 = new Region(this.ml);
             g.Clip = region2;
-            textRenderer.a(StringTrimming.EllipsisCharacter);
+            textRenderer.Trimming = StringTrimming.EllipsisCharacter;
             foreach (JNSW item in this.items)
             {
                 item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);

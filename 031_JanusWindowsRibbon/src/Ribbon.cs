@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (_officeColorScheme == OfficeColorScheme.Default)
                 {
-                    return RibbonHelper.ConvertFromOffice2007ColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+                    return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
                 return _officeColorScheme;
             }
@@ -197,6 +197,250 @@ namespace Janus.Windows.Ribbon
                     _minimized = value;
                     RefreshShadow(false);
                     Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns the tabs in the Ribbon.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonTabCollection Tabs
+        {
+            get { return bdz; }
+        }
+
+        /// <summary>
+        /// Returns the collection of contextual tabs in the Ribbon.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonContextualTabCollection ContextualTabs
+        {
+            get { return bea; }
+        }
+
+        /// <summary>
+        /// Returns the collection that contains all the commands placed in the Quick Access Toolbar.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public CommandCollection QuickAccessCommands
+        {
+            get { return bdx; }
+        }
+
+        /// <summary>
+        /// Returns the layouts saved for the Ribbon.
+        /// </summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RibbonLayoutCollection Layouts
+        {
+            get { return bgi; }
+        }
+
+        /// <summary>
+        /// Indicates the position of the QuickAccessToolbar in the Ribbon. A change sets the
+        /// height again and lays the ribbon out.
+        /// </summary>
+        [Description("Specifies the location of the quick access bar in the Ribbon.")]
+        [DefaultValue(QuickAccessPosition.AboveRibbon)]
+        public QuickAccessPosition QuickAccessPosition
+        {
+            get { return bgk; }
+            set
+            {
+                if (bgk != value)
+                {
+                    bgk = value;
+                    UpdateHeight();
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The color scheme used when VisualStyle is Office2007 or Office2010; Default takes the
+        /// VisualStyleManager's scheme.
+        /// </summary>
+        [DefaultValue(OfficeColorScheme.Default)]
+        [Description("Specifies the color scheme used when VisualStyle of the control is Office2007 or Office2010.")]
+        public OfficeColorScheme OfficeColorScheme
+        {
+            get { return _officeColorScheme; }
+            set
+            {
+                if (_officeColorScheme != value)
+                {
+                    _officeColorScheme = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Base color used to paint the control when the OfficeColorScheme is set to Custom.
+        /// </summary>
+        [Description("Base color used to paint the control when the OfficeColorScheme is set to Custom.")]
+        public Color OfficeCustomColor
+        {
+            get { return _officeCustomColor; }
+            set
+            {
+                if (_officeCustomColor != value)
+                {
+                    _officeCustomColor = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colours the ribbon and its items paint with.
+        /// </summary>
+        internal JNSDF ColorScheme
+        {
+            get { return bes; }
+        }
+
+        /// <summary>
+        /// The ImageList to use when displaying commands as small icons.
+        /// </summary>
+        [Localizable(true)]
+        [Description("The ImageList to use when displaying commands as small icons."), DefaultValue(null)]
+        public ImageList ImageList
+        {
+            get { return _imageList; }
+            set
+            {
+                if (_imageList != value)
+                {
+                    _imageList = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The ImageList to use when displaying commands as large icons.
+        /// </summary>
+        [Description("The ImageList to use when displaying commands as large icons."), DefaultValue(null)]
+        public ImageList LargeImageList
+        {
+            get { return _largeImageList; }
+            set
+            {
+                if (_largeImageList != value)
+                {
+                    _largeImageList = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Specifies whether the text rendering should be compatible with previous release of
+        /// Windows Forms; unset, the VisualStyleManager's default holds.
+        /// </summary>
+        [Description("Specifies whether the text rendering should be compatible with previous release of Windows Forms.")]
+        public bool UseCompatibleTextRendering
+        {
+            get
+            {
+                if (!_useCompatibleTextRendering.HasValue)
+                    return VisualStyleManager.DefaultUseCompatibleTextRendering;
+                return _useCompatibleTextRendering.Value;
+            }
+            set
+            {
+                if (_useCompatibleTextRendering != value)
+                {
+                    _useCompatibleTextRendering = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Represents the name of the application that will be displayed in the title bar of Form.
+        /// </summary>
+        [Localizable(true), Description("Represents the name of the application that will be displayed in the title bar of Form."), DefaultValue("")]
+        public string ApplicationName
+        {
+            get { return _applicationName; }
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("ApplicationName");
+                if (_applicationName != value)
+                {
+                    _applicationName = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Represents the name of the document displayed in the title bar of Form; when empty,
+        /// the Text of the form that holds the Ribbon.
+        /// </summary>
+        [Localizable(true), Description("Represents the name of the document that will be displayed in the title bar of Form."), DefaultValue("")]
+        public string DocumentName
+        {
+            get
+            {
+                Form form = JNSDJ.GetTopForm(this);
+                if (_documentName.Length == 0 && form != null)
+                    return form.Text;
+                return _documentName;
+            }
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("DocumentName");
+                if (_documentName != value)
+                {
+                    _documentName = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The form the ribbon sits on, whose frame, caption and messages it takes over.
+        /// </summary>
+        internal Form GetHookForm()
+        {
+            return JNSDJ.GetTopForm(this);
+        }
+
+        /// <summary>
+        /// Gets the Control Box Menu.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public ControlBoxMenu ControlBoxMenu
+        {
+            get { return bdy; }
+        }
+
+        /// <summary>
+        /// Shows the tab headers only; a click on a tab opens its groups over the form. A change
+        /// sets the height again, lays the ribbon out and raises MinimizedChanged.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Specifies whether the ribbon shows its tab headers only.")]
+        public bool Minimized
+        {
+            get
+            {
+                return _minimized;
+            }
+            set
+            {
+                if (_minimized != value)
+                {
+                    MinimizedState = value;
+                    UpdateHeight();
+                    InvalidateRibbonLayout();
+                    OnMinimizedChanged(EventArgs.Empty);
                 }
             }
         }
@@ -749,7 +993,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         // Walks from the form's focused control up its parent chain using
-                        // RibbonHelper.GetParent, stopping at the first control the tab is
+                        // JNSDJ.GetParent, stopping at the first control the tab is
                         // associated with.
                         Control tempC = GetHookForm().ActiveControl;
                         while (tempC != null)
@@ -759,7 +1003,7 @@ namespace Janus.Windows.Ribbon
                                 contextualTab.Active = true;
                                 break;
                             }
-                            tempC = RibbonHelper.GetParent(tempC);
+                            tempC = JNSDJ.GetParent(tempC);
                         }
                     }
                 }
@@ -1105,7 +1349,7 @@ namespace Janus.Windows.Ribbon
 
                 // A quick access toolbar below the ribbon adds a fixed 26 px and is created here
                 // if it does not exist yet.
-                if (_quickAccessToolbarPosition == QuickAccessPosition.BelowRibbon)
+                if (QuickAccessPosition == QuickAccessPosition.BelowRibbon)
                 {
                     int quickAccessHeight = 26;
                     _setBodyHeight += quickAccessHeight;
@@ -1838,7 +2082,7 @@ namespace Janus.Windows.Ribbon
                     else
                     {
                         bool containsFocus = false;
-                        for (Control c = GetHookForm().ActiveControl; c != null; c = RibbonHelper.GetParent(c))
+                        for (Control c = GetHookForm().ActiveControl; c != null; c = JNSDJ.GetParent(c))
                         {
                             if (contextualTab.Controls.Contains(c))
                             {
@@ -1899,7 +2143,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!IsInThemeChanging() || this._inThemeChangingTermination)
                     {
-                        Form parentForm = RibbonHelper.GetParentForm(this);
+                        Form parentForm = JNSDJ.GetTopForm(this);
                         HookForm(parentForm);
                     }
                 }

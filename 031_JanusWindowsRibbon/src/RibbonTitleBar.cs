@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                if (this.ribbon != null && this.ribbon.w() != null)
+                if (this.ribbon != null && this.ribbon.GetHookForm() != null)
                 {
                     text = this.ribbon.DocumentName;
                     if (text.Length > 0 && this.ribbon.ApplicationName.Length > 0)
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                if (this.ribbon != null && this.ribbon.w() != null)
+                if (this.ribbon != null && this.ribbon.GetHookForm() != null)
                 {
                     text = this.ribbon.ApplicationName;
                 }
@@ -196,7 +196,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                if (this.ribbon != null && this.ribbon.w() != null)
+                if (this.ribbon != null && this.ribbon.GetHookForm() != null)
                 {
                     text = this.ribbon.DocumentName;
                     if (text.Length > 0 && this.ribbon.ApplicationName.Length > 0)
@@ -389,7 +389,7 @@ namespace Janus.Windows.Ribbon
         {
             this.showingSystemMenu = true;
             this.menuPoint = point;
-            JNSDP.a(this.ribbon.w().Handle, message, wParam, IntPtr.Zero);
+            JNSDP.a(this.ribbon.GetHookForm().Handle, message, wParam, IntPtr.Zero);
             this.showingSystemMenu = false;
             this.menuPoint = Point.Empty;
 
@@ -419,9 +419,9 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.w() != null)
+                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
                 {
-                    this.ribbon.w().Close();
+                    this.ribbon.GetHookForm().Close();
                 }
                 return true;
             }
@@ -812,11 +812,11 @@ namespace Janus.Windows.Ribbon
                 }
             }
             Rectangle textArea = Rectangle.Empty;
-            textRenderer.a(StringAlignment.Center);
+            textRenderer.Alignment = StringAlignment.Center;
             if (tabsLeft != -1)
             {
                 string text = this.DocumentText + ApplicationText;
-                int captionWidth = (int)textRenderer.a(g, text, CaptionFont, 0, 0).Width;
+                int captionWidth = (int)textRenderer.MeasureText(g, text, CaptionFont, 0, 0).Width;
                 Rectangle leftArea = new Rectangle(captionArea.Left, captionArea.Top, tabsLeft - captionArea.Left, this.layoutBounds.Height);
                 if ((captionArea.Right - captionWidth) / 2 > tabsRight)
                 {
@@ -845,15 +845,15 @@ namespace Janus.Windows.Ribbon
             }
             if (!textArea.IsEmpty)
             {
-                int documentWidth = (int)textRenderer.a(g, DocumentText, CaptionFont, 0, 0).Width;
+                int documentWidth = (int)textRenderer.MeasureText(g, DocumentText, CaptionFont, 0, 0).Width;
                 int applicationWidth = 0;
                 if (ApplicationText.Length > 0)
                 {
-                    applicationWidth = (int)textRenderer.a(g, ApplicationText, CaptionFont, 0, 0).Width;
+                    applicationWidth = (int)textRenderer.MeasureText(g, ApplicationText, CaptionFont, 0, 0).Width;
                 }
                 if (documentWidth + applicationWidth > textArea.Width)
                 {
-                    int minimumWidth = (int)textRenderer.a(g, "Placeholder", CaptionFont, 0, 0).Width;
+                    int minimumWidth = (int)textRenderer.MeasureText(g, "Placeholder", CaptionFont, 0, 0).Width;
                     applicationWidth = minimumWidth;
                     if (textArea.Width - documentWidth <= minimumWidth)
                     {
@@ -1018,7 +1018,7 @@ namespace Janus.Windows.Ribbon
                     compatibleText = false;
                 }
                 JNSDL textRenderer = new JNSDL(compatibleText);
-                textRenderer.b(true);
+                textRenderer.NoPadding = true;
                 this.PaintContextualTabs(g, textRenderer);
             }
         }
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.Ribbon
             Rectangle area = this.Bounds;
             if (area.Width != 0 && this.Bounds.Height != 0)
             {
-                if (this.formHandle == IntPtr.Zero || (this.ribbon.w() != null && this.ribbon.w().FormBorderStyle == FormBorderStyle.None))
+                if (this.formHandle == IntPtr.Zero || (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().FormBorderStyle == FormBorderStyle.None))
                 {
                     Brush brush = new SolidBrush(this.ribbon.h());
                     try
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.Ribbon
                     compatibleText = false;
                 }
                 JNSDL textRenderer = new JNSDL(compatibleText);
-                textRenderer.b(true);
+                textRenderer.NoPadding = true;
                 if (this.layoutDirty)
                 {
                     this.ComputeLayout(g, textRenderer);
@@ -1110,9 +1110,9 @@ namespace Janus.Windows.Ribbon
                         if (!this.iconBounds.IsEmpty)
                         {
                             Rectangle iconArea = this.iconBounds;
-                            if (this.ribbon.w() != null && this.ribbon.w().ShowIcon)
+                            if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                JNSDJ.a(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
+                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
                             }
                         }
                     }
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.Ribbon
                                 Rectangle textBounds = this.documentNameBounds;
                                 textBounds.Width += this.applicationNameBounds.Width;
                                 string text = this.DocumentText + this.ApplicationText;
-                                JNSDJ.a(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                                JNSDJ.DrawTextGlow(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
                             }
                             else
                             {
@@ -1140,26 +1140,26 @@ namespace Janus.Windows.Ribbon
                                 {
                                     Rectangle documentBounds = this.documentNameBounds;
                                     string documentText = this.DocumentText;
-                                    JNSDJ.a(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                    JNSDJ.DrawTextGlow(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
                                 }
                                 if (this.ApplicationText.Length > 0)
                                 {
                                     Rectangle applicationBounds = this.applicationNameBounds;
-                                    JNSDJ.a(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                    JNSDJ.DrawTextGlow(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
                                 }
                             }
                         }
                         else
                         {
-                            textRenderer.a(StringAlignment.Near);
-                            textRenderer.b(StringAlignment.Center);
-                            textRenderer.a(StringTrimming.EllipsisCharacter);
+                            textRenderer.Alignment = StringAlignment.Near;
+                            textRenderer.LineAlignment = StringAlignment.Center;
+                            textRenderer.Trimming = StringTrimming.EllipsisCharacter;
                             if (this.DocumentText.Length > 0 && this.documentNameBounds.Width > 0)
                             {
                                 Brush documentBrush = new SolidBrush(documentColor);
                                 try
                                 {
-                                    textRenderer.a(g, this.DocumentText, this.documentNameBounds, this.CaptionFont, documentBrush);
+                                    textRenderer.DrawText(g, this.DocumentText, this.documentNameBounds, this.CaptionFont, documentBrush);
                                 }
                                 finally
                                 {
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.Ribbon
                                 Brush applicationBrush = new SolidBrush(applicationColor);
                                 try
                                 {
-                                    textRenderer.a(g, this.ApplicationText, this.applicationNameBounds, this.CaptionFont, applicationBrush);
+                                    textRenderer.DrawText(g, this.ApplicationText, this.applicationNameBounds, this.CaptionFont, applicationBrush);
                                 }
                                 finally
                                 {
@@ -1288,7 +1288,7 @@ namespace Janus.Windows.Ribbon
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
                 JNSBY.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
-                if (this.ribbon.w().WindowState == FormWindowState.Maximized)
+                if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
                 {
                     JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                     return;
@@ -1297,7 +1297,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             JNSBY.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
-            if (this.ribbon.w().WindowState == FormWindowState.Maximized)
+            if (this.ribbon.GetHookForm().WindowState == FormWindowState.Maximized)
             {
                 JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
                 return;

@@ -25,6 +25,109 @@ namespace Janus.Windows.Ribbon
 
     public partial class Ribbon
     {
+        #region Fields
+
+        private static readonly object BackstageClosedEvent = new object();
+        private static readonly object BackstageClosingEvent = new object();
+        private static readonly object BackstageOpenedEvent = new object();
+        private static readonly object BackstageOpeningEvent = new object();
+        private static readonly object ChangingSelectedTabEvent = new object();
+        private static readonly object CommandClickEvent = new object();
+        private static readonly object CommandDropDownClosedEvent = new object();
+        private static readonly object CommandDropDownClosingEvent = new object();
+        private static readonly object CommandDropDownOpenedEvent = new object();
+        private static readonly object CommandDropDownOpeningEvent = new object();
+        private static readonly object ControlBoxClosedEvent = new object();
+        private static readonly object ControlBoxClosingEvent = new object();
+        private static readonly object ControlBoxOpenedEvent = new object();
+        private static readonly object ControlBoxOpeningEvent = new object();
+        private static readonly object CurrentLayoutChangedEvent = new object();
+        private static readonly object CurrentLayoutChangingEvent = new object();
+        private static readonly object CustomizeCommandClickEvent = new object();
+        private static readonly object LayoutLoadEvent = new object();
+        private static readonly object MinimizedChangedEvent = new object();
+        private static readonly object QuickAccessCommandAddedEvent = new object();
+        private static readonly object QuickAccessCommandRemovedEvent = new object();
+        private static readonly object SelectedTabChangedEvent = new object();
+
+        internal int _barBaseHeight;
+        internal Rectangle _bodyBounds;
+        internal bool _invalidateRibbon;
+        internal bool _invalidateRibbonTabLayout;
+        internal bool _isPainting;
+        internal int _ribbonTabsTop;
+        internal int _titleBarHeight;
+        internal CommandCollection bdw;
+        internal CommandCollection bdx;
+        internal ControlBoxMenu bdy;
+        internal RibbonTabCollection bdz;
+        internal RibbonContextualTabCollection bea;
+        internal CommandCollection beb;
+        internal List<RibbonContextualTab> bec;
+        internal Size bed;
+        internal JNSDR bek;
+        internal JanusSuperTip bff;
+        internal bool bfn;
+        internal BuiltInTextList bgf;
+        internal bool bgr;
+        internal bool bhb;
+        internal bool bhc;
+        internal bool bhn;
+        internal bool bho;
+        internal bool bhq;
+        internal int bhr;
+        internal BackstageMenu bhy;
+        internal ButtonCommand bia;
+        internal bool bii;
+        internal bool bjr;
+        internal bool bjv;
+
+        private VisualStyle _visualStyle = VisualStyle.Office2007;
+        private OfficeScrollBarStyle _officeScrollBarStyle = OfficeScrollBarStyle.Dark;
+        private OfficeColorScheme _officeColorScheme = OfficeColorScheme.Default;
+        private Color _officeCustomColor = Color.Empty;
+        private bool _minimized;
+        private int _captionIndent;
+        private int _tabRowHeight;
+        private object _stateTag;
+
+        internal RibbonLayoutCollection bgi;
+        internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
+        private ImageList _imageList;
+        private ImageList _largeImageList;
+        private bool? _useCompatibleTextRendering;
+        private string _applicationName = "";
+        private string _documentName = "";
+
+        private JNSDF colorSchemeCache;
+        private VisualStyle colorSchemeStyle;
+        private OfficeColorScheme colorSchemeScheme;
+        private Color colorSchemeCustomColor;
+
+        // The colour scheme the ribbon paints with, built again when the style, the scheme or the
+        // custom colour has changed since the last one.
+        internal JNSDF bes
+        {
+            get
+            {
+                OfficeColorScheme scheme = EffectiveOfficeColorScheme;
+                Color customColor = EffectiveOfficeCustomColor;
+                if (colorSchemeCache == null || colorSchemeStyle != _visualStyle || colorSchemeScheme != scheme || colorSchemeCustomColor != customColor)
+                {
+                    Color[] colors = _visualStyle == VisualStyle.Office2010
+                        ? Office2010SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor)
+                        : Office2007SchemeInformation.GetSchemeColors(JNSDJ.ConvertOfficeColorScheme(scheme), customColor);
+                    colorSchemeCache = new JNSDF(colors, _visualStyle);
+                    colorSchemeStyle = _visualStyle;
+                    colorSchemeScheme = scheme;
+                    colorSchemeCustomColor = customColor;
+                }
+                return colorSchemeCache;
+            }
+        }
+
+        #endregion
+
         #region 4.0 Members
 
         /// <summary>
@@ -125,14 +228,14 @@ namespace Janus.Windows.Ribbon
         #region Parent form events
 
         /// <summary>
-        /// Acts only when bew exists. It passes the form's new handle, read through w(), to
+        /// Acts only when bew exists. It passes the form's new handle, read through GetHookForm(), to
         /// JNSDP.b.
         /// </summary>
         private void ParentForm_HandleCreated(object sender, EventArgs e)
         {
             if (bew != null)
             {
-                JNSDP.b(w().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
             }
         }
 
@@ -152,10 +255,10 @@ namespace Janus.Windows.Ribbon
                     // The old handle is released before the new one is assigned, so bex is never
                     // left bound to the destroyed window.
                     bex.ReleaseHandle();
-                    bex.AssignHandle(w().Handle);
+                    bex.AssignHandle(GetHookForm().Handle);
                     return;
                 }
-                JNSDP.b(w().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 bex.Dispose();
             }
             this.a(!z(), true);
@@ -198,7 +301,7 @@ namespace Janus.Windows.Ribbon
             // when both this ribbon and that one allow merging. bjr records that a merge was made.
             // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
             // happened before.
-            if (w().IsMdiContainer)
+            if (GetHookForm().IsMdiContainer)
             {
                 if (bgc != null && AllowMerge)
                 {
@@ -265,7 +368,7 @@ namespace Janus.Windows.Ribbon
         {
             // An added MdiClient is passed to JNSCC.a only at run time, after the form handle
             // exists and while u() is true.
-            if (!DesignMode && w().IsHandleCreated && e.Control is MdiClient && u())
+            if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
             {
                 JNSCC.a((MdiClient)e.Control);
             }
@@ -303,14 +406,14 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            if (w() != null && w().Visible && w().WindowState != FormWindowState.Minimized)
+            if (GetHookForm() != null && GetHookForm().Visible && GetHookForm().WindowState != FormWindowState.Minimized)
             {
-                if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= w().Width)
+                if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHookForm().Width)
                 {
                     Visible = false;
                     return;
                 }
-                if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= w().Height)
+                if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHookForm().Height)
                 {
                     Visible = false;
                     return;
@@ -319,7 +422,7 @@ namespace Janus.Windows.Ribbon
                 Visible = bhc;
                 // For an MDI child form, N() runs again when aB() is true and the ribbon already
                 // has a height.
-                if (w().IsMdiChild && aB() && Height > 0)
+                if (GetHookForm().IsMdiChild && aB() && Height > 0)
                 {
                     N();
                 }
@@ -331,9 +434,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                // False when w() returns no form, as well as when either the ribbon or its form is
+                // False when GetHookForm() returns no form, as well as when either the ribbon or its form is
                 // hidden.
-                return Visible && w() != null && w().Visible;
+                return Visible && GetHookForm() != null && GetHookForm().Visible;
             }
         }
         #endregion
@@ -1247,7 +1350,7 @@ namespace Janus.Windows.Ribbon
                 // text for that Shortcut is added to the header text between two further strings.
                 if (ShowShortcutInToolTips && buttonCommand != null && buttonCommand.Shortcut != Shortcut.None)
                 {
-                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), JNSDJ.a(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
+                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), JNSDJ.ShortcutToText(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
                 }
                 // The header change is made on the object Clone() returns, not on settings itself.
                 SuperTipSettings tipSettings = settings.Clone();
