@@ -25,7 +25,7 @@ namespace GallanexHost
 			CustomEntityFieldDescriptor due = orders.AddField("DUE", "Due", FieldDataType.Date, "Due");
 			framework.CustomEntities.Add(orders);
 
-			PickList statuses = new PickList("Status");
+			PickList statuses = new PickList();
 			statuses.Items.Add(new PickListItem("Open"));
 			statuses.Items.Add(new PickListItem("Closed"));
 			framework.PickLists.Add(status, statuses);

@@ -199,13 +199,6 @@ namespace Act.Framework.PickLists
 
 	public class PickList
 	{
-		public PickList(string name)
-		{
-			Name = name;
-		}
-
-		public string Name { get; }
-
 		public List<PickListItem> Items { get; } = new List<PickListItem>();
 	}
 

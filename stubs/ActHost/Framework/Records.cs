@@ -47,7 +47,6 @@ namespace Act.Framework.Companies
 {
 	public class Company : Entity
 	{
-		public string Name { get; set; }
 	}
 
 	public class CompanyList : Collection<Company>
@@ -80,7 +79,6 @@ namespace Act.Framework.Groups
 {
 	public class Group : Entity
 	{
-		public string Name { get; set; }
 	}
 
 	public class GroupList : Collection<Group>
@@ -113,7 +111,6 @@ namespace Act.Framework.Opportunities
 {
 	public class Opportunity : Entity
 	{
-		public string Name { get; set; }
 	}
 
 	public class OpportunityList : Collection<Opportunity>
@@ -136,13 +133,10 @@ namespace Act.Framework.Users
 {
 	public class User
 	{
-		public User(string name, Guid contactID)
+		public User(Guid contactID)
 		{
-			Name = name;
 			ContactID = contactID;
 		}
-
-		public string Name { get; }
 
 		/// <summary>The ID of the user's own contact record.</summary>
 		public Guid ContactID { get; }
@@ -164,14 +158,7 @@ namespace Act.Framework.Teams
 {
 	public class Team
 	{
-		public Team(string name)
-		{
-			Name = name;
-		}
-
 		public Guid ID { get; } = Guid.NewGuid();
-
-		public string Name { get; }
 
 		public List<User> Members { get; } = new List<User>();
 	}
