@@ -1,6 +1,5 @@
-// The fields that ButtonBar.2.cs to ButtonBar.9.cs use under their own names and that no file
-// declares. A name that means a field ButtonBar.cs declares is a reference to that field; the others
-// are declared here, one meaning each.
+// The fields that ButtonBar.2.cs to ButtonBar.9.cs use under their own names. A name that means a
+// field ButtonBar.cs declares is a reference to that field; the others are declared here, one meaning each.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -13,7 +12,7 @@ namespace Janus.Windows.ButtonBar
 {
 	public partial class ButtonBar
 	{
-		#region Names joined to the fields of ButtonBar.cs
+		#region Other names of the fields of ButtonBar.cs
 
 		private ref Timer aj => ref hoverTimer;
 		private ref ButtonBarItem aq => ref pressedItem;
@@ -86,7 +85,7 @@ namespace Janus.Windows.ButtonBar
 
 		#endregion
 
-		#region Fields declared nowhere else
+		#region Fields of the slices
 
 		private static readonly object ax = new object();
 		private NavigationPane scrollUpPane;

@@ -1,5 +1,5 @@
 // The names under which ButtonBar's slices, the group collection and the designers reach a group's
-// collection, index, state and header bounds, joined to the group's own fields and members.
+// collection, index, state and header bounds, passing to the group's own fields and members.
 using System.Drawing;
 
 namespace Janus.Windows.ButtonBar

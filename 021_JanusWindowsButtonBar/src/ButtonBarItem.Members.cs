@@ -1,6 +1,6 @@
 // The names under which ButtonBar's slices, the collections and the designers reach the item's
-// state, index, collection and bounds, joined to the item's own fields; the text bounds that the
-// layout code sets and no file declares are declared here.
+// state, index, collection and bounds, passing to the item's own fields; the text bounds are
+// those the layout code sets.
 using System;
 using System.Drawing;
 

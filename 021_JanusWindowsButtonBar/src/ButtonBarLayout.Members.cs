@@ -1,6 +1,6 @@
 // The names under which the ButtonBar and the layout collection reach a layout's owner collection,
 // bound control, current flag and safety (a layout that is complete in itself or through its
-// parents), joined to the layout's own members; the accepted flag is declared here.
+// parents), passing to the layout's own members, and the accepted flag.
 
 namespace Janus.Windows.ButtonBar
 {

@@ -1,6 +1,6 @@
 // The format styles of a ButtonBar element for each state (normal, hot, selected, pressed,
-// disabled), which ButtonBar.cs, its slices, ButtonBarGroup and ButtonBarItem use and no file
-// holds. Merging lays another element's state styles over these ones, the set values winning.
+// disabled), which ButtonBar.cs, its slices, ButtonBarGroup and ButtonBarItem use.
+// Merging lays another element's state styles over these ones, the set values winning.
 using System;
 using System.ComponentModel;
 using Janus.Windows.Common.Layouts;

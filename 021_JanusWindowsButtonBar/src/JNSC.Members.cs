@@ -1,5 +1,5 @@
 // The names under which ButtonBar's slices reach its skin painter (the field dy): the face and
-// flat-border colours, the colour scheme and the drawing calls, joined to the painter's own members.
+// flat-border colours, the colour scheme and the drawing calls, passing to the painter's own members.
 using System.Drawing;
 using Janus.Windows.Common;
 

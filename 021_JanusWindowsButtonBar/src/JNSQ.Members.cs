@@ -1,4 +1,4 @@
-// The names under which ButtonBar reaches its layered tooltip window (the field ci), joined to the
+// The names under which ButtonBar reaches its layered tooltip window (the field ci), passing to the
 // window's own members, and the handle release that Mono needs.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// The names under which ButtonBar's slices reach its text format (JNSR), joined to its own members.
+// The names under which ButtonBar's slices reach its text format (JNSR), passing to its own members.
 using System.Drawing;
 
 namespace Janus.Windows.ButtonBar

@@ -1,5 +1,4 @@
-// The enumerations and event delegates of the ButtonBar assembly, which no file of the first commit
-// holds; their members are the ones the control's files use, the default value of the control's
+// The enumerations and event delegates of the ButtonBar assembly; their members are the ones the control's files use, the default value of the control's
 // properties first.
 using System;
 

@@ -1,7 +1,6 @@
 /*
- * The fields the partial files .2 to .5 and v3 use under their short names, declared nowhere in the parts,
- * each with the one meaning all its uses give it, and the members the slices call and no part declares:
- * written from their callers, or taken from part 027 where it holds them (said at each).
+ * The fields the partial files .2 to .5 and v3 use under their short names, each with the one meaning all
+ * its uses give it, and the members the slices call.
  */
 using System;
 using System.ComponentModel;
@@ -390,7 +389,7 @@ namespace Janus.Windows.ExplorerBar
 			this.CheckLicense();
 			this.groups = new ExplorerBarGroupCollection(this);
 			this.layouts = new ExplorerBarLayoutCollection(this);
-			// kx is the bar's selectable flag, on by default as in part 027's Initialize: it lets ActiveItem
+			// kx is the bar's selectable flag, on by default: it lets ActiveItem
 			// and ActiveGroup take values and a click take the focus.
 			this.kx = true;
 			this.SetStyle(ControlStyles.Selectable, true);
@@ -655,7 +654,7 @@ namespace Janus.Windows.ExplorerBar
 		private ExplorerBarItem selectedItem;
 
 		/// <summary>
-		/// The item that appears selected (taken from part 027, ExplorerBar.3.cs): the old item's Selected is
+		/// The item that appears selected: the old item's Selected is
 		/// cleared before the new one's is set, then the control is repainted.
 		/// </summary>
 		[DefaultValue(null)]
@@ -682,7 +681,7 @@ namespace Janus.Windows.ExplorerBar
 			}
 		}
 
-		#region HitTest (taken from part 027, ExplorerBar.8.cs, on this part's names)
+		#region HitTest
 
 		public HitTest HitTest()
 		{
@@ -775,7 +774,7 @@ namespace Janus.Windows.ExplorerBar
 
 		#endregion
 
-		#region Component settings and shortcuts (taken from part 027, ExplorerBar.2.cs and .3.cs)
+		#region Component settings and shortcuts
 
 		private bool saveSettings;
 

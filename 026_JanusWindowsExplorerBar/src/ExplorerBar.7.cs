@@ -1,6 +1,5 @@
 /*
- * The control's events and their raisers (taken from part 027, where ExplorerBar.8.cs holds them; 026 raises
- * them and declares none). OnDrawExplorerBarArea is protected internal because the container control raises it.
+ * The control's events and their raisers. OnDrawExplorerBarArea is protected internal because the container control raises it.
  */
 using System;
 using System.ComponentModel;
@@ -261,7 +260,7 @@ namespace Janus.Windows.ExplorerBar
 		}
 		#endregion
 
-		#region Group backgrounds and watermark serialization (taken from part 027's ExplorerBar.3.cs)
+		#region Group backgrounds and watermark serialization
 		/// <summary>
 		/// Fills the part of a group's bounds that lies inside the clip, then draws the group's own
 		/// BackgroundImage using its BackgroundImageDrawMode.

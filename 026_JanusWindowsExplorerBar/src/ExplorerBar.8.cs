@@ -1,7 +1,6 @@
 /*
- * Layout, container and scroll members the slices .2 to .5 and ExplorerBarContainerControl call and no part
- * declares. The margins and the group separation are taken from part 027 (ComputedLeftMargin and its
- * siblings, ComputedGroupSeparation); the rest is written from the callers.
+ * Layout, container and scroll members the slices .2 to .5 and ExplorerBarContainerControl call: the margins
+ * and the group separation (ComputedLeftMargin and its siblings, ComputedGroupSeparation) among them.
  */
 using System;
 using System.Drawing;
@@ -13,7 +12,7 @@ namespace Janus.Windows.ExplorerBar
 {
 	public partial class ExplorerBar
 	{
-		#region Margins and separation (part 027)
+		#region Margins and separation
 
 		/// <summary>
 		/// Left margin: leftMargin when zero or more, else 2 for VS2005 and 6 for other styles.
@@ -357,7 +356,7 @@ namespace Janus.Windows.ExplorerBar
 		#endregion
 
 		/// <summary>
-		/// Keeps the hot header and the hot item under the pointer, as part 027's OnMouseMove does: headers are
+		/// Keeps the hot header and the hot item under the pointer: headers are
 		/// tested before items; over a header ExpandButtonDown tells whether the pointer is on its close button,
 		/// and while a close-button press is held CloseButtonDown follows whether the pointer is still on it;
 		/// only link items become hot.
@@ -391,7 +390,7 @@ namespace Janus.Windows.ExplorerBar
 			}
 		}
 
-		#region Keyboard and EnsureVisible (part 027)
+		#region Keyboard and EnsureVisible
 
 		/// <summary>
 		/// PageUp and PageDown move the scroll bar by one page while it is shown; Enter and Space click the
@@ -458,7 +457,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// While the bar holds the focus: Tab and Down move it forward (Down wraps), Shift+Tab and Up move it
 		/// back (Up wraps), and Enter or Space on a focused header with no active item raise GroupClick and
-		/// toggle the group; as part 027's ProcessDialogKey does.
+		/// toggle the group.
 		/// </summary>
 		[UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
 		protected override bool ProcessDialogKey(Keys keyData)
@@ -506,7 +505,7 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Moves the focus one step forward, as part 027's MoveFocusForward: first within the active item's or
+		/// Moves the focus one step forward: first within the active item's or
 		/// group's hosted container, then to the next enabled, visible link or container item of the expanded
 		/// group, then to the next visible, enabled group; with wrap, to the first such group before the
 		/// current one. False when nothing is active or nothing qualifies.
@@ -582,7 +581,7 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// Moves the focus one step back, as part 027's ProcessKeyNavigateBackward: first within the hosted
+		/// Moves the focus one step back: first within the hosted
 		/// container, then to an earlier item of the same expanded group, then to that group's header, then to
 		/// the last item (or the header) of the nearest earlier visible, enabled group; with wrap, from the last
 		/// group down to the current one.

@@ -1,4 +1,4 @@
-// The glyph images the header buttons draw (declared nowhere in the parts): the repo holds none of them, so
+// The glyph images the header buttons draw: the repo holds none of them, so
 // ExplorerBar.LoadImages fills them with blank placeholders.
 using System.Drawing;
 

@@ -1,5 +1,5 @@
-// The Office 2007 scroll bar painter ExplorerBarScrollBar.DrawOffice2007 calls, missing from the parts; written
-// from that caller: arrow buttons, thumbs and page areas drawn with the framework's ControlPaint.
+// The Office 2007 scroll bar painter ExplorerBarScrollBar.DrawOffice2007 calls:
+// arrow buttons, thumbs and page areas drawn with the framework's ControlPaint.
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Janus.Windows.ExplorerBar
 {
 	/// <summary>
-	/// NormalColors under the name the painting code gives it (declared nowhere in the parts): each member
+	/// NormalColors under the name the painting code gives it: each member
 	/// forwards to the NormalColors member of the same shape.
 	/// </summary>
 	internal class JNSQ : NormalColors

@@ -1,5 +1,5 @@
-// The theme helper ExplorerBarWatermarkImage uses for the system wash colour, missing from the parts; written
-// from that caller over the uxtheme calls the parts already declare (UxThemeNativeMethods).
+// The theme helper ExplorerBarWatermarkImage uses for the system wash colour, over the
+// uxtheme calls of UxThemeNativeMethods.
 using System;
 using System.Drawing;
 

@@ -426,7 +426,7 @@ namespace Janus.Web.UI.Dock
             return Page.ClientScript.GetWebResourceUrl(typeof(UIPanelManager), String.Format("resources.{0}", name));
         }
 
-        // Taken from the older UIPanelManager.2.cs (left out of the build): the panels ask for it.
+        // The URL of an image embedded in the assembly: the panels ask for it.
         internal string GetImageUrl(string imageName)
         {
             return Page.ClientScript.GetWebResourceUrl(typeof(UIPanelManager), string.Format(global::a.lh("ᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒾᒲᒗᓛᓎᓜᓘᓞᓛᓌᓎᓜᒗᓒᓖᓊᓐᓎᓜᒗᓤᒙᓦ"), imageName));

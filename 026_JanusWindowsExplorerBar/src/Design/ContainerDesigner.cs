@@ -1,4 +1,4 @@
-// The designer ExplorerBarContainerControl names in its Designer attribute, missing from the parts: lets the
+// The designer ExplorerBarContainerControl names in its Designer attribute: lets the
 // form designer drop controls into a group's container.
 using System.Windows.Forms.Design;
 

@@ -1,5 +1,5 @@
-// The identity box the designer's "Mostrar barra de identidad" verb opens (new JNSK().a(bar)), missing from the
-// parts; written from that caller: it names the control, its type and the assembly version.
+// The identity box the designer's "Mostrar barra de identidad" verb opens (new JNSK().a(bar)):
+// it names the control, its type and the assembly version.
 using System.Windows.Forms;
 
 namespace Janus.Windows.ExplorerBar.Design

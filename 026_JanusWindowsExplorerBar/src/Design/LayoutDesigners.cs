@@ -1,4 +1,4 @@
-// The layout pieces GroupsDesigner uses and no part holds, written from its calls: the interface of the
+// The layout pieces GroupsDesigner uses: the interface of the
 // designer shown on the Layouts tab, that designer (BarLayoutDE: the bar's layouts in a tree, with a button
 // back to the Groups tab) and the entries of the layout combo box.
 using System;

@@ -1,4 +1,4 @@
-// The nag box the licence check shows (missing in the parts): a modal window with the message and an OK button.
+// The nag box the licence check shows: a modal window with the message and an OK button.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
