@@ -550,10 +550,10 @@ namespace Janus.Windows.TimeLine
 
                 return !e.Cancel;
             }
-            // With no open editor, this only clears the edited item and the selection and always
-            // succeeds.
+            // With no open editor, this only clears the edited item and the selected group rows
+            // and always succeeds.
             this.EditedItem = null;
-            this.ClearSelection();
+            this.UnselectAll();
             return true;
         }
         /// <summary>
@@ -722,7 +722,13 @@ namespace Janus.Windows.TimeLine
             if (!ValidateCellEditing())
                 return;
 
-            this.ClearSelection();
+            // The selection is kept for a Ctrl or Shift click when MultiSelect is on, and for a
+            // click on the only selected item, which then starts editing it.
+            TimeLineItem pressedItem = GetItemAt(e.X, e.Y);
+            bool keepSelection = (multiSelect && (Control.ModifierKeys & (Keys.Control | Keys.Shift)) != 0)
+                || (pressedItem != null && pressedItem.Selected && selectedItems.Count == 1);
+            if (!keepSelection)
+                this.ClearSelection();
             TimeLineHelper.FocusControl(this);
 
             if (e.Button == MouseButtons.Left)
@@ -1140,9 +1146,9 @@ namespace Janus.Windows.TimeLine
             {
                 TimeLineGroupRow gr = GetGroupRow(row.Node);
 
-                // When aec is set, Ctrl or Shift toggles the group in the selection and leaves the
+                // With MultiSelect, Ctrl or Shift toggles the group in the selection and leaves the
                 // rest untouched.
-                if (this.aec)
+                if (this.multiSelect)
                 {
                     if (Control.ModifierKeys == Keys.Control || Control.ModifierKeys == Keys.Shift)
                     {
@@ -1175,8 +1181,8 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         internal void SetSelection(TimeLineItem item)
         {
-            // When aec is set, Ctrl or Shift toggles the item's own Selected state.
-            if (this.aec)
+            // With MultiSelect, Ctrl or Shift toggles the item's own Selected state.
+            if (this.multiSelect)
             {
                 if (Control.ModifierKeys == Keys.Control || Control.ModifierKeys == Keys.Shift)
                 {

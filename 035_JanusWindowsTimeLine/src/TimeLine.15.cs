@@ -248,7 +248,7 @@ namespace Janus.Windows.TimeLine
 		// Selection bookkeeping of TimeLineItem.Selected.
 		internal void Unselect(TimeLineItem item)
 		{
-			if (selectedItems != null && selectedItems.Contains(item))
+			if (selectedItems != null && !selectedItems.updating && selectedItems.Contains(item))
 			{
 				selectedItems.Remove(item);
 				isSelectionChanged = true;
@@ -258,7 +258,7 @@ namespace Janus.Windows.TimeLine
 
 		internal void SetSelected(TimeLineItem item)
 		{
-			if (selectedItems != null && !selectedItems.Contains(item))
+			if (selectedItems != null && !selectedItems.updating && !selectedItems.Contains(item))
 			{
 				if (!MultiSelect)
 					selectedItems.Clear();
@@ -266,6 +266,21 @@ namespace Janus.Windows.TimeLine
 				isSelectionChanged = true;
 			}
 			Invalidate();
+		}
+
+		// Takes the group rows out of the selection; the selected items stay.
+		private void UnselectAll()
+		{
+			if (selectedItems == null)
+				return;
+			ArrayList groupRows = new ArrayList();
+			foreach (ITimeLineObject selected in selectedItems)
+			{
+				if (selected.ItemType != ItemType.TimeLineItem)
+					groupRows.Add(selected);
+			}
+			foreach (ITimeLineObject groupRow in groupRows)
+				selectedItems.Remove(groupRow);
 		}
 
 		internal void OnSelectedItemCollectionChanged()

@@ -12,6 +12,9 @@ namespace Janus.Windows.TimeLine
         private ArrayList arrayList;
         internal TimeLine TimeLine;
 
+        // Set while the collection itself changes the Selected state of its elements.
+        internal bool updating;
+
         internal TimeLineSelectedItemCollection(TimeLine timeLine)
         {
             arrayList = new ArrayList();
@@ -35,10 +38,12 @@ namespace Janus.Windows.TimeLine
         {
             if (arrayList.Count > 0)
             {
+                updating = true;
                 foreach (ITimeLineObject boxedItem in arrayList)
                 {
                     boxedItem.Selected = false;
                 }
+                updating = false;
                 arrayList.Clear();
                 OnItemsChanged();
             }
@@ -58,7 +63,9 @@ namespace Janus.Windows.TimeLine
         {
             if (arrayList.Contains(item))
             {
+                updating = true;
                 item.Selected = false;
+                updating = false;
                 arrayList.Remove(item);
                 OnItemsChanged();
             }
@@ -102,7 +109,9 @@ namespace Janus.Windows.TimeLine
         {
             if (!arrayList.Contains(item))
             {
+                updating = true;
                 item.Selected = true;
+                updating = false;
                 arrayList.Add(item);
                 OnItemsChanged();
             }

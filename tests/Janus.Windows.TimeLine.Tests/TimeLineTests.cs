@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -78,6 +79,15 @@ namespace Janus.Windows.TimeLine.Tests
 
 		private TimeLine CreateShown()
 		{
+			TimeLine timeLine = Create();
+			form.Show();
+			Pump();
+			return timeLine;
+		}
+
+		// The control on a form that is not shown yet; RunModal shows it.
+		private TimeLine Create()
+		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			TimeLine timeLine = WhileClosing("JNSM", () => new TimeLine());
 			timeLine.Dock = DockStyle.Fill;
@@ -85,8 +95,8 @@ namespace Janus.Windows.TimeLine.Tests
 			form = new Form();
 			form.ClientSize = new Size(700, 300);
 			form.Controls.Add(timeLine);
-			form.Show();
-			Pump();
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point(0, 0);
 			return timeLine;
 		}
 
@@ -128,6 +138,103 @@ namespace Janus.Windows.TimeLine.Tests
 		{
 			Rectangle r = BoundsOf(item);
 			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+		}
+
+		// Real input through the X server, as a user gives it: xdotool moves the pointer, clicks and types.
+		private static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				if (inModal)
+				{
+					// The form's own message loop handles the input once the step returns.
+					process.WaitForExit();
+					return;
+				}
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Pump();
+		}
+
+		private static bool inModal;
+
+		private static void XDoAsync(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			Process.Start(info).Dispose();
+		}
+
+		// Runs the steps one after another, each on a timer tick, while the form is shown modally: keys and
+		// clicks then go through the form's message loop, dialog keys included, as in an application.
+		private void RunModal(params Action[] steps)
+		{
+			int next = 0;
+			Exception error = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				timer.Stop();
+				if (next >= steps.Length)
+				{
+					form.Close();
+					return;
+				}
+				try
+				{
+					steps[next++]();
+				}
+				catch (Exception e)
+				{
+					error = e;
+					form.Close();
+					return;
+				}
+				timer.Start();
+			};
+			inModal = true;
+			timer.Start();
+			try
+			{
+				form.ShowDialog();
+			}
+			finally
+			{
+				inModal = false;
+				timer.Dispose();
+			}
+			if (error != null)
+				throw new Exception("step " + next + " failed: " + error.Message, error);
+		}
+
+		private static Point Screen(Control control, Point p)
+		{
+			return control.PointToScreen(p);
+		}
+
+		private static void XClick(Control control, Point p)
+		{
+			Point s = Screen(control, p);
+			XDo("mousemove " + s.X + " " + s.Y);
+			XDo("click 1");
+		}
+
+		private static void XDrag(Control control, Point from, Point to)
+		{
+			Point a = Screen(control, from);
+			Point b = Screen(control, to);
+			XDo("mousemove " + a.X + " " + a.Y);
+			XDo("mousedown 1");
+			for (int i = 1; i <= 6; i++)
+				XDo("mousemove " + (a.X + (b.X - a.X) * i / 6) + " " + (a.Y + (b.Y - a.Y) * i / 6));
+			XDo("mouseup 1");
 		}
 
 		public void Dispose()
@@ -187,6 +294,53 @@ namespace Janus.Windows.TimeLine.Tests
 			Repaint(timeLine);
 			Assert.True(docs.Expanded);
 			Assert.NotNull(timeLine.GetItemAt(Center(timeLine.Items[0])));
+		}
+
+		[Fact]
+		public void ItemsAreSelectedEditedInPlaceAndDragged()
+		{
+			TimeLine timeLine = Create();
+			AddItems(timeLine);
+			TimeLineItem planning = timeLine.Items[0];
+			TimeLineItem build = timeLine.Items[2];
+			timeLine.MultiSelect = true;
+			int selectedByClick = 0, selectedByCtrlClick = 0;
+			DateTime start = build.StartTime;
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				() => XClick(timeLine, Center(planning)),
+				() => selectedByClick = timeLine.SelectedItems.Count,
+				() => XDo("keydown ctrl"),
+				() => XClick(timeLine, Center(build)),
+				() => XDo("keyup ctrl"),
+				() => selectedByCtrlClick = timeLine.SelectedItems.Count,
+				() => XClick(timeLine, Center(planning)),
+				() => XDo("key F2"),
+				() => XDo("key ctrl+a"),
+				() => XDo("type Kickoff"),
+				() => XDo("key Return"),
+				// A drag from the middle of the bar moves the item by one day (84 pixels).
+				// The drag runs in the control's own drag loop, so xdotool gives the whole gesture at once.
+				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
+					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { });
+			Assert.Equal(1, selectedByClick);
+			Assert.Equal(2, selectedByCtrlClick);
+			Assert.Equal("Kickoff", planning.Text);
+			Assert.Equal(start.AddDays(1), build.StartTime);
+		}
+
+		private static Point BarMiddle(TimeLineItem item)
+		{
+			Rectangle bar = (Rectangle)typeof(TimeLineItem).GetField("itemDurationBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			return new Point(bar.Left + bar.Width / 2, bar.Top + bar.Height / 2);
 		}
 
 		[Fact]
