@@ -1191,9 +1191,9 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            // A shown item with selectedItems holding one entry goes into edit mode when AllowEdit is
-            // set. The selection is left as it is.
-            if (item.IsVisible && selectedItems.Count == 1)
+            // A shown item that is already the only selected entry goes into edit mode when
+            // AllowEdit is set. The selection is left as it is.
+            if (item.IsVisible && selectedItems.Count == 1 && selectedItems[0] == item)
             {
                 if (AllowEdit)
                     EditedItem = item;

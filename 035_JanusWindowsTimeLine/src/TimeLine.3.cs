@@ -357,7 +357,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (value != null)
 				{
-					afp = _RowAtPoint((int)currentItem.itemBounds.Location.X, (int)currentItem.itemBounds.Location.Y);
+					afp = _RowAtPoint((int)value.itemBounds.Location.X, (int)value.itemBounds.Location.Y);
 					// This early return skips the Invalidate below, so the explicit repaint
 					// happens only when the current item is cleared.
 					return;

@@ -982,16 +982,16 @@ namespace Janus.Windows.TimeLine
 			// and stops; the second pass sees a bar state that already matches and goes on.
 			if (dataCellCount >= rows.Count)
 			{
-				if (AllowHorizontalScroll)
+				if (AllowVerticalScroll)
 				{
-					AllowHorizontalScroll = false;
+					AllowVerticalScroll = false;
 					RefreshScrollBars();
 					return;
 				}
 			}
-			else if (!AllowHorizontalScroll)
+			else if (!AllowVerticalScroll)
 			{
-				AllowHorizontalScroll = true;
+				AllowVerticalScroll = true;
 				RefreshScrollBars();
 				return;
 			}
@@ -1268,6 +1268,17 @@ namespace Janus.Windows.TimeLine
 					break;
 			}
 
+			// The thumb tracks moves relative to its last position (ok): when the start value lies
+			// past an end of the range, it is put in the middle, so the bar can move both ways
+			// while dates remain on both sides.
+			if (HorizontalScrollingBar.Value >= HorizontalScrollingBar.Max && firstDate.AddSeconds(unitSeconds) < MaxDate
+				|| HorizontalScrollingBar.Value <= HorizontalScrollingBar.Min && firstDate > MinDate)
+			{
+				HorizontalScrollingBar.Value = (HorizontalScrollingBar.Min + HorizontalScrollingBar.Max) / 2;
+				dataCellMaxSize = HorizontalScrollingBar.Value;
+			}
+			this.ok = HorizontalScrollingBar.Value;
+
 			switch (BottomTier.Interval)
 			{
 				case TimeLineInterval.Year:
@@ -1293,9 +1304,9 @@ namespace Janus.Windows.TimeLine
 
 			// The bar is hidden when the whole range from MinDate to MaxDate is already visible.
 			if (FirstDate <= MinDate && lastDate >= MaxDate)
-				AllowVerticalScroll = false;
+				AllowHorizontalScroll = false;
 			else
-				AllowVerticalScroll = true;
+				AllowHorizontalScroll = true;
 
 			// adr keeps the x of the first visible cell, where the bottom tier starts drawing.
 			adr = startVisiblePixelX;

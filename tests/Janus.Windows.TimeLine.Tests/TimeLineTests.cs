@@ -344,6 +344,45 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void NavigationMovesBetweenItemsScrollsAndHitTests()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			TimeLineItem later = new TimeLineItem(Day.AddDays(40), Day.AddDays(41), "Later");
+			timeLine.Items.Add(later);
+			Repaint(timeLine);
+			TimeLineItem planning = timeLine.Items[0];
+
+			timeLine.MoveFirst();
+			Assert.Equal("Planning", timeLine.CurrentItem.Text);
+			timeLine.MoveNext();
+			Assert.Equal("Design", timeLine.CurrentItem.Text);
+			timeLine.MoveLast();
+			Assert.Equal("Later", timeLine.CurrentItem.Text);
+			timeLine.MovePrevious();
+			Assert.Equal("Build", timeLine.CurrentItem.Text);
+
+			Assert.Equal(TimeLineArea.TimeLineItem, timeLine.HitTest(Center(planning)));
+			Assert.Equal(TimeLineArea.BottomTier, timeLine.HitTest(new Point(30, timeLine.TimeScalesHeight - 5)));
+			Assert.Null(timeLine.GetItemAt(Center(planning).X, timeLine.TimeScalesHeight - 5));
+
+			DateTime first = timeLine.FirstDate;
+			// A scroll step is 8 pixels of the 84-pixel day cells.
+			timeLine.ScrollRight(20);
+			Repaint(timeLine);
+			DateTime scrolled = timeLine.FirstDate;
+			Assert.True(scrolled > first);
+			timeLine.ScrollLeft(20);
+			Repaint(timeLine);
+			Assert.True(timeLine.FirstDate < scrolled);
+
+			timeLine.EnsureVisible(later);
+			Repaint(timeLine);
+			Assert.True(timeLine.FirstDate <= later.StartTime && timeLine.LastDate > later.StartTime);
+			Assert.Same(later, timeLine.GetItemAt(Center(later)));
+		}
+
+		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{
 			TimeLine unbound = CreateShown();
@@ -382,3 +421,4 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 	}
 }
+
