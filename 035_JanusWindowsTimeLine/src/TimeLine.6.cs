@@ -137,6 +137,8 @@ namespace Janus.Windows.TimeLine
                     // new value. It is also raised when the condition is set to null, which is how
                     // RemoveFilter reports the removal.
                     OnFilterApplied(EventArgs.Empty);
+                    // The rows the filter hides are laid out again at the next paint.
+                    this._RecalculateLayout();
                 }
             }
         }

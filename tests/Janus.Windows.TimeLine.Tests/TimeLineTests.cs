@@ -383,6 +383,57 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void WorkingHoursConditionsAndValueListsShape()
+		{
+			TimeLine timeLine = CreateShown();
+			timeLine.WorkingHourSchema.WorkingHoursRange.Add(new TimeLineHourRange(DayOfWeek.Monday, new TimeSpan(9, 0, 0), new TimeSpan(17, 0, 0)));
+			Assert.True(timeLine.IsWorkingTime(Day.AddHours(10), Day.AddHours(11)));
+			Assert.False(timeLine.IsWorkingTime(Day.AddDays(-1).AddHours(10), Day.AddDays(-1).AddHours(11)));
+
+			Bind(timeLine, Tasks());
+			TimeLineField team = timeLine.Fields["Team"];
+			team.HasValueList = true;
+			team.ValueList.Add(new TimeLineValueListItem("Dev", "Development"));
+			team.ValueList.ReplaceValues = true;
+			timeLine.Groups.Add(new TimeLineGroup(team));
+			TimeLineFormatCondition condition = new TimeLineFormatCondition(timeLine.Fields["Name"], ConditionOperator.Equal, "Code");
+			condition.FormatStyle.BackColor = Color.Red;
+			timeLine.FormatConditions.Add(condition);
+			Repaint(timeLine);
+			Assert.Contains(timeLine.GetGroupRows(), g => g.GroupCaption.Contains("Development"));
+
+			TimeLineItem code = FindItem(timeLine, "Code");
+			TimeLineItem write = FindItem(timeLine, "Write");
+			using (Bitmap shot = new Bitmap(timeLine.Width, timeLine.Height))
+			{
+				timeLine.DrawToBitmap(shot, new Rectangle(0, 0, shot.Width, shot.Height));
+				Rectangle r = BoundsOf(code);
+				Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(r.Left + 3, r.Bottom - 2).ToArgb());
+				r = BoundsOf(write);
+				Assert.NotEqual(Color.Red.ToArgb(), shot.GetPixel(r.Left + 3, r.Bottom - 2).ToArgb());
+			}
+
+			Point inDev = Center(code);
+			int writeTop = BoundsOf(write).Top;
+			timeLine.FilterCondition = new TimeLineFilterCondition(team, ConditionOperator.Equal, "Docs");
+			Repaint(timeLine);
+			TimeLineItem atCode = timeLine.GetItemAt(inDev);
+			Assert.True(atCode == null || atCode.Text != "Code");
+			// The Development group above is filtered out, so the Docs rows move up.
+			write = FindItem(timeLine, "Write");
+			Assert.True(BoundsOf(write).Top < writeTop);
+			Assert.Equal("Write", timeLine.GetItemAt(Center(write)).Text);
+		}
+
+		private static TimeLineItem FindItem(TimeLine timeLine, string text)
+		{
+			foreach (TimeLineItem item in timeLine.Items)
+				if (item.Text == text)
+					return item;
+			return null;
+		}
+
+		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{
 			TimeLine unbound = CreateShown();
