@@ -263,7 +263,6 @@ namespace Janus.Windows.TimeLine
 		private bool abc;
 		private bool aah;
 		private bool aed;
-		private bool aec;
 		private bool aaz;
 		private bool ahq;
 		private bool aat;
@@ -310,8 +309,6 @@ namespace Janus.Windows.TimeLine
 		private bool multiSelect;
 		private string labelPrefix;
 		private string labelSuffix;
-		private bool isSerializingItems;
-		private bool isDeserializingItems;
 		private bool gridFormatConditionQueue;
 		private int emptyAreaTop;
 		private int dataCellMaxVisualized;

@@ -21,7 +21,6 @@ namespace Janus.Windows.TimeLine
 	public partial class TimeLine
 	{
 		private TimeLineFormatStyle dropDownCalendarStyle = new TimeLineFormatStyle();
-		private bool overwriteFieldsDuringLoadItems;
 		private bool isSelectionChanged;
 		private object designTimeList;
 		private GroupMode defaultRowAreCollapsed = GroupMode.Expanded;
@@ -666,10 +665,13 @@ namespace Janus.Windows.TimeLine
 			dataCellMaxSize = -1;
 			showLabel = true;
 			adx = true;
+			multiSelect = true;
 			aah = true;
 			aaf = true;
 			adn = 7;
 			ahl = "Year";
+			adc = "";
+			ade = -1;
 			ahm = 100;
 			gridLineStyle = GridLineStyle.SmallDots;
 			allowExpandLastGroup = true;

@@ -115,7 +115,7 @@ namespace Janus.Windows.TimeLine
             abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
             groupHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
             abc = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
-            aec = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
+            multiSelect = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
             ownerDrawnArea = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
             adq = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
             aef = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
@@ -270,9 +270,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("AutoStretchCalendarToGroupNameWidth", abc);
             }
-            if (!aec)
+            if (!multiSelect)
             {
-                writer.AddValue("AllowSaveWeeklyData", aec);
+                writer.AddValue("AllowSaveWeeklyData", multiSelect);
             }
             // The conditions test the fields itemLayoutMode and adn, while the written values come from the
             // ItemLayoutMode and ItemsDurationBarHeight properties.

@@ -446,9 +446,12 @@ namespace Janus.Windows.TimeLine
 			else
 			{
 				JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
-				// The lookup can return null when the layout holds no entry under this key. V()
+				// The lookup can return null when the layout holds no entry under either key. V()
 				// still runs first, and the data binding below is still applied.
 				PropertyValue layoutData = reader[global::a.apr("ᒽᓒᓖᓎᒵᓒᓗᓎᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
+				// GetLayout, which Update uses, stores the state under "Layout", as LoadLayout reads it.
+				if (layoutData == null)
+					layoutData = reader["Layout"];
 				V();
 				if (layoutData != null)
 				{

@@ -370,13 +370,14 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		public  void SaveItems(Stream stream)
 		{
-			// isSerializingItems is false only while the writer serializes the control under
-			// "TimeLineItems", and it is set to true once the stream is filled.
-			isSerializingItems = false;
+			// saveLayouts is false only while the writer serializes the control under
+			// "TimeLineItems", so the fields and items are written instead of the layouts; it is
+			// set to true once the stream is filled.
+			saveLayouts = false;
 			PropertyValue layout = new PropertyValue("TimeLineItems", this);
 			JanusLayoutWriter writer = new JanusLayoutWriter(layout, true);
 			writer.FillStream(stream);
-			isSerializingItems = true;
+			saveLayouts = true;
 		}
 		/// <summary>
 		/// Loads the items of the Control.
@@ -396,15 +397,17 @@ namespace Janus.Windows.TimeLine
 		{
 			// These flags stay changed for the whole load and are restored at the end in reverse
 			// order. An exception in between leaves them in their loading state.
-			isDeserializingItems = true;
+			// loadLayouts is false for the load, so the control reads fields and items instead of
+			// layouts.
+			loadLayouts = false;
 			gridFormatConditionQueue = false;
-			this.overwriteFieldsDuringLoadItems = overwriteFields;
+			this.loadFieldsFromLayout = overwriteFields;
 
 			// Detaches any data source first, so the loaded items take its place instead of the
 			// bound rows.
 			this.DataSource = null;
 
-			if (this.overwriteFieldsDuringLoadItems)
+			if (this.loadFieldsFromLayout)
 			{
 				// With overwriteFields false, the existing fields are kept and the stored items
 				// are read against them.
@@ -425,7 +428,7 @@ namespace Janus.Windows.TimeLine
 			OnItemsLoaded(EventArgs.Empty);
 
 			gridFormatConditionQueue = true;
-			isDeserializingItems = false;
+			loadLayouts = true;
 		}
 		/// <summary>
 		/// Indicates how the width of the time line items are calculated in case that a custom width is not specified.

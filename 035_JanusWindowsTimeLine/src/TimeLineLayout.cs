@@ -268,11 +268,13 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         public void Update()
         {
-            if (timeLine != null)
+            // A layout that is not the current one snapshots the control of its collection.
+            TimeLine owner = timeLine != null ? timeLine : GetTimeLine();
+            if (owner != null)
             {
                 if (ParentLayout == null)
                 {
-                    TimeLineLayout snapshot = timeLine.GetLayout();
+                    TimeLineLayout snapshot = owner.GetLayout();
                     layoutString = snapshot.layoutString;
                     layoutReferences = snapshot.LayoutReferences;
                     dataSource = snapshot.dataSource;
@@ -282,7 +284,7 @@ namespace Janus.Windows.TimeLine
                 }
                 JanusLayoutMerger merger = new JanusLayoutMerger();
 
-                TimeLineLayout grid = timeLine.GetLayout();
+                TimeLineLayout grid = owner.GetLayout();
                 dataSource = grid.dataSource;
                 dataMember = grid.dataMember;
 

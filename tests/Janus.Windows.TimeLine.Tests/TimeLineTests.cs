@@ -434,6 +434,49 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void ItemsAndLayoutsAreSavedAndLoaded()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			MemoryStream items = new MemoryStream();
+			timeLine.SaveItems(items);
+			timeLine.TimescaleTiers = TimescaleTiers.ThreeTiers;
+			timeLine.MultiSelect = false;
+			MemoryStream layoutFile = new MemoryStream();
+			timeLine.SaveLayoutFile(layoutFile);
+
+			TimeLineLayout wide = new TimeLineLayout();
+			wide.Key = "Wide";
+			timeLine.Layouts.Add(wide);
+			wide.Update();
+			timeLine.TimescaleTiers = TimescaleTiers.OneTier;
+			TimeLineLayout narrow = new TimeLineLayout();
+			narrow.Key = "Narrow";
+			timeLine.Layouts.Add(narrow);
+			narrow.Update();
+			timeLine.CurrentLayout = wide;
+			Assert.Equal(TimescaleTiers.ThreeTiers, timeLine.TimescaleTiers);
+			timeLine.CurrentLayout = narrow;
+			Assert.Equal(TimescaleTiers.OneTier, timeLine.TimescaleTiers);
+
+			form.Dispose();
+			TimeLine other = CreateShown();
+			items.Position = 0;
+			other.LoadItems(items);
+			Repaint(other);
+			Assert.Equal(3, other.Items.Count);
+			TimeLineItem design = FindItem(other, "Design");
+			Assert.Equal(Day.AddDays(2), design.StartTime);
+			Assert.Equal(Day.AddDays(5), design.EndTime);
+			Assert.Same(design, other.GetItemAt(Center(design)));
+
+			layoutFile.Position = 0;
+			other.LoadLayoutFile(layoutFile);
+			Assert.Equal(TimescaleTiers.ThreeTiers, other.TimescaleTiers);
+			Assert.False(other.MultiSelect);
+		}
+
+		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{
 			TimeLine unbound = CreateShown();
