@@ -21,7 +21,6 @@ namespace Janus.Windows.TimeLine
 	public partial class TimeLine
 	{
 		private TimeLineFormatStyle dropDownCalendarStyle = new TimeLineFormatStyle();
-		private bool overwriteFieldsDuringLoadItems;
 		private bool isSelectionChanged;
 		private object designTimeList;
 		private GroupMode defaultRowAreCollapsed = GroupMode.Expanded;
@@ -248,7 +247,7 @@ namespace Janus.Windows.TimeLine
 		// Selection bookkeeping of TimeLineItem.Selected.
 		internal void Unselect(TimeLineItem item)
 		{
-			if (selectedItems != null && selectedItems.Contains(item))
+			if (selectedItems != null && !selectedItems.updating && selectedItems.Contains(item))
 			{
 				selectedItems.Remove(item);
 				isSelectionChanged = true;
@@ -258,7 +257,7 @@ namespace Janus.Windows.TimeLine
 
 		internal void SetSelected(TimeLineItem item)
 		{
-			if (selectedItems != null && !selectedItems.Contains(item))
+			if (selectedItems != null && !selectedItems.updating && !selectedItems.Contains(item))
 			{
 				if (!MultiSelect)
 					selectedItems.Clear();
@@ -266,6 +265,21 @@ namespace Janus.Windows.TimeLine
 				isSelectionChanged = true;
 			}
 			Invalidate();
+		}
+
+		// Takes the group rows out of the selection; the selected items stay.
+		private void UnselectAll()
+		{
+			if (selectedItems == null)
+				return;
+			ArrayList groupRows = new ArrayList();
+			foreach (ITimeLineObject selected in selectedItems)
+			{
+				if (selected.ItemType != ItemType.TimeLineItem)
+					groupRows.Add(selected);
+			}
+			foreach (ITimeLineObject groupRow in groupRows)
+				selectedItems.Remove(groupRow);
 		}
 
 		internal void OnSelectedItemCollectionChanged()
@@ -651,10 +665,13 @@ namespace Janus.Windows.TimeLine
 			dataCellMaxSize = -1;
 			showLabel = true;
 			adx = true;
+			multiSelect = true;
 			aah = true;
 			aaf = true;
 			adn = 7;
 			ahl = "Year";
+			adc = "";
+			ade = -1;
 			ahm = 100;
 			gridLineStyle = GridLineStyle.SmallDots;
 			allowExpandLastGroup = true;

@@ -357,7 +357,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (value != null)
 				{
-					afp = _RowAtPoint((int)currentItem.itemBounds.Location.X, (int)currentItem.itemBounds.Location.Y);
+					afp = _RowAtPoint((int)value.itemBounds.Location.X, (int)value.itemBounds.Location.Y);
 					// This early return skips the Invalidate below, so the explicit repaint
 					// happens only when the current item is cleared.
 					return;
@@ -446,9 +446,12 @@ namespace Janus.Windows.TimeLine
 			else
 			{
 				JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
-				// The lookup can return null when the layout holds no entry under this key. V()
+				// The lookup can return null when the layout holds no entry under either key. V()
 				// still runs first, and the data binding below is still applied.
 				PropertyValue layoutData = reader[global::a.apr("ᒽᓒᓖᓎᒵᓒᓗᓎᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
+				// GetLayout, which Update uses, stores the state under "Layout", as LoadLayout reads it.
+				if (layoutData == null)
+					layoutData = reader["Layout"];
 				V();
 				if (layoutData != null)
 				{

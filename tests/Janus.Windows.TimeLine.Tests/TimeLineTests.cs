@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -78,6 +79,15 @@ namespace Janus.Windows.TimeLine.Tests
 
 		private TimeLine CreateShown()
 		{
+			TimeLine timeLine = Create();
+			form.Show();
+			Pump();
+			return timeLine;
+		}
+
+		// The control on a form that is not shown yet; RunModal shows it.
+		private TimeLine Create()
+		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			TimeLine timeLine = WhileClosing("JNSM", () => new TimeLine());
 			timeLine.Dock = DockStyle.Fill;
@@ -85,8 +95,8 @@ namespace Janus.Windows.TimeLine.Tests
 			form = new Form();
 			form.ClientSize = new Size(700, 300);
 			form.Controls.Add(timeLine);
-			form.Show();
-			Pump();
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point(0, 0);
 			return timeLine;
 		}
 
@@ -128,6 +138,103 @@ namespace Janus.Windows.TimeLine.Tests
 		{
 			Rectangle r = BoundsOf(item);
 			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+		}
+
+		// Real input through the X server, as a user gives it: xdotool moves the pointer, clicks and types.
+		private static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				if (inModal)
+				{
+					// The form's own message loop handles the input once the step returns.
+					process.WaitForExit();
+					return;
+				}
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Pump();
+		}
+
+		private static bool inModal;
+
+		private static void XDoAsync(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			Process.Start(info).Dispose();
+		}
+
+		// Runs the steps one after another, each on a timer tick, while the form is shown modally: keys and
+		// clicks then go through the form's message loop, dialog keys included, as in an application.
+		private void RunModal(params Action[] steps)
+		{
+			int next = 0;
+			Exception error = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				timer.Stop();
+				if (next >= steps.Length)
+				{
+					form.Close();
+					return;
+				}
+				try
+				{
+					steps[next++]();
+				}
+				catch (Exception e)
+				{
+					error = e;
+					form.Close();
+					return;
+				}
+				timer.Start();
+			};
+			inModal = true;
+			timer.Start();
+			try
+			{
+				form.ShowDialog();
+			}
+			finally
+			{
+				inModal = false;
+				timer.Dispose();
+			}
+			if (error != null)
+				throw new Exception("step " + next + " failed: " + error.Message, error);
+		}
+
+		private static Point Screen(Control control, Point p)
+		{
+			return control.PointToScreen(p);
+		}
+
+		private static void XClick(Control control, Point p)
+		{
+			Point s = Screen(control, p);
+			XDo("mousemove " + s.X + " " + s.Y);
+			XDo("click 1");
+		}
+
+		private static void XDrag(Control control, Point from, Point to)
+		{
+			Point a = Screen(control, from);
+			Point b = Screen(control, to);
+			XDo("mousemove " + a.X + " " + a.Y);
+			XDo("mousedown 1");
+			for (int i = 1; i <= 6; i++)
+				XDo("mousemove " + (a.X + (b.X - a.X) * i / 6) + " " + (a.Y + (b.Y - a.Y) * i / 6));
+			XDo("mouseup 1");
 		}
 
 		public void Dispose()
@@ -190,6 +297,186 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void ItemsAreSelectedEditedInPlaceAndDragged()
+		{
+			TimeLine timeLine = Create();
+			AddItems(timeLine);
+			TimeLineItem planning = timeLine.Items[0];
+			TimeLineItem build = timeLine.Items[2];
+			timeLine.MultiSelect = true;
+			int selectedByClick = 0, selectedByCtrlClick = 0;
+			DateTime start = build.StartTime;
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				() => XClick(timeLine, Center(planning)),
+				() => selectedByClick = timeLine.SelectedItems.Count,
+				() => XDo("keydown ctrl"),
+				() => XClick(timeLine, Center(build)),
+				() => XDo("keyup ctrl"),
+				() => selectedByCtrlClick = timeLine.SelectedItems.Count,
+				() => XClick(timeLine, Center(planning)),
+				() => XDo("key F2"),
+				() => XDo("key ctrl+a"),
+				() => XDo("type Kickoff"),
+				() => XDo("key Return"),
+				// A drag from the middle of the bar moves the item by one day (84 pixels).
+				// The drag runs in the control's own drag loop, so xdotool gives the whole gesture at once.
+				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
+					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { },
+				() => { });
+			Assert.Equal(1, selectedByClick);
+			Assert.Equal(2, selectedByCtrlClick);
+			Assert.Equal("Kickoff", planning.Text);
+			Assert.Equal(start.AddDays(1), build.StartTime);
+		}
+
+		private static Point BarMiddle(TimeLineItem item)
+		{
+			Rectangle bar = (Rectangle)typeof(TimeLineItem).GetField("itemDurationBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			return new Point(bar.Left + bar.Width / 2, bar.Top + bar.Height / 2);
+		}
+
+		[Fact]
+		public void NavigationMovesBetweenItemsScrollsAndHitTests()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			TimeLineItem later = new TimeLineItem(Day.AddDays(40), Day.AddDays(41), "Later");
+			timeLine.Items.Add(later);
+			Repaint(timeLine);
+			TimeLineItem planning = timeLine.Items[0];
+
+			timeLine.MoveFirst();
+			Assert.Equal("Planning", timeLine.CurrentItem.Text);
+			timeLine.MoveNext();
+			Assert.Equal("Design", timeLine.CurrentItem.Text);
+			timeLine.MoveLast();
+			Assert.Equal("Later", timeLine.CurrentItem.Text);
+			timeLine.MovePrevious();
+			Assert.Equal("Build", timeLine.CurrentItem.Text);
+
+			Assert.Equal(TimeLineArea.TimeLineItem, timeLine.HitTest(Center(planning)));
+			Assert.Equal(TimeLineArea.BottomTier, timeLine.HitTest(new Point(30, timeLine.TimeScalesHeight - 5)));
+			Assert.Null(timeLine.GetItemAt(Center(planning).X, timeLine.TimeScalesHeight - 5));
+
+			DateTime first = timeLine.FirstDate;
+			// A scroll step is 8 pixels of the 84-pixel day cells.
+			timeLine.ScrollRight(20);
+			Repaint(timeLine);
+			DateTime scrolled = timeLine.FirstDate;
+			Assert.True(scrolled > first);
+			timeLine.ScrollLeft(20);
+			Repaint(timeLine);
+			Assert.True(timeLine.FirstDate < scrolled);
+
+			timeLine.EnsureVisible(later);
+			Repaint(timeLine);
+			Assert.True(timeLine.FirstDate <= later.StartTime && timeLine.LastDate > later.StartTime);
+			Assert.Same(later, timeLine.GetItemAt(Center(later)));
+		}
+
+		[Fact]
+		public void WorkingHoursConditionsAndValueListsShape()
+		{
+			TimeLine timeLine = CreateShown();
+			timeLine.WorkingHourSchema.WorkingHoursRange.Add(new TimeLineHourRange(DayOfWeek.Monday, new TimeSpan(9, 0, 0), new TimeSpan(17, 0, 0)));
+			Assert.True(timeLine.IsWorkingTime(Day.AddHours(10), Day.AddHours(11)));
+			Assert.False(timeLine.IsWorkingTime(Day.AddDays(-1).AddHours(10), Day.AddDays(-1).AddHours(11)));
+
+			Bind(timeLine, Tasks());
+			TimeLineField team = timeLine.Fields["Team"];
+			team.HasValueList = true;
+			team.ValueList.Add(new TimeLineValueListItem("Dev", "Development"));
+			team.ValueList.ReplaceValues = true;
+			timeLine.Groups.Add(new TimeLineGroup(team));
+			TimeLineFormatCondition condition = new TimeLineFormatCondition(timeLine.Fields["Name"], ConditionOperator.Equal, "Code");
+			condition.FormatStyle.BackColor = Color.Red;
+			timeLine.FormatConditions.Add(condition);
+			Repaint(timeLine);
+			Assert.Contains(timeLine.GetGroupRows(), g => g.GroupCaption.Contains("Development"));
+
+			TimeLineItem code = FindItem(timeLine, "Code");
+			TimeLineItem write = FindItem(timeLine, "Write");
+			using (Bitmap shot = new Bitmap(timeLine.Width, timeLine.Height))
+			{
+				timeLine.DrawToBitmap(shot, new Rectangle(0, 0, shot.Width, shot.Height));
+				Rectangle r = BoundsOf(code);
+				Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(r.Left + 3, r.Bottom - 2).ToArgb());
+				r = BoundsOf(write);
+				Assert.NotEqual(Color.Red.ToArgb(), shot.GetPixel(r.Left + 3, r.Bottom - 2).ToArgb());
+			}
+
+			Point inDev = Center(code);
+			int writeTop = BoundsOf(write).Top;
+			timeLine.FilterCondition = new TimeLineFilterCondition(team, ConditionOperator.Equal, "Docs");
+			Repaint(timeLine);
+			TimeLineItem atCode = timeLine.GetItemAt(inDev);
+			Assert.True(atCode == null || atCode.Text != "Code");
+			// The Development group above is filtered out, so the Docs rows move up.
+			write = FindItem(timeLine, "Write");
+			Assert.True(BoundsOf(write).Top < writeTop);
+			Assert.Equal("Write", timeLine.GetItemAt(Center(write)).Text);
+		}
+
+		private static TimeLineItem FindItem(TimeLine timeLine, string text)
+		{
+			foreach (TimeLineItem item in timeLine.Items)
+				if (item.Text == text)
+					return item;
+			return null;
+		}
+
+		[Fact]
+		public void ItemsAndLayoutsAreSavedAndLoaded()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			MemoryStream items = new MemoryStream();
+			timeLine.SaveItems(items);
+			timeLine.TimescaleTiers = TimescaleTiers.ThreeTiers;
+			timeLine.MultiSelect = false;
+			MemoryStream layoutFile = new MemoryStream();
+			timeLine.SaveLayoutFile(layoutFile);
+
+			TimeLineLayout wide = new TimeLineLayout();
+			wide.Key = "Wide";
+			timeLine.Layouts.Add(wide);
+			wide.Update();
+			timeLine.TimescaleTiers = TimescaleTiers.OneTier;
+			TimeLineLayout narrow = new TimeLineLayout();
+			narrow.Key = "Narrow";
+			timeLine.Layouts.Add(narrow);
+			narrow.Update();
+			timeLine.CurrentLayout = wide;
+			Assert.Equal(TimescaleTiers.ThreeTiers, timeLine.TimescaleTiers);
+			timeLine.CurrentLayout = narrow;
+			Assert.Equal(TimescaleTiers.OneTier, timeLine.TimescaleTiers);
+
+			form.Dispose();
+			TimeLine other = CreateShown();
+			items.Position = 0;
+			other.LoadItems(items);
+			Repaint(other);
+			Assert.Equal(3, other.Items.Count);
+			TimeLineItem design = FindItem(other, "Design");
+			Assert.Equal(Day.AddDays(2), design.StartTime);
+			Assert.Equal(Day.AddDays(5), design.EndTime);
+			Assert.Same(design, other.GetItemAt(Center(design)));
+
+			layoutFile.Position = 0;
+			other.LoadLayoutFile(layoutFile);
+			Assert.Equal(TimescaleTiers.ThreeTiers, other.TimescaleTiers);
+			Assert.False(other.MultiSelect);
+		}
+
+		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{
 			TimeLine unbound = CreateShown();
@@ -228,3 +515,4 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 	}
 }
+
