@@ -109,7 +109,7 @@ namespace Janus.Windows.GridEX
 					if (aag)
 						xz.a(EditorsControlStyle);
 					else
-						xz.a(gk);
+						xz.a(controlStyle);
 
 					// The editor control is added only once and is reused by later edits.
 					if (!this.Controls.Contains(xz))
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX
 			if (HasEditorsControlStyle)
 				xz.a(EditorsControlStyle);
 			else
-				xz.a(gk);
+				xz.a(controlStyle);
 			this.Controls.Add(xz);
 
 			// Non-custom filter editors use the base style from this.a(null) merged with the

@@ -1032,23 +1032,23 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBox);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBox);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfo);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.gk.a().e().a().a(GridColors.Header);
+                    return this.controlStyle.a().e().a().a(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.gk.a().c().a().a(GridColors.GroupRow);
+                    return this.controlStyle.a().c().a().a(GridColors.GroupRow);
                 case PredefinedStyle.AlternatingRowFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.AlternatingRow);
+                    return this.controlStyle.a().i().a().a(GridColors.AlternatingRow);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.gk.a().f().a().a(GridColors.CardCaption);
+                    return this.controlStyle.a().f().a().a(GridColors.CardCaption);
                 case PredefinedStyle.SelectedInactiveFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.SelectedInactive);
+                    return this.controlStyle.a().i().a().a(GridColors.SelectedInactive);
                 case PredefinedStyle.RowFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.WindowColor);
+                    return this.controlStyle.a().i().a().a(GridColors.WindowColor);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
                 case PredefinedStyle.NewRowFormatStyle:
                 case PredefinedStyle.GroupTotalRowFormatStyle:
                 case PredefinedStyle.TotalRowFormatStyle:
@@ -1073,17 +1073,17 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxGradient);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxGradient);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfoGradient);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.gk.a().e().a().a(GridColors.HeaderGradient);
+                    return this.controlStyle.a().e().a().a(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.gk.a().c().a().a(GridColors.GroupRowGradient);
+                    return this.controlStyle.a().c().a().a(GridColors.GroupRowGradient);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.gk.a().f().a().a(GridColors.CardCaptionGradient);
+                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionGradient);
                 default:
                     return Color.Empty;
             }
@@ -1096,32 +1096,32 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.RowFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.WindowTextColor);
+                    return this.controlStyle.a().i().a().a(GridColors.WindowTextColor);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfoText);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.gk.a().e().a().a(GridColors.HeaderText);
+                    return this.controlStyle.a().e().a().a(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
                     // they use Highlight when bmo is set and ControlDark when it is not. Other
                     // group row styles use GroupRowText.
                     if (this.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                     {
-                        if (this.gk.a().c().a() != null)
+                        if (this.controlStyle.a().c().a() != null)
                         {
-                            return this.gk.a().c().a().GlyphColor;
+                            return this.controlStyle.a().c().a().GlyphColor;
                         }
-                        if (this.gk.a().c().bmo)
+                        if (this.controlStyle.a().c().bmo)
                         {
                             return SystemColors.Highlight;
                         }
                         return SystemColors.ControlDark;
                     }
-                    return this.gk.a().c().a().a(GridColors.GroupRowText);
+                    return this.controlStyle.a().c().a().a(GridColors.GroupRowText);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.gk.a().f().a().a(GridColors.CardCaptionText);
+                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionText);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.HighlightTextColor);
+                    return this.controlStyle.a().i().a().a(GridColors.HighlightTextColor);
                 default:
                     return Color.Empty;
             }

@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 			// Button flags are refreshed before painting, so the bba values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
-			JNSAJ renderer = gk.a().a(item);
+			JNSAJ renderer = controlStyle.a().a(item);
 			bool useClip = aez;
 			// A preview row ignores the caller's horizontal clip and uses the full client width.
 			// In left-to-right layout its left edge is raised to the client left. In right-to-left
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				renderer.PaintAddornments(graphics, item, style, bounds);
-				renderer.aiy = gk.a().a();
+				renderer.aiy = controlStyle.a().a();
 				renderer.PaintGridlines(graphics, item, bounds);
 
 				// When item.a() is false, a text size is stored with item.a(Size) for
@@ -421,7 +421,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.LayoutItem item, bool highlighted)
 		{
-			if (afb != GroupRowVisualStyle.UseRowStyle && gk.a().c().bmo == true)
+			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.a().c().bmo == true)
 			{
 				return g(item.Group.Table);
 			}

@@ -262,6 +262,9 @@ namespace Janus.Windows.GridEX
 		private GridEXLayout currentLayout;
 		private GridEXLayout lastAppliedLayout;
 
+		// The grid's control style: its visual style, colors and the drawing style of each area.
+		private ControlStyle controlStyle;
+
 		// The currency manager of the bound list.
 		private CurrencyManager currencyManager;
 

@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
             // The value under "ControlStyle" comes from gk. The load method resets gk and
             // deserializes into it whether or not the key was written.
             if (this.ControlStyle.cpn())
-                detailsWriter.AddValue("ControlStyle", gk);
+                detailsWriter.AddValue("ControlStyle", controlStyle);
             // GridControlStyle is only saved while the override flag is set; on load aah is always
             // reset first, so with the flag off it comes back reset.
             if (aag)
@@ -240,8 +240,8 @@ namespace Janus.Windows.GridEX
 
             #endregion
 
-            gk.Reset();
-            detailsReader.DeserializeObject("ControlStyle", gk);
+            controlStyle.Reset();
+            detailsReader.DeserializeObject("ControlStyle", controlStyle);
 
             this.aag = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "OverrideControlStyleWithGridStyle", typeof(bool), false);
 

@@ -466,15 +466,15 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal Color GetGridLineColor()
         {
-            if (this.gk.a().i().bmo)
+            if (this.controlStyle.a().i().bmo)
             {
-                return this.gk.a().i().a().a(GridColors.Gridline);
+                return this.controlStyle.a().i().a().a(GridColors.Gridline);
             }
             else
             {
-                if (this.gk.a().i().a() != null)
+                if (this.controlStyle.a().i().a() != null)
                 {
-                    return this.gk.a().i().a().a(GridColors.Gridline);
+                    return this.controlStyle.a().i().a().a(GridColors.Gridline);
                 }
                 return this.zt;
             }
