@@ -313,7 +313,7 @@ namespace Janus.Windows.GridEX.Design
 				thirdValueLabel.Text = ( string )key.GetValue( global::a.ciu("ᒹᓛᓘᓍᓞᓌᓝᒴᓎᓢ"), global::a.ciu("") );
 			}
 			catch {}
-			GridEXLicenseProvider.ck license = grid.a();
+			GridEXLicenseProvider.GridEXLicense license = grid.GetLicense();
 			
 			if( license == null )
 			{
@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX.Design
 			else
 			{
 				this.messagePanel.Visible = true;
-				this.messageLabel.Text = license.b();
+				this.messageLabel.Text = license.GetMessage();
 				this.registrationPanel.Visible = false;
 				this.ClientSize = new System.Drawing.Size( this.ClientSize.Width, this.ClientSize.Height - this.registrationPanel.Height );
 			}
