@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
         BottomRight
     }
 
-    internal enum CheckStateChangeType
+    public enum CheckStateChangeType
     {
         RowChange,
         GroupRowChange,

@@ -1148,4 +1148,200 @@ namespace Janus.Windows.GridEX
             set { this.f_ProposedValue = value; }
 		}
     }
+
+    /// <summary>
+    /// Defines the data for the <see cref="GridEX.RowCheckStateChanged"/> event.
+    /// </summary>
+    public class RowCheckStateChangeEventArgs : EventArgs
+    {
+        private readonly GridEXRow row;
+        private readonly CheckStateChangeType changeType;
+        private readonly RowCheckState oldCheckState;
+        private readonly RowCheckState newCheckState;
+
+        internal RowCheckStateChangeEventArgs(GridEXRow row, CheckStateChangeType changeType, RowCheckState oldCheckState, RowCheckState newCheckState)
+        {
+            this.row = row;
+            this.changeType = changeType;
+            this.oldCheckState = oldCheckState;
+            this.newCheckState = newCheckState;
+        }
+
+        /// <summary>
+        /// Gets the row whose check state changed; null when the column header check box changed all the rows.
+        /// </summary>
+        public GridEXRow Row
+        {
+            get { return this.row; }
+        }
+
+        public CheckStateChangeType ChangeType
+        {
+            get { return this.changeType; }
+        }
+
+        public RowCheckState OldCheckState
+        {
+            get { return this.oldCheckState; }
+        }
+
+        public RowCheckState NewCheckState
+        {
+            get { return this.newCheckState; }
+        }
+    }
+
+    /// <summary>
+    /// Defines the data for the <see cref="GridEX.RowCheckStateChanging"/> event; setting Cancel keeps the row's check state.
+    /// </summary>
+    public class RowCheckStateChangingEventArgs : CancelEventArgs
+    {
+        private readonly GridEXRow row;
+        private readonly CheckStateChangeType changeType;
+        private readonly RowCheckState currentCheckState;
+        private readonly RowCheckState newCheckState;
+
+        internal RowCheckStateChangingEventArgs(GridEXRow row, CheckStateChangeType changeType, RowCheckState currentCheckState, RowCheckState newCheckState)
+        {
+            this.row = row;
+            this.changeType = changeType;
+            this.currentCheckState = currentCheckState;
+            this.newCheckState = newCheckState;
+        }
+
+        public GridEXRow Row
+        {
+            get { return this.row; }
+        }
+
+        public CheckStateChangeType ChangeType
+        {
+            get { return this.changeType; }
+        }
+
+        public RowCheckState CurrentCheckState
+        {
+            get { return this.currentCheckState; }
+        }
+
+        public RowCheckState NewCheckState
+        {
+            get { return this.newCheckState; }
+        }
+    }
+
+    /// <summary>
+    /// Defines the data for the <see cref="GridEX.CurrentCellChanging"/> event; setting Cancel keeps the current cell.
+    /// </summary>
+    public class CurrentCellChangingEventArgs : CancelEventArgs
+    {
+        private readonly GridEXRow row;
+        private readonly GridEXColumn column;
+
+        internal CurrentCellChangingEventArgs(GridEXRow row, GridEXColumn column, bool cancel) : base(cancel)
+        {
+            this.row = row;
+            this.column = column;
+        }
+
+        /// <summary>
+        /// Gets the row of the cell that becomes current.
+        /// </summary>
+        public GridEXRow Row
+        {
+            get { return this.row; }
+        }
+
+        /// <summary>
+        /// Gets the column of the cell that becomes current.
+        /// </summary>
+        public GridEXColumn Column
+        {
+            get { return this.column; }
+        }
+    }
+
+    /// <summary>
+    /// Defines the data for the <see cref="GridEX.FetchCellToolTipText"/> event: a handler sets the text of a cell's tooltip.
+    /// </summary>
+    public class FetchCellToolTipTextEventArgs : EventArgs
+    {
+        private readonly GridEXRow row;
+        private readonly GridEXColumn column;
+        private string toolTipText = "";
+
+        internal FetchCellToolTipTextEventArgs(GridEXRow row, GridEXColumn column)
+        {
+            this.row = row;
+            this.column = column;
+        }
+
+        public GridEXRow Row
+        {
+            get { return this.row; }
+        }
+
+        public GridEXColumn Column
+        {
+            get { return this.column; }
+        }
+
+        public string ToolTipText
+        {
+            get { return this.toolTipText; }
+            set { this.toolTipText = value; }
+        }
+    }
+
+    /// <summary>
+    /// Defines the data for the <see cref="GridEX.GetChildList"/> event: a handler gives the child rows of a row in a child table.
+    /// </summary>
+    public class GetChildListEventArgs : EventArgs
+    {
+        private readonly GridEXRow parentRow;
+        private readonly GridEXTable table;
+
+        internal GetChildListEventArgs(GridEXRow parentRow, GridEXTable table)
+        {
+            this.parentRow = parentRow;
+            this.table = table;
+        }
+
+        public GridEXRow ParentRow
+        {
+            get { return this.parentRow; }
+        }
+
+        public GridEXTable Table
+        {
+            get { return this.table; }
+        }
+
+        /// <summary>
+        /// Gets or sets the list of child rows: an IList or a DataTable.
+        /// </summary>
+        public object ChildList { get; set; }
+    }
+
+    /// <summary>
+    /// Defines the data for the <see cref="GridEX.CreateMultipleValueItem"/> event: a handler may replace the item a
+    /// multiple-value column adds.
+    /// </summary>
+    public class CreateMultipleValueItemEventArgs : EventArgs
+    {
+        private readonly GridEXColumn column;
+
+        internal CreateMultipleValueItemEventArgs(GridEXColumn column, object item)
+        {
+            this.column = column;
+            this.Item = item;
+        }
+
+        public GridEXColumn Column
+        {
+            get { return this.column; }
+        }
+
+        public object Item { get; set; }
+    }
 }

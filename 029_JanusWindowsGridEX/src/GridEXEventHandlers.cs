@@ -1,5 +1,4 @@
-// Event handler delegates that the grid's events and edit controls use and no part holds (JanusGridEX.cs
-// holds the others); each takes the event data class its callers pass.
+// Event handler delegates of the grid's events and edit controls (JanusGridEX.cs holds the others).
 namespace Janus.Windows.GridEX
 {
 	public delegate void ColumnActionEventHandler(object sender, ColumnActionEventArgs e);
@@ -18,4 +17,10 @@ namespace Janus.Windows.GridEX
 namespace Janus.Windows.GridEX.EditControls
 {
 	internal delegate void EditControlTextChangedEventHandler(object sender, JNSBR e);
+
+	public delegate void CurrentCellChangingEventHandler(object sender, CurrentCellChangingEventArgs e);
+
+	public delegate void FetchCellToolTipTextEventHandler(object sender, FetchCellToolTipTextEventArgs e);
+
+	public delegate void CreateMultipleValueItemEventHandler(object sender, CreateMultipleValueItemEventArgs e);
 }
