@@ -311,7 +311,7 @@ namespace Janus.Windows.GridEX
 			ajy = new GridEXColumnSetCollection(this);
 			if (akt != null)
 			{
-				akt.axe = null;
+				akt.table = null;
 				akt.Clear();
 			}
 			akt = new GridEXFormatConditionCollection(this);
