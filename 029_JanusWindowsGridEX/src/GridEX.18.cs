@@ -598,11 +598,11 @@ namespace Janus.Windows.GridEX
 			ArrayList rows = new ArrayList();
 			JanusRowManager rowManager = this.aR();
 			// When xw has no items the result is an empty string and no sorting is done.
-			if (this.xw.Count == 0)
+			if (this.selectedItems.Count == 0)
 				return string.Empty;
 			// xw.Sort() runs before the SelectedItems loop. The output order follows the order in
 			// which SelectedItems is enumerated.
-			this.xw.Sort();
+			this.selectedItems.Sort();
 			foreach (GridEXSelectedItem item in this.SelectedItems)
 			{
 				JanusRow selectedRow = rowManager[item.Position];

@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX
 		private CardViewGridlines yt;
 		private CellSelectionMode xh;
 
-		private GridEXSelectedItemCollection selectedItems;
+		internal GridEXSelectedItemCollection selectedItems;
 		private GridEXFormatStyleCollection formatStyles;
 		private GridEXDropDownCollection gridEXDropDownCollection;
 

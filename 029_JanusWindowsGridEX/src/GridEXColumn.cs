@@ -217,5 +217,40 @@ namespace Janus.Windows.GridEX
 			format.MultiLines = this.WordWrap || this.MaxLines > 1;
 			return format;
 		}
+	
+
+		// The group of the column's table that groups by this column; null when the table is not grouped by it.
+		public GridEXGroup Group
+		{
+			get
+			{
+				if (this.Table != null)
+				{
+					foreach (GridEXGroup group in this.Table.Groups)
+					{
+						if (group.Column == this)
+							return group;
+					}
+				}
+				return null;
+			}
+		}
+
+		// The sort key of the column's table that sorts by this column; null when the table is not sorted by it.
+		public GridEXSortKey SortKey
+		{
+			get
+			{
+				if (this.Table != null)
+				{
+					foreach (GridEXSortKey sortKey in this.Table.SortKeys)
+					{
+						if (sortKey.Column == this)
+							return sortKey;
+					}
+				}
+				return null;
+			}
+		}
 	}
 }

@@ -51,6 +51,9 @@ namespace Janus.Windows.GridEX
 			set { this.BaseParentRootMode = DataEnumConverter.Convert(value); }
 		}
 
+		// The column that shows the expand boxes and tree lines of the self-referencing rows.
+		public GridEXColumn ExpandColumn { get; set; }
+
 		public HierarchicalGroupMode HierarchicalGroupMode
 		{
 			get { return DataEnumConverter.Convert(this.BaseHierarchicalGroupMode); }

@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.ColumnIndex == j)
                                 {
 
                                     int l = tempLayoutHeightSize;
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                                 for (int k = 0; k < ctLayout.ColumnCount; k++)
                                 {
                                     GridEXColumn ctCol = ctLayout[i, k];
-                                    if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
+                                    if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.ColumnIndex == k)
                                     {
                                         int layoutWidth = ctCol.Width + startwidth;
                                         int layoutHeight = 0;
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
-                                        if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
+                                        if (ctLayout == lastPosOnFirstRow && ctCol.ColumnIndex + ctCol.columnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.ColumnIndex == j)
                                 {
 
                                     int c1Width = tempLayoutHeightSize;
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
                                     for (int k = 0; k < ctLayout.ColumnCount; k++)
                                     {
                                         GridEXColumn ctCol = ctLayout[i, k];
-                                        if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
+                                        if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.ColumnIndex == k)
                                         {
                                             int layoutWidth = ctCol.Width + startwidth;
                                             int layoutHeight = 0;

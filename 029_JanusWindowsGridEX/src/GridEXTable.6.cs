@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                     row.Height = aku;
                 }
 
-                SetLayoutRowBaseProperties(row, group.Parent.ParentRow, false, true);
+                SetLayoutRowBaseProperties(row, group.Parent.Parent, false, true);
 
                 if ((freezeLevel != 0))
                 {
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupLevel = group.Parent.ParentRow.Group.Index;
+                int groupLevel = group.Parent.Parent.Group.Index;
                 int invisibleCount = this.Groups.Count - (groupLevel + 1);
 
                 if (!IsSimpleGroup(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                 if (aku == -1)
                 {
                     GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
-                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.ParentRow.RowStyle);
+                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.Parent.RowStyle);
                     Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
                     int groupTotalRowHeight = GraphicsUtilities.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
 
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle groupStyleSub = groupStyle.Merge(group.Group.GroupFormatStyle);
                 GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.Merge(group.RowStyle);
-                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.ParentRow.RowStyle);
+                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.Parent.RowStyle);
 
                 row.Height = (int)groupBaseRowStyle.GetFont(this.GridEX.Font).GetHeight(graphics) + 6;
                 if (row.Height < maxImageHeight + 4)

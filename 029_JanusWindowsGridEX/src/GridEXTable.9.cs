@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
 
 			// Calcula el ancho de todos los grupos.
 			// El ancho total es el ancho de los grupos definidos + el ancho de los niveles sin definir.
-            int productType = Groups.IndexOf(gridRow.ParentRow.Group);
+            int productType = Groups.IndexOf(gridRow.Parent.Group);
 			int definedGroups = this.Groups.Count - (productType + 1);
             var lastGroup = Groups[Groups.Count - 1];
 			if (!GroupedColumnVisible(lastGroup) && definedGroups > 0)

@@ -985,7 +985,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			this.xw.Add(position);
+			this.selectedItems.Add(position);
 		}
 
 		/// <summary>
@@ -994,11 +994,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void v(int position)
 		{
-			foreach (GridEXSelectedItem selectedItem in this.xw)
+			foreach (GridEXSelectedItem selectedItem in this.selectedItems)
 			{
 				if (selectedItem.Position == position)
 				{
-					this.xw.Remove(selectedItem);
+					this.selectedItems.Remove(selectedItem);
 					break;
 				}
 			}
