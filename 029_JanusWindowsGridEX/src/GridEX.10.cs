@@ -855,14 +855,14 @@ namespace Janus.Windows.GridEX
 					Rectangle bounds = this.a(wo.GetBounds(), wo.Scrollable);
 					if (bounds.Contains(e.X, e.Y))
 					{
-						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.bat as Janus.Windows.GridEX.Internal.LayoutRowInfo;
+						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.LayoutRow as Janus.Windows.GridEX.Internal.LayoutRowInfo;
 						if (headerRow != null && headerRow.rowType == Internal.LayoutRowType.ColumnHeader)
 						{
 							ToggleHeaderCheckState(wo.a());
 						}
 						else
 						{
-							GridEXRow row = wo.bat.GridEXRow;
+							GridEXRow row = wo.LayoutRow.GridEXRow;
 							RowCheckState oldState = row.CheckState;
 							RowCheckState newState = RowCheckState.Checked;
 							if (oldState == RowCheckState.Checked)

@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX
 				this.toolTip.UseCompatibleTextRendering = false;
 				this.toolTip.Size = new Size(0, 0);
 				this.toolTip.box = null;
-				switch (this.toolTipItem.bbe)
+				switch (this.toolTipItem.ItemType)
 				{
 					case LayoutItemType.Cell:
 					case LayoutItemType.TotalRowCell:
@@ -276,13 +276,13 @@ namespace Janus.Windows.GridEX
 					case LayoutItemType.CardCell:
 						// A non-empty ToolTipText on the cell takes precedence over the column's
 						// CellToolTip setting.
-						if (this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].ToolTipText.Length > 0)
+						if (this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText.Length > 0)
 						{
-							toolTipText = this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].ToolTipText;
+							toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
 						}
-						else if (null != this.toolTipItem.bau)
+						else if (null != this.toolTipItem.Column)
 						{
-							switch (this.toolTipItem.bau.CellToolTip)
+							switch (this.toolTipItem.Column.CellToolTip)
 							{
 								case CellToolTip.FetchToolTipText:
 									// FetchToolTipText sets the placeholder text "#" and points
@@ -293,10 +293,10 @@ namespace Janus.Windows.GridEX
 									toolTip.box = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
-									toolTipText = this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].CellToolTipText;
+									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].CellToolTipText;
 									break;
 								case CellToolTip.UseHeaderToolTip:
-									toolTipText = this.toolTipItem.bau.HeaderToolTip;
+									toolTipText = this.toolTipItem.Column.HeaderToolTip;
 									break;
 								case CellToolTip.TruncatedText:
 									{
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX
 											// With word wrap, the tooltip width is fixed to the
 											// cell's text width with height 0, and compatible text
 											// rendering is turned on.
-											if (this.toolTipItem.bau.WordWrap)
+											if (this.toolTipItem.Column.WordWrap)
 											{
 												toolTip.UseCompatibleTextRendering = true;
 												toolTip.Size = new Size(size.Width, 0);
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX
 						break;
 					case LayoutItemType.ColumnHeader:
 					case LayoutItemType.CardHeader:
-						toolTipText = this.toolTipItem.bau.HeaderToolTip;
+						toolTipText = this.toolTipItem.Column.HeaderToolTip;
 						break;
 					case LayoutItemType.ColumnSetHeader:
 						toolTipText = this.toolTipItem.bbh.HeaderToolTip;
@@ -341,8 +341,8 @@ namespace Janus.Windows.GridEX
 					// the item has a GridEXRow.
 					case LayoutItemType.RowHeader:
 					case LayoutItemType.CardCaption:
-						if (this.toolTipItem.bat.GridEXRow != null)
-							toolTipText = this.toolTipItem.bat.GridEXRow.RootTableToolTip;
+						if (this.toolTipItem.LayoutRow.GridEXRow != null)
+							toolTipText = this.toolTipItem.LayoutRow.GridEXRow.RootTableToolTip;
 						break;
 					// These item types never get text, so an empty string is passed on below.
 					case LayoutItemType.PreviewRow:
@@ -351,8 +351,8 @@ namespace Janus.Windows.GridEX
 					case LayoutItemType.GroupHeaderRow:
 						break;
 					case LayoutItemType.CellColumnButton:
-						if (this.toolTipItem.bau != null)
-							toolTipText = this.toolTipItem.bau.ButtonToolTipText;
+						if (this.toolTipItem.Column != null)
+							toolTipText = this.toolTipItem.Column.ButtonToolTipText;
 						break;
 				}
 
@@ -379,15 +379,15 @@ namespace Janus.Windows.GridEX
             // FetchCellToolTipText. Whatever handlers put in e.ToolTipText is returned; every
             // other case gives an empty string.
             if (toolTipItem != null
-                && toolTipItem.bat != null
-                && toolTipItem.bat.GridEXRow != null
-                && toolTipItem.bau != null
-                && (toolTipItem.bbe == LayoutItemType.CardCell
-                || toolTipItem.bbe == LayoutItemType.Cell
-                || toolTipItem.bbe == LayoutItemType.TotalRowCell
-                || toolTipItem.bbe == LayoutItemType.GroupTotalCell))
+                && toolTipItem.LayoutRow != null
+                && toolTipItem.LayoutRow.GridEXRow != null
+                && toolTipItem.Column != null
+                && (toolTipItem.ItemType == LayoutItemType.CardCell
+                || toolTipItem.ItemType == LayoutItemType.Cell
+                || toolTipItem.ItemType == LayoutItemType.TotalRowCell
+                || toolTipItem.ItemType == LayoutItemType.GroupTotalCell))
             {
-                var e = new FetchCellToolTipTextEventArgs(toolTipItem.bat.GridEXRow, toolTipItem.bau);
+                var e = new FetchCellToolTipTextEventArgs(toolTipItem.LayoutRow.GridEXRow, toolTipItem.Column);
                 OnFetchCellToolTipText(e);
                 return e.ToolTipText;
             }
@@ -432,7 +432,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (this.hotItem != null)
 					{
-						this.hotItem.bam = false;
+						this.hotItem.Hot = false;
 						this.e(hotItem);
 					}
 					if (jnsc != null)
@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
 						if (jnsc.a(controlManager.a()))
 						{
 							hotItem = jnsc;
-							hotItem.bam = true;
+							hotItem.Hot = true;
 							this.e(hotItem);
 						}
 						else

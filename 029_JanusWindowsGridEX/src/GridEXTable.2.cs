@@ -675,12 +675,12 @@ namespace Janus.Windows.GridEX
             {
                 i = (Janus.Windows.GridEX.Internal.LayoutItem)ROW.Items[j];
 
-                if (i.Type == LayoutItemType.ExpandBox)
+                if (i.ItemType == LayoutItemType.ExpandBox)
                 {
                     // Breaks loop to avoid removing visible connectors.
                     break;
                 }
-                else if (i.Type == LayoutItemType.Connector)
+                else if (i.ItemType == LayoutItemType.Connector)
                 {
                     i.Stop = 0;
                     break;

@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
                                             }
                                         }
 
-                                        objCX.Left += rect.BoundsClient.Width;
+                                        objCX.Left += rect.GetBounds().Width;
 
                                         if (startwidth != 0)
                                         {
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
                                         }
-                                        objCX.Left += rect.BoundsClient.Width;
+                                        objCX.Left += rect.GetBounds().Width;
 
                                         if (startwidth != 0)
                                         {
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.Left += rect.BoundsClient.Width;
+                                            objCX.Left += rect.GetBounds().Width;
 
                                             if (startwidth != 0)
                                             {
@@ -593,7 +593,7 @@ namespace Janus.Windows.GridEX
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal || GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                                                 rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.Left += rect.BoundsClient.Width;
+                                            objCX.Left += rect.GetBounds().Width;
 
                                             if (startwidth != 0)
                                             {
@@ -682,7 +682,7 @@ namespace Janus.Windows.GridEX
                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 rect.Borders |= BorderFlags.Bottom;
 
-                            objCX.Left += rect.BoundsClient.Width;
+                            objCX.Left += rect.GetBounds().Width;
                             rect.OffSetX = this.akc;
                             rect.OffSetY = 2;
                             rect.OffSetT = 2;
@@ -692,12 +692,12 @@ namespace Janus.Windows.GridEX
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((LayoutItem)objCX.Items[index]).BoundsClient.Height += objCX.DetailAreaHeight;
+                                ((LayoutItem)objCX.Items[index]).GetBounds().Height += objCX.DetailAreaHeight;
                             }
 
                             foreach (LayoutItem cxRekt in objCX.Items)
                             {
-                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.GetBounds().Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
                                 {
                                     cxRekt.Borders = cxRekt.Borders ^ BorderFlags.Bottom;
                                 }

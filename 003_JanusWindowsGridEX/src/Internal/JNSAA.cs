@@ -29,14 +29,14 @@ namespace Janus.Windows.GridEX.Internal
                         item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.c(), item.blr);
+                            ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr);
                     }
                     else
-                        ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.c(), item.blr, _shrinkUp, _shrinkDown);
+                        ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr, _shrinkUp, _shrinkDown);
                 }
                 else
                 {
-                    if (item.c())
+                    if (item.Disabled)
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
@@ -76,14 +76,14 @@ namespace Janus.Windows.GridEX.Internal
             if (ge.a() != null)
             {
                 rect.Inflate(-1, -1);
-                ge.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.c());
+                ge.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
             }
             else if (ge.a())
             {
                 Color darkColor;
                 Color lightColor;
                 
-                if (item.c())
+                if (item.Disabled)
                     darkColor =
                     lightColor = ge.a().a(GridColors.DisabledColor);
                 else if (item.Pressed)
@@ -136,7 +136,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellColumnButton:
                         if (item.ButtonStyle == ButtonStyle.DownArrow)
                         {
-                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.c());
+                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         }
                         else
                             JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
@@ -144,11 +144,11 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDropDownButton:
                         if(JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.Pressed, item.Hot, false);
-                            JNSCL.a(g, rect, !item.c());
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            JNSCL.a(g, rect, !item.Disabled);
                         }
                         else
-                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.c());
+                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         break;                        
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
@@ -251,14 +251,14 @@ namespace Janus.Windows.GridEX.Internal
 
                             if (ge.a() != null)
                             {
-                                if (item.c())
+                                if (item.Disabled)
                                     br = new SolidBrush(ge.a().DisabledGlyphColor);
                                 else
                                     br = new SolidBrush(ge.a().GlyphColor);
                             }
                             else
                             {
-                                if (item.c())
+                                if (item.Disabled)
                                     br = new SolidBrush(ge.a().a(GridColors.DisabledBorder));
                                 else
                                     br = new SolidBrush(ge.a().a(GridColors.ButtonText));
@@ -273,7 +273,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 rect.Inflate(-1, -1);
                             }
-                            _UpDownPainter.d(g, rect, item.Pressed, !item.c());
+                            _UpDownPainter.d(g, rect, item.Pressed, !item.Disabled);
                         }
                         break;
                     case ButtonStyle.Image:
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX.Internal
                                 r.a(RightToLeft.Yes);
 
                             Color textColor = _UpDownPainter.ControlTextColor;
-                            if (item.c())
+                            if (item.Disabled)
                             {
                                 if (ge.a() != null)
                                     textColor = ge.a().DisabledGlyphColor;
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX.Internal
                         else if (ge.a())
                         {
                             Pen outPen;
-                            if (!item.c())
+                            if (!item.Disabled)
                                 outPen = new Pen(ge.a().a(GridColors.ButtonText));
                             else
                                 outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX.Internal
                         else if (!ge.cal)
                         {
                             Pen outPen;
-                            if (item.c())
+                            if (item.Disabled)
                                 outPen = _UpDownPainter.e();
                             else
                                 outPen = _UpDownPainter.b();

@@ -27,20 +27,20 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDownButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.Pressed, item.Hot, false);
-                            ControlStyle.a(g, rect.Width, rect, 1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            ControlStyle.a(g, rect.Width, rect, 1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
-                            JNSFC.l(g, rect, item.Hot, item.Pressed, !item.c());
+                            JNSFC.l(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         return;
                     case LayoutItemType.CellUpButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.Pressed, item.Hot, false);
-                            ControlStyle.a(g, rect.Width, rect, -1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            ControlStyle.a(g, rect.Width, rect, -1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
-                            JNSFC.k(g, rect, item.Hot, item.Pressed, !item.c());
+                            JNSFC.k(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         return;    
                 }
             }
