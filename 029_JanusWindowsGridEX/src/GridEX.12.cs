@@ -1275,7 +1275,7 @@ namespace Janus.Windows.GridEX
 		{
 			// After the row manager refresh, every group footer or total row waiting in
 			// refreshRows gets apm set, and the list is then cleared with c().
-			dataManager.RowManager.Refresh();
+			uh.RowManager.Refresh();
 			foreach (GridEXRow updateTotalRow in refreshRows)
 			{
 				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
@@ -1332,7 +1332,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Position lookup goes through dataManager.a, and the result is wrapped by g; no range
 			// check is done here.
-			JanusRow row = dataManager.a(rowPosition);
+			JanusRow row = uh.a(rowPosition);
 			return g(row);
 		}
 
@@ -1348,7 +1348,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (rowPosition == -1 && an())
 				{
-					return g(dataManager.a());
+					return g(uh.a());
 				}
 				return null;
 			}
@@ -1356,7 +1356,7 @@ namespace Janus.Windows.GridEX
 				return null;
 			else if (rowPosition == TableHeaderPosition)
 			{
-				return g(dataManager.a());
+				return g(uh.a());
 			}
 			else if (rowPosition <= RowCount - 1)
 			{
@@ -1376,7 +1376,7 @@ namespace Janus.Windows.GridEX
 		public GridEXRow GetRow(object dataRow)
 		{
 			// Gives null when the data record is not found by FindDataRow.
-			JanusRow row = dataManager.FindDataRow(dataRow);
+			JanusRow row = uh.FindDataRow(dataRow);
 			if (row == null)
 				return null;
 			return g(row);
@@ -1391,9 +1391,9 @@ namespace Janus.Windows.GridEX
 			// Returns only top-level rows of the root row that pass IsRowVisible, in their
 			// original order. The result is an empty array, never null, when there is no data
 			// manager or root row.
-			if (dataManager != null && dataManager.RootRow != null)
+			if (uh != null && uh.RootRow != null)
 			{
-				JanusRowCollection rows = dataManager.RootRow.Rows;
+				JanusRowCollection rows = uh.RootRow.Rows;
 				List<GridEXRow> gridRows = new List<GridEXRow>();
 				for (int i = 0; i < rows.Count; i++)
 				{
@@ -1413,11 +1413,11 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		public GridEXRow[] GetDataRows()
 		{
-			if (dataManager != null && dataManager.RootRow != null)
+			if (uh != null && uh.RootRow != null)
 			{
 				// Collects the root row's data rows for RootTable and wraps each one with g, with
 				// no visibility filter here.
-				JanusRow[] dataRows = dataManager.RootRow.GetDataRows(RootTable);
+				JanusRow[] dataRows = uh.RootRow.GetDataRows(RootTable);
 				GridEXRow[] gridRows = new GridEXRow[dataRows.Length];
 				for (int i = 0; i < dataRows.Length; i++)
 				{
@@ -1435,7 +1435,7 @@ namespace Janus.Windows.GridEX
 		public GridEXRow GetTotalRow()
 		{
 			// Gives null when there is no root row or the root row has no total row.
-			JanusTableRow rootRow = dataManager.RootRow;
+			JanusTableRow rootRow = uh.RootRow;
 			if (rootRow != null)
 			{
 				JanusRow totalRow = rootRow.TotalRow;

@@ -265,6 +265,9 @@ namespace Janus.Windows.GridEX
 		// The grid's control style: its visual style, colors and the drawing style of each area.
 		private ControlStyle controlStyle;
 
+		// Whether the paint cache must be made again after a resize.
+		private bool resizeFlag;
+
 		// The currency manager of the bound list.
 		private CurrencyManager currencyManager;
 
