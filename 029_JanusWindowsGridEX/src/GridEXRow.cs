@@ -194,5 +194,12 @@ namespace Janus.Windows.GridEX
 				this.dataRow.CancelEdit();
 			}
 		}
+	
+
+		// Set on the visible rows a refresh affects; cleared when the row's layout row is built again.
+		internal bool apm;
+
+		// Whether the table's format conditions have been applied to the row.
+		internal bool apo;
 	}
 }
