@@ -696,7 +696,7 @@ namespace Janus.Windows.GridEX
 
 				Janus.Windows.GridEX.Internal.LayoutItem pressed = K();
 				b((Janus.Windows.GridEX.Internal.LayoutItem)null);
-				Janus.Windows.GridEX.Internal.JNSCK.a((Control)this, false);
+				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)this, false);
 				h(pressed);
 			}
 
@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
 			{
 				Control dropDownControl = xz.e();
 				if (dropDownControl != null && !dropDownControl.Capture)
-					Janus.Windows.GridEX.Internal.JNSCK.a(dropDownControl, true);
+					Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDownControl, true);
 			}
 
 			// Resetting wl drops the drag anchor, so the next ExtendMouseSelection sets a new one.

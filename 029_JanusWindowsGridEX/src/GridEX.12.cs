@@ -1057,7 +1057,7 @@ namespace Janus.Windows.GridEX
 			{
 				// Built once through JNSCK.a from treeLineColor with Color.Empty, then cached the
 				// same way as the solid pen.
-				treeLineDotPen = JNSCK.a(treeLineColor, Color.Empty);
+				treeLineDotPen = JNSCK.GetHatchPen(treeLineColor, Color.Empty);
 			}
 			return treeLineDotPen;
 		}

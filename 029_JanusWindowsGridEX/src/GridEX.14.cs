@@ -413,7 +413,7 @@ namespace Janus.Windows.GridEX
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes yd.
 				yd.a(bounds, (IDropListOwner)this);
-				Janus.Windows.GridEX.Internal.JNSCK.a((Control)yd, true);
+				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)yd, true);
 			}
 		}
 
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void OnEditorMouseDown(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDown(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseDown(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseUp(object sender, MouseEventArgs e)
@@ -515,22 +515,22 @@ namespace Janus.Windows.GridEX
 			if (!this.IsHandleCreated)
 				return;
 
-			base.OnMouseUp(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseUp(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseMove(object sender, MouseEventArgs e)
 		{
-			base.OnMouseMove(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseMove(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseClick(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseClick(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDoubleClick(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseDoubleClick(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorClick(object sender, EventArgs e)

@@ -899,7 +899,7 @@ namespace Janus.Windows.GridEX
                                 Control btn = this.xz.e();
                                 if (btn != null && !btn.Capture)
                                 {
-                                    JNSCK.a(btn, true);
+                                    JNSCK.SetCapture(btn, true);
                                 }
                             }
                         }

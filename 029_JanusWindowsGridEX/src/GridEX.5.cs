@@ -436,7 +436,7 @@ namespace Janus.Windows.GridEX
             {
                 if (row.CardCaptionText.Length > 0 && row.Table.Columns.bbp != null)
                 {
-                    Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.a(gridStyle, !UseCompatibleTextRendering);
+                    Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.GetStringFormatter(gridStyle, !UseCompatibleTextRendering);
                     // The caption is measured at cardWidth - 4 within the caption column's
                     // MinLines and MaxLines, plus 8 pixels. Without caption text, or without bbp,
                     // it is a single font line plus 8; for example, a font height of 15.4 gives

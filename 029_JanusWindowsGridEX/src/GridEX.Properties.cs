@@ -376,7 +376,7 @@ namespace Janus.Windows.GridEX
 			this.a(graphics, item, style, bounds, bounds);
 			item.Pressed = true;
 			style.Dispose();
-			JNSCK.a(this, true);
+			JNSCK.GetComponentName(this, true);
 		}
 
 		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
@@ -731,7 +731,7 @@ namespace Janus.Windows.GridEX
 					Rectangle lineBounds = this.a(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
 					Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
-					JNSCK.a(this, lineTop, lineBottom, Color.Black);
+					JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 				}
 			}
 			int cardWidth;
@@ -749,7 +749,7 @@ namespace Janus.Windows.GridEX
 				Rectangle lineBounds = this.a(line, false);
 				Point lineTop = this.PointToScreen(lineBounds.Location);
 				Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
-				JNSCK.a(this, lineTop, lineBottom, Color.Black);
+				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
 		}
 
@@ -778,12 +778,12 @@ namespace Janus.Windows.GridEX
 				// header top to the client bottom.
 				lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
 				lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
-				JNSCK.a(this, lineTop, lineBottom, Color.Black);
+				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
 			wh.d = x;
 			lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
 			lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
-			JNSCK.a(this, lineTop, lineBottom, Color.Black);
+			JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 		}
 
 		private void EndColumnResize(bool cancel)
@@ -806,7 +806,7 @@ namespace Janus.Windows.GridEX
 			{
 				Point lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
 				Point lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
-				JNSCK.a(this, lineTop, lineBottom, Color.Black);
+				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 			}
 			if (!cancel)
 			{
@@ -869,7 +869,7 @@ namespace Janus.Windows.GridEX
 					Rectangle lineBounds = this.a(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
 					Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
-					JNSCK.a(this, lineTop, lineBottom, Color.Black);
+					JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
 				}
 			}
 			if (!cancel)

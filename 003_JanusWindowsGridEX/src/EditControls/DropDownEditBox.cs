@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX.EditControls
                 ((ScrollableBase)dropDown).a(D());
                 dropDown.a(dropDownListBounds, this);
                 Cursor = Cursors.Arrow;
-                Janus.Windows.GridEX.Internal.JNSCK.a(dropDown, setCapture);
+                Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDown, setCapture);
             }
         }
 
@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX.EditControls
             base.OnMouseUp(me);
             if (i() && dropDown != null)
             {
-                Janus.Windows.GridEX.Internal.JNSCK.a(dropDown, true);
+                Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDown, true);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.EditControls
                 Point p = MousePosition;
                 if (dropDown.Bounds.Contains(p.X, p.Y))
                 {
-                    Janus.Windows.GridEX.Internal.JNSCK.a(dropDown, true);
+                    Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDown, true);
                 }
             }
         }
@@ -312,7 +312,7 @@ namespace Janus.Windows.GridEX.EditControls
 					}
 					else
 					{
-						Text = Janus.Windows.GridEX.Internal.JNSCK.a(value);
+						Text = Janus.Windows.GridEX.Internal.JNSCK.ToStringOrEmpty(value);
 					}
 					updatingText = false;
 

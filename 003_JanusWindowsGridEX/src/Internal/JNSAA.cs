@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (_UpDownPainter != null)
                 {
                     if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.Hot || item.Pressed))
-                        JNSCK.a(g, _UpDownPainter, rect, BorderStyle.Flat);
+                        JNSCK.DrawBorder(g, _UpDownPainter, rect, BorderStyle.Flat);
                     else
                         _UpDownPainter.c(g, rect, item.Hot, item.Pressed);
                 }
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
                         JNSDQ renderer = GetTextRenderer(item.bky, style);
-                        JNSCK.a(g, _UpDownPainter.b(), item.b(), image,
+                        JNSCK.DrawImage(g, _UpDownPainter.b(), item.b(), image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.cql(gf.RightToLeft), imageIndex, il, gf.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:

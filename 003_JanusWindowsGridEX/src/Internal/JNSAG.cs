@@ -315,7 +315,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen.Dispose();
 					brush.Dispose();
 					rect.Inflate(-1, -1);
-					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSCK.a(this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 0.5f), JNSCK.a(Color.White, this.ge.a().a(GridColors.HotElementGradient), 0f), 90f);
+					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSCK.Blend(this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 0.5f), JNSCK.Blend(Color.White, this.ge.a().a(GridColors.HotElementGradient), 0f), 90f);
 					pen = new Pen(brush);
 					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
@@ -330,7 +330,7 @@ namespace Janus.Windows.GridEX.Internal
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					pen.Dispose();
 					rect.Inflate(-1, -1);
-					pen = new Pen(JNSCK.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.35f));
+					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.35f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					if (item.h())
@@ -340,7 +340,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen.Dispose();
 					rect.Width--;
 					rect.Height--;
-					pen = new Pen(JNSCK.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.1f));
+					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.1f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					pen.Dispose();
@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-					pen = new Pen(JNSCK.a(style.i(), Color.Black, 0.5f));
+					pen = new Pen(JNSCK.Blend(style.i(), Color.Black, 0.5f));
 					flag = true;
 				}
 				if (item.h())

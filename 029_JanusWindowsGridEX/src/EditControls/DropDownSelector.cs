@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX.EditControls
                 {
                     for (int i = 0; i < this.items.Length; i++)
                     {
-                        if (Internal.JNSCK.a(this.items[i], value, null, true) == 0)
+                        if (Internal.JNSCK.CompareValues(this.items[i], value, null, true) == 0)
                         {
                             this.selectedIndex = i;
                             return;
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX.EditControls
                 else
                     textColor = SystemColors.GrayText;
                 Internal.JNSBO textRenderer = new Internal.JNSBO(true);
-                textRenderer.DrawText(e.Graphics, Internal.JNSCK.a(this.SelectedItem), clientRectangle,
+                textRenderer.DrawText(e.Graphics, Internal.JNSCK.ToStringOrEmpty(this.SelectedItem), clientRectangle,
                      this.Font, textColor);
                 textRenderer.Dispose();
             }
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX.EditControls
                     ContextMenu menu = new ContextMenu();
                     for (int i = 0; i < this.items.Length; i++)
                     {
-                        MenuItem item = new MenuItem(Internal.JNSCK.a(this.items[i]), new EventHandler(this.MenuItem_Click));
+                        MenuItem item = new MenuItem(Internal.JNSCK.ToStringOrEmpty(this.items[i]), new EventHandler(this.MenuItem_Click));
                         if (i == this.selectedIndex)
                         {
                             item.Checked = true;

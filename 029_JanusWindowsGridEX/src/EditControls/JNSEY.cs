@@ -721,7 +721,7 @@ namespace Janus.Windows.GridEX.EditControls
                             editBorderStyle = BorderStyle.SunkenLight3D;
                             break;
                     }
-                    JNSCK.a(g, this.cStyle, rctButtonRecord, editBorderStyle);
+                    JNSCK.DrawBorder(g, this.cStyle, rctButtonRecord, editBorderStyle);
                     return;
                 }
                 Pen borderPen = new Pen(visualProperties.a().a(GridColors.ControlBorder));
@@ -948,7 +948,7 @@ namespace Janus.Windows.GridEX.EditControls
                     break;
             }
 
-            PictureDraw = JNSCK.a((Bitmap)PictureDraw, Color.Magenta);
+            PictureDraw = JNSCK.MakeTransparent((Bitmap)PictureDraw, Color.Magenta);
 
             bounds.Inflate(-2, -2);
 

@@ -67,7 +67,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (aje != null)
                 {
                     if (this.a && aje.ButtonAppearance == ButtonAppearance.FlatBorderless && !item.Hot && !item.Pressed)
-                        JNSCK.a(g, aje, rect, BorderStyle.Flat);
+                        JNSCK.DrawBorder(g, aje, rect, BorderStyle.Flat);
                     else
                         aje.c(g, rect, item.Hot, item.Pressed);
                 }
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX.Internal
                         font = GetFont(style);
                         stringFormat = GetTextRenderer(item.baj, style);
 
-                        JNSCK.a(g, aje.b(), item.b(), image, rect,
+                        JNSCK.DrawImage(g, aje.b(), item.b(), image, rect,
                             style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.a(aix.RightToLeft), imageIndex, imageList, aix.IsPrinting());
                         break;
                     }

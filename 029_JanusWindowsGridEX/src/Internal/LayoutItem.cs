@@ -737,19 +737,19 @@ internal class LayoutItem
                     return this.ColumnSet.a(formatStyle, rightToLeft);
 
                 case LayoutItemType.GroupByBoxTableHeader:
-                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
+                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
                     stringFormat.WordWrap = false;
                     stringFormat.Alignment = StringAlignment.Near;
                     stringFormat.LineAlignment = StringAlignment.Center;
                     return stringFormat;
 
                 case LayoutItemType.PreviewRow:
-                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
+                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
                     stringFormat.LineAlignment = StringAlignment.Near;
                     stringFormat.WordWrap = true;
                     return stringFormat;
             }
-            return Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
+            return Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
         }
 
         internal Rectangle GetBounds()

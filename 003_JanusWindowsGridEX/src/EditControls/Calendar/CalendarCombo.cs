@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             }
             calendar.a(sy);
             calendar.a(rect, this);
-            JNSCK.a(calendar, setCapture);
+            JNSCK.SetCapture(calendar, setCapture);
             MaskEdit edit = rs as MaskEdit;
             if (edit != null)
             {
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             base.OnMouseUp(me);
             if (i())
             {
-                JNSCK.a(calendar, true);
+                JNSCK.SetCapture(calendar, true);
             }
         }
         #region Events

@@ -240,13 +240,13 @@ namespace Janus.Windows.GridEX.Design.Designer
 
         private TreeNode GetFormatStyleNode(GridEXFormatStyle item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 7, 7);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 7, 7);
             return node;
         }
 
         private TreeNode GetStoredFiltersCollectionNode(GridEXStoredFilterCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 13, 13);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 13, 13);
             return node;
         }
 
@@ -264,13 +264,13 @@ namespace Janus.Windows.GridEX.Design.Designer
 
         private TreeNode GetGroupHeaderTotalsCollectionNode(GridEXGroupHeaderTotalCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 9, 9);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 9, 9);
             return node;
         }
 
         private TreeNode GetGridEXDropDownNode(GridEXDropDown item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 14, 14);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 14, 14);
             node.Nodes.Add(this.GetTreeNode(item.Columns));
             node.Nodes.Add(this.GetTreeNode(item.ColumnSets));
             node.Nodes.Add(this.GetTreeNode(item.FormatConditions));
@@ -283,7 +283,7 @@ namespace Janus.Windows.GridEX.Design.Designer
         {
             try
             {
-                TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(item, this.gridEX), 3, 3);
+                TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(item, this.gridEX), 3, 3);
                 if (item.RootTable != null)
                     node.Nodes.Add(this.GetTreeNode(item.RootTable));
                 else
@@ -330,7 +330,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
         private TreeNode GetGridEXTableNode(GridEXTable item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 4, 4);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 4, 4);
             node.Nodes.Add(this.GetTreeNode(item.Columns));
             node.Nodes.Add(this.GetTreeNode(item.ColumnSets));
             node.Nodes.Add(this.GetTreeNode(item.FormatConditions));
@@ -347,13 +347,13 @@ namespace Janus.Windows.GridEX.Design.Designer
 
         private TreeNode GetFormatStylesCollectionNode(GridEXFormatStyleCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 7, 7);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 7, 7);
             return node;
         }
 
         private TreeNode GetDropDownsCollectionNode(GridEXDropDownCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 14, 14);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 14, 14);
             foreach (object col in item)
             {
                 node.Nodes.Add(this.GetTreeNode(col));
@@ -363,43 +363,43 @@ namespace Janus.Windows.GridEX.Design.Designer
 
         private TreeNode GetColumnsCollectionNode(GridEXColumnCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 5, 5);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 5, 5);
             return node;
         }
 
         private TreeNode GetColumnSetsCollectionNode(GridEXColumnSetCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 6, 6);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 6, 6);
             return node;
         }
 
         private TreeNode GetFormatConditionsCollectionNode(GridEXFormatConditionCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 13, 13);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 13, 13);
             return node;
         }
 
         private TreeNode GetSortKeysCollectionNode(GridEXSortKeyCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 8, 8);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 8, 8);
             return node;
         }
 
         private TreeNode GetCustomGroupsCollectionNode(GridEXCustomGroupCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 9, 9);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 9, 9);
             return node;
         }
 
         private TreeNode GetGroupsCollectionNode(GridEXGroupCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 9, 9);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 9, 9);
             return node;
         }
 
         private TreeNode GetChildTablesCollectionNode(GridEXChildTableCollection item)
         {
-            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.a(this.gridEX, item), 10, 10);
+            TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 10, 10);
             foreach (object col in (JanusCollectionBase)item)
             {
                 node.Nodes.Add(this.GetTreeNode(col));

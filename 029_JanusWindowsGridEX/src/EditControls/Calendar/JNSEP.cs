@@ -236,7 +236,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					if (this.todayButton.awn.Contains(e.X, e.Y))
 						SelectToday();
 					else
-						JNSCK.a(this, true);
+						JNSCK.SetCapture(this, true);
 
 					todayPressed = false;
 					StartRefocusTimer();
@@ -355,7 +355,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if (this.byv && !this.ClientRectangle.Contains(e.X, e.Y))
 				{
 					// A click outside the control while it is dropped closes it as cancelled.
-					JNSCK.a(this, false);
+					JNSCK.SetCapture(this, false);
 					this.f(true);
 					return;
 				}
@@ -530,7 +530,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				return;
 			}
 
-            Janus.Windows.GridEX.Internal.JNSCK.a(graphics, this.byo, rectangle, BorderStyle.Flat);
+            Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(graphics, this.byo, rectangle, BorderStyle.Flat);
 		}
 		void PaintCalendar(Graphics graphics)
 		{
@@ -1202,7 +1202,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			if (month != null)
 				this.a (((System.DateTime) month).AddMonths(-1 * popupMonthIndex));
 
-			Janus.Windows.GridEX.Internal.JNSCK.a(this, true);
+			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
 		}
 		/// <summary>
 		/// The selection is cleared before being reapplied, so a(JNSEQ) does not skip it as
@@ -1234,8 +1234,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				return null;
 
 			// if date is not in Actual limits
-			if (Janus.Windows.GridEX.Internal.JNSCK.a(date, visibleRange.a()) < 0 ||
-				Janus.Windows.GridEX.Internal.JNSCK.a(date, visibleRange.b()) > 0)
+			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.a()) < 0 ||
+				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.b()) > 0)
 				return null;
 
 			int _col;
@@ -1244,8 +1244,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				for (_row = 0; _row < columnCount; _row++)
 				{
                     JNSCQ cal = this.months[_col, _row];
-					if (Janus.Windows.GridEX.Internal.JNSCK.a(date, cal.a().a()) >= 0 &&
-						Janus.Windows.GridEX.Internal.JNSCK.a(date, cal.a().b()) <= 0)
+					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.a().a()) >= 0 &&
+						Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.a().b()) <= 0)
 						return cal;
 				}
 			return null;
@@ -1313,8 +1313,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				return null;
 
 			// if date is not in Actual limits
-			if (Janus.Windows.GridEX.Internal.JNSCK.a(date, visibleRange.a()) < 0 ||
-				Janus.Windows.GridEX.Internal.JNSCK.a(date, visibleRange.b()) > 0)
+			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.a()) < 0 ||
+				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.b()) > 0)
 				return null;
 
 			JNSCQ container = MonthOf(date);
@@ -1345,7 +1345,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			Region invalidRgn = new Region(new Rectangle(0,0,0,0));
 
-			if (Janus.Windows.GridEX.Internal.JNSCK.a(range.a(), range.b()) > 0)
+			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(range.a(), range.b()) > 0)
 			{
 				DateTime temp = (DateTime) range.a();
 				range.a(range.b());
@@ -1361,7 +1361,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					range.b (max.AddDays(maxSelectionDays));
 				}
 				else
-					if (Janus.Windows.GridEX.Internal.JNSCK.a(this.rangeAnchor, range.a()) < 0)
+					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(this.rangeAnchor, range.a()) < 0)
 					{
 						System.DateTime min = (System.DateTime)this.rangeAnchor;
 						range.a(min.AddDays((-maxSelectionDays + 1)));
@@ -1584,7 +1584,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void OnRefocusTimerTick(object sender, System.EventArgs e)
 		{
 			if (Visible)
-				Janus.Windows.GridEX.Internal.JNSCK.a(this, true);
+				Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
 			
 			if (refocusTimer != null)
 			{
@@ -1695,7 +1695,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			JNSCV.a(this.Handle, previousFocus);
 
-			Janus.Windows.GridEX.Internal.JNSCK.a(this , false);
+			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this , false);
 
 			previousFocus = IntPtr.Zero;
 		}
