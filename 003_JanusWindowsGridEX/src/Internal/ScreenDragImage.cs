@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX.Internal
 			IntPtr screenDC = JNSCV.cns ( System.IntPtr.Zero ) ;
 
 			this.image = new Bitmap ( width , height ) ;
-			this.background = JNSCV.a ( screenDC , width , height ) ;
+			this.background = JNSCV.CreateCompatibleBitmap ( screenDC , width , height ) ;
 
 			JNSCV.cnu ( System.IntPtr.Zero , screenDC ) ;
 		}
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					offsetX = 0 ;
 					offsetY = 0 ;
-					JNSCV.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , screenDC , location.X , location.Y , SrcCopy ) ;
+					JNSCV.BitBlt ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , screenDC , location.X , location.Y , SrcCopy ) ;
 				}
 
 				captureBitmap = this.CaptureScreen ( screenDC , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
@@ -85,7 +85,7 @@ namespace Janus.Windows.GridEX.Internal
 
 				JNSCV.b ( captureDC , captureBitmap ) ;
 
-				JNSCV.a ( captureDC , offsetX , offsetY , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
+				JNSCV.BitBlt ( captureDC , offsetX , offsetY , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
 
 
 				this.DrawBitmap ( screenDC , hbitmap , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
@@ -93,10 +93,10 @@ namespace Janus.Windows.GridEX.Internal
 
 				if ( isDrawn )
 				{
-					JNSCV.a ( screenDC , lastLocation.X , lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
+					JNSCV.BitBlt ( screenDC , lastLocation.X , lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
 				}
 
-				JNSCV.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , captureDC , 0 , 0 , SrcCopy ) ;
+				JNSCV.BitBlt ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , captureDC , 0 , 0 , SrcCopy ) ;
 
 				this.lastLocation = location ;
 
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Internal
 
 			IntPtr oldBitmap = JNSCV.b ( memoryDC , bitmap ) ;
 
-			JNSCV.a ( targetDC , x , y , width , height , memoryDC , 0 , 0 , SrcCopy ) ;
+			JNSCV.BitBlt ( targetDC , x , y , width , height , memoryDC , 0 , 0 , SrcCopy ) ;
 
 			JNSCV.b ( memoryDC , oldBitmap ) ;
 
@@ -156,7 +156,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if ( this.isDrawn && this.background != System.IntPtr.Zero )
 				{
-					windowDC = JNSCV.a();
+					windowDC = JNSCV.GetDesktopWindow();
 					screenDC = JNSCV.cns ( windowDC ) ;
 
 					this.DrawBitmap ( screenDC , background , this.lastLocation.X , this.lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX.Internal
 			try
 			{
 				EraseHeader();
-				windowDC = JNSCV.a();
+				windowDC = JNSCV.GetDesktopWindow();
 				screenDC = JNSCV.cns ( windowDC ) ;
 				g = Graphics.FromHdc(screenDC);
 
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX.Internal
 			try
 			{
 				this.EraseHeader();
-				hDCWindow = JNSCV.a();
+				hDCWindow = JNSCV.GetDesktopWindow();
 				screenDC = JNSCV.cns ( hDCWindow ) ;
 				if ( ( this.arrowsBackground != System.IntPtr.Zero ) )
 				{
@@ -323,13 +323,13 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			IntPtr bitmap = System.IntPtr.Zero ;
 			
-			bitmap = JNSCV.a ( sourceDC , width , height ) ;
+			bitmap = JNSCV.CreateCompatibleBitmap ( sourceDC , width , height ) ;
 
 			IntPtr memoryDC = JNSCV.d ( sourceDC ) ;
 
 			IntPtr oldBitmap = JNSCV.b ( memoryDC , bitmap ) ;
 
-			JNSCV.a ( memoryDC , 0 , 0 , width , height , sourceDC , x , y , SrcCopy ) ;
+			JNSCV.BitBlt ( memoryDC , 0 , 0 , width , height , sourceDC , x , y , SrcCopy ) ;
 
 			JNSCV.b ( memoryDC , oldBitmap) ;
 

@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX.Internal
             this.headerImage = new Bitmap(width, height, graphics);
             IntPtr screenDC = JNSCV.cmo(IntPtr.Zero);
             this.headerImage = new Bitmap(width, height);
-            this.backgroundBitmap = JNSCV.a(screenDC, width, height);
+            this.backgroundBitmap = JNSCV.CreateCompatibleBitmap(screenDC, width, height);
             JNSCV.cmq(IntPtr.Zero, screenDC);
         }
 
@@ -70,19 +70,19 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     offsetX = 0;
                     offsetY = 0;
-                    JNSCV.a(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, screenDC, point.X, point.Y, 0xcc0020);
+                    JNSCV.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, screenDC, point.X, point.Y, 0xcc0020);
                 }
                 bufferBitmap = this.CaptureBitmap(screenDC, point.X, point.Y, this.bounds.Width, this.bounds.Height);
                 bufferDC = JNSCV.d(screenDC);
                 JNSCV.b(bufferDC, bufferBitmap);
-                JNSCV.a(bufferDC, offsetX, offsetY, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
+                JNSCV.BitBlt(bufferDC, offsetX, offsetY, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
                 this.DrawBitmap(screenDC, headerBitmap, point.X, point.Y, this.bounds.Width, this.bounds.Height);
                 this.DrawBitmap(backgroundDC, headerBitmap, -offsetX, -offsetY, this.bounds.Width, this.bounds.Height);
                 if (this.isShown)
                 {
-                    JNSCV.a(screenDC, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
+                    JNSCV.BitBlt(screenDC, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
                 }
-                JNSCV.a(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, bufferDC, 0, 0, 0xcc0020);
+                JNSCV.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, bufferDC, 0, 0, 0xcc0020);
                 this.lastLocation = point;
                 this.isShown = true;
             }
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             IntPtr memoryDC = JNSCV.d(targetDC);
             IntPtr oldBitmap = JNSCV.b(memoryDC, bitmap);
-            JNSCV.a(targetDC, x, y, width, height, memoryDC, 0, 0, 0xcc0020);
+            JNSCV.BitBlt(targetDC, x, y, width, height, memoryDC, 0, 0, 0xcc0020);
             JNSCV.b(memoryDC, oldBitmap);
             JNSCV.b(memoryDC);
         }
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (this.isShown && (this.backgroundBitmap != IntPtr.Zero))
                 {
-                    window = JNSCV.a();
+                    window = JNSCV.GetDesktopWindow();
                     screenDC = JNSCV.cmo(window);
                     this.DrawBitmap(screenDC, this.backgroundBitmap, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height);
                 }
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX.Internal
                 try
                 {
                     this.EraseHeader();
-                    window = JNSCV.a();
+                    window = JNSCV.GetDesktopWindow();
                     screenDC = JNSCV.cmo(window);
                     g = Graphics.FromHdc(screenDC);
                     this.DrawBitmap(screenDC, this.arrowsBackground, this.arrowBounds.X, this.arrowBounds.Y, this.arrowBounds.Width, this.arrowBounds.Height);
@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX.Internal
                     try
                     {
                         this.EraseHeader();
-                        window = JNSCV.a();
+                        window = JNSCV.GetDesktopWindow();
                         screenDC = JNSCV.cmo(window);
                         if (this.arrowsBackground != IntPtr.Zero)
                         {
@@ -274,10 +274,10 @@ namespace Janus.Windows.GridEX.Internal
         private IntPtr CaptureBitmap(IntPtr sourceDC, int x, int y, int width, int height)
         {
             IntPtr bitmap = IntPtr.Zero;
-            bitmap = JNSCV.a(sourceDC, width, height);
+            bitmap = JNSCV.CreateCompatibleBitmap(sourceDC, width, height);
             IntPtr memoryDC = JNSCV.d(sourceDC);
             IntPtr oldBitmap = JNSCV.b(memoryDC, bitmap);
-            JNSCV.a(memoryDC, 0, 0, width, height, sourceDC, x, y, 0xcc0020);
+            JNSCV.BitBlt(memoryDC, 0, 0, width, height, sourceDC, x, y, 0xcc0020);
             JNSCV.b(memoryDC, oldBitmap);
             JNSCV.b(memoryDC);
             return bitmap;

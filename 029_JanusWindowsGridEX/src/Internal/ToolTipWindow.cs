@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (layered)
                     createParams.ExStyle |= WS_EX_LAYERED;
                 CreateHandle(createParams);
-                JNSCV.b(Handle, SW_SHOWNOACTIVATE);
+                JNSCV.ShowWindow(Handle, SW_SHOWNOACTIVATE);
                 if (layered && fadeIn)
                 {
                     EnsureFadeTimer();
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX.Internal
                 CodeAccessPermission.RevertAssert();
             }
             CreateTipWindow();
-            JNSCV.e(JNSCV.a(IntPtr.Zero, IDC_ARROW));
+            JNSCV.e(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
             visible = true;
         }
 
@@ -415,7 +415,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 location = position;
 
-                JNSCV.a(Handle, IntPtr.Zero, position.X, position.Y, 0, 0, SWP_NOSIZE | SWP_NOACTIVATE | SWP_NOOWNERZORDER);
+                JNSCV.SetWindowPos(Handle, IntPtr.Zero, position.X, position.Y, 0, 0, SWP_NOSIZE | SWP_NOACTIVATE | SWP_NOOWNERZORDER);
                 if (layered)
                     UpdateLayered(location);
             }
@@ -436,7 +436,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             if (visible)
             {
-                JNSCV.b(Handle, SW_HIDE);
+                JNSCV.ShowWindow(Handle, SW_HIDE);
                 DestroyHandle();
                 filterRemovalTimer = new System.Windows.Forms.Timer();
                 filterRemovalTimer.Tick += new EventHandler(OnFilterRemovalTimerTick);
@@ -459,7 +459,7 @@ namespace Janus.Windows.GridEX.Internal
             shown = false;
             if (visible)
             {
-                JNSCV.b(Handle, SW_HIDE);
+                JNSCV.ShowWindow(Handle, SW_HIDE);
                 DestroyHandle();
                 Application.RemoveMessageFilter(messageFilter);
                 messageFilter = null;
@@ -515,7 +515,7 @@ namespace Janus.Windows.GridEX.Internal
                     return;
 
                 case WM_SETCURSOR:
-                    JNSCV.e(JNSCV.a(IntPtr.Zero, IDC_ARROW));
+                    JNSCV.e(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
                     return;
             }
 

@@ -206,7 +206,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 			previousHandle = JNSCV.a(Handle, IntPtr.Zero);
 			this.Location = location;
-			JNSCV.a(Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE_NOMOVE_SHOWWINDOW);
+			JNSCV.SetWindowPos(Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE_NOMOVE_SHOWWINDOW);
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
 		}
 

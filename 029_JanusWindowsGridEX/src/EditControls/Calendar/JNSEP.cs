@@ -1662,7 +1662,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.Location = p;
 			// Keeps this window on the top
-			JNSCV.a(this.Handle, new IntPtr(-1), 0, 0, 0, 0, 0x3);
+			JNSCV.SetWindowPos(this.Handle, new IntPtr(-1), 0, 0, 0, 0, 0x3);
 			this.Visible = true;
 			this.Update();
 		}
