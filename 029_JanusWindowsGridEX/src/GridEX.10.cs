@@ -241,19 +241,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = vl.a(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.NewRow, row.a(), false);
 						break;
 					case RowType.Record:
-						layoutRow = vl.a(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.DataRow, row.a(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = vl.a(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
 						break;
 				}
 
@@ -332,19 +332,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = vl.a(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.NewRow, row.a(), false);
 						break;
 					case RowType.Record:
-						layoutRow = vl.a(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.DataRow, row.a(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = vl.a(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
 						break;
 				}
 
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.GridEX
 					}
 
 					Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
-					if (item.a(this))
+					if (item.CanSelect(this))
 					{
 						ws = null;
 						this.a(item, e.Button, false);

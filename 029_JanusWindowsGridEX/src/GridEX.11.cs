@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX
                         frozenX = 0;
                         if (this.bw() != 0)
                         {
-                            frozenX = row.a(this.bw()) - 8;
+                            frozenX = row.GetRightEdge(this.bw()) - 8;
                         }
 
                         bool scrollBack = false;
@@ -236,7 +236,7 @@ namespace Janus.Windows.GridEX
                                                     // from landing inside the frozenX region.
                                                     Rectangle frozenRect = Rectangle.Empty;
 
-                                                    frozenRect.X = row.a(this.bw());
+                                                    frozenRect.X = row.GetRightEdge(this.bw());
                                                     frozenRect = this.a(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
@@ -296,7 +296,7 @@ namespace Janus.Windows.GridEX
                                                     // refuses the drop.
                                                     Rectangle frozenRect = Rectangle.Empty;
 
-                                                    frozenRect.X = row.a(this.bw());
+                                                    frozenRect.X = row.GetRightEdge(this.bw());
                                                     frozenRect = this.a(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {

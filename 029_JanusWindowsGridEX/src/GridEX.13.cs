@@ -1412,7 +1412,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle style = b(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
                 LayoutRowInfo rowLayout = column.Table.a(g, null, null, style, bw(), true);
-                int offset = rowLayout.a(bw()) - ClientRectangle.Left + ge;
+                int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + ge;
 
                 g.Dispose();
                 g = null;

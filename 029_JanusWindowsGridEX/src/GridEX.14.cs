@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
 						if (image == null)
 							image = this.i(item.cne());
 
-						xz.a(this, item.Column, style, value, image, fromKey, (Control)null);
+						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
@@ -277,11 +277,11 @@ namespace Janus.Windows.GridEX
 				OnInitCustomEdit(args);
 				// Filter editors always receive zi as their image. On the custom path, fromKey is
 				// passed as false.
-				xz.a(this, item.Column, style, value, zi, false, args.EditControl);
+				xz.StartEditFilterBar(this, item.Column, style, value, zi, false, args.EditControl);
 			}
 			else
 			{
-				xz.a(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
+				xz.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
 			aF();
@@ -491,7 +491,7 @@ namespace Janus.Windows.GridEX
 			foreach (GridEXValueListItem condition in (IEnumerable)conditions)
 			{
 				if (condition.Value != (object)DBNull.Value)
-					condition.Image = Janus.Windows.GridEX.Internal.LayoutItem.a((ConditionOperator)condition.Value);
+					condition.Image = Janus.Windows.GridEX.Internal.LayoutItem.GetConditionOperatorImage((ConditionOperator)condition.Value);
 			}
 			return conditions;
 		}
@@ -604,7 +604,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						EditType editType = Janus.Windows.GridEX.EditControls.JNSCA.a(xs);
+						EditType editType = Janus.Windows.GridEX.EditControls.JNSCA.GetFilterEditType(xs);
 						// A check-box filter cell with no value gets false as its editor value
 						// before the operator is stored.
 						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null

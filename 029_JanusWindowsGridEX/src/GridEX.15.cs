@@ -484,7 +484,7 @@ namespace Janus.Windows.GridEX
 											convertedValue = value;
 										else
 										{
-											convertedValue = Janus.Windows.GridEX.Internal.JNSCK.a(value, t);
+											convertedValue = Janus.Windows.GridEX.Internal.JNSCK.ConvertWithTypeConverter(value, t);
 											if (convertedValue == null && value != null)
 												convertedValue = System.Convert.ChangeType(value, t);
 										}
@@ -1181,7 +1181,7 @@ namespace Janus.Windows.GridEX
 					// leaves is repainted.
 					Invalidate(xz.Bounds);
 
-                    xz.a(cellRectangle, clientRectangle);
+                    xz.SetBounds(cellRectangle, clientRectangle);
 				 
 	                Size size = cellStyle.b(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 					xz.b(size.Width);

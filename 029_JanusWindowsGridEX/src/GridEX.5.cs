@@ -690,7 +690,7 @@ namespace Janus.Windows.GridEX
 							if (cardWidth > captionWidth)
 							{
 								Janus.Windows.GridEX.Internal.LayoutItem item2 = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCell, renderer, column);
-								item2.a(column);
+								item2.SetMargins(column);
 
 								switch (yt)
 								{

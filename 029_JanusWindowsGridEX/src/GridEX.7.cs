@@ -551,7 +551,7 @@ namespace Janus.Windows.GridEX
                     }
                     // The data area given to vl runs from rowsTop to vt. For example, rowsTop 60
                     // and vt 380 give a height of 320.
-                    vl.a(rowsTop, vt - rowsTop);
+                    vl.SetTop(rowsTop, vt - rowsTop);
                     // When the grid has more rows than vl.c(), base.a(true) is called after b
                     // receives the full row range, vl.c() and vh; for example 500 rows and c() =
                     // 16 give b(0, 499, 16, vh). Otherwise FirstRow goes back to 0 and

@@ -339,7 +339,7 @@ namespace Janus.Windows.GridEX
         private void DrawRectangle(Graphics g, Rectangle rect)
         {
             wa = GetFrameRenderer();
-            wa.a(g, rect);
+            wa.Paint(g, rect);
         }
 
         /// <summary>

@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                     if (cItem.Column.Position < leftCellIndex)
                         cItem.Scrollable = false;
 
-                    cItem.a(cellarr[c].Column);
+                    cItem.SetMargins(cellarr[c].Column);
 
                     rItem.Left += cItem.Bounds.Width;
 
@@ -349,7 +349,7 @@ namespace Janus.Windows.GridEX
                     if (cItem.Column.Position < leftCellIndex)
                         cItem.Scrollable = false;
 
-                    cItem.a(cellarr[c].Column);
+                    cItem.SetMargins(cellarr[c].Column);
 
                     rItem.Left += cItem.Bounds.Width;
 
@@ -391,7 +391,7 @@ namespace Janus.Windows.GridEX
                     wdt -= indent;
                     SizeF minSize = new SizeF(0,0);
                     LayoutItem cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null);
-                    JNSBO strAl = cItem.a(formatStyle, !GridEX.UseCompatibleTextRendering);
+                    JNSBO strAl = cItem.GetStringFormat(formatStyle, !GridEX.UseCompatibleTextRendering);
                     strAl.WordWrap = true;
                     minSize = strAl.MeasureString(graphics, text, cellFormatStyle.GetFont(font), wdt);
 

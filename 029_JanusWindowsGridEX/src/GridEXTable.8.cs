@@ -278,7 +278,7 @@ namespace Janus.Windows.GridEX
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
-                        JNSBO dummy = litem.a(formatStyle, false);
+                        JNSBO dummy = litem.GetStringFormat(formatStyle, false);
                         dummy.WordWrap = true;
                         SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
@@ -605,7 +605,7 @@ namespace Janus.Windows.GridEX
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
-                        JNSBO dummy = litem.a(formatStyle, false);
+                        JNSBO dummy = litem.GetStringFormat(formatStyle, false);
                         dummy.WordWrap = true;
                         SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 

@@ -262,10 +262,10 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (expanded)
 			{
-				if (!JNSFC.a(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Opened))
+				if (!JNSFC.SetElement(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Opened))
 					return;
 			}
-			else if (!JNSFC.a(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed))
+			else if (!JNSFC.SetElement(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed))
 				return;
 
 			JNSFC.cju.DrawBackground(g, rect);

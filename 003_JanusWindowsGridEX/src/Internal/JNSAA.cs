@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX.Internal
                         else
                         {
                             buttonStyle = ButtonStyle.Image;
-                            image = LayoutItem.a(item.Column.FilterRowComparison);
+                            image = LayoutItem.GetConditionOperatorImage(item.Column.FilterRowComparison);
                         }
                         break;
                     default:

@@ -249,7 +249,7 @@ namespace Janus.Windows.GridEX.Internal
                     else
                     {
                         style2 = ButtonStyle.Image;
-                        image = LayoutItem.a(item.Column.FilterRowComparison);
+                        image = LayoutItem.GetConditionOperatorImage(item.Column.FilterRowComparison);
                     }
                     break;
                 default:

@@ -573,11 +573,11 @@ internal class LayoutItem
         {
             bool isChecked = false;
             bool isIndeterminate = false;
-            if (Janus.Windows.GridEX.EditControls.JNSDH.a(this.Column.CheckBoxTrueValue, this.Value))
+            if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(this.Column.CheckBoxTrueValue, this.Value))
             {
                 isChecked = true;
             }
-            else if (Janus.Windows.GridEX.EditControls.JNSDH.a(this.Column.CheckBoxNullValue, this.Value))
+            else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(this.Column.CheckBoxNullValue, this.Value))
             {
                 isIndeterminate = true;
             }

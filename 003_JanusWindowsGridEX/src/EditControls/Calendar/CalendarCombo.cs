@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                             dateTime = dateTime.Add(((DateTime)value).TimeOfDay);
                         }
                         Value = dateTime;
-                        this.a(Text.Length, 0);
+                        this.SetSelection(Text.Length, 0);
                         OnDateSelected(new JNSDG((DateTime)calendar.m()));
                     }
                 }
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         {
             if (i() && keyData != Keys.Tab)
             {
-                return calendar.a(keyData);
+                return calendar.PreProcessDialogKey(keyData);
             }
             return base.ProcessDialogKey(keyData);
         }

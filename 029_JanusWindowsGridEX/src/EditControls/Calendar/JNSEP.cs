@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				}
 
 				this.templateMonth.a(rc);
-				this.templateMonth.a(this.dayWidth, this.dayHeight, this.monthMargin, new System.Drawing.Point(0, 0));
+				this.templateMonth.SetSizes(this.dayWidth, this.dayHeight, this.monthMargin, new System.Drawing.Point(0, 0));
 
 				graphics.Dispose();
 				graphics = null;
@@ -1139,7 +1139,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                         cal = new JNSCQ();
 						cal.a(_counter);
 						cal.a(templateMonth.a().awn);
-						cal.a(dayWidth, dayHeight, monthMargin, pt);
+						cal.SetSizes(dayWidth, dayHeight, monthMargin, pt);
 						months[i, j] = cal;
 
 						pt.X += this.templateMonth.a().Width;
@@ -1177,7 +1177,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 					flag1 = (i == 0) & (j == 0);
 					flag2 = (i == (this.rowCount - 1)) & (j ==(this.columnCount - 1));
-					cal.a(flag1, flag2, this.firstDayOfWeek);
+					cal.SetMonthView(flag1, flag2, this.firstDayOfWeek);
 
 					try
 					{
