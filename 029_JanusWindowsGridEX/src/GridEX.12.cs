@@ -5,7 +5,7 @@
  * deals with drag, pressed and customize states. Only when no button is down does it hit-test and
  * call SetHotItem, which also picks the tooltip item. Layout properties store their backing field
  * and call n(); the rest of the file expands rows and cards, selects the image list, and maps
- * positions, data records and totals to GridEXRow objects through dataManager and g.
+ * positions, data records and totals to GridEXRow objects through uh and g.
  */
 using System;
 using System.Collections.Generic;
@@ -1330,7 +1330,7 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		public GridEXRow GetRow(int rowPosition)
 		{
-			// Position lookup goes through dataManager.a, and the result is wrapped by g; no range
+			// Position lookup goes through uh.a, and the result is wrapped by g; no range
 			// check is done here.
 			JanusRow row = uh.a(rowPosition);
 			return g(row);
@@ -1339,7 +1339,7 @@ namespace Janus.Windows.GridEX
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
 			// Negative positions: -2 gives al() when newRecordNavigationMode is not None, -1 gives
-			// g(dataManager.a()) when an() is true, and any other negative value gives null.
+			// g(uh.a()) when an() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)

@@ -546,7 +546,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Clears xw, then calls u for every position from the smaller to the larger of pos and
+        /// Clears selectedItems, then calls u for every position from the smaller to the larger of pos and
         /// endPos, inclusive; for example, 7 and 3 give positions 3 to 7, five calls. With
         /// sameTable only positions whose row has the table of xq are taken, and -2 is taken when
         /// that table is RootTable. xx stays true for the whole loop, and SelectionChanged is

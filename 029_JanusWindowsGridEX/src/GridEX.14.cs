@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX
 					yb.A();
 					yc = false;
 					// From here xz is the editor used by the rest of the call. Its control style
-					// comes from EditorsControlStyle when aag is set, otherwise from gk.
+					// comes from EditorsControlStyle when aag is set, otherwise from controlStyle.
 					xz = yb;
 					xz.RightToLeft = item.Column.RightToLeft;
 					if (aag)

@@ -679,7 +679,7 @@ namespace Janus.Windows.GridEX
                         xq = GetRow(oldRow);
                         if (item != null)
                             item.bnv = false;
-                        // The selection list is cleared with xw.b(). Only a fresh item for the
+                        // The selection list is cleared with selectedItems.b(). Only a fresh item for the
                         // refetched row is added back, when that row is selected, and the list is
                         // then sorted again.
                         selectedItems.b();

@@ -597,10 +597,10 @@ namespace Janus.Windows.GridEX
 			// they belong to, and each parent appears only once across all selections.
 			ArrayList rows = new ArrayList();
 			JanusRowManager rowManager = this.aR();
-			// When xw has no items the result is an empty string and no sorting is done.
+			// When selectedItems has no items the result is an empty string and no sorting is done.
 			if (this.selectedItems.Count == 0)
 				return string.Empty;
-			// xw.Sort() runs before the SelectedItems loop. The output order follows the order in
+			// selectedItems.Sort() runs before the SelectedItems loop. The output order follows the order in
 			// which SelectedItems is enumerated.
 			this.selectedItems.Sort();
 			foreach (GridEXSelectedItem item in this.SelectedItems)

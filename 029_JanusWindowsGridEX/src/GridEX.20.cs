@@ -1023,7 +1023,7 @@ namespace Janus.Windows.GridEX
             this.n();
         }
         /// <summary>
-        /// Background colour for a predefined style, read from the gk colour table under the
+        /// Background colour for a predefined style, read from the controlStyle colour table under the
         /// matching GridColors entry. Styles without an entry, such as NewRowFormatStyle, give
         /// Color.Empty.
         /// </summary>
@@ -1089,7 +1089,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Text colour for a style, read from the same gk chains as the background colours.
+        /// Text colour for a style, read from the same controlStyle chains as the background colours.
         /// </summary>
         internal Color c(PredefinedStyle i)
         {

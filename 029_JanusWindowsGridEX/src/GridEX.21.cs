@@ -414,7 +414,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When afb is not UseRowStyle and gk.a().c().bmo is true, g(table) is returned as is.
+		/// When afb is not UseRowStyle and controlStyle.a().c().bmo is true, g(table) is returned as is.
 		/// Otherwise the base comes from the row style (UseRowStyle) or from g(table) passed
 		/// through a(item.bap.clt()). Then a(row.RowStyle) and a(row.a()) are applied when there is
 		/// a row. A highlighted, selected GroupExpandBox finally gets a(A()).
@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX
 					if (currentRow != null && currentRow.a().IsRowVisible())
 					{
 						wasSelected = currentRow.Selected;
-						// Other selected rows are collected before xw.Clear() so they can be
+						// Other selected rows are collected before selectedItems.Clear() so they can be
 						// re-added by position. Entries with a negative RowManagerPosition or
 						// another DataSourceManager than aS() are dropped.
 						List<Janus.Data.JanusRow> selectedRows = new List<Janus.Data.JanusRow>();

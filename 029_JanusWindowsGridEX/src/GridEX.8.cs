@@ -5,7 +5,7 @@
  * misses o(). It then splits the row at a(row): items for which i(item) is true are clipped to the
  * frozen part on the left, and the rest to the scrollable part. Styles are layered table, row,
  * column, cell, then error, selection or focus; the selection layer comes from
- * GetSelectedFormatStyle and depends on xh, xw, xs and xq. Row and cell error text comes from
+ * GetSelectedFormatStyle and depends on xh, selectedItems, xs and xq. Row and cell error text comes from
  * IDataErrorInfo or DataRow sources through HasRowError and the UpdateCellError overloads.
  */
 using System;
@@ -68,7 +68,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
-                // it is set only if xw.Count exceeds 1 or xs is null, so with xw.Count of 1 and xs
+                // it is set only if selectedItems.Count exceeds 1 or xs is null, so with selectedItems.Count of 1 and xs
                 // set no selection style is taken.
                 if (row.gridEXRow.Selected)
                 {
@@ -514,7 +514,7 @@ namespace Janus.Windows.GridEX
                     baseStyle = a(row.Table, row.Location);
                 }
                 // Same selection rule as the other row painters: when xh is not EntireRow,
-                // selectedStyle is set only when xw.Count exceeds 1 or xs is null.
+                // selectedStyle is set only when selectedItems.Count exceeds 1 or xs is null.
                 if (row.gridEXRow.Selected)
                 {
                     if (xh == CellSelectionMode.EntireRow)

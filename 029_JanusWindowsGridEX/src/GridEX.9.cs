@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX
                 combinedFormatStyle = null;
             }
 
-            // The frame is chosen in this order: a border color from gk's style when one exists;
+            // The frame is chosen in this order: a border color from controlStyle's style when one exists;
             // else gridlines on three sides when bmo is set; else a rectangle in the card's back
             // color.
             if (ys)
@@ -922,7 +922,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// When wu.a(gk.a()) holds, the cell is marked through ban, passed to e and repainted at
+        /// When wu.a(controlStyle.a()) holds, the cell is marked through ban, passed to e and repainted at
         /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
         /// </summary>
         private void DrawRolloverCell(Graphics g)
@@ -973,7 +973,7 @@ namespace Janus.Windows.GridEX
             }
 
             Rectangle cellRect;
-            // The row frame is drawn for whole-row selection, when there is no current xs, when xw
+            // The row frame is drawn for whole-row selection, when there is no current xs, when selectedItems
             // holds more than one entry, or on group header rows. The single-cell frame below may
             // be drawn as well.
             if (xh == CellSelectionMode.EntireRow ||
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Dotted draws a 50 percent black-and-white hatch outline. Solid uses the hot-element
-        /// border color from gk's style when i().a() is true, and abj's BackColor otherwise. Any
+        /// border color from controlStyle's style when i().a() is true, and abj's BackColor otherwise. Any
         /// other style draws nothing.
         /// </summary>
         private void DrawCellExtended(Graphics g, Rectangle rect, FocusStyle appearance, bool cellFocus)

@@ -268,6 +268,10 @@ namespace Janus.Windows.GridEX
 		// Whether the paint cache must be made again after a resize.
 		private bool resizeFlag;
 
+		// When cells show tooltips, and what the Enter key does.
+		private CellToolTip aem = CellToolTip.UseCellToolTipText;
+		private EnterKeyBehavior aaj;
+
 		// The currency manager of the bound list.
 		private CurrencyManager currencyManager;
 

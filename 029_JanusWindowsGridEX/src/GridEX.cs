@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
             if (this.ShouldSerializeScrollBarWidth())
                 detailsWriter.AddValue("ScrollBarWidth", this.ScrollBarWidth);
 
-            // The value under "ControlStyle" comes from gk. The load method resets gk and
+            // The value under "ControlStyle" comes from controlStyle. The load method resets controlStyle and
             // deserializes into it whether or not the key was written.
             if (this.ControlStyle.cpn())
                 detailsWriter.AddValue("ControlStyle", controlStyle);

@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 			if (!Janus.Windows.GridEX.Data.JNSDN.a(row).a())
 			{
 				item = new GridEXSelectedItem(this, row);
-				// The row is flagged and repainted before the item joins xw.
+				// The row is flagged and repainted before the item joins selectedItems.
 				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
 				this.h(row);
 				selectedItems.a(item);
@@ -693,7 +693,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Clears the row's selected flag and the item's bnv, then repaints the row. It does not
-		/// remove the item from xw.
+		/// remove the item from selectedItems.
 		/// </summary>
 		internal void a(GridEXSelectedItem item)
 		{
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Returns early on an empty selection, so no event is raised. Each row is unflagged and
-		/// repainted before xw.cnv() runs.
+		/// repainted before selectedItems.cnv() runs.
 		/// </summary>
 		internal void aw()
 		{

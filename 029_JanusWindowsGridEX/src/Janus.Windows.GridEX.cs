@@ -460,7 +460,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// When the bmo flag on gk.a().i() is set, or the object from gk.a().i().a() exists, the
+        /// When the bmo flag on controlStyle.a().i() is set, or the object from controlStyle.a().i().a() exists, the
         /// colour comes from that object's a(GridColors.Gridline); zt, the value behind
         /// GridLineColor, is returned only when bmo is false and that object is null.
         /// </summary>

@@ -1,6 +1,7 @@
 // The scrolling base control of the grid and the field chooser list.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
@@ -46,6 +47,81 @@ namespace Janus.Windows.GridEX
 					this.OnUseCompatibleTextRenderingChanged();
 				}
 			}
+		}
+
+		private Color flatBorderColor = SystemColors.WindowFrame;
+		private ScrollBars scrollBars = ScrollBars.Automatic;
+		private int scrollBarWidth = -1;
+
+		// The color of a flat border.
+		[Category("Appearance")]
+		public Color FlatBorderColor
+		{
+			get { return this.flatBorderColor; }
+			set
+			{
+				if (this.flatBorderColor != value)
+				{
+					this.flatBorderColor = value;
+					this.Invalidate();
+				}
+			}
+		}
+
+		public bool ShouldSerializeFlatBorderColor()
+		{
+			return this.flatBorderColor != SystemColors.WindowFrame;
+		}
+
+		public void ResetFlatBorderColor()
+		{
+			this.FlatBorderColor = SystemColors.WindowFrame;
+		}
+
+		// Which scroll bars the control shows.
+		[DefaultValue(ScrollBars.Automatic), Category("Behavior")]
+		public ScrollBars ScrollBars
+		{
+			get { return this.scrollBars; }
+			set
+			{
+				if (this.scrollBars != value)
+				{
+					this.scrollBars = value;
+					this.PerformLayout();
+					this.Invalidate();
+				}
+			}
+		}
+
+		// The width of the vertical scroll bar and the height of the horizontal one; the system's by default.
+		[Category("Appearance")]
+		public int ScrollBarWidth
+		{
+			get { return this.scrollBarWidth < 0 ? SystemInformation.VerticalScrollBarWidth : this.scrollBarWidth; }
+			set
+			{
+				if (value < 0)
+					throw new ArgumentOutOfRangeException("value");
+				if (this.scrollBarWidth != value)
+				{
+					this.scrollBarWidth = value;
+					this.PerformLayout();
+					this.Invalidate();
+				}
+			}
+		}
+
+		public bool ShouldSerializeScrollBarWidth()
+		{
+			return this.scrollBarWidth >= 0;
+		}
+
+		public void ResetScrollBarWidth()
+		{
+			this.scrollBarWidth = -1;
+			this.PerformLayout();
+			this.Invalidate();
 		}
 
 		private ThemedArea themedAreas = ThemedArea.All;
