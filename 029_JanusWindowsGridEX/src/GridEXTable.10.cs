@@ -490,7 +490,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				if (this.alu != null)
-					f = f.Combine(this.alu);
+					f = f.Merge(this.alu);
 
 				return f;
 			}

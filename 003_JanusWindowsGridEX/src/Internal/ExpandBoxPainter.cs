@@ -17,12 +17,12 @@ namespace Janus.Windows.GridEX.Internal
 				this.expandedImage.Dispose();
 		}
 
-		internal ExpandBoxPainter(JNSN owner, JNSEA drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)
+		internal ExpandBoxPainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)
 		{
-			if (ge.cal || ge.a())
+			if (ds.cal || ds.a())
 			{
-				this.collapsedImage = ExpandBoxPainter.CreateExpandBoxImage(ge.a(), false);
-				this.expandedImage = ExpandBoxPainter.CreateExpandBoxImage(ge.a(), true);
+				this.collapsedImage = ExpandBoxPainter.CreateExpandBoxImage(ds.a(), false);
+				this.expandedImage = ExpandBoxPainter.CreateExpandBoxImage(ds.a(), true);
 			}
 		}
 
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX.Internal
 				expandBoxStyle = gridEX.HierarchicalExpandBoxStyle;
 				if (expandBoxStyle == ExpandBoxStyle.UseVisualStyle)
 				{
-					switch (ge.a())
+					switch (ds.a())
 					{
 						case VisualStyle.VS2010:
 						case VisualStyle.Office2010:
@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX.Internal
 				return;
 			}
 
-			if (ge.a() || ge.cal)
+			if (ds.a() || ds.cal)
 			{
 				Image img = null;
 				if (item.LayoutRow.GridEXRow.Expanded)
@@ -228,14 +228,14 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			else
 			{
-				if (ge.cal)
+				if (ds.cal)
 				{
 					this.PaintThemedGlyph(g, rect, item.LayoutRow.GridEXRow.Expanded);
 				}
 				else
 				{
 					bool _expanded = item.LayoutRow.GridEXRow.Expanded;
-					if (gf.IsPrinting() && gf.PrintDocument.PrintCollapsedRows)
+					if (owner.IsPrinting() && owner.PrintDocument.PrintCollapsedRows)
 						_expanded = true;
 
 					Rectangle r = new Rectangle(0, 0, 9, 9);

@@ -10,14 +10,14 @@ namespace Janus.Windows.GridEX.Internal
 	/// <summary>
 	/// LayoutItem expand collapse sign painter.
 	/// </summary>
-	internal class ExpandCollapseSignPainter : JNSO
+	internal class ExpandCollapseSignPainter : Painter
 	{
 		/// <summary>
 		/// LayoutItem expand collapse sign painter.
 		/// </summary>
 		/// <param name="owner">Owner.</param>
 		/// <param name="drawingStyle">Drawing style.</param>
-		internal ExpandCollapseSignPainter(JNSN owner, JNSEA drawingStyle) : base(owner, drawingStyle)
+		internal ExpandCollapseSignPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle)
 		{
 		}
 
@@ -52,24 +52,24 @@ namespace Janus.Windows.GridEX.Internal
 			imageRectangle.X = rect.X + (rect.Width - imageRectangle.Width) / 2;
 			imageRectangle.Y = rect.Y + (rect.Height - imageRectangle.Height) / 2;
 			Color foreColor = style.ForeColor;
-			if (ge.a() == VisualStyle.Standard)
+			if (ds.a() == VisualStyle.Standard)
 			{
-				if (ge.cal)
+				if (ds.cal)
 				{
 					this.PaintCaptionCircle(g, rect, selected);
 					if (selected)
 					{
 						if (item.Hot)
-							foreColor = ge.a().a(GridColors.CardCaptionGradient);
+							foreColor = ds.a().a(GridColors.CardCaptionGradient);
 						else
-							foreColor = ge.a().a(GridColors.SelectedCardCaptionText);
+							foreColor = ds.a().a(GridColors.SelectedCardCaptionText);
 					}
 					else
 					{
 						if (item.Hot)
-							foreColor = Color.FromArgb(124, ge.a().a(GridColors.CardCaptionText));
+							foreColor = Color.FromArgb(124, ds.a().a(GridColors.CardCaptionText));
 						else
-							foreColor = ge.a().a(GridColors.CardCaptionText);
+							foreColor = ds.a().a(GridColors.CardCaptionText);
 					}
 				}
 				else if (item.Hot)
@@ -81,32 +81,32 @@ namespace Janus.Windows.GridEX.Internal
 			else if (item.Hot)
 			{
 				foreColor = Color.Black;
-				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ge.a().a(GridColors.HotElement), ge.a().a(GridColors.HotElementGradient), 90);
+				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ds.a().a(GridColors.HotElement), ds.a().a(GridColors.HotElementGradient), 90);
 				g.FillRectangle(brush, imageRectangle);
 				brush.Dispose();
-				if (ge.a() != VisualStyle.Office2007)
+				if (ds.a() != VisualStyle.Office2007)
 				{
-					Pen pen = new Pen(ge.a().a(GridColors.HotElementBorder));
+					Pen pen = new Pen(ds.a().a(GridColors.HotElementBorder));
 					JNSCK.DrawBackground(g, pen, imageRectangle);
 					pen.Dispose();
 				}
 			}
-			else if (ge.cal)
+			else if (ds.cal)
 			{
 				if (selected)
-					foreColor = ge.a().a(GridColors.SelectedCardCaptionText);
+					foreColor = ds.a().a(GridColors.SelectedCardCaptionText);
 				else
-					foreColor = ge.a().a(GridColors.CardCaptionText);
+					foreColor = ds.a().a(GridColors.CardCaptionText);
 			}
 
 			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
 			if (!isFilter)
 			{
-				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 			else
 			{
-				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 		}
 
@@ -125,13 +125,13 @@ namespace Janus.Windows.GridEX.Internal
 			Pen pen;
 			if (selected)
 			{
-				brush = new SolidBrush(Color.FromArgb(192, ge.a().a(GridColors.SelectedCardCaption)));
-				pen = new Pen(Color.FromArgb(124, ge.a().a(GridColors.CardCaption)));
+				brush = new SolidBrush(Color.FromArgb(192, ds.a().a(GridColors.SelectedCardCaption)));
+				pen = new Pen(Color.FromArgb(124, ds.a().a(GridColors.CardCaption)));
 			}
 			else
 			{
-				brush = new SolidBrush(Color.FromArgb(192, ge.a().a(GridColors.CardCaption)));
-				pen = new Pen(Color.FromArgb(124, ge.a().a(GridColors.CardCaptionText)));
+				brush = new SolidBrush(Color.FromArgb(192, ds.a().a(GridColors.CardCaption)));
+				pen = new Pen(Color.FromArgb(124, ds.a().a(GridColors.CardCaptionText)));
 			}
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			g.FillEllipse(brush, rect);

@@ -6,14 +6,14 @@ namespace Janus.Windows.GridEX.Internal
     using Janus.Windows.Common;
     using Janus.Data;
 
-    internal class JNSAA : JNSO
+    internal class JNSAA : Painter
     {
         internal bool _isThemedScrollBar;
         internal ControlStyle _UpDownPainter;
         internal bool _shrinkUp;
         internal bool _shrinkDown;
 
-        internal JNSAA(JNSN owner, JNSEA drawingStyle)
+        internal JNSAA(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             _isThemedScrollBar = false;
@@ -21,42 +21,42 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
         {
-            if (ge.a())
+            if (ds.a())
             {
-                if (ge.a() != null)
+                if (ds.a() != null)
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton ||
                         item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr);
+                            ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr);
                     }
                     else
-                        ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr, _shrinkUp, _shrinkDown);
+                        ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr, _shrinkUp, _shrinkDown);
                 }
                 else
                 {
                     if (item.Disabled)
                     {
-                        Pen outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
+                        Pen outPen = new Pen(ds.a().a(GridColors.DisabledBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else if (item.Hot || item.Pressed)
                     {
-                        Pen outPen = new Pen(ge.a().a(GridColors.HotElementBorder));
+                        Pen outPen = new Pen(ds.a().a(GridColors.HotElementBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else
                     {
-                        Pen outPen = new Pen(ge.a().a(GridColors.ControlBorder));
+                        Pen outPen = new Pen(ds.a().a(GridColors.ControlBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                 }
             }
-            else if (!ge.cal)
+            else if (!ds.cal)
             {
                 if (_UpDownPainter != null)
                 {
@@ -73,43 +73,43 @@ namespace Janus.Windows.GridEX.Internal
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
 
-            if (ge.a() != null)
+            if (ds.a() != null)
             {
                 rect.Inflate(-1, -1);
-                ge.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
+                ds.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
             }
-            else if (ge.a())
+            else if (ds.a())
             {
                 Color darkColor;
                 Color lightColor;
                 
                 if (item.Disabled)
                     darkColor =
-                    lightColor = ge.a().a(GridColors.DisabledColor);
+                    lightColor = ds.a().a(GridColors.DisabledColor);
                 else if (item.Pressed)
                 {
-                    darkColor = ge.a().a(GridColors.PressedElement);
-                    lightColor = ge.a().a(GridColors.PressedElementGradient);
+                    darkColor = ds.a().a(GridColors.PressedElement);
+                    lightColor = ds.a().a(GridColors.PressedElementGradient);
                 }
                 else if (item.Hot)
                 {
-                    darkColor = ge.a().a(GridColors.HotElement);
-                    lightColor = ge.a().a(GridColors.HotElementGradient);
+                    darkColor = ds.a().a(GridColors.HotElement);
+                    lightColor = ds.a().a(GridColors.HotElementGradient);
                 }
                 else
                 {
-                    darkColor = ge.a().a(GridColors.Button);
-                    lightColor = ge.a().a(GridColors.ButtonGradient);
+                    darkColor = ds.a().a(GridColors.Button);
+                    lightColor = ds.a().a(GridColors.ButtonGradient);
                 }
                 LinearGradientBrush lgb =
                     new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), darkColor, lightColor, 90F);
  
                 Blend blend = null;
-                if (ge.cal)
+                if (ds.cal)
                 {
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0.0f, 0.53f, 0.53f, 1.0f };
-                    if (!ge.a().a())
+                    if (!ds.a().a())
                         blend.Factors = new float[] { 0.0f, 0.17f, 0.19f, 1.0f };
                     else
                         blend.Factors = new float[] { 0.0f, 0.6f, 0.6f, 1.0f };
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.Internal
                 g.FillRectangle(lgb, rect);
                 lgb.Dispose();
             }
-            else if (ge.cal)
+            else if (ds.cal)
             {
                 switch (item.ItemType)
                 {
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDropDownButton:
                         if(JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            JNSCL.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
                             JNSCL.a(g, rect, !item.Disabled);
                         }
                         else
@@ -173,7 +173,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (_UpDownPainter != null)
             {
-                ImageList il = gf.GetImageList();
+                ImageList il = owner.GetImageList();
                 int arrowType = 1;
                 Image image = null;
                 int imageIndex = -1;
@@ -181,11 +181,11 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     if (item.ButtonStyle == ButtonStyle.ButtonCell)
                     {
-                        image = item.b(gf.GetImageList());
+                        image = item.b(owner.GetImageList());
                         imageIndex = item.cqj();
                         string imageKey = item.cqi();
-                        if (imageKey.Length > 0 && gf.GetImageList() != null)
-                            imageIndex = gf.GetImageList().Images.IndexOfKey(imageKey);
+                        if (imageKey.Length > 0 && owner.GetImageList() != null)
+                            imageIndex = owner.GetImageList().Images.IndexOfKey(imageKey);
                     }
                     if (image == null)
                         image = item.Column.ButtonImage;
@@ -242,26 +242,26 @@ namespace Janus.Windows.GridEX.Internal
                         Font f = GetFont(style);
                         JNSDQ renderer = GetTextRenderer(item.bky, style);
                         JNSCK.DrawImage(g, _UpDownPainter.b(), item.b(), image,
-                            rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.cql(gf.RightToLeft), imageIndex, il, gf.IsPrinting());
+                            rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.cql(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:
-                        if (ge.a())
+                        if (ds.a())
                         {
                             Brush br;
 
-                            if (ge.a() != null)
+                            if (ds.a() != null)
                             {
                                 if (item.Disabled)
-                                    br = new SolidBrush(ge.a().DisabledGlyphColor);
+                                    br = new SolidBrush(ds.a().DisabledGlyphColor);
                                 else
-                                    br = new SolidBrush(ge.a().GlyphColor);
+                                    br = new SolidBrush(ds.a().GlyphColor);
                             }
                             else
                             {
                                 if (item.Disabled)
-                                    br = new SolidBrush(ge.a().a(GridColors.DisabledBorder));
+                                    br = new SolidBrush(ds.a().a(GridColors.DisabledBorder));
                                 else
-                                    br = new SolidBrush(ge.a().a(GridColors.ButtonText));
+                                    br = new SolidBrush(ds.a().a(GridColors.ButtonText));
                             }
                             rect.Offset(1, 0);
                             ControlStyle.a(g, rect, br);
@@ -269,7 +269,7 @@ namespace Janus.Windows.GridEX.Internal
                         }
                         else
                         {
-                            if(ge.cal)
+                            if(ds.cal)
                             {
                                 rect.Inflate(-1, -1);
                             }
@@ -290,46 +290,46 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.TextButton:
                         if (item.b().Length > 0)
                         {
-                            JNSDQ r = new JNSDQ(ge.b());
+                            JNSDQ r = new JNSDQ(ds.b());
                             r.a(StringAlignment.Center);
                             r.b(StringAlignment.Center);
                             r.a(true);
-                            if (item.cql(gf.RightToLeft))
+                            if (item.cql(owner.RightToLeft))
                                 r.a(RightToLeft.Yes);
 
                             Color textColor = _UpDownPainter.ControlTextColor;
                             if (item.Disabled)
                             {
-                                if (ge.a() != null)
-                                    textColor = ge.a().DisabledGlyphColor;
+                                if (ds.a() != null)
+                                    textColor = ds.a().DisabledGlyphColor;
                                 else
-                                    textColor = ge.a().a(GridColors.DisabledBorder);
+                                    textColor = ds.a().a(GridColors.DisabledBorder);
                             }
                             else
                             {
-                                if (ge.a() != null)
-                                    textColor = ge.a().GlyphColor;
+                                if (ds.a() != null)
+                                    textColor = ds.a().GlyphColor;
                             }
-                            r.a(g, item.b(), rect, gf.DefaultFont, textColor);
+                            r.a(g, item.b(), rect, owner.DefaultFont, textColor);
                         }
                         break;
                     case ButtonStyle.DownArrow:
-                        if (ge.a() != null)
+                        if (ds.a() != null)
                         {
-                            ge.a().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
+                            ds.a().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
                         }
-                        else if (ge.a())
+                        else if (ds.a())
                         {
                             Pen outPen;
                             if (!item.Disabled)
-                                outPen = new Pen(ge.a().a(GridColors.ButtonText));
+                                outPen = new Pen(ds.a().a(GridColors.ButtonText));
                             else
-                                outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
+                                outPen = new Pen(ds.a().a(GridColors.DisabledBorder));
 
                             ControlStyle.a(g, arrowSpace, rect, arrowType, outPen);
                             outPen.Dispose();
                         }
-                        else if (!ge.cal)
+                        else if (!ds.cal)
                         {
                             Pen outPen;
                             if (item.Disabled)

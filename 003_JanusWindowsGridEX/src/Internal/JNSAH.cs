@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
 {
 	internal class JNSAH : JNSAG
 	{
-		internal JNSAH(JNSN owner, JNSEA drawingStyle)
+		internal JNSAH(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 		}
@@ -49,7 +49,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					if (rect2.Width > 17)
 					{
-						if (item.cql(this.gf.RightToLeft))
+						if (item.cql(this.owner.RightToLeft))
 						{
 							rect2.X += 17;
 						}
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				Rectangle rect2 = base.GetForegroundRect(rect, item, style);
 				int x = 0;
-				if (item.cql(this.gf.RightToLeft))
+				if (item.cql(this.owner.RightToLeft))
 				{
 					x = rect2.X;
 					if (item.bln < 2)
@@ -129,12 +129,12 @@ namespace Janus.Windows.GridEX.Internal
 						rect2.Width = image.Width;
 					}
 				}
-				Color glyphTintColor = ge.a().a(GridColors.SortArrow);
-				JNSO.a(g, image, rect2, glyphTintColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				Color glyphTintColor = ds.a().a(GridColors.SortArrow);
+				JNSO.a(g, image, rect2, glyphTintColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 			base.PaintAddornments(g, item, style, rect);
 
-			 if(ge.a() == VisualStyle.Standard && !ge.cal && item.Pressed)
+			 if(ds.a() == VisualStyle.Standard && !ds.cal && item.Pressed)
 			{
 				SolidBrush brush = new SolidBrush(Color.FromArgb(122, Color.Black));
 				g.FillRectangle(brush, rect);

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
 	{
 		private JNSEA checkStyle;
 
-		internal JNSAI(JNSN owner, JNSEA drawingStyle, JNSEA checkStyle)
+		internal JNSAI(IRenderContext owner, DrawingStyle drawingStyle, JNSEA checkStyle)
 			: base(owner, drawingStyle)
 		{
 			this.checkStyle = checkStyle;
@@ -45,17 +45,17 @@ namespace Janus.Windows.GridEX.Internal
                             triState = TriState.False;
                         }
 					}
-					if (this.ge.a() == VisualStyle.Standard)
+					if (this.ds.a() == VisualStyle.Standard)
 					{
-						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.Hot, item.Pressed, true, true);
+						JNSDT.a(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
 					}
-					else if (this.ge.a() == VisualStyle.VS2010)
+					else if (this.ds.a() == VisualStyle.VS2010)
 					{
-						JNSDT.b(g, rect, null, this.ge.a(), triState, true, item.Hot, item.Pressed, true, true);
+						JNSDT.b(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
 					}
 					else if (this.checkStyle.a() == true)
 					{
-						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.Hot, item.Pressed, true, true);
+						JNSDT.a(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
 
 					}
 					else if (this.checkStyle.cal == true)

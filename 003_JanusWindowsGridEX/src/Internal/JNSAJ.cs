@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
 {
 	internal class JNSAJ : JNSAH
 	{
-		internal JNSAJ(JNSN owner, JNSEA drawingStyle) : base(owner, drawingStyle)
+		internal JNSAJ(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle)
 		{
 		}
 
@@ -20,9 +20,9 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			base.PaintAddornments(g, item, style, rect);
 			
-			if (ge.a() == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
+			if (ds.a() == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
 			{
-				var thePen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
+				var thePen = new Pen(this.ds.a().a(GridColors.HeaderBorder));
 				JNSCK.DrawBackground(g, thePen, rect);
 				thePen.Dispose();
 			}

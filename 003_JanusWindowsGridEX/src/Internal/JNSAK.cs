@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
 {
 	internal class JNSAK : JNSAG
 	{
-		internal JNSAK(JNSN owner, JNSEA drawingStyle)
+		internal JNSAK(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 		}
@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				return;
 			}
-			if (this.gf.RightToLeft)
+			if (this.owner.RightToLeft)
 			{
 				rect.X += 16;
 			}
@@ -55,40 +55,40 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					isRowDirty = true;
 				}
-				Color glyphTintColor = ge.a().a(GridColors.HeaderBorder);
-                if (ge.a() == VisualStyle.Standard && !ge.cal && style != null && !style.ForeColor.IsEmpty)
+				Color glyphTintColor = ds.a().a(GridColors.HeaderBorder);
+                if (ds.a() == VisualStyle.Standard && !ds.cal && style != null && !style.ForeColor.IsEmpty)
                 {
                             glyphTintColor = style.ForeColor;
-                }else if( ge.a() == VisualStyle.Office2010){
-                    Color tempGlyphColor = ge.a().a(GridColors.HeaderGlyph);
+                }else if( ds.a() == VisualStyle.Office2010){
+                    Color tempGlyphColor = ds.a().a(GridColors.HeaderGlyph);
                     if (!tempGlyphColor.IsEmpty)
                         glyphTintColor = tempGlyphColor;
                 }
 				if (isRowDirty)
 				{
-					if (!this.gf.IsPrinting())
+					if (!this.owner.IsPrinting())
 					{
-						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.h(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.h(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 					}
 				}
 				else if (isFilterRow)
 				{
-					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.j(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.j(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				else if (isTotalRow)
 				{
-					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				else if (isCurrentRow)
 				{
-					if (!gf.IsPrinting())
+					if (!owner.IsPrinting())
 					{
-						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.e(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.e(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 					}
 				}
 				else if (isNewRecord)
 				{
-					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
 				{
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX.Internal
 					{
 						Rectangle rect2 = rect;
 						rect2.Inflate(-2, -2);
-						JNSCK.DrawImage(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.cql(gf.RightToLeft), -1, null, gf.IsPrinting());
+						JNSCK.DrawImage(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.cql(owner.RightToLeft), -1, null, owner.IsPrinting());
 					}
 				}
 			}

@@ -2,9 +2,9 @@ namespace Janus.Windows.GridEX.Internal
 {
     using System.Drawing;
 
-    internal class JNSY : JNSO
+    internal class JNSY : Painter
     {
-        internal JNSY(JNSN owner, JNSEA drawingStyle)
+        internal JNSY(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
         }

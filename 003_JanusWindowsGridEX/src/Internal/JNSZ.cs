@@ -4,9 +4,9 @@ namespace Janus.Windows.GridEX.Internal
     using System.Drawing.Drawing2D;
     using Janus.Windows.Common;
 
-    internal class JNSZ : JNSO
+    internal class JNSZ : Painter
     {
-        internal JNSZ(JNSN owner, JNSEA drawingStyle)
+        internal JNSZ(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
         }
@@ -26,12 +26,12 @@ namespace Janus.Windows.GridEX.Internal
             if (this.a(rect))
                 return;
 
-            if (ge.a() == VisualStyle.Office2007)
+            if (ds.a() == VisualStyle.Office2007)
             {
                 LinearGradientBrush lgBrush = new LinearGradientBrush(
                     Rectangle.Inflate(rect, 1, 1),
-                    ge.a().a(GridColors.GroupByBox),
-                    ge.a().a(GridColors.GroupByBoxGradient),
+                    ds.a().a(GridColors.GroupByBox),
+                    ds.a().a(GridColors.GroupByBoxGradient),
                     90);
 
                 Blend blend = new Blend();
@@ -42,12 +42,12 @@ namespace Janus.Windows.GridEX.Internal
                 g.FillRectangle(lgBrush, rect);
                 lgBrush.Dispose();
             }
-            else if (ge.cal)
+            else if (ds.cal)
             {
                 Brush b = new LinearGradientBrush(
                     Rectangle.Inflate(rect, 1, 1),
-                    ge.a().a(GridColors.GroupByBox),
-                    ge.a().a(GridColors.GroupByBoxGradient),
+                    ds.a().a(GridColors.GroupByBox),
+                    ds.a().a(GridColors.GroupByBoxGradient),
                     90);
                 g.FillRectangle(b, rect);
                 b.Dispose();

@@ -550,7 +550,7 @@ namespace Janus.Windows.GridEX.Internal
 	    if ((grid != null) && (grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)) {
 		if (((item.ItemType == LayoutItemType.GroupHeaderRow) || (item.ItemType == LayoutItemType.GroupExpandBox))) {
 		    GridEXFormatStyle tableStyle = grid.GetGroupRowFormatStyle(item.LayoutRow.GridEXRow.Table);
-		    GridEXFormatStyle rowStyle = tableStyle.Combine(item.LayoutRow.GridEXRow.RowStyle);
+		    GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle);
 		    return rowStyle.CreateBackBrush(rect);
 		}
 	    }

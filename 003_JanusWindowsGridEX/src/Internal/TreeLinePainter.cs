@@ -8,7 +8,7 @@ namespace Janus.Windows.GridEX.Internal
 	/// <summary>
 	/// LayoutItem tree lines painter.
 	/// </summary>
-	internal class TreeLinePainter : JNSO
+	internal class TreeLinePainter : Painter
 	{
 		/// <summary>
 		/// Color of the lines.
@@ -29,10 +29,10 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="drawingStyle">Drawing style.</param>
 		/// <param name="treelineColor">Tree lines color.</param>
 		/// <param name="treelines">Should tree lines be drawn.</param>
-		internal TreeLinePainter(JNSN owner, JNSEA drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
+		internal TreeLinePainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
 		{
 			if (drawingStyle.cal)
-				this.treeLineColor = ge.a().a(GridColors.Gridline);
+				this.treeLineColor = ds.a().a(GridColors.Gridline);
 			else
 				this.treeLineColor = treelineColor;
 			this.paintTreeLines = treelines;
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX.Internal
 					Pen pen = this.GetTreeLinePen();
 					if ((item.Borders & BorderFlags.ConnectorLeft) != 0)
 					{
-						if (!(item.cql(gf.RightToLeft)))
+						if (!(item.cql(owner.RightToLeft)))
 							g.DrawLine(pen, rect.Left, rect2.Top + rect2.Height / 2, rect2.Left - 1, rect2.Top + rect2.Height / 2);
 						else
 							g.DrawLine(pen, rect2.Right, rect2.Top + rect2.Height / 2, rect.Right, rect2.Top + rect2.Height / 2);
@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX.Internal
 						g.DrawLine(pen, rect2.Left + rect2.Width / 2, rect.Top, rect2.Left + rect2.Width / 2, rect2.Top - 1);
 					if ((item.Borders & BorderFlags.ConnectorRight) != 0)
 					{
-						if (!(item.cql(gf.RightToLeft)))
+						if (!(item.cql(owner.RightToLeft)))
 							g.DrawLine(pen, rect2.Right, rect2.Top + rect2.Height / 2, rect.Right, rect2.Top + rect2.Height / 2);
 						else
 							g.DrawLine(pen, rect.Left, rect2.Top + rect2.Height / 2, rect2.Left - 1, rect2.Top + rect2.Height / 2);
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Internal
 				expandBoxStyle = gridEX.HierarchicalExpandBoxStyle;
 				if (expandBoxStyle == ExpandBoxStyle.UseVisualStyle)
 				{
-					switch (ge.a())
+					switch (ds.a())
 					{
 						case VisualStyle.VS2010:
 						case VisualStyle.Office2010:

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
     /// <summary>
     /// Paints group rows with a themed gradient background.
     /// </summary>
-    internal class JNSAQ : JNSAJ
+    internal class JNSAQ : Painter
     {
         internal System.Drawing.Rectangle a;
         /// <summary>
@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Internal
         /// </summary>
         /// <param name="owner">The owner.</param>
         /// <param name="drawingStyle">The drawing style.</param>
-        internal JNSAQ(JNSAI owner, JNSDP drawingStyle)
+        internal JNSAQ(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             this.a = new System.Drawing.Rectangle(0, 0, 200, 200);
@@ -50,15 +50,15 @@ namespace Janus.Windows.GridEX.Internal
                     return rowStyle.GetBackBrush(rect);
                 }
 
-            if (aiw.a() || aiw.bmo)
+            if (ds.a() || ds.bmo)
             {
                 System.Drawing.Color color1;
                 System.Drawing.Color color2;
 
-                if (aiw.bmo)
+                if (ds.bmo)
                 {
-                    color1 = aiw.a().a(GridColors.GroupRow);
-                    color2 = aiw.a().a(GridColors.GroupRowGradient);
+                    color1 = ds.a().a(GridColors.GroupRow);
+                    color2 = ds.a().a(GridColors.GroupRowGradient);
                 }
                 else
                 {
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
 
                 Brush brush;
 
-                if (aiw.a() == VisualStyle.Office2007)
+                if (ds.a() == VisualStyle.Office2007)
                 {
                     if (item.ItemType == LayoutItemType.GroupIndent)
                         brush = new SolidBrush(color2);

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
     /// <summary>
     /// Paints the buttons shown in grid cells.
     /// </summary>
-    internal class JNSAV : JNSAJ
+    internal class JNSAV : Painter
     {
         internal bool a;
         internal ControlStyle aje;
@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX.Internal
         /// </summary>
         /// <param name="owner">The owner.</param>
         /// <param name="drawingStyle">The drawing style.</param>
-        internal JNSAV(JNSAI owner, JNSDP drawingStyle)
+        internal JNSAV(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             this.a = false;
@@ -34,17 +34,17 @@ namespace Janus.Windows.GridEX.Internal
         /// <param name="rect">The rect.</param>
         internal override void PaintAddornments(System.Drawing.Graphics g, LayoutItem item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
         {
-            if (aiw.a())
+            if (ds.a())
             {
-                if (aiw.a() != null)
+                if (ds.a() != null)
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton || item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            aiw.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
+                            ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
                     }
                     else
-                        aiw.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
+                        ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
                     return;
                 }                
 
@@ -52,17 +52,17 @@ namespace Janus.Windows.GridEX.Internal
 
                 if (item.Hot || item.Pressed)
                 {
-                    pen = new Pen(aiw.a().a(GridColors.HotElementBorder));
+                    pen = new Pen(ds.a().a(GridColors.HotElementBorder));
                     JNSCK.DrawBackground(g, pen, rect);
                     pen.Dispose();
                     return;
                 }
 
-                pen = new Pen(aiw.a().a(GridColors.ControlBorder));
+                pen = new Pen(ds.a().a(GridColors.ControlBorder));
                 JNSCK.DrawBackground(g, pen, rect);
                 pen.Dispose();
             }
-            else if (!aiw.bmo)
+            else if (!ds.bmo)
             {
                 if (aje != null)
                 {
@@ -86,36 +86,36 @@ namespace Janus.Windows.GridEX.Internal
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
             
-            if (aiw.a() != null)
+            if (ds.a() != null)
             {
                 rect.Inflate(-1, -1);
 
-                aiw.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
+                ds.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
             }
-            else if (aiw.a())
+            else if (ds.a())
             {
                 System.Drawing.Color color1;
                 System.Drawing.Color color2;
 
                 if (item.Disabled)
                 {
-                    color1 = aiw.a().a(GridColors.DisabledColor);
+                    color1 = ds.a().a(GridColors.DisabledColor);
                     color2 = color1;
                 }
                 else if (item.Pressed)
                 {
-                    color1 = aiw.a().a(GridColors.PressedElement);
-                    color2 = aiw.a().a(GridColors.PressedElementGradient);
+                    color1 = ds.a().a(GridColors.PressedElement);
+                    color2 = ds.a().a(GridColors.PressedElementGradient);
                 }
                 else if (item.Hot)
                 {
-                    color1 = aiw.a().a(GridColors.HotElement);
-                    color2 = aiw.a().a(GridColors.HotElementGradient);
+                    color1 = ds.a().a(GridColors.HotElement);
+                    color2 = ds.a().a(GridColors.HotElementGradient);
                 }
                 else
                 {
-                    color1 = aiw.a().a(GridColors.Button);
-                    color2 = aiw.a().a(GridColors.ButtonGradient);
+                    color1 = ds.a().a(GridColors.Button);
+                    color2 = ds.a().a(GridColors.ButtonGradient);
                 }
 
                 LinearGradientBrush brush = new LinearGradientBrush(
@@ -124,11 +124,11 @@ namespace Janus.Windows.GridEX.Internal
 
                 System.Drawing.Drawing2D.Blend blend = null;
 
-                if (aiw.bmo)
+                if (ds.bmo)
                 {
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0.0F, 0.53F, 0.53F, 1.0F };
-                    if (!aiw.a().a())
+                    if (!ds.a().a())
                         blend.Factors = new float[] { 0.0F, 0.17F, 0.19F, 1.0F };
                     else
                         blend.Factors = new float[] { 0.0F, 0.6F, 0.6F, 1.0F };
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX.Internal
                 g.FillRectangle(brush, rect);
                 brush.Dispose();
             }
-            else if (aiw.bmo)
+            else if (ds.bmo)
             {
                 switch (item.ItemType)
                 {
@@ -189,7 +189,7 @@ namespace Janus.Windows.GridEX.Internal
             if (aje == null)
                 return;
 
-            ImageList imageList = aix.GetImageList();
+            ImageList imageList = owner.GetImageList();
             int arrowDirection = 1;
             ButtonStyle style2;
             Image image = null;
@@ -198,11 +198,11 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (item.ButtonStyle == ButtonStyle.ButtonCell)
                 {
-                    image = item.b(aix.GetImageList());
+                    image = item.b(owner.GetImageList());
                     imageIndex = item.cne();
                     string imageKey = item.cnd();
-                    if (imageKey.Length > 0 && aix.GetImageList() != null)
-                        imageIndex = aix.GetImageList().Images.IndexOfKey(imageKey);
+                    if (imageKey.Length > 0 && owner.GetImageList() != null)
+                        imageIndex = owner.GetImageList().Images.IndexOfKey(imageKey);
                 }
 
                 if (image == null)
@@ -269,27 +269,27 @@ namespace Janus.Windows.GridEX.Internal
                         stringFormat = GetTextRenderer(item.baj, style);
 
                         JNSCK.DrawImage(g, aje.b(), item.b(), image, rect,
-                            style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.a(aix.RightToLeft), imageIndex, imageList, aix.IsPrinting());
+                            style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.a(owner.RightToLeft), imageIndex, imageList, owner.IsPrinting());
                         break;
                     }
                 case ButtonStyle.Ellipsis:
                     {
-                        if (aiw.a())
+                        if (ds.a())
                         {
                             Brush pen;
-                            if (aiw.a() != null)
+                            if (ds.a() != null)
                             {
                                 if (item.Disabled)
-                                    pen = new SolidBrush(aiw.a().DisabledGlyphColor);
+                                    pen = new SolidBrush(ds.a().DisabledGlyphColor);
                                 else
-                                    pen = new SolidBrush(aiw.a().GlyphColor);
+                                    pen = new SolidBrush(ds.a().GlyphColor);
                             }
                             else
                             {
                                 if (item.Disabled)
                                     pen = new SolidBrush(SystemColors.GrayText);
                                 else
-                                    pen = new SolidBrush(aiw.a().a(GridColors.ButtonText));
+                                    pen = new SolidBrush(ds.a().a(GridColors.ButtonText));
                             }
 
                             rect.Offset(1, 0);
@@ -299,7 +299,7 @@ namespace Janus.Windows.GridEX.Internal
                         }
                         else
                         {
-                            if (aiw.bmo)
+                            if (ds.bmo)
                                 rect.Inflate(-1, -1);
 
                             aje.e(g, rect, item.Pressed, !item.Disabled);
@@ -325,47 +325,47 @@ namespace Janus.Windows.GridEX.Internal
                 case ButtonStyle.TextButton:
                     if (item.b().Length > 0)
                     {
-                        JNSBO stringFormat = new JNSBO(aiw.b());
+                        JNSBO stringFormat = new JNSBO(ds.b());
                         stringFormat.Alignment = StringAlignment.Center;
                         stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.a(true);
-                        if (item.a(aix.RightToLeft))
+                        if (item.a(owner.RightToLeft))
                             stringFormat.RTLLayout = RightToLeft.Yes;
 
                         Color color = aje.ControlTextColor;
                         if (item.Disabled)
                         {
-                            if (aiw.a() != null)
-                                color = aiw.a().DisabledGlyphColor;
+                            if (ds.a() != null)
+                                color = ds.a().DisabledGlyphColor;
                             else
                                 color = SystemColors.GrayText;
                         }
-                        else if (aiw.a() != null)
-                            color = aiw.a().GlyphColor;
+                        else if (ds.a() != null)
+                            color = ds.a().GlyphColor;
 
-                        stringFormat.DrawText(g, item.b(), rect, aix.DefaultFont, color);
+                        stringFormat.DrawText(g, item.b(), rect, owner.DefaultFont, color);
                     }
                     break;
 
                 case ButtonStyle.DownArrow:
-                    if (aiw.a() != null)
+                    if (ds.a() != null)
                     {
-                        aiw.a().DrawButtonArrow(g, rect,
+                        ds.a().DrawButtonArrow(g, rect,
                              arrowDirection, item.Hot, item.Pressed, item.Disabled);
                     }
-                    else if (aiw.a())
+                    else if (ds.a())
                     {
                         Pen pen;
                         if (!item.Disabled)
-                            pen = new Pen(aiw.a().a(GridColors.ButtonText));
+                            pen = new Pen(ds.a().a(GridColors.ButtonText));
                         else
-                            pen = new Pen(aiw.a().a(GridColors.ControlDark));
+                            pen = new Pen(ds.a().a(GridColors.ControlDark));
 
                         ControlStyle.a(g, arrowWidth, rect, arrowDirection, pen);
 
                         pen.Dispose();
                     }
-                    else if (!aiw.bmo)
+                    else if (!ds.bmo)
                     {
                         Pen pen;
                         if (item.Disabled)

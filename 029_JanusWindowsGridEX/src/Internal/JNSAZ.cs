@@ -3,7 +3,7 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.GridEX.Internal
 {
-	internal class JNSAZ : JNSAJ
+	internal class JNSAZ : Painter
 	{
 		internal Color TreelineColor;
 
@@ -17,11 +17,11 @@ namespace Janus.Windows.GridEX.Internal
 
 
 
-		internal JNSAZ(JNSAI owner, JNSDP drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
+		internal JNSAZ(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
 		{
 			if (drawingStyle.bmo)
 			{
-				this.TreelineColor = aiw.a().a(GridColors.Gridline);
+				this.TreelineColor = ds.a().a(GridColors.Gridline);
 			}
 			else
 			{
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
 					Pen pen = this.GetTreelinePen();
 					if ((item.Borders & BorderFlags.ConnectorLeft) != 0)
 					{
-						if (!item.a(aix.RightToLeft))
+						if (!item.a(owner.RightToLeft))
 						{
 							graphics.DrawLine(pen, bounds.Left, glyphBounds.Top + glyphBounds.Height / 2, glyphBounds.Left - 1, glyphBounds.Top + glyphBounds.Height / 2);
 						}
@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					if ((item.Borders & BorderFlags.ConnectorRight) != 0)
 					{
-						if (!item.a(aix.RightToLeft))
+						if (!item.a(owner.RightToLeft))
 						{
 							graphics.DrawLine(pen, glyphBounds.Right, glyphBounds.Top + glyphBounds.Height / 2, bounds.Right, glyphBounds.Top + glyphBounds.Height / 2);
 						}

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <summary>
 		/// Internal Use Only. DON'T remove or change its visibility.
 		/// </summary>
-		protected IPaintingOwner owner;
+		protected IRenderContext owner;
 		internal RowBorders rowBorders;
 
 		internal bool DrawImages;
@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// </summary>
 		/// <param name="owner">Internal Use Only. DON'T remove or change its visibility.</param>
 		/// <param name="drawingStyle">DrawingStyle Value will be used to draw items on corresponding painters.</param>
-		internal Painter(IPaintingOwner owner, DrawingStyle drawingStyle)
+		internal Painter(IRenderContext owner, DrawingStyle drawingStyle)
 		{
 			if (drawingStyle == null)
 			{
@@ -89,7 +89,7 @@ namespace Janus.Windows.GridEX.Internal
 			return (rect.Width <= 0 || rect.Height <= 0);
 		}
 
-		internal virtual void PaintBackground(Graphics g , GridEXItem item , GridEXFormatStyle style , Rectangle rect , bool selected , bool focused)
+		internal virtual void PaintBackground(Graphics g , LayoutItem item , GridEXFormatStyle style , Rectangle rect , bool selected , bool focused)
 		{
 			if(ZeroSize(rect))
 				return;
@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX.Internal
 			PaintBackgroundImage( g , rect , style );
 		}
 
-		internal virtual Brush GetBackBrush(Rectangle rect, GridEXItem item, GridEXFormatStyle style , bool selected , bool focused)
+		internal virtual Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style , bool selected , bool focused)
 		{
 			return style.GetBackBrush( rect );
 		}
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal virtual void PaintForeground(Graphics g, GridEXItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
+		internal virtual void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
 		{
 			if(ZeroSize(rect))
 				return;
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX.Internal
 			return foreBrush;
 		}
 
-		internal virtual TextRenderer GetTextRenderer(GridEXItem item, GridEXFormatStyle style)
+		internal virtual TextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
 			TextRenderer textRenderer = item.GetTextRenderer( style , ds.GetDefaultTextFlags() );
             if (item.IsRightToLeft(owner.RightToLeft))
@@ -178,7 +178,7 @@ namespace Janus.Windows.GridEX.Internal
 			return this.DrawText;
 		}
 
-        internal virtual Rectangle GetForegroundRect(Rectangle rect, GridEXItem item, GridEXFormatStyle style)
+        internal virtual Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
         {
             Rectangle foreRect;
             switch(style.Appearance)
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX.Internal
             return foreRect;
         }
 
-		internal virtual void PaintAddornments(Graphics g, GridEXItem item,
+		internal virtual void PaintAddornments(Graphics g, LayoutItem item,
 		                                       GridEXFormatStyle style, Rectangle rect)
 		{
 			if (owner.IsPrinting())
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
  
-	    internal virtual void PaintGridlines(Graphics g , GridEXItem item , Rectangle rect)
+	    internal virtual void PaintGridlines(Graphics g , LayoutItem item , Rectangle rect)
 		{
 			if (rowBorders != null)
 			{
@@ -472,12 +472,12 @@ namespace Janus.Windows.GridEX.Internal
 	}
 	internal class RowPainter : Painter
 	{
-		internal RowPainter(IPaintingOwner owner, DrawingStyle drawingStyle)
+		internal RowPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 			this.DrawImages = false;
 		}
-		internal override TextRenderer GetTextRenderer(GridEXItem item, GridEXFormatStyle style)
+		internal override TextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
 			TextRenderer textRenderer = item.GetTextRenderer(style, ds.GetDefaultTextFlags());
 			textRenderer.ForceUpdateLineHeight(true);
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX.Internal
 	{
 		private TextAlignment textAlignment;
 
-		internal CheckCellsPainter(IPaintingOwner owner, DrawingStyle drawingStyle)
+		internal CheckCellsPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 			this.PainterIsolated = true;
@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal override void PaintForeground(Graphics g, GridEXItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
 		{
 			if (ZeroSize(rect))
 				return;

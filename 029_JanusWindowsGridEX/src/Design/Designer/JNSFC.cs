@@ -444,7 +444,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		private bool CanCommitGroupsChanges()
 		{
-			GridEXTable table = ((GridEXGroupCollection)collection).Table;
+			GridEXTable table = ((GridEXGroupCollection)collection).GetTable();
 
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
@@ -486,7 +486,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			GridEXGroupCollection gx = (GridEXGroupCollection)this.collection;
 
-			((ISupportInitialize)gx.Table).BeginInit();
+			((ISupportInitialize)gx.GetTable()).BeginInit();
 			((JanusCollectionBase)gx).Clear();
 
 			GridEXGroup[] items = new GridEXGroup[itemsCollection.Count];
@@ -499,7 +499,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			gx.AddRange(items);
 
-			((ISupportInitialize)gx.Table).EndInit();
+			((ISupportInitialize)gx.GetTable()).EndInit();
 
 			return true;
 		}
@@ -1099,7 +1099,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void AddGroup()
 		{
 			GridEXGroup element = new GridEXGroup();
-			element.table = ((GridEXGroupCollection)this.collection).Table;
+			element.table = ((GridEXGroupCollection)this.collection).GetTable();
 			AddItem(element);
 		}
 		private void AddCustomGroup()
