@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 				}
 				Color glyphTintColor = ds.a().a(GridColors.SortArrow);
-				JNSO.a(g, image, rect2, glyphTintColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
+				Painter.DrawImage(g, image, rect2, glyphTintColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 			base.PaintAddornments(g, item, style, rect);
 

@@ -68,27 +68,27 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					if (!this.owner.IsPrinting())
 					{
-						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.h(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+						Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.h(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 					}
 				}
 				else if (isFilterRow)
 				{
-					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.j(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.j(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				else if (isTotalRow)
 				{
-					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, owner.RightToLeft);
+					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				else if (isCurrentRow)
 				{
 					if (!owner.IsPrinting())
 					{
-						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.e(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+						Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.e(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 					}
 				}
 				else if (isNewRecord)
 				{
-					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
 				{

@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX.Internal
 				text = item.GetCaption();
 			}
 			TextRenderer textRenderer = GetTextRenderer( item , style );
-			Brush foreBrush = GetForeBrush( style , selected , focused);
+			Brush foreBrush = GetForeBrush( style , item , selected , focused);
 			Font font = GetFont( style );
 
 			DrawingHelper.DrawString(g, foreBrush, text, image, rect, style.ImageHorizontalAlignment,
@@ -153,6 +153,12 @@ namespace Janus.Windows.GridEX.Internal
 		internal virtual Font GetFont( GridEXFormatStyle style )
 		{
 			return style.GetFont( this.owner.DefaultFont );
+		}
+
+		// The brush of an item's text; by default the style's, whatever the item.
+		internal virtual Brush GetForeBrush(GridEXFormatStyle style, LayoutItem item, bool selected, bool focused)
+		{
+			return GetForeBrush(style, selected, focused);
 		}
 
 		internal virtual Brush GetForeBrush(GridEXFormatStyle style, bool selected, bool focused)
