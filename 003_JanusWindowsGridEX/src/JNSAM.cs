@@ -6,7 +6,7 @@ namespace Janus.Windows.GridEX
 {
 	internal interface JNSAM
 	{
-        Janus.Windows.GridEX.Internal.JNSEA GetDrawingStyle(GridStyleArea styleArea);
+        DrawingStyle GetDrawingStyle(GridStyleArea styleArea);
 
 		Font ControlStyleFont { get; }
 

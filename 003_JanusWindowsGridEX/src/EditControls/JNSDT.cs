@@ -347,7 +347,7 @@ namespace Janus.Windows.GridEX.EditControls
 			else
 				state = TriState.False;
 
-			JNSEA paintInfo = _controlStyle.Owner.PaintInfo;
+			DrawingStyle paintInfo = _controlStyle.Owner.PaintInfo;
 
 			if (paintInfo.VisualStyleRenderer != null)
 			{

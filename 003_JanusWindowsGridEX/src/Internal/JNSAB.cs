@@ -5,7 +5,7 @@ namespace Janus.Windows.GridEX.Internal
 
     internal class JNSAB : JNSAA
     {
-        internal JNSAB(JNSN owner, JNSEA drawingStyle)
+        internal JNSAB(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
         }

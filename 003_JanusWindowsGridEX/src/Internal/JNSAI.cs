@@ -9,9 +9,9 @@ namespace Janus.Windows.GridEX.Internal
 {
 	internal class JNSAI : JNSAH
 	{
-		private JNSEA checkStyle;
+		private DrawingStyle checkStyle;
 
-		internal JNSAI(IRenderContext owner, DrawingStyle drawingStyle, JNSEA checkStyle)
+		internal JNSAI(IRenderContext owner, DrawingStyle drawingStyle, DrawingStyle checkStyle)
 			: base(owner, drawingStyle)
 		{
 			this.checkStyle = checkStyle;

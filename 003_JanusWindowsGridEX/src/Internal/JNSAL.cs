@@ -9,10 +9,10 @@ namespace Janus.Windows.GridEX.Internal
 	internal class JNSAL
 	{
 		private Color color;
-		private JNSN owner;
+		private IRenderContext owner;
 		private Pen pen;
 
-		internal JNSAL(Color color, JNSN owner)
+		internal JNSAL(Color color, IRenderContext owner)
 		{
 			this.owner = owner;
 			this.color = color;

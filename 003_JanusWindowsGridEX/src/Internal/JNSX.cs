@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Internal
                 _ExpandCollapseImageExpanded.Dispose();
         }
 
-        internal JNSX(JNSN owner, JNSEA drawingStyle)
+        internal JNSX(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)
         {
             if (ge.a() && !gf.IsPrinting())

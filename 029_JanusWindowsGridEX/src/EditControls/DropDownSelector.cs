@@ -35,9 +35,9 @@ namespace Janus.Windows.GridEX.EditControls
         {
             this.Invalidate();
         }
-        Janus.Windows.GridEX.Internal.JNSDP JNSE.GetDrawingStyle(GridStyleArea styleArea)
+        DrawingStyle JNSE.GetDrawingStyle(GridStyleArea styleArea)
         {
-            return new Internal.JNSDP(null, true);
+            return new DrawingStyle(null, true);
         }
         System.Drawing.Font JNSE.ControlStyleFont
         {

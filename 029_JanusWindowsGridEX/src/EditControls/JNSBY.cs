@@ -746,7 +746,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private void Draw2(Graphics g)
 		{
-			JNSDP scrollBarStyle = style.GetAreaStyle(GridStyleArea.ScrollBars);
+			DrawingStyle scrollBarStyle = style.GetAreaStyle(GridStyleArea.ScrollBars);
 			if (scrollBarStyle.VisualStyle == VisualStyle.Office2007)
 			{
 				Draw(g);

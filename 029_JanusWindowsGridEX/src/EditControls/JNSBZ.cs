@@ -365,7 +365,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 JNSEY.a(e.Graphics, ClientRectangle, style);
 
-                JNSDP theme = style.a().d();
+                DrawingStyle theme = style.a().d();
 
                 style.a(e.Graphics, ClientRectangle, Janus.Windows.GridEX.BorderStyle.Flat, true);
 

@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX.EditControls
             else
                 st = TriState.False;
 
-            JNSDP manager = this._style.GetOwner().GetManager();
+            DrawingStyle manager = this._style.GetOwner().GetManager();
             if (manager.GetOffice2007Renderer() != null)
                 DrawCheckBoxOffice2007(g, this.ClientRectangle, this.col, manager.GetOffice2007Renderer(), st,
                     this._centered, this._isHot, this._isPressed, this.DrawIndeterminateMark);

@@ -1,7 +1,7 @@
 namespace Janus.Windows.GridEX.EditControls
 {
 	internal class JNSEO {
-		internal JNSEO(Janus.Windows.GridEX.Internal.JNSDP drawingStyle, ControlStyle controlStyle) {
+		internal JNSEO(DrawingStyle drawingStyle, ControlStyle controlStyle) {
 			this.drawingStyle = drawingStyle;
 			this.controlStyle = controlStyle;
 		}
@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX.EditControls
 		
 		#region Fields
 		
-		private Janus.Windows.GridEX.Internal.JNSDP drawingStyle;
+		private DrawingStyle drawingStyle;
 		
 		private ControlStyle controlStyle;
 		#endregion		

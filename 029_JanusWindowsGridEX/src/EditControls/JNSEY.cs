@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
                 return;
 
-            JNSDP visualProperties = this.GridStyle.a(GridStyleArea.EditControls);
+            DrawingStyle visualProperties = this.GridStyle.a(GridStyleArea.EditControls);
 
             Graphics g = this.CreateGraphics();
 
@@ -630,7 +630,7 @@ namespace Janus.Windows.GridEX.EditControls
         }
         internal static void DrawBackGround(System.Drawing.Graphics Graphics, System.Drawing.Rectangle recBackGround, ControlStyle cStyle)
         {
-            JNSDP visualProperties = cStyle.a().d();
+            DrawingStyle visualProperties = cStyle.a().d();
 
             if (visualProperties.a() != null)
             {
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX.EditControls
             string spin = this.ItemCount.ToString("D1", Application.CurrentCulture);
             stringLayout.DrawText(g, spin, this.m_CurrentLabelRect, navigatorFont, textColor);
 
-            JNSDP visualProperties = this.cStyle.a().d();
+            DrawingStyle visualProperties = this.cStyle.a().d();
 
             for (int i = 0; i < ButtonCount; i++)
                 this.DrawButton(g, i, visualProperties);
@@ -788,7 +788,7 @@ namespace Janus.Windows.GridEX.EditControls
 
         #region draw buttons
 
-        void DrawButton(Graphics g, int buttonIndex, JNSDP visualProperties)
+        void DrawButton(Graphics g, int buttonIndex, DrawingStyle visualProperties)
         {
             if (!this.m_Buttons[buttonIndex].Visible)
                 return;
@@ -838,7 +838,7 @@ namespace Janus.Windows.GridEX.EditControls
             JNSAC.a(g, bounds, hot, pressed, !enabled);
         }
 
-        void DrawButtonContent( Graphics g,  Rectangle bounds, int buttonIndex, JNSDP visualProperties,  bool enabled)
+        void DrawButtonContent( Graphics g,  Rectangle bounds, int buttonIndex, DrawingStyle visualProperties,  bool enabled)
         {
             string direction = string.Empty;
             string buttons = string.Empty;

@@ -209,7 +209,7 @@ internal class LayoutItem
             return image;
         }
 
-        internal void CreateButtons(JNSDP painter, bool recalculate, Graphics graphics, Font font, bool rightToLeft)
+        internal void CreateButtons(DrawingStyle painter, bool recalculate, Graphics graphics, Font font, bool rightToLeft)
         {
             if (!this.childItemsCreated)
             {
@@ -482,7 +482,7 @@ internal class LayoutItem
             return expandBox;
         }
 
-        private LayoutItem CreateButton(ref Rectangle bounds, JNSDP painter, ButtonStyle buttonStyle, Image image, string text, Font font, Graphics graphics, bool rightToLeft)
+        private LayoutItem CreateButton(ref Rectangle bounds, DrawingStyle painter, ButtonStyle buttonStyle, Image image, string text, Font font, Graphics graphics, bool rightToLeft)
         {
             int width = SystemInformation.VerticalScrollBarWidth;
             if (buttonStyle == ButtonStyle.ButtonCell)

@@ -6,15 +6,15 @@ namespace Janus.Windows.GridEX.Internal
 {
     internal class VisualStylerCache
     {
-        private JNSDP groupByBoxStyle;
-        private JNSDP gridLinesStyle;
-        private JNSDP groupRowsStyle;
-        private JNSDP checkBoxesStyle;
-        private JNSDP headersStyle;
-        private JNSDP editControlsStyle;
-        private JNSDP borderStyle;
-        private JNSDP cardsStyle;
-        private JNSDP treeGlyphsStyle;
+        private DrawingStyle groupByBoxStyle;
+        private DrawingStyle gridLinesStyle;
+        private DrawingStyle groupRowsStyle;
+        private DrawingStyle checkBoxesStyle;
+        private DrawingStyle headersStyle;
+        private DrawingStyle editControlsStyle;
+        private DrawingStyle borderStyle;
+        private DrawingStyle cardsStyle;
+        private DrawingStyle treeGlyphsStyle;
         private JNSAJ[] stylers;
         private ControlStyle controlStyle;
         private JNSBG gridLinesPen;
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP BorderStyle
+        internal DrawingStyle BorderStyle
         {
             get
             {
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP TreeGlyphs
+        internal DrawingStyle TreeGlyphs
         {
             get
             {
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP GroupRows
+        internal DrawingStyle GroupRows
         {
             get
             {
@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP EditControls
+        internal DrawingStyle EditControls
         {
             get
             {
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP Headers
+        internal DrawingStyle Headers
         {
             get
             {
@@ -136,7 +136,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP Cards
+        internal DrawingStyle Cards
         {
             get
             {
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP CheckBoxes
+        internal DrawingStyle CheckBoxes
         {
             get
             {
@@ -160,7 +160,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP GroupByBox
+        internal DrawingStyle GroupByBox
         {
             get
             {
@@ -172,7 +172,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSDP GridLines
+        internal DrawingStyle GridLines
         {
             get
             {

@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// the client area closes the popup only while it is true.
 		/// </summary>
 		protected bool byv = false;
-		private JNSDP visualSettings;
+		private DrawingStyle visualSettings;
 		/// <summary>
 		/// Layout metrics filled by e. columnCount and rowCount are set by h or forced to 1 by i.
 		/// </summary>
@@ -507,7 +507,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		private void PaintBorder(Graphics graphics)
 		{
-			Janus.Windows.GridEX.Internal.JNSDP knsdp = this.visualSettings;
+			DrawingStyle knsdp = this.visualSettings;
 
 			Rectangle rectangle = this.ClientRectangle;
 			if (knsdp != null && knsdp.a())
