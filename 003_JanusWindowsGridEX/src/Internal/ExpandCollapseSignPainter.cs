@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="focused">GridEX has focus.</param>
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (this.a(rect))
+			if (this.ZeroSize(rect))
 				return;
 
 			Rectangle imageRectangle = new Rectangle(0, 0, rect.Height - 4, rect.Height - 4);

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
-            if (this.a(rect))
+            if (this.ZeroSize(rect))
                 return;
 
             if (ds.a() == VisualStyle.Office2007)

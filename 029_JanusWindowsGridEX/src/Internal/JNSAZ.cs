@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (this.a(rect))
+			if (this.ZeroSize(rect))
 			{
 				return;
 			}
