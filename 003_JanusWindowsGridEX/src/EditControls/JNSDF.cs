@@ -700,27 +700,27 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private void SubEdit_MouseDown(object sender, MouseEventArgs e)
 		{
-			this.OnMouseDown(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
+			this.OnMouseDown(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseClick(object sender, MouseEventArgs e)
 		{
-			this.OnMouseClick(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
+			this.OnMouseClick(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			this.OnMouseDoubleClick(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
+			this.OnMouseDoubleClick(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseUp(object sender, MouseEventArgs e)
 		{
-			OnMouseUp(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
+			OnMouseUp(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseMove(object sender, MouseEventArgs e)
 		{
-			OnMouseMove(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
+			OnMouseMove(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_Click(object sender, EventArgs e)

@@ -192,8 +192,8 @@ namespace Janus.Windows.GridEX.EditControls
             if (this.imageControl != null)
             {
                 Graphics g = this.CreateGraphics();
-                imagePoint.X = GridEXUtilities.AlignRect(g, imageControl.Size, ref rc, this.imageHorizontalAlignment, this.Text, this.uiAlignmentInfo, this.Font, this.RightToLeft == RightToLeft.Yes);
-                imagePoint.Y = GridEXUtilities.AlignRect(g, imageControl.Size, ref rc, this.imageVerticalAlignment, this.Text, this.uiAlignmentInfo, this.Font, this.RightToLeft == RightToLeft.Yes);
+                imagePoint.X = JNSCK.GetHorizontalAlignment(g, imageControl.Size, ref rc, this.imageHorizontalAlignment, this.Text, this.uiAlignmentInfo, this.Font, this.RightToLeft == RightToLeft.Yes);
+                imagePoint.Y = JNSCK.GetVerticalAlignment(g, imageControl.Size, ref rc, this.imageVerticalAlignment, this.Text, this.uiAlignmentInfo, this.Font, this.RightToLeft == RightToLeft.Yes);
                 g.Dispose();
             }
             else
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX.EditControls
 			// If we (container) don't OnFocus (but contain a textbox childcontrol) focus ourself.
 			if (!this.ContainsFocus)
 			{
-				GridEXUtilities.SetFocus(this);
+				JNSCK.FocusControl(this);
 			}
 		}
 		/// <summary>
@@ -334,13 +334,13 @@ namespace Janus.Windows.GridEX.EditControls
 			if (this.textBoxControl != null)
 			{
 				this.internalGotFocus = true;
-                GridEXUtilities.SetFocus(this.textBoxControl);
+                JNSCK.FocusControl(this.textBoxControl);
 				this.internalGotFocus = false;
 			}
 		}
 		internal void OnScrollMouseDown_()
 		{
-			GridEXUtilities.SetCapture(this, true);
+			JNSCK.SetCapture(this, true);
 			this.OnScrollMouseDown();
 		}
 		/// <summary>
@@ -820,23 +820,23 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private void textBoxControl_MouseDown(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDown(GridEXUtilities.TranslateMouseEventArgs((Control)sender, this, e));
+			base.OnMouseDown(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 		private void textBoxControl_MouseUp(object sender, MouseEventArgs e)
 		{
-			base.OnMouseUp(GridEXUtilities.TranslateMouseEventArgs((Control)sender, this, e));
+			base.OnMouseUp(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 		private void textBoxControl_MouseClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseClick(GridEXUtilities.TranslateMouseEventArgs((Control)sender, this, e));
+			base.OnMouseClick(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 		private void textBoxControl_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDoubleClick(GridEXUtilities.TranslateMouseEventArgs((Control)sender, this, e));
+			base.OnMouseDoubleClick(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 		private void textBoxControl_MouseMove(object sender, MouseEventArgs e)
 		{
-			base.OnMouseMove(GridEXUtilities.TranslateMouseEventArgs((Control)sender, this, e));
+			base.OnMouseMove(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 		private void textBoxControl_Click(object sender, EventArgs e)
 		{
@@ -1021,7 +1021,7 @@ namespace Janus.Windows.GridEX.EditControls
 					break;
 			}
 			
-			IJanusContainer parentContainer = GridEXUtilities.GetJanusContainer(this);
+			IJanusContainer parentContainer = JNSCK.FindJanusContainer(this);
 			if (parentContainer != null)
 			{
                 if (parentContainer.PreProcessDialogKey(keyData))

@@ -789,7 +789,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
-			IJanusContainer ctl = JanusUtilities.GetJanusContainer(this);
+			IJanusContainer ctl = JNSCK.FindJanusContainer(this);
 			if (ctl != null && ctl.PreProcessDialogKey(keyData))
 			{
 				return true;
@@ -815,27 +815,27 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private void EditControl_MouseDown(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDown(JanusUtilities.ConvertMouseEventArgs((Control)sender, this, e));
+			base.OnMouseDown(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void EditControl_MouseClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseClick(JanusUtilities.ConvertMouseEventArgs((Control)sender, this, e));
+			base.OnMouseClick(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void EditControl_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDoubleClick(JanusUtilities.ConvertMouseEventArgs((Control)sender, this, e));
+			base.OnMouseDoubleClick(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void EditControl_MouseUp(object sender, MouseEventArgs e)
 		{
-			base.OnMouseUp(JanusUtilities.ConvertMouseEventArgs((Control)sender, this, e));
+			base.OnMouseUp(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void EditControl_MouseMove(object sender, MouseEventArgs e)
 		{
-			base.OnMouseMove(JanusUtilities.ConvertMouseEventArgs((Control)sender, this, e));
+			base.OnMouseMove(JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void EditControl_Click(object sender, EventArgs e)
@@ -955,7 +955,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private bool PreProcessDialogKey(Keys keyData)
 		{
-			IJanusContainer ctl = JanusUtilities.GetJanusContainer(this);
+			IJanusContainer ctl = JNSCK.FindJanusContainer(this);
 			return ctl != null && ctl.PreProcessDialogKey(keyData);
 		}
 
