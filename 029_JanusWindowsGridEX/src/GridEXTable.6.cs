@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
                     GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.Parent.RowStyle);
                     Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
-                    int groupTotalRowHeight = GraphicsUtilities.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
+                    int groupTotalRowHeight = JNSCK.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
 
                     foreach (GridEXColumn c in Columns)
                     {
@@ -1074,7 +1074,7 @@ namespace Janus.Windows.GridEX
 
 				Font defaultFont = this.GridEX.Font;
 
-				int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
                 if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
                 {
                     requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.GridEX
 						if (column.HeaderStyle != null)
 						{
 							GridEXFormatStyle columnStyle = groupStyle.Merge(column.HeaderStyle);
-							minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+							minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 							if (minHeight > requiredWidth)
 							{
 								requiredWidth = minHeight;
@@ -1117,7 +1117,7 @@ namespace Janus.Windows.GridEX
 		{
 			Font defaultFont = this.GridEX.Font;
 
-			int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
             if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
             {
                 requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
@@ -1128,7 +1128,7 @@ namespace Janus.Windows.GridEX
 				if (columnSet.HeaderStyle != null)
 				{
 					GridEXFormatStyle columnStyle = groupStyle.Merge(columnSet.HeaderStyle);
-					minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+					minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 					if (minHeight > requiredWidth)
 					{
 						requiredWidth = minHeight;
@@ -1152,7 +1152,7 @@ namespace Janus.Windows.GridEX
 
             Font defaultFont = this.GridEX.Font;
 
-            int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) + 5;
+            int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) + 5;
             if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
             {
                 requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;

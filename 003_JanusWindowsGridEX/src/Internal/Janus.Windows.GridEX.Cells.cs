@@ -257,7 +257,7 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	    object value = item.GetValue();
 	    Bitmap bitmap = null;
-	    if (!DrawingHelper.IsNull(value)) {
+	    if (!JNSCK.IsNull(value)) {
 		Image image = value as Image;
 		if (image != null) {
 		    if (item.Column.BoundImageSize.IsEmpty) {
@@ -564,7 +564,7 @@ namespace Janus.Windows.GridEX.Internal
 		    startColor = style.BackColor;
 		    if (style.BackColorGradient.IsEmpty) {
 			endColor = style.BackColor;
-			startColor = DrawingHelper.Blend(Color.White, endColor, 0.75f);
+			startColor = JNSCK.Blend(Color.White, endColor, 0.75f);
 		    } else {
 			endColor = style.BackColorGradient;
 		    }

@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (style != null && style.BackgroundImage != null)
 			{
-				DrawingHelper.DrawImage(g, style.BackgroundImage, style.BackgroundImageDrawMode, rect , rect , style.Alpha , style.BackColorAlphaMode );
+				JNSCK.DrawBackgroundImage(g, style.BackgroundImage, style.BackgroundImageDrawMode, rect , rect , style.Alpha , style.BackColorAlphaMode );
 			}
 		}
 
@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX.Internal
 			Brush foreBrush = GetForeBrush( style , item , selected , focused);
 			Font font = GetFont( style );
 
-			DrawingHelper.DrawString(g, foreBrush, text, image, rect, style.ImageHorizontalAlignment,
+			JNSCK.DrawImage(g, foreBrush, text, image, rect, style.ImageHorizontalAlignment,
 			                                style.ImageVerticalAlignment, textRenderer,
 			                                font , item.IsRightToLeft( owner.RightToLeft ) , index , owner.GetImageList(), owner.IsPrinting());
 
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal virtual Brush GetForeBrush(GridEXFormatStyle style, bool selected, bool focused)
 		{
-			Brush foreBrush = DrawingHelper.GetBrush(style.ForeColor, style.Alpha, style.ForeColorAlphaMode);
+			Brush foreBrush = JNSCK.GetSolidBrush(style.ForeColor, style.Alpha, style.ForeColorAlphaMode);
 			return foreBrush;
 		}
 
@@ -216,8 +216,8 @@ namespace Janus.Windows.GridEX.Internal
 				 if (style.Appearance!=Appearance.Flat && style.Appearance != Appearance.Empty)
 				{
 					rect = new Rectangle(rect.X - 1, rect.Y - 1, rect.Width + 1, rect.Height + 1);
-					Pen p = new Pen(DrawingHelper.Blend(style.GridLineColor, Color.Black, 0.5f));
-					DrawingHelper.DrawRectangle(g, p, rect);
+					Pen p = new Pen(JNSCK.Blend(style.GridLineColor, Color.Black, 0.5f));
+					JNSCK.DrawBackground(g, p, rect);
 					p.Dispose();
 					return;
 				}
@@ -356,7 +356,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.White, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.White, BackColor, 0.75f));
 					}
 					break;
 				case Appearance.Sunken:
@@ -367,7 +367,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(BackColor, Color.Black, 0.5f));
+						pen1 = new Pen(JNSCK.Blend(BackColor, Color.Black, 0.5f));
 					}
 					break;
 			}
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.Black, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.Black, BackColor, 0.75f));
 					}
 					break;
 				case Appearance.RaisedLight:
@@ -395,7 +395,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(BackColor, Color.Black, 0.5f));
+						pen1 = new Pen(JNSCK.Blend(BackColor, Color.Black, 0.5f));
 					}
 					break;
 				case Appearance.Sunken:
@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.White, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.White, BackColor, 0.75f));
 					}
 					break;
 			}
@@ -437,7 +437,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.Black, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.Black, BackColor, 0.75f));
 					}
 				}
 				g.DrawLine(pen1, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);
@@ -453,7 +453,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.Black, BackColor, 0.5f));
+						pen1 = new Pen(JNSCK.Blend(Color.Black, BackColor, 0.5f));
 					}
 				}
 				else
@@ -570,7 +570,7 @@ namespace Janus.Windows.GridEX.Internal
 							}
                 if (img != null)
                 {
-                    DrawingHelper.DrawString(g, null, "", img,
+                    JNSCK.DrawImage(g, null, "", img,
                              rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null,
                              null, item.IsRightToLeft(owner.RightToLeft), -1, null, owner.IsPrinting());
 				
