@@ -716,7 +716,7 @@ namespace Janus.Windows.GridEX
 				if (uh.RootRow != null)
 				{
 					JanusRow rootRow = uh.RootRow;
-					RowCheckState oldState = Janus.Windows.GridEX.Data.JNSEB.a(rootRow.CheckedState);
+					RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(rootRow.CheckedState);
 					RowCheckState newState = RowCheckState.Checked;
 					if (oldState == RowCheckState.Checked)
 						newState = RowCheckState.Unchecked;
@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX
 			else if (aE())
 			{
 				JanusRow tableRow = Janus.Windows.GridEX.Data.JNSDN.cod(row);
-				RowCheckState oldState = Janus.Windows.GridEX.Data.JNSEB.a(tableRow.CheckedState);
+				RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(tableRow.CheckedState);
 				RowCheckState newState = RowCheckState.Checked;
 				if (oldState == RowCheckState.Checked)
 					newState = RowCheckState.Unchecked;

@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.uh.RootRow != null)
             {
-                return this.uh.RootRow.GetTotal(column, JNSEB.a(aggregateFunction), filterCondition);
+                return this.uh.RootRow.GetTotal(column, Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aggregateFunction), filterCondition);
             }
             return null;
         }

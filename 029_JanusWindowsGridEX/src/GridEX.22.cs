@@ -406,14 +406,14 @@ namespace Janus.Windows.GridEX
 		public BoundMode BoundMode
 		{
             // The stored mode lives in uh and is converted with JNSEB.a in both directions.
-            get => JNSEB.a(uh.BoundMode);
+            get => Janus.Windows.GridEX.Data.DataEnumConverter.Convert(uh.BoundMode);
             set
 			{
 				if (!Enum.IsDefined(typeof (BoundMode), value))
 					throw new InvalidEnumArgumentException();
 				if (BoundMode != value)
 				{
-                    uh.BoundMode = JNSEB.a(value);
+                    uh.BoundMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
 					// Switching to Unbound drops the data source and member before rebinding, so
 					// internalSetData rebinds with no source. Other changes rebind with the source
 					// and member already held.
@@ -610,11 +610,11 @@ namespace Janus.Windows.GridEX
                 // changes.
                 if (value != RowCheckStateBehavior)
                 {
-                    aS().CheckedBehavior = JNSEB.a(value);
+                    aS().CheckedBehavior = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
                     n();
                 }
             }
-            get => JNSEB.a(aS().CheckedBehavior);
+            get => Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aS().CheckedBehavior);
 	    }
 
 		/// <summary>

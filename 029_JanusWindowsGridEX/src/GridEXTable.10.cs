@@ -553,8 +553,8 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(HierarchicalMode.UseChildTables), Description("Determines the kind of hierarchy to use in child rows of the table.")]
 		public HierarchicalMode HierarchicalMode
 		{
-			get { return Janus.Windows.GridEX.Data.JNSEB.ToPublic(BaseHierarchicalMode); }
-			set { BaseHierarchicalMode = Janus.Windows.GridEX.Data.JNSEB.ToInternal(value); }
+			get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(BaseHierarchicalMode); }
+			set { BaseHierarchicalMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
 		}
 
 		/// <summary>

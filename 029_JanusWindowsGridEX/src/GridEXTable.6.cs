@@ -674,8 +674,8 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether the user can add rows.")]
 		public InheritableBoolean AllowAddNew
 		{
-            get { return JNSEB.RO(this.BaseAllowAddNew); }
-            set { this.BaseAllowAddNew = JNSEB.GET(value); }
+            get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseAllowAddNew); }
+            set { this.BaseAllowAddNew = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
 		}
 
         /// <summary>
@@ -685,8 +685,8 @@ namespace Janus.Windows.GridEX
 		[Description("Determines whether the user can group rows in the table using columns from its child tables.")]
 		public InheritableBoolean AllowChildTableGroups
 		{
-			get { return JNSEB.RO(BaseAllowChildTableGroups); }
-			set { BaseAllowChildTableGroups = JNSEB.GET(value); }
+			get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(BaseAllowChildTableGroups); }
+			set { BaseAllowChildTableGroups = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
 		}
 
         internal bool GetDefaultOrGridEXAllowAddNew()
@@ -808,8 +808,8 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether the new row should appear as the last row or in top rows.")]
 		public NewRowPosition NewRowPosition
 		{
-			get {return JNSEB.RO(this.BaseNewRowPosition);}
-			set {this.BaseNewRowPosition = JNSEB.GET(value);}
+			get {return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseNewRowPosition);}
+			set {this.BaseNewRowPosition = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);}
 		}
 
         /// <summary>
@@ -894,8 +894,8 @@ namespace Janus.Windows.GridEX
 		[Description("Determines when group total rows should be shown.")]
 		public GroupTotals GroupTotals
 		{
-			get {return JNSEB.RO(this.BaseGroupTotalRows);}
-			set {this.BaseGroupTotalRows = JNSEB.GET(value);}
+			get {return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseGroupTotalRows);}
+			set {this.BaseGroupTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);}
 		}
 		#endregion
 
@@ -1020,8 +1020,8 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean TotalRow
 		{
-			get {return JNSEB.RO(this.BaseTotalRow);}
-			set {this.BaseTotalRow = JNSEB.GET(value);}
+			get {return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseTotalRow);}
+			set {this.BaseTotalRow = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);}
 		}
         /// <summary>
         /// Evaluates this setting against the root-level "grid" setting to determine

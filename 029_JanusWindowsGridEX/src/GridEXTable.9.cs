@@ -106,11 +106,11 @@ namespace Janus.Windows.GridEX
 		{
 			get 
 			{
-				return JNSEB.Convert(base.BaseGroupMode);
+				return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(base.BaseGroupMode);
 			}
 			set 
 			{ 
-				base.BaseGroupMode = JNSEB.Convert(value);
+				base.BaseGroupMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
 			}
 		}
 

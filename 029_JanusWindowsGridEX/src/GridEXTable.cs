@@ -362,8 +362,8 @@ namespace Janus.Windows.GridEX
 		[Description(@"Determines whether FilterCondition is evaluated in rows only when it is set or every time a row is updated.")]
 		public InheritableBoolean DynamicFiltering
 		{
-			get { return JNSEB.a(BaseDynamicFiltering); }
-			set { BaseDynamicFiltering = JNSEB.a(value); }
+			get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(BaseDynamicFiltering); }
+			set { BaseDynamicFiltering = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
 		}
 
 		/// <summary>

@@ -140,11 +140,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.AllowAddNew);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.AllowAddNew);
             }
             set
             {
-                this.uh.AllowAddNew = JNSEB.a(value, false);
+                this.uh.AllowAddNew = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
         }
         /// <summary>
@@ -612,11 +612,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.GroupTotalRows);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.GroupTotalRows);
             }
             set
             {
-                this.uh.GroupTotalRows = JNSEB.a(value);
+                this.uh.GroupTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
@@ -629,11 +629,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.NewRowPosition);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.NewRowPosition);
             }
             set
             {
-                this.uh.NewRowPosition = JNSEB.a(value);
+                this.uh.NewRowPosition = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
@@ -693,7 +693,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Unlike AllowAddNew, this setter checks the enum first and then converts with
-        /// JNSEB.a(value, false) into uh.TableTotalRows.
+        /// Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false) into uh.TableTotalRows.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
         [Category("Table View")]
@@ -702,7 +702,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.TableTotalRows);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.TableTotalRows);
             }
             set
             {
@@ -710,7 +710,7 @@ namespace Janus.Windows.GridEX
                 {
                     throw new InvalidEnumArgumentException();
                 }
-                this.uh.TableTotalRows = JNSEB.a(value, false);
+                this.uh.TableTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
         }
         /// <summary>
@@ -872,11 +872,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.GroupMode);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.GroupMode);
             }
             set
             {
-                this.uh.GroupMode = JNSEB.a(value);
+                this.uh.GroupMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>

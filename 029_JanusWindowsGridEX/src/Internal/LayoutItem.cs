@@ -878,13 +878,13 @@ internal class LayoutItem
                                 {
                                     if (gridEX.aS().RootRow != null)
                                     {
-                                        return Janus.Windows.GridEX.Data.JNSEB.a(gridEX.aS().RootRow.CheckedState);
+                                        return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(gridEX.aS().RootRow.CheckedState);
                                     }
                                 }
                                 else
                                 {
                                     JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JNSDN.cod(this.boundRow);
-                                    return Janus.Windows.GridEX.Data.JNSEB.a(janusTableRow.CheckedState);
+                                    return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
                             return false;
@@ -945,13 +945,13 @@ internal class LayoutItem
                                 {
                                     if (gridEX.aS().RootRow != null)
                                     {
-                                        return Janus.Windows.GridEX.Data.JNSEB.a(gridEX.aS().RootRow.CheckedState);
+                                        return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(gridEX.aS().RootRow.CheckedState);
                                     }
                                 }
                                 else
                                 {
                                     JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JNSDN.cod(this.boundRow);
-                                    return Janus.Windows.GridEX.Data.JNSEB.a(janusTableRow.CheckedState);
+                                    return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
                             return false;
