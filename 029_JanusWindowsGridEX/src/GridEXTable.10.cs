@@ -57,7 +57,7 @@ namespace Janus.Windows.GridEX
 				{
 					this.ale = value;
 
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX
 				if (this.alf != value)
 				{
 					this.alf = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 					if (alg != -1)
 						alh = "";
 					alg = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -174,7 +174,7 @@ namespace Janus.Windows.GridEX
 					if (value.Length > 0)
 						alg = -1;
 					alh = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -586,7 +586,7 @@ namespace Janus.Windows.GridEX
 				if (this.alm != value)
 				{
 					this.alm = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -737,7 +737,7 @@ namespace Janus.Windows.GridEX
 						this.alo.GridEXTable = null;
 
 					this.alo = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -784,7 +784,7 @@ namespace Janus.Windows.GridEX
 						this.alp.GridEXTable = null;
 
 					this.alp = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -831,7 +831,7 @@ namespace Janus.Windows.GridEX
 						this.alq.GridEXTable = null;
 
 					this.alq = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -878,7 +878,7 @@ namespace Janus.Windows.GridEX
 						this.alr.GridEXTable = null;
 
 					this.alr = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -925,7 +925,7 @@ namespace Janus.Windows.GridEX
 						this.als.GridEXTable = null;
 
 					this.als = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
 						this.alt.GridEXTable = null;
 
 					this.alt = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -1019,7 +1019,7 @@ namespace Janus.Windows.GridEX
 						this.alu.GridEXTable = null;
 
 					this.alu = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.GridEX
 						this.alv.GridEXTable = null;
 
 					this.alv = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -1113,7 +1113,7 @@ namespace Janus.Windows.GridEX
 						this.alw.GridEXTable = null;
 
 					this.alw = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.GridEX
 						this.alx.GridEXTable = null;
 
 					this.alx = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -1207,7 +1207,7 @@ namespace Janus.Windows.GridEX
 						this.aly.GridEXTable = null;
 
 					this.aly = value;
-					this.EnsureCompletelyRetrieved();
+					this.OnChanged();
 				}
 			}
 		}
@@ -1222,7 +1222,7 @@ namespace Janus.Windows.GridEX
 
 		void IFormatStyleOwner.InvalidateFormatStyleLayout()
 		{
-			this.EnsureCompletelyRetrieved();
+			this.OnChanged();
 		}
 
 		#endregion //IFormatStyleOwner Members

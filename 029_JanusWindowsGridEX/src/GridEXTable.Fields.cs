@@ -59,6 +59,15 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
 
+		// A setting of the table changed: its grid lays out again.
+		internal void OnChanged()
+		{
+			if (this.GridEX != null)
+			{
+				this.GridEX.n();
+			}
+		}
+
 		// Whether the rows show a preview row: it is on and names the field it shows.
 		internal bool HasPreview
 		{

@@ -1,0 +1,13 @@
+// Laying the grid out again after a setting that changes its layout: the sizes are recalculated and the grid
+// repainted, as after a resize of its client area.
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX
+	{
+		internal void n()
+		{
+			this.CalculateDimensions();
+			this.RepaintControl();
+		}
+	}
+}
