@@ -832,9 +832,9 @@ namespace Janus.Windows.GridEX
 			{
 				// Only data rows whose table passes Table.k() are collected. Other selected items
 				// are ignored, and an empty result returns before any event.
-				if (selectedItem.bnw is JanusDataRow && selectedItem.Table.k())
+				if (selectedItem.row is JanusDataRow && selectedItem.Table.k())
 				{
-					dataRowsToDelete.Add(selectedItem.bnw);
+					dataRowsToDelete.Add(selectedItem.row);
 
 					if (
 						selectedItem.Position >= 0 &&

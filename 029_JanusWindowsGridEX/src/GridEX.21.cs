@@ -739,9 +739,9 @@ namespace Janus.Windows.GridEX
 						List<Janus.Data.JanusRow> selectedRows = new List<Janus.Data.JanusRow>();
 						foreach (GridEXSelectedItem item in SelectedItems)
 						{
-							if (item.bnw != currentRow.a() && item.bnw.RowManagerPosition >= 0 && item.bnw.DataSourceManager == aS())
+							if (item.row != currentRow.a() && item.row.RowManagerPosition >= 0 && item.row.DataSourceManager == aS())
 							{
-								selectedRows.Add(item.bnw);
+								selectedRows.Add(item.row);
 							}
 						}
 						afh = true;

@@ -661,8 +661,8 @@ namespace Janus.Windows.GridEX
         {
             foreach (GridEXSelectedItem item in SelectedItems )
             {
-                if( item.bnw == oldRow )
-                    item.bnw = newRow ;
+                if( item.row == oldRow )
+                    item.row = newRow ;
             }
         }
 

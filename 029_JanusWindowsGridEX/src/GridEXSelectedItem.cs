@@ -6,7 +6,8 @@ namespace Janus.Windows.GridEX
 	public class GridEXSelectedItem
 	{
 		private GridEX gridEX;
-		private JanusRow row;
+		// The selected data row.
+		internal JanusRow row;
 
 		internal GridEXSelectedItem(GridEX gridEX, JanusRow row)
 		{
@@ -17,6 +18,16 @@ namespace Janus.Windows.GridEX
 		public int Position
 		{
 			get { return this.row == null ? -1 : this.row.RowManagerPosition; }
+		}
+
+		public GridEXTable Table
+		{
+			get { return this.row == null ? null : this.row.Table as GridEXTable; }
+		}
+
+		public GridEXRow GetRow()
+		{
+			return this.row == null ? null : new GridEXRow(this.row, this.gridEX);
 		}
 	}
 }

@@ -697,9 +697,9 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void a(GridEXSelectedItem item)
 		{
-			Janus.Windows.GridEX.Data.JNSDN.a(item.bnw).a(false);
+			Janus.Windows.GridEX.Data.JNSDN.a(item.row).a(false);
 			item.bnv = false;
-			this.h(item.bnw);
+			this.h(item.row);
 			if (!xx)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
@@ -718,8 +718,8 @@ namespace Janus.Windows.GridEX
 			}
 			foreach (GridEXSelectedItem selectedItem in selectedItems)
 			{
-				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.bnw).a(false);
-				this.h(selectedItem.bnw);
+				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.row).a(false);
+				this.h(selectedItem.row);
 				selectedItem.bnv = false;
 			}
 			selectedItems.cnv();
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((xq != null) && (xq.a() == selectedItems[0].bnw)))
+			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((xq != null) && (xq.a() == selectedItems[0].row)))
 			{
 				return;
 			}
