@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX
 									{
 										textRenderer.WordWrap = false;
 									}
-									Image image = item.b((ImageList)null);
+									Image image = item.GetImage((ImageList)null);
 									if (image == null)
 									{
 										image = a(item.cnd());

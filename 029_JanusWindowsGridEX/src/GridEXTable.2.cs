@@ -471,7 +471,7 @@ namespace Janus.Windows.GridEX
 
                             i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.GroupExpandBox, ROW, null, r);
                             i.Group = (GridEXGroup) obj.Group;
-                            i.Row = obj;
+                            i.BoundRow = obj;
 
                             if (!obj.Expanded)
                             {
@@ -496,7 +496,7 @@ namespace Janus.Windows.GridEX
                     {
                         i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.GroupIndent, ROW, null, r);
                         i.Group = (GridEXGroup) obj.Group;
-                        i.Row = obj;
+                        i.BoundRow = obj;
                         i.Borders = BorderFlags.Right;
 
                         switch (ROW.rowType)
@@ -868,7 +868,7 @@ namespace Janus.Windows.GridEX
 
                             if (columnArray[k].Column.ActAsSelector && barBase.Column.UseHeaderSelector)
                             {
-                                barBase.Row = parentRow;
+                                barBase.BoundRow = parentRow;
                             }
 
                             if (barBase.Column.Position < rowIndex)

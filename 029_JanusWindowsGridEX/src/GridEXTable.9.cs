@@ -781,7 +781,7 @@ namespace Janus.Windows.GridEX
 								if (captionElement.RowIndex == 0)
 									captionElement.Bounds.X += minWidth;
 
-								captionElement.Row = total;
+								captionElement.LayoutRow = total;
 								total.items.Add(captionElement);
 							}
 							else

@@ -181,7 +181,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     if (item.ButtonStyle == ButtonStyle.ButtonCell)
                     {
-                        image = item.b(owner.GetImageList());
+                        image = item.GetImage(owner.GetImageList());
                         imageIndex = item.cqj();
                         string imageKey = item.cqi();
                         if (imageKey.Length > 0 && owner.GetImageList() != null)
@@ -242,7 +242,7 @@ namespace Janus.Windows.GridEX.Internal
                         Font f = GetFont(style);
                         JNSDQ renderer = GetTextRenderer(item.bky, style);
                         JNSCK.DrawImage(g, _UpDownPainter.b(), item.b(), image,
-                            rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.cql(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
+                            rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:
                         if (ds.a())
@@ -294,7 +294,7 @@ namespace Janus.Windows.GridEX.Internal
                             r.a(StringAlignment.Center);
                             r.b(StringAlignment.Center);
                             r.a(true);
-                            if (item.cql(owner.RightToLeft))
+                            if (item.IsRightToLeft(owner.RightToLeft))
                                 r.a(RightToLeft.Yes);
 
                             Color textColor = _UpDownPainter.ControlTextColor;

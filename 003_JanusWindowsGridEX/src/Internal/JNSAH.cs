@@ -49,7 +49,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					if (rect2.Width > 17)
 					{
-						if (item.cql(this.owner.RightToLeft))
+						if (item.IsRightToLeft(this.owner.RightToLeft))
 						{
 							rect2.X += 17;
 						}
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				Rectangle rect2 = base.GetForegroundRect(rect, item, style);
 				int x = 0;
-				if (item.cql(this.owner.RightToLeft))
+				if (item.IsRightToLeft(this.owner.RightToLeft))
 				{
 					x = rect2.X;
 					if (item.bln < 2)

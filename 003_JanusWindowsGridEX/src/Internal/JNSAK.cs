@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX.Internal
 					{
 						Rectangle rect2 = rect;
 						rect2.Inflate(-2, -2);
-						JNSCK.DrawImage(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.cql(owner.RightToLeft), -1, null, owner.IsPrinting());
+						JNSCK.DrawImage(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.IsRightToLeft(owner.RightToLeft), -1, null, owner.IsPrinting());
 					}
 				}
 			}

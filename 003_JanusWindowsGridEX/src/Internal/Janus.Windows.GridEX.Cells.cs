@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Internal
 		} else if (((item.Column.DropDown != null)) && (item.Column.DropDown.ReplaceValues)) {
 		    lookUpTable = item.Column.DropDown;
 		}
-		PaintList(g, rect, item.GetValue(), lookUpTable, this.Host.GetImageList(), font, brush, renderer, item.IsRightToLeftColumn(this.Host.RightToLeft));
+		PaintList(g, rect, item.GetValue(), lookUpTable, this.Host.GetImageList(), font, brush, renderer, item.IsRightToLeft(this.Host.RightToLeft));
 		if (brush != null) {
 		    brush.Dispose();
 		    brush = null;
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX.Internal
 		    }
 		    image = bitmap;
 		}
-		DrawingHelper.DrawImageAndText(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeftColumn(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
+		DrawingHelper.DrawImageAndText(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeft(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
 		if (bitmap != null) {
 		    bitmap.Dispose();
 		    return;
@@ -430,7 +430,7 @@ namespace Janus.Windows.GridEX.Internal
 			    image = cell.Image;
 			}
 			if (image != null) {
-			    DrawingHelper.DrawImageAndText(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeftColumn(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
+			    DrawingHelper.DrawImageAndText(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeft(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
 			    if (this.checkAlignment == TextAlignment.Near) {
 				rect.X += image.Width + 4;
 				rect.Width -= image.Width + 4;
@@ -641,12 +641,12 @@ namespace Janus.Windows.GridEX.Internal
 		rect.Y += offset;
 		rect.Height -= offset;
 	    }
-	    if (!item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+	    if (!item.IsRightToLeft(this.Host.RightToLeft)) {
 		rect.X += item.Indent;
 	    }
 	    rect.Width -= item.Indent;
 	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.Theme.CompatibleTextRendering);
-	    if (item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+	    if (item.IsRightToLeft(this.Host.RightToLeft)) {
 		renderer.SetRightToLeft(RightToLeft.Yes);
 	    }
 	    renderer.SetWordWrap(false);
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX.Internal
 		if (brush != null) {
 		    renderer.DrawString(g, row.Group.GroupPrefix, rect, font, brush);
 		}
-		if (!item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+		if (!item.IsRightToLeft(this.Host.RightToLeft)) {
 		    rect.X += prefixWidth;
 		}
 		rect.Width -= prefixWidth;
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX.Internal
 		image = this.GetImage(row.GroupImageIndex);
 	    }
 	    if (image != null) {
-		if (!item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+		if (!item.IsRightToLeft(this.Host.RightToLeft)) {
 		    g.DrawImage(image, rect.X, rect.Y + ((rect.Height - image.Height) / 2), image.Width, image.Height);
 		    rect.X += image.Width + 2;
 		} else {

@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX.Internal
 					Pen pen = this.GetTreeLinePen();
 					if ((item.Borders & BorderFlags.ConnectorLeft) != 0)
 					{
-						if (!(item.cql(owner.RightToLeft)))
+						if (!(item.IsRightToLeft(owner.RightToLeft)))
 							g.DrawLine(pen, rect.Left, rect2.Top + rect2.Height / 2, rect2.Left - 1, rect2.Top + rect2.Height / 2);
 						else
 							g.DrawLine(pen, rect2.Right, rect2.Top + rect2.Height / 2, rect.Right, rect2.Top + rect2.Height / 2);
@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX.Internal
 						g.DrawLine(pen, rect2.Left + rect2.Width / 2, rect.Top, rect2.Left + rect2.Width / 2, rect2.Top - 1);
 					if ((item.Borders & BorderFlags.ConnectorRight) != 0)
 					{
-						if (!(item.cql(owner.RightToLeft)))
+						if (!(item.IsRightToLeft(owner.RightToLeft)))
 							g.DrawLine(pen, rect2.Right, rect2.Top + rect2.Height / 2, rect.Right, rect2.Top + rect2.Height / 2);
 						else
 							g.DrawLine(pen, rect.Left, rect2.Top + rect2.Height / 2, rect2.Left - 1, rect2.Top + rect2.Height / 2);

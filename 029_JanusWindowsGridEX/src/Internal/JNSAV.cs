@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (item.ButtonStyle == ButtonStyle.ButtonCell)
                 {
-                    image = item.b(owner.GetImageList());
+                    image = item.GetImage(owner.GetImageList());
                     imageIndex = item.cne();
                     string imageKey = item.cnd();
                     if (imageKey.Length > 0 && owner.GetImageList() != null)

@@ -561,12 +561,12 @@ namespace Janus.Windows.GridEX.Internal
 					checkState = TriState.False;
 				}
 			}
-			if (item.Row!=null && item.Row.GridEXRow!=null && item.Row.GridEXRow.Cells[item.Column].ValueIsIcon)
+			if (item.Row!=null && item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
 			{
 				Image img =null;
-				if (item.Row.GridEXRow.Cells[item.Column].HasValue)
+				if (item.LayoutRow.GridEXRow.Cells[item.Column].HasValue)
 							{
-							   img = item.Row.GridEXRow.Cells[item.Column].Image ;
+							   img = item.LayoutRow.GridEXRow.Cells[item.Column].Image ;
 							}
                 if (img != null)
                 {
