@@ -133,6 +133,7 @@ namespace Janus.Windows.GridEX
 
 		// Display.
 		public TextAlignment TextAlignment { get; set; }
+		public TextAlignment LineAlignment { get; set; }
 		public TextAlignment HeaderAlignment { get; set; }
 		public GridEXFormatStyle CellStyle { get; set; } = new GridEXFormatStyle();
 		public GridEXFormatStyle HeaderStyle { get; set; } = new GridEXFormatStyle();
