@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
 				return false;
 			if ((this.OwnerDrawnAreas & GridEXOwnerDrawnArea.Background) != 0)
 				return false;
-			if (this.RowCount == 0 && afc[GridEXBuiltInText.EmptyGridInfo].Length > 0)
+			if (this.RowCount == 0 && builtInTextList[GridEXBuiltInText.EmptyGridInfo].Length > 0)
 				return false;
 
 			if (vl != null)

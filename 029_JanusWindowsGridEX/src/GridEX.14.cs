@@ -456,35 +456,35 @@ namespace Janus.Windows.GridEX
 		private GridEXValueListItemCollection CreateFilterConditionList(GridEXColumn column)
 		{
 			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
-			conditions.Add(DBNull.Value, afc[GridEXBuiltInText.FilterRowConditionClear],
+			conditions.Add(DBNull.Value, builtInTextList[GridEXBuiltInText.FilterRowConditionClear],
 				(Image)Janus.Windows.GridEX.Internal.JNSCK.a(JNSBX.I(), Color.Magenta));
-			conditions.Add(ConditionOperator.Equal, afc[GridEXBuiltInText.FilterRowConditionEqual]);
-			conditions.Add(ConditionOperator.NotEqual, afc[GridEXBuiltInText.FilterRowConditionNotEqual]);
+			conditions.Add(ConditionOperator.Equal, builtInTextList[GridEXBuiltInText.FilterRowConditionEqual]);
+			conditions.Add(ConditionOperator.NotEqual, builtInTextList[GridEXBuiltInText.FilterRowConditionNotEqual]);
 
 			bool isBoolean = column.ColumnType == ColumnType.CheckBox || column.DataTypeCode == TypeCode.Boolean;
 			if (!isBoolean)
 			{
 				if (column.CompareTarget == ColumnCompareTarget.Text || column.DataTypeCode == TypeCode.String)
 				{
-					conditions.Add(ConditionOperator.BeginsWith, afc[GridEXBuiltInText.FilterRowConditionBeginsWith]);
-					conditions.Add(ConditionOperator.EndsWith, afc[GridEXBuiltInText.FilterRowConditionEndsWith]);
-					conditions.Add(ConditionOperator.Contains, afc[GridEXBuiltInText.FilterRowConditionContains]);
+					conditions.Add(ConditionOperator.BeginsWith, builtInTextList[GridEXBuiltInText.FilterRowConditionBeginsWith]);
+					conditions.Add(ConditionOperator.EndsWith, builtInTextList[GridEXBuiltInText.FilterRowConditionEndsWith]);
+					conditions.Add(ConditionOperator.Contains, builtInTextList[GridEXBuiltInText.FilterRowConditionContains]);
 					// NotContains is offered only when it is already the column's comparison, so
 					// the current setting can still be matched and preselected.
 					if (column.FilterRowComparison == ConditionOperator.NotContains)
-						conditions.Add(ConditionOperator.NotContains, afc[GridEXBuiltInText.FilterRowConditionNotContains]);
+						conditions.Add(ConditionOperator.NotContains, builtInTextList[GridEXBuiltInText.FilterRowConditionNotContains]);
 				}
 				else
 				{
-					conditions.Add(ConditionOperator.GreaterThan, afc[GridEXBuiltInText.FilterRowConditionGreaterThan]);
-					conditions.Add(ConditionOperator.GreaterThanOrEqualTo, afc[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual]);
-					conditions.Add(ConditionOperator.LessThan, afc[GridEXBuiltInText.FilterRowConditionLessThan]);
-					conditions.Add(ConditionOperator.LessThanOrEqualTo, afc[GridEXBuiltInText.FilterRowConditionLessThanOrEqual]);
+					conditions.Add(ConditionOperator.GreaterThan, builtInTextList[GridEXBuiltInText.FilterRowConditionGreaterThan]);
+					conditions.Add(ConditionOperator.GreaterThanOrEqualTo, builtInTextList[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual]);
+					conditions.Add(ConditionOperator.LessThan, builtInTextList[GridEXBuiltInText.FilterRowConditionLessThan]);
+					conditions.Add(ConditionOperator.LessThanOrEqualTo, builtInTextList[GridEXBuiltInText.FilterRowConditionLessThanOrEqual]);
 				}
 			}
 
-			conditions.Add(ConditionOperator.IsEmpty, afc[GridEXBuiltInText.FilterRowConditionIsEmpty]);
-			conditions.Add(ConditionOperator.NotIsEmpty, afc[GridEXBuiltInText.FilterRowConditionNotIsEmpty]);
+			conditions.Add(ConditionOperator.IsEmpty, builtInTextList[GridEXBuiltInText.FilterRowConditionIsEmpty]);
+			conditions.Add(ConditionOperator.NotIsEmpty, builtInTextList[GridEXBuiltInText.FilterRowConditionNotIsEmpty]);
 
 			// Images are assigned per operator afterwards. The DBNull Clear entry keeps the image
 			// it was given when added.

@@ -191,15 +191,15 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                // The text is kept in the afc table under the FilterRowInfoText key rather than in
+                // The text is kept in the builtInTextList table under the FilterRowInfoText key rather than in
                 // a field of its own.
-                return this.afc[GridEXBuiltInText.FilterRowInfoText];
+                return this.builtInTextList[GridEXBuiltInText.FilterRowInfoText];
             }
             set
             {
-                // Writes only on a change, so assigning the same text leaves afc untouched.
+                // Writes only on a change, so assigning the same text leaves builtInTextList untouched.
                 if (this.InternalFilterRowInfoText != value)
-                    this.afc[GridEXBuiltInText.FilterRowInfoText] = value;
+                    this.builtInTextList[GridEXBuiltInText.FilterRowInfoText] = value;
             }
         }
 

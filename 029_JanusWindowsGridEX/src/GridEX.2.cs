@@ -180,10 +180,10 @@ namespace Janus.Windows.GridEX
                 writer.AddValue(global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), this.aek);
             if (this.xh != default(CellSelectionMode))
                 writer.AddValue("CellSelectionMode", this.xh);
-            // Unlike the other checks, this one calls cpk() on afc to decide whether to write. The
-            // object afc itself is then passed to the writer, not the result of that call.
-            if (this.afc.cpk())
-                writer.AddValue(global::a.ciu("ᒫᓞᓒᓕᓝᒲᓗᒽᓎᓡᓝᓜ"), this.afc);
+            // Unlike the other checks, this one calls cpk() on builtInTextList to decide whether to write. The
+            // object builtInTextList itself is then passed to the writer, not the result of that call.
+            if (this.builtInTextList.cpk())
+                writer.AddValue(global::a.ciu("ᒫᓞᓒᓕᓝᒲᓗᒽᓎᓡᓝᓜ"), this.builtInTextList);
             if (this.AllowChildTableGroups)
                 writer.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), this.AllowChildTableGroups);
             if (this.DynamicFiltering)

@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return afc;
+				return builtInTextList;
 			}
 		}
 

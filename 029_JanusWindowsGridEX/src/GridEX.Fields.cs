@@ -272,6 +272,14 @@ namespace Janus.Windows.GridEX
 		private CellToolTip aem = CellToolTip.UseCellToolTipText;
 		private EnterKeyBehavior aaj;
 
+		// The grid's tables (the root table and its list), its built-in texts, the images formatted for its
+		// columns, its mouse handling and the image drawn behind its rows.
+		private GridEXTableList table;
+		private GridEXBuiltInTextList builtInTextList;
+		private ArrayList formatedImages;
+		private MouseHandler mouseHandler;
+		private GridEXWatermarkImage watermarkImage;
+
 		// The currency manager of the bound list.
 		private CurrencyManager currencyManager;
 

@@ -964,14 +964,14 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Re-reads the RecordNavigator entry from afc when afc exists, and calls n() in either
+        /// Re-reads the RecordNavigator entry from builtInTextList when builtInTextList exists, and calls n() in either
         /// case.
         /// </summary>
         internal void UpdateRecordNavigatorText()
         {
-            if (this.afc != null)
+            if (this.builtInTextList != null)
             {
-                this.SetRecordNavigatorText(this.afc[GridEXBuiltInText.RecordNavigator]);
+                this.SetRecordNavigatorText(this.builtInTextList[GridEXBuiltInText.RecordNavigator]);
             }
             this.n();
         }
