@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
                     if (!hoveredCell.ban)
 					{
 						K().ban = true;
-                        if (this.hoveredCell.bbe == LayoutItemType.CellDownButton || this.hoveredCell.bbe == LayoutItemType.CellUpButton)
+                        if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
 						{
 							if (this.spinner != null)
 								this.spinner.g();
@@ -587,7 +587,7 @@ namespace Janus.Windows.GridEX
 				else if (hoveredCell.ban)
 				{
                     K().ban = false;
-                    if (this.hoveredCell.bbe == LayoutItemType.CellDownButton || this.hoveredCell.bbe == LayoutItemType.CellUpButton)
+                    if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
 					{
 						if (this.spinner != null)
 							this.spinner.f();

@@ -217,6 +217,9 @@ namespace Janus.Windows.GridEX
 		private LayoutItem toolTipItem;
 		private LayoutItem hotItem;
 
+		// The cell whose spin buttons the mouse is over.
+		private LayoutItem hoveredCell;
+
 		// The colour of the tree lines of a self-referencing table and the pens drawn with it.
 		private Color treeLineColor;
 		private Pen treeLinePen;
