@@ -26,7 +26,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			this.calendarRenderInfo.AllowToSelectOtherMonthDays = true;
 		}
 
-		private JNSEQ selBounds; 
+		private DateRange selBounds; 
 		private DateTime monthstart; 
 		/* month that we are show*/
 		private int monthshown; 
@@ -234,10 +234,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 				}
 			}
-			this.selBounds = new JNSEQ(minVal, maxVal);
+			this.selBounds = new DateRange(minVal, maxVal);
 		}
 
-		internal JNSEQ GetSelBounds()
+		internal DateRange GetSelBounds()
 		{
 			return this.selBounds;
 		}

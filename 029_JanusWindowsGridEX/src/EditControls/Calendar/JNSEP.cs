@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// Built in UpdateMonths from the first and last month blocks. MonthOf and DayOf return
 		/// null for dates outside it.
 		/// </summary>
-		private JNSEQ visibleRange;
+		private DateRange visibleRange;
 		/// <summary>
 		/// Supplies the colors, brushes and border helpers used in painting. e reads visual
 		/// settings from it only when it is not null.
@@ -119,13 +119,13 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		private object rangeAnchor;
 		/// <summary>
-		/// Range selection. Each end may be null until a(JNSEQ) fills it from the other end.
+		/// Range selection. Each end may be null until a(DateRange) fills it from the other end.
 		/// </summary>
-		private JNSEQ selection = new JNSEQ(DateTime.Today, DateTime.Today);
+		private DateRange selection = new DateRange(DateTime.Today, DateTime.Today);
 		private Color selectionBackColor = SystemColors.Highlight;
 		private Color selectionForeColor = SystemColors.HighlightText;
 		/// <summary>
-		/// Upper limit on the span of a range that a(JNSEQ) accepts before it trims the range.
+		/// Upper limit on the span of a range that a(DateRange) accepts before it trims the range.
 		/// </summary>
 		private int maxSelectionDays = 7;
 		/// <summary>
@@ -312,7 +312,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					JNSCR day = this.DayAt(e.X, e.Y);
 					if (day != null)
-						this.a(new JNSEQ(this.rangeAnchor, day.a()));
+						this.a(new DateRange(this.rangeAnchor, day.a()));
 				}
 				else if (e.Button == MouseButtons.None)
 				{
@@ -443,7 +443,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 							break;
 						case (SelectionStyleEnum.Range):
 							rangeAnchor = result.a();
-							this.a(new JNSEQ(result.a(), result.a()));
+							this.a(new DateRange(result.a(), result.a()));
 							this.isRangeSelecting = true;
 							break;
 					}
@@ -692,7 +692,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					rec = result.a();
 
 					// Single style compares each cell with selectedDate. Other styles use the
-					// per-day flag that a(JNSEQ) sets.
+					// per-day flag that a(DateRange) sets.
 					if (this.selectionStyle == SelectionStyleEnum.Single)
 					{
 						if (result.a() == selectedDate)
@@ -1188,7 +1188,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 
 			if (this.months.Length > 0)
-				this.visibleRange = new JNSEQ(this.months[0, 0].a().a(), this.months[this.rowCount - 1, this.columnCount - 1].a().b());
+				this.visibleRange = new DateRange(this.months[0, 0].a().a(), this.months[this.rowCount - 1, this.columnCount - 1].a().b());
 			RefreshSelection();
 		}
 		/// <summary>
@@ -1205,7 +1205,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
 		}
 		/// <summary>
-		/// The selection is cleared before being reapplied, so a(JNSEQ) does not skip it as
+		/// The selection is cleared before being reapplied, so a(DateRange) does not skip it as
 		/// unchanged and sets the day flags again in the new blocks.
 		/// </summary>
 		void RefreshSelection()
@@ -1214,8 +1214,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				if (this.selectionStyle == SelectionStyleEnum.Range)
 				{
-					JNSEQ oldValue = this.selection;
-					this.selection = new JNSEQ(null, null);
+					DateRange oldValue = this.selection;
+					this.selection = new DateRange(null, null);
 					this.a(oldValue);
 				}
 			}
@@ -1234,8 +1234,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				return null;
 
 			// if date is not in Actual limits
-			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.a()) < 0 ||
-				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.b()) > 0)
+			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.Start) < 0 ||
+				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.End) > 0)
 				return null;
 
 			int _col;
@@ -1313,8 +1313,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				return null;
 
 			// if date is not in Actual limits
-			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.a()) < 0 ||
-				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.b()) > 0)
+			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.Start) < 0 ||
+				Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, visibleRange.End) > 0)
 				return null;
 
 			JNSCQ container = MonthOf(date);
@@ -1341,47 +1341,47 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// flags the new ones. Only the union of the changed cells is invalidated.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName()]
-		public void a(JNSEQ range)
+		public void a(DateRange range)
 		{
 			Region invalidRgn = new Region(new Rectangle(0,0,0,0));
 
-			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(range.a(), range.b()) > 0)
+			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(range.Start, range.End) > 0)
 			{
-				DateTime temp = (DateTime) range.a();
-				range.a(range.b());
-				range.b(temp);
+				DateTime temp = (DateTime) range.Start;
+				range.Start = range.b();
+				range.End = temp;
 			}
 
-			int days = JNSEP.DaysBetween((System.DateTime)range.a(), (System.DateTime)range.b());
+			int days = JNSEP.DaysBetween((System.DateTime)range.Start, (System.DateTime)range.End);
 			if (days > maxSelectionDays)
 			{
 				if (this.rangeAnchor == null)
 				{
-					System.DateTime max = (System.DateTime) range.a();
-					range.b (max.AddDays(maxSelectionDays));
+					System.DateTime max = (System.DateTime) range.Start;
+					range.End = max.AddDays(maxSelectionDays);
 				}
 				else
-					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(this.rangeAnchor, range.a()) < 0)
+					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(this.rangeAnchor, range.Start) < 0)
 					{
 						System.DateTime min = (System.DateTime)this.rangeAnchor;
-						range.a(min.AddDays((-maxSelectionDays + 1)));
+						range.Start = min.AddDays((-maxSelectionDays + 1));
 					}
 					else
 					{
 						System.DateTime max = (System.DateTime)this.rangeAnchor;
-						range.b(max.AddDays((maxSelectionDays - 1)));
+						range.End = max.AddDays((maxSelectionDays - 1));
 					}
 			}
 
 			JNSCR result;
-			if (range.a() == this.selection.a() && range.b() == this.selection.b())
+			if (range.Start == this.selection.Start && range.End == this.selection.End)
 				return;
 
-			if (this.selection.a() != null && this.selection.b() != null)
+			if (this.selection.Start != null && this.selection.End != null)
 			{
-				DateTime curDay = (DateTime) this.selection.a();
+				DateTime curDay = (DateTime) this.selection.Start;
 				
-				while (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(curDay, this.selection.b()) <= 0)
+				while (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(curDay, this.selection.End) <= 0)
 				{
 					result = this.DayOf(curDay);
 					if (result  != null)
@@ -1396,18 +1396,18 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 
 			// A missing end is filled from the other, so a one-sided range becomes one day.
-			if (range.a() == null)
-				range.a (range.b());
-			if ( range.b () == null)
-				range.b (range.a());
+			if (range.Start == null)
+				range.Start = range.b();
+			if ( range.End == null)
+				range.End = range.a()t);
 
 			this.selection = range;
 
-			if (this.selection.a() != null && this.selection.b() != null)
+			if (this.selection.Start != null && this.selection.End != null)
 			{
-				DateTime curDay = (DateTime) this.selection.a();
+				DateTime curDay = (DateTime) this.selection.Start;
 
-				while (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(curDay, this.selection.b()) <= 0)
+				while (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(curDay, this.selection.End) <= 0)
 				{
 					result = this.DayOf (curDay);
 					if (result != null)
