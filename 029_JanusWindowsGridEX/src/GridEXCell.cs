@@ -22,6 +22,11 @@ namespace Janus.Windows.GridEX
 			get { return this.column; }
 		}
 
+		public GridEX GridEX
+		{
+			get { return this.row.GridEX; }
+		}
+
 		// The kind of content the cell shows: its column's type.
 		public ColumnType CellDisplayType
 		{

@@ -39,5 +39,33 @@ namespace Janus.Windows.GridEX
 
 		// The collection of the grid that owns the drop-down; null for one not added to a grid.
 		public GridEXDropDownCollection DropDownCollection { get; internal set; }
+
+		// The cell whose list the drop-down shows, and the control (a combo) that shows it.
+		internal GridEXCell ownerCell;
+		public System.Windows.Forms.Control OwnerControl { get; internal set; }
+
+		// The value member of the row the drop-down shows as current.
+		public object CurrentValueMember { get; set; }
+
+		// The drop-down's table settings: those of its root table.
+		public GridEXColumnCollection Columns
+		{
+			get { return this.RootTable == null ? null : this.RootTable.Columns; }
+		}
+
+		public GridEXSortKeyCollection SortKeys
+		{
+			get { return this.RootTable == null ? null : this.RootTable.SortKeys; }
+		}
+
+		public GridEXGroupCollection Groups
+		{
+			get { return this.RootTable == null ? null : this.RootTable.Groups; }
+		}
+
+		public GridEXFormatConditionCollection FormatConditions
+		{
+			get { return this.RootTable == null ? null : this.RootTable.FormatConditions; }
+		}
 	}
 }
