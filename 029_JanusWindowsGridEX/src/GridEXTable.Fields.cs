@@ -59,6 +59,17 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
 
+		// Whether the table has no child tables, and whether it is a child table.
+		internal bool IsLeafTable
+		{
+			get { return this.ChildTables.Count == 0; }
+		}
+
+		internal bool HasParent
+		{
+			get { return this.ParentTable != null; }
+		}
+
 		// A setting of the table changed: its grid lays out again.
 		internal void OnChanged()
 		{
