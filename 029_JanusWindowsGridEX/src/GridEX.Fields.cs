@@ -268,6 +268,11 @@ namespace Janus.Windows.GridEX
 		// The grid's control style: its visual style, colors and the drawing style of each area.
 		private ControlStyle controlStyle;
 
+		internal ControlStyle ControlStyle
+		{
+			get { return this.controlStyle; }
+		}
+
 		// Whether the paint cache must be made again after a resize.
 		private bool resizeFlag;
 
@@ -283,8 +288,12 @@ namespace Janus.Windows.GridEX
 		private MouseHandler mouseHandler;
 		private GridEXWatermarkImage watermarkImage;
 
-		// The currency manager of the bound list.
+		// The currency manager of the bound list, and whether the grid handles its events.
 		private CurrencyManager currencyManager;
+		private bool isCurrencyManagerBound;
+
+		// The area a press on a row may move in before the drag of the row starts.
+		private Rectangle rowDragRectangle;
 
 		// Layout settings: whether the group-by box shows, the indents of child tables and groups, the tree lines
 		// of a self-referencing table and the horizontal scroll step (-1 for a column at a time).
