@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX
                 {
                     this.aan = value;
                     if (this.viewMode == View.SingleCard)
-                        this.RecalcLayout();
+                        this.n();
                 }
             }
         }
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
                 if (this.aao != value)
                 {
                     this.aao = value;
-                    this.RecalcLayout();
+                    this.n();
                 }
             }
         }
