@@ -1530,21 +1530,21 @@ namespace Janus.Windows.GridEX.Internal
         public static void DrawSolidLines(Control control, Rectangle r, int width, Color color)
         {
             r.Location = control.PointToClient(r.Location);
-            IntPtr hdc = NativeApi.GetWindowDC(control.Handle);
+            IntPtr hdc = JNSCV.GetWindowDC(control.Handle);
             IntPtr hBrush = CreateBrush(color);
-            IntPtr hOldBrush = NativeApi.SelectObject(hdc, hBrush);
-            NativeApi.PatBlt(hdc, r.Left, r.Top, r.Width, r.Height, 0x005a0049);
-            NativeApi.SelectObject(hdc, hOldBrush);
-            NativeApi.DeleteObject(hBrush);
-            NativeApi.ReleaseDC(control.Handle, hdc);
+            IntPtr hOldBrush = JNSCV.SelectObject(hdc, hBrush);
+            JNSCV.PatBlt(hdc, r.Left, r.Top, r.Width, r.Height, 0x005a0049);
+            JNSCV.SelectObject(hdc, hOldBrush);
+            JNSCV.DeleteObject(hBrush);
+            JNSCV.ReleaseDC(control.Handle, hdc);
         }
 
         internal static IntPtr CreateBrush(Color color)
         {
-            NativeApi.LOGBRUSH logBrush = new NativeApi.LOGBRUSH();
+            JNSCV.brush logBrush = new JNSCV.brush();
             logBrush.lbStyle = 0;
             logBrush.lbColor = (uint)ColorTranslator.ToWin32(Color.White);
-            IntPtr brush = NativeApi.CreateBrushIndirect(ref logBrush);
+            IntPtr brush = JNSCV.CreateBrushIndirect(ref logBrush);
             return brush;
         }
     }
