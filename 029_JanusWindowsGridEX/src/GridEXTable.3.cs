@@ -397,7 +397,7 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle rowStyle = formatStyle.Merge(member.RowStyle);
                 Font rowFont = rowStyle.GetFont(font);
-                int fontHeight = LayoutHelper.ConvertToInt(rowFont.GetHeight(g)) + 2;
+                int fontHeight = JNSCK.RoundToInt(rowFont.GetHeight(g)) + 2;
                 row.Height = 0;
                 foreach (GridEXColumn column in Columns)
                 {
@@ -433,8 +433,8 @@ namespace Janus.Windows.GridEX
                             Font cellFont = formatStyle2.GetFont(font);
                             if (cellFont != rowFont || column.WordWrap)
                             {
-                                WordWrap wordWrap = column.GetWordWrap(formatStyle2, !GridEX.UseCompatibleTextRendering);
-                                rowHeight = LayoutHelper.ConvertToInt(g, cellFont, member.Cells[column.Index].Text, wordWrap, column.ActualWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                JNSBO wordWrap = column.GetStringFormat(formatStyle2, !GridEX.UseCompatibleTextRendering);
+                                rowHeight = JNSCK.GetBestHeight(g, cellFont, member.Cells[column.Index].Text, wordWrap, column.ActualWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 wordWrap.Dispose();
                             }
                             if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight) rowHeight = newRowCellHeight;
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle rowStyle = formatStyle;
                 Font rowFont = rowStyle.GetFont(font);
-                int fontHeight = LayoutHelper.ConvertToInt(rowFont.GetHeight(g)) + 2;
+                int fontHeight = JNSCK.RoundToInt(rowFont.GetHeight(g)) + 2;
                 row.Height = 0;
 
 
@@ -608,7 +608,7 @@ namespace Janus.Windows.GridEX
                         {
                             GridEXFormatStyle formatStyle1 = rowStyle.Merge(column.CellStyle);
                             Font cellFont = formatStyle1.GetFont(font);
-                            if (cellFont != rowFont) rowHeight = LayoutHelper.ConvertToInt(cellFont.GetHeight(g));
+                            if (cellFont != rowFont) rowHeight = JNSCK.RoundToInt(cellFont.GetHeight(g));
                             if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight)
                                 rowHeight = newRowCellHeight;
                             rowHeight += column.TopMargin + column.BottomMargin;

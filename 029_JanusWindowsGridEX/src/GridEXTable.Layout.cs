@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX {
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
-        int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
+        int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
         for (int r = 0; r < akb; r++) {
           rowHeights[r] = rh;
@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX {
                     GridEXFormatStyle cs = fs.Merge(col.CellStyle);
                     Font cf = cs.GetFont(defaultFont);
                     if (cf != f) {
-                      nrh = LayoutUtils.CeilingF(cf.GetHeight(g));
+                      nrh = JNSCK.Ceiling(cf.GetHeight(g));
                     }
                     if (col.ColumnType == ColumnType.ImageAndText && nrh < imageHeight) {
                       nrh = imageHeight;
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX {
                     Font cf = cs.GetFont(defaultFont);
                     if (cf != f || col.WordWrap) {
                       JNSBO sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
-                      nrh = LayoutUtils.CalcHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
+                      nrh = JNSCK.GetBestHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
                       sf.Dispose();
                     }
                     nrh += col.TopMargin + col.BottomMargin;
@@ -402,7 +402,7 @@ namespace Janus.Windows.GridEX {
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
         Font f = fs.GetFont(defaultFont);
-        int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
+        int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
         row.DetailAreaHeight = 0;
         for (int i = 0; i < akb; i++) {
@@ -417,7 +417,7 @@ namespace Janus.Windows.GridEX {
                   Font cf = cs.GetFont(defaultFont);
                   if (cf != f || col.WordWrap) {
                     JNSBO sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
-                    nrh = LayoutUtils.CalcHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
+                    nrh = JNSCK.GetBestHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
                     sf.Dispose();
                   }
 

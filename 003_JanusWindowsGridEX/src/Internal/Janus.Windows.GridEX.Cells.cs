@@ -655,7 +655,7 @@ namespace Janus.Windows.GridEX.Internal
 	    Brush brush = this.GetForeBrush(style, item, selected, focused);
 	    if (row.Group.GroupPrefix.Length > 0) {
 		int prefixWidth = 0;
-		prefixWidth = DrawingHelper.Ceiling(renderer.MeasureString(g, row.Group.GroupPrefix, font, 0).Width);
+		prefixWidth = JNSCK.Ceiling(renderer.MeasureString(g, row.Group.GroupPrefix, font, 0).Width);
 		if (brush != null) {
 		    renderer.DrawString(g, row.Group.GroupPrefix, rect, font, brush);
 		}

@@ -1171,6 +1171,12 @@ namespace Janus.Windows.GridEX.Internal
             return (int)Math.Round((double)value, 0);
         }
 
+        // The smallest whole number of pixels that holds a measured length.
+        public static int Ceiling(float value)
+        {
+            return (int)Math.Ceiling((double)value);
+        }
+
         public static int GetBestHeight(Graphics g, Font f, string text, JNSBO format, int width, int minLines, int maxLines)
         {
             if (!IsTextLengthValid(text))
