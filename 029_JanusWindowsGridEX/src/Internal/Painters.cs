@@ -552,11 +552,11 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					showSmallCheckBox = true;
 				}
-				else if (GridEXEditControls.AreEqual(item.Column.CheckBoxTrueValue, val))
+				else if (JNSDH.AreEqual(item.Column.CheckBoxTrueValue, val))
 				{
 					checkState = TriState.True;
 				}
-				else if (GridEXEditControls.AreEqual(item.Column.CheckBoxFalseValue, val))
+				else if (JNSDH.AreEqual(item.Column.CheckBoxFalseValue, val))
 				{
 					checkState = TriState.False;
 				}
