@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
 				return false;
 			if ((this.OwnerDrawnAreas & GridEXOwnerDrawnArea.Background) != 0)
 				return false;
-			if (this.RowCount == 0 && afc[GridEXBuiltInText.EmptyGridInfo].Length > 0)
+			if (this.RowCount == 0 && builtInTextList[GridEXBuiltInText.EmptyGridInfo].Length > 0)
 				return false;
 
 			if (vl != null)
@@ -241,19 +241,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = vl.a(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.NewRow, row.a(), false);
 						break;
 					case RowType.Record:
-						layoutRow = vl.a(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.DataRow, row.a(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = vl.a(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
 						break;
 				}
 
@@ -332,19 +332,19 @@ namespace Janus.Windows.GridEX
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
 						break;
 					case RowType.GroupHeader:
-						layoutRow = vl.a(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
 						break;
 					case RowType.NewRecord:
-						layoutRow = vl.a(Internal.LayoutRowType.NewRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.NewRow, row.a(), false);
 						break;
 					case RowType.Record:
-						layoutRow = vl.a(Internal.LayoutRowType.DataRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.DataRow, row.a(), false);
 						break;
 					case RowType.TotalRow:
-						layoutRow = vl.a(Internal.LayoutRowType.TotalRow, row.a(), false);
+						layoutRow = vl.Find(Internal.LayoutRowType.TotalRow, row.a(), false);
 						break;
 				}
 
@@ -696,7 +696,7 @@ namespace Janus.Windows.GridEX
 
 				Janus.Windows.GridEX.Internal.LayoutItem pressed = K();
 				b((Janus.Windows.GridEX.Internal.LayoutItem)null);
-				Janus.Windows.GridEX.Internal.JNSCK.a((Control)this, false);
+				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)this, false);
 				h(pressed);
 			}
 
@@ -716,7 +716,7 @@ namespace Janus.Windows.GridEX
 				if (uh.RootRow != null)
 				{
 					JanusRow rootRow = uh.RootRow;
-					RowCheckState oldState = Janus.Windows.GridEX.Data.JNSEB.a(rootRow.CheckedState);
+					RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(rootRow.CheckedState);
 					RowCheckState newState = RowCheckState.Checked;
 					if (oldState == RowCheckState.Checked)
 						newState = RowCheckState.Unchecked;
@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX
 			else if (aE())
 			{
 				JanusRow tableRow = Janus.Windows.GridEX.Data.JNSDN.cod(row);
-				RowCheckState oldState = Janus.Windows.GridEX.Data.JNSEB.a(tableRow.CheckedState);
+				RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(tableRow.CheckedState);
 				RowCheckState newState = RowCheckState.Checked;
 				if (oldState == RowCheckState.Checked)
 					newState = RowCheckState.Unchecked;
@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
 			{
 				Control dropDownControl = xz.e();
 				if (dropDownControl != null && !dropDownControl.Capture)
-					Janus.Windows.GridEX.Internal.JNSCK.a(dropDownControl, true);
+					Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDownControl, true);
 			}
 
 			// Resetting wl drops the drag anchor, so the next ExtendMouseSelection sets a new one.
@@ -855,14 +855,14 @@ namespace Janus.Windows.GridEX
 					Rectangle bounds = this.a(wo.GetBounds(), wo.Scrollable);
 					if (bounds.Contains(e.X, e.Y))
 					{
-						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.bat as Janus.Windows.GridEX.Internal.LayoutRowInfo;
+						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.LayoutRow as Janus.Windows.GridEX.Internal.LayoutRowInfo;
 						if (headerRow != null && headerRow.rowType == Internal.LayoutRowType.ColumnHeader)
 						{
 							ToggleHeaderCheckState(wo.a());
 						}
 						else
 						{
-							GridEXRow row = wo.bat.GridEXRow;
+							GridEXRow row = wo.LayoutRow.GridEXRow;
 							RowCheckState oldState = row.CheckState;
 							RowCheckState newState = RowCheckState.Checked;
 							if (oldState == RowCheckState.Checked)
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.GridEX
 					}
 
 					Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
-					if (item.a(this))
+					if (item.CanSelect(this))
 					{
 						ws = null;
 						this.a(item, e.Button, false);

@@ -5,7 +5,7 @@
  * deals with drag, pressed and customize states. Only when no button is down does it hit-test and
  * call SetHotItem, which also picks the tooltip item. Layout properties store their backing field
  * and call n(); the rest of the file expands rows and cards, selects the image list, and maps
- * positions, data records and totals to GridEXRow objects through dataManager and g.
+ * positions, data records and totals to GridEXRow objects through uh and g.
  */
 using System;
 using System.Collections.Generic;
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX
 				this.toolTip.UseCompatibleTextRendering = false;
 				this.toolTip.Size = new Size(0, 0);
 				this.toolTip.box = null;
-				switch (this.toolTipItem.bbe)
+				switch (this.toolTipItem.ItemType)
 				{
 					case LayoutItemType.Cell:
 					case LayoutItemType.TotalRowCell:
@@ -276,13 +276,13 @@ namespace Janus.Windows.GridEX
 					case LayoutItemType.CardCell:
 						// A non-empty ToolTipText on the cell takes precedence over the column's
 						// CellToolTip setting.
-						if (this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].ToolTipText.Length > 0)
+						if (this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText.Length > 0)
 						{
-							toolTipText = this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].ToolTipText;
+							toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
 						}
-						else if (null != this.toolTipItem.bau)
+						else if (null != this.toolTipItem.Column)
 						{
-							switch (this.toolTipItem.bau.CellToolTip)
+							switch (this.toolTipItem.Column.CellToolTip)
 							{
 								case CellToolTip.FetchToolTipText:
 									// FetchToolTipText sets the placeholder text "#" and points
@@ -293,10 +293,10 @@ namespace Janus.Windows.GridEX
 									toolTip.box = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
-									toolTipText = this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].CellToolTipText;
+									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].CellToolTipText;
 									break;
 								case CellToolTip.UseHeaderToolTip:
-									toolTipText = this.toolTipItem.bau.HeaderToolTip;
+									toolTipText = this.toolTipItem.Column.HeaderToolTip;
 									break;
 								case CellToolTip.TruncatedText:
 									{
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX
 											// With word wrap, the tooltip width is fixed to the
 											// cell's text width with height 0, and compatible text
 											// rendering is turned on.
-											if (this.toolTipItem.bau.WordWrap)
+											if (this.toolTipItem.Column.WordWrap)
 											{
 												toolTip.UseCompatibleTextRendering = true;
 												toolTip.Size = new Size(size.Width, 0);
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX
 						break;
 					case LayoutItemType.ColumnHeader:
 					case LayoutItemType.CardHeader:
-						toolTipText = this.toolTipItem.bau.HeaderToolTip;
+						toolTipText = this.toolTipItem.Column.HeaderToolTip;
 						break;
 					case LayoutItemType.ColumnSetHeader:
 						toolTipText = this.toolTipItem.bbh.HeaderToolTip;
@@ -341,8 +341,8 @@ namespace Janus.Windows.GridEX
 					// the item has a GridEXRow.
 					case LayoutItemType.RowHeader:
 					case LayoutItemType.CardCaption:
-						if (this.toolTipItem.bat.GridEXRow != null)
-							toolTipText = this.toolTipItem.bat.GridEXRow.RootTableToolTip;
+						if (this.toolTipItem.LayoutRow.GridEXRow != null)
+							toolTipText = this.toolTipItem.LayoutRow.GridEXRow.RootTableToolTip;
 						break;
 					// These item types never get text, so an empty string is passed on below.
 					case LayoutItemType.PreviewRow:
@@ -351,8 +351,8 @@ namespace Janus.Windows.GridEX
 					case LayoutItemType.GroupHeaderRow:
 						break;
 					case LayoutItemType.CellColumnButton:
-						if (this.toolTipItem.bau != null)
-							toolTipText = this.toolTipItem.bau.ButtonToolTipText;
+						if (this.toolTipItem.Column != null)
+							toolTipText = this.toolTipItem.Column.ButtonToolTipText;
 						break;
 				}
 
@@ -379,15 +379,15 @@ namespace Janus.Windows.GridEX
             // FetchCellToolTipText. Whatever handlers put in e.ToolTipText is returned; every
             // other case gives an empty string.
             if (toolTipItem != null
-                && toolTipItem.bat != null
-                && toolTipItem.bat.GridEXRow != null
-                && toolTipItem.bau != null
-                && (toolTipItem.bbe == LayoutItemType.CardCell
-                || toolTipItem.bbe == LayoutItemType.Cell
-                || toolTipItem.bbe == LayoutItemType.TotalRowCell
-                || toolTipItem.bbe == LayoutItemType.GroupTotalCell))
+                && toolTipItem.LayoutRow != null
+                && toolTipItem.LayoutRow.GridEXRow != null
+                && toolTipItem.Column != null
+                && (toolTipItem.ItemType == LayoutItemType.CardCell
+                || toolTipItem.ItemType == LayoutItemType.Cell
+                || toolTipItem.ItemType == LayoutItemType.TotalRowCell
+                || toolTipItem.ItemType == LayoutItemType.GroupTotalCell))
             {
-                var e = new FetchCellToolTipTextEventArgs(toolTipItem.bat.GridEXRow, toolTipItem.bau);
+                var e = new FetchCellToolTipTextEventArgs(toolTipItem.LayoutRow.GridEXRow, toolTipItem.Column);
                 OnFetchCellToolTipText(e);
                 return e.ToolTipText;
             }
@@ -432,7 +432,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (this.hotItem != null)
 					{
-						this.hotItem.bam = false;
+						this.hotItem.Hot = false;
 						this.e(hotItem);
 					}
 					if (jnsc != null)
@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
 						if (jnsc.a(controlManager.a()))
 						{
 							hotItem = jnsc;
-							hotItem.bam = true;
+							hotItem.Hot = true;
 							this.e(hotItem);
 						}
 						else
@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
                     if (!hoveredCell.ban)
 					{
 						K().ban = true;
-                        if (this.hoveredCell.bbe == LayoutItemType.CellDownButton || this.hoveredCell.bbe == LayoutItemType.CellUpButton)
+                        if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
 						{
 							if (this.spinner != null)
 								this.spinner.g();
@@ -587,7 +587,7 @@ namespace Janus.Windows.GridEX
 				else if (hoveredCell.ban)
 				{
                     K().ban = false;
-                    if (this.hoveredCell.bbe == LayoutItemType.CellDownButton || this.hoveredCell.bbe == LayoutItemType.CellUpButton)
+                    if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
 					{
 						if (this.spinner != null)
 							this.spinner.f();
@@ -1057,7 +1057,7 @@ namespace Janus.Windows.GridEX
 			{
 				// Built once through JNSCK.a from treeLineColor with Color.Empty, then cached the
 				// same way as the solid pen.
-				treeLineDotPen = JNSCK.a(treeLineColor, Color.Empty);
+				treeLineDotPen = JNSCK.GetHatchPen(treeLineColor, Color.Empty);
 			}
 			return treeLineDotPen;
 		}
@@ -1275,7 +1275,7 @@ namespace Janus.Windows.GridEX
 		{
 			// After the row manager refresh, every group footer or total row waiting in
 			// refreshRows gets apm set, and the list is then cleared with c().
-			dataManager.RowManager.Refresh();
+			uh.RowManager.Refresh();
 			foreach (GridEXRow updateTotalRow in refreshRows)
 			{
 				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
@@ -1330,16 +1330,16 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		public GridEXRow GetRow(int rowPosition)
 		{
-			// Position lookup goes through dataManager.a, and the result is wrapped by g; no range
+			// Position lookup goes through uh.a, and the result is wrapped by g; no range
 			// check is done here.
-			JanusRow row = dataManager.a(rowPosition);
+			JanusRow row = uh.a(rowPosition);
 			return g(row);
 		}
 
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
 			// Negative positions: -2 gives al() when newRecordNavigationMode is not None, -1 gives
-			// g(dataManager.a()) when an() is true, and any other negative value gives null.
+			// g(uh.a()) when an() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
@@ -1348,7 +1348,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (rowPosition == -1 && an())
 				{
-					return g(dataManager.a());
+					return g(uh.a());
 				}
 				return null;
 			}
@@ -1356,7 +1356,7 @@ namespace Janus.Windows.GridEX
 				return null;
 			else if (rowPosition == TableHeaderPosition)
 			{
-				return g(dataManager.a());
+				return g(uh.a());
 			}
 			else if (rowPosition <= RowCount - 1)
 			{
@@ -1376,7 +1376,7 @@ namespace Janus.Windows.GridEX
 		public GridEXRow GetRow(object dataRow)
 		{
 			// Gives null when the data record is not found by FindDataRow.
-			JanusRow row = dataManager.FindDataRow(dataRow);
+			JanusRow row = uh.FindDataRow(dataRow);
 			if (row == null)
 				return null;
 			return g(row);
@@ -1391,9 +1391,9 @@ namespace Janus.Windows.GridEX
 			// Returns only top-level rows of the root row that pass IsRowVisible, in their
 			// original order. The result is an empty array, never null, when there is no data
 			// manager or root row.
-			if (dataManager != null && dataManager.RootRow != null)
+			if (uh != null && uh.RootRow != null)
 			{
-				JanusRowCollection rows = dataManager.RootRow.Rows;
+				JanusRowCollection rows = uh.RootRow.Rows;
 				List<GridEXRow> gridRows = new List<GridEXRow>();
 				for (int i = 0; i < rows.Count; i++)
 				{
@@ -1413,11 +1413,11 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		public GridEXRow[] GetDataRows()
 		{
-			if (dataManager != null && dataManager.RootRow != null)
+			if (uh != null && uh.RootRow != null)
 			{
 				// Collects the root row's data rows for RootTable and wraps each one with g, with
 				// no visibility filter here.
-				JanusRow[] dataRows = dataManager.RootRow.GetDataRows(RootTable);
+				JanusRow[] dataRows = uh.RootRow.GetDataRows(RootTable);
 				GridEXRow[] gridRows = new GridEXRow[dataRows.Length];
 				for (int i = 0; i < dataRows.Length; i++)
 				{
@@ -1435,7 +1435,7 @@ namespace Janus.Windows.GridEX
 		public GridEXRow GetTotalRow()
 		{
 			// Gives null when there is no root row or the root row has no total row.
-			JanusTableRow rootRow = dataManager.RootRow;
+			JanusTableRow rootRow = uh.RootRow;
 			if (rootRow != null)
 			{
 				JanusRow totalRow = rootRow.TotalRow;

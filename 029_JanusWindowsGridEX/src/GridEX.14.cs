@@ -103,13 +103,13 @@ namespace Janus.Windows.GridEX
 					yb.A();
 					yc = false;
 					// From here xz is the editor used by the rest of the call. Its control style
-					// comes from EditorsControlStyle when aag is set, otherwise from gk.
+					// comes from EditorsControlStyle when aag is set, otherwise from controlStyle.
 					xz = yb;
 					xz.RightToLeft = item.Column.RightToLeft;
 					if (aag)
 						xz.a(EditorsControlStyle);
 					else
-						xz.a(gk);
+						xz.a(controlStyle);
 
 					// The editor control is added only once and is reused by later edits.
 					if (!this.Controls.Contains(xz))
@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
 						if (image == null)
 							image = this.i(item.cne());
 
-						xz.a(this, item.Column, style, value, image, fromKey, (Control)null);
+						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX
 			if (HasEditorsControlStyle)
 				xz.a(EditorsControlStyle);
 			else
-				xz.a(gk);
+				xz.a(controlStyle);
 			this.Controls.Add(xz);
 
 			// Non-custom filter editors use the base style from this.a(null) merged with the
@@ -277,11 +277,11 @@ namespace Janus.Windows.GridEX
 				OnInitCustomEdit(args);
 				// Filter editors always receive zi as their image. On the custom path, fromKey is
 				// passed as false.
-				xz.a(this, item.Column, style, value, zi, false, args.EditControl);
+				xz.StartEditFilterBar(this, item.Column, style, value, zi, false, args.EditControl);
 			}
 			else
 			{
-				xz.a(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
+				xz.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
 			aF();
@@ -413,7 +413,7 @@ namespace Janus.Windows.GridEX
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes yd.
 				yd.a(bounds, (IDropListOwner)this);
-				Janus.Windows.GridEX.Internal.JNSCK.a((Control)yd, true);
+				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)yd, true);
 			}
 		}
 
@@ -456,42 +456,42 @@ namespace Janus.Windows.GridEX
 		private GridEXValueListItemCollection CreateFilterConditionList(GridEXColumn column)
 		{
 			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
-			conditions.Add(DBNull.Value, afc[GridEXBuiltInText.FilterRowConditionClear],
+			conditions.Add(DBNull.Value, builtInTextList[GridEXBuiltInText.FilterRowConditionClear],
 				(Image)Janus.Windows.GridEX.Internal.JNSCK.a(JNSBX.I(), Color.Magenta));
-			conditions.Add(ConditionOperator.Equal, afc[GridEXBuiltInText.FilterRowConditionEqual]);
-			conditions.Add(ConditionOperator.NotEqual, afc[GridEXBuiltInText.FilterRowConditionNotEqual]);
+			conditions.Add(ConditionOperator.Equal, builtInTextList[GridEXBuiltInText.FilterRowConditionEqual]);
+			conditions.Add(ConditionOperator.NotEqual, builtInTextList[GridEXBuiltInText.FilterRowConditionNotEqual]);
 
 			bool isBoolean = column.ColumnType == ColumnType.CheckBox || column.DataTypeCode == TypeCode.Boolean;
 			if (!isBoolean)
 			{
 				if (column.CompareTarget == ColumnCompareTarget.Text || column.DataTypeCode == TypeCode.String)
 				{
-					conditions.Add(ConditionOperator.BeginsWith, afc[GridEXBuiltInText.FilterRowConditionBeginsWith]);
-					conditions.Add(ConditionOperator.EndsWith, afc[GridEXBuiltInText.FilterRowConditionEndsWith]);
-					conditions.Add(ConditionOperator.Contains, afc[GridEXBuiltInText.FilterRowConditionContains]);
+					conditions.Add(ConditionOperator.BeginsWith, builtInTextList[GridEXBuiltInText.FilterRowConditionBeginsWith]);
+					conditions.Add(ConditionOperator.EndsWith, builtInTextList[GridEXBuiltInText.FilterRowConditionEndsWith]);
+					conditions.Add(ConditionOperator.Contains, builtInTextList[GridEXBuiltInText.FilterRowConditionContains]);
 					// NotContains is offered only when it is already the column's comparison, so
 					// the current setting can still be matched and preselected.
 					if (column.FilterRowComparison == ConditionOperator.NotContains)
-						conditions.Add(ConditionOperator.NotContains, afc[GridEXBuiltInText.FilterRowConditionNotContains]);
+						conditions.Add(ConditionOperator.NotContains, builtInTextList[GridEXBuiltInText.FilterRowConditionNotContains]);
 				}
 				else
 				{
-					conditions.Add(ConditionOperator.GreaterThan, afc[GridEXBuiltInText.FilterRowConditionGreaterThan]);
-					conditions.Add(ConditionOperator.GreaterThanOrEqualTo, afc[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual]);
-					conditions.Add(ConditionOperator.LessThan, afc[GridEXBuiltInText.FilterRowConditionLessThan]);
-					conditions.Add(ConditionOperator.LessThanOrEqualTo, afc[GridEXBuiltInText.FilterRowConditionLessThanOrEqual]);
+					conditions.Add(ConditionOperator.GreaterThan, builtInTextList[GridEXBuiltInText.FilterRowConditionGreaterThan]);
+					conditions.Add(ConditionOperator.GreaterThanOrEqualTo, builtInTextList[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual]);
+					conditions.Add(ConditionOperator.LessThan, builtInTextList[GridEXBuiltInText.FilterRowConditionLessThan]);
+					conditions.Add(ConditionOperator.LessThanOrEqualTo, builtInTextList[GridEXBuiltInText.FilterRowConditionLessThanOrEqual]);
 				}
 			}
 
-			conditions.Add(ConditionOperator.IsEmpty, afc[GridEXBuiltInText.FilterRowConditionIsEmpty]);
-			conditions.Add(ConditionOperator.NotIsEmpty, afc[GridEXBuiltInText.FilterRowConditionNotIsEmpty]);
+			conditions.Add(ConditionOperator.IsEmpty, builtInTextList[GridEXBuiltInText.FilterRowConditionIsEmpty]);
+			conditions.Add(ConditionOperator.NotIsEmpty, builtInTextList[GridEXBuiltInText.FilterRowConditionNotIsEmpty]);
 
 			// Images are assigned per operator afterwards. The DBNull Clear entry keeps the image
 			// it was given when added.
 			foreach (GridEXValueListItem condition in (IEnumerable)conditions)
 			{
 				if (condition.Value != (object)DBNull.Value)
-					condition.Image = Janus.Windows.GridEX.Internal.LayoutItem.a((ConditionOperator)condition.Value);
+					condition.Image = Janus.Windows.GridEX.Internal.LayoutItem.GetConditionOperatorImage((ConditionOperator)condition.Value);
 			}
 			return conditions;
 		}
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void OnEditorMouseDown(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDown(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseDown(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseUp(object sender, MouseEventArgs e)
@@ -515,22 +515,22 @@ namespace Janus.Windows.GridEX
 			if (!this.IsHandleCreated)
 				return;
 
-			base.OnMouseUp(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseUp(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseMove(object sender, MouseEventArgs e)
 		{
-			base.OnMouseMove(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseMove(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseClick(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseClick(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorMouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			base.OnMouseDoubleClick(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+			base.OnMouseDoubleClick(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((Control)sender, this, e));
 		}
 
 		private void OnEditorClick(object sender, EventArgs e)
@@ -604,7 +604,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						EditType editType = Janus.Windows.GridEX.EditControls.JNSCA.a(xs);
+						EditType editType = Janus.Windows.GridEX.EditControls.JNSCA.GetFilterEditType(xs);
 						// A check-box filter cell with no value gets false as its editor value
 						// before the operator is stored.
 						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null
@@ -832,9 +832,9 @@ namespace Janus.Windows.GridEX
 			{
 				// Only data rows whose table passes Table.k() are collected. Other selected items
 				// are ignored, and an empty result returns before any event.
-				if (selectedItem.bnw is JanusDataRow && selectedItem.Table.k())
+				if (selectedItem.row is JanusDataRow && selectedItem.Table.k())
 				{
-					dataRowsToDelete.Add(selectedItem.bnw);
+					dataRowsToDelete.Add(selectedItem.row);
 
 					if (
 						selectedItem.Position >= 0 &&

@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.uh.RootRow != null)
             {
-                return this.uh.RootRow.GetTotal(column, JNSEB.a(aggregateFunction), filterCondition);
+                return this.uh.RootRow.GetTotal(column, Janus.Windows.GridEX.Data.DataEnumConverter.Convert(aggregateFunction), filterCondition);
             }
             return null;
         }
@@ -899,7 +899,7 @@ namespace Janus.Windows.GridEX
                                 Control btn = this.xz.e();
                                 if (btn != null && !btn.Capture)
                                 {
-                                    JNSCK.a(btn, true);
+                                    JNSCK.SetCapture(btn, true);
                                 }
                             }
                         }
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.GridEX
             this.n();
         }
         /// <summary>
-        /// Background colour for a predefined style, read from the gk colour table under the
+        /// Background colour for a predefined style, read from the controlStyle colour table under the
         /// matching GridColors entry. Styles without an entry, such as NewRowFormatStyle, give
         /// Color.Empty.
         /// </summary>
@@ -1032,23 +1032,23 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBox);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBox);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfo);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.gk.a().e().a().a(GridColors.Header);
+                    return this.controlStyle.a().e().a().a(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.gk.a().c().a().a(GridColors.GroupRow);
+                    return this.controlStyle.a().c().a().a(GridColors.GroupRow);
                 case PredefinedStyle.AlternatingRowFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.AlternatingRow);
+                    return this.controlStyle.a().i().a().a(GridColors.AlternatingRow);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.gk.a().f().a().a(GridColors.CardCaption);
+                    return this.controlStyle.a().f().a().a(GridColors.CardCaption);
                 case PredefinedStyle.SelectedInactiveFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.SelectedInactive);
+                    return this.controlStyle.a().i().a().a(GridColors.SelectedInactive);
                 case PredefinedStyle.RowFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.WindowColor);
+                    return this.controlStyle.a().i().a().a(GridColors.WindowColor);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
                 case PredefinedStyle.NewRowFormatStyle:
                 case PredefinedStyle.GroupTotalRowFormatStyle:
                 case PredefinedStyle.TotalRowFormatStyle:
@@ -1073,55 +1073,55 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxGradient);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxGradient);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfoGradient);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.gk.a().e().a().a(GridColors.HeaderGradient);
+                    return this.controlStyle.a().e().a().a(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.gk.a().c().a().a(GridColors.GroupRowGradient);
+                    return this.controlStyle.a().c().a().a(GridColors.GroupRowGradient);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.gk.a().f().a().a(GridColors.CardCaptionGradient);
+                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionGradient);
                 default:
                     return Color.Empty;
             }
         }
         /// <summary>
-        /// Text colour for a style, read from the same gk chains as the background colours.
+        /// Text colour for a style, read from the same controlStyle chains as the background colours.
         /// </summary>
         internal Color c(PredefinedStyle i)
         {
             switch (i)
             {
                 case PredefinedStyle.RowFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.WindowTextColor);
+                    return this.controlStyle.a().i().a().a(GridColors.WindowTextColor);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfoText);
+                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.gk.a().e().a().a(GridColors.HeaderText);
+                    return this.controlStyle.a().e().a().a(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
                     // they use Highlight when bmo is set and ControlDark when it is not. Other
                     // group row styles use GroupRowText.
                     if (this.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                     {
-                        if (this.gk.a().c().a() != null)
+                        if (this.controlStyle.a().c().a() != null)
                         {
-                            return this.gk.a().c().a().GlyphColor;
+                            return this.controlStyle.a().c().a().GlyphColor;
                         }
-                        if (this.gk.a().c().bmo)
+                        if (this.controlStyle.a().c().bmo)
                         {
                             return SystemColors.Highlight;
                         }
                         return SystemColors.ControlDark;
                     }
-                    return this.gk.a().c().a().a(GridColors.GroupRowText);
+                    return this.controlStyle.a().c().a().a(GridColors.GroupRowText);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.gk.a().f().a().a(GridColors.CardCaptionText);
+                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionText);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.gk.a().i().a().a(GridColors.HighlightTextColor);
+                    return this.controlStyle.a().i().a().a(GridColors.HighlightTextColor);
                 default:
                     return Color.Empty;
             }

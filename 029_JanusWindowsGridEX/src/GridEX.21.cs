@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 			// Button flags are refreshed before painting, so the bba values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
-			JNSAJ renderer = gk.a().a(item);
+			JNSAJ renderer = controlStyle.a().a(item);
 			bool useClip = aez;
 			// A preview row ignores the caller's horizontal clip and uses the full client width.
 			// In left-to-right layout its left edge is raised to the client left. In right-to-left
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				renderer.PaintAddornments(graphics, item, style, bounds);
-				renderer.aiy = gk.a().a();
+				renderer.aiy = controlStyle.a().a();
 				renderer.PaintGridlines(graphics, item, bounds);
 
 				// When item.a() is false, a text size is stored with item.a(Size) for
@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX
 									{
 										textRenderer.WordWrap = false;
 									}
-									Image image = item.b((ImageList)null);
+									Image image = item.GetImage((ImageList)null);
 									if (image == null)
 									{
 										image = a(item.cnd());
@@ -414,14 +414,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When afb is not UseRowStyle and gk.a().c().bmo is true, g(table) is returned as is.
+		/// When afb is not UseRowStyle and controlStyle.a().c().bmo is true, g(table) is returned as is.
 		/// Otherwise the base comes from the row style (UseRowStyle) or from g(table) passed
 		/// through a(item.bap.clt()). Then a(row.RowStyle) and a(row.a()) are applied when there is
 		/// a row. A highlighted, selected GroupExpandBox finally gets a(A()).
 		/// </summary>
 		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.LayoutItem item, bool highlighted)
 		{
-			if (afb != GroupRowVisualStyle.UseRowStyle && gk.a().c().bmo == true)
+			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.a().c().bmo == true)
 			{
 				return g(item.Group.Table);
 			}
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return afc;
+				return builtInTextList;
 			}
 		}
 
@@ -733,15 +733,15 @@ namespace Janus.Windows.GridEX
 					if (currentRow != null && currentRow.a().IsRowVisible())
 					{
 						wasSelected = currentRow.Selected;
-						// Other selected rows are collected before xw.Clear() so they can be
+						// Other selected rows are collected before selectedItems.Clear() so they can be
 						// re-added by position. Entries with a negative RowManagerPosition or
 						// another DataSourceManager than aS() are dropped.
 						List<Janus.Data.JanusRow> selectedRows = new List<Janus.Data.JanusRow>();
 						foreach (GridEXSelectedItem item in SelectedItems)
 						{
-							if (item.bnw != currentRow.a() && item.bnw.RowManagerPosition >= 0 && item.bnw.DataSourceManager == aS())
+							if (item.row != currentRow.a() && item.row.RowManagerPosition >= 0 && item.row.DataSourceManager == aS())
 							{
-								selectedRows.Add(item.bnw);
+								selectedRows.Add(item.row);
 							}
 						}
 						afh = true;

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
                     for (int j = 0; j < drawing.Items.Count; ++j)
                     {
                         Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
-                        bf.a(gk.a().d(), RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
+                        bf.a(controlStyle.a().d(), RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
                     }
                 }
             }
@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX
 			// set, and 0 otherwise. It widens both the column step and the vertical gap between
 			// cards.
 			int spacing = 0;
-            if (gk.a(GridStyleArea.Cards).a() != null && ys)
+            if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
                 spacing = 5;
             JNSAdjustVirtualVerticalScroll(CardWidth + spacing);
 
@@ -214,7 +214,7 @@ namespace Janus.Windows.GridEX
 				this.vk = new Janus.Windows.GridEX.Internal.JNSCH();
 
             int spacing = 0;
-            if (gk.a(GridStyleArea.Cards).a() != null && ys)
+            if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
                 spacing = 5;
 
 			vk.clw();
@@ -436,7 +436,7 @@ namespace Janus.Windows.GridEX
             {
                 if (row.CardCaptionText.Length > 0 && row.Table.Columns.bbp != null)
                 {
-                    Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.a(gridStyle, !UseCompatibleTextRendering);
+                    Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.GetStringFormatter(gridStyle, !UseCompatibleTextRendering);
                     // The caption is measured at cardWidth - 4 within the caption column's
                     // MinLines and MaxLines, plus 8 pixels. Without caption text, or without bbp,
                     // it is a single font line plus 8; for example, a font height of 15.4 gives
@@ -690,7 +690,7 @@ namespace Janus.Windows.GridEX
 							if (cardWidth > captionWidth)
 							{
 								Janus.Windows.GridEX.Internal.LayoutItem item2 = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCell, renderer, column);
-								item2.a(column);
+								item2.SetMargins(column);
 
 								switch (yt)
 								{

@@ -194,23 +194,23 @@ namespace Janus.Windows.GridEX
                 combinedFormatStyle = null;
             }
 
-            // The frame is chosen in this order: a border color from gk's style when one exists;
+            // The frame is chosen in this order: a border color from controlStyle's style when one exists;
             // else gridlines on three sides when bmo is set; else a rectangle in the card's back
             // color.
             if (ys)
             {
-                if (gk.a().f().a() != null)
+                if (controlStyle.a().f().a() != null)
                 {
-                    Pen gridPen = new Pen(gk.a().f().a().BorderColor);
+                    Pen gridPen = new Pen(controlStyle.a().f().a().BorderColor);
                     Rectangle frameRect = this.a(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
                     gridPen = null;
                 }
-                else if (gk.a().f().bmo)
+                else if (controlStyle.a().f().bmo)
                 {
-                    Color color = gk.a().f().a().a(GridColors.Gridline);
+                    Color color = controlStyle.a().f().a().a(GridColors.Gridline);
                     Pen gridPen = new Pen(color);
                     // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
                     // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX
 
             // With a style-defined border, DrawRectangle paints the frame again, clipped to o().
             // The previous clip is restored before the temporary region is disposed.
-            if (gk.a().f().a() != null && ys)
+            if (controlStyle.a().f().a() != null && ys)
             {
                 Region clipRegion = new Region(o());
                 Region originalClip = g.Clip;
@@ -339,7 +339,7 @@ namespace Janus.Windows.GridEX
         private void DrawRectangle(Graphics g, Rectangle rect)
         {
             wa = GetFrameRenderer();
-            wa.a(g, rect);
+            wa.Paint(g, rect);
         }
 
         /// <summary>
@@ -543,8 +543,8 @@ namespace Janus.Windows.GridEX
         private void DrawConnector(Graphics g, LayoutItem layoutColumn, Rectangle itemRect, Rectangle iconRect)
         {
             Pen connectorPen;
-            if (gk.a(GridStyleArea.GroupByBox).a() != null)
-                connectorPen = new Pen(gk.a(GridStyleArea.GroupByBox).a().a(GridColors.HeaderText));
+            if (controlStyle.a(GridStyleArea.GroupByBox).a() != null)
+                connectorPen = new Pen(controlStyle.a(GridStyleArea.GroupByBox).a().a(GridColors.HeaderText));
             else
                 connectorPen = new Pen(SystemColors.WindowFrame);
 
@@ -922,14 +922,14 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// When wu.a(gk.a()) holds, the cell is marked through ban, passed to e and repainted at
+        /// When wu.a(controlStyle.a()) holds, the cell is marked through ban, passed to e and repainted at
         /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
         /// </summary>
         private void DrawRolloverCell(Graphics g)
         {
             if (wu != null)
             {
-                if (wu.a(gk.a()))
+                if (wu.a(controlStyle.a()))
                 {
                     wu.Pressed = true;
                     this.e(wu);
@@ -973,7 +973,7 @@ namespace Janus.Windows.GridEX
             }
 
             Rectangle cellRect;
-            // The row frame is drawn for whole-row selection, when there is no current xs, when xw
+            // The row frame is drawn for whole-row selection, when there is no current xs, when selectedItems
             // holds more than one entry, or on group header rows. The single-cell frame below may
             // be drawn as well.
             if (xh == CellSelectionMode.EntireRow ||
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Dotted draws a 50 percent black-and-white hatch outline. Solid uses the hot-element
-        /// border color from gk's style when i().a() is true, and abj's BackColor otherwise. Any
+        /// border color from controlStyle's style when i().a() is true, and abj's BackColor otherwise. Any
         /// other style draws nothing.
         /// </summary>
         private void DrawCellExtended(Graphics g, Rectangle rect, FocusStyle appearance, bool cellFocus)
@@ -1060,8 +1060,8 @@ namespace Janus.Windows.GridEX
             else if (appearance == FocusStyle.Solid)
             {
                 Pen framePen;
-                if (gk.a().i().a())
-                    framePen = new Pen(gk.a().i().a().a(GridColors.HotElementBorder));
+                if (controlStyle.a().i().a())
+                    framePen = new Pen(controlStyle.a().i().a().a(GridColors.HotElementBorder));
                 else
                     framePen = new Pen(abj.BackColor);
 

@@ -217,6 +217,9 @@ namespace Janus.Windows.GridEX
 		private LayoutItem toolTipItem;
 		private LayoutItem hotItem;
 
+		// The cell whose spin buttons the mouse is over.
+		private LayoutItem hoveredCell;
+
 		// The colour of the tree lines of a self-referencing table and the pens drawn with it.
 		private Color treeLineColor;
 		private Pen treeLinePen;
@@ -238,7 +241,7 @@ namespace Janus.Windows.GridEX
 		private CardViewGridlines yt;
 		private CellSelectionMode xh;
 
-		private GridEXSelectedItemCollection selectedItems;
+		internal GridEXSelectedItemCollection selectedItems;
 		private GridEXFormatStyleCollection formatStyles;
 		private GridEXDropDownCollection gridEXDropDownCollection;
 
@@ -262,8 +265,35 @@ namespace Janus.Windows.GridEX
 		private GridEXLayout currentLayout;
 		private GridEXLayout lastAppliedLayout;
 
-		// The currency manager of the bound list.
+		// The grid's control style: its visual style, colors and the drawing style of each area.
+		private ControlStyle controlStyle;
+
+		internal ControlStyle ControlStyle
+		{
+			get { return this.controlStyle; }
+		}
+
+		// Whether the paint cache must be made again after a resize.
+		private bool resizeFlag;
+
+		// When cells show tooltips, and what the Enter key does.
+		private CellToolTip aem = CellToolTip.UseCellToolTipText;
+		private EnterKeyBehavior aaj;
+
+		// The grid's tables (the root table and its list), its built-in texts, the images formatted for its
+		// columns, its mouse handling and the image drawn behind its rows.
+		private GridEXTableList table;
+		private GridEXBuiltInTextList builtInTextList;
+		private ArrayList formatedImages;
+		private MouseHandler mouseHandler;
+		private GridEXWatermarkImage watermarkImage;
+
+		// The currency manager of the bound list, and whether the grid handles its events.
 		private CurrencyManager currencyManager;
+		private bool isCurrencyManagerBound;
+
+		// The area a press on a row may move in before the drag of the row starts.
+		private Rectangle rowDragRectangle;
 
 		// Layout settings: whether the group-by box shows, the indents of child tables and groups, the tree lines
 		// of a self-referencing table and the horizontal scroll step (-1 for a column at a time).

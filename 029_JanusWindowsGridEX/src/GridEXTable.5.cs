@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.ColumnIndex == j)
                                 {
 
                                     int l = tempLayoutHeightSize;
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                                 for (int k = 0; k < ctLayout.ColumnCount; k++)
                                 {
                                     GridEXColumn ctCol = ctLayout[i, k];
-                                    if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
+                                    if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.ColumnIndex == k)
                                     {
                                         int layoutWidth = ctCol.Width + startwidth;
                                         int layoutHeight = 0;
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
-                                        if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
+                                        if (ctLayout == lastPosOnFirstRow && ctCol.ColumnIndex + ctCol.columnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
                                             }
                                         }
 
-                                        objCX.Left += rect.BoundsClient.Width;
+                                        objCX.Left += rect.GetBounds().Width;
 
                                         if (startwidth != 0)
                                         {
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
                                         }
-                                        objCX.Left += rect.BoundsClient.Width;
+                                        objCX.Left += rect.GetBounds().Width;
 
                                         if (startwidth != 0)
                                         {
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.ColumnIndex == j)
                                 {
 
                                     int c1Width = tempLayoutHeightSize;
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
                                     for (int k = 0; k < ctLayout.ColumnCount; k++)
                                     {
                                         GridEXColumn ctCol = ctLayout[i, k];
-                                        if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
+                                        if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.ColumnIndex == k)
                                         {
                                             int layoutWidth = ctCol.Width + startwidth;
                                             int layoutHeight = 0;
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.Left += rect.BoundsClient.Width;
+                                            objCX.Left += rect.GetBounds().Width;
 
                                             if (startwidth != 0)
                                             {
@@ -593,7 +593,7 @@ namespace Janus.Windows.GridEX
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal || GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                                                 rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.Left += rect.BoundsClient.Width;
+                                            objCX.Left += rect.GetBounds().Width;
 
                                             if (startwidth != 0)
                                             {
@@ -682,7 +682,7 @@ namespace Janus.Windows.GridEX
                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 rect.Borders |= BorderFlags.Bottom;
 
-                            objCX.Left += rect.BoundsClient.Width;
+                            objCX.Left += rect.GetBounds().Width;
                             rect.OffSetX = this.akc;
                             rect.OffSetY = 2;
                             rect.OffSetT = 2;
@@ -692,12 +692,12 @@ namespace Janus.Windows.GridEX
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((LayoutItem)objCX.Items[index]).BoundsClient.Height += objCX.DetailAreaHeight;
+                                ((LayoutItem)objCX.Items[index]).GetBounds().Height += objCX.DetailAreaHeight;
                             }
 
                             foreach (LayoutItem cxRekt in objCX.Items)
                             {
-                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.GetBounds().Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
                                 {
                                     cxRekt.Borders = cxRekt.Borders ^ BorderFlags.Bottom;
                                 }

@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                     row.Height = aku;
                 }
 
-                SetLayoutRowBaseProperties(row, group.Parent.ParentRow, false, true);
+                SetLayoutRowBaseProperties(row, group.Parent.Parent, false, true);
 
                 if ((freezeLevel != 0))
                 {
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupLevel = group.Parent.ParentRow.Group.Index;
+                int groupLevel = group.Parent.Parent.Group.Index;
                 int invisibleCount = this.Groups.Count - (groupLevel + 1);
 
                 if (!IsSimpleGroup(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
@@ -197,9 +197,9 @@ namespace Janus.Windows.GridEX
                 if (aku == -1)
                 {
                     GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
-                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.ParentRow.RowStyle);
+                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.Parent.RowStyle);
                     Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
-                    int groupTotalRowHeight = GraphicsUtilities.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
+                    int groupTotalRowHeight = JNSCK.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
 
                     foreach (GridEXColumn c in Columns)
                     {
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle groupStyleSub = groupStyle.Merge(group.Group.GroupFormatStyle);
                 GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.Merge(group.RowStyle);
-                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.ParentRow.RowStyle);
+                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.Parent.RowStyle);
 
                 row.Height = (int)groupBaseRowStyle.GetFont(this.GridEX.Font).GetHeight(graphics) + 6;
                 if (row.Height < maxImageHeight + 4)
@@ -674,8 +674,8 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether the user can add rows.")]
 		public InheritableBoolean AllowAddNew
 		{
-            get { return JNSEB.RO(this.BaseAllowAddNew); }
-            set { this.BaseAllowAddNew = JNSEB.GET(value); }
+            get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseAllowAddNew); }
+            set { this.BaseAllowAddNew = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
 		}
 
         /// <summary>
@@ -685,8 +685,8 @@ namespace Janus.Windows.GridEX
 		[Description("Determines whether the user can group rows in the table using columns from its child tables.")]
 		public InheritableBoolean AllowChildTableGroups
 		{
-			get { return JNSEB.RO(BaseAllowChildTableGroups); }
-			set { BaseAllowChildTableGroups = JNSEB.GET(value); }
+			get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(BaseAllowChildTableGroups); }
+			set { BaseAllowChildTableGroups = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
 		}
 
         internal bool GetDefaultOrGridEXAllowAddNew()
@@ -808,8 +808,8 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates whether the new row should appear as the last row or in top rows.")]
 		public NewRowPosition NewRowPosition
 		{
-			get {return JNSEB.RO(this.BaseNewRowPosition);}
-			set {this.BaseNewRowPosition = JNSEB.GET(value);}
+			get {return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseNewRowPosition);}
+			set {this.BaseNewRowPosition = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);}
 		}
 
         /// <summary>
@@ -894,8 +894,8 @@ namespace Janus.Windows.GridEX
 		[Description("Determines when group total rows should be shown.")]
 		public GroupTotals GroupTotals
 		{
-			get {return JNSEB.RO(this.BaseGroupTotalRows);}
-			set {this.BaseGroupTotalRows = JNSEB.GET(value);}
+			get {return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseGroupTotalRows);}
+			set {this.BaseGroupTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);}
 		}
 		#endregion
 
@@ -1020,8 +1020,8 @@ namespace Janus.Windows.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean TotalRow
 		{
-			get {return JNSEB.RO(this.BaseTotalRow);}
-			set {this.BaseTotalRow = JNSEB.GET(value);}
+			get {return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.BaseTotalRow);}
+			set {this.BaseTotalRow = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);}
 		}
         /// <summary>
         /// Evaluates this setting against the root-level "grid" setting to determine
@@ -1074,7 +1074,7 @@ namespace Janus.Windows.GridEX
 
 				Font defaultFont = this.GridEX.Font;
 
-				int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
                 if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
                 {
                     requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.GridEX
 						if (column.HeaderStyle != null)
 						{
 							GridEXFormatStyle columnStyle = groupStyle.Merge(column.HeaderStyle);
-							minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+							minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 							if (minHeight > requiredWidth)
 							{
 								requiredWidth = minHeight;
@@ -1117,7 +1117,7 @@ namespace Janus.Windows.GridEX
 		{
 			Font defaultFont = this.GridEX.Font;
 
-			int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
             if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
             {
                 requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
@@ -1128,7 +1128,7 @@ namespace Janus.Windows.GridEX
 				if (columnSet.HeaderStyle != null)
 				{
 					GridEXFormatStyle columnStyle = groupStyle.Merge(columnSet.HeaderStyle);
-					minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+					minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 					if (minHeight > requiredWidth)
 					{
 						requiredWidth = minHeight;
@@ -1152,7 +1152,7 @@ namespace Janus.Windows.GridEX
 
             Font defaultFont = this.GridEX.Font;
 
-            int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) + 5;
+            int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) + 5;
             if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
             {
                 requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;

@@ -106,11 +106,11 @@ namespace Janus.Windows.GridEX
 		{
 			get 
 			{
-				return JNSEB.Convert(base.BaseGroupMode);
+				return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(base.BaseGroupMode);
 			}
 			set 
 			{ 
-				base.BaseGroupMode = JNSEB.Convert(value);
+				base.BaseGroupMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
 			}
 		}
 
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
 
 			// Calcula el ancho de todos los grupos.
 			// El ancho total es el ancho de los grupos definidos + el ancho de los niveles sin definir.
-            int productType = Groups.IndexOf(gridRow.ParentRow.Group);
+            int productType = Groups.IndexOf(gridRow.Parent.Group);
 			int definedGroups = this.Groups.Count - (productType + 1);
             var lastGroup = Groups[Groups.Count - 1];
 			if (!GroupedColumnVisible(lastGroup) && definedGroups > 0)
@@ -781,7 +781,7 @@ namespace Janus.Windows.GridEX
 								if (captionElement.RowIndex == 0)
 									captionElement.Bounds.X += minWidth;
 
-								captionElement.Row = total;
+								captionElement.LayoutRow = total;
 								total.items.Add(captionElement);
 							}
 							else

@@ -55,8 +55,29 @@ namespace Janus.Windows.GridEX
 		private bool ali; // AllowGroup
 		private PropertyDescriptor akd; // PropTotalRowDescriptor
 		private GridEXColumnSetCollection ajy; // ColumnSets
+		private CellToolTip all; // CellToolTip
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
+
+		// Whether the table has no child tables, and whether it is a child table.
+		internal bool IsLeafTable
+		{
+			get { return this.ChildTables.Count == 0; }
+		}
+
+		internal bool HasParent
+		{
+			get { return this.ParentTable != null; }
+		}
+
+		// A setting of the table changed: its grid lays out again.
+		internal void OnChanged()
+		{
+			if (this.GridEX != null)
+			{
+				this.GridEX.n();
+			}
+		}
 
 		// Whether the rows show a preview row: it is on and names the field it shows.
 		internal bool HasPreview

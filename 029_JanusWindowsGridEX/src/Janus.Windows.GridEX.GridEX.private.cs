@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
 			int extraSpacing = 0;
 			// Cards are spaced 5 pixels further apart only when the Cards style area's a() is
 			// non-null and ys is set.
-			if (gk.a(GridStyleArea.Cards).a() != null && ys)
+			if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
 			{
 				extraSpacing = 5;
 			}
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 			if (!Janus.Windows.GridEX.Data.JNSDN.a(row).a())
 			{
 				item = new GridEXSelectedItem(this, row);
-				// The row is flagged and repainted before the item joins xw.
+				// The row is flagged and repainted before the item joins selectedItems.
 				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
 				this.h(row);
 				selectedItems.a(item);
@@ -693,13 +693,13 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Clears the row's selected flag and the item's bnv, then repaints the row. It does not
-		/// remove the item from xw.
+		/// remove the item from selectedItems.
 		/// </summary>
 		internal void a(GridEXSelectedItem item)
 		{
-			Janus.Windows.GridEX.Data.JNSDN.a(item.bnw).a(false);
+			Janus.Windows.GridEX.Data.JNSDN.a(item.row).a(false);
 			item.bnv = false;
-			this.h(item.bnw);
+			this.h(item.row);
 			if (!xx)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Returns early on an empty selection, so no event is raised. Each row is unflagged and
-		/// repainted before xw.cnv() runs.
+		/// repainted before selectedItems.cnv() runs.
 		/// </summary>
 		internal void aw()
 		{
@@ -718,8 +718,8 @@ namespace Janus.Windows.GridEX
 			}
 			foreach (GridEXSelectedItem selectedItem in selectedItems)
 			{
-				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.bnw).a(false);
-				this.h(selectedItem.bnw);
+				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.row).a(false);
+				this.h(selectedItem.row);
 				selectedItem.bnv = false;
 			}
 			selectedItems.cnv();
@@ -985,7 +985,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			this.xw.Add(position);
+			this.selectedItems.Add(position);
 		}
 
 		/// <summary>
@@ -994,11 +994,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void v(int position)
 		{
-			foreach (GridEXSelectedItem selectedItem in this.xw)
+			foreach (GridEXSelectedItem selectedItem in this.selectedItems)
 			{
 				if (selectedItem.Position == position)
 				{
-					this.xw.Remove(selectedItem);
+					this.selectedItems.Remove(selectedItem);
 					break;
 				}
 			}
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((xq != null) && (xq.a() == selectedItems[0].bnw)))
+			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((xq != null) && (xq.a() == selectedItems[0].row)))
 			{
 				return;
 			}

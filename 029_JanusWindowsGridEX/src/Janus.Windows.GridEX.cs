@@ -140,11 +140,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.AllowAddNew);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.AllowAddNew);
             }
             set
             {
-                this.uh.AllowAddNew = JNSEB.a(value, false);
+                this.uh.AllowAddNew = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
         }
         /// <summary>
@@ -460,21 +460,21 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// When the bmo flag on gk.a().i() is set, or the object from gk.a().i().a() exists, the
+        /// When the bmo flag on controlStyle.a().i() is set, or the object from controlStyle.a().i().a() exists, the
         /// colour comes from that object's a(GridColors.Gridline); zt, the value behind
         /// GridLineColor, is returned only when bmo is false and that object is null.
         /// </summary>
         internal Color GetGridLineColor()
         {
-            if (this.gk.a().i().bmo)
+            if (this.controlStyle.a().i().bmo)
             {
-                return this.gk.a().i().a().a(GridColors.Gridline);
+                return this.controlStyle.a().i().a().a(GridColors.Gridline);
             }
             else
             {
-                if (this.gk.a().i().a() != null)
+                if (this.controlStyle.a().i().a() != null)
                 {
-                    return this.gk.a().i().a().a(GridColors.Gridline);
+                    return this.controlStyle.a().i().a().a(GridColors.Gridline);
                 }
                 return this.zt;
             }
@@ -612,11 +612,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.GroupTotalRows);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.GroupTotalRows);
             }
             set
             {
-                this.uh.GroupTotalRows = JNSEB.a(value);
+                this.uh.GroupTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
@@ -629,11 +629,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.NewRowPosition);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.NewRowPosition);
             }
             set
             {
-                this.uh.NewRowPosition = JNSEB.a(value);
+                this.uh.NewRowPosition = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
@@ -693,7 +693,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Unlike AllowAddNew, this setter checks the enum first and then converts with
-        /// JNSEB.a(value, false) into uh.TableTotalRows.
+        /// Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false) into uh.TableTotalRows.
         /// </summary>
         [DefaultValue(InheritableBoolean.False)]
         [Category("Table View")]
@@ -702,7 +702,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.TableTotalRows);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.TableTotalRows);
             }
             set
             {
@@ -710,7 +710,7 @@ namespace Janus.Windows.GridEX
                 {
                     throw new InvalidEnumArgumentException();
                 }
-                this.uh.TableTotalRows = JNSEB.a(value, false);
+                this.uh.TableTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
         }
         /// <summary>
@@ -872,11 +872,11 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return JNSEB.a(this.uh.GroupMode);
+                return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(this.uh.GroupMode);
             }
             set
             {
-                this.uh.GroupMode = JNSEB.a(value);
+                this.uh.GroupMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value);
             }
         }
         /// <summary>
@@ -964,14 +964,14 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Re-reads the RecordNavigator entry from afc when afc exists, and calls n() in either
+        /// Re-reads the RecordNavigator entry from builtInTextList when builtInTextList exists, and calls n() in either
         /// case.
         /// </summary>
         internal void UpdateRecordNavigatorText()
         {
-            if (this.afc != null)
+            if (this.builtInTextList != null)
             {
-                this.SetRecordNavigatorText(this.afc[GridEXBuiltInText.RecordNavigator]);
+                this.SetRecordNavigatorText(this.builtInTextList[GridEXBuiltInText.RecordNavigator]);
             }
             this.n();
         }

@@ -17,12 +17,12 @@ namespace Janus.Windows.GridEX.Internal
 				this.expandedImage.Dispose();
 		}
 
-		internal ExpandBoxPainter(JNSN owner, JNSEA drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)
+		internal ExpandBoxPainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)
 		{
-			if (ge.cal || ge.a())
+			if (ds.cal || ds.a())
 			{
-				this.collapsedImage = ExpandBoxPainter.CreateExpandBoxImage(ge.a(), false);
-				this.expandedImage = ExpandBoxPainter.CreateExpandBoxImage(ge.a(), true);
+				this.collapsedImage = ExpandBoxPainter.CreateExpandBoxImage(ds.a(), false);
+				this.expandedImage = ExpandBoxPainter.CreateExpandBoxImage(ds.a(), true);
 			}
 		}
 
@@ -111,14 +111,14 @@ namespace Janus.Windows.GridEX.Internal
 			b.Blend = blend;
 			g.FillRectangle(b, R);
 			b.Dispose();
-			Pen pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.Header), Color.White, 0.5f));
+			Pen pen = new Pen(JNSCK.Blend(drawingStyle.a(GridColors.Header), Color.White, 0.5f));
 			JNSCK.DrawBackground(g, pen, R);
 			pen.Dispose();
-			pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.ControlBorder), Color.White, 0.75f));
+			pen = new Pen(JNSCK.Blend(drawingStyle.a(GridColors.ControlBorder), Color.White, 0.75f));
 			g.DrawLine(pen, R.X, R.Y + 1, R.X, R.Bottom - 2);
 			g.DrawLine(pen, R.X + 1, R.Y, R.Right - 2, R.Y);
 			pen.Dispose();
-			pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.ControlBorder), Color.Black, 0.75f));
+			pen = new Pen(JNSCK.Blend(drawingStyle.a(GridColors.ControlBorder), Color.Black, 0.75f));
 			g.DrawLine(pen, R.Right - 1, R.Y + 1, R.Right - 1, R.Bottom - 2);
 			g.DrawLine(pen, R.X + 1, R.Bottom - 1, R.Right - 2, R.Bottom - 1);
 			R.Inflate(-3, -3);
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="focused">GridEX has focus.</param>
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (this.a(rect))
+			if (this.ZeroSize(rect))
 				return;
 
 			GridEX gridEX = item.LayoutRow.GridEXRow.GridEX;
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX.Internal
 				expandBoxStyle = gridEX.HierarchicalExpandBoxStyle;
 				if (expandBoxStyle == ExpandBoxStyle.UseVisualStyle)
 				{
-					switch (ge.a())
+					switch (ds.a())
 					{
 						case VisualStyle.VS2010:
 						case VisualStyle.Office2010:
@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX.Internal
 				return;
 			}
 
-			if (ge.a() || ge.cal)
+			if (ds.a() || ds.cal)
 			{
 				Image img = null;
 				if (item.LayoutRow.GridEXRow.Expanded)
@@ -228,14 +228,14 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			else
 			{
-				if (ge.cal)
+				if (ds.cal)
 				{
 					this.PaintThemedGlyph(g, rect, item.LayoutRow.GridEXRow.Expanded);
 				}
 				else
 				{
 					bool _expanded = item.LayoutRow.GridEXRow.Expanded;
-					if (gf.IsPrinting() && gf.PrintDocument.PrintCollapsedRows)
+					if (owner.IsPrinting() && owner.PrintDocument.PrintCollapsedRows)
 						_expanded = true;
 
 					Rectangle r = new Rectangle(0, 0, 9, 9);
@@ -262,10 +262,10 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (expanded)
 			{
-				if (!JNSFC.a(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Opened))
+				if (!JNSFC.SetElement(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Opened))
 					return;
 			}
-			else if (!JNSFC.a(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed))
+			else if (!JNSFC.SetElement(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed))
 				return;
 
 			JNSFC.cju.DrawBackground(g, rect);

@@ -209,7 +209,7 @@ internal class LayoutItem
             return image;
         }
 
-        internal void CreateButtons(JNSDP painter, bool recalculate, Graphics graphics, Font font, bool rightToLeft)
+        internal void CreateButtons(DrawingStyle painter, bool recalculate, Graphics graphics, Font font, bool rightToLeft)
         {
             if (!this.childItemsCreated)
             {
@@ -482,7 +482,7 @@ internal class LayoutItem
             return expandBox;
         }
 
-        private LayoutItem CreateButton(ref Rectangle bounds, JNSDP painter, ButtonStyle buttonStyle, Image image, string text, Font font, Graphics graphics, bool rightToLeft)
+        private LayoutItem CreateButton(ref Rectangle bounds, DrawingStyle painter, ButtonStyle buttonStyle, Image image, string text, Font font, Graphics graphics, bool rightToLeft)
         {
             int width = SystemInformation.VerticalScrollBarWidth;
             if (buttonStyle == ButtonStyle.ButtonCell)
@@ -573,11 +573,11 @@ internal class LayoutItem
         {
             bool isChecked = false;
             bool isIndeterminate = false;
-            if (Janus.Windows.GridEX.EditControls.JNSDH.a(this.Column.CheckBoxTrueValue, this.Value))
+            if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(this.Column.CheckBoxTrueValue, this.Value))
             {
                 isChecked = true;
             }
-            else if (Janus.Windows.GridEX.EditControls.JNSDH.a(this.Column.CheckBoxNullValue, this.Value))
+            else if (Janus.Windows.GridEX.EditControls.JNSDH.AreEqual(this.Column.CheckBoxNullValue, this.Value))
             {
                 isIndeterminate = true;
             }
@@ -737,19 +737,19 @@ internal class LayoutItem
                     return this.ColumnSet.a(formatStyle, rightToLeft);
 
                 case LayoutItemType.GroupByBoxTableHeader:
-                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
+                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
                     stringFormat.WordWrap = false;
                     stringFormat.Alignment = StringAlignment.Near;
                     stringFormat.LineAlignment = StringAlignment.Center;
                     return stringFormat;
 
                 case LayoutItemType.PreviewRow:
-                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
+                    stringFormat = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
                     stringFormat.LineAlignment = StringAlignment.Near;
                     stringFormat.WordWrap = true;
                     return stringFormat;
             }
-            return Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
+            return Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(formatStyle, rightToLeft);
         }
 
         internal Rectangle GetBounds()
@@ -878,13 +878,13 @@ internal class LayoutItem
                                 {
                                     if (gridEX.aS().RootRow != null)
                                     {
-                                        return Janus.Windows.GridEX.Data.JNSEB.a(gridEX.aS().RootRow.CheckedState);
+                                        return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(gridEX.aS().RootRow.CheckedState);
                                     }
                                 }
                                 else
                                 {
                                     JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JNSDN.cod(this.boundRow);
-                                    return Janus.Windows.GridEX.Data.JNSEB.a(janusTableRow.CheckedState);
+                                    return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
                             return false;
@@ -945,13 +945,13 @@ internal class LayoutItem
                                 {
                                     if (gridEX.aS().RootRow != null)
                                     {
-                                        return Janus.Windows.GridEX.Data.JNSEB.a(gridEX.aS().RootRow.CheckedState);
+                                        return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(gridEX.aS().RootRow.CheckedState);
                                     }
                                 }
                                 else
                                 {
                                     JanusTableRow janusTableRow = Janus.Windows.GridEX.Data.JNSDN.cod(this.boundRow);
-                                    return Janus.Windows.GridEX.Data.JNSEB.a(janusTableRow.CheckedState);
+                                    return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(janusTableRow.CheckedState);
                                 }
                             }
                             return false;

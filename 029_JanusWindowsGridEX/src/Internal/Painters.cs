@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <summary>
 		/// Internal Use Only. DON'T remove or change its visibility.
 		/// </summary>
-		protected IPaintingOwner owner;
+		protected IRenderContext owner;
 		internal RowBorders rowBorders;
 
 		internal bool DrawImages;
@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// </summary>
 		/// <param name="owner">Internal Use Only. DON'T remove or change its visibility.</param>
 		/// <param name="drawingStyle">DrawingStyle Value will be used to draw items on corresponding painters.</param>
-		internal Painter(IPaintingOwner owner, DrawingStyle drawingStyle)
+		internal Painter(IRenderContext owner, DrawingStyle drawingStyle)
 		{
 			if (drawingStyle == null)
 			{
@@ -89,7 +89,7 @@ namespace Janus.Windows.GridEX.Internal
 			return (rect.Width <= 0 || rect.Height <= 0);
 		}
 
-		internal virtual void PaintBackground(Graphics g , GridEXItem item , GridEXFormatStyle style , Rectangle rect , bool selected , bool focused)
+		internal virtual void PaintBackground(Graphics g , LayoutItem item , GridEXFormatStyle style , Rectangle rect , bool selected , bool focused)
 		{
 			if(ZeroSize(rect))
 				return;
@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX.Internal
 			PaintBackgroundImage( g , rect , style );
 		}
 
-		internal virtual Brush GetBackBrush(Rectangle rect, GridEXItem item, GridEXFormatStyle style , bool selected , bool focused)
+		internal virtual Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style , bool selected , bool focused)
 		{
 			return style.GetBackBrush( rect );
 		}
@@ -112,11 +112,11 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (style != null && style.BackgroundImage != null)
 			{
-				DrawingHelper.DrawImage(g, style.BackgroundImage, style.BackgroundImageDrawMode, rect , rect , style.Alpha , style.BackColorAlphaMode );
+				JNSCK.DrawBackgroundImage(g, style.BackgroundImage, style.BackgroundImageDrawMode, rect , rect , style.Alpha , style.BackColorAlphaMode );
 			}
 		}
 
-		internal virtual void PaintForeground(Graphics g, GridEXItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
+		internal virtual void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
 		{
 			if(ZeroSize(rect))
 				return;
@@ -137,10 +137,10 @@ namespace Janus.Windows.GridEX.Internal
 				text = item.GetCaption();
 			}
 			TextRenderer textRenderer = GetTextRenderer( item , style );
-			Brush foreBrush = GetForeBrush( style , selected , focused);
+			Brush foreBrush = GetForeBrush( style , item , selected , focused);
 			Font font = GetFont( style );
 
-			DrawingHelper.DrawString(g, foreBrush, text, image, rect, style.ImageHorizontalAlignment,
+			JNSCK.DrawImage(g, foreBrush, text, image, rect, style.ImageHorizontalAlignment,
 			                                style.ImageVerticalAlignment, textRenderer,
 			                                font , item.IsRightToLeft( owner.RightToLeft ) , index , owner.GetImageList(), owner.IsPrinting());
 
@@ -155,13 +155,19 @@ namespace Janus.Windows.GridEX.Internal
 			return style.GetFont( this.owner.DefaultFont );
 		}
 
+		// The brush of an item's text; by default the style's, whatever the item.
+		internal virtual Brush GetForeBrush(GridEXFormatStyle style, LayoutItem item, bool selected, bool focused)
+		{
+			return GetForeBrush(style, selected, focused);
+		}
+
 		internal virtual Brush GetForeBrush(GridEXFormatStyle style, bool selected, bool focused)
 		{
-			Brush foreBrush = DrawingHelper.GetBrush(style.ForeColor, style.Alpha, style.ForeColorAlphaMode);
+			Brush foreBrush = JNSCK.GetSolidBrush(style.ForeColor, style.Alpha, style.ForeColorAlphaMode);
 			return foreBrush;
 		}
 
-		internal virtual TextRenderer GetTextRenderer(GridEXItem item, GridEXFormatStyle style)
+		internal virtual TextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
 			TextRenderer textRenderer = item.GetTextRenderer( style , ds.GetDefaultTextFlags() );
             if (item.IsRightToLeft(owner.RightToLeft))
@@ -178,7 +184,7 @@ namespace Janus.Windows.GridEX.Internal
 			return this.DrawText;
 		}
 
-        internal virtual Rectangle GetForegroundRect(Rectangle rect, GridEXItem item, GridEXFormatStyle style)
+        internal virtual Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
         {
             Rectangle foreRect;
             switch(style.Appearance)
@@ -202,7 +208,7 @@ namespace Janus.Windows.GridEX.Internal
             return foreRect;
         }
 
-		internal virtual void PaintAddornments(Graphics g, GridEXItem item,
+		internal virtual void PaintAddornments(Graphics g, LayoutItem item,
 		                                       GridEXFormatStyle style, Rectangle rect)
 		{
 			if (owner.IsPrinting())
@@ -210,8 +216,8 @@ namespace Janus.Windows.GridEX.Internal
 				 if (style.Appearance!=Appearance.Flat && style.Appearance != Appearance.Empty)
 				{
 					rect = new Rectangle(rect.X - 1, rect.Y - 1, rect.Width + 1, rect.Height + 1);
-					Pen p = new Pen(DrawingHelper.Blend(style.GridLineColor, Color.Black, 0.5f));
-					DrawingHelper.DrawRectangle(g, p, rect);
+					Pen p = new Pen(JNSCK.Blend(style.GridLineColor, Color.Black, 0.5f));
+					JNSCK.DrawBackground(g, p, rect);
 					p.Dispose();
 					return;
 				}
@@ -223,7 +229,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
  
-	    internal virtual void PaintGridlines(Graphics g , GridEXItem item , Rectangle rect)
+	    internal virtual void PaintGridlines(Graphics g , LayoutItem item , Rectangle rect)
 		{
 			if (rowBorders != null)
 			{
@@ -350,7 +356,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.White, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.White, BackColor, 0.75f));
 					}
 					break;
 				case Appearance.Sunken:
@@ -361,7 +367,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(BackColor, Color.Black, 0.5f));
+						pen1 = new Pen(JNSCK.Blend(BackColor, Color.Black, 0.5f));
 					}
 					break;
 			}
@@ -379,7 +385,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.Black, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.Black, BackColor, 0.75f));
 					}
 					break;
 				case Appearance.RaisedLight:
@@ -389,7 +395,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(BackColor, Color.Black, 0.5f));
+						pen1 = new Pen(JNSCK.Blend(BackColor, Color.Black, 0.5f));
 					}
 					break;
 				case Appearance.Sunken:
@@ -400,7 +406,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.White, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.White, BackColor, 0.75f));
 					}
 					break;
 			}
@@ -431,7 +437,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.Black, BackColor, 0.75f));
+						pen1 = new Pen(JNSCK.Blend(Color.Black, BackColor, 0.75f));
 					}
 				}
 				g.DrawLine(pen1, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);
@@ -447,7 +453,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					else
 					{
-						pen1 = new Pen(DrawingHelper.Blend(Color.Black, BackColor, 0.5f));
+						pen1 = new Pen(JNSCK.Blend(Color.Black, BackColor, 0.5f));
 					}
 				}
 				else
@@ -472,12 +478,12 @@ namespace Janus.Windows.GridEX.Internal
 	}
 	internal class RowPainter : Painter
 	{
-		internal RowPainter(IPaintingOwner owner, DrawingStyle drawingStyle)
+		internal RowPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 			this.DrawImages = false;
 		}
-		internal override TextRenderer GetTextRenderer(GridEXItem item, GridEXFormatStyle style)
+		internal override TextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
 			TextRenderer textRenderer = item.GetTextRenderer(style, ds.GetDefaultTextFlags());
 			textRenderer.ForceUpdateLineHeight(true);
@@ -492,7 +498,7 @@ namespace Janus.Windows.GridEX.Internal
 	{
 		private TextAlignment textAlignment;
 
-		internal CheckCellsPainter(IPaintingOwner owner, DrawingStyle drawingStyle)
+		internal CheckCellsPainter(IRenderContext owner, DrawingStyle drawingStyle)
 			: base(owner, drawingStyle)
 		{
 			this.PainterIsolated = true;
@@ -510,7 +516,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal override void PaintForeground(Graphics g, GridEXItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect , bool selected , bool focused)
 		{
 			if (ZeroSize(rect))
 				return;
@@ -546,25 +552,25 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					showSmallCheckBox = true;
 				}
-				else if (GridEXEditControls.AreEqual(item.Column.CheckBoxTrueValue, val))
+				else if (JNSDH.AreEqual(item.Column.CheckBoxTrueValue, val))
 				{
 					checkState = TriState.True;
 				}
-				else if (GridEXEditControls.AreEqual(item.Column.CheckBoxFalseValue, val))
+				else if (JNSDH.AreEqual(item.Column.CheckBoxFalseValue, val))
 				{
 					checkState = TriState.False;
 				}
 			}
-			if (item.Row!=null && item.Row.GridEXRow!=null && item.Row.GridEXRow.Cells[item.Column].ValueIsIcon)
+			if (item.Row!=null && item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
 			{
 				Image img =null;
-				if (item.Row.GridEXRow.Cells[item.Column].HasValue)
+				if (item.LayoutRow.GridEXRow.Cells[item.Column].HasValue)
 							{
-							   img = item.Row.GridEXRow.Cells[item.Column].Image ;
+							   img = item.LayoutRow.GridEXRow.Cells[item.Column].Image ;
 							}
                 if (img != null)
                 {
-                    DrawingHelper.DrawString(g, null, "", img,
+                    JNSCK.DrawImage(g, null, "", img,
                              rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null,
                              null, item.IsRightToLeft(owner.RightToLeft), -1, null, owner.IsPrinting());
 				

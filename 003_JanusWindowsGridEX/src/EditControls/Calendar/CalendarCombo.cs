@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                             dateTime = dateTime.Add(((DateTime)value).TimeOfDay);
                         }
                         Value = dateTime;
-                        this.a(Text.Length, 0);
+                        this.SetSelection(Text.Length, 0);
                         OnDateSelected(new JNSDG((DateTime)calendar.m()));
                     }
                 }
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             }
             calendar.a(sy);
             calendar.a(rect, this);
-            JNSCK.a(calendar, setCapture);
+            JNSCK.SetCapture(calendar, setCapture);
             MaskEdit edit = rs as MaskEdit;
             if (edit != null)
             {
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             base.OnMouseUp(me);
             if (i())
             {
-                JNSCK.a(calendar, true);
+                JNSCK.SetCapture(calendar, true);
             }
         }
         #region Events
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         {
             if (i() && keyData != Keys.Tab)
             {
-                return calendar.a(keyData);
+                return calendar.PreProcessDialogKey(keyData);
             }
             return base.ProcessDialogKey(keyData);
         }
