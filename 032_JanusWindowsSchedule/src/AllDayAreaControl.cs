@@ -1154,14 +1154,14 @@ namespace Janus.Windows.Schedule
                             this.schedule.GetOffice2007Colors().PaintExpandArrow(e.Graphics,
                                 column.DatesHeaderScrollUp.storeBounds,
                                 -1,
-                                column.DatesHeaderScrollUp.a());
+                                column.DatesHeaderScrollUp.getHot());
                         }
                         if (column.DatesHeaderScrollDown != null)
                         {
                             this.schedule.GetOffice2007Colors().PaintExpandArrow(e.Graphics,
                                 column.DatesHeaderScrollDown.storeBounds,
                                 1,
-                                column.DatesHeaderScrollDown.a());
+                                column.DatesHeaderScrollDown.getHot());
                         }
                     }
                 }

@@ -64,7 +64,7 @@ namespace Janus.Windows.Schedule
         num3 -= headerHeight + 1;
       }
       base.VertScrollBar.c(104);
-      this.b(0, 104, this.Weeks, this.hj);
+      this.SetVerticalScrollValues(0, 104, this.Weeks, this.hj);
       base.SetVerticalScrollBarVisible(true);
       // When pu is set there are six columns, because Saturday and Sunday share one column, split
       // vertically.
@@ -317,7 +317,7 @@ namespace Janus.Windows.Schedule
       LabelMeasure(graphics, graphicsUtilsMeasure, font, false);
       graphicsUtilsMeasure.bdi();
       formatStyle.DisposeResources();
-      this.x();
+      this.SetMonthAppPositions();
       this.qd = false;
       DrawLabels(graphics);
     }
@@ -538,7 +538,7 @@ namespace Janus.Windows.Schedule
       this.K();
       this.z();
       int columnHeaderHeight = this.lj;
-      this.b(0, 104, 1, this.hj);
+      this.SetVerticalScrollValues(0, 104, 1, this.hj);
       base.SetVerticalScrollBarVisible(true);
       int num = this.ClientRectangle.Top;
       int num2;
@@ -649,7 +649,7 @@ namespace Janus.Windows.Schedule
         this.helper3.Add(cell);
       }
       this.BuildDayHeaders(graphics);
-      this.q();
+      this.SetMonthAppPositions();
       if (flag)
       {
         graphics.Dispose();

@@ -486,9 +486,9 @@ namespace Janus.Windows.Schedule
 
 			// A fixed header makes the scroll minimum equal its height.
 			if (!this.HasFixedHeader())
-				this.SetScrollMinimumAmt(0);
+				this.BarWidth = 0;
 			else
-				this.SetScrollMinimumAmt(this.jz);
+				this.BarWidth = this.jz;
 
 			qd = false;
 
@@ -605,7 +605,7 @@ namespace Janus.Windows.Schedule
 			this.mj.Visible=true;
 		
 			// Appointments are placed only after the slots and scroll values exist.
-			this.LayoutScheduleAppointments();
+			this.SetAppPositions();
 
 			// Making Sure Not To Query A Time After A Max
 			mq = this.mm.GetViewMinute();

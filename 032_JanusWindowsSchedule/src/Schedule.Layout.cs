@@ -1,0 +1,350 @@
+/*
+ * The day view's sizes and scroll state, the month and week grids' dates and cached days, the
+ * buttons that scroll to hidden appointments, and the painting the header control asks of the
+ * schedule (layout before a paint, header cells, themed areas).
+ */
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Windows.Forms.VisualStyles;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.Schedule
+{
+	public partial class Schedule
+	{
+		// the appointment dragged over the view; its drawer draws an inverted outline where it lands
+		internal ON lw;
+		// the position of the vertical scroll bar in month and week view (0 to 104, the shown week in the middle)
+		internal int hj = 52;
+		// the themed renderer of the header control's areas while it paints
+		private VisualStyleRenderer themedRenderer;
+
+		/// <summary>
+		/// Sets the slot length jj from the interval, and the slot, header and all-day row heights
+		/// from the day font: a slot is the font height plus 6 pixels, never under 18.
+		/// </summary>
+		private void SetAppointmentWidthValues()
+		{
+			this.jj = 60 / (int)this.interval;
+			this.lj = Math.Max(18, this.DayFont.Height + 6);
+			this.lk = this.lj;
+			this.hn = 2;
+			if (this.ku == null || this.ku.Size != this.DayFont.Size * 2)
+			{
+				this.ku = new Font(this.DayFont.FontFamily, this.DayFont.Size * 2, this.DayFont.Style);
+			}
+		}
+
+		/// <summary>
+		/// Starts the header cells and the day column area of a new layout empty.
+		/// </summary>
+		private void InitMaskBounds()
+		{
+			this.hm = new StorageArea();
+			this.ks = Rectangle.Empty;
+		}
+
+		/// <summary>
+		/// Drops the hour ranges of the current days, so that the new days ask for theirs again.
+		/// </summary>
+		private void SetHourRanges()
+		{
+			if (this.helper3 == null)
+			{
+				return;
+			}
+			foreach (ScheduleDay day in this.helper3)
+			{
+				day.SetHourRanges(null);
+			}
+		}
+
+		/// <summary>
+		/// Lays out the all-day area before the day columns when its appointments are known and
+		/// it has to grow; the layout then ran again at the new height and true is returned.
+		/// </summary>
+		private bool AttemptSynchronization(Graphics g)
+		{
+			return this.ld && !this.jy && this.ke != null && this.AdjustAllDaySizes(g);
+		}
+
+		/// <summary>
+		/// The vertical scroll bar starts below the header control, unless the header scrolls with
+		/// the view.
+		/// </summary>
+		private void SetScrollBounds(Control header, bool scrollsWithView)
+		{
+			this.BarWidth = scrollsWithView ? 0 : header.Height;
+		}
+
+		/// <summary>
+		/// True when the day view keeps its header control fixed above the scrolled slots.
+		/// </summary>
+		private bool HasFixedHeader()
+		{
+			return this.mj != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek);
+		}
+
+		/// <summary>
+		/// The first slot the vertical scroll bar counts from: the start of DayStartHour.
+		/// </summary>
+		private int GetPageScrollMinimumAmt()
+		{
+			return this.DayStartHour * (int)this.interval;
+		}
+
+		/// <summary>
+		/// Places the ov-th button that scrolls a day to its hidden appointments (direction 1 up,
+		/// -1 down), in place of the one the previous layout put there.
+		/// </summary>
+		private void PaintScrollDownInAppointments(DateTime date, int direction, Rectangle bounds, HiddenAppointmentMode mode)
+		{
+			JNSZ button = new JNSZ(this, date, direction, mode);
+			button.Bounds = bounds;
+			if (this.ov < this.list8.Count)
+			{
+				((Control)this.list8[this.ov]).Dispose();
+				this.list8[this.ov] = button;
+			}
+			else
+			{
+				this.list8.Add(button);
+			}
+			this.Controls.Add(button);
+			button.BringToFront();
+			this.ov++;
+		}
+
+		/// <summary>
+		/// Removes the scroll buttons this layout did not place again, and keeps the day view's
+		/// scroll bar on its first shown slot.
+		/// </summary>
+		private void RefreshScrollState()
+		{
+			while (this.list8.Count > this.ov)
+			{
+				((Control)this.list8[this.list8.Count - 1]).Dispose();
+				this.list8.RemoveAt(this.list8.Count - 1);
+			}
+			if (this.mm != null && (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek))
+			{
+				JNSAO bar = this.VertScrollBar;
+				int value = this.mm.GetViewMinute() - this.GetPageScrollMinimumAmt();
+				bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum, value));
+			}
+		}
+
+		/// <summary>
+		/// Lays the view out again at the header control's new height.
+		/// </summary>
+		private void AdjustSizesOfControlsAndFormsNow(Graphics g)
+		{
+			this.SetScrollBounds(this.mj, false);
+			this.UpdateUI(g);
+			this.Invalidate();
+		}
+
+		/// <summary>
+		/// Fills Dates with the days of the grid: Weeks weeks in month view, one in week view, from
+		/// the first day of the week that holds jp.
+		/// </summary>
+		private void L()
+		{
+			DayOfWeek firstDay = ScheduleUtility.ToDayOfWeek(this.FirstDayOfWeek);
+			DateTime first = this.jp.Date.AddDays(-(((int)this.jp.DayOfWeek - (int)firstDay + 7) % 7));
+			int days = this.previousView == ScheduleView.MonthView ? Math.Max(1, this.mo) * 7 : 7;
+			this.dates.ClearDates();
+			for (int i = 0; i < days; i++)
+			{
+				this.dates.a(first.AddDays(i));
+			}
+		}
+
+		/// <summary>
+		/// Keeps the days of the previous layout in helper4, so the grid finds them by date.
+		/// </summary>
+		private void K()
+		{
+			this.helper4 = new ScheduleDayCollection();
+			if (this.helper3 != null)
+			{
+				foreach (ScheduleDay day in this.helper3)
+				{
+					this.helper4.Add(day);
+				}
+			}
+			if (this.helper3 == null)
+			{
+				this.helper3 = new ScheduleDayCollection();
+			}
+		}
+
+		/// <summary>
+		/// Removes the day view's header control and its find buttons, which the grids do not use.
+		/// </summary>
+		private void z()
+		{
+			if (this.mj != null)
+			{
+				this.Controls.Remove(this.mj);
+				this.mj.Dispose();
+				this.mj = null;
+			}
+			this.DestroyAuxButtons();
+			this.ov = 0;
+			this.RefreshScrollState();
+			this.BarWidth = 0;
+		}
+
+		/// <summary>
+		/// Lays out a view whose layout is pending, before the header control paints.
+		/// </summary>
+		internal void k(Graphics g)
+		{
+			if (this.qd)
+			{
+				this.UpdateUI(g);
+			}
+		}
+
+		/// <summary>
+		/// Releases the themed renderer once the header control has painted.
+		/// </summary>
+		internal void am()
+		{
+			this.themedRenderer = null;
+		}
+
+		/// <summary>
+		/// True when the headers are drawn by the system theme, which draws their separators too.
+		/// </summary>
+		internal bool ao()
+		{
+			return this.IsThemedAreaUsed(ThemedArea.Headers) && VisualStyleRenderer.IsSupported;
+		}
+
+		/// <summary>
+		/// The system theme's renderer for an element, or null when the system draws without themes.
+		/// </summary>
+		private VisualStyleRenderer GetThemedRenderer(VisualStyleElement element)
+		{
+			if (!VisualStyleRenderer.IsSupported || !VisualStyleRenderer.IsElementDefined(element))
+			{
+				return null;
+			}
+			if (this.themedRenderer == null)
+			{
+				this.themedRenderer = new VisualStyleRenderer(element);
+			}
+			else
+			{
+				this.themedRenderer.SetParameters(element);
+			}
+			return this.themedRenderer;
+		}
+
+		/// <summary>
+		/// Paints the time navigator strip in the theme (a header item), or in the control colour.
+		/// </summary>
+		internal void a(Graphics g, Rectangle bounds)
+		{
+			this.PaintThemedArea(g, bounds, VisualStyleElement.Header.Item.Normal, SystemColors.Control);
+		}
+
+		/// <summary>
+		/// Paints the all-day area in the theme (a tab page body), or in the window colour.
+		/// </summary>
+		internal void b(Graphics g, Rectangle bounds)
+		{
+			this.PaintThemedArea(g, bounds, VisualStyleElement.Tab.Body.Normal, SystemColors.Window);
+		}
+
+		private void PaintThemedArea(Graphics g, Rectangle bounds, VisualStyleElement element, Color plainColor)
+		{
+			VisualStyleRenderer renderer = this.GetThemedRenderer(element);
+			if (renderer != null)
+			{
+				renderer.DrawBackground(g, bounds);
+				return;
+			}
+			using (Brush brush = new SolidBrush(plainColor))
+			{
+				g.FillRectangle(brush, bounds);
+			}
+		}
+
+		/// <summary>
+		/// Paints a date or owner header cell in bounds: its background in the headers' style (the
+		/// theme's header item when themed, highlighted when hot or selected), its border and its
+		/// text, centred for dates and left-aligned for owners.
+		/// </summary>
+		internal void a(Graphics g, StorageInfo header, bool highlight, Rectangle bounds, bool isDateHeader)
+		{
+			if (bounds.Width <= 0 || bounds.Height <= 0)
+			{
+				return;
+			}
+			ScheduleFormatStyle style = new ScheduleFormatStyle(this.HeadersFormatStyle);
+			VisualStyleRenderer renderer = this.IsThemedAreaUsed(ThemedArea.Headers)
+				? this.GetThemedRenderer(highlight ? VisualStyleElement.Header.Item.Hot : VisualStyleElement.Header.Item.Normal)
+				: null;
+			if (renderer != null)
+			{
+				renderer.DrawBackground(g, bounds);
+			}
+			else
+			{
+				Brush brush = style.GetBackBrush(bounds);
+				if (brush != null)
+				{
+					g.FillRectangle(brush, bounds);
+				}
+				if (highlight || header.getHot())
+				{
+					using (Brush hot = new SolidBrush(Color.FromArgb(64, SystemColors.Highlight)))
+					{
+						g.FillRectangle(hot, bounds);
+					}
+				}
+				if (this.HeaderAppearance == Appearance.Regular)
+				{
+					ControlPaint.DrawBorder3D(g, bounds, Border3DStyle.RaisedInner);
+				}
+				else
+				{
+					g.DrawRectangle(SystemPens.ControlDark, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+				}
+			}
+			Color foreColor = style.ForeColor == Color.Empty ? this._ControlTextColor : style.ForeColor;
+			JNSAB text = new JNSAB(!this.UseCompatibleTextRendering);
+			text.a(isDateHeader ? StringAlignment.Center : StringAlignment.Near);
+			text.b(StringAlignment.Center);
+			text.a(StringTrimming.EllipsisCharacter);
+			Rectangle textBounds = Rectangle.Inflate(bounds, -2, 0);
+			text.a(g, header.getHeaderBackgroundText(), textBounds, style.ResolveFont(this.DayFont), foreColor);
+			text.bdi();
+			style.DisposeResources();
+		}
+
+		/// <summary>
+		/// Paints a page button of the header control in the theme (a scroll arrow), or as a
+		/// plain button with an arrow.
+		/// </summary>
+		internal void a(Graphics g, Rectangle bounds, bool isPrevious, bool pushed, bool highlighted)
+		{
+			VisualStyleElement element = isPrevious
+				? (pushed ? VisualStyleElement.ScrollBar.ArrowButton.LeftPressed : highlighted ? VisualStyleElement.ScrollBar.ArrowButton.LeftHot : VisualStyleElement.ScrollBar.ArrowButton.LeftNormal)
+				: (pushed ? VisualStyleElement.ScrollBar.ArrowButton.RightPressed : highlighted ? VisualStyleElement.ScrollBar.ArrowButton.RightHot : VisualStyleElement.ScrollBar.ArrowButton.RightNormal);
+			VisualStyleRenderer renderer = this.GetThemedRenderer(element);
+			if (renderer != null)
+			{
+				renderer.DrawBackground(g, bounds);
+				return;
+			}
+			ControlPaint.DrawScrollButton(g, bounds, isPrevious ? ScrollButton.Left : ScrollButton.Right,
+				pushed ? ButtonState.Pushed : ButtonState.Normal);
+		}
+	}
+}
