@@ -2243,6 +2243,25 @@ namespace Janus.Windows.Schedule
             }
         }
 
+        /// <summary>
+        /// Draws the outline of the dragged appointment where this drawer places it: a 3 px frame
+        /// of the bounds in a half-tone of the text colour, which reads as inverted over any
+        /// background.
+        /// </summary>
+        internal void DrawInvertForm(Graphics g, ON dragged)
+        {
+            if (Bounds.Width <= 0 || Bounds.Height <= 0 || dragged == null || dragged.Object != appointment)
+            {
+                return;
+            }
+            using (HatchBrush brush = new HatchBrush(HatchStyle.Percent50, SystemColors.ControlText, Color.Transparent))
+            using (Pen pen = new Pen(brush, 3))
+            {
+                pen.Alignment = PenAlignment.Inset;
+                g.DrawRectangle(pen, Bounds);
+            }
+        }
+
         public void Draw(Graphics g)
         {
             Draw(g, true, Bounds);

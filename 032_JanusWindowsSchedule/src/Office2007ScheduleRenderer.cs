@@ -861,6 +861,15 @@ namespace Janus.Windows.Schedule
         }
         #endregion
 
+        /// <summary>
+        /// The colour of the text a new, still empty appointment shows: the greyed text colour the
+        /// renderer uses for disabled captions.
+        /// </summary>
+        internal Color v
+        {
+            get { return SystemColors.GrayText; }
+        }
+
         #region ExpandScroll
         /// <summary>
         /// Draws a filled triangle 12 px wide and 9 px tall, centred vertically in r. A positive

@@ -571,7 +571,17 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void a(ScheduleAppointment appointment, DateTime grabbedTime, Point screenPoint)
 		{
-			this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);
+			ScheduleUtility.SetAllowDrop(this, true);
+			this.lw = new ON(appointment, appointment.Text);
+			try
+			{
+				this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);
+			}
+			finally
+			{
+				this.lw = null;
+				this.ClearDragImage();
+			}
 		}
 
 		/// <summary>

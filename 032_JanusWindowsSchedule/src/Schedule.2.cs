@@ -613,7 +613,7 @@ namespace Janus.Windows.Schedule
 					{
 						using (Graphics workingGraphics = this.CreateGraphics())
 						{
-							PaintOffice2007FindAppointmentButtons(workingGraphics);
+							CreateAuxButtons(workingGraphics);
 						}
 					}
 					else
@@ -1575,7 +1575,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.mj != null)
 			{
-				this.mj.HasResizeHandle = false;
+				this.mj.hasHiddenAppointments = false;
 			}
 
 			foreach (AppointmentDrawer inAssNow in this.list7)
@@ -1644,9 +1644,9 @@ namespace Janus.Windows.Schedule
 				}
 			}
 
-			if (this.mj != null && UsesWideAllDayArea())
+			if (this.mj != null && ShowsAllDayScrollBar())
 			{
-				this.mj.WideAreaPaintMode = true;
+				this.mj.layoutRequired = true;
 				this.mj.Invalidate();
 			}
 

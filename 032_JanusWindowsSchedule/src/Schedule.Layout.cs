@@ -20,6 +20,7 @@ namespace Janus.Windows.Schedule
 		internal int hj = 52;
 		// the themed renderer of the header control's areas while it paints
 		private VisualStyleRenderer themedRenderer;
+		private AppointmentDragImage dragImage;
 
 		/// <summary>
 		/// Sets the slot length jj from the interval, and the slot, header and all-day row heights
@@ -345,6 +346,123 @@ namespace Janus.Windows.Schedule
 			}
 			ControlPaint.DrawScrollButton(g, bounds, isPrevious ? ScrollButton.Left : ScrollButton.Right,
 				pushed ? ButtonState.Pushed : ButtonState.Normal);
+		}
+
+		/// <summary>
+		/// The placed all-day appointments lay out their content for their final bounds and are
+		/// repainted; those left unplaced are hidden.
+		/// </summary>
+		private void ReAdjustAllDayApps()
+		{
+			foreach (AppointmentDrawer drawer in this.list7)
+			{
+				drawer.Visible = !drawer.Bounds.IsEmpty;
+				if (drawer.Visible)
+				{
+					drawer.UpdateLayout();
+					drawer.NeedsRedraw = true;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The appointments of list6 from index first that were cut to nothing get empty bounds,
+		/// so they are neither drawn nor hit; the others are repainted.
+		/// </summary>
+		private void AdjustAppSizes(int first)
+		{
+			for (int i = first; i < this.list6.Count; i++)
+			{
+				AppointmentDrawer drawer = (AppointmentDrawer)this.list6[i];
+				if (drawer.Bounds.Width <= 1 || drawer.Bounds.Height <= 1)
+				{
+					drawer.Bounds = Rectangle.Empty;
+				}
+				else
+				{
+					drawer.NeedsRedraw = true;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The outline of the appointment the schedule drags, while it is over the view.
+		/// </summary>
+		internal AppointmentDragImage aN()
+		{
+			return this.dragImage;
+		}
+
+		/// <summary>
+		/// While the schedule drags one of its appointments, its drawer sets the drop effect and
+		/// the outline follows the pointer.
+		/// </summary>
+		protected override void OnDragOver(DragEventArgs e)
+		{
+			base.OnDragOver(e);
+			if (!this.gz || this.lt == null)
+			{
+				return;
+			}
+			AppointmentDrawer drawer = this.FindDrawer(this.lt);
+			if (drawer != null)
+			{
+				drawer.OnDragOver(e);
+			}
+			Size size = drawer != null && !drawer.Bounds.IsEmpty ? drawer.Bounds.Size : new Size(100, this.lj);
+			this.dragImage = new AppointmentDragImage(this.lt.Text, this.PointToClient(new Point(e.X, e.Y)), size, this.DayFont);
+			this.Invalidate();
+			if (this.mj != null)
+			{
+				this.mj.Invalidate();
+			}
+		}
+
+		protected override void OnDragLeave(EventArgs e)
+		{
+			base.OnDragLeave(e);
+			this.ClearDragImage();
+		}
+
+		protected override void OnDragDrop(DragEventArgs e)
+		{
+			base.OnDragDrop(e);
+			this.ClearDragImage();
+		}
+
+		private void ClearDragImage()
+		{
+			if (this.dragImage != null)
+			{
+				this.dragImage = null;
+				this.Invalidate();
+				if (this.mj != null)
+				{
+					this.mj.Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The drawer of an appointment in the day columns or the all-day area, or null.
+		/// </summary>
+		private AppointmentDrawer FindDrawer(ScheduleAppointment appointment)
+		{
+			foreach (AppointmentDrawer drawer in this.list6)
+			{
+				if (drawer.Appointment == appointment)
+				{
+					return drawer;
+				}
+			}
+			foreach (AppointmentDrawer drawer in this.list7)
+			{
+				if (drawer.Appointment == appointment)
+				{
+					return drawer;
+				}
+			}
+			return null;
 		}
 	}
 }
