@@ -29,6 +29,7 @@ namespace Janus.Windows.Example
             AddButtonBarSample();
             AddExplorerBarSample();
             AddTimeLineSample();
+            AddScheduleSample();
         }
 
         private void InitializeComponent()

@@ -1,0 +1,150 @@
+/*
+ * The schedule's own painting and the events that start its layout. The layout runs when the
+ * control is created and whenever its client area changes; a paint draws the background, the day
+ * view's slots and time ruler or the month and week cells, the header cells, the appointments
+ * and the outline of a dragged one.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Schedule
+{
+	public partial class Schedule
+	{
+		protected override void OnCreateControl()
+		{
+			base.OnCreateControl();
+			this.RedrawControls();
+		}
+
+		protected override void OnClientResize()
+		{
+			base.OnClientResize();
+			this.RedrawControls();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			Graphics g = e.Graphics;
+			this.PaintBackground(g, this.ClientRectangle, this.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
+			if (this.helper3 == null)
+			{
+				return;
+			}
+			if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
+			{
+				this.PaintDaySlots(g, e.ClipRectangle);
+			}
+			else
+			{
+				this.PaintCells(g, e.ClipRectangle);
+			}
+			if (this.hm != null)
+			{
+				foreach (StorageInfo header in this.hm)
+				{
+					if (header.storeBounds.IntersectsWith(e.ClipRectangle))
+					{
+						this.a(g, header, header.getHot(), header.storeBounds, true);
+					}
+				}
+			}
+			foreach (AppointmentDrawer drawer in this.list6)
+			{
+				if (drawer.Visible && !drawer.Bounds.IsEmpty && drawer.Bounds.IntersectsWith(e.ClipRectangle))
+				{
+					DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, this, OwnerDrawnArea.Appointments, drawer.Bounds, drawer.Appointment);
+					this.RaiseDrawScheduleArea(drawArgs);
+					if (!drawArgs.Handled)
+					{
+						drawer.Draw(g);
+					}
+				}
+			}
+			if (this.dragImage != null && (this.mj == null || !this.mj.Bounds.Contains(this.dragImage.ayg)))
+			{
+				this.dragImage.b(g);
+			}
+		}
+
+		/// <summary>
+		/// Fills each slot of the day columns in its hour style (working or not, alternating as
+		/// HourEvenOdd says) with a line under it, and writes the hours in the time ruler left of ml.
+		/// </summary>
+		private void PaintDaySlots(Graphics g, Rectangle clip)
+		{
+			int slotsPerHour = (int)this.interval;
+			foreach (ScheduleDay day in this.helper3)
+			{
+				foreach (AppointmentView slot in day.Slots)
+				{
+					if (!slot.rect.IntersectsWith(clip))
+					{
+						continue;
+					}
+					StorageInfo row = new StorageInfo(slot.rect, slot.GetIntervalStartTime());
+					row.c(slot.GetIsWorkingTime());
+					ScheduleFormatStyle style = this.a(row, this.HourBackgroundStyle, this.AlternatingHourBackgroundStyle,
+						this.WorkingHourBackgroundStyle, this.AlternatingWorkingHourBackgroundStyle);
+					Brush brush = style.GetBackBrush(slot.rect);
+					if (brush != null)
+					{
+						g.FillRectangle(brush, slot.rect);
+					}
+					style.DisposeResources();
+					Pen pen = slot.GetViewMinute() % slotsPerHour == slotsPerHour - 1 ? SystemPens.ControlDark : SystemPens.ControlLight;
+					g.DrawLine(pen, slot.rect.Left, slot.rect.Bottom - 1, slot.rect.Right - 1, slot.rect.Bottom - 1);
+				}
+			}
+			if (this.helper3.Count == 0)
+			{
+				return;
+			}
+			int rulerRight = this.ml - this.hg;
+			foreach (AppointmentView slot in this.helper3.GetDay(0).Slots)
+			{
+				if (slot.GetViewMinute() % slotsPerHour != 0 || slot.rect.Bottom <= this.jz)
+				{
+					continue;
+				}
+				Rectangle hour = new Rectangle(this.ClientRectangle.Left, slot.rect.Top, rulerRight - this.ClientRectangle.Left, slot.rect.Height);
+				if (!hour.IntersectsWith(clip))
+				{
+					continue;
+				}
+				g.DrawLine(SystemPens.ControlDark, hour.Left + 4, hour.Top, hour.Right - 4, hour.Top);
+				string text = slot.GetIntervalStartTime().ToShortTimeString();
+				TextRenderer.DrawText(g, text, this.DayFont, hour, this._ControlTextColor,
+					TextFormatFlags.Right | TextFormatFlags.Top | TextFormatFlags.EndEllipsis);
+			}
+		}
+
+		/// <summary>
+		/// Fills the month and week cells in the month days' style (the alternating one for days
+		/// outside the range), frames them and writes each cell's text at its top.
+		/// </summary>
+		private void PaintCells(Graphics g, Rectangle clip)
+		{
+			foreach (ScheduleDay cell in this.helper3)
+			{
+				if (!cell.Bounds.IntersectsWith(clip))
+				{
+					continue;
+				}
+				ScheduleFormatStyle style = new ScheduleFormatStyle(cell.InRange ? this.MonthDaysFormatStyle : this.AlternatingMonthDaysFormatStyle);
+				Brush brush = style.GetBackBrush(cell.Bounds);
+				if (brush != null)
+				{
+					g.FillRectangle(brush, cell.Bounds);
+				}
+				style.DisposeResources();
+				g.DrawRectangle(SystemPens.ControlDark, cell.Bounds.X, cell.Bounds.Y, cell.Bounds.Width - 1, cell.Bounds.Height - 1);
+				Rectangle textBounds = new Rectangle(cell.Bounds.X + 2, cell.Bounds.Y + 1, cell.Bounds.Width - 4, this.MonthFont.Height + 2);
+				TextRenderer.DrawText(g, cell.Text, this.MonthFont, textBounds, this._ControlTextColor,
+					TextFormatFlags.Right | TextFormatFlags.Top | TextFormatFlags.EndEllipsis);
+			}
+		}
+	}
+}
