@@ -631,6 +631,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void OnAppointmentChange(ScheduleAppointmentCollection collection, ScheduleAppointment appointment, EditType editType)
 		{
+			this.jy = true;
 			this.RedrawControls();
 		}
 

@@ -426,7 +426,8 @@ namespace Janus.Windows.Schedule
 		internal ArrayList gx;
 		internal int kc;
 		internal int ov;
-		internal bool jy;
+		// the appointments changed since the last layout read them (the first layout reads them too)
+		internal bool jy = true;
 		internal bool mz = true;
 		internal bool mt = true;
 		internal bool qe;

@@ -50,6 +50,9 @@ namespace Janus.Windows.Schedule.Tests
 			finally
 			{
 				LicenseManager.CurrentContext = context;
+				// the provider may have removed the key while checking, so the record is put back through a new handle
+				key.Close();
+				key = Registry.CurrentUser.CreateSubKey(TrialKey);
 				if (before == null)
 					key.DeleteValue(TrialValue, false);
 				else

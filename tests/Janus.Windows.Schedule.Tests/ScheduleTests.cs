@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Janus.Windows.Schedule.Tests
+{
+	// One short test per job of the Schedule, each on a shown control as a user has it.
+	public class ScheduleTests : IDisposable
+	{
+		private Form form;
+		private static readonly DateTime Day = new DateTime(2024, 3, 11);
+
+		// The licence check runs with no key: the trial notice (a message box) is closed as a user closes it.
+		private static T WhileClosingNotice<T>(Func<T> action)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form open in new List<Form>(OpenForms()))
+				{
+					if (open.GetType().Name.IndexOf("MessageBox", StringComparison.Ordinal) >= 0)
+						open.Close();
+				}
+			};
+			timer.Start();
+			try
+			{
+				return action();
+			}
+			finally
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+		}
+
+		private static IEnumerable<Form> OpenForms()
+		{
+			foreach (Form open in Application.OpenForms)
+				yield return open;
+		}
+
+		private static void Pump()
+		{
+			for (int i = 0; i < 5; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		private Schedule CreateShown()
+		{
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			Schedule schedule = WhileClosingNotice(() => new Schedule());
+			schedule.Dock = DockStyle.Fill;
+			schedule.Date = Day;
+			form = new Form();
+			form.ClientSize = new Size(600, 500);
+			form.Controls.Add(schedule);
+			form.Show();
+			Pump();
+			return schedule;
+		}
+
+		private static object Field(Schedule schedule, string name)
+		{
+			return typeof(Schedule).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(schedule);
+		}
+
+		private static Rectangle DrawnBounds(Schedule schedule, ScheduleAppointment appointment)
+		{
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				Type type = drawer.GetType();
+				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment)
+					return (Rectangle)type.GetField("Bounds").GetValue(drawer);
+			}
+			return Rectangle.Empty;
+		}
+
+		public void Dispose()
+		{
+			if (form != null)
+				form.Dispose();
+		}
+
+		[Fact]
+		public void TheMonthViewShowsItsWeeksFromTheWeekOfTheDate()
+		{
+			Schedule schedule = CreateShown();
+			schedule.View = ScheduleView.MonthView;
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(schedule.Weeks * 7, schedule.Dates.Count);
+			Assert.True(schedule.Dates.Contains(Day));
+			Assert.Equal(schedule.Dates[0].AddDays(7 * schedule.Weeks - 1), schedule.Dates[schedule.Dates.Count - 1]);
+		}
+
+		[Fact]
+		public void AnUnboundAppointmentIsPlacedAtItsTimeInTheDayView()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			ScheduleAppointment eleven = new ScheduleAppointment(Day.AddHours(11), Day.AddHours(12), "Review");
+			schedule.Appointments.Add(nine);
+			schedule.Appointments.Add(eleven);
+			schedule.Refresh();
+			Pump();
+			Rectangle first = DrawnBounds(schedule, nine);
+			Rectangle second = DrawnBounds(schedule, eleven);
+			Assert.False(first.IsEmpty);
+			Assert.True(second.Top > first.Bottom);
+		}
+	}
+}
