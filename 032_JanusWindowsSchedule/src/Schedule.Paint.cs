@@ -2,7 +2,8 @@
  * The schedule's own painting and the events that start its layout. The layout runs when the
  * control is created and whenever its client area changes; a paint draws the background, the day
  * view's slots and time ruler or the month and week cells, the header cells, the appointments
- * and the outline of a dragged one.
+ * and the outline of a dragged one. The mouse goes to the appointment under it, or to the one
+ * pressed while the button is down; the all-day area hands its mouse events on to the schedule.
  */
 using System;
 using System.Drawing;
@@ -145,6 +146,84 @@ namespace Janus.Windows.Schedule
 				TextRenderer.DrawText(g, cell.Text, this.MonthFont, textBounds, this._ControlTextColor,
 					TextFormatFlags.Right | TextFormatFlags.Top | TextFormatFlags.EndEllipsis);
 			}
+		}
+
+		protected override void OnControlAdded(ControlEventArgs e)
+		{
+			base.OnControlAdded(e);
+			if (e.Control is AllDayAreaControl)
+			{
+				e.Control.MouseDown += new MouseEventHandler(this.Schedule_MouseDown);
+				e.Control.MouseMove += new MouseEventHandler(this.Schedule_MouseMove);
+				e.Control.MouseUp += new MouseEventHandler(this.Schedule_MouseUp);
+				e.Control.DoubleClick += new EventHandler(this.Schedule_DoubleClick);
+			}
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			this.md = null;
+			AppointmentDrawer drawer = this.DrawerAt(e.Location);
+			if (drawer != null)
+			{
+				drawer.OnMouseDown(e);
+			}
+			else if (this.textEditor != null)
+			{
+				this.EndEdit();
+			}
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			AppointmentDrawer drawer = e.Button != MouseButtons.None ? this.md : this.DrawerAt(e.Location);
+			if (drawer != null)
+			{
+				drawer.OnMouseMove(e);
+			}
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			if (this.md != null)
+			{
+				this.md.OnMouseUp(e);
+			}
+		}
+
+		protected override void OnDoubleClick(EventArgs e)
+		{
+			base.OnDoubleClick(e);
+			if (this.md != null)
+			{
+				this.md.OnDoubleClick(e);
+			}
+		}
+
+		/// <summary>
+		/// The shown appointment at a point of the client area: an all-day one, or one of the day
+		/// columns and month cells.
+		/// </summary>
+		private AppointmentDrawer DrawerAt(Point point)
+		{
+			foreach (AppointmentDrawer drawer in this.list7)
+			{
+				if (drawer.Visible && drawer.Bounds.Contains(point))
+				{
+					return drawer;
+				}
+			}
+			foreach (AppointmentDrawer drawer in this.list6)
+			{
+				if (drawer.Visible && drawer.Bounds.Contains(point))
+				{
+					return drawer;
+				}
+			}
+			return null;
 		}
 	}
 }

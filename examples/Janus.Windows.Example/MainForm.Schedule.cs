@@ -15,6 +15,7 @@ namespace Janus.Windows.Example
             schedule1.Size = new System.Drawing.Size(520, 360);
             DateTime today = DateTime.Today;
             schedule1.Date = today;
+            schedule1.TimeFormat = Janus.Windows.Schedule.TimeFormat.TwentyFourHours;
             schedule1.Appointments.Add(new Janus.Windows.Schedule.ScheduleAppointment(today.AddHours(9), today.AddHours(10), "Team meeting"));
             schedule1.Appointments.Add(new Janus.Windows.Schedule.ScheduleAppointment(today.AddHours(11), today.AddHours(12.5), "Review"));
             schedule1.Appointments.Add(new Janus.Windows.Schedule.ScheduleAppointment(today.AddHours(14), today.AddHours(15), "Call"));
