@@ -225,5 +225,40 @@ namespace Janus.Windows.Schedule
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The vertical scroll bar moves the day views to the slot at its value, and the month and
+		/// week views by the weeks it moved from the middle.
+		/// </summary>
+		protected override void OnScrollBarScroll(int ScrollCode)
+		{
+			base.OnScrollBarScroll(ScrollCode);
+			if (ScrollCode > 1 || this.helper3 == null || this.helper3.Count == 0 || !this.Created)
+			{
+				return;
+			}
+			int value = this.VertScrollBar.Value;
+			if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
+			{
+				int minute = value + this.GetPageScrollMinimumAmt();
+				AppointmentView slot = this.helper3.GetDay(0).Slots.GetRelative(minute);
+				if (slot == null || (this.mm != null && this.mm.GetViewMinute() == minute))
+				{
+					return;
+				}
+				this.mm = slot;
+				this.mq = minute;
+			}
+			else
+			{
+				if (value == this.hj)
+				{
+					return;
+				}
+				this.jp = this.jp.AddDays(7 * (value - this.hj));
+			}
+			this.RedrawControls();
+			this.Invalidate();
+		}
 	}
 }
