@@ -227,13 +227,13 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// The vertical scroll bar moves the day views to the slot at its value, and the month and
+		/// The user's vertical scroll moves the day views to the slot at its value, and the month and
 		/// week views by the weeks it moved from the middle.
 		/// </summary>
-		protected override void OnScrollBarScroll(int ScrollCode)
+		protected internal override void OnVerticalScroll(ScrollEventType eventType)
 		{
-			base.OnScrollBarScroll(ScrollCode);
-			if (ScrollCode > 1 || this.helper3 == null || this.helper3.Count == 0 || !this.Created)
+			base.OnVerticalScroll(eventType);
+			if (this.helper3 == null || this.helper3.Count == 0 || !this.Created)
 			{
 				return;
 			}

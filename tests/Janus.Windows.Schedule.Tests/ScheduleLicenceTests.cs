@@ -35,6 +35,19 @@ namespace Janus.Windows.Schedule.Tests
 			return new string(record);
 		}
 
+		private static void CreateAtDesignTime()
+		{
+			LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+			try
+			{
+				new Schedule();
+			}
+			catch (Exception e)
+			{
+				AppDomain.CurrentDomain.SetData("thrown", e.GetType().FullName);
+			}
+		}
+
 		[Fact]
 		public void AnExpiredTrialIsRefusedAtDesignTime()
 		{
@@ -45,7 +58,18 @@ namespace Janus.Windows.Schedule.Tests
 			LicenseManager.CurrentContext = new DesigntimeLicenseContext();
 			try
 			{
-				Assert.Throws<LicenseException>(() => new Schedule());
+				// A schedule validated at run time earlier in the process is not checked again, so the
+				// design-time check runs in a fresh application domain.
+				AppDomain domain = AppDomain.CreateDomain("licence", null, AppDomain.CurrentDomain.SetupInformation);
+				try
+				{
+					domain.DoCallBack(CreateAtDesignTime);
+					Assert.Equal(typeof(LicenseException).FullName, domain.GetData("thrown"));
+				}
+				finally
+				{
+					AppDomain.Unload(domain);
+				}
 			}
 			finally
 			{

@@ -86,6 +86,22 @@ namespace Janus.Windows.Schedule.Tests
 			return Rectangle.Empty;
 		}
 
+		private static void Mouse(Control control, string method, Point p, MouseButtons button)
+		{
+			MouseEventArgs args = new MouseEventArgs(button, 1, p.X, p.Y, 0);
+			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+		}
+
+		private static void Wait(int milliseconds)
+		{
+			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+			while (DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
 		public void Dispose()
 		{
 			if (form != null)
@@ -118,6 +134,50 @@ namespace Janus.Windows.Schedule.Tests
 			Rectangle second = DrawnBounds(schedule, eleven);
 			Assert.False(first.IsEmpty);
 			Assert.True(second.Top > first.Bottom);
+		}
+
+		[Fact]
+		public void AClickOnAnAppointmentSelectsItAndEditsItsTextInPlace()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
+			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
+			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
+			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
+			Assert.True(schedule.SelectedAppointments.Contains(nine));
+			Wait(800);
+			TextBox editor = null;
+			foreach (Control child in schedule.Controls)
+			{
+				if (child.GetType().Name == "AppointmentTextEditor")
+					editor = (TextBox)child.GetType().GetField("textBox").GetValue(child);
+			}
+			Assert.NotNull(editor);
+			editor.Text = "Standup";
+			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
+			Assert.Equal("Standup", nine.Text);
+		}
+
+		[Fact]
+		public void TheVerticalScrollBarMovesTheDayViewBySlots()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			int top = DrawnBounds(schedule, nine).Top;
+			object bar = typeof(Schedule).GetProperty("VertScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(schedule, null);
+			PropertyInfo value = bar.GetType().GetProperty("Value");
+			value.SetValue(bar, (int)value.GetValue(bar, null) + 2, null);
+			typeof(Schedule).GetMethod("OnVerticalScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { ScrollEventType.EndScroll });
+			Pump();
+			Assert.Equal(top - 2 * (int)Field(schedule, "lj"), DrawnBounds(schedule, nine).Top);
 		}
 	}
 }
