@@ -121,6 +121,26 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentIsPlacedInTheCellOfItsDayInTheMonthView()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.View = ScheduleView.MonthView;
+			schedule.Refresh();
+			Pump();
+			Rectangle cell = Rectangle.Empty;
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				if ((DateTime)day.GetType().GetProperty("Date").GetValue(day, null) == Day)
+					cell = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
+			}
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Assert.False(bounds.IsEmpty);
+			Assert.True(cell.Contains(bounds));
+		}
+
+		[Fact]
 		public void AnUnboundAppointmentIsPlacedAtItsTimeInTheDayView()
 		{
 			Schedule schedule = CreateShown();
