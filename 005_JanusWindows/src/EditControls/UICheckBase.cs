@@ -872,7 +872,7 @@ namespace Janus.Windows.EditControls
                         // remains after painting.
                         formatStyle.Blend = 0.5F;
                         brush = formatStyle.GetBackgroundBrush(this.ClientRectangle);
-                        pen = new System.Drawing.Pen(System.Windows.Forms.ControlPaint.Dark(formatStyle.GetBackColor()));
+                        pen = new System.Drawing.Pen(System.Windows.Forms.ControlPaint.Dark(formatStyle.GetRenderingBackColor()));
                     }
                 }
                 else

@@ -477,7 +477,7 @@ namespace Janus.Windows.EditControls
 			// end; the style is this control's colors with FormatStyle combined on top.
 			StringFormat sf = CreateStringFormat();
 			UIFormatStyle style = GetStyle();
-			style = style.CombineWith(this.FormatStyle);
+			style = style.ApplyTo(this.FormatStyle);
 
 			// Layout is only recalculated while needsLayout is set, using the same style and
 			// format the text is drawn with.

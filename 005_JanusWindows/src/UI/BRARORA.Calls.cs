@@ -7,6 +7,12 @@ namespace Janus.Windows.UI
 {
 	internal partial class BRARORA
 	{
+		// Index passed to SetWindowLong for the window procedure.
+		internal enum WindowLongFlag
+		{
+			GWL_WNDPROC = -4
+		}
+
 		// Message loop.
 		internal static bool a(ref MSG msg, IntPtr hwnd, uint wMsgFilterMin, uint wMsgFilterMax)
 		{

@@ -11,7 +11,7 @@ namespace Janus.Windows.UI.Internal
         /// The delegate is kept in a field so it is not collected while native code still calls
         /// through it.
         /// </summary>
-        private BRARORA.WNDPROC m_WndProcDelegate;
+        private BRARORA.WndProcD m_WndProcDelegate;
         // origianl window procedure
         private IntPtr oldWndProc = IntPtr.Zero;
         // constructors
@@ -33,7 +33,7 @@ namespace Janus.Windows.UI.Internal
             {
                 m_hWnd = hWnd;
                 // assign wndproc delegate to handle changes to wndproc
-                m_WndProcDelegate = new BRARORA.WNDPROC(this.WndProcInternal);
+                m_WndProcDelegate = new BRARORA.WndProcD(this.WndProcInternal);
                 oldWndProc = BRARORA.SetWindowLong(m_hWnd,(int) BRARORA.WindowLongFlag.GWL_WNDPROC, m_WndProcDelegate);
             }
         }

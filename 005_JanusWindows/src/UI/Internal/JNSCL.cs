@@ -766,7 +766,7 @@ namespace Janus.Windows.UI.Internal
                         }
                         else
                         {
-                            clrShadow = FormatStyle.GetSecondBackColor();
+                            clrShadow = FormatStyle.GetRenderingBackColorGradient();
                         }
                     }
                     else

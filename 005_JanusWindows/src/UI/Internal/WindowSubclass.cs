@@ -14,7 +14,7 @@ namespace Janus.Windows.UI.Internal
 		/// Held in a field so the collector cannot reclaim the delegate while native code still
 		/// calls through its pointer.
 		/// </summary>
-		private Janus.Windows.UI.BRARORA.j windowProc;
+		private Janus.Windows.UI.BRARORA.WndProcD windowProc;
 		private IntPtr previousWindowProc;
 		internal IntPtr Handle
 		{
@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.Internal
 		internal void AssignHandle(IntPtr hwnd)
 		{
 			this.handle = hwnd;
-			this.windowProc = new Janus.Windows.UI.BRARORA.j(this.Callback);
+			this.windowProc = new Janus.Windows.UI.BRARORA.WndProcD(this.Callback);
 			this.previousWindowProc = Janus.Windows.UI.BRARORA.SetWindowLong(this.handle, -4, this.windowProc);
 		}
 		internal void ReleaseHandle()

@@ -129,6 +129,15 @@ namespace Janus.Windows.UI.StatusBar
 			Invalidate();
 		}
 
+		/// <summary>
+		/// Marks the toggle-key states stale, so the next paint reads them again.
+		/// </summary>
+		internal void SetTimer()
+		{
+			this._needUpdate = true;
+			Invalidate();
+		}
+
 		#endregion
 
 		#region Public properties

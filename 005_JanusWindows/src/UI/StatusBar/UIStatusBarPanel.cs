@@ -300,7 +300,7 @@ namespace Janus.Windows.UI.StatusBar
 					// the new type may not host it.
 					if (control != null && panels != null)
 					{
-						panels.bar.RemoveControlFrom(this);
+						panels.bar.UpdateControl(this);
 					}
 					this.panelType = value;
 					InvalidateContent();
@@ -433,7 +433,7 @@ namespace Janus.Windows.UI.StatusBar
 					// after being replaced.
 					if (this.control != null && panels != null)
 					{
-						panels.bar.RemoveControlFrom(this);
+						panels.bar.UpdateControl(this);
 					}
 					this.control = value;
 					InvalidateContent();

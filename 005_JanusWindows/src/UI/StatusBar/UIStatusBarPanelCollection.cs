@@ -182,7 +182,7 @@ namespace Janus.Windows.UI.StatusBar
             // A hosted control is removed from the bar along with its panel.
             if (panel.Control != null)
             {
-                bar.RemoveControlFrom(panel);
+                bar.UpdateControl(panel);
             }
 
             // Cleared so later property changes on a detached panel no longer reach the bar.
@@ -208,7 +208,7 @@ namespace Janus.Windows.UI.StatusBar
 		{
 			if (bar != null)
 			{
-				bar.InvalidatePanels();
+				bar.InvalidatePanel();
 			}
 		}
 	}
