@@ -7,10 +7,48 @@ namespace Janus.Windows.UI
 {
 	internal partial class BRARORA
 	{
-		// Index passed to SetWindowLong for the window procedure.
+		// Indexes passed to GetWindowLong and SetWindowLong.
 		internal enum WindowLongFlag
 		{
-			GWL_WNDPROC = -4
+			GWL_WNDPROC = -4,
+			GWL_STYLE = -16,
+			GWL_EXSTYLE = -20
+		}
+
+		// Window style bits read and changed through GWL_STYLE and GWL_EXSTYLE.
+		internal enum WindowStyle
+		{
+			WS_EX_CLIENTEDGE = 0x00000200,
+			WS_BORDER = 0x00800000
+		}
+
+		// Whether hwnd is a child or descendant of hwndParent.
+		internal static bool isChildOf(IntPtr hwndParent, IntPtr hwnd)
+		{
+			return IsChild(hwndParent, hwnd);
+		}
+
+		internal static bool cso(IntPtr hwndParent, IntPtr hwnd)
+		{
+			return IsChild(hwndParent, hwnd);
+		}
+
+		// Shows the window with the given show command.
+		internal static int cst(IntPtr hWnd, int nCmdShow)
+		{
+			return ShowWindow(hWnd, nCmdShow);
+		}
+
+		// Clips drawing on the device context to the region; IntPtr.Zero removes the clipping.
+		internal static int csn(IntPtr hdc, IntPtr hrgn)
+		{
+			return SelectClipRgn(hdc, hrgn);
+		}
+
+		// Takes the next message off the queue, waiting for one if none is pending.
+		internal static bool synchRemoveMessage(ref MSG msg, IntPtr hwnd, uint wMsgFilterMin, uint wMsgFilterMax)
+		{
+			return GetMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax);
 		}
 
 		// Message loop.

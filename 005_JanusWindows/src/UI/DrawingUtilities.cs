@@ -1508,7 +1508,7 @@ namespace Janus.Windows.UI
 
 		public static Brush CreateBrush(Color color,  int alpha,  AlphaMode alphaMode)
 		{
-			if ( alphaMode == AlphaMode.UseCompositionAlpha )
+			if ( alphaMode == AlphaMode.Empty )
 			{
 				alphaMode = AlphaMode.Opaque;
 			}
@@ -1547,7 +1547,7 @@ namespace Janus.Windows.UI
 		{
 			if ( bounds.Width > 0 && bounds.Height > 0 )
 			{
-				if ( alphaMode == AlphaMode.UseCompositionAlpha )
+				if ( alphaMode == AlphaMode.Empty )
 				{
 					alphaMode = AlphaMode.Opaque;
 				}

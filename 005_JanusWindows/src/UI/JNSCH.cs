@@ -2043,9 +2043,9 @@ namespace Janus.Windows.UI
 		/// <returns></returns>
 		public static Brush BackColorBrush(Color backColor, int alpha, AlphaMode alphaMode)
 		{
-			// Default counts as Opaque. Transparent gives no brush, and the caller must handle
+			// Empty counts as Opaque. Transparent gives no brush, and the caller must handle
 			// null; an alpha of -1 means fully opaque.
-			if ( alphaMode == AlphaMode.Default )
+			if ( alphaMode == AlphaMode.Empty )
 				alphaMode = AlphaMode.Opaque;
 
 			Color clr = backColor;
@@ -2088,7 +2088,7 @@ namespace Janus.Windows.UI
 			if (rcBounds.Width <= 0 || rcBounds.Height <= 0)
 				return null;
 
-			if ( alphaMode == AlphaMode.Default )
+			if ( alphaMode == AlphaMode.Empty )
 				alphaMode = AlphaMode.Opaque;
 
 			switch (alphaMode)

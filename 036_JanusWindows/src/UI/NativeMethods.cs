@@ -16,6 +16,7 @@ namespace Janus.Windows.UI
 	internal class NativeMethods
 	{
 		// Window messages, window styles and show commands used by the popup windows.
+		internal const int WM_ACTIVATE = 0x0006;
 		internal const int WM_PAINT = 0x000F;
 		internal const int WM_ACTIVATEAPP = 0x001C;
 		internal const int WM_SETCURSOR = 0x0020;
@@ -31,6 +32,9 @@ namespace Janus.Windows.UI
 		internal const int WS_EX_LAYERED = 0x00080000;
 		internal const int SW_HIDE = 0;
 		internal const int SW_SHOWNA = 8;
+		// Blend operation and alpha format of a BLENDFUNCTION for UpdateLayeredWindow.
+		internal const byte AC_SRC_OVER = 0x00;
+		internal const byte AC_SRC_ALPHA = 0x01;
 
 		[DllImport("user32.dll")]
 		internal static extern bool GetClientRect(IntPtr hWnd, ref NativeMethods.RECT lpRect);

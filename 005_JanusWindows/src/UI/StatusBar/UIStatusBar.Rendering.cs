@@ -100,7 +100,7 @@ namespace Janus.Windows.UI.StatusBar
 				JNSCH.a(g, panelStyle, panel.cia, panel.cia);
 			}
 
-			if (panel.PanelType == StatusBarPanelType.Text || panel.PanelType == StatusBarPanelType.ToggleKeyState)
+			if (panel.PanelType == StatusBarPanelType.Item || panel.PanelType == StatusBarPanelType.ToggleKeyState)
 			{
 				string currentText = panel.ctj();
 
