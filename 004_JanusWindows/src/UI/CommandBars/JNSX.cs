@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.UI.CommandBars
 {

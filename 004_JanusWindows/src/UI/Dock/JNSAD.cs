@@ -11,6 +11,8 @@ namespace Janus.Windows.UI.Dock
 
 	using Janus.Windows.UI.Internal;
 
+	using Janus.Windows.Common;
+
 
 
 	internal class JNSAD : Janus.Windows.UI.Dock.JNSAC

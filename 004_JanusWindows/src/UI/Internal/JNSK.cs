@@ -1,3 +1,4 @@
+using Janus.Windows.Common;
 using Janus.Windows.UI.CommandBars;
 using System.Drawing;
 using System.Windows.Forms;

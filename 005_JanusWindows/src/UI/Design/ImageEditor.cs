@@ -145,12 +145,12 @@ namespace Janus.Windows.UI.Design
 			// The image list is stored for editor_DrawItem, which only receives the ListBox.
 			isv=imageList;
 			// Agregar el item "None"
-			editor.Items.Add(new ObjIP(-1,"(ninguno)"));
+			editor.Items.Add(new ON(-1,"(ninguno)"));
 			if (imageList!=null)
 			{
 				for(int i=0;i<imageList.Images.Count;i++)
 				{
-                    editor.Items.Add(new ObjIP(i, "Imagen " + i));
+                    editor.Items.Add(new ON(i, "Imagen " + i));
 					// List positions are shifted by one against image indices because of the
 					// leading "none" entry. For example, image 2 sits at position 3.
 					if (i==imageIndex)
@@ -208,7 +208,7 @@ namespace Janus.Windows.UI.Design
 					// The dropdown always has a selection because SetEditorProps sets
 					// SelectedIndex. If the user leaves without clicking, the index that was
 					// preselected is returned.
-					value=((ObjIP)editorListBox.SelectedItem).Object;
+					value=((ON)editorListBox.SelectedItem).Object;
 
 				}
 			}
@@ -333,7 +333,7 @@ namespace Janus.Windows.UI.Design
 			e.DrawBackground();
 			if (e.Index != -1)
 			{
-				ObjIP objectTmp = (ObjIP)((ListBox)sender).Items[e.Index];	
+				ON objectTmp = (ON)((ListBox)sender).Items[e.Index];	
 				int tag=(int)objectTmp.Object;
 				DrawImageItem(e.Graphics,e.Bounds,tag,e.ForeColor,isv);
 			}
