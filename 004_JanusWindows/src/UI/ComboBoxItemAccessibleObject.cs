@@ -41,7 +41,7 @@ namespace Janus.Windows.UI
 
                 // Compared by reference, so only this item object counts as selected, not an equal
                 // copy.
-                if (this.item.ComboBox() != null && (object)this.item.ComboBox().ComboBoxList.GetSelectedItem() == (object)this.item)
+                if (this.item.GetComboBox() != null && (object)this.item.GetComboBox().ComboBoxList.GetSelectedItem() == (object)this.item)
                     states = AccessibleStates.Selected;
 
                 return states;
@@ -62,13 +62,13 @@ namespace Janus.Windows.UI
         /// </summary>
         public override void DoDefaultAction()
         {
-            if (this.item != null && this.item.ComboBox() != null)
+            if (this.item != null && this.item.GetComboBox() != null)
             {
-                if (this.item.ComboBox() is UIComboBox)
-                    ((UIComboBox)this.item.ComboBox()).SelectedItem = this.item;
+                if (this.item.GetComboBox() is UIComboBox)
+                    ((UIComboBox)this.item.GetComboBox()).SelectedItem = this.item;
 
-                else if (this.item.ComboBox() is UIFontPicker)
-                    ((UIComboBox)this.item.ComboBox()).SelectedItem = this.item;
+                else if (this.item.GetComboBox() is UIFontPicker)
+                    ((UIComboBox)this.item.GetComboBox()).SelectedItem = this.item;
                 
             }
         }

@@ -130,7 +130,7 @@ namespace Janus.Windows.EditControls
                 this.Height = SystemInformation.HorizontalScrollBarHeight;
                 return;
             }
-            this.InvaliadateByRectangle();
+            this.Repaint();
         }
         public int LargeChange
         {
@@ -147,7 +147,7 @@ namespace Janus.Windows.EditControls
                 if (value != this.largeChange)
                 {
                     this.largeChange = value;
-                    this.InvaliadateByRectangle();
+                    this.Repaint();
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace Janus.Windows.EditControls
                     {
                         this.Value = this.minimum;
                     }
-                    this.InvaliadateByRectangle();
+                    this.Repaint();
                 }
             }
         }
@@ -185,7 +185,7 @@ namespace Janus.Windows.EditControls
                     {
                         this.Value = this.MaximumValue;
                     }
-                    this.InvaliadateByRectangle();
+                    this.Repaint();
                 }
             }
         }
@@ -637,7 +637,7 @@ namespace Janus.Windows.EditControls
             base.OnEnabledChanged(e);
             SetHot(this.hotIndex, false);
             SetPressed(this.pressedIndex, false);
-            this.InvaliadateByRectangle();
+            this.Repaint();
         }
         protected override void OnVisibleChanged(EventArgs e)
         {

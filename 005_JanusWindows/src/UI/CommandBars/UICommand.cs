@@ -4464,7 +4464,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (cmdManager != null)
                 {
-                    cmd = cmdManager.Commands.GetCommand(key);
+                    cmd = cmdManager.Commands.GetCommandByKey(key);
                     if (cmd != null)
                     {
                         this.BindTo(cmd);

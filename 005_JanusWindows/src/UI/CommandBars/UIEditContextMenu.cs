@@ -84,7 +84,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.cutText != value)
                 {
                     this.cutText = value;
-                    UICommand cutCommand = this.Commands.GetCommand("cmdCut");
+                    UICommand cutCommand = this.Commands.GetCommandByKey("cmdCut");
                     if (cutCommand != null)
                     {
                         cutCommand.Text = value;
@@ -111,7 +111,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.copyText != value)
                 {
                     this.copyText = value;
-                    UICommand copyCommand = this.Commands.GetCommand("cmdCopy");
+                    UICommand copyCommand = this.Commands.GetCommandByKey("cmdCopy");
                     if (copyCommand != null)
                     {
                         copyCommand.Text = value;
@@ -132,7 +132,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.undoText != value)
                 {
                     this.undoText = value;
-                    UICommand undoCommand= this.Commands.GetCommand("cmdUndo");
+                    UICommand undoCommand= this.Commands.GetCommandByKey("cmdUndo");
                     if (undoCommand != null)
                     {
                         undoCommand.Text = value;
@@ -153,7 +153,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.pasteText != value)
                 {
                     this.pasteText = value;
-                    UICommand pasteCommand = this.Commands.GetCommand("cmdPaste");
+                    UICommand pasteCommand = this.Commands.GetCommandByKey("cmdPaste");
                     if (pasteCommand != null)
                     {
                         pasteCommand.Text = value;
@@ -175,7 +175,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.selAllText != value)
                 {
                     this.selAllText = value;
-                    UICommand selAllCommand = this.Commands.GetCommand("cmdSelectAll");
+                    UICommand selAllCommand = this.Commands.GetCommandByKey("cmdSelectAll");
                     if (selAllCommand != null)
                     {
                         selAllCommand.Text = value;
@@ -249,7 +249,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 return;
             }
-            UICommand undoCommand = this.Commands.GetCommand("cmdUndo");
+            UICommand undoCommand = this.Commands.GetCommandByKey("cmdUndo");
             if (undoCommand!=null)
             {
                 // Undo needs both an undo buffer and an editable box. A read-only box with CanUndo
@@ -260,7 +260,7 @@ namespace Janus.Windows.UI.CommandBars
                     undoCommand.Text = this.manager.BuiltInTexts[CommandsBuiltInText.UndoText];
                 }
             }
-            UICommand pasteCommand = this.Commands.GetCommand("cmdPaste");
+            UICommand pasteCommand = this.Commands.GetCommandByKey("cmdPaste");
             if (pasteCommand != null)
             {
                 // Paste is enabled only when the box is editable and the clipboard holds data in
@@ -282,7 +282,7 @@ namespace Janus.Windows.UI.CommandBars
                     pasteCommand.Text = this.manager.BuiltInTexts[CommandsBuiltInText.PasteText];
                 }
             }
-            UICommand copyCommand= this.Commands.GetCommand("cmdCopy");
+            UICommand copyCommand= this.Commands.GetCommandByKey("cmdCopy");
             if (copyCommand != null)
             {
                 // Copy needs only a non-empty selection, so it stays available in read-only boxes.
@@ -301,7 +301,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            UICommand cutCommand = this.Commands.GetCommand("cmdCut");
+            UICommand cutCommand = this.Commands.GetCommandByKey("cmdCut");
             if (cutCommand != null)
             {
                 if (this.FocusedTextBoxControl.SelectionLength > 0 && !this.FocusedTextBoxControl.ReadOnly)
@@ -317,7 +317,7 @@ namespace Janus.Windows.UI.CommandBars
                     cutCommand.Text = this.manager.BuiltInTexts[CommandsBuiltInText.CutText];
                 }
             }
-            UICommand selAllCommand = this.Commands.GetCommand("cmdSelectAll");
+            UICommand selAllCommand = this.Commands.GetCommandByKey("cmdSelectAll");
             if (selAllCommand != null)
             {
                 // Select All is enabled only while part of the text is unselected. For text "abc"

@@ -51,13 +51,13 @@ namespace Janus.Windows.UI.Design
 			listBox.Items.Add(new ON(null, "<No control>"));
 		
 			Control parentControl = null;
-			if (panel.panelCollection != null)
+			if (panel.panels != null)
 			{
-				parentControl = UITypeConverter.FindParentWindow(panel.panelCollection.statusBar);
+				parentControl = UITypeConverter.FindParentWindow(panel.panels.bar);
 			}
 			// The controls are listed only when the panel belongs to a status bar and that bar's
 			// parent window is found.
-			if (((panel.panelCollection != null)) && (parentControl != null)) 
+			if (((panel.panels != null)) && (parentControl != null)) 
 			{
 				AddControls(panel.Control, parentControl, listBox);
 				if (panel.Control == null) 

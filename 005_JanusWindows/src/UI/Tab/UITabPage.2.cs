@@ -53,7 +53,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
         // added.
         if (panelFormatStyle != null && this.tabPageCollection != null)
         {
-            this.panelFormatStyle.TabControl = this.tabPageCollection.tab;
+            this.panelFormatStyle.TabControl = this.tabPageCollection.tabControl;
         }
         // Clearing the field makes the StateStyles getter build a fresh object owned by the
         // current tab, so styles from an earlier layout are not merged with the loaded ones.
@@ -290,8 +290,8 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 				allowClose = value;
 
 				// Update only if is the selected tab
-				if (this.selected && this.tabPageCollection != null && this.tabPageCollection.tab.ShowCloseButton)
-					this.tabPageCollection.tab.Refresh();
+				if (this.selected && this.tabPageCollection != null && this.tabPageCollection.tabControl.ShowCloseButton)
+					this.tabPageCollection.tabControl.Refresh();
 			}
 		}
 	}
@@ -502,7 +502,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
             {
                 if (tabPageCollection != null)
                 {
-                    stateStyles.owner = tabPageCollection.tab;
+                    stateStyles.owner = tabPageCollection.tabControl;
                 }
                 else
                 {
@@ -512,7 +512,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 			if (panelFormatStyle != null)
 			{
 				if (tabPageCollection != null)
-					panelFormatStyle.TabControl = tabPageCollection.tab;
+					panelFormatStyle.TabControl = tabPageCollection.tabControl;
 				else
 					panelFormatStyle.TabControl = null;
             }		
@@ -591,7 +591,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 		get
 		{
 			if (tabPageCollection != null)
-				return tabPageCollection.tab;
+				return tabPageCollection.tabControl;
 			else
 				return null;
 		}
