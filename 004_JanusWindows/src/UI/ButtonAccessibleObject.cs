@@ -53,10 +53,10 @@ namespace Janus.Windows.UI
                 if (this.button.AccessibleRole != AccessibleRole.Default)
                     return this.button.AccessibleRole;
 
-                if (this.button.GetButtonStyle() == ButtonStyle.DropDownButton)
+                if (this.button.EffectiveButtonStyle == ButtonStyle.DropDownButton)
                     return AccessibleRole.SplitButton;
 
-                if (this.button.GetButtonStyle() == ButtonStyle.DropDown)
+                if (this.button.EffectiveButtonStyle == ButtonStyle.DropDown)
                     return AccessibleRole.ButtonDropDown;
                 
                 return AccessibleRole.PushButton;

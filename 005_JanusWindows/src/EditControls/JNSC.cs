@@ -486,7 +486,7 @@ namespace Janus.Windows.EditControls
         {
             UIFormatStyle formatStyle = new UIFormatStyle(ListFormatStyle);
 
-            Brush backBrush = formatStyle .GetBackBrush(base.i());
+            Brush backBrush = formatStyle .GetBackgroundBrush(base.i());
             if (backBrush == null)
             {
                 backBrush = new SolidBrush(v());
@@ -605,7 +605,7 @@ namespace Janus.Windows.EditControls
             if (item == Selected)
             {
                 itemStyle = itemStyle.Merge(SelectedFormatStyle);
-                backBrush = itemStyle.GetBackBrush(bounds);
+                backBrush = itemStyle.GetBackgroundBrush(bounds);
                 if (backBrush == null)
                 {
                     graphics.FillRectangle(SystemBrushes.Highlight, bounds);

@@ -1277,7 +1277,7 @@ namespace Janus.Windows.EditControls
 					image = _imageList.Images[imageIndex];
 				}
 			}
-			Brush foreBrush = FS.GetForeBrush();
+			Brush foreBrush = FS.GetForegroundBrush();
 			OnDrawImage(g, image, imageIndex, _imageList, foreBrush, FS.GetFont(Font), StringFormat);
 			if (UseThemes && VisualStyle != VisualStyle.Office2003 && VisualStyleHelper.IsSupported(false))
 			{

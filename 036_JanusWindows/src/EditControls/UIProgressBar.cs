@@ -814,8 +814,8 @@ namespace Janus.Windows.EditControls
             {
                 fs.BackColor = bColor;
             }
-            // What is returned is fs.Clone with the public BackgroundFormatStyle, not fs itself.
-            fs = fs.Clone(BackgroundFormatStyle);
+            // What is returned is fs.ApplyTo with the public BackgroundFormatStyle, not fs itself.
+            fs = fs.ApplyTo(BackgroundFormatStyle);
             return fs;
         }
 
@@ -861,7 +861,7 @@ namespace Janus.Windows.EditControls
             }
             // Like the background, the result comes from Clone with the user's
             // ProgressFormatStyle.
-            fs = fs.Clone(ProgressFormatStyle);
+            fs = fs.ApplyTo(ProgressFormatStyle);
             return fs;
         }
 

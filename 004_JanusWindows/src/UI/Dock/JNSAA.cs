@@ -278,7 +278,7 @@ namespace Janus.Windows.UI.Dock
             Rectangle clipRect)
         {
             string caption = tab.Text;
-            Font font = formatStyle.GetActualFont(tabControl.Font);
+            Font font = formatStyle.GetRenderingFont(tabControl.Font);
             int X = bounds.X + 2;
 
             JNSCR imageHolder = tab.GetImageHolder();
@@ -571,7 +571,7 @@ namespace Janus.Windows.UI.Dock
                     {
                         // The info font falls back to the caption font. Info text is drawn only
                         // when its style has a real fore colour.
-                        Font f = infoTextStyle.GetActualFont(font);
+                        Font f = infoTextStyle.GetRenderingFont(font);
                         if (f != null && infoTextStyle != null && infoTextStyle.ForeColor != Color.Empty)
                         {
                             textRenderer.Draw(g, panel.InfoText, textBounds, f, infoTextStyle.ForeColor);
@@ -787,7 +787,7 @@ namespace Janus.Windows.UI.Dock
         public virtual void DrawBarGroupButtonForeground(Graphics g, UIPanelBase panel, Rectangle bounds, string text, JNSCR image, 
             ButtonState state, UIFormatStyle formatStyle, Font font)
         {
-            Brush backBrush = formatStyle.GetForeBrush();
+            Brush backBrush = formatStyle.GetForegroundBrush();
 
             SmartTextRenderer textPainter = new SmartTextRenderer(!_compatibleTextRendering);
             textPainter.Measure = false;

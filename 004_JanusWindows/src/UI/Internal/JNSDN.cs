@@ -223,7 +223,7 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         public void PaintItem(Graphics g, JNSCA ca, Rectangle rect)
         {
-            Brush brush = this.backgroundStyle.GetBrush(rect);
+            Brush brush = this.backgroundStyle.GetBackgroundBrush(rect);
             if (brush != null)
                 g.FillRectangle(brush, rect);
 
@@ -236,7 +236,7 @@ namespace Janus.Windows.UI.Internal
                 if (!this.useThemes || this.visualStyle == VisualStyle.Office2003 || this.visualStyle == VisualStyle.Office2007)
                 {
                     Rectangle backUp = new Rectangle(rect.X, rect.Y, this.iconAreaWidth, rect.Height);
-                    Brush b = this.settings.ImageAreaFormatStyle.GetBrush(backUp);
+                    Brush b = this.settings.ImageAreaFormatStyle.GetBackgroundBrush(backUp);
                     if (b != null)
                     {
                         g.FillRectangle(b, backUp);
@@ -365,7 +365,7 @@ namespace Janus.Windows.UI.Internal
                 r.Width = r.Width + ca.Bounds.Right - ca.TextBounds.Right;
                 r.Inflate(-1, -1);
             }
-            Brush brush = fs.GetBrush(r);
+            Brush brush = fs.GetBackgroundBrush(r);
             if (brush != null)
                 g.FillRectangle(brush, r);
             if (!ca.EditBounds.IsEmpty)

@@ -502,11 +502,11 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
             {
                 if (tabPageCollection != null)
                 {
-                    stateStyles.owner = tabPageCollection.tabControl;
+                    stateStyles._owner = tabPageCollection.tabControl;
                 }
                 else
                 {
-                    stateStyles.owner = null;
+                    stateStyles._owner = null;
                 }
             }
 			if (panelFormatStyle != null)
