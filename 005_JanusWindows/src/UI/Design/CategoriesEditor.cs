@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.Design
             {
                 editor.SelectedIndex = num;
             }
-            editor.BorderStyle = BorderStyle.None;
+            editor.BorderStyle = System.Windows.Forms.BorderStyle.None;
         }
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)

@@ -68,7 +68,7 @@ namespace Janus.Windows.UI.Design
 					listBox.SelectedIndex = 0;
 				}
 			}
-			listBox.BorderStyle = BorderStyle.None;			
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;			
 		}
 
 		#endregion

@@ -63,7 +63,7 @@ namespace Janus.Windows.UI.Design
 				_list.SelectedIndex = selectedIndex;	
 			}
 			
-			_list.BorderStyle = BorderStyle.None;
+			_list.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 		#endregion
 

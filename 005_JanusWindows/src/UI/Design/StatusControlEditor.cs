@@ -74,7 +74,7 @@ namespace Janus.Windows.UI.Design
 					}
 				}
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 		#endregion
 

@@ -181,7 +181,7 @@ namespace Janus.Windows.UI.Internal
 			for (int i = 0; i < reader.Count; i++)
 			{
 				PropertyValue pv = reader[i];
-				UICommandBar bar = this.iCommandManager.CommandBars.GetCommandBar(pv.Name);
+				UICommandBar bar = this.iCommandManager.CommandBars.GetCommandBarByKey(pv.Name);
 				if (bar != null)
 				{
 					JNSCE layoutData = new JNSCE(bar);

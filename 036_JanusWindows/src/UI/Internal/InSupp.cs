@@ -38,7 +38,7 @@ namespace Janus.Windows.UI.Internal
 			for (int i = 0; i < reader.Count; i++)
 			{
 				PropertyValue prop = reader[i];
-				UICommandBar bar = this._manager.CommandBars.GetCommandBar(prop.Name);
+				UICommandBar bar = this._manager.CommandBars.GetCommandBarByKey(prop.Name);
 				if(bar != null)
 				{
 					InSSRer barreader = new InSSRer(bar);
