@@ -1558,7 +1558,7 @@ namespace Janus.Windows.EditControls
 					else
 					{
 					    if (HoverMode == Janus.Windows.EditControls.HoverMode.None) R.Inflate(1, 1);
-					    LinearGradientBrush gradient = new LinearGradientBrush(R, FS.GetBackColor(), FS.GetBackColorGradient(), LinearGradientMode.Vertical);
+					    LinearGradientBrush gradient = new LinearGradientBrush(R, FS.GetRenderingBackColor(), FS.GetRenderingBackColorGradient(), LinearGradientMode.Vertical);
 					    // Positions 0.53 are repeated so the gradient changes sharply at 53% of
 					    // the height. The upper part runs to factor 0.3 and the lower part runs
 					    // from 0.35 to 1.

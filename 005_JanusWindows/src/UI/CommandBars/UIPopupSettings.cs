@@ -145,13 +145,13 @@ namespace Janus.Windows.UI.CommandBars
 
             UIPopupSettings g = new UIPopupSettings(this);
             if (!other.ImageAreaFormatStyle.IsDefault)
-                g.imageAreaFormatStyle = g.ImageAreaFormatStyle.Combine(other.ImageAreaFormatStyle);
+                g.imageAreaFormatStyle = g.ImageAreaFormatStyle.ApplyTo(other.ImageAreaFormatStyle);
 
             if (!other.InfrequentItemsFormatStyle.IsDefault)
-                g.infrequentItemsFormatStyle = g.InfrequentItemsFormatStyle.Combine(other.InfrequentItemsFormatStyle);
+                g.infrequentItemsFormatStyle = g.InfrequentItemsFormatStyle.ApplyTo(other.InfrequentItemsFormatStyle);
 
             if (!other.SidebarFormatStyle.IsDefault)
-                g.sidebarFormatStyle = g.sidebarFormatStyle.Combine(other.SidebarFormatStyle);
+                g.sidebarFormatStyle = g.sidebarFormatStyle.ApplyTo(other.SidebarFormatStyle);
 
             // The test reads the field, but the copied value comes from CurrentVisualStyle, which
             // returns the same field.
