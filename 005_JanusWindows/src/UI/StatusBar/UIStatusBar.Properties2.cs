@@ -68,16 +68,16 @@ namespace Janus.Windows.UI.StatusBar
 					switch (panelInfo.ToggleKeyValue)
 					{
 						case ToggleKeyValue.CapsLock:
-							panelInfo.a((keyStates[(int)Keys.CapsLock] != 0));
+							panelInfo.ToggleKeyState = (keyStates[(int)Keys.CapsLock] != 0);
 							break;
 						case ToggleKeyValue.NumLock:
-							panelInfo.a((keyStates[(int)Keys.NumLock] != 0));
+							panelInfo.ToggleKeyState = (keyStates[(int)Keys.NumLock] != 0);
 							break;
 						case ToggleKeyValue.Insert:
-							panelInfo.a((keyStates[(int)Keys.Insert] != 0));
+							panelInfo.ToggleKeyState = (keyStates[(int)Keys.Insert] != 0);
 							break;
 						case ToggleKeyValue.ScrollLock:
-							panelInfo.a((keyStates[(int)Keys.Scroll] != 0));
+							panelInfo.ToggleKeyState = (keyStates[(int)Keys.Scroll] != 0);
 							break;
 					}
 				}
@@ -298,7 +298,7 @@ namespace Janus.Windows.UI.StatusBar
 			Size iconSize = this.GetDisplayIconSize(panel);
 			int w = iconSize.Width;
 
-			string currentText = panel.ctj();
+			string currentText = panel.GetText();
 			if (currentText.Length > 0)
 			{
 				UIFormatStyle textStyle = defaultStyle.a(panel.FormatStyle);
@@ -315,7 +315,7 @@ namespace Janus.Windows.UI.StatusBar
 		private int GetPanelWidth(Graphics g, UIStatusBarPanel panel, StringFormat drawFormat, UIFormatStyle defaultStyle)
 		{
 			// Contents panels are measured and Spring panels report only MinWidth here. Other
-			// panels use Width, unless MinWidth is larger than panel.f.
+			// panels use Width, unless MinWidth is larger.
 			if (panel.AutoSize == StatusBarPanelAutoSize.Contents)
 			{
 				return GetDrawPanelWidth(g, panel, drawFormat, defaultStyle);
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 			else
 			{
-				if (panel.MinWidth > panel.f) return panel.MinWidth;
+				if (panel.MinWidth > panel.Width) return panel.MinWidth;
 				else return panel.Width;
 			}
 

@@ -108,7 +108,7 @@ namespace Janus.Windows.UI.StatusBar
 				// point wins; hidden panels are never hit.
 				foreach (UIStatusBarPanel panel in _panels)
 				{
-					if (panel.Visible && panel.cia.Contains(x, y))
+					if (panel.Visible && panel.bounds.Contains(x, y))
 						return panel;
 				}
 			}
@@ -314,14 +314,14 @@ namespace Janus.Windows.UI.StatusBar
 			if (_hotPanel != hotPanel)
 			{
 				if (_hotPanel != null)
-					_hotPanel.b(false);
+					_hotPanel.Hot = false;
 
 				this._hotPanel = hotPanel;
 				ShowHotPanelToolTip(_hotPanel);
 
 				if (_hotPanel != null)
 				{
-					_hotPanel.b(true);
+					_hotPanel.Hot = true;
 					StatusBarEventArgs args = new StatusBarEventArgs(_hotPanel);
 					OnPanelHover(args);
 				}

@@ -22,11 +22,11 @@ namespace Janus.Windows.UI.StatusBar
 		/// </summary>
 		private bool DrawImage(Graphics g, UIStatusBarPanel panel, Color fadedColor)
 		{
-			Rectangle imageRectangle = panel.chz;
+			Rectangle imageRectangle = panel.imageRectangle;
 
 			//it is up to user to ensure the control is big enough for images
 			Size iconSize = this.GetDisplayIconSize(panel);
-			// Centers the icon in chz. Example: a 40x20 rectangle at x 100 with a 16x16 icon gives
+			// Centers the icon in the image rectangle. Example: a 40x20 rectangle at x 100 with a 16x16 icon gives
 			// x 112, y moved down by 2, and size 16x16.
 			imageRectangle.X += (imageRectangle.Width - iconSize.Width) / 2;
 			imageRectangle.Y += (imageRectangle.Height - iconSize.Height) / 2;
@@ -88,7 +88,7 @@ namespace Janus.Windows.UI.StatusBar
 			// Styles are combined in this order: the defaults with the panel's FormatStyle, then,
 			// for a hot panel, HotPanelsFormatStyle and the panel's HotFormatStyle.
 			UIFormatStyle panelStyle = defaultStyle.a(panel.FormatStyle);
-			if (panel.b())
+			if (panel.Hot)
 			{
 				panelStyle = panelStyle.a(HotPanelsFormatStyle);
 				panelStyle = panelStyle.a(panel.HotFormatStyle);
@@ -97,12 +97,12 @@ namespace Janus.Windows.UI.StatusBar
 			// In a themed paint the panel background is left to the theme.
 			if (themedPainter == null)
 			{
-				JNSCH.a(g, panelStyle, panel.cia, panel.cia);
+				JNSCH.a(g, panelStyle, panel.bounds, panel.bounds);
 			}
 
 			if (panel.PanelType == StatusBarPanelType.Item || panel.PanelType == StatusBarPanelType.ToggleKeyState)
 			{
-				string currentText = panel.ctj();
+				string currentText = panel.GetText();
 
 				bool r = this.DrawImage(g, panel, panelStyle.BackColor);
 
@@ -122,7 +122,7 @@ namespace Janus.Windows.UI.StatusBar
 
 					Font f = panelStyle.ctx(this.Font);
 
-					g.DrawString(currentText, f, panelStyle.a(), panel.chy, textFormat);
+					g.DrawString(currentText, f, panelStyle.a(), panel.textRectangle, textFormat);
 				}
 			}
 			else if (panel.PanelType == StatusBarPanelType.ProgressBar)
@@ -144,12 +144,12 @@ namespace Janus.Windows.UI.StatusBar
 				{
 					if (progressValue > 0)
 					{
-						themedPainter.cth(g, panel.cia, progressValue);
+						themedPainter.cth(g, panel.bounds, progressValue);
 					}
 				}
 				else if (progressValue > 0)
 				{
-					Rectangle progressRectangle = panel.cia;
+					Rectangle progressRectangle = panel.bounds;
 					progressRectangle.Inflate(-3, -3);//WE want the contour round the progress
 					// Example: a 206 px panel inflated by -3 is 200 px wide, so at 50 percent the
 					// bar is 100 px, inside a 3 px frame.
@@ -172,11 +172,11 @@ namespace Janus.Windows.UI.StatusBar
 						color = this.BackColor;
 
 					if (_visualStyle == VisualStyle.Standard)
-						JNSCH.a(g, color, GetPanelBorderColor(panel), panel.cia, BorderStyle.SunkenLight3D);
+						JNSCH.a(g, color, GetPanelBorderColor(panel), panel.bounds, Janus.Windows.UI.BorderStyle.SunkenLight3D);
 					else if (_visualStyle == VisualStyle.OfficeXP)
 					{
 						Pen pen = new Pen(GetPanelBorderColor(panel));
-						JNSCH.a(g, pen, panel.cia);
+						JNSCH.a(g, pen, panel.bounds);
 						pen.Dispose();
 						pen = null;	
 					}
@@ -184,14 +184,14 @@ namespace Janus.Windows.UI.StatusBar
 					{
 						Color borderColor = GetPanelBorderColor(panel);
 						Pen pen = new Pen(borderColor);
-						JNSCH.a(g, pen, panel.cia);
+						JNSCH.a(g, pen, panel.bounds);
 						pen.Dispose();
 						pen = null;
 					}
 				}
 				else
 				{
-					themedPainter.f(g, panel.cia);
+					themedPainter.f(g, panel.bounds);
 				}
 			}
 
@@ -287,7 +287,7 @@ namespace Janus.Windows.UI.StatusBar
 				if (panel.Visible)
 				{
 					// Panels outside the invalidated area are skipped.
-					Rectangle panelRectangle = Rectangle.Intersect(e.ClipRectangle, panel.cia);
+					Rectangle panelRectangle = Rectangle.Intersect(e.ClipRectangle, panel.bounds);
 
 					if (panelRectangle.Width > 0 && panelRectangle.Height > 0)
 					{

@@ -717,7 +717,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     			}
     
     			// For transparency and gradient
-    			if (backColorGradient != backColor && gradientMode == BackgroundGradientMode.None)
+    			if (backColorGradient != backColor && gradientMode == BackgroundGradientMode.Empty)
     			{
     				 switch (TabControl.TabStripAlignment)
     				{
