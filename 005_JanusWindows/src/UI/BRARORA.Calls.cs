@@ -62,6 +62,12 @@ namespace Janus.Windows.UI
 			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
 		}
 
+		// Keyboard: the state of all 256 virtual keys.
+		internal static bool a(byte[] pbKeyState)
+		{
+			return GetKeyboardState(pbKeyState);
+		}
+
 		internal static bool a(ref MSG msg)
 		{
 			return TranslateMessage(ref msg);

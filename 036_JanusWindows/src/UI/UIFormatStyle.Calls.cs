@@ -76,6 +76,11 @@ namespace Janus.Windows.UI
             return this.GetRenderingFont(inheritedFont);
         }
 
+        internal Font ctx(Font inheritedFont)
+        {
+            return this.GetRenderingFont(inheritedFont);
+        }
+
         internal bool IsDefault
         {
             get { return this.IsEmpty(); }
