@@ -548,7 +548,7 @@ namespace Janus.Windows.UI.CommandBars
 					foreach(UICommand cmd in this.CommandManager.Parent.Commands)
 					{
 						// skip the parent commands overridden by this manager.
-						if(this.CommandManager.Commands.Find(cmd.Key)==null)
+						if(this.CommandManager.Commands.GetCommandByKey(cmd.Key)==null)
 						filteredCommandCollection.AddInternal(cmd);
 					}
 

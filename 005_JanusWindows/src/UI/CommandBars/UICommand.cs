@@ -417,13 +417,13 @@ namespace Janus.Windows.UI.CommandBars
 
         internal bool Contains(UICommand command)
         {
-            if (ReferenceEquals(command.Commands.Owner, this))
+            if (ReferenceEquals(command.Commands.owner, this))
             {
                 return true;
             }
-            else if (command.Commands.Owner is UICommand)
+            else if (command.Commands.owner is UICommand)
             {
-                UICommand p = (UICommand)command.Commands.Owner;
+                UICommand p = (UICommand)command.Commands.owner;
 
                 return p.Contains(command);
             }
@@ -2750,7 +2750,7 @@ namespace Janus.Windows.UI.CommandBars
         internal void SetCommands(UICommandCollection value)
         {
             if (_childCommands != null)
-                _childCommands.InternalClear();
+                _childCommands.ClearInternal();
                 
             _childCommands = value;
         }
@@ -4439,15 +4439,15 @@ namespace Janus.Windows.UI.CommandBars
 
                     // The old collection is cleared only after the new one is fully built, so
                     // FindCommand above can still find existing children during the loop.
-                    Commands.InternalClear();
+                    Commands.ClearInternal();
                     _childCommands = childCommands;
                     return;
                 }
             }
             else if (_childCommands != null)
             {
-                _childCommands.InternalClear();
-                _childCommands.Owner = this;
+                _childCommands.ClearInternal();
+                _childCommands.owner = this;
             }
         }
 

@@ -82,7 +82,7 @@ namespace Janus.Windows.UI.CommandBars
                         // Looks the saved key up in the current collection so an existing command
                         // is reused and updated in place. An unknown or empty key makes a new
                         // command instead.
-                        UICommand command = _commands.GetByKey(commandKey);
+                        UICommand command = _commands.GetCommandByKey(commandKey);
                         if (command == null)
                             command = new UICommand(p.Name);
                         // Properties are applied before LoadWithReader so values from the manager
@@ -643,7 +643,7 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 if (SourceControl != null)
-                    return ControlExtensions.FindForm(this.sourceControl);
+                    return this.sourceControl.FindForm();
                 if (this.commandManager != null)
                     return this.commandManager.GetOwnerForm();
                 return null;
@@ -656,7 +656,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.sourceControl != null)
                 {
-                    Form f = ControlExtensions.FindForm(this.sourceControl);
+                    Form f = this.sourceControl.FindForm();
                     if (f != null)
                         return f.Font;
                     return this.sourceControl.Font;

@@ -886,11 +886,11 @@ namespace Janus.Windows.UI.Tab
                 }
             }
 
-            // The rebuilt collection replaces the old one, and UpdateIndexes renumbers the pages
+            // The rebuilt collection replaces the old one, and UpdatePageIndexes renumbers the pages
             // to match their new positions.
             this.itemTabs = pagesCopy;
 
-            this.itemTabs.UpdateIndexes();
+            this.itemTabs.UpdatePageIndexes();
 
             // Fields are assigned directly here, bypassing the property setters and their repaint
             // calls; the single relayout is requested by the calls at the end.
