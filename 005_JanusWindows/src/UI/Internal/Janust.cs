@@ -425,7 +425,7 @@ namespace Janus.Windows.UI.Internal
 
 			IntPtr hdc = g.GetHdc();
 			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
-			if (frame == FrameStyle.Top)
+			if (frame == Janus.Windows.EditControls.FrameStyle.Top)
 			{
 				r.Inflate(-2, 0);
 

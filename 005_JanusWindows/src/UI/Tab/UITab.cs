@@ -786,7 +786,7 @@ namespace Janus.Windows.UI.Tab
             if (this.multiLine) 
                 info.AddValue("MultiLine", this.multiLine);
 
-            if (this.panelFormatStyle != null && !this.panelFormatStyle.IsEmpty)
+            if (this.panelFormatStyle != null && !this.panelFormatStyle.IsEmpty())
                 info.AddValue("PanelFormatStyle", this.panelFormatStyle);
 
             if (this.SelectedIndex != -1)
@@ -818,7 +818,7 @@ namespace Janus.Windows.UI.Tab
             if (this.alignment != Janus.Windows.UI.Tab.TabStripAlignment.Top)
                 info.AddValue("TabStripAlignment", this.alignment);
 
-            if (this.tabStripFormatStyle != null && !this.tabStripFormatStyle.IsEmpty)
+            if (this.tabStripFormatStyle != null && !this.tabStripFormatStyle.IsEmpty())
                 info.AddValue("TabStripFormatStyle", this.tabStripFormatStyle);
 
             if (this.tabOffset != 2)

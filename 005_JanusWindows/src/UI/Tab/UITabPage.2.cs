@@ -467,7 +467,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 	/// Represents the image list index value of the image displayed on this tab.
 	/// </summary>
 	[Localizable(true), DefaultValue(-1), Description ("Represents the image list index value of the image displayed on this tab"),
-	TypeConverter(typeof(ImageIndexConverter)), Editor(typeof(SmallImageIndexEditor), typeof(UITypeEditor))]
+	TypeConverter(typeof(Janus.Windows.UI.Design.ImageIndexConverter)), Editor(typeof(SmallImageIndexEditor), typeof(UITypeEditor))]
 	public int ImageIndex
 	{
 		get
