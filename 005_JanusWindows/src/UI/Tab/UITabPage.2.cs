@@ -549,14 +549,14 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 			if (this.tabVisible != value)
 			{
 				tabVisible = value;
-				// Hiding the selected page first hides its tab by index. If that did not move the
+				// Hiding the selected page first selects the nearest visible tab. If that did not move the
 				// selection elsewhere, the selection is cleared so a hidden page is never left
 				// selected.
 				if (!tabVisible)
 				{
 					if (Selected && TabControl != null)
 					{
-						TabControl.HideTabByIndex(Index);
+						TabControl.SelectNearestVisibleTab(Index);
 						if (Selected)
 							TabControl.SelectedTab = null;
 					}
@@ -618,7 +618,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
         // Does nothing for a detached page. Otherwise the whole owning tab refreshes, because
         // caption, image and enabled state are drawn on the tab strip.
         if (this.tabPageCollection != null) 
-            this.TabControl.RefreshControl();
+            this.TabControl.Refresh();
     }
 
     #endregion

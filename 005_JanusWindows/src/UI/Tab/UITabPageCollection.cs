@@ -38,9 +38,9 @@ namespace Janus.Windows.UI.Tab
 				// Pages go into InnerList directly, so OnInsertComplete does not run and no owner
 				// or tab-control notification happens for restored pages.
 				this.InnerList.Add(tabPageItem);
-				// Row is set before the page's own values are read, so the collection position is
+				// The index is set before the page's own values are read, so the collection position is
 				// fixed first.
-				tabPageItem.Row = i;
+				tabPageItem.index = i;
 				i++;
 
 				tabPageValue.DeserializeObject(tabPageItem);
@@ -217,10 +217,10 @@ namespace Janus.Windows.UI.Tab
 			UITabPage tabPage = (UITabPage)value;
             // The owner link is set before the indexes are renumbered and before the tab control
             // is told about the page.
-            tabPage.a(this);
+            tabPage.PageCollectionInternal = this;
             // Update Index property for tab pages in the collection
             this.UpdatePageIndexes();
-            this.tabControl.a(tabPage);
+            this.tabControl.AddPage(tabPage);
             this.NotifyOwner();
 		}
 
@@ -230,11 +230,11 @@ namespace Janus.Windows.UI.Tab
 			UITabPage tabPage = (UITabPage)value;
             // Update Index property for tab pages in the collection
             this.UpdatePageIndexes();
-                // The owner link is cleared after renumbering. The removed page then gets Row -1
+                // The owner link is cleared after renumbering. The removed page then gets index -1
                 // so it carries no stale position.
-                tabPage.a((UITabPageCollection)null);
-			this.tabControl.c(tabPage);
-			tabPage.Row = -1;
+                tabPage.PageCollectionInternal = null;
+			this.tabControl.RemovePage(tabPage);
+			tabPage.index = -1;
 
 
 			this.NotifyOwner();
@@ -246,7 +246,7 @@ namespace Janus.Windows.UI.Tab
 			for (int i = 0; i < this.List.Count; i++)
 			{
 				UITabPage tabPage = (UITabPage)this.List[i];
-				tabPage.Row = i;
+				tabPage.index = i;
 			}
 		}
 
