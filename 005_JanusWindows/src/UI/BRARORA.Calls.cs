@@ -45,10 +45,32 @@ namespace Janus.Windows.UI
 			return SelectClipRgn(hdc, hrgn);
 		}
 
+		// The customize dialog's own message loop: wait for input, peek, take off the queue,
+		// translate and dispatch.
+		internal static bool synchGetMessage()
+		{
+			return WaitMessage();
+		}
+
+		internal static bool synchPeekMessage(ref MSG msg, int hwnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg)
+		{
+			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
+		}
+
 		// Takes the next message off the queue, waiting for one if none is pending.
 		internal static bool synchRemoveMessage(ref MSG msg, IntPtr hwnd, uint wMsgFilterMin, uint wMsgFilterMax)
 		{
 			return GetMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax);
+		}
+
+		internal static bool synchTranslateMessage(ref MSG msg)
+		{
+			return TranslateMessage(ref msg);
+		}
+
+		internal static bool synchDispatchMessage(ref MSG msg)
+		{
+			return DispatchMessage(ref msg);
 		}
 
 		// Message loop.

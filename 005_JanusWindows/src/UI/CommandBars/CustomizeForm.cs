@@ -1370,7 +1370,7 @@ namespace Janus.Windows.UI.CommandBars
 							if(this.Handle == _msg.hwnd)
 							{
 								System.Drawing.Point pt2 = Cursor.Position;
-								IntPtr winPoint = BRARORA.WindowFromPoint(new BRARORA.POINT() { x = pt2.X, y = pt2.Y });
+								IntPtr winPoint = BRARORA.WindowFromPoint(new BRARORA.POINTAPI() { x = pt2.X, y = pt2.Y });
 								bool useThisRoutineMsg =  winPoint == Handle  ||  BRARORA.isChildOf(Handle,winPoint);
 								// mouse is way out the form. 
 								if( !Bounds.Contains(pt2) || !useThisRoutineMsg)
