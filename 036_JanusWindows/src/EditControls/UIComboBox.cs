@@ -551,7 +551,7 @@ namespace Janus.Windows.EditControls
 				if (this._DataManager != null)
 				{
                     if (this.baseItems != null)
-                        this.baseItems.ComboBox = this;
+                        this.baseItems.owner = this;
 					this.dataManagerList = this.DataManager.List;
 				}
 				else
