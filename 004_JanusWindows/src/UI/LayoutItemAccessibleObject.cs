@@ -22,8 +22,8 @@ namespace Janus.Windows.UI
             {
                 // Items that have an owner control report that control as their parent; otherwise
                 // the base parent is used.
-                if (item.GetOwnerControl() != null)
-                    return item.GetOwnerControl().AccessibilityObject;
+                if (item.OwnerControl != null)
+                    return item.OwnerControl.AccessibilityObject;
 
                 return base.Parent;
             }
@@ -64,8 +64,8 @@ namespace Janus.Windows.UI
                 // unconverted.
                 if (item != null)
                 {
-                    if (item.GetOwnerControl() != null)
-                        return new Rectangle(this.item.GetOwnerControl().PointToScreen(this.item.Bounds.Location),
+                    if (item.OwnerControl != null)
+                        return new Rectangle(this.item.OwnerControl.PointToScreen(this.item.Bounds.Location),
                                              this.item.Bounds.Size);
                     
                     return item.Bounds;

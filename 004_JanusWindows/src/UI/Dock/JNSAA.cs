@@ -440,7 +440,7 @@ namespace Janus.Windows.UI.Dock
 
             if (panel != null)
             {
-                switch (panel.GetTextAlignment())
+                switch (panel.TextAlignment)
                 {
                     case PanelTextAlignment.Center:
                         textRenderer.SetStringAlignment(StringAlignment.Center);
@@ -510,7 +510,7 @@ namespace Janus.Windows.UI.Dock
                 // are, so the info text shares the full area.
                 if (panel.InfoText.Length > 0)
                 {
-                    if (panel.GetTextAlignment() == PanelTextAlignment.Near)
+                    if (panel.TextAlignment == PanelTextAlignment.Near)
                     {
                         SizeF textSize = textRenderer.MeasureString(g, caption, font, 0);
                         textSize.Width += 4;
@@ -529,7 +529,7 @@ namespace Janus.Windows.UI.Dock
                             textBounds = Rectangle.Empty;
                         }
                     }
-                    else if (panel.GetTextAlignment() == PanelTextAlignment.Far)
+                    else if (panel.TextAlignment == PanelTextAlignment.Far)
                     {
                         SizeF textSize = textRenderer.MeasureString(g, caption, font, 0);
                         textSize.Width += 4;

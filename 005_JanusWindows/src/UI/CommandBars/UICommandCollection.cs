@@ -1064,7 +1064,7 @@ namespace Janus.Windows.UI.CommandBars
 
 			if (this.owner is UICommandManager)
 			{
-				cmd.commandManager = (UICommandManager) this.owner;
+				cmd.CmdManager = (UICommandManager) this.owner;
 			}
         
 		    SubscribeCommandEvents(cmd);
@@ -1321,14 +1321,14 @@ namespace Janus.Windows.UI.CommandBars
             // A command with no base command that belongs to a command manager is disposed here
             // and the method returns at once. No events are unsubscribed, no owner notification is
             // raised, and no indexes are recalculated for it.
-            if ((cmd.BaseCommand == null) && (cmd.commandManager != null))
+            if ((cmd.BaseCommand == null) && (cmd.CmdManager != null))
             {
 				cmd.Dispose();
                 return;
             }
             if (this.owner is UICommandManager)
 			{
-				cmd.commandManager = null;
+				cmd.CmdManager = null;
 			}
 
 			UnsubscribeCommandEvents(cmd);

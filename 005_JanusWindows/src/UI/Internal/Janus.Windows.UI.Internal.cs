@@ -393,10 +393,10 @@ namespace Janus.Windows.UI.Internal
 			// shared base style.
 			UIFormatStyle format = new UIFormatStyle(this.iFont);
 
-			if (!data.Command.GetBaseCommand().FormatStyle.IsNull())
+			if (!data.Command.BaseCommand.FormatStyle.IsNull())
 			{
 				// Keeps font settings excepts background color modes.
-				format = format.Merge(data.Command.GetBaseCommand().FormatStyle);
+				format = format.Merge(data.Command.BaseCommand.FormatStyle);
 			}
 			if (data.HasSelection())
 				if (this.iUseThemes && this.iVisualStyle != VisualStyle.Office2003)

@@ -831,7 +831,7 @@ namespace Janus.Windows.UI.Dock
             JNSCZ item = ItemHitTest(mousePt.X, mousePt.Y, false);
             if (item != null && item.Panel != null && item.ItemType == JnsCzType.SmallButtonShadow && item.Panel.DoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
             {
-                if (item.Panel.Floating)
+                if (item.Panel.IsFloating())
                 {
                     item.Panel.DockPanel();
                 }
