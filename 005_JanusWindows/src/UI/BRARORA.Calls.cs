@@ -7,6 +7,72 @@ namespace Janus.Windows.UI
 {
 	internal partial class BRARORA
 	{
+		// Indexes passed to GetWindowLong and SetWindowLong.
+		internal enum WindowLongFlag
+		{
+			GWL_WNDPROC = -4,
+			GWL_STYLE = -16,
+			GWL_EXSTYLE = -20
+		}
+
+		// Window style bits read and changed through GWL_STYLE and GWL_EXSTYLE.
+		internal enum WindowStyle
+		{
+			WS_EX_CLIENTEDGE = 0x00000200,
+			WS_BORDER = 0x00800000
+		}
+
+		// Whether hwnd is a child or descendant of hwndParent.
+		internal static bool isChildOf(IntPtr hwndParent, IntPtr hwnd)
+		{
+			return IsChild(hwndParent, hwnd);
+		}
+
+		internal static bool cso(IntPtr hwndParent, IntPtr hwnd)
+		{
+			return IsChild(hwndParent, hwnd);
+		}
+
+		// Shows the window with the given show command.
+		internal static int cst(IntPtr hWnd, int nCmdShow)
+		{
+			return ShowWindow(hWnd, nCmdShow);
+		}
+
+		// Clips drawing on the device context to the region; IntPtr.Zero removes the clipping.
+		internal static int csn(IntPtr hdc, IntPtr hrgn)
+		{
+			return SelectClipRgn(hdc, hrgn);
+		}
+
+		// The customize dialog's own message loop: wait for input, peek, take off the queue,
+		// translate and dispatch.
+		internal static bool synchGetMessage()
+		{
+			return WaitMessage();
+		}
+
+		internal static bool synchPeekMessage(ref MSG msg, int hwnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg)
+		{
+			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
+		}
+
+		// Takes the next message off the queue, waiting for one if none is pending.
+		internal static bool synchRemoveMessage(ref MSG msg, IntPtr hwnd, uint wMsgFilterMin, uint wMsgFilterMax)
+		{
+			return GetMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax);
+		}
+
+		internal static bool synchTranslateMessage(ref MSG msg)
+		{
+			return TranslateMessage(ref msg);
+		}
+
+		internal static bool synchDispatchMessage(ref MSG msg)
+		{
+			return DispatchMessage(ref msg);
+		}
+
 		// Message loop.
 		internal static bool a(ref MSG msg, IntPtr hwnd, uint wMsgFilterMin, uint wMsgFilterMax)
 		{
@@ -16,6 +82,12 @@ namespace Janus.Windows.UI
 		internal static bool a(ref MSG msg, int hwnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg)
 		{
 			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
+		}
+
+		// Keyboard: the state of all 256 virtual keys.
+		internal static bool a(byte[] pbKeyState)
+		{
+			return GetKeyboardState(pbKeyState);
 		}
 
 		internal static bool a(ref MSG msg)

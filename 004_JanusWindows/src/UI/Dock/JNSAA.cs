@@ -278,7 +278,7 @@ namespace Janus.Windows.UI.Dock
             Rectangle clipRect)
         {
             string caption = tab.Text;
-            Font font = formatStyle.GetActualFont(tabControl.Font);
+            Font font = formatStyle.GetRenderingFont(tabControl.Font);
             int X = bounds.X + 2;
 
             JNSCR imageHolder = tab.GetImageHolder();
@@ -440,7 +440,7 @@ namespace Janus.Windows.UI.Dock
 
             if (panel != null)
             {
-                switch (panel.GetTextAlignment())
+                switch (panel.TextAlignment)
                 {
                     case PanelTextAlignment.Center:
                         textRenderer.SetStringAlignment(StringAlignment.Center);
@@ -510,7 +510,7 @@ namespace Janus.Windows.UI.Dock
                 // are, so the info text shares the full area.
                 if (panel.InfoText.Length > 0)
                 {
-                    if (panel.GetTextAlignment() == PanelTextAlignment.Near)
+                    if (panel.TextAlignment == PanelTextAlignment.Near)
                     {
                         SizeF textSize = textRenderer.MeasureString(g, caption, font, 0);
                         textSize.Width += 4;
@@ -529,7 +529,7 @@ namespace Janus.Windows.UI.Dock
                             textBounds = Rectangle.Empty;
                         }
                     }
-                    else if (panel.GetTextAlignment() == PanelTextAlignment.Far)
+                    else if (panel.TextAlignment == PanelTextAlignment.Far)
                     {
                         SizeF textSize = textRenderer.MeasureString(g, caption, font, 0);
                         textSize.Width += 4;
@@ -571,7 +571,7 @@ namespace Janus.Windows.UI.Dock
                     {
                         // The info font falls back to the caption font. Info text is drawn only
                         // when its style has a real fore colour.
-                        Font f = infoTextStyle.GetActualFont(font);
+                        Font f = infoTextStyle.GetRenderingFont(font);
                         if (f != null && infoTextStyle != null && infoTextStyle.ForeColor != Color.Empty)
                         {
                             textRenderer.Draw(g, panel.InfoText, textBounds, f, infoTextStyle.ForeColor);
@@ -787,7 +787,7 @@ namespace Janus.Windows.UI.Dock
         public virtual void DrawBarGroupButtonForeground(Graphics g, UIPanelBase panel, Rectangle bounds, string text, JNSCR image, 
             ButtonState state, UIFormatStyle formatStyle, Font font)
         {
-            Brush backBrush = formatStyle.GetForeBrush();
+            Brush backBrush = formatStyle.GetForegroundBrush();
 
             SmartTextRenderer textPainter = new SmartTextRenderer(!_compatibleTextRendering);
             textPainter.Measure = false;

@@ -786,7 +786,7 @@ namespace Janus.Windows.UI.Tab
             if (this.multiLine) 
                 info.AddValue("MultiLine", this.multiLine);
 
-            if (this.panelFormatStyle != null && !this.panelFormatStyle.IsEmpty)
+            if (this.panelFormatStyle != null && !this.panelFormatStyle.IsEmpty())
                 info.AddValue("PanelFormatStyle", this.panelFormatStyle);
 
             if (this.SelectedIndex != -1)
@@ -818,7 +818,7 @@ namespace Janus.Windows.UI.Tab
             if (this.alignment != Janus.Windows.UI.Tab.TabStripAlignment.Top)
                 info.AddValue("TabStripAlignment", this.alignment);
 
-            if (this.tabStripFormatStyle != null && !this.tabStripFormatStyle.IsEmpty)
+            if (this.tabStripFormatStyle != null && !this.tabStripFormatStyle.IsEmpty())
                 info.AddValue("TabStripFormatStyle", this.tabStripFormatStyle);
 
             if (this.tabOffset != 2)
@@ -886,11 +886,11 @@ namespace Janus.Windows.UI.Tab
                 }
             }
 
-            // The rebuilt collection replaces the old one, and UpdateIndexes renumbers the pages
+            // The rebuilt collection replaces the old one, and UpdatePageIndexes renumbers the pages
             // to match their new positions.
             this.itemTabs = pagesCopy;
 
-            this.itemTabs.UpdateIndexes();
+            this.itemTabs.UpdatePageIndexes();
 
             // Fields are assigned directly here, bypassing the property setters and their repaint
             // calls; the single relayout is requested by the calls at the end.

@@ -53,7 +53,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
         // added.
         if (panelFormatStyle != null && this.tabPageCollection != null)
         {
-            this.panelFormatStyle.TabControl = this.tabPageCollection.tab;
+            this.panelFormatStyle.TabControl = this.tabPageCollection.tabControl;
         }
         // Clearing the field makes the StateStyles getter build a fresh object owned by the
         // current tab, so styles from an earlier layout are not merged with the loaded ones.
@@ -290,8 +290,8 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 				allowClose = value;
 
 				// Update only if is the selected tab
-				if (this.selected && this.tabPageCollection != null && this.tabPageCollection.tab.ShowCloseButton)
-					this.tabPageCollection.tab.Refresh();
+				if (this.selected && this.tabPageCollection != null && this.tabPageCollection.tabControl.ShowCloseButton)
+					this.tabPageCollection.tabControl.Refresh();
 			}
 		}
 	}
@@ -467,7 +467,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 	/// Represents the image list index value of the image displayed on this tab.
 	/// </summary>
 	[Localizable(true), DefaultValue(-1), Description ("Represents the image list index value of the image displayed on this tab"),
-	TypeConverter(typeof(ImageIndexConverter)), Editor(typeof(SmallImageIndexEditor), typeof(UITypeEditor))]
+	TypeConverter(typeof(Janus.Windows.UI.Design.ImageIndexConverter)), Editor(typeof(SmallImageIndexEditor), typeof(UITypeEditor))]
 	public int ImageIndex
 	{
 		get
@@ -502,17 +502,17 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
             {
                 if (tabPageCollection != null)
                 {
-                    stateStyles.owner = tabPageCollection.tab;
+                    stateStyles._owner = tabPageCollection.tabControl;
                 }
                 else
                 {
-                    stateStyles.owner = null;
+                    stateStyles._owner = null;
                 }
             }
 			if (panelFormatStyle != null)
 			{
 				if (tabPageCollection != null)
-					panelFormatStyle.TabControl = tabPageCollection.tab;
+					panelFormatStyle.TabControl = tabPageCollection.tabControl;
 				else
 					panelFormatStyle.TabControl = null;
             }		
@@ -549,14 +549,14 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 			if (this.tabVisible != value)
 			{
 				tabVisible = value;
-				// Hiding the selected page first hides its tab by index. If that did not move the
+				// Hiding the selected page first selects the nearest visible tab. If that did not move the
 				// selection elsewhere, the selection is cleared so a hidden page is never left
 				// selected.
 				if (!tabVisible)
 				{
 					if (Selected && TabControl != null)
 					{
-						TabControl.HideTabByIndex(Index);
+						TabControl.SelectNearestVisibleTab(Index);
 						if (Selected)
 							TabControl.SelectedTab = null;
 					}
@@ -591,7 +591,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 		get
 		{
 			if (tabPageCollection != null)
-				return tabPageCollection.tab;
+				return tabPageCollection.tabControl;
 			else
 				return null;
 		}
@@ -618,7 +618,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
         // Does nothing for a detached page. Otherwise the whole owning tab refreshes, because
         // caption, image and enabled state are drawn on the tab strip.
         if (this.tabPageCollection != null) 
-            this.TabControl.RefreshControl();
+            this.TabControl.Refresh();
     }
 
     #endregion
@@ -717,7 +717,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     			}
     
     			// For transparency and gradient
-    			if (backColorGradient != backColor && gradientMode == BackgroundGradientMode.None)
+    			if (backColorGradient != backColor && gradientMode == BackgroundGradientMode.Empty)
     			{
     				 switch (TabControl.TabStripAlignment)
     				{
