@@ -144,7 +144,7 @@ namespace Janus.Windows.Ribbon
             DeserializeQuickAccessCommands(reader);
             DeserializeControlBoxCommands(reader);
             
-            // The selection held in ber is cleared before EnsureSelectedTab runs, so the selection
+            // The selection held in ber is cleared before SelectFirstVisibleTab runs, so the selection
             // is settled against the freshly read collections.
             if (ber != null)
                 ber.SetSelected(false);
@@ -154,7 +154,7 @@ namespace Janus.Windows.Ribbon
 
             // Selection, relayout and redraw run once, only after every property and collection
             // has been restored.
-            EnsureSelectedTab();
+            SelectFirstVisibleTab();
             ReLayoutRibbon();
             RedrawRibbon();
 		}

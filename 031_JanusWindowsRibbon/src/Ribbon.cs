@@ -915,9 +915,9 @@ namespace Janus.Windows.Ribbon
                     // Headers were invalidated just above, so the false argument avoids
                     // invalidating them again.
                     _InvalidateLayout(false);
-                    if (contextualTab.Tabs.Contains(_selectedRibbonTab))
+                    if (contextualTab.Tabs.Contains(ber))
                     {
-                        _CalculateSelectedTab();
+                        SelectFirstVisibleTab();
                     }
                 }
             }
@@ -940,9 +940,9 @@ namespace Janus.Windows.Ribbon
                     this._captionArea.InvalidateTabsHeader();
                 // Selection is computed only when nothing is selected, so showing a contextual tab
                 // does not take the selection from the current tab.
-                if (this._selectedRibbonTab == null)
+                if (this.ber == null)
                 {
-                    _CalculateSelectedTab();
+                    SelectFirstVisibleTab();
                 }
                 _InvalidateLayout(false);
                 this.InvalidateTabLayout();
@@ -1039,9 +1039,9 @@ namespace Janus.Windows.Ribbon
                 this._ribbonTabHeaders.InvalidateHeaders();
                 _captionArea.InvalidateTabsHeader();
                 _InvalidateLayout(false);
-                if (contextualTab.Tabs.Contains(_selectedRibbonTab))
+                if (contextualTab.Tabs.Contains(ber))
                 {
-                    _CalculateSelectedTab();
+                    SelectFirstVisibleTab();
                 }
             }
             this._ribbonTabHeaders.InvalidateHeaders();
@@ -1306,7 +1306,7 @@ namespace Janus.Windows.Ribbon
                     // A body is reserved only when a tab is selected and either regular tabs exist
                     // or the selected tab comes from a contextual tab; otherwise the body has zero
                     // size.
-                    if (_selectedRibbonTab != null && (_ribbonTabs.Count > 0 || _selectedRibbonTab.Group is RibbonContextualTab))
+                    if (ber != null && (_ribbonTabs.Count > 0 || ber.ParentCommandContainer is RibbonContextualTab))
                     {
                         _setBodyHeight = _ribbonTabsTop + tabBodyHeight + this.BodyMargin.Bottom;
                         _bodyBounds = new Rectangle(this.BodyMargin.Left,

@@ -531,6 +531,11 @@ namespace Janus.Windows.Ribbon
       set { this.parent = value; }
     }
 
+    internal void SetSelected(bool value)
+    {
+      this.activated = value;
+    }
+
     internal bool Activated
     {
       get { return this.activated; }

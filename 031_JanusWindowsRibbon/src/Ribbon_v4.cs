@@ -66,6 +66,7 @@ namespace Janus.Windows.Ribbon
         internal List<RibbonContextualTab> bec;
         internal Size bed;
         internal JNSDR bek;
+        internal RibbonTab ber;
         internal JanusSuperTip bff;
         internal bool bfn;
         internal BuiltInTextList bgf;
@@ -536,6 +537,39 @@ namespace Janus.Windows.Ribbon
                     }
                     bek.j(false);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the selected tab. ChangingSelectedTab may cancel a change from one tab to
+        /// another; the tab row is laid out again and SelectedTabChanged follows the change.
+        /// </summary>
+        [DefaultValue(null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
+        public RibbonTab SelectedTab
+        {
+            get { return ber; }
+            set
+            {
+                if (ber == value)
+                    return;
+                TabCancelEventArgs cancelArgs = new TabCancelEventArgs(ber, value);
+                OnChangingSelectedTab(cancelArgs);
+                if (cancelArgs.Cancel && ber != null && value != null)
+                    return;
+                if (ber != null)
+                    ber.SetSelected(false);
+                ber = value;
+                if (ber != null)
+                {
+                    ber.SetSelected(true);
+                    RibbonContextualTab contextualTab = ber.ParentCommandContainer as RibbonContextualTab;
+                    if (contextualTab != null && !contextualTab.Active)
+                        contextualTab.Active = true;
+                }
+                if (bek != null)
+                    bek.InvalidateLayout();
+                InvalidateRibbonLayout();
+                OnSelectedTabChanged(new TabEventArgs(ber));
             }
         }
 
