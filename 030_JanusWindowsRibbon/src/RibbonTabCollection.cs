@@ -132,7 +132,7 @@ namespace Janus.Windows.Ribbon
 			List.Remove(tab);
 		}
 
-		internal void a(RibbonTab tab)
+		internal void RemoveCore(RibbonTab tab)
 		{
 			if (Contains(tab))
 			{

@@ -483,7 +483,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (parent is Ribbon)
                     {
-                        (parent as Ribbon).OnQuickAccessToolbarCommandAdded(command, this);
+                        (parent as Ribbon).OnCommandAdded(command, this);
                     }
                 }
             }
@@ -508,7 +508,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (parent is Ribbon)
                     {
-                        (parent as Ribbon).OnQuickAccessToolbarCommandRemoved(command, this);
+                        (parent as Ribbon).OnCommandRemoved(command, this);
                     }
                 }
             }

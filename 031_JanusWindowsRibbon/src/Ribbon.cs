@@ -225,7 +225,7 @@ namespace Janus.Windows.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
         public CommandCollection QuickAccessCommands
         {
-            get { return bdx; }
+            get { return bdw; }
         }
 
         /// <summary>
@@ -1494,7 +1494,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void _RequestLayout(CommandBase cmd, string e)
         {
-            if (_quickAccessCommands.Contains(cmd))
+            if (bdw.Contains(cmd))
             {
                 if (_captionArea != null)
                 {
@@ -1866,7 +1866,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void OnCommandAdded(CommandBase command, CommandCollection collection)
         {
-            if (_quickAccessCommands == collection)
+            if (bdw == collection)
             {
                 CommandEventArgs args = new CommandEventArgs(command);
                 OnQuickAccessCommandAdded(args);
@@ -1878,7 +1878,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void OnCommandRemoved(CommandBase command, CommandCollection collection)
         {
-            if (_quickAccessCommands == collection)
+            if (bdw == collection)
             {
                 CommandEventArgs args = new CommandEventArgs(command);
                 OnQuickAccessCommandRemoved(args);
@@ -2186,5 +2186,187 @@ namespace Janus.Windows.Ribbon
 
             return false;
         }
+        #region ICommandContainer Members
+
+        void ICommandContainer.InsertCommand(int index, CommandBase command)
+        {
+        }
+
+        void ICommandContainer.RemoveCore(CommandBase command)
+        {
+            if (bdw.Contains(command))
+                bdw.RemoveInternal(command);
+            if (bdx.Contains(command))
+                bdx.RemoveInternal(command);
+        }
+
+        void ICommandContainer.CommandAdded(CommandBase command)
+        {
+            if (Container != null && command.Container == null)
+            {
+                Container.Add(command);
+                if (command.Key.Length == 0)
+                    command.Key = command.Name;
+            }
+            InvalidateRibbonLayout();
+        }
+
+        void ICommandContainer.CommandRemoved(CommandBase command)
+        {
+            if (Container != null && command.Container != null)
+                command.Container.Remove(command);
+            if (command is ContainerControlCommand)
+            {
+                Control control = ((ContainerControlCommand)command).Control;
+                if (control != null && Controls.Contains(control))
+                    Controls.Remove(control);
+            }
+            InvalidateRibbonLayout();
+        }
+
+        void ICommandContainer.CommandClicked(CommandEventArgs e)
+        {
+            OnCommandClick(e);
+        }
+
+        bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
+        {
+            OnCommandDropDownClosing(e);
+            return e.Cancel;
+        }
+
+        void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
+        {
+            OnCommandDropDownClosed(e);
+        }
+
+        void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
+        {
+            OnCommandDropDownOpened(e);
+        }
+
+        bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
+        {
+            OnCommandDropDownOpening(e);
+            return e.Cancel;
+        }
+
+        Ribbon ICommandContainer.Ribbon
+        {
+            get { return this; }
+        }
+
+        RibbonContextMenu ICommandContainer.RibbonContextMenu
+        {
+            get { return null; }
+        }
+
+        CommandType ICommandContainer.CommandType
+        {
+            get { return CommandType.Ribbon; }
+        }
+
+        CommandSizeStyle ICommandContainer.DefaultSizeStyle
+        {
+            get { return CommandSizeStyle.Small; }
+        }
+
+        bool ICommandContainer.IsEnabled
+        {
+            get { return Enabled; }
+        }
+
+        BoxStyle ICommandContainer.LayoutDirection
+        {
+            get { return BoxStyle.Horizontal; }
+        }
+
+        void ICommandContainer.CommandDisposed(CommandEventArgs e)
+        {
+            if (bdw.Contains(e.Command))
+                bdw.Remove(e.Command);
+            if (bdx.Contains(e.Command))
+                bdx.Remove(e.Command);
+        }
+
+        bool ICommandContainer.CanBeParentTo(CommandType commandType)
+        {
+            switch (commandType)
+            {
+                case CommandType.Box:
+                case CommandType.RibbonGroup:
+                case CommandType.GalleryItem:
+                    return false;
+            }
+            return true;
+        }
+
+        CommandCollection ICommandContainer.Commands
+        {
+            get { return bdw; }
+        }
+
+        // An option button checked in the quick access toolbar unchecks the other option buttons
+        // there.
+        void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
+        {
+            ButtonCommand checkedButton = e.Command as ButtonCommand;
+            if (checkedButton == null || !checkedButton.Checked || !checkedButton.ActAsOptionButton || !bdw.Contains(e.Command))
+                return;
+            foreach (CommandBase cmd in bdw)
+            {
+                if (cmd != e.Command && cmd is ButtonCommand && ((ButtonCommand)cmd).ActAsOptionButton)
+                    ((ButtonCommand)cmd).Checked = false;
+            }
+        }
+
+        #endregion
+
+        #region ITabContainer Members
+
+        // A tab added to a ribbon with no selection becomes the selection when it is visible.
+        void ITabContainer.TabAdded(RibbonTab tab)
+        {
+            bek.InvalidateLayout();
+            if (ber == null)
+                SelectFirstVisibleTab();
+            InvalidateRibbonLayout();
+        }
+
+        // Removing the selected tab moves the selection to the first visible tab left.
+        void ITabContainer.TabRemoved(RibbonTab tab)
+        {
+            bek.InvalidateLayout();
+            if (tab == ber)
+            {
+                ber.SetSelected(false);
+                ber = null;
+                SelectFirstVisibleTab();
+            }
+            InvalidateRibbonLayout();
+        }
+
+        void ITabContainer.TabDisposed(RibbonTab tab)
+        {
+            if (bdz.Contains(tab))
+                bdz.Remove(tab);
+        }
+
+        void ITabContainer.RemoveCore(RibbonTab tab)
+        {
+            bdz.RemoveCore(tab);
+        }
+
+        bool ITabContainer.IsEnabled
+        {
+            get { return Enabled; }
+        }
+
+        Ribbon ITabContainer.Ribbon
+        {
+            get { return this; }
+        }
+
+        #endregion
     }
 }
