@@ -100,11 +100,11 @@ namespace Janus.Windows.Ribbon
             bhd = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
             // The two VisualStyleManager_Office2007 values are read only to serve as fallbacks: if
             // OfficeColorScheme is absent, the stored Office2007 scheme converted by
-            // ToOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
+            // JNSDJ.ConvertOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
             // Office2007 custom color is used.
             Office2007ColorScheme color = (Office2007ColorScheme)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007ColorScheme", typeof(Office2007ColorScheme), Office2007ColorScheme.Default);
             Color customColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007CustomColor", typeof(Color), Color.Empty);
-            OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, "OfficeColorScheme", typeof(OfficeColorScheme), color.ToOfficeColorScheme());
+            OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, "OfficeColorScheme", typeof(OfficeColorScheme), JNSDJ.ConvertOfficeColorScheme(color));
             OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "OfficeCustomColor", typeof(Color), customColor);
             bin = (OfficeScrollBarStyle) JanusLayoutReader.GetPropertyValue(reader, "OfficeScrollBarStyle", typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
             bgs = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoHideApplicationMenu", typeof(bool), true);
@@ -155,8 +155,8 @@ namespace Janus.Windows.Ribbon
             // Selection, relayout and redraw run once, only after every property and collection
             // has been restored.
             SelectFirstVisibleTab();
-            ReLayoutRibbon();
-            RedrawRibbon();
+            InvalidateRibbonLayout();
+            Invalidate();
 		}
 
 		/// <summary>
@@ -218,6 +218,165 @@ namespace Janus.Windows.Ribbon
         }
 
 
+
+        /// <summary>
+        /// Writes the properties that Deserialize reads, each under the same key and only when it
+        /// differs from the default Deserialize falls back to.
+        /// </summary>
+        void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+        {
+            if (!bfs)
+                writer.AddValue("Office2007Style", bfs);
+            if (bgf != null)
+                writer.AddValue("GroupsDisplayModeOptions", bgf);
+            if (bhr != 9000)
+                writer.AddValue("AlwaysShowGroupCaptions", bhr);
+            if (bee != new Size(32, 32))
+                writer.AddValue("GroupCaptionButtonSize", bee);
+            if (bef != 3)
+                writer.AddValue("MinimumHeaderWidth", bef);
+            if (bgk != QuickAccessPosition.AboveRibbon)
+                writer.AddValue("QuickAccessPosition", bgk);
+            if (!bgd)
+                writer.AddValue("ShowQuickAccessToolbar", bgd);
+            if (bfd)
+                writer.AddValue("ShowGroupCaptionButton", bfd);
+            if (bfe)
+                writer.AddValue("ShowSingleGroupCaption", bfe);
+            if (!bep)
+                writer.AddValue("ShowGroupCaptions", bep);
+            if (bed != new Size(16, 16))
+                writer.AddValue("ImageSize", bed);
+            if (bfb != 210)
+                writer.AddValue("LiteModeWidth", bfb);
+            if (beq != 34)
+                writer.AddValue("DefaultTabHeight", beq);
+            if (!string.IsNullOrEmpty(bhk))
+                writer.AddValue("HelpUrl", bhk);
+            if (!string.IsNullOrEmpty(bhj))
+                writer.AddValue("PinUrl", bhj);
+            if (!bij)
+                writer.AddValue("AutoLockCommands", bij);
+            if (bhf != bes.ForeColorWhenTextIsHidden)
+                writer.AddValue("ForeColorWhenTextIsHidden", bhf);
+            if (bhe != bes.ForeColor)
+                writer.AddValue("ForeColor", bhe);
+            if (!bhi)
+                writer.AddValue("ShowProductInformationButton", bhi);
+            if (bgm)
+                writer.AddValue("IsRightToLeft", bgm);
+            if (bhd != Size.Empty)
+                writer.AddValue("MinimumSize", bhd);
+            if (bgw != OfficeColorScheme.Default)
+                writer.AddValue("OfficeColorScheme", bgw);
+            if (!bgx.IsEmpty)
+                writer.AddValue("OfficeCustomColor", bgx);
+            if (bin != OfficeScrollBarStyle.Dark)
+                writer.AddValue("OfficeScrollBarStyle", bin);
+            if (!bgs)
+                writer.AddValue("AutoHideApplicationMenu", bgs);
+            if (bhz != ControlBoxMode.Default)
+                writer.AddValue("ControlBoxMode", bhz);
+            if (bhl != null)
+                writer.AddValue("OverlayFont", bhl);
+            if (bhs != -1)
+                writer.AddValue("OverlayTextColorIndex", bhs);
+            if (bim != 48)
+                writer.AddValue("OverlayMargin", bim);
+            if (!bht)
+                writer.AddValue("AnimateCommandClick", bht);
+            if (beg.HasValue)
+                writer.AddValue("BufferedInvalidation", beg.Value);
+
+            if (bea.Count > 0)
+                writer.AddValue("ContextualTabs", bea);
+            if (bdz.Count > 0)
+                writer.AddValue("Tabs", bdz);
+            writer.AddValue("ControlBoxOptions", bdy);
+            writer.AddValue("ApplicationMenu", bhy);
+            writer.AddValue("OptionCommand", bia);
+            if (bdw.Count > 0)
+                writer.AddValue("QuickAccessCommands", bdw);
+            if (bdx.Count > 0)
+                writer.AddValue("ControlBoxCommands", bdx);
+            if (ber != null)
+                writer.AddValue("SelectedTabIndex", ber.Index);
+        }
+
+        void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+        {
+            Deserialize(reader);
+        }
+
+        string IJanusXmlLayoutsSupport.Identifier
+        {
+            get { return null; }
+        }
+
+        bool IJanusXmlLayoutsSupport.IsCollection
+        {
+            get { return false; }
+        }
+
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Gets or sets the layout applied to the ribbon. CurrentLayoutChanging may cancel the
+        /// change; the new layout, merged with its parent layouts, is loaded before
+        /// CurrentLayoutChanged is raised.
+        /// </summary>
+        [Browsable(false), DefaultValue(null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RibbonLayout CurrentLayout
+        {
+            get { return currentLayout; }
+            set
+            {
+                if (currentLayout == value)
+                    return;
+                CancelEventArgs args = new CancelEventArgs(false);
+                OnCurrentLayoutChanging(args);
+                if (args.Cancel)
+                    return;
+                if (currentLayout != null)
+                    currentLayout.Ribbon = null;
+                currentLayout = value;
+                if (currentLayout != null)
+                {
+                    currentLayout.Ribbon = this;
+                    LoadLayout(currentLayout.FullLayout);
+                }
+                OnCurrentLayoutChanged(System.EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Gets a layout that holds the current state of the ribbon.
+        /// </summary>
+        public RibbonLayout GetLayout()
+        {
+            RibbonLayout layout = new RibbonLayout();
+            JanusLayoutWriter writer = new JanusLayoutWriter();
+            ((IJanusXmlLayoutsSupport)this).Serialize(writer);
+            JanusLayoutWriter.StoreInLayout("Ribbon", writer, layout);
+            return layout;
+        }
+
+        /// <summary>
+        /// Applies a layout taken with GetLayout and raises LayoutLoad.
+        /// </summary>
+        public void LoadLayout(RibbonLayout layout)
+        {
+            if (layout == null)
+                throw new System.ArgumentNullException("layout");
+            JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
+            PropertyValue pv = reader["Ribbon"];
+            if (pv != null)
+                pv.DeserializeObject(this);
+            OnLayoutLoad(System.EventArgs.Empty);
+        }
 
         #region -- Painting of Components --
     

@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeOfficeCustomColor()
         {
-            return _officeCustomColor != Color.Empty;
+            return bgx != Color.Empty;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -110,13 +110,13 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return _officeScrollBarStyle;
+                return bin;
             }
             set
             {
-                if (_officeScrollBarStyle != value)
+                if (bin != value)
                 {
-                    _officeScrollBarStyle = value;
+                    bin = value;
                 }
             }
         }
@@ -129,11 +129,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (_officeColorScheme == OfficeColorScheme.Default)
+                if (bgw == OfficeColorScheme.Default)
                 {
                     return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
-                return _officeColorScheme;
+                return bgw;
             }
         }
 
@@ -144,11 +144,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (_officeCustomColor.IsEmpty)
+                if (bgx.IsEmpty)
                 {
                     return VisualStyleManager.DefaultOfficeCustomColor;
                 }
-                return _officeCustomColor;
+                return bgx;
             }
         }
 
@@ -265,12 +265,12 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007 or Office2010.")]
         public OfficeColorScheme OfficeColorScheme
         {
-            get { return _officeColorScheme; }
+            get { return bgw; }
             set
             {
-                if (_officeColorScheme != value)
+                if (bgw != value)
                 {
-                    _officeColorScheme = value;
+                    bgw = value;
                     Invalidate();
                 }
             }
@@ -282,12 +282,12 @@ namespace Janus.Windows.Ribbon
         [Description("Base color used to paint the control when the OfficeColorScheme is set to Custom.")]
         public Color OfficeCustomColor
         {
-            get { return _officeCustomColor; }
+            get { return bgx; }
             set
             {
-                if (_officeCustomColor != value)
+                if (bgx != value)
                 {
-                    _officeCustomColor = value;
+                    bgx = value;
                     Invalidate();
                 }
             }
