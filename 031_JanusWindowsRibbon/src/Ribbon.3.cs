@@ -326,7 +326,8 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Gets or sets the layout applied to the ribbon. CurrentLayoutChanging may cancel the
         /// change; the new layout, merged with its parent layouts, is loaded before
-        /// CurrentLayoutChanged is raised.
+        /// CurrentLayoutChanged is raised. While initializing the layout is only kept, and EndInit
+        /// applies it.
         /// </summary>
         [Browsable(false), DefaultValue(null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public RibbonLayout CurrentLayout
@@ -346,6 +347,8 @@ namespace Janus.Windows.Ribbon
                 if (currentLayout != null)
                 {
                     currentLayout.Ribbon = this;
+                    if (initializing)
+                        return;
                     LoadLayout(currentLayout.FullLayout);
                 }
                 OnCurrentLayoutChanged(System.EventArgs.Empty);
@@ -376,6 +379,108 @@ namespace Janus.Windows.Ribbon
             if (pv != null)
                 pv.DeserializeObject(this);
             OnLayoutLoad(System.EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Whether the ribbon saves its layout into the application settings when it is disposed.
+        /// </summary>
+        [DefaultValue(false)]
+        public bool SaveSettings
+        {
+            get { return bif; }
+            set { bif = value; }
+        }
+
+        /// <summary>
+        /// The key under which the ribbon's settings are stored in the application settings.
+        /// </summary>
+        [DefaultValue("")]
+        public string SettingsKey
+        {
+            get { return settingsKey; }
+            set { settingsKey = value; }
+        }
+
+        // Built again when SettingsKey no longer matches the key of the cached settings.
+        internal JanusApplicationSettings ApplicationSettings
+        {
+            get
+            {
+                if (applicationSettings == null || string.Compare(applicationSettings.SettingsKey, SettingsKey, true) != 0)
+                    applicationSettings = new JanusApplicationSettings(this, SettingsKey);
+                return applicationSettings;
+            }
+        }
+
+        /// <summary>
+        /// Loads the layout saved in the application settings under SettingsKey, if there is one.
+        /// </summary>
+        public void LoadComponentSettings()
+        {
+            if (DesignMode)
+                return;
+            byte[] settingsBytes = ApplicationSettings.LayoutSettings;
+            if (settingsBytes != null && settingsBytes.Length > 0)
+            {
+                using (System.IO.MemoryStream stream = new System.IO.MemoryStream(settingsBytes))
+                {
+                    LoadLayout(RibbonLayout.FromStream(stream));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the layout of the ribbon into the application settings under SettingsKey.
+        /// </summary>
+        public void SaveComponentSettings()
+        {
+            using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+            {
+                GetLayout().Save(stream);
+                ApplicationSettings.LayoutSettings = stream.ToArray();
+            }
+            ApplicationSettings.Save();
+        }
+
+        public void ResetComponentSettings()
+        {
+            if (DesignMode)
+                return;
+            ApplicationSettings.Reset();
+            LoadComponentSettings();
+        }
+
+        void ISupportInitialize.BeginInit()
+        {
+            initializing = true;
+        }
+
+        /// <summary>
+        /// Acts only after BeginInit. The layout marked current among Layouts, or the one set while
+        /// initializing, is applied once every property has been set.
+        /// </summary>
+        void ISupportInitialize.EndInit()
+        {
+            if (!initializing)
+                return;
+            initializing = false;
+            RibbonLayout layout = currentLayout;
+            if (layout == null)
+            {
+                foreach (RibbonLayout item in bgi)
+                {
+                    if (item.isCurrent)
+                    {
+                        layout = item;
+                        break;
+                    }
+                }
+            }
+            if (layout != null)
+            {
+                currentLayout = null;
+                CurrentLayout = layout;
+            }
         }
 
         #region -- Painting of Components --

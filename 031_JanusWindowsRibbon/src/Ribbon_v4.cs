@@ -125,6 +125,10 @@ namespace Janus.Windows.Ribbon
 
         internal RibbonLayoutCollection bgi;
         private RibbonLayout currentLayout;
+        internal bool bif;
+        private string settingsKey = "";
+        private JanusApplicationSettings applicationSettings;
+        private bool initializing;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
