@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeOfficeCustomColor()
         {
-            return _officeCustomColor != Color.Empty;
+            return bgx != Color.Empty;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -110,13 +110,13 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return _officeScrollBarStyle;
+                return bin;
             }
             set
             {
-                if (_officeScrollBarStyle != value)
+                if (bin != value)
                 {
-                    _officeScrollBarStyle = value;
+                    bin = value;
                 }
             }
         }
@@ -129,11 +129,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (_officeColorScheme == OfficeColorScheme.Default)
+                if (bgw == OfficeColorScheme.Default)
                 {
                     return JNSDJ.ConvertOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
                 }
-                return _officeColorScheme;
+                return bgw;
             }
         }
 
@@ -144,11 +144,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (_officeCustomColor.IsEmpty)
+                if (bgx.IsEmpty)
                 {
                     return VisualStyleManager.DefaultOfficeCustomColor;
                 }
-                return _officeCustomColor;
+                return bgx;
             }
         }
 
@@ -225,7 +225,7 @@ namespace Janus.Windows.Ribbon
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
         public CommandCollection QuickAccessCommands
         {
-            get { return bdx; }
+            get { return bdw; }
         }
 
         /// <summary>
@@ -265,12 +265,12 @@ namespace Janus.Windows.Ribbon
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007 or Office2010.")]
         public OfficeColorScheme OfficeColorScheme
         {
-            get { return _officeColorScheme; }
+            get { return bgw; }
             set
             {
-                if (_officeColorScheme != value)
+                if (bgw != value)
                 {
-                    _officeColorScheme = value;
+                    bgw = value;
                     Invalidate();
                 }
             }
@@ -282,12 +282,12 @@ namespace Janus.Windows.Ribbon
         [Description("Base color used to paint the control when the OfficeColorScheme is set to Custom.")]
         public Color OfficeCustomColor
         {
-            get { return _officeCustomColor; }
+            get { return bgx; }
             set
             {
-                if (_officeCustomColor != value)
+                if (bgx != value)
                 {
-                    _officeCustomColor = value;
+                    bgx = value;
                     Invalidate();
                 }
             }
@@ -915,9 +915,9 @@ namespace Janus.Windows.Ribbon
                     // Headers were invalidated just above, so the false argument avoids
                     // invalidating them again.
                     _InvalidateLayout(false);
-                    if (contextualTab.Tabs.Contains(_selectedRibbonTab))
+                    if (contextualTab.Tabs.Contains(ber))
                     {
-                        _CalculateSelectedTab();
+                        SelectFirstVisibleTab();
                     }
                 }
             }
@@ -940,9 +940,9 @@ namespace Janus.Windows.Ribbon
                     this._captionArea.InvalidateTabsHeader();
                 // Selection is computed only when nothing is selected, so showing a contextual tab
                 // does not take the selection from the current tab.
-                if (this._selectedRibbonTab == null)
+                if (this.ber == null)
                 {
-                    _CalculateSelectedTab();
+                    SelectFirstVisibleTab();
                 }
                 _InvalidateLayout(false);
                 this.InvalidateTabLayout();
@@ -1039,9 +1039,9 @@ namespace Janus.Windows.Ribbon
                 this._ribbonTabHeaders.InvalidateHeaders();
                 _captionArea.InvalidateTabsHeader();
                 _InvalidateLayout(false);
-                if (contextualTab.Tabs.Contains(_selectedRibbonTab))
+                if (contextualTab.Tabs.Contains(ber))
                 {
-                    _CalculateSelectedTab();
+                    SelectFirstVisibleTab();
                 }
             }
             this._ribbonTabHeaders.InvalidateHeaders();
@@ -1306,7 +1306,7 @@ namespace Janus.Windows.Ribbon
                     // A body is reserved only when a tab is selected and either regular tabs exist
                     // or the selected tab comes from a contextual tab; otherwise the body has zero
                     // size.
-                    if (_selectedRibbonTab != null && (_ribbonTabs.Count > 0 || _selectedRibbonTab.Group is RibbonContextualTab))
+                    if (ber != null && (_ribbonTabs.Count > 0 || ber.ParentCommandContainer is RibbonContextualTab))
                     {
                         _setBodyHeight = _ribbonTabsTop + tabBodyHeight + this.BodyMargin.Bottom;
                         _bodyBounds = new Rectangle(this.BodyMargin.Left,
@@ -1494,7 +1494,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void _RequestLayout(CommandBase cmd, string e)
         {
-            if (_quickAccessCommands.Contains(cmd))
+            if (bdw.Contains(cmd))
             {
                 if (_captionArea != null)
                 {
@@ -1866,7 +1866,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void OnCommandAdded(CommandBase command, CommandCollection collection)
         {
-            if (_quickAccessCommands == collection)
+            if (bdw == collection)
             {
                 CommandEventArgs args = new CommandEventArgs(command);
                 OnQuickAccessCommandAdded(args);
@@ -1878,7 +1878,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void OnCommandRemoved(CommandBase command, CommandCollection collection)
         {
-            if (_quickAccessCommands == collection)
+            if (bdw == collection)
             {
                 CommandEventArgs args = new CommandEventArgs(command);
                 OnQuickAccessCommandRemoved(args);
@@ -2186,5 +2186,187 @@ namespace Janus.Windows.Ribbon
 
             return false;
         }
+        #region ICommandContainer Members
+
+        void ICommandContainer.InsertCommand(int index, CommandBase command)
+        {
+        }
+
+        void ICommandContainer.RemoveCore(CommandBase command)
+        {
+            if (bdw.Contains(command))
+                bdw.RemoveInternal(command);
+            if (bdx.Contains(command))
+                bdx.RemoveInternal(command);
+        }
+
+        void ICommandContainer.CommandAdded(CommandBase command)
+        {
+            if (Container != null && command.Container == null)
+            {
+                Container.Add(command);
+                if (command.Key.Length == 0)
+                    command.Key = command.Name;
+            }
+            InvalidateRibbonLayout();
+        }
+
+        void ICommandContainer.CommandRemoved(CommandBase command)
+        {
+            if (Container != null && command.Container != null)
+                command.Container.Remove(command);
+            if (command is ContainerControlCommand)
+            {
+                Control control = ((ContainerControlCommand)command).Control;
+                if (control != null && Controls.Contains(control))
+                    Controls.Remove(control);
+            }
+            InvalidateRibbonLayout();
+        }
+
+        void ICommandContainer.CommandClicked(CommandEventArgs e)
+        {
+            OnCommandClick(e);
+        }
+
+        bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
+        {
+            OnCommandDropDownClosing(e);
+            return e.Cancel;
+        }
+
+        void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
+        {
+            OnCommandDropDownClosed(e);
+        }
+
+        void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
+        {
+            OnCommandDropDownOpened(e);
+        }
+
+        bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
+        {
+            OnCommandDropDownOpening(e);
+            return e.Cancel;
+        }
+
+        Ribbon ICommandContainer.Ribbon
+        {
+            get { return this; }
+        }
+
+        RibbonContextMenu ICommandContainer.RibbonContextMenu
+        {
+            get { return null; }
+        }
+
+        CommandType ICommandContainer.CommandType
+        {
+            get { return CommandType.Ribbon; }
+        }
+
+        CommandSizeStyle ICommandContainer.DefaultSizeStyle
+        {
+            get { return CommandSizeStyle.Small; }
+        }
+
+        bool ICommandContainer.IsEnabled
+        {
+            get { return Enabled; }
+        }
+
+        BoxStyle ICommandContainer.LayoutDirection
+        {
+            get { return BoxStyle.Horizontal; }
+        }
+
+        void ICommandContainer.CommandDisposed(CommandEventArgs e)
+        {
+            if (bdw.Contains(e.Command))
+                bdw.Remove(e.Command);
+            if (bdx.Contains(e.Command))
+                bdx.Remove(e.Command);
+        }
+
+        bool ICommandContainer.CanBeParentTo(CommandType commandType)
+        {
+            switch (commandType)
+            {
+                case CommandType.Box:
+                case CommandType.RibbonGroup:
+                case CommandType.GalleryItem:
+                    return false;
+            }
+            return true;
+        }
+
+        CommandCollection ICommandContainer.Commands
+        {
+            get { return bdw; }
+        }
+
+        // An option button checked in the quick access toolbar unchecks the other option buttons
+        // there.
+        void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
+        {
+            ButtonCommand checkedButton = e.Command as ButtonCommand;
+            if (checkedButton == null || !checkedButton.Checked || !checkedButton.ActAsOptionButton || !bdw.Contains(e.Command))
+                return;
+            foreach (CommandBase cmd in bdw)
+            {
+                if (cmd != e.Command && cmd is ButtonCommand && ((ButtonCommand)cmd).ActAsOptionButton)
+                    ((ButtonCommand)cmd).Checked = false;
+            }
+        }
+
+        #endregion
+
+        #region ITabContainer Members
+
+        // A tab added to a ribbon with no selection becomes the selection when it is visible.
+        void ITabContainer.TabAdded(RibbonTab tab)
+        {
+            bek.InvalidateLayout();
+            if (ber == null)
+                SelectFirstVisibleTab();
+            InvalidateRibbonLayout();
+        }
+
+        // Removing the selected tab moves the selection to the first visible tab left.
+        void ITabContainer.TabRemoved(RibbonTab tab)
+        {
+            bek.InvalidateLayout();
+            if (tab == ber)
+            {
+                ber.SetSelected(false);
+                ber = null;
+                SelectFirstVisibleTab();
+            }
+            InvalidateRibbonLayout();
+        }
+
+        void ITabContainer.TabDisposed(RibbonTab tab)
+        {
+            if (bdz.Contains(tab))
+                bdz.Remove(tab);
+        }
+
+        void ITabContainer.RemoveCore(RibbonTab tab)
+        {
+            bdz.RemoveCore(tab);
+        }
+
+        bool ITabContainer.IsEnabled
+        {
+            get { return Enabled; }
+        }
+
+        Ribbon ITabContainer.Ribbon
+        {
+            get { return this; }
+        }
+
+        #endregion
     }
 }

@@ -66,6 +66,7 @@ namespace Janus.Windows.Ribbon
         internal List<RibbonContextualTab> bec;
         internal Size bed;
         internal JNSDR bek;
+        internal RibbonTab ber;
         internal JanusSuperTip bff;
         internal bool bfn;
         internal BuiltInTextList bgf;
@@ -81,17 +82,53 @@ namespace Janus.Windows.Ribbon
         internal bool bii;
         internal bool bjr;
         internal bool bjv;
+        internal Size bee;
+        internal int bef;
+        internal bool? beg;
+        internal bool ben;
+        internal bool beo;
+        internal bool bep;
+        internal int beq;
+        internal int bfb;
+        internal bool bfd;
+        internal bool bfe;
+        internal bool bfs;
+        internal bool bgd;
+        internal bool bgm;
+        internal int bgq;
+        internal bool bgs;
+        internal bool bgt;
+        internal Size bgu;
+        internal Size bhd;
+        internal Color bhe;
+        internal Color bhf;
+        internal bool bhi;
+        internal string bhj;
+        internal string bhk;
+        internal Font bhl;
+        internal int bhs;
+        internal bool bht;
+        internal ControlBoxDoubleClickAction bhu;
+        internal ControlBoxMode bhz;
+        internal bool bib;
+        internal bool bij;
+        internal int bim;
 
         private VisualStyle _visualStyle = VisualStyle.Office2007;
-        private OfficeScrollBarStyle _officeScrollBarStyle = OfficeScrollBarStyle.Dark;
-        private OfficeColorScheme _officeColorScheme = OfficeColorScheme.Default;
-        private Color _officeCustomColor = Color.Empty;
+        internal OfficeScrollBarStyle bin = OfficeScrollBarStyle.Dark;
+        internal OfficeColorScheme bgw = OfficeColorScheme.Default;
+        internal Color bgx = Color.Empty;
         private bool _minimized;
         private int _captionIndent;
         private int _tabRowHeight;
         private object _stateTag;
 
         internal RibbonLayoutCollection bgi;
+        private RibbonLayout currentLayout;
+        internal bool bif;
+        private string settingsKey = "";
+        private JanusApplicationSettings applicationSettings;
+        private bool initializing;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
@@ -536,6 +573,39 @@ namespace Janus.Windows.Ribbon
                     }
                     bek.j(false);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the selected tab. ChangingSelectedTab may cancel a change from one tab to
+        /// another; the tab row is laid out again and SelectedTabChanged follows the change.
+        /// </summary>
+        [DefaultValue(null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
+        public RibbonTab SelectedTab
+        {
+            get { return ber; }
+            set
+            {
+                if (ber == value)
+                    return;
+                TabCancelEventArgs cancelArgs = new TabCancelEventArgs(ber, value);
+                OnChangingSelectedTab(cancelArgs);
+                if (cancelArgs.Cancel && ber != null && value != null)
+                    return;
+                if (ber != null)
+                    ber.SetSelected(false);
+                ber = value;
+                if (ber != null)
+                {
+                    ber.SetSelected(true);
+                    RibbonContextualTab contextualTab = ber.ParentCommandContainer as RibbonContextualTab;
+                    if (contextualTab != null && !contextualTab.Active)
+                        contextualTab.Active = true;
+                }
+                if (bek != null)
+                    bek.InvalidateLayout();
+                InvalidateRibbonLayout();
+                OnSelectedTabChanged(new TabEventArgs(ber));
             }
         }
 
