@@ -697,7 +697,7 @@ namespace Janus.Windows.EditControls
                     this.StringFormat.LineAlignment = StringAlignment.Center;
                 }
 
-                BRARORA.bh logFont = new BRARORA.bh();
+                BRARORA.LOGFONT logFont = new BRARORA.LOGFONT();
                 SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
                 permission.Assert();
                 try

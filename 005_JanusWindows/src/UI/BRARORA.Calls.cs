@@ -84,6 +84,12 @@ namespace Janus.Windows.UI
 			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
 		}
 
+		// Layered windows.
+		internal static bool a(IntPtr hwnd, IntPtr hdcDst, ref POINTAPI pptDst, ref SIZE psize, IntPtr hdcSrc, ref POINTAPI pptSrc, int crKey, ref BLENDFUNCTION pblend, int dwFlags)
+		{
+			return UpdateLayeredWindow(hwnd, hdcDst, ref pptDst, ref psize, hdcSrc, ref pptSrc, crKey, ref pblend, dwFlags);
+		}
+
 		// Keyboard: the state of all 256 virtual keys.
 		internal static bool a(byte[] pbKeyState)
 		{

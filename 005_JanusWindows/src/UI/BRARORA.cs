@@ -372,6 +372,8 @@ namespace Janus.Windows.UI
             /// </summary>
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
             public string lfFaceName;
+
+            internal byte bxu { get { return lfCharSet; } set { lfCharSet = value; } }
         }
 
         [StructLayout(LayoutKind.Sequential)]
@@ -404,6 +406,9 @@ namespace Janus.Windows.UI
         {
             public int cx;
             public int cy;
+
+            internal int a { get { return cx; } set { cx = value; } }
+            internal int b { get { return cy; } set { cy = value; } }
         }
 
         // MSG is declared with no StructLayout attribute, but the compiler gives structs
@@ -439,6 +444,9 @@ namespace Janus.Windows.UI
             public Int32 yHotspot;     // Specifies the y-coordinate of the cursor's hot spot.
             public IntPtr hbmMask;     // (HBITMAP) Specifies the icon bitmask bitmap.
             public IntPtr hbmColor;    // (HBITMAP) Handle to the icon color bitmap.
+
+            internal IntPtr bxp { get { return hbmMask; } set { hbmMask = value; } }
+            internal IntPtr bxq { get { return hbmColor; } set { hbmColor = value; } }
         }
 
         [StructLayout(LayoutKind.Sequential)]
@@ -522,6 +530,12 @@ namespace Janus.Windows.UI
             public byte BlendFlags;
             public byte SourceConstantAlpha;
             public byte AlphaFormat;
+
+            // The layered popup shadow sets the fields as a, b, c and d, in declaration order.
+            internal byte a { get { return BlendOp; } set { BlendOp = value; } }
+            internal byte b { get { return BlendFlags; } set { BlendFlags = value; } }
+            internal byte c { get { return SourceConstantAlpha; } set { SourceConstantAlpha = value; } }
+            internal byte d { get { return AlphaFormat; } set { AlphaFormat = value; } }
         }
         #endregion
 

@@ -790,7 +790,7 @@ namespace Janus.Windows.UI
 			try
 			{
 				// native struct
-				BRARORA.bg ii = default(BRARORA.bg);
+				BRARORA.ICONINFO ii = default(BRARORA.ICONINFO);
 
 				// fill the icon info
 				BRARORA.a(iconToConvert.Handle, out ii);
@@ -2197,7 +2197,7 @@ namespace Janus.Windows.UI
 			IntPtr hbitmap = pattern.GetHbitmap();
 
 			// pattern brush (BS_PATTERN) from the bitmap
-			BRARORA.bi brushInfo = default(BRARORA.bi);
+			BRARORA.LOGBRUSH brushInfo = default(BRARORA.LOGBRUSH);
 			brushInfo.a = 3u;
 			brushInfo.bxx = hbitmap;
 			// The pattern brush is built from the bitmap handle, so the bitmap can be deleted

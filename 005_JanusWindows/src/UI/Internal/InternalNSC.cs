@@ -136,21 +136,21 @@ namespace Janus.Windows.UI.Internal
             IntPtr loBitmap = loBmp.GetHbitmap(Color.FromArgb(0));
             IntPtr loOldBitmapHandle = BRARORA.a(loBmpDC, loBitmap);
 
-            BRARORA.be loSize;
+            BRARORA.SIZE loSize = new BRARORA.SIZE();
             loSize.a = this._Bounds.Width;
             loSize.b = this._Bounds.Height;
 
-            BRARORA.POINTAPI loLocation;
+            BRARORA.POINTAPI loLocation = new BRARORA.POINTAPI();
             loLocation.a = this._Bounds.X;
             loLocation.b = this._Bounds.Y;
 
-            BRARORA.POINTAPI loSource;
+            BRARORA.POINTAPI loSource = new BRARORA.POINTAPI();
             loSource.a = 0;
             loSource.b = 0;
 
             //Blend-Function settings
-            BRARORA.bj loBlend;
-            loBlend = new BRARORA.bj();
+            BRARORA.BLENDFUNCTION loBlend;
+            loBlend = new BRARORA.BLENDFUNCTION();
             loBlend.a = 0x00; //AC_SRC_OVER
             // A constant alpha of 0xFF leaves the per-pixel alpha of the bitmap unscaled.
             loBlend.c = 0xFF;
@@ -175,8 +175,8 @@ namespace Janus.Windows.UI.Internal
 
         protected void PaintShadow(ref Message m)
         {
-            BRARORA.bk loPS;
-            loPS = new BRARORA.bk();
+            BRARORA.PAINTSTRUCT loPS;
+            loPS = new BRARORA.PAINTSTRUCT();
             IntPtr hdc = BRARORA.a(m.HWnd, ref loPS);
 
             BRARORA.RECT loRect;
