@@ -42,7 +42,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal void b()
 		{
-			NativeMethods.b msg = default(NativeMethods.b);
+			NativeMethods.MSG msg = default(NativeMethods.MSG);
 			bool flag = false;
 			while (!flag)
 			{
@@ -51,7 +51,7 @@ namespace Janus.Windows.UI.CommandBars
 					while (!flag && NativeMethods.PeekMessage(ref msg, 0, 0, 0, 0))
 					{
 						bool flag2 = false;
-						switch (msg.axz)
+						switch (msg.message)
 						{
 							case 6:
 							case 28:
@@ -83,21 +83,21 @@ namespace Janus.Windows.UI.CommandBars
 							}
 							case 256:
 							{
-								if ((int)msg.c == 91)
+								if ((int)msg.wParam == 91)
 								{
 									this.a(true);
 									flag = true;
 								}
 								else
 								{
-									if ((int)msg.c == 27)
+									if ((int)msg.wParam == 27)
 									{
 										this.a(true);
 										flag = true;
 									}
 									else
 									{
-										if ((int)msg.c == 17)
+										if ((int)msg.wParam == 17)
 										{
 											this.copyMode = true;
 											this.a(Cursor.Position);
@@ -110,7 +110,7 @@ namespace Janus.Windows.UI.CommandBars
 							case 257:
 							case 260:
 							{
-								if ((int)msg.c == 17)
+								if ((int)msg.wParam == 17)
 								{
 									this.copyMode = false;
 									this.a(Cursor.Position);
@@ -146,7 +146,7 @@ namespace Janus.Windows.UI.CommandBars
 						}
 						if (flag2)
 						{
-							NativeMethods.b b2 = default(NativeMethods.b);
+							NativeMethods.MSG b2 = default(NativeMethods.MSG);
 							NativeMethods.GetMessage(ref b2, (IntPtr)0, 0, 0);
 						}
 						else
