@@ -84,6 +84,39 @@ namespace Janus.Windows.UI
 			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
 		}
 
+		// Memory device contexts, painting, cursor and theme state under the names the popup
+		// shadow and the menus call them.
+		internal static IntPtr csv(IntPtr hdc)
+		{
+			return CreateCompatibleDC(hdc);
+		}
+
+		internal static bool css(IntPtr hdc)
+		{
+			return DeleteDC(hdc);
+		}
+
+		internal static bool csx(IntPtr hwnd, ref PAINTSTRUCT ps)
+		{
+			return EndPaint(hwnd, ref ps);
+		}
+
+		internal static IntPtr d(IntPtr hCursor)
+		{
+			return SetCursor(hCursor);
+		}
+
+		internal static int csm()
+		{
+			return GetThemeAppProperties();
+		}
+
+		// Waits until a message arrives in the queue.
+		internal static bool csk()
+		{
+			return WaitMessage();
+		}
+
 		// Layered windows.
 		internal static bool a(IntPtr hwnd, IntPtr hdcDst, ref POINTAPI pptDst, ref SIZE psize, IntPtr hdcSrc, ref POINTAPI pptSrc, int crKey, ref BLENDFUNCTION pblend, int dwFlags)
 		{
