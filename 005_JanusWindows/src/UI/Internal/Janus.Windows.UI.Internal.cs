@@ -445,7 +445,7 @@ namespace Janus.Windows.UI.Internal
 
 			// Separators get only the line; ordinary items get the icon, text, shortcut and
 			// submenu arrow.
-			if (da.Command != null && da.Command.IsSeparator())
+			if (da.Command != null && da.Command.IsSeparator)
 			{
 				this.DrawText(g, da);
 			}
