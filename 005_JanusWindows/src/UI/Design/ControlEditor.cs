@@ -84,7 +84,7 @@ namespace Janus.Windows.UI.Design
 					}
 				}
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		private void FillList(Janus.Windows.UI.Dock.UIPager pager, ListBox listBox)
@@ -116,7 +116,7 @@ namespace Janus.Windows.UI.Design
 					}
 				}
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		#endregion

@@ -163,7 +163,7 @@ namespace Janus.Windows.UI.Design
 			else
 				editor.SelectedIndex=selectedIndex;
 
-			editor.BorderStyle=BorderStyle.None;
+			editor.BorderStyle=System.Windows.Forms.BorderStyle.None;
 		}
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider,object value)
 		{
