@@ -1,5 +1,5 @@
-// The JNS-named files call BRARORA's functions under short names (a, b); each overload here hands on to
-// the function of the same signature and job, which the call sites show.
+// BRARORA's functions under the short names (a, b, cs*, synch*) its callers use; each overload hands on to
+// the function of the same signature and job.
 using System;
 using System.Drawing;
 

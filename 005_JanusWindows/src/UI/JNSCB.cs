@@ -1,5 +1,5 @@
-// Drawing helper that 036 calls as JNSCB (004's callers of JNSL point here too); no part defines it.
-// Written from its callers: the blend and plain helpers join JNSCH's; colours come from the scheme, else the system.
+// Drawing helper: the blend and drawing helpers hand on to JNSCH's; colours come from the colour scheme,
+// else from the system colours.
 using System.Drawing;
 using Janus.Windows.Common;
 
@@ -52,6 +52,11 @@ namespace Janus.Windows.UI
 		}
 
 		internal static Color GetMixColor(Color colorOne, Color colorTwo, float alpha)
+		{
+			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);
+		}
+
+		internal static Color GetColor(Color colorOne, Color colorTwo, float alpha)
 		{
 			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}

@@ -1,5 +1,5 @@
-// Callers in all three parts use UIFormatStyle's helpers under other names (`a`, ForeBrush, ctw, czo); each
-// member here hands on to the method of the same signature and job, so no job is written twice.
+// UIFormatStyle's helpers under the other names its callers use (`a`, ForeBrush, ctw, czo, ctx); each member
+// hands on to the method of the same signature and job.
 using System.Drawing;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
