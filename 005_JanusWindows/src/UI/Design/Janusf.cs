@@ -262,7 +262,7 @@ namespace Janus.Windows.UI.Design
 				itemsListBox.Refresh();
 			}
 		}
-		private bool ApplyChanges()
+		internal bool ApplyChanges()
 		{
 			switch (collectionKind)
 			{
