@@ -38,6 +38,10 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     {
         get { return false; }
     }
+    string IJanusXmlLayoutsSupport.CollectionElementName
+    {
+        get { return null; }
+    }
     void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
     {
         // Each property read falls back to the same default that Serialize compares against, so a

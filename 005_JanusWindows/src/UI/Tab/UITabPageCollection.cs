@@ -23,6 +23,12 @@ namespace Janus.Windows.UI.Tab
 			get { return true; }
 		}
 
+		// Pages are written under their own numbered names, so no element name is given.
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
+
 		/// <summary>
 		/// Reads entries named TabPage0, TabPage1 and so on, stopping at the first missing index; a
 		/// gap ends the read even if later entries exist.
