@@ -582,25 +582,25 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				cmd.Click -= new CommandEventHandler(this.OnCommandClick);
 				cmd.ControlValueChanged -= new CommandEventHandler(this.OnCommandControlValueChanged);
-				cmd.CommommandControlValueChanged -= new CommandEventHandler(this.OnCommandControlValueChanged);
+				cmd.CommandControlValueChanged -= new CommandEventHandler(this.OnCommandControlValueChanged);
 				cmd.MouseHover -= new CommandEventHandler(this.OnCommandHover);
 				cmd.MouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
 				cmd.Popup -= new CommandEventHandler(this.OnCommandPopup);
 				cmd.CloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
 				cmd.RemoveCommand -= new CommandEventHandler(this.OnRemoveCommand);
-				cmd.SubCommandClick -= new CommandEventHandler(this.OnCommandClick);
-				cmd.SubCommandMouseHover -= new CommandEventHandler(this.OnCommandHover);
-				cmd.SubCommandMouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
+				cmd.CommandClicked -= new CommandEventHandler(this.OnCommandClick);
+				cmd.CommandHover -= new CommandEventHandler(this.OnCommandHover);
+				cmd.CommandMouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
 				cmd.ChildExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
 				cmd.ChildCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
-				cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
-				cmd.SubCommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
-				cmd.SubCommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
+				cmd.CommandInvalidated -= new EventHandler(this.OnInvalidateCommand);
+				cmd.CommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
+				cmd.CommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
 				cmd.CommandAdded -= new CommandCollectionEventHandler(this.OnChildCommandAdded);
 				cmd.CommandRemoved -= new CommandCollectionEventHandler(this.OnChildCommandRemoved);
-				cmd.SubCommandPopup -= new CommandEventHandler(this.OnCommandPopup);
-				cmd.SubCommandCloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
-				cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
+				cmd.CommandPopUp -= new CommandEventHandler(this.OnCommandPopup);
+				cmd.CommandCloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
+				cmd.CommandInvalidated -= new EventHandler(this.OnInvalidateCommand);
 			}
 			this.InnerList.Clear();
 		}
@@ -612,7 +612,7 @@ namespace Janus.Windows.UI.CommandBars
 			foreach (UICommand cmd in this.List)
 			{
 				UnsubscribeCommandEvents(cmd);
-				cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
+				cmd.CommandInvalidated -= new EventHandler(this.OnInvalidateCommand);
 			}
 			this.owner = null;
 			this.advancedCommandCollection = null;
@@ -1256,7 +1256,7 @@ namespace Janus.Windows.UI.CommandBars
 			cmd.MouseLeave += new CommandEventHandler(this.OnCommandMouseLeave);
 			cmd.Popup += new CommandEventHandler(this.OnCommandPopup);
 			cmd.CloseUp += new CommandEventHandler(this.OnCommandCloseUp);
-			cmd.InvalidateCommand += new EventHandler(this.OnInvalidateCommand);
+			cmd.CommandInvalidated += new EventHandler(this.OnInvalidateCommand);
 
 			// Extra-instance commands are not removed through their RemoveCommand event.
 			if (!cmd.IsExtraInstanceCommand())
@@ -1268,16 +1268,16 @@ namespace Janus.Windows.UI.CommandBars
 			// manager.
 			if (!(this.owner is UICommandManager))
 			{
-				cmd.SubCommandClick += new CommandEventHandler(this.OnCommandClick);
-				cmd.SubCommandMouseHover +=new CommandEventHandler(this.OnCommandHover);
-				cmd.SubCommandMouseLeave += new CommandEventHandler(this.OnCommandMouseLeave);
-				cmd.SubCommandPopup += new CommandEventHandler(this.OnCommandPopup);
-				cmd.SubCommandCloseUp += new CommandEventHandler(this.OnCommandCloseUp);
-				cmd.CommommandControlValueChanged += new CommandEventHandler(this.OnCommandControlValueChanged);
+				cmd.CommandClicked += new CommandEventHandler(this.OnCommandClick);
+				cmd.CommandHover +=new CommandEventHandler(this.OnCommandHover);
+				cmd.CommandMouseLeave += new CommandEventHandler(this.OnCommandMouseLeave);
+				cmd.CommandPopUp += new CommandEventHandler(this.OnCommandPopup);
+				cmd.CommandCloseUp += new CommandEventHandler(this.OnCommandCloseUp);
+				cmd.CommandControlValueChanged += new CommandEventHandler(this.OnCommandControlValueChanged);
 				cmd.ChildExpanded += new CommandEventHandler(this.OnChildCommandExpanded);
 				cmd.ChildCollapsed += new CommandEventHandler(this.OnChildCommandCollapsed);
-				cmd.SubCommandExpanded += new CommandEventHandler(this.OnChildCommandExpanded);
-				cmd.SubCommandCollapsed += new CommandEventHandler(this.OnChildCommandCollapsed);
+				cmd.CommandExpanded += new CommandEventHandler(this.OnChildCommandExpanded);
+				cmd.CommandCollapsed += new CommandEventHandler(this.OnChildCommandCollapsed);
 			}
 
 			cmd.CommandAdded += new CommandCollectionEventHandler(this.OnChildCommandAdded);
@@ -1293,19 +1293,19 @@ namespace Janus.Windows.UI.CommandBars
 			cmd.Popup -= new CommandEventHandler(this.OnCommandPopup);
 			cmd.CloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
 			cmd.RemoveCommand -= new CommandEventHandler(this.OnRemoveCommand);
-			cmd.SubCommandClick -= new CommandEventHandler(this.OnCommandClick);
-			cmd.SubCommandMouseHover -= new CommandEventHandler(this.OnCommandHover);
-			cmd.SubCommandMouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
+			cmd.CommandClicked -= new CommandEventHandler(this.OnCommandClick);
+			cmd.CommandHover -= new CommandEventHandler(this.OnCommandHover);
+			cmd.CommandMouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
 			cmd.ChildExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
 			cmd.ChildCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
-			cmd.CommommandControlValueChanged -= new CommandEventHandler(this.OnCommandControlValueChanged);
-			cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
-			cmd.SubCommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
-			cmd.SubCommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
+			cmd.CommandControlValueChanged -= new CommandEventHandler(this.OnCommandControlValueChanged);
+			cmd.CommandInvalidated -= new EventHandler(this.OnInvalidateCommand);
+			cmd.CommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
+			cmd.CommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
 			cmd.CommandAdded -= new CommandCollectionEventHandler(this.OnChildCommandAdded);
 			cmd.CommandRemoved -= new CommandCollectionEventHandler(this.OnChildCommandRemoved);
-			cmd.SubCommandPopup -= new CommandEventHandler(this.OnCommandPopup);
-			cmd.SubCommandCloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
+			cmd.CommandPopUp -= new CommandEventHandler(this.OnCommandPopup);
+			cmd.CommandCloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
 
 		}
 
