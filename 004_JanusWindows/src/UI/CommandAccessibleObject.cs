@@ -22,12 +22,12 @@ namespace Janus.Windows.UI
 		{
 			get
 			{
-				if (command.GetOwner() != null)
+				if (command.ContainerCommand != null)
 				{
 					// A sub-command shown in a popup is parented to the command that opened the
 					// popup when that command is itself nested; otherwise it goes to the popup
 					// bar.
-					if (command.CommandBarItem != null && command.GetOwner() is UICommand)
+					if (command.CommandBarItem != null && command.ContainerCommand is UICommand)
 					{
                         PopupCommandBar bar = command.CommandBarItem.OwnerBar as PopupCommandBar;
 						if (bar != null && bar.OwnerItem != null && bar.OwnerItem.GetCommand() != null)
@@ -38,7 +38,7 @@ namespace Janus.Windows.UI
 							return bar.AccessibilityObject;
 						}
 					}
-					return command.GetOwner().AccessibilityObject;
+					return command.ContainerCommand.AccessibilityObject;
 				}
 				else if (command.CommandBarItem != null && command.CommandBarItem.GetOwnerControl() != null)
 				{
@@ -94,8 +94,8 @@ namespace Janus.Windows.UI
 
 					bool isToolBar = false;
 
-					if (command.GetOwner() != null && command.GetOwner() is UICommandBar)
-						isToolBar = (((UICommandBar)command.GetOwner()).CommandBarType == CommandBarType.ToolBar);
+					if (command.ContainerCommand != null && command.ContainerCommand is UICommandBar)
+						isToolBar = (((UICommandBar)command.ContainerCommand).CommandBarType == CommandBarType.ToolBar);
 
 					switch (command.CommandType)
 					{
@@ -233,9 +233,9 @@ namespace Janus.Windows.UI
 
 		UICommandBar CommandBarAccObj()
 		{
-			if (command != null && command.GetOwner() != null)
+			if (command != null && command.ContainerCommand != null)
 			{
-				UICommandBar s = command.GetOwner() as UICommandBar;
+				UICommandBar s = command.ContainerCommand as UICommandBar;
 				if (s != null)
 					return s;
 			}

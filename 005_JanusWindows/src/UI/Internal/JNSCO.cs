@@ -126,8 +126,8 @@ namespace Janus.Windows.UI.Internal
                 result = cmdX.MergeOrder.CompareTo(cmdY.MergeOrder);
                 if (result == 0)
                 {
-                    bool mergedX = cmdX.IsMerged;
-                    bool mergedY = cmdY.IsMerged;
+                    bool mergedX = cmdX.IsMergedCommand;
+                    bool mergedY = cmdY.IsMergedCommand;
                     result = mergedX.CompareTo(mergedY);
                     if (result == 0)
                     {
@@ -169,8 +169,8 @@ namespace Janus.Windows.UI.Internal
                 result = cmdX.MergeOrder.CompareTo(cmdY.MergeOrder);
                 if (result == 0)
                 {
-                    bool mergedX = cmdX.IsMerged;
-                    bool mergedY = cmdY.IsMerged;
+                    bool mergedX = cmdX.IsMergedCommand;
+                    bool mergedY = cmdY.IsMergedCommand;
                     result = mergedX.CompareTo(mergedY);
                     if (result == 0)
                     {
@@ -250,8 +250,8 @@ namespace Janus.Windows.UI.Internal
                 result = cmdX.MergeOrder.CompareTo(cmdY.MergeOrder);
                 if (result == 0)
                 {
-                    bool mergedX = cmdX.IsMerged;
-                    bool mergedY = cmdY.IsMerged;
+                    bool mergedX = cmdX.IsMergedCommand;
+                    bool mergedY = cmdY.IsMergedCommand;
                     result = mergedX.CompareTo(mergedY);
                     if (result == 0)
                     {
