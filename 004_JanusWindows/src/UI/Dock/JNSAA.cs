@@ -479,7 +479,7 @@ namespace Janus.Windows.UI.Dock
                     if (!imageHolder.IsEmpty)
                     {
                         Size size = _panelManager.GetImageSpace(imageHolder);
-                        if (panel.GetImageAlignment() == PanelImageAlignment.Near)
+                        if (panel.ImageAlignment == PanelImageAlignment.Near)
                         {
                             DrawJNSCR(g, imageHolder, textBounds.X, textBounds.Top + (textBounds.Height - size.Height) / 2, size, panel.Enabled);
                             // A near image pushes the text right by the image width plus a 4-pixel

@@ -237,16 +237,16 @@ namespace Janus.Windows.UI.Internal
 
 		Image GetImage(UICommand command)
 		{
-			if (command.GetImage() != null)
-				return command.GetImage();
+			if (command.RuntimeImage != null)
+				return command.RuntimeImage;
 
 			ImageList list = this.iCommandManager.GetImageList(View.SmallIcons, command);
 
-			if (command.GetImageIndex() >= 0 && list != null && command.GetImageIndex() < list.Images.Count)
+			if (command.RuntimeImageIndex >= 0 && list != null && command.RuntimeImageIndex < list.Images.Count)
 			{
 				try
 				{
-					return list.Images[command.GetImageIndex()];
+					return list.Images[command.RuntimeImageIndex];
 				}
 				catch
 				{
@@ -286,13 +286,13 @@ namespace Janus.Windows.UI.Internal
 			// a fixed size the row height comes from that size alone, even if the text is taller.
 			if (iCommandManager.SmallImageSize.IsEmpty)
 			{
-				if (command.GetIcon() != null)
+				if (command.RuntimeIcon != null)
 				{
 					// Image width plus padding (6 in Standard, else 8); e.g. a 16-pixel icon needs
 					// 24 pixels of image area.
-					mWidth = command.GetIcon().Width + padding;
-					if (command.GetIcon().Height + 2 > height)
-						height = command.GetIcon().Height + 2;
+					mWidth = command.RuntimeIcon.Width + padding;
+					if (command.RuntimeIcon.Height + 2 > height)
+						height = command.RuntimeIcon.Height + 2;
 				}
 				else
 				{
@@ -670,10 +670,10 @@ namespace Janus.Windows.UI.Internal
 			if (foreBrush.IsEmpty)
 				foreBrush = SystemColors.ControlText;
 
-			if (da.Command.GetIcon() != null)
+			if (da.Command.RuntimeIcon != null)
 			{
 				if (iCommandManager.SmallImageSize.IsEmpty)
-					imageSize = da.Command.GetIcon().Size;
+					imageSize = da.Command.RuntimeIcon.Size;
 				else
 					imageSize = iCommandManager.SmallImageSize;
 
@@ -692,7 +692,7 @@ namespace Janus.Windows.UI.Internal
 					r.Inflate(-2, -2);
 				}
 
-				JNSCH.DrawImage(g, da.Command.GetIcon(), null, -1, null, r, ((JNSCK)da).IsEnabled(), da.HasSelection(), false,
+				JNSCH.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).IsEnabled(), da.HasSelection(), false,
  backBrush, this.iVisualStyle, this.iUseThemes, null);
 			}
 			else

@@ -1023,7 +1023,7 @@ namespace Janus.Windows.UI.Tab
                 // hidden and the new page's tab is visible. Every other page starts hidden, so
                 // only the selected page is shown.
                 bool addingFirstTabPage = (selectedTab != null && !selectedTab.TabVisible && page.TabVisible);
-                if (page.isSelected || (itemTabs.Count == 1 && !this.initIsRunning) || addingFirstTabPage)
+                if (page.selected || (itemTabs.Count == 1 && !this.initIsRunning) || addingFirstTabPage)
                 {
                     SelectedTab = page;
                     page.Visible = true;
@@ -1494,7 +1494,7 @@ namespace Janus.Windows.UI.Tab
                     if (selectedTab != null)
                     {
                         selectedTab.Visible = false;
-                        selectedTab.isSelected = false;
+                        selectedTab.selected = false;
                     }
 
                     selectedTab = value;
@@ -1509,7 +1509,7 @@ namespace Janus.Windows.UI.Tab
                     if (selectedTab != null)
                     {
                         selectedTab.Visible = true;
-                        selectedTab.isSelected = true;
+                        selectedTab.selected = true;
                     }
                     else
                         currentScrollTab = -1;

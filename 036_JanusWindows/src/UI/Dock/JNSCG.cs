@@ -829,7 +829,7 @@ namespace Janus.Windows.UI.Dock
         {
             Point mousePt = this.SupergroupOwner.PointToClient(System.Windows.Forms.Cursor.Position);
             JNSCZ item = ItemHitTest(mousePt.X, mousePt.Y, false);
-            if (item != null && item.Panel != null && item.ItemType == JnsCzType.SmallButtonShadow && item.Panel.DoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
+            if (item != null && item.Panel != null && item.ItemType == JnsCzType.SmallButtonShadow && item.Panel.CaptionDoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
             {
                 if (item.Panel.IsFloating())
                 {
