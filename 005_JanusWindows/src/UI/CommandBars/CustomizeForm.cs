@@ -1148,7 +1148,7 @@ namespace Janus.Windows.UI.CommandBars
 				// Assumes lsmItems holds the entries in the same order as lbCommands. Both are
 				// cleared together in PersonalizeCategory and refilled from MeasureItem.
 				JNSCL updateParams = (JNSCL)lsmItems.GetItem(e.Index);
-				updateParams.IsPressed = (e.State & DrawItemState.Selected) != 0;
+				updateParams.Pressed = (e.State & DrawItemState.Selected) != 0;
 				updateParams.InCustomizeList = true;
 
 				this.paintInfo.Paint(g,updateParams,new Rectangle(0,0,offscreen.Width,offscreen.Height));

@@ -692,7 +692,7 @@ namespace Janus.Windows.UI.Internal
 					r.Inflate(-2, -2);
 				}
 
-				JNSCH.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).IsEnabled(), da.HasSelection(), false,
+				JNSCH.DrawImage(g, da.Command.RuntimeIcon, null, -1, null, r, ((JNSCK)da).Enabled, da.HasSelection(), false,
  backBrush, this.iVisualStyle, this.iUseThemes, null);
 			}
 			else
@@ -721,7 +721,7 @@ namespace Janus.Windows.UI.Internal
 						r.Inflate(-2, -2);
 					}
 
-					JNSCH.DrawImage(g, null, image, mode, list, r, ((JNSCK)da).IsEnabled(), da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
+					JNSCH.DrawImage(g, null, image, mode, list, r, ((JNSCK)da).Enabled, da.HasSelection(), false, backBrush, this.iVisualStyle, this.iUseThemes,
 						null);
 				}
 			}
