@@ -52,7 +52,7 @@ namespace Janus.Windows.UI.Internal
             // A disabled arrow uses DisabledColor instead of the system text color.
             Pen pen = enabled ? new Pen(SystemColors.ControlText) : new Pen(DisabledColor);
             int arrowWidth = area.Width - 2;
-            DrawingHelper.DrawDownArrow(graphics, arrowWidth, area, 1, pen);
+            JNSCB.DrawDropDownArrow(graphics, arrowWidth, area, 1, pen);
             pen.Dispose();
         }
 

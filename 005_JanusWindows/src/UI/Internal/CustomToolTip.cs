@@ -98,7 +98,7 @@ namespace Janus.Windows.UI.Internal
 				bounds.Width -= 4;
 				bounds.Height -= 4;
 			}
-			bounds = DrawingHelper.DrawBorder(g, SystemPens.ControlDarkDark, bounds);
+			bounds = JNSCB.DrawBorder(g, SystemPens.ControlDarkDark, bounds);
 			sf.Alignment = StringAlignment.Near;
 			sf.LineAlignment = StringAlignment.Center;
 			if (!WordWrap)
@@ -160,7 +160,7 @@ namespace Janus.Windows.UI.Internal
 		private Size ToolTipSize()
 		{
 			IntPtr hdc = NativeMethods.GetDC(IntPtr.Zero);
-			Graphics g = DrawingHelper.CreateGraphics(hdc);
+			Graphics g = JNSCB.FromHDC(hdc);
 			SizeF sizeF = g.MeasureString(Text, Font, 0);
 			// A width whose fraction exceeds one half rounds up here, and ToSize truncates the
 			// rest; one more pixel is then added to each side for safety.
@@ -741,7 +741,7 @@ namespace Janus.Windows.UI.Internal
 			Rectangle bounds = new Rectangle(0, 0,
 				controlBounds.Right - controlBounds.Left,
 				controlBounds.Bottom - controlBounds.Top);
-			Graphics g = DrawingHelper.CreateGraphics(dc);
+			Graphics g = JNSCB.FromHDC(dc);
 			// Drawn into a bitmap first and then copied, to avoid flicker on non-layered windows.
 			Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height);
 			Graphics gi = Graphics.FromImage(bitmap);
