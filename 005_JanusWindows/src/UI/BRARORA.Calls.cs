@@ -1,5 +1,5 @@
-// The JNS-named files call BRARORA's functions under short names (a, b); each overload here hands on to
-// the function of the same signature and job, which the call sites show.
+// BRARORA's functions under the short names (a, b, cs*, synch*) its callers use; each overload hands on to
+// the function of the same signature and job.
 using System;
 using System.Drawing;
 
@@ -82,6 +82,45 @@ namespace Janus.Windows.UI
 		internal static bool a(ref MSG msg, int hwnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg)
 		{
 			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
+		}
+
+		// Memory device contexts, painting, cursor and theme state under the names the popup
+		// shadow and the menus call them.
+		internal static IntPtr csv(IntPtr hdc)
+		{
+			return CreateCompatibleDC(hdc);
+		}
+
+		internal static bool css(IntPtr hdc)
+		{
+			return DeleteDC(hdc);
+		}
+
+		internal static bool csx(IntPtr hwnd, ref PAINTSTRUCT ps)
+		{
+			return EndPaint(hwnd, ref ps);
+		}
+
+		internal static IntPtr d(IntPtr hCursor)
+		{
+			return SetCursor(hCursor);
+		}
+
+		internal static int csm()
+		{
+			return GetThemeAppProperties();
+		}
+
+		// Waits until a message arrives in the queue.
+		internal static bool csk()
+		{
+			return WaitMessage();
+		}
+
+		// Layered windows.
+		internal static bool a(IntPtr hwnd, IntPtr hdcDst, ref POINTAPI pptDst, ref SIZE psize, IntPtr hdcSrc, ref POINTAPI pptSrc, int crKey, ref BLENDFUNCTION pblend, int dwFlags)
+		{
+			return UpdateLayeredWindow(hwnd, hdcDst, ref pptDst, ref psize, hdcSrc, ref pptSrc, crKey, ref pblend, dwFlags);
 		}
 
 		// Keyboard: the state of all 256 virtual keys.
