@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing.Printing;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -474,6 +475,35 @@ namespace Janus.Windows.TimeLine.Tests
 			other.LoadLayoutFile(layoutFile);
 			Assert.Equal(TimescaleTiers.ThreeTiers, other.TimescaleTiers);
 			Assert.False(other.MultiSelect);
+		}
+
+		[Fact]
+		public void PrintDocumentDrawsPagesInAPreview()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			Repaint(timeLine);
+			TimeLinePrintDocument document = new TimeLinePrintDocument();
+			document.TimeLine = timeLine;
+			document.PageHeaderCenter = "Plan";
+			// The pages a print preview shows; Mono's preview needs an installed printer, which
+			// .ci/run sets up as a CUPS PDF printer.
+			PreviewPrintController preview = new PreviewPrintController();
+			document.PrintController = preview;
+			document.Print();
+			PreviewPageInfo[] pages = preview.GetPreviewPageInfo();
+			Assert.True(pages.Length >= 1);
+			Bitmap page = new Bitmap(pages[0].Image);
+			int dark = 0;
+			for (int y = 0; y < page.Height; y += 2)
+				for (int x = 0; x < page.Width; x += 2)
+					if (page.GetPixel(x, y).GetBrightness() < 0.5f)
+						dark++;
+			// The page shows the header and the timescale; the items are not drawn on it yet (see the README).
+			Assert.True(dark > 100, "the page shows the header and the timescale");
+			// The control still shows its items after printing.
+			Repaint(timeLine);
+			Assert.Same(timeLine.Items[0], timeLine.GetItemAt(Center(timeLine.Items[0])));
 		}
 
 		[Fact]
