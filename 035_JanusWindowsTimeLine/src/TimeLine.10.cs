@@ -857,7 +857,9 @@ namespace Janus.Windows.TimeLine
             // Flagging the drop here lets OnLostFocus close the calendar.
             calendarDropped = true;
             dropDownCalendar.Drop(r, this);
-            TimeLineHelper.FocusControl(dropDownCalendar);
+            // The TimeLine keeps the focus and passes the keys to the open calendar
+            // (ProcessDialogKey), so focus moving away still closes it.
+            dropDownCalendar.Invalidate();
             OnCalendarDropDown(EventArgs.Empty);
         }
         /// <summary>

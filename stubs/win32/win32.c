@@ -32,6 +32,7 @@ static int (*pXTranslateCoordinates)(void *, XID, XID, int, int, int *, int *, X
 static int (*pXQueryTree)(void *, XID, XID *, XID *, XID **, unsigned *);
 static int (*pXFree)(void *);
 static int (*pXDefaultDepth)(void *, int);
+static XID (*pXDefaultRootWindow)(void *);
 
 /* libgdiplus */
 static int (*pGdipCreateBitmapFromScan0)(int, int, int, int, void *, void **);
@@ -59,7 +60,7 @@ static int init(void)
 			LOAD(x11, XOpenDisplay); LOAD(x11, XFlush); LOAD(x11, XMapRaised); LOAD(x11, XMapWindow);
 			LOAD(x11, XUnmapWindow); LOAD(x11, XMoveWindow); LOAD(x11, XResizeWindow); LOAD(x11, XReparentWindow);
 			LOAD(x11, XGetWindowAttributes); LOAD(x11, XTranslateCoordinates); LOAD(x11, XQueryTree);
-			LOAD(x11, XFree); LOAD(x11, XDefaultDepth);
+			LOAD(x11, XFree); LOAD(x11, XDefaultDepth); LOAD(x11, XDefaultRootWindow);
 			display = pXOpenDisplay(NULL);
 		}
 		if (gdip) {
@@ -254,13 +255,33 @@ int SetWindowPos(HANDLE hwnd, HANDLE after, int x, int y, int cx, int cy, unsign
 	return 1;
 }
 
+/* A window parented to the desktop (the root window, from GetDesktopWindow) becomes a top-level window
+ * itself and the previous parent is returned, so that a second call can put it back. */
 HANDLE SetParent(HANDLE child, HANDLE parent)
 {
+	XID root, old, *children;
+	unsigned n;
 	if (!init() || child == NULL || parent == NULL)
 		return NULL;
+	if (pXDefaultRootWindow != NULL && (XID)(uintptr_t)parent == pXDefaultRootWindow(display)) {
+		old = 0;
+		if (pXQueryTree(display, (XID)(uintptr_t)child, &root, &old, &children, &n) && children)
+			pXFree(children);
+		pXReparentWindow(display, (XID)(uintptr_t)child, (XID)(uintptr_t)parent, 0, 0);
+		pXFlush(display);
+		return (HANDLE)(uintptr_t)old;
+	}
 	pXReparentWindow(display, top_window((XID)(uintptr_t)child), (XID)(uintptr_t)parent, 0, 0);
 	pXFlush(display);
 	return NULL;
+}
+
+/* The desktop is the X root window. */
+HANDLE GetDesktopWindow(void)
+{
+	if (!init() || pXDefaultRootWindow == NULL)
+		return NULL;
+	return (HANDLE)(uintptr_t)pXDefaultRootWindow(display);
 }
 
 int GetWindowRect(HANDLE hwnd, RECTAPI *rect)

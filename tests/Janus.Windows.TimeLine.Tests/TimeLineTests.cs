@@ -507,6 +507,33 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void DropDownCalendarJumpsToADate()
+		{
+			TimeLine timeLine = Create();
+			AddItems(timeLine);
+			DateTime target = Day.AddDays(9);
+			bool dropped = false;
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				// A click on the upper tier opens the drop-down calendar.
+				() => XClick(timeLine, new Point(40, 8)),
+				() => dropped = timeLine.DropDownCalendar.Visible,
+				() => XClick(timeLine.DropDownCalendar, DayCell(timeLine.DropDownCalendar, target)),
+				() => { });
+			Assert.True(dropped);
+			Assert.False(timeLine.DropDownCalendar.Visible);
+			Assert.Equal(target, timeLine.FirstDate.Date);
+		}
+
+		// The centre of a day's cell in the calendar's month grid.
+		private static Point DayCell(Control calendar, DateTime date)
+		{
+			object cell = calendar.GetType().GetMethod("GetDateControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { date });
+			Rectangle r = (Rectangle)cell.GetType().GetProperty("Rectangle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cell, null);
+			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+		}
+
+		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{
 			TimeLine unbound = CreateShown();
