@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Janus.Windows.TimeLine;
+using Janus.Windows.TimeLine.Design;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -91,6 +92,7 @@ namespace Janus.Windows.TimeLine.Tests
 		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			TimeLine timeLine = WhileClosing("JNSM", () => new TimeLine());
+			timeLine.Name = "timeLine1";
 			timeLine.Dock = DockStyle.Fill;
 			timeLine.FirstDate = Day;
 			form = new Form();
@@ -531,6 +533,61 @@ namespace Janus.Windows.TimeLine.Tests
 			object cell = calendar.GetType().GetMethod("GetDateControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { date });
 			Rectangle r = (Rectangle)cell.GetType().GetProperty("Rectangle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cell, null);
 			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+		}
+
+		[Fact]
+		public void DesignerOpensWithItsPages()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			string title = null;
+			int grids = 0;
+			Form designer = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				foreach (Form open in new List<Form>(EnumerateForms()))
+				{
+					if (open.GetType().Name != "TimeLineDesignerDialog" || !open.Visible)
+						continue;
+					timer.Stop();
+					designer = open;
+					title = open.Text;
+					grids = CountGrids(open);
+					// Closed as a user closes it, with its Cancel button.
+					foreach (Button button in FindButtons(open))
+						if (button.Text == "Cancel")
+							button.PerformClick();
+				}
+			};
+			timer.Start();
+			DialogResult result = DesignHelper.ShowTimeLineDesigner(timeLine);
+			timer.Dispose();
+			Assert.NotNull(designer);
+			Assert.Equal("Designer for " + timeLine.Name, title);
+			Assert.True(grids >= 1, "the page shows the TimeLine's properties");
+			Assert.Equal(DialogResult.Cancel, result);
+		}
+
+		private static int CountGrids(Control parent)
+		{
+			int count = 0;
+			foreach (Control child in parent.Controls)
+				count += (child is PropertyGrid ? 1 : 0) + CountGrids(child);
+			return count;
+		}
+
+		private static List<Button> FindButtons(Control parent)
+		{
+			List<Button> buttons = new List<Button>();
+			foreach (Control child in parent.Controls)
+			{
+				if (child is Button)
+					buttons.Add((Button)child);
+				buttons.AddRange(FindButtons(child));
+			}
+			return buttons;
 		}
 
 		[Fact]
