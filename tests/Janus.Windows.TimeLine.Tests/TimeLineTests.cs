@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing.Printing;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -9,6 +10,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Janus.Windows.TimeLine;
+using Janus.Windows.TimeLine.Design;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -90,6 +92,7 @@ namespace Janus.Windows.TimeLine.Tests
 		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			TimeLine timeLine = WhileClosing("JNSM", () => new TimeLine());
+			timeLine.Name = "timeLine1";
 			timeLine.Dock = DockStyle.Fill;
 			timeLine.FirstDate = Day;
 			form = new Form();
@@ -474,6 +477,117 @@ namespace Janus.Windows.TimeLine.Tests
 			other.LoadLayoutFile(layoutFile);
 			Assert.Equal(TimescaleTiers.ThreeTiers, other.TimescaleTiers);
 			Assert.False(other.MultiSelect);
+		}
+
+		[Fact]
+		public void PrintDocumentDrawsPagesInAPreview()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			Repaint(timeLine);
+			TimeLinePrintDocument document = new TimeLinePrintDocument();
+			document.TimeLine = timeLine;
+			document.PageHeaderCenter = "Plan";
+			// The pages a print preview shows; Mono's preview needs an installed printer, which
+			// .ci/run sets up as a CUPS PDF printer.
+			PreviewPrintController preview = new PreviewPrintController();
+			document.PrintController = preview;
+			document.Print();
+			PreviewPageInfo[] pages = preview.GetPreviewPageInfo();
+			Assert.True(pages.Length >= 1);
+			Bitmap page = new Bitmap(pages[0].Image);
+			int dark = 0;
+			for (int y = 0; y < page.Height; y += 2)
+				for (int x = 0; x < page.Width; x += 2)
+					if (page.GetPixel(x, y).GetBrightness() < 0.5f)
+						dark++;
+			// The page shows the header and the timescale; the items are not drawn on it yet (see the README).
+			Assert.True(dark > 100, "the page shows the header and the timescale");
+			// The control still shows its items after printing.
+			Repaint(timeLine);
+			Assert.Same(timeLine.Items[0], timeLine.GetItemAt(Center(timeLine.Items[0])));
+		}
+
+		[Fact]
+		public void DropDownCalendarJumpsToADate()
+		{
+			TimeLine timeLine = Create();
+			AddItems(timeLine);
+			DateTime target = Day.AddDays(9);
+			bool dropped = false;
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				// A click on the upper tier opens the drop-down calendar.
+				() => XClick(timeLine, new Point(40, 8)),
+				() => dropped = timeLine.DropDownCalendar.Visible,
+				() => XClick(timeLine.DropDownCalendar, DayCell(timeLine.DropDownCalendar, target)),
+				() => { });
+			Assert.True(dropped);
+			Assert.False(timeLine.DropDownCalendar.Visible);
+			Assert.Equal(target, timeLine.FirstDate.Date);
+		}
+
+		// The centre of a day's cell in the calendar's month grid.
+		private static Point DayCell(Control calendar, DateTime date)
+		{
+			object cell = calendar.GetType().GetMethod("GetDateControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { date });
+			Rectangle r = (Rectangle)cell.GetType().GetProperty("Rectangle", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cell, null);
+			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+		}
+
+		[Fact]
+		public void DesignerOpensWithItsPages()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			string title = null;
+			int grids = 0;
+			Form designer = null;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				foreach (Form open in new List<Form>(EnumerateForms()))
+				{
+					if (open.GetType().Name != "TimeLineDesignerDialog" || !open.Visible)
+						continue;
+					timer.Stop();
+					designer = open;
+					title = open.Text;
+					grids = CountGrids(open);
+					// Closed as a user closes it, with its Cancel button.
+					foreach (Button button in FindButtons(open))
+						if (button.Text == "Cancel")
+							button.PerformClick();
+				}
+			};
+			timer.Start();
+			DialogResult result = DesignHelper.ShowTimeLineDesigner(timeLine);
+			timer.Dispose();
+			Assert.NotNull(designer);
+			Assert.Equal("Designer for " + timeLine.Name, title);
+			Assert.True(grids >= 1, "the page shows the TimeLine's properties");
+			Assert.Equal(DialogResult.Cancel, result);
+		}
+
+		private static int CountGrids(Control parent)
+		{
+			int count = 0;
+			foreach (Control child in parent.Controls)
+				count += (child is PropertyGrid ? 1 : 0) + CountGrids(child);
+			return count;
+		}
+
+		private static List<Button> FindButtons(Control parent)
+		{
+			List<Button> buttons = new List<Button>();
+			foreach (Control child in parent.Controls)
+			{
+				if (child is Button)
+					buttons.Add((Button)child);
+				buttons.AddRange(FindButtons(child));
+			}
+			return buttons;
 		}
 
 		[Fact]
