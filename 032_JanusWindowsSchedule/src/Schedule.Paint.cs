@@ -251,11 +251,23 @@ namespace Janus.Windows.Schedule
 			}
 			else
 			{
-				if (value == this.hj)
+				// A line moves a week and a page the shown weeks; the thumb moves by its distance
+				// from the middle.
+				int weeks;
+				switch (eventType)
+				{
+					case ScrollEventType.SmallIncrement: weeks = 1; break;
+					case ScrollEventType.SmallDecrement: weeks = -1; break;
+					case ScrollEventType.LargeIncrement: weeks = this.mo; break;
+					case ScrollEventType.LargeDecrement: weeks = -this.mo; break;
+					case ScrollEventType.ThumbPosition: weeks = value - this.hj; break;
+					default: return;
+				}
+				if (weeks == 0)
 				{
 					return;
 				}
-				this.jp = this.jp.AddDays(7 * (value - this.hj));
+				this.jp = this.jp.AddDays(7 * weeks);
 			}
 			this.RedrawControls();
 			this.Invalidate();
