@@ -424,9 +424,41 @@ namespace Janus.Windows.Schedule
 			this.ClearDragImage();
 		}
 
+		/// <summary>
+		/// A moved appointment of the schedule starts at the slot it is dropped on (in a month or
+		/// week cell, on that day at its time of day) and keeps its duration.
+		/// </summary>
 		protected override void OnDragDrop(DragEventArgs e)
 		{
 			base.OnDragDrop(e);
+			if (this.gz && this.lt != null && this.dragType == DragType.Move && this.helper3 != null)
+			{
+				Point point = this.PointToClient(new Point(e.X, e.Y));
+				DateTime start = DateTime.MinValue;
+				foreach (ScheduleDay day in this.helper3)
+				{
+					if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
+					{
+						foreach (AppointmentView slot in day.Slots)
+						{
+							if (slot.rect.Contains(point))
+							{
+								start = slot.GetIntervalStartTime();
+							}
+						}
+					}
+					else if (day.Bounds.Contains(point))
+					{
+						start = day.Date.Add(this.lt.StartTime.TimeOfDay);
+					}
+				}
+				if (start != DateTime.MinValue && start != this.lt.StartTime)
+				{
+					TimeSpan duration = this.lt.Duration;
+					this.lt.StartTime = start;
+					this.lt.Duration = duration;
+				}
+			}
 			this.ClearDragImage();
 		}
 

@@ -199,5 +199,25 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			Assert.Equal(top - 2 * (int)Field(schedule, "lj"), DrawnBounds(schedule, nine).Top);
 		}
+
+		[Fact]
+		public void ADroppedAppointmentStartsAtTheSlotUnderThePointer()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			int lj = (int)Field(schedule, "lj");
+			Mouse(schedule, "OnMouseMove", new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), MouseButtons.None);
+			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 4 * lj + 2));
+			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
+			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, nine);
+			DragEventArgs args = new DragEventArgs(new DataObject(nine), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Assert.Equal(Day.AddHours(11), nine.StartTime);
+			Assert.Equal(Day.AddHours(12), nine.EndTime);
+		}
 	}
 }
