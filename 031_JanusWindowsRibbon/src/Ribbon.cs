@@ -2322,6 +2322,60 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
+        #region IMouseEventTarget Members
+
+        void IMouseEventTarget.InvokeMouseEnter()
+        {
+            if (Enabled)
+                OnMouseEnter(EventArgs.Empty);
+        }
+
+        void IMouseEventTarget.InvokeMouseLeave()
+        {
+            if (Enabled)
+                OnMouseLeave(EventArgs.Empty);
+        }
+
+        void IMouseEventTarget.InvokeMouseMove(MouseEventArgs e)
+        {
+            if (Enabled)
+                OnMouseMove(e);
+        }
+
+        void IMouseEventTarget.InvokeMouseDown(MouseEventArgs e)
+        {
+            if (Enabled)
+                OnMouseDown(e);
+        }
+
+        void IMouseEventTarget.InvokeMouseUp(MouseEventArgs e)
+        {
+            if (Enabled)
+                OnMouseUp(e);
+        }
+
+        #endregion
+
+        #region IKeyTipProvider Members
+
+        // The ribbon itself carries no key tip; its tabs and commands do.
+        bool IKeyTipProvider.HasKeyTip
+        {
+            get { return false; }
+        }
+
+        string IKeyTipProvider.KeyTip
+        {
+            get { return ""; }
+        }
+
+        #endregion
+
+        bool IMessageFilter.PreFilterMessage(ref Message msg)
+        {
+            return ProcessFilterMessage(ref msg);
+        }
+
         #region ITabContainer Members
 
         // A tab added to a ribbon with no selection becomes the selection when it is visible.
