@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.Ribbon
 {
-    public partial class Ribbon : Control, ICommandContainer, ITabContainer, IMessageFilter, IMouseEventTarget, IKeyTipProvider, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class Ribbon : Control, ICommandContainer, ICommandHost, ITabContainer, IMessageFilter, IMouseEventTarget, IKeyTipProvider, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Designer reset hook for the old scheme property; setting Default makes
@@ -1298,9 +1298,9 @@ namespace Janus.Windows.Ribbon
                 if (!_bodyCollapsed)
                 {
                     // The body height is the item rows times the row height, plus the bar base and
-                    // the paddings. With ItemRows 3, a 22 px row, a 14 px base and zero paddings
+                    // the paddings. With MaxItemRows 3, a 22 px row, a 14 px base and zero paddings
                     // that is 80 px.
-                    tabBodyHeight = _tabRowHeight * ItemRows + _barBaseHeight + BodyPadding.Top + BodyPadding.Bottom;
+                    tabBodyHeight = _tabRowHeight * MaxItemRows + _barBaseHeight + BodyPadding.Top + BodyPadding.Bottom;
                     tabBodyHeight += GroupPadding.Top + GroupPadding.Bottom;
 
                     // A body is reserved only when a tab is selected and either regular tabs exist
@@ -2375,6 +2375,150 @@ namespace Janus.Windows.Ribbon
         {
             return ProcessFilterMessage(ref msg);
         }
+
+        #region ICommandHost Members
+
+        /// <summary>
+        /// The height of one row of small commands in a group: the tab row height UpdateHeight
+        /// computes from the font.
+        /// </summary>
+        internal int SmallItemHeight
+        {
+            get { return _tabRowHeight; }
+        }
+
+        /// <summary>
+        /// The rows of small commands a group stacks.
+        /// </summary>
+        internal int MaxItemRows
+        {
+            get { return 3; }
+        }
+
+        /// <summary>
+        /// Gets or sets whether tooltips are shown for the commands.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool ShowToolTips
+        {
+            get { return showToolTips; }
+            set { showToolTips = value; }
+        }
+
+        // The item that has the keyboard focus; it is drawn hot while it has it.
+        internal JNSW l()
+        {
+            return focusItem;
+        }
+
+        internal void a(JNSW value)
+        {
+            if (focusItem == value)
+                return;
+            if (focusItem != null)
+            {
+                focusItem.Hot = false;
+                focusItem.Invalidate();
+            }
+            focusItem = value;
+            if (focusItem != null)
+            {
+                focusItem.Hot = true;
+                focusItem.Invalidate();
+            }
+        }
+
+        int ICommandHost.SmallItemHeight
+        {
+            get { return SmallItemHeight; }
+        }
+
+        Size ICommandHost.SmallImageSize
+        {
+            get { return bed; }
+        }
+
+        Size ICommandHost.LargeImageSize
+        {
+            get { return bee; }
+        }
+
+        JNSDF ICommandHost.ColorScheme
+        {
+            get { return ColorScheme; }
+        }
+
+        JNSW ICommandHost.FocusItem
+        {
+            get { return l(); }
+            set { this.a(value); }
+        }
+
+        JNSW ICommandHost.MouseDownItem
+        {
+            get { return mouseDownItem; }
+            set { mouseDownItem = value; }
+        }
+
+        JNSW ICommandHost.ActiveInputItem
+        {
+            get { return activeInputItem; }
+            set { activeInputItem = value; }
+        }
+
+        JNSW ICommandHost.SelectedItem
+        {
+            get { return selectedItem; }
+            set { selectedItem = value; }
+        }
+
+        ImageList ICommandHost.GetImageList(CommandBase command)
+        {
+            return ImageList;
+        }
+
+        ImageList ICommandHost.GetLargeImageList(CommandBase command)
+        {
+            return LargeImageList;
+        }
+
+        int ICommandHost.MaxItemRows
+        {
+            get { return MaxItemRows; }
+        }
+
+        bool ICommandHost.IsInDesignMode
+        {
+            get { return DesignMode; }
+        }
+
+        Control ICommandHost.ParentControl
+        {
+            get { return this; }
+        }
+
+        DropDownMenuWindow ICommandHost.ChildMenu
+        {
+            get { return childMenu; }
+            set { childMenu = value; }
+        }
+
+        CommandCollection ICommandHost.Commands
+        {
+            get { return bdw; }
+        }
+
+        Form ICommandHost.ParentForm
+        {
+            get { return GetHookForm(); }
+        }
+
+        Ribbon ICommandHost.Ribbon
+        {
+            get { return this; }
+        }
+
+        #endregion
 
         #region ITabContainer Members
 

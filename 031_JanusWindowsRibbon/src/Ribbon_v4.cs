@@ -129,6 +129,12 @@ namespace Janus.Windows.Ribbon
         private string settingsKey = "";
         private JanusApplicationSettings applicationSettings;
         private bool initializing;
+        private bool showToolTips = true;
+        private JNSW focusItem;
+        private JNSW mouseDownItem;
+        private JNSW activeInputItem;
+        private JNSW selectedItem;
+        private DropDownMenuWindow childMenu;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
