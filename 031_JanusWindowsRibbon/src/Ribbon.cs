@@ -2513,6 +2513,84 @@ namespace Janus.Windows.Ribbon
             get { return GetHookForm(); }
         }
 
+        void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
+        {
+            ShowQuickCustomizeMenu(command);
+        }
+
+        /// <summary>
+        /// Opens, at the mouse, the menu a right click on a command shows: add the command to or
+        /// remove it from the quick access toolbar, move the toolbar below or above the ribbon,
+        /// minimize the ribbon. Without a command only the last two entries are shown.
+        /// </summary>
+        internal void ShowQuickCustomizeMenu(CommandBase command)
+        {
+            if (DesignMode)
+                return;
+            if (bgp != null)
+            {
+                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                bgp.Dispose();
+            }
+            customizedCommand = command;
+            bgp = new RibbonContextMenu();
+            bgp.VisualStyle = VisualStyle;
+            if (command != null)
+            {
+                if (bdw.Contains(command))
+                    AddCustomizeMenuItem(CustomizeCommandButton.RemoveFromQuickAccessBar, RibbonBuiltInText.RemoveFromQA);
+                else
+                    AddCustomizeMenuItem(CustomizeCommandButton.AddToQuickAccessBar, RibbonBuiltInText.AddToQA);
+                bgp.Commands.Add(new SeparatorCommand());
+            }
+            AddCustomizeMenuItem(CustomizeCommandButton.QuickAccessBarPosition,
+                bgk == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
+            bgp.Commands.Add(new SeparatorCommand());
+            ButtonCommand minimize = AddCustomizeMenuItem(CustomizeCommandButton.MinimizeRibbon, RibbonBuiltInText.MinimizeRibbon);
+            minimize.Checked = Minimized;
+            bgp.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
+            bgp.Show(this);
+        }
+
+        private ButtonCommand AddCustomizeMenuItem(CustomizeCommandButton button, RibbonBuiltInText text)
+        {
+            ButtonCommand item = new ButtonCommand(button.ToString(), bgf[text]);
+            item.Tag = button;
+            bgp.Commands.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// CustomizeCommandClick is raised first; its handler may cancel the entry's own action.
+        /// </summary>
+        private void ContextMenu_CommandClick(object sender, CommandEventArgs e)
+        {
+            if (!(e.Command.Tag is CustomizeCommandButton))
+                return;
+            CustomizeCommandButton button = (CustomizeCommandButton)e.Command.Tag;
+            CustomizeCommandClickEventArgs args = new CustomizeCommandClickEventArgs(button);
+            OnCustomizeCommandClick(args);
+            if (!args.DoDefaultAction)
+                return;
+            switch (button)
+            {
+                case CustomizeCommandButton.AddToQuickAccessBar:
+                    if (customizedCommand != null && !bdw.Contains(customizedCommand))
+                        bdw.Add(customizedCommand);
+                    break;
+                case CustomizeCommandButton.RemoveFromQuickAccessBar:
+                    if (customizedCommand != null && bdw.Contains(customizedCommand))
+                        bdw.Remove(customizedCommand);
+                    break;
+                case CustomizeCommandButton.QuickAccessBarPosition:
+                    QuickAccessPosition = bgk == QuickAccessPosition.AboveRibbon ? QuickAccessPosition.BelowRibbon : QuickAccessPosition.AboveRibbon;
+                    break;
+                case CustomizeCommandButton.MinimizeRibbon:
+                    Minimized = !Minimized;
+                    break;
+            }
+        }
+
         Ribbon ICommandHost.Ribbon
         {
             get { return this; }

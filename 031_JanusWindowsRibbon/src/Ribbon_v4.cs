@@ -135,6 +135,8 @@ namespace Janus.Windows.Ribbon
         private JNSW activeInputItem;
         private JNSW selectedItem;
         private DropDownMenuWindow childMenu;
+        internal RibbonContextMenu bgp;
+        private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
