@@ -379,7 +379,7 @@ namespace Janus.Windows.Ribbon
             // designer.
             if (!this.DesignMode)
             {
-                this.SetParentForm(FormHelper.GetParentForm(this));
+                this.SetParentForm(JNSDJ.GetTopForm(this));
                 // The flag passed is true only when the ribbon sits directly on its parent form,
                 // not inside another container.
                 this.ChangeCorrectVisibleForm(this.Parent == this.ParentForm && this.Parent != null);
@@ -461,8 +461,8 @@ namespace Janus.Windows.Ribbon
                     if (Minimized)
                     {
                         Minimized = false;
-                        // After restoring, SetSelectedTab is called with null.
-                        SetSelectedTab(null);
+                        // After restoring, the popup the minimized ribbon showed its tab in is closed.
+                        bek.CloseMinimizedPopup();
                     }
                 }
             }
@@ -519,9 +519,9 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            // The selected-tab change is cleared on every mouse-down, before any button or hit
+            // The keyboard focus item is cleared on every mouse-down, before any button or hit
             // test is checked.
-            ChangeSelectedTab(null);
+            this.a((JNSW)null);
             if (e.Button == MouseButtons.Left)
             {
                 // With the left button, focus is taken from any child control on the form, so no

@@ -594,6 +594,7 @@ namespace Janus.Windows.Ribbon
             // Removing the listener stops OnDefaultSettingsChanged from being called after
             // disposal.
             VisualStyleManager.RemoveListener(this);
+            SetParentForm(null);
             StopCaptionTimer();
             
             // Each command is detached from this ribbon as host and owner before being disposed.

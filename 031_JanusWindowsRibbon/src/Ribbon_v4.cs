@@ -136,6 +136,7 @@ namespace Janus.Windows.Ribbon
         private JNSW selectedItem;
         private DropDownMenuWindow childMenu;
         internal RibbonContextMenu bgp;
+        internal Form ch;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
@@ -271,6 +272,50 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Parent form events
+
+        /// <summary>
+        /// The form the ribbon was last attached to by SetParentForm.
+        /// </summary>
+        internal Form ParentForm
+        {
+            get { return ch; }
+        }
+
+        /// <summary>
+        /// Moves the ParentForm_* handlers from the previous form to the new one. At run time the
+        /// ribbon reads the application's messages while it sits on a form.
+        /// </summary>
+        internal void SetParentForm(Form form)
+        {
+            if (ch == form)
+                return;
+            if (ch != null)
+            {
+                ch.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
+                ch.LostFocus -= new EventHandler(ParentForm_LostFocus);
+                ch.Deactivate -= new EventHandler(ParentForm_Deactivate);
+                ch.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
+                ch.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
+                ch.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
+                ch.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
+                ch.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
+                Application.RemoveMessageFilter(this);
+            }
+            ch = form;
+            if (ch != null)
+            {
+                ch.HandleCreated += new EventHandler(ParentForm_HandleCreated);
+                ch.LostFocus += new EventHandler(ParentForm_LostFocus);
+                ch.Deactivate += new EventHandler(ParentForm_Deactivate);
+                ch.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
+                ch.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
+                ch.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
+                ch.LocationChanged += new EventHandler(ParentForm_LocationChanged);
+                ch.SizeChanged += new EventHandler(ParentForm_SizeChanged);
+                if (!DesignMode)
+                    Application.AddMessageFilter(this);
+            }
+        }
 
         /// <summary>
         /// Acts only when bew exists. It passes the form's new handle, read through GetHookForm(), to

@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon.Design
             else if (contrCommand.CommandsOwner != null && contrCommand.CommandsOwner.GetOwner() is RibbonContextMenu)
             {
                 Control ctl = ((RibbonContextMenu)contrCommand.CommandsOwner.GetOwner()).SourceControl;
-                Form form = FormHelper.GetParentForm(ctl);
+                Form form = JNSDJ.GetTopForm(ctl);
                 ribbonsContainer = form;
             }
 
