@@ -537,7 +537,7 @@ namespace Janus.Windows.Ribbon
                 }
                 // In ControlBoxButton mode, a left click inside ribbonControlRect opens the
                 // backstage instead of reaching the tabs.
-                if (FormControlBoxMode == ControlBoxMode.ControlBoxButton && ribbonControlBox != null && ribbonControlRect.Contains(e.X, e.Y))
+                if (o() == ControlBoxMode.ControlBoxButton && ribbonControlBox != null && ribbonControlRect.Contains(e.X, e.Y))
                 {
                     backstageButtonClick();
                     return;

@@ -271,6 +271,32 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
 
+        /// <summary>
+        /// Gets or sets how the ribbon shows its application menu.
+        /// </summary>
+        [DefaultValue(ControlBoxMode.Default)]
+        public ControlBoxMode ControlBoxMode
+        {
+            get { return bhz; }
+            set
+            {
+                if (bhz != value)
+                {
+                    bhz = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        // The mode in effect: Default is the round button in the Office 2007 style and the tab in
+        // the Office 2010 style.
+        internal ControlBoxMode o()
+        {
+            if (bhz != ControlBoxMode.Default)
+                return bhz;
+            return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
+        }
+
         #region Parent form events
 
         /// <summary>
