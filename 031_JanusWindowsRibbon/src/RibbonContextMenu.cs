@@ -1583,13 +1583,13 @@ namespace Janus.Windows.Ribbon
 			get { return this.VisualStyle; }
 		}
 
-		CommandItem ICommandHost.FocusItem
+		JNSW ICommandHost.FocusItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		CommandItem ICommandHost.MouseDownItem
+		JNSW ICommandHost.MouseDownItem
 		{
 			get { return null; }
 			set { }
@@ -1610,7 +1610,7 @@ namespace Janus.Windows.Ribbon
 			get { return 3; }
 		}
 
-		CommandItem ICommandHost.ActiveInputItem
+		JNSW ICommandHost.ActiveInputItem
 		{
 			get { return null; }
 			set { }
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		CommandItem ICommandHost.SelectedItem
+		JNSW ICommandHost.SelectedItem
 		{
 			get { return null; }
 			set { }

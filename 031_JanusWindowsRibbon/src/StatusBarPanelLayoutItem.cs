@@ -87,16 +87,16 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Separator:
                     return new SeparatorLayoutItem(command, statusBar_, null);
                 case CommandType.ButtonGroup:
-                    return new ButtonGroupLayoutItem(command, statusBar_, null);
+                    return new JNSDG(command, statusBar_, null);
                 case CommandType.ContainerControl:
-                    return new ContainerControlLayoutItem((ContainerControlCommand)command, statusBar_, null);
+                    return new BRARORA((ContainerControlCommand)command, statusBar_, null);
                 case CommandType.DropDownButton:
-                    return new DropDownLayoutItem((DropDownCommand)command, statusBar_, null);
+                    return new JNSBZ((DropDownCommand)command, statusBar_, null);
                 case CommandType.LargeButton:
                 case CommandType.SmallButton:
-                    return new CommandLayoutItem((ButtonCommand)command, statusBar_, null);
+                    return new JNSBG((ButtonCommand)command, statusBar_, null);
                 case CommandType.Label:
-                    return new LabelLayoutItem(command as LabelCommand, statusBar_, null);
+                    return new JNSAZ(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:
                     return new StatusBarPanelCommandLayoutItem(command as StatusBarPanel, statusBar_, null);
                 default:
@@ -151,7 +151,7 @@ namespace Janus.Windows.Ribbon
 
                 panelWidth += layoutItem.Width;
 
-                if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
+                if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
                 {
                     panelWidth += separatorWidth;
                 }
@@ -184,7 +184,7 @@ namespace Janus.Windows.Ribbon
 
                 count += layoutItem.Width;
 
-                if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
+                if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
                 {
                     count += separatorWidth;
                 }
@@ -238,7 +238,7 @@ namespace Janus.Windows.Ribbon
 
                     x += layoutItem.ml.Width;
 
-                    if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
+                    if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
                     {
                         x += separatorWidth;
                     }
@@ -255,7 +255,7 @@ namespace Janus.Windows.Ribbon
                 {
                     sizeGripRectangle_ = Rectangle.Empty;
                 }
-                statusBar_.sizeGripRectangle_ = sizeGripRectangle_;
+                statusBar_.sizeGripRectangle = sizeGripRectangle_;
             }
             else
             {
@@ -330,7 +330,7 @@ namespace Janus.Windows.Ribbon
             {
                 mouseDown_ = true;
 
-                statusBar_.PressCommand(layoutItem);
+                statusBar_.PushCommand = layoutItem;
                 layoutItem.OnMouseDown(e);
 
                 return true;
@@ -345,7 +345,7 @@ namespace Janus.Windows.Ribbon
 
             if (layoutItemMouseIn != null)
             {
-                statusBar_.HotCommand(layoutItemMouseIn);
+                statusBar_.FocusedItem = layoutItemMouseIn;
 
                 layoutItemMouseIn.OnMouseMove(e);
                 return true;
@@ -381,15 +381,15 @@ namespace Janus.Windows.Ribbon
                     {
                         if ((layoutItem.Hot || layoutItem.Pushed) && layoutItem.Focusable)
                         {
-                            layoutItem.Paint(g, textRenderer, statusBar_.barItems_, font, colorScheme.normalText, clipBounds);
+                            layoutItem.Paint(g, textRenderer, statusBar_.colorScheme, font, colorScheme.normalText, clipBounds);
                         }
                         else
                         {
-                            layoutItem.Paint(g, textRenderer, statusBar_.barItems_, font, statusBar_.ForeColor, clipBounds);
+                            layoutItem.Paint(g, textRenderer, statusBar_.colorScheme, font, statusBar_.ForeColor, clipBounds);
                         }
                     }
 
-                    if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
+                    if (layoutItem is JNSBG && i < layoutItems_.Count - 1)
                     {
                         DrawPanelSeparator(g, layoutItem.ml.Right, colorScheme);
                     }
@@ -723,7 +723,7 @@ namespace Janus.Windows.Ribbon
 
         System.Windows.Forms.ImageList ICommandLayout.DesingerImageList
         {
-            get { if (statusBar_ != null) return statusBar_.imageList_; return null; }
+            get { if (statusBar_ != null) return statusBar_.ImageList; return null; }
         }
 
         #endregion
