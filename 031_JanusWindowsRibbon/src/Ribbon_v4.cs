@@ -137,6 +137,8 @@ namespace Janus.Windows.Ribbon
         private DropDownMenuWindow childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
+        private System.ComponentModel.IContainer bju;
+        internal ImageList bjw;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
@@ -187,6 +189,17 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Initialization
+
+        /// <summary>
+        /// Initializes a new instance of the Ribbon control. The ribbon paints every pixel itself
+        /// through its own buffer.
+        /// </summary>
+        public Ribbon()
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
+            InitializeComponent();
+            InitializeMembers();
+        }
 
         /// <summary>
         /// Every other method here relies on the fields set in this method. ShowSuperTip reads bff
