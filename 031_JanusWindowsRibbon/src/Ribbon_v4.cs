@@ -139,6 +139,14 @@ namespace Janus.Windows.Ribbon
         internal Form ch;
         private System.ComponentModel.IContainer bju;
         internal ImageList bjw;
+        internal string bfm;
+        internal ICommandContainer bfp;
+        internal CommandBase bfc;
+        internal CommandBase bfo;
+        internal int bfr;
+        internal bool bhv;
+        internal IList<JNSCO> bfi;
+        internal Form bgc;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
@@ -308,6 +316,16 @@ namespace Janus.Windows.Ribbon
             if (bhz != ControlBoxMode.Default)
                 return bhz;
             return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
+        }
+
+        /// <summary>
+        /// Gets or sets the form size at or below which the ribbon hides itself; a zero width or
+        /// height leaves that side unchecked.
+        /// </summary>
+        public Size MinimumFormSize
+        {
+            get { return bhd; }
+            set { bhd = value; }
         }
 
         #region Parent form events
