@@ -674,7 +674,7 @@ namespace Janus.Windows.Ribbon
 
             if (item != null)
             {
-                this.ribbon.ProcessMouseMove(item);
+                this.ribbon.a(item);
                 return true;
             }
             else
@@ -751,7 +751,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.ProcessMouseMove(next);
+                this.ribbon.a(next);
                 return true;
             }
 
@@ -760,7 +760,7 @@ namespace Janus.Windows.Ribbon
                 JNSAL activeTab = this.ribbon.ribbonTabArea.FindTabPageOrGroup(this.ribbon.SelectedTab);
                 if (activeTab != null)
                 {
-                    this.ribbon.ProcessMouseMove(activeTab);
+                    this.ribbon.a(activeTab);
                     return true;
                 }
             }
@@ -829,7 +829,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.ProcessMouseMove(next);
+                this.ribbon.a(next);
                 return true;
             }
             return false;
@@ -877,7 +877,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.ProcessMouseMove(next);
+                this.ribbon.a(next);
                 return true;
             }
             return false;
@@ -893,7 +893,7 @@ namespace Janus.Windows.Ribbon
                 if (ribbonPage != null)
                 {
                     this.ribbon.SelectedTab = ribbonPage.Tab;
-                    this.ribbon.ProcessMouseMove(ribbonPage);
+                    this.ribbon.a(ribbonPage);
                     return true;
                 }
                 else
@@ -915,7 +915,7 @@ namespace Janus.Windows.Ribbon
                     if (ribbonItem != null)
                     {
                         this.ribbon.SelectedTab = ribbonItem.Tab;
-                        this.ribbon.ProcessMouseMove(ribbonItem);
+                        this.ribbon.a(ribbonItem);
                         return true;
                     }
                     else
@@ -935,19 +935,19 @@ namespace Janus.Windows.Ribbon
         {
             if (this.customizeItem != null && this.customizeItem.mn)
             {
-                this.ribbon.ProcessMouseMove(this.customizeItem);
+                this.ribbon.a(this.customizeItem);
                 return true;
             }
 
             if (this.popupItem != null)
             {
-                this.ribbon.ProcessMouseMove(this.popupItem);
+                this.ribbon.a(this.popupItem);
                 return true;
             }
 
             if (this.items.Count > 0)
             {
-                this.ribbon.ProcessMouseMove((JNSW)this.items[this.items.Count - 1]);
+                this.ribbon.a((JNSW)this.items[this.items.Count - 1]);
                 return true;
             }
             return false;
@@ -957,7 +957,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items.Count > 0)
             {
-                this.ribbon.ProcessMouseMove((JNSW)this.items[0]);
+                this.ribbon.a((JNSW)this.items[0]);
                 return true;
             }
             return false;

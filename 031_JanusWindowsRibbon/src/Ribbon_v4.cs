@@ -147,6 +147,8 @@ namespace Janus.Windows.Ribbon
         internal bool bhv;
         internal IList<JNSCO> bfi;
         internal Form bgc;
+        internal JNSAO bgo;
+        internal JNSBI bem;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
@@ -813,7 +815,7 @@ namespace Janus.Windows.Ribbon
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveDown(l());
                 return;
@@ -837,7 +839,7 @@ namespace Janus.Windows.Ribbon
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveUp(l());
                 return;
@@ -851,7 +853,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
                 {
-                    bem.a(l().ml.X + l().ml.Width / 2);
+                    bem.ProcessMouseMove(l().ml.X + l().ml.Width / 2);
                 }
             }
             else
@@ -881,7 +883,7 @@ namespace Janus.Windows.Ribbon
                 bek.bsj();
                 return;
             }
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveLeft(l());
                 return;
@@ -915,7 +917,7 @@ namespace Janus.Windows.Ribbon
                 bek.bsi();
                 return;
             }
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveRight(l());
                 return;
@@ -960,7 +962,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                if (bem != null && bem.bqc(l()))
+                if (bem != null && bem.Contains(l()))
                 {
                     ((ILayoutNavigator)bem).MoveNext(l());
                     return;
@@ -1006,7 +1008,7 @@ namespace Janus.Windows.Ribbon
                 bel.c();
                 return;
             }
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MovePrevious(l());
                 return;
