@@ -2014,9 +2014,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (selectedItem == this.dialogBox)
                 {
-                    return Ribbon.QuickAccessBar != null
+                    return Ribbon.bem != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon
-                        && Ribbon.QuickAccessBar.SetHoveringItem(this.ml.X + this.ml.Width / 2);
+                        && Ribbon.bem.ProcessMouseMove(this.ml.X + this.ml.Width / 2);
                 }
 
                 if (selectedItem.Owner != this)
@@ -2061,9 +2061,9 @@ namespace Janus.Windows.Ribbon
                         Ribbon.OnLayoutCommandMouseDown(dialogBox);
                         return true;
                     }
-                    else if (Ribbon.QuickAccessBar != null
+                    else if (Ribbon.bem != null
                         && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
-                        nextCommandHovered = Ribbon.QuickAccessBar.SetHoveringItem(this.ml.X + this.ml.Width / 2);
+                        nextCommandHovered = Ribbon.bem.ProcessMouseMove(this.ml.X + this.ml.Width / 2);
                 }
 
                 return nextCommandHovered;

@@ -434,17 +434,17 @@ namespace Janus.Windows.Ribbon
                 {
                     continue;
                 }
-                item.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
+                item.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
 
             if (this.customizeItem != null && this.customizeItem.mn)
             {
-                this.customizeItem.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
+                this.customizeItem.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
 
             if (this.popupItem != null)
             {
-                this.popupItem.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
+                this.popupItem.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
         }
 
@@ -989,7 +989,7 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.colorScheme);
+                    JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
                     keyTipTip.ImageDrawed = true;
                     keyTipTip.setByParent = true;
                     keyTipTip.Enabled = item.ParentAsCommandBase.IsEnabled;
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.popupItem != null)
             {
-                JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.colorScheme); // not for storage just for calculation
+                JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.ColorScheme); // not for storage just for calculation
                 keyTipTip.ImageDrawed = true;
                 keyTipTip.setByParent = true;
                 keyTipTip.Show(ribbon, popupItem.GetKeyTipLocation(g, textRenderer, font, "OO"));

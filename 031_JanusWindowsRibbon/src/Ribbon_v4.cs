@@ -149,6 +149,7 @@ namespace Janus.Windows.Ribbon
         internal Form bgc;
         internal JNSAO bgo;
         internal JNSBI bem;
+        internal Rectangle bga;
         private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
@@ -328,6 +329,15 @@ namespace Janus.Windows.Ribbon
         {
             get { return bhd; }
             set { bhd = value; }
+        }
+
+        /// <summary>
+        /// Gets the backstage menu the ribbon opens as its application menu.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public BackstageMenu BackstageMenu
+        {
+            get { return bhy; }
         }
 
         #region Parent form events
