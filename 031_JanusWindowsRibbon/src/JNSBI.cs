@@ -757,7 +757,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.ribbon != null)
             {
-                JNSAL activeTab = this.ribbon.ribbonTabArea.FindTabPageOrGroup(this.ribbon.SelectedTab);
+                JNSAL activeTab = this.ribbon.bek.FindItem(this.ribbon.SelectedTab);
                 if (activeTab != null)
                 {
                     this.ribbon.a(activeTab);
@@ -889,7 +889,7 @@ namespace Janus.Windows.Ribbon
             {
                 int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
 
-                JNSAL ribbonPage = ribbon.ribbonTabArea.FindTabPageOrGroup(location, this.ribbon.ribbonTabArea.bounds.Top + 6);
+                JNSAL ribbonPage = ribbon.bek.GetItemAt(location, this.ribbon.bek.Bounds.Top + 6);
                 if (ribbonPage != null)
                 {
                     this.ribbon.SelectedTab = ribbonPage.Tab;
@@ -911,7 +911,7 @@ namespace Janus.Windows.Ribbon
                 if (this.ribbon.Minimized)
                 {
                     int x = selectedItem.ml.X + selectedItem.ml.Width / 2;
-                    JNSAL ribbonItem = this.ribbon.ribbonTabArea.FindTabPageOrGroup(x, this.ribbon.ribbonTabArea.bounds.Top + 6);
+                    JNSAL ribbonItem = this.ribbon.bek.GetItemAt(x, this.ribbon.bek.Bounds.Top + 6);
                     if (ribbonItem != null)
                     {
                         this.ribbon.SelectedTab = ribbonItem.Tab;
