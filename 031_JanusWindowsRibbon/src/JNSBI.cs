@@ -434,17 +434,17 @@ namespace Janus.Windows.Ribbon
                 {
                     continue;
                 }
-                item.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
+                item.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
 
             if (this.customizeItem != null && this.customizeItem.mn)
             {
-                this.customizeItem.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
+                this.customizeItem.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
 
             if (this.popupItem != null)
             {
-                this.popupItem.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
+                this.popupItem.Paint(g, textRenderer, this.ribbon.ColorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
         }
 
@@ -674,7 +674,7 @@ namespace Janus.Windows.Ribbon
 
             if (item != null)
             {
-                this.ribbon.ProcessMouseMove(item);
+                this.ribbon.a(item);
                 return true;
             }
             else
@@ -751,16 +751,16 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.ProcessMouseMove(next);
+                this.ribbon.a(next);
                 return true;
             }
 
             if (this.ribbon != null)
             {
-                JNSAL activeTab = this.ribbon.ribbonTabArea.FindTabPageOrGroup(this.ribbon.SelectedTab);
+                JNSAL activeTab = this.ribbon.bek.FindItem(this.ribbon.SelectedTab);
                 if (activeTab != null)
                 {
-                    this.ribbon.ProcessMouseMove(activeTab);
+                    this.ribbon.a(activeTab);
                     return true;
                 }
             }
@@ -829,7 +829,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.ProcessMouseMove(next);
+                this.ribbon.a(next);
                 return true;
             }
             return false;
@@ -877,7 +877,7 @@ namespace Janus.Windows.Ribbon
 
             if (next != null)
             {
-                this.ribbon.ProcessMouseMove(next);
+                this.ribbon.a(next);
                 return true;
             }
             return false;
@@ -889,11 +889,11 @@ namespace Janus.Windows.Ribbon
             {
                 int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
 
-                JNSAL ribbonPage = ribbon.ribbonTabArea.FindTabPageOrGroup(location, this.ribbon.ribbonTabArea.bounds.Top + 6);
+                JNSAL ribbonPage = ribbon.bek.GetItemAt(location, this.ribbon.bek.Bounds.Top + 6);
                 if (ribbonPage != null)
                 {
                     this.ribbon.SelectedTab = ribbonPage.Tab;
-                    this.ribbon.ProcessMouseMove(ribbonPage);
+                    this.ribbon.a(ribbonPage);
                     return true;
                 }
                 else
@@ -911,11 +911,11 @@ namespace Janus.Windows.Ribbon
                 if (this.ribbon.Minimized)
                 {
                     int x = selectedItem.ml.X + selectedItem.ml.Width / 2;
-                    JNSAL ribbonItem = this.ribbon.ribbonTabArea.FindTabPageOrGroup(x, this.ribbon.ribbonTabArea.bounds.Top + 6);
+                    JNSAL ribbonItem = this.ribbon.bek.GetItemAt(x, this.ribbon.bek.Bounds.Top + 6);
                     if (ribbonItem != null)
                     {
                         this.ribbon.SelectedTab = ribbonItem.Tab;
-                        this.ribbon.ProcessMouseMove(ribbonItem);
+                        this.ribbon.a(ribbonItem);
                         return true;
                     }
                     else
@@ -935,19 +935,19 @@ namespace Janus.Windows.Ribbon
         {
             if (this.customizeItem != null && this.customizeItem.mn)
             {
-                this.ribbon.ProcessMouseMove(this.customizeItem);
+                this.ribbon.a(this.customizeItem);
                 return true;
             }
 
             if (this.popupItem != null)
             {
-                this.ribbon.ProcessMouseMove(this.popupItem);
+                this.ribbon.a(this.popupItem);
                 return true;
             }
 
             if (this.items.Count > 0)
             {
-                this.ribbon.ProcessMouseMove((JNSW)this.items[this.items.Count - 1]);
+                this.ribbon.a((JNSW)this.items[this.items.Count - 1]);
                 return true;
             }
             return false;
@@ -957,7 +957,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items.Count > 0)
             {
-                this.ribbon.ProcessMouseMove((JNSW)this.items[0]);
+                this.ribbon.a((JNSW)this.items[0]);
                 return true;
             }
             return false;
@@ -989,7 +989,7 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.colorScheme);
+                    JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
                     keyTipTip.ImageDrawed = true;
                     keyTipTip.setByParent = true;
                     keyTipTip.Enabled = item.ParentAsCommandBase.IsEnabled;
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.popupItem != null)
             {
-                JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.colorScheme); // not for storage just for calculation
+                JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.ColorScheme); // not for storage just for calculation
                 keyTipTip.ImageDrawed = true;
                 keyTipTip.setByParent = true;
                 keyTipTip.Show(ribbon, popupItem.GetKeyTipLocation(g, textRenderer, font, "OO"));

@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.Ribbon
 {
-    public partial class Ribbon : Control, ICommandContainer, ITabContainer, IMessageFilter, IMouseEventTarget, IKeyTipProvider, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class Ribbon : Control, ICommandContainer, ICommandHost, ITabContainer, IMessageFilter, IMouseEventTarget, IKeyTipProvider, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Designer reset hook for the old scheme property; setting Default makes
@@ -1298,9 +1298,9 @@ namespace Janus.Windows.Ribbon
                 if (!_bodyCollapsed)
                 {
                     // The body height is the item rows times the row height, plus the bar base and
-                    // the paddings. With ItemRows 3, a 22 px row, a 14 px base and zero paddings
+                    // the paddings. With MaxItemRows 3, a 22 px row, a 14 px base and zero paddings
                     // that is 80 px.
-                    tabBodyHeight = _tabRowHeight * ItemRows + _barBaseHeight + BodyPadding.Top + BodyPadding.Bottom;
+                    tabBodyHeight = _tabRowHeight * MaxItemRows + _barBaseHeight + BodyPadding.Top + BodyPadding.Bottom;
                     tabBodyHeight += GroupPadding.Top + GroupPadding.Bottom;
 
                     // A body is reserved only when a tab is selected and either regular tabs exist
@@ -2318,6 +2318,282 @@ namespace Janus.Windows.Ribbon
                 if (cmd != e.Command && cmd is ButtonCommand && ((ButtonCommand)cmd).ActAsOptionButton)
                     ((ButtonCommand)cmd).Checked = false;
             }
+        }
+
+        #endregion
+
+        #region IMouseEventTarget Members
+
+        void IMouseEventTarget.InvokeMouseEnter()
+        {
+            if (Enabled)
+                OnMouseEnter(EventArgs.Empty);
+        }
+
+        void IMouseEventTarget.InvokeMouseLeave()
+        {
+            if (Enabled)
+                OnMouseLeave(EventArgs.Empty);
+        }
+
+        void IMouseEventTarget.InvokeMouseMove(MouseEventArgs e)
+        {
+            if (Enabled)
+                OnMouseMove(e);
+        }
+
+        void IMouseEventTarget.InvokeMouseDown(MouseEventArgs e)
+        {
+            if (Enabled)
+                OnMouseDown(e);
+        }
+
+        void IMouseEventTarget.InvokeMouseUp(MouseEventArgs e)
+        {
+            if (Enabled)
+                OnMouseUp(e);
+        }
+
+        #endregion
+
+        #region IKeyTipProvider Members
+
+        // The ribbon itself carries no key tip; its tabs and commands do.
+        bool IKeyTipProvider.HasKeyTip
+        {
+            get { return false; }
+        }
+
+        string IKeyTipProvider.KeyTip
+        {
+            get { return ""; }
+        }
+
+        #endregion
+
+        bool IMessageFilter.PreFilterMessage(ref Message msg)
+        {
+            return ProcessFilterMessage(ref msg);
+        }
+
+        #region ICommandHost Members
+
+        /// <summary>
+        /// The height of one row of small commands in a group: the tab row height UpdateHeight
+        /// computes from the font.
+        /// </summary>
+        internal int SmallItemHeight
+        {
+            get { return _tabRowHeight; }
+        }
+
+        /// <summary>
+        /// The rows of small commands a group stacks.
+        /// </summary>
+        internal int MaxItemRows
+        {
+            get { return 3; }
+        }
+
+        /// <summary>
+        /// Gets or sets whether tooltips are shown for the commands.
+        /// </summary>
+        [DefaultValue(true)]
+        public bool ShowToolTips
+        {
+            get { return showToolTips; }
+            set { showToolTips = value; }
+        }
+
+        // The item that has the keyboard focus; it is drawn hot while it has it.
+        internal JNSW l()
+        {
+            return focusItem;
+        }
+
+        internal void a(JNSW value)
+        {
+            if (focusItem == value)
+                return;
+            if (focusItem != null)
+            {
+                focusItem.Hot = false;
+                focusItem.Invalidate();
+            }
+            focusItem = value;
+            if (focusItem != null)
+            {
+                focusItem.Hot = true;
+                focusItem.Invalidate();
+            }
+        }
+
+        int ICommandHost.SmallItemHeight
+        {
+            get { return SmallItemHeight; }
+        }
+
+        Size ICommandHost.SmallImageSize
+        {
+            get { return bed; }
+        }
+
+        Size ICommandHost.LargeImageSize
+        {
+            get { return bee; }
+        }
+
+        JNSDF ICommandHost.ColorScheme
+        {
+            get { return ColorScheme; }
+        }
+
+        JNSW ICommandHost.FocusItem
+        {
+            get { return l(); }
+            set { this.a(value); }
+        }
+
+        JNSW ICommandHost.MouseDownItem
+        {
+            get { return mouseDownItem; }
+            set { mouseDownItem = value; }
+        }
+
+        JNSW ICommandHost.ActiveInputItem
+        {
+            get { return activeInputItem; }
+            set { activeInputItem = value; }
+        }
+
+        JNSW ICommandHost.SelectedItem
+        {
+            get { return selectedItem; }
+            set { selectedItem = value; }
+        }
+
+        ImageList ICommandHost.GetImageList(CommandBase command)
+        {
+            return ImageList;
+        }
+
+        ImageList ICommandHost.GetLargeImageList(CommandBase command)
+        {
+            return LargeImageList;
+        }
+
+        int ICommandHost.MaxItemRows
+        {
+            get { return MaxItemRows; }
+        }
+
+        bool ICommandHost.IsInDesignMode
+        {
+            get { return DesignMode; }
+        }
+
+        Control ICommandHost.ParentControl
+        {
+            get { return this; }
+        }
+
+        DropDownMenuWindow ICommandHost.ChildMenu
+        {
+            get { return childMenu; }
+            set { childMenu = value; }
+        }
+
+        CommandCollection ICommandHost.Commands
+        {
+            get { return bdw; }
+        }
+
+        Form ICommandHost.ParentForm
+        {
+            get { return GetHookForm(); }
+        }
+
+        void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
+        {
+            ShowQuickCustomizeMenu(command);
+        }
+
+        /// <summary>
+        /// Opens, at the mouse, the menu a right click on a command shows: add the command to or
+        /// remove it from the quick access toolbar, move the toolbar below or above the ribbon,
+        /// minimize the ribbon. Without a command only the last two entries are shown.
+        /// </summary>
+        internal void ShowQuickCustomizeMenu(CommandBase command)
+        {
+            if (DesignMode)
+                return;
+            if (bgp != null)
+            {
+                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                bgp.Dispose();
+            }
+            customizedCommand = command;
+            bgp = new RibbonContextMenu();
+            bgp.VisualStyle = VisualStyle;
+            if (command != null)
+            {
+                if (bdw.Contains(command))
+                    AddCustomizeMenuItem(CustomizeCommandButton.RemoveFromQuickAccessBar, RibbonBuiltInText.RemoveFromQA);
+                else
+                    AddCustomizeMenuItem(CustomizeCommandButton.AddToQuickAccessBar, RibbonBuiltInText.AddToQA);
+                bgp.Commands.Add(new SeparatorCommand());
+            }
+            AddCustomizeMenuItem(CustomizeCommandButton.QuickAccessBarPosition,
+                bgk == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
+            bgp.Commands.Add(new SeparatorCommand());
+            ButtonCommand minimize = AddCustomizeMenuItem(CustomizeCommandButton.MinimizeRibbon, RibbonBuiltInText.MinimizeRibbon);
+            minimize.Checked = Minimized;
+            bgp.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
+            bgp.Show(this);
+        }
+
+        private ButtonCommand AddCustomizeMenuItem(CustomizeCommandButton button, RibbonBuiltInText text)
+        {
+            ButtonCommand item = new ButtonCommand(button.ToString(), bgf[text]);
+            item.Tag = button;
+            bgp.Commands.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// CustomizeCommandClick is raised first; its handler may cancel the entry's own action.
+        /// </summary>
+        private void ContextMenu_CommandClick(object sender, CommandEventArgs e)
+        {
+            if (!(e.Command.Tag is CustomizeCommandButton))
+                return;
+            CustomizeCommandButton button = (CustomizeCommandButton)e.Command.Tag;
+            CustomizeCommandClickEventArgs args = new CustomizeCommandClickEventArgs(button);
+            OnCustomizeCommandClick(args);
+            if (!args.DoDefaultAction)
+                return;
+            switch (button)
+            {
+                case CustomizeCommandButton.AddToQuickAccessBar:
+                    if (customizedCommand != null && !bdw.Contains(customizedCommand))
+                        bdw.Add(customizedCommand);
+                    break;
+                case CustomizeCommandButton.RemoveFromQuickAccessBar:
+                    if (customizedCommand != null && bdw.Contains(customizedCommand))
+                        bdw.Remove(customizedCommand);
+                    break;
+                case CustomizeCommandButton.QuickAccessBarPosition:
+                    QuickAccessPosition = bgk == QuickAccessPosition.AboveRibbon ? QuickAccessPosition.BelowRibbon : QuickAccessPosition.AboveRibbon;
+                    break;
+                case CustomizeCommandButton.MinimizeRibbon:
+                    Minimized = !Minimized;
+                    break;
+            }
+        }
+
+        Ribbon ICommandHost.Ribbon
+        {
+            get { return this; }
         }
 
         #endregion

@@ -129,6 +129,28 @@ namespace Janus.Windows.Ribbon
         private string settingsKey = "";
         private JanusApplicationSettings applicationSettings;
         private bool initializing;
+        private bool showToolTips = true;
+        private JNSW focusItem;
+        private JNSW mouseDownItem;
+        private JNSW activeInputItem;
+        private JNSW selectedItem;
+        private DropDownMenuWindow childMenu;
+        internal RibbonContextMenu bgp;
+        internal Form ch;
+        private System.ComponentModel.IContainer bju;
+        internal ImageList bjw;
+        internal string bfm;
+        internal ICommandContainer bfp;
+        internal CommandBase bfc;
+        internal CommandBase bfo;
+        internal int bfr;
+        internal bool bhv;
+        internal IList<JNSCO> bfi;
+        internal Form bgc;
+        internal JNSAO bgo;
+        internal JNSBI bem;
+        internal Rectangle bga;
+        private CommandBase customizedCommand;
         internal QuickAccessPosition bgk = QuickAccessPosition.AboveRibbon;
         private ImageList _imageList;
         private ImageList _largeImageList;
@@ -178,6 +200,17 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Initialization
+
+        /// <summary>
+        /// Initializes a new instance of the Ribbon control. The ribbon paints every pixel itself
+        /// through its own buffer.
+        /// </summary>
+        public Ribbon()
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
+            InitializeComponent();
+            InitializeMembers();
+        }
 
         /// <summary>
         /// Every other method here relies on the fields set in this method. ShowSuperTip reads bff
@@ -262,7 +295,96 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
 
+        /// <summary>
+        /// Gets or sets how the ribbon shows its application menu.
+        /// </summary>
+        [DefaultValue(ControlBoxMode.Default)]
+        public ControlBoxMode ControlBoxMode
+        {
+            get { return bhz; }
+            set
+            {
+                if (bhz != value)
+                {
+                    bhz = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        // The mode in effect: Default is the round button in the Office 2007 style and the tab in
+        // the Office 2010 style.
+        internal ControlBoxMode o()
+        {
+            if (bhz != ControlBoxMode.Default)
+                return bhz;
+            return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
+        }
+
+        /// <summary>
+        /// Gets or sets the form size at or below which the ribbon hides itself; a zero width or
+        /// height leaves that side unchecked.
+        /// </summary>
+        public Size MinimumFormSize
+        {
+            get { return bhd; }
+            set { bhd = value; }
+        }
+
+        /// <summary>
+        /// Gets the backstage menu the ribbon opens as its application menu.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public BackstageMenu BackstageMenu
+        {
+            get { return bhy; }
+        }
+
         #region Parent form events
+
+        /// <summary>
+        /// The form the ribbon was last attached to by SetParentForm.
+        /// </summary>
+        internal Form ParentForm
+        {
+            get { return ch; }
+        }
+
+        /// <summary>
+        /// Moves the ParentForm_* handlers from the previous form to the new one. At run time the
+        /// ribbon reads the application's messages while it sits on a form.
+        /// </summary>
+        internal void SetParentForm(Form form)
+        {
+            if (ch == form)
+                return;
+            if (ch != null)
+            {
+                ch.HandleCreated -= new EventHandler(ParentForm_HandleCreated);
+                ch.LostFocus -= new EventHandler(ParentForm_LostFocus);
+                ch.Deactivate -= new EventHandler(ParentForm_Deactivate);
+                ch.MdiChildActivate -= new EventHandler(ParentForm_MdiChildActivate);
+                ch.ControlAdded -= new ControlEventHandler(ParentForm_ControlAdded);
+                ch.ControlRemoved -= new ControlEventHandler(ParentForm_ControlRemoved);
+                ch.LocationChanged -= new EventHandler(ParentForm_LocationChanged);
+                ch.SizeChanged -= new EventHandler(ParentForm_SizeChanged);
+                Application.RemoveMessageFilter(this);
+            }
+            ch = form;
+            if (ch != null)
+            {
+                ch.HandleCreated += new EventHandler(ParentForm_HandleCreated);
+                ch.LostFocus += new EventHandler(ParentForm_LostFocus);
+                ch.Deactivate += new EventHandler(ParentForm_Deactivate);
+                ch.MdiChildActivate += new EventHandler(ParentForm_MdiChildActivate);
+                ch.ControlAdded += new ControlEventHandler(ParentForm_ControlAdded);
+                ch.ControlRemoved += new ControlEventHandler(ParentForm_ControlRemoved);
+                ch.LocationChanged += new EventHandler(ParentForm_LocationChanged);
+                ch.SizeChanged += new EventHandler(ParentForm_SizeChanged);
+                if (!DesignMode)
+                    Application.AddMessageFilter(this);
+            }
+        }
 
         /// <summary>
         /// Acts only when bew exists. It passes the form's new handle, read through GetHookForm(), to
@@ -703,7 +825,7 @@ namespace Janus.Windows.Ribbon
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveDown(l());
                 return;
@@ -727,7 +849,7 @@ namespace Janus.Windows.Ribbon
             ar();
             bfp = null;
             bfm = global::a.bpk("");
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveUp(l());
                 return;
@@ -741,7 +863,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
                 {
-                    bem.a(l().ml.X + l().ml.Width / 2);
+                    bem.ProcessMouseMove(l().ml.X + l().ml.Width / 2);
                 }
             }
             else
@@ -771,7 +893,7 @@ namespace Janus.Windows.Ribbon
                 bek.bsj();
                 return;
             }
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveLeft(l());
                 return;
@@ -805,7 +927,7 @@ namespace Janus.Windows.Ribbon
                 bek.bsi();
                 return;
             }
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MoveRight(l());
                 return;
@@ -850,7 +972,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                if (bem != null && bem.bqc(l()))
+                if (bem != null && bem.Contains(l()))
                 {
                     ((ILayoutNavigator)bem).MoveNext(l());
                     return;
@@ -896,7 +1018,7 @@ namespace Janus.Windows.Ribbon
                 bel.c();
                 return;
             }
-            if (bem != null && bem.bqc(l()))
+            if (bem != null && bem.Contains(l()))
             {
                 ((ILayoutNavigator)bem).MovePrevious(l());
                 return;
