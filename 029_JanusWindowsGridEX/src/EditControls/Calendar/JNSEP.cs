@@ -1348,7 +1348,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(range.Start, range.End) > 0)
 			{
 				DateTime temp = (DateTime) range.Start;
-				range.Start = range.b();
+				range.Start = range.End;
 				range.End = temp;
 			}
 
@@ -1397,9 +1397,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			// A missing end is filled from the other, so a one-sided range becomes one day.
 			if (range.Start == null)
-				range.Start = range.b();
+				range.Start = range.End;
 			if ( range.End == null)
-				range.End = range.a()t);
+				range.End = range.Start;
 
 			this.selection = range;
 
