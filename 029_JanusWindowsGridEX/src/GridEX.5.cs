@@ -421,9 +421,9 @@ namespace Janus.Windows.GridEX
 
 		    int captionHeight = 0;
 
-            // The height of aj() also serves as the minimum height for ImageAndText fields and as
+            // The height of the image size also serves as the minimum height for ImageAndText fields and as
             // the default height for Image fields without an image.
-            Size imageSize = aj();
+            Size imageSize = ImageSize;
 
             captionHeight = imageSize.Height;
 

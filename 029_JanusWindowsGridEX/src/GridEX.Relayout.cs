@@ -9,12 +9,5 @@ namespace Janus.Windows.GridEX
 			this.CalculateDimensions();
 			this.RepaintControl();
 		}
-
-		// The size of the images of the grid's image list; empty without an image list.
-		internal System.Drawing.Size GetImageSize()
-		{
-			System.Windows.Forms.ImageList images = this.GetImageList();
-			return images == null ? System.Drawing.Size.Empty : images.ImageSize;
-		}
 	}
 }

@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX
                 for (int x = 0; x < akb; x++)
                 {
                     tempHeight = formatStyle.GetFont(font).Height * akh;
-                    if (tempHeight < (GridEX.GetNewRowCellHeight().Height + 2)) { tempHeight = GridEX.GetNewRowCellHeight().Height + 2; }
+                    if (tempHeight < (GridEX.ImageSize.Height + 2)) { tempHeight = GridEX.ImageSize.Height + 2; }
                     foreach (GridEXColumnSet cs in ajy)
                     {
                         for (int y = 0; y < cs.ColumnCount; y++)
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
             if (IsFlatMultiHeader())
             {
                 newRowHeight = formatStyle.GetFont(font).Height * akj;
-                if (newRowHeight < (GridEX.GetNewRowCellHeight().Height + 2)) { newRowHeight = GridEX.GetNewRowCellHeight().Height + 2; }
+                if (newRowHeight < (GridEX.ImageSize.Height + 2)) { newRowHeight = GridEX.ImageSize.Height + 2; }
                 foreach (GridEXColumnSet cs in ajy)
                 {
                     if (cs.HeaderStyle != null)
@@ -390,7 +390,7 @@ namespace Janus.Windows.GridEX
             LayoutItem layoutItem;
             // Layout
             LayoutRowInfo row;
-            Size gexNewRowSize = GridEX.GetNewRowCellHeight();
+            Size gexNewRowSize = GridEX.ImageSize;
             newRowCellHeight = gexNewRowSize.Height;
             row = new LayoutRowInfo(LayoutRowType.NewRow,this);
             if (aku == -1)
@@ -584,7 +584,7 @@ namespace Janus.Windows.GridEX
             int tableheaderWidth = 0;
             int rowHeaderWidth = 0;
             Font font = GridEX.Font;
-            int newRowCellHeight = GridEX.GetNewRowCellHeight().Height;
+            int newRowCellHeight = GridEX.ImageSize.Height;
             if (newRowCellHeight < 16) { newRowCellHeight = 17; }
 
             LayoutItem layoutItem;

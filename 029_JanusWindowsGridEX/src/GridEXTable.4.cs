@@ -33,7 +33,7 @@ namespace Janus.Windows.GridEX
             }
             Font font = GridEX.Font;
             int dataRowMinHeight = 0;
-            dataRowMinHeight = GridEX.aj().Height;
+            dataRowMinHeight = GridEX.ImageSize.Height;
             dataRowMinHeight += 2;
             int rowHeaderWidth = 0;
             int left = 0;
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX
             {
                 return b(graphics, row, parent, formatStyle, specifiedWidth, leftCellIndex);
             }
-            Size headerRowMinSize = GridEX.aj();
+            Size headerRowMinSize = GridEX.ImageSize;
             Font font = GridEX.Font;
             int dataRowMinHeight = headerRowMinSize.Height;
             int left = 0, columnCount = 0;

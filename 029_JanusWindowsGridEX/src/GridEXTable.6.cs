@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX
                 int offset = 0;
                 Font defaultFont = GridEX.Font;
                 int maxHeight = 0;
-                maxHeight = GridEX.GetMaxColumnHeaderHeight().Height;
+                maxHeight = GridEX.ImageSize.Height;
 
                 LayoutItemType cellItemType = LayoutItemType.GroupTotalCell;
 
@@ -361,7 +361,7 @@ namespace Janus.Windows.GridEX
             if (aku == -1)
             {
                 int maxImageHeight = 0;
-                Size maxSize = GridEX.GetMaxColumnHeaderHeight();
+                Size maxSize = GridEX.ImageSize;
                 maxImageHeight = maxSize.Height;
                 if (group.GroupImage != null)
                 {
@@ -1075,9 +1075,9 @@ namespace Janus.Windows.GridEX
 				Font defaultFont = this.GridEX.Font;
 
 				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
-                if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
+                if (requiredWidth < this.GridEX.ImageSize.Height + 2)
                 {
-                    requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
+                    requiredWidth = this.GridEX.ImageSize.Height + 2;
                 }
 				if (this.IsAddingColumnHeader())
 				{
@@ -1118,9 +1118,9 @@ namespace Janus.Windows.GridEX
 			Font defaultFont = this.GridEX.Font;
 
 			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
-            if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
+            if (requiredWidth < this.GridEX.ImageSize.Height + 2)
             {
-                requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
+                requiredWidth = this.GridEX.ImageSize.Height + 2;
             }
 			int minHeight = 0;
 			foreach (GridEXColumnSet columnSet in this.ColumnSets)
@@ -1153,9 +1153,9 @@ namespace Janus.Windows.GridEX
             Font defaultFont = this.GridEX.Font;
 
             int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) + 5;
-            if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
+            if (requiredWidth < this.GridEX.ImageSize.Height + 2)
             {
-                requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
+                requiredWidth = this.GridEX.ImageSize.Height + 2;
             }
 
             requiredWidth += 2;

@@ -564,9 +564,9 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
 				tableHeaderStyle.a(pageHeaderStyle.a());
 				tableHeaderHeight = JNSCK.RoundToInt(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
-				if (tableHeaderHeight < this.GridEX.aj().Height + 2)
+				if (tableHeaderHeight < this.GridEX.ImageSize.Height + 2)
 				{
-					tableHeaderHeight = this.GridEX.aj().Height + 2;
+					tableHeaderHeight = this.GridEX.ImageSize.Height + 2;
 				}
 				tableHeaderHeight += 2;
 				layout.Height += tableHeaderHeight;

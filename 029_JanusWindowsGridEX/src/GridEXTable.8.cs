@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX
 
 			Font docFont = GridEX.Font;
 			int PRETXTHeight = 0;
-			Size sz = GridEX.aj();
+			Size sz = GridEX.ImageSize;
 			PRETXTHeight = sz.Height;
 
 			int[] maxHS = new int[colSets];
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
 
 			Font docFont = GridEX.Font;
 			int PRETXTHeight = 0;
-			Size sz = GridEX.aj();
+			Size sz = GridEX.ImageSize;
 			PRETXTHeight = sz.Height;
 
 			int[] maxHS = new int[colSets];

@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX {
       int[] rowHeights = new int[akb];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
-      imageHeight = GridEX.GetImageSize().Height;
+      imageHeight = GridEX.ImageSize.Height;
 
       LayoutItemType t = LayoutItemType.FilterRowCell;
 
@@ -391,7 +391,7 @@ namespace Janus.Windows.GridEX {
       int[] rowHeights = new int[akb];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
-      imageHeight = GridEX.GetImageSize().Height;
+      imageHeight = GridEX.ImageSize.Height;
       int width = 0;
       LayoutItem c;
 

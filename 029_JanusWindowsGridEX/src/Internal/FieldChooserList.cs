@@ -455,8 +455,8 @@ namespace Janus.Windows.GridEX.Internal
             GridEXFormatStyle style = this.grid.b(this.table);
             Graphics graphics = this.CreateGraphics();
             int height = JNSCK.RoundToInt(style.GetFont(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
-            if (height < this.grid.aj().Height + 2)
-                height = this.grid.aj().Height + 2;
+            if (height < this.grid.ImageSize.Height + 2)
+                height = this.grid.ImageSize.Height + 2;
 
             // Make it taller.
             height += 2;
