@@ -987,12 +987,12 @@ namespace Janus.Windows.GridEX
 				texBuffer.Dispose();
 
 				// The hierarchy column adds room for indentation: one more than the level returned
-				// by JNSDN.GetLevel, times the table's indent width, minus 4. For example, level 1
+				// by JNSDN.coa, times the table's indent width, minus 4. For example, level 1
 				// with an indent of 16 adds 2*16-4 = 28.
 				if (column.Table.GetHierarchyColumn() == column)
 				{
 					//Get the level of the row
-					int level = JNSDN.GetLevel(row.a()) + 1;
+					int level = JNSDN.coa(row.a()) + 1;
 					level = level*column.Table.GetIndentWidth();
 					maxWidth += (level) - 4;
 				}
