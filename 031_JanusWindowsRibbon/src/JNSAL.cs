@@ -167,14 +167,14 @@ namespace Janus.Windows.Ribbon
             Width += 13;
 
             #region Recalculate width for contextual headers
-            if (tab.f() is RibbonContextualTab)
+            if (tab.ParentCommandContainer is RibbonContextualTab)
             {
-                RibbonContextualTab ct = tab.f() as RibbonContextualTab;
+                RibbonContextualTab ct = tab.ParentCommandContainer as RibbonContextualTab;
 
                 if (ct.o() == 1)
                 {
                     JNSCP headerItem = new JNSCP(
-                        tab.f() as RibbonContextualTab,
+                        tab.ParentCommandContainer as RibbonContextualTab,
                         Owner);
 
                     headerItem.CalculateFullItemWidth(g, textRender, font);
@@ -308,9 +308,9 @@ namespace Janus.Windows.Ribbon
                 if (contextualTab && VisualStyle == VisualStyle.Office2007)
                 {
                     Color cntxBackColor = Color.Empty;
-                    if (tab.f() is RibbonContextualTab)
+                    if (tab.ParentCommandContainer is RibbonContextualTab)
                     {
-                        cntxBackColor = ((RibbonContextualTab)tab.f()).BackColor;
+                        cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
                     }
                     DrawTabBack2007(g, ml, cntxBackColor, colorScheme.D);
                 }
@@ -351,9 +351,9 @@ namespace Janus.Windows.Ribbon
                 else
                 {
                     Color cntxBackColor = Color.Empty;
-                    if (tab.f() is RibbonContextualTab)
+                    if (tab.ParentCommandContainer is RibbonContextualTab)
                     {
-                        cntxBackColor = ((RibbonContextualTab)tab.f()).BackColor;
+                        cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
                     }
 
                     if (tab.Ribbon.y())
@@ -586,7 +586,7 @@ namespace Janus.Windows.Ribbon
             Color cntxBackColor = Color.Empty;
             if (contextualTab)
             {
-                cntxBackColor = ((RibbonContextualTab)tab.f()).BackColor;
+                cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
             }
             if (rect2.Height > 0 && rect2.Width > 0)
             {
@@ -691,7 +691,7 @@ namespace Janus.Windows.Ribbon
             Color cntxBackColor = Color.Empty;
             if (contextualTab)
             {
-                cntxBackColor = ((RibbonContextualTab)tab.f()).BackColor;
+                cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
             }
             if (rect2.Height > 0 && rect2.Width > 0)
             {
@@ -807,7 +807,7 @@ namespace Janus.Windows.Ribbon
             Color cntxBackColor = Color.Empty;
             if (contextualTab)
             {
-                cntxBackColor = ((RibbonContextualTab)tab.f()).BackColor;
+                cntxBackColor = ((RibbonContextualTab)tab.ParentCommandContainer).BackColor;
             }
 
             Color highlightColor = Color.FromArgb(204, Color.White);
