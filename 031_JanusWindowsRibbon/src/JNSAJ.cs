@@ -51,23 +51,23 @@ namespace Janus.Windows.Ribbon
 			allItems = new System.Collections.Generic.List < JNSW >();
 			if (leftPanel != null)
 			{
-				foreach (JNSW  item in leftPanel.vw)
+				foreach (JNSW  item in leftPanel.items)
 				{
 					allItems.Add(item);
 				}
 			}
 			if (rightPanel != null)
 			{
-				foreach (JNSW  item in rightPanel.vw)
+				foreach (JNSW  item in rightPanel.items)
 				{
 					allItems.Add(item);
 				}
 			}
 			if (bottomPanel != null)
 			{
-				for (int i = bottomPanel.vw.Count - 1; i >= 0; i--)
+				for (int i = bottomPanel.items.Count - 1; i >= 0; i--)
 				{
-					allItems.Add(bottomPanel.vw[i]);
+					allItems.Add(bottomPanel.items[i]);
 				}
 			}
 		}
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 				if (entry is JNSBD)
 				{
 					JNSBD panel = (JNSBD)entry;
-					foreach (JNSW child in panel.vw)
+					foreach (JNSW child in panel.items)
 					{
 						if (child.a() == cmd && child.HasChildren)
 						{
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
 			{
 				leftPanel = new JNSBD(menu.LeftCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Left);
 				leftPanel.CalculateFullItemWidth(g, textRenderer, Font);
-				if ((menu.LeftPanelWidth > 0) && (leftPanel.vw.Count > 0))
+				if ((menu.LeftPanelWidth > 0) && (leftPanel.items.Count > 0))
 				{
 					leftPanel.Width = menu.LeftPanelWidth;
 				}
@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon
 			{
 				rightPanel = new JNSBD(menu.RightCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Right);
 				rightPanel.CalculateFullItemWidth(g, textRenderer, Font);
-				if ((menu.RightPanelWidth > 0) && (rightPanel.vw.Count > 0))
+				if ((menu.RightPanelWidth > 0) && (rightPanel.items.Count > 0))
 				{
 					rightPanel.Width = menu.RightPanelWidth;
 				}
@@ -313,7 +313,7 @@ namespace Janus.Windows.Ribbon
 					if (dropDownCommand != null && dropDownCommand.c())
 					{
 						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.a() as DropDownCommand);
-						if (leftPanel != null && leftPanel.vw.Contains(item))
+						if (leftPanel != null && leftPanel.items.Contains(item))
 						{
 							if (rightPanel != null)
 							{
@@ -461,9 +461,9 @@ namespace Janus.Windows.Ribbon
 				if (jNSW != null && jNSW != jNSCQ.a())
 				{
 					int num = 0;
-					if (leftPanel.vw.Contains(jNSW))
+					if (leftPanel.items.Contains(jNSW))
 					{
-						num = leftPanel.vw.IndexOf(jNSW);
+						num = leftPanel.items.IndexOf(jNSW);
 						if (menu.LeftCommands.Contains(jNSCQ.a().a()))
 						{
 							menu.LeftCommands.a(num, jNSCQ.a().a());
@@ -474,9 +474,9 @@ namespace Janus.Windows.Ribbon
 							menu.LeftCommands.Insert(num, jNSCQ.a().a());
 						}
 					}
-					else if (rightPanel.vw.Contains(jNSW))
+					else if (rightPanel.items.Contains(jNSW))
 					{
-						num = rightPanel.vw.IndexOf(jNSW);
+						num = rightPanel.items.IndexOf(jNSW);
 						if (menu.RightCommands.Contains(jNSCQ.a().a()))
 						{
 							menu.RightCommands.a(num, jNSCQ.a().a());
@@ -487,9 +487,9 @@ namespace Janus.Windows.Ribbon
 							menu.RightCommands.Insert(num, jNSCQ.a().a());
 						}
 					}
-					else if (bottomPanel.vw.Contains(jNSW))
+					else if (bottomPanel.items.Contains(jNSW))
 					{
-						num = bottomPanel.vw.IndexOf(jNSW);
+						num = bottomPanel.items.IndexOf(jNSW);
 						if (menu.BottomCommands.Contains(jNSCQ.a().a()))
 						{
 							menu.BottomCommands.a(num, jNSCQ.a().a());
@@ -632,7 +632,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (FocusItem != null && j() == null)
 			{
-				if (rightPanel != null && rightPanel.vw.Contains(FocusItem))
+				if (rightPanel != null && rightPanel.items.Contains(FocusItem))
 				{
 					if (leftPanel != null)
 					{
@@ -650,7 +650,7 @@ namespace Janus.Windows.Ribbon
 					}
 					return;
 				}
-				if (leftPanel != null && leftPanel.vw.Contains(FocusItem))
+				if (leftPanel != null && leftPanel.items.Contains(FocusItem))
 				{
 					if (rightPanel != null)
 					{
@@ -668,22 +668,22 @@ namespace Janus.Windows.Ribbon
 					}
 					return;
 				}
-				if (bottomPanel != null && bottomPanel.vw.Contains(FocusItem))
+				if (bottomPanel != null && bottomPanel.items.Contains(FocusItem))
 				{
-					int num3 = bottomPanel.vw.IndexOf(FocusItem);
+					int num3 = bottomPanel.items.IndexOf(FocusItem);
 					for (int i = num3 - 1; i >= 0; i--)
 					{
-						if (bottomPanel.vw[i].mn)
+						if (bottomPanel.items[i].mn)
 						{
-							FocusItem = bottomPanel.vw[i];
+							FocusItem = bottomPanel.items[i];
 							return;
 						}
 					}
-					for (int j = bottomPanel.vw.Count - 1; j >= 0; j--)
+					for (int j = bottomPanel.items.Count - 1; j >= 0; j--)
 					{
-						if (bottomPanel.vw[j].mn)
+						if (bottomPanel.items[j].mn)
 						{
-							FocusItem = bottomPanel.vw[j];
+							FocusItem = bottomPanel.items[j];
 							return;
 						}
 					}
@@ -706,7 +706,7 @@ namespace Janus.Windows.Ribbon
 					ShowChildMenu(FocusItem, true);
 					return true;
 				}
-				if (leftPanel != null && leftPanel.vw.Contains(FocusItem))
+				if (leftPanel != null && leftPanel.items.Contains(FocusItem))
 				{
 					if (rightPanel != null)
 					{
@@ -724,7 +724,7 @@ namespace Janus.Windows.Ribbon
 					}
 					return false;
 				}
-				if (rightPanel != null && rightPanel.vw.Contains(FocusItem))
+				if (rightPanel != null && rightPanel.items.Contains(FocusItem))
 				{
 					if (leftPanel != null)
 					{
@@ -742,22 +742,22 @@ namespace Janus.Windows.Ribbon
 					}
 					return false;
 				}
-				if (bottomPanel != null && bottomPanel.vw.Contains(FocusItem))
+				if (bottomPanel != null && bottomPanel.items.Contains(FocusItem))
 				{
-					int num3 = bottomPanel.vw.IndexOf(FocusItem);
-					for (int i = num3 + 1; i < bottomPanel.vw.Count; i++)
+					int num3 = bottomPanel.items.IndexOf(FocusItem);
+					for (int i = num3 + 1; i < bottomPanel.items.Count; i++)
 					{
-						if (bottomPanel.vw[i].mn)
+						if (bottomPanel.items[i].mn)
 						{
-							FocusItem = bottomPanel.vw[i];
+							FocusItem = bottomPanel.items[i];
 							return false;
 						}
 					}
-					for (int j = 0; j < bottomPanel.vw.Count; j++)
+					for (int j = 0; j < bottomPanel.items.Count; j++)
 					{
-						if (bottomPanel.vw[j].mn)
+						if (bottomPanel.items[j].mn)
 						{
-							FocusItem = bottomPanel.vw[j];
+							FocusItem = bottomPanel.items[j];
 							return false;
 						}
 					}
