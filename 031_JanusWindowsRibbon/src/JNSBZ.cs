@@ -13,6 +13,21 @@ namespace Janus.Windows.Ribbon
 		private bool arrowHovering;
 		private bool arrowPressed;
 		protected bool canDropDown;
+		private bool droppedDown;
+
+		// Whether the item's menu is open; the item draws pressed while it is.
+		internal bool DroppedDown
+		{
+			get { return this.droppedDown; }
+			set
+			{
+				if (this.droppedDown != value)
+				{
+					this.droppedDown = value;
+					this.Invalidate();
+				}
+			}
+		}
 
 		public JNSBZ(DropDownCommand command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
