@@ -426,7 +426,7 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// A moved appointment of the schedule starts at the slot it is dropped on (in a month or
-		/// week cell, on that day at its time of day) and keeps its duration.
+		/// week cell, on that day at its time of day), keeps its duration and is laid out there.
 		/// </summary>
 		protected override void OnDragDrop(DragEventArgs e)
 		{
@@ -457,6 +457,8 @@ namespace Janus.Windows.Schedule
 					TimeSpan duration = this.lt.Duration;
 					this.lt.StartTime = start;
 					this.lt.Duration = duration;
+					this.jy = true;
+					this.RedrawControls();
 				}
 			}
 			this.ClearDragImage();

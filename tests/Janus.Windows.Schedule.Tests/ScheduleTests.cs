@@ -218,6 +218,8 @@ namespace Janus.Windows.Schedule.Tests
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
+			Pump();
+			Assert.Equal(bounds.Top + 4 * lj, DrawnBounds(schedule, nine).Top);
 		}
 	}
 }
