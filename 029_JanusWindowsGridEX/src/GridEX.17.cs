@@ -711,7 +711,7 @@ namespace Janus.Windows.GridEX
 					// total rows are measured.
 					if (uh != null && uh.RootRow != null)
 					{
-						if (column.Table.GetHierarchyColumn() == column)
+						if (column.Table.SelfReferencingExpandColumn == column)
 						{
 							CollectRows(listForAdjust, column.Table, (JanusRow)uh.RootRow, false);
 						}
@@ -861,7 +861,7 @@ namespace Janus.Windows.GridEX
 			// the client width, minus the row header width when row headers are shown. For
 			// example, a 900-pixel client with a 20-pixel row header raises a 150-pixel result to
 			// 880.
-			if (column.Table == RootTable && column.Table.GetHierarchyColumn() == column && column.Visible
+			if (column.Table == RootTable && column.Table.SelfReferencingExpandColumn == column && column.Visible
 				&& column.GetCellInfo().GetRowSpan() == 1)
             {
                 int width2 = ClientRectangle.Width;
@@ -989,11 +989,11 @@ namespace Janus.Windows.GridEX
 				// The hierarchy column adds room for indentation: one more than the level returned
 				// by JNSDN.coa, times the table's indent width, minus 4. For example, level 1
 				// with an indent of 16 adds 2*16-4 = 28.
-				if (column.Table.GetHierarchyColumn() == column)
+				if (column.Table.SelfReferencingExpandColumn == column)
 				{
 					//Get the level of the row
 					int level = JNSDN.coa(row.a()) + 1;
-					level = level*column.Table.GetIndentWidth();
+					level = level*column.Table.GetGroupIndentWidth();
 					maxWidth += (level) - 4;
 				}
 

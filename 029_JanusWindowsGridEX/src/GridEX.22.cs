@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
 			// child tables.
 			if (table == null)
 			{
-				if (parent.Table.u())
+				if (parent.Table.IsSelfReferencingTableInternal)
 					table = parent.Table;
 				else
 				{

@@ -484,7 +484,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.a() == GridLines.Both || t.a() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
@@ -516,7 +516,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
@@ -537,7 +537,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                                 item.Borders = BorderFlags.Right;
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;

@@ -319,9 +319,9 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (visibleCount == 1 && this.u() && this.cjx().Visible)
+			if (visibleCount == 1 && this.IsSelfReferencingTableInternal && this.SelfReferencingExpandColumn.Visible)
 			{
-				GridEXColumn expandColumn = this.cjx();
+				GridEXColumn expandColumn = this.SelfReferencingExpandColumn;
 				if (this.SelfReferencingSettings.AutoSizeColumnOnExpand)
 				{
 					this.GridEX.a(expandColumn, false);

@@ -380,7 +380,7 @@ namespace Janus.Windows.GridEX
 								style = f(table);
 								// When table.u() holds, the total row is measured without a
 								// previous row.
-								if (table.u())
+								if (table.IsSelfReferencingTableInternal)
 								{
 									rowLayout = table.d(g, row, null, style, this.bw());
 								}
@@ -651,7 +651,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			// A null table is passed through to uh. Afterward, null falls back to RootTable for
-			// the auto-size check, which resizes the column from cjx() when u() holds and
+			// the auto-size check, which resizes the expand column when the table is self-referencing and
 			// AutoSizeColumnOnExpand is set.
 			uh.ExpandDataRows(table);
 
@@ -659,9 +659,9 @@ namespace Janus.Windows.GridEX
 			{
 				table = RootTable;
 			}
-			if (table != null && table.u() && table.SelfReferencingSettings.AutoSizeColumnOnExpand)
+			if (table != null && table.IsSelfReferencingTableInternal && table.SelfReferencingSettings.AutoSizeColumnOnExpand)
 			{
-				GridEXColumn column = table.cjx();
+				GridEXColumn column = table.SelfReferencingExpandColumn;
 				if (column != null)
 				{
 					column.AutoSize();

@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX.Data
 			int i = 0;
 			GridEXTable tbl = ( GridEXTable )r.Table;
 
-			if( tbl != null && tbl.u() )
+			if( tbl != null && tbl.IsSelfReferencingTableInternal )
 			{
 				for( Janus.Data.JanusRow r1 = r.ParentRow; r1 != null; r1 = r1.ParentRow )
 				{
@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX.Data
 				Janus.Data.JanusDataRow jdr = ( Janus.Data.JanusDataRow )r;
 				GridEXTable tbl = ( GridEXTable )jdr.Table;
 
-				if( tbl.u() )
+				if( tbl.IsSelfReferencingTableInternal )
 				{
 					return r.Rows.VisibleCount > 0;
 				}

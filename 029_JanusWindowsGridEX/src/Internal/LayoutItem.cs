@@ -236,10 +236,10 @@ internal class LayoutItem
                 }
                 else if ((this.ItemType == LayoutItemType.Cell) || (this.ItemType == LayoutItemType.CardCell))
                 {
-                    if (this.Column == this.Column.Table.cjx())
+                    if (this.Column == this.Column.Table.SelfReferencingExpandColumn)
                     {
                         indent = Janus.Windows.GridEX.Data.JNSDN.coa(this.LayoutRow.GridEXRow.a()) + 1;
-                        indent *= this.Column.Table.ckc();
+                        indent *= this.Column.Table.GetGroupIndentWidth();
                         this.LeftMargin += indent;
                         hasExpandBox = Janus.Windows.GridEX.Data.JNSDN.b(this.LayoutRow.GridEXRow.a());
                     }
@@ -475,8 +475,8 @@ internal class LayoutItem
         private LayoutItem CreateExpandBox(ref System.Drawing.Rectangle bounds)
         {
             var expandBounds = bounds;
-            expandBounds.X=expandBounds.X-this.Column.Table.ckc();
-            expandBounds.Width=this.Column.Table.ckc();
+            expandBounds.X=expandBounds.X-this.Column.Table.GetGroupIndentWidth();
+            expandBounds.Width=this.Column.Table.GetGroupIndentWidth();
             var expandBox = new LayoutItem(LayoutItemType.SelfReferencingExpandBox, this.LayoutRow, null, expandBounds);
             expandBox.Enabled = this.Enabled;
             return expandBox;
