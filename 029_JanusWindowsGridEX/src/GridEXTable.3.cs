@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX
             LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.ColumnHeader,this);
 
             //Process the Heights of the Headers
-            if (IsHeaderVisible() || forceHeader)
+            if (ShouldDisplayHeaderColumns || forceHeader)
             {
                 int tempHeight;
                 for (int x = 0; x < akb; x++)
@@ -89,7 +89,7 @@ namespace Janus.Windows.GridEX
             {
                 row.Top = tableHeaderHeight;
                 tableheaderWidth = GetTableHeaderWidth(true);
-                if (IsRowHeaderVisible())
+                if (ShouldDisplayRowHeaders)
                 {
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new System.Drawing.Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX
                 row.Height -= tableHeaderHeight;
 
 
-                if (IsRowHeaderVisible())
+                if (ShouldDisplayRowHeaders)
                 {
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX
 
                             if (i == firstVisible)
                             {
-                                if (IsRowHeaderVisible())
+                                if (ShouldDisplayRowHeaders)
                                 {
                                     layoutItem.Borders |= BorderFlags.ConnectorLeft;
                                 }
@@ -226,7 +226,7 @@ namespace Janus.Windows.GridEX
                 }
 
 
-                if (IsHeaderVisible() || forceHeader)
+                if (ShouldDisplayHeaderColumns || forceHeader)
                 {
                     for (int x = 0; x < akb; x++)
                     {
@@ -479,7 +479,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
                 rowHeaderWidth = row.Left;
-                if (IsRowHeaderVisible())
+                if (ShouldDisplayRowHeaders)
                 {
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
@@ -508,7 +508,7 @@ namespace Janus.Windows.GridEX
                 if (NewRowPosition == NewRowPosition.TopRow)
                     row.Height -= 4;
 
-                if (IsRowHeaderVisible())
+                if (ShouldDisplayRowHeaders)
                 {
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
@@ -642,13 +642,13 @@ namespace Janus.Windows.GridEX
 
             rowHeaderWidth = row.Left;
 
-            if (IsRowHeaderVisible())
+            if (ShouldDisplayRowHeaders)
             {
                 tableheaderWidth += RowHeaderWidth;
 
                 layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
                 layoutItem.Borders = BorderFlags.Right | BorderFlags.Bottom;
-                if (IsCollapsed() || IsHeaderVisible()) layoutItem.Borders |= BorderFlags.ConnectorTop;
+                if (IsCollapsed() || ShouldDisplayHeaderColumns) layoutItem.Borders |= BorderFlags.ConnectorTop;
                 layoutItem.Visible = startColumn == 0;
                 row.Items.Add(layoutItem);
                 row.Left += tableheaderWidth;

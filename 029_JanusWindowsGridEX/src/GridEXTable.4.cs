@@ -514,7 +514,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (t.g() || t.ParentTable != null)
+                        if (t.IsAddingChildTables() || t.ParentTable != null)
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
@@ -564,7 +564,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (t.g() || t.ParentTable != null)
+                        if (t.IsAddingChildTables() || t.ParentTable != null)
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);

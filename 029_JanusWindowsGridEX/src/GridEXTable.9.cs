@@ -285,7 +285,7 @@ namespace Janus.Windows.GridEX
 				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
-				if(IsRowHeaderVisible)
+				if(ShouldDisplayRowHeaders)
 				{
 					extraright += this.RowHeaderWidth;
 					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
@@ -304,7 +304,7 @@ namespace Janus.Windows.GridEX
 				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
-				if(IsRowHeaderVisible)
+				if(ShouldDisplayRowHeaders)
 				{
 					extraright += this.RowHeaderWidth;
 					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
@@ -547,7 +547,7 @@ namespace Janus.Windows.GridEX
 			int extra = definedGroups * this.RowLevelGroupWidth;
 
 			// Borde de la columna izquiera de Row Header.
-			if (IsRowHeaderVisible)
+			if (ShouldDisplayRowHeaders)
 				extra += this.RowHeaderWidth;
 			if (HasHierarchy && printDocument.PrintHierarchical)
 				extra += this.HierarchicalIndentWidth;
@@ -758,7 +758,7 @@ namespace Janus.Windows.GridEX
 					int extra = 0;
 					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
 					int minWidth = this.CalcMinCaptionWidth(true);
-					if (IsRowHeaderVisible)
+					if (ShouldDisplayRowHeaders)
 						minWidth += this.RowHeaderWidth;
 
 					int captionWidth = int.MaxValue;

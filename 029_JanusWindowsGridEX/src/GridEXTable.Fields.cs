@@ -84,15 +84,5 @@ namespace Janus.Windows.GridEX
 		{
 			get { return this.ake && !string.IsNullOrEmpty(this.akf); }
 		}
-
-		// Whether the rows of this table show a row header: its own setting, else the grid's.
-		internal bool IsRowHeaderVisible()
-		{
-			if (this.akk == InheritableBoolean.Default)
-			{
-				return this.GridEX != null && this.GridEX.RowHeaders == InheritableBoolean.True;
-			}
-			return this.akk == InheritableBoolean.True;
-		}
 	}
 }

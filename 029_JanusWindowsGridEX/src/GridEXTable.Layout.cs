@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX {
           cell.Scrollable = false;
         }
       }
-      if (GetShowRowHeaders()) {
+      if (ShouldDisplayRowHeaders) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom;
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX {
       if (r == null && IsRootTable()) {
         width = GetTableWidth(true);
         save6 = row.Left;
-        if (GetShowRowHeaders()) {
+        if (ShouldDisplayRowHeaders) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
           row.items.Add(c);
@@ -286,7 +286,7 @@ namespace Janus.Windows.GridEX {
           row.DetailAreaHeight -= 4;
         }
 
-        if (GetShowRowHeaders()) {
+        if (ShouldDisplayRowHeaders) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
           row.items.Add(c);
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX {
       row.DetailAreaHeight -= 4;
       row.Top += 4;
 
-      if (GetShowRowHeaders()) {
+      if (ShouldDisplayRowHeaders) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders |= BorderFlags.ConnectorTop;

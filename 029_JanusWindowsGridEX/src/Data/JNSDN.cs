@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX.Data
 			{
 				GridEXTable tbl = ( GridEXTable )r.Table;
 
-				if ( tbl != null ) return tbl.g();
+				if ( tbl != null ) return tbl.IsAddingChildTables();
 			}
 
 			return false;
