@@ -486,12 +486,12 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// True when RootTable.i() holds and RootTable.a() is NewRowPosition.TopRow. Only in that
+        /// True when the root table allows adding new rows and RootTable.a() is NewRowPosition.TopRow. Only in that
         /// case do the moves below go from row 0 up to position -1.
         /// </summary>
         private bool IsNewRowOnTop()
         {
-            return (this.RootTable.i()
+            return (this.RootTable.GetDefaultOrGridEXAllowAddNew()
                     && this.RootTable.a() == NewRowPosition.TopRow);
         }
 

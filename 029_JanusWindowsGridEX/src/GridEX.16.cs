@@ -1335,7 +1335,7 @@ namespace Janus.Windows.GridEX
             {
                 if (RootTable != null)
                 {
-                    if (RootTable.i())
+                    if (RootTable.GetDefaultOrGridEXAllowAddNew())
                     {
                         int parentPos;
                         // With the new row at the top, the parent position is -1. Otherwise it is

@@ -808,7 +808,7 @@ namespace Janus.Windows.GridEX
 					// A TopRow new row uses position -1. Otherwise the position comes from uh.a(),
 					// and if none is found the method returns without calling n() or
 					// EnsureVisible(). ym is switched off around w(position) and then put back.
-					if (RootTable != null && RootTable.i())
+					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
 						int position = -1;
 						if (RootTable.a() == NewRowPosition.TopRow)

@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
             // no records.
             if (oldRowCount == 0)
             {
-               if (RootTable != null && RootTable.HasAddNewRow)
+               if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
                {
                   MoveToNewRecord();
                }
@@ -934,7 +934,7 @@ namespace Janus.Windows.GridEX
 
                if (Row == -3)
                {
-                  if (RootTable != null && RootTable.HasAddNewRow)
+                  if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
                   {
                      MoveToNewRecord();
                   }
@@ -949,7 +949,7 @@ namespace Janus.Windows.GridEX
                }
             }
          }
-         else if (RootTable != null && RootTable.HasAddNewRow)
+         else if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
          {
             MoveToNewRecord();
          }
@@ -1614,7 +1614,7 @@ namespace Janus.Windows.GridEX
          // The navigator gets the current root row on every paint. The new-record button is only
          // ever set visible here, never hidden.
          recordNavigator.SetRootRow(table.GetRootRow());
-         if (RootTable != null && RootTable.HasAddNewRow)
+         if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
          {
             recordNavigator.SetNewRecordVisible(true);
          }

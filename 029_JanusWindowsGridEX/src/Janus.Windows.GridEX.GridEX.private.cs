@@ -519,7 +519,7 @@ namespace Janus.Windows.GridEX
 			uh.Refresh(false);
             if (RootTable != null && fx != null)
             {
-                this.fx.b(RootTable.i());
+                this.fx.b(RootTable.GetDefaultOrGridEXAllowAddNew());
             }
 			this.n();
 		}
@@ -933,7 +933,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == -1)
 			{
-				if (RootTable != null && RootTable.i() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 				{
 					return viewMode == View.TableView;
 				}
