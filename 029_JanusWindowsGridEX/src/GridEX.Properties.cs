@@ -395,7 +395,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle style = b(RootTable);
 			int height = RootTable.a(graphics, style, false);
 			style.Dispose();
-			if (RootTable.q())
+			if (RootTable.TableHeaderInternal)
 				height += RootTable.a(graphics);
 			return height;
 		}

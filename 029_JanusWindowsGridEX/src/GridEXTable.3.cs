@@ -85,7 +85,7 @@ namespace Janus.Windows.GridEX
 
             }
 
-            if ((member == null || nextMember == null) && IsTableHeaderVisible())
+            if ((member == null || nextMember == null) && TableHeaderInternal)
             {
                 row.Top = tableHeaderHeight;
                 tableheaderWidth = GetTableHeaderWidth(true);
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX
             else
                 row.Height = aku;
 
-            if (nextMember == null && IsTableHeaderVisible())
+            if (nextMember == null && TableHeaderInternal)
             {
                 tableheaderWidth = GetTableHeaderWidth(true);
                 if (startColumn != 0)

@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX
 		{
 			this.akz = false;
 			int indentWidth = this.b(true);
-			if (this.e())
+			if (this.ShouldDisplayRowHeaders)
 			{
 				indentWidth += this.RowHeaderWidth;
 			}
@@ -408,7 +408,7 @@ namespace Janus.Windows.GridEX
 		{
 			this.akz = false;
 			int indentWidth = this.b(true);
-			if (this.e())
+			if (this.ShouldDisplayRowHeaders)
 			{
 				indentWidth += this.RowHeaderWidth;
 			}
@@ -519,7 +519,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.ala = new JNSS(this);
 				int indentWidth = this.b(printDocument.PrintHierarchical);
-				if (this.e())
+				if (this.ShouldDisplayRowHeaders)
 				{
 					indentWidth += this.RowHeaderWidth;
 				}
@@ -559,7 +559,7 @@ namespace Janus.Windows.GridEX
 			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
 			int tableHeaderHeight = 0;
 			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
-			if (this.q())
+			if (this.TableHeaderInternal)
 			{
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
 				tableHeaderStyle.a(pageHeaderStyle.a());
@@ -643,7 +643,7 @@ namespace Janus.Windows.GridEX
 				layout.Top = tableHeaderHeight;
 				indent = this.b(pd.PrintHierarchical);
 				headerLeft = layout.Left;
-				if (this.e())
+				if (this.ShouldDisplayRowHeaders)
 				{
 					indent += this.RowHeaderWidth;
 					Rectangle bounds = new Rectangle(layout.Left, layout.Top, indent, layout.Height - tableHeaderHeight);
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX
 				indent = this.a(layout, row, false, pd.PrintHierarchical);
 				layoutLeft = layout.Left;
 				headerLeft = layout.Left;
-				if (this.e())
+				if (this.ShouldDisplayRowHeaders)
 				{
 					indent += this.RowHeaderWidth;
 					Rectangle bounds = new Rectangle(layout.Left, layout.Top + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
@@ -675,7 +675,7 @@ namespace Janus.Windows.GridEX
 				indent = this.a(layout, row, false, pd.PrintHierarchical);
 				layoutLeft = layout.Left;
 				headerLeft = layout.Left;
-				if (this.e())
+				if (this.ShouldDisplayRowHeaders)
 				{
 					indent += this.RowHeaderWidth;
 					Rectangle bounds = new Rectangle(layout.Left, layout.Top + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
@@ -792,7 +792,7 @@ namespace Janus.Windows.GridEX
 					}
 					layout.Top += layout.Height;
 				}
-				if (this.q())
+				if (this.TableHeaderInternal)
 				{
 					int tableHeaderLeft = 0;
 					if (pageIndex == 0)

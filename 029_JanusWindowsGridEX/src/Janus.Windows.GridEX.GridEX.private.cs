@@ -328,7 +328,7 @@ namespace Janus.Windows.GridEX
 						{
 							style = this.b(table);
 							rowHeight = table.a(g, style, false);
-							if (table.q())
+							if (table.TableHeaderInternal)
 							{
 								rowHeight += table.a(g);
 							}

@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX.Accessibility
 			{
 				if (this.column == null)
 				{
-					if (((GridEXTable)this.row.Table).e())
+					if (((GridEXTable)this.row.Table).ShouldDisplayRowHeaders)
 					{
 						if (!(this.row is JanusTotalRow) || !(this.row.ParentRow is JanusGroupRow))
 						{

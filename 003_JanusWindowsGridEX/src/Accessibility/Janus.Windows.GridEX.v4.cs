@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX.Accessibility
                 }
                 if (gridEX.View == Janus.Windows.GridEX.View.TableView)
                 {
-                    if (((GridEXTable) this.row.Table).e())
+                    if (((GridEXTable) this.row.Table).ShouldDisplayRowHeaders)
                     {
                         return AccessibleStates.None;
                     }
