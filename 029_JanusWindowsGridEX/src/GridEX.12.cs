@@ -253,9 +253,9 @@ namespace Janus.Windows.GridEX
 			if (this.toolTipItem != jnsr)
 			{
 				this.toolTipItem = jnsr;
-				// The tooltip is hidden for a null item, and for the cell at a(currentRow,
-				// currentColumn) when EditMode is Never.
-				if (this.toolTipItem == null || (this.toolTipItem == this.a(this.currentRow, this.currentColumn) && this.EditMode == EditMode.Never))
+				// The tooltip is hidden for a null item, and for the current cell when EditMode is
+				// Never.
+				if (this.toolTipItem == null || (this.toolTipItem == this.a(this.xq, this.xs) && this.EditMode == EditMode.Never))
 				{
 					HideToolTip();
 					return;
@@ -1286,9 +1286,9 @@ namespace Janus.Windows.GridEX
 			// A current footer or total row is set to null and then back to the same position so
 			// that it is set again. For example, Row 12 becomes SetRow(null) followed by
 			// SetRow(GetRow(12)).
-			if (this.currentRow != null)
+			if (this.xq != null)
 			{
-                if (this.currentRow.RowType == RowType.GroupFooter || this.currentRow.RowType == RowType.TotalRow)
+                if (this.xq.RowType == RowType.GroupFooter || this.xq.RowType == RowType.TotalRow)
 				{
 					int pos = Row;
 					SetRow((GridEXRow)null, true);

@@ -35,6 +35,9 @@ namespace Janus.Windows.GridEX
 		// The view (table, card or single card) that the View property sets.
 		private View viewMode;
 
+		// Whether child tables are shown (the Hierarchical property).
+		private bool hierarchical;
+
 		private JNSCW vl;
 		private int yq;
 		private int yr;
