@@ -872,11 +872,11 @@ namespace Janus.Windows.GridEX
 			try
 			{
 				dataRowsToDelete.Reverse();
-				// When un is set, the PositionChanged handler on um is detached for the loop and
+				// When un is set, the PositionChanged handler on currencyManager is detached for the loop and
 				// attached again in finally.
 				if (un)
 				{
-					um.PositionChanged -= new System.EventHandler(this.a);
+					currencyManager.PositionChanged -= new System.EventHandler(this.a);
 				}
 
 				for (int i = 0; i < dataRowsToDelete.Count; i++)
@@ -924,7 +924,7 @@ namespace Janus.Windows.GridEX
 
 				if (un)
 				{
-					um.PositionChanged += new System.EventHandler(this.a);
+					currencyManager.PositionChanged += new System.EventHandler(this.a);
 				}
 				xx = false;
 				if (tempPosition < RowCount)
@@ -982,7 +982,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (un)
 					{
-						um.PositionChanged -= new System.EventHandler(this.a);
+						currencyManager.PositionChanged -= new System.EventHandler(this.a);
 					}
 					gridExRow.b(false);
 					gridExRow.a().Delete();
@@ -1004,7 +1004,7 @@ namespace Janus.Windows.GridEX
 					}
 					if (un)
 					{
-						um.PositionChanged += new System.EventHandler(this.a);
+						currencyManager.PositionChanged += new System.EventHandler(this.a);
 					}
 					xx = false;
 					if (tempPosition < RowCount)

@@ -2,11 +2,11 @@
  * Moves the grid's selected cell, commits or discards the in-place edit and the row edit, and
  * keeps the edit control placed over its cell. moveCurrentCell raises CurrentCellChanging, ends
  * any open edit through tryEndEdit, commits the row through UpdateData when the row changes, moves
- * um.Position to the matching data row and then raises CurrentCellChanged. tryEndEdit moves the
+ * currencyManager.Position to the matching data row and then raises CurrentCellChanged. tryEndEdit moves the
  * edit control out of xz into aev while it converts the value and raises ParseEditValue and
  * UpdatingCell; every refusal puts the control back into xz and returns false, and success
  * detaches its events and hides it. endEdit and cancelEdit choose their steps from the RowType of
- * xq, and ensureEdit calls BeginEdit on xq with the um handlers detached. The flags yk and afh are
+ * xq, and ensureEdit calls BeginEdit on xq with the currencyManager handlers detached. The flags yk and afh are
  * set around data source changes that the grid makes itself.
  */
 #pragma warning disable 1591
@@ -172,12 +172,12 @@ namespace Janus.Windows.GridEX
                 // A row whose Position is -1 is replaced by xq for the position sync below.
                 if (row.Position == -1)
                     row = xq;
-                // When um is set and yj is true, um.Position moves to the DataRowIndex of the
+                // When currencyManager is set and yj is true, currencyManager.Position moves to the DataRowIndex of the
                 // row's data. When there is no data row but the list has items, it moves to 0. yk
                 // stays true during the assignment. A failure is shown through a(ex, true), yk is
-                // cleared, and the handler a(um, EventArgs.Empty) is called directly. The
+                // cleared, and the handler a(currencyManager, EventArgs.Empty) is called directly. The
                 // assignment is made only when the row's data has a ParentCollection.
-                if (um != null && yj)
+                if (currencyManager != null && yj)
                 {
                     JanusDataRow r = Janus.Windows.GridEX.Data.JNSDN.coc(row.a());
                     int position = -1;
@@ -186,12 +186,12 @@ namespace Janus.Windows.GridEX
                     {
                         position = r.DataRowIndex;
                     }
-                    else if (um.Count > 0)
+                    else if (currencyManager.Count > 0)
                     {
                         position = 0;
                     }
 
-                    if (position != -1 && um.Position != position)
+                    if (position != -1 && currencyManager.Position != position)
                     {
                         yk = true;
 
@@ -199,13 +199,13 @@ namespace Janus.Windows.GridEX
                         {
                             try
                             {
-                                um.Position = position;
+                                currencyManager.Position = position;
                             }
                             catch (System.Exception ex)
                             {
                                 this.a(ex, true);
                                 yk = false;
-                                this.a((object)um, EventArgs.Empty);
+                                this.a((object)currencyManager, EventArgs.Empty);
                             }
                         }
                         yk = false;
@@ -1336,8 +1336,8 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When un is set, the um PositionChanged and ItemChanged handlers are detached while
-		/// BeginEdit runs and reattached at the end. For a new root-table row, um.List is searched
+		/// When un is set, the currencyManager PositionChanged and ItemChanged handlers are detached while
+		/// BeginEdit runs and reattached at the end. For a new root-table row, currencyManager.List is searched
 		/// from the end for its data. Position moves there only if it differs, and then c() runs on
 		/// every cell.
 		/// </summary>
@@ -1345,19 +1345,19 @@ namespace Janus.Windows.GridEX
 		{
 			if (un)
 			{
-                um.PositionChanged -= new EventHandler(this.a);
-                um.ItemChanged -= new ItemChangedEventHandler(this.a);
+                currencyManager.PositionChanged -= new EventHandler(this.a);
+                currencyManager.ItemChanged -= new ItemChangedEventHandler(this.a);
 			}
 		    xq.BeginEdit();
-			if (xq.RowType == RowType.NewRecord && xq.DataRow != null && xq.Table == RootTable && um != null)
+			if (xq.RowType == RowType.NewRecord && xq.DataRow != null && xq.Table == RootTable && currencyManager != null)
 			{
-			    for (int i = um.Count - 1; i >= 0; i--)
+			    for (int i = currencyManager.Count - 1; i >= 0; i--)
 			    {
-			        if (um.List[i] == xq.DataRow)
+			        if (currencyManager.List[i] == xq.DataRow)
 			        {
-			            if (um.Position == i)
+			            if (currencyManager.Position == i)
 			                break;
-			            um.Position = i;
+			            currencyManager.Position = i;
 
 			            foreach (GridEXCell cell in xq.Cells)
 			            {
@@ -1369,8 +1369,8 @@ namespace Janus.Windows.GridEX
 			}
 			if (un)
 			{
-			    um.PositionChanged += new EventHandler(this.a);
-			    um.ItemChanged += new ItemChangedEventHandler(this.a);
+			    currencyManager.PositionChanged += new EventHandler(this.a);
+			    currencyManager.ItemChanged += new ItemChangedEventHandler(this.a);
 			}
 		}
 	}

@@ -644,7 +644,7 @@ namespace Janus.Windows.GridEX
         /// Does nothing unless xq's row exists, a row manager exists and its index is not
         /// suspended. When the row belongs to uh and forceChanged is true, the row at the same Row
         /// position is fetched again and its selection rebuilt. When the row belongs to another
-        /// data source manager, the grid repositions from um.Current instead. If the row belongs to
+        /// data source manager, the grid repositions from currencyManager.Current instead. If the row belongs to
         /// uh and forceChanged is false, nothing happens.
         /// </summary>
         internal void l(bool forceChanged)
@@ -696,13 +696,13 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     // The old row came from another data source manager, so xq is dropped and the
-                    // row is found again from um.Current.
+                    // row is found again from currencyManager.Current.
                     xq = null;
-                    if (um != null)
+                    if (currencyManager != null)
                     {
-                        if (um != null && um.Position >= 0)
+                        if (currencyManager != null && currencyManager.Position >= 0)
                         {
-                            JanusRow data = uh.FindDataRow(um.Current);
+                            JanusRow data = uh.FindDataRow(currencyManager.Current);
                             if (data != null)
                             {
                                 // A data row with RowManagerPosition -1 has no displayed position.
@@ -1153,14 +1153,14 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Setting Position to the value it already has would change nothing, so in that case the
-        /// handler a(um, EventArgs.Empty) is called directly to sync the grid anyway.
+        /// handler a(currencyManager, EventArgs.Empty) is called directly to sync the grid anyway.
         /// </summary>
         public void MoveToRowIndex(int rowIndex)
         {
-            if (um.Position != rowIndex)
-                um.Position = rowIndex;
+            if (currencyManager.Position != rowIndex)
+                currencyManager.Position = rowIndex;
             else
-                this.a(um, EventArgs.Empty);
+                this.a(currencyManager, EventArgs.Empty);
         }
         /// <summary>
         /// Position 0 goes through MoveFirst, which also scrolls to the top. Other positions must

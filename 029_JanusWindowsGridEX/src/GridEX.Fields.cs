@@ -42,7 +42,6 @@ namespace Janus.Windows.GridEX
 		private int yq;
 		private int yr;
 		private bool xt;
-		private JanusNewDataRow um;
 		private bool vj;
 		private bool yk;
 		private int wf;
