@@ -587,14 +587,14 @@ namespace Janus.Windows.GridEX.Internal
 			if (ds.VisualStyle==Janus.Windows.GridEX.VisualStyle.Office2007)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
 					checkState, textAlignment == TextAlignment.Center,
-					item.IsMouseOver, item.IsMouseDown, showSmallCheckBox);
+					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
 			else if (ds.VisualStyle==Janus.Windows.GridEX.VisualStyle.Office2003)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
 					checkState, textAlignment == TextAlignment.Center,
-					item.IsMouseOver, item.IsMouseDown, showSmallCheckBox);
+					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
 			else if (ds.OfficeXPThemes)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, checkState,
-					item.IsMouseOver, item.IsMouseDown, textAlignment == TextAlignment.Center,
+					item.CheckBoxHot, item.CheckBoxPressed, textAlignment == TextAlignment.Center,
 					showSmallCheckBox);
 			else
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, checkState,
