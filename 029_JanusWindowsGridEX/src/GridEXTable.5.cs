@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX
 
                                         if (startwidth != 0)
                                         {
-                                            rect.OffSetX += startwidth;
+                                            rect.LeftMargin += startwidth;
                                             startwidth = 0;
                                         }
 
@@ -260,7 +260,7 @@ namespace Janus.Windows.GridEX
 
                                         if (startwidth != 0)
                                         {
-                                            rect.OffSetX += startwidth;
+                                            rect.LeftMargin += startwidth;
                                             startwidth = 0;
                                         }
                                         rect.Scrollable = ctLayout.Position >= columnsHOffset;
@@ -572,7 +572,7 @@ namespace Janus.Windows.GridEX
 
                                             if (startwidth != 0)
                                             {
-                                                rect.OffSetX += startwidth;
+                                                rect.LeftMargin += startwidth;
                                                 startwidth = 0;
                                             }
 
@@ -597,7 +597,7 @@ namespace Janus.Windows.GridEX
 
                                             if (startwidth != 0)
                                             {
-                                                rect.OffSetX += startwidth;
+                                                rect.LeftMargin += startwidth;
                                                 startwidth = 0;
                                             }
 
@@ -683,10 +683,10 @@ namespace Janus.Windows.GridEX
                                 rect.Borders |= BorderFlags.Bottom;
 
                             objCX.Left += rect.GetBounds().Width;
-                            rect.OffSetX = this.akc;
-                            rect.OffSetY = 2;
-                            rect.OffSetT = 2;
-                            rect.OffSetB = 2;
+                            rect.LeftMargin = this.akc;
+                            rect.TopMargin = 2;
+                            rect.RightMargin = 2;
+                            rect.BottomMargin = 2;
                             rect.Scrollable = columnsHOffset == 0;
                             objCX.Items.Add(rect);
 

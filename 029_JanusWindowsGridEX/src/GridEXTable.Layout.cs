@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
@@ -159,7 +159,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
@@ -329,7 +329,7 @@ namespace Janus.Windows.GridEX {
                 c.Initialize(col);
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 row.items.Add(c);
@@ -350,7 +350,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 row.items.Add(c);
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX {
                 row.Left += c.Bounds.Width;
 
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
@@ -537,7 +537,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
