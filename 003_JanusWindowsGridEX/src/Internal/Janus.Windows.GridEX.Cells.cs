@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (((item.GetValue() is IList)) && ((item.Column != null))) {
+	    if (((item.Value is IList)) && ((item.Column != null))) {
 		CellTextRenderer renderer = this.GetTextRenderer(item, style);
 		Brush brush = this.GetForeBrush(style, item, selected, focused);
 		Font font = this.GetFont(style);
@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Internal
 		} else if (((item.Column.DropDown != null)) && (item.Column.DropDown.ReplaceValues)) {
 		    lookUpTable = item.Column.DropDown;
 		}
-		PaintList(g, rect, item.GetValue(), lookUpTable, this.Host.GetImageList(), font, brush, renderer, item.IsRightToLeft(this.Host.RightToLeft));
+		PaintList(g, rect, item.Value, lookUpTable, this.Host.GetImageList(), font, brush, renderer, item.IsRightToLeft(this.Host.RightToLeft));
 		if (brush != null) {
 		    brush.Dispose();
 		    brush = null;
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX.Internal
 	    if (this.IsOutsideClip(rect)) {
 		return;
 	    }
-	    object value = item.GetValue();
+	    object value = item.Value;
 	    Bitmap bitmap = null;
 	    if (!JNSCK.IsNull(value)) {
 		Image image = value as Image;
@@ -328,7 +328,7 @@ namespace Janus.Windows.GridEX.Internal
 	    if (item.GetCell() != null) {
 		enabled = item.GetCell().Enabled;
 	    }
-	    object value = item.GetValue();
+	    object value = item.Value;
 	    RowCheckState checkState = RowCheckState.Unchecked;
 	    if ((value is RowCheckState)) {
 		checkState = (RowCheckState) value;
@@ -395,7 +395,7 @@ namespace Janus.Windows.GridEX.Internal
 		    return;
 		}
 	    }
-	    object value = item.GetValue();
+	    object value = item.Value;
 	    bool isRowCheck = false;
 	    TriState state = TriState.Empty;
 	    if (item.Column != null) {
