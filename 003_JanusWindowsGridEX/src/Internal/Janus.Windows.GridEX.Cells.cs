@@ -10,8 +10,8 @@ namespace Janus.Windows.GridEX.Internal
     using Janus.Windows.GridEX.EditControls;
     using Janus.Windows.Common;
 
-    internal class ListCellPainter : CellPainter {
-	internal ListCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+    internal class ListCellPainter : Painter {
+	internal ListCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Internal
 		} else if (((item.Column.DropDown != null)) && (item.Column.DropDown.ReplaceValues)) {
 		    lookUpTable = item.Column.DropDown;
 		}
-		PaintList(g, rect, item.Value, lookUpTable, this.Host.GetImageList(), font, brush, renderer, item.IsRightToLeft(this.Host.RightToLeft));
+		PaintList(g, rect, item.Value, lookUpTable, this.owner.GetImageList(), font, brush, renderer, item.IsRightToLeft(this.owner.RightToLeft));
 		if (brush != null) {
 		    brush.Dispose();
 		    brush = null;
@@ -247,8 +247,8 @@ namespace Janus.Windows.GridEX.Internal
 	}
     }
 
-    internal class ImageCellPainter : CellPainter {
-	internal ImageCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+    internal class ImageCellPainter : Painter {
+	internal ImageCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX.Internal
 		    }
 		    image = bitmap;
 		}
-		DrawingHelper.DrawImageAndText(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeft(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
+		DrawingHelper.DrawImageAndText(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeft(this.owner.RightToLeft), -1, null, this.owner.IsPrinting());
 		if (bitmap != null) {
 		    bitmap.Dispose();
 		    return;
@@ -280,23 +280,23 @@ namespace Janus.Windows.GridEX.Internal
 	}
     }
 
-    internal class WrappedTextCellPainter : CellPainter {
-	internal WrappedTextCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+    internal class WrappedTextCellPainter : Painter {
+	internal WrappedTextCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	    this.UseEllipsis = false;
 	}
 
 	internal override CellTextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
-	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.Theme.CompatibleTextRendering);
+	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.ds.CompatibleTextRendering);
 	    renderer.SetWordWrap(true);
-	    if (this.Host.RightToLeft) {
+	    if (this.owner.RightToLeft) {
 		renderer.SetRightToLeft(RightToLeft.Yes);
 	    }
 	    return renderer;
 	}
     }
 
-    internal class RowCheckCellPainter : CellPainter {
-	internal RowCheckCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+    internal class RowCheckCellPainter : Painter {
+	internal RowCheckCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	}
 
 	internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect) {
@@ -342,19 +342,19 @@ namespace Janus.Windows.GridEX.Internal
 		    state = TriState.True;
 		    break;
 	    }
-	    if (this.Theme.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+	    if (this.ds.ColorTable != null) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.ds.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
-	    if (this.Theme.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+	    if (this.ds.VisualStyle == VisualStyle.VS2010) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.ds.VisualStyle, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
-	    if (this.Theme.IsThemed) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
+	    if (this.ds.IsThemed) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.ds.ThemeRenderer, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
-	    if (this.Theme.IsOfficeStyle) {
+	    if (this.ds.IsOfficeStyle) {
 		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
 		return;
 	    }
@@ -362,10 +362,10 @@ namespace Janus.Windows.GridEX.Internal
 	}
     }
 
-    internal class CheckBoxCellPainter : CellPainter {
+    internal class CheckBoxCellPainter : Painter {
 	private TextAlignment checkAlignment;
 
-	internal CheckBoxCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	internal CheckBoxCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	    this.HandlesMouse = true;
 	    this.checkAlignment = TextAlignment.Center;
 	}
@@ -430,7 +430,7 @@ namespace Janus.Windows.GridEX.Internal
 			    image = cell.Image;
 			}
 			if (image != null) {
-			    DrawingHelper.DrawImageAndText(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeft(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
+			    DrawingHelper.DrawImageAndText(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeft(this.owner.RightToLeft), -1, null, this.owner.IsPrinting());
 			    if (this.checkAlignment == TextAlignment.Near) {
 				rect.X += image.Width + 4;
 				rect.Width -= image.Width + 4;
@@ -439,19 +439,19 @@ namespace Janus.Windows.GridEX.Internal
 		    }
 		}
 	    }
-	    if (this.Theme.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+	    if (this.ds.ColorTable != null) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.ds.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
-	    if (this.Theme.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+	    if (this.ds.VisualStyle == VisualStyle.VS2010) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.ds.VisualStyle, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
-	    if (this.Theme.IsThemed) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
+	    if (this.ds.IsThemed) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.ds.ThemeRenderer, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
-	    if (this.Theme.IsOfficeStyle) {
+	    if (this.ds.IsOfficeStyle) {
 		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 		return;
 	    }
@@ -459,22 +459,22 @@ namespace Janus.Windows.GridEX.Internal
 	}
     }
 
-    internal class GroupByBoxInfoPainter : CellPainter {
-	internal GroupByBoxInfoPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+    internal class GroupByBoxInfoPainter : Painter {
+	internal GroupByBoxInfoPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	}
 
 	internal override void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect) {
 	}
 
 	internal override Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style, bool selected, bool focused) {
-	    if (this.Theme.IsThemed && this.Theme.IsOfficeStyle) {
+	    if (this.ds.IsThemed && this.ds.IsOfficeStyle) {
 		rect.Inflate(1, 1);
-		LinearGradientBrush brush = new LinearGradientBrush(rect, this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 90f);
+		LinearGradientBrush brush = new LinearGradientBrush(rect, this.ds.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.ds.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 90f);
 		return brush;
 	    }
-	    if (this.Theme.IsOfficeStyle) {
+	    if (this.ds.IsOfficeStyle) {
 		rect.Inflate(1, 1);
-		LinearGradientBrush brush = new LinearGradientBrush(rect, this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 0f);
+		LinearGradientBrush brush = new LinearGradientBrush(rect, this.ds.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.ds.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 0f);
 		return brush;
 	    }
 	    return base.GetBackBrush(rect, item, style, selected, focused);
@@ -484,7 +484,7 @@ namespace Janus.Windows.GridEX.Internal
 	    if (this.IsOutsideClip(rect)) {
 		return;
 	    }
-	    if (this.Theme.ColorTable != null) {
+	    if (this.ds.ColorTable != null) {
 		Brush brush = this.GetBackBrush(rect, item, style, selected, focused);
 		if (brush != null) {
 		    GraphicsPath path = new GraphicsPath();
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX.Internal
 		this.PaintBackgroundImage(g, rect, style);
 		return;
 	    }
-	    if (this.Theme.IsThemed) {
+	    if (this.ds.IsThemed) {
 		Brush brush = this.GetBackBrush(rect, item, style, selected, focused);
 		if (brush != null) {
 		    g.FillRectangle(brush, rect);
@@ -519,17 +519,17 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintBackgroundImage(Graphics g, Rectangle rect, GridEXFormatStyle style) {
-	    if (this.Theme.IsOfficeStyle) {
+	    if (this.ds.IsOfficeStyle) {
 		return;
 	    }
 	    base.PaintBackgroundImage(g, rect, style);
 	}
     }
 
-    internal class GroupRowPainter : CellPainter {
+    internal class GroupRowPainter : Painter {
 	internal Rectangle gradientBounds;
 
-	internal GroupRowPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	internal GroupRowPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	    this.gradientBounds = new Rectangle(0, 0, 200, 200);
 	}
 
@@ -554,12 +554,12 @@ namespace Janus.Windows.GridEX.Internal
 		    return rowStyle.CreateBackBrush(rect);
 		}
 	    }
-	    if (this.Theme.IsThemed || this.Theme.IsOfficeStyle) {
+	    if (this.ds.IsThemed || this.ds.IsOfficeStyle) {
 		Color startColor;
 		Color endColor;
-		if (this.Theme.IsOfficeStyle) {
-		    startColor = this.Theme.ColorTable.GetColor(GridColors.GroupRow);
-		    endColor = this.Theme.ColorTable.GetColor(GridColors.GroupRowGradient);
+		if (this.ds.IsOfficeStyle) {
+		    startColor = this.ds.ColorTable.GetColor(GridColors.GroupRow);
+		    endColor = this.ds.ColorTable.GetColor(GridColors.GroupRowGradient);
 		} else {
 		    startColor = style.BackColor;
 		    if (style.BackColorGradient.IsEmpty) {
@@ -571,7 +571,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		rect = Rectangle.Inflate(this.gradientBounds, 1, 1);
 		Brush brush;
-		if (this.Theme.VisualStyle == VisualStyle.Office2007) {
+		if (this.ds.VisualStyle == VisualStyle.Office2007) {
 		    if (item.ItemType == LayoutItemType.GroupIndent) {
 			brush = new SolidBrush(endColor);
 		    } else {
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX.Internal
     }
 
     internal class GroupHeaderCellPainter : GroupRowPainter {
-	internal GroupHeaderCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	internal GroupHeaderCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
@@ -630,7 +630,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		    }
 		}
-		if (this.Host.RightToLeft) {
+		if (this.owner.RightToLeft) {
 		    rect.X = rect.Right - width;
 		}
 		rect.Width = width;
@@ -641,12 +641,12 @@ namespace Janus.Windows.GridEX.Internal
 		rect.Y += offset;
 		rect.Height -= offset;
 	    }
-	    if (!item.IsRightToLeft(this.Host.RightToLeft)) {
+	    if (!item.IsRightToLeft(this.owner.RightToLeft)) {
 		rect.X += item.Indent;
 	    }
 	    rect.Width -= item.Indent;
-	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.Theme.CompatibleTextRendering);
-	    if (item.IsRightToLeft(this.Host.RightToLeft)) {
+	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.ds.CompatibleTextRendering);
+	    if (item.IsRightToLeft(this.owner.RightToLeft)) {
 		renderer.SetRightToLeft(RightToLeft.Yes);
 	    }
 	    renderer.SetWordWrap(false);
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX.Internal
 		if (brush != null) {
 		    renderer.DrawString(g, row.Group.GroupPrefix, rect, font, brush);
 		}
-		if (!item.IsRightToLeft(this.Host.RightToLeft)) {
+		if (!item.IsRightToLeft(this.owner.RightToLeft)) {
 		    rect.X += prefixWidth;
 		}
 		rect.Width -= prefixWidth;
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX.Internal
 		image = this.GetImage(row.GroupImageIndex);
 	    }
 	    if (image != null) {
-		if (!item.IsRightToLeft(this.Host.RightToLeft)) {
+		if (!item.IsRightToLeft(this.owner.RightToLeft)) {
 		    g.DrawImage(image, rect.X, rect.Y + ((rect.Height - image.Height) / 2), image.Width, image.Height);
 		    rect.X += image.Width + 2;
 		} else {
