@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 
             #region Row Headers
             {
-                AddChildRecordBorders(objCX, ctRow.GetRowNode().ParentRow, false, true);
+                AddChildRecordBorders(objCX, ctRow.a().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
                     foreach (LayoutItem cxRekt in objCX.Items)
@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupIndex = ctRow.GetRowNode().ParentRow.Group.Index;
+                int groupIndex = ctRow.a().ParentRow.Group.Index;
                 int indentLevels = Groups.Count - (groupIndex + 1);
                 if (!IsGroupIndented(Groups[Groups.Count - 1]) && indentLevels > 0)
                 {
@@ -312,7 +312,7 @@ namespace Janus.Windows.GridEX
 
             LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
-            if (ctRow != null && ctRow.GetRowNode() != null && ctRow.GetRowNode() is JNSO)
+            if (ctRow != null && ctRow.a() != null && ctRow.a() is JNSO)
             {
                 objCX.rowType = LayoutRowType.EmptyRow;
             }
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
             if (this.aku == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
-                s4 = s3.Merge(ctRow.GetRowNode());
+                s4 = s3.Merge(ctRow.a());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(font.GetHeight(g)) + 2;
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    AddChildRecordBorders(objCX, ctRow.GetRowNode());
+                    AddChildRecordBorders(objCX, ctRow.a());
                     if (columnsHOffset != 0)
                     {
                         foreach (LayoutItem cxRekt in objCX.Items)
@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.GetRowNode());
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.a());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.aly != null)
