@@ -277,12 +277,12 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+        if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
           row.DetailAreaHeight += 4;
         }
-        width = AddIndentItems(row, gr.GetDataRow(), false, true);
+        width = AddIndentItems(row, gr.a(), false, true);
         save6 = row.Left;
-        if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+        if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
           row.DetailAreaHeight -= 4;
         }
 
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX {
         row.Top += row.DetailAreaHeight;
       }
 
-      if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+      if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
         int width2 = row.Left - save6;
         row.DetailAreaHeight = 4;
         row.Left = save6;
@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX {
       }
 
       row.DetailAreaHeight += 4;
-      width = AddIndentItems(row, tr.GetDataRow(), false, true);
+      width = AddIndentItems(row, tr.a(), false, true);
 
       save = row.Left;
       row.DetailAreaHeight -= 4;

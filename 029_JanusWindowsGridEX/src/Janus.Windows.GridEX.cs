@@ -640,7 +640,7 @@ namespace Janus.Windows.GridEX
         /// Reads through the NewRowPosition getter, so the uh value is already converted; a Default
         /// result becomes TopRow and any other value is returned as is.
         /// </summary>
-        internal NewRowPosition GetEffectiveNewRowPosition()
+        internal NewRowPosition GetDefaultOrGridEXNewRowPosition()
         {
             if (this.NewRowPosition == NewRowPosition.Default)
             {
