@@ -178,7 +178,7 @@ namespace Janus.Windows.GridEX
 					messageFilter = null;
 				}
 				this.BindTabFamily(null);
-				// Passing null to the setter also clears rootTable.BindableRootList and refreshes
+				// Passing null to the setter also clears the data source manager's BindableRootList and refreshes
 				// the record status. This happens before DataSource is cleared.
 				this.BoundCurrencyManager = null; // unregister event handlers for currency manager
 				DataSource = null;
@@ -357,9 +357,9 @@ namespace Janus.Windows.GridEX
 							// BindableRootList assignment and then put back to false, bracketing
 							// that single step.
 							boundDataManager = true;
-							rootTable.RootListReleased = true;
-							rootTable.BindableRootList = new CurrencyManagerList(this.currencyManager);
-							rootTable.RootListReleased = false;
+							uh.RootListReleased = true;
+							uh.BindableRootList = new CurrencyManagerList(this.currencyManager);
+							uh.RootListReleased = false;
 							boundDataManager = false;
 							this.currencyManager.PositionChanged += new EventHandler(CurrencyManager_PositionChanged);
 							this.currencyManager.ItemChanged += new ItemChangedEventHandler(CurrencyManager_ItemChanged);
@@ -371,7 +371,7 @@ namespace Janus.Windows.GridEX
 					{
 						// With no manager the root table loses its list, so the grid holds no
 						// bound rows.
-						rootTable.BindableRootList = null;
+						uh.BindableRootList = null;
 					}
 
 					this.UpdateRecordStatus();
@@ -421,7 +421,7 @@ namespace Janus.Windows.GridEX
 					// adding rows. Otherwise Row is set to -3.
 					if (allowInserion)
 						Refetch();
-					if (rootTable.AllowAddNew)
+					if (uh.AllowAddNew)
 					{
 						MoveToNewRecord();
 						return;
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (!this.DataChanged)
 			{
-				if (!rootTable.RowManager.IsIndexSuspend)
+				if (!uh.RowManager.IsIndexSuspend)
 				{
 				}
 			}

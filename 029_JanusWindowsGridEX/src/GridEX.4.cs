@@ -912,18 +912,18 @@ namespace Janus.Windows.GridEX
          }
          topIndex = 0;
 
-         if (currentRow != null && currentRow.Count > 0)
+         if (currencyManager != null && currencyManager.Count > 0)
          {
             // CurrencyManager.Current throws at position -1, so the manager is refreshed first.
-            if (currentRow.Position == -1)
+            if (currencyManager.Position == -1)
             {
-               currentRow.Refresh();
+               currencyManager.Refresh();
             }
             // Uses the manager's current item as the grid row when it is visible and the row index
             // is not suspended. Otherwise the UI is moved to index 0. If that leaves Row at -3, it
             // falls back to the new-record row, then to -2 if that index is valid, and otherwise
             // only raises SelectionChanged.
-            GridEXRow row = GetRow(currentRow.Current);
+            GridEXRow row = GetRow(currencyManager.Current);
             if (row != null && row.IsVisible && !table.RowManager.IsIndexSuspend)
             {
                Row = row.Position;
@@ -956,7 +956,7 @@ namespace Janus.Windows.GridEX
          else
          {
             Row = -3;
-            if (!noCurrentRow && currentRow != null)
+            if (!noCurrentRow && currencyManager != null)
             {
                OnSelectionChanged(EventArgs.Empty);
             }
