@@ -155,7 +155,7 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle headerFormatStyle = defaultStyle.Merge(gridRow.RowStyle);
 				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				Font rowFont = rowFormatStyle.GetFont(gridFont);
-				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
+				int rowHeight = Internal.JNSCK.RoundToInt(rowFont.GetHeight(graphics)) + 2;
 
 				// se calcula cual es el alto mínimo de cada fila de celdas.
 				// también se calcula cuál es la altura máxima de una fila.
@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
 				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
 				Font rowFont = headerFormatStyle.GetFont(gridFont);
-				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
+				int rowHeight = Internal.JNSCK.RoundToInt(rowFont.GetHeight(graphics)) + 2;
 								
 				// se calcula cual es el alto mínimo de cada fila de celdas.
 				// también se calcula cuál es la altura máxima de una fila.

@@ -592,13 +592,13 @@ namespace Janus.Windows.GridEX.EditControls
             g.FillRectangle(brush, r);
             brush.Dispose();
 
-            pen = new Pen(JNSCK.BlendColors(colors.GetColor(GridColors.ControlBorder), Color.Black, 0.5f));
+            pen = new Pen(JNSCK.Blend(colors.GetColor(GridColors.ControlBorder), Color.Black, 0.5f));
             JNSCK.DrawBorder(g, pen, r);
             pen.Dispose();
 
             Color checkColor = SystemColors.Highlight;
             if (checkColor.GetBrightness() > 0.4)
-                checkColor = JNSCK.BlendColors(checkColor, Color.Black, 0.75f);
+                checkColor = JNSCK.Blend(checkColor, Color.Black, 0.75f);
 
             if (state == TriState.True)
             {
@@ -609,7 +609,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
             else if (state == TriState.Empty)
             {
-                checkColor = JNSCK.BlendColors(checkColor, Color.White, 0.5f);
+                checkColor = JNSCK.Blend(checkColor, Color.White, 0.5f);
                 if (drawIndeterminateMark)
                 {
                     r.Inflate(-2, -2);
@@ -619,7 +619,7 @@ namespace Janus.Windows.GridEX.EditControls
 
                     checkColor = SystemColors.Highlight;
                     if (checkColor.GetBrightness() > 0.4)
-                        checkColor = JNSCK.BlendColors(checkColor, Color.Black, 0.75f);
+                        checkColor = JNSCK.Blend(checkColor, Color.Black, 0.75f);
                     pen = new Pen(checkColor);
                     DrawQuickMark(g, r, pen);
                     pen.Dispose();
