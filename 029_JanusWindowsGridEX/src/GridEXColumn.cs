@@ -123,6 +123,17 @@ namespace Janus.Windows.GridEX
 			get { return this.Table == null ? null : this.Table.GridEX; }
 		}
 
+		/// <summary>
+		/// Resizes the column to fit the values of its rows; a column of no grid is left as it is.
+		/// </summary>
+		public void AutoSize()
+		{
+			if (this.GridEX != null)
+			{
+				this.GridEX.AutoSizeColumn(this, false);
+			}
+		}
+
 		// Position among the table's columns, and the place in a column set (row, column and spans).
 		public int Position { get; set; }
 		public GridEXColumnSet ColumnSet { get; set; }
