@@ -1172,15 +1172,15 @@ namespace Janus.Windows.GridEX
             }
             foreach (GridEXColumn column in this.Columns)
             {
-                column.SetSortIndicator(SortOrder.Unsorted);
+                column.SortOrder = SortOrder.Unsorted;
             }
             foreach (GridEXSortKey sortKey in this.SortKeys)
             {
-                sortKey.Column.SetSortIndicator(sortKey.SortOrder);
+                sortKey.Column.SortOrder = sortKey.SortOrder;
             }
             foreach (GridEXGroup group in this.Groups)
             {
-                group.Column.SetSortIndicator(group.SortOrder);
+                group.Column.SortOrder = group.SortOrder;
             }
         }
 
