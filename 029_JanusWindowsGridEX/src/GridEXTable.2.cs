@@ -603,7 +603,7 @@ namespace Janus.Windows.GridEX
                     i = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.RowHeader, ROW, null,
                                                   new Rectangle(ROW.Left, ROW.Top, this.RowHeaderWidth, ROW.Height));
                     i.Borders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
-                    ROW.Left += i.Width;
+                    ROW.Left += i.Bounds.Width;
                     ROW.Items.Add(i);
                 }
             }
@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
                             if (barBase.Column.Position < rowIndex)
                                 barBase.Far = false;
 
-                            ROW.Left += barBase.Width;
+                            ROW.Left += barBase.Bounds.Width;
                             barBase.Start = 1;
                             barBase.Stop = 1;
                             barBase.Spacing = 1;

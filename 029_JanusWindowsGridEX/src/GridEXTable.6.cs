@@ -159,7 +159,7 @@ namespace Janus.Windows.GridEX
 
                         if (x != 0)
                         {
-                            cell.Left += x;
+                            cell.LeftMargin += x;
                             x = 0;
                         }
 
@@ -429,7 +429,7 @@ namespace Janus.Windows.GridEX
                 LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
                 rowIndicatorCell.Bounds = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
                 cell.ChildItems = new LayoutItem[] {rowIndicatorCell};
-                cell.Left += 18;
+                cell.LeftMargin += 18;
                 rowIndicatorCell.Scrollable = (freezeLevel == 0);
             }
 
