@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX
 
                 // The caption rectangle is one pixel wider than rowWidth.
                 LayoutItem item = new LayoutItem( LayoutItemType.CardCaption, layoutRow, null, new Rectangle( 0, 0, rowWidth + 1, captionHeight ) );
-                item.TextLeft = 2;
+                item.LeftMargin = 2;
                 if( this.RootTable.Columns.CardCaptionTextColumn != null )
                 {
                     // Text from the caption column's cell replaces the caption text. It is
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX
                     // The caption text moves right by the selector square plus 2 pixels. The
                     // selector reuses the caption's top and height, is as wide as it is tall, and
                     // sits at X = 2.
-                    item.TextLeft += item.Bounds.Height + 2;
+                    item.LeftMargin += item.Bounds.Height + 2;
                     Rectangle boundRectangle = item.Bounds;
                     boundRectangle.Width = boundRectangle.Height;
                     boundRectangle.X = 2;

@@ -477,13 +477,13 @@ namespace Janus.Windows.GridEX.Internal
                 if (value != this.pressedItem)
                 {
                     if (this.pressedItem != null)
-                        this.pressedItem.rowPressed = false;
+                        this.pressedItem.Pressed = false;
 
                     this.pressedItem = value;
                     if (this.pressedItem != null)
                     {
                         this.Hilite = null;
-                        this.pressedItem.rowPressed = true;
+                        this.pressedItem.Pressed = true;
                     }
                     this.Invalidate();
                 }
@@ -501,11 +501,11 @@ namespace Janus.Windows.GridEX.Internal
                 if (value != this.highLitedItem)
                 {
                     if (this.highLitedItem != null)
-                        this.highLitedItem.rowHighlighted = false;
+                        this.highLitedItem.Hot = false;
 
                     this.highLitedItem = value;
                     if (this.highLitedItem != null)
-                        this.highLitedItem.rowHighlighted = true;
+                        this.highLitedItem.Hot = true;
                     this.Invalidate();
                 }
             }
