@@ -155,7 +155,7 @@ namespace Janus.Windows.GridEX
                         }
                         cell.Borders |= BorderFlags.Bottom;
 
-                        cell.SetupGridEXItem(cells[i].Column);
+                        cell.SetMargins(cells[i].Column);
 
                         if (x != 0)
                         {
@@ -314,7 +314,7 @@ namespace Janus.Windows.GridEX
                             cell.Scrollable = false;
                         }
 
-                        cell.SetupGridEXItem(cells[i].Column);
+                        cell.SetMargins(cells[i].Column);
 
                         row.Left += cell.Bounds.Width;
                         row.Items.Add(cell);

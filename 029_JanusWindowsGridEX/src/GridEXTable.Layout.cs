@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX {
 
                 Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
-                c.Initialize(col);
+                c.SetMargins(col);
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX {
                 }
                 Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
-                c.Initialize(col);
+                c.SetMargins(col);
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
                   c.LeftMargin += offsetWidth;
@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX {
                 }
                 Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
-                c.Initialize(col);
+                c.SetMargins(col);
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
