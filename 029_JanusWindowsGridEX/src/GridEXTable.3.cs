@@ -543,11 +543,11 @@ namespace Janus.Windows.GridEX
                             layoutItem.Borders |= BorderFlags.Right;
 
                         if (layoutItem.Column.Position < startColumn) layoutItem.Visible = false;
-                        layoutItem.DrawRowSelector(li[n].Column);
+                        layoutItem.SetMargins(li[n].Column);
                         row.Left += layoutItem.Bounds.Width;
                         if (tableheaderWidth != 0)
                         {
-                            layoutItem.RowHeaderWidth += tableheaderWidth;
+                            layoutItem.LeftMargin += tableheaderWidth;
                             tableheaderWidth = 0;
                         }
                         row.Items.Add(layoutItem);
@@ -678,11 +678,11 @@ namespace Janus.Windows.GridEX
 
                         if (layoutItem.Column.Position < startColumn) layoutItem.Visible = false;
 
-                        layoutItem.DrawRowSelector(li[n].Column);
+                        layoutItem.SetMargins(li[n].Column);
                         row.Left += layoutItem.Bounds.Width;
                         if (tableheaderWidth != 0)
                         {
-                            layoutItem.RowHeaderWidth += tableheaderWidth;
+                            layoutItem.LeftMargin += tableheaderWidth;
                             tableheaderWidth = 0;
                         }
                         row.Items.Add(layoutItem);

@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 								bounds = new Rectangle(total.Left, total.Top, bw, bh);
 								layout = new LayoutItem(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
 								layout.RowIndex = col;
-								layout.LoadColorBorderThikness(jnsr.Column);
+								layout.SetMargins(jnsr.Column);
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
 									layout.Borders = BorderFlags.Right;
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
 								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
-									layout.ExtraAtLeft = extraright;
+									layout.LeftMargin = extraright;
 									extraright = 0;
 								}
 								total.items.Add(layout);
@@ -409,7 +409,7 @@ namespace Janus.Windows.GridEX
 								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
-									layout.ExtraAtLeft = extraright;
+									layout.LeftMargin = extraright;
 									extraright = 0;
 								}
 								total.items.Add(layout);
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
 							LayoutItem layout = new LayoutItem(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
 							layout.RowIndex = col;
 
-							layout.LoadColorBorderThikness(jnsr.Column);
+							layout.SetMargins(jnsr.Column);
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
 								layout.Borders = BorderFlags.Right;
@@ -611,7 +611,7 @@ namespace Janus.Windows.GridEX
 
 							if (extra != 0)
 							{
-								layout.ExtraAtLeft += extra;
+								layout.LeftMargin += extra;
 								extra = 0;
 							}
 
@@ -642,7 +642,7 @@ namespace Janus.Windows.GridEX
 
 							if (extra != 0)
 							{
-								layout.ExtraAtLeft += extra;
+								layout.LeftMargin += extra;
 								extra = 0;
 							}
 
