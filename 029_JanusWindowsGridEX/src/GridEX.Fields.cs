@@ -35,11 +35,13 @@ namespace Janus.Windows.GridEX
 		// The view (table, card or single card) that the View property sets.
 		private View viewMode;
 
+		// Whether child tables are shown (the Hierarchical property).
+		private bool hierarchical;
+
 		private JNSCW vl;
 		private int yq;
 		private int yr;
 		private bool xt;
-		private JanusNewDataRow um;
 		private bool vj;
 		private bool yk;
 		private int wf;

@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 
             #region Row Headers
             {
-                AddChildRecordBorders(objCX, ctRow.GetRowNode().ParentRow, false, true);
+                AddChildRecordBorders(objCX, ctRow.a().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
                     foreach (LayoutItem cxRekt in objCX.Items)
@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupIndex = ctRow.GetRowNode().ParentRow.Group.Index;
+                int groupIndex = ctRow.a().ParentRow.Group.Index;
                 int indentLevels = Groups.Count - (groupIndex + 1);
                 if (!IsGroupIndented(Groups[Groups.Count - 1]) && indentLevels > 0)
                 {
@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX
 
                                         if (startwidth != 0)
                                         {
-                                            rect.OffSetX += startwidth;
+                                            rect.LeftMargin += startwidth;
                                             startwidth = 0;
                                         }
 
@@ -260,7 +260,7 @@ namespace Janus.Windows.GridEX
 
                                         if (startwidth != 0)
                                         {
-                                            rect.OffSetX += startwidth;
+                                            rect.LeftMargin += startwidth;
                                             startwidth = 0;
                                         }
                                         rect.Scrollable = ctLayout.Position >= columnsHOffset;
@@ -312,7 +312,7 @@ namespace Janus.Windows.GridEX
 
             LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
-            if (ctRow != null && ctRow.GetRowNode() != null && ctRow.GetRowNode() is JNSO)
+            if (ctRow != null && ctRow.a() != null && ctRow.a() is JNSO)
             {
                 objCX.rowType = LayoutRowType.EmptyRow;
             }
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
             if (this.aku == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
-                s4 = s3.Merge(ctRow.GetRowNode());
+                s4 = s3.Merge(ctRow.a());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(font.GetHeight(g)) + 2;
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    AddChildRecordBorders(objCX, ctRow.GetRowNode());
+                    AddChildRecordBorders(objCX, ctRow.a());
                     if (columnsHOffset != 0)
                     {
                         foreach (LayoutItem cxRekt in objCX.Items)
@@ -572,7 +572,7 @@ namespace Janus.Windows.GridEX
 
                                             if (startwidth != 0)
                                             {
-                                                rect.OffSetX += startwidth;
+                                                rect.LeftMargin += startwidth;
                                                 startwidth = 0;
                                             }
 
@@ -597,7 +597,7 @@ namespace Janus.Windows.GridEX
 
                                             if (startwidth != 0)
                                             {
-                                                rect.OffSetX += startwidth;
+                                                rect.LeftMargin += startwidth;
                                                 startwidth = 0;
                                             }
 
@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.GetRowNode());
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.a());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.aly != null)
@@ -683,10 +683,10 @@ namespace Janus.Windows.GridEX
                                 rect.Borders |= BorderFlags.Bottom;
 
                             objCX.Left += rect.GetBounds().Width;
-                            rect.OffSetX = this.akc;
-                            rect.OffSetY = 2;
-                            rect.OffSetT = 2;
-                            rect.OffSetB = 2;
+                            rect.LeftMargin = this.akc;
+                            rect.TopMargin = 2;
+                            rect.RightMargin = 2;
+                            rect.BottomMargin = 2;
                             rect.Scrollable = columnsHOffset == 0;
                             objCX.Items.Add(rect);
 

@@ -155,11 +155,11 @@ namespace Janus.Windows.GridEX
                         }
                         cell.Borders |= BorderFlags.Bottom;
 
-                        cell.SetupGridEXItem(cells[i].Column);
+                        cell.SetMargins(cells[i].Column);
 
                         if (x != 0)
                         {
-                            cell.Left += x;
+                            cell.LeftMargin += x;
                             x = 0;
                         }
 
@@ -314,7 +314,7 @@ namespace Janus.Windows.GridEX
                             cell.Scrollable = false;
                         }
 
-                        cell.SetupGridEXItem(cells[i].Column);
+                        cell.SetMargins(cells[i].Column);
 
                         row.Left += cell.Bounds.Width;
                         row.Items.Add(cell);
@@ -429,7 +429,7 @@ namespace Janus.Windows.GridEX
                 LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
                 rowIndicatorCell.Bounds = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
                 cell.ChildItems = new LayoutItem[] {rowIndicatorCell};
-                cell.Left += 18;
+                cell.LeftMargin += 18;
                 rowIndicatorCell.Scrollable = (freezeLevel == 0);
             }
 
@@ -1172,15 +1172,15 @@ namespace Janus.Windows.GridEX
             }
             foreach (GridEXColumn column in this.Columns)
             {
-                column.SetSortIndicator(SortOrder.Unsorted);
+                column.SortOrder = SortOrder.Unsorted;
             }
             foreach (GridEXSortKey sortKey in this.SortKeys)
             {
-                sortKey.Column.SetSortIndicator(sortKey.SortOrder);
+                sortKey.Column.SortOrder = sortKey.SortOrder;
             }
             foreach (GridEXGroup group in this.Groups)
             {
-                group.Column.SetSortIndicator(group.SortOrder);
+                group.Column.SortOrder = group.SortOrder;
             }
         }
 

@@ -155,7 +155,7 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle headerFormatStyle = defaultStyle.Merge(gridRow.RowStyle);
 				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				Font rowFont = rowFormatStyle.GetFont(gridFont);
-				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
+				int rowHeight = Internal.JNSCK.RoundToInt(rowFont.GetHeight(graphics)) + 2;
 
 				// se calcula cual es el alto mínimo de cada fila de celdas.
 				// también se calcula cuál es la altura máxima de una fila.
@@ -285,7 +285,7 @@ namespace Janus.Windows.GridEX
 				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
-				if(IsRowHeaderVisible)
+				if(ShouldDisplayRowHeaders)
 				{
 					extraright += this.RowHeaderWidth;
 					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
@@ -304,7 +304,7 @@ namespace Janus.Windows.GridEX
 				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
-				if(IsRowHeaderVisible)
+				if(ShouldDisplayRowHeaders)
 				{
 					extraright += this.RowHeaderWidth;
 					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 								bounds = new Rectangle(total.Left, total.Top, bw, bh);
 								layout = new LayoutItem(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
 								layout.RowIndex = col;
-								layout.LoadColorBorderThikness(jnsr.Column);
+								layout.SetMargins(jnsr.Column);
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
 									layout.Borders = BorderFlags.Right;
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
 								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
-									layout.ExtraAtLeft = extraright;
+									layout.LeftMargin = extraright;
 									extraright = 0;
 								}
 								total.items.Add(layout);
@@ -409,7 +409,7 @@ namespace Janus.Windows.GridEX
 								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
-									layout.ExtraAtLeft = extraright;
+									layout.LeftMargin = extraright;
 									extraright = 0;
 								}
 								total.items.Add(layout);
@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX
 				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
 				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
 				Font rowFont = headerFormatStyle.GetFont(gridFont);
-				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
+				int rowHeight = Internal.JNSCK.RoundToInt(rowFont.GetHeight(graphics)) + 2;
 								
 				// se calcula cual es el alto mínimo de cada fila de celdas.
 				// también se calcula cuál es la altura máxima de una fila.
@@ -547,7 +547,7 @@ namespace Janus.Windows.GridEX
 			int extra = definedGroups * this.RowLevelGroupWidth;
 
 			// Borde de la columna izquiera de Row Header.
-			if (IsRowHeaderVisible)
+			if (ShouldDisplayRowHeaders)
 				extra += this.RowHeaderWidth;
 			if (HasHierarchy && printDocument.PrintHierarchical)
 				extra += this.HierarchicalIndentWidth;
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
 							LayoutItem layout = new LayoutItem(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
 							layout.RowIndex = col;
 
-							layout.LoadColorBorderThikness(jnsr.Column);
+							layout.SetMargins(jnsr.Column);
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
 								layout.Borders = BorderFlags.Right;
@@ -611,7 +611,7 @@ namespace Janus.Windows.GridEX
 
 							if (extra != 0)
 							{
-								layout.ExtraAtLeft += extra;
+								layout.LeftMargin += extra;
 								extra = 0;
 							}
 
@@ -642,7 +642,7 @@ namespace Janus.Windows.GridEX
 
 							if (extra != 0)
 							{
-								layout.ExtraAtLeft += extra;
+								layout.LeftMargin += extra;
 								extra = 0;
 							}
 
@@ -758,7 +758,7 @@ namespace Janus.Windows.GridEX
 					int extra = 0;
 					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
 					int minWidth = this.CalcMinCaptionWidth(true);
-					if (IsRowHeaderVisible)
+					if (ShouldDisplayRowHeaders)
 						minWidth += this.RowHeaderWidth;
 
 					int captionWidth = int.MaxValue;

@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX {
           cell.Scrollable = false;
         }
       }
-      if (GetShowRowHeaders()) {
+      if (ShouldDisplayRowHeaders) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom;
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX {
 
                 Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
-                c.Initialize(col);
+                c.SetMargins(col);
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
@@ -159,7 +159,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX {
       if (r == null && IsRootTable()) {
         width = GetTableWidth(true);
         save6 = row.Left;
-        if (GetShowRowHeaders()) {
+        if (ShouldDisplayRowHeaders) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
           row.items.Add(c);
@@ -277,16 +277,16 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+        if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
           row.DetailAreaHeight += 4;
         }
-        width = AddIndentItems(row, gr.GetDataRow(), false, true);
+        width = AddIndentItems(row, gr.a(), false, true);
         save6 = row.Left;
-        if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+        if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
           row.DetailAreaHeight -= 4;
         }
 
-        if (GetShowRowHeaders()) {
+        if (ShouldDisplayRowHeaders) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
           row.items.Add(c);
@@ -326,10 +326,10 @@ namespace Janus.Windows.GridEX {
                 }
                 Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
-                c.Initialize(col);
+                c.SetMargins(col);
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 row.items.Add(c);
@@ -350,7 +350,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 row.items.Add(c);
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX {
         row.Top += row.DetailAreaHeight;
       }
 
-      if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+      if (GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow) {
         int width2 = row.Left - save6;
         row.DetailAreaHeight = 4;
         row.Left = save6;
@@ -457,13 +457,13 @@ namespace Janus.Windows.GridEX {
       }
 
       row.DetailAreaHeight += 4;
-      width = AddIndentItems(row, tr.GetDataRow(), false, true);
+      width = AddIndentItems(row, tr.a(), false, true);
 
       save = row.Left;
       row.DetailAreaHeight -= 4;
       row.Top += 4;
 
-      if (GetShowRowHeaders()) {
+      if (ShouldDisplayRowHeaders) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders |= BorderFlags.ConnectorTop;
@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX {
                 }
                 Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
-                c.Initialize(col);
+                c.SetMargins(col);
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX {
                 row.Left += c.Bounds.Width;
 
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
@@ -537,7 +537,7 @@ namespace Janus.Windows.GridEX {
 
                 row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
-                  c.offset += offsetWidth;
+                  c.LeftMargin += offsetWidth;
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.Position >= frozenColumnPos;
