@@ -2,6 +2,13 @@
 // another build's model of the rows (RenderedItem, layoutRows, firstRow, itemsLayoutInfo) that no
 // part holds; the built control lays its rows out with M() and s() on layoutEngine, rows and ags,
 // and TimeLine.5.cs calls those instead. The project leaves this file out of the build.
+// TimeLine.5.cs's header told of UpdateLayout in these first-commit lines:
+/*
+ * while ignoreChangeEvents holds the item. UpdateLayout rebuilds the rendered rows from layoutRows
+ * according to group expansion, clamps the first visible row, gives every row its bounds, lays out
+ * the items and sets the vertical scroll range. Expand, collapse, prefix and text-rendering
+ * changes all end in UpdateLayout or UpdateView, and Reset restores every default at once.
+ */
 using System;
 using System.Collections;
 using System.ComponentModel;
