@@ -767,8 +767,8 @@ namespace Janus.Windows.TimeLine
 				renderer = Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 
-			this.timescaleFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
-			this.hotItemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.agj.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.agk.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.groupRowFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.itemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.headerFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);

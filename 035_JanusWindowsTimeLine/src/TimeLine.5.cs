@@ -668,9 +668,10 @@ namespace Janus.Windows.TimeLine
 			selectedFormatStyle.Reset();
 			groupRowFormatStyle.Reset();
 			headerFormatStyle.Reset();
-			timescaleFormatStyle.Reset();
-			todayFormatStyle.Reset();
-			focusedFormatStyle.Reset();
+			agj.Reset();
+			agk.Reset();
+			inactiveFormatStyle.Reset();
+			agl.Reset();
 			agm.Reset();
 			BackgroundImage = null;
 			backgroundImageDrawMode = Janus.Windows.TimeLine.BackgroundImageDrawMode.Stretch;

@@ -480,6 +480,42 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void TakesItsLookFromAVisualStyleManager()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			Repaint(timeLine);
+			Point inScale = new Point(timeLine.Width - 30, 8);
+			int before = Shot(timeLine).GetPixel(inScale.X, inScale.Y).ToArgb();
+
+			Janus.Windows.Common.VisualStyleManager manager = new Janus.Windows.Common.VisualStyleManager();
+			Janus.Windows.Common.JanusColorScheme scheme = new Janus.Windows.Common.JanusColorScheme("Blue");
+			scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Office2007;
+			scheme.OfficeColorScheme = Janus.Windows.Common.OfficeColorScheme.Blue;
+			manager.ColorSchemes.Add(scheme);
+			manager.DefaultColorScheme = scheme.Name;
+			manager.AddControl(timeLine, false);
+			Repaint(timeLine);
+			Assert.NotEqual(before, Shot(timeLine).GetPixel(inScale.X, inScale.Y).ToArgb());
+
+			// The designer's Reset puts every setting back and starts an empty item list, which
+			// takes new items as before.
+			timeLine.Reset();
+			Assert.Equal(0, timeLine.Items.Count);
+			TimeLineItem item = new TimeLineItem(timeLine.FirstDate.AddDays(1), timeLine.FirstDate.AddDays(2), "Again");
+			timeLine.Items.Add(item);
+			Repaint(timeLine);
+			Assert.Same(item, timeLine.GetItemAt(Center(item)));
+		}
+
+		private static Bitmap Shot(TimeLine timeLine)
+		{
+			Bitmap shot = new Bitmap(timeLine.Width, timeLine.Height);
+			timeLine.DrawToBitmap(shot, new Rectangle(0, 0, shot.Width, shot.Height));
+			return shot;
+		}
+
+		[Fact]
 		public void PrintDocumentDrawsPagesInAPreview()
 		{
 			TimeLine timeLine = CreateShown();
