@@ -769,8 +769,6 @@ namespace Janus.Windows.TimeLine
 
 			this.agj.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.agk.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
-			this.agl.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
-			this.agm.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.groupRowFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.itemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 			this.headerFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
