@@ -1,7 +1,7 @@
 // Members of 033 Schedule.2.cs, as the first commit holds them, that repeat methods and properties built from
 // 032 (Schedule.2.cs: HourEvenOdd, the button and all-day texts, CustomDateFormat, the default alpha settings,
 // AcceptsTab, WatermarkImage, the watermark painter, and the private helpers that lay appointments into day
-// columns and weeks), decompiled under other obfuscated names. The project leaves this file out of the build.
+// columns and weeks), under other names. The project leaves this file out of the build.
 using System;
 using System.Collections;
 using System.Collections.Generic;

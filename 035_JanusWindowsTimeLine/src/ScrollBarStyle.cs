@@ -1,6 +1,5 @@
-// Copied from Janus.Windows.Schedule (part 032, ScrollBarStyle.cs), which holds the class that this assembly uses
-// and does not hold; the namespace is changed, PaintHover returns the inner bounds its callers draw in, and the
-// XP-scheme checks that nothing here calls are left out.
+// The look of the TimeLine's scroll bars, the same class as Janus.Windows.Schedule's ScrollBarStyle in this
+// assembly's namespace; PaintHover returns the inner bounds its callers draw in.
 using System;
 using System.Drawing;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-// Members moved here from TimeLine.5.cs as the first commit holds them. They are written against
+// Members of TimeLine.5.cs, left out of the build. They are written against
 // another build's model of the rows (RenderedItem, layoutRows, firstRow, itemsLayoutInfo) that no
 // part holds; the built control lays its rows out with M() and s() on layoutEngine, rows and ags,
 // and TimeLine.5.cs calls those instead. The project leaves this file out of the build.
