@@ -1,6 +1,6 @@
 // A control that opens a drop-down window (UIComboBase): the drop list JNSC tells it when it closes, and
 // the menus ask for the drop window's handle. No part defines this interface, which UIComboBase names
-// IJanusDropHostControl. Written from its callers and implementers.
+// IJanusDropHostControl.
 using System;
 
 namespace Janus.Windows.EditControls

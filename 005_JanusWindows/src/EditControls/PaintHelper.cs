@@ -1,4 +1,4 @@
-// Painting helpers UIGroupBox calls as PaintHelper: no part defines it. Written from its callers; the
+// Painting helpers UIGroupBox calls as PaintHelper; the
 // backgrounds and blends join DrawingUtilities and the images join ControlUtilities, which draw the same
 // for the rest of the assembly.
 using System.Drawing;

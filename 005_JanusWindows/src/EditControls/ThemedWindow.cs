@@ -1,5 +1,5 @@
 // Themed drawing of UIComboBase's frame and drop-down button: no part defines ThemedWindow or
-// VisualStyleHelper. Written from their callers on the Windows Forms visual style renderers; where visual
+// VisualStyleHelper. Built on the Windows Forms visual style renderers; where visual
 // styles are not available (as under Mono) IsSupported is false and the callers draw their plain look.
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // The layout of UIComboBase that its paint, resize and text code call (calculateRectangles) and the state of
-// its drop-down button (ComboButtonState): no part defines them. Written from their callers: the button sits
+// its drop-down button (ComboButtonState): the button sits
 // at the far edge (the near edge in right-to-left), the image before the text, the text box in the rest.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
-// The system colours, pens and brushes an edit control and its scroll bars draw with: no part defines it.
-// Written from its callers; pens and brushes are made on first use and dropped by cow() when the owner's
+// The system colours, pens and brushes an edit control and its scroll bars draw with;
+// pens and brushes are made on first use and dropped by cow() when the owner's
 // style changes.
 using System;
 using System.Drawing;

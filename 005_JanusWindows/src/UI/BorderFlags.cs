@@ -1,4 +1,4 @@
-// The rounded corners of a drawn border: no part defines it. Written from its callers, which test single
+// The rounded corners of a drawn border, which test single
 // corners as flags.
 using System;
 

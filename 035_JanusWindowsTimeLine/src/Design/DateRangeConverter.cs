@@ -1,5 +1,5 @@
-// Copied from Janus.Windows.Schedule (part 032, the Design file that holds ScheduleLayoutSerializer and
-// DateRangeConverter): the converter that DateRange names and this assembly does not hold; only the namespace is changed.
+// The converter that DateRange names: the same class as Janus.Windows.Schedule's DateRangeConverter, in this
+// assembly's namespace.
 namespace Janus.Windows.TimeLine.Design
 {
   using System;

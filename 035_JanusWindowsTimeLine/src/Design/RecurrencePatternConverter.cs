@@ -1,5 +1,4 @@
-// Copied from Janus.Windows.Schedule (part 032, Design/RecurrencePatternConverter.cs), which holds the class that this assembly uses and
-// does not hold; only the namespace is changed.
+// The same class as Janus.Windows.Schedule's RecurrencePatternConverter, in this assembly's namespace.
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;

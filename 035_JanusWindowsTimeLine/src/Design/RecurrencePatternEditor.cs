@@ -1,5 +1,4 @@
-// Copied from Janus.Windows.Schedule (part 032, Design/RecurrencePatternEditor.cs), which holds the class that this assembly uses and
-// does not hold; only the namespace is changed.
+// The same class as Janus.Windows.Schedule's RecurrencePatternEditor, in this assembly's namespace.
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.ComponentModel;

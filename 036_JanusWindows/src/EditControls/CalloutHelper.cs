@@ -1,4 +1,4 @@
-// The balloon tool tip UIColorPicker shows over a colour: no part defines it. Written from its callers on
+// The balloon tool tip UIColorPicker shows over a colour on
 // a Windows Forms ToolTip drawn as a balloon.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 // Measures and draws the texts of UIColorPicker with one string format, through GDI+ or GDI text
-// rendering: no part defines it. Written from its callers.
+// rendering.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
 // Whether the system draws with visual styles: no part defines ThemeHelper, which the edit controls (and
-// UIRebar, UIContextMenu) call. Written from its callers; the answers come from ThemeInfo.
+// UIRebar, UIContextMenu) call. The answers come from ThemeInfo.
 using System;
 
 namespace Janus.Windows.UI.Internal

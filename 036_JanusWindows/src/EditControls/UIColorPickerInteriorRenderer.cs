@@ -1,5 +1,5 @@
-// The hot, selected and pressed back colours of the cells of UIColorPicker for its visual style: no part
-// defines it. Written from its callers; the colours follow the Office palettes used by the panel colour table.
+// The hot, selected and pressed back colours of the cells of UIColorPicker for its visual style.
+// The colours follow the Office palettes used by the panel colour table.
 using System.Drawing;
 using Janus.Windows.Common;
 using Janus.Windows.UI;

@@ -1,5 +1,5 @@
-// The Office/themed look of UIColorPicker's cells and buttons for one paint: no part defines it.
-// Written from its callers; the colours follow the Office palettes used by the panel colour table.
+// The Office/themed look of UIColorPicker's cells and buttons for one paint;
+// the colours follow the Office palettes used by the panel colour table.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

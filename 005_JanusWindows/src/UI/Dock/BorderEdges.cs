@@ -1,4 +1,4 @@
-// The edges of a docked panel that get a border: no part defines it. Written from its callers, which test
+// The edges of a docked panel that get a border, which test
 // single edges as flags.
 using System;
 

@@ -1,4 +1,4 @@
-// The state of a panel button (caption, tab, auto-hide, scroll): no part defines it. Written from its callers,
+// The state of a panel button (caption, tab, auto-hide, scroll),
 // which test single states and also combine them as flags (a selected tab that is also hot).
 using System;
 

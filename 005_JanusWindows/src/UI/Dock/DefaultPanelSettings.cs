@@ -1,5 +1,4 @@
-// The settings a UIPanelManager hands to its panels when a panel leaves a setting at its default: no part
-// defines it. Written from its callers (UIPanelBase, the panel painters, the designer's style tree).
+// The settings a UIPanelManager hands to its panels when a panel leaves a setting at its default.
 using System;
 using System.ComponentModel;
 using System.Drawing;

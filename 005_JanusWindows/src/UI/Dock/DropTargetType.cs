@@ -1,5 +1,4 @@
-// The dock guide a panel is dragged over (DockGuideWindow, DragToolFloatingPanel): no part defines it.
-// Written from its callers.
+// The dock guide a panel is dragged over (DockGuideWindow, DragToolFloatingPanel).
 namespace Janus.Windows.UI.Dock
 {
 	internal enum DropTargetType

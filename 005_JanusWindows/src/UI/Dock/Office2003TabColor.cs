@@ -1,5 +1,4 @@
-// The colour states of an Office 2003 MDI tab (MdiTabInfo, UIMdiTabGroupManager): no part defines it.
-// Written from its callers.
+// The colour states of an Office 2003 MDI tab (MdiTabInfo, UIMdiTabGroupManager).
 namespace Janus.Windows.UI.Dock
 {
 	internal enum Office2003TabColor

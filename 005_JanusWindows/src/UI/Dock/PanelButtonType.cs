@@ -1,4 +1,4 @@
-// The buttons a docking panel draws and answers clicks on: no part defines it. Written from its callers.
+// The buttons a docking panel draws and answers clicks on.
 namespace Janus.Windows.UI.Dock
 {
 	internal enum PanelButtonType

@@ -1,5 +1,5 @@
-// The colours of a docking panel's palette (PanelColorTable and the panel painters): no part defines it.
-// Written from its callers; the order follows the slots PanelColorTable.Refresh fills.
+// The colours of a docking panel's palette (PanelColorTable and the panel painters);
+// the order follows the slots PanelColorTable.Refresh fills.
 namespace Janus.Windows.UI.Dock
 {
 	internal enum PanelColors

@@ -1,5 +1,5 @@
-// The space left around the tabbed MDI groups inside the MDI client (TabbedMdiSettings.WindowPadding):
-// no part defines it. Written from its caller, UIMdiTabGroupManager.PaintBackground.
+// The space left around the tabbed MDI groups inside the MDI client (TabbedMdiSettings.WindowPadding),
+// read by UIMdiTabGroupManager.PaintBackground.
 using System;
 using System.ComponentModel;
 

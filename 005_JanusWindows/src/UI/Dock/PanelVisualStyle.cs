@@ -1,4 +1,4 @@
-// The look of the docking panels (and UIGroupBox's panel look): no part defines it. Written from its callers.
+// The look of the docking panels (and UIGroupBox's panel look).
 namespace Janus.Windows.UI.Dock
 {
 	public enum PanelVisualStyle

@@ -1,5 +1,4 @@
-// The texts of the panel manager that a program may localise (UIPanelManager.BuiltInTexts): no part defines it.
-// Written from its callers.
+// The texts of the panel manager that a program may localise (UIPanelManager.BuiltInTexts).
 namespace Janus.Windows.UI.Dock
 {
 	public enum PanelsBuiltInText

@@ -1,4 +1,4 @@
-// When a tab strip of docking panels or MDI tabs shows its scroll buttons: no part defines it. Written from its callers.
+// When a tab strip of docking panels or MDI tabs shows its scroll buttons.
 namespace Janus.Windows.UI.Dock
 {
 	public enum TabScrollButtons

@@ -1,4 +1,4 @@
-// The settings of a UIPanelManager's tabbed MDI groups: no part defines it. Written from its callers
+// The settings of a UIPanelManager's tabbed MDI groups.
 // (UIMdiTabGroupManager, JNSBE, UISplitterMdi, the panel painters, the designer's style tree).
 using System;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-// The window that holds a floating panel (or group): no part defines it. Written from its callers
+// The window that holds a floating panel (or group).
 // (UIPanelBase, JNSCH). It carries its panel, follows the panel's text, and hands the panel over to
 // a new owner when the panel is grouped.
 using System;

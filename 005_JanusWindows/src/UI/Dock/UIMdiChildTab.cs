@@ -1,4 +1,4 @@
-// The tab of one MDI child form in a UIMdiTabGroup: no part defines it. Written from its callers
+// The tab of one MDI child form in a UIMdiTabGroup.
 // (UIMdiTabGroup, UIMdiTabGroupManager, MdiTabInfo, the MDI tab event args, the panel painters).
 using System;
 using System.Drawing;

@@ -1,5 +1,4 @@
-// A group of tabbed MDI child forms: no part defines it. Written from its callers (UIMdiTabGroupManager,
-// UISplitterMdi, the panel painters, MdiTabGroupAccessibleObject). It holds the tabs of its forms, shows
+// A group of tabbed MDI child forms. It holds the tabs of its forms, shows
 // the selected one, and lays itself out in the area its manager gives it.
 using System;
 using System.Collections;

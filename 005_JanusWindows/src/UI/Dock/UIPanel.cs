@@ -1,4 +1,4 @@
-// A docking panel: no part defines it. Written from its callers (AddPanelWizard, the layouts, the painters).
+// A docking panel.
 using System;
 using System.ComponentModel;
 

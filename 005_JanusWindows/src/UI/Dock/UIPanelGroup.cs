@@ -1,5 +1,4 @@
-// A group of docking panels: no part defines it. Written from its callers (UIPanelBase, AddPanelWizard,
-// the designers, DockGuideWindow, DragToolFloatingPanel). It holds its panels and hands the work of
+// A group of docking panels. It holds its panels and hands the work of
 // arranging them to one of the group layouts in 036 UIPanelGroup.cs / JNSCG and 004 PanelGroup.Horizontal.cs.
 using System;
 using System.ComponentModel;

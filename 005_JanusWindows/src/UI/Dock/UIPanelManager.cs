@@ -1,5 +1,4 @@
-// The docking manager: no part defines it. Written from its callers (UIPanelBase, the group layouts,
-// the MDI tab groups, the panel painters, the designers); it holds the top-level panels of one form,
+// The docking manager: it holds the top-level panels of one form,
 // hands them its settings and styles, and counts layout suspensions.
 using System;
 using System.ComponentModel;

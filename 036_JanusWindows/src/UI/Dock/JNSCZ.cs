@@ -1,5 +1,5 @@
 // One button of an Outlook-style panel group (a panel's large or small button, the navigation bar, the
-// settings button, the grab bar): no part defines it. Written from its callers (036 JNSCG, 004 JNSCJ); it
+// settings button, the grab bar); it
 // keeps its bounds and state and asks its owner to repaint it when the state changes.
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// The kinds of button JNSCG (the Outlook-style panel group) lays out: no part defines it. Written from its callers.
+// The kinds of button JNSCG (the Outlook-style panel group) lays out.
 namespace Janus.Windows.UI.Dock
 {
 	internal enum JnsCzType
