@@ -645,10 +645,13 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Raises AppointmentRead for an appointment just read from a stream.
+		/// Adds an appointment just read from a stream to the appointments, when no filter is set or
+		/// the filter accepts it, and raises AppointmentRead.
 		/// </summary>
 		internal void OnAppointmentRead(ScheduleAppointment appointment, JanusLayoutReader reader)
 		{
+			if (this.FilterConditionApplied == null || this.FilterConditionApplied.Evaluate(appointment))
+				this.appointments.IntAdd(appointment);
 			this.OnAppointmentRead(new AppointmentEventArgs(appointment));
 		}
 

@@ -547,9 +547,6 @@ namespace Janus.Windows.Schedule
 		internal int _defaultColumnWidth;
 		internal int _topTableHeight;
 		internal int _timeRowHeight;
-		internal bool ajp;
-		internal bool ajn;
-		internal bool apc;
 		internal bool ape;
 		internal ScheduleDayOfWeek _workingFirstDay;
 		internal IList ajf;
@@ -648,8 +645,8 @@ namespace Janus.Windows.Schedule
 				this.SetDataConnection(null, new System.Windows.Forms.BindingMemberInfo(""), false);
 				Common.Layouts.PropertyValue propertyValue2 = info[global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ")];
 				// Both appointment collections are replaced and the recurrence appointments are
-				// cleared, then the saved list is read into layoutAppointments only; appointments
-				// stays empty and is built with the current appointmentsOption.
+				// cleared, then the saved list is read into layoutAppointments; OnAppointmentRead hands
+				// each appointment read on to appointments, built with the current appointmentsOption.
 				this.appointments = new ScheduleAppointmentCollection(this, this.appointmentsOption, true);
 				this.layoutAppointments = new ScheduleAppointmentCollection(this, 0, false);
 				this.recurrenceAppointments.Clear();
@@ -711,11 +708,10 @@ namespace Janus.Windows.Schedule
             else
             {
                 // Writes the same three collections under the same keys that the non-layout branch
-                // of Deserialize reads. The appointments written are layoutAppointments, not
-                // appointments.
+                // of Deserialize reads.
                 info.AddValue(global::a.bck("ᒯᓒᓎᓕᓍᓜ"), this.fields);
                 info.AddValue(global::a.bck("ᒸᓠᓗᓎᓛᓜ"), this.owners);
-                info.AddValue(global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), this.layoutAppointments);
+                info.AddValue(global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), this.appointments);
             }
         }
         /// <summary>

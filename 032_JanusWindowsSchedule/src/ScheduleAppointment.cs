@@ -2,14 +2,63 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Globalization;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// Represents an appointment shown by a <see cref="Schedule"/>.
 	/// </summary>
-	public class ScheduleAppointment
+	public class ScheduleAppointment : IJanusXmlLayoutsSupport
 	{
+		#region IJanusXmlLayoutsSupport
+
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get { return null; }
+		}
+
+		bool IJanusXmlLayoutsSupport.IsCollection
+		{
+			get { return false; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
+
+		// Writes the times, text, description and owner of the appointment, and the values of the
+		// schedule's fields for a bound one; Deserialize reads the same keys back.
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
+		{
+			info.AddValue("StartTime", this.startTime);
+			info.AddValue("EndTime", this.endTime);
+			info.AddValue("Text", this.label);
+			info.AddValue("Description", this.location);
+			if (this.category != null)
+			{
+				// A non-string owner is written with its type name so it reads back as that type.
+				if (this.category.GetType() != typeof(string))
+					info.AddValue("OwnerType", this.category.GetType().FullName);
+				info.AddValue("Owner", this.category);
+			}
+			if (this.schedule != null)
+				this.schedule.WriteAppointmentFields(info, this);
+		}
+
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
+		{
+			this.startTime = (DateTime)JanusLayoutReader.GetPropertyValue(info, "StartTime", typeof(DateTime), this.startTime);
+			this.endTime = (DateTime)JanusLayoutReader.GetPropertyValue(info, "EndTime", typeof(DateTime), this.endTime);
+			this.label = (string)JanusLayoutReader.GetPropertyValue(info, "Text", typeof(string), "");
+			this.location = (string)JanusLayoutReader.GetPropertyValue(info, "Description", typeof(string), "");
+			string ownerType = (string)JanusLayoutReader.GetPropertyValue(info, "OwnerType", typeof(string), null);
+			this.category = JanusLayoutReader.GetPropertyValue(info, "Owner", ownerType == null ? typeof(string) : Type.GetType(ownerType), null);
+		}
+
+		#endregion
+
 		#region Fields
 
 		internal DateTime startTime;

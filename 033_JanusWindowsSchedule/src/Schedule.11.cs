@@ -102,13 +102,13 @@ namespace Janus.Windows.Schedule
 		
 		public void SaveAppointments(Stream stream)
 		{
-			// ajp stays false only while the stream is being filled.
-			ajp = false;
+			// serializeAsLayout stays false only while the stream is being filled.
+			serializeAsLayout = false;
 			// LoadAppointments looks up this same root key, so the two must match.
 			PropertyValue root = new PropertyValue(global::a.bcu("ᒼᓌᓑᓎᓍᓞᓕᓎ"), this);
 			JanusLayoutWriter writer = new JanusLayoutWriter(root, true);
 			writer.FillStream(stream);
-			ajp = true;
+			serializeAsLayout = true;
 		}
 		
 		internal void WriteAppointmentFields(JanusLayoutWriter writer, ScheduleAppointment appointment)
@@ -201,15 +201,15 @@ namespace Janus.Windows.Schedule
 		
 		public void LoadAppointments(Stream stream, bool overwriteFields)
 		{
-			// ajn is false for the whole load and set back to true before h(true).
-			ajn = false;
-			apc = overwriteFields;
+			// deserializeAsLayout is false for the whole load and set back to true before h(true).
+			deserializeAsLayout = false;
+			deserializeFields = overwriteFields;
 			// The data source is cleared first, so the deserialized appointments do not land on a
 			// bound list.
 			DataSource = null;
 			// With overwriteFields false the current fields stay, and stored values are read back
 			// onto them by position.
-			if (apc)
+			if (deserializeFields)
 			{
 				fields.Clear();
 			}
@@ -224,7 +224,7 @@ namespace Janus.Windows.Schedule
 			jy = true;
 			Invalidate();
 			OnAppointmentsLoaded(System.EventArgs.Empty);
-			ajn = true;
+			deserializeAsLayout = true;
 			ResetViews(true);
 		}
 		

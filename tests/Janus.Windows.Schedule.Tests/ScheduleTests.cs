@@ -221,5 +221,24 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			Assert.Equal(bounds.Top + 4 * lj, DrawnBounds(schedule, nine).Top);
 		}
+
+		[Fact]
+		public void SavedAppointmentsLoadIntoAnotherSchedule()
+		{
+			Schedule source = CreateShown();
+			Form first = form;
+			source.Appointments.Add(new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting"));
+			System.IO.MemoryStream stream = new System.IO.MemoryStream();
+			source.SaveAppointments(stream);
+			first.Dispose();
+			Schedule target = CreateShown();
+			stream.Position = 0;
+			target.LoadAppointments(stream);
+			Pump();
+			Assert.Equal(1, target.Appointments.Count);
+			Assert.Equal("Team meeting", target.Appointments[0].Text);
+			Assert.Equal(Day.AddHours(9), target.Appointments[0].StartTime);
+			Assert.Equal(Day.AddHours(10), target.Appointments[0].EndTime);
+		}
 	}
 }
