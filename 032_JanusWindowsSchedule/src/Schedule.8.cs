@@ -646,12 +646,13 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// Adds an appointment just read from a stream to the appointments, when no filter is set or
-		/// the filter accepts it, and raises AppointmentRead.
+		/// the filter accepts it, and raises AppointmentRead. AppointmentAdded is raised by the
+		/// collection being read, so the appointment is appended without raising it a second time.
 		/// </summary>
 		internal void OnAppointmentRead(ScheduleAppointment appointment, JanusLayoutReader reader)
 		{
 			if (this.FilterConditionApplied == null || this.FilterConditionApplied.Evaluate(appointment))
-				this.appointments.IntAdd(appointment);
+				this.appointments.FastAppend(appointment);
 			this.OnAppointmentRead(new AppointmentEventArgs(appointment));
 		}
 
