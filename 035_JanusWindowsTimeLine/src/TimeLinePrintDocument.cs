@@ -499,7 +499,7 @@ namespace Janus.Windows.TimeLine
 								{
 									if (dataRow.DataHolder.Tag is JNSH)
 									{
-										TimeLineItem item = new TimeLineItem(row);
+										TimeLineItem item = JNSK.a(row) ?? new TimeLineItem(row);
 										item = item.InternalClone();
 										item.StartPage = visibleElements.Count;
 										visibleItems2.Add(item);
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (row.Visible)
 					{
-						TimeLineItem item = new TimeLineItem(row);
+						TimeLineItem item = JNSK.a(row) ?? new TimeLineItem(row);
 						item = item.InternalClone();
 						item.StartPage = 0;
 						visibleItems2.Add(item);
@@ -771,7 +771,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (row.Visible)
 				{					
-					item = new TimeLineItem(row);
+					item = JNSK.a(row) ?? new TimeLineItem(row);
 					item.SetLineNumber(rowIndex);
 					val = item.StartTime;
 					endTime = item.EndTime;

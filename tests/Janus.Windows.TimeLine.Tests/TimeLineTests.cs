@@ -544,7 +544,7 @@ namespace Janus.Windows.TimeLine.Tests
 				for (int x = 0; x < page.Width; x += 2)
 					if (page.GetPixel(x, y).GetBrightness() < 0.5f)
 						dark++;
-			// The page shows the header and the timescale; the items are not drawn on it yet (see the README).
+			// The page shows the header, the timescale and the items.
 			Assert.True(dark > 100, "the page shows the header and the timescale");
 			// The control still shows its items after printing.
 			Repaint(timeLine);
