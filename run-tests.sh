@@ -17,6 +17,11 @@ for name in $(grep -o 'tests/[^/"]*/[^/"]*\.Tests\.csproj' Janus.slnx | xargs -n
   dll=tests/$name/bin/Debug/$name.dll
   out=$(timeout 600 mono "$runner" "$dll" -noshadow 2>&1); echo "$out" | grep -v '^\s*$' | tail -40
   line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -1)
+  # Mono now and then aborts a timer thread as the runner exits, before it prints the totals: run it once more.
+  if [ -z "$line" ]; then
+    out=$(timeout 600 mono "$runner" "$dll" -noshadow 2>&1); echo "$out" | grep -v '^\s*$' | tail -40
+    line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -1)
+  fi
   if [ -z "$line" ]; then echo "$name: the runner printed no totals"; failed=$((failed+1)); continue; fi
   t=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/'); e=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); f=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
   total=$((total+t)); failed=$((failed+e+f))
