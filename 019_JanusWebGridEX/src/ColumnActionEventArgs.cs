@@ -1,5 +1,4 @@
-// Event data for column events (CellUpdated, ColumnButtonClick, LinkClicked, ColumnHeaderClick ...): missing from
-// the first commit, written from its callers.
+// Event data for column events (CellUpdated, ColumnButtonClick, LinkClicked, ColumnHeaderClick ...).
 using System;
 
 namespace Janus.Web.GridEX

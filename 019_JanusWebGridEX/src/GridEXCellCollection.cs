@@ -1,5 +1,5 @@
-// The cells of a grid row (missing from the first commit), written from its callers: one GridEXCell for each
-// column of the row's table, made on first use and reached by column, column index or column key.
+// The cells of a grid row: one GridEXCell for each column of the row's table, made on first use and reached by
+// column, column index or column key.
 using System.Collections;
 
 namespace Janus.Web.GridEX

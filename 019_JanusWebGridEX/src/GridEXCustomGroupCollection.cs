@@ -1,5 +1,5 @@
-// The custom groups of a table (missing from the first commit), written from its callers: GridEXTable (CustomGroups, its view
-// state and its layout) and GridEXCustomGroup. Items keep their own view state; the collection saves the state of each.
+// The custom groups of a table: GridEXTable (CustomGroups, its view state and its layout) and GridEXCustomGroup.
+// Items keep their own view state; the collection saves the state of each.
 using System.Web.UI;
 using Janus.Data;
 using Janus.Windows.Common.Layouts;

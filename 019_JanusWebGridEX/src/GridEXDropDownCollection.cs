@@ -1,5 +1,5 @@
-// The drop-downs of a grid (missing from the first commit), written from its callers: GridEX.DropDowns, the markup
-// parser (GridEX.9.cs), column layouts that store a drop-down by its index, and the grid layout ("DropDowns").
+// The drop-downs of a grid: GridEX.DropDowns, the markup parser (GridEX.9.cs), column layouts that store a drop-down
+// by its index, and the grid layout ("DropDowns").
 using System.Collections;
 using Janus.Windows.Common.Layouts;
 

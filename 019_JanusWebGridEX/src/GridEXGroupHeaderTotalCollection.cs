@@ -1,5 +1,5 @@
-// The group header totals of a table (missing from the first commit), written from its callers: GridEXTable (GroupHeaderTotals, its view
-// state and its layout) and GridEXGroupHeaderTotal. Items keep their own view state; the collection saves the state of each.
+// The group header totals of a table: GridEXTable (GroupHeaderTotals, its view state and its layout) and
+// GridEXGroupHeaderTotal. Items keep their own view state; the collection saves the state of each.
 using System.Web.UI;
 using Janus.Data;
 using Janus.Windows.Common.Layouts;

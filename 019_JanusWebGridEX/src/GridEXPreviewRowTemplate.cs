@@ -1,6 +1,5 @@
-// The container of a row's preview template (missing from the first commit), written from its callers, in the form
-// of GridEXCellTemplate: GridEXRow instantiates the table's PreviewRowTemplate in it, and the table's markup parser
-// takes the template from its PreviewRowTemplate property.
+// The container of a row's preview template, in the form of GridEXCellTemplate: GridEXRow instantiates the table's
+// PreviewRowTemplate in it, and the table's markup parser takes the template from its PreviewRowTemplate property.
 using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;

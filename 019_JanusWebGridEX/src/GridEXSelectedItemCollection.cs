@@ -1,6 +1,5 @@
-// The selected rows of a grid (missing from the first commit), written from its callers: GridEX.SelectedItems
-// (select, add, remove, the first selected row) and the grid's view state. What the flag of the Add forms means
-// is not shown by the callers; it changes nothing here.
+// The selected rows of a grid: GridEX.SelectedItems (select, add, remove, the first selected row) and the grid's view
+// state. What the flag of the Add forms means is not shown by the callers; it changes nothing here.
 using System.Collections;
 using System.Web.UI;
 

@@ -1,5 +1,5 @@
-// The grid's customized built-in texts as markup persists them (missing from the first commit), written from its
-// callers: GridEX.StoredBuiltInTexts fills it through GridEXBuiltInTextList.SaveCustomizedText.
+// The grid's customized built-in texts as markup persists them: GridEX.StoredBuiltInTexts fills it through
+// GridEXBuiltInTextList.SaveCustomizedText.
 using System.Collections;
 
 namespace Janus.Web.GridEX

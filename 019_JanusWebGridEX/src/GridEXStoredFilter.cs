@@ -1,6 +1,5 @@
-// A named filter condition kept in a table's StoredFilters (missing from the first commit), written from its
-// callers: GridEXStoredFilterCollection (markup, view state and layouts), GridEXTable (applying the default one,
-// resolving columns after load) and TableFilterConverter.
+// A named filter condition kept in a table's StoredFilters: GridEXStoredFilterCollection (markup, view state and
+// layouts), GridEXTable (applying the default one, resolving columns after load) and TableFilterConverter.
 using System;
 using System.ComponentModel;
 using System.Web.UI;

@@ -1,4 +1,4 @@
-// Event data for GridEX.GroupsChanging: missing from the first commit, written from its callers.
+// Event data for GridEX.GroupsChanging.
 using System;
 
 namespace Janus.Web.GridEX

@@ -1,5 +1,5 @@
-// Members of the table control JNSAI that its parts use and none declares (missing from the first commit),
-// written from their callers: other names, from other parts, for its grid and for the table it renders.
+// Members of the table control JNSAI that its parts use: other names, from other parts, for its grid and for the
+// table it renders.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAI

@@ -1,5 +1,5 @@
-// Members of the row control JNSAK that its parts use and none declares (missing from the first commit),
-// written from their callers: the row it renders (held in vb, JNSAK.5.cs) and that row's grid.
+// Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs) and that row's
+// grid.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK

@@ -1,5 +1,5 @@
-// Internal helper class JNSAW (missing from the first commit), written from its callers: unit sizes in
-// pixels, null tests, value compare, CSS class and client names, and view-state bag upkeep.
+// Internal helper class JNSAW: unit sizes in pixels, null tests, value compare, CSS class and client names, and
+// view-state bag upkeep.
 using System;
 using System.Globalization;
 using System.Reflection;

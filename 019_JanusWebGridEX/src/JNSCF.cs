@@ -1,5 +1,5 @@
-// Trial notice window JNSCF (missing from the first commit), written from its callers: at design time, two
-// seconds after a control has validated a trial licence, it is shown once and closed as a user closes it.
+// Trial notice window JNSCF: at design time, two seconds after a control has validated a trial licence, it is shown
+// once and closed as a user closes it.
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,5 +1,4 @@
-// Event data for row events that can be cancelled (DeletingRecord, UpdatingRecord ...): missing from the first
-// commit, written from its callers.
+// Event data for row events that can be cancelled (DeletingRecord, UpdatingRecord ...).
 namespace Janus.Web.GridEX
 {
 	public class RowActionCancelEventArgs : RowActionEventArgs

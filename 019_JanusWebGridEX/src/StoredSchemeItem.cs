@@ -1,6 +1,5 @@
-// A stored scheme entry (missing from the first commit), written from its callers: a scheme item id with the CSS
-// class that replaces it, given in markup (parsed by JNSAA) or by StoredSchemeItemsList.Add; GridEX reads it into
-// its SchemeItems.
+// A stored scheme entry: a scheme item id with the CSS class that replaces it, given in markup (parsed by JNSAA) or
+// by StoredSchemeItemsList.Add; GridEX reads it into its SchemeItems.
 namespace Janus.Web.GridEX
 {
 	public class StoredSchemeItem

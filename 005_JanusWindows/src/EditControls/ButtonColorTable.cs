@@ -1,6 +1,5 @@
-// The back colours UICheckBase paints its Office look with, for its visual style: no part defines
-// ButtonColorTable. The Office colours follow the palettes used by the panel
-// colour table, the others blend the system highlight as the rest of the assembly does.
+// The back colours UICheckBase paints its Office look with, for its visual style. The Office colours follow the
+// palettes used by the panel colour table, the others blend the system highlight as the rest of the assembly does.
 using System.Drawing;
 using Janus.Windows.UI;
 using VisualStyle = Janus.Windows.UI.VisualStyle;

@@ -1,6 +1,5 @@
-// Painting and focus helpers the check-box family calls as ControlUtilities: no part defines it. Written
-// from its callers; the backgrounds and borders join DrawingUtilities, which draws the same for the rest of
-// the assembly.
+// Painting and focus helpers the check-box family calls as ControlUtilities; the backgrounds and borders join
+// DrawingUtilities, which draws the same for the rest of the assembly.
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.UI;

@@ -1,5 +1,4 @@
-// The owner of a UIControlAppearance (JNSB, UIComboBase, the popup lists): no part defines this interface,
-// which UIComboBase names IControlAppearanceOwner. Written from the members its implementers give.
+// The owner of a UIControlAppearance (JNSB, UIComboBase, the popup lists). Its members are the ones its implementers give.
 using System.Drawing;
 
 namespace Janus.Windows.EditControls

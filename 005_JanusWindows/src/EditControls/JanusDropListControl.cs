@@ -1,6 +1,5 @@
-// The back colours UIComboBase gives its state styles for its visual style: no part defines
-// JanusDropListControl. Written from its callers, which only set VisualStyle and read the colours; the
-// Office colours follow the palettes used by the panel colour table.
+// The back colours UIComboBase gives its state styles for its visual style; its callers only set VisualStyle and read the
+// colours; the Office colours follow the palettes used by the panel colour table.
 using System.Drawing;
 using Janus.Windows.UI;
 using VisualStyle = Janus.Windows.UI.VisualStyle;

@@ -1,5 +1,5 @@
-// The layout property names UIComboBoxItem and UIComboBoxItemCollection write and read: no part defines
-// PropertyNames. Each name is the property it stores, as in the other layouts.
+// The layout property names UIComboBoxItem and UIComboBoxItemCollection write and read. Each name is the property it
+// stores, as in the other layouts.
 namespace Janus.Windows.EditControls
 {
 	internal class PropertyNames

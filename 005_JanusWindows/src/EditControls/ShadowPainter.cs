@@ -1,6 +1,5 @@
-// The themed ("shadowed") look of ScrollBarControl's parts: no part defines ShadowPainter or ShadowOptions.
-// Built on the Windows Forms scroll bar renderer; each Draw method answers false when
-// no theme can draw the part, and the control then draws its plain look.
+// The themed ("shadowed") look of ScrollBarControl's parts. Built on the Windows Forms scroll bar renderer; each Draw
+// method answers false when no theme can draw the part, and the control then draws its plain look.
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;

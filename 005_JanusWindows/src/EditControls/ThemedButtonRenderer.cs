@@ -1,5 +1,5 @@
-// Themed background of a UICheckBase shown as a button: no part defines ThemedButtonRenderer. Written from
-// its callers on the Windows Forms button renderer, which draws the plain look where visual styles are off.
+// Themed background of a UICheckBase shown as a button. Built on the Windows Forms button
+// renderer, which draws the plain look where visual styles are off.
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;

@@ -1,7 +1,6 @@
-// The themed look of UICheckBox's box and UIRadioButton's circle for one paint (the Office 2003 gradients
-// and the system glyphs): no part defines ThemedRenderer (UIRadioButton names it UIXpThemes). Written from
-// its callers; the colours follow the Office palettes used by the panel colour table, and the glyphs are
-// drawn by the Windows Forms check box and radio button renderers.
+// The themed look of UICheckBox's box and UIRadioButton's circle for one paint (the Office 2003 gradients and the
+// system glyphs); the colours follow the Office palettes used by the panel colour table, and the glyphs are drawn by
+// the Windows Forms check box and radio button renderers.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
-// Themed drawing of UIComboBase's frame and drop-down button: no part defines ThemedWindow or
-// VisualStyleHelper. Built on the Windows Forms visual style renderers; where visual
-// styles are not available (as under Mono) IsSupported is false and the callers draw their plain look.
+// Themed drawing of UIComboBase's frame and drop-down button. Built on the Windows Forms visual style renderers;
+// where visual styles are not available (as under Mono) IsSupported is false and the callers draw their plain look.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

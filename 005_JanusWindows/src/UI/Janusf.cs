@@ -1,6 +1,6 @@
-// The drawing helper that the Janus-named files call as Janus.Windows.UI.Janusf: no part defines it under
-// that name. DrawingUtilities (beside it, with no callers) is that helper; each member here hands on to it.
-// Where two members share a signature, the call sites show which is which (b: horizontal, bottom, index).
+// The drawing helper that the Janus-named files call as Janus.Windows.UI.Janusf. DrawingUtilities (beside it, with no
+// callers) is that helper; each member here hands on to it. Where two members share a signature, the call sites show
+// which is which (b: horizontal, bottom, index).
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.EditControls;

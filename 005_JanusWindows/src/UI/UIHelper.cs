@@ -1,6 +1,6 @@
 // The painting and focus helper that the tab control, the combo boxes, the check boxes and the rebar call as
-// UIHelper: no part defines it under that name. Each member hands on to the helper that already draws the
-// same for the rest of the assembly (DrawingUtilities, JNSCH, ControlUtilities).
+// UIHelper. Each member hands on to the helper that already draws the same for the rest of the assembly
+// (DrawingUtilities, JNSCH, ControlUtilities).
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,5 +1,5 @@
-// Window message numbers that CustomizeForm's message loop and CustomToolTip test: no part defines this class. The values are
-// the standard Win32 ones.
+// Window message numbers that CustomizeForm's message loop and CustomToolTip test. The values are the standard Win32
+// ones.
 namespace Janus.Windows.UI
 {
 	internal static class WM

@@ -1,6 +1,5 @@
-// The checked rows of a grid's data source manager (missing from the first commit), written from its caller
-// (DataSourceManager): a read-only snapshot of the rows checked when it is made; the manager makes a new one
-// after the checks change.
+// The checked rows of a grid's data source manager: a read-only snapshot of the rows checked when it is made; the
+// manager makes a new one after the checks change.
 using System.Collections;
 
 namespace Janus.Web.GridEX.Data

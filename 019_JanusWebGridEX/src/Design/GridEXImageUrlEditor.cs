@@ -1,5 +1,5 @@
-// Design-time editor of the grid's image URL properties (missing from the first commit; named in [Editor] by its
-// properties): the framework's image URL editor, as the grid's other image properties use directly.
+// Design-time editor of the grid's image URL properties (named in [Editor] by its properties): the framework's image
+// URL editor, as the grid's other image properties use directly.
 using System.Web.UI.Design;
 
 namespace Janus.Web.GridEX.Design

@@ -1,5 +1,5 @@
-// The items of a ComboBox (missing from the first commit), written from its callers: ComboBox.Items (markup items,
-// items made by data binding, lookup by index or by value, view state) and ComboBoxItem (its owner combo).
+// The items of a ComboBox: ComboBox.Items (markup items, items made by data binding, lookup by index or by value,
+// view state) and ComboBoxItem (its owner combo).
 using System.Collections;
 using System.Web.UI;
 

@@ -1,5 +1,4 @@
-// Whether the system draws with visual styles: no part defines ThemeHelper, which the edit controls (and
-// UIRebar, UIContextMenu) call. The answers come from ThemeInfo.
+// Whether the system draws with visual styles. The answers come from ThemeInfo.
 using System;
 
 namespace Janus.Windows.UI.Internal

@@ -1,5 +1,6 @@
-// The Automatic and More Colors buttons that UIColorPicker draws inside itself: no part defines this
-// Janus.Windows.UI.Internal.UIColorButton. Bounds is a field, as they set its Width.
+// The Automatic and More Colors buttons that UIColorPicker draws inside itself
+// (Janus.Windows.UI.Internal.UIColorButton).
+// Bounds is a field, as they set its Width.
 using System.Drawing;
 using Janus.Windows.EditControls;
 

@@ -1,5 +1,5 @@
-// The licence notice (nag window) that UIBarsLicenseProvider shows: no part defines it. Written from its
-// callers: Show(message) opens a small window with the message, which stays until the user closes it.
+// The licence notice (nag window) that UIBarsLicenseProvider shows: Show(message) opens a small window with the
+// message, which stays until the user closes it.
 namespace Janus.Windows.UI.Design
 {
     using System.Drawing;

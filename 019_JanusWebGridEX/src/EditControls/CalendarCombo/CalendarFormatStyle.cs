@@ -1,6 +1,6 @@
-// The format styles of the calendar combo and its drop-down calendar (missing from the first commit), written from
-// its callers (Calendar, CalendarCombo, ControlStyle): a grid format style (the callers use its style attributes)
-// that knows its owner and which of the defined styles it is, with the markup names of the calendar's styles.
+// The format styles of the calendar combo and its drop-down calendar: a grid format style (the callers use its style
+// attributes) that knows its owner and which of the defined styles it is, with the markup names of the calendar's
+// styles.
 using System.Web.UI;
 using System.Web.UI.WebControls;
 

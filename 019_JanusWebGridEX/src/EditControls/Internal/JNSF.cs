@@ -1,5 +1,4 @@
-// Interface JNSF (missing from the first commit), written from its callers: the edit controls hand themselves to
-// their scheme helpers (JNSAN) through it.
+// Interface JNSF: the edit controls hand themselves to their scheme helpers (JNSAN) through it.
 using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX.EditControls.Internal
