@@ -420,6 +420,7 @@ namespace Janus.Windows.GridEX
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
+         aah = new ControlStyle(this);
          selectedItems = new GridEXSelectedItemCollection(this);
          mouseHandler = new MouseHandler(this);
          InitRibbonActions();

@@ -275,6 +275,9 @@ namespace Janus.Windows.GridEX
 			get { return this.controlStyle; }
 		}
 
+		// The control style of the cell editors, used instead of the grid's while HasEditorsControlStyle is set.
+		private ControlStyle aah;
+
 		// Whether the paint cache must be made again after a resize.
 		private bool resizeFlag;
 

@@ -133,14 +133,14 @@ namespace Janus.Windows.GridEX
 
             // The value under "ControlStyle" comes from controlStyle. The load method resets controlStyle and
             // deserializes into it whether or not the key was written.
-            if (this.ControlStyle.cpn())
+            if (this.ControlStyle.ShouldSerialize())
                 detailsWriter.AddValue("ControlStyle", controlStyle);
             // GridControlStyle is only saved while the override flag is set; on load aah is always
             // reset first, so with the flag off it comes back reset.
             if (aag)
             {
                 detailsWriter.AddValue("OverrideControlStyleWithGridStyle", this.aag);
-                if (aah.cpn())
+                if (aah.ShouldSerialize())
                     detailsWriter.AddValue("GridControlStyle", aah);
             }
             // Always written, unlike most values here; the load side only applies it when the key

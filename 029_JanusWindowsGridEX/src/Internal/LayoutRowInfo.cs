@@ -28,6 +28,8 @@ namespace Janus.Windows.GridEX.Internal
         // The width of the laid-out items; for a card, the caption strip height, its selector and its whole size.
         internal int Width;
         internal int CardHeight;
+        // The height the table's layout gives a row that shows no grid row (headers, totals, separators).
+        private int height;
         internal LayoutItem CardSelectorItem;
         internal Size SizeRowTotal;
         internal LayoutRowInfo(LayoutRowType rowType, GridEXTable table)
@@ -57,6 +59,8 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (rowType == LayoutRowType.EmptyRow)
                     return emptyRowHeight;
+                if (gridEXRow == null)
+                    return height;
 
                 try
                 {
@@ -66,6 +70,13 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     return 0;
                 }
+            }
+            set
+            {
+                if (rowType == LayoutRowType.EmptyRow)
+                    emptyRowHeight = value;
+                else
+                    height = value;
             }
         }
 
