@@ -35,7 +35,18 @@ namespace Janus.Windows.GridEX
         // Whether the area is drawn with the colours of an Office or VS2010 style.
         internal bool IsOfficeStyle
         {
-            get { return this.ColorTable != null; }
+            get
+            {
+                VisualStyle style = this.VisualStyle;
+                return style == VisualStyle.Office2007 || style == VisualStyle.Office2010 || style == VisualStyle.VS2010;
+            }
+        }
+
+        // Whether the area is drawn by a theme, the Windows one or an Office or VS2010 style, rather than in
+        // the classic way; its colours are then in ColorTable.
+        internal bool UseThemes
+        {
+            get { return this.IsThemed || this.IsOfficeStyle; }
         }
 
         // Whether text is drawn with GDI+ (Graphics.DrawString) instead of GDI (TextRenderer).
@@ -57,7 +68,7 @@ namespace Janus.Windows.GridEX
             return null;
         }
 
-        // The colours of an Office or VS2010 style; null for the standard styles.
+        // The colours of the theme the area is drawn by; null when it is drawn in the classic way.
         internal JNSDO ColorTable
         {
             get
@@ -69,6 +80,8 @@ namespace Janus.Windows.GridEX
                         renderer = new VS2010ControlRenderer();
                     if (renderer != null)
                         this.colorTable = new JNSDO(renderer);
+                    else if (this.IsThemed)
+                        this.colorTable = new JNSDO();
                     this.colorTableDone = true;
                 }
                 return this.colorTable;

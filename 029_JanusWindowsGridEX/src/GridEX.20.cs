@@ -1032,23 +1032,23 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBox);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBox);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfo);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.a().e().a().a(GridColors.Header);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.controlStyle.a().c().a().a(GridColors.GroupRow);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRow);
                 case PredefinedStyle.AlternatingRowFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.AlternatingRow);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.AlternatingRow);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.a().f().a().a(GridColors.CardCaption);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaption);
                 case PredefinedStyle.SelectedInactiveFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.SelectedInactive);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.SelectedInactive);
                 case PredefinedStyle.RowFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.WindowColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowColor);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.NewRowFormatStyle:
                 case PredefinedStyle.GroupTotalRowFormatStyle:
                 case PredefinedStyle.TotalRowFormatStyle:
@@ -1073,17 +1073,17 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxGradient);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxGradient);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoGradient);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.a().e().a().a(GridColors.HeaderGradient);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.controlStyle.a().c().a().a(GridColors.GroupRowGradient);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowGradient);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionGradient);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionGradient);
                 default:
                     return Color.Empty;
             }
@@ -1096,32 +1096,32 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.RowFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.WindowTextColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowTextColor);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoText);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.a().e().a().a(GridColors.HeaderText);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
                     // they use Highlight when bmo is set and ControlDark when it is not. Other
                     // group row styles use GroupRowText.
                     if (this.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                     {
-                        if (this.controlStyle.a().c().a() != null)
+                        if (this.controlStyle.Stylers.GroupRows.GetOffice2007Renderer() != null)
                         {
-                            return this.controlStyle.a().c().a().GlyphColor;
+                            return this.controlStyle.Stylers.GroupRows.GetOffice2007Renderer().GlyphColor;
                         }
-                        if (this.controlStyle.a().c().bmo)
+                        if (this.controlStyle.Stylers.GroupRows.UseThemes)
                         {
                             return SystemColors.Highlight;
                         }
                         return SystemColors.ControlDark;
                     }
-                    return this.controlStyle.a().c().a().a(GridColors.GroupRowText);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowText);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionText);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionText);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.HighlightTextColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightTextColor);
                 default:
                     return Color.Empty;
             }

@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 			// Button flags are refreshed before painting, so the bba values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
-			JNSAJ renderer = controlStyle.a().a(item);
+			JNSAJ renderer = controlStyle.Stylers.VisualStyler(item);
 			bool useClip = aez;
 			// A preview row ignores the caller's horizontal clip and uses the full client width.
 			// In left-to-right layout its left edge is raised to the client left. In right-to-left
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				renderer.PaintAddornments(graphics, item, style, bounds);
-				renderer.aiy = controlStyle.a().a();
+				renderer.aiy = controlStyle.Stylers.BorderStyle;
 				renderer.PaintGridlines(graphics, item, bounds);
 
 				// When item.a() is false, a text size is stored with item.a(Size) for
@@ -414,14 +414,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When afb is not UseRowStyle and controlStyle.a().c().bmo is true, g(table) is returned as is.
+		/// When afb is not UseRowStyle and controlStyle.Stylers.GroupRows.UseThemes is true, g(table) is returned as is.
 		/// Otherwise the base comes from the row style (UseRowStyle) or from g(table) passed
 		/// through a(item.bap.clt()). Then a(row.RowStyle) and a(row.a()) are applied when there is
 		/// a row. A highlighted, selected GroupExpandBox finally gets a(A()).
 		/// </summary>
 		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.LayoutItem item, bool highlighted)
 		{
-			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.a().c().bmo == true)
+			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.Stylers.GroupRows.UseThemes == true)
 			{
 				return g(item.Group.Table);
 			}

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
                     for (int j = 0; j < drawing.Items.Count; ++j)
                     {
                         Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
-                        bf.a(controlStyle.a().d(), RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
+                        bf.a(controlStyle.Stylers.EditControls, RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
                     }
                 }
             }
@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX
 			// set, and 0 otherwise. It widens both the column step and the vertical gap between
 			// cards.
 			int spacing = 0;
-            if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
+            if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
                 spacing = 5;
             JNSAdjustVirtualVerticalScroll(CardWidth + spacing);
 
@@ -214,7 +214,7 @@ namespace Janus.Windows.GridEX
 				this.vk = new Janus.Windows.GridEX.Internal.JNSCH();
 
             int spacing = 0;
-            if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
+            if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
                 spacing = 5;
 
 			vk.clw();

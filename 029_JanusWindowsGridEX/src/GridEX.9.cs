@@ -199,18 +199,18 @@ namespace Janus.Windows.GridEX
             // color.
             if (ys)
             {
-                if (controlStyle.a().f().a() != null)
+                if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null)
                 {
-                    Pen gridPen = new Pen(controlStyle.a().f().a().BorderColor);
+                    Pen gridPen = new Pen(controlStyle.Stylers.Cards.GetOffice2007Renderer().BorderColor);
                     Rectangle frameRect = this.a(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
                     gridPen = null;
                 }
-                else if (controlStyle.a().f().bmo)
+                else if (controlStyle.Stylers.Cards.UseThemes)
                 {
-                    Color color = controlStyle.a().f().a().a(GridColors.Gridline);
+                    Color color = controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.Gridline);
                     Pen gridPen = new Pen(color);
                     // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
                     // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX
 
             // With a style-defined border, DrawRectangle paints the frame again, clipped to o().
             // The previous clip is restored before the temporary region is disposed.
-            if (controlStyle.a().f().a() != null && ys)
+            if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null && ys)
             {
                 Region clipRegion = new Region(o());
                 Region originalClip = g.Clip;
@@ -543,8 +543,8 @@ namespace Janus.Windows.GridEX
         private void DrawConnector(Graphics g, LayoutItem layoutColumn, Rectangle itemRect, Rectangle iconRect)
         {
             Pen connectorPen;
-            if (controlStyle.a(GridStyleArea.GroupByBox).a() != null)
-                connectorPen = new Pen(controlStyle.a(GridStyleArea.GroupByBox).a().a(GridColors.HeaderText));
+            if (controlStyle.GetStyle(GridStyleArea.GroupByBox).ColorTable != null)
+                connectorPen = new Pen(controlStyle.GetStyle(GridStyleArea.GroupByBox).ColorTable.GetColor(GridColors.HeaderText));
             else
                 connectorPen = new Pen(SystemColors.WindowFrame);
 
@@ -1060,8 +1060,8 @@ namespace Janus.Windows.GridEX
             else if (appearance == FocusStyle.Solid)
             {
                 Pen framePen;
-                if (controlStyle.a().i().a())
-                    framePen = new Pen(controlStyle.a().i().a().a(GridColors.HotElementBorder));
+                if (controlStyle.Stylers.GridLines.UseThemes)
+                    framePen = new Pen(controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HotElementBorder));
                 else
                     framePen = new Pen(abj.BackColor);
 

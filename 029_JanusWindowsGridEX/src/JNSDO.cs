@@ -6,9 +6,9 @@ using Janus.Windows.GridEX.Internal;
 namespace Janus.Windows.GridEX
 {
     /// <summary>
-    /// The colours an Office or VS2010 visual style paints the grid's areas with: the grid's own colours by
+    /// The colours a theme (the Windows one, an Office or the VS2010 style) paints the grid's areas with: the grid's own colours by
     /// GridColors and the four-stop gradients of headers, card captions and the record navigator by
-    /// Office2007Colors, taken from the style's control renderer.
+    /// Office2007Colors, taken from the style's control renderer or the system colours.
     /// </summary>
     internal class JNSDO
     {
@@ -58,6 +58,51 @@ namespace Janus.Windows.GridEX
             this.SetOffice(Office2007Colors.CardCaption1, renderer.EditButtonColor1, renderer.EditButtonColor2, renderer.EditButtonColor3, renderer.EditButtonColor4);
             this.SetOffice(Office2007Colors.CardCaptionSelected1, renderer.EditButtonPressed1, renderer.EditButtonPressed2, renderer.EditButtonPressed3, renderer.EditButtonPressed4);
             this.SetOffice(Office2007Colors.RecordNavigator1, renderer.EditButtonColor1, renderer.EditButtonColor2, renderer.EditButtonColor3, renderer.EditButtonColor4);
+        }
+
+        // The colours of the Windows theme, from the system colours.
+        internal JNSDO()
+        {
+            Color light = ControlPaint.LightLight(SystemColors.Control);
+            this.Set(GridColors.GroupByBox, SystemColors.ControlDark, SystemColors.ControlDark);
+            this.Set(GridColors.GroupByBoxInfo, SystemColors.Control, SystemColors.Control);
+            this.colors[(int)GridColors.GroupByBoxInfoText] = SystemColors.ControlText;
+            this.Set(GridColors.Header, light, SystemColors.Control);
+            this.colors[(int)GridColors.HeaderText] = SystemColors.ControlText;
+            this.colors[(int)GridColors.HeaderBorder] = SystemColors.ControlDark;
+            this.colors[(int)GridColors.Gridline] = SystemColors.ControlLight;
+            this.Set(GridColors.GroupRow, SystemColors.Control, SystemColors.Control);
+            this.colors[(int)GridColors.GroupRowText] = SystemColors.ControlText;
+            this.Set(GridColors.HotElement, SystemColors.ControlLightLight, SystemColors.ControlLight);
+            this.colors[(int)GridColors.HotElementBorder] = SystemColors.Highlight;
+            this.Set(GridColors.PressedElement, SystemColors.ControlLight, SystemColors.ControlDark);
+            this.colors[(int)GridColors.RowBackColor] = SystemColors.Window;
+            this.colors[(int)GridColors.RowForeColor] = SystemColors.WindowText;
+            this.colors[(int)GridColors.AlternatingRow] = SystemColors.Window;
+            this.colors[(int)GridColors.AlternatingRowText] = SystemColors.WindowText;
+            this.Set(GridColors.CardCaption, SystemColors.Control, SystemColors.Control);
+            this.colors[(int)GridColors.CardCaptionText] = SystemColors.ControlText;
+            this.Set(GridColors.SelectedCardCaption, SystemColors.Highlight, SystemColors.Highlight);
+            this.colors[(int)GridColors.SelectedCardCaptionText] = SystemColors.HighlightText;
+            this.Set(GridColors.Button, light, SystemColors.Control);
+            this.colors[(int)GridColors.ButtonText] = SystemColors.ControlText;
+            this.colors[(int)GridColors.ControlBorder] = SystemColors.ControlDark;
+            this.colors[(int)GridColors.Control] = SystemColors.Control;
+            this.colors[(int)GridColors.SelectedInactive] = SystemColors.InactiveCaption;
+            this.colors[(int)GridColors.DisabledBorder] = SystemColors.ControlLight;
+            this.colors[(int)GridColors.WindowColor] = SystemColors.Window;
+            this.colors[(int)GridColors.WindowTextColor] = SystemColors.WindowText;
+            this.colors[(int)GridColors.HighlightColor] = SystemColors.Highlight;
+            this.colors[(int)GridColors.HighlightTextColor] = SystemColors.HighlightText;
+            this.colors[(int)GridColors.ControlDark] = SystemColors.ControlDark;
+            this.colors[(int)GridColors.DisabledColor] = SystemColors.GrayText;
+            this.colors[(int)GridColors.SortArrow] = SystemColors.ControlDark;
+            this.SetOffice(Office2007Colors.Header1, light, light, SystemColors.Control, SystemColors.Control);
+            this.SetOffice(Office2007Colors.HeaderHot1, SystemColors.ControlLightLight, SystemColors.ControlLightLight, SystemColors.ControlLight, SystemColors.ControlLight);
+            this.SetOffice(Office2007Colors.HeaderPressed1, SystemColors.ControlLight, SystemColors.ControlLight, SystemColors.ControlDark, SystemColors.ControlDark);
+            this.SetOffice(Office2007Colors.CardCaption1, light, light, SystemColors.Control, SystemColors.Control);
+            this.SetOffice(Office2007Colors.CardCaptionSelected1, SystemColors.Highlight, SystemColors.Highlight, SystemColors.Highlight, SystemColors.Highlight);
+            this.SetOffice(Office2007Colors.RecordNavigator1, light, light, SystemColors.Control, SystemColors.Control);
         }
 
         // A colour and the gradient colour that follows it in GridColors.

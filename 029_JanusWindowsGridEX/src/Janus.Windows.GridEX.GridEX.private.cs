@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
 			int extraSpacing = 0;
 			// Cards are spaced 5 pixels further apart only when the Cards style area's a() is
 			// non-null and ys is set.
-			if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
+			if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
 			{
 				extraSpacing = 5;
 			}

@@ -460,21 +460,21 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// When the bmo flag on controlStyle.a().i() is set, or the object from controlStyle.a().i().a() exists, the
+        /// When the bmo flag on controlStyle.Stylers.GridLines is set, or the object from controlStyle.Stylers.GridLines.a() exists, the
         /// colour comes from that object's a(GridColors.Gridline); zt, the value behind
         /// GridLineColor, is returned only when bmo is false and that object is null.
         /// </summary>
         internal Color GetGridLineColor()
         {
-            if (this.controlStyle.a().i().bmo)
+            if (this.controlStyle.Stylers.GridLines.UseThemes)
             {
-                return this.controlStyle.a().i().a().a(GridColors.Gridline);
+                return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.Gridline);
             }
             else
             {
-                if (this.controlStyle.a().i().a() != null)
+                if (this.controlStyle.Stylers.GridLines.ColorTable != null)
                 {
-                    return this.controlStyle.a().i().a().a(GridColors.Gridline);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.Gridline);
                 }
                 return this.zt;
             }

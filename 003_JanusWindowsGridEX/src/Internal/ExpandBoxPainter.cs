@@ -19,10 +19,10 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal ExpandBoxPainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)
 		{
-			if (ds.cal || ds.a())
+			if (ds.UseThemes || ds.IsOfficeStyle)
 			{
-				this.collapsedImage = ExpandBoxPainter.CreateExpandBoxImage(ds.a(), false);
-				this.expandedImage = ExpandBoxPainter.CreateExpandBoxImage(ds.a(), true);
+				this.collapsedImage = ExpandBoxPainter.CreateExpandBoxImage(ds, false);
+				this.expandedImage = ExpandBoxPainter.CreateExpandBoxImage(ds, true);
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal static Image CreateExpandBoxImage(JNSDZ drawingStyle, bool expanded)
+		internal static Image CreateExpandBoxImage(DrawingStyle drawingStyle, bool expanded)
 		{
 			Bitmap bmp = new Bitmap(14, 14);
 			Graphics g = Graphics.FromImage(bmp);
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX.Internal
 				expandBoxStyle = gridEX.HierarchicalExpandBoxStyle;
 				if (expandBoxStyle == ExpandBoxStyle.UseVisualStyle)
 				{
-					switch (ds.a())
+					switch (ds.VisualStyle)
 					{
 						case VisualStyle.VS2010:
 						case VisualStyle.Office2010:
@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX.Internal
 				return;
 			}
 
-			if (ds.a() || ds.cal)
+			if (ds.IsOfficeStyle || ds.UseThemes)
 			{
 				Image img = null;
 				if (item.LayoutRow.GridEXRow.Expanded)
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			else
 			{
-				if (ds.cal)
+				if (ds.UseThemes)
 				{
 					this.PaintThemedGlyph(g, rect, item.LayoutRow.GridEXRow.Expanded);
 				}

@@ -52,24 +52,24 @@ namespace Janus.Windows.GridEX.Internal
 			imageRectangle.X = rect.X + (rect.Width - imageRectangle.Width) / 2;
 			imageRectangle.Y = rect.Y + (rect.Height - imageRectangle.Height) / 2;
 			Color foreColor = style.ForeColor;
-			if (ds.a() == VisualStyle.Standard)
+			if (ds.VisualStyle == VisualStyle.Standard)
 			{
-				if (ds.cal)
+				if (ds.UseThemes)
 				{
 					this.PaintCaptionCircle(g, rect, selected);
 					if (selected)
 					{
 						if (item.Hot)
-							foreColor = ds.a().a(GridColors.CardCaptionGradient);
+							foreColor = ds.ColorTable.GetColor(GridColors.CardCaptionGradient);
 						else
-							foreColor = ds.a().a(GridColors.SelectedCardCaptionText);
+							foreColor = ds.ColorTable.GetColor(GridColors.SelectedCardCaptionText);
 					}
 					else
 					{
 						if (item.Hot)
-							foreColor = Color.FromArgb(124, ds.a().a(GridColors.CardCaptionText));
+							foreColor = Color.FromArgb(124, ds.ColorTable.GetColor(GridColors.CardCaptionText));
 						else
-							foreColor = ds.a().a(GridColors.CardCaptionText);
+							foreColor = ds.ColorTable.GetColor(GridColors.CardCaptionText);
 					}
 				}
 				else if (item.Hot)
@@ -81,22 +81,22 @@ namespace Janus.Windows.GridEX.Internal
 			else if (item.Hot)
 			{
 				foreColor = Color.Black;
-				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ds.a().a(GridColors.HotElement), ds.a().a(GridColors.HotElementGradient), 90);
+				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ds.ColorTable.GetColor(GridColors.HotElement), ds.ColorTable.GetColor(GridColors.HotElementGradient), 90);
 				g.FillRectangle(brush, imageRectangle);
 				brush.Dispose();
-				if (ds.a() != VisualStyle.Office2007)
+				if (ds.VisualStyle != VisualStyle.Office2007)
 				{
-					Pen pen = new Pen(ds.a().a(GridColors.HotElementBorder));
+					Pen pen = new Pen(ds.ColorTable.GetColor(GridColors.HotElementBorder));
 					JNSCK.DrawBackground(g, pen, imageRectangle);
 					pen.Dispose();
 				}
 			}
-			else if (ds.cal)
+			else if (ds.UseThemes)
 			{
 				if (selected)
-					foreColor = ds.a().a(GridColors.SelectedCardCaptionText);
+					foreColor = ds.ColorTable.GetColor(GridColors.SelectedCardCaptionText);
 				else
-					foreColor = ds.a().a(GridColors.CardCaptionText);
+					foreColor = ds.ColorTable.GetColor(GridColors.CardCaptionText);
 			}
 
 			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
@@ -125,13 +125,13 @@ namespace Janus.Windows.GridEX.Internal
 			Pen pen;
 			if (selected)
 			{
-				brush = new SolidBrush(Color.FromArgb(192, ds.a().a(GridColors.SelectedCardCaption)));
-				pen = new Pen(Color.FromArgb(124, ds.a().a(GridColors.CardCaption)));
+				brush = new SolidBrush(Color.FromArgb(192, ds.ColorTable.GetColor(GridColors.SelectedCardCaption)));
+				pen = new Pen(Color.FromArgb(124, ds.ColorTable.GetColor(GridColors.CardCaption)));
 			}
 			else
 			{
-				brush = new SolidBrush(Color.FromArgb(192, ds.a().a(GridColors.CardCaption)));
-				pen = new Pen(Color.FromArgb(124, ds.a().a(GridColors.CardCaptionText)));
+				brush = new SolidBrush(Color.FromArgb(192, ds.ColorTable.GetColor(GridColors.CardCaption)));
+				pen = new Pen(Color.FromArgb(124, ds.ColorTable.GetColor(GridColors.CardCaptionText)));
 			}
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			g.FillEllipse(brush, rect);

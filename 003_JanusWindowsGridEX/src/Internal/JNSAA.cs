@@ -21,42 +21,42 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
         {
-            if (ds.a())
+            if (ds.IsOfficeStyle)
             {
-                if (ds.a() != null)
+                if (ds.GetOffice2007Renderer() != null)
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton ||
                         item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr);
+                            ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr);
                     }
                     else
-                        ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr, _shrinkUp, _shrinkDown);
+                        ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr, _shrinkUp, _shrinkDown);
                 }
                 else
                 {
                     if (item.Disabled)
                     {
-                        Pen outPen = new Pen(ds.a().a(GridColors.DisabledBorder));
+                        Pen outPen = new Pen(ds.ColorTable.GetColor(GridColors.DisabledBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else if (item.Hot || item.Pressed)
                     {
-                        Pen outPen = new Pen(ds.a().a(GridColors.HotElementBorder));
+                        Pen outPen = new Pen(ds.ColorTable.GetColor(GridColors.HotElementBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else
                     {
-                        Pen outPen = new Pen(ds.a().a(GridColors.ControlBorder));
+                        Pen outPen = new Pen(ds.ColorTable.GetColor(GridColors.ControlBorder));
                         JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                 }
             }
-            else if (!ds.cal)
+            else if (!ds.UseThemes)
             {
                 if (_UpDownPainter != null)
                 {
@@ -73,39 +73,39 @@ namespace Janus.Windows.GridEX.Internal
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
 
-            if (ds.a() != null)
+            if (ds.GetOffice2007Renderer() != null)
             {
                 rect.Inflate(-1, -1);
-                ds.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
+                ds.GetOffice2007Renderer().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
             }
-            else if (ds.a())
+            else if (ds.IsOfficeStyle)
             {
                 Color darkColor;
                 Color lightColor;
                 
                 if (item.Disabled)
                     darkColor =
-                    lightColor = ds.a().a(GridColors.DisabledColor);
+                    lightColor = ds.ColorTable.GetColor(GridColors.DisabledColor);
                 else if (item.Pressed)
                 {
-                    darkColor = ds.a().a(GridColors.PressedElement);
-                    lightColor = ds.a().a(GridColors.PressedElementGradient);
+                    darkColor = ds.ColorTable.GetColor(GridColors.PressedElement);
+                    lightColor = ds.ColorTable.GetColor(GridColors.PressedElementGradient);
                 }
                 else if (item.Hot)
                 {
-                    darkColor = ds.a().a(GridColors.HotElement);
-                    lightColor = ds.a().a(GridColors.HotElementGradient);
+                    darkColor = ds.ColorTable.GetColor(GridColors.HotElement);
+                    lightColor = ds.ColorTable.GetColor(GridColors.HotElementGradient);
                 }
                 else
                 {
-                    darkColor = ds.a().a(GridColors.Button);
-                    lightColor = ds.a().a(GridColors.ButtonGradient);
+                    darkColor = ds.ColorTable.GetColor(GridColors.Button);
+                    lightColor = ds.ColorTable.GetColor(GridColors.ButtonGradient);
                 }
                 LinearGradientBrush lgb =
                     new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), darkColor, lightColor, 90F);
  
                 Blend blend = null;
-                if (ds.cal)
+                if (ds.UseThemes)
                 {
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0.0f, 0.53f, 0.53f, 1.0f };
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.Internal
                 g.FillRectangle(lgb, rect);
                 lgb.Dispose();
             }
-            else if (ds.cal)
+            else if (ds.UseThemes)
             {
                 switch (item.ItemType)
                 {
@@ -245,31 +245,31 @@ namespace Janus.Windows.GridEX.Internal
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:
-                        if (ds.a())
+                        if (ds.IsOfficeStyle)
                         {
                             Brush br;
 
-                            if (ds.a() != null)
+                            if (ds.GetOffice2007Renderer() != null)
                             {
                                 if (item.Disabled)
-                                    br = new SolidBrush(ds.a().DisabledGlyphColor);
+                                    br = new SolidBrush(ds.GetOffice2007Renderer().DisabledGlyphColor);
                                 else
-                                    br = new SolidBrush(ds.a().GlyphColor);
+                                    br = new SolidBrush(ds.GetOffice2007Renderer().GlyphColor);
                             }
                             else
                             {
                                 if (item.Disabled)
-                                    br = new SolidBrush(ds.a().a(GridColors.DisabledBorder));
+                                    br = new SolidBrush(ds.ColorTable.GetColor(GridColors.DisabledBorder));
                                 else
-                                    br = new SolidBrush(ds.a().a(GridColors.ButtonText));
+                                    br = new SolidBrush(ds.ColorTable.GetColor(GridColors.ButtonText));
                             }
                             rect.Offset(1, 0);
-                            ControlStyle.a(g, rect, br);
+                            ControlStyle.DrawEllipsis(g, rect, br);
                             br.Dispose();
                         }
                         else
                         {
-                            if(ds.cal)
+                            if(ds.UseThemes)
                             {
                                 rect.Inflate(-1, -1);
                             }
@@ -300,36 +300,36 @@ namespace Janus.Windows.GridEX.Internal
                             Color textColor = _UpDownPainter.ControlTextColor;
                             if (item.Disabled)
                             {
-                                if (ds.a() != null)
-                                    textColor = ds.a().DisabledGlyphColor;
+                                if (ds.GetOffice2007Renderer() != null)
+                                    textColor = ds.GetOffice2007Renderer().DisabledGlyphColor;
                                 else
-                                    textColor = ds.a().a(GridColors.DisabledBorder);
+                                    textColor = ds.ColorTable.GetColor(GridColors.DisabledBorder);
                             }
                             else
                             {
-                                if (ds.a() != null)
-                                    textColor = ds.a().GlyphColor;
+                                if (ds.GetOffice2007Renderer() != null)
+                                    textColor = ds.GetOffice2007Renderer().GlyphColor;
                             }
                             r.a(g, item.b(), rect, owner.DefaultFont, textColor);
                         }
                         break;
                     case ButtonStyle.DownArrow:
-                        if (ds.a() != null)
+                        if (ds.GetOffice2007Renderer() != null)
                         {
-                            ds.a().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
+                            ds.GetOffice2007Renderer().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
                         }
-                        else if (ds.a())
+                        else if (ds.IsOfficeStyle)
                         {
                             Pen outPen;
                             if (!item.Disabled)
-                                outPen = new Pen(ds.a().a(GridColors.ButtonText));
+                                outPen = new Pen(ds.ColorTable.GetColor(GridColors.ButtonText));
                             else
-                                outPen = new Pen(ds.a().a(GridColors.DisabledBorder));
+                                outPen = new Pen(ds.ColorTable.GetColor(GridColors.DisabledBorder));
 
-                            ControlStyle.a(g, arrowSpace, rect, arrowType, outPen);
+                            ControlStyle.DrawArrow(g, arrowSpace, rect, arrowType, outPen);
                             outPen.Dispose();
                         }
-                        else if (!ds.cal)
+                        else if (!ds.UseThemes)
                         {
                             Pen outPen;
                             if (item.Disabled)
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 arrowSpace = rect.Height + 2;
                             }
-                            ControlStyle.a(g, arrowSpace, rect, arrowType, outPen);
+                            ControlStyle.DrawArrow(g, arrowSpace, rect, arrowType, outPen);
                         }
                         break;
                 }

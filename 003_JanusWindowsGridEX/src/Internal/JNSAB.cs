@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Internal
                         if (JNSCK.cmz())
                         {
                             JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
-                            ControlStyle.a(g, rect.Width, rect, 1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
+                            ControlStyle.DrawArrow(g, rect.Width, rect, 1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
                             JNSFC.l(g, rect, item.Hot, item.Pressed, !item.Disabled);
@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX.Internal
                         if (JNSCK.cmz())
                         {
                             JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
-                            ControlStyle.a(g, rect.Width, rect, -1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
+                            ControlStyle.DrawArrow(g, rect.Width, rect, -1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
                             JNSFC.k(g, rect, item.Hot, item.Pressed, !item.Disabled);

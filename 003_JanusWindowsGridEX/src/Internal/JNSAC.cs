@@ -14,18 +14,18 @@ namespace Janus.Windows.GridEX.Internal
         internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             rect.Width -= 1;
-            if (ds.a() != null)
+            if (ds.GetOffice2007Renderer() != null)
             {
                 base.PaintBackground(g, item, style, rect, selected, focused);
                 Rectangle shadowRect = new Rectangle(rect.X - 1, rect.Y - 1, rect.Width + 2, rect.Height + 1);
 
                 if (!item.LayoutRow.GridEXRow.Expanded)
                     shadowRect.Height += 1;
-                Pen outerPen = new Pen(ds.a().BorderColor);
+                Pen outerPen = new Pen(ds.GetOffice2007Renderer().BorderColor);
                 JNSCK.DrawBackground(g, outerPen, shadowRect);
                 outerPen.Dispose();
             }
-            else if (ds.cal)
+            else if (ds.UseThemes)
             {
                 Brush brush = GetBackBrush(rect, item, style, selected, focused);
                 rect.Height -= 1;
@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX.Internal
                 gPath.AddPolygon(points);
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 g.FillPath(brush, gPath);
-                Pen pen = new Pen(ds.a().a(GridColors.Gridline));
+                Pen pen = new Pen(ds.ColorTable.GetColor(GridColors.Gridline));
                 g.DrawPath(pen, gPath);
                 pen.Dispose();
                 g.SmoothingMode = SmoothingMode.Default;
@@ -57,16 +57,16 @@ namespace Janus.Windows.GridEX.Internal
         {
             Color backColor = Color.Empty, backColorGradient = Color.Empty;
 
-            if (ds.a())
+            if (ds.IsOfficeStyle)
             {
-                if (ds.a() != null)
+                if (ds.GetOffice2007Renderer() != null)
                 {
                     ColorBlend cBlend = null;
                     LinearGradientBrush _TD =
-                        new LinearGradientBrush(Rectangle.Inflate(rect, 0, 1), ds.a().a(GridColors.SelectedCardCaption), ds.a().a(GridColors.SelectedCardCaptionGradient), 90F);
+                        new LinearGradientBrush(Rectangle.Inflate(rect, 0, 1), ds.ColorTable.GetColor(GridColors.SelectedCardCaption), ds.ColorTable.GetColor(GridColors.SelectedCardCaptionGradient), 90F);
                     if (selected && focused)
                     {
-                        if (ds.a() == VisualStyle.VS2010)
+                        if (ds.VisualStyle == VisualStyle.VS2010)
                         {
                             Blend blend = new Blend();
                             blend.Positions = new float[] { 0.0f, 0.4f, 0.45f, 1.0f };
@@ -78,10 +78,10 @@ namespace Janus.Windows.GridEX.Internal
                             cBlend = new ColorBlend();
                             cBlend.Colors = new Color[] 
                             {  
-                                ds.a().a(Office2007Colors.CardCaptionSelected1),
-                                ds.a().a(Office2007Colors.CardCaptionSelected2),
-                                ds.a().a(Office2007Colors.CardCaptionSelected3),
-                                ds.a().a(Office2007Colors.CardCaptionSelected4),
+                                ds.ColorTable.GetColor(Office2007Colors.CardCaptionSelected1),
+                                ds.ColorTable.GetColor(Office2007Colors.CardCaptionSelected2),
+                                ds.ColorTable.GetColor(Office2007Colors.CardCaptionSelected3),
+                                ds.ColorTable.GetColor(Office2007Colors.CardCaptionSelected4),
                             };
                             cBlend.Positions = new float[] { 0.0f, (float)0.35, (float)0.35, 1.0f };
                         }
@@ -91,10 +91,10 @@ namespace Janus.Windows.GridEX.Internal
                         cBlend = new ColorBlend();
                         cBlend.Colors = new Color[] 
                         {                                                
-                            ds.a().a(Office2007Colors.CardCaption1),                            
-                            ds.a().a(Office2007Colors.CardCaption2),
-                            ds.a().a(Office2007Colors.CardCaption3),                            
-                            ds.a().a(Office2007Colors.CardCaption4),                            
+                            ds.ColorTable.GetColor(Office2007Colors.CardCaption1),                            
+                            ds.ColorTable.GetColor(Office2007Colors.CardCaption2),
+                            ds.ColorTable.GetColor(Office2007Colors.CardCaption3),                            
+                            ds.ColorTable.GetColor(Office2007Colors.CardCaption4),                            
                         };
                         cBlend.Positions = new float[] { 0.0f, (float)0.35, (float)0.35, 1.0f };
                     }
@@ -106,17 +106,17 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 else
                 {
-                    if (ds.cal)
+                    if (ds.UseThemes)
                     {
                         if (selected)
                         {
-                            backColor = ds.a().a(GridColors.SelectedCardCaption);
-                            backColorGradient = ds.a().a(GridColors.SelectedCardCaptionGradient);
+                            backColor = ds.ColorTable.GetColor(GridColors.SelectedCardCaption);
+                            backColorGradient = ds.ColorTable.GetColor(GridColors.SelectedCardCaptionGradient);
                         }
                         else
                         {
-                            backColor = ds.a().a(GridColors.CardCaption);
-                            backColorGradient = ds.a().a(GridColors.CardCaptionGradient);
+                            backColor = ds.ColorTable.GetColor(GridColors.CardCaption);
+                            backColorGradient = ds.ColorTable.GetColor(GridColors.CardCaptionGradient);
                         }
                     }
                     else
@@ -134,18 +134,18 @@ namespace Janus.Windows.GridEX.Internal
                     return b;
                 }
             }
-            else if (ds.cal)
+            else if (ds.UseThemes)
             {
                 rect.Inflate(1, 1);
                 if (selected)
                 {
-                    backColor = ds.a().a(GridColors.SelectedCardCaption);
-                    backColorGradient = ds.a().a(GridColors.SelectedCardCaptionGradient);
+                    backColor = ds.ColorTable.GetColor(GridColors.SelectedCardCaption);
+                    backColorGradient = ds.ColorTable.GetColor(GridColors.SelectedCardCaptionGradient);
                 }
                 else
                 {
-                    backColor = ds.a().a(GridColors.CardCaption);
-                    backColorGradient = ds.a().a(GridColors.CardCaptionGradient);
+                    backColor = ds.ColorTable.GetColor(GridColors.CardCaption);
+                    backColorGradient = ds.ColorTable.GetColor(GridColors.CardCaptionGradient);
                 }
 
                 LinearGradientBrush b = new LinearGradientBrush(rect, backColor, backColorGradient, 0.0f);
@@ -157,12 +157,12 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override Brush GetForeBrush(GridEXFormatStyle style, LayoutItem item, bool selected, bool focused)
         {
-            if (ds.cal)
+            if (ds.UseThemes)
             {
                 if (selected)
-                    return new SolidBrush(ds.a().a(GridColors.SelectedCardCaptionText));
+                    return new SolidBrush(ds.ColorTable.GetColor(GridColors.SelectedCardCaptionText));
                 else
-                    return new SolidBrush(ds.a().a(GridColors.CardCaptionText));
+                    return new SolidBrush(ds.ColorTable.GetColor(GridColors.CardCaptionText));
             }
             else
                 return base.GetForeBrush(style, item, selected, focused);

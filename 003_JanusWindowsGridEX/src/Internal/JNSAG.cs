@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (this.headerBorderPen == null)
 			{
-				this.headerBorderPen = new Pen(this.ds.a().a(GridColors.HeaderBorder));
+				this.headerBorderPen = new Pen(this.ds.ColorTable.GetColor(GridColors.HeaderBorder));
 			}
 			return this.headerBorderPen;
 		}
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal override Brush GetForeBrush(GridEXFormatStyle style, LayoutItem item, bool selected, bool focused)
 		{
-			if (this.ds.a() != null && this.ds.a() == VisualStyle.Office2010)
+			if (this.ds.GetOffice2007Renderer() != null && this.ds.VisualStyle == VisualStyle.Office2010)
 			{
 				if (item.Pressed || item.Hot)
 				{
@@ -56,16 +56,16 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
-            if (this.ds.a() != null && this.ds.a() == VisualStyle.Office2010)
+            if (this.ds.GetOffice2007Renderer() != null && this.ds.VisualStyle == VisualStyle.Office2010)
             {
                 if (item.Pressed)
                 {
-                    this.ds.a().DrawEditButtonBackground(g, rect, false, true, false);
+                    this.ds.GetOffice2007Renderer().DrawEditButtonBackground(g, rect, false, true, false);
                     return;
                 }
                 if (item.Hot)
                 {
-                    this.ds.a().DrawEditButtonBackground(g, rect, true, false, false);
+                    this.ds.GetOffice2007Renderer().DrawEditButtonBackground(g, rect, true, false, false);
                     return;
                 }
             }
@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX.Internal
 
             Color Col1 = Color.Empty;
             Color Col2 = Color.Empty;
-            if (this.ds.a() != null && this.ds.a() == VisualStyle.Office2007)
+            if (this.ds.GetOffice2007Renderer() != null && this.ds.VisualStyle == VisualStyle.Office2007)
             {
                 ColorBlend colorBlend = null;
                 if (item.Pressed)
@@ -85,10 +85,10 @@ namespace Janus.Windows.GridEX.Internal
                     colorBlend = new ColorBlend();
                     colorBlend.Colors = new Color[]
 							{
-								this.ds.a().a(Office2007Colors.HeaderPressed1),
-								this.ds.a().a(Office2007Colors.HeaderPressed2),
-								this.ds.a().a(Office2007Colors.HeaderPressed3),
-								this.ds.a().a(Office2007Colors.HeaderPressed4)
+								this.ds.ColorTable.GetColor(Office2007Colors.HeaderPressed1),
+								this.ds.ColorTable.GetColor(Office2007Colors.HeaderPressed2),
+								this.ds.ColorTable.GetColor(Office2007Colors.HeaderPressed3),
+								this.ds.ColorTable.GetColor(Office2007Colors.HeaderPressed4)
 							};
                     colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
                 }
@@ -97,10 +97,10 @@ namespace Janus.Windows.GridEX.Internal
                     colorBlend = new ColorBlend();
                     colorBlend.Colors = new Color[]
 						{
-							this.ds.a().a(Office2007Colors.HeaderHot1),
-							this.ds.a().a(Office2007Colors.HeaderHot2),
-							this.ds.a().a(Office2007Colors.HeaderHot3),
-							this.ds.a().a(Office2007Colors.HeaderHot4)
+							this.ds.ColorTable.GetColor(Office2007Colors.HeaderHot1),
+							this.ds.ColorTable.GetColor(Office2007Colors.HeaderHot2),
+							this.ds.ColorTable.GetColor(Office2007Colors.HeaderHot3),
+							this.ds.ColorTable.GetColor(Office2007Colors.HeaderHot4)
 						};
                     colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
                 }
@@ -109,10 +109,10 @@ namespace Janus.Windows.GridEX.Internal
                     colorBlend = new ColorBlend();
                     colorBlend.Colors = new Color[]
 						{
-							this.ds.a().a(Office2007Colors.Header1),
-							ds.a().a(Office2007Colors.Header2),
-							ds.a().a(Office2007Colors.Header3),
-							ds.a().a(Office2007Colors.Header4)
+							this.ds.ColorTable.GetColor(Office2007Colors.Header1),
+							ds.ColorTable.GetColor(Office2007Colors.Header2),
+							ds.ColorTable.GetColor(Office2007Colors.Header3),
+							ds.ColorTable.GetColor(Office2007Colors.Header4)
 						};
                     colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
                 }
@@ -121,19 +121,19 @@ namespace Janus.Windows.GridEX.Internal
                     brush.InterpolationColors = colorBlend;
                 return brush;
             }
-            else if (this.ds.a() == VisualStyle.Standard)
+            else if (this.ds.VisualStyle == VisualStyle.Standard)
             {
                 Blend theBlend = null;
-                bool theIsPressedHot = (this.ds.a() == VisualStyle.Standard);
+                bool theIsPressedHot = (this.ds.VisualStyle == VisualStyle.Standard);
                 if (item.Pressed)
                 {
-                    Col1 = this.ds.a().a(GridColors.PressedElement);
-                    Col2 = this.ds.a().a(GridColors.PressedElementGradient);
+                    Col1 = this.ds.ColorTable.GetColor(GridColors.PressedElement);
+                    Col2 = this.ds.ColorTable.GetColor(GridColors.PressedElementGradient);
                     theIsPressedHot = false;
                 }
                 else
                 {
-                    if (this.ds.a() == VisualStyle.VS2010)
+                    if (this.ds.VisualStyle == VisualStyle.VS2010)
                     {
                         theBlend = new Blend(4);
                         theBlend.Positions = new float[] { 0, 0.35F, 0.5F, 1.0F };
@@ -141,17 +141,17 @@ namespace Janus.Windows.GridEX.Internal
                     }
                     if (item.Hot)
                     {
-                        Col1 = this.ds.a().a(GridColors.HotElement);
-                        Col2 = this.ds.a().a(GridColors.HotElementGradient);
+                        Col1 = this.ds.ColorTable.GetColor(GridColors.HotElement);
+                        Col2 = this.ds.ColorTable.GetColor(GridColors.HotElementGradient);
                         theIsPressedHot = false;
                     }
                 }
-                if (this.ds.cal)
+                if (this.ds.UseThemes)
                 {
                     if (!item.Pressed && !item.Hot)
                     {
-                        Col1 = this.ds.a().a(GridColors.Header);
-                        Col2 = this.ds.a().a(GridColors.HeaderGradient);
+                        Col1 = this.ds.ColorTable.GetColor(GridColors.Header);
+                        Col2 = this.ds.ColorTable.GetColor(GridColors.HeaderGradient);
                     }
                     if (theIsPressedHot && theBlend == null)
                     {
@@ -178,17 +178,17 @@ namespace Janus.Windows.GridEX.Internal
 
                 return brush;
             }
-            else if (this.ds.cal == true)
+            else if (this.ds.UseThemes == true)
             {
                 if (item.Pressed)
                 {
-                    Col1 = this.ds.a().a(GridColors.PressedElement);
-                    Col2 = this.ds.a().a(GridColors.PressedElementGradient);
+                    Col1 = this.ds.ColorTable.GetColor(GridColors.PressedElement);
+                    Col2 = this.ds.ColorTable.GetColor(GridColors.PressedElementGradient);
                 }
                 else
                 {
-                    Col1 = this.ds.a().a(GridColors.Header);
-                    Col2 = this.ds.a().a(GridColors.HeaderGradient);
+                    Col1 = this.ds.ColorTable.GetColor(GridColors.Header);
+                    Col2 = this.ds.ColorTable.GetColor(GridColors.HeaderGradient);
                 }
                 LinearGradientBrush brush = new LinearGradientBrush(System.Drawing.Rectangle.Inflate(rect, 0, 1), Col1, Col2, 90f);
                 return brush;
@@ -201,9 +201,9 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override void PaintBackgroundImage(Graphics g, Rectangle rect, GridEXFormatStyle style)
         {
-            if (this.ds.cal == false)
+            if (this.ds.UseThemes == false)
             {
-                if (this.ds.a() == VisualStyle.Standard)
+                if (this.ds.VisualStyle == VisualStyle.Standard)
                     return;
                 base.PaintBackgroundImage(g, rect, style);
             }
@@ -212,11 +212,11 @@ namespace Janus.Windows.GridEX.Internal
 		internal override Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
 		{
 			Rectangle result;
-			if (this.ds.a() == VisualStyle.Standard)
+			if (this.ds.VisualStyle == VisualStyle.Standard)
 			{
 				result = Rectangle.Inflate(rect, -1, -1);
 			}
-			else if (this.ds.cal == true)
+			else if (this.ds.UseThemes == true)
 			{
 				result = new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 3, rect.Height - 3);
 			}
@@ -235,11 +235,11 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
-			if (this.ds.a() == VisualStyle.Standard)
+			if (this.ds.VisualStyle == VisualStyle.Standard)
 			{
 				if (item.Pressed || item.Hot)
 				{
-					Pen pen = new Pen(this.ds.a().a(GridColors.HotElementBorder));
+					Pen pen = new Pen(this.ds.ColorTable.GetColor(GridColors.HotElementBorder));
 					if (item.h())
 					{
 						rect.Y--;
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-					if (this.ds.a() != VisualStyle.VS2010)
+					if (this.ds.VisualStyle != VisualStyle.VS2010)
 					{
 						//Draw the white lines
 						if ((item.Borders & BorderFlags.ConnectorLeft) == BorderFlags.ConnectorLeft)
@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX.Internal
 							g.DrawLine(Pens.White, rect.X, rect.Y, rect.Right - 1, rect.Y);
 						}
 					}
-					Pen pen = new Pen(this.ds.a().a(GridColors.HeaderBorder));
+					Pen pen = new Pen(this.ds.ColorTable.GetColor(GridColors.HeaderBorder));
 					if ((item.Borders & BorderFlags.ConnectorRight) == BorderFlags.ConnectorRight)
 					{
 						g.DrawLine(pen, rect.Right - 1, rect.Y + 3, rect.Right - 1, rect.Bottom - 5);
@@ -295,7 +295,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen.Dispose();
 				}
 			}
-			else if (this.ds.cal == true)
+			else if (this.ds.UseThemes == true)
 			{
 				if (item.Pressed)
 				{
@@ -309,13 +309,13 @@ namespace Janus.Windows.GridEX.Internal
 					g.DrawLine(this.a(), rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					rect.Width--;
 					rect.Height--;
-					LinearGradientBrush brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), this.ds.a().a(GridColors.HotElement), this.ds.a().a(GridColors.HotElementGradient), 90f);
+					LinearGradientBrush brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), this.ds.ColorTable.GetColor(GridColors.HotElement), this.ds.ColorTable.GetColor(GridColors.HotElementGradient), 90f);
 					Pen pen = new Pen(brush);
 					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
 					brush.Dispose();
 					rect.Inflate(-1, -1);
-					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSCK.Blend(this.ds.a().a(GridColors.HotElement), this.ds.a().a(GridColors.HotElementGradient), 0.5f), JNSCK.Blend(Color.White, this.ds.a().a(GridColors.HotElementGradient), 0f), 90f);
+					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSCK.Blend(this.ds.ColorTable.GetColor(GridColors.HotElement), this.ds.ColorTable.GetColor(GridColors.HotElementGradient), 0.5f), JNSCK.Blend(Color.White, this.ds.ColorTable.GetColor(GridColors.HotElementGradient), 0f), 90f);
 					pen = new Pen(brush);
 					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
@@ -325,12 +325,12 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					g.DrawLine(SystemPens.ControlLightLight, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);
 					g.DrawLine(SystemPens.ControlLightLight, rect.Left, rect.Top, rect.Right - 1, rect.Top);
-                    Pen pen = new Pen(this.ds.a().a(GridColors.HeaderBorder));
+                    Pen pen = new Pen(this.ds.ColorTable.GetColor(GridColors.HeaderBorder));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					pen.Dispose();
 					rect.Inflate(-1, -1);
-					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ds.a().a(GridColors.HeaderGradient), 0.35f));
+					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ds.ColorTable.GetColor(GridColors.HeaderGradient), 0.35f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					if (item.h())
@@ -340,7 +340,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen.Dispose();
 					rect.Width--;
 					rect.Height--;
-					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ds.a().a(GridColors.HeaderGradient), 0.1f));
+					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ds.ColorTable.GetColor(GridColors.HeaderGradient), 0.1f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					pen.Dispose();

@@ -129,12 +129,12 @@ namespace Janus.Windows.GridEX.Internal
 						rect2.Width = image.Width;
 					}
 				}
-				Color glyphTintColor = ds.a().a(GridColors.SortArrow);
+				Color glyphTintColor = ds.ColorTable.GetColor(GridColors.SortArrow);
 				Painter.DrawImage(g, image, rect2, glyphTintColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 			base.PaintAddornments(g, item, style, rect);
 
-			 if(ds.a() == VisualStyle.Standard && !ds.cal && item.Pressed)
+			 if(ds.VisualStyle == VisualStyle.Standard && !ds.UseThemes && item.Pressed)
 			{
 				SolidBrush brush = new SolidBrush(Color.FromArgb(122, Color.Black));
 				g.FillRectangle(brush, rect);

@@ -45,11 +45,11 @@ namespace Janus.Windows.GridEX.Internal
                             triState = TriState.False;
                         }
 					}
-					if (this.ds.a() == VisualStyle.Standard)
+					if (this.ds.VisualStyle == VisualStyle.Standard)
 					{
 						JNSDT.a(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
 					}
-					else if (this.ds.a() == VisualStyle.VS2010)
+					else if (this.ds.VisualStyle == VisualStyle.VS2010)
 					{
 						JNSDT.b(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
 					}
@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX.Internal
 						JNSDT.a(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
 
 					}
-					else if (this.checkStyle.cal == true)
+					else if (this.checkStyle.UseThemes == true)
 					{
 						JNSDT.a(g, rect, null, triState, item.Hot, item.Pressed, true, true, true);
 					}

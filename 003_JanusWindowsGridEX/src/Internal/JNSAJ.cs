@@ -20,9 +20,9 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			base.PaintAddornments(g, item, style, rect);
 			
-			if (ds.a() == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
+			if (ds.VisualStyle == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
 			{
-				var thePen = new Pen(this.ds.a().a(GridColors.HeaderBorder));
+				var thePen = new Pen(this.ds.ColorTable.GetColor(GridColors.HeaderBorder));
 				JNSCK.DrawBackground(g, thePen, rect);
 				thePen.Dispose();
 			}

@@ -55,12 +55,12 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					isRowDirty = true;
 				}
-				Color glyphTintColor = ds.a().a(GridColors.HeaderBorder);
-                if (ds.a() == VisualStyle.Standard && !ds.cal && style != null && !style.ForeColor.IsEmpty)
+				Color glyphTintColor = ds.ColorTable.GetColor(GridColors.HeaderBorder);
+                if (ds.VisualStyle == VisualStyle.Standard && !ds.UseThemes && style != null && !style.ForeColor.IsEmpty)
                 {
                             glyphTintColor = style.ForeColor;
-                }else if( ds.a() == VisualStyle.Office2010){
-                    Color tempGlyphColor = ds.a().a(GridColors.HeaderGlyph);
+                }else if( ds.VisualStyle == VisualStyle.Office2010){
+                    Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.HeaderGlyph);
                     if (!tempGlyphColor.IsEmpty)
                         glyphTintColor = tempGlyphColor;
                 }

@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX.Internal
         {
             int width = bounds.Width - 2;
             Pen pen = enabled ? new Pen(SystemColors.ControlText) : new Pen(JNSCL.Palette.DisabledBorder);
-            ControlStyle.a(graphics, width, bounds, 1, pen);
+            ControlStyle.DrawArrow(graphics, width, bounds, 1, pen);
             pen.Dispose();
         }
         public static bool a(Graphics graphics, Color backColor, Rectangle bounds, ComboStyle style, bool enabled, bool hot, bool pressed)

@@ -26,12 +26,12 @@ namespace Janus.Windows.GridEX.Internal
             if (this.ZeroSize(rect))
                 return;
 
-            if (ds.a() == VisualStyle.Office2007)
+            if (ds.VisualStyle == VisualStyle.Office2007)
             {
                 LinearGradientBrush lgBrush = new LinearGradientBrush(
                     Rectangle.Inflate(rect, 1, 1),
-                    ds.a().a(GridColors.GroupByBox),
-                    ds.a().a(GridColors.GroupByBoxGradient),
+                    ds.ColorTable.GetColor(GridColors.GroupByBox),
+                    ds.ColorTable.GetColor(GridColors.GroupByBoxGradient),
                     90);
 
                 Blend blend = new Blend();
@@ -42,12 +42,12 @@ namespace Janus.Windows.GridEX.Internal
                 g.FillRectangle(lgBrush, rect);
                 lgBrush.Dispose();
             }
-            else if (ds.cal)
+            else if (ds.UseThemes)
             {
                 Brush b = new LinearGradientBrush(
                     Rectangle.Inflate(rect, 1, 1),
-                    ds.a().a(GridColors.GroupByBox),
-                    ds.a().a(GridColors.GroupByBoxGradient),
+                    ds.ColorTable.GetColor(GridColors.GroupByBox),
+                    ds.ColorTable.GetColor(GridColors.GroupByBoxGradient),
                     90);
                 g.FillRectangle(b, rect);
                 b.Dispose();

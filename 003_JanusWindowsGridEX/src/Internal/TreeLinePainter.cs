@@ -31,8 +31,8 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="treelines">Should tree lines be drawn.</param>
 		internal TreeLinePainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
 		{
-			if (drawingStyle.cal)
-				this.treeLineColor = ds.a().a(GridColors.Gridline);
+			if (drawingStyle.UseThemes)
+				this.treeLineColor = ds.ColorTable.GetColor(GridColors.Gridline);
 			else
 				this.treeLineColor = treelineColor;
 			this.paintTreeLines = treelines;
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Internal
 				expandBoxStyle = gridEX.HierarchicalExpandBoxStyle;
 				if (expandBoxStyle == ExpandBoxStyle.UseVisualStyle)
 				{
-					switch (ds.a())
+					switch (ds.VisualStyle)
 					{
 						case VisualStyle.VS2010:
 						case VisualStyle.Office2010:

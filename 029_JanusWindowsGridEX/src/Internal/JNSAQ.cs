@@ -50,15 +50,15 @@ namespace Janus.Windows.GridEX.Internal
                     return rowStyle.GetBackBrush(rect);
                 }
 
-            if (ds.a() || ds.bmo)
+            if (ds.IsThemed || ds.UseThemes)
             {
                 System.Drawing.Color color1;
                 System.Drawing.Color color2;
 
-                if (ds.bmo)
+                if (ds.UseThemes)
                 {
-                    color1 = ds.a().a(GridColors.GroupRow);
-                    color2 = ds.a().a(GridColors.GroupRowGradient);
+                    color1 = ds.ColorTable.GetColor(GridColors.GroupRow);
+                    color2 = ds.ColorTable.GetColor(GridColors.GroupRowGradient);
                 }
                 else
                 {
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
 
                 Brush brush;
 
-                if (ds.a() == VisualStyle.Office2007)
+                if (ds.VisualStyle == VisualStyle.Office2007)
                 {
                     if (item.ItemType == LayoutItemType.GroupIndent)
                         brush = new SolidBrush(color2);

@@ -34,17 +34,17 @@ namespace Janus.Windows.GridEX.Internal
         /// <param name="rect">The rect.</param>
         internal override void PaintAddornments(System.Drawing.Graphics g, LayoutItem item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
         {
-            if (ds.a())
+            if (ds.IsOfficeStyle)
             {
-                if (ds.a() != null)
+                if (ds.GetOffice2007Renderer() != null)
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton || item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
+                            ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
                     }
                     else
-                        ds.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
+                        ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
                     return;
                 }                
 
@@ -52,17 +52,17 @@ namespace Janus.Windows.GridEX.Internal
 
                 if (item.Hot || item.Pressed)
                 {
-                    pen = new Pen(ds.a().a(GridColors.HotElementBorder));
+                    pen = new Pen(ds.ColorTable.GetColor(GridColors.HotElementBorder));
                     JNSCK.DrawBackground(g, pen, rect);
                     pen.Dispose();
                     return;
                 }
 
-                pen = new Pen(ds.a().a(GridColors.ControlBorder));
+                pen = new Pen(ds.ColorTable.GetColor(GridColors.ControlBorder));
                 JNSCK.DrawBackground(g, pen, rect);
                 pen.Dispose();
             }
-            else if (!ds.bmo)
+            else if (!ds.UseThemes)
             {
                 if (aje != null)
                 {
@@ -86,36 +86,36 @@ namespace Janus.Windows.GridEX.Internal
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
             
-            if (ds.a() != null)
+            if (ds.GetOffice2007Renderer() != null)
             {
                 rect.Inflate(-1, -1);
 
-                ds.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
+                ds.GetOffice2007Renderer().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
             }
-            else if (ds.a())
+            else if (ds.IsOfficeStyle)
             {
                 System.Drawing.Color color1;
                 System.Drawing.Color color2;
 
                 if (item.Disabled)
                 {
-                    color1 = ds.a().a(GridColors.DisabledColor);
+                    color1 = ds.ColorTable.GetColor(GridColors.DisabledColor);
                     color2 = color1;
                 }
                 else if (item.Pressed)
                 {
-                    color1 = ds.a().a(GridColors.PressedElement);
-                    color2 = ds.a().a(GridColors.PressedElementGradient);
+                    color1 = ds.ColorTable.GetColor(GridColors.PressedElement);
+                    color2 = ds.ColorTable.GetColor(GridColors.PressedElementGradient);
                 }
                 else if (item.Hot)
                 {
-                    color1 = ds.a().a(GridColors.HotElement);
-                    color2 = ds.a().a(GridColors.HotElementGradient);
+                    color1 = ds.ColorTable.GetColor(GridColors.HotElement);
+                    color2 = ds.ColorTable.GetColor(GridColors.HotElementGradient);
                 }
                 else
                 {
-                    color1 = ds.a().a(GridColors.Button);
-                    color2 = ds.a().a(GridColors.ButtonGradient);
+                    color1 = ds.ColorTable.GetColor(GridColors.Button);
+                    color2 = ds.ColorTable.GetColor(GridColors.ButtonGradient);
                 }
 
                 LinearGradientBrush brush = new LinearGradientBrush(
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX.Internal
 
                 System.Drawing.Drawing2D.Blend blend = null;
 
-                if (ds.bmo)
+                if (ds.UseThemes)
                 {
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0.0F, 0.53F, 0.53F, 1.0F };
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX.Internal
                 g.FillRectangle(brush, rect);
                 brush.Dispose();
             }
-            else if (ds.bmo)
+            else if (ds.UseThemes)
             {
                 switch (item.ItemType)
                 {
@@ -274,32 +274,32 @@ namespace Janus.Windows.GridEX.Internal
                     }
                 case ButtonStyle.Ellipsis:
                     {
-                        if (ds.a())
+                        if (ds.IsOfficeStyle)
                         {
                             Brush pen;
-                            if (ds.a() != null)
+                            if (ds.GetOffice2007Renderer() != null)
                             {
                                 if (item.Disabled)
-                                    pen = new SolidBrush(ds.a().DisabledGlyphColor);
+                                    pen = new SolidBrush(ds.GetOffice2007Renderer().DisabledGlyphColor);
                                 else
-                                    pen = new SolidBrush(ds.a().GlyphColor);
+                                    pen = new SolidBrush(ds.GetOffice2007Renderer().GlyphColor);
                             }
                             else
                             {
                                 if (item.Disabled)
                                     pen = new SolidBrush(SystemColors.GrayText);
                                 else
-                                    pen = new SolidBrush(ds.a().a(GridColors.ButtonText));
+                                    pen = new SolidBrush(ds.ColorTable.GetColor(GridColors.ButtonText));
                             }
 
                             rect.Offset(1, 0);
-                            ControlStyle.a(g, rect, pen);
+                            ControlStyle.DrawEllipsis(g, rect, pen);
 
                             pen.Dispose();
                         }
                         else
                         {
-                            if (ds.bmo)
+                            if (ds.UseThemes)
                                 rect.Inflate(-1, -1);
 
                             aje.e(g, rect, item.Pressed, !item.Disabled);
@@ -335,37 +335,37 @@ namespace Janus.Windows.GridEX.Internal
                         Color color = aje.ControlTextColor;
                         if (item.Disabled)
                         {
-                            if (ds.a() != null)
-                                color = ds.a().DisabledGlyphColor;
+                            if (ds.GetOffice2007Renderer() != null)
+                                color = ds.GetOffice2007Renderer().DisabledGlyphColor;
                             else
                                 color = SystemColors.GrayText;
                         }
-                        else if (ds.a() != null)
-                            color = ds.a().GlyphColor;
+                        else if (ds.GetOffice2007Renderer() != null)
+                            color = ds.GetOffice2007Renderer().GlyphColor;
 
                         stringFormat.DrawText(g, item.b(), rect, owner.DefaultFont, color);
                     }
                     break;
 
                 case ButtonStyle.DownArrow:
-                    if (ds.a() != null)
+                    if (ds.GetOffice2007Renderer() != null)
                     {
-                        ds.a().DrawButtonArrow(g, rect,
+                        ds.GetOffice2007Renderer().DrawButtonArrow(g, rect,
                              arrowDirection, item.Hot, item.Pressed, item.Disabled);
                     }
-                    else if (ds.a())
+                    else if (ds.IsOfficeStyle)
                     {
                         Pen pen;
                         if (!item.Disabled)
-                            pen = new Pen(ds.a().a(GridColors.ButtonText));
+                            pen = new Pen(ds.ColorTable.GetColor(GridColors.ButtonText));
                         else
-                            pen = new Pen(ds.a().a(GridColors.ControlDark));
+                            pen = new Pen(ds.ColorTable.GetColor(GridColors.ControlDark));
 
-                        ControlStyle.a(g, arrowWidth, rect, arrowDirection, pen);
+                        ControlStyle.DrawArrow(g, arrowWidth, rect, arrowDirection, pen);
 
                         pen.Dispose();
                     }
-                    else if (!ds.bmo)
+                    else if (!ds.UseThemes)
                     {
                         Pen pen;
                         if (item.Disabled)
@@ -377,7 +377,7 @@ namespace Janus.Windows.GridEX.Internal
                             arrowWidth = rect.Height + 2;
 
 
-                        ControlStyle.a(g, arrowWidth, rect, arrowDirection, pen);
+                        ControlStyle.DrawArrow(g, arrowWidth, rect, arrowDirection, pen);
                     }
                     break;
             }

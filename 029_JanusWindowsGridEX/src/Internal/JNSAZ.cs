@@ -19,9 +19,9 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal JNSAZ(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
 		{
-			if (drawingStyle.bmo)
+			if (drawingStyle.UseThemes)
 			{
-				this.TreelineColor = ds.a().a(GridColors.Gridline);
+				this.TreelineColor = ds.ColorTable.GetColor(GridColors.Gridline);
 			}
 			else
 			{

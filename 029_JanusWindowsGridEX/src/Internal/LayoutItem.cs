@@ -501,7 +501,7 @@ internal class LayoutItem
                 width = (int) stringAlignment.MeasureString(graphics, text, font, 0).Width;
                 width += 6;
             }
-            else if (painter.a())
+            else if (painter.UseThemes)
             {
                 width = 13;
             }

@@ -584,11 +584,11 @@ namespace Janus.Windows.GridEX.Internal
                 
 			}
  
-			if (ds.VisualStyle==Janus.Windows.GridEX.VisualStyle.Office2007)
+			if (ds.VisualStyle==VisualStyle.Office2007)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
 					checkState, textAlignment == TextAlignment.Center,
 					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
-			else if (ds.VisualStyle==Janus.Windows.GridEX.VisualStyle.Office2003)
+			else if (ds.VisualStyle==VisualStyle.Office2003)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
 					checkState, textAlignment == TextAlignment.Center,
 					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
