@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX
                                 LayoutItem jnsc = (LayoutItem)jnsr.items[i];
                                 // Only items whose bba flag is set are hit-tested; any other item
                                 // is skipped even when its rectangle contains the point.
-                                if (jnsc.bba)
+                                if (jnsc.Visible)
                                 {
                                     Rectangle rect = a(jnsc.GetBounds(), jnsc.Scrollable);
                                     // A preview row's rectangle is moved so that it starts at
@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX
                                         {
                                             foreach (LayoutItem jdsn in jnsc.ChildItems)
                                             {
-                                                if (jdsn.bba)
+                                                if (jdsn.Visible)
                                                 {
                                                     rect = this.a(jdsn.GetBounds(), jdsn.Scrollable);
                                                     if (rect.Contains(clientX, clientY))
@@ -156,7 +156,7 @@ namespace Janus.Windows.GridEX
 						for (i = jcnc.avy.Count - 1; i >= 0; i--)
 						{
 							jnsc2 = (LayoutItem)jcnc.avy[i];
-							if (jnsc2.bba)
+							if (jnsc2.Visible)
 							{
 								rect = this.a(jnsc2.GetBounds(), jnsc2.Scrollable);
 								if (rect.Contains(clientX, clientY))
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX
 									{
 										foreach (LayoutItem jcnd in jnsc2.ChildItems)
 										{
-											if (jcnd.bba)
+											if (jcnd.Visible)
 											{
 												rect = this.a(jcnd.GetBounds(), jcnd.Scrollable);
 												if (rect.Contains(clientX, clientY))
@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX
 			}
 			// When nothing matches in either layout, the result is LayoutItem.b() rather than the null
 			// returned by the list overload.
-			return LayoutItem.b();
+			return LayoutItem.Empty;
 		}
 	
 		/// <summary>
@@ -313,7 +313,7 @@ namespace Janus.Windows.GridEX
 										{
 											pointScreenCoords = this.a(this.toolTipItem.cnc(), this.toolTipItem.baq).Location;
 											pointScreenCoords = PointToScreen(pointScreenCoords);
-											toolTipText = this.toolTipItem.b();
+											toolTipText = this.toolTipItem.Text;
 											// With word wrap, the tooltip width is fixed to the
 											// cell's text width with height 0, and compatible text
 											// rendering is turned on.

@@ -61,18 +61,18 @@ namespace Janus.Windows.GridEX
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
 				// values, an unchanged cell takes xs.b applied to xq.a() instead.
-				object value = item.a();
+				object value = item.Value;
 				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
 					value = xs.b(xq.a());
 
 				bool editsText = item.Column.EditTarget == EditTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
 				bool replacesByDropDown = item.Column.DropDown != null && item.Column.DropDown.ReplaceValues;
-				// Text-targeted columns start from the display text item.b(). A replacing value
+				// Text-targeted columns start from the display text item.Text. A replacing value
 				// list, a replacing drop-down or a check-box editor keeps the value chosen above
 				// instead.
 				if (editsText && !replacesByValueList && !replacesByDropDown && item.Column.EditType != EditType.CheckBox)
-					value = item.b();
+					value = item.Text;
 
 				if (xs != null)
 				{
@@ -262,7 +262,7 @@ namespace Janus.Windows.GridEX
 			// column's CellStyle, not the per-item style f(item).
 			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
 			GridEXFormatStyle cellStyle = baseStyle.Merge(item.Column.CellStyle);
-			object value = item.a();
+			object value = item.Value;
 
 			bool customBySameEditType = item.Column.FilterEditType == FilterEditType.SameAsEditType && item.Column.EditType == EditType.Custom;
 			// The custom path is taken when FilterEditType is Custom, and also when it is

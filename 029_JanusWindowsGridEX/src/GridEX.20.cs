@@ -931,7 +931,7 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     LayoutItem item = this.g(p.X, p.Y);
-                    if (item != null && (item.b().Length > 0 || item.a(this.ai()) != null))
+                    if (item != null && (item.Text.Length > 0 || item.GetImage(this.ai()) != null))
                     {
                         cursor = Cursors.Hand;
                     }
@@ -951,7 +951,7 @@ namespace Janus.Windows.GridEX
                     LayoutItem item = this.g(p.X, p.Y);
                     if (item != null)
                     {
-                        if (item.b().Length > 0 || item.b(this.ai()) != null)
+                        if (item.Text.Length > 0 || item.b(this.ai()) != null)
                         {
                             cursor = Cursors.Hand;
                         }

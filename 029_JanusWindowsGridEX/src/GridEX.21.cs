@@ -68,27 +68,27 @@ namespace Janus.Windows.GridEX
 										visible = true;
 									}
 								}
-								child.bba = visible;
+								child.Visible = visible;
 							}
 							else
 							{
 								// With no bound filter row there is no cell to inspect, so the
 								// drop-down is hidden.
-								child.bba = false;
+								child.Visible = false;
 							}
 						}
 						else
 						{
-							child.bba = IsButtonVisible(child, CellButtonDisplayMode.CurrentCell);
+							child.Visible = IsButtonVisible(child, CellButtonDisplayMode.CurrentCell);
 						}
 					}
 					else if (child.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
 					{
-						child.bba = IsButtonVisible(child, child.Column.ButtonDisplayMode);
+						child.Visible = IsButtonVisible(child, child.Column.ButtonDisplayMode);
 					}
 					else if (child.d() == true)
 					{
-						child.bba = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
+						child.Visible = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
 					}
 				}
 			}
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 								textRenderer.WordWrap = true;
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.a(graphics, null, item.b(), null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.a(JNSCK.a(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX
 									{
 										image = this.i(item.cne());
 									}
-									Size textSize = JNSCK.a(graphics, item.Column, item.b(), image, foregroundBounds, style.ImageHorizontalAlignment,
+									Size textSize = JNSCK.a(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 									// The size is reduced by 2 in height and 3 in width, floored
 									// at zero. For example, 40x15 is stored as 37x13 and 2x1

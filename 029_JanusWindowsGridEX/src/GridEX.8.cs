@@ -247,14 +247,14 @@ namespace Janus.Windows.GridEX
                 frozenBounds = a(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
-                // Group header cells are painted only when item.b() has text, and are clipped to
+                // Group header cells are painted only when item.Text has text, and are clipped to
                 // the frozen or scrollable part. Every other item is painted with the whole-row
                 // style and the method's bounds, without the split.
                 foreach (LayoutItem item in row.items)
                 {
                     if (item.ItemType == LayoutItemType.GroupHeaderCell)
                     {
-                        if ((item.b()).Length > 0)
+                        if ((item.Text).Length > 0)
                         {
                             Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                             if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)

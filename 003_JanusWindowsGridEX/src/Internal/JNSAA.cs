@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX.Internal
                         break;
                     default:
                         arrowSpace = rect.Width - 2;
-                        buttonStyle = item.a();                        
+                        buttonStyle = item.ButtonStyle;                        
                         break;
                 }
                 switch (buttonStyle)
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
                         JNSDQ renderer = GetTextRenderer(item.bky, style);
-                        JNSCK.DrawImage(g, _UpDownPainter.b(), item.b(), image,
+                        JNSCK.DrawImage(g, _UpDownPainter.b(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:
@@ -288,7 +288,7 @@ namespace Janus.Windows.GridEX.Internal
                         }
                         break;
                     case ButtonStyle.TextButton:
-                        if (item.b().Length > 0)
+                        if (item.Text.Length > 0)
                         {
                             JNSDQ r = new JNSDQ(ds.b());
                             r.a(StringAlignment.Center);
@@ -310,7 +310,7 @@ namespace Janus.Windows.GridEX.Internal
                                 if (ds.GetOffice2007Renderer() != null)
                                     textColor = ds.GetOffice2007Renderer().GlyphColor;
                             }
-                            r.a(g, item.b(), rect, owner.DefaultFont, textColor);
+                            r.a(g, item.Text, rect, owner.DefaultFont, textColor);
                         }
                         break;
                     case ButtonStyle.DownArrow:

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Internal
 				else
 				{
 					TriState triState = TriState.False;
-					object anonymous = item.a();
+					object anonymous = item.Value;
 					if (anonymous is RowCheckState)
 					{
 						RowCheckState rowCheckState = (RowCheckState)anonymous;

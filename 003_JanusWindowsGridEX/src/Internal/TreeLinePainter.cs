@@ -123,8 +123,8 @@ namespace Janus.Windows.GridEX.Internal
 				return;
 
 			GridEX gridEX = null;
-			if (item.a() != null)
-				gridEX = item.a().GridEX;
+			if (item.Table != null)
+				gridEX = item.Table.GridEX;
 			else if ((item.LayoutRow != null) && (item.LayoutRow.GridEXRow != null))
 				gridEX = item.LayoutRow.GridEXRow.GridEX;
 			ExpandBoxStyle expandBoxStyle = ExpandBoxStyle.Classic;

@@ -254,7 +254,7 @@ namespace Janus.Windows.GridEX.Internal
                     break;
                 default:
                     arrowWidth = rect.Width - 2;
-                    style2 = item.a();
+                    style2 = item.ButtonStyle;
                     break;
             }
 
@@ -268,8 +268,8 @@ namespace Janus.Windows.GridEX.Internal
                         font = GetFont(style);
                         stringFormat = GetTextRenderer(item.baj, style);
 
-                        JNSCK.DrawImage(g, aje.b(), item.b(), image, rect,
-                            style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.a(owner.RightToLeft), imageIndex, imageList, owner.IsPrinting());
+                        JNSCK.DrawImage(g, aje.b(), item.Text, image, rect,
+                            style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.IsRightToLeft(owner.RightToLeft), imageIndex, imageList, owner.IsPrinting());
                         break;
                     }
                 case ButtonStyle.Ellipsis:
@@ -323,13 +323,13 @@ namespace Janus.Windows.GridEX.Internal
                     }
                     break;
                 case ButtonStyle.TextButton:
-                    if (item.b().Length > 0)
+                    if (item.Text.Length > 0)
                     {
                         JNSBO stringFormat = new JNSBO(ds.b());
                         stringFormat.Alignment = StringAlignment.Center;
                         stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.a(true);
-                        if (item.a(owner.RightToLeft))
+                        if (item.IsRightToLeft(owner.RightToLeft))
                             stringFormat.RTLLayout = RightToLeft.Yes;
 
                         Color color = aje.ControlTextColor;
@@ -343,7 +343,7 @@ namespace Janus.Windows.GridEX.Internal
                         else if (ds.GetOffice2007Renderer() != null)
                             color = ds.GetOffice2007Renderer().GlyphColor;
 
-                        stringFormat.DrawText(g, item.b(), rect, owner.DefaultFont, color);
+                        stringFormat.DrawText(g, item.Text, rect, owner.DefaultFont, color);
                     }
                     break;
 

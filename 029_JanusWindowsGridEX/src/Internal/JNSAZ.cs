@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
 					Pen pen = this.GetTreelinePen();
 					if ((item.Borders & BorderFlags.ConnectorLeft) != 0)
 					{
-						if (!item.a(owner.RightToLeft))
+						if (!item.IsRightToLeft(owner.RightToLeft))
 						{
 							graphics.DrawLine(pen, bounds.Left, glyphBounds.Top + glyphBounds.Height / 2, glyphBounds.Left - 1, glyphBounds.Top + glyphBounds.Height / 2);
 						}
@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					if ((item.Borders & BorderFlags.ConnectorRight) != 0)
 					{
-						if (!item.a(owner.RightToLeft))
+						if (!item.IsRightToLeft(owner.RightToLeft))
 						{
 							graphics.DrawLine(pen, glyphBounds.Right, glyphBounds.Top + glyphBounds.Height / 2, bounds.Right, glyphBounds.Top + glyphBounds.Height / 2);
 						}

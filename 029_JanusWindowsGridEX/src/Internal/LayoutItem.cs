@@ -42,6 +42,11 @@ internal class LayoutItem
         internal bool Pressed;
         // False for items fixed at the left (frozen columns, row headers): they do not move with the horizontal scroll.
         internal bool Scrollable = true;
+        // The row within its column set that a header, total or cell item stands in, the column set or page
+        // the table's layout puts it in, and whether a row header belongs to the first row of the layout.
+        internal int RowIndex;
+        internal int bao;
+        internal bool Far;
 
         internal bool Disabled
         {
