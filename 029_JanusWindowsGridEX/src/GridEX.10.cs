@@ -425,18 +425,18 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				JNSCV.cp scrollRect = default(JNSCV.cp);
-				scrollRect.a = area.Left;
-				scrollRect.b = area.Top;
-				scrollRect.c = area.Right;
-				scrollRect.d = area.Bottom;
-				JNSCV.cp clipRect = scrollRect;
+				JNSCV.RECT_1 scrollRect = default(JNSCV.RECT_1);
+				scrollRect.left = area.Left;
+				scrollRect.top = area.Top;
+				scrollRect.right = area.Right;
+				scrollRect.bottom = area.Bottom;
+				JNSCV.RECT_1 clipRect = scrollRect;
 
 				// The device context comes from the aft buffer's Graphics. It is released right
 				// after the call, because the Graphics cannot be drawn with while its HDC is held.
 				Graphics g = aft.Graphics;
 				IntPtr hdc = g.GetHdc();
-				JNSCV.a(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
+				JNSCV.ScrollDC(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
 				g.ReleaseHdc(hdc);
 
 				// An odd shift flips the 0/1 rendering origin on that axis and an even shift
@@ -537,13 +537,13 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				JNSCV.cp rect = default(JNSCV.cp);
+				JNSCV.RECT_1 rect = default(JNSCV.RECT_1);
 				Rectangle bounds = this.Bounds;
-				rect.a = 0;
-				rect.b = 0;
-				rect.d = bounds.Bottom;
-				rect.c = bounds.Right;
-				JNSCV.a(this.Handle, ref rect);
+				rect.left = 0;
+				rect.top = 0;
+				rect.bottom = bounds.Bottom;
+				rect.right = bounds.Right;
+				JNSCV.ValidateRect(this.Handle, ref rect);
 				b(Rectangle.Empty);
 				afu = true;
 			}

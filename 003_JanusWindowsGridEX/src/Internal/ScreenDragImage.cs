@@ -38,12 +38,12 @@ namespace Janus.Windows.GridEX.Internal
 
 			this.image = new Bitmap ( width , height , graphics ) ;
 
-			IntPtr screenDC = JNSCV.cns ( System.IntPtr.Zero ) ;
+			IntPtr screenDC = JNSCV.GetDC ( System.IntPtr.Zero ) ;
 
 			this.image = new Bitmap ( width , height ) ;
 			this.background = JNSCV.CreateCompatibleBitmap ( screenDC , width , height ) ;
 
-			JNSCV.cnu ( System.IntPtr.Zero , screenDC ) ;
+			JNSCV.ReleaseDC ( System.IntPtr.Zero , screenDC ) ;
 		}
 
 		internal override void Move ( )
@@ -58,12 +58,12 @@ namespace Janus.Windows.GridEX.Internal
 				Point p = System.Windows.Forms.Cursor.Position ;
 				left = p.X ;
 				top = System.Windows.Forms.Cursor.Position.Y ;
-				screenDC = JNSCV.cns ( System.IntPtr.Zero ) ;
+				screenDC = JNSCV.GetDC ( System.IntPtr.Zero ) ;
 				Point location = new Point ( left - this.fs.X , top - this.fs.Y ) ;
 
-				backgroundDC = JNSCV.d ( screenDC ) ;
+				backgroundDC = JNSCV.CreateCompatibleDC ( screenDC ) ;
 
-				oldBitmap = JNSCV.b ( backgroundDC , this.background ) ;
+				oldBitmap = JNSCV.SelectObject ( backgroundDC , this.background ) ;
 
 				int offsetX , offsetY ;
 
@@ -81,9 +81,9 @@ namespace Janus.Windows.GridEX.Internal
 
 				captureBitmap = this.CaptureScreen ( screenDC , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
 
-				captureDC = JNSCV.d ( screenDC ) ;
+				captureDC = JNSCV.CreateCompatibleDC ( screenDC ) ;
 
-				JNSCV.b ( captureDC , captureBitmap ) ;
+				JNSCV.SelectObject ( captureDC , captureBitmap ) ;
 
 				JNSCV.BitBlt ( captureDC , offsetX , offsetY , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
 
@@ -106,38 +106,38 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if ( backgroundDC != System.IntPtr.Zero )
 				{
-					JNSCV.b ( backgroundDC , oldBitmap ) ;
+					JNSCV.SelectObject ( backgroundDC , oldBitmap ) ;
 
-					JNSCV.b ( backgroundDC ) ;
+					JNSCV.DeleteDC ( backgroundDC ) ;
 				}
 				if ( captureBitmap != System.IntPtr.Zero )
 				{
-					JNSCV.cnt ( captureBitmap ) ;
+					JNSCV.DeleteObject ( captureBitmap ) ;
 				}
 				if ( captureDC != System.IntPtr.Zero )
 				{
-					JNSCV.b ( captureDC ) ;
+					JNSCV.DeleteDC ( captureDC ) ;
 				}
 				if ( hbitmap != System.IntPtr.Zero )
 				{
-					JNSCV.cnt ( hbitmap ) ;
+					JNSCV.DeleteObject ( hbitmap ) ;
 				}
 
-				JNSCV.cnu ( JNSCV.a ( ) , screenDC ) ;
+				JNSCV.ReleaseDC ( JNSCV.GetDesktopWindow ( ) , screenDC ) ;
 			}
 		}
 
 		private void DrawBitmap ( IntPtr targetDC , IntPtr bitmap , int x , int y , int width , int height )
 		{
-			IntPtr memoryDC = JNSCV.d ( targetDC ) ;
+			IntPtr memoryDC = JNSCV.CreateCompatibleDC ( targetDC ) ;
 
-			IntPtr oldBitmap = JNSCV.b ( memoryDC , bitmap ) ;
+			IntPtr oldBitmap = JNSCV.SelectObject ( memoryDC , bitmap ) ;
 
 			JNSCV.BitBlt ( targetDC , x , y , width , height , memoryDC , 0 , 0 , SrcCopy ) ;
 
-			JNSCV.b ( memoryDC , oldBitmap ) ;
+			JNSCV.SelectObject ( memoryDC , oldBitmap ) ;
 
-			JNSCV.b ( memoryDC ) ;
+			JNSCV.DeleteDC ( memoryDC ) ;
 		}
 
 		public override System.Drawing.Graphics GetGraphics ( )
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX.Internal
 				if ( this.isDrawn && this.background != System.IntPtr.Zero )
 				{
 					windowDC = JNSCV.GetDesktopWindow();
-					screenDC = JNSCV.cns ( windowDC ) ;
+					screenDC = JNSCV.GetDC ( windowDC ) ;
 
 					this.DrawBitmap ( screenDC , background , this.lastLocation.X , this.lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
 				}
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			finally
 			{
-                JNSCV.cnu(windowDC, screenDC);
+                JNSCV.ReleaseDC(windowDC, screenDC);
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				EraseHeader();
 				windowDC = JNSCV.GetDesktopWindow();
-				screenDC = JNSCV.cns ( windowDC ) ;
+				screenDC = JNSCV.GetDC ( windowDC ) ;
 				g = Graphics.FromHdc(screenDC);
 
 				this.DrawBitmap ( screenDC , this.arrowsBackground , this.arrowsBounds.X , this.arrowsBounds.Y , this.arrowsBounds.Width , this.arrowsBounds.Height ) ;
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX.Internal
 				arrowsBounds = Rectangle.Empty;
 				if ( this.arrowsBackground != System.IntPtr.Zero )
 				{
-					JNSCV.cnt ( this.arrowsBackground ) ;
+					JNSCV.DeleteObject ( this.arrowsBackground ) ;
 					this.arrowsBackground = System.IntPtr.Zero ;
 				}
 
@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX.Internal
 					g = null ;
 				}
 
-                JNSCV.cnu(windowDC, screenDC);
+                JNSCV.ReleaseDC(windowDC, screenDC);
 				CodeAccessPermission.RevertAssert ( ) ;
 			}
 		}
@@ -268,10 +268,10 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				this.EraseHeader();
 				hDCWindow = JNSCV.GetDesktopWindow();
-				screenDC = JNSCV.cns ( hDCWindow ) ;
+				screenDC = JNSCV.GetDC ( hDCWindow ) ;
 				if ( ( this.arrowsBackground != System.IntPtr.Zero ) )
 				{
-					JNSCV.cnt ( this.arrowsBackground ) ;
+					JNSCV.DeleteObject ( this.arrowsBackground ) ;
 					this.arrowsBackground = System.IntPtr.Zero ;
 				}
 
@@ -288,20 +288,20 @@ namespace Janus.Windows.GridEX.Internal
 
 				this.DrawArrowShapes ( g, this.arrowsBounds ) ;
 
-				JNSCV.cnt ( arrowsBitmap ) ;
+				JNSCV.DeleteObject ( arrowsBitmap ) ;
 
 				arrowsBitmap = bitmap.GetHbitmap ( ) ;
 
 				this.DrawBitmap ( screenDC , arrowsBitmap , rect.X , rect.Y , rect.Width , rect.Height ) ;
 
-				JNSCV.cnt ( arrowsBitmap ) ;
+				JNSCV.DeleteObject ( arrowsBitmap ) ;
 
 				this.Move();
 			}
             catch { }
 			finally
 			{
-				JNSCV.cnu(hDCWindow, screenDC);
+				JNSCV.ReleaseDC(hDCWindow, screenDC);
 
                 if (g != null)
                 {
@@ -325,15 +325,15 @@ namespace Janus.Windows.GridEX.Internal
 			
 			bitmap = JNSCV.CreateCompatibleBitmap ( sourceDC , width , height ) ;
 
-			IntPtr memoryDC = JNSCV.d ( sourceDC ) ;
+			IntPtr memoryDC = JNSCV.CreateCompatibleDC ( sourceDC ) ;
 
-			IntPtr oldBitmap = JNSCV.b ( memoryDC , bitmap ) ;
+			IntPtr oldBitmap = JNSCV.SelectObject ( memoryDC , bitmap ) ;
 
 			JNSCV.BitBlt ( memoryDC , 0 , 0 , width , height , sourceDC , x , y , SrcCopy ) ;
 
-			JNSCV.b ( memoryDC , oldBitmap) ;
+			JNSCV.SelectObject ( memoryDC , oldBitmap) ;
 
-			JNSCV.b ( memoryDC ) ;
+			JNSCV.DeleteDC ( memoryDC ) ;
 
 			return bitmap ;
 		}
@@ -347,12 +347,12 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			if ( this.background != System.IntPtr.Zero )
 			{
-				JNSCV.cnt ( this.background ) ;
+				JNSCV.DeleteObject ( this.background ) ;
 				this.background = System.IntPtr.Zero ;
 			}
 			if ( this.arrowsBackground != System.IntPtr.Zero )
 			{
-				JNSCV.cnt ( this.arrowsBackground ) ;
+				JNSCV.DeleteObject ( this.arrowsBackground ) ;
 				this.arrowsBackground = System.IntPtr.Zero ;
 			}
 		}

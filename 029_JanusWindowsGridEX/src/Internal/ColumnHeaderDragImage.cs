@@ -35,10 +35,10 @@ namespace Janus.Windows.GridEX.Internal
             base.ajq = item;
             this.bounds = new Rectangle(0, 0, width, height);
             this.headerImage = new Bitmap(width, height, graphics);
-            IntPtr screenDC = JNSCV.cmo(IntPtr.Zero);
+            IntPtr screenDC = JNSCV.GetDC(IntPtr.Zero);
             this.headerImage = new Bitmap(width, height);
             this.backgroundBitmap = JNSCV.CreateCompatibleBitmap(screenDC, width, height);
-            JNSCV.cmq(IntPtr.Zero, screenDC);
+            JNSCV.ReleaseDC(IntPtr.Zero, screenDC);
         }
 
         internal override void Move()
@@ -55,10 +55,10 @@ namespace Janus.Windows.GridEX.Internal
                 int x = position.X;
                 position = Cursor.Position;
                 int y = position.Y;
-                screenDC = JNSCV.cmo(IntPtr.Zero);
+                screenDC = JNSCV.GetDC(IntPtr.Zero);
                 Point point = new Point(x - base.aju.X, y - base.aju.Y);
-                backgroundDC = JNSCV.d(screenDC);
-                oldBitmap = JNSCV.b(backgroundDC, this.backgroundBitmap);
+                backgroundDC = JNSCV.CreateCompatibleDC(screenDC);
+                oldBitmap = JNSCV.SelectObject(backgroundDC, this.backgroundBitmap);
                 int offsetX;
                 int offsetY;
                 if (this.isShown)
@@ -73,8 +73,8 @@ namespace Janus.Windows.GridEX.Internal
                     JNSCV.BitBlt(backgroundDC, 0, 0, this.bounds.Width, this.bounds.Height, screenDC, point.X, point.Y, 0xcc0020);
                 }
                 bufferBitmap = this.CaptureBitmap(screenDC, point.X, point.Y, this.bounds.Width, this.bounds.Height);
-                bufferDC = JNSCV.d(screenDC);
-                JNSCV.b(bufferDC, bufferBitmap);
+                bufferDC = JNSCV.CreateCompatibleDC(screenDC);
+                JNSCV.SelectObject(bufferDC, bufferBitmap);
                 JNSCV.BitBlt(bufferDC, offsetX, offsetY, this.bounds.Width, this.bounds.Height, backgroundDC, 0, 0, 0xcc0020);
                 this.DrawBitmap(screenDC, headerBitmap, point.X, point.Y, this.bounds.Width, this.bounds.Height);
                 this.DrawBitmap(backgroundDC, headerBitmap, -offsetX, -offsetY, this.bounds.Width, this.bounds.Height);
@@ -90,32 +90,32 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (backgroundDC != IntPtr.Zero)
                 {
-                    JNSCV.b(backgroundDC, oldBitmap);
-                    JNSCV.b(backgroundDC);
+                    JNSCV.SelectObject(backgroundDC, oldBitmap);
+                    JNSCV.DeleteDC(backgroundDC);
                 }
                 if (bufferBitmap != IntPtr.Zero)
                 {
-                    JNSCV.cmp(bufferBitmap);
+                    JNSCV.DeleteObject(bufferBitmap);
                 }
                 if (bufferDC != IntPtr.Zero)
                 {
-                    JNSCV.b(bufferDC);
+                    JNSCV.DeleteDC(bufferDC);
                 }
                 if (headerBitmap != IntPtr.Zero)
                 {
-                    JNSCV.cmp(headerBitmap);
+                    JNSCV.DeleteObject(headerBitmap);
                 }
-                JNSCV.cmq(JNSCV.a(), screenDC);
+                JNSCV.ReleaseDC(JNSCV.GetDesktopWindow(), screenDC);
             }
         }
 
         private void DrawBitmap(IntPtr targetDC, IntPtr bitmap, int x, int y, int width, int height)
         {
-            IntPtr memoryDC = JNSCV.d(targetDC);
-            IntPtr oldBitmap = JNSCV.b(memoryDC, bitmap);
+            IntPtr memoryDC = JNSCV.CreateCompatibleDC(targetDC);
+            IntPtr oldBitmap = JNSCV.SelectObject(memoryDC, bitmap);
             JNSCV.BitBlt(targetDC, x, y, width, height, memoryDC, 0, 0, 0xcc0020);
-            JNSCV.b(memoryDC, oldBitmap);
-            JNSCV.b(memoryDC);
+            JNSCV.SelectObject(memoryDC, oldBitmap);
+            JNSCV.DeleteDC(memoryDC);
         }
 
         public override Graphics GetGraphics()
@@ -134,14 +134,14 @@ namespace Janus.Windows.GridEX.Internal
                 if (this.isShown && (this.backgroundBitmap != IntPtr.Zero))
                 {
                     window = JNSCV.GetDesktopWindow();
-                    screenDC = JNSCV.cmo(window);
+                    screenDC = JNSCV.GetDC(window);
                     this.DrawBitmap(screenDC, this.backgroundBitmap, this.lastLocation.X, this.lastLocation.Y, this.bounds.Width, this.bounds.Height);
                 }
                 this.isShown = false;
             }
             finally
             {
-                JNSCV.cmq(window, screenDC);
+                JNSCV.ReleaseDC(window, screenDC);
             }
         }
 
@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     this.EraseHeader();
                     window = JNSCV.GetDesktopWindow();
-                    screenDC = JNSCV.cmo(window);
+                    screenDC = JNSCV.GetDC(window);
                     g = Graphics.FromHdc(screenDC);
                     this.DrawBitmap(screenDC, this.arrowsBackground, this.arrowBounds.X, this.arrowBounds.Y, this.arrowBounds.Width, this.arrowBounds.Height);
                     this.Move();
@@ -168,7 +168,7 @@ namespace Janus.Windows.GridEX.Internal
                     this.arrowBounds = Rectangle.Empty;
                     if (this.arrowsBackground != IntPtr.Zero)
                     {
-                        JNSCV.cmp(this.arrowsBackground);
+                        JNSCV.DeleteObject(this.arrowsBackground);
                         this.arrowsBackground = IntPtr.Zero;
                     }
                     if (g != null)
@@ -176,7 +176,7 @@ namespace Janus.Windows.GridEX.Internal
                         g.Dispose();
                         g = null;
                     }
-                    JNSCV.cmq(window, screenDC);
+                    JNSCV.ReleaseDC(window, screenDC);
                     CodeAccessPermission.RevertAssert();
                 }
             }
@@ -228,10 +228,10 @@ namespace Janus.Windows.GridEX.Internal
                     {
                         this.EraseHeader();
                         window = JNSCV.GetDesktopWindow();
-                        screenDC = JNSCV.cmo(window);
+                        screenDC = JNSCV.GetDC(window);
                         if (this.arrowsBackground != IntPtr.Zero)
                         {
-                            JNSCV.cmp(this.arrowsBackground);
+                            JNSCV.DeleteObject(this.arrowsBackground);
                             this.arrowsBackground = IntPtr.Zero;
                         }
                         this.arrowsBackground = this.CaptureBitmap(screenDC, rect.Left, rect.Top, rect.Width, rect.Height);
@@ -243,10 +243,10 @@ namespace Janus.Windows.GridEX.Internal
                         this.DrawBitmap(imageDC, arrowsBitmap, 0, 0, rect.Width, rect.Height);
                         graphics.ReleaseHdc(imageDC);
                         this.PaintArrows(graphics, this.arrowBounds);
-                        JNSCV.cmp(arrowsBitmap);
+                        JNSCV.DeleteObject(arrowsBitmap);
                         arrowsBitmap = image.GetHbitmap();
                         this.DrawBitmap(screenDC, arrowsBitmap, rect.X, rect.Y, rect.Width, rect.Height);
-                        JNSCV.cmp(arrowsBitmap);
+                        JNSCV.DeleteObject(arrowsBitmap);
                         this.Move();
                     }
                     catch
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 finally
                 {
-                    JNSCV.cmq(window, screenDC);
+                    JNSCV.ReleaseDC(window, screenDC);
                     if (graphics != null)
                     {
                         graphics.Dispose();
@@ -275,11 +275,11 @@ namespace Janus.Windows.GridEX.Internal
         {
             IntPtr bitmap = IntPtr.Zero;
             bitmap = JNSCV.CreateCompatibleBitmap(sourceDC, width, height);
-            IntPtr memoryDC = JNSCV.d(sourceDC);
-            IntPtr oldBitmap = JNSCV.b(memoryDC, bitmap);
+            IntPtr memoryDC = JNSCV.CreateCompatibleDC(sourceDC);
+            IntPtr oldBitmap = JNSCV.SelectObject(memoryDC, bitmap);
             JNSCV.BitBlt(memoryDC, 0, 0, width, height, sourceDC, x, y, 0xcc0020);
-            JNSCV.b(memoryDC, oldBitmap);
-            JNSCV.b(memoryDC);
+            JNSCV.SelectObject(memoryDC, oldBitmap);
+            JNSCV.DeleteDC(memoryDC);
             return bitmap;
         }
 
@@ -292,12 +292,12 @@ namespace Janus.Windows.GridEX.Internal
             }
             if (this.backgroundBitmap != IntPtr.Zero)
             {
-                JNSCV.cmp(this.backgroundBitmap);
+                JNSCV.DeleteObject(this.backgroundBitmap);
                 this.backgroundBitmap = IntPtr.Zero;
             }
             if (this.arrowsBackground != IntPtr.Zero)
             {
-                JNSCV.cmp(this.arrowsBackground);
+                JNSCV.DeleteObject(this.arrowsBackground);
                 this.arrowsBackground = IntPtr.Zero;
             }
         }
