@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// The UnmanagedCode assertion covers only the JNSDE constructor; RevertAssert runs in
+		/// The UnmanagedCode assertion covers only the ColumnHeaderDragImage constructor; RevertAssert runs in
 		/// finally, so it is removed even if construction throws.
 		/// </summary>
 		private static JNSBH CreateDragHeader(Graphics graphics, LayoutItem item, int width, int height)
@@ -344,7 +344,7 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				return new JNSDE(graphics, item, width, height);
+				return new ColumnHeaderDragImage(graphics, item, width, height);
 			}
 			finally
 			{
