@@ -1422,7 +1422,7 @@ namespace Janus.Windows.GridEX
                 if (!column.Table.a())
                 {
                     Point p = rowLayout.Location;
-                    p.X = column.Table.b(true);
+                    p.X = column.Table.GetGroupIndent(true);
                     rowLayout.Location = p;
                 }
                 // Only the first item for the column that i rejects is used. If it starts at or

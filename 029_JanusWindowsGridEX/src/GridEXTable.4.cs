@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
 
             if (rItem.rowType == LayoutRowType.EmptyRow)
             {
-                specialWidth = b(true);
+                specialWidth = GetGroupIndent(true);
                 if (e())
                 {
                     specialWidth += RowHeaderWidth;

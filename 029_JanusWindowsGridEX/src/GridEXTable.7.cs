@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX
 				if (value != this.aku)
 				{
 					this.aku = value;
-					this.ckd();
+					this.OnChanged();
 				}
 			}
 		}
@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX
 				if (value != this.akw)
 				{
 					this.akw = value;
-					this.ckd();
+					this.OnChanged();
 				}
 			}
 		}
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX
 				if (value != this.akx)
 				{
 					this.akx = value;
-					this.ckd();
+					this.OnChanged();
 				}
 			}
 		}
@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX
 				if (value != this.aky)
 				{
 					this.aky = value;
-					this.ckd();
+					this.OnChanged();
 				}
 			}
 		}
@@ -283,13 +283,13 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			column.Width = width;
-			this.ckd();
+			this.OnChanged();
 		}
 
 		private void AutoSizeSingleCellColumns(int width)
 		{
 			this.akz = false;
-			int indentWidth = this.b(true);
+			int indentWidth = this.GetGroupIndent(true);
 			if (this.ShouldDisplayRowHeaders)
 			{
 				indentWidth += this.RowHeaderWidth;
@@ -401,13 +401,13 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			this.ckd();
+			this.OnChanged();
 		}
 
 		private void AutoSizeColumnSets(int width)
 		{
 			this.akz = false;
-			int indentWidth = this.b(true);
+			int indentWidth = this.GetGroupIndent(true);
 			if (this.ShouldDisplayRowHeaders)
 			{
 				indentWidth += this.RowHeaderWidth;
@@ -501,7 +501,7 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			this.ckd();
+			this.OnChanged();
 		}
 
 		internal int GetPrintPageCount()
@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
 			if (this.ala == null)
 			{
 				this.ala = new JNSS(this);
-				int indentWidth = this.b(printDocument.PrintHierarchical);
+				int indentWidth = this.GetGroupIndent(printDocument.PrintHierarchical);
 				if (this.ShouldDisplayRowHeaders)
 				{
 					indentWidth += this.RowHeaderWidth;

@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX
 				if (this.alb != value)
 				{
 					this.alb = value;
-					this.OnTableLayoutChanged();
+					this.OnChanged();
 				}
 			}
 		}
@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX
 				if (this.ald != value)
 				{
                     this.ald = value;
-					this.OnTableLayoutChanged();
+					this.OnChanged();
 				}
 			}
 		}
