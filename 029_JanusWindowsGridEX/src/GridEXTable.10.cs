@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
 					}
 					else if (this.GridEX != null)
 					{
-						return this.GridEX.AllowEditInternal;
+						return this.GridEX.GetAllowEdit();
 					}
 				}
 				else if (this.ald == InheritableBoolean.False)

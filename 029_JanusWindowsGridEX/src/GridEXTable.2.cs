@@ -710,7 +710,7 @@ namespace Janus.Windows.GridEX
                 if (this.IsNewTable)
                     return true;
 
-                if (this.CellLayoutMode == CellLayoutMode.UseColumnSets && (this == GridEX.MainTable || this.GridEX.RootTables.Contains(this)))
+                if (this.CellLayoutMode == CellLayoutMode.UseColumnSets && (this == GridEX.RootTable || this.GridEX.RootTables.Contains(this)))
                     return true;
 
                 return false;

@@ -821,7 +821,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.NewRowPosition == NewRowPosition.Default)
 			{
-			    return (GridEX != null) ? GridEX.GetNewRowPosition() : NewRowPosition.TopRow;
+			    return (GridEX != null) ? GridEX.NewRowPosition : NewRowPosition.TopRow;
 			}
 			else
 			{
