@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
 						}
 						else if (null != this.toolTipItem.Column)
 						{
-							switch (this.toolTipItem.Column.CellToolTip)
+							switch (this.toolTipItem.Column.CellToolTipInternal)
 							{
 								case CellToolTip.FetchToolTipText:
 									// FetchToolTipText sets the placeholder text "#" and points
@@ -293,7 +293,7 @@ namespace Janus.Windows.GridEX
 									toolTip.box = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
-									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].CellToolTipText;
+									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
 									break;
 								case CellToolTip.UseHeaderToolTip:
 									toolTipText = this.toolTipItem.Column.HeaderToolTip;
@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
 						toolTipText = this.toolTipItem.Column.HeaderToolTip;
 						break;
 					case LayoutItemType.ColumnSetHeader:
-						toolTipText = this.toolTipItem.bbh.HeaderToolTip;
+						toolTipText = this.toolTipItem.ColumnSet.HeaderToolTip;
 						break;
 					// Row headers and card captions show the row's RootTableToolTip, but only when
 					// the item has a GridEXRow.

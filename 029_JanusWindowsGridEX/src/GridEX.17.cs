@@ -773,7 +773,7 @@ namespace Janus.Windows.GridEX
 							image = imageList.Images[column.HeaderImageIndex];
 					}
 
-					JNSBO headerBuffer = column.GetHeaderTextBuffer(columnHeaderStyle, !UseCompatibleTextRendering);
+					JNSBO headerBuffer = column.GetStringFormat(columnHeaderStyle, !UseCompatibleTextRendering);
 
 					// A null column means 2 pixels replace the margins, and 3 more pixels are
 					// added on top. For example, a 60-pixel caption with no image gives 62,

@@ -65,6 +65,25 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Whether the cell holds a value: neither null nor DBNull.
+		public bool HasValue
+		{
+			get
+			{
+				object value = this.Value;
+				return value != null && value != System.DBNull.Value;
+			}
+		}
+
+		// The cell's own tooltip, shown before the column's CellToolTip setting.
+		private string toolTipText = "";
+
+		public string ToolTipText
+		{
+			get { return this.toolTipText; }
+			set { this.toolTipText = value == null ? "" : value; }
+		}
+
 		public System.Drawing.Image Image { get; set; }
 		public bool DataChanged { get; set; }
 

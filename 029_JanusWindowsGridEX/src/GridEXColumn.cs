@@ -219,6 +219,27 @@ namespace Janus.Windows.GridEX
 		// Filter row.
 		public ConditionOperator FilterRowComparison { get; set; } = ConditionOperator.Equal;
 		public FilterEditType FilterEditType { get; set; }
+
+		public void ResetFilterRowComparison()
+		{
+			this.FilterRowComparison = ConditionOperator.Equal;
+		}
+
+		// Tooltips: of the header, of the cell button, and which one the cells show.
+		public string HeaderToolTip { get; set; } = "";
+		public string ButtonToolTipText { get; set; } = "";
+		public CellToolTip CellToolTip { get; set; }
+
+		// The cells' tooltip with Default resolved through the table.
+		internal CellToolTip CellToolTipInternal
+		{
+			get
+			{
+				if (this.CellToolTip == CellToolTip.Default && this.Table != null)
+					return this.Table.CellToolTipInternal;
+				return this.CellToolTip;
+			}
+		}
 	
 
 		// The text format of the column's cells in a style: the style's alignments, with the column's wrapping.

@@ -17,6 +17,7 @@ namespace Janus.Windows.GridEX
 
 		public string Key { get; set; } = "";
 		public string Caption { get; set; } = "";
+		public string HeaderToolTip { get; set; } = "";
 		public bool Visible { get; set; } = true;
 		public int Position { get; set; }
 		public GridEXTable Table { get; set; }

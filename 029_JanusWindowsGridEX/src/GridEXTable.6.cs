@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
 
                             if (columnFont != groupTotalRowFont)
                             {
-                                JNSBO writer = c.GetTextPrinterWriter(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
+                                JNSBO writer = c.GetStringFormat(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
                                 if (c.WordWrap)
                                 {
                                     cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,

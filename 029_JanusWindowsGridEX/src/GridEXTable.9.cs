@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX
 									// Calcula el alto del texto.
 									if (cellFont != rowFont || column.WordWrap)
 									{
-										Internal.JNSBO draw = column.GetTextDrawParams(cellFormatStyle, false);
+										Internal.JNSBO draw = column.GetStringFormat(cellFormatStyle, false);
 										cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 											column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 											column.MinLines, column.MaxLines);
@@ -479,7 +479,7 @@ namespace Janus.Windows.GridEX
 								// Calcula el alto del texto.
 								if (cellFont != rowFont || column.WordWrap)
 								{
-									Internal.JNSBO draw = column.GetTextDrawParams(cellLevelFormatStyle, false);
+									Internal.JNSBO draw = column.GetStringFormat(cellLevelFormatStyle, false);
 									cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 										column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 										column.MinLines, column.MaxLines);
