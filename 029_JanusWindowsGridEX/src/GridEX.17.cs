@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
                             if (this.xq.RowType == RowType.Record || this.xq.RowType == RowType.NewRecord)
                             {
                                 this.BeginRowEdit();
-                                this.xq.StartEdit();
+                                this.xq.BeginEdit();
                             }
                         }
 						GridEXCell cell = xq.Cells[column];

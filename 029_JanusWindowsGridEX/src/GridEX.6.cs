@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX
                 // Iterate through each column and show the columns.
                 GridEXFormatStyle rowStyleWithInheritence = rowStyle.Merge( row.RowStyle );
                 GridEXFormatStyle CurrentStyle;
-                CurrentStyle = rowStyleWithInheritence.Merge(row.FormatStyle);
+                CurrentStyle = rowStyleWithInheritence.Merge(row.RowStyle);
                 // Find out the height used.
                 Font mainFont = CurrentStyle.GetFont( this.Font );
                 int mainFontHeight =  ( int ) mainFont.GetHeight( g );

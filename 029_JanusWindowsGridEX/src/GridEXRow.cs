@@ -167,15 +167,29 @@ namespace Janus.Windows.GridEX
 		}
 
 		public Image GroupImage { get; set; }
+		public string GroupImageKey { get; set; } = "";
+		public int GroupImageIndex { get; set; } = -1;
+		public string RowHeaderText { get; set; } = "";
+		public string RowHeaderImageKey { get; set; } = "";
+		public int RowHeaderImageIndex { get; set; } = -1;
 		public string PreviewRowText { get; set; } = "";
 		public string CardCaptionText { get; set; } = "";
 		public bool PreviewRowVisible { get; set; } = true;
+
+		// Whether an edit begun on the row has not yet been ended or cancelled.
+		private bool isEditing;
+
+		public bool IsEditing
+		{
+			get { return this.isEditing; }
+		}
 
 		public void BeginEdit()
 		{
 			if (this.dataRow != null)
 			{
 				this.dataRow.BeginEdit();
+				this.isEditing = true;
 			}
 		}
 
@@ -185,6 +199,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.dataRow.EndEdit();
 			}
+			this.isEditing = false;
 		}
 
 		public void CancelEdit()
@@ -193,6 +208,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.dataRow.CancelEdit();
 			}
+			this.isEditing = false;
 		}
 	
 
