@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
 				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
 					if (xz != null)
-						xz.d();
+						xz.OnUpDownMouseUp();
 				}
 
 				Janus.Windows.GridEX.Internal.LayoutItem pressed = K();
@@ -768,7 +768,7 @@ namespace Janus.Windows.GridEX
 
 			if (CurrentCellDroppedDown)
 			{
-				Control dropDownControl = xz.e();
+				Control dropDownControl = xz.DropControl;
 				if (dropDownControl != null && !dropDownControl.Capture)
 					Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDownControl, true);
 			}
@@ -1052,8 +1052,8 @@ namespace Janus.Windows.GridEX
 			if (xz != null)
 			{
 				Control child = this.GetChildAtPoint(new Point(e.X, e.Y));
-				if (xz == child && xz.c() != null && xz.m() == EditType.CheckBox)
-					xz.j();
+				if (xz == child && xz.Column != null && xz.EditType == EditType.CheckBox)
+					xz.ToggleCheckBoxValue();
 			}
 
 			if (this.ContainsFocus || this.DesignMode || this is GridEXDropDown)

@@ -1332,7 +1332,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Position lookup goes through uh.a, and the result is wrapped by g; no range
 			// check is done here.
-			JanusRow row = uh.a(rowPosition);
+			JanusRow row = uh.RowManager[rowPosition];
 			return g(row);
 		}
 

@@ -206,7 +206,7 @@ namespace Janus.Windows.GridEX
                 {
                     this.a(false, '\0', false);
                     if (xz != null)
-                        xz.h();
+                        xz.DropList();
                     return;
                 }
 
@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX
                         this.a(false, '\0', false);
                         Update();
                         if (xz != null)
-                            xz.h();
+                            xz.DropList();
                         break;
                     // Shift+PageDown passes the page target to w and, if w returns true, rebuilds
                     // the selection between the new Row and wf. In MultipleSelectionSameTable the
@@ -625,7 +625,7 @@ namespace Janus.Windows.GridEX
                             {
                                 try
                                 {
-                                    xz.a(e.KeyChar);
+                                    xz.InitEdit(e.KeyChar);
                                 }
                                 catch { }
                             }
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.GridEX
         
         /// <summary>
         /// Ignores -1 and any position outside 0 to aR().Count - 1, including -2 and -3. For a
-        /// valid position it passes value to JNSDN.a(dr).a for the data row that uh.a(pos) returns.
+        /// valid position it passes value to JNSDN.a(dr).a for the data row that uh.RowManager[pos] returns.
         /// </summary>
         private void SetRowState(int pos, bool value)
         {
@@ -1214,7 +1214,7 @@ namespace Janus.Windows.GridEX
                 return;
             if (pos >= 0 && pos < aR().Count)
             {
-                Janus.Data.JanusRow dr = uh.a(pos);
+                Janus.Data.JanusRow dr = uh.RowManager[pos];
                 Janus.Windows.GridEX.Data.JNSDN.a(dr).a(value);
             }
         }

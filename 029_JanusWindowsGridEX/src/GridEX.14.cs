@@ -107,9 +107,9 @@ namespace Janus.Windows.GridEX
 					xz = yb;
 					xz.RightToLeft = item.Column.RightToLeft;
 					if (aag)
-						xz.a(EditorsControlStyle);
+						xz.ControlStyle = EditorsControlStyle;
 					else
-						xz.a(controlStyle);
+						xz.ControlStyle = controlStyle;
 
 					// The editor control is added only once and is reused by later edits.
 					if (!this.Controls.Contains(xz))
@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.b(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
 					aF();
@@ -155,8 +155,8 @@ namespace Janus.Windows.GridEX
 						k(true);
 						if (xz != null && wb)
 						{
-							if (xz.p() != null)
-								xz.p().Select();
+							if (xz.EditControl != null)
+								xz.EditControl.Select();
 							else
 								xz.Select();
 						}
@@ -184,14 +184,14 @@ namespace Janus.Windows.GridEX
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
 						if (xz != null)
-							xz.b(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+							xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}
 
 			// xz.j() runs only for key-started edits, and only once an editor exists.
 			if (fromKey && xz != null)
-				xz.j();
+				xz.ToggleCheckBoxValue();
 
 			// EditModeChanged is raised only when an editor actually ended up in xz, whatever path
 			// was taken.
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			xz.a(this, item.Column, style, value, item.b(ai()), false, args.EditControl);
+			xz.StartEdit(this, item.Column, style, value, item.b(ai()), false, args.EditControl);
 		}
 
 		/// <summary>
@@ -253,9 +253,9 @@ namespace Janus.Windows.GridEX
 
 			xz = yb;
 			if (HasEditorsControlStyle)
-				xz.a(EditorsControlStyle);
+				xz.ControlStyle = EditorsControlStyle;
 			else
-				xz.a(controlStyle);
+				xz.ControlStyle = controlStyle;
 			this.Controls.Add(xz);
 
 			// Non-custom filter editors use the base style from this.a(null) merged with the
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX
 				return;
 
 			b((Janus.Windows.GridEX.Internal.LayoutItem)null);
-			OnDropDownHide(new DropDownHideEventArgs(xz.c(), e.a()));
+			OnDropDownHide(new DropDownHideEventArgs(xz.Column, e.a()));
 			if (xq.RowType != RowType.FilterRow)
 				return;
 
@@ -610,7 +610,7 @@ namespace Janus.Windows.GridEX
 						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null
 							&& xz != null)
 						{
-							xz.a((object)false);
+							xz.Value = (object)false;
 						}
 
 						xs.FilterRowComparison =
@@ -713,7 +713,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (xs.ActAsSelector)
 				{
-					object value = xz.k();
+					object value = xz.Value;
 					bool cv = false;
 
 					// A RowCheckState value counts as checked only when it is Checked. Any other
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Rows are resolved as follows. Positions below -2, or -1 when an() is false, give no
 			// row. Position ay() maps to the row from uh.a(), and positions past RowCount-1 give
-			// none. Others come from uh.a(position).
+			// none. Others come from uh.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
 			if (
@@ -1178,7 +1178,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				row = this.g(uh.a(position));
+				row = this.g(uh.RowManager[position]);
 			}
 
 			if (row != null &&

@@ -265,7 +265,7 @@ namespace Janus.Windows.GridEX
 				// control is just closed below.
 				if (xq != null && xq.a() != null && xs != null)
 				{
-					ec.d(false);
+					ec.DroppedDown = false;
 					GridEXColumn column = xs;
 
 					object value = null;
@@ -279,9 +279,9 @@ namespace Janus.Windows.GridEX
 
 					// For a Custom editor the EndCustomEdit handler supplies the value and
 					// DataChanged. CancelUpdate starts as the opposite of update.
-					if (ec.m() == EditType.Custom)
+					if (ec.EditType == EditType.Custom)
 					{
-						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(xq, ec.c(), ec.p(), ec.n());
+						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(xq, ec.Column, ec.EditControl, ec.n());
 						ecuce.CancelUpdate = !update;
 						OnEndCustomEdit(ecuce);
 
@@ -317,9 +317,9 @@ namespace Janus.Windows.GridEX
 							// keeps editing, DiscardChanges turns update off so the value is
 							// dropped, and ContinueUpdate takes the raw text as the value and
 							// skips reading it from the control.
-							if (update && ec.o() != null && !ec.o().IsTextValid())
+							if (update && ec.GetMaskEdit() != null && !ec.GetMaskEdit().IsTextValid())
 							{
-								InputMaskErrorEventArgs ipmeare = new InputMaskErrorEventArgs(ec.c(), ec.o().Text, InputMaskErrorAction.CancelUpdate);
+								InputMaskErrorEventArgs ipmeare = new InputMaskErrorEventArgs(ec.Column, ec.GetMaskEdit().Text, InputMaskErrorAction.CancelUpdate);
 								OnInputMaskError(ipmeare);
 
 								switch (ipmeare.Action)
@@ -339,32 +339,32 @@ namespace Janus.Windows.GridEX
                                         break;
 								}
 							}
-							// The list check runs only for LimitToList columns when ec.q() is
+							// The list check runs only for LimitToList columns when ec.NotInList is
 							// true, and never for the filter row.
-							if (update && ec.c().LimitToList && ec.q() && xq.RowType != RowType.FilterRow)
+							if (update && ec.Column.LimitToList && ec.NotInList && xq.RowType != RowType.FilterRow)
 							{
 								// For multiple values each entry is looked up in EditValueList,
 								// then ValueList, then DropDown. A null table skips the check.
 								// Every entry that is not found raises NotInList: Cancel keeps
 								// editing, and otherwise ec.v() runs and the loop goes on.
-								if (ec.c().MultipleValues)
+								if (ec.Column.MultipleValues)
 								{
-									if (ec.k() is IList)
+									if (ec.Value is IList)
 									{
-										IList values = (IList)ec.k();
+										IList values = (IList)ec.Value;
 
 										ILookUpTable table = null;
 
-										if (ec.c().HasValueList)
+										if (ec.Column.HasValueList)
 										{
-											if (ec.c().EditValueList != null)
-												table = ec.c().EditValueList;
+											if (ec.Column.EditValueList != null)
+												table = ec.Column.EditValueList;
 											else
-												table = ec.c().ValueList;
+												table = ec.Column.ValueList;
 										}
 										else
 										{
-											table = ec.c().DropDown;
+											table = ec.Column.DropDown;
 										}
 
 										foreach (object o in values)
@@ -372,7 +372,7 @@ namespace Janus.Windows.GridEX
 											string s = string.Concat(o);
 											if (table != null && table.GetItemFromValue(o) == null)
 											{
-												NotInListEventArgs args = new NotInListEventArgs(ec.c(), s,true);
+												NotInListEventArgs args = new NotInListEventArgs(ec.Column, s,true);
 												OnNotInList(args);
 
 												if (args.Cancel)
@@ -393,14 +393,14 @@ namespace Janus.Windows.GridEX
 								else
 								{
 									// A single value raises NotInList here with no lookup of its
-									// own; ec.q() has already gated it. The text is empty when
-									// ec.k() is null, and a cancel selects xz through Select
+									// own; ec.NotInList has already gated it. The text is empty when
+									// ec.Value is null, and a cancel selects xz through Select
 									// instead of cme.
 									string textValue = "";
-									if (ec.k() != null)
-										textValue = Janus.Windows.GridEX.Internal.JNSCK.a(ec.k());
+									if (ec.Value != null)
+										textValue = Janus.Windows.GridEX.Internal.JNSCK.a(ec.Value);
 
-									NotInListEventArgs d = new NotInListEventArgs(ec.c(), textValue,true);
+									NotInListEventArgs d = new NotInListEventArgs(ec.Column, textValue,true);
 									OnNotInList(d);
 
 									if (d.Cancel)
@@ -418,19 +418,19 @@ namespace Janus.Windows.GridEX
 							}
 							if (!setEditValueTarget)
 							{
-								value = ec.k();
+								value = ec.Value;
 
                                 // A NumericEdit whose a() returns true gives its Text in place of
                                 // the value from k().
-                                NumericEdit numericEdit = ec.t() as NumericEdit;
+                                NumericEdit numericEdit = ec.EditTextBox as NumericEdit;
                                 if (numericEdit != null && numericEdit.a())
                                     value = numericEdit.Text;
 
                                 // A filter row that compares by text takes the text shown by
-                                // ec.p().
-                                if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.c().CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text && !ec.c().MultipleValues && ec.p() != null)
+                                // ec.EditControl.
+                                if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.Column.CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text && !ec.Column.MultipleValues && ec.EditControl != null)
                                     {
-                                        value = ec.p().Text;
+                                        value = ec.EditControl.Text;
                                     }
 							}
 
@@ -439,11 +439,11 @@ namespace Janus.Windows.GridEX
 							{
 								// The target type is the column Type, except that a text-compare
 								// filter row always uses string.
-								Type t = ec.c().Type;
-							    if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.c().CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text)
+								Type t = ec.Column.Type;
+							    if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.Column.CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text)
 							        t = typeof(string);
 
-								if (!ec.c().MultipleValues)
+								if (!ec.Column.MultipleValues)
 								{
 									// Conversion runs only when the value's type differs from the
 									// target. An empty string on a normal row becomes the column
@@ -459,14 +459,14 @@ namespace Janus.Windows.GridEX
 										if (str != null)
 										{
 											if (str.Length == 0 && this.xq.RowType != RowType.FilterRow)
-												convertedValue = ec.c().b(xq.DataRow);
+												convertedValue = ec.Column.b(xq.DataRow);
 											else
 											{
                                                 if (t == typeof(DateTime))
                                                 {
                                                     try
                                                     {
-                                                        convertedValue = DateTime.ParseExact((string)value, ec.c().FormatString, CultureInfo.CurrentCulture, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
+                                                        convertedValue = DateTime.ParseExact((string)value, ec.Column.FormatString, CultureInfo.CurrentCulture, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
                                                     }
                                                     catch
                                                     {
@@ -490,7 +490,7 @@ namespace Janus.Windows.GridEX
 										}
 									}
 									else if (value == null && this.xq.RowType != RowType.FilterRow)
-										convertedValue = ec.c().b(xq.DataRow);
+										convertedValue = ec.Column.b(xq.DataRow);
 									else
 										convertedValue = value;
 								}
@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX
 								convertedValue = CurrentColumn.b(xq.DataRow);
 
 							// Raise the event;
-							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(xq, ec.c(), convertedValue, value);
+							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(xq, ec.Column, convertedValue, value);
 							pevea.ParseException = ex;
 							// The handler may replace ConvertedValue and set or clear
 							// ParseException. dataChanged becomes true for every non-custom
@@ -538,7 +538,7 @@ namespace Janus.Windows.GridEX
 							// arguments while it runs. A handler that sets Value to something
 							// different drops the earlier failure: for example, a parse error on
 							// "abc" followed by a Value of 0 writes 0.
-							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.c(), ec.n(), value);
+							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.Column, ec.n(), value);
 							if (this.xq.RowType != RowType.FilterRow)
 							{
 								yl = ecuce;
@@ -657,7 +657,7 @@ namespace Janus.Windows.GridEX
 										{
 											try
 											{
-												ec.a(ecuce.Value);
+												ec.Value = ecuce.Value;
 											}
 											catch
 											{
@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
 										}
 										else
 										{
-											discard = ec.c().a() == Janus.Windows.GridEX.InvalidValueAction.DiscardChanges || ec.c().a() ==
+											discard = ec.Column.a() == Janus.Windows.GridEX.InvalidValueAction.DiscardChanges || ec.Column.a() ==
 												Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage;
 										}
 									}
@@ -684,7 +684,7 @@ namespace Janus.Windows.GridEX
 							    // CellUpdated is raised for every committed normal row cell,
 							    // whichever update mode is in use.
 							    if (xq.RowType != RowType.FilterRow)
-                                    this.OnCellUpdated(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.c()));
+                                    this.OnCellUpdated(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.Column));
 							}
 							else
 							{
@@ -694,7 +694,7 @@ namespace Janus.Windows.GridEX
 								{
 									try
 									{
-										ec.a(ecuce.Value);
+										ec.Value = ecuce.Value;
 									}
 									catch
 									{
@@ -715,10 +715,10 @@ namespace Janus.Windows.GridEX
 				if (ec != null)
 				{
 					xz = null;
-					if (ec.m() == EditType.Custom)
-						ec.x();
+					if (ec.EditType == EditType.Custom)
+						ec.EndCustomEdit();
 				    if (xq != null && xq.RowType != RowType.FilterRow)
-				        this.OnCellEdited(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.c()));
+				        this.OnCellEdited(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.Column));
 
 					removeEditControlEvents(ec);
 
@@ -1102,7 +1102,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (xz != null)
 			{
-				xz.d();
+				xz.OnUpDownMouseUp();
 				if (this.ContainsFocus)
 				{
 					xz.Hide();
@@ -1184,7 +1184,7 @@ namespace Janus.Windows.GridEX
                     xz.SetBounds(cellRectangle, clientRectangle);
 				 
 	                Size size = cellStyle.b(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
-					xz.b(size.Width);
+					xz.SetComboVirtualWidth(size.Width);
 					// On first showing, focus goes to the control or to its inner control p(), and
 					// only while the grid holds focus; errors while focusing are ignored.
 					if (!xz.Visible)
@@ -1194,15 +1194,15 @@ namespace Janus.Windows.GridEX
 						{
 							try
 							{
-								if (xz.p() == null)
+								if (xz.EditControl == null)
 								{
 									ActiveControl = xz;
 									xz.Focus();
 								}
 								else
 								{
-									ActiveControl = xz.p();
-									Janus.Windows.GridEX.Internal.JNSCK.cme(xz.p());
+									ActiveControl = xz.EditControl;
+									Janus.Windows.GridEX.Internal.JNSCK.cme(xz.EditControl);
 								}
 							}
 							catch

@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
             if (this.zj != null)
                 this.zj.Invalidate(true);
             if (this.xz != null)
-                this.xz.c((this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None);
+                this.xz.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None);
         }
         [Description("Text used as tool tip for cells"), DefaultValue("")]        public string CellToolTipText
         {
@@ -734,9 +734,9 @@ namespace Janus.Windows.GridEX
         {
             if (this.aev != null)
             {
-                if (this.aev.t() != null)
+                if (this.aev.EditTextBox != null)
                 {
-                    this.aev.t().SelectAll();
+                    this.aev.EditTextBox.SelectAll();
                 }
             }
             else
@@ -877,7 +877,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.xz != null && this.xz.u();
+                return this.xz != null && this.xz.DroppedDown;
             }
             // Acts only on a change. It scrolls the current row into view and calls a(false, '\0',
             // false) before telling xz the new dropped state.
@@ -889,14 +889,14 @@ namespace Janus.Windows.GridEX
                     this.a(false, '\0', false);
                     if (this.xz != null)
                     {
-                        this.xz.d(value);
-                        // When opening with no mouse button held, the drop-down button from xz.e()
+                        this.xz.DroppedDown = value;
+                        // When opening with no mouse button held, the drop-down button from xz.DropControl
                         // is passed to JNSCK.a with true, unless it already has capture.
                         if (Control.MouseButtons == MouseButtons.None)
                         {
                             if (value)
                             {
-                                Control btn = this.xz.e();
+                                Control btn = this.xz.DropControl;
                                 if (btn != null && !btn.Capture)
                                 {
                                     JNSCK.SetCapture(btn, true);

@@ -473,11 +473,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				// Only in OnProgrammaticEdit mode with xz set does this return xz.t(); in every
+				// Only in OnProgrammaticEdit mode with xz set does this return xz.EditTextBox; in every
 				// other case it returns null.
 				if (EditMode == EditMode.OnProgrammaticEdit && xz != null)
 				{
-					return xz.t();
+					return xz.EditTextBox;
 				}
 
 				return null;

@@ -415,12 +415,12 @@ namespace Janus.Windows.GridEX
                 wc = false;
             }
 
-            // If xz is visible, focus moves into it: to xz.p() when that is non-null, otherwise to
+            // If xz is visible, focus moves into it: to xz.EditControl when that is non-null, otherwise to
             // xz itself.
             if (xz != null && xz.Visible)
             {
-                if (xz.p() != null)
-                    xz.p().Select();
+                if (xz.EditControl != null)
+                    xz.EditControl.Select();
                 else
                     xz.Select();
             }
@@ -866,7 +866,7 @@ namespace Janus.Windows.GridEX
                                 if (xz != null)
                                 {
                                     Update();
-                                    xz.b();
+                                    xz.OnDropDownMouseDown();
                                 }
                                 break;
 
@@ -877,9 +877,9 @@ namespace Janus.Windows.GridEX
                                 if (xz != null)
                                 {
                                     if (wd.ItemType == LayoutItemType.CellDownButton)
-                                        xz.a(-1);
+                                        xz.OnUpDownClick(-1);
                                     else
-                                        xz.a(1);
+                                        xz.OnUpDownClick(1);
                                 }
                                 break;
 

@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
 			{
 				throw new System.ArgumentNullException();
 			}
-			Janus.Data.JanusRow row = uh.a(position);
+			Janus.Data.JanusRow row = uh.RowManager[position];
 			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
 				foreach (GridEXSelectedItem selectedItem in selectedItems)

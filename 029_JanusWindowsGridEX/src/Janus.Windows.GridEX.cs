@@ -1360,11 +1360,11 @@ namespace Janus.Windows.GridEX
         private void OnEditorDropDown(object sender, EventArgs e)
         {
             // Ignores events from any sender other than xz. It calls EnsureVisible() before
-            // raising OnDropDown with event arguments built from xz.c().
+            // raising OnDropDown with event arguments built from xz.Column.
             if (sender == (object)this.xz)
             {
                 this.EnsureVisible();
-                this.OnDropDown(new ColumnActionEventArgs(this.xz.c()));
+                this.OnDropDown(new ColumnActionEventArgs(this.xz.Column));
             }
         }
 
