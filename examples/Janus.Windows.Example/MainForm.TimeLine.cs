@@ -19,6 +19,29 @@ namespace Janus.Windows.Example
             timeLine1.Items.Add(new Janus.Windows.TimeLine.TimeLineItem(today.AddDays(1), today.AddDays(4), "Design"));
             timeLine1.Items.Add(new Janus.Windows.TimeLine.TimeLineItem(today.AddDays(3), today.AddDays(6), "Build"));
             AddSample(timeLine1);
+
+            // The time line's pages in a print preview, and its designer dialog.
+            System.Windows.Forms.Button preview = new System.Windows.Forms.Button();
+            preview.Name = "timeLinePreviewButton";
+            preview.Text = "TimeLine print preview";
+            preview.Size = new System.Drawing.Size(160, 32);
+            preview.Click += delegate
+            {
+                Janus.Windows.TimeLine.TimeLinePrintDocument document = new Janus.Windows.TimeLine.TimeLinePrintDocument();
+                document.TimeLine = timeLine1;
+                using (System.Windows.Forms.PrintPreviewDialog dialog = new System.Windows.Forms.PrintPreviewDialog())
+                {
+                    dialog.Document = document;
+                    dialog.ShowDialog(this);
+                }
+            };
+            samplesPanel.Controls.Add(preview);
+            System.Windows.Forms.Button designer = new System.Windows.Forms.Button();
+            designer.Name = "timeLineDesignerButton";
+            designer.Text = "TimeLine designer";
+            designer.Size = new System.Drawing.Size(160, 32);
+            designer.Click += delegate { Janus.Windows.TimeLine.Design.DesignHelper.ShowTimeLineDesigner(timeLine1); };
+            samplesPanel.Controls.Add(designer);
         }
     }
 }

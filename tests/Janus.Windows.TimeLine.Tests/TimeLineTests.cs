@@ -526,14 +526,6 @@ namespace Janus.Windows.TimeLine.Tests
 			document.PageHeaderCenter = "Plan";
 			PreviewPrintController preview = new PreviewPrintController();
 			document.PrintController = preview;
-			if (PrinterSettings.InstalledPrinters.Count == 0)
-			{
-				// Mono lays pages out only on an installed printer's paper (a CUPS printer such as
-				// cups-pdf's); without one, printing stops at once and the control is left as it was.
-				Assert.Throws<InvalidPrinterException>(() => document.Print());
-				Assert.Same(timeLine.Items[0], timeLine.GetItemAt(Center(timeLine.Items[0])));
-				return;
-			}
 			// The pages a print preview shows.
 			document.Print();
 			PreviewPageInfo[] pages = preview.GetPreviewPageInfo();

@@ -119,44 +119,35 @@ namespace PluginViewer.Tests
 			Assert.Contains("2100,00", text);
 		}
 
-		[Fact]
-		public void PrintRendersPageImagesForThePrinter()
+		// The jobs the printers' queue has seen (CI installs a PDF printer).
+		private static int PrintJobs()
 		{
-			string page = Path.Combine(Path.GetTempPath(), "reportSD", "page1.png");
-			File.Delete(page);
-			try
+			using (System.Diagnostics.Process lpstat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lpstat", "-W all -o") { RedirectStandardOutput = true, UseShellExecute = false }))
 			{
-				Viewer.Print(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample("virements.cfonb160"), "VIR", "CFONB VIR", "CFONB",
-					"", "", "", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
-			}
-			catch (InvalidPrinterException)
-			{
-				// no printer on this machine: PrintDocument stops here, after the pages were rendered
-			}
-			using (Image image = Image.FromFile(page))
-			{
-				Assert.True(image.Width > image.Height);
+				string jobs = lpstat.StandardOutput.ReadToEnd();
+				lpstat.WaitForExit();
+				return jobs.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
 			}
 		}
 
 		[Fact]
-		public void PrintOfOtherFileRendersItsPagesForThePrinter()
+		public void PrintSendsThePageImagesToThePrinter()
 		{
-			string page = Path.Combine(Path.GetTempPath(), "reportSD", "page1.png");
-			File.Delete(page);
-			try
-			{
-				Viewer.Print(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample("notes.txt"), "DIVERS", "DIVERS", "DIVERS",
-					"", "", "", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
-			}
-			catch (InvalidPrinterException)
-			{
-				// no printer on this machine: PrintDocument stops here, after the pages were rendered
-			}
-			using (Image image = Image.FromFile(page))
-			{
-				Assert.True(image.Width < image.Height);
-			}
+			int jobs = PrintJobs();
+			Viewer.Print(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample("virements.cfonb160"), "VIR", "CFONB VIR", "CFONB",
+				"", "", "", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
+			Assert.Equal(jobs + 1, PrintJobs());
+			// the page images are removed once printed
+			Assert.Empty(Directory.GetFiles(Path.Combine(Path.GetTempPath(), "reportSD"), "page*"));
+		}
+
+		[Fact]
+		public void PrintOfOtherFileSendsItsPagesToThePrinter()
+		{
+			int jobs = PrintJobs();
+			Viewer.Print(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample("notes.txt"), "DIVERS", "DIVERS", "DIVERS",
+				"", "", "", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
+			Assert.Equal(jobs + 1, PrintJobs());
 		}
 
 		[Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the renderer's LocalReport (Microsoft.Reporting.WinForms). Not a report engine: it reads the definition's
 // parameters and data sets, and Render writes the title, the parameters and the data-source rows into a plain PDF
-// (iTextSharp.LGPLv2.Core) or into page images (PNG bitmaps: no EMF writer exists on this platform).
+// (iTextSharp.LGPLv2.Core) or into page images (enhanced metafiles, each holding its page as one bitmap record).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -289,12 +289,46 @@ namespace Microsoft.Reporting.WinForms
 								y += lineHeight;
 							}
 						}
-						Stream stream = createStream("page" + (page + 1).ToString(CultureInfo.InvariantCulture), "png", null, "image/png", true);
-						bitmap.Save(stream, ImageFormat.Png);
+						Stream stream = createStream("page" + (page + 1).ToString(CultureInfo.InvariantCulture), "emf", null, "image/x-emf", true);
+						_writeEmf(bitmap, dpi, stream);
 						stream.Flush();
 					}
 				}
 			}
+		}
+
+		// An enhanced metafile of three records: the header, a STRETCHDIBITS drawing the page's 24-bit bitmap, the end.
+		private static void _writeEmf(Bitmap bitmap, float dpi, Stream stream)
+		{
+			int w = bitmap.Width, h = bitmap.Height, stride = (w * 3 + 3) & ~3;
+			byte[] bits = new byte[stride * h];
+			for (int y = 0; y < h; y++)
+				for (int x = 0; x < w; x++)
+				{
+					Color c = bitmap.GetPixel(x, h - 1 - y);
+					int i = y * stride + x * 3;
+					bits[i] = c.B; bits[i + 1] = c.G; bits[i + 2] = c.R;
+				}
+			const int headerSize = 108, recordHead = 80, infoSize = 40, eofSize = 20;
+			int recordSize = recordHead + infoSize + bits.Length;
+			BinaryWriter bw = new BinaryWriter(stream);
+			int hmm = (int)(w * 2540 / dpi), vmm = (int)(h * 2540 / dpi);
+			foreach (int v in new[] { 1, headerSize, 0, 0, w - 1, h - 1, 0, 0, hmm, vmm, 0x464D4520, 0x10000, headerSize + recordSize + eofSize, 3 })
+				bw.Write(v);
+			bw.Write((short)1); bw.Write((short)0);
+			foreach (int v in new[] { 0, 0, 0, (int)(210 * dpi / 25.4f), (int)(297 * dpi / 25.4f), 210, 297, 0, 0, 0, 210000, 297000 })
+				bw.Write(v);
+			foreach (int v in new[] { 81, recordSize, 0, 0, w - 1, h - 1, 0, 0, 0, 0, w, h, recordHead, infoSize, recordHead + infoSize, bits.Length, 0, 0x00CC0020, w, h })
+				bw.Write(v);
+			foreach (int v in new[] { infoSize, w, h })
+				bw.Write(v);
+			bw.Write((short)1); bw.Write((short)24);
+			foreach (int v in new[] { 0, bits.Length, 0, 0, 0, 0 })
+				bw.Write(v);
+			bw.Write(bits);
+			foreach (int v in new[] { 14, eofSize, 0, 16, eofSize })
+				bw.Write(v);
+			bw.Flush();
 		}
 	}
 }
