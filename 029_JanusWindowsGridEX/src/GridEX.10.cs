@@ -791,7 +791,7 @@ namespace Janus.Windows.GridEX
 				// A header click fires only when the release is inside the header that was
 				// pressed. A selector column that uses a header selector toggles the check state
 				// instead of sorting.
-				if (this.a(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
+				if (this.AdjustCalcRectangle(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
 				{
 					if (wu.ItemType == Internal.LayoutItemType.ColumnHeader)
 					{
@@ -852,7 +852,7 @@ namespace Janus.Windows.GridEX
 				if (wo.ItemType == Internal.LayoutItemType.CardSelector || wo.ItemType == Internal.LayoutItemType.RowSelector)
 				{
 					wo.Pressed = false;
-					Rectangle bounds = this.a(wo.GetBounds(), wo.Scrollable);
+					Rectangle bounds = this.AdjustCalcRectangle(wo.GetBounds(), wo.Scrollable);
 					if (bounds.Contains(e.X, e.Y))
 					{
 						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.LayoutRow as Janus.Windows.GridEX.Internal.LayoutRowInfo;
@@ -1102,7 +1102,7 @@ namespace Janus.Windows.GridEX
 					{
 						item.Pressed = true;
 						wo = item;
-						this.Invalidate(this.a(item.GetBounds(), item.Scrollable));
+						this.Invalidate(this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable));
 					}
 
 					if (item.d())

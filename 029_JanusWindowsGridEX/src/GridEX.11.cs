@@ -172,7 +172,7 @@ namespace Janus.Windows.GridEX
                             // Each cell's client rectangle is computed before the type test, so
                             // after the loop marker holds the last cell visited even when nothing
                             // matched.
-                            marker = this.a(column.GetBounds(), column.Scrollable);
+                            marker = this.AdjustCalcRectangle(column.GetBounds(), column.Scrollable);
                             if (wt.ajq.ItemType == LayoutItemType.ColumnHeader || wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                             {
                                 if (column.ItemType == LayoutItemType.ColumnHeader &&
@@ -237,7 +237,7 @@ namespace Janus.Windows.GridEX
                                                     Rectangle frozenRect = Rectangle.Empty;
 
                                                     frozenRect.X = row.GetRightEdge(this.bw());
-                                                    frozenRect = this.a(frozenRect, false);
+                                                    frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
                                                         wt.ajo = -1;
@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
                                                     Rectangle frozenRect = Rectangle.Empty;
 
                                                     frozenRect.X = row.GetRightEdge(this.bw());
-                                                    frozenRect = this.a(frozenRect, false);
+                                                    frozenRect = this.AdjustCalcRectangle(frozenRect, false);
                                                     if (frozenRect.X > marker.X)
                                                     {
                                                         wt.ajo = -1;
@@ -397,7 +397,7 @@ namespace Janus.Windows.GridEX
                             // the same top, means the drop would not move it, so the arrows are
                             // erased. Only a marker on another header, or at another height, is
                             // drawn.
-                            Rectangle col = this.a(wt.ajq.GetBounds(), wt.ajq.Scrollable);
+                            Rectangle col = this.AdjustCalcRectangle(wt.ajq.GetBounds(), wt.ajq.Scrollable);
                             if ((marker.X != col.X && marker.X != col.Right) || marker.Y != col.Y)
                             {
                                 // The marker's x is clamped into the client area before turning it
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
                                 // Index and its right half gives Index + 1.
                                 if (this.RightToLeft != RightToLeft.Yes)
                                 {
-                                    marker = this.a(column.GetBounds(), column.Scrollable);
+                                    marker = this.AdjustCalcRectangle(column.GetBounds(), column.Scrollable);
                                     if (marker.Right > pt.X && column.ItemType == LayoutItemType.GroupByBoxHeader)
                                     {
                                         if (pt.X - marker.X < marker.Width / 2)
@@ -517,7 +517,7 @@ namespace Janus.Windows.GridEX
                                     // edge is before the pointer is used, and the index mapping is
                                     // mirrored. The half nearer the header's left edge gives Index
                                     // + 1, the other half gives Index.
-                                    marker = this.a(column.GetBounds(), column.Scrollable);
+                                    marker = this.AdjustCalcRectangle(column.GetBounds(), column.Scrollable);
                                     if (marker.X < pt.X && column.ItemType == LayoutItemType.GroupByBoxHeader)
                                     {
                                         if (pt.X - marker.X < marker.Width / 2)
@@ -567,7 +567,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (cell.ItemType == itemType && cell.Group == lastGroup)
                                     {
-                                        marker = this.a(cell.GetBounds(), cell.Scrollable);
+                                        marker = this.AdjustCalcRectangle(cell.GetBounds(), cell.Scrollable);
                                         if (lastGroup == null)
                                         {
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
@@ -605,7 +605,7 @@ namespace Janus.Windows.GridEX
                                     if (wt.ajq.Table == wt.ajp.Table && wt.ajq.Group.Index != wt.ajo &&
                                         (wt.ajq.Group.Index + 1 != wt.ajo || wt.ajq.Group.Index == -1))
                                     {
-                                        Rectangle headerRect = this.a(wt.ajq.GetBounds(), wt.ajq.Scrollable);
+                                        Rectangle headerRect = this.AdjustCalcRectangle(wt.ajq.GetBounds(), wt.ajq.Scrollable);
                                         if (marker.X != headerRect.X && marker.X != headerRect.Right)
                                         {
                                             if (marker.X < 0)

@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX
                                 // is skipped even when its rectangle contains the point.
                                 if (jnsc.Visible)
                                 {
-                                    Rectangle rect = a(jnsc.GetBounds(), jnsc.Scrollable);
+                                    Rectangle rect = AdjustCalcRectangle(jnsc.GetBounds(), jnsc.Scrollable);
                                     // A preview row's rectangle is moved so that it starts at
                                     // ClientRectangle.X. In left-to-right mode this happens when
                                     // it starts left of the client area; in right-to-left mode it
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                                             {
                                                 if (jdsn.Visible)
                                                 {
-                                                    rect = this.a(jdsn.GetBounds(), jdsn.Scrollable);
+                                                    rect = this.AdjustCalcRectangle(jdsn.GetBounds(), jdsn.Scrollable);
                                                     if (rect.Contains(clientX, clientY))
                                                         return jdsn;
                                                 }
@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX
 							jnsc2 = (LayoutItem)jcnc.avy[i];
 							if (jnsc2.Visible)
 							{
-								rect = this.a(jnsc2.GetBounds(), jnsc2.Scrollable);
+								rect = this.AdjustCalcRectangle(jnsc2.GetBounds(), jnsc2.Scrollable);
 								if (rect.Contains(clientX, clientY))
 								{
 									if (jnsc2.ChildItems != null)
@@ -167,7 +167,7 @@ namespace Janus.Windows.GridEX
 										{
 											if (jcnd.Visible)
 											{
-												rect = this.a(jcnd.GetBounds(), jcnd.Scrollable);
+												rect = this.AdjustCalcRectangle(jcnd.GetBounds(), jcnd.Scrollable);
 												if (rect.Contains(clientX, clientY))
 													return jcnd;
 											}
@@ -668,7 +668,7 @@ namespace Janus.Windows.GridEX
 				bool flag;
 				foreach (LayoutItem jdsn in jsnr.items)
 				{
-					Rectangle rect = a(jdsn.GetBounds(), jdsn.Scrollable);
+					Rectangle rect = AdjustCalcRectangle(jdsn.GetBounds(), jdsn.Scrollable);
 					if (jdsn.ItemType == LayoutItemType.ColumnHeader || jdsn.ItemType == LayoutItemType.ColumnSetHeader)
 					{
 						Rectangle rectangle2;
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (node.ItemType == LayoutItemType.CardExpandBox)
                     {
-                        Rectangle rect = a(node.GetBounds(), node.Scrollable);
+                        Rectangle rect = AdjustCalcRectangle(node.GetBounds(), node.Scrollable);
                         if (rect.Contains(clientX, clientY))
                         {
                             return record.a();

@@ -1510,7 +1510,7 @@ namespace Janus.Windows.GridEX
                             foreach (LayoutItem cell in card.avy)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)
                                 {
-                                    Rectangle bounds = this.a(cell.GetBounds(), cell.Scrollable);
+                                    Rectangle bounds = this.AdjustCalcRectangle(cell.GetBounds(), cell.Scrollable);
 
                                     if (Rectangle.Intersect(ClientRectangle, bounds) == bounds)
                                         break;

@@ -408,7 +408,7 @@ namespace Janus.Windows.GridEX
 				yd.a(images);
 				yd.a(conditions[(object)item.Column.FilterRowComparison]);
 
-				Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
+				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 				bounds.Location = this.PointToScreen(bounds.Location);
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes yd.

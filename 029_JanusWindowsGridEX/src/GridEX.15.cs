@@ -1149,7 +1149,7 @@ namespace Janus.Windows.GridEX
 					}
 					// The cell rectangle is computed and then mirrored by the style when
 					// RightToLeft is Yes.
-					Rectangle cellRectangle = this.a(cellStyle.GetBounds(), cellStyle.Scrollable);
+					Rectangle cellRectangle = this.AdjustCalcRectangle(cellStyle.GetBounds(), cellStyle.Scrollable);
 					cellRectangle = cellStyle.a(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 
 	                Rectangle clientRectangle = ClientRectangle;

@@ -93,8 +93,8 @@ namespace Janus.Windows.GridEX
                 // 120..800; both then pass through a(rect, false) and are intersected with o().
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
                 foreach (LayoutItem item in row.items)
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
                     }
                     // Here each item is tested against the part chosen above rather than against
                     // o(), so an item lying outside its own frozen or scrollable part is skipped.
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(bounds, itemBounds).IsEmpty)
                     {
                         GridEXFormatStyle columnStyle = rowStyle;
@@ -243,8 +243,8 @@ namespace Janus.Windows.GridEX
                 }
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
                 // Group header cells are painted only when item.Text has text, and are clipped to
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
                     {
                         if ((item.Text).Length > 0)
                         {
-                            Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                            Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                             if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                             {
                                 GridEXFormatStyle totalStyle = null;
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                        Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                         {
                             a(graphics, item, finalRowStyle, bounds);
@@ -539,8 +539,8 @@ namespace Janus.Windows.GridEX
                 // to the part right of it, while NewRowSeparator items use o() alone.
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
                 foreach (LayoutItem item in row.items)
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (item != previewItem)
                     {
-                        Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                        Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         // An item is painted when its overlap with o() has positive height.
                         if (Rectangle.Intersect(o(), itemBounds).Height > 0)
                         {
@@ -778,7 +778,7 @@ namespace Janus.Windows.GridEX
                     for (int index = vl.a() - 1; index >= 0; index--)
                     {
                         LayoutRowInfo layoutRow = vl.a(index);
-                        Rectangle rowBounds = a(layoutRow.GetBounds(), true);
+                        Rectangle rowBounds = AdjustCalcRectangle(layoutRow.GetBounds(), true);
                         if (includePartialRows)
                         {
                             if (rowBounds.Top >= ClientRectangle.Bottom || layoutRow.gridEXRow == null)
@@ -856,8 +856,8 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle finalStyle = null;
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
                 foreach (LayoutItem item in row.items)
@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
@@ -984,8 +984,8 @@ namespace Janus.Windows.GridEX
                 }
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
                 foreach (LayoutItem item in row.items)
@@ -998,7 +998,7 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
@@ -1045,8 +1045,8 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle itemStyle = null;
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 foreach (LayoutItem item in row.items)
                 {
                     // A TableHeader item is clipped to the bounds the method received and styled
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
                         if (item.ItemType == LayoutItemType.TableHeader)

@@ -79,7 +79,7 @@ namespace Janus.Windows.GridEX
             // regardless and rely on the clipping area passed to DrawRow.
             foreach (LayoutItem item in rowElement.avy)
             {
-                Rectangle rect3 = this.a(item.GetBounds(), item.Scrollable);
+                Rectangle rect3 = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                 rect3 = Rectangle.Intersect(rect3, o());
 
                 switch (item.ItemType)
@@ -521,13 +521,13 @@ namespace Janus.Windows.GridEX
                     {
                         // Connectors get no icon rectangle, so DrawConnector centres its lines on
                         // the item.
-                        Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
+                        Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         DrawConnector(g, item, itemRect, Rectangle.Empty);
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxTableHeader)
                     {
                         itemStyle = this.j(item.a());
-                        Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
+                        Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         DrawRow(g, item, itemStyle, o());
                         itemStyle.Dispose();
                     }
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void DrawRow(Graphics g, LayoutItem layoutColumn, GridEXFormatStyle formatStyle, Rectangle clippingArea)
         {
-            Rectangle rect = this.a(layoutColumn.GetBounds(), layoutColumn.Scrollable);
+            Rectangle rect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);
             this.a(g, layoutColumn, formatStyle, rect, clippingArea);
         }
 
@@ -937,7 +937,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    Rectangle rect = this.a(wu.GetBounds(), wu.Scrollable);
+                    Rectangle rect = this.AdjustCalcRectangle(wu.GetBounds(), wu.Scrollable);
                     rect = Rectangle.Intersect(rect, ClientRectangle);
 
                     // FillReversibleRectangle works in screen coordinates and inverts colors, so
@@ -981,7 +981,7 @@ namespace Janus.Windows.GridEX
                    selectedItems.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
             {
-                cellRect = this.a(layout.GetBounds(), bw() == 0);
+                cellRect = this.AdjustCalcRectangle(layout.GetBounds(), bw() == 0);
                 if (cellRect.Width > 0 && cellRect.Height > 0)
                 {
                     // Clamped horizontally to the client area: X -5 with width 100 becomes X 0
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.GridEX
                     LayoutItem layoutColumn = layout.b(xs);
                     if (layoutColumn != null)
                     {
-                        cellRect = this.a(layoutColumn.GetBounds(), layoutColumn.Scrollable);
+                        cellRect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);
                         if (layoutColumn.h())
                             cellRect.Width -= 1;
 
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.GridEX
                 g = this.CreateGraphics();
             }
 
-            Rectangle rowRect = this.a(layout.GetBounds(), true);
+            Rectangle rowRect = this.AdjustCalcRectangle(layout.GetBounds(), true);
             if (rowRect.Left < this.ClientRectangle.Left)
             {
                 rowRect.Width = rowRect.Right - this.ClientRectangle.Left;

@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX
 			LayoutItem item = h(e.X, e.Y);
 			if (item != null && e.Button == MouseButtons.Left)
 			{
-				Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
+				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 				wq = item;
 				// wh.d at -1 means no resize line has been placed yet, so the first
 				// TrackColumnResize call skips clearing an old one.
@@ -283,7 +283,7 @@ namespace Janus.Windows.GridEX
 		private void StartHeaderDragImage()
 		{
 			LayoutItem item = wu;
-			Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
+			Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
 			// are released with cjq() at the end.
@@ -706,7 +706,7 @@ namespace Janus.Windows.GridEX
 			{
 				wh.b = ClientRectangle.Left;
 				Rectangle limit = new Rectangle((24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2, 0, 0, 0);
-				wh.c = this.a(limit, false).Right;
+				wh.c = this.AdjustCalcRectangle(limit, false).Right;
 			}
 			wh.d = -1;
 		}
@@ -728,7 +728,7 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (Rectangle line in yx)
 				{
-					Rectangle lineBounds = this.a(line, false);
+					Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
 					Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
 					JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
@@ -746,7 +746,7 @@ namespace Janus.Windows.GridEX
 			wh.d = x;
 			foreach (Rectangle line in yx)
 			{
-				Rectangle lineBounds = this.a(line, false);
+				Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 				Point lineTop = this.PointToScreen(lineBounds.Location);
 				Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
 				JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);
@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (x == wh.d)
 				return;
-			Rectangle headerBounds = this.a(wq.GetBounds(), wq.Scrollable);
+			Rectangle headerBounds = this.AdjustCalcRectangle(wq.GetBounds(), wq.Scrollable);
 			Point lineTop, lineBottom;
 			if (wh.d != -1)
 			{
@@ -801,7 +801,7 @@ namespace Janus.Windows.GridEX
 			{
 				x = wh.b;
 			}
-			Rectangle headerBounds = this.a(wq.GetBounds(), wq.Scrollable);
+			Rectangle headerBounds = this.AdjustCalcRectangle(wq.GetBounds(), wq.Scrollable);
 			if (wh.d != -1)
 			{
 				Point lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
@@ -866,7 +866,7 @@ namespace Janus.Windows.GridEX
 			{
 				foreach (Rectangle line in yx)
 				{
-					Rectangle lineBounds = this.a(line, false);
+					Rectangle lineBounds = this.AdjustCalcRectangle(line, false);
 					Point lineTop = this.PointToScreen(lineBounds.Location);
 					Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
 					JNSCK.DrawLine(this, lineTop, lineBottom, Color.Black);

@@ -812,7 +812,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}				
-			Rectangle rc = this.a(item.GetBounds(), item.Scrollable);
+			Rectangle rc = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 			rc.Inflate(1, 1);
 			this.Invalidate(rc);
 		}

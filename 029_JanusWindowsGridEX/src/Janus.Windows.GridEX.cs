@@ -1411,7 +1411,7 @@ namespace Janus.Windows.GridEX
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
                 Rectangle rectRow = layoutItem.GetBounds();
-                rectRow = this.a(rectRow, layoutItem.Scrollable);
+                rectRow = this.AdjustCalcRectangle(rectRow, layoutItem.Scrollable);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // With a client area spanning 0 to 500, a cell from 480 to 560 overlaps and is
                 // visible, while a cell from 510 to 600 lies wholly to the right and is not.
@@ -1475,7 +1475,7 @@ namespace Janus.Windows.GridEX
                     return Rectangle.Empty;
                 }
                 Rectangle area1 = recordManager.GetBounds();
-                area1 = this.a(area1, true);
+                area1 = this.AdjustCalcRectangle(area1, true);
                 return area1;
             }
 
@@ -1485,7 +1485,7 @@ namespace Janus.Windows.GridEX
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
                 Rectangle rectRow = layoutItem.GetBounds();
-                rectRow = this.a(rectRow, layoutItem.Scrollable);
+                rectRow = this.AdjustCalcRectangle(rectRow, layoutItem.Scrollable);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // A rectangle that overlaps the client area only partly is returned whole, not
                 // clipped; one lying fully to the left or right gives Rectangle.Empty.
@@ -1536,7 +1536,7 @@ namespace Janus.Windows.GridEX
             {
                 if ((object)layoutItem.Column == (object)column)
                 {
-                    Rectangle rect = this.a(layoutItem.GetBounds(), layoutItem.Scrollable);
+                    Rectangle rect = this.AdjustCalcRectangle(layoutItem.GetBounds(), layoutItem.Scrollable);
                     if (this.ClientRectangle.Contains(rect))
                     {
                         break;
