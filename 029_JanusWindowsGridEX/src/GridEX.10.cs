@@ -738,11 +738,11 @@ namespace Janus.Windows.GridEX
 				if (oldState == RowCheckState.Checked)
 					newState = RowCheckState.Unchecked;
 
-				if (this.a(this.g(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+				if (this.a(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 				{
 					tableRow.IsChecked = !tableRow.IsChecked;
 					this.n();
-					OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(this.g(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState));
+					OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState));
 				}
 			}
 		}

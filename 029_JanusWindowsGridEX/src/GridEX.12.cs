@@ -835,7 +835,7 @@ namespace Janus.Windows.GridEX
 				}
 				jwsrd.b(!jwsrd.b());
 				n();
-				GridEXRow gridExRow = g(row);
+				GridEXRow gridExRow = GetGridEXRow(row);
 				if (jwsrd.b())
 				{
 					OnRowExpanded(new RowActionEventArgs(gridExRow));
@@ -1333,7 +1333,7 @@ namespace Janus.Windows.GridEX
 			// Position lookup goes through uh.a, and the result is wrapped by g; no range
 			// check is done here.
 			JanusRow row = uh.RowManager[rowPosition];
-			return g(row);
+			return GetGridEXRow(row);
 		}
 
 		private GridEXRow GetDisplayRow(int rowPosition)
@@ -1379,7 +1379,7 @@ namespace Janus.Windows.GridEX
 			JanusRow row = uh.FindDataRow(dataRow);
 			if (row == null)
 				return null;
-			return g(row);
+			return GetGridEXRow(row);
 		}
 
 		/// <summary>
@@ -1399,7 +1399,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (rows[i].IsRowVisible())
 					{
-						gridRows.Add(g(rows[i]));
+						gridRows.Add(GetGridEXRow(rows[i]));
 					}
 				}
 				return gridRows.ToArray();
@@ -1421,7 +1421,7 @@ namespace Janus.Windows.GridEX
 				GridEXRow[] gridRows = new GridEXRow[dataRows.Length];
 				for (int i = 0; i < dataRows.Length; i++)
 				{
-					gridRows[i] = g(dataRows[i]);
+					gridRows[i] = GetGridEXRow(dataRows[i]);
 				}
 				return gridRows;
 			}
@@ -1440,7 +1440,7 @@ namespace Janus.Windows.GridEX
 			{
 				JanusRow totalRow = rootRow.TotalRow;
 				if (totalRow != null)
-					return g(totalRow);
+					return GetGridEXRow(totalRow);
 			}
 			return null;
 		}
@@ -1450,7 +1450,7 @@ namespace Janus.Windows.GridEX
 			// When checkRowVisible is true, a(row) is called before the row is wrapped.
 			if (checkRowVisible)
 				a(row);				
-			return g(row);
+			return GetGridEXRow(row);
 		}
 		internal void RefreshRowTotal(GridEXRow row)
 		{

@@ -886,7 +886,7 @@ namespace Janus.Windows.GridEX
 					// skipped. flag1 counts only rows actually deleted.
 					if (dataRow.CanDelete())
 					{
-						Janus.Windows.GridEX.GridEXRow gridExRow = this.g(dataRow);
+						Janus.Windows.GridEX.GridEXRow gridExRow = this.GetGridEXRow(dataRow);
 						gridExRow.b(false);
 
 						Janus.Windows.GridEX.RowActionCancelEventArgs e2 = new Janus.Windows.GridEX.RowActionCancelEventArgs(gridExRow);
@@ -1178,7 +1178,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				row = this.g(uh.RowManager[position]);
+				row = this.GetGridEXRow(uh.RowManager[position]);
 			}
 
 			if (row != null &&

@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private bool moveCurrentCell(int rowIndex, Janus.Windows.GridEX.GridEXColumn column, bool invalidate)
         {
-            Janus.Windows.GridEX.GridEXRow row = this.j(rowIndex);
+            Janus.Windows.GridEX.GridEXRow row = this.GetRow(rowIndex);
             Janus.Windows.GridEX.GridEXColumn col;
 
             // A null row or column leaves col null, so only the row is moved.
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX
                 ((IDropListOwner) this).OnDropListHide(true);
 
             // "row" could have been modified by EndEdit (case when sorted by the edited column).
-            row = this.j(rowIndex);
+            row = this.GetRow(rowIndex);
             // A value other than -1 in wl drops the column from the move.
             if (wl != -1)
                 col = null;
@@ -136,15 +136,15 @@ namespace Janus.Windows.GridEX
                     if (row == null || row.a() == null || row.Position != rowIndex || row.a().DataSourceManager == null || !row.IsVisible)
                     {
                         invalidate = false;
-                        row = this.j(rowIndex);
+                        row = this.GetRow(rowIndex);
                     }
                     else if ((row.a() is JanusTotalRow))
                     {
-                        row = this.j(rowIndex);
+                        row = this.GetRow(rowIndex);
                     }
                     else if ((row.a() is JanusNewDataRow))
                     {
-                        row = this.j(rowIndex);
+                        row = this.GetRow(rowIndex);
                     }
                     // f runs on xq both before and after b, so it reaches the row held before b
                     // and the one held after it.

@@ -1182,7 +1182,7 @@ namespace Janus.Windows.GridEX
                 JanusRow dr = drs[recordPosition];
                 if (dr != null)
                 {
-                    MoveTo(this.g(dr));
+                    MoveTo(this.GetGridEXRow(dr));
                 }
             }
         }
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.GridEX
                     JanusRow dr = drs[0];
                     if (dr != null)
                     {
-                        MoveTo(this.g(dr));
+                        MoveTo(this.GetGridEXRow(dr));
                     }
                 }
             }
@@ -1259,7 +1259,7 @@ namespace Janus.Windows.GridEX
                                     break;
                     }
                     if (row != null)
-                        MoveTo(this.g(row));
+                        MoveTo(this.GetGridEXRow(row));
                 }
             }
         }
@@ -1290,7 +1290,7 @@ namespace Janus.Windows.GridEX
                         }
                         if (row != null)
                         {
-                            MoveTo(this.g(row));
+                            MoveTo(this.GetGridEXRow(row));
                         }
                     }
                 }
@@ -1314,7 +1314,7 @@ namespace Janus.Windows.GridEX
                     JanusRow dr = drs[drs.Length - 1];
                     if (dr != null)
                     {
-                        MoveTo(this.g(dr));
+                        MoveTo(this.GetGridEXRow(dr));
                     }
                 }
             }

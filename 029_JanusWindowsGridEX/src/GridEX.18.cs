@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal IList GetChildListFor(JanusRow row, GridEXTable childTable)
 		{
-			GridEXRow gridRow = this.g(row);
+			GridEXRow gridRow = this.GetGridEXRow(row);
 			GetChildListEventArgs e = new GetChildListEventArgs(gridRow, childTable);
 			this.OnGetChildList(e);
 			// A DataTable implements IListSource but not IList, so it is wrapped in a new DataView
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
             if (fromRow != null)
             {
                 fromRow.EnsureVisible();
-                this.MoveTo(this.g(fromRow));
+                this.MoveTo(this.GetGridEXRow(fromRow));
                 return true;
             }
             return false;
@@ -649,7 +649,7 @@ namespace Janus.Windows.GridEX
 				}
 				// Each row is converted with g and passed to this.a with false before gridRow.a
 				// appends its text, using the same two delimiters as the rest of the output.
-				GridEXRow gridRow = this.g(row);
+				GridEXRow gridRow = this.GetGridEXRow(row);
 				this.a(gridRow, false);
 				gridRow.a(builder, columnDelimeter, rowDelimeter);
 			}

@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
-                rs[i] = this.g((Janus.Data.JanusRow)list[i]);
+                rs[i] = this.GetGridEXRow((Janus.Data.JanusRow)list[i]);
             }
             return rs;
         }
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
-                rs[i] = this.g((Janus.Data.JanusRow)list[i]);
+                rs[i] = this.GetGridEXRow((Janus.Data.JanusRow)list[i]);
             }
             return rs;
         }
@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX
             {
                 return true;
             }
-            GridEXRow gridRow = this.g(row);
+            GridEXRow gridRow = this.GetGridEXRow(row);
             RowActionCancelEventArgs args = new RowActionCancelEventArgs(gridRow);
             this.OnExpandingRow(args);
             return !args.Cancel;
@@ -296,7 +296,7 @@ namespace Janus.Windows.GridEX
             {
                 return true;
             }
-            GridEXRow gridRow = this.g(row);
+            GridEXRow gridRow = this.GetGridEXRow(row);
             RowActionCancelEventArgs args = new RowActionCancelEventArgs(gridRow);
             this.OnCollapsingRow(args);
             return !args.Cancel;
@@ -309,7 +309,7 @@ namespace Janus.Windows.GridEX
         {
             if (!(row is JanusRootRow))
             {
-                GridEXRow gridRow = this.g(row);
+                GridEXRow gridRow = this.GetGridEXRow(row);
                 RowActionEventArgs args = new RowActionEventArgs(gridRow);
                 this.OnRowExpanded(args);
                 this.n();
@@ -323,7 +323,7 @@ namespace Janus.Windows.GridEX
         {
             if (!(row is JanusRootRow))
             {
-                GridEXRow gridRow = this.g(row);
+                GridEXRow gridRow = this.GetGridEXRow(row);
                 RowActionEventArgs args = new RowActionEventArgs(gridRow);
                 this.OnRowCollapsed(args);
             }

@@ -644,7 +644,7 @@ namespace Janus.Windows.GridEX
 
 				if (firstRow != null)
 				{
-					return g(firstRow);
+					return GetGridEXRow(firstRow);
 				}
 			}
 			return null;
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (afe.DataSourceManager == uh && afe.IsRowVisible())
 					{
-						GridEXRow row = g(afe);
+						GridEXRow row = GetGridEXRow(afe);
 
 						if (row != null)
 						{

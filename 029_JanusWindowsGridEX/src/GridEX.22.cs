@@ -469,7 +469,7 @@ namespace Janus.Windows.GridEX
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
 			// The row is added before any values are set. A null array returns an empty row.
 			JanusDataRow row = uh.AddItem();
-			GridEXRow result = g(row);
+			GridEXRow result = GetGridEXRow(row);
 			if (rowValues != null)
 			{
 				// Values go to cells by position inside one BeginEdit/EndEdit pair, so they are
@@ -497,7 +497,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (BoundMode == Janus.Windows.GridEX.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
-			return g(uh.AddItem());
+			return GetGridEXRow(uh.AddItem());
 		}
 
 		/// <summary>
@@ -513,7 +513,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (BoundMode == Janus.Windows.GridEX.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
-			return g(uh.AddItem(index));
+			return GetGridEXRow(uh.AddItem(index));
 		}
 
 		/// <summary>
@@ -583,7 +583,7 @@ namespace Janus.Windows.GridEX
 			if (tableRow == null)
 				throw new System.ComponentModel.InvalidEnumArgumentException("The child table does not belong to the current hierarchy.");
 			JanusDataRow row = uh.AddItem((JanusDataRow)parent.a(), table);
-			return g(row);
+			return GetGridEXRow(row);
 		}
 		#endregion
 		#region ISupportFilterEditor Members

@@ -417,6 +417,7 @@ namespace Janus.Windows.GridEX
          // Every helper receives this control as its owner, so they must be created before any
          // property that reaches them is used.
          table = new GridEXTableList(this);
+         xo = new JNSA(this);
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);

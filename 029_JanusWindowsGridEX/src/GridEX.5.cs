@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX
 
 			while (current != null)
 			{
-				GridEXRow gRow = this.g(current);
+				GridEXRow gRow = this.GetGridEXRow(current);
 
 				this.a(gRow, false);
 				gRow.apm = false;
@@ -245,7 +245,7 @@ namespace Janus.Windows.GridEX
 
 			if (current != null)
 			{
-				GridEXRow gRow = this.g(current);
+				GridEXRow gRow = this.GetGridEXRow(current);
 
 				this.a(gRow, false);
 				gRow.apm = false;

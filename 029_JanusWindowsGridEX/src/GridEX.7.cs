@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX
 
                         // Every row is formatted and has apm cleared before its layout row is
                         // chosen, including rows that vu supplies.
-                        GridEXRow row = this.g(currentRow);
+                        GridEXRow row = this.GetGridEXRow(currentRow);
                         this.a(row, false);
                         row.apm = false;
 

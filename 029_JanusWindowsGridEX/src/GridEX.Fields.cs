@@ -14,6 +14,9 @@ namespace Janus.Windows.GridEX
 		// The current row (RowType, CancelEdit, Table; a() gives its Janus.Data row).
 		private GridEXRow xq;
 
+		// The grid rows made for data rows, looked up by their data row.
+		private JNSA xo;
+
 		// The current column.
 		private GridEXColumn xs;
 

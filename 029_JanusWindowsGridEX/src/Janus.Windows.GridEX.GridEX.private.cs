@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
 			}
 			while (dataRow != null)
 			{
-				GridEXRow row = this.g(dataRow);
+				GridEXRow row = this.GetGridEXRow(dataRow);
                 this.a(row, false);
                 row.apm = false;
 
