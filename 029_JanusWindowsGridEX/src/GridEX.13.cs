@@ -128,14 +128,14 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Gives the number of rows per page for the paging keys, taken from base.k().d(). Values
+        /// Gives the number of rows per page for the paging keys, taken from base.VerticalScrollBar.LargeChange. Values
         /// of zero or below become 1 so a page move always covers at least one row; for example 0
         /// gives 1.
         /// </summary>
         private int PageRowCount()
         {
-            if (base.k().d() > 0)
-                return base.k().d();
+            if (base.VerticalScrollBar.LargeChange > 0)
+                return base.VerticalScrollBar.LargeChange;
             return 1;
         }
 
@@ -1015,8 +1015,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Card views go forward one row. In table view with base.h() true, the target is Row +
-        /// PageRowCount() - 1; for example, Row 5 with 20 rows per page gives 24. With base.h()
+        /// Card views go forward one row. In table view with base.IsVerticalScrollBarVisible true, the target is Row +
+        /// PageRowCount() - 1; for example, Row 5 with 20 rows per page gives 24. With base.IsVerticalScrollBarVisible
         /// false the target is the last row. Results are clamped to RowCount - 1, which gives -1
         /// for an empty grid.
         /// </summary>
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.GridEX
             int index;
             if (this.View != View.TableView)
                 index = Row + 1;
-            else if (base.h())
+            else if (base.IsVerticalScrollBarVisible)
                 index = Row + PageRowCount() - 1;
             else
                 return RowCount - 1;
@@ -1036,9 +1036,9 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Card views step back one row and never go below 0, though an empty grid yields -1. In
-        /// table view with base.h() true, Row 24 with 20 rows per page gives 5. Row 10 gives -9,
+        /// table view with base.IsVerticalScrollBarVisible true, Row 24 with 20 rows per page gives 5. Row 10 gives -9,
         /// which becomes 0 because Row is positive. From Row 0 or below the result is -1 when the
-        /// new row is on top, and 0 otherwise. Without base.h() the target is 0, or -1 from row 0
+        /// new row is on top, and 0 otherwise. Without base.IsVerticalScrollBarVisible the target is 0, or -1 from row 0
         /// or below with the new row on top.
         /// </summary>
         private int RowIndexByPageUp()
@@ -1053,7 +1053,7 @@ namespace Janus.Windows.GridEX
                     index = -1;
                 return index;
             }
-            if (base.h())
+            if (base.IsVerticalScrollBarVisible)
             {
                 index = Row - PageRowCount() + 1;
                 if (index < 0 && Row > 0)

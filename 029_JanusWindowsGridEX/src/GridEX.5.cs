@@ -157,14 +157,14 @@ namespace Janus.Windows.GridEX
 			xo.c();
 
 			// vr becomes the tallest card whose left edge lies left of the right bound. The
-			// vertical scrollbar width is removed from that bound when base.h() is false.
+			// vertical scrollbar width is removed from that bound when base.IsVerticalScrollBarVisible is false.
 			vr = 0;
 			foreach (Internal.JNSCJ de in vk)
 			{
 				Rectangle r = de.cly();
 				Rectangle rc = ClientRectangle;
 				int right = rc.Right;
-				if (!base.h())
+				if (!base.IsVerticalScrollBarVisible)
 					right = right - SystemInformation.VerticalScrollBarWidth;
 				if (r.X < right)
 				{
@@ -177,26 +177,26 @@ namespace Janus.Windows.GridEX
 			// tallest card fits, vq is reset so no stale offset remains.
 			if (vr + yq > ClientRectangle.Height)
 			{
-				base.a(true);
-				b(0, vr + yq * 2, ClientRectangle.Height, vq);
-				base.k().f(4);
+				base.ShowVerticalScrollBar(true);
+				SetVerticalScrollRange(0, vr + yq * 2, ClientRectangle.Height, vq);
+				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
 			{
 				vq = 0;
-				base.a(false);
+				base.ShowVerticalScrollBar(false);
 			}
 
 			// Horizontal scrolling is enabled only when fewer cards than RowCount are fully
 			// visible; vh is passed as the current position.
 			if (width < RowCount)
 			{
-				base.a(0, RowCount - 1, width, vh);
-				base.j().f(p);
-				base.b(true);
+				base.SetHorizontalScrollRange(0, RowCount - 1, width, vh);
+				base.HorizontalScrollBar.SmallChange = p;
+				base.ShowHorizontalScrollBar(true);
 			}
 			else
-				base.b(false);
+				base.ShowHorizontalScrollBar(false);
 		}
 
 		/// <summary>
@@ -299,9 +299,9 @@ namespace Janus.Windows.GridEX
 			// single-card pass it is added once rather than per card.
 			if (vr + yq + spacing > ClientRectangle.Height)
 			{
-				base.a(true);
+				base.ShowVerticalScrollBar(true);
 				b(0, vr + yq * 2 + spacing, ClientRectangle.Height, vq);
-				base.k().f(4);
+				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
 			{
@@ -313,10 +313,10 @@ namespace Janus.Windows.GridEX
 						last.awf = new Point(yq, (ClientRectangle.Height - last.c()) / 2);
 				}
 				vq = 0;
-				base.a(false);
+				base.ShowVerticalScrollBar(false);
 			}
 
-			base.b(false);
+			base.ShowHorizontalScrollBar(false);
 		}
 
 		/// <summary>
@@ -354,7 +354,7 @@ namespace Janus.Windows.GridEX
 			{
 				aI();
 				vq = offset;
-				base.k().e(vq);
+				base.VerticalScrollBar.Value = vq;
 				Invalidate();
 				k(true);
 				OnScroll(EventArgs.Empty);

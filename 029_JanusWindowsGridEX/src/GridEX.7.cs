@@ -122,8 +122,8 @@ namespace Janus.Windows.GridEX
             {
                 // With no root table, only the group-by band is measured, vi falls back to the
                 // client width, and the pass ends.
-                base.a(false);
-                base.b(false);
+                base.ShowVerticalScrollBar(false);
+                base.ShowHorizontalScrollBar(false);
                 this.d(0);
                 vi = clientBounds.Width;
                 b(vm, graphics);
@@ -171,14 +171,14 @@ namespace Janus.Windows.GridEX
                         }
                     }
                     int visibleWidth = clientBounds.Width - frozenWidth;
-                    base.a(0, vi - frozenWidth - 1, visibleWidth, vg);
-                    // If base.i() was false before base.b(true), vj is cleared and the pass
+                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, vg);
+                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), vj is cleared and the pass
                     // returns right after changing the scrollbar state, leaving the rows unbuilt.
-                    if (!base.i())
+                    if (!base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
                     }
-                    base.b(true);
+                    base.ShowHorizontalScrollBar(true);
                     HorizontalScroll.SmallChange = 8;
                     if (!vj)
                     {
@@ -188,13 +188,13 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     // When the table fits, the offset is reset to 0. The pass stops early if
-                    // base.i() was true before base.b(false).
+                    // base.IsHorizontalScrollBarVisible was true before base.b(false).
                     this.d(0);
-                    if (base.i())
+                    if (base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
                     }
-                    base.b(false);
+                    base.ShowHorizontalScrollBar(false);
                     if (!vj)
                     {
                         return;
@@ -559,12 +559,12 @@ namespace Janus.Windows.GridEX
                     if (RowCount > vl.c())
                     {
                         b(0, RowCount - 1, vl.c(), vh);
-                        base.a(true);
+                        base.ShowVerticalScrollBar(true);
                     }
                     else
                     {
                         FirstRow = 0;
-                        base.a(false);
+                        base.ShowVerticalScrollBar(false);
                     }
                     this.xo.c();
                 }

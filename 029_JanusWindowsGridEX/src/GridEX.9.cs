@@ -1133,26 +1133,26 @@ namespace Janus.Windows.GridEX
                 switch (scrollCode)
                 {
                     case 2:
-                        d(base.j().g());
+                        d(base.HorizontalScrollBar.Value);
                         break;
 
                     case 3:
-                        d(base.j().g());
+                        d(base.HorizontalScrollBar.Value);
                         this.Update();
                         break;
 
                     case 1:
                         if (zx)
                         {
-                            this.FirstRow = base.k().g();
+                            this.FirstRow = base.VerticalScrollBar.Value;
                             this.Update();
                         }
                         else
-                            base.k().Update();
+                            base.VerticalScrollBar.Update();
                         break;
 
                     case 0:
-                        this.FirstRow = base.k().g();
+                        this.FirstRow = base.VerticalScrollBar.Value;
                         break;
                 }
             }
@@ -1163,17 +1163,17 @@ namespace Janus.Windows.GridEX
                 switch (scrollCode)
                 {
                     case 2:
-                        this.FirstRow = base.j().g();
+                        this.FirstRow = base.HorizontalScrollBar.Value;
                         break;
 
                     case 3:
                         if (zx)
-                            this.FirstRow = base.j().g();
+                            this.FirstRow = base.HorizontalScrollBar.Value;
                         break;
 
                     case 0:
                     case 1:
-                        f(base.k().g());
+                        f(base.VerticalScrollBar.Value);
                         break;
                 }
             }

@@ -1,8 +1,9 @@
-// The scrolling base control of the grid and the field chooser list.
+// The scrolling base control of the grid and the field chooser list: its border, scroll bars and client area.
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Janus.Windows.GridEX.EditControls;
 
 namespace Janus.Windows.GridEX
 {
@@ -13,6 +14,199 @@ namespace Janus.Windows.GridEX
 		{
 			base.SetStyle(ControlStyles.UserPaint, true);
 			base.SetStyle(ControlStyles.Selectable, true);
+			this.verticalScrollBar = new JNSBY(ScrollBarType.Vertical);
+			this.horizontalScrollBar = new JNSBY(ScrollBarType.Horizontal);
+			this.verticalScrollBar.Visible = false;
+			this.horizontalScrollBar.Visible = false;
+			this.verticalScrollBar.Scroll += new ScrollEventHandler(this.OnVerticalScrollBarScroll);
+			this.horizontalScrollBar.Scroll += new ScrollEventHandler(this.OnHorizontalScrollBarScroll);
+			this.Controls.Add(this.verticalScrollBar);
+			this.Controls.Add(this.horizontalScrollBar);
+		}
+
+		// The scroll bars at the right (left, right to left) and bottom edges, shown as ScrollBars and the
+		// derived control ask, and the client area left inside the border and the shown bars.
+		private readonly JNSBY verticalScrollBar;
+		private readonly JNSBY horizontalScrollBar;
+		private bool verticalScrollBarWanted;
+		private bool horizontalScrollBarWanted;
+		private Rectangle clientArea;
+
+		internal JNSBY VerticalScrollBar
+		{
+			get { return this.verticalScrollBar; }
+		}
+
+		internal JNSBY HorizontalScrollBar
+		{
+			get { return this.horizontalScrollBar; }
+		}
+
+		internal bool IsVerticalScrollBarVisible
+		{
+			get { return this.verticalScrollBar.Visible; }
+		}
+
+		internal bool IsHorizontalScrollBarVisible
+		{
+			get { return this.horizontalScrollBar.Visible; }
+		}
+
+		// Asks for the vertical scroll bar; ScrollBars decides whether it shows.
+		internal void ShowVerticalScrollBar(bool value)
+		{
+			if (this.verticalScrollBarWanted != value)
+			{
+				this.verticalScrollBarWanted = value;
+				this.AdjustLayout();
+			}
+		}
+
+		internal void ShowHorizontalScrollBar(bool value)
+		{
+			if (this.horizontalScrollBarWanted != value)
+			{
+				this.horizontalScrollBarWanted = value;
+				this.AdjustLayout();
+			}
+		}
+
+		internal void SetVerticalScrollRange(int minimum, int maximum, int largeChange, int value)
+		{
+			SetScrollRange(this.verticalScrollBar, minimum, maximum, largeChange, value);
+		}
+
+		internal void SetHorizontalScrollRange(int minimum, int maximum, int largeChange, int value)
+		{
+			SetScrollRange(this.horizontalScrollBar, minimum, maximum, largeChange, value);
+		}
+
+		private static void SetScrollRange(JNSBY scrollBar, int minimum, int maximum, int largeChange, int value)
+		{
+			scrollBar.Minimum = minimum;
+			scrollBar.Maximum = maximum < minimum ? minimum : maximum;
+			scrollBar.LargeChange = largeChange < 1 ? 1 : largeChange;
+			scrollBar.Value = value;
+		}
+
+		internal bool IsRightToLeft()
+		{
+			return this.RightToLeft == RightToLeft.Yes;
+		}
+
+		// The client area inside the border and the shown scroll bars.
+		public new Rectangle ClientRectangle
+		{
+			get
+			{
+				if (this.clientArea.IsEmpty)
+					this.AdjustLayout();
+				return this.clientArea;
+			}
+		}
+
+		// The width of the border that BorderStyle draws.
+		private int BorderWidth
+		{
+			get
+			{
+				switch (this.borderStyle)
+				{
+					case BorderStyle.None:
+						return 0;
+					case BorderStyle.Raised:
+					case BorderStyle.Sunken:
+						return 2;
+					default:
+						return 1;
+				}
+			}
+		}
+
+		// Places the scroll bars and works out the client area; OnClientResize runs when it changes.
+		internal void AdjustLayout()
+		{
+			Rectangle rect = base.ClientRectangle;
+			rect.Inflate(-this.BorderWidth, -this.BorderWidth);
+			bool vertical = this.scrollBars == ScrollBars.Both || this.scrollBars == ScrollBars.Vertical
+				|| (this.scrollBars == ScrollBars.Automatic && this.verticalScrollBarWanted);
+			bool horizontal = this.scrollBars == ScrollBars.Both || this.scrollBars == ScrollBars.Horizontal
+				|| (this.scrollBars == ScrollBars.Automatic && this.horizontalScrollBarWanted);
+			int barWidth = this.ScrollBarWidth;
+			int verticalWidth = vertical ? barWidth : 0;
+			int horizontalHeight = horizontal ? barWidth : 0;
+			if (vertical)
+			{
+				int x = this.IsRightToLeft() ? rect.Left : rect.Right - verticalWidth;
+				this.verticalScrollBar.Bounds = new Rectangle(x, rect.Top, verticalWidth, Math.Max(0, rect.Height - horizontalHeight));
+			}
+			if (horizontal)
+			{
+				int x = this.IsRightToLeft() ? rect.Left + verticalWidth : rect.Left;
+				this.horizontalScrollBar.Bounds = new Rectangle(x, rect.Bottom - horizontalHeight, Math.Max(0, rect.Width - verticalWidth), horizontalHeight);
+			}
+			this.verticalScrollBar.Visible = vertical;
+			this.horizontalScrollBar.Visible = horizontal;
+			rect.Width = Math.Max(0, rect.Width - verticalWidth);
+			rect.Height = Math.Max(0, rect.Height - horizontalHeight);
+			if (vertical && this.IsRightToLeft())
+				rect.X += verticalWidth;
+			if (rect != this.clientArea)
+			{
+				this.clientArea = rect;
+				this.OnClientResize();
+			}
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			this.AdjustLayout();
+		}
+
+		protected override void OnRightToLeftChanged(EventArgs e)
+		{
+			base.OnRightToLeftChanged(e);
+			this.AdjustLayout();
+		}
+
+		// Runs when the client area changes.
+		protected virtual void OnClientResize()
+		{
+		}
+
+		// A scroll bar's scroll: first OnScrollBarScrollEvent, which may change the new value, then the value
+		// is set and OnScrollBarScroll runs with 0 (vertical), 1 (vertical thumb track), 2 (horizontal) or 3
+		// (horizontal thumb track).
+		private void OnVerticalScrollBarScroll(object sender, ScrollEventArgs e)
+		{
+			this.OnScrollBarScrollEvent(e);
+			this.verticalScrollBar.Value = e.NewValue;
+			this.OnScrollBarScroll(e.Type == ScrollEventType.ThumbTrack ? 1 : 0);
+		}
+
+		private void OnHorizontalScrollBarScroll(object sender, ScrollEventArgs e)
+		{
+			this.OnScrollBarScrollEvent(e);
+			this.horizontalScrollBar.Value = e.NewValue;
+			this.OnScrollBarScroll(e.Type == ScrollEventType.ThumbTrack ? 3 : 2);
+		}
+
+		protected internal virtual void OnScrollBarScrollEvent(ScrollEventArgs e)
+		{
+		}
+
+		protected internal virtual void OnScrollBarScroll(int scrollCode)
+		{
+		}
+
+		// The record navigator's buttons and position box hand their actions on to the control.
+		protected internal virtual void OnNavigatorButtonClick(int button)
+		{
+		}
+
+		protected internal virtual void OnNavigatorMoveToRow(int row)
+		{
 		}
 
 		private bool useCompatibleTextRendering;
@@ -29,6 +223,7 @@ namespace Janus.Windows.GridEX
 				if (this.borderStyle != value)
 				{
 					this.borderStyle = value;
+					this.AdjustLayout();
 					this.Invalidate();
 				}
 			}
@@ -88,7 +283,7 @@ namespace Janus.Windows.GridEX
 				if (this.scrollBars != value)
 				{
 					this.scrollBars = value;
-					this.PerformLayout();
+					this.AdjustLayout();
 					this.Invalidate();
 				}
 			}
@@ -106,7 +301,7 @@ namespace Janus.Windows.GridEX
 				if (this.scrollBarWidth != value)
 				{
 					this.scrollBarWidth = value;
-					this.PerformLayout();
+					this.AdjustLayout();
 					this.Invalidate();
 				}
 			}
@@ -120,7 +315,7 @@ namespace Janus.Windows.GridEX
 		public void ResetScrollBarWidth()
 		{
 			this.scrollBarWidth = -1;
-			this.PerformLayout();
+			this.AdjustLayout();
 			this.Invalidate();
 		}
 

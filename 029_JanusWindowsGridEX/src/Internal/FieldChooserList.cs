@@ -347,7 +347,7 @@ namespace Janus.Windows.GridEX.Internal
                     int height = this.ge * 2;
                     this.Height = height + this.rowHeight * this.maxVisibleRows;
                     this.UpdateScrollBar(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
-                    base.a(this.totalRows > this.maxVisibleRows);
+                    base.ShowVerticalScrollBar(this.totalRows > this.maxVisibleRows);
                 }
                 this.Invalidate();
             }
@@ -366,7 +366,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 case ScrollEventType.SmallDecrement:
                 case ScrollEventType.SmallIncrement:
-                    this.ScrollTo(base.k().g());
+                    this.ScrollTo(base.VerticalScrollBar.Value);
                     return;
             }
         }
@@ -430,7 +430,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 this.scroll = value;
                 this.UpdateTable();
-                base.k().e(this.scroll);
+                base.VerticalScrollBar.Value = this.scroll;
                 this.Invalidate();
             }
         }
