@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
         private bool IsNewRowOnTop()
         {
             return (this.RootTable.GetDefaultOrGridEXAllowAddNew()
-                    && this.RootTable.a() == NewRowPosition.TopRow);
+                    && this.RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow);
         }
 
         /// <summary>

@@ -741,7 +741,7 @@ namespace Janus.Windows.GridEX
 					if (!xq.a())
 					{
 						if (xq.RowType == RowType.NewRecord &&
-							xq.Table.a() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
+							xq.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
 						{
 							((Janus.Data.JanusNewDataRow)xq.a()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is

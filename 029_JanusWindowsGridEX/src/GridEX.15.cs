@@ -885,7 +885,7 @@ namespace Janus.Windows.GridEX
 
 						if (Row != -1)
 						{
-							if (UpdateData() && xq != null && xq.Table.a() == NewRowPosition.BottomRow)
+							if (UpdateData() && xq != null && xq.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
 							{
 								int r = Row + 1;
 								if (this.t(r))

@@ -1341,7 +1341,7 @@ namespace Janus.Windows.GridEX
                         // With the new row at the top, the parent position is -1. Otherwise it is
                         // uh.a()'s RowManagerPosition, and the move is given up when that row is
                         // missing or has no displayed position.
-                        if (RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+                        if (RootTable.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
                         {
                             parentPos = -1;
                         }

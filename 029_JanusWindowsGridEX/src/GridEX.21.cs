@@ -811,7 +811,7 @@ namespace Janus.Windows.GridEX
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
 						int position = -1;
-						if (RootTable.a() == NewRowPosition.TopRow)
+						if (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
 						{
 							position = -1;
 						}
@@ -1001,7 +1001,7 @@ namespace Janus.Windows.GridEX
 					style = this.a(row.Table, row.a());
 					break;
 				case RowType.NewRecord:
-					if (row.Table.a() == NewRowPosition.TopRow)
+					if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
 					{
 						style = this.i(row.Table);
 					}

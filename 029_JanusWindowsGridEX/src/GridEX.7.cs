@@ -249,7 +249,7 @@ namespace Janus.Windows.GridEX
                 // A top-positioned new-record row for the root table is fixed under the filter
                 // row, so it does not scroll with the data. Its apm flag is cleared and it is
                 // formatted before its layout row is built.
-                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.a() == NewRowPosition.TopRow && null != uh.a()))
+                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.a()))
                 {
                     GridEXRow row = this.g(uh.a());
                     // apm is the flag the refresh methods set on affected visible rows; placing a
@@ -420,7 +420,7 @@ namespace Janus.Windows.GridEX
                                     // A top-positioned new-record row is built like the fixed one
                                     // above. Otherwise it gets the position-based style used for
                                     // data rows, and bab is set to NewRow.
-                                    if(table.a()== NewRowPosition.TopRow)
+                                    if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
                                         formatStyle = this.i(table);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );

@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
                 // plain a(row.Table, row.a()) base.
                 if (row.rowType == LayoutRowType.NewRow)
                 {
-                    if (row.Table.a() == NewRowPosition.TopRow)
+                    if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
                     {
                         baseStyle = i(row.Table);
                     }

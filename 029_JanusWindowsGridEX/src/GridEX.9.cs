@@ -996,12 +996,12 @@ namespace Janus.Windows.GridEX
 
                     // The height loses one pixel for Both, Horizontal and RowOutline gridlines;
                     // the width loses one for None, Horizontal and RowOutline.
-                    if (layout.Table.a() == GridLines.Both || layout.Table.a() == GridLines.Horizontal
-                       || layout.Table.a() == GridLines.RowOutline)
+                    if (layout.Table.GetDefaultOrGridEXGridLines() == GridLines.Both || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.Horizontal
+                       || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                         cellRect.Height--;
 
-                    if (layout.Table.a() == GridLines.None || layout.Table.a() == GridLines.Horizontal
-                       || layout.Table.a() == GridLines.RowOutline)
+                    if (layout.Table.GetDefaultOrGridEXGridLines() == GridLines.None || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.Horizontal
+                       || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                         cellRect.Width--;
 
                     DrawCellExtended(g, cellRect, aad, false);

@@ -113,12 +113,12 @@ namespace Janus.Windows.GridEX
                     Rectangle rect = new Rectangle(rItem.Left, rItem.Top, width, rItem.Height);
                     cItem = new LayoutItem(LayoutItemType.TotalRowCell, rItem, cellarr[c].Column, rect);
 
-                    if (a() == GridLines.Both ||
-                       a() == GridLines.Vertical)
+                    if (GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                       GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         cItem.Borders = BorderFlags.Right;
 
-                    if (a() == GridLines.Both ||
-                        a() == GridLines.Horizontal)
+                    if (GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                        GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
                     if (cItem.Column.Position < leftCellIndex)
@@ -338,12 +338,12 @@ namespace Janus.Windows.GridEX
                     Rectangle rect = new Rectangle(rItem.Left, rItem.Top, width, rItem.Height);
                     LayoutItem cItem = new LayoutItem(type, rItem, cellarr[c].Column, rect);
 
-                    if (a() == GridLines.Both ||
-                       a() == GridLines.Vertical)
+                    if (GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                       GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         cItem.Borders = BorderFlags.Right;
 
-                    if (a() == GridLines.Both ||
-                        a() == GridLines.Horizontal)
+                    if (GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                        GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
                     if (cItem.Column.Position < leftCellIndex)
@@ -385,8 +385,8 @@ namespace Janus.Windows.GridEX
                         wdt = specifiedWidth;
 
                     int indent = akc + 2;
-                    if (this.a() == GridLines.Both ||
-                        this.a() == GridLines.Vertical)
+                    if (this.GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                        this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         indent++;
                     wdt -= indent;
                     SizeF minSize = new SizeF(0,0);
@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX
                     rItem.Height += 6;
 
                     Rectangle rect = new Rectangle(left, rItem.Top, wdt, rItem.Height);
-                    if (this.a() == GridLines.Horizontal)
+                    if (this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                     {
                         foreach (LayoutItem ci in rItem.items)
                         {
@@ -415,12 +415,12 @@ namespace Janus.Windows.GridEX
                         }
                     }
                     cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null, rect);
-                    if (this.a() == GridLines.Both ||
-                        this.a() == GridLines.Vertical)
+                    if (this.GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                        this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         cItem.Borders = BorderFlags.Right;
 
-                    if (this.a() == GridLines.Both ||
-                        this.a() == GridLines.Horizontal)
+                    if (this.GetDefaultOrGridEXGridLines() == GridLines.Both ||
+                        this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
                     
                     cItem.Scrollable = leftCellIndex == 0;
@@ -486,7 +486,7 @@ namespace Janus.Windows.GridEX
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
-                            if (t.a() == GridLines.Both || t.a() == GridLines.Vertical)
+                            if (t.GetDefaultOrGridEXGridLines() == GridLines.Both || t.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
                                     item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)

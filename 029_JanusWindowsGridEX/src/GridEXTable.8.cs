@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
                             litem.bao = setIndex;
                             litem.a(info.oj);
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
                                 litem.Borders = BorderFlags.Right;
 
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX
                                     litem.Borders |= BorderFlags.Left;
                             }
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
                             layi.Left += litem.Bounds.Width;
@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
                                 litem.Borders = BorderFlags.Right;
 
@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
                                     litem.Borders |= BorderFlags.Left;
                             }
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
                             layi.Left += litem.Bounds.Width;
@@ -271,7 +271,7 @@ namespace Janus.Windows.GridEX
 
                         int previewSize = akc + 2;
 
-                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                        if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             previewSize++;
 
                         prevs -= previewSize;
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
-                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                        if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         {
                             litem.Borders = BorderFlags.Right;
 
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
                                 litem.Borders |= BorderFlags.Left;
                         }
 
-                        if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                        if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                             litem.Borders |= BorderFlags.Bottom;
 
                         layi.Left += litem.Bounds.Width;
@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX
                             litem.bao = setIndex;
                             litem.a(info.oj);
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
                                 litem.Borders = BorderFlags.Right;
 
@@ -537,7 +537,7 @@ namespace Janus.Windows.GridEX
                                     litem.Borders |= BorderFlags.Left;
                             }
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
                             layi.Left += litem.Bounds.Width;
@@ -552,7 +552,7 @@ namespace Janus.Windows.GridEX
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
                                 litem.Borders = BorderFlags.Right;
 
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
                                     litem.Borders |= BorderFlags.Left;
                             }
 
-                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
                             layi.Left += litem.Bounds.Width;
@@ -598,7 +598,7 @@ namespace Janus.Windows.GridEX
 
                         int previewSize = akc + 2;
 
-                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                        if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             previewSize++;
 
                         prevs -= previewSize;
@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
-                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                        if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         {
                             litem.Borders = BorderFlags.Right;
 
@@ -643,7 +643,7 @@ namespace Janus.Windows.GridEX
                                 litem.Borders |= BorderFlags.Left;
                         }
 
-                        if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                        if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                             litem.Borders |= BorderFlags.Bottom;
 
                         layi.Left += litem.Bounds.Width;

@@ -356,7 +356,7 @@ namespace Janus.Windows.GridEX
 								break;
 							case RowType.NewRecord:
 							{
-								if (table.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
 									style = this.i(table);
 									rowLayout = table.a(g, row, previousRow, style, this.bw());
@@ -933,7 +933,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == -1)
 			{
-				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 				{
 					return viewMode == View.TableView;
 				}

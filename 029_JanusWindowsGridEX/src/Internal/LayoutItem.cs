@@ -1247,7 +1247,7 @@ internal class LayoutItem
                     {
                         case LayoutItemType.Cell:
                         case LayoutItemType.EmptyCell:
-                            if (this.Table.a() == GridLines.RowOutline)
+                            if (this.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                             {
                                 return true;
                             }
@@ -1256,7 +1256,7 @@ internal class LayoutItem
                         case LayoutItemType.GroupHeaderRow:
                         case LayoutItemType.GroupTotalCell:
                         case LayoutItemType.GroupExpandBox:
-                            return ((this.Table.a() == GridLines.Both) || (this.Table.a() == GridLines.Horizontal));
+                            return ((this.Table.GetDefaultOrGridEXGridLines() == GridLines.Both) || (this.Table.GetDefaultOrGridEXGridLines() == GridLines.Horizontal));
 
                         case LayoutItemType.ColumnHeader:
                         case LayoutItemType.RowHeader:
@@ -1289,7 +1289,7 @@ internal class LayoutItem
                         {
                             return false;
                         }
-                        GridLines gridLines = this.Table.a();
+                        GridLines gridLines = this.Table.GetDefaultOrGridEXGridLines();
                         if (gridLines == GridLines.RowOutline)
                         {
                             layoutRow = this.LayoutRow as LayoutRowInfo;
@@ -1317,7 +1317,7 @@ internal class LayoutItem
                         {
                             return false;
                         }
-                        GridLines gridLines = this.Table.a();
+                        GridLines gridLines = this.Table.GetDefaultOrGridEXGridLines();
                         if (gridLines == GridLines.RowOutline)
                         {
                             layoutRow = this.LayoutRow as LayoutRowInfo;
@@ -1342,7 +1342,7 @@ internal class LayoutItem
                         {
                             return false;
                         }
-                        GridLines gridLines = this.Table.a();
+                        GridLines gridLines = this.Table.GetDefaultOrGridEXGridLines();
                         return (gridLines == GridLines.Both || gridLines == GridLines.Horizontal) || gridLines == GridLines.RowOutline;
                     }
                     case LayoutItemType.GroupIndent:
@@ -1355,7 +1355,7 @@ internal class LayoutItem
                         {
                             return false;
                         }
-                        GridLines gridLines = this.Table.a();
+                        GridLines gridLines = this.Table.GetDefaultOrGridEXGridLines();
                         if (gridLines == GridLines.RowOutline)
                         {
                             layoutRow = this.LayoutRow as LayoutRowInfo;
@@ -1396,7 +1396,7 @@ internal class LayoutItem
                         {
                             return false;
                         }
-                        GridLines gridLines = this.Table.a();
+                        GridLines gridLines = this.Table.GetDefaultOrGridEXGridLines();
                         if (gridLines == GridLines.RowOutline)
                         {
                             var layoutRow = this.LayoutRow as LayoutRowInfo;
@@ -1422,7 +1422,7 @@ internal class LayoutItem
                     case LayoutItemType.ExpandBox:
                     case LayoutItemType.FilterRowCell:
                     {
-                        GridLines gridLines = this.Table.a();
+                        GridLines gridLines = this.Table.GetDefaultOrGridEXGridLines();
                         if (gridLines == GridLines.RowOutline)
                         {
                             if ((this.ItemType != LayoutItemType.PreviewRow) && (this.ItemType != LayoutItemType.ExpandBox))
@@ -1450,8 +1450,8 @@ internal class LayoutItem
                         return (this.Borders & BorderFlags.Right) != BorderFlags.None;
                     case LayoutItemType.Connector:
                         return RightMargin != -1
-                            ? (this.Table.a() == GridLines.Both || this.Table.a() == GridLines.Vertical
-                               || this.Table.a() == GridLines.RowOutline)
+                            ? (this.Table.GetDefaultOrGridEXGridLines() == GridLines.Both || this.Table.GetDefaultOrGridEXGridLines() == GridLines.Vertical
+                               || this.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                             : false;
                 }
                 return false;
