@@ -33,7 +33,7 @@ namespace Janus.Windows.GridEX
         private void DrawRowItems(Graphics graphics, LayoutRowInfo row, LayoutRowInfo otherRow, Rectangle clipBounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle emptyStyle = new GridEXFormatStyle();
                 foreach (LayoutItem item in row.items)
@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
         private void DrawTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = f(row.Table);
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
@@ -95,8 +95,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     // The separator is clipped only to o(), while other items get the frozen or
@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX
                     // every pass, so its original value is not used again after the split.
                     if (item.ItemType == LayoutItemType.TotalRowSeparator)
                     {
-                        bounds = o();
+                        bounds = GetRowsBounds();
                     }
                     else if (!i(item))
                     {
@@ -229,7 +229,7 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
             GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle finalRowStyle;
                 if (row.gridEXRow.Selected)
@@ -245,8 +245,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 // Group header cells are painted only when item.Text has text, and are clipped to
                 // the frozen or scrollable part. Every other item is painted with the whole-row
                 // style and the method's bounds, without the split.
@@ -257,7 +257,7 @@ namespace Janus.Windows.GridEX
                         if ((item.Text).Length > 0)
                         {
                             Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                            if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                            if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                             {
                                 GridEXFormatStyle totalStyle = null;
                                 GridEXFormatStyle cellStyle = null;
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                        if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                        if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                         {
                             a(graphics, item, finalRowStyle, bounds);
                         }
@@ -477,7 +477,7 @@ namespace Janus.Windows.GridEX
         {
             LayoutItem previewItem = null;
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle baseStyle = null;
                 GridEXFormatStyle newRowStyle = null;
@@ -541,8 +541,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     // The preview item is only remembered here; the item != previewItem check
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
-                        bounds = o();
+                        bounds = GetRowsBounds();
                     }
                     else if (!i(item))
                     {
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
                     {
                         Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         // An item is painted when its overlap with o() has positive height.
-                        if (Rectangle.Intersect(o(), itemBounds).Height > 0)
+                        if (Rectangle.Intersect(GetRowsBounds(), itemBounds).Height > 0)
                         {
                             // Link columns get aav layered on the row style first. The column's
                             // CellStyle, the cell's a() and the cell's FormatStyle then follow in
@@ -838,7 +838,7 @@ namespace Janus.Windows.GridEX
         {
             GridEXFormatStyle tableStyle = a(row.Table);
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (Rectangle.Intersect(o(), rowBounds).IsEmpty == false)
+            if (Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty == false)
             {
                 GridEXFormatStyle selectedStyle = null;
                 if (row.GridEXRow.Selected)
@@ -858,13 +858,13 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
-                        bounds = o();
+                        bounds = GetRowsBounds();
                     }
                     else if (!i(item))
                     {
@@ -875,7 +875,7 @@ namespace Janus.Windows.GridEX
                         bounds = frozenBounds;
                     }
                     Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
                         {
@@ -956,7 +956,7 @@ namespace Janus.Windows.GridEX
         private void DrawGroupTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = h(row.Table);
                 GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.clt());
@@ -986,8 +986,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     if (!i(item))
@@ -999,7 +999,7 @@ namespace Janus.Windows.GridEX
                         bounds = frozenBounds;
                     }
                     Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
                         {
@@ -1038,7 +1038,7 @@ namespace Janus.Windows.GridEX
         {
             Rectangle originalBounds = bounds;
             Rectangle rowBounds = new Rectangle(row.Location.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            rowBounds = Rectangle.Intersect(o(), rowBounds);
+            rowBounds = Rectangle.Intersect(GetRowsBounds(), rowBounds);
             if (!rowBounds.IsEmpty)
             {
                 GridEXFormatStyle headerStyle = b(row.Table);
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.GridEX
                         bounds = frozenBounds;
                     }
                     Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                     {
                         if (item.ItemType == LayoutItemType.TableHeader)
                         {
