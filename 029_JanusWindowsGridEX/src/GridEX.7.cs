@@ -64,6 +64,29 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Lays the rows out again for the current view through a Graphics of the control: the table
+        /// view's rows, the card view's cards, or the single card.
+        /// </summary>
+        private void t()
+        {
+            using (Graphics graphics = this.CreateGraphics())
+            {
+                switch (viewMode)
+                {
+                    case View.CardView:
+                        PerformCalcCardsSize(graphics);
+                        break;
+                    case View.SingleCard:
+                        PerformCalcRowSize(graphics);
+                        break;
+                    default:
+                        a(graphics, false);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
         /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
