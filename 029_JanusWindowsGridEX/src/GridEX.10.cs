@@ -823,7 +823,7 @@ namespace Janus.Windows.GridEX
 				// The deferred action runs only if the release hits the same item type, row and
 				// column as the press.
 				if (ws.ItemType == item.ItemType && ws.LayoutRow.GridEXRow == item.LayoutRow.GridEXRow && ws.Column == item.Column)
-					this.a(item, MouseButtons.Left, true);
+					this.SelectLayoutItem(item, MouseButtons.Left, true);
 				ws = null;
 			}
 
@@ -1079,7 +1079,7 @@ namespace Janus.Windows.GridEX
 					if (item.CanSelect(this))
 					{
 						ws = null;
-						this.a(item, e.Button, false);
+						this.SelectLayoutItem(item, e.Button, false);
 						wp = Rectangle.Empty;
 						if (ws != null)
 						{

@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
                 // returns without marking the key handled.
                 if (e.KeyCode == Keys.Down && e.Alt)
                 {
-                    this.a(false, '\0', false);
+                    this.StartCellEdit(false, '\0', false);
                     if (xz != null)
                         xz.DropList();
                     return;
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
                         LastColumn(Row);
                         break;
                     case Keys.F2:
-                        this.a(false, '\0', false);
+                        this.StartCellEdit(false, '\0', false);
                         break;
                     case Keys.F4:
                         // KeyData equals KeyCode only when no Shift, Control or Alt bit is set, so
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
                         if (e.KeyCode != e.KeyData)
                             return;
                         EnsureVisible();
-                        this.a(false, '\0', false);
+                        this.StartCellEdit(false, '\0', false);
                         Update();
                         if (xz != null)
                             xz.DropList();
@@ -619,7 +619,7 @@ namespace Janus.Windows.GridEX
                     if (!this.a(e.KeyChar))
                         if (!Char.IsControl(e.KeyChar))
                         {
-                            this.a(false, e.KeyChar, false);
+                            this.StartCellEdit(false, e.KeyChar, false);
 
                             if (xz != null && !char.IsControl(e.KeyChar))
                             {
@@ -1315,7 +1315,7 @@ namespace Janus.Windows.GridEX
                     f(xq);
 
                     if (ym && this.ContainsFocus)
-                        this.a(false, '\0', false);
+                        this.StartCellEdit(false, '\0', false);
 
                     if (!afh)
                         OnCurrentCellChanged(EventArgs.Empty);

@@ -229,7 +229,7 @@ namespace Janus.Windows.GridEX
             {
                 if (xs != column)
                     invalidate = false;
-                this.a(invalidate, '\0', false);
+                this.StartCellEdit(invalidate, '\0', false);
             }
 
             if (!afh)
@@ -812,7 +812,7 @@ namespace Janus.Windows.GridEX
 			        ym = value;
 			        if (ym && xz == null)
 			        {
-			            this.a(false, '\0', false);
+			            this.StartCellEdit(false, '\0', false);
 			        }
 			    }
 			}
@@ -967,7 +967,7 @@ namespace Janus.Windows.GridEX
                         // With AutoEdit on, a(false, '\0', false) is called after the new record
                         // is handled.
                         if (ym)
-                            this.a(false, '\0', false);
+                            this.StartCellEdit(false, '\0', false);
 						break;
 
 					// A group header row calls e with xq.a() instead of committing.

@@ -745,7 +745,7 @@ namespace Janus.Windows.GridEX
                 // the edit text box is selected only when xz and EditTextBox both exist.
                 if (this.EditMode != EditMode.EditOff)
                 {
-                    this.a(false, '\0', false);
+                    this.StartCellEdit(false, '\0', false);
                 }
                 if (this.xz != null && this.EditTextBox != null)
                 {
@@ -886,7 +886,7 @@ namespace Janus.Windows.GridEX
                 if (this.CurrentCellDroppedDown != value)
                 {
                     this.EnsureVisible();
-                    this.a(false, '\0', false);
+                    this.StartCellEdit(false, '\0', false);
                     if (this.xz != null)
                     {
                         this.xz.DroppedDown = value;

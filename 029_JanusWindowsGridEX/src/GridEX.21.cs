@@ -884,7 +884,7 @@ namespace Janus.Windows.GridEX
 
 		void JNSAD.StartDrag(Internal.LayoutItem item, int offsetX, int offsetY)
 		{
-			a(item, offsetX, offsetY);
+			BeginDragItem(item, offsetX, offsetY);
 		}
 
 		/// <summary>

@@ -411,7 +411,7 @@ namespace Janus.Windows.GridEX
             if (this.AutoEdit && xs != null && this.EditMode == EditMode.EditOff && IsCellVisible(Row, CurrentColumn))
             {
                 wc = true;
-                this.a(false, '\0', false);
+                this.StartCellEdit(false, '\0', false);
                 wc = false;
             }
 

@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX
 								beginEdit = false;
 							else if (item.Disabled)
 								beginEdit = false;
-							this.a(beginEdit, '\0', aek && !item.Disabled);
+							this.StartCellEdit(beginEdit, '\0', aek && !item.Disabled);
 						}
 					}
 					break;
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
 						wf = Row;
 						az();
 						if (item.Column == xs && button == MouseButtons.Left)
-							this.a(true, '\0', aek && !item.Disabled);
+							this.StartCellEdit(true, '\0', aek && !item.Disabled);
 					}
 					break;
 				// Unlike MultipleSelectionSameTable, this mode has no CurrentTable check, and
@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX
 							wf = Row;
 							az();
 							if (item.Column == xs && button == MouseButtons.Left)
-								this.a(true, '\0', aek && !item.Disabled);
+								this.StartCellEdit(true, '\0', aek && !item.Disabled);
 						}
 					}
 					break;

@@ -1005,7 +1005,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (value == EditMode.EditOff)
                         {
-                            this.a(false, '\0', false);
+                            this.StartCellEdit(false, '\0', false);
                         }
                         else
                         {

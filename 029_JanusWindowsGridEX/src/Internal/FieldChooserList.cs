@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX.Internal
                             break;
                         }
 
-                        this.grid.a(row, e.X - r.X, e.Y - r.Y);
+                        this.grid.BeginDragItem(row, e.X - r.X, e.Y - r.Y);
                         break;
                     }
                 }
