@@ -819,7 +819,7 @@ namespace Janus.Windows.GridEX
 
 			if (ws != null)
 			{
-				Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem item = this.GetItemAt(e.X, e.Y);
 				// The deferred action runs only if the release hits the same item type, row and
 				// column as the press.
 				if (ws.ItemType == item.ItemType && ws.LayoutRow.GridEXRow == item.LayoutRow.GridEXRow && ws.Column == item.Column)
@@ -890,7 +890,7 @@ namespace Janus.Windows.GridEX
 			{
 				// The link event fires only when the link under the cursor on release is the one
 				// recorded on press.
-				Janus.Windows.GridEX.Internal.LayoutItem link = this.g(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem link = this.GetLinkItemAt(e.X, e.Y);
 				if (link == wi)
 					OnLinkClicked(new ColumnActionEventArgs(link.Column));
 				wi = null;
@@ -1031,7 +1031,7 @@ namespace Janus.Windows.GridEX
 
 			if (e.Clicks == 2)
 			{
-				Janus.Windows.GridEX.Internal.LayoutItem clicked = this.e(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem clicked = this.GetItemAt(e.X, e.Y);
 				if (clicked.d())
 					b(clicked);
 				base.OnMouseDown(e);
@@ -1075,7 +1075,7 @@ namespace Janus.Windows.GridEX
 							wl = -1;
 					}
 
-					Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
+					Janus.Windows.GridEX.Internal.LayoutItem item = this.GetItemAt(e.X, e.Y);
 					if (item.CanSelect(this))
 					{
 						ws = null;
@@ -1107,7 +1107,7 @@ namespace Janus.Windows.GridEX
 
 					if (item.d())
 					{
-						item = this.e(e.X, e.Y);
+						item = this.GetItemAt(e.X, e.Y);
 						if (item.d())
 							b(item);
 						else
@@ -1140,7 +1140,7 @@ namespace Janus.Windows.GridEX
 							}
 							else
 							{
-								wi = this.g(e.X, e.Y);
+								wi = this.GetLinkItemAt(e.X, e.Y);
 							}
 						}
 						else
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.GridEX
 							}
 							else
 							{
-								wi = this.g(e.X, e.Y);
+								wi = this.GetLinkItemAt(e.X, e.Y);
 							}
 						}
 					}

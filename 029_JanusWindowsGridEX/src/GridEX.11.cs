@@ -671,7 +671,7 @@ namespace Janus.Windows.GridEX
         {
             // Only item types tied to a single column return that column through bau. Row headers,
             // group rows, expand boxes and every other type give null.
-            LayoutItem item = this.e(x, y);
+            LayoutItem item = this.GetItemAt(x, y);
             switch (item.ItemType)
             {
                 case LayoutItemType.Cell:
@@ -738,7 +738,7 @@ namespace Janus.Windows.GridEX
         /// <returns>The column set, or null if there is no column set header at that point.</returns>
         public GridEXColumnSet ColumnSetFromPoint(int x, int y)
         {
-            LayoutItem item = this.e(x, y);
+            LayoutItem item = this.GetItemAt(x, y);
             // Only a column set header counts; a column header inside a set still returns null.
             if (item.ItemType == LayoutItemType.ColumnSetHeader)
             {
@@ -755,7 +755,7 @@ namespace Janus.Windows.GridEX
         /// <returns>The group, or null if there is no group header at that point.</returns>
         public GridEXGroup GroupByBoxHeaderFromPoint(int x, int y)
         {
-            LayoutItem item = this.e(x, y);
+            LayoutItem item = this.GetItemAt(x, y);
             if (item.ItemType == LayoutItemType.GroupByBoxHeader)
             {
                 return item.Group;
@@ -839,7 +839,7 @@ namespace Janus.Windows.GridEX
                 this.t();
             }
 
-            LayoutItem item = this.e(x, y);
+            LayoutItem item = this.GetItemAt(x, y);
             // An empty spot is reported as the group-by box when it falls inside the rectangle
             // from H(), and as background otherwise.
             if (item == null || item.ItemType == LayoutItemType.EmptyItem)

@@ -203,7 +203,7 @@ namespace Janus.Windows.GridEX
                             }
                             catch (System.Exception ex)
                             {
-                                this.a(ex, true);
+                                this.HandleAnError(ex, true);
                                 yk = false;
                                 this.a((object)currencyManager, EventArgs.Empty);
                             }
@@ -602,20 +602,20 @@ namespace Janus.Windows.GridEX
 										switch (column.a())
 										{
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
-												this.a(ex, false);
+												this.HandleAnError(ex, false);
 												xz = ec;
 												aev = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
-												this.a(ex, true);
+												this.HandleAnError(ex, true);
 												xz = ec;
 												aev = null;
 												return false;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
-												this.a(ex, true);
+												this.HandleAnError(ex, true);
 												break;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChanges:
-												this.a(ex, false);
+												this.HandleAnError(ex, false);
 												break;
                                             default:
                                                 break;
@@ -635,20 +635,20 @@ namespace Janus.Windows.GridEX
 										switch (column.a())
 										{
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
-												this.a(ex, false);
+												this.HandleAnError(ex, false);
 												cancelUpdate = true;
 												break;
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
-												this.a(ex, true);
+												this.HandleAnError(ex, true);
 												cancelUpdate = true;
 												break;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
 											case Janus.Windows.GridEX.InvalidValueAction.ContinueAndShowErrorMessage:
-												this.a(ex, true);
+												this.HandleAnError(ex, true);
 												break;
 											case Janus.Windows.GridEX.InvalidValueAction.DiscardChanges:
 											case Janus.Windows.GridEX.InvalidValueAction.Continue:
-												this.a(ex, false);
+												this.HandleAnError(ex, false);
 												break;
                                             default:
                                                 break;

@@ -170,7 +170,7 @@ namespace Janus.Windows.GridEX
                 // makes the method return false instead of propagating.
                 xt = false;
                 yk = false;
-                a(ex, true);
+                HandleAnError(ex, true);
                 return false;
             }
             return true;

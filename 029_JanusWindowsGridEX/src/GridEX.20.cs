@@ -930,7 +930,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    LayoutItem item = this.g(p.X, p.Y);
+                    LayoutItem item = this.GetLinkItemAt(p.X, p.Y);
                     if (item != null && (item.Text.Length > 0 || item.GetImage(this.ai()) != null))
                     {
                         cursor = Cursors.Hand;
@@ -948,7 +948,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    LayoutItem item = this.g(p.X, p.Y);
+                    LayoutItem item = this.GetLinkItemAt(p.X, p.Y);
                     if (item != null)
                     {
                         if (item.Text.Length > 0 || item.b(this.ai()) != null)

@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX
 				}
 				return true;
 			}
-			item = this.e(e.X, e.Y);
+			item = this.GetItemAt(e.X, e.Y);
 			if (item.b())
 			{
 				BeginHeaderDrag(e, item);
