@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX
 				// in reverse array order.
 				for (int i = item.ChildItems.Length - 1; i >= 0; i--)
 				{
-					a(graphics, item.ChildItems[i], style, clipBounds);
+					DrawRow(graphics, item.ChildItems[i], style, clipBounds);
 				}
 			}
 

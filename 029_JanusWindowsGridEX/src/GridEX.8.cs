@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle emptyStyle = new GridEXFormatStyle();
                 foreach (LayoutItem item in row.items)
                 {
-                    a(graphics, item, emptyStyle, clipBounds);
+                    DrawRow(graphics, item, emptyStyle, clipBounds);
                 }
             }
         }
@@ -170,7 +170,7 @@ namespace Janus.Windows.GridEX
                         {
                             finalStyle = cellStyle;
                         }
-                        a(graphics, item, finalStyle, bounds);
+                        DrawRow(graphics, item, finalStyle, bounds);
                         // Derived styles get cjq from the outermost inward, each only when it is a
                         // different instance from the style it was built on. This runs only for
                         // items with a column that are not preview rows, so rowStyle and
@@ -295,11 +295,11 @@ namespace Janus.Windows.GridEX
                                 }
                                 if (!i(item))
                                 {
-                                    a(graphics, item, finalStyle, scrollableBounds);
+                                    DrawRow(graphics, item, finalStyle, scrollableBounds);
                                 }
                                 else
                                 {
-                                    a(graphics, item, finalStyle, frozenBounds);
+                                    DrawRow(graphics, item, finalStyle, frozenBounds);
                                 }
                             }
                         }
@@ -309,7 +309,7 @@ namespace Janus.Windows.GridEX
                         Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                         {
-                            a(graphics, item, finalRowStyle, bounds);
+                            DrawRow(graphics, item, finalRowStyle, bounds);
                         }
                     }
                 }
@@ -660,7 +660,7 @@ namespace Janus.Windows.GridEX
                             {
                                 finalStyle = errorStyle;
                             }
-                            a(graphics, item, finalStyle, bounds);
+                            DrawRow(graphics, item, finalStyle, bounds);
                             // Styles get cjq from the outermost inward, each skipped when its step
                             // produced the instance it was built on; the row-level styles are
                             // handled once after the loop.
@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
                 {
                     previewFinalStyle = previewCellStyle;
                 }
-                a(graphics, previewItem, previewFinalStyle, bounds);
+                DrawRow(graphics, previewItem, previewFinalStyle, bounds);
                 // Each layer of the preview chain gets cjq once the preview has been painted.
                 if (previewFinalStyle != null)
                 {
@@ -914,7 +914,7 @@ namespace Janus.Windows.GridEX
                         {
                             finalStyle = cellStyle;
                         }
-                        a(graphics, item, finalStyle, bounds);
+                        DrawRow(graphics, item, finalStyle, bounds);
                     }
                 }
                 b(graphics, row);
@@ -1024,7 +1024,7 @@ namespace Janus.Windows.GridEX
                         {
                             finalStyle = cellStyle;
                         }
-                        a(graphics, item, finalStyle, bounds);
+                        DrawRow(graphics, item, finalStyle, bounds);
                     }
                 }
             }
@@ -1083,7 +1083,7 @@ namespace Janus.Windows.GridEX
                         {
                             itemStyle = headerStyle;
                         }
-                        a(graphics, item, itemStyle, bounds);
+                        DrawRow(graphics, item, itemStyle, bounds);
                         // Per-item styles get cjq right after painting unless they are headerStyle
                         // itself. headerStyle gets cjq once, after the loop.
                         if (itemStyle != headerStyle)
