@@ -721,7 +721,7 @@ namespace Janus.Windows.GridEX
 					if (oldState == RowCheckState.Checked)
 						newState = RowCheckState.Unchecked;
 
-					if (this.a((GridEXRow)null, CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+					if (this.CanChangeRowCheckState((GridEXRow)null, CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 					{
 						rootRow.IsChecked = !rootRow.IsChecked;
 						this.n();
@@ -738,7 +738,7 @@ namespace Janus.Windows.GridEX
 				if (oldState == RowCheckState.Checked)
 					newState = RowCheckState.Unchecked;
 
-				if (this.a(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+				if (this.CanChangeRowCheckState(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 				{
 					tableRow.IsChecked = !tableRow.IsChecked;
 					this.n();
@@ -872,7 +872,7 @@ namespace Janus.Windows.GridEX
 							if (row.RowType == RowType.GroupHeader)
 								changeType = CheckStateChangeType.GroupRowChange;
 
-							if (this.a(row, changeType, oldState, newState))
+							if (this.CanChangeRowCheckState(row, changeType, oldState, newState))
 							{
 								row.IsChecked = !row.IsChecked;
 								this.n();

@@ -664,7 +664,7 @@ namespace Janus.Windows.GridEX
 					newCheckState = RowCheckState.Unchecked;
 				// In CheckStateDependsOnChild mode the new CheckState is assigned and j(xq) runs.
 				// The other branch sets IsChecked instead.
-				if (!this.a(xq, CheckStateChangeType.RowChange,
+				if (!this.CanChangeRowCheckState(xq, CheckStateChangeType.RowChange,
 													  rowCheckState,
 													  newCheckState))
 				{
@@ -681,7 +681,7 @@ namespace Janus.Windows.GridEX
 				RowCheckState newCheckState = RowCheckState.Unchecked;
 				if (value)
 					newCheckState = RowCheckState.Checked;
-				if (!this.a(xq, CheckStateChangeType.RowChange,
+				if (!this.CanChangeRowCheckState(xq, CheckStateChangeType.RowChange,
 												rowCheckState,
 												newCheckState))
 				{
