@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
     /// set, the visual style taken from the owner, and the drawing style of each area of the grid.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class ControlStyle
+    public class ControlStyle : IRenderContext
     {
         private readonly object owner;
         private readonly DrawingStyle[] areaStyles = new DrawingStyle[10];
@@ -182,6 +182,38 @@ namespace Janus.Windows.GridEX
             this.RefreshStyles();
             if (this.owner is System.Windows.Forms.Control)
                 ((System.Windows.Forms.Control)this.owner).Invalidate(true);
+        }
+
+        // The render context of the painters the style makes: the owner's font, direction, image list and
+        // print document.
+        Font IRenderContext.DefaultFont
+        {
+            get { return this.owner is System.Windows.Forms.Control ? ((System.Windows.Forms.Control)this.owner).Font : System.Windows.Forms.Control.DefaultFont; }
+        }
+
+        bool IRenderContext.RightToLeft
+        {
+            get { return this.owner is System.Windows.Forms.Control && ((System.Windows.Forms.Control)this.owner).RightToLeft == System.Windows.Forms.RightToLeft.Yes; }
+        }
+
+        System.Windows.Forms.ImageList IRenderContext.GetImageList()
+        {
+            return this.Grid != null ? this.Grid.ImageList : null;
+        }
+
+        internal bool IsPrinting()
+        {
+            return this.owner is GridEXPrintDocument;
+        }
+
+        bool IRenderContext.IsPrinting()
+        {
+            return this.IsPrinting();
+        }
+
+        GridEXPrintDocument IRenderContext.PrintDocument
+        {
+            get { return this.owner as GridEXPrintDocument; }
         }
 
         // An arrow of the given width in the middle of rect, pointing down for direction 1 and up for -1.

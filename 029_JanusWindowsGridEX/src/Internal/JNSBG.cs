@@ -7,11 +7,11 @@ namespace Janus.Windows.GridEX.Internal
 	internal class JNSBG
 	{
 		private Color lineColor;
-		private JNSAI gridOwner;
+		private IRenderContext gridOwner;
 
 		private Pen linePen;
 
-		internal JNSBG(Color color, JNSAI owner)
+		internal JNSBG(Color color, IRenderContext owner)
 		{
 			gridOwner = owner;
 			lineColor = color;

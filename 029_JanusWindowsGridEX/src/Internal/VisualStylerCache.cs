@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX.Internal
         private DrawingStyle borderStyle;
         private DrawingStyle cardsStyle;
         private DrawingStyle treeGlyphsStyle;
-        private JNSAJ[] stylers;
+        private Painter[] stylers;
         private ControlStyle controlStyle;
         private JNSBG gridLinesPen;
         internal Rectangle groupRowBounds;
@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX.Internal
             this.groupRowBounds = new Rectangle(0, 0, 100, 100);
             this.checkBoxAlignment = TextAlignment.Center;
             this.controlStyle = owner;
-            this.stylers = new JNSAJ[23];
+            this.stylers = new Painter[23];
         }
 
         internal void Release()
@@ -58,9 +58,9 @@ namespace Janus.Windows.GridEX.Internal
                 if (this.gridLinesPen == null)
                 {
                     Color color = Color.Empty;
-                    if (this.GridLines.IsWindowsTheme)
+                    if (this.GridLines.UseThemes)
                     {
-                        color = this.GridLines.WindowsStyle.GetForeColor(GridColors.Gridline);
+                        color = this.GridLines.ColorTable.GetColor(GridColors.Gridline);
                     }
                     else if (this.controlStyle.Owner is GridEX)
                     {
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSAJ VisualStyler(LayoutItem item)
+        internal Painter VisualStyler(LayoutItem item)
         {
             switch (item.ItemType)
             {
@@ -324,189 +324,135 @@ namespace Janus.Windows.GridEX.Internal
             return null;
         }
 
-        private JNSAJ GroupByBoxHeader()
+        private Painter GroupByBoxHeader()
         {
             if (this.stylers[1] == null)
-            {
-                JNSAP styler = new JNSAP(this.controlStyle, this.GroupByBox);
-                this.stylers[1] = styler;
-            }
+                this.stylers[1] = new GroupByBoxInfoPainter(this.controlStyle, this.GroupByBox);
             return this.stylers[1];
         }
 
-        private JNSAJ Cell()
+        private Painter Cell()
         {
             if (this.stylers[0] == null)
-            {
-                JNSAJ styler = new JNSAJ(this.controlStyle, this.GridLines);
-                this.stylers[0] = styler;
-            }
+                this.stylers[0] = new Painter(this.controlStyle, this.GridLines);
             return this.stylers[0];
         }
 
-        private JNSAJ GroupHeaderRow()
+        private Painter GroupHeaderRow()
         {
             if (this.stylers[2] == null)
             {
-                JNSAR styler = new JNSAR(this.controlStyle, this.GroupRows);
-                styler.rectangle = this.groupRowBounds;
+                GroupRowPainter styler = new GroupRowPainter(this.controlStyle, this.GroupRows);
+                styler.gradientBounds = this.groupRowBounds;
                 this.stylers[2] = styler;
             }
             return this.stylers[2];
         }
 
-        private JNSAJ GroupRow()
+        private Painter GroupRow()
         {
             if (this.stylers[3] == null)
             {
                 JNSAQ styler = new JNSAQ(this.controlStyle, this.GroupRows);
-                styler.rectangle = this.groupRowBounds;
+                styler.a = this.groupRowBounds;
                 this.stylers[3] = styler;
             }
             return this.stylers[3];
         }
 
-        private JNSAJ GroupExpandBox(LayoutItem item)
+        private Painter GroupExpandBox(LayoutItem item)
         {
-            JNSAS styler = (JNSAS)this.stylers[4];
-            if (styler == null)
+            if (this.stylers[4] == null)
             {
-                styler = new JNSAS(this.controlStyle, this.GroupRows);
-                styler.rectangle = this.groupRowBounds;
+                JNSAQ styler = new JNSAQ(this.controlStyle, this.GroupRows);
+                styler.a = this.groupRowBounds;
                 this.stylers[4] = styler;
-            }
-            if (styler.ajd != item.a())
-            {
-                if (item.a() != null)
-                {
-                    styler.ajc = item.a().ckh(((JNSAI)this.controlStyle).IsPrinting());
-                    if (this.controlStyle.Owner is GridEXPrintDocument)
-                    {
-                        styler.ajc = styler.ajc.UpdateFormatStyle((GridEXPrintDocument)this.controlStyle.Owner);
-                    }
-                }
-                styler.ajd = item.a();
             }
             return this.stylers[4];
         }
 
-        private JNSAJ EmptyHeader()
+        private Painter EmptyHeader()
         {
             if (this.stylers[5] == null)
-            {
-                JNSBB styler = new JNSBB(this.controlStyle, this.Headers);
-                styler.ajj = this.controlStyle.Wallpaper;
-                this.stylers[5] = styler;
-            }
+                this.stylers[5] = new JNSAG(this.controlStyle, this.Headers);
             return this.stylers[5];
         }
 
-        private JNSAJ ColumnHeader()
+        private Painter ColumnHeader()
         {
             if (this.stylers[6] == null)
-            {
-                JNSBC styler = new JNSBC(this.controlStyle, this.Headers);
-                styler.ajj = this.controlStyle.Wallpaper;
-                this.stylers[6] = styler;
-            }
+                this.stylers[6] = new JNSAJ(this.controlStyle, this.Headers);
             return this.stylers[6];
         }
 
-        private JNSAJ GroupByBoxHeaderCell()
+        private Painter GroupByBoxHeaderCell()
         {
             if (this.stylers[22] == null)
-            {
-                JNSBE styler = new JNSBE(this.controlStyle, this.Headers);
-                styler.ajj = this.controlStyle.Wallpaper;
-                this.stylers[22] = styler;
-            }
+                this.stylers[22] = new JNSAH(this.controlStyle, this.Headers);
             return this.stylers[22];
         }
 
-        private JNSAJ RowHeader()
+        private Painter RowHeader()
         {
             if (this.stylers[7] == null)
-            {
-                JNSBF styler = new JNSBF(this.controlStyle, this.Headers);
-                styler.ajj = this.controlStyle.Wallpaper;
-                this.stylers[7] = styler;
-            }
+                this.stylers[7] = new JNSAK(this.controlStyle, this.Headers);
             return this.stylers[7];
         }
 
-        private JNSAJ Connector()
+        private Painter Connector()
         {
             if (this.stylers[9] == null)
-            {
-                JNSAZ styler = new JNSAZ(this.controlStyle, this.GridLines, this.treeBackColor, this.useTreeBackColor);
-                this.stylers[9] = styler;
-            }
+                this.stylers[9] = new JNSAZ(this.controlStyle, this.GridLines, this.treeBackColor, this.useTreeBackColor);
             return this.stylers[9];
         }
 
-        private JNSAJ ExpandBox()
+        private Painter ExpandBox()
         {
             if (this.stylers[8] == null)
-            {
-                JNSBA styler = new JNSBA(this.controlStyle, this.TreeGlyphs, this.treeBackColor, this.useTreeBackColor);
-                this.stylers[8] = styler;
-            }
+                this.stylers[8] = new ExpandBoxPainter(this.controlStyle, this.TreeGlyphs, this.treeBackColor, this.useTreeBackColor);
             return this.stylers[8];
         }
 
-        private JNSAJ RowSelector()
+        private Painter RowSelector()
         {
             if (this.stylers[21] == null)
-            {
-                JNSAN styler = new JNSAN(this.controlStyle, this.CheckBoxes);
-                this.stylers[21] = styler;
-            }
+                this.stylers[21] = new RowCheckCellPainter(this.controlStyle, this.CheckBoxes);
             return this.stylers[21];
         }
 
-        private JNSAJ CheckBox()
+        private Painter CheckBox()
         {
             if (this.stylers[10] == null)
             {
-                JNSAO styler = new JNSAO(this.controlStyle, this.CheckBoxes);
-                styler.a(this.checkBoxAlignment);
+                CheckCellsPainter styler = new CheckCellsPainter(this.controlStyle, this.CheckBoxes);
+                styler.TextAlignment = this.checkBoxAlignment;
                 this.stylers[10] = styler;
             }
             return this.stylers[10];
         }
 
-        private JNSAJ CheckBoxHeader()
+        private Painter CheckBoxHeader()
         {
             if (this.stylers[11] == null)
-            {
-                JNSBD styler = new JNSBD(this.controlStyle, this.Headers, this.CheckBoxes);
-                styler.ajj = this.controlStyle.Wallpaper;
-                this.stylers[11] = styler;
-            }
+                this.stylers[11] = new JNSAI(this.controlStyle, this.Headers, this.CheckBoxes);
             return this.stylers[11];
         }
 
-        private JNSAJ CardExpandBox()
+        private Painter CardExpandBox()
         {
             if (this.stylers[12] == null)
-            {
-                JNSAY styler = new JNSAY(this.controlStyle, this.Cards);
-                this.stylers[12] = styler;
-            }
+                this.stylers[12] = new ExpandCollapseSignPainter(this.controlStyle, this.Cards);
             return this.stylers[12];
         }
 
-        private JNSAJ CardCaption()
+        private Painter CardCaption()
         {
             if (this.stylers[13] == null)
-            {
-                JNSAX styler = new JNSAX(this.controlStyle, this.Cards);
-                this.stylers[13] = styler;
-            }
+                this.stylers[13] = new JNSAC(this.controlStyle, this.Cards);
             return this.stylers[13];
         }
 
-        internal JNSAJ Button()
+        internal Painter Button()
         {
             if (this.stylers[14] == null)
             {
@@ -524,71 +470,56 @@ namespace Janus.Windows.GridEX.Internal
             return this.stylers[14];
         }
 
-        private JNSAJ BoundImage()
+        private Painter BoundImage()
         {
             if (this.stylers[18] == null)
-            {
-                JNSAL styler = new JNSAL(this.controlStyle, this.GridLines);
-                this.stylers[18] = styler;
-            }
+                this.stylers[18] = new ImageCellPainter(this.controlStyle, this.GridLines);
             return this.stylers[18];
         }
 
-        private JNSAJ GroupHeaderCell()
+        private Painter GroupHeaderCell()
         {
             if (this.stylers[20] == null)
-            {
-                JNSAT styler = new JNSAT(this.controlStyle, this.GridLines);
-                this.stylers[20] = styler;
-            }
+                this.stylers[20] = new GroupHeaderCellPainter(this.controlStyle, this.GridLines);
             return this.stylers[20];
         }
 
-        private JNSAJ Multiline()
+        private Painter Multiline()
         {
             if (this.stylers[19] == null)
-            {
-                JNSAK styler = new JNSAK(this.controlStyle, this.GridLines);
-                this.stylers[19] = styler;
-            }
+                this.stylers[19] = new ListCellPainter(this.controlStyle, this.GridLines);
             return this.stylers[19];
         }
 
-        private JNSAJ UpDown3DBox()
+        private Painter UpDown3DBox()
         {
             if (this.stylers[17] == null)
             {
-                JNSAW styler = new JNSAW(this.controlStyle, this.EditControls);
+                JNSAB styler = new JNSAB(this.controlStyle, this.EditControls);
                 if (this.buttonControlStyle != null)
                 {
-                    styler.aje = this.buttonControlStyle;
+                    styler._UpDownPainter = this.buttonControlStyle;
                 }
                 else
                 {
-                    styler.aje = this.controlStyle;
+                    styler._UpDownPainter = this.controlStyle;
                 }
                 this.stylers[17] = styler;
             }
             return this.stylers[17];
         }
 
-        private JNSAJ GroupbyBoxBorder3D()
+        private Painter GroupbyBoxBorder3D()
         {
             if (this.stylers[15] == null)
-            {
-                JNSAU styler = new JNSAU(this.controlStyle, this.GroupByBox);
-                this.stylers[15] = styler;
-            }
+                this.stylers[15] = new JNSZ(this.controlStyle, this.GroupByBox);
             return this.stylers[15];
         }
 
-        private JNSAJ PreviewRow()
+        private Painter PreviewRow()
         {
             if (this.stylers[16] == null)
-            {
-                JNSAM styler = new JNSAM(this.controlStyle, this.GridLines);
-                this.stylers[16] = styler;
-            }
+                this.stylers[16] = new WrappedTextCellPainter(this.controlStyle, this.GridLines);
             return this.stylers[16];
         }
     }
