@@ -215,46 +215,46 @@ namespace Janus.Web.GridEX
 				((IStateManager)this._clientEvents).TrackViewState();
 			if(this._layouts != null)
 				((IStateManager)this._layouts).TrackViewState();
-			if(this._alternatingRowFormatStyle != null)
-				((IStateManager)this._alternatingRowFormatStyle).TrackViewState();
-			if(this._groupByBoxFormatStyle != null)
-				((IStateManager)this._groupByBoxFormatStyle).TrackViewState();
-			if(this._groupByBoxInfoFormatStyle != null)
-				((IStateManager)this._groupByBoxInfoFormatStyle).TrackViewState();
-			if(this._groupRowFormatStyle != null)
-				((IStateManager)this._groupRowFormatStyle).TrackViewState();
-			if(this._groupIndentFormatStyle != null)
-				((IStateManager)this._groupIndentFormatStyle).TrackViewState();
-			if(this._groupRowIndentJunctionFormatStyle != null)
-				((IStateManager)this._groupRowIndentJunctionFormatStyle).TrackViewState();
-			if(this._groupTotalRowFormatStyle != null)
-				((IStateManager)this._groupTotalRowFormatStyle).TrackViewState();
-			if(this._headerFormatStyle != null)
-				((IStateManager)this._headerFormatStyle).TrackViewState();
-			if(this._newRowFormatStyle != null)
-				((IStateManager)this._newRowFormatStyle).TrackViewState();
-			if(this._pageNavigatorFormatStyle != null)
-				((IStateManager)this._pageNavigatorFormatStyle).TrackViewState();
-			if(this._previewRowFormatStyle != null)
-				((IStateManager)this._previewRowFormatStyle).TrackViewState();
-			if(this._rowFormatStyle != null)
-				((IStateManager)this._rowFormatStyle).TrackViewState();
-			if(this._selectedFormatStyle != null)
-				((IStateManager)this._selectedFormatStyle).TrackViewState();
-			if(this._tableHeaderFormatStyle != null)
-				((IStateManager)this._tableHeaderFormatStyle).TrackViewState();
-			if(this._totalRowFormatStyle != null)
-				((IStateManager)this._totalRowFormatStyle).TrackViewState();
-			if(this._focusCellFormatStyle != null)
-				((IStateManager)this._focusCellFormatStyle).TrackViewState();
-			if(this._rowHotFormatStyle != null)
-				((IStateManager)this._rowHotFormatStyle).TrackViewState();
-			if(this._rowPressedFormatStyle != null)
-				((IStateManager)this._rowPressedFormatStyle).TrackViewState();
+			if(this._alternatingRowStyle != null)
+				((IStateManager)this._alternatingRowStyle).TrackViewState();
+			if(this._groupByBoxStyle != null)
+				((IStateManager)this._groupByBoxStyle).TrackViewState();
+			if(this.acn != null)
+				((IStateManager)this.acn).TrackViewState();
+			if(this._groupRowStyle != null)
+				((IStateManager)this._groupRowStyle).TrackViewState();
+			if(this.acq != null)
+				((IStateManager)this.acq).TrackViewState();
+			if(this.acr != null)
+				((IStateManager)this.acr).TrackViewState();
+			if(this._groupTotalRowStyle != null)
+				((IStateManager)this._groupTotalRowStyle).TrackViewState();
+			if(this._headerStyle != null)
+				((IStateManager)this._headerStyle).TrackViewState();
+			if(this._newRowStyle != null)
+				((IStateManager)this._newRowStyle).TrackViewState();
+			if(this.acu != null)
+				((IStateManager)this.acu).TrackViewState();
+			if(this._previewRowStyle != null)
+				((IStateManager)this._previewRowStyle).TrackViewState();
+			if(this._rowStyle != null)
+				((IStateManager)this._rowStyle).TrackViewState();
+			if(this._selectedStyle != null)
+				((IStateManager)this._selectedStyle).TrackViewState();
+			if(this.acy != null)
+				((IStateManager)this.acy).TrackViewState();
+			if(this._totalRowStyle != null)
+				((IStateManager)this._totalRowStyle).TrackViewState();
+			if(this.afu != null)
+				((IStateManager)this.afu).TrackViewState();
+			if(this.afn != null)
+				((IStateManager)this.afn).TrackViewState();
+			if(this.afo != null)
+				((IStateManager)this.afo).TrackViewState();
 			if(this._formatStyles != null)
 				((IStateManager)this._formatStyles).TrackViewState();
-			if(this._scrollBarFormatStyle != null)
-				((IStateManager)this._scrollBarFormatStyle).TrackViewState();
+			if(this._scrollBars != null)
+				((IStateManager)this._scrollBars).TrackViewState();
 			if(this._pageNavigatorSettings != null)
 				((IStateManager)this._pageNavigatorSettings).TrackViewState();
 			if(this._builtInTexts != null)

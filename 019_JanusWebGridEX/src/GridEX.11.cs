@@ -203,7 +203,7 @@ namespace Janus.Web.GridEX
 								if (result.Length > 0)
 									result.Append("|");
 
-								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).amh), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
+								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).rowPosition), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
 							}
 						}
 					}
@@ -222,7 +222,7 @@ namespace Janus.Web.GridEX
 										if (result.Length > 0)
 											result.Append("|");
 
-										result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).amh), childTable.e(), this.a(row, childTable).Length, this.c(row, childTable).Length);
+										result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).rowPosition), childTable.e(), this.a(row, childTable).Length, this.c(row, childTable).Length);
 									}
 								}
 							}
@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX
 								if (result.Length > 0)
 									result.Append("|");
 
-								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).amh), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
+								result.AppendFormat("gn('{0}','{1}',{2},{3});", string.Format("{0}_{1}", this.ClientID, (row.Tag as JNSBV).rowPosition), t.e(), this.a(row, row.Table).Length, this.c(row, row.Table).Length);
 							}
 						}
 					}

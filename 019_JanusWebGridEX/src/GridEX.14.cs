@@ -839,20 +839,20 @@ namespace Janus.Web.GridEX
 		#region ClearFormatStyles
 		private void ClearFormatStyles()
 		{
-			alternatingRowFormatStyle = null;
-			filterRowFormatStyle = null;
-			focusCellFormatStyle = null;
-			groupByBoxFormatStyle = null;
-			groupByBoxInfoFormatStyle = null;
-			groupRowFormatStyle = null;
-			headerFormatStyle = null;
-			newRowFormatStyle = null;
-			pageNavigatorFormatStyle = null;
-			previewRowFormatStyle = null;
-			rowFormatStyle = null;
-			selectedFormatStyle = null;
-			tableHeaderFormatStyle = null;
-			totalRowFormatStyle = null;
+			_alternatingRowStyle = null;
+			_filterRowStyle = null;
+			afu = null;
+			_groupByBoxStyle = null;
+			acn = null;
+			_groupRowStyle = null;
+			_headerStyle = null;
+			_newRowStyle = null;
+			acu = null;
+			_previewRowStyle = null;
+			_rowStyle = null;
+			_selectedStyle = null;
+			acy = null;
+			_totalRowStyle = null;
 		}
 		#endregion
 
@@ -892,103 +892,103 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.AlternatingRowFormatStyle);
 			else
-				alternatingRowFormatStyle = null;
+				_alternatingRowStyle = null;
 
 			pv = info["FilterRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.FilterRowFormatStyle);
 			else
-				filterRowFormatStyle = null;
+				_filterRowStyle = null;
 
 			pv = info["FocusCellFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.FocusCellFormatStyle);
 			else
-				focusCellFormatStyle = null;
+				afu = null;
 
 			pv = info["GroupByBoxFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupByBoxFormatStyle);
 			else
-				groupByBoxFormatStyle = null;
+				_groupByBoxStyle = null;
 
 			pv = info["GroupByBoxInfoFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupByBoxInfoFormatStyle);
 			else
-				groupByBoxInfoFormatStyle = null;
+				acn = null;
 
 			pv = info["GroupRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupRowFormatStyle);
 			else
-				groupRowFormatStyle = null;
+				_groupRowStyle = null;
 
 			pv = info["GroupIndentFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupIndentFormatStyle);
 			else
-				groupIndentFormatStyle = null;
+				acq = null;
 
 			pv = info["GroupRowIndentJunctionFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupRowIndentJunctionFormatStyle);
 			else
-				groupRowIndentJunctionFormatStyle = null;
+				acr = null;
 
 			pv = info["GroupTotalRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupTotalRowFormatStyle);
 			else
-				groupTotalRowFormatStyle = null;
+				_groupTotalRowStyle = null;
 
 			pv = info["HeaderFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.HeaderFormatStyle);
 			else
-				headerFormatStyle = null;
+				_headerStyle = null;
 
 			pv = info["NewRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.NewRowFormatStyle);
 			else
-				newRowFormatStyle = null;
+				_newRowStyle = null;
 
 			pv = info["PageNavigatorFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.PageNavigatorFormatStyle);
 			else
-				pageNavigatorFormatStyle = null;
+				acu = null;
 
 			pv = info["PreviewRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.PreviewRowFormatStyle);
 			else
-				previewRowFormatStyle = null;
+				_previewRowStyle = null;
 
 			pv = info["RowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.RowFormatStyle);
 			else
-				rowFormatStyle = null;
+				_rowStyle = null;
 
 			pv = info["SelectedFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.SelectedFormatStyle);
 			else
-				selectedFormatStyle = null;
+				_selectedStyle = null;
 
 			pv = info["TableHeaderFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.TableHeaderFormatStyle);
 			else
-				tableHeaderFormatStyle = null;
+				acy = null;
 
 			pv = info["TotalRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.TotalRowFormatStyle);
 			else
-				totalRowFormatStyle = null;
+				_totalRowStyle = null;
 		}
 		#endregion
 		#endregion

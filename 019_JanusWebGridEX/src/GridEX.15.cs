@@ -92,29 +92,29 @@ namespace Janus.Web.GridEX
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᓀᓒᓍᓝᓑ"), (object)base.Width);
 			}
-			if (this.acj != null && !this.acj.IsEmpty)
+			if (this._alternatingRowStyle != null && !this._alternatingRowStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acj);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._alternatingRowStyle);
 			}
-			if (this.acl != null && !this.acl.IsEmpty)
+			if (this._filterRowStyle != null && !this._filterRowStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acl);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._filterRowStyle);
 			}
 			if (this.afu != null && !this.afu.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓌᓞᓜᒬᓎᓕᓕᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.afu);
 			}
-			if (this.acm != null && !this.acm.IsEmpty)
+			if (this._groupByBoxStyle != null && !this._groupByBoxStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acm);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupByBoxStyle);
 			}
 			if (this.acn != null && !this.acn.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acn);
 			}
-			if (this.acp != null && !this.acp.IsEmpty)
+			if (this._groupRowStyle != null && !this._groupRowStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acp);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupRowStyle);
 			}
 			if (this.acq != null && !this.acq.IsEmpty)
 			{
@@ -124,31 +124,31 @@ namespace Janus.Web.GridEX
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒲᓗᓍᓎᓗᓝᒳᓞᓗᓌᓝᓒᓘᓗᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acr);
 			}
-			if (this.aco != null && !this.aco.IsEmpty)
+			if (this._groupTotalRowStyle != null && !this._groupTotalRowStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.aco);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._groupTotalRowStyle);
 			}
-			if (this.acs != null && !this.acs.IsEmpty)
+			if (this._headerStyle != null && !this._headerStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acs);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._headerStyle);
 			}
-			if (this.act != null && !this.act.IsEmpty)
+			if (this._newRowStyle != null && !this._newRowStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.act);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._newRowStyle);
 			}
 			if (this.acu != null && !this.acu.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓊᓐᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acu);
 			}
-			if (this.acv != null && !this.acv.IsEmpty)
+			if (this._previewRowStyle != null && !this._previewRowStyle.IsEmpty)
 			{
-				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acv);
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this._previewRowStyle);
 			}
-			if (this.acw != null && !this.acw.IsEmpty)
+			if (this._rowStyle != null && !this._rowStyle.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.RowFormatStyle);
 			}
-			if (this.acx != null && !this.acx.IsEmpty)
+			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.SelectedFormatStyle);
 			}
@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.TableHeaderFormatStyle);
 			}
-			if (this.acz != null && !this.acz.IsEmpty)
+			if (this._totalRowStyle != null && !this._totalRowStyle.IsEmpty)
 			{
 				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.TotalRowFormatStyle);
 			}

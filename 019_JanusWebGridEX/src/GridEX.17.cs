@@ -257,9 +257,9 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("RowStateMode", this.RowStateMode);
 			}
-			if (this.selectedFormatStyle != null && !this.selectedFormatStyle.IsEmpty())
+			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty())
 			{
-				writer.AddValue("SelectedFormatStyle", this.selectedFormatStyle);
+				writer.AddValue("SelectedFormatStyle", this._selectedStyle);
 			}
 			if (this.selectedInactiveFormatStyle != null)
 			{

@@ -22,15 +22,15 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                if (this.acz == null)
+                if (this._totalRowStyle == null)
                 {
-                    this.acz = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
+                    this._totalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)this.acz).TrackViewState();
+                        ((IStateManager)this._totalRowStyle).TrackViewState();
                     }
                 }
-                return this.acz;
+                return this._totalRowStyle;
             }
         }
 

@@ -66,15 +66,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acs == null)
+                if (_headerStyle == null)
                 {
-                    acs = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
+                    _headerStyle = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acs).TrackViewState();
+                        ((IStateManager)_headerStyle).TrackViewState();
                     }
                 }
-                return acs;
+                return _headerStyle;
             }
         }
         /// <summary>
@@ -336,15 +336,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acm == null)
+                if (_groupByBoxStyle == null)
                 {
-                    acm = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
+                    _groupByBoxStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acm).TrackViewState();
+                        ((IStateManager)_groupByBoxStyle).TrackViewState();
                     }
                 }
-                return acm;
+                return _groupByBoxStyle;
             }
         }
         /// <summary>
@@ -591,15 +591,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acv == null)
+                if (_previewRowStyle == null)
                 {
-                    acv = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
+                    _previewRowStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acv).TrackViewState();
+                        ((IStateManager)_previewRowStyle).TrackViewState();
                     }
                 }
-                return acv;
+                return _previewRowStyle;
             }
         }
         /// <summary>
@@ -614,15 +614,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (ada == null)
+                if (_scrollBars == null)
                 {
-                    ada = new GridEXScrollBarFormatStyle();
+                    _scrollBars = new GridEXScrollBarFormatStyle();
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)ada).TrackViewState();
+                        ((IStateManager)_scrollBars).TrackViewState();
                     }
                 }
-                return ada;
+                return _scrollBars;
             }
         }
 
@@ -733,15 +733,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acx == null)
+                if (_selectedStyle == null)
                 {
-                    acx = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
+                    _selectedStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acx).TrackViewState();
+                        ((IStateManager)_selectedStyle).TrackViewState();
                     }
                 }
-                return acx;
+                return _selectedStyle;
             }
         }
         /// <summary>
@@ -757,15 +757,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acw == null)
+                if (_rowStyle == null)
                 {
-                    acw = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
+                    _rowStyle = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acw).TrackViewState();
+                        ((IStateManager)_rowStyle).TrackViewState();
                     }
                 }
-                return acw;
+                return _rowStyle;
             }
         }
         /// <summary>
@@ -835,15 +835,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (acj == null)
+                if (_alternatingRowStyle == null)
                 {
-                    acj = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
+                    _alternatingRowStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)acj).TrackViewState();
+                        ((IStateManager)_alternatingRowStyle).TrackViewState();
                     }
                 }
-                return acj;
+                return _alternatingRowStyle;
             }
         }
         /// <summary>

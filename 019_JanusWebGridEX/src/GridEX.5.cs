@@ -139,14 +139,14 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.acl == null)
+        if (this._filterRowStyle == null)
         {
-          this.acl = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
+          this._filterRowStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
 
           if (this.IsTrackingViewState)
-            ((IStateManager) this.acl).TrackViewState();
+            ((IStateManager) this._filterRowStyle).TrackViewState();
         }
-        return this.acl;
+        return this._filterRowStyle;
       }
     }
     /// <summary>
@@ -237,13 +237,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.acp == null)
+        if (this._groupRowStyle == null)
         {
-          this.acp = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
+          this._groupRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.acp).TrackViewState();
+            ((IStateManager) this._groupRowStyle).TrackViewState();
         }
-        return this.acp;
+        return this._groupRowStyle;
       }
     }
     /// <summary>
@@ -682,13 +682,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.act == null)
+        if (this._newRowStyle == null)
         {
-          this.act = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
+          this._newRowStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.act).TrackViewState();
+            ((IStateManager) this._newRowStyle).TrackViewState();
         }
-        return this.act;
+        return this._newRowStyle;
       }
     }
     /// <summary>

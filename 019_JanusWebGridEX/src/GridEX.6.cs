@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX {
             if(this.agg != null) {
                 for(int i = 0; i < agg.Length && exRow == null; i++) {
                     Janus.Data.JanusRow currentExRow = agg[i];
-                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).b == rowPosition) {
+                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == rowPosition) {
                         exRow = currentExRow;
                     }
                 }
@@ -701,7 +701,7 @@ namespace Janus.Web.GridEX {
             } else {
                 if(!res.Contains(row)) {
                     res.Add(row);
-                    (row.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
+                    (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
                     rowPosition++;
                 }
 
@@ -730,7 +730,7 @@ namespace Janus.Web.GridEX {
                 if(this.RootTable != null && (this.RootTable.n() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
                     Janus.Data.JanusRow totalRow = azk();
                     if(totalRow != null) {
-                        (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
+                        (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
                     }
                 }
                 this.agg = (Janus.Data.JanusRow[])res.ToArray(typeof(Janus.Data.JanusRow));

@@ -469,7 +469,7 @@ namespace Janus.Web.GridEX
 					int firstIndex = 0, current = -1, counter = 0;
 					while (current == -1 && counter < rows.Length)
 					{
-						if (((Data.JNSBV)rows[counter].Tag).b >= 0)
+						if (((Data.JNSBV)rows[counter].Tag).rowPosition >= 0)
 						{
 							current = counter;
 						}
@@ -489,7 +489,7 @@ namespace Janus.Web.GridEX
 					{
 						row = rows[current];
 						rowsInPage = 0;
-						startPosition = ((Data.JNSBV)row.Tag).b;
+						startPosition = ((Data.JNSBV)row.Tag).rowPosition;
 						if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
 							firstRecord = row as JanusDataRow;
 						int parentLevels = 0;
@@ -522,7 +522,7 @@ namespace Janus.Web.GridEX
 									current++;
 								else
 								{
-									endPosition = ((Data.JNSBV)rows[current].Tag).b;
+									endPosition = ((Data.JNSBV)rows[current].Tag).rowPosition;
 									current = -1;
 								}
 								rowsInPage++;
@@ -534,7 +534,7 @@ namespace Janus.Web.GridEX
 						if (current == -1)
 							done = true;
 						else
-							endPosition = ((Data.JNSBV)rows[current - 1].Tag).b;
+							endPosition = ((Data.JNSBV)rows[current - 1].Tag).rowPosition;
 
 						agn.Add(new Triplet(startPosition, endPosition, rowsInPage));
 						if (sendFirstRecord)
@@ -580,7 +580,7 @@ namespace Janus.Web.GridEX
 										JanusRow candidate = rows[rowIndex];
 										if (candidate is JanusDataRow)
 										{
-											if (((Data.JNSBV)candidate.Tag).b >= pageStart && ((Data.JNSBV)candidate.Tag).b <= pageEnd)
+											if (((Data.JNSBV)candidate.Tag).rowPosition >= pageStart && ((Data.JNSBV)candidate.Tag).rowPosition <= pageEnd)
 												firstRecord = candidate as JanusDataRow;
 										}
 										rowIndex++;
@@ -621,7 +621,7 @@ namespace Janus.Web.GridEX
 				for (int index = 0; index < rows.Length; index++)
 				{
 					JanusRow row = rows[index];
-					if (((Data.JNSBV)row.Tag).b > -1)
+					if (((Data.JNSBV)row.Tag).rowPosition > -1)
 					{
 						lastRow = row;
 						if (((GridEXTable)row.Table).IsMainTable)
@@ -662,7 +662,7 @@ namespace Janus.Web.GridEX
 						}
 						if (parentCount > 0 && parentCount % i() == 0)
 						{
-							int rangeEnd = ((Data.JNSBV)row.Tag).b;
+							int rangeEnd = ((Data.JNSBV)row.Tag).rowPosition;
 							if (row.ChildrenLoaded && row.HasChildren())
 							{
 								ArrayList children = new ArrayList();
@@ -672,9 +672,9 @@ namespace Janus.Web.GridEX
 								{
 									for (int k = childRows.Length - 1; k >= 0; k--)
 									{
-										if (((Data.JNSBV)childRows[k].Tag).b != -1)
+										if (((Data.JNSBV)childRows[k].Tag).rowPosition != -1)
 										{
-											rangeEnd = ((Data.JNSBV)childRows[k].Tag).b;
+											rangeEnd = ((Data.JNSBV)childRows[k].Tag).rowPosition;
 											break;
 										}
 									}
@@ -709,7 +709,7 @@ namespace Janus.Web.GridEX
 				if (parentCount == 0 && agn.Count > 0)
 				{
 					Triplet lastRange = (Triplet)agn[agn.Count - 1];
-					lastRange.Second = ((Data.JNSBV)lastRow.Tag).b;
+					lastRange.Second = ((Data.JNSBV)lastRow.Tag).rowPosition;
 				}
 				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count > 0)
 				{
@@ -737,13 +737,13 @@ namespace Janus.Web.GridEX
 						{
 							if (index + 1 < topGroups.Count)
 							{
-								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).b - 1;
+								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).rowPosition - 1;
 								if (sendFirstRecord)
 									firstRecord = ((JanusRow)topGroups[index + 1]).GetDataRows(((JanusRow)topGroups[index + 1]).Table)[0] as JanusDataRow;
 							}
 							else
 							{
-								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).b;
+								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).rowPosition;
 								if (sendFirstRecord)
 									firstRecord = (topGroups[index] as JanusRow).GetDataRows((topGroups[index] as JanusRow).Table)[0] as JanusDataRow;
 							}
@@ -756,9 +756,9 @@ namespace Janus.Web.GridEX
 							}
 							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
 							if (index + 1 < topGroups.Count)
-								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).b;
+								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).rowPosition;
 							else
-								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).b + 1;
+								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).rowPosition + 1;
 							parentCount = rangeRowCount = 0;
 							pageCount++;
 						}
@@ -771,7 +771,7 @@ namespace Janus.Web.GridEX
 					if (parentCount == 0)
 					{
 						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
-						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).b;
+						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.a() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
@@ -786,7 +786,7 @@ namespace Janus.Web.GridEX
 					else
 					{
 						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
-						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).b;
+						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.a() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
@@ -801,7 +801,7 @@ namespace Janus.Web.GridEX
 							firstRecord = null;
 							for (int k = 0; k < groupRows.Length && firstRecord == null; k++)
 							{
-								if (groupRows[k] is JanusDataRow && ((Data.JNSBV)groupRows[k].Tag).b >= rangeStart)
+								if (groupRows[k] is JanusDataRow && ((Data.JNSBV)groupRows[k].Tag).rowPosition >= rangeStart)
 								{
 									firstRecord = groupRows[k] as JanusDataRow;
 								}
@@ -826,13 +826,13 @@ namespace Janus.Web.GridEX
 						firstRecord = null;
 					for (int k = 0; k < rows.Length; k++)
 					{
-						if (((Data.JNSBV)rows[k].Tag).b > -1)
+						if (((Data.JNSBV)rows[k].Tag).rowPosition > -1)
 						{
 							if (sendFirstRecord && firstRecord == null && rows[k] is JanusDataRow)
 								firstRecord = rows[k] as JanusDataRow;
 							if (first == -1)
-								first = ((Data.JNSBV)rows[k].Tag).b;
-							last = ((Data.JNSBV)rows[k].Tag).b;
+								first = ((Data.JNSBV)rows[k].Tag).rowPosition;
+							last = ((Data.JNSBV)rows[k].Tag).rowPosition;
 							if (rows[k] is JanusDataRow || rows[k] is DataHolderRow)
 							{
 								count++;
@@ -858,7 +858,7 @@ namespace Janus.Web.GridEX
 						pageCount = 0;
 					}
 				}
-				else if (rangeStart < ((Data.JNSBV)lastRow.Tag).b + 1)
+				else if (rangeStart < ((Data.JNSBV)lastRow.Tag).rowPosition + 1)
 				{
 
 					if (expandedGroups.Count > 0)
@@ -884,10 +884,10 @@ namespace Janus.Web.GridEX
 							JanusRow candidate = rows[k];
 							if (candidate is JanusDataRow)
 							{
-								if (((Data.JNSBV)candidate.Tag).b >= rangeStart)
+								if (((Data.JNSBV)candidate.Tag).rowPosition >= rangeStart)
 									firstRecord = candidate as JanusDataRow;
 							}
-							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.JNSBV)candidate.Tag).b >= rangeStart)
+							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.JNSBV)candidate.Tag).rowPosition >= rangeStart)
 							{
 								JanusRow[] dataRows = candidate.GetDataRows(candidate.Table);
 								if (dataRows != null && dataRows.Length > 0)
@@ -901,7 +901,7 @@ namespace Janus.Web.GridEX
 							ago = new ArrayList();
 						ago.Add(firstRecord);
 					}
-					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).b, rangeRowCount));
+					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
 				PageNavigatorSettings.a("NumberOfRowsInResult", totalRows);

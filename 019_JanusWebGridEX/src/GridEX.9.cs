@@ -29,237 +29,237 @@ namespace Janus.Web.GridEX
 				{
 					case "AlternatingRowFormatStyle" :
 					{
-						if (alternatingRowFormatStyle == null)
+						if (_alternatingRowStyle == null)
 						{
-							alternatingRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
+							_alternatingRowStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
 						}
-						alternatingRowFormatStyle.MergeWith(formatStyle);
+						_alternatingRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)alternatingRowFormatStyle).TrackViewState();
+							((IStateManager)_alternatingRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "EditorsFormatStyle" :
 					{
-						if (editorsFormatStyle == null)
+						if (ack == null)
 						{
-							editorsFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
+							ack = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
 						}
-						editorsFormatStyle.MergeWith(formatStyle);
+						ack.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)editorsFormatStyle).TrackViewState();
+							((IStateManager)ack).TrackViewState();
 						}
 						return;
 					}
 					case "FilterRowFormatStyle" :
 					{
-						if (filterRowFormatStyle == null)
+						if (_filterRowStyle == null)
 						{
-							filterRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
+							_filterRowStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
 						}
-						filterRowFormatStyle.MergeWith(formatStyle);
+						_filterRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)filterRowFormatStyle).TrackViewState();
+							((IStateManager)_filterRowStyle).TrackViewState();
 						}
 						return;
 					}
 
 					case "FocusCellFormatStyle" :
 					{
-						if (focusCellFormatStyle == null)
+						if (afu == null)
 						{
-							focusCellFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
+							afu = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
 						}
-						focusCellFormatStyle.MergeWith(formatStyle);
+						afu.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)focusCellFormatStyle).TrackViewState();
+							((IStateManager)afu).TrackViewState();
 						}
 						return;
 					}
 
 					case "GroupByBoxFormatStyle" :
 					{
-						if (groupByBoxFormatStyle == null)
+						if (_groupByBoxStyle == null)
 						{
-							groupByBoxFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
+							_groupByBoxStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
 						}
-						groupByBoxFormatStyle.MergeWith(formatStyle);
+						_groupByBoxStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupByBoxFormatStyle).TrackViewState();
+							((IStateManager)_groupByBoxStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupByBoxInfoFormatStyle" :
 					{
-						if (groupByBoxInfoFormatStyle == null)
+						if (acn == null)
 						{
-							groupByBoxInfoFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
+							acn = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
 						}
-						groupByBoxInfoFormatStyle.MergeWith(formatStyle);
+						acn.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupByBoxInfoFormatStyle).TrackViewState();
+							((IStateManager)acn).TrackViewState();
 						}
 						return;
 					}
 					case "GroupTotalRowFormatStyle" :
 					{
-						if (groupTotalRowFormatStyle == null)
+						if (_groupTotalRowStyle == null)
 						{
-							groupTotalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
+							_groupTotalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
 						}
-						groupTotalRowFormatStyle.MergeWith(formatStyle);
+						_groupTotalRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupTotalRowFormatStyle).TrackViewState();
+							((IStateManager)_groupTotalRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupRowFormatStyle" :
 					{
-						if (groupRowFormatStyle == null)
+						if (_groupRowStyle == null)
 						{
-							groupRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
+							_groupRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
 						}
-						groupRowFormatStyle.MergeWith(formatStyle);
+						_groupRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupRowFormatStyle).TrackViewState();
+							((IStateManager)_groupRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupIndentFormatStyle" :
 					{
-						if (groupIndentFormatStyle == null)
+						if (acq == null)
 						{
-							groupIndentFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
+							acq = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
 						}
-						groupIndentFormatStyle.MergeWith(formatStyle);
+						acq.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupIndentFormatStyle).TrackViewState();
+							((IStateManager)acq).TrackViewState();
 						}
 						return;
 					}
 					case "GroupRowIndentJunctionFormatStyle" :
 					{
-						if (groupRowIndentJunctionFormatStyle == null)
+						if (acr == null)
 						{
-							groupRowIndentJunctionFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
+							acr = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
 						}
-						groupRowIndentJunctionFormatStyle.MergeWith(formatStyle);
+						acr.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupRowIndentJunctionFormatStyle).TrackViewState();
+							((IStateManager)acr).TrackViewState();
 						}
 						return;
 					}
 					case "HeaderFormatStyle" :
 					{
-						if (headerFormatStyle == null)
+						if (_headerStyle == null)
 						{
-							headerFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
+							_headerStyle = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
 						}
-						headerFormatStyle.MergeWith(formatStyle);
+						_headerStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)headerFormatStyle).TrackViewState();
+							((IStateManager)_headerStyle).TrackViewState();
 						}
 						return;
 					}
 					case "NewRowFormatStyle" :
 					{
-						if (newRowFormatStyle == null)
+						if (_newRowStyle == null)
 						{
-							newRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
+							_newRowStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
 						}
-						newRowFormatStyle.MergeWith(formatStyle);
+						_newRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)newRowFormatStyle).TrackViewState();
+							((IStateManager)_newRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "PageNavigatorFormatStyle" :
 					{
-						if (pageNavigatorFormatStyle == null)
+						if (acu == null)
 						{
-							pageNavigatorFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
+							acu = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
 						}
-						pageNavigatorFormatStyle.MergeWith(formatStyle);
+						acu.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)pageNavigatorFormatStyle).TrackViewState();
+							((IStateManager)acu).TrackViewState();
 						}
 						return;
 					}
 					case "PreviewRowFormatStyle" :
 					{
-						if (previewRowFormatStyle == null)
+						if (_previewRowStyle == null)
 						{
-							previewRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
+							_previewRowStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
 						}
-						previewRowFormatStyle.MergeWith(formatStyle);
+						_previewRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)previewRowFormatStyle).TrackViewState();
+							((IStateManager)_previewRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "RowFormatStyle" :
 					{
-						if (rowFormatStyle == null)
+						if (_rowStyle == null)
 						{
-							rowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
+							_rowStyle = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
 						}
-						rowFormatStyle.MergeWith(formatStyle);
+						_rowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)rowFormatStyle).TrackViewState();
+							((IStateManager)_rowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "SelectedFormatStyle" :
 					{
-						if (selectedFormatStyle == null)
+						if (_selectedStyle == null)
 						{
-							selectedFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
+							_selectedStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
 						}
-						selectedFormatStyle.MergeWith(formatStyle);
+						_selectedStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)selectedFormatStyle).TrackViewState();
+							((IStateManager)_selectedStyle).TrackViewState();
 						}
 						return;
 					}
 					case "TableHeaderFormatStyle" :
 					{
-						if (tableHeaderFormatStyle == null)
+						if (acy == null)
 						{
-							tableHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
+							acy = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
 						}
-						tableHeaderFormatStyle.MergeWith(formatStyle);
+						acy.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)tableHeaderFormatStyle).TrackViewState();
+							((IStateManager)acy).TrackViewState();
 						}
 						return;
 					}
 					case "TotalRowFormatStyle" :
 					{
-						if (totalRowFormatStyle == null)
+						if (_totalRowStyle == null)
 						{
-							totalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
+							_totalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
 						}
-						totalRowFormatStyle.MergeWith(formatStyle);
+						_totalRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)totalRowFormatStyle).TrackViewState();
+							((IStateManager)_totalRowStyle).TrackViewState();
 						}
 						return;
 					}
@@ -327,11 +327,11 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXScrollBarFormatStyle)
 			{
-				if (scrollBarFormatStyle == null)
+				if (_scrollBars == null)
 				{
-					scrollBarFormatStyle = new GridEXScrollBarFormatStyle();
+					_scrollBars = new GridEXScrollBarFormatStyle();
 				}
-				scrollBarFormatStyle = (GridEXScrollBarFormatStyle)obj;
+				_scrollBars = (GridEXScrollBarFormatStyle)obj;
 			}
             else if (obj is GridEXDropDown)
 			{

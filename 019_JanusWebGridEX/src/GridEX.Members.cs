@@ -40,6 +40,17 @@ namespace Janus.Web.GridEX
 		private Janus.Data.JanusRow[] agg;
 		private GridEXRow[] agp;
 
+		// Backing fields of the format style properties that GridEX.cs does not declare.
+		private GridEXFormatStyle acu;
+		private GridEXFormatStyle acy;
+		private GridEXFormatStyle acn;
+		private GridEXFormatStyle ack;
+		private GridEXFormatStyle afu;
+		private GridEXFormatStyle acq;
+		private GridEXFormatStyle acr;
+		private GridEXFormatStyle afn;
+		private GridEXFormatStyle afo;
+
 		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
 
 		/// <summary>

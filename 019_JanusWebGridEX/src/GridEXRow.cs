@@ -551,7 +551,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return JNSBV.a(this.logicalRow);
+				return JNSBV.GetRowPosition(this.logicalRow);
 			}
 		}
 
@@ -1370,15 +1370,15 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Prefers the amh value of a JNSBV tag unless it is -1, then falls back to the
+				// Prefers the rowPosition value of a JNSBV tag unless it is -1, then falls back to the
 				// logical row's RowManagerPosition, and gives -1 when there is no logical row.
 				if (this.logicalRow != null && this.logicalRow.Tag is JNSBV)
 				{
 					JNSBV tag = this.logicalRow.Tag as JNSBV;
 
-					if (tag.amh != -1)
+					if (tag.rowPosition != -1)
 					{
-						return tag.amh;
+						return tag.rowPosition;
 					}
 				}
 
@@ -2949,7 +2949,7 @@ namespace Janus.Web.GridEX
 				for (int i = 0; i < groupRows.Length && !found; i++)
 				{
 					lastGroupFooter = groupRows[i];
-					if (JNSBV.a(lastGroupFooter) > this.Position)
+					if (JNSBV.GetRowPosition(lastGroupFooter) > this.Position)
 					{
 						found = true;
 					}
@@ -2964,11 +2964,11 @@ namespace Janus.Web.GridEX
 						// used.
 						if (lastGroupFooter.ParentRow == this.logicalRow.ParentRow)
 						{
-							this.lastGroupRow = this.GridEX.baq(JNSBV.a(lastGroupFooter) - 1);
+							this.lastGroupRow = this.GridEX.baq(JNSBV.GetRowPosition(lastGroupFooter) - 1);
 						}
 						else
 						{
-							this.lastGroupRow = this.FindLastRowInGroup(JNSBV.a(lastGroupFooter), JNSBV.a(this.logicalRow));
+							this.lastGroupRow = this.FindLastRowInGroup(JNSBV.GetRowPosition(lastGroupFooter), JNSBV.GetRowPosition(this.logicalRow));
 						}
 					}
 					else

@@ -462,14 +462,14 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (aco == null)
+				if (_groupTotalRowStyle == null)
 				{
-					aco = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
+					_groupTotalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
 
 					if (IsTrackingViewState)
-						((IStateManager) aco).TrackViewState();
+						((IStateManager) _groupTotalRowStyle).TrackViewState();
 				}
-				return aco;
+				return _groupTotalRowStyle;
 			}
 		}
 

@@ -140,7 +140,7 @@ namespace Janus.Web.GridEX
             foreach (object value in __Hashtable.Values)
             {
                 JanusRow myrow = value as JanusRow;
-                if (((JNSBV)myrow.Tag).Idrow == idrow)
+                if (((JNSBV)myrow.Tag).rowIndex == idrow)
                 {
                     GridEXRow grrow = this.GetRow(myrow);
                     return grrow;
@@ -217,7 +217,7 @@ namespace Janus.Web.GridEX
                     {
                         if (row.RowIndex != null && row.RowIndex.Tag != null)
                         {
-                            if ((row.RowIndex.Tag as JNSBV).RowIndex == value)
+                            if ((row.RowIndex.Tag as JNSBV).rowIndex == value)
                             {
                                 return row;
                             }
