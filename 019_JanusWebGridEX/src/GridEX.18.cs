@@ -108,13 +108,13 @@ namespace Janus.Web.GridEX {
                 }
             }
             string hidClientRow = values.Get(this.ClientID + "RowsAux");
-            if (!string.IsNullOrEmpty(hidClientRow) && this.a() != null) {
+            if (!string.IsNullOrEmpty(hidClientRow) && this.ahf != null) {
                 string[] rows = hidClientRow.Split('|');
                 string[] infoRow = null;
                 GridEXRow row = null;
                 foreach (string info in rows) {
                     infoRow = info.Split(',');
-                    row = this.a().bfm(infoRow[0]);
+                    row = this.ahf.GetRow(infoRow[0]);
                     if (row != null) {
                         row.h(infoRow[1] == "1");
                         if (infoRow[2] != "-1" && row.RowType == RowType.Record) {
@@ -339,7 +339,7 @@ namespace Janus.Web.GridEX {
             try {
                 int rowIndex = ClientID.LastIndexOf('_');
                 int id = int.Parse(ClientID.Substring(rowIndex + 1));
-                gridEXRow = this.ahf.bfl(id);
+                gridEXRow = this.ahf.GetRow(id);
             } catch{}
             return gridEXRow;
         }

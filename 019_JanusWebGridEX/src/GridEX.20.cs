@@ -310,14 +310,14 @@ namespace Janus.Web.GridEX {
                         if (removedRows == null) {
                             removedRows = new ArrayList();
                         }
-                        GridEXRow removedRow = ahf.bfm(uniqueId);
+                        GridEXRow removedRow = ahf.GetRow(uniqueId);
                         if (removedRow == null) {
                             throw new Exception(global::a.asl("ᓛᓘᓠᒉᓝᓘᒉᓍᓎᓕᓎᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
                         }
                         removedRows.Add(removedRow);
                         continue;
                     }
-                    row = ahf.bfm(uniqueId);
+                    row = ahf.GetRow(uniqueId);
                     if (row == null) {
                         throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
                     }
@@ -377,7 +377,7 @@ namespace Janus.Web.GridEX {
             if (attribute == null || attribute.Value.Length == 0) {
                 throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
             }
-            GridEXRow sourceRow = this.a().bfm(attribute.Value);
+            GridEXRow sourceRow = this.ahf.GetRow(attribute.Value);
             if (sourceRow == null) {
                 throw new Exception(global::a.asl("ᒾᓗᓊᓋᓕᓎᒉᓝᓘᒉᓏᓒᓗᓍᒉᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒗ"));
             }

@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX
             string s = argument;
             string[] sa = s.Split(':');
 
-            GridEXRow row = this.ahf.bfm(sa[1] + "-" + sa[2]);
+            GridEXRow row = this.ahf.GetRow(sa[1] + "-" + sa[2]);
             if (row == null)
                 return;
 
@@ -287,7 +287,7 @@ namespace Janus.Web.GridEX
             if (sa.Length != 4)
                 throw new InvalidOperationException("Link Error");
 
-            GridEXRow row = this.ahf.bfm(sa[1] + "-" + sa[2]);
+            GridEXRow row = this.ahf.GetRow(sa[1] + "-" + sa[2]);
             if (row == null)
                 throw new InvalidOperationException("Link error");
 
@@ -433,7 +433,7 @@ namespace Janus.Web.GridEX
             else
             {
                 cca = (CheckedChangeAction)int.Parse(sa[1]);
-                GridEXRow row = this.ahf.bfm(sa[2] + "-" + sa[3]);
+                GridEXRow row = this.ahf.GetRow(sa[2] + "-" + sa[3]);
                 if (row == null)
                     return;
 

@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX {
         }
 
         private void a(bool check, GridEXTable table, string checkedMember) {
-            Janus.Data.JanusRow checkedRow = this.ahf.a(checkedMember);
+            Janus.Data.JanusRow checkedRow = this.ahf[checkedMember];
             if(checkedRow != null) {
                 Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.JNSCH.a(checkedRow, table);
                 if(tableRow != null) {
@@ -562,7 +562,7 @@ namespace Janus.Web.GridEX {
             return new GridEXRow[0];
         }
         private Janus.Data.JanusRow azk() {
-            Janus.Data.JanusTableRow rootTableRow = this.a().RootRow;
+            Janus.Data.JanusTableRow rootTableRow = this.aeq.RootRow;
             if(rootTableRow != null) {
                 // Try find and return the render total row
                 Janus.Data.JanusRow jrow = rootTableRow.TotalRow;

@@ -271,7 +271,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach (GridEXRow row in rows)
 			{
-				if (row.Position != -1 && row.RowType != RowType.GroupFooter && row.RowType != RowType.GroupHeader && (row.RowType != RowType.NewRecord || row.Table.a() != NewRowPosition.TopRow || row.Table.ParentTable != null))
+				if (row.Position != -1 && row.RowType != RowType.GroupFooter && row.RowType != RowType.GroupHeader && (row.RowType != RowType.NewRecord || row.Table.GetInheritedNewRowPosition() != NewRowPosition.TopRow || row.Table.ParentTable != null))
 				{
 					aeb = false;
 					return;
@@ -680,7 +680,7 @@ namespace Janus.Web.GridEX
 									}
 								}
 							}
-							if ((row is JanusGroupRow) && ((GridEXTable)row.Table).a() == GroupTotals.Always)
+							if ((row is JanusGroupRow) && ((GridEXTable)row.Table).GetInheritedGroupTotals() == GroupTotals.Always)
 								rangeEnd++;
 							if (sendFirstRecord)
 							{
@@ -772,7 +772,7 @@ namespace Janus.Web.GridEX
 					{
 						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
 						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
-						if (RootTable.a() == NewRowPosition.BottomRow)
+						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
 						}
@@ -787,7 +787,7 @@ namespace Janus.Web.GridEX
 					{
 						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
 						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
-						if (RootTable.a() == NewRowPosition.BottomRow)
+						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
 						}

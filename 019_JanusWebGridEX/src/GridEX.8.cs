@@ -346,7 +346,7 @@ namespace Janus.Web.GridEX
 			{
 				Janus.Data.JanusRow[] rows = azl();
 				f(0);
-				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).b);				
+				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).rowPosition);				
 			}
 			else
 			{
@@ -769,7 +769,7 @@ namespace Janus.Web.GridEX
 				int i = 0;
 				bool isValidOperation = true;
 				if (rows.Length == 0 || 
-					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.JNSBV).b != 0)))
+					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.JNSBV).rowPosition != 0)))
 				{
 					if (!(fromPageIndex == 0 && toPageIndex == 0 && rows.Length > 0 && globalPageIndex > 0 && globalPageIndex < g()))
 					{
@@ -785,7 +785,7 @@ namespace Janus.Web.GridEX
 						#region AllRows Paging
 						while (idx == -1 && i < rows.Length)
 						{
-							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).b == fromPageIndex)
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == fromPageIndex)
 							{
 								idx = i;
 							}
@@ -812,10 +812,10 @@ namespace Janus.Web.GridEX
 							if (idx < rows.Length && found == false)
 							{
 								row = rows[idx];
-								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).b <= toPageIndex)
+								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition <= toPageIndex)
 								{
 									Ret.Add(row);
-									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b == toPageIndex)
+									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == toPageIndex)
 										found = true;
 								}
 								idx++;
@@ -831,7 +831,7 @@ namespace Janus.Web.GridEX
 						#region ParentRecords
 						while (idx == -1 && i < rows.Length)
 						{
-							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).b >= 0)
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= 0)
 							{
 								idx = i;
 							}
@@ -843,7 +843,7 @@ namespace Janus.Web.GridEX
 							if (idx < rows.Length && found == false)
 							{
 								row = rows[idx];
-								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).b <= toPageIndex) 
+								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition <= toPageIndex) 
 								{
 									if (RepeatBrokenHierarchy == true)
 									{
@@ -867,7 +867,7 @@ namespace Janus.Web.GridEX
 									{
 										Ret.Add(row);
 									}
-									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b == toPageIndex)
+									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == toPageIndex)
 										found = true;
 								}
 								idx++;

@@ -52,6 +52,22 @@ namespace Janus.Web.GridEX
 		private GridEXFormatStyle afo;
 
 		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
+		private JNSCN rowMap;
+
+		/// <summary>
+		/// The map between the grid's rows and the bound rows they show, created on first use.
+		/// </summary>
+		internal JNSCN ahf
+		{
+			get
+			{
+				if (this.rowMap == null)
+				{
+					this.rowMap = new JNSCN(this);
+				}
+				return this.rowMap;
+			}
+		}
 
 		/// <summary>
 		/// Whether the grid tracks view state, so that the tables, columns and conditions its data source

@@ -2857,7 +2857,7 @@ namespace Janus.Web.GridEX
 					// When the row at mainpos is a group header whose table does not set group
 					// totals to Never, the result moves back to that header's own footer if one
 					// lies between, so the footer is returned instead of the last record.
-					if (JNSCH.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).a() != GroupTotals.Never)
+					if (JNSCH.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;
@@ -2903,7 +2903,7 @@ namespace Janus.Web.GridEX
 					GridEXRow existrow = this.GridEX.GetRow(mainpos);
 					// Consider searching for GroupFooters situation
 					// this will avoid problems with visible grouped rows
-					if (existrow.RowType == RowType.GroupHeader && existrow.Table.a() != GroupTotals.Never)
+					if (existrow.RowType == RowType.GroupHeader && existrow.Table.GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;

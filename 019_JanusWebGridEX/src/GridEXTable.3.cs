@@ -201,9 +201,9 @@ namespace Janus.Web.GridEX
 			{
 				BaseGroupTotalRows = JNSV.ConvertIn(value);
 				if (GroupTotals != Janus.Web.GridEX.GroupTotals.Default)
-					this.a()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] = GroupTotals;
+					this.GetStateBag()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] = GroupTotals;
 				else
-					this.a()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] = null;
+					this.GetStateBag()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] = null;
 			}
 		}
 
@@ -232,7 +232,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				string val = (string) this.a()["ImageUrl"]; 
+				string val = (string) this.GetStateBag()["ImageUrl"]; 
 				// ImageUrl get accessor implementation
 				return (string.IsNullOrEmpty(val)) ? string.Empty : val;
 			}
@@ -240,9 +240,9 @@ namespace Janus.Web.GridEX
 			{
 				// ImageUrl set accessor implementation
 				if (string.IsNullOrEmpty(value))
-					this.a()["ImageUrl"] = null;
+					this.GetStateBag()["ImageUrl"] = null;
 				else
-					this.a()["ImageUrl"]= value;
+					this.GetStateBag()["ImageUrl"]= value;
 			}
 		}
 
@@ -273,7 +273,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				Color sz = (this.a()["GridLineColor"] == null) ? Color.Empty : (Color) this.a()["GridLineColor"];
+				Color sz = (this.GetStateBag()["GridLineColor"] == null) ? Color.Empty : (Color) this.GetStateBag()["GridLineColor"];
 				return sz;
 			}
 			set 
@@ -281,9 +281,9 @@ namespace Janus.Web.GridEX
 				if (value != this.GridLineColor)
 				{
 					if (!value.IsEmpty)
-						this.a()["GridLineColor"] = value;
+						this.GetStateBag()["GridLineColor"] = value;
 					else
-						this.a()["GridLineColor"] = null;
+						this.GetStateBag()["GridLineColor"] = null;
 				}
 			}
 		}
@@ -334,7 +334,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				GridLineStyle sz = (this.a()["GridLineStyle"] == null) ? GridLineStyle.Default : (GridLineStyle) this.a()["GridLineStyle"];
+				GridLineStyle sz = (this.GetStateBag()["GridLineStyle"] == null) ? GridLineStyle.Default : (GridLineStyle) this.GetStateBag()["GridLineStyle"];
 				return sz;
 			}
 			set 
@@ -344,9 +344,9 @@ namespace Janus.Web.GridEX
 				if (value != this.GridLineStyle)
 				{
 					if (value == GridLineStyle.Default )
-						this.a()["GridLineStyle"] = null;
+						this.GetStateBag()["GridLineStyle"] = null;
 					else
-						this.a()["GridLineStyle"] = value ;
+						this.GetStateBag()["GridLineStyle"] = value ;
 				}
 			}
 		}
@@ -383,9 +383,9 @@ namespace Janus.Web.GridEX
 			{
 				BaseHierarchicalMode = JNSV.ConvertIn(value);
 				if (HierarchicalMode != Janus.Web.GridEX.HierarchicalMode.UseChildTables)
-					this.a()["AH_MODE"] = HierarchicalMode;
+					this.GetStateBag()["AH_MODE"] = HierarchicalMode;
 				else
-					this.a()["AH_MODE"] = null;
+					this.GetStateBag()["AH_MODE"] = null;
 			}
 		}
 
@@ -408,7 +408,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				object ln = this.a()["CHK_LV"];
+				object ln = this.GetStateBag()["CHK_LV"];
 				if (ln != null)
 					return (int) ln ;
 				return 0;
@@ -515,7 +515,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				object ln = this.a()["HC"];
+				object ln = this.GetStateBag()["HC"];
 				return ln != null ? (InheritableBoolean) ln : InheritableBoolean.Default ;
 			}
 			set 
@@ -523,9 +523,9 @@ namespace Janus.Web.GridEX
 				if (value != this.HideColumnsWhenGrouped)
 				{
 					if (value == InheritableBoolean.Default )
-						this.a()["HC"] = null;
+						this.GetStateBag()["HC"] = null;
 					else
-						this.a()["HC"] = value ;
+						this.GetStateBag()["HC"] = value ;
 				}
 			}
 		}
@@ -557,7 +557,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				object ln = this.a()["URLSHOW"];
+				object ln = this.GetStateBag()["URLSHOW"];
 				return (ln != null && (bool) ln) ? true : false;
 			}
 
@@ -566,9 +566,9 @@ namespace Janus.Web.GridEX
 				if (value != this.UrlRow)
 				{
 					if (value == false)
-						this.a()["URLSHOW"] = null;
+						this.GetStateBag()["URLSHOW"] = null;
 					else
-						this.a()["URLSHOW"] = value;
+						this.GetStateBag()["URLSHOW"] = value;
 				}
 			}
 		}
@@ -582,12 +582,12 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				string val = (string) this.a()["URLMEMBER"];
+				string val = (string) this.GetStateBag()["URLMEMBER"];
 				return string.IsNullOrEmpty(val) ? string.Empty : val;
 			}
 			set 
 			{
-				this.a()["URLMEMBER"] = value;
+				this.GetStateBag()["URLMEMBER"] = value;
 			}
 		}
 
@@ -600,14 +600,14 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				string val = (string) this.a()["URLFORMATSTR"];
+				string val = (string) this.GetStateBag()["URLFORMATSTR"];
 				return (string.IsNullOrEmpty(val)) ? string.Empty : val;
 			}
 			set 
 			{
 				if (value != this.UrlRowFormatString)
 				{
-					this.a()["URLFORMATSTR"] = value;
+					this.GetStateBag()["URLFORMATSTR"] = value;
 				}
 			}
 		}
@@ -620,7 +620,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				string val = (string) this.a()["URLTARGET"];
+				string val = (string) this.GetStateBag()["URLTARGET"];
 				return (!string.IsNullOrEmpty(val)) ? val : "self";
 			}
 			set 
@@ -628,9 +628,9 @@ namespace Janus.Web.GridEX
 				if (value != this.UrlRowTarget)
 				{
 					if (string.Compare(value, "self", true) == 0)
-						this.a()["URLTARGET"] = null;
+						this.GetStateBag()["URLTARGET"] = null;
 					else
-						this.a()["URLTARGET"] = value;
+						this.GetStateBag()["URLTARGET"] = value;
 				}
 			}
 		}
@@ -755,9 +755,9 @@ namespace Janus.Web.GridEX
 			{
 				BaseNewRowPosition = JNSV.ConvertIn(value);
 				if (NewRowPosition != Janus.Web.GridEX.NewRowPosition.Default)
-					this.a()["POSNEWROW"] = NewRowPosition;
+					this.GetStateBag()["POSNEWROW"] = NewRowPosition;
 				else
-					this.a()["POSNEWROW"] = null;
+					this.GetStateBag()["POSNEWROW"] = null;
 			}
 		}
 
@@ -790,15 +790,15 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				string val = (string) this.a()["PARENTCOL"]; 
+				string val = (string) this.GetStateBag()["PARENTCOL"]; 
 				return (string.IsNullOrEmpty(val)) ? string.Empty : val;
 			}
 			set 
 			{
 				if (string.IsNullOrEmpty(value))
-					this.a()["PARENTCOL"] = null;
+					this.GetStateBag()["PARENTCOL"] = null;
 				else
-					this.a()["PARENTCOL"]= value;
+					this.GetStateBag()["PARENTCOL"]= value;
 			}
 		}
 
@@ -824,7 +824,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				object ln = this.a()["PREVIEWROWSHOW"];
+				object ln = this.GetStateBag()["PREVIEWROWSHOW"];
 				return (ln != null && (bool) ln) ? true : false;
 			}
 			set 
@@ -832,9 +832,9 @@ namespace Janus.Web.GridEX
 				if (value != this.PreviewRow)
 				{
 					if (value == false)
-						this.a()["PREVIEWROWSHOW"] = null;
+						this.GetStateBag()["PREVIEWROWSHOW"] = null;
 					else
-						this.a()["PREVIEWROWSHOW"] = value;
+						this.GetStateBag()["PREVIEWROWSHOW"] = value;
 				}
 			}
 		}
@@ -848,7 +848,7 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				object ln = this.a()["PREVIEWROW_LMARGIN"];
+				object ln = this.GetStateBag()["PREVIEWROW_LMARGIN"];
 				return ln != null ? (Unit) ln : Unit.Pixel(17);
 			}
 			set 
@@ -856,9 +856,9 @@ namespace Janus.Web.GridEX
 				if (value != this.PreviewRowLeftMargin)
 				{
 					if (value.IsEmpty || ((Unit) value) == Unit.Pixel(17))
-						this.a()["PREVIEWROW_LMARGIN"] = null;
+						this.GetStateBag()["PREVIEWROW_LMARGIN"] = null;
 					else
-						this.a()["PREVIEWROW_LMARGIN"] = value;
+						this.GetStateBag()["PREVIEWROW_LMARGIN"] = value;
 				}
 			}
 		}
@@ -873,11 +873,11 @@ namespace Janus.Web.GridEX
 			set 
 			{
 				if (value != this.PreviewRowLines)
-					this.a()["PREVIEWROW_LINES"] = value;
+					this.GetStateBag()["PREVIEWROW_LINES"] = value;
 			}
 			get 
 			{
-				object ln = this.a()["PREVIEWROW_LINES"];
+				object ln = this.GetStateBag()["PREVIEWROW_LINES"];
 				return (ln != null) ? (int) ln : 3;
 			}
 		}
@@ -890,13 +890,13 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				string val = (string) this.a()["PREVIEWROW_MEMBER"]; 
+				string val = (string) this.GetStateBag()["PREVIEWROW_MEMBER"]; 
 				return (string.IsNullOrEmpty(val)) ? string.Empty : val;
 			}
 			set 
 			{
 				if (value != this.PreviewRowMember)
-					this.a()["PREVIEWROW_MEMBER"]= value;
+					this.GetStateBag()["PREVIEWROW_MEMBER"]= value;
 			}
 		}
 

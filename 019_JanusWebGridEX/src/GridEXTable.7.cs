@@ -75,53 +75,53 @@ namespace Janus.Web.GridEX
 
 		private void InitViewState()
 		{
-			if (a()["AllowAddNew"] != null)
+			if (GetStateBag()["AllowAddNew"] != null)
 			{
-				this.AllowAddNew = (InheritableBoolean)a()["AllowAddNew"];
+				this.AllowAddNew = (InheritableBoolean)GetStateBag()["AllowAddNew"];
 			}
-			if (a()["AllowChildTableGroups"] != null)
+			if (GetStateBag()["AllowChildTableGroups"] != null)
 			{
-				this.AllowChildTableGroups = (InheritableBoolean)a()["AllowChildTableGroups"];
+				this.AllowChildTableGroups = (InheritableBoolean)GetStateBag()["AllowChildTableGroups"];
 			}
-			if (a()["Caption"] != null)
+			if (GetStateBag()["Caption"] != null)
 			{
-				this.Caption = (string)a()["Caption"];
+				this.Caption = (string)GetStateBag()["Caption"];
 			}
-			if (a()["DataMember"] != null)
+			if (GetStateBag()["DataMember"] != null)
 			{
-				this.DataMember = (string)a()["DataMember"];
+				this.DataMember = (string)GetStateBag()["DataMember"];
 			}
-			if (a()["DataKeyMember"] != null)
+			if (GetStateBag()["DataKeyMember"] != null)
 			{
-				this.DataKeyMember = (string)a()["DataKeyMember"];
+				this.DataKeyMember = (string)GetStateBag()["DataKeyMember"];
 			}
-			if (a()["FilterParentRows"] != null)
+			if (GetStateBag()["FilterParentRows"] != null)
 			{
-				this.FilterParentRows = (bool)a()["FilterParentRows"];
+				this.FilterParentRows = (bool)GetStateBag()["FilterParentRows"];
 			}
-			if (a()["GroupMode"] != null)
+			if (GetStateBag()["GroupMode"] != null)
 			{
-				this.GroupMode = (GroupMode)a()["GroupMode"];
+				this.GroupMode = (GroupMode)GetStateBag()["GroupMode"];
 			}
-			if (a()["GroupTotals"] != null)
+			if (GetStateBag()["GroupTotals"] != null)
 			{
-				this.GroupTotals = (GroupTotals)a()["GroupTotals"];
+				this.GroupTotals = (GroupTotals)GetStateBag()["GroupTotals"];
 			}
-			if (a()["HierarchicalMode"] != null)
+			if (GetStateBag()["HierarchicalMode"] != null)
 			{
-				this.HierarchicalMode = (HierarchicalMode)a()["HierarchicalMode"];
+				this.HierarchicalMode = (HierarchicalMode)GetStateBag()["HierarchicalMode"];
 			}
-			if (a()["Key"] != null)
+			if (GetStateBag()["Key"] != null)
 			{
-				this.Key = (string)a()["Key"];
+				this.Key = (string)GetStateBag()["Key"];
 			}
-			if (a()["NewRowPosition"] != null)
+			if (GetStateBag()["NewRowPosition"] != null)
 			{
-				this.NewRowPosition = (NewRowPosition)a()["NewRowPosition"];
+				this.NewRowPosition = (NewRowPosition)GetStateBag()["NewRowPosition"];
 			}
-			if (a()["TotalRow"] != null)
+			if (GetStateBag()["TotalRow"] != null)
 			{
-				this.TotalRow = (InheritableBoolean)a()["TotalRow"];
+				this.TotalRow = (InheritableBoolean)GetStateBag()["TotalRow"];
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace Janus.Web.GridEX
 			}
 			if (stateArray[0] != null)
 			{
-				((IStateManager)a()).LoadViewState(stateArray[0]);
+				((IStateManager)GetStateBag()).LoadViewState(stateArray[0]);
 			}
 			InitViewState();
 			if (stateArray[1] != null)
