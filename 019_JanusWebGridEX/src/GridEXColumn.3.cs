@@ -159,18 +159,18 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (kc == null)
+                if (_cellStyle == null)
                 {
-                    kc = new GridEXFormatStyle(this);
-                    kc.Cursor = "ClickableCursor";
+                    _cellStyle = new GridEXFormatStyle(this);
+                    _cellStyle.Cursor = "ClickableCursor";
 
                     if (this.js)
                     {
-                        ((IStateManager)kc).TrackViewState();
+                        ((IStateManager)_cellStyle).TrackViewState();
                     }
                 }
 
-                return kc;
+                return _cellStyle;
             }//get
         }//CellStyle
 
@@ -375,16 +375,16 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (kd == null)
+                if (_imageStyle == null)
                 {
-                    kd = new GridEXFormatStyle(this.GridEX);
+                    _imageStyle = new GridEXFormatStyle(this.GridEX);
                     if (this.js)
                     {
-                        ((IStateManager)kd).TrackViewState();
+                        ((IStateManager)_imageStyle).TrackViewState();
                     }
                 }
 
-                return kd;
+                return _imageStyle;
             }
         }
 
@@ -399,16 +399,16 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (kb == null)
+                if (_headerStyle == null)
                 {
-                    kb = new GridEXFormatStyle(this.GridEX);
+                    _headerStyle = new GridEXFormatStyle(this.GridEX);
                     if (this.js)
                     {
-                        ((IStateManager)kb).TrackViewState();
+                        ((IStateManager)_headerStyle).TrackViewState();
                     }
                 }
 
-                return kb;
+                return _headerStyle;
             }//get
             set
             {

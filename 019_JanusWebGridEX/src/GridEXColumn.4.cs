@@ -86,14 +86,14 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                // A column inside a collection takes the collection's table; the ka field, set by
+                // A column inside a collection takes the collection's table; the table field, set by
                 // SetColumnsCollectionParentTable, is the fallback for a column with no parent
                 // collection.
                 if (ParentColumns != null)
                 {
                     return ParentColumns.Table;
                 }
-                return ka;
+                return table;
             }
         }
 
@@ -711,9 +711,9 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void Reset()
 		{
-            // Clears jw and the header layout cache (so LayoutProperties rebuilds on next access) and
+            // Clears columnSet and the header layout cache (so LayoutProperties rebuilds on next access) and
             // sets the span and column-set position values to -1 through the designer interface.
-            jw = null;
+            columnSet = null;
             this._headerLayoutCache = null;
 			((IGridEXColumnDesigner)this).SetColSpan(-1);
 			((IGridEXColumnDesigner)this).SetRowSpan(-1);
@@ -961,7 +961,7 @@ namespace Janus.Web.GridEX
 
 		internal void SetColumnsCollectionParentTable(GridEXTable value)
 		{
-			ka = value;
+			table = value;
 		}
 
 		internal void SetValue(JanusRow row, object value)
@@ -989,9 +989,9 @@ namespace Janus.Web.GridEX
 
 		internal void SetColumnSetInternal(GridEXColumnSet value)
 		{
-			jw = value;
+			columnSet = value;
 			// Clearing the column set also resets kg to -1.
-			if (jw == null)
+			if (columnSet == null)
 			{
                 kg = -1;
 			}
@@ -1027,9 +1027,9 @@ namespace Janus.Web.GridEX
 		private void AddHeaderAttributes(HtmlTextWriter writer, int colIndex)
 		{
 			// write headerStyle attributes
-			if (jw != null)
+			if (columnSet != null)
 			{				
-				// Span and height attributes apply only when jw is set; HtmlTextWriter queues them
+				// Span and height attributes apply only when columnSet is set; HtmlTextWriter queues them
 				// for the next tag the caller opens, so this must run before RenderBeginTag.
 				if (RowSpan > 1)
 				{
@@ -1055,9 +1055,9 @@ namespace Janus.Web.GridEX
                 // A negative colIndex leaves out the c attribute.
                 writer.AddAttribute("c", colIndex.ToString());
 			}
-			// Hidden columns, non-sizable columns, and columns that jw reports as not resizable
+			// Hidden columns, non-sizable columns, and columns that columnSet reports as not resizable
 			// are marked with colStyle cantuser.
-			if (!Visible || !AllowSize || (jw != null && !jw.CanResizeColumns(this)))
+			if (!Visible || !AllowSize || (columnSet != null && !columnSet.CanResizeColumns(this)))
 			{
                 writer.AddAttribute("colStyle", "cantuser");
 			}

@@ -173,7 +173,7 @@ namespace Janus.Web.GridEX {
                     }
 
                     writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
-                    writer.AddAttribute(HtmlTextWriterAttribute.Src, kf);
+                    writer.AddAttribute(HtmlTextWriterAttribute.Src, groupImageUrl);
                     writer.RenderBeginTag(HtmlTextWriterTag.Img);   
                     writer.RenderEndTag();
                     writer.RenderEndTag();
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX {
                         writer.Write(Caption);
                     }
                     else {
-                        if (jw != null && this.GridEX.k()) {
+                        if (columnSet != null && this.GridEX.k()) {
                             writer.Write("No");
                         }
                     }

@@ -387,9 +387,9 @@ namespace Janus.Web.GridEX
 
 		private void ClearStyles()
 		{
-			kc = null;
-			kb = null;
-			kd = null;
+			_cellStyle = null;
+			_headerStyle = null;
+			_imageStyle = null;
 		}
 
 		private void Serialize(JanusLayoutReader i)

@@ -241,7 +241,7 @@ namespace Janus.Web.GridEX
             }
 
 			// if the column set is null reset DesignerReference properties to their default values
-			if ( jw == null )
+			if ( columnSet == null )
 			{
 				((IGridEXColumnDesigner)this).SetColSpan( -1 );
 				((IGridEXColumnDesigner)this).SetRowSpan( -1 );
@@ -255,39 +255,39 @@ namespace Janus.Web.GridEX
 			switch ( s.StyleAppliesTo )
 			{
 				case StyleAppliesTo.Column:
-				if ( kc == null )
+				if ( _cellStyle == null )
 				{
-					kc = new GridEXFormatStyle( this );
+					_cellStyle = new GridEXFormatStyle( this );
 				}
 
-				kc.MergeWith( s );
+				_cellStyle.MergeWith( s );
 
 				if ( js )
-					((IStateManager)kc).TrackViewState();
+					((IStateManager)_cellStyle).TrackViewState();
 				break;
 
 				case StyleAppliesTo.HeaderRows:
-				if ( kb == null )
+				if ( _headerStyle == null )
 				{
-					kb = new GridEXFormatStyle( this );
+					_headerStyle = new GridEXFormatStyle( this );
 				}
 
-				kb.MergeWith( s );
+				_headerStyle.MergeWith( s );
 
 				if ( js )
-					((IStateManager)kb).TrackViewState();
+					((IStateManager)_headerStyle).TrackViewState();
 				break;
 
 				case StyleAppliesTo.RowCells:
-				if ( kd == null )
+				if ( _imageStyle == null )
 				{
-					kd = new GridEXFormatStyle( this );
+					_imageStyle = new GridEXFormatStyle( this );
 				}
 
-				kd.MergeWith( s );
+				_imageStyle.MergeWith( s );
 
 				if ( js )
-					((IStateManager)kd).TrackViewState();
+					((IStateManager)_imageStyle).TrackViewState();
 				break;
 			}
 		}

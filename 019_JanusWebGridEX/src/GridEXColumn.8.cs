@@ -188,9 +188,9 @@ namespace Janus.Web.GridEX
             if (this.ColumnSet != null && this.kg != -1)
                 ViewState["colSetWidth"] = this.ColumnSet.GetColumnWidth(this.ColumnSetColumn);
             myState[(int)VS.Base] = jt == null ? null : ((IStateManager)jt).SaveViewState();
-            myState[(int)VS.HeaderStyle] = kb == null || kb.IsEmpty ? null : ((IStateManager)kb).SaveViewState();
-            myState[(int)VS.CellStyle] = kc == null || kc.IsEmpty ? null : ((IStateManager)kc).SaveViewState();
-            myState[(int)VS.ImageStyle] = kd == null || kd.IsEmpty ? null : ((IStateManager)kd).SaveViewState();
+            myState[(int)VS.HeaderStyle] = _headerStyle == null || _headerStyle.IsEmpty ? null : ((IStateManager)_headerStyle).SaveViewState();
+            myState[(int)VS.CellStyle] = _cellStyle == null || _cellStyle.IsEmpty ? null : ((IStateManager)_cellStyle).SaveViewState();
+            myState[(int)VS.ImageStyle] = _imageStyle == null || _imageStyle.IsEmpty ? null : ((IStateManager)_imageStyle).SaveViewState();
             myState[(int)VS.ValueList] = ValueList == null ? null : ((IStateManager)ValueList).SaveViewState();
             if (myState[(int)VS.Base] != null &&
                 myState[(int)VS.HeaderStyle] == null &&
@@ -220,12 +220,12 @@ namespace Janus.Web.GridEX
             js = true;
             if (jt != null)
                 ((IStateManager)jt).TrackViewState();
-            if (kb != null)
-                ((IStateManager)kb).TrackViewState();
-            if (kc != null)
-                ((IStateManager)kc).TrackViewState();
-            if (kd != null)
-                ((IStateManager)kd).TrackViewState();
+            if (_headerStyle != null)
+                ((IStateManager)_headerStyle).TrackViewState();
+            if (_cellStyle != null)
+                ((IStateManager)_cellStyle).TrackViewState();
+            if (_imageStyle != null)
+                ((IStateManager)_imageStyle).TrackViewState();
             if (ValueList != null)
                 ((IStateManager)ValueList).TrackViewState();
         }

@@ -1,9 +1,45 @@
+using System.Collections;
+using System.Web.UI;
+using System.Web.UI.WebControls;
 using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
 	public partial class GridEXColumn
 	{
+		/// <summary>
+		/// The slots of the column's saved view state: its own state bag, then its three styles and its value list.
+		/// </summary>
+		private enum VS
+		{
+			Base,
+			HeaderStyle,
+			CellStyle,
+			ImageStyle,
+			ValueList
+		}
+
+		// Fields that the parts set and read under these names.
+		private bool js;
+		private StateBag jt;
+		private ITemplate ke;
+		private GridEXDropDown jx;
+		private ArrayList kw;
+		private string jz = string.Empty;
+		private int kg = -1;
+		private int kt = -1;
+		private int ju;
+		private int jv;
+		private int kr = -1;
+		private string km;
+		private string kn;
+		private string kp;
+		private string kq;
+		private bool ki;
+		private bool ku;
+		private bool kv;
+		private Unit kk = Unit.Empty;
+
 		/// <summary>
 		/// Stores the position directly, without the moves of the other columns that the Position setter does
 		/// (the column collection calls it while it shifts its columns itself).
