@@ -711,10 +711,9 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void Reset()
 		{
-            // Clears columnSet and the header layout cache (so LayoutProperties rebuilds on next access) and
+            // Clears columnSet and
             // sets the span and column-set position values to -1 through the designer interface.
             columnSet = null;
-            this._headerLayoutCache = null;
 			((IGridEXColumnDesigner)this).SetColSpan(-1);
 			((IGridEXColumnDesigner)this).SetRowSpan(-1);
             ((IGridEXColumnDesigner)this).SetColumnSetColumn(-1);

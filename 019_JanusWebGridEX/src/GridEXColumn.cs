@@ -1,11 +1,9 @@
 /*
- * Holds one grid column's settings in a layout property store that is built lazily and indexed by
- * Layout keys. Getters turn a missing entry into the default, and setters write null for the
+ * Holds one grid column's settings in its view state, indexed by Layout keys. Getters turn a missing entry into the default, and setters write null for the
  * default, so only changed settings are kept. Alignment and width live in the cell style instead.
  * When the column belongs to a column set, the placement and span setters check the new value
  * against the set, then remove the column and add it back at the new position. When it has no set,
- * they only record the value. Reset drops the store so the next access rebuilds it, and Dispose
- * frees the styles.
+ * they only record the value. Dispose frees the styles.
  */
 using System;
 using System.Web;
@@ -71,12 +69,7 @@ namespace Janus.Web.GridEX
 		GridEXFormatStyle _imageStyle;
 
 		GridEXFormatStyle _headerStyle;
-		
-		/// <summary>
-		/// Backing field for LayoutProperties. Reset and Dispose null it, so the next access builds
-		/// a new store from the table and header styles.
-		/// </summary>
-		Janus.Web.GridEX.Internal.JNSO _headerLayoutCache;
+
 		#endregion
 
 		internal int width = -1;
@@ -141,7 +134,7 @@ namespace Janus.Web.GridEX
 		}		
 
 		/// <summary>
-		/// Disposes the cell, header and default aggregate styles, then drops the cached store,
+		/// Disposes the cell, header and default aggregate styles, then drops the
 		/// aggregate cache, column set and table references.
 		/// </summary>
 		internal void Dispose()
@@ -151,13 +144,11 @@ namespace Janus.Web.GridEX
 			this._cellStyle = null;
 			if (this._headerStyle != null)
 				this._headerStyle.Dispose();
-			this._headerLayoutCache = null;
 			if (this._defaultAggregateFunctionCellCache != null)
 				this._defaultAggregateFunctionCellCache.Dispose();
 			this._defaultAggregateFunctionCellCache = null;
 			this._aggregateFunctionCache = null;
 			this.columnSet = null;
-			this._headerLayoutCache = null;
 			this.table = null;
 		}
         #region Appearance
@@ -649,21 +640,13 @@ namespace Janus.Web.GridEX
 			this.LayoutProperties[Layout.ColumnSetRow] = columnSetRow;
 		}
 
-		internal Janus.Web.GridEX.Internal.JNSO LayoutProperties
+		internal StateBag LayoutProperties
 		{
 			get
 			{
-				// The first access calls Table.JNSA_(), so Table must be reachable by then. The
-				// style it returns has its height cleared and is merged with HeaderStyle before
-				// the store is created around this column.
-				if (this._headerLayoutCache == null)
-				{
-					GridEXFormatStyle fs = this.Table.JNSA_();
-					fs.Height = Unit.Empty;
-					fs.MergeWith(this.HeaderStyle);
-					_headerLayoutCache = new Janus.Web.GridEX.Internal.JNSBY(this, fs);
-				}
-				return _headerLayoutCache;
+				// The layout properties are kept in the column's view state, where the other parts
+				// read them under the same keys.
+				return this.ViewState;
 			}
 		}
 
