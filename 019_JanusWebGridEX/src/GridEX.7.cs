@@ -28,13 +28,13 @@ namespace Janus.Web.GridEX
 			bool updated = false;
 			try
 			{
-				if (ahc == null || ahc.a().Count == 0)
+				if (ahc == null || ahc.Items().Count == 0)
 				{
 					return true;
 				}
-				foreach (JanusRow key in ahc.a().Keys)
+				foreach (JanusRow key in ahc.Items().Keys)
 				{
-					GridEXRow row = ahc.a(key);
+					GridEXRow row = ahc[key];
 					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.c())
 					{
 						row.BeginEdit();

@@ -19,6 +19,56 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private static readonly object agf = new object();
 
+		// The keys of the grid's events in its event list.
+		private static readonly object aa = new object();
+		private static readonly object ab = new object();
+		private static readonly object ac = new object();
+		private static readonly object ad = new object();
+		private static readonly object ae = new object();
+		private static readonly object af = new object();
+		private static readonly object ag = new object();
+		private static readonly object aim = new object();
+		private static readonly object ain = new object();
+		private static readonly object aio = new object();
+		private static readonly object aip = new object();
+		private static readonly object aiq = new object();
+		private static readonly object air = new object();
+		private static readonly object ais = new object();
+		private static readonly object ait = new object();
+		private static readonly object aiu = new object();
+		private static readonly object aiv = new object();
+		private static readonly object aiw = new object();
+		private static readonly object aix = new object();
+		private static readonly object aiy = new object();
+		private static readonly object aiz = new object();
+		private static readonly object aja = new object();
+		private static readonly object ajb = new object();
+		private static readonly object ajc = new object();
+		private static readonly object ajd = new object();
+		private static readonly object aje = new object();
+		private static readonly object ajf = new object();
+		private static readonly object ajg = new object();
+		private static readonly object ajh = new object();
+		private static readonly object aji = new object();
+		private static readonly object ajj = new object();
+		private static readonly object ajk = new object();
+		private static readonly object ajl = new object();
+		private static readonly object ajm = new object();
+		private static readonly object ajp = new object();
+		private static readonly object ajq = new object();
+		private static readonly object ajr = new object();
+		private static readonly object aju = new object();
+		private static readonly object ajv = new object();
+		private static readonly object ajw = new object();
+		private static readonly object ajx = new object();
+		private static readonly object ajy = new object();
+		private static readonly object ajz = new object();
+		private static readonly object aka = new object();
+		private static readonly object akb = new object();
+		private static readonly object akc = new object();
+		private static readonly object ake = new object();
+		private static readonly object akf = new object();
+
 		/// <summary>
 		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.4.cs).
 		/// </summary>
@@ -50,6 +100,44 @@ namespace Janus.Web.GridEX
 		private GridEXFormatStyle acr;
 		private GridEXFormatStyle afn;
 		private GridEXFormatStyle afo;
+
+		// State the parts keep between calls.
+		internal JNSCO ahc;
+		internal System.Text.StringBuilder ahr = new System.Text.StringBuilder();
+		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
+		private System.Collections.ArrayList agr;
+		private System.Collections.ArrayList ags;
+		private System.Collections.ArrayList ajt;
+		private System.Collections.ArrayList ahx;
+		private System.Collections.IEnumerable agi;
+		private object afd;
+		private object adt;
+		private object agj;
+		private object agz;
+		private GridEXBuiltInTextList afp;
+		private GridEXPageNavigatorSettings afk;
+		private System.Web.UI.HtmlControls.HtmlForm afl;
+		private Janus.Web.GridEX.Internal.JNSAL agd;
+		private GridEXRow aid;
+		private GridEXRow adm;
+		private string ads;
+		private string afr = "";
+		private string afq = "";
+		private int ahe = -1;
+		private bool agm;
+		private bool agl;
+		private bool agk;
+		private bool akd;
+		private bool aig;
+		private bool ahg;
+		private bool aef;
+		private bool aeg;
+		private bool adv;
+		private bool agv;
+		private bool aeb;
+		private bool akg;
+		private bool ajo;
+		private bool aic;
 
 		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
 		private JNSCN rowMap;
