@@ -213,8 +213,8 @@ namespace Janus.Web.GridEX
 				((IStateManager)this._selectedItems).TrackViewState();
 			if(this._clientEvents != null)
 				((IStateManager)this._clientEvents).TrackViewState();
-			if(this._layouts != null)
-				((IStateManager)this._layouts).TrackViewState();
+			if(this._layoutsCollection != null)
+				((IStateManager)this._layoutsCollection).TrackViewState();
 			if(this._alternatingRowStyle != null)
 				((IStateManager)this._alternatingRowStyle).TrackViewState();
 			if(this._groupByBoxStyle != null)
@@ -251,8 +251,8 @@ namespace Janus.Web.GridEX
 				((IStateManager)this.afn).TrackViewState();
 			if(this.afo != null)
 				((IStateManager)this.afo).TrackViewState();
-			if(this._formatStyles != null)
-				((IStateManager)this._formatStyles).TrackViewState();
+			if(this._styles != null)
+				((IStateManager)this._styles).TrackViewState();
 			if(this._scrollBars != null)
 				((IStateManager)this._scrollBars).TrackViewState();
 			if(this._pageNavigatorSettings != null)

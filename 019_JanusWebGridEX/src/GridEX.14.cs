@@ -66,19 +66,19 @@ namespace Janus.Web.GridEX
 					rowCache.Clear();
                 }
 			
-				if(this.Page.IsPostBack && selectedItems != null && selectedItems.Count >0)
+				if(this.Page.IsPostBack && _selectedItems != null && _selectedItems.Count >0)
 				{
-					if(currentRow != null && (object) currentRow == (object) selectedItems[0].GetRow())
+					if(_currentRow != null && (object) _currentRow == (object) _selectedItems[0].GetRow())
 					{
-						if(!currentRow.IsVisible)
+						if(!_currentRow.IsVisible)
 						{
-							selectedItems.RemoveInternal(currentRow);
-							this.currentRow = null;
+							_selectedItems.RemoveInternal(_currentRow);
+							this._currentRow = null;
 						}
 					}
 					else
 					{
-						GridEXRow row = selectedItems[0].GetRow();
+						GridEXRow row = _selectedItems[0].GetRow();
 						if(row.Position != -1)
 							SetCurrentRow(row);
 					}
@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX
 					AddFixedRow(GetTotalRow());
                 }
 
-				bool selectFirstRow =  (selectedItems == null || selectedItems.Count == 0) && SelectionMode != SelectionMode.NoSelection;
+				bool selectFirstRow =  (_selectedItems == null || _selectedItems.Count == 0) && SelectionMode != SelectionMode.NoSelection;
             
                 foreach(GridEXRow row in rows)
 				{
@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX
 							if(row.RowType == RowType.Record)
 							{
 								SelectedItems.AddInternal(row ,false);
-								if(currentRow == null)
+								if(_currentRow == null)
 									SetCurrentRow(row);
 								OnSelectionChanged(EventArgs.Empty);
 								selectFirstRow = false;
@@ -189,9 +189,9 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				if(selectFirstRow && currentRow == null) //Cursor  selecao inicial
+				if(selectFirstRow && _currentRow == null) //Cursor  selecao inicial
 				{
-					if(selectedItems == null ||  selectedItems.Count == 0) //Define inicialmente a posicao na primeira linha
+					if(_selectedItems == null ||  _selectedItems.Count == 0) //Define inicialmente a posicao na primeira linha
 					{
 						foreach(GridEXRow row in rows)
 						{
@@ -404,9 +404,9 @@ namespace Janus.Web.GridEX
 		private void PreRenderAll()
 		{
 			this.OnPreRender(EventArgs.Empty);
-			if(dropDowns != null)
+			if(_dropDownList != null)
 			{
-				foreach(GridEXDropDown dropDown in dropDowns)
+				foreach(GridEXDropDown dropDown in _dropDownList)
 				{
 					dropDown.OnPreRender(EventArgs.Empty);
 				}
@@ -566,9 +566,9 @@ namespace Janus.Web.GridEX
 			if(IsDesignMode)
 			{
 				//Load the Dropdown when in the Designer.
-				if(dropDowns != null)
+				if(_dropDownList != null)
 				{
-					foreach(GridEXDropDown dropDown in dropDowns)
+					foreach(GridEXDropDown dropDown in _dropDownList)
 					{
 						dropDown.IsDesignerLoading = true;
 						dropDown.BindForDesigner(true);
@@ -681,7 +681,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return this.savedLayouts;
+				return this._layoutsCollection;
 			}
 		}
 		#endregion
@@ -769,30 +769,30 @@ namespace Janus.Web.GridEX
 		void	IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
 		{
 			this.Serialize(writer);
-			if (savedLayouts != null && savedLayouts.Count > 0)
-                writer.AddValue("Layouts", this.savedLayouts);
+			if (_layoutsCollection != null && _layoutsCollection.Count > 0)
+                writer.AddValue("Layouts", this._layoutsCollection);
 		}
 		#endregion
 
 		#region Serialize(writer)
 		private void Serialize(JanusLayoutWriter writer)
 		{
-            if (currentLayout != null)
+            if (_layout != null)
             {
-				currentLayout.Update();
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.TableStructure) == 0)
+				_layout.Update();
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.TableStructure) == 0)
                     WriteTable(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.FormatStyles) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.FormatStyles) == 0)
                     WriteFormatStyles(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.DropDowns) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.DropDowns) == 0)
                     WriteDropDowns(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
                     WriteAppearance(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
 				{
                     WritePropertyValues(writer);
                     WriteSelectedItems(writer);
@@ -813,9 +813,9 @@ namespace Janus.Web.GridEX
 		#region WriteDropDowns
 		private void WriteDropDowns(JanusLayoutWriter info)
 		{
-			if (dropDowns != null && dropDowns.Count >  0)
+			if (_dropDownList != null && _dropDownList.Count >  0)
             {
-				info.AddValue("DropDowns", dropDowns);
+				info.AddValue("DropDowns", _dropDownList);
             }
 		}
 		#endregion
@@ -831,8 +831,8 @@ namespace Janus.Web.GridEX
 		#region WriteFormatStyles
 		private void WriteFormatStyles(JanusLayoutWriter info)
 		{
-			if(formatStyles != null && formatStyles.Count > 0)
-				info.AddValue("FormatStyles", formatStyles);
+			if(_styles != null && _styles.Count > 0)
+				info.AddValue("FormatStyles", _styles);
         }
 		#endregion
 

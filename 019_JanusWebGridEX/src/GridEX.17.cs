@@ -333,9 +333,9 @@ namespace Janus.Web.GridEX
 
 		private void ReadClientEventsLayout(JanusLayoutReader reader)
 		{
-			if (this.clientEvents != null)
+			if (this._clientEvents != null)
 			{
-				this.clientEvents = null;
+				this._clientEvents = null;
 			}
 			PropertyValue value = reader["ClientEvents"];
 			if (value != null)
@@ -346,9 +346,9 @@ namespace Janus.Web.GridEX
 
 		private void WriteClientEventsLayout(JanusLayoutWriter writer)
 		{
-			if (this.clientEvents != null)
+			if (this._clientEvents != null)
 			{
-				writer.AddValue("ClientEvents", this.clientEvents);
+				writer.AddValue("ClientEvents", this._clientEvents);
 			}
 		}
 

@@ -31,13 +31,13 @@ namespace Janus.Web.GridEX {
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public GridEXClientEvents ClientEvents {
 			get {
-				if (this.adi == null) {
-					adi = new GridEXClientEvents();
+				if (this._clientEvents == null) {
+					_clientEvents = new GridEXClientEvents();
 					if (IsTrackingViewState)
-						((IStateManager)this.adi).TrackViewState();
+						((IStateManager)this._clientEvents).TrackViewState();
 				}
 
-				return this.adi;
+				return this._clientEvents;
 			}
 		}
 		internal int NavigatorPageBlock {

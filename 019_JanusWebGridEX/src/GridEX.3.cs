@@ -233,11 +233,11 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                if (this.afa == null)
+                if (this._callBackClientTemplates == null)
                 {
-                    this.afa = new GridEXCallBackClientSideTemplates();
+                    this._callBackClientTemplates = new GridEXCallBackClientSideTemplates();
                 }
-                return this.afa;
+                return this._callBackClientTemplates;
             }
         }
 

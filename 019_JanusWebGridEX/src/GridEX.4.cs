@@ -503,15 +503,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (afk == null)
+                if (_pageNavigatorSettings == null)
                 {
-                    afk = new GridEXPageNavigatorSettings(this);
+                    _pageNavigatorSettings = new GridEXPageNavigatorSettings(this);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)afk).TrackViewState();
+                        ((IStateManager)_pageNavigatorSettings).TrackViewState();
                     }
                 }
-                return afk;
+                return _pageNavigatorSettings;
             }
         }
         /// <summary>

@@ -157,13 +157,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.adb == null)
+        if (this._styles == null)
         {
-          this.adb = new GridEXFormatStyleCollection(this);
+          this._styles = new GridEXFormatStyleCollection(this);
           if (this.IsTrackingViewState)
-            (( IStateManager) this.adb).TrackViewState();
+            (( IStateManager) this._styles).TrackViewState();
         }
-        return this.adb;
+        return this._styles;
       }
     }
     /// <summary>
@@ -665,13 +665,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.afy == null)
+        if (this._layoutsCollection == null)
         {
-          this.afy = new GridEXLayoutCollection(this);
+          this._layoutsCollection = new GridEXLayoutCollection(this);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.afy).TrackViewState();
+            ((IStateManager) this._layoutsCollection).TrackViewState();
         }
-        return this.afy;
+        return this._layoutsCollection;
       }
     }
     /// <summary>

@@ -164,11 +164,11 @@ namespace Janus.Web.GridEX {
             }
 
             Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
-            foreach(Janus.Data.JanusRow currentRow in rows) {
-                if(currentRow is Janus.Data.JanusDataRow) {
-                    Janus.Data.JanusDataRow dataRow = currentRow as Janus.Data.JanusDataRow;
+            foreach(Janus.Data.JanusRow _currentRow in rows) {
+                if(_currentRow is Janus.Data.JanusDataRow) {
+                    Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
                     if(dataRow.DataRowKeys != null && Janus.Web.GridEX.Internal.JNSBQ.a(dataRow.DataRowKeys[0], value, null, true) == 0) {
-                        return this.b(currentRow);
+                        return this.b(_currentRow);
                     }
                 }
             }
@@ -192,9 +192,9 @@ namespace Janus.Web.GridEX {
             }
 
             Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
-            foreach(Janus.Data.JanusRow currentRow in rows) {
-                if(currentRow is Janus.Data.JanusDataRow) {
-                    Janus.Data.JanusDataRow dataRow = currentRow as Janus.Data.JanusDataRow;
+            foreach(Janus.Data.JanusRow _currentRow in rows) {
+                if(_currentRow is Janus.Data.JanusDataRow) {
+                    Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
                     object[] dataRowValues = dataRow.DataRowKeys;
                     bool match = true;
                     for(int j = 0; j < dataRowValues.Length && match != false; j++) {
@@ -203,7 +203,7 @@ namespace Janus.Web.GridEX {
                         }
                     }
                     if(match) {
-                        return this.b(currentRow);
+                        return this.b(_currentRow);
                     }
                 }
             }

@@ -265,11 +265,11 @@ namespace Janus.Web.GridEX
 					}
 				}
 			}
-			if (formatStylesColl == null)
+			if (_styles == null)
 			{
-				formatStylesColl = new GridEXFormatStyleCollection(this);
+				_styles = new GridEXFormatStyleCollection(this);
 			}
-			formatStylesColl.Add(formatStyle);
+			_styles.Add(formatStyle);
 			SetRootTableRebind();
 		}
 		private void ProcessDropDowns()
@@ -347,27 +347,27 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXClientEvents)
 			{
-				clientEvents = (GridEXClientEvents)obj;
+				_clientEvents = (GridEXClientEvents)obj;
 			}
 			else if (obj is GridEXLayout)
 			{
-				if (layoutCollection == null)
+				if (_layoutsCollection == null)
 				{
-					layoutCollection = new GridEXLayoutCollection(this);
+					_layoutsCollection = new GridEXLayoutCollection(this);
 				}
 				GridEXLayout layout = (GridEXLayout)obj;
-				layoutCollection.Add(layout);
+				_layoutsCollection.Add(layout);
 				layout.EndParse();
 				if (layout.IsCurrent)
 				{
-					currentGridEXLayout = layout;
-					currentGridEXLayout.SetGrid(this);
+					_layout = layout;
+					_layout.SetGrid(this);
 				}
 			}
 			else if (obj is GridEXPageNavigatorSettings)
 			{
-				pageNavigatorSettings = (obj as GridEXPageNavigatorSettings);
-				pageNavigatorSettings.owner = this;
+				_pageNavigatorSettings = (obj as GridEXPageNavigatorSettings);
+				_pageNavigatorSettings.owner = this;
 			}
 			else if (obj is GridEXStoredBuiltInText)
 			{
@@ -381,8 +381,8 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXCallBackClientSideTemplates)
 			{
-				cbClientSideTemplates = obj as GridEXCallBackClientSideTemplates;
-				cbClientSideTemplates.owner = this;
+				_callBackClientTemplates = obj as GridEXCallBackClientSideTemplates;
+				_callBackClientTemplates.owner = this;
 			}
 		}
         private void CreateCalendarCombos(bool isBinding)
@@ -437,15 +437,15 @@ namespace Janus.Web.GridEX
 				// Recreate Template of PageNavigator if exists
 				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUfncmbufQbhfObwjhbupsTfuujohtQfstjtufodfLfz")] != null)
 				{
-					pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					_pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
 				}
 				else
 				{
-					pageNavigatorTemplate = null;
+					_pageNavigatorTemplate = null;
 				}
-				if (pageNavigatorTemplate != null)
+				if (_pageNavigatorTemplate != null)
 				{
-					this.Controls.Add(pageNavigatorTemplate);
+					this.Controls.Add(_pageNavigatorTemplate);
 				}
 				// Recreate top PNP if exists
 				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUpqOjoPwfsmbqqjohPwfsmbqgmsLfzR")] != null)
@@ -516,8 +516,8 @@ namespace Janus.Web.GridEX
 			{
 				if (PageNavigatorSettings.PageNavigatorTemplate != null)
 				{
-					this.pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
-					this.Controls.Add(pageNavigatorTemplate);
+					this._pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					this.Controls.Add(_pageNavigatorTemplate);
 				}
 
 				tnpTemplateContainers = null;
@@ -561,13 +561,13 @@ namespace Janus.Web.GridEX
 			}
 			if (PageNavigatorSettings.PageNavigatorTemplate != null)
 			{
-				if (this.pageNavigatorTemplate == null)
+				if (this._pageNavigatorTemplate == null)
 				{
-					this.pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
-					this.Controls.Add(this.pageNavigatorTemplate);
+					this._pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					this.Controls.Add(this._pageNavigatorTemplate);
 				}
 				ITemplate template = PageNavigatorSettings.PageNavigatorTemplate;
-				template.InstantiateIn(this.pageNavigatorTemplate);
+				template.InstantiateIn(this._pageNavigatorTemplate);
 			}
 			if (this.tnpTemplateContainers != null)
 			{
@@ -694,9 +694,9 @@ namespace Janus.Web.GridEX
 				Janus.Windows.Common.Layouts.PropertyValue formatStylesProperty = reader[Localization.Translate("tuzmfTuzmfttUuzqfT")];
 				if (formatStylesProperty != null)
 				{
-                    if (formatStylesColl != null)
+                    if (_styles != null)
                     {
-                        formatStylesColl.Clear();
+                        _styles.Clear();
                     }
 					reader.DeserializeObject(Localization.Translate("tuzmfTuzmfttUuzqfT"), this.FormatStyles);
 				}
@@ -781,13 +781,13 @@ namespace Janus.Web.GridEX
         }
 		private void SetCurrentLayout()
 		{
-			if (this.layoutCollection != null)
+			if (this._layoutsCollection != null)
 			{
-				GridEXLayout currentLayout = this.layoutCollection.GetLayoutByKey(this.CurrentLayoutKey);
-				if (currentLayout != null)
+				GridEXLayout _layout = this._layoutsCollection.GetLayoutByKey(this.CurrentLayoutKey);
+				if (_layout != null)
 				{
 					this.isCurrentLayoutLoadedByCode = true;
-					this.CurrentLayout = currentLayout;
+					this.CurrentLayout = _layout;
 					this.isCurrentLayoutLoadedByCode = false;
 				}
 			}
@@ -795,11 +795,11 @@ namespace Janus.Web.GridEX
 
         private void LoadFromCurrentLayout()
         {
-            this.previousLayout = this.currentGridEXLayout;
+            this.previousLayout = this._layout;
             GridEXLayout layout = null;
-            if (this.currentGridEXLayout != null)
+            if (this._layout != null)
             {
-                layout = this.currentGridEXLayout.Clone() as GridEXLayout;
+                layout = this._layout.Clone() as GridEXLayout;
             }
             if (layout == null || layout.LayoutString == Localization.Translate(""))
             {
@@ -815,7 +815,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                this.SetDataSourceFromLayout(this.currentGridEXLayout.DataSource, this.currentGridEXLayout.DataMember, true);
+                this.SetDataSourceFromLayout(this._layout.DataSource, this._layout.DataMember, true);
                 Janus.Windows.Common.Layouts.JanusLayoutReader gridConfiguration = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
                 Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
                 if (gridStateProperty != null)
@@ -834,7 +834,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (this.layoutCollection == null || this.layoutCollection.Count == 0)
+                if (this._layoutsCollection == null || this._layoutsCollection.Count == 0)
                 {
                     if (this.CurrentLayoutKey.Length > 0)
                     {
@@ -842,7 +842,7 @@ namespace Janus.Web.GridEX
                     }
                     return false;
                 }
-                if (this.currentGridEXLayout != null && this.CurrentLayoutKey.Length > 0 && String.Compare(this.currentGridEXLayout.Key, this.CurrentLayoutKey, true) != 0)
+                if (this._layout != null && this.CurrentLayoutKey.Length > 0 && String.Compare(this._layout.Key, this.CurrentLayoutKey, true) != 0)
                 {
                     return true;
                 }
@@ -854,7 +854,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (this.layoutCollection == null || this.layoutCollection.Count == 0)
+                if (this._layoutsCollection == null || this._layoutsCollection.Count == 0)
                 {
                     if (this.CurrentLayoutKey.Length > 0)
                     {
@@ -866,7 +866,7 @@ namespace Janus.Web.GridEX
                 {
                     return true;
                 }
-                if (this.currentGridEXLayout != null && this.currentGridEXLayout.Key != this.CurrentLayoutKey)
+                if (this._layout != null && this._layout.Key != this.CurrentLayoutKey)
                 {
                     return false;
                 }

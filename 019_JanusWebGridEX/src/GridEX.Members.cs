@@ -115,7 +115,6 @@ namespace Janus.Web.GridEX
 		private object agj;
 		private object agz;
 		private GridEXBuiltInTextList afp;
-		private GridEXPageNavigatorSettings afk;
 		private System.Web.UI.HtmlControls.HtmlForm afl;
 		private Janus.Web.GridEX.Internal.JNSAL agd;
 		private GridEXRow aid;
