@@ -329,7 +329,7 @@ namespace Janus.Web.GridEX
 			int rowCount = 0;
 
 			{
-				if (RootTable != null && !HasPaging())
+				if (RootTable != null && !y())
 				{
 					if (HasComputedColumns())
 					{
@@ -483,7 +483,7 @@ namespace Janus.Web.GridEX
 				{
 					if(selectedItem.Position != -1)
 					{
-						if(HasPaging())
+						if(y())
 						{
 							itemFound = false;
 							currentRows = GetRowsInPage();

@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX
 				
 				GridEXRow[] rows = null;
         
-                if (IsPagingEnabled())
+                if (y())
                 {
 					EnsureCurrentPage();
 					rows = GetRowsInPage();
@@ -512,7 +512,7 @@ namespace Janus.Web.GridEX
                     return;
 				}
 				
-				if(IsPagingEnabled())
+				if(y())
 				{
 					//Refresh a Page Navigator do topo e do rodap
 					foreach (GridEXPageNavigatorPanel panel in this.PageNavigatorSettings.BottomPageNavigatorPanels)

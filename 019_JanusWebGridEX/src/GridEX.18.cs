@@ -153,10 +153,10 @@ namespace Janus.Web.GridEX {
                     }
                 }
             }
-            if ((this.S() && this.OperationMode == OperationMode.Server) || this.S()) {
+            if ((this.S && this.OperationMode == OperationMode.Server) || this.S) {
                 this.Page.RegisterRequiresPostBack(this);
             }
-            if (!this.T() && this.adx != null && this.adx.Length > 0) {
+            if (!this.T && this.adx != null && this.adx.Length > 0) {
                 return true;
             }
             if (this.x() && ((GridEXDropDown)this).a() != null) {
@@ -171,7 +171,7 @@ namespace Janus.Web.GridEX {
             }
             bool changed = LoadPostData(postDataKey, values);
             if (changed) {
-                if (this.T() || this.S()) {
+                if (this.T || this.S) {
                     string argument = this.Page.Request["__EVENTARGUMENT"];
                     if (string.IsNullOrEmpty(argument)) {
                         argument = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒹᒪᒻᒪᒶ")];
@@ -181,13 +181,13 @@ namespace Janus.Web.GridEX {
                         if (string.IsNullOrEmpty(target)) {
                             target = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒲᒭ")];
                         }
-                        if (string.Compare(target, this.UniqueID, true) == 0 && !this.I() && !this.S()) {
+                        if (string.Compare(target, this.UniqueID, true) == 0 && !this.I() && !this.S) {
                             changed = false;
                         }
                     }
                 }
             }
-            else if (this.T() && !string.IsNullOrEmpty(this.adx)) {
+            else if (this.T && !string.IsNullOrEmpty(this.adx)) {
                 changed = true;
                 this.aii = true;
             }
@@ -236,7 +236,7 @@ namespace Janus.Web.GridEX {
         /// <param name="eventArgument">Cadena opcional de datos sobre el evento.</param>
         protected virtual void RaisePostBackEvent(string eventArgument) {
             if (!string.IsNullOrEmpty(eventArgument)) {
-                if (this.T() == true) { return; } //procesado en RaisePostData
+                if (this.T == true) { return; } //procesado en RaisePostData
                 if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ")) == 0) {
                     this.l(eventArgument);
                 }

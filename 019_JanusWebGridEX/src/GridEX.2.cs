@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX {
 		}
 		internal int NavigatorPageBlock {
 			get { return this.PageNavigatorSettings.CurrentPageBlock; }
-			set { this.PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (Object)value); }
+			set { this.PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (Object)value); }
 		}
 		internal int NavigatorPageIndex {
 			get { return this.PageNavigatorSettings.CurrentPageIndex; }
@@ -50,7 +50,7 @@ namespace Janus.Web.GridEX {
 				if (value != this.PageNavigatorSettings.CurrentPageIndex) {
 					aci = -1;
 				}
-				PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), (Object)value);
+				PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), (Object)value);
 			}
 		}
 		[DefaultValue(ChildLoadingMode.OnDemand)]

@@ -463,7 +463,7 @@ namespace Janus.Web.GridEX
 			if (PagingMode == PagingMode.AllRows)
 			{
 				int rowsInPage = 0;
-				PageNavigatorSettings.a("NumberOfRowsInResult", d());
+				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", d());
 				if (RepeatBrokenHierarchy && rows != null)
 				{
 					int firstIndex = 0, current = -1, counter = 0;
@@ -904,7 +904,7 @@ namespace Janus.Web.GridEX
 					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
-				PageNavigatorSettings.a("NumberOfRowsInResult", totalRows);
+				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", totalRows);
 				return pageCount;
 			}
 			else

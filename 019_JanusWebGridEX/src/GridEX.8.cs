@@ -353,8 +353,8 @@ namespace Janus.Web.GridEX
 				f(bba(records));
 				c(bbh(records));
 			}
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
 		}
 		
 		internal bool a(Janus.Data.JanusGroupRow parent)
@@ -464,8 +464,8 @@ namespace Janus.Web.GridEX
 			int from = (currentPage - 1) * h() + 1;
 			f(bba(from));
 			c(bbh(from));
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
 			azz();
 		}
 
@@ -542,15 +542,15 @@ namespace Janus.Web.GridEX
 
 		internal void c(bool reload)
 		{				  
-			if (r() == false)
-				 { PageNavigatorSettings.awf(); return; }
+			if (y() == false)
+				 { PageNavigatorSettings.ClearPageData(); return; }
 
 			if (this.AllowPaging == AllowPaging.Custom)
 			{
 				X();
 				return;
 			}
-			i(a(azl()));
+			i(BuildPageRanges(azl()));
 			if (g() > 0)
 			{
 				if (adv == true || reload == false)
@@ -569,13 +569,13 @@ namespace Janus.Web.GridEX
 				{
 					b(1);
 					f(0);						
-					PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)b() / (double)h()));
+					PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)b() / (double)h()));
 				}
 				c(a(j(), b()));					
 			}
 			else
 			{
-				PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
+				PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
 				this.f(0);
 				c(a(j(), b()));
 			}

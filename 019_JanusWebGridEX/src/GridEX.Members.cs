@@ -129,14 +129,114 @@ namespace Janus.Web.GridEX
 		private bool akd;
 		private bool aig;
 		private bool ahg;
-		private bool aef;
-		private bool aeg;
+		private bool? aef;
+		private bool? aeg;
 		private bool adv;
 		private bool agv;
 		private bool aeb;
 		private bool akg;
 		private bool ajo;
 		private bool aic;
+
+
+		private int pageFirstRow;
+		private int pageLastRow;
+		private bool aki;
+
+		/// <summary>
+		/// Whether the grid may show its rows in pages.
+		/// </summary>
+		internal bool y()
+		{
+			return this.AllowPaging != AllowPaging.Never;
+		}
+
+		/// <summary>
+		/// Whether this grid is the list of a drop-down.
+		/// </summary>
+		internal bool x()
+		{
+			return this is GridEXDropDown;
+		}
+
+		/// <summary>
+		/// The current page (1 for the first).
+		/// </summary>
+		internal int b()
+		{
+			return this.NavigatorPageIndex;
+		}
+
+		internal void b(int page)
+		{
+			this.NavigatorPageIndex = page;
+		}
+
+		/// <summary>
+		/// The number of rows that the pages share.
+		/// </summary>
+		internal int d()
+		{
+			return this.azl().Length;
+		}
+
+		/// <summary>
+		/// The number of pages.
+		/// </summary>
+		internal int g()
+		{
+			return this.GetPageCount();
+		}
+
+		/// <summary>
+		/// The number of pages in a block of the page navigator.
+		/// </summary>
+		internal int h()
+		{
+			return this.GetPageBlockSize();
+		}
+
+		/// <summary>
+		/// The number of rows in a page.
+		/// </summary>
+		internal int i()
+		{
+			return this.GetPageSize();
+		}
+
+		/// <summary>
+		/// Stores the number of pages that the page ranges make.
+		/// </summary>
+		internal void i(int pageCount)
+		{
+			this.PageNavigatorSettings.InternalSetPageData("PageCount", pageCount);
+		}
+
+		/// <summary>
+		/// The position of the first row in the current page.
+		/// </summary>
+		internal int j()
+		{
+			return this.pageFirstRow;
+		}
+
+		internal void f(int position)
+		{
+			this.pageFirstRow = position;
+		}
+
+		/// <summary>
+		/// The position of the last row in the current page.
+		/// </summary>
+		internal int f()
+		{
+			return this.pageLastRow;
+		}
+
+		internal void c(int position)
+		{
+			this.pageLastRow = position;
+		}
 
 		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
 		private JNSCN rowMap;

@@ -33,7 +33,7 @@ namespace Janus.Web.GridEX {
             writer.AddAttribute(HtmlTextWriterAttribute.Onclick, aus("SelectUnselectAllRows"));
           }
           else {
-            bool isPostBack = GridEX.R();
+            bool isPostBack = GridEX.R;
             if (isPostBack) {
               writer.AddAttribute(HtmlTextWriterAttribute.Onclick,
                 String.Format("e(0,1,2);__doPostBack('{2}','SelectUnselectAllRows');", 

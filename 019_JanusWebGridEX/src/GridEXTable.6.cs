@@ -284,7 +284,7 @@ namespace Janus.Web.GridEX
                         (int)gridEXColumn.FilterRowComparison // 33
                         );
                 }
-                if (GridEX.T())
+                if (GridEX.T)
                 {
                     GridEX.ahr.AppendFormat("Columns_{0}:[{1}],", e(), stringBuilder.ToString());
                 }
@@ -351,14 +351,14 @@ namespace Janus.Web.GridEX
                         a(stringBuilder2, 33, String.Format("{0},{0}_BottomRight,{0}_Right,{0}_TopRight", GridEXStyles.Column.ClassName));
                         a(stringBuilder2, 34, String.Format("{0},{0}_BottomRight,{0}_Right,{0}_TopRight", GridEXStyles.PreviewRow.ClassName));
                     }
-                    if (GridEX.T())
+                    if (GridEX.T)
                         GridEX.ahr.AppendFormat("ClassNames_{0}:[{1}],", e(), stringBuilder2.ToString());
                     else
                         GridEX.ahr.AppendFormat("\"ClassNames_{0}\":[{1}],", e(), stringBuilder2.ToString());
                 }
                 else
                 {
-                    if (GridEX.T())
+                    if (GridEX.T)
                         GridEX.ahr.AppendFormat("ClassNames_{0}:[0,0],", e());
                     else
                         GridEX.ahr.AppendFormat("\"ClassNames_{0}\":[0,0],", e());

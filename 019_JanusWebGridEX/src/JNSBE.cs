@@ -171,7 +171,7 @@ namespace Janus.Web.GridEX
             // In R() mode the block is only stored here and Render writes it. Otherwise it is
             // registered under a key that includes ClientID, so each instance adds its own block
             // once, and the calendar script is registered as well.
-            if (Owner != null && Owner.R())
+            if (Owner != null && Owner.R)
             {
                 _scriptST = new StringBuilder();
                 _scriptST.Append(sb.ToString());
@@ -242,7 +242,7 @@ namespace Janus.Web.GridEX
             }
             // In R() mode the declarations are appended to the owner's xq buffer instead of going
             // through the page's script manager. Both paths produce one array per name list.
-            if (Owner != null && Owner.R())
+            if (Owner != null && Owner.R)
             {
                 Owner.xq.AppendFormat(
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓖᓘᓗᓝᓑᓜᒉᒦᒉᓄᓤᒚᓦᓆᒤ"),
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX
 
                 }
             }
-            if (Owner != null && Owner.R())
+            if (Owner != null && Owner.R)
             {
                 Owner.xq.AppendFormat(
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓜᓑᓘᓛᓝᓈᓖᓘᓗᓝᓑᓜᒉᒦᒉᓄᓤᒚᓦᓆᒤ"),
@@ -279,7 +279,7 @@ namespace Janus.Web.GridEX
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓜᓑᓘᓛᓝᓈᓖᓘᓗᓝᓑᓜ"), ClientID), months);
             }
             StringBuilder script;
-            if (Owner != null && Owner.R())
+            if (Owner != null && Owner.R)
             {
                 script = new StringBuilder();
                 // FirstDayOfWeek is written as its DayOfWeek number, from 0 for Sunday to 6 for
@@ -327,7 +327,7 @@ namespace Janus.Web.GridEX
             // In the owner's R() mode the style block is not registered with the page. It is held
             // in _scriptST and written inline, ahead of the control's markup, so the styles arrive
             // together with the HTML.
-            if (Owner != null && Owner.R() && _scriptST != null)
+            if (Owner != null && Owner.R && _scriptST != null)
             {
                 writer.Write(_scriptST.ToString());
             }
