@@ -790,11 +790,11 @@ namespace Janus.Web.GridEX
                     WriteDropDowns(writer);
 
 				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
-                    WriteAppearance(writer);
+                    WriteAppearanceValues(writer);
 
 				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
 				{
-                    WritePropertyValues(writer);
+                    WriteLayoutProperties(writer);
                     WriteSelectedItems(writer);
 				}
 			}
@@ -803,8 +803,8 @@ namespace Janus.Web.GridEX
 				WriteTable(writer);
 				WriteFormatStyles(writer);
 				WriteDropDowns(writer);
-				WriteAppearance(writer);
-                WritePropertyValues(writer);
+				WriteAppearanceValues(writer);
+                WriteLayoutProperties(writer);
 				WriteSelectedItems(writer);
 			}
 		}

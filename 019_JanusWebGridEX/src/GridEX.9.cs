@@ -752,19 +752,18 @@ namespace Janus.Web.GridEX
 			}
 			if (readAppearancePropertiesFlag)
 			{
-                    LoadLayoutTag(reader);
+                    ReadAppearance(reader);
 			}
 			if (readOtherPropertiesFlag)
 			{
-				LoadDataSourceProperty(reader);
-                LoadDataSourceIDProperty(reader);
+				ReadLayoutProperties(reader);
 			}
 		}
 		public GridEXLayout GetLayout()
 		{
 			GridEXLayout layout = new GridEXLayout();
 			Janus.Windows.Common.Layouts.JanusLayoutWriter gridStateWriter = new Janus.Windows.Common.Layouts.JanusLayoutWriter();
-			SaveToLayout(gridStateWriter, layout.Resources);
+			Serialize(gridStateWriter);
 			Janus.Windows.Common.Layouts.JanusLayoutWriter.StoreInLayout(Localization.Translate("tuzmf"), gridStateWriter, layout);
 			layout.DataMember = this.DataMember;
 			layout.DataSource = this.DataSource;
