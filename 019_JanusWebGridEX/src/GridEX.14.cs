@@ -80,7 +80,7 @@ namespace Janus.Web.GridEX
 					{
 						GridEXRow row = _selectedItems[0].GetRow();
 						if(row.Position != -1)
-							SetCurrentRow(row);
+							c(row);
 					}
 				}
 			
@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX
 							{
 								SelectedItems.AddInternal(row ,false);
 								if(_currentRow == null)
-									SetCurrentRow(row);
+									c(row);
 								OnSelectionChanged(EventArgs.Empty);
 								selectFirstRow = false;
 							}
@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX
 									row.Table.ParentTable == null))
 								{
 									SelectedItems.Add(row);
-									SetCurrentRow(row);
+									c(row);
 									OnSelectionChanged(EventArgs.Empty);
 									break;
 								}
@@ -493,7 +493,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							SetCurrentRow(row);
+							c(row);
 						}
 					}
 				}

@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void ExpandRow(string args)
         {
-            GridEXRow row = GetRowByKey(args);
+            GridEXRow row = ahf.GetRow(args);
             if (row == null)
                 return;
             ajn = true;
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX
         {
             if (r is JanusRootRow)
                 return true;
-            GridEXRow gr = GetExRow(r);
+            GridEXRow gr = b(r);
 
             RowActionCancelEventArgs e = new RowActionCancelEventArgs(gr);
             OnExpandingRow(e);
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                row = GetRowByKey(args);
+                row = ahf.GetRow(args);
             }
 
             if (row == null)
@@ -210,7 +210,7 @@ namespace Janus.Web.GridEX
 
         internal void CollapseRow(string args)
         {
-            GridEXRow row = GetRowByKey(args);
+            GridEXRow row = ahf.GetRow(args);
             if (row == null)
                 return;
             ajn = true;
@@ -232,7 +232,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                row = GetRowByKey(args);
+                row = ahf.GetRow(args);
             }
 
             if (row == null)
@@ -792,7 +792,7 @@ namespace Janus.Web.GridEX
             if (!akd)
                 return null;
             IList childDataSource = null;
-            GridEXRow row = GetExRow(parentRow);
+            GridEXRow row = b(parentRow);
 
             RetrieveActionCancelEventArgs r = new RetrieveActionCancelEventArgs(row, childTable);
             OnRetrievingChildSource(r);
@@ -833,7 +833,7 @@ namespace Janus.Web.GridEX
         {
             if (r is JanusRootRow)
                 return true;
-            GridEXRow gr = GetExRow(r);
+            GridEXRow gr = b(r);
 
             RowActionCancelEventArgs e = new RowActionCancelEventArgs(gr);
             OnCollapsingRow(e);
@@ -845,7 +845,7 @@ namespace Janus.Web.GridEX
         {
             if (!(r is JanusRootRow))
             {
-                GridEXRow gr = GetExRow(r);
+                GridEXRow gr = b(r);
                 RowActionEventArgs e = new RowActionEventArgs(gr);
                 OnRowCollapsed(e);
             }
@@ -880,7 +880,7 @@ namespace Janus.Web.GridEX
         {
             if (!(r is JanusRootRow))
             {
-                GridEXRow gr = GetExRow(r);
+                GridEXRow gr = b(r);
                 RowActionEventArgs e = new RowActionEventArgs(gr);
                 OnRowExpanded(e);
             }

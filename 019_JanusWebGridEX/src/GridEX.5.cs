@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX
         {
           JanusRow row = this.aeq.FilterRow;
           if (row != null)
-            return this.GetGridEXRow(row);
+            return this.b(row);
           else
             return null;
         }
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX
       {
         JanusRow jr = this.aeq.FilterRow;
         if (jr != null)
-          return this.GetGridEXRow(jr);
+          return this.b(jr);
         else
           return null;
 

@@ -133,6 +133,8 @@ namespace Janus.Web.GridEX
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		private GridEXTemplatePanel[] tnpTemplateContainers;
+		private GridEXTemplatePanel[] bnpTemplateContainers;
 		private bool aeb;
 		private bool akg;
 		private bool ajo;
@@ -149,6 +151,40 @@ namespace Janus.Web.GridEX
 		internal bool y()
 		{
 			return this.AllowPaging != AllowPaging.Never;
+		}
+
+		/// <summary>
+		/// The grid row that shows a bound row: made on first request and kept in the map by bound row.
+		/// </summary>
+		internal GridEXRow b(Janus.Data.JanusRow row)
+		{
+			if (row == null)
+			{
+				return null;
+			}
+			if (this.ahc == null)
+			{
+				this.ahc = new JNSCO(this);
+			}
+			GridEXRow gridRow = this.ahc[row];
+			if (gridRow == null)
+			{
+				gridRow = new GridEXRow(row, this);
+				this.ahc.Add(gridRow);
+			}
+			return gridRow;
+		}
+
+		/// <summary>
+		/// The grid row of the root table's new row, or null when the grid has no bound rows.
+		/// </summary>
+		internal GridEXRow NewRow
+		{
+			get
+			{
+				Janus.Data.JanusRow row = this.aeq.JanusNewDataRow;
+				return row != null ? this.b(row) : null;
+			}
 		}
 
 		/// <summary>

@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX
 		{
 			if (val)
 			{
-				SetCurrentRow(null);
+				c(null);
 				if (this._selectedItems != null)
 					this._selectedItems.Clear();
 				this._selectedItems = null;
@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX
 			set
 			{
 				if (value == emptyCurrentRow)
-					SetCurrentRow(null);
+					c(null);
 				else
 				{
 					bool currentRowNotFound = true;
@@ -149,13 +149,13 @@ namespace Janus.Web.GridEX
 					{
 						if (r.Tag != null && (r.Tag as GridEXRuntimeRowData).Position == value)
 						{
-							SetCurrentRow(GetRowFromJanusRow(r));
+							c(b(r));
 							currentRowNotFound = false;
 							break;
 						}
 					}
 					if (currentRowNotFound)
-						SetCurrentRow(null);
+						c(null);
 				}
 				SelectCurrentRow(true);
 			}
@@ -811,7 +811,7 @@ namespace Janus.Web.GridEX
 			GridEXRow[] gridEXRows = new GridEXRow[list.Count];
 			for (int i = 0; i < list.Count; i++)
 			{
-				gridEXRows[i] = GetRowFromJanusRow(list[i] as JanusRow);
+				gridEXRows[i] = b(list[i] as JanusRow);
 			}
 
 			return gridEXRows;
@@ -848,7 +848,7 @@ namespace Janus.Web.GridEX
 
 			JanusDataRow jrow = aeq.AddItem();
 
-			GridEXRow outRow = GetRowFromJanusRow(jrow);
+			GridEXRow outRow = b(jrow);
 			if (rowValues != null)
 			{
 				outRow.BeginEdit();
@@ -866,7 +866,7 @@ namespace Janus.Web.GridEX
 			if (BoundMode == BoundMode.Bound)
 				throw new InvalidOperationException("AddItem method can be called only when BindingMode property is set to Source");
 
-			return GetRowFromJanusRow(aeq.AddItem());
+			return b(aeq.AddItem());
 		}
 
 		#endregion

@@ -62,7 +62,7 @@ namespace Janus.Web.GridEX
             JanusRow row = this[index];
             if (row != null)
             {
-                return this._GridEX.GetRow(row);
+                return this._GridEX.b(row);
             }
             else
             {
@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 
             if (__Hashtable.ContainsValue(row))
             {
-                return this._GridEX.GetRow(row);
+                return this._GridEX.b(row);
             }
             else
             {
@@ -215,9 +215,9 @@ namespace Janus.Web.GridEX
                     GridEXRow row = value1 as GridEXRow;
                     if (row != null)
                     {
-                        if (row.RowIndex != null && row.RowIndex.Tag != null)
+                        if (row.LogicalRow != null && row.LogicalRow.Tag != null)
                         {
-                            if ((row.RowIndex.Tag as JNSBV).rowIndex == value)
+                            if ((row.LogicalRow.Tag as JNSBV).rowIndex == value)
                             {
                                 return row;
                             }

@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 				return;
 
 			NotInListEventHandler al = (NotInListEventHandler) Events[ajq];
-			this.SetCurrentRow(r);
+			this.c(r);
 
 			GridEXColumn c = null;
 			XmlAttribute XA = null;
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 
         private void AddRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            SetCurrentRow(R);
+            c(R);
 
             R.BeginEdit();
 
@@ -607,7 +607,7 @@ namespace Janus.Web.GridEX
                     if (nRow == null)
                         nRow = this._currentRow;
 
-                    SetCurrentRow(nRow);
+                    c(nRow);
                     ResetNewRow(this._currentRow);
                 }
                 else
@@ -702,7 +702,7 @@ namespace Janus.Web.GridEX
 
         private void UpdateRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            SetCurrentRow(R);
+            c(R);
 
             R.BeginEdit();
 
