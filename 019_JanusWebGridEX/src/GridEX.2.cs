@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX {
 				}
 			}
 		}
-		internal JNSCN ThemeResources { get { return this.ahf; } }
+		internal Janus.Web.GridEX.Internal.JNSAL ThemeResources { get { return this.ResourceManager(); } }
 		internal bool ShowFilterRow {
 			get {
 				if (this.x()) {

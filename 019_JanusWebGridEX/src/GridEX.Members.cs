@@ -188,6 +188,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The grid's resource manager: the class names of its scheme elements and the addresses of its images.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSAL a()
+		{
+			return this.ResourceManager();
+		}
+
+		/// <summary>
 		/// Whether this grid is the list of a drop-down.
 		/// </summary>
 		internal bool x()

@@ -1581,12 +1581,12 @@ namespace Janus.Web.GridEX
       }
       else if (Table.GridEX.p() == true)
       {
-        writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.m().a(GridEXSchemeElement.ColumnSetHeader));
+        writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.a().a(GridEXSchemeElement.ColumnSetHeader));
       }
       else
       {
         GridEXFormatStyle tempStyle = new GridEXFormatStyle();
-        Table.GridEX.m().a(tempStyle, GridEXSchemeElement.ColumnSetHeader);
+        Table.GridEX.a().a(tempStyle, GridEXSchemeElement.ColumnSetHeader);
         tempStyle.AddAttributesToRender(writer);
       }
 
@@ -1629,12 +1629,12 @@ namespace Janus.Web.GridEX
         }
         else if (Table.GridEX.p() == true)
         {
-          writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.m().a(GridEXSchemeElement.ColumnSetHeaderCaption));
+          writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.a().a(GridEXSchemeElement.ColumnSetHeaderCaption));
         }
         else
         {
           GridEXFormatStyle tempStyle = new GridEXFormatStyle();
-          Table.GridEX.m().a(tempStyle, GridEXSchemeElement.ColumnSetHeaderCaption);
+          Table.GridEX.a().a(tempStyle, GridEXSchemeElement.ColumnSetHeaderCaption);
           tempStyle.e(writer);
           tempStyle.AddAttributesToRender(writer);
         }
