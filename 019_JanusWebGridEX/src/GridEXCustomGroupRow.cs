@@ -183,9 +183,9 @@ namespace Janus.Web.GridEX
 			// UpdateColumn runs, and the condition is assigned through the Condition setter so the
 			// tracking rules apply.
 			if (this.condition2 != null) {
-				this.condition2.table = this.GetTable();
+				this.condition2.tableOverride = this.GetTable();
 				this.condition2.UpdateColumn();
-				this.condition2.table = null;
+				this.condition2.tableOverride = null;
 				this.Condition = this.condition2;
 			}
         }
@@ -226,9 +226,9 @@ namespace Janus.Web.GridEX
             // existing condition is kept.
             if (condition != null) {
                 GridEXFilterCondition condition2 = new GridEXFilterCondition();
-                condition2.table = this.GetTable();
+                condition2.tableOverride = this.GetTable();
                 condition.DeserializeObject(condition2);
-                condition2.table = null;
+                condition2.tableOverride = null;
                 this.Condition = condition2;
             }
             this.ShowRemainingRows = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowRemainingRows", typeof(bool), false);
@@ -323,9 +323,9 @@ namespace Janus.Web.GridEX
 					// The condition is rebuilt as a fresh object, with the table available only
 					// while its state loads.
 					GridEXFilterCondition fc = new GridEXFilterCondition();
-					fc.table = this.GetTable();
+					fc.tableOverride = this.GetTable();
 					((IStateManager)fc).LoadViewState(p.Second);
-					fc.table = null;
+					fc.tableOverride = null;
 					this.Condition = fc;
 				}
 				this.LoadState();

@@ -159,9 +159,9 @@ namespace Janus.Web.GridEX
                 if (prop != null)
                 {
                     GridEXFilterCondition condition = new GridEXFilterCondition();
-                    condition._tableAssignedToUndefinedPropertyValue = this.TableInternal;
+                    condition.tableOverride = this.TableInternal;
                     prop.DeserializeObject(condition);
-                    condition._tableAssignedToUndefinedPropertyValue = null;
+                    condition.tableOverride = null;
                     this.BaseAdd(condition);
                     i++;
                 }
@@ -205,20 +205,20 @@ namespace Janus.Web.GridEX
                     if (((int)existing[i]) < this.Count)
                     {
                         condition = this[((int) existing[i])];
-                        condition._tableAssignedToUndefinedPropertyValue = this.undefinedAssignedTable;
+                        condition.tableOverride = this.undefinedAssignedTable;
                         ((IStateManager)condition).LoadViewState(newOnes[i]);
-                        condition._tableAssignedToUndefinedPropertyValue = null;
+                        condition.tableOverride = null;
                     }
                     else
                     {
                         condition = new GridEXFilterCondition();
-                        condition._tableAssignedToUndefinedPropertyValue = this.undefinedAssignedTable;
+                        condition.tableOverride = this.undefinedAssignedTable;
                         if (isTrackingViewState)
                         {
                             ((IStateManager)condition).TrackViewState();
                         }
                         ((IStateManager)condition).LoadViewState(newOnes[i]);
-                        condition._tableAssignedToUndefinedPropertyValue = null;
+                        condition.tableOverride = null;
                         this.BaseAdd(condition);
                     }
                 }
@@ -231,14 +231,14 @@ namespace Janus.Web.GridEX
                 for (int i = 0; i < states.Length; i++)
                 {
                     condition = new GridEXFilterCondition();
-                    condition._tableAssignedToUndefinedPropertyValue = this.undefinedAssignedTable;
+                    condition.tableOverride = this.undefinedAssignedTable;
                     if (isTrackingViewState)
                     {
                         ((IStateManager)condition).TrackViewState();
                     }
                     ((IStateManager)condition).LoadViewState(states[i]);
                     condition.vv = true;
-                    condition._tableAssignedToUndefinedPropertyValue = null;
+                    condition.tableOverride = null;
                     this.BaseAdd(condition);
                 }
             }

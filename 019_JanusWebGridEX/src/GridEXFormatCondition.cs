@@ -235,10 +235,10 @@ namespace Janus.Web.GridEX
                 if (value != m_filterCondition)
                 {
                     if (m_filterCondition != null)
-                        m_filterCondition.SetOwner(null);
+                        m_filterCondition.Owner = null;
                     m_filterCondition = value;
                     if (m_filterCondition != null)
-                        m_filterCondition.SetOwner(this);
+                        m_filterCondition.Owner = this;
                 }
             }
         }
@@ -529,11 +529,11 @@ namespace Janus.Web.GridEX
                 // The filter condition is detached and given this table only while it resolves its
                 // own references. Its Table is then cleared and this condition becomes its owner
                 // again.
-                m_filterCondition.SetOwner(null);
+                m_filterCondition.Owner = null;
                 m_filterCondition.Table = this.Table;
                 m_filterCondition.ResolveLayoutReferences();
                 m_filterCondition.Table = null;
-                m_filterCondition.SetOwner(this);
+                m_filterCondition.Owner = this;
             }
         }
 

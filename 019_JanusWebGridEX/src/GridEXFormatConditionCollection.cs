@@ -212,12 +212,12 @@ namespace Janus.Web.GridEX
 					GridEXFormatCondition condition = new GridEXFormatCondition();
 					// The table link is set only while the condition is being read, then cleared
 					// again.
-					condition._table = Table;
+					condition.m_table = Table;
 					if (_isTracking)
 						((IStateManager)condition).TrackViewState();
 
 					prop.DeserializeObject(condition);
-					condition._table = null;
+					condition.m_table = null;
 
 					InnerList.Add(condition);
 					condition.FormatConditions = this;
@@ -254,9 +254,9 @@ namespace Janus.Web.GridEX
 				for(int i = 0; i < states.Length; i++)
 				{
 					GridEXFormatCondition condition = new GridEXFormatCondition();
-					condition._table = Table;
+					condition.m_table = Table;
 					((IStateManager)condition).LoadViewState(states[i]);
-					condition._table = null;
+					condition.m_table = null;
 
 					Add(condition);
 				}
@@ -281,9 +281,9 @@ namespace Janus.Web.GridEX
 				else
 				{
 					GridEXFormatCondition condition = new GridEXFormatCondition();
-					condition._table = Table;
+					condition.m_table = Table;
 					((IStateManager)condition).LoadViewState(dirtyItems[i]);
-					condition._table = null;
+					condition.m_table = null;
 
 					Add(condition);
 				}

@@ -314,9 +314,9 @@ namespace Janus.Web.GridEX
 					GridEXGroup group = new GridEXGroup();
 					// The group has the table only while it reads its values and is detached
 					// before being added.
-					group.InternalTable = Table;
+					group.tableTemp = Table;
 					pi.DeserializeObject(group);
-					group.InternalTable = null;
+					group.tableTemp = null;
 
 					base.BaseAdd(group);
 					i++;
@@ -426,9 +426,9 @@ namespace Janus.Web.GridEX
 				{
 					GridEXGroup tableGroup = new GridEXGroup();
 					// As in Deserialize, the table is set only while the group reads its state.
-					tableGroup.InternalTable = Table;
+					tableGroup.tableTemp = Table;
 					((IStateManager)tableGroup).LoadViewState(states[i]);
-					tableGroup.InternalTable = null;
+					tableGroup.tableTemp = null;
 					
 					base.BaseAdd(tableGroup);
 				}
@@ -449,9 +449,9 @@ namespace Janus.Web.GridEX
 					if (index < base.Count)
 					{
 						GridEXGroup group = this[index];
-						group.InternalTable = Table;
+						group.tableTemp = Table;
 						((IStateManager)group).LoadViewState(savedStates[i]);
-						group.InternalTable = null;
+						group.tableTemp = null;
 					}
 					else
 					{
@@ -461,9 +461,9 @@ namespace Janus.Web.GridEX
 							((IStateManager)group).TrackViewState();
 						}
 						
-						group.InternalTable = Table;
+						group.tableTemp = Table;
 						((IStateManager)group).LoadViewState(savedStates[i]);
-						group.InternalTable = null;
+						group.tableTemp = null;
 
 						base.BaseAdd(group);
 					}

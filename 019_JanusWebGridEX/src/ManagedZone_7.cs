@@ -148,9 +148,9 @@ namespace Janus.Web.GridEX
 				if(pv!=null)
 				{
 					GridEXSortKey sk = new GridEXSortKey();
-					sk.OwnerTable = Table;
+					sk._oTable = Table;
 					pv.DeserializeObject(sk);
-					sk.OwnerTable = null;
+					sk._oTable = null;
 					this.BaseAdd(sk);
 					++i;
 				}
@@ -187,16 +187,16 @@ namespace Janus.Web.GridEX
 					if ((int) (savedIndexes[i]) < this.Count)
 					{
 						item = (GridEXSortKey) this[(int)(savedIndexes[i])];
-						item.OwnerTable = Table;
+						item._oTable = Table;
 						(item as IStateManager).LoadViewState(savedStates[i]);
-						item.OwnerTable = null;
+						item._oTable = null;
 					}
 					else
 					{
 						item = new GridEXSortKey();
-						item.OwnerTable = Table;
+						item._oTable = Table;
 						(item as IStateManager).LoadViewState(savedStates[i]);
-						item.OwnerTable = null;
+						item._oTable = null;
 						this.BaseAdd(item);
 					}
 				}
@@ -209,9 +209,9 @@ namespace Janus.Web.GridEX
 				for (int i = 0; i < savedStates.Count; ++i)
 				{
 					item = new GridEXSortKey();
-					item.OwnerTable = Table;
+					item._oTable = Table;
 					(item as IStateManager).LoadViewState(savedStates[i]);
-					item.OwnerTable = null;
+					item._oTable = null;
 					this.BaseAdd(item);
 				}
 			}
