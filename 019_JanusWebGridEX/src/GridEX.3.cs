@@ -184,24 +184,6 @@ using Janus.Windows.Common.Layouts;
             return this.aez;
         }
 
-        internal JNSCD GetDefaultHelper()
-        {
-            if (this.adc == null)
-            {
-                this.adc = new JNSCD(this);
-            }
-            return this.adc;
-        }
-
-        internal JNSCD GetSecondaryHelper()
-        {
-            if (this.ade == null)
-            {
-                this.ade = new JNSCD(this, true);
-            }
-            return this.ade;
-        }
-
         [DefaultValue("None"), Obsolete("'CalendarNoneText' property is obsolete. Use GridEX.BuiltInTexts(GridEXBuiltInText.CalendarNoneButton) instead."), Browsable(false)]
         public string CalendarNoneText
         {

@@ -156,21 +156,6 @@ namespace Janus.Web.GridEX
 			return ResolveDataSource(DataSource, dataMember);
 		}
 
-		internal static System.Collections.Generic.List<Data.JNSBE> CreateDataItems(object source, GridEXTable table)
-		{
-			System.Collections.Generic.List<Data.JNSBE> items = new System.Collections.Generic.List<Data.JNSBE>();
-			if (source is IEnumerable)
-			{
-				IEnumerator enumerator = ((IEnumerable)source).GetEnumerator();
-				while (enumerator.MoveNext())
-				{
-					items.Add(new Data.JNSBE(enumerator.Current, table));
-				}
-			}
-
-			return items;
-		}
-
 		internal static object ResolveDataSource(object source)
 		{
 			return ResolveDataSource(source, "");

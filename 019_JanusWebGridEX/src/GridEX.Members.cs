@@ -282,7 +282,6 @@ namespace Janus.Web.GridEX
 			this.pageLastRow = position;
 		}
 
-		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
 		private JNSCN rowMap;
 
 		/// <summary>
@@ -316,11 +315,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (this.dataSourceManager == null)
+				if (this._gridDataBinder == null)
 				{
-					this.dataSourceManager = new Janus.Web.GridEX.Data.DataSourceManager(this);
+					this.CreateDataBinder();
 				}
-				return this.dataSourceManager;
+				return this._gridDataBinder;
 			}
 		}
 	}

@@ -126,14 +126,6 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private GridEXFormatStyleCollection _styles;
 		/// <summary>
-		/// The printing
-		/// </summary>
-		private JNSCD printing;
-		/// <summary>
-		/// The print layout
-		/// </summary>
-		private JNSCD printLayout;
-		/// <summary>
 		/// The _drop down list
 		/// </summary>
 		private GridEXDropDownCollection _dropDownList;
@@ -141,10 +133,6 @@ namespace Janus.Web.GridEX
 		/// The _selected items
 		/// </summary>
 		private GridEXSelectedItemCollection _selectedItems;
-		/// <summary>
-		/// The temporary rows.
-		/// </summary>
-		private JNSO _tempRows;
 		/// <summary>
 		/// The _client events
 		/// </summary>
@@ -272,7 +260,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The grid data binder.
 		/// </summary>
-		private JNSBW _gridDataBinder;
+		private Janus.Web.GridEX.Data.DataSourceManager _gridDataBinder;
 		/// <summary>
 		/// The _callback rendered
 		/// </summary>
@@ -715,7 +703,7 @@ namespace Janus.Web.GridEX
 		/// Gets the grid data binder.
 		/// </summary>
 		/// <value>The grid data binder.</value>
-		internal JNSBW GridDataBinder {
+		internal Janus.Web.GridEX.Data.DataSourceManager GridDataBinder {
 			get {
 				return this._gridDataBinder;
 			}
@@ -724,7 +712,7 @@ namespace Janus.Web.GridEX
 		/// Creates the grid data binder.
 		/// </summary>
 		private void CreateDataBinder() {
-			this._gridDataBinder = new JNSBW(this);
+			this._gridDataBinder = new Janus.Web.GridEX.Data.DataSourceManager(this);
 		}
 		/// <summary>
 		/// Gets the tag that wraps the control's markup.
@@ -813,9 +801,6 @@ namespace Janus.Web.GridEX
 			if (this._styles != null)
 				this._styles.DisposeStyles();
 			this._styles = null;
-			if (this.printing != null)
-				this.printing.Dispose();
-			this.printing = null;
 			this._clientEvents = null;
 			this._lastLogicalRow = null;
 			this._currentRow = null;
@@ -1172,11 +1157,11 @@ namespace Janus.Web.GridEX
 		public InheritableBoolean AllowAddNew {
 			get
 			{
-				return Janus.Web.GridEX.Data.Casting.ConvertToInheritableBoolean(this._gridDataBinder.AllowAddNew);
+				return Janus.Web.GridEX.Data.JNSV.ConvertInheritableBoolean(this._gridDataBinder.AllowAddNew);
 			}
 			set
 			{
-				this._gridDataBinder.AllowAddNew = Janus.Web.GridEX.Data.Casting.ConvertToAddDefaultBoolean(value, false);
+				this._gridDataBinder.AllowAddNew = Janus.Web.GridEX.Data.JNSV.ConvertBool(value, false);
 				if (this.AllowAddNew != InheritableBoolean.False)
 				{
 					this.ViewState[global::a.asl("ᒪᓕᓕᓘᓠᒪᓍᓍᒷᓎᓠ")] = this.AllowAddNew;

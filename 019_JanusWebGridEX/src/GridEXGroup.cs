@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
         [
 		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
         TypeConverter(typeof(CustomGroupConverter)),
-        Editor(typeof(GridEX.Design.CustomGroupEditor), typeof(System.Drawing.Design.UITypeEditor)),
+        Editor(typeof(Janus.Web.GridEX.Design.CustomGroupEditor), typeof(System.Drawing.Design.UITypeEditor)),
         Description("The CustomGroup used to create the group rows.")
         ]
         public GridEXCustomGroup CustomGroup

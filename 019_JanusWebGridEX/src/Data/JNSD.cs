@@ -9,8 +9,8 @@ namespace Janus.Web.GridEX.Data
 
     internal class JNSD : JanusRow
     {
-        private JNSBW m_manager;
-        internal JNSD(JNSBW manager)
+        private DataSourceManager m_manager;
+        internal JNSD(DataSourceManager manager)
         {
             m_manager = manager;
         }

@@ -1,0 +1,46 @@
+using System;
+
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX
+	{
+		/// <summary>
+		/// The printing
+		/// </summary>
+		private JNSCD printing;
+		/// <summary>
+		/// The print layout
+		/// </summary>
+		private JNSCD printLayout;
+		/// <summary>
+		/// The temporary rows.
+		/// </summary>
+		private JNSO _tempRows;
+
+        internal JNSCD GetDefaultHelper()
+        {
+            if (this.adc == null)
+            {
+                this.adc = new JNSCD(this);
+            }
+            return this.adc;
+        }
+
+        internal JNSCD GetSecondaryHelper()
+        {
+            if (this.ade == null)
+            {
+                this.ade = new JNSCD(this, true);
+            }
+            return this.ade;
+        }
+
+		// From GridEX.Dispose (GridEX.cs):
+		private void DisposePrinting()
+		{
+			if (this.printing != null)
+				this.printing.Dispose();
+			this.printing = null;
+		}
+	}
+}
