@@ -151,7 +151,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <value>The layouts.</value>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
-        Browsable(false), LayoutPersistenceMode(System.Web.UI.PersistenceMode.InnerProperty)]			
+        Browsable(false), PersistenceMode(System.Web.UI.PersistenceMode.InnerProperty)]			
         public GridEXLayoutCollection ChildLayouts
         {
             get
@@ -949,6 +949,22 @@ namespace Janus.Web.GridEX
             get
             {
                 return this.GridInstance;
+            }
+        }
+
+        object Janus.Windows.Common.IJanusLayout.Owner
+        {
+            get
+            {
+                return this.GridInstance;
+            }
+        }
+
+        string Janus.Windows.Common.IJanusLayout.DesignTimeName
+        {
+            get
+            {
+                return this.Key;
             }
         }
 

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Data
         {
             get
             {
-                return m_manager.RootTable;
+                return (JanusTableBase)m_manager.RootTable;
             }
         }
         public override int RowManagerPosition
