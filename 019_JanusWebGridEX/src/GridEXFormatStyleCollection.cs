@@ -19,11 +19,11 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents a collection of <see cref="Janus.Web.GridEX.GridEXFormatStyle">GridEXFormatStyle</see> objects
     /// </summary>
-	public class GridEXFormatStyleCollection : System.Collections.CollectionBase, IJanusGridSupport, IJanusXmlLayoutsSupport, IStateManager
+	public class GridEXFormatStyleCollection : System.Collections.CollectionBase, JNSA, IJanusXmlLayoutsSupport, IStateManager
 	{
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
-        /// Owning grid, passed to the internal constructor and exposed through IJanusGridSupport;
+        /// Owning grid, passed to the internal constructor and exposed through JNSA;
         /// it stays null when the public parameterless constructor is used.
         /// </summary>
         private GridEX _gridex;
@@ -175,12 +175,12 @@ namespace Janus.Web.GridEX
         /// Returns the grid given at construction; the explicit implementation makes it visible
         /// only through the interface.
         /// </summary>
-        GridEX IJanusGridSupport.GridEX
+        GridEX JNSA.GridEX
         {
             get { return _gridex; }
         }
 
-        System.Web.UI.WebControls.WebControl IJanusGridSupport.Control
+        System.Web.UI.WebControls.WebControl JNSA.Control
         {
             // Returns the same grid object typed as a WebControl.
             get { return this._gridex; }
