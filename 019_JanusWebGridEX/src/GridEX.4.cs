@@ -670,10 +670,10 @@ namespace Janus.Web.GridEX
                 }
                 else
                 {
-                    if (afm.a())
+                    if (afm.IsDirty())
                     {
                         GridEXStoredSchemeItemsList list = new GridEXStoredSchemeItemsList();
-                        afm.a(list);
+                        afm.CopySchemeItemsTo(list);
                         if (list.Count == 0)
                         {
                             return null;

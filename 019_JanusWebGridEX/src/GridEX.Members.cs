@@ -133,6 +133,7 @@ namespace Janus.Web.GridEX
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
 		private bool aeb;
@@ -193,6 +194,14 @@ namespace Janus.Web.GridEX
 		internal Janus.Web.GridEX.Internal.JNSAL a()
 		{
 			return this.ResourceManager();
+		}
+
+		/// <summary>
+		/// Whether any of the grid's scheme items is customized.
+		/// </summary>
+		internal bool HasSchemeItems
+		{
+			get { return this.afm != null && this.afm.IsDirty(); }
 		}
 
 		/// <summary>
