@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 			output.AddStyleAttribute("-moz-user-select", "-moz-none");
 			output.AddStyleAttribute("-ms-user-select", "none");
 			
-			if (this.A()) output.AddAttribute("dir", "rtl");
+			if (this.RightToLeft) output.AddAttribute("dir", "rtl");
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 
@@ -55,13 +55,13 @@ namespace Janus.Web.GridEX
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(5).ToString());
 				output.AddStyleAttribute("user-select", "none");
 				
-				if (this.A()) output.AddAttribute("dir", "rtl");
+				if (this.RightToLeft) output.AddAttribute("dir", "rtl");
 				
 				output.RenderBeginTag(HtmlTextWriterTag.Span);
 
 				output.AddStyleAttribute("user-select", "none");
 				output.AddStyleAttribute("position", "relative");
-				if (this.A())
+				if (this.RightToLeft)
 				{
 					output.AddStyleAttribute("right", "0px");
 				}
@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 
 				output.AddStyleAttribute("padding", "0px 0px 2px 0px");
 				output.AddStyleAttribute("position", "relative");
-				if (this.A())
+				if (this.RightToLeft)
 				{
 					output.AddStyleAttribute("right", "1px");
 				}
@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX
 
 				output.AddStyleAttribute("padding", "0px 0px 2px 0px");
 				output.AddStyleAttribute("position", "relative");
-				if (this.A())
+				if (this.RightToLeft)
 				{
 					output.AddStyleAttribute("right", "2px");
 				}
@@ -115,7 +115,7 @@ namespace Janus.Web.GridEX
 
 				output.AddStyleAttribute("padding", "0px 0px 2px 0px");
 				output.AddStyleAttribute("position", "relative");
-				if (this.A())
+				if (this.RightToLeft)
 				{
 					output.AddStyleAttribute("right", "3px");
 				}
@@ -133,7 +133,7 @@ namespace Janus.Web.GridEX
 
 				output.AddStyleAttribute("padding", "0px 0px 2px 0px");
 				output.AddStyleAttribute("position", "relative");
-				if (this.A())
+				if (this.RightToLeft)
 				{
 					output.AddStyleAttribute("right", "4px");
 				}

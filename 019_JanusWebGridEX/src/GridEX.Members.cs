@@ -205,6 +205,18 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Writes the parts of the grid that stand outside its rows: the row headers area when the grid shows
+		/// row headers.
+		/// </summary>
+		protected virtual void RenderCommonObjects(System.Web.UI.HtmlTextWriter output)
+		{
+			if (this.RowHeaders == InheritableBoolean.True)
+			{
+				this.RenderRowHeaders(output);
+			}
+		}
+
+		/// <summary>
 		/// Whether this grid is the list of a drop-down.
 		/// </summary>
 		internal bool x()

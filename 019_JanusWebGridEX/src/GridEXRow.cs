@@ -3980,12 +3980,12 @@ namespace Janus.Web.GridEX
 
 					// Prepares a new style to define the style of the child object
 					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
-					// The child rule removes one border, sets text alignment when GridEX.A() is
+					// The child rule removes one border, sets text alignment when GridEX.RightToLeft is
 					// true and vertical alignment for Outlook2003, and targets this row's child
 					// class name.
 					formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 
-					if (this.GridEX.A())
+					if (this.GridEX.RightToLeft)
 					{
 						formatstyle.SetStyleAttribute(global::a.asl("ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), global::a.asl("ᓛᓒᓐᓑᓝ"));
 					}
@@ -4091,13 +4091,13 @@ namespace Janus.Web.GridEX
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.a());
-							JNSI.a(formatstyle, this.GridEX.A(), this.styleClass.a().apf);
+							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.a().apf);
 
-							if (!this.GridEX.A())
+							if (!this.GridEX.RightToLeft)
 							{
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 							}
-							else if (this.GridEX.A() || this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							else if (this.GridEX.RightToLeft || this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							{
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 							}
@@ -4120,7 +4120,7 @@ namespace Janus.Web.GridEX
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.a().m().ToString(), sk.a().BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
 
-							if (this.GridEX.A())
+							if (this.GridEX.RightToLeft)
 							{
 								formatstyle.SetStyleAttribute(global::a.asl("ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), global::a.asl("ᓛᓒᓐᓑᓝ"));
 							}
