@@ -184,6 +184,24 @@ using Janus.Windows.Common.Layouts;
             return this.aez;
         }
 
+        internal JNSBE GetDefaultHelper()
+        {
+            if (this.adc == null)
+            {
+                this.adc = new JNSBE(this);
+            }
+            return this.adc;
+        }
+
+        internal JNSBE GetSecondaryHelper()
+        {
+            if (this.ade == null)
+            {
+                this.ade = new JNSBE(this, true);
+            }
+            return this.ade;
+        }
+
         [DefaultValue("None"), Obsolete("'CalendarNoneText' property is obsolete. Use GridEX.BuiltInTexts(GridEXBuiltInText.CalendarNoneButton) instead."), Browsable(false)]
         public string CalendarNoneText
         {

@@ -409,7 +409,7 @@ namespace Janus.Web.GridEX
                         {
                             if (this.calCombo == null)
                             {
-                                this.calCombo = new JNSCD(this);
+                                this.calCombo = new JNSBE(this);
                                 this.calCombo.Visible = false;
                             }
                         }
@@ -417,7 +417,7 @@ namespace Janus.Web.GridEX
                         {
                             if (this.calendarComboEditor == null)
                             {
-                                this.calendarComboEditor = new JNSCD(this, true);
+                                this.calendarComboEditor = new JNSBE(this, true);
                                 this.calendarComboEditor.Visible = false;
                             }
                         }

@@ -17,24 +17,6 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private JNSO _tempRows;
 
-        internal JNSCD GetDefaultHelper()
-        {
-            if (this.adc == null)
-            {
-                this.adc = new JNSCD(this);
-            }
-            return this.adc;
-        }
-
-        internal JNSCD GetSecondaryHelper()
-        {
-            if (this.ade == null)
-            {
-                this.ade = new JNSCD(this, true);
-            }
-            return this.ade;
-        }
-
 		// From GridEX.Dispose (GridEX.cs):
 		private void DisposePrinting()
 		{

@@ -133,6 +133,11 @@ namespace Janus.Web.GridEX
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
+		private JNSBE adc;
+		private JNSBE ade;
+		private JNSBE calCombo;
+		private JNSBE calendarComboEditor;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
