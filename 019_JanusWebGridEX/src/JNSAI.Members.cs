@@ -1,22 +1,35 @@
-// Members of the table control JNSAI that its parts use: other names, from other parts, for its grid and for the
-// table it renders.
+// Members of the table control JNSAI that its parts use: other names, from other parts, for the table it renders
+// (whose grid-wide settings the table hands on from its grid).
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAI
 	{
-		internal GridEX sr
+		internal GridEXTable sr
 		{
-			get { return this.Grid; }
+			get { return this.tableOwner; }
 		}
 
-		internal GridEX ParentGrid
+		internal GridEXTable ParentGrid
 		{
-			get { return this.Grid; }
+			get { return this.tableOwner; }
 		}
 
 		internal GridEXTable ChildTable
 		{
 			get { return this.tableOwner; }
+		}
+
+		internal new GridEXTable Parent
+		{
+			get { return this.tableOwner; }
+		}
+
+		/// <summary>
+		/// The table-wide border values that the cells read, keyed by the GridEXObjects names.
+		/// </summary>
+		internal System.Collections.Hashtable StyleCollObject
+		{
+			get { return this.Values; }
 		}
 	}
 }

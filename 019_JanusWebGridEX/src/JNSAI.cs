@@ -60,11 +60,11 @@ namespace Janus.Web.GridEX
             base.Dispose();
         }
         
-        internal GridEX Grid
+        internal GridEXTable Grid
         {
             get
             {
-                return this.tableOwner.GridEX;
+                return this.tableOwner;
             }
         }
         

@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX.Internal
 	/// text for that kind. Row and Row-condition slots, and custom cells, hand their work to the
 	/// owning row or cell, then repeat it for their children.
 	/// </summary>
-	internal class JNSI
+	internal partial class JNSI
 	{
 		protected string styleClassName = string.Empty;
 		protected string childclassName = string.Empty;

@@ -1,0 +1,48 @@
+// Members of the style slot JNSI that its users call under other names: the format style it holds (StyleSheet),
+// its kind (StyleType), its class names.
+using System.Web.UI.WebControls;
+
+namespace Janus.Web.GridEX.Internal
+{
+	internal partial class JNSI
+	{
+		public GridEXFormatStyle StyleAttributes
+		{
+			get { return this.StyleSheet; }
+			set { this.StyleSheet = value; }
+		}
+
+		public GridEXFormatStyle Style
+		{
+			get { return this.StyleSheet; }
+		}
+
+		public GridEXFormatStyle BaseStyle
+		{
+			get { return this.StyleSheet; }
+		}
+
+		public GridEXFormatStyle Layout
+		{
+			get { return this.StyleSheet; }
+		}
+
+		public StyleType RegisterMode
+		{
+			get { return this.StyleType; }
+		}
+
+		/// <summary>
+		/// The class of the element that a cell or row nests inside its own element: the child class.
+		/// </summary>
+		public string ContainerClassName
+		{
+			get { return this.ChildClassName; }
+		}
+
+		public void SetRegisterClassName(string className)
+		{
+			this.ClassName = className;
+		}
+	}
+}
