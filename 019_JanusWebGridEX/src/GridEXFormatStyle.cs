@@ -46,7 +46,7 @@ namespace Janus.Web.GridEX
     /// </code>
     /// </example>
 	[ParseChildren(false),PersistChildren(false)]
-	public class GridEXFormatStyle : System.Web.UI.WebControls.Style, IGridEXFormatStyleDesigner, IJanusXmlLayoutsSupport, IStateManager
+	public partial class GridEXFormatStyle : System.Web.UI.WebControls.Style, IGridEXFormatStyleDesigner, IJanusXmlLayoutsSupport, IStateManager
     {
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         #region Campos privados

@@ -10,7 +10,7 @@ using System.Security.Cryptography;
 
 namespace Janus.Web.GridEX.Internal
 {
-    internal class JNSAL
+    internal partial class JNSAL
     {
         private GridEX gridex;
         private VisualStyle visualStyle;

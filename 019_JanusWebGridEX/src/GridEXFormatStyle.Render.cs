@@ -1,0 +1,213 @@
+// The style-sheet side of a format style that the style classes (JNSI) read while they write their CSS rules: the
+// style's own CSS text and name, the colour scheme of the grid that owns it, and the look options of its rules.
+using System.Drawing;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX.Internal;
+
+namespace Janus.Web.GridEX
+{
+	public partial class GridEXFormatStyle
+	{
+		/// <summary>
+		/// The style stands for a CSS class of the page: its rules are not generated.
+		/// </summary>
+		internal bool IsCssClass
+		{
+			get { return this.IsCachedCssStyle(); }
+		}
+
+		internal GridEXFormatStyle FormatStyle
+		{
+			get { return this; }
+		}
+
+		/// <summary>
+		/// A name part made from the style's CSS text, so that equal styles share one generated class.
+		/// </summary>
+		internal string UniqueID
+		{
+			get { return ((uint)this.GetCssText(false).GetHashCode()).ToString("x8"); }
+		}
+
+		internal string CsStyleSheet
+		{
+			get { return this.GetCss(); }
+		}
+
+		internal string GetCsStyleSheet(bool excludeBorders)
+		{
+			return this.GetCss(excludeBorders);
+		}
+
+		internal string CssStyleSheetDefinition
+		{
+			get { return this.GetCss(); }
+		}
+
+		/// <summary>
+		/// The owning grid draws with one of its built-in colour schemes, whose classes the rules nest under.
+		/// </summary>
+		internal bool StyleSheetOn
+		{
+			get
+			{
+				GridEX grid = this.GetGridEX();
+				return grid != null && (grid.VisualStyle == VisualStyle.Office2003Blue || grid.VisualStyle == VisualStyle.Office2003Olive || grid.VisualStyle == VisualStyle.Office2003Silver);
+			}
+		}
+
+		/// <summary>
+		/// The owning grid draws with the classes that its scheme items name.
+		/// </summary>
+		internal bool DesignStyleSheetOn
+		{
+			get
+			{
+				GridEX grid = this.GetGridEX();
+				return grid != null && grid.VisualStyle == VisualStyle.Custom;
+			}
+		}
+
+		internal JNSAL Scheme
+		{
+			get { return this.GetGridEX().ResourceManager(); }
+		}
+
+		internal GridEXSchemeItemsList SchemeItems
+		{
+			get { return this.GetGridEX().SchemeItems; }
+		}
+
+		internal string ClientID
+		{
+			get { return this.GetGridEX().ClientID; }
+		}
+
+		internal GroupRowVisualStyle GroupRowVisualStyle
+		{
+			get { return this.GetGridEX().GroupRowVisualStyle; }
+		}
+
+		/// <summary>
+		/// The table the style belongs to; a style owned by the grid itself belongs to the root table.
+		/// </summary>
+		private GridEXTable OwnerTable
+		{
+			get
+			{
+				GridEXTable table = this._owner as GridEXTable;
+				return table != null ? table : this.GetGridEX().RootTable;
+			}
+		}
+
+		internal GridEXColumnCollection Columns
+		{
+			get { return this.OwnerTable.Columns; }
+		}
+
+		internal bool PreviewRow
+		{
+			get { return this.OwnerTable.PreviewRow; }
+		}
+
+		internal string PreviewRowClassName
+		{
+			get { return this.Scheme.GetClassName(GridEXSchemeElement.RowPreview); }
+		}
+
+		internal bool HasPreviewBackColor
+		{
+			get { return !this.GetGridEX().PreviewRowFormatStyle.BackColor.IsEmpty; }
+		}
+
+		internal bool HasBorderStyle
+		{
+			get { return this.BorderStyle != System.Web.UI.WebControls.BorderStyle.NotSet; }
+		}
+
+		internal bool ShouldSerializeBackColor()
+		{
+			return !this.BackColor.IsEmpty;
+		}
+
+		internal bool ShouldSerializeForeColor()
+		{
+			return !this.ForeColor.IsEmpty;
+		}
+
+		internal bool ShouldSerializeBorderColor()
+		{
+			return !this.BorderColor.IsEmpty;
+		}
+
+		/// <summary>
+		/// The back colour lightened, for the lit edges of a raised or sunken look.
+		/// </summary>
+		internal string LightenColor
+		{
+			get { return ColorTranslator.ToHtml(System.Windows.Forms.ControlPaint.Light(this.BackColor)); }
+		}
+
+		/// <summary>
+		/// The back colour darkened, for the shaded edges of a raised or sunken look.
+		/// </summary>
+		internal string DarkenColor
+		{
+			get { return ColorTranslator.ToHtml(System.Windows.Forms.ControlPaint.Dark(this.BackColor)); }
+		}
+
+		private bool GetFlag(string key)
+		{
+			object value = this.ViewState[key];
+			return value != null && (bool)value;
+		}
+
+		private Unit GetUnit(string key)
+		{
+			object value = this.ViewState[key];
+			return value == null ? Unit.Empty : (Unit)value;
+		}
+
+		internal bool ApplyGradientColor
+		{
+			get { return this.GetFlag("ApplyGradientColor"); }
+			set { this.ViewState["ApplyGradientColor"] = value; }
+		}
+
+		internal bool BinverseColor
+		{
+			get { return this.GetFlag("BinverseColor"); }
+			set { this.ViewState["BinverseColor"] = value; }
+		}
+
+		internal bool HasInternalBorder
+		{
+			get { return this.GetFlag("HasInternalBorder"); }
+			set { this.ViewState["HasInternalBorder"] = value; }
+		}
+
+		internal bool HasGroupBorder
+		{
+			get { return this.GetFlag("HasGroupBorder"); }
+			set { this.ViewState["HasGroupBorder"] = value; }
+		}
+
+		internal Unit CornerStyle
+		{
+			get { return this.GetUnit("CornerStyle"); }
+			set { this.ViewState["CornerStyle"] = value; }
+		}
+
+		internal Unit RoundedCornerBottomLeft
+		{
+			get { return this.GetUnit("RoundedCornerBottomLeft"); }
+			set { this.ViewState["RoundedCornerBottomLeft"] = value; }
+		}
+
+		internal Unit RoundedCornerBottomRight
+		{
+			get { return this.GetUnit("RoundedCornerBottomRight"); }
+			set { this.ViewState["RoundedCornerBottomRight"] = value; }
+		}
+	}
+}
