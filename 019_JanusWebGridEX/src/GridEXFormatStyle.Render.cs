@@ -16,9 +16,20 @@ namespace Janus.Web.GridEX
 			get { return this.IsCachedCssStyle(); }
 		}
 
+		private GridEXFormatStyle linkedFormatStyle;
+
+		/// <summary>
+		/// The style whose look options the rules follow: the style itself unless another one is linked.
+		/// </summary>
 		internal GridEXFormatStyle FormatStyle
 		{
-			get { return this; }
+			get { return this.linkedFormatStyle != null ? this.linkedFormatStyle : this; }
+			set { this.linkedFormatStyle = value; }
+		}
+
+		internal void SetStyleAttribute(string key, Color value)
+		{
+			this.SetStyleAttribute(key, ColorTranslator.ToHtml(value));
 		}
 
 		/// <summary>

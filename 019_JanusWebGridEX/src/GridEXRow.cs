@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Represents a row in a GridEX control.
 	/// </summary>
-	public class GridEXRow : JNSS
+	public partial class GridEXRow : JNSS
 	{
 		/// <summary>
 		/// Set by the owner for alternating records. SetStyleClass reads it to choose the alternate

@@ -31,5 +31,18 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.Values; }
 		}
+
+		/// <summary>
+		/// The grid whose table this control renders.
+		/// </summary>
+		internal GridEX Control
+		{
+			get { return this.tableOwner.GridEX; }
+		}
+
+		internal GridEXTable ParentTable
+		{
+			get { return this.tableOwner; }
+		}
 	}
 }

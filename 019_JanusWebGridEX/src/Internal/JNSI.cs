@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.Internal
 		protected string _csssetstring = string.Empty;
 		protected StyleType styletype;
 		protected JNSS owner;
-		protected JNSAY gridclass;
+		protected JNSAI gridclass;
 		protected JNSI parent;
 		protected GridEXFormatStyle formatStyle;
 		protected bool previeRowBackColorSet;
@@ -454,7 +454,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		public JNSAY GridClass
+		public JNSAI GridClass
 		{
 			get
 			{
