@@ -1,4 +1,5 @@
-// Table settings that the renderers read through the grid: each is its root table's.
+// Members of the grid that its renderers read: the table settings, each its root table's; the registry of the
+// cells' style classes; the look and edit state the cells render by.
 namespace Janus.Web.GridEX
 {
 	public partial class GridEX
@@ -61,6 +62,41 @@ namespace Janus.Web.GridEX
 		internal int ColumnSetRowCount
 		{
 			get { return this.RootTable.ColumnSetRowCount; }
+		}
+
+		private Janus.Web.GridEX.Internal.ConditionalStyleList conditionalStyles;
+
+		internal Janus.Web.GridEX.Internal.ConditionalStyleList ConditionalStyles
+		{
+			get
+			{
+				if (this.conditionalStyles == null)
+				{
+					this.conditionalStyles = new Janus.Web.GridEX.Internal.ConditionalStyleList();
+				}
+				return this.conditionalStyles;
+			}
+		}
+
+		/// <summary>
+		/// The grid takes edits in its records.
+		/// </summary>
+		internal bool IsEditing()
+		{
+			return this.AllowEdit == InheritableBoolean.True;
+		}
+
+		/// <summary>
+		/// The grid draws with one of its built-in colour schemes.
+		/// </summary>
+		internal bool IsThemedLayout()
+		{
+			return this.VisualStyle == VisualStyle.Office2003Blue || this.VisualStyle == VisualStyle.Office2003Olive || this.VisualStyle == VisualStyle.Office2003Silver;
+		}
+
+		internal bool WantsStandardAppearance()
+		{
+			return this.VisualStyle == VisualStyle.Standard;
 		}
 	}
 }

@@ -1,0 +1,79 @@
+// The style classes that a grid's cells register while they render (conditional and custom cell styles): each
+// class is kept once, and a cell whose style equals a registered one of the same kind reuses that class.
+using System.Collections;
+using System.Text;
+
+namespace Janus.Web.GridEX.Internal
+{
+	internal class ConditionalStyleList
+	{
+		private readonly ArrayList styleClasses = new ArrayList();
+
+		internal void AddStyleClass(JNSI styleClass)
+		{
+			if (!this.styleClasses.Contains(styleClass))
+			{
+				this.styleClasses.Add(styleClass);
+			}
+		}
+
+		internal JNSI FindStyleClass(JNSI styleClass)
+		{
+			return this.styleClasses.Contains(styleClass) ? styleClass : null;
+		}
+
+		/// <summary>
+		/// The registered class of the given kind and parent class whose style equals the given one, or null.
+		/// </summary>
+		internal JNSI GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, JNSI parent)
+		{
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				if (styleClass.StyleType == styleType && styleClass.Parent == parent && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
+				{
+					return styleClass;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The registered class of the given kind whose style equals the given one, whatever its parent, or null.
+		/// </summary>
+		internal JNSI GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				if (styleClass.StyleType == styleType && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
+				{
+					return styleClass;
+				}
+			}
+			return null;
+		}
+
+		internal JNSI CheckContiditionalCellClass(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			return this.GetStyleClass(styleType, formatStyle);
+		}
+
+		/// <summary>
+		/// The number of classes registered so far, which numbers the next generated class name.
+		/// </summary>
+		internal int GetStyleTableCounter()
+		{
+			return this.styleClasses.Count;
+		}
+
+		/// <summary>
+		/// Appends the CSS rules of every registered class.
+		/// </summary>
+		internal void RegisterStyleSheetDefinition(StringBuilder styleDefinition)
+		{
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				styleClass.RegisterStyleSheetDefinition(styleDefinition);
+			}
+		}
+	}
+}
