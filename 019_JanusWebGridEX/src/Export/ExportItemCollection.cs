@@ -21,15 +21,15 @@ namespace Janus.Web.GridEX.Export
 					index = i + indexOffset;
 				}
 				JNSAE item = items[i];
-				item.a(writer, firstValue, secondValue, index);
+				item.Serialize(writer, firstValue, secondValue, index);
 			}
 			writer.WriteEndElement();
 		}
 		internal void Update(JNSBI source, bool flag) {
 			foreach (JNSAE item in items) {
-				item.a().a(flag);
-				item.awp();
-				item.a(source.a(item.a()));
+				item.Scheme.SetIncludeFormat(flag);
+				item.CheckHAlign();
+				item.StyleClass = source.Add(item.Scheme);
 			}
 		}
 	}

@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX.Export
 			return (float) unit.Value;
 		}
 	
-		private JNST[] CreateHeaderRows(JNSE model, GridEX grid, GridEXTable[] tables)
+		private ExportItemCollection[] CreateHeaderRows(JNSE model, GridEX grid, GridEXTable[] tables)
 		{
 			JNSAE cell;
 			int headerRowCount = 1;
@@ -79,9 +79,9 @@ namespace Janus.Web.GridEX.Export
 			// Create table headers
 			GridEXFormatStyle tableStyle;
 			int index, position;
-            JNST[] headerRows = new JNST[headerRowCount];
+            ExportItemCollection[] headerRows = new ExportItemCollection[headerRowCount];
 			for (index = 0; index < headerRowCount; index++)
-				headerRows[index] = new JNST();
+				headerRows[index] = new ExportItemCollection();
 			int columnIndex = 1;
 			foreach (GridEXTable table in tables)
 			{
@@ -90,12 +90,12 @@ namespace Janus.Web.GridEX.Export
 				// Store inner group headers
 				for (index = 0; index < table.Groups.Count; index++)
 				{
-					model.a().Add(new JNSCE(GetUnitValue(grid.GroupIndent)));
+					model.ComboEditors.Add(new JNSCE(GetUnitValue(grid.GroupIndent)));
 					for (position = 0; position < headerRows.Length; position++)
 					{
 				    	cell = CreateCell(null, "");
-				    	cell.a().a(tableStyle, grid);
-				    	headerRows[position].a().Add(cell);
+				    	cell.Scheme.Initialize(tableStyle, grid);
+				    	headerRows[position].GetItems().Add(cell);
 					}
 					columnIndex ++;
 				}
@@ -110,11 +110,11 @@ namespace Janus.Web.GridEX.Export
 						{
 							if (column.Visible)
 							{
-								    model.a().Add(new JNSCE(GetUnitValue(column.Width)));
+								    model.ComboEditors.Add(new JNSCE(GetUnitValue(column.Width)));
 								GridEXFormatStyle headerStyle = tableStyle.a(column.HeaderStyle);
 								    cell = CreateCell(column.Caption, column.Caption);
-								    cell.a().a(headerStyle, grid);
-								headerRows[headerRows.Length - 1].a().Add(cell);
+								    cell.Scheme.Initialize(headerStyle, grid);
+								headerRows[headerRows.Length - 1].GetItems().Add(cell);
 								    columnIndex ++;
 							}
 						}
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX.Export
 							int firstColumnIndex = columnIndex;
 							for (int setColumn = 0; setColumn < columnSet.ColumnCount; setColumn++)
 							{
-								model.a().Add(new JNSCE(GetUnitValue((Unit) columnSet.GetColumnWidth(setColumn))));
+								model.ComboEditors.Add(new JNSCE(GetUnitValue((Unit) columnSet.GetColumnWidth(setColumn))));
 								for (int setRow = 0; setRow < table.ColumnSetRowCount; setRow++)
 								{
 									if (table.k())
@@ -144,14 +144,14 @@ namespace Janus.Web.GridEX.Export
 										{
 										    	GridEXFormatStyle memberStyle = tableStyle.a(setMember.HeaderStyle);
 										    	cell = CreateCell(setMember.Caption, setMember.Caption);
-										    	cell.a().a(memberStyle, grid);
+										    	cell.Scheme.Initialize(memberStyle, grid);
 									        	cell.a(setMember.ColSpan - 1);
-										    	headerRows[columnHeaderRow + setRow].a().Add(cell);
+										    	headerRows[columnHeaderRow + setRow].GetItems().Add(cell);
 										}
 										else 
 										{
 										    	cell = CreateCell("", "");
-										    	headerRows[columnHeaderRow + setRow].a().Add(cell);
+										    	headerRows[columnHeaderRow + setRow].GetItems().Add(cell);
 										}
 									}
 								}
@@ -161,9 +161,9 @@ namespace Janus.Web.GridEX.Export
 							{
 								GridEXFormatStyle setStyle = tableStyle.a(columnSet.HeaderStyle);
 								    cell = CreateCell(columnSet.Caption, columnSet.Caption);
-								    cell.a().a(setStyle, grid);
+								    cell.Scheme.Initialize(setStyle, grid);
 								cell.a(columnIndex - firstColumnIndex - 1);
-								headerRows[columnSetHeaderRow].a().Add(cell);
+								headerRows[columnSetHeaderRow].GetItems().Add(cell);
 							}
 						}
 					}
@@ -171,9 +171,9 @@ namespace Janus.Web.GridEX.Export
 				if (table.m())
 				{
 					cell = CreateCell(table.Caption, table.Caption);
-					cell.a().a(tableStyle, grid);
+					cell.Scheme.Initialize(tableStyle, grid);
 					    cell.a(columnIndex - (int) tableColumnIndexes[table] - 1);
-					headerRows[0].a().Add(cell);
+					headerRows[0].GetItems().Add(cell);
 				}
 			}
 			return headerRows;
@@ -183,12 +183,12 @@ namespace Janus.Web.GridEX.Export
 		{
 			new JNSC();
 			GridEX grid = exporter.GridEX;
-			JNST[] headerRows = CreateHeaderRows(model, grid, tables);
+			ExportItemCollection[] headerRows = CreateHeaderRows(model, grid, tables);
 			// Store column headers if IncludeHeaders == true
 			if (exporter.IncludeHeaders)
 			{
-				foreach (JNST headerRow in headerRows)
-					model.a().Add(headerRow);
+				foreach (ExportItemCollection headerRow in headerRows)
+					model.Tables.Add(headerRow);
 			}
 			// Store Rows
 			foreach (GridEXRow row in rows)
@@ -205,10 +205,10 @@ namespace Janus.Web.GridEX.Export
 			bool include = true;
 			switch (exporter.ExportMode)
 			{
-				case Janus.Web.GridEX.Export.ExportMode.CheckedRows:
+				case ExportMode.CheckedRows:
 					include = (row.CheckState != RowCheckState.Unchecked);
 					break;
-				case Janus.Web.GridEX.Export.ExportMode.SelectedRows:
+				case ExportMode.SelectedRows:
 					include = row.Selected;
 					break;
 			}
@@ -274,15 +274,15 @@ namespace Janus.Web.GridEX.Export
 		private JNSAE CreateCell(object value, string text)
 		{
 			JNSAE cell = new JNSAE();
-			cell.a(value);
-			cell.b(text);
+			cell.Value = value;
+			cell.Text = text;
 			return cell;
 		}
 	
 		private void StoreGroupHeader(JNSE model, GridEX grid, GridEXRow row)
 		{
-			JNST tableRow = new JNST();
-			tableRow.lt = (int) tableColumnIndexes[row.Table];
+			ExportItemCollection tableRow = new ExportItemCollection();
+			tableRow.indexOffset = (int) tableColumnIndexes[row.Table];
 			GridEXFormatStyle groupStyle = grid.bbo(row.Table);
 			GridEXFormatStyle style;
 			int index;
@@ -294,16 +294,16 @@ namespace Janus.Web.GridEX.Export
 				else
 				    style = groupStyle;
 				cell = CreateCell(null, "");
-				cell.a().a(style, grid);
-				tableRow.a().Add(cell);
+				cell.Scheme.Initialize(style, grid);
+				tableRow.GetItems().Add(cell);
 			}
             JNSAE caption = CreateCell(null, row.Group.GroupPrefix + " " + row.GroupCaption);
-            caption.a(true);
+            caption.IsNull = true;
 			if (row.Group.Column != null)
 				style = groupStyle.a(row.Group.Column.a());
 			else
 				style = groupStyle;
-			caption.a().a(style, grid);
+			caption.Scheme.Initialize(style, grid);
 			
 			// Check empty cell headers
 			bool hasText = false;
@@ -318,7 +318,7 @@ namespace Janus.Web.GridEX.Export
 			if (hasText)
 			{
 				caption.a(row.Table.Groups.Count - row.Group.Index - 1);
-				tableRow.a().Add(caption);
+				tableRow.GetItems().Add(caption);
 				bool textFound = false;
 				for(index = 0; index < row.Table.Columns.Count; index ++)
 				{
@@ -329,9 +329,9 @@ namespace Janus.Web.GridEX.Export
 						{
 							textFound = true;
 							cell = CreateCell(row.Cells[column].Value, row.Cells[column].Text);
-							cell.a().a(style, grid);
-							cell.a(true);
-							tableRow.a().Add(cell);
+							cell.Scheme.Initialize(style, grid);
+							cell.IsNull = true;
+							tableRow.GetItems().Add(cell);
 						}
 						else
 						{
@@ -343,9 +343,9 @@ namespace Janus.Web.GridEX.Export
 			else
 			{
 				caption.a(row.Table.Columns.b() + (row.Table.Groups.Count - row.Group.Index) - 1);
-				tableRow.a().Add(caption);
+				tableRow.GetItems().Add(caption);
 			}
-			model.a().Add(tableRow);
+			model.Tables.Add(tableRow);
 		}
 	
 		private void StoreGroupFooter(JNSE model, GridEX grid, GridEXRow row)
@@ -355,12 +355,12 @@ namespace Janus.Web.GridEX.Export
 				rowCount = 1;
 			else
 				rowCount = row.Table.ColumnSetRowCount;
-			JNST[] tableRows = new JNST[rowCount];
+			ExportItemCollection[] tableRows = new ExportItemCollection[rowCount];
 			int rowIndex;
 			for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
 			{
-				tableRows[rowIndex] = new JNST();
-				tableRows[rowIndex].lt = (int) tableColumnIndexes[row.Table];
+				tableRows[rowIndex] = new ExportItemCollection();
+				tableRows[rowIndex].indexOffset = (int) tableColumnIndexes[row.Table];
 			}
 			GridEXFormatStyle footerStyle = grid.bbo(row.Table);
 			
@@ -381,8 +381,8 @@ namespace Janus.Web.GridEX.Export
 				for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
 				{
 				    cell = CreateCell(null, "");
-				    cell.a().a(style, grid);
-					tableRows[rowIndex].a().Add(cell);
+				    cell.Scheme.Initialize(style, grid);
+					tableRows[rowIndex].GetItems().Add(cell);
 				}
 			}
 			if (row.Group.Column != null)
@@ -407,17 +407,17 @@ namespace Janus.Web.GridEX.Export
 						case AggregateFunction.Average:
 						case AggregateFunction.StdDeviation:
 						case AggregateFunction.ValueCount:
-							cell.a(TypeCode.Double);
+							cell.ColumnType = TypeCode.Double;
 							break;
 						case AggregateFunction.Min:
 						case AggregateFunction.Max:
-							cell.a(column.DataTypeCode);
+							cell.ColumnType = column.DataTypeCode;
 							break;
 						default:
-							cell.a(column.DataTypeCode);
+							cell.ColumnType = column.DataTypeCode;
 							break;
                         }
-						cell.a().a(cellStyle, grid);
+						cell.Scheme.Initialize(cellStyle, grid);
 						if (column.TotalFormatString.Length > 0)
 						{
 							if (column.TotalFormatMode == FormatMode.UseIFormattable)
@@ -429,19 +429,19 @@ namespace Janus.Web.GridEX.Export
 								}
 								else
 								{
-									cell.a(true);
+									cell.IsNull = true;
 								}
 							}
 							else
 							{
-								cell.a(true);
+								cell.IsNull = true;
 							}
 						}
-						if (cell.a() == null || cell.a() == System.DBNull.Value)
+						if (cell.Value == null || cell.Value == System.DBNull.Value)
 						{
-							cell.a(true);
+							cell.IsNull = true;
 						}
-						tableRows[0].a().Add(cell);
+						tableRows[0].GetItems().Add(cell);
 					}
 				}
 			}
@@ -472,17 +472,17 @@ namespace Janus.Web.GridEX.Export
 						    			case AggregateFunction.Average:
 						    			case AggregateFunction.StdDeviation:
 						    			case AggregateFunction.ValueCount:
-						    				cell.a(TypeCode.Double);
+						    				cell.ColumnType = TypeCode.Double;
 						    				break;
 						    			case AggregateFunction.Min:
 						    			case AggregateFunction.Max:
-						    				cell.a(column.DataTypeCode);
+						    				cell.ColumnType = column.DataTypeCode;
 						    				break;
 						    			default:
-						    				cell.a(column.DataTypeCode);
+						    				cell.ColumnType = column.DataTypeCode;
 						    				break;
 						    			}
-						    			cell.a().a(cellStyle, grid);
+						    			cell.Scheme.Initialize(cellStyle, grid);
 						    			if (column.TotalFormatString.Length > 0)
 						    			{
 						    				if (column.TotalFormatMode == FormatMode.UseIFormattable)
@@ -494,20 +494,20 @@ namespace Janus.Web.GridEX.Export
 							    				}
 							    				else
 							    				{
-							    					cell.a(true);
+							    					cell.IsNull = true;
 							    				}
 						    				}
 						    				else
 						    				{
-						    					cell.a(true);
+						    					cell.IsNull = true;
 						    				}
 						    			}
-						    			if (cell.a() == null || cell.a() == System.DBNull.Value)
+						    			if (cell.Value == null || cell.Value == System.DBNull.Value)
 						    			{
-						    				cell.a(true);
+						    				cell.IsNull = true;
 						    			}
 						    		    cell.a(column.ColSpan - 1);
-						    			tableRows[setRow].a().Add(cell);
+						    			tableRows[setRow].GetItems().Add(cell);
 								}
 							}
 						}
@@ -515,7 +515,7 @@ namespace Janus.Web.GridEX.Export
 				}
 			}
 			for (rowIndex = 0; rowIndex < tableRows.Length; rowIndex ++)
-			  model.a().Add(tableRows[rowIndex]);
+			  model.Tables.Add(tableRows[rowIndex]);
 		}
 	
 		private string IndentText(string text, GridEXRow row)
@@ -533,12 +533,12 @@ namespace Janus.Web.GridEX.Export
 				rowCount = 1;
 			else
 				rowCount = row.Table.ColumnSetRowCount;
-			JNST[] tableRows = new JNST[rowCount];
+			ExportItemCollection[] tableRows = new ExportItemCollection[rowCount];
 			int rowIndex;
 			for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
 			{
-				tableRows[rowIndex] = new JNST();
-				tableRows[rowIndex].lt = (int) tableColumnIndexes[row.Table];
+				tableRows[rowIndex] = new ExportItemCollection();
+				tableRows[rowIndex].indexOffset = (int) tableColumnIndexes[row.Table];
 			}
 			GridEXFormatStyle baseStyle;
 			JNSAE cell;
@@ -556,8 +556,8 @@ namespace Janus.Web.GridEX.Export
 					for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
 					{
 				        cell = CreateCell(null, "");
-				        cell.a().a(style, grid);
-				        tableRows[rowIndex].a().Add(cell);
+				        cell.Scheme.Initialize(style, grid);
+				        tableRows[rowIndex].GetItems().Add(cell);
 				    }
 				}
 			}
@@ -593,8 +593,8 @@ namespace Janus.Web.GridEX.Export
 								}
 							}
 						cell = CreateCell(row.Cells[column].Value, text);
-						cell.a(column.DataTypeCode);
-						cell.a().a(cellStyle, grid);
+						cell.ColumnType = column.DataTypeCode;
+						cell.Scheme.Initialize(cellStyle, grid);
 						if (column.FormatString.Length > 0)
 						{
 							if (column.FormatMode == FormatMode.UseIFormattable)
@@ -606,23 +606,23 @@ namespace Janus.Web.GridEX.Export
 								}
 								else
 								{
-									cell.a(true);
+									cell.IsNull = true;
 								}
 							}
 							else
 							{
-								cell.a(true);
+								cell.IsNull = true;
 							}
 						}
 						if (column.HasValueList && column.ValueList.ReplaceValues)
 						{
-							cell.a(true);
+							cell.IsNull = true;
 						}
 						else if (column.DropDown != null && column.DropDown.ReplaceValues)
 						{
-							cell.a(true);
+							cell.IsNull = true;
 						}
-						tableRows[0].a().Add(cell);
+						tableRows[0].GetItems().Add(cell);
 					}
 				}
 			}
@@ -646,8 +646,8 @@ namespace Janus.Web.GridEX.Export
 						    			GridEXFormatStyle columnStyle = rowStyle.a(column.CellStyle);
 						    			GridEXFormatStyle cellStyle = columnStyle.a(row.Cells[column].FormatStyle);
 						    			cell = CreateCell(row.Cells[column].Value, row.Cells[column].Text);
-						    			cell.a(column.DataTypeCode);
-						    			cell.a().a(cellStyle, grid);
+						    			cell.ColumnType = column.DataTypeCode;
+						    			cell.Scheme.Initialize(cellStyle, grid);
 						    			if (column.FormatString.Length > 0)
 						    			{
 						    				if (column.FormatMode == FormatMode.UseIFormattable)
@@ -659,28 +659,28 @@ namespace Janus.Web.GridEX.Export
 							    				}
 							    				else
 							    				{
-							    					cell.a(true);
+							    					cell.IsNull = true;
 							    				}
 						    				}
 						    				else
 						    				{
-						    					cell.a(true);
+						    					cell.IsNull = true;
 						    				}
 						    			}
 						    			if (column.HasValueList && column.ValueList.ReplaceValues)
 						    			{
-						    				cell.a(true);
+						    				cell.IsNull = true;
 						    			}
 						    			else if (column.DropDown != null && column.DropDown.ReplaceValues)
 						    			{
-						    				cell.a(true);
+						    				cell.IsNull = true;
 						    			}
 						    		    cell.a(column.ColSpan - 1);
-						    			tableRows[setRow].a().Add(cell);
+						    			tableRows[setRow].GetItems().Add(cell);
 								}
 								else 
 								{
-									tableRows[setRow].a().Add(CreateCell("", ""));
+									tableRows[setRow].GetItems().Add(CreateCell("", ""));
 								}
 							}
 						}
@@ -688,7 +688,7 @@ namespace Janus.Web.GridEX.Export
 				}
 			}
 			for (rowIndex = 0; rowIndex < tableRows.Length; rowIndex ++)
-			  model.a().Add(tableRows[rowIndex]);
+			  model.Tables.Add(tableRows[rowIndex]);
 		}
 	
 		private void StoreTotalRow(JNSE model, GridEX grid, GridEXRow row)
@@ -698,12 +698,12 @@ namespace Janus.Web.GridEX.Export
 				rowCount = 1;
 			else
 				rowCount = row.Table.ColumnSetRowCount;
-			JNST[] tableRows = new JNST[rowCount];
+			ExportItemCollection[] tableRows = new ExportItemCollection[rowCount];
 			int rowIndex;
 			for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
 			{
-				tableRows[rowIndex] = new JNST();
-				tableRows[rowIndex].lt = (int) tableColumnIndexes[row.Table];
+				tableRows[rowIndex] = new ExportItemCollection();
+				tableRows[rowIndex].indexOffset = (int) tableColumnIndexes[row.Table];
 			}
 			GridEXFormatStyle baseStyle;
 			JNSAE cell;
@@ -721,8 +721,8 @@ namespace Janus.Web.GridEX.Export
 					for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
 					{
 				        cell = CreateCell(null, "");
-				        cell.a().a(style, grid);
-				        tableRows[rowIndex].a().Add(cell);
+				        cell.Scheme.Initialize(style, grid);
+				        tableRows[rowIndex].GetItems().Add(cell);
 				    }
 				}
 			}
@@ -745,17 +745,17 @@ namespace Janus.Web.GridEX.Export
 						case AggregateFunction.Average:
 						case AggregateFunction.StdDeviation:
 						case AggregateFunction.ValueCount:
-							cell.a(TypeCode.Double);
+							cell.ColumnType = TypeCode.Double;
 							break;
 						case AggregateFunction.Min:
 						case AggregateFunction.Max:
-							cell.a(column.DataTypeCode);
+							cell.ColumnType = column.DataTypeCode;
 							break;
 						default:
-							cell.a(column.DataTypeCode);
+							cell.ColumnType = column.DataTypeCode;
 							break;
 						}
-						cell.a().a(cellStyle, grid);
+						cell.Scheme.Initialize(cellStyle, grid);
 						if (column.TotalFormatString.Length > 0)
 						{
 							if (column.TotalFormatMode == FormatMode.UseIFormattable)
@@ -767,19 +767,19 @@ namespace Janus.Web.GridEX.Export
 								}
 								else
 								{
-									cell.a(true);
+									cell.IsNull = true;
 								}
 							}
 							else
 							{
-								cell.a(true);
+								cell.IsNull = true;
 							}
 						}
-						if (cell.a() == null || cell.a() == System.DBNull.Value)
+						if (cell.Value == null || cell.Value == System.DBNull.Value)
 						{
-							cell.a(true);
+							cell.IsNull = true;
 						}
-						tableRows[0].a().Add(cell);
+						tableRows[0].GetItems().Add(cell);
 					}
 				}
 			}
@@ -810,17 +810,17 @@ namespace Janus.Web.GridEX.Export
 						    			case AggregateFunction.Average:
 						    			case AggregateFunction.StdDeviation:
 						    			case AggregateFunction.ValueCount:
-						    				cell.a(TypeCode.Double);
+						    				cell.ColumnType = TypeCode.Double;
 						    				break;
 						    			case AggregateFunction.Min:
 						    			case AggregateFunction.Max:
-						    				cell.a(column.DataTypeCode);
+						    				cell.ColumnType = column.DataTypeCode;
 						    				break;
 						    			default:
-						    				cell.a(column.DataTypeCode);
+						    				cell.ColumnType = column.DataTypeCode;
 						    				break;
 						    			}
-						    			cell.a().a(cellStyle, grid);
+						    			cell.Scheme.Initialize(cellStyle, grid);
 						    			if (column.TotalFormatString.Length > 0)
 						    			{
 						    				if (column.TotalFormatMode == FormatMode.UseIFormattable)
@@ -832,20 +832,20 @@ namespace Janus.Web.GridEX.Export
 							    				}
 							    				else
 							    				{
-							    					cell.a(true);
+							    					cell.IsNull = true;
 							    				}
 						    				}
 						    				else
 						    				{
-						    					cell.a(true);
+						    					cell.IsNull = true;
 						    				}
 						    			}
-						    			if (cell.a() == null || cell.a() == System.DBNull.Value)
+						    			if (cell.Value == null || cell.Value == System.DBNull.Value)
 						    			{
-						    				cell.a(true);
+						    				cell.IsNull = true;
 						    			}
 						    		    cell.a(column.ColSpan - 1);
-						    			tableRows[setRow].a().Add(cell);
+						    			tableRows[setRow].GetItems().Add(cell);
 								}
 							}
 						}
@@ -853,7 +853,7 @@ namespace Janus.Web.GridEX.Export
 				}
 			}
 			for (rowIndex = 0; rowIndex < tableRows.Length; rowIndex ++)
-			  model.a().Add(tableRows[rowIndex]);
+			  model.Tables.Add(tableRows[rowIndex]);
 		}
 	
 		// Public Functions
@@ -880,7 +880,7 @@ namespace Janus.Web.GridEX.Export
 			}
 			StoreRows(model, exporter, rows, tables);
 			XmlTextWriter writer = new XmlTextWriter(stream, System.Text.Encoding.UTF8);
-			model.a(writer, exporter);
+			model.WriteExcelXml(writer, exporter);
 			stream.Flush();
 		}
 		

@@ -18,6 +18,8 @@ namespace Janus.Web.GridEX.Export
         private bool nullData;
 		
         internal string RenderText;
+        private int colSpan;
+        private string formatString;
 
 		// Methods
 		internal JNSAE()
@@ -70,6 +72,23 @@ namespace Janus.Web.GridEX.Export
 				this.value=value;
 			}
 		}
+		// The number of further columns the cell spans.
+        internal int a()
+        {
+            return colSpan;
+        }
+
+        internal void a(int value)
+        {
+            colSpan = value;
+        }
+
+		// The format string the cell's value was formatted with.
+        internal void c(string value)
+        {
+            formatString = value;
+        }
+
 		// Cell Styles stuff
         internal void CheckHAlign()
         {

@@ -10,18 +10,18 @@ namespace Janus.Web.GridEX.Export
         }
         public string Add(JNSC style)
         {
-            if (style.IsEmpty() == true)
+            if (style.ISEMPTY() == true)
                 return null;
 
             foreach (JNSC istyle in _styles)
             {
-                if (istyle.IsEqual(style) == true)
-                    return istyle.Name();
+                if (istyle.CompareTo(style) == true)
+                    return istyle.GetName();
             }
-            if (style.Name() == null)
+            if (style.GetName() == null)
                 style.SetName("X" + (_styles.Count + 1));
             _styles.Add(style);
-            return style.Name();
+            return style.GetName();
         }
         public ArrayList StyleCollection()
         {

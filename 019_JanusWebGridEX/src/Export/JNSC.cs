@@ -21,6 +21,7 @@ namespace Janus.Web.GridEX.Export
         private string name;
         private Color backColor;
         private Color foreColor;
+        internal string AlignStyle;
 
         // Methods
         internal JNSC() : this(null)
@@ -93,6 +94,11 @@ namespace Janus.Web.GridEX.Export
                     fontStrikeout = InheritableBoolean.Default;
                 }
             }
+        }
+
+        internal string GetFontName()
+        {
+            return fontName == null ? string.Empty : fontName;
         }
 
         public string GetUrl()

@@ -7,13 +7,13 @@ namespace Janus.Web.GridEX.Export {
     using System.Collections.Generic;
 
 	internal class JNSE {
-        private List<JNST> _allTables;
+        private List<ExportItemCollection> _allTables;
         private List<JNSCE> _allComboEditors;
 		private JNSBI _BuildItems;
 		private string _nSpace;
 		private string _nsdocs;
 		internal JNSE() {
-            _allTables = new List<JNST>();
+            _allTables = new List<ExportItemCollection>();
             _BuildItems = new JNSBI();
             _allComboEditors = new List<JNSCE>();
 			_nSpace = "ss";
@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX.Export {
 		}
         #region proprietati
 
-        internal List<JNST> Tables
+        internal List<ExportItemCollection> Tables
         {
             get
             {
@@ -48,17 +48,13 @@ namespace Janus.Web.GridEX.Export {
 
 
         internal void WriteExcelXml ( XmlTextWriter xw, GridEXExporter exporter ) {
-			foreach ( JNST t in _allTables ) {
-				t.SetDefaultCells ( _BuildItems ,exporter.IncludeFormatStyle);
+			foreach ( ExportItemCollection t in _allTables ) {
+				t.Update ( _BuildItems ,exporter.IncludeFormatStyle);
 			}
 			Hashtable __tab = new Hashtable();
-			foreach ( JNSC c in _BuildItems.Cells ) {
-				if ( c.HasValue()) {
-					string f = c.GetFontName ( c.BorderType() );
-					if ( f.Length > 0 && !__tab.Contains(f) ) {
-						__tab.Add ( f, f );
-					}
-					f = c.GetFontName ( c.FontType() );
+			foreach ( JNSC c in _BuildItems.StyleCollection() ) {
+				if ( !c.ISEMPTY()) {
+					string f = c.GetFontName ();
 					if ( f.Length > 0&& !__tab.Contains(f) ) {
 						__tab.Add ( f, f );
 					}
@@ -115,10 +111,10 @@ namespace Janus.Web.GridEX.Export {
 		}
 
 		private void WriteWorkSheetOptions ( XmlTextWriter xw ) {
-			if ( _BuildItems.Cells.Count > 0 ) {
+			if ( _BuildItems.StyleCollection().Count > 0 ) {
 				xw.WriteStartElement("o:Styles");
-				foreach ( JNSC c in _BuildItems.Cells ) {
-					c.WriteToExcel(xw, _nSpace, _nsdocs);
+				foreach ( JNSC c in _BuildItems.StyleCollection() ) {
+					c.WriteXml(xw, _nSpace, _nsdocs);
 				}
 				xw.WriteEndElement();
 			}
@@ -131,8 +127,8 @@ namespace Janus.Web.GridEX.Export {
                 {
                     ce.WriteToExcel(xw, _nSpace, _nsdocs);
                 }
-				foreach ( JNST t in _allTables ) {
-					t.WriteToExcel(xw, _nSpace, _nsdocs);
+				foreach ( ExportItemCollection t in _allTables ) {
+					t.Write(xw, _nSpace, _nsdocs);
 				}
 				xw.WriteEndElement();
 			}
