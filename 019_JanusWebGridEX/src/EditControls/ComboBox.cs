@@ -753,10 +753,10 @@ namespace Janus.Web.GridEX.EditControls
 			{
 				if (this.schemeItemsList == null)
 					return null;
-				if (this.schemeItemsList.IsTrackingChanges())
+				if (this.schemeItemsList.IsDirty())
 				{
 					ComboBoxStoredSchemeItemsList list = new ComboBoxStoredSchemeItemsList();
-					this.schemeItemsList.CopyTo(list);
+					this.schemeItemsList.CopySchemeItemsTo(list);
 					if (list.Count == 0)
 						return null;
 					return list;

@@ -315,10 +315,10 @@ namespace Janus.Web.GridEX.EditControls
 				if (this._schemeItems == null)
 					return null;
 
-				if (this._schemeItems.ShouldSerialize())
+				if (this._schemeItems.IsDirty())
 				{
 					IntegerUpDownStoredSchemeItemsList items = new IntegerUpDownStoredSchemeItemsList();
-					this._schemeItems.CopyTo(items);
+					this._schemeItems.CopySchemeItemsTo(items);
 					return (items.Count == 0) ? null : items;
 				}
 				return null;

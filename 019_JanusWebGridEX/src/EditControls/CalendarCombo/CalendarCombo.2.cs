@@ -59,7 +59,49 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
         DropDownHotButton,
         DropDownPressedButton,
         WeekNumbers,
-        Separator
+        Separator,
+        SelectButtonText,
+        WeekCountButtonText,
+        WeekdayHeaderFull,
+        WeekdayHeaderFullDay1,
+        WeekdayHeaderFullDay2,
+        WeekdayHeaderFullDay3,
+        WeekdayHeaderFullDay4,
+        WeekdayHeaderFullDay5,
+        WeekdayHeaderFullDay6,
+        WeekdayHeaderFullDay7,
+        WeekdayHeaderPartial,
+        WeekdayHeaderPartialDay1,
+        WeekdayHeaderPartialDay2,
+        WeekdayHeaderPartialDay3,
+        WeekdayHeaderPartialDay4,
+        WeekdayHeaderPartialDay5,
+        WeekdayHeaderPartialDay6,
+        WeekdayHeaderPartialDay7,
+        YearLeft,
+        MonthLeft,
+        MonthNames,
+        MonthRight,
+        YearRight,
+        TodayButtonText,
+        Year,
+        Month,
+        Days,
+        Weeks,
+        WeeksHeaderFull,
+        WeeksHeaderPartial
+    }
+
+    /// <summary>
+    /// The client events of the CalendarCombo, named as the client script knows them.
+    /// </summary>
+    internal enum CalendarComboClientEventsNames
+    {
+        Load,
+        DatesChanged,
+        NoneButtonClick,
+        TodayClick,
+        ValueChanged
     }
 
     public delegate void DayRenderEventHandler (object sender, DayRenderEventArgs args);

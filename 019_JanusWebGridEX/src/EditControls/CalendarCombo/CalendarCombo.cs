@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			get
 			{
 				object o=ViewState["CalendarComboValue"];
-				if(NullHelper.IsNull(o) && o==DBNull.Value)
+				if(Janus.Web.GridEX.Internal.JNSBQ.IsNull(o) && o==DBNull.Value)
 				{
 					return NullValue;
 				}
@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			}
 			set
 			{
-				if(NullHelper.IsNull(value))
+				if(Janus.Web.GridEX.Internal.JNSBQ.IsNull(value))
 				{
 					if(!this.Nullable)
 					{
@@ -757,7 +757,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		internal string GetInputValue()
 		{
 			object val=BindableValue;
-			if(NullHelper.IsNull(BindableValue))
+			if(Janus.Web.GridEX.Internal.JNSBQ.IsNull(BindableValue))
 			{
 				return String.Empty;
 			}
@@ -1193,7 +1193,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				val=new DateTime(year, month, day);
 			}
 
-			if(NullHelper.IsNull(ViewState["CalendarComboValue"]))
+			if(Janus.Web.GridEX.Internal.JNSBQ.IsNull(ViewState["CalendarComboValue"]))
 			{
 				ChangeValue(val);
 			}
@@ -1258,7 +1258,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			get
 			{
 				object val=ViewState["CalendarComboValue"];
-				if(!NullHelper.IsNull(val))
+				if(!Janus.Web.GridEX.Internal.JNSBQ.IsNull(val))
 				{
 					return (DateTime)val;
 				}
@@ -1972,7 +1972,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				(int)DropDownCalendar.GetFirstDayOfWeek(),
 				this.GetMaskDateFormat(),
 				this.DayMonthYearIncrement(),
-				(NullHelper.IsNull(BindableValue) ? 1 : 0),
+				(Janus.Web.GridEX.Internal.JNSBQ.IsNull(BindableValue) ? 1 : 0),
 				(this.ShowAsDropDown ? 1 : 0),
 				(this.AutoPostBack ? 1: 0),
 				(ReadOnly || !Enabled? "1": "0"), // 18

@@ -21,7 +21,8 @@ namespace Janus.Web.GridEX.EditControls.Internal
         DropDownButtonHot,
         DropDownItems,
         ItemsCountIndicator,
-        LoadItemsIndicator
+        LoadItemsIndicator,
+        ComboBox
     }
 
     internal enum EditBoxSchemeElement

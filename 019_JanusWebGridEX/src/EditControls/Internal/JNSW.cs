@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX.EditControls.Internal
 			}
 		}
 
-		public void a(GridEXFormatStyle formatStyle, ComboBoxSchemeElement element)
+		public void ApplySchemeElementStyle(GridEXFormatStyle formatStyle, ComboBoxSchemeElement element)
 		{
 			if (element == ComboBoxSchemeElement.ComboBox)
 			{
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX.EditControls.Internal
 			}
 			if (element == ComboBoxSchemeElement.DropDownButton)
 			{
-				formatStyle.SetStyleAttribute("background-image", string.Format("url({0})", this.comboBox.Page.ClientScript.GetWebResourceUrl(typeof(ComboBox), this.b("ComboBoxButton.gif"))));
+				formatStyle.SetStyleAttribute("background-image", string.Format("url({0})", this.comboBox.Page.ClientScript.GetWebResourceUrl(typeof(ComboBox), this.GetWebResourceName("ComboBoxButton.gif"))));
 				string backColor = string.Empty;
 				if (this.visualStyle == VisualStyle.Office2003Blue)
 				{
@@ -96,7 +96,7 @@ namespace Janus.Web.GridEX.EditControls.Internal
 			}
 		}
 
-		public string a(ComboBoxSchemeElement styleElement)
+		public string GetElementClassName(ComboBoxSchemeElement styleElement)
 		{
 			string text = this.styleNames[(int)styleElement];
 			if (text != null)
@@ -111,12 +111,12 @@ namespace Janus.Web.GridEX.EditControls.Internal
 			return JNSBQ.a(resourceName, this.Style);
 		}
 
-		public string b()
+		public string GetResourceFilename()
 		{
 			return string.Format("Janus.Web.GridEX.EditControls.Internal.ComboBoxStyle.{0}ComboBox.css", this.StyleName);
 		}
 
-		public string b(string resourceName)
+		public string GetWebResourceName(string resourceName)
 		{
 			return string.Format("Janus.Web.GridEX.EditControls.Internal.ComboBoxStyle.{0}.{1}", this.StyleName, resourceName);
 		}
