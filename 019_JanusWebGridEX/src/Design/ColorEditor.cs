@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX.Design {
 
         protected override void InitializeRemoteEditor(){
 			try{
-				string Assembly = GridEXDesigner.GetRemoteDesignAssembly();
+				string Assembly = GridEXDesigner.GetDesignerAssembly();
 				if ( Assembly!= "" ){
 					System.Reflection.Assembly remoteAssembly = System.AppDomain.CurrentDomain.Load ( JNSAW.ToAssemblyName( Assembly) );
 					System.Type remoteType = remoteAssembly.GetType("Janus.Web.GridEX.Design.ColorEditor");

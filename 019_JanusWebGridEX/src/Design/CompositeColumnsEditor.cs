@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX.Design
 		{
 			try
 			{
-				string asmString = GridEXDesigner.ayx();
+				string asmString = GridEXDesigner.GetDesignerAssembly();
 				if (asmString != "")
 				{
 					Assembly asm = AppDomain.CurrentDomain.Load(JNSAW.a(asmString));

@@ -205,7 +205,7 @@ namespace Janus.Web.GridEX.Design {
                     // Reference comparison; the first equal entry wins. Setting SelectedItem
                     // raises SelectedIndexChanged, which builds the members tree before the form
                     // shows.
-                    if (item.Value == dataSource) {
+                    if (item.Object == dataSource) {
                         this.sources.SelectedItem = item;
                         break;
                     }
@@ -243,7 +243,7 @@ namespace Janus.Web.GridEX.Design {
                 }
                 this.sources.Items.Add(new JNSR(null, "(none)"));
                 foreach (JNSR item in this.sources.Items) {
-                    if (item.Value == dataSource) {
+                    if (item.Object == dataSource) {
                         this.sources.SelectedItem = item;
                         break;
                     }
@@ -270,7 +270,7 @@ namespace Janus.Web.GridEX.Design {
             // The old tree is cleared first so nodes from a previously chosen source never remain.
             this.members.Nodes.Clear();
             if (this.sources.SelectedItem != null) {
-                object value = ((JNSR)this.sources.SelectedItem).Value;
+                object value = ((JNSR)this.sources.SelectedItem).Object;
                 this.dataSourceValue = value;
                 if (value != null) {
                     this.BuildPath(this.members.Nodes, value);

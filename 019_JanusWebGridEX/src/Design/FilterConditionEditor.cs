@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Design
 		{
 			try
 			{
-				string path = GridEXDesigner.ayx();
+				string path = GridEXDesigner.GetDesignerAssembly();
 				if ( path != "" )
 				{
 					System.Reflection.Assembly assembly = System.AppDomain.CurrentDomain.Load( JNSAW.JNSCU( path ) );

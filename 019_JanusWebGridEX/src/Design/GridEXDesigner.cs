@@ -271,6 +271,17 @@ namespace Janus.Web.GridEX.Design {
         internal static string fileGridEXAssembly = "Janus.Web.GridEX.Design.v9.dll";
         internal static string fileGridEXAssemblyWeb = "Janus.Web.GridEX.v9.dll";
 
+        // The file names of the Windows assemblies the remote designers load beside the designer assembly.
+        internal const string JNWC_DLL = "Janus.Windows.Common.dll";
+        internal const string JNWG_DLL = "Janus.Windows.GridEX.dll";
+
+        // The designer assembly: its file in the suite's folder read from the registry; empty when the suite is not
+        // installed.
+        internal static string GetDesignerAssembly() {
+            string path = GetJanusRunningPath();
+            return path.Length == 0 ? string.Empty : string.Format(@"{0}\{1}", path, fileDesign);
+        }
+
         internal static string GetJanusRunningPath() {
             // first we get the Janus path from registry, and get the path with correct Version and Path
             string SubValue = GetLicensePath();

@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.EditControls
         #region Fields
         private EditBaseClientEvents clientEvents;
         protected StringBuilder cssFile=new StringBuilder();
-        private Internal.JNSAP clientTheme;
+        private Internal.JNSBT clientTheme;
         #endregion
 
         #region Constructor
@@ -37,12 +37,12 @@ namespace Janus.Web.GridEX.EditControls
 
         #region Internal & Private methods
 
-        internal Internal.JNSAP InternalVisualTheme
+        internal Internal.JNSBT InternalVisualTheme
         {
             get
             {
                 if(clientTheme==null)
-                    clientTheme=new GridEX.EditControls.Internal.JNSAP(this,this.VisualStyle);
+                    clientTheme=new GridEX.EditControls.Internal.JNSBT(this,this.VisualStyle);
                 return clientTheme;
             }
         }
@@ -96,7 +96,7 @@ namespace Janus.Web.GridEX.EditControls
         {
             if(this.InternalVisualTheme!=null)
             {
-                string schemeFile=this.Page.ClientScript.GetWebResourceUrl(typeof(EditBox),this.InternalVisualTheme.VisualStyleFilename);
+                string schemeFile=this.Page.ClientScript.GetWebResourceUrl(typeof(EditBox),this.InternalVisualTheme.GetWebResourceFolderUrl());
                 if(this.IsAJAXCallback)
                 {
                     this.cssFile.Append(string.Format("<link href='{0}' type='text/css' rel='stylesheet'></link>",schemeFile));
@@ -123,7 +123,7 @@ namespace Janus.Web.GridEX.EditControls
                     if(this.UsesCustomScheme)
                         return;
 					writer.AddAttribute(HtmlTextWriterAttribute.Class,
-                        this.InternalVisualTheme.GetCaptionStyleClass(0));
+                        this.InternalVisualTheme.GetSchemeElement(0));
                 }
                 else
                 {

@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.EditControls
 		private EditBaseClientEvents _clientEvents;
 		private IntegerUpDownSchemeItemsList _schemeItems;
 
-		private JNSAQ _renderer;
+		private JNSBU _renderer;
 
 		private NumericEditBox _editBox;
 
@@ -420,12 +420,12 @@ namespace Janus.Web.GridEX.EditControls
 			}
 		}
 
-		private JNSAQ Renderer
+		private JNSBU Renderer
 		{
 			get
 			{
 				if (_renderer == null)
-					_renderer = new JNSAQ(this, VisualStyle);
+					_renderer = new JNSBU(this, VisualStyle);
 				return _renderer;
 			}
 		}
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX.EditControls
 			get
 			{
 				if (UsesColorScheme)
-					return String.Format(" {0}", Renderer.GetColorScheme(4));
+					return String.Format(" {0}", Renderer.GetSchemeElement(4));
 				return "";
 			}
 		}
@@ -625,7 +625,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.Container]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(3));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(3));
 					}
 					else
 					{
@@ -661,7 +661,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.Buttons]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(0));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(0));
 					}
 					else
 					{
@@ -695,7 +695,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.UpButton]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(1));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(1));
 					}
 					else
 					{
@@ -734,7 +734,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.DownButton]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(2));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(2));
 					}
 					else
 					{

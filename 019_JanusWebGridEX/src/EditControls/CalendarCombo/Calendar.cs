@@ -267,13 +267,13 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
         
 		/// <summary>
 		/// Builds a new style from DayHeadersFormatStyle and then applies the owner's ControlStyle
-		/// to it through InheritStyle. The stored DayHeadersFormatStyle object is not the one
+		/// to it through MergeWith. The stored DayHeadersFormatStyle object is not the one
 		/// returned.
 		/// </summary>
 		private CalendarFormatStyle GetCalculatedDayHeadersFormatStyles()
 		{
 			CalendarFormatStyle result = new CalendarFormatStyle(this.DayHeadersFormatStyle);
-			result.InheritStyle(this._calendarCombo.ControlStyle);
+			result.MergeWith(this._calendarCombo.ControlStyle);
 			return result;
 		}
 
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		internal CalendarFormatStyle GetCalculatedDaysFormatStyles()
 		{
 			CalendarFormatStyle result = new CalendarFormatStyle(this.DaysFormatStyle);
-			result.InheritStyle(this._calendarCombo.ControlStyle);
+			result.MergeWith(this._calendarCombo.ControlStyle);
 			return result;
 		}
 
@@ -447,7 +447,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		private CalendarFormatStyle GetCalculatedHeaderFormatStyles()
 		{
 			CalendarFormatStyle result = new CalendarFormatStyle(this.HeaderFormatStyle);
-			result.InheritStyle(this._calendarCombo.ControlStyle);
+			result.MergeWith(this._calendarCombo.ControlStyle);
 			return result;
 		}
 
@@ -1340,7 +1340,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				else if (this.IsCustomUIMode)
 				{
 					CalendarFormatStyle tempStyle = new CalendarFormatStyle();
-					tempStyle.InheritStyle(this._calendarCombo.ControlStyle);
+					tempStyle.MergeWith(this._calendarCombo.ControlStyle);
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.GetCalendarScheme().GetSchemeItem(Internal.CalendarSchemeElement.ScrollableMonths));
 					tempStyle.AddAttributesToRender(writer);
 				}
@@ -1354,7 +1354,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				CalendarFormatStyle style = new CalendarFormatStyle();
 				// The back color is written in HTML form by ColorTranslator.ToHtml. Example:
 				// Color.White gives "White".
-				style.AddStyle("background-color", String.Format("{0}", System.Drawing.ColorTranslator.ToHtml(this.SelectedFormatStyle.BackColor)));
+				style.SetStyleAttribute("background-color", String.Format("{0}", System.Drawing.ColorTranslator.ToHtml(this.SelectedFormatStyle.BackColor)));
 				style.AddAttributesToRender(writer);
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -1377,9 +1377,9 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				{
 					// Without a scheme, each row collapses to a transparent 1px line.
 					CalendarFormatStyle style = new CalendarFormatStyle();
-					style.AddStyle("font-size", "1px");
-					style.AddStyle("line-height", "1px");
-					style.AddStyle("background-color", "transparent");
+					style.SetStyleAttribute("font-size", "1px");
+					style.SetStyleAttribute("line-height", "1px");
+					style.SetStyleAttribute("background-color", "transparent");
 					style.AddAttributesToRender (writer);
 				}
 				// All three handlers get the same argument list, the cursor styles plus the client

@@ -1557,9 +1557,9 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					calendarStyle.BackColor=SystemColors.Window;
 				}
 				calendarStyle.MergeWith(ControlStyle);
-				calendarStyle.AddDynamicAttribute("align", "center");
-				calendarStyle.AddDynamicAttribute("color", "white");
-				calendarStyle.AddDynamicAttribute("bgcolor", "#525A8C");
+				calendarStyle.SetStyleAttribute("align", "center");
+				calendarStyle.SetStyleAttribute("color", "white");
+				calendarStyle.SetStyleAttribute("bgcolor", "#525A8C");
 				schemeItemDef.First=String.Format(CultureInfo.InvariantCulture, "{0}_ScrollableMonthItem", ClientID);
 				schemeItemDef.Second=calendarStyle;
 			}
@@ -1588,9 +1588,9 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				{
 					calendarStyle=new CalendarFormatStyle(DropDownCalendar.SelectedFormatStyle);
 					calendarStyle.MergeWith(ControlStyle);
-					calendarStyle.AddDynamicAttribute("align", "center");
-					calendarStyle.AddDynamicAttribute("color", "white");
-					calendarStyle.AddDynamicAttribute("bgcolor", "#525A8C");
+					calendarStyle.SetStyleAttribute("align", "center");
+					calendarStyle.SetStyleAttribute("color", "white");
+					calendarStyle.SetStyleAttribute("bgcolor", "#525A8C");
 
 					schemeItemDef.First=String.Format(CultureInfo.InvariantCulture, "{0}_ScrollableMonthHotItem", ClientID);
 
@@ -2306,7 +2306,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				
 				textarea=new CalendarFormatStyle();
 				textarea.MergeWith(this.ControlStyle);
-				textarea.RegisterAttributes(output);
+				textarea.AddAttributesToRender(output);
 				output.RenderBeginTag(HtmlTextWriterTag.Table);
 				
 				//External row...
@@ -2331,7 +2331,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				}
 				else
 				{
-					textarea.AddDynamicAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(SystemColors.ControlDark))); 
+					textarea.SetStyleAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(SystemColors.ControlDark))); 
 					
 					textarea.AddAttributesToRender(output);
 				}
@@ -2368,7 +2368,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					output.AddAttribute(HtmlTextWriterAttribute.Value, GetInputValue().ToString());
 					output.AddAttribute(HtmlTextWriterAttribute.Onchange, DropDownCalendar.SerializeAttribute("assignedControls", new string[]{this.InputClientID}));
 
-					textarea.RegisterAttributes(output);
+					textarea.AddAttributesToRender(output);
 
 					output.RenderBeginTag(HtmlTextWriterTag.Input);
 					output.RenderEndTag();
@@ -2399,7 +2399,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				else
 				{
 					CalendarFormatStyle btnStyle=ButtonsStyle.ButtonDropDownStyle;
-					btnStyle.AddDynamicAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDark))); 
+					btnStyle.SetStyleAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDark))); 
 					btnStyle.AddAttributesToRender(output);
 				}
 				
@@ -2517,9 +2517,9 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				else
 				{
 					CalendarFormatStyle cpyCalendarMonths=new CalendarFormatStyle();
-					cpyCalendarMonths.AddDynamicAttribute("padding", "0px 0px");
-					cpyCalendarMonths.AddDynamicAttribute("cursor", "default");
-					cpyCalendarMonths.AddDynamicAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(SystemColors.InactiveCaption)));
+					cpyCalendarMonths.SetStyleAttribute("padding", "0px 0px");
+					cpyCalendarMonths.SetStyleAttribute("cursor", "default");
+					cpyCalendarMonths.SetStyleAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(SystemColors.InactiveCaption)));
 					
 					cpyCalendarMonths.AddAttributesToRender(output);
 				}
@@ -2539,7 +2539,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				{
 					CalendarFormatStyle tableStyle=new CalendarFormatStyle();
 					tableStyle.MergeWith(ControlStyle);
-					tableStyle.RegisterAttributes(output);
+					tableStyle.AddAttributesToRender(output);
 					output.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Percentage(100).ToString());
 					output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 					output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "2");

@@ -179,10 +179,10 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 
       internal CalendarFormatStyle GetDropDownButtonStyle()
       {
-         // A new style is built on every call and never cached. InheritFrom runs before MergeWith,
+         // A new style is built on every call and never cached. The combo's ControlStyle is merged first,
          // so this object's FormatStyle is applied on top of the owning combo's ControlStyle.
          CalendarFormatStyle calendarFormatStyle = new CalendarFormatStyle( this, DefinedCalendarFormatStyle.DropDownButtonFormatStyle );
-         calendarFormatStyle.InheritFrom( _calendarCombo.ControlStyle );
+         calendarFormatStyle.MergeWith( _calendarCombo.ControlStyle );
          calendarFormatStyle.MergeWith( this.FormatStyle );
          return calendarFormatStyle;
       }
@@ -192,7 +192,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
          // Follows the same inherit-then-merge order as GetDropDownButtonStyle and differs only in
          // the ButtonFormatStyle definition.
          CalendarFormatStyle calendarFormatStyle = new CalendarFormatStyle( this, DefinedCalendarFormatStyle.ButtonFormatStyle );
-         calendarFormatStyle.InheritFrom( _calendarCombo.ControlStyle );
+         calendarFormatStyle.MergeWith( _calendarCombo.ControlStyle );
          calendarFormatStyle.MergeWith( this.FormatStyle );
          return calendarFormatStyle;
       }

@@ -15,6 +15,7 @@
     using GridEXDesigner = Janus.Web.GridEX.Design.GridEXDesigner;
 
     namespace Janus.Web.GridEX.EditControls.Design {
+    using JNSA = Janus.Web.GridEX.Design.JNSA;
 	public class EditBaseDesigner : ControlDesigner {
 		// Fields
 		private const int EditorScheme = 3;
@@ -69,8 +70,8 @@
                 try {
 
                     try {
-                        string remoteAssemblyStr = GridEXDesigner.GetRemoteDesignerAssemblyString();
-                        string remoteServerPath = GridEXDesigner.GetRemoteDesignerAssemblyPath();
+                        string remoteAssemblyStr = GridEXDesigner.GetDesignerAssembly();
+                        string remoteServerPath = GridEXDesigner.GetJanusRunningPath();
 
                         if (remoteAssemblyStr != String.Empty && remoteServerPath != String.Empty) {
                             Assembly winCommonAssembly = Assembly.LoadFrom(String.Format(JNSA.d13(), remoteServerPath, GridEXDesigner.JNWC_DLL));

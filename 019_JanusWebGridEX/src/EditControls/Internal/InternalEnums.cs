@@ -8,7 +8,14 @@ namespace Janus.Web.GridEX.EditControls.Internal
         CheckedComboBoxButtons,
         CheckedComboBoxCell,
         CheckedComboBoxButton,
-        CheckedComboBoxHotButton
+        CheckedComboBoxHotButton,
+        OuterContainer,
+        Input,
+        InputInvalid,
+        MainPopupContainer,
+        PopupInnerContainer,
+        PopupButton,
+        PopupButtonInvalid
     }
 
     internal enum ComboBoxSchemeElement
@@ -27,7 +34,8 @@ namespace Janus.Web.GridEX.EditControls.Internal
 
     internal enum EditBoxSchemeElement
     {
-        Editor
+        Editor,
+        EditBoxContainer = Editor
     }
 
     internal enum IntegerUpDownSchemeElement
@@ -36,6 +44,9 @@ namespace Janus.Web.GridEX.EditControls.Internal
         UpDownButtonUp,
         UpDownButtonDown,
         NumericEditBoxContainer,
-        UpDownButtonHot
+        UpDownButtonHot,
+        Outer = UpDownButtons,
+        Invalid = UpDownButtonUp,
+        Valid = UpDownButtonHot
     }
 }

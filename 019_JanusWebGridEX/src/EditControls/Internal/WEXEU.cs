@@ -25,10 +25,10 @@ namespace Janus.Web.GridEX.EditControls.Internal
 		/// <summary>
 		/// Holds the owner of the schemes
 		/// </summary>
-		protected JNSC mSchemeOwner;
+		protected JNSF mSchemeOwner;
 		
 		
-		public JNSBR(JNSC schemeOwner, VisualStyle visualStyle)
+		public JNSBR(JNSF schemeOwner, VisualStyle visualStyle)
 		{
 			mSchemeOwner = schemeOwner;
 			mVisualStyle = visualStyle;

@@ -86,28 +86,28 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo.Internal
 		{
 			if ( value == CalendarSchemeElement.CalendarMonths || value == CalendarSchemeElement.DateEditor )
 			{
-				style.JNSBO( "textAlign", "center" );
-				style.JNSBO( "fontSize", "8pt" );
+				style.SetStyleAttribute( "textAlign", "center" );
+				style.SetStyleAttribute( "fontSize", "8pt" );
 
 				string color = string.Empty;
 				if ( CurrentVisualStyle == VisualStyle.Office2003Blue ) color = "#7F9DB9";
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Olive ) color = "#A3AD9C";
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Silver ) color = "#A6A6C0";
 
-				style.JNSBO( "border-left-color", string.Format( "{0} !important", color ) );
+				style.SetStyleAttribute( "border-left-color", string.Format( "{0} !important", color ) );
 			}
 
 			else if ( value == CalendarSchemeElement.DayHeaders )
 			{
 				style.Width = Unit.Pixel( 25 );
-				style.JNSBO( "cursor", "default" );
-				style.JNSBO( "text-align", "center" );
+				style.SetStyleAttribute( "cursor", "default" );
+				style.SetStyleAttribute( "text-align", "center" );
 			}
 
 			else if ( value == CalendarSchemeElement.Header )
 			{
 				style.Height = Unit.Pixel( 20 );
-				style.JNSBO( "fontSize", "8pt" );
+				style.SetStyleAttribute( "fontSize", "8pt" );
 
 				if ( CurrentVisualStyle == VisualStyle.Office2003Blue ) style.BackColor = ColorTranslator.FromHtml( "#B4C3D5" );
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Olive ) style.BackColor = ColorTranslator.FromHtml( "#C3CAB6" );
@@ -115,10 +115,10 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo.Internal
 			}
 			else if ( value == CalendarSchemeElement.Default )
 			{
-				style.JNSBO( "fontSize", "8pt" );
+				style.SetStyleAttribute( "fontSize", "8pt" );
 				style.Width = Unit.Pixel( 25 );
-				style.JNSBO( "cursor", "default" );
-				style.JNSBO( "text-align", "center" );
+				style.SetStyleAttribute( "cursor", "default" );
+				style.SetStyleAttribute( "text-align", "center" );
 			}
 
 			else if ( value == CalendarSchemeElement.DayInvalid )
@@ -128,43 +128,43 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo.Internal
 
 			else if ( value == CalendarSchemeElement.DaySelected )
 			{
-				style.JNSBO( "fontSize", "8pt" );
+				style.SetStyleAttribute( "fontSize", "8pt" );
 				style.Width = Unit.Pixel( 25 );
-				style.JNSBO( "cursor", "default" );
-				style.JNSBO( "border-width", Unit.Pixel( 3 ).ToString() );
+				style.SetStyleAttribute( "cursor", "default" );
+				style.SetStyleAttribute( "border-width", Unit.Pixel( 3 ).ToString() );
 				style.BackColor = ColorTranslator.FromHtml( "#95B0D4" );
 			}
 			else if ( value == CalendarSchemeElement.TodayButton || value == CalendarSchemeElement.NoneButton )
 			{
-				style.JNSBO( "cursor", "pointer" );
+				style.SetStyleAttribute( "cursor", "pointer" );
 				style.Height = Unit.Percentage( 100 );
-				style.JNSBO( "fontSize", "8pt" );
-				style.JNSBO( "text-align", "center" );
-				style.JNSBO( "vertical-align", "middle" );
+				style.SetStyleAttribute( "fontSize", "8pt" );
+				style.SetStyleAttribute( "text-align", "center" );
+				style.SetStyleAttribute( "vertical-align", "middle" );
 
 				string color = string.Empty;
 				if ( CurrentVisualStyle == VisualStyle.Office2003Blue ) color = "#7F9DB9";
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Olive ) color = "#A3AD9C";
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Silver ) color = "#A6A6C0";
 
-				style.JNSBO( "border-left-color", string.Format( "{0} !important", color ) );
+				style.SetStyleAttribute( "border-left-color", string.Format( "{0} !important", color ) );
 
-				style.JNSBO( "background-image", string.Format( "URL({0})",
+				style.SetStyleAttribute( "background-image", string.Format( "URL({0})",
 					calendarCombo.Page.ClientScript.GetWebResourceUrl( typeof( CalendarCombo ), GetResourceName( "ResourcesArrowsBgR.gif" ) ) ) );
 			}
 			else if ( value == CalendarSchemeElement.DropDownButton )
 			{
-				style.JNSBO( "cursor", "pointer" );
-				style.JNSBO( "textAlign", "center" );
+				style.SetStyleAttribute( "cursor", "pointer" );
+				style.SetStyleAttribute( "textAlign", "center" );
 
 				string color = string.Empty;
 				if ( CurrentVisualStyle == VisualStyle.Office2003Blue ) color = "#7F9DB9";
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Olive ) color = "#A3AD9C";
 				else if ( CurrentVisualStyle == VisualStyle.Office2003Silver ) color = "#A6A6C0";
 
-				style.JNSBO( "border-left-color", string.Format( "{0} !important", color ) );
+				style.SetStyleAttribute( "border-left-color", string.Format( "{0} !important", color ) );
 
-				style.JNSBO( "background-image", string.Format( "URL({0})",
+				style.SetStyleAttribute( "background-image", string.Format( "URL({0})",
 					calendarCombo.Page.ClientScript.GetWebResourceUrl( typeof( CalendarCombo ), GetResourceName( "ResourcesArrowsBgR.gif" ) ) ) );
 			}
 		}
