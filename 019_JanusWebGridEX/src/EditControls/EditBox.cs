@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX.EditControls
             get
             {
                 if(clientTheme==null)
-                    clientTheme=new GridEX.EditControls.Internal.JNSBT(this,this.VisualStyle);
+                    clientTheme=new Internal.JNSBT(this,this.VisualStyle);
                 return clientTheme;
             }
         }

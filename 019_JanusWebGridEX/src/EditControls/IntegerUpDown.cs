@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX.EditControls
 				{
 					if (NullBehavior == NumericEditNullBehavior.AllowNull)
 						return null;
-					if (NullBehavior == NumericEditNullBehavior.DatabaseDefaultWhenNull)
+					if (NullBehavior == NumericEditNullBehavior.AllowDBNull)
 						return DBNull.Value;
 					return 0;
 				}
@@ -430,6 +430,12 @@ namespace Janus.Web.GridEX.EditControls
 			}
 		}
 
+		// The URL of an image embedded in the assembly, named by its path under the assembly's root namespace.
+		internal string GetRenderedImageSource(string imageName)
+		{
+			return Page.ClientScript.GetWebResourceUrl(typeof(IntegerUpDown), String.Format("Janus.Web.GridEX.{0}", imageName));
+		}
+
 		/// <include file='IntegerUpDown.doc.xml' path='docs/doc[@for="IntegerUpDown.InvalidEditControlCopy"]/*' />
 		protected internal override string InvalidEditControlCopy
 		{
@@ -641,7 +647,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 
 				GridEXFormatStyle controlStyle = new GridEXFormatStyle(ControlStyle);
-				controlStyle.Render(output);
+				controlStyle.AddAttributesToRender(output);
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td); // TD begin
 
