@@ -91,7 +91,7 @@ namespace Janus.Web.UI.Tests
 	{
 	}
 
-	// The sample site's Janus.Web.UI pages, copied beside the test assembly with the assemblies in its bin.
+	// The sample site's pages, each folder of them copied beside the test assembly with the assemblies in its bin.
 	public class SiteFixture
 	{
 		readonly PageHost host;
@@ -106,15 +106,18 @@ namespace Janus.Web.UI.Tests
 			if (Directory.Exists(site))
 				Directory.Delete(site, true);
 			Directory.CreateDirectory(Path.Combine(site, "bin"));
-			Directory.CreateDirectory(Path.Combine(site, "UI"));
 			foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
 				if (file.EndsWith(".dll") || file.EndsWith(".pdb"))
 					File.Copy(file, Path.Combine(site, "bin", Path.GetFileName(file)));
 			// The assemblies load from bin itself, so that failures name their source lines.
 			File.WriteAllText(Path.Combine(site, "web.config"), File.ReadAllText(Path.Combine(source, "web.config"))
 				.Replace("<system.web>", "<system.web>\n\t\t<hostingEnvironment shadowCopyBinAssemblies=\"false\" />"));
-			foreach (string file in Directory.GetFiles(Path.Combine(source, "UI")))
-				File.Copy(file, Path.Combine(site, "UI", Path.GetFileName(file)));
+			foreach (string folder in Directory.GetDirectories(source))
+			{
+				Directory.CreateDirectory(Path.Combine(site, Path.GetFileName(folder)));
+				foreach (string file in Directory.GetFiles(folder))
+					File.Copy(file, Path.Combine(site, Path.GetFileName(folder), Path.GetFileName(file)));
+			}
 			host = (PageHost)ApplicationHost.CreateApplicationHost(typeof(PageHost), "/", site);
 		}
 

@@ -1,0 +1,49 @@
+using System;
+using Janus.Web.UI.Tests;
+using Xunit;
+
+namespace Janus.Web.GridEX.Tests
+{
+	// The stand-alone edit controls (GridEX/Editors.aspx): each renders its field and takes back the value a
+	// browser posts in it.
+	[Collection("Site")]
+	public class EditorTests
+	{
+		SiteFixture site;
+
+		public EditorTests(SiteFixture site)
+		{
+			this.site = site;
+		}
+
+		[Fact]
+		public void EditorsRenderAndTakeBackThePostedValues()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			Assert.Contains("name=\"Phone\"", html);
+			Assert.Contains("name=\"Quantity_edit\"", html);
+			string result = site.Post("GridEX/Editors.aspx", html,
+				"Phone", "555-1234",
+				"Quantity_edit", "7",
+				"Delivery_CalendarPopup_value", "2024,6|2024,6,15",
+				"Product_ComposedValue", "1_desk",
+				"Send", "Send");
+			Assert.Contains("Phone 555-1234; quantity 7; delivery 2024-06-15; product desk", result);
+		}
+
+		[Fact]
+		public void TrialLicenceAlertsInTheBrowser()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			Assert.Contains("alert(", html);
+		}
+
+		[Fact]
+		public void QuantityThatIsNoNumberKeepsThePreviousValue()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			string result = site.Post("GridEX/Editors.aspx", html, "Quantity_edit", "many", "Send", "Send");
+			Assert.Contains("quantity 1;", result);
+		}
+	}
+}
