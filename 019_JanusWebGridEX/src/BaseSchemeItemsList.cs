@@ -4,18 +4,18 @@ using System.Web.UI;
 namespace Janus.Web.GridEX
 {
 	/// <summary>
-	/// The base of the lists that give the CSS class or text of a control's scheme items: each item has a default
-	/// and may be customized; only customized items are stored.
+	/// The base of the scheme item lists: for each item a default value and the value the page sets, which
+	/// replaces the default. The set values are kept in the view state and can be copied to a stored list.
 	/// </summary>
-	public abstract class BaseSchemeItemsList : IDesignerSchemeItemsList, IStateManager
+	public abstract class BaseSchemeItemsList : IStateManager, IDesignerSchemeItemsList
 	{
 		/// <summary>
-		/// Separates the lines of an item that holds several (the month names of a calendar, for example).
+		/// Separates the parts of a value that holds a list (month names, interval names).
 		/// </summary>
-		protected static readonly string LineSeparator = Environment.NewLine;
+		protected const string LineSeparator = "\n";
 
 		/// <summary>
-		/// The customized value of each item, or null where the default applies.
+		/// The values set for the items; null where the default is used.
 		/// </summary>
 		protected string[] itemListStrings;
 
@@ -26,90 +26,82 @@ namespace Janus.Web.GridEX
 
 		private bool isTrackingViewState;
 
-		protected BaseSchemeItemsList(int itemCount)
+		protected BaseSchemeItemsList(int count)
 		{
-			this.itemListStrings = new string[itemCount];
-			this.defaultStrings = new string[itemCount];
-			this.LoadDefaults();
+			itemListStrings = new string[count];
+			defaultStrings = new string[count];
+			LoadDefaults();
 		}
 
 		/// <summary>
-		/// Fills the default values; the base gives every item an empty default.
+		/// Fills the default values; every item defaults to an empty string.
 		/// </summary>
 		protected virtual void LoadDefaults()
 		{
-			for (int i = 0; i < this.defaultStrings.Length; i++)
-			{
-				this.defaultStrings[i] = string.Empty;
-			}
+			for (int i = 0; i < defaultStrings.Length; i++)
+				defaultStrings[i] = string.Empty;
 		}
 
 		/// <summary>
-		/// Whether any item is customized.
+		/// Gets whether a value was set for any item.
 		/// </summary>
 		public bool IsDirty()
 		{
-			foreach (string s in this.itemListStrings)
+			foreach (string s in itemListStrings)
 			{
 				if (s != null)
-				{
 					return true;
-				}
 			}
 			return false;
 		}
 
 		/// <summary>
-		/// Adds each customized item, with its value, to the given stored list.
+		/// Adds each item whose value was set to the stored list.
 		/// </summary>
 		public void CopySchemeItemsTo(StoredSchemeItemsList list)
 		{
-			for (int i = 0; i < this.itemListStrings.Length; i++)
+			for (int i = 0; i < itemListStrings.Length; i++)
 			{
-				if (this.itemListStrings[i] != null)
-				{
-					list.Add(i, this.itemListStrings[i]);
-				}
+				if (itemListStrings[i] != null)
+					list.Add(i, itemListStrings[i]);
 			}
 		}
 
 		string IDesignerSchemeItemsList.GetDefaultValue(int itemID)
 		{
-			return this.defaultStrings[itemID];
+			return defaultStrings[itemID];
 		}
 
 		string IDesignerSchemeItemsList.GetCustomizedValue(int itemID)
 		{
-			return this.itemListStrings[itemID];
+			return itemListStrings[itemID];
 		}
 
 		void IDesignerSchemeItemsList.SetCustomizedValue(int itemID, string value)
 		{
-			this.itemListStrings[itemID] = value;
+			itemListStrings[itemID] = value;
 		}
 
 		bool IStateManager.IsTrackingViewState
 		{
-			get { return this.isTrackingViewState; }
-		}
-
-		void IStateManager.LoadViewState(object state)
-		{
-			string[] saved = state as string[];
-			if (saved != null)
-			{
-				Array.Copy(saved, this.itemListStrings, Math.Min(saved.Length, this.itemListStrings.Length));
-			}
-		}
-
-		object IStateManager.SaveViewState()
-		{
-			return this.IsDirty() ? (string[])this.itemListStrings.Clone() : null;
+			get { return isTrackingViewState; }
 		}
 
 		void IStateManager.TrackViewState()
 		{
-			this.isTrackingViewState = true;
+			isTrackingViewState = true;
+		}
+
+		object IStateManager.SaveViewState()
+		{
+			return IsDirty() ? (string[])itemListStrings.Clone() : null;
+		}
+
+		void IStateManager.LoadViewState(object state)
+		{
+			string[] values = state as string[];
+			if (values != null)
+				Array.Copy(values, itemListStrings, Math.Min(values.Length, itemListStrings.Length));
 		}
 	}
 }
