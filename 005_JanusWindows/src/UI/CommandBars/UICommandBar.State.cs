@@ -42,6 +42,11 @@ namespace Janus.Windows.UI.CommandBars
 		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
 		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
 		private JNSCT aaa { get { return this.childMenu; } set { this.childMenu = value; } }
+		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
+		// has the focus.
+		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
+		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
 		internal JNSBC L() { return this.WindowSizedKEandling; }

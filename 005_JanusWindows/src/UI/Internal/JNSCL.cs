@@ -469,6 +469,16 @@ namespace Janus.Windows.UI.Internal
             return base.List.Contains(value);
         }
 
+        // The command bar (036) reaches the same members under these names.
+        internal JNSCK a(int index) { return this[index]; }
+        internal void a(JNSCK value) { this.Add(value); }
+        internal void b(JNSCK value) { this.Remove(value); }
+        internal bool dcp(JNSCK value) { return this.Contains(value); }
+        internal JNSCL a(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal JNSCL GetElement(int index) { return this.GetItem(index); }
+        internal JNSCL GetElement(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal JNSCL FindByCommand(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+
         #endregion
     }
 

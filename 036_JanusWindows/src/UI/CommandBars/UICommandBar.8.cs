@@ -18,6 +18,8 @@ using System.Windows.Forms;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
 using Timer=System.Windows.Forms.Timer;
+using UIElement = Janus.Windows.UI.Internal.JNSCL;
+using UIRebarMenu = Janus.Windows.UI.Internal.JNSCT;
 
 namespace Janus.Windows.UI.CommandBars
 {

@@ -18,6 +18,8 @@ using System.Security;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Internal;
+using CommandItem = Janus.Windows.UI.Internal.JNSCL;
+using CommandItemCollection = Janus.Windows.UI.Internal.ControlItemCollection;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -35,7 +37,6 @@ namespace Janus.Windows.UI.CommandBars
         private Container components;
         internal CommandItemCollection items;
         internal bool needsLayout;
-        private CommandBarLayoutEngine layoutEngine;
         internal bool suspendPaint;
         private Timer timer;
         private bool activated;
@@ -62,8 +63,6 @@ namespace Janus.Windows.UI.CommandBars
         private View view;
         private DropDownAnimation animation;
         private UICommand activeCommand;
-        private CommandBarState barState;
-        private CommandBarDockInfo dockInfo;
         internal UIRebar rebar;
         private InheritableBoolean commandsAutoSize;
         private bool serializeVisibleState;
@@ -75,10 +74,8 @@ namespace Janus.Windows.UI.CommandBars
         private JNSCT childMenu;
         private InheritableBoolean allowDelete;
         private bool customizing;
-        private ToolTipHelper toolTipHelper;
         private CommandItem hotItem;
         private CommandItem pressedItem;
-        private DragDropHelper dragHelper;
         private ToolTip toolTip;
         private CommandItem focusedItem;
         private CommandItem dropTargetItem;
@@ -105,8 +102,6 @@ namespace Janus.Windows.UI.CommandBars
         internal bool showAccelerators;
         internal System.Drawing.Color customBackColor;
         internal CommandItem chevronItem;
-        internal KeyboardNavigator keyboardNavigator;
-        private MenuLoopHandler menuLoopHandler;
         private UICommand lastClickedCommand;
         internal CommandItem mdiButtonsItem;
         internal bool inMenuLoop;
