@@ -56,6 +56,13 @@ namespace Janus.Windows.UI.CommandBars
 		internal Office2007ColorScheme E() { return this.InheritsOffice2007ColorScheme; }
 		internal Color F() { return this.InheritsOffice2007CustomColor; }
 		internal JNSCT P() { return this.PopupMenu; }
+		internal JanusColorScheme z() { return this.InheritsColorSchema; }
+		internal UIRebar M() { return this.ParentRebar; }
+		// True while the bar lies horizontally (docked top or bottom, or floating).
+		internal bool I() { return this.zj; }
+		// The longest and the shortest length the bar may take along its row.
+		internal int al() { return this.LengthMax; }
+		internal int ak() { return this.MinimumLength; }
 
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
