@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI.CommandBars
@@ -63,6 +64,11 @@ namespace Janus.Windows.UI.CommandBars
 		// The longest and the shortest length the bar may take along its row.
 		internal int al() { return this.LengthMax; }
 		internal int ak() { return this.MinimumLength; }
+		// The row the bar lies in and the rebar that holds it.
+		internal void a(JNSBC row) { this.zq = row; }
+		internal JNSBC GetRow() { return this.zq; }
+		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
+		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
 
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }

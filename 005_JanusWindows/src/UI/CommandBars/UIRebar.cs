@@ -7,12 +7,13 @@ using System.Windows.Forms;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Design;
 using Janus.Windows.UI.Internal;
+using RebarRow = Janus.Windows.UI.CommandBars.JNSBC;
 
 namespace Janus.Windows.UI.CommandBars
 {
 	[ToolboxItem(false)]
 	[Designer(typeof(RebarDesigner))]
-	public partial class UIRebar : Control, ICommandBarContainer, IFormatStyleOwner, IJanusXmlLayoutsSupport, ISupportInitialize
+	public partial class UIRebar : Control, IRebarOwner, IFormatStyleOwner, IJanusXmlLayoutsSupport, ISupportInitialize
 	{
 		internal bool isInitializing = false;
 		private bool needsBarArrange = false;
@@ -1018,7 +1019,7 @@ namespace Janus.Windows.UI.CommandBars
 			return lastX;
 		}
 
-		bool ICommandBarContainer.IsInitializing
+		bool IRebarOwner.IsInitializing
 		{
 			get { return isInitializing; }
 		}
@@ -1027,7 +1028,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// The bar is linked to this rebar before it is added to Controls, so the bar already knows
 		/// its container when PlaceBar runs.
 		/// </summary>
-		void ICommandBarContainer.OnBarAdded(UICommandBar commandBar)
+		void IRebarOwner.OnBarAdded(UICommandBar commandBar)
 		{
 			commandBar.SetRebar(this);
 			if (UIHelper.GetTopLevelControl(this) == null)
@@ -1045,7 +1046,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// The catch block repeats the same removal steps so that a failure in one step still
 		/// leaves the bar detached. The manager drops this rebar once no rows remain.
 		/// </summary>
-		void ICommandBarContainer.OnBarRemoved(UICommandBar commandBar)
+		void IRebarOwner.OnBarRemoved(UICommandBar commandBar)
 		{
 			commandBar.ownerRebar = null;
 			try
@@ -1092,12 +1093,12 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 		
-		UICommandManager ICommandBarContainer.GetCommandManagerOwner()
+		UICommandManager IRebarOwner.GetCommandManagerOwner()
 		{
 			return CommandManager;
 		}
 		
-		void ICommandBarContainer.Invalidate()
+		void IRebarOwner.Invalidate()
 		{
 			this.Invalidate();
 		}

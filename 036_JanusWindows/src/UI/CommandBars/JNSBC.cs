@@ -1848,5 +1848,45 @@ namespace Janus.Windows.UI.CommandBars
         {
             return this.rebar.CommandManager;
         }
+
+        // The rebar (UIRebar) reaches the row under these names: its bars, its thickness with the rows
+        // wrapped below it, its index and the index asked for when it was dragged, the thickness its
+        // bars need, and its orientation.
+        internal UICommandBarCollection GetBars() { return this.commandBars; }
+        internal int GetExtent() { return this.TotalThickness; }
+        internal int GetIndex() { return this.rowIndex; }
+        internal void SetIndex(int index) { this.rowIndex = index; }
+        internal int GetRequestedIndex() { return this.savedRowIndex; }
+        internal void SetRequestedIndex(int index) { this.savedRowIndex = index; }
+        internal int MeasureExtent() { return this.MaxBarExtent; }
+        internal void SetHorizontal(bool value) { this.horizontal = value; }
+        internal void RestoreBars() { this.ResetBarPositions(); }
+        internal bool ArrangeLines() { return this.WrapOverflowingBar(); }
+
+        // The command bar (UICommandBar) reaches the row under these names: its bounds and bars, the
+        // lowest and highest place a bar may take on it, the end a bar may reach and the length that
+        // fits it, and the push of the bars that follow a moved bar.
+        internal ref Rectangle ayc { get { return ref this.Bounds; } }
+        internal UICommandBarCollection a() { return this.commandBars; }
+        internal bool cyx(UICommandBar bar) { return this.commandBars.Contains(bar); }
+        internal int a(UICommandBar bar) { return this.GetMinimumLeft(bar); }
+        internal int b(UICommandBar bar) { return this.GetMinimumTop(bar); }
+        internal int c(UICommandBar bar) { return this.GetMaximumTop(bar); }
+        internal int d(UICommandBar bar) { return this.GetMaximumLeft(bar); }
+        internal int e(UICommandBar bar) { return this.GetBarLimit(bar); }
+        internal int f(UICommandBar bar) { return this.GetFittingLength(bar); }
+        internal void a(UICommandBar bar, int delta) { this.PushBarsHorizontally(bar, delta); }
+        internal void b(UICommandBar bar, int delta) { this.PushBarsVertically(bar, delta); }
+        internal void cyz() { this.UpdateBarsLength(); }
+        internal bool ayd { get { return this.customizing; } set { this.customizing = value; } }
+
+        internal void SetNeedsArrange(bool value)
+        {
+            if (value)
+            {
+                this.UpdateBarsLength();
+                this.ArrangeBars();
+            }
+        }
     }
 }
