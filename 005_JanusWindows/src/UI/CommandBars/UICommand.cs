@@ -23,7 +23,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     [ToolboxItem(false), TypeConverter(typeof(UICommandConverter)), DefaultProperty("CommandType"), DesignTimeVisible(false)]
     [DesignerSerializer(typeof(UICommandSerializer), typeof(CodeDomSerializer)), DefaultEvent("Click")]
-    public class UICommand : Component, IDisposable, ICommandOwner, IFormatStyleOwner, IJanusXmlLayoutsSupport
+    public partial class UICommand : Component, IDisposable, ICommandOwner, IFormatStyleOwner, IJanusXmlLayoutsSupport
     {
         #region Private Members
 
