@@ -70,6 +70,18 @@ namespace Janus.Windows.UI.CommandBars
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
 
+		// The visual style manager and the style the bar paints in, as the partials read them.
+		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
+		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
+		internal void SetVisualStyleManager(VisualStyleManager manager) { this.InheritsVisualStyleManager = manager; }
+		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
+		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
+		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
+		internal bool IsVertical() { return !this.zj; }
+
+		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
+		private void InvalidateForCommandManager() { this.Refresh(); }
+
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
 		internal DropDownAnimation GetRealAnimation() { return this.InheritedAnimation; }

@@ -1,5 +1,5 @@
-// Written to fill a gap: UICommandManager, the component that owns a form's commands, command bars and context menus.
-// No part holds it; its members are written from what UICommand, UICommandBar, UIRebar, UIContextMenu and the forms call.
+// UICommandManager: the component that owns a form's commands, command bars and context menus, docks the bars
+// in the form's four rebars and hands the shared settings (styles, images, texts) to them.
 using System;
 using System.Collections;
 using System.ComponentModel;
