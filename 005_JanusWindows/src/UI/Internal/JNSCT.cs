@@ -177,6 +177,24 @@ namespace Janus.Windows.UI.Internal
 		private JNSCK cba;
 		
 		/// <summary>
+		/// A menu of the commands, opened from the item parentItem of owner (a bar, a context menu or
+		/// another menu) with the popup settings given; a popup menu is a window of its own with a
+		/// shadow, a menu laid out inside a bar is not.
+		/// </summary>
+		internal JNSCT(UICommandCollection commands, JNSCL parentItem, JNSK owner, UIPopupSettings popupSettings, bool popup)
+		{
+			q();
+			cam = commands;
+			byg = parentItem;
+			cao = owner;
+			byz = popupSettings;
+			bzq = popup;
+			byn = new ControlItemCollection(this);
+			cal = new ControlItemCollection(this);
+			a();
+		}
+		
+		/// <summary>
 		/// Subscribes b(object, EventArgs) to every command in cam so a change to any command
 		/// repaints this menu; b() undoes it with the same handler, so the two must stay paired.
 		/// </summary>
