@@ -78,6 +78,14 @@ namespace Janus.Windows.UI.CommandBars
 		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
 		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
 		internal bool IsVertical() { return !this.zj; }
+		internal View C() { return this.InheritsView; }
+		internal JNSX K() { return this.Floater; }
+		// The command of the button at the bar's end that opens the customize menu.
+		internal UICommand q() { return this.GetCustomizeCommand(); }
+		internal CommandStyle d(UICommand command) { return this.GetStyle(command); }
+		// The rows place the bar along their length.
+		internal void d(int locationY) { this.SetLocationY(locationY); }
+		internal void e(int locationX) { this.SetLocationX(locationX); }
 
 		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
 		private void InvalidateForCommandManager() { this.Refresh(); }
