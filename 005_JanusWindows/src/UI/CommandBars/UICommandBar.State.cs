@@ -87,6 +87,17 @@ namespace Janus.Windows.UI.CommandBars
 		internal void d(int locationY) { this.SetLocationY(locationY); }
 		internal void e(int locationX) { this.SetLocationX(locationX); }
 
+		// The element the pointer holds down, the selected element and the element the tooltip
+		// shows; the open popup menu and the focused element under the names the input code uses.
+		private JNSCL aae;
+		private JNSCL aaf;
+		private JNSCL aaj;
+		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
+		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
+		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
+		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+
 		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
 		private void InvalidateForCommandManager() { this.Refresh(); }
 

@@ -239,6 +239,18 @@ namespace Janus.Windows.UI.Internal
         internal ref Janus.Windows.UI.CommandBars.UICommand boo { get { return ref this.Command; } }
         internal ref Janus.Windows.UI.CommandBars.UICommand cdo { get { return ref this.Command; } }
         internal ref Janus.Windows.UI.CommandBars.UICommandBar cdm { get { return ref this.Owner; } }
+        internal ref Janus.Windows.UI.CommandBars.UICommandBar bon { get { return ref this.Owner; } }
+        // The command bar (036) reads the open submenu, the rectangles, the focus and the index under
+        // these names, the popup menu the check box under bot.
+        internal ref bool e { get { return ref this.SubMenuOpen; } }
+        internal ref bool Expanded { get { return ref this.SubMenuOpen; } }
+        internal ref bool MouseDown { get { return ref this.Pressed; } }
+        internal ref Rectangle ImageRectangle { get { return ref this.ImageBounds; } }
+        internal ref Rectangle TextRectangle { get { return ref this.TextBounds; } }
+        internal ref Rectangle DropDownRectangle { get { return ref this.ArrowBounds; } }
+        internal ref Rectangle bot { get { return ref this.CheckBounds; } }
+        internal bool IsKeyboardFocus { get { return this.Focused; } set { this.Focused = value; } }
+        internal int RelativeIndex { get { return this.CollectionIndex; } }
 
         /// <summary>
         /// The box of the edit part of a combo or text-box command; empty for other commands.

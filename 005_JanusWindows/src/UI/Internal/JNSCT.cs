@@ -4862,6 +4862,12 @@ namespace Janus.Windows.UI.Internal
 			return cax;
 		}
 		
+		// The command bar reads the item the menu opened from under this name.
+		internal JNSCL aml
+		{
+			get { return byg; }
+		}
+		
 		/// <summary>
 		/// Changes the hot item. When the old item's hosted control has focus, the change is
 		/// refused so typing there is not interrupted.
