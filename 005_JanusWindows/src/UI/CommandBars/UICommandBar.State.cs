@@ -87,6 +87,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal void d(int locationY) { this.SetLocationY(locationY); }
 		internal void e(int locationX) { this.SetLocationX(locationX); }
 
+		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
+		internal void a(JNSCT menu) { this.aaa = menu; }
+
 		// The element the pointer holds down, the selected element and the element the tooltip
 		// shows; the open popup menu and the focused element under the names the input code uses.
 		private JNSCL aae;
@@ -157,7 +160,8 @@ namespace Janus.Windows.UI.CommandBars
 		private int _commandBarIndex;
 		internal int preferRowIndex = -1;
 		internal int indexInCommandManager = -1;
-		internal bool abr;
+		// The grip at the bar's start.
+		internal JNSCK abr;
 		private bool zj;
 		internal bool yd;
 		private bool abi;

@@ -173,6 +173,7 @@ namespace Janus.Windows.UI.Internal
         internal void c(bool value) { this.Hot = value; }
         internal bool d() { return this.Pressed; }
         internal void d(bool value) { this.Pressed = value; }
+        internal ref bool MouseDown { get { return ref this.Pressed; } }
 
         public Rectangle TextBounds = Rectangle.Empty;
 
@@ -244,7 +245,6 @@ namespace Janus.Windows.UI.Internal
         // these names, the popup menu the check box under bot.
         internal ref bool e { get { return ref this.SubMenuOpen; } }
         internal ref bool Expanded { get { return ref this.SubMenuOpen; } }
-        internal ref bool MouseDown { get { return ref this.Pressed; } }
         internal ref Rectangle ImageRectangle { get { return ref this.ImageBounds; } }
         internal ref Rectangle TextRectangle { get { return ref this.TextBounds; } }
         internal ref Rectangle DropDownRectangle { get { return ref this.ArrowBounds; } }
