@@ -17,6 +17,22 @@ namespace Janus.Windows.UI.CommandBars
         {
         }
 
+        // The group's thickness across the row (b), whether it is a row made only of a separator
+        // (bgr), and its length along the row under the name the layout uses (bgs).
+        internal int b;
+
+        internal bool bgr;
+
+        internal ref int bgs
+        {
+            get { return ref this.Width; }
+        }
+
+        internal ArrayList a()
+        {
+            return this.Items;
+        }
+
         internal ArrayList Items
         {
             get

@@ -510,6 +510,12 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
+        // The rows ask for their bars in order under this name.
+        internal ArrayList a(bool horz, bool compareMergeRow)
+        {
+            return GetSortedBars(horz, compareMergeRow);
+        }
+
         internal ArrayList GetSortedBars(bool horz, bool compareMergeRow)
         {
             return GetSortedBars(horz, compareMergeRow, false);
