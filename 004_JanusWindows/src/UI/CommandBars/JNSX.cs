@@ -13,9 +13,9 @@ namespace Janus.Windows.UI.CommandBars
   internal class JNSX : Form, JNSA
   {
     private System.ComponentModel.Container components = null;
-    internal Janus.Windows.UI.Internal.JNSBZ ns = null;
-    private Janus.Windows.UI.Internal.JNSCA dropDownButton = null;
-    private Janus.Windows.UI.Internal.JNSBZ closeButton = null;
+    internal Janus.Windows.UI.Internal.JNSCK ns = null;
+    private Janus.Windows.UI.Internal.JNSCL dropDownButton = null;
+    private Janus.Windows.UI.Internal.JNSCK closeButton = null;
     private Janus.Windows.UI.Internal.JNSBQ dropDownShadow = null;
     internal bool nw = false;
     string tagText = "";
@@ -25,8 +25,8 @@ namespace Janus.Windows.UI.CommandBars
     internal Point oc = Point.Empty;
     internal JNSCG ob = null;
     private bool dropDownShowing;
-    private Janus.Windows.UI.Internal.JNSBZ hotItem = null;
-    private Janus.Windows.UI.Internal.JNSBZ pressedItem = null;
+    private Janus.Windows.UI.Internal.JNSCK hotItem = null;
+    private Janus.Windows.UI.Internal.JNSCK pressedItem = null;
     private bool layoutDirty = true;
     private Janus.Windows.UI.Internal.JNSCM renderer = null;
     public JNSX(UICommandBar commandBar)
@@ -281,7 +281,7 @@ namespace Janus.Windows.UI.CommandBars
       if (this.pressedItem != null && this.pressedItem.azp.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
         this.d().d(true);
       // Mouse-up always ends any press and drag state; the drag helper is finished and dropped.
-      this.b((Janus.Windows.UI.Internal.JNSBZ)null);
+      this.b((Janus.Windows.UI.Internal.JNSCK)null);
       this.oc = Point.Empty;
       if (this.ob != null)
       {
@@ -299,7 +299,7 @@ namespace Janus.Windows.UI.CommandBars
       if (this.ns == null) return;
       Point point = this.PointToClient(Cursor.Position);
       if (!this.ns.azp.Contains(point)) return;
-      Janus.Windows.UI.Internal.JNSBZ
+      Janus.Windows.UI.Internal.JNSCK
         item = this.HitTest(point.X, point.Y);
       if (item == null)
       {
@@ -313,7 +313,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         // The window is raised in place without activation before hit testing.
         BRARORA.a(this.Handle, new IntPtr(0), this.Location.X, this.Location.Y, 0, 0, 0x0011);
-        Janus.Windows.UI.Internal.JNSBZ
+        Janus.Windows.UI.Internal.JNSCK
           item = null;
         if (!this.IsCustomizing()) item = this.HitTest(e.X, e.Y);
         if (item != null)
@@ -369,11 +369,11 @@ namespace Janus.Windows.UI.CommandBars
         if (!this.IsCustomizing() && this.d().CommandManager.ShowQuickCustomizeMenu) this.d().CommandManager.c(this);
       }
     }
-    internal Janus.Windows.UI.Internal.JNSBZ h()
+    internal Janus.Windows.UI.Internal.JNSCK h()
     {
       return this.hotItem;
     }
-    internal void a(Janus.Windows.UI.Internal.JNSBZ item)
+    internal void a(Janus.Windows.UI.Internal.JNSCK item)
     {
       if (this.hotItem != item)
       {
@@ -382,14 +382,14 @@ namespace Janus.Windows.UI.CommandBars
         if (this.hotItem != null) this.hotItem.c(true);
       }
     }
-    internal Janus.Windows.UI.Internal.JNSBZ i()
+    internal Janus.Windows.UI.Internal.JNSCK i()
     {
       return this.pressedItem;
     }
     /// <summary>
     /// Releasing the previous press also destroys the drop-down shadow that belongs to it.
     /// </summary>
-    internal void b(Janus.Windows.UI.Internal.JNSBZ item)
+    internal void b(Janus.Windows.UI.Internal.JNSCK item)
     {
       if (this.pressedItem != item)
       {
@@ -410,7 +410,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// The close button is tested first, so it wins if the two rectangles ever overlap.
     /// </summary>
-    private Janus.Windows.UI.Internal.JNSBZ HitTest(int x, int y)
+    private Janus.Windows.UI.Internal.JNSCK HitTest(int x, int y)
     {
       if (this.closeButton != null && this.closeButton.azp.Contains(x, y)) return this.closeButton;
       if (this.dropDownButton != null && this.dropDownButton.azp.Contains(x, y)) return this.dropDownButton;
@@ -419,7 +419,7 @@ namespace Janus.Windows.UI.CommandBars
     protected override void OnMouseLeave(EventArgs e)
     {
       base.OnMouseLeave(e);
-      this.a((Janus.Windows.UI.Internal.JNSBZ)null);
+      this.a((Janus.Windows.UI.Internal.JNSCK)null);
     }
     protected override void OnMouseMove(MouseEventArgs e)
     {
@@ -440,7 +440,7 @@ namespace Janus.Windows.UI.CommandBars
         // then.
         if (this.IsCustomizing())
           return;
-        Janus.Windows.UI.Internal.JNSBZ
+        Janus.Windows.UI.Internal.JNSCK
           item = this.HitTest(e.X, e.Y);
         this.a(item);
       }
@@ -502,7 +502,7 @@ namespace Janus.Windows.UI.CommandBars
         int width = this.dropDownButton.azp.Width - 2;
         this.DrawDropDownArrow(graphics, width, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
         Pen pen = new Pen(JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
-        if (((Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton).d())
+        if (((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).d())
         {
           Rectangle pressedBounds = this.dropDownButton.azp;
           pressedBounds.Inflate(-2, 0);
@@ -512,7 +512,7 @@ namespace Janus.Windows.UI.CommandBars
           graphics.DrawLine(pen, pressedBounds.X, pressedBounds.Y, pressedBounds.Right - 1, pressedBounds.Y);
           graphics.DrawLine(pen, pressedBounds.Right - 1, pressedBounds.Y, pressedBounds.Right - 1, pressedBounds.Bottom - 1);
         }
-        else if (((Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton).c())
+        else if (((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).c())
         {
           Rectangle hotBounds = this.dropDownButton.azp;
           hotBounds.Inflate(-2, -2);
@@ -638,9 +638,9 @@ namespace Janus.Windows.UI.CommandBars
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
     {
       bool
-        hot = ((Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton).c();
+        hot = ((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).c();
       bool
-        pressed = ((Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton).d() || this.dropDownShowing;
+        pressed = ((Janus.Windows.UI.Internal.JNSCK)this.dropDownButton).d() || this.dropDownShowing;
       // In Standard style, or while pressed, the hot look is dropped.
       if ((this.d().D() == VisualStyle.Standard) ||
         (pressed)) hot = false;
@@ -690,7 +690,7 @@ namespace Janus.Windows.UI.CommandBars
             format.ForeColor = SystemColors.ControlText;
             borderColor = this.renderer.J;
           }
-          JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+          JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
           format.dgz();
@@ -716,7 +716,7 @@ namespace Janus.Windows.UI.CommandBars
             graphics.FillRectangle(brush, this.dropDownButton.azp);
           }
         }
-        JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+        JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
         format.dgz();
@@ -789,7 +789,7 @@ namespace Janus.Windows.UI.CommandBars
         this.commandBar.Location = new Point(left, top + captionHeight);
         this.Size = new Size(this.commandBar.Width + border.Width, this.commandBar.Height + captionHeight + border.Height);
       }
-      this.ns = new Janus.Windows.UI.Internal.JNSBZ();
+      this.ns = new Janus.Windows.UI.Internal.JNSCK();
       this.ns.azp = new Rectangle(left, top, this.Width - border.Width, captionHeight);
       this.ns.azn = this.ns.azp;
       // Buttons are placed from the caption's right end leftward; right tracks where the text must
@@ -797,7 +797,7 @@ namespace Janus.Windows.UI.CommandBars
       int right = this.ns.azp.Right - captionHeight;
       if (this.d().p())
       {
-        this.closeButton = new Janus.Windows.UI.Internal.JNSBZ(this);
+        this.closeButton = new Janus.Windows.UI.Internal.JNSCK(this);
         if (this.commandBar.D() != VisualStyle.Standard || this.d().t())
         {
           this.closeButton.azp = new Rectangle(right, top, captionHeight, captionHeight);
@@ -816,7 +816,7 @@ namespace Janus.Windows.UI.CommandBars
         if (dropDownButton == null)
         {
           this.dropDownButton =
-            new Janus.Windows.UI.Internal.JNSCA((UICommand)null, "",
+            new Janus.Windows.UI.Internal.JNSCL((UICommand)null, "",
             this);
         }
         // In plain Standard style the options button sits on the left, so the caption text starts

@@ -151,6 +151,9 @@ namespace Janus.Windows.UI.Internal
 
         // The popup menu (JNSCT) reads and writes these fields under the names below.
         internal ref Rectangle bol { get { return ref this.Bounds; } }
+        // The floating bar's window (JNSX) reads its caption and button rectangles under these names.
+        internal ref Rectangle azp { get { return ref this.Bounds; } }
+        internal ref Rectangle azn { get { return ref this.TextBounds; } }
         internal ref Rectangle boi { get { return ref this.ImageBounds; } }
         internal ref Rectangle boj { get { return ref this.TextBounds; } }
         internal ref string bok { get { return ref this.Text; } }
@@ -208,6 +211,11 @@ namespace Janus.Windows.UI.Internal
         {
             this.Text = text;
             this.Command = command;
+        }
+        public JNSCL(Janus.Windows.UI.CommandBars.UICommand command, string text, System.Windows.Forms.Control parentControl)
+            : this(command, text)
+        {
+            this.ParentControl = parentControl;
         }
 
         #endregion
