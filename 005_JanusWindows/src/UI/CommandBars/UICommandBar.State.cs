@@ -86,6 +86,11 @@ namespace Janus.Windows.UI.CommandBars
 		// The rows place the bar along their length.
 		internal void d(int locationY) { this.SetLocationY(locationY); }
 		internal void e(int locationX) { this.SetLocationX(locationX); }
+		// The rows order bars by their index in the manager, move a bar's origin, and let a full-row bar
+		// take the whole row.
+		internal int g() { return this.GetCommandBarIndex(); }
+		internal void c(Point origin) { this.SetOrigin(origin); }
+		internal bool u() { return this.IsFullRowLayout(); }
 
 		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
 		internal void a(JNSCT menu) { this.aaa = menu; }
