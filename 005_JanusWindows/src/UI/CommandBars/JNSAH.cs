@@ -1025,42 +1025,4 @@ namespace Janus.Windows.UI.CommandBars
 
         #endregion
     }
-
-    [DefaultMember("Item")]
-    internal class JNSAI : CollectionBase
-    {
-        private UICommandManager commandManager = null;
-
-        internal JNSAI(UICommandManager commandManager)
-        {
-            this.commandManager = commandManager;
-        }
-
-        public void a(JNSAH container)
-        {
-            base.List.Add(container);
-        }
-
-        /// <summary>
-        /// Removing a window that is not in the list is ignored instead of throwing.
-        /// </summary>
-        public void b(JNSAH container)
-        {
-            if (base.List.Contains(container))
-                base.List.Remove(container);
-        }
-
-        /// <summary>
-        /// Returns the first window whose key matches, ignoring case under the invariant culture,
-        /// or null when none does.
-        /// </summary>
-        public JNSAH a(string key)
-        {
-            foreach (JNSAH commandBarContainer in this)
-                if (String.Compare(commandBarContainer.d(), key, true, CultureInfo.InvariantCulture) == 0)
-                    return commandBarContainer;
-
-            return null;
-        }
-    }
 }
