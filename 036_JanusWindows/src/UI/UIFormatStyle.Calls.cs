@@ -23,6 +23,17 @@ namespace Janus.Windows.UI
             return this.GetHighlightColor(selected, hasFocus, colorScheme);
         }
 
+        // The blend of the back colour and of its gradient towards white; 0 when the style sets none.
+        internal float b()
+        {
+            return this.Blend < 0 ? 0f : this.Blend;
+        }
+
+        internal float c()
+        {
+            return this.BlendGradient < 0 ? 0f : this.BlendGradient;
+        }
+
         internal Brush ForeBrush
         {
             get { return this.GetForegroundBrush(); }

@@ -1,4 +1,5 @@
 using System.Drawing;
+using Janus.Windows.UI.Dock.Internal;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Janus.Windows.Common;
@@ -99,7 +100,7 @@ namespace Janus.Windows.UI.Dock
                 // This adds 6 pixels to the font height. A 13-pixel font gives a 19-pixel caption.
                 captionHeight += 4 - 1 + 3;//4 border And 3 Round
                 
-                JNSCR imageHolder = panel.GetImageHolder();
+                PanelIcon imageHolder = panel.GetSmallIcon();
                 int imgAreaSize = _panelManager.GetImageSpace(imageHolder).Height;
                 // This adds 7 pixels to the image space height. A 16-pixel image gives 23, which
                 // beats a 19-pixel text caption, so the caption is then 23 pixels high.
@@ -186,7 +187,7 @@ namespace Janus.Windows.UI.Dock
             {
                 UIFormatStyle infoFormatStyle = null;
                 if (panel != null && panel.InfoText.Length > 0)
-                    infoFormatStyle = panel.GetInfoStyle(panel.GetIndicatorState());
+                    infoFormatStyle = panel.GetInfoTextFormatStyle(panel.ContainsFocus, panel.IsFloating());
                 DrawPanelCaptionForeground(g, titleStyle, panel, buttonBounds, font, captionFormatStyle, infoFormatStyle);
 
             }
@@ -281,10 +282,10 @@ namespace Janus.Windows.UI.Dock
             Font font = formatStyle.GetRenderingFont(tabControl.Font);
             int X = bounds.X + 2;
 
-            JNSCR imageHolder = tab.GetImageHolder();
-            Size size = tab.GetImageSpace();
+            PanelIcon imageHolder = tab.GetImageHolder();
+            Size size = tab.GetIconSize();
 
-            if (!imageHolder.IsEmpty)
+            if (!imageHolder.Empty)
             {
                 if (imageHolder.Image != null)
                 {
@@ -377,17 +378,17 @@ namespace Janus.Windows.UI.Dock
 
         public virtual void DrawTabHorizontalForeground(Graphics g, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds)
         {
-            Font font = panel.SetFont(formatStyle);
+            Font font = panel.GetCaptionFont(formatStyle);
             int X = bounds.X;
 
-            JNSCR imageHolder = panel.GetImageHolder();
-            if (!imageHolder.IsEmpty)
+            PanelIcon imageHolder = panel.GetSmallIcon();
+            if (!imageHolder.Empty)
             {
                 Size size = _panelManager.GetImageSpace(imageHolder);
                 // Layout is a 4-pixel gap, then the image, then another 4-pixel gap, then the
                 // text. With a 16-pixel image, text starts 24 pixels right of the tab edge.
                 X += 4;
-                DrawJNSCR(g, imageHolder, X, bounds.Y + (bounds.Height - size.Height) / 2, size, panel.Enabled);
+                DrawPanelIcon(g, imageHolder, X, bounds.Y + (bounds.Height - size.Height) / 2, size, panel.Enabled);
                 X = X + size.Width;
             }
 
@@ -471,17 +472,17 @@ namespace Janus.Windows.UI.Dock
             PanelCaptionDisplayMode captionDisplayMode = PanelCaptionDisplayMode.Text;
             if (panel != null)
             {
-                captionDisplayMode = panel.GetPanelCaptionDisplayMode();
+                captionDisplayMode = panel.GetCaptionDisplayMode();
                 if (captionDisplayMode == PanelCaptionDisplayMode.Image ||
                     captionDisplayMode == PanelCaptionDisplayMode.ImageAndText)
                 {
-                    JNSCR imageHolder = panel.GetImageHolder();
-                    if (!imageHolder.IsEmpty)
+                    PanelIcon imageHolder = panel.GetSmallIcon();
+                    if (!imageHolder.Empty)
                     {
                         Size size = _panelManager.GetImageSpace(imageHolder);
                         if (panel.ImageAlignment == PanelImageAlignment.Near)
                         {
-                            DrawJNSCR(g, imageHolder, textBounds.X, textBounds.Top + (textBounds.Height - size.Height) / 2, size, panel.Enabled);
+                            DrawPanelIcon(g, imageHolder, textBounds.X, textBounds.Top + (textBounds.Height - size.Height) / 2, size, panel.Enabled);
                             // A near image pushes the text right by the image width plus a 4-pixel
                             // gap. A far image only narrows the text area.
                             textBounds.X += size.Width + 4;
@@ -489,7 +490,7 @@ namespace Janus.Windows.UI.Dock
                         }
                         else
                         {
-                            DrawJNSCR(g, imageHolder, textBounds.Right - size.Width - 4, textBounds.Top + (textBounds.Height - size.Height) / 2, size, panel.Enabled);
+                            DrawPanelIcon(g, imageHolder, textBounds.Right - size.Width - 4, textBounds.Top + (textBounds.Height - size.Height) / 2, size, panel.Enabled);
                             textBounds.Width -= size.Width + 4;
                         }
                     }
@@ -548,7 +549,7 @@ namespace Janus.Windows.UI.Dock
                 // drawn after the caption.
                 if (panel.InfoText.Length > 0 && textBounds.Width > 0)
                 {
-                    switch (panel.GetInfoAlignment())
+                    switch (panel.GetInfoTextAlignment())
                     {
                         case PanelTextAlignment.Center:
                             textRenderer.SetStringAlignment(StringAlignment.Center);
@@ -586,7 +587,7 @@ namespace Janus.Windows.UI.Dock
         /// A plain Image is drawn with the system control colour, used when the image is disabled.
         /// Any other holder draws itself.
         /// </summary>
-        internal static void DrawJNSCR(Graphics g, JNSCR imageHolder, int x, int y, Size size, bool enabled)
+        internal static void DrawPanelIcon(Graphics g, PanelIcon imageHolder, int x, int y, Size size, bool enabled)
         {
             if (imageHolder.Image != null)
             {
@@ -612,7 +613,7 @@ namespace Janus.Windows.UI.Dock
 
         public virtual void DrawCaptionBorder(Graphics g, UIPanelBase panel, Rectangle captionBounds)
         {
-            Color panelColor = panel.GetCaptionBorderColor();
+            Color panelColor = panel.GetBorderCaptionColor();
             DrawBorderColor(g, captionBounds, panelColor);
         }
 
@@ -697,7 +698,7 @@ namespace Janus.Windows.UI.Dock
         }
 
 
-        public virtual void DrawBarGroupSmallButton(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, JNSCR image,
+        public virtual void DrawBarGroupSmallButton(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, PanelIcon image,
             UIFormatStyle formatStyle)
         {
             DrawBarGroupSmallButtonBackground(g, panel, bounds, state, formatStyle);
@@ -713,7 +714,7 @@ namespace Janus.Windows.UI.Dock
                 DrawBarGroupButtonBackground(g, panel, bounds, state, formatStyle);
         }
 
-        public virtual void DrawBarGroupSmallButtonForeground(Graphics g, UIPanelBase panel, Rectangle bounds, JNSCR imageHolder,
+        public virtual void DrawBarGroupSmallButtonForeground(Graphics g, UIPanelBase panel, Rectangle bounds, PanelIcon imageHolder,
             ButtonState state, UIFormatStyle formatStyle)
         {
             Rectangle imgBounds = bounds;
@@ -726,7 +727,7 @@ namespace Janus.Windows.UI.Dock
                 imgBounds.Y += (imgBounds.Height - imageSize.Height) / 2;
                 imgBounds.X += (imgBounds.Width - imageSize.Width) / 2;
 
-		        DrawJNSCR(g, imageHolder, imgBounds.X, imgBounds.Y, imageSize, panel.Enabled);
+		        DrawPanelIcon(g, imageHolder, imgBounds.X, imgBounds.Y, imageSize, panel.Enabled);
             }
         }
 
@@ -763,7 +764,7 @@ namespace Janus.Windows.UI.Dock
             brsL.Dispose(); brsL = null;
         }
 
-        public virtual void DrawBarGroupButton(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, JNSCR image, string text, 
+        public virtual void DrawBarGroupButton(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, PanelIcon image, string text, 
             UIFormatStyle formatStyle, Font font)
         {
             // A disabled panel overrides the caller's state for all three drawing steps.
@@ -784,7 +785,7 @@ namespace Janus.Windows.UI.Dock
                 g.FillRectangle(backBrush, bounds);
         }
 
-        public virtual void DrawBarGroupButtonForeground(Graphics g, UIPanelBase panel, Rectangle bounds, string text, JNSCR image, 
+        public virtual void DrawBarGroupButtonForeground(Graphics g, UIPanelBase panel, Rectangle bounds, string text, PanelIcon image, 
             ButtonState state, UIFormatStyle formatStyle, Font font)
         {
             Brush backBrush = formatStyle.GetForegroundBrush();
@@ -798,7 +799,7 @@ namespace Janus.Windows.UI.Dock
             Rectangle textBounds = bounds;
             // Right-to-left panels get a 12-pixel leading gap instead of 8.
             int leftSpace = 8;
-            if (panel.IsRightToLeft())
+            if ((panel.RightToLeft == RightToLeft.Yes))
                 leftSpace = 12;
 
             textBounds.X += leftSpace;
@@ -808,7 +809,7 @@ namespace Janus.Windows.UI.Dock
             if (image != null)
             {
                 Size size = _panelManager.GetImageSpace(image);
-                DrawJNSCR(g, image, drawImage.X, drawImage.Y + (drawImage.Height - size.Height) / 2, size, panel.Enabled);
+                DrawPanelIcon(g, image, drawImage.X, drawImage.Y + (drawImage.Height - size.Height) / 2, size, panel.Enabled);
                 // After an image, text starts 8 pixels past it, and its height goes back to the
                 // full button bounds.
                 textBounds = Rectangle.FromLTRB(drawImage.X + size.Width + 8, bounds.Top, bounds.Right, bounds.Bottom);
@@ -931,14 +932,14 @@ namespace Janus.Windows.UI.Dock
 
             if (drawImage)
             {
-                JNSCR imageHolder = panel.GetImageHolder();
+                PanelIcon imageHolder = panel.GetSmallIcon();
                 // The size is fetched before the empty check, unlike the vertical version. It only
                 // matters when an image is drawn.
                 Size size = _panelManager.GetImageSpace(imageHolder);
-                if (!imageHolder.IsEmpty)
+                if (!imageHolder.Empty)
                 {
                     X += 4;
-                    DrawJNSCR(g, imageHolder, X, bounds.Y + (bounds.Height - size.Height) / 2, size, panel.Enabled);
+                    DrawPanelIcon(g, imageHolder, X, bounds.Y + (bounds.Height - size.Height) / 2, size, panel.Enabled);
                     X = X + size.Width;
                 }
             }
@@ -992,12 +993,12 @@ namespace Janus.Windows.UI.Dock
 
             if (drawImage)
             {
-                JNSCR imageHolder = panel.GetImageHolder();
-                if (!imageHolder.IsEmpty)
+                PanelIcon imageHolder = panel.GetSmallIcon();
+                if (!imageHolder.Empty)
                 {
                     Size size = _panelManager.GetImageSpace(imageHolder);
                     Y += 4;
-                    DrawJNSCR(g, imageHolder, bounds.X + (bounds.Width - size.Width) / 2, Y, size, panel.Enabled);
+                    DrawPanelIcon(g, imageHolder, bounds.X + (bounds.Width - size.Width) / 2, Y, size, panel.Enabled);
                     Y = Y + size.Height;
                 }
             }

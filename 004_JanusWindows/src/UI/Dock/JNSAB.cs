@@ -19,7 +19,7 @@ namespace Janus.Windows.UI.Dock
 
         public override void ResetDefaultColors()
         {
-            PanelStyles.dbt();
+            PanelStyles.Refresh();
         }
 
         public override void DrawFloatingBorder(Graphics g, UIPanelBase panel, Rectangle borderRect)
@@ -194,7 +194,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (bounds.Width > 0 && bounds.Height > 0)
             {
-                Color borderColor = a().a(PanelColors.Border);
+                Color borderColor = GetPanelStyles().a(PanelColors.Border);
                 Color color1 = formatStyle.BackColor;
                 if (formatStyle.b() != 0f)
                 {
@@ -250,7 +250,7 @@ namespace Janus.Windows.UI.Dock
         /// </summary>
         internal override void DrawSeparator(Graphics g, Color borderColor, Rectangle bounds)
         {
-            Pen pen = new Pen(a().a(PanelColors.TabSeparator));
+            Pen pen = new Pen(GetPanelStyles().a(PanelColors.TabSeparator));
             g.DrawLine(pen, new Point(bounds.Right - 1, bounds.Y + 3), new Point(bounds.Right - 1, bounds.Bottom - 4));
             pen.Dispose();
             pen = new Pen(Color.White);
@@ -269,11 +269,11 @@ namespace Janus.Windows.UI.Dock
                     // starts at the edge of the strip the tab belongs to.
                     if (isTopStrip)
                     {
-                        linearGradientBrush = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), a().a(PanelColors.Caption), a().a(PanelColors.CaptionGradient), 90f);
+                        linearGradientBrush = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), GetPanelStyles().a(PanelColors.Caption), GetPanelStyles().a(PanelColors.CaptionGradient), 90f);
                     }
                     else
                     {
-                        linearGradientBrush = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), a().a(PanelColors.Caption), a().a(PanelColors.CaptionGradient), 270f);
+                        linearGradientBrush = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), GetPanelStyles().a(PanelColors.Caption), GetPanelStyles().a(PanelColors.CaptionGradient), 270f);
                     }
                     Blend blend = null;
                     // This uses the same five-factor gloss as CreateGlossyBrush. Here the gloss is
@@ -305,7 +305,7 @@ namespace Janus.Windows.UI.Dock
                     g.FillRectangle(linearGradientBrush, bounds);
                     linearGradientBrush.Dispose();
                     linearGradientBrush = null;
-                    Color borderColor = a().a(PanelColors.Border);
+                    Color borderColor = GetPanelStyles().a(PanelColors.Border);
                     Pen pen = new Pen(borderColor);
                     JNSCB.a(g, pen, bounds);
                     pen.Dispose();
@@ -325,7 +325,7 @@ namespace Janus.Windows.UI.Dock
                 g.FillRectangle(linearGradientBrush2, bounds);
                 linearGradientBrush2.Dispose();
                 linearGradientBrush2 = null;
-                Color borderColor2 = a().a(PanelColors.HotElementBorder);
+                Color borderColor2 = GetPanelStyles().a(PanelColors.HotElementBorder);
                 Pen pen2 = new Pen(borderColor2);
                 JNSCB.a(g, pen2, bounds);
                 pen2.Dispose();
@@ -341,13 +341,13 @@ namespace Janus.Windows.UI.Dock
                     LinearGradientBrush lgb;
                     if (isLeftStrip)
                     {
-                        lgb = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), a().a(PanelColors.Caption), a().a(PanelColors.CaptionGradient), LinearGradientMode.Horizontal);
+                        lgb = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), GetPanelStyles().a(PanelColors.Caption), GetPanelStyles().a(PanelColors.CaptionGradient), LinearGradientMode.Horizontal);
                     }
                     else
                     {
                         // A right-hand strip uses a 180-degree angle, so the gradient runs from
                         // the right edge inward, mirroring the left strip.
-                        lgb = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), a().a(PanelColors.Caption), a().a(PanelColors.CaptionGradient), 180f);
+                        lgb = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), GetPanelStyles().a(PanelColors.Caption), GetPanelStyles().a(PanelColors.CaptionGradient), 180f);
                     }
                     Blend blend = null;
                     // For vertical tabs the gloss follows the width, not the height.
@@ -378,7 +378,7 @@ namespace Janus.Windows.UI.Dock
                     g.FillRectangle(lgb, bounds);
                     lgb.Dispose();
                     lgb = null;
-                    Color borderColor = a().a(PanelColors.Border);
+                    Color borderColor = GetPanelStyles().a(PanelColors.Border);
                     Pen pen = new Pen(borderColor);
                     JNSCB.a(g, pen, bounds);
                     // An extra border line is drawn one pixel inside the right edge, from 3 pixels
@@ -399,7 +399,7 @@ namespace Janus.Windows.UI.Dock
                 g.FillRectangle(linearGradientBrush, bounds);
                 linearGradientBrush.Dispose();
                 linearGradientBrush = null;
-                Color borderColor2 = a().a(PanelColors.HotElementBorder);
+                Color borderColor2 = GetPanelStyles().a(PanelColors.HotElementBorder);
                 Pen pen2 = new Pen(borderColor2);
                 JNSCB.a(g, pen2, bounds);
                 pen2.Dispose();
@@ -408,8 +408,8 @@ namespace Janus.Windows.UI.Dock
 
         internal override void DrawAutoHideStripBackground(Graphics g, Control sender, Rectangle bounds, AutoHideStripDock stripDock)
         {
-            Color color = a().BackColorAutoHideStrip;
-            Color color2 = a().BackColorGradientAutoHideStrip;
+            Color color = GetPanelManager().BackColorAutoHideStrip;
+            Color color2 = GetPanelManager().BackColorGradientAutoHideStrip;
             // Bottom and Right swap the two colours, so every strip shades the same way relative
             // to the panel edge it is docked to. Any other dock value falls through to the Right
             // case.
@@ -447,7 +447,7 @@ namespace Janus.Windows.UI.Dock
                     LinearGradientBrush lgb = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), formatStyle.BackColor, formatStyle.BackColorGradient, LinearGradientMode.Vertical);
                     g.FillPath(lgb, path);
                     lgb.Dispose();
-                    Pen pen = new Pen(panel.am());
+                    Pen pen = new Pen(panel.GetBorderPanelColor());
                     SmoothingMode smoothingMode = g.SmoothingMode;
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     g.DrawPath(pen, path);
@@ -492,8 +492,8 @@ namespace Janus.Windows.UI.Dock
 
         public override void DrawCaptionBorder(Graphics g, UIPanelBase panel, Rectangle captionBounds)
         {
-            Color borderColor = panel.r();
-            JNSAA.a(g, captionBounds, borderColor);
+            Color borderColor = panel.GetBorderCaptionColor();
+            JNSAA.DrawBorderColor(g, captionBounds, borderColor);
         }
 
         internal override void DrawAutoHideStripCorner(Graphics g, Control sender, Rectangle bounds, ContentAlignment cornerAlignment)
@@ -501,8 +501,8 @@ namespace Janus.Windows.UI.Dock
             // The corner square is split along a diagonal into two triangles. Each triangle is
             // filled with the gradient direction of the strip it touches, so both adjoining strips
             // flow into the corner without a seam.
-            Color color = a().BackColorAutoHideStrip;
-            Color color2 = a().BackColorGradientAutoHideStrip;
+            Color color = GetPanelManager().BackColorAutoHideStrip;
+            Color color2 = GetPanelManager().BackColorGradientAutoHideStrip;
             Region region;
             // TopLeft and BottomRight split along one diagonal and the other two corners along the
             // opposite diagonal. This keeps each triangle beside the strip whose gradient it
@@ -666,7 +666,7 @@ namespace Janus.Windows.UI.Dock
                 pen.Dispose();
                 color = captionFormatStyle.ForeColor;
             }
-            else if (panel != null && panel.h())
+            else if (panel != null && panel.IsActive)
             {
                 color = captionFormatStyle.ForeColor;
             }
@@ -705,7 +705,7 @@ namespace Janus.Windows.UI.Dock
                 // passed on.
                 if (panel != null && panel.InfoText.Length > 0)
                 {
-                    captionFormatStyle2 = panel.c(panel.I());
+                    captionFormatStyle2 = panel.GetInfoTextFormatStyle(panel.ContainsFocus, panel.IsFloating());
                 }
                 DrawPanelCaptionForeground(g, titleStyle, panel, buttonBounds, font, captionFormatStyle, captionFormatStyle2);
                 return;
@@ -736,7 +736,7 @@ namespace Janus.Windows.UI.Dock
 
         public override void DrawResizeBarBackground(Graphics g, UIPanelBase panel, Rectangle bounds)
         {
-            FillVerticalGradient(g, bounds, a().BackColorResizeBar, a().BackColorGradientResizeBar);
+            FillVerticalGradient(g, bounds, GetPanelManager().BackColorResizeBar, GetPanelManager().BackColorGradientResizeBar);
         }
 
         public override void DrawGrabItem(Graphics g, Rectangle bounds)
@@ -777,7 +777,7 @@ namespace Janus.Windows.UI.Dock
 
         public override void DrawBarGroupButtonBorder(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state)
         {
-            Color borderColor = a().DefaultPanelSettings.BorderPanelColor;
+            Color borderColor = GetPanelManager().DefaultPanelSettings.BorderPanelColor;
             Pen pen = new Pen(borderColor);
             JNSCB.a(g, pen, bounds);
             pen.Dispose();

@@ -18,10 +18,10 @@ namespace Janus.Windows.UI.Dock
 		public override void DrawPanelCaptionBackground(Graphics g, PanelCaptionStyle captionStyle, UIPanelBase panel, Rectangle captionBounds, UIFormatStyle captionFormatStyle)
 		{
 			UIFormatStyle formatStyle = new UIFormatStyle();
-			if (panel.h())
+			if (panel.IsActive)
 			{
-                formatStyle.BackColor = a().a(PanelColors.ActiveCaption);
-                formatStyle.BackColorGradient = a().a(PanelColors.ActiveCaptionGradient);
+                formatStyle.BackColor = GetPanelStyles().a(PanelColors.ActiveCaption);
+                formatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.ActiveCaptionGradient);
                 captionBounds.Inflate(0, -1);
 			}
 			else
@@ -29,16 +29,16 @@ namespace Janus.Windows.UI.Dock
 				switch ( captionStyle  )
 				{
 					case  PanelCaptionStyle.Dark:
-						formatStyle.BackColor = a().a(PanelColors.DarkCaption);
-						formatStyle.BackColorGradient = a().a(PanelColors.DarkCaptionGradient);
+						formatStyle.BackColor = GetPanelStyles().a(PanelColors.DarkCaption);
+						formatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.DarkCaptionGradient);
 						break;
 					case  PanelCaptionStyle.Light:
-						formatStyle.BackColor = a().a(PanelColors.LightCaption);
-						formatStyle.BackColorGradient = a().a(PanelColors.LightCaptionGradient);
+						formatStyle.BackColor = GetPanelStyles().a(PanelColors.LightCaption);
+						formatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.LightCaptionGradient);
 						break;
 					default:
-						formatStyle.BackColor = a().a(PanelColors.Caption);
-						formatStyle.BackColorGradient = a().a(PanelColors.CaptionGradient);
+						formatStyle.BackColor = GetPanelStyles().a(PanelColors.Caption);
+						formatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.CaptionGradient);
 						break;
 				}
 			}
@@ -53,11 +53,11 @@ namespace Janus.Windows.UI.Dock
 
 		public override void DrawCaptionBorder(Graphics g, UIPanelBase panel, Rectangle captionBounds)
 		{
-			Color clr = panel.r();
-            JNSAA.a(g, captionBounds, clr);
+			Color clr = panel.GetBorderCaptionColor();
+            JNSAA.DrawBorderColor(g, captionBounds, clr);
 			Rectangle captionBounds2 = captionBounds;
 			captionBounds2.Inflate(-1 , -1);
-			if (panel.i() != PanelCaptionStyle.Dark)
+			if (panel.CaptionStyle2003 != PanelCaptionStyle.Dark)
 				using (Pen clr2 = new Pen(Color.White))
 				{
 					g.DrawLine(clr2, captionBounds2.X + 0, captionBounds2.Y + 0, captionBounds2.X + 0, captionBounds2.Bottom - 1);
@@ -83,23 +83,23 @@ namespace Janus.Windows.UI.Dock
 
 		public override void DrawBackground(Graphics g, Control sender, Rectangle rect)
 		{
-			if (this.a () != null)
-			a(g,sender,rect, a().a(PanelColors.Splitter), a().a(PanelColors.SplitterGradient));
+			if (GetPanelManager() != null)
+			a(g,sender,rect, GetPanelStyles().a(PanelColors.Splitter), GetPanelStyles().a(PanelColors.SplitterGradient));
 		}
 
 		internal void a(Graphics g, Control sender, Rectangle rect, Color color, Color gradientColor)
 		{
-			if (rect.Width <= 0 || rect.Height <= 0 || this.a () == null || this.a().ContainerControl == null)
+			if (rect.Width <= 0 || rect.Height <= 0 || GetPanelManager() == null || GetPanelManager().ContainerControl == null)
 				return;
 
 			Brush br;
 			if (!gradientColor.IsEmpty)
 			{
-				int newHeight2 = a().ContainerControl.Height;
+				int newHeight2 = GetPanelManager().ContainerControl.Height;
 				Point point = Point.Empty;
 				if (sender != null)
 				{
-					point = a().a(sender, rect.Location);
+					point = GetPanelManager().a(sender, rect.Location);
 					point.Y -= rect.Y;
 				}
 
@@ -175,10 +175,10 @@ namespace Janus.Windows.UI.Dock
 			}
 			else
 			{
-                topColor = a().a(PanelColors.OutlookButton);
-                topColorGradient = a().a(PanelColors.OutlookButtonLightGradient);
-                bottomColor = a().a(PanelColors.OutlookButtonGradient);
-                bottomColorGradient = a().a(PanelColors.OutlookButtonDarkGradient);
+                topColor = GetPanelStyles().a(PanelColors.OutlookButton);
+                topColorGradient = GetPanelStyles().a(PanelColors.OutlookButtonLightGradient);
+                bottomColor = GetPanelStyles().a(PanelColors.OutlookButtonGradient);
+                bottomColorGradient = GetPanelStyles().a(PanelColors.OutlookButtonDarkGradient);
 			}
 
 			int topHeight = (int) (bounds.Height * 0.40);
@@ -197,7 +197,7 @@ namespace Janus.Windows.UI.Dock
 
 		public override void DrawResizeBarBackground(Graphics g, UIPanelBase panel, Rectangle bounds)
 		{
-			using (Pen p = new Pen(a().a(PanelColors.Border)))
+			using (Pen p = new Pen(GetPanelStyles().a(PanelColors.Border)))
 				bounds = JNSCB.a(g, p, bounds);
 
 			using (Pen p = new Pen(Color.White))
@@ -206,16 +206,16 @@ namespace Janus.Windows.UI.Dock
 			bounds.Y += 1;
 			bounds.Height -= 1;
 
-			a(g, bounds, a().a(PanelColors.OutlookResizeBar), a().a(PanelColors.OutlookResizeBarGradient));
+			a(g, bounds, GetPanelStyles().a(PanelColors.OutlookResizeBar), GetPanelStyles().a(PanelColors.OutlookResizeBarGradient));
 		}
 
 		public override void DrawResizeBarGrabHandle(Graphics g, UIPanelBase panel, Rectangle bounds)
 		{
 			//draw top..
 			int x = bounds.Left + ((bounds.Width - 19) / 2);
-			Brush br1 = new SolidBrush(a().a(PanelColors.Border));
+			Brush br1 = new SolidBrush(GetPanelStyles().a(PanelColors.Border));
 			Brush br2 = new SolidBrush(Color.FromArgb(249, 249, 251));
-			Brush br3 = new SolidBrush(Color.FromArgb(130, a().a(PanelColors.Border)));
+			Brush br3 = new SolidBrush(Color.FromArgb(130, GetPanelStyles().a(PanelColors.Border)));
 
 			for (int i = 0; i < 5; i++)
 			{
@@ -267,7 +267,7 @@ namespace Janus.Windows.UI.Dock
 
 				textColor = captionFormatStyle.ForeColor;
 			}
-			else if (panel != null && panel.h())
+			else if (panel != null && panel.IsActive)
 			{
 				textColor = captionFormatStyle.ForeColor;
 			}
@@ -306,7 +306,7 @@ namespace Janus.Windows.UI.Dock
 				UIFormatStyle format =null;
                 if (panel != null && panel.InfoText.Length > 0)
                 {
-                    format = panel.c(panel.I());
+                    format = panel.GetInfoTextFormatStyle(panel.ContainsFocus, panel.IsFloating());
                 }
                 DrawPanelCaptionForeground(g, titleStyle, panel, buttonBounds, font, captionFormatStyle, format);
 
@@ -334,14 +334,14 @@ namespace Janus.Windows.UI.Dock
 
 		internal override void DrawSeparator(Graphics g, Color borderColor, Rectangle bounds)
 		{
-			Pen p = new Pen(this.a().a(PanelColors.TabSeparator));
+			Pen p = new Pen(GetPanelStyles().a(PanelColors.TabSeparator));
 			g.DrawLine(p, new Point(bounds.Right - 1, bounds.Y + 3), new Point(bounds.Right - 1, bounds.Bottom - 4));
 			p.Dispose();
 		}
 
 		internal override void DrawAutoHideTabVerticalBackground(Graphics g, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds, bool isLeftStrip)
 		{
-			Color borderColor = a().a(PanelColors.Border);
+			Color borderColor = GetPanelStyles().a(PanelColors.Border);
 
 			if (isLeftStrip)
 			{
@@ -385,7 +385,7 @@ namespace Janus.Windows.UI.Dock
 
 		internal override void DrawAutoHideTabHorizontalBackground(Graphics g, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds, bool isTopStrip)
 		{
-			Color borderColor = this.a().a(PanelColors.Border);
+			Color borderColor = GetPanelStyles().a(PanelColors.Border);
 
 			if (isTopStrip)
 			{

@@ -10,6 +10,7 @@ namespace Janus.Windows.UI.Dock
 	using Janus.Windows.UI;
 
 	using Janus.Windows.UI.Internal;
+	using Janus.Windows.UI.Dock.Internal;
 
 	using Janus.Windows.Common;
 
@@ -43,7 +44,7 @@ namespace Janus.Windows.UI.Dock
 
 		{
 
-			OfficeColorScheme officeColorScheme = base.a().OfficeColorScheme;
+			OfficeColorScheme officeColorScheme = GetPanelManager().OfficeColorScheme;
 
 			// The Default scheme is resolved to the global default before the switch runs, so the
 			// Default case label below is reached only if that resolution itself returns Default,
@@ -152,7 +153,7 @@ namespace Janus.Windows.UI.Dock
 
 				// An empty custom color falls back to the global default custom color so derived
 				// shades are never computed from an empty color.
-				officeCustomColor = base.a().OfficeCustomColor;
+				officeCustomColor = GetPanelManager().OfficeCustomColor;
 
 				if (officeCustomColor.IsEmpty)
 
@@ -619,11 +620,11 @@ namespace Janus.Windows.UI.Dock
 
 		{
 
-			if (base.a() != null)
+			if (GetPanelManager() != null)
 
 			{
 
-				this.a(g, sender, rect, base.a().a(PanelColors.Splitter), base.a().a(PanelColors.SplitterGradient));
+				this.a(g, sender, rect, GetPanelStyles().a(PanelColors.Splitter), GetPanelStyles().a(PanelColors.SplitterGradient));
 
 			}
 
@@ -651,7 +652,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						color = base.a().a(PanelColors.PressedElementBorder);
+						color = GetPanelStyles().a(PanelColors.PressedElementBorder);
 
 					}
 
@@ -659,7 +660,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						color = base.a().a(PanelColors.SelectedElementBorder);
+						color = GetPanelStyles().a(PanelColors.SelectedElementBorder);
 
 					}
 
@@ -770,9 +771,9 @@ namespace Janus.Windows.UI.Dock
 
 			UIFormatStyle uIFormatStyle = new UIFormatStyle();
 
-			// When panel.h() is true, the office painter fills the caption and the caption style
+			// When panel.IsActive is true, the office painter fills the caption and the caption style
 			// is ignored.
-			if (panel.h())
+			if (panel.IsActive)
 
 			{
 
@@ -790,25 +791,25 @@ namespace Janus.Windows.UI.Dock
 
 				case PanelCaptionStyle.Dark:
 
-					uIFormatStyle.BackColor = base.a().a(PanelColors.DarkCaption);
+					uIFormatStyle.BackColor = GetPanelStyles().a(PanelColors.DarkCaption);
 
-					uIFormatStyle.BackColorGradient = base.a().a(PanelColors.DarkCaptionGradient);
+					uIFormatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.DarkCaptionGradient);
 
 					break;
 
 				case PanelCaptionStyle.Light:
 
-					uIFormatStyle.BackColor = base.a().a(PanelColors.LightCaption);
+					uIFormatStyle.BackColor = GetPanelStyles().a(PanelColors.LightCaption);
 
-					uIFormatStyle.BackColorGradient = base.a().a(PanelColors.LightCaptionGradient);
+					uIFormatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.LightCaptionGradient);
 
 					break;
 
 				default:
 
-					uIFormatStyle.BackColor = base.a().a(PanelColors.Caption);
+					uIFormatStyle.BackColor = GetPanelStyles().a(PanelColors.Caption);
 
-					uIFormatStyle.BackColorGradient = base.a().a(PanelColors.CaptionGradient);
+					uIFormatStyle.BackColorGradient = GetPanelStyles().a(PanelColors.CaptionGradient);
 
 					break;
 
@@ -858,9 +859,9 @@ namespace Janus.Windows.UI.Dock
 
 		{
 
-			Color color = panel.r();
+			Color color = panel.GetBorderCaptionColor();
 
-			JNSAA.a(g, captionBounds, color);
+			JNSAA.DrawBorderColor(g, captionBounds, color);
 
 		}
 
@@ -902,7 +903,7 @@ namespace Janus.Windows.UI.Dock
 
 			}
 
-			else if (panel != null && panel.h())
+			else if (panel != null && panel.IsActive)
 
 			{
 
@@ -984,7 +985,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					searchStyle = panel.c(panel.I());
+					searchStyle = panel.GetInfoTextFormatStyle(panel.ContainsFocus, panel.IsFloating());
 
 				}
 
@@ -1042,7 +1043,7 @@ namespace Janus.Windows.UI.Dock
 
 
 
-		public override void DrawBarGroupButton(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, Janus.Windows.UI.Internal.JNSCR image, string text, UIFormatStyle formatStyle, Font font)
+		public override void DrawBarGroupButton(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, PanelIcon image, string text, UIFormatStyle formatStyle, Font font)
 
 		{
 
@@ -1490,11 +1491,11 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				borderColor = base.a().a(PanelColors.Border);
+				borderColor = GetPanelStyles().a(PanelColors.Border);
 
 			}
 
-			this.a(g, sender, bounds, base.a().a(PanelColors.AutoHideStrip), base.a().a(PanelColors.AutoHideStripGradient));
+			this.a(g, sender, bounds, GetPanelStyles().a(PanelColors.AutoHideStrip), GetPanelStyles().a(PanelColors.AutoHideStripGradient));
 
 			using (Pen pen = new Pen(borderColor))
 
@@ -1558,7 +1559,7 @@ namespace Janus.Windows.UI.Dock
 
 						}
 
-						Pen pen = new Pen(panel.am());
+						Pen pen = new Pen(panel.GetBorderPanelColor());
 
 						g.SmoothingMode = SmoothingMode.AntiAlias;
 
@@ -1770,7 +1771,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				Color color = base.a().a(PanelColors.Border);
+				Color color = GetPanelStyles().a(PanelColors.Border);
 
 				formatStyle.BackgroundGradientMode = BackgroundGradientMode.Vertical;
 
@@ -1952,7 +1953,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				Color color = base.a().a(PanelColors.Border);
+				Color color = GetPanelStyles().a(PanelColors.Border);
 
 				// The gradient runs horizontally so it goes across the narrow side of a vertical
 				// tab.

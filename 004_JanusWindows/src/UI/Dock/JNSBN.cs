@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.UI.Tab;
 using System.Drawing;
+using Janus.Windows.UI.Dock.Internal;
 using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.UI.Dock
@@ -34,8 +35,8 @@ namespace Janus.Windows.UI.Dock
 			int result = -1;
 			result = font.Height;
 			result += 7;
-			JNSCR ss = panel.at();
-			int num1 = a().a(ss).Height;
+			PanelIcon ss = panel.GetSmallIcon();
+			int num1 = GetPanelManager().GetImageSpace(ss).Height;
 			num1 += 2;
 			if (num1 > result)
 				result = num1;
@@ -45,9 +46,9 @@ namespace Janus.Windows.UI.Dock
 		public override void DrawPanelCaptionBackground(Graphics g, PanelCaptionStyle captionStyle, UIPanelBase panel, Rectangle captionBounds, UIFormatStyle captionFormatStyle)
 		{
 			UIFormatStyle style = new UIFormatStyle();
-			// Only captions for which panel.h() is true get the warm two-band gradient; the others
+			// Only captions for which panel.IsActive is true get the warm two-band gradient; the others
 			// use the caption format style.
-			if (panel.h())
+			if (panel.IsActive)
 			{
 
 				// The gradient is inset by one pixel on each side so that it leaves the outer edge
@@ -94,7 +95,7 @@ namespace Janus.Windows.UI.Dock
 				if (captionBounds.Width > 0 && captionBounds.Height > 0)
 				{
 					if (captionFormatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty)
-						JNSAA.a(g, captionBounds, captionFormatStyle);
+						JNSAA.DrawBorderColor(g, captionBounds, captionFormatStyle);
 					else
 						JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);
 				}
@@ -231,7 +232,7 @@ namespace Janus.Windows.UI.Dock
 				foreColor = captionFormatStyle.ForeColor;
 			}
 			else
-				if (panel != null && panel.h())
+				if (panel != null && panel.IsActive)
 			{
 				foreColor = captionFormatStyle.ForeColor;
 			}
@@ -259,7 +260,7 @@ namespace Janus.Windows.UI.Dock
 				// A panel with info text passes a second format style to
 				// DrawPanelCaptionForeground.
 				if (panel != null && panel.InfoText.Length > 0)
-					previewCaptionFormatStyle = panel.c(panel.I());
+					previewCaptionFormatStyle = panel.GetInfoTextFormatStyle(panel.ContainsFocus, panel.IsFloating());
 
 				DrawPanelCaptionForeground(g, titleStyle, panel, buttonBounds, font, captionFormatStyle, previewCaptionFormatStyle);
 			}
@@ -323,8 +324,8 @@ namespace Janus.Windows.UI.Dock
 
             if (isPressed)
             {
-                hotStyle.BackColor = a().a(PanelColors.PressedElement);
-                hotStyle.BackColorGradient = a().a(PanelColors.PressedElementGradient);
+                hotStyle.BackColor = GetPanelStyles().a(PanelColors.PressedElement);
+                hotStyle.BackColorGradient = GetPanelStyles().a(PanelColors.PressedElementGradient);
 
             }
             else if (isSelected)
@@ -395,18 +396,18 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal virtual void DrawGradientBackgroundVertical(Graphics g, Control sender, Rectangle bounds, Color color1, Color color2)
 		{
-			if (bounds.Width <= 0 || bounds.Height <= 0 || a() == null || a().ContainerControl == null)
+			if (bounds.Width <= 0 || bounds.Height <= 0 || GetPanelManager() == null || GetPanelManager().ContainerControl == null)
 				return;
 
 			Brush fb;
 
 			if (!color2.IsEmpty)
 			{
-				int containerControlHeight = a().ContainerControl.Height;
+				int containerControlHeight = GetPanelManager().ContainerControl.Height;
 				Point loc = Point.Empty;
 				if (sender != null)
 				{
-					loc = a().a(sender, bounds.Location);
+					loc = GetPanelManager().a(sender, bounds.Location);
 					// Subtracting bounds.Y leaves the container offset of the sender itself. The
 					// rectangle then starts at -loc.Y, so the container top maps to the first
 					// gradient color.
@@ -440,12 +441,12 @@ namespace Janus.Windows.UI.Dock
 
 		public override void DrawBackground(Graphics g, Control sender, Rectangle rect)
 		{
-			DrawGradientBackgroundVertical(g, sender, rect, a().a(PanelColors.Splitter), a().a(PanelColors.SplitterGradient));
+			DrawGradientBackgroundVertical(g, sender, rect, GetPanelStyles().a(PanelColors.Splitter), GetPanelStyles().a(PanelColors.SplitterGradient));
 		}
 
 		internal override void DrawAutoHideStripBackground(Graphics g, Control sender, Rectangle bounds, AutoHideStripDock stripDock)
 		{
-			DrawGradientBackgroundVertical(g, sender, bounds, a().BackColorAutoHideStrip, a().BackColorGradientAutoHideStrip);
+			DrawGradientBackgroundVertical(g, sender, bounds, GetPanelManager().BackColorAutoHideStrip, GetPanelManager().BackColorGradientAutoHideStrip);
 		}
 
 		internal override void DrawAutoHideTabHorizontalBackground(Graphics g, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds, bool isTopStrip)
@@ -519,7 +520,7 @@ namespace Janus.Windows.UI.Dock
 
 		public override void DrawMdiBackground(Graphics g, Control sender, Rectangle bounds, UIFormatStyle style)
 		{
-			DrawGradientBackgroundVertical(g, sender, bounds, a().a(PanelColors.Splitter), a().a(PanelColors.SplitterGradient));
+			DrawGradientBackgroundVertical(g, sender, bounds, GetPanelStyles().a(PanelColors.Splitter), GetPanelStyles().a(PanelColors.SplitterGradient));
 		}
 
 		internal override void DrawInnerAreaBackground(Graphics g, Control sender, Rectangle rect, PanelInnerAreaStyle style)
@@ -529,7 +530,7 @@ namespace Janus.Windows.UI.Dock
 			switch (iaStyle)
 			{
 				case PanelInnerAreaStyle.AppWorkspace:
-					DrawGradientBackgroundVertical(g, sender, rect, a().a(PanelColors.Splitter), a().a(PanelColors.SplitterGradient));
+					DrawGradientBackgroundVertical(g, sender, rect, GetPanelStyles().a(PanelColors.Splitter), GetPanelStyles().a(PanelColors.SplitterGradient));
 					break;
 
 				default:
@@ -681,9 +682,9 @@ namespace Janus.Windows.UI.Dock
 					}
 					else
 					{
-						// The border of a selected or pressed tab comes from panel.am(), not from
+						// The border of a selected or pressed tab comes from panel.GetBorderPanelColor(), not from
 						// the format style.
-						borderColor = panel.am();
+						borderColor = panel.GetBorderPanelColor();
 						Brush b;
 						if (!formatStyle.BackColorGradient.IsEmpty)
 							b = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), formatStyle.BackColor, formatStyle.BackColorGradient, LinearGradientMode.Vertical);
@@ -725,7 +726,7 @@ namespace Janus.Windows.UI.Dock
 
 					JNSCB.a(g, formatStyle, bounds, bounds);
 
-					DrawSeparator(g, a().a(PanelColors.TabSeparator), bounds);
+					DrawSeparator(g, GetPanelStyles().a(PanelColors.TabSeparator), bounds);
 				}
 			}
 		}

@@ -58,6 +58,17 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
+		/// The form's icon as the painters draw it on the tab.
+		/// </summary>
+		internal Janus.Windows.UI.Dock.Internal.PanelIcon GetImageHolder()
+		{
+			Janus.Windows.UI.Dock.Internal.PanelIcon icon = new Janus.Windows.UI.Dock.Internal.PanelIcon();
+			if (!this.GetIconSize().IsEmpty)
+				icon.Icon = this._form.Icon;
+			return icon;
+		}
+
+		/// <summary>
 		/// Closes the tab's form.
 		/// </summary>
 		public void Dispose()

@@ -30,6 +30,9 @@ namespace Janus.Windows.UI.Dock
 		private Color _backColorAutoHideStrip = Color.Empty;
 		private Color _backColorResizeBar = Color.Empty;
 		private Color _backColorSplitter = Color.Empty;
+		private Color _backColorGradientAutoHideStrip = Color.Empty;
+		private Color _backColorGradientResizeBar = Color.Empty;
+		private Color _backColorGradientSplitter = Color.Empty;
 		private OfficeColorScheme _officeColorScheme = OfficeColorScheme.Blue;
 		private Color _officeCustomColor = Color.Empty;
 		private Office2007ColorScheme _office2007ColorScheme = Office2007ColorScheme.Blue;
@@ -206,6 +209,24 @@ namespace Janus.Windows.UI.Dock
 			set { _backColorSplitter = value; RefreshPanels(); }
 		}
 
+		public Color BackColorGradientAutoHideStrip
+		{
+			get { return _backColorGradientAutoHideStrip; }
+			set { _backColorGradientAutoHideStrip = value; RefreshPanels(); }
+		}
+
+		public Color BackColorGradientResizeBar
+		{
+			get { return _backColorGradientResizeBar; }
+			set { _backColorGradientResizeBar = value; }
+		}
+
+		public Color BackColorGradientSplitter
+		{
+			get { return _backColorGradientSplitter; }
+			set { _backColorGradientSplitter = value; RefreshPanels(); }
+		}
+
 		[DefaultValue(OfficeColorScheme.Blue)]
 		public OfficeColorScheme OfficeColorScheme
 		{
@@ -365,6 +386,32 @@ namespace Janus.Windows.UI.Dock
 		internal Point PointToScreen(Point point)
 		{
 			return _containerControl != null ? _containerControl.PointToScreen(point) : point;
+		}
+
+		/// <summary>
+		/// A point of a control inside the container, in the container's coordinates (the painters
+		/// start their gradients there, so neighbouring panels join up).
+		/// </summary>
+		internal Point a(Control sender, Point point)
+		{
+			if (_containerControl == null || sender == null)
+				return point;
+			return _containerControl.PointToClient(sender.PointToScreen(point));
+		}
+
+		/// <summary>
+		/// The room a panel's picture takes: the image list's size, the image's or the icon's own
+		/// size, or nothing when the panel shows none.
+		/// </summary>
+		internal Size GetImageSpace(PanelIcon icon)
+		{
+			if (icon == null || icon.Empty)
+				return Size.Empty;
+			if (icon.Image != null)
+				return icon.Image.Size;
+			if (icon.Icon != null)
+				return new Size(16, 16);
+			return icon.ImageList.ImageSize;
 		}
 
 		internal void UpdateBounds(UIPanelBase panel)

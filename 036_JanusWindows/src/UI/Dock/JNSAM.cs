@@ -9,6 +9,7 @@
  */
 using System;
 using System.Drawing;
+using Janus.Windows.UI.Dock.Internal;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
@@ -42,8 +43,8 @@ namespace Janus.Windows.UI.Dock
             size = font.Height;
             size += 5;
 
-            Janus.Windows.UI.Internal.JNSAX newItems = panel.at();
-            int imageSize = a().a(newItems).Height;
+            PanelIcon newItems = panel.GetSmallIcon();
+            int imageSize = GetPanelManager().GetImageSpace(newItems).Height;
             imageSize += 2;
 
             if (imageSize > size)
@@ -74,7 +75,7 @@ namespace Janus.Windows.UI.Dock
                 }
                 else
                 {
-                    JNSB.a(g, captionBounds, captionFormatStyle);
+                    DrawContainerCaptionBackground(g, captionBounds, captionFormatStyle);
                 }
 			}
 		}
@@ -85,12 +86,12 @@ namespace Janus.Windows.UI.Dock
         /// </summary>
         public override void DrawBackground(Graphics g, Control sender, Rectangle rect)
         {
-            FillContainerGradient(g, sender, rect, a().BackColorSplitter, a().BackColorGradientSplitter);
+            FillContainerGradient(g, sender, rect, GetPanelManager().BackColorSplitter, GetPanelManager().BackColorGradientSplitter);
         }
 
 		internal override void DrawAutoHideStripBackground(Graphics g, Control sender, Rectangle bounds, AutoHideStripDock stripDock)
 		{
-			FillContainerGradient(g, sender, bounds, a().BackColorAutoHideStrip, a().BackColorGradientAutoHideStrip);
+			FillContainerGradient(g, sender, bounds, GetPanelManager().BackColorAutoHideStrip, GetPanelManager().BackColorGradientAutoHideStrip);
 		}
 
 		/// <summary>
@@ -99,7 +100,7 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal override void DrawAutoHideStripCorner(Graphics g, Control sender, Rectangle bounds, ContentAlignment cornerAlignment)
 		{
-			FillContainerGradient(g, sender, bounds, a().BackColorAutoHideStrip, a().BackColorGradientAutoHideStrip);
+			FillContainerGradient(g, sender, bounds, GetPanelManager().BackColorAutoHideStrip, GetPanelManager().BackColorGradientAutoHideStrip);
 		}
 
         /// <summary>
@@ -138,8 +139,8 @@ namespace Janus.Windows.UI.Dock
                 g.FillPath(brush, gp);
                 brush.Dispose();
 
-                // The outline color comes from panel.am(), so panel must not be null here.
-                Pen penTab = new Pen(panel.am());
+                // The outline color comes from panel.GetBorderPanelColor(), so panel must not be null here.
+                Pen penTab = new Pen(panel.GetBorderPanelColor());
                 g.DrawPath(penTab, gp);
                 penTab.Dispose();
                 gp.Dispose();
@@ -178,7 +179,7 @@ namespace Janus.Windows.UI.Dock
                 g.FillPath(brush, gp);
                 brush.Dispose();
 
-                Pen penTab = new Pen(panel.am());
+                Pen penTab = new Pen(panel.GetBorderPanelColor());
                 g.DrawPath(penTab, gp);
                 penTab.Dispose();
                 gp.Dispose();
@@ -224,7 +225,7 @@ namespace Janus.Windows.UI.Dock
                     g.FillPath(brush, gp);
                     brush.Dispose();
 
-                    Pen penTab = new Pen(panel.am());
+                    Pen penTab = new Pen(panel.GetBorderPanelColor());
                     g.DrawPath(penTab, gp);
                     penTab.Dispose();
                     gp.Dispose();
@@ -247,14 +248,14 @@ namespace Janus.Windows.UI.Dock
                     
                     JNSCB.a(g, formatStyle, bounds, bounds);
 
-                    DrawSeparator(g, a().a(PanelColors.TabSeparator), bounds);
+                    DrawSeparator(g, GetPanelStyles().a(PanelColors.TabSeparator), bounds);
                 }
             }
         }
 
 		public override void DrawResizeBarBackground(Graphics g, UIPanelBase panel, Rectangle bounds)
 		{
-            FillVerticalGradient(g, bounds, a().BackColorResizeBar, a().BackColorGradientResizeBar);
+            FillVerticalGradient(g, bounds, GetPanelManager().BackColorResizeBar, GetPanelManager().BackColorGradientResizeBar);
 		}
 
 		public override void DrawFloatingBorder(Graphics g, UIPanelBase panel, Rectangle borderRect)
@@ -275,7 +276,7 @@ namespace Janus.Windows.UI.Dock
 		{
             if (bounds.Width > 0 && bounds.Height > 0)
             {
-				Color borderColor = this.a().a(PanelColors.Border);
+				Color borderColor = GetPanelStyles().a(PanelColors.Border);
 				
                 Color backColor = formatStyle.BackColor;
 				if (formatStyle.b() != 0)
@@ -325,7 +326,7 @@ namespace Janus.Windows.UI.Dock
 
         public override void DrawBarGroupButtonBorder(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state)
         {
-            Color color = a().DefaultPanelSettings.BorderPanelColor;
+            Color color = GetPanelManager().DefaultPanelSettings.BorderPanelColor;
             Pen penBorder = new Pen(color);
             JNSCB.a(g, penBorder, bounds);
             penBorder.Dispose();
@@ -465,17 +466,17 @@ namespace Janus.Windows.UI.Dock
 		{
             // Nothing is drawn for an empty rectangle, or when a() or its ContainerControl is
             // null.
-            if (rectangle.Width <= 0 || rectangle.Height <= 0 || a() == null || a().ContainerControl == null) return;
+            if (rectangle.Width <= 0 || rectangle.Height <= 0 || GetPanelManager() == null || GetPanelManager().ContainerControl == null) return;
             Brush brush;
 			if (!backColorGradient.IsEmpty)
 			{
                 // The gradient spans at least 700 pixels even in narrow containers.
-                int questWidth = a().ContainerControl.Width;
+                int questWidth = GetPanelManager().ContainerControl.Width;
                 if (questWidth < 700) questWidth = 700;
                 Point location = Point.Empty;
                 // With no sender the offset is zero, so the gradient starts at x=0 of the
                 // rectangle's coordinate space.
-                if (sender != null) location = a().a(sender, rectangle.Location);
+                if (sender != null) location = GetPanelManager().a(sender, rectangle.Location);
                 Rectangle rectTemp = new Rectangle(-location.X, 0, questWidth, rectangle.Height);
 				brush = new LinearGradientBrush(rectTemp,
 					backColor, backColorGradient, LinearGradientMode.Horizontal);

@@ -1,5 +1,5 @@
 // The picture a panel shows on its caption, tab or navigator button: an icon, an image, or an index
-// into an image list. No part defines it; written from UIPanelBase (GetNavIcon/GetSmallIcon).
+// into an image list (UIPanelBase.GetNavIcon/GetSmallIcon; the panel painters draw it).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -24,6 +24,28 @@ namespace Janus.Windows.UI.Dock.Internal
 					return false;
 				return this.ImageList == null || this.ImageIndex < 0 || this.ImageIndex >= this.ImageList.Images.Count;
 			}
+		}
+	
+		/// <summary>
+		/// Draws the picture into the bounds, greyed when disabled.
+		/// </summary>
+		internal void Draw(Graphics g, Rectangle bounds, bool enabled)
+		{
+			if (this.Empty)
+				return;
+			if (this.Icon != null)
+			{
+				if (enabled)
+					g.DrawIcon(this.Icon, bounds);
+				else
+					ControlPaint.DrawImageDisabled(g, this.Icon.ToBitmap(), bounds.X, bounds.Y, SystemColors.Control);
+				return;
+			}
+			Image image = this.Image != null ? this.Image : this.ImageList.Images[this.ImageIndex];
+			if (enabled)
+				g.DrawImage(image, bounds);
+			else
+				ControlPaint.DrawImageDisabled(g, image, bounds.X, bounds.Y, SystemColors.Control);
 		}
 	}
 }
