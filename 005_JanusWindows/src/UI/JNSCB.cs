@@ -96,6 +96,20 @@ namespace Janus.Windows.UI
 			JNSCH.DrawImage(g, image, rcBounds, newColor);
 		}
 
+		// The image at full colour, or greyed on the given back colour when disabled.
+		internal static void DrawImage(Graphics g, Image image, Rectangle bounds, bool enabled, Color disabledBackColor)
+		{
+			if (enabled)
+				g.DrawImage(image, bounds);
+			else
+				System.Windows.Forms.ControlPaint.DrawImageDisabled(g, image, bounds.X, bounds.Y, disabledBackColor);
+		}
+
+		internal static System.Drawing.Drawing2D.Blend a(int autoSize)
+		{
+			return JNSCH.GetShadowBlend(autoSize);
+		}
+
 		internal static Rectangle a(Graphics g, Pen pen, Rectangle bounds)
 		{
 			return DrawingUtilities.DrawRectangleBorder(g, pen, bounds);

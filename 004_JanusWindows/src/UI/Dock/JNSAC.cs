@@ -206,7 +206,7 @@ namespace Janus.Windows.UI.Dock
 			bounds.Y += 1;
 			bounds.Height -= 1;
 
-			a(g, bounds, GetPanelStyles().a(PanelColors.OutlookResizeBar), GetPanelStyles().a(PanelColors.OutlookResizeBarGradient));
+			FillVerticalGradient(g, bounds, GetPanelStyles().a(PanelColors.OutlookResizeBar), GetPanelStyles().a(PanelColors.OutlookResizeBarGradient));
 		}
 
 		public override void DrawResizeBarGrabHandle(Graphics g, UIPanelBase panel, Rectangle bounds)
@@ -253,7 +253,7 @@ namespace Janus.Windows.UI.Dock
 				if (bottomColor.IsEmpty)
 					bottomColor = topColor;
 
-				a(g, buttonBounds, topColor, bottomColor);
+				FillVerticalGradient(g, buttonBounds, topColor, bottomColor);
 
 				Color borderColor;
 				if (b)

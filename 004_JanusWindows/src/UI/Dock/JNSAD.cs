@@ -669,7 +669,7 @@ namespace Janus.Windows.UI.Dock
 					// uncovered edge.
 					bounds.Inflate(1, 1);
 
-					GraphicsPath path = this.a(bounds);
+					GraphicsPath path = this.CreateMdiTabPath(bounds);
 
 					Region region = new Region(path);
 
@@ -735,7 +735,7 @@ namespace Janus.Windows.UI.Dock
 
 					Rectangle rectangle = bounds;
 
-					GraphicsPath path2 = this.a(rectangle);
+					GraphicsPath path2 = this.CreateMdiTabPath(rectangle);
 
 					// The hot highlight starts one tab-height minus yl from the left, presumably
 					// past the slanted edge of the tab, and is still clipped to the tab path.
@@ -827,13 +827,13 @@ namespace Janus.Windows.UI.Dock
 
 					case PanelCaptionStyle.Dark:
 
-						this.a(g, captionBounds, uIFormatStyle.BackColor, uIFormatStyle.BackColorGradient);
+						FillVerticalGradient(g, captionBounds, uIFormatStyle.BackColor, uIFormatStyle.BackColorGradient);
 
 						break;
 
 					case PanelCaptionStyle.Light:
 
-						this.a(g, captionBounds, uIFormatStyle.BackColor, uIFormatStyle.BackColorGradient);
+						FillVerticalGradient(g, captionBounds, uIFormatStyle.BackColor, uIFormatStyle.BackColorGradient);
 
 						break;
 
@@ -1996,6 +1996,7 @@ namespace Janus.Windows.UI.Dock
 
 
 		private JNSCP officePainter;
+		private int yl;
 
 
 

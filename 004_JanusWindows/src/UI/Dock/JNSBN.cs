@@ -95,7 +95,7 @@ namespace Janus.Windows.UI.Dock
 				if (captionBounds.Width > 0 && captionBounds.Height > 0)
 				{
 					if (captionFormatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty)
-						JNSAA.DrawBorderColor(g, captionBounds, captionFormatStyle);
+						DrawContainerCaptionBackground(g, captionBounds, captionFormatStyle);
 					else
 						JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);
 				}
@@ -376,7 +376,7 @@ namespace Janus.Windows.UI.Dock
 			// An empty gradient color falls back to a solid BackColor fill.
 			if (!hotStyle.BackColorGradient.IsEmpty)
 			{
-				a(g, bounds, hotStyle.BackColor, hotStyle.BackColorGradient);
+				FillVerticalGradient(g, bounds, hotStyle.BackColor, hotStyle.BackColorGradient);
 			}
 			else
 			{
@@ -729,6 +729,47 @@ namespace Janus.Windows.UI.Dock
 					DrawSeparator(g, GetPanelStyles().a(PanelColors.TabSeparator), bounds);
 				}
 			}
+		}
+	
+		/// <summary>
+		/// An open tab outline with 2-pixel cut corners; the side facing the strip stays open so the
+		/// tab joins its strip.
+		/// </summary>
+		internal GraphicsPath a(Rectangle bounds, TabStripAlignment alignment)
+		{
+			GraphicsPath path = new GraphicsPath();
+			switch (alignment)
+			{
+				case TabStripAlignment.Bottom:
+					path.AddLine(bounds.X, bounds.Y, bounds.X, bounds.Bottom - 3);
+					path.AddLine(bounds.X, bounds.Bottom - 3, bounds.X + 2, bounds.Bottom - 1);
+					path.AddLine(bounds.X + 2, bounds.Bottom - 1, bounds.Right - 3, bounds.Bottom - 1);
+					path.AddLine(bounds.Right - 3, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 3);
+					path.AddLine(bounds.Right - 1, bounds.Bottom - 3, bounds.Right - 1, bounds.Y);
+					break;
+				case TabStripAlignment.Top:
+					path.AddLine(bounds.X, bounds.Bottom - 1, bounds.X, bounds.Y + 2);
+					path.AddLine(bounds.X, bounds.Y + 2, bounds.X + 2, bounds.Y);
+					path.AddLine(bounds.X + 2, bounds.Y, bounds.Right - 3, bounds.Y);
+					path.AddLine(bounds.Right - 3, bounds.Y, bounds.Right - 1, bounds.Y + 2);
+					path.AddLine(bounds.Right - 1, bounds.Y + 2, bounds.Right - 1, bounds.Bottom - 1);
+					break;
+				case TabStripAlignment.Right:
+					path.AddLine(bounds.Right - 1, bounds.Y, bounds.X + 2, bounds.Y);
+					path.AddLine(bounds.X + 2, bounds.Y, bounds.X, bounds.Y + 2);
+					path.AddLine(bounds.X, bounds.Y + 2, bounds.X, bounds.Bottom - 3);
+					path.AddLine(bounds.X, bounds.Bottom - 3, bounds.X + 2, bounds.Bottom - 1);
+					path.AddLine(bounds.X + 2, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+					break;
+				case TabStripAlignment.Left:
+					path.AddLine(bounds.X, bounds.Y, bounds.Right - 3, bounds.Y);
+					path.AddLine(bounds.Right - 3, bounds.Y, bounds.Right - 1, bounds.Y + 2);
+					path.AddLine(bounds.Right - 1, bounds.Y + 2, bounds.Right - 1, bounds.Bottom - 3);
+					path.AddLine(bounds.Right - 1, bounds.Bottom - 3, bounds.Right - 3, bounds.Bottom - 1);
+					path.AddLine(bounds.Right - 3, bounds.Bottom - 1, bounds.X, bounds.Bottom - 1);
+					break;
+			}
+			return path;
 		}
 	}
 }

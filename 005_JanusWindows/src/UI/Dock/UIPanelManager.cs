@@ -45,6 +45,7 @@ namespace Janus.Windows.UI.Dock
 		private Guid _id = Guid.NewGuid();
 		private PanelInfo _dockedInfo;
 		private PanelInfo _floatingInfo;
+		private UIAutoHideStrip[] _autoHideStrips = new UIAutoHideStrip[4];
 		internal bool _inDesigner;
 
 		public UIPanelManager()
@@ -419,10 +420,69 @@ namespace Janus.Windows.UI.Dock
 			UpdateLayout();
 		}
 
+		/// <summary>
+		/// Gives each side of the container a strip with the auto-hide panels docked to it, and
+		/// removes the strips no panel needs.
+		/// </summary>
 		internal void UpdateAutoHideStrip()
 		{
-			if (_containerControl != null)
-				_containerControl.Invalidate();
+			if (_containerControl == null)
+				return;
+			System.Collections.ArrayList[] sides = new System.Collections.ArrayList[4];
+			for (int i = 0; i < sides.Length; i++)
+				sides[i] = new System.Collections.ArrayList();
+			foreach (UIPanelBase panel in _panels)
+				CollectAutoHidePanels(panel, panel.DockStyle, sides);
+			for (int i = 0; i < sides.Length; i++)
+			{
+				UIAutoHideStrip strip = _autoHideStrips[i];
+				if (sides[i].Count == 0)
+				{
+					if (strip != null)
+					{
+						_autoHideStrips[i] = null;
+						_containerControl.Controls.Remove(strip);
+						strip.Dispose();
+					}
+					continue;
+				}
+				if (strip == null)
+				{
+					strip = new UIAutoHideStrip(this, (AutoHideStripDock)i);
+					_autoHideStrips[i] = strip;
+					_containerControl.Controls.Add(strip);
+					strip.SendToBack();
+				}
+				foreach (UIPanelBase panel in sides[i])
+					panel.AutoHideStrip = strip;
+				strip.SetPanels(sides[i]);
+			}
+			_containerControl.Invalidate();
+		}
+
+		// An auto-hide panel goes to the strip of its top-level panel's side; the others leave theirs.
+		private void CollectAutoHidePanels(UIPanelBase panel, PanelDockStyle dockStyle, System.Collections.ArrayList[] sides)
+		{
+			if (panel.AutoHide && panel.DockState == PanelDockState.Docked)
+			{
+				AutoHideStripDock side;
+				switch (dockStyle)
+				{
+					case PanelDockStyle.Top: side = AutoHideStripDock.Top; break;
+					case PanelDockStyle.Bottom: side = AutoHideStripDock.Bottom; break;
+					case PanelDockStyle.Right: side = AutoHideStripDock.Right; break;
+					default: side = AutoHideStripDock.Left; break;
+				}
+				sides[(int)side].Add(panel);
+				return;
+			}
+			panel.AutoHideStrip = null;
+			UIPanelGroup group = panel as UIPanelGroup;
+			if (group != null)
+			{
+				foreach (UIPanelBase child in group.Panels)
+					CollectAutoHidePanels(child, dockStyle, sides);
+			}
 		}
 
 		internal void UpdatePanelAutoHide(UIPanelBase panel, bool autoHide)
@@ -435,6 +495,8 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (panel == _activePanel && panel.Closed)
 				_activePanel = null;
+			if (panel.AutoHide)
+				UpdateAutoHideStrip();
 			UpdateLayout();
 		}
 
