@@ -34,6 +34,12 @@ namespace Janus.Windows.UI
             return this.BlendGradient < 0 ? 0f : this.BlendGradient;
         }
 
+        // Leaves the owner, which no longer hears of the style's changes.
+        internal void Detach()
+        {
+            this._owner = null;
+        }
+
         internal Brush ForeBrush
         {
             get { return this.GetForegroundBrush(); }

@@ -3114,7 +3114,7 @@ namespace Janus.Windows.UI.Dock
 				pv.DeserializeObject(this._tabStateStyles);
 			else
 			{
-				_tabStateStyles.PanelBase = null;
+				_tabStateStyles._owner = null;
 				_tabStateStyles = new UIStateStyles(this);
 			}
 
@@ -3841,7 +3841,7 @@ namespace Janus.Windows.UI.Dock
 
         PanelDropInfo IPanelDropTarget.GetDropInfo(UIPanelBase panel, Point screenPoint)
         {
-           return GetPanelDropInfo(panel, screenPoint);
+           return GetPanelInfoFromPoint(PointToClient(screenPoint));
         }
 
 	    #endregion

@@ -38,6 +38,8 @@ namespace Janus.Windows.UI.Internal
 		/// tooltip that is only being moved.
 		/// </summary>
 		private bool visible = true;
+		// False when the tooltip shows at once, with no fade.
+		private bool animated = true;
 
 		/// <summary>
 		/// The initial location where this tooltip will be shown.
@@ -352,7 +354,7 @@ namespace Janus.Windows.UI.Internal
 			// once.
 			NativeMethods.ShowWindow(Handle, SW_SHOWNOACTIVATE);
 			OnShown(EventArgs.Empty);
-			if (Layered && visible)
+			if (Layered && visible && animated)
 				FadeTimer.Start();
 		}
 
@@ -481,6 +483,22 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Hide the tooltip on the screen.
 		/// </summary>
+		// Whether the tip fades in when it shows.
+		internal void SetAnimated(bool animated)
+		{
+			this.animated = animated;
+		}
+
+		internal void ShowTip(string text)
+		{
+			this.UpdateText(text);
+		}
+
+		internal void HideTip()
+		{
+			this.Hide();
+		}
+
 		internal void Hide()
 		{
 			// Hide keeps ShowTimer for reuse but disposes FadeTimer, so a later CreateWindow

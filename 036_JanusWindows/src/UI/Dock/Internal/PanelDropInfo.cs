@@ -13,6 +13,14 @@ namespace Janus.Windows.UI.Dock.Internal
         internal bool AutoHide;
         internal Rectangle TargetBounds;
         internal bool PanelSourceVisibility;
+        // A drop on the edge of a panel, which splits it into tiles: the panel, its dock style and
+        // state before the drop, the side (0 before, 1 after) and the preview in screen coordinates.
+        internal UIPanelBase Panel;
+        internal PanelDockStyle PreviousDockStyle;
+        internal PanelDockState PreviousState;
+        internal int Order;
+        internal bool TransparentTabGroupDrop;
+        internal Rectangle TransparentTabGroupDropRectangle;
 
         internal PanelDropInfo()
         {
