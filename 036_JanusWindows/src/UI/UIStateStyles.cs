@@ -294,6 +294,45 @@ namespace Janus.Windows.UI
 
         #region Other Members
 
+        /// <summary>
+        /// New styles with each state's style overlaid by the same state's style of the others
+        /// (the values the others set win).
+        /// </summary>
+        internal UIStateStyles Merge(UIStateStyles stateStyles)
+        {
+            UIStateStyles res = new UIStateStyles(this);
+            if (stateStyles == null)
+                return res;
+            res._formatStyle = res.FormatStyle.ApplyTo(stateStyles.FormatStyle);
+            res._hotFormatStyle = res.HotFormatStyle.ApplyTo(stateStyles.HotFormatStyle);
+            res._pressedFormatStyle = res.PressedFormatStyle.ApplyTo(stateStyles.PressedFormatStyle);
+            res._selectedFormatStyle = res.SelectedFormatStyle.ApplyTo(stateStyles.SelectedFormatStyle);
+            res._disabledFormatStyle = res.DisabledFormatStyle.ApplyTo(stateStyles.DisabledFormatStyle);
+            return res;
+        }
+
+        internal UIStateStyles GetUpdatedStateStyles(UIStateStyles stateStyles)
+        {
+            return this.Merge(stateStyles);
+        }
+
+        /// <summary>
+        /// Frees the brushes and fonts the state styles hold.
+        /// </summary>
+        internal void Dispose()
+        {
+            if (this._formatStyle != null)
+                this._formatStyle.DisposeInternal();
+            if (this._hotFormatStyle != null)
+                this._hotFormatStyle.DisposeInternal();
+            if (this._pressedFormatStyle != null)
+                this._pressedFormatStyle.DisposeInternal();
+            if (this._selectedFormatStyle != null)
+                this._selectedFormatStyle.DisposeInternal();
+            if (this._disabledFormatStyle != null)
+                this._disabledFormatStyle.DisposeInternal();
+        }
+
         internal void DetachStyles()
         {
             if (this._formatStyle != null)

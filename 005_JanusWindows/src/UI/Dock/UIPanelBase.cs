@@ -2993,7 +2993,40 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (PanelManager == null || !base.Visible)
 				return;
-			
+
+			// A top-level panel docked to a side has its sizing bar on the edge towards the
+			// container's centre; the border lies one pixel inside what is left.
+			Rectangle display = this.ClientRectangle;
+			_splitterBounds = Rectangle.Empty;
+			if (ParentGroup == null && _dockState == PanelDockState.Docked && !AutoHide)
+			{
+				int size = this.SizingBarSize;
+				switch (DockStyle)
+				{
+					case PanelDockStyle.Left:
+						_splitterBounds = new Rectangle(display.Right - size, display.Y, size, display.Height);
+						display.Width -= size;
+						break;
+					case PanelDockStyle.Right:
+						_splitterBounds = new Rectangle(display.X, display.Y, size, display.Height);
+						display.X += size;
+						display.Width -= size;
+						break;
+					case PanelDockStyle.Top:
+						_splitterBounds = new Rectangle(display.X, display.Bottom - size, display.Width, size);
+						display.Height -= size;
+						break;
+					case PanelDockStyle.Bottom:
+						_splitterBounds = new Rectangle(display.X, display.Y, display.Width, size);
+						display.Y += size;
+						display.Height -= size;
+						break;
+				}
+			}
+			if (ShouldPanelBeDrawnWithBorder())
+				display.Inflate(-1, -1);
+			_displayRectangle = display;
+
 			this._clientRectangleWithoutCaption = this.DisplayRectangle;
 
 			if (HasCaption)
