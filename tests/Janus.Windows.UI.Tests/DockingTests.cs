@@ -1,0 +1,139 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Janus.Windows.UI.Dock;
+using Xunit;
+
+namespace Janus.Windows.UI.Tests
+{
+	// Job 3: a UIPanelManager with panels and a tabbed group docked to the window's sides; a panel closed and
+	// shown, auto-hidden and restored, floated and docked back.
+	public class DockingTests : IDisposable
+	{
+		private Form form;
+		private UIPanelManager manager;
+		private UIPanel explorer;
+		private UIPanel output;
+		private UIPanel tasks;
+		private UIPanelGroup bottomGroup;
+
+		public DockingTests()
+		{
+			form = new Form();
+			form.ClientSize = new Size(800, 600);
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point(0, 0);
+
+			TextBox document = new TextBox();
+			document.Multiline = true;
+			document.Dock = DockStyle.Fill;
+			form.Controls.Add(document);
+
+			manager = new UIPanelManager();
+			manager.ContainerControl = form;
+
+			explorer = new UIPanel("Explorer");
+			explorer.Size = new Size(200, 200);
+			manager.Panels.Add(explorer);
+			explorer.DockStyle = PanelDockStyle.Left;
+			explorer.InnerContainer.Controls.Add(new TreeView());
+
+			bottomGroup = new UIPanelGroup(PanelGroupStyle.Tab);
+			bottomGroup.Size = new Size(200, 150);
+			output = new UIPanel("Output");
+			tasks = new UIPanel("Tasks");
+			bottomGroup.Panels.Add(output);
+			bottomGroup.Panels.Add(tasks);
+			manager.Panels.Add(bottomGroup);
+			bottomGroup.DockStyle = PanelDockStyle.Bottom;
+
+			form.Show();
+			Application.DoEvents();
+		}
+
+		public void Dispose()
+		{
+			manager.Dispose();
+			form.Dispose();
+		}
+
+		private Control FindAutoHideStrip(DockStyle side)
+		{
+			foreach (Control c in form.Controls)
+			{
+				if (c.Dock == side && !(c is UIPanelBase) && c.GetType().Name == "UIAutoHideStrip")
+					return c;
+			}
+			return null;
+		}
+
+		private static void Click(Control control, Point point)
+		{
+			MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+			onMouseDown.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+		}
+
+		[Fact]
+		public void PanelsDockToTheWindowSidesAndCloseAutoHideAndFloatAsTheUserAsks()
+		{
+			// Docked: the panel on the left with its content below the caption, the tab group at the bottom
+			// showing its first page.
+			Assert.Same(form, explorer.Parent);
+			Assert.Equal(DockStyle.Left, explorer.Dock);
+			Assert.True(explorer.Visible);
+			Assert.True(explorer.InnerContainer.Height > 0 && explorer.InnerContainer.Width > 0);
+			Assert.Same(form, bottomGroup.Parent);
+			Assert.Equal(DockStyle.Bottom, bottomGroup.Dock);
+			Assert.Same(bottomGroup, output.Parent);
+			Assert.Same(output, bottomGroup.SelectedPanel);
+
+			// Closed and shown again.
+			explorer.Closed = true;
+			Application.DoEvents();
+			Assert.False(explorer.Visible);
+			explorer.Closed = false;
+			Application.DoEvents();
+			Assert.True(explorer.Visible);
+			Assert.Equal(DockStyle.Left, explorer.Dock);
+
+			// Auto-hidden: the panel leaves the window and a strip on the left shows its tab; a click on the
+			// tab slides the panel out, and it goes back when deactivated.
+			explorer.AutoHide = true;
+			Application.DoEvents();
+			Assert.False(explorer.Visible);
+			Control strip = FindAutoHideStrip(DockStyle.Left);
+			Assert.NotNull(strip);
+			Assert.True(strip.Visible);
+			Click(strip, new Point(strip.Width / 2, 10));
+			Application.DoEvents();
+			Assert.True(explorer.Visible);
+			Assert.True(explorer.AutoHideActive);
+			Assert.NotSame(form, explorer.Parent);
+			explorer.AutoHideActive = false;
+			Application.DoEvents();
+			Assert.False(explorer.Visible);
+			Assert.False(explorer.AutoHideActive);
+
+			// Restored: docked on the left again, and the strip is gone.
+			explorer.AutoHide = false;
+			Application.DoEvents();
+			Assert.True(explorer.Visible);
+			Assert.Same(form, explorer.Parent);
+			Assert.Equal(DockStyle.Left, explorer.Dock);
+			Assert.Null(FindAutoHideStrip(DockStyle.Left));
+
+			// Floated in its own window, then docked back.
+			explorer.DockState = PanelDockState.Floating;
+			Application.DoEvents();
+			Assert.NotNull(explorer.FloatingWindow);
+			Assert.True(explorer.FloatingWindow.Visible);
+			Assert.Same(explorer.FloatingWindow, explorer.FindForm());
+			explorer.DockState = PanelDockState.Docked;
+			Application.DoEvents();
+			Assert.Null(explorer.FloatingWindow);
+			Assert.Same(form, explorer.Parent);
+			Assert.Equal(DockStyle.Left, explorer.Dock);
+		}
+	}
+}
