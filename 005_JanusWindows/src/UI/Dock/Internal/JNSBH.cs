@@ -21,9 +21,9 @@ namespace Janus.Windows.UI.Dock.Internal
 		{
 			this.manager = manager;
 			this.docked = new JNSBI(System.Guid.Empty);
-			this.docked.ayn = Janus.Windows.UI.Dock.PanelDockState.Docked;
+			this.docked.dockState = Janus.Windows.UI.Dock.PanelDockState.Docked;
 			this.floating = new JNSBI(System.Guid.Empty);
-			this.floating.ayn = Janus.Windows.UI.Dock.PanelDockState.Floating;
+			this.floating.dockState = Janus.Windows.UI.Dock.PanelDockState.Floating;
 		}
 		
 		internal JNSBI this[Janus.Windows.UI.Dock.PanelDockState dockState]
@@ -63,8 +63,8 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				// With no saved panels in either state there is nothing to write, and null comes
 				// back.
-				if (((this.docked.Panels.Count == 0) 
-							&& (this.floating.Panels.Count == 0)))
+				if (((this.docked.Children.Count == 0) 
+							&& (this.floating.Children.Count == 0)))
 				{
 					return null;
 				}
@@ -83,9 +83,9 @@ namespace Janus.Windows.UI.Dock.Internal
 				if ((value == null))
 				{
 					this.docked = new JNSBI(System.Guid.Empty);
-					this.docked.ayn = Janus.Windows.UI.Dock.PanelDockState.Docked;
+					this.docked.dockState = Janus.Windows.UI.Dock.PanelDockState.Docked;
 					this.floating = new JNSBI(System.Guid.Empty);
-					this.floating.ayn = Janus.Windows.UI.Dock.PanelDockState.Floating;
+					this.floating.dockState = Janus.Windows.UI.Dock.PanelDockState.Floating;
 					return ;
 				}
 				Janus.Windows.Common.Layouts.JanusLayoutReader reader = Janus.Windows.Common.Layouts.JanusLayoutReader.FromStream(value);
@@ -119,18 +119,18 @@ namespace Janus.Windows.UI.Dock.Internal
 			// Both layouts are rebuilt first, so anything missing from the stream comes back empty
 			// and none of the earlier layout survives.
 			this.docked = new JNSBI(System.Guid.Empty);
-			this.docked.ayn = Janus.Windows.UI.Dock.PanelDockState.Docked;
+			this.docked.dockState = Janus.Windows.UI.Dock.PanelDockState.Docked;
 			this.floating = new JNSBI(System.Guid.Empty);
-			this.floating.ayn = Janus.Windows.UI.Dock.PanelDockState.Floating;
-			Janus.Windows.Common.Layouts.PropertyValue value = reader["Docked.Panels"];
+			this.floating.dockState = Janus.Windows.UI.Dock.PanelDockState.Floating;
+			Janus.Windows.Common.Layouts.PropertyValue value = reader["Docked.Children"];
 			if ((value != null))
 			{
-				value.DeserializeObject(this.docked.Panels);
+				value.DeserializeObject(this.docked.Children);
 			}
-			value = reader["Floating.Panels"];
+			value = reader["Floating.Children"];
 			if ((value != null))
 			{
-				value.DeserializeObject(this.floating.Panels);
+				value.DeserializeObject(this.floating.Children);
 			}
 		}
 		
@@ -138,13 +138,13 @@ namespace Janus.Windows.UI.Dock.Internal
 		{
 			// Empty collections are not written; Deserialize treats a missing entry as empty, so
 			// the round trip holds.
-			if ((this.docked.Panels.Count > 0))
+			if ((this.docked.Children.Count > 0))
 			{
-				info.AddValue("Docked.Panels", this.docked.Panels);
+				info.AddValue("Docked.Children", this.docked.Children);
 			}
-			if ((this.floating.Panels.Count > 0))
+			if ((this.floating.Children.Count > 0))
 			{
-				info.AddValue("Floating.Panels", this.floating.Panels);
+				info.AddValue("Floating.Children", this.floating.Children);
 			}
 		}
 	}

@@ -52,6 +52,19 @@ namespace Janus.Windows.UI.Dock.Internal
 			child.index			 = this.index;
 		}
 
+		// The values Deserialize takes for a missing entry: a visible node on the left with no
+		// children, sizes or tab index of its own.
+		private void Constructor()
+		{
+			this.children = new JNSBJ(this);
+			this.visible = true;
+			this.dockingIn = PanelDockStyle.Left;
+			this.autoHideOffset = new Point(-1, -1);
+			this.childrenStyle = PanelGroupStyle.HorizontalTiles;
+			this.offset = new Size(-1, -1);
+			this.index = -1;
+		}
+
 		public JNSBI(Guid id)
 		{
 			this.Constructor();
