@@ -4,13 +4,16 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Collections;
+using System.IO;
 using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Dock.Internal;
 
 namespace Janus.Windows.UI.Dock
 {
 	[ToolboxItem(true)]
-	public class UIPanelManager : Component, ISupportInitialize, IPanelContainer
+	public class UIPanelManager : Component, ISupportInitialize, IPanelContainer, IJanusXmlLayoutsSupport
 	{
 		private UIPanelCollection _panels;
 		private Control _containerControl;
@@ -46,6 +49,8 @@ namespace Janus.Windows.UI.Dock
 		private PanelInfo _dockedInfo;
 		private PanelInfo _floatingInfo;
 		private UIAutoHideStrip[] _autoHideStrips = new UIAutoHideStrip[4];
+		private UIPanelLayoutCollection _layouts;
+		private UIPanelLayout _currentLayout;
 		internal bool _inDesigner;
 
 		public UIPanelManager()
@@ -53,6 +58,7 @@ namespace Janus.Windows.UI.Dock
 			_panels = new UIPanelCollection(this, true);
 			_defaultPanelSettings = new DefaultPanelSettings();
 			_tabbedMdiSettings = new TabbedMdiSettings(this);
+			_layouts = new UIPanelLayoutCollection(this);
 		}
 
 		public UIPanelManager(IContainer container) : this()
@@ -715,6 +721,200 @@ namespace Janus.Windows.UI.Dock
 						area.SetParentArea(container.GetPanelInfo(current));
 				}
 			}
+		}
+
+		#endregion
+
+		#region Layouts
+
+		/// <summary>
+		/// The named layouts of the manager's panels.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public UIPanelLayoutCollection Layouts
+		{
+			get { return _layouts; }
+		}
+
+		/// <summary>
+		/// The layout the panels show; setting one of the manager's layouts arranges the panels by it.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public UIPanelLayout CurrentLayout
+		{
+			get { return _currentLayout; }
+			set
+			{
+				if (_currentLayout == value)
+					return;
+				_currentLayout = value;
+				if (value != null)
+					LoadLayout(value);
+			}
+		}
+
+		/// <summary>
+		/// Every panel of the manager, the members of groups after their group.
+		/// </summary>
+		[Browsable(false)]
+		public ArrayList AllPanels
+		{
+			get
+			{
+				ArrayList list = new ArrayList();
+				foreach (UIPanelBase panel in _panels)
+					AddPanelAndMembers(list, panel);
+				return list;
+			}
+		}
+
+		public ArrayList GetPanelList()
+		{
+			return this.AllPanels;
+		}
+
+		private static void AddPanelAndMembers(ArrayList list, UIPanelBase panel)
+		{
+			list.Add(panel);
+			UIPanelGroup group = panel as UIPanelGroup;
+			if (group != null)
+			{
+				foreach (UIPanelBase member in group.Panels)
+					AddPanelAndMembers(list, member);
+			}
+		}
+
+		/// <summary>
+		/// A layout of the panels as they are now.
+		/// </summary>
+		public UIPanelLayout GetLayout()
+		{
+			UIPanelLayout layout = new UIPanelLayout();
+			JanusLayoutWriter writer = new JanusLayoutWriter();
+			Serialize(writer);
+			JanusLayoutWriter.StoreInLayout("PanelManager", writer, layout);
+			return layout;
+		}
+
+		/// <summary>
+		/// Arranges the panels as the layout says; a panel the layout names and the manager lacks is
+		/// created.
+		/// </summary>
+		public void LoadLayout(UIPanelLayout layout)
+		{
+			if (layout == null)
+				throw new ArgumentNullException("layout");
+			if (layout.LayoutString.Length == 0)
+				return;
+			PropertyValue pv = JanusLayoutReader.FromString(layout.LayoutString)["PanelManager"];
+			if (pv != null)
+				Deserialize(pv.GetLayoutReader());
+		}
+
+		public void SaveLayoutFile(Stream stream)
+		{
+			PropertyValue pv = new PropertyValue("PanelManager", this);
+			JanusLayoutWriter layoutWriter = new JanusLayoutWriter(pv, true);
+			layoutWriter.FillStream(stream);
+		}
+
+		/// <summary>
+		/// Reads what SaveLayoutFile wrote; a stream without the PanelManager entry leaves the panels as
+		/// they are.
+		/// </summary>
+		public void LoadLayoutFile(Stream stream)
+		{
+			JanusLayoutReader reader = JanusLayoutReader.FromStream(stream);
+			PropertyValue pv = reader["PanelManager"];
+			if (pv != null)
+				Deserialize(pv.GetLayoutReader());
+		}
+
+		internal void Serialize(JanusLayoutWriter writer)
+		{
+			ArrayList panels = this.AllPanels;
+			for (int i = 0; i < panels.Count; i++)
+				writer.AddValue("Panel" + i, panels[i]);
+		}
+
+		internal void Deserialize(JanusLayoutReader reader)
+		{
+			SuspendPanelLayout();
+			try
+			{
+				ArrayList panels = this.AllPanels;
+				for (int i = 0; ; i++)
+				{
+					PropertyValue pv = reader["Panel" + i];
+					if (pv == null)
+						break;
+					JanusLayoutReader entry = pv.GetLayoutReader();
+					Guid id = (Guid)JanusLayoutReader.GetPropertyValue(entry, "Id", typeof(Guid), Guid.Empty);
+					UIPanelBase panel = FindPanel(panels, id);
+					if (panel == null)
+					{
+						if ((bool)JanusLayoutReader.GetPropertyValue(entry, "Group", typeof(bool), false))
+							panel = new UIPanelGroup((PanelGroupStyle)JanusLayoutReader.GetPropertyValue(entry, "GroupStyle", typeof(PanelGroupStyle), PanelGroupStyle.Tab));
+						else
+							panel = new UIPanel();
+						UIPanelGroup group = FindPanel(panels, (Guid)JanusLayoutReader.GetPropertyValue(entry, "ParentId", typeof(Guid), Guid.Empty)) as UIPanelGroup;
+						if (group != null)
+							group.Panels.Add(panel);
+						else
+							_panels.Add(panel);
+						panels.Add(panel);
+					}
+					pv.DeserializeObject(panel);
+				}
+			}
+			finally
+			{
+				ResumePanelLayout();
+			}
+			foreach (UIPanelBase panel in this.AllPanels)
+			{
+				panel.OnHolderChanged();
+				panel.UpdateVisibility();
+			}
+			UpdateAutoHideStrip();
+			UpdateLayout();
+		}
+
+		private static UIPanelBase FindPanel(ArrayList panels, Guid id)
+		{
+			if (id == Guid.Empty)
+				return null;
+			foreach (UIPanelBase panel in panels)
+			{
+				if (panel.Id == id)
+					return panel;
+			}
+			return null;
+		}
+
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get { return null; }
+		}
+
+		bool IJanusXmlLayoutsSupport.IsCollection
+		{
+			get { return false; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
+
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+		{
+			Serialize(writer);
+		}
+
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+		{
+			Deserialize(reader);
 		}
 
 		#endregion
