@@ -83,7 +83,7 @@ namespace Janus.Windows.UI.Dock
 		private System.Drawing.Rectangle _sizingBounds;
 		private System.Drawing.Rectangle _sizingBarBounds;
 		private Point _sizingBarDifferenceFromLocation;
-		private PanelBitmapDragger _bitmapDragger;
+		private JNSBL _bitmapDragger;
 		private bool _sizingBarErased = false;
 		private bool _holderChangedSuspended = false;
 		private Rectangle _clientRectangleWithoutCaption;
@@ -2098,7 +2098,7 @@ namespace Janus.Windows.UI.Dock
 
 			if (_bitmapDragger != null)
 			{
-				_bitmapDragger.End();
+				_bitmapDragger.Dispose();
 				// Removing the message filter needs unmanaged code permission; failures are
 				// ignored and the assert is always reverted.
 				new System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode).Assert();
@@ -2454,6 +2454,82 @@ namespace Janus.Windows.UI.Dock
 				Dragging(e.X, e.Y);
 			else
 				base.OnMouseMove(e);
+		}
+
+		/// <summary>
+		/// A press on a caption button presses it; on the sizing bar it starts a resize; on the
+		/// caption it arms a drag of the panel. The panel is activated in the last two cases.
+		/// </summary>
+		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+		{
+			if (this._captionButtonCollection != null && this._captionButtonCollection.OnMouseDown(e))
+				return;
+
+			if (e.Button == System.Windows.Forms.MouseButtons.Left && PanelManager != null)
+			{
+				ResizeMode resizeMode = GetResizeMode(e.X, e.Y);
+				if (resizeMode != ResizeMode.NoResize)
+				{
+					BeginSizing(resizeMode, e.X, e.Y);
+					return;
+				}
+				if (this._captionButtonCollection != null && this._captionButtonCollection.CaptionBounds.Contains(e.X, e.Y) && OkToDrag())
+				{
+					Size dragSize = System.Windows.Forms.SystemInformation.DragSize;
+					_dragRectangle = new Rectangle(e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2, dragSize.Width, dragSize.Height);
+				}
+				Activate();
+			}
+			base.OnMouseDown(e);
+		}
+
+		/// <summary>
+		/// Starts moving the sizing bar: it may go from the panel's minimum size to its maximum (or
+		/// the container's edge); EndSizing sizes the panel by how far it went.
+		/// </summary>
+		private void BeginSizing(ResizeMode resizeMode, int x, int y)
+		{
+			Rectangle panelBounds = RectangleToScreen(ClientRectangle);
+			Rectangle area = Parent != null ? Parent.RectangleToScreen(Parent.ClientRectangle) : panelBounds;
+			Size minimum = GetMinimumSize();
+			Size maximum = GetMaximumSize();
+			int size = this.SizingBarSize;
+			switch (DockStyle)
+			{
+				case PanelDockStyle.Left:
+					_sizingBounds = Rectangle.FromLTRB(panelBounds.Left + Math.Max(minimum.Width, size), panelBounds.Top,
+						maximum.Width > 0 ? Math.Min(panelBounds.Left + maximum.Width, area.Right) : area.Right, panelBounds.Bottom);
+					break;
+				case PanelDockStyle.Right:
+					_sizingBounds = Rectangle.FromLTRB(maximum.Width > 0 ? Math.Max(panelBounds.Right - maximum.Width, area.Left) : area.Left,
+						panelBounds.Top, panelBounds.Right - Math.Max(minimum.Width, size), panelBounds.Bottom);
+					break;
+				case PanelDockStyle.Top:
+					_sizingBounds = Rectangle.FromLTRB(panelBounds.Left, panelBounds.Top + Math.Max(minimum.Height, size), panelBounds.Right,
+						maximum.Height > 0 ? Math.Min(panelBounds.Top + maximum.Height, area.Bottom) : area.Bottom);
+					break;
+				default:
+					_sizingBounds = Rectangle.FromLTRB(panelBounds.Left, maximum.Height > 0 ? Math.Max(panelBounds.Bottom - maximum.Height, area.Top) : area.Top,
+						panelBounds.Right, panelBounds.Bottom - Math.Max(minimum.Height, size));
+					break;
+			}
+			_resizeMode = resizeMode;
+			_sizingBarDifferenceFromLocation = RectangleToScreen(_splitterBounds).Location;
+			_sizingBarBounds = Rectangle.Empty;
+			_sizingBarErased = true;
+			this.PanelManager.OnPanelSizing("BeginSizing", this);
+			ControlUtil.SetCapture(this, true);
+			_bitmapDragger = new JNSBL(this);
+			new System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode).Assert();
+			try
+			{
+				System.Windows.Forms.Application.AddMessageFilter(_bitmapDragger);
+			}
+			finally
+			{
+				System.Security.CodeAccessPermission.RevertAssert();
+			}
+			Dragging(x, y);
 		}
 
 		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
