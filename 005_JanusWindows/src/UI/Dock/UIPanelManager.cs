@@ -50,6 +50,7 @@ namespace Janus.Windows.UI.Dock
 		private PanelInfo _floatingInfo;
 		private UIAutoHideStrip[] _autoHideStrips = new UIAutoHideStrip[4];
 		private UIPanelLayoutCollection _layouts;
+		private BuiltInTextList _builtInTexts;
 		private UIPanelLayout _currentLayout;
 		internal bool _inDesigner;
 
@@ -59,6 +60,7 @@ namespace Janus.Windows.UI.Dock
 			_defaultPanelSettings = new DefaultPanelSettings();
 			_tabbedMdiSettings = new TabbedMdiSettings(this);
 			_layouts = new UIPanelLayoutCollection(this);
+			_builtInTexts = new BuiltInTextList(this);
 		}
 
 		public UIPanelManager(IContainer container) : this()
@@ -94,6 +96,15 @@ namespace Janus.Windows.UI.Dock
 					UpdateLayout();
 				}
 			}
+		}
+
+		/// <summary>
+		/// The texts the panels show on their own, which a program may replace.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public BuiltInTextList BuiltInTexts
+		{
+			get { return _builtInTexts; }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -721,6 +732,59 @@ namespace Janus.Windows.UI.Dock
 						area.SetParentArea(container.GetPanelInfo(current));
 				}
 			}
+		}
+
+		#endregion
+
+		#region Caption button glyphs
+
+		internal const int CloseIcon = 0;
+		internal const int PinLyingIcon = 1;
+		internal const int PinStandingIcon = 2;
+		internal const int ListIcon = 5;
+
+		private static System.Collections.Hashtable _icons = new System.Collections.Hashtable();
+
+		/// <summary>
+		/// The glyph of a caption button, black on transparent (the painters draw the black in the
+		/// caption's text colour): the close cross, the lying or standing pin, or the list arrow.
+		/// </summary>
+		internal static Image GetIcon(int index, DefaultPanelSettings settings)
+		{
+			Image icon = (Image)_icons[index];
+			if (icon != null)
+				return icon;
+			Bitmap bitmap = new Bitmap(9, 9);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			using (Pen pen = new Pen(Color.Black))
+			{
+				switch (index)
+				{
+					case CloseIcon:
+						g.DrawLine(pen, 1, 1, 7, 7);
+						g.DrawLine(pen, 2, 1, 7, 6);
+						g.DrawLine(pen, 7, 1, 1, 7);
+						g.DrawLine(pen, 6, 1, 1, 6);
+						break;
+					case PinLyingIcon:
+						g.DrawLine(pen, 0, 4, 3, 4);
+						g.DrawLine(pen, 3, 1, 3, 7);
+						g.DrawRectangle(pen, 4, 2, 4, 4);
+						g.DrawLine(pen, 4, 5, 8, 5);
+						break;
+					case PinStandingIcon:
+						g.DrawLine(pen, 4, 8, 4, 5);
+						g.DrawLine(pen, 1, 5, 7, 5);
+						g.DrawRectangle(pen, 2, 0, 4, 4);
+						g.DrawLine(pen, 5, 0, 5, 4);
+						break;
+					default:
+						g.FillPolygon(Brushes.Black, new Point[] { new Point(1, 3), new Point(8, 3), new Point(4, 7) });
+						break;
+				}
+			}
+			_icons[index] = bitmap;
+			return bitmap;
 		}
 
 		#endregion

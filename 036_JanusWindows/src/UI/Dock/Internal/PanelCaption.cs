@@ -65,22 +65,22 @@ namespace Janus.Windows.UI.Dock.Internal
 						switch (m_mouseHover.ButtonType)
 						{
 							case PanelButtonType.CloseButton:
-								m_parentPanel.SetToolTip(m_parentPanel.PanelManager.BuiltInTexts[PanelsBuiltInText.ClosePanelToolTip]);
+								m_parentPanel.SetToolTipString(m_parentPanel.PanelManager.BuiltInTexts[PanelsBuiltInText.ClosePanelToolTip]);
 								break;
 
 							case PanelButtonType.AutoHideButton:
-								m_parentPanel.SetToolTip(m_parentPanel.PanelManager.BuiltInTexts[PanelsBuiltInText.AutoHidePanelToolTip]);
+								m_parentPanel.SetToolTipString(m_parentPanel.PanelManager.BuiltInTexts[PanelsBuiltInText.AutoHidePanelToolTip]);
 								break;
 
 							case PanelButtonType.CaptionButton:
-								m_parentPanel.SetToolTip(m_parentPanel.PanelManager.BuiltInTexts[PanelsBuiltInText.TaskPaneSelectorToolTip]);
+								m_parentPanel.SetToolTipString(m_parentPanel.PanelManager.BuiltInTexts[PanelsBuiltInText.TaskPaneSelectorToolTip]);
 								break;
 						}
 						m_mouseHover.Focused = true;
 					}
 					else
 					{
-						m_parentPanel.SetToolTip("");
+						m_parentPanel.SetToolTipString("");
 					}
 				}
 			}
@@ -129,7 +129,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				if (buttonState != ButtonState.Normal)
 				{
 					buttonStyle = m_parentPanel.PanelManager.GetPanelStyle(PanelCaptionStyle.Standard, false);
-					buttonStyle = m_parentPanel.GetFormatStyle(buttonStyle, buttonState);
+					buttonStyle = buttonStyle.Append(m_parentPanel.GetFormatStyle(buttonState));
 				}
 				else
 				{
@@ -299,13 +299,13 @@ namespace Janus.Windows.UI.Dock.Internal
 		private void FireEvent(CaptionButton button)
 		{
 			if (m_parentPanel != null)
-				m_parentPanel.FireEvent(button.ButtonType);
+				m_parentPanel.DoPanelButtonClick(button.ButtonType);
 		}
 
 		private void BeginDragDropSession(CaptionButton button)
 		{
 			if (m_parentPanel != null)
-				m_parentPanel.BeginDragDropSession(button.ButtonRectangle, button.ButtonType);
+				m_parentPanel.DoCaptionButtonClick(button.ButtonRectangle, button.ButtonType);
 		}
 
 		private void Initialize()
@@ -322,7 +322,7 @@ namespace Janus.Windows.UI.Dock.Internal
 	    internal void Paint(Graphics g, bool hotTrack, int x, int y)
 		{
 			captionStyle = m_parentPanel.CaptionStyle;
-			UIFormatStyle frmCaption = m_parentPanel.GetFormatStyle(m_parentPanel.ThemeStyleCaption, m_parentPanel.Enabled);
+			UIFormatStyle frmCaption = m_parentPanel.GetCaptionFormatStyle(m_parentPanel.ContainsFocus, m_parentPanel.IsFloating(), m_parentPanel.Enabled);
 			Font captionFont = m_parentPanel.GetCaptionFont(frmCaption);
 
 			UIPanelManager panelManager = m_parentPanel.PanelManager;
@@ -348,7 +348,7 @@ namespace Janus.Windows.UI.Dock.Internal
 
 				UIFormatStyle infoStyle = null;
 				if (m_parentPanel.InfoText.Length > 0)
-					infoStyle = m_parentPanel.GetInfoTextFormatStyle(m_parentPanel.ThemeStyleCaption);
+					infoStyle = m_parentPanel.GetInfoTextFormatStyle(m_parentPanel.ContainsFocus, m_parentPanel.IsFloating());
 				panelManager.Renderer.DrawPanelCaptionForeground(g, this.captionStyle, m_parentPanel, r, captionFont, frmCaption, infoStyle);
 			}
 			else
