@@ -225,10 +225,10 @@ namespace Janus.Windows.UI.Dock
 					TabItem hoveredTab = GetTabAt(mousePoint.X, mousePoint.Y);
 					if (hoveredTab != null)
 					{
-						info.TargetIndex = hoveredTab.Panel.PanelIndex;
+						info.TargetIndex = hoveredTab.Panel.IndexOf();
 						// When a panel moves right within its own group, the index goes up by one
 						// to account for the panel itself.
-						if (panel.ParentGroup == panelGroup && panel.PanelIndex < info.TargetIndex)
+						if (panel.ParentGroup == panelGroup && panel.IndexOf() < info.TargetIndex)
 							info.TargetIndex++;
 						info.TargetBounds = hoveredTab.Bounds;
 					}
@@ -325,8 +325,8 @@ namespace Janus.Windows.UI.Dock
 					// one drag.
 					panelDragData = null;
 
-					if (panel.CanDrag)
-						panelGroup.PanelManager.BeginDragTab(panel, e.X, 10);
+					if (panel.OkToDrag())
+						panelGroup.PanelManager.OnStartDrag(panel, e.X, 10);
 				}
 			}
 			else if (e.Button == MouseButtons.None)
@@ -363,18 +363,18 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (tabs != null)
 			{
-				UITabPageRenderer renderer = panelGroup.PanelManager.UITabPageRenderer;
+				JNSAA renderer = panelGroup.PanelManager.Renderer;
 
 				// draw tab strip
 				if (panelGroup.SelectedPanel != null)
 				{
 					if (panelGroup.TabsLocation == TabAlignment.Top)
 					{
-						renderer.DrawTabStrip(e.Graphics, panelGroup, tabs.Bounds, panelGroup.PanelManager.GroupPageToolBorder, panelGroup.SelectedPanel.Style, PanelDockStyle.Top);
+						renderer.DrawTabStrip(e.Graphics, panelGroup, tabs.Bounds, panelGroup.PanelManager.TabStripFormatStyle, panelGroup.SelectedPanel.GetBorderPanelColor(), PanelDockStyle.Top);
 					}
 					else
 					{
-						renderer.DrawTabStrip(e.Graphics, panelGroup, tabs.Bounds, panelGroup.PanelManager.GroupPageToolBorder, panelGroup.SelectedPanel.Style, PanelDockStyle.Bottom);
+						renderer.DrawTabStrip(e.Graphics, panelGroup, tabs.Bounds, panelGroup.PanelManager.TabStripFormatStyle, panelGroup.SelectedPanel.GetBorderPanelColor(), PanelDockStyle.Bottom);
 					}
 				}
 
@@ -395,7 +395,7 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 
-		private void DrawTab(Graphics g, UITabPageRenderer renderer, TabItem tab)
+		private void DrawTab(Graphics g, JNSAA renderer, TabItem tab)
 		{
 			Rectangle tabBounds = tab.Bounds;
 			tabBounds.Offset(tabs.Bounds.Location);
@@ -472,7 +472,7 @@ namespace Janus.Windows.UI.Dock
 				if (tabItem != null && tabItem.Panel != null && tabItem.Panel.CaptionDoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
 				{
 					// Dock the panel if it floats, otherwise undock it
-					if (tabItem.Panel.IsFloating)
+					if (tabItem.Panel.IsFloating())
 					{
 						tabItem.Panel.DockPanel();
 					}
@@ -488,7 +488,7 @@ namespace Janus.Windows.UI.Dock
 
 		internal override bool ProcessCloseButtonClick(UIPanelBase panel)
 		{
-			if (panelGroup.IsFloating)
+			if (panelGroup.IsFloating())
 			{
 				panelGroup.Closed = true;
 				return true;

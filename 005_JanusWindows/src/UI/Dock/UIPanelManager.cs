@@ -432,6 +432,14 @@ namespace Janus.Windows.UI.Dock
 			return icon.ImageList.ImageSize;
 		}
 
+		/// <summary>
+		/// The room of a picture from the manager's image list (16 by 16 without one).
+		/// </summary>
+		internal Size ImageTotalSize
+		{
+			get { return _imageList != null ? _imageList.ImageSize : new Size(16, 16); }
+		}
+
 		internal void UpdateBounds(UIPanelBase panel)
 		{
 			UpdateLayout();

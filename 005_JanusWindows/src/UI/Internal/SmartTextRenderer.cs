@@ -26,6 +26,21 @@ namespace Janus.Windows.UI.Internal
 			this._format.LineAlignment = alignment;
 		}
 
+		internal StringAlignment Alignment
+		{
+			get { return this._format.Alignment; }
+			set { this._format.Alignment = value; }
+		}
+
+		/// <summary>
+		/// False to let the text wrap onto more lines.
+		/// </summary>
+		internal bool SingleLine
+		{
+			get { return (this._format.FormatFlags & StringFormatFlags.NoWrap) != 0; }
+			set { SetFlag(StringFormatFlags.NoWrap, value); }
+		}
+
 		internal StringTrimming StringTrimming
 		{
 			get { return this._format.Trimming; }
@@ -92,9 +107,14 @@ namespace Janus.Windows.UI.Internal
 			return g.MeasureString(text, font, width, this._format);
 		}
 
+		internal SizeF GetSize(Graphics g, string text, Font font, int width)
+		{
+			return MeasureString(g, text, font, width);
+		}
+
 		private TextFormatFlags GetTextFormatFlags()
 		{
-			TextFormatFlags flags = TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix;
+			TextFormatFlags flags = TextFormatFlags.NoPrefix | (this.SingleLine ? TextFormatFlags.SingleLine : TextFormatFlags.WordBreak);
 			switch (this._format.Alignment)
 			{
 				case StringAlignment.Center: flags |= TextFormatFlags.HorizontalCenter; break;

@@ -15,7 +15,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		private ItemOrientation orientation;
 		private int wrapSpacing;
 		private int spacing;
-		private ImageReference image;
+		private PanelIcon image;
 		private Point location;
 		private string text;
 
@@ -34,7 +34,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			// Text and image are read once here, so a change to the panel only shows after the
 			// tabs are rebuilt.
 			text = panel.Text;
-			Image = panel.ImageReference;
+			Image = panel.GetSmallIcon();
 			orientation = ItemOrientation.Horizontal;
 			location = Point.Empty;
 			wrapSpacing = 4;
@@ -157,7 +157,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 		}
 
-		internal ImageReference Image
+		internal PanelIcon Image
 		{
 			get
 			{
@@ -242,7 +242,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			Size tabSize = Size.Empty;
 			if (textVisible)
 			{
-				TextAlignment textAlign = new TextAlignment(!panel.PanelManager.UseCompatibleTextRendering);
+				SmartTextRenderer textAlign = new SmartTextRenderer(!panel.PanelManager.UseCompatibleTextRendering);
 				textAlign.Alignment = StringAlignment.Center;
 				textAlign.SingleLine = false;
 				if (tabsOrientation == ItemOrientation.Vertical)
@@ -260,8 +260,8 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				// An image-only tab with no image of its own still gets the default image slot, so
 				// it keeps a usable size.
-				if (!Image.IsEmpty)
-					imageTotalSize = panel.PanelManager.GetImageTotalSize(Image);
+				if (!Image.Empty)
+					imageTotalSize = panel.PanelManager.GetImageSpace(Image);
 				else if (!textVisible)
 					imageTotalSize = panel.PanelManager.ImageTotalSize;
 			}

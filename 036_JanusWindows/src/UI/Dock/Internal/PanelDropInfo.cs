@@ -21,6 +21,13 @@ namespace Janus.Windows.UI.Dock.Internal
         internal int Order;
         internal bool TransparentTabGroupDrop;
         internal Rectangle TransparentTabGroupDropRectangle;
+        // A drop on a group's tab strip: the group and its bounds, the place among its tabs, and
+        // how the dropped panel joins (as a tab, or a new group of tiles).
+        internal PanelGroupStyle Orientation;
+        internal bool CreateNewGroup;
+        internal UIPanelGroup TargetGroup;
+        internal Rectangle TargetGroupBounds;
+        internal int TargetIndex;
 
         internal PanelDropInfo()
         {
