@@ -460,21 +460,21 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// When the bmo flag on controlStyle.a().i() is set, or the object from controlStyle.a().i().a() exists, the
+        /// When the bmo flag on controlStyle.Stylers.GridLines is set, or the object from controlStyle.Stylers.GridLines.a() exists, the
         /// colour comes from that object's a(GridColors.Gridline); zt, the value behind
         /// GridLineColor, is returned only when bmo is false and that object is null.
         /// </summary>
         internal Color GetGridLineColor()
         {
-            if (this.controlStyle.a().i().bmo)
+            if (this.controlStyle.Stylers.GridLines.UseThemes)
             {
-                return this.controlStyle.a().i().a().a(GridColors.Gridline);
+                return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.Gridline);
             }
             else
             {
-                if (this.controlStyle.a().i().a() != null)
+                if (this.controlStyle.Stylers.GridLines.ColorTable != null)
                 {
-                    return this.controlStyle.a().i().a().a(GridColors.Gridline);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.Gridline);
                 }
                 return this.zt;
             }
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (value == EditMode.EditOff)
                         {
-                            this.a(false, '\0', false);
+                            this.StartCellEdit(false, '\0', false);
                         }
                         else
                         {
@@ -1360,11 +1360,11 @@ namespace Janus.Windows.GridEX
         private void OnEditorDropDown(object sender, EventArgs e)
         {
             // Ignores events from any sender other than xz. It calls EnsureVisible() before
-            // raising OnDropDown with event arguments built from xz.c().
+            // raising OnDropDown with event arguments built from xz.Column.
             if (sender == (object)this.xz)
             {
                 this.EnsureVisible();
-                this.OnDropDown(new ColumnActionEventArgs(this.xz.c()));
+                this.OnDropDown(new ColumnActionEventArgs(this.xz.Column));
             }
         }
 
@@ -1411,7 +1411,7 @@ namespace Janus.Windows.GridEX
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
                 Rectangle rectRow = layoutItem.GetBounds();
-                rectRow = this.a(rectRow, layoutItem.Scrollable);
+                rectRow = this.AdjustCalcRectangle(rectRow, layoutItem.Scrollable);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // With a client area spanning 0 to 500, a cell from 480 to 560 overlaps and is
                 // visible, while a cell from 510 to 600 lies wholly to the right and is not.
@@ -1475,7 +1475,7 @@ namespace Janus.Windows.GridEX
                     return Rectangle.Empty;
                 }
                 Rectangle area1 = recordManager.GetBounds();
-                area1 = this.a(area1, true);
+                area1 = this.AdjustCalcRectangle(area1, true);
                 return area1;
             }
 
@@ -1485,7 +1485,7 @@ namespace Janus.Windows.GridEX
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
                 Rectangle rectRow = layoutItem.GetBounds();
-                rectRow = this.a(rectRow, layoutItem.Scrollable);
+                rectRow = this.AdjustCalcRectangle(rectRow, layoutItem.Scrollable);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // A rectangle that overlaps the client area only partly is returned whole, not
                 // clipped; one lying fully to the left or right gives Rectangle.Empty.
@@ -1536,7 +1536,7 @@ namespace Janus.Windows.GridEX
             {
                 if ((object)layoutItem.Column == (object)column)
                 {
-                    Rectangle rect = this.a(layoutItem.GetBounds(), layoutItem.Scrollable);
+                    Rectangle rect = this.AdjustCalcRectangle(layoutItem.GetBounds(), layoutItem.Scrollable);
                     if (this.ClientRectangle.Contains(rect))
                     {
                         break;
