@@ -120,6 +120,8 @@ namespace Janus.Windows.GridEX
     public enum ControlThemedAreas
     {
         None = 0,
+        Border = 1,
+        Button = 2,
         All = -1
     }
 

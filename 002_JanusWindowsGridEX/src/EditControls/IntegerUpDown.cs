@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX.EditControls
 				LicenseManager.Validate(typeof(GridEXLicenseProvider));
             }
 
-            this.Text = (0).ToString(JanusSR.Culture);     
+            this.Text = (0).ToString(JNSCK.CultureInfo);     
 		}
         #endregion
 
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
                 try
                 {
-                    this.Value = Int32.Parse(ch.ToString(JanusSR.Culture), JanusSR.Culture);
+                    this.Value = Int32.Parse(ch.ToString(JNSCK.CultureInfo), JNSCK.CultureInfo);
                     if (this.integerEditBox != null)
                         this.integerEditBox.SelectionStart = this.integerEditBox.Text.Length;
                 }
@@ -314,7 +314,7 @@ namespace Janus.Windows.GridEX.EditControls
 			// no need to do validation of the number
             if (inEvent && this.integerEditBox != null)
             {
-                if (!JanusSR.IsNull(this.integerEditBox.Value))
+                if (!JNSCK.IsNull(this.integerEditBox.Value))
                 {
                     this.UpdateEditStyle(true);
                     int valueNumber = (int)this.integerEditBox.Value;
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
                 if (this.isNull)
                 {
-                    if (this.nullBehavior == NumericEditNullBehavior.DBNull)
+                    if (this.nullBehavior == NumericEditNullBehavior.AllowDBNull)
                         return DBNull.Value;
                     if (this.nullBehavior == NumericEditNullBehavior.AllowNull)
                         return null;
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// </summary>
 		protected override void OnUpDownStyleChanged()
 		{
-			if (this.UpDownStyle == ButtonStyle.Default)
+			if (this.UpDownStyle == UpDownStyle.UpDownCombo)
 			{
 				if (this.IntegerEditBox == null)
 					this.IntegerEditBox = this.CreateIntegerEditBox();

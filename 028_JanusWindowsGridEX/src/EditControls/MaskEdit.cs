@@ -16,12 +16,12 @@ using System.ComponentModel.Design;
 
 namespace Janus.Windows.GridEX.EditControls
 {
-    [LicenseProvider(typeof(Janus.Windows.GridEX.Design.GridEXLicenseProvider))]
-    public class MaskEdit :
+    [LicenseProvider(typeof(GridEXLicenseProvider))]
+    public partial class MaskEdit :
 System.Windows.Forms.TextBox
     {
         internal bool internalUse;
-        private Janus.Windows.GridEX.Design.GridEXLicenseProvider.bf license;
+        private GridEXLicenseProvider.GridEXLicense license;
         private bool maskFormattingEnabled;
         private bool settingText;
         private bool passNavigationKeys;
@@ -92,9 +92,9 @@ System.Windows.Forms.TextBox
 
                     try
                     {
-                        System.ComponentModel.LicenseManager.CurrentContext = new JNSCL();
+                        System.ComponentModel.LicenseManager.CurrentContext = new JNSEK();
                         System.ComponentModel.LicenseManager.LockContext(contextKey);
-                        this.license = (Janus.Windows.GridEX.Design.GridEXLicenseProvider.bf)System.ComponentModel.LicenseManager.Validate(typeof(MaskEdit),this);
+                        this.license = (GridEXLicenseProvider.GridEXLicense)System.ComponentModel.LicenseManager.Validate(typeof(MaskEdit),this);
                     }
                     finally
                     {
@@ -106,7 +106,7 @@ System.Windows.Forms.TextBox
             }
             else
             {
-                this.license = (Janus.Windows.GridEX.Design.GridEXLicenseProvider.bf)System.ComponentModel.LicenseManager.Validate(typeof(MaskEdit),this);
+                this.license = (GridEXLicenseProvider.GridEXLicense)System.ComponentModel.LicenseManager.Validate(typeof(MaskEdit),this);
             }
         }
         /// <summary>
@@ -535,19 +535,19 @@ System.Windows.Forms.TextBox
                                     break;
                                 case "t":
                                     this.maskPositions[position].Literal = true;
-                                    this.maskPositions[position].Value = JNSBB.a().NumberFormat.NumberDecimalSeparator;
+                                    this.maskPositions[position].Value = JNSCK.CultureInfo.NumberFormat.NumberDecimalSeparator;
                                     break;
                                 case "v":
                                     this.maskPositions[position].Literal = true;
-                                    this.maskPositions[position].Value = JNSBB.a().NumberFormat.NumberGroupSeparator;
+                                    this.maskPositions[position].Value = JNSCK.CultureInfo.NumberFormat.NumberGroupSeparator;
                                     break;
                                 case "`":
                                     this.maskPositions[position].Literal = true;
-                                    this.maskPositions[position].Value = JNSBB.a().DateTimeFormat.TimeSeparator;
+                                    this.maskPositions[position].Value = JNSCK.CultureInfo.DateTimeFormat.TimeSeparator;
                                     break;
                                 case "u":
                                     this.maskPositions[position].Literal = true;
-                                    this.maskPositions[position].Value = JNSBB.a().DateTimeFormat.DateSeparator;
+                                    this.maskPositions[position].Value = JNSCK.CultureInfo.DateTimeFormat.DateSeparator;
                                     break;
                                 default:
                                     this.maskPositions[position].Literal = true;
@@ -675,7 +675,7 @@ System.Windows.Forms.TextBox
             return base.Text;
         }
 
-        private string GetTextWithLiterals()
+        internal string GetTextWithLiterals()
         {
 
             if (maskFormattingEnabled)
@@ -817,7 +817,7 @@ System.Windows.Forms.TextBox
                     }
                     if (this.IsValidChar(position, value, false))
                     {
-                        this.maskPositions[position].Value = value.ToString(JNSBB.a());
+                        this.maskPositions[position].Value = value.ToString(JNSCK.CultureInfo);
                         return true;
                     }
                     return false;
@@ -880,7 +880,7 @@ System.Windows.Forms.TextBox
             }
             if (this.maskPositions[position].Sign)
             {
-                if (value.ToString(JNSBB.a()) == "+" || value.ToString(JNSBB.a()) == "-")
+                if (value.ToString(JNSCK.CultureInfo) == "+" || value.ToString(JNSCK.CultureInfo) == "-")
                 {
                     return true;
                 }
@@ -920,7 +920,7 @@ System.Windows.Forms.TextBox
         protected override bool IsInputKey(System.Windows.Forms.Keys keyData)
         {
 
-            if (!this.IsInGrid() && !this.hostedInGrid)
+            if (!this.IsInGrid() && !this.hostedInGrid && !this.dropDown)
             {
                 return base.IsInputKey(keyData);
             }
@@ -1055,7 +1055,7 @@ System.Windows.Forms.TextBox
 
         private void SetCaretNative(int position)
         {
-            JNSCP.a(base.Handle, 0xb1, (IntPtr)position, (IntPtr)position);
+            JNSCV.SendMessage(base.Handle, 0xb1, (IntPtr)position, (IntPtr)position);
             base.ScrollToCaret();
         }
         #endregion

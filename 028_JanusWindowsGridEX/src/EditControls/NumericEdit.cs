@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX.EditControls
 	/// Represents a Windows text box control for displaying or editing numeric values that can be formated as currency, percent, or as decimal values.
 	/// </summary>
 	[LicenseProvider(typeof(GridEXLicenseProvider))]
-	public class NumericEdit : TextBox
+	public partial class NumericEdit : TextBox
 	{
 		private enum NumberCategory
 		{
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX.EditControls
 					LicenseContext saveContext = LicenseManager.CurrentContext;
 					try
 					{
-                        LicenseManager.CurrentContext = (LicenseContext)new JNSCL();
+                        LicenseManager.CurrentContext = (LicenseContext)new JNSEK();
 						LicenseManager.LockContext(licenseKey);
                         license = (License)LicenseManager.Validate(typeof(NumericEdit), this);
 					}
@@ -573,7 +573,7 @@ namespace Janus.Windows.GridEX.EditControls
 				}
 				else
 				{
-					Text = JNSBB.GetString(this.Value);
+					Text = JNSCK.ToStringOrEmpty(this.Value);
 				}
 			}
 			SelectAll();
@@ -822,7 +822,7 @@ namespace Janus.Windows.GridEX.EditControls
 					}
 				}
 
-				if (JNSBB.Compare(value, valueObject, null, true) != 0)
+				if (JNSCK.CompareValues(value, valueObject, null, true) != 0)
 				{
                     valueObject = value;
 					this.ShowFormattedDataValue();
@@ -944,7 +944,7 @@ namespace Janus.Windows.GridEX.EditControls
                     }
                     catch
                     {
-                        Text = JNSBB.GetString(valueObject);
+                        Text = JNSCK.ToStringOrEmpty(valueObject);
                     }
 				}
 				else
@@ -963,6 +963,10 @@ namespace Janus.Windows.GridEX.EditControls
 			foreach (NumberGroup group in number)
 			{
 				if (group.category == NumberCategory.InvalidData)
+				{
+					return false;
+				}
+				else if (group.category == NumberCategory.Sign && !this.negativeAllowed && group.slot == Culture.NegativeSign)
 				{
 					return false;
 				}

@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX.EditControls
           LicenseContext currentContext = LicenseManager.CurrentContext;
           try
           {
-            LicenseManager.CurrentContext = new JNSCL();
+            LicenseManager.CurrentContext = new JNSEK();
             LicenseManager.LockContext(ValueListUpDown.mLicenseLock);
             this.mLicense = (GridEXLicenseProvider.GridEXLicense) LicenseManager.Validate(typeof (ValueListUpDown), (object) this);
           }
@@ -189,10 +189,10 @@ namespace Janus.Windows.GridEX.EditControls
           return;
         }
       }
-      if (JNSBB.IsNull(this.mValue))
+      if (JNSCK.IsNull(this.mValue))
         this.Text = "";
       else
-        this.Text = JNSBB.FormatValue(this.mValue);
+        this.Text = JNSCK.ToStringOrEmpty(this.mValue);
       this.mUpdatingText = false;
     }
 
