@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls
       if (!this.mAutoComplete || this.Text.Length <= 0)
         return;
       string str = this.Text;
-      GridEXValueListItem valueListItem = this.ValueList.FindItemStartingWith(this.Text);
+      GridEXValueListItem valueListItem = this.ValueList.SearchValueItem(this.Text);
       if (valueListItem != null)
       {
         this.Value = valueListItem.Value;

@@ -455,11 +455,12 @@ namespace Janus.Windows.GridEX.EditControls
 		}
 
 		/// <summary>
-		/// Raises ValueChanged.
+		/// Raises ValueChanged when the value has changed.
 		/// </summary>
-		internal void SetValueChanged()
+		internal void SetValueChanged(bool changed)
 		{
-			this.OnValueChanged(EventArgs.Empty);
+			if (changed)
+				this.OnValueChanged(EventArgs.Empty);
 		}
 
 		protected virtual void OnValueChanged(EventArgs e)

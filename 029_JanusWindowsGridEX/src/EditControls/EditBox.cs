@@ -112,9 +112,9 @@ namespace Janus.Windows.GridEX.EditControls
         /// <summary>
         /// Specifies which scroll bars should appear in a multiline TextBox control.
         /// </summary>
-        [DefaultValue(ScrollBars.None)]
+        [DefaultValue(System.Windows.Forms.ScrollBars.None)]
         [Description("Specifies which scroll bars should appear in a multiline TextBox control.")]
-        public ScrollBars ScrollBars
+        public System.Windows.Forms.ScrollBars ScrollBars
         {
             get { return TextBox.ScrollBars; }
             set { TextBox.ScrollBars = value; }

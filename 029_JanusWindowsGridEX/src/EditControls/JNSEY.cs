@@ -57,8 +57,8 @@ namespace Janus.Windows.GridEX.EditControls
                 m_CurrentEdit.ForeColor = cStyle.WindowTextColor;
             }
             m_CurrentEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            m_CurrentEdit.ValueType = EditControls.NumericEditValueType.Int32;
-            m_CurrentEdit.FormatMask = EditControls.NumericEditFormatMask.Number;
+            m_CurrentEdit.ValueType = NumericEditValueType.Int32;
+            m_CurrentEdit.FormatMask = NumericEditFormatMask.Number;
             m_CurrentEdit.TextAlign = HorizontalAlignment.Right;
             m_CurrentEdit.Multiline = false;
             m_CurrentEdit.Font = this.GetEditFont();

@@ -29,6 +29,12 @@ namespace Janus.Windows.GridEX.EditControls
 			get { return this.settingText || this.settingBaseText || !this.processTextChanged; }
 		}
 
+		internal bool qn
+		{
+			get { return this.ph; }
+			set { this.ph = value; }
+		}
+
 		internal bool pk
 		{
 			get { return this.IsUpdatingText; }
