@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX.EditControls
     /// Encapsulates an edit box merged with a drop-down list.
     /// </summary>
     [ToolboxItem(false)]
-    internal class DropDownCombo : EditControlBase
+    internal partial class DropDownCombo : EditControlBase
     {
          internal GridEXDropDown owner;
 

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.EditControls
 	/// Represents the base class for basic edit controls.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class EditControlBase : ContainerControl, ISupportDropDown
+	internal partial class EditControlBase : ContainerControl, IDropListOwner
 	{
         #region Internal Members
 		internal int dropDownWidth;
@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.EditControls
 		private ImageHorizontalAlignment imageHorizontalAlignment;
 		private ImageVerticalAlignment imageVerticalAlignment;
 		private EditStyle editStyle = EditStyle.Combo;
-		private UIAlignmentInfo uiAlignmentInfo = null;
+		private JNSBO uiAlignmentInfo = null;
         private Point imagePoint = new Point(0, 0);
 		private Rectangle clientRectangle = new Rectangle(0, 0, 0, 0);
 
@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX.EditControls
 		private bool maskIncludeLiterals = true;
 		private ControlStyle controlStyle;
 		private EventHandler drop;
-		private DropDownHideHandler dropDownHide;
+		private JNSBS dropDownHide;
 		internal GridEXFormatStyle formatStyle;
 
 		private char passwordChar;
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX.EditControls
 				}
 			}
 		}
-		internal Janus.Windows.GridEX.Internal.UIAlignmentInfo UIAlignment
+		internal Janus.Windows.GridEX.Internal.JNSBO UIAlignment
 		{
 			get
 			{
@@ -421,7 +421,7 @@ namespace Janus.Windows.GridEX.EditControls
             return null;
         }
 
-        void ISupportDropDown.OnDropListHide(bool cancel)
+        void IDropListOwner.OnDropListHide(bool cancel)
         {
             this.OnDropHide(cancel);
         }
@@ -435,7 +435,7 @@ namespace Janus.Windows.GridEX.EditControls
             base.OnLostFocus(e);
         }
 
-        void ISupportDropDown.OnComputeRows()
+        void IDropListOwner.OnComputeRows()
         {
         }
 
@@ -443,7 +443,7 @@ namespace Janus.Windows.GridEX.EditControls
         protected virtual void OnDropHide(bool cancel)
 		{
 			this.dropDownVisible = false;
-            this.OnDropDownHide(new DropDownHideArgs(!cancel));
+            this.OnDropDownHide(new JNSBR(!cancel));
 
             if (this.textBoxControl is MaskEdit)
             {
@@ -1142,12 +1142,12 @@ namespace Janus.Windows.GridEX.EditControls
 				g.DrawImage(this.imageControl, new Rectangle(this.imagePoint.X, this.imagePoint.Y, this.imageControl.Width, this.imageControl.Height));
 			}
 
-            if (this.dropDownButtonVisible)
+            if (this.dropDownButtonVisible && this.hasText)
             {
                 if (this.EditStyle == EditStyle.DropDownList || this.EditStyle == EditStyle.None)
                 {
                     Rectangle rectangle = clientRectangle;
-                    this.UIAlignment.PaintText(g, this.Text, rectangle, this.Font, this.ForeColor);
+                    this.UIAlignment.DrawText(g, this.Text, rectangle, this.Font, this.ForeColor);
                 }
             }
         }
@@ -1447,23 +1447,23 @@ namespace Janus.Windows.GridEX.EditControls
 		/// Adds a handler that is called when the drop-down portion is hidden.
 		/// </summary>
 		/// <param name="value"></param>
-		internal void AddDropDownHideHandler(DropDownHideHandler value)
+		internal void AddDropDownHideHandler(JNSBS value)
 		{
-			this.dropDownHide = (DropDownHideHandler)Delegate.Combine(this.dropDownHide, value);
+			this.dropDownHide = (JNSBS)Delegate.Combine(this.dropDownHide, value);
 		}
 		/// <summary>
 		/// Removes a handler that is called when the drop-down portion is hidden.
 		/// </summary>
 		/// <param name="value"></param>
-		internal void RemoveDropDownHideHandler(DropDownHideHandler value)
+		internal void RemoveDropDownHideHandler(JNSBS value)
 		{
-			this.dropDownHide = (DropDownHideHandler)Delegate.Remove(this.dropDownHide, value);
+			this.dropDownHide = (JNSBS)Delegate.Remove(this.dropDownHide, value);
 		}
 
 		/// <summary>
 		/// Triggers the DropDownHide event
 		/// </summary>
-		protected virtual void OnDropDownHide(DropDownHideArgs e)
+		protected virtual void OnDropDownHide(JNSBR e)
 		{
 			if (this.dropDownHide != null)
 				dropDownHide(this, e);

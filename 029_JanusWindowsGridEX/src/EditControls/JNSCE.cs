@@ -8,12 +8,12 @@ namespace Janus.Windows.GridEX.EditControls {
 		internal JNSCE(JNSCA editContainer) : base(editContainer) {
 		}
 
-		JNSER GetCalendarEditor() {
-			return (JNSER) base.EditControl;
+		CalendarCombo GetCalendarEditor() {
+			return (CalendarCombo) base.EditControl;
 		}
 		
 		protected override Control CreateEditControl() {
-			JNSER editControl = new JNSER();
+			CalendarCombo editControl = new CalendarCombo();
 			((EditControlBase) editControl).a(this.a());
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell) {
 			base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
-			JNSER editControl = this.GetCalendarEditor();
+			CalendarCombo editControl = this.GetCalendarEditor();
 			if (column.TextAlignment != TextAlignment.Near)
 				((EditControlBase) editControl).a(column.TextAlignment);
 			else
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		public override void Destroy() {
-			JNSER editControl = this.GetCalendarEditor();
+			CalendarCombo editControl = this.GetCalendarEditor();
 			if (editControl != null) {
 				editControl.d(new EventHandler(this.EditControl_Changed));
 				editControl.f(new EventHandler(this.EditControl_DroppingList));

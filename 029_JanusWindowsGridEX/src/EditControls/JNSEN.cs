@@ -14,11 +14,11 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 		}
 
-		private JNSD ComboEdit
+		private DropDownCombo ComboEdit
 		{
 			get
 			{
-				return (JNSD)this.EditControl;
+				return (DropDownCombo)this.EditControl;
 			}
 		}
 
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override Control CreateEditControl()
 		{
-			JNSD textEdit = new JNSD(null);
+			DropDownCombo textEdit = new DropDownCombo(null);
 			((EditControlBase)textEdit).a(this.a());
 			textEdit.c( new EventHandler(this.HandleEditChanged) );
 			textEdit.e( new EventHandler(this.HandleEditDroppingList) );
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.StartEdit (grid, column, style, value, image, capture, control, isFilterCell);
 
-		    JNSD textEdit = this.ComboEdit;
+		    DropDownCombo textEdit = this.ComboEdit;
 			textEdit.a( column.DropDown );
 
 			if (column.TextAlignment != TextAlignment.Empty)
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public override void Destroy()
 		{
-			JNSD textEdit = this.ComboEdit;
+			DropDownCombo textEdit = this.ComboEdit;
 			if (textEdit != null)
 			{
 				textEdit.d(new EventHandler(this.HandleEditChanged));

@@ -7,7 +7,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 	using System.Security.Permissions;
 	using Janus.Windows.GridEX.Internal;
 
-	internal class CalendarCombo : EditControlBase
+	internal partial class CalendarCombo : EditControlBase
 	{
 		private JNSEP calendar;
 

@@ -1,0 +1,45 @@
+using Janus.Windows.GridEX.EditControls;
+
+namespace Janus.Windows.GridEX.EditControls.Calendar
+{
+	/// <summary>
+	/// The members the calendar cell editor (JNSCE) calls on its combo, under the names it calls.
+	/// </summary>
+	internal partial class CalendarCombo
+	{
+		/// <summary>
+		/// The format style of the selected day in the drop-down calendar.
+		/// </summary>
+		internal GridEXFormatStyle fi;
+
+		internal object b()
+		{
+			return this.Value;
+		}
+
+		internal void a(object value)
+		{
+			this.Value = value;
+		}
+
+		internal void b(object value)
+		{
+			this.SetValue(value);
+		}
+
+		internal void a(string todayButtonText)
+		{
+			this.TodayButtonText = todayButtonText;
+		}
+
+		internal void b(string noneButtonText)
+		{
+			this.NoneButtonText = noneButtonText;
+		}
+
+		internal void c(string customFormat)
+		{
+			this.CustomFormat = customFormat;
+		}
+	}
+}

@@ -1,0 +1,48 @@
+namespace Janus.Windows.GridEX.EditControls
+{
+	/// <summary>
+	/// The members the multi-column cell editor (JNSEN) calls on its combo, under the names it calls.
+	/// </summary>
+	internal partial class DropDownCombo
+	{
+		internal GridEXDropDown a()
+		{
+			return this.GridDropDown;
+		}
+
+		internal void a(GridEXDropDown dropDown)
+		{
+			this.GridDropDown = dropDown;
+		}
+
+		internal void a(bool autoComplete)
+		{
+			this.Autocomplete = autoComplete;
+		}
+
+		internal object e()
+		{
+			return this.Value;
+		}
+
+		internal void a(object value)
+		{
+			this.Value = value;
+		}
+
+		internal void b(object value)
+		{
+			this.SetValue(value);
+		}
+
+		internal bool g()
+		{
+			return this.HasSelectedValue;
+		}
+
+		internal void d()
+		{
+			this.UpdateValue();
+		}
+	}
+}
