@@ -74,6 +74,11 @@ namespace Janus.Windows.GridEX.EditControls
 			this.ControlStyle = controlStyle;
 		}
 
+		internal void a(Type valueType)
+		{
+			this.SetValueType(valueType);
+		}
+
 		internal void a(EditStyle editStyle)
 		{
 			this.EditStyle = editStyle;

@@ -4,7 +4,7 @@ namespace Janus.Windows.GridEX.EditControls
     using System.Windows.Forms;
     using System;
 
-    internal abstract class JNSBT
+    internal abstract partial class JNSBT
     {
         private JNSCA editContainer;
         private GridEXColumn column;
@@ -104,6 +104,7 @@ namespace Janus.Windows.GridEX.EditControls
         public virtual void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, System.Drawing.Image image, bool capture, System.Windows.Forms.Control control, bool isFilterCell)
         {
             this.column = column;
+            this.grid = grid;
         }
 
         public virtual void SetComboVirtualWidth(int virtualWidth)

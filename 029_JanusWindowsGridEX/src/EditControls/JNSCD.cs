@@ -32,9 +32,9 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		protected override Control CreateEditControl() {
 			JNSDA editControl = new JNSDA();
-			if (this.a() != null)
-				editControl.a(this.a().a());
-			((EditControlBase) editControl).a(this.a());
+			if (this.Column != null)
+				editControl.a(this.Column.ValueList);
+			((EditControlBase) editControl).a(this.ControlStyle);
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
 			((EditControlBase) editControl).a(new JNSBS(this.EditControl_DropDownHide));
@@ -119,7 +119,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			((EditControlBase) editControl).a(column.MaxLength);
 			((EditControlBase) editControl).b(((ScrollableBase) grid).a(ThemedArea.EditControls));
 			((EditControlBase) editControl).a(column.CharacterCasing);
-			((EditControlBase) editControl).a(this.a().Type);
+			((EditControlBase) editControl).a(this.Column.Type);
 			editControl.b(value);
 		}
 
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		protected override void OnControlStyleChanged() {
 			if (this.GetComboEditor() != null)
-				((EditControlBase) this.GetComboEditor()).a(this.a());
+				((EditControlBase) this.GetComboEditor()).a(this.ControlStyle);
 		}
 
 		public override void SetComboVirtualWidth(int virtualWidth) {
@@ -171,7 +171,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		protected override void OnUseThemesChanged() {
-			((EditControlBase) this.GetComboEditor()).b(this.b());
+			((EditControlBase) this.GetComboEditor()).b(this.UseThemes);
 		}
 
 		public override TextBox EditTextBox {

@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		
 		protected override Control CreateEditControl() {
 			CalendarCombo editControl = new CalendarCombo();
-			((EditControlBase) editControl).a(this.a());
+			((EditControlBase) editControl).a(this.ControlStyle);
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
 			((EditControlBase) editControl).a(new JNSBS(this.EditControl_DropDownHide));
@@ -71,7 +71,7 @@ namespace Janus.Windows.GridEX.EditControls {
 				editControl.f(false);
 			editControl.c(column.FormatString);
 			editControl.g(column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
-			((EditControlBase) editControl).a(this.a());
+			((EditControlBase) editControl).a(this.ControlStyle);
 			editControl.e(column.WordWrap);
 			((EditControlBase) editControl).b(column.LineAlignment);
 			editControl.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			editControl.ForeColor = JNSCA.b(grid, style);
 			editControl.Font = JNSCA.c(grid, style);
 			((EditControlBase) editControl).a(column.MaxLength);
-			((EditControlBase) editControl).b(this.b());
+			((EditControlBase) editControl).b(this.UseThemes);
 			((EditControlBase) editControl).a(column.CharacterCasing);
 		}
 
@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		protected override void OnControlStyleChanged() {
 			if (this.GetCalendarEditor() != null)
-				((EditControlBase) this.GetCalendarEditor()).a(this.a());
+				((EditControlBase) this.GetCalendarEditor()).a(this.ControlStyle);
 		}
 
 		public override void SetComboVirtualWidth(int virtualWidth) {
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		protected override void OnUseThemesChanged() {
-			((EditControlBase) this.GetCalendarEditor()).b(this.b());
+			((EditControlBase) this.GetCalendarEditor()).b(this.UseThemes);
 		}
 		
 		public override TextBox EditTextBox {

@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX.EditControls
             this.CheckBoxControl.ForeColor = JNSCA.b(grid, style);
             this.CheckBoxControl.d((grid.View == View.TableView));
 
-            this.CheckBoxControl.a(this.a());
+            this.CheckBoxControl.a(this.ControlStyle);
             if (column.ActAsSelector && (grid.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild))
             {
                 this.CheckBoxControl.c(RowCheckState.Mixed);
@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.EditControls
                 this.CheckBoxControl.bip = false;
             }
             this.CheckBoxControl.b(value);
-            this.CheckBoxControl.a(this.b());
+            this.CheckBoxControl.a(this.UseThemes);
         }
 
         public override void ToggleCheckBoxValue()
@@ -73,11 +73,11 @@ namespace Janus.Windows.GridEX.EditControls
 
         protected override Control CreateEditControl()
         {
-            if (this.a() != null)
+            if (this.Column != null)
             {
-                JNSDH control = new JNSDH(this.a());
+                JNSDH control = new JNSDH(this.Column);
                 control.c(new EventHandler(this.OnCheckBoxChanged));
-                control.a(this.a());
+                control.a(this.ControlStyle);
                 return control;
             }
             return null;
@@ -102,7 +102,7 @@ namespace Janus.Windows.GridEX.EditControls
         {
             if (this.CheckBoxControl != null)
             {
-                this.CheckBoxControl.a(this.b());
+                this.CheckBoxControl.a(this.UseThemes);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX.EditControls
         {
             if (this.CheckBoxControl != null)
             {
-                this.CheckBoxControl.a(this.a());
+                this.CheckBoxControl.a(this.ControlStyle);
             }
         }
     }

@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX.EditControls
 		protected override Control CreateEditControl()
 		{
 			DropDownCombo textEdit = new DropDownCombo(null);
-			((EditControlBase)textEdit).a(this.a());
+			((EditControlBase)textEdit).a(this.ControlStyle);
 			textEdit.c( new EventHandler(this.HandleEditChanged) );
 			textEdit.e( new EventHandler(this.HandleEditDroppingList) );
 			((EditControlBase)textEdit).a(new JNSBS(this.HandleEditDropDownHide));
@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 			textEdit.a(column.AutoComplete);
 			((EditControlBase)textEdit).b(column.InputMask);
-			((EditControlBase)textEdit).a( this.a() );
+			((EditControlBase)textEdit).a( this.ControlStyle );
 			((EditControlBase)textEdit).b(column.MaskPrompt);
 			textEdit.i(column.IncludeLiterals);
 			((EditControlBase)textEdit).a( image );
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX.EditControls
 			textEdit.ForeColor = JNSCA.b(grid, style);
 			textEdit.Font = JNSCA.c(grid, style);
 			((EditControlBase)textEdit).a(column.MaxLength);
-			((EditControlBase)textEdit).b(this.b());
+			((EditControlBase)textEdit).b(this.UseThemes);
 			((EditControlBase)textEdit).a(column.CharacterCasing);
         }
 
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			if ( this.ComboEdit != null )
 			{
-				((EditControlBase)this.ComboEdit).a(this.a());
+				((EditControlBase)this.ComboEdit).a(this.ControlStyle);
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override void OnUseThemesChanged()
 		{
-			((EditControlBase)this.ComboEdit).b(this.b());
+			((EditControlBase)this.ComboEdit).b(this.UseThemes);
 		}
 
 		public override TextBox EditTextBox
