@@ -6,12 +6,12 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX.EditControls
 {
-    internal class IntegerUpDownEditControl : JNSD
+    internal class IntegerUpDownEditControl : JNSBT
     {
         private IntegerUpDown iud { get { return (IntegerUpDown)EditControl; } }
 
         private EditType editType;
-        internal IntegerUpDownEditControl(JNSDF editContainer)
+        internal IntegerUpDownEditControl(JNSCA editContainer)
             : base(editContainer) 
         {
         }
@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX.EditControls
         {
             get
             {
-                return ((UpDownBase)iud).c();
+                return iud.HandlesMouseWheel;
             }
         }
 
@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.EditControls
         {
             get
             {
-                if (JNSCK.cna(iud.BindableValue))
+                if (JNSCK.IsNull(iud.BindableValue))
                     return true;
                 else
                     return (iud.Value >= iud.Minimum && iud.Value <= iud.Maximum);
@@ -71,13 +71,13 @@ namespace Janus.Windows.GridEX.EditControls
         /// shows the edit control to the user 
         /// </summary>
         /// <param name="cell">Represents the cell the edit control is going to be display for</param>
-        public override void StartEdit(GridEX grid, GridEXColumn column, GridEXCell cell, GridEXFormatStyle style, object value, Image image, bool capture, Control control)
+        public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell)
         {
-            base.StartEdit(grid, column, cell, style, value, image, capture, control);
+            base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
             IntegerUpDown iud = this.iud;
             iud.AutoSize = false;
-            ((UpDownBase)iud).a(false);
-            ((EditBase)iud).b(false);
+            iud.UseThemes = false;
+            iud.ResizeTextBox = false;
             iud.AutoSize = false;
             iud.BorderStyle = BorderStyle.None;
             this.OnUseThemesChanged();
@@ -85,37 +85,37 @@ namespace Janus.Windows.GridEX.EditControls
                 iud.TextAlignment = column.TextAlignment;
             else
                 iud.TextAlignment = style.TextAlignment;
-            if (iud.Maximum < column.UpDownMinimum)
+            if (iud.Maximum < (int)column.UpDownMinimum)
             {
-                iud.Maximum = column.UpDownMaximum;
-                iud.Minimum = column.UpDownMinimum;
+                iud.Maximum = (int)column.UpDownMaximum;
+                iud.Minimum = (int)column.UpDownMinimum;
             }
             else
             {
-                iud.Minimum = column.UpDownMinimum;
-                iud.Maximum = column.UpDownMaximum;
+                iud.Minimum = (int)column.UpDownMinimum;
+                iud.Maximum = (int)column.UpDownMaximum;
             }
-            iud.Increment = column.UpDownIncrement;
+            iud.Increment = (int)column.UpDownIncrement;
             iud.NullBehavior = NumericEditNullBehavior.AllowNull;
             iud.ImageHorizontalAlignment = style.ImageHorizontalAlignment;
             iud.ImageVerticalAlignment = style.ImageVerticalAlignment;
             iud.Image = image;
-            iud.ImageList = grid.ao();
-            if (cell.CellDisplayType == ColumnType.Image || cell.CellDisplayType == ColumnType.ImageAndText)
+            iud.ImageList = grid.GetImageList();
+            if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
                 iud.HasImage = true;
             else
                 iud.HasImage = false;
-            iud.HasText = (cell.CellDisplayType == ColumnType.Text || cell.CellDisplayType == ColumnType.ImageAndText || cell.CellDisplayType == ColumnType.Link);
+            iud.HasText = (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
             try
             {
-                iud.a(value);
+                iud.BindableValue = value;
             }
             catch
             {
             }
-            iud.BackColor = JNSDF.a(grid, style);
-            iud.ForeColor = JNSDF.b(grid, style);
-            iud.Font = JNSDF.c(grid, style);
+            iud.BackColor = JNSCA.GetBackColor(grid, style);
+            iud.ForeColor = JNSCA.GetForeColor(grid, style);
+            iud.Font = JNSCA.GetFont(grid, style);
             iud.MaxLength = column.MaxLength;
         }
 
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.EditControls
         /// <param name="editChar">First char that is going to be written into the edit control</param>
         public override void InitEdit(char editChar)
         {
-            iud.a(editChar);
+            iud.InitEdit(editChar);
         }
 
         public override object Value
@@ -142,7 +142,7 @@ namespace Janus.Windows.GridEX.EditControls
 
         protected override void OnUseThemesChanged()
         {
-            if (b())
+            if (UseThemes)
                 iud.ControlThemedAreas = ControlThemedAreas.All;
             else
                 iud.ControlThemedAreas = ControlThemedAreas.None;
@@ -181,9 +181,9 @@ namespace Janus.Windows.GridEX.EditControls
         public override void OnUpDownButtonClick(int button)
         {
             if (button == 1)
-                iud.u();
+                iud.DoUpButtonClick();
             else
-                iud.v();
+                iud.DoDownButtonClick();
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX.EditControls
         /// </summary>
         public override void OnButtonMouseUp()
         {
-            iud.w();
+            iud.DoUp();
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX.EditControls
         /// </summary>
         public override void ResumeUpDownRepeater()
         {
-            iud.y();
+            iud.ResumeEventHandler();
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX.EditControls
         /// </summary>
         public override void SuspendUpDownRepeater()
         {
-            iud.x();
+            iud.PauseEventHandler();
         }
     }
 }

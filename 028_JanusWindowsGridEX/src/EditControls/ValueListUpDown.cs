@@ -91,6 +91,11 @@ namespace Janus.Windows.GridEX.EditControls
       {
         return this.mValueList;
       }
+      set
+      {
+        this.mValueList = value ?? new GridEXValueListItemCollection();
+        this.UpdateText();
+      }
     }
 
     internal GridEXValueListItemCollection GetValueList()

@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// </summary>
 		protected virtual TextBox DefaultEditControl
 		{
-			get { return new TextBox(); }
+			get { return new EditBaseTextBox(this); }
 		}
 
 		/// <summary>
@@ -169,6 +169,14 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.Text = this.textBox.Text;
 			this.OnTextChanged(e);
+		}
+
+		/// <summary>
+		/// A click on the hosted text box is a click on the control.
+		/// </summary>
+		internal void a(EventArgs e)
+		{
+			this.OnClick(e);
 		}
 
 		private void TextBox_KeyDown(object sender, KeyEventArgs e)
@@ -837,6 +845,21 @@ namespace Janus.Windows.GridEX.EditControls
 			this.DoUp();
 			if (click)
 				this.OnButtonClick(EditButton.Button);
+		}
+
+		/// <summary>
+		/// Gets whether the mouse wheel steps the value: an editable control with up-down buttons.
+		/// </summary>
+		internal bool HandlesMouseWheel
+		{
+			get { return !this.readOnly && this.buttonType == EditButtonType.UpDownButtons; }
+		}
+
+		protected override void OnMouseWheel(MouseEventArgs e)
+		{
+			base.OnMouseWheel(e);
+			if (this.HandlesMouseWheel && e.Delta != 0)
+				this.OnButtonClick(e.Delta > 0 ? EditButton.UpButton : EditButton.DownButton);
 		}
 
 		/// <summary>

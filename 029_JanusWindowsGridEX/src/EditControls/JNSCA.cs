@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX.EditControls
 					break;
 				case EditType.IntegerUpDown:
 				case EditType.IntegerUpDownCombo:
-					this.editControl = new JNSCO(this);
+					this.editControl = new IntegerUpDownEditControl(this);
 					break;
 				case EditType.ValueListUpDown:
 				case EditType.ValueListUpDownCombo:
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX.EditControls
 					break;
 				case EditType.IntegerUpDown:
 				case EditType.IntegerUpDownCombo:
-					this.editControl = new JNSCO(this);
+					this.editControl = new IntegerUpDownEditControl(this);
 					break;
 				case EditType.ValueListUpDown:
 				case EditType.ValueListUpDownCombo:

@@ -72,10 +72,10 @@ namespace Janus.Windows.GridEX.EditControls
 			ctl.UseThemes = false;
 			ctl.ResizeTextBox = false;
 			ctl.AutoSize = false;
-			ctl.BorderStyle = BorderStyle.None;
+			ctl.BorderStyle = Janus.Windows.GridEX.BorderStyle.None;
 			this.OnUseThemesChanged();
 
-			if (column.TextAlignment != TextAlignment.General)
+			if (column.TextAlignment != TextAlignment.Empty)
 			{
 				ctl.TextAlignment = column.TextAlignment;
 			}
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX.EditControls
 			ctl.ImageHorizontalAlignment = style.ImageHorizontalAlignment;
 			ctl.ImageVerticalAlignment = style.ImageVerticalAlignment;
 			ctl.Image = image;
-			ctl.ImageList = grid.InternalSmallImageList;
+			ctl.ImageList = grid.GetImageList();
 			if (column.ValueList != null)
 			{
 				ctl.ValueList = column.ValueList;

@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			((EditControlBase) editControl).b(column.MaskPrompt);
 			editControl.i(column.IncludeLiterals);
 			((EditControlBase) editControl).a(image);
-			((EditControlBase) editControl).a(grid.ai());
+			((EditControlBase) editControl).a(grid.GetImageList());
             bool hasValueList = column.HasValueList;
             if (isFilterCell && (this.editType == EditType.TextBox)) hasValueList = false;
 			if (hasValueList) {

@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			((EditControlBase) editControl).b(column.MaskPrompt);
 			editControl.i(column.IncludeLiterals);
 			((EditControlBase) editControl).a(image);
-			((EditControlBase) editControl).a(grid.ai());
+			((EditControlBase) editControl).a(grid.GetImageList());
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
 				editControl.f(true);
 			else

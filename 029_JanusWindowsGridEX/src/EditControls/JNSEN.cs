@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX.EditControls
 			((EditControlBase)textEdit).b(column.MaskPrompt);
 			textEdit.i(column.IncludeLiterals);
 			((EditControlBase)textEdit).a( image );
-			((EditControlBase)textEdit).a(grid.ai());
+			((EditControlBase)textEdit).a(grid.GetImageList());
 			((EditControlBase)textEdit).a( column.GetStringFormat(style, !grid.UseCompatibleTextRendering));
 			((EditControlBase)textEdit).a(style.ImageHorizontalAlignment);
 			((EditControlBase)textEdit).a(style.ImageVerticalAlignment);
