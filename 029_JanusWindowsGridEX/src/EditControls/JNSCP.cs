@@ -79,7 +79,7 @@ namespace Janus.Windows.GridEX.EditControls
 			// Texts.
 			_editControl.SetPromptText(grid.BuiltInTexts[GridEXBuiltInText.DropDownOkButton]);
 			_editControl.CancelButtonText = grid.BuiltInTexts[GridEXBuiltInText.DropDownCancelButton];
-			_editControl.RightToLeft = grid.GetImageList();
+			_editControl.RightToLeft = grid.RightToLeft;
 			// ValueList.
 			if (column.EditType == Janus.Windows.GridEX.EditType.MultiColumnCombo || column.EditType == Janus.Windows.GridEX.EditType.MultiColumnDropDown)
 			{
