@@ -52,6 +52,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal int FirstYear { get; set; }
 
+		/// <summary>
+		/// Gets or sets the position of the month among the months the calendar shows.
+		/// </summary>
+		internal int Index { get; set; }
+
 		internal string MonthName 
 		{
 			get
@@ -244,7 +249,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal JNSCR GetDayRectByDate(object theDate)
 		{
-			if (theDate is DateTime && (JNSCK.CompareDates(theDate, this.selBounds.MinVal) >= 0 && JNSCK.CompareDates(theDate, this.selBounds.MaxVal) <= 0))
+			if (theDate is DateTime && (JNSCK.CompareDates(theDate, this.selBounds.Start) >= 0 && JNSCK.CompareDates(theDate, this.selBounds.End) <= 0))
 			{
 				int nday;
 				int ndiff;

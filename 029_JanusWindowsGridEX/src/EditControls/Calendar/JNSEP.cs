@@ -312,7 +312,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					JNSCR day = this.DayAt(e.X, e.Y);
 					if (day != null)
-						this.a(new DateRange(this.rangeAnchor, day.a()));
+						this.a(new DateRange(this.rangeAnchor, day.Day));
 				}
 				else if (e.Button == MouseButtons.None)
 				{
@@ -389,10 +389,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if (cal != null)
 				{
 					// Saved so a(object) can shift the picked month back to the first block.
-					this.popupMonthIndex = cal.a();
+					this.popupMonthIndex = cal.Index;
 
 					// Dropping down the month list
-					Rectangle next = cal.a().awn;
+					Rectangle next = cal.CalendarRenderInfo.awn;
 					// The same inset as MonthHeaderAt, so the popup opens over the header area
 					// that was hit.
 					next.Inflate(-12, -1);
@@ -403,7 +403,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					monthPopup.ForeColor = this.byo.WindowTextColor;
 					monthPopup.Font = this.Font ;
 
-					this.monthPopup.a(new DateTime (cal.c(), cal.b(), 1)) ;
+					this.monthPopup.a(new DateTime (cal.YearShown, cal.MonthShown, 1)) ;
 				
 					this.monthPopup.amt = SystemColors.Highlight;
 					this.monthPopup.amu = SystemColors.HighlightText ;
@@ -439,11 +439,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 						case (SelectionStyleEnum.Free ):
 							break;
 						case (SelectionStyleEnum.Single ):
-							this.c(result.a());
+							this.c(result.Day);
 							break;
 						case (SelectionStyleEnum.Range):
-							rangeAnchor = result.a();
-							this.a(new DateRange(result.a(), result.a()));
+							rangeAnchor = result.Day;
+							this.a(new DateRange(result.Day, result.Day));
 							this.isRangeSelecting = true;
 							break;
 					}
@@ -478,14 +478,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			try
 			{
-				int row = y / this.templateMonth.a().Height;
-				int column = x / this.templateMonth.a().Width;
+				int row = y / this.templateMonth.CSize.Height;
+				int column = x / this.templateMonth.CSize.Width;
 
 				if (row > this.rowCount - 1 || column > this.columnCount - 1)
 					return null;
 
 				JNSCQ month = this.months[row, column];
-				return month.b(x, y);
+				return month.GetDayRectByMousePoint(x, y);
 			}
 			catch
 			{
@@ -548,13 +548,13 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.PaintDays(graphics, cal);
 
 				// A separator goes 2 px below the bottom of week row 5, from column 0 to column 6.
-				Rectangle rec = cal.a(5, 0).a();
+				Rectangle rec = cal.GetDayRect(5, 0).Bounds;
 				int _bottom = rec.Bottom + 2;
 
-				Rectangle _left_rec = cal.a(5, 0).a();
+				Rectangle _left_rec = cal.GetDayRect(5, 0).Bounds;
 				int _left = _left_rec.X;
 				
-				int _right = cal.a(5, 6).a().Right;
+				int _right = cal.GetDayRect(5, 6).Bounds.Right;
 				if (this.visualSettings.bmo)
 				{
 					Pen pen = new Pen(this.visualSettings.a().a(GridColors.Gridline));
@@ -580,7 +580,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void PaintMonthHeader(Graphics graphics, JNSCQ month)
 		{
-			Rectangle rec = month.a().awn;
+			Rectangle rec = month.CalendarRenderInfo.awn;
 			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
 			stringFormat.Alignment = StringAlignment.Center;
 
@@ -589,20 +589,20 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				Brush brush1 = new SolidBrush(visualSettings.a().a(GridColors.HeaderGradient));
 				graphics.FillRectangle(brush1, rec);
 				brush1.Dispose();
-				stringFormat.DrawText(graphics, month.a(), rec, Font, this.visualSettings.a().a(GridColors.HeaderText));
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.visualSettings.a().a(GridColors.HeaderText));
 			}
 			else if (visualSettings.bmo)
-				this.PaintThemedHeader(graphics, month, month.a());
+				this.PaintThemedHeader(graphics, month, month.CalendarRenderInfo.awn);
 			else
 			{
-				this.byo.a(graphics, rec, month.a().b, month.a().awo);
-				stringFormat.DrawText(graphics, month.a(), rec, Font, this.byo.b());
+				this.byo.a(graphics, rec, month.CalendarRenderInfo.b, month.CalendarRenderInfo.awo);
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.byo.b());
 			}
 
 			Rectangle rectangle = new Rectangle(rec.Left, rec.Top, rec.Height, rec.Height);
-			this.byo.b(graphics, rectangle, -1, month.a().awo, month.a().d);
+			this.byo.b(graphics, rectangle, -1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			rectangle = new Rectangle(rec.Right - rec.Height, rec.Top, rec.Height, rec.Height);
-			this.byo.b(graphics, rectangle, 1, month.a().awo, month.a().d);
+			this.byo.b(graphics, rectangle, 1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			stringFormat.Dispose();
 		}
 		/// <summary>
@@ -617,7 +617,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
                     JNSCQ cal = this.months[i, j];
 
-					Rectangle rec = cal.a().awn;
+					Rectangle rec = cal.CalendarRenderInfo.awn;
 					rec.Inflate(-12, -1);
 
 					if (rec.Contains(x, y))
@@ -646,8 +646,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// Painting the day names
 			for (int i = 0; i < 7; i++)
 			{
-				JNSCR result = month.cmn(i);
-				rec = result.a();
+				JNSCR result = month.GetWeekRect(i);
+				rec = result.Bounds;
                 rec.Height -= 1;
 				graphics.DrawLine(pen1, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
 				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.byo.g());
@@ -687,30 +687,30 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				for (int j = 0; j < 7; j++)
 				{
-					JNSCR result = month.a(i, j);
+					JNSCR result = month.GetDayRect(i, j);
 
-					rec = result.a();
+					rec = result.Bounds;
 
 					// Single style compares each cell with selectedDate. Other styles use the
 					// per-day flag that a(DateRange) sets.
 					if (this.selectionStyle == SelectionStyleEnum.Single)
 					{
-						if (result.a() == selectedDate)
+						if (result.Day == selectedDate)
 							flag = true;
 						else
 							flag = false;
 					}
 					else
-						flag = result.d();
+						flag = result.Selected;
 
 					// A cell whose b() is false gets neither highlight nor text.
-					if (flag && result.b())
+					if (flag && result.Visible)
 					{
 						graphics.FillRectangle(brush1, rec);
 						brush3 = brush4;
 					}
 					else
-						if (result.a())
+						if (result.Focusable)
 						brush3 = this.byo.e();
 					else
 						brush3 = this.byo.g();
@@ -719,19 +719,19 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					if (brush3 == null)
 						brush3 = this.byo.g();
 
-					if (result.b())
+					if (result.Visible)
 					{
-						if (result.c())
+						if (result.Focused)
 							font1 = boldFont;
 						else
 							font1 = Font;
 
 						// Drawing the Day String
-						stringFormat.DrawText(graphics, result.a(), rec, font1, brush3);
+						stringFormat.DrawText(graphics, result.Text, rec, font1, brush3);
 
 
 						// Drawing the Rect around today
-						if (showTodayBorder && result.a() == System.DateTime.Today)
+						if (showTodayBorder && result.Day == System.DateTime.Today)
 						{
 							Pen pen = new Pen(todayBorderColor);
 							graphics.DrawRectangle(pen, rec);
@@ -757,11 +757,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void PaintThemedHeader(Graphics graphics, JNSCQ month, Rectangle bounds)
 		{
 			GridEXColumn column1 = new GridEXColumn();
-			column1.Caption = month.a();
+			column1.Caption = month.MonthName;
 
 			Janus.Windows.GridEX.Internal.LayoutItem col = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader, null, column1, bounds);
-			col.Hot = month.a().b;
-			col.Pressed = month.a().awo;
+			col.Hot = month.CalendarRenderInfo.b;
+			col.Pressed = month.CalendarRenderInfo.awo;
 			 
 			GridEXFormatStyle headerFormat = new GridEXFormatStyle();
 			headerFormat.TextAlignment = TextAlignment.Center;
@@ -844,7 +844,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					rc.Inflate(-4, 0);
 				}
 
-				this.templateMonth.a(rc);
+				this.templateMonth.Bounds = rc;
 				this.templateMonth.SetSizes(this.dayWidth, this.dayHeight, this.monthMargin, new System.Drawing.Point(0, 0));
 
 				graphics.Dispose();
@@ -929,7 +929,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			System.Drawing.Rectangle thisRect = this.ClientRectangle;
 
-			Size s = this.templateMonth.a();
+			Size s = this.templateMonth.CSize;
 
 			_height = this.rowCount;
 			_width = this.columnCount;
@@ -997,7 +997,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.rowCount = 1;
 			this.columnCount = 1;
-			Size s = this.templateMonth.a();
+			Size s = this.templateMonth.CSize;
 
 			_height = s.Height;
 
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			Point pt = new Point(0,0);
 
 			// create days of months
-			if (templateMonth.a().Width == 0 || templateMonth.a().Height == 0)
+			if (templateMonth.CSize.Width == 0 || templateMonth.CSize.Height == 0)
 				this.e();
 
 			if (force || months.GetUpperBound(0) + 1 != rowCount || months.GetUpperBound(1) + 1 != columnCount)
@@ -1137,16 +1137,16 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					for (int j=0; j<columnCount; j++ )
 					{
                         cal = new JNSCQ();
-						cal.a(_counter);
-						cal.a(templateMonth.a().awn);
+						cal.Index = _counter;
+						cal.Bounds = templateMonth.CalendarRenderInfo.awn;
 						cal.SetSizes(dayWidth, dayHeight, monthMargin, pt);
 						months[i, j] = cal;
 
-						pt.X += this.templateMonth.a().Width;
+						pt.X += this.templateMonth.CSize.Width;
 						_counter++;
 					}
 					pt.X = 0;
-					pt.Y += this.templateMonth.a().Height;
+					pt.Y += this.templateMonth.CSize.Height;
 				}
 
 				this.UpdateMonths();
@@ -1172,8 +1172,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				for (int j = 0; j < this.columnCount; j++)
 				{
                     JNSCQ cal = this.months[i, j];
-					cal.b(date1.Month);
-					cal.c(date1.Year);
+					cal.MonthShown = date1.Month;
+					cal.YearShown = date1.Year;
 
 					flag1 = (i == 0) & (j == 0);
 					flag2 = (i == (this.rowCount - 1)) & (j ==(this.columnCount - 1));
@@ -1188,7 +1188,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 
 			if (this.months.Length > 0)
-				this.visibleRange = new DateRange(this.months[0, 0].a().a(), this.months[this.rowCount - 1, this.columnCount - 1].a().b());
+				this.visibleRange = new DateRange(this.months[0, 0].GetSelBounds().Start, this.months[this.rowCount - 1, this.columnCount - 1].GetSelBounds().End);
 			RefreshSelection();
 		}
 		/// <summary>
@@ -1244,8 +1244,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				for (_row = 0; _row < columnCount; _row++)
 				{
                     JNSCQ cal = this.months[_col, _row];
-					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.a().a()) >= 0 &&
-						Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.a().b()) <= 0)
+					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.GetSelBounds().Start) >= 0 &&
+						Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.GetSelBounds().End) <= 0)
 						return cal;
 				}
 			return null;
@@ -1320,7 +1320,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			JNSCQ container = MonthOf(date);
 
 			if (container != null)
-				return container.a(date);
+				return container.GetDayRectByDate(date);
 			
 			return null;
 		}
@@ -1329,7 +1329,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			JNSCR result = DayOf(date);
 
 			if (result != null)
-				InvalidateRectangle(result.a());
+				InvalidateRectangle(result.Bounds);
 		}
 		void InvalidateRectangle(Rectangle rectangle)
 		{
@@ -1386,8 +1386,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					result = this.DayOf(curDay);
 					if (result  != null)
 					{
-						result.d( false);
-						invalidRgn.Union(result.a());
+						result.Selected = false;
+						invalidRgn.Union(result.Bounds);
 						result = null;
 					}
 
@@ -1412,8 +1412,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					result = this.DayOf (curDay);
 					if (result != null)
 					{
-						result.d( true);
-						invalidRgn.Union(result.a());
+						result.Selected = true;
+						invalidRgn.Union(result.Bounds);
 						result = null;
 					}
 
