@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 			set
 			{
-				if (JNSCK.CompareOrdinal(value, this._value, null, true) != 0)
+				if (JNSCK.CompareValues(value, this._value, null, true) != 0)
 				{
 					if (_allowIndeterminate)
 					{
@@ -480,7 +480,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal static bool IsEqual(Object a, Object b)
 		{
-			return (JNSCK.CompareOrdinal(a, b, null, true) == 0);
+			return (JNSCK.CompareValues(a, b, null, true) == 0);
 		}
 
 		internal static Rectangle Align(Rectangle parent, CheckBoxAlignment alignment, int len)

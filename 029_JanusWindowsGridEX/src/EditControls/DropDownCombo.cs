@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX.EditControls
                 if (textBox != null)
                 {
                     this.SetSelection(this.Text.Length, 0);
-                    JNSCK.ScrollToCaret(this.textBox);
+                    this.textBox.ScrollToCaret();
                 }
             }
             this.Cursor = Cursors.Default;
@@ -201,7 +201,7 @@ namespace Janus.Windows.GridEX.EditControls
                 {
                     return;
                 }
-                string key = keyChar.ToString(JNSCK.GetCulture());
+                string key = keyChar.ToString(JNSCK.CultureInfo);
                 object member = this.owner.GetMemberValue(this.Value, key);
                 if (member != null)
                 {

@@ -190,7 +190,7 @@ namespace Janus.Windows.GridEX.EditControls
                 Control nextControl = this.GetNextControl(this, true);
                 if (nextControl != null)
                 {
-                    Internal.JNSCK.cme(nextControl);
+                    Internal.JNSCK.FocusControl(nextControl);
                 }
                 if (this.items != null)
                 {

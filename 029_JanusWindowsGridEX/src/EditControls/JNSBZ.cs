@@ -343,7 +343,7 @@ namespace Janus.Windows.GridEX.EditControls
 
             if (grid != null)
             {
-                JNSCK.cme(grid);
+                JNSCK.FocusControl(grid);
             }
         }
 

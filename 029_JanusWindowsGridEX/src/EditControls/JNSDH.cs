@@ -329,7 +329,7 @@ namespace Janus.Windows.GridEX.EditControls
         }
         internal static bool AreEqual(object value1, object value2)
         {
-            return JNSCK.CompareObjects(value1, value2, null, true) == 0;
+            return JNSCK.CompareValues(value1, value2, null, true) == 0;
         }
 
         internal static Rectangle GetCheckBox(Rectangle clipRectangle, CheckBoxAlignment alignment, int nsize)

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		public CalendarCombo()
 		{
-			this.formatProvider = JNSCK.a();
+			this.formatProvider = JNSCK.CultureInfo;
 			this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
 			this.InitializeCalendar();
 			this.a(EditStyle.Combo);
@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		protected override void OnDropHide(bool cancel)
 		{
-			JNSCK.cme(this);
+			JNSCK.FocusControl(this);
 			if (!cancel)
 			{
 				if (this.calendar.l() == null)
@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 			this.calendar.a(this.fi);
 			this.calendar.a(rectangle, this);
-			JNSCK.a(this.calendar, setCapture);
+			JNSCK.SetCapture(this.calendar, setCapture);
 			MaskEdit maskEdit = this.ec as MaskEdit;
 			if (maskEdit != null)
 			{
@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			base.OnMouseUp(me);
 			if (this.i())
 			{
-				JNSCK.a(this.calendar, true);
+				JNSCK.SetCapture(this.calendar, true);
 			}
 		}
 
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.modified = false;
 				return;
 			}
-			if (!JNSCK.cmh(A_0) && !(A_0 is DateTime))
+			if (!JNSCK.IsNull(A_0) && !(A_0 is DateTime))
 			{
 				A_0 = null;
 			}
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		private void UpdateText()
 		{
 			this.updatingText = true;
-			if (JNSCK.cmh(this.currentValue))
+			if (JNSCK.IsNull(this.currentValue))
 			{
 				base.Text = global::a.ciu("");
 			}

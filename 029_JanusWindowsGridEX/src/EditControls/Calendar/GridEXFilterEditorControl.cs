@@ -118,12 +118,12 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					Brush selectedBrush = new SolidBrush(selectedBackColor);
 					e.Graphics.FillRectangle(selectedBrush, itemBounds);
 					selectedBrush.Dispose();
-					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, selectedForeColor);
+					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.CultureInfo), itemBounds, Font, selectedForeColor);
 				}
 				else
 				{
 					e.Graphics.FillRectangle(backBrush, itemBounds);
-					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, ForeColor);
+					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.CultureInfo), itemBounds, Font, ForeColor);
 				}
 				top += itemHeight;
 				try

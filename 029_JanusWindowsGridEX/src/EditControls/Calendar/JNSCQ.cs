@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			get
 			{
 				DateTime jsDate = new DateTime(this.yearshown, this.monthshown, 1);
-				return jsDate.ToString("MMMM", JNSCK.GetDefaultCultureInfo());
+				return jsDate.ToString("MMMM", JNSCK.CultureInfo);
 			} 
 		}
 
@@ -135,7 +135,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			int firstDayOffset;
 			int MonthOffset = -1;
 			firstDayOfTheMonth = new DateTime(this.yearshown, this.monthshown, 1);
-			DateTimeFormatInfo dateFormatInformation = JNSCK.GetDefaultCultureInfo().DateTimeFormat;
+			DateTimeFormatInfo dateFormatInformation = JNSCK.CultureInfo.DateTimeFormat;
 
 			if ((firstDayOfWeek == DaysOfWeekEnum.Default))
 			{
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 					if (dayInfoObject.Visible)
 					{
-						dayInfoObject.Text = firstDayToShow.Day.ToString(JNSCK.GetDefaultCultureInfo());
+						dayInfoObject.Text = firstDayToShow.Day.ToString(JNSCK.CultureInfo);
 						if (minVal == null)
 						{
 							minVal = firstDayToShow;
@@ -249,7 +249,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal JNSCR GetDayRectByDate(object theDate)
 		{
-			if (theDate is DateTime && (JNSCK.CompareDates(theDate, this.selBounds.Start) >= 0 && JNSCK.CompareDates(theDate, this.selBounds.End) <= 0))
+			if (theDate is DateTime && (JNSCK.CompareCellDate(theDate, this.selBounds.Start) >= 0 && JNSCK.CompareCellDate(theDate, this.selBounds.End) <= 0))
 			{
 				int nday;
 				int ndiff;

@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			string dayName;
 			int _iCounter;
 
-			System.Globalization.DateTimeFormatInfo dateFormatInfo = Janus.Windows.GridEX.Internal.JNSCK.a().DateTimeFormat;
+			System.Globalization.DateTimeFormatInfo dateFormatInfo = Janus.Windows.GridEX.Internal.JNSCK.CultureInfo.DateTimeFormat;
 			if (this.firstDayOfWeek == DaysOfWeekEnum.Default)
 				dayOfWeekId = (int) dateFormatInfo.FirstDayOfWeek;
 			else
