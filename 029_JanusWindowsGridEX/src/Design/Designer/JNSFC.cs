@@ -1068,16 +1068,16 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 				GridEX gridEX = ((GridEXDropDownCollection)this.collection).GridEX;
 
-				dlg.gridEX = gridEX;
-				if (dlg.ShowDialog(element, gridEX.Container) == DialogResult.OK)
+				dlg._GridEXPreview = gridEX;
+				if (dlg.ShowEditor(element, gridEX.Container) == DialogResult.OK)
 				{
 					AddItem(element);
-					if (dlg.column != null && dlg.column.EditType != EditType.MultiColumnCombo && dlg.column.EditType != EditType.MultiColumnDropDown)
+					if (dlg._BoundColumn != null && dlg._BoundColumn.EditType != EditType.MultiColumnCombo && dlg._BoundColumn.EditType != EditType.MultiColumnDropDown)
 					{
-						dlg.column.EditType = EditType.MultiColumnCombo;
-						dlg.column.CompareTarget = ColumnCompareTarget.Text;
-						dlg.column.DefaultGroupInterval = GroupInterval.Text;
-						dlg.column.DropDown = element;
+						dlg._BoundColumn.EditType = EditType.MultiColumnCombo;
+						dlg._BoundColumn.CompareTarget = ColumnCompareTarget.Text;
+						dlg._BoundColumn.DefaultGroupInterval = GroupInterval.Text;
+						dlg._BoundColumn.DropDown = element;
 					}
 
 					CommitChangesToDropDowns();
