@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX.Export
 
 		private object value;
 
-		private JNSEE style;
+		private JNSBP style;
 
 		private string styleID;
 
@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX.Export
 
 		internal ExcelXmlCell()
 		{
-			this.style = new JNSEE();
+			this.style = new JNSBP();
 			this.mergeAcross = 0;
 			this.formatString = "";
 		}
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX.Export
 			}
 		}
 
-		internal JNSEE Style
+		internal JNSBP Style
 		{
 			get
 			{

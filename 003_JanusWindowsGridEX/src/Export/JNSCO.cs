@@ -11,14 +11,14 @@ namespace Janus.Windows.GridEX.Export
         {
             objects = new System.Collections.ArrayList();
         }
-        public string a(JNSEE oleObject)
+        public string a(JNSBP oleObject)
         {
-            if (oleObject.csd())
+            if (oleObject.clo())
             {
                 return null;
             }
             string result;
-            foreach (JNSEE current in objects)
+            foreach (JNSBP current in objects)
             {
                 if (current.a(oleObject))
                 {

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Export
 
 		private List<JNSDT> columns;
 
-		private JNSCN styles;
+		private JNSCO styles;
 
 		private string prefix;
 
@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Export
 		internal JNSCC()
 		{
 			rows = new List<JNSEX>();
-			styles = new JNSCN();
+			styles = new JNSCO();
 			columns = new List<JNSDT>();
             prefix = "o";
             namespaceUri = "urn:schemas-microsoft-com:office:spreadsheet";
@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX.Export
 		}
 
 		[SpecialName]
-		internal JNSCN GetStyles()
+		internal JNSCO GetStyles()
 		{
 			return styles;
 		}
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX.Export
 
 			{
 				Hashtable colors = new Hashtable();
-				foreach (JNSBP style in styles.GetItems())
+				foreach (JNSBP style in styles.a())
 				{
 					if (style.HasColors())
 					{
@@ -130,10 +130,10 @@ namespace Janus.Windows.GridEX.Export
 
 		private void WriteStyles(XmlTextWriter writer)
 		{
-			if (styles.GetItems().Count > 0)
+			if (styles.a().Count > 0)
 			{
 				writer.WriteStartElement("Styles");
-				foreach (JNSBP style in styles.GetItems())
+				foreach (JNSBP style in styles.a())
 				{
 					style.WriteXml(writer, prefix, namespaceUri);
 				}
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.Export
 				writer.WriteStartElement("Worksheet");
 				foreach (JNSDT column in columns)
 				{
-					column.WriteXml(writer, prefix, namespaceUri);
+					column.a(writer, prefix, namespaceUri);
 				}
 				foreach (JNSEX row in rows)
 				{
