@@ -4,7 +4,7 @@ namespace Janus.Windows.GridEX.Internal
     using System.Drawing.Drawing2D;
     using Janus.Windows.Common;
 
-    internal class JNSAC : Painter
+    internal partial class JNSAC : Painter
     {
         internal JNSAC(IRenderContext owner, DrawingStyle drawingStyle)
             : base(owner, drawingStyle)

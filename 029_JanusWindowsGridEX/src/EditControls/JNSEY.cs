@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX.EditControls
                 if (this.m_CurrentItem != -1)
                 {
                     this.SetButtonPressed(this.m_CurrentItem, true);
-                    this.OnClick(new JNSEZ(this.m_CurrentItem));
+                    this.OnClick(new NavigatorButtonEventArgs(this.m_CurrentItem));
                     this.m_Timer.Enabled = true;
                 }
             }
@@ -401,8 +401,8 @@ namespace Janus.Windows.GridEX.EditControls
         {
             JNSBO stringLayout = new JNSBO(!IsRightToLeft);
 
-            stringLayout.HorizontalAlignment = StringAlignment.Near;
-            stringLayout.VerticalAlignment = StringAlignment.Center;
+            stringLayout.Alignment = StringAlignment.Near;
+            stringLayout.LineAlignment = StringAlignment.Center;
 
             return stringLayout;
         }
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.GridEX.EditControls
             remove { m_ButtonClick -= value; }
         }
 
-        void OnClick(JNSEZ e)
+        void OnClick(NavigatorButtonEventArgs e)
         {
             if (m_ButtonClick != null)
                 m_ButtonClick(this, e);
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.GridEX.EditControls
                 Point pt = MousePosition;
                 pt = this.PointToClient(pt);
                 if (this.m_Buttons[this.m_CurrentItem].Rectangle.Contains(pt.X, pt.Y))
-                    OnClick(new JNSEZ(m_CurrentItem));
+                    OnClick(new NavigatorButtonEventArgs(m_CurrentItem));
                 m_Timer.Interval = 150;
             }
         }
