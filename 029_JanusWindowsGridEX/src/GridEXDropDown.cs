@@ -1,7 +1,7 @@
 // A grid shown as the drop-down list of a column.
 namespace Janus.Windows.GridEX
 {
-	public class GridEXDropDown : GridEX
+	public partial class GridEXDropDown : GridEX
 	{
 		private string key = "";
 		private string valueMember = "";

@@ -5,6 +5,25 @@ namespace Janus.Windows.GridEX.EditControls
 	/// </summary>
 	internal partial class DropDownCombo
 	{
+		private int scrollPosition;
+
+		/// <summary>
+		/// Gets or sets how many rows the list scrolls past the current value's row when it opens.
+		/// </summary>
+		internal int ScrollPosition
+		{
+			get { return this.scrollPosition; }
+			set { this.scrollPosition = value; }
+		}
+
+		/// <summary>
+		/// Gets whether the combo shows the image of its value's row.
+		/// </summary>
+		private bool HasImageColumn
+		{
+			get { return this.ShowImage; }
+		}
+
 		internal GridEXDropDown a()
 		{
 			return this.GridDropDown;

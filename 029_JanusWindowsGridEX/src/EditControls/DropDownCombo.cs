@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX.EditControls
                 Rectangle listBounds = this.GetDropDownBounds();
                 listBounds.Location = this.PointToScreen(listBounds.Location);
 
-                this.owner.Row = this._Value;
+                this.owner.CurrentValueMember = this._Value;
 
                 if (this._Value != null && owner.CurrentValueMember == null)
                 {
@@ -318,7 +318,7 @@ namespace Janus.Windows.GridEX.EditControls
                     }
                     else
                     {
-                        this.Text = JNSCK.ToString(value);
+                        this.Text = JNSCK.ToStringOrEmpty(value);
                     }
                     this.updatingValue = false;
                     this.OnChange(EventArgs.Empty);
