@@ -366,25 +366,4 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-	/// <summary>
-	/// Encapsulates the event data for the <see cref="M:Janus.Windows.GridEX.GridEX.DropDownHide">DropDown</see> event.
-	/// </summary>
-	public class ComboDropDownHideEventArgs : EventArgs
-	{
-		private readonly bool valueSelected;
-
-		internal ComboDropDownHideEventArgs(bool valueSelected)
-		{
-			this.valueSelected = valueSelected;
-		}
-
-		/// <summary>
-		/// Gets whether a value has been selected from the drop down list. 
-		/// </summary>
-		[Description("Gets a value indicating if a value is selected from the drop down list.")]
-		public bool ValueSelected
-		{
-			get { return valueSelected; }
-		}
-	}
 }

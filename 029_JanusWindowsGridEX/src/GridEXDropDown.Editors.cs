@@ -417,5 +417,102 @@ namespace Janus.Windows.GridEX
 		}
 
 		#endregion
+
+		#region The MultiColumnCombo's calls
+
+		/// <summary>
+		/// Gets the value of the current row.
+		/// </summary>
+		internal object FindItem()
+		{
+			return this.GetCurrentValue();
+		}
+
+		/// <summary>
+		/// Gets the value of the first row whose text starts with the typed text; the current row moves to it.
+		/// </summary>
+		internal object FindItem(string text)
+		{
+			GridEXRow row = this.FindRowByText(text, true);
+			if (row == null)
+				return null;
+			this.MoveTo(row);
+			return this.GetRowValue(row);
+		}
+
+		/// <summary>
+		/// Gets the data row (the item) that holds a value.
+		/// </summary>
+		internal object FindItem(object value)
+		{
+			GridEXRow row = this.FindRowByValue(value);
+			return row == null ? null : row.DataRow;
+		}
+
+		/// <summary>
+		/// Gets the value whose text is the given text.
+		/// </summary>
+		internal object FindValue(string text)
+		{
+			return this.GetValueMember(text);
+		}
+
+		/// <summary>
+		/// Gets the value held by a data row (an item) of the list.
+		/// </summary>
+		internal object FindValue(object dataRow)
+		{
+			GridEXRow row = dataRow == null ? null : this.GetRow(dataRow);
+			return row == null ? null : this.GetRowValue(row);
+		}
+
+		internal bool IsItemInList(string text)
+		{
+			return this.IsOnList(text);
+		}
+
+		internal string GetItemValue(object value)
+		{
+			return this.GetMemberText(value, "", false);
+		}
+
+		internal Image GetImage(object value)
+		{
+			return this.GetValueImage(value);
+		}
+
+		/// <summary>
+		/// Makes the row of a value the current row.
+		/// </summary>
+		internal void SetSelectedValue(object value)
+		{
+			this.CurrentValueMember = value;
+			this.InitValueMember();
+		}
+
+		internal object PerformKeyBasedSearchIncremental(object currentValue, string key)
+		{
+			return this.GetMemberValue(currentValue, key);
+		}
+
+		/// <summary>
+		/// Moves the current row by the turn of the mouse wheel (one row a notch).
+		/// </summary>
+		internal void OnMouseWheel(int delta)
+		{
+			this.DoScroll(-delta / SystemInformation.MouseWheelScrollDelta);
+		}
+
+		internal GridEXLayout SaveLayout()
+		{
+			return this.DesignTimeLayout;
+		}
+
+		internal void ApplyLayout(GridEXLayout layout)
+		{
+			this.DesignTimeLayout = layout;
+		}
+
+		#endregion
 	}
 }

@@ -33,7 +33,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override bool IsInputKey(Keys keyData)
 		{
-			if (Parent == null || !(Parent is JNSV))
+			if (Parent == null || !(Parent is JNSCA))
 				switch (keyData)
 				{
 					case Keys.Up:

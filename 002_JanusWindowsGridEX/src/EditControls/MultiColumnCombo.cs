@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX.EditControls
     /// </summary>
 	[ToolboxItem(true), DefaultProperty("DataSource"), 
 	Designer(typeof(Design.MultiColumnComboDesigner)), LicenseProvider(typeof(GridEXLicenseProvider))]
-	public class MultiColumnCombo : ComboBase, IDropDown
+	public class MultiColumnCombo : ComboBase, IDropListOwner
 	{
 		private GridEXDropDown dropDownList;
 		private bool autoComplete = true;
@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX.EditControls
 				this.dropDownList.UpdateSizes();
 				dropDownList.ShowDropDown(rect, this);
 				this.Cursor = Cursors.Arrow;
-				GridUtils.SetFocus(dropDownList, mouseCapture);
+				JNSCK.SetCapture(dropDownList, mouseCapture);
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.OnEnter (e);
 			if (DroppedDown)
-				GridUtils.SetFocus(dropDownList, true);
+				JNSCK.SetCapture(dropDownList, true);
 		}
 
 		private void OnSelectionChanged(object sender, System.EventArgs e)
@@ -172,7 +172,7 @@ namespace Janus.Windows.GridEX.EditControls
 			if (!cancel)
 			{
 				if (EditControl != null)
-					GridUtils.CancelEditMouse(EditControl);
+					JNSCK.SetCapture(EditControl, false);
 				SetTextAndValue(dropDownList.FindItem(), true);
 				if (EditControl != null)
 					((ITextBoxHandler)EditControl).SelectTextAt(this.Text.Length, 0);
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.OnMouseUp (me);
 			if (DroppedDown)
-				GridUtils.SetFocus(dropDownList, true);
+				JNSCK.SetCapture(dropDownList, true);
 		}
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				Point p = Control.MousePosition; 
 				if (dropDownList.Bounds.Contains(p.X ,p.Y))
-					GridUtils.SetFocus(dropDownList, true);
+					JNSCK.SetCapture(dropDownList, true);
 			}
 		}
 
@@ -313,7 +313,7 @@ namespace Janus.Windows.GridEX.EditControls
 				!this.ReadOnly &&
 				char.IsLetterOrDigit(e.KeyChar))
 			{
-				string sKey = e.KeyChar.ToString(GridUtils.CurrentCulture);
+				string sKey = e.KeyChar.ToString(JNSCK.CultureInfo);
                 
 				object obj = dropDownList.PerformKeyBasedSearchIncremental(Value, sKey);
 				if (obj != null) SetTextAndValue(obj, true);
@@ -346,7 +346,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 			if (DroppedDown && (dropDownList != null) && this.DataSource != null)
 			{
-				if (dropDownList.ListManager.HandleDialogKey( KeysToHandle.WithoutArrows, keyData))
+				if (dropDownList.RouteKeys(keyData))
 					return true;
 			}
 
@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX.EditControls
 		private void SetTextAndValue(object value, bool changedByUI)
 		{
 
-            if (GridUtils.CompareObjects(value, customValue, null, false) != 0)
+            if (JNSCK.CompareValues(value, customValue, null, false) != 0)
             {
 				customValue = value;
 				UpdateText();
@@ -516,10 +516,10 @@ namespace Janus.Windows.GridEX.EditControls
 				}
 				else
 				{
-					if (GridUtils.IsNullable(customValue))
+					if (JNSCK.IsNull(customValue))
 						this.Text = "";
 					else
-						this.Text = GridUtils.ObjectToString(customValue);
+						this.Text = JNSCK.ToStringOrEmpty(customValue);
 				}
 			}
 			catch
@@ -573,12 +573,12 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 		}
 
-		void IDropDown.OnDropListHide(bool cancel)
+		void IDropListOwner.OnDropListHide(bool cancel)
 		{
 			OnHideDroppedControl(cancel);
 		}
 
-		void IDropDown.OnComputeRows()
+		void IDropListOwner.OnComputeRows()
 		{
 			UpdateText();
 		}

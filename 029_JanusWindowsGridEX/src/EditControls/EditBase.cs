@@ -47,6 +47,8 @@ namespace Janus.Windows.GridEX.EditControls
 		private Timer repeatTimer;
 		private bool repeatPaused;
 		private EventHandler valueChanged;
+		private bool modified;
+		private bool treatControlAreaAsButton;
 		private EventHandler buttonClick;
 
 		public EditBase()
@@ -69,6 +71,21 @@ namespace Janus.Windows.GridEX.EditControls
 		internal void a()
 		{
 			this.VerifyLicense();
+		}
+
+		protected void ValidateLicense()
+		{
+			this.VerifyLicense();
+		}
+
+		/// <summary>
+		/// Gets or sets whether the user changed the control's value.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public bool Modified
+		{
+			get { return this.modified; }
+			set { this.modified = value; }
 		}
 
 		/// <summary>
@@ -337,7 +354,47 @@ namespace Janus.Windows.GridEX.EditControls
 		public ControlThemedAreas ControlThemedAreas
 		{
 			get { return this.controlThemedAreas; }
-			set { this.controlThemedAreas = value; this.Invalidate(); }
+			set
+			{
+				if (this.controlThemedAreas != value)
+				{
+					this.controlThemedAreas = value;
+					this.OnThemedAreasChanged(EventArgs.Empty);
+					this.Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets whether an area of the control is drawn with the system themes.
+		/// </summary>
+		protected bool IsThemedArea(ControlThemedAreas area)
+		{
+			return (this.controlThemedAreas & area) == area;
+		}
+
+		/// <summary>
+		/// Called when ControlThemedAreas changes.
+		/// </summary>
+		protected virtual void OnThemedAreasChanged(EventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// Called when ImageList changes.
+		/// </summary>
+		protected virtual void OnImageListChanged(EventArgs e)
+		{
+		}
+
+		/// <summary>
+		/// Gets or sets whether a click anywhere on the control acts as a click on its button (a combo whose
+		/// text cannot be typed).
+		/// </summary>
+		protected bool TreatControlAreaAsButton
+		{
+			get { return this.treatControlAreaAsButton; }
+			set { this.treatControlAreaAsButton = value; }
 		}
 
 		[DefaultValue(true)]
@@ -412,7 +469,15 @@ namespace Janus.Windows.GridEX.EditControls
 		public ImageList ImageList
 		{
 			get { return this.imageList; }
-			set { this.imageList = value; this.Invalidate(); }
+			set
+			{
+				if (this.imageList != value)
+				{
+					this.imageList = value;
+					this.OnImageListChanged(EventArgs.Empty);
+					this.Invalidate();
+				}
+			}
 		}
 
 		[DefaultValue(false)]
@@ -821,7 +886,7 @@ namespace Janus.Windows.GridEX.EditControls
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
-			if (e.Button != MouseButtons.Left || this.readOnly || !this.ShowsButtons)
+			if (e.Button != MouseButtons.Left || this.readOnly || (!this.ShowsButtons && !this.treatControlAreaAsButton))
 				return;
 			if (this.buttonType == EditButtonType.UpDownButtons)
 			{
@@ -830,12 +895,20 @@ namespace Janus.Windows.GridEX.EditControls
 				else if (this.DownButtonBounds.Contains(e.Location))
 					this.DoDownButtonClick();
 			}
-			else if (this.ButtonBounds.Contains(e.Location))
+			else if (this.ButtonBounds.Contains(e.Location) || this.treatControlAreaAsButton)
 			{
 				this.pressedButton = EditButton.Button;
 				this.buttonPressed = true;
 				this.Invalidate();
+				this.OnButtonMouseDown(EditButton.Button);
 			}
+		}
+
+		/// <summary>
+		/// Called when the mouse presses a button of the control.
+		/// </summary>
+		protected virtual void OnButtonMouseDown(EditButton editButton)
+		{
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)

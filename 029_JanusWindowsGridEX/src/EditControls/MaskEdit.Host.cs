@@ -5,8 +5,27 @@ namespace Janus.Windows.GridEX.EditControls
 	/// <summary>
 	/// The members the edit controls that host a MaskEdit call on it.
 	/// </summary>
-	public partial class MaskEdit
+	public partial class MaskEdit : ITextBoxHandler
 	{
+		/// <summary>
+		/// Whether a combo's drop-down is open (the name the combos of the stand-alone controls use).
+		/// </summary>
+		internal bool OnDropDown
+		{
+			get { return this.dropDown; }
+			set { this.dropDown = value; }
+		}
+
+		bool ITextBoxHandler.OnContextSetText
+		{
+			get { return this.IsUpdatingText; }
+		}
+
+		void ITextBoxHandler.SelectTextAt(int start, int end)
+		{
+			this.SetSelection(start, end);
+		}
+
 		/// <summary>
 		/// Whether the host's drop-down is open: the navigation keys then go to the host.
 		/// </summary>
@@ -88,5 +107,16 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			return this.GetText();
 		}
+	}
+
+	/// <summary>
+	/// The calls a combo makes on its text box: whether the box is setting its own text, and selecting a
+	/// part of the text.
+	/// </summary>
+	internal interface ITextBoxHandler
+	{
+		bool OnContextSetText { get; }
+
+		void SelectTextAt(int start, int end);
 	}
 }
