@@ -10,68 +10,6 @@ namespace Janus.Windows.GridEX.Design {
     using System.Windows.Forms.Design;
     using System.Reflection;
 
-    public class InputMaskEditor : UITypeEditor {
-        // Fields
-        private IWindowsFormsEditorService srv = null;
-
-        // Methods
-        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
-            if (((context != null) && (context.Instance != null)) && (provider != null)) {
-                this.srv = (IWindowsFormsEditorService) provider.GetService(typeof(IWindowsFormsEditorService));
-                if (this.srv != null) {
-                    JNSS diInputMaskDialog = new JNSS();
-                    diInputMaskDialog.CreateControl();
-                    if (context.Instance is GridEXColumn) {
-                        diInputMaskDialog.a(true);
-                        GridEXColumn column = (GridEXColumn) context.Instance;
-                        diInputMaskDialog.b(column.IncludeLiterals);
-                        diInputMaskDialog.a(column.MaskPrompt.ToString());
-                    } else if (context.Instance is Janus.Windows.GridEX.EditControls.MaskEdit) {
-                        diInputMaskDialog.a(false);
-                        Janus.Windows.GridEX.EditControls.MaskEdit edit = (Janus.Windows.GridEX.EditControls.MaskEdit) context.Instance;
-                        diInputMaskDialog.b(edit.IncludeLiterals);
-                        diInputMaskDialog.a(edit.PromptChar.ToString());
-                    } else if (context.Instance is Janus.Windows.GridEX.EditControls.MaskedEditBox) {
-                        diInputMaskDialog.a(false);
-                        Janus.Windows.GridEX.EditControls.MaskedEditBox box = (Janus.Windows.GridEX.EditControls.MaskedEditBox) context.Instance;
-                        diInputMaskDialog.b(box.IncludeLiterals);
-                        diInputMaskDialog.a(box.PromptChar.ToString());
-                    }
-                    diInputMaskDialog.b((string) value);
-                    diInputMaskDialog.e();
-                    this.srv.ShowDialog(diInputMaskDialog);
-                    if (diInputMaskDialog.DialogResult == DialogResult.OK) {
-                        if (context.Instance is GridEXColumn) {
-                            if (!diInputMaskDialog.h()) {
-                                GridEXColumn column2 = (GridEXColumn) context.Instance;
-                                column2.IncludeLiterals = diInputMaskDialog.c();
-                                column2.MaskPrompt = char.Parse(diInputMaskDialog.d());
-                            }
-                        } else if (context.Instance is Janus.Windows.GridEX.EditControls.MaskEdit) {
-                            Janus.Windows.GridEX.EditControls.MaskEdit edit2 = (Janus.Windows.GridEX.EditControls.MaskEdit) context.Instance;
-                            edit2.IncludeLiterals = diInputMaskDialog.c();
-                            edit2.PromptChar = char.Parse(diInputMaskDialog.d());
-                        } else if (context.Instance is Janus.Windows.GridEX.EditControls.MaskedEditBox) {
-                            Janus.Windows.GridEX.EditControls.MaskedEditBox box2 = (Janus.Windows.GridEX.EditControls.MaskedEditBox) context.Instance;
-                            box2.IncludeLiterals = diInputMaskDialog.c();
-                            box2.PromptChar = char.Parse(diInputMaskDialog.d());
-                        }
-                        return diInputMaskDialog.g();
-                    }
-                    return "";
-                }
-            }
-            return value;
-        }
-
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) {
-            if ((context != null) && (context.Instance != null)) {
-                return UITypeEditorEditStyle.Modal;
-            }
-            return base.GetEditStyle(context);
-        }
-    }
-
     internal class JNST : Form {
         // Fields
         private TextBox txtMask;

@@ -22,9 +22,9 @@ namespace Janus.Windows.GridEX.Design
 		private void FillList(Janus.Windows.GridEX.EditControls.MultiColumnCombo multiColumnCombo, string currentValue, ListBox listBox)
 		{
 			int selectedIndex = -1;
-			if (multiColumnCombo.DropDownList.i() != null)
+			if (multiColumnCombo.DropDownList.BoundCurrencyManager != null)
 			{
-				PropertyDescriptorCollection itemProperties = multiColumnCombo.DropDownList.i().GetItemProperties();
+				PropertyDescriptorCollection itemProperties = multiColumnCombo.DropDownList.BoundCurrencyManager.GetItemProperties();
 				foreach (PropertyDescriptor itemProperty in itemProperties)
 				{
 					if (typeof(IList).IsAssignableFrom(itemProperty.PropertyType))
@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				listBox.SelectedIndex = selectedIndex;
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)

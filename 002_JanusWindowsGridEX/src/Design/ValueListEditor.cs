@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX.Design
 				{
 					ValueListDesigner designer = new ValueListDesigner();
 					ValueListUpDown ctrl = (ValueListUpDown) context.Instance;
-					designer.a(ctrl.ValueList, null, ctrl.ImageList);
+					designer.SetValues(ctrl.ValueList, null, ctrl.ImageList);
 					this.editorService.ShowDialog(designer);
 					context.OnComponentChanging();
 					context.OnComponentChanged();

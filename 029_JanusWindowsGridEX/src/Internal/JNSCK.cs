@@ -16,7 +16,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {
-    internal class JNSCK
+    internal partial class JNSCK
     {
         private static Cursor cachedCursor;
         private static bool licenseValidated;

@@ -875,7 +875,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		{
 			GridEXColumn column = (GridEXColumn)((GridEXValueListItem)this.listBox.SelectedItem).Value;
 			ValueListDesigner dlg = new ValueListDesigner();
-			dlg.Reset(column.ValueList, column.Type, column.GridEX.GridEXLayoutMode);
+			dlg.SetValues(column.ValueList, column.Type, column.GridEX.ImageList);
 			dlg.ShowDialog();
 		}
 		private void ClearClick()
