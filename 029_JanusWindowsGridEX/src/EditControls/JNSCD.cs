@@ -112,9 +112,9 @@ namespace Janus.Windows.GridEX.EditControls {
             editControl.e(column.WordWrap);
 			((EditControlBase) editControl).b(column.LineAlignment);
 			editControl.a(column.LeftMargin, column.TopMargin, column.RightMargin, column.BottomMargin);
-			editControl.BackColor = JNSCA.a(grid, style);
-			editControl.ForeColor = JNSCA.b(grid, style);
-			editControl.Font = JNSCA.c(grid, style);
+			editControl.BackColor = JNSCA.GetBackColor(grid, style);
+			editControl.ForeColor = JNSCA.GetForeColor(grid, style);
+			editControl.Font = JNSCA.GetFont(grid, style);
 			editControl.a(grid.Font);
 			((EditControlBase) editControl).a(column.MaxLength);
 			((EditControlBase) editControl).b(((ScrollableBase) grid).a(ThemedArea.EditControls));

@@ -76,9 +76,9 @@ namespace Janus.Windows.GridEX.EditControls {
 			((EditControlBase) editControl).b(column.LineAlignment);
 			editControl.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
 			editControl.b(value);
-			editControl.BackColor = JNSCA.a(grid, style);
-			editControl.ForeColor = JNSCA.b(grid, style);
-			editControl.Font = JNSCA.c(grid, style);
+			editControl.BackColor = JNSCA.GetBackColor(grid, style);
+			editControl.ForeColor = JNSCA.GetForeColor(grid, style);
+			editControl.Font = JNSCA.GetFont(grid, style);
 			((EditControlBase) editControl).a(column.MaxLength);
 			((EditControlBase) editControl).b(this.UseThemes);
 			((EditControlBase) editControl).a(column.CharacterCasing);

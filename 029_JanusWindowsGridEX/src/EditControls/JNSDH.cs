@@ -7,7 +7,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.EditControls
 {
-    internal class JNSDH : Control
+    internal partial class JNSDH : Control
     {
         GridEXColumn col;
 

@@ -28,8 +28,8 @@ namespace Janus.Windows.GridEX.EditControls
         public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell)
         {
             base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
-            this.CheckBoxControl.BackColor = JNSCA.a(grid, style);
-            this.CheckBoxControl.ForeColor = JNSCA.b(grid, style);
+            this.CheckBoxControl.BackColor = JNSCA.GetBackColor(grid, style);
+            this.CheckBoxControl.ForeColor = JNSCA.GetForeColor(grid, style);
             this.CheckBoxControl.d((grid.View == View.TableView));
 
             this.CheckBoxControl.a(this.ControlStyle);

@@ -109,9 +109,9 @@ namespace Janus.Windows.GridEX.EditControls
 			((EditControlBase)textEdit).b(column.LineAlignment);
 			textEdit.a(column.LeftMargin, column.TopMargin-1, column.RightMargin, column.BottomMargin-1);
 			textEdit.b( value);
-			textEdit.BackColor = JNSCA.a(grid, style);
-			textEdit.ForeColor = JNSCA.b(grid, style);
-			textEdit.Font = JNSCA.c(grid, style);
+			textEdit.BackColor = JNSCA.GetBackColor(grid, style);
+			textEdit.ForeColor = JNSCA.GetForeColor(grid, style);
+			textEdit.Font = JNSCA.GetFont(grid, style);
 			((EditControlBase)textEdit).a(column.MaxLength);
 			((EditControlBase)textEdit).b(this.UseThemes);
 			((EditControlBase)textEdit).a(column.CharacterCasing);
