@@ -12,6 +12,11 @@ namespace Janus.Windows.GridEX.EditControls
 	internal partial class EditControlBase
 	{
 		private bool hasText = true;
+
+		/// <summary>
+		/// The format style of the selected item in the drop-down (a day of the calendar, an item of a list).
+		/// </summary>
+		internal GridEXFormatStyle fi;
 		private bool useThemes;
 
 		/// <summary>

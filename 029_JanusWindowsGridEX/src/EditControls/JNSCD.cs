@@ -117,7 +117,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			editControl.Font = JNSCA.GetFont(grid, style);
 			editControl.a(grid.Font);
 			((EditControlBase) editControl).a(column.MaxLength);
-			((EditControlBase) editControl).b(((ScrollableBase) grid).a(ThemedArea.EditControls));
+			((EditControlBase) editControl).b((grid.ThemedAreas & ThemedArea.EditControls) != 0);
 			((EditControlBase) editControl).a(column.CharacterCasing);
 			((EditControlBase) editControl).a(this.Column.Type);
 			editControl.b(value);

@@ -7,11 +7,6 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 	/// </summary>
 	internal partial class CalendarCombo
 	{
-		/// <summary>
-		/// The format style of the selected day in the drop-down calendar.
-		/// </summary>
-		internal GridEXFormatStyle fi;
-
 		internal object b()
 		{
 			return this.Value;
