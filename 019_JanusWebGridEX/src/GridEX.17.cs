@@ -17,7 +17,7 @@ using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
 {
-	public partial class GridEX : DataBoundControl, IGridEXControl, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
 		private void WriteLayoutProperties(JanusLayoutWriter writer)
 		{
@@ -257,9 +257,9 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("RowStateMode", this.RowStateMode);
 			}
-			if (this.selectedFormatStyle != null && !this.selectedFormatStyle.IsEmpty())
+			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty())
 			{
-				writer.AddValue("SelectedFormatStyle", this.selectedFormatStyle);
+				writer.AddValue("SelectedFormatStyle", this._selectedStyle);
 			}
 			if (this.selectedInactiveFormatStyle != null)
 			{
@@ -333,9 +333,9 @@ namespace Janus.Web.GridEX
 
 		private void ReadClientEventsLayout(JanusLayoutReader reader)
 		{
-			if (this.clientEvents != null)
+			if (this._clientEvents != null)
 			{
-				this.clientEvents = null;
+				this._clientEvents = null;
 			}
 			PropertyValue value = reader["ClientEvents"];
 			if (value != null)
@@ -346,9 +346,9 @@ namespace Janus.Web.GridEX
 
 		private void WriteClientEventsLayout(JanusLayoutWriter writer)
 		{
-			if (this.clientEvents != null)
+			if (this._clientEvents != null)
 			{
-				writer.AddValue("ClientEvents", this.clientEvents);
+				writer.AddValue("ClientEvents", this._clientEvents);
 			}
 		}
 

@@ -14,11 +14,11 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 		}
 
-		private JNSD ComboEdit
+		private DropDownCombo ComboEdit
 		{
 			get
 			{
-				return (JNSD)this.EditControl;
+				return (DropDownCombo)this.EditControl;
 			}
 		}
 
@@ -36,8 +36,8 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override Control CreateEditControl()
 		{
-			JNSD textEdit = new JNSD(null);
-			((EditControlBase)textEdit).a(this.a());
+			DropDownCombo textEdit = new DropDownCombo(null);
+			((EditControlBase)textEdit).a(this.ControlStyle);
 			textEdit.c( new EventHandler(this.HandleEditChanged) );
 			textEdit.e( new EventHandler(this.HandleEditDroppingList) );
 			((EditControlBase)textEdit).a(new JNSBS(this.HandleEditDropDownHide));
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.StartEdit (grid, column, style, value, image, capture, control, isFilterCell);
 
-		    JNSD textEdit = this.ComboEdit;
+		    DropDownCombo textEdit = this.ComboEdit;
 			textEdit.a( column.DropDown );
 
 			if (column.TextAlignment != TextAlignment.Empty)
@@ -88,11 +88,11 @@ namespace Janus.Windows.GridEX.EditControls
 
 			textEdit.a(column.AutoComplete);
 			((EditControlBase)textEdit).b(column.InputMask);
-			((EditControlBase)textEdit).a( this.a() );
+			((EditControlBase)textEdit).a( this.ControlStyle );
 			((EditControlBase)textEdit).b(column.MaskPrompt);
 			textEdit.i(column.IncludeLiterals);
 			((EditControlBase)textEdit).a( image );
-			((EditControlBase)textEdit).a(grid.ai());
+			((EditControlBase)textEdit).a(grid.GetImageList());
 			((EditControlBase)textEdit).a( column.GetStringFormat(style, !grid.UseCompatibleTextRendering));
 			((EditControlBase)textEdit).a(style.ImageHorizontalAlignment);
 			((EditControlBase)textEdit).a(style.ImageVerticalAlignment);
@@ -109,11 +109,11 @@ namespace Janus.Windows.GridEX.EditControls
 			((EditControlBase)textEdit).b(column.LineAlignment);
 			textEdit.a(column.LeftMargin, column.TopMargin-1, column.RightMargin, column.BottomMargin-1);
 			textEdit.b( value);
-			textEdit.BackColor = JNSCA.a(grid, style);
-			textEdit.ForeColor = JNSCA.b(grid, style);
-			textEdit.Font = JNSCA.c(grid, style);
+			textEdit.BackColor = JNSCA.GetBackColor(grid, style);
+			textEdit.ForeColor = JNSCA.GetForeColor(grid, style);
+			textEdit.Font = JNSCA.GetFont(grid, style);
 			((EditControlBase)textEdit).a(column.MaxLength);
-			((EditControlBase)textEdit).b(this.b());
+			((EditControlBase)textEdit).b(this.UseThemes);
 			((EditControlBase)textEdit).a(column.CharacterCasing);
         }
 
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			if ( this.ComboEdit != null )
 			{
-				((EditControlBase)this.ComboEdit).a(this.a());
+				((EditControlBase)this.ComboEdit).a(this.ControlStyle);
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override void OnUseThemesChanged()
 		{
-			((EditControlBase)this.ComboEdit).b(this.b());
+			((EditControlBase)this.ComboEdit).b(this.UseThemes);
 		}
 
 		public override TextBox EditTextBox
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public override void Destroy()
 		{
-			JNSD textEdit = this.ComboEdit;
+			DropDownCombo textEdit = this.ComboEdit;
 			if (textEdit != null)
 			{
 				textEdit.d(new EventHandler(this.HandleEditChanged));
