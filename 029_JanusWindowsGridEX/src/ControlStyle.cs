@@ -173,6 +173,11 @@ namespace Janus.Windows.GridEX
         internal void RefreshStyles()
         {
             Array.Clear(this.areaStyles, 0, this.areaStyles.Length);
+            if (this.borderPen != null)
+            {
+                this.borderPen.Dispose();
+                this.borderPen = null;
+            }
             if (this.stylers != null)
                 this.stylers.Reset();
         }
@@ -182,6 +187,45 @@ namespace Janus.Windows.GridEX
             this.RefreshStyles();
             if (this.owner is System.Windows.Forms.Control)
                 ((System.Windows.Forms.Control)this.owner).Invalidate(true);
+        }
+
+        // The pens of a 3D border: light, light-light, dark and dark-dark.
+        internal Pen GetPen()
+        {
+            return SystemPens.ControlLight;
+        }
+
+        internal Pen GetPen2()
+        {
+            return SystemPens.ControlLightLight;
+        }
+
+        internal Pen GetPen3()
+        {
+            return SystemPens.ControlDark;
+        }
+
+        internal Pen GetPen4()
+        {
+            return SystemPens.ControlDarkDark;
+        }
+
+        private Pen borderPen;
+
+        // The pen of a flat border: the border colour of the style's theme, else the owner's flat border colour.
+        internal Pen GetBorderPen()
+        {
+            if (this.borderPen == null)
+            {
+                DrawingStyle style = this.GetStyle(GridStyleArea.ControlBorder);
+                Color color = SystemColors.WindowFrame;
+                if (style.ColorTable != null)
+                    color = style.ColorTable.GetColor(GridColors.ControlBorder);
+                else if (this.owner is ScrollableBase)
+                    color = ((ScrollableBase)this.owner).FlatBorderColor;
+                this.borderPen = new Pen(color);
+            }
+            return this.borderPen;
         }
 
         // The render context of the painters the style makes: the owner's font, direction, image list and

@@ -354,7 +354,7 @@ namespace Janus.Windows.GridEX.Internal
 				bool flag = false;
 				if (this.owner is ControlStyle)
 				{
-					pen = ((ControlStyle)this.owner).a();
+					pen = ((ControlStyle)this.owner).GetBorderPen();
 				}
 				else
 				{
