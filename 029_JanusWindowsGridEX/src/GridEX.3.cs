@@ -191,111 +191,111 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Follows the same steps for each of the twenty ownedItem fields: clear the item's Owner
+		/// Follows the same steps for each of the twenty predefined format styles: clear the item's Owner
 		/// back-reference, then drop the field. A field that is already null is skipped, so a
 		/// second call does nothing.
 		/// </summary>
 		internal void CleanMemory()
 		{
-			if (ownedItem1 != null)
+			if (aax != null)
 			{
-				ownedItem1.Owner = null;
-				ownedItem1 = null;
+				aax.Owner = null;
+				aax = null;
 			}
-			if (ownedItem2 != null)
+			if (abb != null)
 			{
-				ownedItem2.Owner = null;
-				ownedItem2 = null;
+				abb.Owner = null;
+				abb = null;
 			}
-			if (ownedItem3 != null)
+			if (abh != null)
 			{
-				ownedItem3.Owner = null;
-				ownedItem3 = null;
+				abh.Owner = null;
+				abh = null;
 			}
-			if (ownedItem4 != null)
+			if (aaz != null)
 			{
-				ownedItem4.Owner = null;
-				ownedItem4 = null;
+				aaz.Owner = null;
+				aaz = null;
 			}
-			if (ownedItem5 != null)
+			if (abc != null)
 			{
-				ownedItem5.Owner = null;
-				ownedItem5 = null;
+				abc.Owner = null;
+				abc = null;
 			}
-			if (ownedItem6 != null)
+			if (abd != null)
 			{
-				ownedItem6.Owner = null;
-				ownedItem6 = null;
+				abd.Owner = null;
+				abd = null;
 			}
-			if (ownedItem7 != null)
+			if (abe != null)
 			{
-				ownedItem7.Owner = null;
-				ownedItem7 = null;
+				abe.Owner = null;
+				abe = null;
 			}
-			if (ownedItem8 != null)
+			if (abf != null)
 			{
-				ownedItem8.Owner = null;
-				ownedItem8 = null;
+				abf.Owner = null;
+				abf = null;
 			}
-			if (ownedItem9 != null)
+			if (abg != null)
 			{
-				ownedItem9.Owner = null;
-				ownedItem9 = null;
+				abg.Owner = null;
+				abg = null;
 			}
-			if (ownedItem10 != null)
+			if (abi != null)
 			{
-				ownedItem10.Owner = null;
-				ownedItem10 = null;
+				abi.Owner = null;
+				abi = null;
 			}
-			if (ownedItem11 != null)
+			if (abn != null)
 			{
-				ownedItem11.Owner = null;
-				ownedItem11 = null;
+				abn.Owner = null;
+				abn = null;
 			}
-			if (ownedItem12 != null)
+			if (abl != null)
 			{
-				ownedItem12.Owner = null;
-				ownedItem12 = null;
+				abl.Owner = null;
+				abl = null;
 			}
-			if (ownedItem13 != null)
+			if (abm != null)
 			{
-				ownedItem13.Owner = null;
-				ownedItem13 = null;
+				abm.Owner = null;
+				abm = null;
 			}
-			if (ownedItem14 != null)
+			if (abj != null)
 			{
-				ownedItem14.Owner = null;
-				ownedItem14 = null;
+				abj.Owner = null;
+				abj = null;
 			}
-			if (ownedItem15 != null)
+			if (abk != null)
 			{
-				ownedItem15.Owner = null;
-				ownedItem15 = null;
+				abk.Owner = null;
+				abk = null;
 			}
-			if (ownedItem16 != null)
+			if (aav != null)
 			{
-				ownedItem16.Owner = null;
-				ownedItem16 = null;
+				aav.Owner = null;
+				aav = null;
 			}
-			if (ownedItem17 != null)
+			if (aau != null)
 			{
-				ownedItem17.Owner = null;
-				ownedItem17 = null;
+				aau.Owner = null;
+				aau = null;
 			}
-			if (ownedItem18 != null)
+			if (aba != null)
 			{
-				ownedItem18.Owner = null;
-				ownedItem18 = null;
+				aba.Owner = null;
+				aba = null;
 			}
-			if (ownedItem19 != null)
+			if (aaw != null)
 			{
-				ownedItem19.Owner = null;
-				ownedItem19 = null;
+				aaw.Owner = null;
+				aaw = null;
 			}
-			if (ownedItem20 != null)
+			if (aay != null)
 			{
-				ownedItem20.Owner = null;
-				ownedItem20 = null;
+				aay.Owner = null;
+				aay = null;
 			}
 		}
 

@@ -35,6 +35,7 @@ namespace Janus.Windows.GridEX
 		internal IFormatStyleOwner Owner
 		{
 			get { return this.owner; }
+			set { this.owner = value; }
 		}
 
 		public PredefinedStyle PredefinedStyle
