@@ -306,12 +306,12 @@ namespace Janus.Windows.GridEX
 										// cell gets a tooltip, while text needing 80 px gets none.
 										// When it shows, the tooltip is anchored at the cell's
 										// screen location.
-										Rectangle rectangle = this.toolTipItem.c(this.toolTipItem.cnc(), RightToLeft == RightToLeft.Yes);
+										Rectangle rectangle = this.toolTipItem.GetTextRect(this.toolTipItem.GetBounds(), RightToLeft == RightToLeft.Yes);
 										Size size = rectangle.Size;
 										Size size2 = this.toolTipItem.a();
 										if (size2.Width > size.Width || (this.toolTipItem.a().Height > size.Height))
 										{
-											pointScreenCoords = this.a(this.toolTipItem.cnc(), this.toolTipItem.baq).Location;
+											pointScreenCoords = this.AdjustCalcRectangle(this.toolTipItem.GetBounds(), this.toolTipItem.Scrollable).Location;
 											pointScreenCoords = PointToScreen(pointScreenCoords);
 											toolTipText = this.toolTipItem.Text;
 											// With word wrap, the tooltip width is fixed to the
@@ -361,7 +361,7 @@ namespace Janus.Windows.GridEX
 				// all of these.
 				this.toolTip.PointScreenCoords = pointScreenCoords;
 				this.toolTip.a(string.Empty);
-				Rectangle r = this.a(toolTipItem.cnc(), toolTipItem.baq);
+				Rectangle r = this.AdjustCalcRectangle(toolTipItem.GetBounds(), toolTipItem.Scrollable);
 				r.Location = this.PointToScreen(r.Location);
 				this.toolTip.ControlRect = r;
 				this.toolTip.a(GetColorScheme());

@@ -124,15 +124,15 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						// The editor image is looked up in order: item.b(ai()), then
-						// this.a(item.cnd()), then this.i(item.cne()). The first non-null result
+						// The editor image is looked up in order: item.GetImage(GetImageList()), then
+						// this.a(item.GetImageKey()), then this.i(item.GetImageIndex()). The first non-null result
 						// wins.
 						GridEXFormatStyle style = f(item);
-						Image image = item.b(ai());
+						Image image = item.GetImage(GetImageList());
 						if (image == null)
-							image = this.a(item.cnd());
+							image = this.a(item.GetImageKey());
 						if (image == null)
-							image = this.i(item.cne());
+							image = this.i(item.GetImageIndex());
 
 						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			xz.StartEdit(this, item.Column, style, value, item.b(ai()), false, args.EditControl);
+			xz.StartEdit(this, item.Column, style, value, item.GetImage(GetImageList()), false, args.EditControl);
 		}
 
 		/// <summary>

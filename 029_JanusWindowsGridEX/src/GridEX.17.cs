@@ -1144,9 +1144,9 @@ namespace Janus.Windows.GridEX
 
                 LayoutItem element = GetElementFromPoint(point.X, point.Y);
 
-                if (element != null && element.Row != null)
+                if (element != null && element.LayoutRow.GridEXRow != null)
                 {
-                    ExpandGroup(element.Row, true);
+                    ExpandGroup(element.LayoutRow.GridEXRow, true);
                     return;
                 }
                 else if (xq != null)

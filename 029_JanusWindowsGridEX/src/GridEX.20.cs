@@ -918,7 +918,7 @@ namespace Janus.Windows.GridEX
             if (this.viewMode == 0)
             {
                 // When vf is 0, a hit on f gives the cursor from JNSCK.cmg(). A splitter from h,
-                // or an item with a non-empty b() or a non-null a(ai()), then overrides it.
+                // or an item with a non-empty Text or a non-null GetImage(GetImageList()), then overrides it.
                 if (this.f(p.X, p.Y))
                 {
                     cursor = JNSCK.cmg();
@@ -931,7 +931,7 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     LayoutItem item = this.GetLinkItemAt(p.X, p.Y);
-                    if (item != null && (item.Text.Length > 0 || item.GetImage(this.ai()) != null))
+                    if (item != null && (item.Text.Length > 0 || item.GetImage(this.GetImageList()) != null))
                     {
                         cursor = Cursors.Hand;
                     }
@@ -940,7 +940,7 @@ namespace Janus.Windows.GridEX
             else
             {
                 // Otherwise a hit on i, anything other than -1, gives SizeWE. Failing that, an
-                // item with a non-empty b() or a non-null b(ai()) gives the hand cursor.
+                // item with a non-empty Text or a non-null GetImage(GetImageList()) gives the hand cursor.
                 int column = this.i(p.X, p.Y);
                 if (column != -1)
                 {
@@ -951,7 +951,7 @@ namespace Janus.Windows.GridEX
                     LayoutItem item = this.GetLinkItemAt(p.X, p.Y);
                     if (item != null)
                     {
-                        if (item.Text.Length > 0 || item.b(this.ai()) != null)
+                        if (item.Text.Length > 0 || item.GetImage(this.GetImageList()) != null)
                         {
                             cursor = Cursors.Hand;
                         }

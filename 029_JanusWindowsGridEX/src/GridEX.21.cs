@@ -353,7 +353,7 @@ namespace Janus.Windows.GridEX
 							{
 								// Only Text, ImageAndText and Link columns in TruncatedText mode
 								// are measured. The image is looked up in order: item.b(null),
-								// then a(item.cnd()), then i(item.cne()). The measurement includes
+								// then a(item.GetImageKey()), then i(item.GetImageIndex()). The measurement includes
 								// whichever image is found first.
 								if (item.Column.a() == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
 									(item.Column.ColumnType == ColumnType.Text || item.Column.ColumnType == ColumnType.ImageAndText ||
@@ -366,12 +366,12 @@ namespace Janus.Windows.GridEX
 									Image image = item.GetImage((ImageList)null);
 									if (image == null)
 									{
-										image = a(item.cnd());
+										image = a(item.GetImageKey());
 									}
 
 									if (image == null)
 									{
-										image = this.i(item.cne());
+										image = this.i(item.GetImageIndex());
 									}
 									Size textSize = JNSCK.a(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);

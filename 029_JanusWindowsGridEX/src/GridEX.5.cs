@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX
                 item.LeftMargin = 2;
 
                 if (RootTable.Columns.bbq != null)
-                    item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(ai());
+                    item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(GetImageList());
 
                 if (this.aes && this.a(row))
                     item.CaptionImage = this.bv();

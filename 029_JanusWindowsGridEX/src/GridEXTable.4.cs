@@ -246,7 +246,7 @@ namespace Janus.Windows.GridEX
                                 if (cellFormatStyle.ImageVerticalAlignment == ImageVerticalAlignment.TopOfText ||
                                     cellFormatStyle.ImageVerticalAlignment == ImageVerticalAlignment.BottomOfText)
                                 {
-                                    Image groupExpandIcon = row.Cells[column.Index].GetImage(GridEX.ai());
+                                    Image groupExpandIcon = row.Cells[column.Index].GetImage(GridEX.GetImageList());
                                     if (groupExpandIcon != null)
                                     {
                                         cellHeight += groupExpandIcon.Height + 4;

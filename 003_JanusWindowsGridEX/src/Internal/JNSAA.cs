@@ -182,8 +182,8 @@ namespace Janus.Windows.GridEX.Internal
                     if (item.ButtonStyle == ButtonStyle.ButtonCell)
                     {
                         image = item.GetImage(owner.GetImageList());
-                        imageIndex = item.cqj();
-                        string imageKey = item.cqi();
+                        imageIndex = item.GetImageIndex();
+                        string imageKey = item.GetImageKey();
                         if (imageKey.Length > 0 && owner.GetImageList() != null)
                             imageIndex = owner.GetImageList().Images.IndexOfKey(imageKey);
                     }

@@ -224,7 +224,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				return base.GetForegroundRect(rect, item, style);
 			}
-			result = item.c(result, item.IsRightToLeft(this.owner.RightToLeft));
+			result = item.GetTextRect(result, item.IsRightToLeft(this.owner.RightToLeft));
 			return result;
 		}
 

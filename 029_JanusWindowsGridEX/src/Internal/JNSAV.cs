@@ -199,8 +199,8 @@ namespace Janus.Windows.GridEX.Internal
                 if (item.ButtonStyle == ButtonStyle.ButtonCell)
                 {
                     image = item.GetImage(owner.GetImageList());
-                    imageIndex = item.cne();
-                    string imageKey = item.cnd();
+                    imageIndex = item.GetImageIndex();
+                    string imageKey = item.GetImageKey();
                     if (imageKey.Length > 0 && owner.GetImageList() != null)
                         imageIndex = owner.GetImageList().Images.IndexOfKey(imageKey);
                 }

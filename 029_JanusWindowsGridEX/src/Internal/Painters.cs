@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (ZeroSize(rect))
 				return;
-			GridEXRow gridRow = item.Row as GridEXRow;
+			GridEXRow gridRow = item.LayoutRow.GridEXRow;
 			if (gridRow != null)
 			{
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.EmptyRow)
@@ -561,7 +561,7 @@ namespace Janus.Windows.GridEX.Internal
 					checkState = TriState.False;
 				}
 			}
-			if (item.Row!=null && item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
+			if (item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
 			{
 				Image img =null;
 				if (item.LayoutRow.GridEXRow.Cells[item.Column].HasValue)
