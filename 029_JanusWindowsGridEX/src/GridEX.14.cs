@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX
 		{
 			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
 			conditions.Add(DBNull.Value, builtInTextList[GridEXBuiltInText.FilterRowConditionClear],
-				(Image)Janus.Windows.GridEX.Internal.JNSCK.a(JNSBX.I(), Color.Magenta));
+				(Image)Janus.Windows.GridEX.Internal.JNSCK.FillImageBackground(JNSBX.I(), Color.Magenta));
 			conditions.Add(ConditionOperator.Equal, builtInTextList[GridEXBuiltInText.FilterRowConditionEqual]);
 			conditions.Add(ConditionOperator.NotEqual, builtInTextList[GridEXBuiltInText.FilterRowConditionNotEqual]);
 
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.GridEX
 					bool contains = ContainsFocus;
 					MessageBox.Show(ea.ErrorMessage);
 					if (contains)
-						JNSCK.cme(this);
+						JNSCK.FocusControl(this);
 				}
 
 				return;

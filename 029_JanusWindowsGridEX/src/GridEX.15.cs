@@ -301,7 +301,7 @@ namespace Janus.Windows.GridEX
                         {
                             this.xz = ec;
                             this.aev = null;
-                            Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+                            Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
                             return false;
                         }
 
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 								{
 									case InputMaskErrorAction.CancelUpdate:
 										xz = ec;
-										Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+										Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
 										return false;
 									case InputMaskErrorAction.DiscardChanges:
 										update = false;
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
 												{
 													xz = ec;
 													aev = null;
-													Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+													Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
 													return false;
 												}
 												else
@@ -398,7 +398,7 @@ namespace Janus.Windows.GridEX
 									// instead of cme.
 									string textValue = "";
 									if (ec.Value != null)
-										textValue = Janus.Windows.GridEX.Internal.JNSCK.a(ec.Value);
+										textValue = Janus.Windows.GridEX.Internal.JNSCK.ToStringOrEmpty(ec.Value);
 
 									NotInListEventArgs d = new NotInListEventArgs(ec.Column, textValue,true);
 									OnNotInList(d);
@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
                                                 }
                                                 else
                                                 {
-                                                    convertedValue = Janus.Windows.GridEX.Internal.JNSCK.a(str, t, Janus.Windows.GridEX.Internal.JNSCK.a());
+                                                    convertedValue = Janus.Windows.GridEX.Internal.JNSCK.convert(str, t, Janus.Windows.GridEX.Internal.JNSCK.CultureInfo);
                                                 }
 											}
 										}
@@ -664,7 +664,7 @@ namespace Janus.Windows.GridEX
 											}
 											xz = ec;
 											aev = null;
-											Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+											Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this.xz);
 											return false;
 										}
 										else
@@ -725,7 +725,7 @@ namespace Janus.Windows.GridEX
 					if (this.ContainsFocus)
 					{
 						ec.Hide();
-						Janus.Windows.GridEX.Internal.JNSCK.cme(this);
+						Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this);
 					}
 					else
 					{
@@ -1106,7 +1106,7 @@ namespace Janus.Windows.GridEX
 				if (this.ContainsFocus)
 				{
 					xz.Hide();
-					Janus.Windows.GridEX.Internal.JNSCK.cme(this);
+					Janus.Windows.GridEX.Internal.JNSCK.FocusControl(this);
 				}
 				else
 				{
@@ -1202,7 +1202,7 @@ namespace Janus.Windows.GridEX
 								else
 								{
 									ActiveControl = xz.EditControl;
-									Janus.Windows.GridEX.Internal.JNSCK.cme(xz.EditControl);
+									Janus.Windows.GridEX.Internal.JNSCK.FocusControl(xz.EditControl);
 								}
 							}
 							catch

@@ -907,10 +907,10 @@ namespace Janus.Windows.GridEX
                     }
                     else
                         cellText = cell.Text;
-                    // A cell adds a condition when JNSCK.cmh(value) is false and its text is not
+                    // A cell adds a condition when JNSCK.IsNull(value) is false and its text is not
                     // empty. IsEmpty and NotIsEmpty columns always add one, since they need no
                     // operand.
-                    if (!Janus.Windows.GridEX.Internal.JNSCK.cmh(value) && !string.IsNullOrEmpty(cellText) || cell.Column.FilterRowComparison == ConditionOperator.NotIsEmpty || cell.Column.FilterRowComparison == ConditionOperator.IsEmpty)
+                    if (!Janus.Windows.GridEX.Internal.JNSCK.IsNull(value) && !string.IsNullOrEmpty(cellText) || cell.Column.FilterRowComparison == ConditionOperator.NotIsEmpty || cell.Column.FilterRowComparison == ConditionOperator.IsEmpty)
                     {
                         bool forceArray = false;
                         if (value is Array)

@@ -917,11 +917,11 @@ namespace Janus.Windows.GridEX
             System.Drawing.Point p = this.PointToClient(Cursor.Position);
             if (this.viewMode == 0)
             {
-                // When vf is 0, a hit on f gives the cursor from JNSCK.cmg(). A splitter from h,
+                // When vf is 0, a hit on f gives the cursor from JNSCK.GetCursor(). A splitter from h,
                 // or an item with a non-empty Text or a non-null GetImage(GetImageList()), then overrides it.
                 if (this.f(p.X, p.Y))
                 {
-                    cursor = JNSCK.cmg();
+                    cursor = JNSCK.GetCursor();
                 }
                 LayoutItem splitter = this.h(p.X, p.Y);
                 if (splitter != null)

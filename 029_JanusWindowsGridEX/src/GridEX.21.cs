@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 								textRenderer.WordWrap = true;
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.a(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.a(JNSCK.ImageMeasureString(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX
 									{
 										image = this.i(item.GetImageIndex());
 									}
-									Size textSize = JNSCK.a(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
+									Size textSize = JNSCK.ImageMeasureString(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 									// The size is reduced by 2 in height and 3 in width, floored
 									// at zero. For example, 40x15 is stored as 37x13 and 2x1

@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX
                 {
                     // Calculate required height of caption.
                     JNSBO format2 = JNSCK.GetStringFormatter( captionStyle, !UseCompatibleTextRendering);
-                    captionHeight = JNSCK.MeasureHeight( g, captionStyle.GetFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
+                    captionHeight = JNSCK.GetBestHeight( g, captionStyle.GetFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
                     format2.Dispose();
                 }
                 else
@@ -329,7 +329,7 @@ namespace Janus.Windows.GridEX
                                 // 2 pixels. For example, a width of 100 with caption 40 and
                                 // margins 2 and 2 leaves 54, and the line count is held between
                                 // MinLines and MaxLines.
-                                rowHeightMinSize = JNSCK.MeasureHeight( g, font, row.Cells[ column.Index ].Text, format2, columnSetColumnWidth - captionRowSize[ setColumnCounter ] - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines );
+                                rowHeightMinSize = JNSCK.GetBestHeight( g, font, row.Cells[ column.Index ].Text, format2, columnSetColumnWidth - captionRowSize[ setColumnCounter ] - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines );
                                 format2.Dispose();
 
                                 // An ImageAndText cell is never shorter than RowHeightReal, so its
@@ -580,8 +580,8 @@ namespace Janus.Windows.GridEX
         {
             // Text that fails CheckStringIsValid is replaced with ToValidString's result before it
             // is measured.
-            if ( !JNSCK.CheckStringIsValid( text ) )
-                text = JNSCK.ToValidString( text );
+            if ( !JNSCK.IsTextLengthValid( text ) )
+                text = JNSCK.TruncateText( text );
 
             int x;
 

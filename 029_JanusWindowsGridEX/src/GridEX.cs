@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX
                 detailsWriter.AddValue("Background", this.BackColor);
             // Font has no == overload, so != compares references; a separate but equal Font object
             // is also written.
-            if (JNSCK.b(this) != null && this.Font != JNSCK.b(this).Font)
+            if (JNSCK.GetParent(this) != null && this.Font != JNSCK.GetParent(this).Font)
                 detailsWriter.AddValue("Font", this.Font);
 
             if (this.ShouldSerializeScrollBarWidth())

@@ -358,21 +358,21 @@ namespace Janus.Windows.GridEX
 
 		internal void RethinkFormatStyles()
 		{
-			if (!JNSCK.IsSilver(this.alt))
+			if (this.alt != null && this.alt.IsEmpty())
 				this.alt = null;
-			if (!JNSCK.IsSilver(this.alo))
+			if (this.alo != null && this.alo.IsEmpty())
 				this.alo = null;
-			if (!JNSCK.IsSilver(this.alp))
+			if (this.alp != null && this.alp.IsEmpty())
 				this.alp = null;
-			if (!JNSCK.IsSilver(this.alr))
+			if (this.alr != null && this.alr.IsEmpty())
 				this.alr = null;
-			if (!JNSCK.IsSilver(this.alq))
+			if (this.alq != null && this.alq.IsEmpty())
 				this.alq = null;
-			if (!JNSCK.IsSilver(this.alu))
+			if (this.alu != null && this.alu.IsEmpty())
 				this.alu = null;
-			if (!JNSCK.IsSilver(this.alw))
+			if (this.alw != null && this.alw.IsEmpty())
 				this.alw = null;
-			if (!JNSCK.IsSilver(this.alv))
+			if (this.alv != null && this.alv.IsEmpty())
 				this.alv = null;
 
 			foreach (GridEXColumn col in this.Columns)

@@ -362,8 +362,8 @@ namespace Janus.Windows.GridEX
             if (row.PreviewRowVisible)
             {
                 string text = row.PreviewRowText;
-                if (!JNSCK.b(text))
-                    text = JNSCK.cmd(text);
+                if (!JNSCK.IsTextLengthValid(text))
+                    text = JNSCK.TruncateText(text);
                 if (text.Length > 0)
                 {
                     GridEXFormatStyle emptyStyle, groupStyle, cellFormatStyle;

@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX
                 rowStyle = ctgStyle.Merge(ctRow.RowStyle);
 
                 tempFont = rowStyle.GetFont(ctDefFont);
-                tempLayoutHeightSize = JNSCK.FromDoubleToInt(tempFont.GetHeight(g)) + 2;
+                tempLayoutHeightSize = JNSCK.RoundToInt(tempFont.GetHeight(g)) + 2;
 
                 objCX.DetailAreaHeight = 0;
 
@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX
                 s4 = s3.Merge(ctRow.a());
 
                 font = s4.GetFont(ctDefFont);
-                tempLayoutHeightSize = JNSCK.FromDoubleToInt(font.GetHeight(g)) + 2;
+                tempLayoutHeightSize = JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 
                 for (int i = 0; i < this.akb; i++)
                 {
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
                                         if (cellFont != font || c1.WordWrap)
                                         {
                                             JNSBO drawRectangle = c1.getStringFormat(s5, !this.GridEX.UseCompatibleTextRendering);
-                                            c1Width = JNSCK.MeasureString(g, cellFont, ctRow.Cells[c1.Index].Text, drawRectangle, c1.ActualWidth - c1.LeftMargin - c1.RightMargin - 2, c1.MinLines, c1.MaxLines);
+                                            c1Width = JNSCK.GetBestHeight(g, cellFont, ctRow.Cells[c1.Index].Text, drawRectangle, c1.ActualWidth - c1.LeftMargin - c1.RightMargin - 2, c1.MinLines, c1.MaxLines);
                                             drawRectangle.Dispose();
                                         }
 
@@ -627,9 +627,9 @@ namespace Janus.Windows.GridEX
                     if (ctRow.PreviewRowVisible)
                     {
                         string text = ctRow.PreviewRowText;
-                        if (!JNSCK.IsSubstituteString(text))
+                        if (!JNSCK.IsTextLengthValid(text))
                         {
-                            text = JNSCK.GetSubstituteString(text);
+                            text = JNSCK.TruncateText(text);
                         }
                         if (text.Length > 0)
                         {

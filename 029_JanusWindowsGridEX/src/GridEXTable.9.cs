@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 									if (cellFont != rowFont || column.WordWrap)
 									{
 										Internal.JNSBO draw = column.GetStringFormat(cellFormatStyle, false);
-										cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
+										cellHeight = Internal.JNSCK.GetBestHeight(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 											column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 											column.MinLines, column.MaxLines);
 										draw.Dispose();
@@ -480,7 +480,7 @@ namespace Janus.Windows.GridEX
 								if (cellFont != rowFont || column.WordWrap)
 								{
 									Internal.JNSBO draw = column.GetStringFormat(cellLevelFormatStyle, false);
-									cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
+									cellHeight = Internal.JNSCK.GetBestHeight(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 										column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 										column.MinLines, column.MaxLines);
 									draw.Dispose();

@@ -171,8 +171,8 @@ namespace Janus.Windows.GridEX.Internal
                 textBrush = new SolidBrush(SystemColors.InfoText);
             else
                 textBrush = new SolidBrush(colorScheme.InfoTextColor);
-            if (!JNSCK.b(text))
-                textRenderer.DrawText(graphics, JNSCK.cmd(text), bounds, GetFont(), textBrush);
+            if (!JNSCK.IsTextLengthValid(text))
+                textRenderer.DrawText(graphics, JNSCK.TruncateText(text), bounds, GetFont(), textBrush);
             else
                 textRenderer.DrawText(graphics, text, bounds, GetFont(), textBrush);
             textBrush.Dispose();
@@ -196,8 +196,8 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     IntPtr hdc = JNSCV.c(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
-                    if (!JNSCK.b(text))
-                        actualSize = textRenderer.MeasureString(graphics, JNSCK.cmd(text), font, 0).ToSize();
+                    if (!JNSCK.IsTextLengthValid(text))
+                        actualSize = textRenderer.MeasureString(graphics, JNSCK.TruncateText(text), font, 0).ToSize();
                     else
                         actualSize = textRenderer.MeasureString(graphics, text, GetFont(), 0).ToSize();
                     actualSize.Height += 1;

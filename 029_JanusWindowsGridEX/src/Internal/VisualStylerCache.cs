@@ -261,7 +261,7 @@ namespace Janus.Windows.GridEX.Internal
                     {
                         if (item.Column.ColumnType == ColumnType.CheckBox)
                         {
-                            if ((item.Column.EditType == EditType.CheckBox && item.Column.FilterEditType == FilterEditType.SameAsEditType || item.Column.FilterEditType == FilterEditType.CheckBox) && !JNSCK.cmh(item.a()))
+                            if ((item.Column.EditType == EditType.CheckBox && item.Column.FilterEditType == FilterEditType.SameAsEditType || item.Column.FilterEditType == FilterEditType.CheckBox) && !JNSCK.IsNull(item.Value))
                             {
                                 return this.CheckBox();
                             }
