@@ -27,6 +27,16 @@ namespace Janus.Windows.GridEX
         ConnectorBottom = 128
     }
 
+    // The direction of a background gradient.
+    public enum BackgroundGradientMode
+    {
+        Solid,
+        Horizontal,
+        Vertical,
+        Diagonal,
+        DiagonalBackwards
+    }
+
     public enum ButtonAppearance
     {
         Regular,

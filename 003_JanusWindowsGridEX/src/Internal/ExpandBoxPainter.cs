@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX.Internal
 
 			g.Clear(Color.Transparent);
 			Rectangle R = new Rectangle(1, 1, 11, 11);
-			LinearGradientBrush b = new LinearGradientBrush(R, Color.White, drawingStyle.a(GridColors.HeaderBorder), LinearGradientMode.ForwardDiagonal);
+			LinearGradientBrush b = new LinearGradientBrush(R, Color.White, drawingStyle.ColorTable.GetColor(GridColors.HeaderBorder), LinearGradientMode.ForwardDiagonal);
 			Blend blend = new Blend(3);
 			blend.Positions = new float[] { 0.0f, 0.3f, 1.0f };
 			blend.Factors = new float[] { 0.0f, 0.1f, 1.0f };
