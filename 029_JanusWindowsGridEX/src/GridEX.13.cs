@@ -649,7 +649,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// In table view with UseColumns layout, or with no current column, Down goes to the next
-        /// row through CheckNextRow. Otherwise it scans bdu[r, xs.k] for r from xs.j + 1 up to
+        /// row through CheckNextRow. Otherwise it scans bdu[r, xs.k] for r from xs.RowIndex + 1 up to
         /// ColumnSetRowCount - 1 and takes the first entry that is neither null nor xs, staying in
         /// the same row. Update repaints invalidated areas at once, so each move is drawn before
         /// the next key arrives.
@@ -675,9 +675,9 @@ namespace Janus.Windows.GridEX
                     }
 
                     GridEXColumn nextCol = null;
-                    for (int nextRow = xs.j + 1; nextRow < CurrentTable.ColumnSetRowCount; nextRow++)
+                    for (int nextRow = xs.RowIndex + 1; nextRow < CurrentTable.ColumnSetRowCount; nextRow++)
                     {
-                        nextCol = xs.bdu[nextRow, xs.k];
+                        nextCol = xs.ColumnSet[nextRow, xs.ColumnIndex];
                         if (nextCol != null && nextCol != xs)
                             break;
                         else
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
                     // stops at that entry.
                     for (int ncol = 0; ncol < CurrentTable.ColumnSetRowCount; ncol++)
                     {
-                        nextCol = xs.bdu[ncol, xs.k];
+                        nextCol = xs.ColumnSet[ncol, xs.ColumnIndex];
                         if (nextCol != null)
                         {
                             if ((Row < RowCount - 1))
@@ -747,7 +747,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Mirrors HandleDown, scanning bdu upward from xs.j - 1 to 0 in the same xs.k slot. When
+        /// Mirrors HandleDown, scanning bdu upward from xs.RowIndex - 1 to 0 in the same xs.k slot. When
         /// that finds nothing, the bottom-most entry of the slot is used on the previous row. From
         /// row 0 that means position -1, and only when the new row is on top. Card views always
         /// take the previous cell.
@@ -772,9 +772,9 @@ namespace Janus.Windows.GridEX
                     }
 
                     GridEXColumn nextCol = null;
-                    for (int nextRow = xs.j - 1; nextRow >= 0; nextRow--)
+                    for (int nextRow = xs.RowIndex - 1; nextRow >= 0; nextRow--)
                     {
-                        nextCol = xs.bdu[nextRow, xs.k];
+                        nextCol = xs.ColumnSet[nextRow, xs.ColumnIndex];
                         if (nextCol != null && nextCol != xs)
                             break;
                         else
@@ -791,7 +791,7 @@ namespace Janus.Windows.GridEX
 
                     for (int ncol = CurrentTable.ColumnSetRowCount - 1; ncol >= 0; ncol--)
                     {
-                        nextCol = xs.bdu[ncol, xs.k];
+                        nextCol = xs.ColumnSet[ncol, xs.ColumnIndex];
                         if (nextCol != null)
                         {
                             if (Row == 0)

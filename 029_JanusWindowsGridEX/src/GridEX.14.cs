@@ -1276,7 +1276,7 @@ namespace Janus.Windows.GridEX
 				return false;
 
 			if (column.Table != null && column.Table.CellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
-				if (column.bdu == null || !column.ColumnSet.Visible)
+				if (column.ColumnSet == null || !column.ColumnSet.Visible)
 					return false;
 
 			// Each row type maps to one SelectableCells flag, except that group headers always

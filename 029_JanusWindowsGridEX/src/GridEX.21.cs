@@ -355,7 +355,7 @@ namespace Janus.Windows.GridEX
 								// are measured. The image is looked up in order: item.b(null),
 								// then a(item.GetImageKey()), then i(item.GetImageIndex()). The measurement includes
 								// whichever image is found first.
-								if (item.Column.a() == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
+								if (item.Column.CellToolTipInternal == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
 									(item.Column.ColumnType == ColumnType.Text || item.Column.ColumnType == ColumnType.ImageAndText ||
 										item.Column.ColumnType == ColumnType.Link))
 								{

@@ -193,6 +193,10 @@ namespace Janus.Windows.GridEX
 		public GridEXValueListItemCollection ValueList { get; set; }
 		public bool HasValueList { get; set; }
 		public GridEXDropDown DropDown { get; set; }
+		// The list the cell editor offers, when it differs from the list the cells show; and whether an edit must
+		// take a value from the list.
+		public GridEXValueListItemCollection EditValueList { get; set; }
+		public bool LimitToList { get; set; }
 		public ButtonStyle ButtonStyle { get; set; } = ButtonStyle.NoButton;
 		public string ButtonText { get; set; } = "";
 		public Image ButtonImage { get; set; }

@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
-                                        if (ctLayout == lastPosOnFirstRow && ctCol.ColumnIndex + ctCol.columnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
+                                        if (ctLayout == lastPosOnFirstRow && ctCol.ColumnIndex + ctCol.ColumnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
@@ -378,7 +378,7 @@ namespace Janus.Windows.GridEX
 
                                         if (cellFont != font || c1.WordWrap)
                                         {
-                                            JNSBO drawRectangle = c1.getStringFormat(s5, !this.GridEX.UseCompatibleTextRendering);
+                                            JNSBO drawRectangle = c1.GetStringFormat(s5, !this.GridEX.UseCompatibleTextRendering);
                                             c1Width = JNSCK.GetBestHeight(g, cellFont, ctRow.Cells[c1.Index].Text, drawRectangle, c1.ActualWidth - c1.LeftMargin - c1.RightMargin - 2, c1.MinLines, c1.MaxLines);
                                             drawRectangle.Dispose();
                                         }

@@ -126,10 +126,10 @@ namespace Janus.Windows.GridEX
                                 t = 14 + column.TopMargin + column.BottomMargin;
                             }
 
-                            if (column.m > 1 && colSets > 1)
+                            if (column.RowSpan > 1 && colSets > 1)
                             {
                                 int unw = 0;
-                                for (int inx = column.j; inx < column.j + column.m - 1; inx++)
+                                for (int inx = column.RowIndex; inx < column.RowIndex + column.RowSpan - 1; inx++)
                                     unw += maxHS[inx];
                                 t -= unw;
                             }
@@ -458,10 +458,10 @@ namespace Janus.Windows.GridEX
                                 t = 14 + column.TopMargin + column.BottomMargin;
                             }
 
-                            if (column.m > 1 && colSets > 1)
+                            if (column.RowSpan > 1 && colSets > 1)
                             {
                                 int unw = 0;
-                                for (int inx = column.j; inx < column.j + column.m - 1; inx++)
+                                for (int inx = column.RowIndex; inx < column.RowIndex + column.RowSpan - 1; inx++)
                                     unw += maxHS[inx];
                                 t -= unw;
                             }

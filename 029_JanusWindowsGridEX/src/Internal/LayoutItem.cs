@@ -1513,9 +1513,9 @@ internal class LayoutItem
                 case LayoutItemType.CardCell:
                 case LayoutItemType.FilterRowCell:
                 case LayoutItemType.GroupHeaderCell:
-                    return this.Column != null && this.Column.RightToLeft != RightToLeft.Inherit ? this.Column.d() : defaultRightToLeft;
+                    return this.Column != null && this.Column.RightToLeft != RightToLeft.Inherit ? this.Column.RightToLeft == RightToLeft.Yes : defaultRightToLeft;
                 case LayoutItemType.GroupHeaderRow:
-                    return this.Group != null && this.Group.Column != null && this.Group.Column.RightToLeft != RightToLeft.Inherit ? this.Group.Column.d() : defaultRightToLeft;
+                    return this.Group != null && this.Group.Column != null && this.Group.Column.RightToLeft != RightToLeft.Inherit ? this.Group.Column.RightToLeft == RightToLeft.Yes : defaultRightToLeft;
                 default:
                     return defaultRightToLeft;
             }
