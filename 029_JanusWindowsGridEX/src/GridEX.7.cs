@@ -642,15 +642,15 @@ namespace Janus.Windows.GridEX
                     }
                     else if (row.RowType == RowType.GroupHeader)
                     {
-                        // A group header counts the rows matching the group condition into apt
+                        // A group header counts the rows matching the group condition into ConditionRowCount
                         // when counts are shown, and takes the condition's style only if at least
-                        // one row matches. When the condition is used without a count, apt keeps
-                        // its old value. With no condition, apt is 0.
+                        // one row matches. When the condition is used without a count, ConditionRowCount keeps
+                        // its old value. With no condition, ConditionRowCount is 0.
                         if (row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)
                         {
                             JanusRow[] matchingRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
                             int matchCount = matchingRows.Length;
-                            row.apt = matchCount;
+                            row.ConditionRowCount = matchCount;
                             if (matchCount > 0)
                                 row.a(row.Table.GroupCondition.FormatStyle, false);
                         }
@@ -663,7 +663,7 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            row.apt = 0;
+                            row.ConditionRowCount = 0;
                         }
                     }
                     // The event is raised before apo is set, so a handler sees the row while it is

@@ -330,18 +330,18 @@ namespace Janus.Windows.GridEX
                     if (row.DataRow is IDataErrorInfo)
                     {
                         IDataErrorInfo errorInfo = (IDataErrorInfo)row.DataRow;
-                        row.a(errorInfo.Error == null ? "" : errorInfo.Error);
+                        row.ErrorText = errorInfo.Error == null ? "" : errorInfo.Error;
                     }
                     else if (row.DataRow is DataRow)
                     {
-                        row.a(((DataRow)row.DataRow).RowError == null ? "" : ((DataRow)row.DataRow).RowError);
+                        row.ErrorText = ((DataRow)row.DataRow).RowError == null ? "" : ((DataRow)row.DataRow).RowError;
                     }
                 }
-                return (row.b()).Length > 0;
+                return row.ErrorText.Length > 0;
             }
             catch (Exception exception)
             {
-                row.a(exception.Message);
+                row.ErrorText = exception.Message;
                 return true;
             }
         }

@@ -170,6 +170,12 @@ namespace Janus.Windows.GridEX
 		public string GroupImageKey { get; set; } = "";
 		public int GroupImageIndex { get; set; } = -1;
 		public string RowHeaderText { get; set; } = "";
+
+		// For a group header, the number of its rows that match the table's group condition.
+		public int ConditionRowCount { get; set; }
+
+		// The error the row's data row reports, which the row header shows when the grid shows errors.
+		internal string ErrorText { get; set; } = "";
 		public string RowHeaderImageKey { get; set; } = "";
 		public int RowHeaderImageIndex { get; set; } = -1;
 		public string PreviewRowText { get; set; } = "";

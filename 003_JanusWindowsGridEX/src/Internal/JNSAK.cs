@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
-				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
+				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.ErrorText.Length > 0)
 				{
 					Image image = gridEXControl.bG();
 					if (image != null)
