@@ -1031,7 +1031,7 @@ namespace Janus.Windows.GridEX
         private int GetGroupFooterCellWidth(Graphics graphics, GridEXRow row, GridEXFormatStyle formatStyle,
             GridEXColumn column)
         {
-            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GetFormatStyle());
+            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GroupFormatStyle);
             GridEXFormatStyle rowStyleFormatStyle = themedFormatStyle.Merge(row.RowStyle);
             GridEXFormatStyle columnDefFormatStyle =
                 rowStyleFormatStyle.Merge(row.Cells[column.Index].FormatStyle);
@@ -1059,7 +1059,7 @@ namespace Janus.Windows.GridEX
         private int GetGroupHeaderCellWidth(Graphics graphics, GridEXRow row, GridEXFormatStyle formatStyle,
             GridEXColumn column)
         {
-            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GetFormatStyle());
+            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GroupFormatStyle);
             GridEXFormatStyle rowStyleFormatStyle = themedFormatStyle.Merge(row.RowStyle);
             GridEXGroupHeaderTotal groupHeaderTotals =
                 row.Cells[column].HeaderTotal as GridEXGroupHeaderTotal;

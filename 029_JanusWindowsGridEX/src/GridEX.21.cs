@@ -436,7 +436,7 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				groupStyle = g(item.Group.Table);
-				baseStyle = groupStyle.Merge(item.Group.clt());
+				baseStyle = groupStyle.Merge(item.Group.GroupFormatStyle);
 			}
 
 			GridEXFormatStyle rowStyle, formattedStyle;

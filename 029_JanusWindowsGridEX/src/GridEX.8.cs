@@ -218,12 +218,12 @@ namespace Janus.Windows.GridEX
                 if (afb == GroupRowVisualStyle.Outlook2003)
                 {
                     groupStyle = g(row.Table);
-                    groupStyle = groupStyle.Merge(row.GridEXRow.Group.clt());
+                    groupStyle = groupStyle.Merge(row.GridEXRow.Group.GroupFormatStyle);
                 }
                 else
                 {
                     GridEXFormatStyle tableGroupStyle = g(row.Table);
-                    groupStyle = tableGroupStyle.Merge(row.GridEXRow.Group.clt());
+                    groupStyle = tableGroupStyle.Merge(row.GridEXRow.Group.GroupFormatStyle);
                 }
             }
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
@@ -959,7 +959,7 @@ namespace Janus.Windows.GridEX
             if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = h(row.Table);
-                GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.clt());
+                GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.GroupFormatStyle);
                 GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 GridEXFormatStyle cellStyle = null;

@@ -50,6 +50,17 @@ namespace Janus.Windows.GridEX
 			set { this.groupPrefix = value == null ? "" : value; }
 		}
 
+		// The caption of the group's header in the group-by box: its column's caption.
+		public string HeaderCaption
+		{
+			get { return this.Column != null ? this.Column.Caption : ""; }
+		}
+
+		// The style of the group's rows, over the table's group row style; and whether the user may remove the
+		// group from the group-by box.
+		public GridEXFormatStyle GroupFormatStyle { get; set; }
+		public bool AllowRemove { get; set; } = true;
+
 		public GridEXTable Table
 		{
 			get { return this.BaseTable as GridEXTable; }

@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
 			if (this.aku == -1)
 			{
-				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GroupFormatStyle);
 				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
 				Font rowFont = headerFormatStyle.GetFont(gridFont);
 				int rowHeight = Internal.JNSCK.RoundToInt(rowFont.GetHeight(graphics)) + 2;
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupHeaderRow, this);
 
 			{
-				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GroupFormatStyle);
 				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.Merge(gridRow.RowStyle);
 				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				total.DetailAreaHeight = 4 + (int)rowFormatStyle.GetFont(this.GridEX.Font).GetHeight(graphics);
