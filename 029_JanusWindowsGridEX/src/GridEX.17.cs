@@ -396,7 +396,7 @@ namespace Janus.Windows.GridEX
                     // AddExtraNewRow, and OnFirstChange fires for any row except the filter row.
                     if (!dataChanged)
                     {
-                        if (this.xq.RowType == RowType.NewRecord && xq.Table.GetNewRowPosition() == NewRowPosition.BottomRow)
+                        if (this.xq.RowType == RowType.NewRecord && xq.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
                         {
                             // The cast requires a NewRecord row's Janus row to be a
                             // JanusNewDataRow.
@@ -865,7 +865,7 @@ namespace Janus.Windows.GridEX
 				&& column.GetCellInfo().GetRowSpan() == 1)
             {
                 int width2 = ClientRectangle.Width;
-				if (column.Table.HasRowHeaders())
+				if (column.Table.ShouldDisplayRowHeaders)
                     width2 -= column.Table.RowHeaderWidth;
                 if (maxWidth < width2) maxWidth = width2;
             }

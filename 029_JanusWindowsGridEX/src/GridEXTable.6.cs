@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX
                     invisibleCount--;
                 }
 
-                x = invisibleCount * this.GetIndentWidth();
+                x = invisibleCount * this.GetGroupIndentWidth();
 
                 if (IsHierarchicalTable())
                 {
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.ajz == CellLayoutMode.Default)
 			{
-                if (!fAddGroupHeaders && !this.IsAddingColumnHeader() && !this.IsAddingFilterRow())
+                if (!fAddGroupHeaders && !this.ShouldDisplayHeaderColumns && !this.IsAddingFilterRow)
 				{
 					return 0;
 				}
@@ -1079,7 +1079,7 @@ namespace Janus.Windows.GridEX
                 {
                     requiredWidth = this.GridEX.ImageSize.Height + 2;
                 }
-				if (this.IsAddingColumnHeader())
+				if (this.ShouldDisplayHeaderColumns)
 				{
 					int minHeight = 0;
 					foreach (GridEXColumn column in this.Columns)
@@ -1104,7 +1104,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-                if (!this.IsAddingColumnHeader() && !this.IsAddingColumnSetHeader() && !this.IsAddingFilterRow())
+                if (!this.ShouldDisplayHeaderColumns && !this._ShowColumnSetHeaders() && !this.IsAddingFilterRow)
 				{
 					return 0;
 				}
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.GridEX
 
         internal int GetMaxFilterRowHeight(Graphics graphics)
         {
-            if (!this.IsAddingFilterRow())
+            if (!this.IsAddingFilterRow)
             {
                 return 0;
             }

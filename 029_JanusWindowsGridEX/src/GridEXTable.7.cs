@@ -641,7 +641,7 @@ namespace Janus.Windows.GridEX
 			if (row == null || nextRow == null)
 			{
 				layout.Top = tableHeaderHeight;
-				indent = this.b(pd.PrintHierarchical);
+				indent = this.GetGroupIndent(pd.PrintHierarchical);
 				headerLeft = layout.Left;
 				if (this.ShouldDisplayRowHeaders)
 				{

@@ -79,6 +79,15 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// The user data of the table (Tag).
+		private object alj;
+
+		// Whether the table's layout adds the filter row: the grid filters through it.
+		internal bool IsAddingFilterRow
+		{
+			get { return this.GridEX != null && this.GridEX.FilterMode != FilterMode.None; }
+		}
+
 		// Whether the rows show a preview row: it is on and names the field it shows.
 		internal bool HasPreview
 		{

@@ -634,7 +634,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (aka == InheritableBoolean.Default)
 			{
-				if (GridEX != null) return GridEX.ba();
+				if (GridEX != null) return GridEX.ShowsColumnSetHeaders();
 			}
 			else if (aka == InheritableBoolean.False) return false;
 			return true;
