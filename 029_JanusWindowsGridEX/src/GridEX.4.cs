@@ -1114,7 +1114,7 @@ namespace Janus.Windows.GridEX
          Region region = new Region(PaintRect);
          gi.Clip = region;
 
-         if ((!draw) && ((this.OwnerDrawnGridArea & GridEXOwnerDrawnArea.Background) != 0))
+         if ((!draw) && ((this.OwnerDrawnAreas & GridEXOwnerDrawnArea.Background) != 0))
          {
             DrawGridAreaEventArgs args = new DrawGridAreaEventArgs(gi, this.ClientRectangle, null, this, OwnerDrawnArea.ControlBackground);
             OnDrawGridArea(args);

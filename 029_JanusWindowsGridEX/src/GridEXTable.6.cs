@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (GridEX != null)
 				{
-					return this.GridEX.GetDefaultOrGridLineColor();
+					return this.GridEX.GetGridLineColor();
 				}
 				return System.Drawing.SystemColors.ControlDark;
 			}
@@ -860,7 +860,7 @@ namespace Janus.Windows.GridEX
 			{
                 if (GridEX != null)
                 {
-                    return GridEX.GetRepeatHeaders();
+                    return GridEX.RepeatsHeaders();
                 }
 			}
 			else if (this.aks == InheritableBoolean.False)return false;

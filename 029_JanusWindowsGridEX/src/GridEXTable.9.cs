@@ -82,7 +82,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				if (this.GridEX != null)
-					return this.GridEX.IsAllowRemoveColumns;
+					return this.GridEX.AllowsRemoveColumns();
 				return false;
 			}
 		}
