@@ -617,7 +617,7 @@ namespace Janus.Windows.GridEX
 					{
                         if (this.GridEX != null)
                         {
-                            GridEXFormatStyle style = this.GridEX.GetDefaultInherited(this);
+                            GridEXFormatStyle style = this.GridEX.GetDefaultFormatStyle(this);
                             this.akp = GraphicsUtilities.CreateContrastingPen(this.GetDefaultOrGridLineColor(), style.BackColor);
                         }
                         else
