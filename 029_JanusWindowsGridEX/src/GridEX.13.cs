@@ -1409,7 +1409,7 @@ namespace Janus.Windows.GridEX
                 if (column.Table == null || column.Table.GridEX != this)
                     return;
 
-                GridEXFormatStyle style = b(column.Table);
+                GridEXFormatStyle style = GetHeaderFormatStyle(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
                 LayoutRowInfo rowLayout = column.Table.a(g, null, null, style, bw(), true);
                 int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + ge;

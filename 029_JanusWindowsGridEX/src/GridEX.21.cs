@@ -423,7 +423,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.Stylers.GroupRows.UseThemes == true)
 			{
-				return g(item.Group.Table);
+				return GetGroupRowFormatStyle(item.Group.Table);
 			}
 
 			GridEXRow row = this.g(item.a());
@@ -431,11 +431,11 @@ namespace Janus.Windows.GridEX
 
 			if (afb == GroupRowVisualStyle.UseRowStyle)
 			{
-				baseStyle = this.a(row.Table, row.a());
+				baseStyle = this.GetRowFormatStyle(row.Table, row.a());
 			}
 			else
 			{
-				groupStyle = g(item.Group.Table);
+				groupStyle = GetGroupRowFormatStyle(item.Group.Table);
 				baseStyle = groupStyle.Merge(item.Group.GroupFormatStyle);
 			}
 
@@ -988,26 +988,26 @@ namespace Janus.Windows.GridEX
 			switch (row.RowType)
 			{
 				case RowType.FilterRow:
-					style = this.a(row.Table);
+					style = this.GetFilterRowFormatStyle(row.Table);
 					break;
 				case RowType.GroupFooter:
-					style = h(row.Table);
+					style = GetGroupTotalRowFormatStyle(row.Table);
 					if (row.Group != null && row.Group.Column != null)
 					{
 						style = style.Merge(row.Group.Column.GroupRowStyle);
 					}
 					break;
 				case RowType.Record:
-					style = this.a(row.Table, row.a());
+					style = this.GetRowFormatStyle(row.Table, row.a());
 					break;
 				case RowType.NewRecord:
 					if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
 					{
-						style = this.i(row.Table);
+						style = this.GetNewRowFormatStyle(row.Table);
 					}
 					else
 					{
-						style = this.a(row.Table, row.a());
+						style = this.GetRowFormatStyle(row.Table, row.a());
 						style = style.Merge(abh);
 						if (row.Table != null && row.Table.NewRowFormatStyle != null)
 						{
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case RowType.GroupHeader:
-					style = this.g(row.Table);
+					style = this.GetGroupRowFormatStyle(row.Table);
 					if (row.Group != null)
 					{
 						if (row.Group.Column != null)
@@ -1026,7 +1026,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case RowType.TotalRow:
-					style = this.f(row.Table);
+					style = this.GetTotalRowFormatStyle(row.Table);
 					break;
 			}
 			style = style.Merge(row.RowStyle);

@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
 				gRow.apm = false;
 
 				GridEXFormatStyle formatStyle = h(gRow.a());
-				GridEXFormatStyle cFormatStyle = this.a(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
 				Internal.JNSCJ drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
 
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX
 				gRow.apm = false;
 
 				GridEXFormatStyle formatStyle = h(gRow.a());
-				GridEXFormatStyle cFormatStyle = this.a(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
 				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - yq * 2 - spacing);
                 

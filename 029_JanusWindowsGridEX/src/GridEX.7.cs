@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
                 // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
                 // only to rows that follow a spacer.
                 if (RootTable.f()) {
-                    GridEXFormatStyle formatStyle = this.b(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
                 // The filter row is added whenever a filter mode is active. Its bad value comes
                 // from al() instead of from a grid row.
                 if (zi != FilterMode.None) {
-                    GridEXFormatStyle formatStyle = this.a(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
                     formatStyle.Dispose();
@@ -279,7 +279,7 @@ namespace Janus.Windows.GridEX
                     // row in the layout clears it.
                     row.apm = false;
                     this.a(row, false);
-                    GridEXFormatStyle formatStyle = this.i(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
                     {
                         row.apm = false;
                         this.a(row, false);
-                        GridEXFormatStyle formatStyle = this.f(RootTable);
+                        GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
                         Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
@@ -383,7 +383,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = null;
                                     if( layoutRow == null )
                                     {
-                                        GridEXFormatStyle formatStyle = this.b(table) ;
+                                        GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(table) ;
                                         layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
@@ -426,7 +426,7 @@ namespace Janus.Windows.GridEX
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = this.g(table);
+                                    GridEXFormatStyle formatStyle = this.GetGroupRowFormatStyle(table);
                                     Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = headerRow;
@@ -445,14 +445,14 @@ namespace Janus.Windows.GridEX
                                     // data rows, and bab is set to NewRow.
                                     if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
-                                        formatStyle = this.i(table);
+                                        formatStyle = this.GetNewRowFormatStyle(table);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
                                         layoutRow = newRow;
                                     }
                                     else
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
-                                        formatStyle = this.a(table, rowPosition);
+                                        formatStyle = this.GetRowFormatStyle(table, rowPosition);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = h(table);
+                                    GridEXFormatStyle formatStyle = GetGroupTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = footerRow;
@@ -481,7 +481,7 @@ namespace Janus.Windows.GridEX
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = f(table);
+                                    GridEXFormatStyle formatStyle = GetTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo totalRow;
                                     // When table.a() is true, the total row is built without the
                                     // previous row; otherwise the previous row is passed just as
@@ -509,7 +509,7 @@ namespace Janus.Windows.GridEX
                                     // The style index is the row's position among its parent's
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
-                                    GridEXFormatStyle formatStyle = a(table, rowPosition);
+                                    GridEXFormatStyle formatStyle = GetRowFormatStyle(table, rowPosition);
                                     Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                     formatStyle.Dispose();
                                     layoutRow = dataRow;
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
                         while (top < vt )
                         {
                             rowPosition++;
-                            GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
+                            GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;

@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
-                GridEXFormatStyle tableStyle = f(row.Table);
+                GridEXFormatStyle tableStyle = GetTotalRowFormatStyle(row.Table);
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
@@ -211,18 +211,18 @@ namespace Janus.Windows.GridEX
             // remaining branches build the same chain.
             if (afb == GroupRowVisualStyle.UseRowStyle)
             {
-                groupStyle = a(row.Table, row.Location);
+                groupStyle = GetRowFormatStyle(row.Table, row.position);
             }
             else
             {
                 if (afb == GroupRowVisualStyle.Outlook2003)
                 {
-                    groupStyle = g(row.Table);
+                    groupStyle = GetGroupRowFormatStyle(row.Table);
                     groupStyle = groupStyle.Merge(row.GridEXRow.Group.GroupFormatStyle);
                 }
                 else
                 {
-                    GridEXFormatStyle tableGroupStyle = g(row.Table);
+                    GridEXFormatStyle tableGroupStyle = GetGroupRowFormatStyle(row.Table);
                     groupStyle = tableGroupStyle.Merge(row.GridEXRow.Group.GroupFormatStyle);
                 }
             }
@@ -491,11 +491,11 @@ namespace Janus.Windows.GridEX
                 {
                     if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
                     {
-                        baseStyle = i(row.Table);
+                        baseStyle = GetNewRowFormatStyle(row.Table);
                     }
                     else
                     {
-                        baseStyle = a(row.Table, row.Location);
+                        baseStyle = GetRowFormatStyle(row.Table, row.position);
                         newRowStyle = baseStyle.Merge(abh);
                         baseStyle = newRowStyle;
                         if (row.Table != null && row.Table.NewRowFormatStyle != null)
@@ -507,11 +507,11 @@ namespace Janus.Windows.GridEX
                 }
                 else if (row.rowType == LayoutRowType.EmptyRow)
                 {
-                    baseStyle = a(row.Table, row.Location);
+                    baseStyle = GetRowFormatStyle(row.Table, row.position);
                 }
                 else
                 {
-                    baseStyle = a(row.Table, row.Location);
+                    baseStyle = GetRowFormatStyle(row.Table, row.position);
                 }
                 // Same selection rule as the other row painters: when xh is not EntireRow,
                 // selectedStyle is set only when selectedItems.Count exceeds 1 or xs is null.
@@ -718,7 +718,7 @@ namespace Janus.Windows.GridEX
             if (previewItem != null)
             {
                 GridEXFormatStyle customPreviewStyle = null;
-                GridEXFormatStyle previewBaseStyle = a(row.Table, row.Location);
+                GridEXFormatStyle previewBaseStyle = GetRowFormatStyle(row.Table, row.position);
                 GridEXFormatStyle previewStyle = previewBaseStyle.Merge(abi);
                 if (previewItem.a() != null && previewItem.a().PreviewRowFormatStyle != null)
                 {
@@ -836,7 +836,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void DrawFilterRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
-            GridEXFormatStyle tableStyle = a(row.Table);
+            GridEXFormatStyle tableStyle = GetFilterRowFormatStyle(row.Table);
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty == false)
             {
@@ -958,7 +958,7 @@ namespace Janus.Windows.GridEX
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
-                GridEXFormatStyle tableStyle = h(row.Table);
+                GridEXFormatStyle tableStyle = GetGroupTotalRowFormatStyle(row.Table);
                 GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.GroupFormatStyle);
                 GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.GridEX
             rowBounds = Rectangle.Intersect(GetRowsBounds(), rowBounds);
             if (!rowBounds.IsEmpty)
             {
-                GridEXFormatStyle headerStyle = b(row.Table);
+                GridEXFormatStyle headerStyle = GetHeaderFormatStyle(row.Table);
                 GridEXFormatStyle itemStyle = null;
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);

@@ -1192,7 +1192,7 @@ namespace Janus.Windows.GridEX
             LayoutItem lc = null;
             if (this.RootTable != null)
             {
-                GridEXFormatStyle headerFormatStyle = b(RootTable);
+                GridEXFormatStyle headerFormatStyle = GetHeaderFormatStyle(RootTable);
                 LayoutRowInfo layout = RootTable.a(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
                 int workOffsetValue = b(layout);
                 foreach (LayoutItem item in layout.items)

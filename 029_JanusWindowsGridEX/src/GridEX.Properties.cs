@@ -392,7 +392,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (RootTable == null)
 				return 0;
-			GridEXFormatStyle style = b(RootTable);
+			GridEXFormatStyle style = GetHeaderFormatStyle(RootTable);
 			int height = RootTable.a(graphics, style, false);
 			style.Dispose();
 			if (RootTable.TableHeaderInternal)
@@ -411,7 +411,7 @@ namespace Janus.Windows.GridEX
 				return (int)this.Font.GetHeight() + 4;
 			if (RootTable.RowHeight == -1)
 			{
-				GridEXFormatStyle style = this.e(RootTable);
+				GridEXFormatStyle style = this.GetDefaultFormatStyle(RootTable);
 				GridEXRow row;
 				// An empty grid has no row 0, so a row built from uh.a() is laid out instead, at
 				// the full client width.

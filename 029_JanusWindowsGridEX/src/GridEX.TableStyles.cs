@@ -20,5 +20,46 @@ namespace Janus.Windows.GridEX
 		{
 			return this.GroupRowFormatStyle.Merge(table.GroupRowFormatStyle);
 		}
+
+		// A table's record at a row position: its rows' style, with the alternating row styles over every
+		// second row while the grid alternates colours.
+		internal GridEXFormatStyle GetRowFormatStyle(GridEXTable table, int rowPosition)
+		{
+			GridEXFormatStyle style = this.GetDefaultFormatStyle(table);
+			if (this.AlternatingColors && rowPosition % 2 == 1)
+				style = style.Merge(this.AlternatingRowFormatStyle).Merge(table.AlternatingRowFormatStyle);
+			return style;
+		}
+
+		internal GridEXFormatStyle GetRowFormatStyle(GridEXTable table, Janus.Data.JanusRow row)
+		{
+			return this.GetRowFormatStyle(table, row == null ? 0 : row.RowManagerPosition);
+		}
+
+		internal GridEXFormatStyle GetHeaderFormatStyle(GridEXTable table)
+		{
+			return this.HeaderFormatStyle.Merge(table.HeaderFormatStyle);
+		}
+
+		internal GridEXFormatStyle GetTableHeaderFormatStyle(GridEXTable table)
+		{
+			return this.TableHeaderFormatStyle.Merge(table.TableHeaderFormatStyle);
+		}
+
+		internal GridEXFormatStyle GetTotalRowFormatStyle(GridEXTable table)
+		{
+			return this.TotalRowFormatStyle.Merge(table.TotalRowFormatStyle);
+		}
+
+		internal GridEXFormatStyle GetGroupTotalRowFormatStyle(GridEXTable table)
+		{
+			return this.GroupTotalRowFormatStyle.Merge(table.GroupTotalRowFormatStyle);
+		}
+
+		// A table's new row at the top: its rows' style with the new row styles over it.
+		internal GridEXFormatStyle GetNewRowFormatStyle(GridEXTable table)
+		{
+			return this.GetDefaultFormatStyle(table).Merge(this.NewRowFormatStyle).Merge(table.NewRowFormatStyle);
+		}
 	}
 }

@@ -561,7 +561,7 @@ namespace Janus.Windows.GridEX
 			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
 			if (this.TableHeaderInternal)
 			{
-				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
+				GridEXFormatStyle tableHeaderStyle = this.GridEX.GetTableHeaderFormatStyle(this);
 				tableHeaderStyle.a(pageHeaderStyle.a());
 				tableHeaderHeight = JNSCK.RoundToInt(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
 				if (tableHeaderHeight < this.GridEX.ImageSize.Height + 2)

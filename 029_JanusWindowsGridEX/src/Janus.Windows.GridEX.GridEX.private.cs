@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
                 this.a(row, false);
                 row.apm = false;
 
-				GridEXFormatStyle tableStyle = h(row.Table);
+				GridEXFormatStyle tableStyle = GetGroupTotalRowFormatStyle(row.Table);
 
 				// Each style is passed to cjq() once the card item has been measured, as every
 				// style obtained in this file is.
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 						}
 						if (table.l() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
 						{
-							style = this.b(table);
+							style = this.GetHeaderFormatStyle(table);
 							rowHeight = table.a(g, style, false);
 							if (table.TableHeaderInternal)
 							{
@@ -350,7 +350,7 @@ namespace Janus.Windows.GridEX
 						switch (row.RowType)
 						{
 							case RowType.GroupHeader:
-								style = this.g(table);
+								style = this.GetGroupRowFormatStyle(table);
 								rowLayout = table.g(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
@@ -358,13 +358,13 @@ namespace Janus.Windows.GridEX
 							{
 								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
-									style = this.i(table);
+									style = this.GetNewRowFormatStyle(table);
 									rowLayout = table.a(g, row, previousRow, style, this.bw());
 								}
 								else
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
-									style = this.a(table, childPosition);
+									style = this.GetRowFormatStyle(table, childPosition);
 
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 								}
@@ -372,12 +372,12 @@ namespace Janus.Windows.GridEX
 								break;
 							}
 							case RowType.GroupFooter:
-								style = h(table);
+								style = GetGroupTotalRowFormatStyle(table);
 								rowLayout = table.f(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
 							case RowType.TotalRow:
-								style = f(table);
+								style = GetTotalRowFormatStyle(table);
 								// When table.u() holds, the total row is measured without a
 								// previous row.
 								if (table.IsSelfReferencingTableInternal)
@@ -393,7 +393,7 @@ namespace Janus.Windows.GridEX
 							default:
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
-									style = this.a(table, childPosition);
+									style = this.GetRowFormatStyle(table, childPosition);
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 									style.Dispose();
 									break;

@@ -1522,7 +1522,7 @@ namespace Janus.Windows.GridEX
             {
                 throw new InvalidOperationException();
             }
-            GridEXFormatStyle DefaultStyleArg = this.b(column.Table);
+            GridEXFormatStyle DefaultStyleArg = this.GetHeaderFormatStyle(column.Table);
             // The Graphics object is needed only to build the layout and is disposed right after
             // that call, before the loop reads the items.
             Graphics g = this.CreateGraphics();

@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX.Internal
                                 }
                             }
                         }
-                        GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                        GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                         switch (formatStyle.Appearance)
                         {
                             case Janus.Windows.GridEX.Appearance.Raised:
@@ -254,7 +254,7 @@ namespace Janus.Windows.GridEX.Internal
                                     }
                                 }
                             }
-                            GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                            GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                             switch (formatStyle.Appearance)
                             {
                                 case Janus.Windows.GridEX.Appearance.Raised:
@@ -305,7 +305,7 @@ namespace Janus.Windows.GridEX.Internal
                                     n++;
                                 }
                             }
-                            GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                            GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                             switch (formatStyle.Appearance)
                             {
                                 case Janus.Windows.GridEX.Appearance.Raised:
@@ -381,7 +381,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.grid != null && this.table != null)
             {
                 this.grid.p();
-                GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                 foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     this.grid.a(e.Graphics, row, formatStyle, row.Bounds, row.Bounds);
@@ -452,7 +452,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.IsDisposed || this.Disposing)
                 return 0;
 
-            GridEXFormatStyle style = this.grid.b(this.table);
+            GridEXFormatStyle style = this.grid.GetHeaderFormatStyle(this.table);
             Graphics graphics = this.CreateGraphics();
             int height = JNSCK.RoundToInt(style.GetFont(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
             if (height < this.grid.ImageSize.Height + 2)

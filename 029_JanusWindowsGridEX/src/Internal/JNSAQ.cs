@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX.Internal
             if (grid != null && grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                 if (item.ItemType == LayoutItemType.GroupHeaderRow || item.ItemType == LayoutItemType.GroupExpandBox)
                 {
-                    GridEXFormatStyle tableStyle = grid.e(item.LayoutRow.GridEXRow.Table);
+                    GridEXFormatStyle tableStyle = grid.GetDefaultFormatStyle(item.LayoutRow.GridEXRow.Table);
                     GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle );                                        
                     return rowStyle.GetBackBrush(rect);
                 }
