@@ -222,6 +222,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Whether the browser takes no up-level scripts, so that the grid renders for a down-level client.
+		/// </summary>
+		internal bool DownLevel
+		{
+			get { return !Janus.Web.Common.JanusClient.SupportsUpLevelScripts(this); }
+		}
+
+		/// <summary>
 		/// Whether this grid is the list of a drop-down.
 		/// </summary>
 		internal bool x()

@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX {
 
                 bool tmp = this.kv;
 
-                if (this.GridEX.l() && IsSorted)
+                if (this.GridEX.IsCustom && IsSorted)
                     this.kv = true;
 
                 this.a(writer, columnCount, renderHighlightStyle);
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX {
                     writer.AddStyleAttribute("filter", " ");
                 }
 
-                if (this.GridEX.l() || this.GridEX.k()) {
+                if (this.GridEX.IsCustom || this.GridEX.k()) {
                     this.kv = tmp;
                     writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                 }
@@ -215,12 +215,12 @@ namespace Janus.Web.GridEX {
                         process != 0) {
                         SortOrder csh = this.SortOrder;
                         
-                        if (!this.GridEX.l())
+                        if (!this.GridEX.IsCustom)
                         {
                             writer.AddStyleAttribute("vertical-align", "middle");
                         }
                         if (!this.GridEX.g()) {
-                            if (this.GridEX.l() || this.GridEX.k()) {
+                            if (this.GridEX.IsCustom || this.GridEX.k()) {
                                 writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                             }
                             else {

@@ -1648,7 +1648,7 @@ namespace Janus.Web.GridEX
     private void RenderCInnerTableAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
     {
       writer.AddStyleAttribute(HtmlTextWriterStyle.Position, ConstantRenderNE.m_cfg);
-      if (Table.GridEX.n() == false && Table.GridEX.l() == false)
+      if (Table.GridEX.n() == false && Table.GridEX.IsCustom == false)
       {
         writer.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, ConstantRenderNE.m_add);
       }

@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, a.ase(@"ᒙᓙᓡᒉᒙᓙᓡ"));
                 writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, a.ase(@"ᓌᓘᓕᓕᓊᓙᓜᓎ"));
-                if (!Owner.m())
+                if (!Owner.HasVisualStyleVersion)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, a.ase(@"ᒙ"));
                     writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, a.ase(@"ᒙ"));
@@ -364,9 +364,9 @@ namespace Janus.Web.GridEX
                     {
                         writer.AddAttribute(HtmlTextWriterAttribute.Nowrap, a.ase(@"ᓝᓛᓞᓎ"));
                         // TextBox
-                        if (Owner.m())
+                        if (Owner.HasVisualStyleVersion)
                         {
-                            if (!Owner.l())
+                            if (!Owner.IsCustom)
                             {
                                 writer.AddAttribute(HtmlTextWriterAttribute.Class,
                                     a.ase(@"ᓒᓗᓗᓎᓛᒬᓘᓖᓋᓘᒮᓍᓒᓝᓘᓛ"));
@@ -410,9 +410,9 @@ namespace Janus.Web.GridEX
                         }
                         writer.RenderEndTag();
                         writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, a.ase(@"ᒙᓙᓡᒉᒙᓙᓡ"));
-                        // The button cell is 18px wide with inline styles and 13px under the m()
+                        // The button cell is 18px wide with inline styles and 13px under the visual-style
                         // scheme, where the scheme class supplies the border and background.
-                        if (!Owner.m())
+                        if (!Owner.HasVisualStyleVersion)
                         {
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Width,
                                 Unit.Pixel(18).ToString());
@@ -428,9 +428,9 @@ namespace Janus.Web.GridEX
                                     string.Format(a.ase(@"ᓤᒙᓦᓈᓌᓘᓖᓖᓘᓗᓈᓋᓞᓝᓝᓘᓗ"), ClientID));
 
                         //Dropdown Button
-                        if (Owner.m())
+                        if (Owner.HasVisualStyleVersion)
                         {
-                            if (!Owner.l())
+                            if (!Owner.IsCustom)
                             {
                                 writer.AddAttribute(HtmlTextWriterAttribute.Class,
                                     a.ase(@"ᓖᓞᓕᓝᓒᒬᓘᓕᓞᓖᓗᒬᓘᓖᓋᓘᒫᓞᓝᓝᓘᓗ"));
@@ -461,9 +461,9 @@ namespace Janus.Web.GridEX
                             writer.AddAttribute(a.ase(@"ᓞᓗᓜᓎᓕᓎᓌᓝᓊᓋᓕᓎ"), a.ase(@"ᓘᓗ"));
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Margin,
                                 a.ase(@"ᒙᓙᓡᒉᒙᓙᓡ"));
-                            // The button image comes from the scheme resource only when m() is
-                            // true and l() is false. Otherwise it comes from Owner.t().
-                            if (Owner.m() && !Owner.l())
+                            // The button image comes from the scheme resource only when HasVisualStyleVersion is
+                            // true and IsCustom is false. Otherwise it comes from Owner.t().
+                            if (Owner.HasVisualStyleVersion && !Owner.IsCustom)
                             {
                                 writer.AddAttribute(HtmlTextWriterAttribute.Src, Owner.a().a(GridEX.un));
                             }
@@ -591,7 +591,7 @@ namespace Janus.Web.GridEX
 
             // The same order applies to the header background: the image first, then the editor
             // back colour, then the Control system colour when the back colour is empty.
-            if (!Owner.m())
+            if (!Owner.HasVisualStyleVersion)
             {
                 if (!Owner.EditorsFormatStyle.a())
                 {
@@ -613,7 +613,7 @@ namespace Janus.Web.GridEX
             }
             //Header
             c5.c(Owner.EditorsFormatStyle);
-            if (!Owner.m())
+            if (!Owner.HasVisualStyleVersion)
             {
                 c5.e(writer);
             }
@@ -631,7 +631,7 @@ namespace Janus.Web.GridEX
             writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, a.ase(@"ᒙ"));
             writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, a.ase(@"ᒙ"));
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
-            if (!Owner.m())
+            if (!Owner.HasVisualStyleVersion)
             {
                 c5.c(writer, false);
             }
@@ -796,7 +796,7 @@ namespace Janus.Web.GridEX
                             writer.AddAttribute(HtmlTextWriterAttribute.Type, a.ase(@"ᒚ"));
                             writer.AddAttribute(HtmlTextWriterAttribute.Align, a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, a.ase(@"ᒜ"));
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓌᓞᓛᓜᓘᓛ"), a.ase(@"ᓍᓎᓏᓊᓞᓕᓝ"));
                                 if (!Owner.EditorsFormatStyle.a())
@@ -825,7 +825,7 @@ namespace Janus.Web.GridEX
                                 writer.AddAttribute(HtmlTextWriterAttribute.Class, Owner.a().a(Internal.GridEXSchemeElement.CalendarButton));
                                 
                             }
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 c5.e(writer);
                             }
@@ -834,7 +834,7 @@ namespace Janus.Web.GridEX
 
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(19).ToString());
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                                 c5.c(writer, false);
@@ -850,7 +850,7 @@ namespace Janus.Web.GridEX
                             writer.AddAttribute(HtmlTextWriterAttribute.Type, a.ase(@"ᒛ"));
                             writer.AddAttribute(HtmlTextWriterAttribute.Align, a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, a.ase(@"ᒜ"));
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓌᓞᓛᓜᓘᓛ"), a.ase(@"ᓍᓎᓏᓊᓞᓕᓝ"));
                                 if (!Owner.EditorsFormatStyle.a())
@@ -878,12 +878,12 @@ namespace Janus.Web.GridEX
                             }
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(54).ToString());
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(19).ToString());
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 c5.e(writer);
                             }
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                                 c5.c(writer, false);
@@ -912,7 +912,7 @@ namespace Janus.Web.GridEX
                             }
                             writer.AddAttribute(HtmlTextWriterAttribute.Align, a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, a.ase(@"ᒜ"));
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓌᓞᓛᓜᓘᓛ"), a.ase(@"ᓍᓎᓏᓊᓞᓕᓝ"));
                                 if (!Owner.EditorsFormatStyle.a())
@@ -935,12 +935,12 @@ namespace Janus.Web.GridEX
                             }
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(54).ToString());
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(19).ToString());
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 c5.e(writer);
                             }
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
-                            if (!Owner.m())
+                            if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), a.ase(@"ᓌᓎᓗᓝᓎᓛ"));
                                 c5.c(writer, false);
