@@ -425,18 +425,18 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				JNSCV.cp scrollRect = default(JNSCV.cp);
-				scrollRect.a = area.Left;
-				scrollRect.b = area.Top;
-				scrollRect.c = area.Right;
-				scrollRect.d = area.Bottom;
-				JNSCV.cp clipRect = scrollRect;
+				JNSCV.RECT_1 scrollRect = default(JNSCV.RECT_1);
+				scrollRect.left = area.Left;
+				scrollRect.top = area.Top;
+				scrollRect.right = area.Right;
+				scrollRect.bottom = area.Bottom;
+				JNSCV.RECT_1 clipRect = scrollRect;
 
 				// The device context comes from the aft buffer's Graphics. It is released right
 				// after the call, because the Graphics cannot be drawn with while its HDC is held.
 				Graphics g = aft.Graphics;
 				IntPtr hdc = g.GetHdc();
-				JNSCV.a(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
+				JNSCV.ScrollDC(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
 				g.ReleaseHdc(hdc);
 
 				// An odd shift flips the 0/1 rendering origin on that axis and an even shift
@@ -537,13 +537,13 @@ namespace Janus.Windows.GridEX
 			permission.Assert();
 			try
 			{
-				JNSCV.cp rect = default(JNSCV.cp);
+				JNSCV.RECT_1 rect = default(JNSCV.RECT_1);
 				Rectangle bounds = this.Bounds;
-				rect.a = 0;
-				rect.b = 0;
-				rect.d = bounds.Bottom;
-				rect.c = bounds.Right;
-				JNSCV.a(this.Handle, ref rect);
+				rect.left = 0;
+				rect.top = 0;
+				rect.bottom = bounds.Bottom;
+				rect.right = bounds.Right;
+				JNSCV.ValidateRect(this.Handle, ref rect);
 				b(Rectangle.Empty);
 				afu = true;
 			}
@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
 				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
 					if (xz != null)
-						xz.d();
+						xz.OnUpDownMouseUp();
 				}
 
 				Janus.Windows.GridEX.Internal.LayoutItem pressed = K();
@@ -721,7 +721,7 @@ namespace Janus.Windows.GridEX
 					if (oldState == RowCheckState.Checked)
 						newState = RowCheckState.Unchecked;
 
-					if (this.a((GridEXRow)null, CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+					if (this.CanChangeRowCheckState((GridEXRow)null, CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 					{
 						rootRow.IsChecked = !rootRow.IsChecked;
 						this.n();
@@ -738,11 +738,11 @@ namespace Janus.Windows.GridEX
 				if (oldState == RowCheckState.Checked)
 					newState = RowCheckState.Unchecked;
 
-				if (this.a(this.g(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+				if (this.CanChangeRowCheckState(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
 				{
 					tableRow.IsChecked = !tableRow.IsChecked;
 					this.n();
-					OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(this.g(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState));
+					OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(this.GetGridEXRow(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState));
 				}
 			}
 		}
@@ -768,7 +768,7 @@ namespace Janus.Windows.GridEX
 
 			if (CurrentCellDroppedDown)
 			{
-				Control dropDownControl = xz.e();
+				Control dropDownControl = xz.DropControl;
 				if (dropDownControl != null && !dropDownControl.Capture)
 					Janus.Windows.GridEX.Internal.JNSCK.SetCapture(dropDownControl, true);
 			}
@@ -791,7 +791,7 @@ namespace Janus.Windows.GridEX
 				// A header click fires only when the release is inside the header that was
 				// pressed. A selector column that uses a header selector toggles the check state
 				// instead of sorting.
-				if (this.a(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
+				if (this.AdjustCalcRectangle(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
 				{
 					if (wu.ItemType == Internal.LayoutItemType.ColumnHeader)
 					{
@@ -819,11 +819,11 @@ namespace Janus.Windows.GridEX
 
 			if (ws != null)
 			{
-				Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem item = this.GetItemAt(e.X, e.Y);
 				// The deferred action runs only if the release hits the same item type, row and
 				// column as the press.
 				if (ws.ItemType == item.ItemType && ws.LayoutRow.GridEXRow == item.LayoutRow.GridEXRow && ws.Column == item.Column)
-					this.a(item, MouseButtons.Left, true);
+					this.SelectLayoutItem(item, MouseButtons.Left, true);
 				ws = null;
 			}
 
@@ -852,7 +852,7 @@ namespace Janus.Windows.GridEX
 				if (wo.ItemType == Internal.LayoutItemType.CardSelector || wo.ItemType == Internal.LayoutItemType.RowSelector)
 				{
 					wo.Pressed = false;
-					Rectangle bounds = this.a(wo.GetBounds(), wo.Scrollable);
+					Rectangle bounds = this.AdjustCalcRectangle(wo.GetBounds(), wo.Scrollable);
 					if (bounds.Contains(e.X, e.Y))
 					{
 						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.LayoutRow as Janus.Windows.GridEX.Internal.LayoutRowInfo;
@@ -872,7 +872,7 @@ namespace Janus.Windows.GridEX
 							if (row.RowType == RowType.GroupHeader)
 								changeType = CheckStateChangeType.GroupRowChange;
 
-							if (this.a(row, changeType, oldState, newState))
+							if (this.CanChangeRowCheckState(row, changeType, oldState, newState))
 							{
 								row.IsChecked = !row.IsChecked;
 								this.n();
@@ -890,7 +890,7 @@ namespace Janus.Windows.GridEX
 			{
 				// The link event fires only when the link under the cursor on release is the one
 				// recorded on press.
-				Janus.Windows.GridEX.Internal.LayoutItem link = this.g(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem link = this.GetLinkItemAt(e.X, e.Y);
 				if (link == wi)
 					OnLinkClicked(new ColumnActionEventArgs(link.Column));
 				wi = null;
@@ -1031,7 +1031,7 @@ namespace Janus.Windows.GridEX
 
 			if (e.Clicks == 2)
 			{
-				Janus.Windows.GridEX.Internal.LayoutItem clicked = this.e(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem clicked = this.GetItemAt(e.X, e.Y);
 				if (clicked.d())
 					b(clicked);
 				base.OnMouseDown(e);
@@ -1052,8 +1052,8 @@ namespace Janus.Windows.GridEX
 			if (xz != null)
 			{
 				Control child = this.GetChildAtPoint(new Point(e.X, e.Y));
-				if (xz == child && xz.c() != null && xz.m() == EditType.CheckBox)
-					xz.j();
+				if (xz == child && xz.Column != null && xz.EditType == EditType.CheckBox)
+					xz.ToggleCheckBoxValue();
 			}
 
 			if (this.ContainsFocus || this.DesignMode || this is GridEXDropDown)
@@ -1075,11 +1075,11 @@ namespace Janus.Windows.GridEX
 							wl = -1;
 					}
 
-					Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
+					Janus.Windows.GridEX.Internal.LayoutItem item = this.GetItemAt(e.X, e.Y);
 					if (item.CanSelect(this))
 					{
 						ws = null;
-						this.a(item, e.Button, false);
+						this.SelectLayoutItem(item, e.Button, false);
 						wp = Rectangle.Empty;
 						if (ws != null)
 						{
@@ -1102,12 +1102,12 @@ namespace Janus.Windows.GridEX
 					{
 						item.Pressed = true;
 						wo = item;
-						this.Invalidate(this.a(item.GetBounds(), item.Scrollable));
+						this.Invalidate(this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable));
 					}
 
 					if (item.d())
 					{
-						item = this.e(e.X, e.Y);
+						item = this.GetItemAt(e.X, e.Y);
 						if (item.d())
 							b(item);
 						else
@@ -1140,7 +1140,7 @@ namespace Janus.Windows.GridEX
 							}
 							else
 							{
-								wi = this.g(e.X, e.Y);
+								wi = this.GetLinkItemAt(e.X, e.Y);
 							}
 						}
 						else
@@ -1160,7 +1160,7 @@ namespace Janus.Windows.GridEX
 							}
 							else
 							{
-								wi = this.g(e.X, e.Y);
+								wi = this.GetLinkItemAt(e.X, e.Y);
 							}
 						}
 					}

@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
-                rs[i] = this.g((Janus.Data.JanusRow)list[i]);
+                rs[i] = this.GetGridEXRow((Janus.Data.JanusRow)list[i]);
             }
             return rs;
         }
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX
             GridEXRow[] rs = new GridEXRow[list.Count];
             for (int i = 0; i < list.Count; i++)
             {
-                rs[i] = this.g((Janus.Data.JanusRow)list[i]);
+                rs[i] = this.GetGridEXRow((Janus.Data.JanusRow)list[i]);
             }
             return rs;
         }
@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX
             {
                 return true;
             }
-            GridEXRow gridRow = this.g(row);
+            GridEXRow gridRow = this.GetGridEXRow(row);
             RowActionCancelEventArgs args = new RowActionCancelEventArgs(gridRow);
             this.OnExpandingRow(args);
             return !args.Cancel;
@@ -296,7 +296,7 @@ namespace Janus.Windows.GridEX
             {
                 return true;
             }
-            GridEXRow gridRow = this.g(row);
+            GridEXRow gridRow = this.GetGridEXRow(row);
             RowActionCancelEventArgs args = new RowActionCancelEventArgs(gridRow);
             this.OnCollapsingRow(args);
             return !args.Cancel;
@@ -309,7 +309,7 @@ namespace Janus.Windows.GridEX
         {
             if (!(row is JanusRootRow))
             {
-                GridEXRow gridRow = this.g(row);
+                GridEXRow gridRow = this.GetGridEXRow(row);
                 RowActionEventArgs args = new RowActionEventArgs(gridRow);
                 this.OnRowExpanded(args);
                 this.n();
@@ -323,7 +323,7 @@ namespace Janus.Windows.GridEX
         {
             if (!(row is JanusRootRow))
             {
-                GridEXRow gridRow = this.g(row);
+                GridEXRow gridRow = this.GetGridEXRow(row);
                 RowActionEventArgs args = new RowActionEventArgs(gridRow);
                 this.OnRowCollapsed(args);
             }
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
             if (this.zj != null)
                 this.zj.Invalidate(true);
             if (this.xz != null)
-                this.xz.c((this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None);
+                this.xz.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None);
         }
         [Description("Text used as tool tip for cells"), DefaultValue("")]        public string CellToolTipText
         {
@@ -734,9 +734,9 @@ namespace Janus.Windows.GridEX
         {
             if (this.aev != null)
             {
-                if (this.aev.t() != null)
+                if (this.aev.EditTextBox != null)
                 {
-                    this.aev.t().SelectAll();
+                    this.aev.EditTextBox.SelectAll();
                 }
             }
             else
@@ -745,7 +745,7 @@ namespace Janus.Windows.GridEX
                 // the edit text box is selected only when xz and EditTextBox both exist.
                 if (this.EditMode != EditMode.EditOff)
                 {
-                    this.a(false, '\0', false);
+                    this.StartCellEdit(false, '\0', false);
                 }
                 if (this.xz != null && this.EditTextBox != null)
                 {
@@ -877,7 +877,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.xz != null && this.xz.u();
+                return this.xz != null && this.xz.DroppedDown;
             }
             // Acts only on a change. It scrolls the current row into view and calls a(false, '\0',
             // false) before telling xz the new dropped state.
@@ -886,17 +886,17 @@ namespace Janus.Windows.GridEX
                 if (this.CurrentCellDroppedDown != value)
                 {
                     this.EnsureVisible();
-                    this.a(false, '\0', false);
+                    this.StartCellEdit(false, '\0', false);
                     if (this.xz != null)
                     {
-                        this.xz.d(value);
-                        // When opening with no mouse button held, the drop-down button from xz.e()
+                        this.xz.DroppedDown = value;
+                        // When opening with no mouse button held, the drop-down button from xz.DropControl
                         // is passed to JNSCK.a with true, unless it already has capture.
                         if (Control.MouseButtons == MouseButtons.None)
                         {
                             if (value)
                             {
-                                Control btn = this.xz.e();
+                                Control btn = this.xz.DropControl;
                                 if (btn != null && !btn.Capture)
                                 {
                                     JNSCK.SetCapture(btn, true);
@@ -930,8 +930,8 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    LayoutItem item = this.g(p.X, p.Y);
-                    if (item != null && (item.b().Length > 0 || item.a(this.ai()) != null))
+                    LayoutItem item = this.GetLinkItemAt(p.X, p.Y);
+                    if (item != null && (item.Text.Length > 0 || item.GetImage(this.ai()) != null))
                     {
                         cursor = Cursors.Hand;
                     }
@@ -948,10 +948,10 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    LayoutItem item = this.g(p.X, p.Y);
+                    LayoutItem item = this.GetLinkItemAt(p.X, p.Y);
                     if (item != null)
                     {
-                        if (item.b().Length > 0 || item.b(this.ai()) != null)
+                        if (item.Text.Length > 0 || item.b(this.ai()) != null)
                         {
                             cursor = Cursors.Hand;
                         }
@@ -1032,23 +1032,23 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBox);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBox);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfo);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.a().e().a().a(GridColors.Header);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.controlStyle.a().c().a().a(GridColors.GroupRow);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRow);
                 case PredefinedStyle.AlternatingRowFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.AlternatingRow);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.AlternatingRow);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.a().f().a().a(GridColors.CardCaption);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaption);
                 case PredefinedStyle.SelectedInactiveFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.SelectedInactive);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.SelectedInactive);
                 case PredefinedStyle.RowFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.WindowColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowColor);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.NewRowFormatStyle:
                 case PredefinedStyle.GroupTotalRowFormatStyle:
                 case PredefinedStyle.TotalRowFormatStyle:
@@ -1073,17 +1073,17 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.HighlightColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxGradient);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxGradient);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoGradient);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.a().e().a().a(GridColors.HeaderGradient);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.controlStyle.a().c().a().a(GridColors.GroupRowGradient);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowGradient);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionGradient);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionGradient);
                 default:
                     return Color.Empty;
             }
@@ -1096,32 +1096,32 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.RowFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.WindowTextColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowTextColor);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.a().h().a().a(GridColors.GroupByBoxInfoText);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.a().e().a().a(GridColors.HeaderText);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
                     // they use Highlight when bmo is set and ControlDark when it is not. Other
                     // group row styles use GroupRowText.
                     if (this.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                     {
-                        if (this.controlStyle.a().c().a() != null)
+                        if (this.controlStyle.Stylers.GroupRows.GetOffice2007Renderer() != null)
                         {
-                            return this.controlStyle.a().c().a().GlyphColor;
+                            return this.controlStyle.Stylers.GroupRows.GetOffice2007Renderer().GlyphColor;
                         }
-                        if (this.controlStyle.a().c().bmo)
+                        if (this.controlStyle.Stylers.GroupRows.UseThemes)
                         {
                             return SystemColors.Highlight;
                         }
                         return SystemColors.ControlDark;
                     }
-                    return this.controlStyle.a().c().a().a(GridColors.GroupRowText);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowText);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.a().f().a().a(GridColors.CardCaptionText);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionText);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.a().i().a().a(GridColors.HighlightTextColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightTextColor);
                 default:
                     return Color.Empty;
             }

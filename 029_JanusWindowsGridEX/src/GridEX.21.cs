@@ -68,27 +68,27 @@ namespace Janus.Windows.GridEX
 										visible = true;
 									}
 								}
-								child.bba = visible;
+								child.Visible = visible;
 							}
 							else
 							{
 								// With no bound filter row there is no cell to inspect, so the
 								// drop-down is hidden.
-								child.bba = false;
+								child.Visible = false;
 							}
 						}
 						else
 						{
-							child.bba = IsButtonVisible(child, CellButtonDisplayMode.CurrentCell);
+							child.Visible = IsButtonVisible(child, CellButtonDisplayMode.CurrentCell);
 						}
 					}
 					else if (child.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
 					{
-						child.bba = IsButtonVisible(child, child.Column.ButtonDisplayMode);
+						child.Visible = IsButtonVisible(child, child.Column.ButtonDisplayMode);
 					}
 					else if (child.d() == true)
 					{
-						child.bba = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
+						child.Visible = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
 					}
 				}
 			}
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 			// Button flags are refreshed before painting, so the bba values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
-			JNSAJ renderer = controlStyle.a().a(item);
+			JNSAJ renderer = controlStyle.Stylers.VisualStyler(item);
 			bool useClip = aez;
 			// A preview row ignores the caller's horizontal clip and uses the full client width.
 			// In left-to-right layout its left edge is raised to the client left. In right-to-left
@@ -245,7 +245,7 @@ namespace Janus.Windows.GridEX
 					Rectangle clipRect = Rectangle.Intersect(clipBounds, this.InflateForGridlines(item, bounds));
 					if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 					{
-						clipRect = Rectangle.Intersect(clipRect, this.o());
+						clipRect = Rectangle.Intersect(clipRect, this.GetRowsBounds());
 					}
 
 					if (clipRect.IsEmpty)
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				renderer.PaintAddornments(graphics, item, style, bounds);
-				renderer.aiy = controlStyle.a().a();
+				renderer.aiy = controlStyle.Stylers.BorderStyle;
 				renderer.PaintGridlines(graphics, item, bounds);
 
 				// When item.a() is false, a text size is stored with item.a(Size) for
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 								textRenderer.WordWrap = true;
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.a(graphics, null, item.b(), null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.a(JNSCK.a(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX
 									{
 										image = this.i(item.cne());
 									}
-									Size textSize = JNSCK.a(graphics, item.Column, item.b(), image, foregroundBounds, style.ImageHorizontalAlignment,
+									Size textSize = JNSCK.a(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 									// The size is reduced by 2 in height and 3 in width, floored
 									// at zero. For example, 40x15 is stored as 37x13 and 2x1
@@ -406,7 +406,7 @@ namespace Janus.Windows.GridEX
 				// in reverse array order.
 				for (int i = item.ChildItems.Length - 1; i >= 0; i--)
 				{
-					a(graphics, item.ChildItems[i], style, clipBounds);
+					DrawRow(graphics, item.ChildItems[i], style, clipBounds);
 				}
 			}
 
@@ -414,14 +414,14 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When afb is not UseRowStyle and controlStyle.a().c().bmo is true, g(table) is returned as is.
+		/// When afb is not UseRowStyle and controlStyle.Stylers.GroupRows.UseThemes is true, g(table) is returned as is.
 		/// Otherwise the base comes from the row style (UseRowStyle) or from g(table) passed
 		/// through a(item.bap.clt()). Then a(row.RowStyle) and a(row.a()) are applied when there is
 		/// a row. A highlighted, selected GroupExpandBox finally gets a(A()).
 		/// </summary>
 		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.LayoutItem item, bool highlighted)
 		{
-			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.a().c().bmo == true)
+			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.Stylers.GroupRows.UseThemes == true)
 			{
 				return g(item.Group.Table);
 			}
@@ -473,11 +473,11 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				// Only in OnProgrammaticEdit mode with xz set does this return xz.t(); in every
+				// Only in OnProgrammaticEdit mode with xz set does this return xz.EditTextBox; in every
 				// other case it returns null.
 				if (EditMode == EditMode.OnProgrammaticEdit && xz != null)
 				{
-					return xz.t();
+					return xz.EditTextBox;
 				}
 
 				return null;
@@ -644,7 +644,7 @@ namespace Janus.Windows.GridEX
 
 				if (firstRow != null)
 				{
-					return g(firstRow);
+					return GetGridEXRow(firstRow);
 				}
 			}
 			return null;
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (afe.DataSourceManager == uh && afe.IsRowVisible())
 					{
-						GridEXRow row = g(afe);
+						GridEXRow row = GetGridEXRow(afe);
 
 						if (row != null)
 						{
@@ -811,7 +811,7 @@ namespace Janus.Windows.GridEX
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
 					{
 						int position = -1;
-						if (RootTable.a() == NewRowPosition.TopRow)
+						if (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
 						{
 							position = -1;
 						}
@@ -884,7 +884,7 @@ namespace Janus.Windows.GridEX
 
 		void JNSAD.StartDrag(Internal.LayoutItem item, int offsetX, int offsetY)
 		{
-			a(item, offsetX, offsetY);
+			BeginDragItem(item, offsetX, offsetY);
 		}
 
 		/// <summary>
@@ -1001,7 +1001,7 @@ namespace Janus.Windows.GridEX
 					style = this.a(row.Table, row.a());
 					break;
 				case RowType.NewRecord:
-					if (row.Table.a() == NewRowPosition.TopRow)
+					if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
 					{
 						style = this.i(row.Table);
 					}

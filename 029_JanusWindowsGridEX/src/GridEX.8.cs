@@ -33,12 +33,12 @@ namespace Janus.Windows.GridEX
         private void DrawRowItems(Graphics graphics, LayoutRowInfo row, LayoutRowInfo otherRow, Rectangle clipBounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle emptyStyle = new GridEXFormatStyle();
                 foreach (LayoutItem item in row.items)
                 {
-                    a(graphics, item, emptyStyle, clipBounds);
+                    DrawRow(graphics, item, emptyStyle, clipBounds);
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
         private void DrawTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = f(row.Table);
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
@@ -93,10 +93,10 @@ namespace Janus.Windows.GridEX
                 // 120..800; both then pass through a(rect, false) and are intersected with o().
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     // The separator is clipped only to o(), while other items get the frozen or
@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX
                     // every pass, so its original value is not used again after the split.
                     if (item.ItemType == LayoutItemType.TotalRowSeparator)
                     {
-                        bounds = o();
+                        bounds = GetRowsBounds();
                     }
                     else if (!i(item))
                     {
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
                     }
                     // Here each item is tested against the part chosen above rather than against
                     // o(), so an item lying outside its own frozen or scrollable part is skipped.
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(bounds, itemBounds).IsEmpty)
                     {
                         GridEXFormatStyle columnStyle = rowStyle;
@@ -170,7 +170,7 @@ namespace Janus.Windows.GridEX
                         {
                             finalStyle = cellStyle;
                         }
-                        a(graphics, item, finalStyle, bounds);
+                        DrawRow(graphics, item, finalStyle, bounds);
                         // Derived styles get cjq from the outermost inward, each only when it is a
                         // different instance from the style it was built on. This runs only for
                         // items with a column that are not preview rows, so rowStyle and
@@ -229,7 +229,7 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
             GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle finalRowStyle;
                 if (row.gridEXRow.Selected)
@@ -243,21 +243,21 @@ namespace Janus.Windows.GridEX
                 }
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
-                // Group header cells are painted only when item.b() has text, and are clipped to
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
+                // Group header cells are painted only when item.Text has text, and are clipped to
                 // the frozen or scrollable part. Every other item is painted with the whole-row
                 // style and the method's bounds, without the split.
                 foreach (LayoutItem item in row.items)
                 {
                     if (item.ItemType == LayoutItemType.GroupHeaderCell)
                     {
-                        if ((item.b()).Length > 0)
+                        if ((item.Text).Length > 0)
                         {
-                            Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
-                            if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                            Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                            if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                             {
                                 GridEXFormatStyle totalStyle = null;
                                 GridEXFormatStyle cellStyle = null;
@@ -295,21 +295,21 @@ namespace Janus.Windows.GridEX
                                 }
                                 if (!i(item))
                                 {
-                                    a(graphics, item, finalStyle, scrollableBounds);
+                                    DrawRow(graphics, item, finalStyle, scrollableBounds);
                                 }
                                 else
                                 {
-                                    a(graphics, item, finalStyle, frozenBounds);
+                                    DrawRow(graphics, item, finalStyle, frozenBounds);
                                 }
                             }
                         }
                     }
                     else
                     {
-                        Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
-                        if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                        Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                        if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                         {
-                            a(graphics, item, finalRowStyle, bounds);
+                            DrawRow(graphics, item, finalRowStyle, bounds);
                         }
                     }
                 }
@@ -477,7 +477,7 @@ namespace Janus.Windows.GridEX
         {
             LayoutItem previewItem = null;
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle baseStyle = null;
                 GridEXFormatStyle newRowStyle = null;
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
                 // plain a(row.Table, row.a()) base.
                 if (row.rowType == LayoutRowType.NewRow)
                 {
-                    if (row.Table.a() == NewRowPosition.TopRow)
+                    if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
                     {
                         baseStyle = i(row.Table);
                     }
@@ -539,10 +539,10 @@ namespace Janus.Windows.GridEX
                 // to the part right of it, while NewRowSeparator items use o() alone.
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     // The preview item is only remembered here; the item != previewItem check
@@ -554,7 +554,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
-                        bounds = o();
+                        bounds = GetRowsBounds();
                     }
                     else if (!i(item))
                     {
@@ -566,9 +566,9 @@ namespace Janus.Windows.GridEX
                     }
                     if (item != previewItem)
                     {
-                        Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
+                        Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         // An item is painted when its overlap with o() has positive height.
-                        if (Rectangle.Intersect(o(), itemBounds).Height > 0)
+                        if (Rectangle.Intersect(GetRowsBounds(), itemBounds).Height > 0)
                         {
                             // Link columns get aav layered on the row style first. The column's
                             // CellStyle, the cell's a() and the cell's FormatStyle then follow in
@@ -660,7 +660,7 @@ namespace Janus.Windows.GridEX
                             {
                                 finalStyle = errorStyle;
                             }
-                            a(graphics, item, finalStyle, bounds);
+                            DrawRow(graphics, item, finalStyle, bounds);
                             // Styles get cjq from the outermost inward, each skipped when its step
                             // produced the instance it was built on; the row-level styles are
                             // handled once after the loop.
@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
                 {
                     previewFinalStyle = previewCellStyle;
                 }
-                a(graphics, previewItem, previewFinalStyle, bounds);
+                DrawRow(graphics, previewItem, previewFinalStyle, bounds);
                 // Each layer of the preview chain gets cjq once the preview has been painted.
                 if (previewFinalStyle != null)
                 {
@@ -778,7 +778,7 @@ namespace Janus.Windows.GridEX
                     for (int index = vl.a() - 1; index >= 0; index--)
                     {
                         LayoutRowInfo layoutRow = vl.a(index);
-                        Rectangle rowBounds = a(layoutRow.GetBounds(), true);
+                        Rectangle rowBounds = AdjustCalcRectangle(layoutRow.GetBounds(), true);
                         if (includePartialRows)
                         {
                             if (rowBounds.Top >= ClientRectangle.Bottom || layoutRow.gridEXRow == null)
@@ -838,7 +838,7 @@ namespace Janus.Windows.GridEX
         {
             GridEXFormatStyle tableStyle = a(row.Table);
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (Rectangle.Intersect(o(), rowBounds).IsEmpty == false)
+            if (Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty == false)
             {
                 GridEXFormatStyle selectedStyle = null;
                 if (row.GridEXRow.Selected)
@@ -856,15 +856,15 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle finalStyle = null;
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
-                        bounds = o();
+                        bounds = GetRowsBounds();
                     }
                     else if (!i(item))
                     {
@@ -874,8 +874,8 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
                         {
@@ -914,7 +914,7 @@ namespace Janus.Windows.GridEX
                         {
                             finalStyle = cellStyle;
                         }
-                        a(graphics, item, finalStyle, bounds);
+                        DrawRow(graphics, item, finalStyle, bounds);
                     }
                 }
                 b(graphics, row);
@@ -956,7 +956,7 @@ namespace Janus.Windows.GridEX
         private void DrawGroupTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = h(row.Table);
                 GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.clt());
@@ -984,10 +984,10 @@ namespace Janus.Windows.GridEX
                 }
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
-                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
+                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
                 foreach (LayoutItem item in row.items)
                 {
                     if (!i(item))
@@ -998,8 +998,8 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
                         {
@@ -1024,7 +1024,7 @@ namespace Janus.Windows.GridEX
                         {
                             finalStyle = cellStyle;
                         }
-                        a(graphics, item, finalStyle, bounds);
+                        DrawRow(graphics, item, finalStyle, bounds);
                     }
                 }
             }
@@ -1038,15 +1038,15 @@ namespace Janus.Windows.GridEX
         {
             Rectangle originalBounds = bounds;
             Rectangle rowBounds = new Rectangle(row.Location.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            rowBounds = Rectangle.Intersect(o(), rowBounds);
+            rowBounds = Rectangle.Intersect(GetRowsBounds(), rowBounds);
             if (!rowBounds.IsEmpty)
             {
                 GridEXFormatStyle headerStyle = b(row.Table);
                 GridEXFormatStyle itemStyle = null;
                 Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
-                scrollableBounds = a(scrollableBounds, false);
-                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
+                frozenBounds = AdjustCalcRectangle(frozenBounds, false);
                 foreach (LayoutItem item in row.items)
                 {
                     // A TableHeader item is clipped to the bounds the method received and styled
@@ -1064,8 +1064,8 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
                     {
                         if (item.ItemType == LayoutItemType.TableHeader)
                         {
@@ -1083,7 +1083,7 @@ namespace Janus.Windows.GridEX
                         {
                             itemStyle = headerStyle;
                         }
-                        a(graphics, item, itemStyle, bounds);
+                        DrawRow(graphics, item, itemStyle, bounds);
                         // Per-item styles get cjq right after painting unless they are headerStyle
                         // itself. headerStyle gets cjq once, after the loop.
                         if (itemStyle != headerStyle)
