@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX
 		{
 			if (val)
 			{
-				c(null);
+				c((GridEXRow)null);
 				if (this._selectedItems != null)
 					this._selectedItems.Clear();
 				this._selectedItems = null;
@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX
 			set
 			{
 				if (value == emptyCurrentRow)
-					c(null);
+					c((GridEXRow)null);
 				else
 				{
 					bool currentRowNotFound = true;
@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX
 						}
 					}
 					if (currentRowNotFound)
-						c(null);
+						c((GridEXRow)null);
 				}
 				SelectCurrentRow(true);
 			}
