@@ -13,5 +13,13 @@ namespace Janus.Web.GridEX
 
 		// The columns that use each format condition key (GridEXTable.5.cs).
 		private Hashtable formatsByKey;
+
+		/// <summary>
+		/// The key that names the table in the grid's client names and in its table lookup.
+		/// </summary>
+		internal string e()
+		{
+			return this.Key;
+		}
 	}
 }
