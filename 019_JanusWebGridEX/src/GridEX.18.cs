@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX {
                     string[] rows = hidClientRows.Split('|');
                     foreach(string info in rows) {
                         string[] infoRow = info.Split(',');
-                        GridEXTable table = this.Tables.a(infoRow[0]);
+                        GridEXTable table = this.Tables.GetTable(infoRow[0]);
                         if (rootTableWithRows.Contains(table)) {
                             if (table.ParentTable == null) {
                                 //we're dealing with a root table

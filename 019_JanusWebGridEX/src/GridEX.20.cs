@@ -188,7 +188,7 @@ namespace Janus.Web.GridEX {
             if (parts.Length != 2) {
                 throw new InvalidOperationException(global::a.asl("ᓒᓗᓟᓊᓕᓒᓍᒉᓎᓟᓎᓗᓝᒉᓍᓊᓝᓊ"));
             }
-            GridEXTable table = Tables.a(parts[0]);
+            GridEXTable table = Tables.GetTable(parts[0]);
             GridEXColumn column = table.Columns.a(parts[1]);
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
@@ -228,7 +228,7 @@ namespace Janus.Web.GridEX {
             }
             ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aiv];
             if (handler != null) {
-                GridEXTable table = Tables.a(parts[0]);
+                GridEXTable table = Tables.GetTable(parts[0]);
                 GridEXColumn column = table.Columns.a(parts[1]);
                 ColumnActionEventArgs args = new ColumnActionEventArgs(column);
                 handler(this, args);
@@ -340,7 +340,7 @@ namespace Janus.Web.GridEX {
                             if (attribute == null || attribute.Value.Length == 0) {
                                 throw new Exception(global::a.asl("ᓝᓊᓋᓕᓎᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
                             }
-                            table = Tables.a(attribute.Value);
+                            table = Tables.GetTable(attribute.Value);
                             row.d(true);
                             this.c(row);
                             this.b(node, row, table);
@@ -372,7 +372,7 @@ namespace Janus.Web.GridEX {
             if (attribute == null || attribute.Value.Length == 0) {
                 throw new Exception(global::a.asl("ᓝᓊᓋᓕᓎᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
             }
-            Tables.a(attribute.Value);
+            Tables.GetTable(attribute.Value);
             attribute = node.Attributes[global::a.asl("ᓒᓍ")];
             if (attribute == null || attribute.Value.Length == 0) {
                 throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
@@ -543,7 +543,7 @@ namespace Janus.Web.GridEX {
             if (parts.Length != 2) {
                 throw new ArgumentException(global::a.asl("ᒮᓟᓎᓗᓝᒭᓊᓝᓊᒉᓒᓜᒉᓖᓊᓕᓏᓘᓛᓖᓎᓍ"));
             }
-            GridEXTable table = Tables.a(parts[0]);
+            GridEXTable table = Tables.GetTable(parts[0]);
             GridEXColumn column = table.Columns.a(parts[1]);
             OnColumnHeaderClick(new ColumnActionEventArgs(column));
             azx();
@@ -561,7 +561,7 @@ namespace Janus.Web.GridEX {
             string argument =     eventArgument.Substring(20);
             string[] parts = argument.Split(new char[] {':'});
             string tableKey = parts[0];
-            GridEXTable table = Tables.a(tableKey);
+            GridEXTable table = Tables.GetTable(tableKey);
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
             }
@@ -592,7 +592,7 @@ namespace Janus.Web.GridEX {
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
             }
-            GridEXTable table = Tables.a(parts[0]);
+            GridEXTable table = Tables.GetTable(parts[0]);
             GridEXColumn column = table.Columns.a(parts[1]);
             ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aje];
             if (handler != null) {
@@ -705,7 +705,7 @@ namespace Janus.Web.GridEX {
             if (parts.Length != 2) {
                 throw new ArgumentException(global::a.asl("ᒮᓟᓎᓗᓝᒭᓊᓝᓊᒉᓒᓜᒉᓖᓊᓕᓏᓘᓛᓖᓎᓍ"));
             }
-            GridEXTable table = Tables.a(parts[0]);
+            GridEXTable table = Tables.GetTable(parts[0]);
             GridEXGroup group = table.Groups[int.Parse(parts[1])];
             OnGroupByBoxHeaderClick(new GroupActionEventArgs(group));
             azx();

@@ -280,7 +280,7 @@ namespace Janus.Web.GridEX
                 {
                     this._tables.Clear();
                 }
-                this._tables.a(this.RootTable);
+                this._tables.Add(this.RootTable);
             }
             else
             {

@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX
 			GridEXTableCollection gridEXTableCollection = new GridEXTableCollection();
 			if (table != null)
 			{
-				gridEXTableCollection.a(table);
+				gridEXTableCollection.Add(table);
 			}
 			return gridEXTableCollection;
 		}
