@@ -115,8 +115,8 @@ namespace Janus.Web.GridEX
                             }
 							preparedTables.Add(row.Table.GetRenderInfo());
 						}
-						if((!this.Page.IsPostBack && !IsInCallback() && selectFirstRow) ||
-							(this.Page.IsPostBack && !IsInCallback() && selectFirstRow))
+						if((!this.Page.IsPostBack && !isInCallback && selectFirstRow) ||
+							(this.Page.IsPostBack && !isInCallback && selectFirstRow))
 						{
 							if(row.RowType == RowType.Record)
 							{
@@ -255,9 +255,9 @@ namespace Janus.Web.GridEX
 		
 			this.rowStyles = new StringBuilder();
 			
-			if(renderEnabled)
+			if(_renderingEnabled)
 				PrepareRows();
-			if(renderEnabled && rowsUpdatePending)
+			if(_renderingEnabled && rowsUpdatePending)
 			{
 				this.UpdateRows(false);
 				rowsUpdatePending = false;
@@ -272,9 +272,9 @@ namespace Janus.Web.GridEX
 			this.bIsStarting = true;
 
 
-			if(renderEnabled)
+			if(_renderingEnabled)
 			{
-				if(!IsRenderSuppressed())
+				if(_renderingEnabled)
 				{
 					//Call Base.OnPreRender
 					if(this.preRenderNotifier != null)
@@ -292,9 +292,9 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				if(!IsRenderSuppressed())
+				if(_renderingEnabled)
 				{
-					if(IsPartialUpdate())
+					if(IsAjaxCallback())
 					{
 						styleScript = String.Format("Q('{0}')._BC('{1}');",
 							this.ClientID,this.EncodeStyleDefinitions(tableStyles.ToString(),""));
@@ -311,7 +311,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 			
-				if(IsRenderSuppressed())
+				if(!_renderingEnabled)
 				{
 					base.OnPreRender(e);
 				}
@@ -329,7 +329,7 @@ namespace Janus.Web.GridEX
 		#region RegisterStyleDefinitions
 		private void RegisterStyleDefinitions(string definitions)
 		{
-            if (IsRenderSuppressed() || this.Page.IsCallback)
+            if (!_renderingEnabled || this.Page.IsCallback)
             {
                 return;
             }
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
 		#region RegisterColorScheme
 		private void RegisterColorScheme()
 		{
-            if (IsRenderSuppressed())
+            if (!_renderingEnabled)
             {
                 return;
             }
@@ -362,10 +362,10 @@ namespace Janus.Web.GridEX
 			{
 				string sclUrl = this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX),
 								this.ColorScheme.FileName);
-                if (!IsRenderSuppressed())
+                if (_renderingEnabled)
                 {
 				
-					if (IsPartialUpdate())
+					if (IsAjaxCallback())
                     {
 						if(deferredStyleSheets == null)
                         {
@@ -381,10 +381,10 @@ namespace Janus.Web.GridEX
 				{
 					sclUrl = this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX),
 						String.Format("Janus.Web.GridEX.ClientResources.Styles.{0}.gridEX.css",((object)VisualStyle).ToString().ToLower()));
-                    if (!IsRenderSuppressed())
+                    if (_renderingEnabled)
                     {
 				
-						if (IsPartialUpdate())
+						if (IsAjaxCallback())
 						{
 							if(deferredStyleSheets == null)
                             {
@@ -433,7 +433,7 @@ namespace Janus.Web.GridEX
 
 			validateDataMember = true;
 
-			this.renderEnabled = true;
+			this._renderingEnabled = true;
 			
 			this.styleDefinitions = JNSBQ.BuildStyleDefinitions((WebControl) this,this.ID,styleSheetPrefix);
 
@@ -441,13 +441,13 @@ namespace Janus.Web.GridEX
 
 			if(!HasClientEvents() && 
 				this.OperationMode == OperationMode.CallBack
-				&& !IsRenderSuppressed() && !IsPartialUpdate() && !IsInCallback())
+				&& _renderingEnabled && !IsAjaxCallback() && !isInCallback)
 			{
-				this.renderEnabled = false;
+				this._renderingEnabled = false;
 			}
 
 
-			if (this.renderEnabled)
+			if (this._renderingEnabled)
 			{
 				if(hierarchyChanged || dataChanged)
 				{
@@ -579,7 +579,7 @@ namespace Janus.Web.GridEX
 				}
 			}
 			
-			if(!IsRenderSuppressed())
+			if(_renderingEnabled)
 			{
 				RegisterScriptFiles();
 			

@@ -133,6 +133,24 @@ namespace Janus.Web.GridEX
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		private bool? ahq;
+		private bool isInCallback;
+		private string callbackArgument;
+		// State of the preparation of the rows and styles before rendering (GridEX.14.cs).
+		private System.Collections.ArrayList preparedTables;
+		private System.Collections.ArrayList deferredStyleSheets;
+		private System.Collections.ArrayList cachedHierarchyTables;
+		private System.Text.StringBuilder tableStyles = new System.Text.StringBuilder();
+		private System.Text.StringBuilder rowStyles = new System.Text.StringBuilder();
+		private GridEXRow pendingSelectedRow;
+		private bool needsRefresh;
+		private bool hierarchyChanged;
+		private bool rowsUpdatePending;
+		private bool rowsPrepared;
+		private bool isChangingPage;
+		private bool validateDataMember;
+		private bool preRenderDone;
+		private bool dataChanged;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private JNSBE adc;
 		private JNSBE ade;
