@@ -248,8 +248,8 @@ namespace Janus.Web.GridEX {
 		}
 		internal string RowHeadersImageUrl {
 			get {
-				if (o() || p()) {
-					if (!n()) {
+				if (HasDownLevelVisualStyle || HasVisualStyleVersion) {
+					if (!IsCustom) {
 						return ThemeResources.a(global::a.asl("ᓓᓜᒻᓘᓠᒲᓗᓍᓒᓌᓊᓝᓘᓛᒗᓐᓒᓏ"));
 					}
 				}
@@ -282,8 +282,8 @@ namespace Janus.Web.GridEX {
 		}
 		internal string RowHeaderNewImageUrl {
 			get {
-				if (this.o() || this.p()) {
-					if (!this.o()) {
+				if (this.HasDownLevelVisualStyle || this.HasVisualStyleVersion) {
+					if (!this.HasDownLevelVisualStyle) {
 						return this.ThemeResources.a(global::a.asl("ᓓᓜᒷᒻᓘᓠᒲᓗᓍᓒᓌᓊᓝᓘᓛᒗᓐᓒᓏ"));
 					}
 				}

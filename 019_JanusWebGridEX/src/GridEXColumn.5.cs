@@ -133,7 +133,7 @@ namespace Janus.Web.GridEX {
                 }                
 
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
-                if (this.GridEX.k()) {
+                if (this.GridEX.HasSchemeItems) {
                   if (this.GridEX.d()) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, this.ks.StyleOwner.CssNameMZ);
                   }
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX {
                     writer.AddStyleAttribute("filter", " ");
                 }
 
-                if (this.GridEX.IsCustom || this.GridEX.k()) {
+                if (this.GridEX.IsCustom || this.GridEX.HasSchemeItems) {
                     this.kv = tmp;
                     writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                 }
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX {
                         writer.Write(Caption);
                     }
                     else {
-                        if (columnSet != null && this.GridEX.k()) {
+                        if (columnSet != null && this.GridEX.HasSchemeItems) {
                             writer.Write("No");
                         }
                     }
@@ -220,7 +220,7 @@ namespace Janus.Web.GridEX {
                             writer.AddStyleAttribute("vertical-align", "middle");
                         }
                         if (!this.GridEX.g()) {
-                            if (this.GridEX.IsCustom || this.GridEX.k()) {
+                            if (this.GridEX.IsCustom || this.GridEX.HasSchemeItems) {
                                 writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                             }
                             else {
@@ -273,7 +273,7 @@ namespace Janus.Web.GridEX {
                     }
                 }
 
-                if (this.GridEX.k()) {
+                if (this.GridEX.HasSchemeItems) {
                   writer.RenderEndTag();
                 }
 

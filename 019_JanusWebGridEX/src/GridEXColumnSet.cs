@@ -1558,7 +1558,7 @@ namespace Janus.Web.GridEX
 
     #region Render methods
     /// <summary>
-    /// Attributes for the outer header cell. When neither `GridEX.p()` nor `GridEX.o()` is set, the
+    /// Attributes for the outer header cell. When neither `GridEX.HasVisualStyleVersion` nor `GridEX.HasDownLevelVisualStyle` is set, the
     /// colors come from the merged style; otherwise a class or a style taken from `GridEX.m()` is
     /// used. A width is written only when one is set and `GridEX.q` is true.
     /// </summary>
@@ -1567,7 +1567,7 @@ namespace Janus.Web.GridEX
       writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, ConstantRenderNE.m_ale);
       style.c(writer);
 
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         Color color = style.BackColor;
         if (!color.IsEmpty)
@@ -1575,11 +1575,11 @@ namespace Janus.Web.GridEX
           writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(style.BackColor));
         }
       }
-      else if (Table.GridEX.k() == true)
+      else if (Table.GridEX.HasSchemeItems == true)
       {
         writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.SchemeItems[GridEXSchemeItem.ColumnSetHeader]);
       }
-      else if (Table.GridEX.p() == true)
+      else if (Table.GridEX.HasVisualStyleVersion == true)
       {
         writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.a().a(GridEXSchemeElement.ColumnSetHeader));
       }
@@ -1590,7 +1590,7 @@ namespace Janus.Web.GridEX
         tempStyle.AddAttributesToRender(writer);
       }
 
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         if (!style.ForeColor.IsEmpty)
         {
@@ -1611,7 +1611,7 @@ namespace Janus.Web.GridEX
     /// </summary>
     private void RenderCInnerSpanAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
     {
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         if (style.Appearance != Appearance.Custom && style.BackColor != style.HeaderAppereance.BackColor)
         {
@@ -1623,11 +1623,11 @@ namespace Janus.Web.GridEX
       {
         style.c(writer);
 
-        if (Table.GridEX.k() == true)
+        if (Table.GridEX.HasSchemeItems == true)
         {
           writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.SchemeItems[GridEXSchemeItem.ColumnSetHeaderCaption]);
         }
-        else if (Table.GridEX.p() == true)
+        else if (Table.GridEX.HasVisualStyleVersion == true)
         {
           writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.a().a(GridEXSchemeElement.ColumnSetHeaderCaption));
         }
@@ -1648,7 +1648,7 @@ namespace Janus.Web.GridEX
     private void RenderCInnerTableAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
     {
       writer.AddStyleAttribute(HtmlTextWriterStyle.Position, ConstantRenderNE.m_cfg);
-      if (Table.GridEX.n() == false && Table.GridEX.IsCustom == false)
+      if (Table.GridEX.IsCustom == false && Table.GridEX.IsCustom == false)
       {
         writer.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, ConstantRenderNE.m_add);
       }
@@ -1656,7 +1656,7 @@ namespace Janus.Web.GridEX
 			
       writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "24px");
 
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         if (style.Appearance != Appearance.Custom)
         {

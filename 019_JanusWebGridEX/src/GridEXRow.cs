@@ -3891,12 +3891,12 @@ namespace Janus.Web.GridEX
 
 		void JNSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
 		{
-			// Writes CSS only for a SelectedRow class and only while GridEX.n() is false. Shared
+			// Writes CSS only for a SelectedRow class and only while GridEX.IsCustom is false. Shared
 			// selected classes from the style manager are of this type as well, so every row using
 			// one of them writes its rule.
 			if (this.selectedStyleClass.a() == StyleType.SelectedRow)
 			{
-				if (this.GridEX.n())
+				if (this.GridEX.IsCustom)
 				{
 					return;
 				}
@@ -3908,9 +3908,9 @@ namespace Janus.Web.GridEX
 				{
 					mainbackgroundcolor = string.Empty;
 
-					// The background text comes from ad() when GridEX.o() is true and from b(true)
+					// The background text comes from ad() when GridEX.HasDownLevelVisualStyle is true and from b(true)
 					// otherwise.
-					if (this.GridEX.o())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						mainbackgroundcolor = this.selectedStyleClass.a().ad();
 					}
@@ -3928,9 +3928,9 @@ namespace Janus.Web.GridEX
 						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.a(), this.selectedStyleClass.a().ae());
 					}
 
-					// Under GridEX.o() only the header rule, a fixed rule and two derived selector
+					// Under GridEX.HasDownLevelVisualStyle only the header rule, a fixed rule and two derived selector
 					// rules are written, and the method returns before the parent and child rules.
-					if (this.GridEX.o())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						mainbackgroundcolor = global::a.asl("ᓤᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤᓦ");
 						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
@@ -3945,7 +3945,7 @@ namespace Janus.Web.GridEX
 					// Prepares a new style to define the style of the parent object
 					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
 					// The parent rule removes one border and sets padding: a fixed value when d()
-					// is false, otherwise one of three fixed values chosen by GridEX.k() and the
+					// is false, otherwise one of three fixed values chosen by GridEX.HasSchemeItems and the
 					// Outlook2003 visual style.
 					formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 
@@ -3955,7 +3955,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (this.GridEX.k())
+						if (this.GridEX.HasSchemeItems)
 						{
 							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							{
@@ -4001,7 +4001,7 @@ namespace Janus.Web.GridEX
 				{
 					string definition = string.Empty;
 
-					if (!this.GridEX.o())
+					if (!this.GridEX.HasDownLevelVisualStyle)
 					{
 						definition = this.selectedStyleClass.a().ac();
 					}
@@ -4016,7 +4016,7 @@ namespace Janus.Web.GridEX
 				{
 					string definition = string.Empty;
 
-					if (!this.GridEX.o())
+					if (!this.GridEX.HasDownLevelVisualStyle)
 					{
 						definition = this.selectedStyleClass.a().ac();
 					}
@@ -4028,11 +4028,11 @@ namespace Janus.Web.GridEX
 					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.a(), definition);
 
 					// For expandable preview rows another rule targets RowControl.a(). Under
-					// GridEX.o() the style's apk flag is turned off only while ad() builds the
+					// GridEX.HasDownLevelVisualStyle the style's apk flag is turned off only while ad() builds the
 					// text, and then turned back on.
 					if (this.Table.PreviewRow && this.Table.ExpandablePreviewRows)
 					{
-						if (!this.GridEX.o())
+						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
 							definition = this.selectedStyleClass.a().ac();
 						}
@@ -4051,9 +4051,9 @@ namespace Janus.Web.GridEX
 
 		void JNSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
-			// Nothing is written while GridEX.n() is true, but the row is still marked registered
+			// Nothing is written while GridEX.IsCustom is true, but the row is still marked registered
 			// at the end.
-			if (!this.GridEX.n())
+			if (!this.GridEX.IsCustom)
 			{
 				string mainbackgroundcolor;
 				GridEXFormatStyle formatstyle;
@@ -4062,13 +4062,13 @@ namespace Janus.Web.GridEX
 				{
 					// Only allow to overwrite the styles, if this object
 					// doesn't contain a custom style sheet.
-					if (!this.styleClass.IsCustomClass || this.GridEX.o())
+					if (!this.styleClass.IsCustomClass || this.GridEX.HasDownLevelVisualStyle)
 					{
 						mainbackgroundcolor = string.Empty;
 
-						if (this.GridEX.o())
+						if (this.GridEX.HasDownLevelVisualStyle)
 						{
-							// Under GridEX.o() the back color of the class style is cleared before
+							// Under GridEX.HasDownLevelVisualStyle the back color of the class style is cleared before
 							// the rule is built. This changes the style object of the class
 							// itself, which other rows sharing the class also use.
 							this.styleClass.a().BackColor = Color.Empty;
@@ -4087,7 +4087,7 @@ namespace Janus.Web.GridEX
 							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.a(), this.styleClass.a().ae());
 						}
 
-						if (!this.GridEX.o())
+						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.a());
@@ -4139,12 +4139,12 @@ namespace Janus.Web.GridEX
 						{
 							string definition = string.Empty;
 
-							if ((this.RowType == RowType.GroupFooter && this.GridEX.o()))
+							if ((this.RowType == RowType.GroupFooter && this.GridEX.HasDownLevelVisualStyle))
 							{
 								this.styleClass.a().BackColor = Color.Empty;
 								definition = this.styleClass.a().ad();
 							}
-							else if (!this.GridEX.o())
+							else if (!this.GridEX.HasDownLevelVisualStyle)
 							{
 								definition = this.styleClass.a().ac();
 							}
@@ -4159,7 +4159,7 @@ namespace Janus.Web.GridEX
 						{
 							string definition = string.Empty;
 
-							if (!this.GridEX.o())
+							if (!this.GridEX.HasDownLevelVisualStyle)
 							{
 								definition = this.styleClass.a().ac();
 							}

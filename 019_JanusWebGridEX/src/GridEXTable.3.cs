@@ -295,9 +295,9 @@ namespace Janus.Web.GridEX
         [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal Color GetInheritedGridLineColor()
 		{
-			if (GridEX.o() || GridEX.p())
+			if (GridEX.HasDownLevelVisualStyle || GridEX.HasVisualStyleVersion)
 			{
-				if (!GridEX.n())
+				if (!GridEX.IsCustom)
 				{
 					Color clr = Color.Empty;
 					if (GridEX.VisualStyle == VisualStyle.Office2003Blue)

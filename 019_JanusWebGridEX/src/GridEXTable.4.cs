@@ -874,9 +874,9 @@ namespace Janus.Web.GridEX
 		}			
 		internal string ResolveTotalImage()
 		{
-			if (GridEX.p() || GridEX.o())
+			if (GridEX.HasVisualStyleVersion || GridEX.HasDownLevelVisualStyle)
 			{
-				if (!GridEX.n())
+				if (!GridEX.IsCustom)
 				{
 					return GridEX.a().a(global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"));
 				}
