@@ -1558,8 +1558,9 @@ namespace Janus.Web.GridEX
 
     #region Render methods
     /// <summary>
-    /// Attributes for the outer header cell. When neither `GridEX.HasVisualStyleVersion` nor `GridEX.HasDownLevelVisualStyle` is set, the
-    /// colors come from the merged style; otherwise a class or a style taken from `GridEX.m()` is
+    /// Attributes for the outer header cell. When neither `GridEX.HasVisualStyleVersion` nor
+    /// `GridEX.HasDownLevelVisualStyle` is set, the colors come from the merged style; otherwise a
+    /// class or a style taken from the grid's resource manager `GridEX.a()` is
     /// used. A width is written only when one is set and `GridEX.q` is true.
     /// </summary>
     private void RenderCSAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
