@@ -253,7 +253,7 @@ namespace Janus.Web.GridEX
 		
 		private void RegisterStartupCommands()
 		{
-			if (this.v())
+			if (this.IsDesignMode())
 				return;
 
 			if (this.ahr == null)

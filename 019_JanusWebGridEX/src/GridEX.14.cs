@@ -340,7 +340,7 @@ namespace Janus.Web.GridEX
 
 			sb.AppendFormat(@"if(typeof(__cwgex_style__{0}) == 'undefined'){{window.__cwgex_style__{0}=true;if(typeof(document.createStyleSheet)!='undefined') document.createStyleSheet().cssText={1};else document.write('<style type=""text/css"">{0}{{'+{1}+'}}</style>');}}window._JanusEXCID={2};if(typeof(__cwclt)!='undefined') __cwclt = ''+__cwclt+window._JanusEXCID +' ';else __cwclt=''+window._JanusEXCID+' ';", definitions);
 
-            if (IsDesignMode)
+            if (IsDesignMode())
             {
                 return;
             }
@@ -563,7 +563,7 @@ namespace Janus.Web.GridEX
 
 			PrepareRender(e);
 
-			if(IsDesignMode)
+			if(IsDesignMode())
 			{
 				//Load the Dropdown when in the Designer.
 				if(_dropDownList != null)

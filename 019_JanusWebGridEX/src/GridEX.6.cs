@@ -833,7 +833,7 @@ namespace Janus.Web.GridEX {
         public void RetrieveStructure(bool retrieveChildTables) {
             this.a((GridEXTable)null);
 
-            Object dataSource = this.bam(DataMember);
+            Object dataSource = this.GetDataSourceData(DataMember);
             if(dataSource is IList) {
                 aeq.RootList = dataSource as IList;
                 aeq.CreateTableStructure(retrieveChildTables);

@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
 				}
 				catch
 				{
-					if (v())
+					if (IsDesignMode())
 					{
 						if (afd != null)
 							return afd;
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX
 				}
 				catch
 				{
-					if (v())
+					if (IsDesignMode())
 					{
 						if (afd != null)
 							return afd;

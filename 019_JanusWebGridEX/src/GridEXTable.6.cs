@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX
             ChildTables.Clear();
             CellLayoutMode = CellLayoutMode.UseColumns;
             PreviewRowTemplate.Controls.Clear();
-            object dataSource = GridEX.bam(asv());
+            object dataSource = GridEX.GetDataSourceData(GetDataMember());
             if (dataSource is ITypedList)
             {
                 if (DataMember.Length == 0)
@@ -477,7 +477,7 @@ namespace Janus.Web.GridEX
         }
         internal void ate()
         {
-            if (GridEX != null && !GridEX.v())
+            if (GridEX != null && !GridEX.IsDesignMode())
             {
                 GridEX.baw();
                 GridEX.c(false);
