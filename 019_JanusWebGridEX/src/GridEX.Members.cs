@@ -248,6 +248,19 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
+		/// rows from them, and drops the rows kept from an earlier binding.
+		/// </summary>
+		protected override void PerformDataBinding(System.Collections.IEnumerable data)
+		{
+			base.PerformDataBinding(data);
+			this.agi = data;
+			this.aeq.RootList = data as System.Collections.IList;
+			this.agg = null;
+			this.bab();
+		}
+
+		/// <summary>
 		/// Whether this grid is the list of a drop-down.
 		/// </summary>
 		internal bool x()
