@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX
 
             GroupChangeAction action = (GroupChangeAction)Int32.Parse(sGroups[0]);
             string tableKey = sGroups[1];
-            GridEXTable table = Tables.GetKeyTable(tableKey);
+            GridEXTable table = Tables.GetTable(tableKey);
             int oldPos = sGroups[2] != "-1" ? Int32.Parse(sGroups[2]) : -1,
             newPos = sGroups[3] != "-1" ? Int32.Parse(sGroups[3]) : -1,
             prevGroupCount = sGroups[5] != "-1" ? Int32.Parse(sGroups[5]) : -1;
@@ -69,12 +69,12 @@ namespace Janus.Web.GridEX
                 GridEXColumn column;
                 if (sGroupKey.Length == 1)
                 {
-                    column = table.Columns.GetKeyColumn(sGroupKey[0]);
+                    column = table.Columns.GetColumnByKey(sGroupKey[0]);
                 }
                 else
                 {
-                    GridEXTable targetTable = Tables.GetKeyTable(sGroupKey[0]);
-                    column = targetTable.Columns.GetKeyColumn(sGroupKey[1]);
+                    GridEXTable targetTable = Tables.GetTable(sGroupKey[0]);
+                    column = targetTable.Columns.GetColumnByKey(sGroupKey[1]);
                 }
                 group = new GridEXGroup(column);
             }
@@ -101,8 +101,8 @@ namespace Janus.Web.GridEX
             string[] sExpanding = s.Split(':');
             if (sExpanding.Length != 4)
                 throw new ArgumentException("Expanding string has bad format");
-            GridEXTable table = Tables.GetKeyTable(sExpanding[0]);
-            GridEXColumn column = table.Columns.GetKeyColumn(sExpanding[3]);
+            GridEXTable table = Tables.GetTable(sExpanding[0]);
+            GridEXColumn column = table.Columns.GetColumnByKey(sExpanding[3]);
             table.Columns.Move(Int32.Parse(sExpanding[1]), Int32.Parse(sExpanding[2]));
             table.SelfReferencingSettings.ExpandColumn = column;
             if (RowStateMode == RowStateMode.Lite)
@@ -305,8 +305,8 @@ namespace Janus.Web.GridEX
             if (PageNavigatorSettings.SendPageLimits && e.PageLimits != null)
                 ajt = e.PageLimits;
 
-            PageNavigatorSettings.SetValueDirect("RecordCount", e.RowsCount);
-            PageNavigatorSettings.SetValueDirect("PageCount", e.PageCount);
+            PageNavigatorSettings.InternalSetPageData("RecordCount", e.RowsCount);
+            PageNavigatorSettings.InternalSetPageData("PageCount", e.PageCount);
         }
 
         [Description("Occurs after the page count had been changed.")]
@@ -338,7 +338,7 @@ namespace Janus.Web.GridEX
         {
             if (newOne != PageCount)
             {
-                PageNavigatorSettings.SetValueDirect("PageCount", newOne);
+                PageNavigatorSettings.InternalSetPageData("PageCount", newOne);
                 OnPageCountChanged(new PageCountChangedEventArgs(newOne));
             }
         }
@@ -421,7 +421,7 @@ namespace Janus.Web.GridEX
 
             if (RowStateMode == RowStateMode.Lite && !adu)
                 DataBind();
-            PageSizeChangingEventArgs e = new PageSizeChangingEventArgs(PageSize, newPageSize);
+            PageSizeChangingEventArgs e = new PageSizeChangingEventArgs(GetPageSize(), newPageSize);
             OnPageSizeChanging(e);
             if (!e.Cancel)
             {
@@ -483,7 +483,7 @@ namespace Janus.Web.GridEX
 
         private void SetPageBlock(int currentBlockIndex, int nextBlockIndex)
         {
-            if (nextBlockIndex <= 0 || nextBlockIndex > Math.Ceiling((Convert.ToDouble(PageCount) / Convert.ToDouble(PageBlockSize))))
+            if (nextBlockIndex <= 0 || nextBlockIndex > Math.Ceiling((Convert.ToDouble(PageCount) / Convert.ToDouble(GetPageBlockSize()))))
                 throw new IndexOutOfRangeException("Page block index can only be between 1 and ");
 
             if (RowStateMode == RowStateMode.Lite && !adu)
@@ -505,20 +505,20 @@ namespace Janus.Web.GridEX
 
         private void OnPageBlockChanging(int currentBlockIndex, int nextBlockIndex)
         {
-            if (nextBlockIndex <= 0 || nextBlockIndex > Math.Ceiling((Convert.ToDouble(PageCount) / Convert.ToDouble(PageBlockSize))))
+            if (nextBlockIndex <= 0 || nextBlockIndex > Math.Ceiling((Convert.ToDouble(PageCount) / Convert.ToDouble(GetPageBlockSize()))))
                 throw new IndexOutOfRangeException("Page block index can only be between 1 and ");
             OnPageBlockChanged(new BlockChangedEventArgs(currentBlockIndex, nextBlockIndex));
             if (currentBlockIndex != nextBlockIndex)
             {
                 if (AllowPaging == AllowPaging.Custom)
                 {
-                    int targetPage = (nextBlockIndex - 1) * PageBlockSize + 1;
+                    int targetPage = (nextBlockIndex - 1) * GetPageBlockSize() + 1;
                     RequestPageChange(PageNavigatorSettings.CurrentPageIndex, targetPage);
                 }
                 else
                 {
                     agm = true;
-                    SetCurrentPageIndexDirect(nextBlockIndex);
+                    h(nextBlockIndex);
                     agm = false;
                     if (!KeepSelectionOnSort)
                     {
@@ -622,16 +622,16 @@ namespace Janus.Web.GridEX
 
             if (newPageIndex == -1)
                 throw new InvalidOperationException("Page index argument missing from postback event");
-            RequestPageChange(this.CurrentPageIndex, newPageIndex);
+            RequestPageChange(this.NavigatorPageIndex, newPageIndex);
         }
 
         private void RequestCustomPageData()
         {
             GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[ajz];
-            GetCustomPageDataEventArgs e = new GetCustomPageDataEventArgs(this.CurrentPageIndex);
+            GetCustomPageDataEventArgs e = new GetCustomPageDataEventArgs(this.NavigatorPageIndex);
             if (handler != null)
                 handler(this, e);
-            OnPageIndexChange(e, this.CurrentPageIndex, this.CurrentPageIndex);
+            OnPageIndexChange(e, this.NavigatorPageIndex, this.NavigatorPageIndex);
         }
 
         private bool RequestPageChange(int currentPageIndex, int nextPageIndex)
@@ -706,10 +706,10 @@ namespace Janus.Web.GridEX
                 adt = null;
             OnDataPagingBound();
 
-            ChangePageIndex(NewIndex);
+            g(NewIndex);
 
-            PageNavigatorSettings.SetValueDirect("FirstItemIndex", e.FirstItemIndex);
-            PageNavigatorSettings.SetValueDirect("LastItemIndex", e.LastItemIndex);
+            PageNavigatorSettings.InternalSetPageData("FirstItemIndex", e.FirstItemIndex);
+            PageNavigatorSettings.InternalSetPageData("LastItemIndex", e.LastItemIndex);
             
             OnDataChanged();
             
@@ -743,7 +743,7 @@ namespace Janus.Web.GridEX
 
             if (nextPageIndex != currentPageIndex)
             {
-                ChangePageIndex(nextPageIndex);
+                g(nextPageIndex);
 
                 agm = !agl;
                 OnDataChanged();
