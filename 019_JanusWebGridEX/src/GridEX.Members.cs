@@ -133,6 +133,17 @@ namespace Janus.Web.GridEX
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		private int aez = -1;
+		private object afe;
+		private string aff;
+		private bool afg;
+		private string[] afh;
+		private System.Collections.Hashtable aed;
+		private System.Collections.ArrayList ady;
+		private System.Collections.ArrayList adz;
+		private GridEXRow ail;
+		private bool aii;
+		private bool aij;
 		private bool? ahq;
 		private bool isInCallback;
 		private string callbackArgument;
