@@ -261,9 +261,9 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("SelectedFormatStyle", this._selectedStyle);
 			}
-			if (this.selectedInactiveFormatStyle != null)
+			if (this._selectedInactiveStyle != null)
 			{
-				writer.AddValue("SelectedInactiveFormatStyle", this.selectedInactiveFormatStyle);
+				writer.AddValue("SelectedInactiveFormatStyle", this._selectedInactiveStyle);
 			}
 			if (this.SelectionMode != global::Janus.Web.GridEX.SelectionMode.SingleSelection)
 			{
@@ -327,7 +327,7 @@ namespace Janus.Web.GridEX
 			}
 			if (this.BuiltInTexts.IsModified())
 			{
-				writer.AddValue("BuiltInTexts", this.builtInTexts);
+				writer.AddValue("BuiltInTexts", this.afp);
 			}
 		}
 

@@ -133,6 +133,29 @@ namespace Janus.Web.GridEX
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		// The addresses of the grid's images, worked out on first use.
+		private string aev;
+		private string aew;
+		private string aex;
+		private string aey;
+		private string aga;
+		private string agb;
+		private string agc;
+		private GridEXRow[] agh;
+		private GridEXFormatStyleCollection afv;
+		private bool aet;
+		private bool aht;
+		private int aci = -1;
+		internal System.Collections.ArrayList _columnsCollection;
+		// State of the layout loading (GridEX.9.cs).
+		private GridEXLayout previousLayout;
+		private bool isCurrentLayoutLoadedByCode;
+		private bool isLayoutLoading;
+		private bool isViewStateTrackingStarted;
+		private bool isSelectableFields;
+		private bool isExpandDropDownsCollectionNeeded;
+		private string lastLoadedLayoutString;
+		private string lastLoadedQualifiedLayoutString;
 		private int aez = -1;
 		private object afe;
 		private string aff;
