@@ -91,7 +91,7 @@ namespace Janus.Web.UI.Tests
 	{
 	}
 
-	// The sample site's pages, each folder of them copied beside the test assembly with the assemblies in its bin.
+	// The sample site's pages, each folder of them (but the site's own bin) copied beside the test assembly with the assemblies in its bin.
 	public class SiteFixture
 	{
 		readonly PageHost host;
@@ -114,6 +114,8 @@ namespace Janus.Web.UI.Tests
 				.Replace("<system.web>", "<system.web>\n\t\t<hostingEnvironment shadowCopyBinAssemblies=\"false\" />"));
 			foreach (string folder in Directory.GetDirectories(source))
 			{
+				if (Path.GetFileName(folder) == "bin")
+					continue;
 				Directory.CreateDirectory(Path.Combine(site, Path.GetFileName(folder)));
 				foreach (string file in Directory.GetFiles(folder))
 					File.Copy(file, Path.Combine(site, Path.GetFileName(folder), Path.GetFileName(file)));
