@@ -412,7 +412,7 @@ namespace Janus.Web.GridEX
             }//get
             set
             {
-                this.kb = value;
+                this._headerStyle = value;
             }//set
         }//HeaderStyle
 

@@ -315,17 +315,17 @@ namespace Janus.Web.GridEX {
 
         private void SerializeHeaderStyles(JanusLayoutWriter layoutWriter) 
         {
-            if (this.kc != null && 
-                !this.kc.IsEmpty)
-                layoutWriter.AddValue("HeaderStyle", this.kc);
+            if (this._cellStyle != null && 
+                !this._cellStyle.IsEmpty)
+                layoutWriter.AddValue("HeaderStyle", this._cellStyle);
                         
-            if (this.kb != null &&
-                !this.kb.IsEmpty)
-                layoutWriter.AddValue("OnHeaderStyle", this.kb);
+            if (this._headerStyle != null &&
+                !this._headerStyle.IsEmpty)
+                layoutWriter.AddValue("OnHeaderStyle", this._headerStyle);
 
-            if (this.kd != null &&
-                !this.kd.IsEmpty)
-                layoutWriter.AddValue("OffHeaderStyle", this.kd);
+            if (this._imageStyle != null &&
+                !this._imageStyle.IsEmpty)
+                layoutWriter.AddValue("OffHeaderStyle", this._imageStyle);
         }
         #endregion
     }
