@@ -14,6 +14,27 @@ namespace Janus.Web.GridEX
 		// The columns that use each format condition key (GridEXTable.5.cs).
 		private Hashtable formatsByKey;
 
+		// The custom groups, stored filters, groups, group header totals and other child objects that the
+		// table's markup gives (GridEXTable.9.cs), kept until the table resolves them.
+		private ArrayList db;
+		private ArrayList dc;
+		private ArrayList dd;
+		private ArrayList de;
+		private ArrayList df;
+
+		/// <summary>
+		/// The template of the preview row.
+		/// </summary>
+		private System.Web.UI.ITemplate bu;
+
+		/// <summary>
+		/// The grid's format style at the index that the table's layout stored.
+		/// </summary>
+		private GridEXFormatStyle atn(int index)
+		{
+			return this.GridEX.FormatStyles[index];
+		}
+
 		/// <summary>
 		/// The key that names the table in the grid's client names and in its table lookup.
 		/// </summary>
