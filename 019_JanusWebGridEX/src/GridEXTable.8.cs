@@ -86,67 +86,67 @@ namespace Janus.Web.GridEX
             {
                 if (this.index12 != -1)
                 {
-                    AlternatingRowFormatStyle = atn(this.index12);
+                    AlternatingRowFormatStyle = GetFormatStyle(this.index12);
                     if (this.formatStyle1 != null)
                         this.index12 = -1;
                 }
                 if (this.index1 != -1)
                 {
-                    GroupByBoxInfoFormatStyle = atn(this.index1);
+                    GroupByBoxInfoFormatStyle = GetFormatStyle(this.index1);
                     if (this.formatStyle4 != null)
                         this.index1 = -1;
                 }
                 if (this.index4 != -1)
                 {
-                    GroupRowFormatStyle = atn(this.index4);
+                    GroupRowFormatStyle = GetFormatStyle(this.index4);
                     if (this.formatStyle5 != null)
                         this.index4 = -1;
                 }
                 if (this.index2 != -1)
                 {
-                    GroupIndentFormatStyle = atn(this.index2);
+                    GroupIndentFormatStyle = GetFormatStyle(this.index2);
                     if (this.formatStyle6 != null)
                         this.index2 = -1;
                 }
                 if (this.index3 != -1)
                 {
-                    GroupRowIndentJunctionFormatStyle = atn(this.index3);
+                    GroupRowIndentJunctionFormatStyle = GetFormatStyle(this.index3);
                     if (this.formatStyle7 != null)
                         this.index3 = -1;
                 }
                 if (this.index5 != -1)
                 {
-                    GroupTotalRowFormatStyle = atn(this.index5);
+                    GroupTotalRowFormatStyle = GetFormatStyle(this.index5);
                     if (this.formatStyle8 != null)
                         this.index5 = -1;
                 }
                 if (this.index6 != -1)
                 {
-                    HeaderFormatStyle = atn(this.index6);
+                    HeaderFormatStyle = GetFormatStyle(this.index6);
                     if (this.formatStyle3 != null)
                         this.index6 = -1;
                 }
                 if (this.index7 != -1)
                 {
-                    NewRowFormatStyle = atn(this.index7);
+                    NewRowFormatStyle = GetFormatStyle(this.index7);
                     if (this.formatStyle9 != null)
                         this.index7 = -1;
                 }
                 if (this.index8 != -1)
                 {
-                    PreviewRowFormatStyle = atn(this.index8);
+                    PreviewRowFormatStyle = GetFormatStyle(this.index8);
                     if (this.formatStyle10 != null)
                         this.index8 = -1;
                 }
                 if (this.index9 != -1)
                 {
-                    RowFormatStyle = atn(this.index9);
+                    RowFormatStyle = GetFormatStyle(this.index9);
                     if (this.formatStyle2 != null)
                         this.index9 = -1;
                 }
                 if (this.index13 != -1)
                 {
-                    TableHeaderFormatStyle = atn(this.index13);
+                    TableHeaderFormatStyle = GetFormatStyle(this.index13);
                     if (this.formatStyle11 != null)
                     {
                         this.index13 = -1;
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX
                 }
                 if (this.index14 != -1)
                 {
-                    TotalRowFormatStyle = atn(this.index14);
+                    TotalRowFormatStyle = GetFormatStyle(this.index14);
                     if (this.formatStyle12 != null)
                     {
                         this.index14 = -1;
@@ -203,7 +203,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["AlternatingRowFormatStyle"];
             if (ownerProxy == null)
             {
-                AlternatingRowFormatStyle = a(info, "AlternatingRowFormatStyle");
+                AlternatingRowFormatStyle = ReadFormatStyle(info, "AlternatingRowFormatStyle");
             }
             else
             {
@@ -213,7 +213,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["GroupByBoxInfoFormatStyle"];
             if (ownerProxy == null)
             {
-                GroupByBoxInfoFormatStyle = a(info, "GroupByBoxInfoFormatStyle");
+                GroupByBoxInfoFormatStyle = ReadFormatStyle(info, "GroupByBoxInfoFormatStyle");
             }
             else
             {
@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["GroupRowFormatStyle"];
             if (ownerProxy == null)
             {
-                GroupRowFormatStyle = a(info, "GroupRowFormatStyle");
+                GroupRowFormatStyle = ReadFormatStyle(info, "GroupRowFormatStyle");
             }
             else
             {
@@ -233,7 +233,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["GroupIndentFormatStyle"];
             if (ownerProxy == null)
             {
-                GroupIndentFormatStyle = a(info, "GroupIndentFormatStyle");
+                GroupIndentFormatStyle = ReadFormatStyle(info, "GroupIndentFormatStyle");
             }
             else
             {
@@ -243,7 +243,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["GroupRowIndentJunctionFormatStyle"];
             if (ownerProxy == null)
             {
-                GroupRowIndentJunctionFormatStyle = a(info, "GroupRowIndentJunctionFormatStyle");
+                GroupRowIndentJunctionFormatStyle = ReadFormatStyle(info, "GroupRowIndentJunctionFormatStyle");
             }
             else
             {
@@ -253,7 +253,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["GroupTotalRowFormatStyle"];
             if (ownerProxy == null)
             {
-                GroupTotalRowFormatStyle = a(info, "GroupTotalRowFormatStyle");
+                GroupTotalRowFormatStyle = ReadFormatStyle(info, "GroupTotalRowFormatStyle");
             }
             else
             {
@@ -263,7 +263,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["HeaderFormatStyle"];
             if (ownerProxy == null)
             {
-                HeaderFormatStyle = a(info, "HeaderFormatStyle");
+                HeaderFormatStyle = ReadFormatStyle(info, "HeaderFormatStyle");
             }
             else
             {
@@ -273,7 +273,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["NewRowFormatStyle"];
             if (ownerProxy == null)
             {
-                NewRowFormatStyle = a(info, "NewRowFormatStyle");
+                NewRowFormatStyle = ReadFormatStyle(info, "NewRowFormatStyle");
             }
             else
             {
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["PreviewRowFormatStyle"];
             if (ownerProxy == null)
             {
-                PreviewRowFormatStyle = a(info, "PreviewRowFormatStyle");
+                PreviewRowFormatStyle = ReadFormatStyle(info, "PreviewRowFormatStyle");
             }
             else
             {
@@ -293,7 +293,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["RowFormatStyle"];
             if (ownerProxy == null)
             {
-                RowFormatStyle = a(info, "RowFormatStyle");
+                RowFormatStyle = ReadFormatStyle(info, "RowFormatStyle");
             }
             else
             {
@@ -303,7 +303,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["TableHeaderFormatStyle"];
             if (ownerProxy == null)
             {
-                TableHeaderFormatStyle = a(info, "TableHeaderFormatStyle");
+                TableHeaderFormatStyle = ReadFormatStyle(info, "TableHeaderFormatStyle");
             }
             else
             {
@@ -313,7 +313,7 @@ namespace Janus.Web.GridEX
             ownerProxy = info["TotalRowFormatStyle"];
             if (ownerProxy == null)
             {
-                TotalRowFormatStyle = a(info, "TotalRowFormatStyle");
+                TotalRowFormatStyle = ReadFormatStyle(info, "TotalRowFormatStyle");
             }
             else
             {

@@ -28,14 +28,6 @@ namespace Janus.Web.GridEX
 		private System.Web.UI.ITemplate bu;
 
 		/// <summary>
-		/// The grid's format style at the index that the table's layout stored.
-		/// </summary>
-		private GridEXFormatStyle atn(int index)
-		{
-			return this.GridEX.FormatStyles[index];
-		}
-
-		/// <summary>
 		/// The key that names the table in the grid's client names and in its table lookup.
 		/// </summary>
 		internal string e()
