@@ -60,12 +60,12 @@ namespace Janus.Web.GridEX
       if ( cellTemplateHtml.Length > 0 )
       {
         //set template string in GridEXColumn ViewState 
-        this.a()[ViewStateKeys.CellTemplateHtml] = cellTemplateHtml;
+        this.ViewState["CellTemplate"] = cellTemplateHtml;
       }
       else
       {
         //set template string in GridEXColumn ViewState 
-        this.a()[ViewStateKeys.CellTemplateHtml] = null;
+        this.ViewState["CellTemplate"] = null;
       }
 
 
@@ -90,7 +90,7 @@ namespace Janus.Web.GridEX
 				(GroupInterval)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultGroupInterval, typeof(GroupInterval), Janus.Web.GridEX.GroupInterval.Value );
 			
 			DefaultGroupPrefix = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultGroupPrefix, typeof(string), string.Empty );
-			this.a()[GridEXViewStateKeys.DefaultValue] = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultValue, typeof(string), null );
+			this.ViewState["DefaultValue"] = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultValue, typeof(string), null );
 			if ( DefaultValue != null)
 				ki = true;
 			
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX
 			{
 				try
 				{
-                    this.a()[GridEXViewStateKeys.FilterRowComparison] = JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.FilterRowComparison, typeof(ConditionOperator), null);
+                    this.ViewState["FilterRowComparison"] = JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.FilterRowComparison, typeof(ConditionOperator), null);
 				}
 				catch
 				{
@@ -177,7 +177,7 @@ namespace Janus.Web.GridEX
 			WordWrap = (bool)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.WordWrap, typeof(bool), false );
 
 			//default value of false 
-            this.a()[GridEXViewStateKeys.CheckBoxFalseValue] = null;
+            this.ViewState["CheckBoxFalseValue"] = null;
 			PropertyValue checkBoxFalseValuePV = reader[ LayoutsHelper.CheckBoxFalseValue ];
 			if ( checkBoxFalseValuePV != null )
 			{
@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
 			}
 
 			//default value of true 
-            this.a()[GridEXViewStateKeys.CheckBoxTrueValue] = null;
+            this.ViewState["CheckBoxTrueValue"] = null;
 			PropertyValue checkBoxTrueValuePV = reader[ LayoutsHelper.CheckBoxTrueValue ];
 			if ( checkBoxTrueValuePV != null )
 			{
