@@ -126,7 +126,6 @@ namespace Janus.Web.GridEX
 		private bool agm;
 		private bool agl;
 		private bool agk;
-		private bool akd;
 		private bool aig;
 		private bool ahg;
 		private bool? aef;
@@ -292,6 +291,14 @@ namespace Janus.Web.GridEX
 			this.aeq.RootList = data as System.Collections.IList;
 			this.agg = null;
 			this.bab();
+		}
+
+		/// <summary>
+		/// Whether the page handles RetrievingChildSource, so that child rows come from the sources it gives.
+		/// </summary>
+		internal bool akd
+		{
+			get { return this.Events[akc] != null; }
 		}
 
 		/// <summary>

@@ -177,7 +177,7 @@ namespace Janus.Web.GridEX
 				try
 				{
 					this.text1 = HttpUtility.UrlDecode( ( string ) pvPreviewRowTemplate.GetValue( typeof( System.String ) ) );
-					bu = GridEX.CreateTemplate( this.text1, TemplateType.PreviewRow );
+					bu = GridEX.bch( this.text1, TemplateType.PreviewRow );
 				}
 				catch ( Exception )
 				{

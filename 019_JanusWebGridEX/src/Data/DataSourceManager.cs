@@ -179,7 +179,7 @@ namespace Janus.Web.GridEX.Data
 				{
 					if (grid.Hierarchical)
 					{
-						if ((!grid.tracking && row.ChildrenLoaded && row.IsChecked) || (grid.tracking && row.IsChecked))
+						if ((!grid.akd && row.ChildrenLoaded && row.IsChecked) || (grid.akd && row.IsChecked))
 						{
 							list.Add(row);
 						}
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX.Data
 		}
 		protected override IList GetCustomChildList(JanusRow row, JanusTableBase childTable)
 		{
-			return grid.GetCustomChildList(row, (GridEXTable) childTable);
+			return grid.GetChildRowSource(row, (GridEXTable) childTable);
 		}
 		protected override string GetNameOfOutlookRange(OutlookDateRange range)
 		{
