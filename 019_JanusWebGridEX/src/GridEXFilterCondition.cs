@@ -821,9 +821,9 @@ namespace Janus.Web.GridEX {
 			if (state[1] != null) {
 				isDirty = true;
 				Conditions.qo = true;
-				Conditions.qp = tableOverride;
+				Conditions.undefinedAssignedTable = tableOverride;
 				((IStateManager)Conditions).LoadViewState(state[1]);
-				Conditions.qp = null;
+				Conditions.undefinedAssignedTable = null;
 			}
 		}
 

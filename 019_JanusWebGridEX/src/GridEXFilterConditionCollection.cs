@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX
 					return this.undefinedAssignedTable;
 				}
 
-				return this.Owner.TableInternal;
+				return this.Owner.Table;
 			}
 		}
 

@@ -453,7 +453,7 @@ namespace Janus.Web.GridEX
             }
             if (this._useParentRootValue!=null)
             {
-                GridEXColumn column=this.Table.Columns.b(this.ParentMember);
+                GridEXColumn column=this.Table.Columns.GetColumnByDataMember(this.ParentMember);
                 if (column!=null)
                 {
                     this.ParentRootValue = PropertyValue.ConvertValue(this._useParentRootValue,column.GetType() );
