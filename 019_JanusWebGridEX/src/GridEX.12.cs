@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX
 				{
 					if (currentTable.IsRendered())
 					{
-						if (currentTable.AllowsEdit() || (currentTable.ParentTable == null && FilterMode != FilterMode.None))
+						if (currentTable.h() || (currentTable.ParentTable == null && FilterMode != FilterMode.None))
 						{
 							foreach (GridEXColumn column in currentTable.Columns)
 							{
@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX
 										string.Format("{0}TextBox1CLDRCMB", ClientID);
 								}
 
-								if ((editType == EditType.Combo && currentTable.AllowsEdit()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 15)))
+								if ((editType == EditType.Combo && currentTable.h()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 15)))
 								{
 									if (column.Visible)
 									{
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX
 									}
 								}
 
-								if ((editType == EditType.DropDownList && currentTable.AllowsEdit()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 16)))
+								if ((editType == EditType.DropDownList && currentTable.h()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 16)))
 								{
 									if (column.Visible)
 									{
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
 								}
 
 
-								if (editType == EditType.NoEdit || currentTable.AllowsEdit())
+								if (editType == EditType.NoEdit || currentTable.h())
 								{
 									if (column.GetDataTypeCode() == 4 && column.Visible)
 									{
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX
 									}
 								}
 
-								if (editType == EditType.NoEdit || currentTable.AllowsEdit())
+								if (editType == EditType.NoEdit || currentTable.h())
 								{
 									if (column.GetDataTypeCode() == 5 && column.Visible)
 									{
@@ -218,7 +218,7 @@ namespace Janus.Web.GridEX
 
 								if (column.DropDown != null)
 								{
-									if ((editType == EditType.MultiColumnCombo && currentTable.AllowsEdit()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 17)))
+									if ((editType == EditType.MultiColumnCombo && currentTable.h()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 17)))
 									{
 										if (column.Visible)
 										{
@@ -242,7 +242,7 @@ namespace Janus.Web.GridEX
 
 								if (column.DropDown != null)
 								{
-									if ((editType == EditType.MultiColumnDropDown && currentTable.AllowsEdit()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 18)))
+									if ((editType == EditType.MultiColumnDropDown && currentTable.h()) || ((currentTable.ParentTable == null && column.GetDataTypeCode() == 18)))
 									{
 										if (column.Visible)
 										{

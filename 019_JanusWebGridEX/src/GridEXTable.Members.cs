@@ -28,6 +28,30 @@ namespace Janus.Web.GridEX
 		private System.Web.UI.ITemplate bu;
 
 		/// <summary>
+		/// Whether the user can add rows to the table (its setting, else its parent's, else the grid's).
+		/// </summary>
+		internal bool g()
+		{
+			return this.AllowAddNewValue();
+		}
+
+		/// <summary>
+		/// Whether the user can edit the table's rows.
+		/// </summary>
+		internal bool h()
+		{
+			return this.allowEditValue();
+		}
+
+		/// <summary>
+		/// Whether the user can delete the table's rows.
+		/// </summary>
+		internal bool j()
+		{
+			return this.allowDeleteValue();
+		}
+
+		/// <summary>
 		/// The key that names the table in the grid's client names and in its table lookup.
 		/// </summary>
 		internal string e()

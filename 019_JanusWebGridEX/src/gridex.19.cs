@@ -221,7 +221,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXRow r = rows[i];
 
-				if (r.GetJanusRow() is JanusDataRow && r.Table.CanDelete())
+				if (r.GetJanusRow() is JanusDataRow && r.Table.j())
 				{
 					rd.Add(r.GetJanusRow());
 
