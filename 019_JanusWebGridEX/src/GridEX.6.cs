@@ -701,6 +701,9 @@ namespace Janus.Web.GridEX {
             } else {
                 if(!res.Contains(row)) {
                     res.Add(row);
+                    if(!(row.Tag is Janus.Web.GridEX.Data.JNSBV)) {
+                        row.Tag = new Janus.Web.GridEX.Data.JNSBV();
+                    }
                     (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
                     rowPosition++;
                 }
@@ -730,6 +733,9 @@ namespace Janus.Web.GridEX {
                 if(this.RootTable != null && (this.RootTable.n() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
                     Janus.Data.JanusRow totalRow = azk();
                     if(totalRow != null) {
+                        if(!(totalRow.Tag is Janus.Web.GridEX.Data.JNSBV)) {
+                            totalRow.Tag = new Janus.Web.GridEX.Data.JNSBV();
+                        }
                         (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
                     }
                 }
