@@ -302,6 +302,19 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Writes the root table's control, which renders the rows, then the grid's child controls (the page
+		/// navigator templates and the drop-downs).
+		/// </summary>
+		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
+		{
+			if (this.RootTable != null)
+			{
+				this.RootTable.GetJNSAI().RenderControl(writer);
+			}
+			base.RenderContents(writer);
+		}
+
+		/// <summary>
 		/// Whether this grid is the list of a drop-down.
 		/// </summary>
 		internal bool x()
