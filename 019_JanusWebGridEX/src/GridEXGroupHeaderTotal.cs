@@ -247,9 +247,9 @@ namespace Janus.Web.GridEX
 
             if (filterConditionOnDesigner != null)
             {
-                filterConditionOnDesigner.table = Table;
+                filterConditionOnDesigner.tableOverride = Table;
                 filterConditionOnDesigner.LoadViewStateFilterConditionValues();
-                filterConditionOnDesigner.table = null;
+                filterConditionOnDesigner.tableOverride = null;
                 this.FilterCondition = filterConditionOnDesigner;
             }
         }
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void SetTable(GridEXTable table)
         {
-            this.table = table;
+            this.tableOverride = table;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -312,9 +312,9 @@ namespace Janus.Web.GridEX
             if (propertyValue != null)
             {
                 GridEXFilterCondition condition = new GridEXFilterCondition();
-                condition.table = Table;
+                condition.tableOverride = Table;
                 propertyValue.DeserializeObject(condition);
-                condition.table = null;
+                condition.tableOverride = null;
                 this.FilterCondition = condition;
             }
             int columnIndex = (int)JanusLayoutReader.GetPropertyValue(info, "feagolaqjqotr", typeof(int), -1);
@@ -392,11 +392,11 @@ namespace Janus.Web.GridEX
                 if (p.Second != null)
                 {
                     GridEXFilterCondition condition = new GridEXFilterCondition();
-                    condition.table = Table;
+                    condition.tableOverride = Table;
 
                     ((IStateManager)condition).LoadViewState(p.Second);
 
-                    condition.table = null;
+                    condition.tableOverride = null;
                     this.FilterCondition = condition;
                 }
             }
