@@ -1145,7 +1145,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return this.Table.a();
+				return this.Table.GetJNSAI();
 			}
 		}
 
