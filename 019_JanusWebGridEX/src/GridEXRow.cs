@@ -2432,7 +2432,7 @@ namespace Janus.Web.GridEX
 						return column.DefaultValue;
 					}
 
-					return column.b(this.logicalRow);
+					return column.GetValue(this.logicalRow);
 				}
 
 				// This is the row inside the EditForm design time, should return the default value of the new row.
@@ -2445,7 +2445,7 @@ namespace Janus.Web.GridEX
 				// otherwise null.
 				if (column == null)
 					return null;
-				return column.b(this.logicalRow);
+				return column.GetValue(this.logicalRow);
 			}
 			else
 			{
