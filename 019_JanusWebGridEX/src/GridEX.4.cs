@@ -171,13 +171,13 @@ namespace Janus.Web.GridEX
             }
             if (showDigitPageNavigator())
             {
-                if (PageNavigatorSettings.b())
+                if (PageNavigatorSettings.HasBottomNavigator())
                 {
-                    res += PageNavigatorSettings.c();
+                    res += PageNavigatorSettings.GetPageNavigatorHeight();
                 }
-                if (PageNavigatorSettings.a())
+                if (PageNavigatorSettings.HasTopNavigator())
                 {
-                    res += PageNavigatorSettings.c();
+                    res += PageNavigatorSettings.GetPageNavigatorHeight();
                 }
             }
             if (showCheckedItemsPanel())
@@ -553,7 +553,7 @@ namespace Janus.Web.GridEX
                     {
                         if (typeof(HtmlForm).IsAssignableFrom(parent.GetType()))
                         {
-                            afl = parent;
+                            afl = (HtmlForm)parent;
                             break;
                         }
                         else
