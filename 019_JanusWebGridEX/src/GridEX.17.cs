@@ -473,12 +473,12 @@ namespace Janus.Web.GridEX
 				}
 				if (renderResult)
 				{
-					result = this.RenderCallbackResult(callbackName);
+					result = this.GetCallbackResponse(callbackName, true);
 				}
 			}
 			catch (Exception ex)
 			{
-				result = this.RenderCallbackError(ex);
+				result = this.GetErrorXml(ex);
 			}
 			return result;
 		}
