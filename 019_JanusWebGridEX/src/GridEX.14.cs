@@ -780,19 +780,19 @@ namespace Janus.Web.GridEX
             if (_layout != null)
             {
 				_layout.Update();
-				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.TableStructure) == 0)
+				if ((_layout.PersistenceModeInternal & LayoutPersistenceMode.TableStructure) != 0)
                     WriteTable(writer);
 
-				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.FormatStyles) == 0)
+				if ((_layout.PersistenceModeInternal & LayoutPersistenceMode.FormatStyles) != 0)
                     WriteFormatStyles(writer);
 
-				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.DropDowns) == 0)
+				if ((_layout.PersistenceModeInternal & LayoutPersistenceMode.DropDowns) != 0)
                     WriteDropDowns(writer);
 
-				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
+				if ((_layout.PersistenceModeInternal & LayoutPersistenceMode.AppearanceProperties) != 0)
                     WriteAppearanceValues(writer);
 
-				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
+				if ((_layout.PersistenceModeInternal & LayoutPersistenceMode.OtherProperties) != 0)
 				{
                     WriteLayoutProperties(writer);
                     WriteSelectedItems(writer);
