@@ -408,11 +408,11 @@ namespace Janus.Web.GridEX
                 {
                     if (value == true)
                     {
-                        this.parentCollection.GridInstance.CurrentLayout = this;
+                        this.parentCollection.GridEX.CurrentLayout = this;
                     }
                     else
                     {
-                        this.parentCollection.GridInstance.CurrentLayout = null;
+                        this.parentCollection.GridEX.CurrentLayout = null;
                     }
                 }
                 else
@@ -497,7 +497,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.parentCollection != null)
 				{
-					return this.parentCollection.ParentLayoutInternal;
+					return this.parentCollection.ParentLayout;
 				}
 
 				return null;
@@ -719,7 +719,7 @@ namespace Janus.Web.GridEX
             }
             else if (this.layouts != null && this.layouts.Count > 0)
             {
-                return this.layouts.Find(key);
+                return this.layouts.FindLayout(key);
             }
 
             return null;
@@ -772,7 +772,7 @@ namespace Janus.Web.GridEX
             {
                 if (this.parentCollection != null)
                 {
-                    return this.parentCollection.GridInstance;
+                    return this.parentCollection.GridEX;
                 }
 
                 return null;

@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX
             {
                 if ( m_parentLayout == null )
                     return m_gridex;
-                return m_parentLayout.GridEX;
+                return m_parentLayout.GridInstance;
             }
         }
 
