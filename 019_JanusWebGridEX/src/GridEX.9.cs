@@ -358,7 +358,7 @@ namespace Janus.Web.GridEX
 				GridEXLayout layout = (GridEXLayout)obj;
 				_layoutsCollection.Add(layout);
 				layout.EndParse();
-				if (layout.IsCurrent)
+				if (layout.IsCurrentLayout)
 				{
 					_layout = layout;
 					_layout.SetGrid(this);
@@ -890,7 +890,7 @@ namespace Janus.Web.GridEX
 			Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
 			if (gridStateProperty != null)
 			{
-				LoadFromStream(gridStateProperty.GetLayoutReader(), layout.LayoutPersistenceMode);
+				LoadFromStream(gridStateProperty.GetLayoutReader(), layout.PersistenceModeInternal);
 			}
 		}
 	}
