@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 				else
 					CO = (ConditionOperator)int.Parse(P.Value);
 
-				c = RootTable.Columns.GetColumn(XA.Value);
+				c = RootTable.Columns.GetColumnByKey(XA.Value);
 				// If there is no InList attribute
 				if (A == null && !f)
 				{
@@ -221,9 +221,9 @@ namespace Janus.Web.GridEX
 			{
 				GridEXRow r = rows[i];
 
-				if (r.GetJanusRow() is JanusDataRow && r.Table.j())
+				if (r.LogicalRow is JanusDataRow && r.Table.j())
 				{
-					rd.Add(r.GetJanusRow());
+					rd.Add(r.LogicalRow);
 
 					if (r.Position >= 0 && r.Position < idx)
 						idx = r.Position;
@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
                 if (A == null || A.Value.Length == 0)
                     throw new Exception("Invalid/Missing Cell.Column attribute.");
 
-                c = Tb.Columns.GetColumn(A.Value);
+                c = Tb.Columns.GetColumnByKey(A.Value);
 
                 // Key format for MultipleValue and Empty values is String.Empty
                 if (N.ChildNodes.Count > 0)
@@ -740,7 +740,7 @@ namespace Janus.Web.GridEX
                 if (A == null || A.Value.Length == 0)
                     throw new InvalidOperationException("Invalid/Missing Cell.Column attribute.");
 
-                c = Tb.Columns.GetColumn(A.Value);
+                c = Tb.Columns.GetColumnByKey(A.Value);
 
                 // The EditValue can be "" only on String
                 if (N.ChildNodes.Count > 0)
@@ -864,7 +864,7 @@ namespace Janus.Web.GridEX
                 {
                     // Execute update command
                     OnRecordUpdated(new RowActionEventArgs(R));
-                    object ok = ((JanusDataRow) R.GetJanusRow()).DataRow;
+                    object ok = ((JanusDataRow) R.LogicalRow).DataRow;
                     UpdateDataSource(R);
 
                     // The UpdateDataRow method is considered to be performed, we need to make
