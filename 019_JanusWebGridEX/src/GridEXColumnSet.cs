@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX
             GridEXColumn col = columns[i, j];
             if (col != null)
             {
-              col.DisposeInternal();
+              col.Dispose();
               col = null;
             }
           }
@@ -877,7 +877,7 @@ namespace Janus.Web.GridEX
     }
 
     /// <summary>
-    /// Detaches every occupied cell. A spanning column has `ResetColumnSet` called once for each
+    /// Detaches every occupied cell. A spanning column has `Reset` called once for each
     /// cell it covers. The matrix size and the widths stay as they are.
     /// </summary>
     public void Clear()
@@ -890,7 +890,7 @@ namespace Janus.Web.GridEX
           {
             if (columns[i, j] != null)
             {
-              columns[i, j].ResetColumnSet();
+              columns[i, j].Reset();
               columns[i, j] = null;
             }
           }
@@ -929,8 +929,8 @@ namespace Janus.Web.GridEX
       }
 
       // remove column information
-      column.ResetColumnSet();
-      // `ResetColumnSet` runs after the loop because the loop still reads the column's position
+      column.Reset();
+      // `Reset` runs after the loop because the loop still reads the column's position
       // and span.
       if (loadingViewState)
       {
@@ -962,7 +962,7 @@ namespace Janus.Web.GridEX
         }
 
         // set the column information
-        column.SetColumnSet(this);
+        column.SetColumnSetInternal(this);
 
         if (columnSets != null)
         {
@@ -1007,7 +1007,7 @@ namespace Janus.Web.GridEX
       }
 
       // set the column information
-      column.SetColumnSet(this);
+      column.SetColumnSetInternal(this);
       ((IGridEXColumnDesigner) column).SetWidth(GetColumnSetWidthInColumns(col, colSpan));
       ((IGridEXColumnDesigner) column).SetColumnSetRow(row);
       ((IGridEXColumnDesigner) column).SetColumnSetColumn(col);
@@ -1146,8 +1146,8 @@ namespace Janus.Web.GridEX
 
     /// <summary>
     /// Derives each sub-column's width from the columns that start in it. The first column found
-    /// sets the value, and a later one replaces it when its `baseWidth` is smaller. The value taken
-    /// is `baseWidth`, or the column's `Width` when `baseWidth` is -1. Sub-columns with no column
+    /// sets the value, and a later one replaces it when its `width` is smaller. The value taken
+    /// is `width`, or the column's `Width` when `width` is -1. Sub-columns with no column
     /// keep their old width.
     /// </summary>
     private void RecalculateFromColumnsInternal(bool setColumnWith) 
@@ -1163,15 +1163,15 @@ namespace Janus.Web.GridEX
             GridEXColumn column = columns[i, j];
             if(column != null )
             {
-              if(widths[column.ColumnSetColumn] == null || column.baseWidth < (int)widths[column.ColumnSetColumn])
+              if(widths[column.ColumnSetColumn] == null || column.width < (int)widths[column.ColumnSetColumn])
               {
-                if(column.baseWidth == -1)
+                if(column.width == -1)
                 {
                   widths[column.ColumnSetColumn] = NE.v(column.Width);
                 }
                 else
                 {
-                  widths[column.ColumnSetColumn] = column.baseWidth;               
+                  widths[column.ColumnSetColumn] = column.width;               
                 }
               }
             }
@@ -1447,7 +1447,7 @@ namespace Janus.Web.GridEX
               if (columns[i, j] != null)
               {
                 savedColumns.Add(columns[i, j]);
-                columns[i, j].SetColumnSet(null);
+                columns[i, j].SetColumnSetInternal(null);
               }
             }
           }
@@ -1488,7 +1488,7 @@ namespace Janus.Web.GridEX
               {
                 ((IGridEXColumnDesigner) column).SetColSpan(ColumnCount - column.ColumnSetColumn);
               }
-              column.SetColumnSet(this);
+              column.SetColumnSetInternal(this);
             }
           }
 
@@ -1498,7 +1498,7 @@ namespace Janus.Web.GridEX
             // Still detached means its start cell is gone; the rest get their width re-derived
             // from the sub-columns they cover when `setColumnWidth` is true.
             if(column.ColumnSet == null)
-              column.ResetColumnSet();
+              column.Reset();
             else if(setColumnWidth)
             {
               ((IGridEXColumnDesigner) column).SetWidth(GetColumnSetWidthInColumns(column.ColumnSetColumn, column.ColSpan));
@@ -2368,7 +2368,7 @@ namespace Janus.Web.GridEX
     }
 
     /// <summary>
-    /// Copies `baseWidth` into the width of each column's start sub-column when it is not -1; in
+    /// Copies the column's `width` into the width of each column's start sub-column when it is not -1; in
     /// the row-by-row scan, the last such column wins. Sub-columns with no such column keep their
     /// width.
     /// </summary>
@@ -2383,9 +2383,9 @@ namespace Janus.Web.GridEX
           GridEXColumn column = columns[i, j];
           if (column != null)
           {
-            if (column.baseWidth != -1)
+            if (column.width != -1)
             {
-              widths[column.ColumnSetColumn] = column.baseWidth;
+              widths[column.ColumnSetColumn] = column.width;
             }            
           }
         }
