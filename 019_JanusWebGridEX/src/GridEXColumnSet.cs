@@ -104,7 +104,7 @@ namespace Janus.Web.GridEX
 
     /// <summary>
     /// Disposes every column in the matrix and drops the references. A spanning column is reached
-    /// once for each cell it covers, so its `DisposeInternal` runs more than once.
+    /// once for each cell it covers, so its `Dispose` runs more than once.
     /// </summary>
     internal void DisposeInternal()
     {
