@@ -426,8 +426,8 @@ namespace Janus.Web.GridEX
 
         if (value != Position)
         {
-          this.columnSets.ReleasePosition(Position);
-          this.columnSets.TakePosition(value);
+          this.columnSets.DecrementPositionsAfter(Position);
+          this.columnSets.IncrementPositionsAfter(value);
           ViewState["Position"] = value;
         }
       }
@@ -966,7 +966,7 @@ namespace Janus.Web.GridEX
 
         if (columnSets != null)
         {
-          columnSets.SetLayoutInfo();
+          columnSets.Initialize();
         }
 
         // While `tableColumns` is on, only the first sub-column of the span is narrowed to the
@@ -1017,7 +1017,7 @@ namespace Janus.Web.GridEX
       // The owning collection refreshes its layout after each placement.
       if (columnSets != null)
       {
-        columnSets.SetLayoutInfo();
+        columnSets.Initialize();
       }
 
       if (loadingViewState)
