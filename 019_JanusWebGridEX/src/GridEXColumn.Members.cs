@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 		private ArrayList kw;
 		private string jz = string.Empty;
 		private int kg = -1;
-		private int kt = -1;
+		internal int kt = -1;
 		private int ju;
 		private int jv;
 		private int kr = -1;

@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX
             for (int i = 0; i < List.Count; i++)
             {
                 GridEXColumnSet columnSet = (GridEXColumnSet) List[i];
-                columnSet.CLEANUP();
+                columnSet.DisposeInternal();
                 columnSet = null;
             }
             table = null;
@@ -132,7 +132,7 @@ namespace Janus.Web.GridEX
                 GridEXColumnCollection columns = table.Columns;
                 foreach (GridEXColumn column in columns)
                 {
-                    column.position = -1;
+                    column.kt = -1;
                 }
                 int num2 = 0;
                 if ((table != null) && (this.GRIDEXPROTECTED() != null))
@@ -149,9 +149,9 @@ namespace Janus.Web.GridEX
                                     for (int m = 0; m < set2.ColumnCount; m++)
                                     {
                                         GridEXColumn column2 = set2[j, m];
-                                        if ((column2 != null) && (column2.position == -1))
+                                        if ((column2 != null) && (column2.kt == -1))
                                         {
-                                            column2.position = num2;
+                                            column2.kt = num2;
                                             num2++;
                                         }
                                     }
@@ -169,9 +169,9 @@ namespace Janus.Web.GridEX
                                 for (int num8 = 0; num8 < set3.ColumnCount; num8++)
                                 {
                                     GridEXColumn column3 = set3[num7, num8];
-                                    if ((column3 != null) && (column3.position == -1))
+                                    if ((column3 != null) && (column3.kt == -1))
                                     {
-                                        column3.position = num2;
+                                        column3.kt = num2;
                                         num2++;
                                     }
                                 }
