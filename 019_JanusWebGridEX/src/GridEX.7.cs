@@ -47,11 +47,11 @@ namespace Janus.Web.GridEX
 								{
 									if (cell.DataChanged)
 									{
-										cell.Column.a(row.a(), cell.Value);
+										cell.Column.SetValue(row.a(), cell.Value);
 									}
 									else if (row.RowType == RowType.NewRecord && cell.Column.DefaultValue != null)
 									{
-										cell.Column.a(row.a(), cell.Column.DefaultValue);
+										cell.Column.SetValue(row.a(), cell.Column.DefaultValue);
 									}
 								}
 							}

@@ -50,14 +50,6 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Writes the value of the column into the bound row.
-		/// </summary>
-		internal void a(JanusRow row, object value)
-		{
-			this.BaseSetValue(row, value);
-		}
-
-		/// <summary>
 		/// The raw value of the column in the row, or null when the row has no value for it.
 		/// </summary>
 		internal object SafeGetValue(GridEXRow row)

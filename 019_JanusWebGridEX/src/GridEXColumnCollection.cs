@@ -398,7 +398,7 @@ namespace Janus.Web.GridEX
 				throw new InvalidOperationException();
 			}
 			if ((column.Table) == null)
-				column.SetTable(Table);
+				column.SetColumnsCollectionParentTable(Table);
 			BaseAdd(column);
 		}
 
@@ -463,7 +463,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach (GridEXColumn colCol in List)
 			{
-				if (String.Compare(colCol.GetKeyInternal(), key, true) == 0)
+				if (String.Compare(colCol.Key, key, true) == 0)
 				{
 					return colCol;
 				}
@@ -859,7 +859,7 @@ namespace Janus.Web.GridEX
 			
 			GridEXColumn column = (GridEXColumn) value;
 			if((column.Table) == null)
-				column.SetTable(this.Table);
+				column.SetColumnsCollectionParentTable(this.Table);
 			((IGridEXColumnDesigner)column).SetColumns(this);
 			column.SetPosition(index);
 			if(tracking)
