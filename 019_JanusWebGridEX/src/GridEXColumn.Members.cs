@@ -50,6 +50,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The collection that holds the column, or null.
+		/// </summary>
+		internal JanusCollectionBase Container
+		{
+			get { return this.BaseParentCollection; }
+		}
+
+		/// <summary>
 		/// The raw value of the column in the row, or null when the row has no value for it.
 		/// </summary>
 		internal object SafeGetValue(GridEXRow row)
