@@ -1,35 +1,17 @@
-// Members of the table control JNSAI that its parts use: other names, from other parts, for the table it renders
-// (whose grid-wide settings the table hands on from its grid).
+// Members of the table control JNSAI that its parts and the style classes use: other names for the table it
+// renders and that table's grid, and the table-wide border values that the cells read.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAI
 	{
-		internal GridEXTable sr
-		{
-			get { return this.tableOwner; }
-		}
-
-		internal GridEXTable ParentGrid
-		{
-			get { return this.tableOwner; }
-		}
-
 		internal GridEXTable ChildTable
 		{
 			get { return this.tableOwner; }
 		}
 
-		internal new GridEXTable Parent
+		internal GridEXTable ParentTable
 		{
 			get { return this.tableOwner; }
-		}
-
-		/// <summary>
-		/// The table-wide border values that the cells read, keyed by the GridEXObjects names.
-		/// </summary>
-		internal System.Collections.Hashtable StyleCollObject
-		{
-			get { return this.Values; }
 		}
 
 		/// <summary>
@@ -40,9 +22,12 @@ namespace Janus.Web.GridEX
 			get { return this.tableOwner.GridEX; }
 		}
 
-		internal GridEXTable ParentTable
+		/// <summary>
+		/// The table-wide border values that the cells read, keyed by the GridEXObjects names.
+		/// </summary>
+		internal System.Collections.Hashtable StyleCollObject
 		{
-			get { return this.tableOwner; }
+			get { return this.Values; }
 		}
 	}
 }

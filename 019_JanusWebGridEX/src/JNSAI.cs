@@ -60,11 +60,11 @@ namespace Janus.Web.GridEX
             base.Dispose();
         }
         
-        internal GridEXTable Grid
+        internal GridEX Grid
         {
             get
             {
-                return this.tableOwner;
+                return this.tableOwner.GridEX;
             }
         }
         
@@ -104,14 +104,14 @@ namespace Janus.Web.GridEX
                 if (this.Grid.ParentTable != null) {
                     
                     if ((this.Grid.ParentTable.Groups.Count > 0)) {
-                        num = (num + (this.Grid.ParentTable.Groups.Count * ControlDataManager.GX(this.Grid.GroupIndent)));
+                        num = (num + (this.Grid.ParentTable.Groups.Count * JNSAW.toPixels(this.Grid.GroupIndent)));
                     }
                     
                     if ((this.Grid.ParentTable.f() == InheritableBoolean.True)) {
-                        num = (num + ControlDataManager.GX(this.Grid.ParentTable.RowHeaderWidth));
+                        num = (num + JNSAW.toPixels(this.Grid.ParentTable.RowHeaderWidth));
                     }
                     
-                    num = (num + ControlDataManager.GX(this.Grid.Indent));
+                    num = (num + JNSAW.toPixels(this.Grid.Indent));
                     num = (num + this.Grid.ParentTable.HI().ParentIndent);
                 }
                 
@@ -129,10 +129,10 @@ namespace Janus.Web.GridEX
                     if ((this.Grid.Groups.Count > 0)) {
                         
                         if ((this.Grid.GroupRowVisualStyle == GroupRowVisualStyle.Standard)) {
-                            num = (num + (this.Grid.Groups.Count * ControlDataManager.GX(this.Grid.GroupIndent)));
+                            num = (num + (this.Grid.Groups.Count * JNSAW.toPixels(this.Grid.GroupIndent)));
                         }
                         else {
-                            num = (num + ((this.Grid.Groups.Count - 1) * ControlDataManager.GX(this.Grid.GroupIndent)));
+                            num = (num + ((this.Grid.Groups.Count - 1) * JNSAW.toPixels(this.Grid.GroupIndent)));
                         }
                     }
                     
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX
                 if (this.columnsWidth == -1) {
                     int num = 0;
                     if ((this.Grid.f() == InheritableBoolean.True)) {
-                        num = (num + ControlDataManager.GX(this.Grid.RowHeaderWidth));
+                        num = (num + JNSAW.toPixels(this.Grid.RowHeaderWidth));
                     }
                     
                     if (this.Grid.PreviewRow && this.Grid.ExpandablePreviewRows) {
@@ -538,7 +538,7 @@ namespace Janus.Web.GridEX
                     if (!this.Grid.Height.IsEmpty) {
                         if ((this.Grid.Height.Type != UnitType.Percentage)) {
                             if ((this.Grid.Height.Type == UnitType.Pixel)) {
-                                int value = (ControlDataManager.GX(this.Grid.Height) - this.Grid.e());
+                                int value = (JNSAW.toPixels(this.Grid.Height) - this.Grid.e());
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(value).ToString());
                             }
                             else {
@@ -570,7 +570,7 @@ namespace Janus.Web.GridEX
                 else {
                     if (!this.Grid.Height.IsEmpty && (!this.Grid.b() || (this.Grid.Height.Type == UnitType.Percentage) == false)) {
                         if ((this.Grid.Height.Type == UnitType.Pixel)) {
-                            int value = (ControlDataManager.GX(this.Grid.Height) - this.Grid.e());
+                            int value = (JNSAW.toPixels(this.Grid.Height) - this.Grid.e());
                             output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(value).ToString());
                         }
                         else {
