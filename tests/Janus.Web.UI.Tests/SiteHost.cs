@@ -112,8 +112,11 @@ namespace Janus.Web.UI.Tests
 			// The assemblies load from bin itself, so that failures name their source lines.
 			File.WriteAllText(Path.Combine(site, "web.config"), File.ReadAllText(Path.Combine(source, "web.config"))
 				.Replace("<system.web>", "<system.web>\n\t\t<hostingEnvironment shadowCopyBinAssemblies=\"false\" />"));
+			// The folders of pages; a bin folder left by a run of the site is not one.
 			foreach (string folder in Directory.GetDirectories(source))
 			{
+				if (Path.GetFileName(folder) == "bin")
+					continue;
 				Directory.CreateDirectory(Path.Combine(site, Path.GetFileName(folder)));
 				foreach (string file in Directory.GetFiles(folder))
 					File.Copy(file, Path.Combine(site, Path.GetFileName(folder), Path.GetFileName(file)));

@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX.EditControls
     [ToolboxData("<{0}:CheckedComboBox runat=server></{0}:CheckedComboBox>")]
     [ToolboxBitmap(typeof(Bitmap), "ComboBox.bmp")]
     [LicenseProvider(typeof(JNSBR))]
-    [Designer(typeof(CheckedComboBoxDesigner))]
+    [Designer(typeof(System.Web.UI.Design.WebControls.DataBoundControlDesigner))]
     public class CheckedComboBox : ComboBase
     {
         #region Fields and Constructor
@@ -1406,7 +1406,7 @@ namespace Janus.Web.GridEX.EditControls
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButton));
             }
             writer.AddAttribute(HtmlTextWriterAttribute.Value, this.ButtonOKText);            
-            GridEXFormatStyle.ApplyAttributes(this.ControlStyle, writer);
+            this.ControlStyle.AddAttributesToRender(writer);
             if (this.UsesColorScheme)
             {
                 string classButton, classButtonHot;
@@ -1448,7 +1448,7 @@ namespace Janus.Web.GridEX.EditControls
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButton));
             }
             writer.AddAttribute(HtmlTextWriterAttribute.Value, this.ButtonCancelText);
-            GridEXFormatStyle.ApplyAttributes(this.ControlStyle, writer);
+            this.ControlStyle.AddAttributesToRender(writer);
             if (this.UsesColorScheme)
             {
                 string classButton, classButtonHot;

@@ -34,13 +34,13 @@ namespace Janus.Web.GridEX.EditControls
 	ToolboxBitmap(typeof(Bitmap), "ComboBox.bmp"),
 	ValidationProperty("SelectedValue"),
 	LicenseProvider(typeof(Janus.Web.GridEX.JNSBR)),
-	Designer(typeof(ComboBoxDesigner)),
+	Designer(typeof(System.Web.UI.Design.WebControls.DataBoundControlDesigner)),
 	ControlBuilder(typeof(JNSAF)),
 	ParseChildren(false),
 	PersistChildren(false),
 	ToolboxData("<{0}:ComboBox runat=server></{0}:ComboBox>")
 	]
-	public class ComboBox : EditBaseBound, JNSH, JNSA, ICallbackEventHandler
+	public class ComboBox : EditBaseBound, IComboBoxSchemeClient, JNSA, ICallbackEventHandler
 	{
 	#region Private Members
 		private string m_text = string.Empty;
@@ -416,10 +416,16 @@ namespace Janus.Web.GridEX.EditControls
 					ViewState["DropDownImage"] = value;
 			}
 		}
+		// The combo is shown in the designer: its item templates are not data-bound.
+		internal bool ViewOnly
+		{
+			get { return IsInDesignMode; }
+		}
+
 		internal string GetDropDownImageUrl()
 		{
 			if (string.Compare(DropDownImage, ResourcesNames.STR_3482, true) == 0)
-				return GetImageFileEditUrl(DropDownImage);
+				return GetImageUrl(DropDownImage);
 			return DropDownImage;
 		}
 	#endregion
@@ -614,7 +620,7 @@ namespace Janus.Web.GridEX.EditControls
 		private GridEXFormatStyle GetDefaultItemsFormatStyle()
 		{
 			GridEXFormatStyle formatStyle = new GridEXFormatStyle(ItemsFormatStyle);
-			formatStyle.Merge(ControlStyle);
+			formatStyle.MergeWith(ControlStyle);
 			return formatStyle;
 		}
 	#endregion
@@ -789,7 +795,7 @@ namespace Janus.Web.GridEX.EditControls
 		private GridEXFormatStyle GetDefaultSelectedFormatStyle()
 		{
 			GridEXFormatStyle formatStyle = new GridEXFormatStyle(SelectedFormatStyle);
-			formatStyle.Merge(ControlStyle);
+			formatStyle.MergeWith(ControlStyle);
 			return formatStyle;
 		}
 	#endregion
@@ -1162,10 +1168,10 @@ namespace Janus.Web.GridEX.EditControls
 
 		private void MergeSchemeItemsFormatStyle(GridEXFormatStyle formatStyle)
 		{
-			string schemeItem = formatStyle.FormatStyleSchemeItem;
+			string schemeItem = formatStyle._NamingProperty;
 			if (schemeItem == null)
 				return;
-			if (schemeItem == ComboBoxSchemeItem.SelectedComboEditor.ToString())
+			if (schemeItem == ComboBoxSchemeItem.SelectedItem.ToString())
 			{
 				selectedFormatStyle = new GridEXFormatStyle(this);
 				if (IsTrackingViewState)
@@ -1179,7 +1185,7 @@ namespace Janus.Web.GridEX.EditControls
 					((IStateManager) this.itemsFormatStyle).TrackViewState();
 				itemsFormatStyle.MergeWith(formatStyle);
 			}
-			else if (schemeItem == ComboBoxSchemeItem.ItemsLoadingIndicator.ToString())
+			else if (schemeItem == ComboBoxSchemeItem.LoadItemsIndicator.ToString())
 			{
 				loadItemsFormatStyle = new GridEXFormatStyle(this);
 				if (IsTrackingViewState)
@@ -1231,7 +1237,7 @@ namespace Janus.Web.GridEX.EditControls
 			else if (obj is ComboBoxLoadingOnDemandSettings)
 			{
 				this.loadingOnDemandSettings = (ComboBoxLoadingOnDemandSettings) obj;
-				this.loadingOnDemandSettings.ownerComboBox = this;
+				this.loadingOnDemandSettings.comboBox = this;
 			}
 			else if (obj is StoredSchemeItem)
 			{
@@ -1679,7 +1685,7 @@ namespace Janus.Web.GridEX.EditControls
 			{
 				pairGlobalCss = (Pair) cssItemsDict[changedItemID];
 				if (pairGlobalCss.Second != null)
-					styleBlock.AppendFormat(ResourcesNames.STR_3492, pairGlobalCss.First, ((GridEXFormatStyle) pairGlobalCss.Second).GetAttributtes());
+					styleBlock.AppendFormat(ResourcesNames.STR_3492, pairGlobalCss.First, ((GridEXFormatStyle) pairGlobalCss.Second).GetCss());
 			}
 			//
 			if (IsAJAXCallback)
@@ -1740,7 +1746,7 @@ namespace Janus.Web.GridEX.EditControls
 				//
 				GridEXFormatStyle parentStyle = new GridEXFormatStyle();
 				parentStyle.CopyFrom(ControlStyle);
-				parentStyle.AddStyleAttributes(output);
+				parentStyle.AddAttributesToRender(output);
 				output.RenderBeginTag(HtmlTextWriterTag.Table);
 				output.RenderBeginTag(HtmlTextWriterTag.Tr);
 				output.AddAttribute(HtmlTextWriterAttribute.Width, "100%");
@@ -1815,8 +1821,8 @@ namespace Janus.Web.GridEX.EditControls
 				if (TabIndex != 0)
 					output.AddAttribute(HtmlTextWriterAttribute.Tabindex, TabIndex.ToString());
 				GridEXFormatStyle editableAreaStyle = new GridEXFormatStyle();
-				editableAreaStyle.Merge(ControlStyle);
-				editableAreaStyle.AddStyleAttributes(output);
+				editableAreaStyle.MergeWith(ControlStyle);
+				editableAreaStyle.AddAttributesToRender(output);
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
 				output.RenderBeginTag(HtmlTextWriterTag.Input);
 				output.RenderEndTag(); 
@@ -1916,7 +1922,7 @@ namespace Janus.Web.GridEX.EditControls
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
 
 			GridEXFormatStyle itemsParentStyle = GetDefaultItemsFormatStyle();
-			itemsParentStyle.AddStyleAttributes(output);
+			itemsParentStyle.AddAttributesToRender(output);
 			output.RenderBeginTag(HtmlTextWriterTag.Table);
 			if (renderItemsArea)
 			{
@@ -1982,8 +1988,8 @@ namespace Janus.Web.GridEX.EditControls
 						GridEXFormatStyle itemStyle;
 						if (this.SelectedItem == item)
 							itemStyle = GetDefaultSelectedFormatStyle();
-						else if (!item.FormatStyleDefined())
-							itemStyle = item.GetFormatStyle();
+						else if (!item.IsFormatStyleEmpty())
+							itemStyle = item.GetFinalStyle();
 						else
 							itemStyle = GetDefaultItemsFormatStyle();
 						itemStyle.AddAttributesToRender(output);
@@ -2137,7 +2143,7 @@ namespace Janus.Web.GridEX.EditControls
 				output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 				output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 				output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
-				GridEXFormatStyle.AddStyleAttributes(ControlStyle, output);
+				ControlStyle.AddAttributesToRender(output);
 				output.RenderBeginTag(HtmlTextWriterTag.Table);
 				output.RenderBeginTag(HtmlTextWriterTag.Tr);
 				output.AddAttribute(HtmlTextWriterAttribute.Align, "center");
@@ -2171,7 +2177,7 @@ namespace Janus.Web.GridEX.EditControls
 					output.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
 					//
 					output.AddAttribute(HtmlTextWriterAttribute.Alt, LoadingOnDemandSettings.RetrieveItemsToolTip);
-					output.AddAttribute(HtmlTextWriterAttribute.Src, LoadingOnDemandSettings.GetRetrieveItemsImage());
+					output.AddAttribute(HtmlTextWriterAttribute.Src, LoadingOnDemandSettings.RetrieveItemsImageUrl);
 					output.RenderBeginTag(HtmlTextWriterTag.Img);
 					output.RenderEndTag();
 					output.RenderEndTag();
@@ -2258,7 +2264,7 @@ namespace Janus.Web.GridEX.EditControls
 
 			for (int index = 0; index < Items.Count; index++)
 			{
-				if (!items[index].FormatStyleDefined())
+				if (!items[index].IsFormatStyleEmpty())
 				{
 					pairCss = new Pair();
 					formatStyle = items[index].FormatStyle;
@@ -2447,7 +2453,7 @@ namespace Janus.Web.GridEX.EditControls
 
 	#region IJanusEditControl Members
 
-		WebControl JNSH.Control
+		WebControl IComboBoxSchemeClient.Control
 		{
 			get { return this; }
 		}

@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX.EditControls
 		internal GridEXFormatStyle GetFinalStyle()
 		{
 			GridEXFormatStyle style = new GridEXFormatStyle(this.FormatStyle);
-			style.ControlStyle.CopyFrom(this._GetParentControl().ControlStyle);
+			style.MergeWith(this._GetParentControl().ControlStyle);
 			return style;
 		}
 
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.EditControls
 					{
 						try
 						{
-							object valueDisplayMember = PropertyReader.GetValue(this._GetParentControl().DisplayMember, this.dataRow);
+							object valueDisplayMember = DataBinder.GetPropertyValue(this.dataRow, this._GetParentControl().DisplayMember);
 							if (valueDisplayMember is string)
 							{
 								singleText = (string) valueDisplayMember;
@@ -220,7 +220,7 @@ namespace Janus.Web.GridEX.EditControls
 				{
 					try
 					{
-						valueObject = PropertyReader.GetValue(this._GetParentControl().ValueMember, this.dataRow);
+						valueObject = DataBinder.GetPropertyValue(this.dataRow, this._GetParentControl().ValueMember);
 						this.GetViewState()["@Value"] = valueObject;
 						return valueObject;
 					}
@@ -241,7 +241,7 @@ namespace Janus.Web.GridEX.EditControls
 		{
 			get
 			{
-				if (GridEXHelper.IsNull(this.Value))
+				if (JNSBQ.IsNull(this.Value))
 				{
 					return null;
 				}
@@ -258,7 +258,7 @@ namespace Janus.Web.GridEX.EditControls
 		{
 			get
 			{
-				if (GridEXHelper.IsNull(this.Value))
+				if (JNSBQ.IsNull(this.Value))
 				{
 					return null;
 				}
@@ -290,6 +290,19 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				this._Owner._OwnerCombo.Controls.Add(this.itemTemplate);
 			}
+		}
+
+		// The position of the item in its combo's items.
+		internal int Index
+		{
+			get { return this._Owner == null ? this.index : this._Owner.IndexOf(this); }
+		}
+
+		// Parents the item's template in its combo once the combo has an item template.
+		internal void EnsureParented()
+		{
+			if (this.itemTemplate == null && this._Owner != null && this._Owner._OwnerCombo != null && this._Owner._OwnerCombo.ItemTemplate != null)
+				this._SetOwner(this._Owner);
 		}
 
 		private ComboBox _GetParentControl()
@@ -380,7 +393,8 @@ namespace Janus.Web.GridEX.EditControls
 		}
 		internal void RemoveViewState()
 		{
-			GridEXHelper.RemoveViewState(this._ViewState);
+			if (this._ViewState != null)
+				this._ViewState.Clear();
 		}
 	}
 }

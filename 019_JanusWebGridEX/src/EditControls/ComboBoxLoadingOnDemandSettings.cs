@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX.EditControls
 			{
 				if( String.Compare( RetrieveItemsImage, "jscomboscroll.gif", true ) == 0 )
 				{
-					return comboBox.imageServer( "jscomboscroll.gif" );
+					return comboBox.GetImageUrl( "jscomboscroll.gif" );
 				}
 
 				return RetrieveItemsImage;
@@ -232,6 +232,30 @@ namespace Janus.Web.GridEX.EditControls
 				}
 				ViewState["ShowItemsCountInfo"] = value;
 			}
+		}
+
+		/// <summary>
+		/// Gets or sets the items loaded on demand: the DataMember, DisplayField and ValueField, separated by commas.
+		/// </summary>
+		[DefaultValue( "" )]
+		public string ItemsInfo
+		{
+			get
+			{
+				string s = (string)ViewState["ItemsInfo"];
+				return s != null ? s : string.Empty;
+			}
+			set
+			{
+				ViewState["ItemsInfo"] = string.IsNullOrEmpty( value ) ? null : value;
+			}
+		}
+
+		// The text of the items count indicator: the number of items, or EmptyItemsInfo when there are none.
+		internal string GetItemsCountMessage()
+		{
+			int count = comboBox == null ? 0 : comboBox.Items.Count;
+			return count == 0 ? EmptyItemsInfo : count.ToString( System.Globalization.CultureInfo.CurrentCulture );
 		}
 
 		bool IStateManager.IsTrackingViewState

@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 	/// <summary>
 	/// Represents a control that allows the user to select or enter a date and time.
 	/// </summary>
-	[Designer(typeof(Design.CalendarComboDesigner))]
+	[Designer(typeof(Janus.Web.GridEX.EditControls.Design.EditBaseDesigner))]
 	[ToolboxData("<{0}:calendarCombo runat=server></{0}:calendarCombo>")]
 	[ValidationProperty("BindableValue")]
 	[ParseChildren(false)]
