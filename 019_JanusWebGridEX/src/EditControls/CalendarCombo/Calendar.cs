@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 	PersistChildren(false),
 	ControlBuilderAttribute(typeof(CalendarBuilder)),
 	]
-	public class Calendar : ICalendarComboElement, IStateManager, IParserAccessor 
+	public class Calendar : ICalendarComboOwner, IStateManager, IParserAccessor 
 	{
 		/// <summary>
 		/// Owning combo. Control style, visual style, min/max dates, value, scheme classes, image
@@ -829,7 +829,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			{
 				// Both button image URLs come from the owner. The calendar stores no URL of its
 				// own.
-				return this._calendarCombo.NextButtonImageUrl;
+				return this._calendarCombo.GetNextMonthImage();
 			}
 		}
 
@@ -837,19 +837,19 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		{
 			get
 			{
-				return this._calendarCombo.PreviousButtonImageUrl;
+				return this._calendarCombo.GetPreviousMonthImage();
 			}
 		}
 
 		/// <summary>
 		/// Gets the owner CalendarCombo.
 		/// </summary>
-		CalendarCombo ICalendarComboElement.CalendarCombo 
+		CalendarCombo ICalendarComboOwner.CalendarCombo 
 		{ 
 			get 
 			{ 
 				// Explicit interface implementation. Callers reach the owner through
-				// ICalendarComboElement without a public property on the calendar.
+				// ICalendarComboOwner without a public property on the calendar.
 				return this._calendarCombo; 
 			}
 		}
@@ -1341,7 +1341,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				{
 					CalendarFormatStyle tempStyle = new CalendarFormatStyle();
 					tempStyle.MergeWith(this._calendarCombo.ControlStyle);
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.GetCalendarScheme().GetSchemeItem(Internal.CalendarSchemeElement.ScrollableMonths));
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.ScrollableMonths));
 					tempStyle.AddAttributesToRender(writer);
 				}
 				else
@@ -1370,7 +1370,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					}
 					else 
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.GetSchemeItem (CalendarSchemeElement.ScrollableMonthItem));
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.InternalColorScheme.GetClassName(CalendarSchemeElement.ScrollableMonthItem));
 					}
 				}
 				else
@@ -1435,7 +1435,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		private bool IsSelected(System.DateTime day)
 		{
 			// A DBNull bound value means there is no selection, so no day matches.
-			if (Util.IsDBNull(this._calendarCombo.BindableValue ))
+			if (Convert.IsDBNull(this._calendarCombo.BindableValue ))
 			{
 				return false;
 			}
@@ -1526,16 +1526,16 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				}
 				else if (this.IsCustomUIMode)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.GetCalendarScheme().GetSchemeItem(Internal.CalendarSchemeElement.Header));
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.Header));
 					// Only the style part of the computed header style is added, next to the
 					// scheme class.
-					fStyle.AddStyleAttributesToRender(writer);
+					fStyle.AddAttributesToRender(writer);
 				}
 				else
 				{
 					// In design mode with a non-Standard, non-Custom style, the scheme's header
 					// element is merged into the computed style and written as attributes.
-					this._calendarCombo.GetCalendarScheme().MergeSchemeElementWithStyle(fStyle, Internal.CalendarSchemeElement.Header);
+					this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(fStyle, Internal.CalendarSchemeElement.Header);
 					fStyle.AddAttributesToRender(writer);
 				}
 			}
@@ -1693,7 +1693,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			{
 				if (!this.IsCustomStyle)
 				{
-					style.AddStyleAttributesToRender(writer);
+					style.AddAttributesToRender(writer);
 				}
 			}
             
@@ -1737,11 +1737,11 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					}
 					else if (this.IsCustomUIMode)
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.GetCalendarScheme().GetSchemeItem(Internal.CalendarSchemeElement.DayHeaders));
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.DayHeaders));
 					}
 					else
 					{
-						this._calendarCombo.GetCalendarScheme().MergeSchemeElementWithStyle(style, Internal.CalendarSchemeElement.DayHeaders);
+						this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(style, Internal.CalendarSchemeElement.DayHeaders);
 						style.AddAttributesToRender(writer);
 					}
 				}
@@ -1775,11 +1775,11 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					}
 					else if (this.IsCustomUIMode)
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.GetCalendarScheme().GetSchemeItem(Internal.CalendarSchemeElement.DayHeaders));
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this._calendarCombo.InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.DayHeaders));
 					}
 					else
 					{
-						this._calendarCombo.GetCalendarScheme().MergeSchemeElementWithStyle(style, Internal.CalendarSchemeElement.DayHeaders);
+						this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(style, Internal.CalendarSchemeElement.DayHeaders);
 						style.AddAttributesToRender(writer);
 					}
 				}
@@ -1864,7 +1864,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			// Six rows of seven cells, read from the grid at index 7*j + i.
 			for(int j = 0; j < 6; j++)
 			{
-				format.AddStyleAttributesToRender(writer);
+				format.AddAttributesToRender(writer);
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
 				// The first cell of each row is 20px wide and holds the week number when
@@ -1982,7 +1982,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 						}
 						else if (this.IsCustomUIMode || this._calendarCombo.IsCalendarScheme)
 						{
-							cssClass += this._calendarCombo.GetSchemeItem(CalendarSchemeElement.Day);
+							cssClass += this._calendarCombo.InternalColorScheme.GetClassName(CalendarSchemeElement.Day);
 						}
 
 						// With a calendar scheme, today is only marked when it belongs to the
@@ -2005,9 +2005,8 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 									{
 										cssClass += " ";
 									}
-									// SchemeClasses["Now"] is a Pair whose First holds the class
-									// name.
-									cssClass = ((Pair) this._calendarCombo.SchemeClasses["Now"]).First.ToString();
+									// The today entry of the combo's scheme classes holds the class name.
+									cssClass = this._calendarCombo.GetPairCssClass("dayToday");
 								}
 							}
 						}
@@ -2089,7 +2088,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 									{
 										cssClass += " ";
 									}
-									cssClass += this._calendarCombo.GetSchemeItem(CalendarSchemeElement.DayInvalid);
+									cssClass += this._calendarCombo.InternalColorScheme.GetClassName(CalendarSchemeElement.DayInvalid);
 								}
 
 								if (this.IsSelected(dat) && date.Month == dat.Month)
@@ -2098,7 +2097,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 									{
 										cssClass += " ";
 									}
-									cssClass +=  " " + this._calendarCombo.GetSchemeItem(CalendarSchemeElement.DaySelected);
+									cssClass +=  " " + this._calendarCombo.InternalColorScheme.GetClassName(CalendarSchemeElement.DaySelected);
 								}
                             
 								if (this.IsInBoldedDates(dat))
@@ -2107,7 +2106,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 									{
 										cssClass += " ";
 									}
-									cssClass += " " + this._calendarCombo.GetSchemeItem(CalendarSchemeElement.DayBold);
+									cssClass += " " + this._calendarCombo.InternalColorScheme.GetClassName(CalendarSchemeElement.DayBold);
 								}
 								writer.AddAttribute(HtmlTextWriterAttribute.Class, cssClass);
 							}
@@ -2119,14 +2118,14 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 								CalendarFormatStyle newStyle = new CalendarFormatStyle(format);
 								if (this.IsOutsideMonth(dat, this._calendarCombo.Rang[monthIndex]))
 								{
-									this._calendarCombo.GetCalendarScheme().MergeSchemeElementWithStyle(newStyle, Internal.CalendarSchemeElement.DayInvalid);
+									this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(newStyle, Internal.CalendarSchemeElement.DayInvalid);
 								}
 
-								this._calendarCombo.GetCalendarScheme().MergeSchemeElementWithStyle(newStyle, Internal.CalendarSchemeElement.Day);
+								this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(newStyle, Internal.CalendarSchemeElement.Day);
 							
 								if (this.IsSelected(dat))
 								{
-									this._calendarCombo.GetCalendarScheme().MergeSchemeElementWithStyle(newStyle, Internal.CalendarSchemeElement.DaySelected);
+									this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(newStyle, Internal.CalendarSchemeElement.DaySelected);
 								}
                             
 								if (this.IsInBoldedDates(dat))
@@ -2163,13 +2162,13 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 						try
 						{
 		
-							// renderACell runs only for visible days, before the cell tag opens.
-							// renderBCell runs after the content, before the tag closes.
+							// The day pre-render event runs only for visible days, before the cell tag opens.
+							// The day render event runs after the content, before the tag closes.
 							// Exceptions from either hook, or from GetDayInfo, are swallowed and
 							// rendering goes on.
 							if ( (bool) par.Second )
 							{
-								this._calendarCombo.renderACell(this.GetDayInfo(dat, monthIndex),writer);
+								this._calendarCombo.RaiseDayPreRenderEvent(this.GetDayInfo(dat, monthIndex),writer);
 							}
 						}
 						catch 
@@ -2193,7 +2192,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 						try
 						{
             
-							this._calendarCombo.renderBCell(this.GetDayInfo(dat, monthIndex),writer);
+							this._calendarCombo.RaiseDayRenderEvent(this.GetDayInfo(dat, monthIndex),writer);
 						}
 						catch 
 						{

@@ -399,7 +399,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		string GetCallBackLoadingImage()
 		{
 			if(string.Compare(CallBackLoadingImage, "jsloading.gif", true) == 0)
-				return GetResourceUrl("jsloading.gif");
+				return GetImagesUrl("jsloading.gif");
 
 			return CallBackLoadingImage;
 		}
@@ -682,7 +682,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		internal string GetDropDownImage()
 		{
 			if(string.Compare("jsDropDown.gif", DropDownImage, true) == 0)
-				return GetResourceUrl("jsDropDown.gif");
+				return GetImagesUrl("jsDropDown.gif");
 			return DropDownImage;
 		}
 	
@@ -901,7 +901,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		internal string GetNextMonthImage()
 		{
 			if(string.Compare("jsNextMonth.gif", NextMonthImage, true) == 0)
-				return GetResourceUrl("jsNextMonth.gif");
+				return GetImagesUrl("jsNextMonth.gif");
 			return NextMonthImage;
 		}
 		
@@ -1011,7 +1011,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		internal string GetPreviousMonthImage()
 		{
 			if(String.Compare("jsPreviousMonth.gif", PreviousMonthImage, true) == 0)
-				return GetResourceUrl("jsPreviousMonth.gif");
+				return GetImagesUrl("jsPreviousMonth.gif");
 			return PreviousMonthImage;
 
 		}
@@ -1308,13 +1308,13 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 
 
 		
-		internal Internal.ColorScheme InternalColorScheme
+		internal Internal.JNSBS InternalColorScheme
 		{
 			get
 			{
 				if(colorScheme==null)
 				{
-					colorScheme=new Internal.ColorScheme(this, VisualStyle);
+					colorScheme=new Internal.JNSBS(this, VisualStyle);
 				}
 				return colorScheme;
 			}
@@ -1327,7 +1327,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				if(!IsInDesignMode)
 					return false;
 
-				if(VisualStyle!=VisualStyle.Standard || DropDownCalendar.UsesDesignTimeScheme)
+				if(VisualStyle!=VisualStyle.Standard || DropDownCalendar.IsStandardStyle)
 					return true;
 
 				return false;
@@ -1403,7 +1403,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			if(obj is ControlStyle)
 			{
 				buttonsStyle=(ControlStyle)obj;
-				buttonsStyle.OwnerCalendarCombo=this;
+				buttonsStyle._calendarCombo=this;
 				if(IsTrackingViewState)
 				{
 					((IStateManager)buttonsStyle).TrackViewState();
@@ -1412,7 +1412,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			else if(obj is Calendar)
 			{
 				dropDownCalendar=(Calendar)obj;
-				dropDownCalendar.ParentCalendarCombo=this;
+				dropDownCalendar._calendarCombo=this;
 				if(IsTrackingViewState)
 				{
 					((IStateManager)dropDownCalendar).TrackViewState();
@@ -1440,7 +1440,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		{
 			if(InternalColorScheme != null)
 			{
-				string url=Page.ClientScript.GetWebResourceUrl(typeof(CalendarCombo), InternalColorScheme.Path);
+				string url=Page.ClientScript.GetWebResourceUrl(typeof(CalendarCombo), InternalColorScheme.GetStyleSheet(string.Empty));
 				
 				if(IsAJAXCallback)
 				{
@@ -1460,20 +1460,20 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			
 			Pair schemeItemDef;
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.Day];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.Day);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.Day);
 				}
 			}
 			else
 			{
-				calendarStyle=DropDownCalendar.DayStyle;
+				calendarStyle=DropDownCalendar.DaysFormatStyle;
 				if(calendarStyle.CssClass.Length>0)
 				{
 					schemeItemDef.First=calendarStyle.CssClass;
@@ -1496,20 +1496,20 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["weekend"]=schemeItemDef;
 			
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.DaySelected];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.DaySelected);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.DaySelected);
 				}
 			}
 			else
 			{
-				calendarStyle=DropDownCalendar.DaySelectedStyle;
+				calendarStyle=DropDownCalendar.SelectedFormatStyle;
 				if(calendarStyle.CssClass.Length>0)
 				{
 					schemeItemDef.First=calendarStyle.CssClass;
@@ -1537,15 +1537,15 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["dayToday"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.ScrollableMonthItem];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.ScrollableMonthItem);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.ScrollableMonthItem);
 				}
 			}
 			else
@@ -1566,20 +1566,20 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["scrollableMonthItem"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.ScrollableMonthHot];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.ScrollableMonthHot);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.ScrollableMonthHot);
 				}
 			}
 			else
 			{
-				calendarStyle=DropDownCalendar.DaySelectedStyle;
+				calendarStyle=DropDownCalendar.SelectedFormatStyle;
 				if(calendarStyle.CssClass.Length>0)
 				{
 					schemeItemDef.First=calendarStyle.CssClass;
@@ -1600,41 +1600,41 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["scrollableMonthHot"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.DayInvalid];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.DayInvalid);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.DayInvalid);
 				}
 			}
 			else
 			{
 				schemeItemDef.First=String.Format(CultureInfo.InvariantCulture, "{0}_DayInvalid", this.ClientID);
-				calendarStyle=DropDownCalendar.DayStyle;
+				calendarStyle=DropDownCalendar.DaysFormatStyle;
 				calendarStyle.ForeColor=SystemColors.InactiveBorder;
 				schemeItemDef.Second=calendarStyle;
 			}
 			customSchemeItems["dayInvalid"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.TodayButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.TodayButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.TodayButton);
 				}
 			}
 			else
 			{
-				calendarStyle=ButtonsStyle.ButtonEnabledStyle;
+				calendarStyle=ButtonsStyle.GetButtonStyle();
 				if(calendarStyle.CssClass.Length>0)
 				{
 					schemeItemDef.First=calendarStyle.CssClass;
@@ -1652,15 +1652,15 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["todayButton"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.TodayHotButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.TodayHotButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.TodayHotButton);
 				}
 			}
 			else
@@ -1670,20 +1670,20 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["todayHotButton"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.NoneButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.NoneButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.NoneButton);
 				}
 			}
 			else
 			{
-				calendarStyle=ButtonsStyle.ButtonEnabledStyle;
+				calendarStyle=ButtonsStyle.GetButtonStyle();
 				if(calendarStyle.CssClass.Length>0)
 				{
 					schemeItemDef.First=calendarStyle.CssClass;
@@ -1701,15 +1701,15 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["noneButton"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.NoneHotButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.NoneHotButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.NoneHotButton);
 				}
 			}
 			else
@@ -1719,20 +1719,20 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["noneHotButton"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.DropDownButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.DropDownButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.DropDownButton);
 				}
 			}
 			else
 			{
-				calendarStyle=ButtonsStyle.ButtonDropDownStyle;
+				calendarStyle=ButtonsStyle.GetDropDownButtonStyle();
 				if(calendarStyle.CssClass.Length>0)
 				{
 					schemeItemDef.First=calendarStyle.CssClass;
@@ -1747,15 +1747,15 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["dropDownButton"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.DropDownHotButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.DropDownHotButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.DropDownHotButton);
 				}
 			}
 			else
@@ -1765,15 +1765,15 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			customSchemeItems["dropDownHotButton"]=schemeItemDef;
 
 			schemeItemDef=new Pair();
-			if(DropDownCalendar.CustomSchemeItemsEnabled)
+			if(DropDownCalendar.IsCustomUIMode)
 			{
-				if(DropDownCalendar.DisplayInRows)
+				if(DropDownCalendar.IsCustomStyle)
 				{
 					schemeItemDef.First=SchemeItems[CalendarComboSchemeItem.DropDownPressedButton];
 				}
 				else
 				{
-					schemeItemDef.First=colorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.DropDownPressedButton);
+					schemeItemDef.First=colorScheme.GetClassName(Internal.CalendarSchemeElement.DropDownPressedButton);
 				}
 			}
 			else
@@ -1799,7 +1799,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				cssPair=(Pair)customSchemeItems[key];
 				if(cssPair.Second!=null)
 				{
-					css.AppendFormat(".{0} {{{1}}}\n", cssPair.First, ((CalendarFormatStyle)cssPair.Second).Render());
+					css.AppendFormat(".{0} {{{1}}}\n", cssPair.First, ((CalendarFormatStyle)cssPair.Second).GetCss());
 				}
 			}
 			if(IsCallback && !RequestHandled || IsAJAXCallback)
@@ -1895,7 +1895,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			if(dropDownCalendar!=null)
 			{
 				days=new string[7];
-				dropDownCalendar.FirstLetterArray(days);
+				dropDownCalendar.GenerateDayOfWeekAbbreviations(days);
 			}
 			else
 			{
@@ -1930,7 +1930,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		
 		private string GetScriptsDeclaration()
 		{
-			string eventsScript=ClientEvents.GetEventsScript();
+			string eventsScript=ClientEvents.GetClientEventsString();
 			StringBuilder scriptParameters=new StringBuilder();
 			scriptParameters.AppendFormat("var cc_{0} = {{\n" +
 				"\tname: \"{0}\",\n" +
@@ -1969,7 +1969,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				this.GetDateMonths(),
 				(eventsScript.Length==0 ? "null" : String.Format("[{0}]", eventsScript)),
 				this.GetDateTimeScriptArrays(),
-				(int)DropDownCalendar.GetFirstDayOfWeek(),
+				(int)DropDownCalendar.GetCalculatedFirstDayOfWeek(),
 				this.GetMaskDateFormat(),
 				this.DayMonthYearIncrement(),
 				(Janus.Web.GridEX.Internal.JNSBQ.IsNull(BindableValue) ? 1 : 0),
@@ -2121,6 +2121,50 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			return dateMonths;
 		}
 		
+		/// <summary>
+		/// The months the drop-down shows, loaded by LoadRangTag.
+		/// </summary>
+		internal DateTime[] Rang;
+
+		internal void LoadRangTag()
+		{
+			Rang = SetupMonths();
+		}
+
+		// The calendar takes its day classes from the colour scheme.
+		internal bool IsCalendarScheme
+		{
+			get { return UsesColorScheme; }
+		}
+
+		// The calendar's days and arrows answer clicks in the browser.
+		internal bool ClientSide
+		{
+			get { return JanusClient.SupportsUpLevelScripts(this); }
+		}
+
+		// The classes the client script gives a day or arrow when it is clicked, entered and left.
+		internal string ClientSideOnClickCssClass
+		{
+			get { return InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.DaySelected); }
+		}
+
+		internal string ClientSideOnMouseOverCssClass
+		{
+			get { return InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.ScrollableMonthHot); }
+		}
+
+		internal string ClientSideOnMouseLeaveCssClass
+		{
+			get { return InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.ScrollableMonthItem); }
+		}
+
+		// The name of the combo's object in the client script, under which its drop-down posts its value.
+		internal string GetClientObjectName()
+		{
+			return String.Format(CultureInfo.InvariantCulture, "{0}_CalendarPopup", ClientID);
+		}
+
 		internal DateTime[] SetupMonths()
 		{
 			return GetDisplayedMonths(ChosenMonth, DropDownColumns, DropDownRows);
@@ -2175,7 +2219,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 			if(DropDownColumns==1 && DropDownRows==1)
 			{
 				actual=SetupMonths()[0];
-				DropDownCalendar.RenderMonth(output, actual);
+				DropDownCalendar.RenderHeader(output, actual);
 			}
 			else
 			{
@@ -2198,7 +2242,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 						output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "2px 2px 2px 2px");
 						
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
-						DropDownCalendar.RenderMonth(output, displayedMonths[i*DropDownColumns+j], i*DropDownColumns+j, (i*DropDownColumns + j==0), (i*DropDownColumns+j==(displayedMonths.Length -1)), (i==0 && ((j+1)==DropDownColumns)));
+						DropDownCalendar.RenderHeader(output, displayedMonths[i*DropDownColumns+j], i*DropDownColumns+j, (i*DropDownColumns + j==0), (i*DropDownColumns+j==(displayedMonths.Length -1)), (i==0 && ((j+1)==DropDownColumns)));
 						output.RenderEndTag();//Td
 					}
 					output.RenderEndTag();//Tr
@@ -2238,7 +2282,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				displayedValue=Value.ToString(format);
 			}
 
-			if(ValueComparer.Compare(BindableValue, NullValue, Comparer.Default, true)==0)
+			if(Janus.Web.GridEX.Internal.JNSBQ.CompareValues(BindableValue, NullValue, null, true)==0)
 			{
 				int length=displayedValue.Length;
 				displayedValue=String.Empty;
@@ -2320,11 +2364,11 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					}
 					else if(this.UsesColorScheme)
 					{
-						output.AddAttribute(HtmlTextWriterAttribute.Class, this.InternalColorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.DateEditor));
+						output.AddAttribute(HtmlTextWriterAttribute.Class, this.InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.DateEditor));
 					}
 					else
 					{
-						this.InternalColorScheme.AddElementCssStyle(textarea, Internal.CalendarSchemeElement.DateEditor);
+						this.InternalColorScheme.ApplyDefaultStyle(textarea, Internal.CalendarSchemeElement.DateEditor);
 						
 						textarea.AddAttributesToRender(output);
 					}
@@ -2342,7 +2386,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 
 				if(this.EditType==EditType.Masked && (!ReadOnly && Enabled))
 				{
-					output.AddAttribute("autoCompleteControls", this.DropDownCalendar.SerializeAttribute("assignedControl", new string[]{this.InputClientID}));
+					output.AddAttribute("autoCompleteControls", this.DropDownCalendar.GetCellString("assignedControl", new string[]{this.InputClientID}));
 				}
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -2366,7 +2410,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
 					output.AddAttribute(HtmlTextWriterAttribute.Type, "text");
 					output.AddAttribute(HtmlTextWriterAttribute.Value, GetInputValue().ToString());
-					output.AddAttribute(HtmlTextWriterAttribute.Onchange, DropDownCalendar.SerializeAttribute("assignedControls", new string[]{this.InputClientID}));
+					output.AddAttribute(HtmlTextWriterAttribute.Onchange, DropDownCalendar.GetCellString("assignedControls", new string[]{this.InputClientID}));
 
 					textarea.AddAttributesToRender(output);
 
@@ -2392,29 +2436,29 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					}
 					else
 					{
-						this.InternalColorScheme.AddElementCssStyle(textarea, Internal.CalendarSchemeElement.DropDownButton);
+						this.InternalColorScheme.ApplyDefaultStyle(textarea, Internal.CalendarSchemeElement.DropDownButton);
 						textarea.AddAttributesToRender(output);
 					}
 				}
 				else
 				{
-					CalendarFormatStyle btnStyle=ButtonsStyle.ButtonDropDownStyle;
+					CalendarFormatStyle btnStyle=ButtonsStyle.GetDropDownButtonStyle();
 					btnStyle.SetStyleAttribute("border", String.Format("solid 1px {0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDark))); 
 					btnStyle.AddAttributesToRender(output);
 				}
 				
-				output.AddAttribute("HOVERELEM", DropDownCalendar.SerializeAttribute("elementsToApplyHover", new string[]{"this", InputClientID}));
-				output.AddAttribute("PRESSEDELEM", DropDownCalendar.SerializeAttribute("elementsToApplyPressed", new string[]{"this", InputClientID}));
+				output.AddAttribute("HOVERELEM", DropDownCalendar.GetCellString("elementsToApplyHover", new string[]{"this", InputClientID}));
+				output.AddAttribute("PRESSEDELEM", DropDownCalendar.GetCellString("elementsToApplyPressed", new string[]{"this", InputClientID}));
 				
 				if(!ReadOnly && Enabled)
 				{
 					if(SupportsMozilla)
 					{
-						output.AddAttribute("CLICKELEM", DropDownCalendar.SerializeAttribute("elementToToggle", new string[]{"this", InputClientID}));
+						output.AddAttribute("CLICKELEM", DropDownCalendar.GetCellString("elementToToggle", new string[]{"this", InputClientID}));
 					}
 					else
 					{
-						output.AddAttribute(HtmlTextWriterAttribute.Onclick, DropDownCalendar.SerializeAttribute("elementToToggle", new string[]{"this", InputClientID}));
+						output.AddAttribute(HtmlTextWriterAttribute.Onclick, DropDownCalendar.GetCellString("elementToToggle", new string[]{"this", InputClientID}));
 					}
 				}
 
@@ -2427,7 +2471,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				{
 					if(!this.UsesCustomScheme)
 					{
-						src=this.Page.ClientScript.GetWebResourceUrl(typeof(CalendarCombo), this.InternalColorScheme.GetElementSchemeItemImage("jsDropDown.gif"));
+						src=this.Page.ClientScript.GetWebResourceUrl(typeof(CalendarCombo), this.InternalColorScheme.GetResourceName("jsDropDown.gif"));
 					}else{
 						src=GetDropDownImage();
 					}
@@ -2491,7 +2535,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				if(this.SupportsMozilla)
 				{
 					output.AddStyleAttribute("-moz-user-select", "none");
-					output.AddAttribute("onblur", dropDownCalendar.SerializeAttribute("calendarBlur", new string[]{InputClientID}));
+					output.AddAttribute("onblur", dropDownCalendar.GetCellString("calendarBlur", new string[]{InputClientID}));
 				}
 				int popupWidth= this.SupportsMozilla ? 200 * DropDownColumns : 150 * DropDownColumns;
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(popupWidth).ToString());
@@ -2505,12 +2549,12 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 					else if(this.UsesColorScheme)
 					{
 						
-						output.AddAttribute(HtmlTextWriterAttribute.Class, this.InternalColorScheme.GetElementSchemeItemName(Internal.CalendarSchemeElement.CalendarMonths));
+						output.AddAttribute(HtmlTextWriterAttribute.Class, this.InternalColorScheme.GetClassName(Internal.CalendarSchemeElement.CalendarMonths));
 					}
 					else
 					{
 						CalendarFormatStyle cpyCalendarMonths=new CalendarFormatStyle();
-						this.InternalColorScheme.AddElementCssStyle(cpyCalendarMonths, Internal.CalendarSchemeElement.CalendarMonths);
+						this.InternalColorScheme.ApplyDefaultStyle(cpyCalendarMonths, Internal.CalendarSchemeElement.CalendarMonths);
 						cpyCalendarMonths.AddAttributesToRender(output);
 					}
 				}
@@ -2565,7 +2609,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 							}
 							else
 							{
-								this.InternalColorScheme.AddElementCssStyle(tableStyle, Internal.CalendarSchemeElement.TodayButton);
+								this.InternalColorScheme.ApplyDefaultStyle(tableStyle, Internal.CalendarSchemeElement.TodayButton);
 								tableStyle.AddAttributesToRender(output);
 							}
 						}
@@ -2592,15 +2636,15 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 						
 						if(this.SupportsMozilla)
 						{
-							output.AddAttribute("CLICKELEM", DropDownCalendar.SerializeAttribute("todayButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventTodayButtonClick]!=null ? "1" : "0"}));
+							output.AddAttribute("CLICKELEM", DropDownCalendar.GetCellString("todayButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventTodayButtonClick]!=null ? "1" : "0"}));
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Onclick, DropDownCalendar.SerializeAttribute("todayButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventTodayButtonClick]!=null ? "1" : "0"}));
+							output.AddAttribute(HtmlTextWriterAttribute.Onclick, DropDownCalendar.GetCellString("todayButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventTodayButtonClick]!=null ? "1" : "0"}));
 						}
 
-						output.AddAttribute("HOVERELEM", DropDownCalendar.SerializeAttribute("todayButtonHover", new string[]{"this", InputClientID}));
-						output.AddAttribute("PRESSEDELEM", DropDownCalendar.SerializeAttribute("todayButtonOut", new string[]{"this", InputClientID}));
+						output.AddAttribute("HOVERELEM", DropDownCalendar.GetCellString("todayButtonHover", new string[]{"this", InputClientID}));
+						output.AddAttribute("PRESSEDELEM", DropDownCalendar.GetCellString("todayButtonOut", new string[]{"this", InputClientID}));
 						output.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
 
 						output.RenderBeginTag(HtmlTextWriterTag.Span);
@@ -2625,7 +2669,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 							}
 							else
 							{
-								this.InternalColorScheme.AddElementCssStyle(tableStyle, Internal.CalendarSchemeElement.NoneButton);
+								this.InternalColorScheme.ApplyDefaultStyle(tableStyle, Internal.CalendarSchemeElement.NoneButton);
 								tableStyle.AddAttributesToRender(output);
 							}
 						}
@@ -2653,13 +2697,13 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 
 						if(this.SupportsMozilla)
 						{
-							output.AddAttribute("CLICKELEM", DropDownCalendar.SerializeAttribute("noneButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventNoneButtonClick]!=null ? "1" : "0"}));
+							output.AddAttribute("CLICKELEM", DropDownCalendar.GetCellString("noneButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventNoneButtonClick]!=null ? "1" : "0"}));
 						}else{						
-							output.AddAttribute(HtmlTextWriterAttribute.Onclick, DropDownCalendar.SerializeAttribute("noneButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventNoneButtonClick]!=null ? "1" : "0"}));
+							output.AddAttribute(HtmlTextWriterAttribute.Onclick, DropDownCalendar.GetCellString("noneButtonClick", new string[]{"this", InputClientID, Events[CalendarCombo.EventNoneButtonClick]!=null ? "1" : "0"}));
 						}
 
-						output.AddAttribute("HOVERELEM", DropDownCalendar.SerializeAttribute("noneButtonHover", new string[]{"this", InputClientID}));
-						output.AddAttribute("PRESSEDELEM", DropDownCalendar.SerializeAttribute("noneButtonOut", new string[]{"this", InputClientID}));
+						output.AddAttribute("HOVERELEM", DropDownCalendar.GetCellString("noneButtonHover", new string[]{"this", InputClientID}));
+						output.AddAttribute("PRESSEDELEM", DropDownCalendar.GetCellString("noneButtonOut", new string[]{"this", InputClientID}));
 						output.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
 						output.RenderBeginTag(HtmlTextWriterTag.Span);
 						output.Write(NullButtonText);
@@ -2675,7 +2719,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		
 			if(SupportsUpLevelScripts)
 			{
-				DropDownCalendar.WriteMonth(output);
+				DropDownCalendar.Render(output);
 			}
 		}
 
@@ -2778,7 +2822,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		{
 			if(VisualStyle!=VisualStyle.Custom && VisualStyle!=VisualStyle.Standard)
 			{
-				Internal.ColorScheme scheme=InternalColorScheme;
+				Internal.JNSBS scheme=InternalColorScheme;
 			}
 			if(customSchemeItems==null)
 			{
@@ -2919,7 +2963,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		private string callBackEventArgument=String.Empty;
 		private string __cbCssStyle;
 		private StringBuilder __cbCssColorScheme = new StringBuilder(); 
-		private Internal.ColorScheme colorScheme;
+		private Internal.JNSBS colorScheme;
 		internal Hashtable customSchemeItems;
 		internal DateTime[] dateMonths;
 		private string callBackLoadingFormat="{0}&nbsp;<img src=\"{1}\" align=\"top\">";

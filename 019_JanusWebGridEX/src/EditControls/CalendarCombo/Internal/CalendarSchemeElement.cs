@@ -88,6 +88,16 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo.Internal
 		/// <summary>
 		/// Determines the DropDownPressedButton Button scheme element.
 		/// </summary>
-		DropDownPressedButton
+		DropDownPressedButton,
+
+		/// <summary>
+		/// Determines the DayBold scheme element.
+		/// </summary>
+		DayBold,
+
+		/// <summary>
+		/// Determines the scheme element of the calendar's other cells.
+		/// </summary>
+		Default
 	}
 }
