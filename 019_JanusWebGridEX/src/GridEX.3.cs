@@ -22,15 +22,15 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                if (this.acz == null)
+                if (this._totalRowStyle == null)
                 {
-                    this.acz = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
+                    this._totalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
                     if (this.IsTrackingViewState)
                     {
-                        ((IStateManager)this.acz).TrackViewState();
+                        ((IStateManager)this._totalRowStyle).TrackViewState();
                     }
                 }
-                return this.acz;
+                return this._totalRowStyle;
             }
         }
 
@@ -184,20 +184,20 @@ using Janus.Windows.Common.Layouts;
             return this.aez;
         }
 
-        internal JNSCD GetDefaultHelper()
+        internal JNSBE GetDefaultHelper()
         {
             if (this.adc == null)
             {
-                this.adc = new JNSCD(this);
+                this.adc = new JNSBE(this);
             }
             return this.adc;
         }
 
-        internal JNSCD GetSecondaryHelper()
+        internal JNSBE GetSecondaryHelper()
         {
             if (this.ade == null)
             {
-                this.ade = new JNSCD(this, true);
+                this.ade = new JNSBE(this, true);
             }
             return this.ade;
         }
@@ -233,11 +233,11 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                if (this.afa == null)
+                if (this._callBackClientTemplates == null)
                 {
-                    this.afa = new GridEXCallBackClientSideTemplates();
+                    this._callBackClientTemplates = new GridEXCallBackClientSideTemplates();
                 }
-                return this.afa;
+                return this._callBackClientTemplates;
             }
         }
 

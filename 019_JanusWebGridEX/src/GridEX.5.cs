@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX
         {
           JanusRow row = this.aeq.FilterRow;
           if (row != null)
-            return this.GetGridEXRow(row);
+            return this.b(row);
           else
             return null;
         }
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX
       {
         JanusRow jr = this.aeq.FilterRow;
         if (jr != null)
-          return this.GetGridEXRow(jr);
+          return this.b(jr);
         else
           return null;
 
@@ -139,14 +139,14 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.acl == null)
+        if (this._filterRowStyle == null)
         {
-          this.acl = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
+          this._filterRowStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
 
           if (this.IsTrackingViewState)
-            ((IStateManager) this.acl).TrackViewState();
+            ((IStateManager) this._filterRowStyle).TrackViewState();
         }
-        return this.acl;
+        return this._filterRowStyle;
       }
     }
     /// <summary>
@@ -157,13 +157,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.adb == null)
+        if (this._styles == null)
         {
-          this.adb = new GridEXFormatStyleCollection(this);
+          this._styles = new GridEXFormatStyleCollection(this);
           if (this.IsTrackingViewState)
-            (( IStateManager) this.adb).TrackViewState();
+            (( IStateManager) this._styles).TrackViewState();
         }
-        return this.adb;
+        return this._styles;
       }
     }
     /// <summary>
@@ -237,13 +237,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.acp == null)
+        if (this._groupRowStyle == null)
         {
-          this.acp = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
+          this._groupRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.acp).TrackViewState();
+            ((IStateManager) this._groupRowStyle).TrackViewState();
         }
-        return this.acp;
+        return this._groupRowStyle;
       }
     }
     /// <summary>
@@ -665,13 +665,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.afy == null)
+        if (this._layoutsCollection == null)
         {
-          this.afy = new GridEXLayoutCollection(this);
+          this._layoutsCollection = new GridEXLayoutCollection(this);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.afy).TrackViewState();
+            ((IStateManager) this._layoutsCollection).TrackViewState();
         }
-        return this.afy;
+        return this._layoutsCollection;
       }
     }
     /// <summary>
@@ -682,13 +682,13 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        if (this.act == null)
+        if (this._newRowStyle == null)
         {
-          this.act = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
+          this._newRowStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
           if (this.IsTrackingViewState)
-            ((IStateManager) this.act).TrackViewState();
+            ((IStateManager) this._newRowStyle).TrackViewState();
         }
-        return this.act;
+        return this._newRowStyle;
       }
     }
     /// <summary>

@@ -28,13 +28,13 @@ namespace Janus.Web.GridEX
 			bool updated = false;
 			try
 			{
-				if (ahc == null || ahc.a().Count == 0)
+				if (ahc == null || ahc.Items().Count == 0)
 				{
 					return true;
 				}
-				foreach (JanusRow key in ahc.a().Keys)
+				foreach (JanusRow key in ahc.Items().Keys)
 				{
-					GridEXRow row = ahc.a(key);
+					GridEXRow row = ahc[key];
 					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.c())
 					{
 						row.BeginEdit();
@@ -156,21 +156,6 @@ namespace Janus.Web.GridEX
 			return ResolveDataSource(DataSource, dataMember);
 		}
 
-		internal static System.Collections.Generic.List<Data.JNSBE> CreateDataItems(object source, GridEXTable table)
-		{
-			System.Collections.Generic.List<Data.JNSBE> items = new System.Collections.Generic.List<Data.JNSBE>();
-			if (source is IEnumerable)
-			{
-				IEnumerator enumerator = ((IEnumerable)source).GetEnumerator();
-				while (enumerator.MoveNext())
-				{
-					items.Add(new Data.JNSBE(enumerator.Current, table));
-				}
-			}
-
-			return items;
-		}
-
 		internal static object ResolveDataSource(object source)
 		{
 			return ResolveDataSource(source, "");
@@ -271,7 +256,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach (GridEXRow row in rows)
 			{
-				if (row.Position != -1 && row.RowType != RowType.GroupFooter && row.RowType != RowType.GroupHeader && (row.RowType != RowType.NewRecord || row.Table.a() != NewRowPosition.TopRow || row.Table.ParentTable != null))
+				if (row.Position != -1 && row.RowType != RowType.GroupFooter && row.RowType != RowType.GroupHeader && (row.RowType != RowType.NewRecord || row.Table.GetInheritedNewRowPosition() != NewRowPosition.TopRow || row.Table.ParentTable != null))
 				{
 					aeb = false;
 					return;
@@ -463,13 +448,13 @@ namespace Janus.Web.GridEX
 			if (PagingMode == PagingMode.AllRows)
 			{
 				int rowsInPage = 0;
-				PageNavigatorSettings.a("NumberOfRowsInResult", d());
+				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", d());
 				if (RepeatBrokenHierarchy && rows != null)
 				{
 					int firstIndex = 0, current = -1, counter = 0;
 					while (current == -1 && counter < rows.Length)
 					{
-						if (((Data.JNSBV)rows[counter].Tag).b >= 0)
+						if (((Data.JNSBV)rows[counter].Tag).rowPosition >= 0)
 						{
 							current = counter;
 						}
@@ -489,7 +474,7 @@ namespace Janus.Web.GridEX
 					{
 						row = rows[current];
 						rowsInPage = 0;
-						startPosition = ((Data.JNSBV)row.Tag).b;
+						startPosition = ((Data.JNSBV)row.Tag).rowPosition;
 						if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
 							firstRecord = row as JanusDataRow;
 						int parentLevels = 0;
@@ -522,7 +507,7 @@ namespace Janus.Web.GridEX
 									current++;
 								else
 								{
-									endPosition = ((Data.JNSBV)rows[current].Tag).b;
+									endPosition = ((Data.JNSBV)rows[current].Tag).rowPosition;
 									current = -1;
 								}
 								rowsInPage++;
@@ -534,7 +519,7 @@ namespace Janus.Web.GridEX
 						if (current == -1)
 							done = true;
 						else
-							endPosition = ((Data.JNSBV)rows[current - 1].Tag).b;
+							endPosition = ((Data.JNSBV)rows[current - 1].Tag).rowPosition;
 
 						agn.Add(new Triplet(startPosition, endPosition, rowsInPage));
 						if (sendFirstRecord)
@@ -580,7 +565,7 @@ namespace Janus.Web.GridEX
 										JanusRow candidate = rows[rowIndex];
 										if (candidate is JanusDataRow)
 										{
-											if (((Data.JNSBV)candidate.Tag).b >= pageStart && ((Data.JNSBV)candidate.Tag).b <= pageEnd)
+											if (((Data.JNSBV)candidate.Tag).rowPosition >= pageStart && ((Data.JNSBV)candidate.Tag).rowPosition <= pageEnd)
 												firstRecord = candidate as JanusDataRow;
 										}
 										rowIndex++;
@@ -621,7 +606,7 @@ namespace Janus.Web.GridEX
 				for (int index = 0; index < rows.Length; index++)
 				{
 					JanusRow row = rows[index];
-					if (((Data.JNSBV)row.Tag).b > -1)
+					if (((Data.JNSBV)row.Tag).rowPosition > -1)
 					{
 						lastRow = row;
 						if (((GridEXTable)row.Table).IsMainTable)
@@ -662,7 +647,7 @@ namespace Janus.Web.GridEX
 						}
 						if (parentCount > 0 && parentCount % i() == 0)
 						{
-							int rangeEnd = ((Data.JNSBV)row.Tag).b;
+							int rangeEnd = ((Data.JNSBV)row.Tag).rowPosition;
 							if (row.ChildrenLoaded && row.HasChildren())
 							{
 								ArrayList children = new ArrayList();
@@ -672,15 +657,15 @@ namespace Janus.Web.GridEX
 								{
 									for (int k = childRows.Length - 1; k >= 0; k--)
 									{
-										if (((Data.JNSBV)childRows[k].Tag).b != -1)
+										if (((Data.JNSBV)childRows[k].Tag).rowPosition != -1)
 										{
-											rangeEnd = ((Data.JNSBV)childRows[k].Tag).b;
+											rangeEnd = ((Data.JNSBV)childRows[k].Tag).rowPosition;
 											break;
 										}
 									}
 								}
 							}
-							if ((row is JanusGroupRow) && ((GridEXTable)row.Table).a() == GroupTotals.Always)
+							if ((row is JanusGroupRow) && ((GridEXTable)row.Table).GetInheritedGroupTotals() == GroupTotals.Always)
 								rangeEnd++;
 							if (sendFirstRecord)
 							{
@@ -709,7 +694,7 @@ namespace Janus.Web.GridEX
 				if (parentCount == 0 && agn.Count > 0)
 				{
 					Triplet lastRange = (Triplet)agn[agn.Count - 1];
-					lastRange.Second = ((Data.JNSBV)lastRow.Tag).b;
+					lastRange.Second = ((Data.JNSBV)lastRow.Tag).rowPosition;
 				}
 				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count > 0)
 				{
@@ -737,13 +722,13 @@ namespace Janus.Web.GridEX
 						{
 							if (index + 1 < topGroups.Count)
 							{
-								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).b - 1;
+								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).rowPosition - 1;
 								if (sendFirstRecord)
 									firstRecord = ((JanusRow)topGroups[index + 1]).GetDataRows(((JanusRow)topGroups[index + 1]).Table)[0] as JanusDataRow;
 							}
 							else
 							{
-								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).b;
+								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).rowPosition;
 								if (sendFirstRecord)
 									firstRecord = (topGroups[index] as JanusRow).GetDataRows((topGroups[index] as JanusRow).Table)[0] as JanusDataRow;
 							}
@@ -756,9 +741,9 @@ namespace Janus.Web.GridEX
 							}
 							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
 							if (index + 1 < topGroups.Count)
-								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).b;
+								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).rowPosition;
 							else
-								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).b + 1;
+								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).rowPosition + 1;
 							parentCount = rangeRowCount = 0;
 							pageCount++;
 						}
@@ -771,8 +756,8 @@ namespace Janus.Web.GridEX
 					if (parentCount == 0)
 					{
 						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
-						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).b;
-						if (RootTable.a() == NewRowPosition.BottomRow)
+						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
+						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
 						}
@@ -786,8 +771,8 @@ namespace Janus.Web.GridEX
 					else
 					{
 						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
-						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).b;
-						if (RootTable.a() == NewRowPosition.BottomRow)
+						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
+						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
 						}
@@ -801,7 +786,7 @@ namespace Janus.Web.GridEX
 							firstRecord = null;
 							for (int k = 0; k < groupRows.Length && firstRecord == null; k++)
 							{
-								if (groupRows[k] is JanusDataRow && ((Data.JNSBV)groupRows[k].Tag).b >= rangeStart)
+								if (groupRows[k] is JanusDataRow && ((Data.JNSBV)groupRows[k].Tag).rowPosition >= rangeStart)
 								{
 									firstRecord = groupRows[k] as JanusDataRow;
 								}
@@ -826,13 +811,13 @@ namespace Janus.Web.GridEX
 						firstRecord = null;
 					for (int k = 0; k < rows.Length; k++)
 					{
-						if (((Data.JNSBV)rows[k].Tag).b > -1)
+						if (((Data.JNSBV)rows[k].Tag).rowPosition > -1)
 						{
 							if (sendFirstRecord && firstRecord == null && rows[k] is JanusDataRow)
 								firstRecord = rows[k] as JanusDataRow;
 							if (first == -1)
-								first = ((Data.JNSBV)rows[k].Tag).b;
-							last = ((Data.JNSBV)rows[k].Tag).b;
+								first = ((Data.JNSBV)rows[k].Tag).rowPosition;
+							last = ((Data.JNSBV)rows[k].Tag).rowPosition;
 							if (rows[k] is JanusDataRow || rows[k] is DataHolderRow)
 							{
 								count++;
@@ -858,7 +843,7 @@ namespace Janus.Web.GridEX
 						pageCount = 0;
 					}
 				}
-				else if (rangeStart < ((Data.JNSBV)lastRow.Tag).b + 1)
+				else if (rangeStart < ((Data.JNSBV)lastRow.Tag).rowPosition + 1)
 				{
 
 					if (expandedGroups.Count > 0)
@@ -884,10 +869,10 @@ namespace Janus.Web.GridEX
 							JanusRow candidate = rows[k];
 							if (candidate is JanusDataRow)
 							{
-								if (((Data.JNSBV)candidate.Tag).b >= rangeStart)
+								if (((Data.JNSBV)candidate.Tag).rowPosition >= rangeStart)
 									firstRecord = candidate as JanusDataRow;
 							}
-							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.JNSBV)candidate.Tag).b >= rangeStart)
+							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.JNSBV)candidate.Tag).rowPosition >= rangeStart)
 							{
 								JanusRow[] dataRows = candidate.GetDataRows(candidate.Table);
 								if (dataRows != null && dataRows.Length > 0)
@@ -901,10 +886,10 @@ namespace Janus.Web.GridEX
 							ago = new ArrayList();
 						ago.Add(firstRecord);
 					}
-					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).b, rangeRowCount));
+					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
-				PageNavigatorSettings.a("NumberOfRowsInResult", totalRows);
+				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", totalRows);
 				return pageCount;
 			}
 			else

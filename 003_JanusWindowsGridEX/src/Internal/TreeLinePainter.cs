@@ -31,8 +31,8 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="treelines">Should tree lines be drawn.</param>
 		internal TreeLinePainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle)
 		{
-			if (drawingStyle.cal)
-				this.treeLineColor = ds.a().a(GridColors.Gridline);
+			if (drawingStyle.UseThemes)
+				this.treeLineColor = ds.ColorTable.GetColor(GridColors.Gridline);
 			else
 				this.treeLineColor = treelineColor;
 			this.paintTreeLines = treelines;
@@ -123,8 +123,8 @@ namespace Janus.Windows.GridEX.Internal
 				return;
 
 			GridEX gridEX = null;
-			if (item.a() != null)
-				gridEX = item.a().GridEX;
+			if (item.Table != null)
+				gridEX = item.Table.GridEX;
 			else if ((item.LayoutRow != null) && (item.LayoutRow.GridEXRow != null))
 				gridEX = item.LayoutRow.GridEXRow.GridEX;
 			ExpandBoxStyle expandBoxStyle = ExpandBoxStyle.Classic;
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Internal
 				expandBoxStyle = gridEX.HierarchicalExpandBoxStyle;
 				if (expandBoxStyle == ExpandBoxStyle.UseVisualStyle)
 				{
-					switch (ds.a())
+					switch (ds.VisualStyle)
 					{
 						case VisualStyle.VS2010:
 						case VisualStyle.Office2010:

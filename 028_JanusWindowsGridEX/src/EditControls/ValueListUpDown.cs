@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX.EditControls
           LicenseContext currentContext = LicenseManager.CurrentContext;
           try
           {
-            LicenseManager.CurrentContext = new JNSCL();
+            LicenseManager.CurrentContext = new JNSEK();
             LicenseManager.LockContext(ValueListUpDown.mLicenseLock);
             this.mLicense = (GridEXLicenseProvider.GridEXLicense) LicenseManager.Validate(typeof (ValueListUpDown), (object) this);
           }
@@ -90,6 +90,11 @@ namespace Janus.Windows.GridEX.EditControls
       get
       {
         return this.mValueList;
+      }
+      set
+      {
+        this.mValueList = value ?? new GridEXValueListItemCollection();
+        this.UpdateText();
       }
     }
 
@@ -148,7 +153,7 @@ namespace Janus.Windows.GridEX.EditControls
       if (!this.mAutoComplete || this.Text.Length <= 0)
         return;
       string str = this.Text;
-      GridEXValueListItem valueListItem = this.ValueList.FindItemStartingWith(this.Text);
+      GridEXValueListItem valueListItem = this.ValueList.SearchValueItem(this.Text);
       if (valueListItem != null)
       {
         this.Value = valueListItem.Value;
@@ -189,10 +194,10 @@ namespace Janus.Windows.GridEX.EditControls
           return;
         }
       }
-      if (JNSBB.IsNull(this.mValue))
+      if (JNSCK.IsNull(this.mValue))
         this.Text = "";
       else
-        this.Text = JNSBB.FormatValue(this.mValue);
+        this.Text = JNSCK.ToStringOrEmpty(this.mValue);
       this.mUpdatingText = false;
     }
 
