@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX.Export
 				if (row.Expanded || exporter.IncludeCollapsedRows)
 				{
 					foreach (GridEXRow childRow in row.GetChildRows())
-					if (childRow.p())
+					if (childRow.IsVisible)
 						StoreRow(model, exporter, childRow);
 				}
 				else
@@ -245,9 +245,9 @@ namespace Janus.Web.GridEX.Export
                     GridEXRow totalRow;
 					if (!row.Expanded)
 					{
-						if (row.Table.a() == GroupTotals.Always)
+						if (row.Table.GroupTotals == GroupTotals.Always)
 						{
-							totalRow = exporter.GridEX.b(((Janus.Data.JanusGroupRow) (row.a())).TotalRow);
+							totalRow = exporter.GridEX.b(((Janus.Data.JanusGroupRow) (row.LogicalRow)).TotalRow);
                             StoreRow(model, exporter, totalRow);
                             return;
 	                    }
@@ -263,7 +263,7 @@ namespace Janus.Web.GridEX.Export
 					if (row.Expanded || exporter.IncludeCollapsedRows)
 					{
 						foreach (GridEXRow childRow in row.GetChildRows())
-							if (childRow.p())
+							if (childRow.IsVisible)
 								StoreRow(model, exporter, childRow);
 					}
 
@@ -290,7 +290,7 @@ namespace Janus.Web.GridEX.Export
 			for(index = 0; index < row.Group.Index; index ++)
 			{
 				if (row.Table.Groups[index].Column != null)
-				    style = groupStyle.a(row.Table.Groups[index].Column.a());
+				    style = groupStyle.a(row.Table.Groups[index].Column.CellStyle);
 				else
 				    style = groupStyle;
 				cell = CreateCell(null, "");
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX.Export
             JNSAE caption = CreateCell(null, row.Group.GroupPrefix + " " + row.GroupCaption);
             caption.IsNull = true;
 			if (row.Group.Column != null)
-				style = groupStyle.a(row.Group.Column.a());
+				style = groupStyle.a(row.Group.Column.CellStyle);
 			else
 				style = groupStyle;
 			caption.Scheme.Initialize(style, grid);
@@ -342,7 +342,7 @@ namespace Janus.Web.GridEX.Export
 			}
 			else
 			{
-				caption.a(row.Table.Columns.b() + (row.Table.Groups.Count - row.Group.Index) - 1);
+				caption.a(row.Table.Columns.VisibleColumnCount + (row.Table.Groups.Count - row.Group.Index) - 1);
 				tableRow.GetItems().Add(caption);
 			}
 			model.Tables.Add(tableRow);
@@ -375,7 +375,7 @@ namespace Janus.Web.GridEX.Export
 				else
 				    groupColumn = row.Table.Groups[groupIndex].Column;
 				if (groupColumn != null)
-				    style = footerStyle.a(groupColumn.a());
+				    style = footerStyle.a(groupColumn.CellStyle);
 				else
 				    style = footerStyle;
 				for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
@@ -386,7 +386,7 @@ namespace Janus.Web.GridEX.Export
 				}
 			}
 			if (row.Group.Column != null)
-				style = footerStyle.a(row.Group.Column.a());
+				style = footerStyle.a(row.Group.Column.CellStyle);
 			else
 				style = footerStyle;
 			
@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX.Export
 						{
 							if (column.TotalFormatMode == FormatMode.UseIFormattable)
 							{
-								string formatted = column.a(row.Cells[column].Value, true);
+								string formatted = column.GetFormattedValue(row.Cells[column].Value, true);
 								if (formatted == row.Cells[column].Text)
 								{
 									cell.c(column.FormatString);
@@ -487,7 +487,7 @@ namespace Janus.Web.GridEX.Export
 						    			{
 						    				if (column.TotalFormatMode == FormatMode.UseIFormattable)
 						    				{
-						    					string formatted = column.a(row.Cells[column].Value, true);
+						    					string formatted = column.GetFormattedValue(row.Cells[column].Value, true);
 						    					if (formatted == row.Cells[column].Text)
 							    				{
 							    					cell.c(column.FormatString);
@@ -550,7 +550,7 @@ namespace Janus.Web.GridEX.Export
 				for (groupIndex = 0; groupIndex < row.Table.Groups.Count; groupIndex++)
 				{
 					if (row.Table.Groups[groupIndex].Column != null)
-					    style = baseStyle.a(row.Table.Groups[groupIndex].Column.a());
+					    style = baseStyle.a(row.Table.Groups[groupIndex].Column.CellStyle);
 					else
 					    style = baseStyle;
 					for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
@@ -561,10 +561,10 @@ namespace Janus.Web.GridEX.Export
 				    }
 				}
 			}
-			baseStyle = grid.a(row.Table, row.a());
+			baseStyle = grid.a(row.Table, row.Position);
 			GridEXFormatStyle rowStyle = null;
 			if ((row != null) && (((JNSS) row).StyleClass != null))
-			    rowStyle = baseStyle.a(((JNSS) row).StyleClass.a());
+			    rowStyle = baseStyle.a(((JNSS) row).StyleClass.StyleSheet);
 			if (rowStyle == null)
 				rowStyle = baseStyle.a(row.RowStyle);
 			int position;
@@ -578,7 +578,7 @@ namespace Janus.Web.GridEX.Export
 						GridEXFormatStyle columnStyle = rowStyle.a(column.CellStyle);
 						GridEXFormatStyle cellStyle = null;
 						if ((row.Cells[column] != null) && (((JNSS) row.Cells[column]).StyleClass != null))
-						    cellStyle = columnStyle.a(((JNSS) row.Cells[column]).StyleClass.a());
+						    cellStyle = columnStyle.a(((JNSS) row.Cells[column]).StyleClass.StyleSheet);
 						
 						if (cellStyle == null)
 							cellStyle = columnStyle.a(row.Cells[column].FormatStyle);
@@ -599,7 +599,7 @@ namespace Janus.Web.GridEX.Export
 						{
 							if (column.FormatMode == FormatMode.UseIFormattable)
 							{
-								string formatted = column.a(row.Cells[column].Value, true);
+								string formatted = column.GetFormattedValue(row.Cells[column].Value, true);
 								if (formatted == row.Cells[column].Text)
 								{
 									cell.c(column.FormatString);
@@ -652,7 +652,7 @@ namespace Janus.Web.GridEX.Export
 						    			{
 						    				if (column.FormatMode == FormatMode.UseIFormattable)
 						    				{
-						    					string formatted = column.a(row.Cells[column].Value, true);
+						    					string formatted = column.GetFormattedValue(row.Cells[column].Value, true);
 						    					if (formatted == row.Cells[column].Text)
 							    				{
 							    					cell.c(column.FormatString);
@@ -715,7 +715,7 @@ namespace Janus.Web.GridEX.Export
 				for (groupIndex = 0; groupIndex < row.Table.Groups.Count; groupIndex++)
 				{
 					if (row.Table.Groups[groupIndex].Column != null)
-					    style = baseStyle.a(row.Table.Groups[groupIndex].Column.a());
+					    style = baseStyle.a(row.Table.Groups[groupIndex].Column.CellStyle);
 					else
 					    style = baseStyle;
 					for (rowIndex = 0; rowIndex < rowCount; rowIndex++)
@@ -760,7 +760,7 @@ namespace Janus.Web.GridEX.Export
 						{
 							if (column.TotalFormatMode == FormatMode.UseIFormattable)
 							{
-								string formatted = column.a(row.Cells[column].Value, true);
+								string formatted = column.GetFormattedValue(row.Cells[column].Value, true);
 								if (formatted == row.Cells[column].Text)
 								{
 									cell.c(column.FormatString);
@@ -825,7 +825,7 @@ namespace Janus.Web.GridEX.Export
 						    			{
 						    				if (column.TotalFormatMode == FormatMode.UseIFormattable)
 						    				{
-						    					string formatted = column.a(row.Cells[column].Value, true);
+						    					string formatted = column.GetFormattedValue(row.Cells[column].Value, true);
 						    					if (formatted == row.Cells[column].Text)
 							    				{
 							    					cell.c(column.FormatString);
