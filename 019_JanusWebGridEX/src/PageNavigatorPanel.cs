@@ -291,14 +291,14 @@ namespace Janus.Web.GridEX.Design {
         
         protected override void FillFilteredProperties() {
             if (InDesigner) {
-                filteredProperties.Add("PreviousBlockTextTemplate", typeof(JNSN));
+                filteredProperties.Add("PreviousBlockTextTemplate", typeof(DesignTimeTemplateContent));
             }
             else {
                 filteredProperties.Add("PreviousBlockTextTemplate", typeof(GridEXClientSideTemplate));
             }
 
             if (InDesigner) {
-                filteredProperties.Add("PreviousBlockToolTipTemplate", typeof(JNSN));
+                filteredProperties.Add("PreviousBlockToolTipTemplate", typeof(DesignTimeTemplateContent));
             }
             else {
                 filteredProperties.Add("PreviousBlockToolTipTemplate", typeof(GridEXClientSideTemplate));

@@ -15,17 +15,17 @@ namespace Janus.Web.GridEX.Design {
             if ((context != null) && (context.Instance != null) && (provider != null)) {
                 edSvc = (IWindowsFormsEditorService)provider.GetService( typeof( IWindowsFormsEditorService ) );
                 if (edSvc != null) {
-                    FormatStylePropertyForm control = new FormatStylePropertyForm();
+                    GridEXFormatStyleEditorForm control = new GridEXFormatStyleEditorForm();
                     control.CreateControl();
-                    if (context.Instance is FormatStyleInfo) {
-                        control.SetFormatStyles(((FormatStyleInfo)context.Instance).GridEX.FormatStyles);
+                    if (context.Instance is GridEXTable) {
+                        control.SetFormatStyleCollection(((GridEXTable)context.Instance).GridEX.FormatStyles);
                     } else {
                         return value;
                     }
-                    control.SetSelectedFormatStyle((GridEXFormatStyle)value);
+                    control.SetCurrentStyle((GridEXFormatStyle)value);
                     edSvc.ShowDialog(control);
                     if (control.DialogResult == DialogResult.OK) {
-                        return control.GetSelectedValue();
+                        return control.GetCurrentStyle();
                     }
                 }
             }

@@ -227,20 +227,20 @@ namespace Janus.Web.GridEX.Design {
 
                 foreach (GridEXPageNavigatorPanel panel in Control.PageNavigatorSettings.TopPageNavigatorPanels) {
                     if (panel is GridEXPageNavigatorTemplatePanel) {
-                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Top such {0}", panel.Parent.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
+                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Top such {0}", panel.PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
                         panelGroup.AddTemplateDefinition(definition);
                     } else if (panel is GridEXPageNavigatorPageSelectorSliderPanel) {
-                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Top such {0}", panel.Parent.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
+                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Top such {0}", panel.PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
                         panelGroup.AddTemplateDefinition(definition);
                     }
                 }
 
                 foreach (GridEXPageNavigatorPanel panel in Control.PageNavigatorSettings.BottomPageNavigatorPanels) {
                     if (panel is GridEXPageNavigatorTemplatePanel) {
-                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Bottom such {0}", panel.Parent.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
+                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Bottom such {0}", panel.PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
                         panelGroup.AddTemplateDefinition(definition);
                     } else if (panel is GridEXPageNavigatorPageSelectorSliderPanel) {
-                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Bottom such {0}", panel.Parent.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
+                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Bottom such {0}", panel.PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
                         panelGroup.AddTemplateDefinition(definition);
                     }
                 }
@@ -452,7 +452,7 @@ namespace Janus.Web.GridEX.Design {
                         IDataSourceFieldSchema[] fields = schema.GetFields();
                         foreach (IDataSourceFieldSchema field in fields) {
                             if (field.PrimaryKey || field.IsReadOnly) {
-                                GridEXColumn col = Control.RootTable.Columns.GetColumnByName(field.Name);
+                                GridEXColumn col = Control.RootTable.Columns[field.Name];
                                 if (col != null) {
                                     col.EditType = EditType.NoEdit;
                                     col.ReadOnly = true;

@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX.Design
             else
             {
                 this._LocalFormatStyle = value;
-                if (this._LocalFormatStyle.IsReference())
+                if (this._LocalFormatStyle.IsOwnedByCollection())
                 {
                     this._ReferencedStyleRadioButton.Checked = true;
                     if (this._Collection != null)
@@ -192,7 +192,7 @@ namespace Janus.Web.GridEX.Design
             if (this._DefaultStyleRadioButton.Checked)
             {
                 this._StylesList.Visible = false;
-                if (this._LocalFormatStyle.IsReference())
+                if (this._LocalFormatStyle.IsOwnedByCollection())
                 {
                     this._LocalFormatStyle = new GridEXFormatStyle();
                 }

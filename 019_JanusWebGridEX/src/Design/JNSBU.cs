@@ -44,25 +44,25 @@ namespace Janus.Web.GridEX.Design
 
 		protected override void FillFilteredProperties()
 		{
-			tags.Add( "gridEXRowPositionCollectionJ", typeof( Janus.Web.Common.JanusItem ) );
-			tags.Add( "PageNavigatorEmptyPanelJ", typeof( GridEXPageNavigatorEmptyPanel ) );
-			tags.Add( "PageNavigatorItemCountPanelJ", typeof( GridEXPageNavigatorItemCountPanel ) );
-			tags.Add( "PageNavigatorNextBlockPanelJ", typeof( GridEXPageNavigatorNextBlockPanel ) );
-			tags.Add( "PageNavigatorNextPagePanelJ", typeof( GridEXPageNavigatorNextPagePanel ) );
-			tags.Add( "PageNavigatorPageSelectorDropDownPanelJ", typeof( GridEXPageNavigatorPageSelectorDropDownPanel ) );
-			tags.Add( "PageNavigatorPageSizeSelectorDropDownPanelJ", typeof( GridEXPageNavigatorPageSizeSelectorDropDownPanel ) );
-			tags.Add( "PageNavigatorPreviousBlockPanelJ", typeof( GridEXPageNavigatorPreviousBlockPanel ) );
-			tags.Add( "PageNavigatorPreviousPagePanelJ", typeof( GridEXPageNavigatorPreviousPagePanel ) );
-			tags.Add( "PageNavigatorTemplatePanelJ", typeof( GridEXPageNavigatorTemplatePanel ) );
-			tags.Add( "PageSelectorSliderPanelJ", typeof( GridEXPageNavigatorPageSelectorSliderPanel ) );
+			filteredProperties.Add( "gridEXRowPositionCollectionJ", typeof( Janus.Web.Common.JanusItem ) );
+			filteredProperties.Add( "PageNavigatorEmptyPanelJ", typeof( GridEXPageNavigatorEmptyPanel ) );
+			filteredProperties.Add( "PageNavigatorItemCountPanelJ", typeof( GridEXPageNavigatorItemCountPanel ) );
+			filteredProperties.Add( "PageNavigatorNextBlockPanelJ", typeof( GridEXPageNavigatorNextBlockPanel ) );
+			filteredProperties.Add( "PageNavigatorNextPagePanelJ", typeof( GridEXPageNavigatorNextPagePanel ) );
+			filteredProperties.Add( "PageNavigatorPageSelectorDropDownPanelJ", typeof( GridEXPageNavigatorPageSelectorDropDownPanel ) );
+			filteredProperties.Add( "PageNavigatorPageSizeSelectorDropDownPanelJ", typeof( GridEXPageNavigatorPageSizeSelectorDropDownPanel ) );
+			filteredProperties.Add( "PageNavigatorPreviousBlockPanelJ", typeof( GridEXPageNavigatorPreviousBlockPanel ) );
+			filteredProperties.Add( "PageNavigatorPreviousPagePanelJ", typeof( GridEXPageNavigatorPreviousPagePanel ) );
+			filteredProperties.Add( "PageNavigatorTemplatePanelJ", typeof( GridEXPageNavigatorTemplatePanel ) );
+			filteredProperties.Add( "PageSelectorSliderPanelJ", typeof( GridEXPageNavigatorPageSelectorSliderPanel ) );
 
 			if ( this.InDesigner )
 			{
-				tags.Add( "JanusRowJ", typeof( JNSN ) );
+				filteredProperties.Add( "JanusRowJ", typeof( DesignTimeTemplateContent ) );
 			}
 			else
 			{
-				tags.Add( "JanusRowJ", typeof( GridEXPageNavigatorTemplate ) );
+				filteredProperties.Add( "JanusRowJ", typeof( GridEXPageNavigatorTemplate ) );
 			}
 		}
 	}

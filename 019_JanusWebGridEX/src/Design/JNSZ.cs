@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.Design
             filteredProperties.Add(a.asl("ᓓᓠᓐᒣᒰᓛᓒᓍᒮᓁᒿᓊᓕᓞᓎᒵᓒᓜᓝᒲᓝᓎᓖ"), typeof(GridEXValueListItem));
 
             if (InDesigner)
-                filteredProperties.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(JNSN));
+                filteredProperties.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(DesignTimeTemplateContent));
             else
                 filteredProperties.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(GridEXCellTemplate));
         }
