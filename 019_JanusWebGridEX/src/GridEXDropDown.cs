@@ -14,11 +14,14 @@ namespace Janus.Web.GridEX
 	/// Represents a ComboBox control that drops down a GridEX control (<see cref="Janus.Web.GridEX.GridEX"/>) to select a value.
 	/// </summary>
 	[ToolboxItem(false)]
-	[ControlBuilder(typeof(Janus.Web.GridEX.Design.GridEXDropDownControlBuilder))]
+	[ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSAA))]
 	[ParseChildren(false)]
 	[PersistChildren(false)]
 	public class GridEXDropDown : GridEX, IJanusXmlLayoutsSupport
 	{
+		// Starts the keys of the drop-down's own view state entries, apart from the grid's.
+		private const string ViewStateKeyPrefix = "DropDown.";
+
 	[EditorBrowsable(EditorBrowsableState.Never)]
 		public GridEXDropDown()
 		{
@@ -1212,17 +1215,17 @@ return null;
 
 internal Janus.Data.JanusRow FindItemInternal(object value)
 {
-if (this.DataManager.RootRow != null)
+if (this.GridDataBinder.RootRow != null)
 {
-     GridEXColumn col = this.Columns.FindColumn(this.ValueMember);
+     GridEXColumn col = this.Columns[this.ValueMember];
      if (col != null)
      {
          Janus.Data.JanusRow[] rows = null;
-         rows = ((Janus.Data.JanusRow)this.DataManager.RootRow).GetDataRows(this.RootTable);
+         rows = ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable);
          foreach (Janus.Data.JanusRow row in rows)
          {
              object itemValue = row.GetValue(col);
-             if (ValueComparer.CompareResults(itemValue, value, null, true) == 0)
+             if (Janus.Web.GridEX.Internal.JNSBQ.CompareValues(itemValue, value, null, true) == 0)
                  return row;
          }
      }
@@ -1234,18 +1237,18 @@ internal void CheckItems(object[] values)
 {
 if (values == null || values.Length == 0)
     return;
-if (this.DataManager.RootRow != null)
+if (this.GridDataBinder.RootRow != null)
 {
-     GridEXColumn col = this.Columns.FindColumn(this.ValueMember);
+     GridEXColumn col = this.Columns[this.ValueMember];
      Janus.Data.JanusRow[] rows = null;
-     rows = ((Janus.Data.JanusRow)this.DataManager.RootRow).GetDataRows(this.RootTable);
+     rows = ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable);
 
      foreach (Janus.Data.JanusRow row in rows)
      {
          object itemValue = row.GetValue(col);
          foreach (object currVal in values)
          {
-             if (ValueComparer.CompareResults(itemValue, currVal, null, true) == 0)
+             if (Janus.Web.GridEX.Internal.JNSBQ.CompareValues(itemValue, currVal, null, true) == 0)
              {
                  row.IsChecked = true;
                  break;
@@ -1259,7 +1262,7 @@ private GridEXColumn ValueColumn()
 {
 if (this.valueColumn == null)
 {
-this.valueColumn = this.Columns.FindColumn(this.ValueMember);
+this.valueColumn = this.Columns[this.ValueMember];
 }
 return this.valueColumn;
 }
@@ -1268,33 +1271,33 @@ private GridEXColumn DisplayColumn()
 {
 if (this.displayColumn == null)
 {
-this.displayColumn = this.Columns.FindColumn(this.DisplayMember);
+this.displayColumn = this.Columns[this.DisplayMember];
 }
 return this.displayColumn;
 }
 internal string getDisplayText(object value)
 {
-	if (this.DataManager.RootRow != null)
+	if (this.GridDataBinder.RootRow != null)
 	{
-	    Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.DataManager.RootRow).GetLoadedDataRows(this.RootTable);
+	    Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetLoadedDataRows(this.RootTable);
 	    foreach (Janus.Data.JanusRow row in rows)
 	    {
 	        object rowValue = row.GetValue(this.ValueColumn());
-	        if (ValueComparer.CompareResults(rowValue, value, null, true) == 0)
+	        if (Janus.Web.GridEX.Internal.JNSBQ.CompareValues(rowValue, value, null, true) == 0)
 	        {
 	            value = row.GetValue(this.DisplayColumn());
 	            break;
 	        }
 	    }
 	}
-	if (DataConvert.IsDBNull(value))
+	if (Convert.IsDBNull(value))
 	    return string.Empty;
 	else
-		return DataConvert.ToStr(value);
+		return Janus.Web.GridEX.Internal.JNSBQ.ConvertToString(value);
 }
 internal object getValue(GridEXRow row)
 		{
-			GridEXColumn column = this.Columns.FindColumn(this.ValueMember);
+			GridEXColumn column = this.Columns[this.ValueMember];
 			if (column != null)
 			{
 				return column.GetValue(row);
@@ -1333,7 +1336,7 @@ internal object getValueByMember(object val)
 Janus.Data.JanusRow row = this.FindItemInternal(val);
 if (row != null)
 {
-    GridEXColumn col = this.Columns.FindColumn(this.DisplayMember);
+    GridEXColumn col = this.Columns[this.DisplayMember];
     if (col != null)
         return row.GetValue(col);
 }
@@ -1345,9 +1348,9 @@ internal string getImageByMember(object val)
 Janus.Data.JanusRow row = this.FindItemInternal(val);
 if (row != null)
 {
-    GridEXColumn col = this.Columns.FindColumn(this.ImageMember);
+    GridEXColumn col = this.Columns[this.ImageMember];
     if (col != null)
-        return DataConvert.ToStr(row.GetValue(col));
+        return Janus.Web.GridEX.Internal.JNSBQ.ConvertToString(row.GetValue(col));
 }
 return string.Empty;
 }
