@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
     [ParseChildren(false)]
     [PersistChildren(false)]
-    [ControlBuilder(typeof(PageNavigatorSettingsControlBuilder))]
+    [ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSBU))]
     public class GridEXPageNavigatorSettings:IJanusXmlLayoutsSupport,IParserAccessor,IStateManager
     {
     	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
