@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX.EditControls
 		/// A GridEXDropDown object with holds the collection of items to show into the drop down object of a combo box.
 		/// </summary>
 		protected internal GridEXDropDown dropDown;
-        private EditControlAppearance _appearance;
+        private Internal.JNSBS _appearance;
         private bool _isPrerendered;
         private bool _isCallBack;
         private string _args = String.Empty;
@@ -570,12 +570,12 @@ namespace Janus.Web.GridEX.EditControls
         }
 
         #region Appearance Management
-        internal EditControlAppearance Appearance
+        internal Internal.JNSBS Appearance
         {
             get
             {
                 if(this._appearance == null)
-                    this._appearance = new EditControlAppearance(this, this.VisualStyle);
+                    this._appearance = new Internal.JNSBS(this, this.VisualStyle);
                 return this._appearance;
             }
         }
@@ -622,7 +622,7 @@ namespace Janus.Web.GridEX.EditControls
         {
             if (this.Appearance != null)
             {
-                string fileUrl = this.Page.ClientScript.GetWebResourceUrl(typeof(ComboBase), this.Appearance.EmbeddedFile);
+                string fileUrl = this.Page.ClientScript.GetWebResourceUrl(typeof(ComboBase), this.Appearance.GetWebResourceFolderUrl());
                 if (this.IsAJAXCallback)
                 {
                     this.cssFile.Append(fileUrl);
@@ -668,11 +668,11 @@ namespace Janus.Web.GridEX.EditControls
 		
         protected virtual void AddDropDownAttributeCore(HtmlTextWriter writer,GridEXRow row)
         {
-            object o = row.GetValue(DropDownList.Columns.GetColumnIndex(this.ValueMember));
+            object o = row.GetValue(this.ValueMember);
             if (!JNSBQ.IsNull(o))
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, JNSBQ.ConvertToString(o), true);
 
-            o = row.GetValue(DropDownList.Columns.GetColumnIndex(this.DisplayMember));
+            o = row.GetValue(this.DisplayMember);
             if (!JNSBQ.IsNull(o))
                 writer.AddAttribute(EncodedStrings.Decode("ᓍᓖ"), JNSBQ.ConvertToString(o), true);
         }
@@ -711,7 +711,7 @@ namespace Janus.Web.GridEX.EditControls
                 writer.RenderBeginTag(HtmlTextWriterTag.Div);
 				
                 GridEXFormatStyle cStyle = new GridEXFormatStyle();
-                cStyle.CloneControlStyle(this.ControlStyle);
+                cStyle.CopyFrom(this.ControlStyle);
 				
                 writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
                 writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
@@ -739,7 +739,7 @@ namespace Janus.Web.GridEX.EditControls
                             writer.AddAttribute(HtmlTextWriterAttribute.Class, this.DropDownList.SchemeItems[GridEXSchemeItem.DropDownEditor]);
                         }
                         else
-                            writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Appearance.GetSchemeName(0));
+                            writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Appearance.GetSchemeElement(0));
                     }
                     else if (this.UsesDesignColorScheme)
                     {
@@ -810,9 +810,9 @@ namespace Janus.Web.GridEX.EditControls
                         }
                         else
                         {
-                            writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Appearance.GetSchemeName(1));
-                            dropdownbuttonscheme = this.Appearance.GetSchemeName(1);
-                            dropdownbuttonhotscheme = this.Appearance.GetSchemeName(2);
+                            writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Appearance.GetSchemeElement(1));
+                            dropdownbuttonscheme = this.Appearance.GetSchemeElement(1);
+                            dropdownbuttonhotscheme = this.Appearance.GetSchemeElement(2);
                         }
                         writer.AddAttribute(EncodedStrings.Decode("ᓘᓗᓖᓘᓞᓜᓎᓘᓟᓎᓛ"), string.Format("GEX_dropDownButtonMouseMove(event,'{0}')", dropdownbuttonhotscheme));
                         writer.AddAttribute(EncodedStrings.Decode("ᓘᓗᓖᓘᓞᓜᓎᓘᓞᓝ"), string.Format("GEX_dropDownButtonMouseOut(event,'{0}')", dropdownbuttonscheme));

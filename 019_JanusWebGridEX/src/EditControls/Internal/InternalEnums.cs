@@ -9,12 +9,12 @@ namespace Janus.Web.GridEX.EditControls.Internal
         CheckedComboBoxCell,
         CheckedComboBoxButton,
         CheckedComboBoxHotButton,
-        OuterContainer,
+        OuterContainer = ComboBoxEditor,
         Input,
         InputInvalid,
         MainPopupContainer,
         PopupInnerContainer,
-        PopupButton,
+        PopupButton = DropDownButton,
         PopupButtonInvalid
     }
 
