@@ -328,13 +328,13 @@ namespace Janus.Web.GridEX.EditControls
             {
                 if (value != null)
                 {
-                    // Converts each item to its value with FindItemValue and assigns the result
+                    // Converts each item to its value with the drop-down's getValue and assigns the result
                     // through CheckedValues, so item and value views always share one list.
                     object[] newValues = new object[value.Length];
                     for (int i = 0; i < value.Length; i++)
                     {
                         object item = value[i];
-                        object newItem = DropDownList.FindItemValue(item);
+                        object newItem = DropDownList.getValue(item);
                         newValues[i] = newItem;
                     }
                     this.CheckedValues = newValues;
@@ -383,7 +383,7 @@ namespace Janus.Web.GridEX.EditControls
                             this.checkedItems.Add(this.CreateCheckedItemInfo(val));
                         // Keeps the drop-down's checkbox state matching the new values; a null set
                         // unchecks every record instead.
-                        DropDownList.EnsureChecked(value);
+                        DropDownList.CheckItems(value);
                     }
                     else
                         DropDownList.UnCheckAllRecords();
@@ -414,7 +414,7 @@ namespace Janus.Web.GridEX.EditControls
                 // The two lists are matched by position. For example, txt "x_0,undefined" with
                 // value "a,b" gives the value of row x_0 in the ValueMember column, then "b".
                 string[] values = value.Split(',');
-                GridEXColumn col = DropDownList.Columns.Find(ValueMember);
+                GridEXColumn col = DropDownList.Columns[ValueMember];
                 string[] arr = txt.Split(',');
                 newValues = new object[arr.Length];
 
@@ -437,7 +437,7 @@ namespace Janus.Web.GridEX.EditControls
                     {
                         // Looks the row up by its client id and reads the ValueMember column; if
                         // no row matches, the slot stays null.
-                        JanusRow row = DropDownList.ItemCollection.FindRow(arr[i]);
+                        JanusRow row = DropDownList.FindItemInternal(arr[i]);
                         if (row != null)
                             newValues[i] = row.GetValue(col);
                     }
@@ -461,7 +461,7 @@ namespace Janus.Web.GridEX.EditControls
                 for (int i = 0; i < rows.Length; i++)
                 {
                     GridEXRow row = rows[i];
-                    checkedValues[i] = DropDownList.GetValue(row);
+                    checkedValues[i] = DropDownList.getValue(row.DataRow);
                 }
                 return checkedValues;
             }
@@ -519,7 +519,7 @@ namespace Janus.Web.GridEX.EditControls
             // the index stays 0 and the text is the value's string form, where null becomes "".
             CheckedItemInfo info = new CheckedItemInfo();
             info.Value = value;
-            JanusRow row = this.DropDownList.FindRow(value);
+            JanusRow row = this.DropDownList.FindItemInternal(value);
             if (row == null || row.DataRow == null)
             {
                 // For Value Lists.
@@ -534,7 +534,7 @@ namespace Janus.Web.GridEX.EditControls
                 info.RowIndex = ((Data.RowTagInfo)row.Tag).VisibleRowIndex;                
                 info.NotInList = false;
                 if (this.DropDownList.ReplaceValues)
-                    info.Text = this.DropDownList.GetDisplayValue(value);
+                    info.Text = this.DropDownList.getDisplayText(value);
                 else
                     info.Text = string.Empty + value;
             }
@@ -908,7 +908,7 @@ namespace Janus.Web.GridEX.EditControls
             {
                 if (builder.Length > 0)
                     builder.Append(",");
-                builder.AppendFormat("'{0}'", InternalUtils.GetJavaScriptString(val));
+                builder.AppendFormat("'{0}'", System.Web.HttpUtility.JavaScriptStringEncode(Janus.Web.GridEX.Internal.JNSBQ.ConvertToString(val)));
             }
             return string.Format("new Array({0})", builder.ToString());
         }
@@ -1290,11 +1290,11 @@ namespace Janus.Web.GridEX.EditControls
             // cell.
             foreach (GridEXValueListItem oItem in list)
             {
-                writer.AddAttribute(HtmlTextWriterAttribute.Value, InternalUtils.GetJavaScriptString(oItem.Value), true);
+                writer.AddAttribute(HtmlTextWriterAttribute.Value, System.Web.HttpUtility.JavaScriptStringEncode(Janus.Web.GridEX.Internal.JNSBQ.ConvertToString(oItem.Value)), true);
 
                 // Tables that have child tables get an extra "childtable" class ahead of the
                 // layout class.
-                if (!column.Table.ChildTables())
+                if (column.Table.ChildTables.Count == 0)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, styleColor.ClassName);                             
                 }
@@ -1362,7 +1362,7 @@ namespace Janus.Web.GridEX.EditControls
                 if (this.UsesCustomScheme)
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, this.DropDownList.SchemeItems[GridEXSchemeItem.CheckedComboBoxButtons]);
                 else
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButtons));
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxButtons));
             }
             else
             {
@@ -1388,7 +1388,7 @@ namespace Janus.Web.GridEX.EditControls
                 if (this.UsesCustomScheme)
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, this.DropDownList.SchemeItems[GridEXSchemeItem.CheckedComboBoxCell]);
                 else
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxCell));
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxCell));
             }
             else
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
@@ -1403,7 +1403,7 @@ namespace Janus.Web.GridEX.EditControls
                 if (this.UsesCustomScheme)
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, this.DropDownList.SchemeItems[GridEXSchemeItem.CheckedComboBoxButton]);
                 else
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButton));
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxButton));
             }
             writer.AddAttribute(HtmlTextWriterAttribute.Value, this.ButtonOKText);            
             this.ControlStyle.AddAttributesToRender(writer);
@@ -1417,8 +1417,8 @@ namespace Janus.Web.GridEX.EditControls
                 }
                 else
                 {
-                    classButton = base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButton);
-                    classButtonHot = base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxHotButton);
+                    classButton = base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxButton);
+                    classButtonHot = base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxHotButton);
                 }
                 writer.AddAttribute("onmouseover", String.Format("JCheckedCombo_OnMouseDown('{0}_DropDownList', this,\"{1}\");", this.ClientID, classButton));
                 writer.AddAttribute("onmouseout", String.Format("JCheckedCombo_OnBlur('{0}_DropDownList', this,\"{1}\");", this.ClientID, classButtonHot));
@@ -1445,7 +1445,7 @@ namespace Janus.Web.GridEX.EditControls
                 if (this.UsesCustomScheme)
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, this.DropDownList.SchemeItems[GridEXSchemeItem.CheckedComboBoxButton]);
                 else
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButton));
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxButton));
             }
             writer.AddAttribute(HtmlTextWriterAttribute.Value, this.ButtonCancelText);
             this.ControlStyle.AddAttributesToRender(writer);
@@ -1459,8 +1459,8 @@ namespace Janus.Web.GridEX.EditControls
                 }
                 else
                 {
-                    classButton = base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxButton);
-                    classButtonHot = base.OwnerGridEX.GetGridCssClass(GridElement.CheckedComboBoxHotButton);
+                    classButton = base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxButton);
+                    classButtonHot = base.Appearance.GetSchemeElement((int)Internal.ComboBaseSchemeElement.CheckedComboBoxHotButton);
                 }
                 writer.AddAttribute("onmouseover", String.Format("JCheckedCombo_OnMouseDown('{0}_DropDownList', this,\"{1}\");", this.ClientID, classButton));
                 writer.AddAttribute("onmouseout", String.Format("JCheckedCombo_OnBlur('{0}_DropDownList', this,\"{1}\");", this.ClientID, classButtonHot));

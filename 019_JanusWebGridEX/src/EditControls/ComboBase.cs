@@ -30,6 +30,14 @@ namespace Janus.Web.GridEX.EditControls
 		/// A GridEXDropDown object with holds the collection of items to show into the drop down object of a combo box.
 		/// </summary>
 		protected internal GridEXDropDown dropDown;
+
+		/// <summary>
+		/// Suffixes, after a ClientID, of the hidden fields a combo posts back: the drop-down's values, the combo's
+		/// value and the edit action.
+		/// </summary>
+		protected const string ComboBaseValueFieldSuffix = "_Values";
+		protected const string ComboBaseEditActionFieldSuffix = "_EditAction";
+		protected readonly string ComboValueFieldSuffix = "_Value";
         private Internal.JNSBS _appearance;
         private bool _isPrerendered;
         private bool _isCallBack;
