@@ -461,7 +461,7 @@ namespace Janus.Web.GridEX.EditControls
                 for (int i = 0; i < rows.Length; i++)
                 {
                     GridEXRow row = rows[i];
-                    checkedValues[i] = DropDownList.getValue(row.DataRow);
+                    checkedValues[i] = DropDownList.getValue(row);
                 }
                 return checkedValues;
             }
