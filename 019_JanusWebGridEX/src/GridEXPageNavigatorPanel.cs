@@ -136,12 +136,12 @@ namespace Janus.Web.GridEX
 
         internal GridEXPageNavigatorSettings PageNavigatorSettings
         { 
-            get{ return this.ParentCollection.OwnerSettings;}
+            get{ return this.ParentCollection.GetSettings();}
         }
 
         internal GridEX OwnerControl
         {
-            get { return this.PageNavigatorSettings.OwnerControl; }
+            get { return this.PageNavigatorSettings.Owner; }
         }
 
         protected internal StateBag ViewState
