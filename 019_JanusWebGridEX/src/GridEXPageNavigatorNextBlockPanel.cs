@@ -24,8 +24,8 @@ namespace Janus.Web.GridEX
 		public GridEXPageNavigatorNextBlockPanel()
 			: base()
 		{
-			Align = PageNavigatorAlign.Right;
-			Type = PageNavigatorPanel.NextBlock;
+			Align = "right";
+			panelValue = PageNavigatorPanel.NextBlock;
 		}
 
 	#region Public Properties

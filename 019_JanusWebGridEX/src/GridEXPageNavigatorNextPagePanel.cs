@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX
 		public GridEXPageNavigatorNextPagePanel()
 		{
 			Align = "left";
-			nType = PageNavigatorPanel.NextPage;
+			panelValue = PageNavigatorPanel.NextPage;
 		}
 		[DefaultValue("jsNextPageBlue.gif")]
 		[Description("Gets or sets a value containing the image to use in the next page link.")]

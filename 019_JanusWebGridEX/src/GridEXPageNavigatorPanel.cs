@@ -304,6 +304,13 @@ namespace Janus.Web.GridEX
 
         #region IStateManager Members
 
+        // Marks every value the panel holds as changed, so that its view state saves them all.
+        internal void InternalClearDefaultState()
+        {
+            if (this.state != null)
+                this.state.SetDirty(true);
+        }
+
         internal void ResetState()
         {
             if (this.state != null)

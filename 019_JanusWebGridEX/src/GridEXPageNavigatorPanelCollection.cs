@@ -206,7 +206,7 @@ namespace Janus.Web.GridEX
                 for (int	i = 0; i < List.Count; i++)
                 {
                     GridEXPageNavigatorPanel panel = (GridEXPageNavigatorPanel)List[i];
-                    pairs[i] = new Pair(panel.PanelType,((IStateManager)panel).SaveViewState());
+                    pairs[i] = new Pair(panel.PanelIdentifier,((IStateManager)panel).SaveViewState());
                 }
                 
                 // The array is returned only if at least one panel has state; if none do, the
@@ -234,7 +234,7 @@ namespace Janus.Web.GridEX
                     if (savedState != null)
                     {
                         indexes.Add(i);
-                        savedStates.Add(new Pair(panel.PanelType,savedState));
+                        savedStates.Add(new Pair(panel.PanelIdentifier,savedState));
                     }
                 }
                 if (indexes.Count > 0)
@@ -296,7 +296,7 @@ namespace Janus.Web.GridEX
                 if(info != null)
                 {
                     GridEXPageNavigatorPanel substitute = (GridEXPageNavigatorPanel)substituteList[j];
-                    GridEXPageNavigatorPanel panel = CreateInstance(substitute.PanelType);
+                    GridEXPageNavigatorPanel panel = CreateInstance(substitute.PanelIdentifier);
                     
                     // A panel created while tracking is tracked before it receives its values, and
                     // the list switches to the full save form.
@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX
                     }
                     info.DeserializeObject(panel);
 
-                    panel.Collection = this;
+                    panel.ParentCollection = this;
                 }
             }
 
@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX
         {
             // A panel may belong to one collection only; OnClear resets the back-reference, so a
             // panel from a cleared collection can be added again.
-            if(panel.Collection !=null)
+            if(panel.ParentCollection !=null)
             {
                 // Panel already assigned to a collection.
                 throw new InvalidOperationException();
@@ -370,7 +370,7 @@ namespace Janus.Web.GridEX
             }
 
             // The back-reference is set last, after the panel is in the list.
-            panel.Collection = this;
+            panel.ParentCollection = this;
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
         
             if(panel !=null)
             {
-                panel.Collection = this;
+                panel.ParentCollection = this;
             }
 
             return panel;
@@ -539,7 +539,7 @@ namespace Janus.Web.GridEX
 
             foreach (GridEXPageNavigatorPanel panel in this)
             {
-                panel.Collection = null;
+                panel.ParentCollection = null;
             }
         }
 

@@ -240,7 +240,7 @@ namespace Janus.Web.GridEX
                                 s += ",";
                             }
 
-                            int ix = panels[i].InternalGetActualIndex();
+                            int ix = panels[i].Index;
                             if (ix == -1)
                             {
                                 ix = 0;
@@ -493,7 +493,7 @@ namespace Janus.Web.GridEX
                         if (i > 0)
                             sb.Append(",");
 
-                        int index = pageselector.InternalGetActualIndex();
+                        int index = pageselector.Index;
                         if (index == -1)
                         {
                             index = 0;
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX
                         if (i > 0)
                             sb.Append(",");
 
-                        int index = pageselector.InternalGetActualIndex();
+                        int index = pageselector.Index;
                         if (index == -1)
                         {
                             index = 0;
@@ -846,12 +846,12 @@ namespace Janus.Web.GridEX
             else if (value is GridEXPageNavigatorPanel)
             {
                 GridEXPageNavigatorPanel panel = (GridEXPageNavigatorPanel)value;
-                if (panel.internalPosition == 1)
+                if (panel.panelOrder == 1)
                 {
                     if (this.top == null) this.top = new GridEXPageNavigatorPanelCollection(this);
                     this.top.Add(panel);
                 }
-                else if (panel.internalPosition == 0)
+                else if (panel.panelOrder == 0)
                 {
                     if (this.bottom == null) this.bottom = new GridEXPageNavigatorPanelCollection(this);
                     this.bottom.Add(panel);
@@ -1125,14 +1125,14 @@ namespace Janus.Web.GridEX
             {
                 foreach (GridEXPageNavigatorPanel panel in this.TopPageNavigatorPanels)
                 {
-                    panel.Initialize(writer, formatStyle);
+                    panel.RenderInternal(writer, formatStyle);
                 }
             }
             else if (this.configuredValue == 2)
             {
                 foreach (GridEXPageNavigatorPanel panel in this.BottomPageNavigatorPanels)
                 {
-                    panel.Initialize(writer, formatStyle);
+                    panel.RenderInternal(writer, formatStyle);
                 }
             }
             writer.RenderEndTag();

@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX
         public GridEXPageNavigatorTemplatePanel() : base()
         {
             this.Align = StringResources.PageNavigatorTemplateAlignCenter;
-            this.Panel = PageNavigatorPanel.Template;
+            this.panelValue = PageNavigatorPanel.Template;
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         public GridEXPageNavigatorItemCountPanel() : base()
         {
-            this.Panel = PageNavigatorPanel.ItemCount;
+            this.panelValue = PageNavigatorPanel.ItemCount;
         }
 
         [Localizable(true)]

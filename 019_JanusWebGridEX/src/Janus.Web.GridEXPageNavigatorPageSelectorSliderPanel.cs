@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
 
 			base()
 		{
-			this.Key = PageNavigatorPanel.PageSelectorSlide;
+			this.panelValue = PageNavigatorPanel.PageSelectorSlide;
 
 		}
 		[Browsable(false), DefaultValue(null), PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(Janus.Web.GridEX.GridEXClientSideTemplate))]
@@ -402,7 +402,7 @@ namespace Janus.Web.GridEX
 			output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
 
 
-			int curindex = this.Panel;
+			int curindex = this.Index;
 			if (curindex == -1)
 			{
 				curindex = 0;

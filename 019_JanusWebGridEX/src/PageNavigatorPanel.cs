@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         public GridEXPageNavigatorPreviousBlockPanel() : base() {
             this.Align = "left";
-            this.kxKind = PageNavigatorPanel.PreviousBlock;
+            this.panelValue = PageNavigatorPanel.PreviousBlock;
         }
         
         /// <summary>
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX {
         /// Initializes a new GridEXPageNavigatorEmptyPanel instance class.
         /// </summary>
         public GridEXPageNavigatorEmptyPanel() : base() {
-            this.kxKind = PageNavigatorPanel.Empty;
+            this.panelValue = PageNavigatorPanel.Empty;
         }
 
         /// <summary>
