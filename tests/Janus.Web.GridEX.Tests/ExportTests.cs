@@ -42,8 +42,8 @@ namespace Janus.Web.GridEX.Tests
 			string xml = Export("AllRows");
 			Assert.Contains("urn:schemas-microsoft-com:office:spreadsheet", xml);
 			Assert.Equal("Chair,Desk,Lamp,Shelf", Names(xml));
-			Assert.Contains("<data type=\"number\">120</data>", xml);
-			Assert.Contains("<data type=\"dateTime\">2024-03-21T00:00:00</data>", xml);
+			Assert.Contains("<data ss:type=\"number\">120</data>", xml);
+			Assert.Contains("<data ss:type=\"dateTime\">2024-03-21T00:00:00</data>", xml);
 		}
 
 		[Fact]

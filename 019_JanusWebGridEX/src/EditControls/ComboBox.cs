@@ -1256,7 +1256,7 @@ namespace Janus.Web.GridEX.EditControls
 
 		private void DataBindItems(object dataSourceObj, string dataMember)
 		{
-			IEnumerable dataSource = JanusDataSource.GetResolvedDataSource(dataSourceObj, dataMember);
+			IEnumerable dataSource = GridEX.ResolveDataSource(dataSourceObj, dataMember) as IEnumerable;
 
 			if (items != null && dataSource != null)
 				items.ClearBoundItems();
