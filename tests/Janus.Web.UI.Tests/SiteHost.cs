@@ -91,7 +91,7 @@ namespace Janus.Web.UI.Tests
 	{
 	}
 
-	// The sample site's pages, each folder of them copied beside the test assembly with the assemblies in its bin.
+	// The sample site's pages, each folder of them (but the site's own bin) copied beside the test assembly with the assemblies in its bin.
 	public class SiteFixture
 	{
 		readonly PageHost host;
