@@ -55,7 +55,7 @@ namespace Janus.Web.GridEX
             string[] pagerText = this.PagesSelectorText.Split('|');
             output.Write(pagerText[0]);
             output.Write("&nbsp;");
-            style.RenderCommandStyle(output);
+            style.AddAttributesToRender(output);
             output.AddAttribute(HtmlTextWriterAttribute.Align, "absbottom");
             output.AddAttribute(HtmlTextWriterAttribute.Name, string.Format("{0}var1",this.OwnerControl.ClientID));
             int i = this.Index;
@@ -68,8 +68,8 @@ namespace Janus.Web.GridEX
                 output.AddAttribute(HtmlTextWriterAttribute.Onchange, string.Format("javascript:{0}OnPageDropSelect(event,this,{1});", this.OwnerControl.ClientID, i));
             }
             output.RenderBeginTag(HtmlTextWriterTag.Select);
-            int startValue = (this.OwnerControl.CurrentPageBlock - 1) * this.OwnerControl.PageBlockSize;
-            int endValue = this.OwnerControl.CurrentPageBlock * this.OwnerControl.PageBlockSize;
+            int startValue = (this.PageNavigatorSettings.CurrentPageBlock - 1) * this.PageNavigatorSettings.PageBlockSize;
+            int endValue = this.PageNavigatorSettings.CurrentPageBlock * this.PageNavigatorSettings.PageBlockSize;
             if (startValue == 0)
                 startValue = 1;
             if (endValue > this.OwnerControl.PageCount)
@@ -77,7 +77,7 @@ namespace Janus.Web.GridEX
             while(startValue <= endValue)
             {
                 output.AddAttribute(HtmlTextWriterAttribute.Value, startValue.ToString());
-                if(startValue == this.OwnerControl.CurrentPageIndex)
+                if(startValue == this.PageNavigatorSettings.CurrentPageIndex)
                     output.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                 output.RenderBeginTag(HtmlTextWriterTag.Option);
                 output.Write(startValue);
