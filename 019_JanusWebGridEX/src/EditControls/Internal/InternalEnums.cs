@@ -9,13 +9,13 @@ namespace Janus.Web.GridEX.EditControls.Internal
         CheckedComboBoxCell,
         CheckedComboBoxButton,
         CheckedComboBoxHotButton,
-        OuterContainer = ComboBoxEditor,
         Input,
         InputInvalid,
         MainPopupContainer,
         PopupInnerContainer,
-        PopupButton = DropDownButton,
-        PopupButtonInvalid
+        PopupButtonInvalid,
+        OuterContainer = ComboBoxEditor,
+        PopupButton = DropDownButton
     }
 
     internal enum ComboBoxSchemeElement
