@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX.EditControls
 
                 // If the item collection for the value has been retrieved, the list
                 // is not built at a later moment, so must be built now.
-                if (this.DropDownList.ItemCollection.RootRow != null)
+                if (this.DropDownList.GridDataBinder.RootRow != null)
                     this.UpdateCheckedRows();
                 else
                     // Otherwise force the to build the list in the data-bind moment.
@@ -371,7 +371,7 @@ namespace Janus.Web.GridEX.EditControls
                 {
                     // Inner items are retrieved first, for a top-level list only, so that FindRow
                     // in CreateCheckedItemInfo can locate rows for the new values.
-                    if (DropDownList.ItemCollection.RootRow != null
+                    if (DropDownList.GridDataBinder.RootRow != null
                         && DropDownList.ParentRow == null)
                         DropDownList.RetrieveInnerItems();
                     // The list is rebuilt from scratch in the given order. For example, [3,1]
