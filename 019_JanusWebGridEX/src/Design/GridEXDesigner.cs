@@ -51,8 +51,8 @@ namespace Janus.Web.GridEX.Design {
                     }
                     this.DataBindings.Add(dataBinding1);
                 }
-                if (Control.CurrentLayout != null && string.Compare(Control.CurrentLayout.DesignSourceExpression, value, true) != 0) {
-                    Control.CurrentLayout.DesignSourceExpression = value;
+                if (Control.CurrentLayout != null && string.Compare(Control.CurrentLayout.bindingExpression, value, true) != 0) {
+                    Control.CurrentLayout.bindingExpression = value;
                 }
                 this.OnDataSourceChanged();
                 this.OnBindingsCollectionChanged("DataSource");
@@ -71,9 +71,9 @@ namespace Janus.Web.GridEX.Design {
 
             IEnumerable dataSource = null;
             foreach (GridEXLayout layout in Control.Layouts) {
-                if (layout.DataSource == null && layout.DesignSourceName != null && layout.DesignSourceName.Length > 0) {
+                if (layout.DataSource == null && layout.designDataSource != null && layout.designDataSource.Length > 0) {
                     // Try to get a DS;
-                    dataSource = DesignTimeData.GetSelectedDataSource(Component, layout.DesignSourceName, layout.DataMember);
+                    dataSource = DesignTimeData.GetSelectedDataSource(Component, layout.designDataSource, layout.DataMember);
                     if (dataSource != null) {
                         layout.DataSource = dataSource;
                     }
