@@ -438,7 +438,7 @@ namespace Janus.Web.GridEX.Design {
                 if (designerView != null) {
                     IDataSourceViewSchema schema = designerView.Schema;
                     if (schema != null) {
-                        Control.DesignerViewSchema = schema;
+                        Control.dSchema = schema;
                     }
                 }
             } catch { }
