@@ -46,7 +46,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return this.Settings.G;
+				return this.Settings.Owner;
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace Janus.Web.GridEX
 		/// <param name="writer">The HtmlTextWriter object that receives the server control content. </param>
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
 		{
-			if (((this.m_settings != null) && this.m_settings.G.IsGridEXRunning))
+			if (((this.m_settings != null) && this.m_settings.Owner.IsGridEXRunning))
 			{
 				writer.AddAttribute( "dir" , "rtl" );
 			}
