@@ -1139,7 +1139,7 @@ namespace Janus.Web.GridEX.EditControls
             this.dropDown.ApplyAppearance = this.ComboStyle == Janus.Web.GridEX.ComboStyle.Combo;
             this.dropDown.UseCheckBox = true;
             this.dropDown.ID = string.Format("{0}_DropDownList", this.ID);
-            this.dropDown.Owner = this;
+            this.dropDown.Combo = this;
             this.dropDown.OperationMode = this.OperationMode;
             this.dropDown.Visible = true;
             this.dropDown.VisualStyle = this.VisualStyle; 
