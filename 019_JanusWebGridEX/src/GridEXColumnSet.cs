@@ -104,7 +104,7 @@ namespace Janus.Web.GridEX
 
     /// <summary>
     /// Disposes every column in the matrix and drops the references. A spanning column is reached
-    /// once for each cell it covers, so its `DisposeInternal` runs more than once.
+    /// once for each cell it covers, so its `Dispose` runs more than once.
     /// </summary>
     internal void DisposeInternal()
     {
@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX
             GridEXColumn col = columns[i, j];
             if (col != null)
             {
-              col.DisposeInternal();
+              col.Dispose();
               col = null;
             }
           }
@@ -426,8 +426,8 @@ namespace Janus.Web.GridEX
 
         if (value != Position)
         {
-          this.columnSets.ReleasePosition(Position);
-          this.columnSets.TakePosition(value);
+          this.columnSets.DecrementPositionsAfter(Position);
+          this.columnSets.IncrementPositionsAfter(value);
           ViewState["Position"] = value;
         }
       }
@@ -877,7 +877,7 @@ namespace Janus.Web.GridEX
     }
 
     /// <summary>
-    /// Detaches every occupied cell. A spanning column has `ResetColumnSet` called once for each
+    /// Detaches every occupied cell. A spanning column has `Reset` called once for each
     /// cell it covers. The matrix size and the widths stay as they are.
     /// </summary>
     public void Clear()
@@ -890,7 +890,7 @@ namespace Janus.Web.GridEX
           {
             if (columns[i, j] != null)
             {
-              columns[i, j].ResetColumnSet();
+              columns[i, j].Reset();
               columns[i, j] = null;
             }
           }
@@ -929,8 +929,8 @@ namespace Janus.Web.GridEX
       }
 
       // remove column information
-      column.ResetColumnSet();
-      // `ResetColumnSet` runs after the loop because the loop still reads the column's position
+      column.Reset();
+      // `Reset` runs after the loop because the loop still reads the column's position
       // and span.
       if (loadingViewState)
       {
@@ -962,11 +962,11 @@ namespace Janus.Web.GridEX
         }
 
         // set the column information
-        column.SetColumnSet(this);
+        column.SetColumnSetInternal(this);
 
         if (columnSets != null)
         {
-          columnSets.SetLayoutInfo();
+          columnSets.Initialize();
         }
 
         // While `tableColumns` is on, only the first sub-column of the span is narrowed to the
@@ -1007,7 +1007,7 @@ namespace Janus.Web.GridEX
       }
 
       // set the column information
-      column.SetColumnSet(this);
+      column.SetColumnSetInternal(this);
       ((IGridEXColumnDesigner) column).SetWidth(GetColumnSetWidthInColumns(col, colSpan));
       ((IGridEXColumnDesigner) column).SetColumnSetRow(row);
       ((IGridEXColumnDesigner) column).SetColumnSetColumn(col);
@@ -1017,7 +1017,7 @@ namespace Janus.Web.GridEX
       // The owning collection refreshes its layout after each placement.
       if (columnSets != null)
       {
-        columnSets.SetLayoutInfo();
+        columnSets.Initialize();
       }
 
       if (loadingViewState)
@@ -1146,8 +1146,8 @@ namespace Janus.Web.GridEX
 
     /// <summary>
     /// Derives each sub-column's width from the columns that start in it. The first column found
-    /// sets the value, and a later one replaces it when its `baseWidth` is smaller. The value taken
-    /// is `baseWidth`, or the column's `Width` when `baseWidth` is -1. Sub-columns with no column
+    /// sets the value, and a later one replaces it when its `width` is smaller. The value taken
+    /// is `width`, or the column's `Width` when `width` is -1. Sub-columns with no column
     /// keep their old width.
     /// </summary>
     private void RecalculateFromColumnsInternal(bool setColumnWith) 
@@ -1163,15 +1163,15 @@ namespace Janus.Web.GridEX
             GridEXColumn column = columns[i, j];
             if(column != null )
             {
-              if(widths[column.ColumnSetColumn] == null || column.baseWidth < (int)widths[column.ColumnSetColumn])
+              if(widths[column.ColumnSetColumn] == null || column.width < (int)widths[column.ColumnSetColumn])
               {
-                if(column.baseWidth == -1)
+                if(column.width == -1)
                 {
                   widths[column.ColumnSetColumn] = NE.v(column.Width);
                 }
                 else
                 {
-                  widths[column.ColumnSetColumn] = column.baseWidth;               
+                  widths[column.ColumnSetColumn] = column.width;               
                 }
               }
             }
@@ -1447,7 +1447,7 @@ namespace Janus.Web.GridEX
               if (columns[i, j] != null)
               {
                 savedColumns.Add(columns[i, j]);
-                columns[i, j].SetColumnSet(null);
+                columns[i, j].SetColumnSetInternal(null);
               }
             }
           }
@@ -1488,7 +1488,7 @@ namespace Janus.Web.GridEX
               {
                 ((IGridEXColumnDesigner) column).SetColSpan(ColumnCount - column.ColumnSetColumn);
               }
-              column.SetColumnSet(this);
+              column.SetColumnSetInternal(this);
             }
           }
 
@@ -1498,7 +1498,7 @@ namespace Janus.Web.GridEX
             // Still detached means its start cell is gone; the rest get their width re-derived
             // from the sub-columns they cover when `setColumnWidth` is true.
             if(column.ColumnSet == null)
-              column.ResetColumnSet();
+              column.Reset();
             else if(setColumnWidth)
             {
               ((IGridEXColumnDesigner) column).SetWidth(GetColumnSetWidthInColumns(column.ColumnSetColumn, column.ColSpan));
@@ -1558,8 +1558,9 @@ namespace Janus.Web.GridEX
 
     #region Render methods
     /// <summary>
-    /// Attributes for the outer header cell. When neither `GridEX.p()` nor `GridEX.o()` is set, the
-    /// colors come from the merged style; otherwise a class or a style taken from `GridEX.m()` is
+    /// Attributes for the outer header cell. When neither `GridEX.HasVisualStyleVersion` nor
+    /// `GridEX.HasDownLevelVisualStyle` is set, the colors come from the merged style; otherwise a
+    /// class or a style taken from the grid's resource manager `GridEX.a()` is
     /// used. A width is written only when one is set and `GridEX.q` is true.
     /// </summary>
     private void RenderCSAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
@@ -1567,7 +1568,7 @@ namespace Janus.Web.GridEX
       writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, ConstantRenderNE.m_ale);
       style.c(writer);
 
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         Color color = style.BackColor;
         if (!color.IsEmpty)
@@ -1575,11 +1576,11 @@ namespace Janus.Web.GridEX
           writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(style.BackColor));
         }
       }
-      else if (Table.GridEX.k() == true)
+      else if (Table.GridEX.HasSchemeItems == true)
       {
         writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.SchemeItems[GridEXSchemeItem.ColumnSetHeader]);
       }
-      else if (Table.GridEX.p() == true)
+      else if (Table.GridEX.HasVisualStyleVersion == true)
       {
         writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.a().a(GridEXSchemeElement.ColumnSetHeader));
       }
@@ -1590,7 +1591,7 @@ namespace Janus.Web.GridEX
         tempStyle.AddAttributesToRender(writer);
       }
 
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         if (!style.ForeColor.IsEmpty)
         {
@@ -1611,7 +1612,7 @@ namespace Janus.Web.GridEX
     /// </summary>
     private void RenderCInnerSpanAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
     {
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         if (style.Appearance != Appearance.Custom && style.BackColor != style.HeaderAppereance.BackColor)
         {
@@ -1623,11 +1624,11 @@ namespace Janus.Web.GridEX
       {
         style.c(writer);
 
-        if (Table.GridEX.k() == true)
+        if (Table.GridEX.HasSchemeItems == true)
         {
           writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.SchemeItems[GridEXSchemeItem.ColumnSetHeaderCaption]);
         }
-        else if (Table.GridEX.p() == true)
+        else if (Table.GridEX.HasVisualStyleVersion == true)
         {
           writer.AddAttribute(HtmlTextWriterAttribute.Class, Table.GridEX.a().a(GridEXSchemeElement.ColumnSetHeaderCaption));
         }
@@ -1648,7 +1649,7 @@ namespace Janus.Web.GridEX
     private void RenderCInnerTableAttributes(HtmlTextWriter writer, GridEXFormatStyle style)
     {
       writer.AddStyleAttribute(HtmlTextWriterStyle.Position, ConstantRenderNE.m_cfg);
-      if (Table.GridEX.n() == false && Table.GridEX.l() == false)
+      if (Table.GridEX.IsCustom == false && Table.GridEX.IsCustom == false)
       {
         writer.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, ConstantRenderNE.m_add);
       }
@@ -1656,7 +1657,7 @@ namespace Janus.Web.GridEX
 			
       writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "24px");
 
-      if (Table.GridEX.p() == false && Table.GridEX.o() == false)
+      if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
         if (style.Appearance != Appearance.Custom)
         {
@@ -2367,7 +2368,7 @@ namespace Janus.Web.GridEX
     }
 
     /// <summary>
-    /// Copies `baseWidth` into the width of each column's start sub-column when it is not -1; in
+    /// Copies the column's `width` into the width of each column's start sub-column when it is not -1; in
     /// the row-by-row scan, the last such column wins. Sub-columns with no such column keep their
     /// width.
     /// </summary>
@@ -2382,9 +2383,9 @@ namespace Janus.Web.GridEX
           GridEXColumn column = columns[i, j];
           if (column != null)
           {
-            if (column.baseWidth != -1)
+            if (column.width != -1)
             {
-              widths[column.ColumnSetColumn] = column.baseWidth;
+              widths[column.ColumnSetColumn] = column.width;
             }            
           }
         }
