@@ -91,6 +91,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal int g() { return this.GetCommandBarIndex(); }
 		internal void c(Point origin) { this.SetOrigin(origin); }
 		internal bool u() { return this.IsFullRowLayout(); }
+		// The item under a point of the bar, and the image list of a view for a command.
+		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
+		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
 
 		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
 		internal void a(JNSCT menu) { this.aaa = menu; }

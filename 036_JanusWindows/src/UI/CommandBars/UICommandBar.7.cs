@@ -16,7 +16,7 @@ using System.Windows.Forms;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common.Layouts;
-using ImagesState=Janus.Windows.UI.CommandBars.UIStateStyles;
+using ImagesState=Janus.Windows.UI.UIStateStyles;
 using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.UI.CommandBars
