@@ -8,6 +8,8 @@ using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Design;
 using Janus.Windows.UI.Internal;
 using RebarRow = Janus.Windows.UI.CommandBars.JNSBC;
+using BarPosition = Janus.Windows.UI.Internal.CommandBarOrderEntry;
+using BarPositionComparer = Janus.Windows.UI.Internal.CommandBarOrderComparer;
 
 namespace Janus.Windows.UI.CommandBars
 {

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using System.ComponentModel;
+using UICommandEventArgs = Janus.Windows.UI.CommandBars.CommandCollectionEventArgs;
 
 namespace Janus.Windows.UI.CommandBars
 {
