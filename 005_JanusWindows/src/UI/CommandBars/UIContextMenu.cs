@@ -33,7 +33,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </remarks>
     [DefaultProperty("VisualStyle"), DefaultEvent("CommandClick"), ToolboxItem(false)]
     [TypeConverter(typeof (ContextMenuConverter)), Editor(typeof (ContextMenuEditor), typeof (UITypeEditor))]
-    public class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport
+    public partial class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport
     {
         #region Private Events
 
