@@ -20,6 +20,7 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandBarsLayoutCollection _layouts;
 		private UICommandBarsLayout _currentLayout;
 		private BuiltInTextList _builtInTexts;
+		private UIEditContextMenu _editContextMenu;
 		private ContainerControl _containerControl;
 		private UIRebar _topRebar, _bottomRebar, _leftRebar, _rightRebar;
 		private ImageList _imageList, _largeImageList;
@@ -78,6 +79,19 @@ namespace Janus.Windows.UI.CommandBars
 		public UICommandCategoryCollection Categories { get { return _categories; } }
 		public UICommandBarsLayoutCollection Layouts { get { return _layouts; } }
 		public BuiltInTextList BuiltInTexts { get { return _builtInTexts; } }
+
+		/// <summary>
+		/// The Undo/Cut/Copy/Paste menu that this manager shows on the text boxes it extends.
+		/// </summary>
+		public UIEditContextMenu EditContextMenu
+		{
+			get
+			{
+				if (_editContextMenu == null)
+					_editContextMenu = new UIEditContextMenu(this);
+				return _editContextMenu;
+			}
+		}
 
 		public UICommandBarsLayout CurrentLayout
 		{

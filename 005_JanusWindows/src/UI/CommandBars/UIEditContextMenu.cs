@@ -416,6 +416,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (this.defaultMenu == null)
                 {
                     this.defaultMenu = new ContextMenu();
+                    this.defaultMenu.Popup += new EventHandler(DefaultContextMenu_Popup);
                 }
                 return defaultMenu;
             }
@@ -473,6 +474,51 @@ namespace Janus.Windows.UI.CommandBars
                     //ignore the exception
                 }
             }
+        }
+
+        /// <summary>
+        /// A right click on an extended text box pops up its empty default menu; this menu opens in its
+        /// place at the pointer, with the commands set for that box.
+        /// </summary>
+        private void DefaultContextMenu_Popup(object sender, EventArgs e)
+        {
+            System.Windows.Forms.Control control = ((ContextMenu)sender).SourceControl;
+            if (control == null)
+            {
+                return;
+            }
+            this.InitCommands(control);
+            this.Show(control, control.PointToClient(System.Windows.Forms.Control.MousePosition));
+        }
+
+        /// <summary>
+        /// Carries out the clicked edit command on the text box the menu was opened for.
+        /// </summary>
+        protected override void OnCommandClick(CommandEventArgs e)
+        {
+            TextBoxBase box = this.FocusedTextBoxControl;
+            if (box != null)
+            {
+                switch (e.Command.Key)
+                {
+                    case "cmdUndo":
+                        box.Undo();
+                        break;
+                    case "cmdCut":
+                        box.Cut();
+                        break;
+                    case "cmdCopy":
+                        box.Copy();
+                        break;
+                    case "cmdPaste":
+                        box.Paste();
+                        break;
+                    case "cmdSelectAll":
+                        box.SelectAll();
+                        break;
+                }
+            }
+            base.OnCommandClick(e);
         }
 
         /// <summary>

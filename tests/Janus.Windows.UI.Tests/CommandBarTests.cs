@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Janus.Windows.UI;
+using Janus.Windows.UI.CommandBars;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Janus.Windows.UI.Tests
+{
+	/// <summary>
+	/// A form with a command manager, its top rebar, a menu bar (File with New and Exit) and a toolbar
+	/// (Save, Bold as a toggle, Print disabled, a zoom combo and a find text box), as an application builds it.
+	/// </summary>
+	public sealed class CommandForm : Form
+	{
+		public readonly UICommandManager Manager = new UICommandManager();
+		public readonly UIRebar TopRebar = new UIRebar();
+		public UICommandBar MenuBar;
+		public UICommandBar ToolBar;
+		public readonly List<string> Clicked = new List<string>();
+
+		public CommandForm()
+		{
+			Text = "Command bars";
+			StartPosition = FormStartPosition.Manual;
+			Location = new Point(40, 40);
+			Size = new Size(640, 400);
+
+			Manager.ContainerControl = this;
+			TopRebar.CommandManager = Manager;
+			TopRebar.Dock = DockStyle.Top;
+			Manager.TopRebar = TopRebar;
+			Controls.Add(TopRebar);
+
+			UICommand file = Add(new UICommand("cmdFile", "&File"));
+			UICommand newFile = Add(new UICommand("cmdNew", "&New"));
+			newFile.Shortcut = Shortcut.CtrlN;
+			UICommand exit = Add(new UICommand("cmdExit", "E&xit"));
+			file.Commands.Add(newFile);
+			file.Commands.Add(exit);
+			UICommand save = Add(new UICommand("cmdSave", "Save"));
+			UICommand bold = Add(new UICommand("cmdBold", "Bold", CommandType.ToggleButton));
+			UICommand print = Add(new UICommand("cmdPrint", "Print"));
+			print.Enabled = InheritableBoolean.False;
+			Add(new UICommand("cmdZoom", "Zoom", CommandType.ComboBoxCommand));
+			Add(new UICommand("cmdFind", "Find", CommandType.TextBoxCommand));
+
+			MenuBar = new UICommandBar(Manager, "MenuBar");
+			MenuBar.CommandBarType = CommandBarType.Menu;
+			MenuBar.Commands.Add(file);
+			ToolBar = new UICommandBar(Manager, "ToolBar");
+			ToolBar.Commands.Add(save);
+			ToolBar.Commands.Add(bold);
+			ToolBar.Commands.Add(print);
+			ToolBar.Commands.Add(Manager.Commands["cmdZoom"]);
+			ToolBar.Commands.Add(Manager.Commands["cmdFind"]);
+			Manager.CommandBars.Add(MenuBar);
+			Manager.CommandBars.Add(ToolBar);
+			MenuBar.DockStyle = BarsDockStyle.Top;
+			ToolBar.DockStyle = BarsDockStyle.Top;
+
+			Manager.CommandClick += delegate(object sender, CommandEventArgs e) { Clicked.Add(e.Command.Key); };
+		}
+
+		private UICommand Add(UICommand command)
+		{
+			Manager.Commands.Add(command);
+			return command;
+		}
+	}
+
+	public class CommandBarTests : IDisposable
+	{
+		private readonly CommandForm form = new CommandForm();
+
+		public CommandBarTests()
+		{
+			form.Show();
+			Pump();
+		}
+
+		public void Dispose()
+		{
+			form.Close();
+			form.Dispose();
+		}
+
+		// Real input through the X server, as a user gives it.
+		private static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Pump();
+		}
+
+		private static void Pump()
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(15);
+			}
+		}
+
+		private void ClickCommand(UICommandBar bar, string key)
+		{
+			Rectangle r = bar.GetCommandBounds(bar.Commands[key]);
+			Point p = bar.PointToScreen(new Point(r.Left + r.Width / 2, r.Top + r.Height / 2));
+			XDo("mousemove " + p.X + " " + p.Y + " click 1");
+		}
+
+		[Fact]
+		public void ToolbarButtonClickRaisesCommandClick()
+		{
+			ClickCommand(form.ToolBar, "cmdSave");
+			Assert.Equal(new[] { "cmdSave" }, form.Clicked.ToArray());
+		}
+
+		[Fact]
+		public void DisabledCommandRaisesNoClick()
+		{
+			ClickCommand(form.ToolBar, "cmdPrint");
+			Assert.Empty(form.Clicked);
+		}
+
+		[Fact]
+		public void ToggleButtonClickChecksAndUnchecksIt()
+		{
+			UICommand bold = form.Manager.Commands["cmdBold"];
+			ClickCommand(form.ToolBar, "cmdBold");
+			Assert.True(bold.IsChecked);
+			ClickCommand(form.ToolBar, "cmdBold");
+			Assert.False(bold.IsChecked);
+		}
+
+		[Fact]
+		public void MenuDropDownItemClickRaisesCommandClick()
+		{
+			ClickCommand(form.MenuBar, "cmdFile");
+			UICommand newFile = form.Manager.Commands["cmdNew"];
+			Rectangle file = form.MenuBar.GetCommandBounds(form.MenuBar.Commands["cmdFile"]);
+			// The first item of the drop-down lies just below the File button.
+			Point p = form.MenuBar.PointToScreen(new Point(file.Left + 20, file.Bottom + 12));
+			XDo("mousemove " + p.X + " " + p.Y + " click 1");
+			Assert.Equal(new[] { newFile.Key }, form.Clicked.ToArray());
+		}
+
+		[Fact]
+		public void ShortcutKeyRaisesCommandClick()
+		{
+			form.Activate();
+			Pump();
+			XDo("key ctrl+n");
+			Assert.Equal(new[] { "cmdNew" }, form.Clicked.ToArray());
+		}
+
+		[Fact]
+		public void ContextMenuOpensOnRightClickAndItsCommandRaisesCommandClick()
+		{
+			UIContextMenu menu = new UIContextMenu(form.Manager, "Menu");
+			menu.Commands.Add(new UICommand("cmdCopy", "Copy"));
+			menu.Commands.Add(new UICommand("cmdPaste", "Paste"));
+			form.Manager.ContextMenus.Add(menu);
+			Panel panel = new Panel { Dock = DockStyle.Fill };
+			form.Controls.Add(panel);
+			panel.BringToFront();
+			panel.MouseUp += delegate(object sender, MouseEventArgs e)
+			{
+				if (e.Button == MouseButtons.Right)
+					menu.Show(panel, e.Location);
+			};
+			Pump();
+			Point at = panel.PointToScreen(new Point(100, 100));
+			XDo("mousemove " + at.X + " " + at.Y + " click 3");
+			XDo("mousemove " + (at.X + 20) + " " + (at.Y + 12) + " click 1");
+			Assert.Equal(new[] { "cmdCopy" }, form.Clicked.ToArray());
+		}
+
+		[Fact]
+		public void EditContextMenuActsOnTheTextBox()
+		{
+			TextBox box = new TextBox { Text = "hello", Location = new Point(20, 200), Width = 200 };
+			form.Controls.Add(box);
+			box.BringToFront();
+			UIEditContextMenu edit = form.Manager.EditContextMenu;
+			edit.SetUseJanusEditMenu(box, true);
+			Assert.True(edit.GetUseJanusEditMenu(box));
+			Pump();
+			box.Focus();
+			box.SelectAll();
+			Point at = box.PointToScreen(new Point(10, 5));
+			XDo("mousemove " + at.X + " " + at.Y + " click 3");
+			// Undo, Cut, Copy, Paste, Delete, Select All: Cut is the second item.
+			XDo("mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
+			Assert.Equal("", box.Text);
+		}
+	}
+}
