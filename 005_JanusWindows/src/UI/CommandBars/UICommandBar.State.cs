@@ -91,6 +91,29 @@ namespace Janus.Windows.UI.CommandBars
 		internal int g() { return this.GetCommandBarIndex(); }
 		internal void c(Point origin) { this.SetOrigin(origin); }
 		internal bool u() { return this.IsFullRowLayout(); }
+		// The selected item as the popup-owner contract reads and sets it.
+		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
+		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
+
+		// Whether the bar paints with the system themes: its own UseThemes, else the manager's.
+		internal bool s()
+		{
+			InheritableBoolean useThemes = this.UseThemes;
+			if (useThemes == InheritableBoolean.Default)
+			{
+				return this.CommandManager != null && this.CommandManager.UseThemes;
+			}
+			return useThemes == InheritableBoolean.True;
+		}
+
+		internal bool ThemesAvailable() { return this.s(); }
+
+		// The bar's container and its commands and layout items, made before anything else.
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.InitializeFields();
+		}
 		// The item under a point of the bar, and the image list of a view for a command.
 		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
 		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
