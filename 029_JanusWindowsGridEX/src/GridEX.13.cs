@@ -128,14 +128,14 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Gives the number of rows per page for the paging keys, taken from base.k().d(). Values
+        /// Gives the number of rows per page for the paging keys, taken from base.VerticalScrollBar.LargeChange. Values
         /// of zero or below become 1 so a page move always covers at least one row; for example 0
         /// gives 1.
         /// </summary>
         private int PageRowCount()
         {
-            if (base.k().d() > 0)
-                return base.k().d();
+            if (base.VerticalScrollBar.LargeChange > 0)
+                return base.VerticalScrollBar.LargeChange;
             return 1;
         }
 
@@ -204,9 +204,9 @@ namespace Janus.Windows.GridEX
                 // returns without marking the key handled.
                 if (e.KeyCode == Keys.Down && e.Alt)
                 {
-                    this.a(false, '\0', false);
+                    this.StartCellEdit(false, '\0', false);
                     if (xz != null)
-                        xz.h();
+                        xz.DropList();
                     return;
                 }
 
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
                         LastColumn(Row);
                         break;
                     case Keys.F2:
-                        this.a(false, '\0', false);
+                        this.StartCellEdit(false, '\0', false);
                         break;
                     case Keys.F4:
                         // KeyData equals KeyCode only when no Shift, Control or Alt bit is set, so
@@ -316,10 +316,10 @@ namespace Janus.Windows.GridEX
                         if (e.KeyCode != e.KeyData)
                             return;
                         EnsureVisible();
-                        this.a(false, '\0', false);
+                        this.StartCellEdit(false, '\0', false);
                         Update();
                         if (xz != null)
-                            xz.h();
+                            xz.DropList();
                         break;
                     // Shift+PageDown passes the page target to w and, if w returns true, rebuilds
                     // the selection between the new Row and wf. In MultipleSelectionSameTable the
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
         private bool IsNewRowOnTop()
         {
             return (this.RootTable.GetDefaultOrGridEXAllowAddNew()
-                    && this.RootTable.a() == NewRowPosition.TopRow);
+                    && this.RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow);
         }
 
         /// <summary>
@@ -619,13 +619,13 @@ namespace Janus.Windows.GridEX
                     if (!this.a(e.KeyChar))
                         if (!Char.IsControl(e.KeyChar))
                         {
-                            this.a(false, e.KeyChar, false);
+                            this.StartCellEdit(false, e.KeyChar, false);
 
                             if (xz != null && !char.IsControl(e.KeyChar))
                             {
                                 try
                                 {
-                                    xz.a(e.KeyChar);
+                                    xz.InitEdit(e.KeyChar);
                                 }
                                 catch { }
                             }
@@ -1015,8 +1015,8 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Card views go forward one row. In table view with base.h() true, the target is Row +
-        /// PageRowCount() - 1; for example, Row 5 with 20 rows per page gives 24. With base.h()
+        /// Card views go forward one row. In table view with base.IsVerticalScrollBarVisible true, the target is Row +
+        /// PageRowCount() - 1; for example, Row 5 with 20 rows per page gives 24. With base.IsVerticalScrollBarVisible
         /// false the target is the last row. Results are clamped to RowCount - 1, which gives -1
         /// for an empty grid.
         /// </summary>
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.GridEX
             int index;
             if (this.View != View.TableView)
                 index = Row + 1;
-            else if (base.h())
+            else if (base.IsVerticalScrollBarVisible)
                 index = Row + PageRowCount() - 1;
             else
                 return RowCount - 1;
@@ -1036,9 +1036,9 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Card views step back one row and never go below 0, though an empty grid yields -1. In
-        /// table view with base.h() true, Row 24 with 20 rows per page gives 5. Row 10 gives -9,
+        /// table view with base.IsVerticalScrollBarVisible true, Row 24 with 20 rows per page gives 5. Row 10 gives -9,
         /// which becomes 0 because Row is positive. From Row 0 or below the result is -1 when the
-        /// new row is on top, and 0 otherwise. Without base.h() the target is 0, or -1 from row 0
+        /// new row is on top, and 0 otherwise. Without base.IsVerticalScrollBarVisible the target is 0, or -1 from row 0
         /// or below with the new row on top.
         /// </summary>
         private int RowIndexByPageUp()
@@ -1053,7 +1053,7 @@ namespace Janus.Windows.GridEX
                     index = -1;
                 return index;
             }
-            if (base.h())
+            if (base.IsVerticalScrollBarVisible)
             {
                 index = Row - PageRowCount() + 1;
                 if (index < 0 && Row > 0)
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.GridEX
         
         /// <summary>
         /// Ignores -1 and any position outside 0 to aR().Count - 1, including -2 and -3. For a
-        /// valid position it passes value to JNSDN.a(dr).a for the data row that uh.a(pos) returns.
+        /// valid position it passes value to JNSDN.a(dr).a for the data row that uh.RowManager[pos] returns.
         /// </summary>
         private void SetRowState(int pos, bool value)
         {
@@ -1214,7 +1214,7 @@ namespace Janus.Windows.GridEX
                 return;
             if (pos >= 0 && pos < aR().Count)
             {
-                Janus.Data.JanusRow dr = uh.a(pos);
+                Janus.Data.JanusRow dr = uh.RowManager[pos];
                 Janus.Windows.GridEX.Data.JNSDN.a(dr).a(value);
             }
         }
@@ -1315,7 +1315,7 @@ namespace Janus.Windows.GridEX
                     f(xq);
 
                     if (ym && this.ContainsFocus)
-                        this.a(false, '\0', false);
+                        this.StartCellEdit(false, '\0', false);
 
                     if (!afh)
                         OnCurrentCellChanged(EventArgs.Empty);
@@ -1422,7 +1422,7 @@ namespace Janus.Windows.GridEX
                 if (!column.Table.a())
                 {
                     Point p = rowLayout.Location;
-                    p.X = column.Table.b(true);
+                    p.X = column.Table.GetGroupIndent(true);
                     rowLayout.Location = p;
                 }
                 // Only the first item for the column that i rejects is used. If it starts at or
@@ -1510,7 +1510,7 @@ namespace Janus.Windows.GridEX
                             foreach (LayoutItem cell in card.avy)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)
                                 {
-                                    Rectangle bounds = this.a(cell.GetBounds(), cell.Scrollable);
+                                    Rectangle bounds = this.AdjustCalcRectangle(cell.GetBounds(), cell.Scrollable);
 
                                     if (Rectangle.Intersect(ClientRectangle, bounds) == bounds)
                                         break;

@@ -64,6 +64,29 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Lays the rows out again for the current view through a Graphics of the control: the table
+        /// view's rows, the card view's cards, or the single card.
+        /// </summary>
+        private void t()
+        {
+            using (Graphics graphics = this.CreateGraphics())
+            {
+                switch (viewMode)
+                {
+                    case View.CardView:
+                        PerformCalcCardsSize(graphics);
+                        break;
+                    case View.SingleCard:
+                        PerformCalcRowSize(graphics);
+                        break;
+                    default:
+                        a(graphics, false);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
         /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
@@ -122,8 +145,8 @@ namespace Janus.Windows.GridEX
             {
                 // With no root table, only the group-by band is measured, vi falls back to the
                 // client width, and the pass ends.
-                base.a(false);
-                base.b(false);
+                base.ShowVerticalScrollBar(false);
+                base.ShowHorizontalScrollBar(false);
                 this.d(0);
                 vi = clientBounds.Width;
                 b(vm, graphics);
@@ -171,14 +194,14 @@ namespace Janus.Windows.GridEX
                         }
                     }
                     int visibleWidth = clientBounds.Width - frozenWidth;
-                    base.a(0, vi - frozenWidth - 1, visibleWidth, vg);
-                    // If base.i() was false before base.b(true), vj is cleared and the pass
+                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, vg);
+                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), vj is cleared and the pass
                     // returns right after changing the scrollbar state, leaving the rows unbuilt.
-                    if (!base.i())
+                    if (!base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
                     }
-                    base.b(true);
+                    base.ShowHorizontalScrollBar(true);
                     HorizontalScroll.SmallChange = 8;
                     if (!vj)
                     {
@@ -188,13 +211,13 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     // When the table fits, the offset is reset to 0. The pass stops early if
-                    // base.i() was true before base.b(false).
+                    // base.IsHorizontalScrollBarVisible was true before base.b(false).
                     this.d(0);
-                    if (base.i())
+                    if (base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
                     }
-                    base.b(false);
+                    base.ShowHorizontalScrollBar(false);
                     if (!vj)
                     {
                         return;
@@ -249,7 +272,7 @@ namespace Janus.Windows.GridEX
                 // A top-positioned new-record row for the root table is fixed under the filter
                 // row, so it does not scroll with the data. Its apm flag is cleared and it is
                 // formatted before its layout row is built.
-                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.a() == NewRowPosition.TopRow && null != uh.a()))
+                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.a()))
                 {
                     GridEXRow row = this.g(uh.a());
                     // apm is the flag the refresh methods set on affected visible rows; placing a
@@ -387,7 +410,7 @@ namespace Janus.Windows.GridEX
 
                         // Every row is formatted and has apm cleared before its layout row is
                         // chosen, including rows that vu supplies.
-                        GridEXRow row = this.g(currentRow);
+                        GridEXRow row = this.GetGridEXRow(currentRow);
                         this.a(row, false);
                         row.apm = false;
 
@@ -420,7 +443,7 @@ namespace Janus.Windows.GridEX
                                     // A top-positioned new-record row is built like the fixed one
                                     // above. Otherwise it gets the position-based style used for
                                     // data rows, and bab is set to NewRow.
-                                    if(table.a()== NewRowPosition.TopRow)
+                                    if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
                                         formatStyle = this.i(table);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
@@ -559,12 +582,12 @@ namespace Janus.Windows.GridEX
                     if (RowCount > vl.c())
                     {
                         b(0, RowCount - 1, vl.c(), vh);
-                        base.a(true);
+                        base.ShowVerticalScrollBar(true);
                     }
                     else
                     {
                         FirstRow = 0;
-                        base.a(false);
+                        base.ShowVerticalScrollBar(false);
                     }
                     this.xo.c();
                 }

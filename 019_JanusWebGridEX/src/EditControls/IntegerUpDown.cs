@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.EditControls
 		private EditBaseClientEvents _clientEvents;
 		private IntegerUpDownSchemeItemsList _schemeItems;
 
-		private JNSAQ _renderer;
+		private JNSBU _renderer;
 
 		private NumericEditBox _editBox;
 
@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX.EditControls
 				{
 					if (NullBehavior == NumericEditNullBehavior.AllowNull)
 						return null;
-					if (NullBehavior == NumericEditNullBehavior.DatabaseDefaultWhenNull)
+					if (NullBehavior == NumericEditNullBehavior.AllowDBNull)
 						return DBNull.Value;
 					return 0;
 				}
@@ -315,10 +315,10 @@ namespace Janus.Web.GridEX.EditControls
 				if (this._schemeItems == null)
 					return null;
 
-				if (this._schemeItems.ShouldSerialize())
+				if (this._schemeItems.IsDirty())
 				{
 					IntegerUpDownStoredSchemeItemsList items = new IntegerUpDownStoredSchemeItemsList();
-					this._schemeItems.CopyTo(items);
+					this._schemeItems.CopySchemeItemsTo(items);
 					return (items.Count == 0) ? null : items;
 				}
 				return null;
@@ -420,14 +420,20 @@ namespace Janus.Web.GridEX.EditControls
 			}
 		}
 
-		private JNSAQ Renderer
+		private JNSBU Renderer
 		{
 			get
 			{
 				if (_renderer == null)
-					_renderer = new JNSAQ(this, VisualStyle);
+					_renderer = new JNSBU(this, VisualStyle);
 				return _renderer;
 			}
+		}
+
+		// The URL of an image embedded in the assembly, named by its path under the assembly's root namespace.
+		internal string GetRenderedImageSource(string imageName)
+		{
+			return Page.ClientScript.GetWebResourceUrl(typeof(IntegerUpDown), String.Format("Janus.Web.GridEX.{0}", imageName));
 		}
 
 		/// <include file='IntegerUpDown.doc.xml' path='docs/doc[@for="IntegerUpDown.InvalidEditControlCopy"]/*' />
@@ -523,7 +529,7 @@ namespace Janus.Web.GridEX.EditControls
 			get
 			{
 				if (UsesColorScheme)
-					return String.Format(" {0}", Renderer.GetColorScheme(4));
+					return String.Format(" {0}", Renderer.GetSchemeElement(4));
 				return "";
 			}
 		}
@@ -625,7 +631,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.Container]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(3));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(3));
 					}
 					else
 					{
@@ -641,7 +647,7 @@ namespace Janus.Web.GridEX.EditControls
 				}
 
 				GridEXFormatStyle controlStyle = new GridEXFormatStyle(ControlStyle);
-				controlStyle.Render(output);
+				controlStyle.AddAttributesToRender(output);
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td); // TD begin
 
@@ -661,7 +667,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.Buttons]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(0));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(0));
 					}
 					else
 					{
@@ -695,7 +701,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.UpButton]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(1));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(1));
 					}
 					else
 					{
@@ -734,7 +740,7 @@ namespace Janus.Web.GridEX.EditControls
 						if (UsesCustomScheme)
 							output.AddAttribute(HtmlTextWriterAttribute.Class, this.SchemeItems[IntegerUpDownSchemeItem.DownButton]);
 						else
-							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetColorScheme(2));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, Renderer.GetSchemeElement(2));
 					}
 					else
 					{

@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX.EditControls
     /// Encapsulates an edit box merged with a drop-down list.
     /// </summary>
     [ToolboxItem(false)]
-    internal class DropDownCombo : EditControlBase
+    internal partial class DropDownCombo : EditControlBase
     {
          internal GridEXDropDown owner;
 
@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX.EditControls
                 Rectangle listBounds = this.GetDropDownBounds();
                 listBounds.Location = this.PointToScreen(listBounds.Location);
 
-                this.owner.Row = this._Value;
+                this.owner.CurrentValueMember = this._Value;
 
                 if (this._Value != null && owner.CurrentValueMember == null)
                 {
@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX.EditControls
                 if (textBox != null)
                 {
                     this.SetSelection(this.Text.Length, 0);
-                    JNSCK.ScrollToCaret(this.textBox);
+                    this.textBox.ScrollToCaret();
                 }
             }
             this.Cursor = Cursors.Default;
@@ -201,7 +201,7 @@ namespace Janus.Windows.GridEX.EditControls
                 {
                     return;
                 }
-                string key = keyChar.ToString(JNSCK.GetCulture());
+                string key = keyChar.ToString(JNSCK.CultureInfo);
                 object member = this.owner.GetMemberValue(this.Value, key);
                 if (member != null)
                 {
@@ -318,7 +318,7 @@ namespace Janus.Windows.GridEX.EditControls
                     }
                     else
                     {
-                        this.Text = JNSCK.ToString(value);
+                        this.Text = JNSCK.ToStringOrEmpty(value);
                     }
                     this.updatingValue = false;
                     this.OnChange(EventArgs.Empty);

@@ -8,13 +8,13 @@ namespace Janus.Windows.GridEX.EditControls {
 		internal JNSCE(JNSCA editContainer) : base(editContainer) {
 		}
 
-		JNSER GetCalendarEditor() {
-			return (JNSER) base.EditControl;
+		CalendarCombo GetCalendarEditor() {
+			return (CalendarCombo) base.EditControl;
 		}
 		
 		protected override Control CreateEditControl() {
-			JNSER editControl = new JNSER();
-			((EditControlBase) editControl).a(this.a());
+			CalendarCombo editControl = new CalendarCombo();
+			((EditControlBase) editControl).a(this.ControlStyle);
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
 			((EditControlBase) editControl).a(new JNSBS(this.EditControl_DropDownHide));
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell) {
 			base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
-			JNSER editControl = this.GetCalendarEditor();
+			CalendarCombo editControl = this.GetCalendarEditor();
 			if (column.TextAlignment != TextAlignment.Near)
 				((EditControlBase) editControl).a(column.TextAlignment);
 			else
@@ -64,23 +64,23 @@ namespace Janus.Windows.GridEX.EditControls {
 			((EditControlBase) editControl).b(column.MaskPrompt);
 			editControl.i(column.IncludeLiterals);
 			((EditControlBase) editControl).a(image);
-			((EditControlBase) editControl).a(grid.ai());
+			((EditControlBase) editControl).a(grid.GetImageList());
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
 				editControl.f(true);
 			else
 				editControl.f(false);
 			editControl.c(column.FormatString);
 			editControl.g(column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
-			((EditControlBase) editControl).a(this.a());
+			((EditControlBase) editControl).a(this.ControlStyle);
 			editControl.e(column.WordWrap);
 			((EditControlBase) editControl).b(column.LineAlignment);
 			editControl.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
 			editControl.b(value);
-			editControl.BackColor = JNSCA.a(grid, style);
-			editControl.ForeColor = JNSCA.b(grid, style);
-			editControl.Font = JNSCA.c(grid, style);
+			editControl.BackColor = JNSCA.GetBackColor(grid, style);
+			editControl.ForeColor = JNSCA.GetForeColor(grid, style);
+			editControl.Font = JNSCA.GetFont(grid, style);
 			((EditControlBase) editControl).a(column.MaxLength);
-			((EditControlBase) editControl).b(this.b());
+			((EditControlBase) editControl).b(this.UseThemes);
 			((EditControlBase) editControl).a(column.CharacterCasing);
 		}
 
@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		protected override void OnControlStyleChanged() {
 			if (this.GetCalendarEditor() != null)
-				((EditControlBase) this.GetCalendarEditor()).a(this.a());
+				((EditControlBase) this.GetCalendarEditor()).a(this.ControlStyle);
 		}
 
 		public override void SetComboVirtualWidth(int virtualWidth) {
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		protected override void OnUseThemesChanged() {
-			((EditControlBase) this.GetCalendarEditor()).b(this.b());
+			((EditControlBase) this.GetCalendarEditor()).b(this.UseThemes);
 		}
 		
 		public override TextBox EditTextBox {
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		public override void Destroy() {
-			JNSER editControl = this.GetCalendarEditor();
+			CalendarCombo editControl = this.GetCalendarEditor();
 			if (editControl != null) {
 				editControl.d(new EventHandler(this.EditControl_Changed));
 				editControl.f(new EventHandler(this.EditControl_DroppingList));
