@@ -117,6 +117,27 @@ namespace Janus.Windows.UI
 			return WaitMessage();
 		}
 
+		internal static bool czz()
+		{
+			return WaitMessage();
+		}
+
+		// Window procedures: replace a window's procedure and call the one it replaced.
+		internal static IntPtr a(IntPtr hwnd, int nIndex, WndProcD wndProc)
+		{
+			return SetWindowLong(hwnd, nIndex, wndProc);
+		}
+
+		internal static IntPtr a(IntPtr hwnd, int nIndex, IntPtr dwNewLong)
+		{
+			return SetWindowLong(hwnd, nIndex, dwNewLong);
+		}
+
+		internal static IntPtr a(IntPtr lpPrevWndFunc, IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
+		{
+			return CallWindowProc(lpPrevWndFunc, hWnd, msg, wParam, lParam);
+		}
+
 		// Layered windows.
 		internal static bool a(IntPtr hwnd, IntPtr hdcDst, ref POINTAPI pptDst, ref SIZE psize, IntPtr hdcSrc, ref POINTAPI pptSrc, int crKey, ref BLENDFUNCTION pblend, int dwFlags)
 		{

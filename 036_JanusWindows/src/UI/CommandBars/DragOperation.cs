@@ -8,6 +8,7 @@ using System.Drawing.Design;
 using System.Data.Common;
 using System.IO;
 using Janus.Windows.UI.Internal;
+	using JNSBV = Janus.Windows.UI.BRARORA;
 
 
 namespace Janus.Windows.UI.CommandBars
@@ -135,7 +136,7 @@ namespace Janus.Windows.UI.CommandBars
 
         internal void DragStart()
         {
-            JNSBV.bg msg = default(JNSBV.bg);
+            JNSBV.MSG msg = default(JNSBV.MSG);
             bool end = false;
             while (!end)
             {
@@ -247,7 +248,7 @@ namespace Janus.Windows.UI.CommandBars
 
                     if (handle)
                     {
-                        JNSBV.bg dummy = default(JNSBV.bg);
+                        JNSBV.MSG dummy = default(JNSBV.MSG);
                         JNSBV.a(ref dummy, IntPtr.Zero, 0, 0);
                         continue;
                     }

@@ -9,6 +9,7 @@ namespace Janus.Windows.UI.Internal
 	using System.Windows.Forms;
 	using System.Drawing.Design;
     using Janus.Windows.UI.CommandBars;
+	using JNSBV = Janus.Windows.UI.BRARORA;
 	internal class JNSBP
 	{
 		internal System.Drawing.Color bhu;
@@ -840,7 +841,7 @@ namespace Janus.Windows.UI.Internal
 					Graphics cg = Graphics.FromImage(b);
 					IntPtr hdc = cg.GetHdc();
 					Rectangle r2 = new Rectangle(0, 0, r.Width, r.Height);
-					JNSBV.i R2 = JNSBV.i.a(r2);
+					JNSBV.Rect R2 = JNSBV.Rect.FromRectangle(r2);
 					JNSBV.a(themeHandle, hdc, partId, stateId, R2, R2);
 					JNSCB.a(cg, hdc);
 					using (Pen p = new Pen(b.GetPixel(r.Width - 1, 5)))
@@ -857,7 +858,7 @@ namespace Janus.Windows.UI.Internal
 			else
 			{
 				IntPtr hdc = g.GetHdc();
-				JNSBV.i R = JNSBV.i.a(r);
+				JNSBV.Rect R = JNSBV.Rect.FromRectangle(r);
 				JNSBV.a(themeHandle, hdc, partId, stateId, R, R);
 				JNSCB.a(g, hdc);
 			}

@@ -3,6 +3,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Security.Permissions;
+	using JNSBV = Janus.Windows.UI.BRARORA;
 
 #endregion
 
@@ -17,7 +18,7 @@ namespace Janus.Windows.UI.Internal
         #endregion
 
         private IntPtr ControlHandle;
-        private JNSBV.k _implDelegate = null;
+        private JNSBV.WndProcD _implDelegate = null;
         private IntPtr prevWndProc = IntPtr.Zero;
 
         internal IntPtr Handle()
