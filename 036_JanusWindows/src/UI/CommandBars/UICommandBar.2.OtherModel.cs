@@ -1,0 +1,188 @@
+// CopyFrom of 036 UICommandBar.2.cs as the first commit holds it: it takes over another bar's settings, floating
+// window and popups during a merge, written against fields (_drawGripper, _popup, _overflowPopup, _floatingWindow,
+// _mergeRowIndex, DockedRow) and a UICommand (SetBaseCommand, AttachToManager) that no part has; nothing calls it.
+// The project leaves this file out of the build.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Xml;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.UI.Internal;
+
+namespace Janus.Windows.UI.CommandBars
+{
+    public partial class UICommandBar
+    {
+        /// <summary>
+        /// Makes this bar take over the settings, commands and window objects of source, rebinding
+        /// the commands to newManager. The floating window, the overflow popup and the popup are
+        /// handed over by reference, and each is repointed at this bar, so after the call they
+        /// answer to this bar rather than to source. Layout updates stay suspended until just
+        /// before Visible is applied, so DockStyle, Location and RowIndex can be set one after
+        /// another without intermediate layouts.
+        /// </summary>
+        internal void CopyFrom(UICommandBar source, UICommandManager newManager)
+        {
+            _suspendLayoutUpdate = true; // Avoid updating when format the location
+
+            _allowMerge = source._allowMerge;
+            _visualStyle = source.VisualStyle;
+            _drawGripper = source._drawGripper;
+            _useThemes = source.UseThemes;
+            _showToolTips = source._showToolTips;
+            _allowCustomize = source._allowCustomize;
+            _showCustomizeButton = source._showCustomizeButton;
+            _showShortcutInToolTips = source._showShortcutInToolTips;
+            _view = source._view;
+            _textPosition = source._textPosition;
+            _animation = source._animation;
+            _commandBarType = source._commandBarType;
+            SetImageSettings(source._imageSettings);
+
+            // If the Commands colection is the same as the cloned source commandbar no need to clone it
+            // this case can occur if defining global ommands reference via UICommandManager's Commands
+            // property.
+            if (!ReferenceEquals(_commands, source._commands))
+            {
+                // Existing command controls are dropped before any command is replaced, so no
+                // control built for an old command stays on the bar.
+                ClearCommandControls();
+
+                // For each command here, the source command with the same Key takes its place. A
+                // non-internal match is rebased on newManager's command with that Key, or on the
+                // current command's own base command if newManager has none. Internal commands are
+                // instead attached to this bar's manager by its Id, so this path needs a manager.
+                for (int i = 0; i < _commands.Count; i++)
+                {
+                    UICommand commandSource = _commands[i];
+
+                    UICommand bc = source.Commands.FindByKey(commandSource.Key);
+                    if (bc != null)
+                    {
+                        if (!bc.IsInternal())
+                        {
+                            UICommand nc = newManager.Commands.FindByKey(commandSource.Key);
+                            if (nc != null)
+                            {
+                                bc.BindTo(nc);
+                            }
+                            else
+                            {
+                                bc.BindTo(commandSource.BaseCommand);
+                            }
+
+                            _commands.Replace(commandSource, bc);
+                        }
+                        else
+                        {
+                            commandSource.AttachToManager(CommandManager.Id, true);
+                        }
+                    }
+                    else if (commandSource.IsInternal())
+                    {
+                        commandSource.AttachToManager(CommandManager.Id, true);
+                    }
+                }
+                // Update parent properties.
+
+                _commands.UpdateParents();
+                // Whether the collection ends up attached to newManager or detached depends only
+                // on whether source carried a BaseCommands list.
+                _commands.BaseCommands = source._commands.BaseCommands;
+                if (_commands.BaseCommands != null)
+                {
+                    _commands.Attach(null, newManager);
+                }
+                else
+                {
+                    _commands.Detach();
+                }
+            }
+
+            // The window itself is shared by reference and told that this bar is now its
+            // CommandBar.
+            _floatingWindow = source._floatingWindow;
+            if (_floatingWindow != null)
+                _floatingWindow.CommandBar = this;
+
+            _docking = source._docking;
+            _floatingLocation = source._floatingLocation;
+            _floatingSize = source.GetFloatingSize();
+            _allowFloat = source._allowFloat;
+            _allowDock = source._allowDock;
+
+            _overflowPopup = source._overflowPopup;
+            if (_overflowPopup != null)
+                _overflowPopup.CommandBar = this;
+
+            // Clearing the cached height to -1 and setting the layout flag force the next layout
+            // pass to measure this bar again instead of reusing numbers from before the copy.
+            _needsLayout = true;
+            _cachedHeight = -1;
+            DockStyle = source._dockStyle;
+            _dockOffset = source._dockOffset;
+            // Location is assigned only when it differs from the dock location, which avoids a
+            // redundant move.
+            SetDockLocation(source.GetDockLocation());
+            if (Location != source.GetDockLocation())
+                Location = source.GetDockLocation();
+
+            // The row index comes from source's MergeRowOrder, not from its RowIndex. The docked
+            // row is refreshed only when a manager exists.
+            RowIndex = source.MergeRowOrder;
+            if (CommandManager != null)
+                UpdateDockedRow();
+
+            _mergeDockStyle = source._mergeDockStyle;
+            _mergeRowIndex = source._mergeRowIndex;
+            _mergeOffset = source._mergeOffset;
+            // A merge row index of -1 means there is no explicit merge row. Otherwise the bar is
+            // inserted into that row of the rebar that matches the merge dock style. For example,
+            // Left with row 2 calls LeftRebar.InsertCommandBar(this, 2). Dock style values outside
+            // the four cases insert nothing.
+            if (_mergeRowIndex != -1 && CommandManager != null)
+            {
+                switch (_mergeDockStyle)
+                {
+                    case BarsDockStyle.Top:
+                        CommandManager.TopRebar.InsertCommandBar(this, _mergeRowIndex);
+                        break;
+                    case BarsDockStyle.Left:
+                        CommandManager.LeftRebar.InsertCommandBar(this, _mergeRowIndex);
+                        break;
+                    case BarsDockStyle.Right:
+                        CommandManager.RightRebar.InsertCommandBar(this, _mergeRowIndex);
+                        break;
+                    case BarsDockStyle.Bottom:
+                        CommandManager.BottomRebar.InsertCommandBar(this, _mergeRowIndex);
+                        break;
+                }
+            }
+
+            // The offset is assigned a second time after the rebar insertion, so source's offset
+            // overwrites whatever the insertion set.
+            _dockOffset = source._dockOffset;
+
+            _popup = source._popup;
+            if (_popup != null)
+                _popup.CommandBar = this; // The cloned popup must be related only to this CommandBar.
+
+            _dropDownAnimation = source._dropDownAnimation;
+            _imageSize = source._imageSize;
+            _isWrappable = source._isWrappable;
+            _fullRow = source._fullRow;
+
+            _suspendLayoutUpdate = false; // Do updating when format the location
+
+            // Visible is applied only after updates resume, so the visibility change acts on the
+            // fully copied state.
+            Visible = source.Visible;
+            InvalidateForCommandManager();
+        }
+    }
+}
