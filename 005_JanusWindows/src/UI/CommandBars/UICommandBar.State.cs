@@ -67,6 +67,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The row the bar lies in and the rebar that holds it.
 		internal void a(JNSBC row) { this.zq = row; }
 		internal JNSBC GetRow() { return this.zq; }
+		private JNSBC DockedRow { get { return this.zq; } }
+		private ToolTip _toolTip { get { return this.toolTip; } set { this.toolTip = value; } }
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
 

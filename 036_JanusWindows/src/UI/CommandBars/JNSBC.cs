@@ -1868,6 +1868,7 @@ namespace Janus.Windows.UI.CommandBars
         // fits it, and the push of the bars that follow a moved bar.
         internal ref Rectangle ayc { get { return ref this.Bounds; } }
         internal UICommandBarCollection a() { return this.commandBars; }
+        internal UICommandBarCollection Rows { get { return this.commandBars; } }
         internal bool cyx(UICommandBar bar) { return this.commandBars.Contains(bar); }
         internal int a(UICommandBar bar) { return this.GetMinimumLeft(bar); }
         internal int b(UICommandBar bar) { return this.GetMinimumTop(bar); }
