@@ -520,8 +520,8 @@ namespace Janus.Windows.UI.CommandBars
         }
         pen.Dispose();
       }
-      JNSAT
-        textPainter = new JNSAT(!this.d().k());
+      JNSAW
+        textPainter = new JNSAW(!this.d().k());
       textPainter.a(false);
       textPainter.b(StringAlignment.Center);
       Rectangle textBounds = this.ns.azn;
@@ -540,8 +540,8 @@ namespace Janus.Windows.UI.CommandBars
     }
     private void PaintCaption(Graphics graphics, UIFormatStyle format, Color backColor)
     {
-      JNSAT
-        textPainter = new JNSAT(!this.d().k());
+      JNSAW
+        textPainter = new JNSAW(!this.d().k());
       textPainter.a(false);
       textPainter.a(StringAlignment.Near);
       textPainter.b(StringAlignment.Center);

@@ -103,6 +103,11 @@ namespace Janus.Windows.UI.Internal
             this.Dispose();
         }
 
+        internal void dcw()
+        {
+            this.Dispose();
+        }
+
         public void Dispose()
         {
             if (this.format != null)
