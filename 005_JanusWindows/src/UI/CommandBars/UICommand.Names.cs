@@ -16,5 +16,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal Color m() { return this.RuntimeImageReplaceableColor; }
 		internal UIStateStyles O() { return this.RuntimeStateStyles; }
 		internal UIStateStyles ac() { return this.RuntimeStateStyles; }
+		internal Icon GetIcon() { return this.RuntimeIcon; }
+		internal Color GetImageReplaceableColor() { return this.RuntimeImageReplaceableColor; }
+		// A click the bar performs for the user (a mnemonic, a shortcut, a pressed item).
+		internal void InvokeClick() { this.InvokeOnClick(); }
 	}
 }

@@ -82,6 +82,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool IsVertical() { return !this.zj; }
 		internal View C() { return this.InheritsView; }
 		internal JNSX K() { return this.Floater; }
+		internal UIStateStyles O() { return this.GetStateStyles(); }
 		// The command of the button at the bar's end that opens the customize menu.
 		internal UICommand q() { return this.GetCustomizeCommand(); }
 		internal CommandStyle d(UICommand command) { return this.GetStyle(command); }
