@@ -111,7 +111,12 @@ namespace Janus.Windows.UI.CommandBars
 		public ContainerControl ContainerControl
 		{
 			get { return _containerControl; }
-			set { _containerControl = value; }
+			set
+			{
+				_containerControl = value;
+				if (value != null)
+					AttachShortcutFilter();
+			}
 		}
 
 		internal Form Form

@@ -1,0 +1,57 @@
+using System;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	// Shortcut keys: while the manager's form is active, a key pressed with its modifiers is offered to the
+	// bars and then the context menus, whose ProcessShortcut clicks the command with that shortcut.
+	public partial class UICommandManager : IMessageFilter
+	{
+		private const int WM_KEYDOWN = 0x100;
+		private const int WM_SYSKEYDOWN = 0x104;
+		private bool _shortcutFilterAttached;
+
+		private void AttachShortcutFilter()
+		{
+			if (_shortcutFilterAttached || IsDesignMode)
+				return;
+			Application.AddMessageFilter(this);
+			_shortcutFilterAttached = true;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && _shortcutFilterAttached)
+			{
+				Application.RemoveMessageFilter(this);
+				_shortcutFilterAttached = false;
+			}
+			base.Dispose(disposing);
+		}
+
+		bool IMessageFilter.PreFilterMessage(ref Message m)
+		{
+			if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN)
+				return false;
+			Form form = this.Form;
+			if (form == null || form.IsDisposed || Form.ActiveForm != form)
+				return false;
+			Keys key = ((Keys)(int)(long)m.WParam & Keys.KeyCode) | Control.ModifierKeys;
+			Shortcut shortcut = (Shortcut)key;
+			if (!Enum.IsDefined(typeof(Shortcut), shortcut))
+				return false;
+			Control sender = Control.FromHandle(m.HWnd);
+			foreach (UICommandBar bar in _commandBars)
+			{
+				if (bar.ProcessShortcut(shortcut, bar.Commands, sender, m))
+					return true;
+			}
+			foreach (UIContextMenu menu in _contextMenus)
+			{
+				if (menu.ProcessShortcut(shortcut, menu.Commands))
+					return true;
+			}
+			return false;
+		}
+	}
+}
