@@ -92,6 +92,9 @@ namespace Janus.Windows.UI.CommandBars
 		// The rows order bars by their index in the manager, move a bar's origin, and let a full-row bar
 		// take the whole row.
 		internal int g() { return this.GetCommandBarIndex(); }
+		// The bar comparer orders bars by their origin, then their location, then their index, as the rows do.
+		internal Point getBarVisibleIndex() { return this.Origin; }
+		internal int LastVisibleIndex { get { return this.GetCommandBarIndex(); } }
 		internal void c(Point origin) { this.SetOrigin(origin); }
 		internal bool u() { return this.IsFullRowLayout(); }
 		// The selected item as the popup-owner contract reads and sets it.
