@@ -1089,6 +1089,15 @@ namespace Janus.Windows.EditControls
         internal void AdjustWidth(int minWidth) { this.d(minWidth); }
         internal void ShowDrop(System.Drawing.Rectangle bounds, JNSF owner) { this.a(bounds, owner); }
         internal void AcceptChanges(bool cancel) { this.c(cancel); }
+        // The font picker (005) drives the list through these names.
+        internal void SelectItem(UIComboBoxItem item) { this.Selected = item; }
+        internal UIComboBoxItem SelectedItem { get { return this.Selected; } }
+        internal ImageList ImageList { get { return this.Images; } set { this.Images = value; } }
+        internal UIFormatStyle ItemsFormatStyle { get { return this.ListFormatStyle; } set { this.ListFormatStyle = value; } }
+        internal UIFormatStyle SelectedItemFormatStyle { get { return this.SelectedFormatStyle; } set { this.SelectedFormatStyle = value; } }
+        internal int MaxDropDownItemsLink { get { return this.ItemVisibleCount; } set { this.ItemVisibleCount = value; } }
+        internal int MaxDropDownWidth { get { return this.DropDownWidth; } set { this.DropDownWidth = value; } }
+        internal void Display(System.Drawing.Rectangle bounds, JNSF owner) { this.a(bounds, owner); }
 
         internal UIFormatStyle ListFormatStyle
         {

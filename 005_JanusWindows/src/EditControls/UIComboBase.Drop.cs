@@ -10,5 +10,13 @@ namespace Janus.Windows.EditControls
 			get { return this.dropTreeListControl; }
 			set { this.dropTreeListControl = value; }
 		}
+
+		/// <summary>
+		/// The drop-down list, under the name the font picker uses for it.
+		/// </summary>
+		internal JNSC dropList
+		{
+			get { return this.dropTreeListControl; }
+		}
 	}
 }
