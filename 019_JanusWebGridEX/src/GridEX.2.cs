@@ -31,18 +31,18 @@ namespace Janus.Web.GridEX {
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public GridEXClientEvents ClientEvents {
 			get {
-				if (this.adi == null) {
-					adi = new GridEXClientEvents();
+				if (this._clientEvents == null) {
+					_clientEvents = new GridEXClientEvents();
 					if (IsTrackingViewState)
-						((IStateManager)this.adi).TrackViewState();
+						((IStateManager)this._clientEvents).TrackViewState();
 				}
 
-				return this.adi;
+				return this._clientEvents;
 			}
 		}
 		internal int NavigatorPageBlock {
 			get { return this.PageNavigatorSettings.CurrentPageBlock; }
-			set { this.PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (Object)value); }
+			set { this.PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (Object)value); }
 		}
 		internal int NavigatorPageIndex {
 			get { return this.PageNavigatorSettings.CurrentPageIndex; }
@@ -50,7 +50,7 @@ namespace Janus.Web.GridEX {
 				if (value != this.PageNavigatorSettings.CurrentPageIndex) {
 					aci = -1;
 				}
-				PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), (Object)value);
+				PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), (Object)value);
 			}
 		}
 		[DefaultValue(ChildLoadingMode.OnDemand)]
@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX {
 				}
 			}
 		}
-		internal JNSCN ThemeResources { get { return this.ahf; } }
+		internal Janus.Web.GridEX.Internal.JNSAL ThemeResources { get { return this.ResourceManager(); } }
 		internal bool ShowFilterRow {
 			get {
 				if (this.x()) {

@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Represents a GridEX Web server control.
 	/// </summary>
-	public partial class GridEX : DataBoundControl, JNSA, Common.IJanusXmlLayoutsSupport, Common.IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	public partial class GridEX : DataBoundControl, JNSA, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Common.IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
 		private void AddFormatStyle(GridEXFormatStyle formatStyle)
 		{
@@ -29,247 +29,247 @@ namespace Janus.Web.GridEX
 				{
 					case "AlternatingRowFormatStyle" :
 					{
-						if (alternatingRowFormatStyle == null)
+						if (_alternatingRowStyle == null)
 						{
-							alternatingRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
+							_alternatingRowStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
 						}
-						alternatingRowFormatStyle.MergeWith(formatStyle);
+						_alternatingRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)alternatingRowFormatStyle).TrackViewState();
+							((IStateManager)_alternatingRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "EditorsFormatStyle" :
 					{
-						if (editorsFormatStyle == null)
+						if (ack == null)
 						{
-							editorsFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
+							ack = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
 						}
-						editorsFormatStyle.MergeWith(formatStyle);
+						ack.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)editorsFormatStyle).TrackViewState();
+							((IStateManager)ack).TrackViewState();
 						}
 						return;
 					}
 					case "FilterRowFormatStyle" :
 					{
-						if (filterRowFormatStyle == null)
+						if (_filterRowStyle == null)
 						{
-							filterRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
+							_filterRowStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
 						}
-						filterRowFormatStyle.MergeWith(formatStyle);
+						_filterRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)filterRowFormatStyle).TrackViewState();
+							((IStateManager)_filterRowStyle).TrackViewState();
 						}
 						return;
 					}
 
 					case "FocusCellFormatStyle" :
 					{
-						if (focusCellFormatStyle == null)
+						if (afu == null)
 						{
-							focusCellFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
+							afu = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
 						}
-						focusCellFormatStyle.MergeWith(formatStyle);
+						afu.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)focusCellFormatStyle).TrackViewState();
+							((IStateManager)afu).TrackViewState();
 						}
 						return;
 					}
 
 					case "GroupByBoxFormatStyle" :
 					{
-						if (groupByBoxFormatStyle == null)
+						if (_groupByBoxStyle == null)
 						{
-							groupByBoxFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
+							_groupByBoxStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
 						}
-						groupByBoxFormatStyle.MergeWith(formatStyle);
+						_groupByBoxStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupByBoxFormatStyle).TrackViewState();
+							((IStateManager)_groupByBoxStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupByBoxInfoFormatStyle" :
 					{
-						if (groupByBoxInfoFormatStyle == null)
+						if (acn == null)
 						{
-							groupByBoxInfoFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
+							acn = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
 						}
-						groupByBoxInfoFormatStyle.MergeWith(formatStyle);
+						acn.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupByBoxInfoFormatStyle).TrackViewState();
+							((IStateManager)acn).TrackViewState();
 						}
 						return;
 					}
 					case "GroupTotalRowFormatStyle" :
 					{
-						if (groupTotalRowFormatStyle == null)
+						if (_groupTotalRowStyle == null)
 						{
-							groupTotalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
+							_groupTotalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
 						}
-						groupTotalRowFormatStyle.MergeWith(formatStyle);
+						_groupTotalRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupTotalRowFormatStyle).TrackViewState();
+							((IStateManager)_groupTotalRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupRowFormatStyle" :
 					{
-						if (groupRowFormatStyle == null)
+						if (_groupRowStyle == null)
 						{
-							groupRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
+							_groupRowStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
 						}
-						groupRowFormatStyle.MergeWith(formatStyle);
+						_groupRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupRowFormatStyle).TrackViewState();
+							((IStateManager)_groupRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "GroupIndentFormatStyle" :
 					{
-						if (groupIndentFormatStyle == null)
+						if (acq == null)
 						{
-							groupIndentFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
+							acq = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
 						}
-						groupIndentFormatStyle.MergeWith(formatStyle);
+						acq.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupIndentFormatStyle).TrackViewState();
+							((IStateManager)acq).TrackViewState();
 						}
 						return;
 					}
 					case "GroupRowIndentJunctionFormatStyle" :
 					{
-						if (groupRowIndentJunctionFormatStyle == null)
+						if (acr == null)
 						{
-							groupRowIndentJunctionFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
+							acr = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
 						}
-						groupRowIndentJunctionFormatStyle.MergeWith(formatStyle);
+						acr.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)groupRowIndentJunctionFormatStyle).TrackViewState();
+							((IStateManager)acr).TrackViewState();
 						}
 						return;
 					}
 					case "HeaderFormatStyle" :
 					{
-						if (headerFormatStyle == null)
+						if (_headerStyle == null)
 						{
-							headerFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
+							_headerStyle = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
 						}
-						headerFormatStyle.MergeWith(formatStyle);
+						_headerStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)headerFormatStyle).TrackViewState();
+							((IStateManager)_headerStyle).TrackViewState();
 						}
 						return;
 					}
 					case "NewRowFormatStyle" :
 					{
-						if (newRowFormatStyle == null)
+						if (_newRowStyle == null)
 						{
-							newRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
+							_newRowStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
 						}
-						newRowFormatStyle.MergeWith(formatStyle);
+						_newRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)newRowFormatStyle).TrackViewState();
+							((IStateManager)_newRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "PageNavigatorFormatStyle" :
 					{
-						if (pageNavigatorFormatStyle == null)
+						if (acu == null)
 						{
-							pageNavigatorFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
+							acu = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
 						}
-						pageNavigatorFormatStyle.MergeWith(formatStyle);
+						acu.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)pageNavigatorFormatStyle).TrackViewState();
+							((IStateManager)acu).TrackViewState();
 						}
 						return;
 					}
 					case "PreviewRowFormatStyle" :
 					{
-						if (previewRowFormatStyle == null)
+						if (_previewRowStyle == null)
 						{
-							previewRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
+							_previewRowStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
 						}
-						previewRowFormatStyle.MergeWith(formatStyle);
+						_previewRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)previewRowFormatStyle).TrackViewState();
+							((IStateManager)_previewRowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "RowFormatStyle" :
 					{
-						if (rowFormatStyle == null)
+						if (_rowStyle == null)
 						{
-							rowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
+							_rowStyle = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
 						}
-						rowFormatStyle.MergeWith(formatStyle);
+						_rowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)rowFormatStyle).TrackViewState();
+							((IStateManager)_rowStyle).TrackViewState();
 						}
 						return;
 					}
 					case "SelectedFormatStyle" :
 					{
-						if (selectedFormatStyle == null)
+						if (_selectedStyle == null)
 						{
-							selectedFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
+							_selectedStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
 						}
-						selectedFormatStyle.MergeWith(formatStyle);
+						_selectedStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)selectedFormatStyle).TrackViewState();
+							((IStateManager)_selectedStyle).TrackViewState();
 						}
 						return;
 					}
 					case "TableHeaderFormatStyle" :
 					{
-						if (tableHeaderFormatStyle == null)
+						if (acy == null)
 						{
-							tableHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
+							acy = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
 						}
-						tableHeaderFormatStyle.MergeWith(formatStyle);
+						acy.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)tableHeaderFormatStyle).TrackViewState();
+							((IStateManager)acy).TrackViewState();
 						}
 						return;
 					}
 					case "TotalRowFormatStyle" :
 					{
-						if (totalRowFormatStyle == null)
+						if (_totalRowStyle == null)
 						{
-							totalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
+							_totalRowStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
 						}
-						totalRowFormatStyle.MergeWith(formatStyle);
+						_totalRowStyle.MergeWith(formatStyle);
 						if (IsTrackingViewState)
 						{
-							((IStateManager)totalRowFormatStyle).TrackViewState();
+							((IStateManager)_totalRowStyle).TrackViewState();
 						}
 						return;
 					}
 				}
 			}
-			if (formatStylesColl == null)
+			if (_styles == null)
 			{
-				formatStylesColl = new GridEXFormatStyleCollection(this);
+				_styles = new GridEXFormatStyleCollection(this);
 			}
-			formatStylesColl.Add(formatStyle);
+			_styles.Add(formatStyle);
 			SetRootTableRebind();
 		}
 		private void ProcessDropDowns()
@@ -327,11 +327,11 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXScrollBarFormatStyle)
 			{
-				if (scrollBarFormatStyle == null)
+				if (_scrollBars == null)
 				{
-					scrollBarFormatStyle = new GridEXScrollBarFormatStyle();
+					_scrollBars = new GridEXScrollBarFormatStyle();
 				}
-				scrollBarFormatStyle = (GridEXScrollBarFormatStyle)obj;
+				_scrollBars = (GridEXScrollBarFormatStyle)obj;
 			}
             else if (obj is GridEXDropDown)
 			{
@@ -347,27 +347,27 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXClientEvents)
 			{
-				clientEvents = (GridEXClientEvents)obj;
+				_clientEvents = (GridEXClientEvents)obj;
 			}
 			else if (obj is GridEXLayout)
 			{
-				if (layoutCollection == null)
+				if (_layoutsCollection == null)
 				{
-					layoutCollection = new GridEXLayoutCollection(this);
+					_layoutsCollection = new GridEXLayoutCollection(this);
 				}
 				GridEXLayout layout = (GridEXLayout)obj;
-				layoutCollection.Add(layout);
+				_layoutsCollection.Add(layout);
 				layout.EndParse();
 				if (layout.IsCurrent)
 				{
-					currentGridEXLayout = layout;
-					currentGridEXLayout.SetGrid(this);
+					_layout = layout;
+					_layout.SetGrid(this);
 				}
 			}
 			else if (obj is GridEXPageNavigatorSettings)
 			{
-				pageNavigatorSettings = (obj as GridEXPageNavigatorSettings);
-				pageNavigatorSettings.owner = this;
+				_pageNavigatorSettings = (obj as GridEXPageNavigatorSettings);
+				_pageNavigatorSettings.owner = this;
 			}
 			else if (obj is GridEXStoredBuiltInText)
 			{
@@ -381,8 +381,8 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXCallBackClientSideTemplates)
 			{
-				cbClientSideTemplates = obj as GridEXCallBackClientSideTemplates;
-				cbClientSideTemplates.owner = this;
+				_callBackClientTemplates = obj as GridEXCallBackClientSideTemplates;
+				_callBackClientTemplates.owner = this;
 			}
 		}
         private void CreateCalendarCombos(bool isBinding)
@@ -409,7 +409,7 @@ namespace Janus.Web.GridEX
                         {
                             if (this.calCombo == null)
                             {
-                                this.calCombo = new JNSCD(this);
+                                this.calCombo = new JNSBE(this);
                                 this.calCombo.Visible = false;
                             }
                         }
@@ -417,7 +417,7 @@ namespace Janus.Web.GridEX
                         {
                             if (this.calendarComboEditor == null)
                             {
-                                this.calendarComboEditor = new JNSCD(this, true);
+                                this.calendarComboEditor = new JNSBE(this, true);
                                 this.calendarComboEditor.Visible = false;
                             }
                         }
@@ -437,15 +437,15 @@ namespace Janus.Web.GridEX
 				// Recreate Template of PageNavigator if exists
 				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUfncmbufQbhfObwjhbupsTfuujohtQfstjtufodfLfz")] != null)
 				{
-					pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					_pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
 				}
 				else
 				{
-					pageNavigatorTemplate = null;
+					_pageNavigatorTemplate = null;
 				}
-				if (pageNavigatorTemplate != null)
+				if (_pageNavigatorTemplate != null)
 				{
-					this.Controls.Add(pageNavigatorTemplate);
+					this.Controls.Add(_pageNavigatorTemplate);
 				}
 				// Recreate top PNP if exists
 				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUpqOjoPwfsmbqqjohPwfsmbqgmsLfzR")] != null)
@@ -516,8 +516,8 @@ namespace Janus.Web.GridEX
 			{
 				if (PageNavigatorSettings.PageNavigatorTemplate != null)
 				{
-					this.pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
-					this.Controls.Add(pageNavigatorTemplate);
+					this._pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					this.Controls.Add(_pageNavigatorTemplate);
 				}
 
 				tnpTemplateContainers = null;
@@ -561,13 +561,13 @@ namespace Janus.Web.GridEX
 			}
 			if (PageNavigatorSettings.PageNavigatorTemplate != null)
 			{
-				if (this.pageNavigatorTemplate == null)
+				if (this._pageNavigatorTemplate == null)
 				{
-					this.pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
-					this.Controls.Add(this.pageNavigatorTemplate);
+					this._pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					this.Controls.Add(this._pageNavigatorTemplate);
 				}
 				ITemplate template = PageNavigatorSettings.PageNavigatorTemplate;
-				template.InstantiateIn(this.pageNavigatorTemplate);
+				template.InstantiateIn(this._pageNavigatorTemplate);
 			}
 			if (this.tnpTemplateContainers != null)
 			{
@@ -694,9 +694,9 @@ namespace Janus.Web.GridEX
 				Janus.Windows.Common.Layouts.PropertyValue formatStylesProperty = reader[Localization.Translate("tuzmfTuzmfttUuzqfT")];
 				if (formatStylesProperty != null)
 				{
-                    if (formatStylesColl != null)
+                    if (_styles != null)
                     {
-                        formatStylesColl.Clear();
+                        _styles.Clear();
                     }
 					reader.DeserializeObject(Localization.Translate("tuzmfTuzmfttUuzqfT"), this.FormatStyles);
 				}
@@ -752,19 +752,18 @@ namespace Janus.Web.GridEX
 			}
 			if (readAppearancePropertiesFlag)
 			{
-                    LoadLayoutTag(reader);
+                    ReadAppearance(reader);
 			}
 			if (readOtherPropertiesFlag)
 			{
-				LoadDataSourceProperty(reader);
-                LoadDataSourceIDProperty(reader);
+				ReadLayoutProperties(reader);
 			}
 		}
 		public GridEXLayout GetLayout()
 		{
 			GridEXLayout layout = new GridEXLayout();
 			Janus.Windows.Common.Layouts.JanusLayoutWriter gridStateWriter = new Janus.Windows.Common.Layouts.JanusLayoutWriter();
-			SaveToLayout(gridStateWriter, layout.Resources);
+			Serialize(gridStateWriter);
 			Janus.Windows.Common.Layouts.JanusLayoutWriter.StoreInLayout(Localization.Translate("tuzmf"), gridStateWriter, layout);
 			layout.DataMember = this.DataMember;
 			layout.DataSource = this.DataSource;
@@ -781,13 +780,13 @@ namespace Janus.Web.GridEX
         }
 		private void SetCurrentLayout()
 		{
-			if (this.layoutCollection != null)
+			if (this._layoutsCollection != null)
 			{
-				GridEXLayout currentLayout = this.layoutCollection.GetLayoutByKey(this.CurrentLayoutKey);
-				if (currentLayout != null)
+				GridEXLayout _layout = this._layoutsCollection.GetLayoutByKey(this.CurrentLayoutKey);
+				if (_layout != null)
 				{
 					this.isCurrentLayoutLoadedByCode = true;
-					this.CurrentLayout = currentLayout;
+					this.CurrentLayout = _layout;
 					this.isCurrentLayoutLoadedByCode = false;
 				}
 			}
@@ -795,11 +794,11 @@ namespace Janus.Web.GridEX
 
         private void LoadFromCurrentLayout()
         {
-            this.previousLayout = this.currentGridEXLayout;
+            this.previousLayout = this._layout;
             GridEXLayout layout = null;
-            if (this.currentGridEXLayout != null)
+            if (this._layout != null)
             {
-                layout = this.currentGridEXLayout.Clone() as GridEXLayout;
+                layout = this._layout.Clone() as GridEXLayout;
             }
             if (layout == null || layout.LayoutString == Localization.Translate(""))
             {
@@ -815,7 +814,7 @@ namespace Janus.Web.GridEX
             }
             else
             {
-                this.SetDataSourceFromLayout(this.currentGridEXLayout.DataSource, this.currentGridEXLayout.DataMember, true);
+                this.SetDataSourceFromLayout(this._layout.DataSource, this._layout.DataMember, true);
                 Janus.Windows.Common.Layouts.JanusLayoutReader gridConfiguration = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
                 Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
                 if (gridStateProperty != null)
@@ -834,7 +833,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (this.layoutCollection == null || this.layoutCollection.Count == 0)
+                if (this._layoutsCollection == null || this._layoutsCollection.Count == 0)
                 {
                     if (this.CurrentLayoutKey.Length > 0)
                     {
@@ -842,7 +841,7 @@ namespace Janus.Web.GridEX
                     }
                     return false;
                 }
-                if (this.currentGridEXLayout != null && this.CurrentLayoutKey.Length > 0 && String.Compare(this.currentGridEXLayout.Key, this.CurrentLayoutKey, true) != 0)
+                if (this._layout != null && this.CurrentLayoutKey.Length > 0 && String.Compare(this._layout.Key, this.CurrentLayoutKey, true) != 0)
                 {
                     return true;
                 }
@@ -854,7 +853,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (this.layoutCollection == null || this.layoutCollection.Count == 0)
+                if (this._layoutsCollection == null || this._layoutsCollection.Count == 0)
                 {
                     if (this.CurrentLayoutKey.Length > 0)
                     {
@@ -866,7 +865,7 @@ namespace Janus.Web.GridEX
                 {
                     return true;
                 }
-                if (this.currentGridEXLayout != null && this.currentGridEXLayout.Key != this.CurrentLayoutKey)
+                if (this._layout != null && this._layout.Key != this.CurrentLayoutKey)
                 {
                     return false;
                 }

@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX
 	using Janus.Data;
 	using Janus.Web.GridEX.Internal;
 
-    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
         private void LoadFilterRow(XmlNode JNPC)
 		{
@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 				return;
 
 			NotInListEventHandler al = (NotInListEventHandler) Events[ajq];
-			this.SetCurrentRow(r);
+			this.c(r);
 
 			GridEXColumn c = null;
 			XmlAttribute XA = null;
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX
 			for (int i = 0; i < r.Count; i++)
 			{
 				string k = (string) r[i];
-				GridEXRow R = ahf.GetRowFromKey(k);
+				GridEXRow R = ahf.GetRow(k);
 
 				aa.Add(R);
 			}
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 
         private void AddRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            SetCurrentRow(R);
+            c(R);
 
             R.BeginEdit();
 
@@ -607,7 +607,7 @@ namespace Janus.Web.GridEX
                     if (nRow == null)
                         nRow = this._currentRow;
 
-                    SetCurrentRow(nRow);
+                    c(nRow);
                     ResetNewRow(this._currentRow);
                 }
                 else
@@ -702,7 +702,7 @@ namespace Janus.Web.GridEX
 
         private void UpdateRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            SetCurrentRow(R);
+            c(R);
 
             R.BeginEdit();
 

@@ -64,9 +64,9 @@ namespace Janus.Windows.GridEX
                                 LayoutItem jnsc = (LayoutItem)jnsr.items[i];
                                 // Only items whose bba flag is set are hit-tested; any other item
                                 // is skipped even when its rectangle contains the point.
-                                if (jnsc.bba)
+                                if (jnsc.Visible)
                                 {
-                                    Rectangle rect = a(jnsc.GetBounds(), jnsc.Scrollable);
+                                    Rectangle rect = AdjustCalcRectangle(jnsc.GetBounds(), jnsc.Scrollable);
                                     // A preview row's rectangle is moved so that it starts at
                                     // ClientRectangle.X. In left-to-right mode this happens when
                                     // it starts left of the client area; in right-to-left mode it
@@ -95,9 +95,9 @@ namespace Janus.Windows.GridEX
                                         {
                                             foreach (LayoutItem jdsn in jnsc.ChildItems)
                                             {
-                                                if (jdsn.bba)
+                                                if (jdsn.Visible)
                                                 {
-                                                    rect = this.a(jdsn.GetBounds(), jdsn.Scrollable);
+                                                    rect = this.AdjustCalcRectangle(jdsn.GetBounds(), jdsn.Scrollable);
                                                     if (rect.Contains(clientX, clientY))
                                                         return jdsn;
                                                 }
@@ -156,18 +156,18 @@ namespace Janus.Windows.GridEX
 						for (i = jcnc.avy.Count - 1; i >= 0; i--)
 						{
 							jnsc2 = (LayoutItem)jcnc.avy[i];
-							if (jnsc2.bba)
+							if (jnsc2.Visible)
 							{
-								rect = this.a(jnsc2.GetBounds(), jnsc2.Scrollable);
+								rect = this.AdjustCalcRectangle(jnsc2.GetBounds(), jnsc2.Scrollable);
 								if (rect.Contains(clientX, clientY))
 								{
 									if (jnsc2.ChildItems != null)
 									{
 										foreach (LayoutItem jcnd in jnsc2.ChildItems)
 										{
-											if (jcnd.bba)
+											if (jcnd.Visible)
 											{
-												rect = this.a(jcnd.GetBounds(), jcnd.Scrollable);
+												rect = this.AdjustCalcRectangle(jcnd.GetBounds(), jcnd.Scrollable);
 												if (rect.Contains(clientX, clientY))
 													return jcnd;
 											}
@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX
 			}
 			// When nothing matches in either layout, the result is LayoutItem.b() rather than the null
 			// returned by the list overload.
-			return LayoutItem.b();
+			return LayoutItem.Empty;
 		}
 	
 		/// <summary>
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
 						}
 						else if (null != this.toolTipItem.Column)
 						{
-							switch (this.toolTipItem.Column.CellToolTip)
+							switch (this.toolTipItem.Column.CellToolTipInternal)
 							{
 								case CellToolTip.FetchToolTipText:
 									// FetchToolTipText sets the placeholder text "#" and points
@@ -293,7 +293,7 @@ namespace Janus.Windows.GridEX
 									toolTip.box = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
-									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].CellToolTipText;
+									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
 									break;
 								case CellToolTip.UseHeaderToolTip:
 									toolTipText = this.toolTipItem.Column.HeaderToolTip;
@@ -313,7 +313,7 @@ namespace Janus.Windows.GridEX
 										{
 											pointScreenCoords = this.a(this.toolTipItem.cnc(), this.toolTipItem.baq).Location;
 											pointScreenCoords = PointToScreen(pointScreenCoords);
-											toolTipText = this.toolTipItem.b();
+											toolTipText = this.toolTipItem.Text;
 											// With word wrap, the tooltip width is fixed to the
 											// cell's text width with height 0, and compatible text
 											// rendering is turned on.
@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
 						toolTipText = this.toolTipItem.Column.HeaderToolTip;
 						break;
 					case LayoutItemType.ColumnSetHeader:
-						toolTipText = this.toolTipItem.bbh.HeaderToolTip;
+						toolTipText = this.toolTipItem.ColumnSet.HeaderToolTip;
 						break;
 					// Row headers and card captions show the row's RootTableToolTip, but only when
 					// the item has a GridEXRow.
@@ -668,7 +668,7 @@ namespace Janus.Windows.GridEX
 				bool flag;
 				foreach (LayoutItem jdsn in jsnr.items)
 				{
-					Rectangle rect = a(jdsn.GetBounds(), jdsn.Scrollable);
+					Rectangle rect = AdjustCalcRectangle(jdsn.GetBounds(), jdsn.Scrollable);
 					if (jdsn.ItemType == LayoutItemType.ColumnHeader || jdsn.ItemType == LayoutItemType.ColumnSetHeader)
 					{
 						Rectangle rectangle2;
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (node.ItemType == LayoutItemType.CardExpandBox)
                     {
-                        Rectangle rect = a(node.GetBounds(), node.Scrollable);
+                        Rectangle rect = AdjustCalcRectangle(node.GetBounds(), node.Scrollable);
                         if (rect.Contains(clientX, clientY))
                         {
                             return record.a();
@@ -835,7 +835,7 @@ namespace Janus.Windows.GridEX
 				}
 				jwsrd.b(!jwsrd.b());
 				n();
-				GridEXRow gridExRow = g(row);
+				GridEXRow gridExRow = GetGridEXRow(row);
 				if (jwsrd.b())
 				{
 					OnRowExpanded(new RowActionEventArgs(gridExRow));
@@ -1332,8 +1332,8 @@ namespace Janus.Windows.GridEX
 		{
 			// Position lookup goes through uh.a, and the result is wrapped by g; no range
 			// check is done here.
-			JanusRow row = uh.a(rowPosition);
-			return g(row);
+			JanusRow row = uh.RowManager[rowPosition];
+			return GetGridEXRow(row);
 		}
 
 		private GridEXRow GetDisplayRow(int rowPosition)
@@ -1379,7 +1379,7 @@ namespace Janus.Windows.GridEX
 			JanusRow row = uh.FindDataRow(dataRow);
 			if (row == null)
 				return null;
-			return g(row);
+			return GetGridEXRow(row);
 		}
 
 		/// <summary>
@@ -1399,7 +1399,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (rows[i].IsRowVisible())
 					{
-						gridRows.Add(g(rows[i]));
+						gridRows.Add(GetGridEXRow(rows[i]));
 					}
 				}
 				return gridRows.ToArray();
@@ -1421,7 +1421,7 @@ namespace Janus.Windows.GridEX
 				GridEXRow[] gridRows = new GridEXRow[dataRows.Length];
 				for (int i = 0; i < dataRows.Length; i++)
 				{
-					gridRows[i] = g(dataRows[i]);
+					gridRows[i] = GetGridEXRow(dataRows[i]);
 				}
 				return gridRows;
 			}
@@ -1440,7 +1440,7 @@ namespace Janus.Windows.GridEX
 			{
 				JanusRow totalRow = rootRow.TotalRow;
 				if (totalRow != null)
-					return g(totalRow);
+					return GetGridEXRow(totalRow);
 			}
 			return null;
 		}
@@ -1450,7 +1450,7 @@ namespace Janus.Windows.GridEX
 			// When checkRowVisible is true, a(row) is called before the row is wrapped.
 			if (checkRowVisible)
 				a(row);				
-			return g(row);
+			return GetGridEXRow(row);
 		}
 		internal void RefreshRowTotal(GridEXRow row)
 		{

@@ -417,9 +417,11 @@ namespace Janus.Windows.GridEX
          // Every helper receives this control as its owner, so they must be created before any
          // property that reaches them is used.
          table = new GridEXTableList(this);
+         xo = new JNSA(this);
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
+         aah = new ControlStyle(this);
          selectedItems = new GridEXSelectedItemCollection(this);
          mouseHandler = new MouseHandler(this);
          InitRibbonActions();

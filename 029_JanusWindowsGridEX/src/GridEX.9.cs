@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX
 
             if (backBrush != null)
             {
-                Rectangle rect2 = Rectangle.Intersect(o(), rect);
+                Rectangle rect2 = Rectangle.Intersect(GetRowsBounds(), rect);
                 if (!rect2.IsEmpty)
                     g.FillRectangle(backBrush, rect2);
             }
@@ -79,8 +79,8 @@ namespace Janus.Windows.GridEX
             // regardless and rely on the clipping area passed to DrawRow.
             foreach (LayoutItem item in rowElement.avy)
             {
-                Rectangle rect3 = this.a(item.GetBounds(), item.Scrollable);
-                rect3 = Rectangle.Intersect(rect3, o());
+                Rectangle rect3 = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                rect3 = Rectangle.Intersect(rect3, GetRowsBounds());
 
                 switch (item.ItemType)
                 {
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
                                 // When the layering returns the same object, nothing is passed to
                                 // cjq.
                                 GridEXFormatStyle headerStyle = hotHeaderFormatStyle.Merge(item.Column.HeaderStyle);
-                                DrawRow(g, item, headerStyle, o());
+                                DrawRow(g, item, headerStyle, GetRowsBounds());
                                 if (headerStyle != hotHeaderFormatStyle)
                                     headerStyle.Dispose();
                             }
@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX
                                     hotFormatStyle = formatting.Merge(aau);
                                 else
                                     hotFormatStyle = formatting;
-                                DrawRow(g, item, hotFormatStyle, o());
+                                DrawRow(g, item, hotFormatStyle, GetRowsBounds());
 
                                 // Styles are passed to cjq in reverse order of creation, each only
                                 // when it is a new object. The chain stops at formatStyle2, which
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
                             else
                             {
                                 // Card cells without a column use the card-body style directly.
-                                DrawRow(g, item, formatStyle2, o());
+                                DrawRow(g, item, formatStyle2, GetRowsBounds());
                             }
                         }
 
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX
                         // row and selection styling never reach it.
                         GridEXFormatStyle formatStyle1 = new GridEXFormatStyle();
 
-                        DrawRow(g, item, formatStyle1, o());
+                        DrawRow(g, item, formatStyle1, GetRowsBounds());
 
                         break;
                     case LayoutItemType.CardCaption:
@@ -162,19 +162,19 @@ namespace Janus.Windows.GridEX
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
                             GridEXFormatStyle captionStyle = rowFormatStyle.Merge(rowElement.GridEXRow.a());
-                            DrawRow(g, item, captionStyle, o());
+                            DrawRow(g, item, captionStyle, GetRowsBounds());
                             break;
                         }
 
                     case LayoutItemType.CardExpandBox:
                         {
-                            DrawRow(g, item, rowFormatStyle, o());
+                            DrawRow(g, item, rowFormatStyle, GetRowsBounds());
                             break;
                         }
 
                     default:
                         {
-                            DrawRow(g, item, headerFormatStyle, o());
+                            DrawRow(g, item, headerFormatStyle, GetRowsBounds());
                             break;
                         }
                 }
@@ -199,18 +199,18 @@ namespace Janus.Windows.GridEX
             // color.
             if (ys)
             {
-                if (controlStyle.a().f().a() != null)
+                if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null)
                 {
-                    Pen gridPen = new Pen(controlStyle.a().f().a().BorderColor);
+                    Pen gridPen = new Pen(controlStyle.Stylers.Cards.GetOffice2007Renderer().BorderColor);
                     Rectangle frameRect = this.a(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
                     gridPen = null;
                 }
-                else if (controlStyle.a().f().bmo)
+                else if (controlStyle.Stylers.Cards.UseThemes)
                 {
-                    Color color = controlStyle.a().f().a().a(GridColors.Gridline);
+                    Color color = controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.Gridline);
                     Pen gridPen = new Pen(color);
                     // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
                     // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
@@ -251,9 +251,9 @@ namespace Janus.Windows.GridEX
 
             // With a style-defined border, DrawRectangle paints the frame again, clipped to o().
             // The previous clip is restored before the temporary region is disposed.
-            if (controlStyle.a().f().a() != null && ys)
+            if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null && ys)
             {
-                Region clipRegion = new Region(o());
+                Region clipRegion = new Region(GetRowsBounds());
                 Region originalClip = g.Clip;
                 g.Clip = clipRegion;
 
@@ -411,16 +411,16 @@ namespace Janus.Windows.GridEX
             if (this.AutoEdit && xs != null && this.EditMode == EditMode.EditOff && IsCellVisible(Row, CurrentColumn))
             {
                 wc = true;
-                this.a(false, '\0', false);
+                this.StartCellEdit(false, '\0', false);
                 wc = false;
             }
 
-            // If xz is visible, focus moves into it: to xz.p() when that is non-null, otherwise to
+            // If xz is visible, focus moves into it: to xz.EditControl when that is non-null, otherwise to
             // xz itself.
             if (xz != null && xz.Visible)
             {
-                if (xz.p() != null)
-                    xz.p().Select();
+                if (xz.EditControl != null)
+                    xz.EditControl.Select();
                 else
                     xz.Select();
             }
@@ -469,10 +469,10 @@ namespace Janus.Windows.GridEX
             if (boxRect.IsEmpty)
                 return;
 
-            if (!Rectangle.Intersect(o(), boxRect).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), boxRect).IsEmpty)
             {
                 GridEXFormatStyle boxStyle = w();
-                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, o());
+                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, GetRowsBounds());
             }
 
         }
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
             rect.Height = layout.Height;
             rect.Y = layout.Location.Y;
 
-            if (!Rectangle.Intersect(o(), rect).IsEmpty)
+            if (!Rectangle.Intersect(GetRowsBounds(), rect).IsEmpty)
             {
                 foreach (LayoutItem item in layout.items)
                 {
@@ -497,7 +497,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.j(item.a());
 
-                        DrawRow(g, item, itemStyle, o());
+                        DrawRow(g, item, itemStyle, GetRowsBounds());
 
                         itemStyle.Dispose();
                     }
@@ -513,7 +513,7 @@ namespace Janus.Windows.GridEX
                         else
                             hotItemStyle = new GridEXFormatStyle(itemStyle);
 
-                        DrawRow(g, item, hotItemStyle, o());
+                        DrawRow(g, item, hotItemStyle, GetRowsBounds());
                         hotItemStyle.Dispose();
                         itemStyle.Dispose();
                     }
@@ -521,14 +521,14 @@ namespace Janus.Windows.GridEX
                     {
                         // Connectors get no icon rectangle, so DrawConnector centres its lines on
                         // the item.
-                        Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
+                        Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         DrawConnector(g, item, itemRect, Rectangle.Empty);
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxTableHeader)
                     {
                         itemStyle = this.j(item.a());
-                        Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
-                        DrawRow(g, item, itemStyle, o());
+                        Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
+                        DrawRow(g, item, itemStyle, GetRowsBounds());
                         itemStyle.Dispose();
                     }
                 }
@@ -543,8 +543,8 @@ namespace Janus.Windows.GridEX
         private void DrawConnector(Graphics g, LayoutItem layoutColumn, Rectangle itemRect, Rectangle iconRect)
         {
             Pen connectorPen;
-            if (controlStyle.a(GridStyleArea.GroupByBox).a() != null)
-                connectorPen = new Pen(controlStyle.a(GridStyleArea.GroupByBox).a().a(GridColors.HeaderText));
+            if (controlStyle.GetStyle(GridStyleArea.GroupByBox).ColorTable != null)
+                connectorPen = new Pen(controlStyle.GetStyle(GridStyleArea.GroupByBox).ColorTable.GetColor(GridColors.HeaderText));
             else
                 connectorPen = new Pen(SystemColors.WindowFrame);
 
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void DrawRow(Graphics g, LayoutItem layoutColumn, GridEXFormatStyle formatStyle, Rectangle clippingArea)
         {
-            Rectangle rect = this.a(layoutColumn.GetBounds(), layoutColumn.Scrollable);
+            Rectangle rect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);
             this.a(g, layoutColumn, formatStyle, rect, clippingArea);
         }
 
@@ -866,7 +866,7 @@ namespace Janus.Windows.GridEX
                                 if (xz != null)
                                 {
                                     Update();
-                                    xz.b();
+                                    xz.OnDropDownMouseDown();
                                 }
                                 break;
 
@@ -877,9 +877,9 @@ namespace Janus.Windows.GridEX
                                 if (xz != null)
                                 {
                                     if (wd.ItemType == LayoutItemType.CellDownButton)
-                                        xz.a(-1);
+                                        xz.OnUpDownClick(-1);
                                     else
-                                        xz.a(1);
+                                        xz.OnUpDownClick(1);
                                 }
                                 break;
 
@@ -937,7 +937,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    Rectangle rect = this.a(wu.GetBounds(), wu.Scrollable);
+                    Rectangle rect = this.AdjustCalcRectangle(wu.GetBounds(), wu.Scrollable);
                     rect = Rectangle.Intersect(rect, ClientRectangle);
 
                     // FillReversibleRectangle works in screen coordinates and inverts colors, so
@@ -981,7 +981,7 @@ namespace Janus.Windows.GridEX
                    selectedItems.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
             {
-                cellRect = this.a(layout.GetBounds(), bw() == 0);
+                cellRect = this.AdjustCalcRectangle(layout.GetBounds(), bw() == 0);
                 if (cellRect.Width > 0 && cellRect.Height > 0)
                 {
                     // Clamped horizontally to the client area: X -5 with width 100 becomes X 0
@@ -996,12 +996,12 @@ namespace Janus.Windows.GridEX
 
                     // The height loses one pixel for Both, Horizontal and RowOutline gridlines;
                     // the width loses one for None, Horizontal and RowOutline.
-                    if (layout.Table.a() == GridLines.Both || layout.Table.a() == GridLines.Horizontal
-                       || layout.Table.a() == GridLines.RowOutline)
+                    if (layout.Table.GetDefaultOrGridEXGridLines() == GridLines.Both || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.Horizontal
+                       || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                         cellRect.Height--;
 
-                    if (layout.Table.a() == GridLines.None || layout.Table.a() == GridLines.Horizontal
-                       || layout.Table.a() == GridLines.RowOutline)
+                    if (layout.Table.GetDefaultOrGridEXGridLines() == GridLines.None || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.Horizontal
+                       || layout.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                         cellRect.Width--;
 
                     DrawCellExtended(g, cellRect, aad, false);
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.GridEX
                     LayoutItem layoutColumn = layout.b(xs);
                     if (layoutColumn != null)
                     {
-                        cellRect = this.a(layoutColumn.GetBounds(), layoutColumn.Scrollable);
+                        cellRect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);
                         if (layoutColumn.h())
                             cellRect.Width -= 1;
 
@@ -1060,8 +1060,8 @@ namespace Janus.Windows.GridEX
             else if (appearance == FocusStyle.Solid)
             {
                 Pen framePen;
-                if (controlStyle.a().i().a())
-                    framePen = new Pen(controlStyle.a().i().a().a(GridColors.HotElementBorder));
+                if (controlStyle.Stylers.GridLines.UseThemes)
+                    framePen = new Pen(controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HotElementBorder));
                 else
                     framePen = new Pen(abj.BackColor);
 
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.GridEX
                 g = this.CreateGraphics();
             }
 
-            Rectangle rowRect = this.a(layout.GetBounds(), true);
+            Rectangle rowRect = this.AdjustCalcRectangle(layout.GetBounds(), true);
             if (rowRect.Left < this.ClientRectangle.Left)
             {
                 rowRect.Width = rowRect.Right - this.ClientRectangle.Left;
@@ -1133,26 +1133,26 @@ namespace Janus.Windows.GridEX
                 switch (scrollCode)
                 {
                     case 2:
-                        d(base.j().g());
+                        d(base.HorizontalScrollBar.Value);
                         break;
 
                     case 3:
-                        d(base.j().g());
+                        d(base.HorizontalScrollBar.Value);
                         this.Update();
                         break;
 
                     case 1:
                         if (zx)
                         {
-                            this.FirstRow = base.k().g();
+                            this.FirstRow = base.VerticalScrollBar.Value;
                             this.Update();
                         }
                         else
-                            base.k().Update();
+                            base.VerticalScrollBar.Update();
                         break;
 
                     case 0:
-                        this.FirstRow = base.k().g();
+                        this.FirstRow = base.VerticalScrollBar.Value;
                         break;
                 }
             }
@@ -1163,17 +1163,17 @@ namespace Janus.Windows.GridEX
                 switch (scrollCode)
                 {
                     case 2:
-                        this.FirstRow = base.j().g();
+                        this.FirstRow = base.HorizontalScrollBar.Value;
                         break;
 
                     case 3:
                         if (zx)
-                            this.FirstRow = base.j().g();
+                            this.FirstRow = base.HorizontalScrollBar.Value;
                         break;
 
                     case 0:
                     case 1:
-                        f(base.k().g());
+                        f(base.VerticalScrollBar.Value);
                         break;
                 }
             }

@@ -1,0 +1,102 @@
+// Members of the grid that its renderers read: the table settings, each its root table's; the registry of the
+// cells' style classes; the look and edit state the cells render by.
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX
+	{
+		internal GridEXTable ParentTable
+		{
+			get { return this.RootTable.ParentTable; }
+		}
+
+		internal GridEXColumnCollection Columns
+		{
+			get { return this.RootTable.Columns; }
+		}
+
+		internal GridEXChildTableCollection ChildTables
+		{
+			get { return this.RootTable.ChildTables; }
+		}
+
+		internal GridEXSelfReferencingSettings SelfReferencingSettings
+		{
+			get { return this.RootTable.SelfReferencingSettings; }
+		}
+
+		internal HierarchicalMode HierarchicalMode
+		{
+			get { return this.RootTable.HierarchicalMode; }
+		}
+
+		internal GridEXGroupCollection Groups
+		{
+			get { return this.RootTable.Groups; }
+		}
+
+		internal CellLayoutMode CellLayoutMode
+		{
+			get { return this.RootTable.CellLayoutMode; }
+		}
+
+		internal bool ExpandablePreviewRows
+		{
+			get { return this.RootTable.ExpandablePreviewRows; }
+		}
+
+		internal bool PreviewRow
+		{
+			get { return this.RootTable.PreviewRow; }
+		}
+
+		internal System.Web.UI.WebControls.Unit RowHeaderWidth
+		{
+			get { return this.RootTable.RowHeaderWidth; }
+		}
+
+		internal GridEXColumnSetCollection ColumnSets
+		{
+			get { return this.RootTable.ColumnSets; }
+		}
+
+		internal int ColumnSetRowCount
+		{
+			get { return this.RootTable.ColumnSetRowCount; }
+		}
+
+		private Janus.Web.GridEX.Internal.ConditionalStyleList conditionalStyles;
+
+		internal Janus.Web.GridEX.Internal.ConditionalStyleList ConditionalStyles
+		{
+			get
+			{
+				if (this.conditionalStyles == null)
+				{
+					this.conditionalStyles = new Janus.Web.GridEX.Internal.ConditionalStyleList();
+				}
+				return this.conditionalStyles;
+			}
+		}
+
+		/// <summary>
+		/// The grid takes edits in its records.
+		/// </summary>
+		internal bool IsEditing()
+		{
+			return this.AllowEdit == InheritableBoolean.True;
+		}
+
+		/// <summary>
+		/// The grid draws with one of its built-in colour schemes.
+		/// </summary>
+		internal bool IsThemedLayout()
+		{
+			return this.VisualStyle == VisualStyle.Office2003Blue || this.VisualStyle == VisualStyle.Office2003Olive || this.VisualStyle == VisualStyle.Office2003Silver;
+		}
+
+		internal bool WantsStandardAppearance()
+		{
+			return this.VisualStyle == VisualStyle.Standard;
+		}
+	}
+}
