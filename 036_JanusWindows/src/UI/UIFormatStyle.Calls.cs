@@ -24,12 +24,12 @@ namespace Janus.Windows.UI
         }
 
         // The blend of the back colour and of its gradient towards white; 0 when the style sets none.
-        internal float b()
+        internal float GetBlend()
         {
             return this.Blend < 0 ? 0f : this.Blend;
         }
 
-        internal float c()
+        internal float GetBlendGradient()
         {
             return this.BlendGradient < 0 ? 0f : this.BlendGradient;
         }

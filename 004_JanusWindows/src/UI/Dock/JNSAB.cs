@@ -43,14 +43,14 @@ namespace Janus.Windows.UI.Dock
                 return;
             }
             Color color1 = style.BackColorGradient;
-            if (style.c() != 0f)
+            if (style.GetBlendGradient() != 0f)
             {
-                color1 = JNSCB.a(color1, Color.White, style.c());
+                color1 = JNSCB.a(color1, Color.White, style.GetBlendGradient());
             }
             Color color2 = style.BackColor;
-            if (style.b() != 0f)
+            if (style.GetBlend() != 0f)
             {
-                color2 = JNSCB.a(color2, Color.White, style.b());
+                color2 = JNSCB.a(color2, Color.White, style.GetBlend());
             }
             // The brush rectangle is one pixel larger on each side than the filled area. GDI+
             // wraps a gradient at its rectangle's edges, so filling only the inner area keeps the
@@ -196,14 +196,14 @@ namespace Janus.Windows.UI.Dock
             {
                 Color borderColor = GetPanelStyles().a(PanelColors.Border);
                 Color color1 = formatStyle.BackColor;
-                if (formatStyle.b() != 0f)
+                if (formatStyle.GetBlend() != 0f)
                 {
                     color1 = JNSCB.a(color1, Color.White, formatStyle.Blend);
                 }
                 Color color2 = formatStyle.BackColorGradient;
-                if (formatStyle.c() != 0f)
+                if (formatStyle.GetBlendGradient() != 0f)
                 {
-                    color2 = JNSCB.a(color2, Color.White, formatStyle.c());
+                    color2 = JNSCB.a(color2, Color.White, formatStyle.GetBlendGradient());
                 }
                 // A selected tab is one pixel taller, so it covers the strip border beneath it and
                 // looks joined to the content.

@@ -279,15 +279,15 @@ namespace Janus.Windows.UI.Dock
 				Color borderColor = GetPanelStyles().a(PanelColors.Border);
 				
                 Color backColor = formatStyle.BackColor;
-				if (formatStyle.b() != 0)
+				if (formatStyle.GetBlend() != 0)
 				{
 					backColor = JNSCB.a(backColor, Color.White, formatStyle.Blend);
 				}
 
                 Color backColorGradient = formatStyle.BackColorGradient;
-				if (formatStyle.c() != 0)
+				if (formatStyle.GetBlendGradient() != 0)
 				{
-					backColorGradient = JNSCB.a(backColorGradient, Color.White, formatStyle.c());
+					backColorGradient = JNSCB.a(backColorGradient, Color.White, formatStyle.GetBlendGradient());
 				}
 				// For a selected tab, the one-pixel height increase stays in bounds after the path
 				// is built, so its fill reaches one row lower than an unselected tab's. For
