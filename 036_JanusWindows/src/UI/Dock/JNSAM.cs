@@ -19,7 +19,7 @@ namespace Janus.Windows.UI.Dock
     {
         /// <summary>
         /// Lets derived classes pass createColorScheme themselves; unlike the internal constructor,
-        /// it does not assign bx.
+        /// it does not build the VS2005 palette.
         /// </summary>
         protected JNSAM(UIPanelManager manager, bool createColorScheme) : base(manager, createColorScheme)
 		{
@@ -27,9 +27,9 @@ namespace Janus.Windows.UI.Dock
 
         internal JNSAM(UIPanelManager manager) : base(manager, false)
 		{
-            // bx is built for the VS2005 style from the manager's Office 2007 color scheme and
-            // custom color; DrawFloatingBorder reads its border color from bx.
-            bx = new JNSCE(PanelVisualStyle.VS2005, false, ca, manager.Office2007ColorScheme, manager.Office2007CustomColor);
+            // The palette is built for the VS2005 style; DrawFloatingBorder reads its border
+            // color from it.
+            PanelStyles = new JNSB(PanelVisualStyle.VS2005, false, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 		}
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Janus.Windows.UI.Dock
 			if (captionBounds.Width > 0 && captionBounds.Height > 0)
 			{
 
-                if (captionFormatStyle.BackgroundGradientMode != Janus.Windows.UI.Dock.UIPanelGradientMode.None)
+                if (captionFormatStyle.BackgroundGradientMode != BackgroundGradientMode.Empty)
                 {
                     JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);
                 }
@@ -261,7 +261,7 @@ namespace Janus.Windows.UI.Dock
 		public override void DrawFloatingBorder(Graphics g, UIPanelBase panel, Rectangle borderRect)
 		{
             DrawBackground(g, null, borderRect);
-            Pen penBorder = new Pen(this.bx.a(PanelColors.FloatingWindowBorder));
+            Pen penBorder = new Pen(this.PanelStyles.a(PanelColors.FloatingWindowBorder));
             JNSCB.a(g, penBorder, borderRect);
             borderRect.Inflate(-1, -1);
             JNSCB.a(g, penBorder, borderRect);
