@@ -135,5 +135,31 @@ namespace Janus.Windows.UI.Tests
 			Assert.Same(form, explorer.Parent);
 			Assert.Equal(DockStyle.Left, explorer.Dock);
 		}
+
+		[Fact]
+		public void ClosingAPanelIsCancelledByThePanelClosingHandlerAndReportedOnceItCloses()
+		{
+			bool cancel = true;
+			int closed = 0;
+			manager.PanelClosing += delegate(object sender, PanelActionCancelEventArgs e)
+			{
+				Assert.Same(explorer, e.Panel);
+				e.Cancel = cancel;
+			};
+			manager.PanelClosed += delegate(object sender, PanelActionEventArgs e) { closed++; };
+
+			explorer.Closed = true;
+			Application.DoEvents();
+			Assert.False(explorer.Closed);
+			Assert.True(explorer.Visible);
+			Assert.Equal(0, closed);
+
+			cancel = false;
+			explorer.Closed = true;
+			Application.DoEvents();
+			Assert.True(explorer.Closed);
+			Assert.False(explorer.Visible);
+			Assert.Equal(1, closed);
+		}
 	}
 }

@@ -523,6 +523,8 @@ namespace Janus.Windows.UI.Dock
 			if (panel.AutoHide)
 				UpdateAutoHideStrip();
 			UpdateLayout();
+			if (panel.Closed && PanelClosed != null)
+				PanelClosed(this, new PanelActionEventArgs(panel));
 		}
 
 		// Called by the layouts after a group's auto-hide state is toggled.
@@ -567,9 +569,28 @@ namespace Janus.Windows.UI.Dock
 			panel.Activate();
 		}
 
+		/// <summary>
+		/// Occurs when a panel is about to close; a handler may keep it open.
+		/// </summary>
+		public event PanelActionCancelEventHandler PanelClosing;
+
+		/// <summary>
+		/// Occurs when a panel has closed.
+		/// </summary>
+		public event PanelActionEventHandler PanelClosed;
+
+		/// <summary>
+		/// A panel may always be shown again; closing it asks the PanelClosing handlers.
+		/// </summary>
 		internal bool CanClosePanel(UIPanelBase panel)
 		{
-			return panel != null;
+			if (panel == null)
+				return false;
+			if (panel.Closed || PanelClosing == null)
+				return true;
+			PanelActionCancelEventArgs e = new PanelActionCancelEventArgs(panel);
+			PanelClosing(this, e);
+			return !e.Cancel;
 		}
 
 		internal bool CanAutoHidePanel(UIPanelBase panel)
