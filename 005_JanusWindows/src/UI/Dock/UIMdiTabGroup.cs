@@ -135,15 +135,18 @@ namespace Janus.Windows.UI.Dock
 			get { return this.Bounds; }
 		}
 
-		// The sizes the splitter shares out between neighbouring groups.
+		// The group's share of the MDI client (splitPercent), which the splitter moves between
+		// neighbouring groups of a column or of a row.
 		internal float FixedDockedHeight
 		{
-			get { return _tabArea.Height; }
+			get { return splitPercent; }
+			set { splitPercent = value; }
 		}
 
 		internal float dFixedDockedWidth
 		{
-			get { return _tabArea.Width; }
+			get { return splitPercent; }
+			set { splitPercent = value; }
 		}
 
 		#endregion

@@ -2003,11 +2003,11 @@ namespace Janus.Windows.UI.Dock
 			{
 				//--Refresh the old if needed.
 				if (!_sizingBarErased)
-					ReversibleFrame.Draw(_sizingBarBounds, SizingBarSize);
+					DrawingUtilities.DrawReversibleFrames(new Rectangle[] { _sizingBarBounds });
 				
 				_sizingBarBounds = bounds;
 				//--Draw the new one.
-				ReversibleFrame.Draw(_sizingBarBounds, SizingBarSize);
+				DrawingUtilities.DrawReversibleFrames(new Rectangle[] { _sizingBarBounds });
 
 				_sizingBarErased = false;
 			}
@@ -2015,7 +2015,7 @@ namespace Janus.Windows.UI.Dock
 			{
 				if (_sizingBarErased)
 				{
-					ReversibleFrame.Draw(_sizingBarBounds, SizingBarSize);
+					DrawingUtilities.DrawReversibleFrames(new Rectangle[] { _sizingBarBounds });
 					_sizingBarErased = false;
 				}
 			}
@@ -2028,7 +2028,7 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (!_sizingBarErased)
 			{
-				ReversibleFrame.Draw(_sizingBarBounds, SizingBarSize);
+				DrawingUtilities.DrawReversibleFrames(new Rectangle[] { _sizingBarBounds });
 				_sizingBarErased = true;
 			}
 		}
@@ -2050,7 +2050,7 @@ namespace Janus.Windows.UI.Dock
 			this.PanelManager.OnPanelSizing("EndSizing", this);
 			
 			// Final XOR draw removes the sizing bar from the screen.
-			ReversibleFrame.Draw(_sizingBarBounds, this.SizingBarSize);
+			DrawingUtilities.DrawReversibleFrames(new Rectangle[] { _sizingBarBounds });
 			
 			//--Set the location and with and height to the required sizing bar bounds.
 			//--Only if canceling is false.

@@ -115,12 +115,12 @@ namespace Janus.Windows.UI.Dock
                 if (this.splitterRectangle != value)
                 {
                     if (!this.splitterRectangle.IsEmpty)
-                        NativeMethods.DrawReversibleRectangles(new Rectangle[] { this.splitterRectangle });
+                        DrawingUtilities.DrawReversibleFrames(new Rectangle[] { this.splitterRectangle });
 
                     this.splitterRectangle = value;
 
                     if (!this.splitterRectangle.IsEmpty)
-                        NativeMethods.DrawReversibleRectangles(new Rectangle[] { this.splitterRectangle });
+                        DrawingUtilities.DrawReversibleFrames(new Rectangle[] { this.splitterRectangle });
                 }
             }
         }
