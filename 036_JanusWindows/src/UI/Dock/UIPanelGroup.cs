@@ -61,7 +61,7 @@ namespace Janus.Windows.UI.Dock
             }
             AttachPanelEvents();
         }
-        internal virtual BorderEdges GetChildPanelEdges(UIPanelBase childPanel) { if ((childPanel != null && childPanel.ao() != null) || (panelGroup != null && !panelGroup.an())) return BorderEdges.All; return BorderEdges.None; }
+        internal virtual BorderEdges GetChildPanelEdges(UIPanelBase childPanel) { if ((childPanel != null && childPanel.AutoHidePanelForm != null) || (panelGroup != null && !panelGroup.NoChildBorders)) return BorderEdges.All; return BorderEdges.None; }
         internal virtual bool AcceptsGroups { get { return false; } }
         internal virtual bool HasBorderPanel { get { return false; } }
 
@@ -138,7 +138,7 @@ namespace Janus.Windows.UI.Dock
 
         internal virtual void OnSelectedPanelChanged(bool activate)
         {
-            if (selectedPanel != null && !selectedPanel.s() && activate)
+            if (selectedPanel != null && !selectedPanel.ContainsFocus && activate)
             {
                 selectedPanel.Activate();
             }
@@ -197,13 +197,13 @@ namespace Janus.Windows.UI.Dock
 
         private void Panel_Resize(object sender, EventArgs e)
         {
-            if (visiblePanels.Contains(sender) && ((UIPanelBase)sender).ao() == null)
+            if (visiblePanels.Contains(sender) && ((UIPanelBase)sender).AutoHidePanelForm == null)
                 OnPanelResize((UIPanelBase)sender);
         }
 
         private void Panel_Move(object sender, EventArgs e)
         {
-            if (visiblePanels.Contains(sender) && ((UIPanelBase)sender).ao() == null)
+            if (visiblePanels.Contains(sender) && ((UIPanelBase)sender).AutoHidePanelForm == null)
                 RefreshGroupLayout();
         }
 
@@ -313,26 +313,26 @@ namespace Janus.Windows.UI.Dock
 
         internal override void ProcessChildDropInfo(PanelDropInfo dropInfo)
         {
-            if (dropInfo.agi)
+            if (dropInfo.CreateNewGroup)
             {
-                if (dropInfo.agg == PanelGroupStyle.VerticalTiles)
+                if (dropInfo.Orientation == PanelGroupStyle.VerticalTiles)
                 {
-                    dropInfo.age.Height = DisplayRectangle.Height;
+                    dropInfo.TargetBounds.Height = DisplayRectangle.Height;
                 }
-                else if (dropInfo.agg == PanelGroupStyle.Tab)
+                else if (dropInfo.Orientation == PanelGroupStyle.Tab)
                 {
-                    dropInfo.age.Width = dropInfo.agd.Bounds.Width;
+                    dropInfo.TargetBounds.Width = dropInfo.TargetGroup.Bounds.Width;
                 }
 
-                if (dropInfo.agg != PanelGroupStyle.Tab && dropInfo.agg != PanelGroupStyle.VerticalTiles)
+                if (dropInfo.Orientation != PanelGroupStyle.Tab && dropInfo.Orientation != PanelGroupStyle.VerticalTiles)
                 {
-                    dropInfo.agi = false;
-                    dropInfo.agh = VisiblePanels.Count;
-                    dropInfo.age.Height = panelGroup.DisplayRectangle.Height;
-                    dropInfo.b = new Rectangle(dropInfo.age.X, dropInfo.age.Top + dropInfo.agd.aa(), dropInfo.age.Width,
+                    dropInfo.CreateNewGroup = false;
+                    dropInfo.TargetIndex = VisiblePanels.Count;
+                    dropInfo.TargetBounds.Height = panelGroup.DisplayRectangle.Height;
+                    dropInfo.b = new Rectangle(dropInfo.TargetBounds.X, dropInfo.TargetBounds.Top + dropInfo.TargetGroup.aa(), dropInfo.TargetBounds.Width,
                                      0);
                 }
-                dropInfo.agd = panelGroup;
+                dropInfo.TargetGroup = panelGroup;
             }
         }
 
@@ -349,7 +349,7 @@ namespace Janus.Windows.UI.Dock
             UICommandManager commandManager = new UICommandManager();
             UIContextMenu contextMenu = new UIContextMenu();
             commandManager.ContextMenus.Add(contextMenu);
-            commandManager.SmallImageSize = panelGroup.PanelManager.R();
+            commandManager.SmallImageSize = panelGroup.PanelManager.ImageTotalSize;
             contextMenu.a(((UIPanelBase)panelGroup).c());
             if (panelGroup.PanelManager.UseThemes)
                 contextMenu.UseThemes = InheritableBoolean.True;
@@ -370,15 +370,15 @@ namespace Janus.Windows.UI.Dock
                 count++;
                 command.Text = panel.Text;
                 command.Tag = panel;
-                JNSAX style = panel.at();
-                if (style.apz != null)
+                PanelIcon style = panel.GetSmallIcon();
+                if (style.Icon != null)
                     command.Icon = panel.Icon;
-                else if (style.apy != null)
+                else if (style.Image != null)
                     command.Image = panel.Image;
                 else
                 {
-                    commandManager.ImageList = style.apv;
-                    command.ImageIndex = style.apw;
+                    commandManager.ImageList = style.ImageList;
+                    command.ImageIndex = style.ImageIndex;
                     command.ImageKey = style.apx;
                 }
                 if (panel == SelectedPanel)
