@@ -371,7 +371,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (this.items != null)
             {
-                JNSB renderer = this.SupergroupOwner.PanelManager.GetStyler();
+                JNSAA renderer = this.SupergroupOwner.PanelManager.Renderer;
 
                 foreach (JNSCZ item in this.items)
                 {
@@ -380,7 +380,7 @@ namespace Janus.Windows.UI.Dock
             }
         }
 
-        private void DrawItem(Graphics graphics, JNSB render, JNSCZ item)
+        private void DrawItem(Graphics graphics, JNSAA render, JNSCZ item)
         {
             UIFormatStyle format = null;
             switch (item.ItemType)
@@ -536,7 +536,7 @@ namespace Janus.Windows.UI.Dock
             }
             if (this.SupergroupOwner.PanelManager != null)
             {
-                this.SupergroupOwner.PanelManager.Invalidate();
+                this.SupergroupOwner.PanelManager.RefreshPanels();
             }
             this.SupergroupOwner.SelectedPanel = panel;
             this.SupergroupOwner.Ungrab();
@@ -554,27 +554,27 @@ namespace Janus.Windows.UI.Dock
 
         internal override void ProcessChildDropInfo(PanelDropInfo dropInfo)
         {
-            if (dropInfo.ValidateInfo)
+            if (dropInfo.CreateNewGroup)
             {
-                if (dropInfo.DropStyle == PanelGroupStyle.VerticalTiles)
+                if (dropInfo.Orientation == PanelGroupStyle.VerticalTiles)
                 {
-                    dropInfo.DisplayRectangle.Height = this.DisplayRectangle.Height;
+                    dropInfo.TargetBounds.Height = this.DisplayRectangle.Height;
                 }
-                else if (dropInfo.DropStyle == PanelGroupStyle.HorizontalTiles)
+                else if (dropInfo.Orientation == PanelGroupStyle.HorizontalTiles)
                 {
-                    dropInfo.DisplayRectangle.Width = dropInfo.HostGroup.Bounds.Width;
+                    dropInfo.TargetBounds.Width = dropInfo.TargetGroup.Bounds.Width;
                 }
 
-                if (dropInfo.DropStyle != PanelGroupStyle.HorizontalTiles && dropInfo.DropStyle != PanelGroupStyle.VerticalTiles)
+                if (dropInfo.Orientation != PanelGroupStyle.HorizontalTiles && dropInfo.Orientation != PanelGroupStyle.VerticalTiles)
                 {
-                    dropInfo.ValidateInfo = false;
-                    dropInfo.DropInsertPosition = this.Panels.Count;
-                    dropInfo.DisplayRectangle.Height = this.SupergroupOwner.DisplayRectangle.Height;
-                    dropInfo.DropRectangle = new Rectangle(dropInfo.DisplayRectangle.X,
-                                                          dropInfo.DisplayRectangle.Top + dropInfo.HostGroup.GetDockingSize(),
-                                                          dropInfo.DisplayRectangle.Width, 0);
+                    dropInfo.CreateNewGroup = false;
+                    dropInfo.TargetIndex = this.Panels.Count;
+                    dropInfo.TargetBounds.Height = this.SupergroupOwner.DisplayRectangle.Height;
+                    dropInfo.DropRectangle = new Rectangle(dropInfo.TargetBounds.X,
+                                                          dropInfo.TargetBounds.Top + dropInfo.TargetGroup.GetDockingSize(),
+                                                          dropInfo.TargetBounds.Width, 0);
                 }
-                dropInfo.HostGroup = this.SupergroupOwner;
+                dropInfo.TargetGroup = this.SupergroupOwner;
             }
         }
 
@@ -683,7 +683,7 @@ namespace Janus.Windows.UI.Dock
             UICommandManager cmdMgr = new UICommandManager();
             UIContextMenu menu = new UIContextMenu();
             cmdMgr.ContextMenus.Add(menu);
-            cmdMgr.SmallImageSize = this.SupergroupOwner.PanelManager.SmallImageSize;
+            cmdMgr.SmallImageSize = this.SupergroupOwner.PanelManager.ImageTotalSize;
             UICommand cmd;
 
             if (this.SupergroupOwner.AllowOutlookButtonsResize)
