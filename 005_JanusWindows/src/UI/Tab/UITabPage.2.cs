@@ -150,6 +150,8 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     /// SelectedTab instead.
     /// </summary>
     internal bool selected = false;
+    // True until the page's tab is measured again after its image, text or the strip changed.
+    internal bool imageIsDirty = true;
 	private Image image = null;
 	private int imageIndex = -1;
 	private UIStateStyles stateStyles = null;
@@ -613,6 +615,15 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 	/// Sets the <see cref="ImageSize"/> property.
 	/// </summary>
 	/// <param name="value">The new value to be setted.</param>
+	/// <summary>
+	/// Measures the page's tab in its tab control, which keeps the deepest tab as its strip depth.
+	/// </summary>
+	internal void MeasureTab(Graphics g)
+	{
+		if (this.TabControl != null)
+			this.TabControl.MeasureTab(g, this);
+	}
+
 	internal void SetImageSize(Size value)
 	{
 		imageSize = value;
