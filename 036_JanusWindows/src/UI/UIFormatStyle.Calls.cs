@@ -40,6 +40,12 @@ namespace Janus.Windows.UI
             this._owner = null;
         }
 
+        // The brush a tab or a strip is filled with (the tab control's name for the background brush).
+        internal Brush GetCapBrush(Rectangle bounds)
+        {
+            return this.GetBackgroundBrush(bounds);
+        }
+
         internal Brush ForeBrush
         {
             get { return this.GetForegroundBrush(); }

@@ -3665,11 +3665,11 @@ namespace Janus.Windows.UI.Tab
                 pen = new Pen(color);
                 if (horizontal)
                 {
-                    DrawingUtilities.DrawHorizontalArrow(g, val, rect, direction, pen);
+                    DrawingUtilities.DrawHorizontalArrow(g, val, rect, direction, pen, enabled);
                 }
                 else
                 {
-                    DrawingUtilities.DrawVerticalArrow(g, tmp, rect, direction, pen);
+                    DrawingUtilities.DrawVerticalArrow(g, tmp, rect, direction, pen, enabled);
                 }
                 pen.Dispose();
             }
