@@ -124,15 +124,15 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						// The editor image is looked up in order: item.b(ai()), then
-						// this.a(item.cnd()), then this.i(item.cne()). The first non-null result
+						// The editor image is looked up in order: item.GetImage(GetImageList()), then
+						// this.a(item.GetImageKey()), then this.i(item.GetImageIndex()). The first non-null result
 						// wins.
 						GridEXFormatStyle style = f(item);
-						Image image = item.b(ai());
+						Image image = item.GetImage(GetImageList());
 						if (image == null)
-							image = this.a(item.cnd());
+							image = this.a(item.GetImageKey());
 						if (image == null)
-							image = this.i(item.cne());
+							image = this.i(item.GetImageIndex());
 
 						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			xz.StartEdit(this, item.Column, style, value, item.b(ai()), false, args.EditControl);
+			xz.StartEdit(this, item.Column, style, value, item.GetImage(GetImageList()), false, args.EditControl);
 		}
 
 		/// <summary>
@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX
 		{
 			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
 			conditions.Add(DBNull.Value, builtInTextList[GridEXBuiltInText.FilterRowConditionClear],
-				(Image)Janus.Windows.GridEX.Internal.JNSCK.a(JNSBX.I(), Color.Magenta));
+				(Image)Janus.Windows.GridEX.Internal.JNSCK.FillImageBackground(JNSBX.I(), Color.Magenta));
 			conditions.Add(ConditionOperator.Equal, builtInTextList[GridEXBuiltInText.FilterRowConditionEqual]);
 			conditions.Add(ConditionOperator.NotEqual, builtInTextList[GridEXBuiltInText.FilterRowConditionNotEqual]);
 
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.GridEX
 					bool contains = ContainsFocus;
 					MessageBox.Show(ea.ErrorMessage);
 					if (contains)
-						JNSCK.cme(this);
+						JNSCK.FocusControl(this);
 				}
 
 				return;
@@ -1276,7 +1276,7 @@ namespace Janus.Windows.GridEX
 				return false;
 
 			if (column.Table != null && column.Table.CellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
-				if (column.bdu == null || !column.ColumnSet.Visible)
+				if (column.ColumnSet == null || !column.ColumnSet.Visible)
 					return false;
 
 			// Each row type maps to one SelectableCells flag, except that group headers always
