@@ -53,6 +53,22 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 		}
 
+		/// <summary>
+		/// Gets whether a mask is a numeric format the numeric editor takes: one of the letters P, X, C or N,
+		/// then the number of decimal digits, if any.
+		/// </summary>
+		private static bool IsMaskedFormatStyle(string mask)
+		{
+			if (string.IsNullOrEmpty(mask) || "PXCNpxcn".IndexOf(mask[0]) < 0)
+				return false;
+			for (int i = 1; i < mask.Length; i++)
+			{
+				if (!char.IsDigit(mask[i]))
+					return false;
+			}
+			return true;
+		}
+
 		internal TextBox ec
 		{
 			get { return this.textBoxControl; }

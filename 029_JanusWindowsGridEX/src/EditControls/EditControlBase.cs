@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Gets or sets horizontal alignment for the image inside the control.
 		/// </summary>
-		[DefaultValue(ImageHorizontalAlignment.Left)]
+		[DefaultValue(ImageHorizontalAlignment.Near)]
 		[Description("Indicates image horizontal alignment.")]
 		public ImageHorizontalAlignment ImageHorizontalAlignment
 		{
@@ -564,7 +564,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
 			else
 			{
-				this.textBoxControl = new NormalEdit();
+				this.textBoxControl = new JNSAH();
 			}
 		}
 		/// <summary>
@@ -685,7 +685,7 @@ namespace Janus.Windows.GridEX.EditControls
                     return;
                 }
 			
-				this.textBoxControl.BorderStyle = BorderStyle.None;
+				this.textBoxControl.BorderStyle = System.Windows.Forms.BorderStyle.None;
 				this.SetTextboxControlTextAlignment();
 
 				this.textBoxControl.Font = new Font(this.Font, this.Font.Style);
@@ -894,7 +894,7 @@ namespace Janus.Windows.GridEX.EditControls
 				{
 					if (((MaskEdit)this.textBoxControl).Mask.Length == 0)
 					{
-						this.Text = keyChar.ToString(GridEXUtilities.GetCulture());
+						this.Text = keyChar.ToString(JNSCK.CultureInfo);
 						this.textBoxControl.SelectionStart = this.Text.Length;
 	
 						this.textBoxControl.ScrollToCaret ();
@@ -1262,7 +1262,7 @@ namespace Janus.Windows.GridEX.EditControls
 			set
 			{
 				this.mask = value;
-				this.InternalFormatStyle = GridEXUtilities.IsMaskedFormatStyle(this.mask);
+				this.InternalFormatStyle = IsMaskedFormatStyle(this.mask);
 				if (this.textBoxControl is NumericEdit)
 				{
 					this.SetNumericMaskProperties(this.mask);
