@@ -6,7 +6,7 @@ using System.ComponentModel;
 namespace Janus.Windows.GridEX.EditControls
 {
     [ToolboxItem(false)]
-    internal class DropDownSelector : Control, JNSE
+    internal class DropDownSelector : Control, JNSAM
     {
         private ControlStyle style;
         private int selectedIndex = -1;
@@ -31,23 +31,23 @@ namespace Janus.Windows.GridEX.EditControls
         {
             get { return this.style; }
         }
-        void JNSE.OnControlStyleChanged()
+        void JNSAM.OnControlStyleChanged()
         {
             this.Invalidate();
         }
-        DrawingStyle JNSE.GetDrawingStyle(GridStyleArea styleArea)
+        DrawingStyle JNSAM.GetDrawingStyle(GridStyleArea styleArea)
         {
             return new DrawingStyle(null, true);
         }
-        System.Drawing.Font JNSE.ControlStyleFont
+        System.Drawing.Font JNSAM.ControlStyleFont
         {
             get { return this.Font; }
         }
-        ImageList JNSE.GetImageList()
+        ImageList JNSAM.GetImageList()
         {
             return null;
         }
-        bool JNSE.IsRightToLeft
+        bool JNSAM.IsRightToLeft
         {
             get { return this.RightToLeft == RightToLeft.Yes; }
         }

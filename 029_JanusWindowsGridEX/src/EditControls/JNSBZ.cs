@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX.EditControls
             ControlStyle style = Style;
             if (style != null)
             {
-                JNSEY.a(e.Graphics, ClientRectangle, style);
+                JNSEY.DrawBackGround(e.Graphics, ClientRectangle, style);
 
                 DrawingStyle theme = style.a().d();
 

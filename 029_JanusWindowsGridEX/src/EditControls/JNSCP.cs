@@ -120,9 +120,9 @@ namespace Janus.Windows.GridEX.EditControls
 			this.EditControl.SetMargins(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
 			this.EditControl.Value = value;
 
-			this.EditControl.BackColor = JNSCA.GetInternalControlBackColor(grid, style);
-			this.EditControl.ForeColor = JNSCA.GetInternalControlForeColor(grid, style);
-			this.EditControl.Font = JNSCA.GetInternalControlFont(grid, style);
+			this.EditControl.BackColor = JNSCA.GetBackColor(grid, style);
+			this.EditControl.ForeColor = JNSCA.GetForeColor(grid, style);
+			this.EditControl.Font = JNSCA.GetFont(grid, style);
 			this.EditControl.MaxLength = column.MaxLength;
 			this.EditControl.InputMask = base.GetInputMask();
 			this.EditControl.CharacterCasing = column.CharacterCasing;

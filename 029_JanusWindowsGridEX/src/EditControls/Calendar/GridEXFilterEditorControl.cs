@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				FirstMonth = DateTime.MinValue;
 			}
-			previousHandle = JNSCV.a(Handle, IntPtr.Zero);
+			previousHandle = JNSCV.SetParent(Handle, IntPtr.Zero);
 			this.Location = location;
 			JNSCV.SetWindowPos(Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE_NOMOVE_SHOWWINDOW);
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal void ClosePopup()
 		{
-			JNSCV.a(Handle, previousHandle);
+			JNSCV.SetParent(Handle, previousHandle);
 			previousHandle = IntPtr.Zero;
 			owner.a(SelectedValue);
 		}

@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// disables it.
 		/// </summary>
 		private System.Windows.Forms.Timer scrollTimer;
-		private JNSBJ monthPopup;
+		private MonthListPopup monthPopup;
 		/// <summary>
 		/// One measured month block. Its size decides the column and row counts and the hit-test
 		/// cells, and its bounds are copied into every block in months.
@@ -170,8 +170,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void InitializeComponent()
 		{
-			this.monthPopup = new JNSBJ();
-			this.monthPopup.amq = this;
+			this.monthPopup = new MonthListPopup();
+			this.monthPopup.owner = this;
 
 			scrollTimer = new System.Windows.Forms.Timer();
 
@@ -403,29 +403,29 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					monthPopup.ForeColor = this.byo.WindowTextColor;
 					monthPopup.Font = this.Font ;
 
-					this.monthPopup.a(new DateTime (cal.YearShown, cal.MonthShown, 1)) ;
+					this.monthPopup.SelectedValue = new DateTime (cal.YearShown, cal.MonthShown, 1) ;
 				
-					this.monthPopup.amt = SystemColors.Highlight;
-					this.monthPopup.amu = SystemColors.HighlightText ;
+					this.monthPopup.selectedBackColor = SystemColors.Highlight;
+					this.monthPopup.selectedForeColor = SystemColors.HighlightText ;
 
 					// The selection style's colors are used, with fallbacks: an empty or fully
 					// transparent back color becomes Highlight. An empty fore color becomes
 					// HighlightText on Highlight, otherwise WindowText.
-					Color _backColor = this.selectedFormatStyle.i();
-					this.monthPopup.amt = _backColor;
+					Color _backColor = this.selectedFormatStyle.BackColor;
+					this.monthPopup.selectedBackColor = _backColor;
 					if (_backColor.IsEmpty || _backColor.A == 0)
-						this.monthPopup.amt = SystemColors.Highlight;
+						this.monthPopup.selectedBackColor = SystemColors.Highlight;
 					Color _foreColor = this.selectedFormatStyle.ForeColor;
-					this.monthPopup.amu = _foreColor;
+					this.monthPopup.selectedForeColor = _foreColor;
 					if (_foreColor.IsEmpty)
 					{
-						if (monthPopup.amt == SystemColors.Highlight)
-							this.monthPopup.amu = SystemColors.HighlightText;
+						if (monthPopup.selectedBackColor == SystemColors.Highlight)
+							this.monthPopup.selectedForeColor = SystemColors.HighlightText;
 						else
-							this.monthPopup.amu = SystemColors.WindowText;
+							this.monthPopup.selectedForeColor = SystemColors.WindowText;
 					}
 
-					this.monthPopup.a(location, next.Size, (DateTime)this.monthPopup.b(), visualSettings.b());
+					this.monthPopup.ShowPopup(location, next.Size, (DateTime)this.monthPopup.SelectedValue, visualSettings.b());
 					return;
 				}
 
@@ -565,7 +565,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					graphics.DrawLine(byo.g(), _left, _bottom, _right, _bottom);
 			}
 
-			Janus.Windows.GridEX.Internal.JNSEO knseo = new Janus.Windows.GridEX.Internal.JNSEO(this.visualSettings, this.byo);
+			Janus.Windows.GridEX.EditControls.JNSEO knseo = new Janus.Windows.GridEX.EditControls.JNSEO(this.visualSettings, this.byo);
 
 			// Buttons are drawn only when i has marked them visible by their text being non-empty.
 			if (this.todayButton.c)
@@ -665,13 +665,13 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// format style, with WindowTextColor when its fore color is empty.
 			if (visualSettings.a())
 			{
-				brush1 = new SolidBrush(visualSettings.a().a(Janus.Windows.GridEX.Internal.GridColors.PressedElementGradient));
+				brush1 = new SolidBrush(visualSettings.a().a(Janus.Windows.GridEX.GridColors.PressedElementGradient));
 				brush4 = new SolidBrush(visualSettings.a().a(GridColors.ButtonText));
 			}
 			else
 			{
 				// Gets the Color For The Selected Items
-				brush1 = new SolidBrush(o().i());
+				brush1 = new SolidBrush(o().BackColor);
 
 				// Gets the Color For The Selected Items' Fore Colors
 				if (o().ForeColor.IsEmpty)
@@ -904,7 +904,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					dayOfWeekId = 0;
 				dayName = dateFormatInfo.GetAbbreviatedDayName((DayOfWeek) dayOfWeekId);
 
-				if (this.dayAbbreviation == DayOfWeekAbbreviationEnum.Default)
+				if (this.dayAbbreviation == DayOfWeekAbbreviationEnum.UseFirstLetter)
 				{
 					if (!isPersian)
 						dayName = dayName.Substring (0, 1);
@@ -1616,7 +1616,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			int _left = bounds.Right - this.Width - 3;
 			int _top = bounds.Bottom + 1;
 
-			this.previousFocus = JNSCV.a(this.Handle, IntPtr.Zero);
+			this.previousFocus = JNSCV.SetParent(this.Handle, IntPtr.Zero);
 
 			Point p = new Point(_left, _top);
 
@@ -1693,7 +1693,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.Hide();
 
-			JNSCV.a(this.Handle, previousFocus);
+			JNSCV.SetParent(this.Handle, previousFocus);
 
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this , false);
 
