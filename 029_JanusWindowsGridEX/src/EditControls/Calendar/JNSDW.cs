@@ -1,0 +1,7 @@
+namespace Janus.Windows.GridEX.EditControls.Calendar
+{
+	/// <summary>
+	/// Handles the choice of a date in the calendar combo's drop-down.
+	/// </summary>
+	internal delegate void JNSDW(object sender, JNSDV e);
+}
