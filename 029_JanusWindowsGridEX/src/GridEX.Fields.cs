@@ -14,6 +14,9 @@ namespace Janus.Windows.GridEX
 		// The current row (RowType, CancelEdit, Table; a() gives its Janus.Data row).
 		private GridEXRow xq;
 
+		// The grid rows made for data rows, looked up by their data row.
+		private JNSA xo;
+
 		// The current column.
 		private GridEXColumn xs;
 
@@ -274,6 +277,9 @@ namespace Janus.Windows.GridEX
 		{
 			get { return this.controlStyle; }
 		}
+
+		// The control style of the cell editors, used instead of the grid's while HasEditorsControlStyle is set.
+		private ControlStyle aah;
 
 		// Whether the paint cache must be made again after a resize.
 		private bool resizeFlag;

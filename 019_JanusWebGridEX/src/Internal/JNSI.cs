@@ -11,14 +11,14 @@ namespace Janus.Web.GridEX.Internal
 	/// text for that kind. Row and Row-condition slots, and custom cells, hand their work to the
 	/// owning row or cell, then repeat it for their children.
 	/// </summary>
-	internal class JNSI
+	internal partial class JNSI
 	{
 		protected string styleClassName = string.Empty;
 		protected string childclassName = string.Empty;
 		protected string _csssetstring = string.Empty;
 		protected StyleType styletype;
 		protected JNSS owner;
-		protected JNSAY gridclass;
+		protected JNSAI gridclass;
 		protected JNSI parent;
 		protected GridEXFormatStyle formatStyle;
 		protected bool previeRowBackColorSet;
@@ -454,7 +454,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		public JNSAY GridClass
+		public JNSAI GridClass
 		{
 			get
 			{

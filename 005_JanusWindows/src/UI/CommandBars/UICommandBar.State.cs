@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI.CommandBars
@@ -42,6 +43,11 @@ namespace Janus.Windows.UI.CommandBars
 		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
 		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
 		private JNSCT aaa { get { return this.childMenu; } set { this.childMenu = value; } }
+		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
+		// has the focus.
+		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
+		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
 		internal JNSBC L() { return this.WindowSizedKEandling; }
@@ -51,6 +57,57 @@ namespace Janus.Windows.UI.CommandBars
 		internal Office2007ColorScheme E() { return this.InheritsOffice2007ColorScheme; }
 		internal Color F() { return this.InheritsOffice2007CustomColor; }
 		internal JNSCT P() { return this.PopupMenu; }
+		internal JanusColorScheme z() { return this.InheritsColorSchema; }
+		internal UIRebar M() { return this.ParentRebar; }
+		// True while the bar lies horizontally (docked top or bottom, or floating).
+		internal bool I() { return this.zj; }
+		// The longest and the shortest length the bar may take along its row.
+		internal int al() { return this.LengthMax; }
+		internal int ak() { return this.MinimumLength; }
+		// The row the bar lies in and the rebar that holds it.
+		internal void a(JNSBC row) { this.zq = row; }
+		internal JNSBC GetRow() { return this.zq; }
+		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
+		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
+
+		// The visual style manager and the style the bar paints in, as the partials read them.
+		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
+		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
+		internal void SetVisualStyleManager(VisualStyleManager manager) { this.InheritsVisualStyleManager = manager; }
+		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
+		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
+		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
+		internal bool IsVertical() { return !this.zj; }
+		internal View C() { return this.InheritsView; }
+		internal JNSX K() { return this.Floater; }
+		// The command of the button at the bar's end that opens the customize menu.
+		internal UICommand q() { return this.GetCustomizeCommand(); }
+		internal CommandStyle d(UICommand command) { return this.GetStyle(command); }
+		// The rows place the bar along their length.
+		internal void d(int locationY) { this.SetLocationY(locationY); }
+		internal void e(int locationX) { this.SetLocationX(locationX); }
+		// The rows order bars by their index in the manager, move a bar's origin, and let a full-row bar
+		// take the whole row.
+		internal int g() { return this.GetCommandBarIndex(); }
+		internal void c(Point origin) { this.SetOrigin(origin); }
+		internal bool u() { return this.IsFullRowLayout(); }
+
+		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
+		internal void a(JNSCT menu) { this.aaa = menu; }
+
+		// The element the pointer holds down, the selected element and the element the tooltip
+		// shows; the open popup menu and the focused element under the names the input code uses.
+		private JNSCL aae;
+		private JNSCL aaf;
+		private JNSCL aaj;
+		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
+		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
+		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
+		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+
+		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
+		private void InvalidateForCommandManager() { this.Refresh(); }
 
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
@@ -108,7 +165,8 @@ namespace Janus.Windows.UI.CommandBars
 		private int _commandBarIndex;
 		internal int preferRowIndex = -1;
 		internal int indexInCommandManager = -1;
-		internal bool abr;
+		// The grip at the bar's start.
+		internal JNSCK abr;
 		private bool zj;
 		internal bool yd;
 		private bool abi;

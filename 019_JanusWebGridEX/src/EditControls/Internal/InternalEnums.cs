@@ -8,7 +8,14 @@ namespace Janus.Web.GridEX.EditControls.Internal
         CheckedComboBoxButtons,
         CheckedComboBoxCell,
         CheckedComboBoxButton,
-        CheckedComboBoxHotButton
+        CheckedComboBoxHotButton,
+        OuterContainer,
+        Input,
+        InputInvalid,
+        MainPopupContainer,
+        PopupInnerContainer,
+        PopupButton,
+        PopupButtonInvalid
     }
 
     internal enum ComboBoxSchemeElement
@@ -21,12 +28,14 @@ namespace Janus.Web.GridEX.EditControls.Internal
         DropDownButtonHot,
         DropDownItems,
         ItemsCountIndicator,
-        LoadItemsIndicator
+        LoadItemsIndicator,
+        ComboBox
     }
 
     internal enum EditBoxSchemeElement
     {
-        Editor
+        Editor,
+        EditBoxContainer = Editor
     }
 
     internal enum IntegerUpDownSchemeElement
@@ -35,6 +44,9 @@ namespace Janus.Web.GridEX.EditControls.Internal
         UpDownButtonUp,
         UpDownButtonDown,
         NumericEditBoxContainer,
-        UpDownButtonHot
+        UpDownButtonHot,
+        Outer = UpDownButtons,
+        Invalid = UpDownButtonUp,
+        Valid = UpDownButtonHot
     }
 }
