@@ -413,7 +413,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 if (this.m_HeightBase == -1)
                 {
-                    if (this.cStyle != null && this.cStyle.a(GridStyleArea.EditControls).a() != null)
+                    if (this.cStyle != null && this.cStyle.GetStyle(GridStyleArea.EditControls).GetOffice2007Renderer() != null)
                         return SystemInformation.HorizontalScrollBarHeight - 1;
                     else
                         return SystemInformation.HorizontalScrollBarHeight;
@@ -437,7 +437,7 @@ namespace Janus.Windows.GridEX.EditControls
             try
             {
                 float fontSize = this.Height_Base - 2 - 4;
-                if ((this.GridStyle.a(GridStyleArea.EditControls).a()) != null)
+                if ((this.GridStyle.GetStyle(GridStyleArea.EditControls).GetOffice2007Renderer()) != null)
                     ++fontSize;
 
                 if (fontSize < 4)
@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
                 return;
 
-            DrawingStyle visualProperties = this.GridStyle.a(GridStyleArea.EditControls);
+            DrawingStyle visualProperties = this.GridStyle.GetStyle(GridStyleArea.EditControls);
 
             Graphics g = this.CreateGraphics();
 
@@ -500,7 +500,7 @@ namespace Janus.Windows.GridEX.EditControls
 
             int editTop = clientRect.Top + 1;
             int editHeight = clientRect.Height - 3;
-            if (visualProperties.a() != null)
+            if (visualProperties.GetOffice2007Renderer() != null)
             {
                 buttonWidth = 20;
 
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX.EditControls
             int buttonHeight = clientRect.Height;
 
             int buttonTop = clientRect.Top;
-            if (visualProperties.a() != null)
+            if (visualProperties.GetOffice2007Renderer() != null)
                 ++buttonTop;
 
             if (actualNavBarSize != this.Width || this.Height_Base != this.Height)
@@ -632,25 +632,25 @@ namespace Janus.Windows.GridEX.EditControls
         {
             DrawingStyle visualProperties = cStyle.a().d();
 
-            if (visualProperties.a() != null)
+            if (visualProperties.GetOffice2007Renderer() != null)
             {
                 if (recBackGround.Width <= 0 || recBackGround.Height <= 0)
                     return;
                 ColorBlend buttonColorBlend = new ColorBlend();
                 buttonColorBlend.Colors = new Color[] {
-                        visualProperties.a().a(Office2007Colors.RecordNavigator1), 
-                        visualProperties.a().a(Office2007Colors.RecordNavigator2),
-                        visualProperties.a().a(Office2007Colors.RecordNavigator3), 
-                        visualProperties.a().a(Office2007Colors.RecordNavigator4) };
+                        visualProperties.ColorTable.GetColor(Office2007Colors.RecordNavigator1), 
+                        visualProperties.ColorTable.GetColor(Office2007Colors.RecordNavigator2),
+                        visualProperties.ColorTable.GetColor(Office2007Colors.RecordNavigator3), 
+                        visualProperties.ColorTable.GetColor(Office2007Colors.RecordNavigator4) };
                 buttonColorBlend.Positions = new float[] { 0.0f, 0.5f, 0.5f, 1.0f };
                 LinearGradientBrush gradientBrush = new LinearGradientBrush(recBackGround, Color.Transparent, Color.Transparent, 90f);
                 gradientBrush.InterpolationColors = buttonColorBlend;
                 Graphics.FillRectangle(gradientBrush, recBackGround);
                 gradientBrush.Dispose();
             }
-            else if (visualProperties.a())
+            else if (visualProperties.IsOfficeStyle)
             {
-                Color windowColor = visualProperties.a().a(GridColors.Control);
+                Color windowColor = visualProperties.ColorTable.GetColor(GridColors.Control);
                 
                 Brush windowBrush = new SolidBrush(windowColor);
                 
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX.EditControls
                 windowBrush.Dispose();
             }
 
-            else if (visualProperties.bmo == true)
+            else if (visualProperties.IsThemed)
             {
                 DrawBackGroundTheme(Graphics, recBackGround);
             }
@@ -681,8 +681,8 @@ namespace Janus.Windows.GridEX.EditControls
             DrawBackGround(g, this.ClientRectangle, this.cStyle);
 
             Color textColor = this.cStyle.ControlTextColor;
-            if (this.cStyle.a(GridStyleArea.EditControls).a() != null)
-                textColor = this.cStyle.a(GridStyleArea.EditControls).a().ControlTextColor;
+            if (this.cStyle.GetStyle(GridStyleArea.EditControls).GetOffice2007Renderer() != null)
+                textColor = this.cStyle.GetStyle(GridStyleArea.EditControls).GetOffice2007Renderer().ControlTextColor;
 
             JNSBO stringLayout = new JNSBO(this.IsRightToLeft);
 
@@ -706,7 +706,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 Rectangle rctButtonRecord = this.m_CurrentEdit.Bounds;
                 rctButtonRecord.Inflate(1, 1);
-                if (visualProperties.a() == VisualStyle.Standard && !visualProperties.bmo)
+                if (visualProperties.VisualStyle == VisualStyle.Standard && !visualProperties.IsThemed)
                 {
                     BorderStyle editBorderStyle;
                     switch (this.cStyle.ButtonAppearance)
@@ -724,7 +724,7 @@ namespace Janus.Windows.GridEX.EditControls
                     JNSCK.DrawBorder(g, this.cStyle, rctButtonRecord, editBorderStyle);
                     return;
                 }
-                Pen borderPen = new Pen(visualProperties.a().a(GridColors.ControlBorder));
+                Pen borderPen = new Pen(visualProperties.ColorTable.GetColor(GridColors.ControlBorder));
                 JNSCK.DrawBackground(g, borderPen, rctButtonRecord);
                 borderPen.Dispose();
             }
@@ -793,7 +793,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (!this.m_Buttons[buttonIndex].Visible)
                 return;
 
-            if (visualProperties.a())
+            if (visualProperties.IsOfficeStyle)
             {
                 if (this.m_Buttons[buttonIndex].Enabled)
                 {
@@ -808,7 +808,7 @@ namespace Janus.Windows.GridEX.EditControls
                         layoutItemPainter.PaintAddornments(g, template, null, r);
                     }
                 }
-                if (visualProperties.a() == null)
+                if (visualProperties.GetOffice2007Renderer() == null)
                     this.DrawButtonContent(g, this.m_Buttons[buttonIndex].Rectangle, buttonIndex, visualProperties, this.m_Buttons[buttonIndex].Enabled);
                 else
                     this.DrawButtonContent(g, buttonIndex);
@@ -817,7 +817,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 Rectangle rctButtonRecord = this.m_Buttons[buttonIndex].Rectangle;
 
-                if (visualProperties.bmo)
+                if (visualProperties.IsThemed)
                 {
                     rctButtonRecord.Y += 1;
                     rctButtonRecord.Height -= 2;
@@ -874,11 +874,11 @@ namespace Janus.Windows.GridEX.EditControls
                     break;
             }
 
-            if (visualProperties.a() == VisualStyle.Standard)
+            if (visualProperties.VisualStyle == VisualStyle.Standard)
                 buttons = "Standard";
-            else if (visualProperties.a() != null && visualProperties.a().a() == "VisualStyleSet_Object:{C765AA66-CC69-4710-9F54-05BFD3F46B03}")
+            else if (visualProperties.GetOffice2007Renderer() != null && visualProperties.GetOffice2007Renderer().a() == "VisualStyleSet_Object:{C765AA66-CC69-4710-9F54-05BFD3F46B03}")
                 buttons = "Standard";
-            else if (visualProperties.a() != null && visualProperties.a().a() == "VisualStyleSet_Object:{B22F6B74-7397-4a25-BB33-5D891DA49D7A}")
+            else if (visualProperties.GetOffice2007Renderer() != null && visualProperties.GetOffice2007Renderer().a() == "VisualStyleSet_Object:{B22F6B74-7397-4a25-BB33-5D891DA49D7A}")
                 buttons = "Classic";
             else
                 buttons = "Visual2005";

@@ -425,7 +425,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 							this.monthPopup.selectedForeColor = SystemColors.WindowText;
 					}
 
-					this.monthPopup.ShowPopup(location, next.Size, (DateTime)this.monthPopup.SelectedValue, visualSettings.b());
+					this.monthPopup.ShowPopup(location, next.Size, (DateTime)this.monthPopup.SelectedValue, !visualSettings.CompatibleTextRendering);
 					return;
 				}
 
@@ -510,19 +510,19 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			DrawingStyle knsdp = this.visualSettings;
 
 			Rectangle rectangle = this.ClientRectangle;
-			if (knsdp != null && knsdp.a())
+			if (knsdp != null && knsdp.IsOfficeStyle)
 			{
 				// Border
-				Pen pen = new Pen(knsdp.a().a(GridColors.ControlBorder));
+				Pen pen = new Pen(knsdp.ColorTable.GetColor(GridColors.ControlBorder));
 				rectangle = Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, rectangle);
 
 				// Clean up
 				pen.Dispose();
 				return;
 			}
-			else if (knsdp != null && knsdp.bmo)
+			else if (knsdp != null && knsdp.IsThemed)
 			{
-				Pen pen = new Pen(knsdp.a().a(GridColors.ControlBorder));
+				Pen pen = new Pen(knsdp.ColorTable.GetColor(GridColors.ControlBorder));
 				Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, rectangle);
 
 				// Clean up
@@ -555,9 +555,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				int _left = _left_rec.X;
 				
 				int _right = cal.GetDayRect(5, 6).Bounds.Right;
-				if (this.visualSettings.bmo)
+				if (this.visualSettings.IsThemed)
 				{
-					Pen pen = new Pen(this.visualSettings.a().a(GridColors.Gridline));
+					Pen pen = new Pen(this.visualSettings.ColorTable.GetColor(GridColors.Gridline));
 					graphics.DrawLine(pen, _left, _bottom, _right, _bottom);
 					pen.Dispose();
 				}
@@ -581,17 +581,17 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void PaintMonthHeader(Graphics graphics, JNSCQ month)
 		{
 			Rectangle rec = month.CalendarRenderInfo.awn;
-			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
+			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(!this.visualSettings.CompatibleTextRendering);
 			stringFormat.Alignment = StringAlignment.Center;
 
-			if (visualSettings.a())
+			if (visualSettings.IsOfficeStyle)
 			{
-				Brush brush1 = new SolidBrush(visualSettings.a().a(GridColors.HeaderGradient));
+				Brush brush1 = new SolidBrush(visualSettings.ColorTable.GetColor(GridColors.HeaderGradient));
 				graphics.FillRectangle(brush1, rec);
 				brush1.Dispose();
-				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.visualSettings.a().a(GridColors.HeaderText));
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.visualSettings.ColorTable.GetColor(GridColors.HeaderText));
 			}
-			else if (visualSettings.bmo)
+			else if (visualSettings.IsThemed)
 				this.PaintThemedHeader(graphics, month, month.CalendarRenderInfo.awn);
 			else
 			{
@@ -632,14 +632,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void PaintDays(Graphics graphics, JNSCQ month)
 		{
-			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
+			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(!this.visualSettings.CompatibleTextRendering);
 			stringFormat.Alignment = StringAlignment.Far;
 
 			Pen pen1;
-			if (visualSettings.a() == VisualStyle.Standard && !visualSettings.bmo)
+			if (visualSettings.VisualStyle == VisualStyle.Standard && !visualSettings.IsThemed)
 				pen1 = this.byo.e();
 			else
-				pen1 = new System.Drawing.Pen(visualSettings.a().a(GridColors.Gridline));
+				pen1 = new System.Drawing.Pen(visualSettings.ColorTable.GetColor(GridColors.Gridline));
 
 			Rectangle rec;
 
@@ -663,10 +663,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			bool flag;
 			// Selection brushes come from the visual style's colors, or else from the selected
 			// format style, with WindowTextColor when its fore color is empty.
-			if (visualSettings.a())
+			if (visualSettings.IsOfficeStyle)
 			{
-				brush1 = new SolidBrush(visualSettings.a().a(Janus.Windows.GridEX.GridColors.PressedElementGradient));
-				brush4 = new SolidBrush(visualSettings.a().a(GridColors.ButtonText));
+				brush1 = new SolidBrush(visualSettings.ColorTable.GetColor(Janus.Windows.GridEX.GridColors.PressedElementGradient));
+				brush4 = new SolidBrush(visualSettings.ColorTable.GetColor(GridColors.ButtonText));
 			}
 			else
 			{
@@ -765,9 +765,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			 
 			GridEXFormatStyle headerFormat = new GridEXFormatStyle();
 			headerFormat.TextAlignment = TextAlignment.Center;
-			headerFormat.ForeColor = visualSettings.a().a(GridColors.HeaderText);
+			headerFormat.ForeColor = visualSettings.ColorTable.GetColor(GridColors.HeaderText);
 
-			Janus.Windows.GridEX.Internal.JNSAJ colPainter = this.byo.a().a(col);
+			Janus.Windows.GridEX.Internal.JNSAJ colPainter = this.byo.Stylers.VisualStyler(col);
 
 			colPainter.PaintBackground(graphics, col, headerFormat, bounds, false, false);
 			colPainter.PaintAddornments(graphics, col, headerFormat, bounds);
@@ -819,7 +819,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				// Only the height of this sample is used.
 				SizeF sizeF = graphics.MeasureString("ڱڱ", this.bys);
 				this.headerHeight = (int)sizeF.Height;
-				if (visualSettings != null && visualSettings.a())
+				if (visualSettings != null && visualSettings.IsOfficeStyle)
 					this.headerHeight += 8;
 				else this.headerHeight += 6;
 
@@ -837,7 +837,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.monthMargin = this.dayWidth;
 				System.Drawing.Rectangle rc = new Rectangle(1, 1, this.monthMargin * 2 + this.dayWidth * 7, (int) this.headerHeight);
 				
-				if (visualSettings != null && this.visualSettings.a())
+				if (visualSettings != null && this.visualSettings.IsOfficeStyle)
 				{
 					rc.Y += 4;
 					rc.Height -= 4;
