@@ -365,7 +365,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 JNSEY.DrawBackGround(e.Graphics, ClientRectangle, style);
 
-                DrawingStyle theme = style.a().d();
+                DrawingStyle theme = style.Stylers.EditControls;
 
                 style.a(e.Graphics, ClientRectangle, Janus.Windows.GridEX.BorderStyle.Flat, true);
 

@@ -630,7 +630,7 @@ namespace Janus.Windows.GridEX.EditControls
         }
         internal static void DrawBackGround(System.Drawing.Graphics Graphics, System.Drawing.Rectangle recBackGround, ControlStyle cStyle)
         {
-            DrawingStyle visualProperties = cStyle.a().d();
+            DrawingStyle visualProperties = cStyle.Stylers.EditControls;
 
             if (visualProperties.GetOffice2007Renderer() != null)
             {
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX.EditControls
             string spin = this.ItemCount.ToString("D1", Application.CurrentCulture);
             stringLayout.DrawText(g, spin, this.m_CurrentLabelRect, navigatorFont, textColor);
 
-            DrawingStyle visualProperties = this.cStyle.a().d();
+            DrawingStyle visualProperties = this.cStyle.Stylers.EditControls;
 
             for (int i = 0; i < ButtonCount; i++)
                 this.DrawButton(g, i, visualProperties);
@@ -802,7 +802,7 @@ namespace Janus.Windows.GridEX.EditControls
                         LayoutItem template = new LayoutItem(LayoutItemType.FreeButton, null, null);
                         template.Hot = this.m_Buttons[buttonIndex].Hot;
                         template.Pressed = this.m_Buttons[buttonIndex].Pressed;
-                        JNSAJ layoutItemPainter = this.cStyle.a().a(template);
+                        JNSAJ layoutItemPainter = this.cStyle.Stylers.VisualStyler(template);
                         Rectangle r = this.m_Buttons[buttonIndex].Rectangle;
                         layoutItemPainter.PaintBackground(g, template, null, r, false, false);
                         layoutItemPainter.PaintAddornments(g, template, null, r);

@@ -810,7 +810,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			try
 			{
                 if (byo != null)
-                    this.visualSettings = this.byo.a().d();
+                    this.visualSettings = this.byo.Stylers.EditControls;
 
 				templateMonth = new JNSCQ();
 
