@@ -503,6 +503,22 @@ namespace Janus.Windows.GridEX
 			this.DoScroll(-delta / SystemInformation.MouseWheelScrollDelta);
 		}
 
+		/// <summary>
+		/// Takes the button appearance and colours of its combo's control style.
+		/// </summary>
+		internal void UpdateStyles(ControlStyle style, bool refresh)
+		{
+			ControlStyle own = this.ControlStyle;
+			if (style == null || own == null)
+				return;
+			own.ButtonAppearance = style.ButtonAppearance;
+			own.ControlTextColor = style.ControlTextColor;
+			own.WindowColor = style.WindowColor;
+			own.WindowTextColor = style.WindowTextColor;
+			if (refresh)
+				this.Invalidate();
+		}
+
 		internal GridEXLayout SaveLayout()
 		{
 			return this.DesignTimeLayout;

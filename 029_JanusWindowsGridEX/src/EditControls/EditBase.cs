@@ -48,6 +48,10 @@ namespace Janus.Windows.GridEX.EditControls
 		private bool repeatPaused;
 		private EventHandler valueChanged;
 		private bool modified;
+		private ControlStyle controlStyle;
+		private bool useCompatibleTextRendering;
+		private Color flatBorderColor = Color.Empty;
+		private Janus.Windows.Common.VisualStyle visualStyle = Janus.Windows.Common.VisualStyle.Standard;
 		private bool treatControlAreaAsButton;
 		private EventHandler buttonClick;
 
@@ -341,6 +345,62 @@ namespace Janus.Windows.GridEX.EditControls
 				this.borderStyle = value;
 				this.RefreshLayout();
 			}
+		}
+
+		/// <summary>
+		/// Gets the style of the control's buttons and colours.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ControlStyle ControlStyle
+		{
+			get
+			{
+				if (this.controlStyle == null)
+					this.controlStyle = new ControlStyle(this);
+				return this.controlStyle;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the visual style of the control and of the lists it opens.
+		/// </summary>
+		[DefaultValue(Janus.Windows.Common.VisualStyle.Standard)]
+		public Janus.Windows.Common.VisualStyle VisualStyle
+		{
+			get { return this.visualStyle; }
+			set
+			{
+				if (this.visualStyle != value)
+				{
+					this.visualStyle = value;
+					this.OnThemedAreasChanged(EventArgs.Empty);
+					this.Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets whether text is drawn with GDI+ rather than GDI.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool UseCompatibleTextRendering
+		{
+			get { return this.useCompatibleTextRendering; }
+			set
+			{
+				this.useCompatibleTextRendering = value;
+				if (this.textBox != null)
+					this.Invalidate(true);
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the colour of a flat border (empty for the default).
+		/// </summary>
+		public Color FlatBorderColor
+		{
+			get { return this.flatBorderColor; }
+			set { this.flatBorderColor = value; this.Invalidate(); }
 		}
 
 		[DefaultValue(HoverMode.Highlight)]
@@ -789,7 +849,22 @@ namespace Janus.Windows.GridEX.EditControls
 					flags |= TextFormatFlags.HorizontalCenter;
 				else if (this.TextAlignment == TextAlignment.Far)
 					flags |= TextFormatFlags.Right;
-				TextRenderer.DrawText(g, base.Text, this.Font, this.TextBounds, this.Enabled ? this.ForeColor : SystemColors.GrayText, flags);
+				Color textColor = this.Enabled ? this.ForeColor : SystemColors.GrayText;
+				if (this.useCompatibleTextRendering)
+				{
+					using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+					using (Brush brush = new SolidBrush(textColor))
+					{
+						format.LineAlignment = StringAlignment.Center;
+						format.Trimming = StringTrimming.EllipsisCharacter;
+						format.Alignment = this.TextAlignment == TextAlignment.Center ? StringAlignment.Center : this.TextAlignment == TextAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+						g.DrawString(base.Text, this.Font, brush, this.TextBounds, format);
+					}
+				}
+				else
+				{
+					TextRenderer.DrawText(g, base.Text, this.Font, this.TextBounds, textColor, flags);
+				}
 			}
 
 			this.PaintButtons(g);
@@ -804,7 +879,7 @@ namespace Janus.Windows.GridEX.EditControls
 				case BorderStyle.None:
 					break;
 				case BorderStyle.Flat:
-					Color color = this.hot && this.hoverMode == HoverMode.Highlight ? SystemColors.Highlight : SystemColors.ControlDark;
+					Color color = this.hot && this.hoverMode == HoverMode.Highlight ? SystemColors.Highlight : (this.flatBorderColor.IsEmpty ? SystemColors.ControlDark : this.flatBorderColor);
 					ControlPaint.DrawBorder(g, client, color, ButtonBorderStyle.Solid);
 					break;
 				case BorderStyle.Raised:
