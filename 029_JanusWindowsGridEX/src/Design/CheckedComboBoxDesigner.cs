@@ -29,8 +29,8 @@ namespace Janus.Windows.GridEX.Design
             if (this.Control is CheckedComboBox)
             {
                 CheckedComboBox comboBox = (CheckedComboBox)this.Control;
-                JNSEF editor = new JNSEF();
-                if (editor.EditDropDown(comboBox.DropDownList, this.Control.Container) == DialogResult.OK)
+                DropDownDesigner editor = new DropDownDesigner();
+                if (editor.ShowEditor(comboBox.DropDownList, this.Control.Container) == DialogResult.OK)
                 {
                     IComponentChangeService changeService = (IComponentChangeService)this.Control.Site.GetService(typeof(IComponentChangeService));
                     if (changeService != null)

@@ -39,8 +39,8 @@ namespace Janus.Windows.GridEX.Design
 			if (Control is MultiColumnCombo)
 			{
 				MultiColumnCombo mc = (MultiColumnCombo)Control;
-				JNSEF frm = new JNSEF();
-				if (frm.EditColumns(mc.DropDownList, (Control.Container))== System.Windows.Forms.DialogResult.OK)
+				DropDownDesigner frm = new DropDownDesigner();
+				if (frm.ShowEditor(mc.DropDownList, (Control.Container))== System.Windows.Forms.DialogResult.OK)
 				{
 					IComponentChangeService service = (IComponentChangeService)Control.Site.GetService(typeof(IComponentChangeService));
 					if (service != null)
