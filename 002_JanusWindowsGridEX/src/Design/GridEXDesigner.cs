@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX.Design
 
 		private void OnAboutClick(object s, EventArgs e)
 		{
-			new JanusAboutForm().Show((GridEX)Control);
+			new JNSDM().a((GridEX)Control);
 		}
 
 		private void RetrieveLayoutsFull(object s, EventArgs e)

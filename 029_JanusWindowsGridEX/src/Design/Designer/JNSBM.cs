@@ -333,14 +333,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 
             if (dropDown.DropDownCollection != null)
             {
-                dataSourceDialog.Init(dropDown.DropDownCollection.GridEX, dropDown.DataSource, dropDown.DataMember);
+                dataSourceDialog.ShowDataSources(dropDown.DropDownCollection.GridEX, dropDown.DataSource, dropDown.DataMember);
             }
 
             if (dropDown.DropDownCollection == null || dataSourceDialog.DialogResult == DialogResult.OK)
             {
                 if (dropDown.DropDownCollection != null)
                 {
-                    dropDown.SetDataBinding(dataSourceDialog.GetDataSource(), dataSourceDialog.GetDataMember());
+                    dropDown.SetDataBinding(dataSourceDialog.DataSource, dataSourceDialog.DataMember);
                 }
                 if (dropDown.DropDownDesignMode != null)
                 {
