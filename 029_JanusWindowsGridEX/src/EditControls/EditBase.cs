@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// </summary>
 		protected virtual TextBox DefaultEditControl
 		{
-			get { return new EditBaseTextBox(this); }
+			get { return new JNSAH(); }
 		}
 
 		/// <summary>
@@ -190,14 +190,6 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.Text = this.textBox.Text;
 			this.OnTextChanged(e);
-		}
-
-		/// <summary>
-		/// A click on the hosted text box is a click on the control.
-		/// </summary>
-		internal void a(EventArgs e)
-		{
-			this.OnClick(e);
 		}
 
 		private void TextBox_KeyDown(object sender, KeyEventArgs e)
@@ -766,6 +758,13 @@ namespace Janus.Windows.GridEX.EditControls
 				this.textBox.Visible = this.hasText;
 			}
 			this.Invalidate();
+		}
+
+		protected override void OnCreateControl()
+		{
+			base.OnCreateControl();
+			// The text box is made when the control is, unless a subclass set the edit control already.
+			TextBox editControl = this.TextBox;
 		}
 
 		protected override void OnLayout(LayoutEventArgs levent)
