@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX.Design
             this.grDataMembers.Size = new System.Drawing.Size(432, 231);
             this.grDataMembers.TabIndex = 1;
             this.grDataMembers.ThemedAreas = Janus.Windows.GridEX.ThemedArea.None;
-            this.grDataMembers.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
+            this.grDataMembers.VisualStyle = Janus.Windows.Common.VisualStyle.Office2003;
             // 
             // label3
             // 

@@ -510,7 +510,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             this.cboLayouts.TabIndex = 0;
             this.cboLayouts.TextAlignment = Janus.Windows.GridEX.TextAlignment.Near;
             this.cboLayouts.UseCompatibleTextRendering = false;
-            this.cboLayouts.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
+            this.cboLayouts.VisualStyle = Janus.Windows.Common.VisualStyle.Office2003;
             this.cboLayouts.ValueChanged += new System.EventHandler(this.cboLayouts_ValueChanged);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.cboLayouts);
