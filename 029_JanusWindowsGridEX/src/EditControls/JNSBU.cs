@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX.EditControls
         }
         public override void Destroy()
         {
-            if (this._editControl != null && this._editControl.Parent == this.ContainerControl)
+            if (this._editControl != null && this._editControl.Parent == this.EditContainer)
             {
                 this._editControl.Parent = null;
                 this._editControl.Visible = false;

@@ -327,9 +327,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			if (this.calendar != null)
 			{
 				this.calendar.byo = this.D();
-				if (this.D() != null && this.D().cgy is Control)
+				if (this.D() != null && this.D().Owner is Control)
 				{
-					this.calendar.Font = ((Control)this.D().cgy).Font;
+					this.calendar.Font = ((Control)this.D().Owner).Font;
 				}
 			}
 		}
