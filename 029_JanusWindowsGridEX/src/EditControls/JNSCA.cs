@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX.EditControls
 	using FilterEditType = Janus.Windows.GridEX.FilterEditType;
 
 	[ToolboxItem(false)]
-	internal class JNSCA : ContainerControl, IJanusContainer
+	internal partial class JNSCA : ContainerControl, IJanusContainer
 	{
 		private GridEXColumn column;
 		private JNSBT editControl;
@@ -738,6 +738,7 @@ namespace Janus.Windows.GridEX.EditControls
 				this.editControl.AddTextChangedHandler(new EditControlTextChangedEventHandler(this.OnTextChanged));
 				this.editControl.AddValueChangedHandler(new EventHandler(OnValueChanged));
 				this.editControl.AddFocusChangeHandler(new EventHandler(this.OnFocusChange));
+				this.editControl.DropDownHide += new JNSBS(this.OnEditorDropDownHide);
 			}
 		}
 
@@ -766,6 +767,7 @@ namespace Janus.Windows.GridEX.EditControls
 				this.editControl.RemoveTextChangedHandler(new EditControlTextChangedEventHandler(this.OnTextChanged));
 				this.editControl.RemoveValueChangedHandler(new EventHandler(OnValueChanged));
 				this.editControl.RemoveFocusChangeHandler(new EventHandler(this.OnFocusChange));
+				this.editControl.DropDownHide -= new JNSBS(this.OnEditorDropDownHide);
 			}
 		}
 
