@@ -71,6 +71,11 @@ namespace Janus.Windows.GridEX.EditControls
 				this.editControl.ValueChanged = changed;
 		}
 
+		internal void b(bool changed)
+		{
+			this.SetValue(changed);
+		}
+
 		/// <summary>
 		/// Takes the typed text as the value (a text not in the list that the grid accepted).
 		/// </summary>
