@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX.EditControls
 			Rectangle cliRect = this.ClientRectangle;
 			int len = 11;
 			int buttonSize = 11;
-			bool themed = _useThemes && JNSFC.IsThemeActive();
+			bool themed = _useThemes && JNSAC.IsThemeActive();
 
 			len += themed ? 2 : 0;
 			buttonSize += themed ? 2 : 0;
@@ -347,30 +347,30 @@ namespace Janus.Windows.GridEX.EditControls
 			else
 				state = TriState.False;
 
-			DrawingStyle paintInfo = _controlStyle.Owner.PaintInfo;
+			DrawingStyle paintInfo = _controlStyle.GetStyle(GridStyleArea.CheckBoxes);
 
-			if (paintInfo.VisualStyleRenderer != null)
+			if (paintInfo.GetOffice2007Renderer() != null)
 			{
-				DrawCheck(g, ClientRectangle, _column, paintInfo.VisualStyleRenderer, state,
+				DrawCheck(g, ClientRectangle, _column, paintInfo.GetOffice2007Renderer(), state,
 						  _centered, _hovering, _pressed,
 						  ShowIndeterminateCheck,
 						  this.Enabled);
 			}
 			else if (paintInfo.VisualStyle == VisualStyle.VS2010)
 			{
-				DrawVS2010Check(g, ClientRectangle, _column, paintInfo.Colors, state,
+				DrawVS2010Check(g, ClientRectangle, _column, paintInfo.ColorTable, state,
 						  _centered, _hovering, _pressed,
 						  ShowIndeterminateCheck,
 						  this.Enabled);
 			}
-			else if (paintInfo.UseColors)
+			else if (paintInfo.IsOfficeStyle)
 			{
-				DrawCheck(g, ClientRectangle, _column, paintInfo.Colors, state,
+				DrawCheck(g, ClientRectangle, _column, paintInfo.ColorTable, state,
 						  _centered, _hovering, _pressed,
 						  ShowIndeterminateCheck,
 						  this.Enabled);
 			}
-			else if (paintInfo.ThemesEnabled)
+			else if (paintInfo.IsThemed)
 			{
 				DrawCheck(g, ClientRectangle, _column, state,
 						  _hovering, _pressed, _centered, ShowIndeterminateCheck,
@@ -572,7 +572,7 @@ namespace Janus.Windows.GridEX.EditControls
 			const int len = 13;
 			r = Align(r, alignment, len);
 
-			return JNSFC.DrawCheck(g, r, hover, pressed, isIndeterminate, isChecked, enabled);
+			return JNSAC.DrawThemedCheckBox(g, r, hover, pressed, isIndeterminate, isChecked, enabled);
 		}
 
 		internal static void DrawCheck(Graphics g, Rectangle r,
@@ -757,7 +757,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal static void DrawCheck(Graphics g, Rectangle r,
 									   GridEXColumn column,
-									   JNSDZ colors,
+									   JNSDO colors,
 									   TriState state,
 									   bool centered,
 									   bool hover, bool pressed, bool showIndeterminateCheck, bool enabled)
@@ -864,7 +864,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal static void DrawVS2010Check(Graphics g, Rectangle r,
 									   GridEXColumn column,
-                                       JNSDZ colors,
+                                       JNSDO colors,
 									   TriState state,
 									   bool centered,
 									   bool hover, bool pressed, bool showIndeterminateCheck, bool enabled)

@@ -235,12 +235,12 @@ namespace Janus.Windows.GridEX.EditControls
             else
                 st = TriState.False;
 
-            DrawingStyle manager = this._style.GetOwner().GetManager();
+            DrawingStyle manager = this._style.GetStyle(GridStyleArea.CheckBoxes);
             if (manager.GetOffice2007Renderer() != null)
                 DrawCheckBoxOffice2007(g, this.ClientRectangle, this.col, manager.GetOffice2007Renderer(), st,
                     this._centered, this._isHot, this._isPressed, this.DrawIndeterminateMark);
-            else if (manager.UseOfficeColors())
-                DrawCheckBoxOfficeTheme(g, this.ClientRectangle, this.col, manager.GetColorTable(), st,
+            else if (manager.IsOfficeStyle)
+                DrawCheckBoxOfficeTheme(g, this.ClientRectangle, this.col, manager.ColorTable, st,
                     this._centered, this._isHot, this._isPressed, this.DrawIndeterminateMark);
             else if (manager.UseThemes)
                 DrawCheckBoxThemed(g, this.ClientRectangle, col, st, 

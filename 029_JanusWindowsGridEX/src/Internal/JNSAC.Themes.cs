@@ -75,6 +75,20 @@ namespace Janus.Windows.GridEX.Internal
 			return true;
 		}
 
+		/// <summary>
+		/// Draws a check box, greyed when it is not enabled.
+		/// </summary>
+		internal static bool DrawThemedCheckBox(Graphics g, Rectangle bounds, bool hot, bool pressed, bool isIndeterminate, bool isChecked, bool enabled)
+		{
+			if (enabled)
+				return DrawThemedCheckBox(g, bounds, hot, pressed, isIndeterminate, isChecked);
+			if (!IsThemeActive())
+				return false;
+			CheckBoxState state = isIndeterminate ? CheckBoxState.MixedDisabled : isChecked ? CheckBoxState.CheckedDisabled : CheckBoxState.UncheckedDisabled;
+			CheckBoxRenderer.DrawCheckBox(g, bounds.Location, state);
+			return true;
+		}
+
 		private static bool DrawArrow(Graphics g, Rectangle bounds, bool hot, bool pushed, bool disabled, ScrollBarArrowButtonState normal)
 		{
 			if (!IsThemeActive() || !ScrollBarRenderer.IsSupported)

@@ -1,9 +1,10 @@
 using System;
+using System.Drawing;
 
 namespace Janus.Windows.GridEX.Internal
 {
 	/// <summary>
-	/// The helpers the input mask dialog calls.
+	/// The helpers the input mask dialog and the check boxes call.
 	/// </summary>
 	internal partial class JNSCK
 	{
@@ -26,6 +27,16 @@ namespace Janus.Windows.GridEX.Internal
 					return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Draws a one-pixel border inside a rectangle and returns the rectangle inside the border.
+		/// </summary>
+		internal static Rectangle DrawBorder(Graphics g, Pen pen, Rectangle rect)
+		{
+			g.DrawRectangle(pen, rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
+			rect.Inflate(-1, -1);
+			return rect;
 		}
 	}
 }
