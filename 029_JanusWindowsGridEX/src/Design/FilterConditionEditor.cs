@@ -36,32 +36,32 @@ namespace Janus.Windows.GridEX.Design
 					GridEXFilterCondition filterCondition = (GridEXFilterCondition)value;
 					if (filterCondition != null)
 						filterCondition = filterCondition.Clone();
-					FrmSegment segmentForm = new FrmSegment();
-					segmentForm.SetFilterCondition(filterCondition);
+					JNSFE segmentForm = new JNSFE();
+					segmentForm.FilterCondition = filterCondition;
 					GridEXCustomGroupRow group;
 					GridEXGroupHeaderTotal groupHeaderTotal;
 					GridEXStoredFilter storedFilter;
 					if ((group = context.Instance as GridEXCustomGroupRow) != null)
 					{
-						segmentForm.SetTable(group.CustomGroup);							
+						segmentForm.Table = group.CustomGroup;							
 					}
 					else if ((groupHeaderTotal = context.Instance as GridEXGroupHeaderTotal) != null) 
 					{
-						segmentForm.SetTable(groupHeaderTotal.GroupTotal);
+						segmentForm.Table = groupHeaderTotal.GroupTotal;
 					}
 					else if ((storedFilter = context.Instance as GridEXStoredFilter) != null) 
 					{
-						segmentForm.SetTable(storedFilter.Filter);
+						segmentForm.Table = storedFilter.Filter;
 					}
 					else 
 					{
-						segmentForm.SetTable((GridEXTable)((Janus.Data.IConditionOwner)context.Instance).Table);
+						segmentForm.Table = (GridEXTable)((Janus.Data.IConditionOwner)context.Instance).Table;
 					}
 					segmentForm.Text = context.PropertyDescriptor.Name;							
 					segmentForm.ShowDialog();
 					if (segmentForm.DialogResult == DialogResult.OK)
 					{
-						value = segmentForm.GetFilterCondition();							
+						value = segmentForm.FilterCondition;							
 					}
 				} 
 				catch (Exception exception) 
