@@ -46,6 +46,11 @@ namespace Janus.Windows.Schedule
 				this.List.Add(e);
 			}
 		}
+		internal void Remove(ScheduleAppointment e)
+		{
+			if (this.List.Contains(e))
+				this.List.Remove(e);
+		}
 		internal void RemoveNonRecurring()
 		{
 			// Iterates backwards so that removals do not shift items still to be visited.

@@ -627,10 +627,20 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// Called by the appointment collection after every add, remove, change or clear: the
-		/// schedule lays its appointments out again.
+		/// recurring appointments of the schedule's own collection are kept in RecurrenceAppointments,
+		/// and the schedule lays its appointments out again.
 		/// </summary>
 		internal void OnAppointmentChange(ScheduleAppointmentCollection collection, ScheduleAppointment appointment, EditType editType)
 		{
+			if (collection == this.appointments)
+			{
+				if (editType == EditType.Add && appointment.RecurrencePattern != null)
+					this.a(appointment, false);
+				else if (editType == EditType.Remove)
+					this.recurrenceAppointments.Remove(appointment);
+				else if (editType == EditType.Clear)
+					this.recurrenceAppointments.Clear();
+			}
 			this.jy = true;
 			this.RedrawControls();
 		}
@@ -652,7 +662,11 @@ namespace Janus.Windows.Schedule
 		internal void OnAppointmentRead(ScheduleAppointment appointment, JanusLayoutReader reader)
 		{
 			if (this.FilterConditionApplied == null || this.FilterConditionApplied.Evaluate(appointment))
+			{
 				this.appointments.FastAppend(appointment);
+				if (appointment.RecurrencePattern != null)
+					this.a(appointment, false);
+			}
 			this.OnAppointmentRead(new AppointmentEventArgs(appointment));
 		}
 

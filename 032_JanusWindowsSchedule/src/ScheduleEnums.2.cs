@@ -45,7 +45,8 @@ namespace Janus.Windows.Schedule
 		UseInterval,
 		WeekDays,
 		WeekendDays,
-		EveryDay
+		// every Interval days, as UseInterval
+		EveryDay = UseInterval
 	}
 
 	public enum DataMemberMapping

@@ -475,6 +475,8 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void SetViewDates()
 		{
+			// Other days are shown: their appointments are fetched again.
+			this.jy = true;
 			this.jp = this._displayDate;
 			this.dates.ClearDates();
 			if (this.previousView == ScheduleView.WorkWeek)
