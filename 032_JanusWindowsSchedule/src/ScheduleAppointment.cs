@@ -236,7 +236,7 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				if (this.recurrenceState == RecurrenceState.Occurrence && this.masterAppointment != null)
+				if (this.recurrenceState != RecurrenceState.NotRecurring && this.recurrenceState != RecurrenceState.Master && this.masterAppointment != null)
 					return this.masterAppointment.Schedule;
 				if (this.schedule != null)
 					return this.schedule;
@@ -562,7 +562,8 @@ namespace Janus.Windows.Schedule
 		internal void SetMasterAppointment(ScheduleAppointment master)
 		{
 			this.masterAppointment = master;
-			this.recurrenceState = RecurrenceState.Occurrence;
+			if (this.recurrenceException == null)
+				this.recurrenceState = RecurrenceState.Occurrence;
 		}
 
 		/// <summary>
@@ -573,7 +574,9 @@ namespace Janus.Windows.Schedule
 			RecurrencePattern pattern = this.RecurrencePattern;
 			if (pattern == null || this.recurrenceException != null)
 				return;
-			pattern.Exceptions.Add(new RecurrenceException(this, pattern, this.startTime.Date));
+			RecurrenceException exception = new RecurrenceException(this, pattern, this.startTime.Date);
+			this.a(exception);
+			pattern.Exceptions.Add(exception);
 		}
 
 		internal RecurrenceException GetRecurringInfo()
@@ -617,13 +620,20 @@ namespace Janus.Windows.Schedule
 			Schedule schedule = this.Schedule;
 			if (schedule != null)
 				schedule.RaiseAppointmentChanging(e);
+			// A changed occurrence becomes an exception of its pattern on its original date.
+			if (!e.Cancel && this.recurrenceState == RecurrenceState.Occurrence)
+				this.CreateException();
 		}
 
 		internal void a(AppointmentChange change)
 		{
 			Schedule schedule = this.Schedule;
 			if (schedule != null && this.updateDataSource)
+			{
 				schedule.OnAppointmentChanged(this, change);
+				// The schedule lays the changed appointment out again.
+				schedule.OnAppointmentChange(this.owningCollection, this, EditType.Change);
+			}
 		}
 
 		internal void a(bool reschedule, bool snoozeChanged)

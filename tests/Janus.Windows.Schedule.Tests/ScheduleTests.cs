@@ -240,5 +240,48 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(Day.AddHours(9), target.Appointments[0].StartTime);
 			Assert.Equal(Day.AddHours(10), target.Appointments[0].EndTime);
 		}
+			[Fact]
+		public void AMovedOccurrenceOfADailyAppointmentBecomesAnExceptionOnItsNewDay()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
+			// The week shows the three occurrences, one a day.
+			Assert.Equal(new[] { Day, Day.AddDays(1), Day.AddDays(2) }, DrawnStarts(schedule, "Daily").ConvertAll(t => t.Date).ToArray());
+			ScheduleAppointment second = schedule.GetAppointmentsFromDate(Day.AddDays(1))[0];
+			Assert.Equal(RecurrenceState.Occurrence, second.RecurrenceState);
+			second.Move(Day.AddDays(3).AddHours(15), Day.AddDays(3).AddHours(16));
+			Pump();
+			Assert.Equal(1, pattern.Exceptions.Count);
+			Assert.Equal(Day.AddDays(1), pattern.Exceptions[0].OriginalDate);
+			Assert.Equal(RecurrenceState.Exception, second.RecurrenceState);
+			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(2).AddHours(9), Day.AddDays(3).AddHours(15) }, DrawnStarts(schedule, "Daily").ToArray());
+		}
+
+		// The start times of the appointments with this text that the view lays out, in order.
+		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
+		{
+			List<DateTime> starts = new List<DateTime>();
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				ScheduleAppointment appointment = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
+				if (appointment.Text == text && !((Rectangle)drawer.GetType().GetField("Bounds").GetValue(drawer)).IsEmpty)
+					starts.Add(appointment.StartTime);
+			}
+			starts.Sort();
+			return starts;
+		}
 	}
 }
