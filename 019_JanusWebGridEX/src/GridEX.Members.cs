@@ -126,13 +126,64 @@ namespace Janus.Web.GridEX
 		private bool agm;
 		private bool agl;
 		private bool agk;
-		private bool akd;
 		private bool aig;
 		private bool ahg;
 		private bool? aef;
 		private bool? aeg;
 		private bool adv;
 		private bool agv;
+		// The addresses of the grid's images, worked out on first use.
+		private string aev;
+		private string aew;
+		private string aex;
+		private string aey;
+		private string aga;
+		private string agb;
+		private string agc;
+		private GridEXRow[] agh;
+		private GridEXFormatStyleCollection afv;
+		private bool aet;
+		private bool aht;
+		private int aci = -1;
+		internal System.Collections.ArrayList _columnsCollection;
+		// State of the layout loading (GridEX.9.cs).
+		private GridEXLayout previousLayout;
+		private bool isCurrentLayoutLoadedByCode;
+		private bool isLayoutLoading;
+		private bool isViewStateTrackingStarted;
+		private bool isSelectableFields;
+		private bool isExpandDropDownsCollectionNeeded;
+		private string lastLoadedLayoutString;
+		private string lastLoadedQualifiedLayoutString;
+		private int aez = -1;
+		private object afe;
+		private string aff;
+		private bool afg;
+		private string[] afh;
+		private System.Collections.Hashtable aed;
+		private System.Collections.ArrayList ady;
+		private System.Collections.ArrayList adz;
+		private GridEXRow ail;
+		private bool aii;
+		private bool aij;
+		private bool? ahq;
+		private bool isInCallback;
+		private string callbackArgument;
+		// State of the preparation of the rows and styles before rendering (GridEX.14.cs).
+		private System.Collections.ArrayList preparedTables;
+		private System.Collections.ArrayList deferredStyleSheets;
+		private System.Collections.ArrayList cachedHierarchyTables;
+		private System.Text.StringBuilder tableStyles = new System.Text.StringBuilder();
+		private System.Text.StringBuilder rowStyles = new System.Text.StringBuilder();
+		private GridEXRow pendingSelectedRow;
+		private bool needsRefresh;
+		private bool hierarchyChanged;
+		private bool rowsUpdatePending;
+		private bool rowsPrepared;
+		private bool isChangingPage;
+		private bool validateDataMember;
+		private bool preRenderDone;
+		private bool dataChanged;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private JNSBE adc;
 		private JNSBE ade;
@@ -219,6 +270,48 @@ namespace Janus.Web.GridEX
 			{
 				this.RenderRowHeaders(output);
 			}
+		}
+
+		/// <summary>
+		/// Whether the browser takes no up-level scripts, so that the grid renders for a down-level client.
+		/// </summary>
+		internal bool DownLevel
+		{
+			get { return !Janus.Web.Common.JanusClient.SupportsUpLevelScripts(this); }
+		}
+
+		/// <summary>
+		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
+		/// rows from them, and drops the rows kept from an earlier binding.
+		/// </summary>
+		protected override void PerformDataBinding(System.Collections.IEnumerable data)
+		{
+			base.PerformDataBinding(data);
+			this.agi = data;
+			this.aeq.RootList = data as System.Collections.IList;
+			this.agg = null;
+			this.bab();
+		}
+
+		/// <summary>
+		/// Whether the page handles RetrievingChildSource, so that child rows come from the sources it gives.
+		/// </summary>
+		internal bool akd
+		{
+			get { return this.Events[akc] != null; }
+		}
+
+		/// <summary>
+		/// Writes the root table's control, which renders the rows, then the grid's child controls (the page
+		/// navigator templates and the drop-downs).
+		/// </summary>
+		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
+		{
+			if (this.RootTable != null)
+			{
+				this.RootTable.GetJNSAI().RenderControl(writer);
+			}
+			base.RenderContents(writer);
 		}
 
 		/// <summary>

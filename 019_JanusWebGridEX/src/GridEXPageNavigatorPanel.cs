@@ -136,12 +136,12 @@ namespace Janus.Web.GridEX
 
         internal GridEXPageNavigatorSettings PageNavigatorSettings
         { 
-            get{ return this.ParentCollection.OwnerSettings;}
+            get{ return this.ParentCollection.GetSettings();}
         }
 
         internal GridEX OwnerControl
         {
-            get { return this.PageNavigatorSettings.OwnerControl; }
+            get { return this.PageNavigatorSettings.Owner; }
         }
 
         protected internal StateBag ViewState
@@ -303,6 +303,13 @@ namespace Janus.Web.GridEX
         #endregion
 
         #region IStateManager Members
+
+        // Marks every value the panel holds as changed, so that its view state saves them all.
+        internal void InternalClearDefaultState()
+        {
+            if (this.state != null)
+                this.state.SetDirty(true);
+        }
 
         internal void ResetState()
         {
