@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX
 		{
 			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
 			conditions.Add(DBNull.Value, builtInTextList[GridEXBuiltInText.FilterRowConditionClear],
-				(Image)Janus.Windows.GridEX.Internal.JNSCK.FillImageBackground(JNSBX.I(), Color.Magenta));
+				(Image)Janus.Windows.GridEX.Internal.JNSCK.FillImageBackground(GridImageResources.Image35, Color.Magenta));
 			conditions.Add(ConditionOperator.Equal, builtInTextList[GridEXBuiltInText.FilterRowConditionEqual]);
 			conditions.Add(ConditionOperator.NotEqual, builtInTextList[GridEXBuiltInText.FilterRowConditionNotEqual]);
 

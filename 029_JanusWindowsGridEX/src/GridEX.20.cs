@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Chooses the error image. A non-empty ErrorImageKey wins. Otherwise an index of -2 gives
-        /// the bitmap from JNSBX.i() with magenta made transparent, and any other index goes to
+        /// the bitmap from GridImageResources.Image09 with magenta made transparent, and any other index goes to
         /// i(aet).
         /// </summary>
         internal Image bv()
@@ -646,7 +646,7 @@ namespace Janus.Windows.GridEX
             }
             if (this.aet == -2)
             {
-                Bitmap bp = JNSBX.i();
+                Bitmap bp = GridImageResources.Image09;
                 bp.MakeTransparent(Color.Magenta);
                 return bp;
             }

@@ -890,19 +890,19 @@ namespace Janus.Windows.GridEX.EditControls
                     switch (direction)
                     {
                         case "FirstButton":
-                            PictureDraw = JNSBX.l();
+                            PictureDraw = GridImageResources.Image12;
                             break;
                         case "LastButton":
-                            PictureDraw = JNSBX.o();
+                            PictureDraw = GridImageResources.Image15;
                             break;
                         case "NextButton":
-                            PictureDraw = JNSBX.v();
+                            PictureDraw = GridImageResources.Image22;
                             break;
                         case "PreviousButton":
-                            PictureDraw = JNSBX.A();
+                            PictureDraw = GridImageResources.Image27;
                             break;
                         case "NewButton":
-                            PictureDraw = JNSBX.r();
+                            PictureDraw = GridImageResources.Image18;
                             break;
                     }
                     break;
@@ -910,19 +910,19 @@ namespace Janus.Windows.GridEX.EditControls
                     switch (direction)
                     {
                         case "FirstButton":
-                            PictureDraw = JNSBX.m();
+                            PictureDraw = GridImageResources.Image13;
                             break;
                         case "LastButton":
-                            PictureDraw = JNSBX.p();
+                            PictureDraw = GridImageResources.Image16;
                             break;
                         case "NextButton":
-                            PictureDraw = JNSBX.w();
+                            PictureDraw = GridImageResources.Image23;
                             break;
                         case "PreviousButton":
-                            PictureDraw = JNSBX.B();
+                            PictureDraw = GridImageResources.Image28;
                             break;
                         case "NewButton":
-                            PictureDraw = JNSBX.s();
+                            PictureDraw = GridImageResources.Image19;
                             break;
                     }
                     break;
@@ -930,19 +930,19 @@ namespace Janus.Windows.GridEX.EditControls
                     switch (direction)
                     {
                         case "FirstButton":
-                            PictureDraw = JNSBX.k();
+                            PictureDraw = GridImageResources.Image11;
                             break;
                         case "LastButton":
-                            PictureDraw = JNSBX.n();
+                            PictureDraw = GridImageResources.Image14;
                             break;
                         case "NextButton":
-                            PictureDraw = JNSBX.u();
+                            PictureDraw = GridImageResources.Image21;
                             break;
                         case "PreviousButton":
-                            PictureDraw = JNSBX.z();
+                            PictureDraw = GridImageResources.Image26;
                             break;
                         case "NewButton":
-                            PictureDraw = JNSBX.q();
+                            PictureDraw = GridImageResources.Image17;
                             break;
                     }
                     break;

@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX.Internal
                     break;
                 case LayoutItemType.FilterClearButton:
                     style2 = ButtonStyle.Image;
-                    image = JNSCK.FillImageBackground(JNSBX.C(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image29, Color.Magenta);
                     break;
                 case LayoutItemType.FilterRowDropDown:
                     if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty ||

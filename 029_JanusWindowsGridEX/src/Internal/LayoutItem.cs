@@ -172,43 +172,43 @@ internal class LayoutItem
             switch (conditionOperator)
             {
                 case ConditionOperator.BeginsWith:
-                    return image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.H(), Color.Magenta);
+                    return image = JNSCK.FillImageBackground(GridImageResources.Image34, Color.Magenta);
 
                 case ConditionOperator.Contains:
-                    return image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.J(), Color.Magenta);
+                    return image = JNSCK.FillImageBackground(GridImageResources.Image36, Color.Magenta);
 
                 case ConditionOperator.EndsWith:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.K(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image37, Color.Magenta);
                     break;
 
                 case ConditionOperator.Equal:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.L(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image38, Color.Magenta);
                     break;
 
                 case ConditionOperator.GreaterThan:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.M(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image39, Color.Magenta);
                     break;
 
                 case ConditionOperator.GreaterThanOrEqualTo:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.N(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image40, Color.Magenta);
                     break;
 
                 case ConditionOperator.LessThan:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.O(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image41, Color.Magenta);
                     break;
 
                 case ConditionOperator.LessThanOrEqualTo:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.P(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image42, Color.Magenta);
                     break;
 
                 case ConditionOperator.NotEqual:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.Q(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image43, Color.Magenta);
                     break;
 
                 case ConditionOperator.NotContains:
                 case ConditionOperator.IsEmpty:
                 case ConditionOperator.NotIsEmpty:
-                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.R(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(GridImageResources.Image44, Color.Magenta);
                     break;
             }
             return image;
@@ -336,7 +336,7 @@ internal class LayoutItem
                         case FilterRowButtonStyle.ClearButton:
                             hasButton = true;
                             buttonStyle = ButtonStyle.Image;
-                            image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.C(), Color.Magenta);
+                            image = JNSCK.FillImageBackground(GridImageResources.Image29, Color.Magenta);
                             break;
 
                         case FilterRowButtonStyle.ConditionOperatorDropDown:

@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+    /// <summary>
+    /// The grid's image resources (GridImages.resources), which GridImageResources and JNSBX read through a
+    /// ResourceManager on this type.
+    /// </summary>
+    internal class GridImages
+    {
+    }
+}
