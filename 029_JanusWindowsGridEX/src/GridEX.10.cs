@@ -262,14 +262,14 @@ namespace Janus.Windows.GridEX
 
 				int oldTop = layoutRow.Location.Y;
 
-				vu = vl.cmv();
+				vu = vl.Clone();
 				this.e(newFirstRow);
 				vj = false;
 				ValidateWindow();
 				this.a(aft.Graphics);
 				if (vu != null)
 				{
-					vu.cmu();
+					vu.Clear();
 					vu = null;
 				}
 
@@ -301,7 +301,7 @@ namespace Janus.Windows.GridEX
 						PaintInvalidatedArea();
 					}
 
-					if (vn != null && vn.a() > 0)
+					if (vn != null && vn.Count > 0)
 					{
 						invalidArea = this.ClientRectangle;
 						invalidArea.Y = vt;
@@ -353,13 +353,13 @@ namespace Janus.Windows.GridEX
 
 				int oldTop = layoutRow.Location.Y;
 
-				vu = vl.cmv();
+				vu = vl.Clone();
 				this.e(newFirstRow);
 				vj = false;
 				t();
 				if (vu != null)
 				{
-					vu.cmu();
+					vu.Clear();
 					vu = null;
 				}
 
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX
 						PaintInvalidatedArea();
 					}
 
-					if (vn != null && vn.a() > 0)
+					if (vn != null && vn.Count > 0)
 					{
 						invalidArea = this.ClientRectangle;
 						invalidArea.Y = vt;

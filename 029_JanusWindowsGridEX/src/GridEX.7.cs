@@ -131,9 +131,9 @@ namespace Janus.Windows.GridEX
             }
             // vl gets vu == null as its argument. Later steps ask vu for a layout row first and
             // build a new one only when vu returns null.
-            vl.a(vu == null);
-            vm.cmu();
-            vn.cmu();
+            vl.Clear(vu == null);
+            vm.Clear();
+            vn.Clear();
 
             // The root table width in vi is compared with the client width below to decide whether
             // horizontal scrolling is needed.
@@ -242,7 +242,7 @@ namespace Janus.Windows.GridEX
                         layoutRow.azy = true;
                     }
 
-                    vm.cmx(layoutRow);
+                    vm.Add(layoutRow);
                 }
 
                 // The filter row is added whenever a filter mode is active. Its bad value comes
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
-                    vm.cmx(layoutRow);
+                    vm.Add(layoutRow);
                 }
 
                 // rowIndex keeps the value vh had before measureAll sets vh to 0.
@@ -285,7 +285,7 @@ namespace Janus.Windows.GridEX
                     layoutRow.gridEXRow = row;
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
-                    vm.cmx(layoutRow);
+                    vm.Add(layoutRow);
                     vs = top;
                 }
 
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
                         layoutRow.Location = new Point(ClientRectangle.Left, vt);
-                        vn.cmx(layoutRow);
+                        vn.Add(layoutRow);
                     }
                 }
 
@@ -351,14 +351,14 @@ namespace Janus.Windows.GridEX
                                     afterSpace = true;
                                     layoutRow = null;
                                     if( vu != null )
-                                        layoutRow = vu.a(Internal.LayoutRowType.Space, currentRow, true );
+                                        layoutRow = vu.Find(Internal.LayoutRowType.Space, currentRow, true );
                                     if( layoutRow == null )
                                     {
                                         layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
                                         layoutRow.dataRow = currentRow;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
-                                    vl.cmx(layoutRow);
+                                    vl.Add(layoutRow);
                                     top += layoutRow.Height;
                                 }
                                 // On the first row, previousRow is cleared again after the spacer,
@@ -378,7 +378,7 @@ namespace Janus.Windows.GridEX
                                 if (table.f())
                                 {
                                     if( vu != null )
-                                        layoutRow = vu.a(Internal.LayoutRowType.ColumnHeader, currentRow, true );
+                                        layoutRow = vu.Find(Internal.LayoutRowType.ColumnHeader, currentRow, true );
                                     else
                                         layoutRow = null;
                                     if( layoutRow == null )
@@ -396,7 +396,7 @@ namespace Janus.Windows.GridEX
                                         afterSpace = false;
                                     }
 
-                                    vl.cmx(layoutRow);
+                                    vl.Add(layoutRow);
                                     top += layoutRow.Height;
                                 }
 
@@ -421,7 +421,7 @@ namespace Janus.Windows.GridEX
                         {
                             case RowType.GroupHeader:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -434,7 +434,7 @@ namespace Janus.Windows.GridEX
                                 break;
                             case RowType.NewRecord:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.NewRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.NewRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
                                 break;
                             case RowType.GroupFooter:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
                                 break;
                             case RowType.TotalRow:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.TotalRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.TotalRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -501,7 +501,7 @@ namespace Janus.Windows.GridEX
                             default:
 
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.DataRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.DataRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
                             afterSpace = false;
                         }
                         layoutRow.dataRow = currentRow;
-                        vl.cmx(layoutRow);
+                        vl.Add(layoutRow);
                         top += layoutRow.Height;
                         // previousRow feeds the next row's build and the next table-change check.
                         previousRow = currentRow;
@@ -568,20 +568,20 @@ namespace Janus.Windows.GridEX
                             emptyRow.gridEXRow = row;
                             emptyRow.position = rowPosition;
                             emptyRow.Location = new Point(ClientRectangle.Left, top);
-                            vl.cmx(emptyRow);
+                            vl.Add(emptyRow);
                             top += emptyRow.Height;
                         }
                     }
                     // The data area given to vl runs from rowsTop to vt. For example, rowsTop 60
                     // and vt 380 give a height of 320.
                     vl.SetTop(rowsTop, vt - rowsTop);
-                    // When the grid has more rows than vl.c(), base.a(true) is called after b
-                    // receives the full row range, vl.c() and vh; for example 500 rows and c() =
+                    // When the grid has more rows than vl.CountVisible, base.a(true) is called after b
+                    // receives the full row range, vl.CountVisible and vh; for example 500 rows and c() =
                     // 16 give b(0, 499, 16, vh). Otherwise FirstRow goes back to 0 and
                     // base.a(false) is called.
-                    if (RowCount > vl.c())
+                    if (RowCount > vl.CountVisible)
                     {
-                        b(0, RowCount - 1, vl.c(), vh);
+                        SetVerticalScrollRange(0, RowCount - 1, vl.CountVisible, vh);
                         base.ShowVerticalScrollBar(true);
                     }
                     else

@@ -775,9 +775,9 @@ namespace Janus.Windows.GridEX
                     // taken when includePartialRows is true, because its top is above 300. When it
                     // is false the row is skipped and the scan moves to an earlier row ending at
                     // or above 300. Layout rows with a null bad are skipped in both modes.
-                    for (int index = vl.a() - 1; index >= 0; index--)
+                    for (int index = vl.Count - 1; index >= 0; index--)
                     {
-                        LayoutRowInfo layoutRow = vl.a(index);
+                        LayoutRowInfo layoutRow = vl[index];
                         Rectangle rowBounds = AdjustCalcRectangle(layoutRow.GetBounds(), true);
                         if (includePartialRows)
                         {

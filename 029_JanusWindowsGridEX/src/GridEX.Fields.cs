@@ -42,6 +42,9 @@ namespace Janus.Windows.GridEX
 		private bool hierarchical;
 
 		private JNSCW vl;
+
+		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
+		private JNSCW vu;
 		private int yq;
 		private int yr;
 		private bool xt;

@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns true when position lies in [vh, vh + vl.c()); for example, vh 10 and c() 5
+		/// Returns true when position lies in [vh, vh + vl.CountVisible); for example, vh 10 and c() 5
 		/// accept 10 through 14. It returns true outright when vl is null.
 		/// </summary>
 		private bool q(int position)
@@ -455,7 +455,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			if (position >= vh && position < vh + vl.c())
+			if (position >= vh && position < vh + vl.CountVisible)
 			{
 				return true;
 			}

@@ -30,11 +30,11 @@ namespace Janus.Windows.GridEX.Internal
 
         internal bool a(LayoutRowInfo pageElement, bool force)
         {
-            if (!force && (this.ot.a() != 0) && (this.usedHeight + pageElement.Height >= this.rc))
+            if (!force && (this.ot.Count != 0) && (this.usedHeight + pageElement.Height >= this.rc))
             {
                 return false;
             }
-            this.ot.cmx(pageElement);
+            this.ot.Add(pageElement);
             pageElement.Location = new Point(this.left, this.top);
             this.top += (int) pageElement.Height;
             this.usedHeight += (int) pageElement.Height;
