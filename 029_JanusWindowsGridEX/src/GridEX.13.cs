@@ -1176,6 +1176,23 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Makes the row at position current (-3 for none). The edit of the row being left is
+        /// committed first; false when it cannot be committed or no row stands at the position.
+        /// </summary>
+        private bool w(int position)
+        {
+            if (xq != null && xq.Position == position)
+                return true;
+            if (!UpdateData())
+                return false;
+            GridEXRow row = position == -3 ? null : GetRow(position);
+            if (row == null && position != -3)
+                return false;
+            ChangeCurrentRow(row, xq == null || position >= xq.Position);
+            return xq == row;
+        }
+
+        /// <summary>
         /// Does nothing when row is already in xq. The outgoing row gets CancelEdit when its a()
         /// holds and xr is false; this runs before xq is replaced so it applies to the old row. A
         /// NewRecord row gets h() before it becomes current. ui takes the DataRow of a record, and
