@@ -704,7 +704,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// A null row toggles uh.RootRow. Otherwise, only when aE() is true, the table row from
+		/// A null row toggles uh.RootRow. Otherwise, only when tryEndEdit() is true, the table row from
 		/// JNSDN.cod(row) is toggled. The new state is Unchecked only when the old one is Checked,
 		/// so any other state becomes Checked. The toggle and event happen only if this.a(...)
 		/// returns true.
@@ -730,7 +730,7 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			else if (aE())
+			else if (tryEndEdit())
 			{
 				JanusRow tableRow = Janus.Windows.GridEX.Data.JNSDN.cod(row);
 				RowCheckState oldState = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(tableRow.CheckedState);

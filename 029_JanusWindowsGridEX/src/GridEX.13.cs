@@ -1301,7 +1301,7 @@ namespace Janus.Windows.GridEX
             // A column from a table other than the current row's is not stored; only its Position
             // is passed to Col, which picks the column at that position in the current table.
             // Otherwise CurrentCellChanging may cancel the change (it is not raised while afh is
-            // set), and aE() must return true before xs changes.
+            // set), and tryEndEdit() must return true before xs changes.
             set
             {
                 if (value != this.xs)
@@ -1317,7 +1317,7 @@ namespace Janus.Windows.GridEX
                         OnCurrentCellChanging(ce);
                     if (ce.Cancel)
                         return;
-                    if (!aE())
+                    if (!tryEndEdit())
                         return;
                     this.xs = value;
 

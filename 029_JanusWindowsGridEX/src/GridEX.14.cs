@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX
 				case Janus.Windows.GridEX.FilterRowUpdateMode.Default:
 					if (e.a())
 					{
-						aE();
+						tryEndEdit();
 						this.n(false);
 						StartCellEdit(false, '\0', false);
 					}
@@ -423,7 +423,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void ClearFilterCell(GridEXColumn column, GridEXRow row)
 		{
-			aE();
+			tryEndEdit();
 			Row = -2;
 			// For IsEmpty and NotIsEmpty conditions the cell is marked DataChanged before the
 			// comparison is reset.
@@ -619,11 +619,11 @@ namespace Janus.Windows.GridEX
 
 						ApplyFilterRowKeepingSelection();
 
-						// If Row has moved away from -2 after reapplying, j(false) runs, and
+						// If Row has moved away from -2 after reapplying, tryEndEdit(false) runs, and
 						// editing restarts only when ym is set.
 						if (Row != -2)
 						{
-							this.j(false);
+							this.tryEndEdit(false);
 
 							if (ym)
 							{
@@ -858,7 +858,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			this.j(false);
+			this.tryEndEdit(false);
 			this.CancelCurrentEdit();
 
 
@@ -973,7 +973,7 @@ namespace Janus.Windows.GridEX
 					tempPosition = gridExRow.Position;
 				}
 
-				this.j(false);
+				this.tryEndEdit(false);
 				this.CancelCurrentEdit();
 
 				xx = true;
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.GridEX
 		#region OnValidating
 
 		/// <summary>
-		/// yh is true for the whole validation. Focus change is cancelled when aE() fails to end
+		/// yh is true for the whole validation. Focus change is cancelled when tryEndEdit() fails to end
 		/// editing.
 		/// </summary>
 		protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.GridEX
 			yh = true;
 			EditMode editMode = this.EditMode;
 
-			if (!aE())
+			if (!tryEndEdit())
 				e.Cancel = true;
 
 			// When aej is set, pending changes go through UpdateData. A failure restores the
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.GridEX
 
 			// j(false) runs only when neither this method nor any Validating handler cancelled.
 			if (!e.Cancel)
-				this.j(false);
+				this.tryEndEdit(false);
 
 			yh = false;
 		}

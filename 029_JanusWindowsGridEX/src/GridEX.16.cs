@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
-        /// Returns false when aE() fails, when the filter row declines to filter, when i(tmp)
+        /// Returns false when tryEndEdit() fails, when the filter row declines to filter, when i(tmp)
         /// rejects the row, or when any exception is caught. Returns true after a commit, after a
         /// cancel, or when nothing changed. A filter row is not committed as data; it goes to
         /// n(false), which returns false in WhenReturnKeyIsPressed mode because that call is not
@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
         {
             try
             {
-                if (!aE())
+                if (!tryEndEdit())
                     return false;
                 if (xq.RowType == RowType.FilterRow)
                 {
@@ -1066,11 +1066,11 @@ namespace Janus.Windows.GridEX
             {
                 if (value != zi)
                 {
-                    // If xq is the filter row, aE() is called before the mode changes. Switching
+                    // If xq is the filter row, tryEndEdit() is called before the mode changes. Switching
                     // to None also removes any filter, so hidden rows come back.
                     if (xq != null && xq.RowType == RowType.FilterRow)
                     {
-                        aE();
+                        tryEndEdit();
                     }
                     zi = value;
                     if (zi == FilterMode.None)

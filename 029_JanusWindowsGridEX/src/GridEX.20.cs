@@ -201,12 +201,12 @@ namespace Janus.Windows.GridEX
             this.Invalidate();
         }
         /// <summary>
-        /// Checks every row by setting IsChecked on the root row. It does nothing unless aE() is
+        /// Checks every row by setting IsChecked on the root row. It does nothing unless tryEndEdit() is
         /// true and a root row exists.
         /// </summary>
         public void CheckAllRecords()
         {
-            if (this.aE() && this.uh.RootRow != null)
+            if (this.tryEndEdit() && this.uh.RootRow != null)
             {
                 // Saves CheckedBehavior and puts SingleCheck in force while the root is checked,
                 // then restores it. The caller's setting is therefore the same after the call.
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void UnCheckAllRecords()
         {
-            if (this.aE() && this.uh.RootRow != null)
+            if (this.tryEndEdit() && this.uh.RootRow != null)
             {
                 CheckedBehavior behavior = this.uh.CheckedBehavior;
                 this.uh.CheckedBehavior = CheckedBehavior.SingleCheck;

@@ -266,10 +266,10 @@ namespace Janus.Windows.GridEX
 			}
 			if (cancel)
 				return;
-			// wu is stored and h(null) called for every item that passes the cancel and aE()
+			// wu is stored and h(null) called for every item that passes the cancel and tryEndEdit()
 			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
 			// is allowed.
-			if (!aE())
+			if (!tryEndEdit())
 				return;
 			wu = item;
 			h((Graphics)null);

@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			aE();
+			tryEndEdit();
 			W();
 			if (zi != FilterMode.None)
 			{
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
 
 		internal void m(GridEXTable table)
 		{
-			this.aE();
+			this.tryEndEdit();
 			this.n();
 		}
 

@@ -992,7 +992,7 @@ namespace Janus.Windows.GridEX
                 return EditMode.EditOff;
             }
             // Undefined values throw, and a value equal to the current mode does nothing. EditOff
-            // calls a(false, '\0', false) and EditOn calls aE().
+            // calls a(false, '\0', false) and EditOn calls tryEndEdit().
             set
             {
                 if (!Enum.IsDefined(typeof(EditMode), value))
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            this.aE();
+                            this.tryEndEdit();
                         }
                     }
                 }
