@@ -676,17 +676,17 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Acts only if the cursor is still over the pressed item and K().d() is true, and cell up
-		/// and down buttons also call xz.d(). b(null) runs on every path, including when the cursor
+		/// Acts only if the cursor is still over the pressed item and HotItem.IsButton is true, and cell up
+		/// and down buttons also call xz.d(). HotItem = null runs on every path, including when the cursor
 		/// has left the item.
 		/// </summary>
 		private void ReleasePressedButton(MouseEventArgs e)
 		{
 			Point p = this.PointToClient(System.Windows.Forms.Cursor.Position);
 
-			if (this.a(K().cnc(), K().baq).Contains(p.X, p.Y) && K().d())
+			if (this.AdjustCalcRectangle(HotItem.GetBounds(), HotItem.Scrollable).Contains(p.X, p.Y) && HotItem.IsButton)
 			{
-				K().ban = false;
+				HotItem.Pressed = false;
 				wd.Hot = false;
 				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
@@ -694,13 +694,13 @@ namespace Janus.Windows.GridEX
 						xz.OnUpDownMouseUp();
 				}
 
-				Janus.Windows.GridEX.Internal.LayoutItem pressed = K();
-				b((Janus.Windows.GridEX.Internal.LayoutItem)null);
+				Janus.Windows.GridEX.Internal.LayoutItem pressed = HotItem;
+				HotItem = null;
 				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)this, false);
 				h(pressed);
 			}
 
-			b((Janus.Windows.GridEX.Internal.LayoutItem)null);
+			HotItem = null;
 		}
 
 		/// <summary>
@@ -751,7 +751,7 @@ namespace Janus.Windows.GridEX
 		#region mouse
 
 		/// <summary>
-		/// Completes what HandleMouseDown started. Each press field (K(), wu, ws, wo, wi) is
+		/// Completes what HandleMouseDown started. Each press field (HotItem, wu, ws, wo, wi) is
 		/// resolved and cleared, and a click counts only when the release is still over the same
 		/// item.
 		/// </summary>
@@ -760,7 +760,7 @@ namespace Janus.Windows.GridEX
 			bool buttonReleased = false;
 			wp = Rectangle.Empty;
 
-			if (K() != null)
+			if (HotItem != null)
 			{
 				buttonReleased = true;
 				ReleasePressedButton(e);
@@ -1032,8 +1032,8 @@ namespace Janus.Windows.GridEX
 			if (e.Clicks == 2)
 			{
 				Janus.Windows.GridEX.Internal.LayoutItem clicked = this.GetItemAt(e.X, e.Y);
-				if (clicked.d())
-					b(clicked);
+				if (clicked.IsButton)
+					HotItem = clicked;
 				base.OnMouseDown(e);
 				return;
 			}
@@ -1086,12 +1086,12 @@ namespace Janus.Windows.GridEX
 							// wp is twice the system drag size, centred on the press point. For
 							// example, a 4×4 drag size and a press at (100, 50) give (96, 46, 8,
 							// 8).
-							if (!ws.d())
+							if (!ws.IsButton)
 								wp = new Rectangle(e.X - SystemInformation.DragSize.Width, e.Y - SystemInformation.DragSize.Height, SystemInformation.DragSize.Width * 2, SystemInformation.DragSize.Height * 2);
 						}
 						else if (e.Button == MouseButtons.Right || this.EditMode == EditMode.EditOff)
 						{
-							if (item != null && !item.d())
+							if (item != null && !item.IsButton)
 								wp = new Rectangle(e.X - SystemInformation.DragSize.Width, e.Y - SystemInformation.DragSize.Height, SystemInformation.DragSize.Width * 2, SystemInformation.DragSize.Height * 2);
 						}
 					}
@@ -1105,13 +1105,13 @@ namespace Janus.Windows.GridEX
 						this.Invalidate(this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable));
 					}
 
-					if (item.d())
+					if (item.IsButton)
 					{
 						item = this.GetItemAt(e.X, e.Y);
-						if (item.d())
-							b(item);
+						if (item.IsButton)
+							HotItem = item;
 						else
-							b((Janus.Windows.GridEX.Internal.LayoutItem)null);
+							HotItem = null;
 					}
 
 					if (e.Button == MouseButtons.Left)

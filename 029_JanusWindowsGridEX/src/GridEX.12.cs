@@ -479,8 +479,8 @@ namespace Janus.Windows.GridEX
 			int clientX;
 			if (e.Button != 0)
 			{
-				// UpdatePressedItem runs only when K() returns an item.
-				if (K() != null)
+				// UpdatePressedItem runs only when HotItem returns an item.
+				if (HotItem != null)
 					UpdatePressedItem(e);
 				// During a column drag, X is clamped before d is called: any X outside the client
 				// rectangle becomes ClientRectangle.X + 1. For example, with a client area of
@@ -561,20 +561,20 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Acts only when K().d() is true. Inside the item's rectangle, K().ban is set when
-		/// hoveredCell.ban was false; outside, it is cleared when hoveredCell.ban was true. For
+		/// Acts only when HotItem.IsButton is true. Inside the item's rectangle, HotItem.Pressed is set when
+		/// hoveredCell.Pressed was false; outside, it is cleared when hoveredCell.Pressed was true. For
 		/// spinner up or down buttons, spinner.g() or spinner.f() is called alongside, and each
 		/// change repaints with e(hoveredCell).
 		/// </summary>
 		private void UpdatePressedItem(MouseEventArgs e)
 		{
-			if (K().d())
+			if (HotItem.IsButton)
 			{
-                if (this.a(K().cnc(), K().baq).Contains(e.X, e.Y))
+                if (this.AdjustCalcRectangle(HotItem.GetBounds(), HotItem.Scrollable).Contains(e.X, e.Y))
 				{
-                    if (!hoveredCell.ban)
+                    if (!hoveredCell.Pressed)
 					{
-						K().ban = true;
+						HotItem.Pressed = true;
                         if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
 						{
 							if (this.spinner != null)
@@ -584,9 +584,9 @@ namespace Janus.Windows.GridEX
 					}
                     return;
 				}
-				else if (hoveredCell.ban)
+				else if (hoveredCell.Pressed)
 				{
-                    K().ban = false;
+                    HotItem.Pressed = false;
                     if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
 					{
 						if (this.spinner != null)

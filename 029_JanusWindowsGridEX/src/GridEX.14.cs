@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
 			if (sender != xz)
 				return;
 
-			b((Janus.Windows.GridEX.Internal.LayoutItem)null);
+			HotItem = null;
 			OnDropDownHide(new DropDownHideEventArgs(xz.Column, e.a()));
 			if (xq.RowType != RowType.FilterRow)
 				return;

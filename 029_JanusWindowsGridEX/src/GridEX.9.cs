@@ -836,7 +836,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Switching the hot item clears ban on the old item and sets it on the new one, calling e
+        /// Switching the hot item clears Pressed on the old item and sets it on the new one, calling e
         /// on each. Assigning the current item again does nothing, so the button actions below fire
         /// once per entry.
         /// </summary>
