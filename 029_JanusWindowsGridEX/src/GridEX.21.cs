@@ -426,7 +426,7 @@ namespace Janus.Windows.GridEX
 				return GetGroupRowFormatStyle(item.Group.Table);
 			}
 
-			GridEXRow row = this.g(item.a());
+			GridEXRow row = this.GetGridEXRow(item.BoundRow);
 			GridEXFormatStyle baseStyle, groupStyle;
 
 			if (afb == GroupRowVisualStyle.UseRowStyle)

@@ -1069,7 +1069,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (item.ItemType == LayoutItemType.TableHeader)
                         {
-                            itemStyle = c(item.a());
+                            itemStyle = GetTableHeaderFormatStyle(item.Table);
                         }
                         else if (item.Column != null)
                         {

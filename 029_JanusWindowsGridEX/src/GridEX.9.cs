@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
                         // Headers tied to a column layer the column's HeaderStyle. Otherwise a
                         // copy of the item style is made, so hotItemStyle is a new object in that
                         // case.
-                        itemStyle = b(item.a());
+                        itemStyle = GetHeaderFormatStyle(item.Table);
                         GridEXFormatStyle hotItemStyle;
                         if (item.Group.Column != null)
                             hotItemStyle = itemStyle.Merge(item.Group.Column.HeaderStyle);

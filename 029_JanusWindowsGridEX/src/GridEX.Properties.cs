@@ -287,7 +287,7 @@ namespace Janus.Windows.GridEX
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
 			// are released with cjq() at the end.
-			GridEXFormatStyle tableStyle = b(item.a());
+			GridEXFormatStyle tableStyle = GetHeaderFormatStyle(item.Table);
 			GridEXFormatStyle headerStyle;
 			if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
@@ -360,7 +360,7 @@ namespace Janus.Windows.GridEX
 		internal void BeginDragItem(LayoutItem item, int offsetX, int offsetY)
 		{
 			Rectangle bounds = item.GetBounds();
-			GridEXFormatStyle style = b(item.a());
+			GridEXFormatStyle style = GetHeaderFormatStyle(item.Table);
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
 			wt = CreateDragHeader(graphics, item, bounds.Width, bounds.Height);

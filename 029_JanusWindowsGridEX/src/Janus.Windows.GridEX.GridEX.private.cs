@@ -1146,14 +1146,14 @@ namespace Janus.Windows.GridEX
 			GridEXRow row = item.LayoutRow.GridEXRow;
             GridEXFormatStyle bn;
 
-            if (item.a().a() == NewRowPosition.TopRow
+            if (item.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow
                 && row.RowType == RowType.NewRecord)
             {
-                bn = this.i(item.a());
+                bn = this.GetNewRowFormatStyle(item.Table);
             }
             else
             {
-                bn = this.a(item.a(), row.a());
+                bn = this.GetRowFormatStyle(item.Table, row.a());
             }
 			
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);

@@ -30,9 +30,9 @@ namespace Janus.Windows.GridEX.Internal
 		internal virtual void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			Pen pen;
-            if (!owner.IsPrinting() && item.a() != null)
+            if (!owner.IsPrinting() && item.Table != null)
             {
-                pen = item.a().a();
+                pen = item.Table.GridLinePen;
             }
             else
             {
@@ -69,9 +69,9 @@ namespace Janus.Windows.GridEX.Internal
 			bool flag = false;
 			if (owner.IsPrinting())
 			{
-				if (item.ItemType == LayoutItemType.GroupExpandBox && item.a() != null)
+				if (item.ItemType == LayoutItemType.GroupExpandBox && item.Table != null)
 				{
-					GridLines gridLines = item.a().a();
+					GridLines gridLines = item.Table.GetDefaultOrGridEXGridLines();
 					flag = (gridLines == GridLines.Both || gridLines == GridLines.Vertical || gridLines == GridLines.RowOutline);
 				}
 				else if (item.ItemType != LayoutItemType.GroupHeaderRow)
@@ -80,14 +80,14 @@ namespace Janus.Windows.GridEX.Internal
 				}
 			}
 			bool flag2 = item.j();
-			if (item.a() != null && this.owner.IsPrinting())
+			if (item.Table != null && this.owner.IsPrinting())
 			{
 				bool flag3 = false;
 				if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell)
 				{
 					flag3 = true;
 				}
-				if (flag3 && item.a().a() == GridLines.RowOutline)
+				if (flag3 && item.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
 				{
 					LayoutRowInfo jNSCX = item.LayoutRow as LayoutRowInfo;
 					if (jNSCX != null)
@@ -128,9 +128,9 @@ namespace Janus.Windows.GridEX.Internal
 			if (item.h())
 			{
 				Pen pen;
-                if (!owner.IsPrinting() && item.a() != null)
+                if (!owner.IsPrinting() && item.Table != null)
                 {
-                    pen = item.a().a();
+                    pen = item.Table.GridLinePen;
                 }
                 else
                 {
@@ -149,9 +149,9 @@ namespace Janus.Windows.GridEX.Internal
 			if (item.g())
 			{
 				Pen pen;
-                if (!owner.IsPrinting() && item.a() != null) 
+                if (!owner.IsPrinting() && item.Table != null) 
                 {
-                    pen = item.a().a();
+                    pen = item.Table.GridLinePen;
                 }
                 else
                 {

@@ -101,11 +101,11 @@ namespace Janus.Windows.GridEX.Internal
                 else if (expandBoxStyle == ExpandBoxStyle.Arrows)
                 {
                     rect.X += 4;
-                    JNSAF.a(g, rect, item.a().Expanded, item.Hot);
+                    JNSAF.a(g, rect, item.LayoutRow.GridEXRow.Expanded, item.Hot);
                 }
                 else if (ge.a() && !gf.IsPrinting())
                 {
-                    if (item.a().Expanded)
+                    if (item.LayoutRow.GridEXRow.Expanded)
                     {
                         if (_ExpandCollapseImageExpanded != null)
                             g.DrawImageUnscaled(_ExpandCollapseImageExpanded,
@@ -122,7 +122,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 else
                 {
-                    bool Expanded = item.a().Expanded;
+                    bool Expanded = item.LayoutRow.GridEXRow.Expanded;
 
                     Size expandSize = new Size(14, 14);
                     rect = new Rectangle(new Point(rect.X + (rect.Width - expandSize.Width) / 2, rect.Y + (rect.Height - expandSize.Height) / 2), expandSize);

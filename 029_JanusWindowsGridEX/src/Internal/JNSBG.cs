@@ -29,8 +29,8 @@ namespace Janus.Windows.GridEX.Internal
 		internal virtual void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			Pen pen;
-			if (!gridOwner.IsPrinting() && item.a() != null) 
-				pen = item.a().a(); 			
+			if (!gridOwner.IsPrinting() && item.Table != null) 
+				pen = item.Table.GridLinePen; 			
 			else
 				pen = GetPen();
 			bool isGroupByRow = false;
@@ -54,10 +54,10 @@ namespace Janus.Windows.GridEX.Internal
 				g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 			bool notTopLeft = item.h() && gridOwner.IsPrinting();
 			bool notbottomRight = item.h();
-			if (item.a() != null && gridOwner.IsPrinting())
+			if (item.Table != null && gridOwner.IsPrinting())
 			{
 				bool isCellField = item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell;
-				if (isCellField && item.a().a() == GridLines.RowOutline)
+				if (isCellField && item.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
 				{
 					LayoutRowInfo cell = item.LayoutRow as LayoutRowInfo;
 					if (cell != null)
@@ -90,8 +90,8 @@ namespace Janus.Windows.GridEX.Internal
 			Pen pen;
 			if (item.f())
 			{
-				if (!gridOwner.IsPrinting() && item.a() != null) 
-					pen = item.a().a(); 			
+				if (!gridOwner.IsPrinting() && item.Table != null) 
+					pen = item.Table.GridLinePen; 			
 				else
 					pen = GetPen();
 				if (item.ItemType == LayoutItemType.CardCell)
@@ -101,8 +101,8 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			if (item.e())
 			{
-				if (!gridOwner.IsPrinting() && item.a() != null) 
-					pen = item.a().a(); 			
+				if (!gridOwner.IsPrinting() && item.Table != null) 
+					pen = item.Table.GridLinePen; 			
 				else
 					pen = GetPen();
 				if (rightToLeft)
