@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX.Internal
 				g.FillRectangle(brGroupBorder, rcGroupBorder);
 				brGroupBorder.Dispose();
 			}
-			else if (item.i())
+			else if (item.HasBottomBorder)
 			{
 				g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 			}
@@ -76,10 +76,10 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else if (item.ItemType != LayoutItemType.GroupHeaderRow)
 				{
-					flag = item.j();
+					flag = item.HasLeftBorder;
 				}
 			}
-			bool flag2 = item.j();
+			bool flag2 = item.HasRightBorder;
 			if (item.Table != null && this.owner.IsPrinting())
 			{
 				bool flag3 = false;
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX.Internal
 					LayoutRowInfo jNSCX = item.LayoutRow as LayoutRowInfo;
 					if (jNSCX != null)
 					{
-						Rectangle rectangle = item.cqh();
+						Rectangle rectangle = item.GetBounds();
 						Rectangle rectangle2 = jNSCX.GetBounds();
 						flag2 = (rectangle.Right == rectangle2.Right);
 						flag = (rectangle.Left == rectangle2.Left);
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal void a(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
-			if (item.h())
+			if (item.HasTopBorder)
 			{
 				Pen pen;
                 if (!owner.IsPrinting() && item.Table != null)
@@ -146,7 +146,7 @@ namespace Janus.Windows.GridEX.Internal
 					g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 				}
 			}
-			if (item.g())
+			if (item.HasLeftBorder)
 			{
 				Pen pen;
                 if (!owner.IsPrinting() && item.Table != null) 

@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
         private DrawingStyle treeGlyphsStyle;
         private Painter[] stylers;
         private ControlStyle controlStyle;
-        private JNSBG gridLinesPen;
+        private JNSAL gridLinesPen;
         internal Rectangle groupRowBounds;
         internal TextAlignment checkBoxAlignment;
         internal ControlStyle buttonControlStyle;
@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Internal
             this.stylers = null;
         }
 
-        internal JNSBG GridLinesPen
+        internal JNSAL GridLinesPen
         {
             get
             {
@@ -70,7 +70,7 @@ namespace Janus.Windows.GridEX.Internal
                     {
                         color = ((GridEXPrintDocument)this.controlStyle.Owner).GridEX.GridLineColor;
                     }
-                    this.gridLinesPen = new JNSBG(color, this.controlStyle);
+                    this.gridLinesPen = new JNSAL(color, this.controlStyle);
                 }
                 return this.gridLinesPen;
             }
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             if (this.gridLinesPen != null)
             {
-                this.gridLinesPen.cjt();
+                this.gridLinesPen.cln();
                 this.gridLinesPen = null;
             }
         }
