@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX.Internal
                 actualSize = infoSize;
                 if (actualSize.Width == 0)
                 {
-                    IntPtr hdc = JNSCV.c(IntPtr.Zero);
+                    IntPtr hdc = JNSCV.GetDC(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
                     if (!JNSCK.IsTextLengthValid(text))
                         actualSize = textRenderer.MeasureString(graphics, JNSCK.TruncateText(text), font, 0).ToSize();
@@ -203,15 +203,15 @@ namespace Janus.Windows.GridEX.Internal
                     actualSize.Height += 1;
                     actualSize.Width += 1;
                     graphics.Dispose();
-                    JNSCV.cmq(IntPtr.Zero, hdc);
+                    JNSCV.ReleaseDC(IntPtr.Zero, hdc);
                 }
                 else if (actualSize.Height == 0)
                 {
-                    IntPtr hdc = JNSCV.c(IntPtr.Zero);
+                    IntPtr hdc = JNSCV.GetDC(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
                     actualSize.Height = (int)textRenderer.MeasureString(graphics, text, GetFont(), actualSize.Width).Height + 1;
                     graphics.Dispose();
-                    JNSCV.cmq(IntPtr.Zero, hdc);
+                    JNSCV.ReleaseDC(IntPtr.Zero, hdc);
                 }
                 actualSize.Width += 6;
                 actualSize.Height += 8;
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX.Internal
                 CodeAccessPermission.RevertAssert();
             }
             CreateTipWindow();
-            JNSCV.e(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
+            JNSCV.SetCursor(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
             visible = true;
         }
 
@@ -515,7 +515,7 @@ namespace Janus.Windows.GridEX.Internal
                     return;
 
                 case WM_SETCURSOR:
-                    JNSCV.e(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
+                    JNSCV.SetCursor(JNSCV.LoadCursor(IntPtr.Zero, IDC_ARROW));
                     return;
             }
 
@@ -528,30 +528,30 @@ namespace Janus.Windows.GridEX.Internal
             Graphics graphics = Graphics.FromImage(bitmap);
             Rectangle bounds = new Rectangle(0, 0, actualSize.Width, actualSize.Height);
             DrawTip(graphics, bounds);
-            IntPtr screenDc = JNSCV.c(IntPtr.Zero);
-            IntPtr memoryDc = JNSCV.d(screenDc);
+            IntPtr screenDc = JNSCV.GetDC(IntPtr.Zero);
+            IntPtr memoryDc = JNSCV.CreateCompatibleDC(screenDc);
             IntPtr hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
-            IntPtr oldBitmap = JNSCV.b(memoryDc, hBitmap);
-            JNSCV.cn size;
-            size.a = actualSize.Width;
-            size.b = actualSize.Height;
-            JNSCV.co destination;
-            destination.a = position.X;
-            destination.b = position.Y;
-            JNSCV.co source;
-            source.a = 0;
-            source.b = 0;
-            JNSCV.cm blend = new JNSCV.cm();
-            blend.a = 0;
-            blend.b = 0;
-            blend.c = (byte)opacity;
-            blend.d = 0x1;
-            JNSCV.a(Handle, screenDc, ref destination, ref size, memoryDc, ref source, 0, ref blend,
+            IntPtr oldBitmap = JNSCV.SelectObject(memoryDc, hBitmap);
+            JNSCV.SIZE1 size;
+            size.cx = actualSize.Width;
+            size.cy = actualSize.Height;
+            JNSCV.POINT1 destination;
+            destination.x = position.X;
+            destination.y = position.Y;
+            JNSCV.POINT1 source;
+            source.x = 0;
+            source.y = 0;
+            JNSCV.BLENDFUNCTION1 blend = new JNSCV.BLENDFUNCTION1();
+            blend.BlendOp = 0;
+            blend.BlendFlags = 0;
+            blend.SourceConstantAlpha = (byte)opacity;
+            blend.AlphaFormat = 0x1;
+            JNSCV.UpdateLayeredWindow(Handle, screenDc, ref destination, ref size, memoryDc, ref source, 0, ref blend,
               ULW_ALPHA);
-            JNSCV.b(memoryDc, oldBitmap);
-            JNSCV.cmq(IntPtr.Zero, screenDc);
-            JNSCV.cmp(hBitmap);
-            JNSCV.b(memoryDc);
+            JNSCV.SelectObject(memoryDc, oldBitmap);
+            JNSCV.ReleaseDC(IntPtr.Zero, screenDc);
+            JNSCV.DeleteObject(hBitmap);
+            JNSCV.DeleteDC(memoryDc);
             graphics.Dispose();
             bitmap.Dispose();
         }
@@ -563,11 +563,11 @@ namespace Janus.Windows.GridEX.Internal
             permission.Assert();
             try
             {
-                JNSCV.f paintStruct = new JNSCV.f();
-                IntPtr hdc = JNSCV.a(message.HWnd, ref paintStruct);
-                JNSCV.cp clientRect = new JNSCV.cp();
-                JNSCV.b(message.HWnd, ref clientRect);
-                Rectangle bounds = new Rectangle(0, 0, clientRect.c - clientRect.a, clientRect.d - clientRect.b);
+                JNSCV.PAINTSTRUCT_1 paintStruct = new JNSCV.PAINTSTRUCT_1();
+                IntPtr hdc = JNSCV.BeginPaint(message.HWnd, ref paintStruct);
+                JNSCV.RECT_1 clientRect = new JNSCV.RECT_1();
+                JNSCV.GetWindowRect(message.HWnd, ref clientRect);
+                Rectangle bounds = new Rectangle(0, 0, clientRect.right - clientRect.left, clientRect.bottom - clientRect.top);
                 Graphics windowGraphics = Graphics.FromHdc(hdc);
                 Bitmap buffer = new Bitmap(bounds.Width, bounds.Height);
                 Graphics bufferGraphics = Graphics.FromImage(buffer);
@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX.Internal
                 bufferGraphics.Dispose();
                 buffer.Dispose();
                 windowGraphics.Dispose();
-                JNSCV.cms(message.HWnd, ref paintStruct);
+                JNSCV.EndPaint(message.HWnd, ref paintStruct);
             }
             finally
             {
