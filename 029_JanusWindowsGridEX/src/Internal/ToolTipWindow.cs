@@ -641,7 +641,7 @@ namespace Janus.Windows.GridEX.Internal
                 return;
             if (Grid != null)
             {
-                string gridText = Grid.ac();
+                string gridText = Grid.GetFetchedToolTipText();
 
                 text = gridText;
 
