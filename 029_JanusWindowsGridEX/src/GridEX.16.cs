@@ -1513,7 +1513,7 @@ namespace Janus.Windows.GridEX
                 return null;
             return uh.RowManager;
         }
-		internal JNSAB aS()
+		internal Janus.Windows.GridEX.Data.JNSAB aS()
         {
             return uh;
         }

@@ -418,6 +418,7 @@ namespace Janus.Windows.GridEX
          // property that reaches them is used.
          table = new GridEXTableList(this);
          xo = new JNSA(this);
+         uh = new Janus.Windows.GridEX.Data.JNSAB(this);
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);

@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX
 		private GridEXColumn xs;
 
 		// The data source manager (RootRow, RowManager, CheckedBehavior).
-		private DataSourceManager uh;
+		private Janus.Windows.GridEX.Data.JNSAB uh;
 
 		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
 		private JNSBH wt;

@@ -459,7 +459,7 @@ namespace Janus.Windows.GridEX
 				if (parentTable != null) return parentTable.GridEX;
 				if (ajx == null)
 				{
-					JNSAB dataSourceManager = ((IJanusTable) this).DataSourceManager as JNSAB;
+					Janus.Windows.GridEX.Data.JNSAB dataSourceManager = ((IJanusTable) this).DataSourceManager as Janus.Windows.GridEX.Data.JNSAB;
 					if (dataSourceManager != null) return dataSourceManager.a();
 				}
 				return ajx;

@@ -1,0 +1,32 @@
+using Janus.Data;
+
+namespace Janus.Windows.GridEX.Data
+{
+    // The grid's data source manager: Janus.Data's manager, whose tables and fields are the grid's tables and
+    // columns, kept by the grid it serves.
+    internal class JNSAB : DataSourceManager
+    {
+        private readonly GridEX grid;
+
+        internal JNSAB(GridEX grid)
+        {
+            this.grid = grid;
+        }
+
+        // The grid the manager serves.
+        internal GridEX a()
+        {
+            return this.grid;
+        }
+
+        protected override JanusTableBase CreateJanusTable()
+        {
+            return new GridEXTable();
+        }
+
+        protected override JanusFieldBase CreateJanusField()
+        {
+            return new GridEXColumn();
+        }
+    }
+}
