@@ -12,13 +12,13 @@ namespace Janus.Windows.GridEX.Internal
 
         internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
-            if (ge.a())
+            if (ds.IsOfficeStyle)
             {
                 if (item.ItemType != LayoutItemType.CellUpDownBackground &&
                     !item.Hot && !item.Pressed)
                     return;
             }
-            else if (ge.cal)
+            else if (ds.UseThemes)
             {
                 switch (item.ItemType)
                 {
@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDownButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            JNSCL.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
                             ControlStyle.DrawArrow(g, rect.Width, rect, 1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellUpButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
+                            JNSCL.a(g, rect, owner.RightToLeft, !item.Disabled, item.Pressed, item.Hot, false);
                             ControlStyle.DrawArrow(g, rect.Width, rect, -1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
