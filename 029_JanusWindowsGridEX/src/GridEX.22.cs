@@ -431,8 +431,8 @@ namespace Janus.Windows.GridEX
 		/// Clears all items from the current <see cref="ApiResult"/> or <see cref="UnboundData"/>.
 		/// </summary>
 		/// <remarks>
-		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Windows.GridEX.BoundMode.Bound"/>.
-		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Windows.GridEX.BoundMode.Bound"/> will throw
+		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Data.BoundMode.Bound"/>.
+		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Data.BoundMode.Bound"/> will throw
 		/// an exception. If you want to load a data source that is different from the <see cref="ApiResult"/> or the <see cref="UnboundData"/>
 		/// property this will work only if the data source is derived from <see cref="IBindingList"/>.
 		/// </remarks>
@@ -458,14 +458,14 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		/// <param name="rowValues">The list of cells that are to be included in the new row.</param>
 		/// <remarks>
-		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Windows.GridEX.BoundMode.Bound"/>.
-		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Windows.GridEX.BoundMode.Bound"/> will throw
+		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Data.BoundMode.Bound"/>.
+		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Data.BoundMode.Bound"/> will throw
 		/// an exception. If you want to use a data source that is different from the <see cref="ApiResult"/> or the <see cref="UnboundData"/>
 		/// property this will work only if the data source is derived from <see cref="IBindingList"/>.
 		/// </remarks>
 		public GridEXRow AddItem(params object[] rowValues)
 		{
-			if (BoundMode == Janus.Windows.GridEX.BoundMode.Bound)
+			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
 			// The row is added before any values are set. A null array returns an empty row.
 			JanusDataRow row = uh.AddItem();
@@ -488,14 +488,14 @@ namespace Janus.Windows.GridEX
 		/// Add a root row within the table. The row will be inserted at the end of the table.
 		/// </summary>
 		/// <remarks>
-		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Windows.GridEX.BoundMode.Bound"/>.
-		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Windows.GridEX.BoundMode.Bound"/> will throw
+		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Data.BoundMode.Bound"/>.
+		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Data.BoundMode.Bound"/> will throw
 		/// an exception. If you want to use a data source that is different from the <see cref="ApiResult"/> or the <see cref="UnboundData"/>
 		/// property this will work only if the data source is derived from <see cref="IBindingList"/>.
 		/// </remarks>
 		public GridEXRow AddItem()
 		{
-			if (BoundMode == Janus.Windows.GridEX.BoundMode.Bound)
+			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
 			return GetGridEXRow(uh.AddItem());
 		}
@@ -504,14 +504,14 @@ namespace Janus.Windows.GridEX
 		/// Add a root row within the table. The row will be inserted at the position specified by the <see cref="index"/> parameter.
 		/// </summary>
 		/// <remarks>
-		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Windows.GridEX.BoundMode.Bound"/>.
-		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Windows.GridEX.BoundMode.Bound"/> will throw
+		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Data.BoundMode.Bound"/>.
+		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Data.BoundMode.Bound"/> will throw
 		/// an exception. If you want to use a data source that is different from the <see cref="ApiResult"/> or the <see cref="UnboundData"/>
 		/// property this will work only if the data source is derived from <see cref="IBindingList"/>.
 		/// </remarks>
 		public GridEXRow AddItem(int index)
 		{
-			if (BoundMode == Janus.Windows.GridEX.BoundMode.Bound)
+			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
 			return GetGridEXRow(uh.AddItem(index));
 		}
@@ -520,8 +520,8 @@ namespace Janus.Windows.GridEX
 		/// Adds a child row within the hierarchical table.
 		/// </summary>
 		/// <remarks>
-		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Windows.GridEX.BoundMode.Bound"/>.
-		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Windows.GridEX.BoundMode.Bound"/> will throw
+		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Data.BoundMode.Bound"/>.
+		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Data.BoundMode.Bound"/> will throw
 		/// an exception. If you want to use a data source that is different from the <see cref="ApiResult"/> or the <see cref="UnboundData"/>
 		/// property this will work only if the data source is derived from <see cref="IBindingList"/>.
 		/// </remarks>
@@ -534,14 +534,14 @@ namespace Janus.Windows.GridEX
 		/// Adds a child row within the hierarchical table.
 		/// </summary>
 		/// <remarks>
-		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Windows.GridEX.BoundMode.Bound"/>.
-		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Windows.GridEX.BoundMode.Bound"/> will throw
+		/// This method is valid on the case when the <see cref="BoundMode"/> is different from <see cref="Janus.Data.BoundMode.Bound"/>.
+		/// Calling it in a <see cref="GridEX"/> when the <see cref="BoundMode"/> is <see cref="Janus.Data.BoundMode.Bound"/> will throw
 		/// an exception. If you want to use a data source that is different from the <see cref="ApiResult"/> or the <see cref="UnboundData"/>
 		/// property this will work only if the data source is derived from <see cref="IBindingList"/>.
 		/// </remarks>
 		public GridEXRow AddItem(GridEXRow parent, GridEXTable table)
 		{
-			if (BoundMode == Janus.Windows.GridEX.BoundMode.Bound)
+			if (BoundMode == Janus.Data.BoundMode.Bound)
 				throw new InvalidOperationException("This operation can only be performed when the BoundMode is NOT 'JanusBoundMode.Bound'.\nSet the BoundMode to 'JanusBoundMode.BoundToArrayOfRows'.");
 			// A null parent is allowed only for the root table and then adds a root row. A null
 			// parent with any other table throws.
