@@ -551,7 +551,7 @@ namespace Janus.Windows.GridEX.Internal
 		if (((item.ItemType == LayoutItemType.GroupHeaderRow) || (item.ItemType == LayoutItemType.GroupExpandBox))) {
 		    GridEXFormatStyle tableStyle = grid.GetGroupRowFormatStyle(item.LayoutRow.GridEXRow.Table);
 		    GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle);
-		    return rowStyle.CreateBackBrush(rect);
+		    return rowStyle.GetBackBrush(rect);
 		}
 	    }
 	    if (this.ds.IsThemed || this.ds.IsOfficeStyle) {
