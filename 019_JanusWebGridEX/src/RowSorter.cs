@@ -8,19 +8,19 @@ namespace Janus.Web.GridEX
     {
         public static void SortByPosition(GridEXRow[] rows)
         {
-            JNSB comparer = new JNSB(RowModeComparer.ByPosition);
+            GridEXRowComparer comparer = new GridEXRowComparer(RowModeComparer.ByPosition);
             Array.Sort(rows, comparer);
         }
 
         public static void SortByCell(GridEXRow[] rows, GridEXColumn column)
         {
-            JNSB comparer = new JNSB(RowModeComparer.ByCell, SortOrder.Ascending, column);
+            GridEXRowComparer comparer = new GridEXRowComparer(RowModeComparer.ByCell, SortOrder.Ascending, column);
             Array.Sort(rows, comparer);
         }
 
         public static void SortByPosition(JanusRow[] rows)
         {
-            JNSB comparer = new JNSB(RowModeComparer.ByPosition, true);
+            GridEXRowComparer comparer = new GridEXRowComparer(RowModeComparer.ByPosition, true);
             Array.Sort(rows, comparer);
         }
     }

@@ -212,7 +212,7 @@ namespace Janus.Web.GridEX
 			int idx = Row;
 
 			GridEXRow[] rows = (GridEXRow[]) rs.ToArray(typeof (GridEXRow));
-			RowSorter.Sort(rows);
+			RowSorter.SortByPosition(rows);
 
 			ArrayList rd = new ArrayList();
 			int i;
