@@ -543,9 +543,9 @@ namespace Janus.Web.GridEX
 			}
 			#endregion
 
-			if (IsCallBackRendering())
+			if (this.T)
 			{
-				jsInitDefinition.AppendFormat
+				this.ahr.AppendFormat
 				(
 @"	JNS_GridEX_{0}.c0r=[{1}];jgex.un1(""{0}"");",
 					//{0}
@@ -556,7 +556,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				jsInitDefinition.AppendFormat
+				this.ahr.AppendFormat
 				(
 @"	var JNS_GridEX_{0}={{c0:[{1}]}};jgex.un0(""{0}"");",
 					//{0}
@@ -568,9 +568,9 @@ namespace Janus.Web.GridEX
 
 			if (SelectedItems != null&& SelectedItems.Count>0 && sb1 != null)
 			{
-				if (IsCallBackRendering())
+				if (this.T)
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.si=[{1}];",
 						//{0}
@@ -581,7 +581,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.si=[{1}];",
 						//{0}
@@ -595,9 +595,9 @@ namespace Janus.Web.GridEX
 			if (calendarsFormattedValues!=null&&calendarsFormattedValues.Length > 0)
 			{
 
-				if (IsCallBackRendering())
+				if (this.T)
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.cvs=[{1}];",
 						//{0}
@@ -608,7 +608,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.cvs=[{1}];jgex.un4(""{0}"");",
 						//{0}
@@ -618,9 +618,9 @@ namespace Janus.Web.GridEX
 					);
 				}
 			}
-			else if (IsCallBackRendering())
+			else if (this.T)
 			{
-				jsInitDefinition.AppendFormat
+				this.ahr.AppendFormat
 				(
 @"	JNS_GridEX_{0}.cvs=[""\""]",
 					//{0}
@@ -629,7 +629,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				jsInitDefinition.AppendFormat
+				this.ahr.AppendFormat
 				(
 @"	JNS_GridEX_{0}.cvs=null;jgex.un4(""{0}"");",
 					//{0}
@@ -639,9 +639,9 @@ namespace Janus.Web.GridEX
 
 			if (SendHiddenColumnsToClient && hiddenColumnsSyncRegistrationStringBuilder!=null && hiddenColumnsSyncRegistrationStringBuilder.Length>0)
 			{
-				if (IsCallBackRendering())
+				if (this.T)
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.hs={{{1}}};",
 						//{0}
@@ -652,7 +652,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.hs={{{1}}};jgex.un3(""{0}"");",
 						//{0}
@@ -665,9 +665,9 @@ namespace Janus.Web.GridEX
 
 			if (currentHierarchicalIndentsLength > 0)
 			{
-				if (IsCallBackRendering())
+				if (this.T)
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.hil={1};",
 						//{0}
@@ -678,7 +678,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.hil={1};jgex.un5(""{0}"");",
 						//{0}
@@ -692,9 +692,9 @@ namespace Janus.Web.GridEX
 			if (AllowPaging != AllowPaging.Custom && currentSortCanvasPagedRecords != null && currentSortCanvasPagedRecords.Count > 0 || AllowPaging == AllowPaging.Custom && currentCustomRowIndices != null && currentCustomRowIndices.Count > 0)
 			{
 				string PFOString = BuildStringForPFO();
-				if (IsCallBackRendering())
+				if (this.T)
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.ps=[{1}];",
 						//{0}
@@ -705,7 +705,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.ps=[{1}];jgex.un6(""{0}"");",
 						//{0}
@@ -721,9 +721,9 @@ namespace Janus.Web.GridEX
 				string firstRecordPerPage = PageNavigatorSettings.SendFirstRecordPerPageToString();
 				if(!string.IsNullOrEmpty(firstRecordPerPage))
 				{
-					if (IsCallBackRendering())
+					if (this.T)
 					{
-						jsInitDefinition.AppendFormat
+						this.ahr.AppendFormat
 						(
 @"	JNS_GridEX_{0}.fr=[{1}];",
 							//{0}
@@ -734,7 +734,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						jsInitDefinition.AppendFormat
+						this.ahr.AppendFormat
 						(
 @"	JNS_GridEX_{0}.fr=[{1}];jgex.un7(""{0}"");",
 							//{0}
@@ -751,9 +751,9 @@ namespace Janus.Web.GridEX
 				string pageLimits = PageNavigatorSettings.PageLimitsToString();
 				if(!string.IsNullOrEmpty(pageLimits))
 				{
-					if (IsCallBackRendering())
+					if (this.T)
 					{
-						jsInitDefinition.AppendFormat
+						this.ahr.AppendFormat
 						(
 @"	JNS_GridEX_{0}.lm=[{1}];",
 							//{0}
@@ -764,7 +764,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						jsInitDefinition.AppendFormat
+						this.ahr.AppendFormat
 						(
 @"	JNS_GridEX_{0}.lm=[{1}];jgex.un8(""{0}"");",
 							//{0}
@@ -780,9 +780,9 @@ namespace Janus.Web.GridEX
 			string newRecordValues = addNewRecordData.ToClientString();
 			if (!string.IsNullOrEmpty(newRecordValues))
 			{
-				if(IsCallBackRendering())
+				if(this.T)
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.ar={{{1}}};",
 						//{0}
@@ -793,7 +793,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					jsInitDefinition.AppendFormat
+					this.ahr.AppendFormat
 					(
 @"	JNS_GridEX_{0}.ar={{{1}}};jgex.un9(""{0}"");",
 						//{0}
@@ -810,9 +810,9 @@ namespace Janus.Web.GridEX
 				string originValues = columnsOriginValues.ToClientString();
 				if (!string.IsNullOrEmpty(originValues))
 				{
-					if (IsCallBackRendering())
+					if (this.T)
 					{
-						jsInitDefinition.AppendFormat
+						this.ahr.AppendFormat
 						(
 							@"	JNS_GridEX_{0}.ov=[{1}];",
 							//{0}
@@ -823,7 +823,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						jsInitDefinition.AppendFormat
+						this.ahr.AppendFormat
 						(
 							@"	JNS_GridEX_{0}.ov=[{1}];jgex.un10(""{0}"");",
 							//{0}
@@ -835,12 +835,12 @@ namespace Janus.Web.GridEX
 				}
 			}
 
-			if (IsCallBackRendering())
+			if (this.T)
 			{
 				string callBackScript = GetCallBackUpdateScript();
 				if (callBackScript.Length > 0)
 				{
-					jsInitDefinition.Append(callBackScript);
+					this.ahr.Append(callBackScript);
 				}
 			}
 			RegisterClientScriptBlocks();
