@@ -67,6 +67,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The row the bar lies in and the rebar that holds it.
 		internal void a(JNSBC row) { this.zq = row; }
 		internal JNSBC GetRow() { return this.zq; }
+		private JNSBC DockedRow { get { return this.zq; } }
+		private ToolTip _toolTip { get { return this.toolTip; } set { this.toolTip = value; } }
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
 
@@ -80,6 +82,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool IsVertical() { return !this.zj; }
 		internal View C() { return this.InheritsView; }
 		internal JNSX K() { return this.Floater; }
+		internal UIStateStyles O() { return this.GetStateStyles(); }
 		// The command of the button at the bar's end that opens the customize menu.
 		internal UICommand q() { return this.GetCustomizeCommand(); }
 		internal CommandStyle d(UICommand command) { return this.GetStyle(command); }
@@ -89,8 +92,37 @@ namespace Janus.Windows.UI.CommandBars
 		// The rows order bars by their index in the manager, move a bar's origin, and let a full-row bar
 		// take the whole row.
 		internal int g() { return this.GetCommandBarIndex(); }
+		// The bar comparer orders bars by their origin, then their location, then their index, as the rows do.
+		internal Point getBarVisibleIndex() { return this.Origin; }
+		internal int LastVisibleIndex { get { return this.GetCommandBarIndex(); } }
 		internal void c(Point origin) { this.SetOrigin(origin); }
 		internal bool u() { return this.IsFullRowLayout(); }
+		// The selected item as the popup-owner contract reads and sets it.
+		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
+		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
+
+		// Whether the bar paints with the system themes: its own UseThemes, else the manager's.
+		internal bool s()
+		{
+			InheritableBoolean useThemes = this.UseThemes;
+			if (useThemes == InheritableBoolean.Default)
+			{
+				return this.CommandManager != null && this.CommandManager.UseThemes;
+			}
+			return useThemes == InheritableBoolean.True;
+		}
+
+		internal bool ThemesAvailable() { return this.s(); }
+
+		// The bar's container and its commands and layout items, made before anything else.
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.InitializeFields();
+		}
+		// The item under a point of the bar, and the image list of a view for a command.
+		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
+		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
 
 		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
 		internal void a(JNSCT menu) { this.aaa = menu; }
