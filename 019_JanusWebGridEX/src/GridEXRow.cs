@@ -3360,7 +3360,7 @@ namespace Janus.Web.GridEX
 		{
 			// Adds the current style class's attributes, so a style class must already be
 			// assigned.
-			this.styleClass.a().AddAttributesToRender(output);
+			this.styleClass.StyleSheet.AddAttributesToRender(output);
 		}
 
 		void JNSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
@@ -3403,15 +3403,15 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle formatStyle = null;
 				// First check to see if the StyleClass is the RowStyle class
-				if (this.styleClass.a() == StyleType.Row)
+				if (this.styleClass.StyleType == StyleType.Row)
 				{
 					// When the class is a Row class owned by the row, the condition is merged into
 					// it directly. The selected class's style is then rebuilt from the condition
 					// style combined with the previous selected style through a(…, false).
-					this.styleClass.a().MergeWith(this.conditionStyle);
+					this.styleClass.StyleSheet.MergeWith(this.conditionStyle);
 
 					formatStyle = new GridEXFormatStyle(this.conditionStyle);
-					formatStyle.a(this.selectedStyleClass.a(), false);
+					formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 					this.selectedStyleClass.a(formatStyle);
 				}
 				else
@@ -3427,7 +3427,7 @@ namespace Janus.Web.GridEX
 					{
 						// A Row class that is being replaced is handed to the style manager's beo
 						// before the new condition class is registered.
-						if (oldStyleClass != null && oldStyleClass.a() == StyleType.Row)
+						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
 							this.StyleManager.a().beo(oldStyleClass);
 						}
@@ -3468,7 +3468,7 @@ namespace Janus.Web.GridEX
 						{
 							if (!this.styleClass.IsCustomClass)
 							{
-								this.styleClass.a().apf = (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
+								this.styleClass.StyleSheet.apf = (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
 								this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓌᓑᓒᓕᓍᓤᒚᓦ"), this.Table.e(), index.ToString());
 							}
 							else
@@ -3478,12 +3478,12 @@ namespace Janus.Web.GridEX
 						}
 
 						// Check now if the selected style derives from this style
-						if (!this.selectedStyleClass.a().Z())
+						if (!this.selectedStyleClass.StyleSheet.Z())
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
-							formatStyle.a(this.selectedStyleClass.a(), false);
+							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 							this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
-							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.a());
+							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 							if (!this.GridEX.b())
 							{
 								this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
@@ -3493,15 +3493,15 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (oldStyleClass != null && oldStyleClass.a() == StyleType.Row)
+						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
 							this.StyleManager.a().beo(oldStyleClass);
 						}
 
-						if (!this.selectedStyleClass.a().Z())
+						if (!this.selectedStyleClass.StyleSheet.Z())
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
-							formatStyle.a(this.selectedStyleClass.a(), false);
+							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 
 							// Among registered selected classes with the same style, the first
 							// whose name contains this class name is reused, so the selected
@@ -3520,7 +3520,7 @@ namespace Janus.Web.GridEX
 							if (this.selectedStyleClass == null)
 							{
 								this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
-								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.a());
+								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 								if (!this.GridEX.b())
 								{
 									this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
@@ -3570,7 +3570,7 @@ namespace Janus.Web.GridEX
 				// then each condition is merged into it.
 				if (this.conditionStyle == null)
 				{
-					this.conditionStyle = new GridEXFormatStyle(this.styleClass.a());
+					this.conditionStyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
 				}
 
 				if (merge)
@@ -3894,7 +3894,7 @@ namespace Janus.Web.GridEX
 			// Writes CSS only for a SelectedRow class and only while GridEX.IsCustom is false. Shared
 			// selected classes from the style manager are of this type as well, so every row using
 			// one of them writes its rule.
-			if (this.selectedStyleClass.a() == StyleType.SelectedRow)
+			if (this.selectedStyleClass.StyleType == StyleType.SelectedRow)
 			{
 				if (this.GridEX.IsCustom)
 				{
@@ -3912,20 +3912,20 @@ namespace Janus.Web.GridEX
 					// otherwise.
 					if (this.GridEX.HasDownLevelVisualStyle)
 					{
-						mainbackgroundcolor = this.selectedStyleClass.a().ad();
+						mainbackgroundcolor = this.selectedStyleClass.StyleSheet.ad();
 					}
 					else
 					{
-						mainbackgroundcolor = this.selectedStyleClass.a().b(true);
+						mainbackgroundcolor = this.selectedStyleClass.StyleSheet.b(true);
 					}
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 
 					// If the style doesn't contain a background color to overwrite the one
 					// inherited from the main style, extra css definitions are applied
-					if (!this.selectedStyleClass.a().u())
+					if (!this.selectedStyleClass.StyleSheet.u())
 					{
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.a(), this.selectedStyleClass.a().ae());
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, this.selectedStyleClass.StyleSheet.ae());
 					}
 
 					// Under GridEX.HasDownLevelVisualStyle only the header rule, a fixed rule and two derived selector
@@ -3933,17 +3933,17 @@ namespace Janus.Web.GridEX
 					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						mainbackgroundcolor = global::a.asl("ᓤᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤᓦ");
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 
-						mainbackgroundcolor = global::a.asl("ᓤᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.a().BackColor) + global::a.asl("ᒤᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.a().ForeColor) + global::a.asl("ᒤᓦ");
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒬᓑᓒᓕᓍᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+						mainbackgroundcolor = global::a.asl("ᓤᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.StyleSheet.BackColor) + global::a.asl("ᒤᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.StyleSheet.ForeColor) + global::a.asl("ᒤᓦ");
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒬᓑᓒᓕᓍᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒪᓌᓝᓒᓘᓗᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒪᓌᓝᓒᓘᓗᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 						return;
 					}
 
 					// Prepares a new style to define the style of the parent object
-					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
+					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.StyleSheet);
 					// The parent rule removes one border and sets padding: a fixed value when d()
 					// is false, otherwise one of three fixed values chosen by GridEX.HasSchemeItems and the
 					// Outlook2003 visual style.
@@ -3979,7 +3979,7 @@ namespace Janus.Web.GridEX
 					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.Table.e() + global::a.asl("ᒰᒱᒳ"), formatstyle.ac());
 
 					// Prepares a new style to define the style of the child object
-					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
+					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.StyleSheet);
 					// The child rule removes one border, sets text alignment when GridEX.RightToLeft is
 					// true and vertical alignment for Outlook2003, and targets this row's child
 					// class name.
@@ -4003,14 +4003,14 @@ namespace Janus.Web.GridEX
 
 					if (!this.GridEX.HasDownLevelVisualStyle)
 					{
-						definition = this.selectedStyleClass.a().ac();
+						definition = this.selectedStyleClass.StyleSheet.ac();
 					}
 					else
 					{
-						definition = this.selectedStyleClass.a().ad();
+						definition = this.selectedStyleClass.StyleSheet.ad();
 					}
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.a(), definition);
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, definition);
 				}
 				else if (this.RowType == RowType.Record && this.Table.o())
 				{
@@ -4018,14 +4018,14 @@ namespace Janus.Web.GridEX
 
 					if (!this.GridEX.HasDownLevelVisualStyle)
 					{
-						definition = this.selectedStyleClass.a().ac();
+						definition = this.selectedStyleClass.StyleSheet.ac();
 					}
 					else
 					{
-						definition = this.selectedStyleClass.a().ad();
+						definition = this.selectedStyleClass.StyleSheet.ad();
 					}
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.a(), definition);
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, definition);
 
 					// For expandable preview rows another rule targets RowControl.a(). Under
 					// GridEX.HasDownLevelVisualStyle the style's apk flag is turned off only while ad() builds the
@@ -4034,13 +4034,13 @@ namespace Janus.Web.GridEX
 					{
 						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
-							definition = this.selectedStyleClass.a().ac();
+							definition = this.selectedStyleClass.StyleSheet.ac();
 						}
 						else
 						{
-							this.selectedStyleClass.a().apk = false;
-							definition = this.selectedStyleClass.a().ad();
-							this.selectedStyleClass.a().apk = true;
+							this.selectedStyleClass.StyleSheet.apk = false;
+							definition = this.selectedStyleClass.StyleSheet.ad();
+							this.selectedStyleClass.StyleSheet.apk = true;
 						}
 
 						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.RowControl.a(), definition);
@@ -4071,27 +4071,27 @@ namespace Janus.Web.GridEX
 							// Under GridEX.HasDownLevelVisualStyle the back color of the class style is cleared before
 							// the rule is built. This changes the style object of the class
 							// itself, which other rows sharing the class also use.
-							this.styleClass.a().BackColor = Color.Empty;
-							mainbackgroundcolor = this.styleClass.a().ad();
+							this.styleClass.StyleSheet.BackColor = Color.Empty;
+							mainbackgroundcolor = this.styleClass.StyleSheet.ad();
 						}
 						else
 						{
-							mainbackgroundcolor = this.styleClass.a().b(true);
+							mainbackgroundcolor = this.styleClass.StyleSheet.b(true);
 						}
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.a(), mainbackgroundcolor);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.ClassName, mainbackgroundcolor);
 
 						// If the style doesn't contain a background color to overwrite the one
 						// inherited from the main style, extra css definitions are applied
-						if (!this.styleClass.a().u())
+						if (!this.styleClass.StyleSheet.u())
 						{
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.a(), this.styleClass.a().ae());
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.ClassName, this.styleClass.StyleSheet.ae());
 						}
 
 						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
 							// Prepares a new style to define the style of the child object
-							formatstyle = new GridEXFormatStyle(this.styleClass.a());
-							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.a().apf);
+							formatstyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
+							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
 
 							if (!this.GridEX.RightToLeft)
 							{
@@ -4141,19 +4141,19 @@ namespace Janus.Web.GridEX
 
 							if ((this.RowType == RowType.GroupFooter && this.GridEX.HasDownLevelVisualStyle))
 							{
-								this.styleClass.a().BackColor = Color.Empty;
-								definition = this.styleClass.a().ad();
+								this.styleClass.StyleSheet.BackColor = Color.Empty;
+								definition = this.styleClass.StyleSheet.ad();
 							}
 							else if (!this.GridEX.HasDownLevelVisualStyle)
 							{
-								definition = this.styleClass.a().ac();
+								definition = this.styleClass.StyleSheet.ac();
 							}
 							else
 							{
-								definition = this.styleClass.a().ad();
+								definition = this.styleClass.StyleSheet.ad();
 							}
 
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.a(), definition);
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.ClassName, definition);
 						}
 						else if (this.RowType == RowType.Record && this.Table.o())
 						{
@@ -4161,14 +4161,14 @@ namespace Janus.Web.GridEX
 
 							if (!this.GridEX.HasDownLevelVisualStyle)
 							{
-								definition = this.styleClass.a().ac();
+								definition = this.styleClass.StyleSheet.ac();
 							}
 							else
 							{
-								definition = this.styleClass.a().ad();
+								definition = this.styleClass.StyleSheet.ad();
 							}
 
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.styleClass.a(), definition);
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.styleClass.ClassName, definition);
 						}
 
 						this.styleClass.a(true);
