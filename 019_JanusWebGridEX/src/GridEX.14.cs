@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX
 				
 				GridEXRow[] rows = null;
         
-                if (IsPagingEnabled())
+                if (y())
                 {
 					EnsureCurrentPage();
 					rows = GetRowsInPage();
@@ -66,21 +66,21 @@ namespace Janus.Web.GridEX
 					rowCache.Clear();
                 }
 			
-				if(this.Page.IsPostBack && selectedItems != null && selectedItems.Count >0)
+				if(this.Page.IsPostBack && _selectedItems != null && _selectedItems.Count >0)
 				{
-					if(currentRow != null && (object) currentRow == (object) selectedItems[0].GetRow())
+					if(_currentRow != null && (object) _currentRow == (object) _selectedItems[0].GetRow())
 					{
-						if(!currentRow.IsVisible)
+						if(!_currentRow.IsVisible)
 						{
-							selectedItems.RemoveInternal(currentRow);
-							this.currentRow = null;
+							_selectedItems.RemoveInternal(_currentRow);
+							this._currentRow = null;
 						}
 					}
 					else
 					{
-						GridEXRow row = selectedItems[0].GetRow();
+						GridEXRow row = _selectedItems[0].GetRow();
 						if(row.Position != -1)
-							SetCurrentRow(row);
+							c(row);
 					}
 				}
 			
@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX
 					AddFixedRow(GetTotalRow());
                 }
 
-				bool selectFirstRow =  (selectedItems == null || selectedItems.Count == 0) && SelectionMode != SelectionMode.NoSelection;
+				bool selectFirstRow =  (_selectedItems == null || _selectedItems.Count == 0) && SelectionMode != SelectionMode.NoSelection;
             
                 foreach(GridEXRow row in rows)
 				{
@@ -121,8 +121,8 @@ namespace Janus.Web.GridEX
 							if(row.RowType == RowType.Record)
 							{
 								SelectedItems.AddInternal(row ,false);
-								if(currentRow == null)
-									SetCurrentRow(row);
+								if(_currentRow == null)
+									c(row);
 								OnSelectionChanged(EventArgs.Empty);
 								selectFirstRow = false;
 							}
@@ -189,9 +189,9 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				if(selectFirstRow && currentRow == null) //Cursor  selecao inicial
+				if(selectFirstRow && _currentRow == null) //Cursor  selecao inicial
 				{
-					if(selectedItems == null ||  selectedItems.Count == 0) //Define inicialmente a posicao na primeira linha
+					if(_selectedItems == null ||  _selectedItems.Count == 0) //Define inicialmente a posicao na primeira linha
 					{
 						foreach(GridEXRow row in rows)
 						{
@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX
 									row.Table.ParentTable == null))
 								{
 									SelectedItems.Add(row);
-									SetCurrentRow(row);
+									c(row);
 									OnSelectionChanged(EventArgs.Empty);
 									break;
 								}
@@ -404,9 +404,9 @@ namespace Janus.Web.GridEX
 		private void PreRenderAll()
 		{
 			this.OnPreRender(EventArgs.Empty);
-			if(dropDowns != null)
+			if(_dropDownList != null)
 			{
-				foreach(GridEXDropDown dropDown in dropDowns)
+				foreach(GridEXDropDown dropDown in _dropDownList)
 				{
 					dropDown.OnPreRender(EventArgs.Empty);
 				}
@@ -493,7 +493,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							SetCurrentRow(row);
+							c(row);
 						}
 					}
 				}
@@ -512,7 +512,7 @@ namespace Janus.Web.GridEX
                     return;
 				}
 				
-				if(IsPagingEnabled())
+				if(y())
 				{
 					//Refresh a Page Navigator do topo e do rodap
 					foreach (GridEXPageNavigatorPanel panel in this.PageNavigatorSettings.BottomPageNavigatorPanels)
@@ -566,9 +566,9 @@ namespace Janus.Web.GridEX
 			if(IsDesignMode)
 			{
 				//Load the Dropdown when in the Designer.
-				if(dropDowns != null)
+				if(_dropDownList != null)
 				{
-					foreach(GridEXDropDown dropDown in dropDowns)
+					foreach(GridEXDropDown dropDown in _dropDownList)
 					{
 						dropDown.IsDesignerLoading = true;
 						dropDown.BindForDesigner(true);
@@ -681,7 +681,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return this.savedLayouts;
+				return this._layoutsCollection;
 			}
 		}
 		#endregion
@@ -769,32 +769,32 @@ namespace Janus.Web.GridEX
 		void	IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
 		{
 			this.Serialize(writer);
-			if (savedLayouts != null && savedLayouts.Count > 0)
-                writer.AddValue("Layouts", this.savedLayouts);
+			if (_layoutsCollection != null && _layoutsCollection.Count > 0)
+                writer.AddValue("Layouts", this._layoutsCollection);
 		}
 		#endregion
 
 		#region Serialize(writer)
 		private void Serialize(JanusLayoutWriter writer)
 		{
-            if (currentLayout != null)
+            if (_layout != null)
             {
-				currentLayout.Update();
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.TableStructure) == 0)
+				_layout.Update();
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.TableStructure) == 0)
                     WriteTable(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.FormatStyles) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.FormatStyles) == 0)
                     WriteFormatStyles(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.DropDowns) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.DropDowns) == 0)
                     WriteDropDowns(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
-                    WriteAppearance(writer);
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
+                    WriteAppearanceValues(writer);
 
-				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
+				if ((_layout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
 				{
-                    WritePropertyValues(writer);
+                    WriteLayoutProperties(writer);
                     WriteSelectedItems(writer);
 				}
 			}
@@ -803,8 +803,8 @@ namespace Janus.Web.GridEX
 				WriteTable(writer);
 				WriteFormatStyles(writer);
 				WriteDropDowns(writer);
-				WriteAppearance(writer);
-                WritePropertyValues(writer);
+				WriteAppearanceValues(writer);
+                WriteLayoutProperties(writer);
 				WriteSelectedItems(writer);
 			}
 		}
@@ -813,9 +813,9 @@ namespace Janus.Web.GridEX
 		#region WriteDropDowns
 		private void WriteDropDowns(JanusLayoutWriter info)
 		{
-			if (dropDowns != null && dropDowns.Count >  0)
+			if (_dropDownList != null && _dropDownList.Count >  0)
             {
-				info.AddValue("DropDowns", dropDowns);
+				info.AddValue("DropDowns", _dropDownList);
             }
 		}
 		#endregion
@@ -831,28 +831,28 @@ namespace Janus.Web.GridEX
 		#region WriteFormatStyles
 		private void WriteFormatStyles(JanusLayoutWriter info)
 		{
-			if(formatStyles != null && formatStyles.Count > 0)
-				info.AddValue("FormatStyles", formatStyles);
+			if(_styles != null && _styles.Count > 0)
+				info.AddValue("FormatStyles", _styles);
         }
 		#endregion
 
 		#region ClearFormatStyles
 		private void ClearFormatStyles()
 		{
-			alternatingRowFormatStyle = null;
-			filterRowFormatStyle = null;
-			focusCellFormatStyle = null;
-			groupByBoxFormatStyle = null;
-			groupByBoxInfoFormatStyle = null;
-			groupRowFormatStyle = null;
-			headerFormatStyle = null;
-			newRowFormatStyle = null;
-			pageNavigatorFormatStyle = null;
-			previewRowFormatStyle = null;
-			rowFormatStyle = null;
-			selectedFormatStyle = null;
-			tableHeaderFormatStyle = null;
-			totalRowFormatStyle = null;
+			_alternatingRowStyle = null;
+			_filterRowStyle = null;
+			afu = null;
+			_groupByBoxStyle = null;
+			acn = null;
+			_groupRowStyle = null;
+			_headerStyle = null;
+			_newRowStyle = null;
+			acu = null;
+			_previewRowStyle = null;
+			_rowStyle = null;
+			_selectedStyle = null;
+			acy = null;
+			_totalRowStyle = null;
 		}
 		#endregion
 
@@ -892,103 +892,103 @@ namespace Janus.Web.GridEX
 			if ( pv != null)
 				pv.DeserializeObject(this.AlternatingRowFormatStyle);
 			else
-				alternatingRowFormatStyle = null;
+				_alternatingRowStyle = null;
 
 			pv = info["FilterRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.FilterRowFormatStyle);
 			else
-				filterRowFormatStyle = null;
+				_filterRowStyle = null;
 
 			pv = info["FocusCellFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.FocusCellFormatStyle);
 			else
-				focusCellFormatStyle = null;
+				afu = null;
 
 			pv = info["GroupByBoxFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupByBoxFormatStyle);
 			else
-				groupByBoxFormatStyle = null;
+				_groupByBoxStyle = null;
 
 			pv = info["GroupByBoxInfoFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupByBoxInfoFormatStyle);
 			else
-				groupByBoxInfoFormatStyle = null;
+				acn = null;
 
 			pv = info["GroupRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupRowFormatStyle);
 			else
-				groupRowFormatStyle = null;
+				_groupRowStyle = null;
 
 			pv = info["GroupIndentFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupIndentFormatStyle);
 			else
-				groupIndentFormatStyle = null;
+				acq = null;
 
 			pv = info["GroupRowIndentJunctionFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupRowIndentJunctionFormatStyle);
 			else
-				groupRowIndentJunctionFormatStyle = null;
+				acr = null;
 
 			pv = info["GroupTotalRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.GroupTotalRowFormatStyle);
 			else
-				groupTotalRowFormatStyle = null;
+				_groupTotalRowStyle = null;
 
 			pv = info["HeaderFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.HeaderFormatStyle);
 			else
-				headerFormatStyle = null;
+				_headerStyle = null;
 
 			pv = info["NewRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.NewRowFormatStyle);
 			else
-				newRowFormatStyle = null;
+				_newRowStyle = null;
 
 			pv = info["PageNavigatorFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.PageNavigatorFormatStyle);
 			else
-				pageNavigatorFormatStyle = null;
+				acu = null;
 
 			pv = info["PreviewRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.PreviewRowFormatStyle);
 			else
-				previewRowFormatStyle = null;
+				_previewRowStyle = null;
 
 			pv = info["RowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.RowFormatStyle);
 			else
-				rowFormatStyle = null;
+				_rowStyle = null;
 
 			pv = info["SelectedFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.SelectedFormatStyle);
 			else
-				selectedFormatStyle = null;
+				_selectedStyle = null;
 
 			pv = info["TableHeaderFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.TableHeaderFormatStyle);
 			else
-				tableHeaderFormatStyle = null;
+				acy = null;
 
 			pv = info["TotalRowFormatStyle"];
 			if ( pv != null)
 				pv.DeserializeObject(this.TotalRowFormatStyle);
 			else
-				totalRowFormatStyle = null;
+				_totalRowStyle = null;
 		}
 		#endregion
 		#endregion

@@ -346,15 +346,15 @@ namespace Janus.Web.GridEX
 			{
 				Janus.Data.JanusRow[] rows = azl();
 				f(0);
-				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).b);				
+				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).rowPosition);				
 			}
 			else
 			{
 				f(bba(records));
 				c(bbh(records));
 			}
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
 		}
 		
 		internal bool a(Janus.Data.JanusGroupRow parent)
@@ -464,8 +464,8 @@ namespace Janus.Web.GridEX
 			int from = (currentPage - 1) * h() + 1;
 			f(bba(from));
 			c(bbh(from));
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
-			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
+			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
 			azz();
 		}
 
@@ -542,15 +542,15 @@ namespace Janus.Web.GridEX
 
 		internal void c(bool reload)
 		{				  
-			if (r() == false)
-				 { PageNavigatorSettings.awf(); return; }
+			if (y() == false)
+				 { PageNavigatorSettings.ClearPageData(); return; }
 
 			if (this.AllowPaging == AllowPaging.Custom)
 			{
 				X();
 				return;
 			}
-			i(a(azl()));
+			i(BuildPageRanges(azl()));
 			if (g() > 0)
 			{
 				if (adv == true || reload == false)
@@ -569,13 +569,13 @@ namespace Janus.Web.GridEX
 				{
 					b(1);
 					f(0);						
-					PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)b() / (double)h()));
+					PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)b() / (double)h()));
 				}
 				c(a(j(), b()));					
 			}
 			else
 			{
-				PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
+				PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
 				this.f(0);
 				c(a(j(), b()));
 			}
@@ -769,7 +769,7 @@ namespace Janus.Web.GridEX
 				int i = 0;
 				bool isValidOperation = true;
 				if (rows.Length == 0 || 
-					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.JNSBV).b != 0)))
+					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.JNSBV).rowPosition != 0)))
 				{
 					if (!(fromPageIndex == 0 && toPageIndex == 0 && rows.Length > 0 && globalPageIndex > 0 && globalPageIndex < g()))
 					{
@@ -785,7 +785,7 @@ namespace Janus.Web.GridEX
 						#region AllRows Paging
 						while (idx == -1 && i < rows.Length)
 						{
-							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).b == fromPageIndex)
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == fromPageIndex)
 							{
 								idx = i;
 							}
@@ -812,10 +812,10 @@ namespace Janus.Web.GridEX
 							if (idx < rows.Length && found == false)
 							{
 								row = rows[idx];
-								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).b <= toPageIndex)
+								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition <= toPageIndex)
 								{
 									Ret.Add(row);
-									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b == toPageIndex)
+									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == toPageIndex)
 										found = true;
 								}
 								idx++;
@@ -831,7 +831,7 @@ namespace Janus.Web.GridEX
 						#region ParentRecords
 						while (idx == -1 && i < rows.Length)
 						{
-							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).b >= 0)
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= 0)
 							{
 								idx = i;
 							}
@@ -843,7 +843,7 @@ namespace Janus.Web.GridEX
 							if (idx < rows.Length && found == false)
 							{
 								row = rows[idx];
-								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).b <= toPageIndex) 
+								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition <= toPageIndex) 
 								{
 									if (RepeatBrokenHierarchy == true)
 									{
@@ -867,7 +867,7 @@ namespace Janus.Web.GridEX
 									{
 										Ret.Add(row);
 									}
-									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b == toPageIndex)
+									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == toPageIndex)
 										found = true;
 								}
 								idx++;

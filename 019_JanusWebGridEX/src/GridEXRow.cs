@@ -551,7 +551,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return JNSBV.a(this.logicalRow);
+				return JNSBV.GetRowPosition(this.logicalRow);
 			}
 		}
 
@@ -1370,15 +1370,15 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Prefers the amh value of a JNSBV tag unless it is -1, then falls back to the
+				// Prefers the rowPosition value of a JNSBV tag unless it is -1, then falls back to the
 				// logical row's RowManagerPosition, and gives -1 when there is no logical row.
 				if (this.logicalRow != null && this.logicalRow.Tag is JNSBV)
 				{
 					JNSBV tag = this.logicalRow.Tag as JNSBV;
 
-					if (tag.amh != -1)
+					if (tag.rowPosition != -1)
 					{
-						return tag.amh;
+						return tag.rowPosition;
 					}
 				}
 
@@ -2857,7 +2857,7 @@ namespace Janus.Web.GridEX
 					// When the row at mainpos is a group header whose table does not set group
 					// totals to Never, the result moves back to that header's own footer if one
 					// lies between, so the footer is returned instead of the last record.
-					if (JNSCH.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).a() != GroupTotals.Never)
+					if (JNSCH.bfe(s) == RowType.GroupHeader && (s.Table as GridEXTable).GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;
@@ -2903,7 +2903,7 @@ namespace Janus.Web.GridEX
 					GridEXRow existrow = this.GridEX.GetRow(mainpos);
 					// Consider searching for GroupFooters situation
 					// this will avoid problems with visible grouped rows
-					if (existrow.RowType == RowType.GroupHeader && existrow.Table.a() != GroupTotals.Never)
+					if (existrow.RowType == RowType.GroupHeader && existrow.Table.GetInheritedGroupTotals() != GroupTotals.Never)
 					{
 						bool groupfooter = false;
 						int ti = index;
@@ -2949,7 +2949,7 @@ namespace Janus.Web.GridEX
 				for (int i = 0; i < groupRows.Length && !found; i++)
 				{
 					lastGroupFooter = groupRows[i];
-					if (JNSBV.a(lastGroupFooter) > this.Position)
+					if (JNSBV.GetRowPosition(lastGroupFooter) > this.Position)
 					{
 						found = true;
 					}
@@ -2964,11 +2964,11 @@ namespace Janus.Web.GridEX
 						// used.
 						if (lastGroupFooter.ParentRow == this.logicalRow.ParentRow)
 						{
-							this.lastGroupRow = this.GridEX.baq(JNSBV.a(lastGroupFooter) - 1);
+							this.lastGroupRow = this.GridEX.baq(JNSBV.GetRowPosition(lastGroupFooter) - 1);
 						}
 						else
 						{
-							this.lastGroupRow = this.FindLastRowInGroup(JNSBV.a(lastGroupFooter), JNSBV.a(this.logicalRow));
+							this.lastGroupRow = this.FindLastRowInGroup(JNSBV.GetRowPosition(lastGroupFooter), JNSBV.GetRowPosition(this.logicalRow));
 						}
 					}
 					else
@@ -3980,12 +3980,12 @@ namespace Janus.Web.GridEX
 
 					// Prepares a new style to define the style of the child object
 					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
-					// The child rule removes one border, sets text alignment when GridEX.A() is
+					// The child rule removes one border, sets text alignment when GridEX.RightToLeft is
 					// true and vertical alignment for Outlook2003, and targets this row's child
 					// class name.
 					formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 
-					if (this.GridEX.A())
+					if (this.GridEX.RightToLeft)
 					{
 						formatstyle.SetStyleAttribute(global::a.asl("ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), global::a.asl("ᓛᓒᓐᓑᓝ"));
 					}
@@ -4091,13 +4091,13 @@ namespace Janus.Web.GridEX
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.a());
-							JNSI.a(formatstyle, this.GridEX.A(), this.styleClass.a().apf);
+							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.a().apf);
 
-							if (!this.GridEX.A())
+							if (!this.GridEX.RightToLeft)
 							{
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 							}
-							else if (this.GridEX.A() || this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							else if (this.GridEX.RightToLeft || this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							{
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 							}
@@ -4120,7 +4120,7 @@ namespace Janus.Web.GridEX
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.a().m().ToString(), sk.a().BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
 
-							if (this.GridEX.A())
+							if (this.GridEX.RightToLeft)
 							{
 								formatstyle.SetStyleAttribute(global::a.asl("ᓝᓎᓡᓝᒖᓊᓕᓒᓐᓗ"), global::a.asl("ᓛᓒᓐᓑᓝ"));
 							}

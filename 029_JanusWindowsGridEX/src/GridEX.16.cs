@@ -170,7 +170,7 @@ namespace Janus.Windows.GridEX
                 // makes the method return false instead of propagating.
                 xt = false;
                 yk = false;
-                a(ex, true);
+                HandleAnError(ex, true);
                 return false;
             }
             return true;
@@ -1182,7 +1182,7 @@ namespace Janus.Windows.GridEX
                 JanusRow dr = drs[recordPosition];
                 if (dr != null)
                 {
-                    MoveTo(this.g(dr));
+                    MoveTo(this.GetGridEXRow(dr));
                 }
             }
         }
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.GridEX
                     JanusRow dr = drs[0];
                     if (dr != null)
                     {
-                        MoveTo(this.g(dr));
+                        MoveTo(this.GetGridEXRow(dr));
                     }
                 }
             }
@@ -1259,7 +1259,7 @@ namespace Janus.Windows.GridEX
                                     break;
                     }
                     if (row != null)
-                        MoveTo(this.g(row));
+                        MoveTo(this.GetGridEXRow(row));
                 }
             }
         }
@@ -1290,7 +1290,7 @@ namespace Janus.Windows.GridEX
                         }
                         if (row != null)
                         {
-                            MoveTo(this.g(row));
+                            MoveTo(this.GetGridEXRow(row));
                         }
                     }
                 }
@@ -1314,7 +1314,7 @@ namespace Janus.Windows.GridEX
                     JanusRow dr = drs[drs.Length - 1];
                     if (dr != null)
                     {
-                        MoveTo(this.g(dr));
+                        MoveTo(this.GetGridEXRow(dr));
                     }
                 }
             }
@@ -1341,7 +1341,7 @@ namespace Janus.Windows.GridEX
                         // With the new row at the top, the parent position is -1. Otherwise it is
                         // uh.a()'s RowManagerPosition, and the move is given up when that row is
                         // missing or has no displayed position.
-                        if (RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+                        if (RootTable.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
                         {
                             parentPos = -1;
                         }

@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
 
                             if (columnFont != groupTotalRowFont)
                             {
-                                JNSBO writer = c.GetTextPrinterWriter(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
+                                JNSBO writer = c.GetStringFormat(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
                                 if (c.WordWrap)
                                 {
                                     cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
@@ -821,7 +821,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.NewRowPosition == NewRowPosition.Default)
 			{
-			    return (GridEX != null) ? GridEX.GetNewRowPosition() : NewRowPosition.TopRow;
+			    return (GridEX != null) ? GridEX.NewRowPosition : NewRowPosition.TopRow;
 			}
 			else
 			{

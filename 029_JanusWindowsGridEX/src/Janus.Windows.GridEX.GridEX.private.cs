@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
 			int extraSpacing = 0;
 			// Cards are spaced 5 pixels further apart only when the Cards style area's a() is
 			// non-null and ys is set.
-			if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
+			if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
 			{
 				extraSpacing = 5;
 			}
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
 			}
 			while (dataRow != null)
 			{
-				GridEXRow row = this.g(dataRow);
+				GridEXRow row = this.GetGridEXRow(dataRow);
                 this.a(row, false);
                 row.apm = false;
 
@@ -356,7 +356,7 @@ namespace Janus.Windows.GridEX
 								break;
 							case RowType.NewRecord:
 							{
-								if (table.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
 									style = this.i(table);
 									rowLayout = table.a(g, row, previousRow, style, this.bw());
@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
 			{
 				throw new System.ArgumentNullException();
 			}
-			Janus.Data.JanusRow row = uh.a(position);
+			Janus.Data.JanusRow row = uh.RowManager[position];
 			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
 				foreach (GridEXSelectedItem selectedItem in selectedItems)
@@ -812,7 +812,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}				
-			Rectangle rc = this.a(item.GetBounds(), item.Scrollable);
+			Rectangle rc = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 			rc.Inflate(1, 1);
 			this.Invalidate(rc);
 		}
@@ -933,7 +933,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == -1)
 			{
-				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 				{
 					return viewMode == View.TableView;
 				}

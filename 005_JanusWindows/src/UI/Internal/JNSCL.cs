@@ -151,6 +151,9 @@ namespace Janus.Windows.UI.Internal
 
         // The popup menu (JNSCT) reads and writes these fields under the names below.
         internal ref Rectangle bol { get { return ref this.Bounds; } }
+        // The floating bar's window (JNSX) reads its caption and button rectangles under these names.
+        internal ref Rectangle azp { get { return ref this.Bounds; } }
+        internal ref Rectangle azn { get { return ref this.TextBounds; } }
         internal ref Rectangle boi { get { return ref this.ImageBounds; } }
         internal ref Rectangle boj { get { return ref this.TextBounds; } }
         internal ref string bok { get { return ref this.Text; } }
@@ -173,6 +176,7 @@ namespace Janus.Windows.UI.Internal
         internal void c(bool value) { this.Hot = value; }
         internal bool d() { return this.Pressed; }
         internal void d(bool value) { this.Pressed = value; }
+        internal ref bool MouseDown { get { return ref this.Pressed; } }
 
         public Rectangle TextBounds = Rectangle.Empty;
 
@@ -208,6 +212,11 @@ namespace Janus.Windows.UI.Internal
             this.Text = text;
             this.Command = command;
         }
+        public JNSCL(Janus.Windows.UI.CommandBars.UICommand command, string text, System.Windows.Forms.Control parentControl)
+            : this(command, text)
+        {
+            this.ParentControl = parentControl;
+        }
 
         #endregion
 
@@ -239,6 +248,17 @@ namespace Janus.Windows.UI.Internal
         internal ref Janus.Windows.UI.CommandBars.UICommand boo { get { return ref this.Command; } }
         internal ref Janus.Windows.UI.CommandBars.UICommand cdo { get { return ref this.Command; } }
         internal ref Janus.Windows.UI.CommandBars.UICommandBar cdm { get { return ref this.Owner; } }
+        internal ref Janus.Windows.UI.CommandBars.UICommandBar bon { get { return ref this.Owner; } }
+        // The command bar (036) reads the open submenu, the rectangles, the focus and the index under
+        // these names, the popup menu the check box under bot.
+        internal ref bool e { get { return ref this.SubMenuOpen; } }
+        internal ref bool Expanded { get { return ref this.SubMenuOpen; } }
+        internal ref Rectangle ImageRectangle { get { return ref this.ImageBounds; } }
+        internal ref Rectangle TextRectangle { get { return ref this.TextBounds; } }
+        internal ref Rectangle DropDownRectangle { get { return ref this.ArrowBounds; } }
+        internal ref Rectangle bot { get { return ref this.CheckBounds; } }
+        internal bool IsKeyboardFocus { get { return this.Focused; } set { this.Focused = value; } }
+        internal int RelativeIndex { get { return this.CollectionIndex; } }
 
         /// <summary>
         /// The box of the edit part of a combo or text-box command; empty for other commands.
@@ -468,6 +488,16 @@ namespace Janus.Windows.UI.Internal
         {
             return base.List.Contains(value);
         }
+
+        // The command bar (036) reaches the same members under these names.
+        internal JNSCK a(int index) { return this[index]; }
+        internal void a(JNSCK value) { this.Add(value); }
+        internal void b(JNSCK value) { this.Remove(value); }
+        internal bool dcp(JNSCK value) { return this.Contains(value); }
+        internal JNSCL a(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal JNSCL GetElement(int index) { return this.GetItem(index); }
+        internal JNSCL GetElement(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        internal JNSCL FindByCommand(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
 
         #endregion
     }
