@@ -220,5 +220,88 @@ namespace Janus.Web.GridEX
 			get { return this.GetUnit("RoundedCornerBottomRight"); }
 			set { this.ViewState["RoundedCornerBottomRight"] = value; }
 		}
+
+		/// <summary>
+		/// The style names a CSS class of the page (custom appearance with a class name): the class stands for it.
+		/// </summary>
+		internal bool Z()
+		{
+			return this.IsCachedCssStyle();
+		}
+
+		/// <summary>
+		/// The style is a CSS class of the page, so neither its rules nor its view state are written.
+		/// </summary>
+		internal bool isRegisteredStyleClass()
+		{
+			return this.IsCachedCssStyle();
+		}
+
+		private bool isDynamic;
+
+		/// <summary>
+		/// The style is made while rendering (a cell's look worked out from its row and column) rather than set by
+		/// the page.
+		/// </summary>
+		internal bool IsDynamic
+		{
+			get { return this.isDynamic; }
+			set { this.isDynamic = value; }
+		}
+
+		/// <summary>
+		/// The style as the body of a CSS rule.
+		/// </summary>
+		internal string ToStyleString()
+		{
+			return "{" + this.GetCss() + "}";
+		}
+
+		/// <summary>
+		/// The colours of the style as the body of a CSS rule, for the selected state of a class.
+		/// </summary>
+		internal string ToSelectedStyleString()
+		{
+			return "{" + this.GetColorsCss() + "}";
+		}
+
+		private string SideColor(Color side)
+		{
+			return ColorTranslator.ToHtml(side.IsEmpty ? this.BorderColor : side);
+		}
+
+		private string SideWidth(Unit side)
+		{
+			return (side.IsEmpty ? this.BorderWidth : side).ToString();
+		}
+
+		/// <summary>
+		/// The four border colours (top, right, bottom, left), each side falling back to the border colour.
+		/// </summary>
+		internal string BorderColors
+		{
+			get { return string.Join(" ", new string[] { this.SideColor(this.BorderTopColor), this.SideColor(this.BorderRightColor), this.SideColor(this.BorderBottomColor), this.SideColor(this.BorderLeftColor) }); }
+		}
+
+		/// <summary>
+		/// The four border widths (top, right, bottom, left), each side falling back to the border width.
+		/// </summary>
+		internal string BorderWidths
+		{
+			get { return string.Join(" ", new string[] { this.SideWidth(this.BorderTopWidth), this.SideWidth(this.BorderRightWidth), this.SideWidth(Unit.Empty), this.SideWidth(this.BorderLeftWidth) }); }
+		}
+
+		/// <summary>
+		/// The border style in CSS form; an unset style draws solid borders.
+		/// </summary>
+		internal string BorderStyles
+		{
+			get { return this.BorderStyle == System.Web.UI.WebControls.BorderStyle.NotSet ? "solid" : this.BorderStyle.ToString().ToLowerInvariant(); }
+		}
+
+		internal string BorderBottoms
+		{
+			get { return this.BorderStyles; }
+		}
 	}
 }
