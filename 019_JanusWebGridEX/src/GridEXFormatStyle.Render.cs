@@ -303,5 +303,63 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.BorderStyles; }
 		}
+
+		/// <summary>
+		/// The grid that owns the style.
+		/// </summary>
+		internal GridEX R()
+		{
+			return this.GetGridEX();
+		}
+
+		internal bool y()
+		{
+			return this.IsOwnedByCollection();
+		}
+
+		internal string i()
+		{
+			return this.BorderLeft;
+		}
+
+		internal string l()
+		{
+			return this.BorderRight;
+		}
+
+		internal Color B()
+		{
+			return this.GetDefaultBackColor();
+		}
+
+		internal string ac()
+		{
+			return this.GetCss();
+		}
+
+		/// <summary>
+		/// A new style with the given style's values, and this style's where the given one sets none.
+		/// </summary>
+		internal GridEXFormatStyle a(GridEXFormatStyle style)
+		{
+			GridEXFormatStyle result = new GridEXFormatStyle(style);
+			result.MergeWith(this);
+			return result;
+		}
+
+		internal static void a(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle style)
+		{
+			AddStyleAttributesToRender(writer, style);
+		}
+
+		internal void c(System.Web.UI.HtmlTextWriter writer)
+		{
+			this.AddAttributesToRender(writer);
+		}
+
+		internal void c(System.Web.UI.HtmlTextWriter writer, bool useCssClassOnly)
+		{
+			this.AddAttributesToRender(writer, useCssClassOnly);
+		}
 	}
 }
