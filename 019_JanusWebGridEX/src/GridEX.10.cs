@@ -278,7 +278,7 @@ namespace Janus.Web.GridEX
 					GridEXPageNavigatorPanel myPanel = navigators[i];
 					if(myPanel is GridEXPageNavigatorPageSelectorSliderPanel && myPanel.Visible)
 					{
-						int positionIndex = myPanel.SortOrder;
+						int positionIndex = myPanel.Index;
 						if(positionIndex == -1) positionIndex = 0;
 						writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}__slideseclectortemplate_{1}", this.ClientID, positionIndex));
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "absolute");

@@ -748,7 +748,7 @@ namespace Janus.Web.GridEX
 
 			if (PageNavigatorSettings.SendPageLimits)
 			{
-				string pageLimits = PageNavigatorSettings.PageLimitsToString();
+				string pageLimits = PageNavigatorSettings.GetRowsLimits();
 				if(!string.IsNullOrEmpty(pageLimits))
 				{
 					if (IsCallBackRendering())

@@ -521,10 +521,10 @@ namespace Janus.Web.GridEX
 						{
 							GridEXPageNavigatorTemplatePanel templatePanel = (GridEXPageNavigatorTemplatePanel)panel;
 							if ((templatePanel.Template != null) &&
-								(templatePanel.ContentControl != null) &&
-								(templatePanel.ContentControl.Parent != null))
+								(templatePanel.TemplatePanel != null) &&
+								(templatePanel.TemplatePanel.Parent != null))
 							{
-								templatePanel.ContentControl.DataBind();
+								templatePanel.TemplatePanel.DataBind();
 							}
 						}
 					}
@@ -534,10 +534,10 @@ namespace Janus.Web.GridEX
 						{
 							GridEXPageNavigatorTemplatePanel templatePanel = (GridEXPageNavigatorTemplatePanel)panel;
 							if ((templatePanel.Template != null) &&
-								(templatePanel.ContentControl != null) &&
-								(templatePanel.ContentControl.Parent != null))
+								(templatePanel.TemplatePanel != null) &&
+								(templatePanel.TemplatePanel.Parent != null))
 							{
-								templatePanel.ContentControl.DataBind();
+								templatePanel.TemplatePanel.DataBind();
 							}
 						}
 					}

@@ -169,7 +169,7 @@ namespace Janus.Web.GridEX
                 }
                 res += 5;
             }
-            if (showDigitPageNavigator())
+            if (y())
             {
                 if (PageNavigatorSettings.HasBottomNavigator())
                 {

@@ -448,7 +448,7 @@ namespace Janus.Web.GridEX
 			if (PagingMode == PagingMode.AllRows)
 			{
 				int rowsInPage = 0;
-				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", d());
+				PageNavigatorSettings.InternalSetPageData("RowsCount", d());
 				if (RepeatBrokenHierarchy && rows != null)
 				{
 					int firstIndex = 0, current = -1, counter = 0;
@@ -889,7 +889,7 @@ namespace Janus.Web.GridEX
 					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
-				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", totalRows);
+				PageNavigatorSettings.InternalSetPageData("RowsCount", totalRows);
 				return pageCount;
 			}
 			else

@@ -367,7 +367,7 @@ namespace Janus.Web.GridEX
 			else if (obj is GridEXPageNavigatorSettings)
 			{
 				_pageNavigatorSettings = (obj as GridEXPageNavigatorSettings);
-				_pageNavigatorSettings.owner = this;
+				_pageNavigatorSettings._gridEX = this;
 			}
 			else if (obj is GridEXStoredBuiltInText)
 			{
@@ -521,7 +521,7 @@ namespace Janus.Web.GridEX
 				}
 
 				tnpTemplateContainers = null;
-				length = PageNavigatorSettings.TopPageNavigatorPanels.GetPanelsCount();
+				length = PageNavigatorSettings.TopPageNavigatorPanels.Count;
 				if (length > 0)
 				{
 					index = 0;
@@ -540,7 +540,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				this.bnpTemplateContainers = null;
-				length = PageNavigatorSettings.BottomPageNavigatorPanels.GetPanelsCount();
+				length = PageNavigatorSettings.BottomPageNavigatorPanels.Count;
 				if (length > 0)
 				{
 					index = 0;
@@ -575,9 +575,9 @@ namespace Janus.Web.GridEX
 				{
 					if (container != null)
 					{
-						if (container.theTemplate.Template != null)
+						if (container.Owner.Template != null)
 						{
-							container.theTemplate.Template.InstantiateIn(container);
+							container.Owner.Template.InstantiateIn(container);
 						}
 					}
 				}
@@ -588,9 +588,9 @@ namespace Janus.Web.GridEX
 				{
 					if (container != null)
 					{
-						if (container.theTemplate.Template != null)
+						if (container.Owner.Template != null)
 						{
-							container.theTemplate.Template.InstantiateIn(container);
+							container.Owner.Template.InstantiateIn(container);
 						}
 					}
 				}

@@ -1,3 +1,8 @@
+using System;
+using System.Collections;
+using System.Web.UI;
+using System.Xml;
+
 namespace Janus.Web.GridEX
 {
 	public partial class GridEX
@@ -7,5 +12,89 @@ namespace Janus.Web.GridEX
 
 		// Set by GridEXExporter once it has written the grid's rows.
 		internal bool aho;
+
+		// The client method of the grid's element that changes the page.
+		internal const string JNS_PAGENAV_PAGECHANGE = "JNS_PAGENAV_PAGECHANGE";
+
+		// The position of the current page's first row, kept until the page changes (-1 when not yet worked out).
+		internal int RetrievedTopIndex = -1;
+
+		/// <summary>
+		/// The first and last row of each page that the custom paging handler gave.
+		/// </summary>
+		internal ArrayList PageLimits
+		{
+			get { return this.ajt; }
+		}
+
+		/// <summary>
+		/// The position of the first row of a page (0 for the first page).
+		/// </summary>
+		internal int GetTopIndex(int pageIndex)
+		{
+			bool current = pageIndex == this.b() - 1;
+			if (current && this.RetrievedTopIndex >= 0)
+				return this.RetrievedTopIndex;
+			int top;
+			if (this.agn != null && pageIndex >= 0 && pageIndex < this.agn.Count)
+				top = (int)((Triplet)this.agn[pageIndex]).First;
+			else
+				top = Math.Max(pageIndex, 0) * this.GetPageSize();
+			if (current)
+				this.RetrievedTopIndex = top;
+			return top;
+		}
+
+		/// <summary>
+		/// The number of the last row of a page (counted from 1).
+		/// </summary>
+		internal int GetLastRowIndex(int pageIndex)
+		{
+			if (this.agn != null && pageIndex >= 0 && pageIndex < this.agn.Count)
+				return (int)((Triplet)this.agn[pageIndex]).Second + 1;
+			return Math.Min((Math.Max(pageIndex, 0) + 1) * this.GetPageSize(), this.PageNavigatorSettings.RowsCount);
+		}
+
+		/// <summary>
+		/// Whether the grid renders to answer a client callback.
+		/// </summary>
+		internal bool IsCallBackRendering()
+		{
+			return this.Page != null && this.Page.IsCallback;
+		}
+
+		/// <summary>
+		/// The name of the product under which the registry keeps its installation.
+		/// </summary>
+		internal static string GetProductType()
+		{
+			return typeof(GridEX).Assembly.GetName().Name;
+		}
+
+		/// <summary>
+		/// Marks the grid's stored layouts as changed, so that they report themselves dirty.
+		/// </summary>
+		internal void MarkLayoutsChanged()
+		{
+			if (this._layoutsCollection == null)
+				return;
+			foreach (GridEXLayout layout in this._layoutsCollection)
+				layout.dirtyLayout = true;
+		}
+
+		/// <summary>
+		/// Adds to the root tag of a control's callback answer the client ID of the grid that holds the control.
+		/// </summary>
+		internal static void AddAttributeOnXMLTag(XmlDocument doc, Control control)
+		{
+			Control parent = control.Parent;
+			while (parent != null && !(parent is GridEX))
+				parent = parent.Parent;
+			if (parent == null || doc.DocumentElement == null)
+				return;
+			XmlAttribute attribute = doc.CreateAttribute("gridEX");
+			attribute.Value = parent.ClientID;
+			doc.DocumentElement.Attributes.Append(attribute);
+		}
 	}
 }

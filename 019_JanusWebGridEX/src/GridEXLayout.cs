@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX
         internal bool useIsCurrentLayout;
         internal string bindingExpression = string.Empty;
         internal string designDataSource = string.Empty;
-        private bool dirtyLayout;
+        internal bool dirtyLayout;
 
         private StateBag myViewState;
         private LayoutPersistenceMode persistenceMode = LayoutPersistenceMode.All;

@@ -76,11 +76,9 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (GridEX.WebAssemblyFile && !GridEX.NonPublicResourcesPath)
-					return GridEX.Style.GetAssemblyResource("jsNextPageBlockBlue.gif");
 				if (string.Compare(NextBlockImage, "jsNextPageBlockBlue.gif", true) == 0)
-					return GridEX.bbf(NextBlockImage);
-				return GridEX.GetSkinFileUrl(NextBlockImage);
+					return OwnerControl.bbf(NextBlockImage);
+				return OwnerControl.bcj(NextBlockImage);
 			}
 		}
 		[Editor(typeof(GridEXImageUrlEditor), typeof(UITypeEditor))]
@@ -108,11 +106,9 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (GridEX.WebAssemblyFile && !GridEX.NonPublicResourcesPath)
-					return GridEX.Style.GetAssemblyResource("jsNextPageBlockHot.gif");
 				if (string.Compare("jsNextPageBlockHot.gif", NextBlockHotImage, true) == 0)
-					return GridEX.bbf(NextBlockHotImage);
-				return GridEX.GetSkinFileUrl(NextBlockHotImage);
+					return OwnerControl.bbf(NextBlockHotImage);
+				return OwnerControl.bcj(NextBlockHotImage);
 			}
 		}
 		[Editor(typeof(GridEXImageUrlEditor), typeof(UITypeEditor))]
@@ -140,11 +136,9 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (GridEX.WebAssemblyFile && !GridEX.NonPublicResourcesPath)
-					return GridEX.Style.GetAssemblyResource("jsNextPageBlockPressed.gif");
 				if (string.Compare("jsNextPageBlockPressed.gif", NextBlockPressedImage, true) == 0)
-					return GridEX.bbf(NextBlockPressedImage);
-				return GridEX.GetSkinFileUrl(NextBlockPressedImage);
+					return OwnerControl.bbf(NextBlockPressedImage);
+				return OwnerControl.bcj(NextBlockPressedImage);
 			}
 		}
 		
@@ -203,18 +197,18 @@ namespace Janus.Web.GridEX
 
 		protected override void Render(HtmlTextWriter output, GridEXFormatStyle style)
 		{
-			int pageBlockSize = (int)Math.Ceiling(Convert.ToDouble(GridEX.Pagination.PageCount) / Convert.ToDouble(GridEX.Pagination.PageBlockSize));
-			if (GridEX.Pagination.CurrentPageBlock + 1 <= pageBlockSize)
+			int pageBlockSize = (int)Math.Ceiling(Convert.ToDouble(OwnerControl.PageCount) / Convert.ToDouble(PageNavigatorSettings.PageBlockSize));
+			if (PageNavigatorSettings.CurrentPageBlock + 1 <= pageBlockSize)
 			{
 				AddAttributesToRender(output);
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 				output.Write("&nbsp;");
 				output.AddAttribute(HtmlTextWriterAttribute.Title, NextBlockToolTip);
-				if (!GridEX.EnableClientSideScript)
+				if (OwnerControl.DownLevel)
 					output.AddAttribute(HtmlTextWriterAttribute.Href, GetEventReference("NextBlockToolTip"));
 				else
 				{
-					output.AddStyleAttribute("border-width", GridEX.ViewGroup + "px");
+					output.AddStyleAttribute("border-width", "0px");
 					output.AddAttribute("onmouseover", JNAHV(true));
 					output.AddAttribute("onmouseout", JNAHV(false));
 					output.AddAttribute("onmousedown", JNMDHV(true));

@@ -35,13 +35,10 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if(Parent.ImageGenerationDisabled && !Parent.ShowImages)
-					return Parent.NavigationPanelsImagesPath + Const.NextPagePanelDefaultImage;
-
 				if(String.Compare(NextPageImage, Const.NextPagePanelDefaultImageUrl, true) == 0)
-					return Parent.BuildImagesAtRetrieveImageUrl(NextPageImage);
+					return OwnerControl.bbf(NextPageImage);
 
-				return Parent.BuildImages(NextPageImage);
+				return OwnerControl.bcj(NextPageImage);
 			}
 		}
 		[Editor(typeof(GridEXImageUrlEditor), typeof(UITypeEditor))]
@@ -67,13 +64,10 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if(Parent.ImageGenerationDisabled && !Parent.ShowImages)
-					return Parent.BuildImagesAtRetrieveImageUrl(Const.NextPagePanelHotImageUrl);
-
 				if(String.Compare(NextPageHotImage, Const.NextPagePanelHotImageUrl, true) == 0)
-					return Parent.BuildImagesAtRetrieveImageUrl(NextPageHotImage);
+					return OwnerControl.bbf(NextPageHotImage);
 
-				return Parent.BuildImages(NextPageHotImage);
+				return OwnerControl.bcj(NextPageHotImage);
 			}
 		}
 		[DefaultValue("jsNextPagePressed.gif")]
@@ -99,13 +93,10 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if(Parent.ImageGenerationDisabled && !Parent.ShowImages)
-					return Parent.BuildImagesAtRetrieveImageUrl(Const.NextPagePanelPressedImageUrl);
-
 				if(String.Compare(NextPagePressedImage, Const.NextPagePanelPressedImageUrl, true) == 0)
-					return Parent.BuildImagesAtRetrieveImageUrl(NextPagePressedImage);
+					return OwnerControl.bbf(NextPagePressedImage);
 
-				return Parent.BuildImages(NextPagePressedImage);
+				return OwnerControl.bcj(NextPagePressedImage);
 			}
 		}
 		[Description("Gets or sets a value containing the tooltip to use in the next page link.")]
@@ -155,17 +146,17 @@ namespace Janus.Web.GridEX
 		}
 		protected override void Render(System.Web.UI.HtmlTextWriter output, GridEXFormatStyle style)
 		{
-			if(Parent.CurrentPageIndex + 1 <= Parent.PageCount)
+			if(PageNavigatorSettings.CurrentPageIndex + 1 <= OwnerControl.PageCount)
 			{
 				AddAttributesToRender(output);
 				output.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				output.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Title, NextPageToolTip);
 
-				if(!Parent.EnablePanelCaching)
+				if(OwnerControl.DownLevel)
 					output.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Href, GetEventReference("_sNextPageToolTip"));
 				else
 				{
-					output.AddStyleAttribute("cursor", Parent.HandCursor);
+					output.AddStyleAttribute("cursor", "pointer");
 					output.AddAttribute("onMouseDown", GetImageOnMouseOver(true));
 					output.AddAttribute("onMouseUp", GetImageOnMouseOut(false));
 					output.AddAttribute("onMouseOver", GetImageOnMouseOver(false));

@@ -234,7 +234,7 @@ namespace Janus.Web.GridEX
         }
         protected string GetEventReference(string eventName)
         {
-            return this.OwnerControl.GetEventReference(eventName);
+            return this.PageNavigatorSettings.GetClientActionByPanelName(eventName);
         }
         /// <summary>
         /// Renders the panel in the specified position

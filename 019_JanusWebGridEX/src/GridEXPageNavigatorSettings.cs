@@ -413,9 +413,9 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <param name="pageIndex"></param>
         /// <returns></returns>
-        private int GetFirstRowIndex(int pageIndex)
+        internal int GetFirstRowIndex(int pageIndex)
         {
-            if (this.RowsCount == 0 || this._gridEX.ArePagesCached)
+            if (this.RowsCount == 0)
                 return 0;
             return this._gridEX.GetTopIndex(pageIndex) + 1;
         }
@@ -425,7 +425,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <param name="pageIndex"></param>
         /// <returns></returns>
-        private int GetLastRowIndex(int pageIndex)
+        internal int GetLastRowIndex(int pageIndex)
         {
             return this._gridEX.GetLastRowIndex(pageIndex);
         }
@@ -474,71 +474,6 @@ namespace Janus.Web.GridEX
 
             return sb.ToString();
         }
-
-        internal string GetSentinels()
-        {
-            // lista de sentinels
-
-            ArrayList sliders = this.GetSettedTypePageNavigatorPanels(typeof(GridEXPageNavigatorPageSelectorSliderPanel));
-
-            if (sliders != null && sliders.Count > 0)
-            {
-                StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < sliders.Count; i++)
-                {
-                    GridEXPageNavigatorPageSelectorSliderPanel pageselector = sliders[i] as GridEXPageNavigatorPageSelectorSliderPanel;
-
-                    if (pageselector.Visible)
-                    {
-                        if (i > 0)
-                            sb.Append(",");
-
-                        int index = pageselector.Index;
-                        if (index == -1)
-                        {
-                            index = 0;
-                        }
-                        sb.AppendFormat("[{0},Type{1},Duration{1},Amount{1}]", index, pageselector.InternalClientTypeAsString, pageselector.InternalClientDurationAsString, pageselector.InternalClientAmountAsString);
-                    }
-                }
-
-                return sb.ToString();
-            }
-            return string.Empty;
-        }
-
-        internal string GetClientTemplates()
-        {
-            ArrayList sliders = this.GetSettedTypePageNavigatorPanels(typeof(GridEXPageNavigatorPageSelectorSliderPanel));
-
-            if (sliders != null && sliders.Count > 0)
-            {
-                StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < sliders.Count; i++)
-                {
-                    GridEXPageNavigatorPageSelectorSliderPanel pageselector = sliders[i] as GridEXPageNavigatorPageSelectorSliderPanel;
-
-                    if (pageselector.Visible && pageselector.ClientSideTemplate != null)
-                    {
-                        if (i > 0)
-                            sb.Append(",");
-
-                        int index = pageselector.Index;
-                        if (index == -1)
-                        {
-                            index = 0;
-                        }
-
-                        sb.AppendFormat("[{0},{1}]", index, this._gridEX.GetRegisteredServerMethodPos(pageselector.GetId()));
-                    }
-                }
-
-                return sb.ToString();
-            }
-            return string.Empty;
-        }
-
-
 
         [
         DefaultValue(PageNavigatorAlign.Right),
@@ -704,7 +639,7 @@ namespace Janus.Web.GridEX
         {
             if (this._gridEX.PageNavigatorFormatStyle.Height.IsEmpty)
                 return 22;
-            return Util.ConvertUnitToPixels(this._gridEX.PageNavigatorFormatStyle.Height);
+            return JNSAW.toPixels(this._gridEX.PageNavigatorFormatStyle.Height);
         }
 
         internal bool HasTopNavigator()
@@ -782,7 +717,7 @@ namespace Janus.Web.GridEX
                 try
                 {
                     this.serializedPageNavigatorTemplate = HttpUtility.UrlDecode((string)pvTemplate.GetValue(typeof(string)));
-                    this.pageNavigatorTemplate = _gridEX.ParseLayoutTemplate(
+                    this.pageNavigatorTemplate = _gridEX.bch(
                         serializedPageNavigatorTemplate, TemplateType.PageNavigator);
                 }
                 catch
@@ -997,6 +932,24 @@ namespace Janus.Web.GridEX
         }
 
         /// <summary>
+        /// The number of rows before the current page, as the custom paging handler gave it.
+        /// </summary>
+        internal int a()
+        {
+            object val = this.ViewState["FirstItemIndex"];
+            return val == null ? 0 : (int)val;
+        }
+
+        /// <summary>
+        /// The number of rows up to the end of the current page, as the custom paging handler gave it.
+        /// </summary>
+        internal int b()
+        {
+            object val = this.ViewState["LastItemIndex"];
+            return val == null ? 0 : (int)val;
+        }
+
+        /// <summary>
         /// Retrives the client-side linkup action for a page navigator panel.
         /// </summary>
         /// <returns></returns>
@@ -1051,65 +1004,34 @@ namespace Janus.Web.GridEX
 
         private void RenderWithTemplate(HtmlTextWriter writer)
         {
-            if (this._gridEX._customTemplatePageNavigator != null)
+            if (this._gridEX._pageNavigatorTemplate != null)
             {
-                this._gridEX._customTemplatePageNavigator.DataBind();
-                this._gridEX._customTemplatePageNavigator.RenderControl(writer);
+                this._gridEX._pageNavigatorTemplate.DataBind();
+                this._gridEX._pageNavigatorTemplate.RenderControl(writer);
             }
         }
 
         private void RenderDefault(HtmlTextWriter writer)
         {
-            if ((!this._gridEX.IsCustomizing && (this._gridEX.OperationMode == OperationMode.CallBack)) && (!this._gridEX.Printing))
+            if (this._gridEX.OperationMode == OperationMode.CallBack)
             {
                 writer.AddStyleAttribute("font-size", "0");
             }
             GridEXFormatStyle formatStyle = new GridEXFormatStyle(this._gridEX.PageNavigatorFormatStyle);
             formatStyle.MergeWith(this._gridEX.ControlStyle);
             writer.WriteLine();
-            bool designExplorer = this._gridEX.IsDesignMode || this._gridEX.DesignerMode;
-            if (designExplorer)
+            if (this._gridEX.IsDesignMode())
             {
-                if (this._gridEX.PrintingStylesMode)
-                {
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, this._gridEX.SchemeItems[GridEXSchemeItem.PageNavigator]);
-                }
-                else if (this._gridEX.DesignerMode)
-                {
-                    this._gridEX.GridEXSchemeManager.EnsureStyle(formatStyle, GridEXSchemeElement.PageNavigator);
-                }
-                else
-                {
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, this._gridEX.GridEXSchemeManager.GetElementClass(GridEXSchemeElement.PageNavigator));
-                }
+                writer.AddAttribute(HtmlTextWriterAttribute.Class, this._gridEX.SchemeItems[GridEXSchemeItem.PageNavigator]);
             }
-            else
-            {
-               formatStyle.CreateStyleInside();
-            }
-            if (!designExplorer || this._gridEX.DesignerMode)
-            {
-                formatStyle.AddAttributesToRender(writer);
-            }
-            else formatStyle.RenderStyleForClient(writer);
+            formatStyle.AddAttributesToRender(writer);
             writer.AddAttribute(HtmlTextWriterAttribute.Type, "6");
             writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
-            if (this._gridEX.LayoutsRTL)
+            if (this._gridEX.RightToLeft)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
             }
             writer.RenderBeginTag(HtmlTextWriterTag.Div);
-            if (!(this._gridEX.IsDesignMode || this._gridEX.DesignerMode))
-            {
-                if (this._gridEX.IsFreezable)
-                {
-                    formatStyle.RenderStyleForClient(writer, false);
-                }
-                else
-                {
-                    formatStyle.RenderStyleJS(writer);
-                }
-            }
             writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
             writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
             writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
@@ -1119,7 +1041,6 @@ namespace Janus.Web.GridEX
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Color, ColorTranslator.ToHtml(formatStyle.ForeColor));
             }
             writer.RenderBeginTag(HtmlTextWriterTag.Table);
-            formatStyle.RenderStyleForClient(writer);
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             if (this.configuredValue == 1)
             {
@@ -1142,7 +1063,7 @@ namespace Janus.Web.GridEX
 
         internal void Render(HtmlTextWriter writer)
         {
-            if (this._gridEX._customTemplatePageNavigator != null)
+            if (this._gridEX._pageNavigatorTemplate != null)
             {
                 this.RenderWithTemplate(writer);
             }

@@ -160,7 +160,7 @@ namespace Janus.Web.GridEX
 
 		private void _PreperExtenders()
 		{
-			if (this.Grid != null && this.Grid.InternalIsJan)
+			if (this.Grid != null && this.Grid.IsCallBackRendering())
 			{
 				System.Type extenderControlType = JanusCommon.GetExtenderControlType();
 				if (extenderControlType != null)
@@ -212,11 +212,11 @@ namespace Janus.Web.GridEX
 		/// <param name="writer">The HtmlTextWriter object that receives the server control content. </param>
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
 		{
-			if (((this.m_settings != null) && this.m_settings.Owner.IsGridEXRunning))
+			if (((this.m_settings != null) && this.m_settings.Owner.RightToLeft))
 			{
 				writer.AddAttribute( "dir" , "rtl" );
 			}
-			if ((((this.m_settings != null) && !this.Grid.EmbeddedGridEXInternal ) && ( this.Grid.OperationMode == OperationMode.CallBack ) ) && !this.Grid.InternalIsJan)
+			if ((((this.m_settings != null) && !this.Grid.x() ) && ( this.Grid.OperationMode == OperationMode.CallBack ) ) && !this.Grid.IsCallBackRendering())
 			{
 				writer.AddStyleAttribute( "font-family" , "tahoma" );
 			}

@@ -83,7 +83,7 @@ namespace Janus.Web.GridEX
             {
                 string atemplate = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, StringResources.GridEXPageNavigatorPanelTemplate, typeof(string), string.Empty);
                 if (atemplate.Length > 0)
-                    this.template = base.GridEXPageNavigator.CreateTemplateInstance(atemplate, TemplateType.PageNavigatorPanel);
+                    this.template = this.OwnerControl.bch(atemplate, TemplateType.PageNavigatorPanel);
                 else
                     this.template = null;
             }
@@ -164,16 +164,16 @@ namespace Janus.Web.GridEX
             
             int firstRow = -1;
 
-            if (this.GridEXPageNavigator.RowsCount == 0 || this.GridEXPageNavigator._NewRecord)
+            if (this.PageNavigatorSettings.RowsCount == 0)
             {
                 firstRow = -1;
             }
             else
             {
-                firstRow = this.GridEXPageNavigator.GetStartRowsCount(this.GridEXPageNavigator.CurrentPageIndex - 1) + 1;
+                firstRow = this.PageNavigatorSettings.GetFirstRowIndex(this.PageNavigatorSettings.CurrentPageIndex - 1);
             }
 
-            int lastRow = this.GridEXPageNavigator.GetEndRowsCount(this.GridEXPageNavigator.CurrentPageIndex - 1);
+            int lastRow = this.PageNavigatorSettings.GetLastRowIndex(this.PageNavigatorSettings.CurrentPageIndex - 1);
 
             output.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, StringResources.HtmlBold);
             output.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX
             
             output.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, StringResources.HtmlBold);
             output.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);
-            output.Write(this.GridEXPageNavigator.RowsCount);
+            output.Write(this.PageNavigatorSettings.RowsCount);
             output.RenderEndTag();
 
             output.RenderEndTag();

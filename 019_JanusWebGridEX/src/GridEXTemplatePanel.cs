@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX {
         internal GridEXTemplatePanel(GridEXPageNavigatorTemplatePanel panel)
         {
             Owner = panel;
-            Owner.TemplatePanel = this;
+            Owner.templatePanel = this;
         }
 
         [DefaultValue(null)]

@@ -149,21 +149,16 @@ namespace Janus.Web.GridEX
 
 			get
 			{
-				GridEXPageNavigator g = this.PageNavigator;
-				if (g.mpag && !g.mdesign)
-				{
-					return g.ResourceUrl.ImageFolder + "";
-
-				}
+				GridEX g = this.OwnerControl;
 
 				if (string.Compare(this.SliderBackgroundImage, "", true) == 0)
 				{
-					return g.GetResourceFile(this.SliderBackgroundImage);
+					return g.bbf(this.SliderBackgroundImage);
 
 				}
 				else
 				{
-					return g.GetResource(this.SliderBackgroundImage);
+					return g.bcj(this.SliderBackgroundImage);
 
 				}
 
@@ -201,13 +196,8 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				GridEXPageNavigator g = this.PageNavigator;
-				if (g.mpag && !g.mdesign)
-				{
-					return g.ResourceUrl.ImageFolder + "";
-
-				}
-				return g.GetResource(this.SliderSelectorImage);
+				GridEX g = this.OwnerControl;
+				return g.bcj(this.SliderSelectorImage);
 
 
 			}
@@ -243,13 +233,8 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				GridEXPageNavigator g = this.PageNavigator;
-				if (g.mpag && !g.mdesign)
-				{
-					return g.ResourceUrl.ImageFolder + "";
-
-				}
-				return g.GetResource(this.SliderSelectorHotImage);
+				GridEX g = this.OwnerControl;
+				return g.bcj(this.SliderSelectorHotImage);
 
 
 			}
@@ -285,13 +270,8 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				GridEXPageNavigator g = this.PageNavigator;
-				if (g.mpag && !g.mdesign)
-				{
-					return g.ResourceUrl.ImageFolder + "";
-
-				}
-				return g.GetResource(this.SliderSelectorPressedImage);
+				GridEX g = this.OwnerControl;
+				return g.bcj(this.SliderSelectorPressedImage);
 
 
 			}
@@ -409,7 +389,7 @@ namespace Janus.Web.GridEX
 
 			}
 			output.AddAttribute(HtmlTextWriterAttribute.Id
-				, string.Format("{0}_G2_{1}", PageNavigator.ClientID, curindex));
+				, string.Format("{0}_G2_{1}", OwnerControl.ClientID, curindex));
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 
 
@@ -445,7 +425,7 @@ namespace Janus.Web.GridEX
 			output.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
 
 			output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(12).ToString());
-			output.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_G2_{1}_IM", PageNavigator.ClientID, curindex));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_G2_{1}_IM", OwnerControl.ClientID, curindex));
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 

@@ -46,13 +46,10 @@ namespace Janus.Web.GridEX {
         }
 
         private string GetPreviousBlockImageUrl() {
-            if (((GridEXPageNavigatorPanel)this).gx.kxg3() && !((GridEXPageNavigatorPanel)this).gx.kxg5()) {
-                return ((GridEXPageNavigatorPanel)this).gx.kxgs.kxev("jsPreviousPageBlockBlue.gif");
-            }
             if (String.Compare(this.PreviousBlockImage, "jsPreviousPageBlockBlue.gif", true) == 0) {
-                return ((GridEXPageNavigatorPanel)this).gx.kxev(this.PreviousBlockImage);
+                return this.OwnerControl.bbf(this.PreviousBlockImage);
             }
-            return ((GridEXPageNavigatorPanel)this).gx.fmy(this.PreviousBlockImage);
+            return this.OwnerControl.bcj(this.PreviousBlockImage);
         }
         
         /// <summary>
@@ -82,13 +79,10 @@ namespace Janus.Web.GridEX {
         }
 
         private string GetPreviousBlockHotImageUrl() {
-            if (((GridEXPageNavigatorPanel)this).gx.kxg3() && !((GridEXPageNavigatorPanel)this).gx.kxg5()) {
-                return ((GridEXPageNavigatorPanel)this).gx.kxev("jsPreviousPageBlockHot.gif");
-            }
             if (String.Compare(this.PreviousBlockHotImage, "jsPreviousPageBlockHot.gif", true) == 0) {
-                return ((GridEXPageNavigatorPanel)this).gx.kxev(this.PreviousBlockHotImage);
+                return this.OwnerControl.bbf(this.PreviousBlockHotImage);
             }
-            return ((GridEXPageNavigatorPanel)this).gx.fmy(this.PreviousBlockHotImage);
+            return this.OwnerControl.bcj(this.PreviousBlockHotImage);
         }
         
         /// <summary>
@@ -118,13 +112,10 @@ namespace Janus.Web.GridEX {
         }
 
         private string GetPreviousBlockPressedImageUrl() {
-            if (((GridEXPageNavigatorPanel)this).gx.kxg3() && !((GridEXPageNavigatorPanel)this).gx.kxg5()) {
-                return ((GridEXPageNavigatorPanel)this).gx.kxev("jsPreviousPageBlockPressed.gif");
-            }
             if (String.Compare("jsPreviousPageBlockPressed.gif", this.PreviousBlockPressedImage, true) == 0) {
-                return ((GridEXPageNavigatorPanel)this).gx.kxev(this.PreviousBlockPressedImage);
+                return this.OwnerControl.bbf(this.PreviousBlockPressedImage);
             }
-            return ((GridEXPageNavigatorPanel)this).gx.fmy(this.PreviousBlockPressedImage);
+            return this.OwnerControl.bcj(this.PreviousBlockPressedImage);
         }
         
         /// <summary>
@@ -191,11 +182,11 @@ namespace Janus.Web.GridEX {
         /// <param name="output">The HtmlTextWriter output.</param>
         /// <param name="style">The GridEXFormatStyle instance.</param>
         protected override void Render(HtmlTextWriter output, GridEXFormatStyle style) {
-            if (((GridEXPageNavigatorPanel)this).gx.CurrentPageBlock > 1) {
+            if (this.PageNavigatorSettings.CurrentPageBlock > 1) {
                 this.AddAttributesToRender(output);
                 output.RenderBeginTag(HtmlTextWriterTag.Td);
-                if (((GridEXPageNavigatorPanel)this).gx.kxgl) {
-                    output.AddStyleAttribute("cursor", ((GridEXPageNavigatorPanel)this).gx.kxgv());
+                if (!this.OwnerControl.DownLevel) {
+                    output.AddStyleAttribute("cursor", "pointer");
                     output.AddAttribute(HtmlTextWriterAttribute.Onclick, this
                         .GetEventReference("PreviousBlockToolTip"));
                     output.AddAttribute("onmousedown", this.GetImageSwapScript(true));

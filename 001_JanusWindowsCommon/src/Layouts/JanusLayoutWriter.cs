@@ -19,6 +19,9 @@ namespace Janus.Windows.Common.Layouts
 		private bool m_isRootWriter;
 		#endregion
 
+		// The name, followed by its position, under which a collection writes each of its items.
+		public const string DefaultPropertyName = "Item";
+
 		/// <summary>
 		/// Creates a new JanusLayoutWriter.
 		/// </summary>
