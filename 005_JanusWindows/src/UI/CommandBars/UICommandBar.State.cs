@@ -132,6 +132,8 @@ namespace Janus.Windows.UI.CommandBars
 		private JNSCL aae;
 		private JNSCL aaf;
 		private JNSCL aaj;
+		// The timer that ends the menu mode a pressed menu title starts.
+		private Timer yj;
 		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
 		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }

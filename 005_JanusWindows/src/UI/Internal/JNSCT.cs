@@ -4862,6 +4862,12 @@ namespace Janus.Windows.UI.Internal
 			return cax;
 		}
 		
+		// The command bar finds the item under a point of the menu under this name.
+		internal JNSCL GetCommandElementAt(int x, int y)
+		{
+			return this.a(x, y);
+		}
+		
 		// The command bar reads the item the menu opened from under this name.
 		internal JNSCL aml
 		{
