@@ -47,6 +47,8 @@ namespace Janus.Windows.UI.CommandBars
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
 		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		// The items that do not fit on the bar; the chevron opens them.
+		internal ControlItemCollection abm;
 		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.

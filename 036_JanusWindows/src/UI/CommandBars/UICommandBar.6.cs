@@ -596,7 +596,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             this.yd=false;
             this.abh = null;
-            this.abm=new JNSCX(this);
+            this.abm=new ControlItemCollection(this);
             this.abn = false;
 
             // Atasare la form
