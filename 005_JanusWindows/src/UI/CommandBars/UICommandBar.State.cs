@@ -141,6 +141,27 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
 		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
 		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (e).
+		internal JNSCL S() { return this.aae; }
+		internal void d(JNSCL item) { this.SetToolTip(item); }
+
+		internal void e(JNSCL item)
+		{
+			if (this.hotItem == item)
+			{
+				return;
+			}
+			if (this.hotItem != null)
+			{
+				this.hotItem.c(false);
+			}
+			this.hotItem = item;
+			if (item != null)
+			{
+				item.c(true);
+			}
+			this.Invalidate();
+		}
 
 		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
 		private void InvalidateForCommandManager() { this.Refresh(); }
