@@ -115,6 +115,10 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		internal bool ThemesAvailable() { return this.s(); }
+		// Whether the bar really draws with the system theme (its theme setting, and visual styles on), and
+		// whether it paints in the Office 2003 style, which the theme tests check for the blue and silver schemes.
+		internal bool t() { return this.s() && JNSAT.VisualStyles(); }
+		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003; }
 
 		// The bar's container and its commands and layout items, made before anything else.
 		private void InitializeComponent()
