@@ -51,8 +51,8 @@ namespace Janus.Web.GridEX.Design {
                     }
                     this.DataBindings.Add(dataBinding1);
                 }
-                if (Control.CurrentLayout != null && string.Compare(Control.CurrentLayout.DesignSourceExpression, value, true) != 0) {
-                    Control.CurrentLayout.DesignSourceExpression = value;
+                if (Control.CurrentLayout != null && string.Compare(Control.CurrentLayout.bindingExpression, value, true) != 0) {
+                    Control.CurrentLayout.bindingExpression = value;
                 }
                 this.OnDataSourceChanged();
                 this.OnBindingsCollectionChanged("DataSource");
@@ -71,9 +71,9 @@ namespace Janus.Web.GridEX.Design {
 
             IEnumerable dataSource = null;
             foreach (GridEXLayout layout in Control.Layouts) {
-                if (layout.DataSource == null && layout.DesignSourceName != null && layout.DesignSourceName.Length > 0) {
+                if (layout.DataSource == null && layout.designDataSource != null && layout.designDataSource.Length > 0) {
                     // Try to get a DS;
-                    dataSource = DesignTimeData.GetSelectedDataSource(Component, layout.DesignSourceName, layout.DataMember);
+                    dataSource = DesignTimeData.GetSelectedDataSource(Component, layout.designDataSource, layout.DataMember);
                     if (dataSource != null) {
                         layout.DataSource = dataSource;
                     }
@@ -227,20 +227,20 @@ namespace Janus.Web.GridEX.Design {
 
                 foreach (GridEXPageNavigatorPanel panel in Control.PageNavigatorSettings.TopPageNavigatorPanels) {
                     if (panel is GridEXPageNavigatorTemplatePanel) {
-                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Top such {0}", panel.Parent.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
+                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Top such {0}", panel.PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
                         panelGroup.AddTemplateDefinition(definition);
                     } else if (panel is GridEXPageNavigatorPageSelectorSliderPanel) {
-                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Top such {0}", panel.Parent.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
+                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Top such {0}", panel.PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
                         panelGroup.AddTemplateDefinition(definition);
                     }
                 }
 
                 foreach (GridEXPageNavigatorPanel panel in Control.PageNavigatorSettings.BottomPageNavigatorPanels) {
                     if (panel is GridEXPageNavigatorTemplatePanel) {
-                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Bottom such {0}", panel.Parent.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
+                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Bottom such {0}", panel.PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
                         panelGroup.AddTemplateDefinition(definition);
                     } else if (panel is GridEXPageNavigatorPageSelectorSliderPanel) {
-                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Bottom such {0}", panel.Parent.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
+                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Bottom such {0}", panel.PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
                         panelGroup.AddTemplateDefinition(definition);
                     }
                 }
@@ -438,7 +438,7 @@ namespace Janus.Web.GridEX.Design {
                 if (designerView != null) {
                     IDataSourceViewSchema schema = designerView.Schema;
                     if (schema != null) {
-                        Control.DesignerViewSchema = schema;
+                        Control.dSchema = schema;
                     }
                 }
             } catch { }
@@ -452,7 +452,7 @@ namespace Janus.Web.GridEX.Design {
                         IDataSourceFieldSchema[] fields = schema.GetFields();
                         foreach (IDataSourceFieldSchema field in fields) {
                             if (field.PrimaryKey || field.IsReadOnly) {
-                                GridEXColumn col = Control.RootTable.Columns.GetColumnByName(field.Name);
+                                GridEXColumn col = Control.RootTable.Columns[field.Name];
                                 if (col != null) {
                                     col.EditType = EditType.NoEdit;
                                     col.ReadOnly = true;
