@@ -46,6 +46,25 @@ namespace Janus.Windows.UI
             return this.GetBackgroundBrush(bounds);
         }
 
+        // The border of a hot or pressed element: the highlight colour of the scheme (or of the
+        // system), else the dark control colour.
+        internal Color GetBorderColor(bool hot, bool pressed, JanusColorScheme colorScheme)
+        {
+            if (hot || pressed)
+                return JNSCB.GetColor(ColorName.Highlight, colorScheme);
+            return JNSCB.GetColor(ColorName.ControlDark, colorScheme);
+        }
+
+        internal Color GetBorderColor(bool hot, bool pressed)
+        {
+            return this.GetBorderColor(hot, pressed, null);
+        }
+
+        internal Color a(bool hot, bool pressed)
+        {
+            return this.GetBorderColor(hot, pressed, null);
+        }
+
         internal Brush ForeBrush
         {
             get { return this.GetForegroundBrush(); }
