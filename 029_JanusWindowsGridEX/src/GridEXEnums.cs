@@ -27,6 +27,16 @@ namespace Janus.Windows.GridEX
         ConnectorBottom = 128
     }
 
+    // The direction of a background gradient.
+    public enum BackgroundGradientMode
+    {
+        Solid,
+        Horizontal,
+        Vertical,
+        Diagonal,
+        DiagonalBackwards
+    }
+
     public enum ButtonAppearance
     {
         Regular,
@@ -120,6 +130,8 @@ namespace Janus.Windows.GridEX
     public enum ControlThemedAreas
     {
         None = 0,
+        Border = 1,
+        Button = 2,
         All = -1
     }
 

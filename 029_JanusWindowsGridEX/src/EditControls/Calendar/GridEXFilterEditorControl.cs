@@ -118,12 +118,12 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					Brush selectedBrush = new SolidBrush(selectedBackColor);
 					e.Graphics.FillRectangle(selectedBrush, itemBounds);
 					selectedBrush.Dispose();
-					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, selectedForeColor);
+					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.CultureInfo), itemBounds, Font, selectedForeColor);
 				}
 				else
 				{
 					e.Graphics.FillRectangle(backBrush, itemBounds);
-					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, ForeColor);
+					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.CultureInfo), itemBounds, Font, ForeColor);
 				}
 				top += itemHeight;
 				try
@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				FirstMonth = DateTime.MinValue;
 			}
-			previousHandle = JNSCV.a(Handle, IntPtr.Zero);
+			previousHandle = JNSCV.SetParent(Handle, IntPtr.Zero);
 			this.Location = location;
 			JNSCV.SetWindowPos(Handle, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOSIZE_NOMOVE_SHOWWINDOW);
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this, true);
@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal void ClosePopup()
 		{
-			JNSCV.a(Handle, previousHandle);
+			JNSCV.SetParent(Handle, previousHandle);
 			previousHandle = IntPtr.Zero;
 			owner.a(SelectedValue);
 		}
