@@ -1098,7 +1098,7 @@ namespace Janus.Windows.GridEX.Design
 
 		private void LoadGridPreview()
 		{
-            GridEXDesigner designer = gridEXDesigner1;
+            Janus.Windows.GridEX.Design.Designer.GridEXDesigner designer = gridEXDesigner1;
             designer.SelectedObject = null;
             designer.SelectedObject = multiColumnCombo1.DropDownList.Columns;
 		}
