@@ -133,7 +133,7 @@ namespace Janus.Web.GridEX {
                 }                
 
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
-                if (this.GridEX.k()) {
+                if (this.GridEX.HasSchemeItems) {
                   if (this.GridEX.d()) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, this.ks.StyleOwner.CssNameMZ);
                   }
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX {
 
                 bool tmp = this.kv;
 
-                if (this.GridEX.l() && IsSorted)
+                if (this.GridEX.IsCustom && IsSorted)
                     this.kv = true;
 
                 this.a(writer, columnCount, renderHighlightStyle);
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX {
                     writer.AddStyleAttribute("filter", " ");
                 }
 
-                if (this.GridEX.l() || this.GridEX.k()) {
+                if (this.GridEX.IsCustom || this.GridEX.HasSchemeItems) {
                     this.kv = tmp;
                     writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                 }
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX {
                         writer.Write(Caption);
                     }
                     else {
-                        if (columnSet != null && this.GridEX.k()) {
+                        if (columnSet != null && this.GridEX.HasSchemeItems) {
                             writer.Write("No");
                         }
                     }
@@ -215,12 +215,12 @@ namespace Janus.Web.GridEX {
                         process != 0) {
                         SortOrder csh = this.SortOrder;
                         
-                        if (!this.GridEX.l())
+                        if (!this.GridEX.IsCustom)
                         {
                             writer.AddStyleAttribute("vertical-align", "middle");
                         }
                         if (!this.GridEX.g()) {
-                            if (this.GridEX.l() || this.GridEX.k()) {
+                            if (this.GridEX.IsCustom || this.GridEX.HasSchemeItems) {
                                 writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                             }
                             else {
@@ -273,7 +273,7 @@ namespace Janus.Web.GridEX {
                     }
                 }
 
-                if (this.GridEX.k()) {
+                if (this.GridEX.HasSchemeItems) {
                   writer.RenderEndTag();
                 }
 
@@ -315,17 +315,17 @@ namespace Janus.Web.GridEX {
 
         private void SerializeHeaderStyles(JanusLayoutWriter layoutWriter) 
         {
-            if (this.kc != null && 
-                !this.kc.IsEmpty)
-                layoutWriter.AddValue("HeaderStyle", this.kc);
+            if (this._cellStyle != null && 
+                !this._cellStyle.IsEmpty)
+                layoutWriter.AddValue("HeaderStyle", this._cellStyle);
                         
-            if (this.kb != null &&
-                !this.kb.IsEmpty)
-                layoutWriter.AddValue("OnHeaderStyle", this.kb);
+            if (this._headerStyle != null &&
+                !this._headerStyle.IsEmpty)
+                layoutWriter.AddValue("OnHeaderStyle", this._headerStyle);
 
-            if (this.kd != null &&
-                !this.kd.IsEmpty)
-                layoutWriter.AddValue("OffHeaderStyle", this.kd);
+            if (this._imageStyle != null &&
+                !this._imageStyle.IsEmpty)
+                layoutWriter.AddValue("OffHeaderStyle", this._imageStyle);
         }
         #endregion
     }

@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 		private ArrayList kw;
 		private string jz = string.Empty;
 		private int kg = -1;
-		private int kt = -1;
+		internal int kt = -1;
 		private int ju;
 		private int jv;
 		private int kr = -1;
@@ -47,6 +47,14 @@ namespace Janus.Web.GridEX
 		internal void SetPosition(int position)
 		{
 			this.ViewState["ColIndex"] = position;
+		}
+
+		/// <summary>
+		/// The collection that holds the column, or null.
+		/// </summary>
+		internal JanusCollectionBase Container
+		{
+			get { return this.BaseParentCollection; }
 		}
 
 		/// <summary>

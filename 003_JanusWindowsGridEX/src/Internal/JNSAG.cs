@@ -224,7 +224,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				return base.GetForegroundRect(rect, item, style);
 			}
-			result = item.c(result, item.IsRightToLeft(this.owner.RightToLeft));
+			result = item.GetTextRect(result, item.IsRightToLeft(this.owner.RightToLeft));
 			return result;
 		}
 
@@ -354,7 +354,7 @@ namespace Janus.Windows.GridEX.Internal
 				bool flag = false;
 				if (this.owner is ControlStyle)
 				{
-					pen = ((ControlStyle)this.owner).a();
+					pen = ((ControlStyle)this.owner).GetBorderPen();
 				}
 				else
 				{
