@@ -16,7 +16,6 @@ namespace Janus.Windows.GridEX
 
 		private ToolStripDropDown popup;
 		private IDropListOwner listOwner;
-		private bool closing;
 		private bool selectCurrentOnHScroll;
 		private EventHandler hScrollTouched;
 
@@ -275,20 +274,8 @@ namespace Janus.Windows.GridEX
 			if (this.Height < 40)
 				this.UpdateSizes();
 
-			this.popup = new ToolStripDropDown();
-			this.popup.AutoSize = false;
-			this.popup.Padding = Padding.Empty;
-			this.popup.Margin = Padding.Empty;
-			ToolStripControlHost host = new ToolStripControlHost(this);
-			host.AutoSize = false;
-			host.Margin = Padding.Empty;
-			host.Padding = Padding.Empty;
-			host.Size = this.Size;
-			this.popup.Items.Add(host);
-			this.popup.Size = this.Size;
-			this.popup.Closed += new ToolStripDropDownClosedEventHandler(this.Popup_Closed);
 			this.Visible = true;
-			this.popup.Show(new Point(screenBounds.Left, screenBounds.Bottom));
+			this.popup = Janus.Windows.GridEX.EditControls.DropDownPopup.Show(this, new Point(screenBounds.Left, screenBounds.Bottom), new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 			this.Focus();
 		}
 
@@ -299,8 +286,6 @@ namespace Janus.Windows.GridEX
 
 		private void Popup_Closed(object sender, ToolStripDropDownClosedEventArgs e)
 		{
-			if (this.closing)
-				return;
 			// Closed by a click outside the list or by the system: the owner takes it as cancelled.
 			IDropListOwner owner = this.listOwner;
 			this.ReleasePopup();
@@ -313,21 +298,7 @@ namespace Janus.Windows.GridEX
 			ToolStripDropDown oldPopup = this.popup;
 			this.popup = null;
 			this.listOwner = null;
-			if (oldPopup != null)
-			{
-				oldPopup.Closed -= new ToolStripDropDownClosedEventHandler(this.Popup_Closed);
-				this.closing = true;
-				try
-				{
-					oldPopup.Close();
-					oldPopup.Items.Clear();
-				}
-				finally
-				{
-					this.closing = false;
-				}
-				oldPopup.Dispose();
-			}
+			Janus.Windows.GridEX.EditControls.DropDownPopup.Close(oldPopup, new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 			this.Visible = false;
 		}
 

@@ -410,17 +410,7 @@ namespace Janus.Windows.GridEX.EditControls
 			panel.Controls.Add(ok);
 			panel.Controls.Add(cancel);
 
-			this.popup = new ToolStripDropDown();
-			this.popup.AutoSize = false;
-			this.popup.Padding = Padding.Empty;
-			ToolStripControlHost host = new ToolStripControlHost(panel);
-			host.AutoSize = false;
-			host.Margin = Padding.Empty;
-			host.Size = panel.Size;
-			this.popup.Items.Add(host);
-			this.popup.Size = panel.Size;
-			this.popup.Closed += new ToolStripDropDownClosedEventHandler(this.Popup_Closed);
-			this.popup.Show(this.PointToScreen(new Point(bounds.Left, this.Height)));
+			this.popup = DropDownPopup.Show(panel, this.PointToScreen(new Point(bounds.Left, this.Height)), new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 			this.list.Focus();
 		}
 
@@ -435,12 +425,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			ToolStripDropDown oldPopup = this.popup;
 			this.popup = null;
-			if (oldPopup != null)
-			{
-				oldPopup.Closed -= new ToolStripDropDownClosedEventHandler(this.Popup_Closed);
-				oldPopup.Close();
-				oldPopup.Dispose();
-			}
+			DropDownPopup.Close(oldPopup, new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 		}
 
 		protected override void OnDropHide(bool cancel)

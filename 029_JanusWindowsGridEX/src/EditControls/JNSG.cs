@@ -19,7 +19,6 @@ namespace Janus.Windows.GridEX.EditControls
 		private int topIndex;
 		private IDropListOwner owner;
 		private ToolStripDropDown popup;
-		private bool closing;
 
 		/// <summary>
 		/// The number of items the list shows without scrolling.
@@ -122,25 +121,12 @@ namespace Janus.Windows.GridEX.EditControls
 			this.Size = new Size(Math.Max(screenBounds.Width, 40), this.VisibleItems * this.ItemHeight + 2);
 			this.EnsureVisible(this.IndexOf(this.selectedItem));
 
-			this.popup = new ToolStripDropDown();
-			this.popup.AutoSize = false;
-			this.popup.Padding = Padding.Empty;
-			ToolStripControlHost host = new ToolStripControlHost(this);
-			host.AutoSize = false;
-			host.Margin = Padding.Empty;
-			host.Padding = Padding.Empty;
-			host.Size = this.Size;
-			this.popup.Items.Add(host);
-			this.popup.Size = this.Size;
-			this.popup.Closed += new ToolStripDropDownClosedEventHandler(this.Popup_Closed);
-			this.popup.Show(new Point(screenBounds.Left, screenBounds.Bottom));
+			this.popup = DropDownPopup.Show(this, new Point(screenBounds.Left, screenBounds.Bottom), new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 			this.Focus();
 		}
 
 		private void Popup_Closed(object sender, ToolStripDropDownClosedEventArgs e)
 		{
-			if (this.closing)
-				return;
 			IDropListOwner listOwner = this.owner;
 			this.ReleasePopup();
 			if (listOwner != null)
@@ -152,21 +138,7 @@ namespace Janus.Windows.GridEX.EditControls
 			ToolStripDropDown oldPopup = this.popup;
 			this.popup = null;
 			this.owner = null;
-			if (oldPopup != null)
-			{
-				oldPopup.Closed -= new ToolStripDropDownClosedEventHandler(this.Popup_Closed);
-				this.closing = true;
-				try
-				{
-					oldPopup.Close();
-					oldPopup.Items.Clear();
-				}
-				finally
-				{
-					this.closing = false;
-				}
-				oldPopup.Dispose();
-			}
+			DropDownPopup.Close(oldPopup, new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 		}
 
 		/// <summary>

@@ -1,0 +1,47 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX.EditControls
+{
+	/// <summary>
+	/// Shows a control as a drop-down popup window (closed by a click outside it) and closes it again; the
+	/// drop-down lists of the edit controls open through it.
+	/// </summary>
+	internal static class DropDownPopup
+	{
+		/// <summary>
+		/// Opens a popup that holds the control at a point of the screen; closed is called when the popup
+		/// closes by itself.
+		/// </summary>
+		internal static ToolStripDropDown Show(Control content, Point screenLocation, ToolStripDropDownClosedEventHandler closed)
+		{
+			ToolStripDropDown popup = new ToolStripDropDown();
+			popup.AutoSize = false;
+			popup.Padding = Padding.Empty;
+			ToolStripControlHost host = new ToolStripControlHost(content);
+			host.AutoSize = false;
+			host.Margin = Padding.Empty;
+			host.Padding = Padding.Empty;
+			host.Size = content.Size;
+			popup.Items.Add(host);
+			popup.Size = content.Size;
+			popup.Closed += closed;
+			popup.Show(screenLocation);
+			return popup;
+		}
+
+		/// <summary>
+		/// Closes a popup opened by Show without calling its closed handler, and frees it; the control it
+		/// held is kept.
+		/// </summary>
+		internal static void Close(ToolStripDropDown popup, ToolStripDropDownClosedEventHandler closed)
+		{
+			if (popup == null)
+				return;
+			popup.Closed -= closed;
+			popup.Close();
+			popup.Items.Clear();
+			popup.Dispose();
+		}
+	}
+}
