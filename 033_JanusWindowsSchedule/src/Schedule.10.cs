@@ -16,6 +16,13 @@ namespace Janus.Windows.Schedule
         internal void ResetViews(bool notify)
         {
             _allowPaint = true;
+            // The owners shown as columns: the visible ones, in order.
+            jk.Clear();
+            foreach (ScheduleAppointmentOwner owner in owners)
+            {
+                if (owner.Visible)
+                    jk.Add(owner);
+            }
             // Set the default owner appointment.
             if (owners.Count > 0)
             {

@@ -270,6 +270,36 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(2).AddHours(9), Day.AddDays(3).AddHours(15) }, DrawnStarts(schedule, "Daily").ToArray());
 		}
 
+		[Fact]
+		public void EachOwnersAppointmentsArePlacedInTheOwnersOwnColumn()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			schedule.MultiOwner = true;
+			ScheduleAppointment anne = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Anne's");
+			anne.Owner = "anne";
+			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
+			bob.Owner = "bob";
+			schedule.Appointments.Add(anne);
+			schedule.Appointments.Add(bob);
+			schedule.Refresh();
+			Pump();
+			Dictionary<object, Rectangle> columns = new Dictionary<object, Rectangle>();
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				ScheduleAppointmentOwner owner = (ScheduleAppointmentOwner)day.GetType().GetProperty("Owner").GetValue(day, null);
+				columns[owner.Value] = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
+			}
+			Assert.Equal(2, columns.Count);
+			Assert.True(columns["anne"].Right <= columns["bob"].Left);
+			// Each appointment lies over its owner's column.
+			Rectangle anneBounds = DrawnBounds(schedule, anne);
+			Rectangle bobBounds = DrawnBounds(schedule, bob);
+			Assert.True(columns["anne"].Contains(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top), anneBounds + " in " + columns["anne"]);
+			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
