@@ -12,6 +12,7 @@ using Janus.Windows.Common.Layouts;
 using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
+using Janus.Web.GridEX.EditControls.Design;
 
 namespace Janus.Web.GridEX
 {

@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX
 	using Janus.Windows.Common.Layouts;
 
 	[
-	ControlBuilder(typeof(CustomGroupControlBuilder))
+	ControlBuilder(typeof(JNSY))
 	]
 	public class GridEXCustomGroup
 		: JanusCustomGroupBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager {

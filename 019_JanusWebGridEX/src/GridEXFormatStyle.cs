@@ -1947,6 +1947,12 @@ namespace Janus.Web.GridEX
             }
         }
 
+        // The name of the owner's style this style sets, given by the tag it was parsed from.
+        internal string StyleName
+        {
+            get { return this._NamingProperty; }
+        }
+
         internal bool IsOwnedByCollection()
         {
             // True only when the owner is an instance of GridEXFormatStyleCollection; a null owner

@@ -162,5 +162,30 @@ namespace Janus.Web.GridEX
 			}
 		}
 		#endregion
+
+		// Lays a style parsed from the table's markup over the table's style its tag names.
+		private void SetFormatStyle( GridEXFormatStyle formatStyle )
+		{
+			GridEXFormatStyle target = null;
+			switch ( formatStyle.StyleName )
+			{
+				case "AlternatingRowFormatStyle": target = this.AlternatingRowFormatStyle; break;
+				case "GroupByBoxInfoFormatStyle": target = this.GroupByBoxInfoFormatStyle; break;
+				case "GroupIndentFormatStyle": target = this.GroupIndentFormatStyle; break;
+				case "GroupRowFormatStyle": target = this.GroupRowFormatStyle; break;
+				case "GroupRowIndentJunctionFormatStyle": target = this.GroupRowIndentJunctionFormatStyle; break;
+				case "GroupTotalRowFormatStyle": target = this.GroupTotalRowFormatStyle; break;
+				case "HeaderFormatStyle": target = this.HeaderFormatStyle; break;
+				case "NewRowFormatStyle": target = this.NewRowFormatStyle; break;
+				case "PreviewRowFormatStyle": target = this.PreviewRowFormatStyle; break;
+				case "RowFormatStyle": target = this.RowFormatStyle; break;
+				case "RowHotFormatStyle": target = this.RowHotFormatStyle; break;
+				case "RowPressedFormatStyle": target = this.RowPressedFormatStyle; break;
+				case "TableHeaderFormatStyle": target = this.TableHeaderFormatStyle; break;
+				case "TotalRowFormatStyle": target = this.TotalRowFormatStyle; break;
+			}
+			if ( target != null )
+				target.MergeWith( formatStyle );
+		}
 	}
 }
