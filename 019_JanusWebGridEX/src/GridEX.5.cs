@@ -424,11 +424,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return EnumMapper.Convert(this.aeq.GroupMode);
+        return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.aeq.GroupMode);
       }
       set
       {
-        this.aeq.GroupMode = EnumMapper.Convert(value);
+        this.aeq.GroupMode = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
         if (this.GroupMode != GroupMode.Expanded)
           this.ViewState[TextDecoder.Decode("ᒰᓛᓘᓞᓙᒶᓘᓍᓎ")] = this.GroupMode;
         else
@@ -443,11 +443,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return EnumMapper.Convert(this.aeq.GroupTotalRows);
+        return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.aeq.GroupTotalRows);
       }
       set
       {
-        this.aeq.GroupTotalRows = EnumMapper.Convert(value);
+        this.aeq.GroupTotalRows = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
         if (this.GroupTotals != GroupTotals.Never)
           this.ViewState[TextDecoder.Decode("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᓜ")] = this.GroupTotals;
         else
@@ -699,11 +699,11 @@ namespace Janus.Web.GridEX
     {
       get
       {
-        return EnumMapper.Convert(this.aeq.NewRowPosition);
+        return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.aeq.NewRowPosition);
       }
       set
       {
-        this.aeq.NewRowPosition = EnumMapper.Convert(value);
+        this.aeq.NewRowPosition = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
         if (this.NewRowPosition != NewRowPosition.TopRow)
           this.ViewState[TextDecoder.Decode("ᒷᓎᓠᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")] = this.NewRowPosition;
         else

@@ -479,11 +479,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return PublicEnumMapper.Map(BaseCompareTarget);
+				return JNSV.ConvertOut(BaseCompareTarget);
 			}
 			set
 			{
-                BaseCompareTarget = PublicEnumMapper.Map(value);
+                BaseCompareTarget = JNSV.ConvertIn(value);
 
 				if (CompareTarget != ColumnCompareTarget.Value)
 				{
@@ -506,11 +506,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return PublicEnumMapper.Map(BaseFormatMode);
+                return JNSV.ConvertOut(BaseFormatMode);
             }
             set
             {
-                BaseFormatMode = PublicEnumMapper.Map(value);
+                BaseFormatMode = JNSV.ConvertIn(value);
 
                 if (this.FormatMode != FormatMode.UseDefault)
                 {

@@ -537,17 +537,17 @@ namespace Janus.Web.GridEX
           throw new ArgumentException();
         }
 
-        // When `NE.G` accepts the value, the value differs from the current target (or is
+        // When `JNSAW.ayq` accepts the value, the value differs from the current target (or is
         // Pixel(-1)) and the matrix exists, the value becomes the new target and `CalculateWidth`
         // spreads it over the sub-columns. A target of -1 makes `CalculateWidth` fall back to the
         // sum of the widths.
-        if (NE.G(value))
+        if (JNSAW.ayq(value))
         {
-          if (NE.v(value) != width || value == Unit.Pixel(-1))
+          if (JNSAW.ayr(value) != width || value == Unit.Pixel(-1))
           {
             if (columns != null)
             {
-              width = NE.v(value);
+              width = JNSAW.ayr(value);
               ValidWith = false;
               CalculateWidth();
               return;
@@ -973,9 +973,9 @@ namespace Janus.Web.GridEX
         // 80. It is never widened here.
         if (tableColumns)
         {
-          if (NE.v(column.Width) < columnWidths[col])
+          if (JNSAW.ayr(column.Width) < columnWidths[col])
           {
-            columnWidths[col] = NE.v(column.Width);
+            columnWidths[col] = JNSAW.ayr(column.Width);
           }
         }
 
@@ -1130,7 +1130,7 @@ namespace Janus.Web.GridEX
           col = columns[i, column];
           if (col != null && col.ColumnSetRow == i)
           {
-            ((IGridEXColumnDesigner) col).SetWidth(NE.v(col.Width) + delta);
+            ((IGridEXColumnDesigner) col).SetWidth(JNSAW.ayr(col.Width) + delta);
           }
         }
 
@@ -1166,7 +1166,7 @@ namespace Janus.Web.GridEX
               {
                 if(column.width == -1)
                 {
-                  widths[column.ColumnSetColumn] = NE.v(column.Width);
+                  widths[column.ColumnSetColumn] = JNSAW.ayr(column.Width);
                 }
                 else
                 {
@@ -1798,7 +1798,7 @@ namespace Janus.Web.GridEX
     {
       if (this.stateBag != null)
       {
-        NE.SetDirty(this.stateBag);
+        JNSAW.a(this.stateBag);
       }
 
       if (this.headerStyle != null)

@@ -796,17 +796,17 @@ namespace Janus.Web.GridEX
                 {
                     groupIndent = groupIndent == -1 ? 0 : groupIndent;
 
-                    if (UnitHelper.HasPixelValue(this.GridEX.GroupIndent) && Groups.Count > 0)
+                    if (JNSAW.ayq(this.GridEX.GroupIndent) && Groups.Count > 0)
                     {
                         if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                         {
-                            groupIndent += (Groups.Count - 1) * UnitHelper.ToPixels(this.GridEX.GroupIndent);
+                            groupIndent += (Groups.Count - 1) * JNSAW.ayr(this.GridEX.GroupIndent);
                             if (this.GridEX.RenderGroupRowsInStrictMode && this.GridEX.HasContentBody())
                                 groupIndent += Groups.Count - 1;
                         }
                         else
                         {
-                            groupIndent += Groups.Count * UnitHelper.ToPixels(this.GridEX.GroupIndent);
+                            groupIndent += Groups.Count * JNSAW.ayr(this.GridEX.GroupIndent);
                             if (this.GridEX.RenderGroupRowsInStrictMode && this.GridEX.HasContentBody())
                                 groupIndent += Groups.Count;
                         }
@@ -819,7 +819,7 @@ namespace Janus.Web.GridEX
                     if (ParentTable == null || (ParentTable != null && Groups != null && Groups.Count > 0))
                     {
                         groupIndent = groupIndent == -1 ? 0 : groupIndent;
-                        groupIndent += UnitHelper.ToPixels(this.GridEX.Indent);
+                        groupIndent += JNSAW.ayr(this.GridEX.Indent);
                     }
                 }
 
@@ -948,7 +948,7 @@ namespace Janus.Web.GridEX
             {
                 SortKeys.Add(new GridEXSortKey(column));
                 if (!column.groupByBoxWidth.IsEmpty)
-                    column.groupByBoxWidth = (Unit)(UnitHelper.ToPixels(column.groupByBoxWidth) - 16);
+                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
                 this.GridEX.InvalidateSort();
             }
             else
@@ -969,7 +969,7 @@ namespace Janus.Web.GridEX
 
 
                 if (!column.groupByBoxWidth.IsEmpty)
-                    column.groupByBoxWidth = (Unit)(UnitHelper.ToPixels(column.groupByBoxWidth) - 16);
+                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
             }
 
             if (this.GridEX.HasSelectedRows() && !this.GridEX.KeepSelectionOnSort)

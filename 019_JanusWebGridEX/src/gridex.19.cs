@@ -128,7 +128,7 @@ namespace Janus.Web.GridEX
 						try
 						{
 							sv = this.NormalizeEditValue(sv, c, true);
-							CultureInfo ci = GetCulture();
+							CultureInfo ci = CurrentCulture;
 							if (ci == null)
 								ci = Thread.CurrentThread.CurrentUICulture;
 							v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[aiy] != null, c.FormatString);
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
 							{
 								if (ue.Value.GetType() != c.Type)
 								{
-									CultureInfo ci = GetCulture();
+									CultureInfo ci = CurrentCulture;
 									if (ci == null)
 										ci = Thread.CurrentThread.CurrentUICulture;
 									v = PropertyValue.ConvertValue(ue.Value.ToString(), c.Type, ci);
@@ -499,7 +499,7 @@ namespace Janus.Web.GridEX
                         try
                         {
                             sv = NormalizeEditValue(sv, c);
-                            CultureInfo ci = GetCulture();
+                            CultureInfo ci = CurrentCulture;
                             if (ci == null)
                                 ci = Thread.CurrentThread.CurrentUICulture;
                             v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[aiy] != null, c.FormatString);
@@ -549,7 +549,7 @@ namespace Janus.Web.GridEX
                             {
                                 if (ue.Value.GetType() != c.Type)
                                 {
-                                    CultureInfo ci = GetCulture();
+                                    CultureInfo ci = CurrentCulture;
                                     if (ci == null)
                                         ci = Thread.CurrentThread.CurrentUICulture;
 
@@ -781,7 +781,7 @@ namespace Janus.Web.GridEX
                         try
                         {
                             sv = NormalizeEditValue(sv, c);
-                            CultureInfo ci = GetCulture();
+                            CultureInfo ci = CurrentCulture;
                             if (ci == null)
                                 ci = Thread.CurrentThread.CurrentUICulture;
                             v = PropertyValue.ConvertValue(sv, c.Type, ci, Events[aiy] != null, c.FormatString);
@@ -826,7 +826,7 @@ namespace Janus.Web.GridEX
                             {
                                 if (ue.Value.GetType() != c.Type)
                                 {
-                                    CultureInfo ci = GetCulture();
+                                    CultureInfo ci = CurrentCulture;
                                     if (ci == null)
                                         ci = Thread.CurrentThread.CurrentUICulture;
 
