@@ -82,7 +82,7 @@ namespace Janus.Web.GridEX
         {
             GridEXLayout layout = new GridEXLayout();
             JanusLayoutReader reader = JanusLayoutReader.FromString(xmlString);
-            PropertyValue prop = reader[JanusLayoutWriter.LayoutRootName];
+            PropertyValue prop = reader[JanusLayoutSerializationConstants.LayoutElementKey];
             if (prop == null)
             {
                 throw new ArgumentException("String is not a valid layout.");
@@ -103,7 +103,7 @@ namespace Janus.Web.GridEX
             XmlDocument document = new XmlDocument();
             document.Load(xmlReader);
             JanusLayoutReader reader = JanusLayoutReader.FromParentNode(document);
-            PropertyValue prop = reader[JanusLayoutWriter.LayoutRootName];
+            PropertyValue prop = reader[JanusLayoutSerializationConstants.LayoutElementKey];
             if (prop == null)
             {
                 throw new ArgumentException("String is not a valid layout.");
@@ -644,7 +644,7 @@ namespace Janus.Web.GridEX
         /// <returns>A string representing the Xml format of the layout definition.</returns>
         public string GetXmlString()
         {
-            PropertyValue value = new PropertyValue(JanusLayoutWriter.LayoutRootName, this);
+            PropertyValue value = new PropertyValue(JanusLayoutSerializationConstants.LayoutElementKey, this);
             value.LayoutType = "Janus.Web.GridEX.GridEXLayoutCollection, Janus.Web.GridEX";
             JanusLayoutWriter writer = new JanusLayoutWriter(value, false);
             return writer.ToString();
@@ -656,7 +656,7 @@ namespace Janus.Web.GridEX
         /// <param name="stream">The stream where the xml layout is going to be saved.</param>
         public void Save(Stream stream)
         {
-            PropertyValue value = new PropertyValue(JanusLayoutWriter.LayoutRootName, this);
+            PropertyValue value = new PropertyValue(JanusLayoutSerializationConstants.LayoutElementKey, this);
             value.LayoutType = "Janus.Web.GridEX.GridEXLayoutCollection, Janus.Web.GridEX";
             JanusLayoutWriter writer = new JanusLayoutWriter(value, true);
             writer.FillStream(stream);
@@ -668,7 +668,7 @@ namespace Janus.Web.GridEX
         /// <param name="xmlWriter">The instance of an object that implements the interface XmlWriter where the Xml must be written to.</param>
         public void Save(XmlWriter xmlWriter)
         {
-            PropertyValue value = new PropertyValue(JanusLayoutWriter.LayoutRootName, this);
+            PropertyValue value = new PropertyValue(JanusLayoutSerializationConstants.LayoutElementKey, this);
             value.LayoutType = "Janus.Web.GridEX.GridEXLayoutCollection, Janus.Web.GridEX";
             JanusLayoutWriter writer = new JanusLayoutWriter(value, false);
             xmlWriter.WriteRaw(writer.ToString());
@@ -782,13 +782,13 @@ namespace Janus.Web.GridEX
         private void LoadFromStream(Stream stream)
         {
             JanusLayoutReader reader = JanusLayoutReader.FromStream(stream);
-            PropertyValue prop = reader[JanusLayoutWriter.LayoutRootName];
+            PropertyValue prop = reader[JanusLayoutSerializationConstants.LayoutElementKey];
             if (prop == null)
             {
                 throw new ArgumentException("The stream doesn't contain a valid layout");
             }
 
-            reader.DeserializeObject(JanusLayoutWriter.LayoutRootName, this);
+            reader.DeserializeObject(JanusLayoutSerializationConstants.LayoutElementKey, this);
         }
 
         internal void CreateIncrementalLayout()
