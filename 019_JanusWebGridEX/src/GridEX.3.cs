@@ -304,30 +304,10 @@ using Janus.Windows.Common.Layouts;
             return this.CallBackLoadingImage;
         }
 
-        internal string GetLoadingTemplate()
-        {
-            return HttpUtility.HtmlEncode(string.Format(this.afb, this.BuiltInTexts[GridEXBuiltInText.CallBackLoadingText], this.GetCallBackLoadingImageUrl()));
-        }
 
-        internal string GetBlankTemplate()
-        {
-            return HttpUtility.HtmlEncode(string.Format(this.afb, "\n\n\n\n\n\n", this.GetCallBackLoadingImageUrl()));
-        }
 
-        internal string GetFilteringTemplate()
-        {
-            return HttpUtility.HtmlEncode(string.Format(this.afb, this.BuiltInTexts[GridEXBuiltInText.CallBackFilteringText], this.GetCallBackLoadingImageUrl()));
-        }
 
-        internal string GetUpdatingTemplate()
-        {
-            return HttpUtility.HtmlEncode(string.Format(this.afb, this.BuiltInTexts[GridEXBuiltInText.CallBackUpdatingText], this.GetCallBackLoadingImageUrl()));
-        }
 
-        internal string GetProcessingTemplate()
-        {
-            return HttpUtility.HtmlEncode(string.Format(this.afb, this.BuiltInTexts[GridEXBuiltInText.CallBackProcessingText], this.GetCallBackLoadingImageUrl()));
-        }
 
         [Description("Gets or sets a value that indicates which tool tip to use in cells."), DefaultValue(CellToolTip.UseCellToolTipText)]
         public CellToolTip CellToolTip
@@ -551,21 +531,6 @@ using Janus.Windows.Common.Layouts;
             }
         }
 
-        internal string GetDropDownButtonImageUrl()
-        {
-            if (string.IsNullOrEmpty(this.aff))
-            {
-                if (string.IsNullOrEmpty(this.DropDownButtonImage))
-                {
-                    this.aff = this.ResolveClientUrl(GridEX.aen);
-                }
-                else
-                {
-                    this.aff = this.DropDownButtonImage;
-                }
-            }
-            return this.aff;
-        }
 
         [DefaultValue(""), Category("Images"), Description("Gets or sets a value containing the image to use as a hot dropdown button indicator. "), Editor(typeof(ImageUrlEditor), typeof(UITypeEditor))]
         public string DropDownButtonHotImage

@@ -21,18 +21,6 @@ namespace Janus.Web.GridEX
 	/// </summary>
 	public partial class GridEXColumn : JanusFieldBase, IJanusXmlLayoutsSupport, IGridEXColumnDesigner
 	{
-		internal string GetFilterEditorName()
-		{
-			if (this.FilterEditType == FilterEditType.Combo)
-			{
-				return string.Format(StringTable.Decode("ᓏᓒᓕᓝᓎᓛᓈᓌᓘᓖᓋᓘᓈᓤᒙᓦ"), GetClientKey());
-			}
-			if (this.FilterEditType == FilterEditType.DropDownList)
-			{
-				return string.Format(StringTable.Decode("ᓏᓒᓕᓝᓎᓛᓈᓕᓒᓜᓝᓈᓤᒙᓦ"), GetClientKey());
-			}
-			return string.Empty;
-		}
 
 		/// <summary>
 		/// Gets or sets a value indicating whether the column can be grouped by the user.
@@ -233,10 +221,6 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal CellToolTip getCellToolTip()
-        {
-            return (this.CellToolTip == CellToolTip.Default) ? this.Table.getCellToolTip() : this.CellToolTip;
-        }
 
         /// <summary>
         /// Get or sets the text to display in tool tips for cells that belong to the column.
@@ -256,15 +240,6 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal string getColToolTipText()
-        {
-            if (this.CellToolTip == CellToolTip.Default)
-                return this.Table.getTableToolTipText();
-            else if (this.CellToolTip == CellToolTip.UseCellToolTipText)
-                return this.CellToolTipText;
-            else
-                return string.Empty;
-        }
 
 		/// <summary>
 		/// Indicates whether the control modifies the case of characters as they are typed.

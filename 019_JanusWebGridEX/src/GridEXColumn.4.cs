@@ -849,68 +849,6 @@ namespace Janus.Web.GridEX
             return this.GetImageUri(cellValue, row, true);
         }
 
-        /// <summary>
-        /// Gets the Uri of an image to display in the cell.
-        /// </summary>
-        internal string GetImageUri(object cellValue, GridEXRow row, bool searchForValueInCell)
-        {
-            string uri = string.Empty;
-
-            // Looks for the image in this order: the matching value-list item when the list
-            // replaces values, otherwise the drop-down. If that gives nothing, it tries the
-            // ImageDataMember field of the data row, then ImageFormatString, then the fixed Image,
-            // and finally the cell text itself when searchForValueInCell is true.
-            if (this.HasValueList && this.ValueList != null && this.ValueList.ReplaceValues)
-            {
-                GridEXValueListItem item = this.ValueList[cellValue];
-                if (item != null)
-                {
-                    uri = item.Image;
-                }
-            }
-            else if (DropDown != null)
-            {
-                uri = DropDown.GetImage(cellValue);
-            }
-
-            // A value-list item that exists but has no image also falls through to these sources.
-            if (string.IsNullOrEmpty(uri))
-            {
-                if (!string.IsNullOrEmpty(this.ImageDataMember))
-                {
-                    if (row.DataRow != null)
-                    {
-                        object value = row.DataGetValue(this.ImageDataMember);
-                        if (!JNSBQ.IsNull(value))
-                        {
-                            uri = JNSBQ.ConvertToString(value);
-                        }
-                    }
-                }
-                else if (!string.IsNullOrEmpty(this.ImageFormatString))
-                {
-                    if (!JNSBQ.IsNull(cellValue))
-                    {
-                        // The cell text fills the format placeholder, so a pattern ~/img/{0}.gif
-                        // with the value 3 gives ~/img/3.gif.
-                        uri = string.Format(this.ImageFormatString, JNSBQ.ConvertToString(cellValue));
-                    }
-                }
-                else if (!string.IsNullOrEmpty(this.Image))
-                {
-                    uri = this.Image;
-                }
-                else if (searchForValueInCell)
-                {
-                    if (!JNSBQ.IsNull(cellValue))
-                    {
-                        uri = JNSBQ.ConvertToString(cellValue);
-                    }
-                }
-            }
-
-            return uri;
-        }
 
         /// <summary>
         /// Gets the textual representation of cellValue depending on whether a DropDown is set. 
@@ -1023,55 +961,6 @@ namespace Janus.Web.GridEX
 			((IGridEXColumnDesigner)this).SetWidth(Unit.Pixel(width));
 		}
 
-		private void AddHeaderAttributes(HtmlTextWriter writer, int colIndex)
-		{
-			// write headerStyle attributes
-			if (columnSet != null)
-			{				
-				// Span and height attributes apply only when columnSet is set; HtmlTextWriter queues them
-				// for the next tag the caller opens, so this must run before RenderBeginTag.
-				if (RowSpan > 1)
-				{
-                    writer.AddAttribute(HtmlTextWriterAttribute.Rowspan, RowSpan.ToString());
-                    writer.AddAttribute(HtmlTextWriterAttribute.Height, "100%");
-				}
-				if (ColSpan > 1)
-				{
-                    writer.AddAttribute(HtmlTextWriterAttribute.Colspan, ColSpan.ToString());
-				}
-				// A column at the set's last column-set position gets full height unless that
-				// position is the set's final column, for example position 1 in a set of three
-				// columns.
-				if ((ColumnSet.LastColumnSetPosition == ColumnSetColumn) &&
-					(ColumnSet.LastColumnSetPosition != ColumnSet.ColumnCount - 1)
-					)
-				{
-					writer.AddAttribute("style", "height:100%");
-				}
-			}
-			if (colIndex >= 0)
-			{
-                // A negative colIndex leaves out the c attribute.
-                writer.AddAttribute("c", colIndex.ToString());
-			}
-			// Hidden columns, non-sizable columns, and columns that columnSet reports as not resizable
-			// are marked with colStyle cantuser.
-			if (!Visible || !AllowSize || (columnSet != null && !columnSet.CanResizeColumns(this)))
-			{
-                writer.AddAttribute("colStyle", "cantuser");
-			}
-			if (HeaderToolTip.Length > 0)
-			{
-				writer.AddAttribute(HtmlTextWriterAttribute.Title, HeaderToolTip);
-            }
-
-            // GridEX is dereferenced here, so the column must be attached to a table with a grid
-            // before rendering.
-            if (this.GridEX.IsDesignMode)
-            {
-                writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, "lightyellow");
-            }
-		}
 
 		private string GetPostBackClientHyperlink(string id)
 		{
@@ -1100,53 +989,7 @@ namespace Janus.Web.GridEX
             return string.Empty;
 		}
 
-        internal int ActualWidth(bool isFirstInSet)
-		{
-			int value = 0;
-			if (Visible)
-			{
-				// Hidden columns count as zero; a visible 100-pixel column that is first in its
-				// set gets 118 when the table uses design header mode with expandable preview
-				// rows.
-				value = Width.GetWidth();
-				if (isFirstInSet && (Table.DesignHeaderMode == InheritableBoolean.True) &&
-                    Table.PreviewRow && Table.ExpandablePreviewRows)
-				{
-                    value += 18;
-				}
-			}
-			return value;
-		}
 
-		internal int ActualWidth(int currentWidth, bool isFirstColumn)
-		{
-			int value = 0;
-			// A currentWidth of -1 means nothing has been accumulated yet; with a running 50 and a
-			// fixed 80 the result is 130, and with a non-fixed width it stays 50.
-			if (currentWidth != -1)
-			{
-				value = currentWidth;
-				if (Width.ParseFixedUnit())
-				{
-					value += Width.GetWidth();
-				}
-			}
-			else if (isFirstColumn && (Table.DesignHeaderMode == InheritableBoolean.False))
-			{
-				// For the first column of a table whose DesignHeaderMode is False, a fixed 80
-				// gives 98, while a non-fixed width gives 0.
-				if (Width.ParseFixedUnit())
-				{
-					value += Width.GetWidth();
-                    value += 18;
-				}
-			}
-			else
-			{
-				value = Width.GetWidth();
-			}
-			return value;
-		}
 
         
         internal static int ActualWidth(int currentWidth, int width, bool isFirstColumn, 
@@ -1171,71 +1014,5 @@ namespace Janus.Web.GridEX
             return value;
         }
 
-        /// <summary>
-        /// Renders the style attribute "width"
-        /// </summary>
-		private void AddHeaderStyleAttributes(HtmlTextWriter writer, int currentWidth, bool colRowAlignOffset)
-		{
-            int value;
-            // A width is written when a running width is given or kv is set; the base is
-            // currentWidth (or 0) plus either the fixed Width or the column set's width for this
-            // column's set column.
-            if (currentWidth != -1 || kv)
-			{
-                value = 0;
-
-				if (currentWidth != -1)
-					value = currentWidth;
-
-				if ((ColumnSet == null) &&  Width.ParseFixedUnit())
-				{
-					value += (int ) Width.Value;
-				}
-				else if (ColumnSet != null)
-				{
-					value += ColumnSet.GetColumnWidth(ColumnSetColumn);
-				}
-
-				// Columns that show a sort or group indicator lose 16 pixels, and 2 or 3 more when
-				// they are the first visible column; for example, kv set, no running width, a
-				// fixed 100, sorted and first visible gives 100 - 16 - 2 = 82.
-				if ( IsGrouped || IsSorted || this.SortIndicator != SortIndicator.None )
-				{
-					value -= 16;
-                    if (ColumnSet != null && this.ParentColumns.GetFirstVisibleColumnPosition() == Position)
-					{
-						value -= 2;
-					} 
-					else if (this.ParentColumns.GetFirstVisibleColumnPosition() == Position)
-					{
-						if (kv)
-						{
-							value -= 2;
-						}
-						else
-						{
-							value -= 3;
-						}
-					}
-				}
-
-				// ku is cleared whenever a width is written.
-				ku = false;
-                writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(value).ToString());
-			}
-			else if (colRowAlignOffset && (Table.DesignHeaderMode == InheritableBoolean.False) && Width.ParseFixedUnit())
-			{
-				Unit w = Width;
-                // Without a running width, a fixed-width column in a table whose DesignHeaderMode
-                // is False gets 18 extra pixels when colRowAlignOffset is true, so 100 becomes
-                // 118.
-                int intWidth = (int) w.Value + 18;
-
-				ku = false;
-                writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(intWidth).ToString());
-			}
-			// kv is cleared on every call, so it affects only a single header write.
-			kv = false;
-		}
 	}
 }

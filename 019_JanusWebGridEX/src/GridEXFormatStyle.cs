@@ -5102,55 +5102,5 @@ namespace Janus.Web.GridEX
             return 0;
         }
 
-        internal static int GetAppearanceCellAmount(GridEXFormatStyle formatStyle, GridEXCell cell) 
-        {
-            // Framed appearances always add 1. Otherwise the result depends on grid lines. For a
-            // visible preview row it is 1 only with Vertical or Both lines and a border-left-color
-            // entry in the cell style attributes. For a column without a ColumnSet it is 1
-            // whenever that entry exists, and inside a ColumnSet it also needs Vertical or Both
-            // lines.
-            switch (formatStyle.Appearance)
-            {
-                case Appearance.Sunken:
-                case Appearance.SunkenLight:
-                case Appearance.Raised:
-                case Appearance.RaisedLight:
-                    return 1;
-
-                default:                    
-                    if (cell.Column.Table.PreviewRow && cell.Row.PreviewRowVisible)
-                    {
-                        switch (cell.Column.Table.GetGridLinesToRender())
-                        {
-                            case GridLines.Vertical :
-                            case GridLines.Both :
-                                if (cell.Row.Table.GetGridLinesToRender().GetCellStyleAttributes()["border-left-color"] != null)
-                                {
-                                    return 1;                        
-                                }
-                                break;
-                        }                        
-                    }
-                    else
-                    {
-                        if (cell.Column.ColumnSet == null)
-                        {
-                            if (cell.Row.Table.GetGridLinesToRender().GetCellStyleAttributes()["border-left-color"] != null)
-                            {
-                                return 1;
-                            }
-                        }
-                        else 
-                        {
-                            if ((cell.Row.Table.GetGridLinesToRender() == GridLines.Vertical || cell.Row.Table.GetGridLinesToRender() == GridLines.Both) && (cell.Row.Table.GetGridLinesToRender().GetCellStyleAttributes()["border-left-color"] != null))
-                            {
-                                return 1;                        
-                            }
-                        }
-                    }
-                    break;
-            }
-            return 0;        
-        }
     }
 }

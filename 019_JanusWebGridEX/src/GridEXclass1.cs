@@ -45,22 +45,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal bool IsRightToLeft()
-		{
-			if (RightToLeft)
-				return true;
-
-			if (IsDropDownList)
-			{
-				GridEXDropDown dropDown = (GridEXDropDown) this;
-				if (dropDown.GridEX != null)
-					return dropDown.GridEX.RightToLeft;
-				else
-					return dropDown.BindingControl.RightToLeft;
-			}
-
-			return false;
-		}
 
 		#endregion
 		// ROOT TABLE
@@ -601,28 +585,11 @@ namespace Janus.Web.GridEX
 			return false;
 		}
 
-		internal bool RootTableHasChildTables()
-		{
-			return (RootTable != null && RootTable.HasChildTables());
-		}
 
-		internal bool AnyTableHasChildTables()
-		{
-			foreach (GridEXTable t in Tables)
-			{
-				if (t.HasChildTables())
-					return true;
-			}
-			return false;
-		}
 		#endregion
 
 		#region Private Methods
 
-		internal JNSI TabOp()
-		{
-			return adh;
-		}
 
 		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
@@ -725,56 +692,8 @@ namespace Janus.Web.GridEX
 
 		}
 
-		internal JanusRow[] GetVisibleChildRows(JanusRow parent, JanusTableBase table)
-		{
-			if (parent.ChildrenLoaded)
-			{
-				ArrayList tmp = new ArrayList();
-				JanusRow[] all = AllRows;
 
-				JanusRow[] childs = parent.GetDataRows(table);
-				foreach (JanusRow r in childs)
-				{
-					if (Array.IndexOf(all, r) != -1)
-						tmp.Add(r);
-				}
-
-				return (JanusRow[]) tmp.ToArray(typeof(JanusRow));
-			}
-			else
-				return new JanusRow[0];
-
-		}
-
-		internal JanusRow[] GetTableRows(JanusTableBase table)
-		{
-			ArrayList tmp = new ArrayList();
-			JanusRow[] all = AllRows;
-
-			foreach (JanusRow r in all)
-			{
-				if (r is JanusDataRow && r.Table is GridEXTable && r.Table == table)
-					tmp.Add(r);
-			}
-
-			return (JanusRow[]) tmp.ToArray(typeof(JanusRow));
-			
-		}
 		
-		internal JanusRow[] GetCheckedTableRows(JanusTableBase table)
-		{
-			ArrayList tmp = new ArrayList();
-
-			JanusRow[] all = AllRows;
-			
-			foreach (JanusRow r in all)
-			{
-				if (r is JanusDataRow && r.Table is GridEXTable && r.Table == table && r.IsChecked)
-					tmp.Add(r);
-			}
-
-			return (JanusRow[]) tmp.ToArray(typeof(JanusRow));
-		}
 
 		internal JanusRow[] GetCheckedChildRows(JanusRow parent, JanusTableBase table)
 		{
@@ -823,10 +742,6 @@ namespace Janus.Web.GridEX
 			return ToGridEXRows(groupRows);
 		}
 		
-		internal JanusRow[] GetGroupDataRows(GridEXTable table, GridEXGroup group)
-		{
-			return (JanusRow[]) aeq.GetRows(table as JanusTableBase, group as JanusGroupBase).ToArray(typeof(JanusRow));
-		}
 
 		internal GridEXRow[] GetTableGridEXRows(GridEXTable table)
 		{
