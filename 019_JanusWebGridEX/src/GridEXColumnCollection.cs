@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Summary description for GridEXColumnCollection.
 	/// </summary>
-	public class GridEXColumnCollection : JanusFieldCollectionBase, IJanusXmlLayoutsSupport, IStateManager
+	public partial class GridEXColumnCollection : JanusFieldCollectionBase, IJanusXmlLayoutsSupport, IStateManager
 	{		
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		#region Private members

@@ -1,5 +1,5 @@
-// Members of the row that its renderers and style classes read: its alternate flag, its style class, the reset of
-// that class.
+// Members of the row that its renderers, cells and style classes read: its alternate flag, its style class and the
+// reset of that class, its data row and the values in it.
 using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX
@@ -24,6 +24,27 @@ namespace Janus.Web.GridEX
 		internal bool IsNewRow
 		{
 			get { return this.RowType == RowType.NewRecord; }
+		}
+
+		/// <summary>
+		/// The data row the grid row shows.
+		/// </summary>
+		internal Janus.Data.JanusRow DataRow
+		{
+			get { return this.logicalRow; }
+		}
+
+		/// <summary>
+		/// The column's value in the data row, as the data source holds it.
+		/// </summary>
+		internal object GetRawData(GridEXColumn column)
+		{
+			return column.GetValue(this.logicalRow);
+		}
+
+		internal object GetDataRowProp(string dataMember)
+		{
+			return this.GetValue(dataMember);
 		}
 	}
 }
