@@ -98,5 +98,24 @@ namespace Janus.Web.GridEX
 		{
 			return this.VisualStyle == VisualStyle.Standard;
 		}
+
+		/// <summary>
+		/// A visible column of one of the grid's tables wraps its text, so the cells nest their content in a
+		/// wrapping block and no cell cuts its text with an ellipsis.
+		/// </summary>
+		internal bool WantsColumnWordWrap()
+		{
+			foreach (GridEXTable table in this.Tables)
+			{
+				foreach (GridEXColumn column in table.Columns)
+				{
+					if (column.Visible && column.WordWrap)
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
 	}
 }
