@@ -257,10 +257,10 @@ namespace Janus.Web.GridEX
 				((IStateManager)this._scrollBars).TrackViewState();
 			if(this._pageNavigatorSettings != null)
 				((IStateManager)this._pageNavigatorSettings).TrackViewState();
-			if(this._builtInTexts != null)
-				((IStateManager)this._builtInTexts).TrackViewState();
-			if(this._schemeItems != null)
-				((IStateManager)this._schemeItems).TrackViewState();
+			if(this.afp != null)
+				((IStateManager)this.afp).TrackViewState();
+			if(this.afm != null)
+				((IStateManager)this.afm).TrackViewState();
 			if(this.__standartStylesCacheInfo != null)
 				this.__standartStylesCacheInfo.TrackViewState();
 			if(this._unboundColumnCollection != null)
@@ -278,7 +278,7 @@ namespace Janus.Web.GridEX
 					GridEXPageNavigatorPanel myPanel = navigators[i];
 					if(myPanel is GridEXPageNavigatorPageSelectorSliderPanel && myPanel.Visible)
 					{
-						int positionIndex = myPanel.SortOrder;
+						int positionIndex = myPanel.Index;
 						if(positionIndex == -1) positionIndex = 0;
 						writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}__slideseclectortemplate_{1}", this.ClientID, positionIndex));
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "absolute");

@@ -47,11 +47,11 @@ namespace Janus.Web.GridEX
 								{
 									if (cell.DataChanged)
 									{
-										cell.Column.a(row.a(), cell.Value);
+										cell.Column.SetValue(row.a(), cell.Value);
 									}
 									else if (row.RowType == RowType.NewRecord && cell.Column.DefaultValue != null)
 									{
-										cell.Column.a(row.a(), cell.Column.DefaultValue);
+										cell.Column.SetValue(row.a(), cell.Column.DefaultValue);
 									}
 								}
 							}
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
 				}
 				catch
 				{
-					if (v())
+					if (IsDesignMode())
 					{
 						if (afd != null)
 							return afd;
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX
 				}
 				catch
 				{
-					if (v())
+					if (IsDesignMode())
 					{
 						if (afd != null)
 							return afd;
@@ -448,7 +448,7 @@ namespace Janus.Web.GridEX
 			if (PagingMode == PagingMode.AllRows)
 			{
 				int rowsInPage = 0;
-				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", d());
+				PageNavigatorSettings.InternalSetPageData("RowsCount", d());
 				if (RepeatBrokenHierarchy && rows != null)
 				{
 					int firstIndex = 0, current = -1, counter = 0;
@@ -889,7 +889,7 @@ namespace Janus.Web.GridEX
 					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).rowPosition, rangeRowCount));
 					pageCount++;
 				}
-				PageNavigatorSettings.InternalSetPageData("NumberOfRowsInResult", totalRows);
+				PageNavigatorSettings.InternalSetPageData("RowsCount", totalRows);
 				return pageCount;
 			}
 			else

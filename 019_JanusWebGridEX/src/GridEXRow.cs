@@ -1145,7 +1145,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return this.Table.a();
+				return this.Table.GetJNSAI();
 			}
 		}
 
@@ -2432,7 +2432,7 @@ namespace Janus.Web.GridEX
 						return column.DefaultValue;
 					}
 
-					return column.b(this.logicalRow);
+					return column.GetValue(this.logicalRow);
 				}
 
 				// This is the row inside the EditForm design time, should return the default value of the new row.
@@ -2445,7 +2445,7 @@ namespace Janus.Web.GridEX
 				// otherwise null.
 				if (column == null)
 					return null;
-				return column.b(this.logicalRow);
+				return column.GetValue(this.logicalRow);
 			}
 			else
 			{
@@ -3360,7 +3360,7 @@ namespace Janus.Web.GridEX
 		{
 			// Adds the current style class's attributes, so a style class must already be
 			// assigned.
-			this.styleClass.a().AddAttributesToRender(output);
+			this.styleClass.StyleSheet.AddAttributesToRender(output);
 		}
 
 		void JNSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
@@ -3403,15 +3403,15 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle formatStyle = null;
 				// First check to see if the StyleClass is the RowStyle class
-				if (this.styleClass.a() == StyleType.Row)
+				if (this.styleClass.StyleType == StyleType.Row)
 				{
 					// When the class is a Row class owned by the row, the condition is merged into
 					// it directly. The selected class's style is then rebuilt from the condition
 					// style combined with the previous selected style through a(…, false).
-					this.styleClass.a().MergeWith(this.conditionStyle);
+					this.styleClass.StyleSheet.MergeWith(this.conditionStyle);
 
 					formatStyle = new GridEXFormatStyle(this.conditionStyle);
-					formatStyle.a(this.selectedStyleClass.a(), false);
+					formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 					this.selectedStyleClass.a(formatStyle);
 				}
 				else
@@ -3427,7 +3427,7 @@ namespace Janus.Web.GridEX
 					{
 						// A Row class that is being replaced is handed to the style manager's beo
 						// before the new condition class is registered.
-						if (oldStyleClass != null && oldStyleClass.a() == StyleType.Row)
+						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
 							this.StyleManager.a().beo(oldStyleClass);
 						}
@@ -3468,7 +3468,7 @@ namespace Janus.Web.GridEX
 						{
 							if (!this.styleClass.IsCustomClass)
 							{
-								this.styleClass.a().apf = (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
+								this.styleClass.StyleSheet.apf = (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
 								this.styleClass.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓛᓘᓠᓌᓘᓗᓍᓒᓝᓒᓘᓗᓌᓑᓒᓕᓍᓤᒚᓦ"), this.Table.e(), index.ToString());
 							}
 							else
@@ -3478,12 +3478,12 @@ namespace Janus.Web.GridEX
 						}
 
 						// Check now if the selected style derives from this style
-						if (!this.selectedStyleClass.a().Z())
+						if (!this.selectedStyleClass.StyleSheet.Z())
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
-							formatStyle.a(this.selectedStyleClass.a(), false);
+							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 							this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
-							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.a());
+							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 							if (!this.GridEX.b())
 							{
 								this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
@@ -3493,15 +3493,15 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (oldStyleClass != null && oldStyleClass.a() == StyleType.Row)
+						if (oldStyleClass != null && oldStyleClass.StyleType == StyleType.Row)
 						{
 							this.StyleManager.a().beo(oldStyleClass);
 						}
 
-						if (!this.selectedStyleClass.a().Z())
+						if (!this.selectedStyleClass.StyleSheet.Z())
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
-							formatStyle.a(this.selectedStyleClass.a(), false);
+							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 
 							// Among registered selected classes with the same style, the first
 							// whose name contains this class name is reused, so the selected
@@ -3520,7 +3520,7 @@ namespace Janus.Web.GridEX
 							if (this.selectedStyleClass == null)
 							{
 								this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
-								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.a());
+								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 								if (!this.GridEX.b())
 								{
 									this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
@@ -3570,7 +3570,7 @@ namespace Janus.Web.GridEX
 				// then each condition is merged into it.
 				if (this.conditionStyle == null)
 				{
-					this.conditionStyle = new GridEXFormatStyle(this.styleClass.a());
+					this.conditionStyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
 				}
 
 				if (merge)
@@ -3891,12 +3891,12 @@ namespace Janus.Web.GridEX
 
 		void JNSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
 		{
-			// Writes CSS only for a SelectedRow class and only while GridEX.n() is false. Shared
+			// Writes CSS only for a SelectedRow class and only while GridEX.IsCustom is false. Shared
 			// selected classes from the style manager are of this type as well, so every row using
 			// one of them writes its rule.
-			if (this.selectedStyleClass.a() == StyleType.SelectedRow)
+			if (this.selectedStyleClass.StyleType == StyleType.SelectedRow)
 			{
-				if (this.GridEX.n())
+				if (this.GridEX.IsCustom)
 				{
 					return;
 				}
@@ -3908,44 +3908,44 @@ namespace Janus.Web.GridEX
 				{
 					mainbackgroundcolor = string.Empty;
 
-					// The background text comes from ad() when GridEX.o() is true and from b(true)
+					// The background text comes from ad() when GridEX.HasDownLevelVisualStyle is true and from b(true)
 					// otherwise.
-					if (this.GridEX.o())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
-						mainbackgroundcolor = this.selectedStyleClass.a().ad();
+						mainbackgroundcolor = this.selectedStyleClass.StyleSheet.ad();
 					}
 					else
 					{
-						mainbackgroundcolor = this.selectedStyleClass.a().b(true);
+						mainbackgroundcolor = this.selectedStyleClass.StyleSheet.b(true);
 					}
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 
 					// If the style doesn't contain a background color to overwrite the one
 					// inherited from the main style, extra css definitions are applied
-					if (!this.selectedStyleClass.a().u())
+					if (!this.selectedStyleClass.StyleSheet.u())
 					{
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.a(), this.selectedStyleClass.a().ae());
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, this.selectedStyleClass.StyleSheet.ae());
 					}
 
-					// Under GridEX.o() only the header rule, a fixed rule and two derived selector
+					// Under GridEX.HasDownLevelVisualStyle only the header rule, a fixed rule and two derived selector
 					// rules are written, and the method returns before the parent and child rules.
-					if (this.GridEX.o())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						mainbackgroundcolor = global::a.asl("ᓤᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤᓦ");
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 
-						mainbackgroundcolor = global::a.asl("ᓤᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.a().BackColor) + global::a.asl("ᒤᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.a().ForeColor) + global::a.asl("ᒤᓦ");
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒬᓑᓒᓕᓍᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+						mainbackgroundcolor = global::a.asl("ᓤᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.StyleSheet.BackColor) + global::a.asl("ᒤᓌᓘᓕᓘᓛᒣ") + ColorTranslator.ToHtml(this.selectedStyleClass.StyleSheet.ForeColor) + global::a.asl("ᒤᓦ");
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒬᓑᓒᓕᓍᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒪᓌᓝᓒᓘᓗᒉᓤᒚᓦ"), this.selectedStyleClass.a(), mainbackgroundcolor);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓐᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒪᓌᓝᓒᓘᓗᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, mainbackgroundcolor);
 						return;
 					}
 
 					// Prepares a new style to define the style of the parent object
-					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
+					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.StyleSheet);
 					// The parent rule removes one border and sets padding: a fixed value when d()
-					// is false, otherwise one of three fixed values chosen by GridEX.k() and the
+					// is false, otherwise one of three fixed values chosen by GridEX.HasSchemeItems and the
 					// Outlook2003 visual style.
 					formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 
@@ -3955,7 +3955,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (this.GridEX.k())
+						if (this.GridEX.HasSchemeItems)
 						{
 							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							{
@@ -3979,7 +3979,7 @@ namespace Janus.Web.GridEX
 					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.Table.e() + global::a.asl("ᒰᒱᒳ"), formatstyle.ac());
 
 					// Prepares a new style to define the style of the child object
-					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.a());
+					formatstyle = new GridEXFormatStyle(this.selectedStyleClass.StyleSheet);
 					// The child rule removes one border, sets text alignment when GridEX.RightToLeft is
 					// true and vertical alignment for Outlook2003, and targets this row's child
 					// class name.
@@ -4001,46 +4001,46 @@ namespace Janus.Web.GridEX
 				{
 					string definition = string.Empty;
 
-					if (!this.GridEX.o())
+					if (!this.GridEX.HasDownLevelVisualStyle)
 					{
-						definition = this.selectedStyleClass.a().ac();
+						definition = this.selectedStyleClass.StyleSheet.ac();
 					}
 					else
 					{
-						definition = this.selectedStyleClass.a().ad();
+						definition = this.selectedStyleClass.StyleSheet.ad();
 					}
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.a(), definition);
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, definition);
 				}
 				else if (this.RowType == RowType.Record && this.Table.o())
 				{
 					string definition = string.Empty;
 
-					if (!this.GridEX.o())
+					if (!this.GridEX.HasDownLevelVisualStyle)
 					{
-						definition = this.selectedStyleClass.a().ac();
+						definition = this.selectedStyleClass.StyleSheet.ac();
 					}
 					else
 					{
-						definition = this.selectedStyleClass.a().ad();
+						definition = this.selectedStyleClass.StyleSheet.ad();
 					}
 
-					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.a(), definition);
+					styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.selectedStyleClass.ClassName, definition);
 
 					// For expandable preview rows another rule targets RowControl.a(). Under
-					// GridEX.o() the style's apk flag is turned off only while ad() builds the
+					// GridEX.HasDownLevelVisualStyle the style's apk flag is turned off only while ad() builds the
 					// text, and then turned back on.
 					if (this.Table.PreviewRow && this.Table.ExpandablePreviewRows)
 					{
-						if (!this.GridEX.o())
+						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
-							definition = this.selectedStyleClass.a().ac();
+							definition = this.selectedStyleClass.StyleSheet.ac();
 						}
 						else
 						{
-							this.selectedStyleClass.a().apk = false;
-							definition = this.selectedStyleClass.a().ad();
-							this.selectedStyleClass.a().apk = true;
+							this.selectedStyleClass.StyleSheet.apk = false;
+							definition = this.selectedStyleClass.StyleSheet.ad();
+							this.selectedStyleClass.StyleSheet.apk = true;
 						}
 
 						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒗᓤᒚᓦᒉᓤᒛᓦ"), this.selectedStyleClass.ClassName, this.RowControl.a(), definition);
@@ -4051,9 +4051,9 @@ namespace Janus.Web.GridEX
 
 		void JNSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
-			// Nothing is written while GridEX.n() is true, but the row is still marked registered
+			// Nothing is written while GridEX.IsCustom is true, but the row is still marked registered
 			// at the end.
-			if (!this.GridEX.n())
+			if (!this.GridEX.IsCustom)
 			{
 				string mainbackgroundcolor;
 				GridEXFormatStyle formatstyle;
@@ -4062,36 +4062,36 @@ namespace Janus.Web.GridEX
 				{
 					// Only allow to overwrite the styles, if this object
 					// doesn't contain a custom style sheet.
-					if (!this.styleClass.IsCustomClass || this.GridEX.o())
+					if (!this.styleClass.IsCustomClass || this.GridEX.HasDownLevelVisualStyle)
 					{
 						mainbackgroundcolor = string.Empty;
 
-						if (this.GridEX.o())
+						if (this.GridEX.HasDownLevelVisualStyle)
 						{
-							// Under GridEX.o() the back color of the class style is cleared before
+							// Under GridEX.HasDownLevelVisualStyle the back color of the class style is cleared before
 							// the rule is built. This changes the style object of the class
 							// itself, which other rows sharing the class also use.
-							this.styleClass.a().BackColor = Color.Empty;
-							mainbackgroundcolor = this.styleClass.a().ad();
+							this.styleClass.StyleSheet.BackColor = Color.Empty;
+							mainbackgroundcolor = this.styleClass.StyleSheet.ad();
 						}
 						else
 						{
-							mainbackgroundcolor = this.styleClass.a().b(true);
+							mainbackgroundcolor = this.styleClass.StyleSheet.b(true);
 						}
-						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.a(), mainbackgroundcolor);
+						styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.ClassName, mainbackgroundcolor);
 
 						// If the style doesn't contain a background color to overwrite the one
 						// inherited from the main style, extra css definitions are applied
-						if (!this.styleClass.a().u())
+						if (!this.styleClass.StyleSheet.u())
 						{
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.a(), this.styleClass.a().ae());
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᓤᒚᓦ"), this.styleClass.ClassName, this.styleClass.StyleSheet.ae());
 						}
 
-						if (!this.GridEX.o())
+						if (!this.GridEX.HasDownLevelVisualStyle)
 						{
 							// Prepares a new style to define the style of the child object
-							formatstyle = new GridEXFormatStyle(this.styleClass.a());
-							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.a().apf);
+							formatstyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
+							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
 
 							if (!this.GridEX.RightToLeft)
 							{
@@ -4139,36 +4139,36 @@ namespace Janus.Web.GridEX
 						{
 							string definition = string.Empty;
 
-							if ((this.RowType == RowType.GroupFooter && this.GridEX.o()))
+							if ((this.RowType == RowType.GroupFooter && this.GridEX.HasDownLevelVisualStyle))
 							{
-								this.styleClass.a().BackColor = Color.Empty;
-								definition = this.styleClass.a().ad();
+								this.styleClass.StyleSheet.BackColor = Color.Empty;
+								definition = this.styleClass.StyleSheet.ad();
 							}
-							else if (!this.GridEX.o())
+							else if (!this.GridEX.HasDownLevelVisualStyle)
 							{
-								definition = this.styleClass.a().ac();
+								definition = this.styleClass.StyleSheet.ac();
 							}
 							else
 							{
-								definition = this.styleClass.a().ad();
+								definition = this.styleClass.StyleSheet.ad();
 							}
 
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.a(), definition);
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), this.styleClass.ClassName, definition);
 						}
 						else if (this.RowType == RowType.Record && this.Table.o())
 						{
 							string definition = string.Empty;
 
-							if (!this.GridEX.o())
+							if (!this.GridEX.HasDownLevelVisualStyle)
 							{
-								definition = this.styleClass.a().ac();
+								definition = this.styleClass.StyleSheet.ac();
 							}
 							else
 							{
-								definition = this.styleClass.a().ad();
+								definition = this.styleClass.StyleSheet.ad();
 							}
 
-							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.styleClass.a(), definition);
+							styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᒽᒭᒉᒽᒪᒫᒵᒮᒉᓤᒚᓦ"), this.styleClass.ClassName, definition);
 						}
 
 						this.styleClass.a(true);

@@ -82,7 +82,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				if (this.GridEX != null)
-					return this.GridEX.IsAllowRemoveColumns;
+					return this.GridEX.AllowsRemoveColumns();
 				return false;
 			}
 		}
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 									if (cellFont != rowFont || column.WordWrap)
 									{
 										Internal.JNSBO draw = column.GetStringFormat(cellFormatStyle, false);
-										cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
+										cellHeight = Internal.JNSCK.GetBestHeight(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 											column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 											column.MinLines, column.MaxLines);
 										draw.Dispose();
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
 			if (this.aku == -1)
 			{
-				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GroupFormatStyle);
 				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
 				Font rowFont = headerFormatStyle.GetFont(gridFont);
 				int rowHeight = Internal.JNSCK.RoundToInt(rowFont.GetHeight(graphics)) + 2;
@@ -480,7 +480,7 @@ namespace Janus.Windows.GridEX
 								if (cellFont != rowFont || column.WordWrap)
 								{
 									Internal.JNSBO draw = column.GetStringFormat(cellLevelFormatStyle, false);
-									cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
+									cellHeight = Internal.JNSCK.GetBestHeight(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 										column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 										column.MinLines, column.MaxLines);
 									draw.Dispose();
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupHeaderRow, this);
 
 			{
-				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GroupFormatStyle);
 				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.Merge(gridRow.RowStyle);
 				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				total.DetailAreaHeight = 4 + (int)rowFormatStyle.GetFont(this.GridEX.Font).GetHeight(graphics);

@@ -240,5 +240,78 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(Day.AddHours(9), target.Appointments[0].StartTime);
 			Assert.Equal(Day.AddHours(10), target.Appointments[0].EndTime);
 		}
+			[Fact]
+		public void AMovedOccurrenceOfADailyAppointmentBecomesAnExceptionOnItsNewDay()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
+			// The week shows the three occurrences, one a day.
+			Assert.Equal(new[] { Day, Day.AddDays(1), Day.AddDays(2) }, DrawnStarts(schedule, "Daily").ConvertAll(t => t.Date).ToArray());
+			ScheduleAppointment second = schedule.GetAppointmentsFromDate(Day.AddDays(1))[0];
+			Assert.Equal(RecurrenceState.Occurrence, second.RecurrenceState);
+			second.Move(Day.AddDays(3).AddHours(15), Day.AddDays(3).AddHours(16));
+			Pump();
+			Assert.Equal(1, pattern.Exceptions.Count);
+			Assert.Equal(Day.AddDays(1), pattern.Exceptions[0].OriginalDate);
+			Assert.Equal(RecurrenceState.Exception, second.RecurrenceState);
+			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(2).AddHours(9), Day.AddDays(3).AddHours(15) }, DrawnStarts(schedule, "Daily").ToArray());
+		}
+
+		[Fact]
+		public void EachOwnersAppointmentsArePlacedInTheOwnersOwnColumn()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			schedule.MultiOwner = true;
+			ScheduleAppointment anne = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Anne's");
+			anne.Owner = "anne";
+			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
+			bob.Owner = "bob";
+			schedule.Appointments.Add(anne);
+			schedule.Appointments.Add(bob);
+			schedule.Refresh();
+			Pump();
+			Dictionary<object, Rectangle> columns = new Dictionary<object, Rectangle>();
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				ScheduleAppointmentOwner owner = (ScheduleAppointmentOwner)day.GetType().GetProperty("Owner").GetValue(day, null);
+				columns[owner.Value] = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
+			}
+			Assert.Equal(2, columns.Count);
+			Assert.True(columns["anne"].Right <= columns["bob"].Left);
+			// Each appointment lies over its owner's column.
+			Rectangle anneBounds = DrawnBounds(schedule, anne);
+			Rectangle bobBounds = DrawnBounds(schedule, bob);
+			Assert.True(columns["anne"].Contains(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top), anneBounds + " in " + columns["anne"]);
+			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
+		}
+
+		// The start times of the appointments with this text that the view lays out, in order.
+		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
+		{
+			List<DateTime> starts = new List<DateTime>();
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				ScheduleAppointment appointment = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
+				if (appointment.Text == text && !((Rectangle)drawer.GetType().GetField("Bounds").GetValue(drawer)).IsEmpty)
+					starts.Add(appointment.StartTime);
+			}
+			starts.Sort();
+			return starts;
+		}
 	}
 }

@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX.Design
             this.grDataMembers.Size = new System.Drawing.Size(432, 231);
             this.grDataMembers.TabIndex = 1;
             this.grDataMembers.ThemedAreas = Janus.Windows.GridEX.ThemedArea.None;
-            this.grDataMembers.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
+            this.grDataMembers.VisualStyle = Janus.Windows.Common.VisualStyle.Office2003;
             // 
             // label3
             // 
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.GridEX.Design
 
 		private void LoadGridPreview()
 		{
-            GridEXDesigner designer = gridEXDesigner1;
+            Janus.Windows.GridEX.Design.Designer.GridEXDesigner designer = gridEXDesigner1;
             designer.SelectedObject = null;
             designer.SelectedObject = multiColumnCombo1.DropDownList.Columns;
 		}
