@@ -337,16 +337,6 @@ namespace Janus.Web.GridEX
 			return this.GetCss();
 		}
 
-		/// <summary>
-		/// A new style with the given style's values, and this style's where the given one sets none.
-		/// </summary>
-		internal GridEXFormatStyle a(GridEXFormatStyle style)
-		{
-			GridEXFormatStyle result = new GridEXFormatStyle(style);
-			result.MergeWith(this);
-			return result;
-		}
-
 		internal static void a(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle style)
 		{
 			AddStyleAttributesToRender(writer, style);

@@ -45,5 +45,10 @@ namespace Janus.Web.GridEX
 		{
 			return this.GridEX.IsEditing();
 		}
+
+		internal JNSAI a()
+		{
+			return this.GetJNSAI();
+		}
 	}
 }

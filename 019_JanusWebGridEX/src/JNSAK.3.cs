@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX
 
 			if (vb.ParentRow != null)
 			{
-				this.a().adq = this.a();
+				this.a().adq = this.vb;
 				vb.ParentRow.a().g(writer);
 				this.a().adq = null;
 			}

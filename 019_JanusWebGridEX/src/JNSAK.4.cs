@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX
 					if(a().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().b(RowHeaderType.NewRecord,a());
+						innerHeaderWidth=a().b(RowHeaderType.NewRecord,this.vb);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -373,7 +373,7 @@ namespace Janus.Web.GridEX
 			}
 			if(a().f()==InheritableBoolean.True)
 			{
-				a().a(writer,RowHeaderType.NewRecord,a());
+				a().a(writer,RowHeaderType.NewRecord,this.vb);
 			}
 			if(a().o())
 			{

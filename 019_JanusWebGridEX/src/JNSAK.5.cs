@@ -59,7 +59,7 @@ namespace Janus.Web.GridEX
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Tr);
-					this.a().adq = this.a();
+					this.a().adq = this.vb;
 					this.k(z);
 					this.a().adq = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
@@ -203,11 +203,11 @@ namespace Janus.Web.GridEX
 				{
 					if (this.Row.Table.PreviewRow)
 					{
-						this.a().drawHeaderElement(z, RowHeaderType.RowWithPreview, this.a());
+						this.a().drawHeaderElement(z, RowHeaderType.RowWithPreview, this.vb);
 					}
 					else
 					{
-						this.a().drawHeaderElement(z, RowHeaderType.Row, this.a());
+						this.a().drawHeaderElement(z, RowHeaderType.Row, this.vb);
 					}
 				}
 				if (this.Row.Table.ExpandablePreviewRows)
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
 					}
 					if (this.a().f() == InheritableBoolean.True)
 					{
-						this.a().drawHeaderElement(z, RowHeaderType.RowPreview, this.a());
+						this.a().drawHeaderElement(z, RowHeaderType.RowPreview, this.vb);
 					}
 					ColumnCell columnCell = (ColumnCell)this.a().a().e();
 					if (!this.a().o())
@@ -573,7 +573,7 @@ namespace Janus.Web.GridEX
 				}
 				if (this.a().f() == InheritableBoolean.True)
 				{
-					this.a().drawHeaderElement(z, RowHeaderType.Row, this.a());
+					this.a().drawHeaderElement(z, RowHeaderType.Row, this.vb);
 				}
 				if (this.Row.Table.PreviewRow && this.Row.Table.ExpandablePreviewRows && this.Row.Table.PreviewRow)
 				{

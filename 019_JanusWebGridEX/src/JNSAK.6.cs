@@ -77,7 +77,7 @@ namespace Janus.Web.GridEX
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 				if(vb.ParentRow != null)
 				{
-					this.a().adq = this.a();
+					this.a().adq = this.vb;
 					vb.ParentRow.a().g(writer);
 					this.a().adq = null;
 					this.f(writer);
@@ -464,7 +464,7 @@ namespace Janus.Web.GridEX
 				{
 					if(this.Row.RowType != RowType.GroupFooter)
 					{
-						this.a().c(writer, this.a(), false);
+						this.a().c(writer, this.vb, false);
 						this.a().adr = false;
 						if(this.a().e() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{

@@ -1,5 +1,5 @@
-// Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs) and that row's
-// grid.
+// Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
+// and the control that renders the row's table (a(), whose current row, row headers and widths the parts use).
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK
@@ -17,6 +17,11 @@ namespace Janus.Web.GridEX
 		internal GridEX GridEX
 		{
 			get { return this.vb.GridEX; }
+		}
+
+		internal JNSAI a()
+		{
+			return this.vb.Table.a();
 		}
 	}
 }
