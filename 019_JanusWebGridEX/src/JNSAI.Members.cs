@@ -1,5 +1,6 @@
-// Members of the table control JNSAI that its parts and the style classes use: other names for the table it
-// renders and that table's grid, and the table-wide border values that the cells read.
+// Members of the table control JNSAI that its parts, the row control and the style classes use: other names for the
+// table it renders (a(), ChildTable) and that table's grid, the row it is rendering, its row header cell, and the
+// table-wide border values that the cells read.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAI
@@ -28,6 +29,25 @@ namespace Janus.Web.GridEX
 		internal System.Collections.Hashtable StyleCollObject
 		{
 			get { return this.Values; }
+		}
+
+		internal GridEXTable a()
+		{
+			return this.tableOwner;
+		}
+
+		/// <summary>
+		/// The row being rendered (CurrentRow).
+		/// </summary>
+		internal GridEXRow adq
+		{
+			get { return this.currentRow; }
+			set { this.currentRow = value; }
+		}
+
+		internal void drawHeaderElement(System.Web.UI.HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
+		{
+			this.a(writer, headerType, row);
 		}
 	}
 }
