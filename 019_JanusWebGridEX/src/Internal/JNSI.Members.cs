@@ -44,5 +44,20 @@ namespace Janus.Web.GridEX.Internal
 		{
 			this.ClassName = className;
 		}
+
+		/// <summary>
+		/// The held format style under the name the group-row style class uses.
+		/// </summary>
+		protected GridEXFormatStyle mstyle
+		{
+			get { return this.formatStyle; }
+			set { this.formatStyle = value; }
+		}
+
+		protected StyleType mstyletype
+		{
+			get { return this.styletype; }
+			set { this.styletype = value; }
+		}
 	}
 }
