@@ -1,4 +1,5 @@
-// Look-up of a column by key that the cells use when a key may name no column.
+// Look-ups that the cells and style classes use: a column by a key that may name none, and the first and last
+// visible columns in display order.
 namespace Janus.Web.GridEX
 {
 	public partial class GridEXColumnCollection
@@ -9,6 +10,36 @@ namespace Janus.Web.GridEX
 		internal GridEXColumn TryFindByKey(string key)
 		{
 			return this.Contains(key) ? this.GetColumnByKey(key) : null;
+		}
+
+		/// <summary>
+		/// The collection index of the visible column shown first, or -1 when no column is visible.
+		/// </summary>
+		internal int GetFirstVisibleIndex()
+		{
+			return this.GetVisibleEndIndex(true);
+		}
+
+		/// <summary>
+		/// The collection index of the visible column shown last, or -1 when no column is visible.
+		/// </summary>
+		internal int GetVisibleLastIndex()
+		{
+			return this.GetVisibleEndIndex(false);
+		}
+
+		private int GetVisibleEndIndex(bool first)
+		{
+			int result = -1;
+			for (int i = 0; i < this.Count; i++)
+			{
+				GridEXColumn column = this[i];
+				if (column.Visible && (result == -1 || (first ? column.Position < this[result].Position : column.Position > this[result].Position)))
+				{
+					result = i;
+				}
+			}
+			return result;
 		}
 	}
 }
