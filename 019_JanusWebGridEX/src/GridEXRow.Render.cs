@@ -46,5 +46,13 @@ namespace Janus.Web.GridEX
 		{
 			return this.GetValue(dataMember);
 		}
+
+		/// <summary>
+		/// The control that renders the row's table, with its per-rendering state.
+		/// </summary>
+		internal JNSAI GetRenderInfo()
+		{
+			return this.Table.GetJNSAI();
+		}
 	}
 }

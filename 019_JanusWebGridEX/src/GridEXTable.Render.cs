@@ -50,5 +50,13 @@ namespace Janus.Web.GridEX
 		{
 			return this.GetJNSAI();
 		}
+
+		/// <summary>
+		/// The control that renders this table, with its per-rendering state.
+		/// </summary>
+		internal JNSAI GetRenderInfo()
+		{
+			return this.GetJNSAI();
+		}
 	}
 }

@@ -1,6 +1,7 @@
 // Members of the table control JNSAI that its parts, the row control and the style classes use: other names for the
-// table it renders (a(), ChildTable) and that table's grid, the row it is rendering, its row header cell, and the
-// table-wide border values that the cells read.
+// table it renders (a(), ChildTable) and that table's grid, the row it is rendering, its row header cell, the
+// table-wide border values that the cells read, and the per-rendering state the grid resets and counts with
+// (alternating records, widths worked out once) and the style definitions it writes.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAI
@@ -48,6 +49,40 @@ namespace Janus.Web.GridEX
 		internal void drawHeaderElement(System.Web.UI.HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
 		{
 			this.a(writer, headerType, row);
+		}
+
+		private int alternatingCounter;
+
+		/// <summary>
+		/// The records of the table rendered so far under no parent row, which decides the alternating ones.
+		/// </summary>
+		internal int AlternatingCounter
+		{
+			get { return this.alternatingCounter; }
+			set { this.alternatingCounter = value; }
+		}
+
+		/// <summary>
+		/// Forgets what the last rendering worked out (widths, row caches, counter), so the next one works it out
+		/// again.
+		/// </summary>
+		internal void Reset()
+		{
+			this.groupedRowWidth = -1;
+			this.columnsWidth = -1;
+			this.rowWidth = -1;
+			this.totalWidth = -1;
+			this.counter = 0;
+			this.primaryCache = null;
+			this.secondaryCache = null;
+		}
+
+		/// <summary>
+		/// Appends the CSS definitions of the table's styles.
+		/// </summary>
+		internal void WriteStyles(System.Text.StringBuilder styles)
+		{
+			this.b(styles);
 		}
 	}
 }

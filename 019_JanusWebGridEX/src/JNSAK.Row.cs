@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX
 
 		internal JNSAI a()
 		{
-			return this.vb.Table.a();
+			return this.vb.Table.GetJNSAI();
 		}
 	}
 }
