@@ -117,5 +117,13 @@ namespace Janus.Web.GridEX
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// The name the grid's element carries in the page and by which its client script finds it.
+		/// </summary>
+		internal string Name
+		{
+			get { return this.ClientID; }
+		}
 	}
 }

@@ -46,9 +46,12 @@ namespace Janus.Web.GridEX
 			return this.GridEX.IsEditing();
 		}
 
-		internal JNSAI a()
+		/// <summary>
+		/// The format styles of the table's grid, where the table's styles stand under keys made from its key.
+		/// </summary>
+		internal GridEXFormatStyleCollection a()
 		{
-			return this.GetJNSAI();
+			return this.GridEX.FormatStyles;
 		}
 
 		/// <summary>

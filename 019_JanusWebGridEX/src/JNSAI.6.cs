@@ -514,7 +514,7 @@ namespace Janus.Web.GridEX
 				{
 					foreach (GridEXTable childTable in this.ChildTable.ChildTables)
 					{
-						childTable.a().k(writer);
+						childTable.GetJNSAI().k(writer);
 					}
 				}
 			}
