@@ -64,15 +64,15 @@ namespace Janus.Web.GridEX
 			get { return this.RootTable.ColumnSetRowCount; }
 		}
 
-		private Janus.Web.GridEX.Internal.ConditionalStyleList conditionalStyles;
+		private Janus.Web.GridEX.Internal.StyleClassList conditionalStyles;
 
-		internal Janus.Web.GridEX.Internal.ConditionalStyleList ConditionalStyles
+		internal Janus.Web.GridEX.Internal.StyleClassList ConditionalStyles
 		{
 			get
 			{
 				if (this.conditionalStyles == null)
 				{
-					this.conditionalStyles = new Janus.Web.GridEX.Internal.ConditionalStyleList();
+					this.conditionalStyles = new Janus.Web.GridEX.Internal.StyleClassList();
 				}
 				return this.conditionalStyles;
 			}

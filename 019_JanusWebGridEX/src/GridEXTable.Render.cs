@@ -1,4 +1,5 @@
-// Grid-wide settings that the table's renderers read through the table: each is its grid's value.
+// Grid-wide settings that the table's renderers read through the table (each is its grid's value), the table's
+// render control, and the registry of the style classes its rows and default styles render with.
 namespace Janus.Web.GridEX
 {
 	public partial class GridEXTable
@@ -60,6 +61,53 @@ namespace Janus.Web.GridEX
 		internal JNSAI GetRenderInfo()
 		{
 			return this.GetJNSAI();
+		}
+
+		private Janus.Web.GridEX.Internal.StyleClassList styleClasses;
+
+		/// <summary>
+		/// The style classes registered for the table's rows and default styles.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.StyleClassList StyleClasses
+		{
+			get
+			{
+				if (this.styleClasses == null)
+				{
+					this.styleClasses = new Janus.Web.GridEX.Internal.StyleClassList();
+				}
+				return this.styleClasses;
+			}
+		}
+
+		/// <summary>
+		/// Registers a style class for the table; the class then knows the control that renders the table.
+		/// </summary>
+		internal void b(Janus.Web.GridEX.Internal.JNSI styleClass)
+		{
+			styleClass.GridClass = this.GetJNSAI();
+			this.StyleClasses.AddStyleClass(styleClass);
+		}
+
+		/// <summary>
+		/// The registered class of the given kind whose style equals the given one, or null.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI b(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			return this.StyleClasses.GetStyleClass(styleType, formatStyle);
+		}
+
+		internal Janus.Web.GridEX.Internal.JNSI[] beq(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			return this.StyleClasses.GetStyleClasses(styleType, formatStyle);
+		}
+
+		/// <summary>
+		/// The number that names a registered class of a row: its place among the table's classes.
+		/// </summary>
+		internal int a(Janus.Web.GridEX.Internal.JNSI styleClass, GridEXRow row)
+		{
+			return this.StyleClasses.IndexOf(styleClass);
 		}
 	}
 }

@@ -83,6 +83,23 @@ namespace Janus.Web.GridEX
 		internal void WriteStyles(System.Text.StringBuilder styles)
 		{
 			this.b(styles);
+			this.tableOwner.StyleClasses.RegisterStyleSheetDefinition(styles);
+		}
+
+		/// <summary>
+		/// The table's registered classes whose parent class is the given one.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI[] GetJNSIChildrenList(Janus.Web.GridEX.Internal.JNSI parent)
+		{
+			return this.tableOwner.StyleClasses.GetChildren(parent);
+		}
+
+		/// <summary>
+		/// The table's registered default class for selected rows.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI SelectedRowStyle
+		{
+			get { return this.tableOwner.StyleClasses.GetFirst(StyleType.SelectedRowDefault); }
 		}
 	}
 }

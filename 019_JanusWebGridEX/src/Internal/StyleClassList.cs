@@ -1,11 +1,12 @@
-// The style classes that a grid's cells register while they render (conditional and custom cell styles): each
-// class is kept once, and a cell whose style equals a registered one of the same kind reuses that class.
+// The style classes registered while a grid renders (by its cells, for conditional and custom cell styles, and by
+// each table, for its rows): each class is kept once, and a style equal to a registered one of the same kind reuses
+// that class.
 using System.Collections;
 using System.Text;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class ConditionalStyleList
+	internal class StyleClassList
 	{
 		private readonly ArrayList styleClasses = new ArrayList();
 
@@ -74,6 +75,58 @@ namespace Janus.Web.GridEX.Internal
 			{
 				styleClass.RegisterStyleSheetDefinition(styleDefinition);
 			}
+		}
+
+		/// <summary>
+		/// Every registered class of the given kind whose style equals the given one.
+		/// </summary>
+		internal JNSI[] GetStyleClasses(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			ArrayList found = new ArrayList();
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				if (styleClass.StyleType == styleType && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
+				{
+					found.Add(styleClass);
+				}
+			}
+			return (JNSI[])found.ToArray(typeof(JNSI));
+		}
+
+		/// <summary>
+		/// The registered classes whose parent class is the given one.
+		/// </summary>
+		internal JNSI[] GetChildren(JNSI parent)
+		{
+			ArrayList found = new ArrayList();
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				if (styleClass.Parent == parent)
+				{
+					found.Add(styleClass);
+				}
+			}
+			return (JNSI[])found.ToArray(typeof(JNSI));
+		}
+
+		/// <summary>
+		/// The first registered class of the given kind, or null.
+		/// </summary>
+		internal JNSI GetFirst(StyleType styleType)
+		{
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				if (styleClass.StyleType == styleType)
+				{
+					return styleClass;
+				}
+			}
+			return null;
+		}
+
+		internal int IndexOf(JNSI styleClass)
+		{
+			return this.styleClasses.IndexOf(styleClass);
 		}
 	}
 }
