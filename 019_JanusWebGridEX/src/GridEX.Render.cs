@@ -125,5 +125,13 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.ClientID; }
 		}
+
+		/// <summary>
+		/// The helper of the grid's colour scheme (ResourceManager).
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSAL Utilities
+		{
+			get { return this.ResourceManager(); }
+		}
 	}
 }

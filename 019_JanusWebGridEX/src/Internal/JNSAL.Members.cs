@@ -1,5 +1,5 @@
 // The grid's colour-scheme helper JNSAL under the names its readable users call: the class of a scheme element,
-// the scheme look applied to a style, the address of a scheme resource.
+// the scheme look (colours) applied to a style, the address of a scheme resource.
 namespace Janus.Web.GridEX.Internal
 {
 	internal partial class JNSAL
@@ -22,6 +22,11 @@ namespace Janus.Web.GridEX.Internal
 		public string GetImageUrl(string resourceName)
 		{
 			return this.a(resourceName);
+		}
+
+		public void GetColors(GridEXFormatStyle formatStyle, GridEXSchemeElement element)
+		{
+			this.a(formatStyle, element);
 		}
 	}
 }

@@ -411,7 +411,7 @@ namespace Janus.Web.GridEX.Internal
 		/// <summary>
 		/// Control is null when GridClass is not set, so this throws in that case.
 		/// </summary>
-		protected JNSCA resUtils
+		protected JNSAL resUtils
 		{
 			get
 			{
