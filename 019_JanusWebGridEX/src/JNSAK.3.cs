@@ -161,9 +161,9 @@ namespace Janus.Web.GridEX
 			if (this.Row.Selected)
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, b().ClassName);
 			else if ((this.a().v()) || ((!this.a().b()) && (!this.a().d())))
-				this.a().AddDesignStyleAttributes(writer);
+				this.vb.StyleClass.AddDesignStyleAttributes(writer);
 			else
-				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) GridEXRowType.GroupHeaderRow).ToString());
 			c(writer);
@@ -583,7 +583,7 @@ namespace Janus.Web.GridEX
 					{
 						if (this.a().v() == false)
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ChildClassName);
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ChildClassName);
 						}
 						else
 						{
@@ -602,7 +602,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
 				}
 

@@ -94,11 +94,11 @@ namespace Janus.Web.GridEX
 					}
 					else if(a().v()||!a().b()&&!a().d())
 					{
-						a().AddDesignStyleAttributes(writer);
+						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 					}
 					c(writer);
 				}
@@ -132,11 +132,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(a().v()||!a().b()&&!a().d())
 				{
-					a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 				}
 				c(writer);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
@@ -326,11 +326,11 @@ namespace Janus.Web.GridEX
 					}
 					else if(a().v())
 					{
-						a().AddDesignStyleAttributes(writer);
+						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 					}
 					c(writer);
 				}
@@ -357,11 +357,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(a().v())
 				{
-					a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 				}
 				if(a().a())
 				{

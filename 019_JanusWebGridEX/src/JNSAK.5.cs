@@ -132,11 +132,11 @@ namespace Janus.Web.GridEX
 						}
 						else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 						{
-							this.a().AddDesignStyleAttributes(z);
+							this.vb.StyleClass.AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 						}
 						if (this.a().AllowMultiSelect)
 						{
@@ -178,11 +178,11 @@ namespace Janus.Web.GridEX
 					}
 					else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 					{
-						this.a().AddDesignStyleAttributes(z);
+						this.vb.StyleClass.AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
 					if (this.a().AllowMultiSelect)
 					{
@@ -516,11 +516,11 @@ namespace Janus.Web.GridEX
 						}
 						else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 						{
-							this.a().AddDesignStyleAttributes(z);
+							this.vb.StyleClass.AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 						}
 						if (this.a().AllowMultiSelect)
 						{
@@ -554,11 +554,11 @@ namespace Janus.Web.GridEX
 					}
 					else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 					{
-						this.a().AddDesignStyleAttributes(z);
+						this.vb.StyleClass.AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
 					if (this.a().AllowMultiSelect)
 					{

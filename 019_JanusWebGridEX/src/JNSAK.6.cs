@@ -136,11 +136,11 @@ namespace Janus.Web.GridEX
 					}
 					else if(this.a().v() || (!this.a().b() && !this.a().d()))
 					{
-						this.a().AddDesignStyleAttributes(writer);
+						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
 					this.c(writer);
 				}
@@ -167,11 +167,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(this.a().v() || (!this.a().b() && !this.a().d()))
 				{
-					this.a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 				}
 				this.c(writer);
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
@@ -242,11 +242,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(this.a().v() || (!this.a().b() && !this.a().d()))
 				{
-					this.a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 				}
 				this.c(writer);
 			}
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 				}
 				this.c(writer);
 			}
@@ -301,7 +301,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 				}
 				this.c(writer);
 			}
@@ -345,11 +345,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(this.a().v() || (!this.a().b() && !this.a().d()))
 				{
-					this.a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 				}
 				if(this.a().x())
 				{

@@ -1,5 +1,6 @@
 // Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
-// and the control that renders the row's table (a(), whose current row, row headers and widths the parts use).
+// the control that renders the row's table (a(), whose current row, row headers and widths the parts use), and the
+// class the row renders with while selected (b()).
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK
@@ -22,6 +23,11 @@ namespace Janus.Web.GridEX
 		internal JNSAI a()
 		{
 			return this.vb.Table.GetJNSAI();
+		}
+
+		internal Janus.Web.GridEX.Internal.JNSI b()
+		{
+			return ((JNSS)this.vb).SelectedStyleClass;
 		}
 	}
 }
