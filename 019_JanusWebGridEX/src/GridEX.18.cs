@@ -159,9 +159,9 @@ namespace Janus.Web.GridEX {
             if (!this.T && this.adx != null && this.adx.Length > 0) {
                 return true;
             }
-            if (this.x() && ((GridEXDropDown)this).a() != null) {
-                ComboBase list = ((GridEXDropDown)this).a();
-                list.ayu();
+            if (this.x() && ((GridEXDropDown)this).Combo != null) {
+                ComboBase list = ((GridEXDropDown)this).Combo;
+                list.OnValueChangedGEX();
             }
             return false;
         }

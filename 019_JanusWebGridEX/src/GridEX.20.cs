@@ -238,7 +238,7 @@ namespace Janus.Web.GridEX {
                     return;
                 }
                 column.DropDown.d = false;
-                column.DropDown.anh = GetRow().b();
+                column.DropDown.ParentRow = GetRow().b();
             }
         }
 

@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX
             if (showCheckedItemsPanel())
             {
                 GridEXDropDown gd =  this as GridEXDropDown;
-                if (gd.a() != null && gd.a() is Janus.Web.GridEX.EditControls.CheckedComboBox)
+                if (gd.Combo != null && gd.Combo is Janus.Web.GridEX.EditControls.CheckedComboBox)
                 {
                     res += 30;
                 }

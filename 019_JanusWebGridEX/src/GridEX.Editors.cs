@@ -96,5 +96,30 @@ namespace Janus.Web.GridEX
 			attribute.Value = parent.ClientID;
 			doc.DocumentElement.Attributes.Append(attribute);
 		}
+
+		/// <summary>
+		/// Drops the grid rows made while the rows were written, so that the next render makes them afresh.
+		/// </summary>
+		internal void CleanUpRows()
+		{
+			this.rowMap = null;
+		}
+
+		/// <summary>
+		/// Writes the parts of the grid's layout that the persistence mode names.
+		/// </summary>
+		internal void performSerialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer, LayoutPersistenceMode mode)
+		{
+			if ((mode & LayoutPersistenceMode.TableStructure) != 0)
+				WriteTable(writer);
+			if ((mode & LayoutPersistenceMode.FormatStyles) != 0)
+				WriteFormatStyles(writer);
+			if ((mode & LayoutPersistenceMode.DropDowns) != 0)
+				WriteDropDowns(writer);
+			if ((mode & LayoutPersistenceMode.AppearanceProperties) != 0)
+				WriteAppearanceValues(writer);
+			if ((mode & LayoutPersistenceMode.OtherProperties) != 0)
+				WriteLayoutProperties(writer);
+		}
 	}
 }

@@ -859,7 +859,7 @@ namespace Janus.Web.GridEX
 				// In this point we are sure that the UI is enabled and the GridEX is enable.
 				if (this.IsDropDown) {
 					// Looking if the dropdown is visible.
-					if (!((GridEXDropDown)this).IsVisible)
+					if (!((GridEXDropDown)this).Visible)
 						return false;
 				}
 

@@ -685,7 +685,7 @@ namespace Janus.Web.GridEX
             // character casing is not applied.
             if (jx != null && jx.ReplaceValues)
             {
-                string formattedValue = jx.GetDisplayValue(value);
+                string formattedValue = jx.getDisplayText(value);
                 return formattedValue;
             }
 
@@ -787,7 +787,7 @@ namespace Janus.Web.GridEX
                 // formatting, or when neither replaces values, the raw cell value is returned.
                 if (DropDown != null && DropDown.ReplaceValues)
                 {
-                    return DropDown.GetText(row.Cells[this].Value);
+                    return DropDown.getDisplayText(row.Cells[this].Value);
                 }
                 else if (this.HasValueList && this.ValueList != null && this.ValueList.ReplaceValues)
                 {
@@ -870,7 +870,7 @@ namespace Janus.Web.GridEX
             }
             else if (DropDown != null)
             {
-                uri = DropDown.GetImage(cellValue);
+                uri = DropDown.getImageByMember(cellValue);
             }
 
             // A value-list item that exists but has no image also falls through to these sources.
@@ -922,7 +922,7 @@ namespace Janus.Web.GridEX
             // result becomes an empty string.
             if (DropDown != null && DropDown.ReplaceValues)
             {
-                object result = DropDown.GetText(cellValue);
+                object result = DropDown.getDisplayText(cellValue);
                 if (JNSBQ.IsNull(result))
                 {
                     return string.Empty;

@@ -949,6 +949,17 @@ public bool ReplaceValues
 		}
 
 		/// <summary>
+		/// The position of the drop-down in its grid's drop-down collection (-1 when it is in none).
+		/// </summary>
+		internal int Index
+		{
+			get
+			{
+				return this.dropDownCollection == null ? -1 : this.dropDownCollection.IndexOf(this);
+			}
+		}
+
+		/// <summary>
 		/// Inherited
 		/// </summary>
 		[Browsable(false)]
@@ -981,7 +992,7 @@ public bool ReplaceValues
 			}
 			set
 			{
-				this.allowTyping = true;
+				this.allowTyping = value;
 			}
 		}
 		/// <summary>
@@ -1213,6 +1224,52 @@ if (row != null)
 return null;
 }
 
+		/// <summary>
+		/// The grid row whose cell the drop-down edits, for a list that depends on that row (null for a top-level list).
+		/// </summary>
+		internal Janus.Data.JanusRow ParentRow;
+
+		// Set while BuildStream writes the rows, so that they are written even when the drop-down is not enabled.
+		internal bool isbuild;
+
+		// Whether BuildStream writes nothing while the drop-down is hidden.
+		internal bool buildvisibleonly = true;
+
+		/// <summary>
+		/// Retrieves the rows of the list from its data source, so that its items can be found by value.
+		/// </summary>
+		internal void RetrieveInnerItems()
+		{
+			if (this.GridDataBinder.RootRow != null)
+				((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable);
+		}
+
+		/// <summary>
+		/// Writes the drop-down's rows as HTML, for a callback answer.
+		/// </summary>
+		internal string BuildStream()
+		{
+			if (this.buildvisibleonly && !this.Visible)
+				return string.Empty;
+			StringBuilder html = new StringBuilder();
+			HtmlTextWriter writer = new HtmlTextWriter(new System.IO.StringWriter(html));
+			this.RenderContents(writer);
+			writer.Flush();
+			return html.ToString();
+		}
+
+		/// <summary>
+		/// The height in pixels of the list's rows.
+		/// </summary>
+		internal int rowsHeight
+		{
+			get
+			{
+				int rowHeight = this.RowFormatStyle.Height.IsEmpty ? 18 : JNSAW.toPixels(this.RowFormatStyle.Height);
+				return this.d() * rowHeight;
+			}
+		}
+
 internal Janus.Data.JanusRow FindItemInternal(object value)
 {
 if (this.GridDataBinder.RootRow != null)
@@ -1356,17 +1413,6 @@ return string.Empty;
 }
 
 		/// <summary>
-		/// Inherited
-		/// </summary>
-		/// <param name="output">The HTML writer to write out to.</param>
-		protected override void RenderCommonObjects(System.Web.UI.HtmlTextWriter output)
-		{
-            if (!base.IsVisualStyleManagerControl() || base.IsMobileDevice())
-                return;
-            if (this.RowHeaders == InheritableBoolean.True)
-                this.RenderRowHeaders(output);
-		}
-		/// <summary>
 		/// Custom Code
 		/// </summary>
 		/// <returns>An <see cref="System.Object"/> containing the view state</returns>
@@ -1432,7 +1478,7 @@ return string.Empty;
 		{
 			try
 			{
-				if ((!this.IsActiveX() && this.allowEdit) || (this.IsActiveX() && this.ClientEditing || this.IsActiveX() && this.combo != null && (this.combo is Janus.Web.GridEX.EditControls.MultiColumnCombo || this.combo is Janus.Web.GridEX.EditControls.CheckedComboBox)))
+				if (this.allowEdit)
 				{
 
                     Unit ch = this.ControlStyle.Height;
@@ -1463,203 +1509,12 @@ return string.Empty;
 		/// <summary>
 		/// Custom Code
 		/// </summary>
-		protected internal override void RegisterStartupScript()
-		{
-			StringBuilder oBuilder = new StringBuilder();
-            if (this.SupportJsDomProperties())
-            {
-                this.ScriptBuilder.Append(this.RootTable.api.Instance.ToString());
-            }
-            else
-            {
-                oBuilder.Append(this.RootTable.api.Instance.ToString());
-            }
-			if (!this.SupportJsDomProperties())
-			    oBuilder.AppendFormat("var {0}_DDTextBox = document.all({0}_ID); ", this.ClientID);
-			if (!this.SendHiddenColumnsToClient || this.Columns.Count == 0)
-			{
-				if (this.SupportJsDomProperties())
-					this.ScriptBuilder.AppendFormat("document.{0}_DDTextBox=document.getElementById(\"{0}\"); ", this.ClientID); 
-				else
-                    oBuilder.AppendFormat("document.{0}_DDTextBox=document.getElementById(\"{0}\"); ",this.ClientID);
-			}
-			if (this.SelectedItems == null || this.SelectedItems.Count == 0)
-			{
-				if (this.SupportJsDomProperties())
-					this.ScriptBuilder.AppendFormat("document.{0}_DDTextBox.selectedItems=document.getElementById(\"{0}_SelectedItems\"); ", this.ClientID); 
-				else
-                    oBuilder.AppendFormat("document.{0}_DDTextBox.selectedItems=document.getElementById(\"{0}_SelectedItems\"); ",this.ClientID);
-			}
-			if (this.ClientEvents == null || this.ClientEvents.Count == 0)
-			{
-				if (this.SupportJsDomProperties())
-					this.ScriptBuilder.AppendFormat("document.{0}_DDTextBox.events=document.getElementById(\"{0}_Events\"); ", this.ClientID); 
-				else
-			        oBuilder.AppendFormat("document.{0}_DDTextBox.events=document.getElementById(\"{0}_Events\"); ",this.ClientID);
-			}
-
-			if (!this.SupportJsDomProperties())
-			{
-                if (this.IsActiveX())
-				    JanusCommon.RegisterAJAXClientScriptBlockEx(this.GetGridEX().Page,this,typeof(GridEXDropDown),string.Format("{0}_Init",this.ClientID),string.Format("{0}_Initialize",this.ClientID),this.getDefaultBehavior(oBuilder.ToString(),string.Empty));
-                else
-                {
-			        string script =  string.Format("{0}",oBuilder.ToString());
-				    this.Page.ClientScript.RegisterStartupScript(this.GetType(),string.Format("{0}_Init",this.ClientID),script);
-				}
-			}
-			if (this.SupportJsDomProperties() && this.IsCompoundDropDown == true && this.combo is Janus.Web.GridEX.EditControls.MultiColumnCombo)
-			{
- 				this.ScriptBuilder.AppendFormat("document.{0}_DDTextBox.oldCommand=document.{0}_DDTextBox.execCommand; document.{0}_DDTextBox.execCommand=function(strCommandText,isUser,strPar) {{ var strMsg = document.{0}_DDTextBox.get_internalCommandProperty(strCommandText,{1});if(strMsg!=null && strMsg!='') {{return document.{0}_DDTextBox.oldCommand(strMsg,true);}}return document.{0}_DDTextBox.oldCommand(strCommandText,isUser,strPar);}};", this.ClientID, (this.ReplaceValues == true) ? 1 : 0);
-				string script = string.Concat("var _txtQuery=", string.Format("{0}", ((Janus.Web.GridEX.EditControls.MultiColumnCombo)this.combo).GetClientObjectName(false)), ";");
-				this.ScriptBuilder.Append(script);
-			}
-		}
-
-		private string Buttonimage()
-		{
-			string imageUrl = this.DropDownButtonImage;
-			if (imageUrl.Length == 0)
-				return this.getResourceImageUrl("DropDownButton.gif");
-			return imageUrl;
-		}
-		/// <summary>
-		/// Overriden
-		/// </summary>
-		/// <param name="writer">An <see cref="System.Web.UI.HtmlTextWriter"/> that represents the output stream to render HTML content on the client.</param>
-		protected override void Render(System.Web.UI.HtmlTextWriter writer)
-		{
-			if (this.allowEdit)
-			{
-				writer.WriteLine();
-
-				if (this.GridEX != null && !this.DesignModeCombo)
-				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_DD",this.ClientID));
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Visibility,"hidden");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Display,"none");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Position,"absolute");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding,"0px 0px 0px 0px");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.ZIndex,"101");
-					writer.RenderBeginTag(HtmlTextWriterTag.Div);
-	                writer.AddStyleAttribute("table-layout", "auto");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
-					writer.AddStyleAttribute("border-spacing", "0px 0px 0px 0px");
-					writer.RenderBeginTag(HtmlTextWriterTag.Table);
-					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-					writer.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
-
-					if (this.GridEX.IsVisualStyleManagerControl() == true)
-					{
-						if (this.GridEX.IsNativeControl() == false)
-						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, "ControlTextStyleNativeControl GridEXDropDownButtonStyleNativeControl");
-						}
-						else
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.SchemeItems[GridEXSchemeItem.DropDownEditor]);
-					}
-					else
-					{
-					    writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow,"hidden");
-						writer.AddStyleAttribute(HtmlTextWriterStyle.PaddingLeft,Unit.Pixel(1).ToString());
-						writer.AddStyleAttribute(HtmlTextWriterStyle.ZIndex,"101");
-						writer.AddStyleAttribute("border-spacing", "0px 0px 0px 0px");
-					}
-
-					writer.RenderBeginTag(HtmlTextWriterTag.Td);
-					if (this.AllowTyping)
-					{
-						if (this.combo != null && this.combo.ReadOnly == true)
-						{
-							writer.AddStyleAttribute(HtmlTextWriterStyle.Cursor,"default");
-							writer.AddAttribute(HtmlTextWriterAttribute.ReadOnly, "nowrap");
-						}
-					}
-					else
-					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Cursor,"default");
-						writer.AddAttribute(HtmlTextWriterAttribute.ReadOnly, "nowrap");
-					}
-					writer.AddStyleAttribute("white-space", "nowrap");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Width,Unit.Percentage(100).ToString());
-					if (this.GridEX.RightToLeft)
-						writer.AddAttribute(HtmlTextWriterAttribute.Dir, "left");
-					writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_DDTextBox",this.ClientID));
-					writer.AddAttribute(HtmlTextWriterAttribute.Name, string.Format("{0}_DDTextBox",this.ClientID));
-					writer.AddAttribute(HtmlTextWriterAttribute.Type,"text");
-					writer.RenderBeginTag(HtmlTextWriterTag.Input);
-					writer.RenderEndTag();
-					writer.RenderEndTag();
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding,"0px 0px 0px 0px");
-					writer.AddAttribute(HtmlTextWriterAttribute.Nowrap,"nowrap");
-					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(13).ToString());
-					writer.AddAttribute(HtmlTextWriterAttribute.Align,"center");
-					writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_DDButton",this.ClientID));
-
-					if (this.GridEX.IsVisualStyleManagerControl() == true)
-					{
-						if (this.GridEX.IsNativeControl() == false)
-						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, "ControlEditorStyleNativeControl GridEXDropDownButtonStyleNativeControl");
-						}
-						else
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.SchemeItems[GridEXSchemeItem.DropDownButton]);
-					}
-					else
-					{
-						GridEXFormatStyle newFormatStyle = new GridEXFormatStyle(this.GridEX.EditorsFormatStyle);
-						newFormatStyle.SetDefaultButtonAppeareance();
-						newFormatStyle.AddAttributesToRender(writer);
-					}
-					writer.RenderBeginTag(HtmlTextWriterTag.Td);
-					
-					if (this.GridEX.IE55Support == true)
-					{
-						writer.AddStyleAttribute("behavior", "url(#default#userData)");
-						writer.RenderBeginTag(HtmlTextWriterTag.A);
-					}
-					
-					writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
-					writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
-					writer.AddAttribute("DesignTimeSrc","true");
-
-					if (this.GridEX.IsVisualStyleManagerControl() == true && this.GridEX.IsNativeControl() == false)
-					{
-					    writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.getDeviceImageUrl(GridEX.DROPDOWN_BUTTON_IMAGE_KEY));
-					}
-					else
-					{
-					    string imageResource = this.GridEX.getImageUrl(this.GridEX.DropDownButtonImage);
-						if (string.IsNullOrEmpty(imageResource))
-							imageResource = this.GridEX.getResourceImageUrl(GridEX.DROPDOWN_BUTTON_IMAGE_KEY);
-						 writer.AddAttribute(HtmlTextWriterAttribute.Src, imageResource);
-					}
-					writer.RenderBeginTag(HtmlTextWriterTag.Img);
-					writer.RenderEndTag();
-
-					if (this.GridEX.IE55Support == true)
-					{
-						writer.RenderEndTag();
-					}
-					writer.RenderEndTag();
-					writer.RenderEndTag();
-					writer.RenderEndTag();
-					writer.RenderEndTag();
-				}
-				base.Render(writer);
-			}
-
-		}
-		/// <summary>
-		/// Custom Code
-		/// </summary>
 		/// <param name="writer">An <see cref="System.Web.UI.HtmlTextWriter"/> to render the grid</param>
 		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
 		{
-			if (this.allowEdit)
+			if (this.allowEdit || this.isbuild)
 			{
-				if (this.GetGridEX() != null && this.GetGridEX().Site != null && this.GetGridEX().Site.DesignMode)
+				if (this.GridEX != null && this.GridEX.Site != null && this.GridEX.Site.DesignMode)
 					return;
 				base.RenderContents(writer);
 			}
@@ -1669,7 +1524,7 @@ return string.Empty;
 
 		void IJanusXmlLayoutsSupport.Serialize ( JanusLayoutWriter writer )
 		{
-			base.performSerialize(writer, LayoutPersistenceMode.All );
+			base.performSerialize(writer, LayoutPersistenceMode.All);
 			this.performSerialize(writer);
 		}
 
@@ -1687,7 +1542,7 @@ return string.Empty;
 		private void performDeserialize ( JanusLayoutReader info, bool raiseEvents )
 		{
 			if (!raiseEvents)
-				base.performDeserialize( info, LayoutPersistenceMode.All );
+				base.LoadFromStream(info, LayoutPersistenceMode.All);
             this.Key= (string)JanusLayoutReader.GetPropertyValue(info, "Key", typeof(System.String), string.Empty);
             this.DisplayMember = (string)JanusLayoutReader.GetPropertyValue(info, "DisplayMember", typeof(System.String), string.Empty);
             this.ValueMember = (string)JanusLayoutReader.GetPropertyValue(info, "ValueMember", typeof(System.String), string.Empty);

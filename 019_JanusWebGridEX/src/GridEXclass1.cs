@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 				if (dropDown.GridEX != null)
 					return dropDown.GridEX.RightToLeft;
 				else
-					return dropDown.BindingControl.RightToLeft;
+					return dropDown.gridEX.RightToLeft;
 			}
 
 			return false;

@@ -441,9 +441,9 @@ namespace Janus.Web.GridEX
             
             if (this.Grid.x()) {
                 GridEXDropDown ddwn = this.Grid as GridEXDropDown;
-                if ((ddwn.a() != null) && (ddwn.a() is CheckedComboBox)) {
-                    CheckedComboBox cddwn = ddwn.a() as CheckedComboBox;
-                    cddwn.b(output);
+                if ((ddwn.Combo != null) && (ddwn.Combo is CheckedComboBox)) {
+                    CheckedComboBox cddwn = ddwn.Combo as CheckedComboBox;
+                    cddwn.RenderButtons(output);
                 }
             }
         }

@@ -220,7 +220,7 @@ namespace Janus.Web.GridEX.EditControls
                         ViewState[EncodedStrings.Decode("ᒬᓘᓖᓋᓘᒼᓝᓢᓕᓎ")] = null;
                     else
                         ViewState[EncodedStrings.Decode("ᒬᓘᓖᓋᓘᒼᓝᓢᓕᓎ")] = value;
-                    DropDownList.IsTextEditable = value == ComboStyle.Combo;
+                    DropDownList.AllowTyping = value == ComboStyle.Combo;
                 }
             }
         }
@@ -651,7 +651,7 @@ namespace Janus.Web.GridEX.EditControls
 
         protected override void OnPreRender(EventArgs args)
         {
-            this.DropDownList.BeginInit(true);
+            this.DropDownList.DropDownEnabled = true;
             this.DropDownList.Font.MergeWith(this.Font);
             if (this.DropDownList.Font.Names.Length == 0 && this.Font.Names.Length > 0)
                 this.DropDownList.Font.Names = this.Font.Names;
@@ -867,7 +867,7 @@ namespace Janus.Web.GridEX.EditControls
                     if (UsesCustomScheme)
                         imgsrc = this.DropDownImage;
                     else
-                        imgsrc = ((GridEX)this.DropDownList).Appearance.GetImageUrl(EncodedStrings.Decode("ᓓᓜᒭᓛᓘᓙᒭᓘᓠᓗᒗᓐᓒᓏ"));
+                        imgsrc = ((GridEX)this.DropDownList).a().GetImageUrl(EncodedStrings.Decode("ᓓᓜᒭᓛᓘᓙᒭᓘᓠᓗᒗᓐᓒᓏ"));
                 }
                 else
                     imgsrc = this.DropDownImageInternal;
