@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
     /// set, the visual style taken from the owner, and the drawing style of each area of the grid.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class ControlStyle
+    public class ControlStyle : IRenderContext
     {
         private readonly object owner;
         private readonly DrawingStyle[] areaStyles = new DrawingStyle[10];
@@ -173,6 +173,11 @@ namespace Janus.Windows.GridEX
         internal void RefreshStyles()
         {
             Array.Clear(this.areaStyles, 0, this.areaStyles.Length);
+            if (this.borderPen != null)
+            {
+                this.borderPen.Dispose();
+                this.borderPen = null;
+            }
             if (this.stylers != null)
                 this.stylers.Reset();
         }
@@ -182,6 +187,77 @@ namespace Janus.Windows.GridEX
             this.RefreshStyles();
             if (this.owner is System.Windows.Forms.Control)
                 ((System.Windows.Forms.Control)this.owner).Invalidate(true);
+        }
+
+        // The pens of a 3D border: light, light-light, dark and dark-dark.
+        internal Pen GetPen()
+        {
+            return SystemPens.ControlLight;
+        }
+
+        internal Pen GetPen2()
+        {
+            return SystemPens.ControlLightLight;
+        }
+
+        internal Pen GetPen3()
+        {
+            return SystemPens.ControlDark;
+        }
+
+        internal Pen GetPen4()
+        {
+            return SystemPens.ControlDarkDark;
+        }
+
+        private Pen borderPen;
+
+        // The pen of a flat border: the border colour of the style's theme, else the owner's flat border colour.
+        internal Pen GetBorderPen()
+        {
+            if (this.borderPen == null)
+            {
+                DrawingStyle style = this.GetStyle(GridStyleArea.ControlBorder);
+                Color color = SystemColors.WindowFrame;
+                if (style.ColorTable != null)
+                    color = style.ColorTable.GetColor(GridColors.ControlBorder);
+                else if (this.owner is ScrollableBase)
+                    color = ((ScrollableBase)this.owner).FlatBorderColor;
+                this.borderPen = new Pen(color);
+            }
+            return this.borderPen;
+        }
+
+        // The render context of the painters the style makes: the owner's font, direction, image list and
+        // print document.
+        Font IRenderContext.DefaultFont
+        {
+            get { return this.owner is System.Windows.Forms.Control ? ((System.Windows.Forms.Control)this.owner).Font : System.Windows.Forms.Control.DefaultFont; }
+        }
+
+        bool IRenderContext.RightToLeft
+        {
+            get { return this.owner is System.Windows.Forms.Control && ((System.Windows.Forms.Control)this.owner).RightToLeft == System.Windows.Forms.RightToLeft.Yes; }
+        }
+
+        System.Windows.Forms.ImageList IRenderContext.GetImageList()
+        {
+            return this.Grid != null ? this.Grid.ImageList : null;
+        }
+
+        internal bool IsPrinting()
+        {
+            return this.owner is GridEXPrintDocument;
+        }
+
+        bool IRenderContext.IsPrinting()
+        {
+            return this.IsPrinting();
+        }
+
+        GridEXPrintDocument IRenderContext.PrintDocument
+        {
+            get { return this.owner as GridEXPrintDocument; }
         }
 
         // An arrow of the given width in the middle of rect, pointing down for direction 1 and up for -1.

@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
 			// Button flags are refreshed before painting, so the bba values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
-			JNSAJ renderer = controlStyle.Stylers.VisualStyler(item);
+			Painter renderer = controlStyle.Stylers.VisualStyler(item);
 			bool useClip = aez;
 			// A preview row ignores the caller's horizontal clip and uses the full client width.
 			// In left-to-right layout its left edge is raised to the client left. In right-to-left
@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 								textRenderer.WordWrap = true;
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.a(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.a(JNSCK.ImageMeasureString(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;
@@ -353,9 +353,9 @@ namespace Janus.Windows.GridEX
 							{
 								// Only Text, ImageAndText and Link columns in TruncatedText mode
 								// are measured. The image is looked up in order: item.b(null),
-								// then a(item.cnd()), then i(item.cne()). The measurement includes
+								// then a(item.GetImageKey()), then i(item.GetImageIndex()). The measurement includes
 								// whichever image is found first.
-								if (item.Column.a() == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
+								if (item.Column.CellToolTipInternal == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
 									(item.Column.ColumnType == ColumnType.Text || item.Column.ColumnType == ColumnType.ImageAndText ||
 										item.Column.ColumnType == ColumnType.Link))
 								{
@@ -366,14 +366,14 @@ namespace Janus.Windows.GridEX
 									Image image = item.GetImage((ImageList)null);
 									if (image == null)
 									{
-										image = a(item.cnd());
+										image = a(item.GetImageKey());
 									}
 
 									if (image == null)
 									{
-										image = this.i(item.cne());
+										image = this.i(item.GetImageIndex());
 									}
-									Size textSize = JNSCK.a(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
+									Size textSize = JNSCK.ImageMeasureString(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 									// The size is reduced by 2 in height and 3 in width, floored
 									// at zero. For example, 40x15 is stored as 37x13 and 2x1
@@ -423,7 +423,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (afb != GroupRowVisualStyle.UseRowStyle && controlStyle.Stylers.GroupRows.UseThemes == true)
 			{
-				return g(item.Group.Table);
+				return GetGroupRowFormatStyle(item.Group.Table);
 			}
 
 			GridEXRow row = this.g(item.a());
@@ -431,12 +431,12 @@ namespace Janus.Windows.GridEX
 
 			if (afb == GroupRowVisualStyle.UseRowStyle)
 			{
-				baseStyle = this.a(row.Table, row.a());
+				baseStyle = this.GetRowFormatStyle(row.Table, row.a());
 			}
 			else
 			{
-				groupStyle = g(item.Group.Table);
-				baseStyle = groupStyle.Merge(item.Group.clt());
+				groupStyle = GetGroupRowFormatStyle(item.Group.Table);
+				baseStyle = groupStyle.Merge(item.Group.GroupFormatStyle);
 			}
 
 			GridEXFormatStyle rowStyle, formattedStyle;
@@ -988,26 +988,26 @@ namespace Janus.Windows.GridEX
 			switch (row.RowType)
 			{
 				case RowType.FilterRow:
-					style = this.a(row.Table);
+					style = this.GetFilterRowFormatStyle(row.Table);
 					break;
 				case RowType.GroupFooter:
-					style = h(row.Table);
+					style = GetGroupTotalRowFormatStyle(row.Table);
 					if (row.Group != null && row.Group.Column != null)
 					{
 						style = style.Merge(row.Group.Column.GroupRowStyle);
 					}
 					break;
 				case RowType.Record:
-					style = this.a(row.Table, row.a());
+					style = this.GetRowFormatStyle(row.Table, row.a());
 					break;
 				case RowType.NewRecord:
 					if (row.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow)
 					{
-						style = this.i(row.Table);
+						style = this.GetNewRowFormatStyle(row.Table);
 					}
 					else
 					{
-						style = this.a(row.Table, row.a());
+						style = this.GetRowFormatStyle(row.Table, row.a());
 						style = style.Merge(abh);
 						if (row.Table != null && row.Table.NewRowFormatStyle != null)
 						{
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case RowType.GroupHeader:
-					style = this.g(row.Table);
+					style = this.GetGroupRowFormatStyle(row.Table);
 					if (row.Group != null)
 					{
 						if (row.Group.Column != null)
@@ -1026,7 +1026,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case RowType.TotalRow:
-					style = this.f(row.Table);
+					style = this.GetTotalRowFormatStyle(row.Table);
 					break;
 			}
 			style = style.Merge(row.RowStyle);

@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
 				gRow.apm = false;
 
 				GridEXFormatStyle formatStyle = h(gRow.a());
-				GridEXFormatStyle cFormatStyle = this.a(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
 				Internal.JNSCJ drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
 
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX
 				gRow.apm = false;
 
 				GridEXFormatStyle formatStyle = h(gRow.a());
-				GridEXFormatStyle cFormatStyle = this.a(RootTable, gRow.a());
+				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
 				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - yq * 2 - spacing);
                 
@@ -456,7 +456,7 @@ namespace Janus.Windows.GridEX
                 item.LeftMargin = 2;
 
                 if (RootTable.Columns.bbq != null)
-                    item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(ai());
+                    item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(GetImageList());
 
                 if (this.aes && this.a(row))
                     item.CaptionImage = this.bv();

@@ -246,7 +246,7 @@ namespace Janus.Windows.GridEX
                                 if (cellFormatStyle.ImageVerticalAlignment == ImageVerticalAlignment.TopOfText ||
                                     cellFormatStyle.ImageVerticalAlignment == ImageVerticalAlignment.BottomOfText)
                                 {
-                                    Image groupExpandIcon = row.Cells[column.Index].GetImage(GridEX.ai());
+                                    Image groupExpandIcon = row.Cells[column.Index].GetImage(GridEX.GetImageList());
                                     if (groupExpandIcon != null)
                                     {
                                         cellHeight += groupExpandIcon.Height + 4;
@@ -362,8 +362,8 @@ namespace Janus.Windows.GridEX
             if (row.PreviewRowVisible)
             {
                 string text = row.PreviewRowText;
-                if (!JNSCK.b(text))
-                    text = JNSCK.cmd(text);
+                if (!JNSCK.IsTextLengthValid(text))
+                    text = JNSCK.TruncateText(text);
                 if (text.Length > 0)
                 {
                     GridEXFormatStyle emptyStyle, groupStyle, cellFormatStyle;

@@ -363,9 +363,9 @@ namespace Janus.Windows.GridEX.EditControls
             ControlStyle style = Style;
             if (style != null)
             {
-                JNSEY.a(e.Graphics, ClientRectangle, style);
+                JNSEY.DrawBackGround(e.Graphics, ClientRectangle, style);
 
-                DrawingStyle theme = style.a().d();
+                DrawingStyle theme = style.Stylers.EditControls;
 
                 style.a(e.Graphics, ClientRectangle, Janus.Windows.GridEX.BorderStyle.Flat, true);
 
