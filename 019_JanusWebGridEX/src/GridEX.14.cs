@@ -570,11 +570,11 @@ namespace Janus.Web.GridEX
 				{
 					foreach(GridEXDropDown dropDown in _dropDownList)
 					{
-						dropDown.IsDesignerLoading = true;
+						dropDown.DesignModeCombo = true;
 						dropDown.BindForDesigner(true);
 						dropDown.Visible = true;
 						dropDown.OnPreRender(e);
-						dropDown.IsDesignerLoading = false;
+						dropDown.DesignModeCombo = false;
 					}
 				}
 			}

@@ -616,7 +616,7 @@ namespace Janus.Web.GridEX
 				{
 					if (!this.IsPostBackCallback())
 					{
-						if (isBinding && !dDown.isAddDeleBin)
+						if (isBinding && !dDown.IsLateBinding)
 						{
 							dDown.DataBind();
 						}
