@@ -8,7 +8,7 @@ namespace Janus.Windows.UI
     /// Represents the format styles used to draw an item when it is in different states.
     /// </summary>
     [TypeConverter("System.ComponentModel.ExpandableObjectConverter")]
-    public class UIStateStyles : IJanusXmlLayoutsSupport
+    public partial class UIStateStyles : IJanusXmlLayoutsSupport
     {
         #region Private Members
 

@@ -1,0 +1,12 @@
+namespace Janus.Windows.UI
+{
+    // The bars, the floating window and the buttons overlay state styles under a(), as UIFormatStyle's a() overlays
+    // a format style.
+    public partial class UIStateStyles
+    {
+        internal UIStateStyles a(UIStateStyles stateStyles)
+        {
+            return this.Merge(stateStyles);
+        }
+    }
+}
