@@ -167,14 +167,14 @@ namespace Janus.Windows.UI.Design
         private TreeNode GetNodeLayout2(UICommandBarsLayout layout)
         {
             string text = "";
-            if (layout.LayoutCollection == null) {
+            if (layout.GetParentCollection() == null) {
                 text = "Draft";
             } else {
-                text = "[" + layout.LayoutCollection.IndexOf(layout) + "] - '" + layout.Key + "'";
+                text = "[" + layout.GetParentCollection().IndexOf(layout) + "] - '" + layout.Key + "'";
             }
             TreeNode tn = new TreeNode(text, 2, 2);
 
-            if (layout.IsRoot)
+            if ((layout.ParentLayout == null))
             {
                 tn.SelectedImageIndex = 3;
                 tn.ImageIndex = 3;
@@ -198,8 +198,8 @@ namespace Janus.Windows.UI.Design
                 {
                     UICommandBarsLayout layout = (UICommandBarsLayout)tn.Tag;
 
-                    if (layout.LayoutCollection != null) {
-                        layout.LayoutCollection.Remove(layout);
+                    if (layout.GetParentCollection() != null) {
+                        layout.GetParentCollection().Remove(layout);
                     }
                 }
                 else
@@ -288,18 +288,18 @@ namespace Janus.Windows.UI.Design
                         UICommandBarsLayout layout = oldLayout.CloneLayout(true);
                         layout.Key = "CopyOf" + oldLayout.Key;
 
-                        if (oldLayout.LayoutCollection != null)
+                        if (oldLayout.GetParentCollection() != null)
                         {
-                            if (oldLayout.LayoutCollection.Contains(layout.Key))
+                            if (oldLayout.GetParentCollection().Contains(layout.Key))
                             {
                                 int counter = 1;
-                                while (oldLayout.LayoutCollection.Contains(layout.Key + counter))
+                                while (oldLayout.GetParentCollection().Contains(layout.Key + counter))
                                 {
                                     counter++;
                                 }
                                 layout.Key += counter;
                             }
-                            oldLayout.LayoutCollection.Add(layout);
+                            oldLayout.GetParentCollection().Add(layout);
                         }
 
                         this.commandManager.CurrentLayout = layout;
@@ -348,7 +348,7 @@ namespace Janus.Windows.UI.Design
                     if (commandManager != null)
                     {
                         UICommandBarsLayout layout = (UICommandBarsLayout)tn.Tag;
-                        if (layout.LayoutCollection == null) {
+                        if (layout.GetParentCollection() == null) {
                             OnLayoutLoaded(EventArgs.Empty);
                             return;
                         }
@@ -640,7 +640,7 @@ namespace Janus.Windows.UI.Design
         {
             if (treeLayouts.SelectedNode != null)
             {
-                if (commandManager != null && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).LayoutCollection == null) {
+                if (commandManager != null && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() == null) {
                     propertyGrid1.SelectedObject = null;
                 }
                 else if (this.panelManager != null && ((UIPanelLayout)treeLayouts.SelectedNode.Tag).LayoutCollection == null) {
@@ -664,9 +664,9 @@ namespace Janus.Windows.UI.Design
 
             if (this.commandManager != null)
             {
-                this.btnCreateChildLayout.Enabled = enable && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).LayoutCollection != null;
-                this.btnCopyLayout.Enabled = enable && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).LayoutCollection != null;
-                this.btnCreateNewLayout.Enabled = enable && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).LayoutCollection != null;
+                this.btnCreateChildLayout.Enabled = enable && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() != null;
+                this.btnCopyLayout.Enabled = enable && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() != null;
+                this.btnCreateNewLayout.Enabled = enable && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() != null;
             }
             else
             {
