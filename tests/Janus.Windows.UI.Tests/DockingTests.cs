@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Janus.Windows.UI.Dock;
@@ -160,6 +161,52 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(explorer.Closed);
 			Assert.False(explorer.Visible);
 			Assert.Equal(1, closed);
+		}
+
+		[Fact]
+		public void APanelLayoutSavedToAFileIsLoadedBackOntoThePanels()
+		{
+			explorer.Closed = true;
+			bottomGroup.AutoHide = true;
+			MemoryStream file = new MemoryStream();
+			manager.SaveLayoutFile(file);
+
+			explorer.Closed = false;
+			bottomGroup.AutoHide = false;
+			Application.DoEvents();
+			Assert.True(explorer.Visible);
+
+			file.Position = 0;
+			manager.LoadLayoutFile(file);
+			Application.DoEvents();
+			Assert.True(explorer.Closed);
+			Assert.False(explorer.Visible);
+			Assert.True(bottomGroup.AutoHide);
+			Assert.False(bottomGroup.Visible);
+			Assert.NotNull(FindAutoHideStrip(DockStyle.Bottom));
+		}
+
+		[Fact]
+		public void ALayoutBuildsThePanelsAManagerLacks()
+		{
+			UIPanelLayout layout = manager.GetLayout();
+			using (Form other = new Form())
+			using (UIPanelManager empty = new UIPanelManager())
+			{
+				empty.ContainerControl = other;
+				empty.LoadLayout(layout);
+				Assert.Equal(manager.AllPanels.Count, empty.AllPanels.Count);
+				UIPanelGroup group = null;
+				foreach (UIPanelBase panel in empty.AllPanels)
+				{
+					if (panel.Id == bottomGroup.Id)
+						group = panel as UIPanelGroup;
+				}
+				Assert.NotNull(group);
+				Assert.Equal(2, group.Panels.Count);
+				Assert.Equal(output.Id, group.Panels[0].Id);
+				Assert.Equal("Tasks", group.Panels[1].Text);
+			}
 		}
 	}
 }
