@@ -459,9 +459,9 @@ namespace Janus.Windows.UI.Dock
 				GraphicsPath gp;
 
 				if (isTopStrip)
-					gp = a(bounds, TabStripAlignment.Bottom);
+					gp = CreateTabPath(bounds, TabStripAlignment.Bottom);
 				else
-					gp = a(bounds, TabStripAlignment.Top);
+					gp = CreateTabPath(bounds, TabStripAlignment.Top);
 				bounds.Inflate(0, -2);
 				Brush b;
 				if (!formatStyle.BackColorGradient.IsEmpty)
@@ -492,9 +492,9 @@ namespace Janus.Windows.UI.Dock
 				GraphicsPath gp;
 
 				if (isLeftStrip)
-					gp = a(bounds, TabStripAlignment.Left);
+					gp = CreateTabPath(bounds, TabStripAlignment.Left);
 				else
-					gp = a(bounds, TabStripAlignment.Right);
+					gp = CreateTabPath(bounds, TabStripAlignment.Right);
 
 				// Only one pixel of the two-pixel widening is removed before the brush is sized,
 				// unlike the horizontal tab.
@@ -551,7 +551,7 @@ namespace Janus.Windows.UI.Dock
 					// The outline is one pixel taller at top and bottom, while the two-band fill
 					// uses the original bounds and is clipped to the outline.
 					newBounds.Inflate(0, 1);
-					GraphicsPath gp = a(newBounds, TabStripAlignment.Top);
+					GraphicsPath gp = CreateTabPath(newBounds, TabStripAlignment.Top);
 					Color borderColor = PanelStyles.a(PanelColors.HotElementBorder);
 
 					if (state == ButtonState.Selected || state == ButtonState.Pressed)
@@ -663,9 +663,9 @@ namespace Janus.Windows.UI.Dock
 				{
 					GraphicsPath gp;
 					if (alignment == TabAlignment.Top)
-						gp = a(bounds, TabStripAlignment.Top);
+						gp = CreateTabPath(bounds, TabStripAlignment.Top);
 					else
-						gp = a(bounds, TabStripAlignment.Bottom);
+						gp = CreateTabPath(bounds, TabStripAlignment.Bottom);
 
 					Color borderColor;
 
@@ -731,45 +731,5 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 	
-		/// <summary>
-		/// An open tab outline with 2-pixel cut corners; the side facing the strip stays open so the
-		/// tab joins its strip.
-		/// </summary>
-		internal GraphicsPath a(Rectangle bounds, TabStripAlignment alignment)
-		{
-			GraphicsPath path = new GraphicsPath();
-			switch (alignment)
-			{
-				case TabStripAlignment.Bottom:
-					path.AddLine(bounds.X, bounds.Y, bounds.X, bounds.Bottom - 3);
-					path.AddLine(bounds.X, bounds.Bottom - 3, bounds.X + 2, bounds.Bottom - 1);
-					path.AddLine(bounds.X + 2, bounds.Bottom - 1, bounds.Right - 3, bounds.Bottom - 1);
-					path.AddLine(bounds.Right - 3, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 3);
-					path.AddLine(bounds.Right - 1, bounds.Bottom - 3, bounds.Right - 1, bounds.Y);
-					break;
-				case TabStripAlignment.Top:
-					path.AddLine(bounds.X, bounds.Bottom - 1, bounds.X, bounds.Y + 2);
-					path.AddLine(bounds.X, bounds.Y + 2, bounds.X + 2, bounds.Y);
-					path.AddLine(bounds.X + 2, bounds.Y, bounds.Right - 3, bounds.Y);
-					path.AddLine(bounds.Right - 3, bounds.Y, bounds.Right - 1, bounds.Y + 2);
-					path.AddLine(bounds.Right - 1, bounds.Y + 2, bounds.Right - 1, bounds.Bottom - 1);
-					break;
-				case TabStripAlignment.Right:
-					path.AddLine(bounds.Right - 1, bounds.Y, bounds.X + 2, bounds.Y);
-					path.AddLine(bounds.X + 2, bounds.Y, bounds.X, bounds.Y + 2);
-					path.AddLine(bounds.X, bounds.Y + 2, bounds.X, bounds.Bottom - 3);
-					path.AddLine(bounds.X, bounds.Bottom - 3, bounds.X + 2, bounds.Bottom - 1);
-					path.AddLine(bounds.X + 2, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
-					break;
-				case TabStripAlignment.Left:
-					path.AddLine(bounds.X, bounds.Y, bounds.Right - 3, bounds.Y);
-					path.AddLine(bounds.Right - 3, bounds.Y, bounds.Right - 1, bounds.Y + 2);
-					path.AddLine(bounds.Right - 1, bounds.Y + 2, bounds.Right - 1, bounds.Bottom - 3);
-					path.AddLine(bounds.Right - 1, bounds.Bottom - 3, bounds.Right - 3, bounds.Bottom - 1);
-					path.AddLine(bounds.Right - 3, bounds.Bottom - 1, bounds.X, bounds.Bottom - 1);
-					break;
-			}
-			return path;
-		}
 	}
 }
