@@ -20,7 +20,7 @@ namespace Janus.Windows.UI.Dock.Internal
         UIMdiClientSubclass mdiClientSubclass;
         bool deserializing;
 
-        // Hooks the MDI form and its client area (Dispose undoes each step); no part held this constructor.
+        // Hooks the MDI form and its client area (Dispose undoes each step).
         internal UIMdiTabGroupManager(UIPanelManager panelManager, Form form)
         {
             this.groups = new ArrayList();
