@@ -14,7 +14,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		internal MdiTabItemCollection(UIMdiTabGroup tabControl)
 		{
 			this.showCloseButton = tabControl.PanelManager.TabbedMdiSettings.ShowCloseButton;
-			this.scrollButtons = tabControl.PanelManager.TabbedMdiSettings.dgr();
+			this.scrollButtons = tabControl.PanelManager.TabbedMdiSettings.ScrollButtons;
 			this.showCloseButtonOnSelectedTab = tabControl.PanelManager.TabbedMdiSettings.ShowCloseButtonOnSelectedTab;
 			// In context-menu mode the scroll buttons are forced off, so PerformLayout never
 			// creates them. Hidden tabs are then reached through the open-documents menu instead.
@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				this.scrollButtons = TabScrollButtons.Never;
 			}
 			this.tabGroup = tabControl;
-			this.tabShapeEnabled = (tabControl.PanelManager.TabbedMdiSettings.a() && !(tabControl.PanelManager.TabbedMdiSettings.a() == PanelVisualStyle.VS2010));
+			this.tabShapeEnabled = (tabControl.PanelManager.TabbedMdiSettings.a() && !(tabControl.PanelManager.TabbedMdiSettings.cpw() == PanelVisualStyle.VS2010));
 			this.tabIndent = 7;
 			this.tabs = new ArrayList();
 			this.CreateContextMenu();
@@ -80,7 +80,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			int num = 0;
 			if (this.Count > 0)
 			{
-				Point point = ((TabButton)this.tabs[0]).a();
+				Point point = ((TabButton)this.tabs[0]).Location;
 				num = point.X;
 			}
 			// After h is removed, the index of i already excludes h. When h started left of i it
@@ -88,8 +88,8 @@ namespace Janus.Windows.UI.Dock.Internal
 			// give B C, C is at 1, A was left of C, so A goes in at 2 and the row becomes B C A.
 			this.tabs.Remove(h);
 			int num2 = this.tabs.IndexOf(i);
-			Point point2 = h.a();
-			if (point2.X < i.a().X)
+			Point point2 = h.Location;
+			if (point2.X < i.Location.X)
 			{
 				num2++;
 			}
@@ -98,8 +98,8 @@ namespace Janus.Windows.UI.Dock.Internal
 			// width plus the value from a().
 			foreach (TabButton jnsdd in this.tabs)
 			{
-				jnsdd.a(new Point(num, jnsdd.a().Y));
-				num += jnsdd.a().Width + jnsdd.a();
+				jnsdd.Location = new Point(num, jnsdd.Location.Y);
+				num += jnsdd.Size.Width + jnsdd.a();
 			}
 		}
 		internal void Add(TabButton h)
@@ -114,14 +114,14 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 			// The command is tagged with its tab so the click handler can map a menu entry back to
 			// that tab.
-			UICommand uicommand = new UICommand(global::a.dbp("ᒬᓘᓖᓖᓊᓗᓍ") + this.tabs.Count, h.c());
+			UICommand uicommand = new UICommand(global::a.dbp("ᒬᓘᓖᓖᓊᓗᓍ") + this.tabs.Count, h.Text);
 			uicommand.Tag = h;
-			if (h.a() != null)
+			if (h.MdiChild != null)
 			{
-				JNSCR jnscr = h.a().dbr();
+				PanelIcon jnscr = h.MdiChild.GetImageHolder();
 				if (jnscr != null)
 				{
-					uicommand.Icon = jnscr.cfu;
+					uicommand.Icon = jnscr.Icon;
 				}
 			}
 			this.contextMenu.Commands.Add(uicommand);
@@ -207,7 +207,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (this.tabGroup != null && this.tabGroup.PanelManager != null && this.tabGroup.PanelManager.TabbedMdiSettings.ShowCloseButtonOnSelectedTab && this.tabGroup.SelectedTab != null && this.closeButton != null)
 			{
 				Rectangle value = this.GetTabBounds(this[this.tabGroup.SelectedTab], false);
-				this.closeButton.a(new Point(value.Right - 17, this.closeButton.a().Y));
+				this.closeButton.Location = new Point(value.Right - 17, this.closeButton.Location.Y);
 			}
 		}
 		/// <summary>
@@ -225,42 +225,42 @@ namespace Janus.Windows.UI.Dock.Internal
 				{
 					foreach (TabButton jnsdd in this.tabs)
 					{
-						jnsdd.b(jnsdd.a().Right < this.tabsArea.Right - 1);
-						if (!jnsdd.c())
+						jnsdd.Visible = jnsdd.DrawingRectangle.Right < this.tabsArea.Right - 1;
+						if (!jnsdd.Visible)
 						{
 							this.hasHiddenTabs = true;
 						}
 					}
 					TabButton jnsdd2 = this.tabs[0] as TabButton;
-					jnsdd2.b(true);
+					jnsdd2.Visible = true;
 				}
 			}
 			else
 			{
 				if (this.scrollLeftButton != null)
 				{
-					this.scrollLeftButton.g = (this.ScrollOffset == 0);
+					this.scrollLeftButton.IsDisabled = (this.ScrollOffset == 0);
 				}
 				if (this.scrollRightButton != null)
 				{
 					if (this.Count == 0)
 					{
-						this.scrollRightButton.g = true;
+						this.scrollRightButton.IsDisabled = true;
 					}
 					else
 					{
 						Rectangle rectangle = this.GetTabBounds(this.Count - 1, false);
 						if (rectangle.IsEmpty)
 						{
-							this.scrollRightButton.g = false;
+							this.scrollRightButton.IsDisabled = false;
 						}
 						else
 						{
-							this.scrollRightButton.g = (rectangle.Right < this.tabsArea.Right);
+							this.scrollRightButton.IsDisabled = (rectangle.Right < this.tabsArea.Right);
 						}
 					}
 				}
-				if ((this.scrollLeftButton != null && !this.scrollLeftButton.g) || (this.scrollRightButton != null && !this.scrollRightButton.g))
+				if ((this.scrollLeftButton != null && !this.scrollLeftButton.IsDisabled) || (this.scrollRightButton != null && !this.scrollRightButton.IsDisabled))
 				{
 					this.hasHiddenTabs = true;
 				}
@@ -279,11 +279,11 @@ namespace Janus.Windows.UI.Dock.Internal
 			Rectangle rectangle;
 			if (i)
 			{
-				rectangle = this[h].b();
+				rectangle = this[h].RectangleNoShadow;
 			}
 			else
 			{
-				rectangle = this[h].a();
+				rectangle = this[h].DrawingRectangle;
 			}
 			int num = this.ScrollOffset;
 			rectangle.Offset(-num, 0);
@@ -337,7 +337,7 @@ namespace Janus.Windows.UI.Dock.Internal
 					int num = this.TabIndent;
 					for (int j = i; j >= 0; j--)
 					{
-						num += this[j].a().Width + this[j].a();
+						num += this[j].Size.Width + this[j].a();
 						if (num > this.tabsArea.Width)
 						{
 							if (j == i)
@@ -371,7 +371,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				int num = 0;
 				for (int i = this.Count - 1; i >= 0; i--)
 				{
-					num += this[i].a().Width;
+					num += this[i].Size.Width;
 					if (num > this.tabsArea.Width)
 					{
 						if (i == this.Count - 1)
@@ -394,7 +394,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				if (this.FirstVisibleIndex >= 0)
 				{
-					return this[this.firstVisibleIndex].a().X - this.tabIndent;
+					return this[this.firstVisibleIndex].Location.X - this.tabIndent;
 				}
 				return 0;
 			}
@@ -430,27 +430,27 @@ namespace Janus.Windows.UI.Dock.Internal
 			int num4 = 16;
 			foreach (TabButton jnsdd2 in this.tabs)
 			{
-				jnsdd2.a(new Point(x, 0));
+				jnsdd2.Location = new Point(x, 0);
 				jnsdd2.a(jnsdd2.a(h, this.tabShapeEnabled, this.tabGroup.a(jnsdd2.a(), jnsdd2.a(), false), i, j, this.orientation, num, this.tabGroup.SelectedTab == jnsdd2.a()));
 				if (maxTabSize > 0)
 				{
-					System.Drawing.Size size = jnsdd2.a();
+					System.Drawing.Size size = jnsdd2.Size;
 					if (size.Width > maxTabSize)
 					{
-						jnsdd2.a(new Size(maxTabSize, jnsdd2.a().Height));
+						jnsdd2.Size = new Size(maxTabSize, jnsdd2.Size.Height);
 					}
 				}
-				if (jnsdd2.cno != null)
+				if (jnsdd2.closeButton != null)
 				{
 					Rectangle rectangle = this.GetTabBounds(jnsdd2, false);
-					jnsdd2.cno.a(new Point(rectangle.Right - 17, k.Y + 2 + (num - num4) / 2));
-					jnsdd2.cno.a(new Size(num3, num4));
-					if (this.tabGroup.PanelManager.TabbedMdiSettings.a() == PanelVisualStyle.VS2010)
+					jnsdd2.closeButton.Location = new Point(rectangle.Right - 17, k.Y + 2 + (num - num4) / 2);
+					jnsdd2.closeButton.Size = new Size(num3, num4);
+					if (this.tabGroup.PanelManager.TabbedMdiSettings.cpw() == PanelVisualStyle.VS2010)
 					{
-						jnsdd2.cno.a(new Point(jnsdd2.cno.a().X - 2, jnsdd2.cno.a().Y));
+						jnsdd2.closeButton.Location = new Point(jnsdd2.closeButton.Location.X - 2, jnsdd2.closeButton.Location.Y);
 					}
 				}
-				x += jnsdd2.a().Width + jnsdd2.a();
+				x += jnsdd2.Size.Width + jnsdd2.a();
 			}
 			x += this.tabIndent;
 			this.hasButtons = false;
@@ -461,22 +461,22 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				if (this.tabGroup.PanelManager.TabbedMdiSettings.ShowCloseButtonOnSelectedTab && this.tabGroup.SelectedTab != null)
 				{
-					this.closeButton = new TabButton(TabButtonType.Close, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
+					this.closeButton = new TabButton(TabButtonType.Close, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.cpw());
 					Rectangle rectangle2 = this.GetTabBounds(this[this.tabGroup.SelectedTab], false);
-					this.closeButton.a(new Point(rectangle2.Right - 17, k.Y + 2 + (num - num4) / 2));
-					this.closeButton.a(new Size(num3, num4));
+					this.closeButton.Location = new Point(rectangle2.Right - 17, k.Y + 2 + (num - num4) / 2);
+					this.closeButton.Size = new Size(num3, num4);
 				}
 				else
 				{
 					num5 -= num3;
-					this.closeButton = new TabButton(TabButtonType.Close, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.a());
-					this.closeButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
-					this.closeButton.a(new Size(num3, num4));
+					this.closeButton = new TabButton(TabButtonType.Close, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.cpw());
+					this.closeButton.Location = new Point(num5, k.Y + 1 + (num - num4) / 2);
+					this.closeButton.Size = new Size(num3, num4);
 					this.hasButtons = true;
 				}
-				if (this.tabGroup.PanelManager.TabbedMdiSettings.a() == PanelVisualStyle.VS2010)
+				if (this.tabGroup.PanelManager.TabbedMdiSettings.cpw() == PanelVisualStyle.VS2010)
 				{
-					this.closeButton.a(new Point(this.closeButton.a().X - 2, this.closeButton.a().Y));
+					this.closeButton.Location = new Point(this.closeButton.Location.X - 2, this.closeButton.Location.Y);
 				}
 			}
 			else
@@ -486,9 +486,9 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (this.useActiveFilesMenu)
 			{
 				num5 -= num3;
-				this.activeFilesButton = new TabButton(TabButtonType.ActiveFiles, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.a());
-				this.activeFilesButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
-				this.activeFilesButton.a(new Size(num3, num4));
+				this.activeFilesButton = new TabButton(TabButtonType.ActiveFiles, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.cpw());
+				this.activeFilesButton.Location = new Point(num5, k.Y + 1 + (num - num4) / 2);
+				this.activeFilesButton.Size = new Size(num3, num4);
 				this.hasButtons = true;
 			}
 			else
@@ -505,13 +505,13 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (this.scrollButtons == TabScrollButtons.Always || (this.scrollButtons == TabScrollButtons.Automatic && num5 < x))
 			{
 				num5 -= num3;
-				this.scrollRightButton = new TabButton(TabButtonType.ScrollRight, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
-				this.scrollRightButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
-				this.scrollRightButton.a(new Size(num3, num4));
+				this.scrollRightButton = new TabButton(TabButtonType.ScrollRight, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.cpw());
+				this.scrollRightButton.Location = new Point(num5, k.Y + 1 + (num - num4) / 2);
+				this.scrollRightButton.Size = new Size(num3, num4);
 				num5 -= num3;
-				this.scrollLeftButton = new TabButton(TabButtonType.ScrollLeft, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
-				this.scrollLeftButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
-				this.scrollLeftButton.a(new Size(num3, num4));
+				this.scrollLeftButton = new TabButton(TabButtonType.ScrollLeft, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.cpw());
+				this.scrollLeftButton.Location = new Point(num5, k.Y + 1 + (num - num4) / 2);
+				this.scrollLeftButton.Size = new Size(num3, num4);
 				this.hasButtons = true;
 				num5 -= 3;
 			}
@@ -572,7 +572,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				foreach (TabButton jnsdd in this.tabs)
 				{
-					if (jnsdd.a() == h)
+					if (jnsdd.MdiChild == h)
 					{
 						return jnsdd;
 					}
@@ -619,16 +619,16 @@ namespace Janus.Windows.UI.Dock.Internal
 				{
 					if (this.hotTab != null)
 					{
-						this.hotTab.cnq = false;
-						if (this.hotTab.cno != null)
+						this.hotTab.IsMouseOver = false;
+						if (this.hotTab.closeButton != null)
 						{
-							this.hotTab.cno.cnq = false;
+							this.hotTab.closeButton.IsMouseOver = false;
 						}
 					}
 					this.hotTab = h;
 					if (this.hotTab != null)
 					{
-						this.hotTab.cnq = true;
+						this.hotTab.IsMouseOver = true;
 					}
 				}
 			}
@@ -637,7 +637,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		{
 			foreach (TabButton jnsdd in this.tabs)
 			{
-				if (jnsdd.a().Form == h)
+				if (jnsdd.MdiChild.Form == h)
 				{
 					return jnsdd;
 				}
@@ -648,7 +648,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		{
 			for (int i = 0; i < this.tabs.Count; i++)
 			{
-				if (this[i].a().Form == h)
+				if (this[i].MdiChild.Form == h)
 				{
 					return i;
 				}
@@ -661,19 +661,19 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// </summary>
 		internal TabButton HitTest(Form h, int i, int j)
 		{
-			if (this.showCloseButton && this.closeButton.a(false, i, j))
+			if (this.showCloseButton && this.closeButton.IsChildRectSpecial(false, i, j))
 			{
 				return this.closeButton;
 			}
-			if (this.useActiveFilesMenu && this.activeFilesButton != null && this.activeFilesButton.a(false, i, j))
+			if (this.useActiveFilesMenu && this.activeFilesButton != null && this.activeFilesButton.IsChildRectSpecial(false, i, j))
 			{
 				return this.activeFilesButton;
 			}
-			if (this.scrollLeftButton != null && this.scrollLeftButton.a(false, i, j))
+			if (this.scrollLeftButton != null && this.scrollLeftButton.IsChildRectSpecial(false, i, j))
 			{
 				return this.scrollLeftButton;
 			}
-			if (this.scrollRightButton != null && this.scrollRightButton.a(false, i, j))
+			if (this.scrollRightButton != null && this.scrollRightButton.IsChildRectSpecial(false, i, j))
 			{
 				return this.scrollRightButton;
 			}
@@ -681,7 +681,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (num != -1)
 			{
 				TabButton jnsdd = this[num];
-				if (jnsdd.a(this.GetTabBounds(num, false), this.tabShapeEnabled, i, j))
+				if (jnsdd.IsChildRectSpecial(this.GetTabBounds(num, false), this.tabShapeEnabled, i, j))
 				{
 					return jnsdd;
 				}
@@ -689,7 +689,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			for (int k = 0; k < this.Count; k++)
 			{
 				TabButton jnsdd2 = this[k];
-				if (jnsdd2.a(this.GetTabBounds(k, false), this.tabShapeEnabled, i, j))
+				if (jnsdd2.IsChildRectSpecial(this.GetTabBounds(k, false), this.tabShapeEnabled, i, j))
 				{
 					return jnsdd2;
 				}
@@ -702,7 +702,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			this.contextMenu = new UIContextMenu(this.commandManager, global::a.dbp("ᒪᓌᓝᓒᓟᓎᒯᓒᓕᓎᓜᒶᓎᓗᓞ"));
 			this.commandManager.VisualStyleManager = this.tabGroup.PanelManager.VisualStyleManager;
 			this.commandManager.ColorScheme = this.tabGroup.PanelManager.ColorScheme;
-			switch (this.tabGroup.PanelManager.TabbedMdiSettings.a())
+			switch (this.tabGroup.PanelManager.TabbedMdiSettings.cpw())
 			{
 			case PanelVisualStyle.VS2005:
 				this.contextMenu.VisualStyle = VisualStyle.VS2005;
@@ -730,7 +730,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				if (this.activeFilesButtonPressed != value)
 				{
 					this.activeFilesButtonPressed = value;
-					this.tabGroup.Invalidate(this.activeFilesButton.a());
+					this.tabGroup.Invalidate(this.activeFilesButton.DrawingRectangle);
 				}
 			}
 		}
@@ -740,8 +740,8 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// </summary>
 		internal void ShowActiveFilesMenu()
 		{
-			Rectangle buttonBounds = this.activeFilesButton.a();
-			Point position = new Point(buttonBounds.X, this.activeFilesButton.a().Bottom);
+			Rectangle buttonBounds = this.activeFilesButton.DrawingRectangle;
+			Point position = new Point(buttonBounds.X, this.activeFilesButton.DrawingRectangle.Bottom);
 			this.ActiveFilesButtonPressed = true;
 			PanelVisualStyle panelVisualStyle = this.tabGroup.PanelManager.TabbedMdiSettings.VisualStyle;
 			// An unset tabbed-MDI style falls back to the manager's style.
@@ -793,7 +793,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			TabButton jnsdd = i.Command.Tag as TabButton;
 			if (jnsdd != null)
 			{
-				if (jnsdd.a().Right > this.tabsArea.Right - 1)
+				if (jnsdd.DrawingRectangle.Right > this.tabsArea.Right - 1)
 				{
 					this.tabGroup.c(jnsdd.a());
 				}
