@@ -58,6 +58,14 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
+		/// The room of the close button drawn on the tab.
+		/// </summary>
+		internal Size CloseButtonSize
+		{
+			get { return new Size(16, 16); }
+		}
+
+		/// <summary>
 		/// The form's icon as the painters draw it on the tab.
 		/// </summary>
 		internal Janus.Windows.UI.Dock.Internal.PanelIcon GetImageHolder()

@@ -346,19 +346,19 @@ namespace Janus.Windows.UI.Dock.Internal
             if (_ButtonType != TabButtonType.ChildForm) return 16;
             _orientation = providedOrientation;
 
-            Font formattedFont = formatStyle.ApplyTo(caption);
+            Font formattedFont = formatStyle.GetRenderingFont(caption);
             Size textSize = Size.Empty;
             string txtValue = Text;
             // A single space is measured in place of empty text so the tab keeps one line of
             // height.
             if (txtValue == null || txtValue.Length == 0) txtValue = " ";
 
-            MergedStringFormat sf = new MergedStringFormat(!_UseCompatibleTextRendering);
+            SmartTextRenderer sf = new SmartTextRenderer(!_UseCompatibleTextRendering);
             sf.Alignment = StringAlignment.Center;
-            sf.TrimmingModeEx = false;
+            sf.StringTrimming = StringTrimming.None;
             if(providedOrientation == ItemOrientation.Vertical)
             {
-                sf.DirectionVertical = true;
+                sf.Vertical = true;
             }
             SizeF szF = sf.MeasureString(g, txtValue, formattedFont, 0);
             // One pixel is added in each direction to absorb rounding; height comes from the font,
@@ -417,7 +417,7 @@ namespace Janus.Windows.UI.Dock.Internal
             if (_ButtonType != TabButtonType.ChildForm) return new Size(16, 16);
             _orientation = providedOrientation;
 
-            Font formattedFont = formatStyle.ApplyTo(caption);
+            Font formattedFont = formatStyle.GetRenderingFont(caption);
             // With ShowText off, textSize stays empty and the tab is sized from the close button
             // only.
             bool useTextBounds = _showText;
@@ -426,12 +426,12 @@ namespace Janus.Windows.UI.Dock.Internal
             Size textSize = Size.Empty;
             if (useTextBounds)
             {
-                MergedStringFormat sf = new MergedStringFormat(!_UseCompatibleTextRendering);
+                SmartTextRenderer sf = new SmartTextRenderer(!_UseCompatibleTextRendering);
                 sf.Alignment = StringAlignment.Center;
-                sf.TrimmingModeEx = false;
+                sf.StringTrimming = StringTrimming.None;
                 if (providedOrientation == ItemOrientation.Vertical)
                 {
-                    sf.DirectionVertical = true;
+                    sf.Vertical = true;
                 }
                 SizeF szF = sf.MeasureString(g, txtValue, formattedFont, 0);
                 textSize = new Size((int)szF.Width + 1, formattedFont.Height + 1);
