@@ -14,7 +14,8 @@ namespace Janus.Windows.Example
         private UIPanel tasksPanel;
 
         // Docking panels: an explorer on the window's left and a tabbed group (Output, Tasks) at its bottom. Each
-        // panel closes, pins to an auto-hide strip or floats from its caption; the button docks them all back.
+        // panel closes or pins to an auto-hide strip from its caption buttons, and a double click on its caption
+        // floats it or docks it back; the button docks them all back.
         private void AddDockingSample()
         {
             uiPanelManager1 = new UIPanelManager(components);
