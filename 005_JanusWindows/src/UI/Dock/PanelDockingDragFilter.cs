@@ -26,6 +26,12 @@ namespace Janus.Windows.UI.Dock
         private UIPanelBase panel;
         private Point dragStart;
 
+        internal PanelDockingDragFilter(UIPanelBase panel)
+        {
+            this.panel = panel;
+            this.panelManager = panel.PanelManager;
+        }
+
         private UIPanelManager PanelManager
         {
             get { return panel.PanelManager; }

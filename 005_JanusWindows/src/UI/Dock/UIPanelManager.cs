@@ -562,11 +562,146 @@ namespace Janus.Windows.UI.Dock
 			UpdateLayout();
 		}
 
+		/// <summary>
+		/// Starts dragging a panel by its caption: an outline follows the mouse and the panel is
+		/// docked, floated or added to a tab group where the button is released (Escape cancels).
+		/// </summary>
 		internal void OnStartDrag(UIPanelBase panel, int x, int y)
 		{
-			if (!_allowPanelDrag || panel == null)
+			if (!_allowPanelDrag || panel == null || _containerControl == null)
 				return;
 			panel.Activate();
+			PanelDockingDragFilter filter = new PanelDockingDragFilter(panel);
+			filter.DragStart = panel.PointToScreen(new Point(x, y));
+			filter.Start();
+		}
+
+		private const int DockEdgeSize = 24;
+
+		/// <summary>
+		/// Where the panel would go if dropped at the point (screen coordinates): into a tab group
+		/// under it, docked to the container side it is near, or floating at the point.
+		/// </summary>
+		internal Janusd c(UIPanelBase panel, Point screenPoint)
+		{
+			Janusd target = new Janusd();
+			if (panel == null || _containerControl == null)
+				return target;
+			Size size = panel.Size;
+			if (_allowPanelDrop && !(panel is UIPanelGroup))
+			{
+				foreach (UIPanelBase top in _panels)
+				{
+					UIPanelGroup group = top as UIPanelGroup;
+					if (group == null || group == panel.ParentGroup || group.GroupStyle != PanelGroupStyle.Tab
+						|| group.Closed || group.AutoHide || !group.Visible)
+						continue;
+					Rectangle bounds = group.RectangleToScreen(group.ClientRectangle);
+					if (bounds.Contains(screenPoint))
+					{
+						target.i = true;
+						target.Group = group;
+						target.DockState = group.DockState;
+						target.c = bounds;
+						return target;
+					}
+				}
+			}
+			Rectangle area = _containerControl.RectangleToScreen(_containerControl.ClientRectangle);
+			if (_allowPanelDrop && area.Contains(screenPoint))
+			{
+				target.i = true;
+				if (screenPoint.X < area.Left + DockEdgeSize)
+				{
+					target.DockStyle = PanelDockStyle.Left;
+					target.c = new Rectangle(area.Left, area.Top, Math.Min(size.Width, area.Width / 2), area.Height);
+					return target;
+				}
+				if (screenPoint.X >= area.Right - DockEdgeSize)
+				{
+					target.DockStyle = PanelDockStyle.Right;
+					int width = Math.Min(size.Width, area.Width / 2);
+					target.c = new Rectangle(area.Right - width, area.Top, width, area.Height);
+					return target;
+				}
+				if (screenPoint.Y < area.Top + DockEdgeSize)
+				{
+					target.DockStyle = PanelDockStyle.Top;
+					target.c = new Rectangle(area.Left, area.Top, area.Width, Math.Min(size.Height, area.Height / 2));
+					return target;
+				}
+				if (screenPoint.Y >= area.Bottom - DockEdgeSize)
+				{
+					target.DockStyle = PanelDockStyle.Bottom;
+					int height = Math.Min(size.Height, area.Height / 2);
+					target.c = new Rectangle(area.Left, area.Bottom - height, area.Width, height);
+					return target;
+				}
+			}
+			target.i = true;
+			target.DockState = PanelDockState.Floating;
+			Size floatingSize = panel.FloatingSize.Width > 0 ? panel.FloatingSize : size;
+			target.c = new Rectangle(screenPoint.X - 10, screenPoint.Y - 10, floatingSize.Width, floatingSize.Height);
+			return target;
+		}
+
+		/// <summary>
+		/// Drops the panel where the target says.
+		/// </summary>
+		internal void c(UIPanelBase panel, Janusd target)
+		{
+			if (panel == null || target == null || !target.i)
+			{
+				ar();
+				return;
+			}
+			SuspendPanelLayout();
+			try
+			{
+				if (target.Group != null)
+				{
+					if (panel.ParentGroup != null)
+						panel.ParentGroup.Panels.Remove(panel);
+					else
+						_panels.Remove(panel);
+					target.Group.Panels.Add(panel);
+					target.Group.SelectedPanel = panel;
+				}
+				else
+				{
+					if (panel.ParentGroup != null)
+					{
+						panel.ParentGroup.Panels.Remove(panel);
+						_panels.Add(panel);
+					}
+					if (target.DockState == PanelDockState.Floating)
+					{
+						panel.FloatingLocation = target.c.Location;
+						panel.FloatingSize = target.c.Size;
+						if (panel.FloatingWindow != null)
+							panel.FloatingWindow.Location = target.c.Location;
+						panel.DockState = PanelDockState.Floating;
+					}
+					else
+					{
+						panel.DockState = PanelDockState.Docked;
+						panel.DockStyle = target.DockStyle;
+					}
+				}
+			}
+			finally
+			{
+				ResumePanelLayout();
+			}
+			ar();
+			panel.Activate();
+		}
+
+		// Lays the panels out and repaints them once a drag is over.
+		internal void ar()
+		{
+			UpdateLayout();
+			RefreshPanels();
 		}
 
 		/// <summary>
