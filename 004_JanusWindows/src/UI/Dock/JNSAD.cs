@@ -28,7 +28,7 @@ namespace Janus.Windows.UI.Dock
 
 			PanelStyles = new JNSB(PanelVisualStyle.Office2010, true, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 
-			officePainter = new JNSCP(manager.OfficeColorScheme, manager.OfficeCustomColor);
+			officePainter = new Janus.Windows.UI.JNSCP(manager.OfficeColorScheme, manager.OfficeCustomColor);
 
 			// yl is subtracted from the tab height when the hot highlight in DrawMdiTabBackground
 			// is offset. Example: a 20 px tall tab shifts the highlight by 17 px.
@@ -1995,7 +1995,7 @@ namespace Janus.Windows.UI.Dock
 
 
 
-		private JNSCP officePainter;
+		private Janus.Windows.UI.JNSCP officePainter;
 		private int yl;
 
 
