@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.Design
 
                 if (this.editorService != null)
                 {
-                    JNSR fmtStyleForm = new JNSR();
+                    FormatStyleForm fmtStyleForm = new FormatStyleForm();
                     fmtStyleForm.CreateControl();
 
                     object owner = context.Instance;

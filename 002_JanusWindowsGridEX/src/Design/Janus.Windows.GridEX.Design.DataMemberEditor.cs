@@ -22,7 +22,9 @@ namespace Janus.Windows.GridEX.Design
 			int selectedIndex = -1;
 			if (table != null)
 			{
-				PropertyDescriptor[] members = table.chi(!forColumn);
+				// a column's or the preview row's member is a field of the table's list; LevelDataMember is a
+				// child list of the parent table's list
+				PropertyDescriptor[] members = table.GetTableProperties(forColumn, !forColumn) ?? new PropertyDescriptor[0];
 				for (int i = 0; i < (int)members.Length; i++)
 				{
 					PropertyDescriptor propertyDescriptor = members[i];
@@ -42,7 +44,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				listBox.SelectedIndex = selectedIndex;
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)

@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX.Design
     {
         private GridEXCustomGroupRowCollection customGroupRowCollection;
         private IContainer components;
-        private JNSCJ editor;
+        private JNSFC editor;
         private Button okButton;
         private Button cancelButton;
 
@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Design
                 if (this.customGroupRowCollection != value)
                 {
                     this.customGroupRowCollection = value;
-                    this.editor.SelectedObject = this.customGroupRowCollection;
+                    ((IDesignerPage)this.editor).SelectedObject = this.customGroupRowCollection;
                 }
             }
         }
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX.Design
 
         private void OKButtonClick(object sender, EventArgs e)
         {
-            if (!this.editor.CommitChanges())
+            if (!((IDesignerPage)this.editor).CommitChanges())
             {
                 base.DialogResult = DialogResult.None;
             }
@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX.Design
         }
         private void InitializeComponent()
         {
-            this.editor = new JNSCJ();
+            this.editor = new JNSFC();
             this.okButton = new Button();
             this.cancelButton = new Button();
             base.SuspendLayout();

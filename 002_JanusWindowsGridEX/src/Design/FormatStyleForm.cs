@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX.Design
 	/// <summary>
 	/// Dialog that edits a new format style or selects a shared one.
 	/// </summary>
-	internal class JNSR : System.Windows.Forms.Form
+	internal class FormatStyleForm : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.RadioButton rbUseNew;
 		private System.Windows.Forms.RadioButton rbUseExisting;
@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX.Design
 		private GridEXFormatStyleCollection formatStyles;
 		private GridEXFormatStyle formatStyle;
 		
-		public JNSR()
+		public FormatStyleForm()
 		{
 			InitializeComponent();
 		}
@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX.Design
 		
 		private void InitializeComponent()
 		{
-			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(JNSR));
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormatStyleForm));
 			this.cancelButton = new System.Windows.Forms.Button();
 			this.formatStyleList = new System.Windows.Forms.ListBox();
 			this.okButton = new System.Windows.Forms.Button();
@@ -118,7 +118,7 @@ namespace Janus.Windows.GridEX.Design
 				"rmat style.";
 			this.noFormatStylesLabel.Visible = false;
 			// 
-			// JNSR
+			// FormatStyleForm
 			// 
 			this.AcceptButton = this.okButton;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Design
 			this.Controls.Add(this.formatStyleList);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-			this.Name = "JNSR";
+			this.Name = "FormatStyleForm";
 			this.Text = "Format Style Editor";
 			this.ResumeLayout(false);
 
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX.Design
 					for (int i = 0; i < this.formatStyles.Count; i++)
 					{
 						GridEXFormatStyle fs = this.formatStyles[i];
-						this.formatStyleList.Items.Add("Format style " + i + " (" + fs.Key);
+						this.formatStyleList.Items.Add("Format style " + i + " (" + fs.Key + ")");
 					}
 				}
 			}
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				this.formatStyle = fs;
 				
-				if (fs.IsShared)
+				if (this.formatStyles != null && this.formatStyles.Contains(fs))
 				{
 					this.rbUseExisting.Checked = true;
 					
@@ -242,7 +242,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				this.formatStyleList.Visible = false;
 				
-				if (this.formatStyle.IsShared)
+				if (this.formatStyles != null && this.formatStyles.Contains(this.formatStyle))
 					this.formatStyle = new GridEXFormatStyle();
 				this.propertyGrid.SelectedObject = this.formatStyle;
 				this.propertyGrid.Visible = true;
