@@ -7,7 +7,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXColumn : JanusFieldBase
+	public partial class GridEXColumn : JanusFieldBase
 	{
 		private bool visible = true;
 		private int width = 100;

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
 	}
 
 	// One row (one condition) of a custom group.
-	public class GridEXCustomGroupRow : JanusCustomGroupRowBase
+	public partial class GridEXCustomGroupRow : JanusCustomGroupRowBase
 	{
 		public GridEXCustomGroupRow()
 		{

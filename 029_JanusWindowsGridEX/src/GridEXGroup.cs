@@ -3,7 +3,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXGroup : JanusGroupBase
+	public partial class GridEXGroup : JanusGroupBase
 	{
 		private string groupPrefix = "";
 

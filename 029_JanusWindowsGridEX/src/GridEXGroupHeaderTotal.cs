@@ -3,7 +3,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXGroupHeaderTotal : JanusGroupTotalBase
+	public partial class GridEXGroupHeaderTotal : JanusGroupTotalBase
 	{
 		public GridEXGroupHeaderTotal()
 		{

@@ -3,7 +3,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXSortKey : JanusSortFieldBase
+	public partial class GridEXSortKey : JanusSortFieldBase
 	{
 		public GridEXSortKey()
 		{

@@ -3,7 +3,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXStoredFilter : JanusStoredFilterBase
+	public partial class GridEXStoredFilter : JanusStoredFilterBase
 	{
 		public GridEXStoredFilter()
 		{

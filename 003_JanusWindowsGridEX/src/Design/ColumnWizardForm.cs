@@ -57,7 +57,7 @@ namespace Janus.Windows.GridEX.Design
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.column = new GridEXColumn();
 			this.column.Key = key;
-			this.column.SetParent(parentTable.Columns);
+			this.column.SetCollection(parentTable.Columns);
 			this.txtKey.Text = key;
 			this.EnsureProperties(parentTable);
 			this.table = parentTable;
@@ -187,7 +187,7 @@ namespace Janus.Windows.GridEX.Design
 				this.multipleValues = this.column.MultipleValues;
 				this.cboDataMember.Items.Clear();
 				this.cboDataMember.DisplayMember = "Name";
-				PropertyDescriptor[] properties = dataTable.GetColumns(!this.column.MultipleValues, this.column.MultipleValues);
+				PropertyDescriptor[] properties = dataTable.GetTableProperties(!this.column.MultipleValues, this.column.MultipleValues);
 				if (properties != null)
 				{
 					foreach (PropertyDescriptor property in properties)
@@ -262,7 +262,7 @@ namespace Janus.Windows.GridEX.Design
 			GridEXTable grid = new GridEXTable();
 			grid.DataMember = propertyDescriptor.Name;
 			this.table.ChildTables.Add(grid);
-			grid.EnsureProperties();
+			grid.RetrieveFields();
 			this.table.ChildTables.Remove(grid);
 			this.cboMultipleValueDataMember.DisplayMember = "Name";
 			foreach (GridEXColumn childColumn in grid.Columns)

@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			if (this.collectionType == CollectionType.Columns)
 			{
-				if (((GridEXColumnCollection)this.collection).GridEX is GridEXDropDown)
+				if (((GridEXColumnCollection)this.collection).Table != null && ((GridEXColumnCollection)this.collection).Table.GridEX is GridEXDropDown)
 				{
 					this.btEditValueList.Visible = false;
 				}
@@ -266,10 +266,11 @@ namespace Janus.Windows.GridEX.Design.Designer
 			GridEXCustomGroupRow row = item as GridEXCustomGroupRow;
 			if (row != null)
 			{
-				if (row.GroupCaption.Length == 0)
+				string caption = ((IJanusCustomGroupRow)row).GroupCaption;
+				if (string.IsNullOrEmpty(caption))
 					return "[" + index + "] <" + row.GetType().Name + ">";
 				else
-					return "[" + index + "] " + row.GroupCaption;
+					return "[" + index + "] " + caption;
 			}
 
 			PropertyDescriptor key = TypeDescriptor.GetProperties(item).Find("Key", true);
@@ -366,7 +367,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXFormatCondition cond = (GridEXFormatCondition) this.itemsCollection[i];
-				if (!cond.ValidateNewCollection(((GridEXFormatConditionCollection)this.collection).table))
+				if (!cond.a(((GridEXFormatConditionCollection)this.collection).Table))
 				{
 					this.listBox.SelectedIndex = i;
 					MessageBox.Show(Strings.FormatConditionIsInvalid, Strings.Columns, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -407,7 +408,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXSortKey sortKey = (GridEXSortKey) this.itemsCollection[i];
-				if (!sortKey.ValidateNewCollection(table))
+				if (!IsColumnOf(sortKey.Column, table))
 				{
 					this.listBox.SelectedIndex = i;
 					MessageBox.Show(Strings.SortKeyIsInvalid, Strings.Columns, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -449,7 +450,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXGroup group = (GridEXGroup) this.itemsCollection[i];
-				if (!group.ValidateNewCollection(table))
+				if (group.CustomGroup == null && !IsColumnOf(group.Column, table))
 				{
 					this.listBox.SelectedIndex = i;
 					MessageBox.Show(Strings.GroupIsInvalid, Strings.Columns, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -467,7 +468,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 				GridEXGroupHeaderTotal groupHeaderTotal = (GridEXGroupHeaderTotal) this.itemsCollection[i];
 				try
 				{
-					groupHeaderTotal.ValidateNewCollection(table);
+					ValidateFields(((IJanusGroupTotal)groupHeaderTotal).Field, ((IJanusGroupTotal)groupHeaderTotal).Condition, table);
 				}
 				catch (Exception ex)
 				{
@@ -494,7 +495,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			foreach (GridEXGroup item in items)
 			{
-				item.table = null;
+				item.SetCollection(null);
 			}
 
 			gx.AddRange(items);
@@ -518,10 +519,9 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			foreach (GridEXGroupHeaderTotal item in items)
 			{
-				item.table = null;
+				item.SetCollection(null);
+				gx.Add(item);
 			}
-
-			gx.AddRange(items);
 
 			((ISupportInitialize)gx.Table.GridEX).EndInit();
 
@@ -534,16 +534,18 @@ namespace Janus.Windows.GridEX.Design.Designer
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXCustomGroup customGroup = (GridEXCustomGroup) this.itemsCollection[i];
-				if (customGroup.CustomGroupType == CustomGroupType.CompositeColumns)
+				IJanusCustomGroup janusCustomGroup = customGroup;
+				if (janusCustomGroup.CustomGroupType == CustomGroupType.CompositeColumns)
 				{
-					if (customGroup.CompositeColumns == null)
+					if (janusCustomGroup.CompositeFields == null)
 					{
 						MessageBox.Show(Strings.CompositeColumnsHaveNoColumns, Strings.Columns, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 						this.listBox.SelectedIndex = i;
 						return false;
 					}
-					foreach (GridEXColumn column in customGroup.CompositeColumns)
+					foreach (IJanusField field in janusCustomGroup.CompositeFields)
 					{
+						GridEXColumn column = field as GridEXColumn;
 						if (!table.CanGroupBy(column))
 						{
 							MessageBox.Show(Strings.ColumnInCompositeCantBeGrouped + this.GetItemText(((JanusCollectionElement)column).Index, column) + Strings.CantBeGroupedInComposite, Strings.Columns, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -556,16 +558,17 @@ namespace Janus.Windows.GridEX.Design.Designer
 		}
 		private bool CanCommitCustomGroupRowsChanges()
 		{
-			GridEXTable table = ((GridEXCustomGroupRowCollection)collection).Table;
+			GridEXTable table = ((GridEXCustomGroupRowCollection)collection).GetTable();
 
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXCustomGroupRow customGroupRow = (GridEXCustomGroupRow) this.itemsCollection[i];
-				if (customGroupRow.Condition != null)
+				IJanusCondition condition = ((IJanusCustomGroupRow)customGroupRow).Condition;
+				if (condition != null)
 				{
 					try
 					{
-						customGroupRow.Condition.ValidateNewCollection(table);
+						ValidateFields(null, condition, table);
 					}
 					catch (Exception ex)
 					{
@@ -588,7 +591,6 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			foreach (GridEXCustomGroup item in this.itemsCollection)
 			{
-				item.table = null;
 				gx.Add(item);
 			}
 
@@ -615,7 +617,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			foreach (GridEXCustomGroupRow item in this.itemsCollection)
 			{
-				item.collection = null;
+				item.SetCollection(null);
 				gx.Add(item);
 			}
 
@@ -629,11 +631,12 @@ namespace Janus.Windows.GridEX.Design.Designer
 			for (int i = 0; i < this.itemsCollection.Count; i++)
 			{
 				GridEXStoredFilter storedFilter = (GridEXStoredFilter) this.itemsCollection[i];
-				if (storedFilter.FilterCondition != null)
+				IJanusCondition filterCondition = ((Janus.Data.IFilterCondition)storedFilter).FilterCondition;
+				if (filterCondition != null)
 				{
 					try
 					{
-						storedFilter.FilterCondition.ValidateNewCollection(table);
+						ValidateFields(null, filterCondition, table);
 					}
 					catch (Exception ex)
 					{
@@ -663,15 +666,15 @@ namespace Janus.Windows.GridEX.Design.Designer
 			itemsCollection.CopyTo(items);
 			foreach (GridEXStoredFilter item in items)
 			{
-				item.table = null;
+				item.SetCollection(null);
 			}
 
 			gx.AddRange(items);
 
 			if (oldAppliedStoredFilter != null)
 				if (gx.Table.FilterCondition == null)
-					if ((object)oldAppliedStoredFilter.Collection == gx)
-						gx.Table.FilterCondition = oldAppliedStoredFilter;
+					if (gx.IndexOf(oldAppliedStoredFilter) >= 0)
+						gx.Table.FilterCondition = oldAppliedStoredFilter as IFilterCondition;
 
 			((ISupportInitialize)gx.Table.GridEX).EndInit();
 
@@ -687,9 +690,10 @@ namespace Janus.Windows.GridEX.Design.Designer
 				gx.RemoveAt(i);
 			}
 
-			GridEXDropDown[] items = new GridEXDropDown[itemsCollection.Count];
-			itemsCollection.CopyTo(items);
-			gx.AddRange(items);
+			foreach (GridEXDropDown item in itemsCollection)
+			{
+				gx.Add(item);
+			}
 
 			((ISupportInitialize)gx.GridEX).EndInit();
 
@@ -699,34 +703,34 @@ namespace Janus.Windows.GridEX.Design.Designer
 		{
 			GridEXColumnCollection gx = (GridEXColumnCollection)this.collection;
 
-			GridEXColumn[] items = new GridEXColumn[itemsCollection.Count];
-			itemsCollection.CopyTo(items);
-			foreach (GridEXColumn item in items)
+			// the columns taken off the list leave the table; the new ones (attached while edited) join it
+			for (int i = gx.Count - 1; i >= 0; i--)
+			{
+				if (!itemsCollection.Contains(gx[i]))
+					gx.RemoveAt(i);
+			}
+			foreach (GridEXColumn item in itemsCollection)
 			{
 				if (!gx.Contains(item))
+				{
 					item.SetCollection(null);
+					gx.Add(item);
+				}
 			}
-
-			gx.AddRange(items);
 
 			return true;
 		}
 		private bool CommitChangesToFormatStyles()
 		{
 			GridEXFormatStyleCollection gx = (GridEXFormatStyleCollection)this.collection;
-			((ISupportInitialize)gx.Table).BeginInit();
+			((ISupportInitialize)gx.GridEX).BeginInit();
 
 			gx.Clear();
-			GridEXFormatStyle[] items = new GridEXFormatStyle[itemsCollection.Count];
-			itemsCollection.CopyTo(items);
-
-			foreach (GridEXFormatStyle item in items)
+			foreach (GridEXFormatStyle item in itemsCollection)
 			{
-				item.GridEXTable = null;
+				gx.Add(item);
 			}
-
-			gx.AddRange(items);
-			((ISupportInitialize)gx.Table).EndInit();
+			((ISupportInitialize)gx.GridEX).EndInit();
 
 			return true;
 		}
@@ -734,9 +738,13 @@ namespace Janus.Windows.GridEX.Design.Designer
 		{
 			GridEXColumnSetCollection gx = (GridEXColumnSetCollection)this.collection;
 
-			((ISupportInitialize)gx.GridEX).BeginInit();
-			gx.AddRange(this.itemsCollection);
-			((ISupportInitialize)gx.GridEX).EndInit();
+			((ISupportInitialize)gx.Table.GridEX).BeginInit();
+			gx.Clear();
+			foreach (GridEXColumnSet item in this.itemsCollection)
+			{
+				gx.Add(item);
+			}
+			((ISupportInitialize)gx.Table.GridEX).EndInit();
 
 			return true;
 		}
@@ -992,13 +1000,39 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		#endregion
 
+		#region Validation helpers
+
+		// Whether a sort key's or group's column belongs to the table the collection is committed to.
+		private static bool IsColumnOf(GridEXColumn column, GridEXTable table)
+		{
+			return column != null && (table == null || column.Table == table);
+		}
+
+		// Throws when a total's field, or a field a condition reads, is a column of another table.
+		private static void ValidateFields(IJanusField field, IJanusCondition condition, GridEXTable table)
+		{
+			GridEXColumn column = field as GridEXColumn;
+			if (column != null && table != null && column.Table != table)
+			{
+				throw new ArgumentException("The column '" + column.Key + "' is not in this table.");
+			}
+			if (condition != null)
+			{
+				ValidateFields(condition.Field, null, table);
+				ValidateFields(condition.ValueField1, null, table);
+				ValidateFields(condition.ValueField2, null, table);
+			}
+		}
+
+		#endregion
+
 		#region Add Methods
 
 		private void AddColumn()
 		{
-			JNSDL dlg = new JNSDL();
+			ColumnWizardForm dlg = new ColumnWizardForm();
 			GridEXTable table = ((GridEXColumnCollection)collection).Table;
-			GridEXColumn element = dlg.AddColumn(table, CreateDefaultKey(typeof(GridEXColumn), "Column", 1), FindForm());
+			GridEXColumn element = dlg.ShowWizard(table, CreateDefaultKey(typeof(GridEXColumn), "Column", 1), FindForm());
 
 			if (element != null)
 				AddItem(element);
@@ -1006,15 +1040,15 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void AddGroupHeaderTotal()
 		{
 			GridEXGroupHeaderTotal element = new GridEXGroupHeaderTotal();
-			element.table = ((GridEXGroupHeaderTotalCollection)this.collection).Table;
-			element.Key = CreateDefaultKey(typeof(GridEXGroupHeaderTotal), "Total", 1);
+			element.SetCollection((GridEXGroupHeaderTotalCollection)this.collection);
+			((IJanusGroupTotal)element).Key = CreateDefaultKey(typeof(GridEXGroupHeaderTotal), "Total", 1);
 			AddItem(element);
 		}
 		private void AddStoredFilter()
 		{
 			GridEXStoredFilter element = new GridEXStoredFilter();
-			element.Key = CreateDefaultKey(typeof(GridEXStoredFilter), "StoredFilter", 1);
-			element.table = ((GridEXStoredFilterCollection)this.collection).Table;
+			((IJanusStoredFilter)element).Key = CreateDefaultKey(typeof(GridEXStoredFilter), "StoredFilter", 1);
+			element.SetCollection((GridEXStoredFilterCollection)this.collection);
 			AddItem(element);
 		}
 		private string CreateDefaultKey(Type columnType, string defaultString, int defaultIndex)
@@ -1035,7 +1069,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void AddColumnSet()
 		{
 			GridEXColumnSet element = new GridEXColumnSet();
-			element.SetCollection((GridEXColumnSetCollection)this.collection);
+			element.Table = ((GridEXColumnSetCollection)this.collection).Table;
 			element.Key = CreateDefaultKey(typeof(GridEXColumnSet), "ColumnSet", 1);
 
 			AddItem(element);
@@ -1051,7 +1085,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void AddFormatStyle()
 		{
 			GridEXFormatStyle element = new GridEXFormatStyle();
-			element.GridEXTable = (GridEXFormatStyleCollection) this.collection;
+			element.GridEX = ((GridEXFormatStyleCollection)this.collection).GridEX;
 			element.Key = CreateDefaultKey(typeof(GridEXFormatStyle), "FormatStyle", 1);
 
 			AddItem(element);
@@ -1076,7 +1110,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 					{
 						dlg._BoundColumn.EditType = EditType.MultiColumnCombo;
 						dlg._BoundColumn.CompareTarget = ColumnCompareTarget.Text;
-						dlg._BoundColumn.DefaultGroupInterval = GroupInterval.Text;
+						((IJanusField)dlg._BoundColumn).GroupInterval = Janus.Data.GroupInterval.Text;
 						dlg._BoundColumn.DropDown = element;
 					}
 
@@ -1099,20 +1133,19 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void AddGroup()
 		{
 			GridEXGroup element = new GridEXGroup();
-			element.table = ((GridEXGroupCollection)this.collection).GetTable();
+			element.SetCollection((GridEXGroupCollection)this.collection);
 			AddItem(element);
 		}
 		private void AddCustomGroup()
 		{
 			GridEXCustomGroup element = new GridEXCustomGroup();
-			element.Key = CreateDefaultKey(typeof(GridEXCustomGroup), "CustomGroup", 1);
-			element.table = ((GridEXCustomGroupCollection)this.collection).Table;
+			((IJanusCustomGroup)element).Key = CreateDefaultKey(typeof(GridEXCustomGroup), "CustomGroup", 1);
 			AddItem(element);
 		}
 		private void AddCustomGroupRow()
 		{
 			GridEXCustomGroupRow element = new GridEXCustomGroupRow();
-			element.collection = ((GridEXCustomGroupRowCollection)this.collection).Table;
+			element.SetCollection((GridEXCustomGroupRowCollection)this.collection);
 			AddItem(element);
 		}
 		private void AddChildTable()
@@ -1188,12 +1221,17 @@ namespace Janus.Windows.GridEX.Design.Designer
 		}
 		private void SetVisualStyles()
 		{
-			GridEXTable t = ((GridEXColumnSetCollection)this.collection).table;
+			GridEXTable t = ((GridEXColumnSetCollection)this.collection).Table;
 			if (t != null)
 			{
 				CommitChangesToColumnSets();
-				UsabilitySupport usabilitySupport = new UsabilitySupport();
-				if (usabilitySupport.Reset(t.GridEX, t) == DialogResult.Cancel)
+				// the column sets designer: lays the table's columns out in sets, and restores the layout on Cancel
+				DialogResult result;
+				using (DlgCellLayout dialog = new DlgCellLayout())
+				{
+					result = dialog.SetSource(t.GridEX, t);
+				}
+				if (result == DialogResult.Cancel)
 				{
 					collection = null;
 					SetCollectionType();
@@ -1223,8 +1261,8 @@ namespace Janus.Windows.GridEX.Design.Designer
 				Rectangle textBounds = new Rectangle(indent, e.Bounds.Y, e.Bounds.Right - indent, e.Bounds.Height);
 				string itemText = ((GridEXValueListItem)this.listBox.Items[e.Index]).Text;
 				
-				if (!JNSCK.b(itemText))
-					itemText = JNSCK.cmd(itemText);
+				// an item is drawn on one line
+				itemText = itemText.Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ');
 				uiComboBoxDrawString.DrawText(e.Graphics, itemText, textBounds, this.listBox.Font, e.ForeColor);
 				uiComboBoxDrawString.Dispose();
 			}
