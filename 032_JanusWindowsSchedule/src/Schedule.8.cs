@@ -47,6 +47,9 @@ namespace Janus.Windows.Schedule
 				if (this.filterCondition != value)
 				{
 					this.filterCondition = value;
+					// The bound rows are read again through the new filter.
+					if (this.currencyManager != null)
+						this.ReloadItems();
 					this.RedrawControls();
 				}
 			}

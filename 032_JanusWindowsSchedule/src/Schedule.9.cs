@@ -47,6 +47,7 @@ namespace Janus.Windows.Schedule
 			ScheduleAppointment a = this.CreateAppointment(DateTime.Today, DateTime.Today, "");
 			a.dataRowIndex = itemIndex;
 			a.DataRow = this.currencyManager.List[itemIndex];
+			a.SetBoundToDataSource(true);
 			this.jn.FastAppend(a);
 			this.appointments.FastAppend(a);
 			this.RefreshItem(itemIndex);

@@ -300,6 +300,44 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
 		}
 
+		[Fact]
+		public void AFilterOnABoundFieldShowsOnlyTheRowsThatMeetIt()
+		{
+			Schedule schedule = CreateShown();
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Kind", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
+			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.DataSource = table;
+			schedule.RetrieveFields();
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "work");
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Review" }, DrawnTexts(schedule));
+			Assert.Equal(1, schedule.Appointments.Count);
+			// Without the filter every row is an appointment again.
+			schedule.FilterCondition = null;
+			Assert.Equal(2, schedule.Appointments.Count);
+		}
+
+		private static string[] DrawnTexts(Schedule schedule)
+		{
+			List<string> texts = new List<string>();
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				if (!((Rectangle)drawer.GetType().GetField("Bounds").GetValue(drawer)).IsEmpty)
+					texts.Add(((ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null)).Text);
+			}
+			texts.Sort();
+			return texts.ToArray();
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
