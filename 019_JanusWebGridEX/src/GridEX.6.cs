@@ -164,11 +164,11 @@ namespace Janus.Web.GridEX {
             }
 
             Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
-            foreach(Janus.Data.JanusRow currentRow in rows) {
-                if(currentRow is Janus.Data.JanusDataRow) {
-                    Janus.Data.JanusDataRow dataRow = currentRow as Janus.Data.JanusDataRow;
+            foreach(Janus.Data.JanusRow _currentRow in rows) {
+                if(_currentRow is Janus.Data.JanusDataRow) {
+                    Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
                     if(dataRow.DataRowKeys != null && Janus.Web.GridEX.Internal.JNSBQ.a(dataRow.DataRowKeys[0], value, null, true) == 0) {
-                        return this.b(currentRow);
+                        return this.b(_currentRow);
                     }
                 }
             }
@@ -192,9 +192,9 @@ namespace Janus.Web.GridEX {
             }
 
             Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
-            foreach(Janus.Data.JanusRow currentRow in rows) {
-                if(currentRow is Janus.Data.JanusDataRow) {
-                    Janus.Data.JanusDataRow dataRow = currentRow as Janus.Data.JanusDataRow;
+            foreach(Janus.Data.JanusRow _currentRow in rows) {
+                if(_currentRow is Janus.Data.JanusDataRow) {
+                    Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
                     object[] dataRowValues = dataRow.DataRowKeys;
                     bool match = true;
                     for(int j = 0; j < dataRowValues.Length && match != false; j++) {
@@ -203,7 +203,7 @@ namespace Janus.Web.GridEX {
                         }
                     }
                     if(match) {
-                        return this.b(currentRow);
+                        return this.b(_currentRow);
                     }
                 }
             }
@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX {
         }
 
         private void a(bool check, GridEXTable table, string checkedMember) {
-            Janus.Data.JanusRow checkedRow = this.ahf.a(checkedMember);
+            Janus.Data.JanusRow checkedRow = this.ahf[checkedMember];
             if(checkedRow != null) {
                 Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.JNSCH.a(checkedRow, table);
                 if(tableRow != null) {
@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX {
             if(this.agg != null) {
                 for(int i = 0; i < agg.Length && exRow == null; i++) {
                     Janus.Data.JanusRow currentExRow = agg[i];
-                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).b == rowPosition) {
+                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition == rowPosition) {
                         exRow = currentExRow;
                     }
                 }
@@ -562,7 +562,7 @@ namespace Janus.Web.GridEX {
             return new GridEXRow[0];
         }
         private Janus.Data.JanusRow azk() {
-            Janus.Data.JanusTableRow rootTableRow = this.a().RootRow;
+            Janus.Data.JanusTableRow rootTableRow = this.aeq.RootRow;
             if(rootTableRow != null) {
                 // Try find and return the render total row
                 Janus.Data.JanusRow jrow = rootTableRow.TotalRow;
@@ -701,7 +701,10 @@ namespace Janus.Web.GridEX {
             } else {
                 if(!res.Contains(row)) {
                     res.Add(row);
-                    (row.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
+                    if(!(row.Tag is Janus.Web.GridEX.Data.JNSBV)) {
+                        row.Tag = new Janus.Web.GridEX.Data.JNSBV();
+                    }
+                    (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
                     rowPosition++;
                 }
 
@@ -730,7 +733,10 @@ namespace Janus.Web.GridEX {
                 if(this.RootTable != null && (this.RootTable.n() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
                     Janus.Data.JanusRow totalRow = azk();
                     if(totalRow != null) {
-                        (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
+                        if(!(totalRow.Tag is Janus.Web.GridEX.Data.JNSBV)) {
+                            totalRow.Tag = new Janus.Web.GridEX.Data.JNSBV();
+                        }
+                        (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
                     }
                 }
                 this.agg = (Janus.Data.JanusRow[])res.ToArray(typeof(Janus.Data.JanusRow));
@@ -833,7 +839,7 @@ namespace Janus.Web.GridEX {
         public void RetrieveStructure(bool retrieveChildTables) {
             this.a((GridEXTable)null);
 
-            Object dataSource = this.bam(DataMember);
+            Object dataSource = this.GetDataSourceData(DataMember);
             if(dataSource is IList) {
                 aeq.RootList = dataSource as IList;
                 aeq.CreateTableStructure(retrieveChildTables);

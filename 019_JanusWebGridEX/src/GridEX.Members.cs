@@ -19,6 +19,56 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private static readonly object agf = new object();
 
+		// The keys of the grid's events in its event list.
+		private static readonly object aa = new object();
+		private static readonly object ab = new object();
+		private static readonly object ac = new object();
+		private static readonly object ad = new object();
+		private static readonly object ae = new object();
+		private static readonly object af = new object();
+		private static readonly object ag = new object();
+		private static readonly object aim = new object();
+		private static readonly object ain = new object();
+		private static readonly object aio = new object();
+		private static readonly object aip = new object();
+		private static readonly object aiq = new object();
+		private static readonly object air = new object();
+		private static readonly object ais = new object();
+		private static readonly object ait = new object();
+		private static readonly object aiu = new object();
+		private static readonly object aiv = new object();
+		private static readonly object aiw = new object();
+		private static readonly object aix = new object();
+		private static readonly object aiy = new object();
+		private static readonly object aiz = new object();
+		private static readonly object aja = new object();
+		private static readonly object ajb = new object();
+		private static readonly object ajc = new object();
+		private static readonly object ajd = new object();
+		private static readonly object aje = new object();
+		private static readonly object ajf = new object();
+		private static readonly object ajg = new object();
+		private static readonly object ajh = new object();
+		private static readonly object aji = new object();
+		private static readonly object ajj = new object();
+		private static readonly object ajk = new object();
+		private static readonly object ajl = new object();
+		private static readonly object ajm = new object();
+		private static readonly object ajp = new object();
+		private static readonly object ajq = new object();
+		private static readonly object ajr = new object();
+		private static readonly object aju = new object();
+		private static readonly object ajv = new object();
+		private static readonly object ajw = new object();
+		private static readonly object ajx = new object();
+		private static readonly object ajy = new object();
+		private static readonly object ajz = new object();
+		private static readonly object aka = new object();
+		private static readonly object akb = new object();
+		private static readonly object akc = new object();
+		private static readonly object ake = new object();
+		private static readonly object akf = new object();
+
 		/// <summary>
 		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.4.cs).
 		/// </summary>
@@ -40,7 +90,333 @@ namespace Janus.Web.GridEX
 		private Janus.Data.JanusRow[] agg;
 		private GridEXRow[] agp;
 
-		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
+		// Backing fields of the format style properties that GridEX.cs does not declare.
+		private GridEXFormatStyle acu;
+		private GridEXFormatStyle acy;
+		private GridEXFormatStyle acn;
+		private GridEXFormatStyle ack;
+		private GridEXFormatStyle afu;
+		private GridEXFormatStyle acq;
+		private GridEXFormatStyle acr;
+		private GridEXFormatStyle afn;
+		private GridEXFormatStyle afo;
+
+		// State the parts keep between calls.
+		internal JNSCO ahc;
+		internal System.Text.StringBuilder ahr = new System.Text.StringBuilder();
+		private System.Text.StringBuilder ahy = new System.Text.StringBuilder();
+		private System.Collections.ArrayList agr;
+		private System.Collections.ArrayList ags;
+		private System.Collections.ArrayList ajt;
+		private System.Collections.ArrayList ahx;
+		private System.Collections.IEnumerable agi;
+		private object afd;
+		private object adt;
+		private object agj;
+		private object agz;
+		private GridEXBuiltInTextList afp;
+		private System.Web.UI.HtmlControls.HtmlForm afl;
+		private Janus.Web.GridEX.Internal.JNSAL agd;
+		private GridEXRow aid;
+		private GridEXRow adm;
+		private string ads;
+		private string afr = "";
+		private string afq = "";
+		private int ahe = -1;
+		private bool agm;
+		private bool agl;
+		private bool agk;
+		private bool aig;
+		private bool ahg;
+		private bool? aef;
+		private bool? aeg;
+		private bool adv;
+		private bool agv;
+		// The addresses of the grid's images, worked out on first use.
+		private string aev;
+		private string aew;
+		private string aex;
+		private string aey;
+		private string aga;
+		private string agb;
+		private string agc;
+		private GridEXRow[] agh;
+		private GridEXFormatStyleCollection afv;
+		private bool aet;
+		private bool aht;
+		private int aci = -1;
+		internal System.Collections.ArrayList _columnsCollection;
+		// State of the layout loading (GridEX.9.cs).
+		private GridEXLayout previousLayout;
+		private bool isCurrentLayoutLoadedByCode;
+		private bool isLayoutLoading;
+		private bool isViewStateTrackingStarted;
+		private bool isSelectableFields;
+		private bool isExpandDropDownsCollectionNeeded;
+		private string lastLoadedLayoutString;
+		private string lastLoadedQualifiedLayoutString;
+		private int aez = -1;
+		private object afe;
+		private string aff;
+		private bool afg;
+		private string[] afh;
+		private System.Collections.Hashtable aed;
+		private System.Collections.ArrayList ady;
+		private System.Collections.ArrayList adz;
+		private GridEXRow ail;
+		private bool aii;
+		private bool aij;
+		private bool? ahq;
+		private bool isInCallback;
+		private string callbackArgument;
+		// State of the preparation of the rows and styles before rendering (GridEX.14.cs).
+		private System.Collections.ArrayList preparedTables;
+		private System.Collections.ArrayList deferredStyleSheets;
+		private System.Collections.ArrayList cachedHierarchyTables;
+		private System.Text.StringBuilder tableStyles = new System.Text.StringBuilder();
+		private System.Text.StringBuilder rowStyles = new System.Text.StringBuilder();
+		private GridEXRow pendingSelectedRow;
+		private bool needsRefresh;
+		private bool hierarchyChanged;
+		private bool rowsUpdatePending;
+		private bool rowsPrepared;
+		private bool isChangingPage;
+		private bool validateDataMember;
+		private bool preRenderDone;
+		private bool dataChanged;
+		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
+		private JNSBE adc;
+		private JNSBE ade;
+		private JNSBE calCombo;
+		private JNSBE calendarComboEditor;
+		private GridEXSchemeItemsList afm;
+		private GridEXTemplatePanel[] tnpTemplateContainers;
+		private GridEXTemplatePanel[] bnpTemplateContainers;
+		private bool aeb;
+		private bool akg;
+		private bool ajo;
+		private bool aic;
+
+
+		private int pageFirstRow;
+		private int pageLastRow;
+		private bool aki;
+
+		/// <summary>
+		/// Whether the grid may show its rows in pages.
+		/// </summary>
+		internal bool y()
+		{
+			return this.AllowPaging != AllowPaging.Never;
+		}
+
+		/// <summary>
+		/// The grid row that shows a bound row: made on first request and kept in the map by bound row.
+		/// </summary>
+		internal GridEXRow b(Janus.Data.JanusRow row)
+		{
+			if (row == null)
+			{
+				return null;
+			}
+			if (this.ahc == null)
+			{
+				this.ahc = new JNSCO(this);
+			}
+			GridEXRow gridRow = this.ahc[row];
+			if (gridRow == null)
+			{
+				gridRow = new GridEXRow(row, this);
+				this.ahc.Add(gridRow);
+			}
+			return gridRow;
+		}
+
+		/// <summary>
+		/// The grid row of the root table's new row, or null when the grid has no bound rows.
+		/// </summary>
+		internal GridEXRow NewRow
+		{
+			get
+			{
+				Janus.Data.JanusRow row = this.aeq.JanusNewDataRow;
+				return row != null ? this.b(row) : null;
+			}
+		}
+
+		/// <summary>
+		/// The grid's resource manager: the class names of its scheme elements and the addresses of its images.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSAL a()
+		{
+			return this.ResourceManager();
+		}
+
+		/// <summary>
+		/// Whether any of the grid's scheme items is customized.
+		/// </summary>
+		internal bool HasSchemeItems
+		{
+			get { return this.afm != null && this.afm.IsDirty(); }
+		}
+
+		/// <summary>
+		/// Writes the parts of the grid that stand outside its rows: the row headers area when the grid shows
+		/// row headers.
+		/// </summary>
+		protected virtual void RenderCommonObjects(System.Web.UI.HtmlTextWriter output)
+		{
+			if (this.RowHeaders == InheritableBoolean.True)
+			{
+				this.RenderRowHeaders(output);
+			}
+		}
+
+		/// <summary>
+		/// Whether the browser takes no up-level scripts, so that the grid renders for a down-level client.
+		/// </summary>
+		internal bool DownLevel
+		{
+			get { return !Janus.Web.Common.JanusClient.SupportsUpLevelScripts(this); }
+		}
+
+		/// <summary>
+		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
+		/// rows from them, and drops the rows kept from an earlier binding.
+		/// </summary>
+		protected override void PerformDataBinding(System.Collections.IEnumerable data)
+		{
+			base.PerformDataBinding(data);
+			this.agi = data;
+			this.aeq.RootList = data as System.Collections.IList;
+			this.agg = null;
+			this.bab();
+		}
+
+		/// <summary>
+		/// Whether the page handles RetrievingChildSource, so that child rows come from the sources it gives.
+		/// </summary>
+		internal bool akd
+		{
+			get { return this.Events[akc] != null; }
+		}
+
+		/// <summary>
+		/// Writes the root table's control, which renders the rows, then the grid's child controls (the page
+		/// navigator templates and the drop-downs).
+		/// </summary>
+		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
+		{
+			if (this.RootTable != null)
+			{
+				this.RootTable.GetJNSAI().RenderControl(writer);
+			}
+			base.RenderContents(writer);
+		}
+
+		/// <summary>
+		/// Whether this grid is the list of a drop-down.
+		/// </summary>
+		internal bool x()
+		{
+			return this is GridEXDropDown;
+		}
+
+		/// <summary>
+		/// The current page (1 for the first).
+		/// </summary>
+		internal int b()
+		{
+			return this.NavigatorPageIndex;
+		}
+
+		internal void b(int page)
+		{
+			this.NavigatorPageIndex = page;
+		}
+
+		/// <summary>
+		/// The number of rows that the pages share.
+		/// </summary>
+		internal int d()
+		{
+			return this.azl().Length;
+		}
+
+		/// <summary>
+		/// The number of pages.
+		/// </summary>
+		internal int g()
+		{
+			return this.GetPageCount();
+		}
+
+		/// <summary>
+		/// The number of pages in a block of the page navigator.
+		/// </summary>
+		internal int h()
+		{
+			return this.GetPageBlockSize();
+		}
+
+		/// <summary>
+		/// The number of rows in a page.
+		/// </summary>
+		internal int i()
+		{
+			return this.GetPageSize();
+		}
+
+		/// <summary>
+		/// Stores the number of pages that the page ranges make.
+		/// </summary>
+		internal void i(int pageCount)
+		{
+			this.PageNavigatorSettings.InternalSetPageData("PageCount", pageCount);
+		}
+
+		/// <summary>
+		/// The position of the first row in the current page.
+		/// </summary>
+		internal int j()
+		{
+			return this.pageFirstRow;
+		}
+
+		internal void f(int position)
+		{
+			this.pageFirstRow = position;
+		}
+
+		/// <summary>
+		/// The position of the last row in the current page.
+		/// </summary>
+		internal int f()
+		{
+			return this.pageLastRow;
+		}
+
+		internal void c(int position)
+		{
+			this.pageLastRow = position;
+		}
+
+		private JNSCN rowMap;
+
+		/// <summary>
+		/// The map between the grid's rows and the bound rows they show, created on first use.
+		/// </summary>
+		internal JNSCN ahf
+		{
+			get
+			{
+				if (this.rowMap == null)
+				{
+					this.rowMap = new JNSCN(this);
+				}
+				return this.rowMap;
+			}
+		}
 
 		/// <summary>
 		/// Whether the grid tracks view state, so that the tables, columns and conditions its data source
@@ -58,11 +434,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (this.dataSourceManager == null)
+				if (this._gridDataBinder == null)
 				{
-					this.dataSourceManager = new Janus.Web.GridEX.Data.DataSourceManager(this);
+					this.CreateDataBinder();
 				}
-				return this.dataSourceManager;
+				return this._gridDataBinder;
 			}
 		}
 	}

@@ -60,12 +60,12 @@ namespace Janus.Web.GridEX
       if ( cellTemplateHtml.Length > 0 )
       {
         //set template string in GridEXColumn ViewState 
-        this.a()[ViewStateKeys.CellTemplateHtml] = cellTemplateHtml;
+        this.ViewState["CellTemplate"] = cellTemplateHtml;
       }
       else
       {
         //set template string in GridEXColumn ViewState 
-        this.a()[ViewStateKeys.CellTemplateHtml] = null;
+        this.ViewState["CellTemplate"] = null;
       }
 
 
@@ -90,7 +90,7 @@ namespace Janus.Web.GridEX
 				(GroupInterval)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultGroupInterval, typeof(GroupInterval), Janus.Web.GridEX.GroupInterval.Value );
 			
 			DefaultGroupPrefix = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultGroupPrefix, typeof(string), string.Empty );
-			this.a()[GridEXViewStateKeys.DefaultValue] = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultValue, typeof(string), null );
+			this.ViewState["DefaultValue"] = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DefaultValue, typeof(string), null );
 			if ( DefaultValue != null)
 				ki = true;
 			
@@ -125,7 +125,7 @@ namespace Janus.Web.GridEX
 			{
 				try
 				{
-                    this.a()[GridEXViewStateKeys.FilterRowComparison] = JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.FilterRowComparison, typeof(ConditionOperator), null);
+                    this.ViewState["FilterRowComparison"] = JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.FilterRowComparison, typeof(ConditionOperator), null);
 				}
 				catch
 				{
@@ -177,7 +177,7 @@ namespace Janus.Web.GridEX
 			WordWrap = (bool)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.WordWrap, typeof(bool), false );
 
 			//default value of false 
-            this.a()[GridEXViewStateKeys.CheckBoxFalseValue] = null;
+            this.ViewState["CheckBoxFalseValue"] = null;
 			PropertyValue checkBoxFalseValuePV = reader[ LayoutsHelper.CheckBoxFalseValue ];
 			if ( checkBoxFalseValuePV != null )
 			{
@@ -191,7 +191,7 @@ namespace Janus.Web.GridEX
 			}
 
 			//default value of true 
-            this.a()[GridEXViewStateKeys.CheckBoxTrueValue] = null;
+            this.ViewState["CheckBoxTrueValue"] = null;
 			PropertyValue checkBoxTrueValuePV = reader[ LayoutsHelper.CheckBoxTrueValue ];
 			if ( checkBoxTrueValuePV != null )
 			{
@@ -241,7 +241,7 @@ namespace Janus.Web.GridEX
             }
 
 			// if the column set is null reset DesignerReference properties to their default values
-			if ( jw == null )
+			if ( columnSet == null )
 			{
 				((IGridEXColumnDesigner)this).SetColSpan( -1 );
 				((IGridEXColumnDesigner)this).SetRowSpan( -1 );
@@ -255,39 +255,39 @@ namespace Janus.Web.GridEX
 			switch ( s.StyleAppliesTo )
 			{
 				case StyleAppliesTo.Column:
-				if ( kc == null )
+				if ( _cellStyle == null )
 				{
-					kc = new GridEXFormatStyle( this );
+					_cellStyle = new GridEXFormatStyle( this );
 				}
 
-				kc.MergeWith( s );
+				_cellStyle.MergeWith( s );
 
 				if ( js )
-					((IStateManager)kc).TrackViewState();
+					((IStateManager)_cellStyle).TrackViewState();
 				break;
 
 				case StyleAppliesTo.HeaderRows:
-				if ( kb == null )
+				if ( _headerStyle == null )
 				{
-					kb = new GridEXFormatStyle( this );
+					_headerStyle = new GridEXFormatStyle( this );
 				}
 
-				kb.MergeWith( s );
+				_headerStyle.MergeWith( s );
 
 				if ( js )
-					((IStateManager)kb).TrackViewState();
+					((IStateManager)_headerStyle).TrackViewState();
 				break;
 
 				case StyleAppliesTo.RowCells:
-				if ( kd == null )
+				if ( _imageStyle == null )
 				{
-					kd = new GridEXFormatStyle( this );
+					_imageStyle = new GridEXFormatStyle( this );
 				}
 
-				kd.MergeWith( s );
+				_imageStyle.MergeWith( s );
 
 				if ( js )
-					((IStateManager)kd).TrackViewState();
+					((IStateManager)_imageStyle).TrackViewState();
 				break;
 			}
 		}

@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX
         internal bool useIsCurrentLayout;
         internal string bindingExpression = string.Empty;
         internal string designDataSource = string.Empty;
-        private bool dirtyLayout;
+        internal bool dirtyLayout;
 
         private StateBag myViewState;
         private LayoutPersistenceMode persistenceMode = LayoutPersistenceMode.All;
@@ -151,7 +151,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <value>The layouts.</value>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
-        Browsable(false), LayoutPersistenceMode(System.Web.UI.PersistenceMode.InnerProperty)]			
+        Browsable(false), PersistenceMode(System.Web.UI.PersistenceMode.InnerProperty)]			
         public GridEXLayoutCollection ChildLayouts
         {
             get
@@ -408,11 +408,11 @@ namespace Janus.Web.GridEX
                 {
                     if (value == true)
                     {
-                        this.parentCollection.GridInstance.CurrentLayout = this;
+                        this.parentCollection.GridEX.CurrentLayout = this;
                     }
                     else
                     {
-                        this.parentCollection.GridInstance.CurrentLayout = null;
+                        this.parentCollection.GridEX.CurrentLayout = null;
                     }
                 }
                 else
@@ -497,7 +497,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.parentCollection != null)
 				{
-					return this.parentCollection.ParentLayoutInternal;
+					return this.parentCollection.ParentLayout;
 				}
 
 				return null;
@@ -719,7 +719,7 @@ namespace Janus.Web.GridEX
             }
             else if (this.layouts != null && this.layouts.Count > 0)
             {
-                return this.layouts.Find(key);
+                return this.layouts.FindLayout(key);
             }
 
             return null;
@@ -772,7 +772,7 @@ namespace Janus.Web.GridEX
             {
                 if (this.parentCollection != null)
                 {
-                    return this.parentCollection.GridInstance;
+                    return this.parentCollection.GridEX;
                 }
 
                 return null;
@@ -949,6 +949,22 @@ namespace Janus.Web.GridEX
             get
             {
                 return this.GridInstance;
+            }
+        }
+
+        object Janus.Windows.Common.IJanusLayout.Owner
+        {
+            get
+            {
+                return this.GridInstance;
+            }
+        }
+
+        string Janus.Windows.Common.IJanusLayout.DesignTimeName
+        {
+            get
+            {
+                return this.Key;
             }
         }
 

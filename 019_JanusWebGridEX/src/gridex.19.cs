@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX
 	using Janus.Data;
 	using Janus.Web.GridEX.Internal;
 
-    public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
         private void LoadFilterRow(XmlNode JNPC)
 		{
@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 				return;
 
 			NotInListEventHandler al = (NotInListEventHandler) Events[ajq];
-			this.SetCurrentRow(r);
+			this.c(r);
 
 			GridEXColumn c = null;
 			XmlAttribute XA = null;
@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 				else
 					CO = (ConditionOperator)int.Parse(P.Value);
 
-				c = RootTable.Columns.GetColumn(XA.Value);
+				c = RootTable.Columns.GetColumnByKey(XA.Value);
 				// If there is no InList attribute
 				if (A == null && !f)
 				{
@@ -212,7 +212,7 @@ namespace Janus.Web.GridEX
 			int idx = Row;
 
 			GridEXRow[] rows = (GridEXRow[]) rs.ToArray(typeof (GridEXRow));
-			RowSorter.Sort(rows);
+			RowSorter.SortByPosition(rows);
 
 			ArrayList rd = new ArrayList();
 			int i;
@@ -221,9 +221,9 @@ namespace Janus.Web.GridEX
 			{
 				GridEXRow r = rows[i];
 
-				if (r.GetJanusRow() is JanusDataRow && r.Table.CanDelete())
+				if (r.LogicalRow is JanusDataRow && r.Table.j())
 				{
-					rd.Add(r.GetJanusRow());
+					rd.Add(r.LogicalRow);
 
 					if (r.Position >= 0 && r.Position < idx)
 						idx = r.Position;
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX
 			for (int i = 0; i < r.Count; i++)
 			{
 				string k = (string) r[i];
-				GridEXRow R = ahf.GetRowFromKey(k);
+				GridEXRow R = ahf.GetRow(k);
 
 				aa.Add(R);
 			}
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 
         private void AddRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            SetCurrentRow(R);
+            c(R);
 
             R.BeginEdit();
 
@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
                 if (A == null || A.Value.Length == 0)
                     throw new Exception("Invalid/Missing Cell.Column attribute.");
 
-                c = Tb.Columns.GetColumn(A.Value);
+                c = Tb.Columns.GetColumnByKey(A.Value);
 
                 // Key format for MultipleValue and Empty values is String.Empty
                 if (N.ChildNodes.Count > 0)
@@ -607,7 +607,7 @@ namespace Janus.Web.GridEX
                     if (nRow == null)
                         nRow = this._currentRow;
 
-                    SetCurrentRow(nRow);
+                    c(nRow);
                     ResetNewRow(this._currentRow);
                 }
                 else
@@ -702,7 +702,7 @@ namespace Janus.Web.GridEX
 
         private void UpdateRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            SetCurrentRow(R);
+            c(R);
 
             R.BeginEdit();
 
@@ -740,7 +740,7 @@ namespace Janus.Web.GridEX
                 if (A == null || A.Value.Length == 0)
                     throw new InvalidOperationException("Invalid/Missing Cell.Column attribute.");
 
-                c = Tb.Columns.GetColumn(A.Value);
+                c = Tb.Columns.GetColumnByKey(A.Value);
 
                 // The EditValue can be "" only on String
                 if (N.ChildNodes.Count > 0)
@@ -864,7 +864,7 @@ namespace Janus.Web.GridEX
                 {
                     // Execute update command
                     OnRecordUpdated(new RowActionEventArgs(R));
-                    object ok = ((JanusDataRow) R.GetJanusRow()).DataRow;
+                    object ok = ((JanusDataRow) R.LogicalRow).DataRow;
                     UpdateDataSource(R);
 
                     // The UpdateDataRow method is considered to be performed, we need to make

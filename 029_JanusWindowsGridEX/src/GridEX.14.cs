@@ -61,18 +61,18 @@ namespace Janus.Windows.GridEX
 				bool cancel = false;
 				// The starting value comes from item.a(). For a grouped column with multiple
 				// values, an unchanged cell takes xs.b applied to xq.a() instead.
-				object value = item.a();
+				object value = item.Value;
 				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
 					value = xs.b(xq.a());
 
 				bool editsText = item.Column.EditTarget == EditTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
 				bool replacesByDropDown = item.Column.DropDown != null && item.Column.DropDown.ReplaceValues;
-				// Text-targeted columns start from the display text item.b(). A replacing value
+				// Text-targeted columns start from the display text item.Text. A replacing value
 				// list, a replacing drop-down or a check-box editor keeps the value chosen above
 				// instead.
 				if (editsText && !replacesByValueList && !replacesByDropDown && item.Column.EditType != EditType.CheckBox)
-					value = item.b();
+					value = item.Text;
 
 				if (xs != null)
 				{
@@ -107,9 +107,9 @@ namespace Janus.Windows.GridEX
 					xz = yb;
 					xz.RightToLeft = item.Column.RightToLeft;
 					if (aag)
-						xz.a(EditorsControlStyle);
+						xz.ControlStyle = EditorsControlStyle;
 					else
-						xz.a(controlStyle);
+						xz.ControlStyle = controlStyle;
 
 					// The editor control is added only once and is reused by later edits.
 					if (!this.Controls.Contains(xz))
@@ -124,22 +124,22 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						// The editor image is looked up in order: item.b(ai()), then
-						// this.a(item.cnd()), then this.i(item.cne()). The first non-null result
+						// The editor image is looked up in order: item.GetImage(GetImageList()), then
+						// this.a(item.GetImageKey()), then this.i(item.GetImageIndex()). The first non-null result
 						// wins.
 						GridEXFormatStyle style = f(item);
-						Image image = item.b(ai());
+						Image image = item.GetImage(GetImageList());
 						if (image == null)
-							image = this.a(item.cnd());
+							image = this.a(item.GetImageKey());
 						if (image == null)
-							image = this.i(item.cne());
+							image = this.i(item.GetImageIndex());
 
 						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.b(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
 					aF();
@@ -155,8 +155,8 @@ namespace Janus.Windows.GridEX
 						k(true);
 						if (xz != null && wb)
 						{
-							if (xz.p() != null)
-								xz.p().Select();
+							if (xz.EditControl != null)
+								xz.EditControl.Select();
 							else
 								xz.Select();
 						}
@@ -184,14 +184,14 @@ namespace Janus.Windows.GridEX
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
 						if (xz != null)
-							xz.b(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+							xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}
 
 			// xz.j() runs only for key-started edits, and only once an editor exists.
 			if (fromKey && xz != null)
-				xz.j();
+				xz.ToggleCheckBoxValue();
 
 			// EditModeChanged is raised only when an editor actually ended up in xz, whatever path
 			// was taken.
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			xz.a(this, item.Column, style, value, item.b(ai()), false, args.EditControl);
+			xz.StartEdit(this, item.Column, style, value, item.GetImage(GetImageList()), false, args.EditControl);
 		}
 
 		/// <summary>
@@ -253,16 +253,16 @@ namespace Janus.Windows.GridEX
 
 			xz = yb;
 			if (HasEditorsControlStyle)
-				xz.a(EditorsControlStyle);
+				xz.ControlStyle = EditorsControlStyle;
 			else
-				xz.a(controlStyle);
+				xz.ControlStyle = controlStyle;
 			this.Controls.Add(xz);
 
 			// Non-custom filter editors use the base style from this.a(null) merged with the
 			// column's CellStyle, not the per-item style f(item).
 			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
 			GridEXFormatStyle cellStyle = baseStyle.Merge(item.Column.CellStyle);
-			object value = item.a();
+			object value = item.Value;
 
 			bool customBySameEditType = item.Column.FilterEditType == FilterEditType.SameAsEditType && item.Column.EditType == EditType.Custom;
 			// The custom path is taken when FilterEditType is Custom, and also when it is
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX
 				return;
 
 			b((Janus.Windows.GridEX.Internal.LayoutItem)null);
-			OnDropDownHide(new DropDownHideEventArgs(xz.c(), e.a()));
+			OnDropDownHide(new DropDownHideEventArgs(xz.Column, e.a()));
 			if (xq.RowType != RowType.FilterRow)
 				return;
 
@@ -408,7 +408,7 @@ namespace Janus.Windows.GridEX
 				yd.a(images);
 				yd.a(conditions[(object)item.Column.FilterRowComparison]);
 
-				Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
+				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 				bounds.Location = this.PointToScreen(bounds.Location);
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes yd.
@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX
 		{
 			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
 			conditions.Add(DBNull.Value, builtInTextList[GridEXBuiltInText.FilterRowConditionClear],
-				(Image)Janus.Windows.GridEX.Internal.JNSCK.a(JNSBX.I(), Color.Magenta));
+				(Image)Janus.Windows.GridEX.Internal.JNSCK.FillImageBackground(JNSBX.I(), Color.Magenta));
 			conditions.Add(ConditionOperator.Equal, builtInTextList[GridEXBuiltInText.FilterRowConditionEqual]);
 			conditions.Add(ConditionOperator.NotEqual, builtInTextList[GridEXBuiltInText.FilterRowConditionNotEqual]);
 
@@ -610,7 +610,7 @@ namespace Janus.Windows.GridEX
 						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null
 							&& xz != null)
 						{
-							xz.a((object)false);
+							xz.Value = (object)false;
 						}
 
 						xs.FilterRowComparison =
@@ -664,7 +664,7 @@ namespace Janus.Windows.GridEX
 					newCheckState = RowCheckState.Unchecked;
 				// In CheckStateDependsOnChild mode the new CheckState is assigned and j(xq) runs.
 				// The other branch sets IsChecked instead.
-				if (!this.a(xq, CheckStateChangeType.RowChange,
+				if (!this.CanChangeRowCheckState(xq, CheckStateChangeType.RowChange,
 													  rowCheckState,
 													  newCheckState))
 				{
@@ -681,7 +681,7 @@ namespace Janus.Windows.GridEX
 				RowCheckState newCheckState = RowCheckState.Unchecked;
 				if (value)
 					newCheckState = RowCheckState.Checked;
-				if (!this.a(xq, CheckStateChangeType.RowChange,
+				if (!this.CanChangeRowCheckState(xq, CheckStateChangeType.RowChange,
 												rowCheckState,
 												newCheckState))
 				{
@@ -713,7 +713,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (xs.ActAsSelector)
 				{
-					object value = xz.k();
+					object value = xz.Value;
 					bool cv = false;
 
 					// A RowCheckState value counts as checked only when it is Checked. Any other
@@ -741,7 +741,7 @@ namespace Janus.Windows.GridEX
 					if (!xq.a())
 					{
 						if (xq.RowType == RowType.NewRecord &&
-							xq.Table.a() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
+							xq.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
 						{
 							((Janus.Data.JanusNewDataRow)xq.a()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is
@@ -886,7 +886,7 @@ namespace Janus.Windows.GridEX
 					// skipped. flag1 counts only rows actually deleted.
 					if (dataRow.CanDelete())
 					{
-						Janus.Windows.GridEX.GridEXRow gridExRow = this.g(dataRow);
+						Janus.Windows.GridEX.GridEXRow gridExRow = this.GetGridEXRow(dataRow);
 						gridExRow.b(false);
 
 						Janus.Windows.GridEX.RowActionCancelEventArgs e2 = new Janus.Windows.GridEX.RowActionCancelEventArgs(gridExRow);
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.GridEX
 					bool contains = ContainsFocus;
 					MessageBox.Show(ea.ErrorMessage);
 					if (contains)
-						JNSCK.cme(this);
+						JNSCK.FocusControl(this);
 				}
 
 				return;
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Rows are resolved as follows. Positions below -2, or -1 when an() is false, give no
 			// row. Position ay() maps to the row from uh.a(), and positions past RowCount-1 give
-			// none. Others come from uh.a(position).
+			// none. Others come from uh.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
 			if (
@@ -1178,7 +1178,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				row = this.g(uh.a(position));
+				row = this.GetGridEXRow(uh.RowManager[position]);
 			}
 
 			if (row != null &&
@@ -1276,7 +1276,7 @@ namespace Janus.Windows.GridEX
 				return false;
 
 			if (column.Table != null && column.Table.CellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
-				if (column.bdu == null || !column.ColumnSet.Visible)
+				if (column.ColumnSet == null || !column.ColumnSet.Visible)
 					return false;
 
 			// Each row type maps to one SelectableCells flag, except that group headers always

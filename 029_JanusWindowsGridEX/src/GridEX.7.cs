@@ -64,6 +64,29 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Lays the rows out again for the current view through a Graphics of the control: the table
+        /// view's rows, the card view's cards, or the single card.
+        /// </summary>
+        private void t()
+        {
+            using (Graphics graphics = this.CreateGraphics())
+            {
+                switch (viewMode)
+                {
+                    case View.CardView:
+                        PerformCalcCardsSize(graphics);
+                        break;
+                    case View.SingleCard:
+                        PerformCalcRowSize(graphics);
+                        break;
+                    default:
+                        a(graphics, false);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
         /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
@@ -122,8 +145,8 @@ namespace Janus.Windows.GridEX
             {
                 // With no root table, only the group-by band is measured, vi falls back to the
                 // client width, and the pass ends.
-                base.a(false);
-                base.b(false);
+                base.ShowVerticalScrollBar(false);
+                base.ShowHorizontalScrollBar(false);
                 this.d(0);
                 vi = clientBounds.Width;
                 b(vm, graphics);
@@ -171,14 +194,14 @@ namespace Janus.Windows.GridEX
                         }
                     }
                     int visibleWidth = clientBounds.Width - frozenWidth;
-                    base.a(0, vi - frozenWidth - 1, visibleWidth, vg);
-                    // If base.i() was false before base.b(true), vj is cleared and the pass
+                    base.SetHorizontalScrollRange(0, vi - frozenWidth - 1, visibleWidth, vg);
+                    // If base.IsHorizontalScrollBarVisible was false before base.b(true), vj is cleared and the pass
                     // returns right after changing the scrollbar state, leaving the rows unbuilt.
-                    if (!base.i())
+                    if (!base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
                     }
-                    base.b(true);
+                    base.ShowHorizontalScrollBar(true);
                     HorizontalScroll.SmallChange = 8;
                     if (!vj)
                     {
@@ -188,13 +211,13 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     // When the table fits, the offset is reset to 0. The pass stops early if
-                    // base.i() was true before base.b(false).
+                    // base.IsHorizontalScrollBarVisible was true before base.b(false).
                     this.d(0);
-                    if (base.i())
+                    if (base.IsHorizontalScrollBarVisible)
                     {
                         vj = false;
                     }
-                    base.b(false);
+                    base.ShowHorizontalScrollBar(false);
                     if (!vj)
                     {
                         return;
@@ -208,7 +231,7 @@ namespace Janus.Windows.GridEX
                 // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
                 // only to rows that follow a spacer.
                 if (RootTable.f()) {
-                    GridEXFormatStyle formatStyle = this.b(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -225,7 +248,7 @@ namespace Janus.Windows.GridEX
                 // The filter row is added whenever a filter mode is active. Its bad value comes
                 // from al() instead of from a grid row.
                 if (zi != FilterMode.None) {
-                    GridEXFormatStyle formatStyle = this.a(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
                     formatStyle.Dispose();
@@ -249,14 +272,14 @@ namespace Janus.Windows.GridEX
                 // A top-positioned new-record row for the root table is fixed under the filter
                 // row, so it does not scroll with the data. Its apm flag is cleared and it is
                 // formatted before its layout row is built.
-                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.a() == NewRowPosition.TopRow && null != uh.a()))
+                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.a()))
                 {
                     GridEXRow row = this.g(uh.a());
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
                     this.a(row, false);
-                    GridEXFormatStyle formatStyle = this.i(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
@@ -277,7 +300,7 @@ namespace Janus.Windows.GridEX
                     {
                         row.apm = false;
                         this.a(row, false);
-                        GridEXFormatStyle formatStyle = this.f(RootTable);
+                        GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
                         Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
@@ -360,7 +383,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = null;
                                     if( layoutRow == null )
                                     {
-                                        GridEXFormatStyle formatStyle = this.b(table) ;
+                                        GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(table) ;
                                         layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
@@ -387,7 +410,7 @@ namespace Janus.Windows.GridEX
 
                         // Every row is formatted and has apm cleared before its layout row is
                         // chosen, including rows that vu supplies.
-                        GridEXRow row = this.g(currentRow);
+                        GridEXRow row = this.GetGridEXRow(currentRow);
                         this.a(row, false);
                         row.apm = false;
 
@@ -403,7 +426,7 @@ namespace Janus.Windows.GridEX
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = this.g(table);
+                                    GridEXFormatStyle formatStyle = this.GetGroupRowFormatStyle(table);
                                     Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = headerRow;
@@ -420,16 +443,16 @@ namespace Janus.Windows.GridEX
                                     // A top-positioned new-record row is built like the fixed one
                                     // above. Otherwise it gets the position-based style used for
                                     // data rows, and bab is set to NewRow.
-                                    if(table.a()== NewRowPosition.TopRow)
+                                    if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
-                                        formatStyle = this.i(table);
+                                        formatStyle = this.GetNewRowFormatStyle(table);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
                                         layoutRow = newRow;
                                     }
                                     else
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
-                                        formatStyle = this.a(table, rowPosition);
+                                        formatStyle = this.GetRowFormatStyle(table, rowPosition);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
@@ -445,7 +468,7 @@ namespace Janus.Windows.GridEX
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = h(table);
+                                    GridEXFormatStyle formatStyle = GetGroupTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = footerRow;
@@ -458,7 +481,7 @@ namespace Janus.Windows.GridEX
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = f(table);
+                                    GridEXFormatStyle formatStyle = GetTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo totalRow;
                                     // When table.a() is true, the total row is built without the
                                     // previous row; otherwise the previous row is passed just as
@@ -486,7 +509,7 @@ namespace Janus.Windows.GridEX
                                     // The style index is the row's position among its parent's
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
-                                    GridEXFormatStyle formatStyle = a(table, rowPosition);
+                                    GridEXFormatStyle formatStyle = GetRowFormatStyle(table, rowPosition);
                                     Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                     formatStyle.Dispose();
                                     layoutRow = dataRow;
@@ -537,7 +560,7 @@ namespace Janus.Windows.GridEX
                         while (top < vt )
                         {
                             rowPosition++;
-                            GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
+                            GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
@@ -559,12 +582,12 @@ namespace Janus.Windows.GridEX
                     if (RowCount > vl.c())
                     {
                         b(0, RowCount - 1, vl.c(), vh);
-                        base.a(true);
+                        base.ShowVerticalScrollBar(true);
                     }
                     else
                     {
                         FirstRow = 0;
-                        base.a(false);
+                        base.ShowVerticalScrollBar(false);
                     }
                     this.xo.c();
                 }
@@ -619,15 +642,15 @@ namespace Janus.Windows.GridEX
                     }
                     else if (row.RowType == RowType.GroupHeader)
                     {
-                        // A group header counts the rows matching the group condition into apt
+                        // A group header counts the rows matching the group condition into ConditionRowCount
                         // when counts are shown, and takes the condition's style only if at least
-                        // one row matches. When the condition is used without a count, apt keeps
-                        // its old value. With no condition, apt is 0.
+                        // one row matches. When the condition is used without a count, ConditionRowCount keeps
+                        // its old value. With no condition, ConditionRowCount is 0.
                         if (row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)
                         {
                             JanusRow[] matchingRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
                             int matchCount = matchingRows.Length;
-                            row.apt = matchCount;
+                            row.ConditionRowCount = matchCount;
                             if (matchCount > 0)
                                 row.a(row.Table.GroupCondition.FormatStyle, false);
                         }
@@ -640,7 +663,7 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            row.apt = 0;
+                            row.ConditionRowCount = 0;
                         }
                     }
                     // The event is raised before apo is set, so a handler sees the row while it is

@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX
                 detailsWriter.AddValue("Background", this.BackColor);
             // Font has no == overload, so != compares references; a separate but equal Font object
             // is also written.
-            if (JNSCK.b(this) != null && this.Font != JNSCK.b(this).Font)
+            if (JNSCK.GetParent(this) != null && this.Font != JNSCK.GetParent(this).Font)
                 detailsWriter.AddValue("Font", this.Font);
 
             if (this.ShouldSerializeScrollBarWidth())
@@ -133,14 +133,14 @@ namespace Janus.Windows.GridEX
 
             // The value under "ControlStyle" comes from controlStyle. The load method resets controlStyle and
             // deserializes into it whether or not the key was written.
-            if (this.ControlStyle.cpn())
+            if (this.ControlStyle.ShouldSerialize())
                 detailsWriter.AddValue("ControlStyle", controlStyle);
             // GridControlStyle is only saved while the override flag is set; on load aah is always
             // reset first, so with the flag off it comes back reset.
             if (aag)
             {
                 detailsWriter.AddValue("OverrideControlStyleWithGridStyle", this.aag);
-                if (aah.cpn())
+                if (aah.ShouldSerialize())
                     detailsWriter.AddValue("GridControlStyle", aah);
             }
             // Always written, unlike most values here; the load side only applies it when the key

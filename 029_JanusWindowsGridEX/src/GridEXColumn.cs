@@ -193,6 +193,10 @@ namespace Janus.Windows.GridEX
 		public GridEXValueListItemCollection ValueList { get; set; }
 		public bool HasValueList { get; set; }
 		public GridEXDropDown DropDown { get; set; }
+		// The list the cell editor offers, when it differs from the list the cells show; and whether an edit must
+		// take a value from the list.
+		public GridEXValueListItemCollection EditValueList { get; set; }
+		public bool LimitToList { get; set; }
 		public ButtonStyle ButtonStyle { get; set; } = ButtonStyle.NoButton;
 		public string ButtonText { get; set; } = "";
 		public Image ButtonImage { get; set; }
@@ -219,6 +223,27 @@ namespace Janus.Windows.GridEX
 		// Filter row.
 		public ConditionOperator FilterRowComparison { get; set; } = ConditionOperator.Equal;
 		public FilterEditType FilterEditType { get; set; }
+
+		public void ResetFilterRowComparison()
+		{
+			this.FilterRowComparison = ConditionOperator.Equal;
+		}
+
+		// Tooltips: of the header, of the cell button, and which one the cells show.
+		public string HeaderToolTip { get; set; } = "";
+		public string ButtonToolTipText { get; set; } = "";
+		public CellToolTip CellToolTip { get; set; }
+
+		// The cells' tooltip with Default resolved through the table.
+		internal CellToolTip CellToolTipInternal
+		{
+			get
+			{
+				if (this.CellToolTip == CellToolTip.Default && this.Table != null)
+					return this.Table.CellToolTipInternal;
+				return this.CellToolTip;
+			}
+		}
 	
 
 		// The text format of the column's cells in a style: the style's alignments, with the column's wrapping.

@@ -167,15 +167,35 @@ namespace Janus.Windows.GridEX
 		}
 
 		public Image GroupImage { get; set; }
+		public string GroupImageKey { get; set; } = "";
+		public int GroupImageIndex { get; set; } = -1;
+		public string RowHeaderText { get; set; } = "";
+
+		// For a group header, the number of its rows that match the table's group condition.
+		public int ConditionRowCount { get; set; }
+
+		// The error the row's data row reports, which the row header shows when the grid shows errors.
+		internal string ErrorText { get; set; } = "";
+		public string RowHeaderImageKey { get; set; } = "";
+		public int RowHeaderImageIndex { get; set; } = -1;
 		public string PreviewRowText { get; set; } = "";
 		public string CardCaptionText { get; set; } = "";
 		public bool PreviewRowVisible { get; set; } = true;
+
+		// Whether an edit begun on the row has not yet been ended or cancelled.
+		private bool isEditing;
+
+		public bool IsEditing
+		{
+			get { return this.isEditing; }
+		}
 
 		public void BeginEdit()
 		{
 			if (this.dataRow != null)
 			{
 				this.dataRow.BeginEdit();
+				this.isEditing = true;
 			}
 		}
 
@@ -185,6 +205,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.dataRow.EndEdit();
 			}
+			this.isEditing = false;
 		}
 
 		public void CancelEdit()
@@ -193,6 +214,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.dataRow.CancelEdit();
 			}
+			this.isEditing = false;
 		}
 	
 

@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
 			int extraSpacing = 0;
 			// Cards are spaced 5 pixels further apart only when the Cards style area's a() is
 			// non-null and ys is set.
-			if (controlStyle.a(GridStyleArea.Cards).a() != null && ys)
+			if (controlStyle.GetStyle(GridStyleArea.Cards).GetOffice2007Renderer() != null && ys)
 			{
 				extraSpacing = 5;
 			}
@@ -216,11 +216,11 @@ namespace Janus.Windows.GridEX
 			}
 			while (dataRow != null)
 			{
-				GridEXRow row = this.g(dataRow);
+				GridEXRow row = this.GetGridEXRow(dataRow);
                 this.a(row, false);
                 row.apm = false;
 
-				GridEXFormatStyle tableStyle = h(row.Table);
+				GridEXFormatStyle tableStyle = GetGroupTotalRowFormatStyle(row.Table);
 
 				// Each style is passed to cjq() once the card item has been measured, as every
 				// style obtained in this file is.
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 						}
 						if (table.l() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
 						{
-							style = this.b(table);
+							style = this.GetHeaderFormatStyle(table);
 							rowHeight = table.a(g, style, false);
 							if (table.TableHeaderInternal)
 							{
@@ -350,21 +350,21 @@ namespace Janus.Windows.GridEX
 						switch (row.RowType)
 						{
 							case RowType.GroupHeader:
-								style = this.g(table);
+								style = this.GetGroupRowFormatStyle(table);
 								rowLayout = table.g(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
 							case RowType.NewRecord:
 							{
-								if (table.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
-									style = this.i(table);
+									style = this.GetNewRowFormatStyle(table);
 									rowLayout = table.a(g, row, previousRow, style, this.bw());
 								}
 								else
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
-									style = this.a(table, childPosition);
+									style = this.GetRowFormatStyle(table, childPosition);
 
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 								}
@@ -372,12 +372,12 @@ namespace Janus.Windows.GridEX
 								break;
 							}
 							case RowType.GroupFooter:
-								style = h(table);
+								style = GetGroupTotalRowFormatStyle(table);
 								rowLayout = table.f(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
 							case RowType.TotalRow:
-								style = f(table);
+								style = GetTotalRowFormatStyle(table);
 								// When table.u() holds, the total row is measured without a
 								// previous row.
 								if (table.IsSelfReferencingTableInternal)
@@ -393,7 +393,7 @@ namespace Janus.Windows.GridEX
 							default:
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
-									style = this.a(table, childPosition);
+									style = this.GetRowFormatStyle(table, childPosition);
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 									style.Dispose();
 									break;
@@ -575,7 +575,7 @@ namespace Janus.Windows.GridEX
 			{
 				throw new System.ArgumentNullException();
 			}
-			Janus.Data.JanusRow row = uh.a(position);
+			Janus.Data.JanusRow row = uh.RowManager[position];
 			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
 				foreach (GridEXSelectedItem selectedItem in selectedItems)
@@ -812,7 +812,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}				
-			Rectangle rc = this.a(item.GetBounds(), item.Scrollable);
+			Rectangle rc = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
 			rc.Inflate(1, 1);
 			this.Invalidate(rc);
 		}
@@ -933,7 +933,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == -1)
 			{
-				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+				if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew() && RootTable.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 				{
 					return viewMode == View.TableView;
 				}

@@ -55,12 +55,12 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					isRowDirty = true;
 				}
-				Color glyphTintColor = ds.a().a(GridColors.HeaderBorder);
-                if (ds.a() == VisualStyle.Standard && !ds.cal && style != null && !style.ForeColor.IsEmpty)
+				Color glyphTintColor = ds.ColorTable.GetColor(GridColors.HeaderBorder);
+                if (ds.VisualStyle == VisualStyle.Standard && !ds.UseThemes && style != null && !style.ForeColor.IsEmpty)
                 {
                             glyphTintColor = style.ForeColor;
-                }else if( ds.a() == VisualStyle.Office2010){
-                    Color tempGlyphColor = ds.a().a(GridColors.HeaderGlyph);
+                }else if( ds.VisualStyle == VisualStyle.Office2010){
+                    Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.HeaderGlyph);
                     if (!tempGlyphColor.IsEmpty)
                         glyphTintColor = tempGlyphColor;
                 }
@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
-				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
+				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.ErrorText.Length > 0)
 				{
 					Image image = gridEXControl.bG();
 					if (image != null)

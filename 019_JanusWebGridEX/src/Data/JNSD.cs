@@ -9,8 +9,8 @@ namespace Janus.Web.GridEX.Data
 
     internal class JNSD : JanusRow
     {
-        private JNSBW m_manager;
-        internal JNSD(JNSBW manager)
+        private DataSourceManager m_manager;
+        internal JNSD(DataSourceManager manager)
         {
             m_manager = manager;
         }
@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Data
         {
             get
             {
-                return m_manager.RootTable;
+                return (JanusTableBase)m_manager.RootTable;
             }
         }
         public override int RowManagerPosition

@@ -51,8 +51,8 @@ namespace Janus.Web.GridEX.Design {
                     }
                     this.DataBindings.Add(dataBinding1);
                 }
-                if (Control.CurrentLayout != null && string.Compare(Control.CurrentLayout.DesignSourceExpression, value, true) != 0) {
-                    Control.CurrentLayout.DesignSourceExpression = value;
+                if (Control.CurrentLayout != null && string.Compare(Control.CurrentLayout.bindingExpression, value, true) != 0) {
+                    Control.CurrentLayout.bindingExpression = value;
                 }
                 this.OnDataSourceChanged();
                 this.OnBindingsCollectionChanged("DataSource");
@@ -71,9 +71,9 @@ namespace Janus.Web.GridEX.Design {
 
             IEnumerable dataSource = null;
             foreach (GridEXLayout layout in Control.Layouts) {
-                if (layout.DataSource == null && layout.DesignSourceName != null && layout.DesignSourceName.Length > 0) {
+                if (layout.DataSource == null && layout.designDataSource != null && layout.designDataSource.Length > 0) {
                     // Try to get a DS;
-                    dataSource = DesignTimeData.GetSelectedDataSource(Component, layout.DesignSourceName, layout.DataMember);
+                    dataSource = DesignTimeData.GetSelectedDataSource(Component, layout.designDataSource, layout.DataMember);
                     if (dataSource != null) {
                         layout.DataSource = dataSource;
                     }
@@ -227,20 +227,20 @@ namespace Janus.Web.GridEX.Design {
 
                 foreach (GridEXPageNavigatorPanel panel in Control.PageNavigatorSettings.TopPageNavigatorPanels) {
                     if (panel is GridEXPageNavigatorTemplatePanel) {
-                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Top such {0}", panel.Parent.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
+                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Top such {0}", panel.PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
                         panelGroup.AddTemplateDefinition(definition);
                     } else if (panel is GridEXPageNavigatorPageSelectorSliderPanel) {
-                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Top such {0}", panel.Parent.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
+                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Top such {0}", panel.PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
                         panelGroup.AddTemplateDefinition(definition);
                     }
                 }
 
                 foreach (GridEXPageNavigatorPanel panel in Control.PageNavigatorSettings.BottomPageNavigatorPanels) {
                     if (panel is GridEXPageNavigatorTemplatePanel) {
-                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Bottom such {0}", panel.Parent.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
+                        definition = new TemplateDefinition(this, String.Format("TemplatePanel Bottom such {0}", panel.PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorTemplatePanel, "TemplatePanel");
                         panelGroup.AddTemplateDefinition(definition);
                     } else if (panel is GridEXPageNavigatorPageSelectorSliderPanel) {
-                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Bottom such {0}", panel.Parent.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
+                        definition = new TemplateDefinition(this, String.Format("PageSelectorSliderPanel Bottom such {0}", panel.PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)), panel as GridEXPageNavigatorPageSelectorSliderPanel, "PageSelectorSliderPanel");
                         panelGroup.AddTemplateDefinition(definition);
                     }
                 }
@@ -270,6 +270,17 @@ namespace Janus.Web.GridEX.Design {
         internal static string fileDesign = "Janus.Web.GridEX.Design.dll";
         internal static string fileGridEXAssembly = "Janus.Web.GridEX.Design.v9.dll";
         internal static string fileGridEXAssemblyWeb = "Janus.Web.GridEX.v9.dll";
+
+        // The file names of the Windows assemblies the remote designers load beside the designer assembly.
+        internal const string JNWC_DLL = "Janus.Windows.Common.dll";
+        internal const string JNWG_DLL = "Janus.Windows.GridEX.dll";
+
+        // The designer assembly: its file in the suite's folder read from the registry; empty when the suite is not
+        // installed.
+        internal static string GetDesignerAssembly() {
+            string path = GetJanusRunningPath();
+            return path.Length == 0 ? string.Empty : string.Format(@"{0}\{1}", path, fileDesign);
+        }
 
         internal static string GetJanusRunningPath() {
             // first we get the Janus path from registry, and get the path with correct Version and Path
@@ -427,7 +438,7 @@ namespace Janus.Web.GridEX.Design {
                 if (designerView != null) {
                     IDataSourceViewSchema schema = designerView.Schema;
                     if (schema != null) {
-                        Control.DesignerViewSchema = schema;
+                        Control.dSchema = schema;
                     }
                 }
             } catch { }
@@ -441,7 +452,7 @@ namespace Janus.Web.GridEX.Design {
                         IDataSourceFieldSchema[] fields = schema.GetFields();
                         foreach (IDataSourceFieldSchema field in fields) {
                             if (field.PrimaryKey || field.IsReadOnly) {
-                                GridEXColumn col = Control.RootTable.Columns.GetColumnByName(field.Name);
+                                GridEXColumn col = Control.RootTable.Columns[field.Name];
                                 if (col != null) {
                                     col.EditType = EditType.NoEdit;
                                     col.ReadOnly = true;

@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX.Internal
                                 }
                             }
                         }
-                        GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                        GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                         switch (formatStyle.Appearance)
                         {
                             case Janus.Windows.GridEX.Appearance.Raised:
@@ -254,7 +254,7 @@ namespace Janus.Windows.GridEX.Internal
                                     }
                                 }
                             }
-                            GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                            GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                             switch (formatStyle.Appearance)
                             {
                                 case Janus.Windows.GridEX.Appearance.Raised:
@@ -305,7 +305,7 @@ namespace Janus.Windows.GridEX.Internal
                                     n++;
                                 }
                             }
-                            GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                            GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                             switch (formatStyle.Appearance)
                             {
                                 case Janus.Windows.GridEX.Appearance.Raised:
@@ -347,7 +347,7 @@ namespace Janus.Windows.GridEX.Internal
                     int height = this.ge * 2;
                     this.Height = height + this.rowHeight * this.maxVisibleRows;
                     this.UpdateScrollBar(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
-                    base.a(this.totalRows > this.maxVisibleRows);
+                    base.ShowVerticalScrollBar(this.totalRows > this.maxVisibleRows);
                 }
                 this.Invalidate();
             }
@@ -366,7 +366,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 case ScrollEventType.SmallDecrement:
                 case ScrollEventType.SmallIncrement:
-                    this.ScrollTo(base.k().g());
+                    this.ScrollTo(base.VerticalScrollBar.Value);
                     return;
             }
         }
@@ -381,7 +381,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.grid != null && this.table != null)
             {
                 this.grid.p();
-                GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                GridEXFormatStyle formatStyle = this.grid.GetHeaderFormatStyle(this.table);
                 foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     this.grid.a(e.Graphics, row, formatStyle, row.Bounds, row.Bounds);
@@ -430,7 +430,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 this.scroll = value;
                 this.UpdateTable();
-                base.k().e(this.scroll);
+                base.VerticalScrollBar.Value = this.scroll;
                 this.Invalidate();
             }
         }
@@ -452,7 +452,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.IsDisposed || this.Disposing)
                 return 0;
 
-            GridEXFormatStyle style = this.grid.b(this.table);
+            GridEXFormatStyle style = this.grid.GetHeaderFormatStyle(this.table);
             Graphics graphics = this.CreateGraphics();
             int height = JNSCK.RoundToInt(style.GetFont(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
             if (height < this.grid.ImageSize.Height + 2)
@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX.Internal
                             break;
                         }
 
-                        this.grid.a(row, e.X - r.X, e.Y - r.Y);
+                        this.grid.BeginDragItem(row, e.X - r.X, e.Y - r.Y);
                         break;
                     }
                 }

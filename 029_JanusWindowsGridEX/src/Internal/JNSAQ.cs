@@ -45,20 +45,20 @@ namespace Janus.Windows.GridEX.Internal
             if (grid != null && grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
                 if (item.ItemType == LayoutItemType.GroupHeaderRow || item.ItemType == LayoutItemType.GroupExpandBox)
                 {
-                    GridEXFormatStyle tableStyle = grid.e(item.LayoutRow.GridEXRow.Table);
+                    GridEXFormatStyle tableStyle = grid.GetDefaultFormatStyle(item.LayoutRow.GridEXRow.Table);
                     GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle );                                        
                     return rowStyle.GetBackBrush(rect);
                 }
 
-            if (ds.a() || ds.bmo)
+            if (ds.IsThemed || ds.UseThemes)
             {
                 System.Drawing.Color color1;
                 System.Drawing.Color color2;
 
-                if (ds.bmo)
+                if (ds.UseThemes)
                 {
-                    color1 = ds.a().a(GridColors.GroupRow);
-                    color2 = ds.a().a(GridColors.GroupRowGradient);
+                    color1 = ds.ColorTable.GetColor(GridColors.GroupRow);
+                    color2 = ds.ColorTable.GetColor(GridColors.GroupRowGradient);
                 }
                 else
                 {
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
 
                 Brush brush;
 
-                if (ds.a() == VisualStyle.Office2007)
+                if (ds.VisualStyle == VisualStyle.Office2007)
                 {
                     if (item.ItemType == LayoutItemType.GroupIndent)
                         brush = new SolidBrush(color2);

@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (ZeroSize(rect))
 				return;
-			GridEXRow gridRow = item.Row as GridEXRow;
+			GridEXRow gridRow = item.LayoutRow.GridEXRow;
 			if (gridRow != null)
 			{
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.EmptyRow)
@@ -561,7 +561,7 @@ namespace Janus.Windows.GridEX.Internal
 					checkState = TriState.False;
 				}
 			}
-			if (item.Row!=null && item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
+			if (item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
 			{
 				Image img =null;
 				if (item.LayoutRow.GridEXRow.Cells[item.Column].HasValue)
@@ -584,11 +584,11 @@ namespace Janus.Windows.GridEX.Internal
                 
 			}
  
-			if (ds.VisualStyle==Janus.Windows.GridEX.VisualStyle.Office2007)
+			if (ds.VisualStyle==VisualStyle.Office2007)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
 					checkState, textAlignment == TextAlignment.Center,
 					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
-			else if (ds.VisualStyle==Janus.Windows.GridEX.VisualStyle.Office2003)
+			else if (ds.VisualStyle==VisualStyle.Office2003)
 				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
 					checkState, textAlignment == TextAlignment.Center,
 					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);

@@ -23,6 +23,48 @@ namespace Janus.Windows.UI
             return this.GetHighlightColor(selected, hasFocus, colorScheme);
         }
 
+        // The blend of the back colour and of its gradient towards white; 0 when the style sets none.
+        internal float GetBlend()
+        {
+            return this.Blend < 0 ? 0f : this.Blend;
+        }
+
+        internal float GetBlendGradient()
+        {
+            return this.BlendGradient < 0 ? 0f : this.BlendGradient;
+        }
+
+        // Leaves the owner, which no longer hears of the style's changes.
+        internal void Detach()
+        {
+            this._owner = null;
+        }
+
+        // The brush a tab or a strip is filled with (the tab control's name for the background brush).
+        internal Brush GetCapBrush(Rectangle bounds)
+        {
+            return this.GetBackgroundBrush(bounds);
+        }
+
+        // The border of a hot or pressed element: the highlight colour of the scheme (or of the
+        // system), else the dark control colour.
+        internal Color GetBorderColor(bool hot, bool pressed, JanusColorScheme colorScheme)
+        {
+            if (hot || pressed)
+                return JNSCB.GetColor(ColorName.Highlight, colorScheme);
+            return JNSCB.GetColor(ColorName.ControlDark, colorScheme);
+        }
+
+        internal Color GetBorderColor(bool hot, bool pressed)
+        {
+            return this.GetBorderColor(hot, pressed, null);
+        }
+
+        internal Color a(bool hot, bool pressed)
+        {
+            return this.GetBorderColor(hot, pressed, null);
+        }
+
         internal Brush ForeBrush
         {
             get { return this.GetForegroundBrush(); }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI.CommandBars
@@ -42,6 +43,13 @@ namespace Janus.Windows.UI.CommandBars
 		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
 		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
 		private JNSCT aaa { get { return this.childMenu; } set { this.childMenu = value; } }
+		// The bar's laid-out items, the chevron item that opens the commands that do not fit, and the item that
+		// has the focus.
+		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
+		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		// The items that do not fit on the bar; the chevron opens them.
+		internal ControlItemCollection abm;
+		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
 		internal JNSBC L() { return this.WindowSizedKEandling; }
@@ -51,6 +59,116 @@ namespace Janus.Windows.UI.CommandBars
 		internal Office2007ColorScheme E() { return this.InheritsOffice2007ColorScheme; }
 		internal Color F() { return this.InheritsOffice2007CustomColor; }
 		internal JNSCT P() { return this.PopupMenu; }
+		internal JanusColorScheme z() { return this.InheritsColorSchema; }
+		internal UIRebar M() { return this.ParentRebar; }
+		// True while the bar lies horizontally (docked top or bottom, or floating).
+		internal bool I() { return this.zj; }
+		// The longest and the shortest length the bar may take along its row.
+		internal int al() { return this.LengthMax; }
+		internal int ak() { return this.MinimumLength; }
+		// The row the bar lies in and the rebar that holds it.
+		internal void a(JNSBC row) { this.zq = row; }
+		internal JNSBC GetRow() { return this.zq; }
+		private JNSBC DockedRow { get { return this.zq; } }
+		private ToolTip _toolTip { get { return this.toolTip; } set { this.toolTip = value; } }
+		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
+		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
+
+		// The visual style manager and the style the bar paints in, as the partials read them.
+		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
+		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
+		internal void SetVisualStyleManager(VisualStyleManager manager) { this.InheritsVisualStyleManager = manager; }
+		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
+		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
+		internal bool IsMenuBar() { return this.commandBarType == CommandBarType.Menu; }
+		internal bool IsVertical() { return !this.zj; }
+		internal View C() { return this.InheritsView; }
+		internal JNSX K() { return this.Floater; }
+		internal UIStateStyles O() { return this.GetStateStyles(); }
+		// The command of the button at the bar's end that opens the customize menu.
+		internal UICommand q() { return this.GetCustomizeCommand(); }
+		internal CommandStyle d(UICommand command) { return this.GetStyle(command); }
+		// The rows place the bar along their length.
+		internal void d(int locationY) { this.SetLocationY(locationY); }
+		internal void e(int locationX) { this.SetLocationX(locationX); }
+		// The rows order bars by their index in the manager, move a bar's origin, and let a full-row bar
+		// take the whole row.
+		internal int g() { return this.GetCommandBarIndex(); }
+		// The bar comparer orders bars by their origin, then their location, then their index, as the rows do.
+		internal Point getBarVisibleIndex() { return this.Origin; }
+		internal int LastVisibleIndex { get { return this.GetCommandBarIndex(); } }
+		internal void c(Point origin) { this.SetOrigin(origin); }
+		internal bool u() { return this.IsFullRowLayout(); }
+		// The selected item as the popup-owner contract reads and sets it.
+		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
+		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
+
+		// Whether the bar paints with the system themes: its own UseThemes, else the manager's.
+		internal bool s()
+		{
+			InheritableBoolean useThemes = this.UseThemes;
+			if (useThemes == InheritableBoolean.Default)
+			{
+				return this.CommandManager != null && this.CommandManager.UseThemes;
+			}
+			return useThemes == InheritableBoolean.True;
+		}
+
+		internal bool ThemesAvailable() { return this.s(); }
+		// Whether the bar really draws with the system theme (its theme setting, and visual styles on), and
+		// whether it paints in the Office 2003 style, which the theme tests check for the blue and silver schemes.
+		internal bool t() { return this.s() && JNSAT.VisualStyles(); }
+		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003; }
+
+		// The bar's container and its commands and layout items, made before anything else.
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.InitializeFields();
+		}
+		// The item under a point of the bar, and the image list of a view for a command.
+		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
+		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
+
+		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
+		internal void a(JNSCT menu) { this.aaa = menu; }
+
+		// The element the pointer holds down, the selected element and the element the tooltip
+		// shows; the open popup menu and the focused element under the names the input code uses.
+		private JNSCL aae;
+		private JNSCL aaf;
+		private JNSCL aaj;
+		// The timer that ends the menu mode a pressed menu title starts.
+		private Timer yj;
+		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
+		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
+		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
+		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (e).
+		internal JNSCL S() { return this.aae; }
+		internal void d(JNSCL item) { this.SetToolTip(item); }
+
+		internal void e(JNSCL item)
+		{
+			if (this.hotItem == item)
+			{
+				return;
+			}
+			if (this.hotItem != null)
+			{
+				this.hotItem.c(false);
+			}
+			this.hotItem = item;
+			if (item != null)
+			{
+				item.c(true);
+			}
+			this.Invalidate();
+		}
+
+		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
+		private void InvalidateForCommandManager() { this.Refresh(); }
 
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
@@ -108,7 +226,8 @@ namespace Janus.Windows.UI.CommandBars
 		private int _commandBarIndex;
 		internal int preferRowIndex = -1;
 		internal int indexInCommandManager = -1;
-		internal bool abr;
+		// The grip at the bar's start.
+		internal JNSCK abr;
 		private bool zj;
 		internal bool yd;
 		private bool abi;

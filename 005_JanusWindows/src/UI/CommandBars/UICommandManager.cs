@@ -1,5 +1,5 @@
-// Written to fill a gap: UICommandManager, the component that owns a form's commands, command bars and context menus.
-// No part holds it; its members are written from what UICommand, UICommandBar, UIRebar, UIContextMenu and the forms call.
+// UICommandManager: the component that owns a form's commands, command bars and context menus, docks the bars
+// in the form's four rebars and hands the shared settings (styles, images, texts) to them.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -20,6 +20,7 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandBarsLayoutCollection _layouts;
 		private UICommandBarsLayout _currentLayout;
 		private BuiltInTextList _builtInTexts;
+		private UIEditContextMenu _editContextMenu;
 		private ContainerControl _containerControl;
 		private UIRebar _topRebar, _bottomRebar, _leftRebar, _rightRebar;
 		private ImageList _imageList, _largeImageList;
@@ -79,6 +80,19 @@ namespace Janus.Windows.UI.CommandBars
 		public UICommandBarsLayoutCollection Layouts { get { return _layouts; } }
 		public BuiltInTextList BuiltInTexts { get { return _builtInTexts; } }
 
+		/// <summary>
+		/// The Undo/Cut/Copy/Paste menu that this manager shows on the text boxes it extends.
+		/// </summary>
+		public UIEditContextMenu EditContextMenu
+		{
+			get
+			{
+				if (_editContextMenu == null)
+					_editContextMenu = new UIEditContextMenu(this);
+				return _editContextMenu;
+			}
+		}
+
 		public UICommandBarsLayout CurrentLayout
 		{
 			get { return _currentLayout; }
@@ -97,7 +111,12 @@ namespace Janus.Windows.UI.CommandBars
 		public ContainerControl ContainerControl
 		{
 			get { return _containerControl; }
-			set { _containerControl = value; }
+			set
+			{
+				_containerControl = value;
+				if (value != null)
+					AttachShortcutFilter();
+			}
 		}
 
 		internal Form Form

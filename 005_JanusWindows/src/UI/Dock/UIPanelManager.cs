@@ -4,13 +4,16 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Collections;
+using System.IO;
 using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Dock.Internal;
 
 namespace Janus.Windows.UI.Dock
 {
 	[ToolboxItem(true)]
-	public class UIPanelManager : Component, ISupportInitialize, IPanelContainer
+	public class UIPanelManager : Component, ISupportInitialize, IPanelContainer, IJanusXmlLayoutsSupport
 	{
 		private UIPanelCollection _panels;
 		private Control _containerControl;
@@ -30,6 +33,9 @@ namespace Janus.Windows.UI.Dock
 		private Color _backColorAutoHideStrip = Color.Empty;
 		private Color _backColorResizeBar = Color.Empty;
 		private Color _backColorSplitter = Color.Empty;
+		private Color _backColorGradientAutoHideStrip = Color.Empty;
+		private Color _backColorGradientResizeBar = Color.Empty;
+		private Color _backColorGradientSplitter = Color.Empty;
 		private OfficeColorScheme _officeColorScheme = OfficeColorScheme.Blue;
 		private Color _officeCustomColor = Color.Empty;
 		private Office2007ColorScheme _office2007ColorScheme = Office2007ColorScheme.Blue;
@@ -42,6 +48,10 @@ namespace Janus.Windows.UI.Dock
 		private Guid _id = Guid.NewGuid();
 		private PanelInfo _dockedInfo;
 		private PanelInfo _floatingInfo;
+		private UIAutoHideStrip[] _autoHideStrips = new UIAutoHideStrip[4];
+		private UIPanelLayoutCollection _layouts;
+		private BuiltInTextList _builtInTexts;
+		private UIPanelLayout _currentLayout;
 		internal bool _inDesigner;
 
 		public UIPanelManager()
@@ -49,6 +59,8 @@ namespace Janus.Windows.UI.Dock
 			_panels = new UIPanelCollection(this, true);
 			_defaultPanelSettings = new DefaultPanelSettings();
 			_tabbedMdiSettings = new TabbedMdiSettings(this);
+			_layouts = new UIPanelLayoutCollection(this);
+			_builtInTexts = new BuiltInTextList(this);
 		}
 
 		public UIPanelManager(IContainer container) : this()
@@ -84,6 +96,15 @@ namespace Janus.Windows.UI.Dock
 					UpdateLayout();
 				}
 			}
+		}
+
+		/// <summary>
+		/// The texts the panels show on their own, which a program may replace.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public BuiltInTextList BuiltInTexts
+		{
+			get { return _builtInTexts; }
 		}
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -204,6 +225,24 @@ namespace Janus.Windows.UI.Dock
 		{
 			get { return _backColorSplitter.IsEmpty ? SystemColors.Control : _backColorSplitter; }
 			set { _backColorSplitter = value; RefreshPanels(); }
+		}
+
+		public Color BackColorGradientAutoHideStrip
+		{
+			get { return _backColorGradientAutoHideStrip; }
+			set { _backColorGradientAutoHideStrip = value; RefreshPanels(); }
+		}
+
+		public Color BackColorGradientResizeBar
+		{
+			get { return _backColorGradientResizeBar; }
+			set { _backColorGradientResizeBar = value; }
+		}
+
+		public Color BackColorGradientSplitter
+		{
+			get { return _backColorGradientSplitter; }
+			set { _backColorGradientSplitter = value; RefreshPanels(); }
 		}
 
 		[DefaultValue(OfficeColorScheme.Blue)]
@@ -367,15 +406,108 @@ namespace Janus.Windows.UI.Dock
 			return _containerControl != null ? _containerControl.PointToScreen(point) : point;
 		}
 
+		/// <summary>
+		/// A point of a control inside the container, in the container's coordinates (the painters
+		/// start their gradients there, so neighbouring panels join up).
+		/// </summary>
+		internal Point a(Control sender, Point point)
+		{
+			if (_containerControl == null || sender == null)
+				return point;
+			return _containerControl.PointToClient(sender.PointToScreen(point));
+		}
+
+		/// <summary>
+		/// The room a panel's picture takes: the image list's size, the image's or the icon's own
+		/// size, or nothing when the panel shows none.
+		/// </summary>
+		internal Size GetImageSpace(PanelIcon icon)
+		{
+			if (icon == null || icon.Empty)
+				return Size.Empty;
+			if (icon.Image != null)
+				return icon.Image.Size;
+			if (icon.Icon != null)
+				return new Size(16, 16);
+			return icon.ImageList.ImageSize;
+		}
+
+		/// <summary>
+		/// The room of a picture from the manager's image list (16 by 16 without one).
+		/// </summary>
+		internal Size ImageTotalSize
+		{
+			get { return _imageList != null ? _imageList.ImageSize : new Size(16, 16); }
+		}
+
 		internal void UpdateBounds(UIPanelBase panel)
 		{
 			UpdateLayout();
 		}
 
+		/// <summary>
+		/// Gives each side of the container a strip with the auto-hide panels docked to it, and
+		/// removes the strips no panel needs.
+		/// </summary>
 		internal void UpdateAutoHideStrip()
 		{
-			if (_containerControl != null)
-				_containerControl.Invalidate();
+			if (_containerControl == null)
+				return;
+			System.Collections.ArrayList[] sides = new System.Collections.ArrayList[4];
+			for (int i = 0; i < sides.Length; i++)
+				sides[i] = new System.Collections.ArrayList();
+			foreach (UIPanelBase panel in _panels)
+				CollectAutoHidePanels(panel, panel.DockStyle, sides);
+			for (int i = 0; i < sides.Length; i++)
+			{
+				UIAutoHideStrip strip = _autoHideStrips[i];
+				if (sides[i].Count == 0)
+				{
+					if (strip != null)
+					{
+						_autoHideStrips[i] = null;
+						_containerControl.Controls.Remove(strip);
+						strip.Dispose();
+					}
+					continue;
+				}
+				if (strip == null)
+				{
+					strip = new UIAutoHideStrip(this, (AutoHideStripDock)i);
+					_autoHideStrips[i] = strip;
+					_containerControl.Controls.Add(strip);
+					strip.SendToBack();
+				}
+				foreach (UIPanelBase panel in sides[i])
+					panel.AutoHideStrip = strip;
+				strip.SetPanels(sides[i]);
+			}
+			_containerControl.Invalidate();
+		}
+
+		// An auto-hide panel goes to the strip of its top-level panel's side; the others leave theirs.
+		private void CollectAutoHidePanels(UIPanelBase panel, PanelDockStyle dockStyle, System.Collections.ArrayList[] sides)
+		{
+			if (panel.AutoHide && panel.DockState == PanelDockState.Docked)
+			{
+				AutoHideStripDock side;
+				switch (dockStyle)
+				{
+					case PanelDockStyle.Top: side = AutoHideStripDock.Top; break;
+					case PanelDockStyle.Bottom: side = AutoHideStripDock.Bottom; break;
+					case PanelDockStyle.Right: side = AutoHideStripDock.Right; break;
+					default: side = AutoHideStripDock.Left; break;
+				}
+				sides[(int)side].Add(panel);
+				return;
+			}
+			panel.AutoHideStrip = null;
+			UIPanelGroup group = panel as UIPanelGroup;
+			if (group != null)
+			{
+				foreach (UIPanelBase child in group.Panels)
+					CollectAutoHidePanels(child, dockStyle, sides);
+			}
 		}
 
 		internal void UpdatePanelAutoHide(UIPanelBase panel, bool autoHide)
@@ -388,7 +520,11 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (panel == _activePanel && panel.Closed)
 				_activePanel = null;
+			if (panel.AutoHide)
+				UpdateAutoHideStrip();
 			UpdateLayout();
+			if (panel.Closed && PanelClosed != null)
+				PanelClosed(this, new PanelActionEventArgs(panel));
 		}
 
 		// Called by the layouts after a group's auto-hide state is toggled.
@@ -433,9 +569,28 @@ namespace Janus.Windows.UI.Dock
 			panel.Activate();
 		}
 
+		/// <summary>
+		/// Occurs when a panel is about to close; a handler may keep it open.
+		/// </summary>
+		public event PanelActionCancelEventHandler PanelClosing;
+
+		/// <summary>
+		/// Occurs when a panel has closed.
+		/// </summary>
+		public event PanelActionEventHandler PanelClosed;
+
+		/// <summary>
+		/// A panel may always be shown again; closing it asks the PanelClosing handlers.
+		/// </summary>
 		internal bool CanClosePanel(UIPanelBase panel)
 		{
-			return panel != null;
+			if (panel == null)
+				return false;
+			if (panel.Closed || PanelClosing == null)
+				return true;
+			PanelActionCancelEventArgs e = new PanelActionCancelEventArgs(panel);
+			PanelClosing(this, e);
+			return !e.Cancel;
 		}
 
 		internal bool CanAutoHidePanel(UIPanelBase panel)
@@ -606,6 +761,253 @@ namespace Janus.Windows.UI.Dock
 						area.SetParentArea(container.GetPanelInfo(current));
 				}
 			}
+		}
+
+		#endregion
+
+		#region Caption button glyphs
+
+		internal const int CloseIcon = 0;
+		internal const int PinLyingIcon = 1;
+		internal const int PinStandingIcon = 2;
+		internal const int ListIcon = 5;
+
+		private static System.Collections.Hashtable _icons = new System.Collections.Hashtable();
+
+		/// <summary>
+		/// The glyph of a caption button, black on transparent (the painters draw the black in the
+		/// caption's text colour): the close cross, the lying or standing pin, or the list arrow.
+		/// </summary>
+		internal static Image GetIcon(int index, DefaultPanelSettings settings)
+		{
+			Image icon = (Image)_icons[index];
+			if (icon != null)
+				return icon;
+			Bitmap bitmap = new Bitmap(9, 9);
+			using (Graphics g = Graphics.FromImage(bitmap))
+			using (Pen pen = new Pen(Color.Black))
+			{
+				switch (index)
+				{
+					case CloseIcon:
+						g.DrawLine(pen, 1, 1, 7, 7);
+						g.DrawLine(pen, 2, 1, 7, 6);
+						g.DrawLine(pen, 7, 1, 1, 7);
+						g.DrawLine(pen, 6, 1, 1, 6);
+						break;
+					case PinLyingIcon:
+						g.DrawLine(pen, 0, 4, 3, 4);
+						g.DrawLine(pen, 3, 1, 3, 7);
+						g.DrawRectangle(pen, 4, 2, 4, 4);
+						g.DrawLine(pen, 4, 5, 8, 5);
+						break;
+					case PinStandingIcon:
+						g.DrawLine(pen, 4, 8, 4, 5);
+						g.DrawLine(pen, 1, 5, 7, 5);
+						g.DrawRectangle(pen, 2, 0, 4, 4);
+						g.DrawLine(pen, 5, 0, 5, 4);
+						break;
+					default:
+						g.FillPolygon(Brushes.Black, new Point[] { new Point(1, 3), new Point(8, 3), new Point(4, 7) });
+						break;
+				}
+			}
+			_icons[index] = bitmap;
+			return bitmap;
+		}
+
+		#endregion
+
+		#region Layouts
+
+		/// <summary>
+		/// The named layouts of the manager's panels.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public UIPanelLayoutCollection Layouts
+		{
+			get { return _layouts; }
+		}
+
+		/// <summary>
+		/// The layout the panels show; setting one of the manager's layouts arranges the panels by it.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public UIPanelLayout CurrentLayout
+		{
+			get { return _currentLayout; }
+			set
+			{
+				if (_currentLayout == value)
+					return;
+				_currentLayout = value;
+				if (value != null)
+					LoadLayout(value);
+			}
+		}
+
+		/// <summary>
+		/// Every panel of the manager, the members of groups after their group.
+		/// </summary>
+		[Browsable(false)]
+		public ArrayList AllPanels
+		{
+			get
+			{
+				ArrayList list = new ArrayList();
+				foreach (UIPanelBase panel in _panels)
+					AddPanelAndMembers(list, panel);
+				return list;
+			}
+		}
+
+		public ArrayList GetPanelList()
+		{
+			return this.AllPanels;
+		}
+
+		private static void AddPanelAndMembers(ArrayList list, UIPanelBase panel)
+		{
+			list.Add(panel);
+			UIPanelGroup group = panel as UIPanelGroup;
+			if (group != null)
+			{
+				foreach (UIPanelBase member in group.Panels)
+					AddPanelAndMembers(list, member);
+			}
+		}
+
+		/// <summary>
+		/// A layout of the panels as they are now.
+		/// </summary>
+		public UIPanelLayout GetLayout()
+		{
+			UIPanelLayout layout = new UIPanelLayout();
+			JanusLayoutWriter writer = new JanusLayoutWriter();
+			Serialize(writer);
+			JanusLayoutWriter.StoreInLayout("PanelManager", writer, layout);
+			return layout;
+		}
+
+		/// <summary>
+		/// Arranges the panels as the layout says; a panel the layout names and the manager lacks is
+		/// created.
+		/// </summary>
+		public void LoadLayout(UIPanelLayout layout)
+		{
+			if (layout == null)
+				throw new ArgumentNullException("layout");
+			if (layout.LayoutString.Length == 0)
+				return;
+			PropertyValue pv = JanusLayoutReader.FromString(layout.LayoutString)["PanelManager"];
+			if (pv != null)
+				Deserialize(pv.GetLayoutReader());
+		}
+
+		public void SaveLayoutFile(Stream stream)
+		{
+			PropertyValue pv = new PropertyValue("PanelManager", this);
+			JanusLayoutWriter layoutWriter = new JanusLayoutWriter(pv, true);
+			layoutWriter.FillStream(stream);
+		}
+
+		/// <summary>
+		/// Reads what SaveLayoutFile wrote; a stream without the PanelManager entry leaves the panels as
+		/// they are.
+		/// </summary>
+		public void LoadLayoutFile(Stream stream)
+		{
+			JanusLayoutReader reader = JanusLayoutReader.FromStream(stream);
+			PropertyValue pv = reader["PanelManager"];
+			if (pv != null)
+				Deserialize(pv.GetLayoutReader());
+		}
+
+		internal void Serialize(JanusLayoutWriter writer)
+		{
+			ArrayList panels = this.AllPanels;
+			for (int i = 0; i < panels.Count; i++)
+				writer.AddValue("Panel" + i, panels[i]);
+		}
+
+		internal void Deserialize(JanusLayoutReader reader)
+		{
+			SuspendPanelLayout();
+			try
+			{
+				ArrayList panels = this.AllPanels;
+				for (int i = 0; ; i++)
+				{
+					PropertyValue pv = reader["Panel" + i];
+					if (pv == null)
+						break;
+					JanusLayoutReader entry = pv.GetLayoutReader();
+					Guid id = (Guid)JanusLayoutReader.GetPropertyValue(entry, "Id", typeof(Guid), Guid.Empty);
+					UIPanelBase panel = FindPanel(panels, id);
+					if (panel == null)
+					{
+						if ((bool)JanusLayoutReader.GetPropertyValue(entry, "Group", typeof(bool), false))
+							panel = new UIPanelGroup((PanelGroupStyle)JanusLayoutReader.GetPropertyValue(entry, "GroupStyle", typeof(PanelGroupStyle), PanelGroupStyle.Tab));
+						else
+							panel = new UIPanel();
+						UIPanelGroup group = FindPanel(panels, (Guid)JanusLayoutReader.GetPropertyValue(entry, "ParentId", typeof(Guid), Guid.Empty)) as UIPanelGroup;
+						if (group != null)
+							group.Panels.Add(panel);
+						else
+							_panels.Add(panel);
+						panels.Add(panel);
+					}
+					pv.DeserializeObject(panel);
+				}
+			}
+			finally
+			{
+				ResumePanelLayout();
+			}
+			foreach (UIPanelBase panel in this.AllPanels)
+			{
+				panel.OnHolderChanged();
+				panel.UpdateVisibility();
+			}
+			UpdateAutoHideStrip();
+			UpdateLayout();
+		}
+
+		private static UIPanelBase FindPanel(ArrayList panels, Guid id)
+		{
+			if (id == Guid.Empty)
+				return null;
+			foreach (UIPanelBase panel in panels)
+			{
+				if (panel.Id == id)
+					return panel;
+			}
+			return null;
+		}
+
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get { return null; }
+		}
+
+		bool IJanusXmlLayoutsSupport.IsCollection
+		{
+			get { return false; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
+
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+		{
+			Serialize(writer);
+		}
+
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+		{
+			Deserialize(reader);
 		}
 
 		#endregion

@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// disables it.
 		/// </summary>
 		private System.Windows.Forms.Timer scrollTimer;
-		private JNSBJ monthPopup;
+		private MonthListPopup monthPopup;
 		/// <summary>
 		/// One measured month block. Its size decides the column and row counts and the hit-test
 		/// cells, and its bounds are copied into every block in months.
@@ -170,8 +170,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void InitializeComponent()
 		{
-			this.monthPopup = new JNSBJ();
-			this.monthPopup.amq = this;
+			this.monthPopup = new MonthListPopup();
+			this.monthPopup.owner = this;
 
 			scrollTimer = new System.Windows.Forms.Timer();
 
@@ -312,7 +312,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					JNSCR day = this.DayAt(e.X, e.Y);
 					if (day != null)
-						this.a(new DateRange(this.rangeAnchor, day.a()));
+						this.a(new DateRange(this.rangeAnchor, day.Day));
 				}
 				else if (e.Button == MouseButtons.None)
 				{
@@ -389,10 +389,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if (cal != null)
 				{
 					// Saved so a(object) can shift the picked month back to the first block.
-					this.popupMonthIndex = cal.a();
+					this.popupMonthIndex = cal.Index;
 
 					// Dropping down the month list
-					Rectangle next = cal.a().awn;
+					Rectangle next = cal.CalendarRenderInfo.awn;
 					// The same inset as MonthHeaderAt, so the popup opens over the header area
 					// that was hit.
 					next.Inflate(-12, -1);
@@ -403,29 +403,29 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					monthPopup.ForeColor = this.byo.WindowTextColor;
 					monthPopup.Font = this.Font ;
 
-					this.monthPopup.a(new DateTime (cal.c(), cal.b(), 1)) ;
+					this.monthPopup.SelectedValue = new DateTime (cal.YearShown, cal.MonthShown, 1) ;
 				
-					this.monthPopup.amt = SystemColors.Highlight;
-					this.monthPopup.amu = SystemColors.HighlightText ;
+					this.monthPopup.selectedBackColor = SystemColors.Highlight;
+					this.monthPopup.selectedForeColor = SystemColors.HighlightText ;
 
 					// The selection style's colors are used, with fallbacks: an empty or fully
 					// transparent back color becomes Highlight. An empty fore color becomes
 					// HighlightText on Highlight, otherwise WindowText.
-					Color _backColor = this.selectedFormatStyle.i();
-					this.monthPopup.amt = _backColor;
+					Color _backColor = this.selectedFormatStyle.BackColor;
+					this.monthPopup.selectedBackColor = _backColor;
 					if (_backColor.IsEmpty || _backColor.A == 0)
-						this.monthPopup.amt = SystemColors.Highlight;
+						this.monthPopup.selectedBackColor = SystemColors.Highlight;
 					Color _foreColor = this.selectedFormatStyle.ForeColor;
-					this.monthPopup.amu = _foreColor;
+					this.monthPopup.selectedForeColor = _foreColor;
 					if (_foreColor.IsEmpty)
 					{
-						if (monthPopup.amt == SystemColors.Highlight)
-							this.monthPopup.amu = SystemColors.HighlightText;
+						if (monthPopup.selectedBackColor == SystemColors.Highlight)
+							this.monthPopup.selectedForeColor = SystemColors.HighlightText;
 						else
-							this.monthPopup.amu = SystemColors.WindowText;
+							this.monthPopup.selectedForeColor = SystemColors.WindowText;
 					}
 
-					this.monthPopup.a(location, next.Size, (DateTime)this.monthPopup.b(), visualSettings.b());
+					this.monthPopup.ShowPopup(location, next.Size, (DateTime)this.monthPopup.SelectedValue, !visualSettings.CompatibleTextRendering);
 					return;
 				}
 
@@ -439,11 +439,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 						case (SelectionStyleEnum.Free ):
 							break;
 						case (SelectionStyleEnum.Single ):
-							this.c(result.a());
+							this.c(result.Day);
 							break;
 						case (SelectionStyleEnum.Range):
-							rangeAnchor = result.a();
-							this.a(new DateRange(result.a(), result.a()));
+							rangeAnchor = result.Day;
+							this.a(new DateRange(result.Day, result.Day));
 							this.isRangeSelecting = true;
 							break;
 					}
@@ -478,14 +478,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			try
 			{
-				int row = y / this.templateMonth.a().Height;
-				int column = x / this.templateMonth.a().Width;
+				int row = y / this.templateMonth.CSize.Height;
+				int column = x / this.templateMonth.CSize.Width;
 
 				if (row > this.rowCount - 1 || column > this.columnCount - 1)
 					return null;
 
 				JNSCQ month = this.months[row, column];
-				return month.b(x, y);
+				return month.GetDayRectByMousePoint(x, y);
 			}
 			catch
 			{
@@ -510,19 +510,19 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			DrawingStyle knsdp = this.visualSettings;
 
 			Rectangle rectangle = this.ClientRectangle;
-			if (knsdp != null && knsdp.a())
+			if (knsdp != null && knsdp.IsOfficeStyle)
 			{
 				// Border
-				Pen pen = new Pen(knsdp.a().a(GridColors.ControlBorder));
+				Pen pen = new Pen(knsdp.ColorTable.GetColor(GridColors.ControlBorder));
 				rectangle = Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, rectangle);
 
 				// Clean up
 				pen.Dispose();
 				return;
 			}
-			else if (knsdp != null && knsdp.bmo)
+			else if (knsdp != null && knsdp.IsThemed)
 			{
-				Pen pen = new Pen(knsdp.a().a(GridColors.ControlBorder));
+				Pen pen = new Pen(knsdp.ColorTable.GetColor(GridColors.ControlBorder));
 				Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, rectangle);
 
 				// Clean up
@@ -548,16 +548,16 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.PaintDays(graphics, cal);
 
 				// A separator goes 2 px below the bottom of week row 5, from column 0 to column 6.
-				Rectangle rec = cal.a(5, 0).a();
+				Rectangle rec = cal.GetDayRect(5, 0).Bounds;
 				int _bottom = rec.Bottom + 2;
 
-				Rectangle _left_rec = cal.a(5, 0).a();
+				Rectangle _left_rec = cal.GetDayRect(5, 0).Bounds;
 				int _left = _left_rec.X;
 				
-				int _right = cal.a(5, 6).a().Right;
-				if (this.visualSettings.bmo)
+				int _right = cal.GetDayRect(5, 6).Bounds.Right;
+				if (this.visualSettings.IsThemed)
 				{
-					Pen pen = new Pen(this.visualSettings.a().a(GridColors.Gridline));
+					Pen pen = new Pen(this.visualSettings.ColorTable.GetColor(GridColors.Gridline));
 					graphics.DrawLine(pen, _left, _bottom, _right, _bottom);
 					pen.Dispose();
 				}
@@ -565,7 +565,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					graphics.DrawLine(byo.g(), _left, _bottom, _right, _bottom);
 			}
 
-			Janus.Windows.GridEX.Internal.JNSEO knseo = new Janus.Windows.GridEX.Internal.JNSEO(this.visualSettings, this.byo);
+			Janus.Windows.GridEX.EditControls.JNSEO knseo = new Janus.Windows.GridEX.EditControls.JNSEO(this.visualSettings, this.byo);
 
 			// Buttons are drawn only when i has marked them visible by their text being non-empty.
 			if (this.todayButton.c)
@@ -580,29 +580,29 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void PaintMonthHeader(Graphics graphics, JNSCQ month)
 		{
-			Rectangle rec = month.a().awn;
-			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
+			Rectangle rec = month.CalendarRenderInfo.awn;
+			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(!this.visualSettings.CompatibleTextRendering);
 			stringFormat.Alignment = StringAlignment.Center;
 
-			if (visualSettings.a())
+			if (visualSettings.IsOfficeStyle)
 			{
-				Brush brush1 = new SolidBrush(visualSettings.a().a(GridColors.HeaderGradient));
+				Brush brush1 = new SolidBrush(visualSettings.ColorTable.GetColor(GridColors.HeaderGradient));
 				graphics.FillRectangle(brush1, rec);
 				brush1.Dispose();
-				stringFormat.DrawText(graphics, month.a(), rec, Font, this.visualSettings.a().a(GridColors.HeaderText));
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.visualSettings.ColorTable.GetColor(GridColors.HeaderText));
 			}
-			else if (visualSettings.bmo)
-				this.PaintThemedHeader(graphics, month, month.a());
+			else if (visualSettings.IsThemed)
+				this.PaintThemedHeader(graphics, month, month.CalendarRenderInfo.awn);
 			else
 			{
-				this.byo.a(graphics, rec, month.a().b, month.a().awo);
-				stringFormat.DrawText(graphics, month.a(), rec, Font, this.byo.b());
+				this.byo.a(graphics, rec, month.CalendarRenderInfo.b, month.CalendarRenderInfo.awo);
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.byo.b());
 			}
 
 			Rectangle rectangle = new Rectangle(rec.Left, rec.Top, rec.Height, rec.Height);
-			this.byo.b(graphics, rectangle, -1, month.a().awo, month.a().d);
+			this.byo.b(graphics, rectangle, -1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			rectangle = new Rectangle(rec.Right - rec.Height, rec.Top, rec.Height, rec.Height);
-			this.byo.b(graphics, rectangle, 1, month.a().awo, month.a().d);
+			this.byo.b(graphics, rectangle, 1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			stringFormat.Dispose();
 		}
 		/// <summary>
@@ -617,7 +617,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
                     JNSCQ cal = this.months[i, j];
 
-					Rectangle rec = cal.a().awn;
+					Rectangle rec = cal.CalendarRenderInfo.awn;
 					rec.Inflate(-12, -1);
 
 					if (rec.Contains(x, y))
@@ -632,22 +632,22 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// </summary>
 		void PaintDays(Graphics graphics, JNSCQ month)
 		{
-			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
+			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(!this.visualSettings.CompatibleTextRendering);
 			stringFormat.Alignment = StringAlignment.Far;
 
 			Pen pen1;
-			if (visualSettings.a() == VisualStyle.Standard && !visualSettings.bmo)
+			if (visualSettings.VisualStyle == VisualStyle.Standard && !visualSettings.IsThemed)
 				pen1 = this.byo.e();
 			else
-				pen1 = new System.Drawing.Pen(visualSettings.a().a(GridColors.Gridline));
+				pen1 = new System.Drawing.Pen(visualSettings.ColorTable.GetColor(GridColors.Gridline));
 
 			Rectangle rec;
 
 			// Painting the day names
 			for (int i = 0; i < 7; i++)
 			{
-				JNSCR result = month.cmn(i);
-				rec = result.a();
+				JNSCR result = month.GetWeekRect(i);
+				rec = result.Bounds;
                 rec.Height -= 1;
 				graphics.DrawLine(pen1, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
 				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.byo.g());
@@ -663,15 +663,15 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			bool flag;
 			// Selection brushes come from the visual style's colors, or else from the selected
 			// format style, with WindowTextColor when its fore color is empty.
-			if (visualSettings.a())
+			if (visualSettings.IsOfficeStyle)
 			{
-				brush1 = new SolidBrush(visualSettings.a().a(Janus.Windows.GridEX.Internal.GridColors.PressedElementGradient));
-				brush4 = new SolidBrush(visualSettings.a().a(GridColors.ButtonText));
+				brush1 = new SolidBrush(visualSettings.ColorTable.GetColor(Janus.Windows.GridEX.GridColors.PressedElementGradient));
+				brush4 = new SolidBrush(visualSettings.ColorTable.GetColor(GridColors.ButtonText));
 			}
 			else
 			{
 				// Gets the Color For The Selected Items
-				brush1 = new SolidBrush(o().i());
+				brush1 = new SolidBrush(o().BackColor);
 
 				// Gets the Color For The Selected Items' Fore Colors
 				if (o().ForeColor.IsEmpty)
@@ -687,30 +687,30 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				for (int j = 0; j < 7; j++)
 				{
-					JNSCR result = month.a(i, j);
+					JNSCR result = month.GetDayRect(i, j);
 
-					rec = result.a();
+					rec = result.Bounds;
 
 					// Single style compares each cell with selectedDate. Other styles use the
 					// per-day flag that a(DateRange) sets.
 					if (this.selectionStyle == SelectionStyleEnum.Single)
 					{
-						if (result.a() == selectedDate)
+						if (result.Day == selectedDate)
 							flag = true;
 						else
 							flag = false;
 					}
 					else
-						flag = result.d();
+						flag = result.Selected;
 
 					// A cell whose b() is false gets neither highlight nor text.
-					if (flag && result.b())
+					if (flag && result.Visible)
 					{
 						graphics.FillRectangle(brush1, rec);
 						brush3 = brush4;
 					}
 					else
-						if (result.a())
+						if (result.Focusable)
 						brush3 = this.byo.e();
 					else
 						brush3 = this.byo.g();
@@ -719,19 +719,19 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					if (brush3 == null)
 						brush3 = this.byo.g();
 
-					if (result.b())
+					if (result.Visible)
 					{
-						if (result.c())
+						if (result.Focused)
 							font1 = boldFont;
 						else
 							font1 = Font;
 
 						// Drawing the Day String
-						stringFormat.DrawText(graphics, result.a(), rec, font1, brush3);
+						stringFormat.DrawText(graphics, result.Text, rec, font1, brush3);
 
 
 						// Drawing the Rect around today
-						if (showTodayBorder && result.a() == System.DateTime.Today)
+						if (showTodayBorder && result.Day == System.DateTime.Today)
 						{
 							Pen pen = new Pen(todayBorderColor);
 							graphics.DrawRectangle(pen, rec);
@@ -757,17 +757,17 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void PaintThemedHeader(Graphics graphics, JNSCQ month, Rectangle bounds)
 		{
 			GridEXColumn column1 = new GridEXColumn();
-			column1.Caption = month.a();
+			column1.Caption = month.MonthName;
 
 			Janus.Windows.GridEX.Internal.LayoutItem col = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader, null, column1, bounds);
-			col.Hot = month.a().b;
-			col.Pressed = month.a().awo;
+			col.Hot = month.CalendarRenderInfo.b;
+			col.Pressed = month.CalendarRenderInfo.awo;
 			 
 			GridEXFormatStyle headerFormat = new GridEXFormatStyle();
 			headerFormat.TextAlignment = TextAlignment.Center;
-			headerFormat.ForeColor = visualSettings.a().a(GridColors.HeaderText);
+			headerFormat.ForeColor = visualSettings.ColorTable.GetColor(GridColors.HeaderText);
 
-			Janus.Windows.GridEX.Internal.JNSAJ colPainter = this.byo.a().a(col);
+			Janus.Windows.GridEX.Internal.JNSAJ colPainter = this.byo.Stylers.VisualStyler(col);
 
 			colPainter.PaintBackground(graphics, col, headerFormat, bounds, false, false);
 			colPainter.PaintAddornments(graphics, col, headerFormat, bounds);
@@ -810,7 +810,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			try
 			{
                 if (byo != null)
-                    this.visualSettings = this.byo.a().d();
+                    this.visualSettings = this.byo.Stylers.EditControls;
 
 				templateMonth = new JNSCQ();
 
@@ -819,7 +819,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				// Only the height of this sample is used.
 				SizeF sizeF = graphics.MeasureString("ڱڱ", this.bys);
 				this.headerHeight = (int)sizeF.Height;
-				if (visualSettings != null && visualSettings.a())
+				if (visualSettings != null && visualSettings.IsOfficeStyle)
 					this.headerHeight += 8;
 				else this.headerHeight += 6;
 
@@ -837,14 +837,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.monthMargin = this.dayWidth;
 				System.Drawing.Rectangle rc = new Rectangle(1, 1, this.monthMargin * 2 + this.dayWidth * 7, (int) this.headerHeight);
 				
-				if (visualSettings != null && this.visualSettings.a())
+				if (visualSettings != null && this.visualSettings.IsOfficeStyle)
 				{
 					rc.Y += 4;
 					rc.Height -= 4;
 					rc.Inflate(-4, 0);
 				}
 
-				this.templateMonth.a(rc);
+				this.templateMonth.Bounds = rc;
 				this.templateMonth.SetSizes(this.dayWidth, this.dayHeight, this.monthMargin, new System.Drawing.Point(0, 0));
 
 				graphics.Dispose();
@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			string dayName;
 			int _iCounter;
 
-			System.Globalization.DateTimeFormatInfo dateFormatInfo = Janus.Windows.GridEX.Internal.JNSCK.a().DateTimeFormat;
+			System.Globalization.DateTimeFormatInfo dateFormatInfo = Janus.Windows.GridEX.Internal.JNSCK.CultureInfo.DateTimeFormat;
 			if (this.firstDayOfWeek == DaysOfWeekEnum.Default)
 				dayOfWeekId = (int) dateFormatInfo.FirstDayOfWeek;
 			else
@@ -904,7 +904,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					dayOfWeekId = 0;
 				dayName = dateFormatInfo.GetAbbreviatedDayName((DayOfWeek) dayOfWeekId);
 
-				if (this.dayAbbreviation == DayOfWeekAbbreviationEnum.Default)
+				if (this.dayAbbreviation == DayOfWeekAbbreviationEnum.UseFirstLetter)
 				{
 					if (!isPersian)
 						dayName = dayName.Substring (0, 1);
@@ -929,7 +929,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			System.Drawing.Rectangle thisRect = this.ClientRectangle;
 
-			Size s = this.templateMonth.a();
+			Size s = this.templateMonth.CSize;
 
 			_height = this.rowCount;
 			_width = this.columnCount;
@@ -997,7 +997,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.rowCount = 1;
 			this.columnCount = 1;
-			Size s = this.templateMonth.a();
+			Size s = this.templateMonth.CSize;
 
 			_height = s.Height;
 
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			Point pt = new Point(0,0);
 
 			// create days of months
-			if (templateMonth.a().Width == 0 || templateMonth.a().Height == 0)
+			if (templateMonth.CSize.Width == 0 || templateMonth.CSize.Height == 0)
 				this.e();
 
 			if (force || months.GetUpperBound(0) + 1 != rowCount || months.GetUpperBound(1) + 1 != columnCount)
@@ -1137,16 +1137,16 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					for (int j=0; j<columnCount; j++ )
 					{
                         cal = new JNSCQ();
-						cal.a(_counter);
-						cal.a(templateMonth.a().awn);
+						cal.Index = _counter;
+						cal.Bounds = templateMonth.CalendarRenderInfo.awn;
 						cal.SetSizes(dayWidth, dayHeight, monthMargin, pt);
 						months[i, j] = cal;
 
-						pt.X += this.templateMonth.a().Width;
+						pt.X += this.templateMonth.CSize.Width;
 						_counter++;
 					}
 					pt.X = 0;
-					pt.Y += this.templateMonth.a().Height;
+					pt.Y += this.templateMonth.CSize.Height;
 				}
 
 				this.UpdateMonths();
@@ -1172,8 +1172,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				for (int j = 0; j < this.columnCount; j++)
 				{
                     JNSCQ cal = this.months[i, j];
-					cal.b(date1.Month);
-					cal.c(date1.Year);
+					cal.MonthShown = date1.Month;
+					cal.YearShown = date1.Year;
 
 					flag1 = (i == 0) & (j == 0);
 					flag2 = (i == (this.rowCount - 1)) & (j ==(this.columnCount - 1));
@@ -1188,7 +1188,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 
 			if (this.months.Length > 0)
-				this.visibleRange = new DateRange(this.months[0, 0].a().a(), this.months[this.rowCount - 1, this.columnCount - 1].a().b());
+				this.visibleRange = new DateRange(this.months[0, 0].GetSelBounds().Start, this.months[this.rowCount - 1, this.columnCount - 1].GetSelBounds().End);
 			RefreshSelection();
 		}
 		/// <summary>
@@ -1244,8 +1244,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				for (_row = 0; _row < columnCount; _row++)
 				{
                     JNSCQ cal = this.months[_col, _row];
-					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.a().a()) >= 0 &&
-						Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.a().b()) <= 0)
+					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.GetSelBounds().Start) >= 0 &&
+						Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(date, cal.GetSelBounds().End) <= 0)
 						return cal;
 				}
 			return null;
@@ -1320,7 +1320,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			JNSCQ container = MonthOf(date);
 
 			if (container != null)
-				return container.a(date);
+				return container.GetDayRectByDate(date);
 			
 			return null;
 		}
@@ -1329,7 +1329,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			JNSCR result = DayOf(date);
 
 			if (result != null)
-				InvalidateRectangle(result.a());
+				InvalidateRectangle(result.Bounds);
 		}
 		void InvalidateRectangle(Rectangle rectangle)
 		{
@@ -1386,8 +1386,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					result = this.DayOf(curDay);
 					if (result  != null)
 					{
-						result.d( false);
-						invalidRgn.Union(result.a());
+						result.Selected = false;
+						invalidRgn.Union(result.Bounds);
 						result = null;
 					}
 
@@ -1412,8 +1412,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					result = this.DayOf (curDay);
 					if (result != null)
 					{
-						result.d( true);
-						invalidRgn.Union(result.a());
+						result.Selected = true;
+						invalidRgn.Union(result.Bounds);
 						result = null;
 					}
 
@@ -1616,7 +1616,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			int _left = bounds.Right - this.Width - 3;
 			int _top = bounds.Bottom + 1;
 
-			this.previousFocus = JNSCV.a(this.Handle, IntPtr.Zero);
+			this.previousFocus = JNSCV.SetParent(this.Handle, IntPtr.Zero);
 
 			Point p = new Point(_left, _top);
 
@@ -1693,7 +1693,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.Hide();
 
-			JNSCV.a(this.Handle, previousFocus);
+			JNSCV.SetParent(this.Handle, previousFocus);
 
 			Janus.Windows.GridEX.Internal.JNSCK.SetCapture(this , false);
 

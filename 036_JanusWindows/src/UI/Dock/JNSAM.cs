@@ -9,6 +9,7 @@
  */
 using System;
 using System.Drawing;
+using Janus.Windows.UI.Dock.Internal;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
@@ -18,7 +19,7 @@ namespace Janus.Windows.UI.Dock
     {
         /// <summary>
         /// Lets derived classes pass createColorScheme themselves; unlike the internal constructor,
-        /// it does not assign bx.
+        /// it does not build the VS2005 palette.
         /// </summary>
         protected JNSAM(UIPanelManager manager, bool createColorScheme) : base(manager, createColorScheme)
 		{
@@ -26,9 +27,9 @@ namespace Janus.Windows.UI.Dock
 
         internal JNSAM(UIPanelManager manager) : base(manager, false)
 		{
-            // bx is built for the VS2005 style from the manager's Office 2007 color scheme and
-            // custom color; DrawFloatingBorder reads its border color from bx.
-            bx = new JNSCE(PanelVisualStyle.VS2005, false, ca, manager.Office2007ColorScheme, manager.Office2007CustomColor);
+            // The palette is built for the VS2005 style; DrawFloatingBorder reads its border
+            // color from it.
+            PanelStyles = new JNSB(PanelVisualStyle.VS2005, false, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 		}
 
         /// <summary>
@@ -42,8 +43,8 @@ namespace Janus.Windows.UI.Dock
             size = font.Height;
             size += 5;
 
-            Janus.Windows.UI.Internal.JNSAX newItems = panel.at();
-            int imageSize = a().a(newItems).Height;
+            PanelIcon newItems = panel.GetSmallIcon();
+            int imageSize = GetPanelManager().GetImageSpace(newItems).Height;
             imageSize += 2;
 
             if (imageSize > size)
@@ -64,7 +65,7 @@ namespace Janus.Windows.UI.Dock
 			if (captionBounds.Width > 0 && captionBounds.Height > 0)
 			{
 
-                if (captionFormatStyle.BackgroundGradientMode != Janus.Windows.UI.Dock.UIPanelGradientMode.None)
+                if (captionFormatStyle.BackgroundGradientMode != BackgroundGradientMode.Empty)
                 {
                     JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);
                 }
@@ -74,7 +75,7 @@ namespace Janus.Windows.UI.Dock
                 }
                 else
                 {
-                    JNSB.a(g, captionBounds, captionFormatStyle);
+                    DrawContainerCaptionBackground(g, captionBounds, captionFormatStyle);
                 }
 			}
 		}
@@ -85,12 +86,12 @@ namespace Janus.Windows.UI.Dock
         /// </summary>
         public override void DrawBackground(Graphics g, Control sender, Rectangle rect)
         {
-            FillContainerGradient(g, sender, rect, a().BackColorSplitter, a().BackColorGradientSplitter);
+            FillContainerGradient(g, sender, rect, GetPanelManager().BackColorSplitter, GetPanelManager().BackColorGradientSplitter);
         }
 
 		internal override void DrawAutoHideStripBackground(Graphics g, Control sender, Rectangle bounds, AutoHideStripDock stripDock)
 		{
-			FillContainerGradient(g, sender, bounds, a().BackColorAutoHideStrip, a().BackColorGradientAutoHideStrip);
+			FillContainerGradient(g, sender, bounds, GetPanelManager().BackColorAutoHideStrip, GetPanelManager().BackColorGradientAutoHideStrip);
 		}
 
 		/// <summary>
@@ -99,7 +100,7 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal override void DrawAutoHideStripCorner(Graphics g, Control sender, Rectangle bounds, ContentAlignment cornerAlignment)
 		{
-			FillContainerGradient(g, sender, bounds, a().BackColorAutoHideStrip, a().BackColorGradientAutoHideStrip);
+			FillContainerGradient(g, sender, bounds, GetPanelManager().BackColorAutoHideStrip, GetPanelManager().BackColorGradientAutoHideStrip);
 		}
 
         /// <summary>
@@ -138,8 +139,8 @@ namespace Janus.Windows.UI.Dock
                 g.FillPath(brush, gp);
                 brush.Dispose();
 
-                // The outline color comes from panel.am(), so panel must not be null here.
-                Pen penTab = new Pen(panel.am());
+                // The outline color comes from panel.GetBorderPanelColor(), so panel must not be null here.
+                Pen penTab = new Pen(panel.GetBorderPanelColor());
                 g.DrawPath(penTab, gp);
                 penTab.Dispose();
                 gp.Dispose();
@@ -178,7 +179,7 @@ namespace Janus.Windows.UI.Dock
                 g.FillPath(brush, gp);
                 brush.Dispose();
 
-                Pen penTab = new Pen(panel.am());
+                Pen penTab = new Pen(panel.GetBorderPanelColor());
                 g.DrawPath(penTab, gp);
                 penTab.Dispose();
                 gp.Dispose();
@@ -224,7 +225,7 @@ namespace Janus.Windows.UI.Dock
                     g.FillPath(brush, gp);
                     brush.Dispose();
 
-                    Pen penTab = new Pen(panel.am());
+                    Pen penTab = new Pen(panel.GetBorderPanelColor());
                     g.DrawPath(penTab, gp);
                     penTab.Dispose();
                     gp.Dispose();
@@ -247,20 +248,20 @@ namespace Janus.Windows.UI.Dock
                     
                     JNSCB.a(g, formatStyle, bounds, bounds);
 
-                    DrawSeparator(g, a().a(PanelColors.TabSeparator), bounds);
+                    DrawSeparator(g, GetPanelStyles().a(PanelColors.TabSeparator), bounds);
                 }
             }
         }
 
 		public override void DrawResizeBarBackground(Graphics g, UIPanelBase panel, Rectangle bounds)
 		{
-            FillVerticalGradient(g, bounds, a().BackColorResizeBar, a().BackColorGradientResizeBar);
+            FillVerticalGradient(g, bounds, GetPanelManager().BackColorResizeBar, GetPanelManager().BackColorGradientResizeBar);
 		}
 
 		public override void DrawFloatingBorder(Graphics g, UIPanelBase panel, Rectangle borderRect)
 		{
             DrawBackground(g, null, borderRect);
-            Pen penBorder = new Pen(this.bx.a(PanelColors.FloatingWindowBorder));
+            Pen penBorder = new Pen(this.PanelStyles.a(PanelColors.FloatingWindowBorder));
             JNSCB.a(g, penBorder, borderRect);
             borderRect.Inflate(-1, -1);
             JNSCB.a(g, penBorder, borderRect);
@@ -275,18 +276,18 @@ namespace Janus.Windows.UI.Dock
 		{
             if (bounds.Width > 0 && bounds.Height > 0)
             {
-				Color borderColor = this.a().a(PanelColors.Border);
+				Color borderColor = GetPanelStyles().a(PanelColors.Border);
 				
                 Color backColor = formatStyle.BackColor;
-				if (formatStyle.b() != 0)
+				if (formatStyle.GetBlend() != 0)
 				{
 					backColor = JNSCB.a(backColor, Color.White, formatStyle.Blend);
 				}
 
                 Color backColorGradient = formatStyle.BackColorGradient;
-				if (formatStyle.c() != 0)
+				if (formatStyle.GetBlendGradient() != 0)
 				{
-					backColorGradient = JNSCB.a(backColorGradient, Color.White, formatStyle.c());
+					backColorGradient = JNSCB.a(backColorGradient, Color.White, formatStyle.GetBlendGradient());
 				}
 				// For a selected tab, the one-pixel height increase stays in bounds after the path
 				// is built, so its fill reaches one row lower than an unselected tab's. For
@@ -325,7 +326,7 @@ namespace Janus.Windows.UI.Dock
 
         public override void DrawBarGroupButtonBorder(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state)
         {
-            Color color = a().DefaultPanelSettings.BorderPanelColor;
+            Color color = GetPanelManager().DefaultPanelSettings.BorderPanelColor;
             Pen penBorder = new Pen(color);
             JNSCB.a(g, penBorder, bounds);
             penBorder.Dispose();
@@ -465,17 +466,17 @@ namespace Janus.Windows.UI.Dock
 		{
             // Nothing is drawn for an empty rectangle, or when a() or its ContainerControl is
             // null.
-            if (rectangle.Width <= 0 || rectangle.Height <= 0 || a() == null || a().ContainerControl == null) return;
+            if (rectangle.Width <= 0 || rectangle.Height <= 0 || GetPanelManager() == null || GetPanelManager().ContainerControl == null) return;
             Brush brush;
 			if (!backColorGradient.IsEmpty)
 			{
                 // The gradient spans at least 700 pixels even in narrow containers.
-                int questWidth = a().ContainerControl.Width;
+                int questWidth = GetPanelManager().ContainerControl.Width;
                 if (questWidth < 700) questWidth = 700;
                 Point location = Point.Empty;
                 // With no sender the offset is zero, so the gradient starts at x=0 of the
                 // rectangle's coordinate space.
-                if (sender != null) location = a().a(sender, rectangle.Location);
+                if (sender != null) location = GetPanelManager().a(sender, rectangle.Location);
                 Rectangle rectTemp = new Rectangle(-location.X, 0, questWidth, rectangle.Height);
 				brush = new LinearGradientBrush(rectTemp,
 					backColor, backColorGradient, LinearGradientMode.Horizontal);
