@@ -338,6 +338,24 @@ namespace Janus.Windows.Schedule.Tests
 			return texts.ToArray();
 		}
 
+		[Fact]
+		public void ADueReminderRaisesTheReminderEventForItsAppointment()
+		{
+			Schedule schedule = CreateShown();
+			List<ScheduleAppointment> reminded = new List<ScheduleAppointment>();
+			schedule.Reminder += delegate(object sender, AppointmentEventArgs e) { reminded.Add(e.Appointment); };
+			DateTime soon = DateTime.Now.AddMinutes(10);
+			ScheduleAppointment due = new ScheduleAppointment(soon, soon.AddHours(1), "Call");
+			ScheduleAppointment later = new ScheduleAppointment(soon.AddHours(3), soon.AddHours(4), "Review");
+			schedule.Appointments.Add(due);
+			schedule.Appointments.Add(later);
+			// Reminded 15 minutes before the start: the call's reminder is due now, the review's in hours.
+			later.Reminder.Enabled = true;
+			due.Reminder.Enabled = true;
+			Wait(1000);
+			Assert.Equal(new[] { due }, reminded.ToArray());
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
