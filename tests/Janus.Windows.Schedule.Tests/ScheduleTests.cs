@@ -356,6 +356,79 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(new[] { due }, reminded.ToArray());
 		}
 
+		[Fact]
+		public void TheRecurrenceFormAddsTheDayAUserTicksToTheHourRangesPattern()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleHourRange range = new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(12));
+			WorkingHourRecurrencePattern pattern = new WorkingHourRecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Weekly;
+			pattern.DayOfWeek = ScheduleDayOfWeek.Monday;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(8);
+			pattern.Duration = TimeSpan.FromHours(4);
+			pattern.EndEdit();
+			// The user ticks Friday in the open form and presses OK, with real clicks.
+			int step = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				Form dialog = null;
+				foreach (Form open in OpenForms())
+				{
+					if (open is RecurrenceForm && open.Visible)
+						dialog = open;
+				}
+				if (dialog == null)
+					return;
+				if (step == 0)
+					XClick(dialog, "chcFriday");
+				else if (step == 1)
+					XClick(dialog, "btnOk");
+				else if (step > 6)
+					dialog.Close();
+				step++;
+			};
+			timer.Start();
+			object edited;
+			try
+			{
+				edited = new Design.RecurrencePatternEditor().EditValue(new EditContext(range), new EditContext(range), pattern);
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			Assert.Same(pattern, edited);
+			Assert.Equal(ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Friday, pattern.DayOfWeek);
+			Assert.Equal(RecurrenceType.Weekly, pattern.RecurrenceType);
+		}
+
+		// A click through the X server on the centre of a form's control.
+		private static void XClick(Form form, string controlName)
+		{
+			Control control = (Control)form.GetType().GetField(controlName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
+			info.UseShellExecute = false;
+			System.Diagnostics.Process.Start(info).Dispose();
+		}
+
+		// The property grid's context for a value edited on an hour range.
+		private class EditContext : System.ComponentModel.ITypeDescriptorContext
+		{
+			private readonly object instance;
+			public EditContext(object instance) { this.instance = instance; }
+			public System.ComponentModel.IContainer Container { get { return null; } }
+			public object Instance { get { return instance; } }
+			public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type serviceType) { return null; }
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{

@@ -20,9 +20,10 @@ namespace Janus.Windows.Schedule.Design
 				WorkingHourRecurrencePattern pattern = value as WorkingHourRecurrencePattern;
 				RecurrenceForm recurrenceForm = new RecurrenceForm();
 				recurrenceForm.Pattern = pattern;
-				// The dialog is shown directly rather than through the editor service, and the
-				// value changes only on OK.
-				if (recurrenceForm.ShowDialog() == DialogResult.OK)
+				// The dialog fills its lists and values and is shown directly rather than through
+				// the editor service; the value changes only on OK.
+				recurrenceForm.Initialize(pattern);
+				if (recurrenceForm.DialogResult == DialogResult.OK)
 				{
 					value = recurrenceForm.Pattern;
 				}
