@@ -548,14 +548,19 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// True when the slot of the given length that starts at time on day lies in working hours:
-		/// the working-hours schema has a range for it and that range is working time.
+		/// the working-hours schema has a range for it and that range is working time. While the
+		/// schema holds no ranges, the working hours are WorkStartTime to WorkEndTime on the days
+		/// of WorkWeek.
 		/// </summary>
 		internal bool IsWorkingTime(DateTime day, DateTime time, TimeSpan length)
 		{
-			if (this.workingHoursSchema == null)
-				return false;
 			DateTime start = day.Date.Add(time.TimeOfDay);
-			ScheduleHourRange range = this.workingHoursSchema.HourRangeFromDateRange(new DateRange(start, start.Add(length)));
+			ScheduleHourRange range = null;
+			if (this.workingHoursSchema != null)
+				range = this.workingHoursSchema.HourRangeFromDateRange(new DateRange(start, start.Add(length)));
+			if (range == null && (this.workingHoursSchema == null || this.workingHoursSchema.WorkingHoursRange.Count == 0))
+				return (ScheduleUtility.ToScheduleDayOfWeek(day.DayOfWeek) & this.workWeek) != 0
+					&& start.TimeOfDay >= this.WorkStartTime && start.TimeOfDay < this.WorkEndTime;
 			return range != null && range.IsWorkingTime;
 		}
 

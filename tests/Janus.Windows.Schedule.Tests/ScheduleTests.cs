@@ -429,6 +429,37 @@ namespace Janus.Windows.Schedule.Tests
 			public object GetService(Type serviceType) { return null; }
 		}
 
+		[Fact]
+		public void WorkingHoursFollowTheWorkTimesUntilTheSchemaHoldsARange()
+		{
+			Schedule schedule = CreateShown();
+			// Monday: working from WorkStartTime (8:00) to WorkEndTime (17:00).
+			Assert.False(IsWorkingSlot(schedule, 7));
+			Assert.True(IsWorkingSlot(schedule, 9));
+			Assert.True(IsWorkingSlot(schedule, 11));
+			schedule.WorkingHourSchema.WorkingHoursRange.Add(new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(10), TimeSpan.FromHours(12)));
+			schedule.Refresh();
+			Pump();
+			Assert.False(IsWorkingSlot(schedule, 9));
+			Assert.True(IsWorkingSlot(schedule, 11));
+		}
+
+		// Whether the day view marks the slot that starts at this hour of the shown day as working time.
+		private static bool IsWorkingSlot(Schedule schedule, int hour)
+		{
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
+				{
+					Type type = slot.GetType();
+					DateTime start = (DateTime)type.GetMethod("GetIntervalStartTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, null);
+					if (start == Day.AddHours(hour))
+						return (bool)type.GetMethod("GetIsWorkingTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, null);
+				}
+			}
+			throw new InvalidOperationException("no slot at " + hour);
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
