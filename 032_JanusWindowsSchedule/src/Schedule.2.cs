@@ -336,6 +336,20 @@ namespace Janus.Windows.Schedule
 					SortAppTime();
 				}
 
+				// The drawers of appointments the days no longer hold (read again, filtered out or
+				// removed) are dropped, so the pass below does not place them.
+				Hashtable shownApps = new Hashtable();
+				foreach (DayAppointments entry in this.helper5)
+				{
+					foreach (ScheduleAppointment shownApp in entry.Appointments)
+						shownApps[shownApp] = null;
+				}
+				for (int i = list6.Count - 1; i >= 0; i--)
+				{
+					if (!shownApps.ContainsKey(((AppointmentDrawer)list6[i]).Appointment))
+						list6.RemoveAt(i);
+				}
+
 				try {
 					// Every rectangle is cleared first, so an appointment that is not laid out in
 					// this pass keeps an empty rectangle and is not painted.

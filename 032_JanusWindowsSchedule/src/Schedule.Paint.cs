@@ -29,6 +29,9 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
+			// The appointments changed since the last layout: the view is laid out again first.
+			if (this.qe && this.helper3 != null)
+				this.UpdateUI(g);
 			this.PaintBackground(g, this.ClientRectangle, this.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
 			if (this.helper3 == null)
 			{

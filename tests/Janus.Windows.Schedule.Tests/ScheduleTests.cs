@@ -301,7 +301,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void AFilterOnABoundFieldShowsOnlyTheRowsThatMeetIt()
+		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
 			System.Data.DataTable table = new System.Data.DataTable();
@@ -316,6 +316,15 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.TextMember = "Subject";
 			schedule.DataSource = table;
 			schedule.RetrieveFields();
+			// A format condition colours the rows that meet it.
+			ScheduleFormatCondition home = new ScheduleFormatCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			home.FormatStyle.BackColor = Color.Red;
+			schedule.FormatConditions.Add(home);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
+			Assert.Equal(Color.Red, DrawnBackColor(schedule, "Dentist"));
+			Assert.NotEqual(Color.Red, DrawnBackColor(schedule, "Review"));
 			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "work");
 			schedule.Refresh();
 			Pump();
@@ -323,7 +332,23 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(1, schedule.Appointments.Count);
 			// Without the filter every row is an appointment again.
 			schedule.FilterCondition = null;
-			Assert.Equal(2, schedule.Appointments.Count);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
+		}
+
+		// The back colour the view gives the appointment with this text, before any selection colours.
+		private static Color DrawnBackColor(Schedule schedule, string text)
+		{
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				Type type = drawer.GetType();
+				if (((ScheduleAppointment)type.GetProperty("Appointment").GetValue(drawer, null)).Text != text)
+					continue;
+				type.GetProperty("FormatStyle").GetValue(drawer, null);
+				return (Color)type.GetField("BackColor", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(drawer);
+			}
+			return Color.Empty;
 		}
 
 		private static string[] DrawnTexts(Schedule schedule)
