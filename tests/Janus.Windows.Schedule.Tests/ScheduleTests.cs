@@ -485,6 +485,38 @@ namespace Janus.Windows.Schedule.Tests
 			throw new InvalidOperationException("no slot at " + hour);
 		}
 
+		[Fact]
+		public void EnsureVisibleScrollsToALateAppointmentAndALayoutFileCarriesTheSettings()
+		{
+			Schedule schedule = CreateShown();
+			Form first = form;
+			ScheduleAppointment late = new ScheduleAppointment(Day.AddHours(21), Day.AddHours(22), "Late");
+			schedule.Appointments.Add(late);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { late }, schedule.GetAppointmentsFromRange(new DateRange(Day, Day.AddDays(1))));
+			Assert.True(DrawnBounds(schedule, late).IsEmpty);
+			schedule.EnsureVisible(late);
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, late);
+			Assert.False(bounds.IsEmpty);
+			Assert.True(schedule.ClientRectangle.Contains(bounds));
+			// The view, the owners and the working hours go through a layout file to another schedule.
+			schedule.View = ScheduleView.WeekView;
+			schedule.Owners.Add("anne", "Anne");
+			schedule.WorkStartTime = TimeSpan.FromHours(7);
+			System.IO.MemoryStream stream = new System.IO.MemoryStream();
+			schedule.SaveLayoutFile(stream);
+			Schedule other = CreateShown();
+			first.Dispose();
+			stream.Position = 0;
+			other.LoadLayoutFile(stream);
+			Assert.Equal(ScheduleView.WeekView, other.View);
+			Assert.Equal("Anne", other.Owners[0].Text);
+			Assert.Equal(TimeSpan.FromHours(7), other.WorkStartTime);
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
