@@ -94,11 +94,11 @@ namespace Janus.Web.GridEX
 					}
 					else if(a().v()||!a().b()&&!a().d())
 					{
-						a().AddDesignStyleAttributes(writer);
+						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 					}
 					c(writer);
 				}
@@ -132,11 +132,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(a().v()||!a().b()&&!a().d())
 				{
-					a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 				}
 				c(writer);
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,11.ToString());
@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX
 					if(a().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().b(RowHeaderType.NewRecord,a());
+						innerHeaderWidth=a().b(RowHeaderType.NewRecord,this.vb);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -326,11 +326,11 @@ namespace Janus.Web.GridEX
 					}
 					else if(a().v())
 					{
-						a().AddDesignStyleAttributes(writer);
+						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
 					else
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 					}
 					c(writer);
 				}
@@ -357,11 +357,11 @@ namespace Janus.Web.GridEX
 				}
 				else if(a().v())
 				{
-					a().AddDesignStyleAttributes(writer);
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
 				else
 				{
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().ClassName);
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 				}
 				if(a().a())
 				{
@@ -373,7 +373,7 @@ namespace Janus.Web.GridEX
 			}
 			if(a().f()==InheritableBoolean.True)
 			{
-				a().a(writer,RowHeaderType.NewRecord,a());
+				a().a(writer,RowHeaderType.NewRecord,this.vb);
 			}
 			if(a().o())
 			{
