@@ -266,8 +266,8 @@ namespace Janus.Windows.GridEX
 				// The rendering mode, size and box are reset on every item change, so a word-wrap
 				// width or a box set for the previous item does not carry over.
 				this.toolTip.UseCompatibleTextRendering = false;
-				this.toolTip.Size = new Size(0, 0);
-				this.toolTip.box = null;
+				this.toolTip.SetInfoSize(new Size(0, 0));
+				this.toolTip.Grid = null;
 				switch (this.toolTipItem.ItemType)
 				{
 					case LayoutItemType.Cell:
@@ -286,11 +286,11 @@ namespace Janus.Windows.GridEX
 							{
 								case CellToolTip.FetchToolTipText:
 									// FetchToolTipText sets the placeholder text "#" and points
-									// toolTip.box at this grid. This is the only case here where
-									// box is set; GetFetchedToolTipText is the method that raises
+									// toolTip.Grid at this grid. This is the only case here where
+									// Grid is set; GetFetchedToolTipText is the method that raises
 									// FetchCellToolTipText for the tooltip item.
 									toolTipText = "#";
-									toolTip.box = this;
+									toolTip.Grid = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
 									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX
 											if (this.toolTipItem.Column.WordWrap)
 											{
 												toolTip.UseCompatibleTextRendering = true;
-												toolTip.Size = new Size(size.Width, 0);
+												toolTip.SetInfoSize(new Size(size.Width, 0));
 											}
 										}
 									}
@@ -359,13 +359,13 @@ namespace Janus.Windows.GridEX
 				// The tooltip is first cleared with empty text, then given its anchor point, the
 				// item's screen rectangle and the color scheme. The new text is set last, after
 				// all of these.
-				this.toolTip.PointScreenCoords = pointScreenCoords;
-				this.toolTip.a(string.Empty);
+				this.toolTip.FixedLocation = pointScreenCoords;
+				this.toolTip.SetText(string.Empty);
 				Rectangle r = this.AdjustCalcRectangle(toolTipItem.GetBounds(), toolTipItem.Scrollable);
 				r.Location = this.PointToScreen(r.Location);
-				this.toolTip.ControlRect = r;
-				this.toolTip.a(GetColorScheme());
-				this.toolTip.a(toolTipText);
+				this.toolTip.HoverBounds = r;
+				this.toolTip.SetColorScheme(GetColorScheme());
+				this.toolTip.SetText(toolTipText);
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace Janus.Windows.GridEX
         private void HideToolTip()
         {
             if (this.toolTip != null)
-                toolTip.a(string.Empty);
+                toolTip.SetText(string.Empty);
         }
 
         /// <summary>
@@ -412,7 +412,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.toolTip == null)
             {
-                this.toolTip = new JNSEE(this, UseCompatibleTextRendering);
+                this.toolTip = new ToolTipWindow(this, UseCompatibleTextRendering);
             }
         }
 

@@ -17,6 +17,9 @@ namespace Janus.Windows.GridEX
 		// The grid rows made for data rows, looked up by their data row.
 		private JNSA xo;
 
+		// The window of the grid's tooltips, made on first need.
+		private ToolTipWindow toolTip;
+
 		// The data row of the last current record, by which the current row is found again after the rows are refreshed.
 		private object ui;
 

@@ -85,6 +85,13 @@ namespace Janus.Windows.GridEX.Internal
 
         #region Public Members
 
+        // Whether the tip's text is drawn with GDI+ (Graphics.DrawString) instead of GDI (TextRenderer).
+        internal bool UseCompatibleTextRendering
+        {
+            get { return this.useCompatibleTextRendering; }
+            set { this.useCompatibleTextRendering = value; }
+        }
+
         internal bool GetWordWrap()
         {
             return wordWrap;
