@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX
 							// that single step.
 							boundDataManager = true;
 							uh.RootListReleased = true;
-							uh.BindableRootList = new CurrencyManagerList(this.currencyManager);
+							uh.BindableRootList = new CurrencyManagerBindableList(this.currencyManager);
 							uh.RootListReleased = false;
 							boundDataManager = false;
 							this.currencyManager.PositionChanged += new EventHandler(CurrencyManager_PositionChanged);
@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
 						uh.BindableRootList = null;
 					}
 
-					this.UpdateRecordStatus();
+					this.UpdateRecords();
 					if (navigationBar != null)
 					{
 						// The navigation bar can be used only while a manager is attached.
@@ -552,7 +552,7 @@ namespace Janus.Windows.GridEX
 
 				OnLayoutLoad(EventArgs.Empty);
 
-				UpdateRecordStatus();
+				UpdateRecords();
 				this.BindTabFamily(tabFamily, isLocked, true);
 
 				PerformInitialLayout();

@@ -5,7 +5,7 @@
  * setDataSource. UpdateRecords and RepaintControl then rebuild the rows, pick the current row and
  * react to row-count changes. Layouts are read and written through layout readers and writers, and
  * loading a layout always rebinds to data afterwards. Painting goes through OnPaint and a cache,
- * with DrawGridEX choosing the painter for the active view. Shared flags such as islayoutinit,
+ * with DrawGridEX choosing the painter for the active view. Shared flags such as initializing,
  * isOverPainting, needPaintCache and suspendUpdateUI decide which of these steps may run at a
  * given moment.
  */
@@ -42,9 +42,9 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private void reinitRootList()
       {
-         if (table.RootList != ListManager.List)
+         if (uh.RootList != currencyManager.List)
          {
-            table.BindableRootList = new ListManagerBindableList(ListManager);
+            uh.BindableRootList = new CurrencyManagerBindableList(currencyManager);
             UpdateRecords();
             RepaintControl();
             return;
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
       /// </summary>
       internal void internalSetData(object obj, string dataMember, bool resetList)
       {
-         if (islayoutinit && !isReinitController || bindingCtx == null)
+         if (initializing && !isReinitController || bindingCtx == null)
          {
             dataSource = obj;
             dataMm = dataMember;
@@ -132,7 +132,7 @@ namespace Janus.Windows.GridEX
          }
 
          // Sample rows are used only while the control is hosted in a designer.
-         table.UseSampleRows = this.DesignMode;
+         uh.UseSampleRows = this.DesignMode;
 
          if (dropDown != null)
          {
@@ -149,13 +149,13 @@ namespace Janus.Windows.GridEX
             CancelCurrentEdit();
          }
 
-         if (BoundMode == BoundMode.Normal)
+         if (BoundMode == BoundMode.Bound)
          {
             dataSource = obj;
             dataMm = dataMember;
             if (obj == null)
             {
-               setDataSource(null);
+               BoundCurrencyManager = null;
             }
             else
             {
@@ -185,14 +185,14 @@ namespace Janus.Windows.GridEX
 
                   return;
                }
-               setDataSource(listManager);
+               BoundCurrencyManager = listManager;
             }
          }
          else
          {
             // In this mode obj and dataMember are not stored. The grid binds to the currency
             // manager of whatever list the table exposes as its root.
-            setDataSource((CurrencyManager) bindingCtx[table.RootList]);
+            BoundCurrencyManager = (CurrencyManager) bindingCtx[uh.RootList];
          }
 
          if (DesignMode)
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
                bindingCtx = value;
                if (bindingCtx == null)
                {
-                  setDataSource(null);
+                  BoundCurrencyManager = null;
                }
                else
                {
@@ -276,7 +276,7 @@ namespace Janus.Windows.GridEX
 
             if (recordNavigator != null)
             {
-               recordNavigator.SetRootRow(table.GetRootRow());
+               recordNavigator.SetRootRow(uh.RootRow);
             }
 
             OnRowCountChanged(EventArgs.Empty);
@@ -390,11 +390,11 @@ namespace Janus.Windows.GridEX
          // afterwards, either by resetRootTable(true) or directly when no root table was created.
          setRootTable(null, false);
          isCreatingStructure = true;
-         table.CreateTableStructure(retrieveChildTables);
+         uh.CreateTableStructure(retrieveChildTables);
          isCreatingStructure = false;
          if (RootTable != null)
          {
-            RootTable.GridEX = this;
+            RootTable._SetGridEX(this);
             resetRootTable(true);
          }
          else
@@ -416,7 +416,6 @@ namespace Janus.Windows.GridEX
       {
          // Every helper receives this control as its owner, so they must be created before any
          // property that reaches them is used.
-         table = new GridEXTableList(this);
          xo = new JNSA(this);
          uh = new Janus.Windows.GridEX.Data.JNSAB(this);
          builtInTextList = new GridEXBuiltInTextList(this);
@@ -444,7 +443,7 @@ namespace Janus.Windows.GridEX
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public GridEXTable RootTable
       {
-         get { return (GridEXTable) table.RootTable; }
+         get { return (GridEXTable) uh.RootTable; }
          set { setRootTable(value, true); }
       }
 
@@ -455,17 +454,17 @@ namespace Janus.Windows.GridEX
       /// </summary>
       internal void setRootTable(GridEXTable value, bool calculateDimensions)
       {
-         if (table.RootTable != value)
+         if (uh.RootTable != value)
          {
             if (RootTable != null)
             {
-               RootTable.GridEX = null;
+               RootTable._SetGridEX(null);
             }
             childRelations = getChildRelations(value);
-            table.RootTable = value;
+            uh.RootTable = value;
             if (value != null)
             {
-               value.GridEX = this;
+               value._SetGridEX(this);
             }
          }
          resetRootTable(calculateDimensions);
@@ -481,7 +480,7 @@ namespace Janus.Windows.GridEX
          currentFind = null;
          UpdateRecords();
          InitRibbonActions();
-         CalculateDimensions();
+         t();
          scrollPos = 0;
          scrollRowPos = 0;
          if (fieldChooser != null)
@@ -598,7 +597,7 @@ namespace Janus.Windows.GridEX
                   currentLayout.GridEXControl = this;
                }
 
-               if (islayoutinit)
+               if (initializing)
                {
                   return;
                }
@@ -650,7 +649,7 @@ namespace Janus.Windows.GridEX
             }
          }
 
-         if (!islayoutinit)
+         if (!initializing)
          {
             OnCurrentLayoutChanged(EventArgs.Empty);
          }
@@ -870,7 +869,7 @@ namespace Janus.Windows.GridEX
       {
          // Does nothing during layout initialization. Otherwise it clears hover states and the
          // selection, and locks UI updates while the view is refreshed.
-         if (islayoutinit)
+         if (initializing)
          {
             return;
          }
@@ -911,7 +910,7 @@ namespace Janus.Windows.GridEX
 
          if (currentFind != null && FilterMode == FilterMode.Manual)
          {
-            currentFind.SetRootRow(table.GetRootRow());
+            currentFind.SetRootRow(uh.RootRow);
          }
          topIndex = 0;
 
@@ -927,7 +926,7 @@ namespace Janus.Windows.GridEX
             // falls back to the new-record row, then to -2 if that index is valid, and otherwise
             // only raises SelectionChanged.
             GridEXRow row = GetRow(currencyManager.Current);
-            if (row != null && row.IsVisible && !table.RowManager.IsIndexSuspend)
+            if (row != null && row.IsVisible && !uh.RowManager.IsIndexSuspend)
             {
                Row = row.Position;
             }
@@ -1178,7 +1177,7 @@ namespace Janus.Windows.GridEX
       /// </summary>
       protected override void OnClientResize()
       {
-         CalculateDimensions();
+         t();
          RepaintControl();
          base.OnClientResize();
       }
@@ -1234,7 +1233,7 @@ namespace Janus.Windows.GridEX
                }
                UpdateTableColumnSetOverrides();
 
-               CalculateDimensions();
+               t();
                RepaintControl();
                // Non-table views show only root-table rows, so a current row from a child table
                // moves to row 0. isTableView is updated only after this repaint and before
@@ -1570,7 +1569,7 @@ namespace Janus.Windows.GridEX
 
       private void DrawGridEX(Graphics gi)
       {
-         if (table == null)
+         if (uh == null)
          {
             return;
          }
@@ -1616,7 +1615,7 @@ namespace Janus.Windows.GridEX
          }
          // The navigator gets the current root row on every paint. The new-record button is only
          // ever set visible here, never hidden.
-         recordNavigator.SetRootRow(table.GetRootRow());
+         recordNavigator.SetRootRow(uh.RootRow);
          if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
          {
             recordNavigator.SetNewRecordVisible(true);

@@ -297,17 +297,18 @@ namespace Janus.Windows.GridEX
 		private CellToolTip aem = CellToolTip.UseCellToolTipText;
 		private EnterKeyBehavior aaj;
 
-		// The grid's tables (the root table and its list), its built-in texts, the images formatted for its
-		// columns, its mouse handling and the image drawn behind its rows.
-		private GridEXTableList table;
+		// The grid's built-in texts, the images formatted for its columns, its mouse handling and the image drawn
+		// behind its rows.
 		private GridEXBuiltInTextList builtInTextList;
 		private ArrayList formatedImages;
 		private MouseHandler mouseHandler;
 		private GridEXWatermarkImage watermarkImage;
 
-		// The currency manager of the bound list, and whether the grid handles its events.
+		// The currency manager of the bound list, whether the grid handles its events, and whether its list is
+		// being handed to the data source manager.
 		private CurrencyManager currencyManager;
 		private bool isCurrencyManagerBound;
+		private bool boundDataManager;
 
 		// The area a press on a row may move in before the drag of the row starts.
 		private Rectangle rowDragRectangle;
@@ -327,10 +328,8 @@ namespace Janus.Windows.GridEX
 		private bool isOverPainting;
 		private bool suspendUpdateUI;
 
-		// Whether the grid is between BeginInit and EndInit, whether its layout was initialized, and the row
-		// count at the last refresh.
+		// Whether the grid is between BeginInit and EndInit, and the row count at the last refresh.
 		private bool initializing;
-		private bool islayoutinit;
 		private int oldRowCount;
 
 		// Keys of the grid's events in its Events list.

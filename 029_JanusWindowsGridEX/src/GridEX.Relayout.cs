@@ -6,8 +6,14 @@ namespace Janus.Windows.GridEX
 	{
 		internal void n()
 		{
-			this.CalculateDimensions();
+			this.t();
 			this.RepaintControl();
+		}
+
+		// Binds the data source and member stored while the grid was initializing.
+		private void ConnectList()
+		{
+			this.internalSetData(this.dataSource, this.dataMm, true);
 		}
 	}
 }

@@ -15,6 +15,7 @@ namespace Janus.Windows.GridEX
 		public GridEX GridEX
 		{
 			get { return this.gridEX; }
+			internal set { this.gridEX = value; }
 		}
 
 		public GridEXFormatStyle this[int index]

@@ -8,6 +8,9 @@ namespace Janus.Windows.GridEX.Data
     {
         private readonly GridEX grid;
 
+        // Set while the grid hands the manager the list of a newly bound currency manager.
+        internal bool RootListReleased;
+
         internal JNSAB(GridEX grid)
         {
             this.grid = grid;
