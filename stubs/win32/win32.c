@@ -77,7 +77,7 @@ static int init(void)
 #define MAXDC 64
 static struct dc { void *graphics; void *bitmap; int memory; } dcs[MAXDC];
 
-static struct dc *find_dc(HANDLE h)
+struct dc *find_dc(HANDLE h)
 {
 	for (int i = 0; i < MAXDC; i++)
 		if (h != NULL && (dcs[i].graphics == h || (dcs[i].memory && (HANDLE)&dcs[i] == h)))
