@@ -797,7 +797,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (wu.Column.ActAsSelector && wu.Column.UseHeaderSelector)
 						{
-							ToggleHeaderCheckState(wu.a());
+							ToggleHeaderCheckState(wu.BoundRow);
 							OnColumnHeaderClick(new ColumnActionEventArgs(wu.Column));
 						}
 						else
@@ -858,7 +858,7 @@ namespace Janus.Windows.GridEX
 						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.LayoutRow as Janus.Windows.GridEX.Internal.LayoutRowInfo;
 						if (headerRow != null && headerRow.rowType == Internal.LayoutRowType.ColumnHeader)
 						{
-							ToggleHeaderCheckState(wo.a());
+							ToggleHeaderCheckState(wo.BoundRow);
 						}
 						else
 						{

@@ -422,21 +422,21 @@ namespace Janus.Windows.GridEX
                         // by wt.ajq.a(). A column header also needs the column's own AllowGroup.
                         if (wt.ajq.ItemType == LayoutItemType.ColumnHeader || wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            wt.a(wt.ajq.a().AllowGroup);
+                            wt.a(wt.ajq.Table.AllowGroup);
                             if (wt.ajq.ItemType == LayoutItemType.ColumnHeader &&
                                 !wt.ajq.Column.AllowGroup)
                                 wt.a(false);
                             // When s() or t() is true for the dragged item's table, the box row
                             // must belong to that same table. Otherwise it must belong to that
                             // table's a() table, or to RootTable when a() is null.
-                            if (wt.ajq.a().s() || wt.ajq.a().t())
+                            if (wt.ajq.Table.s() || wt.ajq.Table.t())
                             {
                                 if (row.Table != wt.ajq.Table)
                                     wt.a(false);
                             }
                             else
                             {
-                                GridEXTable parentTable = wt.ajq.a().a();
+                                GridEXTable parentTable = wt.ajq.Table.ParentTable;
                                 if (parentTable == null)
                                     parentTable = this.RootTable;
                                 if (parentTable != row.Table)
@@ -449,7 +449,7 @@ namespace Janus.Windows.GridEX
                         {
                             // When the row's table cannot group by the column, acceptance is
                             // worked out again, which can overturn the result above. The table
-                            // from wt.ajq.a().a() must be null or the row's table; a null falls
+                            // from wt.ajq.Table.ParentTable must be null or the row's table; a null falls
                             // back to row.azx. That table must not allow child-table groups,
                             // through an explicit False or a Default that inherits a false
                             // grid-level AllowChildTableGroups. The column must come from another
@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX
                             // drop is refused.
                             if (!row.Table.CanGroupBy(wt.ajq.Column))
                             {
-                                GridEXTable groupTable = wt.ajq.a().a();
+                                GridEXTable groupTable = wt.ajq.Table.ParentTable;
 
                                 if (groupTable == null || groupTable == row.Table)
                                 {
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX
                                         !this.AllowChildTableGroups))
                                     {
                                         if (groupTable != wt.ajq.Column.Table)
-                                            wt.a(wt.ajq.a().AllowGroup &&
+                                            wt.a(wt.ajq.Table.AllowGroup &&
                                                 wt.ajq.Column.AllowGroup);
                                         else
                                             wt.a(false);

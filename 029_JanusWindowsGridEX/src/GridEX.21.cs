@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX
 					// sets Handled, both the renderer's background and foreground painting are
 					// skipped, but adornments and gridlines are still drawn.
 					Font font = (Font)renderer.GetFont(style).Clone();
-					DrawGridAreaEventArgs args = new DrawGridAreaEventArgs(graphics, bounds, font, style, textRenderer.a(), item, this);
+					DrawGridAreaEventArgs args = new DrawGridAreaEventArgs(graphics, bounds, font, style, textRenderer.StringFormat, item, this);
 					args.a = renderer;
 					args.b = active;
 					args.bvx = highlighted;

@@ -1116,7 +1116,7 @@ namespace Janus.Windows.GridEX
 
          if ((!draw) && ((this.OwnerDrawnAreas & GridEXOwnerDrawnArea.Background) != 0))
          {
-            DrawGridAreaEventArgs args = new DrawGridAreaEventArgs(gi, this.ClientRectangle, null, this, OwnerDrawnArea.ControlBackground);
+            DrawGridAreaEventArgs args = new DrawGridAreaEventArgs(gi, this.ClientRectangle, null, this, GridEXOwnerDrawnArea.Background);
             OnDrawGridArea(args);
             if (args.Handled)
             {

@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (item.ItemType == LayoutItemType.GroupByBoxInfo)
                     {
-                        itemStyle = this.j(item.a());
+                        itemStyle = this.j(item.BoundRow);
 
                         DrawRow(g, item, itemStyle, GetRowsBounds());
 
@@ -526,7 +526,7 @@ namespace Janus.Windows.GridEX
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxTableHeader)
                     {
-                        itemStyle = this.j(item.a());
+                        itemStyle = this.j(item.BoundRow);
                         Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         DrawRow(g, item, itemStyle, GetRowsBounds());
                         itemStyle.Dispose();
@@ -703,7 +703,7 @@ namespace Janus.Windows.GridEX
                     Font currentFont = (Font)table.GetFont(myStyle).Clone();
                     DrawGridAreaEventArgs e = new DrawGridAreaEventArgs(g, rowRect, currentFont,
                         myStyle,
-                        table.GetTextRenderer(layoutItem, myStyle).a(),
+                        table.GetTextRenderer(layoutItem, myStyle).StringFormat,
                         layoutItem, this);
                     e.a = table;
                     OnDrawGridArea(e);

@@ -483,7 +483,7 @@ namespace Janus.Windows.GridEX
 										// A group header dropped here first removes its group,
 										// then moves its column to ajo when the table uses
 										// TableLayout; each step raises its own cancellable event.
-										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.a(), GroupChangeAction.Remove, -1);
+										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Table, GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
 										{

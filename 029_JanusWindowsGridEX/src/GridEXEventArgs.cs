@@ -1344,4 +1344,107 @@ namespace Janus.Windows.GridEX
 
         public object Item { get; set; }
     }
+
+	/// <summary>
+	/// Encapsulates the event data for the DrawGridArea event: an area or item of the grid that the program draws.
+	/// </summary>
+	public class DrawGridAreaEventArgs : EventArgs
+	{
+		private GridEX gridEX;
+		private LayoutItem item;
+		private Graphics graphics;
+		private Rectangle bounds;
+		private Font font;
+		private GridEXFormatStyle style;
+		private StringFormat stringFormat;
+		private GridEXOwnerDrawnArea area;
+		private bool handled;
+
+		// The painter of the item, whether the grid is active and whether the item is highlighted: the default
+		// painting of the item uses them.
+		internal Painter a;
+		internal bool b;
+		internal bool bvx;
+
+		internal DrawGridAreaEventArgs(Graphics graphics, Rectangle bounds, Font font, GridEXFormatStyle style, StringFormat stringFormat, LayoutItem item, GridEX gridEX)
+		{
+			this.graphics = graphics;
+			this.bounds = bounds;
+			this.font = font;
+			this.style = style;
+			this.stringFormat = stringFormat;
+			this.item = item;
+			this.gridEX = gridEX;
+		}
+
+		internal DrawGridAreaEventArgs(Graphics graphics, Rectangle bounds, GridEXFormatStyle style, GridEX gridEX, GridEXOwnerDrawnArea area)
+		{
+			this.graphics = graphics;
+			this.bounds = bounds;
+			this.style = style;
+			this.gridEX = gridEX;
+			this.area = area;
+		}
+
+		public GridEXTable Table
+		{
+			get { return item == null ? null : item.Table; }
+		}
+
+		public GridEXColumn Column
+		{
+			get { return item == null ? null : item.Column; }
+		}
+
+		public GridEXRow Row
+		{
+			get
+			{
+				if (item == null || item.LayoutRow == null)
+					return null;
+				return ((LayoutRowInfo)item.LayoutRow).GridEXRow;
+			}
+		}
+
+		public Graphics Graphics
+		{
+			get { return graphics; }
+		}
+
+		public Rectangle Bounds
+		{
+			get { return bounds; }
+		}
+
+		public Font Font
+		{
+			get { return font; }
+		}
+
+		public StringFormat StringFormat
+		{
+			get { return stringFormat; }
+		}
+
+		public bool Handled
+		{
+			get { return handled; }
+			set { handled = value; }
+		}
+
+		/// <summary>
+		/// Paints the background of the current area as the grid does.
+		/// </summary>
+		public void PaintBackground()
+		{
+			if (item == null)
+			{
+				if (area == GridEXOwnerDrawnArea.Background)
+					gridEX.PaintGridExBackground(graphics, bounds, bounds, true, true);
+				return;
+			}
+			if (a != null)
+				a.PaintBackground(graphics, item, style, bounds, bvx, b);
+		}
+	}
 }

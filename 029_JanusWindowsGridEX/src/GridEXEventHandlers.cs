@@ -12,15 +12,12 @@ namespace Janus.Windows.GridEX
 	public delegate void EndCustomEditEventHandler(object sender, EndCustomEditEventArgs e);
 
 	public delegate void DropDownHideEventHandler(object sender, DropDownHideEventArgs e);
+
+	public delegate void DrawGridAreaEventHandler(object sender, DrawGridAreaEventArgs e);
+
 }
 
 namespace Janus.Windows.GridEX.EditControls
 {
 	internal delegate void EditControlTextChangedEventHandler(object sender, JNSBR e);
-
-	public delegate void CurrentCellChangingEventHandler(object sender, CurrentCellChangingEventArgs e);
-
-	public delegate void FetchCellToolTipTextEventHandler(object sender, FetchCellToolTipTextEventArgs e);
-
-	public delegate void CreateMultipleValueItemEventHandler(object sender, CreateMultipleValueItemEventArgs e);
 }

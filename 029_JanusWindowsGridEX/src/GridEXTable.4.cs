@@ -501,7 +501,7 @@ namespace Janus.Windows.GridEX
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.Group = (GridEXGroup)r.Group;
-                                item.a(r);
+                                item.BoundRow = r;
                                 item.Borders = BorderFlags.Right;
 
                                 if (r.Expanded == false && filterResult == false)
@@ -553,7 +553,7 @@ namespace Janus.Windows.GridEX
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.Group = (GridEXGroup)r.Group;
-                                item.a(r);
+                                item.BoundRow = r;
                                 item.Borders = BorderFlags.Right;
                                 if (r.Expanded == false && filterResult == false)
                                     item.Borders |= BorderFlags.Bottom;

@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					foreach ( LayoutItem y in r.Items )
 					{
-						y.a ( (JanusRow)null ) ;
+						y.BoundRow = null ;
 					}
 					r.Items.Clear ( ) ;
 				}
