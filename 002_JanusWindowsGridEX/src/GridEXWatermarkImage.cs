@@ -30,6 +30,8 @@ namespace Janus.Windows.GridEX
 
         bool IJanusXmlLayoutsSupport.IsCollection { get { return false; } }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info) {
             this.alpha = (int) 
                 JanusLayoutReader.GetPropertyValue(info, "Alpha", typeof(int), 76);
@@ -324,7 +326,7 @@ namespace Janus.Windows.GridEX
                 // WashMode different than None, or WashColor specified.
                 // In this case, these properties will be honored by 
                 // replacing image color.
-                if (this.maskColor != Color.Empty || this.washMode != WashMode.None || this.washColor != Color.Empty) {
+                if (this.maskColor != Color.Empty || this.washMode == WashMode.System || this.washColor != Color.Empty) {
                     this.workingImage = new Bitmap(this.image);
 
                     // Mask Color.
@@ -336,8 +338,9 @@ namespace Janus.Windows.GridEX
                     // Wash mode.
                     Color washColor = this.washColor;
                     if (this.washMode == WashMode.System) {
-                        if (this.gridEX.ControlStyle.GetGridTheme().IsThemedBar) {
-                            washColor = this.gridEX.Office2007ColorScheme.GetColor(ColorScheme.SelectedCardCaption);
+                        JNSDO colors = this.gridEX.ControlStyle.GetStyle(GridStyleArea.Cards).ColorTable;
+                        if (colors != null) {
+                            washColor = colors.GetColor(GridColors.SelectedCardCaption);
                         } else {
                             washColor = SystemColors.ControlDark;
                         }

@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 				return false;
 			if (aft == null)
 				return false;
-			if (ve.Image != null)
+			if (watermarkImage.Image != null)
 				return false;
 			if (this.BackgroundImage != null)
 				return false;

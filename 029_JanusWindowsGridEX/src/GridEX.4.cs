@@ -1166,7 +1166,7 @@ namespace Janus.Windows.GridEX
       {
          if (watermarkImage != null)
          {
-            watermarkImage.Clear();
+            watermarkImage.DetachGridEX();
          }
 
          watermarkImage = new GridEXWatermarkImage(this);

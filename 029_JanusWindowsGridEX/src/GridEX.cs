@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
 
             // Written with no condition; the load side reads it by deserializing into the existing
             // ve object rather than replacing it.
-            detailsWriter.AddValue("ImageAlpha", ve);
+            detailsWriter.AddValue("ImageAlpha", watermarkImage);
             // Only true is written; on load a missing key yields false, so both values round-trip.
             if (zc)
                 detailsWriter.AddValue("ImageTransparentColorKey", this.zc);
@@ -197,8 +197,8 @@ namespace Janus.Windows.GridEX
             this.afb = (GroupRowVisualStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupRowVisualStyle", typeof(GroupRowVisualStyle), GroupRowVisualStyle.Standard);
 
             // Runs before ImageAlpha is deserialized into ve, keeping that order.
-            InitializeWatermarkImage();
-            detailsReader.DeserializeObject("ImageAlpha", this.ve);
+            initWatermarkObject();
+            detailsReader.DeserializeObject("ImageAlpha", this.watermarkImage);
 
             this.zc = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageTransparentColorKey", typeof(bool), false);
 
