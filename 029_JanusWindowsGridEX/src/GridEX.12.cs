@@ -1112,7 +1112,7 @@ namespace Janus.Windows.GridEX
 				{
 					this.hierarchical = value;
 					CollapseRecords();
-					if (fieldChooser != null)
+					if (zj != null)
 						ShowFieldChooser();
                     this.RefreshGridRows();
 				}

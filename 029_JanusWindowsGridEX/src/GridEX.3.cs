@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX
 				}
 				// Every drop-down in dropDowns is disposed, but the collection itself is left as
 				// it is.
-				foreach (GridEXDropDown dropDown in dropDowns)
+				foreach (GridEXDropDown dropDown in gridEXDropDownCollection)
 				{
 					dropDown.Dispose();
 				}

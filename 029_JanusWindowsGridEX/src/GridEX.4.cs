@@ -50,12 +50,12 @@ namespace Janus.Windows.GridEX
             return;
          }
 
-         if (currentRowPainter != null && currentRowPainter.RowType == RowType.NewRecord && !isEscapeAfterInvalidUpdateContainer)
+         if (xq != null && xq.RowType == RowType.NewRecord && !isEscapeAfterInvalidUpdateContainer)
          {
             // The column is read before CancelEdit and MoveToNewRecord, which may change it. It is
             // kept in saveRestoreColumnOrdinal, which UpdateRecords resets to null.
             GridEXColumn oldColumn = CurrentColumn;
-            currentRowPainter.Row.CancelEdit();
+            xq.CancelEdit();
             MoveToNewRecord();
             saveRestoreColumnOrdinal = oldColumn;
          }
@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX
          // Sample rows are used only while the control is hosted in a designer.
          uh.UseSampleRows = this.DesignMode;
 
-         if (dropDown != null)
+         if (yd != null)
          {
             ((IDropListOwner) this).OnDropListHide(true);
          }
@@ -483,7 +483,7 @@ namespace Janus.Windows.GridEX
          t();
          scrollPos = 0;
          scrollRowPos = 0;
-         if (fieldChooser != null)
+         if (zj != null)
          {
             if (viewMode == View.TableView)
             {
@@ -617,7 +617,7 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private void applyCurrentLayout()
       {
-         currentRowPainter = null;
+         xq = null;
          lastAppliedLayout = currentLayout;
          GridEXLayout layout = null;
          if (currentLayout != null)
@@ -688,7 +688,7 @@ namespace Janus.Windows.GridEX
          PropertyValue value = reader["GridEX"];
          if (value != null)
          {
-            currentRowPainter = null;
+            xq = null;
             // A drop-down deserializes every saved property into itself. The grid reads only the
             // parts named by the layout's LayoutType, so parts the layout does not persist keep
             // their current values.
@@ -903,7 +903,7 @@ namespace Janus.Windows.GridEX
 
          // Records whether a current row existed before the refresh. Later branches raise
          // SelectionChanged only when one did, so an already empty grid raises no event.
-         bool noCurrentRow = currentRowPainter == null;
+         bool noCurrentRow = xq == null;
          RefreshViewAndSelectBestRow(null, true);
 
          isUIUpdateLocked = false;
@@ -1238,7 +1238,7 @@ namespace Janus.Windows.GridEX
                // Non-table views show only root-table rows, so a current row from a child table
                // moves to row 0. isTableView is updated only after this repaint and before
                // EnsureVisible.
-               if (viewMode != View.TableView && currentRowPainter != null && currentRowPainter.Table != RootTable)
+               if (viewMode != View.TableView && xq != null && xq.Table != RootTable)
                {
                   Row = 0;
                }

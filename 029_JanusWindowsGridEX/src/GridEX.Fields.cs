@@ -330,6 +330,18 @@ namespace Janus.Windows.GridEX
 
 		// Whether the grid is between BeginInit and EndInit, and the row count at the last refresh.
 		private bool initializing;
+
+		// Set while RetrieveStructure makes the binding context (binding then runs during initialization) and while
+		// it builds the tables' structure.
+		private bool isReinitController;
+		private bool isCreatingStructure;
+
+		// Set while an escape after a failed update of the edit container is under way: the new row is then not
+		// re-entered when the root list is set again.
+		private bool isEscapeAfterInvalidUpdateContainer;
+
+		// The current column kept across the new row's re-entry; UpdateRecords clears it.
+		private GridEXColumn saveRestoreColumnOrdinal;
 		private int oldRowCount;
 
 		// Keys of the grid's events in its Events list.
