@@ -127,24 +127,24 @@ namespace Janus.Windows.GridEX
 			LayoutItem jnsc;
 			// The lists are searched in the order top, bottom, body, and the first non-null hit is
 			// returned, so where rows overlap, top and bottom rows take precedence over body rows.
-			if (this.layoutMode == LayoutMode.Normal)
+			if (this.viewMode == View.TableView)
 			{
-				jnsc = this.GetItemAt(topRows, clientX, clientY);
+				jnsc = this.GetItemAt(vm, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
-				jnsc = this.GetItemAt(bottomRows, clientX, clientY);
+				jnsc = this.GetItemAt(vn, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
-				jnsc = this.GetItemAt(bodyRows, clientX, clientY);
+				jnsc = this.GetItemAt(vl, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
 			}
-			else if (cards != null)
+			else if (vk != null)
 			{
 				int i;                
 				Rectangle rect;
 				LayoutItem jnsc2;
-				foreach (JNSCJ jcnc in cards)
+				foreach (JNSCJ jcnc in vk)
 				{
 					// Card bounds from cly() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Returns the first top row, then the first body row, whose span contains point.Y. Here
 		/// the span is half-open, from a().Y inclusive to a().Y + azz exclusive, so a boundary
-		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and bottomRows
+		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and vn
 		/// is not searched.
 		/// </summary>
 		private LayoutRowInfo GetRowAt(Point point)
@@ -197,9 +197,9 @@ namespace Janus.Windows.GridEX
 				return null;
 
 			// Search in all rows.
-			if (topRows != null)
+			if (vm != null)
 			{                
-				foreach (LayoutRowInfo jsnr in topRows)
+				foreach (LayoutRowInfo jsnr in vm)
 				{
 					if (point.Y >= jsnr.Location.Y)
 					{
@@ -208,9 +208,9 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			if (bodyRows != null)
+			if (vl != null)
 			{
-				foreach (LayoutRowInfo jsnr in bodyRows)
+				foreach (LayoutRowInfo jsnr in vl)
 				{
 					if (point.Y >= jsnr.Location.Y)
 					{
@@ -233,9 +233,9 @@ namespace Janus.Windows.GridEX
 			if (!r.Contains(point))
 				return null;
 
-			if (cards != null)
+			if (vk != null)
 			{
-				foreach (JNSCJ jcnc in cards)
+				foreach (JNSCJ jcnc in vk)
 				{
 					if (jcnc.cly().Contains(point))
 						return jcnc;
@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Row, group and self-referencing expand boxes all map to the Position of their row's
 			// GridEXRow.
-			if (bodyRows == null)
+			if (vl == null)
 				return -1;
 			LayoutItem node = GetItemAt(clientX, clientY);
 			if (node.ItemType == LayoutItemType.ExpandBox || node.ItemType == LayoutItemType.GroupExpandBox || node.ItemType == LayoutItemType.SelfReferencingExpandBox)
@@ -753,9 +753,9 @@ namespace Janus.Windows.GridEX
 		{
 			// Checks the CardExpandBox items of every card directly, without testing the card
 			// bounds first, and returns record.a() of the first box that contains the point.
-			if (this.cards == null)
+			if (this.vk == null)
 				return -1;
-		    foreach (JNSCJ record in this.cards)
+		    foreach (JNSCJ record in this.vk)
 		    {
                 foreach (LayoutItem node in record.avy)
                 {
@@ -782,7 +782,7 @@ namespace Janus.Windows.GridEX
 			// Toggles only when the current state differs from toExpand, so asking for the state a
 			// row already has does nothing. In card layout the current state comes from
 			// JNSDN.a(row).b().
-			if (layoutMode == LayoutMode.Normal)
+			if (viewMode == View.TableView)
 			{
 				if (row.Expanded != toExpand)
 					ToggleRowExpand(row);

@@ -1521,7 +1521,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (k < vk.a())
                     {
-                        Janus.Windows.GridEX.Internal.JNSCJ card = vk.a(k);
+                        Janus.Windows.GridEX.Internal.JNSCJ card = vk[k];
                         if (card.a() == row)
                         {
                             foreach (LayoutItem cell in card.avy)

@@ -806,7 +806,7 @@ namespace Janus.Windows.GridEX
                 // when its right edge fits.
                 for (int cardIndex = vk.a() - 1; cardIndex >= 0; cardIndex--)
                 {
-                    JNSCJ card = vk.a(cardIndex);
+                    JNSCJ card = vk[cardIndex];
                     Rectangle cardBounds = a(card.cly(), true);
                     if (includePartialRows)
                     {

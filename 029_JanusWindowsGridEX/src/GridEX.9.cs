@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
             // style, giving formatStyle2, which every card cell starts from.
             GridEXFormatStyle combinedFormatStyle = headerFormatStyle.Merge(rowElement.GridEXRow.RowStyle);
             GridEXFormatStyle formatStyle2 = combinedFormatStyle.Merge(rowElement.GridEXRow.a());
-            Rectangle rect = this.a(rowElement.cma(), true);
+            Rectangle rect = this.a(rowElement.cly(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
             Brush backBrush = formatStyle2.GetBackBrush(rect);
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX
                     // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
                     // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
                     // drawn, and a zero-height rectangle draws nothing.
-                    Rectangle frameRect = this.a(rowElement.cma(), true);
+                    Rectangle frameRect = this.a(rowElement.cly(), true);
 
                     if (frameRect.Height > 0)
                     {

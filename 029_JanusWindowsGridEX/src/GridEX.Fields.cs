@@ -49,6 +49,9 @@ namespace Janus.Windows.GridEX
 
 		private JNSCW vl;
 
+		// The cards of the card and single-card views.
+		private JNSCH vk;
+
 		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
 		private JNSCW vu;
 		private int yq;
