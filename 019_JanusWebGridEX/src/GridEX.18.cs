@@ -238,10 +238,10 @@ namespace Janus.Web.GridEX {
             if (!string.IsNullOrEmpty(eventArgument)) {
                 if (this.T == true) { return; } //procesado en RaisePostData
                 if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ")) == 0) {
-                    this.l(eventArgument);
+                    this.ProcessGroups(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0) {
-                    this.V();
+                    this.ProcessGroupByBoxHeaderClick();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0) >= 0) {
                     this.t(eventArgument);
@@ -253,13 +253,13 @@ namespace Janus.Web.GridEX {
                     this.v(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) == 0) {
-                    this.j(eventArgument);
+                    this.ProcessColumnHeaderClick(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒶᓘᓟᓎᓍ"), true) == 0) {
-                    this.U();
+                    this.RaiseColumnMoved();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓊᓗᓐᓎᒹᓊᓐᓎᒼᓒᓣᓎ")) == 0) {
-                    this.q(eventArgument);
+                    this.PageSizeChange(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒹᓊᓐᓎ"), 0) == 0) {
                     this.s(eventArgument);
@@ -268,7 +268,7 @@ namespace Janus.Web.GridEX {
                     this.r(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒬᓘᓕᓞᓖᓗᒼᓠᓊᓙᓙᓒᓗᓐ"), 0) >= 0) {
-                    this.W();
+                    this.ProcessExpanding();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓕᓒᓌᓔᒱᓎᓊᓍᓎᓛᒼᓎᓕᓎᓌᓝᓘᓛ"), 0) == 0) {
                     this.k(eventArgument);

@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX
             OnGroupsChanging(e);
             if (!e.Cancel)
             {
-                RecreateGroups(table, group, e.Action, e.Action != GroupChangeAction.Remove ? e.ProposedPosition : oldPos, prevGroupCount);
+                ApplyGroupChange(table, group, e.Action, e.Action != GroupChangeAction.Remove ? e.ProposedPosition : oldPos, prevGroupCount);
             }
             else
             {
@@ -136,19 +136,6 @@ namespace Janus.Web.GridEX
 
         #region Childs
 
-        /// <summary>
-        /// Expands the row of the GridEX identified by the specified key.
-        /// </summary>
-        internal void ExpandRow(string args)
-        {
-            GridEXRow row = ahf.GetRow(args);
-            if (row == null)
-                return;
-            ajn = true;
-            row.Expanded = true;
-            LoadExpandedRow(row, true);
-            ajn = false;
-        }
 
         internal bool OnExpanding(JanusRow r)
         {
@@ -162,30 +149,6 @@ namespace Janus.Web.GridEX
 
         }
 
-        /// <summary>
-        /// Expands the child data for a <see cref="GridEXRow"/> identified by the specified key, or for the current row when no key is given.
-        /// </summary>
-        internal void ExpandChildRow(string args)
-        {
-            GridEXRow row = null;
-            if (string.IsNullOrEmpty(args))
-            {
-                row = GetRow();
-            }
-            else
-            {
-                row = ahf.GetRow(args);
-            }
-
-            if (row == null)
-                return;
-            ajo = true;
-            ajn = true;
-
-            RefreshChildRows(row, false);
-            row.Expanded = true;
-            ajn = false;
-        }
 
         [Description("Occurs before a row is collapsed.")]
         public event RowActionCancelEventHandler CollapsingRow
@@ -208,39 +171,52 @@ namespace Janus.Web.GridEX
                 handler(this, e);
         }
 
-        internal void CollapseRow(string args)
+
+
+        /// <summary>
+        /// Expands the row that a postback argument ("command:row id") names, or the current row when it names none.
+        /// </summary>
+        internal void n(string argument)
         {
-            GridEXRow row = ahf.GetRow(args);
-            if (row == null)
-                return;
-            ajn = true;
-            row.Expanded = false;
-            OnCollapseRow(row);
-            ajn = false;
+            GridEXRow row = argument.Length == 0 ? GetRow() : bap(argument);
+            if (row != null)
+                row.Expanded = true;
         }
 
         /// <summary>
-        /// Collapses the child data for a <see cref="GridEXRow"/> identified by the specified key, or for the current row when the key is empty.
+        /// Expands the row that a postback argument names and makes it the selected, current row.
         /// </summary>
-        internal void CollapseChildRow(string args)
+        internal void m(string argument)
         {
-            GridEXRow row = null;
+            n(argument);
+            w(argument);
+        }
 
-            if (args.Length == 0)
-            {
-                row = GetRow();
-            }
-            else
-            {
-                row = ahf.GetRow(args);
-            }
+        /// <summary>
+        /// Collapses the row that a postback argument ("command:row id") names, or the current row when it names none.
+        /// </summary>
+        internal void p(string argument)
+        {
+            GridEXRow row = argument.Length == 0 ? GetRow() : bap(argument);
+            if (row != null)
+                row.Expanded = false;
+        }
 
-            if (row == null)
-                return;
-            ajn = true;
-            RefreshChildRows(row, false);
-            row.Expanded = false;
-            ajn = false;
+        /// <summary>
+        /// Collapses the row that a postback argument names and makes it the selected, current row.
+        /// </summary>
+        internal void o(string argument)
+        {
+            p(argument);
+            w(argument);
+        }
+
+        /// <summary>
+        /// The row whose client id follows the command in a postback argument ("command:row id").
+        /// </summary>
+        internal GridEXRow bap(string argument)
+        {
+            return ahf.GetRow(argument.Substring(argument.IndexOf(':') + 1));
         }
 
         #endregion
@@ -285,29 +261,6 @@ namespace Janus.Web.GridEX
                 handler(this, e);
         }
 
-        internal void RequestCustomPages()
-        {
-            ajs = null;
-            ajt = null;
-
-            GetCustomPagesEventArgs e = new GetCustomPagesEventArgs();
-            OnGetCustomPages(e);
-
-            if (PageNavigatorSettings.SendFirstRecordPerPage && e.TopPageRecords != null)
-            {
-                ajs = new ArrayList();
-                IList records = e.TopPageRecords;
-                for (int i = 0; i < records.Count; i++)
-                {
-                    ajs.Add(new Janus.Web.GridEX.Data.PageFirstRecord(records[i], RootTable));
-                }
-            }
-            if (PageNavigatorSettings.SendPageLimits && e.PageLimits != null)
-                ajt = e.PageLimits;
-
-            PageNavigatorSettings.InternalSetPageData("RowsCount", e.RowsCount);
-            PageNavigatorSettings.InternalSetPageData("PageCount", e.PageCount);
-        }
 
         [Description("Occurs after the page count had been changed.")]
         public event PageCountChangedEventHandler PageCountChanged
@@ -472,13 +425,29 @@ namespace Janus.Web.GridEX
             }
         }
 
+        /// <summary>
+        /// Shows the page that the page navigator's postback argument ("command:page", the first page 1) names.
+        /// </summary>
+        internal void s(string argument)
+        {
+            RequestPageChange(this.NavigatorPageIndex, Int32.Parse(argument.Substring(argument.IndexOf(':') + 1)));
+        }
+
+        /// <summary>
+        /// Shows the page block that the page navigator's postback argument ("command:block", the first block 1) names.
+        /// </summary>
+        internal void r(string argument)
+        {
+            SetPageBlock(NavigatorPageBlock, Int32.Parse(argument.Substring(argument.IndexOf(':') + 1)));
+        }
+
         internal void PageBlockChange(string trx)
         {
             if (trx.IndexOf("igcommand_blockpgr") < 0)
                 return;
             string[] sBlockChangeParams = trx.Split(':');
             int nPageBlockIndex = Int32.Parse(sBlockChangeParams[1]);
-            SetPageBlock(CurrentPageBlockIndex, nPageBlockIndex);
+            SetPageBlock(NavigatorPageBlock, nPageBlockIndex);
         }
 
         private void SetPageBlock(int currentBlockIndex, int nextBlockIndex)

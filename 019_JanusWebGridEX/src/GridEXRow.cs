@@ -969,9 +969,8 @@ namespace Janus.Web.GridEX
 			}
 			set
 			{
-				// The setter goes through the grid instead of writing the logical row directly.
-				// SetExpanded is the direct path.
-				this.GridEX.a(this.logicalRow, value);
+				// The setter goes through the grid's SetExpanded instead of writing the logical row directly.
+				this.GridEX.SetExpanded(this.logicalRow, value);
 			}
 		}
 
