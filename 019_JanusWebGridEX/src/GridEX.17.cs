@@ -325,7 +325,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("VisualStyle", this.VisualStyle);
 			}
-			if (this.BuiltInTexts.IsModified())
+			if (this.BuiltInTexts.IsValueSetted())
 			{
 				writer.AddValue("BuiltInTexts", this.afp);
 			}

@@ -906,10 +906,10 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (BuiltInTexts.a())
+                if (BuiltInTexts.IsValueSetted())
                 {
                     GridEXStoredBuiltInTextCollection items = new GridEXStoredBuiltInTextCollection();
-                    BuiltInTexts.a(items);
+                    BuiltInTexts.SaveCustomizedText(items);
                     if (items.Count == 0)
                     {
                         return null;
