@@ -64,15 +64,15 @@ namespace Janus.Web.GridEX
 			get { return this.RootTable.ColumnSetRowCount; }
 		}
 
-		private Janus.Web.GridEX.Internal.ConditionalStyleList conditionalStyles;
+		private Janus.Web.GridEX.Internal.StyleClassList conditionalStyles;
 
-		internal Janus.Web.GridEX.Internal.ConditionalStyleList ConditionalStyles
+		internal Janus.Web.GridEX.Internal.StyleClassList ConditionalStyles
 		{
 			get
 			{
 				if (this.conditionalStyles == null)
 				{
-					this.conditionalStyles = new Janus.Web.GridEX.Internal.ConditionalStyleList();
+					this.conditionalStyles = new Janus.Web.GridEX.Internal.StyleClassList();
 				}
 				return this.conditionalStyles;
 			}
@@ -97,6 +97,41 @@ namespace Janus.Web.GridEX
 		internal bool WantsStandardAppearance()
 		{
 			return this.VisualStyle == VisualStyle.Standard;
+		}
+
+		/// <summary>
+		/// A visible column of one of the grid's tables wraps its text, so the cells nest their content in a
+		/// wrapping block and no cell cuts its text with an ellipsis.
+		/// </summary>
+		internal bool WantsColumnWordWrap()
+		{
+			foreach (GridEXTable table in this.Tables)
+			{
+				foreach (GridEXColumn column in table.Columns)
+				{
+					if (column.Visible && column.WordWrap)
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The name the grid's element carries in the page and by which its client script finds it.
+		/// </summary>
+		internal string Name
+		{
+			get { return this.ClientID; }
+		}
+
+		/// <summary>
+		/// The helper of the grid's colour scheme (ResourceManager).
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSAL Utilities
+		{
+			get { return this.ResourceManager(); }
 		}
 	}
 }

@@ -1176,6 +1176,23 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Makes the row at position current (-3 for none). The edit of the row being left is
+        /// committed first; false when it cannot be committed or no row stands at the position.
+        /// </summary>
+        private bool w(int position)
+        {
+            if (xq != null && xq.Position == position)
+                return true;
+            if (!UpdateData())
+                return false;
+            GridEXRow row = position == -3 ? null : GetRow(position);
+            if (row == null && position != -3)
+                return false;
+            ChangeCurrentRow(row, xq == null || position >= xq.Position);
+            return xq == row;
+        }
+
+        /// <summary>
         /// Does nothing when row is already in xq. The outgoing row gets CancelEdit when its a()
         /// holds and xr is false; this runs before xq is replaced so it applies to the old row. A
         /// NewRecord row gets h() before it becomes current. ui takes the DataRow of a record, and
@@ -1284,7 +1301,7 @@ namespace Janus.Windows.GridEX
             // A column from a table other than the current row's is not stored; only its Position
             // is passed to Col, which picks the column at that position in the current table.
             // Otherwise CurrentCellChanging may cancel the change (it is not raised while afh is
-            // set), and aE() must return true before xs changes.
+            // set), and tryEndEdit() must return true before xs changes.
             set
             {
                 if (value != this.xs)
@@ -1300,7 +1317,7 @@ namespace Janus.Windows.GridEX
                         OnCurrentCellChanging(ce);
                     if (ce.Cancel)
                         return;
-                    if (!aE())
+                    if (!tryEndEdit())
                         return;
                     this.xs = value;
 
