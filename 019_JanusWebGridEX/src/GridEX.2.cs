@@ -577,22 +577,22 @@ namespace Janus.Web.GridEX {
 			get { return this._layout; }
 			set {
 				if (!ReferenceEquals(this._layout, value)) {
-					if (!this.agw && this.bdc()) {
+					if (!this.isCurrentLayoutLoadedByCode && this.IsCurrentLayoutChangingCanceled()) {
 						return;
 					}
 					if (this._layout != null) {
-						this._layout.a((GridEX)null);
-						this._layout.qd = false;
+						this._layout.SetGrid(null);
+						this._layout.dirtyLayout = false;
 					}
 					this.aet = true;
 					this._layout = value;
 					if (this._layout != null) {
-						this._layout.a(this);
+						this._layout.SetGrid(this);
 					}
-					this.bai();
-					this.CurrentLayoutKey = this._layout != null ? this._layout.a() : null;
+					this.ClearAndReloadLayouts();
+					this.CurrentLayoutKey = this._layout != null ? this._layout.Key : null;
 					this.aet = false;
-					this.azq();
+					this.LoadFromCurrentLayout();
 				}
 			}
 		}

@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX {
         public void CheckAllRecords() {
             if((object)this.aeq.RootRow != null) {
                 Janus.Data.CheckedBehavior cb = this.aeq.CheckedBehavior;
-                this.aeq.CheckedBehavior = Janus.Data.CheckedBehavior.DoNotApplyCheckedBehavior;
+                this.aeq.CheckedBehavior = Janus.Data.CheckedBehavior.CheckIndividualRows;
                 ((Janus.Data.JanusRow)this.aeq.RootRow).IsChecked = true;
                 this.aeq.CheckedBehavior = cb;
             }

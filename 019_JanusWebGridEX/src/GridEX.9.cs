@@ -734,7 +734,7 @@ namespace Janus.Web.GridEX
 					{
 						GridEXTable gridEXTable = new GridEXTable();
 						gridEXTable.IsMainTable = true;
-						gridEXTable.SetGrid(this);
+						gridEXTable.SetGridEX(this);
 						if (this.IsTrackingViewState)
 						{
 							((IStateManager)gridEXTable).TrackViewState();
@@ -782,7 +782,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this._layoutsCollection != null)
 			{
-				GridEXLayout _layout = this._layoutsCollection.GetLayoutByKey(this.CurrentLayoutKey);
+				GridEXLayout _layout = this._layoutsCollection.Contains(this.CurrentLayoutKey) ? this._layoutsCollection[this.CurrentLayoutKey] : null;
 				if (_layout != null)
 				{
 					this.isCurrentLayoutLoadedByCode = true;

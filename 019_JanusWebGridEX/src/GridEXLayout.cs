@@ -803,6 +803,38 @@ namespace Janus.Web.GridEX
             }
         }
 
+        /// <summary>
+        /// Whether the layout stands in no layouts collection, as one that GetLayout returns or code creates.
+        /// </summary>
+        internal bool IsNotSaved
+        {
+            get
+            {
+                return this.parentCollection == null;
+            }
+        }
+
+        /// <summary>
+        /// Ends the parsing of a layout written in the page: its layout string is decoded and its CurrentLayout
+        /// setting makes it the current layout.
+        /// </summary>
+        internal void EndParse()
+        {
+            this.DecodeLayoutString();
+            if (this.useIsCurrentLayout)
+            {
+                this.isCurrentLayout = true;
+            }
+        }
+
+        /// <summary>
+        /// Marks every value of the layout's state as changed, so that all of it is saved once tracking starts.
+        /// </summary>
+        internal void OnChanging()
+        {
+            JNSAW.a(this.ViewState);
+        }
+
         internal void DecodeLayoutString()
         {
             this.LayoutString = System.Web.HttpUtility.HtmlDecode(this.LayoutString);

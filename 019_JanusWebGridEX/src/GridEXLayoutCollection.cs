@@ -301,7 +301,7 @@ namespace Janus.Web.GridEX
 		{
 			GridEXLayout layout = (GridEXLayout)value;
 			layout.LayoutCollection = this;
-            layout.InitLayout();
+            layout.CreateIncrementalLayout();
 			// If the collection is tracking, a layout that was not yet tracking first gets
 			// OnChanging, then starts tracking.
 			if ( this.m_isTrackingViewState )

@@ -103,10 +103,10 @@ namespace Janus.Web.GridEX
 			{
 				changed = true;
 				if (RootTable != null)
-					RootTable.Owner = null;
+					RootTable.SetGridEX(null);
 				aeq.RootTable = val;
 				if (val != null)
-					val.Owner = this;
+					val.SetGridEX(this);
 			}
 			OnRootTableChanged(changed);
 		}
