@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("RowStateMode", this.RowStateMode);
 			}
-			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty())
+			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty)
 			{
 				writer.AddValue("SelectedFormatStyle", this._selectedStyle);
 			}

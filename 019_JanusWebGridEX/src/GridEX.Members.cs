@@ -129,7 +129,7 @@ namespace Janus.Web.GridEX
 		private bool aig;
 		private bool ahg;
 		private bool? aef;
-		private bool? aeg;
+		internal bool? aeg;
 		private bool adv;
 		private bool agv;
 		// The addresses of the grid's images, worked out on first use.

@@ -1555,7 +1555,7 @@ namespace Janus.Web.GridEX
 		private GridEXColumn GetColumnFromString(string str2) {
 			string str4 = str2;
 			string[] textArray = str4.Split(new char[] { ',' });
-			GridEXTable table = this.Tables.GetTableByKey(textArray[0]);
+			GridEXTable table = this.Tables.GetTable(textArray[0]);
 			return table.Columns[int.Parse(textArray[1])];
 		}
 	}
