@@ -607,19 +607,6 @@ namespace Janus.Web.GridEX
         }
         #region Callback Methods
 
-        internal string bdf(string argument)
-        {
-            return this.b(argument, true);
-        }
-        internal string bdl()
-        {
-            this.bda();
-            StringBuilder sb = new StringBuilder();
-            StringWriter sw = new StringWriter(sb);
-            HtmlTextWriter hw = new HtmlTextWriter(sw);
-            this.RenderControl(hw);
-            return sb.ToString();
-        }
         #endregion
         private void a(XmlDocument document)
         {

@@ -242,5 +242,10 @@ namespace Janus.Web.GridEX
 			// kv is cleared on every call, so it affects only a single header write.
 			kv = false;
 		}
+
+        internal string GetImageUri(object cellValue, GridEXRow row)
+        {
+            return this.GetImageUri(cellValue, row, true);
+        }
 	}
 }

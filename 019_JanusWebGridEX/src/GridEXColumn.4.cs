@@ -844,10 +844,6 @@ namespace Janus.Web.GridEX
             return JNSBQ.ConvertToString(val);
 		}
 
-        internal string GetImageUri(object cellValue, GridEXRow row)
-        {
-            return this.GetImageUri(cellValue, row, true);
-        }
 
 
         /// <summary>

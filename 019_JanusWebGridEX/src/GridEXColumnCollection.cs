@@ -41,15 +41,6 @@ namespace Janus.Web.GridEX
 		{
 		}
 
-		internal void ResetCache()
-		{
-			for (int i = 0; i < List.Count; i++)
-			{
-				GridEXColumn column = (GridEXColumn)List[i];
-				column.ResetCache();
-				column = null;
-			}
-		}
 
 		/// <summary>
 		/// The GridEXTable object owner of this collection.

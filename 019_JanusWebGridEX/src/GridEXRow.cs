@@ -303,34 +303,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		/// <summary>
-		/// Releases what the row holds: owned styles are disposed and every cached object is set to
-		/// null. Cells and RowStyle rebuild empty objects on their next read, and every view-state
-		/// value (selection, captions, preview text) is lost.
-		/// </summary>
-		internal void ReleaseResources()
-		{
-			this.properties = null;
-			this.dataRow = null;
-			if (this.conditionStyle != null)
-			{
-				this.conditionStyle.Dispose();
-			}
-			this.conditionStyle = null;
-			if (this.rowStyle != null)
-			{
-				this.rowStyle.Dispose();
-			}
-			this.rowStyle = null;
-			this.styleClass = null;
-			this.selectedStyleClass = null;
-			if (this.cells != null)
-			{
-				this.cells.a();
-			}
-			this.cells = null;
-			this.viewState = null;
-		}
 
 		internal bool IsAlternate
 		{
@@ -2928,83 +2900,6 @@ namespace Janus.Web.GridEX
 			return this;
 		}
 
-		internal JanusRow GetLastGroupRow()
-		{
-			// Only group headers have a last group row; any other type throws
-			// InvalidOperationException. The result is cached after the first call and may stay
-			// null when no candidate is found.
-			if (this.RowType != RowType.GroupHeader)
-			{
-				throw new InvalidOperationException();
-			}
-
-			if (this.lastGroupRow == null)
-			{
-				bool found = false;
-				JanusRow lastGroupFooter = null;
-				JanusRow[] groupRows = this.GridEX.bbv(this.Group);
-				// Takes the first row returned by GridEX.bbv for this group whose position lies
-				// past this header. Example: a header at 7 and group rows at 3, 12 and 20 pick 12.
-				for (int i = 0; i < groupRows.Length && !found; i++)
-				{
-					lastGroupFooter = groupRows[i];
-					if (JNSBV.GetRowPosition(lastGroupFooter) > this.Position)
-					{
-						found = true;
-					}
-				}
-				if (found)
-				{
-					if (!this.GridEX.y())
-					{
-						// Without GridEX.y(), the row just before the found one is used when both
-						// share this header's parent; otherwise FindLastRowInGroup searches
-						// backward from it. With y(), the last descendant among GridEX.azp() is
-						// used.
-						if (lastGroupFooter.ParentRow == this.logicalRow.ParentRow)
-						{
-							this.lastGroupRow = this.GridEX.baq(JNSBV.GetRowPosition(lastGroupFooter) - 1);
-						}
-						else
-						{
-							this.lastGroupRow = this.FindLastRowInGroup(JNSBV.GetRowPosition(lastGroupFooter), JNSBV.GetRowPosition(this.logicalRow));
-						}
-					}
-					else
-					{
-						JanusRow[] rows = GetDescendantsInRows(this.logicalRow, this.GridEX.azp());
-						if (rows.Length > 0)
-						{
-							this.lastGroupRow = rows[rows.Length - 1];
-						}
-					}
-				}
-				else
-				{
-					// Estimate the last row of the group
-					if (!this.GridEX.y())
-					{
-						// Here no later group row exists; JNSQ.a runs on all displayed rows under
-						// the header before the last one is taken.
-						JanusRow[] rows = GetAllDisplayedRows(this.logicalRow);
-						if (rows.Length > 0)
-						{
-							JNSQ.a(rows);
-							this.lastGroupRow = rows[rows.Length - 1];
-						}
-					}
-					else
-					{
-						JanusRow[] rows = GetDescendantsInRows(this.logicalRow, this.GridEX.azp());
-						if (rows.Length > 0)
-						{
-							this.lastGroupRow = rows[rows.Length - 1];
-						}
-					}
-				}
-			}
-			return this.lastGroupRow;
-		}
 
 		internal object GetFieldValue(string r)
 		{
@@ -3307,49 +3202,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal void LoadCellsState(object obj)
-		{
-			// Expects the array built by SaveCellsState, one entry per cell in the same order.
-			// Null leaves the cells untouched. The loop bound goes through Cells, which creates
-			// the collection before each cell takes its entry through avb.
-			if (obj == null)
-			{
-				return;
-			}
-			object[] val = (object[])obj;
-			for (int i = 0; i < this.Cells.Count; i++)
-			{
-				GridEXCell gridexcell = this.cells[i];
-				gridexcell.avb(val[i]);
-			}
-		}
 
-		internal object SaveCellsState()
-		{
-			// Returns null when no cells exist or when every cell gives null from auv, so rows
-			// without per-cell state store nothing. Otherwise the array lines up with the cell
-			// indexes and keeps the null entries.
-			if (this.cells == null)
-			{
-				return null;
-			}
-			bool hasCutomValue = false;
-			object[] allValues = new object[this.cells.Count];
-			for (int i = 0; i < this.cells.Count; i++)
-			{
-				GridEXCell gridexcell = this.cells[i];
-				allValues[i] = gridexcell.auv();
-				if (allValues[i] != null)
-				{
-					hasCutomValue = true;
-				}
-			}
-			if (hasCutomValue)
-			{
-				return allValues;
-			}
-			return null;
-		}
 
 		void JNSS.RegenerateStyleClass()
 		{

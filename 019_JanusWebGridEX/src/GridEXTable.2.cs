@@ -572,17 +572,6 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal Janus.Web.GridEX.GridLines GetGridLines()
-        {
-            Janus.Web.GridEX.GridLines result = GridLines;
-            if (result == Janus.Web.GridEX.GridLines.Default)
-            {
-                if (ParentTable != null)
-                    return ParentTable.GetGridLines();
-                return az.GridLines;
-            }
-            return result;
-        }
 
         /// <summary>
         /// Gets the GridEXFormatStyle used to draw the caption of the table in the 'Group By Box'.
@@ -821,18 +810,6 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal GroupMode GetGroupMode()
-        {
-            GroupMode result = GroupMode;
-            if (result == GroupMode.Default)
-            {
-                if (ParentTable != null)
-                    return ParentTable.GetGroupMode();
-
-                return az.GroupMode;
-            }
-            return result;
-        }
 
         /// <summary>
         /// Gets the GridEXFormatStyle object used to draw group header rows that belong to the table.

@@ -288,42 +288,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		/// <summary>
-		/// Gets the color used to draw the grid lines of the table, taken from the visual style,
-		/// the parent table or the control when not set.
-		/// </summary>
-        [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Color GetInheritedGridLineColor()
-		{
-			if (GridEX.HasDownLevelVisualStyle || GridEX.HasVisualStyleVersion)
-			{
-				if (!GridEX.IsCustom)
-				{
-					Color clr = Color.Empty;
-					if (GridEX.VisualStyle == VisualStyle.Office2003Blue)
-						clr = ColorTranslator.FromHtml("b8cce4"); // office 2003 blue skin
-					else if (GridEX.VisualStyle == VisualStyle.Office2003Olive)
-						clr = ColorTranslator.FromHtml("ccc1a5");// office 2003 olive skin
-					else if (GridEX.VisualStyle == VisualStyle.Office2003Silver)
-						clr = ColorTranslator.FromHtml("cdd0d9");// office 2003 silver skin
-
-					if (!clr.IsEmpty)
-						return clr;
-				}
-			}
-
-
-			Color style = GridLineColor;
-			if (style.IsEmpty )
-			{
-				if (ParentTable != null)
-					return ParentTable.GetInheritedGridLineColor();
-				else
-					return az.GridLineColor;
-			}
-			else
-				return style;
-		}
 
 
 		/// <summary>
@@ -716,27 +680,6 @@ namespace Janus.Web.GridEX
 		}
 
 
-		/// <summary>
-		/// Gets the format style used to draw new rows of the table, merged with the ones of the parent tables.
-		/// </summary>
-        [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal GridEXFormatStyle GetInheritedNewRowFormatStyle()
-		{
-			if (ParentTable == null) 
-            {
-				// I should clone the new row format style of the GridEX with the fonts of the control.
-				GridEXFormatStyle formatStyle = new GridEXFormatStyle (this.GridEX, this.GridEX.NewRowFormatStyle);
-				formatStyle.b(this.GridEX.ControlStyle);
-				return formatStyle;
-			} 
-            else 
-            {
-				GridEXFormatStyle tableFormatStyle = new GridEXFormatStyle(this.GridEX, ParentTable.GetInheritedNewRowFormatStyle());
-				tableFormatStyle.MergeWith(NewRowFormatStyle);
-
-				return tableFormatStyle;
-			}
-		}
 
 
 
