@@ -1947,6 +1947,17 @@ namespace Janus.Web.GridEX
             }
         }
 
+        // Takes the grid control's own font and text colour where this style sets none; the control's size,
+        // borders and background belong to the grid's frame, not to its rows.
+        internal void MergeControlStyle(System.Web.UI.WebControls.Style controlStyle)
+        {
+            if (controlStyle == null)
+                return;
+            this.Font.MergeWith(controlStyle.Font);
+            if (this.ForeColor.IsEmpty)
+                this.ForeColor = controlStyle.ForeColor;
+        }
+
         // The name of the owner's style this style sets, given by the tag it was parsed from.
         internal string StyleName
         {
