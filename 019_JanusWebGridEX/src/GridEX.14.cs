@@ -757,7 +757,7 @@ namespace Janus.Web.GridEX
 		/// <param name="info">Layout information.</param>
 		void	IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
 		{
-			 Deserialize(info, default(LayoutPersistenceMode));
+			 LoadFromStream(info, default(LayoutPersistenceMode));
 		}
 		#endregion
 

@@ -770,6 +770,22 @@ namespace Janus.Web.GridEX
 			return layout;
 		}
 
+		/// <summary>
+		/// Loads into the grid a layout saved to a stream in Xml format (by SaveLayoutFile or GridEXLayout.Save).
+		/// </summary>
+		public void LoadLayoutFile(System.IO.Stream stream)
+		{
+			LoadLayout(GridEXLayout.FromStream(stream));
+		}
+
+		/// <summary>
+		/// Saves the grid's current layout to a stream in Xml format.
+		/// </summary>
+		public void SaveLayoutFile(System.IO.Stream stream)
+		{
+			GetLayout().Save(stream);
+		}
+
 		private void ClearAndReloadLayouts()
 		{
             if (RootTable != null)

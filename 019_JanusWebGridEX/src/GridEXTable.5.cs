@@ -70,6 +70,8 @@ namespace Janus.Web.GridEX
 
         #region Public Properties
 
+        private bool isMainTable;
+
         [
         Browsable(false),
         EditorBrowsable(EditorBrowsableState.Never),
