@@ -845,6 +845,37 @@ namespace Janus.Web.GridEX
             RefreshAfterLayoutLoad();
         }
 
+        // Binds the grid to the data source and member a layout names; with onlyGiven, a source or member that the
+        // layout leaves unset keeps the grid's own.
+        private void SetDataSourceFromLayout(object dataSource, string dataMember, bool onlyGiven)
+        {
+            if (dataSource != null || !onlyGiven)
+            {
+                this.DataSource = dataSource;
+            }
+            if (!string.IsNullOrEmpty(dataMember) || !onlyGiven)
+            {
+                this.DataMember = dataMember;
+            }
+        }
+
+        // A loaded layout changes the tables, columns, groups and sorts the rows are built from, so the grid binds
+        // its rows again before it renders.
+        private void RefreshAfterLayoutLoad()
+        {
+            this.RequiresDataBinding = true;
+        }
+
+        // The grid's rows, each made once for its data row, which a new layout makes again.
+        internal JNSCO GetActiveRows()
+        {
+            if (this.ahc == null)
+            {
+                this.ahc = new JNSCO(this);
+            }
+            return this.ahc;
+        }
+
         private bool IsCurrentLayoutKeyPending
         {
             get
