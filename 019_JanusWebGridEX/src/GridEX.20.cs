@@ -189,7 +189,7 @@ namespace Janus.Web.GridEX {
                 throw new InvalidOperationException(global::a.asl("ᓒᓗᓟᓊᓕᓒᓍᒉᓎᓟᓎᓗᓝᒉᓍᓊᓝᓊ"));
             }
             GridEXTable table = Tables.GetTable(parts[0]);
-            GridEXColumn column = table.Columns.a(parts[1]);
+            GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
             }
@@ -229,7 +229,7 @@ namespace Janus.Web.GridEX {
             ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aiv];
             if (handler != null) {
                 GridEXTable table = Tables.GetTable(parts[0]);
-                GridEXColumn column = table.Columns.a(parts[1]);
+                GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
                 ColumnActionEventArgs args = new ColumnActionEventArgs(column);
                 handler(this, args);
                 if (column.HasValueList && column.ValueList != null) {
@@ -544,7 +544,7 @@ namespace Janus.Web.GridEX {
                 throw new ArgumentException(global::a.asl("ᒮᓟᓎᓗᓝᒭᓊᓝᓊᒉᓒᓜᒉᓖᓊᓕᓏᓘᓛᓖᓎᓍ"));
             }
             GridEXTable table = Tables.GetTable(parts[0]);
-            GridEXColumn column = table.Columns.a(parts[1]);
+            GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
             OnColumnHeaderClick(new ColumnActionEventArgs(column));
             azx();
             if (AutomaticSort) {
@@ -593,7 +593,7 @@ namespace Janus.Web.GridEX {
                 DataBind();
             }
             GridEXTable table = Tables.GetTable(parts[0]);
-            GridEXColumn column = table.Columns.a(parts[1]);
+            GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
             ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aje];
             if (handler != null) {
                 handler(this, new ColumnActionEventArgs(column));

@@ -859,9 +859,14 @@ namespace Janus.Web.GridEX
             }
         }
 
-        // A loaded layout changes the tables, columns, groups and sorts the rows are built from, so the grid binds
-        // its rows again before it renders.
+        // A loaded layout changes the tables, columns, groups and sorts the rows are built from.
         private void RefreshAfterLayoutLoad()
+        {
+            this.azx();
+        }
+
+        // After a change to the tables, groups or sorts the grid binds its rows again before it renders.
+        internal void azx()
         {
             this.RequiresDataBinding = true;
         }
