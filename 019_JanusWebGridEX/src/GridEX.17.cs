@@ -397,7 +397,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("GroupExpanded", 0) == 0)
 				{
-					this.ProcessGroupExpandedCallback(eventArgument);
+					this.n(eventArgument);
 					callbackName = "GroupExpanded";
 					renderResult = true;
 				}
@@ -409,7 +409,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("PageSelectedIndexChanged", 0) == 0)
 				{
-					this.ProcessPageSelectedIndexChanged(eventArgument);
+					this.s(eventArgument);
 					callbackName = "PageSelectedIndexChanged";
 					renderResult = true;
 				}
@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("SelectionChanged", 0) == 0)
 				{
-					this.ProcessSelectionChangedCallback(eventArgument);
+					this.w(eventArgument);
 					callbackName = "SelectionChanged";
 					renderResult = true;
 				}
