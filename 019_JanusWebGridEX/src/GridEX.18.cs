@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX {
             if (E()) {
                 this.bah();
             }
-            if (this.b()) {
+            if (!this.DownLevel) {
                 this.adw = values[this.ClientID + "eventparameter"];
                 this.adx = values[this.ClientID + "IsSimple"];
                 if (!string.IsNullOrEmpty(this.adx)) {
@@ -48,7 +48,7 @@ namespace Janus.Web.GridEX {
                     this.CurrentColumn = this.bal(value);
                 }
             }
-            if (!this.b()) {
+            if (this.DownLevel) {
                 string sKey = string.Format("{0}-ClientTableId@", this.ClientID);
                 string sKey2 = string.Format("{0}-ClientRowId@", this.ClientID);
                 foreach (string sValue in values) {
@@ -64,10 +64,10 @@ namespace Janus.Web.GridEX {
                     }
                 }
             }
-            if (this.b() && this.ColumnAutoResize == true) {
+            if (!this.DownLevel && this.ColumnAutoResize == true) {
                 this.ach = string.IsNullOrEmpty(values.Get(this.ClientID + "ReszieableIndex")) ? -1 : int.Parse(values.Get(this.ClientID + "ReszieableIndex"));
             }
-            if (this.b()) {
+            if (!this.DownLevel) {
                 this.aci = string.IsNullOrEmpty(values.Get(this.ClientID + "FroozenDividerIndex")) ? -1 : int.Parse(values.Get(this.ClientID + "FroozenDividerIndex"));
             }
             ArrayList rootTableWithRows = null;

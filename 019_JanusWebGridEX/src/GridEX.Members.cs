@@ -145,6 +145,7 @@ namespace Janus.Web.GridEX
 		private bool aet;
 		private bool aht;
 		private int aci = -1;
+		private int ach = -1;
 		internal System.Collections.ArrayList _columnsCollection;
 		// State of the layout loading (GridEX.9.cs).
 		private GridEXLayout previousLayout;
