@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				foreach (GridEXSortKey sk in InnerList)
+				foreach (GridEXSortKey sk in this)
 					if (sk.Column == column)
 						return sk;
 				return null;
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				foreach (GridEXSortKey sk in this.InnerList) 
+				foreach (GridEXSortKey sk in this) 
 					if (sk.Column != null && string.Compare(sk.Column.Key, key, true) == 0)
 						return sk;
 				return null;
@@ -219,15 +219,15 @@ namespace Janus.Web.GridEX
 		}
 		internal void setTable() 
 		{
-			foreach (GridEXSortKey colSk in this.InnerList)
-				colSk.setTable();
+			foreach (GridEXSortKey colSk in this)
+				colSk.SetColumnByIndex();
 		}
 		object System.Web.UI.IStateManager.SaveViewState()
 		{
 			if (this.clearChanges)
 			{
 				ArrayList vsList = new ArrayList();
-				foreach(GridEXSortKey item in InnerList)
+				foreach(GridEXSortKey item in this)
 					vsList.Add((item as IStateManager).SaveViewState());
 				for (int i = 0; i < vsList.Count; ++i)
 					if (vsList[i] != null)
@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
 		void System.Web.UI.IStateManager.TrackViewState()
 		{
 			this.tracking = true;
-			foreach (GridEXSortKey sk in this.InnerList)
+			foreach (GridEXSortKey sk in this)
 			{
 				((IStateManager) sk).TrackViewState();
 			}
@@ -285,7 +285,7 @@ namespace Janus.Web.GridEX
 		protected override void OnClearComplete()
 		{
 			base.OnClearComplete();
-			_GetGridEX().UpdateSort();
+			_GetGridEX().azx();
 			if (tracking)
 				this.clearChanges = true;
 		}
@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX
 			if (this.tracking)
 			{
 				if (!(sk as IStateManager).IsTrackingViewState)
-					sk.setTable();
+					sk.SetColumnByIndex();
 				(sk as IStateManager).TrackViewState();
 			}
 
