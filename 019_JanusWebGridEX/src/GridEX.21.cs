@@ -478,7 +478,7 @@ namespace Janus.Web.GridEX
                 return;
             string[] sBlockChangeParams = trx.Split(':');
             int nPageBlockIndex = Int32.Parse(sBlockChangeParams[1]);
-            SetPageBlock(CurrentPageBlockIndex, nPageBlockIndex);
+            SetPageBlock(NavigatorPageBlock, nPageBlockIndex);
         }
 
         private void SetPageBlock(int currentBlockIndex, int nextBlockIndex)

@@ -42,6 +42,11 @@ namespace Janus.Web.GridEX
 
         internal ITemplate pageNavigatorTemplate;
 
+        // The keys under which the grid stores the current page and page block (GridEX.NavigatorPageIndex and
+        // NavigatorPageBlock).
+        private static readonly string CurrentPageIndexKey = global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ");
+        private static readonly string CurrentPageBlockKey = global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ");
+
         #endregion
 
         /// <summary>
@@ -80,7 +85,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object val = ViewState["CurrentPageBlock"];
+                object val = ViewState[CurrentPageBlockKey];
 
                 if (val != null)
                     return (int)val;
@@ -98,7 +103,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object val = ViewState["CurrentPageIndex"];
+                object val = ViewState[CurrentPageIndexKey];
 
                 if (val != null)
                     return (int)val;
@@ -894,8 +899,8 @@ namespace Janus.Web.GridEX
 
         internal void ClearPageData()
         {
-            this.ViewState["CurrentPageBlock"] = null;
-            this.ViewState["CurrentPageIndex"] = null;
+            this.ViewState[CurrentPageBlockKey] = null;
+            this.ViewState[CurrentPageIndexKey] = null;
 
             this.ViewState["PageCount"] = null;
             this.ViewState["RowsCount"] = null;
@@ -919,7 +924,7 @@ namespace Janus.Web.GridEX
 
         internal void InternalSetPageData(string name, object value)
         {
-            if (name == "CurrentPageIndex")
+            if (name == CurrentPageIndexKey)
             {
                 if (this.ViewState[name] != null)
                 {
