@@ -302,15 +302,17 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Writes the root table's control, which renders the rows, then the grid's child controls (the page
-		/// navigator templates and the drop-downs).
+		/// Writes the root table's control, which renders the rows, between the top and bottom page navigators
+		/// when the grid pages, then the grid's child controls (the page navigator templates and the drop-downs).
 		/// </summary>
 		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
 		{
+			this.PageNavigatorSettings.RenderNavigator(writer, true);
 			if (this.RootTable != null)
 			{
 				this.RootTable.GetJNSAI().RenderControl(writer);
 			}
+			this.PageNavigatorSettings.RenderNavigator(writer, false);
 			base.RenderContents(writer);
 		}
 

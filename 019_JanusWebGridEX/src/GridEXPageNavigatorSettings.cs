@@ -1066,6 +1066,17 @@ namespace Janus.Web.GridEX
             writer.RenderEndTag();
         }
 
+        /// <summary>
+        /// Writes the top or the bottom page navigator, when the grid pages and shows that navigator.
+        /// </summary>
+        internal void RenderNavigator(HtmlTextWriter writer, bool top)
+        {
+            if (!this._gridEX.y() || (top ? !this.HasTopNavigator() : !this.HasBottomNavigator()))
+                return;
+            this.configuredValue = top ? 1 : 2;
+            this.Render(writer);
+        }
+
         internal void Render(HtmlTextWriter writer)
         {
             if (this._gridEX._pageNavigatorTemplate != null)
