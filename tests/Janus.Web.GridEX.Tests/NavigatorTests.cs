@@ -1,0 +1,63 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Web;
+using Janus.Web.UI.Tests;
+using Xunit;
+
+namespace Janus.Web.GridEX.Tests
+{
+	// The grid page's page navigator (GridEX/Grid.aspx with two rows in a page): its links post back as a
+	// script-less browser follows them, and the grid shows the page they name.
+	[Collection("Site")]
+	public class NavigatorTests
+	{
+		SiteFixture site;
+
+		public NavigatorTests(SiteFixture site)
+		{
+			this.site = site;
+		}
+
+		string PagedInTwos()
+		{
+			string html = site.Get("GridEX/Grid.aspx");
+			return site.Post("GridEX/Grid.aspx", html, "PageSize", "2", "Apply", "Apply");
+		}
+
+		// Follows the navigator link with the given tooltip: posts the grid's __doPostBack argument in its href.
+		string Follow(string html, string toolTip)
+		{
+			Match link = Regex.Match(html, "<a\\b[^>]*\\btitle=\"" + toolTip + "\"[^>]*>");
+			Assert.True(link.Success, "no link " + toolTip);
+			string href = HttpUtility.HtmlDecode(Regex.Match(link.Value, "href=\"([^\"]*)\"").Groups[1].Value);
+			Match call = Regex.Match(Uri.UnescapeDataString(href), "__doPostBack\\('([^']*)','([^']*)'\\)");
+			Assert.True(call.Success, href);
+			return site.Post("GridEX/Grid.aspx", html, "__EVENTTARGET", call.Groups[1].Value, "__EVENTARGUMENT", call.Groups[2].Value);
+		}
+
+		[Fact]
+		public void NextPageLinkShowsTheSecondPage()
+		{
+			string html = Follow(PagedInTwos(), "Show Next Page");
+			Assert.Contains(">Lamp<", html);
+			Assert.DoesNotContain(">Chair<", html);
+		}
+
+		[Fact]
+		public void PreviousPageLinkShowsOnlyFromTheSecondPage()
+		{
+			string first = PagedInTwos();
+			Assert.DoesNotContain("title=\"Show Previous Page\"", first);
+			string back = Follow(Follow(first, "Show Next Page"), "Show Previous Page");
+			Assert.Contains(">Chair<", back);
+			Assert.DoesNotContain(">Lamp<", back);
+		}
+
+		[Fact]
+		public void ItemCountPanelShowsTheRowsOfThePage()
+		{
+			string html = Follow(PagedInTwos(), "Show Next Page");
+			Assert.Matches("3&nbsp;-&nbsp;4</span>&nbsp;of&nbsp;<span[^>]*>6<", html);
+		}
+	}
+}
