@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				foreach (GridEXSortKey sk in InnerList)
+				foreach (GridEXSortKey sk in List)
 					if (sk.Column == column)
 						return sk;
 				return null;
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				foreach (GridEXSortKey sk in this.InnerList) 
+				foreach (GridEXSortKey sk in this.List) 
 					if (sk.Column != null && string.Compare(sk.Column.Key, key, true) == 0)
 						return sk;
 				return null;
@@ -219,15 +219,15 @@ namespace Janus.Web.GridEX
 		}
 		internal void setTable() 
 		{
-			foreach (GridEXSortKey colSk in this.InnerList)
-				colSk.setTable();
+			foreach (GridEXSortKey colSk in this.List)
+				colSk.SetColumnByIndex();
 		}
 		object System.Web.UI.IStateManager.SaveViewState()
 		{
 			if (this.clearChanges)
 			{
 				ArrayList vsList = new ArrayList();
-				foreach(GridEXSortKey item in InnerList)
+				foreach(GridEXSortKey item in List)
 					vsList.Add((item as IStateManager).SaveViewState());
 				for (int i = 0; i < vsList.Count; ++i)
 					if (vsList[i] != null)
@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
 		void System.Web.UI.IStateManager.TrackViewState()
 		{
 			this.tracking = true;
-			foreach (GridEXSortKey sk in this.InnerList)
+			foreach (GridEXSortKey sk in this.List)
 			{
 				((IStateManager) sk).TrackViewState();
 			}
@@ -267,25 +267,10 @@ namespace Janus.Web.GridEX
 
 		#region overrides
 
-		protected override bool OnClear()
-		{
-			bool cleared = base.OnClear();
-			if (cleared)
-			{
-				// remove sorting from columns
-				foreach(GridEXSortKey sk in this)
-				{
-					if (sk.Column != null && !sk.Column.SortKey.IsEmpty)
-						sk.Column.SortKey = SortKeyHelper.Clear(sk.Column.SortKey);
-				}
-			}
-			return cleared;
-		}
-
 		protected override void OnClearComplete()
 		{
 			base.OnClearComplete();
-			_GetGridEX().UpdateSort();
+			_GetGridEX().RaiseSortKeysChanged();
 			if (tracking)
 				this.clearChanges = true;
 		}
@@ -297,13 +282,9 @@ namespace Janus.Web.GridEX
 			if (this.tracking)
 			{
 				if (!(sk as IStateManager).IsTrackingViewState)
-					sk.setTable();
+					sk.SetColumnByIndex();
 				(sk as IStateManager).TrackViewState();
 			}
-
-			// remove sorting from columns
-			if (sk.Column != null && !sk.Column.SortKey.IsEmpty)
-				sk.Column.SortKey = SortKeyHelper.Clear(sk.Column.SortKey);
 
 			if (!this.parsing && this._GetGridEX() != null)
 				this._GetGridEX().DataChanged = true;
@@ -693,7 +674,7 @@ namespace Janus.Web.GridEX
 			{
 				case RowModeComparer.ByPosition:
 					if (janusRows)
-						result = Comparer.Default.Compare(Janus.Web.GridEX.Data.JanusRowHelper.GetPosition(x as JanusRow), Janus.Web.GridEX.Data.JanusRowHelper.GetPosition(y as JanusRow));
+						result = Comparer.Default.Compare(Janus.Web.GridEX.Data.JNSBV.GetRowPosition(x as JanusRow), Janus.Web.GridEX.Data.JNSBV.GetRowPosition(y as JanusRow));
 					else
 						result = Comparer.Default.Compare(((GridEXRow)x).Position, ((GridEXRow)y).Position);
 					break;
@@ -709,7 +690,7 @@ namespace Janus.Web.GridEX
 					break;
 				case RowModeComparer.ByGroup:
 					GridEXGroup group = ((GridEXRow)x).Group;
-					result = group.CompareValues(((GridEXRow)x).GroupValue, ((GridEXRow)y).GroupValue);
+					result = group.Compare(((GridEXRow)x).GroupValue, ((GridEXRow)y).GroupValue);
 					this.sortOrder = group.SortOrder;
 					break;
 			}
