@@ -1236,6 +1236,16 @@ return null;
 		internal bool buildvisibleonly = true;
 
 		/// <summary>
+		/// Makes the drop-down show in the designer: enabled, and bound when it has a data source.
+		/// </summary>
+		internal void BindForDesigner(bool enable)
+		{
+			this.DropDownEnabled = enable;
+			if (enable && (this.DataSource != null || !string.IsNullOrEmpty(this.DataSourceID)))
+				this.DataBind();
+		}
+
+		/// <summary>
 		/// Retrieves the rows of the list from its data source, so that its items can be found by value.
 		/// </summary>
 		internal void RetrieveInnerItems()

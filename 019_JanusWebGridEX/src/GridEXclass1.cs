@@ -50,7 +50,7 @@ namespace Janus.Web.GridEX
 			if (RightToLeft)
 				return true;
 
-			if (IsDropDownList)
+			if (IsDropDown)
 			{
 				GridEXDropDown dropDown = (GridEXDropDown) this;
 				if (dropDown.GridEX != null)
