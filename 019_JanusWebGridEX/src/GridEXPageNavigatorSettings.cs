@@ -937,6 +937,16 @@ namespace Janus.Web.GridEX
         }
 
         /// <summary>
+        /// The navigator's settings for the grid's client script: its position and whether the first record and
+        /// the row limits of each page are sent, as a JavaScript array.
+        /// </summary>
+        internal string SettingsToString()
+        {
+            return string.Format("[{0},{1},{2}]", (int)this.PageNavigatorPosition,
+                this.SendFirstRecordPerPage ? 1 : 0, this.SendPageLimits ? 1 : 0);
+        }
+
+        /// <summary>
         /// The number of rows before the current page, as the custom paging handler gave it.
         /// </summary>
         internal int a()
