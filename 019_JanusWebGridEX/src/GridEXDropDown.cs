@@ -1280,6 +1280,27 @@ return null;
 			}
 		}
 
+		/// <summary>
+		/// Finds the row of the list whose client id, the drop-down's client id, "_" and the row's position among
+		/// the shown rows, is given; null when there is none.
+		/// </summary>
+		internal Janus.Data.JanusRow FindItemByClientID(string rowClientID)
+		{
+			string prefix = this.ClientID + "_";
+			int position;
+			if (rowClientID == null || !rowClientID.StartsWith(prefix, StringComparison.Ordinal)
+				|| !int.TryParse(rowClientID.Substring(prefix.Length), out position)
+				|| this.GridDataBinder.RootRow == null)
+				return null;
+			foreach (Janus.Data.JanusRow row in ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable))
+			{
+				Data.JNSBV info = row.Tag as Data.JNSBV;
+				if (info != null && info.rowPosition == position)
+					return row;
+			}
+			return null;
+		}
+
 internal Janus.Data.JanusRow FindItemInternal(object value)
 {
 if (this.GridDataBinder.RootRow != null)

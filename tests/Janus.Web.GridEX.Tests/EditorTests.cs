@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Janus.Web.UI.Tests;
 using Xunit;
 
@@ -28,7 +29,7 @@ namespace Janus.Web.GridEX.Tests
 				"Delivery_CalendarPopup_value", "2024,6|2024,6,15",
 				"Product_ComposedValue", "1_desk",
 				"Send", "Send");
-			Assert.Contains("Phone 555-1234; quantity 7; delivery 2024-06-15; product desk", result);
+			Assert.Contains("Phone 555-1234; quantity 7; delivery 2024-06-15; product desk;", result);
 		}
 
 		[Fact]
@@ -44,6 +45,17 @@ namespace Janus.Web.GridEX.Tests
 			string html = site.Get("GridEX/Editors.aspx");
 			string result = site.Post("GridEX/Editors.aspx", html, "Quantity_edit", "many", "Send", "Send");
 			Assert.Contains("quantity 1;", result);
+		}
+
+		// The checked combo takes back the rows the client checked, posted as the list's client row ids.
+		[Fact]
+		public void CheckedComboTakesBackTheCheckedRows()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			string list = Regex.Match(html, "id=\"([^\"]*Colours_DropDownList)\"").Groups[1].Value;
+			Assert.NotEqual("", list);
+			string result = site.Post("GridEX/Editors.aspx", html, "Colours_Value", list + "_0," + list + "_2", "Send", "Send");
+			Assert.Contains("colours red,blue", result);
 		}
 	}
 }

@@ -437,7 +437,7 @@ namespace Janus.Web.GridEX.EditControls
                     {
                         // Looks the row up by its client id and reads the ValueMember column; if
                         // no row matches, the slot stays null.
-                        JanusRow row = DropDownList.FindItemInternal(arr[i]);
+                        JanusRow row = DropDownList.FindItemByClientID(arr[i]);
                         if (row != null)
                             newValues[i] = row.GetValue(col);
                     }

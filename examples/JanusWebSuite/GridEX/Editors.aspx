@@ -13,6 +13,7 @@
 		<p>Quantity: <jed:IntegerUpDown ID="Quantity" runat="server" Minimum="0" Maximum="99" Value="1" /></p>
 		<p>Delivery: <jcal:CalendarCombo ID="Delivery" runat="server" /></p>
 		<p>Product: <jed:ComboBox ID="Product" runat="server" /></p>
+		<p>Colours: <jed:CheckedComboBox ID="Colours" runat="server" ValueMember="Code" DisplayMember="Name" /></p>
 		<p><asp:Button ID="Send" runat="server" Text="Send" /></p>
 		<p><asp:Label ID="Posted" runat="server" EnableViewState="false" /></p>
 	</form>

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Globalization;
 using System.Web.UI;
 using Janus.Web.GridEX.EditControls;
@@ -16,6 +17,14 @@ namespace JanusWebSuite.GridEX
 
 		protected void Page_Load(object sender, EventArgs e)
 		{
+			DataTable colours = new DataTable("Colours");
+			colours.Columns.Add("Code", typeof(string));
+			colours.Columns.Add("Name", typeof(string));
+			colours.Rows.Add("red", "Red");
+			colours.Rows.Add("green", "Green");
+			colours.Rows.Add("blue", "Blue");
+			Colours.DataSource = colours;
+			Colours.DataBind();
 			if (!IsPostBack)
 				Delivery.Value = new DateTime(2024, 5, 1);
 		}
@@ -23,8 +32,8 @@ namespace JanusWebSuite.GridEX
 		protected void Page_PreRender(object sender, EventArgs e)
 		{
 			if (IsPostBack)
-				Posted.Text = string.Format(CultureInfo.InvariantCulture, "Phone {0}; quantity {1}; delivery {2:yyyy-MM-dd}; product {3}",
-					Phone.Text, Quantity.Value, Delivery.Value, Product.SelectedValue);
+				Posted.Text = string.Format(CultureInfo.InvariantCulture, "Phone {0}; quantity {1}; delivery {2:yyyy-MM-dd}; product {3}; colours {4}",
+					Phone.Text, Quantity.Value, Delivery.Value, Product.SelectedValue, string.Join(",", Colours.CheckedValues));
 		}
 	}
 }
