@@ -1,5 +1,7 @@
-// Members of the table control JNSAI that its parts and the style classes use: other names for the table it
-// renders and that table's grid, and the table-wide border values that the cells read.
+// Members of the table control JNSAI that its parts, the row control and the style classes use: other names for the
+// table it renders (a(), ChildTable) and that table's grid, the row it is rendering, its row header cell, the
+// table-wide border values that the cells read, and the per-rendering state the grid resets and counts with
+// (alternating records, widths worked out once) and the style definitions it writes.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAI
@@ -28,6 +30,76 @@ namespace Janus.Web.GridEX
 		internal System.Collections.Hashtable StyleCollObject
 		{
 			get { return this.Values; }
+		}
+
+		internal GridEXTable a()
+		{
+			return this.tableOwner;
+		}
+
+		/// <summary>
+		/// The row being rendered (CurrentRow).
+		/// </summary>
+		internal GridEXRow adq
+		{
+			get { return this.currentRow; }
+			set { this.currentRow = value; }
+		}
+
+		internal void drawHeaderElement(System.Web.UI.HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
+		{
+			this.a(writer, headerType, row);
+		}
+
+		private int alternatingCounter;
+
+		/// <summary>
+		/// The records of the table rendered so far under no parent row, which decides the alternating ones.
+		/// </summary>
+		internal int AlternatingCounter
+		{
+			get { return this.alternatingCounter; }
+			set { this.alternatingCounter = value; }
+		}
+
+		/// <summary>
+		/// Forgets what the last rendering worked out (widths, row caches, counter), so the next one works it out
+		/// again.
+		/// </summary>
+		internal void Reset()
+		{
+			this.groupedRowWidth = -1;
+			this.columnsWidth = -1;
+			this.rowWidth = -1;
+			this.totalWidth = -1;
+			this.counter = 0;
+			this.primaryCache = null;
+			this.secondaryCache = null;
+		}
+
+		/// <summary>
+		/// Appends the CSS definitions of the table's styles.
+		/// </summary>
+		internal void WriteStyles(System.Text.StringBuilder styles)
+		{
+			this.b(styles);
+			this.tableOwner.StyleClasses.RegisterStyleSheetDefinition(styles);
+		}
+
+		/// <summary>
+		/// The table's registered classes whose parent class is the given one.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI[] GetJNSIChildrenList(Janus.Web.GridEX.Internal.JNSI parent)
+		{
+			return this.tableOwner.StyleClasses.GetChildren(parent);
+		}
+
+		/// <summary>
+		/// The table's registered default class for selected rows.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI SelectedRowStyle
+		{
+			get { return this.tableOwner.StyleClasses.GetFirst(StyleType.SelectedRowDefault); }
 		}
 	}
 }

@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
                         // Headers tied to a column layer the column's HeaderStyle. Otherwise a
                         // copy of the item style is made, so hotItemStyle is a new object in that
                         // case.
-                        itemStyle = b(item.a());
+                        itemStyle = GetHeaderFormatStyle(item.Table);
                         GridEXFormatStyle hotItemStyle;
                         if (item.Group.Column != null)
                             hotItemStyle = itemStyle.Merge(item.Group.Column.HeaderStyle);
@@ -836,7 +836,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Switching the hot item clears ban on the old item and sets it on the new one, calling e
+        /// Switching the hot item clears Pressed on the old item and sets it on the new one, calling e
         /// on each. Assigning the current item again does nothing, so the button actions below fire
         /// once per entry.
         /// </summary>
