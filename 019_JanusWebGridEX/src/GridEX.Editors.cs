@@ -145,6 +145,9 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal void q(string eventArgument)
 		{
+			// A post-back without the client's event parameter field carries none.
+			if (this.adw == null)
+				this.adw = string.Empty;
 			this.PageSizeChange(eventArgument);
 		}
 	}
