@@ -123,24 +123,6 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// A page navigator link's post-back: the argument ends with ":" and the page to show.
-		/// </summary>
-		internal void s(string eventArgument)
-		{
-			int page = int.Parse(eventArgument.Substring(eventArgument.LastIndexOf(':') + 1));
-			this.RequestPageChange(this.NavigatorPageIndex, page);
-		}
-
-		/// <summary>
-		/// A page navigator block link's post-back: the argument ends with ":" and the page block to show.
-		/// </summary>
-		internal void r(string eventArgument)
-		{
-			int block = int.Parse(eventArgument.Substring(eventArgument.LastIndexOf(':') + 1));
-			this.SetPageBlock(this.NavigatorPageBlock, block);
-		}
-
-		/// <summary>
 		/// The page size list's post-back: the new size is the list's posted value.
 		/// </summary>
 		internal void q(string eventArgument)
