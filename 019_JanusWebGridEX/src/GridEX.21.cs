@@ -305,7 +305,7 @@ namespace Janus.Web.GridEX
             if (PageNavigatorSettings.SendPageLimits && e.PageLimits != null)
                 ajt = e.PageLimits;
 
-            PageNavigatorSettings.InternalSetPageData("RecordCount", e.RowsCount);
+            PageNavigatorSettings.InternalSetPageData("RowsCount", e.RowsCount);
             PageNavigatorSettings.InternalSetPageData("PageCount", e.PageCount);
         }
 
