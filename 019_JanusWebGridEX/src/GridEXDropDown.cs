@@ -1294,8 +1294,7 @@ return null;
 				return null;
 			foreach (Janus.Data.JanusRow row in ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable))
 			{
-				Data.JNSBV info = row.Tag as Data.JNSBV;
-				if (info != null && info.rowPosition == position)
+				if (Data.JNSBV.GetRowPosition(row) == position)
 					return row;
 			}
 			return null;
