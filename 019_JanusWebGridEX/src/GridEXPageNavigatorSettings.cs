@@ -1077,11 +1077,14 @@ namespace Janus.Web.GridEX
         }
 
         /// <summary>
-        /// Writes the top or the bottom page navigator, when the grid pages and shows that navigator.
+        /// Writes the top or the bottom page navigator, when the grid pages (with automatic paging, when its rows
+        /// take more than one page) and shows that navigator.
         /// </summary>
         internal void RenderNavigator(HtmlTextWriter writer, bool top)
         {
             if (!this._gridEX.y() || (top ? !this.HasTopNavigator() : !this.HasBottomNavigator()))
+                return;
+            if (this._gridEX.AllowPaging == AllowPaging.Automatic && this.PageCount <= 1)
                 return;
             this.configuredValue = top ? 1 : 2;
             this.Render(writer);
