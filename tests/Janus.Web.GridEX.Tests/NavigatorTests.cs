@@ -59,5 +59,13 @@ namespace Janus.Web.GridEX.Tests
 			string html = Follow(PagedInTwos(), "Show Next Page");
 			Assert.Matches("3&nbsp;-&nbsp;4</span>&nbsp;of&nbsp;<span[^>]*>6<", html);
 		}
+
+		// With automatic paging the navigator stands only while the rows take more than one page.
+		[Fact]
+		public void NavigatorShowsOnlyWhenTheRowsTakeMoreThanOnePage()
+		{
+			Assert.DoesNotContain("name=\"Gridvar1\"", site.Get("GridEX/Grid.aspx"));
+			Assert.Contains("name=\"Gridvar1\"", PagedInTwos());
+		}
 	}
 }
