@@ -45,12 +45,12 @@ namespace Janus.Web.GridEX
 
         private string PreviousImageUrl
         {
-            get { return Owner.azx(a.ase(@"ᓓᓜᒹᓛᓎᓟᓒᓘᓞᓜᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
+            get { return Owner.bbf(a.ase(@"ᓓᓜᒹᓛᓎᓟᓒᓘᓞᓜᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
         }
 
         private string NextImageUrl
         {
-            get { return Owner.azx(a.ase(@"ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
+            get { return Owner.bbf(a.ase(@"ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ")); }
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace Janus.Web.GridEX
             // through the page's script manager. Both paths produce one array per name list.
             if (Owner != null && Owner.R)
             {
-                Owner.xq.AppendFormat(
+                Owner.ahr.AppendFormat(
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓖᓘᓗᓝᓑᓜᒉᒦᒉᓄᓤᒚᓦᓆᒤ"),
                     ClientID, months), new object[0]);
             }
@@ -269,7 +269,7 @@ namespace Janus.Web.GridEX
             }
             if (Owner != null && Owner.R)
             {
-                Owner.xq.AppendFormat(
+                Owner.ahr.AppendFormat(
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓜᓑᓘᓛᓝᓈᓖᓘᓗᓝᓑᓜᒉᒦᒉᓄᓤᒚᓦᓆᒤ"),
                         ClientID, months), new object[0]);
             }
@@ -289,7 +289,7 @@ namespace Janus.Web.GridEX
                                                         (int)dtfi.FirstDayOfWeek,
                                                         dtfi.AMDesignator,
                                                         dtfi.PMDesignator);
-                Owner.xq.Append(script.ToString());
+                Owner.ahr.Append(script.ToString());
             }
             else
             {
@@ -593,7 +593,7 @@ namespace Janus.Web.GridEX
             // back colour, then the Control system colour when the back colour is empty.
             if (!Owner.HasVisualStyleVersion)
             {
-                if (!Owner.EditorsFormatStyle.a())
+                if (!string.IsNullOrEmpty(Owner.EditorsFormatStyle.BackgroundImage))
                 {
                     writer.AddStyleAttribute(a.ase(@"ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"), string.Format(a.ase(@"ᓞᓛᓕᒑᓤᒙᓦᒒ"),
                         Owner.EditorsFormatStyle.BackgroundImage));
@@ -799,7 +799,7 @@ namespace Janus.Web.GridEX
                             if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓌᓞᓛᓜᓘᓛ"), a.ase(@"ᓍᓎᓏᓊᓞᓕᓝ"));
-                                if (!Owner.EditorsFormatStyle.a())
+                                if (!string.IsNullOrEmpty(Owner.EditorsFormatStyle.BackgroundImage))
                                 {
                                     writer.AddStyleAttribute(a.ase(@"ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"),
                                                string.Format(a.ase(@"ᓞᓛᓕᒑᓤᒙᓦᒒ"), Owner.EditorsFormatStyle.BackgroundImage));
@@ -853,7 +853,7 @@ namespace Janus.Web.GridEX
                             if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓌᓞᓛᓜᓘᓛ"), a.ase(@"ᓍᓎᓏᓊᓞᓕᓝ"));
-                                if (!Owner.EditorsFormatStyle.a())
+                                if (!string.IsNullOrEmpty(Owner.EditorsFormatStyle.BackgroundImage))
                                 {
                                     writer.AddStyleAttribute(a.ase(@"ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"),
                                         string.Format(a.ase(@"ᓞᓛᓕᒑᓤᒙᓦᒒ"), Owner.EditorsFormatStyle.BackgroundImage));
@@ -915,7 +915,7 @@ namespace Janus.Web.GridEX
                             if (!Owner.HasVisualStyleVersion)
                             {
                                 writer.AddStyleAttribute(a.ase(@"ᓌᓞᓛᓜᓘᓛ"), a.ase(@"ᓍᓎᓏᓊᓞᓕᓝ"));
-                                if (!Owner.EditorsFormatStyle.a())
+                                if (!string.IsNullOrEmpty(Owner.EditorsFormatStyle.BackgroundImage))
                                 {
                                     writer.AddStyleAttribute(a.ase(@"ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"),
                                         string.Format(a.ase(@"ᓞᓛᓕᒑᓤᒙᓦᒒ"), Owner.EditorsFormatStyle.BackgroundImage));
