@@ -132,5 +132,39 @@ namespace Janus.Web.GridEX
 				this.adw = string.Empty;
 			this.PageSizeChange(eventArgument);
 		}
+
+		/// <summary>
+		/// Makes the grid's child controls for the rows just bound, the page navigator templates and the drop-downs
+		/// (each bound), and keeps in the view state which ones they are, so that a post-back makes the same ones
+		/// again (CreatePageNavigatorTemplates and CreateDropDowns).
+		/// </summary>
+		private void CreateBoundChildControls()
+		{
+			this.Controls.Clear();
+			this.CreatePageNavigatorTemplates(true);
+			this.CreateDropDowns(true);
+			this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUfncmbufQbhfObwjhbupsTfuujohtQfstjtufodfLfz")] =
+				this._pageNavigatorTemplate != null ? (object)true : null;
+			this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUpqOjoPwfsmbqqjohPwfsmbqgmsLfzR")] =
+				TemplatePanelIndexes(this.PageNavigatorSettings.TopPageNavigatorPanels);
+			this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufCpuupoOjoQbhfObwjhbupsQbofmsLfzR")] =
+				TemplatePanelIndexes(this.PageNavigatorSettings.BottomPageNavigatorPanels);
+			this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufESptEpxot")] =
+				this._dropDownList != null && this._dropDownList.Count > 0 ? (object)this._dropDownList.Count : null;
+			this.ChildControlsCreated = true;
+		}
+
+		// The positions of the panels that hold a template, for which the grid makes a container (null for none).
+		private static int[] TemplatePanelIndexes(GridEXPageNavigatorPanelCollection panels)
+		{
+			ArrayList indexes = new ArrayList();
+			for (int i = 0; i < panels.Count; i++)
+			{
+				GridEXPageNavigatorTemplatePanel panel = panels[i] as GridEXPageNavigatorTemplatePanel;
+				if (panel != null && panel.Template != null)
+					indexes.Add(i);
+			}
+			return indexes.Count == 0 ? null : (int[])indexes.ToArray(typeof(int));
+		}
 	}
 }

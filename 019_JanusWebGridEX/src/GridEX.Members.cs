@@ -282,7 +282,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, and drops the rows kept from an earlier binding.
+		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them.
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
@@ -291,6 +291,7 @@ namespace Janus.Web.GridEX
 			this.aeq.RootList = data as System.Collections.IList;
 			this.agg = null;
 			this.bab();
+			this.CreateBoundChildControls();
 		}
 
 		/// <summary>
