@@ -304,7 +304,8 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Writes the root table's control, which renders the rows, between the top and bottom page navigators
-		/// when the grid pages, then the grid's child controls (the page navigator templates and the drop-downs).
+		/// when the grid pages, then the grid's other child controls (the drop-downs): the page navigators write
+		/// their template containers themselves.
 		/// </summary>
 		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
 		{
@@ -314,7 +315,11 @@ namespace Janus.Web.GridEX
 				this.RootTable.GetJNSAI().RenderControl(writer);
 			}
 			this.PageNavigatorSettings.RenderNavigator(writer, false);
-			base.RenderContents(writer);
+			foreach (System.Web.UI.Control child in this.Controls)
+			{
+				if (!(child is GridEXTemplatePanel) && !(child is GridEXPageNavigatorTemplate))
+					child.RenderControl(writer);
+			}
 		}
 
 		/// <summary>
