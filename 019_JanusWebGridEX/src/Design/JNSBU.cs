@@ -25,9 +25,9 @@ namespace Janus.Web.GridEX.Design
 			{
 				if ( typeof( GridEXPageNavigatorPanel ).IsAssignableFrom( controlType ) )
 				{
-					if ( !attribs.Contains( "Position" ) )
+					if ( !attribs.Contains( "PagerPosition" ) && navigatorPosition != -1 )
 					{
-						attribs.Add( "Position", navigatorPosition.ToString() );
+						attribs.Add( "PagerPosition", navigatorPosition == 1 ? "Top" : "Bottom" );
 					}
 				}
 				else if ( navigatorPosition != -1 )
