@@ -4472,7 +4472,7 @@ namespace Janus.Windows.UI.CommandBars
                     else if (this.CommandType == CommandType.Separator || key == "UICommandSeparator")
                     {
                         _key = key;
-                        this.BindTo(cmdManager.Separator);
+                        this.BindTo(cmdManager.GetSeparatorCommand());
                     }
                     else
                         _key = key;

@@ -134,15 +134,15 @@ namespace Janus.Windows.UI.CommandBars
                     // Otherwise they are only marked as attached.
                     if (this.owner.GetCommandManager() != null)
                     {
-                        command.AttachCommand(this.owner.GetCommandManager().Id, true);
+                        command.SetFrequent(this.owner.GetCommandManager().Id, true);
                     }
                     else
                     {
-                        command.SetAttached(true);
+                        command.SetAutoAssignedToContainer(true);
                     }
                     this.advancedCommandCollection.InnerList.Add(command);
                     n++;
-                    command.LoadLayout(commandValue, this.owner.GetCommandManager());
+                    command.Deserialize(commandValue, this.owner.GetCommandManager());
                     commandValue = commandsReader["C" + n];
                 }
             }
@@ -199,7 +199,7 @@ namespace Janus.Windows.UI.CommandBars
 			for (int i=0; i < this.List.Count; i++)
 			{
 				UICommand cmd = (UICommand) this.List[i];
-				cmd.SetIndex(i);
+				cmd.UpdateIndex(i);
 			}
 
 		}
@@ -215,9 +215,9 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					cmd.Commands.AttachCommands(id);
 				}
-				if (cmd.IsExtraInstanceCommand())
+				if (cmd.HasParentLinkToNextItem)
 				{
-					cmd.AttachCommand(id, false);
+					cmd.SetFrequent(id, false);
 				}
 			}
 		}
@@ -230,7 +230,7 @@ namespace Janus.Windows.UI.CommandBars
 				cmd = bars.Commands.GetCommandByKey(commandItem.Key);
 				if (cmd != null)
 				{
-					commandItem.SetBaseCommand(cmd);
+					commandItem.BindTo(cmd);
 				}
 			}
 		}
@@ -246,7 +246,7 @@ namespace Janus.Windows.UI.CommandBars
 				cmd = bars.Commands.GetCommandByKey(commandItem.Key);
 				if (cmd != null)
 				{
-					commandItem.SetBaseCommand(cmd);
+					commandItem.BindTo(cmd);
 				}
 			}
 
@@ -254,7 +254,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				if (command.BaseCommand == null)
 				{
-					command.Merge(true);
+					command.SetMerged(true);
 				}
 			}
 
@@ -285,13 +285,13 @@ namespace Janus.Windows.UI.CommandBars
 					// passed in.
 					if ((locatedCmd != null) && !c.IsInstanceCommand())
 					{
-						c.SetBaseCommand(locatedCmd);
-						c.AttachCommand(this.owner.GetCommandManager().Id, true);
+						c.BindTo(locatedCmd);
+						c.SetFrequent(this.owner.GetCommandManager().Id, true);
 						newCollection.InnerList.Add(c);
 					}    
                     else if (c.IsInstanceCommand() && (bandsCollection == null))
 					{						
-						c.AttachCommand(this.owner.GetCommandManager().Id, true);
+						c.SetFrequent(this.owner.GetCommandManager().Id, true);
 						newCollection.InnerList.Add(c);                        
 					}					
 				}
@@ -325,7 +325,7 @@ namespace Janus.Windows.UI.CommandBars
                             addCommands = true;
 						}
 
-						c.AttachCommand(this.owner.GetCommandManager().Id, true);
+						c.SetFrequent(this.owner.GetCommandManager().Id, true);
 						int pos = bandsCollection.IndexOf(c);
                         // The command keeps its index from the source bar when that index falls
                         // inside the list built so far. Otherwise it is appended.
@@ -341,7 +341,7 @@ namespace Janus.Windows.UI.CommandBars
 					}
 					else
 					{
-						c.AttachCommand(this.owner.GetCommandManager().Id, true);
+						c.SetFrequent(this.owner.GetCommandManager().Id, true);
 						newCollection.Replace(cmdAux, c);
 					}
 				}
@@ -361,21 +361,21 @@ namespace Janus.Windows.UI.CommandBars
 				UICommand myCmd=this.GetCommandByKey(cmd.Key);
 				if(myCmd!=null)
 				{
-					// AsParent takes its merge type from the command already in this collection
+					// Default takes its merge type from the command already in this collection
 					// with the same key.
-					if(mergeType == CommandMergeType.AsParent)
+					if(mergeType == CommandMergeType.Default)
                         mergeType=myCmd.MergeType;
 				}
 				else
 				{
-					cmd.AttachCommand(this.owner.GetCommandManager().Id, true);
+					cmd.SetFrequent(this.owner.GetCommandManager().Id, true);
 				}
 
 				// Instance commands are always added, whatever merge type they declare.
 				if(cmd.IsInstanceCommand())
 				{
 					mergeType=CommandMergeType.Add;
-					cmd.AttachCommand(this.owner.GetCommandManager().Id, true);
+					cmd.SetFrequent(this.owner.GetCommandManager().Id, true);
 				}
 
 				switch(mergeType)
@@ -388,8 +388,8 @@ namespace Janus.Windows.UI.CommandBars
 					case CommandMergeType.Hide:
 						if(myCmd!=null && !this.Contains(cmd))
 						{							
-							myCmd.Merge(true);
-							cmd.SetOriginalCommand(myCmd);
+							myCmd.SetMerged(true);
+							cmd.CurrentBoundCommand = myCmd;
 						}
 						break;
 					// MergeItems recurses into the child commands instead of replacing the parent.
@@ -406,7 +406,7 @@ namespace Janus.Windows.UI.CommandBars
 							// back.
 							if(!this.Contains(cmd))
 							{
-								cmd.SetOriginalCommand(myCmd);
+								cmd.CurrentBoundCommand = myCmd;
 								Replace(myCmd, cmd);
 							}
 						}
@@ -457,7 +457,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			foreach (UICommand cmd in this.List)
 			{
-				if (cmd.IsDefaultCommand())
+				if (cmd.RuntimeDefaultItem)
 				{
 					return cmd;
 				}
@@ -479,31 +479,31 @@ namespace Janus.Windows.UI.CommandBars
 				cmd = (UICommand) this.List[i];
 				// Ordinary commands are un-merged and kept. Extra-instance commands are dropped,
 				// and whatever they replaced or hid is brought back.
-				if (!cmd.IsExtraInstanceCommand())
+				if (!cmd.HasParentLinkToNextItem)
 				{
-					cmd.Merge(false);
+					cmd.SetMerged(false);
 					result.Add(cmd);
 				}
 				else
 				{
-					if (cmd.GetOriginalCommand() != null)
+					if (cmd.CurrentBoundCommand != null)
 					{
 						// A hidden original never left the list, so it is only un-merged. A
 						// replaced one has to be added back.
 						if (cmd.MergeType == CommandMergeType.Hide)
 						{
-							cmd.GetOriginalCommand().Merge(false);
+							cmd.CurrentBoundCommand.SetMerged(false);
 						}
 						else
 						{
-							result.Add(cmd.GetOriginalCommand());
+							result.Add(cmd.CurrentBoundCommand);
 						}
-						cmd.SetOriginalCommand(null);
-                        cmd.AttachCommand(this.owner.GetCommandManager().Id, false);
+						cmd.CurrentBoundCommand = null;
+                        cmd.SetFrequent(this.owner.GetCommandManager().Id, false);
 					}
 					else
 					{
-						cmd.AttachCommand(this.owner.GetCommandManager().Id, false);
+						cmd.SetFrequent(this.owner.GetCommandManager().Id, false);
 					}
 				}
 			}
@@ -538,7 +538,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					// awakingUp is held true while the commands are re-added and is cleared before
 					// UpdateCommands runs once at the end.
-					this.owner.GetCommandManager().awakingUp = true;
+					this.owner.GetCommandManager().SuspendUpdates = true;
 				}
 
 				foreach (UICommand command in this.instanceBackup)
@@ -548,8 +548,8 @@ namespace Janus.Windows.UI.CommandBars
 
 				if (this.owner.GetCommandManager() != null)
 				{
-					this.owner.GetCommandManager().awakingUp = false;
-					this.owner.GetCommandManager().UpdateCommands();
+					this.owner.GetCommandManager().SuspendUpdates = false;
+					this.owner.GetCommandManager().InvalidateCommandBars();
 				}
 			}
 		}
@@ -587,12 +587,12 @@ namespace Janus.Windows.UI.CommandBars
 				cmd.MouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
 				cmd.Popup -= new CommandEventHandler(this.OnCommandPopup);
 				cmd.CloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
-				cmd.RemoveCommand -= new CommandEventHandler(this.OnRemoveCommand);
+				cmd.CommandDisposing -= new CommandEventHandler(this.OnRemoveCommand);
 				cmd.CommandClicked -= new CommandEventHandler(this.OnCommandClick);
 				cmd.CommandHover -= new CommandEventHandler(this.OnCommandHover);
 				cmd.CommandMouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
-				cmd.ChildExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
-				cmd.ChildCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
+				cmd.Expanding -= new CommandEventHandler(this.OnChildCommandExpanded);
+				cmd.Collapsing -= new CommandEventHandler(this.OnChildCommandCollapsed);
 				cmd.CommandInvalidated -= new EventHandler(this.OnInvalidateCommand);
 				cmd.CommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
 				cmd.CommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
@@ -689,7 +689,7 @@ namespace Janus.Windows.UI.CommandBars
                     throw new InvalidOperationException("Self-inheritance not supported.");
 			}
 			
-			if (command.IsExtraInstanceCommand())
+			if (command.HasParentLinkToNextItem)
 			{
 				this.AddAdvancedCommand(command);
 			}
@@ -715,7 +715,7 @@ namespace Janus.Windows.UI.CommandBars
 							{
 								// Separators with no base command are linked to the manager's
 								// shared separator.
-								if(c.CommandType == CommandType.Separator) c.SetBaseCommand(this.owner.GetCommandManager().getSeparator());
+								if(c.CommandType == CommandType.Separator) c.BindTo(this.owner.GetCommandManager().GetSeparatorCommand());
 							}
 							else
 							{
@@ -743,7 +743,7 @@ namespace Janus.Windows.UI.CommandBars
 							{
 								if (command.CommandType == CommandType.Separator)
 								{
-									command.SetBaseCommand(this.owner.GetCommandManager().getSeparator());
+									command.BindTo(this.owner.GetCommandManager().GetSeparatorCommand());
 								}
 								else if (command.Key.Length > 0)
 								{
@@ -754,7 +754,7 @@ namespace Janus.Windows.UI.CommandBars
 									// always takes this path.
 									if (cmd != null && cmd != command)
 									{
-										command.SetBaseCommand(cmd);
+										command.BindTo(cmd);
 									}
 									else
 									{
@@ -817,7 +817,7 @@ namespace Janus.Windows.UI.CommandBars
 					throw new InvalidOperationException("Self-inheritance not supported.");
 			}
 
-			if (command.IsExtraInstanceCommand())
+			if (command.HasParentLinkToNextItem)
 			{
 				this.AddAdvancedCommand(command);
 			}
@@ -839,7 +839,7 @@ namespace Janus.Windows.UI.CommandBars
 						{
 							if (c.CommandType == CommandType.Separator)
 							{
-								c.SetBaseCommand(this.owner.GetCommandManager().getSeparator());
+								c.BindTo(this.owner.GetCommandManager().GetSeparatorCommand());
 							}
 						}
 						else
@@ -866,14 +866,14 @@ namespace Janus.Windows.UI.CommandBars
 						{
 							if (command.CommandType == CommandType.Separator)
 							{
-								command.SetBaseCommand(this.owner.GetCommandManager().getSeparator());
+								command.BindTo(this.owner.GetCommandManager().GetSeparatorCommand());
 							}
 							else if (command.Key.Length > 0)
 							{
 								UICommand cmd = this.owner.GetCommandManager().Commands.GetCommandByKey(command.Key);
 								if (cmd != null && cmd != command)
 								{
-									command.SetBaseCommand(cmd);
+									command.BindTo(cmd);
 								}
 								else
 								{
@@ -1232,7 +1232,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			foreach (UICommand cmd in this.List)
 			{
-				cmd.RemoveCommand -= new CommandEventHandler(this.OnRemoveCommand);
+				cmd.CommandDisposing -= new CommandEventHandler(this.OnRemoveCommand);
 				if (cmd.Container != null)
 				{
 					cmd.Container.Remove(cmd);
@@ -1244,7 +1244,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			foreach (UICommand cmd in this.List)
 			{
-				cmd.RemoveCommand += new CommandEventHandler(this.OnRemoveCommand);
+				cmd.CommandDisposing += new CommandEventHandler(this.OnRemoveCommand);
 			}
 		}
 
@@ -1259,9 +1259,9 @@ namespace Janus.Windows.UI.CommandBars
 			cmd.CommandInvalidated += new EventHandler(this.OnInvalidateCommand);
 
 			// Extra-instance commands are not removed through their RemoveCommand event.
-			if (!cmd.IsExtraInstanceCommand())
+			if (!cmd.HasParentLinkToNextItem)
 			{
-				cmd.RemoveCommand +=new CommandEventHandler(this.OnRemoveCommand);
+				cmd.CommandDisposing +=new CommandEventHandler(this.OnRemoveCommand);
 			}
 
 			// Sub-command events are forwarded only by collections that are not owned by the
@@ -1274,8 +1274,8 @@ namespace Janus.Windows.UI.CommandBars
 				cmd.CommandPopUp += new CommandEventHandler(this.OnCommandPopup);
 				cmd.CommandCloseUp += new CommandEventHandler(this.OnCommandCloseUp);
 				cmd.CommandControlValueChanged += new CommandEventHandler(this.OnCommandControlValueChanged);
-				cmd.ChildExpanded += new CommandEventHandler(this.OnChildCommandExpanded);
-				cmd.ChildCollapsed += new CommandEventHandler(this.OnChildCommandCollapsed);
+				cmd.Expanding += new CommandEventHandler(this.OnChildCommandExpanded);
+				cmd.Collapsing += new CommandEventHandler(this.OnChildCommandCollapsed);
 				cmd.CommandExpanded += new CommandEventHandler(this.OnChildCommandExpanded);
 				cmd.CommandCollapsed += new CommandEventHandler(this.OnChildCommandCollapsed);
 			}
@@ -1292,12 +1292,12 @@ namespace Janus.Windows.UI.CommandBars
 			cmd.MouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
 			cmd.Popup -= new CommandEventHandler(this.OnCommandPopup);
 			cmd.CloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
-			cmd.RemoveCommand -= new CommandEventHandler(this.OnRemoveCommand);
+			cmd.CommandDisposing -= new CommandEventHandler(this.OnRemoveCommand);
 			cmd.CommandClicked -= new CommandEventHandler(this.OnCommandClick);
 			cmd.CommandHover -= new CommandEventHandler(this.OnCommandHover);
 			cmd.CommandMouseLeave -= new CommandEventHandler(this.OnCommandMouseLeave);
-			cmd.ChildExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
-			cmd.ChildCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
+			cmd.Expanding -= new CommandEventHandler(this.OnChildCommandExpanded);
+			cmd.Collapsing -= new CommandEventHandler(this.OnChildCommandCollapsed);
 			cmd.CommandControlValueChanged -= new CommandEventHandler(this.OnCommandControlValueChanged);
 			cmd.CommandInvalidated -= new EventHandler(this.OnInvalidateCommand);
 			cmd.CommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
@@ -1362,25 +1362,25 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					// A position of -1 means the command has no stored position, so it is left
 					// unchanged.
-					if(c.GetPosition() != -1)
+					if(c.Index != -1)
 					{
 						if (isRemove)
 						{
-							if(c.GetPosition() >= index)
+							if(c.Index >= index)
 							{
 								if (cmd != c)
 								{
-									c.SetPosition(c.GetPosition() - 1);
+									c.Index = c.Index - 1;
 								}
 							}
 						}
 						else
 						{
-							if (c.GetPosition() >= index)
+							if (c.Index >= index)
 							{
 								if (cmd != c)
 								{
-									c.SetPosition(c.GetPosition() + 1);
+									c.Index = c.Index + 1;
 								}
 							}
 						}
@@ -1391,7 +1391,7 @@ namespace Janus.Windows.UI.CommandBars
 				// running.
 				if(this.commandAdjustment)
 				{
-					cmd.SetPosition(index);
+					cmd.Index = index;
 				}
 			}		
 		}

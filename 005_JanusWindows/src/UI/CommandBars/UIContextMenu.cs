@@ -444,7 +444,7 @@ namespace Janus.Windows.UI.CommandBars
                 else if (cmd.CommandType == CommandType.Separator)
                 {
                     if (CommandManager != null)
-                        cmd.SetCommonCommand(CommandManager.SeparatorCommand);
+                        cmd.BindTo(CommandManager.GetSeparatorCommand());
                 }
                 else if (cmd.Key.Length > 0 && CommandManager != null)
                 {
@@ -454,7 +454,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         UICommand other =  CommandManager.Commands[cmd.Key];
                         if (other != null)
-                            cmd.SetCommonCommand(other);
+                            cmd.BindTo(other);
                     }
                     catch
                     {

@@ -49,11 +49,11 @@ namespace Janus.Windows.UI.Internal
 
             if (result == 0)
             {
-                // SortIndex breaks ties only when both are non-negative; otherwise the insert
+                // Merge order breaks ties only when both are non-negative; otherwise the insert
                 // position decides.
-                if (cmdX.SortIndex >= 0 && cmdY.SortIndex >= 0)
+                if (cmdX.MergeOrder >= 0 && cmdY.MergeOrder >= 0)
                 {
-                    result = cmdX.SortIndex.CompareTo(cmdY.SortIndex);
+                    result = cmdX.MergeOrder.CompareTo(cmdY.MergeOrder);
                 }
 
                 if (result == 0)
