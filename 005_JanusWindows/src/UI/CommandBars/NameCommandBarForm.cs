@@ -247,9 +247,9 @@ namespace Janus.Windows.UI.CommandBars
 			string title = "";
             // The error message boxes use the active menu's text as their title, or no title when
             // there is no active menu.
-            if (commandManager.ActiveMenu != null)
+            if (commandManager.ActiveBar != null)
             {
-                title = commandManager.ActiveMenu.Text;
+                title = commandManager.ActiveBar.Text;
             }
             if (txtName.Text.Length == 0)
 			{

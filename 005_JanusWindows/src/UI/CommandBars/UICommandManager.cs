@@ -35,7 +35,7 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _allowCustomize = InheritableBoolean.Default;
 		private bool _useThemes = true, _useMnemonic = true, _useCompatibleTextRendering, _useFontInFontNames = true;
 		private bool _showQuickCustomizeMenu = true, _showShortcutInToolTips, _showToolTips = true, _showToolTipOnMenus;
-		private bool _showCustomizeButton = true, _showAddRemoveButton = true, _alwaysShowFullMenus, _allowCommandBarRename = true;
+		private bool _showCustomizeButton = true, _showAddRemoveButton = true, _alwaysShowFullMenus;
 		private int _showFullMenuDelay = -1;
 		private int _initializing;
 		private bool _suspendUpdates, _loadingLayout;
@@ -218,7 +218,6 @@ namespace Janus.Windows.UI.CommandBars
 		#region Behaviour
 
 		public InheritableBoolean AllowCustomize { get { return _allowCustomize; } set { _allowCustomize = value; } }
-		public bool AllowCommandBarRename { get { return _allowCommandBarRename; } set { _allowCommandBarRename = value; } }
 		public bool ShowQuickCustomizeMenu { get { return _showQuickCustomizeMenu; } set { _showQuickCustomizeMenu = value; } }
 		public bool ShowCustomizeButton { get { return _showCustomizeButton; } set { _showCustomizeButton = value; } }
 		public bool ShowAddRemoveButton { get { return _showAddRemoveButton; } set { _showAddRemoveButton = value; } }

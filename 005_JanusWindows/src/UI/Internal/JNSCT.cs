@@ -350,14 +350,14 @@ namespace Janus.Windows.UI.Internal
 			cae = true;
 			H();
 			
-			if ((object) byg != null && (object) byg.boo != null && (object) u() != null && !u().aex)
+			if ((object) byg != null && (object) byg.boo != null && (object) u() != null && !u().IsCustomizing)
 			{
 				byg.boo.Z();
 			}
 			
 			if (ContainsFocus && (object) u() != null && (object) u().u() != null)
 			{
-				JNSCH.csf(u().u());
+				BasicHelpers.SetFocusOnControl(u().u());
 			}
 			
 			// Hosted command controls outlive this popup, so the Resize, MouseMove and LostFocus
@@ -1822,7 +1822,7 @@ namespace Janus.Windows.UI.Internal
 											{
 												if (F().boo.Control != null && F().boo.D())
 												{
-													JNSCH.csf(F().boo.Control);
+													BasicHelpers.SetFocusOnControl(F().boo.Control);
 													break;
 												}
 												
@@ -1949,7 +1949,7 @@ namespace Janus.Windows.UI.Internal
 								}
 								else if ((int) (System.IntPtr) message.b == (int) Keys.Escape && base.ContainsFocus)
 								{
-									JNSCH.csf((System.Windows.Forms.Control)this);
+									BasicHelpers.SetFocusOnControl((System.Windows.Forms.Control)this);
 									break;
 								}
 								break;
@@ -3019,7 +3019,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 			
-			if (t() != null && u().aex)
+			if (t() != null && u().IsCustomizing)
 			{
 				return;
 			}

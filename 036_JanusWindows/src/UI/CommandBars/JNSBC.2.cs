@@ -244,11 +244,11 @@ namespace Janus.Windows.UI.CommandBars
 
 					// Initialize the dialog
 					if (_dialog is CustomizeForm)
-						((CustomizeForm)_dialog).Init(_commandManager);
+						((CustomizeForm)_dialog).Bind(_commandManager);
 					else if (_dialog is CustomizeKeyboardForm)
-						((CustomizeKeyboardForm)_dialog).CommandManager = _commandManager;
+						((CustomizeKeyboardForm)_dialog).commandManager = _commandManager;
 					else if (_dialog is NameCommandBarForm)
-						((NameCommandBarForm)_dialog).CommandManager = _commandManager;
+						((NameCommandBarForm)_dialog).commandManager = _commandManager;
 
 					return _dialog; 
 			}

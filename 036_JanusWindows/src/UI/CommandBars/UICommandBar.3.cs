@@ -1000,11 +1000,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // CommandManager's AlwaysShowFullMenus or its avl flag forces true. Otherwise the
+                // CommandManager's AlwaysShowFullMenus or its customise mode forces true. Otherwise the
                 // value last set through InternalSetAlwaysShowFullMenu is returned.
                 if (CommandManager != null && CommandManager.AlwaysShowFullMenus)
                     return true;
-                if (CommandManager != null && CommandManager.avl)
+                if (CommandManager != null && CommandManager.IsCustomizing)
                     return true;
                 return aac;
             }

@@ -381,9 +381,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal void SetOrigin(Point value)
         {
-            // Nothing changes when the value is unchanged, when CommandManager.avl is true, or
+            // Nothing changes when the value is unchanged, when CommandManager.IsCustomizing is true, or
             // when zr.j() is true.
-            if (value == aaw || (CommandManager != null && CommandManager.avl))
+            if (value == aaw || (CommandManager != null && CommandManager.IsCustomizing))
                 return;
             if (zr != null && zr.j())
                 return;

@@ -368,8 +368,8 @@ namespace Janus.Windows.UI.CommandBars
 
                         JNSCL item = new JNSCL(command, command.o());
                         // The item is enabled when its command is enabled and the bar is enabled,
-                        // or whenever CommandManager.avl is true, regardless of either.
-                        item.b(command.IsEnabled && Enabled || CommandManager.avl);
+                        // or whenever CommandManager.IsCustomizing is true, regardless of either.
+                        item.b(command.IsEnabled && Enabled || CommandManager.IsCustomizing);
 
                         commandStyle = formatStyle;
                         // The command's own FormatStyle is merged onto the bar's style only when
@@ -1071,12 +1071,12 @@ namespace Janus.Windows.UI.CommandBars
 
         private void HostedControl_MouseEnter(object sender, EventArgs args)
         {
-            // For combos, when there is no manager, the manager's e(this) is false, or avl is set,
+            // For combos, when there is no manager, the manager's e(this) is false, or it is in customise mode,
             // the combo gets b(false) and nothing else happens.
             if (sender is UIComboBase)
             {
                 UIComboBase combo = sender as UIComboBase;
-                if (CommandManager == null || !CommandManager.e(this) || CommandManager.avl)
+                if (CommandManager == null || !CommandManager.e(this) || CommandManager.IsCustomizing)
                 {
                     combo.b(false);
                     return;
@@ -1129,7 +1129,7 @@ namespace Janus.Windows.UI.CommandBars
 
         private void HostedControl_MouseLeave(object sender, EventArgs args)
         {
-            if (CommandManager == null || CommandManager.avl)
+            if (CommandManager == null || CommandManager.IsCustomizing)
                 return;
 
             Point point = PointToClient(System.Windows.Forms.Cursor.Position);

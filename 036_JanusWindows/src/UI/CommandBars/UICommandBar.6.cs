@@ -87,9 +87,9 @@ namespace Janus.Windows.UI.CommandBars
                             hr = true;
 
                         // The enabled flag is the command's IsEnabled combined with the bar's
-                        // Enabled, unless CommandManager.avl forces it on.
+                        // Enabled, unless CommandManager.IsCustomizing forces it on.
                         JNSCL comData = new JNSCL(comm, comm.o());
-                        comData.b(comm.IsEnabled && Enabled || CommandManager.avl);
+                        comData.b(comm.IsEnabled && Enabled || CommandManager.IsCustomizing);
 
                         saveStyle = oldStyle;
                         if (!comm.ac().FormatStyle.a())
@@ -385,7 +385,7 @@ namespace Janus.Windows.UI.CommandBars
                             hr = true;
 
                         JNSCL comData = new JNSCL(comm, comm.o());
-                        comData.b(comm.IsEnabled && Enabled || CommandManager.avl);
+                        comData.b(comm.IsEnabled && Enabled || CommandManager.IsCustomizing);
 
                         saveStyle = oldStyle;
                         if (!comm.ac().FormatStyle.a())

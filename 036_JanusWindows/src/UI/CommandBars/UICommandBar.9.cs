@@ -336,7 +336,7 @@ namespace Janus.Windows.UI.CommandBars
                     return;
             }
 
-            if (this.CommandManager.avl)
+            if (this.CommandManager.IsCustomizing)
                 return;
 
             if (this.abs != null && this.abs.OnMouseMove(e))

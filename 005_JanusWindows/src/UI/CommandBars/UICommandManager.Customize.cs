@@ -1,0 +1,103 @@
+using System;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	// The customise dialogs: the customise form (open beside the form while the user changes the bars,
+	// which puts the bars and menus in customise mode), the keyboard form and the new or rename bar form.
+	// Each dialog is announced through DialogCreating, where the handler may cancel it or hand in its
+	// own form, and through DialogCreated once it exists.
+	public partial class UICommandManager
+	{
+		private static readonly object EventDialogCreating = new object();
+		private static readonly object EventDialogCreated = new object();
+		private bool _customizing;
+
+		public event CancelDialogEventHandler DialogCreating
+		{
+			add { base.Events.AddHandler(EventDialogCreating, value); }
+			remove { base.Events.RemoveHandler(EventDialogCreating, value); }
+		}
+
+		public event DialogEventHandler DialogCreated
+		{
+			add { base.Events.AddHandler(EventDialogCreated, value); }
+			remove { base.Events.RemoveHandler(EventDialogCreated, value); }
+		}
+
+		// True while the customise form is open.
+		internal bool IsCustomizing
+		{
+			get { return _customizing; }
+		}
+
+		private Form CreateDialog(DialogType type)
+		{
+			CancelDialogEventArgs e = new CancelDialogEventArgs(this, type);
+			CancelDialogEventHandler creating = (CancelDialogEventHandler)base.Events[EventDialogCreating];
+			if (creating != null)
+				creating(this, e);
+			if (e.Cancel)
+				return null;
+			Form dialog = e.Dialog;
+			DialogEventHandler created = (DialogEventHandler)base.Events[EventDialogCreated];
+			if (created != null && dialog != null)
+				created(this, new DialogEventArgs(dialog));
+			return dialog;
+		}
+
+		public void ShowCustomizeDialog()
+		{
+			if (_customizing)
+				return;
+			Form dialog = CreateDialog(DialogType.Customize);
+			if (dialog == null)
+				return;
+			_customizing = true;
+			InvalidateCommandBars();
+			dialog.Closed += delegate
+			{
+				_customizing = false;
+				InvalidateCommandBars();
+			};
+			dialog.Show();
+		}
+
+		public void ShowKeyboardCustomizationDialog()
+		{
+			Form dialog = CreateDialog(DialogType.Keyboard);
+			if (dialog != null)
+				dialog.ShowDialog(Form);
+		}
+
+		// Opens the name form for a new bar (bar null) or to rename the bar.
+		internal void EditToolBar(UICommandBar bar)
+		{
+			Form dialog = CreateDialog(bar == null ? DialogType.NewCommandBar : DialogType.RenameCommandBar);
+			NameCommandBarForm nameForm = dialog as NameCommandBarForm;
+			if (nameForm != null)
+				nameForm.CommandBar = bar;
+			if (dialog != null)
+				dialog.ShowDialog(Form);
+		}
+
+		// A bar's name (its key) must be set and taken by no other bar.
+		internal bool AllowCommandBarRename(UICommandBar bar, string name)
+		{
+			if (name == null || name.Length == 0)
+				return false;
+			foreach (UICommandBar other in _commandBars)
+			{
+				if (other != bar && string.Compare(other.Key, name, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+					return false;
+			}
+			return true;
+		}
+
+		public void ResetUsageData()
+		{
+			foreach (UICommand command in _commands)
+				command.ResetUsageData();
+		}
+	}
+}
