@@ -21,6 +21,8 @@ namespace Janus.Windows.UI.CommandBars
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				disposingRebars = true;
 			if (disposing && _shortcutFilterAttached)
 			{
 				Application.RemoveMessageFilter(this);

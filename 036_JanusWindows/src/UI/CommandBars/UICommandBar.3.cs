@@ -1377,7 +1377,7 @@ namespace Janus.Windows.UI.CommandBars
         internal System.Windows.Forms.ImageList InheritsImageList(View view, UICommand command)
         {
             // SmallIcons uses the bar's ImageList, then yn's list; every other view uses the
-            // LargeImageList chain. For a merged command, yn's awh or awj wins over yn's normal
+            // LargeImageList chain. For a merged command, yn's customized small or large list wins over yn's normal
             // list when set. Null means no list was found anywhere.
             switch (view)
             {
@@ -1385,13 +1385,13 @@ namespace Janus.Windows.UI.CommandBars
                     if (aal != null)
                         return aal;
                     else if (yn != null)
-                        return command != null && command.IsMergedCommand && yn.awh != null ? yn.awh : yn.ImageList;
+                        return command != null && command.IsMergedCommand && yn.SmallImageListCustomized != null ? yn.SmallImageListCustomized : yn.ImageList;
                     break;
                 default:
                     if (aam != null)
                         return aam;
                     else if (yn != null)
-                        return command != null && command.IsMergedCommand && yn.awj != null ? yn.awj : yn.LargeImageList;
+                        return command != null && command.IsMergedCommand && yn.LargeImageListCustomized != null ? yn.LargeImageListCustomized : yn.LargeImageList;
                     break;
             }
             return null;

@@ -596,9 +596,9 @@ namespace Janus.Windows.UI.CommandBars
             if (L() == null || this.a() || L().ayc.Width <= 0)
                 return;
 			
-            // When CommandManager.aud is true, the X is applied as given, with no clamping and no
+            // When CommandManager.LoadingLayout is true, the X is applied as given, with no clamping and no
             // width change.
-            if (CommandManager != null && CommandManager.aud)
+            if (CommandManager != null && CommandManager.LoadingLayout)
             {
                 base.Location = new Point(locationX, Location.Y);
                 return;
@@ -697,7 +697,7 @@ namespace Janus.Windows.UI.CommandBars
             if (L() == null || this.a() || L().ayc.Height <= 0)
                 return;
 
-            if (CommandManager != null && CommandManager.aud)
+            if (CommandManager != null && CommandManager.LoadingLayout)
             {
                 base.Location = new Point(Location.X, locationY);
                 return;

@@ -134,7 +134,7 @@ namespace Janus.Windows.UI.CommandBars
                 (
                     this.owner.GetCommandManagerOwner() == null ||
                     this.owner.IsInitializing ||
-                    this.owner.GetCommandManagerOwner().testUsage()
+                    this.owner.GetCommandManagerOwner().LoadingLayout
                 ) return;
 
                 throw new InvalidOperationException("You can't add an existing command bar to the CommandBars collection. To do so, you'll need to call Remove and then Add on the collection.");
