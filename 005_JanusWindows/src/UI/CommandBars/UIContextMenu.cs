@@ -1149,7 +1149,7 @@ namespace Janus.Windows.UI.CommandBars
                 CodeAccessPermission.RevertAssert();
             }
             
-            parent.Show(pos);
+            parent.b(pos);
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;
         }

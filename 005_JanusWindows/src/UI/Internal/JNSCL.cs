@@ -271,6 +271,10 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         internal bool HasSelection() { return this.Selected; }
 
+        /// <summary>
+        /// The shortcut text shown right-aligned in a menu row; empty when the command has none.
+        /// </summary>
+        public string theShortcut = string.Empty;
         public bool PaintFasterFood = false;
 
         public bool Selected = false;

@@ -4271,10 +4271,10 @@ namespace Janus.Windows.UI.Internal
 						System.Drawing.SolidBrush grayBrush = new SolidBrush( System.Drawing.SystemColors.GrayText);
 						graphics.DrawString(item.bok, font, grayBrush,  item.boj,  format);
 						
-						if (item.a() !=  "")
+						if (item.theShortcut !=  "")
 						{
 							format.Alignment = StringAlignment.Far;
-							graphics.DrawString(item.a(), font, grayBrush, item.boj, format);
+							graphics.DrawString(item.theShortcut, font, grayBrush, item.boj, format);
 							format.Alignment = StringAlignment.Near;
 						}
 						
@@ -4285,10 +4285,10 @@ namespace Janus.Windows.UI.Internal
 					{
 						ControlPaint.DrawStringDisabled(graphics, item.bok, font, backColor, item.boj, format);
 						
-						if (item.a() !=  "")
+						if (item.theShortcut !=  "")
 						{
 							format.Alignment = StringAlignment.Far;
-							ControlPaint.DrawStringDisabled(graphics, item.a(), font, backColor, item.boj, format);
+							ControlPaint.DrawStringDisabled(graphics, item.theShortcut, font, backColor, item.boj, format);
 							format.Alignment = StringAlignment.Near;
 						}
 					}
@@ -4306,10 +4306,10 @@ namespace Janus.Windows.UI.Internal
 					
 					graphics.DrawString(item.bok, font, textBrush, textBounds, format);
 					
-					if (item.a() !=  "")
+					if (item.theShortcut !=  "")
 					{
 						format.Alignment = StringAlignment.Far;
-						graphics.DrawString(item.a(), font, textBrush, textBounds, format);
+						graphics.DrawString(item.theShortcut, font, textBrush, textBounds, format);
 						format.Alignment = StringAlignment.Near;
 					}
 				}

@@ -1012,7 +1012,7 @@ namespace Janus.Windows.UI.CommandBars
 				menu.Horizontal = zj;
 				SetActiveMenu(menu);
 				
-				GetActiveMenu().ShowPopup(command, PointToScreen(element.Bounds.Location));
+				GetActiveMenu().a(command, PointToScreen(element.Bounds.Location));
 			}
 		}
 
@@ -1262,7 +1262,7 @@ namespace Janus.Windows.UI.CommandBars
 				menu.UseScreenCoordinates = true;
 				menu.Horizontal = zj;
 	            SetActiveMenu(menu);
-	            menu.ShowPopup(location);
+	            menu.b(location);
             }
 		}
 

@@ -1,0 +1,127 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI.CommandBars;
+
+namespace Janus.Windows.UI.Internal
+{
+	// Opening the menu: the look is taken from the owner, the items are laid out in one column (image
+	// column, text, shortcut), the menu is placed against the item it drops from and shown; the first
+	// menu of a chain then runs the message loop until it closes.
+	internal partial class JNSCT
+	{
+		/// <summary>
+		/// Opens the menu at a screen point: the top left of the item it drops from, or the point of
+		/// a context menu.
+		/// </summary>
+		internal void b(Point screenPoint)
+		{
+			cav = cao.RealStyle;
+			cat = cao.CanUseThemes;
+			cau = cao.RealAnimation;
+			bzs = cav == VisualStyle.Standard;
+			Font = cao.Font;
+			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
+			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : Size.Empty);
+
+			using (Graphics graphics = CreateGraphics())
+			{
+				a(graphics);
+			}
+
+			Point location = a(bye);
+			byf = location;
+			Bounds = new Rectangle(location, bye);
+
+			if (byc)
+			{
+				foreach (JNSCL item in byn)
+				{
+					if (((JNSCK) item).b() && !item.boo.S())
+					{
+						this.b(item);
+						break;
+					}
+				}
+			}
+
+			Visible = true;
+			if (!(cao is JNSCT))
+				k();
+		}
+
+		/// <summary>
+		/// Lays the visible commands out one under the other and sets the menu's size (bye): a
+		/// shared image column (bza), the text and, right-aligned, the shortcut. Infrequent commands
+		/// stay out until the owner shows them, and an expand button (byq) stands in for them.
+		/// </summary>
+		private void a(Graphics graphics, StringFormat format)
+		{
+			byd = false;
+			byn = new ControlItemCollection(this);
+			byq = null;
+
+			UIFormatStyle style = new UIFormatStyle(byz.StateStyles.FormatStyle);
+			int imageColumnWidth = 0;
+			int textWidth = 0;
+			int shortcutWidth = 0;
+			bool hiddenInfrequent = false;
+			System.Collections.ArrayList sizes = new System.Collections.ArrayList();
+
+			foreach (UICommand command in cam)
+			{
+				if (!command.RuntimeVisible)
+					continue;
+				if (command.IsInfrequent && !cao.ShowInfrequentItems && !byx)
+				{
+					hiddenInfrequent = true;
+					continue;
+				}
+
+				JNSCL item = new JNSCL(command, command.RuntimeText, this);
+				item.b(command.IsEnabled);
+				if (command.Shortcut != Shortcut.None)
+					item.theShortcut = TypeDescriptor.GetConverter(typeof(Keys)).ConvertToString((Keys) command.Shortcut);
+
+				Size size = a(graphics, item, item.bok, command, format, style, ref imageColumnWidth);
+				if (item.theShortcut.Length > 0)
+				{
+					int width = (int) graphics.MeasureString(item.theShortcut, Font, 0, format).Width + 16;
+					if (width > shortcutWidth)
+						shortcutWidth = width;
+				}
+				if (size.Width > textWidth)
+					textWidth = size.Width;
+				sizes.Add(size);
+				byn.a(item);
+			}
+
+			int arrowWidth = 17;
+			int width2 = textWidth + shortcutWidth + arrowWidth;
+			int left = bzf.Width;
+			int y = bzf.Height;
+
+			for (int i = 0; i < byn.Count; i++)
+			{
+				JNSCL item = (JNSCL) byn.a(i);
+				Size size = (Size) sizes[i];
+				item.bol = new Rectangle(left, y, width2, size.Height);
+				item.boi = new Rectangle(left, y, imageColumnWidth, size.Height);
+				item.boj = new Rectangle(left + imageColumnWidth + 4, y, width2 - imageColumnWidth - 4 - arrowWidth, size.Height);
+				y += size.Height;
+			}
+
+			if (hiddenInfrequent)
+			{
+				byq = new JNSCK(this);
+				byq.bol = new Rectangle(left, y, width2, 16);
+				y += 16;
+			}
+
+			bza = new Rectangle(left, bzf.Height, imageColumnWidth, y - bzf.Height);
+			bye = new Size(width2 + bzf.Width * 2, y + bzf.Height);
+			bzd = new Rectangle(Point.Empty, bye);
+			style.ctw();
+		}
+	}
+}
