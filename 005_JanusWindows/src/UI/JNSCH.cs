@@ -1887,7 +1887,7 @@ namespace Janus.Windows.UI
 
 				if (!((JNSCK)item).b())
 				{
-					index = smallIcons ? item.boo.r() : item.boo.v();
+					index = smallIcons ? item.boo.RuntimeDisabledImageIndex : item.boo.RuntimeLargeDisabledImageIndex;
 					if (index >= 0 && index < imageList.Images.Count)
 						return index;
 				}
@@ -1895,20 +1895,20 @@ namespace Janus.Windows.UI
 				{
 					if (item.c())
 					{
-						index = smallIcons ? item.boo.u() : item.boo.y();
+						index = smallIcons ? item.boo.RuntimeHotImageIndex : item.boo.RuntimeLargeHotImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
 							return index;
 					}
 
 					if (item.boo != null && item.boo.IsChecked)
 					{
-						index = smallIcons ? item.boo.s() : item.boo.w();
+						index = smallIcons ? item.boo.RuntimeSelectedImageIndex : item.boo.RuntimeLargeSelectedImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
 							return index;
 					}
 				}
 
-				index = smallIcons ? item.boo.t() : item.boo.x();
+				index = smallIcons ? item.boo.RuntimeImageIndex : item.boo.RuntimeLargeImageIndex;
 				if (index >= 0 && index < imageList.Images.Count)
 					return index;
 			}
@@ -1936,7 +1936,7 @@ namespace Janus.Windows.UI
 
 					if (!((JNSCK)item).b())
 					{
-						index = smallIcons ? item.boo.r() : item.boo.v();
+						index = smallIcons ? item.boo.RuntimeDisabledImageIndex : item.boo.RuntimeLargeDisabledImageIndex;
 						if (index >= 0 && index < imageList.Images.Count)
 							return imageList.Images[index];
 					}
@@ -1944,20 +1944,20 @@ namespace Janus.Windows.UI
 					{
 						if (item.c())
 						{
-							index = smallIcons ? item.boo.u() : item.boo.y();
+							index = smallIcons ? item.boo.RuntimeHotImageIndex : item.boo.RuntimeLargeHotImageIndex;
 							if (index >= 0 && index < imageList.Images.Count)
 								return imageList.Images[index];
 						}
 
 						if (item.d())
 						{
-							index = smallIcons ? item.boo.s() : item.boo.w();
+							index = smallIcons ? item.boo.RuntimeSelectedImageIndex : item.boo.RuntimeLargeSelectedImageIndex;
 							if (index >= 0 && index < imageList.Images.Count)
 								return imageList.Images[index];
 						}
 					}
 
-					index = smallIcons ? item.boo.t() : item.boo.x();
+					index = smallIcons ? item.boo.RuntimeImageIndex : item.boo.RuntimeLargeImageIndex;
 					if (index != -1 && index < imageList.Images.Count)
 						return imageList.Images[index];
 				}
@@ -2805,7 +2805,7 @@ namespace Janus.Windows.UI
 			else if (item is Janus.Windows.UI.CommandBars.UICommand)
 			{
 				Janus.Windows.UI.CommandBars.UICommand command = ((Janus.Windows.UI.CommandBars.UICommand)(item));
-				menuKey = "(" + command.C() + ")";
+				menuKey = "(" + command.GetInsertPosition() + ")";
 				if (command.Key.Length > 0)
 					menuKey = menuKey + "[" + command.Key + "]";
 			}

@@ -202,7 +202,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (UICommand command in cam)
 			{
-				command.a(new System.EventHandler(this.b));
+				command.CommandInvalidated += new System.EventHandler(this.b);
 			}
 		}
 		
@@ -214,7 +214,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			foreach (UICommand command in cam)
 			{
-				command.b(new System.EventHandler(this.b));
+				command.CommandInvalidated -= new System.EventHandler(this.b);
 			}
 		}
 		
@@ -352,7 +352,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if ((object) byg != null && (object) byg.boo != null && (object) u() != null && !u().IsCustomizing)
 			{
-				byg.boo.Z();
+				byg.boo.OnMdiListClosedUp();
 			}
 			
 			if (ContainsFocus && (object) u() != null && (object) u().u() != null)
@@ -439,11 +439,11 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (v() == View.SmallIcons || bzy)
 				{
-					if (command.t() >= 0 && command.t() < imageList.Images.Count)
+					if (command.RuntimeImageIndex >= 0 && command.RuntimeImageIndex < imageList.Images.Count)
 					{
 						try
 						{
-							return imageList.Images[command.t()];
+							return imageList.Images[command.RuntimeImageIndex];
 						}
 						catch
 						{
@@ -451,11 +451,11 @@ namespace Janus.Windows.UI.Internal
 						}
 					}
 				}
-				else if (command.x() >= 0 && command.x() < imageList.Images.Count)
+				else if (command.RuntimeLargeImageIndex >= 0 && command.RuntimeLargeImageIndex < imageList.Images.Count)
 				{
 					try
 					{
-						return imageList.Images[command.x()];
+						return imageList.Images[command.RuntimeLargeImageIndex];
 					}
 					catch
 					{
@@ -620,9 +620,9 @@ namespace Janus.Windows.UI.Internal
 			int width = 0;
 			if (text.Length > 0)
 			{
-				UIFormatStyle textStyle = a(item, style, item.d(), item.c(), item.boo.W(), item.boo.IsChecked, true);
+				UIFormatStyle textStyle = a(item, style, item.d(), item.c(), item.boo.IsInfrequent, item.boo.IsChecked, true);
 				
-				if (item.boo.B() && item.boo.IsEnabled)
+				if (item.boo.RuntimeDefaultItem && item.boo.IsEnabled)
 				{
 					textStyle.FontBold = TriState.True;
 				}
@@ -1324,7 +1324,7 @@ namespace Janus.Windows.UI.Internal
 			foreach (JNSCL item in byn)
 			{
 				UICommand command = item.boo;
-				if (command != null && command.D() && command.Control != null)
+				if (command != null && command.RuntimeIsEditableControl && command.Control != null)
 				{
 					if (command.Control == control)
 					{
@@ -1820,7 +1820,7 @@ namespace Janus.Windows.UI.Internal
 											
 											if (((JNSCK)F()).b())
 											{
-												if (F().boo.Control != null && F().boo.D())
+												if (F().boo.Control != null && F().boo.RuntimeIsEditableControl)
 												{
 													BasicHelpers.SetFocusOnControl(F().boo.Control);
 													break;
@@ -1847,7 +1847,7 @@ namespace Janus.Windows.UI.Internal
 												handled = true;
 												
 												B();
-												F().boo.ad();
+												F().boo.InvokeOnClick();
 												
 												if (t() == null || t().CommandManager == null)
 												{
@@ -1942,7 +1942,7 @@ namespace Janus.Windows.UI.Internal
 									if (F() != null)
 									{
 										B();
-										F().boo.ad();
+										F().boo.InvokeOnClick();
 									}
 									cae = true;
 									break;
@@ -2014,7 +2014,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					UICommand command = ((JNSCL) byn.a(index)).boo;
 					
-					if (command.R() && command.IsEnabled && command.T() && Enabled && command.CommandType != CommandType.Separator)
+					if (command.RuntimeVisible && command.IsEnabled && command.HasMnemonic && Enabled && command.CommandType != CommandType.Separator)
 					{
 						char commandMnemonic = char.ToLower(command.Mnemonic);
 						
@@ -2029,7 +2029,7 @@ namespace Janus.Windows.UI.Internal
 							else
 							{
 								B();
-								command.ad();
+								command.InvokeOnClick();
 							}
 							return;
 						}
@@ -2123,9 +2123,9 @@ namespace Janus.Windows.UI.Internal
 			if (copy)
 			{
 				newCommand = command.Clone();
-				if (command.k())
+				if (command.IsMergedCommand)
 				{
-					newCommand.vl = CommandMergeType.Add;
+					newCommand.MergeType = CommandMergeType.Add;
 				}
 			}
 			
@@ -2167,7 +2167,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				// Merged commands are cloned with Add merge type and the original hidden, so the
 				// merge source list is not altered directly.
-				if (command.k())
+				if (command.IsMergedCommand)
 				{
 					if (sourceCollection == cam && targetIndex > 0)
 					{
@@ -2180,11 +2180,11 @@ namespace Janus.Windows.UI.Internal
 					else
 					{
 						newCommand = command.Clone();
-						newCommand.vl = CommandMergeType.Add;
-						InheritableBoolean visible = command.wu;
+						newCommand.MergeType = CommandMergeType.Add;
+						InheritableBoolean visible = command.Visible;
 						command.Visible = InheritableBoolean.False;
-						newCommand.wu = visible;
-						newCommand.b((UICommand) null);
+						newCommand.Visible = visible;
+						newCommand.BindTo((UICommand) null);
 					}
 				}
 				
@@ -2212,12 +2212,12 @@ namespace Janus.Windows.UI.Internal
 					if (command.CommandManager != null && command.CommandManager != u())
 					{
 						newCommand.MergeType = CommandMergeType.Add;
-						newCommand.a(command.CommandManager.Id, true);
+						newCommand.SetFrequent(command.CommandManager.Id, true);
 					}
 				}
 				
 				Commands.Insert(targetIndex, newCommand);
-				newCommand.a(targetIndex);
+				newCommand.Index = targetIndex;
 				
 				Graphics graphics = CreateGraphics();
 				this.a(graphics);
@@ -3084,10 +3084,10 @@ namespace Janus.Windows.UI.Internal
 			{
 				foreach (UICommand command in item.boo.Commands)
 				{
-					if (command.IsEnabled && command.IsVisible && command.B())
+					if (command.IsEnabled && command.IsVisible && command.RuntimeDefaultItem)
 					{
 						B();
-						command.ad();
+						command.InvokeOnClick();
 					}
 				}
 			}
@@ -3102,7 +3102,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				JNSCL item = this.a(e.X, e.Y);
 				
-				if (item != null && item.boo.d())
+				if (item != null && item.boo.IsEnabled)
 				{
 					if (!item.boo.IsParent || (this.cal != null && this.cal.csi((JNSCK)item)))
 					{
@@ -3111,7 +3111,7 @@ namespace Janus.Windows.UI.Internal
 							t().abr = true;
 						}
 						
-						item.boo.ad();
+						item.boo.InvokeOnClick();
 						
 						if (t() != null)
 						{
@@ -3327,7 +3327,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					System.Drawing.Pen linePen;
 					
-					if (item.boo.W())
+					if (item.boo.IsInfrequent)
 					{
 						linePen = System.Drawing.SystemPens.ControlDark;
 					}
@@ -3438,7 +3438,7 @@ namespace Janus.Windows.UI.Internal
 				
 				JNSCH.a(graphics, itemStyle, bzd, textBounds);
 				
-				if (item.boo.W())
+				if (item.boo.IsInfrequent)
 				{
 					if (imageAreaPainted && cav != VisualStyle.Standard)
 					{
@@ -3446,7 +3446,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 			}
-			else if (item.boo.W())
+			else if (item.boo.IsInfrequent)
 			{
 				if (imageAreaPainted)
 				{
@@ -3533,11 +3533,11 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (!item.c && ((JNSCK) item).a())
 				{
-					if (!byx || !item.boo.W())
+					if (!byx || !item.boo.IsInfrequent)
 					{
 						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.bol).IsEmpty)
 						{
-							UIFormatStyle itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.W(), false, false);
+							UIFormatStyle itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.IsInfrequent, false, false);
 							
 							if (bzp)
 							{
@@ -3693,7 +3693,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (((JNSCK) item).a())
 				{
-					if (!byx || !item.boo.W())
+					if (!byx || !item.boo.IsInfrequent)
 					{
 						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.bol).IsEmpty)
 						{
@@ -3711,7 +3711,7 @@ namespace Janus.Windows.UI.Internal
 							}
 							else
 							{
-								itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.W(), item.boo.IsChecked, true);
+								itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.IsInfrequent, item.boo.IsChecked, true);
 								
 								this.b(graphics, item, format, itemStyle, baseStyle);
 							}
@@ -4095,7 +4095,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void b(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
 		{
-			if (item.boo.B() && item.boo.IsEnabled)
+			if (item.boo.RuntimeDefaultItem && item.boo.IsEnabled)
 			{
 				itemStyle.FontBold = TriState.True;
 			}
@@ -4116,7 +4116,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (!cat || !bzs)
 					{
-						checkStyle = a(item, style, true, item.c(), item.boo.W(), true, false);
+						checkStyle = a(item, style, true, item.c(), item.boo.IsInfrequent, true, false);
 					}
 					JNSCH.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((JNSCK)item).b());
 				}
@@ -4910,7 +4910,7 @@ namespace Janus.Windows.UI.Internal
 					{
 						B();
 					}
-					cax.boo.af();
+					cax.boo.OnMouseLeave();
 				}
 				
 				cax = item;
@@ -4918,9 +4918,9 @@ namespace Janus.Windows.UI.Internal
 				if (cax != null)
 				{
 					// Disabled commands still raise their hover event but do not become hot.
-					if (cax.boo != null && !cax.boo.d())
+					if (cax.boo != null && !cax.boo.IsEnabled)
 					{
-						cax.boo.ae();
+						cax.boo.OnHover();
 						return;
 					}
 					
@@ -4964,7 +4964,7 @@ namespace Janus.Windows.UI.Internal
 					
 					if (cax.boo != null)
 					{
-						cax.boo.ae();
+						cax.boo.OnHover();
 					}
 					
 					cax.c(true);
@@ -5221,7 +5221,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (ChildMenu == null || ChildMenu.byg.boo != item.boo)
 			{
-				UIPopupSettings popupSettings = byz.a(item.boo.P(), (UIStateStyles) null);
+				UIPopupSettings popupSettings = byz.a(item.boo.RuntimeKey, (UIStateStyles) null);
 				
 				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
 				
@@ -5263,7 +5263,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (item != null)
 			{
-				UIPopupSettings popupSettings = byz.a(item.boo.P(), (UIStateStyles) null);
+				UIPopupSettings popupSettings = byz.a(item.boo.RuntimeKey, (UIStateStyles) null);
 				
 				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
 				childMenu.byh = false;
