@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns true when position lies in [vh, vh + vl.c()); for example, vh 10 and c() 5
+		/// Returns true when position lies in [vh, vh + vl.CountVisible); for example, vh 10 and c() 5
 		/// accept 10 through 14. It returns true outright when vl is null.
 		/// </summary>
 		private bool q(int position)
@@ -455,7 +455,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			if (position >= vh && position < vh + vl.c())
+			if (position >= vh && position < vh + vl.CountVisible)
 			{
 				return true;
 			}
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			aE();
+			tryEndEdit();
 			W();
 			if (zi != FilterMode.None)
 			{
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
 
 		internal void m(GridEXTable table)
 		{
-			this.aE();
+			this.tryEndEdit();
 			this.n();
 		}
 
@@ -1146,14 +1146,14 @@ namespace Janus.Windows.GridEX
 			GridEXRow row = item.LayoutRow.GridEXRow;
             GridEXFormatStyle bn;
 
-            if (item.a().a() == NewRowPosition.TopRow
+            if (item.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow
                 && row.RowType == RowType.NewRecord)
             {
-                bn = this.i(item.a());
+                bn = this.GetNewRowFormatStyle(item.Table);
             }
             else
             {
-                bn = this.a(item.a(), row.a());
+                bn = this.GetRowFormatStyle(item.Table, row.a());
             }
 			
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);
