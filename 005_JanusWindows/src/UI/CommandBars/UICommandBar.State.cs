@@ -267,5 +267,14 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool isArranged;
 		internal bool hasRowIndex;
 		internal bool overlapWrapDock;
-	}
+	
+		// The command whose sub-commands the bar's own popup (the chevron's) shows.
+		private UICommand yv;
+
+		internal void SetPopupCommand(JNSCL element) { this.yv = element.Command; }
+
+		// Whether the layout keeps the commands' visible state: written only when set, and read back as set.
+		internal bool GetVisibleState() { return this.serializeVisibleState; }
+		internal void SetVisibleState(bool value) { this.serializeVisibleState = value; }
+}
 }

@@ -554,7 +554,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					yi = true;
 					yf = true;
-					this.ShowElementPopup(GetSelectedElement(), true);
+					this.ShowInternalPopup(GetSelectedElement(), true);
 					return;
 				}
 				if (aak.Command.Control is Janus.Windows.EditControls.UIComboBase)
@@ -672,7 +672,7 @@ namespace Janus.Windows.UI.CommandBars
 									if (GetSelectedElement() != null)
                                     {
                                         yf = true;
-										this.ShowElementPopup(GetSelectedElement(), true);
+										this.ShowInternalPopup(GetSelectedElement(), true);
                                         yh = Cursor.Position;
 										return true;
 									}
@@ -991,7 +991,7 @@ namespace Janus.Windows.UI.CommandBars
 
 			if(element != null)
 			{
-				ShowElementPopup(element, false);
+				ShowInternalPopup(element, false);
 				return;
 			}
 			
@@ -1367,7 +1367,7 @@ namespace Janus.Windows.UI.CommandBars
 						}
 
 						if (element != activeElement)
-							this.ShowElementPopup(element, false);
+							this.ShowInternalPopup(element, false);
 					}
 				}
 			}
