@@ -721,7 +721,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Adds to i one proxy for each command of bar j, skipping separators and internal
         /// commands. Each proxy copies the image, text and shortcut settings and shows the source
-        /// command's checked state. It carries the internal key *Footer, which Command_Click uses
+        /// command's visibility as its check mark. It carries the internal key *Footer, which Command_Click uses
         /// to recognize it, and keeps the source command in Tag so a click can toggle the real
         /// command.
         /// </summary>
@@ -730,7 +730,7 @@ namespace Janus.Windows.UI.CommandBars
             UICommand cmd;
             foreach (UICommand c in j.Commands)
             {
-                if (!c.IsSeparator()
+                if (!c.IsSeparator
                     && !c.IsInternal())
                 {
                     cmd = new UICommand();
@@ -750,7 +750,7 @@ namespace Janus.Windows.UI.CommandBars
                     cmd.Icon = c.Icon;
                     cmd.Text = c.Text;
                     cmd.Shortcut = c.Shortcut;
-                    cmd.IsChecked = c.GetChecked();
+                    cmd.IsChecked = c.IsVisible;
                     cmd.SetInternalKey("*Footer");
                     cmd.Tag = c;
                     // Merge info is copied, so the proxy is marked as merged exactly when its
@@ -763,7 +763,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Dispatches on the internal key. A *Footer proxy toggles both the source command in Tag
+        /// Dispatches on the internal key. A *Footer proxy shows or hides the source command in Tag
         /// and its own check mark, and the popup stays open. CustomizeCommand closes the popup and
         /// then opens the manager's customize dialog. Cancel and any other key only close the
         /// popup.
@@ -773,7 +773,7 @@ namespace Janus.Windows.UI.CommandBars
             if (e.Command.GetInternalKey() == "*Footer")
             {
                 UICommand c = (UICommand)e.Command.Tag;
-                c.SetChecked(!c.GetChecked());
+                c.IsVisible = !c.IsVisible;
 
                 // The proxy's check mark is flipped on its own because the proxy holds the bool it
                 // read when the menu was built.
