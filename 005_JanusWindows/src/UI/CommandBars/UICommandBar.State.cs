@@ -276,5 +276,23 @@ namespace Janus.Windows.UI.CommandBars
 		// Whether the layout keeps the commands' visible state: written only when set, and read back as set.
 		internal bool GetVisibleState() { return this.serializeVisibleState; }
 		internal void SetVisibleState(bool value) { this.serializeVisibleState = value; }
+
+		// The bar's Office colours are its manager's.
+		OfficeColorScheme JNSK.OfficeColorScheme
+		{
+			get { return this.CommandManager != null ? this.CommandManager.OfficeColorScheme : OfficeColorScheme.Default; }
+		}
+
+		Color JNSK.OfficeCustomColor
+		{
+			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
+		}
+
+		// The item under a screen point where a drag starts.
+		JNSCK JNSY.g(Point screen)
+		{
+			Point point = this.PointToClient(screen);
+			return this.a(point.X, point.Y);
+		}
 }
 }

@@ -423,7 +423,7 @@ namespace Janus.Windows.UI.CommandBars
 			this.InnerList.Sort(commandComparer);
 			RecalcIndex();
 
-			JNSCP visibleComparer = new Janus.Windows.UI.Internal.JNSCP(this);
+			Janus.Windows.UI.Internal.JNSCP visibleComparer = new Janus.Windows.UI.Internal.JNSCP(this);
 			this.InnerList.Sort(visibleComparer);
 			RecalcIndex();
 
@@ -433,7 +433,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal void InnerListSort()
 		{						
-			JNSCP comparer = new Janus.Windows.UI.Internal.JNSCP(this);
+			Janus.Windows.UI.Internal.JNSCP comparer = new Janus.Windows.UI.Internal.JNSCP(this);
 			this.InnerList.Sort(comparer);
 			
 			RecalcIndex();

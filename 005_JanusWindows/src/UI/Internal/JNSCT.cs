@@ -2075,7 +2075,7 @@ namespace Janus.Windows.UI.Internal
 		/// half of a row inserts before it, the lower half after it; points on separators retry one
 		/// pixel beyond the separator.
 		/// </summary>
-		internal void a(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
+		public void a(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
 		{
 			if (byg != null && byg.boo == command)
 			{
@@ -2248,7 +2248,7 @@ namespace Janus.Windows.UI.Internal
 		/// Drag-over feedback: draws the insertion marker and opens a submenu when hovering a
 		/// parent that is not the dragged command or a command sharing its base.
 		/// </summary>
-		internal void b(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
+		public void b(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
 		{
 			if (t() != null)
 			{

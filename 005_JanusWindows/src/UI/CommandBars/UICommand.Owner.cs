@@ -1,0 +1,22 @@
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	// As the owner of its sub-commands, a command hands their closing on to the bar, menu or manager that
+	// holds it, and answers for accessibility with that container's object.
+	public partial class UICommand
+	{
+		void ICommandOwner.OnCommandClosing(CommandClosingEventArgs e)
+		{
+			if (_owner != null)
+				_owner.OnCommandClosing(e);
+			else if (CommandManager != null)
+				((ICommandOwner)CommandManager).OnCommandClosing(e);
+		}
+
+		AccessibleObject ICommandOwner.AccessibilityObject
+		{
+			get { return _owner != null ? _owner.AccessibilityObject : null; }
+		}
+	}
+}
