@@ -233,6 +233,20 @@ namespace Janus.Windows.UI.CommandBars {
         }
 
         /// <summary>
+        /// The name the designer gives the layout: its place in its collection, or TopLevelLayout
+        /// for a layout in no collection.
+        /// </summary>
+        string IJanusLayout.DesignTimeName {
+            get {
+                if (this.parentCollection == null)
+                    return "TopLevelLayout";
+                if (this.ParentLayout == null)
+                    return "Layout" + this.parentCollection.IndexOf(this).ToString();
+                return this.parentCollection.IndexOf(this).ToString();
+            }
+        }
+
+        /// <summary>
         /// Called only by the collection's insert, remove and clear hooks, which keep this pointer
         /// in step with real membership.
         /// </summary>
@@ -587,7 +601,7 @@ namespace Janus.Windows.UI.CommandBars {
         /// <summary>
         /// Resolved through the parent chain, so a detached layout has no owner.
         /// </summary>
-        IJanusControl IJanusLayout.Owner {
+        object IJanusLayout.Owner {
             get { return this.CommandBarsLayoutOwner; }
         }
 

@@ -430,17 +430,17 @@ namespace Janus.Windows.UI.Design
 		private TreeNode CreateNode(UICommandBarsLayout layout)
 		{
 			string layoutName = "";
-			if(layout.Parent == null)
+			if(layout.GetParentCollection() == null)
 			{
 				layoutName = "CommandBars";
 			}
 			else
 			{
-				layoutName += "Layout " + layout.Parent.IndexOf(layout) + " - " + layout.Key + " -";
+				layoutName += "Layout " + layout.GetParentCollection().IndexOf(layout) + " - " + layout.Key + " -";
 			}
 			TreeNode node = new TreeNode(layoutName,2,2);
 			
-			if(layout.IsChanging)
+			if(layout.IsCurrentLayout)
 			{
 				node.SelectedImageIndex = 3;
 				node.ImageIndex = 3;
@@ -468,9 +468,9 @@ namespace Janus.Windows.UI.Design
 				if(selNode.Tag is Janus.Windows.UI.CommandBars.UICommandBarsLayout)
 				{
 					UICommandBarsLayout layout = (UICommandBarsLayout)selNode.Tag;
-					if(layout.Parent != null)
+					if(layout.GetParentCollection() != null)
 					{
-						layout.Parent.Remove(layout);
+						layout.GetParentCollection().Remove(layout);
 					}
 				}
 				else if(selNode.Tag is Janus.Windows.UI.Tab.UITabLayout)
@@ -562,16 +562,16 @@ namespace Janus.Windows.UI.Design
 
 						UICommandBarsLayout clone = layout.CloneLayout(true);
 						clone.Key = "Copy of " + layout.Key;
-						if(layout.Parent != null)
+						if(layout.GetParentCollection() != null)
 						{
-							if(layout.Parent.Contains(clone.Key))
+							if(layout.GetParentCollection().Contains(clone.Key))
 							{
 								int i=1;
-								while(layout.Parent.Contains(clone.Key + i))
+								while(layout.GetParentCollection().Contains(clone.Key + i))
 									i++;
 								clone.Key = clone.Key + i;
 							}
-							layout.Parent.Add(clone);
+							layout.GetParentCollection().Add(clone);
 						}
 						commandManager.CurrentLayout = clone;
 					}
@@ -616,7 +616,7 @@ namespace Janus.Windows.UI.Design
 					if(commandManager != null)
 					{
 						Janus.Windows.UI.CommandBars.UICommandBarsLayout layout = (Janus.Windows.UI.CommandBars.UICommandBarsLayout)selNode.Tag;
-						if(layout.Parent == null)
+						if(layout.GetParentCollection() == null)
 						{
 							this.OnSelectTab(EventArgs.Empty);
 						}
@@ -856,7 +856,7 @@ namespace Janus.Windows.UI.Design
 		{
 			if(treeLayouts.SelectedNode != null)
 			{
-				if(commandManager != null && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).Parent == null)
+				if(commandManager != null && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() == null)
 				{
 					propertyGrid.SelectedObject = null;
 				}
@@ -882,9 +882,9 @@ namespace Janus.Windows.UI.Design
 			buttonApply.Enabled = hasSelection;
 			if(commandManager != null)
 			{
-				buttonCopy.Enabled = hasSelection && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).Parent != null;
-				buttonDelete.Enabled = hasSelection && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).Parent != null;
-				buttonAddChild.Enabled = hasSelection && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).Parent != null;
+				buttonCopy.Enabled = hasSelection && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() != null;
+				buttonDelete.Enabled = hasSelection && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() != null;
+				buttonAddChild.Enabled = hasSelection && ((UICommandBarsLayout)treeLayouts.SelectedNode.Tag).GetParentCollection() != null;
 			}
 			else
 			{
