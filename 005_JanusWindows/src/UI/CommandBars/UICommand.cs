@@ -2735,7 +2735,7 @@ namespace Janus.Windows.UI.CommandBars
                     UIPopupSettings newStyles = BaseCommand.PopupSettings;
 
                     if (_popupSettings != null)
-                        newStyles = newStyles.Merge(this.PopupSettings, this.StateStyles);
+                        newStyles = newStyles.Combine(this.PopupSettings, this.StateStyles);
 
                     return newStyles;
                 }

@@ -89,7 +89,7 @@ namespace Janus.Windows.UI.CommandBars
                         // can then be merged over the deserialized command.
                         p.DeserializeObject(command);
                         if (CommandManager != null)
-                            command.LoadWithReader(commandValue, CommandManager);
+                            command.Deserialize(commandValue, CommandManager);
                         i++;
                         commandValue = cmdReader["Command" + i];
                         commands.Add(command);                        
@@ -119,7 +119,7 @@ namespace Janus.Windows.UI.CommandBars
             _popupSettings = (UIPopupSettings) JanusLayoutReader.GetPropertyValue(reader, "PopupSettings",
                 typeof(UIPopupSettings), null);
             if (_popupSettings != null)
-                _popupSettings.Owner = this;
+                _popupSettings._settings = this;
             _visualStyle = (VisualStyle) JanusLayoutReader.GetPropertyValue(reader, "_visualStyle",
                 typeof (VisualStyle), VisualStyle.Default);
             _useThemes = (InheritableBoolean) JanusLayoutReader.GetPropertyValue(reader, "_useThemes",
@@ -1056,7 +1056,7 @@ namespace Janus.Windows.UI.CommandBars
             if (this.commandManager != null)
             {
                 settings = this.CommandManager.GetDefaultPopupSettings(this.GetRealStyle());
-                settings = settings.AddSettings(this.PopupSettings, null);
+                settings = settings.Combine(this.PopupSettings, null);
             }
             else
             {
@@ -1068,7 +1068,7 @@ namespace Janus.Windows.UI.CommandBars
                 settings.ImageAreaFormatStyle.BackColorGradient = helper.PopupMarginTo;
                 settings.InfrequentItemsFormatStyle.BackColor = helper.PopupInfrequentColorFrom;
                 settings.InfrequentItemsFormatStyle.BackColorGradient = helper.PopupInfrequentColorTo;
-                settings = settings.AddSettings(this.PopupSettings, this.GetUIStateStyles(helper));
+                settings = settings.Combine(this.PopupSettings, this.GetUIStateStyles(helper));
                 if (GetRealStyle() == VisualStyle.Standard)
                 {
                     settings.StateStyles.HotFormatStyle.BackColor = SystemColors.Highlight;

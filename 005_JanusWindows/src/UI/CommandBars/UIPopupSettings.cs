@@ -164,12 +164,12 @@ namespace Janus.Windows.UI.CommandBars
             if (other.sidebarWidth != 24)
                 g.sidebarWidth = other.sidebarWidth;
 
-            // Combine is applied to the copy's state styles, not to this object's.
+            // The merge is applied to the copy's state styles, not to this object's.
             if (styles != null)
-                g.stateStyles = g.StateStyles.Combine(styles);
+                g.stateStyles = g.StateStyles.Merge(styles);
             // The getter was already used by the copy constructor, so stateStyles is not null here
             // even when styles is null.
-            g.stateStyles = g.stateStyles.Combine(other.StateStyles);
+            g.stateStyles = g.stateStyles.Merge(other.StateStyles);
 
             return g;
         }
@@ -324,6 +324,15 @@ namespace Janus.Windows.UI.CommandBars
             stateStyles = null;
 
             UpdateForSettingChange();
+        }
+
+        /// <summary>
+        /// Resets the properties to their defaults for the visual style given.
+        /// </summary>
+        internal void Reset(VisualStyle style)
+        {
+            this.visualStyle = style;
+            Reset();
         }
 
         /// <summary>

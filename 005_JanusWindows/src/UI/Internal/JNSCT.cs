@@ -5221,7 +5221,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (ChildMenu == null || ChildMenu.byg.boo != item.boo)
 			{
-				UIPopupSettings popupSettings = byz.a(item.boo.RuntimeKey, (UIStateStyles) null);
+				UIPopupSettings popupSettings = byz.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
 				
 				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
 				
@@ -5263,7 +5263,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (item != null)
 			{
-				UIPopupSettings popupSettings = byz.a(item.boo.RuntimeKey, (UIStateStyles) null);
+				UIPopupSettings popupSettings = byz.Combine(item.boo.RuntimePopupSettings, (UIStateStyles) null);
 				
 				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
 				childMenu.byh = false;
