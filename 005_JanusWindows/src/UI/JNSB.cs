@@ -217,7 +217,7 @@ namespace Janus.Windows.UI
         
             // With themes on and a visual-styles check passing, every non-None border is treated
             // as 2 pixels wide, to match the themed border drawing.
-            if ((this.borderWidth != 0 && this.UseThemes) && JNSCW.a())
+            if ((this.borderWidth != 0 && this.UseThemes) && Janus.Windows.UI.Internal.Janusw.d())
                 this.borderWidth = 2;
 
         }

@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		/// <summary>
 		/// Returns _paintingContainer, which OnPaint recomputes at the start of every paint from
-		/// UseThemes and JNSCW.a().
+		/// UseThemes and Janusw.d().
 		/// </summary>
 		internal bool UseWindowsThemes
 		{

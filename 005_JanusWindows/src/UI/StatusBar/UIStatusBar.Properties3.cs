@@ -234,7 +234,7 @@ namespace Janus.Windows.UI.StatusBar
 		{
 			if (toolTipExtended != null)
 			{
-				toolTipExtended.o();
+				toolTipExtended.HideTip();
 				toolTipExtended = null;
 			}
 			if (_toolTip != null)
@@ -258,19 +258,19 @@ namespace Janus.Windows.UI.StatusBar
 				{
 					string toolTipText = newHotPanel.ToolTipText;
 
-					// JNSCW.c() chooses between the JNSCY tooltip and a standard ToolTip. Each is
+					// Janusw.c() chooses between the custom tooltip and a standard ToolTip. Each is
 					// created once, and after that only its text is updated.
-					if (Janus.Windows.UI.Internal.JNSCW.c())
+					if (Janus.Windows.UI.Internal.Janusw.c())
 					{
 						if (toolTipExtended == null)
 						{
-							toolTipExtended = new Janus.Windows.UI.Internal.JNSCY(this.Font);
+							toolTipExtended = new Janus.Windows.UI.Internal.CustomToolTip(this.Font);
 							
-							toolTipExtended.a(toolTipText, this);
+							toolTipExtended.Show(toolTipText, this);
 						}
 						else
 						{
-							toolTipExtended.a(toolTipText);
+							toolTipExtended.ShowTip(toolTipText);
 						}
 					}
 

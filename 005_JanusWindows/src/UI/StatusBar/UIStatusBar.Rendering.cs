@@ -122,7 +122,7 @@ namespace Janus.Windows.UI.StatusBar
 
 					Font f = panelStyle.ctx(this.Font);
 
-					g.DrawString(currentText, f, panelStyle.a(), panel.textRectangle, textFormat);
+					g.DrawString(currentText, f, panelStyle.ForeBrush, panel.textRectangle, textFormat);
 				}
 			}
 			else if (panel.PanelType == StatusBarPanelType.ProgressBar)
@@ -223,7 +223,7 @@ namespace Janus.Windows.UI.StatusBar
 
 			// Re-evaluated on every paint, so a change in theme support takes effect at the next
 			// paint; SetPaintingContainer invalidates only when the result changes.
-			if (this.UseThemes && Janus.Windows.UI.Internal.JNSCW.a())
+			if (this.UseThemes && Janus.Windows.UI.Internal.Janusw.d())
 				SetPaintingContainer(true);
 			else SetPaintingContainer(false);
 

@@ -159,7 +159,7 @@ namespace Janus.Windows.UI.StatusBar
 		private ImageList _imageList;
 		private Size _imageSize = new Size(16, 16);
 		private bool _paintingContainer;
-		private Janus.Windows.UI.Internal.JNSCY toolTipExtended;
+		private Janus.Windows.UI.Internal.CustomToolTip toolTipExtended;
 		private ToolTip _toolTip;
 		private bool _showToolTips = true;
 		private UIStatusBarPanel _hotPanel;
