@@ -144,6 +144,17 @@ namespace Janus.Windows.UI.Tab
 		}
 
         ///<exclude/>
+        internal UITabPage FindByKey(string key)
+		{
+			System.Globalization.CultureInfo sc = System.Globalization.CultureInfo.InvariantCulture;
+			// Returns the first page whose Key matches, ignoring case, or null.
+			foreach (UITabPage item in List)
+				if (String.Compare(item.Key, key, true, sc) == 0)
+					return item;
+			return null;
+		}
+
+        ///<exclude/>
         internal UITabPage FindByName(string name)
 		{
 			System.Globalization.CultureInfo sc = System.Globalization.CultureInfo.InvariantCulture;
@@ -258,7 +269,7 @@ namespace Janus.Windows.UI.Tab
 
 		private void NotifyOwner()
 		{
-			this.tabControl.g();
+			this.tabControl.UpdateAllPages();
 		}
 
 	}
