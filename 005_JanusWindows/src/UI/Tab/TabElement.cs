@@ -13,6 +13,7 @@ namespace Janus.Windows.UI.Tab
 		private bool _pressed;
 		private bool _enabled = true;
 		private bool _visible = true;
+		private System.Windows.Forms.AccessibleObject _accessibilityObject;
 
 		internal TabElement(UITab owner, UITabPage page, TabStripAlignment alignment)
 			: base(page != null ? page.Text : "", page, alignment)
@@ -24,6 +25,16 @@ namespace Janus.Windows.UI.Tab
 		/// A tab is selected while its page is the control's selected page; a button while it is
 		/// pressed.
 		/// </summary>
+		internal System.Windows.Forms.AccessibleObject AccessibilityObject
+		{
+			get
+			{
+				if (_accessibilityObject == null)
+					_accessibilityObject = new TabItemAccessibleObject(this);
+				return _accessibilityObject;
+			}
+		}
+
 		internal bool IsSelected()
 		{
 			if (this.TabPage != null)

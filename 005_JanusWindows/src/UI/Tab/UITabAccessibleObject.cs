@@ -34,17 +34,17 @@ namespace Janus.Windows.UI.Tab
         }
 
         /// <summary>
-        /// For example, 5 entries in cjm plus cjw and cjx both counted gives 7. Each extra counts
-        /// only when it is non-null and both b() and a() return true.
+        /// For example, 5 tab elements plus both scroll buttons counted gives 7. A button counts only
+        /// when it exists and is visible and enabled.
         /// </summary>
         public override int GetChildCount()
         {
-            int count = this.tab.cjm.Count;
-            if (this.tab.cjw != null && this.tab.cjw.b() && this.tab.cjw.a())
+            int count = this.tab.elements.Count;
+            if (this.tab.scrollBackButton != null && this.tab.scrollBackButton.IsVisible() && this.tab.scrollBackButton.IsEnabled())
             {
                 count++;
             }
-            if (this.tab.cjx != null && this.tab.cjx.b() && this.tab.cjx.a())
+            if (this.tab.scrollForwardButton != null && this.tab.scrollForwardButton.IsVisible() && this.tab.scrollForwardButton.IsEnabled())
             {
                 count++;
             }
@@ -52,22 +52,23 @@ namespace Janus.Windows.UI.Tab
         }
 
         /// <summary>
-        /// Indexes 0..Count-1 map to cjm, then Count maps to cjw and Count+1 to cjx. Any other
+        /// Indexes 0..Count-1 map to the tab elements, then Count maps to the back button and Count+1
+        /// to the forward button. Any other
         /// index falls back to the control's own accessibility object.
         /// </summary>
         public override AccessibleObject GetChild(int index)
         {
-            if (index >= 0 && index < this.tab.cjm.Count)
-                return this.tab.cjm.a(index).a();
+            if (index >= 0 && index < this.tab.elements.Count)
+                return this.tab.elements[index].AccessibilityObject;
             else
-                if (index == this.tab.cjm.Count)
+                if (index == this.tab.elements.Count)
                 {
-                    if (this.tab.cjw != null)
-                        return this.tab.cjw.a();
+                    if (this.tab.scrollBackButton != null)
+                        return this.tab.scrollBackButton.AccessibilityObject;
                 }
                 else
-                    if (index == this.tab.cjm.Count + 1 && this.tab.cjx != null)
-                        return this.tab.cjx.a();
+                    if (index == this.tab.elements.Count + 1 && this.tab.scrollForwardButton != null)
+                        return this.tab.scrollForwardButton.AccessibilityObject;
 
             return this.tab.AccessibilityObject;
         }

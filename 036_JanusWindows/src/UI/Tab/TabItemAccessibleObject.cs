@@ -8,8 +8,8 @@ namespace Janus.Windows.UI.Tab
 {
 	internal class TabItemAccessibleObject : AccessibleObject
 	{
-		private TabItem tabItem;
-		public TabItemAccessibleObject(TabItem tabItem)
+		private TabElement tabItem;
+		public TabItemAccessibleObject(TabElement tabItem)
 		{
 			this.tabItem = tabItem;
 		}
