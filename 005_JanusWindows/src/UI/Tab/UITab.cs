@@ -332,7 +332,7 @@ namespace Janus.Windows.UI.Tab
         private bool isBackButtonHot;
         private bool isCloseButtonHot;
         private bool focusOnClick;
-        private ThemedToolTip controlBoxToolTip;
+        private CustomToolTip controlBoxToolTip;
         private ToolTip toolTip;
         private TabElement hoverButton;
         private bool isThemed;
@@ -2940,7 +2940,7 @@ namespace Janus.Windows.UI.Tab
         {
             if (this.controlBoxToolTip != null)
             {
-                this.controlBoxToolTip.Dispose();
+                this.controlBoxToolTip.HideTip();
                 this.controlBoxToolTip = null;
             }
             if (this.toolTip != null)
@@ -2968,15 +2968,15 @@ namespace Janus.Windows.UI.Tab
                 // then shown again with each new text. Otherwise a standard ToolTip is attached to
                 // the whole control, with ShowAlways set so it also appears while the form is
                 // inactive.
-                if (ThemeSupport.CanUseThemedToolTips())
+                if (Janusw.c())
                 {
                     if (this.controlBoxToolTip == null)
                     {
-                        this.controlBoxToolTip = new ThemedToolTip(this.Font);
+                        this.controlBoxToolTip = new CustomToolTip(this.Font);
                         this.controlBoxToolTip.Show(toolTipText, this);
                     }
                     else {
-                        this.controlBoxToolTip.Show(toolTipText);
+                        this.controlBoxToolTip.ShowTip(toolTipText);
                     }
                 }
                 else
@@ -3043,7 +3043,7 @@ namespace Janus.Windows.UI.Tab
         /// </summary>
         protected override void OnPaint(PaintEventArgs pe)
         {
-            if (useThemes && ThemeSupport.IsThemeActive(VisualStyle == TabVisualStyle.Office2003))
+            if (useThemes && Janusw.d())
             {
                 IsThemed = true;
                 if (this.themeRenderer == null)
