@@ -17,6 +17,9 @@ namespace Janus.Windows.GridEX
 		// The grid rows made for data rows, looked up by their data row.
 		private JNSA xo;
 
+		// The data row of the last current record, by which the current row is found again after the rows are refreshed.
+		private object ui;
+
 		// The current column.
 		private GridEXColumn xs;
 
@@ -42,6 +45,9 @@ namespace Janus.Windows.GridEX
 		private bool hierarchical;
 
 		private JNSCW vl;
+
+		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
+		private JNSCW vu;
 		private int yq;
 		private int yr;
 		private bool xt;

@@ -300,6 +300,223 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
 		}
 
+		[Fact]
+		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
+		{
+			Schedule schedule = CreateShown();
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Kind", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
+			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.DataSource = table;
+			schedule.RetrieveFields();
+			// A format condition colours the rows that meet it.
+			ScheduleFormatCondition home = new ScheduleFormatCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			home.FormatStyle.BackColor = Color.Red;
+			schedule.FormatConditions.Add(home);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
+			Assert.Equal(Color.Red, DrawnBackColor(schedule, "Dentist"));
+			Assert.NotEqual(Color.Red, DrawnBackColor(schedule, "Review"));
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "work");
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Review" }, DrawnTexts(schedule));
+			Assert.Equal(1, schedule.Appointments.Count);
+			// Without the filter every row is an appointment again.
+			schedule.FilterCondition = null;
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist", "Review" }, DrawnTexts(schedule));
+		}
+
+		// The back colour the view gives the appointment with this text, before any selection colours.
+		private static Color DrawnBackColor(Schedule schedule, string text)
+		{
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				Type type = drawer.GetType();
+				if (((ScheduleAppointment)type.GetProperty("Appointment").GetValue(drawer, null)).Text != text)
+					continue;
+				type.GetProperty("FormatStyle").GetValue(drawer, null);
+				return (Color)type.GetField("BackColor", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(drawer);
+			}
+			return Color.Empty;
+		}
+
+		private static string[] DrawnTexts(Schedule schedule)
+		{
+			List<string> texts = new List<string>();
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+			{
+				if (!((Rectangle)drawer.GetType().GetField("Bounds").GetValue(drawer)).IsEmpty)
+					texts.Add(((ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null)).Text);
+			}
+			texts.Sort();
+			return texts.ToArray();
+		}
+
+		[Fact]
+		public void ADueReminderRaisesTheReminderEventForItsAppointment()
+		{
+			Schedule schedule = CreateShown();
+			List<ScheduleAppointment> reminded = new List<ScheduleAppointment>();
+			schedule.Reminder += delegate(object sender, AppointmentEventArgs e) { reminded.Add(e.Appointment); };
+			DateTime soon = DateTime.Now.AddMinutes(10);
+			ScheduleAppointment due = new ScheduleAppointment(soon, soon.AddHours(1), "Call");
+			ScheduleAppointment later = new ScheduleAppointment(soon.AddHours(3), soon.AddHours(4), "Review");
+			schedule.Appointments.Add(due);
+			schedule.Appointments.Add(later);
+			// Reminded 15 minutes before the start: the call's reminder is due now, the review's in hours.
+			later.Reminder.Enabled = true;
+			due.Reminder.Enabled = true;
+			Wait(1000);
+			Assert.Equal(new[] { due }, reminded.ToArray());
+		}
+
+		[Fact]
+		public void TheRecurrenceFormAddsTheDayAUserTicksToTheHourRangesPattern()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleHourRange range = new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(12));
+			WorkingHourRecurrencePattern pattern = new WorkingHourRecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Weekly;
+			pattern.DayOfWeek = ScheduleDayOfWeek.Monday;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(8);
+			pattern.Duration = TimeSpan.FromHours(4);
+			pattern.EndEdit();
+			// The user ticks Friday in the open form and presses OK, with real clicks.
+			int step = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				Form dialog = null;
+				foreach (Form open in OpenForms())
+				{
+					if (open is RecurrenceForm && open.Visible)
+						dialog = open;
+				}
+				if (dialog == null)
+					return;
+				if (step == 0)
+					XClick(dialog, "chcFriday");
+				else if (step == 1)
+					XClick(dialog, "btnOk");
+				else if (step > 6)
+					dialog.Close();
+				step++;
+			};
+			timer.Start();
+			object edited;
+			try
+			{
+				edited = new Design.RecurrencePatternEditor().EditValue(new EditContext(range), new EditContext(range), pattern);
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			Assert.Same(pattern, edited);
+			Assert.Equal(ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Friday, pattern.DayOfWeek);
+			Assert.Equal(RecurrenceType.Weekly, pattern.RecurrenceType);
+		}
+
+		// A click through the X server on the centre of a form's control.
+		private static void XClick(Form form, string controlName)
+		{
+			Control control = (Control)form.GetType().GetField(controlName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
+			info.UseShellExecute = false;
+			System.Diagnostics.Process.Start(info).Dispose();
+		}
+
+		// The property grid's context for a value edited on an hour range.
+		private class EditContext : System.ComponentModel.ITypeDescriptorContext
+		{
+			private readonly object instance;
+			public EditContext(object instance) { this.instance = instance; }
+			public System.ComponentModel.IContainer Container { get { return null; } }
+			public object Instance { get { return instance; } }
+			public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		[Fact]
+		public void WorkingHoursFollowTheWorkTimesUntilTheSchemaHoldsARange()
+		{
+			Schedule schedule = CreateShown();
+			// Monday: working from WorkStartTime (8:00) to WorkEndTime (17:00).
+			Assert.False(IsWorkingSlot(schedule, 7));
+			Assert.True(IsWorkingSlot(schedule, 9));
+			Assert.True(IsWorkingSlot(schedule, 11));
+			schedule.WorkingHourSchema.WorkingHoursRange.Add(new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(10), TimeSpan.FromHours(12)));
+			schedule.Refresh();
+			Pump();
+			Assert.False(IsWorkingSlot(schedule, 9));
+			Assert.True(IsWorkingSlot(schedule, 11));
+		}
+
+		// Whether the day view marks the slot that starts at this hour of the shown day as working time.
+		private static bool IsWorkingSlot(Schedule schedule, int hour)
+		{
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
+				{
+					Type type = slot.GetType();
+					DateTime start = (DateTime)type.GetMethod("GetIntervalStartTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, null);
+					if (start == Day.AddHours(hour))
+						return (bool)type.GetMethod("GetIsWorkingTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, null);
+				}
+			}
+			throw new InvalidOperationException("no slot at " + hour);
+		}
+
+		[Fact]
+		public void EnsureVisibleScrollsToALateAppointmentAndALayoutFileCarriesTheSettings()
+		{
+			Schedule schedule = CreateShown();
+			Form first = form;
+			ScheduleAppointment late = new ScheduleAppointment(Day.AddHours(21), Day.AddHours(22), "Late");
+			schedule.Appointments.Add(late);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { late }, schedule.GetAppointmentsFromRange(new DateRange(Day, Day.AddDays(1))));
+			Assert.True(DrawnBounds(schedule, late).IsEmpty);
+			schedule.EnsureVisible(late);
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, late);
+			Assert.False(bounds.IsEmpty);
+			Assert.True(schedule.ClientRectangle.Contains(bounds));
+			// The view, the owners and the working hours go through a layout file to another schedule.
+			schedule.View = ScheduleView.WeekView;
+			schedule.Owners.Add("anne", "Anne");
+			schedule.WorkStartTime = TimeSpan.FromHours(7);
+			System.IO.MemoryStream stream = new System.IO.MemoryStream();
+			schedule.SaveLayoutFile(stream);
+			Schedule other = CreateShown();
+			first.Dispose();
+			stream.Position = 0;
+			other.LoadLayoutFile(stream);
+			Assert.Equal(ScheduleView.WeekView, other.View);
+			Assert.Equal("Anne", other.Owners[0].Text);
+			Assert.Equal(TimeSpan.FromHours(7), other.WorkStartTime);
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
