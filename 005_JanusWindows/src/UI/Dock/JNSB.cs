@@ -1,6 +1,5 @@
 // The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) read their colours from, under the name
 // they use: PanelColorTable, the panel palette of this part, built for the painter's visual style.
-// Written from those callers.
 using System;
 using System.Drawing;
 using Janus.Windows.Common;

@@ -1,6 +1,5 @@
 // Where a panel sits in one dock state (docked or floating): its dock style, location and size, and the
-// PanelInfo tree of its container that it is linked into. No part defines it; written from UIPanelBase,
-// its only caller.
+// PanelInfo tree of its container that it is linked into. UIPanelBase keeps one for each dock state.
 using System;
 using System.Collections;
 using System.Drawing;
