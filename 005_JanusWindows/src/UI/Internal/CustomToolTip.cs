@@ -17,6 +17,11 @@ namespace Janus.Windows.UI.Internal
 		/// Whether the text of the tooltip wraps.
 		/// </summary>
 		public bool WordWrap = true;
+		// SetWindowPos flags the tooltip moves itself with, and UpdateLayeredWindow's per-pixel alpha flag.
+		private const uint SWP_NOSIZE = 0x0001;
+		private const uint SWP_NOACTIVATE = 0x0010;
+		private const uint SWP_NOOWNERZORDER = 0x0200;
+		private const int ULW_ALPHA = 0x00000002;
 		private Bitmap imShadowSide = null;
 		private Bitmap imShadowBottom = null;
 		private Bitmap imShadowCorner = null;
@@ -328,7 +333,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void CreateWindow()
 		{
-			Layered = WhidbeyHelper.IsWindowsXP();
+			Layered = Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version >= new Version(5, 1);
 			toolTipBounds.Size = ToolTipSize();
 			if (Location.IsEmpty)
 				FlipLocation(Cursor.Position);
@@ -339,13 +344,13 @@ namespace Janus.Windows.UI.Internal
 			cp.Y = toolTipBounds.Y;
 			// Cast through uint because WS_POPUP has the top bit set and would overflow a checked
 			// int conversion.
-			cp.Style = unchecked((int)(uint)WindowStyles.WS_POPUP);
+			cp.Style = unchecked((int)NativeMethods.WS_POPUP);
 			cp.Height = toolTipBounds.Height;
 			cp.Width = toolTipBounds.Width;
 			cp.Parent = IntPtr.Zero;
 			// Tool window keeps it off the taskbar and topmost keeps it over the owner form.
-			cp.ExStyle = (int)WindowStyles.WS_EX_TOOLWINDOW |
-				(int)WindowStyles.WS_EX_TOPMOST;
+			cp.ExStyle = NativeMethods.WS_EX_TOOLWINDOW |
+				NativeMethods.WS_EX_TOPMOST;
 			if (Layered)
 				cp.ExStyle += 0x80000;// WS_EX_LAYERED
 
@@ -472,7 +477,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			toolTipBounds.Location = location;
 			NativeMethods.SetWindowPos(Handle, IntPtr.Zero, location.X, location.Y, 0, 0,
-				(uint)(SetWindowPosFlags.SWP_NOOWNERZORDER | SetWindowPosFlags.SWP_NOSIZE | SetWindowPosFlags.SWP_NOACTIVATE));
+				SWP_NOOWNERZORDER | SWP_NOSIZE | SWP_NOACTIVATE);
 			if (Layered)
 			{
 				PaintShadow();
@@ -677,7 +682,7 @@ namespace Janus.Windows.UI.Internal
 					return;
 				case WM.MOUSEACTIVATE:
 					// Clicking the tooltip must not take focus from the owner form.
-					m.Result = new IntPtr((int)MouseActivateFlags.MA_NOACTIVATE);
+					m.Result = new IntPtr(NativeMethods.MA_NOACTIVATE);
 					return;
 				case WM.PAINT:
 					PaintShadow(m);
@@ -722,16 +727,16 @@ namespace Janus.Windows.UI.Internal
 			// it.
 			IntPtr hdib = bitmap.GetHbitmap(Color.FromArgb(0));
 			IntPtr hOld = NativeMethods.SelectObject(hMemDC, hdib);
-			POINT toolTipLocation;
-			toolTipLocation.X = location.X;
-			toolTipLocation.Y = location.Y;
-			POINT pointZero;
-			pointZero.X = 0;
-			pointZero.Y = 0;
-			SIZE backgroundSize;
+			NativeMethods.POINT toolTipLocation;
+			toolTipLocation.x = location.X;
+			toolTipLocation.y = location.Y;
+			NativeMethods.POINT pointZero;
+			pointZero.x = 0;
+			pointZero.y = 0;
+			NativeMethods.SIZE backgroundSize;
 			backgroundSize.cx = location.Width;
 			backgroundSize.cy = location.Height;
-			BLENDFUNCTION blend = new BLENDFUNCTION();
+			NativeMethods.BLENDFUNCTION blend = new NativeMethods.BLENDFUNCTION();
 			blend.BlendOp = NativeMethods.AC_SRC_OVER;
 			// Constant alpha scales the whole image for the fade, on top of per pixel alpha.
 			blend.SourceConstantAlpha = (byte)alpha;
@@ -739,7 +744,7 @@ namespace Janus.Windows.UI.Internal
 			blend.AlphaFormat = NativeMethods.AC_SRC_ALPHA;
 
 			NativeMethods.UpdateLayeredWindow(Handle, hDC, ref toolTipLocation, ref backgroundSize,
-				hMemDC, ref pointZero, 0, ref blend, (uint)ULW_EX_FLAGS.ULW_ALPHA);
+				hMemDC, ref pointZero, 0, ref blend, ULW_ALPHA);
 
 			NativeMethods.SelectObject(hMemDC, hOld);
 			NativeMethods.ReleaseDC(IntPtr.Zero, hDC);
@@ -752,9 +757,9 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		protected void PaintShadow(Message m)
 		{
-			PAINTSTRUCT ps = new PAINTSTRUCT();
+			NativeMethods.PAINTSTRUCT ps = new NativeMethods.PAINTSTRUCT();
 			IntPtr dc = NativeMethods.BeginPaint(m.HWnd, ref ps);
-			RECT controlBounds = new RECT();
+			NativeMethods.RECT controlBounds = new NativeMethods.RECT();
 			NativeMethods.GetWindowRect(m.HWnd, ref controlBounds);
 			Rectangle bounds = new Rectangle(0, 0,
 				controlBounds.Right - controlBounds.Left,
