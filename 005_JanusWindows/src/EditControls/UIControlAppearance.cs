@@ -13,6 +13,8 @@ namespace Janus.Windows.EditControls
 		private ButtonAppearance buttonAppearance = ButtonAppearance.Regular;
 		private Pen controlLightLightPen;
 		private Pen controlDarkPen;
+		private Pen controlLightPen;
+		private Pen controlDarkDarkPen;
 		private Pen controlTextPen;
 		private Brush controlBrush;
 		private Brush scrollBarBrush;
@@ -49,6 +51,16 @@ namespace Janus.Windows.EditControls
 			get { return controlDarkPen ?? (controlDarkPen = new Pen(SystemColors.ControlDark)); }
 		}
 
+		internal Pen ControlLightPen
+		{
+			get { return controlLightPen ?? (controlLightPen = new Pen(SystemColors.ControlLight)); }
+		}
+
+		internal Pen ControlDarkDarkPen
+		{
+			get { return controlDarkDarkPen ?? (controlDarkDarkPen = new Pen(SystemColors.ControlDarkDark)); }
+		}
+
 		internal Pen ControlTextPen
 		{
 			get { return controlTextPen ?? (controlTextPen = new Pen(SystemColors.ControlText)); }
@@ -77,6 +89,9 @@ namespace Janus.Windows.EditControls
 		// The raised (light) and sunken (dark) border pens under the names the drawing helper calls.
 		internal Pen c() { return ControlLightLightPen; }
 		internal Pen d() { return ControlDarkPen; }
+		// The inner pair of a Raised or Sunken border.
+		internal Pen b() { return ControlLightPen; }
+		internal Pen e() { return ControlDarkDarkPen; }
 
 		// Hot tracking changes the look only with a shadow or a flat/pop-up button appearance.
 		internal bool RequireScrollBarComputation(bool shadowed)
@@ -151,6 +166,8 @@ namespace Janus.Windows.EditControls
 		{
 			if (controlLightLightPen != null) { controlLightLightPen.Dispose(); controlLightLightPen = null; }
 			if (controlDarkPen != null) { controlDarkPen.Dispose(); controlDarkPen = null; }
+			if (controlLightPen != null) { controlLightPen.Dispose(); controlLightPen = null; }
+			if (controlDarkDarkPen != null) { controlDarkDarkPen.Dispose(); controlDarkDarkPen = null; }
 			if (controlTextPen != null) { controlTextPen.Dispose(); controlTextPen = null; }
 			if (controlBrush != null) { controlBrush.Dispose(); controlBrush = null; }
 			if (scrollBarBrush != null) { scrollBarBrush.Dispose(); scrollBarBrush = null; }

@@ -654,7 +654,7 @@ namespace Janus.Windows.UI
 
 			if ( borderStyle == BorderStyle.Flat )
 			{
-				return DrawRectangleBorder( graphics, appearance.ly.a( ), bounds );
+				return DrawRectangleBorder( graphics, appearance.nm.FlatBorderPen, bounds );
 			}
 
 			switch ( borderStyle )
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.UI
 					themeState = 6;
 				}
 
-				Internal.Janust.b( graphics, bounds, themeState );
+				Internal.Janust.DrawToolbar( graphics, bounds, themeState );
 			}
 			else
 			{
@@ -1454,7 +1454,7 @@ namespace Janus.Windows.UI
 		{
 			if ( alignment == Janus.Windows.UI.Tab.TabStripAlignment.Top )
 			{
-				Internal.Janust.a( graphics, bounds, state );
+				Internal.Janust.DrawTabItem( graphics, bounds, state );
 
 				return;
 			}
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.UI
 					bitmap = new Bitmap( bounds.Width, bounds.Height );
 					bitmapGraphics = Graphics.FromImage( bitmap );
 
-					Internal.Janust.a( bitmapGraphics, bounds, state );
+					Internal.Janust.DrawTabItem( bitmapGraphics, bounds, state );
 
 					bitmap.RotateFlip( RotateFlipType.RotateNoneFlipY );
 				}
@@ -1480,7 +1480,7 @@ namespace Janus.Windows.UI
 					bitmap = new Bitmap( bounds.Height, bounds.Width );
 					bitmapGraphics = Graphics.FromImage( bitmap );
 
-					Internal.Janust.a( bitmapGraphics, rotatedBounds, state );
+					Internal.Janust.DrawTabItem( bitmapGraphics, rotatedBounds, state );
 
 					bitmap.RotateFlip( RotateFlipType.Rotate90FlipNone );
 				}
@@ -1491,7 +1491,7 @@ namespace Janus.Windows.UI
 					bitmap = new Bitmap( bounds.Height, bounds.Width );
 					bitmapGraphics = Graphics.FromImage( bitmap );
 
-					Internal.Janust.a( bitmapGraphics, rotatedBounds, state );
+					Internal.Janust.DrawTabItem( bitmapGraphics, rotatedBounds, state );
 
 					bitmap.RotateFlip( RotateFlipType.Rotate270FlipY );
 				}

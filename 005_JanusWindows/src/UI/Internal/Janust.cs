@@ -1230,6 +1230,22 @@ namespace Janus.Windows.UI.Internal
             hTabTheme = IntPtr.Zero;
         }
 
+        // A tab item (part TABP_TABITEM) of the Tab theme class in the given state (1 normal, 2 hot, 3 selected,
+        // 4 disabled, 5 focused).
+        public static void DrawTabItem(Graphics g, Rectangle rectangle, int stateId)
+        {
+            IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Tab");
+
+            if (hTabTheme == IntPtr.Zero)
+                return;
+
+            IntPtr hdc = g.GetHdc();
+            BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(rectangle);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, stateId, boundRect, boundRect);
+            g.ReleaseHdc(hdc);
+            BRARORA.CloseThemeData(ref hTabTheme);
+        }
+
         public void DrawButtonTheme(Graphics g, Rectangle r, bool IsMouseOver, bool IsMouseDown, bool IsEnabled, bool IsDefault)
         {
             IntPtr hButtonTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
