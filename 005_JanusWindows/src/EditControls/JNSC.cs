@@ -15,6 +15,8 @@ namespace Janus.Windows.EditControls
     {
 
         private const int c_defaultItemVisibleCount = 8;
+        // Whether the list is open: set by a(Rectangle, JNSF), cleared by c(bool).
+        private bool isOpen;
 
         private const int WS_CHILD = 0x40000000;
         private const int WS_CLIPCHILDREN = 0x02000000;
@@ -66,8 +68,8 @@ namespace Janus.Windows.EditControls
             this.SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);
             this.SetStyle(ControlStyles.DoubleBuffer, true);
-            a(Janus.Windows.UI.BorderStyle.Flat);
-            this.m().MouseUp += new MouseEventHandler(this.OnScrollBarMouseUp);
+            BorderStyle = Janus.Windows.UI.BorderStyle.Flat;
+            this.VerticalScrollBar.MouseUp += new MouseEventHandler(this.OnScrollBarMouseUp);
             this.RightToLeft = System.Windows.Forms.RightToLeft.Inherit;
         }
 
@@ -117,7 +119,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
         {
-            if (i().Contains(e.X, e.Y))
+            if (ClientArea.Contains(e.X, e.Y))
             {
                 int itemIndex = GetItemIndexAt(e.Button, e.X, e.Y);
                 if (itemIndex != -1 && this.items.Count > 0)
@@ -146,13 +148,13 @@ namespace Janus.Windows.EditControls
                 System.Security.CodeAccessPermission.RevertAssert();
             }
 
-            if (object.ReferenceEquals(child, m()))
+            if (object.ReferenceEquals(child, VerticalScrollBar))
             {
                 // Converts through screen coordinates because the scroll bar has its own client
                 // origin.
                 point = PointToScreen(point);
                 point = child.PointToClient(point);
-                ((JNSH)child).a(e, point.X, point.Y);
+                ((ScrollBarControl)child).ForwardMouseDown(e, point.X, point.Y);
                 return;
             }
 
@@ -171,7 +173,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         private void OnScrollBarMouseUp(Object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            if (o())
+            if (this.isOpen)
             {
                 JNSCH.a(this, true);
             }
@@ -263,7 +265,7 @@ namespace Janus.Windows.EditControls
                 }
 
                 Height = defaultHeight + 2;
-                b(false);
+                VerticalScrollNeeded = false;
             }
             else
             {
@@ -348,12 +350,12 @@ namespace Janus.Windows.EditControls
                 {
                     // Scroll bar ranges over every item index, with one page equal to the visible
                     // count.
-                    this.b(0, this.Items.Count - 1, this.itemVisibleCount, firstItemIndex);
-                    b(true);
+                    this.SetVerticalScrollValues(this.Items.Count - 1, 1, this.itemVisibleCount, firstItemIndex);
+                    VerticalScrollNeeded = true;
                 }
                 else
                 {
-                    b(false);
+                    VerticalScrollNeeded = false;
                 }
             }
         }
@@ -365,7 +367,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         private int GetItemIndexAt(System.Windows.Forms.MouseButtons button, int x, int y)
         {
-            Rectangle rect = i();
+            Rectangle rect = ClientArea;
             int itemIndex = 0;
 
             if (items == null || (!rect.Contains(x, y) && button == System.Windows.Forms.MouseButtons.None))
@@ -444,7 +446,7 @@ namespace Janus.Windows.EditControls
             {
                 // Releasing the left button inside the items commits the pick; releasing outside
                 // cancels.
-                c(!i().Contains(e.X, e.Y));
+                c(!ClientArea.Contains(e.X, e.Y));
             }
         }
 
@@ -466,9 +468,8 @@ namespace Janus.Windows.EditControls
             this.PaintItems(e.Graphics, e.ClipRectangle);
 
 
-            JNSCW painter = null;
             // Border is drawn after the items so rows never overwrite it.
-            this.a(e.Graphics, painter);
+            this.DrawBorder(e.Graphics);
 
             if (stringFormat != null)
             {
@@ -486,23 +487,23 @@ namespace Janus.Windows.EditControls
         {
             UIFormatStyle formatStyle = new UIFormatStyle(ListFormatStyle);
 
-            Brush backBrush = formatStyle .GetBackgroundBrush(base.i());
+            Brush backBrush = formatStyle.GetBackgroundBrush(base.ClientArea);
             if (backBrush == null)
             {
-                backBrush = new SolidBrush(v());
-                graphics.FillRectangle(backBrush, this.i());
+                backBrush = new SolidBrush(BackColor);
+                graphics.FillRectangle(backBrush, this.ClientArea);
                 backBrush.Dispose();
                 backBrush = null;
             }
             else
             {
-                JNSCH.a(graphics, formatStyle, clipRectangle, base.i());
+                JNSCH.a(graphics, formatStyle, clipRectangle, base.ClientArea);
             }
 
 
             if ((this.items != null) && (this.items.Count > 0))
             {
-                Rectangle rect = this.i();
+                Rectangle rect = this.ClientArea;
                 int defaultItemYPos = rect.Top;
                 int defaultHeight = Font.Height + 2;
 
@@ -641,7 +642,7 @@ namespace Janus.Windows.EditControls
 
             if (item.fFamily == null || !OwnerDrawText)
             {
-                itemFont = itemStyle.NewFont(this.Font);
+                itemFont = itemStyle.GetFont(this.Font);
                 JNSCH.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, itemFont, rightToLeft, true, Color.Empty);
             }
             else
@@ -756,7 +757,7 @@ namespace Janus.Windows.EditControls
             Width = bounds.Width;
             d(bounds.Width);
             // The returned value is restored in c, so every open must pair with a close.
-            this.savedWindowValue = BRARORA.csu(this.Handle, IntPtr.Zero);
+            this.savedWindowValue = BRARORA.SetParent(this.Handle, IntPtr.Zero);
 
             Point point = new Point(bounds.X, bounds.Bottom + 1);
 
@@ -795,10 +796,10 @@ namespace Janus.Windows.EditControls
                 this.FirstItemIndex = this.Selected.index;
             }
 
-            base.d(true);
+            this.isOpen = true;
             Show();
             
-            m().Invalidate();
+            VerticalScrollBar.Invalidate();
         }
 
         /// <summary>
@@ -807,15 +808,15 @@ namespace Janus.Windows.EditControls
         /// </summary>
         internal void c(bool cancel)
         {
-            if (!o())
+            if (!this.isOpen)
             {
                 return;
             }
 
             JNSCH.a(this, false);
-            base.d(false);
+            this.isOpen = false;
             BRARORA.cst(Handle, 0);
-            BRARORA.csu(Handle, this.savedWindowValue);
+            BRARORA.SetParent(Handle, this.savedWindowValue);
             this.savedWindowValue = IntPtr.Zero;
             if (!cancel)
             {
@@ -866,7 +867,7 @@ namespace Janus.Windows.EditControls
                 if (itemIndex != firstItemIndex)
                 {
                     firstItemIndex = itemIndex;
-                    m().ScrollTo(firstItemIndex);
+                    VerticalScrollBar.Value = firstItemIndex;
                     Invalidate();
                 }
             }
@@ -877,10 +878,10 @@ namespace Janus.Windows.EditControls
             switch (scrollCode)
             {
                 case 0:
-                    FirstItemIndex = m().Value;
+                    FirstItemIndex = VerticalScrollBar.Value;
                     return;
                 case 1:
-                    FirstItemIndex = m().Value;
+                    FirstItemIndex = VerticalScrollBar.Value;
                     return;
 
                 default:
@@ -924,7 +925,7 @@ namespace Janus.Windows.EditControls
                             FirstItemIndex = itemIndex - 7;
                         }
                         
-                        if (o())
+                        if (this.isOpen)
                         {
                             try
                             {
@@ -1051,14 +1052,14 @@ namespace Janus.Windows.EditControls
                 case Keys.Enter:
                 case Keys.F4:
                 case Keys.Alt | Keys.Up:
-                    if (o())
+                    if (this.isOpen)
                     {
                         c(false);
                     }
                     return true;
 
                 case Keys.Escape:
-                    if (o())
+                    if (this.isOpen)
                     {
                         c(true);
                     }

@@ -13,9 +13,9 @@ namespace Janus.Windows.UI
     [EditorBrowsable(EditorBrowsableState.Advanced), ToolboxItem(false)]
     internal class JNSB : System.Windows.Forms.Control, Janus.Windows.EditControls.JNSA
     {
-        private Janus.Windows.EditControls.JNSH hScrollBar;
+        private Janus.Windows.EditControls.ScrollBarControl hScrollBar;
         internal Panel hScrollPanel;
-        private Janus.Windows.EditControls.JNSH vScrollBar;
+        private Janus.Windows.EditControls.ScrollBarControl vScrollBar;
         private BorderStyle borderStyle = BorderStyle.SunkenLight3D;
         private Rectangle clientArea;
         private bool hScrollVisible = false;
@@ -68,21 +68,21 @@ namespace Janus.Windows.UI
         private void InitializeComponents()
         {
             this.controlsLayout = new Janus.Windows.EditControls.UIControlAppearance(this);
-            this.vScrollBar = new Janus.Windows.EditControls.JNSH(Janus.Windows.EditControls.ScrollBarType.Vertical);
-            this.vScrollBar.ec = this.controlsLayout;
-            this.hScrollBar = new Janus.Windows.EditControls.JNSH(Janus.Windows.EditControls.ScrollBarType.Horizontal);
-            this.hScrollBar.ec = this.controlsLayout;
+            this.vScrollBar = new Janus.Windows.EditControls.ScrollBarControl(Janus.Windows.EditControls.ScrollBarType.Vertical);
+            this.vScrollBar.Appearance = this.controlsLayout;
+            this.hScrollBar = new Janus.Windows.EditControls.ScrollBarControl(Janus.Windows.EditControls.ScrollBarType.Horizontal);
+            this.hScrollBar.Appearance = this.controlsLayout;
             this.hScrollPanel = new System.Windows.Forms.Panel();
             this.hScrollPanel.TabStop = false;
 
             this.vScrollBar.Visible = false;
             this.vScrollBar.TabStop = false;
-            this.vScrollBar.a(new ScrollEventHandler(this.OnVScrollBarScroll));
-            this.vScrollBar.a(new System.EventHandler(this.OnVScrollBarChanged));
+            this.vScrollBar.Scroll += new ScrollEventHandler(this.OnVScrollBarScroll);
+            this.vScrollBar.ValueChanged += new System.EventHandler(this.OnVScrollBarChanged);
 
             this.hScrollBar.TabStop = false;
-            this.hScrollBar.a(new ScrollEventHandler(this.OnHScrollBarScroll));
-            this.hScrollBar.a(new System.EventHandler(this.OnHScrollBarChanged));
+            this.hScrollBar.Scroll += new ScrollEventHandler(this.OnHScrollBarScroll);
+            this.hScrollBar.ValueChanged += new System.EventHandler(this.OnHScrollBarChanged);
             this.hScrollPanel.TabStop = false;
             this.hScrollPanel.Resize += new System.EventHandler(this.OnHScrollPanelResize);
             this.hScrollPanel.BackColor = System.Drawing.SystemColors.Control;
@@ -222,17 +222,20 @@ namespace Janus.Windows.UI
 
         }
 
-        internal void DrawBorder(Graphics graphics, JNSCW theme)
+        // The border around the surface: the themed text box border when themes are on and active, else
+        // the control appearance's pens for the border style.
+        internal void DrawBorder(Graphics graphics)
         {
-            if (this.UseThemes && theme != null)
+            if (this.borderStyle == BorderStyle.None)
+                return;
+            if (this.UseThemes && Janusw.d() && System.Windows.Forms.VisualStyles.VisualStyleRenderer.IsSupported)
             {
-                if (this.borderStyle != BorderStyle.None)
-                    JNSCW.b(graphics, base.ClientRectangle, true, true);
-
+                ControlPaint.DrawBorder(graphics, base.ClientRectangle,
+                    System.Windows.Forms.VisualStyles.VisualStyleInformation.TextControlBorder, ButtonBorderStyle.Solid);
             }
             else
             {
-                JNSCH.a(graphics, this.controlsLayout, base.ClientRectangle, this.borderStyle);
+                JNSCH.DrawBorders(graphics, this.controlsLayout, base.ClientRectangle, this.borderStyle);
             }
         }
 
@@ -431,18 +434,18 @@ namespace Janus.Windows.UI
             // bad value leaves the bar partly updated.
             try
             {
-                this.hScrollBar.b(max);
-                this.hScrollBar.c(small);
+                this.hScrollBar.Maximum = max;
+                this.hScrollBar.SmallChange = small;
                 // A large change of zero or less is ignored here, so the bar keeps its previous
                 // value. The vertical setter below forces 1 instead.
                 if (large > 0)
-                    this.hScrollBar.a(large);
-                this.hScrollBar.d(value);
+                    this.hScrollBar.LargeChange = large;
+                this.hScrollBar.Value = value;
             }
             catch { }
         }
         
-        internal Janus.Windows.EditControls.JNSH HorizontalScrollBar
+        internal Janus.Windows.EditControls.ScrollBarControl HorizontalScrollBar
         {
             get { return this.hScrollBar; }
         }
@@ -451,18 +454,18 @@ namespace Janus.Windows.UI
         {
             try
             {
-                this.vScrollBar.b(max);
-                this.vScrollBar.c(small);
+                this.vScrollBar.Maximum = max;
+                this.vScrollBar.SmallChange = small;
                 if (large > 0)
-                    this.vScrollBar.a(large);
+                    this.vScrollBar.LargeChange = large;
                 else
-                    this.vScrollBar.a(1);
-                this.vScrollBar.d(value);
+                    this.vScrollBar.LargeChange = 1;
+                this.vScrollBar.Value = value;
             }
             catch { }
         }
 
-        internal Janus.Windows.EditControls.JNSH VerticalScrollBar
+        internal Janus.Windows.EditControls.ScrollBarControl VerticalScrollBar
         {
             get { return this.vScrollBar; }
         }
@@ -507,8 +510,8 @@ namespace Janus.Windows.UI
             try
             {
                 this.hScrollPanel.BackColor = this.controlsLayout.ControlColor;
-                this.vScrollBar.ec = value;
-                this.hScrollBar.ec = value;
+                this.vScrollBar.Appearance = value;
+                this.hScrollBar.Appearance = value;
             }
             catch { }
         }
@@ -603,21 +606,21 @@ namespace Janus.Windows.UI
             if (scrollvalue < 0)
             {
                 if (VerticalScrollNeeded)
-                    this.vScrollBar.d(this.vScrollBar.f() + this.vScrollBar.g() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
+                    this.vScrollBar.Value = this.vScrollBar.Value + this.vScrollBar.SmallChange * System.Windows.Forms.SystemInformation.MouseWheelScrollLines;
             }
             else if (scrollvalue > 0)
             {
                 if (VerticalScrollNeeded)
-                    this.vScrollBar.d(this.vScrollBar.f() - this.vScrollBar.g() * System.Windows.Forms.SystemInformation.MouseWheelScrollLines);
+                    this.vScrollBar.Value = this.vScrollBar.Value - this.vScrollBar.SmallChange * System.Windows.Forms.SystemInformation.MouseWheelScrollLines;
             }
         }
 
         protected virtual void OnThemedAreasChanged()
         {
             if (this.vScrollBar != null)
-                this.vScrollBar.a(this.UseThemes);
+                this.vScrollBar.Shadowed = this.UseThemes;
             if (this.hScrollBar != null)
-                this.hScrollBar.a(this.UseThemes);
+                this.hScrollBar.Shadowed = this.UseThemes;
         }
 
         public new Color BackColor
