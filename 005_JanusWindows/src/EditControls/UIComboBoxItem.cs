@@ -255,7 +255,7 @@ namespace Janus.Windows.EditControls
                 if (comboBoxItemCollection != null && comboBoxItemCollection.owner != null && ! comboBoxItemCollection.owner.UseCustomBindings && comboBoxItemCollection.owner is UIComboBox)
                 {
                     UIComboBox comboBox = comboBoxItemCollection.owner as UIComboBox;
-                    return comboBox.GetDataRow(this);
+                    return comboBox.GetItemData(this);
                 }
                 return dataRow; 
             }
@@ -277,9 +277,8 @@ namespace Janus.Windows.EditControls
 		[Description("The value associated to this UIComboBoxItem.")]
 		public object Value
 		{
-			// An explicit value always wins. Otherwise the value comes from the data row, in this
-			// order: the combo's ValueGetter, then the property named by ValueMember, and finally
-			// the row object itself.
+			// An explicit value always wins. Otherwise the value comes from the data row: the
+			// property named by ValueMember, else the row object itself.
 			get
             {
                 if (itemValue == null && DataRow != null)
@@ -287,10 +286,6 @@ namespace Janus.Windows.EditControls
                     if (this.GetComboBox() != null && this.GetComboBox() is UIComboBox)
                     {
                         UIComboBox comboBox = (UIComboBox)this.GetComboBox();
-                        if (comboBox.ValueGetter != null)
-                        {
-                            return comboBox.GetValue(DataRow);
-                        }
                         if (comboBox.ValueMember.Length > 0)
                         {
                             // If the ValueMember property cannot be read, the exception is
@@ -346,8 +341,8 @@ namespace Janus.Windows.EditControls
 		{
 			get
 			{
-				// Text is resolved in the same order as Value: explicit text, then DisplayGetter,
-				// then DisplayMember, then the row's ToString(). It never returns null: a null
+				// Text is resolved in the same order as Value: explicit text, then DisplayMember,
+				// then the row's ToString(). It never returns null: a null
 				// display value, or no row at all, yields "".
 				if (itemText == null)
                 {
@@ -356,10 +351,6 @@ namespace Janus.Windows.EditControls
                         if (this.GetComboBox() != null && this.GetComboBox() is UIComboBox)
                         {
                             UIComboBox comboBox = (UIComboBox)this.GetComboBox();
-                            if (comboBox.DisplayGetter != null)
-                            {
-                                return comboBox.GetDisplayText(DataRow);
-                            }
                             if (comboBox.DisplayMember.Length > 0)
                             {
                                 try
@@ -620,7 +611,7 @@ namespace Janus.Windows.EditControls
 
                 if (_item.GetItemCollection() != null)
                 {
-                    if (_item.GetItemCollection().owner.selectedItem == _item)
+                    if (_item.GetItemCollection().owner is UIComboBox && ((UIComboBox)_item.GetItemCollection().owner).SelectedItem == _item)
                     {
                         state = AccessibleStates.Selected;
                     }
@@ -1038,6 +1029,18 @@ namespace Janus.Windows.EditControls
 		/// Undoes Sort by reordering on the positions recorded before sorting, then clears the
 		/// sorted flag so later adds append again.
 		/// </summary>
+		// The item bound to the data list's row at the given position: by the position it had before sorting
+		// when the list is sorted, else by its index.
+		internal UIComboBoxItem GetItemAtPosition(int position, bool sorted)
+		{
+			foreach (UIComboBoxItem item in InnerList)
+			{
+				if ((sorted && isSorted ? item.innerListIndex : item.index) == position)
+					return item;
+			}
+			return null;
+		}
+
 		internal void RestoreOrder()
 		{
 			if (isSorted)

@@ -246,7 +246,7 @@ namespace Janus.Windows.EditControls
                         this.baseItems.Sort();
 					else
 						// Calls sort based on index
-                        this.baseItems.inicialize();
+                        this.baseItems.RestoreOrder();
 				}
 			}
 		}
@@ -586,7 +586,7 @@ namespace Janus.Windows.EditControls
 			}
 			try
 			{
-                this.baseItems.inicialize();
+                this.baseItems.RestoreOrder();
 				for (int i = 0; i < DataManager.Count; i++ )
 				{
 					object obj = this._DataManager.List[i];
@@ -700,7 +700,7 @@ namespace Janus.Windows.EditControls
 				if (this.SelectedItem != null)
 				{
 					if (this.sorted)
-						this.CurrencyManager.Position = prevSelectedItem.position;
+						this.CurrencyManager.Position = prevSelectedItem.innerListIndex;
 					else
 						this.CurrencyManager.Position = prevSelectedItem.index;
 				}
@@ -735,9 +735,9 @@ namespace Janus.Windows.EditControls
 			// index field. Null is returned when unbound.
 			if (this.DataManager != null)
 			{
-				if (this.Items.ApplyingInnerSort)
+				if (this.Items.isSorted)
 				{
-					return DataManager.List[item.position];
+					return DataManager.List[item.innerListIndex];
 				}
 				else
 				{
@@ -780,7 +780,7 @@ namespace Janus.Windows.EditControls
 					this.addListItem(e.NewIndex);
 					break;
 				case ListChangedType.ItemDeleted:
-					if (this.Items.ApplyingInnerSort)
+					if (this.Items.isSorted)
 					{
 						refreshItems();
 						break;
@@ -828,7 +828,7 @@ namespace Janus.Windows.EditControls
 		private void addListItem(int newIndex)
 		{
 			// need to fall into refreshItems() if we're doing the default sorting
-			if (this.Items.ApplyingInnerSort)
+			if (this.Items.isSorted)
 			{
 				refreshItems();
 				return;
@@ -1541,7 +1541,7 @@ namespace Janus.Windows.EditControls
             // moves down, any other delta (zero included) moves up.
             if (this.DroppedDown && this.UIComboBoxDrop != null)
             {
-                ((JNSP)this.UIComboBoxDrop).ScrollWheel(delta);
+                this.UIComboBoxDrop.ScrollByWheel(delta);
             }
             else
             {
@@ -1686,18 +1686,16 @@ namespace Janus.Windows.EditControls
                 this.UIComboBoxDrop.Font = this.DropListFont;
                 this.UIComboBoxDrop.RightToLeft = this.RightToLeft;
                 this.UIComboBoxDrop.SetImageList(this.ImageList);
-                ((JNSP)this.UIComboBoxDrop).SetBorderColor(this.FlatBorderColor);
+                this.UIComboBoxDrop.FlatBorderColor = this.FlatBorderColor;
                 this.UIComboBoxDrop.SetSelectedItemFormatStyle(this.SelectedItemFormatStyle);
                 this.UIComboBoxDrop.SetItemsFormatStyle(this.ItemsFormatStyle);
                 this.UIComboBoxDrop.ApplyDrop(this.SelectedItem);
                 this.UIComboBoxDrop.ForeColor = this.ControlAppearance.WindowTextColor;
-                ((JNSP)this.UIComboBoxDrop).SetBackColor(this.ControlAppearance.WindowColor);
+                this.UIComboBoxDrop.BackColor = this.ControlAppearance.WindowColor;
                 this.UIComboBoxDrop.SetMaxDropDownItems(this.MaxDropDownItems);
                 this.UIComboBoxDrop.SetMaxDropDownWidth(this.MaxDropDownWidth);
-                ((JNSP)this.UIComboBoxDrop).SetUseThemes(this.UseThemes);
-                ((JNSP)this.UIComboBoxDrop).SetVisualStyle(this.VisualStyle);
-                ((JNSP)this.UIComboBoxDrop).SetOffice2007ColorScheme(this.Office2007ColorScheme);
-                ((JNSP)this.UIComboBoxDrop).SetOffice2007CustomColor(this.Office2007CustomColor);
+                // The pop-up list (JNSC) draws with the format styles above; it has no visual style of its own.
+                this.UIComboBoxDrop.UseThemes = this.UseThemes;
                 this.UIComboBoxDrop.ShowDrop(rectangle, this);
                 base.DropListControl(setCapture);
                 if (this.Capture)
@@ -1840,14 +1838,9 @@ namespace Janus.Windows.EditControls
 			}
 			else
 			{
-				if (this.textBox != null && this.selectTextOnDrop)
-				{
-					this.Select(0, Text.Length);
-					JNSCB.FocusControl(this.textBox);
-				}
 				if (this.UIComboBoxDrop.ChosenItem != null)
 				{
-					this.UIComboBoxDrop.ChosenItem.AttachTo(this.Items);
+					this.UIComboBoxDrop.ChosenItem.SetItemCollection(this.Items);
 				}
 				SelectedItem = this.UIComboBoxDrop.ChosenItem;
 				if (this.textBox != null)
