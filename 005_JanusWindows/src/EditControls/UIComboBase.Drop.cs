@@ -18,5 +18,18 @@ namespace Janus.Windows.EditControls
 		{
 			get { return this.dropTreeListControl; }
 		}
+
+		/// <summary>
+		/// The window of the drop-down list, or zero while it has none.
+		/// </summary>
+		internal System.IntPtr DropWindowHandle
+		{
+			get
+			{
+				if (this.dropTreeListControl == null || !this.dropTreeListControl.IsHandleCreated)
+					return System.IntPtr.Zero;
+				return this.dropTreeListControl.Handle;
+			}
+		}
 	}
 }

@@ -529,6 +529,12 @@ namespace Janus.Windows.EditControls
 			}
 		}
 
+		// The binding manager of the data source, for the designers that list its fields.
+		internal BindingManagerBase GetBindingManager()
+		{
+			return this.DataManager;
+		}
+
 		/// <summary>
 		/// Nothing happens when the manager is unchanged. UnRegisterCurrentManagerEvents reads the
 		/// old _DataManager, so it must run before the assignment. RegisterNewManagerEvents reads

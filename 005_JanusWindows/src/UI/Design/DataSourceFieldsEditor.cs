@@ -92,7 +92,7 @@ namespace Janus.Windows.UI.Design
 					ListBox	listBox = new ListBox();
 					listBox.MouseUp +=new MouseEventHandler(OnListBoxMouseUp);
 
-					FillList(combo, (string) value, listBox, !((Janus.Windows.EditControls.UIComboBase)combo).IsUnbound());
+					FillList(combo, (string) value, listBox, !((Janus.Windows.EditControls.UIComboBase)combo).UseCustomBindings);
 					
 					win.DropDownControl(listBox);
 					// Picking the last entry clears the field to an empty string, not null.
