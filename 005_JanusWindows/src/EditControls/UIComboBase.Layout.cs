@@ -9,6 +9,22 @@ namespace Janus.Windows.EditControls
 {
 	public partial class UIComboBase
 	{
+		private bool buttonVisible = true;
+
+		// Whether the drop-down button is shown; a combo hosted on a command bar hides it, the bar drawing its own.
+		internal bool ButtonVisible
+		{
+			get { return buttonVisible; }
+			set
+			{
+				if (buttonVisible == value)
+					return;
+				buttonVisible = value;
+				calculateRectangles(null);
+				Invalidate();
+			}
+		}
+
 		internal void calculateRectangles(Graphics g)
 		{
 			isInvalidateFormatStyle = false;
@@ -18,13 +34,14 @@ namespace Janus.Windows.EditControls
 				inner.Width - leftPadding - rightPadding, inner.Height - topPadding - bottomPadding);
 			bool rightToLeft = RightToLeft == RightToLeft.Yes;
 
-			int buttonWidth = SystemInformation.VerticalScrollBarWidth;
+			int buttonWidth = buttonVisible ? SystemInformation.VerticalScrollBarWidth : 0;
+			int buttonGap = buttonVisible ? 1 : 0;
 			_buttonState.Bounds = rightToLeft
 				? new Rectangle(inner.X, inner.Y, buttonWidth, inner.Height)
 				: new Rectangle(inner.Right - buttonWidth, inner.Y, buttonWidth, inner.Height);
-			_buttonState.Visible = inner.Width > buttonWidth && inner.Height > 0;
-			Rectangle rest = new Rectangle(rightToLeft ? inner.X + buttonWidth + 1 : inner.X, inner.Y,
-				inner.Width - buttonWidth - 1, inner.Height);
+			_buttonState.Visible = buttonVisible && inner.Width > buttonWidth && inner.Height > 0;
+			Rectangle rest = new Rectangle(rightToLeft ? inner.X + buttonWidth + buttonGap : inner.X, inner.Y,
+				inner.Width - buttonWidth - buttonGap, inner.Height);
 
 			imageClientRectangle = Rectangle.Empty;
 			Image shown = GetImage();
