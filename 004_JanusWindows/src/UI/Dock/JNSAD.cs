@@ -53,7 +53,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				officeColorScheme = Janus.Windows.UI.JNSCB.a(Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme);
+				officeColorScheme = Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme;
 
 			}
 
@@ -412,7 +412,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				Janus.Windows.UI.Dock.JNSCP.a(g, rectangle, this.selectedGlowColor, this.glowHighlightColor);
+				Janus.Windows.UI.JNSCP.DrawInnerGlowBackground(g, rectangle, this.selectedGlowColor, this.glowHighlightColor);
 
 				using (Pen pen4 = new Pen(this.selectedInnerBorderColor))
 
@@ -452,7 +452,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				Janus.Windows.UI.Dock.JNSCP.b(g, rectangle, this.hotGlowColor, this.glowHighlightColor);
+				Janus.Windows.UI.JNSCP.DrawOuterGlowBackground2(g, rectangle, this.hotGlowColor, this.glowHighlightColor);
 
 				using (Pen pen6 = new Pen(this.hotInnerBorderColor))
 
@@ -685,7 +685,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						this.officePainter.b(g, bounds);
+						this.officePainter.DrawConfigButtonPressed(g, bounds);
 
 					}
 
@@ -693,7 +693,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						this.officePainter.a(g, bounds);
+						this.officePainter.DrawConfigButtonChecked(g, bounds);
 
 					}
 
@@ -749,7 +749,7 @@ namespace Janus.Windows.UI.Dock
 
 					g.Clip = region2;
 
-					Janus.Windows.UI.Dock.JNSCP.b(g, rectangle, Color.White, Color.White);
+					Janus.Windows.UI.JNSCP.DrawOuterGlowBackground2(g, rectangle, Color.White, Color.White);
 
 					g.Clip = clip2;
 
@@ -777,7 +777,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				this.officePainter.a(g, captionBounds);
+				this.officePainter.DrawConfigButtonChecked(g, captionBounds);
 
 			}
 
@@ -887,7 +887,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					this.officePainter.d(g, buttonBounds);
+					this.officePainter.DrawConfigButtonPressed(g, buttonBounds);
 
 				}
 
@@ -895,7 +895,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					this.officePainter.c(g, buttonBounds);
+					this.officePainter.DrawConfigButtonHot(g, buttonBounds);
 
 				}
 
@@ -1216,7 +1216,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				Janus.Windows.UI.Dock.JNSCP.a(g, rectangle, this.selectedGlowColor, this.glowHighlightColor);
+				Janus.Windows.UI.JNSCP.DrawInnerGlowBackground(g, rectangle, this.selectedGlowColor, this.glowHighlightColor);
 
 				using (Pen pen4 = new Pen(this.selectedInnerBorderColor))
 
@@ -1256,7 +1256,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				Janus.Windows.UI.Dock.JNSCP.b(g, rectangle, this.hotGlowColor, this.glowHighlightColor);
+				Janus.Windows.UI.JNSCP.DrawOuterGlowBackground2(g, rectangle, this.hotGlowColor, this.glowHighlightColor);
 
 				using (Pen pen6 = new Pen(this.hotInnerBorderColor))
 
@@ -1527,7 +1527,7 @@ namespace Janus.Windows.UI.Dock
 
 
 
-		public override void DrawTabHorizontalBackground(Graphics g, UIPanelBase panel, Janus.Windows.UI.Dock.TabAlignment alignment, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds)
+		public override void DrawTabHorizontalBackground(Graphics g, UIPanelBase panel, System.Windows.Forms.TabAlignment alignment, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds)
 
 		{
 
@@ -1749,7 +1749,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				Janus.Windows.UI.Dock.JNSCP.b(g, bounds, this.hotGlowColor, this.glowHighlightColor);
+				Janus.Windows.UI.JNSCP.DrawOuterGlowBackground2(g, bounds, this.hotGlowColor, this.glowHighlightColor);
 
 				using (Pen pen4 = new Pen(this.hotInnerBorderColor))
 
@@ -1931,7 +1931,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				Janus.Windows.UI.Dock.JNSCP.b(g, bounds, this.hotGlowColor, this.glowHighlightColor);
+				Janus.Windows.UI.JNSCP.DrawOuterGlowBackground2(g, bounds, this.hotGlowColor, this.glowHighlightColor);
 
 				using (Pen pen4 = new Pen(this.hotInnerBorderColor))
 

@@ -117,7 +117,7 @@ namespace Janus.Windows.UI.Internal
             activeColorScheme = colorScheme;
             if (activeColorScheme == OfficeColorScheme.Default)
             {
-                activeColorScheme = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                activeColorScheme = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (activeCustomColor.IsEmpty)
             {
@@ -155,7 +155,7 @@ namespace Janus.Windows.UI.Internal
             activeColorScheme = colorScheme;
             if (activeColorScheme == OfficeColorScheme.Default)
             {
-                activeColorScheme = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                activeColorScheme = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (activeCustomColor.IsEmpty)
             {
@@ -196,7 +196,7 @@ namespace Janus.Windows.UI.Internal
             activeColorScheme = colorScheme;
             if (activeColorScheme == OfficeColorScheme.Default)
             {
-                activeColorScheme = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                activeColorScheme = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (activeCustomColor.IsEmpty)
             {
@@ -540,7 +540,7 @@ namespace Janus.Windows.UI.Internal
             bsf = false;
             if (at == OfficeColorScheme.Default)
             {
-                at = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                at = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (au.IsEmpty)
             {
@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.Internal
             bsf = false;
             if (at == OfficeColorScheme.Default)
             {
-                at = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                at = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (au.IsEmpty)
             {
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.UI.Internal
             {
                 // Only the scheme is resolved; an empty av stays empty here, and a Custom scheme
                 // then mixes an empty colour, which has zero RGB.
-                au = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                au = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (at == VisualStyle.Office2010)
             {
@@ -2523,7 +2523,7 @@ namespace Janus.Windows.UI.Internal
         {
             if (av == OfficeColorScheme.Default)
             {
-                av = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                av = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (aw.IsEmpty)
             {
@@ -2574,7 +2574,7 @@ namespace Janus.Windows.UI.Internal
             Color value = Color.Empty;
             if (av == OfficeColorScheme.Default)
             {
-                av = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
+                av = VisualStyleManager.DefaultOfficeColorScheme;
             }
             if (aw.IsEmpty)
             {
