@@ -1545,7 +1545,7 @@ namespace Janus.Windows.UI.Dock
 
 					SmoothingMode smoothingMode = g.SmoothingMode;
 
-					using (GraphicsPath graphicsPath = this.a(bounds, alignment))
+					using (GraphicsPath graphicsPath = this.CreateTabPath(bounds, alignment))
 
 					{
 
@@ -1579,7 +1579,7 @@ namespace Janus.Windows.UI.Dock
 						// inside the outer outline.
 						bounds.Height--;
 
-						GraphicsPath graphicsPath2 = this.a(bounds, alignment);
+						GraphicsPath graphicsPath2 = this.CreateTabPath(bounds, alignment);
 
 						g.DrawPath(pen2, graphicsPath2);
 
