@@ -89,7 +89,7 @@ namespace Janus.Windows.UI.Internal
         internal Color ao;
         internal Color ap;
         internal Color aq;
-        private JNSCP office2010Painter;
+        private Janus.Windows.UI.JNSCP office2010Painter;
         private Color glyphColor;
         private Color glyphFillColor;
         private VisualStyleRenderer renderer;
@@ -141,7 +141,7 @@ namespace Janus.Windows.UI.Internal
                     this.InitializeColors(VisualStyle.Office2010);
                     // The Office 2010 painter is only created for the Office 2010 style; methods
                     // that use office2010Painter throw a NullReferenceException for other styles.
-                    office2010Painter = new JNSCP(activeColorScheme, activeCustomColor);
+                    office2010Painter = new Janus.Windows.UI.JNSCP(activeColorScheme, activeCustomColor);
                     break;
                 default:
                     this.InitializeColors(VisualStyle.Standard);
@@ -179,7 +179,7 @@ namespace Janus.Windows.UI.Internal
                     this.InitializeColors(VisualStyle.Office2010);
                     // This passes the caller's customColor rather than the resolved
                     // activeCustomColor, so an empty colour reaches the painter unresolved.
-                    office2010Painter = new JNSCP(activeColorScheme, customColor);
+                    office2010Painter = new Janus.Windows.UI.JNSCP(activeColorScheme, customColor);
                     break;
                 default:
                     this.InitializeColors(VisualStyle.Standard);
@@ -204,7 +204,7 @@ namespace Janus.Windows.UI.Internal
             }
             if (style == VisualStyle.Office2010)
             {
-                office2010Painter = new JNSCP(activeColorScheme, customColor);
+                office2010Painter = new Janus.Windows.UI.JNSCP(activeColorScheme, customColor);
             }
             themeClassName = className;
             this.InitializeColors(style);
@@ -1454,7 +1454,7 @@ namespace Janus.Windows.UI.Internal
                     BRARORA.a(this.menuTheme, hdc, aw, ax, @struct, @struct);
                     // The HDC must be released before GDI+ draws on the same Graphics again;
                     // GetPixel and DrawLine below depend on it being released.
-                    JNSCB.a(graphics, hdc);
+                    graphics.ReleaseHdc(hdc);
                     // The sample pixel at row 5 needs a bitmap at least 6 pixels high; GetPixel
                     // throws for a shorter part.
                     using (Pen pen = new Pen(bitmap.GetPixel(au.Width - 1, 5)))
@@ -1476,7 +1476,7 @@ namespace Janus.Windows.UI.Internal
                 IntPtr hdc2 = at.GetHdc();
                 BRARORA.Rect struct2 = BRARORA.Rect.FromRectangle(au);
                 BRARORA.a(this.menuTheme, hdc2, aw, ax, struct2, struct2);
-                JNSCB.a(at, hdc2);
+                at.ReleaseHdc(hdc2);
             }
         }
         /// <summary>
@@ -1646,7 +1646,7 @@ namespace Janus.Windows.UI.Internal
                 {
                     using (Pen pen = new Pen(this.p))
                     {
-                        this.office2010Painter.a(at, au, pen, BorderFlags.All);
+                        this.office2010Painter.DrawBorder(at, au, pen, BorderFlags.All);
                         if (ax)
                         {
                             at.DrawLine(pen, av.Right - 1, av.Y, av.Right - 1, av.Bottom - 1);
@@ -1662,12 +1662,12 @@ namespace Janus.Windows.UI.Internal
             // drawn.
             if (bz || by)
             {
-                this.office2010Painter.a(at, au, rectangle, av, ay, ax, cb);
+                this.office2010Painter.DrawCheckButtonFrameHot(at, au, rectangle, av, ay, ax, cb);
                 return;
             }
             if (az)
             {
-                this.office2010Painter.b(at, au, rectangle, av, ay, ax, ca);
+                this.office2010Painter.DrawCheckButtonFrame(at, au, rectangle, av, ay, ax, ca);
             }
         }
         /// <summary>
@@ -2048,17 +2048,17 @@ namespace Janus.Windows.UI.Internal
             {
                 if (aw && ax)
                 {
-                    this.office2010Painter.d(at, au);
+                    this.office2010Painter.DrawConfigButtonPressed(at, au);
                     return;
                 }
                 if (aw)
                 {
-                    this.office2010Painter.c(at, au);
+                    this.office2010Painter.DrawConfigButtonHot(at, au);
                     return;
                 }
                 if (ax)
                 {
-                    this.office2010Painter.a(at, au);
+                    this.office2010Painter.DrawConfigButtonChecked(at, au);
                     return;
                 }
                 Rectangle rectangle = au;
@@ -2117,7 +2117,7 @@ namespace Janus.Windows.UI.Internal
                                 pen = new Pen(brush);
                             }
                         }
-                        this.office2010Painter.a(at, au, pen, BorderFlags.All);
+                        this.office2010Painter.DrawBorder(at, au, pen, BorderFlags.All);
                         pen.Dispose();
                     }
                 }
@@ -2134,7 +2134,7 @@ namespace Janus.Windows.UI.Internal
                     at.FillRectangle(solidBrush, rect);
                 }
                 Pen pen = new Pen(Color.FromArgb(228, 231, 235));
-                this.office2010Painter.a(at, au, pen, BorderFlags.All);
+                this.office2010Painter.DrawBorder(at, au, pen, BorderFlags.All);
                 pen.Dispose();
             }
         }

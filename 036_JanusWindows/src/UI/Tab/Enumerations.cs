@@ -116,6 +116,14 @@ namespace Janus.Windows.UI.Tab
         /// The tabs will appear in Office 2007 style.
 		/// </summary>
 		Office2007,
+		/// <summary>
+        /// The tabs will appear in Visual Studio 2010 style.
+		/// </summary>
+		VS2010,
+		/// <summary>
+        /// The tabs will appear in Office 2010 style.
+		/// </summary>
+		Office2010,
 	}
 
 	/// <summary>
