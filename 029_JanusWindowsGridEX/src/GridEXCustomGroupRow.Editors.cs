@@ -1,4 +1,4 @@
-// Called by the grid's designer page (Design/Designer/JNSFC) and column wizard (003 Design/ColumnWizardForm).
+// Called by the grid's designer page (Design/Designer/JNSFC) and the filter condition editor (Design/FilterConditionEditor).
 using Janus.Data;
 
 namespace Janus.Windows.GridEX
@@ -13,6 +13,16 @@ namespace Janus.Windows.GridEX
 		internal void SetCollection(JanusCollectionBase collection)
 		{
 			this.BaseSetParentCollection(collection);
+		}
+
+		/// <summary>
+		/// The table of the custom group whose rows hold this row (null while the row is in no collection):
+		/// the filter condition editor offers its columns.
+		/// </summary>
+		internal GridEXTable GetCollectionTable()
+		{
+			GridEXCustomGroupRowCollection rows = this.BaseParentCollection as GridEXCustomGroupRowCollection;
+			return rows == null ? null : rows.GetTable();
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Called by the grid's designer page (Design/Designer/JNSFC) and column wizard (003 Design/ColumnWizardForm).
+// Called by the grid's designer page (Design/Designer/JNSFC).
 using Janus.Data;
 
 namespace Janus.Windows.GridEX

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.Design {
                 list.SelectedIndex = 0;
             }
             foreach (GridEXStoredFilter filter in table.StoredFilters) {
-                list.Items.Add(new GridEXValueListItem(filter, string.Concat(new object[] { "[", table.StoredFilters.IndexOf(filter), "] ", filter.Key, "" })));
+                list.Items.Add(new GridEXValueListItem(filter, string.Concat(new object[] { "[", table.StoredFilters.IndexOf(filter), "] ", ((Janus.Data.IJanusStoredFilter)filter).Key, "" })));
                 if (table.FilterCondition == filter) {
                     list.SelectedIndex = list.Items.Count - 1;
                 }

@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Design
 			else
 			{
 				GridEXCustomGroup g = (GridEXCustomGroup)value;
-				return "[" + g.Index + ": " + g.Key + "]";
+				return "[" + g.Index + ": " + ((Janus.Data.IJanusCustomGroup)g).Key + "]";
 			}
 		}
 	}

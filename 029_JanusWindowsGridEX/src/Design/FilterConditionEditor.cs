@@ -38,20 +38,12 @@ namespace Janus.Windows.GridEX.Design
 						filterCondition = filterCondition.Clone();
 					JNSFE segmentForm = new JNSFE();
 					segmentForm.FilterCondition = filterCondition;
+					// the table whose columns the condition may read: a custom group row's is its collection's;
+					// totals, stored filters and format conditions give theirs as condition owners
 					GridEXCustomGroupRow group;
-					GridEXGroupHeaderTotal groupHeaderTotal;
-					GridEXStoredFilter storedFilter;
 					if ((group = context.Instance as GridEXCustomGroupRow) != null)
 					{
-						segmentForm.Table = group.CustomGroup;							
-					}
-					else if ((groupHeaderTotal = context.Instance as GridEXGroupHeaderTotal) != null) 
-					{
-						segmentForm.Table = groupHeaderTotal.GroupTotal;
-					}
-					else if ((storedFilter = context.Instance as GridEXStoredFilter) != null) 
-					{
-						segmentForm.Table = storedFilter.Filter;
+						segmentForm.Table = group.GetCollectionTable();
 					}
 					else 
 					{

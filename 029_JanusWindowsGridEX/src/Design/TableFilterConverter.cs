@@ -27,7 +27,8 @@ namespace Janus.Windows.GridEX.Design
             if (value is GridEXStoredFilter)
             {
                 GridEXStoredFilter filter = (GridEXStoredFilter) value;
-                return ("No Stored Filter [" + filter.Table.StoredFilters.IndexOf(filter)) + "] (" + filter.Key + ")";
+                GridEXTable table = (GridEXTable)((Janus.Data.IConditionOwner)filter).Table;
+                return ("Stored Filter [" + (table == null ? filter.Index : table.StoredFilters.IndexOf(filter))) + "] (" + ((Janus.Data.IJanusStoredFilter)filter).Key + ")";
             }
             return "None selected";
         }
