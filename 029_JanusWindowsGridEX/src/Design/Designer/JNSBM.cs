@@ -190,7 +190,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             }
             else if (this.selectedObject is GridEXTable)
             {
-                if (((GridEXTable)(this.selectedObject)).UseSelfReferencingBindings())
+                if (((GridEXTable)(this.selectedObject)).IsSelfReferencingTableInternal)
                 {
                     buttons = new ToolBarButton[3];
                     buttons[2] = new ToolBarButton("Self-Referencing Binding...");
@@ -342,14 +342,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                 {
                     dropDown.SetDataBinding(dataSourceDialog.DataSource, dataSourceDialog.DataMember);
                 }
-                if (dropDown.DropDownDesignMode != null)
-                {
-                    dropDown.DropDownDesignMode.RetrieveStructure();
-                }
-                else
-                {
-                    dropDown.RetrieveStructure(false);
-                }
+                dropDown.RetrieveStructure(false);
 
                 this.OnRefreshTree(EventArgs.Empty);
             }
@@ -363,7 +356,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                 return;
             }
 
-            table.RetrieveColumns();
+            table.RetrieveFields();
             this.RaiseRefreshTree();
         }
 
@@ -375,7 +368,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                 return;
             }
 
-            table.ClearChildTables();
+            ((Janus.Data.JanusCollectionBase)table.ChildTables).Clear();
             this.RaiseRefreshTree();
         }
 
