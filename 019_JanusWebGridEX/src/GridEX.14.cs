@@ -521,10 +521,10 @@ namespace Janus.Web.GridEX
 						{
 							GridEXPageNavigatorTemplatePanel templatePanel = (GridEXPageNavigatorTemplatePanel)panel;
 							if ((templatePanel.Template != null) &&
-								(templatePanel.ContentControl != null) &&
-								(templatePanel.ContentControl.Parent != null))
+								(templatePanel.TemplatePanel != null) &&
+								(templatePanel.TemplatePanel.Parent != null))
 							{
-								templatePanel.ContentControl.DataBind();
+								templatePanel.TemplatePanel.DataBind();
 							}
 						}
 					}
@@ -534,10 +534,10 @@ namespace Janus.Web.GridEX
 						{
 							GridEXPageNavigatorTemplatePanel templatePanel = (GridEXPageNavigatorTemplatePanel)panel;
 							if ((templatePanel.Template != null) &&
-								(templatePanel.ContentControl != null) &&
-								(templatePanel.ContentControl.Parent != null))
+								(templatePanel.TemplatePanel != null) &&
+								(templatePanel.TemplatePanel.Parent != null))
 							{
-								templatePanel.ContentControl.DataBind();
+								templatePanel.TemplatePanel.DataBind();
 							}
 						}
 					}
@@ -570,11 +570,11 @@ namespace Janus.Web.GridEX
 				{
 					foreach(GridEXDropDown dropDown in _dropDownList)
 					{
-						dropDown.IsDesignerLoading = true;
+						dropDown.DesignModeCombo = true;
 						dropDown.BindForDesigner(true);
 						dropDown.Visible = true;
 						dropDown.OnPreRender(e);
-						dropDown.IsDesignerLoading = false;
+						dropDown.DesignModeCombo = false;
 					}
 				}
 			}

@@ -396,7 +396,7 @@ namespace Janus.Windows.GridEX
                     // AddExtraNewRow, and OnFirstChange fires for any row except the filter row.
                     if (!dataChanged)
                     {
-                        if (this.xq.RowType == RowType.NewRecord && xq.Table.GetNewRowPosition() == NewRowPosition.BottomRow)
+                        if (this.xq.RowType == RowType.NewRecord && xq.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.BottomRow)
                         {
                             // The cast requires a NewRecord row's Janus row to be a
                             // JanusNewDataRow.
@@ -865,7 +865,7 @@ namespace Janus.Windows.GridEX
 				&& column.GetCellInfo().GetRowSpan() == 1)
             {
                 int width2 = ClientRectangle.Width;
-				if (column.Table.HasRowHeaders())
+				if (column.Table.ShouldDisplayRowHeaders)
                     width2 -= column.Table.RowHeaderWidth;
                 if (maxWidth < width2) maxWidth = width2;
             }
@@ -1031,7 +1031,7 @@ namespace Janus.Windows.GridEX
         private int GetGroupFooterCellWidth(Graphics graphics, GridEXRow row, GridEXFormatStyle formatStyle,
             GridEXColumn column)
         {
-            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GetFormatStyle());
+            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GroupFormatStyle);
             GridEXFormatStyle rowStyleFormatStyle = themedFormatStyle.Merge(row.RowStyle);
             GridEXFormatStyle columnDefFormatStyle =
                 rowStyleFormatStyle.Merge(row.Cells[column.Index].FormatStyle);
@@ -1059,7 +1059,7 @@ namespace Janus.Windows.GridEX
         private int GetGroupHeaderCellWidth(Graphics graphics, GridEXRow row, GridEXFormatStyle formatStyle,
             GridEXColumn column)
         {
-            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GetFormatStyle());
+            GridEXFormatStyle themedFormatStyle = formatStyle.Merge(row.Group.GroupFormatStyle);
             GridEXFormatStyle rowStyleFormatStyle = themedFormatStyle.Merge(row.RowStyle);
             GridEXGroupHeaderTotal groupHeaderTotals =
                 row.Cells[column].HeaderTotal as GridEXGroupHeaderTotal;

@@ -131,9 +131,9 @@ namespace Janus.Windows.GridEX
             }
             // vl gets vu == null as its argument. Later steps ask vu for a layout row first and
             // build a new one only when vu returns null.
-            vl.a(vu == null);
-            vm.cmu();
-            vn.cmu();
+            vl.Clear(vu == null);
+            vm.Clear();
+            vn.Clear();
 
             // The root table width in vi is compared with the client width below to decide whether
             // horizontal scrolling is needed.
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
                 // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
                 // only to rows that follow a spacer.
                 if (RootTable.f()) {
-                    GridEXFormatStyle formatStyle = this.b(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -242,20 +242,20 @@ namespace Janus.Windows.GridEX
                         layoutRow.azy = true;
                     }
 
-                    vm.cmx(layoutRow);
+                    vm.Add(layoutRow);
                 }
 
                 // The filter row is added whenever a filter mode is active. Its bad value comes
                 // from al() instead of from a grid row.
                 if (zi != FilterMode.None) {
-                    GridEXFormatStyle formatStyle = this.a(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
-                    vm.cmx(layoutRow);
+                    vm.Add(layoutRow);
                 }
 
                 // rowIndex keeps the value vh had before measureAll sets vh to 0.
@@ -279,13 +279,13 @@ namespace Janus.Windows.GridEX
                     // row in the layout clears it.
                     row.apm = false;
                     this.a(row, false);
-                    GridEXFormatStyle formatStyle = this.i(RootTable);
+                    GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
-                    vm.cmx(layoutRow);
+                    vm.Add(layoutRow);
                     vs = top;
                 }
 
@@ -300,13 +300,13 @@ namespace Janus.Windows.GridEX
                     {
                         row.apm = false;
                         this.a(row, false);
-                        GridEXFormatStyle formatStyle = this.f(RootTable);
+                        GridEXFormatStyle formatStyle = this.GetTotalRowFormatStyle(RootTable);
                         Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
                         layoutRow.Location = new Point(ClientRectangle.Left, vt);
-                        vn.cmx(layoutRow);
+                        vn.Add(layoutRow);
                     }
                 }
 
@@ -351,14 +351,14 @@ namespace Janus.Windows.GridEX
                                     afterSpace = true;
                                     layoutRow = null;
                                     if( vu != null )
-                                        layoutRow = vu.a(Internal.LayoutRowType.Space, currentRow, true );
+                                        layoutRow = vu.Find(Internal.LayoutRowType.Space, currentRow, true );
                                     if( layoutRow == null )
                                     {
                                         layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
                                         layoutRow.dataRow = currentRow;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
-                                    vl.cmx(layoutRow);
+                                    vl.Add(layoutRow);
                                     top += layoutRow.Height;
                                 }
                                 // On the first row, previousRow is cleared again after the spacer,
@@ -378,12 +378,12 @@ namespace Janus.Windows.GridEX
                                 if (table.f())
                                 {
                                     if( vu != null )
-                                        layoutRow = vu.a(Internal.LayoutRowType.ColumnHeader, currentRow, true );
+                                        layoutRow = vu.Find(Internal.LayoutRowType.ColumnHeader, currentRow, true );
                                     else
                                         layoutRow = null;
                                     if( layoutRow == null )
                                     {
-                                        GridEXFormatStyle formatStyle = this.b(table) ;
+                                        GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(table) ;
                                         layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
@@ -396,7 +396,7 @@ namespace Janus.Windows.GridEX
                                         afterSpace = false;
                                     }
 
-                                    vl.cmx(layoutRow);
+                                    vl.Add(layoutRow);
                                     top += layoutRow.Height;
                                 }
 
@@ -421,12 +421,12 @@ namespace Janus.Windows.GridEX
                         {
                             case RowType.GroupHeader:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = this.g(table);
+                                    GridEXFormatStyle formatStyle = this.GetGroupRowFormatStyle(table);
                                     Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = headerRow;
@@ -434,7 +434,7 @@ namespace Janus.Windows.GridEX
                                 break;
                             case RowType.NewRecord:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.NewRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.NewRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -445,14 +445,14 @@ namespace Janus.Windows.GridEX
                                     // data rows, and bab is set to NewRow.
                                     if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
-                                        formatStyle = this.i(table);
+                                        formatStyle = this.GetNewRowFormatStyle(table);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
                                         layoutRow = newRow;
                                     }
                                     else
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
-                                        formatStyle = this.a(table, rowPosition);
+                                        formatStyle = this.GetRowFormatStyle(table, rowPosition);
                                         Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
@@ -463,12 +463,12 @@ namespace Janus.Windows.GridEX
                                 break;
                             case RowType.GroupFooter:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = h(table);
+                                    GridEXFormatStyle formatStyle = GetGroupTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = footerRow;
@@ -476,12 +476,12 @@ namespace Janus.Windows.GridEX
                                 break;
                             case RowType.TotalRow:
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.TotalRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.TotalRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
                                 {
-                                    GridEXFormatStyle formatStyle = f(table);
+                                    GridEXFormatStyle formatStyle = GetTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo totalRow;
                                     // When table.a() is true, the total row is built without the
                                     // previous row; otherwise the previous row is passed just as
@@ -501,7 +501,7 @@ namespace Janus.Windows.GridEX
                             default:
 
                                 if( vu != null )
-                                    layoutRow = vu.a(Internal.LayoutRowType.DataRow, currentRow, true );
+                                    layoutRow = vu.Find(Internal.LayoutRowType.DataRow, currentRow, true );
                                 else
                                     layoutRow = null;
                                 if( layoutRow == null )
@@ -509,7 +509,7 @@ namespace Janus.Windows.GridEX
                                     // The style index is the row's position among its parent's
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
-                                    GridEXFormatStyle formatStyle = a(table, rowPosition);
+                                    GridEXFormatStyle formatStyle = GetRowFormatStyle(table, rowPosition);
                                     Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                     formatStyle.Dispose();
                                     layoutRow = dataRow;
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
                             afterSpace = false;
                         }
                         layoutRow.dataRow = currentRow;
-                        vl.cmx(layoutRow);
+                        vl.Add(layoutRow);
                         top += layoutRow.Height;
                         // previousRow feeds the next row's build and the next table-change check.
                         previousRow = currentRow;
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
                         while (top < vt )
                         {
                             rowPosition++;
-                            GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
+                            GridEXFormatStyle formatStyle = this.GetRowFormatStyle(RootTable, rowPosition);
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
@@ -568,20 +568,20 @@ namespace Janus.Windows.GridEX
                             emptyRow.gridEXRow = row;
                             emptyRow.position = rowPosition;
                             emptyRow.Location = new Point(ClientRectangle.Left, top);
-                            vl.cmx(emptyRow);
+                            vl.Add(emptyRow);
                             top += emptyRow.Height;
                         }
                     }
                     // The data area given to vl runs from rowsTop to vt. For example, rowsTop 60
                     // and vt 380 give a height of 320.
                     vl.SetTop(rowsTop, vt - rowsTop);
-                    // When the grid has more rows than vl.c(), base.a(true) is called after b
-                    // receives the full row range, vl.c() and vh; for example 500 rows and c() =
+                    // When the grid has more rows than vl.CountVisible, base.a(true) is called after b
+                    // receives the full row range, vl.CountVisible and vh; for example 500 rows and c() =
                     // 16 give b(0, 499, 16, vh). Otherwise FirstRow goes back to 0 and
                     // base.a(false) is called.
-                    if (RowCount > vl.c())
+                    if (RowCount > vl.CountVisible)
                     {
-                        b(0, RowCount - 1, vl.c(), vh);
+                        SetVerticalScrollRange(0, RowCount - 1, vl.CountVisible, vh);
                         base.ShowVerticalScrollBar(true);
                     }
                     else

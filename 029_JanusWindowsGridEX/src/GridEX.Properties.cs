@@ -266,10 +266,10 @@ namespace Janus.Windows.GridEX
 			}
 			if (cancel)
 				return;
-			// wu is stored and h(null) called for every item that passes the cancel and aE()
+			// wu is stored and h(null) called for every item that passes the cancel and tryEndEdit()
 			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
 			// is allowed.
-			if (!aE())
+			if (!tryEndEdit())
 				return;
 			wu = item;
 			h((Graphics)null);
@@ -287,7 +287,7 @@ namespace Janus.Windows.GridEX
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
 			// are released with cjq() at the end.
-			GridEXFormatStyle tableStyle = b(item.a());
+			GridEXFormatStyle tableStyle = GetHeaderFormatStyle(item.Table);
 			GridEXFormatStyle headerStyle;
 			if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
@@ -360,7 +360,7 @@ namespace Janus.Windows.GridEX
 		internal void BeginDragItem(LayoutItem item, int offsetX, int offsetY)
 		{
 			Rectangle bounds = item.GetBounds();
-			GridEXFormatStyle style = b(item.a());
+			GridEXFormatStyle style = GetHeaderFormatStyle(item.Table);
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
 			wt = CreateDragHeader(graphics, item, bounds.Width, bounds.Height);
@@ -392,7 +392,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (RootTable == null)
 				return 0;
-			GridEXFormatStyle style = b(RootTable);
+			GridEXFormatStyle style = GetHeaderFormatStyle(RootTable);
 			int height = RootTable.a(graphics, style, false);
 			style.Dispose();
 			if (RootTable.TableHeaderInternal)
@@ -411,7 +411,7 @@ namespace Janus.Windows.GridEX
 				return (int)this.Font.GetHeight() + 4;
 			if (RootTable.RowHeight == -1)
 			{
-				GridEXFormatStyle style = this.e(RootTable);
+				GridEXFormatStyle style = this.GetDefaultFormatStyle(RootTable);
 				GridEXRow row;
 				// An empty grid has no row 0, so a row built from uh.a() is laid out instead, at
 				// the full client width.

@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX
                 this.a(row, false);
                 row.apm = false;
 
-				GridEXFormatStyle tableStyle = h(row.Table);
+				GridEXFormatStyle tableStyle = GetGroupTotalRowFormatStyle(row.Table);
 
 				// Each style is passed to cjq() once the card item has been measured, as every
 				// style obtained in this file is.
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 						}
 						if (table.l() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
 						{
-							style = this.b(table);
+							style = this.GetHeaderFormatStyle(table);
 							rowHeight = table.a(g, style, false);
 							if (table.TableHeaderInternal)
 							{
@@ -350,7 +350,7 @@ namespace Janus.Windows.GridEX
 						switch (row.RowType)
 						{
 							case RowType.GroupHeader:
-								style = this.g(table);
+								style = this.GetGroupRowFormatStyle(table);
 								rowLayout = table.g(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
@@ -358,13 +358,13 @@ namespace Janus.Windows.GridEX
 							{
 								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
-									style = this.i(table);
+									style = this.GetNewRowFormatStyle(table);
 									rowLayout = table.a(g, row, previousRow, style, this.bw());
 								}
 								else
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
-									style = this.a(table, childPosition);
+									style = this.GetRowFormatStyle(table, childPosition);
 
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 								}
@@ -372,12 +372,12 @@ namespace Janus.Windows.GridEX
 								break;
 							}
 							case RowType.GroupFooter:
-								style = h(table);
+								style = GetGroupTotalRowFormatStyle(table);
 								rowLayout = table.f(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
 							case RowType.TotalRow:
-								style = f(table);
+								style = GetTotalRowFormatStyle(table);
 								// When table.u() holds, the total row is measured without a
 								// previous row.
 								if (table.IsSelfReferencingTableInternal)
@@ -393,7 +393,7 @@ namespace Janus.Windows.GridEX
 							default:
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
-									style = this.a(table, childPosition);
+									style = this.GetRowFormatStyle(table, childPosition);
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 									style.Dispose();
 									break;
@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns true when position lies in [vh, vh + vl.c()); for example, vh 10 and c() 5
+		/// Returns true when position lies in [vh, vh + vl.CountVisible); for example, vh 10 and c() 5
 		/// accept 10 through 14. It returns true outright when vl is null.
 		/// </summary>
 		private bool q(int position)
@@ -455,7 +455,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.t();
 			}
-			if (position >= vh && position < vh + vl.c())
+			if (position >= vh && position < vh + vl.CountVisible)
 			{
 				return true;
 			}
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			aE();
+			tryEndEdit();
 			W();
 			if (zi != FilterMode.None)
 			{
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
 
 		internal void m(GridEXTable table)
 		{
-			this.aE();
+			this.tryEndEdit();
 			this.n();
 		}
 
@@ -1146,14 +1146,14 @@ namespace Janus.Windows.GridEX
 			GridEXRow row = item.LayoutRow.GridEXRow;
             GridEXFormatStyle bn;
 
-            if (item.a().a() == NewRowPosition.TopRow
+            if (item.Table.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow
                 && row.RowType == RowType.NewRecord)
             {
-                bn = this.i(item.a());
+                bn = this.GetNewRowFormatStyle(item.Table);
             }
             else
             {
-                bn = this.a(item.a(), row.a());
+                bn = this.GetRowFormatStyle(item.Table, row.a());
             }
 			
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);

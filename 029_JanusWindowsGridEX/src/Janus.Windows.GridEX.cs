@@ -992,7 +992,7 @@ namespace Janus.Windows.GridEX
                 return EditMode.EditOff;
             }
             // Undefined values throw, and a value equal to the current mode does nothing. EditOff
-            // calls a(false, '\0', false) and EditOn calls aE().
+            // calls a(false, '\0', false) and EditOn calls tryEndEdit().
             set
             {
                 if (!Enum.IsDefined(typeof(EditMode), value))
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            this.aE();
+                            this.tryEndEdit();
                         }
                     }
                 }
@@ -1522,7 +1522,7 @@ namespace Janus.Windows.GridEX
             {
                 throw new InvalidOperationException();
             }
-            GridEXFormatStyle DefaultStyleArg = this.b(column.Table);
+            GridEXFormatStyle DefaultStyleArg = this.GetHeaderFormatStyle(column.Table);
             // The Graphics object is needed only to build the layout and is disposed right after
             // that call, before the loop reads the items.
             Graphics g = this.CreateGraphics();

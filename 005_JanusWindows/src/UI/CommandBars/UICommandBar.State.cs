@@ -47,6 +47,8 @@ namespace Janus.Windows.UI.CommandBars
 		// has the focus.
 		internal ControlItemCollection ye { get { if (this.items == null) this.items = new ControlItemCollection(this); return this.items; } }
 		internal JNSCL abq { get { return this.chevronItem; } set { this.chevronItem = value; } }
+		// The items that do not fit on the bar; the chevron opens them.
+		internal ControlItemCollection abm;
 		internal JNSCL aak { get { return this.focusedItem; } set { this.focusedItem = value; } }
 
 		// The getters that the partial files call as methods.
@@ -113,6 +115,10 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		internal bool ThemesAvailable() { return this.s(); }
+		// Whether the bar really draws with the system theme (its theme setting, and visual styles on), and
+		// whether it paints in the Office 2003 style, which the theme tests check for the blue and silver schemes.
+		internal bool t() { return this.s() && JNSAT.VisualStyles(); }
+		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003; }
 
 		// The bar's container and its commands and layout items, made before anything else.
 		private void InitializeComponent()
@@ -132,11 +138,34 @@ namespace Janus.Windows.UI.CommandBars
 		private JNSCL aae;
 		private JNSCL aaf;
 		private JNSCL aaj;
+		// The timer that ends the menu mode a pressed menu title starts.
+		private Timer yj;
 		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
 		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
 		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
 		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
+		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (e).
+		internal JNSCL S() { return this.aae; }
+		internal void d(JNSCL item) { this.SetToolTip(item); }
+
+		internal void e(JNSCL item)
+		{
+			if (this.hotItem == item)
+			{
+				return;
+			}
+			if (this.hotItem != null)
+			{
+				this.hotItem.c(false);
+			}
+			this.hotItem = item;
+			if (item != null)
+			{
+				item.c(true);
+			}
+			this.Invalidate();
+		}
 
 		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
 		private void InvalidateForCommandManager() { this.Refresh(); }
