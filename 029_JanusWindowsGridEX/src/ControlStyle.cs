@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX
     /// set, the visual style taken from the owner, and the drawing style of each area of the grid.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public class ControlStyle : IRenderContext
+    public partial class ControlStyle : IRenderContext
     {
         private readonly object owner;
         private readonly DrawingStyle[] areaStyles = new DrawingStyle[10];

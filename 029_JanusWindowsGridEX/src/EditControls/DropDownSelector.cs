@@ -24,7 +24,6 @@ namespace Janus.Windows.GridEX.EditControls
                 ControlStyles.AllPaintingInWmPaint |
                 ControlStyles.OptimizedDoubleBuffer, true);
             this.style = new ControlStyle(this);
-            this.style.b(SystemColors.ControlDark);
         }
 
         public ControlStyle ControlStyle
@@ -127,10 +126,10 @@ namespace Janus.Windows.GridEX.EditControls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            this.style.a(e.Graphics, this.ClientRectangle, this.hot, this.pressed);
+            this.style.DrawButton(e.Graphics, this.ClientRectangle, this.hot, this.pressed);
             Rectangle clientRectangle = this.ClientRectangle;
             Rectangle arrowBounds = new Rectangle(clientRectangle.Right - 10, clientRectangle.Top, 10, clientRectangle.Height);
-            this.style.a(e.Graphics, arrowBounds, 1, this.pressed, base.Enabled);
+            this.style.DrawArrow(e.Graphics, arrowBounds, 1, this.pressed, base.Enabled);
             clientRectangle.Inflate(-2, -2);
             clientRectangle.Width -= 6;
             if (this.SelectedItem != null)

@@ -733,7 +733,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private void Draw(Graphics g)
 		{
-			Office2007ScrollBarRenderer r = Office2007SchemeInformation.GetScrollbarRenderer(JNSCK.ToOffice2007ColorScheme(style.VisualStyle), style.CustomVisualStyleColor);
+			Office2007ScrollBarRenderer r = Office2007SchemeInformation.GetScrollbarRenderer(style.Office2007ColorScheme, style.CustomVisualStyleColor);
 
 			r.DrawScrollBackground(g, ClientRectangle, scrollbarType == ScrollBarType.Vertical);
 			

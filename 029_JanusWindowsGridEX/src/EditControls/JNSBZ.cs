@@ -367,7 +367,7 @@ namespace Janus.Windows.GridEX.EditControls
 
                 DrawingStyle theme = style.Stylers.EditControls;
 
-                style.a(e.Graphics, ClientRectangle, Janus.Windows.GridEX.BorderStyle.Flat, true);
+                Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(e.Graphics, style, ClientRectangle, Janus.Windows.GridEX.BorderStyle.Flat);
 
                 JNSEO renderer = new JNSEO(theme, style);
                 if (okButton != null)

@@ -30,9 +30,9 @@ namespace Janus.Windows.GridEX.EditControls
 		}
 		
 		private void DrawStyledButton(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, System.Drawing.Font font, string text, bool pressed, bool hot, bool rightToLeft) {
-			controlStyle.a(graphics, bounds, hot, pressed);
+			controlStyle.DrawButton(graphics, bounds, hot, pressed);
 			bounds.Inflate(-2, -2);
-			if (pressed && controlStyle.b()) {
+			if (pressed && controlStyle.ButtonAppearance == ButtonAppearance.Regular) {
 				bounds.Offset(1, 1);
 			}
 			DrawButtonText(graphics, text, bounds, font, controlStyle.ControlTextColor, rightToLeft, !drawingStyle.CompatibleTextRendering);

@@ -665,7 +665,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
             else
             {
-                Graphics.FillRectangle(cStyle.a(), recBackGround);
+                Graphics.FillRectangle(SystemBrushes.Control, recBackGround);
             }
         }
 
@@ -827,7 +827,7 @@ namespace Janus.Windows.GridEX.EditControls
                 }
                 else
                 {
-                    this.cStyle.a(g, rctButtonRecord, this.m_Buttons[buttonIndex].Hot, this.m_Buttons[buttonIndex].Pressed);
+                    this.cStyle.DrawButton(g, rctButtonRecord, this.m_Buttons[buttonIndex].Hot, this.m_Buttons[buttonIndex].Pressed);
                     this.DrawButtonContent(g, buttonIndex);
                 }
             }
@@ -986,19 +986,19 @@ namespace Janus.Windows.GridEX.EditControls
             switch (buttonIndex)
             {
                 case 0:
-                    this.cStyle.c(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawFirstLastArrow(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 1:
-                    this.cStyle.b(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawArrowRTL(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 2:
-                    this.cStyle.b(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawArrowRTL(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 3:
-                    this.cStyle.c(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawFirstLastArrow(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 4:
-                    this.cStyle.d(g, bounds, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawNewRecordGlyph(g, bounds, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
             }
         }

@@ -538,7 +538,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// painting.
 			this.CreateMonths(false);
 			System.Drawing.Rectangle clientRect = this.ClientRectangle;
-			graphics.FillRectangle(this.byo.f(), clientRect);
+			using (SolidBrush background = new SolidBrush(this.byo.WindowColor))
+			{
+				graphics.FillRectangle(background, clientRect);
+			}
 
 			if (this.columnCount > 0 && this.rowCount > 0)
 			{
@@ -562,7 +565,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					pen.Dispose();
 				}
 				else
-					graphics.DrawLine(byo.g(), _left, _bottom, _right, _bottom);
+					graphics.DrawLine(this.byo.GetPen3(), _left, _bottom, _right, _bottom);
 			}
 
 			Janus.Windows.GridEX.EditControls.JNSEO knseo = new Janus.Windows.GridEX.EditControls.JNSEO(this.visualSettings, this.byo);
@@ -595,14 +598,14 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				this.PaintThemedHeader(graphics, month, month.CalendarRenderInfo.awn);
 			else
 			{
-				this.byo.a(graphics, rec, month.CalendarRenderInfo.b, month.CalendarRenderInfo.awo);
-				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.byo.b());
+				this.byo.DrawButton(graphics, rec, month.CalendarRenderInfo.b, month.CalendarRenderInfo.awo);
+				stringFormat.DrawText(graphics, month.MonthName, rec, Font, this.byo.ControlTextColor);
 			}
 
 			Rectangle rectangle = new Rectangle(rec.Left, rec.Top, rec.Height, rec.Height);
-			this.byo.b(graphics, rectangle, -1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
+			this.byo.DrawArrowRTL(graphics, rectangle, -1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			rectangle = new Rectangle(rec.Right - rec.Height, rec.Top, rec.Height, rec.Height);
-			this.byo.b(graphics, rectangle, 1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
+			this.byo.DrawArrowRTL(graphics, rectangle, 1, month.CalendarRenderInfo.awo, month.CalendarRenderInfo.d);
 			stringFormat.Dispose();
 		}
 		/// <summary>
@@ -637,7 +640,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			Pen pen1;
 			if (visualSettings.VisualStyle == VisualStyle.Standard && !visualSettings.IsThemed)
-				pen1 = this.byo.e();
+				pen1 = this.byo.GetPen3();
 			else
 				pen1 = new System.Drawing.Pen(visualSettings.ColorTable.GetColor(GridColors.Gridline));
 
@@ -650,10 +653,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				rec = result.Bounds;
                 rec.Height -= 1;
 				graphics.DrawLine(pen1, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
-				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.byo.g());
+				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.byo.WindowTextColor);
 			}
 			// Disposed only when created here; the shared pen from byo is left alone.
-			if (pen1 != byo.e())
+			if (pen1 != this.byo.GetPen3())
 				pen1.Dispose();
 
 			Brush brush1;
@@ -681,6 +684,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			}
 
 			Brush brush3;
+			// the days of the shown month in the window text colour, the others grey
+			Brush textBrush = new SolidBrush(this.byo.WindowTextColor);
 
 			// Painting the Days
 			for (int i = 0; i < 6; i++)
@@ -711,13 +716,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 					else
 						if (result.Focusable)
-						brush3 = this.byo.e();
+						brush3 = textBrush;
 					else
-						brush3 = this.byo.g();
-
-					// If the chosen brush is null, the normal text brush is used.
-					if (brush3 == null)
-						brush3 = this.byo.g();
+						brush3 = SystemBrushes.GrayText;
 
 					if (result.Visible)
 					{
@@ -745,6 +746,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// Clean up
 			brush1.Dispose();
 			brush4.Dispose();
+			textBrush.Dispose();
 			stringFormat.Dispose();
 			stringFormat = null;
 		}
