@@ -802,7 +802,7 @@ namespace Janus.Windows.GridEX.EditControls
                         LayoutItem template = new LayoutItem(LayoutItemType.FreeButton, null, null);
                         template.Hot = this.m_Buttons[buttonIndex].Hot;
                         template.Pressed = this.m_Buttons[buttonIndex].Pressed;
-                        JNSAJ layoutItemPainter = this.cStyle.Stylers.VisualStyler(template);
+                        Painter layoutItemPainter = this.cStyle.Stylers.VisualStyler(template);
                         Rectangle r = this.m_Buttons[buttonIndex].Rectangle;
                         layoutItemPainter.PaintBackground(g, template, null, r, false, false);
                         layoutItemPainter.PaintAddornments(g, template, null, r);
@@ -874,12 +874,11 @@ namespace Janus.Windows.GridEX.EditControls
                     break;
             }
 
+            // The standard pictures in the standard style, the Visual Studio 2005 ones in the others. (The original
+            // also chose the standard or classic pictures by the id of an Office 2007 style set; Common's Office 2007
+            // renderer carries no such id.)
             if (visualProperties.VisualStyle == VisualStyle.Standard)
                 buttons = "Standard";
-            else if (visualProperties.GetOffice2007Renderer() != null && visualProperties.GetOffice2007Renderer().a() == "VisualStyleSet_Object:{C765AA66-CC69-4710-9F54-05BFD3F46B03}")
-                buttons = "Standard";
-            else if (visualProperties.GetOffice2007Renderer() != null && visualProperties.GetOffice2007Renderer().a() == "VisualStyleSet_Object:{B22F6B74-7397-4a25-BB33-5D891DA49D7A}")
-                buttons = "Classic";
             else
                 buttons = "Visual2005";
 

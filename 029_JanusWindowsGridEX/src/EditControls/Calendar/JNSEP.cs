@@ -769,7 +769,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			headerFormat.TextAlignment = TextAlignment.Center;
 			headerFormat.ForeColor = visualSettings.ColorTable.GetColor(GridColors.HeaderText);
 
-			Janus.Windows.GridEX.Internal.JNSAJ colPainter = this.byo.Stylers.VisualStyler(col);
+			Janus.Windows.GridEX.Internal.Painter colPainter = this.byo.Stylers.VisualStyler(col);
 
 			colPainter.PaintBackground(graphics, col, headerFormat, bounds, false, false);
 			colPainter.PaintAddornments(graphics, col, headerFormat, bounds);
