@@ -1174,11 +1174,11 @@ namespace Janus.Windows.GridEX.EditControls
 
 					if (CheckBoxWithBackground.CurrentCheckState == CheckState.Checked)
 					{
-						return LayoutItem.CheckBoxUncheckKeyName;
+						return "Uncheck";
 					}
 					else
 					{
-						return LayoutItem.CheckBoxCheckKeyName;
+						return "Check";
 					}
 				}
 			}

@@ -324,6 +324,22 @@ namespace Janus.Windows.GridEX.EditControls
 			return newEditType;
 		}
 
+		// The text a filter cell's text editor starts with for a value of a column that is not text: the value in
+		// the column's format string (the current culture's format without one).
+		private static object FormatFilterValue(GridEXColumn column, object value)
+		{
+			if (value == null || value == DBNull.Value || value is string)
+			{
+				return value;
+			}
+			IFormattable formattable = value as IFormattable;
+			if (formattable != null && !string.IsNullOrEmpty(column.FormatString))
+			{
+				return formattable.ToString(column.FormatString, System.Globalization.CultureInfo.CurrentCulture);
+			}
+			return Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture);
+		}
+
 		internal void StartEditFilterBar(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, FilterMode filterMode, bool capture, Control ownerControl)
 		{
 			this.isFilterCell = true;
@@ -350,7 +366,7 @@ namespace Janus.Windows.GridEX.EditControls
 						{
 							if (!column.HasValueList && column.DropDown == null)
 							{
-								value = column.ApplyFilterFormat(value, true);
+								value = FormatFilterValue(column, value);
 							}
 						}
 						else

@@ -107,7 +107,8 @@ namespace Janus.Windows.GridEX.EditControls
 			this.EditControl.IncludeLiteralsInOutput = column.IncludeLiterals;
 			this.EditControl.Image = image;
 			this.EditControl.ImageList = grid.ImageList;
-			this.EditControl.ImageCell = column.GetImageCell(style, !grid.UseCompatibleTextRendering);
+			// (the editor draws the image from Image, ImageList and the alignments below; 029's column holds no
+			// image cell painter to hand it)
 			this.EditControl.ImageHorizontalAlignment = style.ImageHorizontalAlignment;
 			this.EditControl.ImageVerticalAlignment = style.ImageVerticalAlignment;
 			if (this.EditControl.EditStyle == EditStyle.Combo)
