@@ -308,9 +308,9 @@ namespace Janus.Windows.GridEX.Design
                     this.optUseChildTables.Checked = true;
                     break;
             }
-            this.FillMembers(this.cboParentMember, this.table.a(true, false));
+            this.FillMembers(this.cboParentMember, this.table.GetTableProperties(true, false));
             this.cboParentMember.Text = settings.ParentDataMember;
-            this.FillMembers(this.cboChildMember, this.table.a(true, false));
+            this.FillMembers(this.cboChildMember, this.table.GetTableProperties(true, false));
             this.cboChildMember.Text = settings.ChildDataMember;
             this.cboHierarchicalGroupMode.DataSource = Enum.GetValues(typeof(HierarchicalGroupMode));
             this.cboHierarchicalGroupMode.SelectedItem = settings.HierarchicalGroupMode;
@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX.Design
             this.FillExpandColumns(this.table);
             this.parentRootValueEditor.a(settings.ParentRootValue);
             this.chkTreatOrphanRowsAsRoot.Checked = settings.TreatOrphanRowsAsRoot;
-            this.FillMembers(this.cboChildListMember, this.table.a(false, true));
+            this.FillMembers(this.cboChildListMember, this.table.GetTableProperties(false, true));
             this.cboChildListMember.Text = settings.ChildListMember;
             DialogResult dialogResult = base.ShowDialog();
             if (dialogResult == DialogResult.OK)

@@ -40,7 +40,8 @@ namespace Janus.Windows.GridEX.Design.Designer
             this.grid.RootTable.Columns[global::a.cli("ᒻᓎᓜᓎᓝ")].Width = 0x2d;
             this.grid.RootTable.Columns[global::a.cli("ᒻᓎᓜᓎᓝ")].TextAlignment = TextAlignment.Center;
             this.grid.RootTable.Columns[0].Width = 100;
-            this.grid.VisualStyleAreas.EditControlsStyle = VisualStyle.Office2003;
+            // (the original also drew this list's edit controls in the Office 2003 style through per-area visual
+            // styles, which 029's grid does not hold)
             this.grid.ThemedAreas ^= ThemedArea.EditControls;
             this.grid.CellToolTip = CellToolTip.TruncatedText;
         }

@@ -294,8 +294,8 @@ namespace Janus.Windows.GridEX.Design.Designer
                         break;
 
                     case "SelfReferencingBindingDialog":
-                        SelfReferencingBindingDialog selfReferencingBindingDialog = new SelfReferencingBindingDialog();
-                        if (selfReferencingBindingDialog.Init((GridEXSelfReferencingSettings)(this.selectedObject)) == DialogResult.OK)
+                        GridEXHierarchicalSettingsDialog hierarchicalSettingsDialog = new GridEXHierarchicalSettingsDialog();
+                        if (hierarchicalSettingsDialog.EditSettings((GridEXSelfReferencingSettings)(this.selectedObject)) == DialogResult.OK)
                         {
                             this.propertyGrid1.SelectedObject = null;
                             this.propertyGrid1.SelectedObject = (this.selectedObject);

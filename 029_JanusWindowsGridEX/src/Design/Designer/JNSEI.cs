@@ -272,7 +272,7 @@ namespace Janus.Windows.GridEX.Design.Designer
         {
             TreeNode node = new TreeNode(Janus.Windows.GridEX.Internal.JNSCK.GetComponentName(this.gridEX, item), 14, 14);
             node.Nodes.Add(this.GetTreeNode(item.Columns));
-            node.Nodes.Add(this.GetTreeNode(item.ColumnSets));
+            node.Nodes.Add(this.GetTreeNode(item.RootTable.ColumnSets));
             node.Nodes.Add(this.GetTreeNode(item.FormatConditions));
             node.Nodes.Add(this.GetTreeNode(item.SortKeys));
             node.Nodes.Add(this.GetTreeNode(item.Groups));

@@ -27,7 +27,8 @@ namespace Janus.Windows.GridEX.Design.Designer
             gridEX1.RootTable.Columns["cmd"].Width = 45;
             gridEX1.RootTable.Columns["cmd"].TextAlignment = TextAlignment.Center;
             gridEX1.RootTable.Columns[0].Width = 100;
-	        gridEX1.VisualStyleAreas.EditControlsStyle = VisualStyle.Office2003;
+	        // (the original also drew this list's edit controls in the Office 2003 style through per-area visual
+	        // styles, which 029's grid does not hold)
             gridEX1.ThemedAreas ^= ThemedArea.EditControls;
             gridEX1.CellToolTip = CellToolTip.TruncatedText;
 		}
