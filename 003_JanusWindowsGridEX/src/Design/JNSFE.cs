@@ -135,10 +135,7 @@ namespace Janus.Windows.GridEX.Design
 
 		private void _btnOK_Click(object sender, System.EventArgs e)
 		{
-			if (this.FilterCondition != null)
-			{
-				this.FilterCondition.csq();
-            }
+			// (the editor panel has written its edits into the condition already)
 			Close();
 		}
 
