@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX.Design
 
 		private void bttnAddColumnSet_Click(object sender, System.EventArgs e)
 		{
-			GridEXColumnSet colSet = atable.ColumnSets.Add();
+			GridEXColumnSet colSet = atable.ColumnSets.Add(new GridEXColumnSet());
 			bandsList.SelectedRow = colSet;
 			bandsList.RefreshList();
 			OnColumnSetsChanged();
