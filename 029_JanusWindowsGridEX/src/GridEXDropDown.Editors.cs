@@ -10,7 +10,7 @@ namespace Janus.Windows.GridEX
 	/// for values (the ValueMember column) shown as texts (the DisplayMember column); it opens as a popup
 	/// under its combo and tells the combo when it closes.
 	/// </summary>
-	public partial class GridEXDropDown
+	public partial class GridEXDropDown : Janus.Data.ILookUpTable
 	{
 		private const int DefaultVisibleRows = 8;
 
@@ -23,6 +23,24 @@ namespace Janus.Windows.GridEX
 		/// The combo that opens this list.
 		/// </summary>
 		internal Control dropBase;
+
+		/// <summary>
+		/// The drop-downs of the grid that owns this one (null while it belongs to no grid): the grid's image list
+		/// (GridEX.12) and its GridEX are read through it.
+		/// </summary>
+		internal GridEXDropDownCollection ParentGridViewDropDown
+		{
+			get { return this.DropDownCollection; }
+		}
+
+		/// <summary>
+		/// The collection this drop-down belongs to, under the name GridEXTable.ResetNoFieldColumns reads: a
+		/// column keeps its drop-down only while the drop-down is in a grid's collection.
+		/// </summary>
+		internal GridEXDropDownCollection age
+		{
+			get { return this.DropDownCollection; }
+		}
 
 		/// <summary>
 		/// Gets or sets whether moving through the closed list selects the row in the data source.
@@ -113,6 +131,55 @@ namespace Janus.Windows.GridEX
 					return row;
 			}
 			return null;
+		}
+
+		// A row of the list as a value item of Janus.Data: the lookup the grid makes when it checks values against the
+		// column's drop-down (ILookUpTable).
+		private sealed class RowValueItem : Janus.Data.IJanusValueItem
+		{
+			private readonly object dataRow;
+			private object value;
+			private string text;
+			private Image image;
+			private int imageIndex = -1;
+
+			internal RowValueItem(object dataRow, object value, string text, Image image)
+			{
+				this.dataRow = dataRow;
+				this.value = value;
+				this.text = text;
+				this.image = image;
+			}
+
+			public object DataRow { get { return this.dataRow; } }
+			public object Value { get { return this.value; } set { this.value = value; } }
+			public string Text { get { return this.text; } set { this.text = value; } }
+			public Image Image { get { return this.image; } set { this.image = value; } }
+			public int ImageIndex { get { return this.imageIndex; } set { this.imageIndex = value; } }
+		}
+
+		private Janus.Data.IJanusValueItem ToValueItem(GridEXRow row)
+		{
+			if (row == null)
+				return null;
+			object value = this.GetRowValue(row);
+			return new RowValueItem(row.DataRow, value, this.GetRowText(row), this.GetValueImage(value));
+		}
+
+		Janus.Data.IJanusValueItem Janus.Data.ILookUpTable.GetItemFromValue(object value)
+		{
+			return this.ToValueItem(this.FindRowByValue(value));
+		}
+
+		Janus.Data.IJanusValueItem Janus.Data.ILookUpTable.GetItemFromText(string text)
+		{
+			return this.ToValueItem(this.FindRowByText(text, false));
+		}
+
+		// A drop-down shows its rows' texts in place of their values.
+		bool Janus.Data.ILookUpTable.ReplaceValues
+		{
+			get { return true; }
 		}
 
 		private GridEXRow FindRowByText(string text, bool startsWith)
