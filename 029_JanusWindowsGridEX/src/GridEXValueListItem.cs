@@ -15,7 +15,7 @@ using System.ComponentModel.Design;
 namespace Janus.Windows.GridEX
 {
 	[TypeConverter(typeof(ValueListItemConverter))]
-	public class GridEXValueListItem : JanusValueItemBase, IJanusXmlLayoutsSupport
+	public partial class GridEXValueListItem : JanusValueItemBase, IJanusXmlLayoutsSupport
 	{
 		string IJanusXmlLayoutsSupport.Identifier
 		{

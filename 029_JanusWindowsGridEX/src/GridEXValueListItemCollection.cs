@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX
 	/// Represents a collection of objects of type <see cref="GridEXValueListItem"/>.
 	/// Implements the Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport interface to support XML layout serialization.
 	/// </summary>
-	public class GridEXValueListItemCollection : JanusValueItemCollectionBase, IJanusXmlLayoutsSupport, ITypedList
+	public partial class GridEXValueListItemCollection : JanusValueItemCollectionBase, IJanusXmlLayoutsSupport, ITypedList
 	{
 		#region IJanusXmlLayoutsSupport Members
 
