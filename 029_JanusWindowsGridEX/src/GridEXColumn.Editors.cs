@@ -1,4 +1,6 @@
-// Called by the grid's designer page (Design/Designer/JNSFC) and column wizard (003 Design/ColumnWizardForm).
+// Called by the grid's designer page (Design/Designer/JNSFC), column wizard (003 Design/ColumnWizardForm) and
+// value list designer (002 Design/ValueListDesigner).
+using System.ComponentModel;
 using Janus.Data;
 
 namespace Janus.Windows.GridEX
@@ -13,6 +15,19 @@ namespace Janus.Windows.GridEX
 		internal void SetCollection(JanusCollectionBase collection)
 		{
 			this.BaseSetParentCollection(collection);
+		}
+
+		/// <summary>
+		/// Gets or sets how the column's values are formatted for display (with IFormattable, String.Format, the
+		/// input mask, or ToString): the field's format mode of Janus.Data, whose members stand in the same order.
+		/// The value list designer sets it on its preview grid.
+		/// </summary>
+		[DefaultValue(FormatMode.UseIFormattable)]
+		[Description("Determines how the values of the column are formatted for display.")]
+		public FormatMode FormatMode
+		{
+			get { return (FormatMode)(int)this.BaseFormatMode; }
+			set { this.BaseFormatMode = (Janus.Data.FormatMode)(int)value; }
 		}
 	}
 }
