@@ -11,7 +11,7 @@ using Xunit;
 namespace Janus.Windows.GridEX.Tests
 {
 	// One short test per job of the grid, each on a shown grid as a user has it.
-	public class GridEXTests : IDisposable
+	public partial class GridEXTests : IDisposable
 	{
 		private Form form;
 

@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Janus.Windows.GridEX.EditControls;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// The jobs of the stand-alone edit controls, the exporter and the print document.
+	public partial class GridEXTests
+	{
+		// Controls made while a timer closes the trial notice their licence check shows, on a shown form.
+		private void ShowWithNoticesClosed(params Func<Control>[] makers)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate { CloseOpenNotices(); };
+			timer.Start();
+			form = new Form();
+			form.ClientSize = new Size(420, 320);
+			try
+			{
+				FlowLayoutPanel row = new FlowLayoutPanel();
+				row.Dock = DockStyle.Fill;
+				foreach (Func<Control> make in makers)
+					row.Controls.Add(make());
+				form.Controls.Add(row);
+			}
+			finally
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+			form.Show();
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void EditControlsHoldTheValuesTheyAreGivenWithinTheirRange()
+		{
+			IntegerUpDown upDown = null;
+			NumericEditBox numeric = null;
+			ShowWithNoticesClosed(
+				delegate { upDown = new IntegerUpDown(); upDown.Maximum = 10; upDown.Value = 5; return upDown; },
+				delegate { numeric = new NumericEditBox(); numeric.Value = 12.5m; return numeric; });
+
+			Assert.Equal(5, upDown.Value);
+			Assert.Throws<ArgumentOutOfRangeException>(delegate { upDown.Value = 11; });
+			Assert.Equal(5, upDown.Value);
+			Assert.Equal(12.5m, Convert.ToDecimal(numeric.Value));
+		}
+
+		[Fact]
+		public void ExporterWritesTheGridsColumnsAndRowsAsSpreadsheetXml()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			Application.DoEvents();
+
+			GridEXExporter exporter = new GridEXExporter();
+			exporter.GridEX = grid;
+			MemoryStream stream = new MemoryStream();
+			exporter.Export(stream);
+			string xml = Encoding.UTF8.GetString(stream.ToArray());
+
+			Assert.Contains("Workbook", xml);
+			Assert.Contains("Name", xml);
+			Assert.Contains("Alpha", xml);
+			Assert.Contains("Gamma", xml);
+		}
+
+		[Fact]
+		public void PrintDocumentPrintsTheGridsRowsOnPages()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			Application.DoEvents();
+
+			GridEXPrintDocument document = new GridEXPrintDocument();
+			document.GridEX = grid;
+			document.PrintController = new PreviewPrintController();
+			int pages = 0;
+			document.PrintPage += delegate { pages++; };
+			document.Print();
+
+			Assert.True(pages >= 1);
+		}
+	}
+}
