@@ -652,7 +652,7 @@ namespace Janus.Windows.GridEX
             }
             return this.i(this.aet);
         }
-        [Description("The image list index value of the image displayed in rows and cells with errors."), DefaultValue(-2), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), TypeConverter(typeof(ImageIndexConverter))]        public int ErrorImageIndex
+        [Description("The image list index value of the image displayed in rows and cells with errors."), DefaultValue(-2), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]        public int ErrorImageIndex
         {
             get
             { 
@@ -677,7 +677,7 @@ namespace Janus.Windows.GridEX
                 }
             }
         }
-        [Description("The key accessor for the error image in the ImageList."), TypeConverter(typeof(ImageIndexConverter)), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), DefaultValue("")]        public string ErrorImageKey
+        [Description("The key accessor for the error image in the ImageList."), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter)), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), DefaultValue("")]        public string ErrorImageKey
         {
             get
             { 

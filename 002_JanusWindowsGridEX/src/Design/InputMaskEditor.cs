@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Design {
             if (((context != null) && (context.Instance != null)) && (provider != null)) {
                 this.srv = (IWindowsFormsEditorService) provider.GetService(typeof(IWindowsFormsEditorService));
                 if (this.srv != null) {
-                    JNSDN diInputMaskDialog = new JNSDN();
+                    InputMaskDialog diInputMaskDialog = new InputMaskDialog();
                     diInputMaskDialog.CreateControl();
                     if (context.Instance is GridEXColumn) {
                         diInputMaskDialog.SwitchToNavigateMode = true;

@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX.Design
 	using Janus.Windows.GridEX.EditControls;
     using Janus.Windows.GridEX.Internal;
 
-	internal class JNSDN : System.Windows.Forms.Form
+	internal class InputMaskDialog : System.Windows.Forms.Form
 	{
 		private GridEX grdOptions;
 		private System.Windows.Forms.Label label1;
@@ -53,7 +53,7 @@ namespace Janus.Windows.GridEX.Design
 		#region Constructors
 
 
-		internal JNSDN()
+		internal InputMaskDialog()
 		{
 			InitializeComponent();
 		}
@@ -742,7 +742,7 @@ namespace Janus.Windows.GridEX.Design
 			// 
 			this.toolTip1.ShowAlways = true;
 			// 
-			// JNSDN
+			// InputMaskDialog
 			// 
 			this.ClientSize = new System.Drawing.Size(402, 308);
 			this.ControlBox = false;
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX.Design
 																		  this.grpNumericEdit});
 			this.Font = new System.Drawing.Font("Tahoma", 8.25F);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.Name = "JNSDN";
+			this.Name = "InputMaskDialog";
 			this.Text = "Format Editor";
 			((System.ComponentModel.ISupportInitialize)(this.grdOptions)).EndInit();
 			this.grpMaskEdit.ResumeLayout(false);
