@@ -12,6 +12,7 @@ namespace Janus.Windows.GridEX.EditControls
 	/// an optional image and a drop-down or up-down button area.
 	/// </summary>
 	[ToolboxItem(false)]
+	[Designer(typeof(Janus.Windows.GridEX.Design.EditBaseDesigner))]
 	public class EditBase : Control
 	{
 		private const int ButtonWidth = 16;
