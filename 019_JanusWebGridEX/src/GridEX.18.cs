@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX {
             if (E()) {
                 this.bah();
             }
-            if (this.b()) {
+            if (!this.DownLevel) {
                 this.adw = values[this.ClientID + "eventparameter"];
                 this.adx = values[this.ClientID + "IsSimple"];
                 if (!string.IsNullOrEmpty(this.adx)) {
@@ -48,7 +48,7 @@ namespace Janus.Web.GridEX {
                     this.CurrentColumn = this.bal(value);
                 }
             }
-            if (!this.b()) {
+            if (this.DownLevel) {
                 string sKey = string.Format("{0}-ClientTableId@", this.ClientID);
                 string sKey2 = string.Format("{0}-ClientRowId@", this.ClientID);
                 foreach (string sValue in values) {
@@ -64,10 +64,10 @@ namespace Janus.Web.GridEX {
                     }
                 }
             }
-            if (this.b() && this.ColumnAutoResize == true) {
+            if (!this.DownLevel && this.ColumnAutoResize == true) {
                 this.ach = string.IsNullOrEmpty(values.Get(this.ClientID + "ReszieableIndex")) ? -1 : int.Parse(values.Get(this.ClientID + "ReszieableIndex"));
             }
-            if (this.b()) {
+            if (!this.DownLevel) {
                 this.aci = string.IsNullOrEmpty(values.Get(this.ClientID + "FroozenDividerIndex")) ? -1 : int.Parse(values.Get(this.ClientID + "FroozenDividerIndex"));
             }
             ArrayList rootTableWithRows = null;
@@ -238,10 +238,10 @@ namespace Janus.Web.GridEX {
             if (!string.IsNullOrEmpty(eventArgument)) {
                 if (this.T == true) { return; } //procesado en RaisePostData
                 if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ")) == 0) {
-                    this.l(eventArgument);
+                    this.ProcessGroups(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0) {
-                    this.V();
+                    this.ProcessGroupByBoxHeaderClick();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0) >= 0) {
                     this.t(eventArgument);
@@ -253,13 +253,13 @@ namespace Janus.Web.GridEX {
                     this.v(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) == 0) {
-                    this.j(eventArgument);
+                    this.ProcessColumnHeaderClick(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒶᓘᓟᓎᓍ"), true) == 0) {
-                    this.U();
+                    this.RaiseColumnMoved();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓊᓗᓐᓎᒹᓊᓐᓎᒼᓒᓣᓎ")) == 0) {
-                    this.q(eventArgument);
+                    this.PageSizeChange(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒹᓊᓐᓎ"), 0) == 0) {
                     this.s(eventArgument);
@@ -268,7 +268,7 @@ namespace Janus.Web.GridEX {
                     this.r(eventArgument);
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒬᓘᓕᓞᓖᓗᒼᓠᓊᓙᓙᓒᓗᓐ"), 0) >= 0) {
-                    this.W();
+                    this.ProcessExpanding();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓕᓒᓌᓔᒱᓎᓊᓍᓎᓛᒼᓎᓕᓎᓌᓝᓘᓛ"), 0) == 0) {
                     this.k(eventArgument);

@@ -129,7 +129,7 @@ namespace Janus.Web.GridEX
 		private bool aig;
 		private bool ahg;
 		private bool? aef;
-		private bool? aeg;
+		internal bool? aeg;
 		private bool adv;
 		private bool agv;
 		// The addresses of the grid's images, worked out on first use.
@@ -145,6 +145,7 @@ namespace Janus.Web.GridEX
 		private bool aet;
 		private bool aht;
 		private int aci = -1;
+		private int ach = -1;
 		internal System.Collections.ArrayList _columnsCollection;
 		// State of the layout loading (GridEX.9.cs).
 		private GridEXLayout previousLayout;
