@@ -665,7 +665,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
             else
             {
-                Graphics.FillRectangle(cStyle.a(), recBackGround);
+                Graphics.FillRectangle(SystemBrushes.Control, recBackGround);
             }
         }
 
@@ -802,7 +802,7 @@ namespace Janus.Windows.GridEX.EditControls
                         LayoutItem template = new LayoutItem(LayoutItemType.FreeButton, null, null);
                         template.Hot = this.m_Buttons[buttonIndex].Hot;
                         template.Pressed = this.m_Buttons[buttonIndex].Pressed;
-                        JNSAJ layoutItemPainter = this.cStyle.Stylers.VisualStyler(template);
+                        Painter layoutItemPainter = this.cStyle.Stylers.VisualStyler(template);
                         Rectangle r = this.m_Buttons[buttonIndex].Rectangle;
                         layoutItemPainter.PaintBackground(g, template, null, r, false, false);
                         layoutItemPainter.PaintAddornments(g, template, null, r);
@@ -827,7 +827,7 @@ namespace Janus.Windows.GridEX.EditControls
                 }
                 else
                 {
-                    this.cStyle.a(g, rctButtonRecord, this.m_Buttons[buttonIndex].Hot, this.m_Buttons[buttonIndex].Pressed);
+                    this.cStyle.DrawButton(g, rctButtonRecord, this.m_Buttons[buttonIndex].Hot, this.m_Buttons[buttonIndex].Pressed);
                     this.DrawButtonContent(g, buttonIndex);
                 }
             }
@@ -874,12 +874,11 @@ namespace Janus.Windows.GridEX.EditControls
                     break;
             }
 
+            // The standard pictures in the standard style, the Visual Studio 2005 ones in the others. (The original
+            // also chose the standard or classic pictures by the id of an Office 2007 style set; Common's Office 2007
+            // renderer carries no such id.)
             if (visualProperties.VisualStyle == VisualStyle.Standard)
                 buttons = "Standard";
-            else if (visualProperties.GetOffice2007Renderer() != null && visualProperties.GetOffice2007Renderer().a() == "VisualStyleSet_Object:{C765AA66-CC69-4710-9F54-05BFD3F46B03}")
-                buttons = "Standard";
-            else if (visualProperties.GetOffice2007Renderer() != null && visualProperties.GetOffice2007Renderer().a() == "VisualStyleSet_Object:{B22F6B74-7397-4a25-BB33-5D891DA49D7A}")
-                buttons = "Classic";
             else
                 buttons = "Visual2005";
 
@@ -986,19 +985,19 @@ namespace Janus.Windows.GridEX.EditControls
             switch (buttonIndex)
             {
                 case 0:
-                    this.cStyle.c(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawFirstLastArrow(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 1:
-                    this.cStyle.b(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawArrowRTL(g, bounds, -1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 2:
-                    this.cStyle.b(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawArrowRTL(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 3:
-                    this.cStyle.c(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawFirstLastArrow(g, bounds, 1, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
                 case 4:
-                    this.cStyle.d(g, bounds, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
+                    this.cStyle.DrawNewRecordGlyph(g, bounds, this.m_Buttons[buttonIndex].Pressed, this.m_Buttons[buttonIndex].Enabled);
                     break;
             }
         }
