@@ -63,12 +63,15 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Lays out the all-day area before the day columns when its appointments are known and
-		/// it has to grow; the layout then ran again at the new height and true is returned.
+		/// Lays out the all-day area before the day columns, fetching its appointments when they
+		/// changed (jy) or were never fetched; when it has to grow, the layout ran again at the new
+		/// height and true is returned.
 		/// </summary>
 		private bool AttemptSynchronization(Graphics g)
 		{
-			return this.ld && !this.jy && this.ke != null && this.AdjustAllDaySizes(g);
+			if (this.ke == null)
+				this.jy = true;
+			return this.ld && this.AdjustAllDaySizes(g);
 		}
 
 		/// <summary>

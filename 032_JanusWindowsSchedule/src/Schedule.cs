@@ -417,7 +417,7 @@ namespace Janus.Windows.Schedule
 		internal int ms;
 		internal int rg;
 		internal bool mr;
-		internal bool ld;
+		internal bool ld = true;
 		internal ArrayList jx;
 		internal ImageList pw;
 		internal ScheduleAppointmentCollection jn;
@@ -532,7 +532,8 @@ namespace Janus.Windows.Schedule
 		internal bool _allowed = true;
 		internal bool _loading;
 		internal bool _allocationDates;
-		internal bool showAllDayArea = true;
+		// ShowAllDayArea: whether the day view shows the all-day area (ld).
+		internal bool showAllDayArea { get { return this.ld; } set { this.ld = value; } }
 		internal bool showDayNavigation;
 		internal TimeSpan workEndTime = new TimeSpan(17, 0, 0);
 		internal TimeSpan _dayStart;

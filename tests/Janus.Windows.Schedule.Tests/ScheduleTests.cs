@@ -517,6 +517,51 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(TimeSpan.FromHours(7), other.WorkStartTime);
 		}
 
+		[Fact]
+		public void ThePrintDocumentDrawsTheDayWeekAndMonthPagesWithTheirAppointments()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment meeting = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			foreach (ScheduleView view in new[] { ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
+			{
+				schedule.View = view;
+				Bitmap empty = PrintedPage(schedule);
+				schedule.Appointments.Add(meeting);
+				Bitmap page = PrintedPage(schedule);
+				schedule.Appointments.Remove(meeting);
+				// Below the page header the page differs where the appointment is printed.
+				int changed = 0;
+				for (int y = 175; y < 1050; y++)
+				{
+					for (int x = 50; x < 800; x++)
+					{
+						if (page.GetPixel(x, y) != empty.GetPixel(x, y))
+							changed++;
+					}
+				}
+				Assert.True(changed > 100, view + ": " + changed);
+			}
+		}
+
+		// The first page a print preview shows, drawn by the document's own page handler (no printer here).
+		private static Bitmap PrintedPage(Schedule schedule)
+		{
+			schedule.Refresh();
+			Pump();
+			SchedulePrintDocument document = new SchedulePrintDocument();
+			document.Schedule = schedule;
+			Bitmap page = new Bitmap(850, 1100);
+			using (Graphics g = Graphics.FromImage(page))
+			{
+				g.Clear(Color.White);
+				typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnBeginPrint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(document, new object[] { new System.Drawing.Printing.PrintEventArgs() });
+				System.Drawing.Printing.PrintPageEventArgs e = new System.Drawing.Printing.PrintPageEventArgs(g, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new System.Drawing.Printing.PageSettings());
+				typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(document, new object[] { e });
+				Assert.False(e.HasMorePages);
+			}
+			return page;
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
