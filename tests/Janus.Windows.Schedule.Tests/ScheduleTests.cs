@@ -562,6 +562,61 @@ namespace Janus.Windows.Schedule.Tests
 			return page;
 		}
 
+		[Fact]
+		public void TheDesignerDialogOpensOnTheSchedulesProperties()
+		{
+			Schedule schedule = CreateShown();
+			// The dialog the designer's Edit verb opens (Mono's control designer cannot be initialized
+			// outside a design host).
+			Type dialogType = typeof(Schedule).Assembly.GetType("Janus.Windows.Schedule.Design.JNSN");
+			Form dialog = (Form)Activator.CreateInstance(dialogType, true);
+			object shown = null;
+			bool closed = false;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				foreach (Form open in OpenForms())
+				{
+					if (open.GetType().Name != "JNSN" || !open.Visible)
+						continue;
+					if (shown == null)
+					{
+						PropertyGrid grid = FindControl<PropertyGrid>(open);
+						shown = grid != null ? grid.SelectedObject : "";
+						// The user closes the dialog with its Cancel button.
+						XClick(open, "Button1");
+					}
+					else if (!closed)
+					{
+						open.Close();
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				dialogType.GetMethod("EditSchedule", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { schedule });
+				closed = true;
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			Assert.Same(schedule, shown);
+		}
+
+		private static T FindControl<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				T found = child as T ?? FindControl<T>(child);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
