@@ -617,6 +617,32 @@ namespace Janus.Windows.Schedule.Tests
 			return null;
 		}
 
+		[Fact]
+		public void AStoredFilterAppliedToTheScheduleFiltersItsBoundRows()
+		{
+			Schedule schedule = CreateShown();
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Kind", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
+			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.DataSource = table;
+			schedule.RetrieveFields();
+			ScheduleStoredFilter home = new ScheduleStoredFilter();
+			home.Key = "home";
+			home.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			schedule.StoredFilters.Add(home);
+			schedule.FilterCondition = schedule.StoredFilters[0];
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist" }, DrawnTexts(schedule));
+		}
+
 		// The start times of the appointments with this text that the view lays out, in order.
 		private static List<DateTime> DrawnStarts(Schedule schedule, string text)
 		{
