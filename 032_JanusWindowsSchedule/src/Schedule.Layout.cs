@@ -157,6 +157,10 @@ namespace Janus.Windows.Schedule
 		private void L()
 		{
 			DayOfWeek firstDay = ScheduleUtility.ToDayOfWeek(this.FirstDayOfWeek);
+			// Saturday and Sunday share one cell in the week view, and in the month view with
+			// CompressWeekEnds, so there a week that would start on Sunday starts on Monday.
+			if (firstDay == DayOfWeek.Sunday && (this.previousView == ScheduleView.WeekView || this.pu))
+				firstDay = DayOfWeek.Monday;
 			DateTime first = this.jp.Date.AddDays(-(((int)this.jp.DayOfWeek - (int)firstDay + 7) % 7));
 			int days = this.previousView == ScheduleView.MonthView ? Math.Max(1, this.mo) * 7 : 7;
 			this.dates.ClearDates();

@@ -121,6 +121,26 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TheWeekViewShowsMondayToSundayWithTheWeekendSharingACell()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Date = Day.AddDays(2);
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
+			Dictionary<DateTime, Rectangle> cells = new Dictionary<DateTime, Rectangle>();
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+				cells[(DateTime)day.GetType().GetProperty("Date").GetValue(day, null)] = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
+			// Monday 11 to Sunday 17: three days a column, Saturday above Sunday in the last cell.
+			Assert.Equal(7, cells.Count);
+			Assert.True(cells.ContainsKey(Day) && cells.ContainsKey(Day.AddDays(6)));
+			Assert.Equal(cells[Day].Left, cells[Day.AddDays(2)].Left);
+			Assert.True(cells[Day.AddDays(3)].Left > cells[Day].Left);
+			Assert.Equal(cells[Day.AddDays(5)].Left, cells[Day.AddDays(6)].Left);
+			Assert.Equal(cells[Day.AddDays(5)].Bottom, cells[Day.AddDays(6)].Top);
+		}
+
+		[Fact]
 		public void AnAppointmentIsPlacedInTheCellOfItsDayInTheMonthView()
 		{
 			Schedule schedule = CreateShown();
