@@ -30,9 +30,9 @@ namespace Janus.Windows.GridEX.Internal
 		internal virtual void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			Pen pen;
-            if (!owner.IsPrinting() && item.a() != null)
+            if (!owner.IsPrinting() && item.Table != null)
             {
-                pen = item.a().a();
+                pen = item.Table.GridLinePen;
             }
             else
             {
@@ -62,37 +62,37 @@ namespace Janus.Windows.GridEX.Internal
 				g.FillRectangle(brGroupBorder, rcGroupBorder);
 				brGroupBorder.Dispose();
 			}
-			else if (item.i())
+			else if (item.HasBottomBorder)
 			{
 				g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 			}
 			bool flag = false;
 			if (owner.IsPrinting())
 			{
-				if (item.ItemType == LayoutItemType.GroupExpandBox && item.a() != null)
+				if (item.ItemType == LayoutItemType.GroupExpandBox && item.Table != null)
 				{
-					GridLines gridLines = item.a().a();
+					GridLines gridLines = item.Table.GetDefaultOrGridEXGridLines();
 					flag = (gridLines == GridLines.Both || gridLines == GridLines.Vertical || gridLines == GridLines.RowOutline);
 				}
 				else if (item.ItemType != LayoutItemType.GroupHeaderRow)
 				{
-					flag = item.j();
+					flag = item.HasLeftBorder;
 				}
 			}
-			bool flag2 = item.j();
-			if (item.a() != null && this.owner.IsPrinting())
+			bool flag2 = item.HasRightBorder;
+			if (item.Table != null && this.owner.IsPrinting())
 			{
 				bool flag3 = false;
 				if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell)
 				{
 					flag3 = true;
 				}
-				if (flag3 && item.a().a() == GridLines.RowOutline)
+				if (flag3 && item.Table.GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
 				{
 					LayoutRowInfo jNSCX = item.LayoutRow as LayoutRowInfo;
 					if (jNSCX != null)
 					{
-						Rectangle rectangle = item.cqh();
+						Rectangle rectangle = item.GetBounds();
 						Rectangle rectangle2 = jNSCX.GetBounds();
 						flag2 = (rectangle.Right == rectangle2.Right);
 						flag = (rectangle.Left == rectangle2.Left);
@@ -125,12 +125,12 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal void a(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
-			if (item.h())
+			if (item.HasTopBorder)
 			{
 				Pen pen;
-                if (!owner.IsPrinting() && item.a() != null)
+                if (!owner.IsPrinting() && item.Table != null)
                 {
-                    pen = item.a().a();
+                    pen = item.Table.GridLinePen;
                 }
                 else
                 {
@@ -146,12 +146,12 @@ namespace Janus.Windows.GridEX.Internal
 					g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 				}
 			}
-			if (item.g())
+			if (item.HasLeftBorder)
 			{
 				Pen pen;
-                if (!owner.IsPrinting() && item.a() != null) 
+                if (!owner.IsPrinting() && item.Table != null) 
                 {
-                    pen = item.a().a();
+                    pen = item.Table.GridLinePen;
                 }
                 else
                 {
