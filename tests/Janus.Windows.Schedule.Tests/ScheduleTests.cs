@@ -455,10 +455,7 @@ namespace Janus.Windows.Schedule.Tests
 		private static void XClick(Form form, string controlName)
 		{
 			Control control = (Control)form.GetType().GetField(controlName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
-			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
-			info.UseShellExecute = false;
-			System.Diagnostics.Process.Start(info).Dispose();
+			XClick(control, new Point(control.Width / 2, control.Height / 2));
 		}
 
 		// The property grid's context for a value edited on an hour range.
@@ -583,7 +580,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void TheDesignerDialogOpensOnTheSchedulesProperties()
+		public void TheDesignerDialogShowsTheSchedulesPropertiesAndAddsALayoutOnItsLayoutPage()
 		{
 			Schedule schedule = CreateShown();
 			// The dialog the designer's Edit verb opens (Mono's control designer cannot be initialized
@@ -591,39 +588,69 @@ namespace Janus.Windows.Schedule.Tests
 			Type dialogType = typeof(Schedule).Assembly.GetType("Janus.Windows.Schedule.Design.JNSN");
 			Form dialog = (Form)Activator.CreateInstance(dialogType, true);
 			object shown = null;
-			bool closed = false;
+			int step = 0;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 500;
 			timer.Tick += delegate
 			{
-				foreach (Form open in OpenForms())
+				if (!dialog.Visible)
+					return;
+				TabControl tabs = FindControl<TabControl>(dialog);
+				if (step == 0)
 				{
-					if (open.GetType().Name != "JNSN" || !open.Visible)
-						continue;
-					if (shown == null)
-					{
-						PropertyGrid grid = FindControl<PropertyGrid>(open);
-						shown = grid != null ? grid.SelectedObject : "";
-						// The user closes the dialog with its Cancel button.
-						XClick(open, "Button1");
-					}
-					else if (!closed)
-					{
-						open.Close();
-					}
+					PropertyGrid grid = FindControl<PropertyGrid>(dialog);
+					shown = grid != null ? grid.SelectedObject : "";
+					// The user opens the layout tab, makes a new layout and closes with OK, with real clicks.
+					Rectangle tab = tabs.GetTabRect(1);
+					XClick(tabs, new Point(tab.Left + tab.Width / 2, tab.Top + tab.Height / 2));
 				}
+				else if (step == 1)
+				{
+					Button add = FindButton(tabs.SelectedTab, "New layout");
+					XClick(add, new Point(add.Width / 2, add.Height / 2));
+				}
+				else if (step == 2)
+				{
+					XClick(dialog, "Button2");
+				}
+				else if (step > 6)
+				{
+					dialog.Close();
+				}
+				step++;
 			};
 			timer.Start();
 			try
 			{
 				dialogType.GetMethod("EditSchedule", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { schedule });
-				closed = true;
 			}
 			finally
 			{
 				timer.Stop();
 			}
 			Assert.Same(schedule, shown);
+			Assert.Equal(1, schedule.Layouts.Count);
+			Assert.Equal("Layout1", schedule.Layouts[0].Key);
+		}
+
+		private static Button FindButton(Control parent, string text)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				Button found = child is Button && child.Text == text ? (Button)child : FindButton(child, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		// A click through the X server at a point of a control.
+		private static void XClick(Control control, Point point)
+		{
+			Point p = control.PointToScreen(point);
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
+			info.UseShellExecute = false;
+			System.Diagnostics.Process.Start(info).Dispose();
 		}
 
 		private static T FindControl<T>(Control parent) where T : Control
