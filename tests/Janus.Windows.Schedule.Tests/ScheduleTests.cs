@@ -324,18 +324,7 @@ namespace Janus.Windows.Schedule.Tests
 		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
-			System.Data.DataTable table = new System.Data.DataTable();
-			table.Columns.Add("Start", typeof(DateTime));
-			table.Columns.Add("End", typeof(DateTime));
-			table.Columns.Add("Subject", typeof(string));
-			table.Columns.Add("Kind", typeof(string));
-			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
-			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
-			schedule.StartTimeMember = "Start";
-			schedule.EndTimeMember = "End";
-			schedule.TextMember = "Subject";
-			schedule.DataSource = table;
-			schedule.RetrieveFields();
+			BindReviewAndDentist(schedule);
 			// A format condition colours the rows that meet it.
 			ScheduleFormatCondition home = new ScheduleFormatCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
 			home.FormatStyle.BackColor = Color.Red;
@@ -369,6 +358,23 @@ namespace Janus.Windows.Schedule.Tests
 				return (Color)type.GetField("BackColor", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(drawer);
 			}
 			return Color.Empty;
+		}
+
+		// Binds the schedule to two rows with a Kind field: a work review at 9:00 and a dentist at 11:00.
+		private static void BindReviewAndDentist(Schedule schedule)
+		{
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Kind", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
+			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.DataSource = table;
+			schedule.RetrieveFields();
 		}
 
 		private static string[] DrawnTexts(Schedule schedule)
@@ -668,18 +674,7 @@ namespace Janus.Windows.Schedule.Tests
 		public void AStoredFilterAppliedToTheScheduleFiltersItsBoundRows()
 		{
 			Schedule schedule = CreateShown();
-			System.Data.DataTable table = new System.Data.DataTable();
-			table.Columns.Add("Start", typeof(DateTime));
-			table.Columns.Add("End", typeof(DateTime));
-			table.Columns.Add("Subject", typeof(string));
-			table.Columns.Add("Kind", typeof(string));
-			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
-			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
-			schedule.StartTimeMember = "Start";
-			schedule.EndTimeMember = "End";
-			schedule.TextMember = "Subject";
-			schedule.DataSource = table;
-			schedule.RetrieveFields();
+			BindReviewAndDentist(schedule);
 			ScheduleStoredFilter home = new ScheduleStoredFilter();
 			home.Key = "home";
 			home.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
