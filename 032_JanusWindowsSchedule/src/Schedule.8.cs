@@ -605,6 +605,17 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// Raises CreatingRecurrenceException for an occurrence about to become an exception; false
+		/// when a handler cancels it.
+		/// </summary>
+		internal bool CanCreateException(ScheduleAppointment occurrence)
+		{
+			AppointmentCancelEventArgs e = new AppointmentCancelEventArgs(occurrence);
+			this.OnCreatingRecurrenceException(e);
+			return !e.Cancel;
+		}
+
+		/// <summary>
 		/// Raises AppointmentAdded once an appointment is in the collection.
 		/// </summary>
 		internal void ProcessAppointmentAdd(ScheduleAppointment appointment)
@@ -615,11 +626,30 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Raises RemovingAppointment for an appointment about to be removed; false when a handler
 		/// cancels it. While the collection is being cleared (fireDeleteProtect off) it is not asked.
+		/// An occurrence of a recurring appointment is not in the collection: RemovingRecurrentAppointment
+		/// is raised for its master, and unless cancelled the occurrence is deleted from the pattern,
+		/// or the whole series is removed when the handler asks for it.
 		/// </summary>
 		internal bool NotifyDelete(ScheduleAppointment appointment)
 		{
 			if (!this.fireDeleteProtect)
 				return true;
+			if (appointment.MasterAppointment != null && appointment.RecurrenceState != RecurrenceState.Master)
+			{
+				RemovingRecurrentAppointmentEventArgs removing = new RemovingRecurrentAppointmentEventArgs(appointment.MasterAppointment);
+				this.OnRemovingRecurrentAppointment(removing);
+				if (removing.Cancel)
+					return false;
+				if (removing.DeleteTheSeries)
+				{
+					this.appointments.Remove(appointment.MasterAppointment);
+					return false;
+				}
+				appointment.CreateException();
+				appointment.RecurrenceException.Deleted = true;
+				this.OnAppointmentChange(this.appointments, appointment, EditType.Change);
+				return false;
+			}
 			AppointmentCancelEventArgs e = new AppointmentCancelEventArgs(appointment);
 			this.OnRemovingAppointment(e);
 			return !e.Cancel;

@@ -620,9 +620,15 @@ namespace Janus.Windows.Schedule
 			Schedule schedule = this.Schedule;
 			if (schedule != null)
 				schedule.RaiseAppointmentChanging(e);
-			// A changed occurrence becomes an exception of its pattern on its original date.
+			// A changed occurrence becomes an exception of its pattern on its original date, unless a
+			// CreatingRecurrenceException handler cancels, which cancels the change.
 			if (!e.Cancel && this.recurrenceState == RecurrenceState.Occurrence)
-				this.CreateException();
+			{
+				if (schedule != null && !schedule.CanCreateException(this))
+					e.Cancel = true;
+				else
+					this.CreateException();
+			}
 		}
 
 		internal void a(AppointmentChange change)

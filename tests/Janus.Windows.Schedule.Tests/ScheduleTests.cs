@@ -291,6 +291,33 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void ARemovedOccurrenceIsDeletedFromItsPatternOnly()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			List<ScheduleAppointment> asked = new List<ScheduleAppointment>();
+			schedule.RemovingRecurrentAppointment += delegate(object sender, RemovingRecurrentAppointmentEventArgs e) { asked.Add(e.RecurrentAppointment); };
+			schedule.View = ScheduleView.WeekView;
+			schedule.Appointments.Remove(schedule.GetAppointmentsFromDate(Day.AddDays(1))[0]);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { master }, asked.ToArray());
+			Assert.True(pattern.Exceptions[0].Deleted);
+			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(2).AddHours(9) }, DrawnStarts(schedule, "Daily").ToArray());
+			Assert.Equal(1, schedule.Appointments.Count);
+		}
+
+		[Fact]
 		public void EachOwnersAppointmentsArePlacedInTheOwnersOwnColumn()
 		{
 			Schedule schedule = CreateShown();
