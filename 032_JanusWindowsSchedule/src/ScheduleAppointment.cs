@@ -326,6 +326,15 @@ namespace Janus.Windows.Schedule
 				}
 				else if (this.recurrenceState == RecurrenceState.Master)
 					this.recurrenceState = RecurrenceState.NotRecurring;
+				// An appointment of the schedule's collection joins or leaves its recurring appointments.
+				Schedule schedule = this.Schedule;
+				if (schedule != null && this.owningCollection == schedule.Appointments)
+				{
+					if (value != null)
+						schedule.a(this, false);
+					else
+						schedule.RecurrenceAppointments.Remove(this);
+				}
 				this.a(AppointmentChange.RecurrencePattern);
 			}
 		}

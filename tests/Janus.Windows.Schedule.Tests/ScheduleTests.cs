@@ -291,6 +291,35 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void ABoundRowsRecurrenceInfoShowsItsOccurrences()
+		{
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			Schedule schedule = CreateShown();
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Recurrence", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Daily", pattern.ToString());
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.RecurrenceInfoMember = "Recurrence";
+			schedule.DataSource = table;
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(1).AddHours(9), Day.AddDays(2).AddHours(9) }, DrawnStarts(schedule, "Daily").ToArray());
+		}
+
+		[Fact]
 		public void ARemovedOccurrenceIsDeletedFromItsPatternOnly()
 		{
 			Schedule schedule = CreateShown();
