@@ -129,7 +129,7 @@ namespace Janus.Web.GridEX
 		private bool aig;
 		private bool ahg;
 		private bool? aef;
-		private bool? aeg;
+		internal bool? aeg;
 		private bool adv;
 		private bool agv;
 		// The addresses of the grid's images, worked out on first use.
@@ -145,6 +145,7 @@ namespace Janus.Web.GridEX
 		private bool aet;
 		private bool aht;
 		private int aci = -1;
+		private int ach = -1;
 		internal System.Collections.ArrayList _columnsCollection;
 		// State of the layout loading (GridEX.9.cs).
 		private GridEXLayout previousLayout;
@@ -282,7 +283,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, and drops the rows kept from an earlier binding.
+		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them.
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
@@ -291,6 +292,7 @@ namespace Janus.Web.GridEX
 			this.aeq.RootList = data as System.Collections.IList;
 			this.agg = null;
 			this.bab();
+			this.CreateBoundChildControls();
 		}
 
 		/// <summary>
@@ -302,16 +304,23 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Writes the root table's control, which renders the rows, then the grid's child controls (the page
-		/// navigator templates and the drop-downs).
+		/// Writes the root table's control, which renders the rows, between the top and bottom page navigators
+		/// when the grid pages, then the grid's other child controls (the drop-downs): the page navigators write
+		/// their template containers themselves.
 		/// </summary>
 		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
 		{
+			this.PageNavigatorSettings.RenderNavigator(writer, true);
 			if (this.RootTable != null)
 			{
 				this.RootTable.GetJNSAI().RenderControl(writer);
 			}
-			base.RenderContents(writer);
+			this.PageNavigatorSettings.RenderNavigator(writer, false);
+			foreach (System.Web.UI.Control child in this.Controls)
+			{
+				if (!(child is GridEXTemplatePanel) && !(child is GridEXPageNavigatorTemplate))
+					child.RenderControl(writer);
+			}
 		}
 
 		/// <summary>

@@ -1236,6 +1236,16 @@ return null;
 		internal bool buildvisibleonly = true;
 
 		/// <summary>
+		/// Makes the drop-down show in the designer: enabled, and bound when it has a data source.
+		/// </summary>
+		internal void BindForDesigner(bool enable)
+		{
+			this.DropDownEnabled = enable;
+			if (enable && (this.DataSource != null || !string.IsNullOrEmpty(this.DataSourceID)))
+				this.DataBind();
+		}
+
+		/// <summary>
 		/// Retrieves the rows of the list from its data source, so that its items can be found by value.
 		/// </summary>
 		internal void RetrieveInnerItems()
@@ -1268,6 +1278,26 @@ return null;
 				int rowHeight = this.RowFormatStyle.Height.IsEmpty ? 18 : JNSAW.toPixels(this.RowFormatStyle.Height);
 				return this.d() * rowHeight;
 			}
+		}
+
+		/// <summary>
+		/// Finds the row of the list whose client id, the drop-down's client id, "_" and the row's position among
+		/// the shown rows, is given; null when there is none.
+		/// </summary>
+		internal Janus.Data.JanusRow FindItemByClientID(string rowClientID)
+		{
+			string prefix = this.ClientID + "_";
+			int position;
+			if (rowClientID == null || !rowClientID.StartsWith(prefix, StringComparison.Ordinal)
+				|| !int.TryParse(rowClientID.Substring(prefix.Length), out position)
+				|| this.GridDataBinder.RootRow == null)
+				return null;
+			foreach (Janus.Data.JanusRow row in ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable))
+			{
+				if (Data.JNSBV.GetRowPosition(row) == position)
+					return row;
+			}
+			return null;
 		}
 
 internal Janus.Data.JanusRow FindItemInternal(object value)

@@ -63,12 +63,15 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Lays out the all-day area before the day columns when its appointments are known and
-		/// it has to grow; the layout then ran again at the new height and true is returned.
+		/// Lays out the all-day area before the day columns, fetching its appointments when they
+		/// changed (jy) or were never fetched; when it has to grow, the layout ran again at the new
+		/// height and true is returned.
 		/// </summary>
 		private bool AttemptSynchronization(Graphics g)
 		{
-			return this.ld && !this.jy && this.ke != null && this.AdjustAllDaySizes(g);
+			if (this.ke == null)
+				this.jy = true;
+			return this.ld && this.AdjustAllDaySizes(g);
 		}
 
 		/// <summary>
@@ -154,6 +157,10 @@ namespace Janus.Windows.Schedule
 		private void L()
 		{
 			DayOfWeek firstDay = ScheduleUtility.ToDayOfWeek(this.FirstDayOfWeek);
+			// Saturday and Sunday share one cell in the week view, and in the month view with
+			// CompressWeekEnds, so there a week that would start on Sunday starts on Monday.
+			if (firstDay == DayOfWeek.Sunday && (this.previousView == ScheduleView.WeekView || this.pu))
+				firstDay = DayOfWeek.Monday;
 			DateTime first = this.jp.Date.AddDays(-(((int)this.jp.DayOfWeek - (int)firstDay + 7) % 7));
 			int days = this.previousView == ScheduleView.MonthView ? Math.Max(1, this.mo) * 7 : 7;
 			this.dates.ClearDates();

@@ -381,9 +381,9 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal void SetOrigin(Point value)
         {
-            // Nothing changes when the value is unchanged, when CommandManager.avl is true, or
+            // Nothing changes when the value is unchanged, when CommandManager.IsCustomizing is true, or
             // when zr.j() is true.
-            if (value == aaw || (CommandManager != null && CommandManager.avl))
+            if (value == aaw || (CommandManager != null && CommandManager.IsCustomizing))
                 return;
             if (zr != null && zr.j())
                 return;
@@ -596,9 +596,9 @@ namespace Janus.Windows.UI.CommandBars
             if (L() == null || this.a() || L().ayc.Width <= 0)
                 return;
 			
-            // When CommandManager.aud is true, the X is applied as given, with no clamping and no
+            // When CommandManager.LoadingLayout is true, the X is applied as given, with no clamping and no
             // width change.
-            if (CommandManager != null && CommandManager.aud)
+            if (CommandManager != null && CommandManager.LoadingLayout)
             {
                 base.Location = new Point(locationX, Location.Y);
                 return;
@@ -697,7 +697,7 @@ namespace Janus.Windows.UI.CommandBars
             if (L() == null || this.a() || L().ayc.Height <= 0)
                 return;
 
-            if (CommandManager != null && CommandManager.aud)
+            if (CommandManager != null && CommandManager.LoadingLayout)
             {
                 base.Location = new Point(Location.X, locationY);
                 return;
