@@ -96,6 +96,69 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		/// <summary>
+		/// Draws the border of a button face as the style's button appearance asks: raised, or sunken when pressed,
+		/// for classic buttons; the flat border for flat buttons, and for borderless and pop-up buttons only when
+		/// hot or pressed.
+		/// </summary>
+		internal void DrawButtonBorder(Graphics g, Rectangle rect, bool hot, bool pressed)
+		{
+			BorderStyle border;
+			switch (this.ButtonAppearance)
+			{
+				case ButtonAppearance.Flat:
+					border = BorderStyle.Flat;
+					break;
+				case ButtonAppearance.FlatBorderless:
+					border = hot || pressed ? BorderStyle.Flat : BorderStyle.None;
+					break;
+				case ButtonAppearance.PopUp:
+					border = pressed ? BorderStyle.Sunken : (hot ? BorderStyle.Raised : BorderStyle.None);
+					break;
+				default:
+					border = pressed ? BorderStyle.Sunken : BorderStyle.Raised;
+					break;
+			}
+			JNSCK.DrawBorder(g, this, rect, border);
+		}
+
+		/// <summary>
+		/// Draws the ellipsis glyph of a button in the button text colour, grey when disabled.
+		/// </summary>
+		internal void DrawEllipsis(Graphics g, Rectangle rect, bool pressed, bool enabled)
+		{
+			using (SolidBrush brush = new SolidBrush(this.GetGlyphColor(enabled)))
+			{
+				DrawEllipsis(g, this.GetGlyphBounds(rect, pressed), brush);
+			}
+		}
+
+		private SolidBrush textBrush;
+		private Pen textPen;
+
+		/// <summary>
+		/// The brush and pen of the button text colour, and the pen of disabled glyphs (kept by the style: not to be
+		/// disposed).
+		/// </summary>
+		internal Brush GetTextBrush()
+		{
+			if (this.textBrush == null || this.textBrush.Color != this.ControlTextColor)
+				this.textBrush = new SolidBrush(this.ControlTextColor);
+			return this.textBrush;
+		}
+
+		internal Pen GetTextPen()
+		{
+			if (this.textPen == null || this.textPen.Color != this.ControlTextColor)
+				this.textPen = new Pen(this.ControlTextColor);
+			return this.textPen;
+		}
+
+		internal Pen GetDisabledTextPen()
+		{
+			return SystemPens.GrayText;
+		}
+
 		// The colour of an arrow or glyph: the button text colour, grey when disabled.
 		private Color GetGlyphColor(bool enabled)
 		{

@@ -234,7 +234,7 @@ namespace Janus.Windows.GridEX
 
 		internal bool AddHeaders(StringBuilder headersBuilder, char delimiter, char linebreak)
 		{
-			if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.SingleColumn)
+			if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
 				return AddSingleColumnHeader(headersBuilder, delimiter, linebreak);
 			else
 				return AddMultipleColumnHeader(headersBuilder, delimiter, linebreak);
@@ -671,7 +671,7 @@ namespace Janus.Windows.GridEX
 			{
 				return CollectionChangingAction.Cancel;
 			}
-			return CollectionChangingAction.Allow;
+			return CollectionChangingAction.Continue;
 		}
 
 		#endregion //Table sorting members

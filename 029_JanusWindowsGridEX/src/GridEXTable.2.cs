@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
         {
             int tableWidth = 0;
 
-            if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.OneColumn)
+            if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
             {
                 foreach (GridEXColumn col in this.Columns)
                 {

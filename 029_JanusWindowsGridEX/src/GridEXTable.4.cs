@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
                     foreach (LayoutItem cellLayout in rItem.items)
                     {
                         if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.Top && 
-                            ajz == CellLayoutMode.UseColumnWidths &&
+                            ajz == CellLayoutMode.UseColumns &&
                             (cellLayout.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
                                 cellLayout.Borders = cellLayout.Borders ^ BorderFlags.Bottom;
                     }

@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX
                 {
                     indentWidth += RowHeaderWidth;
                 }
-                if (IsHierarchical() && this.HierarchicalMode == HierarchicalMode.Default)
+                if (IsHierarchical() && this.HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
                     indentWidth += GetExpandColumnWidth();
                 }

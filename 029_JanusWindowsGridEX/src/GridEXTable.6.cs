@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
                 {
                     x += this.RowHeaderWidth;
                 }
-                if (IsAddingChildTables() && HierarchicalMode == HierarchicalMode.Normal)
+                if (IsAddingChildTables() && HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
                     x += GetChildTablesHeaderWidth();
                 }
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.GridEX
         /// <returns>Integer indicating the height of the tallest header</returns>
 		internal int GetMaxColumnHeaderHeightForTable(Graphics graphics, GridEXFormatStyle groupStyle, bool fAddGroupHeaders)
 		{
-			if (this.ajz == CellLayoutMode.Default)
+			if (this.ajz == CellLayoutMode.UseColumns)
 			{
                 if (!fAddGroupHeaders && !this.ShouldDisplayHeaderColumns && !this.IsAddingFilterRow)
 				{

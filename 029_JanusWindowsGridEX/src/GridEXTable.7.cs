@@ -176,7 +176,7 @@ namespace Janus.Windows.GridEX
 
 		internal void AutoSizeColumns(int width)
 		{
-			if (this.ajz == CellLayoutMode.SingleCell)
+			if (this.ajz == CellLayoutMode.UseColumns)
 			{
 				this.AutoSizeSingleCellColumns(width);
 				return;
@@ -186,7 +186,7 @@ namespace Janus.Windows.GridEX
 
 		internal void ResizeColumn(GridEXColumn column, int width)
 		{
-			if (this.GridEX == null || this.ajz != CellLayoutMode.SingleCell)
+			if (this.GridEX == null || this.ajz != CellLayoutMode.UseColumns)
 			{
 				return;
 			}
@@ -543,7 +543,7 @@ namespace Janus.Windows.GridEX
 			int indent = 0;
 			int columnSetHeaderHeight = 0;
 			int headerRowCount;
-			if (this.ajz == CellLayoutMode.SingleCell)
+			if (this.ajz == CellLayoutMode.UseColumns)
 			{
 				headerRowCount = 1;
 			}

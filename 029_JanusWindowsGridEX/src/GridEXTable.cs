@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
 			if (alf != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛ"), alf);
 			if (imageIndex != -1) info.AddValue(global::a.ciu("ᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), imageIndex);
 			if (imageKey.Length > 0) info.AddValue(global::a.ciu("ᒲᓖᓊᓐᓎᒴᓎᓢ"), imageKey);
-			if (HierarchicalMode != HierarchicalMode.Default)
+			if (HierarchicalMode != HierarchicalMode.UseChildTables)
 				info.AddValue(global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕᒶᓘᓍᓎ"), HierarchicalMode);
 			if (aln != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), aln);
 			if (StoredFilters.Count > 0) info.AddValue(global::a.ciu("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), StoredFilters);

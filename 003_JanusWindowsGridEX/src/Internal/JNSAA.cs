@@ -61,9 +61,9 @@ namespace Janus.Windows.GridEX.Internal
                 if (_UpDownPainter != null)
                 {
                     if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.Hot || item.Pressed))
-                        JNSCK.DrawBorder(g, _UpDownPainter, rect, BorderStyle.Flat);
+                        JNSCK.DrawBorder(g, _UpDownPainter, rect, Janus.Windows.GridEX.BorderStyle.Flat);
                     else
-                        _UpDownPainter.c(g, rect, item.Hot, item.Pressed);
+                        _UpDownPainter.DrawButtonBorder(g, rect, item.Hot, item.Pressed);
                 }
             }
         }
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX.Internal
             else
             {
                 if (_UpDownPainter != null)
-                    _UpDownPainter.b(g, rect, item.Hot, item.Pressed);
+                    _UpDownPainter.DrawButton(g, rect, item.Hot, item.Pressed);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
                         JNSDQ renderer = GetTextRenderer(item.bky, style);
-                        JNSCK.DrawImage(g, _UpDownPainter.b(), item.Text, image,
+                        JNSCK.DrawImage(g, _UpDownPainter.GetTextBrush(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:
@@ -273,7 +273,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 rect.Inflate(-1, -1);
                             }
-                            _UpDownPainter.d(g, rect, item.Pressed, !item.Disabled);
+                            _UpDownPainter.DrawEllipsis(g, rect, item.Pressed, !item.Disabled);
                         }
                         break;
                     case ButtonStyle.Image:
@@ -333,9 +333,9 @@ namespace Janus.Windows.GridEX.Internal
                         {
                             Pen outPen;
                             if (item.Disabled)
-                                outPen = _UpDownPainter.e();
+                                outPen = _UpDownPainter.GetDisabledTextPen();
                             else
-                                outPen = _UpDownPainter.b();
+                                outPen = _UpDownPainter.GetTextPen();
                             if (item.ItemType == LayoutItemType.CellDownButton ||
                                 item.ItemType == LayoutItemType.CellUpButton)
                             {

@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (!this.a(rect))
+			if (!this.ZeroSize(rect))
 			{
 				if (!item.Column.UseHeaderSelector)
 				{
@@ -47,24 +47,24 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					if (this.ds.VisualStyle == VisualStyle.Standard)
 					{
-						JNSDT.a(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
+						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
 					}
 					else if (this.ds.VisualStyle == VisualStyle.VS2010)
 					{
-						JNSDT.b(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
+						Janus.Windows.GridEX.EditControls.JNSDT.DrawVS2010Check(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
 					}
-					else if (this.checkStyle.a() == true)
+					else if (this.checkStyle.IsOfficeStyle)
 					{
-						JNSDT.a(g, rect, null, this.ds.a(), triState, true, item.Hot, item.Pressed, true, true);
+						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, this.ds.ColorTable, triState, true, item.Hot, item.Pressed, true, true);
 
 					}
 					else if (this.checkStyle.UseThemes == true)
 					{
-						JNSDT.a(g, rect, null, triState, item.Hot, item.Pressed, true, true, true);
+						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, triState, item.Hot, item.Pressed, true, true, true);
 					}
 					else
 					{
-						JNSDT.a(g, rect, null, triState, true, true, true);
+						Janus.Windows.GridEX.EditControls.JNSDT.DrawCheck(g, rect, null, triState, true, true, true);
 					}
 				}
 			}

@@ -252,7 +252,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    object value = item.Value;
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    bool enabled = true;
@@ -380,7 +380,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (base.IsOutsideClip(rect)) {
+	    if (base.ZeroSize(rect)) {
 		return;
 	    }
 	    LayoutRowInfo row = item.LayoutRow as LayoutRowInfo;
@@ -481,7 +481,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    if (this.ds.ColorTable != null) {
@@ -595,7 +595,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    int captionX = -1;

@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX.Internal
                     if (this.a && aje.ButtonAppearance == ButtonAppearance.FlatBorderless && !item.Hot && !item.Pressed)
                         JNSCK.DrawBorder(g, aje, rect, BorderStyle.Flat);
                     else
-                        aje.c(g, rect, item.Hot, item.Pressed);
+                        aje.DrawButtonBorder(g, rect, item.Hot, item.Pressed);
                 }
             }
         }
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
             }
             else if (aje != null)
-                aje.b(g, rect, item.Hot, item.Pressed);
+                aje.DrawButton(g, rect, item.Hot, item.Pressed);
         }
 
         /// <summary>
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX.Internal
                         font = GetFont(style);
                         stringFormat = GetTextRenderer(item.baj, style);
 
-                        JNSCK.DrawImage(g, aje.b(), item.Text, image, rect,
+                        JNSCK.DrawImage(g, aje.GetTextBrush(), item.Text, image, rect,
                             style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.IsRightToLeft(owner.RightToLeft), imageIndex, imageList, owner.IsPrinting());
                         break;
                     }
@@ -369,9 +369,9 @@ namespace Janus.Windows.GridEX.Internal
                     {
                         Pen pen;
                         if (item.Disabled)
-                            pen = aje.e();
+                            pen = aje.GetDisabledTextPen();
                         else
-                            pen = aje.b();
+                            pen = aje.GetTextPen();
 
                         if (item.ItemType == LayoutItemType.CellDownButton || item.ItemType == LayoutItemType.CellUpButton)
                             arrowWidth = rect.Height + 2;

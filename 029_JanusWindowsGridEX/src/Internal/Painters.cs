@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// Internal Use Only. DON'T remove or change its visibility.
 		/// </summary>
 		protected IRenderContext owner;
-		internal RowBorders rowBorders;
+		internal JNSAL rowBorders;
 
 		internal bool DrawImages;
 
@@ -231,10 +231,12 @@ namespace Janus.Windows.GridEX.Internal
  
 	    internal virtual void PaintGridlines(Graphics g , LayoutItem item , Rectangle rect)
 		{
+			if (rowBorders == null && owner is ControlStyle)
+				rowBorders = ((ControlStyle)owner).Stylers.GridLinesPen;
 			if (rowBorders != null)
 			{
 				rowBorders.PaintGridlines(g, item, rect, owner.RightToLeft);
-				this.rowBorders.PaintBorder(g, item, rect, owner.RightToLeft);
+				this.rowBorders.a(g, item, rect, owner.RightToLeft);
 			}
 		}
 
