@@ -620,13 +620,13 @@ namespace Janus.Windows.GridEX
 						}
 						else
 						{
-							column.Table.ckt();
+							column.Table.SuspendSort();
 							column.Table.SortKeys.Clear();
 							if (sortKey.SortOrder == SortOrder.Ascending)
 								column.Table.SortKeys.Add(new GridEXSortKey(column, SortOrder.Descending));
 							else
 								column.Table.SortKeys.Add(new GridEXSortKey(column, SortOrder.Ascending));
-							column.Table.cku();
+							column.Table.ResumeSort();
 						}
 						OnSortKeysChanged(EventArgs.Empty);
 						break;

@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX
                                 scrollForward = pt.X < this.ClientRectangle.Left + 8; 
                             if (scrollForward)
                             {
-                                int tableWidth = row.Table.cka();
+                                int tableWidth = row.Table.GetTableWidth();
                                 // Scrolls only while part of the table lies past the visible
                                 // width. Example: tableWidth 1000, client width 700, vg 250 gives
                                 // 750 > 700, so newPos is 330. Since 1000 - 330 = 670 is less than

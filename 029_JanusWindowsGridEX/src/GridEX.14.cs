@@ -832,7 +832,7 @@ namespace Janus.Windows.GridEX
 			{
 				// Only data rows whose table passes Table.k() are collected. Other selected items
 				// are ignored, and an empty result returns before any event.
-				if (selectedItem.row is JanusDataRow && selectedItem.Table.k())
+				if (selectedItem.row is JanusDataRow && selectedItem.Table.GetDefaultOrGridEXAllowDelete())
 				{
 					dataRowsToDelete.Add(selectedItem.row);
 

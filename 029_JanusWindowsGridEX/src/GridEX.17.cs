@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX
                 column.Width = maxWidth;
                 RecalculateColumnSizes();
                 column.AllowSize = allowSize;
-                column.Table.NeedsLayout = true;
+                column.Table.akz = true;
                 RecalcLayout();
             }
             else

@@ -230,7 +230,7 @@ namespace Janus.Windows.GridEX
                 // The root column header row is placed under the band and ends the fixed area so
                 // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
                 // only to rows that follow a spacer.
-                if (RootTable.f()) {
+                if (RootTable.ShouldDisplayHeaderColumns) {
                     GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
@@ -369,13 +369,13 @@ namespace Janus.Windows.GridEX
                                 }
                             }
 
-                            // A header is drawn when table.l() is true, when JNSDN.c(currentRow)
-                            // is true, or when no previous row exists, and only if table.f()
-                            // allows headers. azu is true only when JNSDN.c is false and a
+                            // A header is drawn when the table repeats its headers, when JNSDN.c(currentRow)
+                            // is true, or when no previous row exists, and only if the table
+                            // shows column headers. azu is true only when JNSDN.c is false and a
                             // previous row exists.
-                            if (table.l() || JNSDN.c(currentRow) || previousRow == null)
+                            if (table.GetDefaultOrGridEXRepeatHeaders() || JNSDN.c(currentRow) || previousRow == null)
                             {
-                                if (table.f())
+                                if (table.ShouldDisplayHeaderColumns)
                                 {
                                     if( vu != null )
                                         layoutRow = vu.Find(Internal.LayoutRowType.ColumnHeader, currentRow, true );
@@ -427,7 +427,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = this.GetGroupRowFormatStyle(table);
-                                    Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
+                                    Internal.LayoutRowInfo headerRow = table.GetGroupHeaderLayoutRow(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = headerRow;
                                 }
@@ -469,7 +469,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = GetGroupTotalRowFormatStyle(table);
-                                    Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
+                                    Internal.LayoutRowInfo footerRow = table.GetGroupTotalHeaderLayoutRow(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.Dispose();
                                     layoutRow = footerRow;
                                 }

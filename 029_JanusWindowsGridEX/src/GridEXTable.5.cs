@@ -661,7 +661,7 @@ namespace Janus.Windows.GridEX
 
                             SizeF size = new SizeF(0, 0);
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null);
-                            JNSBO sf = rect.getStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
+                            JNSBO sf = rect.GetStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
                             sf.WordWrap = true;
 
                             size = sf.MeasureString(g, text, rowPreviewTableStyle.GetFont(ctDefFont), textWidth);

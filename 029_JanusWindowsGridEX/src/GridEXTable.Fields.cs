@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatStyle alx; // NewRowFormatStyle
 		private int akh; // HeaderLines
 		private InheritableBoolean aka; // ColumnSetHeaders
-		private bool akz;
+		internal bool akz; // the layout is to be built again
 		private int akg; // PreviewRowLines
 		private Pen akp; // GridLinePen
 		private bool ake; // PreviewRow

@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX
 							totalHeight += zd;
 							top += zd;
 						}
-						if (table.l() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
+						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
 						{
 							style = this.GetHeaderFormatStyle(table);
 							rowHeight = table.a(g, style, false);
@@ -351,7 +351,7 @@ namespace Janus.Windows.GridEX
 						{
 							case RowType.GroupHeader:
 								style = this.GetGroupRowFormatStyle(table);
-								rowLayout = table.g(g, row, previousRow, style, this.bw());
+								rowLayout = table.GetGroupHeaderLayoutRow(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
 							case RowType.NewRecord:
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX
 							}
 							case RowType.GroupFooter:
 								style = GetGroupTotalRowFormatStyle(table);
-								rowLayout = table.f(g, row, previousRow, style, this.bw());
+								rowLayout = table.GetGroupTotalHeaderLayoutRow(g, row, previousRow, style, this.bw());
 								style.Dispose();
 								break;
 							case RowType.TotalRow:

@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
-                        JNSDQ renderer = GetTextRenderer(item.bky, style);
+                        JNSBO renderer = GetTextRenderer(item.bky, style);
                         JNSCK.DrawImage(g, _UpDownPainter.GetTextBrush(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;

@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (((item.Value is IList)) && ((item.Column != null))) {
-		CellTextRenderer renderer = this.GetTextRenderer(item, style);
+		JNSBO renderer = this.GetTextRenderer(item, style);
 		Brush brush = this.GetForeBrush(style, item, selected, focused);
 		Font font = this.GetFont(style);
 		ILookUpTable lookUpTable = null;
@@ -36,12 +36,12 @@ namespace Janus.Windows.GridEX.Internal
 	    base.PaintForeground(g, item, style, rect, selected, focused);
 	}
 
-	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, CellTextRenderer renderer, bool rightToLeft) {
+	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, JNSBO renderer, bool rightToLeft) {
 	    if ((value is global::System.Collections.IList)) {
 		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
-		renderer.SetWordWrap(false);
+		renderer.WordWrap = false;
 		if (rightToLeft) {
-		    renderer.SetRightToLeft(RightToLeft.Yes);
+		    renderer.RTLLayout = RightToLeft.Yes;
 		}
 		IList list = (IList) value;
 		int position;
@@ -179,10 +179,10 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	}
 
-	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, CellTextRenderer renderer) {
+	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, JNSBO renderer) {
 	    if ((value is global::System.Collections.IList)) {
 		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
-		renderer.SetWordWrap(false);
+		renderer.WordWrap = false;
 		IList list = (IList) value;
 		int width = 0;
 		for (int index = 0; index < list.Count; index++) {
@@ -285,11 +285,11 @@ namespace Janus.Windows.GridEX.Internal
 	    this.UseEllipsis = false;
 	}
 
-	internal override CellTextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
-	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.ds.CompatibleTextRendering);
-	    renderer.SetWordWrap(true);
+	internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
+	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
+	    renderer.WordWrap = true;
 	    if (this.owner.RightToLeft) {
-		renderer.SetRightToLeft(RightToLeft.Yes);
+		renderer.RTLLayout = RightToLeft.Yes;
 	    }
 	    return renderer;
 	}
@@ -645,11 +645,11 @@ namespace Janus.Windows.GridEX.Internal
 		rect.X += item.Indent;
 	    }
 	    rect.Width -= item.Indent;
-	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.ds.CompatibleTextRendering);
+	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    if (item.IsRightToLeft(this.owner.RightToLeft)) {
-		renderer.SetRightToLeft(RightToLeft.Yes);
+		renderer.RTLLayout = RightToLeft.Yes;
 	    }
-	    renderer.SetWordWrap(false);
+	    renderer.WordWrap = false;
 	    renderer.SetTrimming(StringTrimming.EllipsisCharacter);
 	    Font font = this.GetFont(style);
 	    Brush brush = this.GetForeBrush(style, item, selected, focused);
