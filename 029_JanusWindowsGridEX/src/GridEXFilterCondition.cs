@@ -3,8 +3,14 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXFilterCondition : JanusConditionBase
+	public class GridEXFilterCondition : JanusConditionBase, IFilterCondition
 	{
+		// A condition applied to a table is its own filter condition.
+		GridEXFilterCondition IFilterCondition.FilterCondition
+		{
+			get { return this; }
+		}
+
 		public GridEXFilterCondition()
 		{
 		}

@@ -7,6 +7,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.GridEX
 {
+	[System.ComponentModel.Design.Serialization.DesignerSerializer(typeof(Janus.Windows.GridEX.Design.GridEXLayoutSerializer), typeof(System.ComponentModel.Design.Serialization.CodeDomSerializer))]
 	public class GridEXLayout : IJanusLayout, IJanusXmlLayoutsSupport
 	{
 		private string key = "";

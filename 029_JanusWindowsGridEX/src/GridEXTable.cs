@@ -19,6 +19,122 @@ namespace Janus.Windows.GridEX
 	{
 		#region Serialization
 
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get { return _IsRoot() ? null : Key; }
+		}
+
+		bool IJanusXmlLayoutsSupport.IsCollection
+		{
+			get { return false; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
+
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
+		{
+			AllowAddNew = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒪᓍᓍᒷᓎᓠ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			AllowChildTableGroups = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			DataMember = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"), typeof(string), string.Empty);
+			DynamicFiltering = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒭᓢᓗᓊᓖᓒᓌᒯᓒᓕᓝᓎᓛᓒᓗᓐ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			FilterParentRows = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒹᓊᓛᓎᓗᓝᒻᓘᓠᓜ"), typeof(bool), true);
+			GroupTotals = (GroupTotals)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᓜ"), typeof(GroupTotals), GroupTotals.Default);
+			Key = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒴᓎᓢ"), typeof(string), string.Empty);
+			NewRowPosition = (NewRowPosition)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ"), typeof(NewRowPosition), NewRowPosition.Default);
+			Caption = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓊᓙᓝᓒᓘᓗ"), typeof(string), string.Empty);
+			info.DeserializeObject(global::a.ciu("ᒬᓘᓕᓞᓖᓗᓜ"), Columns);
+			info.DeserializeObject(global::a.ciu("ᒼᓘᓛᓝᒴᓎᓢᓜ"), SortKeys);
+			akr = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			akq = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			allowGroup = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒰᓛᓘᓞᓙ"), typeof(bool), true);
+			alc = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			ajz = (CellLayoutMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒵᓊᓢᓘᓞᓝᒶᓘᓍᓎ"), typeof(CellLayoutMode), CellLayoutMode.UseColumns);
+			all = (CellToolTip)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.Default);
+			alk = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), null);
+			info.DeserializeObject(global::a.ciu("ᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᓜ"), ChildTables);
+			aki = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			info.DeserializeObject(global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᓜ"), ColumnSets);
+			columnSetHeaderLines = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᒵᓒᓗᓎᓜ"), typeof(int), 1);
+			aka = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			columnSetRowCount = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒻᓘᓠᒬᓘᓞᓗᓝ"), typeof(int), 2);
+			info.DeserializeObject(global::a.ciu("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), FormatConditions);
+			gridLineColor = (Color)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			akn = (GridLines)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.Default);
+			ako = (GridLineStyle)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(GridLineStyle), GridLineStyle.Default);
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), akv);
+			groupConditionCountTitle = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝᒽᓒᓝᓕᓎ"), typeof(string), string.Empty);
+			GroupMode = (GroupMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒶᓘᓍᓎ"), typeof(GroupMode), GroupMode.Default);
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᓜ"), Groups);
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒱᓎᓊᓍᓎᓛᒽᓘᓝᓊᓕᓜ"), GroupHeaderTotals);
+			headerLines = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒱᓎᓊᓍᓎᓛᒵᓒᓗᓎᓜ"), typeof(int), 1);
+			newRowInfoText = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒲᓗᓏᓘᒽᓎᓡᓝ"), typeof(string), string.Empty);
+			ake = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠ"), typeof(bool), false);
+			previewRowLeftMargin = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒵᓎᓏᓝᒶᓊᓛᓐᓒᓗ"), typeof(int), 16);
+			previewRowLines = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒵᓒᓗᓎᓜ"), typeof(int), 3);
+			previewRowMember = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒶᓎᓖᓋᓎᓛ"), typeof(string), string.Empty);
+			aks = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			akk = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			alm = (RowHeaderContent)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), typeof(RowHeaderContent), RowHeaderContent.Default);
+			rowHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓀᓒᓍᓝᓑ"), typeof(int), -1);
+			rowHeight = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), typeof(int), -1);
+			akx = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒼᓑᓘᓠᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗᒬᓘᓞᓗᓝ"), typeof(bool), false);
+			TotalRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			akw = (bool)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(bool), false);
+			alf = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			imageIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			imageKey = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), string.Empty);
+			HierarchicalMode = (HierarchicalMode)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕᒶᓘᓍᓎ"), typeof(HierarchicalMode), HierarchicalMode.UseChildTables);
+			aln = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), typeof(InheritableBoolean), InheritableBoolean.Default);
+			info.DeserializeObject(global::a.ciu("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), StoredFilters);
+			info.DeserializeObject(global::a.ciu("ᒬᓞᓜᓝᓘᓖᒰᓛᓘᓞᓙᓜ"), CustomGroups);
+			if (info[global::a.ciu("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ")] != null)
+			{
+				GridEXFilterCondition condition = new GridEXFilterCondition();
+				info.DeserializeObject(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), condition);
+				FilterCondition = condition;
+			}
+			info.DeserializeObject(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), TableHeaderFormatStyle);
+			int alsIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alsIndex >= 0 && GridEX != null && alsIndex < GridEX.FormatStyles.Count) TableHeaderFormatStyle = GridEX.FormatStyles[alsIndex];
+			info.DeserializeObject(global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), AlternatingRowFormatStyle);
+			int altIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (altIndex >= 0 && GridEX != null && altIndex < GridEX.FormatStyles.Count) AlternatingRowFormatStyle = GridEX.FormatStyles[altIndex];
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), GroupByBoxInfoFormatStyle);
+			int aloIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (aloIndex >= 0 && GridEX != null && aloIndex < GridEX.FormatStyles.Count) GroupByBoxInfoFormatStyle = GridEX.FormatStyles[aloIndex];
+			info.DeserializeObject(global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), RowFormatStyle);
+			int alpIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alpIndex >= 0 && GridEX != null && alpIndex < GridEX.FormatStyles.Count) RowFormatStyle = GridEX.FormatStyles[alpIndex];
+			info.DeserializeObject(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), HeaderFormatStyle);
+			int alrIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alrIndex >= 0 && GridEX != null && alrIndex < GridEX.FormatStyles.Count) HeaderFormatStyle = GridEX.FormatStyles[alrIndex];
+			info.DeserializeObject(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), RowHeaderFormatStyle);
+			int alqIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alqIndex >= 0 && GridEX != null && alqIndex < GridEX.FormatStyles.Count) RowHeaderFormatStyle = GridEX.FormatStyles[alqIndex];
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), GroupRowFormatStyle);
+			int aluIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (aluIndex >= 0 && GridEX != null && aluIndex < GridEX.FormatStyles.Count) GroupRowFormatStyle = GridEX.FormatStyles[aluIndex];
+			info.DeserializeObject(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), TotalRowFormatStyle);
+			int alwIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alwIndex >= 0 && GridEX != null && alwIndex < GridEX.FormatStyles.Count) TotalRowFormatStyle = GridEX.FormatStyles[alwIndex];
+			info.DeserializeObject(global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), GroupTotalRowFormatStyle);
+			int alvIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alvIndex >= 0 && GridEX != null && alvIndex < GridEX.FormatStyles.Count) GroupTotalRowFormatStyle = GridEX.FormatStyles[alvIndex];
+			info.DeserializeObject(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), NewRowFormatStyle);
+			int alxIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alxIndex >= 0 && GridEX != null && alxIndex < GridEX.FormatStyles.Count) NewRowFormatStyle = GridEX.FormatStyles[alxIndex];
+			info.DeserializeObject(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), PreviewRowFormatStyle);
+			int alyIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			if (alyIndex >= 0 && GridEX != null && alyIndex < GridEX.FormatStyles.Count) PreviewRowFormatStyle = GridEX.FormatStyles[alyIndex];
+			info.DeserializeObject(global::a.ciu("ᒼᓎᓕᓏᒻᓎᓏᓎᓛᓎᓗᓌᓒᓗᓐᒼᓎᓝᓝᓒᓗᓐᓜ"), SelfReferencingSettings);
+			alj = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓐ"), typeof(string), false);
+			akz = true;
+			RefreshGrid();
+		}
+
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
 		{
 			if (AllowAddNew != InheritableBoolean.Default) info.AddValue(global::a.ciu("ᒪᓕᓕᓘᓠᒪᓍᓍᒷᓎᓠ"), AllowAddNew);
