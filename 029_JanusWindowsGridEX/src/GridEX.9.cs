@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle myStyle = formatStyle.Merge(doc);
 
             // Get Table for the Layout Item
-            JNSAJ table = doc.aqa.a().a(layoutItem);
+            Painter table = doc.aqa.Stylers.VisualStyler(layoutItem);
 
             if (table != null)
             {
@@ -679,11 +679,11 @@ namespace Janus.Windows.GridEX
                     case LayoutItemType.RowHeader:
                     case LayoutItemType.NewRowSeparator:
                     case LayoutItemType.TotalRowSeparator:
-                        myStyle = doc.e(layoutItem.a()).a(doc);
+                        myStyle = this.GetRowHeaderFormatStyle(layoutItem.Table).Merge(doc);
                         break;
 
                     case LayoutItemType.GroupIndent:
-                        myStyle = doc.a(layoutItem, false).a(doc);
+                        myStyle = this.GetGroupIndentStyle(layoutItem, false).Merge(doc);
                         break;
 
                     case LayoutItemType.Connector:
@@ -731,8 +731,8 @@ namespace Janus.Windows.GridEX
 
                 table.PaintAddornments(g, layoutItem, myStyle, rowRect);
 
-                // aiy is refreshed from doc.aqa on every call, before PaintGridlines runs.
-                table.aiy = doc.aqa.a().a();
+                // The grid lines are drawn with the document's grid-lines painter, set on every call.
+                table.rowBorders = doc.aqa.Stylers.GridLinesPen;
                 table.PaintGridlines(g, layoutItem, rowRect);
             }
         }

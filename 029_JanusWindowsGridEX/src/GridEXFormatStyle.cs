@@ -96,6 +96,21 @@ namespace Janus.Windows.GridEX
 			return merged;
 		}
 
+		// A copy of the style for printing on the document: while the document translates system colours, the
+		// system back colours print as white and the system text and line colours as black.
+		internal GridEXFormatStyle Merge(GridEXPrintDocument doc)
+		{
+			GridEXFormatStyle printed = new GridEXFormatStyle(this);
+			if (doc != null && doc.TranslateSystemColors)
+			{
+				if (printed.BackColor.IsSystemColor) printed.BackColor = Color.White;
+				if (printed.BackColorGradient.IsSystemColor) printed.BackColorGradient = Color.White;
+				if (printed.ForeColor.IsSystemColor) printed.ForeColor = Color.Black;
+				if (printed.GridLineColor.IsSystemColor) printed.GridLineColor = Color.Black;
+			}
+			return printed;
+		}
+
 		private void CopyFrom(GridEXFormatStyle style, bool onlySet)
 		{
 			if (!onlySet || !style.BackColor.IsEmpty) this.BackColor = style.BackColor;

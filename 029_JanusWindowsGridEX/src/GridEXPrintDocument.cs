@@ -217,6 +217,7 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 			this.aqa = new ControlStyle(this);
+			this.gridEX.vb = this;
 			this.rows = this.gridEX.a(this);
 			this.nextRow = 0;
 			this.pageNumber = 0;
@@ -227,6 +228,8 @@ namespace Janus.Windows.GridEX
 			base.OnEndPrint(e);
 			this.rows = null;
 			this.aqa = null;
+			if (this.gridEX != null && this.gridEX.vb == this)
+				this.gridEX.vb = null;
 		}
 
 		protected override void OnPrintPage(PrintPageEventArgs e)
