@@ -136,10 +136,10 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellColumnButton:
                         if (item.ButtonStyle == ButtonStyle.DownArrow)
                         {
-                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         }
                         else
-                            JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
+                            JNSFC.DrawPushButton(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDropDownButton:
                         if(JNSCK.cmz())
@@ -148,17 +148,17 @@ namespace Janus.Windows.GridEX.Internal
                             JNSCL.a(g, rect, !item.Disabled);
                         }
                         else
-                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         break;                        
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
-                        JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
+                        JNSFC.DrawPushButton(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;                    
                     case LayoutItemType.CellDownButton:
-                        JNSFC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                     case LayoutItemType.CellUpButton:
-                        JNSFC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                 }
             }

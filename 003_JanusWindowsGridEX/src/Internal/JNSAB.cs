@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX.Internal
                             ControlStyle.DrawArrow(g, rect.Width, rect, 1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
-                            JNSFC.l(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         return;
                     case LayoutItemType.CellUpButton:
                         if (JNSCK.cmz())
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX.Internal
                             ControlStyle.DrawArrow(g, rect.Width, rect, -1, (item.Disabled) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
-                            JNSFC.k(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawSpinUp(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         return;    
                 }
             }

@@ -155,22 +155,22 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CardCell:
                     case LayoutItemType.CellColumnButton:
                         if (item.ButtonStyle == ButtonStyle.DownArrow)
-                            JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         else
                             JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDropDownButton:
-                        JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                        JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         break;
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
                         JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDownButton:
-                        JNSAC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                     case LayoutItemType.CellUpButton:
-                        JNSAC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                 }
             }

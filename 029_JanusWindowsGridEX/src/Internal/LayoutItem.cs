@@ -592,10 +592,10 @@ internal class LayoutItem
                 int height = 13;
                 rect = new Rectangle(rect.Left + 1, rect.Top + ((rect.Height - height) / 2), width, height);
             }
-            return JNSAC.b(graphics, rect, this.CheckBoxHot, this.CheckBoxPressed, isIndeterminate, isChecked);
+            return JNSAC.DrawThemedCheckBox(graphics, rect, this.CheckBoxHot, this.CheckBoxPressed, isIndeterminate, isChecked);
         }
 
-        internal bool IsHotTrackable(JNSEV hotTracking)
+        internal bool IsHotTrackable(VisualStylerCache hotTracking)
         {
             if (this.IsButton)
             {
@@ -607,18 +607,18 @@ internal class LayoutItem
                 case LayoutItemType.ColumnHeader:
                 case LayoutItemType.GroupByBoxHeader:
                 case LayoutItemType.ColumnSetHeader:
-                    return hotTracking.e().bmo || hotTracking.e().a();
+                    return hotTracking.Headers.IsThemed || hotTracking.Headers.IsOfficeStyle;
 
                 case LayoutItemType.CardSelector:
                 case LayoutItemType.RowSelector:
-                    return hotTracking.g().bmo;
+                    return hotTracking.CheckBoxes.IsThemed;
 
                 case LayoutItemType.CardExpandBox:
                     return true;
 
                 case LayoutItemType.CardCell:
                 case LayoutItemType.Cell:
-                    if (!hotTracking.e().bmo && !hotTracking.e().a())
+                    if (!hotTracking.Headers.IsThemed && !hotTracking.Headers.IsOfficeStyle)
                     {
                         return false;
                     }
