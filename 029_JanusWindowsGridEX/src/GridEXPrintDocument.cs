@@ -218,6 +218,7 @@ namespace Janus.Windows.GridEX
 			}
 			this.aqa = new ControlStyle(this);
 			this.gridEX.vb = this;
+			this.gridEX.RootTable.ResetPrintLayout();
 			this.rows = this.gridEX.a(this);
 			this.nextRow = 0;
 			this.pageNumber = 0;
@@ -282,6 +283,7 @@ namespace Janus.Windows.GridEX
 					continue;
 				}
 				GridEXTable table = gridRow.Table ?? rootTable;
+				table.PreparePrintLayout(this, bounds);
 				LayoutRowInfo layout = this.CreateRowLayout(g, table, gridRow, dataRow);
 				if (layout == null)
 				{

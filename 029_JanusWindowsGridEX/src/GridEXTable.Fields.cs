@@ -59,6 +59,17 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
 
+		// The print layout of the table's columns, built for the print document printing the grid.
+		internal JNSS ala;
+
+		// Drops the print layouts of the table and its child tables: the next print builds them again.
+		internal void ResetPrintLayout()
+		{
+			this.ala = null;
+			foreach (GridEXTable childTable in this.ChildTables)
+				childTable.ResetPrintLayout();
+		}
+
 		// Whether the table has no child tables, and whether it is a child table.
 		internal bool IsLeafTable
 		{
