@@ -167,7 +167,7 @@ namespace Janus.Windows.GridEX
 		if (this.GetTable() != null && this.GetGridEX().View != View.TableView)
 			throw new System.InvalidOperationException(
 				"Groups cannot be added or removed while the grid is rendering card, preview or filter bar.");
-		if (this.GetTable() != null && ! this.GetTable().UpdateData())
+		if (this.GetTable() != null && this.GetTable().GridEX != null && !this.GetTable().GridEX.UpdateData())
 			return false;
 
 		bool ret = base.OnInsert(index, value);
@@ -183,7 +183,7 @@ namespace Janus.Windows.GridEX
 		if (groups.Length > 0 && this.GetTable() != null && this.GetGridEX().View != View.TableView)
 			throw new System.InvalidOperationException(
 				"Groups cannot be added or removed while the grid is rendering card, preview or filter bar.");
-		if (this.GetTable() != null && ! this.GetTable().UpdateData())
+		if (this.GetTable() != null && this.GetTable().GridEX != null && !this.GetTable().GridEX.UpdateData())
 			return;
 
 		for (int i = 0; i < groups.Length; i++)

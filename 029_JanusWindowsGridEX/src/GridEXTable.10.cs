@@ -246,7 +246,7 @@ namespace Janus.Windows.GridEX
 		private bool AddSingleColumnHeader(StringBuilder headersBuilder, char delimiter, char linebreak)
 		{
 
-			if (!this.AllowManualColumnSelect && !this.TableHeaderInternal)
+			if (!this.ShouldDisplayHeaderColumns && !this.TableHeaderInternal)
 				return false;
 
 			if (this.TableHeaderInternal)
@@ -255,7 +255,7 @@ namespace Janus.Windows.GridEX
 				headersBuilder.Append(linebreak);
 			}
 
-			if (this.AllowManualColumnSelect)
+			if (this.ShouldDisplayHeaderColumns)
 			{
 				//sorted by position
 				GridEXColumn[] cols = new GridEXColumn[Columns.Count];
@@ -285,7 +285,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool AddMultipleColumnHeader(StringBuilder headersBuilder, char delimiter, char linebreak)
 		{
-			if (!this.TableHeaderInternal && !this.AllowManualColumnSelect && !this.AllowManualColumnSetSelect)
+			if (!this.TableHeaderInternal && !this.ShouldDisplayHeaderColumns && !this._ShowColumnSetHeaders())
 				return false;
 
 			bool isFirstInLine = true;
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
 				sets[set.Position] = set;
 			{
 				//add the headers
-				if (this.AllowManualColumnSetSelect)
+				if (this._ShowColumnSetHeaders())
 				{
 
 
@@ -325,7 +325,7 @@ namespace Janus.Windows.GridEX
 
 
 
-			if (this.AllowManualColumnSelect)
+			if (this.ShouldDisplayHeaderColumns)
 			{
 				for (int iRow = 0; iRow < this.ColumnSetRowCount; iRow++)
 				{
@@ -640,7 +640,7 @@ namespace Janus.Windows.GridEX
 				{
 					aln = value;
 					if (GridEX != null)
-						GridEX.CauseRecalc();
+						GridEX.n();
 				}
 			}
 		}

@@ -423,24 +423,24 @@ namespace Janus.Windows.GridEX
                             {
                                 // Connector.
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorRight);
-                                if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.cof(obj) != null ||
+                                if (!obj.Expanded && JNSDN.cof(obj) != null ||
                                     ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                                     i.Borders |= BorderFlags.ConnectorBottom;
-                                else if (JNSDN.GetFirstChildRow(obj) != null)
+                                else if (obj.FirstChild != null)
                                     i.Borders |= BorderFlags.ConnectorBottom;
                                 // End Connector;
                             }
-                            else if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.cof(obj) != null ||
+                            else if (!obj.Expanded && JNSDN.cof(obj) != null ||
                                      ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                             {
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
-                            else if (JNSDN.GetFirstChildRow(obj) != null)
+                            else if (obj.FirstChild != null)
                             {
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
                         }
-                        else if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.cof(obj) != null && JNSDN.coe(JNSDN.cof(obj)) != RowType.GroupFooter ||
+                        else if (!obj.Expanded && JNSDN.cof(obj) != null && JNSDN.coe(JNSDN.cof(obj)) != RowType.GroupFooter ||
                                  ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow // The row header IS the fill gap that's why we need to check its type.
                             )
                         {
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
                         {
                             i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
-                        else if (JNSDN.GetFirstChildRow(obj) != null)
+                        else if (obj.FirstChild != null)
                         {
                             i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
@@ -570,17 +570,17 @@ namespace Janus.Windows.GridEX
                             )
                         {
                             i.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorRight;
-                            if (!JNSDN.GetIsGroupExpanded(obj) || ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
+                            if (!obj.Expanded || ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                                 i.Borders |= BorderFlags.ConnectorBottom;
-                            else if (JNSDN.GetFirstChildRow(obj) != null)
+                            else if (obj.FirstChild != null)
                                 i.Borders |= BorderFlags.ConnectorBottom;
                         }
                         else
                             i.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                     }
-                    else if (!JNSDN.GetIsGroupExpanded(obj))
+                    else if (!obj.Expanded)
                         i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                    else if (JNSDN.GetFirstChildRow(obj) != null)
+                    else if (obj.FirstChild != null)
                         i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
 
                     ROW.Left += r.Width;

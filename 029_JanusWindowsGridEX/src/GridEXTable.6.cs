@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
                                 cellHeight = (int) columnFont.GetHeight(graphics) + 2;
                             }
 
-                            if (group.Cells[c.Index].HasImage)
+                            if (group.Cells[c.Index].HasImage())
                             {
                                 if (cellHeight < maxHeight)
                                 {
@@ -479,13 +479,16 @@ namespace Janus.Windows.GridEX
             return this.ChildTables.Count != 0 && this.GridEX.Hierarchical;
         }
 
-        internal bool HasChildTables()
+        internal bool HasChildTables
         {
-            if (this.ChildTables == null)
+            get
             {
-                return false;
+                if (this.ChildTables == null)
+                {
+                    return false;
+                }
+                return this.ChildTables.Count != 0;
             }
-            return this.ChildTables.Count != 0;
         }
 
         #endregion
