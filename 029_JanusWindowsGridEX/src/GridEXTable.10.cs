@@ -50,12 +50,12 @@ namespace Janus.Windows.GridEX
 		]
 		public string NewRowInfoText
 		{
-			get { return this.ale; }
+			get { return this.newRowInfoText; }
 			set
 			{
-				if (this.ale != value)
+				if (this.newRowInfoText != value)
 				{
-					this.ale = value;
+					this.newRowInfoText = value;
 
 					this.OnChanged();
 				}
@@ -133,14 +133,14 @@ namespace Janus.Windows.GridEX
 		[Editor(typeof(Janus.Windows.GridEX.Design.ImageIndexEditor), typeof(UITypeEditor)), DefaultValue(-1), Description("The image list index value of the image displayed on the table header."), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]
 		public int ImageIndex
 		{
-			get { return alg; }
+			get { return this.imageIndex; }
 			set
 			{
-				if (value != alg)
+				if (value != this.imageIndex)
 				{
-					if (alg != -1)
-						alh = "";
-					alg = value;
+					if (this.imageIndex != -1)
+						this.imageKey = "";
+					this.imageIndex = value;
 					this.OnChanged();
 				}
 			}
@@ -150,9 +150,9 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				if (alg != -1)
+				if (this.imageIndex != -1)
 					return true;
-				if (alh.Length > 0)
+				if (this.imageKey.Length > 0)
 					return true;
 				return false;
 			}
@@ -164,16 +164,16 @@ namespace Janus.Windows.GridEX
 		[Editor(typeof(Janus.Windows.GridEX.Design.ImageIndexEditor), typeof(UITypeEditor)), DefaultValue(""), Description("The key of the image displayed on the table header."), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]
 		public string ImageKey
 		{
-			get { return alh; }
+			get { return this.imageKey; }
 			set
 			{
 				if (value == null)
 					value = "";
-				if (alh != value)
+				if (this.imageKey != value)
 				{
 					if (value.Length > 0)
-						alg = -1;
-					alh = value;
+						this.imageIndex = -1;
+					this.imageKey = value;
 					this.OnChanged();
 				}
 			}
@@ -188,8 +188,8 @@ namespace Janus.Windows.GridEX
 		]
 		public bool AllowGroup
 		{
-			get { return this.ali; }
-			set { this.ali = value; }
+			get { return this.allowGroup; }
+			set { this.allowGroup = value; }
 		}
 
 		internal bool HasGroups

@@ -48,12 +48,12 @@ namespace Janus.Windows.GridEX
         [Description("Specifies the property of the data source whose contents you want to display in the preview row.")]
         public string PreviewRowMember
         {
-            get { return this.akf; }
+            get { return this.previewRowMember; }
             set
             {
-                if (value != this.akf)
+                if (value != this.previewRowMember)
                 {
-                    this.akf = value;
+                    this.previewRowMember = value;
 					if (this.ake)
 						OnChanged();
 
@@ -66,15 +66,15 @@ namespace Janus.Windows.GridEX
         [Description("Specifies the number of lines to be displayed in preview rows.")]
         public int PreviewRowLines
         {
-            get { return this.akg; }
+            get { return this.previewRowLines; }
             set 
             {
                 if (value < 0) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akg)
+                if (value != this.previewRowLines)
                 {
-                    this.akg = value;
+                    this.previewRowLines = value;
 					if (this.ake)
 						OnChanged();
                 }
@@ -83,22 +83,22 @@ namespace Janus.Windows.GridEX
 
         internal bool ShowPreview
         {
-            get { return this.ake && this.akg > 0; }
+            get { return this.ake && this.previewRowLines > 0; }
         }
 
         [DefaultValue(1)]
         [Description("Indicates how many lines tall will be the column headers.")]
         public int HeaderLines
         {
-            get { return this.akh; }
+            get { return this.headerLines; }
             set 
             {
                 if (value < 1) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akh)
+                if (value != this.headerLines)
                 {
-                    this.akh = value;
+                    this.headerLines = value;
 					OnChanged();
                 }
             }
@@ -144,15 +144,15 @@ namespace Janus.Windows.GridEX
         [Description("Specifies how many lines tall will be the column set headers.")]
         public int ColumnSetHeaderLines
         {
-            get { return this.akj; }
+            get { return this.columnSetHeaderLines; }
             set 
             {
                 if (value < 1) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akj)
+                if (value != this.columnSetHeaderLines)
                 {
-                    this.akj = value;
+                    this.columnSetHeaderLines = value;
                     if (this.CellLayoutMode == CellLayoutMode.UseColumnSets)
                         OnChanged();
                 }
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
         {
             get 
             {
-                if (this.akl == -1)
+                if (this.rowHeaderWidth == -1)
                 {
                     if (this.RowHeaderContent == RowHeaderContent.RowHeaderText)
                         return 18;
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX
                     return 50; 
                 }
 
-                return this.akl;
+                return this.rowHeaderWidth;
             }
 
             set 
@@ -218,9 +218,9 @@ namespace Janus.Windows.GridEX
                 if (value < -1) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akl)
+                if (value != this.rowHeaderWidth)
                 {
-                    this.akl = value;
+                    this.rowHeaderWidth = value;
 					OnChanged();
                 }
             }
@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
 
         public bool ShouldSerializeRowHeaderWidth()
         {
-            return this.akl != -1;
+            return this.rowHeaderWidth != -1;
         }
         #endregion
 

@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX
             int rowHeaderWidth = 0;
             int newRowHeight = 0;
             int tableHeaderHeight = GetTableHeaderHeight(g);
-            int[] setHeaderHeightArray = new int[akb];
+            int[] setHeaderHeightArray = new int[this.columnSetRowCount];
             Font font = GridEX.Font;
 
             LayoutItem layoutItem;
@@ -31,9 +31,9 @@ namespace Janus.Windows.GridEX
             if (ShouldDisplayHeaderColumns || forceHeader)
             {
                 int tempHeight;
-                for (int x = 0; x < akb; x++)
+                for (int x = 0; x < this.columnSetRowCount; x++)
                 {
-                    tempHeight = formatStyle.GetFont(font).Height * akh;
+                    tempHeight = formatStyle.GetFont(font).Height * this.headerLines;
                     if (tempHeight < (GridEX.ImageSize.Height + 2)) { tempHeight = GridEX.ImageSize.Height + 2; }
                     foreach (GridEXColumnSet cs in ajy)
                     {
@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX
                                 if (cs[x, y].HeaderStyle != null)
                                 {
                                     GridEXFormatStyle tempStyle = formatStyle.Merge(cs[x, y].HeaderStyle);
-                                    int tempNewHeight = tempStyle.GetFont(font).Height * akh;
+                                    int tempNewHeight = tempStyle.GetFont(font).Height * this.headerLines;
                                     if (tempNewHeight > tempHeight) { tempHeight = tempNewHeight; }
                                     if (tempStyle != formatStyle)
                                     {
@@ -64,14 +64,14 @@ namespace Janus.Windows.GridEX
 
             if (IsFlatMultiHeader())
             {
-                newRowHeight = formatStyle.GetFont(font).Height * akj;
+                newRowHeight = formatStyle.GetFont(font).Height * this.columnSetHeaderLines;
                 if (newRowHeight < (GridEX.ImageSize.Height + 2)) { newRowHeight = GridEX.ImageSize.Height + 2; }
                 foreach (GridEXColumnSet cs in ajy)
                 {
                     if (cs.HeaderStyle != null)
                     {
                         GridEXFormatStyle tempStyle = formatStyle.Merge(cs.HeaderStyle);
-                        int tempNewHeight = tempStyle.GetFont(font).Height * akj;
+                        int tempNewHeight = tempStyle.GetFont(font).Height * this.columnSetHeaderLines;
                         if (tempNewHeight > newRowHeight) { newRowHeight = tempNewHeight; }
                         if (tempStyle != formatStyle)
                         {
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
             else
             {
                 row.Height += tableHeaderHeight;
-                tableheaderWidth = FormatRow(row, member, false, true);
+                tableheaderWidth = AddIndentItems(row, member, false, true);
                 foreach (LayoutItem li in row.Items)
                 {
                     li.Visible = startColumn == 0;
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX
 
                 if (ShouldDisplayHeaderColumns || forceHeader)
                 {
-                    for (int x = 0; x < akb; x++)
+                    for (int x = 0; x < this.columnSetRowCount; x++)
                     {
                         row.Height = setHeaderHeightArray[x];
                         rowHeaderWidth = tableheaderWidth;
@@ -393,7 +393,7 @@ namespace Janus.Windows.GridEX
             Size gexNewRowSize = GridEX.ImageSize;
             newRowCellHeight = gexNewRowSize.Height;
             row = new LayoutRowInfo(LayoutRowType.NewRow,this);
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStyle = formatStyle.Merge(member.RowStyle);
                 Font rowFont = rowStyle.GetFont(font);
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
                     rowStyle.Dispose();
             }
             else
-                row.Height = aku;
+                row.Height = this.rowHeight;
 
             if (nextMember == null && TableHeaderInternal)
             {
@@ -496,7 +496,7 @@ namespace Janus.Windows.GridEX
                 if (NewRowPosition == NewRowPosition.TopRow)
                     row.Height += 4;
 
-                tableheaderWidth = FormatRow(row, member.Row, false, true);
+                tableheaderWidth = AddIndentItems(row, member.a(), false, true);
                 if (startColumn != 0)
                 {
                     foreach (LayoutItem li in row.Items)
@@ -590,7 +590,7 @@ namespace Janus.Windows.GridEX
             LayoutItem layoutItem;
             // Layout
             LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStyle = formatStyle;
                 Font rowFont = rowStyle.GetFont(font);
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX
                 row.Height += 2;
             }
             else
-                row.Height = aku;
+                row.Height = this.rowHeight;
 
             tableheaderWidth = GetTableHeaderWidth(true);
             if (startColumn != 0)

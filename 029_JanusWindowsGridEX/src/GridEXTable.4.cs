@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
             LayoutItem cItem;
             LayoutRowInfo rItem = new LayoutRowInfo(LayoutRowType.TotalRow, this);
             int totalRowHeight;
-            if (this.aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle headerRowStyle = formatStyle.Merge(row.RowStyle);
                 Font headerRowFont = headerRowStyle.GetFont(font);
@@ -75,9 +75,9 @@ namespace Janus.Windows.GridEX
                     headerRowStyle.Dispose();
             }
             else
-                rItem.Height = this.aku;
+                rItem.Height = this.rowHeight;
             rItem.Height += 4;
-            rowHeaderWidth = this.a(rItem, row.a(), false, true);
+            rowHeaderWidth = this.AddIndentItems(rItem, row.a(), false, true);
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
                     cellLayout.Scrollable = false;
@@ -171,7 +171,7 @@ namespace Janus.Windows.GridEX
             if (row.a() != null && row.a() is JNSO)
                 rItem.rowType = LayoutRowType.EmptyRow;
 
-            if (this.aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStlye = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle groupStyle = rowStlye.a(row.a());
@@ -291,7 +291,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                rItem.Height = this.aku;
+                rItem.Height = this.rowHeight;
             }
             int specialWidth = 0;            
 
@@ -397,8 +397,8 @@ namespace Janus.Windows.GridEX
 
                     wdt += indent;
                     String testString = "L";
-                    for (int i = 1; i < akg; i++)
-                        testString += "\r\nL"; //test string to measure akg lines of text.
+                    for (int i = 1; i < this.previewRowLines; i++)
+                        testString += "\r\nL"; //test string to measure this.previewRowLines lines of text.
                     rItem.Height = (int)minSize.Height;
                     int testHeight = (int)strAl.MeasureString(graphics, testString, cellFormatStyle.GetFont(font), wdt).Height;
                     if (rItem.Height > testHeight)

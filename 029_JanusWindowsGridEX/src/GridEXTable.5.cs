@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX
         internal LayoutRowInfo BuildGroupTotalPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int columnsHOffset) {
             int width = 0;
 
-            int[] aCLayoutHeights = new int[akb];
+            int[] aCLayoutHeights = new int[this.columnSetRowCount];
 
             System.Drawing.Font ctDefFont = this.GridEX.Font;
 
@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX
             int tempLayoutHeightSize;
 
             #region Calculate Layout
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 ctgStyle = ctDefStyle.Merge(ctRow.Group.GetTotalRowStyle());
                 rowStyle = ctgStyle.Merge(ctRow.RowStyle);
@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
                 objCX.DetailAreaHeight = 0;
 
 
-                for (int i = 0; i < akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
                     aCLayoutHeights[i] = tempLayoutHeightSize;
 
@@ -117,12 +117,12 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                for (int i = 0; i < akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
-                    aCLayoutHeights[i] = aku;
+                    aCLayoutHeights[i] = this.rowHeight;
                 }
 
-                objCX.DetailAreaHeight = akb * aku;
+                objCX.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
             }
             #endregion
 
@@ -183,7 +183,7 @@ namespace Janus.Windows.GridEX
 
 
                     //Cycle through the layouts
-                    for (int i = 0; i < akb; i++)
+                    for (int i = 0; i < this.columnSetRowCount; i++)
                     {
                         int startwidth = indentWidth;
                         objCX.DetailAreaHeight = aCLayoutHeights[i];
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
-                                        if (ctCol.RowIndex + ctCol.RowSpan == akb)
+                                        if (ctCol.RowIndex + ctCol.RowSpan == this.columnSetRowCount)
                                         {
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                             {
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX
                                         rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
                                         if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                             rect.Borders = BorderFlags.Right;
-                                        if (i == akb - 1)
+                                        if (i == this.columnSetRowCount - 1)
                                         {
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
             int width = 0;
             int layoutCount = 0;
 
-            int[] aCLayoutHeights = new int[this.akb];
+            int[] aCLayoutHeights = new int[this.columnSetRowCount];
 
             Font ctDefFont = this.GridEX.Font;
             GridEXFormatStyle s3, s4;
@@ -318,7 +318,7 @@ namespace Janus.Windows.GridEX
             }
 
             #region Calculate Layout
-            if (this.aku == -1)
+            if (this.rowHeight == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
                 s4 = s3.Merge(ctRow.a());
@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 
-                for (int i = 0; i < this.akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
                     aCLayoutHeights[i] = tempLayoutHeightSize;
 
@@ -462,12 +462,12 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                for (int i = 0; i < this.akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
-                    aCLayoutHeights[i] = this.aku;
+                    aCLayoutHeights[i] = this.rowHeight;
                 }
 
-                objCX.DetailAreaHeight = this.akb * this.aku;
+                objCX.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
             }
             #endregion
 
@@ -525,7 +525,7 @@ namespace Janus.Windows.GridEX
                         }
 
                         //Cycle through the layouts
-                        for (int i = 0; i < this.akb; i++)
+                        for (int i = 0; i < this.columnSetRowCount; i++)
                         {
                             int startwidth = rowHeaderWidth;
                             objCX.DetailAreaHeight = aCLayoutHeights[i];
@@ -669,8 +669,8 @@ namespace Janus.Windows.GridEX
                             cellHeight = (int)rowPreviewTableStyle.GetFont(ctDefFont).GetHeight(g);
 
                             objCX.DetailAreaHeight = (int)size.Height;
-                            if (objCX.DetailAreaHeight > cellHeight * this.akg)
-                                objCX.DetailAreaHeight = cellHeight * this.akg;
+                            if (objCX.DetailAreaHeight > cellHeight * this.previewRowLines)
+                                objCX.DetailAreaHeight = cellHeight * this.previewRowLines;
 
                             objCX.DetailAreaHeight += 6;
 

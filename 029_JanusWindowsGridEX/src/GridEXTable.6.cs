@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
                 int cellHeight;
                 GridEXFormatStyle columnStyle;
                 Font columnFont;
-                if (aku == -1)
+                if (this.rowHeight == -1)
                 {
                     groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     groupTotalRowFont = groupTotalRowStyle.GetFont(defaultFont);
@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    row.Height = aku;
+                    row.Height = this.rowHeight;
                 }
 
                 SetLayoutRowBaseProperties(row, group.Parent.Parent, false, true);
@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX
 
                 LayoutItem cell;
 
-                if (aku == -1)
+                if (this.rowHeight == -1)
                 {
                     GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.Parent.RowStyle);
@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX
             LayoutItem cell;
 
             // Calculate the row height.
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 int maxImageHeight = 0;
                 Size maxSize = GridEX.ImageSize;
@@ -397,7 +397,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                row.Height = aku;
+                row.Height = this.rowHeight;
             }
 
             if ((GridEX != null) && (GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
@@ -507,12 +507,12 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates the color used to draw grid lines in the cells that belongs to the table.")]
 		public Color GridLineColor
 		{
-			get {return this.akm;}
+			get {return this.gridLineColor;}
 			set
 			{
-				if (value != this.akm)
+				if (value != this.gridLineColor)
 				{
-					this.akm = value;
+					this.gridLineColor = value;
                     OnGridLineChanged();
 				}
 			}
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGridLineColor()
 		{
-			return (!this.akm.Equals(Color.Empty));
+			return (!this.gridLineColor.Equals(Color.Empty));
 		}
 
 		/// <summary>
@@ -590,7 +590,7 @@ namespace Janus.Windows.GridEX
 
 		private Color GetDefaultOrGridLineColor()
 		{
-			if (this.akm.Equals(Color.Empty))
+			if (this.gridLineColor.Equals(Color.Empty))
 			{
 				if (GridEX != null)
 				{
@@ -598,7 +598,7 @@ namespace Janus.Windows.GridEX
 				}
 				return System.Drawing.SystemColors.ControlDark;
 			}
-			return this.akm;
+			return this.gridLineColor;
 		}
 
 		internal Pen GridLinePen
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.GridEX
 
 				Font defaultFont = this.GridEX.Font;
 
-				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 2;
                 if (requiredWidth < this.GridEX.ImageSize.Height + 2)
                 {
                     requiredWidth = this.GridEX.ImageSize.Height + 2;
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.GridEX
 						if (column.HeaderStyle != null)
 						{
 							GridEXFormatStyle columnStyle = groupStyle.Merge(column.HeaderStyle);
-							minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+							minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 5;
 							if (minHeight > requiredWidth)
 							{
 								requiredWidth = minHeight;
@@ -1120,7 +1120,7 @@ namespace Janus.Windows.GridEX
 		{
 			Font defaultFont = this.GridEX.Font;
 
-			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 2;
             if (requiredWidth < this.GridEX.ImageSize.Height + 2)
             {
                 requiredWidth = this.GridEX.ImageSize.Height + 2;
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.GridEX
 				if (columnSet.HeaderStyle != null)
 				{
 					GridEXFormatStyle columnStyle = groupStyle.Merge(columnSet.HeaderStyle);
-					minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+					minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 5;
 					if (minHeight > requiredWidth)
 					{
 						requiredWidth = minHeight;

@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aku;
+				return this.rowHeight;
 			}
 			set
 			{
@@ -27,9 +27,9 @@ namespace Janus.Windows.GridEX
 				{
 					throw new ArgumentOutOfRangeException();
 				}
-				if (value != this.aku)
+				if (value != this.rowHeight)
 				{
-					this.aku = value;
+					this.rowHeight = value;
 					this.OnChanged();
 				}
 			}
@@ -88,13 +88,13 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aky;
+				return this.groupConditionCountTitle;
 			}
 			set
 			{
-				if (value != this.aky)
+				if (value != this.groupConditionCountTitle)
 				{
-					this.aky = value;
+					this.groupConditionCountTitle = value;
 					this.OnChanged();
 				}
 			}
@@ -549,14 +549,14 @@ namespace Janus.Windows.GridEX
 			}
 			else if (this.d())
 			{
-				headerRowCount = this.akb;
+				headerRowCount = this.columnSetRowCount;
 			}
 			else
 			{
 				headerRowCount = 0;
 			}
 			Font font = this.GridEX.Font;
-			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
+			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.headerLines + 4;
 			int tableHeaderHeight = 0;
 			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
 			if (this.TableHeaderInternal)
@@ -587,7 +587,7 @@ namespace Janus.Windows.GridEX
 							if (cell.Column.HeaderStyle != null)
 							{
 								GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(cell.Column.HeaderStyle);
-								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
+								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.headerLines + 4;
 								if (headerStyle != pageHeaderStyle)
 								{
 									headerStyle.Dispose();
@@ -618,13 +618,13 @@ namespace Janus.Windows.GridEX
 			}
 			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 			{
-				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akj;
+				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.columnSetHeaderLines;
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.HeaderStyle != null)
 					{
 						GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(gridEXColumnSet.HeaderStyle);
-						int setHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akj;
+						int setHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.columnSetHeaderLines;
 						if (setHeight > columnSetHeaderHeight)
 						{
 							columnSetHeaderHeight = setHeight;
@@ -656,7 +656,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (row is JanusGroupRow)
 			{
-				indent = this.a(layout, row, false, pd.PrintHierarchical);
+				indent = this.AddIndentItems(layout, row, false, pd.PrintHierarchical);
 				layoutLeft = layout.Left;
 				headerLeft = layout.Left;
 				if (this.ShouldDisplayRowHeaders)
@@ -672,7 +672,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				indent = this.a(layout, row, false, pd.PrintHierarchical);
+				indent = this.AddIndentItems(layout, row, false, pd.PrintHierarchical);
 				layoutLeft = layout.Left;
 				headerLeft = layout.Left;
 				if (this.ShouldDisplayRowHeaders)

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
             if (ajz == CellLayoutMode.UseColumns)
                 colSets = 1;
             else
-                colSets = akb;
+                colSets = this.columnSetRowCount;
 
 			Font docFont = GridEX.Font;
 			int PRETXTHeight = 0;
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX
 			LayoutRowInfo layi = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
 			// Estimate max sizes.
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rs = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle rsn = rs.a(row.a());
@@ -156,13 +156,13 @@ namespace Janus.Windows.GridEX
             {
                 for (int i = 0; i < colSets; i++)
                 {
-                    maxHS[i] = aku;
+                    maxHS[i] = this.rowHeight;
                 }
 
-                layi.Height = colSets * aku;
+                layi.Height = colSets * this.rowHeight;
             }
 
-            this.a(layi, row.a(), true, printDocument.PrintHierarchical);
+            this.AddIndentItems(layi, row.a(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
@@ -287,7 +287,7 @@ namespace Janus.Windows.GridEX
                         if (setIndex == 0)
                         {
                             string pStr = global::a.ciu("ᓁ");
-                            for (int line = 1; line < akg; line++)
+                            for (int line = 1; line < this.previewRowLines; line++)
                                 pStr += global::a.ciu("ᑳᑶᓁ");
 
                             layi.Height = (int)pTextSize.Height;
@@ -375,7 +375,7 @@ namespace Janus.Windows.GridEX
             if (ajz == CellLayoutMode.UseColumns)
                 colSets = 1;
             else
-                colSets = akb;
+                colSets = this.columnSetRowCount;
 
 			Font docFont = GridEX.Font;
 			int PRETXTHeight = 0;
@@ -388,7 +388,7 @@ namespace Janus.Windows.GridEX
 			LayoutRowInfo layi = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
 			// Estimate max sizes.
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 for (int i = 0; i < colSets; i++)
                 {
@@ -483,13 +483,13 @@ namespace Janus.Windows.GridEX
             {
                 for (int i = 0; i < colSets; i++)
                 {
-                    maxHS[i] = aku;
+                    maxHS[i] = this.rowHeight;
                 }
 
-                layi.Height = colSets * aku;
+                layi.Height = colSets * this.rowHeight;
             }
 
-            this.a(layi, row.a(), true, printDocument.PrintHierarchical);
+            this.AddIndentItems(layi, row.a(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
@@ -614,7 +614,7 @@ namespace Janus.Windows.GridEX
                         if (setIndex == 0)
                         {
                             string pStr = global::a.ciu("ᓁ");
-                            for (int line = 1; line < akg; line++)
+                            for (int line = 1; line < this.previewRowLines; line++)
                                 pStr += global::a.ciu("ᑳᑶᓁ");
 
                             layi.Height = (int)pTextSize.Height;

@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 
 		internal Internal.LayoutRowInfo GetLayoutTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
-			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
+			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
 			Font gridFont = GridEX.Font;
 			int minLines = 0;
 
@@ -150,7 +150,7 @@ namespace Janus.Windows.GridEX
 			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
 			int[] rowHeights = new int[rowCount];
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.TotalRow, this);
-			if (this.aku == -1)
+			if (this.rowHeight == -1)
 			{
 				GridEXFormatStyle headerFormatStyle = defaultStyle.Merge(gridRow.RowStyle);
 				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
@@ -266,8 +266,8 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				for (int index = 0; index < rowCount; index++)
-					rowHeights[index] = this.aku;
-				total.DetailAreaHeight = rowCount * this.aku;
+					rowHeights[index] = this.rowHeight;
+				total.DetailAreaHeight = rowCount * this.rowHeight;
 			}
 
 			// Borde de la izquierda de la tabla.
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 
 		internal LayoutRowInfo GetLayoutGroupTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
-			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
+			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
 			Font gridFont = GridEX.Font;
 			int minLines = 0;
 
@@ -449,7 +449,7 @@ namespace Janus.Windows.GridEX
 			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
 			int[] rowHeights = new int[rowCount];
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
-			if (this.aku == -1)
+			if (this.rowHeight == -1)
 			{
 				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GroupFormatStyle);
 				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
@@ -527,8 +527,8 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				for (int index = 0; index < rowCount; index++)
-					rowHeights[index] = this.aku;
-				total.DetailAreaHeight = rowCount * this.aku;
+					rowHeights[index] = this.rowHeight;
+				total.DetailAreaHeight = rowCount * this.rowHeight;
 			}
 
 			// Borde de la izquierda de la tabla.
@@ -603,7 +603,7 @@ namespace Janus.Windows.GridEX
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
 							}
-							if (jnsr.RLineIndex + jnsr.RLineSpan == this.akb)
+							if (jnsr.RLineIndex + jnsr.RLineSpan == this.columnSetRowCount)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders = layout.Borders | BorderFlags.Bottom;
@@ -634,7 +634,7 @@ namespace Janus.Windows.GridEX
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
 							}
-							if (index == this.akb - 1)
+							if (index == this.columnSetRowCount - 1)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders = layout.Borders | BorderFlags.Bottom;

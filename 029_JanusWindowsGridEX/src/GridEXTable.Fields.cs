@@ -6,8 +6,6 @@ namespace Janus.Windows.GridEX
 {
 	public partial class GridEXTable
 	{
-		private int aku; // RowHeight
-		private int akb;
 		private CellLayoutMode ajz; // CellLayoutMode
 		private GridEXFormatStyle aly; // PreviewRowFormatStyle
 		private GridEXFormatStyle alu; // GetGroupFormatStyle
@@ -21,38 +19,27 @@ namespace Janus.Windows.GridEX
 		private GridEX ajx; // GridEX
 		private GridEXFormatStyle als; // TableHeaderFormatStyle
 		private GridEXFormatStyle alx; // NewRowFormatStyle
-		private int akh; // HeaderLines
 		private InheritableBoolean aka; // ColumnSetHeaders
 		internal bool akz; // the layout is to be built again
-		private int akg; // PreviewRowLines
 		private Pen akp; // GridLinePen
 		private bool ake; // PreviewRow
 		private int akc;
 		private InheritableBoolean aln; // UseGroupRowSelector
 		private InheritableBoolean alf; // TableHeader
 		private RowHeaderContent alm; // RowHeaderContent
-		private int akj; // ColumnSetHeaderLines
 		private GridLines akn; // GridLines
 		private InheritableBoolean aks; // RepeatHeaders
-		private int alg; // ImageIndex
-		private Color akm; // GridLineColor
 		private string alk; // CellToolTipText
 		private GridLineStyle ako; // GridLineStyle
 		private InheritableBoolean akq; // AllowEdit
 		private InheritableBoolean ald; // ExpandableGroups
-		private string alh; // ImageKey
-		private int akl; // RowHeaderWidth
 		private InheritableBoolean aki; // ColumnHeaders
 		private InheritableBoolean akk; // RowHeaders
 		private InheritableBoolean akr; // AllowDelete
 		private bool akw;
 		private bool akx; // ShowGroupConditionCount
 		private InheritableBoolean alc; // AllowRemoveColumns
-		private string ale; // NewRowInfoText
-		private string akf; // PreviewRowMember
-		private string aky; // GroupConditionCountTitle
 		private InheritableBoolean alb; // HideColumnsWhenGrouped
-		private bool ali; // AllowGroup
 		private PropertyDescriptor akd; // PropTotalRowDescriptor
 		private GridEXColumnSetCollection ajy; // ColumnSets
 		private CellToolTip all; // CellToolTip
@@ -102,7 +89,7 @@ namespace Janus.Windows.GridEX
 		// Whether the rows show a preview row: it is on and names the field it shows.
 		internal bool HasPreview
 		{
-			get { return this.ake && !string.IsNullOrEmpty(this.akf); }
+			get { return this.ake && !string.IsNullOrEmpty(this.previewRowMember); }
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX {
 
     internal LayoutRowInfo CreateGridEXLayoutRow(Graphics g, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
       int width = 0;
-      int[] rowHeights = new int[akb];
+      int[] rowHeights = new int[this.columnSetRowCount];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
       imageHeight = GridEX.ImageSize.Height;
@@ -21,12 +21,12 @@ namespace Janus.Windows.GridEX {
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
       LayoutItem c;
 
-      if (aku == -1) {
+      if (this.rowHeight == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
         int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
-        for (int r = 0; r < akb; r++) {
+        for (int r = 0; r < this.columnSetRowCount; r++) {
           rowHeights[r] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -73,10 +73,10 @@ namespace Janus.Windows.GridEX {
           row.DetailAreaHeight += rowHeights[r];
         }
       } else {
-        for (int r = 0; r < akb; r++) {
-          rowHeights[r] = aku;
+        for (int r = 0; r < this.columnSetRowCount; r++) {
+          rowHeights[r] = this.rowHeight;
         }
-        row.DetailAreaHeight = akb * aku;
+        row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
       }
 
       width = GetTableWidth(true);
@@ -109,7 +109,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int r = 0; r < akb; r++) {
+      for (int r = 0; r < this.columnSetRowCount; r++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[r];
         row.Left = save2;
@@ -193,18 +193,18 @@ namespace Janus.Windows.GridEX {
 
       int width = 0;
       int save6 = 0;
-      int[] rowHeights = new int[akb];
+      int[] rowHeights = new int[this.columnSetRowCount];
       Font defaultFont = GridEX.Font;
       LayoutItemType t = LayoutItemType.Cell;
       LayoutItem c;
 
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.NewRow, this);
 
-      if (aku == -1) {
+      if (this.rowHeight == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
         int rh = (int) f.GetHeight(g) + 2;
-        for (int i = 0; i < akb; i++) {
+        for (int i = 0; i < this.columnSetRowCount; i++) {
           rowHeights[i] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -259,10 +259,10 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        for (int i = 0; i < akb; i++) {
-          rowHeights[i] = aku;
+        for (int i = 0; i < this.columnSetRowCount; i++) {
+          rowHeights[i] = this.rowHeight;
         }
-        row.DetailAreaHeight = akb * aku;
+        row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
       }
       if (r == null && IsRootTable()) {
         width = GetTableWidth(true);
@@ -304,7 +304,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int i = 0; i < akb; i++) {
+      for (int i = 0; i < this.columnSetRowCount; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
@@ -388,7 +388,7 @@ namespace Janus.Windows.GridEX {
     internal LayoutRowInfo CreateGridEXTotalLayoutRow(Graphics g, GridEXRow tr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
 
       int save = 0;
-      int[] rowHeights = new int[akb];
+      int[] rowHeights = new int[this.columnSetRowCount];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
       imageHeight = GridEX.ImageSize.Height;
@@ -399,13 +399,13 @@ namespace Janus.Windows.GridEX {
 
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.TotalRow, this);
 
-      if (aku == -1) {
+      if (this.rowHeight == -1) {
         GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
         Font f = fs.GetFont(defaultFont);
         int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
         row.DetailAreaHeight = 0;
-        for (int i = 0; i < akb; i++) {
+        for (int i = 0; i < this.columnSetRowCount; i++) {
           rowHeights[i] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -450,10 +450,10 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        for (int i = 0; i < akb; i++) {
-          rowHeights[i] = aku;
+        for (int i = 0; i < this.columnSetRowCount; i++) {
+          rowHeights[i] = this.rowHeight;
         }
-        row.DetailAreaHeight = akb * aku;
+        row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
       }
 
       row.DetailAreaHeight += 4;
@@ -487,7 +487,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int i = 0; i < akb; i++) {
+      for (int i = 0; i < this.columnSetRowCount; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
