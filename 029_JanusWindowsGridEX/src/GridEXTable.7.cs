@@ -547,7 +547,7 @@ namespace Janus.Windows.GridEX
 			{
 				headerRowCount = 1;
 			}
-			else if (this.d())
+			else if (this.ShouldDisplayHeaderColumns)
 			{
 				headerRowCount = this.columnSetRowCount;
 			}
@@ -616,7 +616,7 @@ namespace Janus.Windows.GridEX
 				}
 				layout.Height += rowHeights[i];
 			}
-			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
+			if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
 			{
 				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.columnSetHeaderLines;
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
@@ -698,7 +698,7 @@ namespace Janus.Windows.GridEX
 			{
 				layout.Top = headerTop;
 				JNSS page = this.ala.Levels[pageIndex];
-				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
+				if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
 					layout.Left = pageLeft;

@@ -57,6 +57,25 @@ namespace Janus.Windows.GridEX
 				childTable.ResetPrintLayout();
 		}
 
+		// Whether the header shows the column sets' headers over their columns' headers.
+		internal bool IsFlatMultiHeader()
+		{
+			return this.ajz == CellLayoutMode.UseColumnSets && this._ShowColumnSetHeaders();
+		}
+
+		// The height of the table's caption header: a line of its header style's font, at least as tall as the
+		// grid's images; no height when the table shows no caption.
+		internal int GetTableHeaderHeight(Graphics g)
+		{
+			if (!this.TableHeaderInternal || this.GridEX == null)
+				return 0;
+			GridEXFormatStyle style = this.GridEX.GetTableHeaderFormatStyle(this);
+			int height = Janus.Windows.GridEX.Internal.JNSCK.RoundToInt(style.GetFont(this.GridEX.Font).GetHeight(g)) + 2;
+			if (height < this.GridEX.ImageSize.Height + 2)
+				height = this.GridEX.ImageSize.Height + 2;
+			return height + 2;
+		}
+
 		// Whether the table has no child tables, and whether it is a child table.
 		internal bool IsLeafTable
 		{
