@@ -96,6 +96,23 @@ namespace Janus.Windows.GridEX
 			return merged;
 		}
 
+		// The style with the format conditions a row meets applied: those of the row's table that are enabled and
+		// format the whole row, each merged onto the style, or replacing it when it does not allow merging.
+		internal GridEXFormatStyle a(Janus.Data.JanusRow row)
+		{
+			GridEXFormatStyle style = this;
+			GridEXTable table = row == null ? null : row.Table as GridEXTable;
+			if (table == null)
+				return style;
+			foreach (GridEXFormatCondition condition in table.FormatConditions)
+			{
+				if (!condition.Enabled || condition.TargetColumn != null || !condition.a(row))
+					continue;
+				style = condition.AllowMerge ? style.Merge(condition.FormatStyle) : new GridEXFormatStyle(condition.FormatStyle);
+			}
+			return style;
+		}
+
 		// A copy of the style for printing on the document: while the document translates system colours, the
 		// system back colours print as white and the system text and line colours as black.
 		internal GridEXFormatStyle Merge(GridEXPrintDocument doc)
