@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX.Internal
 				if (item.Pressed || item.Hot)
 				{
 					Pen pen = new Pen(this.ds.ColorTable.GetColor(GridColors.HotElementBorder));
-					if (item.h())
+					if (item.HasTopBorder)
 					{
 						rect.Y--;
 						rect.Height++;
@@ -288,7 +288,7 @@ namespace Janus.Windows.GridEX.Internal
 					{
 						g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					}
-					if (item.h())
+					if (item.HasTopBorder)
 					{
 						g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 					}
@@ -333,7 +333,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen = new Pen(JNSCK.Blend(SystemColors.ControlDark, this.ds.ColorTable.GetColor(GridColors.HeaderGradient), 0.35f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
-					if (item.h())
+					if (item.HasTopBorder)
 					{
 						g.DrawLine(pen, rect.Left - 1, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 					}
@@ -358,10 +358,10 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-					pen = new Pen(JNSCK.Blend(style.i(), Color.Black, 0.5f));
+					pen = new Pen(JNSCK.Blend(style.GetBackColor(), Color.Black, 0.5f));
 					flag = true;
 				}
-				if (item.h())
+				if (item.HasTopBorder)
 				{
 					g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 				}
