@@ -289,5 +289,27 @@ namespace Janus.Windows.GridEX
 				return null;
 			}
 		}
+
+		// The filter row button of the column's cell: the grid's setting.
+		internal FilterRowButtonStyle cnm()
+		{
+			GridEX grid = this.Table != null ? this.Table.GridEX : null;
+			return grid != null ? grid.FilterRowButtonStyle : FilterRowButtonStyle.ClearButton;
+		}
+
+		// The format of a header's text: the column's format with the given alignment when one is set.
+		internal Janus.Windows.GridEX.Internal.JNSBO a(GridEXFormatStyle style, TextAlignment alignment, bool useTextRenderer)
+		{
+			Janus.Windows.GridEX.Internal.JNSBO format = this.GetStringFormat(style, useTextRenderer);
+			if (alignment != TextAlignment.Empty)
+				format.Alignment = Janus.Windows.GridEX.Internal.JNSCK.GetStringAlignmentFromNear(alignment);
+			return format;
+		}
+
+		// The property of the data source the column is bound to; null when the column has none.
+		internal System.ComponentModel.PropertyDescriptor a()
+		{
+			return this.BasePropertyDescriptor;
+		}
 	}
 }

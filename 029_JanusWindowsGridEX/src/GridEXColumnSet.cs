@@ -115,5 +115,11 @@ namespace Janus.Windows.GridEX
 				column.ColumnSet = null;
 			}
 		}
+
+		// The format of the set's header text.
+		internal Janus.Windows.GridEX.Internal.JNSBO a(GridEXFormatStyle style, bool useTextRenderer)
+		{
+			return Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(style, useTextRenderer);
+		}
 	}
 }

@@ -728,7 +728,7 @@ internal class LayoutItem
                     {
                         return stringFormat;
                     }
-                    if (formatStyle.LineAlignment == global::System.Drawing.StringAlignment.Near)
+                    if (formatStyle.LineAlignment == TextAlignment.Near)
                     {
                         stringFormat.LineAlignment = StringAlignment.Near;
                     }

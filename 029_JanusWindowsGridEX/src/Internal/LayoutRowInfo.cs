@@ -7,6 +7,8 @@ namespace Janus.Windows.GridEX.Internal
     internal class LayoutRowInfo : JNSCI
     {
         internal bool isMarked;
+        // Whether the row follows a spacer row: its first items draw their top border.
+        internal bool azy;
         internal JanusRow dataRow;
         internal ArrayList items;
         internal GridEXTable table;
@@ -294,7 +296,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 foreach (LayoutItem item in this.items)
                 {
-                    item.cnf();
+                    item.Release();
                 }
                 items.Clear();
                 items = null;
