@@ -93,10 +93,10 @@ namespace Janus.Web.GridEX
 		]
 		public CustomGroupType CustomGroupType {
 			get {
-				return BaseEnum.ConverterToCustomGroupType(this.BaseCustomGroupType);
+				return Janus.Web.GridEX.Data.JNSV.ConvertOut(this.BaseCustomGroupType);
 			}
 			set {
-				this.BaseCustomGroupType = BaseEnum.ConverterFromCustomGroupType(value);
+				this.BaseCustomGroupType = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
 				if (this.CustomGroupType != CustomGroupType.ConditionalGroupRows)
 					this.ViewState["CustomGroupType"] = this.CustomGroupType;
 				else
@@ -177,6 +177,12 @@ namespace Janus.Web.GridEX
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void SetTable(GridEXTable table){
 			this.uses_Table = table;
+		}
+
+		// Marks all recorded values dirty, so the next SaveViewState writes them even if they were set before
+		// tracking began.
+		internal void SetDirty() {
+			JNSAW.a(this.ViewState);
 		}
 
 		private StateBag ViewState {

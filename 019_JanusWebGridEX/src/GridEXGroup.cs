@@ -704,9 +704,9 @@ namespace Janus.Web.GridEX
 				// A standalone custom group is rebuilt from its serialized form. Its tv field
 				// holds the table only while it deserializes, and is cleared afterwards.
 				GridEXCustomGroup cg = new GridEXCustomGroup();
-				cg.tv = table;
+				cg.SetTable(table);
 				property.DeserializeObject(cg);
-				cg.tv=null;
+				cg.SetTable(null);
 				this.CustomGroup = cg;
 			}
         }
@@ -793,9 +793,9 @@ namespace Janus.Web.GridEX
                 // A standalone custom group is recreated fresh. tv points it at the group's table
                 // only while it loads its own state.
                 this.CustomGroup = new GridEXCustomGroup();
-                this.CustomGroup.tv = GetTable();
+                this.CustomGroup.SetTable(GetTable());
                 ((IStateManager)CustomGroup).LoadViewState(result.Second);
-                this.CustomGroup.tv = null;
+                this.CustomGroup.SetTable(null);
             }
         }
 
@@ -924,7 +924,7 @@ namespace Janus.Web.GridEX
         {
             if (state != null)
             {
-                StateBagHelper.SetDirty(state);
+                JNSAW.a(state);
             }
             if (CustomGroup != null)
             {
@@ -966,7 +966,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal int Compare(object value1, object value2)
         {
-            return Column.Compare(value1, value2);
+            return Column.CompareValues(value1, value2);
         }
 
         internal GroupInterval Interval

@@ -38,10 +38,10 @@ namespace Janus.Web.GridEX
         [System.ComponentModel.DefaultValue(AggregateFunction.None)]
         public AggregateFunction AggregateFunction
         {
-            get { return AggregateFunctionConverter.Convert(base.BaseAggregateFunction); }
+            get { return JNSV.ConvertOut(base.BaseAggregateFunction); }
             set
             {
-                base.BaseAggregateFunction = AggregateFunctionConverter.Convert(value);
+                base.BaseAggregateFunction = JNSV.ConvertIn(value);
                 if (this.AggregateFunction != AggregateFunction.None)
                     this.ViewState["algjazlpqly"] = this.AggregateFunction;
                 else
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void SetTable(GridEXTable table)
         {
-            this.tableOverride = table;
+            this.table = table;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -349,7 +349,7 @@ namespace Janus.Web.GridEX
         internal void SaveViewState()
         {
             if (this.viewState != null)
-                StateBagHelper.SetDirty(this.viewState);
+                JNSAW.a(this.viewState);
             if (filterCondition != null)
                 filterCondition.BaseSetDirty();
         }

@@ -693,7 +693,7 @@ namespace Janus.Web.GridEX
 			{
 				case RowModeComparer.ByPosition:
 					if (janusRows)
-						result = Comparer.Default.Compare(Janus.Web.GridEX.Data.JanusRowHelper.GetPosition(x as JanusRow), Janus.Web.GridEX.Data.JanusRowHelper.GetPosition(y as JanusRow));
+						result = Comparer.Default.Compare(Janus.Web.GridEX.Data.JNSBV.GetRowPosition(x as JanusRow), Janus.Web.GridEX.Data.JNSBV.GetRowPosition(y as JanusRow));
 					else
 						result = Comparer.Default.Compare(((GridEXRow)x).Position, ((GridEXRow)y).Position);
 					break;
@@ -709,7 +709,7 @@ namespace Janus.Web.GridEX
 					break;
 				case RowModeComparer.ByGroup:
 					GridEXGroup group = ((GridEXRow)x).Group;
-					result = group.CompareValues(((GridEXRow)x).GroupValue, ((GridEXRow)y).GroupValue);
+					result = group.Column.CompareValues(((GridEXRow)x).GroupValue, ((GridEXRow)y).GroupValue);
 					this.sortOrder = group.SortOrder;
 					break;
 			}
