@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 				if (this.a().o())
 				{
 					GridEXColumnSetCollection columnSets = this.Row.Table.ColumnSets;
-					IEnumerator enumerator = columnSets.a().GetEnumerator();
+					IEnumerator enumerator = columnSets.PRIVGETITEMS().GetEnumerator();
 					try
 					{
 						while (enumerator.MoveNext())
@@ -582,7 +582,7 @@ namespace Janus.Web.GridEX
 				if (this.a().o())
 				{
 					GridEXColumnSetCollection columnSets2 = this.Row.Table.ColumnSets;
-					IEnumerator enumerator2 = columnSets2.a().GetEnumerator();
+					IEnumerator enumerator2 = columnSets2.PRIVGETITEMS().GetEnumerator();
 					try
 					{
 						while (enumerator2.MoveNext())

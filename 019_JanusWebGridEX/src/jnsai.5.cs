@@ -745,7 +745,7 @@ namespace Janus.Web.GridEX
 					writer.RenderEndTag();
 				}
 
-				foreach (GridEXColumn column in this.ChildTable.Columns.a())
+				foreach (GridEXColumn column in this.ChildTable.Columns.SortedColumns)
 				{
 					if (column.Visible)
 					{
@@ -786,7 +786,7 @@ namespace Janus.Web.GridEX
 
 			
 			isFirstColumn = true;
-			foreach (GridEXColumn column in this.ChildTable.Columns.a())
+			foreach (GridEXColumn column in this.ChildTable.Columns.SortedColumns)
 			{
 				if (column.Visible)
 				{

@@ -1,0 +1,15 @@
+using System.Collections;
+
+namespace Janus.Web.GridEX
+{
+	/// <summary>
+	/// Orders column sets by their position in the table.
+	/// </summary>
+	internal class JNSAZ : IComparer
+	{
+		public int Compare(object x, object y)
+		{
+			return ((GridEXColumnSet)x).Position.CompareTo(((GridEXColumnSet)y).Position);
+		}
+	}
+}
