@@ -76,6 +76,14 @@ namespace Janus.Web.GridEX
     internal bool ValidWith;
     private int index = -1;    		
     /// <summary>
+    /// Set by the collection while it replaces its sets: a set still marked afterwards was left out and is cleared.
+    /// </summary>
+    internal bool markedForRemoval;
+    /// <summary>
+    /// Set on a set the collection creates while it reads a layout.
+    /// </summary>
+    internal bool loadingLayout;
+    /// <summary>
     /// Requested total width in pixels; -1 means `Width` is just the sum of the sub-column widths.
     /// </summary>
     private int width = -1;

@@ -108,7 +108,7 @@ namespace Janus.Web.GridEX
             for (int i = 0; i < Count; i++)
             {
                 set = this[i];
-                set.UpdateKey(i);
+                set.SetIndex(i);
             }
             if (_items != null)
             {
@@ -210,7 +210,7 @@ namespace Janus.Web.GridEX
             }
             InnerList.Add(columnSet);
             ((IGridEXColumnSetDesigner) columnSet).ColumnSets = this;
-            columnSet.UpdateKey(Count - 1);
+            columnSet.SetIndex(Count - 1);
             columnSet.Position = Count - 1;
             if (tracking)
             {
@@ -296,7 +296,7 @@ namespace Janus.Web.GridEX
                 InnerList.Add(set2);
                 set2.markedForRemoval = false;
                 ((IGridEXColumnSetDesigner) set2).ColumnSets = this;
-                set2.UpdateKey(Count - 1);
+                set2.SetIndex(Count - 1);
                 set2.SetPosition(Count - 1);
             }
             foreach (GridEXColumnSet set3 in array)
@@ -474,7 +474,7 @@ namespace Janus.Web.GridEX
                     columnSet.loadingLayout = true;
                     InnerList.Add(columnSet);
                     ((IGridEXColumnSetDesigner) columnSet).ColumnSets = this;
-                    columnSet.UpdateKey(num2);
+                    columnSet.SetIndex(num2);
                     columnSet.SetPosition(num2);
                     num2++;
                 }
