@@ -135,10 +135,10 @@ namespace Janus.Web.GridEX
 			FormatString = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.FormatString, typeof(string), string.Empty );
 			GroupEmptyString = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.GroupEmptyString, typeof(string), JanusWebCommon.Empty );
 			HasValueList = (bool)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HasValueList, typeof(bool), false );
-			HeaderAlignment = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HeaderAlignment, typeof(string), Janus.Web.GridEX.AlignmentBuilder.GetCssAlignment(Janus.Web.GridEX.HeaderAlignment.Left) );
+			HeaderAlignment = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HeaderAlignment, typeof(string), JanusText.JNSB_ );
 			
 			HeaderImage = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HeaderImage, typeof(string), string.Empty );
-			HeaderImageAlignment = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HeaderImageAlignment, typeof(string), Janus.Web.GridEX.AlignmentBuilder.GetCssAlignment(Janus.Web.GridEX.HeaderAlignment.Left) );
+			HeaderImageAlignment = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HeaderImageAlignment, typeof(string), JanusText.JNSB_ );
 			HeaderToolTip = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.HeaderToolTip, typeof(string), string.Empty );
 			Image = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.Image, typeof(string), string.Empty );
 			ImageDataMember = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.ImageDataMember, typeof(string), String.Empty );
