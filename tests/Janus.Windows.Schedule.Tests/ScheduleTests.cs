@@ -121,6 +121,26 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TheWeekViewShowsMondayToSundayWithTheWeekendSharingACell()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Date = Day.AddDays(2);
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
+			Dictionary<DateTime, Rectangle> cells = new Dictionary<DateTime, Rectangle>();
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+				cells[(DateTime)day.GetType().GetProperty("Date").GetValue(day, null)] = (Rectangle)day.GetType().GetField("Bounds").GetValue(day);
+			// Monday 11 to Sunday 17: three days a column, Saturday above Sunday in the last cell.
+			Assert.Equal(7, cells.Count);
+			Assert.True(cells.ContainsKey(Day) && cells.ContainsKey(Day.AddDays(6)));
+			Assert.Equal(cells[Day].Left, cells[Day.AddDays(2)].Left);
+			Assert.True(cells[Day.AddDays(3)].Left > cells[Day].Left);
+			Assert.Equal(cells[Day.AddDays(5)].Left, cells[Day.AddDays(6)].Left);
+			Assert.Equal(cells[Day.AddDays(5)].Bottom, cells[Day.AddDays(6)].Top);
+		}
+
+		[Fact]
 		public void AnAppointmentIsPlacedInTheCellOfItsDayInTheMonthView()
 		{
 			Schedule schedule = CreateShown();
@@ -271,6 +291,62 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void ABoundRowsRecurrenceInfoShowsItsOccurrences()
+		{
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			Schedule schedule = CreateShown();
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Recurrence", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Daily", pattern.ToString());
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.RecurrenceInfoMember = "Recurrence";
+			schedule.DataSource = table;
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(1).AddHours(9), Day.AddDays(2).AddHours(9) }, DrawnStarts(schedule, "Daily").ToArray());
+		}
+
+		[Fact]
+		public void ARemovedOccurrenceIsDeletedFromItsPatternOnly()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			List<ScheduleAppointment> asked = new List<ScheduleAppointment>();
+			schedule.RemovingRecurrentAppointment += delegate(object sender, RemovingRecurrentAppointmentEventArgs e) { asked.Add(e.RecurrentAppointment); };
+			schedule.View = ScheduleView.WeekView;
+			schedule.Appointments.Remove(schedule.GetAppointmentsFromDate(Day.AddDays(1))[0]);
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { master }, asked.ToArray());
+			Assert.True(pattern.Exceptions[0].Deleted);
+			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(2).AddHours(9) }, DrawnStarts(schedule, "Daily").ToArray());
+			Assert.Equal(1, schedule.Appointments.Count);
+		}
+
+		[Fact]
 		public void EachOwnersAppointmentsArePlacedInTheOwnersOwnColumn()
 		{
 			Schedule schedule = CreateShown();
@@ -304,18 +380,7 @@ namespace Janus.Windows.Schedule.Tests
 		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
-			System.Data.DataTable table = new System.Data.DataTable();
-			table.Columns.Add("Start", typeof(DateTime));
-			table.Columns.Add("End", typeof(DateTime));
-			table.Columns.Add("Subject", typeof(string));
-			table.Columns.Add("Kind", typeof(string));
-			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
-			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
-			schedule.StartTimeMember = "Start";
-			schedule.EndTimeMember = "End";
-			schedule.TextMember = "Subject";
-			schedule.DataSource = table;
-			schedule.RetrieveFields();
+			BindReviewAndDentist(schedule);
 			// A format condition colours the rows that meet it.
 			ScheduleFormatCondition home = new ScheduleFormatCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
 			home.FormatStyle.BackColor = Color.Red;
@@ -349,6 +414,23 @@ namespace Janus.Windows.Schedule.Tests
 				return (Color)type.GetField("BackColor", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(drawer);
 			}
 			return Color.Empty;
+		}
+
+		// Binds the schedule to two rows with a Kind field: a work review at 9:00 and a dentist at 11:00.
+		private static void BindReviewAndDentist(Schedule schedule)
+		{
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Subject", typeof(string));
+			table.Columns.Add("Kind", typeof(string));
+			table.Rows.Add(Day.AddHours(9), Day.AddHours(10), "Review", "work");
+			table.Rows.Add(Day.AddHours(11), Day.AddHours(12), "Dentist", "home");
+			schedule.StartTimeMember = "Start";
+			schedule.EndTimeMember = "End";
+			schedule.TextMember = "Subject";
+			schedule.DataSource = table;
+			schedule.RetrieveFields();
 		}
 
 		private static string[] DrawnTexts(Schedule schedule)
@@ -435,10 +517,7 @@ namespace Janus.Windows.Schedule.Tests
 		private static void XClick(Form form, string controlName)
 		{
 			Control control = (Control)form.GetType().GetField(controlName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
-			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
-			info.UseShellExecute = false;
-			System.Diagnostics.Process.Start(info).Dispose();
+			XClick(control, new Point(control.Width / 2, control.Height / 2));
 		}
 
 		// The property grid's context for a value edited on an hour range.
@@ -515,6 +594,151 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(ScheduleView.WeekView, other.View);
 			Assert.Equal("Anne", other.Owners[0].Text);
 			Assert.Equal(TimeSpan.FromHours(7), other.WorkStartTime);
+		}
+
+		[Fact]
+		public void ThePrintDocumentDrawsTheDayWeekAndMonthPagesWithTheirAppointments()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment meeting = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			foreach (ScheduleView view in new[] { ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
+			{
+				schedule.View = view;
+				Bitmap empty = PrintedPage(schedule);
+				schedule.Appointments.Add(meeting);
+				Bitmap page = PrintedPage(schedule);
+				schedule.Appointments.Remove(meeting);
+				// Below the page header the page differs where the appointment is printed.
+				int changed = 0;
+				for (int y = 175; y < 1050; y++)
+				{
+					for (int x = 50; x < 800; x++)
+					{
+						if (page.GetPixel(x, y) != empty.GetPixel(x, y))
+							changed++;
+					}
+				}
+				Assert.True(changed > 100, view + ": " + changed);
+			}
+		}
+
+		// The first page a print preview shows, drawn by the document's own page handler (no printer here).
+		private static Bitmap PrintedPage(Schedule schedule)
+		{
+			schedule.Refresh();
+			Pump();
+			SchedulePrintDocument document = new SchedulePrintDocument();
+			document.Schedule = schedule;
+			Bitmap page = new Bitmap(850, 1100);
+			using (Graphics g = Graphics.FromImage(page))
+			{
+				g.Clear(Color.White);
+				typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnBeginPrint", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(document, new object[] { new System.Drawing.Printing.PrintEventArgs() });
+				System.Drawing.Printing.PrintPageEventArgs e = new System.Drawing.Printing.PrintPageEventArgs(g, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), new System.Drawing.Printing.PageSettings());
+				typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(document, new object[] { e });
+				Assert.False(e.HasMorePages);
+			}
+			return page;
+		}
+
+		[Fact]
+		public void TheDesignerDialogShowsTheSchedulesPropertiesAndAddsALayoutOnItsLayoutPage()
+		{
+			Schedule schedule = CreateShown();
+			// The dialog the designer's Edit verb opens (Mono's control designer cannot be initialized
+			// outside a design host).
+			Type dialogType = typeof(Schedule).Assembly.GetType("Janus.Windows.Schedule.Design.JNSN");
+			Form dialog = (Form)Activator.CreateInstance(dialogType, true);
+			object shown = null;
+			int step = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				if (!dialog.Visible)
+					return;
+				TabControl tabs = FindControl<TabControl>(dialog);
+				if (step == 0)
+				{
+					PropertyGrid grid = FindControl<PropertyGrid>(dialog);
+					shown = grid != null ? grid.SelectedObject : "";
+					// The user opens the layout tab, makes a new layout and closes with OK, with real clicks.
+					Rectangle tab = tabs.GetTabRect(1);
+					XClick(tabs, new Point(tab.Left + tab.Width / 2, tab.Top + tab.Height / 2));
+				}
+				else if (step == 1)
+				{
+					Button add = FindButton(tabs.SelectedTab, "New layout");
+					XClick(add, new Point(add.Width / 2, add.Height / 2));
+				}
+				else if (step == 2)
+				{
+					XClick(dialog, "Button2");
+				}
+				else if (step > 6)
+				{
+					dialog.Close();
+				}
+				step++;
+			};
+			timer.Start();
+			try
+			{
+				dialogType.GetMethod("EditSchedule", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { schedule });
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			Assert.Same(schedule, shown);
+			Assert.Equal(1, schedule.Layouts.Count);
+			Assert.Equal("Layout1", schedule.Layouts[0].Key);
+		}
+
+		private static Button FindButton(Control parent, string text)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				Button found = child is Button && child.Text == text ? (Button)child : FindButton(child, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		// A click through the X server at a point of a control.
+		private static void XClick(Control control, Point point)
+		{
+			Point p = control.PointToScreen(point);
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
+			info.UseShellExecute = false;
+			System.Diagnostics.Process.Start(info).Dispose();
+		}
+
+		private static T FindControl<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				T found = child as T ?? FindControl<T>(child);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void AStoredFilterAppliedToTheScheduleFiltersItsBoundRows()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			ScheduleStoredFilter home = new ScheduleStoredFilter();
+			home.Key = "home";
+			home.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			schedule.StoredFilters.Add(home);
+			schedule.FilterCondition = schedule.StoredFilters[0];
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist" }, DrawnTexts(schedule));
 		}
 
 		// The start times of the appointments with this text that the view lays out, in order.

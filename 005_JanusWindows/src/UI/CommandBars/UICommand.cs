@@ -2735,7 +2735,7 @@ namespace Janus.Windows.UI.CommandBars
                     UIPopupSettings newStyles = BaseCommand.PopupSettings;
 
                     if (_popupSettings != null)
-                        newStyles = newStyles.Merge(this.PopupSettings, this.StateStyles);
+                        newStyles = newStyles.Combine(this.PopupSettings, this.StateStyles);
 
                     return newStyles;
                 }
@@ -4472,7 +4472,7 @@ namespace Janus.Windows.UI.CommandBars
                     else if (this.CommandType == CommandType.Separator || key == "UICommandSeparator")
                     {
                         _key = key;
-                        this.BindTo(cmdManager.Separator);
+                        this.BindTo(cmdManager.GetSeparatorCommand());
                     }
                     else
                         _key = key;

@@ -89,7 +89,7 @@ namespace Janus.Windows.UI.CommandBars
                         // can then be merged over the deserialized command.
                         p.DeserializeObject(command);
                         if (CommandManager != null)
-                            command.LoadWithReader(commandValue, CommandManager);
+                            command.Deserialize(commandValue, CommandManager);
                         i++;
                         commandValue = cmdReader["Command" + i];
                         commands.Add(command);                        
@@ -119,7 +119,7 @@ namespace Janus.Windows.UI.CommandBars
             _popupSettings = (UIPopupSettings) JanusLayoutReader.GetPropertyValue(reader, "PopupSettings",
                 typeof(UIPopupSettings), null);
             if (_popupSettings != null)
-                _popupSettings.Owner = this;
+                _popupSettings._settings = this;
             _visualStyle = (VisualStyle) JanusLayoutReader.GetPropertyValue(reader, "_visualStyle",
                 typeof (VisualStyle), VisualStyle.Default);
             _useThemes = (InheritableBoolean) JanusLayoutReader.GetPropertyValue(reader, "_useThemes",
@@ -444,7 +444,7 @@ namespace Janus.Windows.UI.CommandBars
                 else if (cmd.CommandType == CommandType.Separator)
                 {
                     if (CommandManager != null)
-                        cmd.SetCommonCommand(CommandManager.SeparatorCommand);
+                        cmd.BindTo(CommandManager.GetSeparatorCommand());
                 }
                 else if (cmd.Key.Length > 0 && CommandManager != null)
                 {
@@ -454,7 +454,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         UICommand other =  CommandManager.Commands[cmd.Key];
                         if (other != null)
-                            cmd.SetCommonCommand(other);
+                            cmd.BindTo(other);
                     }
                     catch
                     {
@@ -1056,7 +1056,7 @@ namespace Janus.Windows.UI.CommandBars
             if (this.commandManager != null)
             {
                 settings = this.CommandManager.GetDefaultPopupSettings(this.GetRealStyle());
-                settings = settings.AddSettings(this.PopupSettings, null);
+                settings = settings.Combine(this.PopupSettings, null);
             }
             else
             {
@@ -1068,7 +1068,7 @@ namespace Janus.Windows.UI.CommandBars
                 settings.ImageAreaFormatStyle.BackColorGradient = helper.PopupMarginTo;
                 settings.InfrequentItemsFormatStyle.BackColor = helper.PopupInfrequentColorFrom;
                 settings.InfrequentItemsFormatStyle.BackColorGradient = helper.PopupInfrequentColorTo;
-                settings = settings.AddSettings(this.PopupSettings, this.GetUIStateStyles(helper));
+                settings = settings.Combine(this.PopupSettings, this.GetUIStateStyles(helper));
                 if (GetRealStyle() == VisualStyle.Standard)
                 {
                     settings.StateStyles.HotFormatStyle.BackColor = SystemColors.Highlight;
@@ -1149,7 +1149,7 @@ namespace Janus.Windows.UI.CommandBars
                 CodeAccessPermission.RevertAssert();
             }
             
-            parent.Show(pos);
+            parent.b(pos);
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;
         }

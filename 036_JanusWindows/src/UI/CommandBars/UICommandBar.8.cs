@@ -554,7 +554,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					yi = true;
 					yf = true;
-					this.ShowElementPopup(GetSelectedElement(), true);
+					this.ShowInternalPopup(GetSelectedElement(), true);
 					return;
 				}
 				if (aak.Command.Control is Janus.Windows.EditControls.UIComboBase)
@@ -672,7 +672,7 @@ namespace Janus.Windows.UI.CommandBars
 									if (GetSelectedElement() != null)
                                     {
                                         yf = true;
-										this.ShowElementPopup(GetSelectedElement(), true);
+										this.ShowInternalPopup(GetSelectedElement(), true);
                                         yh = Cursor.Position;
 										return true;
 									}
@@ -991,7 +991,7 @@ namespace Janus.Windows.UI.CommandBars
 
 			if(element != null)
 			{
-				ShowElementPopup(element, false);
+				ShowInternalPopup(element, false);
 				return;
 			}
 			
@@ -1012,7 +1012,7 @@ namespace Janus.Windows.UI.CommandBars
 				menu.Horizontal = zj;
 				SetActiveMenu(menu);
 				
-				GetActiveMenu().ShowPopup(command, PointToScreen(element.Bounds.Location));
+				GetActiveMenu().a(command, PointToScreen(element.Bounds.Location));
 			}
 		}
 
@@ -1262,7 +1262,7 @@ namespace Janus.Windows.UI.CommandBars
 				menu.UseScreenCoordinates = true;
 				menu.Horizontal = zj;
 	            SetActiveMenu(menu);
-	            menu.ShowPopup(location);
+	            menu.b(location);
             }
 		}
 
@@ -1367,7 +1367,7 @@ namespace Janus.Windows.UI.CommandBars
 						}
 
 						if (element != activeElement)
-							this.ShowElementPopup(element, false);
+							this.ShowInternalPopup(element, false);
 					}
 				}
 			}
