@@ -104,7 +104,7 @@ namespace Janus.Web.GridEX
 			// skip the lookup.
 			if (_Row == null && _position != GridEX.emptyCurrentRow)
 			{
-				_Row = GridEX.DataRowCollection.GetRowAtPosition(_position);
+				_Row = GridEX.GetRow(_position);
 			}
 			return _Row;
 		}
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 			// Example: a saved Position of 3, with _position still at the empty marker, fetches
 			// row 3 from the grid. A saved null yields the marker, so no lookup happens.
 			if (rowIndex != this._position)
-				_Row = GridEX.DataRowCollection.GetRowAtPosition(rowIndex);
+				_Row = GridEX.GetRow(rowIndex);
 		}
 
 		object IStateManager.SaveViewState()
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX
 			{
 				return null;
 			}
-			ViewStateHelper.Prepare(_stateBag);			
+			JNSAW.DiscardUnusedState(_stateBag);			
 			return ((IStateManager)this._stateBag).SaveViewState();
 		}
 

@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 		{
 		}
 
-		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder) : base(column, GridEXConverter.ConvertOrder(sortOrder))
+		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder) : base(column, Janus.Web.GridEX.Data.JNSV.ConvertIn(sortOrder))
 		{
 			if(base.BaseField != null)
 				ViewState["_oColumnIndex"] = ((JanusCollectionElement)base.BaseField).Index;
@@ -81,13 +81,13 @@ namespace Janus.Web.GridEX
 		[Description("Gets a value that represents the order in which values will be sorted.")]
 		public SortOrder SortOrder
 		{
-			get { return GridEXConverter.ConvertOrder(base.BaseSortOrder); }
+			get { return Janus.Web.GridEX.Data.JNSV.ConvertOut(base.BaseSortOrder); }
 			set
 			{
 				if(value == SortOrder.Unsorted)
 					throw new System.InvalidOperationException();
 
-				base.BaseSortOrder = GridEXConverter.ConvertOrder(value);
+				base.BaseSortOrder = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
 
 				if(SortOrder == SortOrder.Descending)
 					ViewState["_oSortOrder"] = SortOrder;

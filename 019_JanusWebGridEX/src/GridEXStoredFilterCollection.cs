@@ -135,7 +135,7 @@ namespace Janus.Web.GridEX
             int i = 0;
             foreach (GridEXStoredFilter sf in this)
             {
-                writer.AddValue(Constants.GridEXStoredFilter + i, sf);
+                writer.AddValue(JanusLayoutWriter.DefaultPropertyName + i, sf);
                 i++;
             }
         }
@@ -148,7 +148,7 @@ namespace Janus.Web.GridEX
             PropertyValue itemValueWrapper = null;
             do
             {
-                itemValueWrapper = info[Constants.GridEXStoredFilter + i];
+                itemValueWrapper = info[JanusLayoutWriter.DefaultPropertyName + i];
                 if (itemValueWrapper != null)
                 {
                     GridEXStoredFilter sf = new GridEXStoredFilter();
