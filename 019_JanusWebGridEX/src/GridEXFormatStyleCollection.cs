@@ -1,6 +1,6 @@
 /*
  * Keeps an ordered set of GridEXFormatStyle objects for one grid and enforces that each style sits
- * in only one collection by setting and clearing the style's _formatStyles back-reference in the
+ * in only one collection by setting and clearing the style's owner (_owner) in the
  * CollectionBase insert, remove and clear hooks. Styles can be found by key or position, written
  * to and read from a layout as consecutive "FormatStyle{i}" entries, and round-tripped through
  * view state. Once TrackViewState has run, any insert, remove or clear sets _marked. While _marked
@@ -148,7 +148,7 @@ namespace Janus.Web.GridEX
 
         internal void InternalAdd(GridEXFormatStyle style)
         {
-            // Writes to InnerList directly, so no ownership check runs, _formatStyles is not set
+            // Writes to InnerList directly, so no ownership check runs, the owner is not set
             // and _marked is not touched.
             this.InnerList.Add(style);
         }
@@ -234,7 +234,7 @@ namespace Janus.Web.GridEX
                     // Adds through InnerList and sets the owner by hand, so the insert hooks do
                     // not run and loading a layout does not set _marked.
                     this.InnerList.Add(styleint);
-                    styleint._formatStyles = this;
+                    styleint._owner = this;
                     gridex.DeserializeObject(styleint);
                     i++;
                 }
@@ -370,7 +370,7 @@ namespace Janus.Web.GridEX
             }
             // Rejects a style that already belongs to any collection, including this one, so it
             // must be removed from its old list before it is added here.
-            if (((GridEXFormatStyle)value)._formatStyles != null)
+            if (((GridEXFormatStyle)value).IsOwnedByCollection())
             {
                 throw new System.InvalidOperationException();
             }
@@ -383,7 +383,7 @@ namespace Janus.Web.GridEX
         /// <param name="value">The new value of the element at index.</param>
         protected override void OnInsertComplete(int index, object value)
         {
-            ((GridEXFormatStyle)value)._formatStyles = this;
+            ((GridEXFormatStyle)value)._owner = this;
             if (_tracking)
             {
                 _marked = true;
@@ -397,7 +397,7 @@ namespace Janus.Web.GridEX
         /// <param name="value">The value of the element to remove from index.</param>
         protected override void OnRemoveComplete(int index, object value)
         {
-            ((GridEXFormatStyle)value)._formatStyles = null;
+            ((GridEXFormatStyle)value)._owner = null;
             if (_tracking)
             {
                 _marked = true;
@@ -415,7 +415,7 @@ namespace Janus.Web.GridEX
 
             foreach (GridEXFormatStyle style in this)
             {
-                style._formatStyles = null;
+                style._owner = null;
             }
         }
 
