@@ -190,6 +190,12 @@ namespace Janus.Web.GridEX
 			}
         }
 
+        // Marks all recorded values dirty, so the next SaveViewState writes them even if they were set before
+        // tracking began.
+        internal void SetDirty() {
+            JNSAW.a(this.ViewState);
+        }
+
         private StateBag ViewState {
             get {
                 if (this.stateBag == null) {

@@ -950,6 +950,13 @@ namespace Janus.Web.GridEX
 				}
 			}
 		}
+		// Marks all values the table records dirty, so the next SaveViewState writes them even if they were set
+		// before tracking began.
+		internal void SetDirty()
+		{
+			JNSAW.a(GetStateBag());
+		}
+
 		private StateBag GetStateBag()
 		{
 			if (this.viewState == null)
