@@ -20,6 +20,9 @@ namespace Janus.Web.GridEX {
 		private StateBag viewState;
 		private bool isTrackingViewState;
 		internal bool isDirty;
+		// Set on a condition made at run time (not from the page's markup): its collection saves its whole state,
+		// since nothing re-creates it on the next request.
+		internal bool vv;
 		internal string value1Text;
 		internal string value2Text;
 		internal GridEXTable tableOverride;
@@ -102,7 +105,7 @@ namespace Janus.Web.GridEX {
 			GridEXFilterConditionCollection conditions = new GridEXFilterConditionCollection(this);
 			if (isTrackingViewState) {
 				if (isDirty) {
-					conditions.qo = true;
+					conditions.hasUndefinedObjects = true;
 				}
 				((IStateManager)conditions).TrackViewState();
 			}
@@ -820,7 +823,7 @@ namespace Janus.Web.GridEX {
 			LoadStateValues();
 			if (state[1] != null) {
 				isDirty = true;
-				Conditions.qo = true;
+				Conditions.hasUndefinedObjects = true;
 				Conditions.undefinedAssignedTable = tableOverride;
 				((IStateManager)Conditions).LoadViewState(state[1]);
 				Conditions.undefinedAssignedTable = null;
