@@ -123,45 +123,6 @@ namespace Janus.Web.GridEX
 			return agr;
 		}
 
-		/// <summary>
-		/// Get the rows in a complete group
-		/// </summary>
-		internal Janus.Data.JanusRow[] bbv(GridEXGroup group)
-		{
-			if (ags != null)
-			{
-				foreach (Pair cached in ags)
-				{
-					if (cached.First as GridEXGroup == group)
-						return cached.Second as Janus.Data.JanusRow[];
-				}
-			}
-			if (ags == null)
-				ags = new ArrayList();
-			if (y())
-			{
-				ArrayList attaux = new ArrayList();
-				foreach (Janus.Data.JanusRow r in azp())
-				{					
-					if (r is Janus.Data.JanusGroupRow && r.Group == group)
-					{
-						attaux.Add(r);
-					}
-				}
-				Pair p = new Pair();
-				p.First = group;
-				p.Second = attaux.ToArray(typeof(Janus.Data.JanusRow)) as Janus.Data.JanusRow[];
-				return p.Second as Janus.Data.JanusRow[];
-			}
-			else
-			{
-				Janus.Data.JanusRow[] array = group.Table.a(group);
-				Pair p = new Pair();
-				p.First = group;
-				p.Second = array;
-				return array;
-			}
-		}					
 
 		internal static GridEXTableCollection bbp(GridEXTable table)
 		{

@@ -626,37 +626,6 @@ namespace Janus.Web.GridEX
 				}
 			}
 		}
-		private void CreateInsertRowTemplate()
-		{
-			if (this.newRowPosition != null && this.insertRowTemplateData != null)
-			{
-				for (int i = 0; i < this.newRowPosition.Count; i++)
-				{
-					this.PerformingModeFlag = true;
-					GridEXRow insertRow = this.insertRowTemplateData.GetRowAt((int)this.newRowPosition[i]);
-					if (insertRow != null)
-					{
-						GridEXRowData rowData = this.insertRowTemplateData.Rows[this.newRowPosition[i]];
-						string newIDCell = null;
-						newIDCell = String.Format(Localization.Translate("kotfsuUfncmbufJotfsuSpxObnfp"), (int)this.newRowPosition[i]);
-						if (!String.Equals(insertRow.Cells.ID, newIDCell, StringComparison.InvariantCultureIgnoreCase))
-						{
-							insertRow.Cells.ClearChildViewStateMemberCollections();
-							insertRow.Cells.ID = newIDCell;
-						}
-						insertRow.BindInsertRow();
-						this.Controls.Add(insertRow.Cells);
-						if (this.RowStateMode != Janus.Web.GridEX.RowStateMode.Lite)
-						{
-							insertRow.RowStateHandle();
-						}
-						RowLoadEventArgs raiseEvent = new RowLoadEventArgs(insertRow);
-						this.OnLoadingRow(raiseEvent);
-					}
-					this.PerformingModeFlag = false;
-				}
-			}
-		}
 		protected override void CreateChildControls()
 		{
 			this.ChildControlsCreated = false;
