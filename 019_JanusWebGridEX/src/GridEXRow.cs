@@ -282,7 +282,7 @@ namespace Janus.Web.GridEX
 				{
 					if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
 					{
-						this.GroupImage = column.a(val, this);
+						this.GroupImage = column.GetImageUri(val, this);
 					}
 				}
 			}
