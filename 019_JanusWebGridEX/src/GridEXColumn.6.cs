@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
 				else
 				{
 					// From the control
-					string value = (string)this.a()[JanusGridEXPropertyKeys.CellTemplate];
+					string value = (string)this.LayoutProperties[LayoutsHelper.CellTemplate];
 					if (value != null && value.Length > 0)
 					{
 						i.AddValue("CellTemplate", value);
@@ -197,9 +197,9 @@ namespace Janus.Web.GridEX
 			{
 				i.AddValue("FilterRowButtonStyle", this.FilterRowButtonStyle);
 			}
-			if (this.a()["DefaultFilterRowComparison"] != null)
+			if (this.LayoutProperties["DefaultFilterRowComparison"] != null)
 			{
-				i.AddValue("DefaultFilterRowComparison", this.a()["DefaultFilterRowComparison"]);
+				i.AddValue("DefaultFilterRowComparison", this.LayoutProperties["DefaultFilterRowComparison"]);
 			}
 			if (this.FormatMode != Janus.Web.GridEX.FormatMode.UseIFormattable)
 			{

@@ -356,9 +356,9 @@ namespace Janus.Web.GridEX {
 					return row.Cells[column.Index].Text;
 				}
 				GridEXColumn cellColumn = row.Cells[column.Index].Column;
-				return cellColumn.a(row, false);
+				return cellColumn.GetValue(row, false);
 			}
-			object value = column.a(row, false);
+			object value = column.GetValue(row, false);
 			if (column.ColumnType == ColumnType.CheckBox && JNSBQ.a(value)) {
 				value = column.CheckBoxFalseValue;
 			}
