@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX
 
 		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
 		{
-			b(info);
+			LoadLayout(info);
 			Serialize(info);
 		}
 
