@@ -53,20 +53,20 @@ namespace Janus.Web.GridEX
             if (this.columnSets != null)
             {
                 this.columnSets.Clear();
-                if (this.columnSets.dv != null)
-                    this.columnSets.dv = null;
+                if (this.columnSets.table != null)
+                    this.columnSets.table = null;
             }
             this.columnSets = null;
             if (this.formatConditions != null)
             {
                 this.formatConditions.Clear();
-                if (this.formatConditions.mc != null)
-                    this.formatConditions.mc = null;
+                if (this.formatConditions._table != null)
+                    this.formatConditions._table = null;
             }
             this.formatConditions = null;
             if (this.groupCondition != null)
             {
-                this.groupCondition.art = null;
+                this.groupCondition.tableOverride = null;
             }
             this.groupCondition = null;
 
