@@ -450,5 +450,20 @@ namespace Janus.Web.GridEX
 				return this._gridDataBinder;
 			}
 		}
+	
+		/// <summary>
+		/// Whether a field holds a list of child rows (a list or list source other than a byte array), which
+		/// becomes a child table rather than a column.
+		/// </summary>
+		internal bool IsList(System.ComponentModel.PropertyDescriptor property)
+		{
+			return this.IsList(property.PropertyType);
+		}
+
+		internal bool IsList(System.Type type)
+		{
+			return (typeof(System.Collections.IList).IsAssignableFrom(type) || typeof(System.ComponentModel.IListSource).IsAssignableFrom(type))
+				&& type != typeof(byte[]);
+		}
 	}
 }

@@ -329,5 +329,101 @@ namespace Janus.Web.GridEX
 
             return style;
         }
+
+        private void AddColumns(PropertyDescriptorCollection properties)
+        {
+            foreach (PropertyDescriptor property in properties)
+            {
+                if ((GridEX.IsList(property) || GridEX.IsExcluded(property)) == false)
+                {
+                    GridEXColumn column = new GridEXColumn(property.Name, property.Name, this);
+                    column.SetDataTypeName(property.PropertyType.FullName);
+                    Columns.Add(column);
+                }
+            }
+        }
+
+        private void AddColumns(IDataSourceFieldSchema[] fields)
+        {
+            foreach (IDataSourceFieldSchema field in fields)
+            {
+                Type dataType = field.DataType;
+
+                if (GridEX.IsExcluded(dataType) || GridEX.IsUnsupportedType(dataType) || GridEX.IsList(dataType))
+                    continue;
+
+                GridEXColumn column = new GridEXColumn(field.Name, field.Name, this);
+                column.SetDataTypeName(dataType.FullName);
+                Columns.Add(column);
+            }
+        }
+
+        private void AddColumns(DataTable schemaTable)
+        {
+            foreach (DataRow row in schemaTable.Rows)
+            {
+                Type dataType = (Type)row["DataType"];
+
+                if (GridEX.IsExcluded(dataType) || GridEX.IsUnsupportedType(dataType))
+                    continue;
+
+                GridEXColumn column = new GridEXColumn((string)row["ColumnName"], (string)row["ColumnName"], this);
+                column.SetDataTypeName(dataType.FullName);
+                Columns.Add(column);
+            }
+        }
+
+        private void AddChildTables(object dataSource, PropertyDescriptorCollection tableProperties)// throws Exception
+        {
+            try
+            {
+                if (dataSource is ITypedList)
+                {
+                    if (tableProperties == null)
+                        tableProperties = ((ITypedList)dataSource).GetItemProperties(new PropertyDescriptor[] { });
+                }
+                else
+                {
+                    if (tableProperties == null)
+                        tableProperties = TypeDescriptor.GetProperties(dataSource);
+                }
+
+                foreach (PropertyDescriptor property in tableProperties)
+                {
+                    if (GridEX.IsList(property) == false || GridEX.IsExcluded(property))
+                        continue;
+
+                    string caption = string.Empty;
+                    PropertyDescriptorCollection columnProperties;
+
+                    if (dataSource is ITypedList)
+                    {
+                        ITypedList list = (ITypedList)dataSource;
+                        columnProperties = list.GetItemProperties(new PropertyDescriptor[] { property });
+                        caption = ((ITypedList)dataSource).GetListName(new PropertyDescriptor[] { property });
+                    }
+                    else
+                    {
+                        columnProperties = TypeDescriptor.GetProperties(property.GetValue(dataSource));
+                    }
+
+                    GridEXTable table = new GridEXTable();
+                    table.Caption = caption;
+                    table.DataMember = table.Key = property.Name;
+                    if (this.trackingViewState)
+                        ((IStateManager)table).TrackViewState();
+                    table.GetDesignerSettings().Visible = false;
+
+                    ChildTables.Add(table);
+
+                    table.AddColumns(columnProperties);
+                    table.AddChildTables(dataSource, columnProperties);
+                }
+            }
+            catch (Exception e)
+            {
+                throw e;
+            }
+        }
 }
 }

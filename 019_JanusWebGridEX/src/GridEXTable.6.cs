@@ -235,7 +235,7 @@ namespace Janus.Web.GridEX
             CellLayoutMode = CellLayoutMode.UseColumns;
             PreviewRowTemplate.Controls.Clear();
             IDataSourceFieldSchema[] list = schema.GetFields();
-            this.a(list);
+            this.AddColumns(list);
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         void IGridEXTableDesigner.RetrieveStructure(bool retrieveChildTables)
@@ -259,12 +259,12 @@ namespace Janus.Web.GridEX
                 {
                     Key = DataMember;
                 }
-                this.a(((ITypedList)dataSource).GetItemProperties(null));
+                this.AddColumns(((ITypedList)dataSource).GetItemProperties(null));
                 if (GridEX.Hierarchical)
                 {
                     if (retrieveChildTables)
                     {
-                        this.a(dataSource, null);
+                        this.AddChildTables(dataSource, null);
                     }
                 }
             }
@@ -272,7 +272,7 @@ namespace Janus.Web.GridEX
             {
                 IDataReader dataReader = (IDataReader)dataSource;
                 DataTable schemaTable = dataReader.GetSchemaTable();
-                a(schemaTable);
+                AddColumns(schemaTable);
                 if (GridEX.Hierarchical)
                 {
                     if (retrieveChildTables)
@@ -280,7 +280,7 @@ namespace Janus.Web.GridEX
                         IEnumerator enumerator = ((IEnumerable)dataSource).GetEnumerator();
                         if (enumerator.MoveNext())
                         {
-                            this.a(enumerator.Current, null);
+                            this.AddChildTables(enumerator.Current, null);
                         }
                     }
                 }
@@ -290,12 +290,12 @@ namespace Janus.Web.GridEX
                 IEnumerator enumerator2 = ((IEnumerable)dataSource).GetEnumerator();
                 if (enumerator2.MoveNext())
                 {
-                    this.a(TypeDescriptor.GetProperties(enumerator2.Current));
+                    this.AddColumns(TypeDescriptor.GetProperties(enumerator2.Current));
                     if (GridEX.Hierarchical)
                     {
                         if (retrieveChildTables)
                         {
-                            this.a(enumerator2.Current, null);
+                            this.AddChildTables(enumerator2.Current, null);
                         }
                     }
                 }
