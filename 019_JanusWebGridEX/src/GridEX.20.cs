@@ -548,7 +548,7 @@ namespace Janus.Web.GridEX {
             OnColumnHeaderClick(new ColumnActionEventArgs(column));
             azx();
             if (AutomaticSort) {
-                table.a(column);
+                table.SortByColumn(column);
             }
         }
         #endregion ColumnHeaderClick

@@ -601,43 +601,6 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal void SortByColumn(GridEXColumn column)
-        {
-            if (column.Group != null)
-            {
-                ExpandSortForGroup(column.Group);
-            }
-            else if (SortKeys.Count == 0)
-            {
-                SortKeys.Add(new GridEXSortKey(column));
-                if (!column.groupByBoxWidth.IsEmpty)
-                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
-                this.GridEX.InvalidateSort();
-            }
-            else
-            {
-                GridEXSortKey key = SortKeys[column];
-
-                if (key != null)
-                {
-                    key.ToggleSortOrder();
-                    this.GridEX.InvalidateSort();
-                }
-                else
-                {
-                    key = new GridEXSortKey(column);
-                    SortKeys.Clear();
-                    SortKeys.Add(key);
-                }
-
-
-                if (!column.groupByBoxWidth.IsEmpty)
-                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
-            }
-
-            if (this.GridEX.HasSelectedRows() && !this.GridEX.KeepSelectionOnSort)
-                this.GridEX.clearSelection = true;
-        }
 
         private string GetChildTablesLayout()
         {

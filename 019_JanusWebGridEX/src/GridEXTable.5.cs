@@ -425,5 +425,43 @@ namespace Janus.Web.GridEX
                 throw e;
             }
         }
+
+        internal void SortByColumn(GridEXColumn column)
+        {
+            if (column.Group != null)
+            {
+                ExpandSortForGroup(column.Group);
+            }
+            else if (SortKeys.Count == 0)
+            {
+                SortKeys.Add(new GridEXSortKey(column));
+                if (!column.groupByBoxWidth.IsEmpty)
+                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
+                this.GridEX.azx();
+            }
+            else
+            {
+                GridEXSortKey key = SortKeys[column];
+
+                if (key != null)
+                {
+                    key.ToggleSortOrder();
+                    this.GridEX.azx();
+                }
+                else
+                {
+                    key = new GridEXSortKey(column);
+                    SortKeys.Clear();
+                    SortKeys.Add(key);
+                }
+
+
+                if (!column.groupByBoxWidth.IsEmpty)
+                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
+            }
+
+            if (this.GridEX.HasSelectedRows() && !this.GridEX.KeepSelectionOnSort)
+                this.GridEX.clearSelection = true;
+        }
 }
 }
