@@ -559,7 +559,7 @@ namespace Janus.Web.GridEX
 						lastRow = row;
 						if (((GridEXTable)row.Table).IsMainTable)
 						{
-							if (GridEXRow.bfr(row))
+							if (GridEXRow.IsRootRecord(row))
 							{
 								if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
 									firstRecord = row as JanusDataRow;
@@ -703,7 +703,7 @@ namespace Janus.Web.GridEX
 					}
 					if (parentCount == 0)
 					{
-						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
+						JanusRow[] groupRows = GridEXRow.GetGridChildRows(topGroups[index - 1] as JanusRow);
 						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
@@ -718,7 +718,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
+						JanusRow[] groupRows = GridEXRow.GetGridChildRows(topGroups[index - 1] as JanusRow);
 						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
