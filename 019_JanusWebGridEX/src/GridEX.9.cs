@@ -789,17 +789,17 @@ namespace Janus.Web.GridEX
             {
                 if (layout == null)
                 {
-                    this.SetDataSourceFromLayout(null, Localization.Translate(""), true);
+                    this.a(null, Localization.Translate(""), true);
                 }
                 else
                 {
-                    this.SetDataSourceFromLayout(layout.DataSource, layout.DataMember, true);
+                    this.a(layout.DataSource, layout.DataMember, true);
                 }
                 LoadFromStream(new Janus.Windows.Common.Layouts.JanusLayoutReader(), LayoutPersistenceMode.All);
             }
             else
             {
-                this.SetDataSourceFromLayout(this._layout.DataSource, this._layout.DataMember, true);
+                this.a(this._layout.DataSource, this._layout.DataMember, true);
                 Janus.Windows.Common.Layouts.JanusLayoutReader gridConfiguration = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
                 Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
                 if (gridStateProperty != null)
@@ -814,18 +814,19 @@ namespace Janus.Web.GridEX
             RefreshAfterLayoutLoad();
         }
 
-        // Binds the grid to the data source and member a layout names; with onlyGiven, a source or member that the
-        // layout leaves unset keeps the grid's own.
-        private void SetDataSourceFromLayout(object dataSource, string dataMember, bool onlyGiven)
+        // Binds the grid to a data source and member (the DataSource and DataMember setters and a loaded layout);
+        // with onlyGiven, a source or member left unset keeps the grid's own. The grid binds again when it renders.
+        private void a(object dataSource, string dataMember, bool onlyGiven)
         {
             if (dataSource != null || !onlyGiven)
             {
-                this.DataSource = dataSource;
+                this.adt = dataSource;
             }
             if (!string.IsNullOrEmpty(dataMember) || !onlyGiven)
             {
-                this.DataMember = dataMember;
+                this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = string.IsNullOrEmpty(dataMember) ? null : dataMember;
             }
+            this.OnDataPropertyChanged();
         }
 
         // A loaded layout changes the tables, columns, groups and sorts the rows are built from.
