@@ -604,13 +604,13 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                return ((this._currentRow != null) && ((this._currentRow.RowType != RowType.FilterRow) && this._currentRow.c()));
+                return ((this._currentRow != null) && ((this._currentRow.RowType != RowType.FilterRow) && this._currentRow.IsDirty));
             }
             set
             {
-                if ((this._currentRow != null) && (value != this._currentRow.c()))
+                if ((this._currentRow != null) && (value != this._currentRow.IsDirty))
                 {
-                    this._currentRow.b(value);
+                    this._currentRow.IsDirty = value;
                 }
             }
         }

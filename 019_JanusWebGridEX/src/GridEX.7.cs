@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX
 				foreach (JanusRow key in ahc.Items().Keys)
 				{
 					GridEXRow row = ahc[key];
-					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.c())
+					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.IsDirty)
 					{
 						row.BeginEdit();
 						bool canUpdate = bbb(row);
