@@ -415,7 +415,7 @@ namespace Janus.Web.GridEX
 
         internal void k(GridEXRow row)
         {
-            this.OnRowCheckedChanged(new RowCheckedChangedEventArgs(row, row.IsChecked ? CheckedChangeAction.CheckedChanged : CheckedChangeAction.RowSelectorClick));
+            this.OnRowCheckedChanged(new RowCheckedChangedEventArgs(row, row.IsChecked ? CheckedChangeAction.RowCheck : CheckedChangeAction.RowUncheck));
         }
 
         internal void x(string argument)
