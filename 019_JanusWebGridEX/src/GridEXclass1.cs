@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXTable gridEXTable = aeq.RootTable as GridEXTable;
 				if (!((IStateManager) gridEXTable).IsTrackingViewState || agv)
-					gridEXTable.ResetViewStateTracking();
+					gridEXTable.SetDirty();
 				((IStateManager) gridEXTable).TrackViewState();
 				agv = false;
 			}
@@ -129,9 +129,9 @@ namespace Janus.Web.GridEX
 				else
 				{
 					bool currentRowNotFound = true;
-					foreach (JanusRow r in GetLoadedDataRows())
+					foreach (JanusRow r in GetLoadedDataRows(this.RootTable))
 					{
-						if (r.Tag != null && (r.Tag as GridEXRuntimeRowData).Position == value)
+						if (r.Tag != null && Data.JNSBV.GetRowPosition(r) == value)
 						{
 							c(b(r));
 							currentRowNotFound = false;
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX
 				{
 					string imageUrl;
 					if (string.Compare(RecordAlignmentImage, "jsAlignment.gif", true) == 0)
-						imageUrl = GetResourceUrl(RecordAlignmentImage);
+						imageUrl = bbf(RecordAlignmentImage);
 					else
 						imageUrl = RecordAlignmentImage;
 
@@ -738,7 +738,7 @@ namespace Janus.Web.GridEX
 
 		internal GridEXRow[] GetGroupRows(GridEXTable table, GridEXGroup group)
 		{
-			ArrayList groupRows = aeq.GetRows(table as JanusTableBase, group as JanusGroupBase);
+			ArrayList groupRows = aeq.GetGroupRows(table as JanusTableBase, group as JanusGroupBase);
 			return ToGridEXRows(groupRows);
 		}
 		
