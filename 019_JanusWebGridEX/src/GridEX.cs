@@ -796,10 +796,10 @@ namespace Janus.Web.GridEX
 			this._groupByBoxStyle = null;
 			this._pageNavigatorSettings = null;
 			if (this.styles != null)
-				this.styles.DisposeStyles();
+				this.styles.Dispose();
 			this.styles = null;
 			if (this._styles != null)
-				this._styles.DisposeStyles();
+				this._styles.Dispose();
 			this._styles = null;
 			this._clientEvents = null;
 			this._lastLogicalRow = null;
