@@ -102,29 +102,6 @@ namespace Janus.Web.GridEX {
 		}
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
 		public int RecordCount { get { return this.aeq.RecordCount; } }
-		private int RenderedRowCount {
-			get {
-				int ah = 0;
-				GridEXRow[] ai = GetRowsInPage();
-				foreach (GridEXRow @as in ai) {
-					ah += @as.bgl(ai);
-				}
-				if (this.y() && this.NavigatorPageIndex > 1) {
-					if (this.FilterMode != FilterMode.None) {
-						ah++;
-					}
-					if (this.NewRowPosition == NewRowPosition.TopRow) {
-						foreach (GridEXTable by in this.Tables) {
-							if (by.g()) {
-								ah++;
-								break;
-							}
-						}
-					}
-				}
-				return ah;
-			}
-		}
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
 		public int RowCount { get { return this.aeq.RowManager.Count; } }
 		[Description("Gets or sets a value that specifies how rows are checked in a hierarchical grid.")]

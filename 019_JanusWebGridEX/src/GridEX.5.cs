@@ -118,19 +118,6 @@ namespace Janus.Web.GridEX
         }
       }
     }
-    /// <internalonly/>
-    internal GridEXRow CurrentFilterRow
-    {
-      get
-      {
-        JanusRow jr = this.aeq.FilterRow;
-        if (jr != null)
-          return this.b(jr);
-        else
-          return null;
-
-      }
-    }
     /// <summary>
     /// Gets a GridEXFormatStyle object to be used when rendering filter rows in a GridEX control.
     /// </summary>
@@ -609,15 +596,6 @@ namespace Janus.Web.GridEX
       get
       {
         return this is GridEXDropDown;
-      }
-    }
-    internal bool HasPendingUpdates
-    {
-      get
-      {
-        if (this.TracksPendingUpdates && this.PendingUpdateCount > 0)
-          return true;
-        return false;
       }
     }
     private bool IsRowUpdateBatch

@@ -164,5 +164,81 @@ namespace Janus.Web.GridEX
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// Gets a value indicating if the row contains visible child rows.
+		/// </summary>
+		internal bool HasVisibleChildren
+		{
+			get
+			{
+				// Answers false whenever GridEX.w() is false, before looking at any child.
+				// Children that are not loaded are not enumerated, so an unloaded row also answers
+				// false.
+				if (!this.GridEX.w())
+				{
+					return false;
+				}
+
+				if (this.logicalRow.ChildrenLoaded)
+				{
+					foreach (JanusRow child in this.logicalRow.GetChildRows())
+					{
+						if (child.Visible)
+						{
+							return true;
+						}
+					}
+				}
+
+				return false;
+			}
+		}
+
+		internal bool IsSelectionBar
+		{
+			get
+			{
+				// Computed once and cached. A top-level row is the selection bar when GridEX.azu()
+				// returns it or returns null. A nested row qualifies as the grid's afj row when
+				// GridEX.y() is false, or, when y() is true, as the last child row on the page of
+				// its parent for this table.
+				if (this.isSelectionBar == null)
+				{
+					if (this.ParentRow == null)
+					{
+						GridEXRow selectionbar = this.GridEX.azu();
+						if (selectionbar == null ||
+							this == selectionbar)
+						{
+							this.isSelectionBar = true;
+						}
+						else
+						{
+							this.isSelectionBar = false;
+						}
+					}
+					else
+					{
+						if (!this.GridEX.y() &&
+							this.GridEX.afj == this)
+						{
+							this.isSelectionBar = true;
+						}
+						else
+							if (this.GridEX.y())
+						{
+							this.isSelectionBar = this.ParentRow.GetLastChildRow(this.Table) == this;
+						}
+						else
+						{
+							this.isSelectionBar = false;
+						}
+					}
+				}
+
+				return (bool)this.isSelectionBar;
+			}
+		}
 	}
 }

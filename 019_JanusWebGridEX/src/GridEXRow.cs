@@ -790,35 +790,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		/// <summary>
-		/// Gets a value indicating if the row contains visible child rows.
-		/// </summary>
-		internal bool HasVisibleChildren
-		{
-			get
-			{
-				// Answers false whenever GridEX.w() is false, before looking at any child.
-				// Children that are not loaded are not enumerated, so an unloaded row also answers
-				// false.
-				if (!this.GridEX.w())
-				{
-					return false;
-				}
-
-				if (this.logicalRow.ChildrenLoaded)
-				{
-					foreach (JanusRow child in this.logicalRow.GetChildRows())
-					{
-						if (child.Visible)
-						{
-							return true;
-						}
-					}
-				}
-
-				return false;
-			}
-		}
 
 		/// <summary>
 		/// Gets or sets a value indicating if the row was updated.
@@ -1468,51 +1439,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal bool IsSelectionBar
-		{
-			get
-			{
-				// Computed once and cached. A top-level row is the selection bar when GridEX.azu()
-				// returns it or returns null. A nested row qualifies as the grid's afj row when
-				// GridEX.y() is false, or, when y() is true, as the last child row on the page of
-				// its parent for this table.
-				if (this.isSelectionBar == null)
-				{
-					if (this.ParentRow == null)
-					{
-						GridEXRow selectionbar = this.GridEX.azu();
-						if (selectionbar == null ||
-							this == selectionbar)
-						{
-							this.isSelectionBar = true;
-						}
-						else
-						{
-							this.isSelectionBar = false;
-						}
-					}
-					else
-					{
-						if (!this.GridEX.y() &&
-							this.GridEX.afj == this)
-						{
-							this.isSelectionBar = true;
-						}
-						else
-							if (this.GridEX.y())
-						{
-							this.isSelectionBar = this.ParentRow.GetLastChildRow(this.Table) == this;
-						}
-						else
-						{
-							this.isSelectionBar = false;
-						}
-					}
-				}
-
-				return (bool)this.isSelectionBar;
-			}
-		}
 
 		internal static bool IsRootRecord(JanusRow r)
 		{

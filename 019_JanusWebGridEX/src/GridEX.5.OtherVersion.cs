@@ -1,0 +1,39 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Web.UI;
+using System.Web.UI.Design;
+using System.Web.UI.WebControls;
+using Janus.Data;
+using Janus.Web.GridEX.Data;
+using Janus.Web.GridEX.Internal;
+
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX
+	{
+    /// <internalonly/>
+    internal GridEXRow CurrentFilterRow
+    {
+      get
+      {
+        JanusRow jr = this.aeq.FilterRow;
+        if (jr != null)
+          return this.b(jr);
+        else
+          return null;
+
+      }
+    }
+
+    internal bool HasPendingUpdates
+    {
+      get
+      {
+        if (this.TracksPendingUpdates && this.PendingUpdateCount > 0)
+          return true;
+        return false;
+      }
+    }
+	}
+}
