@@ -847,7 +847,7 @@ namespace Janus.Web.GridEX
 			#endregion
 		}
 
-		private static string EncodeScriptStringLiteral(string value)
+		internal static string EncodeScriptStringLiteral(string value)
 		{
 			if (string.IsNullOrEmpty(value)) return string.Empty;
 			StringBuilder encoded = new StringBuilder(value.Length);

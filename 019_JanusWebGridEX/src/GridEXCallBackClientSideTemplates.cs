@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 			StringBuilder stringBuilder = new StringBuilder();
 			if (this.callBackLoadingItems != null)
 			{
-                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 1, this.mw.bay(this.a(this.callBackLoadingItems)));
+                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 1, GridEX.EncodeScriptStringLiteral(this.a(this.callBackLoadingItems)));
 			}
 			if (this.callBackLoadingPage != null)
 			{
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX
 				{
 					stringBuilder.Append(",");
 				}
-                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 2, this.mw.bay(this.a(this.callBackLoadingPage)));
+                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 2, GridEX.EncodeScriptStringLiteral(this.a(this.callBackLoadingPage)));
 			}
 			if (this.callBackCustomLoading != null)
 			{
@@ -158,7 +158,7 @@ namespace Janus.Web.GridEX
 				{
 					stringBuilder.Append(",");
 				}
-                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 3, this.mw.bay(this.a(this.callBackCustomLoading)));
+                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 3, GridEX.EncodeScriptStringLiteral(this.a(this.callBackCustomLoading)));
 			}
 			if (this.callBackEditingItems != null)
 			{
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
 				{
 					stringBuilder.Append(",");
 				}
-                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 4, this.mw.bay(this.a(this.callBackEditingItems)));
+                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 4, GridEX.EncodeScriptStringLiteral(this.a(this.callBackEditingItems)));
 			}
 			if (this.callBackFilteringItems != null)
 			{
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
 				{
 					stringBuilder.Append(",");
 				}
-                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 5, this.mw.bay(this.a(this.callBackFilteringItems)));
+                stringBuilder.AppendFormat("{{id:{0},src:\"{1}\"}}", 5, GridEX.EncodeScriptStringLiteral(this.a(this.callBackFilteringItems)));
 			}
 			return stringBuilder.ToString();
 		}
