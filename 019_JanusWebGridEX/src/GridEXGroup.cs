@@ -667,7 +667,7 @@ namespace Janus.Web.GridEX
             int columnIndex = (int)JanusLayoutReader.GetPropertyValue(info, "UseColumn", typeof(int), -1);
             int tableIndex = (int) JanusLayoutReader.GetPropertyValue(info, "UseTable", typeof(int), -1);
             GridEXTable table;
-            // A table index points into the tables that GridEX.GetTables returns for the root of
+            // A table index points into the grid's tables (GridEX.Tables), those of the root of
             // the hierarchy. The loop climbs ParentTable links to reach that root. An index out of
             // range falls back to GetTable().
             if (tableIndex != -1)
@@ -675,7 +675,7 @@ namespace Janus.Web.GridEX
                 GridEXTable rootElement = this.GetTable();
                 while (rootElement.ParentTable != null)
                     rootElement = rootElement.ParentTable;
-                GridEXTableCollection tables = GridEX.GetTables(rootElement);
+                GridEXTableCollection tables = GridEX.Tables;
                 if (tableIndex >= 0 && tableIndex < tables.Count)
                     table = tables[tableIndex];
                 else
@@ -738,7 +738,7 @@ namespace Janus.Web.GridEX
 					while(root.ParentTable!=null)root=root.ParentTable;	
 					GridEXTable table=null;
 
-					GridEXTableCollection tables=GridEX.GetTables(root) ;
+					GridEXTableCollection tables=GridEX.Tables ;
 					if(tableIndex>=0 && tableIndex<tables.Count)
 						table=tables[tableIndex];
 					else 
