@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX {
         /// Clears the structure of the GridEX and resets the SourceColumn property of each GridEXColumn to String.Empty.
         /// </summary>
         public void ClearStructure() {
-            this.a((GridEXTable)null, true);
+            this.SetRootTable((GridEXTable)null, true);
         }
         #endregion
 
@@ -559,7 +559,7 @@ namespace Janus.Web.GridEX {
 
         internal GridEXFormatStyle bbo(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.GroupRowFormatStyle);
-            result.b(this.ControlStyle);
+            result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
                 result.MergeWith(table.GroupRowFormatStyle);
             }
@@ -568,7 +568,7 @@ namespace Janus.Web.GridEX {
 
         internal GridEXFormatStyle b(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.HeaderFormatStyle);
-            result.b(this.ControlStyle);
+            result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
                 result.MergeWith(table.HeaderFormatStyle);
             }
@@ -576,7 +576,7 @@ namespace Janus.Web.GridEX {
         }
         internal GridEXFormatStyle c(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.RowFormatStyle);
-            result.b(this.ControlStyle);
+            result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
                 result.MergeWith(table.RowFormatStyle);
             }
@@ -599,7 +599,7 @@ namespace Janus.Web.GridEX {
         }
         internal GridEXFormatStyle d(GridEXTable table) {
             GridEXFormatStyle result = new GridEXFormatStyle(this.TotalRowFormatStyle);
-            result.b(this.ControlStyle);
+            result.MergeControlStyle(this.ControlStyle);
             if((object)table != null) {
                 result.MergeWith(table.TotalRowFormatStyle);
             }
@@ -782,22 +782,22 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <param name="retrieveChildTables">Indicates whether all the child tables should be created for the root table.</param>
         public void RetrieveStructure(bool retrieveChildTables) {
-            this.a((GridEXTable)null);
+            this.SetRootTable((GridEXTable)null);
 
             Object dataSource = this.GetDataSourceData(DataMember);
             if(dataSource is IList) {
                 aeq.RootList = dataSource as IList;
                 aeq.CreateTableStructure(retrieveChildTables);
             } else if(dataSource is System.Web.UI.Design.IDataSourceViewSchema) {
-                this.a(new GridEXTable(this));
+                this.SetRootTable(new GridEXTable(this));
                 this.RootTable.a(dataSource as System.Web.UI.Design.IDataSourceViewSchema);
             } else {
-                this.a(new GridEXTable(this));
+                this.SetRootTable(new GridEXTable(this));
                 ((Janus.Web.GridEX.Design.IGridEXTableDesigner)this.RootTable).RetrieveStructure(retrieveChildTables);
             }
 
             if(this.RootTable != null) {
-                this.RootTable.b(this);
+                this.RootTable.SetGridEX(this);
                 this.a(true);
             }
             aeq.amk = true;
