@@ -87,7 +87,6 @@ namespace Janus.Web.GridEX
             return RenderDropDownContent(column);
         }
 
-        #region ColumnCommands
         private void ProcessPostedRowUpdates() {
             if (adx.Length > 0) {
                 XmlAttribute attribute = null;
@@ -203,7 +202,6 @@ namespace Janus.Web.GridEX
             this.b(node, sourceRow, sourceRow.Table);
         }
 
-        #region ColumnMoved
         private void ProcessColumnMoveCommand(string eventArgument) {
             if (eventArgument == null || eventArgument.Length == 0) {
                 return;

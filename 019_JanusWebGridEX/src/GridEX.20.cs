@@ -213,6 +213,7 @@ namespace Janus.Web.GridEX {
         }
         #endregion SortKeysChanged
 
+        #region ColumnCommands
 
 
         #endregion ColumnCommands
@@ -378,6 +379,7 @@ namespace Janus.Web.GridEX {
         }
         #endregion ColumnHeaderClick
 
+        #region ColumnMoved
 
         [Description("Occurs after a column has been moved by the user.")]
         public event ColumnActionEventHandler ColumnMoved {
