@@ -551,18 +551,18 @@ namespace Janus.Web.GridEX {
         internal void ApplyGroupChange(GridEXTable table, GridEXGroup group, GroupChangeAction action, int index, int columnPosition) {
             if (action == GroupChangeAction.Remove && columnPosition != -1) {
                 group.Column.Position = columnPosition;
-                if (!group.Column.Visible && group.Table.d() == InheritableBoolean.True) {
+                if (!group.Column.Visible && group.Table.GetInheritedHideColumnsWhenGrouped() == InheritableBoolean.True) {
                     group.Column.Visible = true;
                 }
             }
             if (action == GroupChangeAction.Add) {
-                table.Groups.a(index, group);
+                table.Groups.Insert(index, group);
             } else if (action == GroupChangeAction.Move) {
-                table.Groups.b(index, group);
+                table.Groups.InternalMoveGroupTo(index, group);
             } else if (action == GroupChangeAction.Remove) {
                 GridEXColumn column =     group.Column;
                 table.Groups.RemoveAt(index);
-                if (!column.Visible && column.Table.d() == InheritableBoolean.True) {
+                if (!column.Visible && column.Table.GetInheritedHideColumnsWhenGrouped() == InheritableBoolean.True) {
                     group.Column.Visible = true;
                 }
             }
