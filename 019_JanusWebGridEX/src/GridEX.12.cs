@@ -346,7 +346,7 @@ namespace Janus.Web.GridEX
 					{
 						rowCount = Rows.Length;
 					}
-					if (RootTable.HasTotalRow() && TotalRowPosition == TotalRowPosition.BottomFixed) rowCount++;
+					if (RootTable.IsTotalRowVisible() && TotalRowPosition == TotalRowPosition.BottomFixed) rowCount++;
 				}
 				else if (RootTable != null)
 				{
@@ -358,7 +358,7 @@ namespace Janus.Web.GridEX
 					{
 						rowCount = GetRowsInPage().Length;
 					}
-					if (RootTable.HasTotalRow() && TotalRowPosition == TotalRowPosition.BottomFixed) rowCount++;
+					if (RootTable.IsTotalRowVisible() && TotalRowPosition == TotalRowPosition.BottomFixed) rowCount++;
 				}
 			}
 
@@ -450,7 +450,7 @@ namespace Janus.Web.GridEX
 				//{40}
 				(!Hierarchical)?-1:(int)RowCheckStateBehavior,
 				//{41}
-				(RootTable.HasTotalRow() && TotalRowPosition == TotalRowPosition.BottomFixed)?1:0,
+				(RootTable.IsTotalRowVisible() && TotalRowPosition == TotalRowPosition.BottomFixed)?1:0,
 				//{42}
 				PageNavigatorSettings.CurrentPageIndex,
 				//{43}

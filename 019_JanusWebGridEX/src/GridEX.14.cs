@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX
 					AddFixedRow(GetNewRecord());
                 }
 				
-				if(TotalRowPosition == TotalRowPosition.BottomFixed && RootTable.HasTotalRow())
+				if(TotalRowPosition == TotalRowPosition.BottomFixed && RootTable.IsTotalRowVisible())
                 {
 					AddFixedRow(GetTotalRow());
                 }

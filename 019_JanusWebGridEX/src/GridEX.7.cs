@@ -709,7 +709,7 @@ namespace Janus.Web.GridEX
 						{
 							rangeEnd++;
 						}
-						if (RootTable.n())
+						if (RootTable.IsTotalRowVisible())
 						{
 							rangeEnd++;
 						}
@@ -724,7 +724,7 @@ namespace Janus.Web.GridEX
 						{
 							rangeEnd++;
 						}
-						if (RootTable.n())
+						if (RootTable.IsTotalRowVisible())
 						{
 							rangeEnd++;
 						}
