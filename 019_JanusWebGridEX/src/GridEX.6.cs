@@ -675,7 +675,7 @@ namespace Janus.Web.GridEX {
                     Janus.Data.JanusRow row = aeq.RowManager[i];
                     rowPosition = AddRows(rowPosition, res, row);
                 }
-                if(this.RootTable != null && (this.RootTable.n() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
+                if(this.RootTable != null && (this.RootTable.IsTotalRowVisible() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
                     Janus.Data.JanusRow totalRow = azk();
                     if(totalRow != null) {
                         if(!(totalRow.Tag is Janus.Web.GridEX.Data.JNSBV)) {
