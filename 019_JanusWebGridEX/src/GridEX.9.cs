@@ -382,7 +382,7 @@ namespace Janus.Web.GridEX
             else if (obj is GridEXCallBackClientSideTemplates)
 			{
 				_callBackClientTemplates = obj as GridEXCallBackClientSideTemplates;
-				_callBackClientTemplates.owner = this;
+				_callBackClientTemplates.mw = this;
 			}
 		}
         private void CreateCalendarCombos(bool isBinding)
