@@ -610,9 +610,9 @@ namespace Janus.Web.GridEX
                 }
                 else if (!ReferenceEquals(this.formatStyle4, value))
                 {
-                    if (value.HasBeenAssigned())
+                    if (value.y())
                     {
-                        if (GridEX == null || !ReferenceEquals(GridEX, value.GetGrid()))
+                        if (GridEX == null || !ReferenceEquals(GridEX, value.R()))
                         {
                             throw new InvalidOperationException();
                         }
@@ -630,7 +630,7 @@ namespace Janus.Web.GridEX
                         this.formatStyle4._owner = null;
                     }
                     this.formatStyle4 = value;
-                    SubscribeFormatStyle(this.formatStyle4);
+                    TrackFormatStyle(this.formatStyle4);
                 }
             }
         }
@@ -848,9 +848,9 @@ namespace Janus.Web.GridEX
                 }
                 else if (!ReferenceEquals(this.formatStyle5, value))
                 {
-                    if (value.HasBeenAssigned())
+                    if (value.y())
                     {
-                        if (GridEX == null || !ReferenceEquals(GridEX, value.GetGrid()))
+                        if (GridEX == null || !ReferenceEquals(GridEX, value.R()))
                         {
                             throw new InvalidOperationException();
                         }
@@ -868,7 +868,7 @@ namespace Janus.Web.GridEX
                         this.formatStyle5._owner = null;
                     }
                     this.formatStyle5 = value;
-                    SubscribeFormatStyle(this.formatStyle5);
+                    TrackFormatStyle(this.formatStyle5);
                 }
             }
         }
@@ -910,9 +910,9 @@ namespace Janus.Web.GridEX
                 }
                 else if (!ReferenceEquals(this.formatStyle6, value))
                 {
-                    if (value.HasBeenAssigned())
+                    if (value.y())
                     {
-                        if (GridEX == null || !ReferenceEquals(GridEX, value.GetGrid()))
+                        if (GridEX == null || !ReferenceEquals(GridEX, value.R()))
                         {
                             throw new InvalidOperationException();
                         }
@@ -930,7 +930,7 @@ namespace Janus.Web.GridEX
                         this.formatStyle6._owner = null;
                     }
                     this.formatStyle6 = value;
-                    SubscribeFormatStyle(this.formatStyle6);
+                    TrackFormatStyle(this.formatStyle6);
                 }
             }
         }
