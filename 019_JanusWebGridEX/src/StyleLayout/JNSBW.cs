@@ -1,5 +1,4 @@
 using System.Web.UI.WebControls;
-using Janus.Web.GridEX.Util;
 
 namespace Janus.Web.GridEX.StyleLayout
 {
