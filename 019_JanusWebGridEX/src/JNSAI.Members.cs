@@ -32,6 +32,14 @@ namespace Janus.Web.GridEX
 			get { return this.Values; }
 		}
 
+		/// <summary>
+		/// The table this control renders, as the row header width reads it.
+		/// </summary>
+		internal new GridEXTable Parent
+		{
+			get { return this.tableOwner; }
+		}
+
 		internal GridEXTable a()
 		{
 			return this.tableOwner;

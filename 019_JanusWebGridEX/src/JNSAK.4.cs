@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 				if(a().f()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
-					headerWidth=a().b(RowHeaderType.NewRecord,null);
+					headerWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 					if(headerWidth!=-1)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(headerWidth).ToString());
@@ -75,7 +75,7 @@ namespace Janus.Web.GridEX
 					if(a().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().b(RowHeaderType.NewRecord,null);
+						innerHeaderWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -210,7 +210,7 @@ namespace Janus.Web.GridEX
 				if(a().f()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
-					headerWidth=a().b(RowHeaderType.NewRecord,null);
+					headerWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 					if(headerWidth!=-1)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(headerWidth).ToString());
@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX
 					if(a().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().b(RowHeaderType.NewRecord,this.vb);
+						innerHeaderWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,this.vb);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());

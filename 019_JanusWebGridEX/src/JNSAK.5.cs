@@ -101,11 +101,11 @@ namespace Janus.Web.GridEX
 							int num = -1;
 							if (this.Row.Table.PreviewRow)
 							{
-								num = this.a().b(RowHeaderType.RowWithPreview, null);
+								num = this.a().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
 							}
 							else
 							{
-								num = this.a().b(RowHeaderType.Row, null);
+								num = this.a().GetRowHeaderWidth(RowHeaderType.Row, null);
 							}
 							if (num != -1)
 							{
@@ -492,11 +492,11 @@ namespace Janus.Web.GridEX
 							int num4 = -1;
 							if (this.Row.Table.PreviewRow)
 							{
-								num4 = this.a().b(RowHeaderType.RowWithPreview, null);
+								num4 = this.a().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
 							}
 							else
 							{
-								num4 = this.a().b(RowHeaderType.Row, null);
+								num4 = this.a().GetRowHeaderWidth(RowHeaderType.Row, null);
 							}
 							if (num4 != -1)
 							{

@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if(this.a().f() == InheritableBoolean.True)
 					{
-						int headerWidth = this.a().b(RowHeaderType.TotalRow, null);
+						int headerWidth = this.a().GetRowHeaderWidth(RowHeaderType.TotalRow, null);
 						if(headerWidth != -1)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());

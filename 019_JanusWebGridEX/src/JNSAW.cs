@@ -42,6 +42,11 @@ namespace Janus.Web.GridEX
 			return ayr(unit);
 		}
 
+		internal static int ToPixels(this Unit unit)
+		{
+			return ayr(unit);
+		}
+
 		internal static int ParseInt(Unit unit)
 		{
 			return ayr(unit);
