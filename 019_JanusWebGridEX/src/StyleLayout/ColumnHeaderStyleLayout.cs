@@ -88,14 +88,14 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     style.Appearance = styleOwner.FormatStyle.Appearance;
                 }
-                JNSBY.a(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                JNSBY.GetColumnHeaderStyleAttributes(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
                 style.b(writer, !column.GridEX.p());
             }
             else
             {
                 if (column.ku)
                 {
-                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, JNSBY.a(column).ToString());
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, JNSBY.GetColumnHeaderWidth(column).ToString());
                 }
                 if (!(styleOwner.FormatStyle.Z()))
                 {
@@ -159,11 +159,11 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     if (column.GridEX.d() && !column.GridEX.e())
                     {
-                        JNSBY.a(owner.FormatStyle, column);
+                        JNSBY.SetDefaultCustomStyles(owner.FormatStyle, column);
                     }
                     else
                     {
-                        JNSBY.a(owner.FormatStyle);
+                        JNSBY.SetDefaultCustomStyles(owner.FormatStyle);
                     }
                 }
                 owner.FormatStyle.SetStyleAttribute("white-space", "nowrap");
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     style2.Appearance = owner.FormatStyle.Appearance;
                 }
-                JNSBY.a(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                JNSBY.GetColumnHeaderStyleAttributes(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
                 if (!(column.GridEX.e()))
                 {
                     builder.AppendFormat(".{0} {{{1}}}", owner.CssNameMZ, this.GetMZStyleDefinition(style2));
