@@ -47,6 +47,16 @@ namespace Janus.Web.GridEX
 			return ayr(unit);
 		}
 
+		internal static bool IsPixel(this Unit unit)
+		{
+			return ayq(unit);
+		}
+
+		internal static int GetPixelValue(this Unit unit)
+		{
+			return ayr(unit);
+		}
+
 		internal static int ParseInt(Unit unit)
 		{
 			return ayr(unit);

@@ -45,31 +45,31 @@ namespace Janus.Web.GridEX.Internal
 				{
 					case Appearance.Sunken:
 					case Appearance.Raised:
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
-						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderSize3.ToString());
-						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
+						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderBottom);
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderRight);
 						theStyle.SetStyleAttribute("padding",				"6px");
 						break;
 
 					case Appearance.SunkenLight:
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
-						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderRight);
 						theStyle.SetStyleAttribute("padding",				"6px 5px 6px");
 						break;
 
 					case Appearance.RaisedLight:
-						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
-						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderSize3.ToString());
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderRight);
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
+						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderBottom);
 						theStyle.SetStyleAttribute("padding",				"6px");
 						break;
 
 					default:
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
 						theStyle.SetStyleAttribute("padding",				"6px 5px 6px 6px");
 						break;
 				}
@@ -92,7 +92,7 @@ namespace Janus.Web.GridEX.Internal
 						{
 							if (column.ColumnSet != null)
 							{
-								theWidth = Unit.Pixel((int)(column.GetColumnLevelWidth() - 16 - 1));
+								theWidth = Unit.Pixel((int)(column.ColumnSetWidth - 16 - 1));
 							}
 							else
 							{
@@ -189,15 +189,15 @@ namespace Janus.Web.GridEX.Internal
 
 							case Appearance.Raised:
 								theStyle.SetStyleAttribute("border-top",			string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.GrayText)));
-								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
+								theStyle.SetStyleAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
 								break;
 
 							case Appearance.RaisedLight:
-								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
+								theStyle.SetStyleAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
 								break;
 
 							default:
-								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 5px 6px 6px");
+								theStyle.SetStyleAttribute(HtmlTextWriterStyle.Padding, "6px 5px 6px 6px");
 								break;
 						}
 					}
