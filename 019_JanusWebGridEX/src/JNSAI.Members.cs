@@ -40,6 +40,22 @@ namespace Janus.Web.GridEX
 			get { return this.tableOwner; }
 		}
 
+		/// <summary>
+		/// Whether the table lays its cells out in column sets.
+		/// </summary>
+		internal bool o()
+		{
+			return this.tableOwner.HasColumnSetLayout();
+		}
+
+		/// <summary>
+		/// Whether the table shows row headers: its own setting, else its parent table's, else the grid's.
+		/// </summary>
+		internal InheritableBoolean f()
+		{
+			return this.tableOwner.ResolveRowHeaders();
+		}
+
 		internal GridEXTable a()
 		{
 			return this.tableOwner;
