@@ -342,6 +342,19 @@ namespace Janus.Web.GridEX
 			AddStyleAttributesToRender(writer, style);
 		}
 
+		/// <summary>
+		/// Fills the font settings this style lacks from the given style (the control's own style).
+		/// </summary>
+		internal void b(System.Web.UI.WebControls.Style style)
+		{
+			this.AssingBasicWindowsPropertiesFormatStyle(style);
+		}
+
+		internal void MergeControlStyle(System.Web.UI.WebControls.Style style)
+		{
+			this.AssingBasicWindowsPropertiesFormatStyle(style);
+		}
+
 		internal void c(System.Web.UI.HtmlTextWriter writer)
 		{
 			this.AddAttributesToRender(writer);

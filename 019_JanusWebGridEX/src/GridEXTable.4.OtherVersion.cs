@@ -38,21 +38,6 @@ namespace Janus.Web.GridEX
 			return str;
 		}
 
-		internal GridEXFormatStyle ResolveHeaderFormatStyle()
-		{
-			if (ParentTable == null)
-			{
-				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.HeaderFormatStyle);
-				jql.b(GridEX.ControlStyle);
-				jql.MergeWith(HeaderFormatStyle);
-				return jql;
-			}
-
-			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveHeaderFormatStyle());
-			jqm.MergeWith(HeaderFormatStyle);
-			return jqm;
-		}
-
 		internal GridEXFormatStyle ResolveGroupByBoxInfoFormatStyle()
 		{
 			if (ParentTable == null)
@@ -68,62 +53,5 @@ namespace Janus.Web.GridEX
 			return jqm;
 		}
 
-		internal GridEXFormatStyle ResolveGroupRowFormatStyle()
-		{
-			if (ParentTable == null)
-			{
-				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupRowFormatStyle);
-				jql.b(GridEX.ControlStyle);
-				jql.MergeWith(GroupRowFormatStyle);
-				return jql;
-			}
-
-			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveGroupRowFormatStyle());
-			jqm.MergeWith(GroupRowFormatStyle);
-			return jqm;
-		}
-
-		internal GridEXFormatStyle ResolveGroupIndentFormatStyle()
-		{
-			if (ParentTable == null)
-			{
-				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupIndentFormatStyle);
-				jql.b(GridEX.ControlStyle);
-				jql.MergeWith(GroupIndentFormatStyle);
-				return jql;
-			}
-
-			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveGroupIndentFormatStyle());
-			jqm.MergeWith(GroupIndentFormatStyle);
-			return jqm;
-		}
-
-		internal GridEXFormatStyle ResolveGroupRowIndentJunctionFormatStyle()
-		{
-			if (ParentTable == null)
-			{
-				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupRowIndentJunctionFormatStyle);
-				jql.b(GridEX.ControlStyle);
-				jql.MergeWith(GroupRowIndentJunctionFormatStyle);
-				return jql;
-			}
-			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveGroupRowIndentJunctionFormatStyle());
-			jqm.MergeWith(GroupRowIndentJunctionFormatStyle);
-			return jqm;
-		}
-
-		internal GridEXFormatStyle ResolveGroupTotalRowFormatStyle()
-		{
-			if (ParentTable == null)
-			{
-				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupTotalRowFormatStyle);
-				jql.b(GridEX.ControlStyle);
-				jql.MergeWith(GroupTotalRowFormatStyle);
-				return jql;
-			}
-			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveGroupTotalRowFormatStyle());
-			jqm.MergeWith(GroupTotalRowFormatStyle);
-			return jqm;
-		}
 	}
 }

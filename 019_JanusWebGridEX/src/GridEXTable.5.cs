@@ -251,5 +251,80 @@ namespace Janus.Web.GridEX
             return false;
         }
 
+        internal GridEXFormatStyle GetPreviewRowFormatStyle()
+        {
+            GridEXFormatStyle style;
+
+            if (this.ParentTable == null)
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.GridEX.PreviewRowFormatStyle);
+                style.MergeControlStyle(this.GridEX.ControlStyle);
+                style.MergeWith(PreviewRowFormatStyle);
+            }
+            else
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.ParentTable.GetPreviewRowFormatStyle());
+                style.MergeWith(PreviewRowFormatStyle);
+            }
+
+            return style;
+        }
+
+        internal GridEXFormatStyle GetRowFormatStyle()
+        {
+            GridEXFormatStyle style;
+
+            if (this.ParentTable == null)
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.GridEX.RowFormatStyle);
+                style.MergeControlStyle(this.GridEX.ControlStyle);
+                style.MergeWith(RowFormatStyle);
+            }
+            else
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.ParentTable.GetRowFormatStyle());
+                style.MergeWith(RowFormatStyle);
+            }
+
+            return style;
+        }
+
+        internal GridEXFormatStyle GetTotalRowFormatStyle()
+        {
+            GridEXFormatStyle style;
+
+            if (this.ParentTable == null)
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.GridEX.TotalRowFormatStyle);
+                style.MergeControlStyle(this.GridEX.ControlStyle);
+                style.MergeWith(TotalRowFormatStyle);
+            }
+            else
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.ParentTable.GetTotalRowFormatStyle());
+                style.MergeWith(TotalRowFormatStyle);
+            }
+
+            return style;
+        }
+
+        internal GridEXFormatStyle GetAlternatingRowFormatStyle()
+        {
+            GridEXFormatStyle style;
+
+            if (this.ParentTable == null)
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.GridEX.AlternatingRowFormatStyle);
+                style.MergeControlStyle(this.GridEX.ControlStyle);
+                style.MergeWith(AlternatingRowFormatStyle);
+            }
+            else
+            {
+                style = new GridEXFormatStyle(this.GridEX, this.ParentTable.GetAlternatingRowFormatStyle());
+                style.MergeWith(AlternatingRowFormatStyle);
+            }
+
+            return style;
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							headerStyle = a().d();
+							headerStyle = a().ResolveHeaderFormatStyle();
 						}						
 
 						if (column.ColumnSet != null)
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX
 #region NewRecord styles
 			if (a().g())
 			{
-				GridEXFormatStyle style = a().a();
+				GridEXFormatStyle style = a().GetInheritedNewRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				a().a().a(style);
 				a().b(new JNSI(StyleType.NewRecordDefault, style));
@@ -211,7 +211,7 @@ namespace Janus.Web.GridEX
 			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.ChildTable.ParentTable == null || 
 				a().n())
 			{
-				GridEXFormatStyle style = a().m();
+				GridEXFormatStyle style = a().GetTotalRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
 				if (a().o())
 				{
@@ -235,7 +235,7 @@ namespace Janus.Web.GridEX
 				
 #region RowDefault style
 
-				style = a().l();
+				style = a().GetRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓛᓘᓠ");
 				if (a().o())
 				{
@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
 #region RowHot style
 
 
-				style = a().k();
+				style = a().GetRowHotFormatStyle();
 				if (!style.IsEmpty || a().n())
 				{
 					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
@@ -278,7 +278,7 @@ namespace Janus.Web.GridEX
 
 #region RowPressed style
 
-				style = a().b();
+				style = a().ResolveRowPressedFormatStyle();
 				if (!style.IsEmpty || a().n())
 				{
 					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
@@ -334,7 +334,7 @@ namespace Janus.Web.GridEX
 
 #region SelectedItem style
 
-				style = a().l();
+				style = a().GetRowFormatStyle();
 				style.a(a().a(), false);
 				Unit bw = a().a().a().BorderWidth;
 				if (!bw.IsEmpty)
@@ -357,7 +357,7 @@ namespace Janus.Web.GridEX
 #region AlternateRow styles
 				if (this.Grid.AlternatingColors)
 				{
-					style = a().n();
+					style = a().GetAlternatingRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓊᓕᓝ");
 					if (a().o())
 					{
@@ -388,7 +388,7 @@ namespace Janus.Web.GridEX
 
 				if (this.ChildTable.PreviewRow)
 				{
-						style = a().j();
+						style = a().GetPreviewRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
 						a().a().a(style);
 
@@ -433,13 +433,13 @@ namespace Janus.Web.GridEX
 #region Group styles
 				if (this.ChildTable.Groups != null && this.ChildTable.Groups.Count > 0)
 				{
-					style = a().f();
+					style = a().ResolveGroupRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 					a().a().a(style);
 					a().b(new JNSI(StyleType.GroupRowDefault, style));
 
-					a().b(new JNSCC(this.Grid.GroupIndent, style, a().h(), a().g()));
-					style = new GridEXFormatStyle(a().f());
+					a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
+					style = new GridEXFormatStyle(a().ResolveGroupRowFormatStyle());
 					style.a(a().a(), false);
 					if (!a().a().a().BorderWidth.IsEmpty)
 					{
@@ -447,13 +447,13 @@ namespace Janus.Web.GridEX
 					}
 					if (a().o())
 					{
-						style.Height = a().f().Height;
+						style.Height = a().ResolveGroupRowFormatStyle().Height;
 					}
 					a().b(new JNSI(StyleType.SelectedGroupRowDefault, style));
 
 					if (a().a() != GroupTotals.Never)
 					{ 
-						style = a().i();
+						style = a().ResolveGroupTotalRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
 						if (a().o())
 						{
@@ -473,7 +473,7 @@ namespace Janus.Web.GridEX
 
 				if (a().n() && this.ChildTable.ParentTable != null)
 				{
-					style = a().m();
+					style = a().GetTotalRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
 					if (a().o())
 					{
@@ -498,7 +498,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						a().b(new JNSBX(a().d().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new JNSBX(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 				}
@@ -532,17 +532,17 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						a().b(new JNSBX(a().d().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new JNSBX(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 
 					if (this.ChildTable.Groups.Count > 0)
 					{
-						style = a().f();
+						style = a().ResolveGroupRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 						a().a().a(style);
 
-						a().b(new JNSCC(this.Grid.GroupIndent, style, a().h(), a().g(), true));
+						a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle(), true));
 
 					}
 				}
