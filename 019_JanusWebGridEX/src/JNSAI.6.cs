@@ -327,11 +327,11 @@ namespace Janus.Web.GridEX
 				}
 				else if (this.a().o())
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.TopRowSeparator));
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 				}
 				else
 				{
-					this.a().a().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
+					this.a().GridEX.ResourceManager().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
 				}
 			}
 			else
@@ -441,7 +441,7 @@ namespace Janus.Web.GridEX
 						}
 						else if (this.a().p())
 						{
-							this.a().a().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
+							this.a().GridEX.ResourceManager().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
 						}
 						else
 						{
@@ -449,7 +449,7 @@ namespace Janus.Web.GridEX
 							{
 								this.a().e().c(writer);
 							}
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderTable));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderTable));
 						}
 					}
 					else

@@ -228,9 +228,9 @@ namespace Janus.Web.GridEX
 					{
 						groupHeaderActionStyle = new GridEXFormatStyle();
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderActionOutlook2003);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderActionOutlook2003);
 						else
-							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
 						groupHeaderActionStyle.AddAttributesToRender(writer);
 					}
 					else if (this.a().n())
@@ -243,9 +243,9 @@ namespace Janus.Web.GridEX
 					else
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderActionOutlook2003);
+							srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderActionOutlook2003);
 						else
-							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderAction);
+							srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderAction);
 					}
 
 					if ((this.Row.Expanded == false) && (this.GridEX.GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003))
@@ -255,7 +255,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderActionJunctionStyle = new GridEXFormatStyle();
-							a().a().a(groupHeaderActionJunctionStyle, GridEXSchemeElement.GroupHeaderActionJunction);
+							this.GridEX.ResourceManager().a(groupHeaderActionJunctionStyle, GridEXSchemeElement.GroupHeaderActionJunction);
 							if (groupHeaderActionJunctionStyle.BorderBottom != "")
 								writer.AddStyleAttribute("BORDER-RIGHT", groupHeaderActionJunctionStyle.BorderBottom);
 						}
@@ -338,7 +338,7 @@ namespace Janus.Web.GridEX
 									if ((this.a().o()) || (this.a().p()))
 									{
 										if (!(this.a().n()))
-											srcImgClientFilter = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImgClientFilter = this.a().h();
 									}
@@ -361,7 +361,7 @@ namespace Janus.Web.GridEX
 									if ((this.a().o()) || (this.a().p()))
 									{
 										if (!(this.a().n()))
-											srcImgClientFilter2 = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImgClientFilter2 = this.a().j();
 									}
@@ -445,7 +445,7 @@ namespace Janus.Web.GridEX
 									if ((this.a().o()) || (this.a().p()))
 									{
 										if (!(this.a().n()))
-											srcImage = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+											srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImage = this.a().h();
 									}
@@ -468,7 +468,7 @@ namespace Janus.Web.GridEX
 									if ((this.a().o()) || (this.a().p()))
 									{
 										if (!(this.a().n()))
-											srcImgClientFilter = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImgClientFilter = this.a().j();
 									}
@@ -505,7 +505,7 @@ namespace Janus.Web.GridEX
 									if ((this.a().o()) || (this.a().p()))
 									{
 										if (!(this.a().n()))
-											srcImgClientFilter2 = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImgClientFilter2 = this.a().h();
 									}
@@ -528,7 +528,7 @@ namespace Janus.Web.GridEX
 									if ((this.a().o()) || (this.a().p()))
 									{
 										if (!(this.a().n()))
-											srcImageAndDesigner = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+											srcImageAndDesigner = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImageAndDesigner = this.a().j();
 									}
@@ -557,9 +557,9 @@ namespace Janus.Web.GridEX
 					{
 						groupHeaderActionStyle2 = new GridEXFormatStyle();
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
-							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChild);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChild);
 						else
-							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
 						groupHeaderActionStyle2.AddAttributesToRender(writer);
 					}
 					else if (this.a().n())
@@ -572,9 +572,9 @@ namespace Janus.Web.GridEX
 					else
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChild));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderChild));
 						else
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChildOutlook2003));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderChildOutlook2003));
 					}
 				}
 				else

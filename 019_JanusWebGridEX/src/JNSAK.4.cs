@@ -481,11 +481,11 @@ namespace Janus.Web.GridEX
 					}
 					else if(a().o())
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().a().a(GridEXSchemeElement.TopRowSeparator));
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 					}
 					else
 					{
-						a().a().a(separatorStyle,GridEXSchemeElement.TopRowSeparator);
+						this.GridEX.ResourceManager().a(separatorStyle,GridEXSchemeElement.TopRowSeparator);
 					}
 				}
 				else

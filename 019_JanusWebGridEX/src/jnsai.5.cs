@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX
 								{
 									if (!a().n())
 									{
-										s = a().a().a(GridEXSchemeElement.ColumnHeader);
+										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 
 										if (!headerStyle.IsEmpty)
 											s = s + global::a.asl("ᒉ") + coreCssName;
@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX
 								{
 									if (!a().n())
 									{
-										s = a().a().a(GridEXSchemeElement.ColumnHeader);
+										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 									}
 									else
 									{
