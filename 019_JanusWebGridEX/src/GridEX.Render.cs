@@ -127,6 +127,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The start of the names of the classes the grid writes for its own parts: its client id.
+		/// </summary>
+		internal string BasePath
+		{
+			get { return this.ClientID; }
+		}
+
+		/// <summary>
 		/// The helper of the grid's colour scheme (ResourceManager).
 		/// </summary>
 		internal Janus.Web.GridEX.Internal.JNSAL Utilities

@@ -1,5 +1,5 @@
 // Members of the style slot JNSI that its users call under other names: the format style it holds (StyleSheet),
-// its kind (StyleType), its class names.
+// its kind (StyleType), its class names, the grid it belongs to.
 using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX.Internal
@@ -22,9 +22,26 @@ namespace Janus.Web.GridEX.Internal
 			get { return this.StyleSheet; }
 		}
 
-		public GridEXFormatStyle Layout
+		/// <summary>
+		/// The grid whose table registered the class.
+		/// </summary>
+		public GridEX Layout
 		{
-			get { return this.StyleSheet; }
+			get { return this.GridClass.Grid; }
+		}
+
+		/// <summary>
+		/// The kind of the class, under the names the hierarchy and row classes use.
+		/// </summary>
+		public StyleType Type
+		{
+			get { return this.StyleType; }
+			set { this.StyleType = value; }
+		}
+
+		public StyleType AppearanceType
+		{
+			get { return this.StyleType; }
 		}
 
 		public StyleType RegisterMode
