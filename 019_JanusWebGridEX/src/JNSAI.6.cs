@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
 			{
                 writer.AddStyleAttribute("border-collapse", "collapse");
 				totalWidth = 0;
-				if (this.a().f() == InheritableBoolean.True)
+				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
 					totalWidth += this.a(RowHeaderType.ColumnSetHeader, row);
 				}
@@ -101,7 +101,7 @@ namespace Janus.Web.GridEX
 			if (!this.a().e() || this.a().f())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-				if (this.a().f() == InheritableBoolean.True)
+				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a(RowHeaderType.ColumnSetHeader, row)).ToString());
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX
 					if (!captionRowStarted)
 					{
 						writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-						if (this.a().f() == InheritableBoolean.True)
+						if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 						{
 							columnSet.a(writer, headerStyle, string.Empty);
 						}
@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX
 			isFirst = true;
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "0");
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			if (this.a().f() == InheritableBoolean.True)
+			if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 				this.a(writer, headerStyle, nested, RowHeaderType.ColumnSetHeader, row);
 			}

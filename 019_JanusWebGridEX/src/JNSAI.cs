@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX
                         num = (num + (this.Grid.ParentTable.Groups.Count * JNSAW.toPixels(this.Grid.GroupIndent)));
                     }
                     
-                    if ((this.Grid.ParentTable.f() == InheritableBoolean.True)) {
+                    if ((this.Grid.ParentTable.ResolveRowHeaders() == InheritableBoolean.True)) {
                         num = (num + JNSAW.toPixels(this.Grid.ParentTable.RowHeaderWidth));
                     }
                     
@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX
             {
                 if (this.columnsWidth == -1) {
                     int num = 0;
-                    if ((this.Grid.f() == InheritableBoolean.True)) {
+                    if ((this.f() == InheritableBoolean.True)) {
                         num = (num + JNSAW.toPixels(this.Grid.RowHeaderWidth));
                     }
                     

@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX
 
 #region headers
 
-			if (a().f() == InheritableBoolean.True)
+			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 
 				if (sr.b() == InheritableBoolean.True ||
@@ -734,7 +734,7 @@ namespace Janus.Web.GridEX
 			if (a().b())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-				if (a().f() == InheritableBoolean.True)
+				if (a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
 					int headerWidth = b(RowHeaderType.ColumnHeader, row);
 					if (headerWidth != -1)
@@ -779,7 +779,7 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
-			if (a().f() == InheritableBoolean.True)
+			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 				a(writer, formatStyle, usedForGroup, RowHeaderType.ColumnHeader, row);
 			}
