@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute("align", "right");
 			}
-			Array columnSets = this.ChildTable.ColumnSets.a();
+			Array columnSets = this.ChildTable.ColumnSets.PRIVGETITEMS();
 			bool isFirst = true;
 			int totalWidth;
 			if (!this.a().e() || this.a().f())

@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX
 			Array columnSets;
 			if(a().o())
 			{
-				columnSets=this.vb.Table.ColumnSets.a();
+				columnSets=this.vb.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -377,7 +377,7 @@ namespace Janus.Web.GridEX
 			}
 			if(a().o())
 			{
-				columnSets=this.vb.Table.ColumnSets.a();
+				columnSets=this.vb.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)

@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 				if (this.a().o())
 				{
 					GridEXColumnSetCollection columnSets = this.Row.Table.ColumnSets;
-					IEnumerator enumerator = columnSets.a().GetEnumerator();
+					IEnumerator enumerator = columnSets.PRIVGETITEMS().GetEnumerator();
 					try
 					{
 						while (enumerator.MoveNext())

@@ -187,7 +187,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.a().o())
 			{
-				Array columnSets = this.Row.Table.ColumnSets.a();
+				Array columnSets = this.Row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)

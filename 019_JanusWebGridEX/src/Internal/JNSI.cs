@@ -1449,7 +1449,7 @@ namespace Janus.Web.GridEX.Internal
 										// Only the first cell (row 0, column 0) of the
 										// header-level column set gets the leading-edge border
 										// colour.
-										if (syc.Table.ColumnSets.HeaderLevelPosition == syc.ColumnSet.Position && syc.ColumnSetColumn == 0 && syc.ColumnSetRow == 0)
+										if (syc.Table.ColumnSets.PRIVGETPOSFIRSTVISIBLE() == syc.ColumnSet.Position && syc.ColumnSetColumn == 0 && syc.ColumnSetRow == 0)
 										{
 											// When gradients are on, the leading colour is written
 											// to border-right instead of border-left. This mirrors
@@ -1485,7 +1485,7 @@ namespace Janus.Web.GridEX.Internal
 											_bstr.AppendFormat("border-bottom-color:{0};", this.StyleSheet.BorderBottom);
 										}
 
-										if (syc.Table.ColumnSets.FooterLevelPosition == syc.ColumnSet.Position)
+										if (syc.Table.ColumnSets.PRIVGETPOSLASTVISIBLE() == syc.ColumnSet.Position)
 										{
 											// The last column is matched either by its start index
 											// or by its start plus its span reaching the set's
