@@ -157,16 +157,16 @@ namespace Janus.Web.GridEX
                         num = (num + 18);
                     }
                     
-                    if (this.Grid.o()) {
-                        foreach (GridEXColumnSet cSet in this.Grid.ColumnSets.HL()) {
+                    if (this.o()) {
+                        foreach (GridEXColumnSet cSet in this.Table.ColumnSets.PRIVGETITEMS()) {
                             if (cSet.Visible) {
-                                num = (num + cSet.Gx());
+                                num = (num + cSet.ColumnSetWidth);
                             }
                         }
                     }
                     else {
                         bool FirstTime = true;
-                        foreach (GridEXColumn col in this.Grid.Columns.HL()) {
+                        foreach (GridEXColumn col in this.Table.Columns.SortedColumns) {
                             if (col.Visible) {
                                 num = (num + col.Gx(FirstTime));
                                 
