@@ -263,7 +263,7 @@ namespace Janus.Web.GridEX
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
 			this.b(writer, false);
-			row.a().RenderControl(writer);
+			row.RowControl.RenderControl(writer);
 			this.b(writer);
 		}
 
@@ -308,7 +308,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
-			row.a().RenderControl(writer);
+			row.RowControl.RenderControl(writer);
 			writer.RenderEndTag();
 			writer.RenderEndTag();
 			this.j(writer);
