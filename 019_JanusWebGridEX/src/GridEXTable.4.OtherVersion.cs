@@ -38,20 +38,10 @@ namespace Janus.Web.GridEX
 			return str;
 		}
 
-		internal GridEXFormatStyle ResolveGroupByBoxInfoFormatStyle()
-		{
-			if (ParentTable == null)
-			{
-				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupByBoxInfoFormatStyle);
-				jql.b(GridEX.ControlStyle);
-				jql.MergeWith(GroupByBoxInfoFormatStyle);
-				return jql;
-			}
 
-			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveGroupByBoxInfoFormatStyle());
-			jqm.MergeWith(GroupByBoxInfoFormatStyle);
-			return jqm;
-		}
+
+
+
 
 	}
 }

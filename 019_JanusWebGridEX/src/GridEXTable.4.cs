@@ -978,13 +978,13 @@ namespace Janus.Web.GridEX
 			return jqm;
 
 		}
-
+	
 		internal GridEXFormatStyle ResolveHeaderFormatStyle()
 		{
 			if (ParentTable == null)
 			{
 				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.HeaderFormatStyle);
-				jql.b(GridEX.ControlStyle);
+				jql.MergeControlStyle(GridEX.ControlStyle);
 				jql.MergeWith(HeaderFormatStyle);
 				return jql;
 			}
@@ -994,12 +994,27 @@ namespace Janus.Web.GridEX
 			return jqm;
 		}
 
+		internal GridEXFormatStyle ResolveGroupByBoxInfoFormatStyle()
+		{
+			if (ParentTable == null)
+			{
+				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupByBoxInfoFormatStyle);
+				jql.MergeControlStyle(GridEX.ControlStyle);
+				jql.MergeWith(GroupByBoxInfoFormatStyle);
+				return jql;
+			}
+
+			GridEXFormatStyle jqm = new GridEXFormatStyle(GridEX, ParentTable.ResolveGroupByBoxInfoFormatStyle());
+			jqm.MergeWith(GroupByBoxInfoFormatStyle);
+			return jqm;
+		}
+
 		internal GridEXFormatStyle ResolveGroupRowFormatStyle()
 		{
 			if (ParentTable == null)
 			{
 				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupRowFormatStyle);
-				jql.b(GridEX.ControlStyle);
+				jql.MergeControlStyle(GridEX.ControlStyle);
 				jql.MergeWith(GroupRowFormatStyle);
 				return jql;
 			}
@@ -1014,7 +1029,7 @@ namespace Janus.Web.GridEX
 			if (ParentTable == null)
 			{
 				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupIndentFormatStyle);
-				jql.b(GridEX.ControlStyle);
+				jql.MergeControlStyle(GridEX.ControlStyle);
 				jql.MergeWith(GroupIndentFormatStyle);
 				return jql;
 			}
@@ -1029,7 +1044,7 @@ namespace Janus.Web.GridEX
 			if (ParentTable == null)
 			{
 				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupRowIndentJunctionFormatStyle);
-				jql.b(GridEX.ControlStyle);
+				jql.MergeControlStyle(GridEX.ControlStyle);
 				jql.MergeWith(GroupRowIndentJunctionFormatStyle);
 				return jql;
 			}
@@ -1043,7 +1058,7 @@ namespace Janus.Web.GridEX
 			if (ParentTable == null)
 			{
 				GridEXFormatStyle jql = new GridEXFormatStyle(GridEX, GridEX.GroupTotalRowFormatStyle);
-				jql.b(GridEX.ControlStyle);
+				jql.MergeControlStyle(GridEX.ControlStyle);
 				jql.MergeWith(GroupTotalRowFormatStyle);
 				return jql;
 			}
@@ -1051,5 +1066,5 @@ namespace Janus.Web.GridEX
 			jqm.MergeWith(GroupTotalRowFormatStyle);
 			return jqm;
 		}
-	}
+}
 }

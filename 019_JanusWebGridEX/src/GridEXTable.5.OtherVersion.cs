@@ -19,6 +19,10 @@ namespace Janus.Web.GridEX
 {
 	public partial class GridEXTable
 	{
+
+
+
+
         internal bool HasValueListCombos()
         {
             if (IsNewRowVisible())

@@ -70,6 +70,8 @@ namespace Janus.Web.GridEX
 
         #region Public Properties
 
+        private bool isMainTable;
+
         [
         Browsable(false),
         EditorBrowsable(EditorBrowsableState.Never),
@@ -251,6 +253,7 @@ namespace Janus.Web.GridEX
             return false;
         }
 
+    
         internal GridEXFormatStyle GetPreviewRowFormatStyle()
         {
             GridEXFormatStyle style;
@@ -326,5 +329,5 @@ namespace Janus.Web.GridEX
 
             return style;
         }
-    }
+}
 }

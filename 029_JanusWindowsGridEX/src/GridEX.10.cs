@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 				return false;
 			if (aft == null)
 				return false;
-			if (ve.Image != null)
+			if (watermarkImage.Image != null)
 				return false;
 			if (this.BackgroundImage != null)
 				return false;
@@ -797,7 +797,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (wu.Column.ActAsSelector && wu.Column.UseHeaderSelector)
 						{
-							ToggleHeaderCheckState(wu.a());
+							ToggleHeaderCheckState(wu.BoundRow);
 							OnColumnHeaderClick(new ColumnActionEventArgs(wu.Column));
 						}
 						else
@@ -858,7 +858,7 @@ namespace Janus.Windows.GridEX
 						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.LayoutRow as Janus.Windows.GridEX.Internal.LayoutRowInfo;
 						if (headerRow != null && headerRow.rowType == Internal.LayoutRowType.ColumnHeader)
 						{
-							ToggleHeaderCheckState(wo.a());
+							ToggleHeaderCheckState(wo.BoundRow);
 						}
 						else
 						{

@@ -267,5 +267,32 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool isArranged;
 		internal bool hasRowIndex;
 		internal bool overlapWrapDock;
-	}
+	
+		// The command whose sub-commands the bar's own popup (the chevron's) shows.
+		private UICommand yv;
+
+		internal void SetPopupCommand(JNSCL element) { this.yv = element.Command; }
+
+		// Whether the layout keeps the commands' visible state: written only when set, and read back as set.
+		internal bool GetVisibleState() { return this.serializeVisibleState; }
+		internal void SetVisibleState(bool value) { this.serializeVisibleState = value; }
+
+		// The bar's Office colours are its manager's.
+		OfficeColorScheme JNSK.OfficeColorScheme
+		{
+			get { return this.CommandManager != null ? this.CommandManager.OfficeColorScheme : OfficeColorScheme.Default; }
+		}
+
+		Color JNSK.OfficeCustomColor
+		{
+			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
+		}
+
+		// The item under a screen point where a drag starts.
+		JNSCK JNSY.g(Point screen)
+		{
+			Point point = this.PointToClient(screen);
+			return this.a(point.X, point.Y);
+		}
+}
 }
