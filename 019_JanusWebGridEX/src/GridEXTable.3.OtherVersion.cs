@@ -49,27 +49,5 @@ namespace Janus.Web.GridEX
 			else
 				return style;
 		}
-
-		/// <summary>
-		/// Gets the format style used to draw new rows of the table, merged with the ones of the parent tables.
-		/// </summary>
-        [SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal GridEXFormatStyle GetInheritedNewRowFormatStyle()
-		{
-			if (ParentTable == null) 
-            {
-				// I should clone the new row format style of the GridEX with the fonts of the control.
-				GridEXFormatStyle formatStyle = new GridEXFormatStyle (this.GridEX, this.GridEX.NewRowFormatStyle);
-				formatStyle.b(this.GridEX.ControlStyle);
-				return formatStyle;
-			} 
-            else 
-            {
-				GridEXFormatStyle tableFormatStyle = new GridEXFormatStyle(this.GridEX, ParentTable.GetInheritedNewRowFormatStyle());
-				tableFormatStyle.MergeWith(NewRowFormatStyle);
-
-				return tableFormatStyle;
-			}
-		}
 	}
 }

@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX
 
 		internal void h(HtmlTextWriter writer)
 		{
-			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.a().n())
+			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.a().IsTotalRowVisible())
 			{
 				this.a(writer, this.Grid.GetTotalRow(), InternalGridEXObjectType.TotalRow);
 			}
@@ -317,15 +317,15 @@ namespace Janus.Web.GridEX
 		private void j(HtmlTextWriter writer)
 		{
 			GridEXFormatStyle separatorStyle = null;
-			if (this.a().o() || this.a().p())
+			if (this.a().GridEX.HasVisualStyleVersion || this.a().GridEX.HasDownLevelVisualStyle)
 			{
 				separatorStyle = new GridEXFormatStyle();
 				separatorStyle.Appearance = Appearance.RaisedLight;
-				if (this.a().n())
+				if (this.a().GridEX.HasSchemeItems)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 				}
-				else if (this.a().o())
+				else if (this.a().GridEX.HasVisualStyleVersion)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 				}
@@ -350,15 +350,15 @@ namespace Janus.Web.GridEX
 				}
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, 8.ToString());
-			if (!this.a().o())
+			if (!this.a().GridEX.HasVisualStyleVersion)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "1px");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			}
-			if (this.a().p() || this.a().o())
+			if (this.a().GridEX.HasDownLevelVisualStyle || this.a().GridEX.HasVisualStyleVersion)
 			{
-				if (this.a().p())
+				if (this.a().GridEX.HasDownLevelVisualStyle)
 				{
 					separatorStyle.AddAttributesToRender(writer);
 				}
@@ -430,16 +430,16 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Table);
 					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 					GridEXFormatStyle headerStyle = null;
-					bool useScheme = this.a().o() || this.a().p();
+					bool useScheme = this.a().GridEX.HasVisualStyleVersion || this.a().GridEX.HasDownLevelVisualStyle;
 					if (useScheme)
 					{
 						headerStyle = new GridEXFormatStyle();
 						headerStyle.Appearance = Appearance.Custom;
-						if (this.a().n())
+						if (this.a().GridEX.HasSchemeItems)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.GroupHeaderTable]);
 						}
-						else if (this.a().p())
+						else if (this.a().GridEX.HasDownLevelVisualStyle)
 						{
 							this.a().GridEX.ResourceManager().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
 						}
@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
 					}
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
 					headerStyle.VerticalAlign = "top";
-					if (!useScheme || this.a().p())
+					if (!useScheme || this.a().GridEX.HasDownLevelVisualStyle)
 					{
 						headerStyle.AddAttributesToRender(writer);
 					}
@@ -556,7 +556,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddStyleAttribute("cursor", this.a().a());
 			}
-			if (this.a().o())
+			if (this.a().GridEX.HasVisualStyleVersion)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a());
 			}

@@ -34,7 +34,7 @@ namespace Janus.Web.GridEX
 					if (column.Visible || 
 						column.ColumnSet != null && !column.Visible)
 					{
-						if (a().o() || a().v() && a().n())
+						if (a().GridEX.HasVisualStyleVersion || a().v() && a().GridEX.HasSchemeItems)
 						{
 							headerStyle = new GridEXFormatStyle();
 						}
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							bool includeSchemeCss = a().o() || a().v() && a().n();
+							bool includeSchemeCss = a().GridEX.HasVisualStyleVersion || a().v() && a().GridEX.HasSchemeItems;
 
 							ColumnHeaderStyleOwner styleOwner = new ColumnHeaderStyleOwner(headerStyle);
 
@@ -97,7 +97,7 @@ namespace Janus.Web.GridEX
 
 								if (includeSchemeCss)
 								{
-									if (!a().n())
+									if (!a().GridEX.HasSchemeItems)
 									{
 										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 
@@ -120,7 +120,7 @@ namespace Janus.Web.GridEX
 
 								if (includeSchemeCss)
 								{
-									if (!a().n())
+									if (!a().GridEX.HasSchemeItems)
 									{
 										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 									}
@@ -209,11 +209,11 @@ namespace Janus.Web.GridEX
 
 #region TotalRow styles
 			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.ChildTable.ParentTable == null || 
-				a().n())
+				a().IsTotalRowVisible())
 			{
 				GridEXFormatStyle style = a().GetTotalRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
-				if (a().o())
+				if (a().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
@@ -237,7 +237,7 @@ namespace Janus.Web.GridEX
 
 				style = a().GetRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓛᓘᓠ");
-				if (a().o())
+				if (a().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
@@ -258,10 +258,10 @@ namespace Janus.Web.GridEX
 
 
 				style = a().GetRowHotFormatStyle();
-				if (!style.IsEmpty || a().n())
+				if (!style.IsEmpty || a().GridEX.HasSchemeItems)
 				{
 					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -269,7 +269,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 
-				if (!style.IsEmpty || a().n() && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
+				if (!style.IsEmpty || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
 					js = new JNSI(StyleType.RowHot, style);
 					a().b(js);
@@ -279,10 +279,10 @@ namespace Janus.Web.GridEX
 #region RowPressed style
 
 				style = a().ResolveRowPressedFormatStyle();
-				if (!style.IsEmpty || a().n())
+				if (!style.IsEmpty || a().GridEX.HasSchemeItems)
 				{
 					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -290,7 +290,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 
-				if (!style.IsEmpty  || a().n() && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
+				if (!style.IsEmpty  || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
 					js = new JNSI(StyleType.RowPressed, style);
 					a().b(js);
@@ -303,7 +303,7 @@ namespace Janus.Web.GridEX
 				{
 					if (!a().afs)
 					{
-						if (!a().o())
+						if (!a().GridEX.HasVisualStyleVersion)
 						{
 							GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
@@ -344,7 +344,7 @@ namespace Janus.Web.GridEX
 				a().a().a(style);
 				
 
-				if (a().o())
+				if (a().GridEX.HasVisualStyleVersion)
 				{
 					style.Height = Unit.Percentage(100);
 				}
@@ -359,7 +359,7 @@ namespace Janus.Web.GridEX
 				{
 					style = a().GetAlternatingRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓊᓕᓝ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -373,7 +373,7 @@ namespace Janus.Web.GridEX
 
 					style = new GridEXFormatStyle(style);
 					style.a(a().a(), false);
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -445,7 +445,7 @@ namespace Janus.Web.GridEX
 					{
 						style.BorderWidth = a().a().a().BorderWidth;
 					}
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.Height = a().ResolveGroupRowFormatStyle().Height;
 					}
@@ -455,7 +455,7 @@ namespace Janus.Web.GridEX
 					{ 
 						style = a().ResolveGroupTotalRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
-						if (a().o())
+						if (a().GridEX.HasVisualStyleVersion)
 						{
 							style.BorderStyle = BorderStyle.None;
 							style.Height = Unit.Percentage(100);
@@ -471,11 +471,11 @@ namespace Janus.Web.GridEX
 
 #region InnerTotalRow style
 
-				if (a().n() && this.ChildTable.ParentTable != null)
+				if (a().IsTotalRowVisible() && this.ChildTable.ParentTable != null)
 				{
 					style = a().GetTotalRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);

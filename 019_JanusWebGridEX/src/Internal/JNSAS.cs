@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		public override void RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
-			if (this.table.a().o() || this.table.a().p())
+			if (this.table.a().GridEX.HasVisualStyleVersion || this.table.a().GridEX.HasDownLevelVisualStyle)
 				return;
 			StringBuilder attribute = new StringBuilder();
 			attribute.Append(global::a.asl("ᓤ"));
