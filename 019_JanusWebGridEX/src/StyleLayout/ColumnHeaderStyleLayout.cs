@@ -23,16 +23,16 @@ namespace Janus.Web.GridEX.StyleLayout
 
         void IStyleLayout.ApplyStyle(HtmlTextWriter writer)
         {
-            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.p())
+            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
             {
-                if (column.GridEX.n())
+                if (column.GridEX.HasSchemeItems)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, styleOwner.CssName);
                 }
                 else
                 {
                     GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
-                    if (column.GridEX.p())
+                    if (column.GridEX.HasDownLevelVisualStyle)
                     {
                         column.GridEX.a().a(style, GridEXSchemeElement.ColumnHeader);
                     }
@@ -81,15 +81,15 @@ namespace Janus.Web.GridEX.StyleLayout
 
 		void IStyleLayout.ApplyChildStyle(HtmlTextWriter writer)
 		{
-            if ((column.GridEX.v() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.p())
+            if ((column.GridEX.v() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
             {
                 GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
-                if (!column.GridEX.p())
+                if (!column.GridEX.HasDownLevelVisualStyle)
                 {
                     style.Appearance = styleOwner.FormatStyle.Appearance;
                 }
                 JNSBY.GetColumnHeaderStyleAttributes(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
-                style.b(writer, !column.GridEX.p());
+                style.b(writer, !column.GridEX.HasDownLevelVisualStyle);
             }
             else
             {
@@ -154,7 +154,7 @@ namespace Janus.Web.GridEX.StyleLayout
             StyleOwner owner = styleOwner;
             if (!(owner.FormatStyle.Z()) && !(owner.DefinitionApplied))
             {
-                bool flag = column.GridEX.o();
+                bool flag = column.GridEX.HasVisualStyleVersion;
                 if (!flag)
                 {
                     if (column.GridEX.d() && !column.GridEX.e())
@@ -175,7 +175,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 if (flag)
                 {
                     alignment = owner.FormatStyle.ad();
-                    if (!(column.GridEX.n()) || !(alignment == "left"))
+                    if (!(column.GridEX.HasSchemeItems) || !(alignment == "left"))
                     {
                         builder.AppendFormat(".{0} {{{1}}}", owner.CoreCssName, alignment);
                     }
