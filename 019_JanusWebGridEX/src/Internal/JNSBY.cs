@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 
 			theStyle.SetStyleAttribute("vertical-align", "middle");
-			if (!column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails)
+			if (!column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails)
 			{
 				theStyle.SetStyleAttribute("overflow-y", "hidden");
 			}
@@ -88,7 +88,7 @@ namespace Janus.Web.GridEX.Internal
 				{
 					if (column.Width.IsPixel())
 					{
-						if (column.GridEX.FreezeGrouping || column.GridEX.ShowExpandDetails)
+						if (column.GridEX.HasSchemeItems || column.GridEX.ShowExpandDetails)
 						{
 							if (column.ColumnSet != null)
 							{
@@ -134,22 +134,22 @@ namespace Janus.Web.GridEX.Internal
 					}
 				}
 			}
-			if (column != null && !column.GridEX.FreezeGrouping)
+			if (column != null && !column.GridEX.HasSchemeItems)
 			{
 				theStyle.SetStyleAttribute("overflow-x", "hidden");
 			}
-			if (column == null || (!column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails))
+			if (column == null || (!column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails))
 			{
 				theStyle.SetStyleAttribute("overflow-y", "hidden");
 			}
 
 			theStyle.SetStyleAttribute("vertical-align", "middle");
-			if (column != null && !column.GridEX.AllowFiltering && !column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails)
+			if (column != null && !column.GridEX.AllowFiltering && !column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails)
 			{
 				column.GridEX.ShowColumnHeaders();
 			}
 
-			if (column != null && column.ColumnSet != null && column.GridEX.FreezeGrouping)
+			if (column != null && column.ColumnSet != null && column.GridEX.HasSchemeItems)
 			{
 				theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
 			}
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.Internal
 			{
 				if(theStyle.VerticalAlign == "" || theStyle.VerticalAlign == "bottom")
 				{
-					if (column != null && (column.GridEX.FreezeGrouping || column.GridEX.ShowExpandDetails))
+					if (column != null && (column.GridEX.HasSchemeItems || column.GridEX.ShowExpandDetails))
 					{
 						theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
 					}
