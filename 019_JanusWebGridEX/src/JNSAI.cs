@@ -311,13 +311,13 @@ namespace Janus.Web.GridEX
                             }
                         }
                         
-                        if ((this.Grid.f() == InheritableBoolean.True)) {
+                        if ((this.f() == InheritableBoolean.True)) {
                             this.Grid.HE()["ShowProgressiveSearchFocuses"] = 1;
                         }
                     }
                 }
                 
-                if ((this.Grid.f() == InheritableBoolean.True)) {
+                if ((this.f() == InheritableBoolean.True)) {
                     this.Grid.HE()["ShowFocusRectangles"] = 1;
                 }
             }
@@ -352,7 +352,7 @@ namespace Janus.Web.GridEX
                         }
                     }
                     else {
-                        if ((this.Grid.RootTable.n() && (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed))) {
+                        if ((this.Grid.RootTable.IsTotalRowVisible() && (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed))) {
                             if (!this.Grid.e()) {
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
                             }

@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX
 			int childWidth = -1;
 			int indent = -1;
 
-			bool blockedChildren = this.a().o() || this.a().p();
+			bool blockedChildren = this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle;
 			JNSCC groupStyles = (JNSCC) this.a().a().s();
 			GridEXFormatStyle baseStyle = this.a().a();
 
@@ -137,7 +137,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
 
-			if (!((this.a().o() || this.a().p())))
+			if (!((this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle)))
 			{
 				writer.AddStyleAttribute("HORIZONTAL-ALIGN", "center");
 			}
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute("MARGIN", "0px 0px 0px -1px");
 			}
 
-			if (this.a().p())
+			if (this.GridEX.HasDownLevelVisualStyle)
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 					srcImage = string.Empty;
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, this.GridEX.GroupIndent.ToString());
 
-					if (this.a().p())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						groupHeaderActionStyle = new GridEXFormatStyle();
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
@@ -233,7 +233,7 @@ namespace Janus.Web.GridEX
 							this.GridEX.ResourceManager().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
 						groupHeaderActionStyle.AddAttributesToRender(writer);
 					}
-					else if (this.a().n())
+					else if (this.GridEX.HasSchemeItems)
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							srcImage = this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderActionOutlook2003];
@@ -250,7 +250,7 @@ namespace Janus.Web.GridEX
 
 					if ((this.Row.Expanded == false) && (this.GridEX.GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003))
 					{
-						if (this.a().n())
+						if (this.GridEX.HasSchemeItems)
 							srcImage += " " + this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderActionJunction];
 						else
 						{
@@ -310,7 +310,7 @@ namespace Janus.Web.GridEX
 					}
 
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
-					if ((!((this.a().o()) || (this.a().p()))) && (this.Row.Expanded == true))
+					if ((!((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))) && (this.Row.Expanded == true))
 					{
 						if (!groupStyles.anx.Z())
 						{
@@ -335,9 +335,9 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter = this.GridEX.GroupCollapseImage;
 								if (srcImgClientFilter.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
+										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImgClientFilter = this.a().h();
@@ -358,9 +358,9 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter2 = this.GridEX.GroupExpandImage;
 								if (srcImgClientFilter2.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
+										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImgClientFilter2 = this.a().j();
@@ -442,9 +442,9 @@ namespace Janus.Web.GridEX
 								srcImage = this.GridEX.GroupCollapseImage;
 								if (srcImage.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
+										if (!(this.GridEX.HasSchemeItems))
 											srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImage = this.a().h();
@@ -465,9 +465,9 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter = this.GridEX.GroupExpandImage;
 								if (srcImgClientFilter.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
+										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImgClientFilter = this.a().j();
@@ -502,9 +502,9 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter2 = this.GridEX.GroupCollapseImage;
 								if (srcImgClientFilter2.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
+										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImgClientFilter2 = this.a().h();
@@ -525,9 +525,9 @@ namespace Janus.Web.GridEX
 								srcImageAndDesigner = this.GridEX.GroupExpandImage;
 								if (srcImageAndDesigner.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
+										if (!(this.GridEX.HasSchemeItems))
 											srcImageAndDesigner = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImageAndDesigner = this.a().j();
@@ -548,12 +548,12 @@ namespace Janus.Web.GridEX
 
 				writer.RenderEndTag();	// Td
 				
-				if ((this.a().o()) || (this.a().p()))
+				if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 				{
 					if (a().A())
 						writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "right");
 
-					if (this.a().p())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						groupHeaderActionStyle2 = new GridEXFormatStyle();
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
@@ -562,7 +562,7 @@ namespace Janus.Web.GridEX
 							this.GridEX.ResourceManager().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
 						groupHeaderActionStyle2.AddAttributesToRender(writer);
 					}
-					else if (this.a().n())
+					else if (this.GridEX.HasSchemeItems)
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderChild]);

@@ -471,15 +471,15 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,global::a.asl("ᒚᒙᒙᒎ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				separatorStyle=null;
-				if(a().o()||a().p())
+				if(this.GridEX.HasVisualStyleVersion||this.GridEX.HasDownLevelVisualStyle)
 				{
 					separatorStyle=new GridEXFormatStyle();
 					separatorStyle.Appearance=Appearance.RaisedLight;
-					if(a().n())
+					if(this.GridEX.HasSchemeItems)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.GridEX.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 					}
-					else if(a().o())
+					else if(this.GridEX.HasVisualStyleVersion)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 					}
@@ -497,15 +497,15 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,8.ToString());
-				if(!a().o())
+				if(!this.GridEX.HasVisualStyleVersion)
 				{
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,global::a.asl("ᒝᓙᓡ"));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Overflow,global::a.asl("ᓑᓒᓍᓍᓎᓗ"));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 				}
-				if(a().p()||a().o())
+				if(this.GridEX.HasDownLevelVisualStyle||this.GridEX.HasVisualStyleVersion)
 				{
-					if(a().p())
+					if(this.GridEX.HasDownLevelVisualStyle)
 					{
 						separatorStyle.e(writer);
 					}
