@@ -195,15 +195,15 @@ namespace Janus.Web.GridEX
 
 		internal void b(HtmlTextWriter writer, GridEXRow row, bool nested)
 		{
-			if (this.a().b() == InheritableBoolean.True && this.a().b() == InheritableBoolean.True)
+			if (this.a().GetColumnHeaders() == InheritableBoolean.True && this.a().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					this.a().ct = row;
 					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + "/HEADER"];
-					if (this.a().c() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
+					if (this.a().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						b(writer, headerStyle, nested, row);
 					}
-					else if (this.a().b() == InheritableBoolean.True)
+					else if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						this.a(writer, headerStyle, nested, row);
 					}
@@ -336,7 +336,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				if (this.a().b() == InheritableBoolean.True)
+				if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					separatorStyle = this.a().a()[this.a().e() + "/HEADER"];
 				}
@@ -600,7 +600,7 @@ namespace Janus.Web.GridEX
 		internal void a(HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
 		{
 			GridEXFormatStyle headerStyle;
-			if (this.a().b() == InheritableBoolean.True)
+			if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 			{
 				headerStyle = this.a().a()[this.a().e() + "/HEADER"];
 			}

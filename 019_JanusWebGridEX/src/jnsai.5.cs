@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 
 			te = new Hashtable();
 
-			if (sr.b() == InheritableBoolean.True)
+			if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True)
 			{		
 				GridEXFormatStyle headerStyle;
 
@@ -152,8 +152,8 @@ namespace Janus.Web.GridEX
 			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 
-				if (sr.b() == InheritableBoolean.True ||
-					sr.c() == InheritableBoolean.True && sr.CellLayoutMode == CellLayoutMode.UseColumnSets)
+				if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True ||
+					this.ChildTable.GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
 					string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 					JNSAS kx = new JNSAS(a().a()[kr], this);
@@ -489,7 +489,7 @@ namespace Janus.Web.GridEX
 
 				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
-					if (a().b() == InheritableBoolean.True)
+					if (a().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX
 
 				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
-					if (a().b() == InheritableBoolean.True)
+					if (a().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
