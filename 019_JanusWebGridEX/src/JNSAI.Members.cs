@@ -107,8 +107,12 @@ namespace Janus.Web.GridEX
 		internal void WriteStyles(System.Text.StringBuilder styles)
 		{
 			this.b(styles);
-			this.tableOwner.StyleClasses.RegisterStyleSheetDefinition(styles);
 		}
+
+		/// <summary>
+		/// The column-header layouts registered while the table's styles are prepared, by layout type.
+		/// </summary>
+		private System.Collections.Hashtable te;
 
 		/// <summary>
 		/// The table's registered classes whose parent class is the given one.

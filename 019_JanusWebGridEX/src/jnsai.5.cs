@@ -567,7 +567,7 @@ namespace Janus.Web.GridEX
 				}
 			}
 
-			a().a(sb);
+			a().StyleClasses.RegisterStyleSheetDefinition(sb);
 
 			if (!a().d())
 			{
