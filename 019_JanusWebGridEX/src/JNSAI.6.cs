@@ -239,15 +239,15 @@ namespace Janus.Web.GridEX
 
 		internal void i(HtmlTextWriter writer)
 		{
-			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow))
+			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.a().g() && this.a().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
 			{
 				if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 				{
 					b(writer, this.Grid.FilterRow, InternalGridEXObjectType.FilterRow);
 				}
-				if (this.ChildTable.ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow)
+				if (this.ChildTable.ParentTable == null && this.a().g() && this.a().GetInheritedNewRowPosition() == NewRowPosition.TopRow)
 				{
-					b(writer, this.a().b(), InternalGridEXObjectType.NewRecord);
+					b(writer, this.Grid.NewRow, InternalGridEXObjectType.NewRecord);
 				}
 			}
 		}

@@ -204,7 +204,7 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=a().a();
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&a().a()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.vb.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 				if(a().f()==InheritableBoolean.True)
@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX
 				writer.RenderEndTag();
 			}
 			writer.RenderEndTag();
-			if(vb.ParentRow!=null&&a().a()==NewRowPosition.TopRow)
+			if(vb.ParentRow!=null&&this.vb.Table.GetInheritedNewRowPosition()==NewRowPosition.TopRow)
 			{
 				if(!this.vb.IsVisible)
 				{

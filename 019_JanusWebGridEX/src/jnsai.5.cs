@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX
 					}
 					a().b(new JNSI(StyleType.SelectedGroupRowDefault, style));
 
-					if (a().a() != GroupTotals.Never)
+					if (a().GetInheritedGroupTotals() != GroupTotals.Never)
 					{ 
 						style = a().ResolveGroupTotalRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
