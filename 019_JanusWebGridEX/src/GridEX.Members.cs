@@ -120,8 +120,8 @@ namespace Janus.Web.GridEX
 		private GridEXRow aid;
 		private GridEXRow adm;
 		private string ads;
-		private string afr = "";
-		private string afq = "";
+		internal string afr = "";
+		internal string afq = "";
 		private int ahe = -1;
 		private bool agm;
 		private bool agl;

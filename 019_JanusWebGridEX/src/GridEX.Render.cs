@@ -127,6 +127,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Whether the focused cell's class (afr) and the focused row's class (afq) have been registered for this
+		/// rendering; the grid's tables register them once.
+		/// </summary>
+		internal bool afs;
+
+		internal bool aft;
+
+		/// <summary>
 		/// The start of the names of the classes the grid writes for its own parts: its client id.
 		/// </summary>
 		internal string BasePath

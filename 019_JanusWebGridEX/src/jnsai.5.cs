@@ -171,14 +171,14 @@ namespace Janus.Web.GridEX
 #region SelectedItem
 
 			if (this.Grid.SelectionMode == SelectionMode.MultipleSelection && 
-				!a().aft)
+				!this.Grid.aft)
 			{
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				JNSI kx = new JNSI(StyleType.FocusRow, formatStyle);
 				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
 				a().b(kx);
-				a().afq = kx.ClassName;
-				a().aft = true;
+				this.Grid.afq = kx.ClassName;
+				this.Grid.aft = true;
 			}
 #endregion
 
@@ -301,7 +301,7 @@ namespace Janus.Web.GridEX
 #region FocusCell style
 				if (a().h() || this.Grid.FilterMode != FilterMode.None)
 				{
-					if (!a().afs)
+					if (!this.Grid.afs)
 					{
 						if (!a().GridEX.HasVisualStyleVersion)
 						{
@@ -311,23 +311,23 @@ namespace Janus.Web.GridEX
 								JNSI kx = new JNSI(StyleType.FocusCell, formatStyle);
 								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
 								a().b(kx);
-								a().afr = kx.ClassName;
+								this.Grid.afr = kx.ClassName;
 							}
 							else if (formatStyle.Z())
 							{
-								a().afr = formatStyle.CssClass;
+								this.Grid.afr = formatStyle.CssClass;
 							}
 							else
 							{
-								a().afr = string.Empty;
+								this.Grid.afr = string.Empty;
 							}
 						}
 						else
 						{
-							a().afr = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
+							this.Grid.afr = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
 						}
 						
-						a().afs = true;
+						this.Grid.afs = true;
 					}
 				}
 #endregion
