@@ -1,6 +1,7 @@
 // Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
-// class the row renders with while selected (b()), and the width of the row's own table (d()).
+// class the row renders with while selected (b()), the width of the row's own table (d()), and the postbacks aimed at
+// the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK
@@ -36,6 +37,14 @@ namespace Janus.Web.GridEX
 		internal int d()
 		{
 			return this.a().RowWidth;
+		}
+
+		/// <summary>
+		/// A postback aimed at the row is handled by the row's grid, which dispatches the row events.
+		/// </summary>
+		void System.Web.UI.IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
+		{
+			((System.Web.UI.IPostBackEventHandler)this.GridEX).RaisePostBackEvent(eventArgument);
 		}
 	}
 }
