@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents a collection of <see cref="Janus.Web.GridEX.GridEXFormatStyle">GridEXFormatStyle</see> objects
     /// </summary>
-	public class GridEXFormatStyleCollection : System.Collections.CollectionBase, JNSA, IJanusXmlLayoutsSupport, IStateManager
+	public partial class GridEXFormatStyleCollection : System.Collections.CollectionBase, JNSA, IJanusXmlLayoutsSupport, IStateManager
 	{
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>

@@ -48,11 +48,12 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// The format styles of the table's grid, where the table's styles stand under keys made from its key.
+		/// The styles the grid's tables prepare for a rendering (the grid's internal styles), where the table's
+		/// styles stand under keys made from its key.
 		/// </summary>
 		internal GridEXFormatStyleCollection a()
 		{
-			return this.GridEX.FormatStyles;
+			return this.GridEX.InternalFormatStyles;
 		}
 
 		/// <summary>

@@ -1,0 +1,23 @@
+// The grid's internal styles (GridEX.InternalFormatStyles) that its tables prepare for a rendering: each table keeps
+// the styles it works out under keys made from its own key, and reads them back by key.
+namespace Janus.Web.GridEX
+{
+	public partial class GridEXFormatStyleCollection
+	{
+		/// <summary>
+		/// Keeps the style under its key, in place of a style kept earlier under the same key. The style keeps its
+		/// owner: the collection only holds it for the rendering.
+		/// </summary>
+		internal void a(GridEXFormatStyle style)
+		{
+			for (int i = this.InnerList.Count - 1; i >= 0; i--)
+			{
+				if (string.Compare(((GridEXFormatStyle)this.InnerList[i]).Key, style.Key) == 0)
+				{
+					this.InnerList.RemoveAt(i);
+				}
+			}
+			this.InternalAdd(style);
+		}
+	}
+}
