@@ -75,6 +75,12 @@ namespace Janus.Web.GridEX
 			this.a(writer, headerType, row);
 		}
 
+		/// <summary>
+		/// Whether the column headers of the table have been written in this rendering (set for the root table when
+		/// its headers are written, so its rows write them once).
+		/// </summary>
+		internal bool tf;
+
 		private int alternatingCounter;
 
 		/// <summary>
@@ -97,6 +103,7 @@ namespace Janus.Web.GridEX
 			this.rowWidth = -1;
 			this.totalWidth = -1;
 			this.counter = 0;
+			this.tf = false;
 			this.primaryCache = null;
 			this.secondaryCache = null;
 		}

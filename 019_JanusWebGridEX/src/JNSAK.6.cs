@@ -440,9 +440,9 @@ namespace Janus.Web.GridEX
 
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
-			if(this.Row.Position == -1 && !(this.a().a() is JanusNewDataRow))
+			if(this.Row.Position == -1 && !(this.Row.a() is JanusNewDataRow))
 			{
-				if(!(this.a().a() is JanusTotalRow) || this.Row.Table.ParentTable != null || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed)
+				if(!(this.Row.a() is JanusTotalRow) || this.Row.Table.ParentTable != null || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed)
 				{
 					return;
 				}
@@ -458,7 +458,7 @@ namespace Janus.Web.GridEX
 					this.GridEX.a(writer, this.a());
 				}
 			}
-			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
+			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
 			{
 				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null || this.a().adr)))
 				{
