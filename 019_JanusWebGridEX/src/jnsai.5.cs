@@ -637,7 +637,7 @@ namespace Janus.Web.GridEX
 							row.a().j(writer);
 							if (!a().f())
 							{
-								int rowHeaderWidth = b(RowHeaderType.Row, row);
+								int rowHeaderWidth = GetRowHeaderWidth(RowHeaderType.Row, row);
 								writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(rowHeaderWidth).ToString());
 								writer.RenderBeginTag(HtmlTextWriterTag.Col);
 								writer.RenderEndTag();
@@ -736,7 +736,7 @@ namespace Janus.Web.GridEX
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 				if (a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
-					int headerWidth = b(RowHeaderType.ColumnHeader, row);
+					int headerWidth = GetRowHeaderWidth(RowHeaderType.ColumnHeader, row);
 					if (headerWidth != -1)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());
