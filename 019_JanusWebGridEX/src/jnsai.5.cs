@@ -654,10 +654,10 @@ namespace Janus.Web.GridEX
 				if (row != null && ((JNSS) row).StyleClass != null)
 				{
 
-					FontUnit rowFontSize = ((JNSS) row).StyleClass.a().Font.Size;
+					FontUnit rowFontSize = ((JNSS) row).StyleClass.Style.Font.Size;
 					if (!rowFontSize.IsEmpty)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((JNSS) row).StyleClass.a().Font.Size.ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((JNSS) row).StyleClass.Style.Font.Size.ToString());
 					}
 
 				}

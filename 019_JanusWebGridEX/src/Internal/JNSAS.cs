@@ -155,7 +155,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			attribute.Append(global::a.asl("ᓟᓎᓛᓝᓒᓌᓊᓕᒖᓊᓕᓒᓐᓗᒣᓖᓒᓍᓍᓕᓎᒤ"));
 			attribute.Append(global::a.asl("ᓦ"));
-			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), a().e());
+			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.a().e());
 			if (!a().b())
 				ClassName = JNSAW.b(styleClassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX.Internal
 					break;
 			}
 			attribute.Append(global::a.asl("ᓦ"));
-			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), a().e());
+			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.a().e());
 			if (!a().b())
 				ChildClassName = JNSAW.b(childclassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());
