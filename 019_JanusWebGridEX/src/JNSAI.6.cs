@@ -41,12 +41,12 @@ namespace Janus.Web.GridEX
 								if (row.ParentRow != null)
 								{
 									this.a().adq = row;
-									row.ParentRow.a().g(writer);
+									row.ParentRow.RowControl.g(writer);
 									this.a().adq = null;
 								}
 								if (b(row))
 								{
-									row.a().f(writer);
+									row.RowControl.f(writer);
 								}
                                 writer.AddStyleAttribute("border-style", "solid");
 								writer.RenderBeginTag(HtmlTextWriterTag.Td);

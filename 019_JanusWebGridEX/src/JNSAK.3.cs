@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if (vb.ParentRow != null)
 					{
-						vb.ParentRow.a().i(writer);
+						vb.ParentRow.RowControl.i(writer);
 					}
 
 					if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX
 			if (vb.ParentRow != null)
 			{
 				this.a().adq = this.vb;
-				vb.ParentRow.a().g(writer);
+				vb.ParentRow.RowControl.g(writer);
 				this.a().adq = null;
 			}
 

@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 				if(vb.ParentRow != null)
 				{
 					this.a().adq = this.vb;
-					vb.ParentRow.a().g(writer);
+					vb.ParentRow.RowControl.g(writer);
 					this.a().adq = null;
 					this.f(writer);
 				}

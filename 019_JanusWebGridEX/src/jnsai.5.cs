@@ -622,7 +622,7 @@ namespace Janus.Web.GridEX
 				{
 					if (row.ParentRow != null)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.a().d()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.RowControl.d()).ToString());
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -634,7 +634,7 @@ namespace Janus.Web.GridEX
 						if (row.ParentRow != null)
 						{
 							writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-							row.a().j(writer);
+							row.RowControl.j(writer);
 							if (!a().f())
 							{
 								int rowHeaderWidth = GetRowHeaderWidth(RowHeaderType.Row, row);
@@ -665,18 +665,18 @@ namespace Janus.Web.GridEX
 
 				if (row.ParentRow != null)
 				{
-					a().adq = row;
+					this.adq = row;
 					row.aqk = false;
-					row.ParentRow.a().g(writer);
-					a().adq = null;	
+					row.ParentRow.RowControl.g(writer);
+					this.adq = null;	
 					row.aqk = true;
 				}
 
 				if (b(row))
 				{
-					row.a().vg = false;
-					row.a().f(writer);
-					row.a().vg = true;
+					row.RowControl.vg = false;
+					row.RowControl.f(writer);
+					row.RowControl.vg = true;
 				}
 
 				writer.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
