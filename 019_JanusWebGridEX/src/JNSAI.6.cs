@@ -40,9 +40,9 @@ namespace Janus.Web.GridEX
 							writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 								if (row.ParentRow != null)
 								{
-									this.a().adq = row;
+									this.adq = row;
 									row.ParentRow.RowControl.g(writer);
-									this.a().adq = null;
+									this.adq = null;
 								}
 								if (b(row))
 								{
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
                                 writer.AddStyleAttribute("border-style", "solid");
 								writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			}
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
                 writer.AddAttribute("align", "right");
 			}
@@ -65,7 +65,7 @@ namespace Janus.Web.GridEX
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute("align", "right");
 			}
@@ -275,11 +275,11 @@ namespace Janus.Web.GridEX
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute("border-collapse", "collapse");
-			if (!this.a().A())
+			if (!this.a().GridEX.RightToLeft)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			}
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}
@@ -303,7 +303,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.c()).ToString());
 				}
 			}
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}

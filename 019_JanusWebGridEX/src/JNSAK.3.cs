@@ -550,7 +550,7 @@ namespace Janus.Web.GridEX
 				
 				if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 				{
-					if (a().A())
+					if (this.GridEX.RightToLeft)
 						writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "right");
 
 					if (this.GridEX.HasDownLevelVisualStyle)
@@ -588,8 +588,8 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderChildStyle = this.a().a();
-							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.a().A());
-							if (this.a().A() == false)
+							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.GridEX.RightToLeft);
+							if (this.GridEX.RightToLeft == false)
 							{
 								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");
 							}

@@ -685,7 +685,7 @@ namespace Janus.Web.GridEX
 
 			}
 
-			if (a().A())
+			if (a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
 			}
@@ -719,7 +719,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 			}
-			if (a().A())
+			if (a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
 			}
