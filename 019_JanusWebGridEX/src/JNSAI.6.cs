@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 				totalWidth = 0;
 				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
-					totalWidth += this.a(RowHeaderType.ColumnSetHeader, row);
+					totalWidth += this.GetRowHeaderWidth(RowHeaderType.ColumnSetHeader, row);
 				}
 				foreach (GridEXColumnSet columnSet in columnSets)
 				{
@@ -103,7 +103,7 @@ namespace Janus.Web.GridEX
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a(RowHeaderType.ColumnSetHeader, row)).ToString());
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetRowHeaderWidth(RowHeaderType.ColumnSetHeader, row)).ToString());
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 				}
