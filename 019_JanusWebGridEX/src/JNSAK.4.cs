@@ -490,7 +490,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					separatorStyle=a().a()[a().e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle=this.vb.Table.a()[this.vb.Table.e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if(separatorStyle.BackColor!=Color.Empty)
 					{
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor,ColorTranslator.ToHtml(separatorStyle.BackColor));

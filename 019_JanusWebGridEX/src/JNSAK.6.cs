@@ -404,7 +404,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
 			}
-			writer.AddAttribute(global::a.asl("ᓝ"), this.a().e().ToString());
+			writer.AddAttribute(global::a.asl("ᓝ"), this.Row.Table.e().ToString());
 			if(this.Row.Table.ParentTable != null)
 			{
 				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.Row.Table.ParentTable.e().ToString());
