@@ -138,7 +138,7 @@ namespace Janus.Web.GridEX
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 						}
-						if (this.a().AllowMultiSelect)
+						if (this.Row.IsAlternate)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 						}
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
-					if (this.a().AllowMultiSelect)
+					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
@@ -282,7 +282,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().g().ClassName);
 					}
-					else if (this.a().AllowMultiSelect)
+					else if (this.Row.IsAlternate)
 					{
 						if (this.a().DesignTimeSelected)
 						{
@@ -301,7 +301,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().f().ClassName);
 					}
-					if (this.a().AllowMultiSelect)
+					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
@@ -522,7 +522,7 @@ namespace Janus.Web.GridEX
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 						}
-						if (this.a().AllowMultiSelect)
+						if (this.Row.IsAlternate)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 						}
@@ -560,7 +560,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
-					if (this.a().AllowMultiSelect)
+					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}

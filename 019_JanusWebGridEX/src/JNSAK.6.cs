@@ -355,7 +355,7 @@ namespace Janus.Web.GridEX
 				{
 					this.b(writer);
 				}
-				if(this.a().a())
+				if(this.Row.IsAlternate)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Alt, global::a.asl("ᒚ"));
 				}
