@@ -280,26 +280,26 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Type, 6.ToString());
 					if (flag)
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().g().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.SelectedPreviewRowDefault).ClassName);
 					}
 					else if (this.Row.IsAlternate)
 					{
 						if (this.a().DesignTimeSelected)
 						{
-							this.a().a().c().AddDesignStyleAttributes(z);
+							this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().c().ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).ClassName);
 						}
 					}
 					else if (this.a().DesignTimeSelected)
 					{
-						this.a().a().f().AddDesignStyleAttributes(z);
+						this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().f().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).ClassName);
 					}
 					if (this.Row.IsAlternate)
 					{
