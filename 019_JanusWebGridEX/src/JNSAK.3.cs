@@ -271,12 +271,12 @@ namespace Janus.Web.GridEX
 				{
 					if (this.Row.Expanded)
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.c());
-						if (groupStyles.anx.Z())
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassNameControl);
+						if (groupStyles.controlStyle.Z())
 						{
-							if (JNSAW.ayr(groupStyles.ann) > 0)
+							if (JNSAW.ayr(groupStyles.indent) > 0)
 							{
-								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(groupStyles.ann) - (1)).ToString());
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(groupStyles.indent) - (1)).ToString());
 							}
 							else
 							{
@@ -285,7 +285,7 @@ namespace Janus.Web.GridEX
 						}
 					}
 					else
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.a());
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassAltNameExpandandShowTree);
 				}
 
 				if ((this.a().ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
@@ -312,7 +312,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
 					if ((!((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))) && (this.Row.Expanded == true))
 					{
-						if (!groupStyles.anx.Z())
+						if (!groupStyles.controlStyle.Z())
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.d());
 						}
