@@ -288,7 +288,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassAltNameExpandandShowTree);
 				}
 
-				if ((this.a().ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
+				if ((this.GridEX.ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
 				{
 					if (this.Row.Expanded)
 						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
