@@ -32,6 +32,30 @@ namespace Janus.Web.GridEX
 			get { return this.Values; }
 		}
 
+		/// <summary>
+		/// The table this control renders, as the row header width reads it.
+		/// </summary>
+		internal new GridEXTable Parent
+		{
+			get { return this.tableOwner; }
+		}
+
+		/// <summary>
+		/// Whether the table lays its cells out in column sets.
+		/// </summary>
+		internal bool o()
+		{
+			return this.tableOwner.HasColumnSetLayout();
+		}
+
+		/// <summary>
+		/// Whether the table shows row headers: its own setting, else its parent table's, else the grid's.
+		/// </summary>
+		internal InheritableBoolean f()
+		{
+			return this.tableOwner.ResolveRowHeaders();
+		}
+
 		internal GridEXTable a()
 		{
 			return this.tableOwner;
@@ -50,6 +74,12 @@ namespace Janus.Web.GridEX
 		{
 			this.a(writer, headerType, row);
 		}
+
+		/// <summary>
+		/// Whether the column headers of the table have been written in this rendering (set for the root table when
+		/// its headers are written, so its rows write them once).
+		/// </summary>
+		internal bool tf;
 
 		private int alternatingCounter;
 
@@ -73,6 +103,7 @@ namespace Janus.Web.GridEX
 			this.rowWidth = -1;
 			this.totalWidth = -1;
 			this.counter = 0;
+			this.tf = false;
 			this.primaryCache = null;
 			this.secondaryCache = null;
 		}
@@ -83,8 +114,12 @@ namespace Janus.Web.GridEX
 		internal void WriteStyles(System.Text.StringBuilder styles)
 		{
 			this.b(styles);
-			this.tableOwner.StyleClasses.RegisterStyleSheetDefinition(styles);
 		}
+
+		/// <summary>
+		/// The column-header layouts registered while the table's styles are prepared, by layout type.
+		/// </summary>
+		private System.Collections.Hashtable te;
 
 		/// <summary>
 		/// The table's registered classes whose parent class is the given one.

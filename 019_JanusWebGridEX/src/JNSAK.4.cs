@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
 				if(a().f()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
-					headerWidth=a().b(RowHeaderType.NewRecord,null);
+					headerWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 					if(headerWidth!=-1)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(headerWidth).ToString());
@@ -75,7 +75,7 @@ namespace Janus.Web.GridEX
 					if(a().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().b(RowHeaderType.NewRecord,null);
+						innerHeaderWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -204,13 +204,13 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=a().a();
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&a().a()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.vb.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 				if(a().f()==InheritableBoolean.True)
 				{
 					headerWidth=-1;
-					headerWidth=a().b(RowHeaderType.NewRecord,null);
+					headerWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,null);
 					if(headerWidth!=-1)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(headerWidth).ToString());
@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX
 					if(a().f()==InheritableBoolean.True)
 					{
 						innerHeaderWidth=-1;
-						innerHeaderWidth=a().b(RowHeaderType.NewRecord,this.vb);
+						innerHeaderWidth=a().GetRowHeaderWidth(RowHeaderType.NewRecord,this.vb);
 						if(innerHeaderWidth!=-1)
 						{
 							writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,System.Web.UI.WebControls.Unit.Pixel(innerHeaderWidth).ToString());
@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX
 				writer.RenderEndTag();
 			}
 			writer.RenderEndTag();
-			if(vb.ParentRow!=null&&a().a()==NewRowPosition.TopRow)
+			if(vb.ParentRow!=null&&this.vb.Table.GetInheritedNewRowPosition()==NewRowPosition.TopRow)
 			{
 				if(!this.vb.IsVisible)
 				{
@@ -471,41 +471,41 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,global::a.asl("ᒚᒙᒙᒎ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
 				separatorStyle=null;
-				if(a().o()||a().p())
+				if(this.GridEX.HasVisualStyleVersion||this.GridEX.HasDownLevelVisualStyle)
 				{
 					separatorStyle=new GridEXFormatStyle();
 					separatorStyle.Appearance=Appearance.RaisedLight;
-					if(a().n())
+					if(this.GridEX.HasSchemeItems)
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.GridEX.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 					}
-					else if(a().o())
+					else if(this.GridEX.HasVisualStyleVersion)
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().a().a(GridEXSchemeElement.TopRowSeparator));
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 					}
 					else
 					{
-						a().a().a(separatorStyle,GridEXSchemeElement.TopRowSeparator);
+						this.GridEX.ResourceManager().a(separatorStyle,GridEXSchemeElement.TopRowSeparator);
 					}
 				}
 				else
 				{
-					separatorStyle=a().a()[a().e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
+					separatorStyle=this.vb.Table.a()[this.vb.Table.e()+global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if(separatorStyle.BackColor!=Color.Empty)
 					{
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor,ColorTranslator.ToHtml(separatorStyle.BackColor));
 					}
 				}
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type,8.ToString());
-				if(!a().o())
+				if(!this.GridEX.HasVisualStyleVersion)
 				{
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,global::a.asl("ᒝᓙᓡ"));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Overflow,global::a.asl("ᓑᓒᓍᓍᓎᓗ"));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 				}
-				if(a().p()||a().o())
+				if(this.GridEX.HasDownLevelVisualStyle||this.GridEX.HasVisualStyleVersion)
 				{
-					if(a().p())
+					if(this.GridEX.HasDownLevelVisualStyle)
 					{
 						separatorStyle.e(writer);
 					}
