@@ -1,7 +1,7 @@
 namespace Janus.Windows.UI.CommandBars
 {
-	// The separator command that the separators of bars and menus are bound to, and the check that a
-	// command's name is not taken by another command of the manager.
+	// The separator command that the separators of bars and menus are bound to, and the checks that a
+	// command's name and a context menu's key are not taken by another of the manager's.
 	public partial class UICommandManager
 	{
 		private UICommand _separatorCommand;
@@ -33,5 +33,16 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			return true;
 		}
-	}
+	
+		// A context menu's key must be taken by no other context menu of the manager.
+		internal bool ValidateKey(UIContextMenu menu, string key)
+		{
+			foreach (UIContextMenu other in _contextMenus)
+			{
+				if (other != menu && string.Compare(other.Key, key, true, System.Globalization.CultureInfo.InvariantCulture) == 0)
+					return false;
+			}
+			return true;
+		}
+}
 }

@@ -598,13 +598,13 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Clicks are raised only when they come from a shortcut, from an open popup, or from a
             // command that handles its own click. Other clicks are dropped.
-            if (! (_isShortcutClick || (this.ParentMenu != null) || e.Command.HandleClickCore))
+            if (! (_isShortcutClick || (this.ParentMenu != null) || e.Command.isClickInvoked))
                 return;
             if(!e.Command.IsParent)
             {
                 // A command that hosts a transforming control keeps the popup open and raises no
                 // click.
-                if (e.Command.Control != null && e.Command.IsTransformingControl)
+                if (e.Command.Control != null && e.Command.RuntimeIsEditableControl)
                     return;
                 // Closing the popup before raising the click means handlers run with the menu
                 // already closed, after Closed has fired.
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             foreach (UICommand c in Commands)
             {
-                if (c.IsDefault)
+                if (c.RuntimeDefaultItem)
                     return c;
             }
             return null;
@@ -1190,13 +1190,13 @@ namespace Janus.Windows.UI.CommandBars
         {
             foreach (UICommand command in coll)
             {
-                if (command.IsEnabled && command.Visible)
+                if (command.IsEnabled && command.IsVisible)
                     if (command.Shortcut == shortcut)
                     {
                         // The flag lets OnCommandClicked raise the click even though no popup is
-                        // open. It is cleared only if PerformClick returns normally.
+                        // open. It is cleared only if InvokeOnClick returns normally.
                         this._isShortcutClick = true;
-                        command.PerformClick();
+                        command.InvokeOnClick();
                         this._isShortcutClick = false;
                         return true;
                     }
@@ -1209,7 +1209,7 @@ namespace Janus.Windows.UI.CommandBars
         internal void RefreshMenus()
         {
             if (this.ParentMenu != null)
-                ParentMenu.RefreshCore();
+                ParentMenu.N();
         }
         #endregion
 

@@ -5,7 +5,7 @@ using Janus.Windows.UI.CommandBars;
 namespace Janus.Windows.UI.Internal
 {
 	// The menu's colours come from its owner; as a drop target of dragged commands it answers through its
-	// own drag-handle test (c), end of feedback (c) and item lookup (d).
+	// own drag-handle test (c), end of feedback (c) and item lookup (d); a collapsing command closes its submenu.
 	internal partial class JNSCT
 	{
 		OfficeColorScheme JNSK.OfficeColorScheme
@@ -23,5 +23,16 @@ namespace Janus.Windows.UI.Internal
 		void JNSY.f(Point screen) { c(screen); }
 
 		JNSCK JNSY.g(Point screen) { return d(screen); }
-	}
+	
+		// A command that collapses closes the submenu it opened, at whatever depth it is open.
+		internal void HandleCommandCollapsed(UICommand command)
+		{
+			if (ChildMenu == null)
+				return;
+			if (ChildMenu.byg != null && ChildMenu.byg.boo == command)
+				ChildMenu = null;
+			else
+				ChildMenu.HandleCommandCollapsed(command);
+		}
+}
 }
