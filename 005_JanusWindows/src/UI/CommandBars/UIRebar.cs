@@ -440,12 +440,12 @@ namespace Janus.Windows.UI.CommandBars
 				// This path uses CommandManager without a null check, so painting needs a command
 				// manager whenever themes are not in use.
 				UIFormatStyle fs = CommandManager.GetFormatStyle(PredefinedStyle.Rebar);
-				fs = fs.Add(FormatStyle);
+				fs = fs.ApplyTo(FormatStyle);
 				if (this.EffectiveVisualStyle == VisualStyle.Office2003)
 				{
 					Rectangle clientRectangle = base.ClientRectangle;
-					Color lightColor = fs.GetColor(fs.GetTint(), fs.BackColor, fs.GetShade());
-					Color darkColor = fs.GetColor(fs.GetTint(), fs.BackColorGradient, fs.GetTint());
+					Color lightColor = fs.GetRenderingBackColor();
+					Color darkColor = fs.GetRenderingBackColorGradient();
 					SolidBrush brush = null;
 					switch (this.BarsDock)
 					{
@@ -496,7 +496,7 @@ namespace Janus.Windows.UI.CommandBars
 				else
 				{
 					DrawingUtilities.DrawBackground(e.Graphics, fs, e.ClipRectangle, base.ClientRectangle);
-					fs.ReleaseResources();
+					fs.Dispose();
 				}
 			}
 			if (this.needsBarArrange)
