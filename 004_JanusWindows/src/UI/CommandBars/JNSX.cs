@@ -1021,7 +1021,7 @@ namespace Janus.Windows.UI.CommandBars
       get { return this; }
     }
 
-    void JNSA.DoDefaultAction(JNSBZ item)
+    void JNSA.DoDefaultAction(JNSCK item)
     {
       if (item == this.dropDownButton)
       {
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.UI.CommandBars
       this.Invalidate(rect);
     }
 
-    void JNSA.AccessibleStateChanged(JNSBZ item)
+    void JNSA.AccessibleStateChanged(JNSCK item)
     {
     }
 
