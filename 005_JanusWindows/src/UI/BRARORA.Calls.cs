@@ -112,6 +112,11 @@ namespace Janus.Windows.UI
 		}
 
 		// Waits until a message arrives in the queue.
+		internal static bool cta()
+		{
+			return ReleaseCapture();
+		}
+
 		internal static bool csk()
 		{
 			return WaitMessage();

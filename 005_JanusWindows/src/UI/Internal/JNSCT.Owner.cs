@@ -4,8 +4,10 @@ using Janus.Windows.UI.CommandBars;
 
 namespace Janus.Windows.UI.Internal
 {
-	// The menu's colours come from its owner; as a drop target of dragged commands it answers through its
-	// own drag-handle test (c), end of feedback (c) and item lookup (d); a collapsing command closes its submenu.
+	// What the menu's owners read of it: its Office colours (its owner's), its direction, whether it is a
+	// bar's main menu, the item it dropped from and a command's row; as a drop target of dragged commands it
+	// answers through its own drag-handle test (c), end of feedback (c) and item lookup (d); a collapsing
+	// command closes its submenu.
 	internal partial class JNSCT
 	{
 		OfficeColorScheme JNSK.OfficeColorScheme
@@ -33,6 +35,33 @@ namespace Janus.Windows.UI.Internal
 				ChildMenu = null;
 			else
 				ChildMenu.HandleCommandCollapsed(command);
+		}
+
+		// True for a menu that drops down below its item (from a horizontal bar), false for one that
+		// opens beside it.
+		internal bool Horizontal
+		{
+			get { return byh; }
+			set { byh = value; }
+		}
+
+		// The first menu dropped from a bar's item, which joins the bar along one edge.
+		internal bool IsMainMenu
+		{
+			get { return cao is UICommandBar && byg != null; }
+		}
+
+		// The bar or menu item this menu dropped from.
+		internal JNSCL ActiveElement
+		{
+			get { return byg; }
+		}
+
+		// The bounds of the command's row in the menu; empty when the command is not in it.
+		internal Rectangle GetElementRectangle(UICommand command)
+		{
+			JNSCL item = byn.a(command);
+			return item != null ? item.bol : Rectangle.Empty;
 		}
 }
 }

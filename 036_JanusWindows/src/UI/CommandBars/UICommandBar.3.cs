@@ -1364,7 +1364,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 UIPopupSettings popupSettings = c(element.cdo);
                 Janus.Windows.UI.Internal.JNSCT popupMenu = new Janus.Windows.UI.Internal.JNSCT(element.cdo.Commands, element, this, popupSettings, true);
-                popupMenu.amm = zj;
+                popupMenu.Horizontal = zj;
                 popupMenu.amh = yi;
                 yi = animateState;
                 PopupMenu = popupMenu;
@@ -1458,7 +1458,7 @@ namespace Janus.Windows.UI.CommandBars
                 Floater.Invalidate();
 
             if (PopupMenu != null)
-                PopupMenu.S();
+                PopupMenu.N();
 
             yd = true;
             Invalidate(true);
