@@ -734,7 +734,7 @@ namespace Janus.Web.GridEX
 					{
 						GridEXTable gridEXTable = new GridEXTable();
 						gridEXTable.IsMainTable = true;
-						gridEXTable.SetGrid(this);
+						gridEXTable.SetGridEX(this);
 						if (this.IsTrackingViewState)
 						{
 							((IStateManager)gridEXTable).TrackViewState();
@@ -770,6 +770,22 @@ namespace Janus.Web.GridEX
 			return layout;
 		}
 
+		/// <summary>
+		/// Loads into the grid a layout saved to a stream in Xml format (by SaveLayoutFile or GridEXLayout.Save).
+		/// </summary>
+		public void LoadLayoutFile(System.IO.Stream stream)
+		{
+			LoadLayout(GridEXLayout.FromStream(stream));
+		}
+
+		/// <summary>
+		/// Saves the grid's current layout to a stream in Xml format.
+		/// </summary>
+		public void SaveLayoutFile(System.IO.Stream stream)
+		{
+			GetLayout().Save(stream);
+		}
+
 		private void ClearAndReloadLayouts()
 		{
             if (RootTable != null)
@@ -782,7 +798,7 @@ namespace Janus.Web.GridEX
 		{
 			if (this._layoutsCollection != null)
 			{
-				GridEXLayout _layout = this._layoutsCollection.GetLayoutByKey(this.CurrentLayoutKey);
+				GridEXLayout _layout = this._layoutsCollection.Contains(this.CurrentLayoutKey) ? this._layoutsCollection[this.CurrentLayoutKey] : null;
 				if (_layout != null)
 				{
 					this.isCurrentLayoutLoadedByCode = true;
@@ -827,6 +843,42 @@ namespace Janus.Web.GridEX
                 OnCurrentLayoutChanged(EventArgs.Empty);
             }
             RefreshAfterLayoutLoad();
+        }
+
+        // Binds the grid to the data source and member a layout names; with onlyGiven, a source or member that the
+        // layout leaves unset keeps the grid's own.
+        private void SetDataSourceFromLayout(object dataSource, string dataMember, bool onlyGiven)
+        {
+            if (dataSource != null || !onlyGiven)
+            {
+                this.DataSource = dataSource;
+            }
+            if (!string.IsNullOrEmpty(dataMember) || !onlyGiven)
+            {
+                this.DataMember = dataMember;
+            }
+        }
+
+        // A loaded layout changes the tables, columns, groups and sorts the rows are built from.
+        private void RefreshAfterLayoutLoad()
+        {
+            this.azx();
+        }
+
+        // After a change to the tables, groups or sorts the grid binds its rows again before it renders.
+        internal void azx()
+        {
+            this.RequiresDataBinding = true;
+        }
+
+        // The grid's rows, each made once for its data row, which a new layout makes again.
+        internal JNSCO GetActiveRows()
+        {
+            if (this.ahc == null)
+            {
+                this.ahc = new JNSCO(this);
+            }
+            return this.ahc;
         }
 
         private bool IsCurrentLayoutKeyPending

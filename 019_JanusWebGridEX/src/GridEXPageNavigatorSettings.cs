@@ -42,6 +42,11 @@ namespace Janus.Web.GridEX
 
         internal ITemplate pageNavigatorTemplate;
 
+        // The keys under which the grid stores the current page and page block (GridEX.NavigatorPageIndex and
+        // NavigatorPageBlock).
+        private static readonly string CurrentPageIndexKey = global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ");
+        private static readonly string CurrentPageBlockKey = global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ");
+
         #endregion
 
         /// <summary>
@@ -80,7 +85,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object val = ViewState["CurrentPageBlock"];
+                object val = ViewState[CurrentPageBlockKey];
 
                 if (val != null)
                     return (int)val;
@@ -98,7 +103,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object val = ViewState["CurrentPageIndex"];
+                object val = ViewState[CurrentPageIndexKey];
 
                 if (val != null)
                     return (int)val;
@@ -894,8 +899,8 @@ namespace Janus.Web.GridEX
 
         internal void ClearPageData()
         {
-            this.ViewState["CurrentPageBlock"] = null;
-            this.ViewState["CurrentPageIndex"] = null;
+            this.ViewState[CurrentPageBlockKey] = null;
+            this.ViewState[CurrentPageIndexKey] = null;
 
             this.ViewState["PageCount"] = null;
             this.ViewState["RowsCount"] = null;
@@ -919,7 +924,7 @@ namespace Janus.Web.GridEX
 
         internal void InternalSetPageData(string name, object value)
         {
-            if (name == "CurrentPageIndex")
+            if (name == CurrentPageIndexKey)
             {
                 if (this.ViewState[name] != null)
                 {
@@ -929,6 +934,16 @@ namespace Janus.Web.GridEX
                 else this._gridEX.RetrievedTopIndex = -1;
             }
             this.ViewState[name] = value;
+        }
+
+        /// <summary>
+        /// The navigator's settings for the grid's client script: its position and whether the first record and
+        /// the row limits of each page are sent, as a JavaScript array.
+        /// </summary>
+        internal string SettingsToString()
+        {
+            return string.Format("[{0},{1},{2}]", (int)this.PageNavigatorPosition,
+                this.SendFirstRecordPerPage ? 1 : 0, this.SendPageLimits ? 1 : 0);
         }
 
         /// <summary>
@@ -1059,6 +1074,20 @@ namespace Janus.Web.GridEX
             writer.RenderEndTag();
             writer.RenderEndTag();
             writer.RenderEndTag();
+        }
+
+        /// <summary>
+        /// Writes the top or the bottom page navigator, when the grid pages (with automatic paging, when its rows
+        /// take more than one page) and shows that navigator.
+        /// </summary>
+        internal void RenderNavigator(HtmlTextWriter writer, bool top)
+        {
+            if (!this._gridEX.y() || (top ? !this.HasTopNavigator() : !this.HasBottomNavigator()))
+                return;
+            if (this._gridEX.AllowPaging == AllowPaging.Automatic && this.PageCount <= 1)
+                return;
+            this.configuredValue = top ? 1 : 2;
+            this.Render(writer);
         }
 
         internal void Render(HtmlTextWriter writer)

@@ -127,24 +127,24 @@ namespace Janus.Windows.GridEX
 			LayoutItem jnsc;
 			// The lists are searched in the order top, bottom, body, and the first non-null hit is
 			// returned, so where rows overlap, top and bottom rows take precedence over body rows.
-			if (this.layoutMode == LayoutMode.Normal)
+			if (this.viewMode == View.TableView)
 			{
-				jnsc = this.GetItemAt(topRows, clientX, clientY);
+				jnsc = this.GetItemAt(vm, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
-				jnsc = this.GetItemAt(bottomRows, clientX, clientY);
+				jnsc = this.GetItemAt(vn, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
-				jnsc = this.GetItemAt(bodyRows, clientX, clientY);
+				jnsc = this.GetItemAt(vl, clientX, clientY);
 				if (jnsc != null)
 					return jnsc;
 			}
-			else if (cards != null)
+			else if (vk != null)
 			{
 				int i;                
 				Rectangle rect;
 				LayoutItem jnsc2;
-				foreach (JNSCJ jcnc in cards)
+				foreach (JNSCJ jcnc in vk)
 				{
 					// Card bounds from cly() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Returns the first top row, then the first body row, whose span contains point.Y. Here
 		/// the span is half-open, from a().Y inclusive to a().Y + azz exclusive, so a boundary
-		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and bottomRows
+		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and vn
 		/// is not searched.
 		/// </summary>
 		private LayoutRowInfo GetRowAt(Point point)
@@ -197,9 +197,9 @@ namespace Janus.Windows.GridEX
 				return null;
 
 			// Search in all rows.
-			if (topRows != null)
+			if (vm != null)
 			{                
-				foreach (LayoutRowInfo jsnr in topRows)
+				foreach (LayoutRowInfo jsnr in vm)
 				{
 					if (point.Y >= jsnr.Location.Y)
 					{
@@ -208,9 +208,9 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			if (bodyRows != null)
+			if (vl != null)
 			{
-				foreach (LayoutRowInfo jsnr in bodyRows)
+				foreach (LayoutRowInfo jsnr in vl)
 				{
 					if (point.Y >= jsnr.Location.Y)
 					{
@@ -233,9 +233,9 @@ namespace Janus.Windows.GridEX
 			if (!r.Contains(point))
 				return null;
 
-			if (cards != null)
+			if (vk != null)
 			{
-				foreach (JNSCJ jcnc in cards)
+				foreach (JNSCJ jcnc in vk)
 				{
 					if (jcnc.cly().Contains(point))
 						return jcnc;
@@ -266,8 +266,8 @@ namespace Janus.Windows.GridEX
 				// The rendering mode, size and box are reset on every item change, so a word-wrap
 				// width or a box set for the previous item does not carry over.
 				this.toolTip.UseCompatibleTextRendering = false;
-				this.toolTip.Size = new Size(0, 0);
-				this.toolTip.box = null;
+				this.toolTip.SetInfoSize(new Size(0, 0));
+				this.toolTip.Grid = null;
 				switch (this.toolTipItem.ItemType)
 				{
 					case LayoutItemType.Cell:
@@ -286,11 +286,11 @@ namespace Janus.Windows.GridEX
 							{
 								case CellToolTip.FetchToolTipText:
 									// FetchToolTipText sets the placeholder text "#" and points
-									// toolTip.box at this grid. This is the only case here where
-									// box is set; GetFetchedToolTipText is the method that raises
+									// toolTip.Grid at this grid. This is the only case here where
+									// Grid is set; GetFetchedToolTipText is the method that raises
 									// FetchCellToolTipText for the tooltip item.
 									toolTipText = "#";
-									toolTip.box = this;
+									toolTip.Grid = this;
 									break;
 								case CellToolTip.UseCellToolTipText:
 									toolTipText = this.toolTipItem.LayoutRow.GridEXRow.Cells[this.toolTipItem.Column].ToolTipText;
@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX
 											if (this.toolTipItem.Column.WordWrap)
 											{
 												toolTip.UseCompatibleTextRendering = true;
-												toolTip.Size = new Size(size.Width, 0);
+												toolTip.SetInfoSize(new Size(size.Width, 0));
 											}
 										}
 									}
@@ -359,13 +359,13 @@ namespace Janus.Windows.GridEX
 				// The tooltip is first cleared with empty text, then given its anchor point, the
 				// item's screen rectangle and the color scheme. The new text is set last, after
 				// all of these.
-				this.toolTip.PointScreenCoords = pointScreenCoords;
-				this.toolTip.a(string.Empty);
+				this.toolTip.FixedLocation = pointScreenCoords;
+				this.toolTip.SetText(string.Empty);
 				Rectangle r = this.AdjustCalcRectangle(toolTipItem.GetBounds(), toolTipItem.Scrollable);
 				r.Location = this.PointToScreen(r.Location);
-				this.toolTip.ControlRect = r;
-				this.toolTip.a(GetColorScheme());
-				this.toolTip.a(toolTipText);
+				this.toolTip.HoverBounds = r;
+				this.toolTip.SetColorScheme(GetColorScheme());
+				this.toolTip.SetText(toolTipText);
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace Janus.Windows.GridEX
         private void HideToolTip()
         {
             if (this.toolTip != null)
-                toolTip.a(string.Empty);
+                toolTip.SetText(string.Empty);
         }
 
         /// <summary>
@@ -412,7 +412,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.toolTip == null)
             {
-                this.toolTip = new JNSEE(this, UseCompatibleTextRendering);
+                this.toolTip = new ToolTipWindow(this, UseCompatibleTextRendering);
             }
         }
 
@@ -735,7 +735,7 @@ namespace Janus.Windows.GridEX
 		{
 			// Row, group and self-referencing expand boxes all map to the Position of their row's
 			// GridEXRow.
-			if (bodyRows == null)
+			if (vl == null)
 				return -1;
 			LayoutItem node = GetItemAt(clientX, clientY);
 			if (node.ItemType == LayoutItemType.ExpandBox || node.ItemType == LayoutItemType.GroupExpandBox || node.ItemType == LayoutItemType.SelfReferencingExpandBox)
@@ -753,9 +753,9 @@ namespace Janus.Windows.GridEX
 		{
 			// Checks the CardExpandBox items of every card directly, without testing the card
 			// bounds first, and returns record.a() of the first box that contains the point.
-			if (this.cards == null)
+			if (this.vk == null)
 				return -1;
-		    foreach (JNSCJ record in this.cards)
+		    foreach (JNSCJ record in this.vk)
 		    {
                 foreach (LayoutItem node in record.avy)
                 {
@@ -782,7 +782,7 @@ namespace Janus.Windows.GridEX
 			// Toggles only when the current state differs from toExpand, so asking for the state a
 			// row already has does nothing. In card layout the current state comes from
 			// JNSDN.a(row).b().
-			if (layoutMode == LayoutMode.Normal)
+			if (viewMode == View.TableView)
 			{
 				if (row.Expanded != toExpand)
 					ToggleRowExpand(row);
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.GridEX
 				{
 					this.hierarchical = value;
 					CollapseRecords();
-					if (fieldChooser != null)
+					if (zj != null)
 						ShowFieldChooser();
                     this.RefreshGridRows();
 				}

@@ -17,6 +17,9 @@ namespace Janus.Windows.GridEX
 		// The grid rows made for data rows, looked up by their data row.
 		private JNSA xo;
 
+		// The window of the grid's tooltips, made on first need.
+		private ToolTipWindow toolTip;
+
 		// The data row of the last current record, by which the current row is found again after the rows are refreshed.
 		private object ui;
 
@@ -24,7 +27,7 @@ namespace Janus.Windows.GridEX
 		private GridEXColumn xs;
 
 		// The data source manager (RootRow, RowManager, CheckedBehavior).
-		private DataSourceManager uh;
+		private Janus.Windows.GridEX.Data.JNSAB uh;
 
 		// The drag-and-drop state of a header item (target position ajo, dragged item ajq, target row ajp).
 		private JNSBH wt;
@@ -45,6 +48,9 @@ namespace Janus.Windows.GridEX
 		private bool hierarchical;
 
 		private JNSCW vl;
+
+		// The cards of the card and single-card views.
+		private JNSCH vk;
 
 		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
 		private JNSCW vu;
@@ -294,17 +300,18 @@ namespace Janus.Windows.GridEX
 		private CellToolTip aem = CellToolTip.UseCellToolTipText;
 		private EnterKeyBehavior aaj;
 
-		// The grid's tables (the root table and its list), its built-in texts, the images formatted for its
-		// columns, its mouse handling and the image drawn behind its rows.
-		private GridEXTableList table;
+		// The grid's built-in texts, the images formatted for its columns, its mouse handling and the image drawn
+		// behind its rows.
 		private GridEXBuiltInTextList builtInTextList;
 		private ArrayList formatedImages;
 		private MouseHandler mouseHandler;
 		private GridEXWatermarkImage watermarkImage;
 
-		// The currency manager of the bound list, and whether the grid handles its events.
+		// The currency manager of the bound list, whether the grid handles its events, and whether its list is
+		// being handed to the data source manager.
 		private CurrencyManager currencyManager;
 		private bool isCurrencyManagerBound;
+		private bool boundDataManager;
 
 		// The area a press on a row may move in before the drag of the row starts.
 		private Rectangle rowDragRectangle;
@@ -324,10 +331,20 @@ namespace Janus.Windows.GridEX
 		private bool isOverPainting;
 		private bool suspendUpdateUI;
 
-		// Whether the grid is between BeginInit and EndInit, whether its layout was initialized, and the row
-		// count at the last refresh.
+		// Whether the grid is between BeginInit and EndInit, and the row count at the last refresh.
 		private bool initializing;
-		private bool islayoutinit;
+
+		// Set while RetrieveStructure makes the binding context (binding then runs during initialization) and while
+		// it builds the tables' structure.
+		private bool isReinitController;
+		private bool isCreatingStructure;
+
+		// Set while an escape after a failed update of the edit container is under way: the new row is then not
+		// re-entered when the root list is set again.
+		private bool isEscapeAfterInvalidUpdateContainer;
+
+		// The current column kept across the new row's re-entry; UpdateRecords clears it.
+		private GridEXColumn saveRestoreColumnOrdinal;
 		private int oldRowCount;
 
 		// Keys of the grid's events in its Events list.

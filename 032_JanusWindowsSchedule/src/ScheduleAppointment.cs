@@ -326,6 +326,15 @@ namespace Janus.Windows.Schedule
 				}
 				else if (this.recurrenceState == RecurrenceState.Master)
 					this.recurrenceState = RecurrenceState.NotRecurring;
+				// An appointment of the schedule's collection joins or leaves its recurring appointments.
+				Schedule schedule = this.Schedule;
+				if (schedule != null && this.owningCollection == schedule.Appointments)
+				{
+					if (value != null)
+						schedule.a(this, false);
+					else
+						schedule.RecurrenceAppointments.Remove(this);
+				}
 				this.a(AppointmentChange.RecurrencePattern);
 			}
 		}
@@ -620,9 +629,15 @@ namespace Janus.Windows.Schedule
 			Schedule schedule = this.Schedule;
 			if (schedule != null)
 				schedule.RaiseAppointmentChanging(e);
-			// A changed occurrence becomes an exception of its pattern on its original date.
+			// A changed occurrence becomes an exception of its pattern on its original date, unless a
+			// CreatingRecurrenceException handler cancels, which cancels the change.
 			if (!e.Cancel && this.recurrenceState == RecurrenceState.Occurrence)
-				this.CreateException();
+			{
+				if (schedule != null && !schedule.CanCreateException(this))
+					e.Cancel = true;
+				else
+					this.CreateException();
+			}
 		}
 
 		internal void a(AppointmentChange change)

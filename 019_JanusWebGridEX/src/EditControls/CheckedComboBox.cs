@@ -437,7 +437,7 @@ namespace Janus.Web.GridEX.EditControls
                     {
                         // Looks the row up by its client id and reads the ValueMember column; if
                         // no row matches, the slot stays null.
-                        JanusRow row = DropDownList.FindItemInternal(arr[i]);
+                        JanusRow row = DropDownList.FindItemByClientID(arr[i]);
                         if (row != null)
                             newValues[i] = row.GetValue(col);
                     }
@@ -524,14 +524,14 @@ namespace Janus.Web.GridEX.EditControls
             {
                 // For Value Lists.
                 if (row != null && row.DataRow == null)
-                    info.RowIndex = ((Data.JNSBV)row.Tag).rowPosition;
+                    info.RowIndex = Data.JNSBV.GetRowPosition(row);
 
                 info.Text = string.Empty + value;
                 info.NotInList = true;
             }
             else
             {
-                info.RowIndex = ((Data.JNSBV)row.Tag).rowPosition;                
+                info.RowIndex = Data.JNSBV.GetRowPosition(row);                
                 info.NotInList = false;
                 if (this.DropDownList.ReplaceValues)
                     info.Text = this.DropDownList.getDisplayText(value);
