@@ -1310,18 +1310,18 @@ namespace Janus.Windows.UI.CommandBars
                     aak.c(false);
 
                     if (aak.cdo != null)
-                        aak.cdo.at();
+                        aak.cdo.OnMouseLeave();
                 }
 
                 aak = value;
 
                 if (aak != null)
                 {
-                    // A command whose e() is false only gets @as(), and the method returns. The
+                    // A disabled command only raises its hover, and the method returns. The
                     // element is stored as focused but is not highlighted and opens no popup.
-                    if (aak.cdo != null && !aak.cdo.e())
+                    if (aak.cdo != null && !aak.cdo.IsEnabled)
                     {
-                        aak.cdo.@as();
+                        aak.cdo.OnHover();
                         return;
                     }
                     if (aak != SelectedElement && aak.cdo != null)
@@ -1332,7 +1332,7 @@ namespace Janus.Windows.UI.CommandBars
                         if (aak.cdo.X() || !zj)
                             aak.c(true);
                     }
-                    aak.cdo.@as();
+                    aak.cdo.OnHover();
 
                     // With yf set, focusing a parent command opens its popup unless one for this
                     // element is already open. Focusing any other command closes the open popup.
@@ -1482,10 +1482,10 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     try
                     {
-                        if (command.w().Length > 0 && list16.Images.ContainsKey(command.w()))
-                            return list16.Images[command.w()];
-                        else if (command.v() >= 0 && command.v() < list16.Images.Count)
-                            return list16.Images[command.v()];
+                        if (command.ImageKey.Length > 0 && list16.Images.ContainsKey(command.ImageKey))
+                            return list16.Images[command.ImageKey];
+                        else if (command.RuntimeImageIndex >= 0 && command.RuntimeImageIndex < list16.Images.Count)
+                            return list16.Images[command.RuntimeImageIndex];
                     }
                     catch
                     {
@@ -1495,14 +1495,14 @@ namespace Janus.Windows.UI.CommandBars
             }
             else if (list32 != null)
             {
-                // The large list follows the same order, with the key from E() and the index from
-                // D().
+                // The large list follows the same order, with the key from LargeImageKey and the index from
+                // RuntimeLargeImageIndex.
                 try
                 {
-                    if (command.E().Length > 0 && list32.Images.ContainsKey(command.E()))
-                        return list32.Images[command.E()];
-                    else if (command.D() >= 0 && command.D() < list32.Images.Count)
-                        return list32.Images[command.D()];
+                    if (command.LargeImageKey.Length > 0 && list32.Images.ContainsKey(command.LargeImageKey))
+                        return list32.Images[command.LargeImageKey];
+                    else if (command.RuntimeLargeImageIndex >= 0 && command.RuntimeLargeImageIndex < list32.Images.Count)
+                        return list32.Images[command.RuntimeLargeImageIndex];
                 }
                 catch
                 {

@@ -1188,9 +1188,9 @@ namespace Janus.Windows.UI.CommandBars
                 //Get text
                 Size imageSize = Size.Empty;
                 Size stringSize = Size.Empty;
-                // For a command whose Y() is true, image and text are measured only when ai() is
+                // For a command whose Y() is true, image and text are measured only when it shows its text in containers
                 // true, so by default the cell holds just the control.
-                if (!command.Y() || command.ai())
+                if (!command.Y() || command.RuntimeShowTextInContainers)
                 {
                     if (commandStyle != CommandStyle.Text)
                     {
@@ -1336,8 +1336,8 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private CommandStyle GetStyle(UICommand cmd)
         {
-            if (cmd.I() != CommandStyle.Default)
-                return cmd.I();
+            if (cmd.RuntimeCommandStyle != CommandStyle.Default)
+                return cmd.RuntimeCommandStyle;
 
             if (zy != CommandStyle.Default)
                 return zy;
@@ -1367,8 +1367,8 @@ namespace Janus.Windows.UI.CommandBars
             else
                 popupSettings = new UIPopupSettings();
 
-            popupSettings = popupSettings.a(this.PopupSettings, this.CommandsStateStyles);
-            popupSettings = popupSettings.a(cmd.ad(), cmd.StateStyles);
+            popupSettings = popupSettings.Combine(this.PopupSettings, this.CommandsStateStyles);
+            popupSettings = popupSettings.Combine(cmd.RuntimePopupSettings, cmd.StateStyles);
 
             if (popupSettings.StateStyles.FormatStyle.ForeColor.IsEmpty)
                 popupSettings.StateStyles.FormatStyle.ForeColor = l();

@@ -355,7 +355,7 @@ namespace Janus.Windows.UI.CommandBars
                 bool hasPrecedingCommand = false;
                 foreach (UICommand command in commands)
                 {
-                    if (command.ah())
+                    if (command.RuntimeVisible)
                     {
                         if (command.ag())
                         {

@@ -71,7 +71,7 @@ namespace Janus.Windows.UI.CommandBars
                 bool hr=false;
                 foreach (UICommand comm in zu)
                 {
-                    if (comm.ah())
+                    if (comm.RuntimeVisible)
                     {
                         // An item with ag() true is kept only directly after an item with ag()
                         // false. Leading ones and runs therefore collapse. For example, A, S, S, B
@@ -372,7 +372,7 @@ namespace Janus.Windows.UI.CommandBars
                 bool hr=false;
                 foreach (UICommand comm in zu)
                 {
-                    if (comm.ah())
+                    if (comm.RuntimeVisible)
                     {
                         if (comm.ag())
                         {

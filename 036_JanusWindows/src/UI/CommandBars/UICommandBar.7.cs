@@ -983,7 +983,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void a(Graphics g, JNSCL command, UIFormatStyle style, JNSAW format)
 		{
 			CommandStyle commandStyle = d(command.cdo);
-			if (!command.cdo.Y() || !zj || command.cdo.ai())
+			if (!command.cdo.Y() || !zj || command.cdo.RuntimeShowTextInContainers)
 			{
 				Color backColor = style.BackColor;
 				if (backColor.IsEmpty)

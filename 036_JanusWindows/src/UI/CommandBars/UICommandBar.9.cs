@@ -280,8 +280,8 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // launch command
                 foreach (UICommand command in elm.cdo.Commands)
-                    if (command.IsEnabled && command.IsVisible && command.P())
-                        command.ar();
+                    if (command.IsEnabled && command.IsVisible && command.RuntimeDefaultItem)
+                        command.InvokeOnClick();
             }
             else if (!this.abi)
             {
@@ -802,7 +802,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 commandToInsert = command.Clone();
                 if (command.IsMergedCommand)
-                    commandToInsert.chf = CommandMergeType.Add;
+                    commandToInsert.MergeType = CommandMergeType.Add;
             }
 
             #region Find Drop Location
@@ -857,11 +857,11 @@ namespace Janus.Windows.UI.CommandBars
                     else
                     {
                         commandToInsert = command.Clone();
-                        commandToInsert.chf = CommandMergeType.Add;
-                        InheritableBoolean vis = command.cix;
+                        commandToInsert.MergeType = CommandMergeType.Add;
+                        InheritableBoolean vis = command.Visible;
                         command.Visible = InheritableBoolean.False;
-                        commandToInsert.cix = vis;
-                        commandToInsert.b((UICommand)null);
+                        commandToInsert.Visible = vis;
+                        commandToInsert.BindTo((UICommand)null);
                     }
                 }
 
@@ -901,14 +901,14 @@ namespace Janus.Windows.UI.CommandBars
                     if (command.CommandManager != null && command.CommandManager != this.CommandManager)
                     {
                         commandToInsert.MergeType = CommandMergeType.Add;
-                        commandToInsert.a(command.CommandManager.Id, true);
+                        commandToInsert.SetFrequent(command.CommandManager.Id, true);
                     }
                 }
 
                 // commandToInsert.a receives the final index after the shift, and h then selects
                 // the inserted command.
                 this.Commands.Insert(index, commandToInsert);
-                commandToInsert.a(index);
+                commandToInsert.Index = index;
                 this.f(true);
                 this.h(commandToInsert);
             }
