@@ -1188,8 +1188,8 @@ namespace Janus.Windows.UI.CommandBars
                 //Get text
                 Size imageSize = Size.Empty;
                 Size stringSize = Size.Empty;
-                // For a command whose Y() is true, image and text are measured only when it shows its text in containers
-                // true, so by default the cell holds just the control.
+                // For a command that hosts a control, image and text are measured only when it shows its text
+                // in containers, so by default the cell holds just the control.
                 if (!command.Y() || command.RuntimeShowTextInContainers)
                 {
                     if (commandStyle != CommandStyle.Text)
