@@ -3,8 +3,8 @@ using System.ComponentModel;
 namespace Janus.Windows.UI.CommandBars
 {
 	// The keys of the command's images in the image lists, for owners that look images up by key; a key left
-	// empty is taken from the base command. The internal key marks the commands that a bar builds for its own
-	// customise menu.
+	// empty is taken from the base command. Whether a parent command on a bar is a split button or a drop-down
+	// button. The internal key marks the commands that a bar builds for its own customise menu.
 	public partial class UICommand
 	{
 		private string _imageKey = "";
@@ -91,5 +91,35 @@ namespace Janus.Windows.UI.CommandBars
 		internal string GetInternalKey() { return _internalKey; }
 
 		internal bool IsInternal() { return _internalKey.Length > 0; }
-	}
+	
+		private DropDownButtonStyle _dropDownButtonStyle = DropDownButtonStyle.Default;
+
+		/// <summary>
+		/// Whether the command, as a parent on a bar, is a split button (its click runs it, its arrow opens
+		/// the sub-commands) or a drop-down button; Default takes the base command's.
+		/// </summary>
+		[DefaultValue(DropDownButtonStyle.Default)]
+		public DropDownButtonStyle DropDownButtonStyle
+		{
+			get { return _dropDownButtonStyle; }
+			set
+			{
+				if (_dropDownButtonStyle != value)
+				{
+					_dropDownButtonStyle = value;
+					InvalidateCommand();
+				}
+			}
+		}
+
+		// The style in effect: the command's own, else its base command's, else a drop-down button.
+		internal DropDownButtonStyle GetDropDownButtonStyle()
+		{
+			if (_dropDownButtonStyle != DropDownButtonStyle.Default)
+				return _dropDownButtonStyle;
+			if (_currentBoundCommand != null)
+				return _currentBoundCommand.GetDropDownButtonStyle();
+			return DropDownButtonStyle.DropDown;
+		}
+}
 }

@@ -993,7 +993,7 @@ namespace Janus.Windows.UI.CommandBars
                 // the item has no command or its command is a split button.
                 if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
-                    if (item.cdo == null || item.cdo.K() == DropDownButtonStyle.SplitButton)
+                    if (item.cdo == null || item.cdo.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
                         item.cds = new Rectangle(item.cds.X + left, top, item.cds.Width, item.cds.Height);
                     }
@@ -1053,7 +1053,7 @@ namespace Janus.Windows.UI.CommandBars
                 item.cdl = bounds;
                 if (item.a() && yo != Janus.Windows.UI.CommandBars.CommandBarType.Menu)
                 {
-                    if (item.cdo == null || item.cdo.K() == DropDownButtonStyle.SplitButton)
+                    if (item.cdo == null || item.cdo.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
                     {
                         item.cds = new Rectangle(left + item.cds.X, item.cds.Y + top, item.cds.Width, item.cds.Height);
                     }
