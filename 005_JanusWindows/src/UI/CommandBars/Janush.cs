@@ -269,7 +269,7 @@ namespace Janus.Windows.UI.CommandBars
 					if (this.command.IsMergedCommand)
 					{
 						this.command.Visible = InheritableBoolean.False;
-						if (this.sourceCommands.asi is UICommandBar && ((UICommandBar)this.sourceCommands.asi).IsMergedCommandBar)
+						if (this.sourceCommands.owner is UICommandBar && ((UICommandBar)this.sourceCommands.owner).IsMergedCommandBar)
 						{
 							this.commandManager.SelectedDesignerObject = null;
 							this.commandManager.a5();

@@ -506,7 +506,10 @@ namespace Janus.Windows.UI.CommandBars
             command._autoAssignedToContainer = this._autoAssignedToContainer;
 
             if (searchHierarchy)
-                command._childCommands = Commands.Clone();
+            {
+                command._childCommands = Commands.DoCloneCommandCollection();
+                command._childCommands.owner = command;
+            }
             else
                 command._childCommands = new UICommandCollection(command);
 

@@ -379,7 +379,7 @@ namespace Janus.Windows.UI.Design
 				uICommand.a2 = null;
 				arrayList.Add(uICommand);
 			}
-			if (uICommandCollection.asi is UICommandManager)
+			if (uICommandCollection.owner is UICommandManager)
 			{
 				uICommandCollection.i();
 			}
@@ -389,7 +389,7 @@ namespace Janus.Windows.UI.Design
 			}
 			UICommand[] value = new UICommand[items.Count];
 			items.CopyTo(value);
-			if (uICommandCollection.asi is UICommandManager)
+			if (uICommandCollection.owner is UICommandManager)
 			{
 				foreach (UICommand uICommand2 in value)
 				{
@@ -716,11 +716,11 @@ namespace Janus.Windows.UI.Design
 		{
 			UICommandCollection uICommandCollection = (UICommandCollection)collection;
 			UICommand uICommand = null;
-			if (uICommandCollection.asi is UICommandManager)
+			if (uICommandCollection.owner is UICommandManager)
 			{
 				ApplyCommands();
 				Janush janush = new Janush();
-				UICommandManager uICommandManager = (UICommandManager)uICommandCollection.asi;
+				UICommandManager uICommandManager = (UICommandManager)uICommandCollection.owner;
 				uICommand = janush.a(uICommandManager, uICommandManager.ImageList, uICommandManager.LargeImageList);
 				if (uICommand != null)
 				{
@@ -729,7 +729,7 @@ namespace Janus.Windows.UI.Design
 			}
 			if (uICommand != null)
 			{
-				uICommand.Owner = uICommandCollection.asi;
+				uICommand.Owner = uICommandCollection.owner;
 				AddToList(uICommand);
 				ApplyCommands();
 			}

@@ -2171,9 +2171,9 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (sourceCollection == cam && targetIndex > 0)
 					{
-						if (cam.adc != null && cam.adc.Contains(command))
+						if (cam.advancedCommandCollection != null && cam.advancedCommandCollection.Contains(command))
 						{
-							cam.adc.Remove(command);
+							cam.advancedCommandCollection.Remove(command);
 						}
 						sourceCollection.Remove(command);
 					}

@@ -422,7 +422,7 @@ namespace Janus.Windows.UI.CommandBars
                         if (dragCommand.IsMergedCommand)
                         {
                             dragCommand.Visible = InheritableBoolean.False;
-                            if (collection.cgl is UICommandBar && ((UICommandBar)collection.cgl).ap())
+                            if (collection.owner is UICommandBar && ((UICommandBar)collection.owner).ap())
                             {
                                 commandManager.a((JNSY)null);
                                 commandManager.r();

@@ -83,7 +83,7 @@ namespace Janus.Windows.UI.CommandBars
                     // such a command is left without a base command.
                     if (cmd.Key.Length > 0 && CommandManager != null)
                     {
-                        UICommand foundCmd = CommandManager.Commands.FindByKey(cmd.Key);
+                        UICommand foundCmd = CommandManager.Commands.GetCommandByKey(cmd.Key);
                         if (foundCmd != null)
                             cmd.BindTo(foundCmd);
                     }

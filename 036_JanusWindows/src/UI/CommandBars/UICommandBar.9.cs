@@ -850,8 +850,8 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (newParent == this.zu && index >= 0)
                     {
-                        if (this.zu.cgi != null && this.zu.cgi.Contains(command))
-                            this.zu.cgi.Remove(command);
+                        if (this.zu.advancedCommandCollection != null && this.zu.advancedCommandCollection.Contains(command))
+                            this.zu.advancedCommandCollection.Remove(command);
                         this.zu.Remove(command);
                     }
                     else
@@ -869,9 +869,9 @@ namespace Janus.Windows.UI.CommandBars
                 // command; any other owner loses it.
                 if (newParent.Contains(command))
                 {
-                    if (newParent.cgl is UICommandBar)
+                    if (newParent.owner is UICommandBar)
                     {
-                        if (!((UICommandBar)newParent.cgl).ap())
+                        if (!((UICommandBar)newParent.owner).ap())
                             newParent.Remove(command);
                     }
                     else
