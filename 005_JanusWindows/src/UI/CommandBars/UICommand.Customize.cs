@@ -4,7 +4,7 @@ namespace Janus.Windows.UI.CommandBars
 {
 	// The keys of the command's images in the image lists, for owners that look images up by key; a key left
 	// empty is taken from the base command. Whether a parent command on a bar is a split button or a drop-down
-	// button. The internal key marks the commands that a bar builds for its own customise menu.
+	// button, and at which end of a bar the command stands. The internal key marks the commands that a bar builds for its own customise menu.
 	public partial class UICommand
 	{
 		private string _imageKey = "";
@@ -120,6 +120,36 @@ namespace Janus.Windows.UI.CommandBars
 			if (_currentBoundCommand != null)
 				return _currentBoundCommand.GetDropDownButtonStyle();
 			return DropDownButtonStyle.DropDown;
+		}
+
+		private CommandAlignment _commandAlignment = CommandAlignment.Default;
+
+		/// <summary>
+		/// The end of a bar the command stands at: Near, or Far for commands gathered at the bar's far end;
+		/// Default takes the base command's.
+		/// </summary>
+		[DefaultValue(CommandAlignment.Default)]
+		public CommandAlignment CommandAlignment
+		{
+			get { return _commandAlignment; }
+			set
+			{
+				if (_commandAlignment != value)
+				{
+					_commandAlignment = value;
+					InvalidateCommand();
+				}
+			}
+		}
+
+		// The alignment in effect: the command's own, else its base command's, else Near.
+		internal CommandAlignment GetCommandAlignment()
+		{
+			if (_commandAlignment != CommandAlignment.Default)
+				return _commandAlignment;
+			if (_currentBoundCommand != null)
+				return _currentBoundCommand.GetCommandAlignment();
+			return CommandAlignment.Near;
 		}
 }
 }

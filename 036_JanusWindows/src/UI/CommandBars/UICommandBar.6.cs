@@ -99,7 +99,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         // captionWidth adds every measured width, including commands that end up
                         // in the overflow list, and is later passed to f.
-                        var size = b(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.J(), painter, saveStyle);
+                        var size = b(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Width;
 
                         if (go)
@@ -394,7 +394,7 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         // Measured with a and the command's own J(); captionWidth here accumulates
                         // heights.
-                        Size size = this.a(g, comData, ref currentCaption, ref ry, startOffset, comm.J(), painter, saveStyle);
+                        Size size = this.a(g, comData, ref currentCaption, ref ry, startOffset, comm.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Height;
                         if (go)
                         {

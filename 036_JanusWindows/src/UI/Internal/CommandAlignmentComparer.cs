@@ -24,11 +24,11 @@ namespace Janus.Windows.UI.Internal
 
             UICommand commandX = (UICommand)x;
             UICommand commandY = (UICommand)y;
-            CommandAlignment alignmentX = commandX.J();
-            CommandAlignment alignmentY = commandY.J();
+            CommandAlignment alignmentX = commandX.GetCommandAlignment();
+            CommandAlignment alignmentY = commandY.GetCommandAlignment();
             if (alignmentX == alignmentY)
             {
-                return commandX.Q().CompareTo(commandY.Q());
+                return commandX.GetInsertPosition().CompareTo(commandY.GetInsertPosition());
             }
             if (alignmentX == CommandAlignment.Near)
             {

@@ -32,8 +32,8 @@ namespace Janus.Windows.UI.Internal
 
             CommandBars.UICommand commandX = (CommandBars.UICommand)x;
             CommandBars.UICommand commandY = (CommandBars.UICommand)y;
-            int iAlignmentX = commandX.h(), iAlignmentY = commandY.h();
-            int iIndexX = commandX.Q(), iIndexY = commandY.Q();
+            int iAlignmentX = commandX.Index, iAlignmentY = commandY.Index;
+            int iIndexX = commandX.GetInsertPosition(), iIndexY = commandY.GetInsertPosition();
             int iResult = 0;
 
             if(iAlignmentX != -1) 
@@ -42,7 +42,7 @@ namespace Janus.Windows.UI.Internal
                     iResult = iAlignmentX.CompareTo(iAlignmentY);
                 else 
                 {
-                    int iAlignmentIndexY = commandY.Q();
+                    int iAlignmentIndexY = commandY.GetInsertPosition();
                     iResult = iAlignmentX.CompareTo(iAlignmentIndexY);
                     if(iResult == 0) return 1;
                     if((iResult < 0) && (iIndexX < iAlignmentX)) return 1;
@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.Internal
             }
             else if(iAlignmentY != -1)	
             {
-                int iAlignmentIndexX = commandX.Q();
+                int iAlignmentIndexX = commandX.GetInsertPosition();
                 iResult = iAlignmentIndexX.CompareTo(iAlignmentY);
                 if(iResult == 0) return -1;
                 if((iResult > 0) && (iIndexY < iAlignmentY)) return 1;
@@ -65,7 +65,7 @@ namespace Janus.Windows.UI.Internal
                     Boolean boolX = commandX.IsMergedCommand, boolY = commandY.IsMergedCommand;
                     iResult = boolX.CompareTo(boolY);
                     if (iResult == 0)
-                        iResult = commandX.Q().CompareTo(commandY.Q());
+                        iResult = commandX.GetInsertPosition().CompareTo(commandY.GetInsertPosition());
                 }
             }
 
