@@ -1066,6 +1066,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				cmd.CmdManager = (UICommandManager) this.owner;
 			}
+			cmd.ContainerCommand = this.owner;
         
 		    SubscribeCommandEvents(cmd);
 			UICommand parent = null;
@@ -1329,6 +1330,10 @@ namespace Janus.Windows.UI.CommandBars
             if (this.owner is UICommandManager)
 			{
 				cmd.CmdManager = null;
+			}
+			if (cmd.ContainerCommand == this.owner)
+			{
+				cmd.ContainerCommand = null;
 			}
 
 			UnsubscribeCommandEvents(cmd);

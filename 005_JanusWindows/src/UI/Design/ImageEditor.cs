@@ -126,6 +126,12 @@ namespace Janus.Windows.UI.Design
 		public LargeImageIndexEditor()
         {
 		}
+
+		// The editor lists the large image list; SmallImageIndexEditor lists the small one.
+		protected virtual bool SmallImages
+		{
+			get { return false; }
+		}
         IWindowsFormsEditorService 
             edSvc = null;
         
@@ -188,11 +194,11 @@ namespace Janus.Windows.UI.Design
 					}
 					if (instance is UICommand)
 					{
-						images=((UICommand)instance).UICommandBarMain.GetImageList(false, null);
+						images=((UICommand)instance).UICommandBarMain.GetImageList(SmallImages, null);
 					}
 					else if (instance is UIPanelBase)
 					{
-						images=((UIPanelBase)instance).PanelManager.LargeImageList;
+						images=SmallImages ? ((UIPanelBase)instance).PanelManager.ImageList : ((UIPanelBase)instance).PanelManager.LargeImageList;
 					}
                     else
                         throw new InvalidOperationException();
@@ -262,11 +268,11 @@ namespace Janus.Windows.UI.Design
 				}
 				if (instance is UICommand)
 				{
-					images=((UICommand)instance).UICommandBarMain.GetImageList(false, null);
+					images=((UICommand)instance).UICommandBarMain.GetImageList(SmallImages, null);
 				}
 				else if (instance is UIPanelBase)
 				{
-					images=((UIPanelBase)instance).PanelManager.LargeImageList;
+					images=SmallImages ? ((UIPanelBase)instance).PanelManager.ImageList : ((UIPanelBase)instance).PanelManager.LargeImageList;
 				}
 				if (images!=null)
 				{
@@ -339,6 +345,17 @@ namespace Janus.Windows.UI.Design
 			}
 		}
 
+	}
+
+	/// <summary>
+	/// Picks an image index from the small image list of the command's owner or the panel's manager.
+	/// </summary>
+	public class SmallImageIndexEditor : LargeImageIndexEditor
+	{
+		protected override bool SmallImages
+		{
+			get { return true; }
+		}
 	}
     #endregion
 
