@@ -1916,7 +1916,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private void SetMdiListLastFormFocused(Control control)
         {
-            Form frm = ControlHelper.GetParentForm(control);
+            Form frm = JNSCH.FindParentForm(control);
 
             if (frm != null)
             {
@@ -4429,7 +4429,7 @@ namespace Janus.Windows.UI.CommandBars
                         PropertyValue childCommandPropValue = childrenLayoutReader[i];
                         JanusLayoutReader childCommandLayoutReader = childCommandPropValue.GetLayoutReader();
                         string key = (string)JanusLayoutReader.GetPropertyValue(childCommandLayoutReader, "Name", typeof(string), "");
-                        UICommand childCommand = Commands.FindCommand(key);
+                        UICommand childCommand = Commands.GetCommandByName(key);
                         if (childCommand == null)
                         {
                             childCommand = new UICommand(childCommandPropValue.Name);
@@ -4437,7 +4437,7 @@ namespace Janus.Windows.UI.CommandBars
                         childCommandPropValue.DeserializeObject(childCommand);
                         i++;
                         childCommandReader = childrenLayoutReader["Command" + i];
-                        childCommands.InternalAdd(childCommand);
+                        childCommands.AddInternal(childCommand);
                     }
 
                     // The old collection is cleared only after the new one is fully built, so
@@ -4591,7 +4591,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // A deserialized settings object is reattached to this command as its owner.
             if (_popupSettings != null)
-                _popupSettings._command = this;
+                _popupSettings._settings = this;
 
             _selectedImageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "SelectedImageIndex", typeof(int), -1);
             _largeSelectedImageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "LargeSelectedImageIndex", typeof(int), -1);

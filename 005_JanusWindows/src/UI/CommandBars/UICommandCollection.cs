@@ -11,7 +11,7 @@ namespace Janus.Windows.UI.CommandBars
 	/// <summary>
 	/// A collection of <see cref="UICommand"/> objects.
 	/// </summary>
-	public class UICommandCollection :System.Collections.CollectionBase, IJanusXmlLayoutsSupport
+	public partial class UICommandCollection :System.Collections.CollectionBase, IJanusXmlLayoutsSupport
 	{
 		private bool PermanentCollection = false;
 		internal bool commandAdjustment = false;
