@@ -421,10 +421,10 @@ namespace Janus.Windows.UI.CommandBars
         private void buttonResetAllEnabledState()
         {
             // Stops at the first command with a non-null default, so the cost is at most one
-            // GetShortcutDefaultValue call per command.
+            // source-shortcut read per command.
             foreach (UICommand command in AllCommandsCollection)
             {
-                if (command.CommandManager.GetShortcutDefaultValue(command.Key) != null)
+                if (command.SourceShortcut != null)
                 {
                     this.btnReset.Enabled = true;
                     return;
@@ -469,10 +469,10 @@ namespace Janus.Windows.UI.CommandBars
                 lbCurrentShortcut.SelectedIndex = 0;
                 if (this.CurrentCommand != null)
                 {
-                    // The old shortcut is passed to SaveCommandKeyboardMapping before Shortcut is
+                    // The old shortcut is kept as the source shortcut before Shortcut is
                     // overwritten; reversing these two lines would save the new value instead of
                     // the one being replaced.
-                    CurrentCommand.SaveCommandKeyboardMapping( CurrentCommand.Shortcut );
+                    CurrentCommand.SourceShortcut = CurrentCommand.Shortcut;
                     // The value is read back from lbCurrentShortcut rather than newShortcut, so
                     // that list box must still hold the raw Shortcut added above, not a display
                     // string.
@@ -495,8 +495,8 @@ namespace Janus.Windows.UI.CommandBars
             foreach (UICommand command in AllCommandsCollection)
             {
                 // Every command in the merged collection is reset, including commands taken from
-                // CompositionSourceList.
-                command.ResetCommandKeyboardMappingToDefaults();
+                // the parent manager.
+                command.RestoreSourcedShortcut();
             }
             //Refreshes the current shortcut ListBox for the selected command
             lbCurrentShortcut.Items.Clear();
@@ -530,7 +530,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // The shortcut is saved first so it can be restored later, then cleared to
                     // None.
-                    CurrentCommand.SaveCommandKeyboardMapping( CurrentCommand.Shortcut );
+                    CurrentCommand.SourceShortcut = CurrentCommand.Shortcut;
                     CurrentCommand.Shortcut = Shortcut.None;
                 }
                 // Clearing the command selection raises lbCommands_SelectedIndexChanged, which
@@ -666,7 +666,7 @@ namespace Janus.Windows.UI.CommandBars
                     return allCommandsCollection;
                 }
                 // commandManager must be non-null here, because this getter runs during OnLoad.
-                if (commandManager.CompositionSourceList == null)
+                if (commandManager.Parent == null)
                 {
                     allCommandsCollection = commandManager.Commands;
                 }
@@ -677,7 +677,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         allCommandsCollection.Add(command);
                     }
-                    foreach (UICommand command2 in CommandManager.CompositionSourceList.Commands)
+                    foreach (UICommand command2 in CommandManager.Parent.Commands)
                     {
                         if (CommandManager.Commands[command2.Key] == null)
                         {
@@ -716,7 +716,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     return allCommandsCategories;
                 }
-                if (commandManager.CompositionSourceList == null)
+                if (commandManager.Parent == null)
                 {
                     allCommandsCategories = commandManager.Categories;
                 }
@@ -727,7 +727,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         allCommandsCategories.Add(category);
                     }
-                    foreach (UICommandCategory category2 in CommandManager.CompositionSourceList.Categories)
+                    foreach (UICommandCategory category2 in CommandManager.Parent.Categories)
                     {
                         if (!CommandManager.Categories.Contains(category2.CategoryName))
                         {
@@ -752,7 +752,7 @@ namespace Janus.Windows.UI.CommandBars
                     // example, "&Open" is listed as "Open".
                     foreach (UICommand command in AllCommandsCollection)
                     {
-                        if (!command.IsSystemCommand)
+                        if (!command.IsInternal())
                         {
                             string text = command.Text.Replace("&", "");
                             if (text.Length > 0)
@@ -771,7 +771,7 @@ namespace Janus.Windows.UI.CommandBars
                 UICommand[] commandsByCategory = AllCommandsCollection.GetCommandsByCategory(commandCategory);
                 foreach (UICommand command2 in commandsByCategory)
                 {
-                    if (!command2.IsSystemCommand)
+                    if (!command2.IsInternal())
                     {
                         string str2 = command2.Text.Replace("&", "");
                         if (str2.Length > 0)

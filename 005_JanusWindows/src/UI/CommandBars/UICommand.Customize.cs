@@ -151,5 +151,16 @@ namespace Janus.Windows.UI.CommandBars
 				return _currentBoundCommand.GetCommandAlignment();
 			return CommandAlignment.Near;
 		}
+
+		// How the keyboard form names the command a shortcut is assigned to: its text without mnemonic
+		// markers, or its key when that leaves nothing.
+		internal string AssignedToInfo
+		{
+			get
+			{
+				string text = Text.Replace("&", "");
+				return text.Length > 0 ? text : Key;
+			}
+		}
 }
 }

@@ -1,7 +1,7 @@
 namespace Janus.Windows.UI.CommandBars
 {
-	// The separator command that the separators of bars and menus are bound to, and the checks that a
-	// command's name and a context menu's key are not taken by another of the manager's.
+	// The separator command that the separators of bars and menus are bound to, the checks that a command's
+	// name and a context menu's key are not taken by another of the manager's, and the command a shortcut runs.
 	public partial class UICommandManager
 	{
 		private UICommand _separatorCommand;
@@ -43,6 +43,17 @@ namespace Janus.Windows.UI.CommandBars
 					return false;
 			}
 			return true;
+		}
+
+		// The manager's command that a shortcut runs; null when no command has it.
+		internal UICommand GetCommandShortcutAssigned(System.Windows.Forms.Shortcut shortcut)
+		{
+			foreach (UICommand command in _commands)
+			{
+				if (command.Shortcut == shortcut)
+					return command;
+			}
+			return null;
 		}
 }
 }

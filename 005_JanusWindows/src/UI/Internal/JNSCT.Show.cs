@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.UI.CommandBars;
@@ -80,8 +79,7 @@ namespace Janus.Windows.UI.Internal
 
 				JNSCL item = new JNSCL(command, command.RuntimeText, this);
 				item.b(command.IsEnabled);
-				if (command.Shortcut != Shortcut.None)
-					item.theShortcut = TypeDescriptor.GetConverter(typeof(Keys)).ConvertToString((Keys) command.Shortcut);
+				item.theShortcut = JanusShortcutHandler.GetShortcutString(command.Shortcut);
 
 				Size size = a(graphics, item, item.bok, command, format, style, ref imageColumnWidth);
 				if (item.theShortcut.Length > 0)
