@@ -4,7 +4,8 @@ namespace Janus.Windows.UI.CommandBars
 {
 	// The keys of the command's images in the image lists, for owners that look images up by key; a key left
 	// empty is taken from the base command. Whether a parent command on a bar is a split button or a drop-down
-	// button, and at which end of a bar the command stands. The internal key marks the commands that a bar builds for its own customise menu.
+	// button, and at which end of a bar the command stands. The internal key marks the commands that a bar
+	// builds for its own customise menu; the keyboard form names a command by AssignedToInfo.
 	public partial class UICommand
 	{
 		private string _imageKey = "";
