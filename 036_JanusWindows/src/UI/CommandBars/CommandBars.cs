@@ -478,7 +478,11 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>
         /// Floating with free resizing style.
 		/// </summary>
-		Floating
+		Floating,
+		/// <summary>
+        /// Not being resized.
+		/// </summary>
+		None
 	}
 
 	/// <summary>
