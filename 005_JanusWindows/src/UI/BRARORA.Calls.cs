@@ -111,12 +111,13 @@ namespace Janus.Windows.UI
 			return GetThemeAppProperties();
 		}
 
-		// Waits until a message arrives in the queue.
+		// Ends the mouse capture.
 		internal static bool cta()
 		{
 			return ReleaseCapture();
 		}
 
+		// Waits until a message arrives in the queue.
 		internal static bool csk()
 		{
 			return WaitMessage();
