@@ -287,7 +287,7 @@ namespace Janus.Windows.UI.CommandBars
                                 // References are resolved against the manager only when one is
                                 // set. Without a manager, the command keeps only what
                                 // DeserializeObject wrote.
-                                command.UpdateReferences(childProperty, CommandManager);
+                                command.Deserialize(childProperty, CommandManager);
                             }
                             index++;
                             childProperty = commandCollectionReader["Command" + index];
@@ -302,11 +302,11 @@ namespace Janus.Windows.UI.CommandBars
                     // Commands entry.
                     this.commands.ClearInternal();
                     this.commands = commands;
-                    this.commands.UpdateReferences(commandsProperty);
-                    this.commands.DeserializeCommands(commandsProperty);
+                    this.commands.LoadAdvancedCommands(commandsProperty);
+                    this.commands.LoadInstanceBackup(commandsProperty);
                 }
                 else 
-                    this.commands.DeserializeCommands(commandsProperty);
+                    this.commands.LoadInstanceBackup(commandsProperty);
             }
             else
             {
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (this.commandsStateStyles != null)
             {
-                this.commandsStateStyles.OwnerCommandBar = this;
+                this.commandsStateStyles._owner = this;
             }
 
             // The Commands.* entries (CommandStyle, AutoSize and Visible here, View further down)
@@ -360,7 +360,7 @@ namespace Janus.Windows.UI.CommandBars
             this.formatStyle = (UIFormatStyle) JanusLayoutReader.GetPropertyValue(reader, "FormatStyle", typeof(UIFormatStyle), null);
             if (this.formatStyle != null)
             {
-                this.formatStyle.FormatStyleOwner = this;
+                this.formatStyle.Owner = this;
             }
 
             // Commands are refreshed from the manager before docking, and only when a manager is
@@ -408,7 +408,7 @@ namespace Janus.Windows.UI.CommandBars
             this.popupSettings = (UIPopupSettings) JanusLayoutReader.GetPropertyValue(reader, "RestoredPopupSettings", typeof(UIPopupSettings), null);
             if (this.popupSettings != null)
             {
-                this.popupSettings.OwnerCommandBar = this;
+                this.popupSettings._settings = this;
             }
             this.commandsView = (View) JanusLayoutReader.GetPropertyValue(reader, "Commands.View", typeof(View), Janus.Windows.UI.CommandBars.View.Default);
             this.allowDelete = (InheritableBoolean) JanusLayoutReader.GetPropertyValue(reader, "AllowDelete", typeof(InheritableBoolean), InheritableBoolean.Default);
@@ -425,9 +425,9 @@ namespace Janus.Windows.UI.CommandBars
             this.restoredMergeRowIndex = (int) JanusLayoutReader.GetPropertyValue(reader, "RestoredMergeRowIndex", typeof(int), -1);
             this.SetVisibleState((bool) JanusLayoutReader.GetPropertyValue(reader, "Commands.Visible", typeof(bool), false));
 
-            // Manager settings are applied only when a manager is set and IsLoadingLayout reports
-            // false.
-            if (this.CommandManager != null && !this.IsLoadingLayout())
+            // Manager settings are applied only when a manager is set and it is not loading a
+            // layout.
+            if (this.CommandManager != null && !this.CommandManager.LoadingLayout)
             {
                 this.ApplyManagerSettings();
             }
@@ -478,7 +478,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // Commands are written when the bar has any commands or holds deleted-command
                 // data, so deletions are recorded even when Count is zero.
-                if (this.commands.Count > 0 || this.commands.DeletedCommands != null)
+                if (this.commands.Count > 0 || this.commands.instanceBackup != null)
                 {
                     info.AddValue("Commands", this.commands);
                 }
@@ -535,7 +535,7 @@ namespace Janus.Windows.UI.CommandBars
                 info.AddValue("FloatingSize", this.floatingSize);
             }
 
-            if (this.formatStyle != null && !this.formatStyle.IsDefault())
+            if (this.formatStyle != null && !this.formatStyle.IsDefault)
             {
                 info.AddValue("FormatStyle", this.formatStyle);
             }
@@ -562,9 +562,9 @@ namespace Janus.Windows.UI.CommandBars
                 info.AddValue("Reserved4", this.mergeId);
             }
 
-            if (!this.GetRestoredLocation().IsEmpty)
+            if (!this.restoredLocation.IsEmpty)
             {
-                info.AddValue("RestoredLocation", this.GetRestoredLocation());
+                info.AddValue("RestoredLocation", this.restoredLocation);
             }
 
             // Saved from MergeRowOrder and read back into restoredMergeRowIndex.
@@ -647,7 +647,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal bool IsInitializing()
         {
-            return ((this.commandManager != null && this.commandManager.IsInitializing()) ||
+            return ((this.commandManager != null && this.commandManager.IsInitializing) ||
                     (this.initializing));
         }
 
@@ -665,7 +665,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.initializing)
                 {
-                    if ((this.commandManager == null) || (!this.commandManager.IsInitializing()))
+                    if ((this.commandManager == null) || (!this.commandManager.IsInitializing))
                     {
                         this.initializing = false;
                         if (this.CommandManager != null)
@@ -711,7 +711,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return GeneralUtilities.FindForm(this);
+                return JNSCH.FindParentForm(this);
             }
         }
 
