@@ -35,7 +35,8 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _allowCustomize = InheritableBoolean.Default;
 		private bool _useThemes = true, _useMnemonic = true, _useCompatibleTextRendering, _useFontInFontNames = true;
 		private bool _showQuickCustomizeMenu = true, _showShortcutInToolTips, _showToolTips = true, _showToolTipOnMenus;
-		private bool _showCustomizeButton = true, _showAddRemoveButton = true, _alwaysShowFullMenus;
+		private bool _alwaysShowFullMenus;
+		private InheritableBoolean _showCustomizeButton = InheritableBoolean.Default, _showAddRemoveButton = InheritableBoolean.Default;
 		private int _showFullMenuDelay = -1;
 		private int _initializing;
 		private bool _suspendUpdates, _loadingLayout;
@@ -219,8 +220,8 @@ namespace Janus.Windows.UI.CommandBars
 
 		public InheritableBoolean AllowCustomize { get { return _allowCustomize; } set { _allowCustomize = value; } }
 		public bool ShowQuickCustomizeMenu { get { return _showQuickCustomizeMenu; } set { _showQuickCustomizeMenu = value; } }
-		public bool ShowCustomizeButton { get { return _showCustomizeButton; } set { _showCustomizeButton = value; } }
-		public bool ShowAddRemoveButton { get { return _showAddRemoveButton; } set { _showAddRemoveButton = value; } }
+		public InheritableBoolean ShowCustomizeButton { get { return _showCustomizeButton; } set { _showCustomizeButton = value; } }
+		public InheritableBoolean ShowAddRemoveButton { get { return _showAddRemoveButton; } set { _showAddRemoveButton = value; } }
 		public bool ShowShortcutInToolTips { get { return _showShortcutInToolTips; } set { _showShortcutInToolTips = value; } }
 		public bool ShowToolTips { get { return _showToolTips; } set { _showToolTips = value; } }
 		public bool ShowToolTipOnMenus { get { return _showToolTipOnMenus; } set { _showToolTipOnMenus = value; } }
