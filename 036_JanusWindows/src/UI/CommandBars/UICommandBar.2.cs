@@ -1185,7 +1185,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         void ICommandOwner.OnInvalidateCommand()
         {
-            if (!IsInitializing && CommandManager != null
+            if (!IsInitializing() && CommandManager != null
                 && !CommandManager.SuspendUpdates && !CommandManager.LoadingLayout)
             {
                 if (Visible)
@@ -1225,7 +1225,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // Same guard as OnInvalidateCommand, but here the height is updated right away even
             // when the bar is hidden.
-            if (!IsInitializing && CommandManager != null
+            if (!IsInitializing() && CommandManager != null
                && !CommandManager.SuspendUpdates && !CommandManager.LoadingLayout)
 
             {
@@ -1248,7 +1248,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 RemoveCommandControl(e.Command);
             }
-            if (!IsInitializing && CommandManager != null
+            if (!IsInitializing() && CommandManager != null
                 && !CommandManager.SuspendUpdates && !CommandManager.LoadingLayout)
             {
                 if (!Disposing && !IsDisposed && GetOwnerForm() != null)
@@ -1380,7 +1380,7 @@ namespace Janus.Windows.UI.CommandBars
 
         bool ICommandOwner.IsInitializing
         {
-            get { return IsInitializing; }
+            get { return IsInitializing(); }
         }
 
         ISite ICommandOwner.OwnerSite
