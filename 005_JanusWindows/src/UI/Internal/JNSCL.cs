@@ -275,6 +275,10 @@ namespace Janus.Windows.UI.Internal
         /// The shortcut text shown right-aligned in a menu row; empty when the command has none.
         /// </summary>
         public string theShortcut = string.Empty;
+        /// <summary>
+        /// True for an item that a menu shows from a bar's hidden overflow, laid out above the menu's own.
+        /// </summary>
+        public bool IsOverflowItem = false;
         public bool PaintFasterFood = false;
 
         public bool Selected = false;

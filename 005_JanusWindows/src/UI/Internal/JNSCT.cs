@@ -2654,7 +2654,7 @@ namespace Janus.Windows.UI.Internal
 							
 							rowItems.a(item);
 							
-							item.c = true;
+							item.IsOverflowItem = true;
 							
 							cal.a(item);
 							byn.a(insertIndex, item);
@@ -2673,10 +2673,10 @@ namespace Janus.Windows.UI.Internal
 				totalHeight += 5;
 			}
 			
-			// Only items not marked as overflow items (c) are pushed down.
+			// Only items not marked as overflow items are pushed down.
 			foreach (JNSCL item in byn)
 			{
-				if (!item.c)
+				if (!item.IsOverflowItem)
 				{
 					item.bol.Y += totalHeight;
 					item.boj.Y += totalHeight;
@@ -3531,7 +3531,7 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (JNSCL item in byn)
 			{
-				if (!item.c && ((JNSCK) item).a())
+				if (!item.IsOverflowItem && ((JNSCK) item).a())
 				{
 					if (!byx || !item.boo.IsInfrequent)
 					{
@@ -4032,7 +4032,7 @@ namespace Janus.Windows.UI.Internal
 						pen = null;
 					}
 				}
-				else if (cao is JNSCT && RealStyle == VisualStyle.OfficeXP && ((JNSCT) cao).bzp && !byg.c)
+				else if (cao is JNSCT && RealStyle == VisualStyle.OfficeXP && ((JNSCT) cao).bzp && !byg.IsOverflowItem)
 				{
 					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.a());
 					
