@@ -729,12 +729,12 @@ namespace Janus.Windows.UI.Internal
 			if (textBrush != null)
 			{
 				g.DrawString(da.Text, iFontBitmap, textBrush, da.TextRectangle, this.iStringFormat);
-				if (da.GetShortcutText() != "")
+				if (da.theShortcut != "")
 				{
 					// The shortcut is drawn in the same rectangle right-aligned; the alignment is
 					// restored at once because the format is shared by all items.
 					this.iStringFormat.Alignment = StringAlignment.Far;
-					g.DrawString(da.GetShortcutText(), iFontBitmap, textBrush, da.TextRectangle, this.iStringFormat);
+					g.DrawString(da.theShortcut, iFontBitmap, textBrush, da.TextRectangle, this.iStringFormat);
 					this.iStringFormat.Alignment = StringAlignment.Near;
 				}
 			}
