@@ -145,8 +145,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
 		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
 		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
-		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (e).
+		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (W, set by e).
 		internal JNSCL S() { return this.aae; }
+		internal JNSCL W() { return this.hotItem; }
 		internal void d(JNSCL item) { this.SetToolTip(item); }
 
 		internal void e(JNSCL item)
