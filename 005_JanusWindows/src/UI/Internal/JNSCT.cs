@@ -389,9 +389,9 @@ namespace Janus.Windows.UI.Internal
 			}
 			else if (cao is UICommandBar)
 			{
-				if ((object) t().B() != null)
+				if ((object) t().K() != null)
 				{
-					t().B().b((JNSCK)null);
+					t().K().b((JNSCK)null);
 				}
 			}
 			
