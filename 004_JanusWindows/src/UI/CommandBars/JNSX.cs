@@ -960,10 +960,10 @@ namespace Janus.Windows.UI.CommandBars
         if (backColor.IsEmpty) backColor = JNSCB.a(ColorName.Control, GetColorScheme());
         Pen
           pen = new Pen(ControlPaint.Dark(backColor, 0.4f));
-        // vj and vx choose which side stays open so the button border joins the popup edge.
-        if (menu.vj)
+        // The direction and whether the menu joins the button choose which side stays open.
+        if (menu.Horizontal)
         {
-          if (!menu.vx)
+          if (!menu.IsMainMenu)
           {
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
@@ -979,7 +979,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         else
         {
-          if (!menu.vx)
+          if (!menu.IsMainMenu)
           {
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
             graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.UI.CommandBars
           if (Janus.Windows.UI.Internal.JNSCO.b())
           {
             this.dropDownShadow = new Janus.Windows.UI.Internal.JNSBQ();
-            this.dropDownShadow.axk = menu.vx;
+            this.dropDownShadow.axk = menu.IsMainMenu;
             this.dropDownShadow.a(bounds, this.d().t(), this.d().D(), GetColorScheme());
           }
         }
