@@ -1,0 +1,61 @@
+/* Stand-in for the user32 message-queue functions that the command bars' popup menu (Janus.Windows.UI) runs
+ * its modal loop on, for Mono on X11 (built into the same libjanuswin32.so). Mono keeps window messages in its
+ * own managed queue, which native code cannot read: here PeekMessage finds no message, and WaitMessage lets
+ * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
+ * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
+ * through their own handlers while the loop runs. */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <string.h>
+#include <stdint.h>
+#include <unistd.h>
+
+typedef void *HANDLE;
+/* The MSG layout: hwnd, message, wParam, lParam, time, pt. */
+typedef struct { HANDLE hwnd; unsigned message; void *wparam; void *lparam; unsigned time; int x, y; } MSGAPI;
+
+static void *do_events;
+static void *(*p_mono_runtime_invoke)(void *, void *, void **, void **);
+
+static void *find_do_events(void)
+{
+	if (!do_events) {
+		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		p_mono_runtime_invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+		if (image_loaded && class_from_name && method_from_name && p_mono_runtime_invoke) {
+			void *image = image_loaded("System.Windows.Forms");
+			void *application = image ? class_from_name(image, "System.Windows.Forms", "Application") : 0;
+			if (application)
+				do_events = method_from_name(application, "DoEvents", 0);
+		}
+	}
+	return do_events;
+}
+
+/* Dispatches the messages waiting in Mono's queue, then gives the processor up for a moment. */
+int WaitMessage(void)
+{
+	void *exception = 0;
+	void *method = find_do_events();
+	if (method)
+		p_mono_runtime_invoke(method, 0, 0, &exception);
+	usleep(10000);
+	return 1;
+}
+
+int PeekMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
+int PeekMessageW(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
+
+/* Waits as WaitMessage does and hands back an empty message. */
+int GetMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max)
+{
+	WaitMessage();
+	if (msg)
+		memset(msg, 0, sizeof(*msg));
+	return 1;
+}
+
+int TranslateMessage(MSGAPI *msg) { return 0; }
+intptr_t DispatchMessage(MSGAPI *msg) { return 0; }
