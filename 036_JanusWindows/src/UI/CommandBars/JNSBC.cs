@@ -960,7 +960,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                return (this.rebar != null && this.rebar.CommandManager != null && this.rebar.CommandManager.auc) || this.customizing;
+                return (this.rebar != null && this.rebar.CommandManager != null && this.rebar.CommandManager.IsCustomizing) || this.customizing;
             }
         }
 
