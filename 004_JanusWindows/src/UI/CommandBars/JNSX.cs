@@ -291,7 +291,7 @@ namespace Janus.Windows.UI.CommandBars
     }
     private bool IsCustomizing()
     {
-      return b() == null ? false : b().bmk;
+      return b() == null ? false : b().IsCustomizing;
     }
     protected override void OnDoubleClick(EventArgs e)
     {
@@ -366,7 +366,7 @@ namespace Janus.Windows.UI.CommandBars
       }
       else if (e.Button == MouseButtons.Right)
       {
-        if (!this.IsCustomizing() && this.d().CommandManager.ShowQuickCustomizeMenu) this.d().CommandManager.c(this);
+        if (!this.IsCustomizing() && this.d().CommandManager.ShowQuickCustomizeMenu) this.d().CommandManager.ShowCustomizeMenu(this);
       }
     }
     internal Janus.Windows.UI.Internal.JNSCK h()

@@ -6,7 +6,7 @@ namespace Janus.Windows.UI.CommandBars
 	// The customise dialogs: the customise form (open beside the form while the user changes the bars,
 	// which puts the bars and menus in customise mode), the keyboard form and the new or rename bar form.
 	// Each dialog is announced through DialogCreating, where the handler may cancel it or hand in its
-	// own form, and through DialogCreated once it exists.
+	// own form, and through DialogCreated once it exists. A right click on the bars opens the quick customise menu.
 	public partial class UICommandManager
 	{
 		private static readonly object EventDialogCreating = new object();
@@ -99,5 +99,31 @@ namespace Janus.Windows.UI.CommandBars
 			foreach (UICommand command in _commands)
 				command.ResetUsageData();
 		}
-	}
+	
+		// The quick customise menu that a right click on a rebar, a bar or a floating bar opens: a checked
+		// entry per bar (a click shows or hides the bar) and Customize..., which opens the customise form.
+		internal void ShowCustomizeMenu(Control control)
+		{
+			UIContextMenu menu = new UIContextMenu();
+			foreach (UICommandBar bar in _commandBars)
+			{
+				UICommand command = new UICommand(bar.Key, bar.Text.Length > 0 ? bar.Text : bar.Key);
+				command.IsChecked = !bar.IsClosed;
+				command.Tag = bar;
+				menu.Commands.Add(command);
+			}
+			menu.Commands.AddSeparator();
+			UICommand customize = new UICommand("Customize", _builtInTexts[CommandsBuiltInText.Customize]);
+			menu.Commands.Add(customize);
+			menu.CommandClick += delegate(object sender, CommandEventArgs e)
+			{
+				UICommandBar bar = e.Command.Tag as UICommandBar;
+				if (bar != null)
+					bar.SetClose(!bar.IsClosed);
+				else if (e.Command == customize)
+					ShowCustomizeDialog();
+			};
+			menu.Show(control, control.PointToClient(Cursor.Position));
+		}
+}
 }

@@ -1295,7 +1295,7 @@ namespace Janus.Windows.UI.CommandBars
 			if (e.Button == MouseButtons.Right)
 			{
 				if (CommandManager.ShowQuickCustomizeMenu)
-					CommandManager.RightClick(this);
+					CommandManager.ShowCustomizeMenu(this);
 				return;
 			}
 
