@@ -1,7 +1,8 @@
 namespace Janus.Windows.UI.CommandBars
 {
 	// The separator command that the separators of bars and menus are bound to, the checks that a command's
-	// name and a context menu's key are not taken by another of the manager's, and the command a shortcut runs.
+	// name and a context menu's key are not taken by another of the manager's, the command a shortcut runs,
+	// the context menus joining and leaving it and its built-in texts changing.
 	public partial class UICommandManager
 	{
 		private UICommand _separatorCommand;
@@ -54,6 +55,26 @@ namespace Janus.Windows.UI.CommandBars
 					return command;
 			}
 			return null;
+		}
+
+		// A context menu put in the manager's collection directly takes the manager as its own; one taken out
+		// of it lets the manager go.
+		internal void OnContextMenuAdded(UIContextMenu menu)
+		{
+			if (menu.commandManager == null)
+				menu.commandManager = this;
+		}
+
+		internal void OnContextMenuRemove(UIContextMenu menu)
+		{
+			if (menu.commandManager == this)
+				menu.commandManager = null;
+		}
+
+		// A built-in text changed: the bars show it at once.
+		internal void OnBuiltTextChanged()
+		{
+			InvalidateCommandBars();
 		}
 }
 }
