@@ -58,7 +58,6 @@ namespace Janus.Windows.Example
             uiContextMenu1 = new UIContextMenu(uiCommandManager1, "ContextMenu");
             uiContextMenu1.Commands.Add(AddCommand(new UICommand("cmdCopy", "Copy")));
             uiContextMenu1.Commands.Add(AddCommand(new UICommand("cmdPaste", "Paste")));
-            uiCommandManager1.ContextMenus.Add(uiContextMenu1);
 
             uiCommandManager1.CommandClick += delegate(object sender, CommandEventArgs e)
             {

@@ -173,7 +173,6 @@ namespace Janus.Windows.UI.Tests
 			UIContextMenu menu = new UIContextMenu(form.Manager, "Menu");
 			menu.Commands.Add(new UICommand("cmdCopy", "Copy"));
 			menu.Commands.Add(new UICommand("cmdPaste", "Paste"));
-			form.Manager.ContextMenus.Add(menu);
 			Panel panel = new Panel { Dock = DockStyle.Fill };
 			form.Controls.Add(panel);
 			panel.BringToFront();
