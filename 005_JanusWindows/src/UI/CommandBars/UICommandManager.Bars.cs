@@ -3,12 +3,15 @@ using Janus.Windows.Common;
 namespace Janus.Windows.UI.CommandBars
 {
 	// The manager's side of its bars and rebars: which bar may hot-track, which bars it takes and gives up,
-	// putting a rebar on the form once it holds bars, the commands' default style and the colour scheme
-	// the bars take from the visual style manager.
+	// putting a rebar on the form once it holds bars, the settings the bars inherit (commands' style, text
+	// alignment, popup view, merging) and the colour scheme the bars take from the visual style manager.
 	public partial class UICommandManager
 	{
 		private string _colorScheme = "";
 		private CommandStyle _commandsStyle = CommandStyle.Default;
+		private TextAlign _textAlign = TextAlign.Right;
+		private View _popupView = View.SmallIcons;
+		private bool _allowMerge = true;
 
 		// Set while the manager is disposed: the rebars then keep their size as their bars go.
 		internal bool disposingRebars;
@@ -37,6 +40,34 @@ namespace Janus.Windows.UI.CommandBars
 					InvalidateCommandBars();
 				}
 			}
+		}
+
+		// Where the bars place a command's text beside its image, when a bar leaves it Default.
+		public TextAlign TextAlign
+		{
+			get { return _textAlign; }
+			set
+			{
+				if (_textAlign != value)
+				{
+					_textAlign = value;
+					InvalidateCommandBars();
+				}
+			}
+		}
+
+		// The view of the popup menus, when a bar leaves its PopupView Default.
+		public View PopupView
+		{
+			get { return _popupView; }
+			set { _popupView = value; }
+		}
+
+		// Whether an MDI child's bars merge into this manager's, when a bar leaves its AllowMerge Default.
+		public bool AllowMerge
+		{
+			get { return _allowMerge; }
+			set { _allowMerge = value; }
 		}
 
 		// The colour scheme named by ColorScheme in the visual style manager; null without one.
