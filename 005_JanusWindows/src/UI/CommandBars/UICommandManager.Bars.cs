@@ -108,5 +108,12 @@ namespace Janus.Windows.UI.CommandBars
 			if (!disposingRebars && _containerControl != null && rebar.Parent == _containerControl)
 				_containerControl.Controls.Remove(rebar);
 		}
-	}
+	
+		// A click elsewhere in the application closes the menus open on every bar.
+		internal void BroadcastCommandClicking(CommandCloseReason reason)
+		{
+			foreach (UICommandBar bar in _commandBars)
+				bar.CloseActiveMenus(reason);
+		}
+}
 }

@@ -355,9 +355,9 @@ namespace Janus.Windows.UI.Internal
 				byg.boo.OnMdiListClosedUp();
 			}
 			
-			if (ContainsFocus && (object) u() != null && (object) u().u() != null)
+			if (ContainsFocus && (object) u() != null && (object) u().SelectedControl != null)
 			{
-				BasicHelpers.SetFocusOnControl(u().u());
+				BasicHelpers.SetFocusOnControl(u().SelectedControl);
 			}
 			
 			// Hosted command controls outlive this popup, so the Resize, MouseMove and LostFocus
