@@ -67,8 +67,8 @@ namespace Janus.Windows.UI.CommandBars
 				return;
 			}
 
-			View actualView = ActualView;
-			ImageList il = GetCommandImageList(actualView, element.Command);
+			View actualView = InheritsView;
+			ImageList il = GetImageList(actualView, element.Command);
 			
 			// Example: in LargeIcons view, with no large image list for this command, both the
 			// view and the list switch to small icons, so the small image is drawn instead of
@@ -76,10 +76,10 @@ namespace Janus.Windows.UI.CommandBars
 			if (actualView == View.LargeIcons && il == null)
 			{
 				actualView = View.SmallIcons;
-				il = GetCommandImageList(actualView, element.Command);
+				il = GetImageList(actualView, element.Command);
 			}
-			Image lsourceImage = UIUtilities.GetCommandImage(il, element, actualView);
-			int num = UIUtilities.GetCommandImageIndex(il, element, actualView);
+			Image lsourceImage = JNSCH.GetImage(il, element, actualView);
+			int num = JNSCH.GetImageIndex(il, element, actualView);
 			// When neither an icon nor an image-list image exists, nothing is drawn.
 			if (lsourceImage != null)
 			{
