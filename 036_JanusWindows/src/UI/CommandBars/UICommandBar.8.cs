@@ -402,7 +402,7 @@ namespace Janus.Windows.UI.CommandBars
 					// activated in either case.
 					if (element.IsKeyboardFocus)
 					{
-						Form active = GetParentForm();
+						Form active = JNSCH.FindParentForm(this);
 						setFocus = (active == null || !active.ContainsFocus);
                         ActivateControl(element);
 					}
@@ -522,7 +522,7 @@ namespace Janus.Windows.UI.CommandBars
                     bool setFocus = true;
 					if (element.IsKeyboardFocus)
 					{
-						Form active = GetParentForm();
+						Form active = JNSCH.FindParentForm(this);
 						setFocus = (active == null || !active.ContainsFocus);
                         ActivateControl(element);
 					}
@@ -1080,7 +1080,7 @@ namespace Janus.Windows.UI.CommandBars
                     zt = !this.Visible;
             }
 
-            Form form = UIUtilities.GetParentForm(this);
+            Form form = JNSCH.FindParentForm(this);
             HostForm = form;
         }
 
