@@ -652,7 +652,7 @@ namespace Janus.Windows.UI.CommandBars
 
                     // Only visible, enabled, available, non-separator commands on an enabled bar
                     // count. Commands whose fixed style is Image are skipped.
-                    if (command.IsVisibleInBar() && command.IsEnabled && command.IsAvailable() && this.Enabled && command.CommandType != CommandType.Separator)
+                    if (command.RuntimeVisible && command.IsEnabled && command.IsAvailable() && this.Enabled && command.CommandType != CommandType.Separator)
 					{
 						CommandStyle cstyle = GetCommandFixedStyle(command);
 						if (cstyle != CommandStyle.Image)
