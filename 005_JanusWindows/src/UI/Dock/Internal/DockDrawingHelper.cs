@@ -7,27 +7,28 @@ namespace Janus.Windows.UI.Dock.Internal
 {
     internal class DockDrawingHelper
     {
+        // Inverts a frame of the given width around bounds on the screen with the halftone brush; drawing the
+        // same frame again takes it away.
         public static void DrawDragFrame(Rectangle bounds, int frameWidth)
         {
-            IntPtr rgn = JNSCH.a(bounds, frameWidth);
-            IntPtr hdc = BRARORA.b(IntPtr.Zero);
-            BRARORA.csn(hdc, rgn);
-            BRARORA.RECT rect;
-
-            rect = new BRARORA.RECT();
-            BRARORA.a(hdc, ref rect);
-            IntPtr hobj = JNSCH.a();
+            IntPtr rgn = DrawingUtilities.CreateFrameRegion(bounds, frameWidth);
+            IntPtr hdc = BRARORA.GetDC(IntPtr.Zero);
+            BRARORA.SelectClipRgn(hdc, rgn);
+            BRARORA.RECT rect = new BRARORA.RECT();
+            BRARORA.GetClipBox(hdc, ref rect);
+            IntPtr hobj = DrawingUtilities.CreateHalftoneBrush();
             // The previous object is kept so it can be restored before the handles it replaced are
             // freed.
-            IntPtr hpenOld = BRARORA.a(hdc, hobj);
-            BRARORA.a(hdc, rect.a, rect.b, rect.c - rect.a, rect.d - rect.b, 5898313u);
-            BRARORA.a(hdc, hpenOld);
+            IntPtr hpenOld = BRARORA.SelectObject(hdc, hobj);
+            // PATINVERT.
+            BRARORA.PatBlt(hdc, rect.a, rect.b, rect.c - rect.a, rect.d - rect.b, 0x005A0049);
+            BRARORA.SelectObject(hdc, hpenOld);
             // The clip set above is cleared before the region is freed, and every handle is
             // released in reverse order of acquisition.
-            BRARORA.csn(hdc, IntPtr.Zero);
-            BRARORA.a(rgn);
-            BRARORA.a(hobj);
-            BRARORA.b(IntPtr.Zero, hdc);
+            BRARORA.SelectClipRgn(hdc, IntPtr.Zero);
+            BRARORA.DeleteObject(rgn);
+            BRARORA.DeleteObject(hobj);
+            BRARORA.ReleaseDC(IntPtr.Zero, hdc);
         }
 
         internal static void DrawBorders(System.Drawing.Graphics graphics, System.Drawing.Pen pen, Rectangle bounds, BorderEdges edges)
