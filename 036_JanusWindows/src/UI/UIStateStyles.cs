@@ -125,32 +125,6 @@ namespace Janus.Windows.UI
 
         #region Public Members
 
-        internal UIStateStyles ApplyInheritableStyles(UIStateStyles parentStyle)
-        {
-            UIStateStyles res = new UIStateStyles(this);
-            if (!parentStyle.SelectedFormatStyle.HasInheritableStyle())
-            {
-                res._selectedFormatStyle = res.SelectedFormatStyle.ApplyInheritableStyle(parentStyle.SelectedFormatStyle);
-            }
-            if (!parentStyle.PressedFormatStyle.HasInheritableStyle())
-            {
-                res._pressedFormatStyle = res.PressedFormatStyle.ApplyInheritableStyle(parentStyle.PressedFormatStyle);
-            }
-            if (!parentStyle.DisabledFormatStyle.HasInheritableStyle())
-            {
-                res._disabledFormatStyle = res.DisabledFormatStyle.ApplyInheritableStyle(parentStyle.DisabledFormatStyle);
-            }
-            if (!parentStyle.FormatStyle.HasInheritableStyle())
-            {
-                res._formatStyle = res.FormatStyle.ApplyInheritableStyle(parentStyle.FormatStyle);
-            }
-            if (!parentStyle.HotFormatStyle.HasInheritableStyle())
-            {
-                res._hotFormatStyle = res.HotFormatStyle.ApplyInheritableStyle(parentStyle.HotFormatStyle);
-            }
-            return res;
-        }
-
         /// <summary>
         /// Gets the default style applied to all items.
         /// </summary>
