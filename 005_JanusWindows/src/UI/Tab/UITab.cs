@@ -138,7 +138,7 @@ namespace Janus.Windows.UI.Tab
         }
 
         /// <summary>
-        /// Style, layouts, and layout export and import through streams are reported as supported;
+        /// Format styles, layouts, and layout export and import through streams are reported as supported;
         /// every other feature answers false, matching the item-loading members above that throw
         /// NotSupportedException.
         /// </summary>
@@ -146,10 +146,9 @@ namespace Janus.Windows.UI.Tab
         {
             switch (feature)
             {
-                case ControlSupportedFeature.Style:
+                case ControlSupportedFeature.FormatStyles:
                 case ControlSupportedFeature.Layouts:
-                case ControlSupportedFeature.ExportLayoutToStream:
-                case ControlSupportedFeature.ImportLayoutFromStream:
+                case ControlSupportedFeature.LayoutPersistence:
                     return true;
 
                 default: return false;

@@ -419,10 +419,6 @@ namespace Janus.Windows.UI.Tab
             get { return false; }
         }
 
-        void IJanusLayout.SetDataBinding(object datasource, string datamember)
-        {
-        }
-
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
         {
             // Every value falls back to its default when it is absent, because Serialize omits
@@ -606,40 +602,48 @@ namespace Janus.Windows.UI.Tab
         #endregion
         #region IJanusLayout Members
 
-
-        /// <summary>
-        /// Returns the same detached copy as Clone.
-        /// </summary>
-        IJanusLayout IJanusLayout.Clone()
+        string IJanusLayout.DesignTimeName
         {
-            return (IJanusLayout)this.Clone();
+            get { return key; }
         }
 
-        IJanusControl IJanusLayout.Owner
+        object IJanusLayout.Owner
         {
             get { return this.GetControl(); }
         }
 
-        object IJanusLayout.DataSource
+        #endregion
+
+        #region Owner
+
+        /// <summary>
+        /// The tab control whose Layouts (or a layout of which) hold this layout.
+        /// </summary>
+        internal UITab ControlOwner
         {
-            get
-            {
-                return null;
-            }
-            set
-            {
-            }
+            get { return this.GetControl(); }
         }
 
-        string IJanusLayout.DataMember
+        /// <summary>
+        /// Whether the layout can be applied: it is whole, or an incremental layout with a parent to merge.
+        /// </summary>
+        internal bool IsValid
         {
-            get
-            {
-                return "";
-            }
-            set
-            {
-            }
+            get { return this.IsStandAlone(); }
+        }
+
+        /// <summary>
+        /// Whether the layout was loaded as part of a transaction on the control; cleared when it stops being
+        /// the current layout.
+        /// </summary>
+        internal bool IsLoadedWithTransaction;
+
+        /// <summary>
+        /// Makes the layout the one the given control shows (null: none), which sets its current flag.
+        /// </summary>
+        internal void SetControlOwner(UITab owner)
+        {
+            this.TabControl = owner;
         }
 
         #endregion
@@ -748,6 +752,20 @@ namespace Janus.Windows.UI.Tab
                     return parentLayout.GetControl();
             }
         }
+        /// <summary>
+        /// The first layout flagged current, searching each layout before its children.
+        /// </summary>
+        internal UITabLayout GetCurrent()
+        {
+            foreach (UITabLayout layout in this.List)
+            {
+                UITabLayout current = layout.GetCurrentLayout();
+                if (current != null)
+                    return current;
+            }
+            return null;
+        }
+
         public void Add(UITabLayout layout)
         {
             this.List.Add(layout);
