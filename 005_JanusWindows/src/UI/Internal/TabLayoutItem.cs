@@ -190,28 +190,31 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		public void Draw(Graphics graphics, TabStripAlignment alignment, UIFormatStyle style, Color defaultBackColor, Janust palette, bool selected, bool highlighted)
+		// An Office 2003 tab: filled with the style's back colour (the strip's when themed, else the default,
+		// when the style has none) or, when hot, with the Office 2003 highlight; outlined in borderColor, else
+		// in the theme's page border.
+		public void Draw(Graphics graphics, TabStripAlignment alignment, Color borderColor, UIFormatStyle style, Color defaultBackColor, ThemeRenderer theme, bool selected, bool highlighted)
 		{
 			if (this.Bounds.Width > 0 && this.Bounds.Height > 0)
 			{
-				Color color = style.RealBackColor;
+				Color color = style.BackColor;
 				Color color2;
-				if (highlighted && palette != null)
+				if (highlighted && theme != null)
 				{
-					color = palette.a1;
-					color2 = palette.a2;
+					color = Janust.DefaultMenuHighlightColor;
+					color2 = Janust.DefaultMenuHighlightEndColor;
 				}
 				else
 				{
 					if (color.IsEmpty)
 					{
-						if (palette == null)
+						if (theme == null)
 						{
 							color = defaultBackColor;
 						}
 						else
 						{
-							color = palette.bu;
+							color = theme.TabStripBackColor;
 						}
 					}
 					if (highlighted)
@@ -232,10 +235,11 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				Brush brush = null;
-				Pen pen = SystemPens.ControlDark;
-				if (palette != null)
+				Pen ownPen = borderColor.IsEmpty ? null : new Pen(borderColor);
+				Pen pen = ownPen;
+				if (pen == null)
 				{
-					pen = palette.f();
+					pen = theme != null ? theme.GetBorderPen() : SystemPens.ControlDark;
 				}
 				SmoothingMode smoothingMode = graphics.SmoothingMode;
 				GraphicsPath graphicsPath = new GraphicsPath();
@@ -398,6 +402,10 @@ namespace Janus.Windows.UI.Internal
 				graphics.SmoothingMode = SmoothingMode.AntiAlias;
 				graphics.DrawPath(pen, graphicsPath);
 				graphics.SmoothingMode = smoothingMode;
+				brush.Dispose();
+				graphicsPath.Dispose();
+				if (ownPen != null)
+					ownPen.Dispose();
 			}
 		}
 	}

@@ -4079,7 +4079,7 @@ namespace Janus.Windows.UI.Tab
         private void DrawTabContentBackground(Graphics g, Rectangle tabContentArea, UIStateStyles states)
         {
             int part;
-            Bitmap image;
+            Image image;
             if (isThemed)
             {
                 if (themeRenderer == null)
