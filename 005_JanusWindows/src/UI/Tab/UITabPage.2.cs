@@ -57,7 +57,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
         // added.
         if (panelFormatStyle != null && this.tabPageCollection != null)
         {
-            this.panelFormatStyle.TabControl = this.tabPageCollection.tabControl;
+            this.panelFormatStyle.owner = this.tabPageCollection.tabControl;
         }
         // Clearing the field makes the StateStyles getter build a fresh object owned by the
         // current tab, so styles from an earlier layout are not merged with the loaded ones.
@@ -443,7 +443,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 			{
 				if (TabControl != null)
 				{
-					TabControl.SetSelectedTab(this);
+					TabControl.SelectedTab = this;
 				}
 				else
 					selected = value;
@@ -518,9 +518,9 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 			if (panelFormatStyle != null)
 			{
 				if (tabPageCollection != null)
-					panelFormatStyle.TabControl = tabPageCollection.tabControl;
+					panelFormatStyle.owner = tabPageCollection.tabControl;
 				else
-					panelFormatStyle.TabControl = null;
+					panelFormatStyle.owner = null;
             }		
 		}
 	}
@@ -683,9 +683,8 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
         Color color = base.BackColor;
         if (color == Color.Transparent)
         {
-            // Walks up the chain returned by JNSCH.GetControlInheritsTransparency and returns the
-            // first back color that is not Transparent.
-            for (Control control = JNSCH.GetControlInheritsTransparency(this); control != null; control = JNSCH.GetControlInheritsTransparency(control.Parent))
+            // Walks up the parents and returns the first back color that is not Transparent.
+            for (Control control = this.Parent; control != null; control = control.Parent)
             {
                 color = control.BackColor;
                 if (color != Color.Transparent)
@@ -707,9 +706,8 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     	{
     		base.OnPaintBackground (e);
     
-    		// Themes apply only when the tab allows them and JNSCW.IsJanusWhidbeyTheme agrees for
-    		// the current style.
-    		bool useThemes = (TabControl.UseThemes && JNSCW.IsJanusWhidbeyTheme(TabControl.VisualStyle == TabVisualStyle.Office2003));
+    		// Themes apply only when the tab allows them and a Windows XP theme is active.
+    		bool useThemes = (TabControl.UseThemes && Janus.Windows.UI.Internal.Janusw.d());
     
     		if (TabControl.VisualStyle == TabVisualStyle.Office2003)
     		{
@@ -721,14 +719,10 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     			Color backColorGradient = tmpStyle.BackColorGradient;
     			BackgroundGradientMode gradientMode = tmpStyle.BackgroundGradientMode;
     			
-    			// An empty back color falls back to the themed outer color or to the inherited
-    			// back color.
+    			// An empty back color falls back to the inherited back color.
     			if (backColor.IsEmpty)
-    			{                    
-    				if (useThemes)
-    					backColor = JNSCX.Office2007OuterAreaStart;
-    				else
-    					backColor = this.GetBackColor();
+    			{
+    				backColor = this.GetBackColor();
     			}
     
     			// For transparency and gradient
@@ -767,14 +761,15 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     			JNSCH.PaintRectangle(e.Graphics, tmpStyle, e.ClipRectangle, this.ClientRectangle);
     			// The temporary style is freed once painting is done, here and in the plain path
     			// below.
-    			tmpStyle.Free();
+    			tmpStyle.Dispose();
     		}
     		else if (useThemes)
     		{
-    			int corners = 10;
-    			// The rounded frame is drawn into the cached buffer, which is created or reused
-    			// through the ref argument.
-    			JNSCH.PaintRoundedRectangle(e.Graphics, ref this.buffer, this.ClientRectangle, e.ClipRectangle, TabControl.TabStripAlignment, corners);
+    			// The theme's tab pane (part 9) fills the page.
+    			Image pane = null;
+    			UIHelper.DrawThemedTabPane(e.Graphics, ref pane, this.ClientRectangle, e.ClipRectangle, TabControl.TabStripAlignment, 9);
+    			if (pane != null)
+    				pane.Dispose();
     		}
     		else
     		{
@@ -787,7 +782,7 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
     
     			JNSCH.PaintRectangle(e.Graphics, format, e.ClipRectangle, this.ClientRectangle);
     			
-    			format.Free();
+    			format.Dispose();
     		}
     	}
     	else
