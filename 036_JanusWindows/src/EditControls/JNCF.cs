@@ -2,8 +2,6 @@ using System.Drawing.Design;
 
 namespace Janus.Windows.EditControls
 {
-    internal delegate void EditControlInternalEventHandler(object sender, JNSDC e);
-
     /// <summary>
     /// Defines an interface for controls whose look is driven by a visual style manager.
     /// </summary>

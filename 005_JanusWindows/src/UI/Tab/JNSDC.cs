@@ -29,9 +29,9 @@ namespace Janus.Windows.UI.Tab
 		{
 			get
 			{
-                // A tab item whose a() returns a value is reported as a page tab; otherwise the
-                // role is SpinButton.
-                if (tabItem.a() != null) return AccessibleRole.PageTab;
+                // A tab item with a page is reported as a page tab; otherwise the role is
+                // SpinButton.
+                if (tabItem.TabPage != null) return AccessibleRole.PageTab;
 				return AccessibleRole.SpinButton;
 			}
 		}
@@ -53,9 +53,9 @@ namespace Janus.Windows.UI.Tab
 			get
 			{
 				// With no item, or no control behind it, the name is an empty string and not null.
-				if(tabItem!=null && tabItem.a()!=null)
+				if(tabItem!=null && tabItem.TabPage!=null)
 				{
-                    string t = ((Control)tabItem.a()).Text;
+                    string t = tabItem.TabPage.Text;
 					// Removes every ampersand so that mnemonic markers are not read aloud, e.g.
 					// "&File" becomes "File".
 					t=t.Replace("&","");
