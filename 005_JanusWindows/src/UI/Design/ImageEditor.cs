@@ -133,6 +133,22 @@ namespace Janus.Windows.UI.Design
             isv=null;
 
 
+		// Whether the editor knows where the images of the instance's property come from.
+		protected virtual bool HasImageList(object instance)
+		{
+			return instance is UICommand || instance is UIPanelBase;
+		}
+
+		// The images the index of the instance's property picks from.
+		protected virtual ImageList GetImageList(object instance)
+		{
+			if (instance is UICommand)
+				return ((UICommand)instance).UICommandBarMain.GetImageList(false, null);
+			if (instance is UIPanelBase)
+				return ((UIPanelBase)instance).PanelManager.LargeImageList;
+			return null;
+		}
+
 		protected virtual void SetEditorProps(ImageList imageList,int imageIndex,ListBox editor)
         {
 			editor.DrawItem+=new DrawItemEventHandler(editor_DrawItem);
@@ -186,16 +202,9 @@ namespace Janus.Windows.UI.Design
 					{
 						instance=context.Instance;
 					}
-					if (instance is UICommand)
-					{
-						images=((UICommand)instance).UICommandBarMain.GetImageList(false, null);
-					}
-					else if (instance is UIPanelBase)
-					{
-						images=((UIPanelBase)instance).PanelManager.LargeImageList;
-					}
-                    else
+					if (!HasImageList(instance))
                         throw new InvalidOperationException();
+					images=GetImageList(instance);
                     ListBox editorListBox = new ListBox();
 					
                     // Releasing the mouse over the list closes the dropdown, so a single click
@@ -240,7 +249,7 @@ namespace Janus.Windows.UI.Design
 				{
 					instance=context.Instance;
 				}
-				if (instance is UICommand || instance is UIPanelBase)
+				if (HasImageList(instance))
 					return true;
 
 			}
@@ -260,14 +269,8 @@ namespace Janus.Windows.UI.Design
 				{
 					instance=e.Context.Instance;
 				}
-				if (instance is UICommand)
-				{
-					images=((UICommand)instance).UICommandBarMain.GetImageList(false, null);
-				}
-				else if (instance is UIPanelBase)
-				{
-					images=((UIPanelBase)instance).PanelManager.LargeImageList;
-				}
+				if (HasImageList(instance))
+					images=GetImageList(instance);
 				if (images!=null)
 				{
 					int imageIndex=(int)e.Value;
@@ -339,6 +342,54 @@ namespace Janus.Windows.UI.Design
 			}
 		}
 
+	}
+    #endregion
+
+    #region SmallImageIndexEditor
+	/// <summary>
+	/// Picks the index of a small image: from the command manager's, panel manager's, tab control's, status
+	/// bar's or control's ImageList.
+	/// </summary>
+	[
+	Browsable(false), EditorBrowsable(EditorBrowsableState.Never)
+	]
+	public class SmallImageIndexEditor : LargeImageIndexEditor
+	{
+		protected override bool HasImageList(object instance)
+		{
+			return instance is UICommand || instance is UIPanelBase || instance is Janus.Windows.UI.Tab.UITabPage
+				|| instance is Janus.Windows.UI.StatusBar.UIStatusBarPanel
+				|| instance is Janus.Windows.EditControls.UICheckBase || instance is Janus.Windows.EditControls.UIGroupBox;
+		}
+
+		protected override ImageList GetImageList(object instance)
+		{
+			if (instance is UICommand)
+			{
+				UICommandManager commandManager = ((UICommand)instance).CommandManager;
+				return commandManager != null ? commandManager.ImageList : null;
+			}
+			if (instance is UIPanelBase)
+			{
+				UIPanelManager manager = ((UIPanelBase)instance).PanelManager;
+				return manager != null ? manager.ImageList : null;
+			}
+			if (instance is Janus.Windows.UI.Tab.UITabPage)
+			{
+				Janus.Windows.UI.Tab.UITab tab = ((Janus.Windows.UI.Tab.UITabPage)instance).TabControl;
+				return tab != null ? tab.ImageList : null;
+			}
+			if (instance is Janus.Windows.UI.StatusBar.UIStatusBarPanel)
+			{
+				Janus.Windows.UI.StatusBar.UIStatusBarPanel panel = (Janus.Windows.UI.StatusBar.UIStatusBarPanel)instance;
+				return panel.panels != null && panel.panels.bar != null ? panel.panels.bar.ImageList : null;
+			}
+			if (instance is Janus.Windows.EditControls.UICheckBase)
+				return ((Janus.Windows.EditControls.UICheckBase)instance).ImageList;
+			if (instance is Janus.Windows.EditControls.UIGroupBox)
+				return ((Janus.Windows.EditControls.UIGroupBox)instance).ImageList;
+			return null;
+		}
 	}
     #endregion
 
