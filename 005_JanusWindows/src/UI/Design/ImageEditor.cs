@@ -143,7 +143,10 @@ namespace Janus.Windows.UI.Design
 		protected virtual ImageList GetImageList(object instance)
 		{
 			if (instance is UICommand)
-				return ((UICommand)instance).UICommandBarMain.GetImageList(false, null);
+			{
+				UICommandManager commandManager = ((UICommand)instance).CommandManager;
+				return commandManager != null ? commandManager.LargeImageList : null;
+			}
 			if (instance is UIPanelBase)
 				return ((UIPanelBase)instance).PanelManager.LargeImageList;
 			return null;
@@ -296,7 +299,7 @@ namespace Janus.Windows.UI.Design
 			// The preview box is 18 pixels wide and inset by 1 pixel at the top and bottom of the
 			// row.
 			Rectangle rImg = new Rectangle((int)r.Left+1,(int)r.Top+1,18,r.Height-2);
-			rImg = DrawHelper.DrawBorder( g,SystemPens.WindowFrame,rImg);
+			rImg = JNSCB.DrawBorder( g,SystemPens.WindowFrame,rImg);
 			g.FillRectangle(SystemBrushes.Window,rImg);
 			string text="";
 			if (imageIndex == -1)
@@ -419,19 +422,11 @@ namespace Janus.Windows.UI.Design
 				DesignerVerb[] verbs=
 				{
 					new DesignerVerb("Agregar ficha",new EventHandler(OnAdd)),
-					new DesignerVerb("Quitar ficha",new EventHandler(OnRemove)),
-					new DesignerVerb("Modo de edición",new EventHandler(OnEditMode))
+					new DesignerVerb("Quitar ficha",new EventHandler(OnRemove))
 				};
 
 				return new DesignerVerbCollection(verbs);
 			}
-		}
-		private void OnEditMode(object sender, EventArgs e)
-		{
-			EditorMode editor=new EditorMode();
-			// This cast throws if the designed control is not a UITab, unlike OnAdd and OnRemove,
-			// which check the type first.
-			editor.Initialize((UITab)Control);
 		}
 		private void OnAdd(object sender, EventArgs e)
 		{
@@ -480,27 +475,15 @@ namespace Janus.Windows.UI.Design
 				case 513://WM_LBUTTONDOWN: 
 					Point pt=Cursor.Position;
 					pt=tab.PointToClient(pt);
-					if(tab.btnModoEdicion != null && tab.btnModoEdicion.Visible && tab.btnModoEdicion.Bounds.Contains(pt))
-					{
-						tab.EditarFichas();
-						return;
-					}
-					if(tab.btnModoDiseño!= null && tab.btnModoDiseño.Visible && tab.btnModoDiseño .Bounds.Contains(pt))
-					{
-						tab.DiseñarTab();
-						return;
-					}
-
-					
 					// A click on a tab header goes to the default window procedure first so the
 					// control switches tabs itself. The page is then put into the designer
 					// selection. A click anywhere else falls through to the designer, which
 					// handles normal selection and dragging.
-					TabItem tabItem=tab.HitTestTab(pt.X,pt.Y);
+					TabElement tabItem=tab.GetElementAt(pt.X,pt.Y);
 					if (tabItem!=null)
 					{
 						base.DefWndProc(ref msg);
-						if (tabItem.Tab!=null)
+						if (tabItem.TabPage!=null)
 						{
 							// The tab is repainted before selection changes so the newly shown
 							// page is drawn before the designer selects it.
@@ -509,7 +492,7 @@ namespace Janus.Windows.UI.Design
 							if (selectionService != null)
 							{
 								ArrayList components=new ArrayList();
-								components.Add(tabItem.Tab);
+								components.Add(tabItem.TabPage);
 								selectionService.SetSelectedComponents(components);
 							}
 						}
