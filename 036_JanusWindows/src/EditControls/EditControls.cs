@@ -60,7 +60,6 @@ namespace Janus.Windows.EditControls
 
     internal delegate void ItemChangedEventHandler(ItemChangedEventArgs e);
     internal delegate void ListChangedEventHandler(ListChangedEventArgs e);
-    internal delegate void InternalItemEventHandler(object sender, InternalItemEventArgs e);
 
     internal interface IFlatControl
     {
