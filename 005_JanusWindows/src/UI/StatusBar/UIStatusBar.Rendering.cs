@@ -144,7 +144,7 @@ namespace Janus.Windows.UI.StatusBar
 				{
 					if (progressValue > 0)
 					{
-						themedPainter.cth(g, panel.bounds, progressValue);
+						themedPainter.DrawProgress(g, panel.bounds, progressValue);
 					}
 				}
 				else if (progressValue > 0)
@@ -191,7 +191,7 @@ namespace Janus.Windows.UI.StatusBar
 				}
 				else
 				{
-					themedPainter.f(g, panel.bounds);
+					themedPainter.DrawPane(g, panel.bounds);
 				}
 			}
 
@@ -235,9 +235,9 @@ namespace Janus.Windows.UI.StatusBar
 			{
 				if (themedPainter == null)
 				{
-					themedPainter = new Janus.Windows.UI.Internal.JNSCX("ProgressBar", this.VisualStyle == VisualStyle.Office2003);
+					themedPainter = new StatusBarThemePainter();
 				}
-				themedPainter.c(e.Graphics, this.ClientRectangle);
+				themedPainter.DrawBackground(e.Graphics, this.ClientRectangle);
 			}
 			else
 			{
@@ -308,7 +308,7 @@ namespace Janus.Windows.UI.StatusBar
 			if (_resizeGrip != null)
 			{
 				if (themedPainter != null)
-					themedPainter.e(e.Graphics, _resizeGrip.bol);
+					themedPainter.DrawGripper(e.Graphics, _resizeGrip.bol);
 				else
 					this.DrawGrip(e.Graphics, statusBarDefaultStyle);
 			}
@@ -317,7 +317,7 @@ namespace Janus.Windows.UI.StatusBar
 			// the next paint decides afresh.
 			if (this.themedPainter != null)
 			{
-				this.themedPainter.ctc();
+				this.themedPainter.Dispose();
 				themedPainter = null;
 			}
 			statusBarDefaultStyle.ctw();

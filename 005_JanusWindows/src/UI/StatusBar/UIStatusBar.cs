@@ -179,7 +179,7 @@ namespace Janus.Windows.UI.StatusBar
 		/// Created at the start of a themed paint, then released and nulled at its end, so
 		/// DrawPanel reads a non-null value as meaning the current paint is themed.
 		/// </summary>
-		private Janus.Windows.UI.Internal.JNSCX themedPainter;
+		private StatusBarThemePainter themedPainter;
 		#endregion
 	}
 }
