@@ -41,7 +41,7 @@ namespace Janus.Windows.UI
 		{
 			if ( colorScheme == OfficeColorScheme.Default )
 			{
-				colorScheme = JNSCB.Convert( VisualStyleManager.DefaultOfficeColorScheme );
+				colorScheme = VisualStyleManager.DefaultOfficeColorScheme;
 			}
 							
 			if ( customColor.IsEmpty )
@@ -148,7 +148,7 @@ namespace Janus.Windows.UI
 			}
 			// These run after the switch for every scheme, including Custom, and overwrite any
 			// button colors a case might set.
-			Office2007ControlRenderer renderer = Office2007SchemeInformation.GetControlRenderer( JNSCB.Convert( this._colorScheme ), this._customColor );
+			Office2007ControlRenderer renderer = Office2007SchemeInformation.GetControlRenderer( this._colorScheme, this._customColor );
 			this.ButtonNormalText = ( (VisualStyleControlRenderer)renderer ).ControlTextColor;
 			this.ButtonNormalBackLeftBorder = ( (VisualStyleControlRenderer)renderer ).ControlTextColor;
 			this.ButtonDisabledText = ( (VisualStyleControlRenderer)renderer ).DisabledForegroundColor;

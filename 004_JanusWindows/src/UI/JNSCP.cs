@@ -182,7 +182,7 @@ namespace Janus.Windows.UI
 			// The hot, pressed and disabled colours come from the shared Office 2010 renderer for
 			// the current scheme. They are read after the switch so every scheme, custom included,
 			// shares one source for them.
-			Office2010ControlRenderer r = Office2010SchemeInformation.GetControlRenderer(GetOffice2010ColorScheme(), GetOffice2010BaseColorScheme());
+			Office2010ControlRenderer r = Office2010SchemeInformation.GetControlRenderer(this.OfficeColorScheme, this.OfficeCustomColor);
 
             this.disabledFore = r.DisabledForegroundColor;
 			this.borderHot1 = r.HotBorderColor1;
