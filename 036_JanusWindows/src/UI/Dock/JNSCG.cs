@@ -60,7 +60,7 @@ namespace Janus.Windows.UI.Dock
                 return;
             }
 
-            if (this.SupergroupOwner.Grip == null)
+            if (this.SupergroupOwner.AutoHidePanelForm == null)
             {
                 this.RefreshButtons();
                 foreach (UIPanelBase panel in this.SupergroupOwner.Panels)
@@ -135,7 +135,7 @@ namespace Janus.Windows.UI.Dock
                             text = this.hoverItem.Panel.Text;
                         }
                     }
-                    this.SupergroupOwner.ToolTipText = text;
+                    this.SupergroupOwner.SetToolTipString(text);
                 }
             }
         }
@@ -259,7 +259,7 @@ namespace Janus.Windows.UI.Dock
                 JNSCZ button = new JNSCZ(this, panel);
                 button.Rectangle = new Rectangle(dispRect.X, 0, dispRect.Width, buttonHeight);
                 button.Enabled = true;
-                button.PictureIndex = panel.PicturePosition;
+                button.PictureIndex = panel.ImageIndex;
                 button.Text = panel.Text;
                 button.Selected = (this.FirstNonEmptyPanel == panel);
                 this.items.Add(button);
@@ -321,7 +321,7 @@ namespace Janus.Windows.UI.Dock
                     JNSCZ button = new JNSCZ(this, panel);
                     button.Rectangle = new Rectangle(curRight, outlookNavBar.Rectangle.Top + 1, maxVisibleCount, buttonHeight - 2);
                     button.ItemType = JnsCzType.SmallButton;
-                    button.PictureIndex = panel.PanelImageInfo;
+                    button.PictureIndex = panel.ImageIndex;
                     button.Selected = (this.FirstNonEmptyPanel == panel);
                     this.items.Add(button);
                 }
@@ -333,7 +333,7 @@ namespace Janus.Windows.UI.Dock
                 for (int i = this.items.Count - 1; i >= 0; i--)
                 {
                     JNSCZ item = (JNSCZ)this.items[i];
-                    if (item.Panel != null && item.ItemType == JnsCzType.Button && item.Panel.CanCollapse)
+                    if (item.Panel != null && item.ItemType == JnsCzType.Button && item.Panel.OkToDrag())
                     {
                         JNSCZ pnlIB = new JNSCZ(this, item.Panel);
                         pnlIB.Enabled = false;
@@ -390,7 +390,7 @@ namespace Janus.Windows.UI.Dock
                     return;
                 case JnsCzType.OutlookBar:
                     format = this.GetItemFormatStyle(item);
-                    render.DrawBarGroupButtonBackground(graphics, item.Rectangle, item.Rectangle, ButtonState.Normal, format);
+                    render.DrawBarGroupButtonBackground(graphics, this.SupergroupOwner, item.Rectangle, ButtonState.Normal, format);
                     render.DrawBarGroupButtonBorder(graphics, this.SupergroupOwner, item.Rectangle, ButtonState.Normal);
                     return;
                 case JnsCzType.SmallButtonShadow:
@@ -398,28 +398,43 @@ namespace Janus.Windows.UI.Dock
                     return;
                 case JnsCzType.OutlookSettingsButton:
                     format = this.GetItemFormatStyle(item);
-                    render.DrawBarGroupSmallButtonBackground(graphics, null, item.Rectangle, item.Rectangle, format);
-                    render.DrawBarGroupChevron(graphics, item.Rectangle, item.Rectangle, format);
+                    render.DrawBarGroupSmallButtonBackground(graphics, this.SupergroupOwner, item.Rectangle, GetItemState(item), format);
+                    render.DrawBarGroupChevron(graphics, item.Rectangle, GetItemState(item), format);
                     return;
                 case JnsCzType.SmallButton:
                     format = this.GetItemFormatStyle(item);
-                    render.DrawBarGroupSmallButton(graphics, item.Panel, item.Rectangle, item.Rectangle, item.Rectangle, format);
+                    render.DrawBarGroupSmallButton(graphics, item.Panel, item.Rectangle, GetItemState(item), item.Panel.GetSmallIcon(), format);
                     return;
             }
 
             format = this.GetItemFormatStyle(item);
-            render.DrawBarGroupButton(graphics, item.Panel, item.Rectangle, item.Rectangle, item.Rectangle, item.Rectangle, format, item.Panel.GetImageSize(format));
+            render.DrawBarGroupButton(graphics, item.Panel, item.Rectangle, GetItemState(item), item.Panel.GetNavIcon(), item.Panel.Text, format, format.GetFont(this.GetButtonFont()));
+        }
+
+        // The look of an item: pressed while pushed, selected for the panel shown, hot under the mouse.
+        private static ButtonState GetItemState(JNSCZ item)
+        {
+            if (!item.Enabled && item.ItemType != JnsCzType.OutlookBar)
+                return ButtonState.Disabled;
+            if (item.Pushed)
+                return ButtonState.Pressed;
+            if (item.Selected)
+                return ButtonState.Selected;
+            if (item.Hot)
+                return ButtonState.Hot;
+            return ButtonState.Normal;
         }
 
         private UIFormatStyle GetItemFormatStyle(JNSCZ item)
         {
             if (item.Panel == null)
             {
-                return this.SupergroupOwner.PanelManager.GetTabFormatStyle(item.Panel);
+                ButtonState state = GetItemState(item);
+                return this.SupergroupOwner.PanelManager.GetTabButtonFormatStyle(state == ButtonState.Hot, state == ButtonState.Selected, state == ButtonState.Pressed, false);
             }
             else
             {
-                return item.Panel.GetItemFormatStyle(item.Panel);
+                return item.Panel.GetTabButtonFormatStyle(GetItemState(item));
             }
         }
 
@@ -478,7 +493,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (this.FirstNonEmptyPanel != null)
             {
-                this.FirstNonEmptyPanel.Ungrab();
+                this.FirstNonEmptyPanel.Capture = false;
                 this.FirstNonEmptyPanel.BringToFront();
             }
             else
@@ -498,7 +513,7 @@ namespace Janus.Windows.UI.Dock
                 hoverPanel = this.hoverItem.Panel;
             }
 
-            this.SupergroupOwner.Ungrab();
+            this.SupergroupOwner.Capture = false;
 
             if (hoverPanel != null)
             {
@@ -539,7 +554,7 @@ namespace Janus.Windows.UI.Dock
                 this.SupergroupOwner.PanelManager.RefreshPanels();
             }
             this.SupergroupOwner.SelectedPanel = panel;
-            this.SupergroupOwner.Ungrab();
+            this.SupergroupOwner.Capture = false;
             if (!panel.AutoHide)
             {
                 panel.Activate();
@@ -571,7 +586,7 @@ namespace Janus.Windows.UI.Dock
                     dropInfo.TargetIndex = this.Panels.Count;
                     dropInfo.TargetBounds.Height = this.SupergroupOwner.DisplayRectangle.Height;
                     dropInfo.DropRectangle = new Rectangle(dropInfo.TargetBounds.X,
-                                                          dropInfo.TargetBounds.Top + dropInfo.TargetGroup.GetDockingSize(),
+                                                          dropInfo.TargetBounds.Top + dropInfo.TargetGroup.GetCaptionBarHeight(),
                                                           dropInfo.TargetBounds.Width, 0);
                 }
                 dropInfo.TargetGroup = this.SupergroupOwner;
@@ -580,7 +595,7 @@ namespace Janus.Windows.UI.Dock
 
         internal override BorderEdges GetChildPanelEdges(UIPanelBase childPanel)
         {
-            if (childPanel.Grip == null)
+            if (childPanel.AutoHidePanelForm == null)
             {
                 return (BorderEdges.Left | BorderEdges.Top | BorderEdges.Right);
             }
@@ -657,19 +672,18 @@ namespace Janus.Windows.UI.Dock
                     UIPanelBase panel = (UIPanelBase)this.Panels[i];
                     UICommand cmd = new UICommand("panel" + i, panel.Text);
                     cmd.TagString = "ShowFewerButtons";
-                    JNSAX info = panel.PanelImageInfo;
-                    if (info.SmallIcon != null)
+                    PanelIcon info = panel.GetSmallIcon();
+                    if (info.Icon != null)
                     {
-                        cmd.Icon = info.SmallIcon;
+                        cmd.Icon = info.Icon;
                     }
-                    else if (info.LargeImage != null)
+                    else if (info.Image != null)
                     {
-                        cmd.Image = info.LargeImage;
+                        cmd.Image = info.Image;
                     }
                     else
                     {
                         cmd.ImageIndex = info.ImageIndex;
-                        cmd.ImageKey = info.ImageKey;
                     }
                     cmd.Tag = panel;
                     cm.Commands.Add(cmd);
@@ -693,7 +707,6 @@ namespace Janus.Windows.UI.Dock
                 {
                     cmd = new Janus.Windows.UI.CommandBars.UICommand("ShowMoreButtonsButtons", text);
                     cmd.TagString = "ShowMoreButtonsButtons";
-                    cmd.Image = JNSCB.GetResizeImage(JNSF.ResizeShowMoreButtons);
                     if (this.MaxVisibleItems == -1 || this.MaxVisibleItems == this.Panels.Count)
                     {
                         cmd.Enabled = InheritableBoolean.False;
@@ -706,7 +719,6 @@ namespace Janus.Windows.UI.Dock
                 {
                     cmd = new Janus.Windows.UI.CommandBars.UICommand("ShowFewerButtonsButtons", text);
                     cmd.TagString = "ShowFewerButtonsButtons";
-                    cmd.Image = JNSCB.GetResizeImage(JNSF.ResizeShowFewerButtons);
                     if (this.MaxVisibleItems == 0)
                     {
                         cmd.Enabled = InheritableBoolean.False;
@@ -725,19 +737,18 @@ namespace Janus.Windows.UI.Dock
                 {
                     UICommand childCommand;
                     childCommand = new UICommand("panel" + i, this.SupergroupOwner.Panels[i].Text);
-                    JNSAX info = this.SupergroupOwner.Panels[i].PanelImageInfo;
-                    if (info.SmallIcon != null)
+                    PanelIcon info = this.SupergroupOwner.Panels[i].GetSmallIcon();
+                    if (info.Icon != null)
                     {
-                        childCommand.Icon = info.SmallIcon;
+                        childCommand.Icon = info.Icon;
                     }
-                    else if (info.LargeImage != null)
+                    else if (info.Image != null)
                     {
-                        childCommand.Image = info.LargeImage;
+                        childCommand.Image = info.Image;
                     }
                     else
                     {
                         childCommand.ImageIndex = info.ImageIndex;
-                        childCommand.ImageKey = info.ImageKey;
                         cmdMgr.ImageList = info.ImageList;
                     }
                     if (!this.SupergroupOwner.Panels[i].Closed)
@@ -752,7 +763,7 @@ namespace Janus.Windows.UI.Dock
 
             AddShowFewerButtonsButtons(menu);
 
-            menu.SmallImageList = ((UIPanelBase)this.SupergroupOwner).SmallImageList;
+            menu.ImageList = this.SupergroupOwner.PanelManager.ImageList;
             if (this.SupergroupOwner.PanelManager.UseThemes)
             {
                 menu.UseThemes = InheritableBoolean.True;
@@ -778,9 +789,6 @@ namespace Janus.Windows.UI.Dock
             {
                 menu.VisualStyle = VisualStyle.OfficeXP;
             }
-
-            menu.Office2007ColorScheme = this.SupergroupOwner.PanelManager.Office2007ColorScheme;
-            menu.Office2007CustomColor = this.SupergroupOwner.PanelManager.Office2007CustomColor;
 
             if (menu.Commands.Count > 0)
             {
@@ -887,7 +895,7 @@ namespace Janus.Windows.UI.Dock
                     Rectangle r = this.selectedItem.Rectangle;
                     if (!r.Contains(e.X, e.Y))
                     {
-                        this.selectedItem.Panel.PanelManager.StartDrag(this.selectedItem.Panel, 10, 10);
+                        this.selectedItem.Panel.PanelManager.OnStartDrag(this.selectedItem.Panel, 10, 10);
                     }
                 }
                 this.selectedItem.SetPushed(this.selectedItem.Rectangle.Contains(e.X, e.Y));

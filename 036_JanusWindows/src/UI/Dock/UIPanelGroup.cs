@@ -284,7 +284,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (SelectedPanel != null)
             {
-                SelectedPanel.Y();
+                SelectedPanel.Capture = false;
                 SelectedPanel.BringToFront();
             }
             panelGroup.Invalidate();
@@ -329,7 +329,7 @@ namespace Janus.Windows.UI.Dock
                     dropInfo.CreateNewGroup = false;
                     dropInfo.TargetIndex = VisiblePanels.Count;
                     dropInfo.TargetBounds.Height = panelGroup.DisplayRectangle.Height;
-                    dropInfo.b = new Rectangle(dropInfo.TargetBounds.X, dropInfo.TargetBounds.Top + dropInfo.TargetGroup.aa(), dropInfo.TargetBounds.Width,
+                    dropInfo.DropRectangle = new Rectangle(dropInfo.TargetBounds.X, dropInfo.TargetBounds.Top + dropInfo.TargetGroup.GetCaptionBarHeight(), dropInfo.TargetBounds.Width,
                                      0);
                 }
                 dropInfo.TargetGroup = panelGroup;
@@ -379,7 +379,6 @@ namespace Janus.Windows.UI.Dock
                 {
                     commandManager.ImageList = style.ImageList;
                     command.ImageIndex = style.ImageIndex;
-                    command.ImageKey = style.apx;
                 }
                 if (panel == SelectedPanel)
                     command.Checked = InheritableBoolean.True;

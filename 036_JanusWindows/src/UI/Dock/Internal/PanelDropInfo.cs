@@ -28,6 +28,8 @@ namespace Janus.Windows.UI.Dock.Internal
         internal UIPanelGroup TargetGroup;
         internal Rectangle TargetGroupBounds;
         internal int TargetIndex;
+        // Where the dropped panel goes among a navigator group's buttons: a line, in screen coordinates.
+        internal Rectangle DropRectangle;
 
         internal PanelDropInfo()
         {
