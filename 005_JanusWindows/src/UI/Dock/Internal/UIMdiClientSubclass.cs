@@ -4,7 +4,7 @@ using System.Drawing;
 
 namespace Janus.Windows.UI.Dock.Internal
 {
-    internal class UIMdiClientSubclass : Janus.Windows.UI.Internal.JanusSubclass
+    internal class UIMdiClientSubclass : Janus.Windows.UI.Internal.WindowSubclass
     {
         private const int GWL_EXSTYLE = -20;
         private const int GWL_STYLE = -16;
@@ -47,12 +47,12 @@ namespace Janus.Windows.UI.Dock.Internal
 
             this.mdiClient.Height = this.mdiClient.Height - 1;
 
-            this.OverrideOldWndProc(this.mdiClient.Handle);
+            this.AssignHandle(this.mdiClient.Handle);
         }
 
         internal void Dispose()
         {
-            this.Unsubclass();
+            this.ReleaseHandle();
             this.mdiClient.Resize -= new EventHandler(mdiClient_Resize);
 
             Janus.Windows.UI.NativeMethods.SetWindowLong(this.mdiClient.Handle, GWL_EXSTYLE, this.normalExStyle);
@@ -86,7 +86,7 @@ namespace Janus.Windows.UI.Dock.Internal
             Janus.Windows.UI.NativeMethods.ReleaseDC(mdiClient.Handle, dc);
         }
 
-        protected override IntPtr DefWndProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
+        protected override IntPtr WndProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
         {
             if (msg == WM_MDISETMENU || msg == WM_MDIREFRESHMENU)
                 return System.IntPtr.Zero;
@@ -110,7 +110,7 @@ namespace Janus.Windows.UI.Dock.Internal
                 return IntPtr.Zero;
             }
             else
-                return base.DefWndProc(hWnd, msg, wParam, lParam);
+                return base.WndProc(hWnd, msg, wParam, lParam);
         }
     }
 }
