@@ -2171,7 +2171,7 @@ namespace Janus.Windows.UI.Dock
 			GetCurrentArea().SetParent(panelInfoGroup);
 			panelInfoGroup.SetGroupArea(true);
 
-			GetCurrentArea().Layout.GetCalculator().CalculateLayout(GetCurrentArea(), panelInfoGroup);
+			GetCurrentArea().GivePlaceTo(panelInfoGroup);
 
 			panelInfoGroup.SetGroupStyle(groupStyle);
 			group.SuspendHolderChanged();

@@ -96,6 +96,25 @@ namespace Janus.Windows.UI.Dock.Internal
 		}
 
 		/// <summary>
+		/// Puts the given area (a new group's) where this one stands in its parent tree, with this one's own
+		/// dock style, place and size.
+		/// </summary>
+		internal void GivePlaceTo(PanelArea area)
+		{
+			area.DockStyle = DockStyle;
+			area.Container = Container;
+			area.Location = Location;
+			area.Size = Size;
+			PanelInfo parent = _parentArea;
+			if (parent == null || area._parentArea == parent)
+				return;
+			area.SetParentArea(null);
+			area._parentArea = parent;
+			int index = parent.Children.IndexOf(this);
+			parent.Children.Insert(index < 0 ? parent.Children.Count : index, area);
+		}
+
+		/// <summary>
 		/// The size across the dock edge: the width for Left/Right, the height for Top/Bottom.
 		/// </summary>
 		internal int GetSize()
