@@ -9,15 +9,21 @@ namespace Janus.Windows.UI.Tab
 	internal class TabItemAccessibleObject : AccessibleObject
 	{
 		private TabElement tabItem;
+		// The panel of a docking group's tab, when the object stands for one.
+		private Janus.Windows.UI.Dock.UIPanelBase panel;
 		public TabItemAccessibleObject(TabElement tabItem)
 		{
 			this.tabItem = tabItem;
+		}
+		public TabItemAccessibleObject(Janus.Windows.UI.Dock.Internal.TabItem panelTab)
+		{
+			this.panel = panelTab.Panel;
 		}
 		public override AccessibleRole Role
 		{
 			get
 			{
-				if(tabItem.TabPage != null)
+				if(panel != null || tabItem.TabPage != null)
 					return AccessibleRole.PageTab;
 				return AccessibleRole.SpinButton;
 			}
@@ -33,6 +39,8 @@ namespace Janus.Windows.UI.Tab
 		{
 			get
 			{
+				if (panel != null)
+					return panel.Text.Replace("&", "");
 				if (tabItem != null && tabItem.TabPage != null)
 				{
 					string name = tabItem.TabPage.Text;

@@ -101,7 +101,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				// Created on first request and then reused for this tab.
 				if (accessibilityObject == null)
-					accessibilityObject = new TabItemAccessibleObject(this);
+					accessibilityObject = new Janus.Windows.UI.Tab.TabItemAccessibleObject(this);
 
 				return accessibilityObject;
 			}
