@@ -7,6 +7,12 @@ namespace Janus.Windows.UI
 {
 	internal class JNSCB
 	{
+		// The UI's Office 2007 scheme for Common's: the two enums list the same schemes under the same values.
+		internal static Office2007ColorScheme a(Janus.Windows.Common.Office2007ColorScheme scheme)
+		{
+			return (Office2007ColorScheme)(int)scheme;
+		}
+
 		internal static Color a(Color colorOne, Color colorTwo, float alpha)
 		{
 			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);

@@ -766,7 +766,7 @@ namespace Janus.Windows.EditControls
 			get
 			{
 				if (GetColorScheme() != null) {
-					return GetColorScheme().Office2007ColorScheme.Convert();
+					return JNSCB.a(GetColorScheme().Office2007ColorScheme);
 				}
 				return office2007ColorScheme;
 			}

@@ -595,7 +595,7 @@ namespace Janus.Windows.EditControls
 
         /// <summary>
         /// The getter reads the scheme cached in janusVisualStyleObject, converted by
-        /// JNSCB.GetOffice2007ColorScheme. The setter only changes the field, which is used while
+        /// JNSCB.a. The setter only changes the field, which is used while
         /// no scheme is cached.
         /// </summary>
         [Description("Specifies the color scheme used when VisualStyle of the control is Office2007."), DefaultValue(Office2007ColorScheme.Default), Localizable(false)]
@@ -604,7 +604,7 @@ namespace Janus.Windows.EditControls
             get
             {
                 if (janusVisualStyleObject != null)
-                    return JNSCB.GetOffice2007ColorScheme(janusVisualStyleObject.Office2007ColorScheme);
+                    return JNSCB.a(janusVisualStyleObject.Office2007ColorScheme);
 
                 return office2007ColorScheme;
             }
