@@ -508,7 +508,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.ala != null)
 			{
-				return this.ala.c;
+				return this.ala.LevelCount;
 			}
 			return 0;
 		}
@@ -531,7 +531,7 @@ namespace Janus.Windows.GridEX
 				this.ala.a(indentWidth, printDocument.ExpandFarColumn);
 				if (printDocument.FitColumns == FitColumnsMode.SizingColumns)
 				{
-					this.ala.oq[0].cje(bounds.Width);
+					this.ala.Levels[0].cje(bounds.Width);
 				}
 			}
 		}
@@ -575,18 +575,18 @@ namespace Janus.Windows.GridEX
 			for (int i = 0; i < headerRowCount; i++)
 			{
 				rowHeights[i] = defaultRowHeight;
-				for (int j = 0; j < this.ala.c; j++)
+				for (int j = 0; j < this.ala.LevelCount; j++)
 				{
-					JNSS page = this.ala.oq[j];
+					JNSS page = this.ala.Levels[j];
 					for (int k = 0; k < page.a(); k++)
 					{
-						JNSR cell = page.a(i, k);
-						if (cell != null && cell.b + cell.d - 1 == i && cell.a == k)
+						JNSR cell = page.GetColumnSetInfo(i, k);
+						if (cell != null && cell.RLineIndex + cell.RLineSpan - 1 == i && cell.ColumnIndex == k)
 						{
 							int cellHeight;
-							if (cell.oj.HeaderStyle != null)
+							if (cell.Column.HeaderStyle != null)
 							{
-								GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(cell.oj.HeaderStyle);
+								GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(cell.Column.HeaderStyle);
 								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
 								if (headerStyle != pageHeaderStyle)
 								{
@@ -597,10 +597,10 @@ namespace Janus.Windows.GridEX
 							{
 								cellHeight = defaultRowHeight;
 							}
-							if (cell.d > 1)
+							if (cell.RLineSpan > 1)
 							{
 								int spannedHeight = 0;
-								for (int l = cell.b; l < cell.b + cell.d - 1; l++)
+								for (int l = cell.RLineIndex; l < cell.RLineIndex + cell.RLineSpan - 1; l++)
 								{
 									spannedHeight += rowHeights[l];
 								}
@@ -610,7 +610,7 @@ namespace Janus.Windows.GridEX
 							{
 								rowHeights[i] = cellHeight + 4;
 							}
-							k += cell.c - 1;
+							k += cell.ColumnSpan - 1;
 						}
 					}
 				}
@@ -694,10 +694,10 @@ namespace Janus.Windows.GridEX
 			int pageLeft = layout.Left;
 			int pendingIndent = indent;
 			int headerTop = layout.Top;
-			for (int pageIndex = 0; pageIndex < this.ala.c; pageIndex++)
+			for (int pageIndex = 0; pageIndex < this.ala.LevelCount; pageIndex++)
 			{
 				layout.Top = headerTop;
-				JNSS page = this.ala.oq[pageIndex];
+				JNSS page = this.ala.Levels[pageIndex];
 				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
@@ -739,14 +739,14 @@ namespace Janus.Windows.GridEX
 					layout.Left = pageLeft;
 					for (int columnIndex = 0; columnIndex < page.a(); columnIndex++)
 					{
-						JNSR cell = page.a(rowIndex, columnIndex);
-						if (cell != null && cell.b == rowIndex && cell.a == columnIndex)
+						JNSR cell = page.GetColumnSetInfo(rowIndex, columnIndex);
+						if (cell != null && cell.RLineIndex == rowIndex && cell.ColumnIndex == columnIndex)
 						{
-							int cellWidth = page.cjd(cell.a, cell.a + cell.c - 1) + pendingIndent;
+							int cellWidth = page.GetMinReferenceAreaAllocation(cell.ColumnIndex, cell.ColumnIndex + cell.ColumnSpan - 1) + pendingIndent;
 							int cellHeight = 0;
-							if (cell.d > 1)
+							if (cell.RLineSpan > 1)
 							{
-								for (int l = cell.b; l < cell.b + cell.d; l++)
+								for (int l = cell.RLineIndex; l < cell.RLineIndex + cell.RLineSpan; l++)
 								{
 									cellHeight += rowHeights[l];
 								}
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX
 								cellHeight = layout.Height;
 							}
 							Rectangle bounds = new Rectangle(layout.Left, layout.Top, cellWidth, cellHeight);
-							LayoutItem headerItem = new LayoutItem(LayoutItemType.ColumnHeader, layout, cell.oj, bounds);
+							LayoutItem headerItem = new LayoutItem(LayoutItemType.ColumnHeader, layout, cell.Column, bounds);
 							headerItem.bao = pageIndex;
 							layout.Left += headerItem.Bounds.Width;
 							if (pendingIndent != 0)
@@ -768,7 +768,7 @@ namespace Janus.Windows.GridEX
 						}
 						else if (cell == null)
 						{
-							int emptyWidth = page.cjd(columnIndex, columnIndex) + pendingIndent;
+							int emptyWidth = page.GetMinReferenceAreaAllocation(columnIndex, columnIndex) + pendingIndent;
 							int emptyHeight = layout.Height;
 							Rectangle emptyBounds = new Rectangle(layout.Left, layout.Top, emptyWidth, emptyHeight);
 							LayoutItem emptyItem = new LayoutItem(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
@@ -783,9 +783,9 @@ namespace Janus.Windows.GridEX
 						}
 						else
 						{
-							if (cell.b != rowIndex)
+							if (cell.RLineIndex != rowIndex)
 							{
-								layout.Left += page.cjd(columnIndex, columnIndex) + pendingIndent;
+								layout.Left += page.GetMinReferenceAreaAllocation(columnIndex, columnIndex) + pendingIndent;
 							}
 							pendingIndent = 0;
 						}

@@ -48,17 +48,17 @@ namespace Janus.Windows.GridEX
                 {
                     maxHS[i] = p;
 
-                    for (int j = 0; j < ala.c; j++)
+                    for (int j = 0; j < ala.LevelCount; j++)
                     {
-                    	JNSS fInf = ala.oq[j];
+                    	JNSS fInf = ala.Levels[j];
 
                         for (int k = 0; k < fInf.a(); k++)
                         {
-                            JNSR info = fInf.a(i, k);
-                            if (info == null || info.b + info.d - 1 != i || info.a != k)
+                            JNSR info = fInf.GetColumnSetInfo(i, k);
+                            if (info == null || info.RLineIndex + info.RLineSpan - 1 != i || info.ColumnIndex != k)
                                 continue;
-                            GridEXColumn column = info.oj;
-                            int w1 = fInf.cjd(info.a, info.a + info.c - 1);
+                            GridEXColumn column = info.Column;
+                            int w1 = fInf.GetMinReferenceAreaAllocation(info.ColumnIndex, info.ColumnIndex + info.ColumnSpan - 1);
 
                             int t = p;
 
@@ -172,10 +172,10 @@ namespace Janus.Windows.GridEX
             int rowStartY = layi.Top;
             int previewHeight = 0;
 
-            for (int setIndex = 0; setIndex < ala.c; setIndex++)
+            for (int setIndex = 0; setIndex < ala.LevelCount; setIndex++)
             {
                 layi.Top = rowStartY;
-                JNSS fInf = ala.oq[setIndex];
+                JNSS fInf = ala.Levels[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -184,23 +184,23 @@ namespace Janus.Windows.GridEX
 
                     for (int k = 0; k < fInf.a(); k++)
                     {
-                        JNSR info = fInf.a(i, k);
-                        if (info != null && info.b == i && info.a == k)
+                        JNSR info = fInf.GetColumnSetInfo(i, k);
+                        if (info != null && info.RLineIndex == i && info.ColumnIndex == k)
                         {
-                            int w1 = fInf.cjd(info.a, info.a + info.c - 1);
+                            int w1 = fInf.GetMinReferenceAreaAllocation(info.ColumnIndex, info.ColumnIndex + info.ColumnSpan - 1);
                             int cellHeight = 0;
-                            if (info.d > 1)
+                            if (info.RLineSpan > 1)
                             {
-                                for (int r = info.b; r < info.b + info.d; r++)
+                                for (int r = info.RLineIndex; r < info.RLineIndex + info.RLineSpan; r++)
                                     cellHeight += maxHS[r];
                             }
                             else
                                 cellHeight = maxHS[i];
 
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
-                            litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
+                            litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
                             litem.bao = setIndex;
-                            litem.a(info.oj);
+                            litem.a(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                         }
                         else if (info == null)
                         {
-                            int emptyWidth = fInf.cjd(k, k);
+                            int emptyWidth = fInf.GetMinReferenceAreaAllocation(k, k);
                             int emptyHeight = layi.Height;
                             Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
@@ -240,9 +240,9 @@ namespace Janus.Windows.GridEX
 
                             layi.items.Add(litem);
                         }
-                        else if (info.b != i)
+                        else if (info.RLineIndex != i)
                         {
-                            layi.Left += fInf.cjd(k, k);
+                            layi.Left += fInf.GetMinReferenceAreaAllocation(k, k);
                         }
                     }
 
@@ -394,16 +394,16 @@ namespace Janus.Windows.GridEX
                 {
                     maxHS[i] = -1;
 
-                    for (int j = 0; j < ala.c; j++)
+                    for (int j = 0; j < ala.LevelCount; j++)
                     {
-                    	JNSS fInf = ala.oq[j];
+                    	JNSS fInf = ala.Levels[j];
 
                         for (int k = 0; k < fInf.a(); k++)
                         {
-                            JNSR info = fInf.a(i, k);
-                            if (info == null || info.b + info.d - 1 != i || info.a != k)
+                            JNSR info = fInf.GetColumnSetInfo(i, k);
+                            if (info == null || info.RLineIndex + info.RLineSpan - 1 != i || info.ColumnIndex != k)
                                 continue;
-                            GridEXColumn column = info.oj;
+                            GridEXColumn column = info.Column;
 
                             int t = -1;
 
@@ -437,7 +437,7 @@ namespace Janus.Windows.GridEX
                                 column.ColumnType == ColumnType.Text ||
                                 column.ColumnType == ColumnType.ImageAndText)
                             {
-                                GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.oj]);
+                                GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.Column]);
                                 Font f = fs.GetFont(docFont);
 
                                 JNSBO sbrush = column.GetStringFormat(fs, false);
@@ -499,10 +499,10 @@ namespace Janus.Windows.GridEX
             int rowStartY = layi.Top;
             int previewHeight = 0;
 
-            for (int setIndex = 0; setIndex < ala.c; setIndex++)
+            for (int setIndex = 0; setIndex < ala.LevelCount; setIndex++)
             {
                 layi.Top = rowStartY;
-                JNSS fInf = ala.oq[setIndex];
+                JNSS fInf = ala.Levels[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -511,23 +511,23 @@ namespace Janus.Windows.GridEX
 
                     for (int k = 0; k < fInf.a(); k++)
                     {
-                        JNSR info = fInf.a(i, k);
-                        if (info != null && info.b == i && info.a == k)
+                        JNSR info = fInf.GetColumnSetInfo(i, k);
+                        if (info != null && info.RLineIndex == i && info.ColumnIndex == k)
                         {
-                            int w1 = fInf.cjd(info.a, info.a + info.c - 1);
+                            int w1 = fInf.GetMinReferenceAreaAllocation(info.ColumnIndex, info.ColumnIndex + info.ColumnSpan - 1);
                             int cellHeight = 0;
-                            if (info.d > 1)
+                            if (info.RLineSpan > 1)
                             {
-                                for (int r = info.b; r < info.b + info.d; r++)
+                                for (int r = info.RLineIndex; r < info.RLineIndex + info.RLineSpan; r++)
                                     cellHeight += maxHS[r];
                             }
                             else
                                 cellHeight = maxHS[i];
 
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
-                            litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
+                            litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
                             litem.bao = setIndex;
-                            litem.a(info.oj);
+                            litem.a(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -546,7 +546,7 @@ namespace Janus.Windows.GridEX
                         }
                         else if (info == null)
                         {
-                            int emptyWidth = fInf.cjd(k, k);
+                            int emptyWidth = fInf.GetMinReferenceAreaAllocation(k, k);
                             int emptyHeight = layi.Height;
                             Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
@@ -567,9 +567,9 @@ namespace Janus.Windows.GridEX
 
                             layi.items.Add(litem);
                         }
-                        else if (info.b != i)
+                        else if (info.RLineIndex != i)
                         {
-                            layi.Left += fInf.cjd(k, k);
+                            layi.Left += fInf.GetMinReferenceAreaAllocation(k, k);
                         }
                     }
 

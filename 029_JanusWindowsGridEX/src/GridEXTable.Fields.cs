@@ -55,6 +55,7 @@ namespace Janus.Windows.GridEX
 		private bool ali; // AllowGroup
 		private PropertyDescriptor akd; // PropTotalRowDescriptor
 		private GridEXColumnSetCollection ajy; // ColumnSets
+		private Internal.JNSS ala; // the print layout of the columns, made when the table is first printed
 		private CellToolTip all; // CellToolTip
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
