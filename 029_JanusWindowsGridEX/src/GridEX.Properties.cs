@@ -450,14 +450,14 @@ namespace Janus.Windows.GridEX
 				if (!cancel)
 				{
 					bool droppedOnFieldChooser = false;
-					// Dropping on the visible zj hides the dragged column (only when c() is true
+					// Dropping on the visible zj hides the dragged column (only when it shows in the field chooser
 					// and the table uses TableLayout) or the column set, and skips all other drop
 					// handling.
 					if (zj != null && zj.Visible && zj.c())
 					{
 						if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (wt.ajq.Column.c() && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
 							{
 								wt.ajq.Column.Visible = false;
 								droppedOnFieldChooser = true;
@@ -640,7 +640,7 @@ namespace Janus.Windows.GridEX
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (wt.ajq.Column.c() && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 									wt.ajq.Column.Visible = false;
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader && wt.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
@@ -654,13 +654,13 @@ namespace Janus.Windows.GridEX
 							OnGroupsChanging(removeGroupArgs);
 							if (!removeGroupArgs.Cancel)
 							{
-								if (removeGroupArgs.Group.Column != null && removeGroupArgs.Group.Column.c())
+								if (removeGroupArgs.Group.Column != null && removeGroupArgs.Group.Column.ShowInFieldChooser)
 									removeGroupArgs.Group.Column.Visible = true;
 								removeGroupArgs.Table.Groups.Remove(removeGroupArgs.Group);
 								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
 							}
 						}
-						else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.c() && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 						{
 							wt.ajq.Column.Visible = false;
 						}

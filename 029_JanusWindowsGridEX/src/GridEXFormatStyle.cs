@@ -55,6 +55,7 @@ namespace Janus.Windows.GridEX
 		public AlphaMode ForeColorAlphaMode { get; set; }
 		public int Alpha { get; set; } = 255;
 		public Image BackgroundImage { get; set; }
+		public BackgroundImageDrawMode BackgroundImageDrawMode { get; set; }
 		public Appearance Appearance { get; set; }
 
 		public Font Font { get; set; }
@@ -85,6 +86,13 @@ namespace Janus.Windows.GridEX
 			return this.BackColor;
 		}
 
+		// Puts every value of the style back to its default.
+		public void Reset()
+		{
+			this.CopyFrom(new GridEXFormatStyle(), false);
+			this.ClearCache();
+		}
+
 		// A new style with this style's values, overridden by the values the given style sets.
 		internal GridEXFormatStyle Merge(GridEXFormatStyle style)
 		{
@@ -106,6 +114,7 @@ namespace Janus.Windows.GridEX
 			if (!onlySet || style.ForeColorAlphaMode != AlphaMode.Empty) this.ForeColorAlphaMode = style.ForeColorAlphaMode;
 			if (!onlySet || style.Alpha != 255) this.Alpha = style.Alpha;
 			if (!onlySet || style.BackgroundImage != null) this.BackgroundImage = style.BackgroundImage;
+			if (!onlySet || style.BackgroundImageDrawMode != BackgroundImageDrawMode.Empty) this.BackgroundImageDrawMode = style.BackgroundImageDrawMode;
 			if (!onlySet || style.Appearance != Appearance.Empty) this.Appearance = style.Appearance;
 			if (!onlySet || style.Font != null) this.Font = style.Font;
 			if (!onlySet || style.FontName.Length > 0) this.FontName = style.FontName;
