@@ -599,7 +599,7 @@ namespace Janus.Windows.GridEX
 									// argument of a chooses whether a message is shown.
 									if (ex != null && column != null)
 									{
-										switch (column.a())
+										switch (this.InvalidValueAction)
 										{
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
 												this.HandleAnError(ex, false);
@@ -632,7 +632,7 @@ namespace Janus.Windows.GridEX
 									if (ex != null && aer == Janus.Windows.GridEX.UpdateMode.RowUpdate)
 									{
 										bool cancelUpdate = false;
-										switch (column.a())
+										switch (this.InvalidValueAction)
 										{
 											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
 												this.HandleAnError(ex, false);
@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
 										}
 										else
 										{
-											discard = ec.Column.a() == Janus.Windows.GridEX.InvalidValueAction.DiscardChanges || ec.Column.a() ==
+											discard = this.InvalidValueAction == Janus.Windows.GridEX.InvalidValueAction.DiscardChanges || this.InvalidValueAction ==
 												Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage;
 										}
 									}

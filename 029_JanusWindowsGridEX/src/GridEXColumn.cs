@@ -29,6 +29,12 @@ namespace Janus.Windows.GridEX
 		{
 		}
 
+		// The property descriptor of the field the column is bound to; null when the column has no field.
+		internal System.ComponentModel.PropertyDescriptor a()
+		{
+			return this.BasePropertyDescriptor;
+		}
+
 		public GridEXTable Table
 		{
 			get { return this.BaseTable as GridEXTable; }
