@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
-                        JNSDQ renderer = GetTextRenderer(item.bky, style);
+                        JNSBO renderer = GetTextRenderer(item.bky, style);
                         JNSCK.DrawImage(g, _UpDownPainter.b(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.TextButton:
                         if (item.Text.Length > 0)
                         {
-                            JNSDQ r = new JNSDQ(ds.b());
+                            JNSBO r = new JNSBO(ds.b());
                             r.a(StringAlignment.Center);
                             r.b(StringAlignment.Center);
                             r.a(true);

@@ -7,12 +7,37 @@ namespace Janus.Windows.GridEX.Data
     {
         bool _AutomaticSize;
         bool _ResizeHandles;
-        JNSDQ designerAdater;
+        JNSBO designerAdater;
         internal JNSBW()
         {
             this._AutomaticSize = true;
             this._ResizeHandles = false;
         }
+        // The grid's state of the data row the object is kept on: whether the row is selected, and whether its card
+        // is expanded.
+        bool selected;
+        bool cardExpanded = true;
+
+        internal bool a()
+        {
+            return this.selected;
+        }
+
+        internal void a(bool value)
+        {
+            this.selected = value;
+        }
+
+        internal bool b()
+        {
+            return this.cardExpanded;
+        }
+
+        internal void b(bool value)
+        {
+            this.cardExpanded = value;
+        }
+
         internal bool ResizeHandles
         {
             get { return _ResizeHandles; }
@@ -25,7 +50,7 @@ namespace Janus.Windows.GridEX.Data
 
             set { this._AutomaticSize = value; }
         }
-        internal JNSDQ DesignerAdapter
+        internal JNSBO DesignerAdapter
         {
             get { return this.designerAdater; }
             set { this.designerAdater = value; }
