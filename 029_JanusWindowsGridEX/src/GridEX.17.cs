@@ -948,7 +948,7 @@ namespace Janus.Windows.GridEX
 				// released innermost first at the end, and a layer is skipped when it is the same
 				// object as the one below it, so the caller's formatStyle is never released here.
 				GridEXFormatStyle rowStyleFormatStyle = formatStyle.Merge(row.RowStyle);
-				GridEXFormatStyle themedFormatStyle = rowStyleFormatStyle.Merge(row.GetRowFormatStyle());
+				GridEXFormatStyle themedFormatStyle = rowStyleFormatStyle.Merge(row.ApplyRowFormatStyle());
 				GridEXFormatStyle headerStyle = null;
 				GridEXFormatStyle columnDefaultFormatStyle = null;
 				GridEXFormatStyle cellFormatStyle = null;
@@ -957,7 +957,7 @@ namespace Janus.Windows.GridEX
 					headerStyle = themedFormatStyle.Merge(aav);
 
 				columnDefaultFormatStyle = headerStyle.Merge(column.CellStyle);
-				cellFormatStyle = columnDefaultFormatStyle.Merge(row.Cells[column.Index].GetConditionalFormatStyle());
+				cellFormatStyle = columnDefaultFormatStyle.Merge(row.Cells[column.Index].ApplyFormatStyle());
 				GridEXFormatStyle cellStyle = cellFormatStyle.Merge(row.Cells[column.Index].FormatStyle);
 
 				Image image = null;

@@ -118,7 +118,7 @@ namespace Janus.Windows.GridEX
                                 // column CellStyle, the row cell's a() style, then the cell's
                                 // FormatStyle. The cell is looked up by the column's collection
                                 // Index.
-                                GridEXFormatStyle rowCellStyle = columnStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].a());
+                                GridEXFormatStyle rowCellStyle = columnStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].ApplyFormatStyle());
                                 GridEXFormatStyle formatting = rowCellStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].FormatStyle);
                                 GridEXFormatStyle hotFormatStyle;
 

@@ -27,6 +27,20 @@ namespace Janus.Windows.GridEX
 			get { return this.row.GridEX; }
 		}
 
+		// The style the format conditions that target the cell's column give it.
+		private GridEXFormatStyle conditionStyle;
+
+		internal void a(GridEXFormatStyle style, bool allowMerge)
+		{
+			this.conditionStyle = GridEXFormatStyle.Combine(this.conditionStyle, style, allowMerge);
+		}
+
+		// The cell's style from the format conditions; null when none applies.
+		internal GridEXFormatStyle ApplyFormatStyle()
+		{
+			return this.conditionStyle;
+		}
+
 		// The kind of content the cell shows: its column's type.
 		public ColumnType CellDisplayType
 		{

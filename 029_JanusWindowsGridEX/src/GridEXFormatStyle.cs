@@ -86,6 +86,25 @@ namespace Janus.Windows.GridEX
 			return this.BackColor;
 		}
 
+		// A format condition's style laid on the style an earlier condition gave: merged over it when the condition
+		// allows merging, else in its place.
+		internal static GridEXFormatStyle Combine(GridEXFormatStyle current, GridEXFormatStyle style, bool allowMerge)
+		{
+			if (style == null)
+			{
+				return current;
+			}
+			return allowMerge && current != null ? current.Merge(style) : style;
+		}
+
+		// This style with the format conditions' style of the grid row over the given data row laid on top.
+		internal GridEXFormatStyle a(Janus.Data.JanusRow row)
+		{
+			Janus.Windows.GridEX.Data.JNSAB manager = row == null ? null : row.DataSourceManager as Janus.Windows.GridEX.Data.JNSAB;
+			GridEXRow gridRow = manager == null ? null : manager.a().GetGridEXRow(row, false);
+			return this.Merge(gridRow == null ? null : gridRow.ApplyRowFormatStyle());
+		}
+
 		// Puts every value of the style back to its default.
 		public void Reset()
 		{

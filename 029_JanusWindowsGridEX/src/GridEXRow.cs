@@ -82,6 +82,33 @@ namespace Janus.Windows.GridEX
 			set { this.rowStyle = value; }
 		}
 
+		// The styles the table's format conditions give the row and its preview row: a later condition that allows
+		// merging lays its style over the earlier ones, another replaces them.
+		private GridEXFormatStyle conditionStyle;
+		private GridEXFormatStyle conditionPreviewStyle;
+
+		internal void a(GridEXFormatStyle style, bool allowMerge)
+		{
+			this.conditionStyle = GridEXFormatStyle.Combine(this.conditionStyle, style, allowMerge);
+		}
+
+		internal void b(GridEXFormatStyle previewStyle, bool allowMerge)
+		{
+			this.conditionPreviewStyle = GridEXFormatStyle.Combine(this.conditionPreviewStyle, previewStyle, allowMerge);
+		}
+
+		// The preview row's style from the format conditions; null when none applies.
+		internal GridEXFormatStyle b()
+		{
+			return this.conditionPreviewStyle;
+		}
+
+		// The row's style from the format conditions; null when none applies.
+		internal GridEXFormatStyle ApplyRowFormatStyle()
+		{
+			return this.conditionStyle;
+		}
+
 		public GridEXCellCollection Cells
 		{
 			get
