@@ -134,9 +134,9 @@ namespace Janus.Windows.GridEX.Internal
 			string text = "";
 			if( ShouldDrawText() )
 			{
-				text = item.GetCaption();
+				text = item.Text;
 			}
-			TextRenderer textRenderer = GetTextRenderer( item , style );
+			JNSBO textRenderer = GetTextRenderer( item , style );
 			Brush foreBrush = GetForeBrush( style , item , selected , focused);
 			Font font = GetFont( style );
 
@@ -167,11 +167,11 @@ namespace Janus.Windows.GridEX.Internal
 			return foreBrush;
 		}
 
-		internal virtual TextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
+		internal virtual JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
-			TextRenderer textRenderer = item.GetTextRenderer( style , ds.GetDefaultTextFlags() );
+			JNSBO textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
             if (item.IsRightToLeft(owner.RightToLeft))
-                textRenderer.SetRightToLeft(RightToLeft.Yes);
+                textRenderer.RTLLayout = RightToLeft.Yes;
 			return textRenderer;
 		}
 
@@ -203,7 +203,7 @@ namespace Janus.Windows.GridEX.Internal
                     foreRect = rect;
                     break;
             }
-            foreRect = item.ShrinkRect(foreRect, item.IsRightToLeft(owner.RightToLeft));
+            foreRect = item.GetContentRect(foreRect, item.IsRightToLeft(owner.RightToLeft));
 
             return foreRect;
         }
@@ -483,13 +483,13 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			this.DrawImages = false;
 		}
-		internal override TextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
+		internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
-			TextRenderer textRenderer = item.GetTextRenderer(style, ds.GetDefaultTextFlags());
+			JNSBO textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
 			textRenderer.ForceUpdateLineHeight(true);
 			if (owner.RightToLeft)
 			{
-                textRenderer.SetRightToLeft(RightToLeft.Yes);
+                textRenderer.RTLLayout = RightToLeft.Yes;
 			}
 			return textRenderer;
 		}
