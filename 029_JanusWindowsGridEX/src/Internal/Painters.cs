@@ -525,7 +525,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.EmptyRow)
 					return;
-				if (gridRow.RowType == Janus.Windows.GridEX.RowType.NewRow && !selected)
+				if (gridRow.RowType == Janus.Windows.GridEX.RowType.NewRecord && !selected)
 					return;
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && item.Column != null && item.Column.ActAsSelector)
 					return;
