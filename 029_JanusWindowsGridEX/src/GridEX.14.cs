@@ -872,11 +872,11 @@ namespace Janus.Windows.GridEX
 			try
 			{
 				dataRowsToDelete.Reverse();
-				// When un is set, the PositionChanged handler on currencyManager is detached for the loop and
+				// While the grid handles the currency manager's events, the PositionChanged handler on currencyManager is detached for the loop and
 				// attached again in finally.
-				if (un)
+				if (isCurrencyManagerBound)
 				{
-					currencyManager.PositionChanged -= new System.EventHandler(this.a);
+					currencyManager.PositionChanged -= new System.EventHandler(CurrencyManager_PositionChanged);
 				}
 
 				for (int i = 0; i < dataRowsToDelete.Count; i++)
@@ -922,9 +922,9 @@ namespace Janus.Windows.GridEX
 					afd = tempPosition - 1;
 				}
 
-				if (un)
+				if (isCurrencyManagerBound)
 				{
-					currencyManager.PositionChanged += new System.EventHandler(this.a);
+					currencyManager.PositionChanged += new System.EventHandler(CurrencyManager_PositionChanged);
 				}
 				xx = false;
 				if (tempPosition < RowCount)
@@ -980,9 +980,9 @@ namespace Janus.Windows.GridEX
 				xy = false;
 				try
 				{
-					if (un)
+					if (isCurrencyManagerBound)
 					{
-						currencyManager.PositionChanged -= new System.EventHandler(this.a);
+						currencyManager.PositionChanged -= new System.EventHandler(CurrencyManager_PositionChanged);
 					}
 					gridExRow.b(false);
 					gridExRow.a().Delete();
@@ -1002,9 +1002,9 @@ namespace Janus.Windows.GridEX
 					{
 						afd = tempPosition - 1;
 					}
-					if (un)
+					if (isCurrencyManagerBound)
 					{
-						currencyManager.PositionChanged += new System.EventHandler(this.a);
+						currencyManager.PositionChanged += new System.EventHandler(CurrencyManager_PositionChanged);
 					}
 					xx = false;
 					if (tempPosition < RowCount)

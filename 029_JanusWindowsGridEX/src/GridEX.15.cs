@@ -1336,17 +1336,17 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// When un is set, the currencyManager PositionChanged and ItemChanged handlers are detached while
+		/// While the grid handles the currency manager's events, the currencyManager PositionChanged and ItemChanged handlers are detached while
 		/// BeginEdit runs and reattached at the end. For a new root-table row, currencyManager.List is searched
 		/// from the end for its data. Position moves there only if it differs, and then c() runs on
 		/// every cell.
 		/// </summary>
 		private void ensureEdit()
 		{
-			if (un)
+			if (isCurrencyManagerBound)
 			{
-                currencyManager.PositionChanged -= new EventHandler(this.a);
-                currencyManager.ItemChanged -= new ItemChangedEventHandler(this.a);
+                currencyManager.PositionChanged -= new EventHandler(CurrencyManager_PositionChanged);
+                currencyManager.ItemChanged -= new ItemChangedEventHandler(CurrencyManager_ItemChanged);
 			}
 		    xq.BeginEdit();
 			if (xq.RowType == RowType.NewRecord && xq.DataRow != null && xq.Table == RootTable && currencyManager != null)
@@ -1367,10 +1367,10 @@ namespace Janus.Windows.GridEX
 			        }
 			    }
 			}
-			if (un)
+			if (isCurrencyManagerBound)
 			{
-			    currencyManager.PositionChanged += new EventHandler(this.a);
-			    currencyManager.ItemChanged += new ItemChangedEventHandler(this.a);
+			    currencyManager.PositionChanged += new EventHandler(CurrencyManager_PositionChanged);
+			    currencyManager.ItemChanged += new ItemChangedEventHandler(CurrencyManager_ItemChanged);
 			}
 		}
 	}

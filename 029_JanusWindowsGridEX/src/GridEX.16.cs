@@ -1153,14 +1153,14 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Setting Position to the value it already has would change nothing, so in that case the
-        /// handler a(currencyManager, EventArgs.Empty) is called directly to sync the grid anyway.
+        /// handler CurrencyManager_PositionChanged is called directly to sync the grid anyway.
         /// </summary>
         public void MoveToRowIndex(int rowIndex)
         {
             if (currencyManager.Position != rowIndex)
                 currencyManager.Position = rowIndex;
             else
-                this.a(currencyManager, EventArgs.Empty);
+                this.CurrencyManager_PositionChanged(currencyManager, EventArgs.Empty);
         }
         /// <summary>
         /// Position 0 goes through MoveFirst, which also scrolls to the top. Other positions must

@@ -120,7 +120,6 @@ namespace Janus.Windows.GridEX
 		private bool yz;
 		private bool ul;
 		private bool aek;
-		private bool un;
 		private InheritableBoolean aao;
 		private GridEXFormatStyle aax;
 		private GridEXFormatStyle aaz;
