@@ -441,9 +441,9 @@ namespace Janus.Windows.GridEX
 						return;
 					// The row is scrolled into view before the move, then the current-row display
 					// is updated for the new position.
-					currentRow.GetDisplayRow().EnsureVisible();
-					MoveToPosition(currentRow.Position);
-					UpdateCurrentRowDisplay();
+					currentRow.a().EnsureVisible();
+					n(currentRow.Position);
+					n();
 				}
 			}
 		}
@@ -472,9 +472,9 @@ namespace Janus.Windows.GridEX
 				if (e.Index == -1)
 				{
 					if (this.InvokeRequired)
-						this.Invoke(new System.Windows.Forms.MethodInvoker(ReloadRowsFromList));
+						this.Invoke(new System.Windows.Forms.MethodInvoker(Refetch));
 					else
-						ReloadRowsFromList();
+						Refetch();
 				}
 				else
 				{

@@ -309,6 +309,9 @@ namespace Janus.Windows.GridEX
 		// The currency manager of the bound list, whether the grid handles its events, and whether its list is
 		// being handed to the data source manager.
 		private CurrencyManager currencyManager;
+
+		// The handler of a change of one item of the bound list, called on the grid's thread.
+		private delegate void IndexHandler(int index);
 		private bool isCurrencyManagerBound;
 		private bool boundDataManager;
 
