@@ -362,7 +362,7 @@ namespace Janus.Windows.GridEX
 								MemoryStream memoryStream = new MemoryStream();
 								Image image = (Image)value;
 								#region Removing of masked color
-								image = GraphicsUtils.RemoveTransparentColor(image, cell.Column.BoundImageMaskColor);
+								image = Janus.Windows.GridEX.Internal.JNSCK.MakeTransparent(new Bitmap(image), cell.Column.BoundImageMaskColor);
 								#endregion
 								image.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Bmp);
 								// The image returned by RemoveTransparentColor is disposed once
@@ -601,8 +601,8 @@ namespace Janus.Windows.GridEX
         private int GetTextWidth(Graphics graphics, string text, GridEXFormatStyle formatStyle, JNSBO buffer,
             Image image, GridEXColumn column)
         {
-            if (!GraphicsUtils.Check(text))
-                text = GraphicsUtils.Strip(text);
+            if (!Janus.Windows.GridEX.Internal.JNSCK.IsSingleLine(text))
+                text = Janus.Windows.GridEX.Internal.JNSCK.ToSingleLine(text);
             int result = 0;
             // Only an image wider than 8 pixels, aligned before or after the text or by default,
             // adds its width plus 2; any other image adds nothing. For example, a 16-pixel image

@@ -222,11 +222,11 @@ namespace Janus.Windows.GridEX
                                 JNSBO writer = c.GetStringFormat(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
                                 if (c.WordWrap)
                                 {
-                                    cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
+                                    cellHeight = Internal.JNSCK.GetBestHeight(graphics, columnFont,
                                       group.Cells[c.Index].Text, writer,
                                       c.Width - c.LeftMargin - c.RightMargin - 2, c.MinLines, c.MaxLines);
                                     writer.IsMeasure = false;
-                                    cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
+                                    cellHeight = Internal.JNSCK.GetBestHeight(graphics, columnFont,
                                                                           group.Cells[c.Index].Text,
                                                                           writer,
                                                                           c.Width - c.LeftMargin - c.RightMargin - 2,
@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
+                                    cellHeight = Internal.JNSCK.GetBestHeight(graphics, columnFont,
                                        group.Cells[c.Index].Text, writer,
                                        c.Width - c.LeftMargin - c.RightMargin - 2, 1, 1);
                                 }
@@ -618,11 +618,11 @@ namespace Janus.Windows.GridEX
                         if (this.GridEX != null)
                         {
                             GridEXFormatStyle style = this.GridEX.GetDefaultFormatStyle(this);
-                            this.akp = GraphicsUtilities.CreateContrastingPen(this.GetDefaultOrGridLineColor(), style.BackColor);
+                            this.akp = Internal.JNSCK.GetHatchPen(this.GetDefaultOrGridLineColor(), style.BackColor);
                         }
                         else
                         {
-                            this.akp = GraphicsUtilities.CreateContrastingPen(this.GetDefaultOrGridLineColor(), System.Drawing.SystemColors.Window);
+                            this.akp = Internal.JNSCK.GetHatchPen(this.GetDefaultOrGridLineColor(), System.Drawing.SystemColors.Window);
                         }
 						
 					}

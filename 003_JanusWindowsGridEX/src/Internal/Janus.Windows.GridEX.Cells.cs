@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX.Internal
 		    }
 		    image = bitmap;
 		}
-		DrawingHelper.DrawImageAndText(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeft(this.owner.RightToLeft), -1, null, this.owner.IsPrinting());
+		JNSCK.DrawImage(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeft(this.owner.RightToLeft), -1, null, this.owner.IsPrinting());
 		if (bitmap != null) {
 		    bitmap.Dispose();
 		    return;
@@ -430,7 +430,7 @@ namespace Janus.Windows.GridEX.Internal
 			    image = cell.Image;
 			}
 			if (image != null) {
-			    DrawingHelper.DrawImageAndText(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeft(this.owner.RightToLeft), -1, null, this.owner.IsPrinting());
+			    JNSCK.DrawImage(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeft(this.owner.RightToLeft), -1, null, this.owner.IsPrinting());
 			    if (this.checkAlignment == TextAlignment.Near) {
 				rect.X += image.Width + 4;
 				rect.Width -= image.Width + 4;
@@ -688,8 +688,8 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    string caption = row.GroupCaption;
-	    if (!DrawingHelper.IsSingleLine(caption)) {
-		caption = DrawingHelper.ToSingleLine(caption);
+	    if (!JNSCK.IsSingleLine(caption)) {
+		caption = JNSCK.ToSingleLine(caption);
 	    }
 	    if (((row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)) && (row.ConditionRowCount > 0)) {
 		if (row.Table.GroupConditionCountTitle.Length == 0) {

@@ -337,6 +337,18 @@ namespace Janus.Windows.GridEX.Internal
             return null;
         }
 
+        // Whether the text holds no line break.
+        internal static bool IsSingleLine(string text)
+        {
+            return text == null || text.IndexOfAny(new char[] { '\r', '\n' }) < 0;
+        }
+
+        // The text on one line: each line break becomes a space.
+        internal static string ToSingleLine(string text)
+        {
+            return text.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
+        }
+
         public static Bitmap MakeTransparent(Bitmap image, Color color)
         {
             image.MakeTransparent(color);
