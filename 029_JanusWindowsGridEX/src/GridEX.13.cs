@@ -218,7 +218,7 @@ namespace Janus.Windows.GridEX
                     case Keys.Up:
                         HandleUp();
                         break;
-                    // In table view, Right on a collapsed group header calls d(0) and e(xq.a()),
+                    // In table view, Right on a collapsed group header calls d(0) and ToggleRowExpand,
                     // and on an expanded header it moves Row down by one. On a collapsed record
                     // for which JNSDN.e(xq.a()) holds, the row expands when d(xq) gives no column
                     // or xs already equals it; otherwise the next cell is used. With no current
@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
                                     if (!xq.Expanded)
                                     {
                                         d(0);
-                                        this.e(xq.a());
+                                        this.ToggleRowExpand(xq.a());
                                     }
                                     else
                                         Row += 1;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
                         else
                             gotoNextCell();
                         break;
-                    // Mirrors Right. An expanded group header calls d(0) and e(xq.a()). A
+                    // Mirrors Right. An expanded group header calls d(0) and ToggleRowExpand. A
                     // collapsed header moves up one row only when t(Row - 1) accepts that
                     // position. An expanded expandable record collapses when there is no current
                     // column, no column from e(xq), or xs already is that column. Unlike Right, a
@@ -272,7 +272,7 @@ namespace Janus.Windows.GridEX
                                     if (xq.Expanded)
                                     {
                                         d(0);
-                                        this.e(xq.a());
+                                        this.ToggleRowExpand(xq.a());
                                     }
                                     else
                                         if (t(Row - 1))

@@ -47,14 +47,14 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled && xq != null && JNSDN.cny(xq.a()) && xq.Expanded)
-						e(xq.a());
+						this.ToggleRowExpand(xq.a());
 					return true;
 				}
 				if (keyData == (Keys.Right | Keys.Shift))
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled && xq != null && JNSDN.cny(xq.a()) && !xq.Expanded)
-						e(xq.a());
+						this.ToggleRowExpand(xq.a());
 					return true;
 				}
 				if (keyData == (Keys.Tab | Keys.Shift) && aai == TabKeyBehavior.ColumnNavigation)
