@@ -873,7 +873,7 @@ namespace Janus.Windows.GridEX
                                 if (viewMode == View.TableView)
                                     d(0);
                                 else
-                                    f(0);
+                                    JNSSetVScrolling(0);
                             }
                         }
                         else if (xq != null && xq.RowType == RowType.NewRecord && DataChanged)
@@ -1506,8 +1506,8 @@ namespace Janus.Windows.GridEX
             {
                 // When the column is the one e(xq) returns and u() is not 0, f(0) is called before
                 // the card cell is searched.
-                if (column == e(xq) && u() != 0)
-                    f(0);
+                if (column == e(xq) && JNSVdisplacement != 0)
+                    JNSSetVScrolling(0);
 
                 if (column.Table.GridEX != this)
                     return;
@@ -1534,14 +1534,14 @@ namespace Janus.Windows.GridEX
 
                                     bounds = cell.GetBounds();
 
-                                    if (bounds.Top - u() < 0)
+                                    if (bounds.Top - JNSVdisplacement < 0)
                                     {
-                                        f(bounds.Top - 4);
+                                        JNSSetVScrolling(bounds.Top - 4);
                                         break;
                                     }
 
                                     if (bounds.Bottom > ClientRectangle.Bottom)
-                                        f(bounds.Bottom + 4 - ClientRectangle.Bottom);
+                                        JNSSetVScrolling(bounds.Bottom + 4 - ClientRectangle.Bottom);
 
                                     break;
                                 }

@@ -1173,7 +1173,7 @@ namespace Janus.Windows.GridEX
 
                     case 0:
                     case 1:
-                        f(base.VerticalScrollBar.Value);
+                        JNSSetVScrolling(base.VerticalScrollBar.Value);
                         break;
                 }
             }

@@ -1,6 +1,6 @@
 // Laying the grid out again after a setting that changes its layout (the sizes are recalculated and the grid
-// repainted, as after a resize of its client area), binding the source stored during initialization, and moving
-// to a row.
+// repainted, as after a resize of its client area), binding the source stored during initialization, moving to a
+// row and scrolling horizontally.
 namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
@@ -17,6 +17,26 @@ namespace Janus.Windows.GridEX
 		{
 			this.w(position);
 			this.az();
+		}
+
+		// Scrolls the table view to a horizontal position, kept within the scroll bar's range: the rows are laid out
+		// at the new position and the shown pixels moved, or the grid repainted.
+		internal void d(int position)
+		{
+			int maximum = base.HorizontalScrollBar.GetMaximumValue();
+			if (position > maximum)
+				position = maximum;
+			if (position < 0)
+				position = 0;
+			if (position == this.vg)
+				return;
+			int oldPosition = this.vg;
+			this.vg = position;
+			base.HorizontalScrollBar.Value = position;
+			this.t();
+			if (!this.TryFastHorizontalScroll(oldPosition, position))
+				this.Invalidate();
+			this.OnScroll(System.EventArgs.Empty);
 		}
 
 		// Binds the data source and member stored while the grid was initializing.
