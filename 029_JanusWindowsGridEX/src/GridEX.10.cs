@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX
 				int oldTop = layoutRow.Location.Y;
 
 				vu = vl.Clone();
-				this.e(newFirstRow);
+				this.TopIndex = newFirstRow;
 				vj = false;
 				ValidateWindow();
 				this.a(aft.Graphics);
@@ -354,7 +354,7 @@ namespace Janus.Windows.GridEX
 				int oldTop = layoutRow.Location.Y;
 
 				vu = vl.Clone();
-				this.e(newFirstRow);
+				this.TopIndex = newFirstRow;
 				vj = false;
 				t();
 				if (vu != null)

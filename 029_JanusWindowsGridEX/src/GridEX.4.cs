@@ -254,9 +254,9 @@ namespace Janus.Windows.GridEX
             }
 
             oldRowCount = RowCount;
-            if (oldRowCount > 0 && topIndex < 0)
+            if (oldRowCount > 0 && vh < 0)
             {
-               topIndex = 0;
+               vh = 0;
             }
 
             // When the grid becomes empty, it moves to the new-record row if the root table has
@@ -912,7 +912,7 @@ namespace Janus.Windows.GridEX
          {
             currentFind.SetRootRow(uh.RootRow);
          }
-         topIndex = 0;
+         vh = 0;
 
          if (currencyManager != null && currencyManager.Count > 0)
          {
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.GridEX
          base.OnResize(e);
          // Only marks an existing cache for recreation. The next OnPaint rebuilds it, and the
          // first paint creates one anyway.
-         if (cache != null)
+         if (aft != null)
          {
             resizeFlag = true;
          }
@@ -1060,28 +1060,28 @@ namespace Janus.Windows.GridEX
 
          // isOverPainting makes RepaintControl skip its row-count logic until this paint ends.
          isOverPainting = true;
-         // Repaints into the cache when caching is off or no cache exists yet. The cache is
-         // recreated when missing or after a resize. With no root table, both scrollbars are
-         // turned off.
-         if (!useCache || cache == null)
+         // Repaints the invalid area into the buffer when the buffer is not current or does not
+         // exist yet. The buffer is recreated when missing or after a resize. With no root table,
+         // both scrollbars are turned off.
+         if (!afu || aft == null)
          {
-            if (cache == null || resizeFlag)
+            if (aft == null || resizeFlag)
             {
-               CreateCache();
+               bF();
                resizeFlag = false;
             }
 
             if (RootTable == null)
             {
-               hscroll = false;
-               vscroll = false;
+               base.ShowHorizontalScrollBar(false);
+               base.ShowVerticalScrollBar(false);
             }
 
             PaintGridEX();
          }
-         if (useCache)
+         if (afu && aft != null)
          {
-            cache.Render(e.Graphics);
+            aft.Render(e.Graphics);
          }
          // The expandable cell editor is placed again after each paint, but only while the current
          // cell is visible.
@@ -1383,7 +1383,7 @@ namespace Janus.Windows.GridEX
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public int FirstRow
       {
-         get { return topIndex; }
+         get { return vh; }
          set
          {
             // Clamps the value to the range 0 to RowCount minus 1. With no rows, RowCount minus 1
@@ -1396,13 +1396,13 @@ namespace Janus.Windows.GridEX
             {
                value = 0;
             }
-            if (value != topIndex)
+            if (value != vh)
             {
                if (View == View.TableView)
                {
                   // Table view first tries an incremental top-row change. Only if that fails does
                   // it set TopIndex and repaint in full.
-                  if (!TryTopIndexWoBegin(topIndex, value))
+                  if (!TryFastVerticalScroll(vh, value))
                   {
                      TopIndex = value;
                      RepaintControl();
@@ -1423,7 +1423,7 @@ namespace Janus.Windows.GridEX
 
       private int TopIndex
       {
-         get { return topIndex; }
+         get { return vh; }
          set
          {
             // Uses the same clamp as FirstRow. Any open cell editor is cancelled before the top
@@ -1437,16 +1437,16 @@ namespace Janus.Windows.GridEX
                value = 0;
             }
 
-            if (value != topIndex)
+            if (value != vh)
             {
                cancelCursor();
-               topIndex = value;
-               // In single-card view the top row is the current row. After the UI moves, topIndex
+               vh = value;
+               // In single-card view the top row is the current row. After the UI moves, vh
                // is set to whatever Row actually became.
                if (viewMode == View.SingleCard)
                {
-                  updateUIAfterIndexChanged(topIndex);
-                  topIndex = Row;
+                  updateUIAfterIndexChanged(vh);
+                  vh = Row;
                }
             }
          }

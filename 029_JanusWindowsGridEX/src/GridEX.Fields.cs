@@ -244,8 +244,7 @@ namespace Janus.Windows.GridEX
 		private ImageList imageList;
 		private BindingContext bindingCtx;
 
-		// The first row shown and the horizontal scroll position.
-		private int topIndex;
+		// The horizontal scroll position.
 		private int scrollPos;
 
 		// The bound data source and data member.
