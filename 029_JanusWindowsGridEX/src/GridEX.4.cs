@@ -481,8 +481,8 @@ namespace Janus.Windows.GridEX
          UpdateRecords();
          InitRibbonActions();
          t();
-         scrollPos = 0;
-         scrollRowPos = 0;
+         vg = 0;
+         vq = 0;
          if (zj != null)
          {
             if (viewMode == View.TableView)
@@ -1222,8 +1222,8 @@ namespace Janus.Windows.GridEX
                }
 
                viewMode = value;
-               scrollPos = 0;
-               scrollRowPos = 0;
+               vg = 0;
+               vq = 0;
 
                // Auto-size widths are cleared so they are recalculated for the new view, and
                // scroll offsets restart at 0.
@@ -1272,13 +1272,13 @@ namespace Janus.Windows.GridEX
             // In table view this is the pixel offset. In the other views it is the first row
             // index.
             if (View == View.TableView)
-               return ScrollPosition;
+               return vg;
             else return FirstRow;
          }
          set
          {
             if (View == View.TableView)
-               ScrollPosition = value;
+               d(value);
             else FirstRow = value;
          }
       }
@@ -1298,13 +1298,13 @@ namespace Janus.Windows.GridEX
             // offset in pixels.
             if (View == View.TableView)
                return FirstRow;
-            else return ScrollRowPosition;
+            else return JNSVdisplacement;
          }
          set
          {
             if (View == View.TableView)
                FirstRow = value;
-            else ScrollRowPosition = value;
+            else JNSSetVScrolling(value);
          }
       }
 
@@ -1315,14 +1315,14 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private int ScrollPosition
       {
-         get { return scrollPos; }
+         get { return vg; }
          set
          {
             if (value < 0)
             {
                value = 0;
             }
-            if (value != scrollPos)
+            if (value != vg)
             {
                if (!needPaintCache)
                {
@@ -1341,12 +1341,12 @@ namespace Janus.Windows.GridEX
                   PaintGridEX();
                }
 
-               int oldPos = scrollPos;
-               scrollPos = value;
-               // The view painter may adjust the requested offset, so scrollPos takes the
+               int oldPos = vg;
+               vg = value;
+               // The view painter may adjust the requested offset, so vg takes the
                // painter's actual offset.
-               ViewPainter.Scroll(scrollPos);
-               scrollPos = ViewPainter.HorizontalScrollOffset;
+               ViewPainter.Scroll(vg);
+               vg = ViewPainter.HorizontalScrollOffset;
                if (!isDesiredSize
                    && ViewPainter.HorizontalScrollOffset !=
                    oldPos)
@@ -1458,7 +1458,7 @@ namespace Janus.Windows.GridEX
 
       /// <summary>
       /// Converts layout coordinates to client coordinates. Left to right, table view shifts left
-      /// by scrollPos, and other views shift to the client's left edge and up by scrollRowPos, but
+      /// by vg, and other views shift to the client's left edge and up by vq, but
       /// only when moveScroll is true.
       /// </summary>
       private Rectangle AdjustCalcRectangle(Rectangle parm1, bool moveScroll)
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.GridEX
             {
                if (moveScroll)
                {
-                  parm1.Offset(-scrollPos, 0);
+                  parm1.Offset(-vg, 0);
                }
             }
             else
@@ -1477,7 +1477,7 @@ namespace Janus.Windows.GridEX
                if (moveScroll)
                {
                   Rectangle cr = ClientRectangle;
-                  parm1.Offset(cr.Left, -scrollRowPos);
+                  parm1.Offset(cr.Left, -vq);
                }
             }
             return parm1;
@@ -1487,12 +1487,12 @@ namespace Janus.Windows.GridEX
             parm1.X = parm1.X - ClientRectangle.Left;
             if (moveScroll)
             {
-               parm1.Offset(-scrollPos, 0);
+               parm1.Offset(-vg, 0);
             }
          }
          else if (moveScroll)
          {
-            parm1.Offset(oldRowsWidth, -scrollRowPos);
+            parm1.Offset(oldRowsWidth, -vq);
          }
          // Right to left, X is mirrored. For example, client right 500, X 20 and width 100 give X
          // 380.
@@ -1510,12 +1510,12 @@ namespace Janus.Windows.GridEX
          {
             if (moveScroll)
             {
-               parm1.Offset(-scrollPos, 0);
+               parm1.Offset(-vg, 0);
             }
          }
          else
          {
-            parm1.Offset(ClientRectangle.Left, -scrollRowPos);
+            parm1.Offset(ClientRectangle.Left, -vq);
          }
          return parm1;
       }

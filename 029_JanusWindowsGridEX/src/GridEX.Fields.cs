@@ -244,8 +244,6 @@ namespace Janus.Windows.GridEX
 		private ImageList imageList;
 		private BindingContext bindingCtx;
 
-		// The horizontal scroll position.
-		private int scrollPos;
 
 		// The bound data source and data member.
 		private object dataSource;
@@ -325,9 +323,8 @@ namespace Janus.Windows.GridEX
 		private bool treeLines = true;
 		private int horizontalScrollIncrement = 8;
 
-		// Painting state: the vertical scroll offset of the rows, whether a paint must come from the cache, whether
-		// a paint is running and whether updates of the display are suspended.
-		private int scrollRowPos;
+		// Painting state: whether a paint must come from the cache, whether a paint is running and whether updates
+		// of the display are suspended.
 		private bool needPaintCache;
 		private bool isOverPainting;
 		private bool suspendUpdateUI;
