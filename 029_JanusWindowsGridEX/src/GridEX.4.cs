@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX
             fieldChooserPainter.ResetHotState();
          }
 
-         isUIUpdateLocked = true;
+         suspendUpdateUI = true;
          if (selectedItems != null)
          {
             selectedItems.Clear();
@@ -904,9 +904,9 @@ namespace Janus.Windows.GridEX
          // Records whether a current row existed before the refresh. Later branches raise
          // SelectionChanged only when one did, so an already empty grid raises no event.
          bool noCurrentRow = xq == null;
-         RefreshViewAndSelectBestRow(null, true);
+         m(true);
 
-         isUIUpdateLocked = false;
+         suspendUpdateUI = false;
 
          if (currentFind != null && FilterMode == FilterMode.Manual)
          {
@@ -932,7 +932,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-               updateUIAfterIndexChanged(0);
+               n(0);
 
                if (Row == -3)
                {
@@ -940,7 +940,7 @@ namespace Janus.Windows.GridEX
                   {
                      MoveToNewRecord();
                   }
-                  else if (isValidIndex(-2))
+                  else if (t(-2))
                   {
                      Row = -2;
                   }
@@ -1445,7 +1445,7 @@ namespace Janus.Windows.GridEX
                // is set to whatever Row actually became.
                if (viewMode == View.SingleCard)
                {
-                  updateUIAfterIndexChanged(vh);
+                  n(vh);
                   vh = Row;
                }
             }
