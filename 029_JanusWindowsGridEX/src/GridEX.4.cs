@@ -1085,9 +1085,9 @@ namespace Janus.Windows.GridEX
          }
          // The expandable cell editor is placed again after each paint, but only while the current
          // cell is visible.
-         if (expandablePainter != null && IsCellVisible(Row, CurrentColumn))
+         if (xz != null && IsCellVisible(Row, CurrentColumn))
          {
-            ExpandCurrentCell(false);
+            updateEditControl();
          }
 
          base.OnPaint(e);
@@ -1369,7 +1369,7 @@ namespace Janus.Windows.GridEX
                }
 
                // Repositions the cell editor and raises Scroll after every real change.
-               ExpandCurrentCell(true);
+               updateEditControl();
 
                OnScroll(EventArgs.Empty);
             }
@@ -1439,7 +1439,7 @@ namespace Janus.Windows.GridEX
 
             if (value != vh)
             {
-               cancelCursor();
+               tryEndEdit(false);
                vh = value;
                // In single-card view the top row is the current row. After the UI moves, vh
                // is set to whatever Row actually became.
@@ -1609,9 +1609,9 @@ namespace Janus.Windows.GridEX
          Draw(fieldChooserPainter, gi);
          Draw(buttonFlatPainter, gi);
          // An open cell editor is cancelled if its cell is no longer visible after painting.
-         if (expandablePainter != null && !IsCellVisible(Row, Col))
+         if (xz != null && !IsCellVisible(Row, Col))
          {
-            cancelCursor();
+            tryEndEdit(false);
          }
          // The navigator gets the current root row on every paint. The new-record button is only
          // ever set visible here, never hidden.
