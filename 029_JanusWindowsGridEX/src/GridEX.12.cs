@@ -1069,10 +1069,10 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void ReleaseResources()
 		{
-			if (popupToolTip != null)
+			if (toolTip != null)
 			{
-				popupToolTip.ciz();
-				popupToolTip = null;
+				toolTip.DestroyHandle();
+				toolTip = null;
 			}
 			if (treeLinePen != null)
 			{
