@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												wt.ajp.Table.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.Group);
+												wt.ajp.Table.Groups.Move(moveGroupArgs.ProposedPosition, wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -602,11 +602,11 @@ namespace Janus.Windows.GridEX
 											// added to azx. The two events are separate, so one
 											// can be cancelled while the other applies.
 											GridEXGroup movedGroup = new GridEXGroup(wt.ajq.Column, wt.ajq.Group.SortOrder);
-											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.a().a(), GroupChangeAction.Remove, -1);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												wt.ajq.Group.a().Remove(wt.ajq.Group);
+												wt.ajq.Group.Table.Groups.Remove(wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.Table, GroupChangeAction.Add, wt.ajo);
@@ -631,9 +631,9 @@ namespace Janus.Windows.GridEX
 								{
 									if (wt.ajq.Column != null)
 										wt.ajq.Column.Visible = true;
-									if (wt.ajq.Group != null && wt.ajq.Group.a() != null)
+									if (wt.ajq.Group != null && wt.ajq.Group.Table != null)
 									{
-										wt.ajq.Group.a().Remove(wt.ajq.Group);
+										wt.ajq.Group.Table.Groups.Remove(wt.ajq.Group);
 										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
 									}
 								}
