@@ -111,14 +111,14 @@ namespace Janus.Windows.GridEX.Internal
 			b.Blend = blend;
 			g.FillRectangle(b, R);
 			b.Dispose();
-			Pen pen = new Pen(JNSCK.Blend(drawingStyle.a(GridColors.Header), Color.White, 0.5f));
+			Pen pen = new Pen(JNSCK.Blend(drawingStyle.ColorTable.GetColor(GridColors.Header), Color.White, 0.5f));
 			JNSCK.DrawBackground(g, pen, R);
 			pen.Dispose();
-			pen = new Pen(JNSCK.Blend(drawingStyle.a(GridColors.ControlBorder), Color.White, 0.75f));
+			pen = new Pen(JNSCK.Blend(drawingStyle.ColorTable.GetColor(GridColors.ControlBorder), Color.White, 0.75f));
 			g.DrawLine(pen, R.X, R.Y + 1, R.X, R.Bottom - 2);
 			g.DrawLine(pen, R.X + 1, R.Y, R.Right - 2, R.Y);
 			pen.Dispose();
-			pen = new Pen(JNSCK.Blend(drawingStyle.a(GridColors.ControlBorder), Color.Black, 0.75f));
+			pen = new Pen(JNSCK.Blend(drawingStyle.ColorTable.GetColor(GridColors.ControlBorder), Color.Black, 0.75f));
 			g.DrawLine(pen, R.Right - 1, R.Y + 1, R.Right - 1, R.Bottom - 2);
 			g.DrawLine(pen, R.X + 1, R.Bottom - 1, R.Right - 2, R.Bottom - 1);
 			R.Inflate(-3, -3);

@@ -290,7 +290,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.TextButton:
                         if (item.Text.Length > 0)
                         {
-                            JNSBO r = new JNSBO(ds.b());
+                            JNSBO r = new JNSBO(!ds.CompatibleTextRendering);
                             r.a(StringAlignment.Center);
                             r.b(StringAlignment.Center);
                             r.a(true);

@@ -325,7 +325,7 @@ namespace Janus.Windows.GridEX.Internal
                 case ButtonStyle.TextButton:
                     if (item.Text.Length > 0)
                     {
-                        JNSBO stringFormat = new JNSBO(ds.b());
+                        JNSBO stringFormat = new JNSBO(!ds.CompatibleTextRendering);
                         stringFormat.Alignment = StringAlignment.Center;
                         stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.a(true);
