@@ -43,6 +43,10 @@ namespace Janus.Windows.Schedule
 					info.AddValue("OwnerType", this.category.GetType().FullName);
 				info.AddValue("Owner", this.category);
 			}
+			// The recurrence and the settings (reminder, images, border) in the string forms a bound row holds.
+			if (this.recurrenceState == RecurrenceState.Master && this.pattern != null)
+				info.AddValue("RecurrencePattern", this.RecurrencePatternInfo);
+			info.AddValue("Settings", this.SettingsInfo);
 			if (this.schedule != null)
 				this.schedule.WriteAppointmentFields(info, this);
 		}
@@ -55,6 +59,12 @@ namespace Janus.Windows.Schedule
 			this.location = (string)JanusLayoutReader.GetPropertyValue(info, "Description", typeof(string), "");
 			string ownerType = (string)JanusLayoutReader.GetPropertyValue(info, "OwnerType", typeof(string), null);
 			this.category = JanusLayoutReader.GetPropertyValue(info, "Owner", ownerType == null ? typeof(string) : Type.GetType(ownerType), null);
+			string recurrence = (string)JanusLayoutReader.GetPropertyValue(info, "RecurrencePattern", typeof(string), null);
+			if (recurrence != null)
+				this.RecurrencePatternInfo = recurrence;
+			string settings = (string)JanusLayoutReader.GetPropertyValue(info, "Settings", typeof(string), null);
+			if (settings != null)
+				this.SettingsInfo = settings;
 		}
 
 		#endregion

@@ -248,6 +248,18 @@ namespace Janus.Windows.Schedule.Tests
 			Schedule source = CreateShown();
 			Form first = form;
 			source.Appointments.Add(new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting"));
+			ScheduleAppointment daily = new ScheduleAppointment(Day.AddHours(8), Day.AddHours(8.5), "Stand-up");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 2;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(8);
+			pattern.Duration = TimeSpan.FromMinutes(30);
+			pattern.EndEdit();
+			daily.RecurrencePattern = pattern;
+			daily.Reminder.Enabled = true;
+			source.Appointments.Add(daily);
 			System.IO.MemoryStream stream = new System.IO.MemoryStream();
 			source.SaveAppointments(stream);
 			first.Dispose();
@@ -255,10 +267,14 @@ namespace Janus.Windows.Schedule.Tests
 			stream.Position = 0;
 			target.LoadAppointments(stream);
 			Pump();
-			Assert.Equal(1, target.Appointments.Count);
+			Assert.Equal(2, target.Appointments.Count);
 			Assert.Equal("Team meeting", target.Appointments[0].Text);
 			Assert.Equal(Day.AddHours(9), target.Appointments[0].StartTime);
 			Assert.Equal(Day.AddHours(10), target.Appointments[0].EndTime);
+			// The recurring appointment keeps its pattern and its reminder.
+			Assert.True(target.Appointments[1].IsRecurring);
+			Assert.True(target.Appointments[1].Reminder.Enabled);
+			Assert.Equal(1, target.GetAppointmentsFromDate(Day.AddDays(1)).Length);
 		}
 			[Fact]
 		public void AMovedOccurrenceOfADailyAppointmentBecomesAnExceptionOnItsNewDay()
