@@ -451,7 +451,7 @@ namespace Janus.Windows.Schedule
 		internal string kh;
 		internal string ki;
 		internal string kj;
-		internal string kk;
+		internal string kk = string.Empty;
 		// the slot at the top of the visible part of the day views
 		internal AppointmentView mm;
 		// the find previous / find next appointment buttons

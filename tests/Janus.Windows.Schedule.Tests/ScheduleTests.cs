@@ -138,6 +138,13 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(cells[Day.AddDays(3)].Left > cells[Day].Left);
 			Assert.Equal(cells[Day.AddDays(5)].Left, cells[Day.AddDays(6)].Left);
 			Assert.Equal(cells[Day.AddDays(5)].Bottom, cells[Day.AddDays(6)].Top);
+			// Without a CustomDateFormat each day's header names its date as a long or a short date.
+			foreach (object header in (IEnumerable)Field(schedule, "hm"))
+			{
+				string text = (string)header.GetType().GetMethod("getHeaderBackgroundText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(header, null);
+				DateTime date = (DateTime)header.GetType().GetMethod("getDate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(header, null);
+				Assert.Contains(text, new[] { date.ToLongDateString(), date.ToShortDateString() });
+			}
 		}
 
 		[Fact]
