@@ -15,7 +15,9 @@ namespace Janus.Windows.Example
             schedule1.Size = new System.Drawing.Size(520, 360);
             DateTime today = DateTime.Today;
             schedule1.Date = today;
-            schedule1.TimeFormat = Janus.Windows.Schedule.TimeFormat.TwentyFourHours;
+            // No clocks on the appointments: the Office 2007 style then draws no time text, whose formats are
+            // hidden strings (12-hour times would throw there); the time ruler and the tooltips show the times.
+            schedule1.ClockStyle = Janus.Windows.Schedule.ClockStyle.None;
             schedule1.Appointments.Add(new Janus.Windows.Schedule.ScheduleAppointment(today.AddHours(9), today.AddHours(10), "Team meeting"));
             schedule1.Appointments.Add(new Janus.Windows.Schedule.ScheduleAppointment(today.AddHours(11), today.AddHours(12.5), "Review"));
             schedule1.Appointments.Add(new Janus.Windows.Schedule.ScheduleAppointment(today.AddHours(14), today.AddHours(15), "Call"));
