@@ -148,6 +148,36 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TwelveHourTimesPaintInTheOffice2007StyleWhenTheAppointmentsShowNoClocks()
+		{
+			Schedule schedule = CreateShown();
+			schedule.VisualStyle = VisualStyle.Office2007;
+			schedule.TimeFormat = TimeFormat.TwelveHours;
+			schedule.ClockStyle = ClockStyle.None;
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			// A paint that throws reaches the application's thread exception handler.
+			List<Exception> errors = new List<Exception>();
+			System.Threading.ThreadExceptionEventHandler handler = delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { errors.Add(e.Exception); };
+			Application.ThreadException += handler;
+			try
+			{
+				foreach (ScheduleView view in new[] { ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
+				{
+					schedule.View = view;
+					schedule.Refresh();
+					Pump();
+					Assert.False(DrawnBounds(schedule, nine).IsEmpty);
+				}
+			}
+			finally
+			{
+				Application.ThreadException -= handler;
+			}
+			Assert.Empty(errors);
+		}
+
+		[Fact]
 		public void AnAppointmentIsPlacedInTheCellOfItsDayInTheMonthView()
 		{
 			Schedule schedule = CreateShown();
