@@ -119,7 +119,9 @@ namespace Janus.Windows.Schedule
 					continue;
 				}
 				g.DrawLine(SystemPens.ControlDark, hour.Left + 4, hour.Top, hour.Right - 4, hour.Top);
-				string text = slot.GetIntervalStartTime().ToShortTimeString();
+				// The hours as the print document writes its times: the culture's short time, or HH:mm.
+				DateTime start = slot.GetIntervalStartTime();
+				string text = this.TimeFormat == TimeFormat.TwelveHours ? start.ToShortTimeString() : start.ToString("HH:mm");
 				TextRenderer.DrawText(g, text, this.DayFont, hour, this._ControlTextColor,
 					TextFormatFlags.Right | TextFormatFlags.Top | TextFormatFlags.EndEllipsis);
 			}
