@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("RowStateMode", this.RowStateMode);
 			}
-			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty())
+			if (this._selectedStyle != null && !this._selectedStyle.IsEmpty)
 			{
 				writer.AddValue("SelectedFormatStyle", this._selectedStyle);
 			}
@@ -325,7 +325,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("VisualStyle", this.VisualStyle);
 			}
-			if (this.BuiltInTexts.IsModified())
+			if (this.BuiltInTexts.IsValueSetted())
 			{
 				writer.AddValue("BuiltInTexts", this.afp);
 			}
@@ -397,7 +397,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("GroupExpanded", 0) == 0)
 				{
-					this.ProcessGroupExpandedCallback(eventArgument);
+					this.n(eventArgument);
 					callbackName = "GroupExpanded";
 					renderResult = true;
 				}
@@ -409,7 +409,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("PageSelectedIndexChanged", 0) == 0)
 				{
-					this.ProcessPageSelectedIndexChanged(eventArgument);
+					this.s(eventArgument);
 					callbackName = "PageSelectedIndexChanged";
 					renderResult = true;
 				}
@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX
 				}
 				else if (eventArgument.IndexOf("SelectionChanged", 0) == 0)
 				{
-					this.ProcessSelectionChangedCallback(eventArgument);
+					this.w(eventArgument);
 					callbackName = "SelectionChanged";
 					renderResult = true;
 				}
