@@ -667,7 +667,7 @@ namespace Janus.Web.GridEX
             int columnIndex = (int)JanusLayoutReader.GetPropertyValue(info, "UseColumn", typeof(int), -1);
             int tableIndex = (int) JanusLayoutReader.GetPropertyValue(info, "UseTable", typeof(int), -1);
             GridEXTable table;
-            // A table index points into the tables that GridEX.GetTables returns for the root of
+            // A table index points into the grid's tables (GridEX.Tables), those of the root of
             // the hierarchy. The loop climbs ParentTable links to reach that root. An index out of
             // range falls back to GetTable().
             if (tableIndex != -1)
@@ -675,7 +675,7 @@ namespace Janus.Web.GridEX
                 GridEXTable rootElement = this.GetTable();
                 while (rootElement.ParentTable != null)
                     rootElement = rootElement.ParentTable;
-                GridEXTableCollection tables = GridEX.GetTables(rootElement);
+                GridEXTableCollection tables = GridEX.Tables;
                 if (tableIndex >= 0 && tableIndex < tables.Count)
                     table = tables[tableIndex];
                 else
@@ -704,9 +704,9 @@ namespace Janus.Web.GridEX
 				// A standalone custom group is rebuilt from its serialized form. Its tv field
 				// holds the table only while it deserializes, and is cleared afterwards.
 				GridEXCustomGroup cg = new GridEXCustomGroup();
-				cg.tv = table;
+				cg.SetTable(table);
 				property.DeserializeObject(cg);
-				cg.tv=null;
+				cg.SetTable(null);
 				this.CustomGroup = cg;
 			}
         }
@@ -738,7 +738,7 @@ namespace Janus.Web.GridEX
 					while(root.ParentTable!=null)root=root.ParentTable;	
 					GridEXTable table=null;
 
-					GridEXTableCollection tables=GridEX.GetTables(root) ;
+					GridEXTableCollection tables=GridEX.Tables ;
 					if(tableIndex>=0 && tableIndex<tables.Count)
 						table=tables[tableIndex];
 					else 
@@ -793,9 +793,9 @@ namespace Janus.Web.GridEX
                 // A standalone custom group is recreated fresh. tv points it at the group's table
                 // only while it loads its own state.
                 this.CustomGroup = new GridEXCustomGroup();
-                this.CustomGroup.tv = GetTable();
+                this.CustomGroup.SetTable(GetTable());
                 ((IStateManager)CustomGroup).LoadViewState(result.Second);
-                this.CustomGroup.tv = null;
+                this.CustomGroup.SetTable(null);
             }
         }
 
@@ -924,7 +924,7 @@ namespace Janus.Web.GridEX
         {
             if (state != null)
             {
-                StateBagHelper.SetDirty(state);
+                JNSAW.a(state);
             }
             if (CustomGroup != null)
             {
@@ -966,7 +966,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal int Compare(object value1, object value2)
         {
-            return Column.Compare(value1, value2);
+            return Column.CompareValues(value1, value2);
         }
 
         internal GroupInterval Interval

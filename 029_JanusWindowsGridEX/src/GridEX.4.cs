@@ -254,9 +254,9 @@ namespace Janus.Windows.GridEX
             }
 
             oldRowCount = RowCount;
-            if (oldRowCount > 0 && topIndex < 0)
+            if (oldRowCount > 0 && vh < 0)
             {
-               topIndex = 0;
+               vh = 0;
             }
 
             // When the grid becomes empty, it moves to the new-record row if the root table has
@@ -481,8 +481,8 @@ namespace Janus.Windows.GridEX
          UpdateRecords();
          InitRibbonActions();
          t();
-         scrollPos = 0;
-         scrollRowPos = 0;
+         vg = 0;
+         vq = 0;
          if (zj != null)
          {
             if (viewMode == View.TableView)
@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX
             fieldChooserPainter.ResetHotState();
          }
 
-         isUIUpdateLocked = true;
+         suspendUpdateUI = true;
          if (selectedItems != null)
          {
             selectedItems.Clear();
@@ -904,15 +904,15 @@ namespace Janus.Windows.GridEX
          // Records whether a current row existed before the refresh. Later branches raise
          // SelectionChanged only when one did, so an already empty grid raises no event.
          bool noCurrentRow = xq == null;
-         RefreshViewAndSelectBestRow(null, true);
+         m(true);
 
-         isUIUpdateLocked = false;
+         suspendUpdateUI = false;
 
          if (currentFind != null && FilterMode == FilterMode.Manual)
          {
             currentFind.SetRootRow(uh.RootRow);
          }
-         topIndex = 0;
+         vh = 0;
 
          if (currencyManager != null && currencyManager.Count > 0)
          {
@@ -932,7 +932,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-               updateUIAfterIndexChanged(0);
+               n(0);
 
                if (Row == -3)
                {
@@ -940,7 +940,7 @@ namespace Janus.Windows.GridEX
                   {
                      MoveToNewRecord();
                   }
-                  else if (isValidIndex(-2))
+                  else if (t(-2))
                   {
                      Row = -2;
                   }
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.GridEX
          base.OnResize(e);
          // Only marks an existing cache for recreation. The next OnPaint rebuilds it, and the
          // first paint creates one anyway.
-         if (cache != null)
+         if (aft != null)
          {
             resizeFlag = true;
          }
@@ -1060,34 +1060,34 @@ namespace Janus.Windows.GridEX
 
          // isOverPainting makes RepaintControl skip its row-count logic until this paint ends.
          isOverPainting = true;
-         // Repaints into the cache when caching is off or no cache exists yet. The cache is
-         // recreated when missing or after a resize. With no root table, both scrollbars are
-         // turned off.
-         if (!useCache || cache == null)
+         // Repaints the invalid area into the buffer when the buffer is not current or does not
+         // exist yet. The buffer is recreated when missing or after a resize. With no root table,
+         // both scrollbars are turned off.
+         if (!afu || aft == null)
          {
-            if (cache == null || resizeFlag)
+            if (aft == null || resizeFlag)
             {
-               CreateCache();
+               bF();
                resizeFlag = false;
             }
 
             if (RootTable == null)
             {
-               hscroll = false;
-               vscroll = false;
+               base.ShowHorizontalScrollBar(false);
+               base.ShowVerticalScrollBar(false);
             }
 
             PaintGridEX();
          }
-         if (useCache)
+         if (afu && aft != null)
          {
-            cache.Render(e.Graphics);
+            aft.Render(e.Graphics);
          }
          // The expandable cell editor is placed again after each paint, but only while the current
          // cell is visible.
-         if (expandablePainter != null && IsCellVisible(Row, CurrentColumn))
+         if (xz != null && IsCellVisible(Row, CurrentColumn))
          {
-            ExpandCurrentCell(false);
+            updateEditControl();
          }
 
          base.OnPaint(e);
@@ -1222,8 +1222,8 @@ namespace Janus.Windows.GridEX
                }
 
                viewMode = value;
-               scrollPos = 0;
-               scrollRowPos = 0;
+               vg = 0;
+               vq = 0;
 
                // Auto-size widths are cleared so they are recalculated for the new view, and
                // scroll offsets restart at 0.
@@ -1272,13 +1272,13 @@ namespace Janus.Windows.GridEX
             // In table view this is the pixel offset. In the other views it is the first row
             // index.
             if (View == View.TableView)
-               return ScrollPosition;
+               return vg;
             else return FirstRow;
          }
          set
          {
             if (View == View.TableView)
-               ScrollPosition = value;
+               d(value);
             else FirstRow = value;
          }
       }
@@ -1298,13 +1298,13 @@ namespace Janus.Windows.GridEX
             // offset in pixels.
             if (View == View.TableView)
                return FirstRow;
-            else return ScrollRowPosition;
+            else return JNSVdisplacement;
          }
          set
          {
             if (View == View.TableView)
                FirstRow = value;
-            else ScrollRowPosition = value;
+            else JNSSetVScrolling(value);
          }
       }
 
@@ -1315,14 +1315,14 @@ namespace Janus.Windows.GridEX
       /// </summary>
       private int ScrollPosition
       {
-         get { return scrollPos; }
+         get { return vg; }
          set
          {
             if (value < 0)
             {
                value = 0;
             }
-            if (value != scrollPos)
+            if (value != vg)
             {
                if (!needPaintCache)
                {
@@ -1341,12 +1341,12 @@ namespace Janus.Windows.GridEX
                   PaintGridEX();
                }
 
-               int oldPos = scrollPos;
-               scrollPos = value;
-               // The view painter may adjust the requested offset, so scrollPos takes the
+               int oldPos = vg;
+               vg = value;
+               // The view painter may adjust the requested offset, so vg takes the
                // painter's actual offset.
-               ViewPainter.Scroll(scrollPos);
-               scrollPos = ViewPainter.HorizontalScrollOffset;
+               ViewPainter.Scroll(vg);
+               vg = ViewPainter.HorizontalScrollOffset;
                if (!isDesiredSize
                    && ViewPainter.HorizontalScrollOffset !=
                    oldPos)
@@ -1369,7 +1369,7 @@ namespace Janus.Windows.GridEX
                }
 
                // Repositions the cell editor and raises Scroll after every real change.
-               ExpandCurrentCell(true);
+               updateEditControl();
 
                OnScroll(EventArgs.Empty);
             }
@@ -1383,7 +1383,7 @@ namespace Janus.Windows.GridEX
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public int FirstRow
       {
-         get { return topIndex; }
+         get { return vh; }
          set
          {
             // Clamps the value to the range 0 to RowCount minus 1. With no rows, RowCount minus 1
@@ -1396,13 +1396,13 @@ namespace Janus.Windows.GridEX
             {
                value = 0;
             }
-            if (value != topIndex)
+            if (value != vh)
             {
                if (View == View.TableView)
                {
                   // Table view first tries an incremental top-row change. Only if that fails does
                   // it set TopIndex and repaint in full.
-                  if (!TryTopIndexWoBegin(topIndex, value))
+                  if (!TryFastVerticalScroll(vh, value))
                   {
                      TopIndex = value;
                      RepaintControl();
@@ -1423,7 +1423,7 @@ namespace Janus.Windows.GridEX
 
       private int TopIndex
       {
-         get { return topIndex; }
+         get { return vh; }
          set
          {
             // Uses the same clamp as FirstRow. Any open cell editor is cancelled before the top
@@ -1437,16 +1437,16 @@ namespace Janus.Windows.GridEX
                value = 0;
             }
 
-            if (value != topIndex)
+            if (value != vh)
             {
-               cancelCursor();
-               topIndex = value;
-               // In single-card view the top row is the current row. After the UI moves, topIndex
+               tryEndEdit(false);
+               vh = value;
+               // In single-card view the top row is the current row. After the UI moves, vh
                // is set to whatever Row actually became.
                if (viewMode == View.SingleCard)
                {
-                  updateUIAfterIndexChanged(topIndex);
-                  topIndex = Row;
+                  n(vh);
+                  vh = Row;
                }
             }
          }
@@ -1458,7 +1458,7 @@ namespace Janus.Windows.GridEX
 
       /// <summary>
       /// Converts layout coordinates to client coordinates. Left to right, table view shifts left
-      /// by scrollPos, and other views shift to the client's left edge and up by scrollRowPos, but
+      /// by vg, and other views shift to the client's left edge and up by vq, but
       /// only when moveScroll is true.
       /// </summary>
       private Rectangle AdjustCalcRectangle(Rectangle parm1, bool moveScroll)
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.GridEX
             {
                if (moveScroll)
                {
-                  parm1.Offset(-scrollPos, 0);
+                  parm1.Offset(-vg, 0);
                }
             }
             else
@@ -1477,7 +1477,7 @@ namespace Janus.Windows.GridEX
                if (moveScroll)
                {
                   Rectangle cr = ClientRectangle;
-                  parm1.Offset(cr.Left, -scrollRowPos);
+                  parm1.Offset(cr.Left, -vq);
                }
             }
             return parm1;
@@ -1487,12 +1487,12 @@ namespace Janus.Windows.GridEX
             parm1.X = parm1.X - ClientRectangle.Left;
             if (moveScroll)
             {
-               parm1.Offset(-scrollPos, 0);
+               parm1.Offset(-vg, 0);
             }
          }
          else if (moveScroll)
          {
-            parm1.Offset(oldRowsWidth, -scrollRowPos);
+            parm1.Offset(oldRowsWidth, -vq);
          }
          // Right to left, X is mirrored. For example, client right 500, X 20 and width 100 give X
          // 380.
@@ -1510,12 +1510,12 @@ namespace Janus.Windows.GridEX
          {
             if (moveScroll)
             {
-               parm1.Offset(-scrollPos, 0);
+               parm1.Offset(-vg, 0);
             }
          }
          else
          {
-            parm1.Offset(ClientRectangle.Left, -scrollRowPos);
+            parm1.Offset(ClientRectangle.Left, -vq);
          }
          return parm1;
       }
@@ -1609,9 +1609,9 @@ namespace Janus.Windows.GridEX
          Draw(fieldChooserPainter, gi);
          Draw(buttonFlatPainter, gi);
          // An open cell editor is cancelled if its cell is no longer visible after painting.
-         if (expandablePainter != null && !IsCellVisible(Row, Col))
+         if (xz != null && !IsCellVisible(Row, Col))
          {
-            cancelCursor();
+            tryEndEdit(false);
          }
          // The navigator gets the current root row on every paint. The new-record button is only
          // ever set visible here, never hidden.

@@ -29,6 +29,12 @@ namespace Janus.Windows.GridEX
 		{
 		}
 
+		// The property descriptor of the field the column is bound to; null when the column has no field.
+		internal System.ComponentModel.PropertyDescriptor a()
+		{
+			return this.BasePropertyDescriptor;
+		}
+
 		public GridEXTable Table
 		{
 			get { return this.BaseTable as GridEXTable; }
@@ -304,12 +310,6 @@ namespace Janus.Windows.GridEX
 			if (alignment != TextAlignment.Empty)
 				format.Alignment = Janus.Windows.GridEX.Internal.JNSCK.GetStringAlignmentFromNear(alignment);
 			return format;
-		}
-
-		// The property of the data source the column is bound to; null when the column has none.
-		internal System.ComponentModel.PropertyDescriptor a()
-		{
-			return this.BasePropertyDescriptor;
 		}
 	}
 }

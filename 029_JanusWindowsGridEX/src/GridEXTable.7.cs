@@ -525,13 +525,13 @@ namespace Janus.Windows.GridEX
 				}
 				if (printDocument.FitColumns == FitColumnsMode.SizingNone)
 				{
-					this.ala.SplitPages(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
+					this.ala.a(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
 					return;
 				}
-				this.ala.SinglePage(indentWidth, printDocument.ExpandFarColumn);
+				this.ala.a(indentWidth, printDocument.ExpandFarColumn);
 				if (printDocument.FitColumns == FitColumnsMode.SizingColumns)
 				{
-					this.ala.Levels[0].FitWidth(bounds.Width);
+					this.ala.Levels[0].cje(bounds.Width);
 				}
 			}
 		}
@@ -705,11 +705,11 @@ namespace Janus.Windows.GridEX
 					GridEXColumnSet previousColumnSet = null;
 					for (int m = 0; m < page.Count; m++)
 					{
-						GridEXColumnSet columnSet = page.GetColumnSet(m);
+						GridEXColumnSet columnSet = page.a(m);
 						if (columnSet != previousColumnSet)
 						{
 							previousColumnSet = columnSet;
-							int columnSetWidth = page.GetColumnSetWidth(columnSet) + pendingIndent;
+							int columnSetWidth = page.a(columnSet) + pendingIndent;
 							Rectangle columnSetBounds = new Rectangle(layout.Left, layout.Top, columnSetWidth, layout.Height);
 							LayoutItem columnSetItem = new LayoutItem(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
 							columnSetItem.bao = pageIndex;

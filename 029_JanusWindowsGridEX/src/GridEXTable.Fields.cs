@@ -42,12 +42,10 @@ namespace Janus.Windows.GridEX
 		private InheritableBoolean alb; // HideColumnsWhenGrouped
 		private PropertyDescriptor akd; // PropTotalRowDescriptor
 		private GridEXColumnSetCollection ajy; // ColumnSets
+		private Internal.JNSS ala; // the print layout of the columns, made when the table is first printed
 		private CellToolTip all; // CellToolTip
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
-
-		// The print layout of the table's columns, built for the print document printing the grid.
-		internal JNSS ala;
 
 		// Drops the print layouts of the table and its child tables: the next print builds them again.
 		internal void ResetPrintLayout()

@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX.Internal
 			string text = "";
 			if( ShouldDrawText() )
 			{
-				text = item.GetCaption();
+				text = item.Text;
 			}
 			JNSBO textRenderer = GetTextRenderer( item , style );
 			Brush foreBrush = GetForeBrush( style , item , selected , focused);
@@ -203,7 +203,7 @@ namespace Janus.Windows.GridEX.Internal
                     foreRect = rect;
                     break;
             }
-            foreRect = item.ShrinkRect(foreRect, item.IsRightToLeft(owner.RightToLeft));
+            foreRect = item.GetContentRect(foreRect, item.IsRightToLeft(owner.RightToLeft));
 
             return foreRect;
         }
@@ -527,7 +527,7 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.EmptyRow)
 					return;
-				if (gridRow.RowType == Janus.Windows.GridEX.RowType.NewRow && !selected)
+				if (gridRow.RowType == Janus.Windows.GridEX.RowType.NewRecord && !selected)
 					return;
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.FilterRow && item.Column != null && item.Column.ActAsSelector)
 					return;

@@ -133,6 +133,25 @@ namespace Janus.Windows.UI.Design
             isv=null;
 
 
+		// Whether the editor knows where the images of the instance's property come from.
+		protected virtual bool HasImageList(object instance)
+		{
+			return instance is UICommand || instance is UIPanelBase;
+		}
+
+		// The images the index of the instance's property picks from.
+		protected virtual ImageList GetImageList(object instance)
+		{
+			if (instance is UICommand)
+			{
+				UICommandManager commandManager = ((UICommand)instance).CommandManager;
+				return commandManager != null ? commandManager.LargeImageList : null;
+			}
+			if (instance is UIPanelBase)
+				return ((UIPanelBase)instance).PanelManager.LargeImageList;
+			return null;
+		}
+
 		protected virtual void SetEditorProps(ImageList imageList,int imageIndex,ListBox editor)
         {
 			editor.DrawItem+=new DrawItemEventHandler(editor_DrawItem);
@@ -186,16 +205,9 @@ namespace Janus.Windows.UI.Design
 					{
 						instance=context.Instance;
 					}
-					if (instance is UICommand)
-					{
-						images=((UICommand)instance).UICommandBarMain.GetImageList(false, null);
-					}
-					else if (instance is UIPanelBase)
-					{
-						images=((UIPanelBase)instance).PanelManager.LargeImageList;
-					}
-                    else
+					if (!HasImageList(instance))
                         throw new InvalidOperationException();
+					images=GetImageList(instance);
                     ListBox editorListBox = new ListBox();
 					
                     // Releasing the mouse over the list closes the dropdown, so a single click
@@ -240,7 +252,7 @@ namespace Janus.Windows.UI.Design
 				{
 					instance=context.Instance;
 				}
-				if (instance is UICommand || instance is UIPanelBase)
+				if (HasImageList(instance))
 					return true;
 
 			}
@@ -260,14 +272,8 @@ namespace Janus.Windows.UI.Design
 				{
 					instance=e.Context.Instance;
 				}
-				if (instance is UICommand)
-				{
-					images=((UICommand)instance).UICommandBarMain.GetImageList(false, null);
-				}
-				else if (instance is UIPanelBase)
-				{
-					images=((UIPanelBase)instance).PanelManager.LargeImageList;
-				}
+				if (HasImageList(instance))
+					images=GetImageList(instance);
 				if (images!=null)
 				{
 					int imageIndex=(int)e.Value;
@@ -293,7 +299,7 @@ namespace Janus.Windows.UI.Design
 			// The preview box is 18 pixels wide and inset by 1 pixel at the top and bottom of the
 			// row.
 			Rectangle rImg = new Rectangle((int)r.Left+1,(int)r.Top+1,18,r.Height-2);
-			rImg = DrawHelper.DrawBorder( g,SystemPens.WindowFrame,rImg);
+			rImg = JNSCB.DrawBorder( g,SystemPens.WindowFrame,rImg);
 			g.FillRectangle(SystemBrushes.Window,rImg);
 			string text="";
 			if (imageIndex == -1)
@@ -342,6 +348,54 @@ namespace Janus.Windows.UI.Design
 	}
     #endregion
 
+    #region SmallImageIndexEditor
+	/// <summary>
+	/// Picks the index of a small image: from the command manager's, panel manager's, tab control's, status
+	/// bar's or control's ImageList.
+	/// </summary>
+	[
+	Browsable(false), EditorBrowsable(EditorBrowsableState.Never)
+	]
+	public class SmallImageIndexEditor : LargeImageIndexEditor
+	{
+		protected override bool HasImageList(object instance)
+		{
+			return instance is UICommand || instance is UIPanelBase || instance is Janus.Windows.UI.Tab.UITabPage
+				|| instance is Janus.Windows.UI.StatusBar.UIStatusBarPanel
+				|| instance is Janus.Windows.EditControls.UICheckBase || instance is Janus.Windows.EditControls.UIGroupBox;
+		}
+
+		protected override ImageList GetImageList(object instance)
+		{
+			if (instance is UICommand)
+			{
+				UICommandManager commandManager = ((UICommand)instance).CommandManager;
+				return commandManager != null ? commandManager.ImageList : null;
+			}
+			if (instance is UIPanelBase)
+			{
+				UIPanelManager manager = ((UIPanelBase)instance).PanelManager;
+				return manager != null ? manager.ImageList : null;
+			}
+			if (instance is Janus.Windows.UI.Tab.UITabPage)
+			{
+				Janus.Windows.UI.Tab.UITab tab = ((Janus.Windows.UI.Tab.UITabPage)instance).TabControl;
+				return tab != null ? tab.ImageList : null;
+			}
+			if (instance is Janus.Windows.UI.StatusBar.UIStatusBarPanel)
+			{
+				Janus.Windows.UI.StatusBar.UIStatusBarPanel panel = (Janus.Windows.UI.StatusBar.UIStatusBarPanel)instance;
+				return panel.panels != null && panel.panels.bar != null ? panel.panels.bar.ImageList : null;
+			}
+			if (instance is Janus.Windows.EditControls.UICheckBase)
+				return ((Janus.Windows.EditControls.UICheckBase)instance).ImageList;
+			if (instance is Janus.Windows.EditControls.UIGroupBox)
+				return ((Janus.Windows.EditControls.UIGroupBox)instance).ImageList;
+			return null;
+		}
+	}
+    #endregion
+
     #region InnerContainerDesigner
 
     public class InnerContainerDesigner : ParentControlDesigner
@@ -368,19 +422,11 @@ namespace Janus.Windows.UI.Design
 				DesignerVerb[] verbs=
 				{
 					new DesignerVerb("Agregar ficha",new EventHandler(OnAdd)),
-					new DesignerVerb("Quitar ficha",new EventHandler(OnRemove)),
-					new DesignerVerb("Modo de edición",new EventHandler(OnEditMode))
+					new DesignerVerb("Quitar ficha",new EventHandler(OnRemove))
 				};
 
 				return new DesignerVerbCollection(verbs);
 			}
-		}
-		private void OnEditMode(object sender, EventArgs e)
-		{
-			EditorMode editor=new EditorMode();
-			// This cast throws if the designed control is not a UITab, unlike OnAdd and OnRemove,
-			// which check the type first.
-			editor.Initialize((UITab)Control);
 		}
 		private void OnAdd(object sender, EventArgs e)
 		{
@@ -429,27 +475,15 @@ namespace Janus.Windows.UI.Design
 				case 513://WM_LBUTTONDOWN: 
 					Point pt=Cursor.Position;
 					pt=tab.PointToClient(pt);
-					if(tab.btnModoEdicion != null && tab.btnModoEdicion.Visible && tab.btnModoEdicion.Bounds.Contains(pt))
-					{
-						tab.EditarFichas();
-						return;
-					}
-					if(tab.btnModoDiseño!= null && tab.btnModoDiseño.Visible && tab.btnModoDiseño .Bounds.Contains(pt))
-					{
-						tab.DiseñarTab();
-						return;
-					}
-
-					
 					// A click on a tab header goes to the default window procedure first so the
 					// control switches tabs itself. The page is then put into the designer
 					// selection. A click anywhere else falls through to the designer, which
 					// handles normal selection and dragging.
-					TabItem tabItem=tab.HitTestTab(pt.X,pt.Y);
+					TabElement tabItem=tab.GetElementAt(pt.X,pt.Y);
 					if (tabItem!=null)
 					{
 						base.DefWndProc(ref msg);
-						if (tabItem.Tab!=null)
+						if (tabItem.TabPage!=null)
 						{
 							// The tab is repainted before selection changes so the newly shown
 							// page is drawn before the designer selects it.
@@ -458,7 +492,7 @@ namespace Janus.Windows.UI.Design
 							if (selectionService != null)
 							{
 								ArrayList components=new ArrayList();
-								components.Add(tabItem.Tab);
+								components.Add(tabItem.TabPage);
 								selectionService.SetSelectedComponents(components);
 							}
 						}
