@@ -145,11 +145,11 @@ namespace Janus.Windows.GridEX
                 }
 
                 indentWidth = indentLevels * GetGroupIndent();
-                if (AreRowHeadersVisible())
+                if (ShouldDisplayRowHeaders)
                 {
                     indentWidth += RowHeaderWidth;
                 }
-                if (IsHierarchical() && this.HierarchicalMode == HierarchicalMode.UseChildTables)
+                if (IsAddingChildTables() && this.HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
                     indentWidth += GetExpandColumnWidth();
                 }
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
             if (this.rowHeight == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
-                s4 = s3.Merge(ctRow.a());
+                s4 = s3.a(ctRow.a());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.RoundToInt(font.GetHeight(g)) + 2;
@@ -478,7 +478,7 @@ namespace Janus.Windows.GridEX
                 {
                     rowHeaderWidth = GetRowHeadersWidth(true);
 
-                    if (AreRowHeadersVisible())
+                    if (ShouldDisplayRowHeaders)
                     {
                         rowHeaderWidth += this.RowHeaderWidth;
                         rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.Left, objCX.Top, rowHeaderWidth, objCX.DetailAreaHeight));
@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.a());
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.a(ctRow.a());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.aly != null)

@@ -343,9 +343,9 @@ namespace Janus.Windows.GridEX
         {
             int finalWidth = 0;
             bool hasCaptions = false;
-            foreach (GridEXCell cell in group.Cells)
+            foreach (GridEXCell groupCell in group.Cells)
             {
-                if (cell.Text.Length != 0)
+                if (groupCell.Text.Length != 0)
                 {
                     hasCaptions = true;
                     break;
@@ -1001,7 +1001,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-                if (IsRoot() || (this.ParentTable ==null))
+                if (_IsRoot() || (this.ParentTable ==null))
                     return 0;
 			    return this.ParentTable.HierarchyLevel+1;
 			}

@@ -74,6 +74,17 @@ namespace Janus.Windows.GridEX
 			return height + 2;
 		}
 
+		// The grid lines' colour or style changed: the pen is made again and the grid lays out again.
+		private void OnGridLineChanged()
+		{
+			if (this.akp != null)
+			{
+				this.akp.Dispose();
+				this.akp = null;
+			}
+			this.OnChanged();
+		}
+
 		// Whether the table has no child tables, and whether it is a child table.
 		internal bool IsLeafTable
 		{

@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX {
         }
         row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
       }
-      if (r == null && IsRootTable()) {
+      if (r == null && _IsRoot()) {
         width = GetTableWidth(true);
         save6 = row.Left;
         if (ShouldDisplayRowHeaders) {
