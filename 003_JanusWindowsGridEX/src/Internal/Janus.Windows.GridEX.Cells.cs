@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX.Internal
 
 	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, JNSBO renderer, bool rightToLeft) {
 	    if ((value is global::System.Collections.IList)) {
-		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
+		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
 		renderer.WordWrap = false;
 		if (rightToLeft) {
 		    renderer.RTLLayout = RightToLeft.Yes;
@@ -137,10 +137,10 @@ namespace Janus.Windows.GridEX.Internal
 			    }
 			    textBounds = Rectangle.FromLTRB(position, bounds.Y, limit, bounds.Bottom);
 			}
-			renderer.DrawString(g, text, textBounds, font, brush);
+			renderer.DrawText(g, text, textBounds, font, brush);
 			layoutBounds = new RectangleF((float) textBounds.X, (float) textBounds.Y, (float) textBounds.Width, (float) textBounds.Height);
 			textWidth = 0f;
-			if (renderer.UsesGdi) {
+			if (renderer.UseTextRenderer) {
 			    SizeF size = renderer.MeasureString(g, text, font, 0);
 			    textWidth = size.Width;
 			    if (rightToLeft) {
@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX.Internal
 				position += (int) textWidth;
 			    }
 			} else {
-			    format = new StringFormat(renderer.GetStringFormat());
+			    format = new StringFormat(renderer.StringFormat);
 			    format.SetMeasurableCharacterRanges(new CharacterRange[] {
 				new CharacterRange(0, text.Length)
 			    });
@@ -181,7 +181,7 @@ namespace Janus.Windows.GridEX.Internal
 
 	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, JNSBO renderer) {
 	    if ((value is global::System.Collections.IList)) {
-		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
+		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
 		renderer.WordWrap = false;
 		IList list = (IList) value;
 		int width = 0;
@@ -220,11 +220,11 @@ namespace Janus.Windows.GridEX.Internal
 		    StringFormat format;
 		    Region[] regions;
 		    if (text.Length > 0) {
-			if (renderer.UsesGdi) {
+			if (renderer.UseTextRenderer) {
 			    width += (int) renderer.MeasureString(g, text, font, 0).Width;
 			} else {
 			    layoutArea = new RectangleF(0f, 0f, 32000f, font.Height * 2);
-			    format = new StringFormat(renderer.GetStringFormat());
+			    format = new StringFormat(renderer.StringFormat);
 			    format.SetMeasurableCharacterRanges(new CharacterRange[] {
 				new CharacterRange(0, text.Length)
 			    });
@@ -650,14 +650,14 @@ namespace Janus.Windows.GridEX.Internal
 		renderer.RTLLayout = RightToLeft.Yes;
 	    }
 	    renderer.WordWrap = false;
-	    renderer.SetTrimming(StringTrimming.EllipsisCharacter);
+	    renderer.Trimming = StringTrimming.EllipsisCharacter;
 	    Font font = this.GetFont(style);
 	    Brush brush = this.GetForeBrush(style, item, selected, focused);
 	    if (row.Group.GroupPrefix.Length > 0) {
 		int prefixWidth = 0;
 		prefixWidth = JNSCK.Ceiling(renderer.MeasureString(g, row.Group.GroupPrefix, font, 0).Width);
 		if (brush != null) {
-		    renderer.DrawString(g, row.Group.GroupPrefix, rect, font, brush);
+		    renderer.DrawText(g, row.Group.GroupPrefix, rect, font, brush);
 		}
 		if (!item.IsRightToLeft(this.owner.RightToLeft)) {
 		    rect.X += prefixWidth;
@@ -699,12 +699,12 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    if ((caption.Length > 0) && (brush != null)) {
-		renderer.DrawString(g, caption, rect, this.GetFont(style), brush);
+		renderer.DrawText(g, caption, rect, this.GetFont(style), brush);
 	    }
 	    if (brush != null) {
 		brush.Dispose();
 	    }
-	    renderer.Release();
+	    renderer.Dispose();
 	}
     }
 }
