@@ -318,15 +318,15 @@ namespace Janus.Windows.GridEX.Internal
 		if ((row.rowType == LayoutRowType.NewRow) && (row.GridEXRow != null) && !row.GridEXRow.Selected) {
 		    return;
 		}
-		GridEXRow parentRow = row.ParentRow;
+		GridEXRow parentRow = row.GridEXRow != null ? row.GridEXRow.Parent : null;
 		if ((parentRow != null) && (parentRow.RowType == RowType.GroupHeader) && (parentRow.GridEX != null) && (parentRow.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)) {
 		    int offset = (int) ((rect.Height - 1) * 0.33f);
 		    rect.Y += offset;
 		    rect.Height -= offset;
 		}
 	    }
-	    if (item.GetCell() != null) {
-		enabled = item.GetCell().Enabled;
+	    if (item.Cell != null) {
+		enabled = item.Cell.Enabled;
 	    }
 	    object value = item.Value;
 	    RowCheckState checkState = RowCheckState.Unchecked;
@@ -609,7 +609,7 @@ namespace Janus.Windows.GridEX.Internal
 			    frozenX = Math.Min(cell.Bounds.X, frozenX);
 			}
 		    }
-		    if (cell.GetText().Length > 0) {
+		    if (cell.Text.Length > 0) {
 			if (((cell.Bounds.X < captionX) || (captionX == -1))) {
 			    captionX = cell.Bounds.X;
 			}
