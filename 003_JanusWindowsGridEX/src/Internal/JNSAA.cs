@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX.Internal
                         break;                                                                    
                     case LayoutItemType.FilterClearButton:
                         buttonStyle = ButtonStyle.Image;
-                        image = JNSCK.FillImageBackground(JNSBL.C(), Color.Magenta);
+                        image = JNSCK.FillImageBackground(GridImageResources.Image29, Color.Magenta);
                         break;
                     case LayoutItemType.FilterRowDropDown:
                         if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty || item.Column.FilterRowComparison == ConditionOperator.NotIsEmpty)
@@ -291,11 +291,11 @@ namespace Janus.Windows.GridEX.Internal
                         if (item.Text.Length > 0)
                         {
                             JNSBO r = new JNSBO(!ds.CompatibleTextRendering);
-                            r.a(StringAlignment.Center);
-                            r.b(StringAlignment.Center);
+                            r.Alignment = StringAlignment.Center;
+                            r.LineAlignment = StringAlignment.Center;
                             r.a(true);
                             if (item.IsRightToLeft(owner.RightToLeft))
-                                r.a(RightToLeft.Yes);
+                                r.RTLLayout = RightToLeft.Yes;
 
                             Color textColor = _UpDownPainter.ControlTextColor;
                             if (item.Disabled)
@@ -310,7 +310,7 @@ namespace Janus.Windows.GridEX.Internal
                                 if (ds.GetOffice2007Renderer() != null)
                                     textColor = ds.GetOffice2007Renderer().GlyphColor;
                             }
-                            r.a(g, item.Text, rect, owner.DefaultFont, textColor);
+                            r.DrawText(g, item.Text, rect, owner.DefaultFont, textColor);
                         }
                         break;
                     case ButtonStyle.DownArrow:
