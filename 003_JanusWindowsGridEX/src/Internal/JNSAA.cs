@@ -190,15 +190,15 @@ namespace Janus.Windows.GridEX.Internal
                     if (image == null)
                         image = item.Column.ButtonImage;
                 }
-                else if (item.bku is JNSA)
+                else if (item.Tag is JNSI)
                 {
-                    JNSA jnsa = (JNSA)item.bku;
-                    image = jnsa.dm;
-                    imageIndex = jnsa.a();
-                    il = jnsa.dj;
+                    JNSI jnsa = (JNSI)item.Tag;
+                    image = jnsa.ImageReference;
+                    imageIndex = jnsa.ImageIndex;
+                    il = jnsa.ImageList;
                 }
                 else
-                    image = item.bls;
+                    image = item.CaptionImage;
                 int arrowSpace = 0;
                 ButtonStyle buttonStyle;
                 switch (item.ItemType)
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
-                        JNSBO renderer = GetTextRenderer(item.bky, style);
+                        JNSBO renderer = GetTextRenderer(item.ButtonOwner, style);
                         JNSCK.DrawImage(g, _UpDownPainter.GetTextBrush(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.DownArrow:
                         if (ds.GetOffice2007Renderer() != null)
                         {
-                            ds.GetOffice2007Renderer().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
+                            ds.GetOffice2007Renderer().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.Disabled);
                         }
                         else if (ds.IsOfficeStyle)
                         {

@@ -208,12 +208,12 @@ namespace Janus.Windows.GridEX.Internal
                 if (image == null)
                     image = item.Column.ButtonImage;
             }
-            else if (item.baf is JNSI)
+            else if (item.Tag is JNSI)
             {
-                JNSI radioButton = (JNSI)item.baf;
-                image = radioButton.lf;
-                imageIndex = radioButton.a();
-                imageList = radioButton.lc;
+                JNSI radioButton = (JNSI)item.Tag;
+                image = radioButton.ImageReference;
+                imageIndex = radioButton.ImageIndex;
+                imageList = radioButton.ImageList;
             }
             else
                 image = item.CaptionImage;
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX.Internal
                         JNSBO stringFormat;
 
                         font = GetFont(style);
-                        stringFormat = GetTextRenderer(item.baj, style);
+                        stringFormat = GetTextRenderer(item.ButtonOwner, style);
 
                         JNSCK.DrawImage(g, aje.GetTextBrush(), item.Text, image, rect,
                             style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.IsRightToLeft(owner.RightToLeft), imageIndex, imageList, owner.IsPrinting());
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX.Internal
                             if (ds.UseThemes)
                                 rect.Inflate(-1, -1);
 
-                            aje.e(g, rect, item.Pressed, !item.Disabled);
+                            aje.DrawEllipsis(g, rect, item.Pressed, !item.Disabled);
                         }
                         break;
                     }
