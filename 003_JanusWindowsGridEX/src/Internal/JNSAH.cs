@@ -20,12 +20,12 @@ namespace Janus.Windows.GridEX.Internal
 		internal override Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
 		{
 			Rectangle rect2 = base.GetForegroundRect(rect, item, style);
-			if (item.Column != null && item.blx)
+			if (item.Column != null && item.IsColumnHeader)
 			{
                 SortOrder theSortOrder = SortOrder.Unsorted;
-				if (item.ble != null)
+				if (item.Group != null)
 				{
-					theSortOrder = item.ble.SortOrder;
+					theSortOrder = item.Group.SortOrder;
 				}
 				else
 				{
@@ -67,11 +67,11 @@ namespace Janus.Windows.GridEX.Internal
 		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
             SortOrder direction = SortOrder.Unsorted;
-			if (item.blx)
+			if (item.IsColumnHeader)
 			{
-				if (item.ble != null)
+				if (item.Group != null)
 				{
-					direction = item.ble.SortOrder;
+					direction = item.Group.SortOrder;
 				}
 				else
 				{
@@ -97,11 +97,11 @@ namespace Janus.Windows.GridEX.Internal
 			Image image = null;
             if (direction == SortOrder.Ascending)
             {
-                image = JNSCK.FillImageBackground(JNSBL.G(), Color.Magenta);
+                image = JNSCK.FillImageBackground(JNSBX._156_1310_A_SortAscending(), Color.Magenta);
             }
 			else if (direction == SortOrder.Descending)
 			{
-                image = JNSCK.FillImageBackground(JNSBL.g(), Color.Magenta);
+                image = JNSCK.FillImageBackground(JNSBX._156_1310_A_SortDescending(), Color.Magenta);
 			}
 			if (image != null)
 			{
@@ -110,18 +110,18 @@ namespace Janus.Windows.GridEX.Internal
 				if (item.IsRightToLeft(this.owner.RightToLeft))
 				{
 					x = rect2.X;
-					if (item.bln < 2)
+					if (item.RightMargin < 2)
 					{
-						x += 2 - item.bln;
+						x += 2 - item.RightMargin;
 					}
 					rect2.Width = image.Width;
 				}
 				else
 				{
 					x = rect2.Right - image.Width;
-					if (item.bln < 2)
+					if (item.RightMargin < 2)
 					{
-						x -= 2 - item.bln;
+						x -= 2 - item.RightMargin;
 					}
 					if (x > rect2.X)
 					{
