@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (this.a(rect) || item == null || item.a() == null)
+			if (this.ZeroSize(rect) || item == null || item.a() == null)
 			{
 				return;
 			}
@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Internal
 				bool isNewRecord = (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord);
 				bool isTotalRow = (item.LayoutRow.GridEXRow.RowType == RowType.TotalRow);
 				bool isRowDirty = false;
-				if ((isCurrentRow) && (!isFilterRow) && (item.LayoutRow.GridEXRow.a()))
+				if ((isCurrentRow) && (!isFilterRow) && (item.LayoutRow.GridEXRow.IsEditing))
 				{
 					isRowDirty = true;
 				}
