@@ -106,7 +106,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		// The width of the border that BorderStyle draws.
-		private int BorderWidth
+		internal int BorderWidth
 		{
 			get
 			{
@@ -121,6 +121,23 @@ namespace Janus.Windows.GridEX
 						return 1;
 				}
 			}
+		}
+
+		private ControlStyle borderControlStyle;
+
+		// The style whose pens draw the border.
+		internal virtual ControlStyle GetBorderControlStyle()
+		{
+			if (this.borderControlStyle == null)
+				this.borderControlStyle = new ControlStyle(this);
+			return this.borderControlStyle;
+		}
+
+		// Draws the border that BorderStyle asks for around the control.
+		internal void a(Graphics g)
+		{
+			if (this.borderStyle != BorderStyle.None)
+				Janus.Windows.GridEX.Internal.JNSCK.DrawBorder(g, this.GetBorderControlStyle(), new Rectangle(Point.Empty, this.Size), this.borderStyle);
 		}
 
 		// Places the scroll bars and works out the client area; OnClientResize runs when it changes.

@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.Internal
                             if (dropDown.ownerCell != null &&
                                 dropDown.ownerCell.GridEX != null)
                             {
-                                this.Initialize(dropDown.ownerCell.GridEX.DefaultControlStyle);
+                                this.Initialize(dropDown.ownerCell.GridEX.ControlStyle);
                             }
                             else
                             {
@@ -59,6 +59,37 @@ namespace Janus.Windows.GridEX.Internal
         }
 
 
+        // The style the list draws its background and border with: its grid's.
+        private ControlStyle controlStyle;
+        private SolidBrush backgroundBrush;
+
+        private void Initialize(ControlStyle style)
+        {
+            this.controlStyle = style;
+            if (this.backgroundBrush != null)
+            {
+                this.backgroundBrush.Dispose();
+                this.backgroundBrush = null;
+            }
+            this.Invalidate();
+        }
+
+        internal override ControlStyle GetBorderControlStyle()
+        {
+            return this.controlStyle != null ? this.controlStyle : base.GetBorderControlStyle();
+        }
+
+        // The brush of the list's background: the style's window colour.
+        private Brush BackgroundBrush
+        {
+            get
+            {
+                if (this.backgroundBrush == null)
+                    this.backgroundBrush = new SolidBrush(this.controlStyle != null ? this.controlStyle.WindowColor : SystemColors.Window);
+                return this.backgroundBrush;
+            }
+        }
+
         private const int defaultMaxVisibleRows = 8;
 
         private int maxVisibleRows = defaultMaxVisibleRows;
@@ -73,6 +104,11 @@ namespace Janus.Windows.GridEX.Internal
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && this.backgroundBrush != null)
+            {
+                this.backgroundBrush.Dispose();
+                this.backgroundBrush = null;
+            }
             base.Dispose(disposing);
         }
 
@@ -228,7 +264,7 @@ namespace Janus.Windows.GridEX.Internal
                         this.table = this.grid.RootTable;
                     if (this.table != null)
                     {
-                        if (this.table.CellLayoutMode == CellLayoutMode.Managed)
+                        if (this.table.CellLayoutMode == CellLayoutMode.UseColumns)
                         {
                             foreach (GridEXColumn column in this.table.Columns)
                             {
@@ -343,10 +379,10 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 if (this.layoutColumns != null && this.maxVisibleRows >= 0)
                 {
-                    this.layoutColumns.Location = new Point(this.ge, this.ge);
-                    int height = this.ge * 2;
+                    this.layoutColumns.Location = new Point(this.BorderWidth, this.BorderWidth);
+                    int height = this.BorderWidth * 2;
                     this.Height = height + this.rowHeight * this.maxVisibleRows;
-                    this.UpdateScrollBar(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
+                    this.SetVerticalScrollRange(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
                     base.ShowVerticalScrollBar(this.totalRows > this.maxVisibleRows);
                 }
                 this.Invalidate();
