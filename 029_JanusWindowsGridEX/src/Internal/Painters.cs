@@ -525,7 +525,7 @@ namespace Janus.Windows.GridEX.Internal
 			GridEXRow gridRow = item.LayoutRow.GridEXRow;
 			if (gridRow != null)
 			{
-				if (gridRow.RowType == Janus.Windows.GridEX.RowType.EmptyRow)
+				if (item.LayoutRow is LayoutRowInfo && ((LayoutRowInfo)item.LayoutRow).rowType == LayoutRowType.EmptyRow)
 					return;
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.NewRecord && !selected)
 					return;
@@ -587,20 +587,20 @@ namespace Janus.Windows.GridEX.Internal
 			}
  
 			if (ds.VisualStyle==VisualStyle.Office2007)
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
+				JNSDT.DrawCheck(g, rect, item.Column, ds.GetOffice2007Renderer(),
 					checkState, textAlignment == TextAlignment.Center,
-					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
-			else if (ds.VisualStyle==VisualStyle.Office2003)
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
+					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox, true);
+			else if (ds.VisualStyle==VisualStyle.Office2003 && ds.ColorTable != null)
+				JNSDT.DrawCheck(g, rect, item.Column, ds.ColorTable,
 					checkState, textAlignment == TextAlignment.Center,
-					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
-			else if (ds.OfficeXPThemes)
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, checkState,
+					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox, true);
+			else if (ds.IsThemed)
+				JNSDT.DrawCheck(g, rect, item.Column, checkState,
 					item.CheckBoxHot, item.CheckBoxPressed, textAlignment == TextAlignment.Center,
-					showSmallCheckBox);
+					showSmallCheckBox, true);
 			else
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, checkState,
-					textAlignment == TextAlignment.Center, showSmallCheckBox);
+				JNSDT.DrawCheck(g, rect, item.Column, checkState,
+					textAlignment == TextAlignment.Center, showSmallCheckBox, true);
 		}
 	}
 }
