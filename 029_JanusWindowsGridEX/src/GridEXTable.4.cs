@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
-                return c(graphics, row, parent, formatStyle, leftCellIndex);
+                return BuildGroupTotalPartialRow(graphics, row, parent, formatStyle, leftCellIndex);
             }
             Font font = GridEX.Font;
             int dataRowMinHeight = 0;
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX
             rItem.Height -= 4;
             rItem.Top += 4;
 
-            if (e())
+            if (ShouldDisplayRowHeaders)
             {
                 rowHeaderWidth += RowHeaderWidth;
                 cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, rowHeaderWidth, rItem.Height));
@@ -159,7 +159,7 @@ namespace Janus.Windows.GridEX
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
-                return b(graphics, row, parent, formatStyle, specifiedWidth, leftCellIndex);
+                return BuildPartialRow(graphics, row, parent, formatStyle, specifiedWidth, leftCellIndex);
             }
             Size headerRowMinSize = GridEX.ImageSize;
             Font font = GridEX.Font;
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
             if (rItem.rowType == LayoutRowType.EmptyRow)
             {
                 specialWidth = GetGroupIndent(true);
-                if (e())
+                if (ShouldDisplayRowHeaders)
                 {
                     specialWidth += RowHeaderWidth;
                     LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, specialWidth, rItem.Height));
@@ -311,7 +311,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                this.a(rItem, row.a());
+                this.AddIndentItems(rItem, row.a());
             }
 
             if (leftCellIndex != 0)
@@ -380,7 +380,7 @@ namespace Janus.Windows.GridEX
                     }
 
                     rItem.Top += rItem.Height;
-                    int wdt = cjv();
+                    int wdt = GetTableWidth();
                     if (wdt > specifiedWidth)
                         wdt = specifiedWidth;
 
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
         internal LayoutRowInfo a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
         {
             LayoutRowInfo separator = new LayoutRowInfo(LayoutRowType.Space, this);
-            separator.Table = this;
+            separator.table = this;
             separator.Height = height;
 
             LayoutItem item;
@@ -496,8 +496,8 @@ namespace Janus.Windows.GridEX
                         }
                         if (r.Table != row1.Table)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
-                            if (a((GridEXGroup)r.Group))
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
+                            if (ShowGroupIndent((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.Group = (GridEXGroup)r.Group;
@@ -548,8 +548,8 @@ namespace Janus.Windows.GridEX
                         }
                         if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
-                            if (a((GridEXGroup)r.Group))
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
+                            if (ShowGroupIndent((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.Group = (GridEXGroup)r.Group;
