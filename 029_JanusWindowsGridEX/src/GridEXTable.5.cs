@@ -139,19 +139,19 @@ namespace Janus.Windows.GridEX
 
                 int groupIndex = ctRow.a().ParentRow.Group.Index;
                 int indentLevels = Groups.Count - (groupIndex + 1);
-                if (!IsGroupIndented(Groups[Groups.Count - 1]) && indentLevels > 0)
+                if (!ShowGroupIndent(Groups[Groups.Count - 1]) && indentLevels > 0)
                 {
                     indentLevels--;
                 }
 
-                indentWidth = indentLevels * GetGroupIndent();
+                indentWidth = indentLevels * GetGroupIndentWidthLevel();
                 if (ShouldDisplayRowHeaders)
                 {
                     indentWidth += RowHeaderWidth;
                 }
                 if (IsAddingChildTables() && this.HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
-                    indentWidth += GetExpandColumnWidth();
+                    indentWidth += GetGroupIndentWidth();
                 }
 
                 width = objCX.Left;
@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
                 int rowHeaderWidth = 0;
                 if (objCX.rowType == LayoutRowType.EmptyRow)
                 {
-                    rowHeaderWidth = GetRowHeadersWidth(true);
+                    rowHeaderWidth = GetGroupIndent(true);
 
                     if (ShouldDisplayRowHeaders)
                     {

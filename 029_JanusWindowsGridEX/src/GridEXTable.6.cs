@@ -117,13 +117,13 @@ namespace Janus.Windows.GridEX
 
                 x = invisibleCount * this.GetGroupIndentWidth();
 
-                if (IsHierarchicalTable())
+                if (ShouldDisplayRowHeaders)
                 {
                     x += this.RowHeaderWidth;
                 }
                 if (IsAddingChildTables() && HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
-                    x += GetChildTablesHeaderWidth();
+                    x += GetGroupIndentWidth();
                 }
                 
                 offset = row.Left;
@@ -296,8 +296,8 @@ namespace Janus.Windows.GridEX
                     cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
-                row.Left = GetCurrentRowWidth(true);
-                if (IsHierarchicalTable())
+                row.Left = GetGroupIndent(true);
+                if (ShouldDisplayRowHeaders)
                 {
                     row.Left += this.RowHeaderWidth;
                 }
@@ -412,8 +412,8 @@ namespace Janus.Windows.GridEX
                 c.Scrollable = (freezeLevel == 0);
             }
 
-            finalWidth = GetCurrentRowWidth(true) + GetGroupIndentWidth();
-            if (IsHierarchicalTable())
+            finalWidth = GetGroupIndent(true) + GetGroupIndentWidth();
+            if (ShouldDisplayRowHeaders)
             {
                 finalWidth += this.RowHeaderWidth;
             } 
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
             {
                 offset = ((LayoutItem) row.Items[row.Items.Count - 1]).Bounds.Left - 1;
             }
-            row.Left = row.Left + GetCurrentRowWidth(true);
+            row.Left = row.Left + GetGroupIndent(true);
             row.Items.Add(cell);
             if (hasCaptions)
             {
