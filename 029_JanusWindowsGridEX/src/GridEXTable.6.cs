@@ -169,7 +169,7 @@ namespace Janus.Windows.GridEX
                 }
 
 
-                row.Right = row.Left - 1;
+                row.Width = row.Left - 1;
                 row.Height = row.Top + row.Height;
                 row.Left = offset;
                 row.Top = -1;
@@ -325,7 +325,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
                 }
-                row.Right = row.Left - 1;
+                row.Width = row.Left - 1;
                 row.Height = row.Top + row.Height;
                 row.Location = new Point(0, 0);
             }
@@ -458,7 +458,7 @@ namespace Janus.Windows.GridEX
                 LayoutGroupTotalHeaderLayoutRow(graphics, group, gBand, groupStyle, freezeLevel, row, cell); 
             }
             row.Height = row.Top + row.Height;
-            row.Right = row.Left - 1;
+            row.Width = row.Left - 1;
             row.Top = -1;
             row.Left = offset;
             row.Location = new Point(0, 0);
