@@ -411,7 +411,7 @@ namespace Janus.Windows.GridEX
                         foreach (LayoutItem ci in rItem.items)
                         {
                             if (ci.ItemType == LayoutItemType.Cell)
-                                ci.k = false;
+                                ci.DrawBottomBorder = false;
                         }
                     }
                     cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null, rect);

@@ -200,7 +200,7 @@ namespace Janus.Windows.GridEX
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
                             litem.bao = setIndex;
-                            litem.a(info.Column);
+                            litem.SetMargins(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -339,7 +339,7 @@ namespace Janus.Windows.GridEX
                         foreach (LayoutItem v in layi.items)
                         {
                             if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
-                                v.k = false;
+                                v.DrawBottomBorder = false;
                         }
 
                         if (printStyles != rowSecStyle)
@@ -527,7 +527,7 @@ namespace Janus.Windows.GridEX
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
                             litem.bao = setIndex;
-                            litem.a(info.Column);
+                            litem.SetMargins(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -666,7 +666,7 @@ namespace Janus.Windows.GridEX
                         foreach (LayoutItem v in layi.items)
                         {
                             if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
-                                v.k = false;
+                                v.DrawBottomBorder = false;
                         }
 
                         if (printStyles != rowSecStyle)
