@@ -279,7 +279,7 @@ namespace Janus.Windows.GridEX
 			{
 				// El ancho del cuerpo de la tabla.
 				total.DetailAreaHeight += 4; 
-				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
+				extraright = this.AddIndentItems(total, gridRow.a(), false, true);
 				start = total.Left;
 				total.DetailAreaHeight -= 4;
 				total.Top += 4;
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				total.DetailAreaHeight += 4;
-				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
+				extraright = this.AddIndentItems(total, gridRow.a(), false, true);
 				start = total.Left;
 				total.DetailAreaHeight -= 4;
 				total.Top += 4;
@@ -533,24 +533,24 @@ namespace Janus.Windows.GridEX
 
 			// Borde de la izquierda de la tabla.
 			int bottomWidth = 0;
-			CalcTableBodyWidth(total, gridRow.Totals, false, printDocument.PrintHierarchical);
+			this.AddIndentItems(total, gridRow.a(), false, printDocument.PrintHierarchical);
 			foreach (LayoutItem item in total.items)
 				item.RowIndex = 0;
 
 			// Calcula el ancho de todos los grupos.
 			// El ancho total es el ancho de los grupos definidos + el ancho de los niveles sin definir.
-            int productType = Groups.IndexOf(gridRow.Parent.Group);
+            int productType = gridRow.Parent.Group.Index;
 			int definedGroups = this.Groups.Count - (productType + 1);
             var lastGroup = Groups[Groups.Count - 1];
-			if (!GroupedColumnVisible(lastGroup) && definedGroups > 0)
+			if (!ShowGroupIndent(lastGroup) && definedGroups > 0)
 				definedGroups--;
-			int extra = definedGroups * this.RowLevelGroupWidth;
+			int extra = definedGroups * this.GetGroupIndentWidthLevel();
 
 			// Borde de la columna izquiera de Row Header.
 			if (ShouldDisplayRowHeaders)
 				extra += this.RowHeaderWidth;
-			if (HasHierarchy && printDocument.PrintHierarchical)
-				extra += this.HierarchicalIndentWidth;
+			if (IsAddingChildTables() && printDocument.PrintHierarchical)
+				extra += this.GetGroupIndentWidth();
 			int rowStartVar = total.Left;
 			int rowHeadersGap = extra;
 
@@ -715,7 +715,7 @@ namespace Janus.Windows.GridEX
 					rowLevelFormatStyle.Dispose();
 
 				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
-				this.CalcTableBodyWidth(total, gridRow.Cells, false, printDocument.PrintHierarchical);
+				this.AddIndentItems(total, gridRow.a(), false, printDocument.PrintHierarchical);
 				foreach (LayoutItem item in total.items)
 					item.RowIndex = 0;
 
