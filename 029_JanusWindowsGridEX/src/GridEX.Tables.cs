@@ -13,5 +13,11 @@ namespace Janus.Windows.GridEX
 				return new GridEXFormatStyle(this.RowHeaderFormatStyle);
 			return this.RowHeaderFormatStyle.Merge(table.RowHeaderFormatStyle);
 		}
+
+		// The size of a line of text in the grid's font: its height is the least height of a printed row's cells.
+		internal System.Drawing.Size GetDefaultFontSize()
+		{
+			return System.Windows.Forms.TextRenderer.MeasureText("Wg", this.Font);
+		}
 	}
 }
