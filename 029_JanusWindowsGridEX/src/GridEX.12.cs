@@ -1086,7 +1086,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (RootTable != null)
 			{
-				RootTable.cki();
+				RootTable.DisposeResources();
 			}
 			layoutCache = null;
             controlManager.cpo();

@@ -851,7 +851,7 @@ namespace Janus.Windows.GridEX
         #endregion
         #region Filtering stuff
         /// <summary>
-        /// Clears the filter row reference and asks the root table, through cko(), to drop its
+        /// Clears the filter row reference and asks the root table, through ClearFilters(), to drop its
         /// filter. With no RootTable only the filter row is cleared.
         /// </summary>
         public void RemoveFilters()
@@ -859,7 +859,7 @@ namespace Janus.Windows.GridEX
             xp = null;
             if (RootTable != null)
             {
-                RootTable.cko();
+                RootTable.ClearFilters();
             }
         }
         /// <summary>
