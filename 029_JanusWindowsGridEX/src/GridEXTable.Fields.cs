@@ -85,6 +85,13 @@ namespace Janus.Windows.GridEX
 			this.OnChanged();
 		}
 
+		// Whether the table's group rows can be expanded and collapsed (ExpandableGroups; they can unless it is
+		// False).
+		internal bool p()
+		{
+			return this.ald != InheritableBoolean.False;
+		}
+
 		// Whether the table has no child tables, and whether it is a child table.
 		internal bool IsLeafTable
 		{
