@@ -599,7 +599,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (xq != null)
                     {
-                        if (xq.RowType == RowType.GroupHeader && CurrentTable.p())
+                        if (xq.RowType == RowType.GroupHeader && CurrentTable.IsExpandable())
                         {
                             if (e.KeyChar == '+')
                                 xq.Expanded = true;

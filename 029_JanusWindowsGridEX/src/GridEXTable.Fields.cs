@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX
 
 		// Whether the table's group rows can be expanded and collapsed (ExpandableGroups; they can unless it is
 		// False).
-		internal bool p()
+		internal bool IsExpandable()
 		{
 			return this.ald != InheritableBoolean.False;
 		}
