@@ -1,4 +1,5 @@
-// The print document printing the grid, and the styles the grid prints a table's items with.
+// The print document printing the grid, the styles the grid prints a table's items with, the size of a line of
+// its font, and how it draws the expand boxes of its hierarchical rows.
 namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
@@ -18,6 +19,52 @@ namespace Janus.Windows.GridEX
 		internal System.Drawing.Size GetDefaultFontSize()
 		{
 			return System.Windows.Forms.TextRenderer.MeasureText("Wg", this.Font);
+		}
+
+		private ExpandBoxStyle hierarchicalExpandBoxStyle = ExpandBoxStyle.UseVisualStyle;
+		private System.Drawing.Image treeExpandGlyph;
+		private System.Drawing.Image treeCollapseGlyph;
+
+		/// <summary>
+		/// Gets or sets how the expand boxes of hierarchical and self-referencing rows are drawn.
+		/// </summary>
+		[System.ComponentModel.DefaultValue(ExpandBoxStyle.UseVisualStyle)]
+		public ExpandBoxStyle HierarchicalExpandBoxStyle
+		{
+			get { return this.hierarchicalExpandBoxStyle; }
+			set
+			{
+				if (this.hierarchicalExpandBoxStyle != value)
+				{
+					this.hierarchicalExpandBoxStyle = value;
+					this.Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the glyphs of the expand boxes when HierarchicalExpandBoxStyle is UseCustomGlyph.
+		/// </summary>
+		[System.ComponentModel.DefaultValue(null)]
+		public System.Drawing.Image TreeExpandGlyph
+		{
+			get { return this.treeExpandGlyph; }
+			set
+			{
+				this.treeExpandGlyph = value;
+				this.Invalidate();
+			}
+		}
+
+		[System.ComponentModel.DefaultValue(null)]
+		public System.Drawing.Image TreeCollapseGlyph
+		{
+			get { return this.treeCollapseGlyph; }
+			set
+			{
+				this.treeCollapseGlyph = value;
+				this.Invalidate();
+			}
 		}
 	}
 }

@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX.Internal
 			else if (!JNSFC.SetElement(System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed))
 				return;
 
-			JNSFC.cju.DrawBackground(g, rect);
+			JNSFC.renderer.DrawBackground(g, rect);
 		}
 	} 
 }
