@@ -22,6 +22,8 @@ namespace Janus.Windows.GridEX.Internal
 		internal bool DrawImages;
 
 		internal bool DrawText;
+		// Whether text too long for its cell ends with an ellipsis; wrapped text is cut at the cell's edge instead.
+		internal bool UseEllipsis = true;
 		internal bool PainterIsolated;
 		/// <summary>
 		/// Internal Use Only. DON'T remove or change its visibility.
@@ -137,6 +139,8 @@ namespace Janus.Windows.GridEX.Internal
 				text = item.Text;
 			}
 			JNSBO textRenderer = GetTextRenderer( item , style );
+			if (!this.UseEllipsis)
+				textRenderer.Trimming = StringTrimming.None;
 			Brush foreBrush = GetForeBrush( style , item , selected , focused);
 			Font font = GetFont( style );
 
