@@ -563,7 +563,7 @@ namespace Janus.Windows.GridEX.Internal
                     return contentBounds.Right - imageSize.Width;
 
                 case ImageHorizontalAlignment.AfterText:
-                    if (format.IsVertical())
+                    if (format.VerticalText)
                     {
                         if (rightToLeft)
                         {

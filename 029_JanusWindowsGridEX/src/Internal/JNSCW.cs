@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					foreach(LayoutItem cell in layoutRow.Items)
 					{
-						cell.method_0(null);
+						cell.Release();
 					}
 					layoutRow.Items.Clear();
 				}
