@@ -1,5 +1,5 @@
 // The print document printing the grid, the styles the grid prints a table's items with, the size of a line of
-// its font, and how it draws the expand boxes of its hierarchical rows.
+// its font, how it draws the expand boxes of its hierarchical rows, and its relayout when a table's filter changes.
 namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
@@ -65,6 +65,12 @@ namespace Janus.Windows.GridEX
 				this.treeCollapseGlyph = value;
 				this.Invalidate();
 			}
+		}
+
+		// A table's filter condition changed: the grid lays its rows out again.
+		internal void FilterApply(GridEXTable table)
+		{
+			this.n();
 		}
 	}
 }
