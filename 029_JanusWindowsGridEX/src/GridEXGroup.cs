@@ -61,9 +61,14 @@ namespace Janus.Windows.GridEX
 		public GridEXFormatStyle GroupFormatStyle { get; set; }
 		public bool AllowRemove { get; set; } = true;
 
+		// The table whose columns the group names while it is loaded from a layout, before it joins the table's
+		// groups.
+		private GridEXTable loadingTable;
+
 		public GridEXTable Table
 		{
-			get { return this.BaseTable as GridEXTable; }
+			get { return this.loadingTable != null ? this.loadingTable : this.BaseTable as GridEXTable; }
+			internal set { this.loadingTable = value; }
 		}
 
 		public GridEX GridEX

@@ -30,9 +30,13 @@ namespace Janus.Windows.GridEX
 			set { this.BaseSortOrder = value == SortOrder.Descending ? Janus.Data.SortOrder.Descending : Janus.Data.SortOrder.Ascending; }
 		}
 
+		// The table whose columns the sort key names while it is loaded from a layout, before it joins the table's
+		// sort keys.
+		internal GridEXTable SortKeyCollection;
+
 		public GridEXTable Table
 		{
-			get { return this.BaseTable as GridEXTable; }
+			get { return this.SortKeyCollection != null ? this.SortKeyCollection : this.BaseTable as GridEXTable; }
 		}
 	}
 }

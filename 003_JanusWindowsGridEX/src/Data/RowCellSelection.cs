@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX.Data
 			{
 				return false ;
 			}
-			if ( !GridEXColumn.a ( column ))
+			if ( !column.Selectable )
 			{
 				return false ;
 			}
@@ -84,7 +84,7 @@ namespace Janus.Windows.GridEX.Data
 
 					foreach ( GridEXColumn otherColumn in table.Columns )
 					{				
-						if ( ( otherColumn != column ) && GridEXColumn.a ( otherColumn ) )
+						if ( ( otherColumn != column ) && otherColumn.Selectable )
 						{
 							this.selectedColumns.Add ( otherColumn , true ) ;
 						}
