@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Data {
             {
                 // This is read on each access, so it follows whatever RootTable the manager
                 // currently holds.
-                return this.rowManager.RootTable;
+                return (JanusTableBase)this.rowManager.RootTable;
             }
         }
 
