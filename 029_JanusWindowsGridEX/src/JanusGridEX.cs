@@ -700,7 +700,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 namespace Janus.Windows.GridEX.EditControls
 {
 
-    public delegate void CheckedBoxNotInListEventHandler(object sender, CheckedBoxNotInListEventArs e);
+    public delegate void CheckedBoxNotInListEventHandler(object sender, NotInListEventArgs e);
     public enum EditButton
     {
         Button = 0,
