@@ -51,6 +51,9 @@ namespace Janus.Windows.GridEX
 			set { this.BaseParentRootMode = DataEnumConverter.Convert(value); }
 		}
 
+		// Whether the expand column is sized again to fit its cells when a row is expanded.
+		public bool AutoSizeColumnOnExpand { get; set; }
+
 		// The column that shows the expand boxes and tree lines of the self-referencing rows.
 		public GridEXColumn ExpandColumn { get; set; }
 
@@ -58,6 +61,16 @@ namespace Janus.Windows.GridEX
 		{
 			get { return DataEnumConverter.Convert(this.BaseHierarchicalGroupMode); }
 			set { this.BaseHierarchicalGroupMode = DataEnumConverter.Convert(value); }
+		}
+
+		// Whether any setting differs from its default: the table then stores the settings in its layout.
+		internal bool civ()
+		{
+			return this.BaseParentMember.Length > 0 || this.BaseChildMember.Length > 0 || this.BaseChildListMember.Length > 0
+				|| this.BaseParentRootValue != null || this.BaseTreatOrphanRowsAsRoot || this.ExpandColumn != null || this.AutoSizeColumnOnExpand
+				|| this.BaseParentRootMode != Janus.Data.ParentRootMode.NullValue
+				|| this.BaseHierarchicalGroupMode != Janus.Data.HierarchicalGroupMode.ParentRows
+				|| this.BaseAggregationMode != Janus.Data.SelfReferencingAggregationMode.AllRows;
 		}
 	}
 }
