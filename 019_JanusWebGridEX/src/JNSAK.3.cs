@@ -329,7 +329,7 @@ namespace Janus.Web.GridEX
 						if (this.Row.Expanded)
 						{
 							if ((this.GridEX.GroupCollapseImage.Length == 0) && (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.CollapseImageUrl);
 							else
 							{
 								srcImgClientFilter = this.GridEX.GroupCollapseImage;
@@ -340,10 +340,10 @@ namespace Janus.Web.GridEX
 										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
-											srcImgClientFilter = this.a().h();
+											srcImgClientFilter = this.GridEX.OpenedImageUrl;
 									}
 									else
-										srcImgClientFilter = this.a().h();
+										srcImgClientFilter = this.GridEX.OpenedImageUrl;
 								}
 
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter);
@@ -352,7 +352,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							if ((this.GridEX.GroupExpandImage.Length == 0) && (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.ExpandImageUrl);
 							else
 							{
 								srcImgClientFilter2 = this.GridEX.GroupExpandImage;
@@ -363,10 +363,10 @@ namespace Janus.Web.GridEX
 										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
-											srcImgClientFilter2 = this.a().j();
+											srcImgClientFilter2 = this.GridEX.ClosedImageUrl;
 									}
 									else
-										srcImgClientFilter2 = this.a().j();
+										srcImgClientFilter2 = this.GridEX.ClosedImageUrl;
 								}
 
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter2);
@@ -395,11 +395,11 @@ namespace Janus.Web.GridEX
 						if (this.Row.Expanded)
 						{
 							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.CollapseImageUrl);
 							else
 							{
 								if (this.GridEX.GroupCollapseImage.Length == 0)
-									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().h());
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.OpenedImageUrl);
 								else
 									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.GroupCollapseImage);
 							}
@@ -407,11 +407,11 @@ namespace Janus.Web.GridEX
 						else
 						{
 							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.ExpandImageUrl);
 							else
 							{
 								if (this.GridEX.GroupExpandImage.Length == 0)
-									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().j());
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.ClosedImageUrl);
 								else
 									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.GroupExpandImage);
 							}
@@ -436,7 +436,7 @@ namespace Janus.Web.GridEX
 						if ((this.GridEX.ChildLoadingMode == ChildLoadingMode.OnPageLoad) && (this.Row.Expanded))
 						{
 							if ((this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.GridEX.GroupCollapseImage.Length == 0))
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.CollapseImageUrl);
 							else
 							{
 								srcImage = this.GridEX.GroupCollapseImage;
@@ -447,10 +447,10 @@ namespace Janus.Web.GridEX
 										if (!(this.GridEX.HasSchemeItems))
 											srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
-											srcImage = this.a().h();
+											srcImage = this.GridEX.OpenedImageUrl;
 									}
 									else
-										srcImage = this.a().h();
+										srcImage = this.GridEX.OpenedImageUrl;
 								}
 
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImage);
@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							if ((this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.GridEX.GroupExpandImage.Length == 0))
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.ExpandImageUrl);
 							else
 							{
 								srcImgClientFilter = this.GridEX.GroupExpandImage;
@@ -470,10 +470,10 @@ namespace Janus.Web.GridEX
 										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
-											srcImgClientFilter = this.a().j();
+											srcImgClientFilter = this.GridEX.ClosedImageUrl;
 									}
 									else
-										srcImgClientFilter = this.a().j();
+										srcImgClientFilter = this.GridEX.ClosedImageUrl;
 								}
 
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter);
@@ -496,7 +496,7 @@ namespace Janus.Web.GridEX
 						if (this.Row.Expanded)
 						{
 							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.CollapseImageUrl);
 							else
 							{
 								srcImgClientFilter2 = this.GridEX.GroupCollapseImage;
@@ -507,10 +507,10 @@ namespace Janus.Web.GridEX
 										if (!(this.GridEX.HasSchemeItems))
 											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
-											srcImgClientFilter2 = this.a().h();
+											srcImgClientFilter2 = this.GridEX.OpenedImageUrl;
 									}
 									else
-										srcImgClientFilter2 = this.a().h();
+										srcImgClientFilter2 = this.GridEX.OpenedImageUrl;
 								}
 
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter2);
@@ -519,7 +519,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.ExpandImageUrl);
 							else
 							{
 								srcImageAndDesigner = this.GridEX.GroupExpandImage;
@@ -530,10 +530,10 @@ namespace Janus.Web.GridEX
 										if (!(this.GridEX.HasSchemeItems))
 											srcImageAndDesigner = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
-											srcImageAndDesigner = this.a().j();
+											srcImageAndDesigner = this.GridEX.ClosedImageUrl;
 									}
 									else
-										srcImageAndDesigner = this.a().j();
+										srcImageAndDesigner = this.GridEX.ClosedImageUrl;
 								}
 
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImageAndDesigner);
