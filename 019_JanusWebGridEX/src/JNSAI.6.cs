@@ -445,16 +445,16 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							if (!this.a().e().u())
+							if (!this.a().ResolveTableHeaderFormatStyle().u())
 							{
-								this.a().e().c(writer);
+								this.a().ResolveTableHeaderFormatStyle().c(writer);
 							}
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderTable));
 						}
 					}
 					else
 					{
-						headerStyle = this.a().e();
+						headerStyle = this.a().ResolveTableHeaderFormatStyle();
 						headerStyle.aa();
 					}
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
@@ -467,7 +467,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute("border-collapse", "collapse");
 					headerStyle.f(writer);
 					writer.RenderBeginTag(HtmlTextWriterTag.Span);
-					string imageUrl = this.a().h();
+					string imageUrl = this.a().GetResolvedImageUrl();
 					if (!string.IsNullOrEmpty(imageUrl))
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
