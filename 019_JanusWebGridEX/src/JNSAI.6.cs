@@ -455,7 +455,7 @@ namespace Janus.Web.GridEX
 					else
 					{
 						headerStyle = this.a().ResolveTableHeaderFormatStyle();
-						headerStyle.aa();
+						headerStyle.ApplyAppearanceStyleAttributes();
 					}
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
 					headerStyle.VerticalAlign = "top";

@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     }
                     else if (!(style.t()))
                     {
-                        style.aa();
+                        style.ApplyAppearanceStyleAttributes();
                     }
                     if ((!column.GridEX.m()) && (!column.GridEX.k()))
                     {
