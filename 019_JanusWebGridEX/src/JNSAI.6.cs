@@ -445,7 +445,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							if (!this.a().ResolveTableHeaderFormatStyle().u())
+							if (!this.a().ResolveTableHeaderFormatStyle().ShouldSerializeBackColor())
 							{
 								this.a().ResolveTableHeaderFormatStyle().c(writer);
 							}
