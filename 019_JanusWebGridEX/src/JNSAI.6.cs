@@ -365,7 +365,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				separatorStyle.e(writer);
+				separatorStyle.AddAttributesToRender(writer);
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			separatorStyle.c(writer, false);

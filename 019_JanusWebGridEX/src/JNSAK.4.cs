@@ -507,12 +507,12 @@ namespace Janus.Web.GridEX
 				{
 					if(this.GridEX.HasDownLevelVisualStyle)
 					{
-						separatorStyle.e(writer);
+						separatorStyle.AddAttributesToRender(writer);
 					}
 				}
 				else
 				{
-					separatorStyle.e(writer);
+					separatorStyle.AddAttributesToRender(writer);
 				}
 				separatorWidth=a().b();
 				if(((JanusCollectionBase)this.vb.Table.Groups).Count==0&&((JanusCollectionBase)this.vb.Table.ChildTables).Count>0)
