@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
                     if (_row != null)
                     {
                         if (_isDirty == true)
-                            _row.DataChanged = value;
+                            _row.IsDirty = value;
                         else if (_column.BoundMode != ColumnBoundMode.UnboundFetch)
                             _isvaluemodified = false;
                         else if (_newValueSet && _isvaluemodified)
