@@ -1010,5 +1010,68 @@ namespace Janus.Web.GridEX
             return value;
         }
 
+
+        /// <summary>
+        /// Gets the Uri of an image to display in the cell.
+        /// </summary>
+        internal string GetImageUri(object cellValue, GridEXRow row, bool searchForValueInCell)
+        {
+            string uri = string.Empty;
+
+            // Looks for the image in this order: the matching value-list item when the list
+            // replaces values, otherwise the drop-down. If that gives nothing, it tries the
+            // ImageDataMember field of the data row, then ImageFormatString, then the fixed Image,
+            // and finally the cell text itself when searchForValueInCell is true.
+            if (this.HasValueList && this.ValueList != null && this.ValueList.ReplaceValues)
+            {
+                GridEXValueListItem item = this.ValueList[cellValue];
+                if (item != null)
+                {
+                    uri = item.Image;
+                }
+            }
+            else if (DropDown != null)
+            {
+                uri = DropDown.getImageByMember(cellValue);
+            }
+
+            // A value-list item that exists but has no image also falls through to these sources.
+            if (string.IsNullOrEmpty(uri))
+            {
+                if (!string.IsNullOrEmpty(this.ImageDataMember))
+                {
+                    if (row.DataRow != null)
+                    {
+                        object value = row.GetFieldValue(this.ImageDataMember);
+                        if (!JNSBQ.IsNull(value))
+                        {
+                            uri = JNSBQ.ConvertToString(value);
+                        }
+                    }
+                }
+                else if (!string.IsNullOrEmpty(this.ImageFormatString))
+                {
+                    if (!JNSBQ.IsNull(cellValue))
+                    {
+                        // The cell text fills the format placeholder, so a pattern ~/img/{0}.gif
+                        // with the value 3 gives ~/img/3.gif.
+                        uri = string.Format(this.ImageFormatString, JNSBQ.ConvertToString(cellValue));
+                    }
+                }
+                else if (!string.IsNullOrEmpty(this.Image))
+                {
+                    uri = this.Image;
+                }
+                else if (searchForValueInCell)
+                {
+                    if (!JNSBQ.IsNull(cellValue))
+                    {
+                        uri = JNSBQ.ConvertToString(cellValue);
+                    }
+                }
+            }
+
+            return uri;
+        }
 	}
 }
