@@ -1010,7 +1010,6 @@ namespace Janus.Web.GridEX
             return value;
         }
 
-
         /// <summary>
         /// Gets the Uri of an image to display in the cell.
         /// </summary>
