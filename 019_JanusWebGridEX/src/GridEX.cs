@@ -796,10 +796,10 @@ namespace Janus.Web.GridEX
 			this._groupByBoxStyle = null;
 			this._pageNavigatorSettings = null;
 			if (this.styles != null)
-				this.styles.DisposeStyles();
+				this.styles.Dispose();
 			this.styles = null;
 			if (this._styles != null)
-				this._styles.DisposeStyles();
+				this._styles.Dispose();
 			this._styles = null;
 			this._clientEvents = null;
 			this._lastLogicalRow = null;
@@ -1288,67 +1288,6 @@ namespace Janus.Web.GridEX
 					_needPageCount = null;
 					_infinitePagingDataLoaded = null;
 				}
-			}
-		}
-		/// <summary>
-		/// Gets a value indicating whether [needs paging].
-		/// </summary>
-		/// <value><c>true</c> if [needs paging]; otherwise, <c>false</c>.</value>
-		internal bool NeedsPaging {
-			get {
-				if (this._ensureClean) {
-					this.EnsureClean();
-					this.PopulateGrid(false);
-				}
-				if (this.PagingMode == PagingMode.AllRows) {
-					if (this._infinitePagingDataLoaded == null) {
-						if (this._gridDataBinder == null)
-							return false;
-						this._infinitePagingDataLoaded = false;
-						int counter = 0;
-						foreach (JanusRow row in this.GetPrimaryRowsPresentation()) {
-							if (row.Visible)
-								counter++;
-							if (counter > this.PageCount) {
-								_infinitePagingDataLoaded = true;
-								break;
-							}
-						}
-					}
-					return (bool)this._infinitePagingDataLoaded;
-				}
-				else {
-					if (this._needPageCount == null) {
-						if (this._gridDataBinder == null)
-							return false;
-						this._needPageCount = false;
-						int counter = 0;
-						foreach (JanusRow row in this.GetPrimaryRowsPresentation()) {
-							if (GridEXRow.IsDataRow(row) && row.Visible)
-								counter++;
-							if (counter > this.PageCount) {
-								_needPageCount = true;
-								break;
-							}
-						}
-					}
-					return (bool)this._needPageCount;
-				}
-			}
-		}
-		/// <summary>
-		/// Determines if we need page count and the paging is activated.
-		/// </summary>
-		/// <value>True if must show page count, otherwise false.</value>
-		internal bool MustShowPageCount {
-			get {
-				if (this.AllowPaging == AllowPaging.Never)
-					return false;
-
-				if (this.AllowPaging == AllowPaging.Always || this.AllowPaging == AllowPaging.Custom)
-					return true;
-
-				return this.NeedsPaging;
 			}
 		}
 		/// <summary>

@@ -15,6 +15,7 @@ namespace Janus.Web.GridEX
 {
 	public partial class GridEXColumn
 	{
+
 		private void AddHeaderAttributes(HtmlTextWriter writer, int colIndex)
 		{
 			// write headerStyle attributes
@@ -180,9 +181,5 @@ namespace Janus.Web.GridEX
 			kv = false;
 		}
 
-        internal string GetImageUri(object cellValue, GridEXRow row)
-        {
-            return this.GetImageUri(cellValue, row, true);
-        }
 	}
 }

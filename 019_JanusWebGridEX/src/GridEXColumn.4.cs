@@ -1010,6 +1010,7 @@ namespace Janus.Web.GridEX
             return value;
         }
 
+	
         /// <summary>
         /// Gets the Uri of an image to display in the cell.
         /// </summary>
@@ -1031,7 +1032,7 @@ namespace Janus.Web.GridEX
             }
             else if (DropDown != null)
             {
-                uri = DropDown.getImageByMember(cellValue);
+                uri = DropDown.GetImage(cellValue);
             }
 
             // A value-list item that exists but has no image also falls through to these sources.
@@ -1041,7 +1042,7 @@ namespace Janus.Web.GridEX
                 {
                     if (row.DataRow != null)
                     {
-                        object value = row.GetFieldValue(this.ImageDataMember);
+                        object value = row.GetValue(this.ImageDataMember);
                         if (!JNSBQ.IsNull(value))
                         {
                             uri = JNSBQ.ConvertToString(value);
@@ -1072,5 +1073,10 @@ namespace Janus.Web.GridEX
 
             return uri;
         }
-	}
+
+        internal string GetImageUri(object cellValue, GridEXRow row)
+        {
+            return this.GetImageUri(cellValue, row, true);
+        }
+}
 }

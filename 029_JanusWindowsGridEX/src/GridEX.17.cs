@@ -362,7 +362,7 @@ namespace Janus.Windows.GridEX
 								MemoryStream memoryStream = new MemoryStream();
 								Image image = (Image)value;
 								#region Removing of masked color
-								image = GraphicsUtils.RemoveTransparentColor(image, cell.Column.BoundImageMaskColor);
+								image = Janus.Windows.GridEX.Internal.JNSCK.MakeTransparent(new Bitmap(image), cell.Column.BoundImageMaskColor);
 								#endregion
 								image.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Bmp);
 								// The image returned by RemoveTransparentColor is disposed once
@@ -601,8 +601,8 @@ namespace Janus.Windows.GridEX
         private int GetTextWidth(Graphics graphics, string text, GridEXFormatStyle formatStyle, JNSBO buffer,
             Image image, GridEXColumn column)
         {
-            if (!GraphicsUtils.Check(text))
-                text = GraphicsUtils.Strip(text);
+            if (!Janus.Windows.GridEX.Internal.JNSCK.IsSingleLine(text))
+                text = Janus.Windows.GridEX.Internal.JNSCK.ToSingleLine(text);
             int result = 0;
             // Only an image wider than 8 pixels, aligned before or after the text or by default,
             // adds its width plus 2; any other image adds nothing. For example, a 16-pixel image
@@ -948,7 +948,7 @@ namespace Janus.Windows.GridEX
 				// released innermost first at the end, and a layer is skipped when it is the same
 				// object as the one below it, so the caller's formatStyle is never released here.
 				GridEXFormatStyle rowStyleFormatStyle = formatStyle.Merge(row.RowStyle);
-				GridEXFormatStyle themedFormatStyle = rowStyleFormatStyle.Merge(row.GetRowFormatStyle());
+				GridEXFormatStyle themedFormatStyle = rowStyleFormatStyle.Merge(row.ApplyRowFormatStyle());
 				GridEXFormatStyle headerStyle = null;
 				GridEXFormatStyle columnDefaultFormatStyle = null;
 				GridEXFormatStyle cellFormatStyle = null;
@@ -957,7 +957,7 @@ namespace Janus.Windows.GridEX
 					headerStyle = themedFormatStyle.Merge(aav);
 
 				columnDefaultFormatStyle = headerStyle.Merge(column.CellStyle);
-				cellFormatStyle = columnDefaultFormatStyle.Merge(row.Cells[column.Index].GetConditionalFormatStyle());
+				cellFormatStyle = columnDefaultFormatStyle.Merge(row.Cells[column.Index].ApplyFormatStyle());
 				GridEXFormatStyle cellStyle = cellFormatStyle.Merge(row.Cells[column.Index].FormatStyle);
 
 				Image image = null;

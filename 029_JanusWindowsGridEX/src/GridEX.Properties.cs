@@ -450,14 +450,14 @@ namespace Janus.Windows.GridEX
 				if (!cancel)
 				{
 					bool droppedOnFieldChooser = false;
-					// Dropping on the visible zj hides the dragged column (only when c() is true
+					// Dropping on the visible zj hides the dragged column (only when it shows in the field chooser
 					// and the table uses TableLayout) or the column set, and skips all other drop
 					// handling.
 					if (zj != null && zj.Visible && zj.c())
 					{
 						if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (wt.ajq.Column.c() && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
 							{
 								wt.ajq.Column.Visible = false;
 								droppedOnFieldChooser = true;
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												wt.ajp.Table.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.Group);
+												wt.ajp.Table.Groups.Move(moveGroupArgs.ProposedPosition, wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -602,11 +602,11 @@ namespace Janus.Windows.GridEX
 											// added to azx. The two events are separate, so one
 											// can be cancelled while the other applies.
 											GridEXGroup movedGroup = new GridEXGroup(wt.ajq.Column, wt.ajq.Group.SortOrder);
-											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.a().a(), GroupChangeAction.Remove, -1);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												wt.ajq.Group.a().Remove(wt.ajq.Group);
+												wt.ajq.Group.Table.Groups.Remove(wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.Table, GroupChangeAction.Add, wt.ajo);
@@ -631,16 +631,16 @@ namespace Janus.Windows.GridEX
 								{
 									if (wt.ajq.Column != null)
 										wt.ajq.Column.Visible = true;
-									if (wt.ajq.Group != null && wt.ajq.Group.a() != null)
+									if (wt.ajq.Group != null && wt.ajq.Group.Table != null)
 									{
-										wt.ajq.Group.a().Remove(wt.ajq.Group);
+										wt.ajq.Group.Table.Groups.Remove(wt.ajq.Group);
 										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
 									}
 								}
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (wt.ajq.Column.c() && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 									wt.ajq.Column.Visible = false;
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader && wt.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
@@ -654,13 +654,13 @@ namespace Janus.Windows.GridEX
 							OnGroupsChanging(removeGroupArgs);
 							if (!removeGroupArgs.Cancel)
 							{
-								if (removeGroupArgs.Group.Column != null && removeGroupArgs.Group.Column.c())
+								if (removeGroupArgs.Group.Column != null && removeGroupArgs.Group.Column.ShowInFieldChooser)
 									removeGroupArgs.Group.Column.Visible = true;
 								removeGroupArgs.Table.Groups.Remove(removeGroupArgs.Group);
 								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
 							}
 						}
-						else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.c() && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.ShowInFieldChooser && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 						{
 							wt.ajq.Column.Visible = false;
 						}

@@ -280,8 +280,8 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // launch command
                 foreach (UICommand command in elm.cdo.Commands)
-                    if (command.IsEnabled && command.IsVisible && command.P())
-                        command.ar();
+                    if (command.IsEnabled && command.IsVisible && command.RuntimeDefaultItem)
+                        command.InvokeOnClick();
             }
             else if (!this.abi)
             {
@@ -802,7 +802,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 commandToInsert = command.Clone();
                 if (command.IsMergedCommand)
-                    commandToInsert.chf = CommandMergeType.Add;
+                    commandToInsert.MergeType = CommandMergeType.Add;
             }
 
             #region Find Drop Location
@@ -850,18 +850,18 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (newParent == this.zu && index >= 0)
                     {
-                        if (this.zu.cgi != null && this.zu.cgi.Contains(command))
-                            this.zu.cgi.Remove(command);
+                        if (this.zu.advancedCommandCollection != null && this.zu.advancedCommandCollection.Contains(command))
+                            this.zu.advancedCommandCollection.Remove(command);
                         this.zu.Remove(command);
                     }
                     else
                     {
                         commandToInsert = command.Clone();
-                        commandToInsert.chf = CommandMergeType.Add;
-                        InheritableBoolean vis = command.cix;
+                        commandToInsert.MergeType = CommandMergeType.Add;
+                        InheritableBoolean vis = command.Visible;
                         command.Visible = InheritableBoolean.False;
-                        commandToInsert.cix = vis;
-                        commandToInsert.b((UICommand)null);
+                        commandToInsert.Visible = vis;
+                        commandToInsert.BindTo((UICommand)null);
                     }
                 }
 
@@ -869,9 +869,9 @@ namespace Janus.Windows.UI.CommandBars
                 // command; any other owner loses it.
                 if (newParent.Contains(command))
                 {
-                    if (newParent.cgl is UICommandBar)
+                    if (newParent.owner is UICommandBar)
                     {
-                        if (!((UICommandBar)newParent.cgl).ap())
+                        if (!((UICommandBar)newParent.owner).ap())
                             newParent.Remove(command);
                     }
                     else
@@ -901,14 +901,14 @@ namespace Janus.Windows.UI.CommandBars
                     if (command.CommandManager != null && command.CommandManager != this.CommandManager)
                     {
                         commandToInsert.MergeType = CommandMergeType.Add;
-                        commandToInsert.a(command.CommandManager.Id, true);
+                        commandToInsert.SetFrequent(command.CommandManager.Id, true);
                     }
                 }
 
                 // commandToInsert.a receives the final index after the shift, and h then selects
                 // the inserted command.
                 this.Commands.Insert(index, commandToInsert);
-                commandToInsert.a(index);
+                commandToInsert.Index = index;
                 this.f(true);
                 this.h(commandToInsert);
             }
