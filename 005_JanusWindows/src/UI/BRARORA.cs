@@ -428,6 +428,8 @@ namespace Janus.Windows.UI
             internal IntPtr a { get { return hWnd; } set { hWnd = value; } }
             internal IntPtr hwnd { get { return hWnd; } set { hWnd = value; } }
             internal int bxl { get { return message; } set { message = value; } }
+            // The drag of a command reads the message under this name.
+            internal int buw { get { return message; } set { message = value; } }
             internal IntPtr b { get { return wParam; } set { wParam = value; } }
             internal IntPtr c { get { return lParam; } set { lParam = value; } }
         }

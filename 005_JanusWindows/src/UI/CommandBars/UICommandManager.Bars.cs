@@ -13,6 +13,17 @@ namespace Janus.Windows.UI.CommandBars
 		private View _popupView = View.SmallIcons;
 		private bool _allowMerge = true;
 
+		private JNSY _dropTarget;
+
+		// The bar or menu that a dragged command is over. When another one takes its place, the one
+		// before ends its drop feedback.
+		internal void a(JNSY target)
+		{
+			if (_dropTarget != null && _dropTarget != target)
+				_dropTarget.f(System.Windows.Forms.Cursor.Position);
+			_dropTarget = target;
+		}
+
 		// Set while the manager is disposed: the rebars then keep their size as their bars go.
 		internal bool disposingRebars;
 

@@ -361,7 +361,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     JNSBV.d(cursor.Handle);
                 }
-                bar.a(dragCommand, pos, collection, ctrlCopy);
+                ((JNSY)bar).a(dragCommand, pos, collection, ctrlCopy);
             }
             else
             {
@@ -404,7 +404,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (targetBar.e(cp))
                         {
-                            targetBar.b(dragCommand, cp, collection, ctrlCopy);
+                            ((JNSY)targetBar).b(dragCommand, cp, collection, ctrlCopy);
                         }
                         else //If the command is dropped outside a command bar
                         {
