@@ -1193,8 +1193,8 @@ namespace Janus.Windows.UI.CommandBars
 				UICommand cmd = (UICommand)lbCommands.Items[this.lbCommands.SelectedIndex];
 				if(cmd!= null)
 				{
-					JNSV jnsv = new JNSV(uiCommandManager,cmd);
-					jnsv.StartDrag();
+					DragOperation drag = new DragOperation(uiCommandManager,cmd);
+					drag.DragStart();
 				}
 			}
 		}
