@@ -25,6 +25,16 @@ namespace Janus.Windows.UI.CommandBars
 			remove { base.Events.RemoveHandler(EventDialogCreated, value); }
 		}
 
+		// Raised when the selected command or hosted control changes, which the customise form follows.
+		internal event EventHandler UICommandChanged;
+
+		private void OnUICommandChanged()
+		{
+			EventHandler handler = UICommandChanged;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
+		}
+
 		// True while the customise form is open.
 		internal bool IsCustomizing
 		{

@@ -243,7 +243,7 @@ namespace Janus.Windows.UI.CommandBars
 		public int DaysForInfrequency { get { return _daysForInfrequency; } set { _daysForInfrequency = value; } }
 
 		internal bool IsMenuAnimating { get { return _isMenuAnimating; } set { _isMenuAnimating = value; } }
-		internal Control SelectedControl { get { return _selectedControl; } set { _selectedControl = value; } }
+		internal Control SelectedControl { get { return _selectedControl; } set { if (_selectedControl != value) { _selectedControl = value; OnUICommandChanged(); } } }
 
 		internal bool IsInDesignMode()
 		{
@@ -259,7 +259,7 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		internal object SelectedDesignerObject { get { return _selectedDesignerObject; } set { _selectedDesignerObject = value; } }
-		internal UICommand SelectedCommand { get { return _selectedCommand; } set { _selectedCommand = value; } }
+		internal UICommand SelectedCommand { get { return _selectedCommand; } set { if (_selectedCommand != value) { _selectedCommand = value; OnUICommandChanged(); } } }
 		internal UICommandBar ActiveBar { get { return _activeBar; } }
 
 		internal void SetActiveCommandBar(UICommandBar bar)
