@@ -1167,10 +1167,11 @@ namespace Janus.Windows.UI.CommandBars
 			try
 			{
 				UICommand cmd = (UICommand)lbCommands.Items[e.Index];
-				JNSCL jnscl = new JNSCL(cmd,cmd.ShortcutKeys);
+				JNSCL jnscl = new JNSCL(cmd,cmd.Text);
+				jnscl.theShortcut = JanusShortcutHandler.GetShortcutString(cmd.Shortcut);
 				// A command with no shortcut shows its Key in that slot instead.
 				if(jnscl.theShortcut.Length == 0)
-					jnscl.theShortcut = jnscl.cmd.Key;
+					jnscl.theShortcut = jnscl.Command.Key;
 
 				e.ItemHeight = this.paintInfo.GetItemHeight(cmd,this.lbCommands.Font);
 				lsmItems.Add(jnscl);
