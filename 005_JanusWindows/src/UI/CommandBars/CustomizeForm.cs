@@ -1124,7 +1124,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
-		private VisualStyle Style
+		private Janus.Windows.UI.VisualStyle Style
 		{
 			get
 			{
