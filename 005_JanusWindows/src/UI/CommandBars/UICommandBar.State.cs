@@ -295,5 +295,24 @@ namespace Janus.Windows.UI.CommandBars
 			Point point = this.PointToClient(screen);
 			return this.a(point.X, point.Y);
 		}
+
+		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
+		internal void aI()
+		{
+			if (this.MdiChild != null)
+				this.MdiChild.WindowState = FormWindowState.Normal;
+		}
+
+		internal void aJ()
+		{
+			if (this.MdiChild != null)
+				this.MdiChild.WindowState = FormWindowState.Minimized;
+		}
+
+		internal void aH()
+		{
+			if (this.MdiChild != null)
+				this.MdiChild.Close();
+		}
 }
 }

@@ -45,13 +45,13 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-				if(ownerCommandBar.aF() != null)
+				if(ownerCommandBar.MdiChild != null)
 				{
-					if(!this.ownerCommandBar.aF().ControlBox)
+					if(!this.ownerCommandBar.MdiChild.ControlBox)
 						return false;
-					if(!this.ownerCommandBar.aF().MinimizeBox && !this.ownerCommandBar.aF().MaximizeBox)
+					if(!this.ownerCommandBar.MdiChild.MinimizeBox && !this.ownerCommandBar.MdiChild.MaximizeBox)
 						return false;
-					switch(this.ownerCommandBar.aF().FormBorderStyle)
+					switch(this.ownerCommandBar.MdiChild.FormBorderStyle)
 					{
 						case FormBorderStyle.None:
 						case FormBorderStyle.FixedToolWindow:
@@ -259,9 +259,9 @@ namespace Janus.Windows.UI.Internal
 				y += 17;
 				this.closeButton.Bounds = new Rectangle(x,y,16,16);
 			}
-			if(this.ownerCommandBar.aF() != null)
+			if(this.ownerCommandBar.MdiChild != null)
 			{
-				Form f = this.OwnerCommandBar.aF();
+				Form f = this.OwnerCommandBar.MdiChild;
 				if(!f.ControlBox)
 				{
 					this.closeButton.Enabled = false;
