@@ -1,5 +1,5 @@
 // Drawing helper: the blend and drawing helpers hand on to JNSCH's; colours come from the colour scheme,
-// else from the system colours.
+// else from the system colours; glyphs come from the bytes of a cursor or icon file.
 using System.Drawing;
 using Janus.Windows.Common;
 
@@ -7,6 +7,29 @@ namespace Janus.Windows.UI
 {
 	internal class JNSCB
 	{
+		// A glyph stored as a cursor or icon file: the 32-bit picture of its first entry, bottom row first.
+		internal static Image a(byte[] data)
+		{
+			if (data == null || data.Length < 62)
+				return null;
+			int offset = System.BitConverter.ToInt32(data, 18);
+			int width = System.BitConverter.ToInt32(data, offset + 4);
+			int height = System.BitConverter.ToInt32(data, offset + 8) / 2;
+			if (System.BitConverter.ToInt16(data, offset + 14) != 32)
+				return null;
+			int pixels = offset + System.BitConverter.ToInt32(data, offset);
+			Bitmap bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+			for (int y = 0; y < height; y++)
+			{
+				for (int x = 0; x < width; x++)
+				{
+					int p = pixels + ((height - 1 - y) * width + x) * 4;
+					bitmap.SetPixel(x, y, Color.FromArgb(data[p + 3], data[p + 2], data[p + 1], data[p]));
+				}
+			}
+			return bitmap;
+		}
+
 		internal static Color a(Color colorOne, Color colorTwo, float alpha)
 		{
 			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);

@@ -14,6 +14,7 @@ using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
 using View = Janus.Windows.UI.CommandBars.View;
+using JNSF = Janus.Windows.EditControls.JNSF;
 
 namespace Janus.Windows.UI.Internal
 {
