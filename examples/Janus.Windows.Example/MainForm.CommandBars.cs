@@ -50,8 +50,6 @@ namespace Janus.Windows.Example
             toolBar1.Commands.Add(print);
             toolBar1.Commands.Add(zoom);
             toolBar1.Commands.Add(find);
-            uiCommandManager1.CommandBars.Add(menuBar1);
-            uiCommandManager1.CommandBars.Add(toolBar1);
             menuBar1.DockStyle = BarsDockStyle.Top;
             toolBar1.DockStyle = BarsDockStyle.Top;
 

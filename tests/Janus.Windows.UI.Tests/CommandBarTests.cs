@@ -59,8 +59,6 @@ namespace Janus.Windows.UI.Tests
 			ToolBar.Commands.Add(print);
 			ToolBar.Commands.Add(Manager.Commands["cmdZoom"]);
 			ToolBar.Commands.Add(Manager.Commands["cmdFind"]);
-			Manager.CommandBars.Add(MenuBar);
-			Manager.CommandBars.Add(ToolBar);
 			MenuBar.DockStyle = BarsDockStyle.Top;
 			ToolBar.DockStyle = BarsDockStyle.Top;
 
