@@ -40,18 +40,18 @@ namespace Janus.Web.GridEX
 							writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 								if (row.ParentRow != null)
 								{
-									this.a().adq = row;
-									row.ParentRow.a().g(writer);
-									this.a().adq = null;
+									this.adq = row;
+									row.ParentRow.RowControl.g(writer);
+									this.adq = null;
 								}
 								if (b(row))
 								{
-									row.a().f(writer);
+									row.RowControl.f(writer);
 								}
                                 writer.AddStyleAttribute("border-style", "solid");
 								writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			}
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
                 writer.AddAttribute("align", "right");
 			}
@@ -65,20 +65,20 @@ namespace Janus.Web.GridEX
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute("align", "right");
 			}
-			Array columnSets = this.ChildTable.ColumnSets.a();
+			Array columnSets = this.ChildTable.ColumnSets.PRIVGETITEMS();
 			bool isFirst = true;
 			int totalWidth;
 			if (!this.a().e() || this.a().f())
 			{
                 writer.AddStyleAttribute("border-collapse", "collapse");
 				totalWidth = 0;
-				if (this.a().f() == InheritableBoolean.True)
+				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
-					totalWidth += this.a(RowHeaderType.ColumnSetHeader, row);
+					totalWidth += this.GetRowHeaderWidth(RowHeaderType.ColumnSetHeader, row);
 				}
 				foreach (GridEXColumnSet columnSet in columnSets)
 				{
@@ -101,9 +101,9 @@ namespace Janus.Web.GridEX
 			if (!this.a().e() || this.a().f())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-				if (this.a().f() == InheritableBoolean.True)
+				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a(RowHeaderType.ColumnSetHeader, row)).ToString());
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.GetRowHeaderWidth(RowHeaderType.ColumnSetHeader, row)).ToString());
 					writer.RenderBeginTag(HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
 				}
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX
 					if (!captionRowStarted)
 					{
 						writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-						if (this.a().f() == InheritableBoolean.True)
+						if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 						{
 							columnSet.a(writer, headerStyle, string.Empty);
 						}
@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX
 			isFirst = true;
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "0");
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			if (this.a().f() == InheritableBoolean.True)
+			if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 				this.a(writer, headerStyle, nested, RowHeaderType.ColumnSetHeader, row);
 			}
@@ -195,15 +195,15 @@ namespace Janus.Web.GridEX
 
 		internal void b(HtmlTextWriter writer, GridEXRow row, bool nested)
 		{
-			if (this.a().b() == InheritableBoolean.True && this.a().b() == InheritableBoolean.True)
+			if (this.a().GetColumnHeaders() == InheritableBoolean.True && this.a().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					this.a().ct = row;
 					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + "/HEADER"];
-					if (this.a().c() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
+					if (this.a().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						b(writer, headerStyle, nested, row);
 					}
-					else if (this.a().b() == InheritableBoolean.True)
+					else if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						this.a(writer, headerStyle, nested, row);
 					}
@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX
 
 		internal void h(HtmlTextWriter writer)
 		{
-			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.a().n())
+			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.a().IsTotalRowVisible())
 			{
 				this.a(writer, this.Grid.GetTotalRow(), InternalGridEXObjectType.TotalRow);
 			}
@@ -239,15 +239,15 @@ namespace Janus.Web.GridEX
 
 		internal void i(HtmlTextWriter writer)
 		{
-			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow))
+			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.a().g() && this.a().GetInheritedNewRowPosition() == NewRowPosition.TopRow))
 			{
 				if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 				{
 					b(writer, this.Grid.FilterRow, InternalGridEXObjectType.FilterRow);
 				}
-				if (this.ChildTable.ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow)
+				if (this.ChildTable.ParentTable == null && this.a().g() && this.a().GetInheritedNewRowPosition() == NewRowPosition.TopRow)
 				{
-					b(writer, this.a().b(), InternalGridEXObjectType.NewRecord);
+					b(writer, this.Grid.NewRow, InternalGridEXObjectType.NewRecord);
 				}
 			}
 		}
@@ -263,7 +263,7 @@ namespace Janus.Web.GridEX
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
 			this.b(writer, false);
-			row.a().RenderControl(writer);
+			row.RowControl.RenderControl(writer);
 			this.b(writer);
 		}
 
@@ -275,11 +275,11 @@ namespace Janus.Web.GridEX
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute("border-collapse", "collapse");
-			if (!this.a().A())
+			if (!this.a().GridEX.RightToLeft)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			}
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}
@@ -303,12 +303,12 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.c()).ToString());
 				}
 			}
-			if (this.a().A())
+			if (this.a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
-			row.a().RenderControl(writer);
+			row.RowControl.RenderControl(writer);
 			writer.RenderEndTag();
 			writer.RenderEndTag();
 			this.j(writer);
@@ -317,26 +317,26 @@ namespace Janus.Web.GridEX
 		private void j(HtmlTextWriter writer)
 		{
 			GridEXFormatStyle separatorStyle = null;
-			if (this.a().o() || this.a().p())
+			if (this.a().GridEX.HasVisualStyleVersion || this.a().GridEX.HasDownLevelVisualStyle)
 			{
 				separatorStyle = new GridEXFormatStyle();
 				separatorStyle.Appearance = Appearance.RaisedLight;
-				if (this.a().n())
+				if (this.a().GridEX.HasSchemeItems)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 				}
-				else if (this.a().o())
+				else if (this.a().GridEX.HasVisualStyleVersion)
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.TopRowSeparator));
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.TopRowSeparator));
 				}
 				else
 				{
-					this.a().a().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
+					this.a().GridEX.ResourceManager().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
 				}
 			}
 			else
 			{
-				if (this.a().b() == InheritableBoolean.True)
+				if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					separatorStyle = this.a().a()[this.a().e() + "/HEADER"];
 				}
@@ -350,15 +350,15 @@ namespace Janus.Web.GridEX
 				}
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, 8.ToString());
-			if (!this.a().o())
+			if (!this.a().GridEX.HasVisualStyleVersion)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "1px");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			}
-			if (this.a().p() || this.a().o())
+			if (this.a().GridEX.HasDownLevelVisualStyle || this.a().GridEX.HasVisualStyleVersion)
 			{
-				if (this.a().p())
+				if (this.a().GridEX.HasDownLevelVisualStyle)
 				{
 					separatorStyle.AddAttributesToRender(writer);
 				}
@@ -430,18 +430,18 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Table);
 					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 					GridEXFormatStyle headerStyle = null;
-					bool useScheme = this.a().o() || this.a().p();
+					bool useScheme = this.a().GridEX.HasVisualStyleVersion || this.a().GridEX.HasDownLevelVisualStyle;
 					if (useScheme)
 					{
 						headerStyle = new GridEXFormatStyle();
 						headerStyle.Appearance = Appearance.Custom;
-						if (this.a().n())
+						if (this.a().GridEX.HasSchemeItems)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.GroupHeaderTable]);
 						}
-						else if (this.a().p())
+						else if (this.a().GridEX.HasDownLevelVisualStyle)
 						{
-							this.a().a().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
+							this.a().GridEX.ResourceManager().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
 						}
 						else
 						{
@@ -449,7 +449,7 @@ namespace Janus.Web.GridEX
 							{
 								this.a().e().c(writer);
 							}
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderTable));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderTable));
 						}
 					}
 					else
@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
 					}
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
 					headerStyle.VerticalAlign = "top";
-					if (!useScheme || this.a().p())
+					if (!useScheme || this.a().GridEX.HasDownLevelVisualStyle)
 					{
 						headerStyle.AddAttributesToRender(writer);
 					}
@@ -556,7 +556,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddStyleAttribute("cursor", this.a().a());
 			}
-			if (this.a().o())
+			if (this.a().GridEX.HasVisualStyleVersion)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a());
 			}
@@ -600,7 +600,7 @@ namespace Janus.Web.GridEX
 		internal void a(HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
 		{
 			GridEXFormatStyle headerStyle;
-			if (this.a().b() == InheritableBoolean.True)
+			if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 			{
 				headerStyle = this.a().a()[this.a().e() + "/HEADER"];
 			}

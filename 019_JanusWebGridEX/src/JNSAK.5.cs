@@ -101,11 +101,11 @@ namespace Janus.Web.GridEX
 							int num = -1;
 							if (this.Row.Table.PreviewRow)
 							{
-								num = this.a().b(RowHeaderType.RowWithPreview, null);
+								num = this.a().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
 							}
 							else
 							{
-								num = this.a().b(RowHeaderType.Row, null);
+								num = this.a().GetRowHeaderWidth(RowHeaderType.Row, null);
 							}
 							if (num != -1)
 							{
@@ -138,7 +138,7 @@ namespace Janus.Web.GridEX
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 						}
-						if (this.a().AllowMultiSelect)
+						if (this.Row.IsAlternate)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 						}
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
-					if (this.a().AllowMultiSelect)
+					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 				if (this.a().o())
 				{
 					GridEXColumnSetCollection columnSets = this.Row.Table.ColumnSets;
-					IEnumerator enumerator = columnSets.a().GetEnumerator();
+					IEnumerator enumerator = columnSets.PRIVGETITEMS().GetEnumerator();
 					try
 					{
 						while (enumerator.MoveNext())
@@ -280,28 +280,28 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Type, 6.ToString());
 					if (flag)
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().g().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.SelectedPreviewRowDefault).ClassName);
 					}
-					else if (this.a().AllowMultiSelect)
+					else if (this.Row.IsAlternate)
 					{
 						if (this.a().DesignTimeSelected)
 						{
-							this.a().a().c().AddDesignStyleAttributes(z);
+							this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).AddDesignStyleAttributes(z);
 						}
 						else
 						{
-							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().c().ClassName);
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).ClassName);
 						}
 					}
 					else if (this.a().DesignTimeSelected)
 					{
-						this.a().a().f().AddDesignStyleAttributes(z);
+						this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).AddDesignStyleAttributes(z);
 					}
 					else
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().f().ClassName);
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).ClassName);
 					}
-					if (this.a().AllowMultiSelect)
+					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
@@ -492,11 +492,11 @@ namespace Janus.Web.GridEX
 							int num4 = -1;
 							if (this.Row.Table.PreviewRow)
 							{
-								num4 = this.a().b(RowHeaderType.RowWithPreview, null);
+								num4 = this.a().GetRowHeaderWidth(RowHeaderType.RowWithPreview, null);
 							}
 							else
 							{
-								num4 = this.a().b(RowHeaderType.Row, null);
+								num4 = this.a().GetRowHeaderWidth(RowHeaderType.Row, null);
 							}
 							if (num4 != -1)
 							{
@@ -522,7 +522,7 @@ namespace Janus.Web.GridEX
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 						}
-						if (this.a().AllowMultiSelect)
+						if (this.Row.IsAlternate)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 						}
@@ -560,7 +560,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 					}
-					if (this.a().AllowMultiSelect)
+					if (this.Row.IsAlternate)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
@@ -582,7 +582,7 @@ namespace Janus.Web.GridEX
 				if (this.a().o())
 				{
 					GridEXColumnSetCollection columnSets2 = this.Row.Table.ColumnSets;
-					IEnumerator enumerator2 = columnSets2.a().GetEnumerator();
+					IEnumerator enumerator2 = columnSets2.PRIVGETITEMS().GetEnumerator();
 					try
 					{
 						while (enumerator2.MoveNext())

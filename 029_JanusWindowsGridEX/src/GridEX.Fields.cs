@@ -120,7 +120,6 @@ namespace Janus.Windows.GridEX
 		private bool yz;
 		private bool ul;
 		private bool aek;
-		private bool un;
 		private InheritableBoolean aao;
 		private GridEXFormatStyle aax;
 		private GridEXFormatStyle aaz;
@@ -245,9 +244,6 @@ namespace Janus.Windows.GridEX
 		private ImageList imageList;
 		private BindingContext bindingCtx;
 
-		// The first row shown and the horizontal scroll position.
-		private int topIndex;
-		private int scrollPos;
 
 		// The bound data source and data member.
 		private object dataSource;
@@ -310,6 +306,9 @@ namespace Janus.Windows.GridEX
 		// The currency manager of the bound list, whether the grid handles its events, and whether its list is
 		// being handed to the data source manager.
 		private CurrencyManager currencyManager;
+
+		// The handler of a change of one item of the bound list, called on the grid's thread.
+		private delegate void IndexHandler(int index);
 		private bool isCurrencyManagerBound;
 		private bool boundDataManager;
 
@@ -324,9 +323,8 @@ namespace Janus.Windows.GridEX
 		private bool treeLines = true;
 		private int horizontalScrollIncrement = 8;
 
-		// Painting state: the vertical scroll offset of the rows, whether a paint must come from the cache, whether
-		// a paint is running and whether updates of the display are suspended.
-		private int scrollRowPos;
+		// Painting state: whether a paint must come from the cache, whether a paint is running and whether updates
+		// of the display are suspended.
 		private bool needPaintCache;
 		private bool isOverPainting;
 		private bool suspendUpdateUI;

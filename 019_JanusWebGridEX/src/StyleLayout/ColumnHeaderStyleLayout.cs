@@ -23,16 +23,16 @@ namespace Janus.Web.GridEX.StyleLayout
 
         void IStyleLayout.ApplyStyle(HtmlTextWriter writer)
         {
-            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.p())
+            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
             {
-                if (column.GridEX.n())
+                if (column.GridEX.HasSchemeItems)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, styleOwner.CssName);
                 }
                 else
                 {
                     GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
-                    if (column.GridEX.p())
+                    if (column.GridEX.HasDownLevelVisualStyle)
                     {
                         column.GridEX.a().a(style, GridEXSchemeElement.ColumnHeader);
                     }
@@ -81,21 +81,21 @@ namespace Janus.Web.GridEX.StyleLayout
 
 		void IStyleLayout.ApplyChildStyle(HtmlTextWriter writer)
 		{
-            if ((column.GridEX.v() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.p())
+            if ((column.GridEX.v() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
             {
                 GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
-                if (!column.GridEX.p())
+                if (!column.GridEX.HasDownLevelVisualStyle)
                 {
                     style.Appearance = styleOwner.FormatStyle.Appearance;
                 }
-                JNSBY.a(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
-                style.b(writer, !column.GridEX.p());
+                JNSBY.GetColumnHeaderStyleAttributes(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                style.b(writer, !column.GridEX.HasDownLevelVisualStyle);
             }
             else
             {
                 if (column.ku)
                 {
-                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, JNSBY.a(column).ToString());
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, JNSBY.GetColumnHeaderWidth(column).ToString());
                 }
                 if (!(styleOwner.FormatStyle.Z()))
                 {
@@ -154,16 +154,16 @@ namespace Janus.Web.GridEX.StyleLayout
             StyleOwner owner = styleOwner;
             if (!(owner.FormatStyle.Z()) && !(owner.DefinitionApplied))
             {
-                bool flag = column.GridEX.o();
+                bool flag = column.GridEX.HasVisualStyleVersion;
                 if (!flag)
                 {
                     if (column.GridEX.d() && !column.GridEX.e())
                     {
-                        JNSBY.a(owner.FormatStyle, column);
+                        JNSBY.SetDefaultCustomStyles(owner.FormatStyle, column);
                     }
                     else
                     {
-                        JNSBY.a(owner.FormatStyle);
+                        JNSBY.SetDefaultCustomStyles(owner.FormatStyle);
                     }
                 }
                 owner.FormatStyle.SetStyleAttribute("white-space", "nowrap");
@@ -175,7 +175,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 if (flag)
                 {
                     alignment = owner.FormatStyle.ad();
-                    if (!(column.GridEX.n()) || !(alignment == "left"))
+                    if (!(column.GridEX.HasSchemeItems) || !(alignment == "left"))
                     {
                         builder.AppendFormat(".{0} {{{1}}}", owner.CoreCssName, alignment);
                     }
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 {
                     style2.Appearance = owner.FormatStyle.Appearance;
                 }
-                JNSBY.a(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                JNSBY.GetColumnHeaderStyleAttributes(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
                 if (!(column.GridEX.e()))
                 {
                     builder.AppendFormat(".{0} {{{1}}}", owner.CssNameMZ, this.GetMZStyleDefinition(style2));
