@@ -22,6 +22,6 @@ namespace Janus.Windows.UI.CommandBars
 		/// <summary>Ends the drag feedback at a screen point.</summary>
 		void f(Point screen);
 		/// <summary>The item under a screen point where a drag starts.</summary>
-		JNSCK g(Point screen);
+		JNSCL g(Point screen);
 	}
 }

@@ -289,13 +289,6 @@ namespace Janus.Windows.UI.CommandBars
 			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
 		}
 
-		// The item under a screen point where a drag starts.
-		JNSCK JNSY.g(Point screen)
-		{
-			Point point = this.PointToClient(screen);
-			return this.a(point.X, point.Y);
-		}
-
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
 		internal void aI()
 		{

@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.Internal
 
 		void JNSY.f(Point screen) { c(screen); }
 
-		JNSCK JNSY.g(Point screen) { return d(screen); }
+		JNSCL JNSY.g(Point screen) { return d(screen); }
 	
 		// A command that collapses closes the submenu it opened, at whatever depth it is open.
 		internal void HandleCommandCollapsed(UICommand command)
