@@ -1102,11 +1102,11 @@ namespace Janus.Windows.UI.CommandBars
             U();
             if (CommandManager != null)
             {
-                // When the manager's H() is a different bar, yn.a is called with AppClicked before
+                // When the manager's H() is a different bar, its open menus close (AppClicked) before
                 // the focused control is handed to the manager.
                 if (CommandManager.H() != this)
                 {
-                    yn.a(Janus.Windows.UI.CommandBars.CommandCloseReason.AppClicked);
+                    yn.BroadcastCommandClicking(Janus.Windows.UI.CommandBars.CommandCloseReason.AppClicked);
                 }
 
                 CommandManager.d(sender as Control);
