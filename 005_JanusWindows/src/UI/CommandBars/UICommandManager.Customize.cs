@@ -104,6 +104,15 @@ namespace Janus.Windows.UI.CommandBars
 			return true;
 		}
 
+		// A key for a new bar that no bar has yet: the key given, else the key with 1, 2, ... after it.
+		internal string a(string key)
+		{
+			string candidate = key;
+			for (int n = 1; !AllowCommandBarRename(null, candidate); n++)
+				candidate = key + n;
+			return candidate;
+		}
+
 		public void ResetUsageData()
 		{
 			foreach (UICommand command in _commands)
