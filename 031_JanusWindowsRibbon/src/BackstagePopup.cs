@@ -567,10 +567,10 @@ namespace Janus.Windows.Ribbon
 						Point screenPoint = PointToScreen(keyTipLocation);
 						bool isEnabled = item.Command.IsEnabled;
 						JNSDD keyTipView = new JNSDD(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
-						keyTipView.a(b: true);
-						keyTipView.aje = isEnabled;
-						keyTipView.c(a: true);
-						keyTipView.a(parentControl, screenPoint);
+						keyTipView.CenterText = true;
+						keyTipView.IsEnabled = isEnabled;
+						keyTipView.Persistent = true;
+						keyTipView.Show(parentControl, screenPoint);
 						JNSCO keyTip = new JNSCO(command.KeyTip, item.a(), item, keyTipView, isEnabled);
 						list.Add(keyTip);
 					}

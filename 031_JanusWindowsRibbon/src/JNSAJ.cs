@@ -910,11 +910,11 @@ namespace Janus.Windows.Ribbon
 							if (keyTipLocation.Y < ClientRectangle.Bottom && keyTipLocation.Y >= ClientRectangle.Top)
 							{
 								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, d(), rz);
-								jNSDD.a(true);
-								jNSDD.aje = current.Command.IsEnabled;
-								jNSDD.c(true);
-								jNSDD.a(rf.ParentControl, PointToScreen(keyTipLocation));
-								JNSCO item = new JNSCO(jNSC.KeyTip, current.a(), current, jNSDD, jNSDD.aje);
+								jNSDD.CenterText = true;
+								jNSDD.IsEnabled = current.Command.IsEnabled;
+								jNSDD.Persistent = true;
+								jNSDD.Show(rf.ParentControl, PointToScreen(keyTipLocation));
+								JNSCO item = new JNSCO(jNSC.KeyTip, current.a(), current, jNSDD, jNSDD.IsEnabled);
 								list.Add(item);
 							}
 						}

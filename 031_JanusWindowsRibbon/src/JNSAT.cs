@@ -2178,7 +2178,7 @@ namespace Janus.Windows.Ribbon
                     Group.DialogButtonKeyTip, Group.Ribbon.VisualStyle, Group.Ribbon.ColorScheme);
 
                 keyTipToolTip.CenterText = true;
-                keyTipToolTip.Mode = true;
+                keyTipToolTip.Persistent = true;
                 keyTipToolTip.IsEnabled = Group.IsEnabled;
 
                 if (!vertical)
@@ -2203,11 +2203,11 @@ namespace Janus.Windows.Ribbon
                     if (currentCommand.HasKeyTip)
                     {
                         JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
-                            currentCommand.KeyTip, Owner, Group.Ribbon.ColorScheme
+                            currentCommand.KeyTip, Owner.VisualStyle, Group.Ribbon.ColorScheme
                             );
 
                         keyTipToolTip.CenterText = true;
-                        keyTipToolTip.Mode = true;
+                        keyTipToolTip.Persistent = true;
                         keyTipToolTip.IsEnabled = item.Command.IsEnabled;
 
                         if (!vertical)
@@ -2232,12 +2232,12 @@ namespace Janus.Windows.Ribbon
                 if (subCommand.HasKeyTip)
                 {
                     JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
-                        subCommand.KeyTip, Owner, Group.Ribbon.ColorScheme
+                        subCommand.KeyTip, Owner.VisualStyle, Group.Ribbon.ColorScheme
                         );
 
 
                     keyTipToolTip.CenterText = true;
-                    keyTipToolTip.Mode = true;
+                    keyTipToolTip.Persistent = true;
                     keyTipToolTip.IsEnabled = Group.IsEnabled;
 
                     if (showToolTip)

@@ -379,11 +379,11 @@ namespace Janus.Windows.Ribbon
                     }
 
                     JNSDD keyTipTip = new JNSDD(this.ribbon.Font, this.ribbon.UseCompatibleTextRendering, currentKeyTip, this.MenuControl.VisualStyle, this.MenuControl.colorScheme);
-                    keyTipTip.ImageDrawed = true;
-                    keyTipTip.setByParent = true;
-                    keyTipTip.Enabled = item.ParentAsCommandBase.IsEnabled;
+                    keyTipTip.CenterText = true;
+                    keyTipTip.Persistent = true;
+                    keyTipTip.IsEnabled = item.ParentAsCommandBase.IsEnabled;
                     keyTipTip.Show(this.ribbon, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.ribbon.Font, currentKeyTip)));
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.Enabled);
+                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.IsEnabled);
                     result.Add(commandKeyTips);
                 }
                 if (!isEnded && totalKeyTipSequence.Length > 0)

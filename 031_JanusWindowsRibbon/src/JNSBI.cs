@@ -990,14 +990,14 @@ namespace Janus.Windows.Ribbon
                     }
 
                     JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
-                    keyTipTip.ImageDrawed = true;
-                    keyTipTip.setByParent = true;
-                    keyTipTip.Enabled = item.ParentAsCommandBase.IsEnabled;
+                    keyTipTip.CenterText = true;
+                    keyTipTip.Persistent = true;
+                    keyTipTip.IsEnabled = item.ParentAsCommandBase.IsEnabled;
                     if (showToolTip)
                     {
                         keyTipTip.Show(ribbon, item.GetKeyTipLocation(g, textRenderer, font, currentKeyTip));
                     }
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.Enabled);
+                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.IsEnabled);
                     keyTips.Add(commandKeyTips);
                     if (!isEnded && totalKeyTipSequence.Length > 0)
                     {
@@ -1023,10 +1023,10 @@ namespace Janus.Windows.Ribbon
             if (this.popupItem != null)
             {
                 JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.ColorScheme); // not for storage just for calculation
-                keyTipTip.ImageDrawed = true;
-                keyTipTip.setByParent = true;
+                keyTipTip.CenterText = true;
+                keyTipTip.Persistent = true;
                 keyTipTip.Show(ribbon, popupItem.GetKeyTipLocation(g, textRenderer, font, "OO"));
-                JNSCO commandKeyTips = new JNSCO("OO", null, popupItem, keyTipTip, keyTipTip.Enabled); // no command.
+                JNSCO commandKeyTips = new JNSCO("OO", null, popupItem, keyTipTip, keyTipTip.IsEnabled); // no command.
                 keyTips.Add(commandKeyTips);
             }
         }

@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.toolTip != null)
             {
-                this.toolTip.DestroyTooltip();
+                this.toolTip.Destroy();
             }
         }
 

@@ -348,10 +348,10 @@ namespace Janus.Windows.Ribbon
 					
 					if (command.HasKeyTip)
 					{
-						JNSDD keyTipTooltip = new JNSDD(font, useCompatibleTextRendering, command.KeyTip, CommandBase, CommandBase.Ribbon.KeyTipFormat);
-						keyTipTooltip.FocusOnShow = true;
-						keyTipTooltip.ShowFocusRectangle = true;
-						keyTipTooltip.Focused = layoutItem.Command.IsEnabled;
+						JNSDD keyTipTooltip = new JNSDD(font, useCompatibleTextRendering, command.KeyTip, CommandBase.Ribbon.VisualStyle, CommandBase.Ribbon.ColorScheme);
+						keyTipTooltip.CenterText = true;
+						keyTipTooltip.Persistent = true;
+						keyTipTooltip.IsEnabled = layoutItem.Command.IsEnabled;
 
 						if (showToolTip)
 						{
@@ -359,7 +359,7 @@ namespace Janus.Windows.Ribbon
 								layoutItem.GetKeyTipLocation(g, textRenderer, font, command.KeyTip)));
 						}
 
-						JNSCO ki = new JNSCO(command.KeyTip, layoutItem.Command, layoutItem, keyTipTooltip, keyTipTooltip.Focused);
+						JNSCO ki = new JNSCO(command.KeyTip, layoutItem.Command, layoutItem, keyTipTooltip, keyTipTooltip.IsEnabled);
 						keyTips.Add(ki);
 					}
 				}

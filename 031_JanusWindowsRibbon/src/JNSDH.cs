@@ -594,9 +594,9 @@ namespace Janus.Windows.Ribbon
                     IKeyTipProvider cmd = (IKeyTipProvider)item.Command;
                     if (cmd.HasKeyTip)
                     {
-                        JNSDD toolTip = new JNSDD(font, useGDI, cmd.KeyTip, this.Ribbon, this.Ribbon.Office2007KeyTipBorderColor);
-                        toolTip.JNSBR(true);
-                        toolTip.IsKeyTipMode = true;
+                        JNSDD toolTip = new JNSDD(font, useGDI, cmd.KeyTip, this.Ribbon.VisualStyle, this.Ribbon.ColorScheme);
+                        toolTip.CenterText = true;
+                        toolTip.Persistent = true;
                         toolTip.IsEnabled = item.Command.IsEnabled;
                         if (showToolTip)
                             toolTip.Show(this.Ribbon.ParentControl, this.Ribbon.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, cmd.KeyTip)));

@@ -86,6 +86,34 @@ namespace Janus.Windows.Ribbon
 			public int bmiColors;
 		}
 
+		internal struct SIZE
+		{
+			public int cx;
+			public int cy;
+		}
+
+		// How UpdateLayeredWindow blends the window's bitmap with the screen.
+		[StructLayout(LayoutKind.Sequential, Pack = 1)]
+		internal struct BLENDFUNCTION
+		{
+			public byte BlendOp;
+			public byte BlendFlags;
+			public byte SourceConstantAlpha;
+			public byte AlphaFormat;
+		}
+
+		[StructLayout(LayoutKind.Sequential)]
+		internal struct PAINTSTRUCT
+		{
+			public IntPtr hdc;
+			public bool fErase;
+			public RECT rcPaint;
+			public bool fRestore;
+			public bool fIncUpdate;
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+			public byte[] rgbReserved;
+		}
+
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct DTTOPTS
 		{
@@ -214,6 +242,24 @@ namespace Janus.Windows.Ribbon
 
 		[DllImport("gdi32.dll")]
 		public static extern bool BitBlt(IntPtr hdcDest, int x, int y, int width, int height, IntPtr hdcSrc, int xSrc, int ySrc, int rop);
+
+		[DllImport("user32.dll")]
+		public static extern bool UpdateLayeredWindow(IntPtr hWnd, IntPtr hdcDst, ref POINT pptDst, ref SIZE psize, IntPtr hdcSrc, ref POINT pprSrc, int crKey, ref BLENDFUNCTION pblend, int dwFlags);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr BeginPaint(IntPtr hWnd, ref PAINTSTRUCT paint);
+
+		[DllImport("user32.dll")]
+		public static extern bool EndPaint(IntPtr hWnd, ref PAINTSTRUCT paint);
+
+		[DllImport("user32.dll")]
+		public static extern bool GetClientRect(IntPtr hWnd, ref RECT rect);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr SetCursor(IntPtr cursor);
+
+		[DllImport("user32.dll")]
+		public static extern IntPtr LoadCursor(IntPtr instance, int cursorName);
 
 		[DllImport("uxtheme.dll", CharSet = CharSet.Unicode)]
 		public static extern int DrawThemeTextEx(IntPtr hTheme, IntPtr hdc, int partId, int stateId, IntPtr text, int length, int flags, ref RECT rect, ref DTTOPTS options);
