@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
         bool UseCompatibleTextRendering { get; }
         RightToLeft RightToLeft { get; }
         bool IsInDesignMode { get; }
-        DropDownMenuWindow ChildMenu { get; set; }
+        JNSAI ChildMenu { get; set; }
         CommandCollection Commands { get; }
         Form ParentForm { get; }
         JNSW SelectedItem { get; set; }

@@ -2497,7 +2497,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        DropDownMenuWindow ICommandHost.ChildMenu
+        JNSAI ICommandHost.ChildMenu
         {
             get { return childMenu; }
             set { childMenu = value; }

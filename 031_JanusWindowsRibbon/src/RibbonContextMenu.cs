@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 
 		private CommandCollection commands;
-		private DropDownMenuWindow childMenu;
+		private JNSAI childMenu;
   		private string key;
 		private ImageList largeImageList;
 		private ImageList imageList;
@@ -627,7 +627,7 @@ namespace Janus.Windows.Ribbon
 			get { return null; }
 		}
 
-		internal DropDownMenuWindow ChildMenu
+		internal JNSAI ChildMenu
 		{
 			get { return this.childMenu; }
 			set
@@ -1428,10 +1428,10 @@ namespace Janus.Windows.Ribbon
 			if (this.commands.Count == 0 && !DesignMode)
 				return;
 
-			DropDownMenuWindow jp = null;
+			JNSAI jp = null;
 			if (jp == null)
 			{
-				jp = new DropDownMenuWindow(this, this.commands, null, null);
+				jp = new JNSAI(this, this.commands, null, null);
 			}
 
 			// Set some member variables on the popup object.
@@ -1507,7 +1507,7 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				DropDownMenuWindow menu = this.childMenu;
+				JNSAI menu = this.childMenu;
 				if (menu != null)
 				{
 					while (menu.GetParentMenu() != null)
@@ -1623,7 +1623,7 @@ namespace Janus.Windows.Ribbon
 
 		Point ICommandHost.PointToScreen(Point clientPoint)
 		{
-			DropDownMenuWindow menu = this.childMenu;
+			JNSAI menu = this.childMenu;
 			if (menu != null)
 			{
 				while (menu.GetParentMenu() != null)
@@ -1648,7 +1648,7 @@ namespace Janus.Windows.Ribbon
 			get { return DesignMode; }
 		}
 
-		DropDownMenuWindow ICommandHost.ChildMenu
+		JNSAI ICommandHost.ChildMenu
 		{
 			get { return this.childMenu; }
 			set { this.ChildMenu = value; }

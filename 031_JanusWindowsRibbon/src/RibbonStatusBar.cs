@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        DropDownMenuWindow ICommandHost.ChildMenu
+        JNSAI ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
@@ -439,7 +439,7 @@ namespace Janus.Windows.Ribbon
         private CommandCollection leftPanelCommands;
         private CommandCollection rightPanelCommands;
         private bool needLayout = false;
-        private DropDownMenuWindow popupMenu;
+        private JNSAI popupMenu;
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
@@ -452,8 +452,8 @@ namespace Janus.Windows.Ribbon
         private bool? useCompatibleTextRendering;
 
         private ImageList imageList;
-        private StatusBarPanelManager leftBarManager;
-        private StatusBarPanelManager rightBarManager;
+        private StatusBarPanelLayoutItem leftBarManager;
+        private StatusBarPanelLayoutItem rightBarManager;
         internal JanusSuperTip toolTip;
         private ButtonCommand lastSuperTipCommand;
         private Point lastResizePoint;
@@ -506,8 +506,8 @@ namespace Janus.Windows.Ribbon
             this.rightPanelCommands = new CommandCollection(this, false);
             this.toolTip = new JanusSuperTip();
             showToolTips = true;
-            this.leftBarManager = new StatusBarPanelManager(this.leftPanelCommands, this, StatusBarPanelType.LeftPanel);
-            this.rightBarManager = new StatusBarPanelManager(this.rightPanelCommands, this, StatusBarPanelType.RightPanel);
+            this.leftBarManager = new StatusBarPanelLayoutItem(this.leftPanelCommands, this, StatusBarPanelType.LeftPanel);
+            this.rightBarManager = new StatusBarPanelLayoutItem(this.rightPanelCommands, this, StatusBarPanelType.RightPanel);
             imageSize = new Size(16, 16);
 
             InitColorScheme();
@@ -537,9 +537,9 @@ namespace Janus.Windows.Ribbon
         internal void UpdateLayout()
         {
             if (this.leftPanelCommands != null)
-                this.leftBarManager.PerformLayoutPanels();
+                this.leftBarManager.InvalidateLayoutItems();
             if (this.rightPanelCommands != null)
-                this.rightBarManager.PerformLayoutPanels();
+                this.rightBarManager.InvalidateLayoutItems();
             InvalidateLayout();
         }
 
@@ -547,9 +547,9 @@ namespace Janus.Windows.Ribbon
         {
             this.needLayout = true;
             if (this.leftBarManager != null)
-                this.leftBarManager.PerformLayoutPanels();
+                this.leftBarManager.InvalidateLayoutItems();
             if (this.rightBarManager != null)
-                this.rightBarManager.PerformLayoutPanels();
+                this.rightBarManager.InvalidateLayoutItems();
             Invalidate(true);
             OnLayoutChanged(EventArgs.Empty);
 
@@ -569,13 +569,13 @@ namespace Janus.Windows.Ribbon
         {
             if (this.leftBarManager != null)
             {
-                CommandBase cmd = this.leftBarManager.GetCommandAt(point.X, point.Y);
+                CommandBase cmd = this.leftBarManager.GetCommandFromPoint(point.X, point.Y);
                 if (cmd != null)
                     return cmd;
             }
             if (this.rightBarManager != null)
             {
-                CommandBase cmd = this.rightBarManager.GetCommandAt(point.X, point.Y);
+                CommandBase cmd = this.rightBarManager.GetCommandFromPoint(point.X, point.Y);
                 return cmd;
             }
             return null;
@@ -593,13 +593,13 @@ namespace Janus.Windows.Ribbon
                 return HitTest.StatusBarResizePanel;
             if (this.leftBarManager != null)
             {
-                JNSW element = this.leftBarManager.HitTest(x, y);
+                JNSW element = this.leftBarManager.GetLayoutItemFromPoint(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
             if (this.rightBarManager != null)
             {
-                JNSW element = this.rightBarManager.HitTest(x, y);
+                JNSW element = this.rightBarManager.GetLayoutItemFromPoint(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
@@ -636,11 +636,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal StatusBarPanelManager GetBarManager(int x, int y)
+        internal StatusBarPanelLayoutItem GetBarManager(int x, int y)
         {
-            if (this.leftBarManager != null && this.leftBarManager.stripRectangle.Contains(x, y))
+            if (this.leftBarManager != null && this.leftBarManager.panelBounds_.Contains(x, y))
                 return this.leftBarManager;
-            if (this.rightBarManager != null && this.rightBarManager.stripRectangle.Contains(x, y))
+            if (this.rightBarManager != null && this.rightBarManager.panelBounds_.Contains(x, y))
                 return this.rightBarManager;
             return null;
         }
@@ -665,17 +665,17 @@ namespace Janus.Windows.Ribbon
             if (this.needLayout)
             {
                 Graphics g = CreateGraphics();
-                CommandDrawKit drawKit = new CommandDrawKit(!UseCompatibleTextRendering);
+                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
-                drawKit.FlushStringCache();
+                drawKit.ResetFormat();
                 drawKit = null;
                 g.Dispose();
                 g = null;
             }
-            JNSW renderObject = this.leftBarManager.GetRenderObject(command);
+            JNSW renderObject = this.leftBarManager.GetLayoutItemFromCommand(command);
             if (renderObject != null)
                 return renderObject;
-            renderObject = this.rightBarManager.GetRenderObject(command);
+            renderObject = this.rightBarManager.GetLayoutItemFromCommand(command);
             if (renderObject != null)
                 return renderObject;
             if (popupMenu != null)
@@ -711,16 +711,16 @@ namespace Janus.Windows.Ribbon
         private void AddMaxItemSpringWidth(int width)
         {
             bool foundSpring = false;
-            foreach (JNSW element in this.leftBarManager.panels)
+            foreach (JNSW element in this.leftBarManager.layoutItems_)
             {
-                if (element is StatusBarPanelRenderUnit &&
+                if (element is JNSBG &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
             
-            foreach (JNSW element in this.rightBarManager.panels)
+            foreach (JNSW element in this.rightBarManager.layoutItems_)
             {
-                if (element is StatusBarPanelRenderUnit &&
+                if (element is JNSBG &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
@@ -731,9 +731,9 @@ namespace Janus.Windows.Ribbon
             { 
                 while (width > 0)
                 {
-                    foreach (JNSW element in this.leftBarManager.panels)
+                    foreach (JNSW element in this.leftBarManager.layoutItems_)
                     {
-                        if (element is StatusBarPanelRenderUnit && 
+                        if (element is JNSBG && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                         {
                            
@@ -743,9 +743,9 @@ namespace Janus.Windows.Ribbon
                                 break;
                         }
                     }
-                    foreach (JNSW element in this.rightBarManager.panels)
+                    foreach (JNSW element in this.rightBarManager.layoutItems_)
                     {
-                        if (element is StatusBarPanelRenderUnit && 
+                        if (element is JNSBG && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                         {
                             element.Width++;
@@ -759,21 +759,21 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void PerformLayout(Graphics g, CommandDrawKit kit, bool raisePerformLayout)
+        internal void PerformLayout(Graphics g, JNSDL kit, bool raisePerformLayout)
         {
             this.needLayout = false;
-            int leftWidth = this.leftBarManager.GetElementsWidth(g, kit, Font);
-            int rightWidth = this.rightBarManager.GetElementsWidth(g, kit, Font);
+            int leftWidth = this.leftBarManager.CalculateLayoutWidth(g, kit, Font);
+            int rightWidth = this.rightBarManager.CalculateLayoutWidth(g, kit, Font);
             if (leftWidth + rightWidth < Width)
                 AddMaxItemSpringWidth(Width - (leftWidth + rightWidth));
-            rightWidth = this.rightBarManager.GetSizeGripWidth();
+            rightWidth = this.rightBarManager.CalculateItemWidth();
             int rightLocation = Width - rightWidth;
             int padding = this.VisualStyle == VisualStyle.Office2007 ? 1:2;
             Rectangle leftRectangle = new Rectangle(0,padding, rightLocation, Height - padding);
             Rectangle rightRectangle = new Rectangle(rightLocation,padding, Width - rightLocation, Height - padding);
 
-            this.leftBarManager.Layout(g, kit, leftRectangle);
-            this.rightBarManager.Layout(g, kit, rightRectangle);
+            this.leftBarManager.ComputeLayout(g, kit, leftRectangle);
+            this.rightBarManager.ComputeLayout(g, kit, rightRectangle);
             if (raisePerformLayout)
                 if (LayoutPerformed != null)
                     LayoutPerformed(this, EventArgs.Empty);
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.Ribbon
                 if (ShowSizeGripInternal && this.rightBarManager != null)
                 {
                     Point pt = PointToClient(Cursor.Position);
-                    if (rightBarManager.sizeGripBounds.Contains(pt))
+                    if (rightBarManager.sizeGripRectangle_.Contains(pt))
                         return Cursors.SizeNWSE;
                 }
                 return base.Cursor;
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.Ribbon
             get { return this.rightPanelCommands; }
         }
 
-        internal DropDownMenuWindow PopupMenu
+        internal JNSAI PopupMenu
         {
             get { return this.popupMenu; }
             set
@@ -1529,12 +1529,12 @@ namespace Janus.Windows.Ribbon
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (this.leftBarManager.OnMouseUp(e))
+            if (this.leftBarManager.OnWmMouseUp(e))
             {
                 PushCommand = null;
                 return;
             }
-            if (this.rightBarManager.OnMouseUp(e))
+            if (this.rightBarManager.OnWmMouseUp(e))
                 PushCommand = null;
         }
 
@@ -1551,9 +1551,9 @@ namespace Janus.Windows.Ribbon
                 lastResizeSize = RibbonHelper.GetTopLevelControl(this).Size;
                 return;
             }
-            if (this.leftBarManager.OnMouseDown(e))
+            if (this.leftBarManager.OnWmMouseDown(e))
                 return;
-            this.rightBarManager.OnMouseDown(e);
+            this.rightBarManager.OnWmMouseDown(e);
         }
 
         /// <summary>
@@ -1607,7 +1607,7 @@ namespace Janus.Windows.Ribbon
 
         private void Paint(Graphics g, Rectangle clientRectangle)
         {
-            CommandDrawKit drawKit = new CommandDrawKit(!UseCompatibleTextRendering);
+            JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
             if (this.needLayout)
                 PerformLayout(g, drawKit, true);
 
@@ -1620,16 +1620,16 @@ namespace Janus.Windows.Ribbon
 
             this.leftBarManager.Draw(g, drawKit, this.colorScheme, Font, clientRectangle);
             this.rightBarManager.Draw(g, drawKit, this.colorScheme, Font, clientRectangle);
-            drawKit.FlushStringCache();
+            drawKit.ResetFormat();
         }
 
         internal void DrawPopup(Graphics g, Rectangle rect, int padding)
         {
             if (needLayout)
             {
-                CommandDrawKit drawKit = new CommandDrawKit(!UseCompatibleTextRendering);
+                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
-                drawKit.FlushStringCache();
+                drawKit.ResetFormat();
             }
             try
             {
@@ -1637,13 +1637,13 @@ namespace Janus.Windows.Ribbon
 
                 if (this.leftBarManager != null)
                 {
-                    Rectangle leftRectangle = new Rectangle(rect.X + padding, rect.Y, leftBarManager.stripRectangle.Width, rect.Height);
-                    this.leftBarManager.DrawStrip(g, this.colorScheme, leftRectangle);
+                    Rectangle leftRectangle = new Rectangle(rect.X + padding, rect.Y, leftBarManager.panelBounds_.Width, rect.Height);
+                    this.leftBarManager.DrawBackground(g, this.colorScheme, leftRectangle);
                 }
                 if (this.rightBarManager != null)
                 {
-                    Rectangle rightRectangle = new Rectangle(rect.X + leftBarManager.stripRectangle.Width + padding, rect.Y, this.rightBarManager.stripRectangle.Width, rect.Height);
-                    this.rightBarManager.DrawStrip(g, this.colorScheme, rightRectangle);
+                    Rectangle rightRectangle = new Rectangle(rect.X + leftBarManager.panelBounds_.Width + padding, rect.Y, this.rightBarManager.panelBounds_.Width, rect.Height);
+                    this.rightBarManager.DrawBackground(g, this.colorScheme, rightRectangle);
                 }
             }
             catch
@@ -1655,9 +1655,9 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                CommandDrawKit drawKit = new CommandDrawKit(!UseCompatibleTextRendering);
+                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
-                drawKit.FlushStringCache();
+                drawKit.ResetFormat();
             }
 
 
@@ -1668,7 +1668,7 @@ namespace Janus.Windows.Ribbon
                         g.DrawLine(pen, rect.X, rect.Y, rect.Right - 1, rect.Y);
                 Rectangle newRect = rect;
                 newRect.Y += 1;
-                this.leftBarManager.DrawPopupStrip(g, this.colorScheme, newRect);
+                this.leftBarManager.DrawBackgroundGradient(g, this.colorScheme, newRect);
             }
         }
 
@@ -1676,9 +1676,9 @@ namespace Janus.Windows.Ribbon
         {
             if (needLayout)
             {
-                CommandDrawKit drawKit = new CommandDrawKit(!UseCompatibleTextRendering);
+                JNSDL drawKit = new JNSDL(!UseCompatibleTextRendering);
                 PerformLayout(g, drawKit, false);
-                drawKit.FlushStringCache();
+                drawKit.ResetFormat();
             }
            
             if (this.leftBarManager != null)
@@ -1687,7 +1687,7 @@ namespace Janus.Windows.Ribbon
                     g.DrawLine(pen, rect.X, rect.Y, rect.Right - 1, rect.Y);
                 Rectangle newRect = rect;
                 newRect.Y += 1;
-                this.rightBarManager.DrawPopupStrip(g, this.colorScheme, newRect);
+                this.rightBarManager.DrawBackgroundGradient(g, this.colorScheme, newRect);
             }
         }
 

@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
         private JNSW mouseDownItem;
         private JNSW activeInputItem;
         private JNSW selectedItem;
-        private DropDownMenuWindow childMenu;
+        private JNSAI childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
         private System.ComponentModel.IContainer bju;

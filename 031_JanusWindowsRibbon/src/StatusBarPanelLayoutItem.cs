@@ -98,7 +98,7 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Label:
                     return new JNSAZ(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:
-                    return new StatusBarPanelCommandLayoutItem(command as StatusBarPanel, statusBar_, null);
+                    return new JNSBG(command as StatusBarPanel, statusBar_, null);
                 default:
                     return null;
             }
