@@ -1,0 +1,186 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.Ribbon
+{
+    /// <summary>
+    /// The groups of a <see cref="RibbonTab"/>. A group added here gets the tab as its parent command
+    /// container, and the tab passes the change on to its ribbon.
+    /// </summary>
+    public class RibbonGroupCollection : CollectionBase, IJanusXmlLayoutsSupport
+    {
+        private RibbonTab owner;
+
+        internal RibbonGroupCollection(RibbonTab owner)
+        {
+            this.owner = owner;
+        }
+
+        #region IJanusXmlLayoutsSupport Members
+
+        string IJanusXmlLayoutsSupport.Identifier
+        {
+            get { return null; }
+        }
+
+        bool IJanusXmlLayoutsSupport.IsCollection
+        {
+            get { return true; }
+        }
+
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return "Group"; }
+        }
+
+        void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+        {
+            int index = 0;
+            PropertyValue propertyValue = reader["Group" + index];
+            ArrayList deserialized = new ArrayList();
+            while (propertyValue != null)
+            {
+                JanusLayoutReader groupReader = propertyValue.GetLayoutReader();
+                string name = (string)JanusLayoutReader.GetPropertyValue(groupReader, "Name", typeof(string), "");
+                RibbonGroup group = GroupByName(name);
+                if (group == null)
+                {
+                    group = new RibbonGroup();
+                    ((CommandBase)group).SetParentCommand(owner);
+                }
+                propertyValue.DeserializeObject(group);
+                deserialized.Add(group);
+                index++;
+                propertyValue = reader["Group" + index];
+            }
+            for (int i = 0; i < Count; i++)
+            {
+                RibbonGroup group = this[i];
+                if (!deserialized.Contains(group))
+                {
+                    group.Dispose();
+                    if (!Contains(group))
+                    {
+                        i--;
+                    }
+                }
+            }
+            InnerList.Clear();
+            foreach (RibbonGroup group in deserialized)
+            {
+                InnerList.Add(group);
+                ((CommandBase)group).SetParentCommand(owner);
+            }
+        }
+
+        void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+        {
+            int index = 0;
+            foreach (RibbonGroup group in this)
+            {
+                writer.AddValue("Group" + index, group);
+                index++;
+            }
+        }
+
+        #endregion
+
+        public void Add(RibbonGroup group)
+        {
+            List.Add(group);
+        }
+
+        public void Insert(int index, RibbonGroup group)
+        {
+            if (index < 0)
+            {
+                index = 0;
+            }
+            if (index > Count)
+            {
+                index = Count;
+            }
+            if (Contains(group))
+            {
+                InnerList.Remove(group);
+                InnerList.Insert(Math.Min(index, InnerList.Count), group);
+                ((ICommandContainer)owner).CommandAdded(group);
+                return;
+            }
+            List.Insert(index, group);
+        }
+
+        public void Remove(RibbonGroup group)
+        {
+            List.Remove(group);
+        }
+
+        public bool Contains(RibbonGroup group)
+        {
+            return List.Contains(group);
+        }
+
+        public RibbonGroup this[int index]
+        {
+            get { return (RibbonGroup)List[index]; }
+        }
+
+        /// <summary>
+        /// Takes the group out of the list without raising the tab's change notices, as the tab's
+        /// RemoveCore does when the group moves to another container.
+        /// </summary>
+        internal void RemoveGroup(CommandBase command)
+        {
+            if (InnerList.Contains(command))
+            {
+                InnerList.Remove(command);
+            }
+        }
+
+        internal RibbonGroupCollection Clone(RibbonTab tab)
+        {
+            RibbonGroupCollection collection = new RibbonGroupCollection(tab);
+            foreach (RibbonGroup group in List)
+            {
+                collection.Add((RibbonGroup)group.Clone());
+            }
+            return collection;
+        }
+
+        private RibbonGroup GroupByName(string name)
+        {
+            if (name.Length == 0)
+            {
+                return null;
+            }
+            CultureInfo culture = CultureInfo.InvariantCulture;
+            foreach (RibbonGroup group in List)
+            {
+                if (string.Compare(name, group.Name, true, culture) == 0)
+                {
+                    return group;
+                }
+            }
+            return null;
+        }
+
+        protected override void OnInsertComplete(int index, object value)
+        {
+            RibbonGroup group = (RibbonGroup)value;
+            ((CommandBase)group).SetParentCommand(owner);
+            ((ICommandContainer)owner).CommandAdded(group);
+        }
+
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            RibbonGroup group = (RibbonGroup)value;
+            if (group.ParentCommand == owner)
+            {
+                ((CommandBase)group).SetParentCommand(null);
+            }
+            ((ICommandContainer)owner).CommandRemoved(group);
+        }
+    }
+}
