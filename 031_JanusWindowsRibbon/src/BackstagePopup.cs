@@ -551,9 +551,9 @@ namespace Janus.Windows.Ribbon
 				ribbon.a((object)OwnerMenu);
 				foreach (JNSW item in itemsPanel.CommandLayoutItems)
 				{
-					if (item.a() is IKeyTipProvider)
+					if (item.Command is IKeyTipProvider)
 					{
-						IKeyTipProvider command = (IKeyTipProvider)(object)item.a();
+						IKeyTipProvider command = (IKeyTipProvider)(object)item.Command;
 						if (!command.HasKeyTip)
 						{
 							continue;
@@ -571,7 +571,7 @@ namespace Janus.Windows.Ribbon
 						keyTipView.IsEnabled = isEnabled;
 						keyTipView.Persistent = true;
 						keyTipView.Show(parentControl, screenPoint);
-						JNSCO keyTip = new JNSCO(command.KeyTip, item.a(), item, keyTipView, isEnabled);
+						JNSCO keyTip = new JNSCO(command.KeyTip, item.Command, item, keyTipView, isEnabled);
 						list.Add(keyTip);
 					}
 				}

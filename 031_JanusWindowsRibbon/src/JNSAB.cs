@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
         [SpecialName]
         public JNSW a()
         {
-            if (((JNSW) this).a() != null)
+            if (((JNSW) this).Owner != null)
             {
                 return this.ng.SelectedItem;
             }
@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
         [SpecialName]
         public void a(JNSW g)
         {
-            if (((JNSW) this).a() != null)
+            if (((JNSW) this).Owner != null)
             {
                 ((JNSW) this).Owner.SelectedItem = g;
             }
@@ -133,9 +133,9 @@ namespace Janus.Windows.Ribbon
                     item.Pushed = true;
                 }
                 item.OnMouseDown(e);
-                if (((this.Ribbon != null) && this.Ribbon.z()) && (item.a() != null))
+                if (((this.Ribbon != null) && this.Ribbon.z()) && (item.Command != null))
                 {
-                    this.Ribbon.a((Component) item.a());
+                    this.Ribbon.a((Component) item.Command);
                 }
             }
             else
@@ -239,10 +239,10 @@ namespace Janus.Windows.Ribbon
             {
                 case Janus.Windows.Ribbon.CommandType.SmallButton:
                 case Janus.Windows.Ribbon.CommandType.LargeButton:
-                    return new JNSY((ButtonCommand) command, ((JNSW) this).a(), this);
+                    return new JNSY((ButtonCommand) command, ((JNSW) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
-                    return new JNSAC((BackstageTab) command, ((JNSW) this).a(), this);
+                    return new JNSAC((BackstageTab) command, ((JNSW) this).Owner, this);
             }
             return null;
         }
@@ -360,7 +360,7 @@ namespace Janus.Windows.Ribbon
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
                             this.a(item);
-                            if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
+                            if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
                             {
                                 JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                             }
@@ -422,7 +422,7 @@ namespace Janus.Windows.Ribbon
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                 {
                     this.a(jnsw);
-                    if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
+                    if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
                     {
                         JNSDJ.bre(((JNSW) this).Owner.ParentControl);
                     }

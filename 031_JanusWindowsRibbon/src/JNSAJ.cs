@@ -90,14 +90,14 @@ namespace Janus.Windows.Ribbon
 					JNSBD panel = (JNSBD)entry;
 					foreach (JNSW child in panel.items)
 					{
-						if (child.a() == cmd && child.HasChildren)
+						if (child.Command == cmd && child.HasChildren)
 						{
 							ShowChildMenu(child, true);
 							return;
 						}
 					}
 				}
-				else if (entry.a() == cmd && entry.HasChildren)
+				else if (entry.Command == cmd && entry.HasChildren)
 				{
 					ShowChildMenu(entry, true);
 					return;
@@ -305,14 +305,14 @@ namespace Janus.Windows.Ribbon
 
 		internal override void ShowChildMenu(JNSW item, bool selectItem)
 		{
-			if (j() == null || j().qu.a() != item.a())
+			if (j() == null || j().qu.a() != item.Command)
 			{
 				if (a(CommandCloseReason.CommandFocused))
 				{
-					DropDownCommand dropDownCommand = item.a() as DropDownCommand;
+					DropDownCommand dropDownCommand = item.Command as DropDownCommand;
 					if (dropDownCommand != null && dropDownCommand.c())
 					{
-						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.a() as DropDownCommand);
+						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
 						if (leftPanel != null && leftPanel.items.Contains(item))
 						{
 							if (rightPanel != null)
@@ -802,7 +802,7 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 				FocusItem = jNSW;
-				if (menu == null || jNSW.a() == null || menu.BottomCommands.Contains(jNSW.a()))
+				if (menu == null || jNSW.Command == null || menu.BottomCommands.Contains(jNSW.Command))
 				{
 					break;
 				}
@@ -853,7 +853,7 @@ namespace Janus.Windows.Ribbon
 					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).bqz())
 					{
 						FocusItem = jNSW2;
-						if (menu == null || jNSW2.a() == null || menu.BottomCommands.Contains(jNSW2.a()) || jNSW2.ml.Bottom <= qm.Bottom)
+						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= qm.Bottom)
 						{
 							break;
 						}
@@ -901,9 +901,9 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW current in allItems)
 				{
-					if (current.a() is IKeyTipProvider)
+					if (current.Command is IKeyTipProvider)
 					{
-						IKeyTipProvider jNSC = (IKeyTipProvider)current.a();
+						IKeyTipProvider jNSC = (IKeyTipProvider)current.Command;
 						if (jNSC.HasKeyTip)
 						{
 							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);
@@ -914,7 +914,7 @@ namespace Janus.Windows.Ribbon
 								jNSDD.IsEnabled = current.Command.IsEnabled;
 								jNSDD.Persistent = true;
 								jNSDD.Show(rf.ParentControl, PointToScreen(keyTipLocation));
-								JNSCO item = new JNSCO(jNSC.KeyTip, current.a(), current, jNSDD, jNSDD.IsEnabled);
+								JNSCO item = new JNSCO(jNSC.KeyTip, current.Command, current, jNSDD, jNSDD.IsEnabled);
 								list.Add(item);
 							}
 						}
@@ -944,13 +944,13 @@ namespace Janus.Windows.Ribbon
 						{
 							if (flag)
 							{
-								if (current2.a() == commandBase.ParentCommand)
+								if (current2.Command == commandBase.ParentCommand)
 								{
 									d(null);
 									return true;
 								}
 							}
-							else if (current2.a() == commandBase)
+							else if (current2.Command == commandBase)
 							{
 								d(current2);
 								return true;

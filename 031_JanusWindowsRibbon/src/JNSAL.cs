@@ -196,7 +196,7 @@ namespace Janus.Windows.Ribbon
 
             spacingWidth = 0;
 
-            base.a(Width);
+            base.AssignItemWidth(Width);
         }
         public override void ComputeLayout(Graphics g,
             JNSDL textRenderer,

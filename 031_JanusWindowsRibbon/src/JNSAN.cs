@@ -46,7 +46,7 @@ namespace Janus.Windows.Ribbon
 			}
 			Width += 30;
 			ty = 0;
-			((JNSW)this).a(Width);
+			((JNSW)this).AssignItemWidth(Width);
 		}
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{

@@ -92,7 +92,7 @@ namespace Janus.Windows.Ribbon
 			if (contextMenu == null)
 			{
 				contextMenu = new RibbonContextMenu();
-				contextMenu.VisualStyle = ((JNSW)this).a();
+				contextMenu.VisualStyle = ((JNSW)this).VisualStyle;
 				contextMenu.ImageList = owner.DesingerImageList;
 				if (owner.CanAddCommand(Janus.Windows.Ribbon.CommandType.BackstageTab))
 				{

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			if (((JNSW)this).a() != null)
+			if (((JNSW)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
 				mv = JNSDJ.a(base.a(), CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int dropDownButtonWidth = 18;
-			if (((JNSW)this).a() != null)
+			if (((JNSW)this).Owner != null)
 			{
 				Size size = ((JNSW)this).Owner.SmallImageSize;
 				int imageWidth = 0;

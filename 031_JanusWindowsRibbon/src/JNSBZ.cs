@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon
 		{
 			base.Paint(g, textRenderer, colorScheme, font, foreColor, clipRect);
 			Rectangle rect = this.arrowGlyphBounds;
-			if (((JNSW)this).a() == VisualStyle.Office2010)
+			if (((JNSW)this).VisualStyle == VisualStyle.Office2010)
 			{
 				JNSBY.a(g, rect, 1, this.mo, colorScheme.ca);
 				return;
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			((IMouseEventTarget)((JNSW)this).a()).InvokeMouseDown(e);
+			((IMouseEventTarget)((JNSW)this).Command).InvokeMouseDown(e);
 			if (e.Button == MouseButtons.Left && this.Command().Enabled)
 			{
 				if (this.Command().DropDownStyle == DropDownButtonStyle.None)
@@ -225,14 +225,14 @@ namespace Janus.Windows.Ribbon
 				{
 					if (!this.arrowPressed && !this.arrowBounds.Contains(e.X, e.Y))
 					{
-						((ButtonCommand)((JNSW)this).a()).InvokeOnClick();
+						((ButtonCommand)((JNSW)this).Command).InvokeOnClick();
 					}
 				}
 				else if (e.Button == MouseButtons.Right)
 				{
-					((JNSW)this).Owner.ShowQuickCustomizeMenu(((JNSW)this).a());
+					((JNSW)this).Owner.ShowQuickCustomizeMenu(((JNSW)this).Command);
 				}
-				((IMouseEventTarget)((JNSW)this).a()).InvokeMouseUp(e);
+				((IMouseEventTarget)((JNSW)this).Command).InvokeMouseUp(e);
 			}
 		}
 
@@ -242,13 +242,13 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
+			DropDownCommand dropDown = ((JNSW)this).Command as DropDownCommand;
 			if (dropDown.c())
 			{
 				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
-				if (owner == null && ((JNSW)this).a() is Ribbon)
+				if (owner == null && ((JNSW)this).Ribbon is Ribbon)
 				{
-					owner = (Ribbon)((JNSW)this).a();
+					owner = (Ribbon)((JNSW)this).Ribbon;
 				}
 				JNSAI pop = new JNSAI(owner, dropDown.Commands, this, dropDown);
 				pop.qv = selectFirstItem;
@@ -271,7 +271,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.Command().DropDownStyle == DropDownButtonStyle.SplitButton)
 			{
-				if (((JNSW)this).a() == VisualStyle.Office2010)
+				if (((JNSW)this).VisualStyle == VisualStyle.Office2010)
 				{
 					this.DrawOffice2010SplitButton(g, colorScheme, hot, selected, pushed);
 				}

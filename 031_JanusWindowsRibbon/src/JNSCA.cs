@@ -78,13 +78,13 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
+			DropDownCommand dropDown = ((JNSW)this).Command as DropDownCommand;
 			if (dropDown.c())
 			{
 				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
-				if (owner == null && ((JNSW)this).a() is Ribbon)
+				if (owner == null && ((JNSW)this).Ribbon is Ribbon)
 				{
-					owner = (Ribbon)((JNSW)this).a();
+					owner = (Ribbon)((JNSW)this).Ribbon;
 				}
 				JNSAI pop = new JNSAI(owner, dropDown.Commands, this, dropDown);
 				pop.qv = selectFirstItem;

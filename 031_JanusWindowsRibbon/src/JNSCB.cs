@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
 
 		internal Ribbon GetRibbon()
 		{
-			if (((JNSW)this).a() != null)
+			if (((JNSW)this).Owner != null)
 			{
 				return ((JNSW)this).Owner.Ribbon;
 			}

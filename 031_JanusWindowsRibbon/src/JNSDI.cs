@@ -317,16 +317,16 @@ namespace Janus.Windows.Ribbon
                     if (this.hoverItem != null)
                     {
                         this.hoverItem.Hot = false;
-                        if (this.hoverItem.a() is IMouseEventTarget)
+                        if (this.hoverItem.Command is IMouseEventTarget)
                         {
-                            ((IMouseEventTarget)this.hoverItem.a()).InvokeMouseLeave();
+                            ((IMouseEventTarget)this.hoverItem.Command).InvokeMouseLeave();
                         }
                     }
                     if (value != null)
                     {
-                        if (value.a() is IMouseEventTarget)
+                        if (value.Command is IMouseEventTarget)
                         {
-                            ((IMouseEventTarget)value.a()).InvokeMouseEnter();
+                            ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                         }
                         if (value.Owner.Ribbon != null)
                         {
@@ -1211,7 +1211,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator.MoveNext())
                     {
                         JNSW item = enumerator.Current;
-                        if (item.a() == this.SelectedCommand)
+                        if (item.Command == this.SelectedCommand)
                         {
                             this.DrawSelectionFrame(g, item.ml, DashStyle.Solid);
                             break;
@@ -1228,7 +1228,7 @@ namespace Janus.Windows.Ribbon
                     {
                         foreach (JNSW item in this.items)
                         {
-                            if (item.a() == component)
+                            if (item.Command == component)
                             {
                                 this.DrawSelectionFrame(g, item.ml, DashStyle.Dot);
                                 break;

@@ -795,16 +795,16 @@ namespace Janus.Windows.Ribbon
                 {
                     foreach (JNSW wideItem in wideItems)
                     {
-                        wideItem.a(minWidth);
+                        wideItem.AssignItemWidth(minWidth);
                     }
                     while (spareWidth > 0)
                     {
                         for (int index = 0; index < wideItems.Count; index++)
                         {
                             JNSAL candidate = (JNSAL)wideItems[index];
-                            if (candidate.Width > ((JNSW)candidate).a())
+                            if (candidate.Width > ((JNSW)candidate).ItemWidth)
                             {
-                                ((JNSW)candidate).a(((JNSW)candidate).a() + 1);
+                                ((JNSW)candidate).AssignItemWidth(((JNSW)candidate).ItemWidth + 1);
                                 spareWidth--;
                                 if (spareWidth > 0)
                                 {
@@ -839,11 +839,11 @@ namespace Janus.Windows.Ribbon
                 }
                 if (item is JNSAN)
                 {
-                    item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((JNSW)item).a(), this.tabsBounds.Height - 2);
+                    item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((JNSW)item).ItemWidth, this.tabsBounds.Height - 2);
                 }
                 else
                 {
-                    item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((JNSW)item).a() - 5, this.tabsBounds.Height - 2);
+                    item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((JNSW)item).ItemWidth - 5, this.tabsBounds.Height - 2);
                     x += item.ml.Width + 5;
                 }
             }

@@ -24,6 +24,7 @@ namespace Janus.Windows.Ribbon
 		private ICommandHost owner;
 		private JNSW layoutItemOwner;
 		private int width;
+		private int itemWidth;
 		private bool active;
 
 		public JNSW(object component, ICommandHost owner, JNSW layoutItemOwner)
@@ -113,9 +114,16 @@ namespace Janus.Windows.Ribbon
 			set { this.width = value; }
 		}
 
+		// The width the host's layout gives the item, at most Width: a row too narrow for its items
+		// (the tab row) shrinks it and hands spare pixels back one at a time.
+		internal int ItemWidth
+		{
+			get { return this.itemWidth; }
+		}
+
 		internal void AssignItemWidth(int itemWidth)
 		{
-			this.width = itemWidth;
+			this.itemWidth = itemWidth;
 		}
 
 		// True while the item's drop-down is open.

@@ -1228,15 +1228,15 @@ namespace Janus.Windows.Ribbon
                                 // InvokeOnClick. Other commands are ignored.
                                 if (m())
                                 {
-                                    if (l() != null && (l().a() == null || l().a().Enabled))
+                                    if (l() != null && (l().Command == null || l().Command.Enabled))
                                     {
                                         if (l() is IDropDownCommand)
                                         {
                                             ((IDropDownCommand)l()).DropDown(true);
                                         }
-                                        else if (l().a() is IMouseEventTarget)
+                                        else if (l().Command is IMouseEventTarget)
                                         {
-                                            l().a().InvokeOnClick();
+                                            l().Command.InvokeOnClick();
                                         }
                                     }
                                     handled = true;
@@ -1497,30 +1497,30 @@ namespace Janus.Windows.Ribbon
             CommandBase command = null;
             if (element != null)
             {
-                command = element.a();
+                command = element.Command;
                 if (element.Component is ButtonCommand)
                 {
-                    buttonCommand = element.a() as ButtonCommand;
-                    settings = ((ButtonCommand)element.a()).SuperTipSettings;
+                    buttonCommand = element.Command as ButtonCommand;
+                    settings = ((ButtonCommand)element.Command).SuperTipSettings;
                 }
-                else if (element.a() is GalleryItem)
+                else if (element.Command is GalleryItem)
                 {
-                    settings = ((GalleryItem)element.a()).SuperTipSettings;
+                    settings = ((GalleryItem)element.Command).SuperTipSettings;
                 }
-                else if (element.a() is RibbonGroup)
+                else if (element.Command is RibbonGroup)
                 {
-                    settings = ((RibbonGroup)element.a()).SuperTipSettings;
+                    settings = ((RibbonGroup)element.Command).SuperTipSettings;
                 }
-                else if (element.a() is BackstageTab)
+                else if (element.Command is BackstageTab)
                 {
-                    settings = ((BackstageTab)element.a()).SuperTipSettings;
+                    settings = ((BackstageTab)element.Command).SuperTipSettings;
                 }
                 else if (element is JNSAY)
                 {
                     JNSAT groupElement = element.nd as JNSAT;
                     if (groupElement != null)
                     {
-                        command = ((JNSW)groupElement).a();
+                        command = ((JNSW)groupElement).Command;
                         settings = groupElement.a().DialogButtonSuperTipSettings;
                     }
                 }
@@ -1566,7 +1566,7 @@ namespace Janus.Windows.Ribbon
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
                 Point location = new Point(element.ml.X, element.f + 2);
-                if (element.a() is RibbonGroup)
+                if (element.Command is RibbonGroup)
                 {
                     location = new Point(element.ml.X, element.ml.Bottom + 2);
                 }
@@ -1574,13 +1574,13 @@ namespace Janus.Windows.Ribbon
                 {
                     location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
                 }
-                else if (element.a() != null)
+                else if (element.Owner != null)
                 {
-                    if (element.a() is JNSAI)
+                    if (element.Owner is JNSAI)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
-                    else if (element.a() is JNSAE)
+                    else if (element.Owner is JNSAE)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
