@@ -323,7 +323,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (!tabBounds.IsEmpty)
 				{
-					if (ribbon.t())
+					if (ribbon.IsCompositionEnabled)
 					{
 						e.Graphics.DrawLine(pen2, 0, 0, tabBounds.Width - 1, 0);
 					}

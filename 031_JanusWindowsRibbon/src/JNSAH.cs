@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
 
 		internal void OnFormLocationChanged(object sender, EventArgs e)
 		{
-			if ((((this.ribbon == null) || !this.ribbon.t()) && (this.form.FormBorderStyle != FormBorderStyle.None)))
+			if ((((this.ribbon == null) || !this.ribbon.IsCompositionEnabled) && (this.form.FormBorderStyle != FormBorderStyle.None)))
 			{
 				if ((this.form.WindowState != FormWindowState.Maximized) && !this.maximized)
 				{
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.maximizeButton.AccessibleName = ((this.maximized || (this.form.WindowState == FormWindowState.Maximized)) ? "Restore" : "Maximize");
             }
-			if ((((this.ribbon == null) || !this.ribbon.t()) && (this.form.FormBorderStyle != FormBorderStyle.None)))
+			if ((((this.ribbon == null) || !this.ribbon.IsCompositionEnabled) && (this.form.FormBorderStyle != FormBorderStyle.None)))
 			{
 				// MDI children
 				if ((this.form.WindowState != FormWindowState.Maximized) && !this.maximized)

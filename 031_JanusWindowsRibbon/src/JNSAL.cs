@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return (Ribbon != null && VisualStyle == VisualStyle.Office2010 && Ribbon.p() && Ribbon.t());
+                return (Ribbon != null && VisualStyle == VisualStyle.Office2010 && Ribbon.p() && Ribbon.IsCompositionEnabled);
             }
         }
         #endregion

@@ -56,7 +56,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					JNSDJ.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.t());
+					JNSDJ.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
-				JNSDJ.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.t());
+				JNSDJ.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 			}
 		}
 		public override void Invalidate()

@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
 				{
 					return ((JNSW)this).Command.Command.t();
 				}
-				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.t());
+				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.IsCompositionEnabled);
 			}
 		}
 

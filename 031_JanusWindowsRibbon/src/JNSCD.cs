@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
 					this.hotButton.Hot = true;
 				}
 				this.ribbon.Invalidate(this.bounds);
-				if (this.ribbon.t())
+				if (this.ribbon.IsCompositionEnabled)
 				{
 					this.ribbon.g(true);
 				}

@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
                 {
                     ActTab = this.ContextualTab.b();
                 }
-                if (ActTab != null && ActTab.t() && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
+                if (ActTab != null && ActTab.IsCompositionEnabled && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
                 {
                     JNSDJ.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
                     if (this.VisualStyle == VisualStyle.Office2007)
@@ -148,7 +148,7 @@ namespace Janus.Windows.Ribbon
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.dH);
                     else
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
-                    if (this.Ribbon.t())
+                    if (this.Ribbon.IsCompositionEnabled)
                     {
                         JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
                         traslucent_holoPen_VistaGlass_Softkey_Mask.Trimming = StringTrimming.EllipsisCharacter;
@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, JNSDF colorScheme)
         {
-            if (this.Ribbon.t())
+            if (this.Ribbon.IsCompositionEnabled)
                 themeColor = Color.FromArgb(254, themeColor);
             Rectangle colorTabArea = new Rectangle(visibleBounds.X, visibleBounds.Y + 1, visibleBounds.Width, 4);
             using (System.Drawing.Brush brush = new SolidBrush(themeColor))

@@ -954,7 +954,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.a() != System.IntPtr.Zero && this.ribbon.t();
+                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.a() != System.IntPtr.Zero && this.ribbon.IsCompositionEnabled;
             }
         }
 

@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
 		// Whether the image is drawn as a bitmap, as the ribbon says for its commands.
 		public virtual bool UseBitmap
 		{
-			get { return this.Ribbon != null && this.Ribbon.t(); }
+			get { return this.Ribbon != null && this.Ribbon.IsCompositionEnabled; }
 		}
 
 		// The size of a small command's image.

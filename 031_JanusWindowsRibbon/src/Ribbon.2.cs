@@ -699,7 +699,7 @@ namespace Janus.Windows.Ribbon
                 {
                     // An MDI child's parent form gets a SetWindowPos call with zero position and
                     // size and the flags shown.
-                    Win32.SetWindowPos(ParentForm.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                    JNSDP.a(ParentForm.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
                 }
                 else
                 {
@@ -739,7 +739,7 @@ namespace Janus.Windows.Ribbon
             if (Environment.OSVersion.Version.Major >= 6)
             {
                 bool compositionEnabled = false;
-                Win32.DwmIsCompositionEnabled(ref compositionEnabled);
+                DwmNativeMethods.IsCompositionEnabled(ref compositionEnabled);
                 IsCompositionEnabled = (compositionEnabled && !DesignMode);
             }
             else
@@ -777,7 +777,7 @@ namespace Janus.Windows.Ribbon
                         // On OS major version 6 or later, ch gets a SetWindowPos call with the
                         // flags shown and its layout is resumed. ch and all its children are then
                         // invalidated on every version.
-                        Win32.SetWindowPos(ch.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                        JNSDP.a(ch.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
                         ch.ResumeLayout();
                     }
 

@@ -601,7 +601,7 @@ namespace Janus.Windows.Ribbon
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
             int leftOffset = (this.ribbon.o() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
-            if (this.ribbon.t())
+            if (this.ribbon.IsCompositionEnabled)
             {
                 leftOffset += this.frameSize.Width;
             }
@@ -620,7 +620,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.aw().Height) / 2 + 2;
-                if (this.ribbon.t())
+                if (this.ribbon.IsCompositionEnabled)
                 {
                     if (this.ribbon.x())
                     {
@@ -781,7 +781,7 @@ namespace Janus.Windows.Ribbon
                         {
                             current.ags = true;
                         }
-                        if (this.ribbon.t() && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
                         {
                             tabBounds.Offset(this.frameSize.Width, 0);
                         }
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.Ribbon
             if (this.ribbon != null)
             {
                 bool compatibleText = true;
-                if (this.ribbon.t() && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
                 {
                     compatibleText = false;
                 }
@@ -1066,13 +1066,13 @@ namespace Janus.Windows.Ribbon
                     oldClip = g.Clip;
                     clipRegion = new Region(this.Bounds);
                     g.Clip = clipRegion;
-                    if (!this.ribbon.t())
+                    if (!this.ribbon.IsCompositionEnabled)
                     {
                         this.PaintBackground(g, this.Bounds, true);
                     }
                 }
                 bool compatibleText = true;
-                if (this.ribbon.t() && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
                 {
                     compatibleText = false;
                 }
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.Ribbon
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
+                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
                             }
                         }
                     }
@@ -1125,7 +1125,7 @@ namespace Janus.Windows.Ribbon
                             documentColor = this.ribbon.bes.dJ;
                             applicationColor = this.ribbon.bes.dL;
                         }
-                        if (this.ribbon.t() && this.ribbon.u())
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.u())
                         {
                             if (this.DocumentText.Length > 0 && this.ApplicationText.Length > 0)
                             {
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.Ribbon
         }
         internal void Invalidate(bool redraw)
         {
-            if (this.formHandle != IntPtr.Zero && this.ribbon != null && this.ribbon.t())
+            if (this.formHandle != IntPtr.Zero && this.ribbon != null && this.ribbon.IsCompositionEnabled)
             {
                 this.ribbon.g(redraw);
                 return;

@@ -157,6 +157,15 @@ namespace Janus.Windows.Ribbon
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
+        // True when the desktop composes windows (DWM, glass frames); read again when the form's
+        // theme or frame changes.
+        private bool compositionEnabled;
+
+        internal bool IsCompositionEnabled
+        {
+            get { return compositionEnabled; }
+            set { compositionEnabled = value; }
+        }
 
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
