@@ -194,6 +194,18 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // The scheme's dark and light ribbon text colours: items draw their text in the dark one,
+        // an unselected backstage entry on the coloured bar in the light one.
+        internal Color ForeColorDark
+        {
+            get { return bes.ForeColor; }
+        }
+
+        internal Color ForeColorLight
+        {
+            get { return bes.HighlightTextColor; }
+        }
+
         #endregion
 
         #region 4.0 Members
