@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
 			}
-			if (((JNSAL)this).a())
+			if (((JNSAL)this).RendersOnGlass)
 			{
 				JNSDL jNSDL = new JNSDL(false);
 				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);

@@ -441,7 +441,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSAL item in this.items)
                 {
-                    if (item.a() == tab)
+                    if (item.Tab == tab)
                     {
                         return item;
                     }
@@ -458,7 +458,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.mo)
                     {
-                        this.ribbon.SelectedTab = item.a();
+                        this.ribbon.SelectedTab = item.Tab;
                         this.ribbon.a((JNSW)item);
                     }
                 }
@@ -474,7 +474,7 @@ namespace Janus.Windows.Ribbon
                     JNSAL item = this.Items[index];
                     if (item.mo)
                     {
-                        this.ribbon.SelectedTab = item.a();
+                        this.ribbon.SelectedTab = item.Tab;
                         this.ribbon.a((JNSW)item);
                     }
                 }
@@ -489,7 +489,7 @@ namespace Janus.Windows.Ribbon
                 for (int index = 0; index < this.items.Count; index++)
                 {
                     JNSAL item = this.items[index];
-                    if (item.a() == this.ribbon.SelectedTab)
+                    if (item.Tab == this.ribbon.SelectedTab)
                     {
                         nextIndex = index + 1;
                         break;
@@ -503,7 +503,7 @@ namespace Janus.Windows.Ribbon
                     }
                     nextIndex = 0;
                 }
-                this.ribbon.SelectedTab = this.items[nextIndex].a();
+                this.ribbon.SelectedTab = this.items[nextIndex].Tab;
             }
         }
 
@@ -515,7 +515,7 @@ namespace Janus.Windows.Ribbon
                 for (int index = 0; index < this.items.Count; index++)
                 {
                     JNSAL item = this.items[index];
-                    if (item.a() == this.ribbon.SelectedTab)
+                    if (item.Tab == this.ribbon.SelectedTab)
                     {
                         previousIndex = index - 1;
                         break;
@@ -529,7 +529,7 @@ namespace Janus.Windows.Ribbon
                     }
                     previousIndex = this.items.Count - 1;
                 }
-                this.ribbon.SelectedTab = this.items[previousIndex].a();
+                this.ribbon.SelectedTab = this.items[previousIndex].Tab;
             }
         }
 
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSAL item in this.items)
                 {
-                    if (!contextualTab.Tabs.Contains(item.a()))
+                    if (!contextualTab.Tabs.Contains(item.Tab))
                     {
                         continue;
                     }
@@ -726,14 +726,14 @@ namespace Janus.Windows.Ribbon
                         {
                             backstageWidth = item.Width;
                         }
-                        if (item.a() != null && item.Command.f() is RibbonContextualTab)
+                        if (item.Tab != null && item.Tab.ParentCommandContainer is RibbonContextualTab)
                         {
-                            if (contextualTab != null && item.Command.f() != contextualTab)
+                            if (contextualTab != null && item.Tab.ParentCommandContainer != contextualTab)
                             {
                                 totalWidth += 2;
                                 contextualSpacing += 2;
                             }
-                            contextualTab = (item.Command.f() as RibbonContextualTab);
+                            contextualTab = (item.Tab.ParentCommandContainer as RibbonContextualTab);
                         }
                     }
                 }
@@ -829,13 +829,13 @@ namespace Janus.Windows.Ribbon
             contextualTab = null;
             foreach (JNSAL item in this.items)
             {
-                if (contextualSpacing > 0 && item.a() != null && item.Command.f() is RibbonContextualTab)
+                if (contextualSpacing > 0 && item.Tab != null && item.Tab.ParentCommandContainer is RibbonContextualTab)
                 {
-                    if (contextualTab != null && item.Command.f() != contextualTab)
+                    if (contextualTab != null && item.Tab.ParentCommandContainer != contextualTab)
                     {
                         x += 2;
                     }
-                    contextualTab = (item.Command.f() as RibbonContextualTab);
+                    contextualTab = (item.Tab.ParentCommandContainer as RibbonContextualTab);
                 }
                 if (item is JNSAN)
                 {
@@ -1641,7 +1641,7 @@ namespace Janus.Windows.Ribbon
             JNSAL item = this.GetItemAt(location.X, location.Y);
             if (item != null && this.ribbon != null && this.ribbon.MinimizeOnDoubleClick)
             {
-                if (item.a() != null && item.Command.h())
+                if (item.Tab != null && item.Tab.h())
                 {
                     if (!this.ribbon.Minimized)
                     {
@@ -1723,7 +1723,7 @@ namespace Janus.Windows.Ribbon
                             this.pressedItem = null;
                         }
                     }
-                    else if (item.a() != null && item.Command.Enabled)
+                    else if (item.Tab != null && item.Tab.Enabled)
                     {
                         this.ribbon.Z();
                         if (this.ribbon.bhg == item)
@@ -1733,7 +1733,7 @@ namespace Janus.Windows.Ribbon
                         else
                         {
                             this.ribbon.bhh = false;
-                            if (item.a() == this.ribbon.SelectedTab)
+                            if (item.Tab == this.ribbon.SelectedTab)
                             {
                                 this.ribbon.bhg = item;
                             }
@@ -1743,8 +1743,8 @@ namespace Janus.Windows.Ribbon
                             }
                         }
                         bool minimized = this.ribbon.Minimized;
-                        bool wasSelected = item.a() == this.ribbon.SelectedTab;
-                        this.ribbon.SelectedTab = item.a();
+                        bool wasSelected = item.Tab == this.ribbon.SelectedTab;
+                        this.ribbon.SelectedTab = item.Tab;
                         if (minimized == this.ribbon.Minimized && minimized)
                         {
                             this.HotItem = null;
@@ -1880,7 +1880,7 @@ namespace Janus.Windows.Ribbon
                     this.MinimizeButtonHot = false;
                 }
                 JNSAL item = this.GetItemAt(location.X, location.Y);
-                if (item != null && item.a() != null && !item.Command.Enabled)
+                if (item != null && item.Tab != null && !item.Tab.Enabled)
                 {
                     item = null;
                 }

@@ -921,7 +921,7 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (bek.a().IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (bek.Tab.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
@@ -955,7 +955,7 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (l() != null && bek.a().IndexOf((JNSAL)l()) == bek.a().Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (l() != null && bek.Tab.IndexOf((JNSAL)l()) == bek.Tab.Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
