@@ -8,7 +8,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Represents the designer button that adds a new command to a status bar.
 	/// </summary>
-	internal class ItemButtonAddCommand : RibbonButtonBase
+	internal class ItemButtonAddCommand : JNSW
 	{
 		private int textstartwidth = 12;
 
@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 
 		private RibbonStatusBar ribbonStatusBar;
 
-		private ContainerControl ownerRibbonTab;
+		private ICommandLayout ownerRibbonTab;
 
 		private Rectangle vector;
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 		/// </summary>
 		/// <param name="statusBar">The status bar that owns the item.</param>
 		/// <param name="owner">The parent container of the item.</param>
-		internal ItemButtonAddCommand(RibbonStatusBar statusBar, ContainerControl owner)
+		internal ItemButtonAddCommand(RibbonStatusBar statusBar, ICommandLayout owner)
 			: base(statusBar)
 		{
 			this.ribbonStatusBar = statusBar;

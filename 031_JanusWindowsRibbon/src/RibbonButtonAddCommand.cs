@@ -8,13 +8,13 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Represents the designer button that adds a new command to a ribbon container.
 	/// </summary>
-	internal class RibbonButtonAddCommand : RibbonButtonBase
+	internal class RibbonButtonAddCommand : JNSW
 	{
 		private int textstartwidth = 12;
 
 		private RibbonContextMenu contextMenu;
 
-		private ContainerControl ownerRibbonTab;
+		private ICommandLayout ownerRibbonTab;
 
 		private Rectangle vector;
 
@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
 		/// </summary>
 		/// <param name="ribbon">The ribbon that owns the item.</param>
 		/// <param name="owner">The parent container of the item.</param>
-		internal RibbonButtonAddCommand(Ribbon ribbon, ContainerControl owner)
+		internal RibbonButtonAddCommand(Ribbon ribbon, ICommandLayout owner)
 			: base(ribbon)
 		{
 			this.ribbon = ribbon;

@@ -126,7 +126,7 @@ namespace Janus.Windows.Ribbon
 
             if (DesignerMouseIn)
             {
-                JNSW addCommandLayoutItem = new AddCommandLayoutItem(statusBar_, this);
+                JNSW addCommandLayoutItem = new ItemButtonAddCommand(statusBar_, this);
                 layoutItems_.Add(addCommandLayoutItem);
             }
 
