@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
 		internal int groupIndex;
 		internal int rowIndex;
 		private object component;
-		private Ribbon ribbon;
+		internal Ribbon ribbon;
 		private ICommandHost owner;
 		private JNSW layoutItemOwner;
 		private int width;
