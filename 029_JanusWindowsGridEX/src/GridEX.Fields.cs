@@ -49,6 +49,9 @@ namespace Janus.Windows.GridEX
 
 		private JNSCW vl;
 
+		// The cards of the card and single-card views.
+		private JNSCH vk;
+
 		// The layout rows of the last layout, kept while the rows are laid out again so that unchanged rows are reused.
 		private JNSCW vu;
 		private int yq;
@@ -330,6 +333,18 @@ namespace Janus.Windows.GridEX
 
 		// Whether the grid is between BeginInit and EndInit, and the row count at the last refresh.
 		private bool initializing;
+
+		// Set while RetrieveStructure makes the binding context (binding then runs during initialization) and while
+		// it builds the tables' structure.
+		private bool isReinitController;
+		private bool isCreatingStructure;
+
+		// Set while an escape after a failed update of the edit container is under way: the new row is then not
+		// re-entered when the root list is set again.
+		private bool isEscapeAfterInvalidUpdateContainer;
+
+		// The current column kept across the new row's re-entry; UpdateRecords clears it.
+		private GridEXColumn saveRestoreColumnOrdinal;
 		private int oldRowCount;
 
 		// Keys of the grid's events in its Events list.
