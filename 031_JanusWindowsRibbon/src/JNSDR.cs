@@ -1921,7 +1921,7 @@ namespace Janus.Windows.Ribbon
             int y = this.Bounds.Bottom;
             if (this.IsGlassMode && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon != null)
             {
-                x -= this.ribbon.A().Width;
+                x -= JNSDJ.SystemFrameBorderSize.Width;
             }
             if (this.CurrentVisualStyle == VisualStyle.Office2010)
             {

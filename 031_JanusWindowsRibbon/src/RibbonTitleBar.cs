@@ -576,10 +576,10 @@ namespace Janus.Windows.Ribbon
                     topOffset += 4;
                 }
                 int iconLeft = 4;
-                Size systemSize = this.ribbon.A();
+                Size systemSize = JNSDJ.SystemFrameBorderSize;
                 if (!systemSize.IsEmpty)
                 {
-                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, this.ribbon.A().Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, JNSDJ.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 else
                 {
@@ -596,7 +596,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.frameSize = this.ribbon.A();
+                this.frameSize = JNSDJ.SystemFrameBorderSize;
             }
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
@@ -1263,7 +1263,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = HelpButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1283,7 +1283,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MaximizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1313,7 +1313,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MinimizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1333,7 +1333,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = this.CloseButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
