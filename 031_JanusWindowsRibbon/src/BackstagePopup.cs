@@ -416,7 +416,7 @@ namespace Janus.Windows.Ribbon
 			((JNSAA)(object)itemsPanel).a((JNSW)null);
 			if (ribbon != null)
 			{
-				ribbon.d((JNSW)null);
+				ribbon.ShowSuperTip(null);
 			}
 		}
 
@@ -661,7 +661,7 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				return ribbon.d();
+				return ribbon.ChildMenu;
 			}
 			set
 			{

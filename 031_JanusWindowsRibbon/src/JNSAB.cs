@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (this.Ribbon != null)
                 {
-                    this.Ribbon.d((JNSW) null);
+                    this.Ribbon.ShowSuperTip(null);
                 }
             }
         }

@@ -330,7 +330,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (value.Owner.Ribbon != null)
                         {
-                            value.Owner.Ribbon.d(value);
+                            value.Owner.Ribbon.ShowSuperTip(value);
                         }
                     }
                     this.hoverItem = value;

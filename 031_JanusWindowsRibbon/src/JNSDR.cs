@@ -1263,7 +1263,7 @@ namespace Janus.Windows.Ribbon
                 int height = this.minimizeButton.ml.Height - 11;
                 if (this.ribbon.Minimized)
                 {
-                    if (this.ribbon.d() != null)
+                    if (this.ribbon.ChildMenu != null)
                     {
                         image = JNSDJ.a(JNSBM.f());
                         width = 12;
@@ -1748,7 +1748,7 @@ namespace Janus.Windows.Ribbon
                         if (minimized == this.ribbon.Minimized && minimized)
                         {
                             this.HotItem = null;
-                            if (this.ribbon.d() != null && this.ribbon.d() is JNSBJ)
+                            if (this.ribbon.ChildMenu != null && this.ribbon.ChildMenu is JNSBJ)
                             {
                                 if (wasSelected)
                                 {

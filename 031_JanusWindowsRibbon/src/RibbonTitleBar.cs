@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ribbon != null)
             {
-                this.ribbon.d((JNSW)null);
+                this.ribbon.ShowSuperTip(null);
             }
             if (this.iconBounds.Contains(point))
             {
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ribbon != null)
             {
-                this.ribbon.d((JNSW)null);
+                this.ribbon.ShowSuperTip(null);
             }
             if (this.iconBounds.Contains(point))
             {

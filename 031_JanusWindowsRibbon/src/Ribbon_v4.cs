@@ -167,6 +167,12 @@ namespace Janus.Windows.Ribbon
             set { compositionEnabled = value; }
         }
 
+        // The drop-down or application menu window open on the ribbon, if any.
+        internal JNSAI ChildMenu
+        {
+            get { return childMenu; }
+        }
+
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
         private OfficeColorScheme colorSchemeScheme;
@@ -448,7 +454,7 @@ namespace Janus.Windows.Ribbon
         {
             // a(false) runs only while d() is null. Whatever d() refers to therefore keeps the
             // ribbon's state while focus moves away from the form.
-            if (d() == null)
+            if (ChildMenu == null)
             {
                 this.a(false);
             }
@@ -463,7 +469,7 @@ namespace Janus.Windows.Ribbon
             {
                 bex.a(false);
             }
-            if (d() == null)
+            if (ChildMenu == null)
             {
                 this.a(false);
             }
@@ -630,7 +636,7 @@ namespace Janus.Windows.Ribbon
             // cleared.
             if (bfo != null && bfo != e.Command)
             {
-                d().DropCommand(bfo);
+                ChildMenu.DropCommand(bfo);
                 bfo = null;
                 return;
             }
@@ -1466,11 +1472,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
-            if (d() != null)
+            if (ChildMenu != null)
             {
-                if (d().e() != null && d().e() is DropDownCommand)
+                if (ChildMenu.e() != null && ChildMenu.e() is DropDownCommand)
                 {
-                    DropDownCommand dropDown = d().e() as DropDownCommand;
+                    DropDownCommand dropDown = ChildMenu.e() as DropDownCommand;
                     if (dropDown.ClosePopup(reason))
                     {
                         if (reason != CommandCloseReason.Keyboard)
@@ -1772,7 +1778,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (bfp is RibbonGroup)
                 {
-                    if (d() != null)
+                    if (ChildMenu != null)
                     {
                         bfp = SelectedTab;
                         ap();
@@ -1797,7 +1803,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (owner == this)
                         {
-                            if (d() != null && d() is JNSAJ && bgo != null)
+                            if (ChildMenu != null && ChildMenu is JNSAJ && bgo != null)
                             {
                                 ap();
                                 return;
