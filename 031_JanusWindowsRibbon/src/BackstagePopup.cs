@@ -269,7 +269,7 @@ namespace Janus.Windows.Ribbon
 				Show();
 				JNSDJ.bre(this);
 				JNSDP.brm(Handle, 4);
-				if (ribbon.z())
+				if (ribbon.IsInDesignMode)
 				{
 					tabPagePanel.Show();
 				}

@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
                 base.a(this.CommandLayoutItems[0]);
                 this.nm = false;
             }
-            if (this.Ribbon.z())
+            if (this.Ribbon.IsInDesignMode)
             {
                 JNSAP jnsap = new JNSAP(this.Ribbon, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon
             }
             if (val == 0)
             {
-                if (this.Ribbon.z() || (this.CommandLayoutItems.Count > 0))
+                if (this.Ribbon.IsInDesignMode || (this.CommandLayoutItems.Count > 0))
                 {
                     val = 150;
                 }
@@ -133,7 +133,7 @@ namespace Janus.Windows.Ribbon
                     item.Pushed = true;
                 }
                 item.OnMouseDown(e);
-                if (((this.Ribbon != null) && this.Ribbon.z()) && (item.Command != null))
+                if (((this.Ribbon != null) && this.Ribbon.IsInDesignMode) && (item.Command != null))
                 {
                     this.Ribbon.a((Component) item.Command);
                 }
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon
                     jnsw.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
                 }
             }
-            if ((this.Ribbon != null) && this.Ribbon.z())
+            if ((this.Ribbon != null) && this.Ribbon.IsInDesignMode)
             {
                 this.a(g);
             }

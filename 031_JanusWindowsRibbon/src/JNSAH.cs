@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
             if (this.active != value)
             {
                 this.active = value;
-                if (((this.ribbon != null) && !this.ribbon.z()) || ((this.adorner != null) && !this.adorner.f()))
+                if (((this.ribbon != null) && !this.ribbon.IsInDesignMode) || ((this.adorner != null) && !this.adorner.f()))
                 {
                     this.Refresh(true);
                 }
@@ -637,7 +637,7 @@ namespace Janus.Windows.Ribbon
                 try
                 {
                     JNSDP.a(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
-                    bool flag = (this.ribbon != null) && this.ribbon.z();
+                    bool flag = (this.ribbon != null) && this.ribbon.IsInDesignMode;
                     if (!flag)
                     {
                         flag = (this.adorner != null) && this.adorner.f();

@@ -627,7 +627,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            if (this.Ribbon != null && this.Ribbon.z())
+            if (this.Ribbon != null && this.Ribbon.IsInDesignMode)
             {
                 this.items.Add(new JNSAR(this.Ribbon, this.gallery));
             }

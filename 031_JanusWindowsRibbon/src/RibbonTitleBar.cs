@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
+                if (!this.ribbon.IsInDesignMode && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
                 {
                     this.ribbon.GetHookForm().Close();
                 }
@@ -502,7 +502,7 @@ namespace Janus.Windows.Ribbon
                                         {
                                             this.ribbon.bek.bso();
                                         }
-                                        if (this.ribbon.z())
+                                        if (this.ribbon.IsInDesignMode)
                                         {
                                             this.ribbon.a((Component)current.a());
                                         }

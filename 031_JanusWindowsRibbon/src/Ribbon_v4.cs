@@ -167,6 +167,12 @@ namespace Janus.Windows.Ribbon
             set { compositionEnabled = value; }
         }
 
+        // True while a designer hosts the ribbon.
+        internal bool IsInDesignMode
+        {
+            get { return DesignMode; }
+        }
+
         // The drop-down or application menu window open on the ribbon, if any.
         internal JNSAI ChildMenu
         {
