@@ -458,46 +458,46 @@ namespace Janus.Windows.Ribbon
 				JNSCQ jNSCQ = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
 				System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
 				JNSW jNSW = a(point.X, point.Y);
-				if (jNSW != null && jNSW != jNSCQ.a())
+				if (jNSW != null && jNSW != jNSCQ.JNSW)
 				{
 					int num = 0;
 					if (leftPanel.items.Contains(jNSW))
 					{
 						num = leftPanel.items.IndexOf(jNSW);
-						if (menu.LeftCommands.Contains(jNSCQ.a().a()))
+						if (menu.LeftCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.LeftCommands.a(num, jNSCQ.a().a());
+							menu.LeftCommands.a(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.a().a());
-							menu.LeftCommands.Insert(num, jNSCQ.a().a());
+							menu.a(jNSCQ.JNSW.Command);
+							menu.LeftCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
 					else if (rightPanel.items.Contains(jNSW))
 					{
 						num = rightPanel.items.IndexOf(jNSW);
-						if (menu.RightCommands.Contains(jNSCQ.a().a()))
+						if (menu.RightCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.RightCommands.a(num, jNSCQ.a().a());
+							menu.RightCommands.a(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.a().a());
-							menu.RightCommands.Insert(num, jNSCQ.a().a());
+							menu.a(jNSCQ.JNSW.Command);
+							menu.RightCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
 					else if (bottomPanel.items.Contains(jNSW))
 					{
 						num = bottomPanel.items.IndexOf(jNSW);
-						if (menu.BottomCommands.Contains(jNSCQ.a().a()))
+						if (menu.BottomCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.BottomCommands.a(num, jNSCQ.a().a());
+							menu.BottomCommands.a(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.a().a());
-							menu.BottomCommands.Insert(num, jNSCQ.a().a());
+							menu.a(jNSCQ.JNSW.Command);
+							menu.BottomCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
 					y();

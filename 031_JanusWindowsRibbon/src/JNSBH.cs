@@ -381,9 +381,9 @@ namespace Janus.Windows.Ribbon
                     JNSDD keyTipTip = new JNSDD(this.ribbon.Font, this.ribbon.UseCompatibleTextRendering, currentKeyTip, this.MenuControl.VisualStyle, this.MenuControl.colorScheme);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
-                    keyTipTip.IsEnabled = item.ParentAsCommandBase.IsEnabled;
+                    keyTipTip.IsEnabled = item.Command.IsEnabled;
                     keyTipTip.Show(this.ribbon, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.ribbon.Font, currentKeyTip)));
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.IsEnabled);
+                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     result.Add(commandKeyTips);
                 }
                 if (!isEnded && totalKeyTipSequence.Length > 0)

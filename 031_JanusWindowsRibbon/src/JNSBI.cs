@@ -992,12 +992,12 @@ namespace Janus.Windows.Ribbon
                     JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
-                    keyTipTip.IsEnabled = item.ParentAsCommandBase.IsEnabled;
+                    keyTipTip.IsEnabled = item.Command.IsEnabled;
                     if (showToolTip)
                     {
                         keyTipTip.Show(ribbon, item.GetKeyTipLocation(g, textRenderer, font, currentKeyTip));
                     }
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.IsEnabled);
+                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     keyTips.Add(commandKeyTips);
                     if (!isEnded && totalKeyTipSequence.Length > 0)
                     {
@@ -1044,7 +1044,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (layout.ml.Contains(x, y))
                     {
-                        return layout.ParentAsCommandBase;
+                        return layout.Command;
                     }
                 }
             }
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (JNSW layout in this.items)
             {
-                if (layout.ParentAsCommandBase == command)
+                if (layout.Command == command)
                 {
                     return layout;
                 }

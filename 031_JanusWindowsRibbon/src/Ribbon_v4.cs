@@ -1725,14 +1725,14 @@ namespace Janus.Windows.Ribbon
                 IList<JNSCO> matches = new List<JNSCO>();
                 foreach (JNSCO keyTip in bfi)
                 {
-                    if (string.Compare(bfm, keyTip.a(), true) == 0)
+                    if (string.Compare(bfm, keyTip.KeyTip, true) == 0)
                     {
                         bfm = global::a.bpk("");
-                        // The boolean keyTip.a() chooses between calling this.a with the tip's two
-                        // values and ending with a(false).
-                        if (keyTip.a())
+                        // The tip's IsEnabled chooses between calling this.a with the tip's command
+                        // and item and ending with a(false).
+                        if (keyTip.IsEnabled)
                         {
-                            this.a(keyTip.a(), keyTip.a());
+                            this.a(keyTip.Command, keyTip.JNSW);
                         }
                         else
                         {
@@ -1740,9 +1740,9 @@ namespace Janus.Windows.Ribbon
                         }
                         return true;
                     }
-                    if (keyTip.a().Length > bfm.Length)
+                    if (keyTip.KeyTip.Length > bfm.Length)
                     {
-                        string prefix = keyTip.a().Substring(0, bfm.Length);
+                        string prefix = keyTip.KeyTip.Substring(0, bfm.Length);
                         if (string.Compare(prefix, bfm, true) == 0)
                         {
                             matches.Add(keyTip);
