@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
                     // it would change to a Ribbon after the AddRange method
                     // so it won't add the new galleryItems to the container later
                     AddToContainer(item, name);
-                    item.a(alj);
+                    item.SetParentCommand(alj);
                 }
 
                 propertyValue.DeserializeObject(item);
@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
             InnerList.Add(item);
             UpdateIndices();
             if (!item.i())
-                item.a(alj);
+                item.SetParentCommand(alj);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
             if (!x.i())
-                x.a(alj);
+                x.SetParentCommand(alj);
             alj.CommandAdded(x);
         }
 
@@ -447,7 +447,7 @@ namespace Janus.Windows.Ribbon
                 // null when there is none.
                 GalleryItem itemX = b(item.Key);
                 if (alj != null)
-                    item.a(alj.Ribbon, true);
+                    item.SetIsRibbonOperation(alj.Ribbon, true);
                 else
                     item.b(true);
                 item.lb = alj.Ribbon;
@@ -466,7 +466,7 @@ namespace Janus.Windows.Ribbon
                             // existing item and links it through ku so unmerging can undo it.
                             if (itemX != null && !Contains(item))
                             {
-                                itemX.a(true);
+                                itemX.SetIsRibbonOperation(true);
                                 item.ku = itemX;
                             }
                             break;
@@ -522,7 +522,7 @@ namespace Janus.Windows.Ribbon
                 // rest are removed as merged-in additions.
                 if (item.i() == false)
                 {
-                    item.a(false);
+                    item.SetIsRibbonOperation(false);
                 }
                 else if (item.ku != null)
                 {
@@ -539,7 +539,7 @@ namespace Janus.Windows.Ribbon
                     }
                     item.ku = null;
                     if (alj != null)
-                        item.a(alj.Ribbon, false);
+                        item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
                         item.b(false);
                     item.lb = null;
@@ -554,7 +554,7 @@ namespace Janus.Windows.Ribbon
                     i--;
 
                     if (alj != null)
-                        item.a(alj.Ribbon, false);
+                        item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
                         item.b(false);
                     item.lb = null;
