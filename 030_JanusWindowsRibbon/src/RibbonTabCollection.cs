@@ -47,11 +47,11 @@ namespace Janus.Windows.Ribbon
 						owner.Ribbon.a(owner as Component, global::a.bjq("ᒴᓎᓢ"));
 					}
 					AddToContainer(ribbonTab, name);
-					ribbonTab.a(owner);
+					ribbonTab.ParentCommandContainer = owner as ICommandContainer;
 				}
 				propertyValue.DeserializeObject(ribbonTab);
 				loadedTabs.Add(ribbonTab);
-				ribbonTab.a(index);
+				ribbonTab.Index = index;
 				index++;
 				propertyValue = reader[global::a.bjq("ᒽᓊᓋ") + index];
 			}
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
 			if (Contains(tab))
 			{
 				InnerList.Remove(tab);
-				tab.a((ITabContainer)null);
+				tab.ParentCommandContainer = null;
 				UpdateIndexes();
 			}
 		}
@@ -148,7 +148,7 @@ namespace Janus.Windows.Ribbon
 			UpdateIndexes();
 			if (!tab.c())
 			{
-				tab.a(owner);
+				tab.ParentCommandContainer = owner as ICommandContainer;
 			}
 		}
 
@@ -232,7 +232,7 @@ namespace Janus.Windows.Ribbon
 		{
 			for (int index = 0; index < Count; index++)
 			{
-				((RibbonTab)List[index]).a(index);
+				((RibbonTab)List[index]).Index = index;
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace Janus.Windows.Ribbon
 			RibbonTab ribbonTab = (RibbonTab)value;
 			if (!ribbonTab.c())
 			{
-				ribbonTab.a(owner);
+				ribbonTab.ParentCommandContainer = owner as ICommandContainer;
 			}
 			owner.TabAdded(ribbonTab);
 		}
@@ -253,7 +253,7 @@ namespace Janus.Windows.Ribbon
 			RibbonTab ribbonTab = (RibbonTab)value;
 			if (!ribbonTab.c())
 			{
-				ribbonTab.a((ITabContainer)null);
+				ribbonTab.ParentCommandContainer = null;
 			}
 			owner.TabRemoved(ribbonTab);
 		}
