@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
 			if (!Size.IsEmpty)
 			{
 				Show();
-				JNSDJ.bre(this);
+				JNSDJ.SetFocus(this);
 				tabPagePanel.Show();
 				return true;
 			}
@@ -267,7 +267,7 @@ namespace Janus.Windows.Ribbon
 				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
 				Show();
-				JNSDJ.bre(this);
+				JNSDJ.SetFocus(this);
 				JNSDP.brm(Handle, 4);
 				if (ribbon.IsInDesignMode)
 				{
@@ -426,7 +426,7 @@ namespace Janus.Windows.Ribbon
 			{
 				ribbon.GetHookForm().Activate();
 			}
-			JNSDJ.bre(this);
+			JNSDJ.SetFocus(this);
 			if (itemsPanel.ml.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseDown(o);

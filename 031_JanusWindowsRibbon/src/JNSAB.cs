@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
                 r.Y -= 2;
                 r.Height = 4;
             }
-            JNSDJ.a(g, pen, r);
+            JNSDJ.DrawRectangleCorner(g, pen, r);
             pen.Dispose();
         }
 
@@ -362,7 +362,7 @@ namespace Janus.Windows.Ribbon
                             this.a(item);
                             if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.bre(((JNSW) this).Owner.ParentControl);
+                                JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
                             }
                         }
                         base.a(this.CommandLayoutItems[i]);
@@ -424,7 +424,7 @@ namespace Janus.Windows.Ribbon
                     this.a(jnsw);
                     if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.bre(((JNSW) this).Owner.ParentControl);
+                        JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
                     }
                 }
                 base.a(this.CommandLayoutItems[num3]);

@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             System.Drawing.Color color2 = System.Windows.Forms.ControlPaint.Light(baseColor);
             this.DrawGlow(g, bounds, baseColor);
-            int num = Janus.Windows.Ribbon.JNSDJ.a(baseColor);
+            int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(baseColor);
             if (num > 120)
             {
                 color2 = Janus.Windows.Ribbon.JNSDJ.b(baseColor, 0.35f);
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            int num = Janus.Windows.Ribbon.JNSDJ.a(baseColor);
+            int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(baseColor);
             System.Drawing.Region clip = g.Clip;
             System.Drawing.Region region = new System.Drawing.Region(bounds);
             g.Clip = region;
@@ -263,7 +263,7 @@ namespace Janus.Windows.Ribbon
             }
             else if (hot)
             {
-                int num = Janus.Windows.Ribbon.JNSDJ.a(color);
+                int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(color);
                 System.Drawing.Color color2;
                 System.Drawing.Color color3;
                 if (num > 120)

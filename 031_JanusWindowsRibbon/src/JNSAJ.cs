@@ -369,7 +369,7 @@ namespace Janus.Windows.Ribbon
 			}
 			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
 			{
-				clientRectangle = JNSDJ.a(g, pen, clientRectangle);
+				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
 				g.DrawLine(pen, clientRectangle.X, rect.Bottom - 1, clientRectangle.Right - 1, rect.Bottom - 1);
 				g.DrawLine(pen, rect2.X, rect2.Y, rect2.Right - 1, rect2.Y);
 			}
@@ -386,11 +386,11 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle clientRectangle = ClientRectangle;
 			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
 			{
-				clientRectangle = JNSDJ.a(g, pen, clientRectangle);
+				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
 			}
 			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(rz.ck))
 			{
-				clientRectangle = JNSDJ.a(g, pen2, clientRectangle);
+				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen2, clientRectangle);
 			}
 			int val = (sr.Width - 8) / 2;
 			int val2 = 14;
@@ -441,11 +441,11 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle rect7 = new System.Drawing.Rectangle(rect2.Right, rect.Bottom, rect3.X - rect2.Right, rect4.Top - rect.Bottom);
 			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(rz.ck))
 			{
-				rect7 = JNSDJ.a(g, pen3, rect7);
+				rect7 = JNSDJ.DrawRectangleCorner(g, pen3, rect7);
 			}
 			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(rz.cj))
 			{
-				rect7 = JNSDJ.a(g, pen4, rect7);
+				rect7 = JNSDJ.DrawRectangleCorner(g, pen4, rect7);
 			}
 			DrawApplicationButton(g);
 		}

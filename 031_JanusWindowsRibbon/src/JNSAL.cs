@@ -389,7 +389,7 @@ namespace Janus.Windows.Ribbon
             if (RendersOnGlass)
             {
                 Font f = tab.ForegroundStyle.a(font);
-                if (JNSDJ.a(f))
+                if (JNSDJ.IsFontSafe(f))
                 {
                     JNSDL renderer = new JNSDL(false);
                     TextRenderingHint hint = g.TextRenderingHint;
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle rectangle = rect;
                 rectangle.Y -= 1;
                 rectangle.Height += 1;
-                Color strongGlassColor = !contextualTab ? colorScheme.aM : JNSDJ.a(cntxBackColor, Color.White, 0.4F);
+                Color strongGlassColor = !contextualTab ? colorScheme.aM : JNSDJ.BlendColors(cntxBackColor, Color.White, 0.4F);
                 using (Brush brush = new LinearGradientBrush(rectangle, strongGlassColor, Color.FromArgb(60, strongGlassColor), LinearGradientMode.Vertical))
                 {
                     using (Pen pen = new Pen(brush))

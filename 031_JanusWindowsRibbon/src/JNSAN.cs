@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
 			a(g, tabBounds, backColor);
 			tabBounds.Height--;
 			graphicsPath = GetTabPath(tabBounds);
-			int num = JNSDJ.a(backColor);
+			int num = JNSDJ.GetBrightness(backColor);
 			if (num > 120)
 			{
 				color = JNSDJ.b(backstageMenu.a(), 0.15f);
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			int num = JNSDJ.a(i);
+			int num = JNSDJ.GetBrightness(i);
 			Region clip = g.Clip;
 			Region region = new Region(h);
 			g.Clip = region;
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(empty);
-			int num = JNSDJ.a(i);
+			int num = JNSDJ.GetBrightness(i);
 			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath);
 			if (num > 120)
 			{

@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
                     if (this._showDescription)
                     {
                         // Checking if have to expand the text area to fit description.
-                        int maxDescriptionWidth = JNSDJ.a(g, textRenderer, _galleryItem.Description, _galleryItem.DescriptionForegroundStyle, font, width - 4 - imageSize.Width, 0);
+                        int maxDescriptionWidth = JNSDJ.countChars(g, textRenderer, _galleryItem.Description, _galleryItem.DescriptionForegroundStyle, font, width - 4 - imageSize.Width, 0);
 
                         if (maxDescriptionWidth > textWidth)
                             textWidth = maxDescriptionWidth;

@@ -62,13 +62,13 @@ namespace Janus.Windows.Ribbon
                     JNSBY.e(g, this.ml, colorScheme, true);
             }
 
-            Image image = JNSDJ.a(JNSBM.b());
+            Image image = JNSDJ.ObtainBitmap(JNSBM.b());
             if (image != null)
             {
                 Rectangle imageBounds = new Rectangle(ml.X + (ml.Width - image.Size.Width) / 2 + 1,
                                                    ml.Y + (ml.Height - image.Size.Height) / 2,
                                                    image.Size.Width, image.Size.Height);
-                JNSDJ.a(g, image, imageBounds, colorScheme.em);
+                JNSDJ.DrawInternalImage(g, image, imageBounds, colorScheme.em);
             }
         }
 

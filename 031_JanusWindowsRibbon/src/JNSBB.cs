@@ -185,7 +185,7 @@ namespace Janus.Windows.Ribbon
             if (ContainerControl != null)
             {
                 int dropWidth = 18;
-                CliSmall = JNSDJ.a(DDCommand, CommandSizeStyle.Small, 
+                CliSmall = JNSDJ.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall,
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
                 int imageWidth = ContainerControl.SmallImageSize.Width + 8;
@@ -252,7 +252,7 @@ namespace Janus.Windows.Ribbon
                     ml.Y, 
                     18, 
                     ml.Height);
-                JNSDJ.b(g, 17, arrowRect, 1, arrowPen);
+                JNSDJ.DrawHorzArrow(g, 17, arrowRect, 1, arrowPen);
                 arrowPen.Dispose();
             }
 
@@ -307,12 +307,12 @@ namespace Janus.Windows.Ribbon
 
             if (!smallImageSize)
             {
-                Image image = JNSDJ.a(JNSBM.a());
+                Image image = JNSDJ.ObtainBitmap(JNSBM.a());
                 Rectangle bounds = c;
                 if (image != null)
                 {
                     
-                        JNSDJ.a(g, image, bounds, foreColor);
+                        JNSDJ.DrawInternalImage(g, image, bounds, foreColor);
                 }
             }
         }

@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
 			if (((JNSW)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = JNSDJ.a(base.a(), CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
+				mv = JNSDJ.ButtonCommandImageAvailable(base.a(), CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
 				int imageWidth = 0;
 				if (mv)
 				{

@@ -133,8 +133,8 @@ namespace Janus.Windows.Ribbon
             penRectWhite.Offset(0, 3);
             itemRect.Offset(0, 2);
 
-            JNSDJ.a(g, penRectWhite.Width, penRectWhite, 1, penWhite);
-            JNSDJ.a(g, itemRect.Width, itemRect, 1, penBlack);
+            JNSDJ.DrawVerticalArrow(g, penRectWhite.Width, penRectWhite, 1, penWhite);
+            JNSDJ.DrawVerticalArrow(g, itemRect.Width, itemRect, 1, penBlack);
 
             penWhite.Dispose();
             penBlack.Dispose();

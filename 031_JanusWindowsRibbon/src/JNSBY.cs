@@ -458,10 +458,10 @@ namespace Janus.Windows.Ribbon
 
 		private static Rectangle FillLightenedGradient(Graphics graphics, Rectangle rectangle, Rectangle bounds, bool extend, Color topStart, Color topEnd, Color bottomStart, Color bottomEnd, float amount)
 		{
-			topStart = JNSDJ.a(topStart, Color.White, amount);
-			topEnd = JNSDJ.a(topEnd, Color.White, amount);
-			bottomStart = JNSDJ.a(bottomStart, Color.White, amount);
-			bottomEnd = JNSDJ.a(bottomEnd, Color.White, amount);
+			topStart = JNSDJ.BlendColors(topStart, Color.White, amount);
+			topEnd = JNSDJ.BlendColors(topEnd, Color.White, amount);
+			bottomStart = JNSDJ.BlendColors(bottomStart, Color.White, amount);
+			bottomEnd = JNSDJ.BlendColors(bottomEnd, Color.White, amount);
 			int split = rectangle.Height / 4 + 1;
 			if (rectangle.Height % 4 != 0)
 			{
@@ -2200,7 +2200,7 @@ namespace Janus.Windows.Ribbon
 				topColor = colors.cz;
 				bottomColor = colors.cA;
 			}
-			Image image = JNSDJ.a(JNSBM.c());
+			Image image = JNSDJ.ObtainBitmap(JNSBM.c());
 			if (image != null)
 			{
 				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), topColor, bottomColor);
@@ -2209,7 +2209,7 @@ namespace Janus.Windows.Ribbon
 		internal static void d(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
 		{
 			Color color = colors.aB;
-			Image image = JNSDJ.a(JNSBM.h());
+			Image image = JNSDJ.ObtainBitmap(JNSBM.h());
 			if (image != null)
 			{
 				JNSDJ.DrawInternalImage(graphics, image, bounds, Color.Black, Color.FromArgb(0, 0, 128), color, color);

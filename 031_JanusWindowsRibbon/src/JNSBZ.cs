@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon
 			else
 			{
 				Font font = this.Command().ForegroundStyle.a(((JNSW)this).Owner.Font);
-				this.arrowGlyphBounds = JNSDJ.a(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
+				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
 				this.Command().ForegroundStyle.b();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
 				this.arrowBounds.Inflate(0, -1);
@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
 			rect.Offset(0, 1);
 			using (Pen pen1 = new Pen(Color.FromArgb(130, Color.White)))
 			{
-				JNSDJ.a(g, rect.Width, rect, 1, pen1);
+				JNSDJ.DrawVerticalArrow(g, rect.Width, rect, 1, pen1);
 			}
 			Color color = colorScheme.bZ;
 			if (!((JNSW)this).Command.IsEnabled)
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
 			}
 			using (Pen pen2 = new Pen(color))
 			{
-				JNSDJ.a(g, this.arrowGlyphBounds.Width, this.arrowGlyphBounds, 1, pen2);
+				JNSDJ.DrawVerticalArrow(g, this.arrowGlyphBounds.Width, this.arrowGlyphBounds, 1, pen2);
 			}
 		}
 

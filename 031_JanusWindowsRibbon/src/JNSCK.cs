@@ -276,7 +276,7 @@ namespace Janus.Windows.Ribbon {
                 }
             } else if (mo) {
                 Pen borderPen = new Pen(colors.ax);
-                JNSDJ.a(graphics, borderPen, this.ml);
+                JNSDJ.DrawRectangleCorner(graphics, borderPen, this.ml);
                 borderPen.Dispose();
 
                 Rectangle bounds = this.ml;
@@ -287,7 +287,7 @@ namespace Janus.Windows.Ribbon {
                         Color.FromArgb(130, Color.White), LinearGradientMode.Vertical);
 
                 Pen highlightPen = new Pen(highlightBrush);
-                JNSDJ.a(graphics, highlightPen, bounds);
+                JNSDJ.DrawRectangleCorner(graphics, highlightPen, bounds);
                 highlightBrush.Dispose();
                 highlightPen.Dispose();
 
@@ -314,7 +314,7 @@ namespace Janus.Windows.Ribbon {
                 bottomBrush.Dispose();
             } else {
                 Pen borderPen = new Pen(colors.W);
-                JNSDJ.a(graphics, borderPen, this.ml);
+                JNSDJ.DrawRectangleCorner(graphics, borderPen, this.ml);
                 borderPen.Dispose();
 
                 Rectangle bounds = this.ml;
@@ -325,7 +325,7 @@ namespace Janus.Windows.Ribbon {
                         Color.FromArgb(130, Color.White), LinearGradientMode.Vertical);
 
                 Pen highlightPen = new Pen(highlightBrush);
-                JNSDJ.a(graphics, highlightPen, bounds);
+                JNSDJ.DrawRectangleCorner(graphics, highlightPen, bounds);
                 highlightBrush.Dispose();
                 highlightPen.Dispose();
 
@@ -395,20 +395,20 @@ namespace Janus.Windows.Ribbon {
                     shadowBounds.Offset(0, 3);
                     arrowBounds.Offset(0, 2);
 
-                    JNSDJ.a(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
-                    JNSDJ.a(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
+                    JNSDJ.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
+                    JNSDJ.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
                     break;
                 case JNSCK.ScrollButtonType.ScrollDown:
                     shadowBounds.Offset(0, 1);
 
-                    JNSDJ.a(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
-                    JNSDJ.a(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
+                    JNSDJ.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, 1, shadowPen);
+                    JNSDJ.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, 1, arrowPen);
                     break;
                 case JNSCK.ScrollButtonType.ScrollUp:
                     shadowBounds.Offset(0, -1);
 
-                    JNSDJ.a(graphics, shadowBounds.Width, shadowBounds, -1, shadowPen);
-                    JNSDJ.a(graphics, arrowBounds.Width, arrowBounds, -1, arrowPen);
+                    JNSDJ.DrawVerticalArrow(graphics, shadowBounds.Width, shadowBounds, -1, shadowPen);
+                    JNSDJ.DrawVerticalArrow(graphics, arrowBounds.Width, arrowBounds, -1, arrowPen);
                     break;
 
             }

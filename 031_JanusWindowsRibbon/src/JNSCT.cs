@@ -235,7 +235,7 @@ namespace Janus.Windows.Ribbon
 
                 if (check != null)
                 {
-                    JNSDJ.a(g, check, checkBounds, foreColor);
+                    JNSDJ.DrawInternalImage(g, check, checkBounds, foreColor);
                 }
             }
         }

@@ -513,7 +513,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (item.Description.Length > 0)
                         {
-                            int descriptionWidth = JNSDJ.a(g, textRenderer, item.Description, item.DescriptionForegroundStyle, font, textWidth, 0);
+                            int descriptionWidth = JNSDJ.countChars(g, textRenderer, item.Description, item.DescriptionForegroundStyle, font, textWidth, 0);
                             if (descriptionWidth > textWidth)
                             {
                                 textWidth = descriptionWidth;
@@ -1248,7 +1248,7 @@ namespace Janus.Windows.Ribbon
                 bounds.Y -= 2;
                 bounds.Height = 4;
             }
-            JNSDJ.a(g, pen, bounds);
+            JNSDJ.DrawRectangleCorner(g, pen, bounds);
             pen.Dispose();
         }
 

@@ -1233,7 +1233,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             System.Drawing.Image image = this.ribbon.HelpButton.Image;
-            JNSDJ.a(this.ribbon.HelpButton, CommandSizeStyle.Small, this.ribbon.ImageList, this.ribbon.LargeImageList);
+            JNSDJ.ButtonCommandImageAvailable(this.ribbon.HelpButton, CommandSizeStyle.Small, this.ribbon.ImageList, this.ribbon.LargeImageList);
             if (image != null)
             {
                 int width = 16;
@@ -1265,18 +1265,18 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.ribbon.ChildMenu != null)
                     {
-                        image = JNSDJ.a(JNSBM.f());
+                        image = JNSDJ.ObtainBitmap(JNSBM.f());
                         width = 12;
                         height = 9;
                     }
                     else
                     {
-                        image = JNSDJ.a(JNSBM.e());
+                        image = JNSDJ.ObtainBitmap(JNSBM.e());
                     }
                 }
                 else
                 {
-                    image = JNSDJ.a(JNSBM.d());
+                    image = JNSDJ.ObtainBitmap(JNSBM.d());
                 }
                 System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.ml.X + (this.minimizeButton.ml.Width - width) / 2, this.minimizeButton.ml.Y + (this.minimizeButton.ml.Height - height) / 2, width, height);
                 if (image != null)

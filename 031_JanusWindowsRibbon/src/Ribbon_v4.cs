@@ -296,7 +296,7 @@ namespace Janus.Windows.Ribbon
             bgw = OfficeColorScheme.Default;
             bgx = Color.Empty;
             aI();
-            bia.Image = JNSDJ.a(JNSBM.g());
+            bia.Image = JNSDJ.ObtainBitmap(JNSBM.g());
             bia.Visible = false;
             bia.hs = false;
             bef = 3;
