@@ -818,7 +818,7 @@ namespace Janus.Windows.Ribbon
                     next = popupItem;
                 }
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
             {
                 next = this.ribbon.RibbonButton;
             }
@@ -857,7 +857,7 @@ namespace Janus.Windows.Ribbon
             {
                 next = (JNSW)this.items[index];
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
             {
                 // Since index is < 0 => no more items to select.
                 next = this.ribbon.RibbonButton;
@@ -885,7 +885,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.MoveDown(JNSW selectedItem)
         {
-            if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon)
+            if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
                 int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
 
