@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 		internal BufferedGraphics bottomBuffer ;
 		internal Font captionFont ;
 		internal bool buffersCreated ;
-		internal JNSCL	renderer;
+		internal RibbonTitleBar	renderer;
 		internal JNSV closeButton ;
 		internal JNSV maximizeButton ;
 		internal JNSV minimizeButton ;
@@ -553,10 +553,10 @@ namespace Janus.Windows.Ribbon
 		/// <summary>
 		/// Gets the underline rendering engine.
 		/// </summary>
-		protected JNSCL
+		protected RibbonTitleBar
 			GetRenderer()
 		{
-			if (((this.ribbon != null) && (this.ribbon.bfz.a() != IntPtr.Zero)))
+			if (((this.ribbon != null) && (this.ribbon.bfz.FormHandle != IntPtr.Zero)))
 			{
 				return this.ribbon.bfz;
 			}

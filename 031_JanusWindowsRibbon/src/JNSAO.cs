@@ -94,7 +94,7 @@ namespace Janus.Windows.Ribbon
 				Ribbon.Update();
 				if (Ribbon.bfz != null)
 				{
-					Ribbon.bfz.a(true);
+					Ribbon.bfz.Invalidate(true);
 				}
 			}
 		}

@@ -9,11 +9,11 @@ namespace Janus.Windows.Ribbon
 {
     internal class JNSDB : JNSBI
     {
-        private JNSCL _headerLayoutHandler;
+        private RibbonTitleBar _headerLayoutHandler;
 
         private Rectangle _tabsBackRect;
 
-        public JNSDB(Ribbon ribbon, JNSCL headerLayoutHandler) : base(ribbon)
+        public JNSDB(Ribbon ribbon, RibbonTitleBar headerLayoutHandler) : base(ribbon)
         {
             _headerLayoutHandler = headerLayoutHandler;
         }

@@ -954,7 +954,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.a() != System.IntPtr.Zero && this.ribbon.IsCompositionEnabled;
+                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.FormHandle != System.IntPtr.Zero && this.ribbon.IsCompositionEnabled;
             }
         }
 
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.Ribbon
             }
             Pen separatorPen = null;
             System.Drawing.Brush separatorBrush = null;
-            if (this.ribbon.bfz != null && this.ribbon.bfz.afl != null && this.ribbon.bfz.afl.Count > 0)
+            if (this.ribbon.bfz != null && this.ribbon.bfz.contextualTabs != null && this.ribbon.bfz.contextualTabs.Count > 0)
             {
                 this.PaintContextualTabGroups(graphics);
             }
@@ -1115,7 +1115,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintContextualTabGroups(Graphics graphics)
         {
-            foreach (JNSCP group in this.ribbon.bfz.afl)
+            foreach (JNSCP group in this.ribbon.bfz.contextualTabs)
             {
                 var groupArea = new System.Drawing.Rectangle(group.ml.X, this.Bounds.Y, group.ml.Width, this.Bounds.Height + 2);
                 if (groupArea.Width <= 0 || groupArea.Height <= 0)
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.Ribbon
                     System.Drawing.Brush brush = new LinearGradientBrush(groupArea, Color.FromArgb(0x7F, this.ribbon.bes.dH), Color.Transparent, LinearGradientMode.Vertical);
                     if (this.IsGlassMode)
                     {
-                        groupBounds.Offset(-this.ribbon.bfz.a().Width, 0);
+                        groupBounds.Offset(-this.ribbon.bfz.FrameSize.Width, 0);
                     }
                     Pen pen = new Pen(brush);
                     if (group.ags)

@@ -66,6 +66,7 @@ namespace Janus.Windows.Ribbon
         internal List<RibbonContextualTab> bec;
         internal Size bed;
         internal JNSDR bek;
+        internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
         internal bool bfn;
@@ -307,7 +308,7 @@ namespace Janus.Windows.Ribbon
             beo = true;
             bek = new JNSDR(this);
             bel = new JNSDQ(this, this);
-            bfz = new JNSCL(this);
+            bfz = new RibbonTitleBar(this);
             bec = new List<RibbonContextualTab>();
             bhi = true;
             bgq = 0;
