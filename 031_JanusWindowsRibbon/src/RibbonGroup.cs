@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
                 if (_image != value)
                 {
                     _image = value;
-                    this.Invalidate("Image");
+                    this.RefreshParent("Image");
                 }
             }
         }
@@ -386,7 +386,7 @@ namespace Janus.Windows.Ribbon
                 if (_imageIndex != value)
                 {
                     _imageIndex = value;
-                    this.Invalidate("ImageIndex");
+                    this.RefreshParent("ImageIndex");
                 }
             }
         }
@@ -404,7 +404,7 @@ namespace Janus.Windows.Ribbon
                 if (_imageKey != value)
                 {
                     _imageKey = value;
-                    Invalidate("ImageKey");
+                    RefreshParent("ImageKey");
                 }
             }
         }
@@ -420,7 +420,7 @@ namespace Janus.Windows.Ribbon
                 if (_icon != value)
                 {
                     _icon = value;
-                    this.Invalidate("Icon");
+                    this.RefreshParent("Icon");
                 }
             }
         }
@@ -441,7 +441,7 @@ namespace Janus.Windows.Ribbon
                 if (_text != value)
                 {
                     _text = value;
-                    this.Invalidate("Text");
+                    this.RefreshParent("Text");
                 }
             }
         }
@@ -570,7 +570,7 @@ namespace Janus.Windows.Ribbon
                 if (_allowAutoSizeItems != value)
                 {
                     _allowAutoSizeItems = value;
-                    this.Invalidate("AllowAutoSizeItems");
+                    this.RefreshParent("AllowAutoSizeItems");
                 }
             }
         }
@@ -586,7 +586,7 @@ namespace Janus.Windows.Ribbon
                     if (value < 0)
                         throw new ArgumentException("ItemsSpace must be equal to or greater than 0.");
                     _itemsSpace = value;
-                    this.Invalidate("ItemsSpace");
+                    this.RefreshParent("ItemsSpace");
                 }
             }
         }
@@ -603,7 +603,7 @@ namespace Janus.Windows.Ribbon
                 if (_dialogButtonVisibility != value)
                 {
                     _dialogButtonVisibility = value;
-                    Invalidate("DialogButtonVisibility");
+                    RefreshParent("DialogButtonVisibility");
                 }
             }
         }
@@ -619,7 +619,7 @@ namespace Janus.Windows.Ribbon
                 if (_centerItems != value)
                 {
                     _centerItems = value;
-                    this.Invalidate("CenterItems");
+                    this.RefreshParent("CenterItems");
                 }
             }
         }

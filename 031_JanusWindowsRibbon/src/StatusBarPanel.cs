@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
                 if (panelBehavior != value)
                 {
                     panelBehavior = value;
-                    OnPropertyChanged("PanelBehavior");
+                    RefreshParent("PanelBehavior");
                 }
             }
         }
@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
                 if (autoSize != value)
                 {
                     autoSize = value;
-                    OnPropertyChanged("AutoSize");
+                    RefreshParent("AutoSize");
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
                 if (width != value)
                 {
                     width = value;
-                    OnPropertyChanged("Width");
+                    RefreshParent("Width");
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
                 if (textAlignment != value)
                 {
                     textAlignment = value;
-                    OnPropertyChanged("TextAlignment");
+                    RefreshParent("TextAlignment");
                 }
             }
         }
@@ -129,7 +129,7 @@ namespace Janus.Windows.Ribbon
                 if (imageAlignment != value)
                 {
                     imageAlignment = value;
-                    OnPropertyChanged("ImageAlignment");
+                    RefreshParent("ImageAlignment");
                 }
             }
         }
