@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
 				VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, true);
 			Rectangle displayRectangle = this.displayRectangle;
 			textRenderer.ShowHotkeyPrefix = false;
-			textRenderer.StringAlignment = StringAlignment.Near;
+			textRenderer.Alignment = StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			displayRectangle.Y += 2;
 			using (Brush foreBrush = new SolidBrush(foreColor))

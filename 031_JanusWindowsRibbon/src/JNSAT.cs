@@ -235,7 +235,7 @@ namespace Janus.Windows.Ribbon
                     Width += 2;
 
 
-                textRenderer.Translate(false);
+                textRenderer.VerticalText = false;
             }
             
             else
@@ -892,8 +892,8 @@ namespace Janus.Windows.Ribbon
             if (titleRectangle.Width <= 0 || titleRectangle.Height <= 0)
                 return;
 
-            textRenderer.HorizontalAlignment = StringAlignment.Center;
-            textRenderer.VerticalAlignment = StringAlignment.Far;
+            textRenderer.Alignment = StringAlignment.Center;
+            textRenderer.LineAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
             textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
@@ -953,8 +953,8 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            textRenderer.HorizontalAlignment = StringAlignment.Center;
-            textRenderer.VerticalAlignment = StringAlignment.Center;
+            textRenderer.Alignment = StringAlignment.Center;
+            textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
             textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
@@ -1585,9 +1585,9 @@ namespace Janus.Windows.Ribbon
             if (vertical)
             {
                 DrawGroupShadow(graphics, colorScheme);
-                textRenderer.Translate(true);
-                textRenderer.HorizontalAlignment = StringAlignment.Center;
-                textRenderer.VerticalAlignment = StringAlignment.Near;
+                textRenderer.VerticalText = true;
+                textRenderer.Alignment = StringAlignment.Center;
+                textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
 
@@ -1643,9 +1643,9 @@ namespace Janus.Windows.Ribbon
                 else
                     PaintOffice2003Normal(g, colorScheme);
 
-                textRenderer.Translate(true);
-                textRenderer.HorizontalAlignment = StringAlignment.Center;
-                textRenderer.VerticalAlignment = StringAlignment.Near;
+                textRenderer.VerticalText = true;
+                textRenderer.Alignment = StringAlignment.Center;
+                textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
                 textRenderer.DrawText(g, this.Text, mm, this.GroupStyle.ForegroundStyle,

@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
 		{
 			VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, false);
 			textRenderer.ShowHotkeyPrefix = false;
-			textRenderer.StringAlignment = StringAlignment.Center;
+			textRenderer.Alignment = StringAlignment.Center;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			using (Brush b = new SolidBrush(foreColor))
 				textRenderer.DrawText(g, "+", innerRectangle, font, b);

@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
 			
 			Rectangle displayRectangle = this.displayRectangle;
 			textRenderer.ShowHotkeyPrefix = false;
-			textRenderer.StringAlignment = StringAlignment.Near;
+			textRenderer.Alignment = StringAlignment.Near;
 			textRenderer.LineAlignment = StringAlignment.Center;
 			displayRectangle.Y += 2;
 			using (Brush foreBrush = new SolidBrush(foreColor))
