@@ -271,11 +271,11 @@ namespace Janus.Windows.Ribbon
                             subY += i + itemWidth;
                     }
 
-                    item.ComputeFrom = Rectangle.Bottom;
+                    item.ComputeFrom = ml.Bottom;
                 }
 
                 if (dialogBox != null)
-                    dialogBox.ComputeFrom = Rectangle.Bottom;
+                    dialogBox.ComputeFrom = ml.Bottom;
 
                 if (subWidth > 0)
                     maxX += subWidth;
@@ -381,8 +381,8 @@ namespace Janus.Windows.Ribbon
             if (keyTip.Length == 1)
                 keyTip = ".";
             int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-            int x = Rectangle.X + (Rectangle.Width - textWidth) / 2;
-            int y = Rectangle.Bottom - 1;
+            int x = ml.X + (ml.Width - textWidth) / 2;
+            int y = ml.Bottom - 1;
             return new Point(x, y);
         }
 
@@ -705,7 +705,7 @@ namespace Janus.Windows.Ribbon
                 titleRectangle = Rectangle.Empty;
             }
 
-            Rectangle = new Rectangle(left, top, width, itemHeight);
+            ml = new Rectangle(left, top, width, itemHeight);
 
             if (!vertical)
             {
@@ -720,8 +720,8 @@ namespace Janus.Windows.Ribbon
         private void LayoutGroup(Graphics g, JNSDL textRenderer, int width)
         {
 
-            int x = Rectangle.Left + Ribbon.GroupPadding.Left;
-            int y = Rectangle.Top + Ribbon.GroupPadding.Top;
+            int x = ml.Left + Ribbon.GroupPadding.Left;
+            int y = ml.Top + Ribbon.GroupPadding.Top;
             int itemWidth = Group.ItemsSpace;
 
             int maxWidth = 0;
@@ -731,14 +731,14 @@ namespace Janus.Windows.Ribbon
             {
                 int realHeight = GetAdjustedHeight(item, Owner.SmallItemHeight * Owner.MaxItemRows);
 
-                if ((y + realHeight) > Rectangle.Top + subHeight + 2)
+                if ((y + realHeight) > ml.Top + subHeight + 2)
                 {
-                    y = Rectangle.Top + Ribbon.GroupPadding.Top;
+                    y = ml.Top + Ribbon.GroupPadding.Top;
                     x += maxWidth + itemWidth;
                     maxWidth = 0;
                 }
 
-                item.ComputeFrom = Rectangle.Bottom;
+                item.ComputeFrom = ml.Bottom;
                 item.ComputeLayout(g, textRenderer, x, y, item.Width, realHeight);
 
                 if (realHeight < Owner.SmallItemHeight)
@@ -752,7 +752,7 @@ namespace Janus.Windows.Ribbon
             }
 
             if (dialogBox != null)
-                dialogBox.ComputeFrom = Rectangle.Bottom;
+                dialogBox.ComputeFrom = ml.Bottom;
         }
 
 
@@ -825,17 +825,17 @@ namespace Janus.Windows.Ribbon
         {
             if (vertical)
             {
-                int optimalWidth = Rectangle.Width;
+                int optimalWidth = ml.Width;
                 int pos = 0;
 
                 if (!this.pictureRectangle.IsEmpty)
                 {
                     pos = (optimalWidth - this.subImageRectangle.Width) / 2;
-                    pos += Rectangle.X;
+                    pos += ml.X;
                     this.subImageRectangle.X = pos;
 
                     pos = (optimalWidth - this.pictureRectangle.Width) / 2;
-                    pos += Rectangle.X;
+                    pos += ml.X;
                     this.pictureRectangle.X = pos;
                 }
             }
@@ -863,7 +863,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDC tabPopup = new JNSDC(Ribbon, Group.Commands, this, Group);
             tabPopup.Disposed += new EventHandler(OnPopupDisposed);
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
 
             if (Owner.VisualStyle == VisualStyle.Office2010)
                 r.Y += 2;
@@ -969,7 +969,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003SubTabNormal(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle rectangle = Rectangle;
+            Rectangle rectangle = ml;
             rectangle.Inflate(-2, -2);
 
             int h = rectangle.Height - titleRectangle.Height + 1;
@@ -990,7 +990,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003SubTab(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Height += 1;
             r.Width -= 3;
 
@@ -1022,7 +1022,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003HotTrackedRectangle(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle bgBounds = Rectangle;
+            Rectangle bgBounds = ml;
             bgBounds.Inflate(-1, -2);
             int bgMaxHeight = bgBounds.Height - titleRectangle.Height + 1;
 
@@ -1071,7 +1071,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003PressedGroup(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Width -= 3;
             r.Inflate(0, 2);
 
@@ -1116,11 +1116,11 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Height += 1;
             LinearGradientBrush brush = new LinearGradientBrush(r, borderColor1, borderColor2, LinearGradientMode.Vertical);
             Pen pen1 = new Pen(brush);
-            Rectangle r1 = Rectangle;
+            Rectangle r1 = ml;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1173,24 +1173,24 @@ namespace Janus.Windows.Ribbon
             SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
 
             GraphicsPath path = new GraphicsPath();
-            path.AddArc(Rectangle.X, Rectangle.Y, 6, 6, -180, 90);
-            path.AddLine(Rectangle.X + 2, Rectangle.Y, Rectangle.Right - 3, Rectangle.Y);
+            path.AddArc(ml.X, ml.Y, 6, 6, -180, 90);
+            path.AddLine(ml.X + 2, ml.Y, ml.Right - 3, ml.Y);
 
-            path.AddArc(Rectangle.Right - 7, Rectangle.Y, 6, 6, -90, 90);
-            path.AddLine(Rectangle.Right - 1, Rectangle.Y + 2, Rectangle.Right - 1, Rectangle.Bottom - 3);
+            path.AddArc(ml.Right - 7, ml.Y, 6, 6, -90, 90);
+            path.AddLine(ml.Right - 1, ml.Y + 2, ml.Right - 1, ml.Bottom - 3);
 
-            path.AddArc(Rectangle.Right - 7, Rectangle.Bottom - 7, 6, 6, 0, 90);
-            path.AddLine(Rectangle.Right - 3, Rectangle.Bottom - 1, Rectangle.X + 2, Rectangle.Bottom - 1);
+            path.AddArc(ml.Right - 7, ml.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(ml.Right - 3, ml.Bottom - 1, ml.X + 2, ml.Bottom - 1);
 
-            path.AddArc(Rectangle.X, Rectangle.Bottom - 7, 6, 6, 90, 90);
-            path.AddLine(Rectangle.X, Rectangle.Bottom - 3, Rectangle.X, Rectangle.Y + 2);
+            path.AddArc(ml.X, ml.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(ml.X, ml.Bottom - 3, ml.X, ml.Y + 2);
 
             graphics.SmoothingMode = SmoothingMode.None;
 
-            Rectangle topRectangle = Rectangle;
+            Rectangle topRectangle = ml;
             topRectangle.Inflate(-1, -1);
 
-            int topHeight = (int)Math.Round(Rectangle.Height * 0.2f) - 1;
+            int topHeight = (int)Math.Round(ml.Height * 0.2f) - 1;
 
             topRectangle = new Rectangle(topRectangle.X, topRectangle.Y, topRectangle.Width, topHeight + 1);
 
@@ -1205,7 +1205,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
 
             Rectangle bottomRectangle = Rectangle.FromLTRB(topRectangle.X, topRectangle.Y + topHeight, topRectangle.Right,
-                Rectangle.Bottom - 2
+                ml.Bottom - 2
                 );
 
             inflatedRectangle = bottomRectangle;
@@ -1254,10 +1254,10 @@ namespace Janus.Windows.Ribbon
 
             using (Pen pen1 = new Pen(normalOutlineBrush))
             {
-                graphics.DrawLine(pen1, Rectangle.X + 1, Rectangle.Y + 2, Rectangle.X + 1, Rectangle.Bottom - 3);
+                graphics.DrawLine(pen1, ml.X + 1, ml.Y + 2, ml.X + 1, ml.Bottom - 3);
             }
 
-            Rectangle rOutline = new Rectangle(Rectangle.X + 1, Rectangle.Bottom - 2, Rectangle.Width - 2, 2);
+            Rectangle rOutline = new Rectangle(ml.X + 1, ml.Bottom - 2, ml.Width - 2, 2);
             graphics.FillRectangle(normalOutlineBrush, rOutline);
             normalOutlineBrush.Dispose();
             graphics.SmoothingMode = oldSmoothingMode;
@@ -1279,7 +1279,7 @@ namespace Janus.Windows.Ribbon
             Color groupBackColor1 = colorScheme.DarkTabGroupBackColor1;
             Color groupBackColor2 = colorScheme.DarkTabGroupBackColor2;
 
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Height += 1;
             LinearGradientBrush brush = new LinearGradientBrush(r, groupBackColor1, groupBackColor2, LinearGradientMode.Vertical);
             LinearGradientBrush innerBrush = new LinearGradientBrush(r,
@@ -1287,7 +1287,7 @@ namespace Janus.Windows.Ribbon
                 LinearGradientMode.Vertical);
 
             Pen pen1 = new Pen(brush);
-            Rectangle r1 = Rectangle;
+            Rectangle r1 = ml;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1331,7 +1331,7 @@ namespace Janus.Windows.Ribbon
 
             Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
 
-            Rectangle r = new Rectangle(Rectangle.X, Rectangle.Y - margin.Top, Rectangle.Width, Rectangle.Height + margin.Top + margin.Bottom - 1);
+            Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
 
             Rectangle r2 = r;
             Color topBottomColorWhite = colorScheme.DarkTabGroupTopColor2;
@@ -1393,7 +1393,7 @@ namespace Janus.Windows.Ribbon
 
             Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
 
-            Rectangle r = new Rectangle(Rectangle.X, Rectangle.Y - margin.Top, Rectangle.Width, Rectangle.Height + margin.Top + margin.Bottom - 1);
+            Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
 
             Rectangle r2 = r;
             Color endColor = colorScheme.DarkTabGroupTopColor2;
@@ -1438,7 +1438,7 @@ namespace Janus.Windows.Ribbon
             Color topColor1 = colorScheme.DarkTabGroupTopColor1;
             Color topColor2 = colorScheme.DarkTabGroupTopColor2;
 
-            Rectangle rect1 = Rectangle;
+            Rectangle rect1 = ml;
             rect1.Height += 1;
 
             Brush brush = new LinearGradientBrush(rect1,
@@ -1449,7 +1449,7 @@ namespace Janus.Windows.Ribbon
 
             Pen topPen = new Pen(brush1);
             Pen bottomPen = new Pen(brush);
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1761,12 +1761,12 @@ namespace Janus.Windows.Ribbon
             if (Layouts.Count == 0)
             {
                 Janus.Windows.Ribbon.Design.JNSE di2 = new Janus.Windows.Ribbon.Design.JNSE();
-                di2.Bounds = Rectangle;
+                di2.Bounds = ml;
                 di2.Index = 0;
                 return di2;
             }
 
-            Rectangle clip = Rectangle;
+            Rectangle clip = ml;
             clip.Inflate(-2, -2);
             clip.Height -= titleRectangle.Height;
 
@@ -1872,7 +1872,7 @@ namespace Janus.Windows.Ribbon
 
             if (Owner != null && Owner.ParentControl != null)
             {
-                Rectangle r = Rectangle;
+                Rectangle r = ml;
                 r.Inflate(2, 2);
                 Owner.ParentControl.Invalidate(r);
                 Owner.ParentControl.Update();
@@ -2130,7 +2130,7 @@ namespace Janus.Windows.Ribbon
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (Rectangle.Contains(x, y))
+            if (ml.Contains(x, y))
             {
                 foreach (JNSW item in Layouts)
                 {
