@@ -29,6 +29,7 @@ namespace Janus.Windows.Ribbon
         private int hotTrackOpacity;
 
         private Rectangle pictureRectangle;
+        private Rectangle subImageRectangle;
         private bool popupOpened;
         private bool customContentCenter;
         private bool hotTrack = true;
@@ -249,7 +250,7 @@ namespace Janus.Windows.Ribbon
                 int maxX = 0;
 
                 int i;
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     item.CalculateFullItemWidth(g, textRenderer, font);
                     i = GetAdjustedHeight(item, subHeight);
@@ -388,7 +389,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            Layouts = new List<JNSW>();
+            CommandLayoutItems = new List<JNSW>();
             vertical = false;
 
             int itemWidth = Group.ItemsSpace;
@@ -485,7 +486,7 @@ namespace Janus.Windows.Ribbon
                 item.groupIndex = groupLayout.Count - 1;
 
                 lastGroup.items.Add(item);
-                Layouts.Add(item);
+                CommandLayoutItems.Add(item);
 
                 row++;
                 if (row >= Owner.MaxItemRows)
@@ -552,7 +553,7 @@ namespace Janus.Windows.Ribbon
                 item.rowIndex = row;
                 item.groupIndex = groupLayout.Count - 1;
                 lastGroup.items.Add(item);
-                Layouts.Add(item);
+                CommandLayoutItems.Add(item);
 
                 row++;
 
@@ -727,7 +728,7 @@ namespace Janus.Windows.Ribbon
             int maxWidth = 0;
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
 
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 int realHeight = GetAdjustedHeight(item, Owner.SmallItemHeight * Owner.MaxItemRows);
 
@@ -1618,7 +1619,7 @@ namespace Janus.Windows.Ribbon
 
                 DrawOffice2003NonVerticalHotTrackedRectangle(graphics, textRenderer, colorScheme, font, foreColor);
 
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     Rectangle r1 = Rectangle.Intersect(r, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
@@ -1676,7 +1677,7 @@ namespace Janus.Windows.Ribbon
                 DrawOffice2003NonVerticalGroupTextarea(g, textRenderer, colorScheme, font, foreColor);
                 DrawOffice2003NonVerticalGroup(g, colorScheme);
 
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     Rectangle r1 = Rectangle.Intersect(clipRectangle, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
@@ -1758,7 +1759,7 @@ namespace Janus.Windows.Ribbon
             if (vertical)
                 return null;
 
-            if (Layouts.Count == 0)
+            if (CommandLayoutItems.Count == 0)
             {
                 Janus.Windows.Ribbon.Design.JNSE di2 = new Janus.Windows.Ribbon.Design.JNSE();
                 di2.Bounds = ml;
@@ -1787,7 +1788,7 @@ namespace Janus.Windows.Ribbon
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             JNSW firstcommand = subGroup.items[0];
                             di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
-                            di.Index = Layouts.IndexOf(firstcommand);
+                            di.Index = CommandLayoutItems.IndexOf(firstcommand);
                             return di;
                         }
                         else
@@ -1795,7 +1796,7 @@ namespace Janus.Windows.Ribbon
                             JNSW lastCommand = subGroup.items[subGroup.items.Count - 1];
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
-                            di.Index = Layouts.IndexOf(lastCommand);
+                            di.Index = CommandLayoutItems.IndexOf(lastCommand);
 
                             if (!subGroup.HasCommand(command))
                                 di.Index++;
@@ -1884,9 +1885,9 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectLastItem()
         {
-            for (int i = Layouts.Count - 1; i >= 0; i--)
+            for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = Layouts[i];
+                JNSW item = CommandLayoutItems[i];
                 if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
@@ -1902,7 +1903,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectFirstItem()
         {
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
@@ -2132,7 +2133,7 @@ namespace Janus.Windows.Ribbon
         {
             if (ml.Contains(x, y))
             {
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -2153,7 +2154,7 @@ namespace Janus.Windows.Ribbon
 
         JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item.Command == command)
                     return item;
@@ -2191,7 +2192,7 @@ namespace Janus.Windows.Ribbon
                 keyTips.Add(keyTip);
             }
 
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item is ILayoutNavigator)
                 {
