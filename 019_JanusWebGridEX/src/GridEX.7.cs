@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX
 				foreach (JanusRow key in ahc.Items().Keys)
 				{
 					GridEXRow row = ahc[key];
-					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.c())
+					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.IsDirty)
 					{
 						row.BeginEdit();
 						bool canUpdate = bbb(row);
@@ -559,7 +559,7 @@ namespace Janus.Web.GridEX
 						lastRow = row;
 						if (((GridEXTable)row.Table).IsMainTable)
 						{
-							if (GridEXRow.bfr(row))
+							if (GridEXRow.IsRootRecord(row))
 							{
 								if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
 									firstRecord = row as JanusDataRow;
@@ -703,13 +703,13 @@ namespace Janus.Web.GridEX
 					}
 					if (parentCount == 0)
 					{
-						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
+						JanusRow[] groupRows = GridEXRow.GetGridChildRows(topGroups[index - 1] as JanusRow);
 						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
 						}
-						if (RootTable.n())
+						if (RootTable.IsTotalRowVisible())
 						{
 							rangeEnd++;
 						}
@@ -718,13 +718,13 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
+						JanusRow[] groupRows = GridEXRow.GetGridChildRows(topGroups[index - 1] as JanusRow);
 						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).rowPosition;
 						if (RootTable.GetInheritedNewRowPosition() == NewRowPosition.BottomRow)
 						{
 							rangeEnd++;
 						}
-						if (RootTable.n())
+						if (RootTable.IsTotalRowVisible())
 						{
 							rangeEnd++;
 						}

@@ -78,7 +78,7 @@ namespace Janus.Web.GridEX
 				if(vb.ParentRow != null)
 				{
 					this.a().adq = this.vb;
-					vb.ParentRow.a().g(writer);
+					vb.ParentRow.RowControl.g(writer);
 					this.a().adq = null;
 					this.f(writer);
 				}
@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if(this.a().f() == InheritableBoolean.True)
 					{
-						int headerWidth = this.a().b(RowHeaderType.TotalRow, null);
+						int headerWidth = this.a().GetRowHeaderWidth(RowHeaderType.TotalRow, null);
 						if(headerWidth != -1)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());
@@ -187,7 +187,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.a().o())
 			{
-				Array columnSets = this.Row.Table.ColumnSets.a();
+				Array columnSets = this.Row.Table.ColumnSets.PRIVGETITEMS();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -355,7 +355,7 @@ namespace Janus.Web.GridEX
 				{
 					this.b(writer);
 				}
-				if(this.a().a())
+				if(this.Row.IsAlternate)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Alt, global::a.asl("ᒚ"));
 				}
@@ -404,7 +404,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
 			}
-			writer.AddAttribute(global::a.asl("ᓝ"), this.a().e().ToString());
+			writer.AddAttribute(global::a.asl("ᓝ"), this.Row.Table.e().ToString());
 			if(this.Row.Table.ParentTable != null)
 			{
 				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.Row.Table.ParentTable.e().ToString());
@@ -440,9 +440,9 @@ namespace Janus.Web.GridEX
 
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
-			if(this.Row.Position == -1 && !(this.a().a() is JanusNewDataRow))
+			if(this.Row.Position == -1 && !(this.Row.a() is JanusNewDataRow))
 			{
-				if(!(this.a().a() is JanusTotalRow) || this.Row.Table.ParentTable != null || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed)
+				if(!(this.Row.a() is JanusTotalRow) || this.Row.Table.ParentTable != null || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed)
 				{
 					return;
 				}
@@ -458,7 +458,7 @@ namespace Janus.Web.GridEX
 					this.GridEX.a(writer, this.a());
 				}
 			}
-			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
+			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
 			{
 				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null || this.a().adr)))
 				{

@@ -42,6 +42,21 @@ namespace Janus.Web.GridEX
 			return ayr(unit);
 		}
 
+		internal static int ToPixels(this Unit unit)
+		{
+			return ayr(unit);
+		}
+
+		internal static bool IsPixel(this Unit unit)
+		{
+			return ayq(unit);
+		}
+
+		internal static int GetPixelValue(this Unit unit)
+		{
+			return ayr(unit);
+		}
+
 		internal static int ParseInt(Unit unit)
 		{
 			return ayr(unit);
