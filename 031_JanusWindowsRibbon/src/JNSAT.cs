@@ -463,7 +463,7 @@ namespace Janus.Windows.Ribbon
                     commandType = CommandType.SmallButton;
                 }
 
-                if (lastGroup == null || commandType != lastGroup.CommandType ||
+                if (lastGroup == null || commandType != lastGroup.commandsType ||
                     ignoreSizingState)
                 {
                     // schimbam groupul
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
                 }
 
                 CommandType commandType = item.CommandType;
-                if (lastGroup == null || commandType != lastGroup.CommandType)
+                if (lastGroup == null || commandType != lastGroup.commandsType)
                 {
                     // schimbam groupul
                     row = 0;
@@ -1775,7 +1775,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSDK subGroup in groupLayout)
                 {
-                    Rectangle r = subGroup.Rectangle;
+                    Rectangle r = subGroup.GetBounds();
 
                     if (r.X <= pt.X && r.Right >= pt.X)
                     {
@@ -1798,7 +1798,7 @@ namespace Janus.Windows.Ribbon
                             di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
                             di.Index = CommandLayoutItems.IndexOf(lastCommand);
 
-                            if (!subGroup.HasCommand(command))
+                            if (!subGroup.Contains(command))
                                 di.Index++;
 
                             return di;
@@ -1935,7 +1935,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDK group = this.groupLayout[selectedItem.groupIndex];
 
-            if (group.HoverNext(selectedItem))
+            if (group.SelectNextDown(selectedItem))
                 return true;
 
             int rowNumber = 0;
@@ -1961,7 +1961,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDK group = this.groupLayout[selectedItem.groupIndex];
 
-            if (group.HoverPrevious(selectedItem))
+            if (group.SelectPreviousDown(selectedItem))
                 return true;
 
             int row = 0;
@@ -1975,7 +1975,7 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectFirstItem();
 
             JNSDK group = groupLayout[selectedItem.groupIndex];
-            if (group.HoverRight(selectedItem))
+            if (group.SelectNextRight(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -1993,7 +1993,7 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectLastItem();
 
             JNSDK group = groupLayout[selectedItem.groupIndex];
-            if (group.HoverLeft(selectedItem))
+            if (group.SelectNextLeft(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -2054,7 +2054,7 @@ namespace Janus.Windows.Ribbon
 
             if (group != null)
             {
-                bool nextCommandHovered = group.HoverDown(selectedItem);
+                bool nextCommandHovered = group.SelectFirstUp(selectedItem);
                 if (!nextCommandHovered)
                 {
                     if (dialogBox != null)
@@ -2126,7 +2126,7 @@ namespace Janus.Windows.Ribbon
             if (groupIndex >= 0 && groupLayout.Count > groupIndex)
                 group = groupLayout[groupIndex];
 
-            return group != null && group.HoverUp(selectedItem);
+            return group != null && group.SelectLastDown(selectedItem);
         }
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)

@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
                         tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
-                        if (ctrlPressed || !col.Includes(command))
+                        if (ctrlPressed || !col.Contains(command))
                             tgl.Ref++;
                         return tgl;
                     }
@@ -131,12 +131,12 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        JNSW lastItem = col.Layout()[col.items.Count - 1];
+                        JNSW lastItem = col.GetItems()[col.items.Count - 1];
                         JNSE tgl = new JNSE();
                         tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
                         tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
-                        if (ctrlPressed || !col.Includes(command))
+                        if (ctrlPressed || !col.Contains(command))
                             tgl.Ref++;
                         return tgl;
                     }
@@ -189,7 +189,7 @@ namespace Janus.Windows.Ribbon
                         CommandType columnType = item.CommandType;
                         if (columnType == CommandType.ButtonGroup || columnType == CommandType.ContainerControl)
                             columnType = CommandType.SmallButton;
-                        if (curColumn == null || columnType != curColumn.ColumnType)
+                        if (curColumn == null || columnType != curColumn.commandsType)
                         {
                             curRow = 0;
                             curColumn = new JNSDK(Ribbon, columnType);
@@ -347,7 +347,7 @@ namespace Janus.Windows.Ribbon
                     row = maxRowIndex;
                 if (row > col.items.Count - 1)
                     row = col.items.Count - 1;
-                if (col.ColumnType == CommandType.LargeButton)
+                if (col.commandsType == CommandType.LargeButton)
                     row = 0;
                 JNSW itemToGo;
                 if (goDown)
