@@ -388,7 +388,7 @@ namespace Janus.Windows.Ribbon
 
             if (RendersOnGlass)
             {
-                Font f = tab.ForegroundStyle.a(font);
+                Font f = tab.ForegroundStyle.GetFont(font);
                 if (JNSDJ.IsFontSafe(f))
                 {
                     JNSDL renderer = new JNSDL(false);

@@ -151,9 +151,9 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				Font font = this.Command().ForegroundStyle.a(((JNSW)this).Owner.Font);
+				Font font = this.Command().ForegroundStyle.GetFont(((JNSW)this).Owner.Font);
 				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
-				this.Command().ForegroundStyle.b();
+				this.Command().ForegroundStyle.ResetFont();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
 				this.arrowBounds.Inflate(0, -1);
 			}

@@ -359,14 +359,14 @@ namespace Janus.Windows.Ribbon
 		}
 
 		/// <summary>
-		/// The style's a calls supply the font and color used for drawing, and b is called after
-		/// drawing, in the same order as in the MeasureText overload that takes a style.
+		/// The style's GetFont and GetForeColor supply the font and color used for drawing, and
+		/// ResetFont drops the style's font after drawing, in the same order as in the MeasureText overload that takes a style.
 		/// </summary>
 		internal void DrawText(Graphics g, string text, Rectangle bounds, RibbonForegroundStyle foregroundStyle, Font font, Color color, Color glowColor, bool enableGlowColor)
 		{
-			Font font2 = foregroundStyle.a(font);
-			DrawText(g, text, bounds, font2, foregroundStyle.a(color, glowColor, enableGlowColor));
-			foregroundStyle.b();
+			Font font2 = foregroundStyle.GetFont(font);
+			DrawText(g, text, bounds, font2, foregroundStyle.GetForeColor(color, glowColor, enableGlowColor));
+			foregroundStyle.ResetFont();
 		}
 
 		internal void DrawText(Graphics graphics, string text, Rectangle bounds, Font font, Brush brush)
@@ -402,20 +402,20 @@ namespace Janus.Windows.Ribbon
 		}
 
 		/// <summary>
-		/// foregroundStyle may be null; the font is then measured as given and b is not called.
+		/// foregroundStyle may be null; the font is then measured as given and ResetFont is not called.
 		/// </summary>
 		internal SizeF MeasureText(Graphics g, string text, RibbonForegroundStyle foregroundStyle, Font font, int maxWidth, int maxHeight)
 		{
 			Font font2 = font;
 			if (foregroundStyle != null)
 			{
-				font2 = foregroundStyle.a(font);
+				font2 = foregroundStyle.GetFont(font);
 			}
 
 			SizeF result = MeasureText(g, text, font2, maxWidth, maxHeight);
 			if (foregroundStyle != null)
 			{
-				foregroundStyle.b();
+				foregroundStyle.ResetFont();
 			}
 			return result;
 		}
