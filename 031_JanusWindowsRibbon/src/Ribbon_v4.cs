@@ -434,16 +434,16 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// After the host form recreates its handle, W() runs first. bex is then either moved to
-        /// the new handle, which ends the method when z() is true, or the new handle goes to
-        /// JNSDP.b and bex is disposed. The closing a(!z(), true) runs both after that disposal and
-        /// when bex is null.
+        /// the new handle, which ends the method in design mode, or the new handle goes to
+        /// JNSDP.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
+        /// disposal and when bex is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
         {
             W();
             if (bex != null)
             {
-                if (z())
+                if (IsInDesignMode)
                 {
                     // The old handle is released before the new one is assigned, so bex is never
                     // left bound to the destroyed window.
@@ -454,7 +454,7 @@ namespace Janus.Windows.Ribbon
                 JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 bex.Dispose();
             }
-            this.a(!z(), true);
+            this.a(!IsInDesignMode, true);
         }
 
         private void ParentForm_LostFocus(object sender, EventArgs e)
