@@ -373,7 +373,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar != null)
                 {
-                    ((JNSBI)this.quickAccessToolbar).a((JNSW)null);
+                    ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
                 }
                 this.HotButton = (JNSV)this.controlBoxButton;
                 return true;
@@ -413,7 +413,7 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).a(point, MouseButtons.Right);
+            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Right);
         }
         public bool HandleDoubleClick(Point point)
         {
@@ -445,7 +445,7 @@ namespace Janus.Windows.Ribbon
                 this.ribbon.ax();
                 return true;
             }
-            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).a(point, MouseButtons.Left))
+            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
             {
                 return true;
             }
@@ -542,7 +542,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.quickAccessToolbar != null)
             {
-                ((JNSBI)this.quickAccessToolbar).a((JNSW)null);
+                ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
             }
         }
         public void ComputeLayout(Graphics g, JNSDL textRenderer)
@@ -689,9 +689,9 @@ namespace Janus.Windows.Ribbon
                 {
                     this.quickAccessToolbar.ComputeLayout(g, left, this.layoutBounds.Y + 1 + topOffset);
                 }
-                if (this.quickAccessToolbar.wk.Width > 0)
+                if (this.quickAccessToolbar.bounds.Width > 0)
                 {
-                    int remaining = availableWidth - (this.quickAccessToolbar.wk.Width + 20);
+                    int remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                     while (remaining < 30)
                     {
                         if (!this.quickAccessToolbar.bpz())
@@ -699,9 +699,9 @@ namespace Janus.Windows.Ribbon
                             break;
                         }
                         this.quickAccessToolbar.Shrink(g);
-                        if (this.quickAccessToolbar.wk.Width > 0)
+                        if (this.quickAccessToolbar.bounds.Width > 0)
                         {
-                            remaining = availableWidth - (this.quickAccessToolbar.wk.Width + 20);
+                            remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                         }
                         else
                         {
@@ -709,9 +709,9 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                     availableWidth = remaining;
-                    if (this.quickAccessToolbar.wk.Width > 0)
+                    if (this.quickAccessToolbar.bounds.Width > 0)
                     {
-                        left += this.quickAccessToolbar.wk.Width + 20;
+                        left += this.quickAccessToolbar.bounds.Width + 20;
                     }
                     else
                     {
@@ -740,9 +740,9 @@ namespace Janus.Windows.Ribbon
                     {
                         if (tabBounds.X < left)
                         {
-                            if (this.quickAccessToolbar != null && this.quickAccessToolbar.wk.Width > 0)
+                            if (this.quickAccessToolbar != null && this.quickAccessToolbar.bounds.Width > 0)
                             {
-                                int remaining = tabBounds.X - (this.quickAccessToolbar.wk.Width + 20);
+                                int remaining = tabBounds.X - (this.quickAccessToolbar.bounds.Width + 20);
                                 while (remaining < 30)
                                 {
                                     if (!this.quickAccessToolbar.bpz())
@@ -750,9 +750,9 @@ namespace Janus.Windows.Ribbon
                                         break;
                                     }
                                     this.quickAccessToolbar.Shrink(g);
-                                    if (this.quickAccessToolbar.wk.Width > 0)
+                                    if (this.quickAccessToolbar.bounds.Width > 0)
                                     {
-                                        remaining = tabBounds.X - (this.quickAccessToolbar.wk.Width + 20);
+                                        remaining = tabBounds.X - (this.quickAccessToolbar.bounds.Width + 20);
                                     }
                                     else
                                     {
@@ -760,9 +760,9 @@ namespace Janus.Windows.Ribbon
                                     }
                                 }
                                 availableWidth = remaining;
-                                if (this.quickAccessToolbar.wk.Width > 0)
+                                if (this.quickAccessToolbar.bounds.Width > 0)
                                 {
-                                    left += this.quickAccessToolbar.wk.Width + 20;
+                                    left += this.quickAccessToolbar.bounds.Width + 20;
                                 }
                                 else
                                 {
