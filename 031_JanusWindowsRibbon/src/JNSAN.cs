@@ -45,7 +45,7 @@ namespace Janus.Windows.Ribbon
 				Width += ((JNSW)this).Owner.SmallImageSize.Width + 4;
 			}
 			Width += 30;
-			ty = 0;
+			spacingWidth = 0;
 			((JNSW)this).AssignItemWidth(Width);
 		}
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
 			{
 				((JNSV)this).c = Rectangle.Empty;
 			}
-			int num2 = width + ty + 8;
+			int num2 = width + spacingWidth + 8;
 			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{

@@ -753,14 +753,14 @@ namespace Janus.Windows.Ribbon
                 }
                 foreach (JNSAL item in this.items)
                 {
-                    item.ty = padding;
+                    item.spacingWidth = padding;
                 }
                 if (padding < 0xb)
                 {
                     freeWidth -= padding * this.items.Count;
                     for (int index = 0; index < freeWidth; index++)
                     {
-                        this.items[index].ty++;
+                        this.items[index].spacingWidth++;
                     }
                 }
             }
@@ -780,7 +780,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator2.MoveNext())
                     {
                         JNSAL item = enumerator2.Current;
-                        item.ty = 0;
+                        item.spacingWidth = 0;
                         if (item.Width > minWidth)
                         {
                             wideItems.Add(item);
