@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox != null)
                 {
-                    return this.controlBox.b();
+                    return this.controlBox.GetMinimizeAccessibilityObject();
                 }
                 return null;
             }
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox != null)
                 {
-                    return this.controlBox.a();
+                    return this.controlBox.GetMaximizeAccessibilityObject();
                 }
                 return null;
             }
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox != null)
                 {
-                    return this.controlBox.c();
+                    return this.controlBox.GetCloseAccessibilityObject();
                 }
                 return null;
             }
@@ -661,7 +661,7 @@ namespace Janus.Windows.Ribbon
                 }
                 int controlBoxWidth = buttonSize * 3;
                 System.Drawing.Rectangle controlBoxBounds = new System.Drawing.Rectangle(bounds.Right - controlBoxWidth - 1, bounds.Y + (bounds.Height - buttonSize) / 2, controlBoxWidth, buttonSize);
-                this.controlBox.a(controlBoxBounds, 0);
+                this.controlBox.Layout(controlBoxBounds, 0);
                 right -= controlBoxWidth;
                 tabsWidth -= controlBoxWidth;
             }
@@ -1106,10 +1106,10 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.CurrentVisualStyle == VisualStyle.Office2007)
                 {
-                    this.controlBox.a(graphics);
+                    this.controlBox.Paint(graphics);
                     return;
                 }
-                this.controlBox.b(graphics);
+                this.controlBox.PaintButtonGlyphs(graphics);
             }
         }
 
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
         {
             if (e.Button == MouseButtons.Left)
             {
-                if (this.controlBox != null && this.controlBox.b(e))
+                if (this.controlBox != null && this.controlBox.ProcessMouseDown(e))
                 {
                     this.mouseCaptured = true;
                     return true;
@@ -1789,7 +1789,7 @@ namespace Janus.Windows.Ribbon
                 this.mouseCaptured = false;
                 if (this.controlBox != null)
                 {
-                    this.controlBox.a(e);
+                    this.controlBox.ProcessMouseUp(e);
                 }
                 if (this.minimizeButton == this.pressedItem && this.minimizeButton.ml.Contains(e.X, e.Y))
                 {
@@ -1818,7 +1818,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.Bounds.Contains(location.X, location.Y))
             {
-                if (this.controlBox != null && this.controlBox.a(location))
+                if (this.controlBox != null && this.controlBox.ProcessMouseMove(location))
                 {
                     this.MinimizeButtonHot = false;
                     this.HelpButtonHot = false;
@@ -1894,7 +1894,7 @@ namespace Janus.Windows.Ribbon
             this.HelpButtonHot = false;
             if (this.controlBox != null)
             {
-                this.controlBox.a((JNSV)null);
+                this.controlBox.SetHotButton((JNSV)null);
             }
             return false;
         }
@@ -1903,7 +1903,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBox != null)
             {
-                this.controlBox.a((JNSV)null);
+                this.controlBox.SetHotButton((JNSV)null);
             }
             this.HotItem = null;
             this.ScrollRightHot = false;
