@@ -145,7 +145,7 @@ namespace Janus.Windows.Ribbon
 				{
 					qn.Add(leftPanel);
 					num = num + leftPanel.Width;
-					num2 = leftPanel.a(rf.SmallItemHeight);
+					num2 = leftPanel.GetContentHeight(rf.SmallItemHeight);
 				}
 				else
 				{
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
 				{
 					qn.Add(rightPanel);
 					num = num + rightPanel.Width;
-					num3 = rightPanel.a(rf.SmallItemHeight);
+					num3 = rightPanel.GetContentHeight(rf.SmallItemHeight);
 				}
 				else
 				{
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
 				if (bottomPanel.Width > 0)
 				{
 					qn.Add(bottomPanel);
-					int val = bottomPanel.a(rf.SmallItemHeight) + 1;
+					int val = bottomPanel.GetContentHeight(rf.SmallItemHeight) + 1;
 					if (d() == VisualStyle.Office2010)
 					{
 						val = val + 3;
@@ -638,7 +638,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x = leftPanel.ml.X + 4;
 						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW = leftPanel.a(x, num);
+						JNSW jNSW = leftPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
 							FocusItem = leftPanel.c();
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x2 = rightPanel.ml.X + 4;
 						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW2 = rightPanel.a(x2, num2);
+						JNSW jNSW2 = rightPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
 							FocusItem = rightPanel.c();
@@ -712,7 +712,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x = rightPanel.ml.X + 4;
 						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW = rightPanel.a(x, num);
+						JNSW jNSW = rightPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
 							FocusItem = rightPanel.c();
@@ -730,7 +730,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x2 = leftPanel.ml.X + 4;
 						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW2 = leftPanel.a(x2, num2);
+						JNSW jNSW2 = leftPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
 							FocusItem = leftPanel.c();

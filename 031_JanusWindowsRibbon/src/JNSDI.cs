@@ -791,8 +791,8 @@ namespace Janus.Windows.Ribbon
                     {
                         list.Add(jnsw);
                     }
-                    ((JNSAQ)jnsw).ul = this.rows.Count;
-                    ((JNSAQ)jnsw).b = list.Count - 1;
+                    ((JNSAQ)jnsw).rowIndex = this.rows.Count;
+                    ((JNSAQ)jnsw).groupIndex = list.Count - 1;
                 }
             }
             if (list.Count > 0)
@@ -920,8 +920,8 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                int startRow = current.ul - 1;
-                int column = current.b;
+                int startRow = current.rowIndex - 1;
+                int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex >= 0; rowIndex--)
                 {
                     List<JNSW> row = this.rows[rowIndex];
@@ -947,8 +947,8 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                int startRow = current.ul + 1;
-                int column = current.b;
+                int startRow = current.rowIndex + 1;
+                int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex < this.rows.Count; rowIndex++)
                 {
                     List<JNSW> row = this.rows[rowIndex];
@@ -974,12 +974,12 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                List<JNSW> row = this.rows[current.ul];
+                List<JNSW> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
                     return;
                 }
-                int startColumn = current.b - 1;
+                int startColumn = current.groupIndex - 1;
                 for (int column = startColumn; column >= 0; column--)
                 {
                     JNSW candidate = row[column];
@@ -1006,12 +1006,12 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                List<JNSW> row = this.rows[current.ul];
+                List<JNSW> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
                     return;
                 }
-                int startColumn = current.b + 1;
+                int startColumn = current.groupIndex + 1;
                 for (int column = startColumn; column < row.Count; column++)
                 {
                     JNSW candidate = row[column];

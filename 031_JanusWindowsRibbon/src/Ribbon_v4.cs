@@ -905,7 +905,7 @@ namespace Janus.Windows.Ribbon
                 bool moved = bel.bsf(l());
                 if (!moved)
                 {
-                    this.a((JNSW)bek.a(SelectedTab));
+                    this.a((JNSW)bek.FindItem(SelectedTab));
                 }
             }
         }
@@ -940,7 +940,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
                 bek.j(true);
-                this.a((JNSW)bek.a(ber));
+                this.a((JNSW)bek.FindItem(ber));
                 return;
             }
             bel.bsb(l());
@@ -974,7 +974,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
                 bek.i(true);
-                this.a((JNSW)bek.a(ber));
+                this.a((JNSW)bek.FindItem(ber));
                 return;
             }
             bel.bse(l());
@@ -998,7 +998,7 @@ namespace Janus.Windows.Ribbon
                     ((ILayoutNavigator)bem).MoveNext(null);
                     return;
                 }
-                JNSAL tabElement = bek.a(SelectedTab);
+                JNSAL tabElement = bek.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
                     this.a((JNSW)tabElement);
@@ -1074,7 +1074,7 @@ namespace Janus.Windows.Ribbon
                 bool moved = bel.bsc(l());
                 if (!moved)
                 {
-                    JNSAL tabElement = bek.a(SelectedTab);
+                    JNSAL tabElement = bek.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
                         this.a((JNSW)tabElement);
