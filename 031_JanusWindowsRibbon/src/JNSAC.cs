@@ -41,50 +41,50 @@ namespace Janus.Windows.Ribbon
             base.q = (base.Command != null);
             if (base.Owner != null)
             {
-                this.f = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
+                this.mv = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
                 textRenderer.ShowHotkeyPrefix = false;
                 int num = 0;
                 if (this.TabText.Length > 0)
                 {
                     num = (int)textRenderer.MeasureText(g, this.TabText, this.backstageTab.ForegroundStyle, font, 0, 0).Width;
-                    this.d = true;
-                    if (!this.f)
+                    this.mw = true;
+                    if (!this.mv)
                     {
                         num += 4;
                     }
                 }
                 else
                 {
-                    this.d = false;
+                    this.mw = false;
                 }
                 int num2 = 0;
-                if (this.f)
+                if (this.mv)
                 {
                     System.Drawing.Size size = this.TabImageSize;
                     num2 = size.Width + 6;
                 }
-                this.e = num2 + num;
-                if (this.e < this.TabImageSize.Width + 6)
+                this.Width = num2 + num;
+                if (this.Width < this.TabImageSize.Width + 6)
                 {
-                    this.e = this.TabImageSize.Width + 6;
+                    this.Width = this.TabImageSize.Width + 6;
                 }
-                this.e += 28;
+                this.Width += 28;
             }
-            this.by(this.e);
+            this.AssignItemWidth(this.Width);
         }
 
         public override void ComputeLayout(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             if (base.Owner != null)
             {
-                this.h = new System.Drawing.Rectangle(left, top, width, itemHeight);
+                this.ml = new System.Drawing.Rectangle(left, top, width, itemHeight);
                 left += 6;
                 width -= 12;
-                if (this.f)
+                if (this.mv)
                 {
                     int width2 = this.TabImageSize.Width;
                     int height = this.TabImageSize.Height;
-                    if (!this.d)
+                    if (!this.mw)
                     {
                         this.c = new System.Drawing.Rectangle(left + 15, top + (itemHeight - height) / 2, width2, height);
                     }
@@ -92,10 +92,10 @@ namespace Janus.Windows.Ribbon
                     {
                         this.c = new System.Drawing.Rectangle(left + 14, top + (itemHeight - height) / 2, width2, height);
                     }
-                    this.i = new System.Drawing.Rectangle(left + width2 + 16, top, width - width2 - 4, itemHeight);
+                    this.mm = new System.Drawing.Rectangle(left + width2 + 16, top, width - width2 - 4, itemHeight);
                     return;
                 }
-                this.i = new System.Drawing.Rectangle(left + 14, top, width - 4, itemHeight);
+                this.mm = new System.Drawing.Rectangle(left + 14, top, width - 4, itemHeight);
             }
         }
 
@@ -308,17 +308,17 @@ namespace Janus.Windows.Ribbon
                     bool flag2 = base.Pushed;
                     if (base.Selected || ((base.Owner.IsEnabled || base.Active) && (flag || flag2)))
                     {
-                        this.DrawButtonBackground(g, this.h, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
+                        this.DrawButtonBackground(g, this.ml, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
                     }
-                    if (this.d)
+                    if (this.mw)
                     {
-                        System.Drawing.Rectangle rectangle = this.i;
+                        System.Drawing.Rectangle rectangle = this.mm;
                         textRenderer.Alignment = System.Drawing.StringAlignment.Center;
                         textRenderer.LineAlignment = System.Drawing.StringAlignment.Near;
                         textRenderer.DrawText(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.Owner.IsEnabled);
                         textRenderer.ShowHotkeyPrefix = false;
                     }
-                    if (this.f)
+                    if (this.mv)
                     {
                         Janus.Windows.Ribbon.JNSDJ.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.bd(), colorScheme);
                     }
@@ -353,8 +353,8 @@ namespace Janus.Windows.Ribbon
                 keyTip = global::a.bpk("ᓀ");
             }
             System.Drawing.SizeF sizeF = textRenderer.DrawText(g, keyTip, font, 0, 0);
-            int x = this.i.X - (int)sizeF.Width + 4;
-            int y = this.i.Y + this.i.Height / 2 - (int)sizeF.Height - 4;
+            int x = this.mm.X - (int)sizeF.Width + 4;
+            int y = this.mm.Y + this.mm.Height / 2 - (int)sizeF.Height - 4;
             return new System.Drawing.Point(x, y);
         }
 

@@ -15,6 +15,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Rectangle textBounds;
 
+        // The span of the group's tabs in the title bar (agq), and whether its left edge shows
+        // (ags), which the title bar sets and the tab row draws the group's edge lines from.
+        internal Rectangle agq;
+        internal bool ags;
+
         private RibbonContextualTab contextualTab;
 
         /// <summary>
