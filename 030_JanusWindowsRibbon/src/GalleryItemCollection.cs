@@ -122,7 +122,7 @@ namespace Janus.Windows.Ribbon
                 Ribbon ribbonX = alj.Ribbon;
                 // Components are added only when the ribbon's r() is true and it has a container;
                 // otherwise nothing is registered.
-                if (ribbonX != null && ribbonX.r() && ribbonX.Container != null)
+                if (ribbonX != null && ribbonX.ShouldAddOrRemove() && ribbonX.Container != null)
                 {
                     if (name != null && name.Length > 0 && ribbonX.Site != null)
                     {

@@ -86,7 +86,7 @@ namespace Janus.Windows.Ribbon
 			if (owner != null)
 			{
 				Ribbon ribbon = owner.Ribbon;
-				if (ribbon != null && ribbon.r() && ribbon.Container != null)
+				if (ribbon != null && ribbon.ShouldAddOrRemove() && ribbon.Container != null)
 				{
 					if (name != null && name.Length > 0 && ribbon.Site != null)
 					{

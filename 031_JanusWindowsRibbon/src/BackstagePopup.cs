@@ -35,8 +35,8 @@ namespace Janus.Windows.Ribbon
 			SetStyle(System.Windows.Forms.ControlStyles.Selectable, value: true);
 			BackColor = Color.FromArgb(254, 254, 254);
 			TabStop = true;
-			OfficeColorScheme = this.ribbon.C();
-			OfficeCustomColor = this.ribbon.D();
+			OfficeColorScheme = this.ribbon.EffectiveOfficeColorScheme;
+			OfficeCustomColor = this.ribbon.EffectiveOfficeCustomColor;
 			VisualStyle = this.ribbon.VisualStyle;
 			OfficeScrollBarStyle = this.ribbon.OfficeScrollBarStyle;
 			MinSize = new Size(400, 300);

@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
         {
             Color color = Color.Empty;
             Color color2 = Color.Empty;
-            switch (this.Ribbon.C())
+            switch (this.Ribbon.EffectiveOfficeColorScheme)
             {
                 case OfficeColorScheme.Custom:
                     {
-                        Color baseColor = this.Ribbon.D();
+                        Color baseColor = this.Ribbon.EffectiveOfficeCustomColor;
                         color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
                         color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
                         break;

@@ -113,8 +113,8 @@ namespace Janus.Windows.Ribbon
 					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
 				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
-				Ribbon.bff.OfficeColorScheme = JNSDJ.brb(Ribbon.C());
-				Ribbon.bff.OfficeCustomColor = Ribbon.D();
+				Ribbon.bff.OfficeColorScheme = JNSDJ.brb(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
 				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}

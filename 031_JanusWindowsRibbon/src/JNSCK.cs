@@ -212,7 +212,7 @@ namespace Janus.Windows.Ribbon {
             arrowBounds.Inflate(-1, -1);
 
             Color arrowColor = colors.aq;
-            if (ribbon.C() == Janus.Windows.Ribbon.OfficeColorScheme.Silver)
+            if (ribbon.EffectiveOfficeColorScheme == Janus.Windows.Ribbon.OfficeColorScheme.Silver)
                 arrowColor = colors.ca;
 
 

@@ -855,8 +855,8 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.Ribbon != null)
                 {
-                    this.scrollBar.a(this.Ribbon.C());
-                    this.scrollBar.a(this.Ribbon.D());
+                    this.scrollBar.a(this.Ribbon.EffectiveOfficeColorScheme);
+                    this.scrollBar.a(this.Ribbon.EffectiveOfficeCustomColor);
                 }
                 this.scrollBar.b(minimum);
                 this.scrollBar.c(maximum);
