@@ -207,10 +207,10 @@ namespace Janus.Windows.Ribbon
         internal void b(GalleryItem item)
         {
             // Adds without going through the insert hooks, then renumbers all items and gives the
-            // item the parent when its i() is false.
+            // item the parent when it is not Migrated.
             InnerList.Add(item);
             UpdateIndices();
-            if (!item.i())
+            if (!item.Migrated)
                 item.SetParentCommand(alj);
         }
 
@@ -370,27 +370,27 @@ namespace Janus.Windows.Ribbon
         #region Protected Methods
 
         /// <summary>
-        /// Every public insert renumbers all items, gives the new item the parent when its i() is
-        /// false, and then reports it through CommandAdded.
+        /// Every public insert renumbers all items, gives the new item the parent when it is not
+        /// Migrated, and then reports it through CommandAdded.
         /// </summary>
         protected override void OnInsertComplete(int index, object value)
         {
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
-            if (!x.i())
+            if (!x.Migrated)
                 x.SetParentCommand(alj);
             alj.CommandAdded(x);
         }
 
         /// <summary>
         /// Every public removal renumbers the rest and reports the item through CommandRemoved; the
-        /// parent link is cleared only when i() is false.
+        /// parent link is cleared only when it is not Migrated.
         /// </summary>
         protected override void OnRemoveComplete(int index, object value)
         {
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
-            if (!x.i())
+            if (!x.Migrated)
                 ((CommandBase)x).a((ICommandContainer)null);
             alj.CommandRemoved(x);
         }
@@ -449,8 +449,8 @@ namespace Janus.Windows.Ribbon
                 if (alj != null)
                     item.SetIsRibbonOperation(alj.Ribbon, true);
                 else
-                    item.b(true);
-                item.lb = alj.Ribbon;
+                    item.SetIsRibbonOperation(true);
+                item.loadLayoutTo = alj.Ribbon;
                 switch (mergeType)
                 {
                     // Add and MergeItems both append the incoming item through List.Add, so each
@@ -462,12 +462,12 @@ namespace Janus.Windows.Ribbon
                         }
                     case CommandMergeType.Hide:
                         {
-                            // Hide never adds the incoming item; it calls a(true) on the matching
-                            // existing item and links it through ku so unmerging can undo it.
+                            // Hide never adds the incoming item; it calls SetHasPlacedInQuickAccess(true), which hides it, on the matching
+                            // existing item and links it through holderCommand so unmerging can undo it.
                             if (itemX != null && !Contains(item))
                             {
-                                itemX.SetIsRibbonOperation(true);
-                                item.ku = itemX;
+                                itemX.SetHasPlacedInQuickAccess(true);
+                                item.holderCommand = itemX;
                             }
                             break;
                         }
@@ -490,7 +490,7 @@ namespace Janus.Windows.Ribbon
                                 // unmatched key is appended instead.
                                 if (!Contains(item))
                                 {
-                                    item.ku = itemX;
+                                    item.holderCommand = itemX;
                                     a(itemX, item);
                                 }
                             }
@@ -518,31 +518,31 @@ namespace Janus.Windows.Ribbon
             for (int i = 0; i < Count; i++)
             {
                 GalleryItem item = (GalleryItem)List[i];
-                // Items whose i() is false get a(false); items with a ku link are restored; the
+                // Items not Migrated are shown again; items with a holderCommand link are restored; the
                 // rest are removed as merged-in additions.
-                if (item.i() == false)
+                if (item.Migrated == false)
                 {
-                    item.SetIsRibbonOperation(false);
+                    item.SetHasPlacedInQuickAccess(false);
                 }
-                else if (item.ku != null)
+                else if (item.holderCommand != null)
                 {
                     if (item.MergeType == CommandMergeType.Hide)
                     {
-                        // A hidden original gets a(false); a replaced original is swapped back
+                        // A hidden original is shown again; a replaced original is swapped back
                         // into the merged item's slot.
-                        item.ku.a(false);
+                        item.holderCommand.SetHasPlacedInQuickAccess(false);
 
                     }
                     else
                     {
-                        a(item, item.ku);
+                        a(item, item.holderCommand);
                     }
-                    item.ku = null;
+                    item.holderCommand = null;
                     if (alj != null)
                         item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
                         item.b(false);
-                    item.lb = null;
+                    item.loadLayoutTo = null;
                 }
                 else
                 {
@@ -557,7 +557,7 @@ namespace Janus.Windows.Ribbon
                         item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
                         item.b(false);
-                    item.lb = null;
+                    item.loadLayoutTo = null;
                 }
             }
 

@@ -369,6 +369,16 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // While the command is merged into another ribbon (MDI merging), loadLayoutTo is that
+        // ribbon and holderCommand the command of the same key it hides or replaces there.
+        internal Ribbon loadLayoutTo;
+        internal CommandBase holderCommand;
+
+        internal bool Migrated
+        {
+            get { return this.loadLayoutTo != null; }
+        }
+
         internal bool HasPlacedInQuickAccess
         {
             get { return this.visibleOnRibbon; }

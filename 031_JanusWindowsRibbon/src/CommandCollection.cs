@@ -592,7 +592,7 @@ namespace Janus.Windows.Ribbon
                     case CommandMergeType.Hide:
                         if ((oldCommand != null) && (!Contains(newCommand)))
                         {
-                            oldCommand.InternalSetVisible(true);
+                            oldCommand.SetHasPlacedInQuickAccess(true);
                             newCommand.holderCommand = oldCommand;
                         }
                         break;
@@ -664,7 +664,7 @@ namespace Janus.Windows.Ribbon
                 command = (CommandBase)List[i];
                 if (!command.Migrated)
                 {
-                    command.InternalSetVisible(false);
+                    command.SetHasPlacedInQuickAccess(false);
                     switch (command.CommandType)
                     {
                         case CommandType.ButtonGroup:
@@ -688,7 +688,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (command.MergeType == CommandMergeType.Hide)
                         {
-                            command.holderCommand.InternalSetVisible(false);
+                            command.holderCommand.SetHasPlacedInQuickAccess(false);
                         }
                         else
                         {
