@@ -276,7 +276,7 @@ namespace Janus.Windows.Ribbon
 			for (int index = 0; index < base.List.Count; index++)
 			{
 				RibbonTab ribbonTab = (RibbonTab)base.List[index];
-				ribbonTab.b(index);
+				ribbonTab.MergedIndex = index;
 			}
 		}
 
@@ -303,9 +303,9 @@ namespace Janus.Windows.Ribbon
 			}
 			foreach (RibbonTab item in bel)
 			{
-				if (item.e() < base.InnerList.Count)
+				if (item.MergedIndex < base.InnerList.Count)
 				{
-					base.InnerList.Insert(item.e(), item);
+					base.InnerList.Insert(item.MergedIndex, item);
 				}
 				else
 				{
@@ -315,12 +315,12 @@ namespace Janus.Windows.Ribbon
 				{
 					if (owner.Ribbon != null)
 					{
-						item.a(owner.Ribbon.gu, false);
+						item.SetParentSelected(owner.Ribbon.gu, false);
 					}
 				}
 				else
 				{
-					item.a(false);
+					item.ParentSelected = false;
 				}
 			}
 			bel = new List<RibbonTab>();
@@ -340,13 +340,13 @@ namespace Janus.Windows.Ribbon
 				RibbonTab existingTab = b(item.Key);
 				if (owner != null)
 				{
-					item.a(owner.Ribbon, true);
+					item.SetParentSelected(owner.Ribbon, true);
 				}
 				else
 				{
-					item.a(true);
+					item.ParentSelected = true;
 				}
-				item.a(owner.Ribbon);
+				item.SetRibbonParent(owner.Ribbon);
 				switch (mergeType)
 				{
 				case CommandMergeType.Add:
@@ -355,8 +355,8 @@ namespace Janus.Windows.Ribbon
 				case CommandMergeType.Hide:
 					if (existingTab != null && !Contains(item))
 					{
-						existingTab.d(true);
-						item.yy = existingTab;
+						existingTab.Hidden = true;
+						item.mergedTab = existingTab;
 					}
 					break;
 				case CommandMergeType.MergeItems:
@@ -374,7 +374,7 @@ namespace Janus.Windows.Ribbon
 					{
 						if (!Contains(item))
 						{
-							item.yy = existingTab;
+							item.mergedTab = existingTab;
 							a(existingTab, item);
 						}
 					}
@@ -398,29 +398,29 @@ namespace Janus.Windows.Ribbon
 				RibbonTab ribbonTab = (RibbonTab)List[index];
 				if (!ribbonTab.c())
 				{
-					ribbonTab.d(false);
+					ribbonTab.Hidden = false;
 					ribbonTab.Groups.d();
 				}
-				else if (ribbonTab.yy != null)
+				else if (ribbonTab.mergedTab != null)
 				{
 					if (ribbonTab.MergeType == CommandMergeType.Hide)
 					{
-						ribbonTab.yy.d(false);
+						ribbonTab.mergedTab.Hidden = false;
 					}
 					else
 					{
-						a(ribbonTab, ribbonTab.yy);
+						a(ribbonTab, ribbonTab.mergedTab);
 					}
-					ribbonTab.yy = null;
+					ribbonTab.mergedTab = null;
 					if (owner != null)
 					{
-						ribbonTab.a(owner.Ribbon, false);
+						ribbonTab.SetParentSelected(owner.Ribbon, false);
 					}
 					else
 					{
-						ribbonTab.a(false);
+						ribbonTab.ParentSelected = false;
 					}
-					ribbonTab.a((Ribbon)null);
+					ribbonTab.SetRibbonParent(null);
 				}
 				else
 				{
@@ -428,13 +428,13 @@ namespace Janus.Windows.Ribbon
 					index--;
 					if (owner != null)
 					{
-						ribbonTab.a(owner.Ribbon, false);
+						ribbonTab.SetParentSelected(owner.Ribbon, false);
 					}
 					else
 					{
-						ribbonTab.a(false);
+						ribbonTab.ParentSelected = false;
 					}
-					ribbonTab.a((Ribbon)null);
+					ribbonTab.SetRibbonParent(null);
 				}
 				index++;
 			}
@@ -447,7 +447,7 @@ namespace Janus.Windows.Ribbon
 		{
 			int index = List.IndexOf(externaltab);
 			List[index] = internaltab;
-			internaltab.a(index);
+			internaltab.Index = index;
 		}
 	}
 }
