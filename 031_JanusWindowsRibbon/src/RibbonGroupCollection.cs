@@ -149,6 +149,109 @@ namespace Janus.Windows.Ribbon
             return collection;
         }
 
+        /// <summary>
+        /// Merges the groups of a tab of another ribbon (MDI merging) into these by each group's
+        /// MergeType, as CommandCollection.Merge does for commands: Add appends, Hide hides the
+        /// group of the same key, MergeItems merges the commands of the group of the same key
+        /// (or appends), Replace puts the group in the place of the one of the same key.
+        /// </summary>
+        internal void a(RibbonGroupCollection groups)
+        {
+            Ribbon ribbon = owner.Ribbon;
+            foreach (RibbonGroup newGroup in groups)
+            {
+                RibbonGroup oldGroup = GroupByKey(newGroup.Key);
+                newGroup.SetIsRibbonOperation(ribbon, true);
+                newGroup.loadLayoutTo = ribbon;
+                switch (newGroup.MergeType)
+                {
+                    case CommandMergeType.Add:
+                        List.Add(newGroup);
+                        break;
+                    case CommandMergeType.Hide:
+                        if (oldGroup != null && !Contains(newGroup))
+                        {
+                            oldGroup.SetHasPlacedInQuickAccess(true);
+                            newGroup.holderCommand = oldGroup;
+                        }
+                        break;
+                    case CommandMergeType.MergeItems:
+                        if (oldGroup != null)
+                        {
+                            oldGroup.Commands.Merge(newGroup.Commands);
+                        }
+                        else
+                        {
+                            List.Add(newGroup);
+                        }
+                        break;
+                    default:
+                        if (oldGroup == null)
+                        {
+                            List.Add(newGroup);
+                        }
+                        else if (!Contains(newGroup))
+                        {
+                            newGroup.holderCommand = oldGroup;
+                            InnerList[InnerList.IndexOf(oldGroup)] = newGroup;
+                        }
+                        break;
+                }
+            }
+            owner.OnChanged(true);
+        }
+
+        /// <summary>
+        /// Undoes a(): own groups are shown again and their commands unmerged, a hidden or
+        /// replaced group gets its place back, and groups that came with the merge go.
+        /// </summary>
+        internal void d()
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                RibbonGroup group = this[i];
+                if (!group.Migrated)
+                {
+                    group.SetHasPlacedInQuickAccess(false);
+                    group.Commands.Unmerge();
+                    continue;
+                }
+                if (group.holderCommand != null)
+                {
+                    if (group.MergeType == CommandMergeType.Hide)
+                    {
+                        group.holderCommand.SetHasPlacedInQuickAccess(false);
+                    }
+                    else
+                    {
+                        InnerList[i] = group.holderCommand;
+                    }
+                    group.holderCommand = null;
+                }
+                else
+                {
+                    InnerList.RemoveAt(i);
+                    i--;
+                }
+                group.SetIsRibbonOperation(owner.Ribbon, false);
+                group.loadLayoutTo = null;
+            }
+            owner.OnChanged(true);
+        }
+
+        private RibbonGroup GroupByKey(string key)
+        {
+            CultureInfo culture = CultureInfo.InvariantCulture;
+            foreach (RibbonGroup group in List)
+            {
+                if (group.Key != null && string.Compare(key, group.Key, true, culture) == 0)
+                {
+                    return group;
+                }
+            }
+            return null;
+        }
+
         private RibbonGroup GroupByName(string name)
         {
             if (name.Length == 0)
@@ -169,14 +272,18 @@ namespace Janus.Windows.Ribbon
         protected override void OnInsertComplete(int index, object value)
         {
             RibbonGroup group = (RibbonGroup)value;
-            ((CommandBase)group).SetParentCommand(owner);
+            // A group merged in from another ribbon keeps its own tab as parent.
+            if (!group.Migrated)
+            {
+                ((CommandBase)group).SetParentCommand(owner);
+            }
             ((ICommandContainer)owner).CommandAdded(group);
         }
 
         protected override void OnRemoveComplete(int index, object value)
         {
             RibbonGroup group = (RibbonGroup)value;
-            if (group.ParentCommand == owner)
+            if (!group.Migrated && group.ParentCommand == owner)
             {
                 ((CommandBase)group).SetParentCommand(null);
             }
