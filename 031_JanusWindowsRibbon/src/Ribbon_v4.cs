@@ -1655,14 +1655,14 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (RibbonTab tab in Tabs)
                 {
-                    if (tab.a(shortcut, control, msg))
+                    if (tab.SearchShortcut(shortcut, control, msg))
                     {
                         return true;
                     }
                 }
                 foreach (RibbonContextualTab contextualTab in s())
                 {
-                    if (contextualTab.a(shortcut, control, msg))
+                    if (contextualTab.HandleShortCut(shortcut, control, msg))
                     {
                         return true;
                     }
