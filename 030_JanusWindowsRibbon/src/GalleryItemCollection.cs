@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
                 // Removes through InnerList, so OnRemoveComplete does not run and the parent gets
                 // no CommandRemoved call.
                 InnerList.Remove(item);
-                ((CommandBase)item).a((ICommandContainer)null);
+                ((CommandBase)item).SetParentCommand((ICommandContainer)null);
                 UpdateIndices();
             }
         }
@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
             if (!x.Migrated)
-                ((CommandBase)x).a((ICommandContainer)null);
+                ((CommandBase)x).SetParentCommand((ICommandContainer)null);
             alj.CommandRemoved(x);
         }
 
