@@ -151,9 +151,9 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				Font font = this.Command().ForegroundStyle.a(((JNSW)this).Owner.Font);
-				this.arrowGlyphBounds = JNSDJ.a(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
-				this.Command().ForegroundStyle.b();
+				Font font = this.Command().ForegroundStyle.GetFont(((JNSW)this).Owner.Font);
+				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
+				this.Command().ForegroundStyle.ResetFont();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
 				this.arrowBounds.Inflate(0, -1);
 			}
@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon
 		{
 			base.Paint(g, textRenderer, colorScheme, font, foreColor, clipRect);
 			Rectangle rect = this.arrowGlyphBounds;
-			if (((JNSW)this).a() == VisualStyle.Office2010)
+			if (((JNSW)this).VisualStyle == VisualStyle.Office2010)
 			{
 				JNSBY.a(g, rect, 1, this.mo, colorScheme.ca);
 				return;
@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
 			rect.Offset(0, 1);
 			using (Pen pen1 = new Pen(Color.FromArgb(130, Color.White)))
 			{
-				JNSDJ.a(g, rect.Width, rect, 1, pen1);
+				JNSDJ.DrawVerticalArrow(g, rect.Width, rect, 1, pen1);
 			}
 			Color color = colorScheme.bZ;
 			if (!((JNSW)this).Command.IsEnabled)
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
 			}
 			using (Pen pen2 = new Pen(color))
 			{
-				JNSDJ.a(g, this.arrowGlyphBounds.Width, this.arrowGlyphBounds, 1, pen2);
+				JNSDJ.DrawVerticalArrow(g, this.arrowGlyphBounds.Width, this.arrowGlyphBounds, 1, pen2);
 			}
 		}
 
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			((IMouseEventTarget)((JNSW)this).a()).InvokeMouseDown(e);
+			((IMouseEventTarget)((JNSW)this).Command).InvokeMouseDown(e);
 			if (e.Button == MouseButtons.Left && this.Command().Enabled)
 			{
 				if (this.Command().DropDownStyle == DropDownButtonStyle.None)
@@ -225,14 +225,14 @@ namespace Janus.Windows.Ribbon
 				{
 					if (!this.arrowPressed && !this.arrowBounds.Contains(e.X, e.Y))
 					{
-						((ButtonCommand)((JNSW)this).a()).InvokeOnClick();
+						((ButtonCommand)((JNSW)this).Command).InvokeOnClick();
 					}
 				}
 				else if (e.Button == MouseButtons.Right)
 				{
-					((JNSW)this).Owner.ShowQuickCustomizeMenu(((JNSW)this).a());
+					((JNSW)this).Owner.ShowQuickCustomizeMenu(((JNSW)this).Command);
 				}
-				((IMouseEventTarget)((JNSW)this).a()).InvokeMouseUp(e);
+				((IMouseEventTarget)((JNSW)this).Command).InvokeMouseUp(e);
 			}
 		}
 
@@ -242,13 +242,13 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
+			DropDownCommand dropDown = ((JNSW)this).Command as DropDownCommand;
 			if (dropDown.c())
 			{
 				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
-				if (owner == null && ((JNSW)this).a() is Ribbon)
+				if (owner == null && ((JNSW)this).Ribbon is Ribbon)
 				{
-					owner = (Ribbon)((JNSW)this).a();
+					owner = (Ribbon)((JNSW)this).Ribbon;
 				}
 				JNSAI pop = new JNSAI(owner, dropDown.Commands, this, dropDown);
 				pop.qv = selectFirstItem;
@@ -271,7 +271,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.Command().DropDownStyle == DropDownButtonStyle.SplitButton)
 			{
-				if (((JNSW)this).a() == VisualStyle.Office2010)
+				if (((JNSW)this).VisualStyle == VisualStyle.Office2010)
 				{
 					this.DrawOffice2010SplitButton(g, colorScheme, hot, selected, pushed);
 				}

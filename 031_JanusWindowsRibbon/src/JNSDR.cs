@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox != null)
                 {
-                    return this.controlBox.b();
+                    return this.controlBox.GetMinimizeAccessibilityObject();
                 }
                 return null;
             }
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox != null)
                 {
-                    return this.controlBox.a();
+                    return this.controlBox.GetMaximizeAccessibilityObject();
                 }
                 return null;
             }
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.controlBox != null)
                 {
-                    return this.controlBox.c();
+                    return this.controlBox.GetCloseAccessibilityObject();
                 }
                 return null;
             }
@@ -441,7 +441,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSAL item in this.items)
                 {
-                    if (item.a() == tab)
+                    if (item.Tab == tab)
                     {
                         return item;
                     }
@@ -458,7 +458,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.mo)
                     {
-                        this.ribbon.SelectedTab = item.a();
+                        this.ribbon.SelectedTab = item.Tab;
                         this.ribbon.a((JNSW)item);
                     }
                 }
@@ -474,7 +474,7 @@ namespace Janus.Windows.Ribbon
                     JNSAL item = this.Items[index];
                     if (item.mo)
                     {
-                        this.ribbon.SelectedTab = item.a();
+                        this.ribbon.SelectedTab = item.Tab;
                         this.ribbon.a((JNSW)item);
                     }
                 }
@@ -489,7 +489,7 @@ namespace Janus.Windows.Ribbon
                 for (int index = 0; index < this.items.Count; index++)
                 {
                     JNSAL item = this.items[index];
-                    if (item.a() == this.ribbon.SelectedTab)
+                    if (item.Tab == this.ribbon.SelectedTab)
                     {
                         nextIndex = index + 1;
                         break;
@@ -503,7 +503,7 @@ namespace Janus.Windows.Ribbon
                     }
                     nextIndex = 0;
                 }
-                this.ribbon.SelectedTab = this.items[nextIndex].a();
+                this.ribbon.SelectedTab = this.items[nextIndex].Tab;
             }
         }
 
@@ -515,7 +515,7 @@ namespace Janus.Windows.Ribbon
                 for (int index = 0; index < this.items.Count; index++)
                 {
                     JNSAL item = this.items[index];
-                    if (item.a() == this.ribbon.SelectedTab)
+                    if (item.Tab == this.ribbon.SelectedTab)
                     {
                         previousIndex = index - 1;
                         break;
@@ -529,7 +529,7 @@ namespace Janus.Windows.Ribbon
                     }
                     previousIndex = this.items.Count - 1;
                 }
-                this.ribbon.SelectedTab = this.items[previousIndex].a();
+                this.ribbon.SelectedTab = this.items[previousIndex].Tab;
             }
         }
 
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSAL item in this.items)
                 {
-                    if (!contextualTab.Tabs.Contains(item.a()))
+                    if (!contextualTab.Tabs.Contains(item.Tab))
                     {
                         continue;
                     }
@@ -661,7 +661,7 @@ namespace Janus.Windows.Ribbon
                 }
                 int controlBoxWidth = buttonSize * 3;
                 System.Drawing.Rectangle controlBoxBounds = new System.Drawing.Rectangle(bounds.Right - controlBoxWidth - 1, bounds.Y + (bounds.Height - buttonSize) / 2, controlBoxWidth, buttonSize);
-                this.controlBox.a(controlBoxBounds, 0);
+                this.controlBox.Layout(controlBoxBounds, 0);
                 right -= controlBoxWidth;
                 tabsWidth -= controlBoxWidth;
             }
@@ -726,14 +726,14 @@ namespace Janus.Windows.Ribbon
                         {
                             backstageWidth = item.Width;
                         }
-                        if (item.a() != null && item.Command.f() is RibbonContextualTab)
+                        if (item.Tab != null && item.Tab.ParentCommandContainer is RibbonContextualTab)
                         {
-                            if (contextualTab != null && item.Command.f() != contextualTab)
+                            if (contextualTab != null && item.Tab.ParentCommandContainer != contextualTab)
                             {
                                 totalWidth += 2;
                                 contextualSpacing += 2;
                             }
-                            contextualTab = (item.Command.f() as RibbonContextualTab);
+                            contextualTab = (item.Tab.ParentCommandContainer as RibbonContextualTab);
                         }
                     }
                 }
@@ -753,14 +753,14 @@ namespace Janus.Windows.Ribbon
                 }
                 foreach (JNSAL item in this.items)
                 {
-                    item.ty = padding;
+                    item.spacingWidth = padding;
                 }
                 if (padding < 0xb)
                 {
                     freeWidth -= padding * this.items.Count;
                     for (int index = 0; index < freeWidth; index++)
                     {
-                        this.items[index].ty++;
+                        this.items[index].spacingWidth++;
                     }
                 }
             }
@@ -780,7 +780,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator2.MoveNext())
                     {
                         JNSAL item = enumerator2.Current;
-                        item.ty = 0;
+                        item.spacingWidth = 0;
                         if (item.Width > minWidth)
                         {
                             wideItems.Add(item);
@@ -795,16 +795,16 @@ namespace Janus.Windows.Ribbon
                 {
                     foreach (JNSW wideItem in wideItems)
                     {
-                        wideItem.a(minWidth);
+                        wideItem.AssignItemWidth(minWidth);
                     }
                     while (spareWidth > 0)
                     {
                         for (int index = 0; index < wideItems.Count; index++)
                         {
                             JNSAL candidate = (JNSAL)wideItems[index];
-                            if (candidate.Width > ((JNSW)candidate).a())
+                            if (candidate.Width > ((JNSW)candidate).ItemWidth)
                             {
-                                ((JNSW)candidate).a(((JNSW)candidate).a() + 1);
+                                ((JNSW)candidate).AssignItemWidth(((JNSW)candidate).ItemWidth + 1);
                                 spareWidth--;
                                 if (spareWidth > 0)
                                 {
@@ -829,21 +829,21 @@ namespace Janus.Windows.Ribbon
             contextualTab = null;
             foreach (JNSAL item in this.items)
             {
-                if (contextualSpacing > 0 && item.a() != null && item.Command.f() is RibbonContextualTab)
+                if (contextualSpacing > 0 && item.Tab != null && item.Tab.ParentCommandContainer is RibbonContextualTab)
                 {
-                    if (contextualTab != null && item.Command.f() != contextualTab)
+                    if (contextualTab != null && item.Tab.ParentCommandContainer != contextualTab)
                     {
                         x += 2;
                     }
-                    contextualTab = (item.Command.f() as RibbonContextualTab);
+                    contextualTab = (item.Tab.ParentCommandContainer as RibbonContextualTab);
                 }
                 if (item is JNSAN)
                 {
-                    item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((JNSW)item).a(), this.tabsBounds.Height - 2);
+                    item.ComputeLayout(graphics, format, bounds.X, this.tabsBounds.Y + 2, ((JNSW)item).ItemWidth, this.tabsBounds.Height - 2);
                 }
                 else
                 {
-                    item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((JNSW)item).a() - 5, this.tabsBounds.Height - 2);
+                    item.ComputeLayout(graphics, format, x + 2, this.tabsBounds.Y + 2, ((JNSW)item).ItemWidth - 5, this.tabsBounds.Height - 2);
                     x += item.ml.Width + 5;
                 }
             }
@@ -954,7 +954,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.a() != System.IntPtr.Zero && this.ribbon.t();
+                return this.ribbon != null && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon.ShowCaptionBar && this.ribbon.bfz.FormHandle != System.IntPtr.Zero && this.ribbon.IsCompositionEnabled;
             }
         }
 
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.Ribbon
             }
             Pen separatorPen = null;
             System.Drawing.Brush separatorBrush = null;
-            if (this.ribbon.bfz != null && this.ribbon.bfz.afl != null && this.ribbon.bfz.afl.Count > 0)
+            if (this.ribbon.bfz != null && this.ribbon.bfz.contextualTabs != null && this.ribbon.bfz.contextualTabs.Count > 0)
             {
                 this.PaintContextualTabGroups(graphics);
             }
@@ -1106,16 +1106,16 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.CurrentVisualStyle == VisualStyle.Office2007)
                 {
-                    this.controlBox.a(graphics);
+                    this.controlBox.Paint(graphics);
                     return;
                 }
-                this.controlBox.b(graphics);
+                this.controlBox.PaintButtonGlyphs(graphics);
             }
         }
 
         private void PaintContextualTabGroups(Graphics graphics)
         {
-            foreach (JNSCP group in this.ribbon.bfz.afl)
+            foreach (JNSCP group in this.ribbon.bfz.contextualTabs)
             {
                 var groupArea = new System.Drawing.Rectangle(group.ml.X, this.Bounds.Y, group.ml.Width, this.Bounds.Height + 2);
                 if (groupArea.Width <= 0 || groupArea.Height <= 0)
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.Ribbon
                     System.Drawing.Brush brush = new LinearGradientBrush(groupArea, Color.FromArgb(0x7F, this.ribbon.bes.dH), Color.Transparent, LinearGradientMode.Vertical);
                     if (this.IsGlassMode)
                     {
-                        groupBounds.Offset(-this.ribbon.bfz.a().Width, 0);
+                        groupBounds.Offset(-this.ribbon.bfz.FrameSize.Width, 0);
                     }
                     Pen pen = new Pen(brush);
                     if (group.ags)
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             System.Drawing.Image image = this.ribbon.HelpButton.Image;
-            JNSDJ.a(this.ribbon.HelpButton, CommandSizeStyle.Small, this.ribbon.ImageList, this.ribbon.LargeImageList);
+            JNSDJ.ButtonCommandImageAvailable(this.ribbon.HelpButton, CommandSizeStyle.Small, this.ribbon.ImageList, this.ribbon.LargeImageList);
             if (image != null)
             {
                 int width = 16;
@@ -1263,20 +1263,20 @@ namespace Janus.Windows.Ribbon
                 int height = this.minimizeButton.ml.Height - 11;
                 if (this.ribbon.Minimized)
                 {
-                    if (this.ribbon.d() != null)
+                    if (this.ribbon.ChildMenu != null)
                     {
-                        image = JNSDJ.a(JNSBM.f());
+                        image = JNSDJ.ObtainBitmap(JNSBM.f());
                         width = 12;
                         height = 9;
                     }
                     else
                     {
-                        image = JNSDJ.a(JNSBM.e());
+                        image = JNSDJ.ObtainBitmap(JNSBM.e());
                     }
                 }
                 else
                 {
-                    image = JNSDJ.a(JNSBM.d());
+                    image = JNSDJ.ObtainBitmap(JNSBM.d());
                 }
                 System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(this.minimizeButton.ml.X + (this.minimizeButton.ml.Width - width) / 2, this.minimizeButton.ml.Y + (this.minimizeButton.ml.Height - height) / 2, width, height);
                 if (image != null)
@@ -1641,7 +1641,7 @@ namespace Janus.Windows.Ribbon
             JNSAL item = this.GetItemAt(location.X, location.Y);
             if (item != null && this.ribbon != null && this.ribbon.MinimizeOnDoubleClick)
             {
-                if (item.a() != null && item.Command.h())
+                if (item.Tab != null && item.Tab.h())
                 {
                     if (!this.ribbon.Minimized)
                     {
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
         {
             if (e.Button == MouseButtons.Left)
             {
-                if (this.controlBox != null && this.controlBox.b(e))
+                if (this.controlBox != null && this.controlBox.ProcessMouseDown(e))
                 {
                     this.mouseCaptured = true;
                     return true;
@@ -1723,7 +1723,7 @@ namespace Janus.Windows.Ribbon
                             this.pressedItem = null;
                         }
                     }
-                    else if (item.a() != null && item.Command.Enabled)
+                    else if (item.Tab != null && item.Tab.Enabled)
                     {
                         this.ribbon.Z();
                         if (this.ribbon.bhg == item)
@@ -1733,7 +1733,7 @@ namespace Janus.Windows.Ribbon
                         else
                         {
                             this.ribbon.bhh = false;
-                            if (item.a() == this.ribbon.SelectedTab)
+                            if (item.Tab == this.ribbon.SelectedTab)
                             {
                                 this.ribbon.bhg = item;
                             }
@@ -1743,12 +1743,12 @@ namespace Janus.Windows.Ribbon
                             }
                         }
                         bool minimized = this.ribbon.Minimized;
-                        bool wasSelected = item.a() == this.ribbon.SelectedTab;
-                        this.ribbon.SelectedTab = item.a();
+                        bool wasSelected = item.Tab == this.ribbon.SelectedTab;
+                        this.ribbon.SelectedTab = item.Tab;
                         if (minimized == this.ribbon.Minimized && minimized)
                         {
                             this.HotItem = null;
-                            if (this.ribbon.d() != null && this.ribbon.d() is JNSBJ)
+                            if (this.ribbon.ChildMenu != null && this.ribbon.ChildMenu is JNSBJ)
                             {
                                 if (wasSelected)
                                 {
@@ -1789,7 +1789,7 @@ namespace Janus.Windows.Ribbon
                 this.mouseCaptured = false;
                 if (this.controlBox != null)
                 {
-                    this.controlBox.a(e);
+                    this.controlBox.ProcessMouseUp(e);
                 }
                 if (this.minimizeButton == this.pressedItem && this.minimizeButton.ml.Contains(e.X, e.Y))
                 {
@@ -1818,7 +1818,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.Bounds.Contains(location.X, location.Y))
             {
-                if (this.controlBox != null && this.controlBox.a(location))
+                if (this.controlBox != null && this.controlBox.ProcessMouseMove(location))
                 {
                     this.MinimizeButtonHot = false;
                     this.HelpButtonHot = false;
@@ -1880,7 +1880,7 @@ namespace Janus.Windows.Ribbon
                     this.MinimizeButtonHot = false;
                 }
                 JNSAL item = this.GetItemAt(location.X, location.Y);
-                if (item != null && item.a() != null && !item.Command.Enabled)
+                if (item != null && item.Tab != null && !item.Tab.Enabled)
                 {
                     item = null;
                 }
@@ -1894,7 +1894,7 @@ namespace Janus.Windows.Ribbon
             this.HelpButtonHot = false;
             if (this.controlBox != null)
             {
-                this.controlBox.a((JNSV)null);
+                this.controlBox.SetHotButton((JNSV)null);
             }
             return false;
         }
@@ -1903,7 +1903,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBox != null)
             {
-                this.controlBox.a((JNSV)null);
+                this.controlBox.SetHotButton((JNSV)null);
             }
             this.HotItem = null;
             this.ScrollRightHot = false;
@@ -1921,7 +1921,7 @@ namespace Janus.Windows.Ribbon
             int y = this.Bounds.Bottom;
             if (this.IsGlassMode && this.CurrentVisualStyle == VisualStyle.Office2010 && this.ribbon != null)
             {
-                x -= this.ribbon.A().Width;
+                x -= JNSDJ.SystemFrameBorderSize.Width;
             }
             if (this.CurrentVisualStyle == VisualStyle.Office2010)
             {

@@ -373,7 +373,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.quickAccessToolbar != null)
                 {
-                    ((JNSBI)this.quickAccessToolbar).a((JNSW)null);
+                    ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
                 }
                 this.HotButton = (JNSV)this.controlBoxButton;
                 return true;
@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ribbon != null)
             {
-                this.ribbon.d((JNSW)null);
+                this.ribbon.ShowSuperTip(null);
             }
             if (this.iconBounds.Contains(point))
             {
@@ -413,13 +413,13 @@ namespace Janus.Windows.Ribbon
             {
                 return true;
             }
-            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).a(point, MouseButtons.Right);
+            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Right);
         }
         public bool HandleDoubleClick(Point point)
         {
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
+                if (!this.ribbon.IsInDesignMode && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
                 {
                     this.ribbon.GetHookForm().Close();
                 }
@@ -433,7 +433,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ribbon != null)
             {
-                this.ribbon.d((JNSW)null);
+                this.ribbon.ShowSuperTip(null);
             }
             if (this.iconBounds.Contains(point))
             {
@@ -445,7 +445,7 @@ namespace Janus.Windows.Ribbon
                 this.ribbon.ax();
                 return true;
             }
-            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).a(point, MouseButtons.Left))
+            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).FormMouseDown(point, MouseButtons.Left))
             {
                 return true;
             }
@@ -502,7 +502,7 @@ namespace Janus.Windows.Ribbon
                                         {
                                             this.ribbon.bek.bso();
                                         }
-                                        if (this.ribbon.z())
+                                        if (this.ribbon.IsInDesignMode)
                                         {
                                             this.ribbon.a((Component)current.a());
                                         }
@@ -542,7 +542,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.quickAccessToolbar != null)
             {
-                ((JNSBI)this.quickAccessToolbar).a((JNSW)null);
+                ((JNSBI)this.quickAccessToolbar).SetItemUnderMouse((JNSW)null);
             }
         }
         public void ComputeLayout(Graphics g, JNSDL textRenderer)
@@ -576,10 +576,10 @@ namespace Janus.Windows.Ribbon
                     topOffset += 4;
                 }
                 int iconLeft = 4;
-                Size systemSize = this.ribbon.A();
+                Size systemSize = JNSDJ.SystemFrameBorderSize;
                 if (!systemSize.IsEmpty)
                 {
-                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, this.ribbon.A().Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, JNSDJ.SystemFrameBorderSize.Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
                 }
                 else
                 {
@@ -596,12 +596,12 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.frameSize = this.ribbon.A();
+                this.frameSize = JNSDJ.SystemFrameBorderSize;
             }
             Size iconSize = this.ribbon.aw();
             int iconWidth = iconSize.Width;
             int leftOffset = (this.ribbon.o() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
-            if (this.ribbon.t())
+            if (this.ribbon.IsCompositionEnabled)
             {
                 leftOffset += this.frameSize.Width;
             }
@@ -620,7 +620,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.aw().Height) / 2 + 2;
-                if (this.ribbon.t())
+                if (this.ribbon.IsCompositionEnabled)
                 {
                     if (this.ribbon.x())
                     {
@@ -689,9 +689,9 @@ namespace Janus.Windows.Ribbon
                 {
                     this.quickAccessToolbar.ComputeLayout(g, left, this.layoutBounds.Y + 1 + topOffset);
                 }
-                if (this.quickAccessToolbar.wk.Width > 0)
+                if (this.quickAccessToolbar.bounds.Width > 0)
                 {
-                    int remaining = availableWidth - (this.quickAccessToolbar.wk.Width + 20);
+                    int remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                     while (remaining < 30)
                     {
                         if (!this.quickAccessToolbar.bpz())
@@ -699,9 +699,9 @@ namespace Janus.Windows.Ribbon
                             break;
                         }
                         this.quickAccessToolbar.Shrink(g);
-                        if (this.quickAccessToolbar.wk.Width > 0)
+                        if (this.quickAccessToolbar.bounds.Width > 0)
                         {
-                            remaining = availableWidth - (this.quickAccessToolbar.wk.Width + 20);
+                            remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                         }
                         else
                         {
@@ -709,9 +709,9 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                     availableWidth = remaining;
-                    if (this.quickAccessToolbar.wk.Width > 0)
+                    if (this.quickAccessToolbar.bounds.Width > 0)
                     {
-                        left += this.quickAccessToolbar.wk.Width + 20;
+                        left += this.quickAccessToolbar.bounds.Width + 20;
                     }
                     else
                     {
@@ -740,9 +740,9 @@ namespace Janus.Windows.Ribbon
                     {
                         if (tabBounds.X < left)
                         {
-                            if (this.quickAccessToolbar != null && this.quickAccessToolbar.wk.Width > 0)
+                            if (this.quickAccessToolbar != null && this.quickAccessToolbar.bounds.Width > 0)
                             {
-                                int remaining = tabBounds.X - (this.quickAccessToolbar.wk.Width + 20);
+                                int remaining = tabBounds.X - (this.quickAccessToolbar.bounds.Width + 20);
                                 while (remaining < 30)
                                 {
                                     if (!this.quickAccessToolbar.bpz())
@@ -750,9 +750,9 @@ namespace Janus.Windows.Ribbon
                                         break;
                                     }
                                     this.quickAccessToolbar.Shrink(g);
-                                    if (this.quickAccessToolbar.wk.Width > 0)
+                                    if (this.quickAccessToolbar.bounds.Width > 0)
                                     {
-                                        remaining = tabBounds.X - (this.quickAccessToolbar.wk.Width + 20);
+                                        remaining = tabBounds.X - (this.quickAccessToolbar.bounds.Width + 20);
                                     }
                                     else
                                     {
@@ -760,9 +760,9 @@ namespace Janus.Windows.Ribbon
                                     }
                                 }
                                 availableWidth = remaining;
-                                if (this.quickAccessToolbar.wk.Width > 0)
+                                if (this.quickAccessToolbar.bounds.Width > 0)
                                 {
-                                    left += this.quickAccessToolbar.wk.Width + 20;
+                                    left += this.quickAccessToolbar.bounds.Width + 20;
                                 }
                                 else
                                 {
@@ -781,7 +781,7 @@ namespace Janus.Windows.Ribbon
                         {
                             current.ags = true;
                         }
-                        if (this.ribbon.t() && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
                         {
                             tabBounds.Offset(this.frameSize.Width, 0);
                         }
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.Ribbon
             if (this.ribbon != null)
             {
                 bool compatibleText = true;
-                if (this.ribbon.t() && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
                 {
                     compatibleText = false;
                 }
@@ -1066,13 +1066,13 @@ namespace Janus.Windows.Ribbon
                     oldClip = g.Clip;
                     clipRegion = new Region(this.Bounds);
                     g.Clip = clipRegion;
-                    if (!this.ribbon.t())
+                    if (!this.ribbon.IsCompositionEnabled)
                     {
                         this.PaintBackground(g, this.Bounds, true);
                     }
                 }
                 bool compatibleText = true;
-                if (this.ribbon.t() && this.ribbon.u() && this.ribbon.x())
+                if (this.ribbon.IsCompositionEnabled && this.ribbon.u() && this.ribbon.x())
                 {
                     compatibleText = false;
                 }
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.Ribbon
                             Rectangle iconArea = this.iconBounds;
                             if (this.ribbon.GetHookForm() != null && this.ribbon.GetHookForm().ShowIcon)
                             {
-                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
+                                JNSDJ.DrawImage(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.IsCompositionEnabled && this.ribbon.u());
                             }
                         }
                     }
@@ -1125,7 +1125,7 @@ namespace Janus.Windows.Ribbon
                             documentColor = this.ribbon.bes.dJ;
                             applicationColor = this.ribbon.bes.dL;
                         }
-                        if (this.ribbon.t() && this.ribbon.u())
+                        if (this.ribbon.IsCompositionEnabled && this.ribbon.u())
                         {
                             if (this.DocumentText.Length > 0 && this.ApplicationText.Length > 0)
                             {
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.Ribbon
         }
         internal void Invalidate(bool redraw)
         {
-            if (this.formHandle != IntPtr.Zero && this.ribbon != null && this.ribbon.t())
+            if (this.formHandle != IntPtr.Zero && this.ribbon != null && this.ribbon.IsCompositionEnabled)
             {
                 this.ribbon.g(redraw);
                 return;
@@ -1263,7 +1263,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = HelpButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1283,7 +1283,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MaximizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1313,7 +1313,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = MinimizeButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
@@ -1333,7 +1333,7 @@ namespace Janus.Windows.Ribbon
             Rectangle buttonBounds = this.CloseButton.ml;
             if (!ribbon.aB())
             {
-                buttonBounds.Offset(-ribbon.A().Width, 0);
+                buttonBounds.Offset(-JNSDJ.SystemFrameBorderSize.Width, 0);
             }
             if (CurrentVisualStyle == VisualStyle.Office2007)
             {
