@@ -29,6 +29,7 @@ namespace Janus.Windows.Ribbon
         private int hotTrackOpacity;
 
         private Rectangle pictureRectangle;
+        private Rectangle subImageRectangle;
         private bool popupOpened;
         private bool customContentCenter;
         private bool hotTrack = true;
@@ -235,7 +236,7 @@ namespace Janus.Windows.Ribbon
                     Width += 2;
 
 
-                textRenderer.Translate(false);
+                textRenderer.VerticalText = false;
             }
             
             else
@@ -249,7 +250,7 @@ namespace Janus.Windows.Ribbon
                 int maxX = 0;
 
                 int i;
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     item.CalculateFullItemWidth(g, textRenderer, font);
                     i = GetAdjustedHeight(item, subHeight);
@@ -271,11 +272,11 @@ namespace Janus.Windows.Ribbon
                             subY += i + itemWidth;
                     }
 
-                    item.ComputeFrom = Rectangle.Bottom;
+                    item.ComputeFrom = ml.Bottom;
                 }
 
                 if (dialogBox != null)
-                    dialogBox.ComputeFrom = Rectangle.Bottom;
+                    dialogBox.ComputeFrom = ml.Bottom;
 
                 if (subWidth > 0)
                     maxX += subWidth;
@@ -381,14 +382,14 @@ namespace Janus.Windows.Ribbon
             if (keyTip.Length == 1)
                 keyTip = ".";
             int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
-            int x = Rectangle.X + (Rectangle.Width - textWidth) / 2;
-            int y = Rectangle.Bottom - 1;
+            int x = ml.X + (ml.Width - textWidth) / 2;
+            int y = ml.Bottom - 1;
             return new Point(x, y);
         }
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            Layouts = new List<JNSW>();
+            CommandLayoutItems = new List<JNSW>();
             vertical = false;
 
             int itemWidth = Group.ItemsSpace;
@@ -462,7 +463,7 @@ namespace Janus.Windows.Ribbon
                     commandType = CommandType.SmallButton;
                 }
 
-                if (lastGroup == null || commandType != lastGroup.CommandType ||
+                if (lastGroup == null || commandType != lastGroup.commandsType ||
                     ignoreSizingState)
                 {
                     // schimbam groupul
@@ -485,7 +486,7 @@ namespace Janus.Windows.Ribbon
                 item.groupIndex = groupLayout.Count - 1;
 
                 lastGroup.items.Add(item);
-                Layouts.Add(item);
+                CommandLayoutItems.Add(item);
 
                 row++;
                 if (row >= Owner.MaxItemRows)
@@ -540,7 +541,7 @@ namespace Janus.Windows.Ribbon
                 }
 
                 CommandType commandType = item.CommandType;
-                if (lastGroup == null || commandType != lastGroup.CommandType)
+                if (lastGroup == null || commandType != lastGroup.commandsType)
                 {
                     // schimbam groupul
                     row = 0;
@@ -552,7 +553,7 @@ namespace Janus.Windows.Ribbon
                 item.rowIndex = row;
                 item.groupIndex = groupLayout.Count - 1;
                 lastGroup.items.Add(item);
-                Layouts.Add(item);
+                CommandLayoutItems.Add(item);
 
                 row++;
 
@@ -705,7 +706,7 @@ namespace Janus.Windows.Ribbon
                 titleRectangle = Rectangle.Empty;
             }
 
-            Rectangle = new Rectangle(left, top, width, itemHeight);
+            ml = new Rectangle(left, top, width, itemHeight);
 
             if (!vertical)
             {
@@ -720,25 +721,25 @@ namespace Janus.Windows.Ribbon
         private void LayoutGroup(Graphics g, JNSDL textRenderer, int width)
         {
 
-            int x = Rectangle.Left + Ribbon.GroupPadding.Left;
-            int y = Rectangle.Top + Ribbon.GroupPadding.Top;
+            int x = ml.Left + Ribbon.GroupPadding.Left;
+            int y = ml.Top + Ribbon.GroupPadding.Top;
             int itemWidth = Group.ItemsSpace;
 
             int maxWidth = 0;
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
 
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 int realHeight = GetAdjustedHeight(item, Owner.SmallItemHeight * Owner.MaxItemRows);
 
-                if ((y + realHeight) > Rectangle.Top + subHeight + 2)
+                if ((y + realHeight) > ml.Top + subHeight + 2)
                 {
-                    y = Rectangle.Top + Ribbon.GroupPadding.Top;
+                    y = ml.Top + Ribbon.GroupPadding.Top;
                     x += maxWidth + itemWidth;
                     maxWidth = 0;
                 }
 
-                item.ComputeFrom = Rectangle.Bottom;
+                item.ComputeFrom = ml.Bottom;
                 item.ComputeLayout(g, textRenderer, x, y, item.Width, realHeight);
 
                 if (realHeight < Owner.SmallItemHeight)
@@ -752,7 +753,7 @@ namespace Janus.Windows.Ribbon
             }
 
             if (dialogBox != null)
-                dialogBox.ComputeFrom = Rectangle.Bottom;
+                dialogBox.ComputeFrom = ml.Bottom;
         }
 
 
@@ -825,17 +826,17 @@ namespace Janus.Windows.Ribbon
         {
             if (vertical)
             {
-                int optimalWidth = Rectangle.Width;
+                int optimalWidth = ml.Width;
                 int pos = 0;
 
                 if (!this.pictureRectangle.IsEmpty)
                 {
                     pos = (optimalWidth - this.subImageRectangle.Width) / 2;
-                    pos += Rectangle.X;
+                    pos += ml.X;
                     this.subImageRectangle.X = pos;
 
                     pos = (optimalWidth - this.pictureRectangle.Width) / 2;
-                    pos += Rectangle.X;
+                    pos += ml.X;
                     this.pictureRectangle.X = pos;
                 }
             }
@@ -863,7 +864,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDC tabPopup = new JNSDC(Ribbon, Group.Commands, this, Group);
             tabPopup.Disposed += new EventHandler(OnPopupDisposed);
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
 
             if (Owner.VisualStyle == VisualStyle.Office2010)
                 r.Y += 2;
@@ -892,8 +893,8 @@ namespace Janus.Windows.Ribbon
             if (titleRectangle.Width <= 0 || titleRectangle.Height <= 0)
                 return;
 
-            textRenderer.HorizontalAlignment = StringAlignment.Center;
-            textRenderer.VerticalAlignment = StringAlignment.Far;
+            textRenderer.Alignment = StringAlignment.Center;
+            textRenderer.LineAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
             textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
@@ -953,8 +954,8 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            textRenderer.HorizontalAlignment = StringAlignment.Center;
-            textRenderer.VerticalAlignment = StringAlignment.Center;
+            textRenderer.Alignment = StringAlignment.Center;
+            textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
             textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
@@ -969,7 +970,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003SubTabNormal(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle rectangle = Rectangle;
+            Rectangle rectangle = ml;
             rectangle.Inflate(-2, -2);
 
             int h = rectangle.Height - titleRectangle.Height + 1;
@@ -990,7 +991,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003SubTab(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Height += 1;
             r.Width -= 3;
 
@@ -1022,7 +1023,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003HotTrackedRectangle(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle bgBounds = Rectangle;
+            Rectangle bgBounds = ml;
             bgBounds.Inflate(-1, -2);
             int bgMaxHeight = bgBounds.Height - titleRectangle.Height + 1;
 
@@ -1071,7 +1072,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawOffice2003PressedGroup(Graphics graphics, JNSDF colorScheme)
         {
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Width -= 3;
             r.Inflate(0, 2);
 
@@ -1116,11 +1117,11 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Height += 1;
             LinearGradientBrush brush = new LinearGradientBrush(r, borderColor1, borderColor2, LinearGradientMode.Vertical);
             Pen pen1 = new Pen(brush);
-            Rectangle r1 = Rectangle;
+            Rectangle r1 = ml;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1173,24 +1174,24 @@ namespace Janus.Windows.Ribbon
             SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
 
             GraphicsPath path = new GraphicsPath();
-            path.AddArc(Rectangle.X, Rectangle.Y, 6, 6, -180, 90);
-            path.AddLine(Rectangle.X + 2, Rectangle.Y, Rectangle.Right - 3, Rectangle.Y);
+            path.AddArc(ml.X, ml.Y, 6, 6, -180, 90);
+            path.AddLine(ml.X + 2, ml.Y, ml.Right - 3, ml.Y);
 
-            path.AddArc(Rectangle.Right - 7, Rectangle.Y, 6, 6, -90, 90);
-            path.AddLine(Rectangle.Right - 1, Rectangle.Y + 2, Rectangle.Right - 1, Rectangle.Bottom - 3);
+            path.AddArc(ml.Right - 7, ml.Y, 6, 6, -90, 90);
+            path.AddLine(ml.Right - 1, ml.Y + 2, ml.Right - 1, ml.Bottom - 3);
 
-            path.AddArc(Rectangle.Right - 7, Rectangle.Bottom - 7, 6, 6, 0, 90);
-            path.AddLine(Rectangle.Right - 3, Rectangle.Bottom - 1, Rectangle.X + 2, Rectangle.Bottom - 1);
+            path.AddArc(ml.Right - 7, ml.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(ml.Right - 3, ml.Bottom - 1, ml.X + 2, ml.Bottom - 1);
 
-            path.AddArc(Rectangle.X, Rectangle.Bottom - 7, 6, 6, 90, 90);
-            path.AddLine(Rectangle.X, Rectangle.Bottom - 3, Rectangle.X, Rectangle.Y + 2);
+            path.AddArc(ml.X, ml.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(ml.X, ml.Bottom - 3, ml.X, ml.Y + 2);
 
             graphics.SmoothingMode = SmoothingMode.None;
 
-            Rectangle topRectangle = Rectangle;
+            Rectangle topRectangle = ml;
             topRectangle.Inflate(-1, -1);
 
-            int topHeight = (int)Math.Round(Rectangle.Height * 0.2f) - 1;
+            int topHeight = (int)Math.Round(ml.Height * 0.2f) - 1;
 
             topRectangle = new Rectangle(topRectangle.X, topRectangle.Y, topRectangle.Width, topHeight + 1);
 
@@ -1205,7 +1206,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
 
             Rectangle bottomRectangle = Rectangle.FromLTRB(topRectangle.X, topRectangle.Y + topHeight, topRectangle.Right,
-                Rectangle.Bottom - 2
+                ml.Bottom - 2
                 );
 
             inflatedRectangle = bottomRectangle;
@@ -1254,10 +1255,10 @@ namespace Janus.Windows.Ribbon
 
             using (Pen pen1 = new Pen(normalOutlineBrush))
             {
-                graphics.DrawLine(pen1, Rectangle.X + 1, Rectangle.Y + 2, Rectangle.X + 1, Rectangle.Bottom - 3);
+                graphics.DrawLine(pen1, ml.X + 1, ml.Y + 2, ml.X + 1, ml.Bottom - 3);
             }
 
-            Rectangle rOutline = new Rectangle(Rectangle.X + 1, Rectangle.Bottom - 2, Rectangle.Width - 2, 2);
+            Rectangle rOutline = new Rectangle(ml.X + 1, ml.Bottom - 2, ml.Width - 2, 2);
             graphics.FillRectangle(normalOutlineBrush, rOutline);
             normalOutlineBrush.Dispose();
             graphics.SmoothingMode = oldSmoothingMode;
@@ -1279,7 +1280,7 @@ namespace Janus.Windows.Ribbon
             Color groupBackColor1 = colorScheme.DarkTabGroupBackColor1;
             Color groupBackColor2 = colorScheme.DarkTabGroupBackColor2;
 
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
             r.Height += 1;
             LinearGradientBrush brush = new LinearGradientBrush(r, groupBackColor1, groupBackColor2, LinearGradientMode.Vertical);
             LinearGradientBrush innerBrush = new LinearGradientBrush(r,
@@ -1287,7 +1288,7 @@ namespace Janus.Windows.Ribbon
                 LinearGradientMode.Vertical);
 
             Pen pen1 = new Pen(brush);
-            Rectangle r1 = Rectangle;
+            Rectangle r1 = ml;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1331,7 +1332,7 @@ namespace Janus.Windows.Ribbon
 
             Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
 
-            Rectangle r = new Rectangle(Rectangle.X, Rectangle.Y - margin.Top, Rectangle.Width, Rectangle.Height + margin.Top + margin.Bottom - 1);
+            Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
 
             Rectangle r2 = r;
             Color topBottomColorWhite = colorScheme.DarkTabGroupTopColor2;
@@ -1393,7 +1394,7 @@ namespace Janus.Windows.Ribbon
 
             Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
 
-            Rectangle r = new Rectangle(Rectangle.X, Rectangle.Y - margin.Top, Rectangle.Width, Rectangle.Height + margin.Top + margin.Bottom - 1);
+            Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
 
             Rectangle r2 = r;
             Color endColor = colorScheme.DarkTabGroupTopColor2;
@@ -1438,7 +1439,7 @@ namespace Janus.Windows.Ribbon
             Color topColor1 = colorScheme.DarkTabGroupTopColor1;
             Color topColor2 = colorScheme.DarkTabGroupTopColor2;
 
-            Rectangle rect1 = Rectangle;
+            Rectangle rect1 = ml;
             rect1.Height += 1;
 
             Brush brush = new LinearGradientBrush(rect1,
@@ -1449,7 +1450,7 @@ namespace Janus.Windows.Ribbon
 
             Pen topPen = new Pen(brush1);
             Pen bottomPen = new Pen(brush);
-            Rectangle r = Rectangle;
+            Rectangle r = ml;
 
             SmoothingMode oldMode = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
@@ -1585,9 +1586,9 @@ namespace Janus.Windows.Ribbon
             if (vertical)
             {
                 DrawGroupShadow(graphics, colorScheme);
-                textRenderer.Translate(true);
-                textRenderer.HorizontalAlignment = StringAlignment.Center;
-                textRenderer.VerticalAlignment = StringAlignment.Near;
+                textRenderer.VerticalText = true;
+                textRenderer.Alignment = StringAlignment.Center;
+                textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
 
@@ -1618,7 +1619,7 @@ namespace Janus.Windows.Ribbon
 
                 DrawOffice2003NonVerticalHotTrackedRectangle(graphics, textRenderer, colorScheme, font, foreColor);
 
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     Rectangle r1 = Rectangle.Intersect(r, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
@@ -1643,9 +1644,9 @@ namespace Janus.Windows.Ribbon
                 else
                     PaintOffice2003Normal(g, colorScheme);
 
-                textRenderer.Translate(true);
-                textRenderer.HorizontalAlignment = StringAlignment.Center;
-                textRenderer.VerticalAlignment = StringAlignment.Near;
+                textRenderer.VerticalText = true;
+                textRenderer.Alignment = StringAlignment.Center;
+                textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
                 textRenderer.DrawText(g, this.Text, mm, this.GroupStyle.ForegroundStyle,
@@ -1676,7 +1677,7 @@ namespace Janus.Windows.Ribbon
                 DrawOffice2003NonVerticalGroupTextarea(g, textRenderer, colorScheme, font, foreColor);
                 DrawOffice2003NonVerticalGroup(g, colorScheme);
 
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     Rectangle r1 = Rectangle.Intersect(clipRectangle, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
@@ -1758,15 +1759,15 @@ namespace Janus.Windows.Ribbon
             if (vertical)
                 return null;
 
-            if (Layouts.Count == 0)
+            if (CommandLayoutItems.Count == 0)
             {
                 Janus.Windows.Ribbon.Design.JNSE di2 = new Janus.Windows.Ribbon.Design.JNSE();
-                di2.Bounds = Rectangle;
+                di2.Bounds = ml;
                 di2.Index = 0;
                 return di2;
             }
 
-            Rectangle clip = Rectangle;
+            Rectangle clip = ml;
             clip.Inflate(-2, -2);
             clip.Height -= titleRectangle.Height;
 
@@ -1774,7 +1775,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSDK subGroup in groupLayout)
                 {
-                    Rectangle r = subGroup.Rectangle;
+                    Rectangle r = subGroup.GetBounds();
 
                     if (r.X <= pt.X && r.Right >= pt.X)
                     {
@@ -1787,7 +1788,7 @@ namespace Janus.Windows.Ribbon
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             JNSW firstcommand = subGroup.items[0];
                             di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
-                            di.Index = Layouts.IndexOf(firstcommand);
+                            di.Index = CommandLayoutItems.IndexOf(firstcommand);
                             return di;
                         }
                         else
@@ -1795,9 +1796,9 @@ namespace Janus.Windows.Ribbon
                             JNSW lastCommand = subGroup.items[subGroup.items.Count - 1];
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
-                            di.Index = Layouts.IndexOf(lastCommand);
+                            di.Index = CommandLayoutItems.IndexOf(lastCommand);
 
-                            if (!subGroup.HasCommand(command))
+                            if (!subGroup.Contains(command))
                                 di.Index++;
 
                             return di;
@@ -1872,7 +1873,7 @@ namespace Janus.Windows.Ribbon
 
             if (Owner != null && Owner.ParentControl != null)
             {
-                Rectangle r = Rectangle;
+                Rectangle r = ml;
                 r.Inflate(2, 2);
                 Owner.ParentControl.Invalidate(r);
                 Owner.ParentControl.Update();
@@ -1884,9 +1885,9 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectLastItem()
         {
-            for (int i = Layouts.Count - 1; i >= 0; i--)
+            for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
             {
-                JNSW item = Layouts[i];
+                JNSW item = CommandLayoutItems[i];
                 if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
@@ -1902,7 +1903,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectFirstItem()
         {
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
@@ -1934,7 +1935,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDK group = this.groupLayout[selectedItem.groupIndex];
 
-            if (group.HoverNext(selectedItem))
+            if (group.SelectNextDown(selectedItem))
                 return true;
 
             int rowNumber = 0;
@@ -1960,7 +1961,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDK group = this.groupLayout[selectedItem.groupIndex];
 
-            if (group.HoverPrevious(selectedItem))
+            if (group.SelectPreviousDown(selectedItem))
                 return true;
 
             int row = 0;
@@ -1974,7 +1975,7 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectFirstItem();
 
             JNSDK group = groupLayout[selectedItem.groupIndex];
-            if (group.HoverRight(selectedItem))
+            if (group.SelectNextRight(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -1992,7 +1993,7 @@ namespace Janus.Windows.Ribbon
                 return ((ILayoutNavigator)this).SelectLastItem();
 
             JNSDK group = groupLayout[selectedItem.groupIndex];
-            if (group.HoverLeft(selectedItem))
+            if (group.SelectNextLeft(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -2053,7 +2054,7 @@ namespace Janus.Windows.Ribbon
 
             if (group != null)
             {
-                bool nextCommandHovered = group.HoverDown(selectedItem);
+                bool nextCommandHovered = group.SelectFirstUp(selectedItem);
                 if (!nextCommandHovered)
                 {
                     if (dialogBox != null)
@@ -2125,14 +2126,14 @@ namespace Janus.Windows.Ribbon
             if (groupIndex >= 0 && groupLayout.Count > groupIndex)
                 group = groupLayout[groupIndex];
 
-            return group != null && group.HoverUp(selectedItem);
+            return group != null && group.SelectLastDown(selectedItem);
         }
 
         CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (Rectangle.Contains(x, y))
+            if (ml.Contains(x, y))
             {
-                foreach (JNSW item in Layouts)
+                foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item.ml.Contains(x, y))
                     {
@@ -2153,7 +2154,7 @@ namespace Janus.Windows.Ribbon
 
         JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item.Command == command)
                     return item;
@@ -2178,7 +2179,7 @@ namespace Janus.Windows.Ribbon
                     Group.DialogButtonKeyTip, Group.Ribbon.VisualStyle, Group.Ribbon.ColorScheme);
 
                 keyTipToolTip.CenterText = true;
-                keyTipToolTip.Mode = true;
+                keyTipToolTip.Persistent = true;
                 keyTipToolTip.IsEnabled = Group.IsEnabled;
 
                 if (!vertical)
@@ -2191,7 +2192,7 @@ namespace Janus.Windows.Ribbon
                 keyTips.Add(keyTip);
             }
 
-            foreach (JNSW item in Layouts)
+            foreach (JNSW item in CommandLayoutItems)
             {
                 if (item is ILayoutNavigator)
                 {
@@ -2203,11 +2204,11 @@ namespace Janus.Windows.Ribbon
                     if (currentCommand.HasKeyTip)
                     {
                         JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
-                            currentCommand.KeyTip, Owner, Group.Ribbon.ColorScheme
+                            currentCommand.KeyTip, Owner.VisualStyle, Group.Ribbon.ColorScheme
                             );
 
                         keyTipToolTip.CenterText = true;
-                        keyTipToolTip.Mode = true;
+                        keyTipToolTip.Persistent = true;
                         keyTipToolTip.IsEnabled = item.Command.IsEnabled;
 
                         if (!vertical)
@@ -2232,12 +2233,12 @@ namespace Janus.Windows.Ribbon
                 if (subCommand.HasKeyTip)
                 {
                     JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
-                        subCommand.KeyTip, Owner, Group.Ribbon.ColorScheme
+                        subCommand.KeyTip, Owner.VisualStyle, Group.Ribbon.ColorScheme
                         );
 
 
                     keyTipToolTip.CenterText = true;
-                    keyTipToolTip.Mode = true;
+                    keyTipToolTip.Persistent = true;
                     keyTipToolTip.IsEnabled = Group.IsEnabled;
 
                     if (showToolTip)

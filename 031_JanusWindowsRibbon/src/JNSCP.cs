@@ -15,6 +15,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal Rectangle textBounds;
 
+        // The span of the group's tabs in the title bar (agq), and whether its left edge shows
+        // (ags), which the title bar sets and the tab row draws the group's edge lines from.
+        internal Rectangle agq;
+        internal bool ags;
+
         private RibbonContextualTab contextualTab;
 
         /// <summary>
@@ -134,7 +139,7 @@ namespace Janus.Windows.Ribbon
                 {
                     ActTab = this.ContextualTab.b();
                 }
-                if (ActTab != null && ActTab.t() && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
+                if (ActTab != null && ActTab.IsCompositionEnabled && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
                 {
                     JNSDJ.DrawTextGlow(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
                     if (this.VisualStyle == VisualStyle.Office2007)
@@ -148,7 +153,7 @@ namespace Janus.Windows.Ribbon
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.dH);
                     else
                         PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
-                    if (this.Ribbon.t())
+                    if (this.Ribbon.IsCompositionEnabled)
                     {
                         JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
                         traslucent_holoPen_VistaGlass_Softkey_Mask.Trimming = StringTrimming.EllipsisCharacter;
@@ -168,7 +173,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
+                    JNSDJ.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
 
                 }
                 if(setbold==true)
@@ -178,7 +183,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, JNSDF colorScheme)
         {
-            if (this.Ribbon.t())
+            if (this.Ribbon.IsCompositionEnabled)
                 themeColor = Color.FromArgb(254, themeColor);
             Rectangle colorTabArea = new Rectangle(visibleBounds.X, visibleBounds.Y + 1, visibleBounds.Width, 4);
             using (System.Drawing.Brush brush = new SolidBrush(themeColor))
