@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (this.ZeroSize(rect) || item == null || item.a() == null)
+			if (this.ZeroSize(rect) || item == null || item.BoundRow == null)
 			{
 				return;
 			}
