@@ -53,6 +53,9 @@ namespace Janus.Windows.GridEX
 
 		private ArrayList rows;
 		private int nextRow;
+		// The page of columns being printed: a table wider than the page prints its rows once for each page of
+		// its columns (its print layout's Levels), each layout item on the page its layout gives it (bao).
+		private int columnPage;
 		private int pageNumber;
 
 		#region Settings
@@ -221,6 +224,7 @@ namespace Janus.Windows.GridEX
 			this.gridEX.RootTable.ResetPrintLayout();
 			this.rows = this.gridEX.a(this);
 			this.nextRow = 0;
+			this.columnPage = 0;
 			this.pageNumber = 0;
 		}
 
@@ -259,7 +263,7 @@ namespace Janus.Windows.GridEX
 			rootTable.PreparePrintLayout(this, bounds);
 			int top = bounds.Top;
 
-			if (this.pageNumber == 1 || this.repeatHeaders)
+			if (this.nextRow == 0 || this.repeatHeaders)
 			{
 				JanusRow firstRow = this.nextRow < this.rows.Count ? this.GetDataRow(this.rows[this.nextRow]) : null;
 				JanusRow secondRow = this.nextRow + 1 < this.rows.Count ? this.GetDataRow(this.rows[this.nextRow + 1]) : null;
@@ -297,6 +301,11 @@ namespace Janus.Windows.GridEX
 				top += layout.Height;
 				printedOne = true;
 				this.nextRow++;
+			}
+			if (this.nextRow >= this.rows.Count && this.columnPage < rootTable.GetPrintPageCount() - 1)
+			{
+				this.columnPage++;
+				this.nextRow = 0;
 			}
 			e.HasMorePages = this.nextRow < this.rows.Count;
 		}
@@ -375,6 +384,8 @@ namespace Janus.Windows.GridEX
 			layout.Location = new Point(left, top);
 			foreach (LayoutItem item in layout.Items)
 			{
+				if (item.bao != this.columnPage)
+					continue;
 				Rectangle rect = layout.GetItemRect(item.GetBounds());
 				this.gridEX.DrawPrinterRow(g, this, item, style, rect);
 			}
