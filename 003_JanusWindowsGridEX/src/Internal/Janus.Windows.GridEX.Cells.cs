@@ -601,8 +601,8 @@ namespace Janus.Windows.GridEX.Internal
 	    int captionX = -1;
 	    int frozenX = 0;
 	    foreach (LayoutItem cell in item.LayoutRow.Items) {
-		if (((cell.RowRedraw) && (cell.ItemType == LayoutItemType.GroupHeaderCell)) && (cell.GroupLevel == item.GroupLevel)) {
-		    if (cell.RedrawFirstDirty) {
+		if (((cell.Visible) && (cell.ItemType == LayoutItemType.GroupHeaderCell)) && (cell.RowIndex == item.RowIndex)) {
+		    if (!cell.Scrollable) {
 			if (frozenX == 0) {
 			    frozenX = cell.Bounds.X;
 			} else {
