@@ -91,6 +91,13 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
+        // Whether themed buttons take the look of Windows Vista and later (drawn by JNSCL): visual styles on, on
+        // Windows 6.0 or later.
+        internal static bool cmz()
+        {
+            return System.Windows.Forms.Application.RenderWithVisualStyles && Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6;
+        }
+
         internal static bool IsListProperty(PropertyDescriptor property)
         {
             return (typeof(IList).IsAssignableFrom(property.PropertyType) || typeof(IListSource).IsAssignableFrom(property.PropertyType)) && (property.PropertyType != typeof(byte[]));
