@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                             glyphTintColor = style.ForeColor;
                 }else if( ds.VisualStyle == VisualStyle.Office2010){
-                    Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.HeaderGlyph);
+                    Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.SortArrow);
                     if (!tempGlyphColor.IsEmpty)
                         glyphTintColor = tempGlyphColor;
                 }
