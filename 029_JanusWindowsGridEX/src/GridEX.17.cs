@@ -567,7 +567,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Measures a cell value rather than its text. When the column's ValueList replaces values,
-        /// that list is passed to JNSAK.MeasureValue; failing that, the DropDown is passed if it
+        /// that list is passed to ListCellPainter.MeasureList; failing that, the DropDown is passed if it
         /// replaces values. Margins are then added, and the result is floored and padded the same
         /// way as in GetTextWidth.
         /// </summary>
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
                 list = column.ValueList;
             else if (column.DropDown != null && column.DropDown.ReplaceValues)
                 list = column.DropDown;
-			int result = JNSAK.MeasureValue(graphics, value, list, GetImageList(), formatStyle.GetFont(Font), buffer);
+			int result = ListCellPainter.MeasureList(graphics, value, list, GetImageList(), formatStyle.GetFont(Font), buffer);
             if (column != null)
                 result += column.LeftMargin + column.RightMargin;
             else
