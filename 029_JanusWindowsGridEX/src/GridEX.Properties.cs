@@ -420,9 +420,9 @@ namespace Janus.Windows.GridEX
 				else
 					row = GetRow(0);
 				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
-				// azz is read before cna() and cjq() release the layout and the style.
+				// azz is read before ReleaseItems() and cjq() release the layout and the style.
 				int height = rowLayout.Height;
-				rowLayout.cna();
+				rowLayout.ReleaseItems();
 				style.Dispose();
 				return height;
 			}

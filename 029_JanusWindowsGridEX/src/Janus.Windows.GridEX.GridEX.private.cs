@@ -399,11 +399,11 @@ namespace Janus.Windows.GridEX
 									break;
 								}
 						}
-						// The height is read and cached before cna() is called on the layout.
+						// The height is read and cached before ReleaseItems() is called on the layout.
 						rowLayout.gridEXRow = row;
 						rowHeight = rowLayout.Height;
 						heights[position] = rowHeight;
-						rowLayout.cna();
+						rowLayout.ReleaseItems();
 					}
 					else
 					{
