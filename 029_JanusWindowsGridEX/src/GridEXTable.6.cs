@@ -18,7 +18,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.ajz == CellLayoutMode.UseColumnSets)
             {
-                return GetGroupTotalHeaderLayoutRowForColumnSets(
+                return BuildGroupTotalPartialRow(
                     graphics, group, gBand, groupStyle, freezeLevel); 
             }
             else
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                     row.Height = this.rowHeight;
                 }
 
-                SetLayoutRowBaseProperties(row, group.Parent.Parent, false, true);
+                AddIndentItems(row, group.Parent.Parent.a(), false, true);
 
                 if ((freezeLevel != 0))
                 {
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX
                 int groupLevel = group.Parent.Parent.Group.Index;
                 int invisibleCount = this.Groups.Count - (groupLevel + 1);
 
-                if (!IsSimpleGroup(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
+                if (!ShowGroupIndent(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
                 {
                     invisibleCount--;
                 }
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
                 row.Height = (int) ((float) row.Height * 1.618f) + 1;
             }
 			
-            SetLayoutRowBaseProperties(row, group.Parent);
+            AddIndentItems(row, group.Parent.a());
 
             foreach (LayoutItem c in row.Items)
             {
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.GridEX
 				{
 					return 0;
 				}
-				LayoutRowInfo headerRow = this.GetHeaderLayoutRowForColumnSets(graphics, null, null, groupStyle, 0, false);
+				LayoutRowInfo headerRow = this.Layout(graphics, null, null, groupStyle, 0, false);
 				return headerRow.Height;
 			}
 		}
