@@ -88,13 +88,13 @@ namespace Janus.Windows.GridEX
             if ((member == null || nextMember == null) && TableHeaderInternal)
             {
                 row.Top = tableHeaderHeight;
-                tableheaderWidth = GetTableHeaderWidth(true);
+                tableheaderWidth = GetGroupIndent(true);
                 if (ShouldDisplayRowHeaders)
                 {
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new System.Drawing.Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
 
-                    if (IsCollapsed())
+                    if (TableHeaderInternal)
                     {
                         layoutItem.Borders |= BorderFlags.ConnectorTop;
                     }
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
 
-                    if (IsCollapsed())
+                    if (TableHeaderInternal)
                     {
                         layoutItem.Borders = layoutItem.Borders| BorderFlags.ConnectorTop;
                     }
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
                 int allColumnsWidth = startLeft;
                 int setHeaderRowWidth = 0;
                 rowHeaderWidth = tableheaderWidth;
-                bool processTop = !IsCollapsed();
+                bool processTop = !TableHeaderInternal;
 
 
                 //Copy the columnsets to an array. so they are in the right place.
@@ -213,7 +213,7 @@ namespace Janus.Windows.GridEX
                             row.Left += setHeaderRowWidth;
                             if (rowHeaderWidth != 0)
                             {
-                                layoutItem.RowHeaderWidth = rowHeaderWidth;
+                                layoutItem.LeftMargin = rowHeaderWidth;
                                 rowHeaderWidth = 0;
                             }
                             layoutItem.ColumnSet = cs;
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX
                                         if (processTop && x == 0)
                                         {
 
-                                            if (IsFlatMultiHeader() || IsCollapsed())
+                                            if (IsFlatMultiHeader() || TableHeaderInternal)
                                             {
                                                 layoutItem.Borders |= BorderFlags.Top;
                                             }
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
 
                                         if (rowHeaderWidth != 0)
                                         {
-                                            layoutItem.RowHeaderWidth = rowHeaderWidth;
+                                            layoutItem.LeftMargin = rowHeaderWidth;
                                             rowHeaderWidth = 0;
                                         }
 
@@ -361,9 +361,9 @@ namespace Janus.Windows.GridEX
 
 
 
-                if (IsCollapsed())
+                if (TableHeaderInternal)
                 {
-                    Rectangle r = new Rectangle(tableHeaderLeft, 0, GetCollapsedTableHeaderWidth(true), tableHeaderHeight);
+                    Rectangle r = new Rectangle(tableHeaderLeft, 0, GetTableWidth(true), tableHeaderHeight);
                     layoutItem = new LayoutItem(LayoutItemType.TableHeader, row, null, r);
                     row.Items.Add(layoutItem);
                     layoutItem.Visible = startColumn == 0;
@@ -470,7 +470,7 @@ namespace Janus.Windows.GridEX
 
             if (nextMember == null && TableHeaderInternal)
             {
-                tableheaderWidth = GetTableHeaderWidth(true);
+                tableheaderWidth = GetGroupIndent(true);
                 if (startColumn != 0)
                 {
                     foreach (LayoutItem li in row.Items)
@@ -631,7 +631,7 @@ namespace Janus.Windows.GridEX
             else
                 row.Height = this.rowHeight;
 
-            tableheaderWidth = GetTableHeaderWidth(true);
+            tableheaderWidth = GetGroupIndent(true);
             if (startColumn != 0)
             {
                 foreach (LayoutItem li in row.Items)
@@ -648,7 +648,7 @@ namespace Janus.Windows.GridEX
 
                 layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
                 layoutItem.Borders = BorderFlags.Right | BorderFlags.Bottom;
-                if (IsCollapsed() || ShouldDisplayHeaderColumns) layoutItem.Borders |= BorderFlags.ConnectorTop;
+                if (TableHeaderInternal || ShouldDisplayHeaderColumns) layoutItem.Borders |= BorderFlags.ConnectorTop;
                 layoutItem.Visible = startColumn == 0;
                 row.Items.Add(layoutItem);
                 row.Left += tableheaderWidth;
