@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
                                         int tempHeight = row.Height;
                                         Rectangle r = new Rectangle(row.Left, row.Top, tempWidth, tempHeight);
                                         layoutItem = new LayoutItem(LayoutItemType.EmptyHeader, row, null, r);
-                                        layoutItem.RowHeaderWidth = j;
+                                        layoutItem.LeftMargin = rowHeaderWidth;
                                         layoutItem.RowIndex = x;
                                         layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
