@@ -531,7 +531,7 @@ namespace Janus.Windows.GridEX
                     r = new Rectangle(ROW.Left, ROW.Top, this.GetGroupIndentWidth(), ROW.Height);
                     i = null;
 
-                    if (obj == row && !objTable.IsLeafTable && JNSDN.IsLastObject(row) &&
+                    if (obj == row && !objTable.IsLeafTable && JNSDN.cny(row) &&
                         ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
                         ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
                     {
