@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX
 		
 					this.formatStyle8 = value;						
 
-					this.a(this.formatStyle8);
+					this.TrackFormatStyle(this.formatStyle8);
 				}
 			}
 		}
@@ -652,7 +652,7 @@ namespace Janus.Web.GridEX
 		
 					this.formatStyle9 = value;						
 
-					this.a(this.formatStyle9);
+					this.TrackFormatStyle(this.formatStyle9);
 				}
 			}
 		}
@@ -888,7 +888,7 @@ namespace Janus.Web.GridEX
 		
 					this.formatStyle10 = value;						
 
-					this.a(this.formatStyle10);
+					this.TrackFormatStyle(this.formatStyle10);
 				}
 			}
 		}
