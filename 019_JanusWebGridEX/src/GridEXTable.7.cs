@@ -18,6 +18,9 @@ namespace Janus.Web.GridEX
 {
 	public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{
+		// The number of slots in the table's saved view state (its bag, collections and styles, 0 to 23).
+		private const int bs = 24;
+
 		object IStateManager.SaveViewState()
 		{
 			object[] array = new object[bs];
@@ -129,16 +132,16 @@ namespace Janus.Web.GridEX
 		{
 			foreach (GridEXSortKey sortKey in this.SortKeys)
 			{
-				if ((object)sortKey.Column != null && sortKey.Column.Index == -1 && sortKey.a() != -1)
+				if ((object)sortKey.Column != null && sortKey.Column.Index == -1 && sortKey.EffectiveColumnIndex != -1)
 				{
-					sortKey.Column = this.Columns[sortKey.a()];
+					sortKey.Column = this.Columns[sortKey.EffectiveColumnIndex];
 				}
 			}
 			foreach (GridEXGroup group in this.Groups)
 			{
-				if ((object)group.Column != null && group.Column.Index == -1 && group.a() != -1)
+				if ((object)group.Column != null && group.Column.Index == -1 && group.BaseFieldIndex != -1)
 				{
-					group.Column = this.Columns[group.a()];
+					group.Column = this.Columns[group.BaseFieldIndex];
 				}
 			}
 		}
