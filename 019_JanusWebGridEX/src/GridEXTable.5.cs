@@ -410,7 +410,7 @@ namespace Janus.Web.GridEX
                     GridEXTable table = new GridEXTable();
                     table.Caption = caption;
                     table.DataMember = table.Key = property.Name;
-                    if (this.trackingViewState)
+                    if (this._IsTrackingViewStateTable)
                         ((IStateManager)table).TrackViewState();
                     table.GetDesignerSettings().Visible = false;
 
