@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX {
             }
             ArrayList rows = new ArrayList();
             rows.Add(row);
-            this.b(rows);
+            this.DeleteRows(rows);
         }
         private void HandleReservedCommandA(string eventArgument) {
         }

@@ -145,7 +145,7 @@ namespace Janus.Web.GridEX {
                 items.Add(item.GetRow());
             }
             if(items.Count > 0) {
-                this.b(items);
+                this.DeleteRows(items);
             }
         }
         #endregion

@@ -247,15 +247,15 @@ namespace Janus.Web.GridEX
 					for (int j = 0; j < rd.Count; j++)
 					{
 						JanusDataRow r1 = (JanusDataRow) rd[j];
-						GridEXRow dr = FindRow(r1);
+						GridEXRow dr = b(r1);
 
 						RowActionCancelEventArgs e1 = new RowActionCancelEventArgs(dr);
 						OnDeletingRecord(e1);
 
 						if (!e1.Cancel)
 						{
-							if (Controls.Contains(dr.GetContainer()))
-								Controls.Remove(dr.GetContainer());
+							if (Controls.Contains(dr.RowControl))
+								Controls.Remove(dr.RowControl);
 
 							DeleteFromDataSource(dr);
 
