@@ -275,11 +275,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return Data.GroupIntervalHelper.Convert(this.BaseGroupInterval);
+                return Data.JNSV.ConvertOut(this.BaseGroupInterval);
             }
             set
             {
-                this.BaseGroupInterval = Data.GroupIntervalHelper.Convert(value);
+                this.BaseGroupInterval = Data.JNSV.ConvertIn(value);
 
                 if (this.DefaultGroupInterval != GroupInterval.Value)
                     this.ViewState["DefaultGroupInterval"] = this.DefaultGroupInterval;
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
 	    {
 		    get
 		    {
-                if (Internal.ValueHelper.IsNullOrDBNull(this.DefaultValue))
+                if (JNSAW.IsNothing(this.DefaultValue))
 				    return null;
 			    
                 return Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.DefaultValue);
