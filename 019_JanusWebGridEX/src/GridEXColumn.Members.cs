@@ -24,6 +24,9 @@ namespace Janus.Web.GridEX
 		private StateBag jt;
 		private ITemplate ke;
 		private GridEXDropDown jx;
+		// The key of the drop-down that the page names for the column (UseDropDown); the table gives the column that
+		// drop-down once the grid holds it (GridEXTable.AddDropDown).
+		internal string h = string.Empty;
 		private ArrayList kw;
 		private string jz = string.Empty;
 		private int kg = -1;

@@ -163,6 +163,16 @@ namespace Janus.Web.GridEX
 		}
 		#endregion
 
+		// Gives the drop-down to the table's columns that name it by key or ID (UseDropDown).
+		internal void AddDropDown( GridEXDropDown dropDown )
+		{
+			foreach ( GridEXColumn column in this.Columns )
+			{
+				if ( column.h.Length > 0 && ( string.Compare( column.h, dropDown.Key, true ) == 0 || string.Compare( column.h, dropDown.ID, true ) == 0 ) )
+					column.DropDown = dropDown;
+			}
+		}
+
 		// Lays a style parsed from the table's markup over the table's style its tag names.
 		private void SetFormatStyle( GridEXFormatStyle formatStyle )
 		{
