@@ -544,6 +544,30 @@ namespace Janus.Web.GridEX
 			}
 		}
 
+		// Makes room for a column moving from one position to another: the columns between the two positions shift
+		// one place towards the old position. The moving column takes its new position itself.
+		internal void MoveTo(int oldPosition, int newPosition)
+		{
+			foreach (GridEXColumn column in this)
+			{
+				int position = column.Position;
+				if (newPosition < oldPosition && position >= newPosition && position < oldPosition)
+				{
+					column.SetPosition(position + 1);
+				}
+				else if (newPosition > oldPosition && position > oldPosition && position <= newPosition)
+				{
+					column.SetPosition(position - 1);
+				}
+			}
+
+			if (_SortedColumns != null)
+			{
+				Array.Clear(_SortedColumns, 0, _SortedColumns.Length);
+			}
+			_SortedColumns = null;
+		}
+
 		internal void OffsetPositions(int position, int offset)
 		{
 			foreach (GridEXColumn column in List)
