@@ -250,7 +250,7 @@ namespace Janus.Web.GridEX
         {
             // Group, header and other non-record rows never match; record rows are tested on their
             // data object.
-            return row.RowType == RowType.Record && EvaluateRow(row.DataObject);
+            return row.RowType == RowType.Record && EvaluateRow(row.a());
         }
 
         internal bool EvaluateRow(JanusRow f)
@@ -258,7 +258,7 @@ namespace Janus.Web.GridEX
             // An attached filter condition decides alone; Column, the operator and both values are
             // ignored while it is set.
             if (this.m_filterCondition != null)
-                return this.m_filterCondition.EvaluateRow(f);
+                return this.m_filterCondition.EvaluateDataRow(f);
 
             return base.BaseEvaluateRow(f);
         }
