@@ -530,9 +530,9 @@ namespace Janus.Web.GridEX
                 // own references. Its Table is then cleared and this condition becomes its owner
                 // again.
                 m_filterCondition.Owner = null;
-                m_filterCondition.Table = this.Table;
+                m_filterCondition.tableOverride = this.Table;
                 m_filterCondition.ResolveLayoutReferences();
-                m_filterCondition.Table = null;
+                m_filterCondition.tableOverride = null;
                 m_filterCondition.Owner = this;
             }
         }
@@ -642,9 +642,9 @@ namespace Janus.Web.GridEX
                 // The new condition sees this table only while it reads its content. Assigning it
                 // through FilterCondition then makes this condition its owner.
                 GridEXFilterCondition condition = new GridEXFilterCondition();
-                condition.Table = this.Table;
+                condition.tableOverride = this.Table;
                 value.DeserializeObject(condition);
-                condition.Table = null;
+                condition.tableOverride = null;
                 this.FilterCondition = condition;
             }
             value = info["FormatStyle"];
