@@ -489,7 +489,7 @@ namespace Janus.Web.GridEX {
                     throw new Exception("Los datos enviados desde el cliente estan corruptos:\rNo tiene el atributo IsGrouped o su valor es null o vacío.");
                 }
                 if (xmlAttr.Value == "callback-apply-filter") {
-                    this.a(doc.DocumentElement);
+                    this.LoadFilterRow(doc.DocumentElement);
                 }
             }
         }
