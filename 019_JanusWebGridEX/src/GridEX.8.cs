@@ -428,7 +428,7 @@ namespace Janus.Web.GridEX
 
 			if (this.AllowPaging == AllowPaging.Custom)
 			{
-				X();
+				RequestCustomPageData();
 				return;
 			}
 			i(BuildPageRanges(azl()));
