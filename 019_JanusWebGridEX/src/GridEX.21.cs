@@ -680,7 +680,7 @@ namespace Janus.Web.GridEX
             PageNavigatorSettings.InternalSetPageData("FirstItemIndex", e.FirstItemIndex);
             PageNavigatorSettings.InternalSetPageData("LastItemIndex", e.LastItemIndex);
             
-            OnDataChanged();
+            azx();
             
         }
         
@@ -715,7 +715,7 @@ namespace Janus.Web.GridEX
                 g(nextPageIndex);
 
                 agm = !agl;
-                OnDataChanged();
+                azx();
                 agm = false;
                 if (!KeepSelectionOnSort)
                 {
