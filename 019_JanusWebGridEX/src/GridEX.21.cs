@@ -382,7 +382,7 @@ namespace Janus.Web.GridEX
                     newPageSize = e.NewPageSize;
                 SetPageSize(newPageSize);
                 OnPageSizeChanged(new PageSizeChangedEventArgs(newPageSize));
-                PageChanged(true);
+                c(true);
                 UpdateCaptions();
             }
         }
