@@ -63,7 +63,7 @@ namespace Janus.Web.GridEX
 					if(this.RootTable == null)
 					{
 						this._skipCleaningChildControls = false;
-						this.__setRootTable(new Janus.Web.GridEX.GridEXTable(this), false);
+						this.SetRootTable(new Janus.Web.GridEX.GridEXTable(this), false);
 						this._skipCleaningChildControls = true;
 						bRootCreated = true;
 					}

@@ -209,7 +209,7 @@ namespace Janus.Web.GridEX
                 if (iconURL != null && iconURL.Length > 0)
                     return iconURL;
                 iconURL = string.Empty;
-                iconURL = Column.GetImageUrl(Value, Row, _childlink);                
+                iconURL = Column.GetImageUri(Value, Row, _childlink);                
                 return iconURL;
             }
             set

@@ -460,8 +460,8 @@ namespace Janus.Web.GridEX
                     column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
             }
 
-            if (this.GridEX.HasSelectedRows() && !this.GridEX.KeepSelectionOnSort)
-                this.GridEX.clearSelection = true;
+            if (this.GridEX.SelectedItems.Count > 0 && !this.GridEX.KeepSelectionOnSort)
+                this.GridEX._shouldClearSelection = true;
         }
 }
 }
