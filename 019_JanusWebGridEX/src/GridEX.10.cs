@@ -201,6 +201,39 @@ namespace Janus.Web.GridEX
 			}
 		}
 
+		// The number of slots in the grid's saved view state, which LoadViewState reads back.
+		private const int C_GRIDEXVIEWSTATECOUNT = 32;
+
+		// Saves the grid's state in the slots LoadViewState reads: the control's own state, the root table, the
+		// selected items, the column list, the client events, the layouts, the format styles from the alternating
+		// row style to the scroll bars (7 to 26), the page navigator, the built-in texts and the scheme items.
+		protected override object SaveViewState()
+		{
+			object[] myState = new object[C_GRIDEXVIEWSTATECOUNT];
+			myState[0] = base.SaveViewState();
+			myState[1] = SaveItemState(this.RootTable);
+			myState[3] = SaveItemState(this._selectedItems);
+			if (this._columnsCollection != null && this._columnsCollection.Count > 0)
+				myState[4] = this._columnsCollection.ToArray();
+			myState[5] = SaveItemState(this._clientEvents);
+			myState[6] = SaveItemState(this._layoutsCollection);
+			object[] styles = new object[] { this._alternatingRowStyle, this._groupByBoxStyle, this.acn, this._groupRowStyle,
+				this.acq, this.acr, this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this.acu,
+				this._previewRowStyle, this._rowStyle, this._selectedStyle, this.acy, this._totalRowStyle, this.afu,
+				this.afn, this.afo, this._styles, this._scrollBars };
+			for (int i = 0; i < styles.Length; i++)
+				myState[7 + i] = SaveItemState(styles[i]);
+			myState[27] = SaveItemState(this._pageNavigatorSettings);
+			myState[28] = SaveItemState(this.afp);
+			myState[29] = SaveItemState(this.afm);
+			return myState;
+		}
+
+		private static object SaveItemState(object item)
+		{
+			return item == null ? null : ((IStateManager)item).SaveViewState();
+		}
+
 		protected override void TrackViewState()
 		{
 			base.TrackViewState();
