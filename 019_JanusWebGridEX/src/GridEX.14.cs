@@ -72,7 +72,7 @@ namespace Janus.Web.GridEX
 					{
 						if(!_currentRow.IsVisible)
 						{
-							_selectedItems.RemoveInternal(_currentRow);
+							_selectedItems.avg(_currentRow);
 							this._currentRow = null;
 						}
 					}
