@@ -614,7 +614,7 @@ namespace Janus.Web.GridEX
 			{
 				foreach (GridEXDropDown dDown in this.DropDowns)
 				{
-					if (!this.IsPostBackCallback())
+					if (!this.Page.IsCallback)
 					{
 						if (isBinding && !dDown.IsLateBinding)
 						{
