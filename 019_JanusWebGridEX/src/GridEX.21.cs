@@ -31,6 +31,14 @@ namespace Janus.Web.GridEX
                 handler(this, e);
         }
 
+        /// <summary>
+        /// Raises LoadingRow for a row the data source manager has read from the data source.
+        /// </summary>
+        internal void OnDataRowRead(DataHolderRow dataRow)
+        {
+            OnLoadingRow(new RowLoadEventArgs(b(dataRow)));
+        }
+
         internal void ProcessGroups(string trx)
         {
             String[] sGroups = null;
