@@ -1032,7 +1032,7 @@ namespace Janus.Web.GridEX
             }
             else if (DropDown != null)
             {
-                uri = DropDown.GetImage(cellValue);
+                uri = DropDown.getImageByMember(cellValue);
             }
 
             // A value-list item that exists but has no image also falls through to these sources.
