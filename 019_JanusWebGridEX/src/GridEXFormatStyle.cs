@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX
                 // A stored value equal to "default" in any case is reported as "pointer" when the
                 // owning grid allows row selection. The null checks on _owner and its grid let a
                 // detached style skip this rule.
-                if (string.Compare(st, "default", true) == 0 && this._owner != null && this._owner.GridEX != null && this._owner.GridEX.EnableSelRows())
+                if (string.Compare(st, "default", true) == 0 && this._owner != null && this._owner.GridEX != null && this._owner.GridEX.SelectionMode != SelectionMode.NoSelection)
                 {
                     return "pointer";
                 }
