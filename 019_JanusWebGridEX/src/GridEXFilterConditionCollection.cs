@@ -101,7 +101,7 @@ namespace Janus.Web.GridEX
             {
                 if (!((IStateManager)condition).IsTrackingViewState)
                 {
-                    condition.ClearDefinedInViewState();
+                    condition.MarkStateDirty();
                 }
                 ((IStateManager)condition).TrackViewState();
             }

@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX
                     if (filterCondition != null && tracking)
                     {
                         if (!((IStateManager)filterCondition).IsTrackingViewState)
-                            filterCondition.BaseSetDirty();
+                            filterCondition.MarkStateDirty();
                         ((IStateManager)filterCondition).TrackViewState();
                     }
                     if (filterCondition != null)
@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX
             if (this.viewState != null)
                 JNSAW.a(this.viewState);
             if (filterCondition != null)
-                filterCondition.BaseSetDirty();
+                filterCondition.MarkStateDirty();
         }
         #region IStateManager Members
         bool IStateManager.IsTrackingViewState

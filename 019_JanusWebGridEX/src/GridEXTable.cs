@@ -464,7 +464,7 @@ namespace Janus.Web.GridEX
                   if (!(value.FilterCondition as IStateManager).IsTrackingViewState || this._IsTrackingViewStateTable)
                   {
                       value.FilterCondition.vv = true;
-                      value.FilterCondition.aya();
+                      value.FilterCondition.MarkStateDirty();
                   }
                   (value.FilterCondition as IStateManager).TrackViewState();
               }
