@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
                 {
                     if (filterCondition != null)
                     {
-                        filterCondition.SetOwner(null);
+                        filterCondition.Owner = null;
                     }
                     this.filterCondition = value;
                     if (filterCondition != null && tracking)
@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX
                         ((IStateManager)filterCondition).TrackViewState();
                     }
                     if (filterCondition != null)
-                        filterCondition.SetOwner(this);
+                        filterCondition.Owner = this;
                     this.FilterConditionChanged();
                 }
             }
