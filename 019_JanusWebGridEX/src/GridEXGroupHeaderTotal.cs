@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX
             if (filterConditionOnDesigner != null)
             {
                 filterConditionOnDesigner.tableOverride = Table;
-                filterConditionOnDesigner.LoadViewStateFilterConditionValues();
+                filterConditionOnDesigner.InitializeParsedConditions();
                 filterConditionOnDesigner.tableOverride = null;
                 this.FilterCondition = filterConditionOnDesigner;
             }
