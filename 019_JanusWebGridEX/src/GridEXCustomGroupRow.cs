@@ -119,7 +119,7 @@ namespace Janus.Web.GridEX
                 base.BaseCondition = (GridEXFilterCondition) value;
                 if (value != null && this.isTrackingViewState) {
                     if (!((IStateManager)value).IsTrackingViewState)
-                        value.MarkCollectionOwner();
+                        value.MarkStateDirty();
 					((IStateManager)value).TrackViewState();
 				}
 
@@ -180,11 +180,11 @@ namespace Janus.Web.GridEX
 
         internal void UpdateConditionColumn() {
 			// Does nothing when no condition was parsed. Otherwise the table is set only while
-			// UpdateColumn runs, and the condition is assigned through the Condition setter so the
+			// InitializeParsedConditions runs, and the condition is assigned through the Condition setter so the
 			// tracking rules apply.
 			if (this.condition2 != null) {
 				this.condition2.tableOverride = this.GetTable();
-				this.condition2.UpdateColumn();
+				this.condition2.InitializeParsedConditions();
 				this.condition2.tableOverride = null;
 				this.Condition = this.condition2;
 			}
@@ -344,11 +344,11 @@ namespace Janus.Web.GridEX
 
 		internal void Clear() {
 			// Empties the bag through JNSAW.ClearStateBag only when it was created, then calls
-			// MarkCollectionOwner on the current condition.
+			// MarkStateDirty on the current condition.
 			if (this.stateBag != null)
 				JNSAW.ClearStateBag(this.ViewState);
 			if (this.Condition != null)
-				this.Condition.MarkCollectionOwner();
+				this.Condition.MarkStateDirty();
 		}
 	}
 }
