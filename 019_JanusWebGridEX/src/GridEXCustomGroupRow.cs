@@ -113,7 +113,7 @@ namespace Janus.Web.GridEX
                 return (GridEXFilterCondition)base.BaseCondition;
             }
             set {
-                // When tracking has already begun, the new condition is marked as owned only if it
+                // When tracking has already begun, the new condition is marked dirty only if it
                 // is not tracking yet, and it is then made to track, so its later changes go into
                 // the second slot of SaveViewState.
                 base.BaseCondition = (GridEXFilterCondition) value;
