@@ -516,10 +516,10 @@ namespace Janus.Web.GridEX
 				
 			if (_isTrackingViewState)
 			{
-				// A group not yet tracking gets InternalEnsureViewState before TrackViewState.
+				// A group not yet tracking is marked dirty (SetDirty) before TrackViewState.
 				if (!((IStateManager)group).IsTrackingViewState)
 				{
-					group.InternalEnsureViewState();
+					group.SetDirty();
 				}
 				((IStateManager)group).TrackViewState();
 			}
@@ -563,7 +563,7 @@ namespace Janus.Web.GridEX
 			// The grid is informed with the owning table once the clear completes.
 			if (GetGridEX() != null)
 			{
-				GetGridEX().InternalOnGroupsCleared(Table);
+				GetGridEX().RaiseGroupsChanged(Table);
 			}
 		}
 
