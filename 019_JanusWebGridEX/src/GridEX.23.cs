@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
         {
             string state = string.Empty;
             string validation = string.Empty;
-            bda();
+            PreRenderAll();
             if (includeState)
             {
                 state = bdj();
