@@ -42,14 +42,14 @@ namespace Janus.Web.GridEX
             XmlNode root = document.CreateNode(XmlNodeType.Element, global::a.asl("ᒰᒻᒲᒭᒮᓁ"), global::a.asl(""));
             document.AppendChild(root);
             string css = ahy.ToString().Trim();
-            if (bbg(css))
+            if (IsCallBackCSSDefinitionChanged(css))
             {
                 XmlNode cssNode = document.CreateNode(XmlNodeType.Element, global::a.asl("ᒬᒼᒼ"), global::a.asl(""));
                 root.AppendChild(cssNode);
                 XmlNode cssData = document.CreateNode(XmlNodeType.CDATA, global::a.asl(""), global::a.asl(""));
                 cssData.Value = css;
                 cssNode.AppendChild(cssData);
-                this.c(css);
+                this.CallBackCSSDefinition = css;
             }
             XmlNode htmlNode = document.CreateNode(XmlNodeType.Element, global::a.asl("ᒱᒽᒶᒵ"), global::a.asl(""));
             root.AppendChild(htmlNode);
