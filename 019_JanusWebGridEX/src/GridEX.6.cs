@@ -811,7 +811,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <param name="newPageIndex">The target index at which to jump to; or -1 to jump to the last page.</param>
         public void GoToPage(int newPageIndex) {
-            bool bs = bcl(this.b(), newPageIndex);
+            bool bs = RequestPageChange(this.b(), newPageIndex);
             if(bs) {
                 bab();
                 agj = null;

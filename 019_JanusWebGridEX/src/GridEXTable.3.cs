@@ -716,7 +716,7 @@ namespace Janus.Web.GridEX
 				if (ParentTable != null)
 					return ParentTable.GetInheritedNewRowPosition();
 				else
-					return az.NewRowPosition;
+					return GridEX.NewRowPosition;
 			} 
             return cond;
 		}
