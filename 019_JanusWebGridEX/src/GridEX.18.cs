@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX {
                 }
                 string value = values.Get(this.ClientID + "CurrentColumn");
                 if (!string.IsNullOrEmpty(value)) {
-                    this.CurrentColumn = this.bal(value);
+                    this.CurrentColumn = this.GetColumnFromString(value);
                 }
             }
             if (this.DownLevel) {
