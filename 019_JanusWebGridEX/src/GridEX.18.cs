@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX {
                         this.ProcessClientFilter();
                     }
                 } else if (this.adx.IndexOf("rows callback-non-groupedupdate") >= 0) {
-                    this.bdq();
+                    this.ProcessPostedRowUpdates();
                 }
                 else if (this.UpdateMode == UpdateMode.RowUpdateBatch) {
                     if (this.adx.IndexOf("<Rows IsGrouped='true'>") >= 0 || this.adx.IndexOf("<Rows IsGrouped=\"true\">") >= 0) {
@@ -216,7 +216,7 @@ namespace Janus.Web.GridEX {
                         this.ProcessClientRows();
                     }
                     else {
-                        this.bdq();
+                        this.ProcessPostedRowUpdates();
                     }
                 }
                 else {

@@ -214,6 +214,120 @@ namespace Janus.Web.GridEX {
         #endregion SortKeysChanged
 
         #region ColumnCommands
+        private void ProcessPostedRowUpdates() {
+            if (adx.Length > 0) {
+                XmlAttribute attribute = null;
+                XmlDocument document =       new XmlDocument();
+                document.XmlResolver = null;
+                document.LoadXml(bdd(adx));
+                XmlNodeList nodes =    document.SelectNodes(global::a.asl("ᓛᓘᓠᓜᒘᓛᓘᓠ"));
+                XmlNode node =           null;
+                GridEXTable table =         null;
+                GridEXRow row =       null;
+                GridEXRow[] rows =       (GridEXRow[]) Array.CreateInstance(typeof(GridEXRow), nodes.Count);
+                ArrayList addedNodes =       null;
+                ArrayList removedRows =       null;
+                int count =                nodes.Count;
+                for (int index = 0; index < count; index++) {
+                    node = nodes[index];
+                    attribute = node.Attributes[global::a.asl("ᓒᓍ")];
+                    if (attribute == null || attribute.Value.Length == 0) {
+                        throw new Exception(global::a.asl("ᓛᓘᓠᒉᓒᓍᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                    }
+                    string uniqueId = attribute.Value;
+                    attribute = node.Attributes[global::a.asl("ᓊᓌᓝᓒᓘᓗ")];
+                    if (attribute == null || attribute.Value.Length == 0) {
+                        throw new Exception(global::a.asl("ᓊᓌᓝᓒᓘᓗᒉᓒᓍᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                    }
+                    if (attribute.Value == global::a.asl("ᒚ")) {
+                        if (addedNodes == null) {
+                            addedNodes = new ArrayList();
+                        }
+                        addedNodes.Add(node);
+                        continue;
+                    } else if (attribute.Value == global::a.asl("ᒜ")) {
+                        if (removedRows == null) {
+                            removedRows = new ArrayList();
+                        }
+                        GridEXRow removedRow = ahf.GetRow(uniqueId);
+                        if (removedRow == null) {
+                            throw new Exception(global::a.asl("ᓛᓘᓠᒉᓝᓘᒉᓍᓎᓕᓎᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                        }
+                        removedRows.Add(removedRow);
+                        continue;
+                    }
+                    row = ahf.GetRow(uniqueId);
+                    if (row == null) {
+                        throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                    }
+                    rows[index] = row;
+                }
+                int rowCount = rows.Length;
+                for (int rowIndex = 0; rowIndex < rowCount; rowIndex++) {
+                    row = rows[rowIndex];
+                    if (row != null && row.Table != null && row != null) {
+                        int removedIndex = -1;
+                        if (removedRows != null) {
+                            removedIndex = removedRows.IndexOf(row);
+                        }
+                        if (row != null) {
+                            if (removedIndex != -1) {
+                                removedRows[removedIndex] = row;
+                            }
+                            node = nodes[rowIndex];
+                            attribute = node.Attributes[global::a.asl("ᓝᓊᓋᓕᓎ")];
+                            if (attribute == null || attribute.Value.Length == 0) {
+                                throw new Exception(global::a.asl("ᓝᓊᓋᓕᓎᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                            }
+                            table = Tables.GetTable(attribute.Value);
+                            row.d(true);
+                            this.c(row);
+                            this.b(node, row, table);
+                            row.d(false);
+                            continue;
+                        } else if (removedIndex != -1) {
+                            removedRows.RemoveAt(removedIndex);
+                        }
+                    }
+                }
+                if (addedNodes != null) {
+                    foreach (XmlNode addedNode in addedNodes) {
+                        this.d(addedNode);
+                    }
+                }
+                if (removedRows != null) {
+                    foreach (GridEXRow removedRow in removedRows) {
+                        this.c(removedRow);
+                        ArrayList deletedRows =     new ArrayList();
+                        deletedRows.Add(removedRow);
+                        this.b(deletedRows);
+                    }
+                }
+            }
+        }
+
+        private void CopyRowFromNode(XmlNode node) {
+            XmlAttribute attribute = node.Attributes[global::a.asl("ᓝᓊᓋᓕᓎ")];
+            if (attribute == null || attribute.Value.Length == 0) {
+                throw new Exception(global::a.asl("ᓝᓊᓋᓕᓎᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+            }
+            Tables.GetTable(attribute.Value);
+            attribute = node.Attributes[global::a.asl("ᓒᓍ")];
+            if (attribute == null || attribute.Value.Length == 0) {
+                throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+            }
+            GridEXRow sourceRow = this.ahf.GetRow(attribute.Value);
+            if (sourceRow == null) {
+                throw new Exception(global::a.asl("ᒾᓗᓊᓋᓕᓎᒉᓝᓘᒉᓏᓒᓗᓍᒉᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒗ"));
+            }
+            if (sourceRow.RowType != RowType.Record) {
+                throw new Exception(global::a.asl("ᒻᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓒᓜᒉᓗᓘᓝᒉᓊᒉᓛᓎᓌᓘᓛᓍ"));
+            }
+            if (RowStateMode == RowStateMode.Lite && !adu) {
+                DataBind();
+            }
+            this.b(node, sourceRow, sourceRow.Table);
+        }
 
 
         #endregion ColumnCommands
