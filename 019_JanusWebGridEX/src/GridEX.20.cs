@@ -219,7 +219,7 @@ namespace Janus.Web.GridEX {
                 XmlAttribute attribute = null;
                 XmlDocument document =       new XmlDocument();
                 document.XmlResolver = null;
-                document.LoadXml(bdd(adx));
+                document.LoadXml(EscapeClientXml(adx));
                 XmlNodeList nodes =    document.SelectNodes(global::a.asl("ᓛᓘᓠᓜᒘᓛᓘᓠ"));
                 XmlNode node =           null;
                 GridEXTable table =         null;
@@ -282,7 +282,7 @@ namespace Janus.Web.GridEX {
                             table = Tables.GetTable(attribute.Value);
                             row.d(true);
                             this.c(row);
-                            this.b(node, row, table);
+                            this.UpdateRecord(node, row, table);
                             row.d(false);
                             continue;
                         } else if (removedIndex != -1) {
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX {
                         this.c(removedRow);
                         ArrayList deletedRows =     new ArrayList();
                         deletedRows.Add(removedRow);
-                        this.b(deletedRows);
+                        this.DeleteRows(deletedRows);
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace Janus.Web.GridEX {
             if (RowStateMode == RowStateMode.Lite && !adu) {
                 DataBind();
             }
-            this.b(node, sourceRow, sourceRow.Table);
+            this.UpdateRecord(node, sourceRow, sourceRow.Table);
         }
 
 
