@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 		internal BufferedGraphics bottomBuffer ;
 		internal Font captionFont ;
 		internal bool buffersCreated ;
-		internal JNSCL	renderer;
+		internal RibbonTitleBar	renderer;
 		internal JNSV closeButton ;
 		internal JNSV maximizeButton ;
 		internal JNSV minimizeButton ;
@@ -61,7 +61,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.renderer = this.ribbon.bfz;
             }
-            this.SetBorderWidth(JNSDJ.a().Width);
+            this.SetBorderWidth(JNSDJ.SystemFrameBorderSize.Width);
             if (this.GetBorderWidth() < 4)
             {
                 this.SetBorderWidth(4);
@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
 
 		internal void OnFormLocationChanged(object sender, EventArgs e)
 		{
-			if ((((this.ribbon == null) || !this.ribbon.t()) && (this.form.FormBorderStyle != FormBorderStyle.None)))
+			if ((((this.ribbon == null) || !this.ribbon.IsCompositionEnabled) && (this.form.FormBorderStyle != FormBorderStyle.None)))
 			{
 				if ((this.form.WindowState != FormWindowState.Maximized) && !this.maximized)
 				{
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.maximizeButton.AccessibleName = ((this.maximized || (this.form.WindowState == FormWindowState.Maximized)) ? "Restore" : "Maximize");
             }
-			if ((((this.ribbon == null) || !this.ribbon.t()) && (this.form.FormBorderStyle != FormBorderStyle.None)))
+			if ((((this.ribbon == null) || !this.ribbon.IsCompositionEnabled) && (this.form.FormBorderStyle != FormBorderStyle.None)))
 			{
 				// MDI children
 				if ((this.form.WindowState != FormWindowState.Maximized) && !this.maximized)
@@ -232,7 +232,7 @@ namespace Janus.Windows.Ribbon
 			{
 				captionSize = SystemInformation.ToolWindowCaptionHeight;
 			}
-			Size size = JNSDJ.a();
+			Size size = JNSDJ.SystemFrameBorderSize;
 			if (((FormBorderStyle.FixedDialog == this.form.FormBorderStyle) || (FormBorderStyle.FixedToolWindow == this.form.FormBorderStyle)) || ((FormBorderStyle.FixedSingle == this.form.FormBorderStyle) || (FormBorderStyle.Fixed3D == this.form.FormBorderStyle)))
 			{
 				size = SystemInformation.FixedFrameBorderSize;
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
             if (this.active != value)
             {
                 this.active = value;
-                if (((this.ribbon != null) && !this.ribbon.z()) || ((this.adorner != null) && !this.adorner.f()))
+                if (((this.ribbon != null) && !this.ribbon.IsInDesignMode) || ((this.adorner != null) && !this.adorner.f()))
                 {
                     this.Refresh(true);
                 }
@@ -553,10 +553,10 @@ namespace Janus.Windows.Ribbon
 		/// <summary>
 		/// Gets the underline rendering engine.
 		/// </summary>
-		protected JNSCL
+		protected RibbonTitleBar
 			GetRenderer()
 		{
-			if (((this.ribbon != null) && (this.ribbon.bfz.a() != IntPtr.Zero)))
+			if (((this.ribbon != null) && (this.ribbon.bfz.FormHandle != IntPtr.Zero)))
 			{
 				return this.ribbon.bfz;
 			}
@@ -637,7 +637,7 @@ namespace Janus.Windows.Ribbon
                 try
                 {
                     JNSDP.a(this.form.Handle, IntPtr.Zero, IntPtr.Zero, 0x41);
-                    bool flag = (this.ribbon != null) && this.ribbon.z();
+                    bool flag = (this.ribbon != null) && this.ribbon.IsInDesignMode;
                     if (!flag)
                     {
                         flag = (this.adorner != null) && this.adorner.f();

@@ -56,7 +56,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon.GetHookForm() != null)
 				{
-					JNSDJ.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.t());
+					JNSDJ.DrawImage(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 				return;
 			}
@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
-				JNSDJ.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.t());
+				JNSDJ.DrawImage(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.IsCompositionEnabled);
 			}
 		}
 		public override void Invalidate()
@@ -94,7 +94,7 @@ namespace Janus.Windows.Ribbon
 				Ribbon.Update();
 				if (Ribbon.bfz != null)
 				{
-					Ribbon.bfz.a(true);
+					Ribbon.bfz.Invalidate(true);
 				}
 			}
 		}
@@ -113,8 +113,8 @@ namespace Janus.Windows.Ribbon
 					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
 				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
-				Ribbon.bff.OfficeColorScheme = JNSDJ.brb(Ribbon.C());
-				Ribbon.bff.OfficeCustomColor = Ribbon.D();
+				Ribbon.bff.OfficeColorScheme = JNSDJ.brb(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
 				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}

@@ -25,6 +25,16 @@ namespace Janus.Windows.UI.CommandBars
 			remove { base.Events.RemoveHandler(EventDialogCreated, value); }
 		}
 
+		// Raised when the selected command or hosted control changes, which the customise form follows.
+		internal event EventHandler UICommandChanged;
+
+		private void OnUICommandChanged()
+		{
+			EventHandler handler = UICommandChanged;
+			if (handler != null)
+				handler(this, EventArgs.Empty);
+		}
+
 		// True while the customise form is open.
 		internal bool IsCustomizing
 		{
@@ -92,6 +102,15 @@ namespace Janus.Windows.UI.CommandBars
 					return false;
 			}
 			return true;
+		}
+
+		// A key for a new bar that no bar has yet: the key given, else the key with 1, 2, ... after it.
+		internal string a(string key)
+		{
+			string candidate = key;
+			for (int n = 1; !AllowCommandBarRename(null, candidate); n++)
+				candidate = key + n;
+			return candidate;
 		}
 
 		public void ResetUsageData()
