@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 
         private void AddRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            c(R);
+            this.c(R);
 
             R.BeginEdit();
 
@@ -702,7 +702,7 @@ namespace Janus.Web.GridEX
 
         private void UpdateRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            c(R);
+            this.c(R);
 
             R.BeginEdit();
 
