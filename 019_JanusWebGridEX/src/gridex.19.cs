@@ -607,7 +607,7 @@ namespace Janus.Web.GridEX
                     if (nRow == null)
                         nRow = this._currentRow;
 
-                    c(nRow);
+                    this.c(nRow);
                     ResetNewRow(this._currentRow);
                 }
                 else
@@ -682,7 +682,7 @@ namespace Janus.Web.GridEX
             if (A == null || A.Value.Length == 0)
                 throw new Exception("Invalid/Missing Layout.Row attribute.");
 
-            GridEXRow R = GetRowLocator().GetRowFromKey(A.Value);
+            GridEXRow R = ahf.GetRow(A.Value);
 
             if (R == null)
                 throw new Exception("No row with position");
@@ -875,7 +875,7 @@ namespace Janus.Web.GridEX
                     // We need to search the RowManager for a new Row and to update the new Row's 
                     // container to have the new update values because a BindingList can have a row
                     // position updated by the AllowSort feature.
-                    JanusDataRow dr = GetRowManager().FindDataRow(ok) as JanusDataRow;
+                    JanusDataRow dr = aeq.FindDataRow(ok) as JanusDataRow;
                     if (dr != null)
                         R.InnerRow = dr;
                 }
