@@ -433,7 +433,7 @@ namespace Janus.Web.GridEX
 
             // To have the default values loaded process the C collection
             ArrayList ncar = null;
-            bool ldCol = Tb.Columns.HasDefaultValues();
+            bool ldCol = Tb.Columns.ContainsColumnWithDefaultValue;
 
             if (ldCol)
                 ncar = new ArrayList();
