@@ -465,12 +465,12 @@ namespace Janus.Web.GridEX {
                 } else if (xmlAttr.Value == global::a.asl("ᒜ")) {
                     if (doc.DocumentElement.ChildNodes.Count > 0) {
                         if (doc.DocumentElement.ChildNodes.Count > 1) {
-                            this.b(doc.DocumentElement);
+                            this.DeleteRecords(doc.DocumentElement);
                         } else {
-                            this.c(doc.DocumentElement.ChildNodes[0]);
+                            this.DeleteRecord(doc.DocumentElement.ChildNodes[0]);
                         }
                     } else {
-                        this.c(doc.DocumentElement);
+                        this.DeleteRecord(doc.DocumentElement);
                     }
                 }
             }
