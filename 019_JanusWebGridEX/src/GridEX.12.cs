@@ -390,9 +390,9 @@ namespace Janus.Web.GridEX
 				//{10}
 				SelectOnExpand?1:0,
 				//{11}
-				((Hierarchical==true || HasAnyGroups()==true)?1:0),
+				((Hierarchical==true || HasGroups()==true)?1:0),
 				//{12}
-				HasAnyGroups()?1:0,
+				HasGroups()?1:0,
 				//{13}
 				(GetRow()!=null && GetRow().Position!=-1 && GetRow().GridEX!=null)?GetRow().GetClientHandle():null,
 				//{14}
