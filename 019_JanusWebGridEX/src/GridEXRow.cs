@@ -1340,7 +1340,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// With no stored text, the table's aso() setting decides the text. The text is
+				// With no stored text, the table's ResolveRowHeaderContent() setting decides the text. The text is
 				// built as a marker character followed by a one-based number, so a record at
 				// position 0 shows the marker and 1.
 				string extraText = (string)this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒽᓎᓡᓝ")];
@@ -1353,7 +1353,7 @@ namespace Janus.Web.GridEX
 
 					if (this.Table != null)
 					{
-						switch (this.Table.aso())
+						switch (this.Table.ResolveRowHeaderContent())
 						{
 							// RowIndex uses RecordPosition plus one. New-record and total rows
 							// have no record number here and get an empty string.
@@ -1382,9 +1382,9 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				// Stored text is returned only when aso() is RowHeaderText; with any other setting
+				// Stored text is returned only when ResolveRowHeaderContent() is RowHeaderText; with any other setting
 				// the stored text is hidden and the result is empty.
-				if (this.Table.aso() == RowHeaderContent.RowHeaderText)
+				if (this.Table.ResolveRowHeaderContent() == RowHeaderContent.RowHeaderText)
 				{
 					return extraText;
 				}
