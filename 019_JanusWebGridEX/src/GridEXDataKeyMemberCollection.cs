@@ -103,7 +103,7 @@ namespace Janus.Web.GridEX
             if(table!=null)
             {
                 // Update the cache
-                table.UpdateDataKeys();
+                table.ApplyCompositeDataKeyMembers();
             }
         }
 
@@ -119,7 +119,7 @@ namespace Janus.Web.GridEX
             if(table!=null)
             {
                 // Update the cache
-                table.UpdateDataKeys();
+                table.ApplyCompositeDataKeyMembers();
             }
         }
 
@@ -134,7 +134,7 @@ namespace Janus.Web.GridEX
             if(table!=null)
             {
                 // Update the cache
-                table.UpdateDataKeys();
+                table.ApplyCompositeDataKeyMembers();
             }
         }
         #endregion
