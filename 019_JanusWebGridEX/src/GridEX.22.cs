@@ -43,7 +43,7 @@ namespace Janus.Web.GridEX
 
             if (!JNSBQ.a(value) && column.Type != null)
                 if (column.Type.IsAssignableFrom(typeof(String)) || column.Type.IsAssignableFrom(typeof(Guid)))
-                    return String.Format("\"{0}\"", EncodeScriptStringLiteral(value));
+                    return String.Format("\"{0}\"", EncodeScriptStringLiteral(value.ToString()));
 
             if (!JNSBQ.a(value) && column.Type != null && column.Type.IsAssignableFrom(typeof(DateTime)))
             {
