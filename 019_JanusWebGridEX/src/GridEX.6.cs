@@ -621,11 +621,11 @@ namespace Janus.Web.GridEX {
                             value = Janus.Windows.Common.Layouts.PropertyValue.ConvertValue((string)value, column.Type);
                         } catch { }
                     }
-                    bool b = this._currentRow.aqv;
+                    bool b = this._currentRow.isEditing;
                     bool c = this.DataChanged;
                     if(!b)
                         this._currentRow.BeginEdit();
-                    this._currentRow.Cells[column].a(value, true);
+                    this._currentRow.Cells[column].SetValue(value, true);
                     if(!b)
                         this._currentRow.EndEdit();
                 }
