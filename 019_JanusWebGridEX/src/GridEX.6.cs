@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX {
             }
 
             if(table == null) {
-                if(parent.Table.r()) {
+                if(parent.Table.IsSelfReferencing()) {
                     table = parent.Table;
                 } else if(parent.Table.ChildTables.Count == 0) {
                     throw new InvalidOperationException("Can't add a new item row to a parent row from table " + parent.Table.Key + " since it doesn't have child tables.");
