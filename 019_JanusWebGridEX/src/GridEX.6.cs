@@ -754,7 +754,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         public void RemoveFilters() {
             if((object)RootTable != null) {
-                RootTable.asw();
+                RootTable.ClearFilters();
             }
         }
         #endregion

@@ -814,17 +814,17 @@ namespace Janus.Web.GridEX
             RefreshAfterLayoutLoad();
         }
 
-        // Binds the grid to a data source and member (the DataSource and DataMember setters and a loaded layout);
-        // with onlyGiven, a source or member left unset keeps the grid's own. The grid binds again when it renders.
-        private void a(object dataSource, string dataMember, bool onlyGiven)
+        // Binds the grid to a data source and member (the DataSource and DataMember setters, a loaded layout and
+        // Reset); with dropRows, the rows kept from an earlier binding are dropped as well. The grid binds again when
+        // it renders.
+        private void a(object dataSource, string dataMember, bool dropRows)
         {
-            if (dataSource != null || !onlyGiven)
+            this.adt = dataSource;
+            this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = string.IsNullOrEmpty(dataMember) ? null : dataMember;
+            if (dropRows)
             {
-                this.adt = dataSource;
-            }
-            if (!string.IsNullOrEmpty(dataMember) || !onlyGiven)
-            {
-                this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = string.IsNullOrEmpty(dataMember) ? null : dataMember;
+                this.agg = null;
+                this.bab();
             }
             this.OnDataPropertyChanged();
         }
