@@ -766,7 +766,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         public void Reset() {
             Janus.Windows.Common.Layouts.JanusLayoutReader lr = new Janus.Windows.Common.Layouts.JanusLayoutReader();
-            this.a(lr, LayoutPersistenceMode.XmlFile);
+            this.LoadFromStream(lr, LayoutPersistenceMode.All);
             this.a((object)null, "", true);
         }
         #endregion Reset
