@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX
 			if (this.a().GetColumnHeaders() == InheritableBoolean.True && this.a().GetColumnHeaders() == InheritableBoolean.True)
 				{
 					this.a().ct = row;
-					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + "/HEADER"];
+					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 					if (this.a().GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						b(writer, headerStyle, nested, row);
@@ -338,7 +338,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 				{
-					separatorStyle = this.a().a()[this.a().e() + "/HEADER"];
+					separatorStyle = this.a().a()[this.a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 				}
 				else
 				{
@@ -602,7 +602,7 @@ namespace Janus.Web.GridEX
 			GridEXFormatStyle headerStyle;
 			if (this.a().GetColumnHeaders() == InheritableBoolean.True)
 			{
-				headerStyle = this.a().a()[this.a().e() + "/HEADER"];
+				headerStyle = this.a().a()[this.a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ")];
 			}
 			else
 			{

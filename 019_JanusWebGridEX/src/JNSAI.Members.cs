@@ -93,6 +93,31 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Writes the table's records: the rows of the current page when the grid pages, else every displayed row,
+		/// each through its row control, in the table that holds them.
+		/// </summary>
+		internal void e(System.Web.UI.HtmlTextWriter writer)
+		{
+			GridEXRow[] rows = this.Grid.y() ? this.Grid.GetRowsInPage() : this.Grid.azm();
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, ((int)InternalGridEXObjectType.TableRows).ToString());
+			if (this.Grid.RightToLeft)
+			{
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Dir, "rtl");
+			}
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding, "0");
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing, "0");
+			writer.AddStyleAttribute("border-collapse", "collapse");
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
+			foreach (GridEXRow row in rows)
+			{
+				row.RowControl.RenderControl(writer);
+			}
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
 		/// Forgets what the last rendering worked out (widths, row caches, counter), so the next one works it out
 		/// again.
 		/// </summary>
@@ -106,6 +131,43 @@ namespace Janus.Web.GridEX
 			this.tf = false;
 			this.primaryCache = null;
 			this.secondaryCache = null;
+			this.lastTableKey = null;
+			this.headersAfterFooter = false;
+		}
+
+		private string lastTableKey;
+
+		private bool headersAfterFooter;
+
+		/// <summary>
+		/// The control that keeps the grid-wide state of a rendering: the root table's.
+		/// </summary>
+		private JNSAI RenderRoot
+		{
+			get { return this.Grid.RootTable == null ? this : this.Grid.RootTable.GetJNSAI(); }
+		}
+
+		/// <summary>
+		/// The key of the table whose row the grid rendered last (null before the first row), so that a row of another
+		/// table writes the table spacing and its table's column headers first.
+		/// </summary>
+		internal string v()
+		{
+			return this.RenderRoot.lastTableKey;
+		}
+
+		internal void b(string tableKey)
+		{
+			this.RenderRoot.lastTableKey = tableKey;
+		}
+
+		/// <summary>
+		/// Whether the column headers due before a group footer are still to be written, by the next row.
+		/// </summary>
+		internal bool adr
+		{
+			get { return this.RenderRoot.headersAfterFooter; }
+			set { this.RenderRoot.headersAfterFooter = value; }
 		}
 
 		/// <summary>

@@ -149,6 +149,10 @@ namespace Janus.Web.GridEX
 
 #region headers
 
+			GridEXFormatStyle columnHeadersStyle = a().ResolveHeaderFormatStyle();
+			columnHeadersStyle.Key = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+			a().a().a(columnHeadersStyle);
+
 			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 
