@@ -6,6 +6,14 @@ namespace Janus.Web.GridEX
 {
 	public partial class GridEXRow
 	{
+		/// <summary>
+		/// Whether the column headers of the row's table are being written before this row.
+		/// </summary>
+		internal bool IsWritingHeaders()
+		{
+			return this.Table != null && this.Table.ct == this;
+		}
+
 		internal bool AlternateRow
 		{
 			get { return this.isAlternate; }

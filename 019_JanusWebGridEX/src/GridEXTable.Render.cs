@@ -64,6 +64,12 @@ namespace Janus.Web.GridEX
 			return this.GetJNSAI();
 		}
 
+		/// <summary>
+		/// The row before which the table's column headers are being written (null while none are, or when they
+		/// head the table).
+		/// </summary>
+		internal GridEXRow ct;
+
 		private Janus.Web.GridEX.Internal.StyleClassList styleClasses;
 
 		/// <summary>

@@ -62,6 +62,22 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The width in pixels of the cells of a row (ColumnsWidth).
+		/// </summary>
+		internal int c()
+		{
+			return this.ColumnsWidth;
+		}
+
+		/// <summary>
+		/// The width in pixels of a row (RowWidth).
+		/// </summary>
+		internal int d()
+		{
+			return this.RowWidth;
+		}
+
+		/// <summary>
 		/// The row being rendered (CurrentRow).
 		/// </summary>
 		internal GridEXRow adq

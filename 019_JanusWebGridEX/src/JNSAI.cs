@@ -19,7 +19,7 @@ namespace Janus.Web.GridEX
         
         private GridEXRow currentRow;
         
-        private JNSBZ popup;
+        private JNSBE popup;
         
         private Hashtable values;
         
@@ -53,7 +53,7 @@ namespace Janus.Web.GridEX
         public override void Dispose()
         {
             if (popup != null) {
-                popup.SL();
+                popup.Dispose();
             }
             
             popup = null;
@@ -205,12 +205,12 @@ namespace Janus.Web.GridEX
             }
         }
         
-        internal JNSBZ Popup
+        internal JNSBE Popup
         {
             get
             {
                 if (popup == null) {
-                    popup = new JNSBZ(this);
+                    popup = this.Grid.GetDefaultHelper();
                 }
                 
                 return popup;
