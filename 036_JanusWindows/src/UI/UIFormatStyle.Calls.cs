@@ -18,6 +18,16 @@ namespace Janus.Windows.UI
             return this.ApplyTo(targetFormatStyle);
         }
 
+        internal UIFormatStyle a(UIFormatStyle targetFormatStyle, bool preserveBackgroundImage)
+        {
+            return this.ApplyTo(targetFormatStyle, preserveBackgroundImage);
+        }
+
+        internal Color b()
+        {
+            return this.GetRenderingBackColorGradient();
+        }
+
         internal Color a(bool selected, bool hasFocus, JanusColorScheme colorScheme)
         {
             return this.GetHighlightColor(selected, hasFocus, colorScheme);

@@ -383,7 +383,7 @@ namespace Janus.Windows.UI.Design
 				if (cboDynamicPanel.SelectedItem == null)
 				{
 					MessageBox.Show("You need to select a dynamic panel from the list");
-					JNSCH.csf(cboDynamicPanel);
+					BasicHelpers.SetFocusOnControl(cboDynamicPanel);
                     dialogResult = DialogResult.None;
 				}
 			}
@@ -397,7 +397,7 @@ namespace Janus.Windows.UI.Design
 				if (!SaveNewPanelInfo(_panelManager, txtName2.Text))
 				{
 					MessageBox.Show("The name '"+txtName2.Text+"' is already used \r\nTry a different name");
-					JNSCH.csf(txtName2);
+					BasicHelpers.SetFocusOnControl(txtName2);
                     dialogResult = DialogResult.None;
 				}
 				//verify other data
@@ -406,7 +406,7 @@ namespace Janus.Windows.UI.Design
 					if (cboInnerPanels.SelectedItem==null)
 					{
 						MessageBox.Show("You need to select a panel from the list");
-						JNSCH.csf(cboInnerPanels);
+						BasicHelpers.SetFocusOnControl(cboInnerPanels);
                         dialogResult = DialogResult.None;
 					}
 				}
