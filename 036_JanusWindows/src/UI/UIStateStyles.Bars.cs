@@ -8,5 +8,11 @@ namespace Janus.Windows.UI
         {
             return this.Merge(stateStyles);
         }
+
+        // A paint pass frees the state styles it merged under a().
+        internal void a()
+        {
+            this.Dispose();
+        }
     }
 }

@@ -171,6 +171,21 @@ namespace Janus.Windows.UI.CommandBars
 		// A setting changed: the bar is laid out again and repainted, with its floater and open popup.
 		private void InvalidateForCommandManager() { this.Refresh(); }
 
+		// The command whose popup hosts this bar (a colour picker's or a control popup's), set by SetPrvParent.
+		private UICommand zm;
+		internal UICommand J() { return this.PrvParent; }
+		// Whether the bar shows the customize button at its end.
+		internal bool n() { return this.GetShowCustomizeButton(); }
+		// The bar is marked for layout and repainted (X), or laid out at once (Z); hz tells a layout is due.
+		internal void X() { this.Refresh(); }
+		internal void Z() { this.Layout(); }
+		internal bool hz { get { return this.yd; } }
+		// The text format, the text rendering and the state styles a layout or paint pass works with.
+		internal bool k() { return this.GetUseCompatibleTextRendering(); }
+		internal UIStateStyles Y() { return this.GetStateStyles(); }
+		private JNSAW av() { return this.GetClipper(); }
+		private void b(Graphics g, JNSAW painter, UIStateStyles state, bool includeNonVisible) { this.DrawMask(g, painter, state, includeNonVisible); }
+
 		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
 		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
 		internal DropDownAnimation GetRealAnimation() { return this.InheritedAnimation; }
