@@ -389,10 +389,6 @@ namespace Janus.Windows.UI.CommandBars {
 
         #endregion
 
-        void IJanusLayout.SetDataBinding(object datasource, string datamember) {
-            throw new NotSupportedException();
-        }
-
         /// <summary>
         /// Every field is reset from the reader, and missing entries fall back to the defaults
         /// given here. That is why Serialize can skip values equal to those defaults.
@@ -594,33 +590,11 @@ namespace Janus.Windows.UI.CommandBars {
 
         #region IJanusLayout Members
 
-        IJanusLayout IJanusLayout.Clone() {
-            return (IJanusLayout)this.Clone();
-        }
-
         /// <summary>
         /// Resolved through the parent chain, so a detached layout has no owner.
         /// </summary>
         object IJanusLayout.Owner {
             get { return this.CommandBarsLayoutOwner; }
-        }
-
-        object IJanusLayout.DataSource {
-            get {
-                return null;
-            }
-            set {
-                throw new NotSupportedException();
-            }
-        }
-
-        string IJanusLayout.DataMember {
-            get {
-                return global::b.a("");
-            }
-            set {
-                throw new NotSupportedException();
-            }
         }
 
         #endregion

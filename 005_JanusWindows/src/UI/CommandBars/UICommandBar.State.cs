@@ -180,6 +180,10 @@ namespace Janus.Windows.UI.CommandBars
 		internal void X() { this.Refresh(); }
 		internal void Z() { this.Layout(); }
 		internal bool hz { get { return this.yd; } }
+		private void InvalidateMenu() { this.Refresh(); }
+		// The bar's shortest length along its row, and its floating window.
+		private int GetMinimumBarSize() { return this.MinimumLength; }
+		private JNSX GetTitleBar() { return this.Floater; }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
