@@ -258,6 +258,9 @@ namespace Janus.Windows.UI.Internal
         internal ref Rectangle DropDownRectangle { get { return ref this.ArrowBounds; } }
         internal ref Rectangle bot { get { return ref this.CheckBounds; } }
         internal bool IsKeyboardFocus { get { return this.Focused; } set { this.Focused = value; } }
+        // The popup menu draws a group's first item with a line along its top, and sets the role it reports.
+        internal bool bop { get { return this.StartGroup; } }
+        internal void a(System.Windows.Forms.AccessibleRole role) { this.AccessibleRole = role; }
         internal int RelativeIndex { get { return this.CollectionIndex; } }
 
         /// <summary>
@@ -502,6 +505,9 @@ namespace Janus.Windows.UI.Internal
         internal void a(JNSCK value) { this.Add(value); }
         internal void b(JNSCK value) { this.Remove(value); }
         internal bool dcp(JNSCK value) { return this.Contains(value); }
+        // The popup menu reaches them under these.
+        internal bool csi(JNSCK value) { return this.Contains(value); }
+        internal JNSCL csj(int index) { return this.GetItem(index); }
         internal JNSCL a(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
         internal JNSCL GetElement(int index) { return this.GetItem(index); }
         internal JNSCL GetElement(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }

@@ -2573,14 +2573,14 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (UICommandBar commandBar in commandBars)
 			{
-				if (!commandBar.IsFullShown && commandBar.abj != null)
+				if (!commandBar.IsFullShown && commandBar.abm != null)
 				{
 					barStyle = commandBar.O().FormatStyle;
 					itemStyle = null;
 					
-					for (int index = 0; index < commandBar.abj.Count; index++)
+					for (int index = 0; index < commandBar.abm.Count; index++)
 					{
-						JNSCL item = commandBar.abj.csj(index);
+						JNSCL item = commandBar.abm.csj(index);
 						item.c(false);
 						item.bon = commandBar;
 						itemStyle = barStyle;
