@@ -902,5 +902,21 @@ namespace Janus.Windows.UI.Internal
 			if (Shown != null)
 				Shown(this, e);
 		}
+
+		// The popup menu shows the tip for a control, changes its text, and hides it for good under these names.
+		internal void a(string text, Control control)
+		{
+			this.Show(text, control);
+		}
+
+		internal void a(string text)
+		{
+			this.UpdateText(text);
+		}
+
+		internal void o()
+		{
+			this.HideImmediately();
+		}
 	}
 }

@@ -274,6 +274,17 @@ namespace Janus.Windows.UI.Internal
             this.UpdateLayer();
         }
 
+        // The popup menu creates and moves its shadow under these names.
+        internal void a(Rectangle puBounds, bool pbSelected, VisualStyle puStyle)
+        {
+            this.Create(puBounds, pbSelected, puStyle);
+        }
+
+        internal void a(Rectangle puBounds)
+        {
+            this.SetBounds(puBounds);
+        }
+
         private void PaintBottomShadow(Graphics loGraphics, Rectangle loPaintRect)
         {
             // Decrement rectangle to leave room for the shadow

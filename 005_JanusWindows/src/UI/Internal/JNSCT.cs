@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using System.Security;
 using System.Threading;
+using JNSCV = Janus.Windows.UI.Internal.MenuShadowWindow;
+using JNSCY = Janus.Windows.UI.Internal.CustomToolTip;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
