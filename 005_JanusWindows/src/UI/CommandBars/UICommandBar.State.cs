@@ -184,6 +184,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The bar's shortest length along its row, and its floating window.
 		private int GetMinimumBarSize() { return this.MinimumLength; }
 		private JNSX GetTitleBar() { return this.Floater; }
+		// The customize dialog hides a bar that the user may close.
+		internal bool CanHide { get { return this.GetAllowClose(); } }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
