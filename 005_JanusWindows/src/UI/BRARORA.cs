@@ -510,6 +510,12 @@ namespace Janus.Windows.UI
             internal int b { get { return top; } set { top = value; } }
             internal int c { get { return right; } set { right = value; } }
             internal int d { get { return bottom; } set { bottom = value; } }
+
+            // The edges of a rectangle given by its position and size.
+            internal static RECT FromXywh(Rectangle rect)
+            {
+                return BRARORA.FromRectangle(rect);
+            }
         }
 
         internal struct POINTAPI

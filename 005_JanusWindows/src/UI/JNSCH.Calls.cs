@@ -148,6 +148,21 @@ namespace Janus.Windows.UI
 			return DrawBorders(g, backColor, borderColor, bounds, borderStyle);
 		}
 
+		internal static Rectangle DrawRectangle(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return DrawFlatBorder(g, pen, bounds);
+		}
+
+		// The state of a window-theme button part: 1 normal, 2 hot, 3 pressed, 4 disabled.
+		internal static int GetRebarPartState(bool enabled, bool hot, bool pressed)
+		{
+			if (!enabled)
+				return 4;
+			if (pressed)
+				return 3;
+			return hot ? 2 : 1;
+		}
+
 		internal static Rectangle DrawEmptyRectWithPen(Graphics g, Pen pen, Rectangle bounds)
 		{
 			return DrawFlatBorder(g, pen, bounds);

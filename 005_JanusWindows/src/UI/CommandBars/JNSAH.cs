@@ -1004,9 +1004,9 @@ namespace Janus.Windows.UI.CommandBars
                 bounds.Width += 4;
                 bounds.Height += 4;
 
-                // The shadow is created only while none exists and JNSCW.b() is true; after that
+                // The shadow is created only while none exists and layered windows are there (Janusw.c); after that
                 // it is only repositioned.
-                if (this.popupShadow == null && JNSCW.b())
+                if (this.popupShadow == null && Janus.Windows.UI.Internal.Janusw.c())
                 {
                     this.popupShadow = new JNSCV();
                     this.popupShadow.cbc = commandBarPopup.byv;

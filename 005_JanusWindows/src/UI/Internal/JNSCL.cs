@@ -506,6 +506,9 @@ namespace Janus.Windows.UI.Internal
         internal JNSCL GetElement(int index) { return this.GetItem(index); }
         internal JNSCL GetElement(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
         internal JNSCL FindByCommand(Janus.Windows.UI.CommandBars.UICommand command) { return this[command]; }
+        // The window theme's buttons (ButtonElement) repaint their area and find their control under these names.
+        internal void a(System.Drawing.Rectangle rect) { this.Owner(rect); }
+        internal System.Windows.Forms.Control cpc { get { return this.ParentControl; } }
 
         #endregion
     }

@@ -2919,7 +2919,7 @@ namespace Janus.Windows.UI.Internal
 		
 		/// <summary>
 		/// The shadow window exists only while visible, is never made for the Standard unthemed
-		/// look, and only when JNSCW.b() allows it.
+		/// look, and only when layered windows are there (Janusw.c).
 		/// </summary>
 		protected override void OnVisibleChanged(System.EventArgs e)
 		{
@@ -2937,7 +2937,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cat || cav != VisualStyle.Standard)
 				{
-					if (JNSCW.b())
+					if (Janusw.c())
 					{
 						bze = new JNSCV();
 						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), cat, cav);

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI.CommandBars;
+using FrameStyle = Janus.Windows.EditControls.FrameStyle;
 
 namespace Janus.Windows.UI.Internal
 {
@@ -394,7 +395,7 @@ namespace Janus.Windows.UI.Internal
                     Rectangle rectbg = new Rectangle(0, 0, rect.Width, rect.Height);
                     BRARORA.RECT rbg = BRARORA.RECT.FromXywh(rectbg);
                     BRARORA.DrawThemeBackground(p_OfficeTheme, hdcbg, partId, state, rbg, rbg);
-                    JNSCH.ReleaseHdc(bg, hdcbg);
+                    JNSCH.Graphics_ReleaseHdc(bg, hdcbg);
                     using (Pen pen = new Pen(bm.GetPixel(rect.Width - 1, 5)))
                     {
 
@@ -412,7 +413,7 @@ namespace Janus.Windows.UI.Internal
                 IntPtr hdc = g.GetHdc();
                 BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, partId, state, r, r);
-                JNSCH.ReleaseHdc(g, hdc);
+                JNSCH.Graphics_ReleaseHdc(g, hdc);
             }
         }
 
@@ -609,7 +610,7 @@ namespace Janus.Windows.UI.Internal
             {
                 BRARORA.DrawThemeBackground(hMenuTheme, hdc, 2, 1, r, r);
             }
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hMenuTheme);
             hMenuTheme = IntPtr.Zero;
@@ -635,7 +636,7 @@ namespace Janus.Windows.UI.Internal
             {
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 6, 1, r, r);
             }
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -665,7 +666,7 @@ namespace Janus.Windows.UI.Internal
                 r = BRARORA.RECT.FromXywh(dropDownRect);
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 1, state, r, r);
             }
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -677,9 +678,9 @@ namespace Janus.Windows.UI.Internal
         public static void DrawParentBackground(Graphics g, Rectangle rect, IntPtr hwnd)
         {
             IntPtr hdc = g.GetHdc();
-            BRARORA.NativeRect r = BRARORA.ToNativeRect(rect);
+            BRARORA.RECT r = BRARORA.FromRectangle(rect);
             BRARORA.DrawThemeParentBackground(hwnd, hdc, ref r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -726,7 +727,7 @@ namespace Janus.Windows.UI.Internal
                 clip = BRARORA.RECT.FromXywh(clipRect);
                 BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 4, 1, r, clip);
             }
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
         }
 
 
@@ -1050,34 +1051,6 @@ namespace Janus.Windows.UI.Internal
         }
 
         /// <summary>
-        /// Draws back of the menu.
-        /// </summary>
-        /// <param name="g">graphics object.</param>
-        /// <param name="rect">rectangle where the menu is drawn</param>
-        /// <param name="hasSideStrip"></param>
-        /// <param name="themed"></param>
-        /// <param name="isVertical">draw each strip separately</param>
-        /// <param name="this_strips"></param>
-        public void DrawMenuBackground(Graphics g, Rectangle rect, bool hasSideStrip, bool themed,
-            bool isVertical, ArrayList this_strips)
-        {
-            if (isVertical)
-            {
-                Rectangle strip = rect;
-                foreach (JNST sideStrip in this_strips)
-                {
-                    strip.Height = sideStrip.b;
-                    DrawMenuBackground(g, strip, hasSideStrip, themed);
-                    strip.Y += sideStrip.b;
-                }
-            }
-            else
-            {
-                DrawMenuBackground(g, rect, hasSideStrip, themed);
-            }
-        }
-
-        /// <summary>
         /// Draws the background of the main menu bar.
         /// </summary>
         /// <param name="g"></param>
@@ -1331,7 +1304,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, state, r, r);
 
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
         }
@@ -1404,7 +1377,7 @@ namespace Janus.Windows.UI.Internal
                         break;
                 }
             }
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTrackBarTheme);
             hTrackBarTheme = IntPtr.Zero;
         }
@@ -1429,7 +1402,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.DrawThemeBackground(hProgressBarTheme, hdc, 1, 1, r, r);
             r = BRARORA.RECT.FromXywh(contentRect);
             BRARORA.DrawThemeBackground(hProgressBarTheme, hdc, 3, 1, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hProgressBarTheme);
 
             hProgressBarTheme = IntPtr.Zero;
@@ -1518,7 +1491,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, 3, 1, r, r);
 
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
@@ -1550,7 +1523,7 @@ namespace Janus.Windows.UI.Internal
 
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, 1, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
@@ -1595,7 +1568,7 @@ namespace Janus.Windows.UI.Internal
                 BRARORA.DrawThemeBackground(hMenuBarTheme, hdc, 19, state, r, r);
             }
 
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
 
             hMenuBarTheme = BRARORA.CloseThemeData(ref hMenuBarTheme);
         }
@@ -1679,7 +1652,7 @@ namespace Janus.Windows.UI.Internal
 
             BRARORA.DrawThemeBackground(hTheme, hdc, partId, 1, r, r);
 
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
         }
@@ -1706,7 +1679,7 @@ namespace Janus.Windows.UI.Internal
             else if (isDefault)
                 state = 5;
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, state, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
         }
@@ -1726,7 +1699,7 @@ namespace Janus.Windows.UI.Internal
             else if (isHot)
                 state = 2;
             BRARORA.DrawThemeBackground(hTheme, hdc, 1, state, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
 
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
@@ -1783,7 +1756,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT rr = BRARORA.RECT.FromXywh(rect);
             BRARORA.DrawThemeBackground(hTheme, hdc, partId, state, rr, rr);
 
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
             BRARORA.CloseThemeData(ref hTheme);
             hTheme = IntPtr.Zero;
             return true;
@@ -1820,7 +1793,7 @@ namespace Janus.Windows.UI.Internal
             BRARORA.RECT r = BRARORA.RECT.FromXywh(rect);
             int state = JNSCH.GetRebarPartState(enabled, isSelected, isPressed);
             BRARORA.DrawThemeBackground(hTheme, hdc, 19, state, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
 
             hTheme = BRARORA.CloseThemeData(ref hTheme);
         }
@@ -1903,7 +1876,7 @@ namespace Janus.Windows.UI.Internal
             else state = 1;
 
             BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 2, state, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
         }
 
         /// <summary>
@@ -1934,7 +1907,7 @@ namespace Janus.Windows.UI.Internal
             else state = 9;
 
             BRARORA.DrawThemeBackground(p_OfficeTheme, hdc, 3, state, r, r);
-            JNSCH.ReleaseHdc(g, hdc);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
         }
 
 

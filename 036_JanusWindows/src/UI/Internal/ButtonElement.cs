@@ -26,7 +26,7 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Collection of which <see cref="ButtonElement"/> belongs. 
 		/// </summary>
-		public JNSCX OwnerCollection;
+		public ControlItemCollection OwnerCollection;
 		/// <summary>
 		/// Whether the mouse is down (with the left key).
 		/// </summary>
