@@ -250,6 +250,19 @@ namespace Janus.Windows.UI
 			return GetOwnerWindow(control);
 		}
 
+		// Repaints a control drawn by its own code; invalidateChildren also repaints its child controls.
+		internal static void Paint_ProgressBar(Control control, bool invalidateChildren)
+		{
+			control.Invalidate(invalidateChildren);
+		}
+
+		// A click on a control drawn by its own code gives it the focus, as a click on a native control does.
+		internal static void FocusProgressBar_FixQuirk_UserClick(Control control)
+		{
+			if (!control.Focused && control.CanFocus)
+				control.Focus();
+		}
+
 		internal static Control FindParent(Control control)
 		{
 			return control == null ? null : control.Parent;
