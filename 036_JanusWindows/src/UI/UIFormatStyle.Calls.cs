@@ -91,6 +91,16 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        internal void Free()
+        {
+            this.DisposeInternal();
+        }
+
+        internal void DisposeBrushes()
+        {
+            this.DisposeInternal();
+        }
+
         // Append, Merge and UpdateFormatStyle overlay another style, as ApplyTo does.
         internal UIFormatStyle Append(UIFormatStyle formatStyle)
         {

@@ -6,7 +6,7 @@ using Janus.Windows.UI.Tab;
 
 namespace Janus.Windows.UI.Internal
 {
-    internal class ThemeRenderer : IDisposable
+    internal partial class ThemeRenderer : IDisposable
     {
         // TAB parts: the tab items (plain, at the left edge, at the right edge, at both), the same four for the
         // selected tab (TOPTABITEM…), and the pane.
@@ -32,6 +32,7 @@ namespace Janus.Windows.UI.Internal
         internal ThemeRenderer(string kind, bool office2003)
         {
             this.office2003 = office2003;
+            this.kind = kind;
             this.theme = BRARORA.OpenThemeData(IntPtr.Zero, kind == "TabStrip" ? "TAB" : kind);
         }
 
@@ -155,6 +156,11 @@ namespace Janus.Windows.UI.Internal
 
         public void Dispose()
         {
+            if (painter != null)
+            {
+                painter.ReleaseTheme();
+                painter = null;
+            }
             if (theme != IntPtr.Zero)
                 BRARORA.CloseThemeData(ref theme);
             theme = IntPtr.Zero;
