@@ -432,9 +432,9 @@ namespace Janus.Windows.EditControls
             else if (this.IsHot)
             {
                 if (this.IsPushed)
-                    backBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.CheckedInnerBorderColor);
+                    backBrush = new SolidBrush(this.colorTable.CheckedColor);
                 else
-                    backBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.HotInnerBorderColor);
+                    backBrush = new SolidBrush(this.colorTable.HotColor);
                 pen = SystemPens.Highlight;
             }
             else
@@ -509,9 +509,9 @@ namespace Janus.Windows.EditControls
                 else if (this.IsHot)
                 {
                     if (this.IsPushed)
-                        buttonBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.CheckedInnerBorderColor);
+                        buttonBrush = new SolidBrush(this.colorTable.CheckedColor);
                     else
-                        buttonBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.HotInnerBorderColor);
+                        buttonBrush = new SolidBrush(this.colorTable.HotColor);
 
 
                     sysHighlight = SystemColors.Highlight;

@@ -91,6 +91,11 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        internal void RestorState()
+        {
+            this.DisposeInternal();
+        }
+
         internal void Free()
         {
             this.DisposeInternal();
@@ -103,6 +108,11 @@ namespace Janus.Windows.UI
 
         // Append, Merge and UpdateFormatStyle overlay another style, as ApplyTo does.
         internal UIFormatStyle Append(UIFormatStyle formatStyle)
+        {
+            return this.ApplyTo(formatStyle);
+        }
+
+        internal UIFormatStyle ApplyStyle(UIFormatStyle formatStyle)
         {
             return this.ApplyTo(formatStyle);
         }
