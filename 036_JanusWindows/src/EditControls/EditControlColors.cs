@@ -23,6 +23,17 @@ namespace Janus.Windows.EditControls
 		{
 		}
 
+		// UIButton reads its state colours under these names: bml the back colour, b the gradient's
+		// second colour, c hot, d pressed, e selected, f disabled text, g disabled back.
+		internal void a(VisualStyle visualStyle, JanusColorScheme colorScheme) { this.Update(visualStyle, colorScheme); }
+		internal Color bml { get { return this.BackColor; } }
+		internal Color b { get { return this.ControlColor; } }
+		internal Color c { get { return this.HotColor; } }
+		internal Color d { get { return this.PressedColor; } }
+		internal Color e { get { return this.HighlightColor; } }
+		internal Color f { get { return this.DisabledTextColor; } }
+		internal Color g { get { return this.DisabledColor; } }
+
 
 		public void Update(VisualStyle visualStyle, JanusColorScheme colorScheme)
 		{

@@ -26,7 +26,7 @@ namespace Janus.Windows.EditControls
         private static bool licensed;
 
         private Container components;
-        internal JNSBU buttonColors;
+        internal EditControlColors buttonColors;
         private UIBarsLicenseProvider.BarsLicense license;
 
         private DialogResult dialogResult;
@@ -111,7 +111,7 @@ namespace Janus.Windows.EditControls
             activeFormatStyle = new UIFormatStyle(this);
             stateStyles = new UIStateStyles(this);
 
-            buttonColors = new JNSBU();
+            buttonColors = new EditControlColors();
             buttonColors.a(VisualStyle, CurrentColorScheme);
 
             SetStyle(ControlStyles.ResizeRedraw, true);

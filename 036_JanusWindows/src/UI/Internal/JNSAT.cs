@@ -11,7 +11,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.UI.Internal
 {
-    internal class JNSAT
+    internal partial class JNSAT
     {
         public static bool VisualStyles()
         {
