@@ -92,6 +92,28 @@ namespace Janus.Windows.UI
 			return JNSCH.Control_Focus(control);
 		}
 
+		// The button releases the mouse capture (a) and takes the focus on a press (dbg) under these names.
+		internal static void a(System.Windows.Forms.Control control, bool value)
+		{
+			SetCapture(control, value);
+		}
+
+		internal static bool dbg(System.Windows.Forms.Control control)
+		{
+			return FocusControl(control);
+		}
+
+		// The shadow corners of the balloon tool tip: a fading 4-pixel corner below (3_1) or to the right (3_2).
+		internal static void EllipticalPath3_1(Graphics g, Point location, int startAlpha, int alphaStep, Color color)
+		{
+			DrawingUtilities.DrawBottomShadowCorner(g, location, startAlpha, alphaStep, color);
+		}
+
+		internal static void EllipticalPath3_2(Graphics g, Point location, int startAlpha, int alphaStep, Color color)
+		{
+			DrawingUtilities.DrawRightShadowCorner(g, location, startAlpha, alphaStep, color);
+		}
+
 		internal static Graphics FromHDC(System.IntPtr hdc)
 		{
 			return JNSCH.Graphics_FromHdc(hdc);

@@ -822,6 +822,12 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         public event EventHandler Shown;
 
+        // The bars, the status bar and the button show, update and release their tool tip under these names.
+        internal void a(string text, Control ctrl) { Show(text, ctrl); }
+        internal void a(string text) { Show(text); }
+        internal void q() { DestroyAll(); }
+        internal void b(EventHandler handler) { Shown -= handler; }
+
         /// <summary>
         /// Raises the <see cref="Shown"/> event.
         /// </summary>
