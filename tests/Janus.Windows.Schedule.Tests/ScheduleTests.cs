@@ -138,6 +138,43 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(cells[Day.AddDays(3)].Left > cells[Day].Left);
 			Assert.Equal(cells[Day.AddDays(5)].Left, cells[Day.AddDays(6)].Left);
 			Assert.Equal(cells[Day.AddDays(5)].Bottom, cells[Day.AddDays(6)].Top);
+			// Without a CustomDateFormat each day's header names its date as a long or a short date.
+			foreach (object header in (IEnumerable)Field(schedule, "hm"))
+			{
+				string text = (string)header.GetType().GetMethod("getHeaderBackgroundText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(header, null);
+				DateTime date = (DateTime)header.GetType().GetMethod("getDate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(header, null);
+				Assert.Contains(text, new[] { date.ToLongDateString(), date.ToShortDateString() });
+			}
+		}
+
+		[Fact]
+		public void TwelveHourTimesPaintInTheOffice2007StyleWhenTheAppointmentsShowNoClocks()
+		{
+			Schedule schedule = CreateShown();
+			schedule.VisualStyle = VisualStyle.Office2007;
+			schedule.TimeFormat = TimeFormat.TwelveHours;
+			schedule.ClockStyle = ClockStyle.None;
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			// A paint that throws reaches the application's thread exception handler.
+			List<Exception> errors = new List<Exception>();
+			System.Threading.ThreadExceptionEventHandler handler = delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { errors.Add(e.Exception); };
+			Application.ThreadException += handler;
+			try
+			{
+				foreach (ScheduleView view in new[] { ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
+				{
+					schedule.View = view;
+					schedule.Refresh();
+					Pump();
+					Assert.False(DrawnBounds(schedule, nine).IsEmpty);
+				}
+			}
+			finally
+			{
+				Application.ThreadException -= handler;
+			}
+			Assert.Empty(errors);
 		}
 
 		[Fact]
@@ -248,6 +285,18 @@ namespace Janus.Windows.Schedule.Tests
 			Schedule source = CreateShown();
 			Form first = form;
 			source.Appointments.Add(new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting"));
+			ScheduleAppointment daily = new ScheduleAppointment(Day.AddHours(8), Day.AddHours(8.5), "Stand-up");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 2;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(8);
+			pattern.Duration = TimeSpan.FromMinutes(30);
+			pattern.EndEdit();
+			daily.RecurrencePattern = pattern;
+			daily.Reminder.Enabled = true;
+			source.Appointments.Add(daily);
 			System.IO.MemoryStream stream = new System.IO.MemoryStream();
 			source.SaveAppointments(stream);
 			first.Dispose();
@@ -255,10 +304,14 @@ namespace Janus.Windows.Schedule.Tests
 			stream.Position = 0;
 			target.LoadAppointments(stream);
 			Pump();
-			Assert.Equal(1, target.Appointments.Count);
+			Assert.Equal(2, target.Appointments.Count);
 			Assert.Equal("Team meeting", target.Appointments[0].Text);
 			Assert.Equal(Day.AddHours(9), target.Appointments[0].StartTime);
 			Assert.Equal(Day.AddHours(10), target.Appointments[0].EndTime);
+			// The recurring appointment keeps its pattern and its reminder.
+			Assert.True(target.Appointments[1].IsRecurring);
+			Assert.True(target.Appointments[1].Reminder.Enabled);
+			Assert.Equal(1, target.GetAppointmentsFromDate(Day.AddDays(1)).Length);
 		}
 			[Fact]
 		public void AMovedOccurrenceOfADailyAppointmentBecomesAnExceptionOnItsNewDay()
