@@ -11,8 +11,8 @@ namespace Janus.Windows.UI
     /// </summary>
     internal class MdiTabAccessibleObject : AccessibleObject
     {
-        private MdiPanelTab item;
-        public MdiTabAccessibleObject(MdiPanelTab item)
+        private TabButton item;
+        public MdiTabAccessibleObject(TabButton item)
         {
             this.item = item;
         }

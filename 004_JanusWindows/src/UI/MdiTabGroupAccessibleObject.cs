@@ -59,7 +59,7 @@ namespace Janus.Windows.UI
             // With no tab strip the group reports no children at all.
             if (tabGroup.GetTabs() != null)
             {
-                foreach (MdiPanelTab tab in tabGroup.GetTabs().Items)
+                foreach (TabButton tab in tabGroup.GetTabs().Items)
                 {
                     count++;
                 }
@@ -90,7 +90,7 @@ namespace Janus.Windows.UI
             System.Collections.Generic.List<AccessibleObject> items = new System.Collections.Generic.List<AccessibleObject>();
             if (tabGroup.GetTabs() != null)
             {
-                foreach (MdiPanelTab tab in tabGroup.GetTabs().Items)
+                foreach (TabButton tab in tabGroup.GetTabs().Items)
                 {
                     items.Add(tab.GetAccessibleObject());
                 }

@@ -60,6 +60,20 @@ namespace Janus.Windows.UI.Dock
 		/// <summary>
 		/// The room of the close button drawn on the tab.
 		/// </summary>
+		// The panel that holds the tab's form, if a panel does (a plain MDI child has none).
+		internal UIPanelBase DockControl
+		{
+			get
+			{
+				for (Control c = this._form.Parent; c != null; c = c.Parent)
+				{
+					if (c is UIPanelBase)
+						return (UIPanelBase)c;
+				}
+				return null;
+			}
+		}
+
 		internal Size CloseButtonSize
 		{
 			get { return new Size(16, 16); }

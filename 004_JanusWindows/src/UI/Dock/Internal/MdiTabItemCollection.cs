@@ -9,7 +9,7 @@ using Janus.Windows.UI.Dock;
 
 namespace Janus.Windows.UI.Dock.Internal
 {
-	internal class MdiTabItemCollection : IEnumerable
+	internal partial class MdiTabItemCollection : IEnumerable
 	{
 		internal MdiTabItemCollection(UIMdiTabGroup tabControl)
 		{
@@ -328,7 +328,7 @@ namespace Janus.Windows.UI.Dock.Internal
 						TabButton jnsdd = this.FindTab(h);
 						if (jnsdd != null)
 						{
-							this.tabGroup.c(jnsdd.a());
+							this.tabGroup.c(jnsdd.MdiChild);
 							return true;
 						}
 					}
@@ -416,7 +416,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				foreach (TabButton jnsdd in this.tabs)
 				{
-					int num2 = jnsdd.a(h, this.tabShapeEnabled, this.tabGroup.PanelManager.TabbedMdiSettings.a(), this.tabGroup.a(jnsdd.a(), jnsdd.a(), false), i, j, this.orientation);
+					int num2 = jnsdd.CalcHeight(h, this.tabShapeEnabled, this.tabGroup.PanelManager.TabbedMdiSettings.cpw(), this.tabGroup.GetStyle(jnsdd.MdiChild, jnsdd.TabColor, false), i, j, this.orientation);
 					if (num2 > num)
 					{
 						num = num2;
@@ -431,7 +431,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			foreach (TabButton jnsdd2 in this.tabs)
 			{
 				jnsdd2.Location = new Point(x, 0);
-				jnsdd2.a(jnsdd2.a(h, this.tabShapeEnabled, this.tabGroup.a(jnsdd2.a(), jnsdd2.a(), false), i, j, this.orientation, num, this.tabGroup.SelectedTab == jnsdd2.a()));
+				jnsdd2.Size = jnsdd2.CalcSize(h, this.tabShapeEnabled, this.tabGroup.GetStyle(jnsdd2.MdiChild, jnsdd2.TabColor, false), i, j, this.orientation, num, this.tabGroup.SelectedTab == jnsdd2.MdiChild);
 				if (maxTabSize > 0)
 				{
 					System.Drawing.Size size = jnsdd2.Size;
@@ -795,7 +795,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				if (jnsdd.DrawingRectangle.Right > this.tabsArea.Right - 1)
 				{
-					this.tabGroup.c(jnsdd.a());
+					this.tabGroup.c(jnsdd.MdiChild);
 				}
 				this.tabGroup.d(jnsdd);
 			}

@@ -11,7 +11,7 @@ namespace Janus.Windows.UI.Dock.Internal
     /// as the close button. It keeps hover, press, disabled and selection state and the measured
     /// size and location used for painting and accessibility.
     /// </summary>
-    internal class TabButton
+    internal partial class TabButton
     {
         #region " Fields "
 
@@ -71,7 +71,7 @@ namespace Janus.Windows.UI.Dock.Internal
             {
                 if (_accessibilityObject == null)
                 {
-                    _accessibilityObject = new ButtonAccessibleObject(this);
+                    _accessibilityObject = new MdiTabAccessibleObject(this);
                 }
                 return _accessibilityObject;
             }
@@ -487,14 +487,14 @@ namespace Janus.Windows.UI.Dock.Internal
         }
 
         /// <summary>
-        /// Text tabs show a close button unless the dock control is auto-hidden; reads
-        /// MdiChild.DockControl, so MdiChild must be set.
+        /// Text tabs show a close button unless the dock control is auto-hidden; a form that no
+        /// panel holds has no dock control. MdiChild must be set.
         /// </summary>
         private bool ShowCloseButton
         {
             get
             {
-                return _ButtonType == TabButtonType.ChildForm && !MdiChild.DockControl.IsAutoHide;
+                return _ButtonType == TabButtonType.ChildForm && (MdiChild.DockControl == null || !MdiChild.DockControl.IsAutoHide());
             }
         }
 
