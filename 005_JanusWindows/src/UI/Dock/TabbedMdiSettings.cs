@@ -52,6 +52,13 @@ namespace Janus.Windows.UI.Dock
 		public PanelPadding WindowPadding { get { return _windowPadding; } }
 
 		// The style the MDI tabs are drawn in: their own, or the manager's when left at Default.
+		// Whether the tabs are drawn slanted, overlapping their neighbours (the VS 2005 and VS 2010 looks).
+		internal bool a()
+		{
+			PanelVisualStyle style = cpw();
+			return style == PanelVisualStyle.VS2005 || style == PanelVisualStyle.VS2010;
+		}
+
 		internal PanelVisualStyle cpw()
 		{
 			if (this.VisualStyle == PanelVisualStyle.Default && _manager != null)

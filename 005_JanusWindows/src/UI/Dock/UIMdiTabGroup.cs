@@ -19,6 +19,7 @@ namespace Janus.Windows.UI.Dock
 		private UISplitterMdi _splitter;
 		private Rectangle _tabArea;
 		private bool _isActiveGroup;
+		private MdiTabItemCollection _strip;
 
 		// The share of the MDI client this group takes; -1 until the manager spreads the groups.
 		internal float splitPercent = -1f;
@@ -69,7 +70,7 @@ namespace Janus.Windows.UI.Dock
 					g._isActiveGroup = (g == this);
 				if (!value.IsDisposed && value.MdiParent != null && value.MdiParent.ActiveMdiChild != value)
 					value.Activate();
-				this.Invalidate();
+				RecalcLayout(true);
 			}
 		}
 
@@ -126,7 +127,12 @@ namespace Janus.Windows.UI.Dock
 			set
 			{
 				_tabArea = value;
-				this.Bounds = new Rectangle(value.X, value.Y, value.Width, Math.Min(TabStripHeight, value.Height));
+				Rectangle strip = new Rectangle(value.X, value.Y, value.Width, Math.Min(TabStripHeight, value.Height));
+				MdiClient client = _manager != null ? _manager.MdiClient : null;
+				if (client != null && this.Parent != null && this.Parent != client)
+					strip.Location = this.Parent.PointToClient(client.PointToScreen(strip.Location));
+				this.Bounds = strip;
+				this.BringToFront();
 			}
 		}
 
@@ -204,9 +210,16 @@ namespace Janus.Windows.UI.Dock
 			return tab;
 		}
 
-		internal UIMdiChildTab[] GetTabs()
+		// The tab strip: the tab buttons of the group's forms with the strip's close, scroll and
+		// open-documents buttons (null until the group has a manager).
+		internal MdiTabItemCollection GetTabs()
 		{
-			return this.MdiTabs;
+			if (_strip == null && this.PanelManager != null)
+			{
+				_strip = new MdiTabItemCollection(this);
+				RebuildStrip();
+			}
+			return _strip;
 		}
 
 		/// <summary>
@@ -214,6 +227,7 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal void RecalcLayout(bool invalidate)
 		{
+			RebuildStrip();
 			if (_selectedTab != null && !_tabArea.IsEmpty)
 			{
 				Form f = _selectedTab.Form;
@@ -234,10 +248,202 @@ namespace Janus.Windows.UI.Dock
 
 		#endregion
 
+		#region Tab strip
+
+		// Makes a tab button for each form, marks the selected one and lays the strip out.
+		private void RebuildStrip()
+		{
+			if (_strip == null)
+				return;
+			UIPanelManager manager = this.PanelManager;
+			_strip.Clear();
+			foreach (UIMdiChildTab tab in _tabs)
+			{
+				TabButton button = new TabButton(TabButtonType.ChildForm, tab, this, manager.UseCompatibleTextRendering,
+					manager.TabbedMdiSettings.ShowCloseButtonOnSelectedTab, manager.TabbedMdiSettings.cpw());
+				button.IsTabSelected = tab == _selectedTab;
+				_strip.Add(button);
+			}
+			if (this.IsHandleCreated && this.Width > 0)
+			{
+				using (Graphics g = this.CreateGraphics())
+					_strip.PerformLayout(g, this.Font, this.Width, this.ClientRectangle, -1);
+				if (_selectedTab != null)
+					_strip.EnsureVisible(_selectedTab.Form);
+			}
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			GetTabs();
+			RebuildStrip();
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			RebuildStrip();
+			this.Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			MdiTabItemCollection strip = GetTabs();
+			UIPanelManager manager = this.PanelManager;
+			if (strip == null || manager == null)
+				return;
+			Graphics g = e.Graphics;
+			JNSAA painter = manager.Renderer;
+			UIFormatStyle stripStyle = GetStyle(null, _isActiveGroup ? Office2003TabColor.Active : Office2003TabColor.Inactive, false);
+			painter.DrawMdiBackground(g, this, this.ClientRectangle, stripStyle);
+			for (int i = 0; i < strip.Count; i++)
+			{
+				TabButton button = strip[i];
+				Rectangle bounds = strip.GetTabBounds(i, false);
+				if (bounds.IsEmpty)
+					continue;
+				bool selected = button.MdiChild == _selectedTab;
+				ButtonState state = selected ? ButtonState.Selected : (button.IsMouseOver ? ButtonState.Hot : ButtonState.Normal);
+				UIFormatStyle style = GetStyle(button.MdiChild, button.TabColor, button.IsMouseOver);
+				painter.DrawMdiTabBackground(g, this, style, state, bounds, selected);
+				painter.DrawMdiTabForeground(g, this, button.MdiChild, style, state, bounds, e.ClipRectangle);
+			}
+			DrawStripButton(g, strip.CloseButton);
+			DrawStripButton(g, strip.ActiveFilesButton);
+			DrawStripButton(g, strip.ScrollLeftButton);
+			DrawStripButton(g, strip.ScrollRightButton);
+		}
+
+		private static void DrawStripButton(Graphics g, TabButton button)
+		{
+			if (button == null || !button.Visible)
+				return;
+			Rectangle bounds = button.DrawingRectangle;
+			if (bounds.Width <= 0 || bounds.Height <= 0)
+				return;
+			System.Windows.Forms.ButtonState state = button.IsMouseDown ? System.Windows.Forms.ButtonState.Pushed : System.Windows.Forms.ButtonState.Flat;
+			if (button.IsDisabled)
+				state |= System.Windows.Forms.ButtonState.Inactive;
+			switch (button.ButtonType)
+			{
+				case TabButtonType.Close:
+					ControlPaint.DrawCaptionButton(g, bounds, CaptionButton.Close, state);
+					break;
+				case TabButtonType.ScrollLeft:
+					ControlPaint.DrawScrollButton(g, bounds, ScrollButton.Left, state);
+					break;
+				case TabButtonType.ScrollRight:
+					ControlPaint.DrawScrollButton(g, bounds, ScrollButton.Right, state);
+					break;
+				case TabButtonType.ActiveFiles:
+					ControlPaint.DrawComboButton(g, bounds, state);
+					break;
+			}
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			MdiTabItemCollection strip = GetTabs();
+			if (strip == null)
+				return;
+			TabButton hit = strip.HitTest(this.SelectedForm, e.X, e.Y);
+			TabButton hot = hit != null && hit.ButtonType == TabButtonType.ChildForm ? hit : null;
+			if (strip.HotTab != hot)
+			{
+				strip.HotTab = hot;
+				this.Invalidate();
+			}
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			MdiTabItemCollection strip = GetTabs();
+			if (strip != null && strip.HotTab != null)
+			{
+				strip.HotTab = null;
+				this.Invalidate();
+			}
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			MdiTabItemCollection strip = GetTabs();
+			if (strip == null || e.Button != MouseButtons.Left)
+				return;
+			TabButton hit = strip.HitTest(this.SelectedForm, e.X, e.Y);
+			if (hit != null)
+				hit.PerformDefault();
+		}
+
+		/// <summary>
+		/// A tab's button selects its form; the strip's buttons close the selected form, scroll the tabs
+		/// or open the menu of the group's forms.
+		/// </summary>
+		internal void PerformTabDefaultAction(TabButton button)
+		{
+			MdiTabItemCollection strip = GetTabs();
+			switch (button.ButtonType)
+			{
+				case TabButtonType.ChildForm:
+					d(button);
+					break;
+				case TabButtonType.Close:
+					Form form = button.MdiChild != null ? button.MdiChild.Form : this.SelectedForm;
+					if (form != null)
+						form.Close();
+					break;
+				case TabButtonType.ScrollLeft:
+					strip.FirstVisibleIndex = strip.FirstVisibleIndex - 1;
+					this.Invalidate();
+					break;
+				case TabButtonType.ScrollRight:
+					strip.FirstVisibleIndex = strip.FirstVisibleIndex + 1;
+					this.Invalidate();
+					break;
+				case TabButtonType.ActiveFiles:
+					strip.ShowActiveFilesMenu();
+					break;
+			}
+		}
+
+		// Brings a tab the strip cannot show to its front, where it is in view.
+		internal void c(UIMdiChildTab tab)
+		{
+			if (tab == null || !_tabs.Contains(tab))
+				return;
+			_tabs.Remove(tab);
+			_tabs.Insert(0, tab);
+			MdiTabItemCollection strip = GetTabs();
+			if (strip != null)
+				strip.FirstVisibleIndex = 0;
+			RecalcLayout(true);
+		}
+
+		// Selects the form of a tab button.
+		internal void d(TabButton button)
+		{
+			if (button != null && button.MdiChild != null)
+				this.SelectedForm = button.MdiChild.Form;
+		}
+
+		#endregion
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
+			{
 				this.HasSplitter = false;
+				if (_strip != null)
+				{
+					_strip.ReleaseContextMenu();
+					_strip = null;
+				}
+			}
 			base.Dispose(disposing);
 		}
 
