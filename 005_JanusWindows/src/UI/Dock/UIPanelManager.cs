@@ -13,7 +13,7 @@ using Janus.Windows.UI.Dock.Internal;
 namespace Janus.Windows.UI.Dock
 {
 	[ToolboxItem(true)]
-	public class UIPanelManager : Component, ISupportInitialize, IPanelContainer, IJanusXmlLayoutsSupport
+	public partial class UIPanelManager : Component, ISupportInitialize, IPanelContainer, IJanusXmlLayoutsSupport
 	{
 		private UIPanelCollection _panels;
 		private Control _containerControl;
@@ -94,6 +94,7 @@ namespace Janus.Windows.UI.Dock
 					foreach (UIPanelBase panel in _panels)
 						panel.OnHolderChanged();
 					UpdateLayout();
+					UpdateTabbedMdi();
 				}
 			}
 		}
@@ -1156,6 +1157,7 @@ namespace Janus.Windows.UI.Dock
 		{
 			_initializing = false;
 			UpdateLayout();
+			UpdateTabbedMdi();
 		}
 	}
 }

@@ -1,0 +1,82 @@
+// The manager's tabbed MDI: with TabbedMdi on and an MDI container as its ContainerControl, the MDI child
+// forms are shown as tabs in tab groups over the MDI client (UIMdiTabGroupManager).
+using System.ComponentModel;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.UI.Dock.Internal;
+
+namespace Janus.Windows.UI.Dock
+{
+	public partial class UIPanelManager
+	{
+		private bool _tabbedMdi;
+		private UIMdiTabGroupManager _mdiTabGroupManager;
+		private VisualStyleManager _visualStyleManager;
+		private string _colorScheme = "";
+
+		/// <summary>
+		/// Whether the MDI child forms of the container form are shown as tabs.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool TabbedMdi
+		{
+			get { return _tabbedMdi; }
+			set
+			{
+				if (_tabbedMdi != value)
+				{
+					_tabbedMdi = value;
+					UpdateTabbedMdi();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The visual style manager and colour scheme the menus the manager opens (the MDI tabs' menu of
+		/// open forms) take.
+		/// </summary>
+		[DefaultValue(null)]
+		public VisualStyleManager VisualStyleManager
+		{
+			get { return _visualStyleManager; }
+			set { _visualStyleManager = value; }
+		}
+
+		[DefaultValue("")]
+		public string ColorScheme
+		{
+			get { return _colorScheme; }
+			set { _colorScheme = value; }
+		}
+
+		// Starts or stops the tab groups as TabbedMdi, the container form and its IsMdiContainer allow.
+		private void UpdateTabbedMdi()
+		{
+			Form form = _containerControl as Form;
+			bool on = _tabbedMdi && !_initializing && form != null && form.IsMdiContainer;
+			if (on && _mdiTabGroupManager != null && _mdiTabGroupManager.Form != form)
+			{
+				_mdiTabGroupManager.Dispose();
+				_mdiTabGroupManager = null;
+			}
+			if (on && _mdiTabGroupManager == null)
+			{
+				_mdiTabGroupManager = new UIMdiTabGroupManager(this, form);
+				foreach (Form child in form.MdiChildren)
+					_mdiTabGroupManager.AddMdiChild(child);
+				_mdiTabGroupManager.RecalcLayout();
+			}
+			else if (!on && _mdiTabGroupManager != null)
+			{
+				_mdiTabGroupManager.Dispose();
+				_mdiTabGroupManager = null;
+			}
+		}
+
+		// The painter of the MDI client: its empty workspace, the background under a group's forms and its border.
+		internal UIPanelOuterGroupControl CreateUIPanelOuterGroupControl()
+		{
+			return new UIPanelOuterGroupControl(this);
+		}
+	}
+}
