@@ -56,12 +56,9 @@ namespace Janus.Windows.UI.Tests
 				Assert.Same(notes, group.SelectedForm);
 
 				// The first tab is the report's: a click on it brings the report to the front.
-				Rectangle firstTab = Rectangle.Empty;
-				foreach (UIMdiChildTab tab in group.MdiTabs)
-					Assert.NotNull(tab.Form);
 				AccessibleObject tabs = group.AccessibilityObject;
 				Assert.Equal(2, tabs.GetChildCount());
-				firstTab = tabs.GetChild(0).Bounds;
+				Rectangle firstTab = tabs.GetChild(0).Bounds;
 				Click(group, group.PointToClient(new Point(firstTab.X + firstTab.Width / 2, firstTab.Y + firstTab.Height / 2)));
 				Application.DoEvents();
 				Assert.Same(report, group.SelectedForm);

@@ -273,6 +273,11 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 
+		protected override AccessibleObject CreateAccessibilityInstance()
+		{
+			return new MdiTabGroupAccessibleObject(this);
+		}
+
 		protected override void OnHandleCreated(EventArgs e)
 		{
 			base.OnHandleCreated(e);
