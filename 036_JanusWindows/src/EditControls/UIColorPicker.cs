@@ -121,6 +121,12 @@ namespace Janus.Windows.EditControls
 			this.Invalidate();
 		}
 
+		// A command bar calls this after handing the picker its style.
+		internal void f()
+		{
+			UpdateLayoutNeeded();
+		}
+
 		/// <summary>
 		/// Called by the ColorEntries collection when entries are added or removed.
 		/// </summary>

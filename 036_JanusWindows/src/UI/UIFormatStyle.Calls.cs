@@ -91,6 +91,33 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        // The progress bar and the colour picker release the style's brushes and font after drawing.
+        internal void ResetStyle()
+        {
+            this.DisposeInternal();
+        }
+
+        internal void ResetFont()
+        {
+            this.DisposeInternal();
+        }
+
+        // The bounds the style's background brush spans (a gradient is laid across them).
+        internal void SetBounds(Rectangle bounds)
+        {
+            this.GetBackgroundBrush(bounds);
+        }
+
+        internal Rectangle Rectangle
+        {
+            set { this.GetBackgroundBrush(value); }
+        }
+
+        internal Font GetFontInfo(Font inheritedFont)
+        {
+            return this.GetRenderingFont(inheritedFont);
+        }
+
         internal void RestorState()
         {
             this.DisposeInternal();
