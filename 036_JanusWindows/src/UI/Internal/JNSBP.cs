@@ -10,7 +10,7 @@ namespace Janus.Windows.UI.Internal
 	using System.Drawing.Design;
     using Janus.Windows.UI.CommandBars;
 	using JNSBV = Janus.Windows.UI.BRARORA;
-	internal class JNSBP
+	internal partial class JNSBP
 	{
 		internal System.Drawing.Color bhu;
 		internal System.Drawing.Color bhv;
