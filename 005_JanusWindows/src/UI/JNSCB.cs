@@ -103,6 +103,18 @@ namespace Janus.Windows.UI
 			return FocusControl(control);
 		}
 
+		// The Office 2007 renderer releases a device context it drew a theme part into (a(Graphics, IntPtr)) and
+		// asks the state of a window-theme button part (a(bool, bool, bool)).
+		internal static void a(Graphics g, System.IntPtr hdc)
+		{
+			JNSCH.Graphics_ReleaseHdc(g, hdc);
+		}
+
+		internal static int a(bool enabled, bool hot, bool pressed)
+		{
+			return JNSCH.GetRebarPartState(enabled, hot, pressed);
+		}
+
 		// The shadow corners of the balloon tool tip: a fading 4-pixel corner below (3_1) or to the right (3_2).
 		internal static void EllipticalPath3_1(Graphics g, Point location, int startAlpha, int alphaStep, Color color)
 		{
