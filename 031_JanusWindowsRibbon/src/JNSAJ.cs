@@ -90,14 +90,14 @@ namespace Janus.Windows.Ribbon
 					JNSBD panel = (JNSBD)entry;
 					foreach (JNSW child in panel.items)
 					{
-						if (child.a() == cmd && child.HasChildren)
+						if (child.Command == cmd && child.HasChildren)
 						{
 							ShowChildMenu(child, true);
 							return;
 						}
 					}
 				}
-				else if (entry.a() == cmd && entry.HasChildren)
+				else if (entry.Command == cmd && entry.HasChildren)
 				{
 					ShowChildMenu(entry, true);
 					return;
@@ -145,7 +145,7 @@ namespace Janus.Windows.Ribbon
 				{
 					qn.Add(leftPanel);
 					num = num + leftPanel.Width;
-					num2 = leftPanel.a(rf.SmallItemHeight);
+					num2 = leftPanel.GetContentHeight(rf.SmallItemHeight);
 				}
 				else
 				{
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
 				{
 					qn.Add(rightPanel);
 					num = num + rightPanel.Width;
-					num3 = rightPanel.a(rf.SmallItemHeight);
+					num3 = rightPanel.GetContentHeight(rf.SmallItemHeight);
 				}
 				else
 				{
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
 				if (bottomPanel.Width > 0)
 				{
 					qn.Add(bottomPanel);
-					int val = bottomPanel.a(rf.SmallItemHeight) + 1;
+					int val = bottomPanel.GetContentHeight(rf.SmallItemHeight) + 1;
 					if (d() == VisualStyle.Office2010)
 					{
 						val = val + 3;
@@ -305,14 +305,14 @@ namespace Janus.Windows.Ribbon
 
 		internal override void ShowChildMenu(JNSW item, bool selectItem)
 		{
-			if (j() == null || j().qu.a() != item.a())
+			if (j() == null || j().qu.a() != item.Command)
 			{
 				if (a(CommandCloseReason.CommandFocused))
 				{
-					DropDownCommand dropDownCommand = item.a() as DropDownCommand;
+					DropDownCommand dropDownCommand = item.Command as DropDownCommand;
 					if (dropDownCommand != null && dropDownCommand.c())
 					{
-						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.a() as DropDownCommand);
+						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
 						if (leftPanel != null && leftPanel.items.Contains(item))
 						{
 							if (rightPanel != null)
@@ -369,7 +369,7 @@ namespace Janus.Windows.Ribbon
 			}
 			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
 			{
-				clientRectangle = JNSDJ.a(g, pen, clientRectangle);
+				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
 				g.DrawLine(pen, clientRectangle.X, rect.Bottom - 1, clientRectangle.Right - 1, rect.Bottom - 1);
 				g.DrawLine(pen, rect2.X, rect2.Y, rect2.Right - 1, rect2.Y);
 			}
@@ -386,11 +386,11 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle clientRectangle = ClientRectangle;
 			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
 			{
-				clientRectangle = JNSDJ.a(g, pen, clientRectangle);
+				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
 			}
 			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(rz.ck))
 			{
-				clientRectangle = JNSDJ.a(g, pen2, clientRectangle);
+				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen2, clientRectangle);
 			}
 			int val = (sr.Width - 8) / 2;
 			int val2 = 14;
@@ -441,11 +441,11 @@ namespace Janus.Windows.Ribbon
 			System.Drawing.Rectangle rect7 = new System.Drawing.Rectangle(rect2.Right, rect.Bottom, rect3.X - rect2.Right, rect4.Top - rect.Bottom);
 			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(rz.ck))
 			{
-				rect7 = JNSDJ.a(g, pen3, rect7);
+				rect7 = JNSDJ.DrawRectangleCorner(g, pen3, rect7);
 			}
 			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(rz.cj))
 			{
-				rect7 = JNSDJ.a(g, pen4, rect7);
+				rect7 = JNSDJ.DrawRectangleCorner(g, pen4, rect7);
 			}
 			DrawApplicationButton(g);
 		}
@@ -458,46 +458,46 @@ namespace Janus.Windows.Ribbon
 				JNSCQ jNSCQ = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
 				System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
 				JNSW jNSW = a(point.X, point.Y);
-				if (jNSW != null && jNSW != jNSCQ.a())
+				if (jNSW != null && jNSW != jNSCQ.JNSW)
 				{
 					int num = 0;
 					if (leftPanel.items.Contains(jNSW))
 					{
 						num = leftPanel.items.IndexOf(jNSW);
-						if (menu.LeftCommands.Contains(jNSCQ.a().a()))
+						if (menu.LeftCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.LeftCommands.a(num, jNSCQ.a().a());
+							menu.LeftCommands.a(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.a().a());
-							menu.LeftCommands.Insert(num, jNSCQ.a().a());
+							menu.a(jNSCQ.JNSW.Command);
+							menu.LeftCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
 					else if (rightPanel.items.Contains(jNSW))
 					{
 						num = rightPanel.items.IndexOf(jNSW);
-						if (menu.RightCommands.Contains(jNSCQ.a().a()))
+						if (menu.RightCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.RightCommands.a(num, jNSCQ.a().a());
+							menu.RightCommands.a(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.a().a());
-							menu.RightCommands.Insert(num, jNSCQ.a().a());
+							menu.a(jNSCQ.JNSW.Command);
+							menu.RightCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
 					else if (bottomPanel.items.Contains(jNSW))
 					{
 						num = bottomPanel.items.IndexOf(jNSW);
-						if (menu.BottomCommands.Contains(jNSCQ.a().a()))
+						if (menu.BottomCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.BottomCommands.a(num, jNSCQ.a().a());
+							menu.BottomCommands.a(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.a().a());
-							menu.BottomCommands.Insert(num, jNSCQ.a().a());
+							menu.a(jNSCQ.JNSW.Command);
+							menu.BottomCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
 					y();
@@ -638,7 +638,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x = leftPanel.ml.X + 4;
 						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW = leftPanel.a(x, num);
+						JNSW jNSW = leftPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
 							FocusItem = leftPanel.c();
@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x2 = rightPanel.ml.X + 4;
 						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW2 = rightPanel.a(x2, num2);
+						JNSW jNSW2 = rightPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
 							FocusItem = rightPanel.c();
@@ -712,7 +712,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x = rightPanel.ml.X + 4;
 						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW = rightPanel.a(x, num);
+						JNSW jNSW = rightPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
 							FocusItem = rightPanel.c();
@@ -730,7 +730,7 @@ namespace Janus.Windows.Ribbon
 					{
 						int x2 = leftPanel.ml.X + 4;
 						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
-						JNSW jNSW2 = leftPanel.a(x2, num2);
+						JNSW jNSW2 = leftPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
 							FocusItem = leftPanel.c();
@@ -802,7 +802,7 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 				FocusItem = jNSW;
-				if (menu == null || jNSW.a() == null || menu.BottomCommands.Contains(jNSW.a()))
+				if (menu == null || jNSW.Command == null || menu.BottomCommands.Contains(jNSW.Command))
 				{
 					break;
 				}
@@ -853,7 +853,7 @@ namespace Janus.Windows.Ribbon
 					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).bqz())
 					{
 						FocusItem = jNSW2;
-						if (menu == null || jNSW2.a() == null || menu.BottomCommands.Contains(jNSW2.a()) || jNSW2.ml.Bottom <= qm.Bottom)
+						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= qm.Bottom)
 						{
 							break;
 						}
@@ -901,20 +901,20 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW current in allItems)
 				{
-					if (current.a() is IKeyTipProvider)
+					if (current.Command is IKeyTipProvider)
 					{
-						IKeyTipProvider jNSC = (IKeyTipProvider)current.a();
+						IKeyTipProvider jNSC = (IKeyTipProvider)current.Command;
 						if (jNSC.HasKeyTip)
 						{
 							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);
 							if (keyTipLocation.Y < ClientRectangle.Bottom && keyTipLocation.Y >= ClientRectangle.Top)
 							{
 								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, d(), rz);
-								jNSDD.a(true);
-								jNSDD.aje = current.Command.IsEnabled;
-								jNSDD.c(true);
-								jNSDD.a(rf.ParentControl, PointToScreen(keyTipLocation));
-								JNSCO item = new JNSCO(jNSC.KeyTip, current.a(), current, jNSDD, jNSDD.aje);
+								jNSDD.CenterText = true;
+								jNSDD.IsEnabled = current.Command.IsEnabled;
+								jNSDD.Persistent = true;
+								jNSDD.Show(rf.ParentControl, PointToScreen(keyTipLocation));
+								JNSCO item = new JNSCO(jNSC.KeyTip, current.Command, current, jNSDD, jNSDD.IsEnabled);
 								list.Add(item);
 							}
 						}
@@ -944,13 +944,13 @@ namespace Janus.Windows.Ribbon
 						{
 							if (flag)
 							{
-								if (current2.a() == commandBase.ParentCommand)
+								if (current2.Command == commandBase.ParentCommand)
 								{
 									d(null);
 									return true;
 								}
 							}
-							else if (current2.a() == commandBase)
+							else if (current2.Command == commandBase)
 							{
 								d(current2);
 								return true;

@@ -317,20 +317,20 @@ namespace Janus.Windows.Ribbon
                     if (this.hoverItem != null)
                     {
                         this.hoverItem.Hot = false;
-                        if (this.hoverItem.a() is IMouseEventTarget)
+                        if (this.hoverItem.Command is IMouseEventTarget)
                         {
-                            ((IMouseEventTarget)this.hoverItem.a()).InvokeMouseLeave();
+                            ((IMouseEventTarget)this.hoverItem.Command).InvokeMouseLeave();
                         }
                     }
                     if (value != null)
                     {
-                        if (value.a() is IMouseEventTarget)
+                        if (value.Command is IMouseEventTarget)
                         {
-                            ((IMouseEventTarget)value.a()).InvokeMouseEnter();
+                            ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                         }
                         if (value.Owner.Ribbon != null)
                         {
-                            value.Owner.Ribbon.d(value);
+                            value.Owner.Ribbon.ShowSuperTip(value);
                         }
                     }
                     this.hoverItem = value;
@@ -513,7 +513,7 @@ namespace Janus.Windows.Ribbon
                     {
                         if (item.Description.Length > 0)
                         {
-                            int descriptionWidth = JNSDJ.a(g, textRenderer, item.Description, item.DescriptionForegroundStyle, font, textWidth, 0);
+                            int descriptionWidth = JNSDJ.countChars(g, textRenderer, item.Description, item.DescriptionForegroundStyle, font, textWidth, 0);
                             if (descriptionWidth > textWidth)
                             {
                                 textWidth = descriptionWidth;
@@ -627,7 +627,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            if (this.Ribbon != null && this.Ribbon.z())
+            if (this.Ribbon != null && this.Ribbon.IsInDesignMode)
             {
                 this.items.Add(new JNSAR(this.Ribbon, this.gallery));
             }
@@ -791,8 +791,8 @@ namespace Janus.Windows.Ribbon
                     {
                         list.Add(jnsw);
                     }
-                    ((JNSAQ)jnsw).ul = this.rows.Count;
-                    ((JNSAQ)jnsw).b = list.Count - 1;
+                    ((JNSAQ)jnsw).rowIndex = this.rows.Count;
+                    ((JNSAQ)jnsw).groupIndex = list.Count - 1;
                 }
             }
             if (list.Count > 0)
@@ -855,8 +855,8 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.Ribbon != null)
                 {
-                    this.scrollBar.a(this.Ribbon.C());
-                    this.scrollBar.a(this.Ribbon.D());
+                    this.scrollBar.a(this.Ribbon.EffectiveOfficeColorScheme);
+                    this.scrollBar.a(this.Ribbon.EffectiveOfficeCustomColor);
                 }
                 this.scrollBar.b(minimum);
                 this.scrollBar.c(maximum);
@@ -920,8 +920,8 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                int startRow = current.ul - 1;
-                int column = current.b;
+                int startRow = current.rowIndex - 1;
+                int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex >= 0; rowIndex--)
                 {
                     List<JNSW> row = this.rows[rowIndex];
@@ -947,8 +947,8 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                int startRow = current.ul + 1;
-                int column = current.b;
+                int startRow = current.rowIndex + 1;
+                int column = current.groupIndex;
                 for (int rowIndex = startRow; rowIndex < this.rows.Count; rowIndex++)
                 {
                     List<JNSW> row = this.rows[rowIndex];
@@ -974,12 +974,12 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                List<JNSW> row = this.rows[current.ul];
+                List<JNSW> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
                     return;
                 }
-                int startColumn = current.b - 1;
+                int startColumn = current.groupIndex - 1;
                 for (int column = startColumn; column >= 0; column--)
                 {
                     JNSW candidate = row[column];
@@ -1006,12 +1006,12 @@ namespace Janus.Windows.Ribbon
             if (this.HoverItem != null && this.ItemsPerRow > 0)
             {
                 JNSAQ current = (JNSAQ)this.HoverItem;
-                List<JNSW> row = this.rows[current.ul];
+                List<JNSW> row = this.rows[current.rowIndex];
                 if (row.Count == 1)
                 {
                     return;
                 }
-                int startColumn = current.b + 1;
+                int startColumn = current.groupIndex + 1;
                 for (int column = startColumn; column < row.Count; column++)
                 {
                     JNSW candidate = row[column];
@@ -1211,7 +1211,7 @@ namespace Janus.Windows.Ribbon
                     while (enumerator.MoveNext())
                     {
                         JNSW item = enumerator.Current;
-                        if (item.a() == this.SelectedCommand)
+                        if (item.Command == this.SelectedCommand)
                         {
                             this.DrawSelectionFrame(g, item.ml, DashStyle.Solid);
                             break;
@@ -1228,7 +1228,7 @@ namespace Janus.Windows.Ribbon
                     {
                         foreach (JNSW item in this.items)
                         {
-                            if (item.a() == component)
+                            if (item.Command == component)
                             {
                                 this.DrawSelectionFrame(g, item.ml, DashStyle.Dot);
                                 break;
@@ -1248,7 +1248,7 @@ namespace Janus.Windows.Ribbon
                 bounds.Y -= 2;
                 bounds.Height = 4;
             }
-            JNSDJ.a(g, pen, bounds);
+            JNSDJ.DrawRectangleCorner(g, pen, bounds);
             pen.Dispose();
         }
 
