@@ -327,6 +327,19 @@ namespace Janus.Windows.UI
 			Janus.Windows.EditControls.ControlUtilities.DrawImage(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
 		}
 
+		// The button and the colour button draw their image under these names.
+		internal static void DrawImage(Graphics g, Icon icon, Image image, int imageIndex, System.Windows.Forms.ImageList imageList, Rectangle bounds,
+			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
+		{
+			Draw(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
+		}
+
+		internal static void a(Graphics g, Icon icon, Image image, int imageIndex, System.Windows.Forms.ImageList imageList, Rectangle bounds,
+			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
+		{
+			Draw(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
+		}
+
 		// The name a component has on the design surface, else its type's name.
 		internal static string GetComponentName(object component)
 		{
