@@ -55,6 +55,7 @@ namespace Janus.Windows.UI.Dock
 		private System.Drawing.Image _image;
 		private System.Drawing.Icon _icon;
 		private int _imageIndex = -1;
+		private string _imageKey = "";
 		private System.Drawing.Image _largeImage;
 		private System.Drawing.Icon _largeIcon;
 		private int _largeImageIndex = -1;
@@ -824,6 +825,27 @@ namespace Janus.Windows.UI.Dock
 				if (_imageIndex != value)
 				{
 					_imageIndex = value;
+					if( this.ParentGroup != null )
+						ParentGroup.UpdateRelationships();
+					UpdateRelationships();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The key in the manager's image list of the panel's image; used when ImageIndex is not set.
+		/// </summary>
+		[DefaultValue("")]
+		public string ImageKey
+		{
+			get { return _imageKey; }
+			set
+			{
+				if (value == null)
+					value = "";
+				if (_imageKey != value)
+				{
+					_imageKey = value;
 					if( this.ParentGroup != null )
 						ParentGroup.UpdateRelationships();
 					UpdateRelationships();
@@ -4259,6 +4281,7 @@ namespace Janus.Windows.UI.Dock
             {
                 icon.ImageList = this.PanelManager.ImageList;
                 icon.ImageIndex = _imageIndex;
+                icon.ImageKey = _imageKey;
             }
             return icon;
         }

@@ -684,6 +684,7 @@ namespace Janus.Windows.UI.Dock
                     else
                     {
                         cmd.ImageIndex = info.ImageIndex;
+                        cmd.ImageKey = info.ImageKey;
                     }
                     cmd.Tag = panel;
                     cm.Commands.Add(cmd);
@@ -749,6 +750,7 @@ namespace Janus.Windows.UI.Dock
                     else
                     {
                         childCommand.ImageIndex = info.ImageIndex;
+                        childCommand.ImageKey = info.ImageKey;
                         cmdMgr.ImageList = info.ImageList;
                     }
                     if (!this.SupergroupOwner.Panels[i].Closed)

@@ -379,6 +379,7 @@ namespace Janus.Windows.UI.Dock
                 {
                     commandManager.ImageList = style.ImageList;
                     command.ImageIndex = style.ImageIndex;
+                    command.ImageKey = style.ImageKey;
                 }
                 if (panel == SelectedPanel)
                     command.Checked = InheritableBoolean.True;

@@ -1,5 +1,5 @@
 // The picture a panel shows on its caption, tab or navigator button: an icon, an image, or an index
-// into an image list (UIPanelBase.GetNavIcon/GetSmallIcon; the panel painters draw it).
+// into an image list or a key in it (UIPanelBase.GetNavIcon/GetSmallIcon; the panel painters draw it).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -12,6 +12,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		internal Image Image;
 		internal ImageList ImageList;
 		internal int ImageIndex = -1;
+		internal string ImageKey = "";
 
 		/// <summary>
 		/// True when none of the three sources gives a picture.
@@ -22,10 +23,22 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				if (this.Icon != null || this.Image != null)
 					return false;
-				return this.ImageList == null || this.ImageIndex < 0 || this.ImageIndex >= this.ImageList.Images.Count;
+				return GetListImage() == null;
 			}
 		}
 	
+		// The list's image at ImageIndex, else under ImageKey; null when the list has neither.
+		private Image GetListImage()
+		{
+			if (this.ImageList == null)
+				return null;
+			if (this.ImageIndex >= 0)
+				return this.ImageIndex < this.ImageList.Images.Count ? this.ImageList.Images[this.ImageIndex] : null;
+			if (this.ImageKey.Length > 0 && this.ImageList.Images.ContainsKey(this.ImageKey))
+				return this.ImageList.Images[this.ImageKey];
+			return null;
+		}
+
 		/// <summary>
 		/// Draws the picture into the bounds, greyed when disabled.
 		/// </summary>
@@ -41,7 +54,7 @@ namespace Janus.Windows.UI.Dock.Internal
 					ControlPaint.DrawImageDisabled(g, this.Icon.ToBitmap(), bounds.X, bounds.Y, SystemColors.Control);
 				return;
 			}
-			Image image = this.Image != null ? this.Image : this.ImageList.Images[this.ImageIndex];
+			Image image = this.Image != null ? this.Image : GetListImage();
 			if (enabled)
 				g.DrawImage(image, bounds);
 			else
