@@ -5016,7 +5016,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (G())
 			{
-				if (JNSCW.c())
+				if (Janusw.c())
 				{
 					if (cay == null)
 					{
