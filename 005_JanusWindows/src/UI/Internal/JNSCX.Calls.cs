@@ -1,5 +1,5 @@
 #if FRAMEWORK3 && THEME
-// The theme painter's members under the names the slider and the command's combo box call; each hands on to
+// The theme painter's members under the names the slider, the command's combo box and its popup settings call; each hands on to
 // the member of the same signature and job.
 using System.Drawing;
 using System.Windows.Forms;
@@ -22,6 +22,11 @@ namespace Janus.Windows.UI.Internal
         }
 
         public void CleanUp()
+        {
+            ReleaseTheme();
+        }
+
+        public void ReleaseResources()
         {
             ReleaseTheme();
         }
