@@ -1099,6 +1099,12 @@ namespace Janus.Windows.EditControls
         internal int MaxDropDownItemsLink { get { return this.ItemVisibleCount; } set { this.ItemVisibleCount = value; } }
         internal int MaxDropDownWidth { get { return this.DropDownWidth; } set { this.DropDownWidth = value; } }
         internal void Display(System.Drawing.Rectangle bounds, JNSF owner) { this.a(bounds, owner); }
+        // The font picker hands its list its images, whether font names are drawn in their own font, and
+        // whether the drop closes cancelled, and scrolls it by the wheel, under these names.
+        internal ImageList ImageListFinal { get { return this.Images; } set { this.Images = value; } }
+        internal bool UseFontInFontNames { get { return this.OwnerDrawText; } set { this.OwnerDrawText = value; } }
+        internal bool Cancel { set { this.c(value); } }
+        internal void OnMouseWheel(int delta) { this.ScrollByWheel(delta); }
 
         internal UIFormatStyle ListFormatStyle
         {
