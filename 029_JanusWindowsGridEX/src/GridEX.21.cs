@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				renderer.PaintAddornments(graphics, item, style, bounds);
-				renderer.aiy = controlStyle.Stylers.BorderStyle;
+				renderer.rowBorders = controlStyle.Stylers.GridLinesPen;
 				renderer.PaintGridlines(graphics, item, bounds);
 
 				// When item.a() is false, a text size is stored with item.a(Size) for

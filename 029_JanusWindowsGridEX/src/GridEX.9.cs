@@ -731,8 +731,8 @@ namespace Janus.Windows.GridEX
 
                 table.PaintAddornments(g, layoutItem, myStyle, rowRect);
 
-                // aiy is refreshed from doc.aqa on every call, before PaintGridlines runs.
-                table.aiy = doc.aqa.a().a();
+                // The gridline painter is taken from the print style doc.aqa on every call, before PaintGridlines runs.
+                table.rowBorders = doc.aqa.Stylers.GridLinesPen;
                 table.PaintGridlines(g, layoutItem, rowRect);
             }
         }

@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// Internal Use Only. DON'T remove or change its visibility.
 		/// </summary>
 		protected IRenderContext owner;
-		internal RowBorders rowBorders;
+		internal JNSAL rowBorders;
 
 		internal bool DrawImages;
 
@@ -234,7 +234,7 @@ namespace Janus.Windows.GridEX.Internal
 			if (rowBorders != null)
 			{
 				rowBorders.PaintGridlines(g, item, rect, owner.RightToLeft);
-				this.rowBorders.PaintBorder(g, item, rect, owner.RightToLeft);
+				this.rowBorders.a(g, item, rect, owner.RightToLeft);
 			}
 		}
 
