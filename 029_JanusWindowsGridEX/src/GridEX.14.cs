@@ -214,10 +214,10 @@ namespace Janus.Windows.GridEX
 				return;
 
 			bool isDataRow = xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord;
-			if (isDataRow && !xq.apy)
+			if (isDataRow && !xq.IsEditing)
 			{
 				aK();
-				xq.g();
+				xq.BeginEdit();
 				f(xq);
 			}
 		}

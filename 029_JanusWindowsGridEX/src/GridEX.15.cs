@@ -561,12 +561,12 @@ namespace Janus.Windows.GridEX
 										try
 										{
 											// Begin editing the row if it is not edited already.
-											if (!xq.apy)
+											if (!xq.IsEditing)
 											{
 												if (xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord)
 												{
                                                     this.ensureEdit();
-													xq.g();
+													xq.BeginEdit();
 												}
 											}
 											// A bound column sets Cells[column].Value and then
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.GridEX
 
 						if (cre.Cancel)
 							return;
-						if (xq.apy)
+						if (xq.IsEditing)
 						{
 							yk = true;
 
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.GridEX
                 return this.n(false);
 			}
 
-            if (xq != null && xq.apy)
+            if (xq != null && xq.IsEditing)
             {
                 if (xq.RowType == RowType.NewRecord)
                 {

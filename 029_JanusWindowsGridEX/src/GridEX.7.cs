@@ -852,7 +852,7 @@ namespace Janus.Windows.GridEX
                 // When the current row's apy is false, vv is set and reformatting is skipped.
                 // Otherwise every cell's bvi is cleared and the row is formatted again with force,
                 // because apo would block a normal pass.
-                if (!xq.apy)
+                if (!xq.IsEditing)
                 {
                     vv = true;
                     return;
