@@ -1000,7 +1000,7 @@ namespace Janus.Windows.GridEX
                     foreach (GridEXCell cell in xp.Cells)
                     {
                         if (cell.DataChanged)
-                            cell.a(false);
+                            cell.DataChanged = false;
                     }
                     xp.c(false);
                 }
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.GridEX
                         foreach (GridEXCell cell in xp.Cells)
                         {
                             if (cell.DataChanged)
-                                cell.a(false);
+                                cell.DataChanged = false;
                         }
                         xp.c(false);
                     }

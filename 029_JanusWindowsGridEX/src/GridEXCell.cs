@@ -101,6 +101,30 @@ namespace Janus.Windows.GridEX
 		public System.Drawing.Image Image { get; set; }
 		public bool DataChanged { get; set; }
 
+		// The error the cell's data reports, and whether the cell's image is the error image put there for it.
+		private string errorText = "";
+		private bool showsErrorImage;
+
+		internal string ErrorText
+		{
+			get { return this.errorText; }
+		}
+
+		internal void a(string error)
+		{
+			this.errorText = error == null ? "" : error;
+		}
+
+		internal bool b()
+		{
+			return this.showsErrorImage;
+		}
+
+		internal void b(bool value)
+		{
+			this.showsErrorImage = value;
+		}
+
 		// The cell's own style, merged over its row's and column's styles when it is drawn.
 		public GridEXFormatStyle FormatStyle { get; set; }
 
