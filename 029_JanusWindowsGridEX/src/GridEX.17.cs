@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
             // Reformats CurrentRow when there is one, then redisplays the filter row, passing true
             // only when DataChanged is false.
             if (CurrentRow != null)
-                CurrentRow.Format();
+                this.a(CurrentRow, true);
             DisplayFilterRow(!DataChanged);
         }
 

@@ -825,7 +825,7 @@ namespace Janus.Windows.GridEX
         {
             if (xq != null && xq.a() == row && xq.a())
             {
-                xq.Format();
+                this.a(xq, true);
                 return;
             }
             GridEXRow gridRow = xo.a( row );

@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else if (item.Hot)
 				{
-					JNSO.a(g, imageRectangle, Appearance.RaisedLight, style.i());
+					Painter.DrawAppearance(g, imageRectangle, Appearance.RaisedLight, style.GetBackColor());
 					imageRectangle.Inflate(-1,-1);
 				}
 			}
@@ -102,11 +102,11 @@ namespace Janus.Windows.GridEX.Internal
 			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
 			if (!isFilter)
 			{
-				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
+				Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 			else
 			{
-				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
+				Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 		}
 

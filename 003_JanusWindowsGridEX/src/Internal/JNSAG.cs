@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-					pen = new Pen(JNSCK.Blend(style.i(), Color.Black, 0.5f));
+					pen = new Pen(JNSCK.Blend(style.GetBackColor(), Color.Black, 0.5f));
 					flag = true;
 				}
 				if (item.h())
