@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX
 					// Card bounds from cly() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
 					// a(cnc(), baq).
-					if (RectangleToParentClient(jcnc.cly(), false).Contains(clientX, clientY))
+					if (AdjustCalcRectangle(jcnc.cly(), false).Contains(clientX, clientY))
 					{
 						// Card items are scanned from last to first, so where item rectangles
 						// overlap, the one later in avy wins.
@@ -364,7 +364,7 @@ namespace Janus.Windows.GridEX
 				Rectangle r = this.AdjustCalcRectangle(toolTipItem.GetBounds(), toolTipItem.Scrollable);
 				r.Location = this.PointToScreen(r.Location);
 				this.toolTip.HoverBounds = r;
-				this.toolTip.SetColorScheme(GetColorScheme());
+				this.toolTip.SetColorScheme(this.ActiveColorScheme);
 				this.toolTip.SetText(toolTipText);
 			}
 		}
@@ -718,7 +718,7 @@ namespace Janus.Windows.GridEX
 			{
 				for (int i = 0; i < listItemBounds.Length; i++)
 				{
-					if (RectangleToParentClient(listItemBounds[i], false).Contains(clientX, clientY))
+					if (AdjustCalcRectangle(listItemBounds[i], false).Contains(clientX, clientY))
 						return i;
 				}
 			}
