@@ -1273,26 +1273,26 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void RefreshTotals()
 		{
-			// After the row manager refresh, every group footer or total row waiting in
-			// refreshRows gets apm set, and the list is then cleared with c().
+			// After the row manager refresh, every group footer or total row among the grid rows
+			// in xo gets apm set, and c() then drops the marked rows so they are made again.
 			uh.RowManager.Refresh();
-			foreach (GridEXRow updateTotalRow in refreshRows)
+			foreach (GridEXRow updateTotalRow in xo)
 			{
 				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
 					updateTotalRow.apm = true;
 			}
-			refreshRows.c();
+			xo.c();
 
 			// A current footer or total row is set to null and then back to the same position so
-			// that it is set again. For example, Row 12 becomes SetRow(null) followed by
-			// SetRow(GetRow(12)).
+			// that it is set again. For example, Row 12 becomes ChangeCurrentRow(null) followed by
+			// ChangeCurrentRow(GetRow(12)).
 			if (this.xq != null)
 			{
                 if (this.xq.RowType == RowType.GroupFooter || this.xq.RowType == RowType.TotalRow)
 				{
 					int pos = Row;
-					SetRow((GridEXRow)null, true);
-				    SetRow(GetRow(pos), true);
+					ChangeCurrentRow((GridEXRow)null, true);
+				    ChangeCurrentRow(GetRow(pos), true);
 				}
 			}
 			n();
@@ -1454,15 +1454,15 @@ namespace Janus.Windows.GridEX
 		}
 		internal void RefreshRowTotal(GridEXRow row)
 		{
-            // The pending entry is looked up in refreshRows by row.a(). Only when it is this same
-            // row object is apm set, refreshRows cleared and n() called; otherwise nothing
+            // The grid row is looked up in xo by row.a(). Only when it is this same row
+            // object is apm set, the marked rows dropped from xo and n() called; otherwise nothing
             // happens.
-            GridEXRow row2 = refreshRows.a(row.a());
+            GridEXRow row2 = xo.a(row.a());
 
 			if (row2 == row)
 			{
 				row.apm = true;
-				refreshRows.c();
+				xo.c();
 				n();
 			}			
 		}
