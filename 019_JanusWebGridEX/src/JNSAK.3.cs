@@ -25,8 +25,8 @@ namespace Janus.Web.GridEX
 			int childWidth = -1;
 			int indent = -1;
 
-			bool blockedChildren = this.a().o() || this.a().p();
-			JNSCC groupStyles = (JNSCC) this.a().a().s();
+			bool blockedChildren = this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle;
+			JNSCC groupStyles = (JNSCC) this.a().a().StyleClasses.GetFirst(StyleType.GroupRowHeader);
 			GridEXFormatStyle baseStyle = this.a().a();
 
 			AddAttributesToRender(writer);
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if (vb.ParentRow != null)
 					{
-						vb.ParentRow.a().i(writer);
+						vb.ParentRow.RowControl.i(writer);
 					}
 
 					if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX
 			if (vb.ParentRow != null)
 			{
 				this.a().adq = this.vb;
-				vb.ParentRow.a().g(writer);
+				vb.ParentRow.RowControl.g(writer);
 				this.a().adq = null;
 			}
 
@@ -137,7 +137,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
 
-			if (!((this.a().o() || this.a().p())))
+			if (!((this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle)))
 			{
 				writer.AddStyleAttribute("HORIZONTAL-ALIGN", "center");
 			}
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute("MARGIN", "0px 0px 0px -1px");
 			}
 
-			if (this.a().p())
+			if (this.GridEX.HasDownLevelVisualStyle)
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -224,16 +224,16 @@ namespace Janus.Web.GridEX
 					srcImage = string.Empty;
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, this.GridEX.GroupIndent.ToString());
 
-					if (this.a().p())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						groupHeaderActionStyle = new GridEXFormatStyle();
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderActionOutlook2003);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderActionOutlook2003);
 						else
-							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
 						groupHeaderActionStyle.AddAttributesToRender(writer);
 					}
-					else if (this.a().n())
+					else if (this.GridEX.HasSchemeItems)
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							srcImage = this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderActionOutlook2003];
@@ -243,19 +243,19 @@ namespace Janus.Web.GridEX
 					else
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderActionOutlook2003);
+							srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderActionOutlook2003);
 						else
-							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderAction);
+							srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderAction);
 					}
 
 					if ((this.Row.Expanded == false) && (this.GridEX.GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003))
 					{
-						if (this.a().n())
+						if (this.GridEX.HasSchemeItems)
 							srcImage += " " + this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderActionJunction];
 						else
 						{
 							groupHeaderActionJunctionStyle = new GridEXFormatStyle();
-							a().a().a(groupHeaderActionJunctionStyle, GridEXSchemeElement.GroupHeaderActionJunction);
+							this.GridEX.ResourceManager().a(groupHeaderActionJunctionStyle, GridEXSchemeElement.GroupHeaderActionJunction);
 							if (groupHeaderActionJunctionStyle.BorderBottom != "")
 								writer.AddStyleAttribute("BORDER-RIGHT", groupHeaderActionJunctionStyle.BorderBottom);
 						}
@@ -271,12 +271,12 @@ namespace Janus.Web.GridEX
 				{
 					if (this.Row.Expanded)
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.c());
-						if (groupStyles.anx.Z())
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassNameControl);
+						if (groupStyles.controlStyle.Z())
 						{
-							if (JNSAW.ayr(groupStyles.ann) > 0)
+							if (JNSAW.ayr(groupStyles.indent) > 0)
 							{
-								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(groupStyles.ann) - (1)).ToString());
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(groupStyles.indent) - (1)).ToString());
 							}
 							else
 							{
@@ -285,10 +285,10 @@ namespace Janus.Web.GridEX
 						}
 					}
 					else
-						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.a());
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassAltNameExpandandShowTree);
 				}
 
-				if ((this.a().ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
+				if ((this.GridEX.ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
 				{
 					if (this.Row.Expanded)
 						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
@@ -310,9 +310,9 @@ namespace Janus.Web.GridEX
 					}
 
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
-					if ((!((this.a().o()) || (this.a().p()))) && (this.Row.Expanded == true))
+					if ((!((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))) && (this.Row.Expanded == true))
 					{
-						if (!groupStyles.anx.Z())
+						if (!groupStyles.controlStyle.Z())
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.d());
 						}
@@ -335,10 +335,10 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter = this.GridEX.GroupCollapseImage;
 								if (srcImgClientFilter.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
-											srcImgClientFilter = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+										if (!(this.GridEX.HasSchemeItems))
+											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImgClientFilter = this.a().h();
 									}
@@ -358,10 +358,10 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter2 = this.GridEX.GroupExpandImage;
 								if (srcImgClientFilter2.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
-											srcImgClientFilter2 = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+										if (!(this.GridEX.HasSchemeItems))
+											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImgClientFilter2 = this.a().j();
 									}
@@ -442,10 +442,10 @@ namespace Janus.Web.GridEX
 								srcImage = this.GridEX.GroupCollapseImage;
 								if (srcImage.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
-											srcImage = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+										if (!(this.GridEX.HasSchemeItems))
+											srcImage = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImage = this.a().h();
 									}
@@ -465,10 +465,10 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter = this.GridEX.GroupExpandImage;
 								if (srcImgClientFilter.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
-											srcImgClientFilter = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+										if (!(this.GridEX.HasSchemeItems))
+											srcImgClientFilter = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImgClientFilter = this.a().j();
 									}
@@ -502,10 +502,10 @@ namespace Janus.Web.GridEX
 								srcImgClientFilter2 = this.GridEX.GroupCollapseImage;
 								if (srcImgClientFilter2.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
-											srcImgClientFilter2 = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+										if (!(this.GridEX.HasSchemeItems))
+											srcImgClientFilter2 = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupCollapseFilterImage);
 										else
 											srcImgClientFilter2 = this.a().h();
 									}
@@ -525,10 +525,10 @@ namespace Janus.Web.GridEX
 								srcImageAndDesigner = this.GridEX.GroupExpandImage;
 								if (srcImageAndDesigner.Length == 0)
 								{
-									if ((this.a().o()) || (this.a().p()))
+									if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 									{
-										if (!(this.a().n()))
-											srcImageAndDesigner = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+										if (!(this.GridEX.HasSchemeItems))
+											srcImageAndDesigner = this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupExpandFilterImage);
 										else
 											srcImageAndDesigner = this.a().j();
 									}
@@ -548,21 +548,21 @@ namespace Janus.Web.GridEX
 
 				writer.RenderEndTag();	// Td
 				
-				if ((this.a().o()) || (this.a().p()))
+				if ((this.GridEX.HasVisualStyleVersion) || (this.GridEX.HasDownLevelVisualStyle))
 				{
-					if (a().A())
+					if (this.GridEX.RightToLeft)
 						writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "right");
 
-					if (this.a().p())
+					if (this.GridEX.HasDownLevelVisualStyle)
 					{
 						groupHeaderActionStyle2 = new GridEXFormatStyle();
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
-							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChild);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChild);
 						else
-							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
+							this.GridEX.ResourceManager().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
 						groupHeaderActionStyle2.AddAttributesToRender(writer);
 					}
-					else if (this.a().n())
+					else if (this.GridEX.HasSchemeItems)
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderChild]);
@@ -572,9 +572,9 @@ namespace Janus.Web.GridEX
 					else
 					{
 						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChild));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderChild));
 						else
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChildOutlook2003));
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderChildOutlook2003));
 					}
 				}
 				else
@@ -588,8 +588,8 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderChildStyle = this.a().a();
-							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.a().A());
-							if (this.a().A() == false)
+							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.GridEX.RightToLeft);
+							if (this.GridEX.RightToLeft == false)
 							{
 								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");
 							}

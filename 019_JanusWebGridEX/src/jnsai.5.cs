@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 
 			te = new Hashtable();
 
-			if (sr.b() == InheritableBoolean.True)
+			if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True)
 			{		
 				GridEXFormatStyle headerStyle;
 
@@ -34,13 +34,13 @@ namespace Janus.Web.GridEX
 					if (column.Visible || 
 						column.ColumnSet != null && !column.Visible)
 					{
-						if (a().o() || a().v() && a().n())
+						if (a().GridEX.HasVisualStyleVersion || a().v() && a().GridEX.HasSchemeItems)
 						{
 							headerStyle = new GridEXFormatStyle();
 						}
 						else
 						{
-							headerStyle = a().d();
+							headerStyle = a().ResolveHeaderFormatStyle();
 						}						
 
 						if (column.ColumnSet != null)
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							bool includeSchemeCss = a().o() || a().v() && a().n();
+							bool includeSchemeCss = a().GridEX.HasVisualStyleVersion || a().v() && a().GridEX.HasSchemeItems;
 
 							ColumnHeaderStyleOwner styleOwner = new ColumnHeaderStyleOwner(headerStyle);
 
@@ -97,9 +97,9 @@ namespace Janus.Web.GridEX
 
 								if (includeSchemeCss)
 								{
-									if (!a().n())
+									if (!a().GridEX.HasSchemeItems)
 									{
-										s = a().a().a(GridEXSchemeElement.ColumnHeader);
+										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 
 										if (!headerStyle.IsEmpty)
 											s = s + global::a.asl("ᒉ") + coreCssName;
@@ -120,9 +120,9 @@ namespace Janus.Web.GridEX
 
 								if (includeSchemeCss)
 								{
-									if (!a().n())
+									if (!a().GridEX.HasSchemeItems)
 									{
-										s = a().a().a(GridEXSchemeElement.ColumnHeader);
+										s = a().GridEX.ResourceManager().a(GridEXSchemeElement.ColumnHeader);
 									}
 									else
 									{
@@ -149,11 +149,11 @@ namespace Janus.Web.GridEX
 
 #region headers
 
-			if (a().f() == InheritableBoolean.True)
+			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 
-				if (sr.b() == InheritableBoolean.True ||
-					sr.c() == InheritableBoolean.True && sr.CellLayoutMode == CellLayoutMode.UseColumnSets)
+				if (this.ChildTable.GetColumnHeaders() == InheritableBoolean.True ||
+					this.ChildTable.GetColumnSetHeaders() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 				{
 					string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 					JNSAS kx = new JNSAS(a().a()[kr], this);
@@ -171,14 +171,14 @@ namespace Janus.Web.GridEX
 #region SelectedItem
 
 			if (this.Grid.SelectionMode == SelectionMode.MultipleSelection && 
-				!a().aft)
+				!this.Grid.aft)
 			{
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				JNSI kx = new JNSI(StyleType.FocusRow, formatStyle);
 				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
 				a().b(kx);
-				a().afq = kx.ClassName;
-				a().aft = true;
+				this.Grid.afq = kx.ClassName;
+				this.Grid.aft = true;
 			}
 #endregion
 
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX
 #region NewRecord styles
 			if (a().g())
 			{
-				GridEXFormatStyle style = a().a();
+				GridEXFormatStyle style = a().GetInheritedNewRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				a().a().a(style);
 				a().b(new JNSI(StyleType.NewRecordDefault, style));
@@ -209,11 +209,11 @@ namespace Janus.Web.GridEX
 
 #region TotalRow styles
 			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.ChildTable.ParentTable == null || 
-				a().n())
+				a().IsTotalRowVisible())
 			{
-				GridEXFormatStyle style = a().m();
+				GridEXFormatStyle style = a().GetTotalRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
-				if (a().o())
+				if (a().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
@@ -235,9 +235,9 @@ namespace Janus.Web.GridEX
 				
 #region RowDefault style
 
-				style = a().l();
+				style = a().GetRowFormatStyle();
 				style.Key = a().e() + global::a.asl("ᓛᓘᓠ");
-				if (a().o())
+				if (a().GridEX.HasVisualStyleVersion)
 				{
 					style.BorderStyle = BorderStyle.None;
 					style.Height = Unit.Percentage(100);
@@ -257,11 +257,11 @@ namespace Janus.Web.GridEX
 #region RowHot style
 
 
-				style = a().k();
-				if (!style.IsEmpty || a().n())
+				style = a().GetRowHotFormatStyle();
+				if (!style.IsEmpty || a().GridEX.HasSchemeItems)
 				{
 					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -269,7 +269,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 
-				if (!style.IsEmpty || a().n() && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
+				if (!style.IsEmpty || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
 					js = new JNSI(StyleType.RowHot, style);
 					a().b(js);
@@ -278,11 +278,11 @@ namespace Janus.Web.GridEX
 
 #region RowPressed style
 
-				style = a().b();
-				if (!style.IsEmpty || a().n())
+				style = a().ResolveRowPressedFormatStyle();
+				if (!style.IsEmpty || a().GridEX.HasSchemeItems)
 				{
 					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -290,7 +290,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 
-				if (!style.IsEmpty  || a().n() && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
+				if (!style.IsEmpty  || a().GridEX.HasSchemeItems && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
 					js = new JNSI(StyleType.RowPressed, style);
 					a().b(js);
@@ -301,9 +301,9 @@ namespace Janus.Web.GridEX
 #region FocusCell style
 				if (a().h() || this.Grid.FilterMode != FilterMode.None)
 				{
-					if (!a().afs)
+					if (!this.Grid.afs)
 					{
-						if (!a().o())
+						if (!a().GridEX.HasVisualStyleVersion)
 						{
 							GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
@@ -311,30 +311,30 @@ namespace Janus.Web.GridEX
 								JNSI kx = new JNSI(StyleType.FocusCell, formatStyle);
 								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
 								a().b(kx);
-								a().afr = kx.ClassName;
+								this.Grid.afr = kx.ClassName;
 							}
 							else if (formatStyle.Z())
 							{
-								a().afr = formatStyle.CssClass;
+								this.Grid.afr = formatStyle.CssClass;
 							}
 							else
 							{
-								a().afr = string.Empty;
+								this.Grid.afr = string.Empty;
 							}
 						}
 						else
 						{
-							a().afr = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
+							this.Grid.afr = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
 						}
 						
-						a().afs = true;
+						this.Grid.afs = true;
 					}
 				}
 #endregion
 
 #region SelectedItem style
 
-				style = a().l();
+				style = a().GetRowFormatStyle();
 				style.a(a().a(), false);
 				Unit bw = a().a().a().BorderWidth;
 				if (!bw.IsEmpty)
@@ -344,7 +344,7 @@ namespace Janus.Web.GridEX
 				a().a().a(style);
 				
 
-				if (a().o())
+				if (a().GridEX.HasVisualStyleVersion)
 				{
 					style.Height = Unit.Percentage(100);
 				}
@@ -357,9 +357,9 @@ namespace Janus.Web.GridEX
 #region AlternateRow styles
 				if (this.Grid.AlternatingColors)
 				{
-					style = a().n();
+					style = a().GetAlternatingRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓊᓕᓝ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -373,7 +373,7 @@ namespace Janus.Web.GridEX
 
 					style = new GridEXFormatStyle(style);
 					style.a(a().a(), false);
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -388,7 +388,7 @@ namespace Janus.Web.GridEX
 
 				if (this.ChildTable.PreviewRow)
 				{
-						style = a().j();
+						style = a().GetPreviewRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
 						a().a().a(style);
 
@@ -433,29 +433,29 @@ namespace Janus.Web.GridEX
 #region Group styles
 				if (this.ChildTable.Groups != null && this.ChildTable.Groups.Count > 0)
 				{
-					style = a().f();
+					style = a().ResolveGroupRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 					a().a().a(style);
 					a().b(new JNSI(StyleType.GroupRowDefault, style));
 
-					a().b(new JNSCC(this.Grid.GroupIndent, style, a().h(), a().g()));
-					style = new GridEXFormatStyle(a().f());
+					a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
+					style = new GridEXFormatStyle(a().ResolveGroupRowFormatStyle());
 					style.a(a().a(), false);
 					if (!a().a().a().BorderWidth.IsEmpty)
 					{
 						style.BorderWidth = a().a().a().BorderWidth;
 					}
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
-						style.Height = a().f().Height;
+						style.Height = a().ResolveGroupRowFormatStyle().Height;
 					}
 					a().b(new JNSI(StyleType.SelectedGroupRowDefault, style));
 
-					if (a().a() != GroupTotals.Never)
+					if (a().GetInheritedGroupTotals() != GroupTotals.Never)
 					{ 
-						style = a().i();
+						style = a().ResolveGroupTotalRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
-						if (a().o())
+						if (a().GridEX.HasVisualStyleVersion)
 						{
 							style.BorderStyle = BorderStyle.None;
 							style.Height = Unit.Percentage(100);
@@ -471,11 +471,11 @@ namespace Janus.Web.GridEX
 
 #region InnerTotalRow style
 
-				if (a().n() && this.ChildTable.ParentTable != null)
+				if (a().IsTotalRowVisible() && this.ChildTable.ParentTable != null)
 				{
-					style = a().m();
+					style = a().GetTotalRowFormatStyle();
 					style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
-					if (a().o())
+					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
@@ -489,7 +489,7 @@ namespace Janus.Web.GridEX
 
 				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
-					if (a().b() == InheritableBoolean.True)
+					if (a().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
@@ -498,7 +498,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						a().b(new JNSBX(a().d().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new JNSBX(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 				}
@@ -523,7 +523,7 @@ namespace Janus.Web.GridEX
 
 				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
-					if (a().b() == InheritableBoolean.True)
+					if (a().GetColumnHeaders() == InheritableBoolean.True)
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
@@ -532,17 +532,17 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						a().b(new JNSBX(a().d().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new JNSBX(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 
 					if (this.ChildTable.Groups.Count > 0)
 					{
-						style = a().f();
+						style = a().ResolveGroupRowFormatStyle();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 						a().a().a(style);
 
-						a().b(new JNSCC(this.Grid.GroupIndent, style, a().h(), a().g(), true));
+						a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle(), true));
 
 					}
 				}
@@ -567,7 +567,7 @@ namespace Janus.Web.GridEX
 				}
 			}
 
-			a().a(sb);
+			a().StyleClasses.RegisterStyleSheetDefinition(sb);
 
 			if (!a().d())
 			{
@@ -622,7 +622,7 @@ namespace Janus.Web.GridEX
 				{
 					if (row.ParentRow != null)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.a().d()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.RowControl.d()).ToString());
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -634,10 +634,10 @@ namespace Janus.Web.GridEX
 						if (row.ParentRow != null)
 						{
 							writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-							row.a().j(writer);
+							row.RowControl.j(writer);
 							if (!a().f())
 							{
-								int rowHeaderWidth = b(RowHeaderType.Row, row);
+								int rowHeaderWidth = GetRowHeaderWidth(RowHeaderType.Row, row);
 								writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(rowHeaderWidth).ToString());
 								writer.RenderBeginTag(HtmlTextWriterTag.Col);
 								writer.RenderEndTag();
@@ -654,10 +654,10 @@ namespace Janus.Web.GridEX
 				if (row != null && ((JNSS) row).StyleClass != null)
 				{
 
-					FontUnit rowFontSize = ((JNSS) row).StyleClass.a().Font.Size;
+					FontUnit rowFontSize = ((JNSS) row).StyleClass.Style.Font.Size;
 					if (!rowFontSize.IsEmpty)
 					{
-						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((JNSS) row).StyleClass.a().Font.Size.ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((JNSS) row).StyleClass.Style.Font.Size.ToString());
 					}
 
 				}
@@ -665,18 +665,18 @@ namespace Janus.Web.GridEX
 
 				if (row.ParentRow != null)
 				{
-					a().adq = row;
+					this.adq = row;
 					row.aqk = false;
-					row.ParentRow.a().g(writer);
-					a().adq = null;	
+					row.ParentRow.RowControl.g(writer);
+					this.adq = null;	
 					row.aqk = true;
 				}
 
 				if (b(row))
 				{
-					row.a().vg = false;
-					row.a().f(writer);
-					row.a().vg = true;
+					row.RowControl.vg = false;
+					row.RowControl.f(writer);
+					row.RowControl.vg = true;
 				}
 
 				writer.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
@@ -685,7 +685,7 @@ namespace Janus.Web.GridEX
 
 			}
 
-			if (a().A())
+			if (a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
 			}
@@ -719,7 +719,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 			}
-			if (a().A())
+			if (a().GridEX.RightToLeft)
 			{
 				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
 			}
@@ -734,9 +734,9 @@ namespace Janus.Web.GridEX
 			if (a().b())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-				if (a().f() == InheritableBoolean.True)
+				if (a().ResolveRowHeaders() == InheritableBoolean.True)
 				{
-					int headerWidth = b(RowHeaderType.ColumnHeader, row);
+					int headerWidth = GetRowHeaderWidth(RowHeaderType.ColumnHeader, row);
 					if (headerWidth != -1)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());
@@ -745,7 +745,7 @@ namespace Janus.Web.GridEX
 					writer.RenderEndTag();
 				}
 
-				foreach (GridEXColumn column in this.ChildTable.Columns.a())
+				foreach (GridEXColumn column in this.ChildTable.Columns.SortedColumns)
 				{
 					if (column.Visible)
 					{
@@ -779,14 +779,14 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
-			if (a().f() == InheritableBoolean.True)
+			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
 				a(writer, formatStyle, usedForGroup, RowHeaderType.ColumnHeader, row);
 			}
 
 			
 			isFirstColumn = true;
-			foreach (GridEXColumn column in this.ChildTable.Columns.a())
+			foreach (GridEXColumn column in this.ChildTable.Columns.SortedColumns)
 			{
 				if (column.Visible)
 				{

@@ -111,6 +111,12 @@ namespace Janus.Windows.UI
 			return GetThemeAppProperties();
 		}
 
+		// Ends the mouse capture.
+		internal static bool cta()
+		{
+			return ReleaseCapture();
+		}
+
 		// Waits until a message arrives in the queue.
 		internal static bool csk()
 		{

@@ -67,8 +67,8 @@ namespace Janus.Windows.UI.CommandBars
 				return;
 			}
 
-			View actualView = ActualView;
-			ImageList il = GetCommandImageList(actualView, element.Command);
+			View actualView = InheritsView;
+			ImageList il = GetImageList(actualView, element.Command);
 			
 			// Example: in LargeIcons view, with no large image list for this command, both the
 			// view and the list switch to small icons, so the small image is drawn instead of
@@ -76,10 +76,10 @@ namespace Janus.Windows.UI.CommandBars
 			if (actualView == View.LargeIcons && il == null)
 			{
 				actualView = View.SmallIcons;
-				il = GetCommandImageList(actualView, element.Command);
+				il = GetImageList(actualView, element.Command);
 			}
-			Image lsourceImage = UIUtilities.GetCommandImage(il, element, actualView);
-			int num = UIUtilities.GetCommandImageIndex(il, element, actualView);
+			Image lsourceImage = JNSCH.GetImage(il, element, actualView);
+			int num = JNSCH.GetImageIndex(il, element, actualView);
 			// When neither an icon nor an image-list image exists, nothing is drawn.
 			if (lsourceImage != null)
 			{
@@ -402,7 +402,7 @@ namespace Janus.Windows.UI.CommandBars
 					// activated in either case.
 					if (element.IsKeyboardFocus)
 					{
-						Form active = GetParentForm();
+						Form active = JNSCH.FindParentForm(this);
 						setFocus = (active == null || !active.ContainsFocus);
                         ActivateControl(element);
 					}
@@ -522,7 +522,7 @@ namespace Janus.Windows.UI.CommandBars
                     bool setFocus = true;
 					if (element.IsKeyboardFocus)
 					{
-						Form active = GetParentForm();
+						Form active = JNSCH.FindParentForm(this);
 						setFocus = (active == null || !active.ContainsFocus);
                         ActivateControl(element);
 					}
@@ -652,7 +652,7 @@ namespace Janus.Windows.UI.CommandBars
 
                     // Only visible, enabled, available, non-separator commands on an enabled bar
                     // count. Commands whose fixed style is Image are skipped.
-                    if (command.IsVisibleInBar() && command.IsEnabled && command.IsAvailable() && this.Enabled && command.CommandType != CommandType.Separator)
+                    if (command.RuntimeVisible && command.IsEnabled && command.IsAvailable() && this.Enabled && command.CommandType != CommandType.Separator)
 					{
 						CommandStyle cstyle = GetCommandFixedStyle(command);
 						if (cstyle != CommandStyle.Image)
@@ -1080,7 +1080,7 @@ namespace Janus.Windows.UI.CommandBars
                     zt = !this.Visible;
             }
 
-            Form form = UIUtilities.GetParentForm(this);
+            Form form = JNSCH.FindParentForm(this);
             HostForm = form;
         }
 
@@ -1295,7 +1295,7 @@ namespace Janus.Windows.UI.CommandBars
 			if (e.Button == MouseButtons.Right)
 			{
 				if (CommandManager.ShowQuickCustomizeMenu)
-					CommandManager.RightClick(this);
+					CommandManager.ShowCustomizeMenu(this);
 				return;
 			}
 
