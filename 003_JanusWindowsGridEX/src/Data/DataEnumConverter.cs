@@ -1369,5 +1369,26 @@ namespace Janus.Windows.GridEX.Data
 			}
 			throw new InvalidEnumArgumentException();
 		}
+
+		// A setting the data manager keeps as a flag, as the grid's inheritable setting.
+		internal static InheritableBoolean Convert(bool value)
+		{
+			return value ? InheritableBoolean.True : InheritableBoolean.False;
+		}
+
+		// The grid's inheritable setting as the data manager's flag: Default gives defaultValue.
+		internal static bool Convert(InheritableBoolean value, bool defaultValue)
+		{
+			switch (value)
+			{
+				case InheritableBoolean.True:
+					return true;
+				case InheritableBoolean.False:
+					return false;
+				case InheritableBoolean.Default:
+					return defaultValue;
+			}
+			throw new InvalidEnumArgumentException();
+		}
 	}
 }
