@@ -1203,7 +1203,7 @@ namespace Janus.Windows.GridEX
             if (xq != row)
             {
                 if (xq != null &&
-                    xq.a() && !xr)
+                    xq.DataChanged && !xr)
                     xq.CancelEdit();
 
                 if (row != null && row.RowType == RowType.NewRecord)

@@ -738,7 +738,7 @@ namespace Janus.Windows.GridEX
 					// First change to the row. A new-record row on a table whose new row sits at
 					// the bottom gets an extra new row. Filter rows skip FirstChange, but all rows
 					// reach f(xq).
-					if (!xq.a())
+					if (!xq.DataChanged)
 					{
 						if (xq.RowType == RowType.NewRecord &&
 							xq.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
@@ -887,7 +887,7 @@ namespace Janus.Windows.GridEX
 					if (dataRow.CanDelete())
 					{
 						Janus.Windows.GridEX.GridEXRow gridExRow = this.GetGridEXRow(dataRow);
-						gridExRow.b(false);
+						gridExRow.DataChanged = false;
 
 						Janus.Windows.GridEX.RowActionCancelEventArgs e2 = new Janus.Windows.GridEX.RowActionCancelEventArgs(gridExRow);
 						this.OnDeletingRecord(e2);
@@ -984,7 +984,7 @@ namespace Janus.Windows.GridEX
 					{
 						currencyManager.PositionChanged -= new System.EventHandler(CurrencyManager_PositionChanged);
 					}
-					gridExRow.b(false);
+					gridExRow.DataChanged = false;
 					gridExRow.a().Delete();
 					flag1 = true;
 				}

@@ -1028,14 +1028,14 @@ namespace Janus.Windows.GridEX
                             // When xq.a() is false, the row is reset with yk and afh set, so
                             // moveCurrentCell raises no cell events. xq is cleared and n(row)
                             // runs, then the column is restored.
-                            if (!xq.a())
+                            if (!xq.DataChanged)
                             {
                                 // This may happen in new record, particularly when a combo is used.
                                 int row = Row;
                                 int col = Col;
                                 yk = true;
                                 afh = true;
-                                xq.b(false);
+                                xq.DataChanged = false;
                                 xq.CancelEdit();
                                 xq = null;
                                 this.n(row);
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.GridEX
 							yk = true;
 
 							int rowPosition = Row;
-							xq.b(false);
+							xq.DataChanged = false;
 							xq.CancelEdit();
 							xq = null;
 							this.n(rowPosition);
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.GridEX
 						{
 							int rowPosition = Row;
 							yk = true;
-							xq.b(false);
+							xq.DataChanged = false;
 							xq.CancelEdit();
 							xq = null;
 							this.n(rowPosition);

@@ -1002,7 +1002,7 @@ namespace Janus.Windows.GridEX
                         if (cell.DataChanged)
                             cell.DataChanged = false;
                     }
-                    xp.c(false);
+                    xp.DataChanged = false;
                 }
                 // The selected column is saved before the filter is applied and restored
                 // afterwards, so filtering does not change which column is active. zh is true
@@ -1044,7 +1044,7 @@ namespace Janus.Windows.GridEX
                             if (cell.DataChanged)
                                 cell.DataChanged = false;
                         }
-                        xp.c(false);
+                        xp.DataChanged = false;
                     }
                 }
             }

@@ -823,7 +823,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal void c(JanusRow row)
         {
-            if (xq != null && xq.a() == row && xq.a())
+            if (xq != null && xq.a() == row && xq.DataChanged)
             {
                 this.a(xq, true);
                 return;

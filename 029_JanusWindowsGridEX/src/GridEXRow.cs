@@ -123,6 +123,9 @@ namespace Janus.Windows.GridEX
 
 		public bool Selected { get; set; }
 
+		// Whether the row's values were changed since its edit began (the grid's DataChanged while the row is current).
+		internal bool DataChanged { get; set; }
+
 		public GridEXGroup Group
 		{
 			get { return this.dataRow == null ? null : this.dataRow.Group as GridEXGroup; }

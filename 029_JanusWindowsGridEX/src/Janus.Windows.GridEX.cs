@@ -767,7 +767,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// The getter reports xq.a() for any row except the filter row; with no xq, or on the
+        /// The getter reports xq.DataChanged for any row except the filter row; with no xq, or on the
         /// filter row, it is false.
         /// </summary>
         [Browsable(false)]
@@ -778,16 +778,16 @@ namespace Janus.Windows.GridEX
             {
                 if (this.xq != null && this.xq.RowType != RowType.FilterRow)
                 {
-                    return this.xq.a();
+                    return this.xq.DataChanged;
                 }
                 return false;
             }
-            // Does nothing when xq is null or the value already matches xq.a(). Otherwise
+            // Does nothing when xq is null or the value already matches xq.DataChanged. Otherwise
             // xz.b(false) runs first if xz exists, and when clearing, j(false) can veto the change
             // by returning false, leaving the flag as it was.
             set
             {
-                if (this.xq != null && value != this.xq.a())
+                if (this.xq != null && value != this.xq.DataChanged)
                 {
                     if (this.xz != null)
                     {
@@ -799,7 +799,7 @@ namespace Janus.Windows.GridEX
                     }
                     // The flag is written before the new-record handling below, so that block runs
                     // with it already set to the new value.
-                    this.xq.b(value);
+                    this.xq.DataChanged = value;
                     if (!value)
                     {
                         // ym is forced false for the length of this block and restored afterwards,
@@ -813,7 +813,7 @@ namespace Janus.Windows.GridEX
                         {
                             int oldRow = this.Row;
                             this.yk = true;
-                            this.xq.b(false);
+                            this.xq.DataChanged = false;
                             this.xq.a().CancelEdit();
                             this.n(oldRow);
                             this.yk = false;
