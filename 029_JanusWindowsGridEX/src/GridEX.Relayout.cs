@@ -39,6 +39,22 @@ namespace Janus.Windows.GridEX
 			this.OnScroll(System.EventArgs.Empty);
 		}
 
+		// Makes the cell at a row position and column current; the column stays when the row cannot be made current.
+		internal void c(int position, GridEXColumn column)
+		{
+			if (this.w(position) && column != null)
+				this.CurrentColumn = column;
+		}
+
+		// Makes the cell at a row position and column index current; false when the row cannot be made current.
+		internal bool l(int position, int column)
+		{
+			if (!this.w(position))
+				return false;
+			this.Col = column;
+			return true;
+		}
+
 		// Binds the data source and member stored while the grid was initializing.
 		private void ConnectList()
 		{
