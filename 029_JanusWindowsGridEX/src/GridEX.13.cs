@@ -1387,7 +1387,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (i(rowCell) && rowCell.ItemType != LayoutItemType.GroupHeaderRow)
                     {
-                        Rectangle r = b(rowCell.GetBounds(), rowCell.Scrollable);
+                        Rectangle r = AdjustCalcRectangle(rowCell.GetBounds(), rowCell.Scrollable);
                         if (r.Right > top)
                             top = r.Right;
                     }
@@ -1452,7 +1452,7 @@ namespace Janus.Windows.GridEX
                     if (item.Column == column)
                         if (!i(item))
                         {
-                            Rectangle r = b(item.GetBounds(), item.Scrollable);
+                            Rectangle r = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                             if (r.Left <= offset)
                             {
                                 if (column.Position == 0)
