@@ -720,7 +720,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (card.awg.Position == rowPosition)
                     {
-                        return this.a(card.cly(), true);
+                        return AdjustCalcRectangle(card.cly(), true);
                     }
                 }
             }

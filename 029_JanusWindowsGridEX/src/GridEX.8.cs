@@ -807,7 +807,7 @@ namespace Janus.Windows.GridEX
                 for (int cardIndex = vk.a() - 1; cardIndex >= 0; cardIndex--)
                 {
                     JNSCJ card = vk[cardIndex];
-                    Rectangle cardBounds = a(card.cly(), true);
+                    Rectangle cardBounds = AdjustCalcRectangle(card.cly(), true);
                     if (includePartialRows)
                     {
                         if (cardBounds.Left >= ClientRectangle.Right)

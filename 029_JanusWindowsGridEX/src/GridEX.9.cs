@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
             // style, giving formatStyle2, which every card cell starts from.
             GridEXFormatStyle combinedFormatStyle = headerFormatStyle.Merge(rowElement.GridEXRow.RowStyle);
             GridEXFormatStyle formatStyle2 = combinedFormatStyle.Merge(rowElement.GridEXRow.a());
-            Rectangle rect = this.a(rowElement.cly(), true);
+            Rectangle rect = AdjustCalcRectangle(rowElement.cly(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
             Brush backBrush = formatStyle2.GetBackBrush(rect);
@@ -71,7 +71,7 @@ namespace Janus.Windows.GridEX
                     g.FillRectangle(backBrush, rect2);
             }
 
-            rect = this.a(rowElement.cly(), true);
+            rect = AdjustCalcRectangle(rowElement.cly(), true);
             rect.Inflate(1, 1);
 
             // Each item's rectangle is intersected with o(). Headers and cells with an empty
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
                 if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null)
                 {
                     Pen gridPen = new Pen(controlStyle.Stylers.Cards.GetOffice2007Renderer().BorderColor);
-                    Rectangle frameRect = this.a(rowElement.cly(), true);
+                    Rectangle frameRect = AdjustCalcRectangle(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX
                     // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
                     // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
                     // drawn, and a zero-height rectangle draws nothing.
-                    Rectangle frameRect = this.a(rowElement.cly(), true);
+                    Rectangle frameRect = AdjustCalcRectangle(rowElement.cly(), true);
 
                     if (frameRect.Height > 0)
                     {
@@ -236,7 +236,7 @@ namespace Janus.Windows.GridEX
                 else
                 {
                     Pen gridPen = new Pen(rowFormatStyle.BackColor);
-                    Rectangle frameRect = this.a(rowElement.cly(), true);
+                    Rectangle frameRect = AdjustCalcRectangle(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
                     JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
@@ -257,7 +257,7 @@ namespace Janus.Windows.GridEX
                 Region originalClip = g.Clip;
                 g.Clip = clipRegion;
 
-                Rectangle rect2 = this.a(rowElement.cly(), true);
+                Rectangle rect2 = AdjustCalcRectangle(rowElement.cly(), true);
                 rect2.Inflate(1, 1);
                 DrawRectangle(g, rect2);
                 g.Clip = originalClip;
