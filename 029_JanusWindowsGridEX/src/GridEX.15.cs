@@ -146,16 +146,16 @@ namespace Janus.Windows.GridEX
                     {
                         row = this.GetRow(rowIndex);
                     }
-                    // f runs on xq both before and after b, so it reaches the row held before b
+                    // f runs on xq both before and after ChangeCurrentRow, so it reaches the row held before
                     // and the one held after it.
                     this.f(xq);
-                    this.b(row, true);
+                    this.ChangeCurrentRow(row, true);
                     this.f(xq);
                 }
                 else
                 {
                     this.f(xq);
-                    this.b((GridEXRow)null, true);
+                    this.ChangeCurrentRow((GridEXRow)null, true);
                 }
             }
             else if (xs != col)

@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
                 {
                     zg = false;
                     RootTable.ApplyFilter(cond);
-                    b(xp, true);
+                    ChangeCurrentRow(xp, true);
                     FirstRow = 0;
                     Row = -2;
                     t();
@@ -1120,7 +1120,7 @@ namespace Janus.Windows.GridEX
             catch
             {
                 aN();
-                a(new Exception(BuiltInTexts[GridEXBuiltInText.RecordNavigatorError]), true);
+                HandleAnError(new Exception(BuiltInTexts[GridEXBuiltInText.RecordNavigatorError]), true);
             }
             ActiveControl = null;
             S();

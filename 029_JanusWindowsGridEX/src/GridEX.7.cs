@@ -731,7 +731,7 @@ namespace Janus.Windows.GridEX
                 {
                     this.j( false );
                     currentRowReset = true;
-                    this.b((GridEXRow)null, false);
+                    this.ChangeCurrentRow((GridEXRow)null, false);
                     this.xs = null;
                 }
             }
