@@ -1112,7 +1112,7 @@ namespace Janus.Windows.GridEX
         {
             // Any exception from MoveTo, such as ArgumentOutOfRangeException for a position past
             // the last record, is not rethrown. The navigator is reset through aN() and the
-            // built-in RecordNavigatorError text is reported through a.
+            // built-in RecordNavigatorError text is reported through HandleAnError.
             try
             {
                 MoveTo(row);
