@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
 		internal GridEXFormatStyle a(Janus.Data.JanusRow row)
 		{
 			Janus.Windows.GridEX.Data.JNSAB manager = row == null ? null : row.DataSourceManager as Janus.Windows.GridEX.Data.JNSAB;
-			GridEXRow gridRow = manager == null ? null : manager.a().GetGridEXRow(row, false);
+			GridEXRow gridRow = manager == null ? null : manager.Grid.GetGridEXRow(row, false);
 			return this.Merge(gridRow == null ? null : gridRow.ApplyRowFormatStyle());
 		}
 

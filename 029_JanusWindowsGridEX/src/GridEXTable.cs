@@ -460,7 +460,7 @@ namespace Janus.Windows.GridEX
 				if (ajx == null)
 				{
 					Janus.Windows.GridEX.Data.JNSAB dataSourceManager = ((IJanusTable) this).DataSourceManager as Janus.Windows.GridEX.Data.JNSAB;
-					if (dataSourceManager != null) return dataSourceManager.a();
+					if (dataSourceManager != null) return dataSourceManager.Grid;
 				}
 				return ajx;
 			}

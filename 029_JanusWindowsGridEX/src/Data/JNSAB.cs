@@ -17,9 +17,9 @@ namespace Janus.Windows.GridEX.Data
         }
 
         // The grid the manager serves.
-        internal GridEX a()
+        internal GridEX Grid
         {
-            return this.grid;
+            get { return this.grid; }
         }
 
         protected override JanusTableBase CreateJanusTable()
