@@ -470,7 +470,7 @@ namespace Janus.Windows.GridEX
             // uh is refreshed and the view rebuilt before any filter value is restored; afterwards
             // xp is reassigned from GetFilterRow rather than reused.
             this.uh.Refresh(true);
-            this.RefreshView();
+            this.m(true);
 
             try
             {
