@@ -556,7 +556,7 @@ namespace Janus.Windows.GridEX
                 if (aap != value)
                 {
                     aap = value;
-                    RecalcLayout();
+                    n();
                 }
             }
         }
@@ -723,11 +723,11 @@ namespace Janus.Windows.GridEX
 					break;
 				case ColumnAutoSizeMode.DiaplayedCells:
 				case ColumnAutoSizeMode.DisplayedCellsAndHeader:
-					// The displayed-cell modes call CalculateLayout repeatedly until vj is set,
+					// The displayed-cell modes call the layout pass a(graph) repeatedly until vj is set,
 					// then take the Janus row of every item in vl that belongs to the column's
 					// table and has a GridEXRow.
 					while (!vj)
-						CalculateLayout(graph);
+						a(graph);
 					foreach (LayoutRowInfo item in vl)
 					{
 						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.a() != null)
@@ -754,7 +754,7 @@ namespace Janus.Windows.GridEX
 					// with the table style merged with HeaderStyle, plus a header image taken from
 					// HeaderImage, else from HeaderImageKey when the list contains that key, else
 					// from an in-range HeaderImageIndex.
-					GridEXFormatStyle formatStyle = GetTableFormatStyle(column.Table);
+					GridEXFormatStyle formatStyle = GetDefaultFormatStyle(column.Table);
 
 					GridEXFormatStyle columnHeaderStyle = formatStyle.Merge(column.HeaderStyle);
 					Image image = null;
@@ -824,19 +824,19 @@ namespace Janus.Windows.GridEX
                             switch (gridExRow.RowType)
                             {
                                 case RowType.Record:
-                                    themedFormatStyle = GetThemedFormatStyle(gridExRow.Table, gridExRow.Position);
+                                    themedFormatStyle = GetRowFormatStyle(gridExRow.Table, gridExRow.Position);
                                     length = GetCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                                 case RowType.GroupFooter:
-                                    themedFormatStyle = GetTableGroupFooterStyle(gridExRow.Table);
+                                    themedFormatStyle = GetGroupTotalRowFormatStyle(gridExRow.Table);
                                     length = GetGroupFooterCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                                 case RowType.TotalRow:
-                                    themedFormatStyle = GetTableTotalRowStyle(gridExRow.Table);
+                                    themedFormatStyle = GetTotalRowFormatStyle(gridExRow.Table);
                                     length = GetTotalRowCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                                 case RowType.GroupHeader:
-                                    themedFormatStyle = GetTableGroupHeaderStyle(gridExRow.Table);
+                                    themedFormatStyle = GetGroupRowFormatStyle(gridExRow.Table);
                                     length = GetGroupHeaderCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                             }
@@ -894,7 +894,7 @@ namespace Janus.Windows.GridEX
                 RecalculateColumnSizes();
                 column.AllowSize = allowSize;
                 column.Table.NeedsLayout = true;
-                RecalcLayout();
+                n();
             }
             else
                 column.Width = maxWidth;
