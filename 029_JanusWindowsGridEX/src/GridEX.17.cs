@@ -511,7 +511,7 @@ namespace Janus.Windows.GridEX
             set
             {
                 // Values outside InheritableBoolean are rejected with InvalidEnumArgumentException
-                // before any comparison; only a real change triggers RecalcLayout.
+                // before any comparison; only a real change triggers the relayout n().
                 if (!Enum.IsDefined(typeof(InheritableBoolean), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
@@ -885,7 +885,7 @@ namespace Janus.Windows.GridEX
             }
             // When zk is set, AllowSize is switched off around the width assignment and
             // RecalculateColumnSizes and then restored; the table is marked as needing layout
-            // before RecalcLayout runs.
+            // before the relayout n() runs.
             if (zk)
             {
                 bool allowSize = column.AllowSize;
