@@ -205,7 +205,7 @@ namespace Janus.Windows.GridEX
                             {
                                 this.HandleAnError(ex, true);
                                 yk = false;
-                                this.a((object)currencyManager, EventArgs.Empty);
+                                this.CurrencyManager_PositionChanged(currencyManager, EventArgs.Empty);
                             }
                         }
                         yk = false;
