@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX
                     if (this.bw() > 0)
                     {
                         frozenWidth += this.xf * RootTable.Groups.Count;
-                        if (RootTable.CellLayoutMode == CellLayoutMode.ColumnLayout)
+                        if (RootTable.CellLayoutMode == CellLayoutMode.UseColumns)
                         {
                             for (int position = 0; position < this.bw(); position++)
                             {
@@ -879,15 +879,15 @@ namespace Janus.Windows.GridEX
             {
                 selectionOnly = true ;
             }
-            if( document.PrintHierarchical && viewMode == View.Default && Hierarchical )
+            if( document.PrintHierarchical && viewMode == View.TableView && Hierarchical )
                 rows = uh.b( document.PrintCollapsedRows , selectionOnly );
-            else if( viewMode == View.Default )
+            else if( viewMode == View.TableView )
                 rows = uh.a( document.PrintCollapsedRows , selectionOnly );
             else
                 rows = uh.a( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
-            if (viewMode == View.Default && afj == TotalRowPosition.BottomFixed && uh.a() != null)
+            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && uh.a() != null)
             {
                 rows.Add(uh.a());
             }

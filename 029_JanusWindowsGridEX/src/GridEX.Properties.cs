@@ -457,7 +457,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 							{
 								wt.ajq.Column.Visible = false;
 								droppedOnFieldChooser = true;
@@ -493,7 +493,7 @@ namespace Janus.Windows.GridEX
 										if (wt.ajq.Group != null && wt.ajq.Group.Column != null)
 										{
 											GridEXColumn groupColumn = wt.ajq.Group.Column;
-											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.TableLayout && wt.ajo != groupColumn.Position)
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && wt.ajo != groupColumn.Position)
 											{
 												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, wt.ajo);
 												OnMovingColumn(moveArgs);
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX
 											wt.ajq.ColumnSet.Position = wt.ajo - 1;
 										wt.ajq.ColumnSet.Visible = true;
 									}
-									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.Column.Position || !wt.ajq.Column.Visible))
+									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (wt.ajo != wt.ajq.Column.Position || !wt.ajq.Column.Visible))
 									{
 										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.Column, wt.ajo);
 										OnMovingColumn(columnMoveArgs);
@@ -640,7 +640,7 @@ namespace Janus.Windows.GridEX
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 									wt.ajq.Column.Visible = false;
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader && wt.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
@@ -823,7 +823,7 @@ namespace Janus.Windows.GridEX
 					{
 						// With zk set and TableLayout, the width goes through table.a and akz is
 						// set before n(); otherwise Width is assigned directly.
-						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
 							GridEXTable table = wq.Column.Table;
 							table.a(wq.Column, columnArgs.ProposedWidth);
