@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
 				{
 					bool droppedOnFieldChooser = false;
 					// Dropping on the visible zj hides the dragged column (only when it shows in the field chooser
-					// and the table uses TableLayout) or the column set, and skips all other drop
+					// and the table lays out plain columns) or the column set, and skips all other drop
 					// handling.
 					if (zj != null && zj.Visible && zj.c())
 					{
@@ -482,7 +482,7 @@ namespace Janus.Windows.GridEX
 									{
 										// A group header dropped here first removes its group,
 										// then moves its column to ajo when the table uses
-										// TableLayout; each step raises its own cancellable event.
+										// plain columns; each step raises its own cancellable event.
 										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Table, GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
@@ -821,7 +821,7 @@ namespace Janus.Windows.GridEX
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
-						// With zk set and TableLayout, the width goes through table.a and akz is
+						// With zk set and plain columns, the width goes through table.a and akz is
 						// set before n(); otherwise Width is assigned directly.
 						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
