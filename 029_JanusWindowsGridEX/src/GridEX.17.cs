@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
 					// The header buffer and both merged styles are released once measuring is
 					// done, and the local style references are cleared.
 					headerBuffer.Dispose();
-					if (column.SortOrder != System.Windows.Forms.SortOrder.None)
+					if (column.SortOrder != SortOrder.Unsorted)
 						maxWidth += 8 + 4;
 
 					columnHeaderStyle.Dispose();

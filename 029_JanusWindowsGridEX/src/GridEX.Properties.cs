@@ -557,7 +557,7 @@ namespace Janus.Windows.GridEX
 										// None; it goes to the target row's table, or to the
 										// column's own table when that one cannot group by the
 										// column.
-										if (wt.ajq.Column.SortOrder != SortOrder.None)
+										if (wt.ajq.Column.SortOrder != SortOrder.Unsorted)
 											newGroup.SortOrder = wt.ajq.Column.SortOrder;
 										GridEXTable targetTable = wt.ajp.Table;
 										if (!targetTable.CanGroupBy(wt.ajq.Column))
