@@ -612,7 +612,7 @@ namespace Janus.Windows.GridEX
             {
                 if (formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.AfterText
                     || formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.BeforeText
-                    || formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.Default
+                    || formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.Empty
                     )
                     result += image.Width + 2;
             }
