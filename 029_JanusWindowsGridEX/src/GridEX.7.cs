@@ -606,7 +606,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (aes)
                     {
-                        if (row.RowType == RowType.Data || row.RowType == RowType.NewRecord)
+                        if (row.RowType == RowType.Record || row.RowType == RowType.NewRecord)
                         {
                             if (row.DataRow != null)
                             {
@@ -620,7 +620,7 @@ namespace Janus.Windows.GridEX
                             }
                         }
                     }
-                    if (row.RowType == RowType.Data)
+                    if (row.RowType == RowType.Record)
                     {
                         if (row.DataRow != null)
                         {

@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX {
                 GridEXColumn col = columnSet[r, cc];
                 if (col != null && col.Visible && col.RowIndex == r && col.ColumnIndex == cc) {
                   int nrh = rh;
-                  if (col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
+                  if (col.ColumnType == ColumnType.Text || col.ColumnType == ColumnType.ImageAndText) {
                     GridEXFormatStyle cs = fs.Merge(col.CellStyle);
                     Font cf = cs.GetFont(defaultFont);
                     if (cf != f) {
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX {
                         nrh = im.Size.Height + col.TopMargin + col.BottomMargin;
                     }
                   }
-                  else if (col.ColumnType == ColumnType.Link || col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
+                  else if (col.ColumnType == ColumnType.Link || col.ColumnType == ColumnType.Text || col.ColumnType == ColumnType.ImageAndText) {
                     GridEXFormatStyle cs = fs.Merge(col.CellStyle);
                     Font cf = cs.GetFont(defaultFont);
                     if (cf != f || col.WordWrap) {

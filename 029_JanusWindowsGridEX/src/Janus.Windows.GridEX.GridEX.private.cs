@@ -968,7 +968,7 @@ namespace Janus.Windows.GridEX
 				{
 					return RowCount;
 				}
-				if ((RootTable.TotalRow == InheritableBoolean.Inherit) && this.TotalRow == InheritableBoolean.True)
+				if ((RootTable.TotalRow == InheritableBoolean.Default) && this.TotalRow == InheritableBoolean.True)
 				{
 					return RowCount;
 				}
