@@ -369,10 +369,10 @@ namespace Janus.Windows.GridEX
 			{
 				switch (change)
 				{
-					case RowChangeType.ItemAdded:
-					case RowChangeType.ItemDeleted:
-					case RowChangeType.ItemMoved:
-					case RowChangeType.ItemChanged:
+					case RowChangeType.Add:
+					case RowChangeType.Delete:
+					case RowChangeType.Move:
+					case RowChangeType.Change:
 					case RowChangeType.PropertyDescriptorAdded:
 					case RowChangeType.PropertyDescriptorDeleted:
 						agc.NotifyClients(AccessibleEvents.Reorder);
@@ -381,7 +381,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (!uo)
 			{
-				if (change == RowChangeType.ItemChanged || change == RowChangeType.ItemDeleted)
+				if (change == RowChangeType.Change || change == RowChangeType.Delete)
 				{
 					if (xq == null)
 						a(false);
