@@ -208,10 +208,10 @@ namespace Janus.Windows.GridEX
         {
             if (this.tryEndEdit() && this.uh.RootRow != null)
             {
-                // Saves CheckedBehavior and puts SingleCheck in force while the root is checked,
+                // Saves CheckedBehavior and puts CheckChildRows in force (checking the root checks every row) while the root is checked,
                 // then restores it. The caller's setting is therefore the same after the call.
                 CheckedBehavior behavior = this.uh.CheckedBehavior;
-                this.uh.CheckedBehavior = CheckedBehavior.SingleCheck;
+                this.uh.CheckedBehavior = CheckedBehavior.CheckChildRows;
                 this.uh.RootRow.IsChecked = true;
                 this.uh.CheckedBehavior = behavior;
                 this.n();
@@ -219,14 +219,14 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// The exact mirror of CheckAllRecords, clearing IsChecked on the root row under
-        /// SingleCheck and then restoring the previous behavior.
+        /// CheckChildRows and then restoring the previous behavior.
         /// </summary>
         public void UnCheckAllRecords()
         {
             if (this.tryEndEdit() && this.uh.RootRow != null)
             {
                 CheckedBehavior behavior = this.uh.CheckedBehavior;
-                this.uh.CheckedBehavior = CheckedBehavior.SingleCheck;
+                this.uh.CheckedBehavior = CheckedBehavior.CheckChildRows;
                 this.uh.RootRow.IsChecked = false;
                 this.uh.CheckedBehavior = behavior;
                 this.n();
