@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX.Data
 			RowCheckStateBehavior result;
 			switch (checkedBehavior2)
 			{
-			case Janus.Data.CheckedBehavior.CheckStateDependsOnChild:
+			case Janus.Data.CheckedBehavior.CheckChildRows:
 			{
 				result = RowCheckStateBehavior.CheckStateDependsOnChild;
 				return result;
@@ -135,7 +135,7 @@ namespace Janus.Windows.GridEX.Data
 			}
 			case RowCheckStateBehavior.CheckStateDependsOnChild:
 			{
-				result = Janus.Data.CheckedBehavior.CheckStateDependsOnChild;
+				result = Janus.Data.CheckedBehavior.CheckChildRows;
 				return result;
 			}
 			}
@@ -201,7 +201,7 @@ namespace Janus.Windows.GridEX.Data
 				result = ColumnBoundMode.UnboundFetch;
 				return result;
 			}
-			case Janus.Data.ColumnBoundMode.Unbound:
+			case Janus.Data.ColumnBoundMode.UnboundKeepValues:
 			{
 				result = ColumnBoundMode.Unbound;
 				return result;
@@ -224,7 +224,7 @@ namespace Janus.Windows.GridEX.Data
 			}
 			case ColumnBoundMode.Unbound:
 			{
-				result = Janus.Data.ColumnBoundMode.Unbound;
+				result = Janus.Data.ColumnBoundMode.UnboundKeepValues;
 				return result;
 			}
 			case ColumnBoundMode.UnboundFetch:
