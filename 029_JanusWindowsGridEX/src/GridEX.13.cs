@@ -1428,7 +1428,7 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle style = GetHeaderFormatStyle(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
-                LayoutRowInfo rowLayout = column.Table.a(g, null, null, style, bw(), true);
+                LayoutRowInfo rowLayout = column.Table.Layout(g, null, null, style, bw(), true);
                 int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + ge;
 
                 g.Dispose();

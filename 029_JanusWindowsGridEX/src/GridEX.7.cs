@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
                 // only to rows that follow a spacer.
                 if (RootTable.f()) {
                     GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
@@ -249,7 +249,7 @@ namespace Janus.Windows.GridEX
                 // from al() instead of from a grid row.
                 if (zi != FilterMode.None) {
                     GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                     row.apm = false;
                     this.a(row, false);
                     GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, row, null, formatStyle, bw() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
                                     if( layoutRow == null )
                                     {
                                         GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(table) ;
-                                        layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
+                                        layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
                                         layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
@@ -446,7 +446,7 @@ namespace Janus.Windows.GridEX
                                     if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
                                         formatStyle = this.GetNewRowFormatStyle(table);
-                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
+                                        Internal.LayoutRowInfo newRow = table.Layout(graphics, row, previousRow, formatStyle, bw() );
                                         layoutRow = newRow;
                                     }
                                     else

@@ -1193,7 +1193,7 @@ namespace Janus.Windows.GridEX
             if (this.RootTable != null)
             {
                 GridEXFormatStyle headerFormatStyle = GetHeaderFormatStyle(RootTable);
-                LayoutRowInfo layout = RootTable.a(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
+                LayoutRowInfo layout = RootTable.Layout(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
                 int workOffsetValue = b(layout);
                 foreach (LayoutItem item in layout.items)
                 {

@@ -359,7 +359,7 @@ namespace Janus.Windows.GridEX
 								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
 									style = this.GetNewRowFormatStyle(table);
-									rowLayout = table.a(g, row, previousRow, style, this.bw());
+									rowLayout = table.Layout(g, row, previousRow, style, this.bw());
 								}
 								else
 								{

@@ -1526,7 +1526,7 @@ namespace Janus.Windows.GridEX
             // The Graphics object is needed only to build the layout and is disposed right after
             // that call, before the loop reads the items.
             Graphics g = this.CreateGraphics();
-            LayoutRowInfo areaManager = column.Table.a(g, (JanusRow)null, (JanusRow)null, DefaultStyleArg, this.bw(), true);
+            LayoutRowInfo areaManager = column.Table.Layout(g, (JanusRow)null, (JanusRow)null, DefaultStyleArg, this.bw(), true);
             g.Dispose();
             g = null;
             // The first layout item whose bau is this column decides: if its rectangle is
