@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX
 			if (this.RootTable != null)
 			{
 				GridEXFormatStyle style1 = GetHeaderFormatStyle(this.RootTable);
-				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.a(g, (JanusRow)null, (JanusRow)null, style1, bw(), true);
+				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.Layout(g, (JanusRow)null, (JanusRow)null, style1, bw(), true);
 				int offset = b(rl);
 				Rectangle bounds;
 
