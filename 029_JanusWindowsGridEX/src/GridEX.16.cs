@@ -679,14 +679,14 @@ namespace Janus.Windows.GridEX
                         xq = GetRow(oldRow);
                         if (item != null)
                             item.bnv = false;
-                        // The selection list is cleared with selectedItems.b(). Only a fresh item for the
+                        // The selection list is cleared with selectedItems.Clear(). Only a fresh item for the
                         // refetched row is added back, when that row is selected, and the list is
                         // then sorted again.
-                        selectedItems.b();
+                        selectedItems.Clear();
                         if (xq != null && xq.Selected)
                         {
                             JNSDN.a(xq.a()).a(true);
-                            selectedItems.a(new GridEXSelectedItem(this, xq.a()));
+                            selectedItems.Add(new GridEXSelectedItem(this, xq.a()));
                             selectedItems.Sort();
                         }
                         n();

@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
 				// The row is flagged and repainted before the item joins selectedItems.
 				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
 				this.h(row);
-				selectedItems.a(item);
+				selectedItems.Add(item);
 			}
 			// xx suppresses the event, which lets az() make several changes under one
 			// notification.
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Returns early on an empty selection, so no event is raised. Each row is unflagged and
-		/// repainted before selectedItems.cnv() runs.
+		/// repainted before selectedItems.Clear() runs.
 		/// </summary>
 		internal void aw()
 		{
@@ -722,7 +722,7 @@ namespace Janus.Windows.GridEX
 				this.h(selectedItem.row);
 				selectedItem.bnv = false;
 			}
-			selectedItems.cnv();
+			selectedItems.Clear();
 			if (!xx)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
