@@ -365,7 +365,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				separatorStyle.e(writer);
+				separatorStyle.AddAttributesToRender(writer);
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			separatorStyle.c(writer, false);
@@ -445,17 +445,17 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							if (!this.a().e().u())
+							if (!this.a().ResolveTableHeaderFormatStyle().ShouldSerializeBackColor())
 							{
-								this.a().e().c(writer);
+								this.a().ResolveTableHeaderFormatStyle().c(writer);
 							}
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().GridEX.ResourceManager().a(GridEXSchemeElement.GroupHeaderTable));
 						}
 					}
 					else
 					{
-						headerStyle = this.a().e();
-						headerStyle.aa();
+						headerStyle = this.a().ResolveTableHeaderFormatStyle();
+						headerStyle.ApplyAppearanceStyleAttributes();
 					}
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
 					headerStyle.VerticalAlign = "top";
@@ -467,7 +467,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute("border-collapse", "collapse");
 					headerStyle.f(writer);
 					writer.RenderBeginTag(HtmlTextWriterTag.Span);
-					string imageUrl = this.a().h();
+					string imageUrl = this.a().GetResolvedImageUrl();
 					if (!string.IsNullOrEmpty(imageUrl))
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
