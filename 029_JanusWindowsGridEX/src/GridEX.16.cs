@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX
                 {
                     return n(false);
                 }
-                if (xq.a())
+                if (xq.DataChanged)
                 {
                     // Only rows whose a() result is a JanusDataRow or JanusNewDataRow are
                     // committed; any other result skips straight to the final return true.
@@ -871,7 +871,7 @@ namespace Janus.Windows.GridEX
         {
             // zf is true while ApplyingFilter handlers run, so a nested call from a handler skips
             // the event and does not raise it again.
-            if (!zf && xq != null && xq.RowType == RowType.FilterRow && xq.a())
+            if (!zf && xq != null && xq.RowType == RowType.FilterRow && xq.DataChanged)
             {
                 if (FilterRowUpdateMode == FilterRowUpdateMode.WhenReturnKeyIsPressed && !force)
                     return false;
@@ -884,7 +884,7 @@ namespace Janus.Windows.GridEX
             }
             // Conditions are built only in Automatic mode and only while xq is a filter row whose
             // a() is true; Manual mode goes to the else branch at the end.
-            if (zi == FilterMode.Automatic && xq != null && xq.RowType == RowType.FilterRow && xq.a())
+            if (zi == FilterMode.Automatic && xq != null && xq.RowType == RowType.FilterRow && xq.DataChanged)
             {
                 GridEXFilterCondition cond = new GridEXFilterCondition();
                 GridEXFilterCondition c;
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.GridEX
                 // are reset, the same way as after an automatic filter.
                 if (FilterMode == FilterMode.Manual)
                 {
-                    if (xp != null && xp.a() && xp != null)
+                    if (xp != null && xp.DataChanged && xp != null)
                     {
                         foreach (GridEXCell cell in xp.Cells)
                         {

@@ -39,11 +39,14 @@ namespace Janus.Windows.GridEX
 			this.OnScroll(System.EventArgs.Empty);
 		}
 
-		// Makes the cell at a row position and column current; the column stays when the row cannot be made current.
-		internal void c(int position, GridEXColumn column)
+		// Makes the cell at a row position and column current; false when the row cannot be made current.
+		internal bool c(int position, GridEXColumn column)
 		{
-			if (this.w(position) && column != null)
+			if (!this.w(position))
+				return false;
+			if (column != null)
 				this.CurrentColumn = column;
+			return true;
 		}
 
 		// Makes the cell at a row position and column index current; false when the row cannot be made current.
