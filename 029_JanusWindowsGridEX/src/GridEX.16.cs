@@ -124,9 +124,9 @@ namespace Janus.Windows.GridEX
                         xr = false;
                         yk = false;
                         // After EndEdit the grid row is looked up again from the data row. If the
-                        // data row is not found, or c(dr, true) gives null, the old xq is kept.
+                        // data row is not found, or GetGridEXRow(dr, true) gives null, the old xq is kept.
                         JanusRow dr = uh.FindDataRow(dataRow);
-                        GridEXRow newRow = dr == null ? null : this.c(dr, true);
+                        GridEXRow newRow = dr == null ? null : this.GetGridEXRow(dr, true);
                         if (newRow == null)
                             newRow = xq;
                         xq = newRow;
