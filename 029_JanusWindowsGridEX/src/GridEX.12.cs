@@ -1338,13 +1338,13 @@ namespace Janus.Windows.GridEX
 
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
-			// Negative positions: -2 gives al() when newRecordNavigationMode is not None, -1 gives
+			// Negative positions: -2 gives GetFilterRow() when newRecordNavigationMode is not None, -1 gives
 			// g(uh.a()) when an() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
 				{
-					return al();
+					return GetFilterRow();
 				}
 				else if (rowPosition == -1 && an())
 				{

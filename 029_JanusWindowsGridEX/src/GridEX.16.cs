@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
             if (xp != null && FilterMode != FilterMode.None)
             {
                 // The old filter cell values are saved in a Hashtable keyed by column object.
-                // After al() builds a new filter row, a column keeps its typed value only if the
+                // After GetFilterRow() builds a new filter row, a column keeps its typed value only if the
                 // same column object is still in RootTable.Columns.
                 if (RootTable != null && RootTable.Columns.Count > 0)
                 {
@@ -781,7 +781,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
                 xp = null;
-                xp = al();
+                xp = GetFilterRow();
                 for (int i = 0; i < RootTable.Columns.Count; i++)
                 {
                     GridEXCell dataCell = xp.Cells[i];

@@ -246,11 +246,11 @@ namespace Janus.Windows.GridEX
                 }
 
                 // The filter row is added whenever a filter mode is active. Its bad value comes
-                // from al() instead of from a grid row.
+                // from GetFilterRow() instead of from a grid row.
                 if (zi != FilterMode.None) {
                     GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, formatStyle, bw());
-                    layoutRow.gridEXRow = this.al();
+                    layoutRow.gridEXRow = this.GetFilterRow();
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
