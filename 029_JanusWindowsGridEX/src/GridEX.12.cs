@@ -1339,14 +1339,14 @@ namespace Janus.Windows.GridEX
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
 			// Negative positions: -2 gives GetFilterRow() when newRecordNavigationMode is not None, -1 gives
-			// g(uh.a()) when an() is true, and any other negative value gives null.
+			// g(uh.a()) when IsNewRowOnTop() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
 				{
 					return GetFilterRow();
 				}
-				else if (rowPosition == -1 && an())
+				else if (rowPosition == -1 && IsNewRowOnTop())
 				{
 					return g(uh.a());
 				}

@@ -1157,14 +1157,14 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		private bool IsSelectableCellAt(int position, int column)
 		{
-			// Rows are resolved as follows. Positions below -2, or -1 when an() is false, give no
+			// Rows are resolved as follows. Positions below -2, or -1 when IsNewRowOnTop() is false, give no
 			// row. Position ay() maps to the row from uh.a(), and positions past RowCount-1 give
 			// none. Others come from uh.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
 			if (
 				position < -2 ||
-				(position == -1 && !an()))
+				(position == -1 && !IsNewRowOnTop()))
 			{
 				row = null;
 			}
