@@ -1348,7 +1348,7 @@ namespace Janus.Windows.GridEX
 				}
 				else if (rowPosition == -1 && IsNewRowOnTop())
 				{
-					return g(uh.a());
+					return g(uh.NewRow);
 				}
 				return null;
 			}

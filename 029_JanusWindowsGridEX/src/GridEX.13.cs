@@ -1117,7 +1117,7 @@ namespace Janus.Windows.GridEX
         {
             if (position < -1)
                 position = -1;
-            if (position == -1 && uh.a() == null && RowCount > 0)
+            if (position == -1 && uh.NewRow == null && RowCount > 0)
                 position = 0;
             if (position >= RowCount)
                 position = RowCount - 1;

@@ -1170,7 +1170,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == ay())
 			{
-				row = this.g((Janus.Data.JanusRow)uh.a());
+				row = this.g(uh.TotalRow);
 			}
 			else if (position > RowCount - 1)
 			{

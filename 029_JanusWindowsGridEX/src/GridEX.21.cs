@@ -817,9 +817,9 @@ namespace Janus.Windows.GridEX
 						}
 						else
 						{
-							if (uh.a() != null)
+							if (uh.NewRow != null)
 							{
-								position = uh.a().RowManagerPosition;
+								position = uh.NewRow.RowManagerPosition;
 							}
 							if (position == -1)
 							{

@@ -272,9 +272,9 @@ namespace Janus.Windows.GridEX
                 // A top-positioned new-record row for the root table is fixed under the filter
                 // row, so it does not scroll with the data. Its apm flag is cleared and it is
                 // formatted before its layout row is built.
-                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.a()))
+                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.NewRow))
                 {
-                    GridEXRow row = this.g(uh.a());
+                    GridEXRow row = this.g(uh.NewRow);
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
@@ -293,9 +293,9 @@ namespace Janus.Windows.GridEX
                 // excludes it. For example, a client bottom of 400 and a total row height of 20
                 // place the row at y 380, and data rows stop at 380. The row is used only if it
                 // really is the root table's total row.
-                if (afj == TotalRowPosition.BottomFixed && uh.a() != null)
+                if (afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
                 {
-                    GridEXRow row = this.g(uh.a());
+                    GridEXRow row = this.g(uh.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.apm = false;
@@ -887,9 +887,9 @@ namespace Janus.Windows.GridEX
                 rows = uh.a( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
-            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && uh.a() != null)
+            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
             {
-                rows.Add(uh.a());
+                rows.Add(uh.TotalRow);
             }
             return rows;
         }

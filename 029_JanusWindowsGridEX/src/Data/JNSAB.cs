@@ -22,6 +22,17 @@ namespace Janus.Windows.GridEX.Data
             get { return this.grid; }
         }
 
+        // The root table's new row and total row; null while nothing is bound.
+        internal JanusNewDataRow NewRow
+        {
+            get { return this.RootRow == null ? null : this.RootRow.NewRow; }
+        }
+
+        internal JanusTotalRow TotalRow
+        {
+            get { return this.RootRow == null ? null : this.RootRow.TotalRow; }
+        }
+
         protected override JanusTableBase CreateJanusTable()
         {
             return new GridEXTable();
