@@ -1339,7 +1339,7 @@ namespace Janus.Windows.GridEX
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
 			// Negative positions: -2 gives GetFilterRow() when newRecordNavigationMode is not None, -1 gives
-			// g(uh.a()) when IsNewRowOnTop() is true, and any other negative value gives null.
+			// g(uh.NewRow) when IsNewRowOnTop() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)

@@ -1110,8 +1110,8 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Clamps position before assigning Row. Values below -1 become -1. A value of -1 becomes 0
-        /// when uh.a() is null and rows exist. Values past the end become RowCount - 1. For
-        /// example, with 8 rows and uh.a() null, -5 gives 0 and 12 gives 7.
+        /// when uh.NewRow is null and rows exist. Values past the end become RowCount - 1. For
+        /// example, with 8 rows and uh.NewRow null, -5 gives 0 and 12 gives 7.
         /// </summary>
         internal void MoveToRow(int position)
         {

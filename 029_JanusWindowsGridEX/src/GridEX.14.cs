@@ -1158,7 +1158,7 @@ namespace Janus.Windows.GridEX
 		private bool IsSelectableCellAt(int position, int column)
 		{
 			// Rows are resolved as follows. Positions below -2, or -1 when IsNewRowOnTop() is false, give no
-			// row. Position ay() maps to the row from uh.a(), and positions past RowCount-1 give
+			// row. Position ay() maps to the total row uh.TotalRow, and positions past RowCount-1 give
 			// none. Others come from uh.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;

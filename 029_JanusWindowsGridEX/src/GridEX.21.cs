@@ -805,7 +805,7 @@ namespace Janus.Windows.GridEX
 
 				if (afd == -1)
 				{
-					// A TopRow new row uses position -1. Otherwise the position comes from uh.a(),
+					// A TopRow new row uses position -1. Otherwise the position comes from uh.NewRow,
 					// and if none is found the method returns without calling n() or
 					// EnsureVisible(). ym is switched off around w(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
