@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
             // Reformats CurrentRow when there is one, then redisplays the filter row, passing true
             // only when DataChanged is false.
             if (CurrentRow != null)
-                CurrentRow.Format();
+                this.a(CurrentRow, true);
             DisplayFilterRow(!DataChanged);
         }
 
@@ -470,7 +470,7 @@ namespace Janus.Windows.GridEX
             // uh is refreshed and the view rebuilt before any filter value is restored; afterwards
             // xp is reassigned from GetFilterRow rather than reused.
             this.uh.Refresh(true);
-            this.RefreshView();
+            this.m(true);
 
             try
             {
@@ -511,7 +511,7 @@ namespace Janus.Windows.GridEX
             set
             {
                 // Values outside InheritableBoolean are rejected with InvalidEnumArgumentException
-                // before any comparison; only a real change triggers RecalcLayout.
+                // before any comparison; only a real change triggers the relayout n().
                 if (!Enum.IsDefined(typeof(InheritableBoolean), value))
                     throw new System.ComponentModel.InvalidEnumArgumentException();
 
@@ -556,7 +556,7 @@ namespace Janus.Windows.GridEX
                 if (aap != value)
                 {
                     aap = value;
-                    RecalcLayout();
+                    n();
                 }
             }
         }
@@ -612,7 +612,7 @@ namespace Janus.Windows.GridEX
             {
                 if (formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.AfterText
                     || formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.BeforeText
-                    || formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.Default
+                    || formatStyle.ImageHorizontalAlignment == ImageHorizontalAlignment.Empty
                     )
                     result += image.Width + 2;
             }
@@ -723,11 +723,11 @@ namespace Janus.Windows.GridEX
 					break;
 				case ColumnAutoSizeMode.DiaplayedCells:
 				case ColumnAutoSizeMode.DisplayedCellsAndHeader:
-					// The displayed-cell modes call CalculateLayout repeatedly until vj is set,
+					// The displayed-cell modes call the layout pass a(graph) repeatedly until vj is set,
 					// then take the Janus row of every item in vl that belongs to the column's
 					// table and has a GridEXRow.
 					while (!vj)
-						CalculateLayout(graph);
+						a(graph);
 					foreach (LayoutRowInfo item in vl)
 					{
 						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.a() != null)
@@ -754,7 +754,7 @@ namespace Janus.Windows.GridEX
 					// with the table style merged with HeaderStyle, plus a header image taken from
 					// HeaderImage, else from HeaderImageKey when the list contains that key, else
 					// from an in-range HeaderImageIndex.
-					GridEXFormatStyle formatStyle = GetTableFormatStyle(column.Table);
+					GridEXFormatStyle formatStyle = GetDefaultFormatStyle(column.Table);
 
 					GridEXFormatStyle columnHeaderStyle = formatStyle.Merge(column.HeaderStyle);
 					Image image = null;
@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
 					// The header buffer and both merged styles are released once measuring is
 					// done, and the local style references are cleared.
 					headerBuffer.Dispose();
-					if (column.SortOrder != System.Windows.Forms.SortOrder.None)
+					if (column.SortOrder != SortOrder.Unsorted)
 						maxWidth += 8 + 4;
 
 					columnHeaderStyle.Dispose();
@@ -824,19 +824,19 @@ namespace Janus.Windows.GridEX
                             switch (gridExRow.RowType)
                             {
                                 case RowType.Record:
-                                    themedFormatStyle = GetThemedFormatStyle(gridExRow.Table, gridExRow.Position);
+                                    themedFormatStyle = GetRowFormatStyle(gridExRow.Table, gridExRow.Position);
                                     length = GetCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                                 case RowType.GroupFooter:
-                                    themedFormatStyle = GetTableGroupFooterStyle(gridExRow.Table);
+                                    themedFormatStyle = GetGroupTotalRowFormatStyle(gridExRow.Table);
                                     length = GetGroupFooterCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                                 case RowType.TotalRow:
-                                    themedFormatStyle = GetTableTotalRowStyle(gridExRow.Table);
+                                    themedFormatStyle = GetTotalRowFormatStyle(gridExRow.Table);
                                     length = GetTotalRowCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                                 case RowType.GroupHeader:
-                                    themedFormatStyle = GetTableGroupHeaderStyle(gridExRow.Table);
+                                    themedFormatStyle = GetGroupRowFormatStyle(gridExRow.Table);
                                     length = GetGroupHeaderCellWidth(graph, gridExRow, themedFormatStyle, column);
                                     break;
                             }
@@ -885,7 +885,7 @@ namespace Janus.Windows.GridEX
             }
             // When zk is set, AllowSize is switched off around the width assignment and
             // RecalculateColumnSizes and then restored; the table is marked as needing layout
-            // before RecalcLayout runs.
+            // before the relayout n() runs.
             if (zk)
             {
                 bool allowSize = column.AllowSize;
@@ -894,7 +894,7 @@ namespace Janus.Windows.GridEX
                 RecalculateColumnSizes();
                 column.AllowSize = allowSize;
                 column.Table.NeedsLayout = true;
-                RecalcLayout();
+                n();
             }
             else
                 column.Width = maxWidth;

@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX
 				}
 
 				renderer.PaintAddornments(graphics, item, style, bounds);
-				renderer.aiy = controlStyle.Stylers.BorderStyle;
+				renderer.rowBorders = controlStyle.Stylers.GridLinesPen;
 				renderer.PaintGridlines(graphics, item, bounds);
 
 				// When item.a() is false, a text size is stored with item.a(Size) for
@@ -805,7 +805,7 @@ namespace Janus.Windows.GridEX
 
 				if (afd == -1)
 				{
-					// A TopRow new row uses position -1. Otherwise the position comes from uh.a(),
+					// A TopRow new row uses position -1. Otherwise the position comes from uh.NewRow,
 					// and if none is found the method returns without calling n() or
 					// EnsureVisible(). ym is switched off around w(position) and then put back.
 					if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
@@ -817,9 +817,9 @@ namespace Janus.Windows.GridEX
 						}
 						else
 						{
-							if (uh.a() != null)
+							if (uh.NewRow != null)
 							{
-								position = uh.a().RowManagerPosition;
+								position = uh.NewRow.RowManagerPosition;
 							}
 							if (position == -1)
 							{

@@ -359,7 +359,7 @@ namespace Janus.Windows.GridEX
 								if (table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 								{
 									style = this.GetNewRowFormatStyle(table);
-									rowLayout = table.a(g, row, previousRow, style, this.bw());
+									rowLayout = table.Layout(g, row, previousRow, style, this.bw());
 								}
 								else
 								{
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
 				// The row is flagged and repainted before the item joins selectedItems.
 				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
 				this.h(row);
-				selectedItems.a(item);
+				selectedItems.Add(item);
 			}
 			// xx suppresses the event, which lets az() make several changes under one
 			// notification.
@@ -708,7 +708,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Returns early on an empty selection, so no event is raised. Each row is unflagged and
-		/// repainted before selectedItems.cnv() runs.
+		/// repainted before selectedItems.Clear() runs.
 		/// </summary>
 		internal void aw()
 		{
@@ -722,7 +722,7 @@ namespace Janus.Windows.GridEX
 				this.h(selectedItem.row);
 				selectedItem.bnv = false;
 			}
-			selectedItems.cnv();
+			selectedItems.Clear();
 			if (!xx)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
@@ -968,7 +968,7 @@ namespace Janus.Windows.GridEX
 				{
 					return RowCount;
 				}
-				if ((RootTable.TotalRow == InheritableBoolean.Inherit) && this.TotalRow == InheritableBoolean.True)
+				if ((RootTable.TotalRow == InheritableBoolean.Default) && this.TotalRow == InheritableBoolean.True)
 				{
 					return RowCount;
 				}
