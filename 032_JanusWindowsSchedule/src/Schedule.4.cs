@@ -553,7 +553,7 @@ namespace Janus.Windows.Schedule
 					// Working time is judged per slot from the day, the slot start and the slot
 					// length.
 					slot.SetIsWorkingTime(  this.IsWorkingTime(appView.Date, hourLabel,
-						new System.TimeSpan(0,jj,0)));
+						new System.TimeSpan(0,jj,0), appView.HourRanges));
 					slot.SetViewMinute(i);
 					appView.Slots.AddSubView(slot);
 					slot.SetDay(appView);
@@ -578,7 +578,7 @@ namespace Janus.Windows.Schedule
 					buttonTop+=lj;
 					slot.SetDayOfTheWeek(appView.Date.DayOfWeek);
 					slot.SetIsWorkingTime(this.IsWorkingTime(appView.Date,hourLabel,
-						new System.TimeSpan(0,jj,0)));
+						new System.TimeSpan(0,jj,0), appView.HourRanges));
 					appView.Slots.AddSubView(slot);
 					slot.SetDay(appView);
 					hourLabel = hourLabel.AddMinutes(jj);

@@ -548,17 +548,33 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// True when the slot of the given length that starts at time on day lies in working hours:
-		/// the working-hours schema has a range for it and that range is working time. While the
-		/// schema holds no ranges, the working hours are WorkStartTime to WorkEndTime on the days
-		/// of WorkWeek.
+		/// the first of the day's hour ranges (the owner's ranges before the schedule's, as
+		/// QueryHourRange left them) that covers the slot is working time; a day with no ranges of
+		/// its own reads the working-hours schema. While neither holds a range, the working hours
+		/// are WorkStartTime to WorkEndTime on the days of WorkWeek.
 		/// </summary>
-		internal bool IsWorkingTime(DateTime day, DateTime time, TimeSpan length)
+		internal bool IsWorkingTime(DateTime day, DateTime time, TimeSpan length, ScheduleHourRangeCollection hourRanges)
 		{
 			DateTime start = day.Date.Add(time.TimeOfDay);
+			DateRange slot = new DateRange(start, start.Add(length));
 			ScheduleHourRange range = null;
-			if (this.workingHoursSchema != null)
-				range = this.workingHoursSchema.HourRangeFromDateRange(new DateRange(start, start.Add(length)));
-			if (range == null && (this.workingHoursSchema == null || this.workingHoursSchema.WorkingHoursRange.Count == 0))
+			if (hourRanges != null)
+			{
+				foreach (ScheduleHourRange candidate in hourRanges)
+				{
+					if (ScheduleUtility.IsInHourRange(slot, candidate.DayOfWeek, candidate))
+					{
+						range = candidate;
+						break;
+					}
+				}
+			}
+			else if (this.workingHoursSchema != null)
+			{
+				range = this.workingHoursSchema.HourRangeFromDateRange(slot);
+			}
+			if (range == null && (hourRanges == null || hourRanges.Count == 0)
+				&& (this.workingHoursSchema == null || this.workingHoursSchema.WorkingHoursRange.Count == 0))
 				return (ScheduleUtility.ToScheduleDayOfWeek(day.DayOfWeek) & this.workWeek) != 0
 					&& start.TimeOfDay >= this.WorkStartTime && start.TimeOfDay < this.WorkEndTime;
 			return range != null && range.IsWorkingTime;

@@ -2398,7 +2398,7 @@ namespace Janus.Windows.Schedule
                     topOfDayArea += dayInterval;
 
                     timeSpanRow.setHeaderBackgroundColumn(array.Date.DayOfWeek);
-                    timeSpanRow.c(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0)));
+                    timeSpanRow.c(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
                     timeSpanRow.c(i);
                     array.Rows.addItem(timeSpanRow);
                     timeSpanRow.setDayColumn(array);
@@ -4037,7 +4037,7 @@ namespace Janus.Windows.Schedule
                     dayRow.setDate(firstTime);
                     topOfDayArea += dayInterval;
 
-                    dayRow.c(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0)));
+                    dayRow.c(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0), array.HourRanges));
                     dayRow.c(i);
                     array.Rows.addItem(dayRow);
                     dayRow.setDayColumn(array);

@@ -601,11 +601,29 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(IsWorkingSlot(schedule, 11));
 		}
 
+		[Fact]
+		public void EachOwnersColumnFollowsTheOwnersOwnWorkingHours()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			schedule.MultiOwner = true;
+			schedule.WorkingHourSchema.WorkingHoursRange.Add(new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(17)));
+			schedule.Owners[(object)"anne"].WorkingHourSchema.WorkingHoursRange.Add(new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(12), false));
+			schedule.Refresh();
+			Pump();
+			Assert.False(IsWorkingSlot(schedule, 9, "anne"));
+			Assert.True(IsWorkingSlot(schedule, 13, "anne"));
+			Assert.True(IsWorkingSlot(schedule, 9, "bob"));
+		}
+
 		// Whether the day view marks the slot that starts at this hour of the shown day as working time.
-		private static bool IsWorkingSlot(Schedule schedule, int hour)
+		private static bool IsWorkingSlot(Schedule schedule, int hour, object owner = null)
 		{
 			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
 			{
+				if (owner != null && !owner.Equals(((ScheduleAppointmentOwner)day.GetType().GetProperty("Owner").GetValue(day, null)).Value))
+					continue;
 				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
 				{
 					Type type = slot.GetType();
