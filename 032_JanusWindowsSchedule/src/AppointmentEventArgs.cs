@@ -12,7 +12,8 @@ namespace Janus.Windows.Schedule
 		Owner,
 		RecurrencePattern,
 		ReminderEnabled,
-		ReminderInterval
+		ReminderInterval,
+		Text
 	}
 
 	public enum AddAction

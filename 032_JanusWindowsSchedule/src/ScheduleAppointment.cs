@@ -193,7 +193,15 @@ namespace Janus.Windows.Schedule
 		public string Text
 		{
 			get { return this.label; }
-			set { this.label = value == null ? "" : value; }
+			set
+			{
+				string text = value == null ? "" : value;
+				if (this.label != text && this.CanChange(AppointmentChange.Text, text))
+				{
+					this.label = text;
+					this.a(AppointmentChange.Text);
+				}
+			}
 		}
 
 		public string Description

@@ -241,6 +241,51 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Date = Day.AddDays(1);
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			schedule.Refresh();
+			Pump();
+			// The occurrence the day view shows.
+			ScheduleAppointment second = null;
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+				second = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
+			Assert.Equal(RecurrenceState.Occurrence, second.RecurrenceState);
+			Rectangle bounds = DrawnBounds(schedule, second);
+			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
+			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
+			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
+			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
+			Wait(800);
+			TextBox editor = null;
+			foreach (Control child in schedule.Controls)
+			{
+				if (child.GetType().Name == "AppointmentTextEditor")
+					editor = (TextBox)child.GetType().GetField("textBox").GetValue(child);
+			}
+			Assert.NotNull(editor);
+			editor.Text = "Moved stand-up";
+			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
+			Assert.Equal(1, pattern.Exceptions.Count);
+			Assert.Equal(Day.AddDays(1), pattern.Exceptions[0].OriginalDate);
+			Assert.Equal(RecurrenceState.Exception, second.RecurrenceState);
+			Assert.Equal("Moved stand-up", second.Text);
+			Assert.Equal("Daily", master.Text);
+		}
+
+		[Fact]
 		public void TheVerticalScrollBarMovesTheDayViewBySlots()
 		{
 			Schedule schedule = CreateShown();
