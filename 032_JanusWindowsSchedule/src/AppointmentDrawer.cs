@@ -776,9 +776,9 @@ namespace Janus.Windows.Schedule
                     // the unselected colours.
                     ForeColor = formatStyle.ForeColor;
                     BackColor = formatStyle.BackColor;
-                    // The selection styling applies only to bar-style appointments in the Normal
-                    // state outside Office 2007. It depends on whether the schedule has focus.
-                    if (state == AppointmentState.Normal && (view != ScheduleView.WorkWeek || allDay) &&
+                    // The selection styling applies only to selected bar-style appointments in the
+                    // Normal state outside Office 2007. It depends on whether the schedule has focus.
+                    if (state == AppointmentState.Normal && appointment.Selected && (view != ScheduleView.WorkWeek || allDay) &&
                         (schedule.VisualStyle != VisualStyle.Office2007))
                     {
                         if (schedule.ContainsFocus)

@@ -286,6 +286,37 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void InTheStandardStyleOnlyTheSelectedAppointmentTakesTheSelectionColours()
+		{
+			Schedule schedule = CreateShown();
+			schedule.VisualStyle = VisualStyle.Standard;
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			ScheduleAppointment eleven = new ScheduleAppointment(Day.AddHours(11), Day.AddHours(12), "Review");
+			schedule.Appointments.Add(nine);
+			schedule.Appointments.Add(eleven);
+			schedule.Refresh();
+			Pump();
+			Color unselected = PaintedColour(schedule, nine);
+			Assert.Equal(unselected, PaintedColour(schedule, eleven));
+			schedule.SelectedAppointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			Assert.NotEqual(unselected, PaintedColour(schedule, nine));
+			Assert.Equal(unselected, PaintedColour(schedule, eleven));
+		}
+
+		// The colour the schedule paints near the right end of an appointment, clear of its text.
+		private static Color PaintedColour(Schedule schedule, ScheduleAppointment appointment)
+		{
+			Rectangle bounds = DrawnBounds(schedule, appointment);
+			using (Bitmap bitmap = new Bitmap(schedule.Width, schedule.Height))
+			{
+				schedule.DrawToBitmap(bitmap, new Rectangle(0, 0, schedule.Width, schedule.Height));
+				return bitmap.GetPixel(bounds.Right - 8, bounds.Top + bounds.Height / 2);
+			}
+		}
+
+		[Fact]
 		public void TheVerticalScrollBarMovesTheDayViewBySlots()
 		{
 			Schedule schedule = CreateShown();
