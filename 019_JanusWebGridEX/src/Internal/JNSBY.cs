@@ -14,53 +14,7 @@ namespace Janus.Web.GridEX.Internal
 	/// </summary>
 	internal class JNSBY : JNSI
 	{
-		#region Private members
-
-		private GridEXColumn _column;
-
-		#endregion
-
-		#region Constructors
-
-		public JNSBY(GridEXColumn column, GridEXFormatStyle formatStyle)
-		{
-			this._column         = column;
-			this.formatStyle    = formatStyle;
-			this.styletype = StyleType.ColumnHeader;
-		}
-
-		#endregion
-
-		#region Properties
-
-		internal GridEXColumn Column
-		{
-			get{return _column;}
-		}
-
-		public override string ClassName
-		{
-			get
-			{
-				if (formatStyle.IsEmpty)
-					return formatStyle.CssClass;
-
-				return base.ClassName;
-			}
-			set
-			{
-				base.ClassName = value;
-			}
-		}
-
-		#endregion
-
 		#region Methods
-
-		public override void ClearStyleClass()
-		{
-			this.Column.ClearStyleClass();
-		}
 
 		#region GetStyleAttributes
 
@@ -76,7 +30,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 
 			theStyle.SetStyleAttribute("vertical-align", "middle");
-			if (!column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails)
+			if (!column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails)
 			{
 				theStyle.SetStyleAttribute("overflow-y", "hidden");
 			}
@@ -91,31 +45,31 @@ namespace Janus.Web.GridEX.Internal
 				{
 					case Appearance.Sunken:
 					case Appearance.Raised:
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
-						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderSize3.ToString());
-						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
+						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderBottom);
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderRight);
 						theStyle.SetStyleAttribute("padding",				"6px");
 						break;
 
 					case Appearance.SunkenLight:
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
-						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderRight);
 						theStyle.SetStyleAttribute("padding",				"6px 5px 6px");
 						break;
 
 					case Appearance.RaisedLight:
-						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
-						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderSize3.ToString());
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderRight);
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
+						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderBottom);
 						theStyle.SetStyleAttribute("padding",				"6px");
 						break;
 
 					default:
-						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
-						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderTop);
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderLeft);
 						theStyle.SetStyleAttribute("padding",				"6px 5px 6px 6px");
 						break;
 				}
@@ -134,11 +88,11 @@ namespace Janus.Web.GridEX.Internal
 				{
 					if (column.Width.IsPixel())
 					{
-						if (column.GridEX.FreezeGrouping || column.GridEX.ShowExpandDetails)
+						if (column.GridEX.HasSchemeItems || column.GridEX.ShowExpandDetails)
 						{
 							if (column.ColumnSet != null)
 							{
-								theWidth = Unit.Pixel((int)(column.GetColumnLevelWidth() - 16 - 1));
+								theWidth = Unit.Pixel((int)(column.ColumnSetWidth - 16 - 1));
 							}
 							else
 							{
@@ -180,22 +134,22 @@ namespace Janus.Web.GridEX.Internal
 					}
 				}
 			}
-			if (column != null && !column.GridEX.FreezeGrouping)
+			if (column != null && !column.GridEX.HasSchemeItems)
 			{
 				theStyle.SetStyleAttribute("overflow-x", "hidden");
 			}
-			if (column == null || (!column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails))
+			if (column == null || (!column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails))
 			{
 				theStyle.SetStyleAttribute("overflow-y", "hidden");
 			}
 
 			theStyle.SetStyleAttribute("vertical-align", "middle");
-			if (column != null && !column.GridEX.AllowFiltering && !column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails)
+			if (column != null && !column.GridEX.AllowFiltering && !column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails)
 			{
 				column.GridEX.ShowColumnHeaders();
 			}
 
-			if (column != null && column.ColumnSet != null && column.GridEX.FreezeGrouping)
+			if (column != null && column.ColumnSet != null && column.GridEX.HasSchemeItems)
 			{
 				theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
 			}
@@ -203,7 +157,7 @@ namespace Janus.Web.GridEX.Internal
 			{
 				if(theStyle.VerticalAlign == "" || theStyle.VerticalAlign == "bottom")
 				{
-					if (column != null && (column.GridEX.FreezeGrouping || column.GridEX.ShowExpandDetails))
+					if (column != null && (column.GridEX.HasSchemeItems || column.GridEX.ShowExpandDetails))
 					{
 						theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
 					}
@@ -214,7 +168,7 @@ namespace Janus.Web.GridEX.Internal
 				}
 			}
 
-			if (column == null || !column.GridEX.IsDesignMode)
+			if (column == null || !column.GridEX.IsDesignMode())
 			{
 				if (!performCustomSettings)
 				{
@@ -235,167 +189,17 @@ namespace Janus.Web.GridEX.Internal
 
 							case Appearance.Raised:
 								theStyle.SetStyleAttribute("border-top",			string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.GrayText)));
-								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
+								theStyle.SetStyleAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
 								break;
 
 							case Appearance.RaisedLight:
-								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
+								theStyle.SetStyleAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
 								break;
 
 							default:
-								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 5px 6px 6px");
+								theStyle.SetStyleAttribute(HtmlTextWriterStyle.Padding, "6px 5px 6px 6px");
 								break;
 						}
-					}
-				}
-			}
-		}
-
-		public override void AddDesignStyleAttributes(System.Web.UI.HtmlTextWriter output)
-		{
-             
-			GridEXFormatStyle theColStyle = new GridEXFormatStyle(formatStyle);
-
-			if(!this.Column.HasExtraSettings)
-			{
-				GetColumnHeaderStyleAttributes(theColStyle, this.Column, true, false);
-			}
-			else
-			{
-				SetDefaultCustomStyles(theColStyle);
-			}
-
-			theColStyle.AddAttributesToRender(output);
-		}
-
-		public override void AddDesignExtraStyleAttributes(System.Web.UI.HtmlTextWriter output)
-		{
-			GridEXFormatStyle theColStyle = new GridEXFormatStyle(formatStyle);
-             
-           
-			GetColumnHeaderStyleAttributes(theColStyle, this.Column, true, (Column.VisualStyle == VisualStyle.Standard ? false : true));
-
-            output.AddStyleAttribute("vertical-align", "middle");
-			Unit Width = theColStyle.Width;
-			if (!Width.IsEmpty) { output.AddStyleAttribute(HtmlTextWriterStyle.Width, theColStyle.Width.ToString()); }
-		}
-
-		public override void AddDesignChildStyleAttributes(System.Web.UI.HtmlTextWriter output)
-		{
-			GridEXFormatStyle theColStyle = new GridEXFormatStyle(formatStyle);
-			theColStyle.Appearance = formatStyle.Appearance;
-			GetColumnHeaderStyleAttributes(theColStyle, this.Column, false, (Column.VisualStyle == VisualStyle.Standard ? false : true));
-			theColStyle.AddChildAttributesToRender(output);
-		}
-
-		private string GetCssColumnHeaderStyleAttributes(GridEXFormatStyle theStyle)
-		{
-			StringBuilder theCssStyle = new StringBuilder();
-			theCssStyle.Append("{");
-			theCssStyle.Append("padding:6px;");
-			theCssStyle.Append("vertical-align:middle;");
-			if (!theStyle.Width.IsEmpty)
-			{
-				theCssStyle.AppendFormat("width:{0};", theStyle.Width.ToString());
-			}
-			theCssStyle.Append("}");
-			return theCssStyle.ToString();
-		}
-
-		public override void RegisterStyleSheetDefinition(StringBuilder styledefinition)
-		{
-			bool _useSchemes = this.Column.GridEX.HasSchemings;
-			GridEXFormatStyle _style = new GridEXFormatStyle(formatStyle);
-
-			if(!formatStyle.IsEmpty)
-			{
-				if (!_useSchemes)
-				{
-					if (Column.GridEX.VisualStyle == VisualStyle.Standard && Column.HasExtraSettings)
-					{
-						SetDefaultCustomStyles(_style, this.Column);
-					}
-					else
-					{
-						SetDefaultCustomStyles(_style);
-					}
-					
-                    
-				}
-
-				ClassName = String.Format("{0}{1}", GetColumnColumnHeadersStyleName(), this.Column.Index);
-				if (_useSchemes)
-				{
-					if (Column.GridEX.FreezeGrouping)
-					{
-						ClassName = Column.GridEX.SchemeItems[GridEXSchemeItem.ColumnHeader] + "." + ClassName;
-					}
-					else
-					{
-						ClassName = Column.GridEX.GridEXStyles._gridEXSchemeManager.GetStyle(GridEXSchemeElement.ColumnHeader) + "." + ClassName;
-					}
-				}
-				if (!Column.IsAJAXEnabled)
-				{
-					ClassName = JNSAW.CorrectClassName(this.ClassName);
-				}
-				
-				if (_useSchemes)
-				{
-					styledefinition.AppendFormat(" {0}{1}", this.ClassName, _style.GetCssStyleAttributesAsString());
-				}
-				else
-				{
-					styledefinition.AppendFormat(" {0}{1}", this.ClassName, _style.GetCssStyleAttributesAsString());
-				}
-
-			}
-
-			_style = new GridEXFormatStyle();
-			_style.Cursor		= formatStyle.Cursor;
-			_style.VerticalAlign = formatStyle.VerticalAlign;
-
-			if (_useSchemes)
-			{
-				_style.Appearance	= Appearance.RaisedLight;
-			}
-			else
-			{
-				_style.Appearance   = formatStyle.Appearance;
-			}
-
-			if (Column.IsAJAXEnabled)
-			{
-				SetDefaultCustomStyles(_style);
-			}
-			else
-			{
-				GetColumnHeaderStyleAttributes(_style, this.Column, true, (Column.GridEX.VisualStyle == VisualStyle.Standard ? false : true));
-			}
-			if (Column.HasExtraSettings)
-			{
-				this.ClassNameExtraSettings = string.Format("{0}{1}",GetColumnColumnHeadersExtraSettingsStyleName(),this.Column.Index);
-				if (!Column.IsAJAXEnabled)
-				{
-					ClassNameExtraSettings = JNSAW.CorrectClassName(this.ClassNameExtraSettings);
-				}
-					
-				styledefinition.AppendFormat(" {0}{1}", this.ClassNameExtraSettings,GetCssColumnHeaderStyleAttributes(_style));
-			}
-			this.ChildClassName = string.Format("{0}{1}",GetColumnColumnHeaderChildStyleName(),this.Column.Index);
-			if (!Column.IsAJAXEnabled)
-			{
-				this.ChildClassName = JNSAW.CorrectClassName(this.ChildClassName);
-			}
-			styledefinition.AppendFormat(" {0}{1}", this.ChildClassName, _style.GetCssStyleAttributesAsString());
-
-			if (!formatStyle.IsEmpty)
-			{
-				if (this.Column.ColumnType == ColumnType.Image || this.Column.ColumnType == ColumnType.ImageAndText)
-				{
-					if (!this.Column.ImageStyle.IsEmpty)
-					{
-						styledefinition.AppendFormat(" {0} .{1}{2}", this.ClassName, IMGStyle.IMGStyleName, this.Column.ImageStyle.GetCssStyleAttributesAsString());
 					}
 				}
 			}

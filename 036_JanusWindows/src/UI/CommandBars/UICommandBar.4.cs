@@ -1112,7 +1112,7 @@ namespace Janus.Windows.UI.CommandBars
             // A split-button parent on a CommandBar-type bar gets a drop-down part cds added after
             // the cell: 14 pixels wide when yx is true and w() is false, otherwise 11, and the
             // width grows by the same amount.
-            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.CommandBar && command.K() == DropDownButtonStyle.SplitButton)
+            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.CommandBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
             {
                 if (yx && !w())
                 {
@@ -1188,9 +1188,9 @@ namespace Janus.Windows.UI.CommandBars
                 //Get text
                 Size imageSize = Size.Empty;
                 Size stringSize = Size.Empty;
-                // For a command whose Y() is true, image and text are measured only when ai() is
-                // true, so by default the cell holds just the control.
-                if (!command.Y() || command.ai())
+                // For a command that hosts a control, image and text are measured only when it shows its text
+                // in containers, so by default the cell holds just the control.
+                if (!command.Y() || command.RuntimeShowTextInContainers)
                 {
                     if (commandStyle != CommandStyle.Text)
                     {
@@ -1259,7 +1259,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (itemHeight < minHeight)
                     itemHeight = minHeight;
             }
-            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.CommandBar && command.K() == DropDownButtonStyle.SplitButton)
+            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.CommandBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
             {
                 if (yx && !w())
                 {
@@ -1336,8 +1336,8 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private CommandStyle GetStyle(UICommand cmd)
         {
-            if (cmd.I() != CommandStyle.Default)
-                return cmd.I();
+            if (cmd.RuntimeCommandStyle != CommandStyle.Default)
+                return cmd.RuntimeCommandStyle;
 
             if (zy != CommandStyle.Default)
                 return zy;
@@ -1367,8 +1367,8 @@ namespace Janus.Windows.UI.CommandBars
             else
                 popupSettings = new UIPopupSettings();
 
-            popupSettings = popupSettings.a(this.PopupSettings, this.CommandsStateStyles);
-            popupSettings = popupSettings.a(cmd.ad(), cmd.StateStyles);
+            popupSettings = popupSettings.Combine(this.PopupSettings, this.CommandsStateStyles);
+            popupSettings = popupSettings.Combine(cmd.RuntimePopupSettings, cmd.StateStyles);
 
             if (popupSettings.StateStyles.FormatStyle.ForeColor.IsEmpty)
                 popupSettings.StateStyles.FormatStyle.ForeColor = l();
