@@ -54,7 +54,8 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Closes the in-place text editor, keeping the typed text unless an EditingAppointment handler cancels.
+		/// Closes the in-place text editor, keeping the typed text unless a ValidatingAppointmentText or an
+		/// EditingAppointment handler cancels.
 		/// </summary>
 		internal void EndEdit()
 		{
@@ -67,7 +68,9 @@ namespace Janus.Windows.Schedule
 			this.Controls.Remove(editor);
 			editor.Dispose();
 			appointment.TakeOffEdit(false);
-			if (this.OnEditingAppointment(appointment, text))
+			ValidatingAppointmentTextEventArgs e = new ValidatingAppointmentTextEventArgs(appointment, text);
+			this.OnValidatingAppointmentText(e);
+			if (!e.Cancel && this.OnEditingAppointment(appointment, text))
 			{
 				appointment.Text = text;
 				this.OnAppointmentEdited(appointment);

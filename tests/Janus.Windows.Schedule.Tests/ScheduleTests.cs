@@ -221,12 +221,38 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
-			Rectangle bounds = DrawnBounds(schedule, nine);
+			EditInPlace(schedule, nine, "Standup");
+			Assert.True(schedule.SelectedAppointments.Contains(nine));
+			Assert.Equal("Standup", nine.Text);
+		}
+
+		[Fact]
+		public void AValidatingAppointmentTextHandlerThatCancelsKeepsTheOldText()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			string proposed = null;
+			schedule.ValidatingAppointmentText += delegate(object sender, ValidatingAppointmentTextEventArgs e)
+			{
+				proposed = e.ProposedValue;
+				e.Cancel = e.ProposedValue.Length == 0;
+			};
+			schedule.Refresh();
+			Pump();
+			EditInPlace(schedule, nine, "");
+			Assert.Equal("", proposed);
+			Assert.Equal("Team meeting", nine.Text);
+		}
+
+		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
+		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
+		{
+			Rectangle bounds = DrawnBounds(schedule, appointment);
 			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
 			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
 			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
 			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Assert.True(schedule.SelectedAppointments.Contains(nine));
 			Wait(800);
 			TextBox editor = null;
 			foreach (Control child in schedule.Controls)
@@ -235,9 +261,8 @@ namespace Janus.Windows.Schedule.Tests
 					editor = (TextBox)child.GetType().GetField("textBox").GetValue(child);
 			}
 			Assert.NotNull(editor);
-			editor.Text = "Standup";
+			editor.Text = text;
 			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
-			Assert.Equal("Standup", nine.Text);
 		}
 
 		[Fact]
@@ -263,21 +288,7 @@ namespace Janus.Windows.Schedule.Tests
 			foreach (object drawer in (IList)Field(schedule, "list6"))
 				second = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
 			Assert.Equal(RecurrenceState.Occurrence, second.RecurrenceState);
-			Rectangle bounds = DrawnBounds(schedule, second);
-			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
-			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
-			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
-			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Wait(800);
-			TextBox editor = null;
-			foreach (Control child in schedule.Controls)
-			{
-				if (child.GetType().Name == "AppointmentTextEditor")
-					editor = (TextBox)child.GetType().GetField("textBox").GetValue(child);
-			}
-			Assert.NotNull(editor);
-			editor.Text = "Moved stand-up";
-			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
+			EditInPlace(schedule, second, "Moved stand-up");
 			Assert.Equal(1, pattern.Exceptions.Count);
 			Assert.Equal(Day.AddDays(1), pattern.Exceptions[0].OriginalDate);
 			Assert.Equal(RecurrenceState.Exception, second.RecurrenceState);
