@@ -682,10 +682,13 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Called by the appointment collection after every add, remove, change or clear: the
 		/// recurring appointments of the schedule's own collection are kept in RecurrenceAppointments,
-		/// and the schedule lays its appointments out again.
+		/// a changed appointment read from a bound row is written back to its row, and the schedule
+		/// lays its appointments out again.
 		/// </summary>
 		internal void OnAppointmentChange(ScheduleAppointmentCollection collection, ScheduleAppointment appointment, EditType editType)
 		{
+			if (editType == EditType.Change && appointment.boundToDataSource)
+				this.UpdateAppointmentInDataSource(appointment);
 			if (collection == this.appointments)
 			{
 				if (editType == EditType.Add && appointment.RecurrencePattern != null)

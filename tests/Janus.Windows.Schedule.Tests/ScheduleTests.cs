@@ -517,6 +517,22 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentEditedInPlaceIsWrittenBackToItsBoundRow()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			schedule.Refresh();
+			Pump();
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
+			Assert.Equal("Review", review.Text);
+			EditInPlace(schedule, review, "Design review");
+			Assert.Equal("Design review", table.Rows[0]["Subject"]);
+			review.StartTime = Day.AddHours(8);
+			Assert.Equal(Day.AddHours(8), table.Rows[0]["Start"]);
+		}
+
+		[Fact]
 		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
