@@ -35,8 +35,8 @@ namespace Janus.Windows.Ribbon
 			SetStyle(System.Windows.Forms.ControlStyles.Selectable, value: true);
 			BackColor = Color.FromArgb(254, 254, 254);
 			TabStop = true;
-			OfficeColorScheme = this.ribbon.C();
-			OfficeCustomColor = this.ribbon.D();
+			OfficeColorScheme = this.ribbon.EffectiveOfficeColorScheme;
+			OfficeCustomColor = this.ribbon.EffectiveOfficeCustomColor;
 			VisualStyle = this.ribbon.VisualStyle;
 			OfficeScrollBarStyle = this.ribbon.OfficeScrollBarStyle;
 			MinSize = new Size(400, 300);
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
 			if (!Size.IsEmpty)
 			{
 				Show();
-				JNSDJ.bre(this);
+				JNSDJ.SetFocus(this);
 				tabPagePanel.Show();
 				return true;
 			}
@@ -267,9 +267,9 @@ namespace Janus.Windows.Ribbon
 				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
 				Show();
-				JNSDJ.bre(this);
+				JNSDJ.SetFocus(this);
 				JNSDP.brm(Handle, 4);
-				if (ribbon.z())
+				if (ribbon.IsInDesignMode)
 				{
 					tabPagePanel.Show();
 				}
@@ -323,7 +323,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (!tabBounds.IsEmpty)
 				{
-					if (ribbon.t())
+					if (ribbon.IsCompositionEnabled)
 					{
 						e.Graphics.DrawLine(pen2, 0, 0, tabBounds.Width - 1, 0);
 					}
@@ -416,7 +416,7 @@ namespace Janus.Windows.Ribbon
 			((JNSAA)(object)itemsPanel).a((JNSW)null);
 			if (ribbon != null)
 			{
-				ribbon.d((JNSW)null);
+				ribbon.ShowSuperTip(null);
 			}
 		}
 
@@ -426,7 +426,7 @@ namespace Janus.Windows.Ribbon
 			{
 				ribbon.GetHookForm().Activate();
 			}
-			JNSDJ.bre(this);
+			JNSDJ.SetFocus(this);
 			if (itemsPanel.ml.Contains(o.X, o.Y))
 			{
 				itemsPanel.OnMouseDown(o);
@@ -551,9 +551,9 @@ namespace Janus.Windows.Ribbon
 				ribbon.a((object)OwnerMenu);
 				foreach (JNSW item in itemsPanel.CommandLayoutItems)
 				{
-					if (item.a() is IKeyTipProvider)
+					if (item.Command is IKeyTipProvider)
 					{
-						IKeyTipProvider command = (IKeyTipProvider)(object)item.a();
+						IKeyTipProvider command = (IKeyTipProvider)(object)item.Command;
 						if (!command.HasKeyTip)
 						{
 							continue;
@@ -567,11 +567,11 @@ namespace Janus.Windows.Ribbon
 						Point screenPoint = PointToScreen(keyTipLocation);
 						bool isEnabled = item.Command.IsEnabled;
 						JNSDD keyTipView = new JNSDD(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
-						keyTipView.a(b: true);
-						keyTipView.aje = isEnabled;
-						keyTipView.c(a: true);
-						keyTipView.a(parentControl, screenPoint);
-						JNSCO keyTip = new JNSCO(command.KeyTip, item.a(), item, keyTipView, isEnabled);
+						keyTipView.CenterText = true;
+						keyTipView.IsEnabled = isEnabled;
+						keyTipView.Persistent = true;
+						keyTipView.Show(parentControl, screenPoint);
+						JNSCO keyTip = new JNSCO(command.KeyTip, item.Command, item, keyTipView, isEnabled);
 						list.Add(keyTip);
 					}
 				}
@@ -661,7 +661,7 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				return ribbon.d();
+				return ribbon.ChildMenu;
 			}
 			set
 			{

@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
         [SpecialName]
         public JNSW a()
         {
-            if (((JNSW) this).a() != null)
+            if (((JNSW) this).Owner != null)
             {
                 return this.ng.SelectedItem;
             }
@@ -33,7 +33,7 @@ namespace Janus.Windows.Ribbon
         [SpecialName]
         public void a(JNSW g)
         {
-            if (((JNSW) this).a() != null)
+            if (((JNSW) this).Owner != null)
             {
                 ((JNSW) this).Owner.SelectedItem = g;
             }
@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon
                 base.a(this.CommandLayoutItems[0]);
                 this.nm = false;
             }
-            if (this.Ribbon.z())
+            if (this.Ribbon.IsInDesignMode)
             {
                 JNSAP jnsap = new JNSAP(this.Ribbon, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon
             }
             if (val == 0)
             {
-                if (this.Ribbon.z() || (this.CommandLayoutItems.Count > 0))
+                if (this.Ribbon.IsInDesignMode || (this.CommandLayoutItems.Count > 0))
                 {
                     val = 150;
                 }
@@ -133,9 +133,9 @@ namespace Janus.Windows.Ribbon
                     item.Pushed = true;
                 }
                 item.OnMouseDown(e);
-                if (((this.Ribbon != null) && this.Ribbon.z()) && (item.a() != null))
+                if (((this.Ribbon != null) && this.Ribbon.IsInDesignMode) && (item.Command != null))
                 {
-                    this.Ribbon.a((Component) item.a());
+                    this.Ribbon.a((Component) item.Command);
                 }
             }
             else
@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (this.Ribbon != null)
                 {
-                    this.Ribbon.d((JNSW) null);
+                    this.Ribbon.ShowSuperTip(null);
                 }
             }
         }
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon
                     jnsw.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
                 }
             }
-            if ((this.Ribbon != null) && this.Ribbon.z())
+            if ((this.Ribbon != null) && this.Ribbon.IsInDesignMode)
             {
                 this.a(g);
             }
@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
                 r.Y -= 2;
                 r.Height = 4;
             }
-            JNSDJ.a(g, pen, r);
+            JNSDJ.DrawRectangleCorner(g, pen, r);
             pen.Dispose();
         }
 
@@ -239,10 +239,10 @@ namespace Janus.Windows.Ribbon
             {
                 case Janus.Windows.Ribbon.CommandType.SmallButton:
                 case Janus.Windows.Ribbon.CommandType.LargeButton:
-                    return new JNSY((ButtonCommand) command, ((JNSW) this).a(), this);
+                    return new JNSY((ButtonCommand) command, ((JNSW) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
-                    return new JNSAC((BackstageTab) command, ((JNSW) this).a(), this);
+                    return new JNSAC((BackstageTab) command, ((JNSW) this).Owner, this);
             }
             return null;
         }
@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
         {
             Color color = Color.Empty;
             Color color2 = Color.Empty;
-            switch (this.Ribbon.C())
+            switch (this.Ribbon.EffectiveOfficeColorScheme)
             {
                 case OfficeColorScheme.Custom:
                     {
-                        Color baseColor = this.Ribbon.D();
+                        Color baseColor = this.Ribbon.EffectiveOfficeCustomColor;
                         color = JNSDJ.BlendColors(baseColor, Color.White, 0.43f);
                         color2 = JNSDJ.BlendColors(baseColor, Color.White, 0.6f);
                         break;
@@ -360,9 +360,9 @@ namespace Janus.Windows.Ribbon
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
                             this.a(item);
-                            if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
+                            if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
                             {
-                                JNSDJ.bre(((JNSW) this).Owner.ParentControl);
+                                JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
                             }
                         }
                         base.a(this.CommandLayoutItems[i]);
@@ -422,9 +422,9 @@ namespace Janus.Windows.Ribbon
                 if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                 {
                     this.a(jnsw);
-                    if ((((JNSW) this).a() != null) && (((JNSW) this).Owner.ParentControl != null))
+                    if ((((JNSW) this).Owner != null) && (((JNSW) this).Owner.ParentControl != null))
                     {
-                        JNSDJ.bre(((JNSW) this).Owner.ParentControl);
+                        JNSDJ.SetFocus(((JNSW) this).Owner.ParentControl);
                     }
                 }
                 base.a(this.CommandLayoutItems[num3]);

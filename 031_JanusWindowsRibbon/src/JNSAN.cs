@@ -45,8 +45,8 @@ namespace Janus.Windows.Ribbon
 				Width += ((JNSW)this).Owner.SmallImageSize.Width + 4;
 			}
 			Width += 30;
-			ty = 0;
-			((JNSW)this).a(Width);
+			spacingWidth = 0;
+			((JNSW)this).AssignItemWidth(Width);
 		}
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
 			{
 				((JNSV)this).c = Rectangle.Empty;
 			}
-			int num2 = width + ty + 8;
+			int num2 = width + spacingWidth + 8;
 			int num3 = (int)textRenderer.MeasureText(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{
@@ -118,7 +118,7 @@ namespace Janus.Windows.Ribbon
 			a(g, tabBounds, backColor);
 			tabBounds.Height--;
 			graphicsPath = GetTabPath(tabBounds);
-			int num = JNSDJ.a(backColor);
+			int num = JNSDJ.GetBrightness(backColor);
 			if (num > 120)
 			{
 				color = JNSDJ.b(backstageMenu.a(), 0.15f);
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			int num = JNSDJ.a(i);
+			int num = JNSDJ.GetBrightness(i);
 			Region clip = g.Clip;
 			Region region = new Region(h);
 			g.Clip = region;
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddRectangle(empty);
-			int num = JNSDJ.a(i);
+			int num = JNSDJ.GetBrightness(i);
 			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath);
 			if (num > 120)
 			{
@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSDJ.DrawButtonImage(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSV)this).c, true, false, colorScheme);
 			}
-			if (((JNSAL)this).a())
+			if (((JNSAL)this).RendersOnGlass)
 			{
 				JNSDL jNSDL = new JNSDL(false);
 				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);

@@ -818,7 +818,7 @@ namespace Janus.Windows.Ribbon
                     next = popupItem;
                 }
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
             {
                 next = this.ribbon.RibbonButton;
             }
@@ -857,7 +857,7 @@ namespace Janus.Windows.Ribbon
             {
                 next = (JNSW)this.items[index];
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
             {
                 // Since index is < 0 => no more items to select.
                 next = this.ribbon.RibbonButton;
@@ -885,7 +885,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.MoveDown(JNSW selectedItem)
         {
-            if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon)
+            if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
                 int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
 
@@ -990,14 +990,14 @@ namespace Janus.Windows.Ribbon
                     }
 
                     JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, currentKeyTip, ribbon.VisualStyle, ribbon.ColorScheme);
-                    keyTipTip.ImageDrawed = true;
-                    keyTipTip.setByParent = true;
-                    keyTipTip.Enabled = item.ParentAsCommandBase.IsEnabled;
+                    keyTipTip.CenterText = true;
+                    keyTipTip.Persistent = true;
+                    keyTipTip.IsEnabled = item.Command.IsEnabled;
                     if (showToolTip)
                     {
                         keyTipTip.Show(ribbon, item.GetKeyTipLocation(g, textRenderer, font, currentKeyTip));
                     }
-                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.Enabled);
+                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     keyTips.Add(commandKeyTips);
                     if (!isEnded && totalKeyTipSequence.Length > 0)
                     {
@@ -1023,10 +1023,10 @@ namespace Janus.Windows.Ribbon
             if (this.popupItem != null)
             {
                 JNSDD keyTipTip = new JNSDD(font, ribbon.UseCompatibleTextRendering, "OO", ribbon.VisualStyle, ribbon.ColorScheme); // not for storage just for calculation
-                keyTipTip.ImageDrawed = true;
-                keyTipTip.setByParent = true;
+                keyTipTip.CenterText = true;
+                keyTipTip.Persistent = true;
                 keyTipTip.Show(ribbon, popupItem.GetKeyTipLocation(g, textRenderer, font, "OO"));
-                JNSCO commandKeyTips = new JNSCO("OO", null, popupItem, keyTipTip, keyTipTip.Enabled); // no command.
+                JNSCO commandKeyTips = new JNSCO("OO", null, popupItem, keyTipTip, keyTipTip.IsEnabled); // no command.
                 keyTips.Add(commandKeyTips);
             }
         }
@@ -1044,7 +1044,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (layout.ml.Contains(x, y))
                     {
-                        return layout.ParentAsCommandBase;
+                        return layout.Command;
                     }
                 }
             }
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (JNSW layout in this.items)
             {
-                if (layout.ParentAsCommandBase == command)
+                if (layout.Command == command)
                 {
                     return layout;
                 }

@@ -66,6 +66,7 @@ namespace Janus.Windows.Ribbon
         internal List<RibbonContextualTab> bec;
         internal Size bed;
         internal JNSDR bek;
+        internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
         internal bool bfn;
@@ -134,7 +135,7 @@ namespace Janus.Windows.Ribbon
         private JNSW mouseDownItem;
         private JNSW activeInputItem;
         private JNSW selectedItem;
-        private DropDownMenuWindow childMenu;
+        private JNSAI childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
         private System.ComponentModel.IContainer bju;
@@ -157,6 +158,27 @@ namespace Janus.Windows.Ribbon
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
+        // True when the desktop composes windows (DWM, glass frames); read again when the form's
+        // theme or frame changes.
+        private bool compositionEnabled;
+
+        internal bool IsCompositionEnabled
+        {
+            get { return compositionEnabled; }
+            set { compositionEnabled = value; }
+        }
+
+        // True while a designer hosts the ribbon.
+        internal bool IsInDesignMode
+        {
+            get { return DesignMode; }
+        }
+
+        // The drop-down or application menu window open on the ribbon, if any.
+        internal JNSAI ChildMenu
+        {
+            get { return childMenu; }
+        }
 
         private JNSDF colorSchemeCache;
         private VisualStyle colorSchemeStyle;
@@ -183,6 +205,18 @@ namespace Janus.Windows.Ribbon
                 }
                 return colorSchemeCache;
             }
+        }
+
+        // The scheme's dark and light ribbon text colours: items draw their text in the dark one,
+        // an unselected backstage entry on the coloured bar in the light one.
+        internal Color ForeColorDark
+        {
+            get { return bes.ForeColor; }
+        }
+
+        internal Color ForeColorLight
+        {
+            get { return bes.HighlightTextColor; }
         }
 
         #endregion
@@ -263,7 +297,7 @@ namespace Janus.Windows.Ribbon
             bgw = OfficeColorScheme.Default;
             bgx = Color.Empty;
             aI();
-            bia.Image = JNSDJ.a(JNSBM.g());
+            bia.Image = JNSDJ.ObtainBitmap(JNSBM.g());
             bia.Visible = false;
             bia.hs = false;
             bef = 3;
@@ -274,7 +308,7 @@ namespace Janus.Windows.Ribbon
             beo = true;
             bek = new JNSDR(this);
             bel = new JNSDQ(this, this);
-            bfz = new JNSCL(this);
+            bfz = new RibbonTitleBar(this);
             bec = new List<RibbonContextualTab>();
             bhi = true;
             bgq = 0;
@@ -400,16 +434,16 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// After the host form recreates its handle, W() runs first. bex is then either moved to
-        /// the new handle, which ends the method when z() is true, or the new handle goes to
-        /// JNSDP.b and bex is disposed. The closing a(!z(), true) runs both after that disposal and
-        /// when bex is null.
+        /// the new handle, which ends the method in design mode, or the new handle goes to
+        /// JNSDP.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
+        /// disposal and when bex is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
         {
             W();
             if (bex != null)
             {
-                if (z())
+                if (IsInDesignMode)
                 {
                     // The old handle is released before the new one is assigned, so bex is never
                     // left bound to the destroyed window.
@@ -420,14 +454,14 @@ namespace Janus.Windows.Ribbon
                 JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
                 bex.Dispose();
             }
-            this.a(!z(), true);
+            this.a(!IsInDesignMode, true);
         }
 
         private void ParentForm_LostFocus(object sender, EventArgs e)
         {
             // a(false) runs only while d() is null. Whatever d() refers to therefore keeps the
             // ribbon's state while focus moves away from the form.
-            if (d() == null)
+            if (ChildMenu == null)
             {
                 this.a(false);
             }
@@ -442,7 +476,7 @@ namespace Janus.Windows.Ribbon
             {
                 bex.a(false);
             }
-            if (d() == null)
+            if (ChildMenu == null)
             {
                 this.a(false);
             }
@@ -609,7 +643,7 @@ namespace Janus.Windows.Ribbon
             // cleared.
             if (bfo != null && bfo != e.Command)
             {
-                d().DropCommand(bfo);
+                ChildMenu.DropCommand(bfo);
                 bfo = null;
                 return;
             }
@@ -871,7 +905,7 @@ namespace Janus.Windows.Ribbon
                 bool moved = bel.bsf(l());
                 if (!moved)
                 {
-                    this.a((JNSW)bek.a(SelectedTab));
+                    this.a((JNSW)bek.FindItem(SelectedTab));
                 }
             }
         }
@@ -900,13 +934,13 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (bek.a().IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (bek.Tab.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
                 }
                 bek.j(true);
-                this.a((JNSW)bek.a(ber));
+                this.a((JNSW)bek.FindItem(ber));
                 return;
             }
             bel.bsb(l());
@@ -934,13 +968,13 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (l() != null && bek.a().IndexOf((JNSAL)l()) == bek.a().Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (l() != null && bek.Tab.IndexOf((JNSAL)l()) == bek.Tab.Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
                 }
                 bek.i(true);
-                this.a((JNSW)bek.a(ber));
+                this.a((JNSW)bek.FindItem(ber));
                 return;
             }
             bel.bse(l());
@@ -964,7 +998,7 @@ namespace Janus.Windows.Ribbon
                     ((ILayoutNavigator)bem).MoveNext(null);
                     return;
                 }
-                JNSAL tabElement = bek.a(SelectedTab);
+                JNSAL tabElement = bek.FindItem(SelectedTab);
                 if (tabElement != null)
                 {
                     this.a((JNSW)tabElement);
@@ -1040,7 +1074,7 @@ namespace Janus.Windows.Ribbon
                 bool moved = bel.bsc(l());
                 if (!moved)
                 {
-                    JNSAL tabElement = bek.a(SelectedTab);
+                    JNSAL tabElement = bek.FindItem(SelectedTab);
                     if (tabElement != null)
                     {
                         this.a((JNSW)tabElement);
@@ -1228,15 +1262,15 @@ namespace Janus.Windows.Ribbon
                                 // InvokeOnClick. Other commands are ignored.
                                 if (m())
                                 {
-                                    if (l() != null && (l().a() == null || l().a().Enabled))
+                                    if (l() != null && (l().Command == null || l().Command.Enabled))
                                     {
                                         if (l() is IDropDownCommand)
                                         {
                                             ((IDropDownCommand)l()).DropDown(true);
                                         }
-                                        else if (l().a() is IMouseEventTarget)
+                                        else if (l().Command is IMouseEventTarget)
                                         {
-                                            l().a().InvokeOnClick();
+                                            l().Command.InvokeOnClick();
                                         }
                                     }
                                     handled = true;
@@ -1445,11 +1479,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
-            if (d() != null)
+            if (ChildMenu != null)
             {
-                if (d().e() != null && d().e() is DropDownCommand)
+                if (ChildMenu.e() != null && ChildMenu.e() is DropDownCommand)
                 {
-                    DropDownCommand dropDown = d().e() as DropDownCommand;
+                    DropDownCommand dropDown = ChildMenu.e() as DropDownCommand;
                     if (dropDown.ClosePopup(reason))
                     {
                         if (reason != CommandCloseReason.Keyboard)
@@ -1497,30 +1531,30 @@ namespace Janus.Windows.Ribbon
             CommandBase command = null;
             if (element != null)
             {
-                command = element.a();
+                command = element.Command;
                 if (element.Component is ButtonCommand)
                 {
-                    buttonCommand = element.a() as ButtonCommand;
-                    settings = ((ButtonCommand)element.a()).SuperTipSettings;
+                    buttonCommand = element.Command as ButtonCommand;
+                    settings = ((ButtonCommand)element.Command).SuperTipSettings;
                 }
-                else if (element.a() is GalleryItem)
+                else if (element.Command is GalleryItem)
                 {
-                    settings = ((GalleryItem)element.a()).SuperTipSettings;
+                    settings = ((GalleryItem)element.Command).SuperTipSettings;
                 }
-                else if (element.a() is RibbonGroup)
+                else if (element.Command is RibbonGroup)
                 {
-                    settings = ((RibbonGroup)element.a()).SuperTipSettings;
+                    settings = ((RibbonGroup)element.Command).SuperTipSettings;
                 }
-                else if (element.a() is BackstageTab)
+                else if (element.Command is BackstageTab)
                 {
-                    settings = ((BackstageTab)element.a()).SuperTipSettings;
+                    settings = ((BackstageTab)element.Command).SuperTipSettings;
                 }
                 else if (element is JNSAY)
                 {
                     JNSAT groupElement = element.nd as JNSAT;
                     if (groupElement != null)
                     {
-                        command = ((JNSW)groupElement).a();
+                        command = ((JNSW)groupElement).Command;
                         settings = groupElement.a().DialogButtonSuperTipSettings;
                     }
                 }
@@ -1566,7 +1600,7 @@ namespace Janus.Windows.Ribbon
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
                 Point location = new Point(element.ml.X, element.f + 2);
-                if (element.a() is RibbonGroup)
+                if (element.Command is RibbonGroup)
                 {
                     location = new Point(element.ml.X, element.ml.Bottom + 2);
                 }
@@ -1574,13 +1608,13 @@ namespace Janus.Windows.Ribbon
                 {
                     location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
                 }
-                else if (element.a() != null)
+                else if (element.Owner != null)
                 {
-                    if (element.a() is JNSAI)
+                    if (element.Owner is JNSAI)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
-                    else if (element.a() is JNSAE)
+                    else if (element.Owner is JNSAE)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
@@ -1621,14 +1655,14 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (RibbonTab tab in Tabs)
                 {
-                    if (tab.a(shortcut, control, msg))
+                    if (tab.SearchShortcut(shortcut, control, msg))
                     {
                         return true;
                     }
                 }
                 foreach (RibbonContextualTab contextualTab in s())
                 {
-                    if (contextualTab.a(shortcut, control, msg))
+                    if (contextualTab.HandleShortCut(shortcut, control, msg))
                     {
                         return true;
                     }
@@ -1692,14 +1726,14 @@ namespace Janus.Windows.Ribbon
                 IList<JNSCO> matches = new List<JNSCO>();
                 foreach (JNSCO keyTip in bfi)
                 {
-                    if (string.Compare(bfm, keyTip.a(), true) == 0)
+                    if (string.Compare(bfm, keyTip.KeyTip, true) == 0)
                     {
                         bfm = global::a.bpk("");
-                        // The boolean keyTip.a() chooses between calling this.a with the tip's two
-                        // values and ending with a(false).
-                        if (keyTip.a())
+                        // The tip's IsEnabled chooses between calling this.a with the tip's command
+                        // and item and ending with a(false).
+                        if (keyTip.IsEnabled)
                         {
-                            this.a(keyTip.a(), keyTip.a());
+                            this.a(keyTip.Command, keyTip.JNSW);
                         }
                         else
                         {
@@ -1707,9 +1741,9 @@ namespace Janus.Windows.Ribbon
                         }
                         return true;
                     }
-                    if (keyTip.a().Length > bfm.Length)
+                    if (keyTip.KeyTip.Length > bfm.Length)
                     {
-                        string prefix = keyTip.a().Substring(0, bfm.Length);
+                        string prefix = keyTip.KeyTip.Substring(0, bfm.Length);
                         if (string.Compare(prefix, bfm, true) == 0)
                         {
                             matches.Add(keyTip);
@@ -1751,7 +1785,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (bfp is RibbonGroup)
                 {
-                    if (d() != null)
+                    if (ChildMenu != null)
                     {
                         bfp = SelectedTab;
                         ap();
@@ -1776,7 +1810,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (owner == this)
                         {
-                            if (d() != null && d() is JNSAJ && bgo != null)
+                            if (ChildMenu != null && ChildMenu is JNSAJ && bgo != null)
                             {
                                 ap();
                                 return;

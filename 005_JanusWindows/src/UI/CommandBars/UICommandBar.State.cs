@@ -289,11 +289,23 @@ namespace Janus.Windows.UI.CommandBars
 			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
 		}
 
-		// The item under a screen point where a drag starts.
-		JNSCK JNSY.g(Point screen)
+		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
+		internal void aI()
 		{
-			Point point = this.PointToClient(screen);
-			return this.a(point.X, point.Y);
+			if (this.MdiChild != null)
+				this.MdiChild.WindowState = FormWindowState.Normal;
+		}
+
+		internal void aJ()
+		{
+			if (this.MdiChild != null)
+				this.MdiChild.WindowState = FormWindowState.Minimized;
+		}
+
+		internal void aH()
+		{
+			if (this.MdiChild != null)
+				this.MdiChild.Close();
 		}
 }
 }
