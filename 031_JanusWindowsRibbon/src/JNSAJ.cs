@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
 		public override void ComputeMenuBounds(System.Drawing.Graphics g)
 		{
 			bottomAreaHeight = 0;
-			if (d() == VisualStyle.Office2007)
+			if (VisualStyle == VisualStyle.Office2007)
 			{
 				sr = new System.Drawing.Size(12, 24);
 			}
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
 				{
 					qn.Add(bottomPanel);
 					int val = bottomPanel.GetContentHeight(rf.SmallItemHeight) + 1;
-					if (d() == VisualStyle.Office2010)
+					if (VisualStyle == VisualStyle.Office2010)
 					{
 						val = val + 3;
 					}
@@ -269,7 +269,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (bottomPanel != null)
 			{
-				if (d() == VisualStyle.Office2007)
+				if (VisualStyle == VisualStyle.Office2007)
 				{
 					bottomPanel.ComputeLayout(g, textRenderer, x, qm.Bottom + 4, qm.Width, bottomAreaHeight - 1);
 				}
@@ -378,7 +378,7 @@ namespace Janus.Windows.Ribbon
 
 		protected override void DrawBorder(System.Drawing.Graphics g)
 		{
-			if (d() == VisualStyle.Office2010)
+			if (VisualStyle == VisualStyle.Office2010)
 			{
 				DrawOffice2010Border(g);
 				return;
@@ -557,7 +557,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if ((leftPanel != null) && (rightPanel != null))
 			{
-				if (d() == VisualStyle.Office2010)
+				if (VisualStyle == VisualStyle.Office2010)
 				{
 					System.Drawing.Color x = rz.X;
 					System.Drawing.Rectangle rect = new System.Drawing.Rectangle(leftPanel.ml.Right, leftPanel.ml.Top, 1, leftPanel.ml.Height);
@@ -909,7 +909,7 @@ namespace Janus.Windows.Ribbon
 							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);
 							if (keyTipLocation.Y < ClientRectangle.Bottom && keyTipLocation.Y >= ClientRectangle.Top)
 							{
-								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, d(), rz);
+								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, VisualStyle, rz);
 								jNSDD.CenterText = true;
 								jNSDD.IsEnabled = current.Command.IsEnabled;
 								jNSDD.Persistent = true;

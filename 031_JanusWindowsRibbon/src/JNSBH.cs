@@ -16,10 +16,10 @@ namespace Janus.Windows.Ribbon
         public JNSBH(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, JNSW item)
             : base(owner, null, item, null)
         {
-            this.ribbon = ribbon;
-            this.layoutItems = layoutItems;
+            this.sp = ribbon;
+            this.qn = layoutItems;
 
-            foreach (JNSW layoutItem in this.layoutItems)
+            foreach (JNSW layoutItem in this.qn)
             {
                 layoutItem.Owner = this;
             }
@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.focusItem != null)
                     {
-                        if (value == null && this.ParentItem != null && this.focusItem == this.ParentItem.parentItem)
+                        if (value == null && this.qu != null && this.focusItem == this.qu.parentItem)
                         {
                             return;
                         }
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
 
                         if (this.focusItem != this.CloseItem)
                         {
-                            if (this.ParentItem != null && this.ParentItem.parentItem == this.focusItem)
+                            if (this.qu != null && this.qu.parentItem == this.focusItem)
                             {
                                 this.FocusItemElement(this.focusItem);
                             }
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeMenuBounds(Graphics g)
         {
-            JNSDL textRenderer = new JNSDL(!this.MenuControl.UseCompatibleTextRendering);
+            JNSDL textRenderer = new JNSDL(!this.sp.UseCompatibleTextRendering);
 
             int width = 2 + 2;
             int height = 2 + 2;
@@ -111,9 +111,9 @@ namespace Janus.Windows.Ribbon
                 height += 2;
             }
 
-            foreach (JNSW layoutItem in this.layoutItems)
+            foreach (JNSW layoutItem in this.qn)
             {
-                layoutItem.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
+                layoutItem.CalculateFullItemWidth(g, textRenderer, this.sp.Font);
                 width += layoutItem.Width;
             }
             height += this.iconHeight;
@@ -129,23 +129,23 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer)
         {
-            this.clientRectangle = this.ClientRectangle;
-            this.clientRectangle.Inflate(-3, -3);
+            this.qm = this.ClientRectangle;
+            this.qm.Inflate(-3, -3);
 
             int locX = 2; // 1 client + 1 border.
             int locY = 2; // 1 client + 1 border.
             if (this.VisualStyle == VisualStyle.Office2010) { locX++; locY++; }
 
-            foreach (JNSW item in this.layoutItems)
+            foreach (JNSW item in this.qn)
             {
                 item.ComputeLayout(g, null, locX, locY, item.Width, this.iconHeight);
                 locX += item.ml.Width;
             }
 
-            if (this.FocusItem == null && this.selectFirst && this.layoutItems.Count > 0)
+            if (this.FocusItem == null && this.qv && this.qn.Count > 0)
             {
-                this.FocusItem = (JNSW)this.layoutItems[0];
-                this.selectFirst = false;
+                this.FocusItem = (JNSW)this.qn[0];
+                this.qv = false;
             }
 
             if (this.VisualStyle == VisualStyle.Office2010)
@@ -175,7 +175,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            JNSW item = this.GetItemAt(e.X, e.Y);
+            JNSW item = this.a(e.X, e.Y);
             if (this.isActiveInLayout)
             {
                 if (item is JNSCW)
@@ -207,8 +207,8 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            JNSW item = this.GetItemAt(e.X, e.Y);
-            this.MenuControl.MouseDownItem = item;
+            JNSW item = this.a(e.X, e.Y);
+            this.sp.MouseDownItem = item;
             if (item != null && e.Button == MouseButtons.Left)
             {
                 item.Pushed = true;
@@ -225,7 +225,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            JNSW item = this.GetItemAt(e.X, e.Y);
+            JNSW item = this.a(e.X, e.Y);
             if (item != null)
             {
                 item.OnMouseUp(e);
@@ -242,33 +242,33 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                this.DrawOuterBorder(e.Graphics, this.ribbon.colorScheme, this.ClientRectangle);
+                this.DrawOuterBorder(e.Graphics, this.sp.colorScheme, this.ClientRectangle);
             }
             else
             {
-                this.OnPaintByOffice2010(e.Graphics, this.ribbon.colorScheme);
+                this.OnPaintByOffice2010(e.Graphics, this.sp.colorScheme);
             }
-            if (this.layoutItems != null && this.layoutItems.Count > 0)
+            if (this.qn != null && this.qn.Count > 0)
             {                
-                JNSDL textRenderer = new JNSDL(!this.MenuControl.UseCompatibleTextRendering);
-                if (this.isForceCalculateMenuBounds)
+                JNSDL textRenderer = new JNSDL(!this.sp.UseCompatibleTextRendering);
+                if (this.qs)
                 {
                     this.ComputeMenuBounds(e.Graphics); // This may have slow resizing performance.
                 }
-                if (this.isForceComputeLayout)
+                if (this.qr)
                 {
                     this.ComputeLayout(e.Graphics, textRenderer);
                 }
 
                 Color color = this.ForeColor;
-				if (this.MenuControl != null)
+				if (this.sp != null)
 				{
-					color = this.MenuControl.ForeColorDark;
+					color = this.sp.ForeColorDark;
 				}
 
-                foreach (JNSW item in this.layoutItems)
+                foreach (JNSW item in this.qn)
                 {
-                    item.Paint(e.Graphics, textRenderer, this.MenuControl.ColorScheme, this.Font, color, e.ClipRectangle);
+                    item.Paint(e.Graphics, textRenderer, this.sp.ColorScheme, this.Font, color, e.ClipRectangle);
                 }
             }
         }
@@ -351,9 +351,9 @@ namespace Janus.Windows.Ribbon
 
         internal override IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
         {
-            if (this.ParentItem != null)
+            if (this.qu != null)
             {
-                return this.ParentItem.GetKeyTips(g, textRenderer);
+                return this.qu.GetKeyTips(g, textRenderer);
             }
 
             IList<JNSCO> result = new List<JNSCO>();
@@ -363,9 +363,9 @@ namespace Janus.Windows.Ribbon
             bool isEnded = false;
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
-            foreach (JNSW item in this.ribbon.ribbonLayout.items)
+            foreach (JNSW item in this.sp.ribbonLayout.items)
             {
-                if (this.layoutItems.Contains(item))
+                if (this.qn.Contains(item))
                 {
                     string currentKeyTip;
                     // Roman
@@ -378,11 +378,11 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(this.ribbon.Font, this.ribbon.UseCompatibleTextRendering, currentKeyTip, this.MenuControl.VisualStyle, this.MenuControl.colorScheme);
+                    JNSDD keyTipTip = new JNSDD(this.sp.Font, this.sp.UseCompatibleTextRendering, currentKeyTip, this.sp.VisualStyle, this.sp.colorScheme);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
                     keyTipTip.IsEnabled = item.Command.IsEnabled;
-                    keyTipTip.Show(this.ribbon, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.ribbon.Font, currentKeyTip)));
+                    keyTipTip.Show(this.sp, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.sp.Font, currentKeyTip)));
                     JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     result.Add(commandKeyTips);
                 }

@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.childMenu != null)
 
-				this.childMenu.CloseMenu(CommandCloseReason.CommandClicked);
+				this.childMenu.ClosePopup(CommandCloseReason.CommandClicked);
 
 			this.OnCommandClick(e);
 		}

@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
                     command.Key = command.Name;
             }
             if (PopupMenu != null)
-                PopupMenu.RaiseCommandAddRemove(command, false);
+                PopupMenu.RefreshItems(command, true);
             UpdateLayout();
         }
 
@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon
                     Controls.Remove(control);
             }
             if (PopupMenu != null)
-                PopupMenu.RaiseCommandAddRemove(command, true);
+                PopupMenu.RefreshItems(command, true);
             UpdateLayout();
         }
 
@@ -915,9 +915,9 @@ namespace Janus.Windows.Ribbon
         {
             if (PopupMenu != null)
             {
-                if (PopupMenu.PopupCommand != null && PopupMenu.PopupCommand is DropDownCommand)
+                if (PopupMenu.GetOwnerCommand() != null && PopupMenu.GetOwnerCommand() is DropDownCommand)
                 {
-                    DropDownCommand dropCommand = PopupMenu.PopupCommand as DropDownCommand;
+                    DropDownCommand dropCommand = PopupMenu.GetOwnerCommand() as DropDownCommand;
                     if (dropCommand.ClosePopup(reason))
                     {
                         this.PopupMenu = null;
