@@ -60,7 +60,12 @@ namespace Janus.Windows.Ribbon
 		private int visualStyleRevision;
 		private bool noActiveForm;
 		private bool closing;
-		private Control activeControl;
+		// activeControl: a control inside the menu (a gallery's scroll bar) that holds the mouse;
+		// mouseItem: the item the mouse is over while it does.
+		protected Control activeControl;
+		private JNSW mouseItem;
+		// Set while the mouse, not the keyboard, moves the focus item.
+		protected bool isInternalFocusChange;
 		private JNSW designerSelectedItem;
 		// The command the designer just added, shown as an edit box (editItem) until its text is typed.
 		internal CommandBase editCommand;
@@ -685,11 +690,34 @@ namespace Janus.Windows.Ribbon
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			JNSW item = this.a(e.X, e.Y);
-			if (item != null)
-				item.OnMouseMove(e);
-			if (this.activeControl == null)
-				this.FocusItem = item;
+			if (this.activeControl != null)
+			{
+				this.TrackMouseLeave(item);
+			}
+			else
+			{
+				if (item != null)
+					item.OnMouseMove(e);
+				if (item != this.FocusItem)
+				{
+					this.isInternalFocusChange = true;
+					this.FocusItem = item;
+					this.isInternalFocusChange = false;
+				}
+			}
 			base.OnMouseMove(e);
+		}
+
+		// Tells the items the mouse entered and left while a control inside the menu holds the mouse.
+		protected void TrackMouseLeave(JNSW item)
+		{
+			if (item == this.mouseItem)
+				return;
+			if (this.mouseItem != null && this.mouseItem.Owner is IMouseEventTarget)
+				((IMouseEventTarget)this.mouseItem.Owner).InvokeMouseLeave();
+			this.mouseItem = item;
+			if (item != null && item.Owner is IMouseEventTarget)
+				((IMouseEventTarget)item.Owner).InvokeMouseEnter();
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
         protected override void OnMouseMove(MouseEventArgs e)
         {
             JNSW item = this.a(e.X, e.Y);
-            if (this.isActiveInLayout)
+            if (this.activeControl != null)
             {
                 if (item is JNSCW)
                 {
