@@ -160,20 +160,20 @@ namespace Janus.Windows.Ribbon.Design
 
         public static void HideChildMenu(RibbonContextMenu contextMenu)
         {
-            if (contextMenu.PopupMenuChild != null)
-                contextMenu.PopupMenuChild.ClosePopup();
+            if (contextMenu.ChildMenu != null)
+                contextMenu.ChildMenu.Hide();
         }
 
         public static void ShowChildMenu(RibbonContextMenu contextMenu)
         {
-            if (contextMenu.PopupMenuChild != null)
-                contextMenu.PopupMenuChild.ShowPopup();
+            if (contextMenu.ChildMenu != null)
+                contextMenu.ChildMenu.Show();
         }
 
         public static bool ProcessChildMenuComponentSelected(RibbonContextMenu contextMenu, ISelectionService selectionService)
         {
-            if (contextMenu.PopupMenuChild != null)
-                return contextMenu.PopupMenuChild.OnComponentSelected(selectionService);
+            if (contextMenu.ChildMenu != null)
+                return contextMenu.ChildMenu.OnComponentSelected(selectionService);
             else
                 return false;
         }
@@ -274,34 +274,34 @@ namespace Janus.Windows.Ribbon.Design
         }
         public static void SetChildMenuVisibility(RibbonStatusBar statusBar, bool visible)
         {            
-            if (statusBar.PopupMenuChild != null)
+            if (statusBar.PopupMenu != null)
             {
                 if(visible)
-                    statusBar.PopupMenuChild.ShowPopup();
+                    statusBar.PopupMenu.Show();
                 else
-                    statusBar.PopupMenuChild.ClosePopup();
+                    statusBar.PopupMenu.Hide();
             }
         }
         public static void SetChildMenuVisibility(Ribbon ribbon, bool visible)
         {
-            if (ribbon.PopupMenuChild != null)
+            if (ribbon.ChildMenu != null)
             {
                 if (visible)
-                    ribbon.PopupMenuChild.ShowPopup();
+                    ribbon.ChildMenu.Show();
                 else
-                    ribbon.PopupMenuChild.ClosePopup();
+                    ribbon.ChildMenu.Hide();
             }
         }
 
         public static void PerformDesignModeSelectionChanged(RibbonStatusBar statusBar, ISelectionService selectionService)
         {
-            if (statusBar.PopupMenuChild != null)
-                statusBar.PopupMenuChild.OnComponentSelected(selectionService);
+            if (statusBar.PopupMenu != null)
+                statusBar.PopupMenu.OnComponentSelected(selectionService);
         }
         public static void PerformDesignModeSelectionChanged(Ribbon ribbon, ISelectionService selectionService)
         {
-            if (ribbon.PopupMenuChild != null)
-                ribbon.PopupMenuChild.OnComponentSelected(selectionService);
+            if (ribbon.ChildMenu != null)
+                ribbon.ChildMenu.OnComponentSelected(selectionService);
         }
 
         public static void ShowFileMenu(Ribbon ribbon)
