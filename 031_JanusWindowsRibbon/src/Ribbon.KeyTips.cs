@@ -1,0 +1,247 @@
+/*
+ * The ribbon's key tip mode. Holding Alt starts the key tips timer (at()); when it fires, or when
+ * Alt is released or F10 pressed, a(true) shows the key tips of the top level: the application
+ * button, the quick access toolbar and the tabs. Typed characters narrow the shown tips
+ * (ProcessKeyTipChar, a(matches)); a complete tip runs its command through a(command, item),
+ * which opens the next level: a tab shows its groups' tips (b(tab)), a drop-down or the
+ * application menu shows the tips of the menu it opened (ap()). KeyTipsBack steps back one level
+ * and a(false) leaves the mode. bfi holds the tips on screen, bfp the level they belong to.
+ */
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon
+    {
+        private Timer keyTipsTimer;
+        private bool keyTipMode;
+
+        // True while the ribbon is in key tip mode: arrows, Tab, Enter and typed characters go to
+        // the ribbon's elements.
+        internal bool m()
+        {
+            return keyTipMode;
+        }
+
+        // Starts the timer that shows the key tips while Alt is held.
+        internal void at()
+        {
+            if (keyTipsTimer == null)
+            {
+                keyTipsTimer = new Timer();
+                keyTipsTimer.Interval = 1000;
+                keyTipsTimer.Tick += new System.EventHandler(KeyTipsTimer_Tick);
+            }
+            keyTipsTimer.Stop();
+            keyTipsTimer.Start();
+        }
+
+        // Stops the key tips timer.
+        internal void au()
+        {
+            if (keyTipsTimer != null)
+            {
+                keyTipsTimer.Stop();
+            }
+        }
+
+        // Enters key tip mode with the top level tips shown, or leaves it with every tip hidden and
+        // the keyboard focus item cleared.
+        internal void a(bool show)
+        {
+            bfm = "";
+            if (show)
+            {
+                if (!Visible || IsInDesignMode)
+                {
+                    return;
+                }
+                keyTipMode = true;
+                aq();
+            }
+            else
+            {
+                ar();
+                bfp = null;
+                if (keyTipMode)
+                {
+                    keyTipMode = false;
+                    this.a((JNSW)null);
+                    Invalidate();
+                }
+            }
+        }
+
+        // Hides the key tips on screen.
+        internal void ar()
+        {
+            if (bfi != null)
+            {
+                foreach (JNSCO keyTip in bfi)
+                {
+                    keyTip.ReleaseToolTip();
+                }
+                bfi = null;
+            }
+        }
+
+        // Keeps only the given tips on screen: the ones that start with the typed characters.
+        internal void a(IList<JNSCO> keyTips)
+        {
+            if (bfi != null)
+            {
+                foreach (JNSCO keyTip in bfi)
+                {
+                    if (!keyTips.Contains(keyTip))
+                    {
+                        keyTip.ReleaseToolTip();
+                    }
+                }
+            }
+            bfi = keyTips;
+        }
+
+        // Shows the top level tips: the application button's, the quick access toolbar's and the
+        // tabs'. Any open drop-down is closed first.
+        internal void aq()
+        {
+            if (ChildMenu != null)
+            {
+                CloseDropDown(CommandCloseReason.Keyboard);
+            }
+            ar();
+            bfm = "";
+            bfp = this;
+            List<JNSCO> keyTips = new List<JNSCO>();
+            using (Graphics g = CreateGraphics())
+            {
+                JNSDL textRenderer = new JNSDL(!UseCompatibleTextRendering);
+                if (bgo != null && bdy != null && bdy.KeyTip.Length > 0)
+                {
+                    AddKeyTip(g, textRenderer, keyTips, bdy.KeyTip, bdy, bgo, true);
+                }
+                if (bem != null)
+                {
+                    ((ILayoutNavigator)bem).AddKeyTips(g, textRenderer, Font, keyTips, true);
+                }
+                foreach (JNSAL item in bek.Items)
+                {
+                    RibbonTab tab = item.Tab;
+                    if (tab != null && tab.Visible && tab.KeyTip.Length > 0)
+                    {
+                        AddKeyTip(g, textRenderer, keyTips, tab.KeyTip, tab, item, tab.Enabled);
+                    }
+                }
+            }
+            bfi = keyTips;
+        }
+
+        // Shows the tips of a tab's groups and commands.
+        internal void b(RibbonTab tab)
+        {
+            ar();
+            bfm = "";
+            bfp = tab;
+            List<JNSCO> keyTips = new List<JNSCO>();
+            if (bel != null)
+            {
+                using (Graphics g = CreateGraphics())
+                {
+                    bel.AddKeyTips(g, new JNSDL(!UseCompatibleTextRendering), Font, keyTips, true);
+                }
+            }
+            bfi = keyTips;
+        }
+
+        // Shows the tips of the open drop-down or application menu.
+        internal void ap()
+        {
+            ar();
+            bfm = "";
+            if (ChildMenu == null)
+            {
+                return;
+            }
+            if (ChildMenu.GetOwnerCommand() is ICommandContainer)
+            {
+                bfp = (ICommandContainer)ChildMenu.GetOwnerCommand();
+            }
+            using (Graphics g = ChildMenu.CreateGraphics())
+            {
+                bfi = ChildMenu.GetKeyTips(g, new JNSDL(!UseCompatibleTextRendering));
+            }
+        }
+
+        private void AddKeyTip(Graphics g, JNSDL textRenderer, IList<JNSCO> keyTips, string text, object command, JNSW item, bool enabled)
+        {
+            JNSDD tip = new JNSDD(Font, UseCompatibleTextRendering, text, VisualStyle, bes);
+            tip.CenterText = true;
+            tip.Persistent = true;
+            tip.IsEnabled = enabled;
+            tip.Show(this, PointToScreen(item.GetKeyTipLocation(g, textRenderer, Font, text)));
+            keyTips.Add(new JNSCO(text, command, item, tip, enabled));
+        }
+
+        // Runs the command of a completed key tip: a tab is selected and shows its own tips, an
+        // element that drops down opens and shows the tips of what it opened, a button is clicked
+        // and key tip mode ends.
+        internal void a(object command, JNSW item)
+        {
+            RibbonTab tab = command as RibbonTab;
+            if (tab != null && !(tab is BackstageMenu))
+            {
+                SelectedTab = tab;
+                if (Minimized && item is IDropDownCommand)
+                {
+                    ((IDropDownCommand)item).DropDown(true);
+                }
+                b(tab);
+                return;
+            }
+            if (item is IDropDownCommand)
+            {
+                ar();
+                this.a(item);
+                ((IDropDownCommand)item).DropDown(true);
+                if (ChildMenu != null)
+                {
+                    ap();
+                    if (command is ICommandContainer)
+                    {
+                        bfp = (ICommandContainer)command;
+                    }
+                }
+                else
+                {
+                    this.a(false);
+                }
+                return;
+            }
+            this.a(false);
+            CommandBase cmd = command as CommandBase;
+            if (cmd != null && cmd.Enabled)
+            {
+                cmd.InvokeOnClick();
+            }
+        }
+
+        // Replaces the drop-down or application menu open on the ribbon, closing the old one.
+        internal void a(JNSAI menu)
+        {
+            if (childMenu == menu)
+            {
+                return;
+            }
+            JNSAI old = childMenu;
+            childMenu = menu;
+            if (old != null && !old.IsDisposed)
+            {
+                old.Hide();
+                old.Dispose();
+            }
+            Invalidate();
+        }
+    }
+}
