@@ -1,0 +1,923 @@
+/*
+ * Ribbon members written against another layout model: tab header groups and hit tests, a
+ * backstage view, shadow and hook window objects, layout requests and the title bar painted by
+ * the ribbon itself. The built ribbon does these through its tab row (bek), its tab content
+ * (bel), its title bar (bfz) and its menus, and nothing calls these members; the file is left out
+ * of the build.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon
+    {
+
+        /// <summary>
+        /// Sends a mouse-up at screen point (x, y) to ActiveChild. Returns whatever
+        /// ActiveChild.ChildOnMouseUp returns, and false when there is no ActiveChild.
+        /// </summary>
+        internal bool DoMouseUp(MouseButtons button, int x, int y)
+        {
+            if (ActiveChild != null)
+            {
+                // x and y are screen coordinates, so they are converted into ActiveChild's client
+                // space before the event args are built.
+                Point point = ActiveChild.PointToClient(new Point(x, y));
+                // The synthesized event always reports one click and a wheel delta of zero.
+                MouseEventArgs args = new MouseEventArgs(button, 1, point.X, point.Y, 0);
+                return ActiveChild.ChildOnMouseUp(args);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The mouse-down counterpart of DoMouseUp, returning ActiveChild.ChildOnMouseDown's
+        /// result, or false when there is no ActiveChild.
+        /// </summary>
+        internal bool DoMouseDown(MouseButtons button, int x, int y)
+        {
+            if (ActiveChild != null)
+            {               
+                Win32.MSG msg;
+                msg = new Win32.MSG();
+                Win32.PeekMessage(ref msg, IntPtr.Zero, 0x0200u, 0x020Du);
+                // As in DoMouseUp, the screen point is translated to ActiveChild's client
+                // coordinates.
+                Point point = ActiveChild.PointToClient(new Point(x, y));
+                MouseEventArgs args = new MouseEventArgs(button, 1, point.X, point.Y, 0);
+                return ActiveChild.ChildOnMouseDown(args);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Paints in layers, so later steps cover earlier ones: the minimized or user-expanded
+        /// layout first, then the background under the ribbon, the window frame, tabs, the toolbar
+        /// below the ribbon, the base group, OnPaint2 and finally the backstage bottom lines.
+        /// Reordering these steps changes which layer ends up on top.
+        /// </summary>
+        private void PaintTitleBar(Graphics g, Rectangle background)
+        {
+            if (Minimized)
+            {
+                // The minimized state uses the other PaintTitleBar overload with true before Paint
+                // runs.
+                PaintTitleBar(g, true);
+                Paint(g);
+                
+                // While rootNode is null, the minimized path returns here and the background,
+                // tabs, toolbar and base group are not painted. OnResize sets rootNode to null on
+                // every resize.
+                if (rootNode == null) return;
+                
+                // The toolbar is shrunk until it fits. Example: a toolbar 320 wide in a LayoutArea
+                // 300 wide calls Shrink until Width is at most 300, or stops early when
+                // hasCollapsedItem returns false or Width drops to zero or below.
+                if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null)
+                {
+                    quickAccessToolbar.ComputeLayout(g, LayoutArea.X, LayoutArea.Bottom);
+                    while (quickAccessToolbar.Width > LayoutArea.Width)
+                    {
+                        if (!quickAccessToolbar.hasCollapsedItem())
+                        {
+                            break;
+                        }
+                        quickAccessToolbar.Shrink(g);
+                        if (quickAccessToolbar.Width <= 0) { break; }
+                    }
+                }
+            }
+            else if (ribbonExpandedByUser)
+            {
+                // When the user has expanded the ribbon, Paint and the same toolbar fitting run,
+                // but there is no rootNode check and no title-bar overload call.
+                Paint(g);
+
+                if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null)
+                {
+                    quickAccessToolbar.ComputeLayout(g, LayoutArea.X, LayoutArea.Bottom);
+                    while (quickAccessToolbar.Width > LayoutArea.Width)
+                    {
+                        if (!quickAccessToolbar.hasCollapsedItem())
+                        {
+                            break;
+                        }
+                        quickAccessToolbar.Shrink(g);
+                        if (quickAccessToolbar.Width <= 0) { break; }
+                    }
+                }
+            }
+
+            // Paint the area under the ribbon control to solve a problem when the background is an image.
+            if (backgroundBottomRect.Width > 0 && backgroundBottomRect.Height > 0)
+            {
+                // bottomRect starts below both caption heights. Example: captionBarHeight 24,
+                // defaultCaptionBarHeight 30 and a client height of 150 give Y = 54 and Height =
+                // 96. A zero or negative result is skipped by the next check.
+                Rectangle bottomRect = new Rectangle(0, captionBarHeight + defaultCaptionBarHeight, ClientRectangle.Width, ClientRectangle.Height - captionBarHeight - defaultCaptionBarHeight);
+
+                if (bottomRect.Height > 0 && bottomRect.Width > 0)
+                {
+                    // A vertical gradient between the two appearance colors fills only the area
+                    // below the captions.
+                    using (Brush brush = new LinearGradientBrush(bottomRect, appearance.B, appearance.A, LinearGradientMode.Vertical))
+                    {
+                        g.FillRectangle(brush, bottomRect);
+                    }
+                }
+            }
+            else
+            {
+                //Prevent anything is painted when Rectangle is not valid.
+                if (ClientRectangle.Width > 0 && ClientRectangle.Height > 0)
+                {
+                    // With no valid backgroundBottomRect, the whole client area is filled with a
+                    // single color instead.
+                    using (Brush brush = new SolidBrush(appearance.B))
+                    {
+                        g.FillRectangle(brush, ClientRectangle);
+                    }
+                }
+            }
+
+            if (HasActiveForm)
+            {
+                // The frame is colored here unless this is an MDI child whose ribbonStrip already
+                // has a non-client handle.
+                if (!IsMDIChild || ribbonStrip.NonClientHandle() == IntPtr.Zero)
+                {
+                    ribbonStrip.ColorRibbonWindowFrame(g, true, true);
+                }
+            }
+
+            
+            // Tabs are not painted while the backstage is active.
+            if (!this.activeBackstage)
+            {
+                ribbonTabs.Paint(g, background);
+            }
+
+            // This call does not test quickAccessToolbar for null the way the layout code above
+            // does, so the toolbar must exist whenever the position is BelowRibbon.
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon)
+            {
+                quickAccessToolbar.OnPaint(g, appearance, background);
+                
+            }
+
+            // The base group is painted after the tabs, so it is drawn over them wherever they
+            // overlap.
+            if (!ribbonBaseGroup.IsEmpty())
+            {
+                ribbonBaseGroup.Paint(g, background);
+            }
+
+            // OnPaint2 runs after all ribbon parts, so anything it draws lies on top of them.
+            OnPaint2(g);            
+
+            // With the backstage open and the toolbar above the ribbon, two one-pixel lines are
+            // drawn along the bottom edge.
+            if (this.activeBackstage && QuickAccessPosition == QuickAccessPosition.AboveRibbon)
+            {
+                // An MDI child using this visual style gets no bottom lines at all.
+                if (this.IsMDIChild && this.VisualStyle == VisualStyle.Office2010) return;
+                Color sideBarColor2010 = appearance.F;
+                // The default border color is the system control color at alpha 120 out of 255.
+                // The style tested below replaces both colors with appearance.H.
+                Color borderColor2010 = Color.FromArgb(120, System.Drawing.SystemColors.Control);
+                if (this.VisualStyle == VisualStyle.Office2010)
+                {
+                    sideBarColor2010 = appearance.H;
+                    borderColor2010 = appearance.H;
+                }
+
+                Pen sideBarPen = new Pen(sideBarColor2010);
+                Pen borderPen = new Pen(borderColor2010);
+
+                // The side-bar line goes on the second-to-last pixel row and the border line on
+                // the last row. Both span from ClientRectangle.X to Right - 1.
+                g.DrawLine(sideBarPen, ClientRectangle.X, ClientRectangle.Bottom - 2, ClientRectangle.Right - 1, ClientRectangle.Bottom - 2);
+                g.DrawLine(borderPen, ClientRectangle.X, ClientRectangle.Bottom - 1, ClientRectangle.Right - 1, ClientRectangle.Bottom - 1);
+
+                sideBarPen.Dispose();
+                borderPen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Change region used by MDIChild.
+        /// </summary>
+        internal void ApplyMdiRegion()
+        {
+            // Computes the same clipping rectangle as the MDI branch of OnResize, but only sets
+            // Region and repaints nothing. Both computations must be changed together.
+            Rectangle rectMDI = ClientRectangle;
+            rectMDI.Y += defaultCaptionBarHeight;
+            rectMDI.Height -= defaultCaptionBarHeight;
+
+            if (this.VisualStyle == VisualStyle.Office2010 && this.ShowCaptionBar)
+            {
+                rectMDI.Y += captionBarHeight;
+                rectMDI.Height -= captionBarHeight;
+            }
+
+            Region region = new Region(rectMDI);
+            this.Region = region;
+        }
+
+        /// <summary>
+        /// The pushed item. The previous item is un-pushed before the new one is pushed, so at most
+        /// one item tracked here is Pushed. Assigning the current value does nothing.
+        /// </summary>
+        internal RibbonItem Target
+        {
+            get
+            {
+                return _target;
+            }
+            set
+            {
+                if (_target != value)
+                {
+                    if (_target != null)
+                    {
+                        _target.Pushed = false;
+                    }
+                    _target = value;
+                    if (_target != null)
+                    {
+                        _target.Pushed = true;
+                    }
+
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Zero when no tab is laid out.
+        /// </summary>
+        internal int GroupLayoutCount
+        {
+            get
+            {
+                if (_currentRibbonTabInfo != null)
+                    return _currentRibbonTabInfo.GroupLayouts.Count;
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Returns Empty before the handle exists, because layout needs CreateGraphics. A stale
+        /// header layout is rebuilt together with the body before the bounds are read, so callers
+        /// get positions that match the current state.
+        /// </summary>
+        internal Rectangle GetTabHeaderGroupBounds(RibbonTab tab)
+        {
+            if (!IsHandleCreated)
+            {
+                return Rectangle.Empty;
+            }
+
+            if (_invalidateRibbonTabLayout)
+            {
+                _DrawTo();
+                _InnerDrawRibbon();
+            }
+
+            RibbonTabHeaderGroup ribbonTabHeaderGroup = _ribbonTabHeaders.GetTabHeaderGroup(tab);
+            if (ribbonTabHeaderGroup != null)
+            {
+                return ribbonTabHeaderGroup.Bounds;
+            }
+            else
+            {
+                return Rectangle.Empty;
+            }
+        }
+
+        /// <summary>
+        /// When a contextual tab turns inactive outside design mode, it leaves the active header
+        /// list, headers and layout are invalidated, and a new selected tab is computed if the
+        /// selected tab belonged to it. Otherwise the tab is shown, which covers active tabs and
+        /// every tab in design mode. In that case the tab must belong to ContextualTabs, it is
+        /// added once, and a selection is computed only if nothing is selected. The shadow is
+        /// refreshed in both cases.
+        /// </summary>
+        internal void OnContextualTabVisibleChanged(RibbonContextualTab contextualTab)
+        {
+            if (!contextualTab.Active && !DesignMode)
+            {
+                if (_activeContextualTabHeadersGroups.Contains(contextualTab))
+                {
+                    _activeContextualTabHeadersGroups.Remove(contextualTab);
+                    this._ribbonTabHeaders.InvalidateHeaders();
+                    this._captionArea.InvalidateTabsHeader();
+                    // Headers were invalidated just above, so the false argument avoids
+                    // invalidating them again.
+                    _InvalidateLayout(false);
+                    if (contextualTab.Tabs.Contains(ber))
+                    {
+                        SelectFirstVisibleTab();
+                    }
+                }
+            }
+            else
+            {
+                if (!ContextualTabs.Contains(contextualTab))
+                {
+                    return;
+                }
+
+                // Prevents a tab from appearing twice in the header list when it is reported
+                // visible repeatedly.
+                if (!_activeContextualTabHeadersGroups.Contains(contextualTab))
+                {
+                    _activeContextualTabHeadersGroups.Add(contextualTab);
+                }
+
+                this._ribbonTabHeaders.InvalidateHeaders();
+                if (this._captionArea != null)
+                    this._captionArea.InvalidateTabsHeader();
+                // Selection is computed only when nothing is selected, so showing a contextual tab
+                // does not take the selection from the current tab.
+                if (this.ber == null)
+                {
+                    SelectFirstVisibleTab();
+                }
+                _InvalidateLayout(false);
+                this.InvalidateTabLayout();
+            }
+
+            if (_shadow != null)
+            {
+                _shadow.Refresh(false);
+            }
+        }
+
+        /// <summary>
+        /// When asked, the tab is registered in the ribbon's designer container under its name, and
+        /// an empty Key takes the Name. After its state is refreshed, a tab that turned inactive is
+        /// switched back on if the hook form itself, or the focused control or one of its
+        /// ancestors, is among the tab's associated controls. An active tab is routed to the
+        /// visibility handler.
+        /// </summary>
+        internal void OnContextualTabActiveChanged(RibbonContextualTab contextualTab, bool addToContainer)
+        {
+            if (addToContainer && Container != null && contextualTab.Container == null)
+            {
+                if (contextualTab.Name != null && contextualTab.Name.Length > 0)
+                {
+                    Container.Add(contextualTab, contextualTab.Name);
+                }
+                else
+                {
+                    Container.Add(contextualTab);
+                }
+
+                if (contextualTab.Key.Length == 0)
+                {
+                    contextualTab.Key = contextualTab.Name;
+                }
+            }
+
+            contextualTab.RefreshState();
+
+            if (!contextualTab.Active && !DesignMode)
+            {
+                if (GetHookForm() != null)
+                {
+                    if (contextualTab.Controls.Contains(GetHookForm()))
+                    {
+                        contextualTab.Active = true;
+                    }
+                    else
+                    {
+                        // Walks from the form's focused control up its parent chain using
+                        // JNSDJ.GetParent, stopping at the first control the tab is
+                        // associated with.
+                        Control tempC = GetHookForm().ActiveControl;
+                        while (tempC != null)
+                        {
+                            if (contextualTab.Controls.Contains(tempC))
+                            {
+                                contextualTab.Active = true;
+                                break;
+                            }
+                            tempC = JNSDJ.GetParent(tempC);
+                        }
+                    }
+                }
+            }
+            else
+            {
+                OnContextualTabVisibleChanged(contextualTab);
+            }
+        }
+
+        /// <summary>
+        /// Optionally removes the tab from its designer container and clears its state. The tab is
+        /// deactivated unless IsSkip says otherwise. If it was in the active header list it is
+        /// removed and the selection is recomputed when needed. Headers are invalidated again after
+        /// the conditional, so they refresh even for a tab that was never listed. Finally a full
+        /// layout and a full shadow refresh follow.
+        /// </summary>
+        internal void OnContextualTabRemoved(RibbonContextualTab contextualTab, bool removeFromContainer)
+        {
+            if (removeFromContainer && contextualTab.Container != null)
+            {
+                contextualTab.Container.Remove(contextualTab);
+            }
+
+            contextualTab.ClearState();
+            if (!contextualTab.IsSkip())
+            {
+                contextualTab.Active = false;
+            }
+            if (_activeContextualTabHeadersGroups.Contains(contextualTab))
+            {
+                _activeContextualTabHeadersGroups.Remove(contextualTab);
+                this._ribbonTabHeaders.InvalidateHeaders();
+                _captionArea.InvalidateTabsHeader();
+                _InvalidateLayout(false);
+                if (contextualTab.Tabs.Contains(ber))
+                {
+                    SelectFirstVisibleTab();
+                }
+            }
+            this._ribbonTabHeaders.InvalidateHeaders();
+            if (_captionArea != null)
+                _captionArea.InvalidateTabsHeader();
+            InvalidateRibbonLayout();
+            RefreshShadow(true);
+        }
+
+        /// <summary>
+        /// Checks areas in priority order: control box button, then the quick access customize
+        /// button, then the tab headers. Earlier checks win where areas overlap. A header result of
+        /// TabBodyElement is refined by the current tab's own hit test into the specific body
+        /// element.
+        /// </summary>
+        internal HitTest _GetHitTest(int x, int y)
+        {
+            if (!_controlBoxButtonBounds.IsEmpty && _controlBoxButtonBounds.Contains(x, y))
+            {
+                return HitTest.ControlBoxButton;
+            }
+
+            if (_ribbonQuickAccessToolbar != null && _ribbonQuickAccessToolbar.CustomizeButton != null &&
+                _ribbonQuickAccessToolbar.CustomizeButton.ClientBounds.Contains(x, y))
+            {
+                return HitTest.CustomizeButton;
+            }
+
+            HitTest result = _ribbonTabHeaders.HitTest(x, y);
+
+            if (result == HitTest.TabBodyElement)
+            {
+                result = _currentRibbonTabInfo.HitTest(x, y);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The screen point is converted to the application menu window's client coordinates. The
+        /// result is 0 when that window is not open.
+        /// </summary>
+        internal int GetControlBoxHeight(Point pt)
+        {
+            if (GetApplicationMenuWindow() != null)
+            {
+                Point point = GetApplicationMenuWindow().PointToClient(pt);
+                return GetApplicationMenuWindow().GetControlBoxHeight(point);
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// A shadow is created only when the ribbon is docked at the top at Y 0, lies in the
+        /// non-client region, handles the title bar and the hook window has a handle. A window
+        /// property with value 1 is set on the hook form. A classic frame gets a Shadow; otherwise
+        /// a WinVistaShadow receives the DWM flags. The hook region and caption bounds are then set
+        /// up from the hook window's client rectangle.
+        /// </summary>
+        private void _CreateShadow(bool checkDwm, bool showShadow)
+        {
+            if (IsNonClientRegionContained && Dock == DockStyle.Top)
+            {
+                if ((Location.Y == 0) && this.HandlesTitleBar && _hookWindow.IsHandleCreated)
+                {
+                    if (_hookWindow != null)
+                        NativeMethods.SetWindowProperty(GetHookForm().Handle, global::StringDecoder.Decode("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"), new IntPtr(1));
+
+                    if (IsClassicFrame())
+                    {
+                        _shadow = new Shadow(GetHookForm(), this);
+                    }
+                    else
+                    {
+                        _shadow = new WinVistaShadow(GetHookForm(), this, checkDwm, showShadow);
+                    }
+                    _SetupHookRegion();
+                    if (_hookWindow != null)
+                    {
+                        _shadow.SetCaptionBounds(_hookWindow.ClientRectangle);
+                        _shadow.Refresh(false);
+                        UpdateHookCaptionBounds();
+                    }
+                    else
+                    {
+                        Rectangle rct = ClientRectangle;
+                        Rectangle captionBounds = new Rectangle(rct.X, ClientRectangle.Y, ClientRectangle.Width, _titleBarHeight);
+                        _captionArea.SetCaptionBounds(captionBounds);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// e is compared against fixed property names. For a quick access command, the caption
+        /// groups are invalidated, and two of the names also invalidate the toolbar groups. The
+        /// active popup and, for backstage commands, the application menu items are relaid out. A
+        /// change to the last hot command triggers a full layout invalidation, with header
+        /// invalidation for only one name. Other commands get a deferred body layout, and only for
+        /// four names. The body is always flagged and repainted.
+        /// </summary>
+        internal void _RequestLayout(CommandBase cmd, string e)
+        {
+            if (bdw.Contains(cmd))
+            {
+                if (_captionArea != null)
+                {
+                    _captionArea.InvalidateTabsGroups();
+                }
+
+                if (e == global::StringDecoder.Decode("ᒿᓒᓜᓒᓋᓕᓎ") || e == global::StringDecoder.Decode("ᒲᓝᓎᓖᒽᓢᓙᓎ"))
+                {
+                    if (_ribbonQuickAccessToolbar != null)
+                        this._ribbonQuickAccessToolbar.InvalidateGroups();
+                }
+            }
+
+            if (GetActivePopup() != null)
+            {
+                GetActivePopup().InvalidateLayout(cmd, false);
+            }
+            if (GetApplicationMenuWindow() != null
+                && this.BackstageMenu.Commands.Contains(cmd))
+            {
+                GetApplicationMenuWindow().InvalidateItems();
+            }
+
+            if (_lastHotCommand == cmd)
+            {
+                _InvalidateLayout(e == global::StringDecoder.Decode("ᒿᓒᓜᓒᓋᓕᓎ"));
+                RefreshShadow(false);
+            }
+            else if (e == global::StringDecoder.Decode("ᒿᓒᓜᓒᓋᓕᓎ")
+                     || e == global::StringDecoder.Decode("ᒮᓗᓊᓋᓕᓎᓍ")
+                     || e == global::StringDecoder.Decode("ᒬᓘᓗᓝᓛᓘᓕ")
+                     || e == global::StringDecoder.Decode("ᒲᓝᓎᓖᒽᓢᓙᓎ"))
+            {
+                if (_currentRibbonTabInfo != null)
+                {
+                    _currentRibbonTabInfo.LayoutDeferred();
+                }
+            }
+
+            _invalidateRibbon = true;
+
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Flags only the header layout and invalidates the backstage view layout, if one is open.
+        /// </summary>
+        internal void _InvalidateLayout()
+        {
+            _invalidateRibbonTabLayout = true;
+
+            if (_backstageView != null)
+            {
+                _backstageView.InvalidateLayout();
+            }
+
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Repaints the children too. A classic frame with title bar content also needs a full
+        /// shadow refresh, since the frame is drawn there.
+        /// </summary>
+        internal void InvalidateWithShadow()
+        {
+            Invalidate(true);
+            if (IsClassicFrame() && AllowsTitleBarContent() && _shadow != null)
+            {
+                RefreshShadow(true);
+            }
+        }
+
+        /// <summary>
+        /// Flags both layouts, with the body flag set through InvalidateTabLayout. Headers are
+        /// reset only when asked; caption groups always are. On a classic frame with a shadow,
+        /// clearing NonClientBounds makes the header bounds get recomputed before the full shadow
+        /// refresh.
+        /// </summary>
+        internal void _InvalidateLayout(bool invalidateHeaders)
+        {
+            _invalidateRibbonTabLayout = true;
+            InvalidateTabLayout();
+            if (invalidateHeaders)
+            {
+                if (_ribbonTabHeaders != null)
+                {
+                    _ribbonTabHeaders.InvalidateHeaders();
+                }
+                if (_captionArea != null)
+                {
+                    _captionArea.InvalidateTabsHeader();
+                }
+            }
+            if (_captionArea != null)
+            {
+                _captionArea.InvalidateTabsGroups();
+            }
+            Invalidate();
+            if (IsClassicFrame() && AllowsTitleBarContent() && _shadow != null)
+            {
+                if (_ribbonTabHeaders != null)
+                {
+                    _ribbonTabHeaders.NonClientBounds = Rectangle.Empty;
+                }
+                RefreshShadow(true);
+            }
+        }
+
+        internal void UpdateHookCaptionBounds()
+        {
+            if (_shadow != null)
+            {
+                _shadow.InvalidateNonClientArea();
+            }
+        }
+
+        internal bool HasShadow
+        {
+            get
+            {
+                return _shadow != null;
+            }
+        }
+
+        /// <summary>
+        /// The hook handle stays IntPtr.Zero until the hook form has a handle. With title bar
+        /// content allowed, the caption area gets the handle only when the ribbon lies in the
+        /// non-client region and handles the title bar, and IntPtr.Zero otherwise. Without title
+        /// bar content it always gets the handle.
+        /// </summary>
+        private void _SetupHookRegion()
+        {
+            IntPtr hookHandle = IntPtr.Zero;
+            if (GetHookForm() != null && GetHookForm().IsHandleCreated)
+            {
+                hookHandle = GetHookForm().Handle;
+            }
+
+            if (_captionArea != null)
+            {
+                if (AllowsTitleBarContent())
+                {
+                    if (IsNonClientRegionContained && HandlesTitleBar)
+                    {
+                        _captionArea.SetupHookRegion(hookHandle);
+                    }
+                    else
+                    {
+                        _captionArea.SetupHookRegion(IntPtr.Zero);
+                    }
+                }
+                else
+                {
+                    _captionArea.SetupHookRegion(hookHandle);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The shadow should show only when _showShadow is set and the frame is classic, the ribbon
+        /// is not both non-client and handling the title bar, or it is not docked at the top at Y
+        /// 0. When the desired state changes, a missing shadow is created and the height, tab
+        /// layout and non-client area are refreshed. The last state is remembered so repeated calls
+        /// skip that work.
+        /// </summary>
+        internal void OnRibbonWindowTextChanged()
+        {
+            bool showShadow = false;
+            if (_showShadow)
+            {
+                if (IsClassicFrame())
+                {
+                    showShadow = true;
+                }
+                else if (!IsNonClientRegionContained || !HandlesTitleBar)
+                {
+                    showShadow = true;
+                }
+                else if (Dock != DockStyle.Top || Location.Y != 0)
+                {
+                    showShadow = true;
+                }
+            }
+
+            if (showShadow != _shadowShown)
+            {
+                if (_shadow == null)
+                {
+                    _CreateShadow(true, false);
+                }
+                UpdateHeight();
+                InvalidateTabLayout();
+                UpdateHookCaptionBounds();
+            }
+
+            _SetupHookRegion();
+
+            if (_captionArea != null)
+            {
+                if (showShadow)
+                {
+                    Rectangle rct = ClientRectangle;
+                    Rectangle captionBounds = new Rectangle(rct.X, ClientRectangle.Y, ClientRectangle.Width, _titleBarHeight);
+                    _captionArea.SetCaptionBounds(captionBounds);
+                }
+            }
+
+            _shadowShown = showShadow;
+        }
+
+        /// <summary>
+        /// The quick access toolbar is repainted only when the command is on it; the active popup
+        /// always refreshes its items.
+        /// </summary>
+        internal void InvalidateCommand(CommandBase command)
+        {
+            Invalidate(true);
+            if (_ribbonQuickAccessToolbar != null && QuickAccessCommands.Contains(command))
+            {
+                _ribbonQuickAccessToolbar.Invalidate(false);
+            }
+            if (GetActivePopup() != null)
+            {
+                GetActivePopup().InvalidateItems();
+            }
+        }
+
+        internal void InvalidateCommands()
+        {
+            Invalidate(true);
+            if (_ribbonQuickAccessToolbar != null)
+            {
+                _ribbonQuickAccessToolbar.Invalidate(false);
+            }
+            if (GetActivePopup() != null)
+            {
+                GetActivePopup().InvalidateItems();
+            }
+        }
+
+        /// <summary>
+        /// Visualization state is cleared first. The Closing handler can cancel, in which case the
+        /// view is kept, but the backstage is still marked inactive and the layout is invalidated
+        /// either way.
+        /// </summary>
+        internal void CloseBackstage()
+        {
+            if (_backstageView != null)
+            {
+                InvokeVisualizationEvents(null);
+                CancelEventArgs cancelArgs = new CancelEventArgs();
+                OnBackstageClosing(cancelArgs);
+                if (!cancelArgs.Cancel)
+                {
+                    SetBackstageView(null);
+                    EventArgs closedArgs = new EventArgs();
+                    OnBackstageClosed(closedArgs);
+                }
+                SetBackstageActive(false);
+                _InvalidateLayout(false);
+            }
+        }
+
+        /// <summary>
+        /// Stale headers are laid out first so the backstage header bounds are current. The 'as'
+        /// cast yields null when the header group for the backstage menu is not a
+        /// BackstageTabHeaderGroup.
+        /// </summary>
+        internal void ToggleBackstage()
+        {
+            if (_ribbonTabHeaders != null)
+            {
+                if (_invalidateRibbonTabLayout)
+                {
+                    _DrawTo();
+                }
+                ToggleBackstage(_ribbonTabHeaders.GetTabHeaderGroup(this.BackstageMenu) as BackstageTabHeaderGroup);
+            }
+        }
+
+        /// <summary>
+        /// Focus is cleared and any popup is closed before the backstage opens or closes. Opening
+        /// can be canceled by the Opening handler. A view that fails to show is disposed and never
+        /// stored. On a classic frame the header rectangle is raised one pixel before it is passed
+        /// to Show.
+        /// </summary>
+        internal void ToggleBackstage(BackstageTabHeaderGroup header)
+        {
+            SetFocusedItem(null);
+            if (GetActivePopup() != null)
+            {
+                SetActivePopup(null);
+            }
+
+            if (_backstageView == null)
+            {
+                CancelEventArgs cancelArgs = new CancelEventArgs();
+                OnBackstageOpening(cancelArgs);
+                if (!cancelArgs.Cancel)
+                {
+                    BackstageView view = new BackstageView(this, this.BackstageMenu);
+                    view.VisualStyle = this.VisualStyle;
+                    Rectangle headerBounds = header.Bounds;
+                    if (IsClassicFrame())
+                    {
+                        headerBounds.Y -= 1;
+                    }
+                    if (view.Show(headerBounds))
+                    {
+                        SetBackstageView(view);
+                        EventArgs openedArgs = new EventArgs();
+                        OnBackstageOpened(openedArgs);
+                        if (_focusBackstageOnOpen)
+                        {
+                            FocusBackstage();
+                        }
+                    }
+                    else
+                    {
+                        view.Dispose();
+                    }
+                }
+                _InvalidateLayout(false);
+            }
+            else
+            {
+                CloseBackstage();
+            }
+        }
+
+        /// <summary>
+        /// Acts only while a popup is open. Toggling the command that is already dropped closes all
+        /// drop-downs; any other command toggles its submenu inside the popup.
+        /// </summary>
+        internal void ToggleDropDownCommand(DropDownCommand command)
+        {
+            if (GetActivePopup() != null)
+            {
+                if (GetActivePopup().GetDroppedCommand() == command)
+                {
+                    CloseDropDowns(CommandCloseReason.CloseCalled);
+                }
+                else
+                {
+                    GetActivePopup().ToggleSubMenu(command);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Screen coordinates are converted to the application menu window's client coordinates,
+        /// and the event is built with a click count of 1 and zero wheel delta. The result is false
+        /// when no menu window is open.
+        /// </summary>
+        internal bool RaiseControlBoxMenuMouseDown(MouseButtons buttons, int x, int y)
+        {
+            if (GetApplicationMenuWindow() != null)
+            {
+                Point pt = GetApplicationMenuWindow().PointToClient(new Point(x, y));
+                System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(buttons, 1, pt.X, pt.Y, 0);
+                return GetApplicationMenuWindow().RaiseControlBoxMouseDown(e);
+            }
+
+            return false;
+        }
+    }
+}
