@@ -851,7 +851,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Ribbon != null)
             {
-                JNSDQ popupCoordinator = Ribbon.PopupCoordinator;
+                JNSDQ popupCoordinator = Ribbon.bel;
                 popupCoordinator.ClosePopup(this);
             }
         }

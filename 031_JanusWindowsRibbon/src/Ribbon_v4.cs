@@ -66,6 +66,7 @@ namespace Janus.Windows.Ribbon
         internal List<RibbonContextualTab> bec;
         internal Size bed;
         internal JNSDR bek;
+        internal JNSDQ bel;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
