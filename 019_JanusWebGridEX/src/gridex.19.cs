@@ -247,15 +247,15 @@ namespace Janus.Web.GridEX
 					for (int j = 0; j < rd.Count; j++)
 					{
 						JanusDataRow r1 = (JanusDataRow) rd[j];
-						GridEXRow dr = FindRow(r1);
+						GridEXRow dr = b(r1);
 
 						RowActionCancelEventArgs e1 = new RowActionCancelEventArgs(dr);
 						OnDeletingRecord(e1);
 
 						if (!e1.Cancel)
 						{
-							if (Controls.Contains(dr.GetContainer()))
-								Controls.Remove(dr.GetContainer());
+							if (Controls.Contains(dr.RowControl))
+								Controls.Remove(dr.RowControl);
 
 							DeleteFromDataSource(dr);
 
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX
 
         private void AddRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            c(R);
+            this.c(R);
 
             R.BeginEdit();
 
@@ -433,7 +433,7 @@ namespace Janus.Web.GridEX
 
             // To have the default values loaded process the C collection
             ArrayList ncar = null;
-            bool ldCol = Tb.Columns.HasDefaultValues();
+            bool ldCol = Tb.Columns.ContainsColumnWithDefaultValue;
 
             if (ldCol)
                 ncar = new ArrayList();
@@ -607,7 +607,7 @@ namespace Janus.Web.GridEX
                     if (nRow == null)
                         nRow = this._currentRow;
 
-                    c(nRow);
+                    this.c(nRow);
                     ResetNewRow(this._currentRow);
                 }
                 else
@@ -682,7 +682,7 @@ namespace Janus.Web.GridEX
             if (A == null || A.Value.Length == 0)
                 throw new Exception("Invalid/Missing Layout.Row attribute.");
 
-            GridEXRow R = GetRowLocator().GetRowFromKey(A.Value);
+            GridEXRow R = ahf.GetRow(A.Value);
 
             if (R == null)
                 throw new Exception("No row with position");
@@ -702,7 +702,7 @@ namespace Janus.Web.GridEX
 
         private void UpdateRecord(XmlNode r, GridEXRow R, GridEXTable Tb)
         {
-            c(R);
+            this.c(R);
 
             R.BeginEdit();
 
@@ -875,7 +875,7 @@ namespace Janus.Web.GridEX
                     // We need to search the RowManager for a new Row and to update the new Row's 
                     // container to have the new update values because a BindingList can have a row
                     // position updated by the AllowSort feature.
-                    JanusDataRow dr = GetRowManager().FindDataRow(ok) as JanusDataRow;
+                    JanusDataRow dr = aeq.FindDataRow(ok) as JanusDataRow;
                     if (dr != null)
                         R.InnerRow = dr;
                 }

@@ -214,10 +214,10 @@ namespace Janus.Windows.GridEX
 				return;
 
 			bool isDataRow = xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord;
-			if (isDataRow && !xq.apy)
+			if (isDataRow && !xq.IsEditing)
 			{
 				aK();
-				xq.g();
+				xq.BeginEdit();
 				f(xq);
 			}
 		}
@@ -738,7 +738,7 @@ namespace Janus.Windows.GridEX
 					// First change to the row. A new-record row on a table whose new row sits at
 					// the bottom gets an extra new row. Filter rows skip FirstChange, but all rows
 					// reach f(xq).
-					if (!xq.a())
+					if (!xq.DataChanged)
 					{
 						if (xq.RowType == RowType.NewRecord &&
 							xq.Table.GetDefaultOrGridEXNewRowPosition() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
@@ -887,7 +887,7 @@ namespace Janus.Windows.GridEX
 					if (dataRow.CanDelete())
 					{
 						Janus.Windows.GridEX.GridEXRow gridExRow = this.GetGridEXRow(dataRow);
-						gridExRow.b(false);
+						gridExRow.DataChanged = false;
 
 						Janus.Windows.GridEX.RowActionCancelEventArgs e2 = new Janus.Windows.GridEX.RowActionCancelEventArgs(gridExRow);
 						this.OnDeletingRecord(e2);
@@ -984,7 +984,7 @@ namespace Janus.Windows.GridEX
 					{
 						currencyManager.PositionChanged -= new System.EventHandler(CurrencyManager_PositionChanged);
 					}
-					gridExRow.b(false);
+					gridExRow.DataChanged = false;
 					gridExRow.a().Delete();
 					flag1 = true;
 				}
@@ -1157,20 +1157,20 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		private bool IsSelectableCellAt(int position, int column)
 		{
-			// Rows are resolved as follows. Positions below -2, or -1 when an() is false, give no
-			// row. Position ay() maps to the row from uh.a(), and positions past RowCount-1 give
+			// Rows are resolved as follows. Positions below -2, or -1 when IsNewRowOnTop() is false, give no
+			// row. Position ay() maps to the total row uh.TotalRow, and positions past RowCount-1 give
 			// none. Others come from uh.RowManager[position].
 			Janus.Windows.GridEX.GridEXRow row;
 			Janus.Windows.GridEX.GridEXColumn columnId = null;
 			if (
 				position < -2 ||
-				(position == -1 && !an()))
+				(position == -1 && !IsNewRowOnTop()))
 			{
 				row = null;
 			}
 			else if (position == ay())
 			{
-				row = this.g((Janus.Data.JanusRow)uh.a());
+				row = this.g(uh.TotalRow);
 			}
 			else if (position > RowCount - 1)
 			{
