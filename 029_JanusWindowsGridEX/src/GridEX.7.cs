@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX
                     if (this.bw() > 0)
                     {
                         frozenWidth += this.xf * RootTable.Groups.Count;
-                        if (RootTable.CellLayoutMode == CellLayoutMode.ColumnLayout)
+                        if (RootTable.CellLayoutMode == CellLayoutMode.UseColumns)
                         {
                             for (int position = 0; position < this.bw(); position++)
                             {
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX
                 // only to rows that follow a spacer.
                 if (RootTable.ShouldDisplayHeaderColumns) {
                     GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
@@ -246,11 +246,11 @@ namespace Janus.Windows.GridEX
                 }
 
                 // The filter row is added whenever a filter mode is active. Its bad value comes
-                // from al() instead of from a grid row.
+                // from GetFilterRow() instead of from a grid row.
                 if (zi != FilterMode.None) {
                     GridEXFormatStyle formatStyle = this.GetFilterRowFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
-                    layoutRow.gridEXRow = this.al();
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, formatStyle, bw());
+                    layoutRow.gridEXRow = this.GetFilterRow();
                     formatStyle.Dispose();
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
@@ -272,15 +272,15 @@ namespace Janus.Windows.GridEX
                 // A top-positioned new-record row for the root table is fixed under the filter
                 // row, so it does not scroll with the data. Its apm flag is cleared and it is
                 // formatted before its layout row is built.
-                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.a()))
+                if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.NewRow))
                 {
-                    GridEXRow row = this.g(uh.a());
+                    GridEXRow row = this.g(uh.NewRow);
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
                     this.a(row, false);
                     GridEXFormatStyle formatStyle = this.GetNewRowFormatStyle(RootTable);
-                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
+                    Internal.LayoutRowInfo layoutRow = RootTable.Layout(graphics, row, null, formatStyle, bw() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
                     layoutRow.Location = new Point(ClientRectangle.Left, top);
@@ -293,9 +293,9 @@ namespace Janus.Windows.GridEX
                 // excludes it. For example, a client bottom of 400 and a total row height of 20
                 // place the row at y 380, and data rows stop at 380. The row is used only if it
                 // really is the root table's total row.
-                if (afj == TotalRowPosition.BottomFixed && uh.a() != null)
+                if (afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
                 {
-                    GridEXRow row = this.g(uh.a());
+                    GridEXRow row = this.g(uh.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.apm = false;
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX
                                     if( layoutRow == null )
                                     {
                                         GridEXFormatStyle formatStyle = this.GetHeaderFormatStyle(table) ;
-                                        layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
+                                        layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
                                         layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
@@ -446,7 +446,7 @@ namespace Janus.Windows.GridEX
                                     if(table.GetDefaultOrGridEXNewRowPosition()== NewRowPosition.TopRow)
                                     {
                                         formatStyle = this.GetNewRowFormatStyle(table);
-                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
+                                        Internal.LayoutRowInfo newRow = table.Layout(graphics, row, previousRow, formatStyle, bw() );
                                         layoutRow = newRow;
                                     }
                                     else
@@ -606,7 +606,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (aes)
                     {
-                        if (row.RowType == RowType.Data || row.RowType == RowType.NewRecord)
+                        if (row.RowType == RowType.Record || row.RowType == RowType.NewRecord)
                         {
                             if (row.DataRow != null)
                             {
@@ -620,7 +620,7 @@ namespace Janus.Windows.GridEX
                             }
                         }
                     }
-                    if (row.RowType == RowType.Data)
+                    if (row.RowType == RowType.Record)
                     {
                         if (row.DataRow != null)
                         {
@@ -731,7 +731,7 @@ namespace Janus.Windows.GridEX
                 {
                     this.j( false );
                     currentRowReset = true;
-                    this.b((GridEXRow)null, false);
+                    this.ChangeCurrentRow((GridEXRow)null, false);
                     this.xs = null;
                 }
             }
@@ -823,9 +823,9 @@ namespace Janus.Windows.GridEX
         /// </summary>
         internal void c(JanusRow row)
         {
-            if (xq != null && xq.a() == row && xq.a())
+            if (xq != null && xq.a() == row && xq.DataChanged)
             {
-                xq.Format();
+                this.a(xq, true);
                 return;
             }
             GridEXRow gridRow = xo.a( row );
@@ -852,7 +852,7 @@ namespace Janus.Windows.GridEX
                 // When the current row's apy is false, vv is set and reformatting is skipped.
                 // Otherwise every cell's bvi is cleared and the row is formatted again with force,
                 // because apo would block a normal pass.
-                if (!xq.apy)
+                if (!xq.IsEditing)
                 {
                     vv = true;
                     return;
@@ -879,17 +879,17 @@ namespace Janus.Windows.GridEX
             {
                 selectionOnly = true ;
             }
-            if( document.PrintHierarchical && viewMode == View.Default && Hierarchical )
+            if( document.PrintHierarchical && viewMode == View.TableView && Hierarchical )
                 rows = uh.b( document.PrintCollapsedRows , selectionOnly );
-            else if( viewMode == View.Default )
+            else if( viewMode == View.TableView )
                 rows = uh.a( document.PrintCollapsedRows , selectionOnly );
             else
                 rows = uh.a( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
-            if (viewMode == View.Default && afj == TotalRowPosition.BottomFixed && uh.a() != null)
+            if (viewMode == View.TableView && afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
             {
-                rows.Add(uh.a());
+                rows.Add(uh.TotalRow);
             }
             return rows;
         }

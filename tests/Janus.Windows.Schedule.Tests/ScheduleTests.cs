@@ -221,12 +221,38 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
-			Rectangle bounds = DrawnBounds(schedule, nine);
+			EditInPlace(schedule, nine, "Standup");
+			Assert.True(schedule.SelectedAppointments.Contains(nine));
+			Assert.Equal("Standup", nine.Text);
+		}
+
+		[Fact]
+		public void AValidatingAppointmentTextHandlerThatCancelsKeepsTheOldText()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			string proposed = null;
+			schedule.ValidatingAppointmentText += delegate(object sender, ValidatingAppointmentTextEventArgs e)
+			{
+				proposed = e.ProposedValue;
+				e.Cancel = e.ProposedValue.Length == 0;
+			};
+			schedule.Refresh();
+			Pump();
+			EditInPlace(schedule, nine, "");
+			Assert.Equal("", proposed);
+			Assert.Equal("Team meeting", nine.Text);
+		}
+
+		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
+		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
+		{
+			Rectangle bounds = DrawnBounds(schedule, appointment);
 			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
 			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
 			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
 			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Assert.True(schedule.SelectedAppointments.Contains(nine));
 			Wait(800);
 			TextBox editor = null;
 			foreach (Control child in schedule.Controls)
@@ -235,9 +261,70 @@ namespace Janus.Windows.Schedule.Tests
 					editor = (TextBox)child.GetType().GetField("textBox").GetValue(child);
 			}
 			Assert.NotNull(editor);
-			editor.Text = "Standup";
+			editor.Text = text;
 			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
-			Assert.Equal("Standup", nine.Text);
+		}
+
+		[Fact]
+		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Date = Day.AddDays(1);
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 3;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			schedule.Refresh();
+			Pump();
+			// The occurrence the day view shows.
+			ScheduleAppointment second = null;
+			foreach (object drawer in (IList)Field(schedule, "list6"))
+				second = (ScheduleAppointment)drawer.GetType().GetProperty("Appointment").GetValue(drawer, null);
+			Assert.Equal(RecurrenceState.Occurrence, second.RecurrenceState);
+			EditInPlace(schedule, second, "Moved stand-up");
+			Assert.Equal(1, pattern.Exceptions.Count);
+			Assert.Equal(Day.AddDays(1), pattern.Exceptions[0].OriginalDate);
+			Assert.Equal(RecurrenceState.Exception, second.RecurrenceState);
+			Assert.Equal("Moved stand-up", second.Text);
+			Assert.Equal("Daily", master.Text);
+		}
+
+		[Fact]
+		public void InTheStandardStyleOnlyTheSelectedAppointmentTakesTheSelectionColours()
+		{
+			Schedule schedule = CreateShown();
+			schedule.VisualStyle = VisualStyle.Standard;
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			ScheduleAppointment eleven = new ScheduleAppointment(Day.AddHours(11), Day.AddHours(12), "Review");
+			schedule.Appointments.Add(nine);
+			schedule.Appointments.Add(eleven);
+			schedule.Refresh();
+			Pump();
+			Color unselected = PaintedColour(schedule, nine);
+			Assert.Equal(unselected, PaintedColour(schedule, eleven));
+			schedule.SelectedAppointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			Assert.NotEqual(unselected, PaintedColour(schedule, nine));
+			Assert.Equal(unselected, PaintedColour(schedule, eleven));
+		}
+
+		// The colour the schedule paints near the right end of an appointment, clear of its text.
+		private static Color PaintedColour(Schedule schedule, ScheduleAppointment appointment)
+		{
+			Rectangle bounds = DrawnBounds(schedule, appointment);
+			using (Bitmap bitmap = new Bitmap(schedule.Width, schedule.Height))
+			{
+				schedule.DrawToBitmap(bitmap, new Rectangle(0, 0, schedule.Width, schedule.Height));
+				return bitmap.GetPixel(bounds.Right - 8, bounds.Top + bounds.Height / 2);
+			}
 		}
 
 		[Fact]
@@ -430,6 +517,22 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentEditedInPlaceIsWrittenBackToItsBoundRow()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			schedule.Refresh();
+			Pump();
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
+			Assert.Equal("Review", review.Text);
+			EditInPlace(schedule, review, "Design review");
+			Assert.Equal("Design review", table.Rows[0]["Subject"]);
+			review.StartTime = Day.AddHours(8);
+			Assert.Equal(Day.AddHours(8), table.Rows[0]["Start"]);
+		}
+
+		[Fact]
 		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
@@ -601,11 +704,29 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(IsWorkingSlot(schedule, 11));
 		}
 
+		[Fact]
+		public void EachOwnersColumnFollowsTheOwnersOwnWorkingHours()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			schedule.MultiOwner = true;
+			schedule.WorkingHourSchema.WorkingHoursRange.Add(new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(17)));
+			schedule.Owners[(object)"anne"].WorkingHourSchema.WorkingHoursRange.Add(new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(12), false));
+			schedule.Refresh();
+			Pump();
+			Assert.False(IsWorkingSlot(schedule, 9, "anne"));
+			Assert.True(IsWorkingSlot(schedule, 13, "anne"));
+			Assert.True(IsWorkingSlot(schedule, 9, "bob"));
+		}
+
 		// Whether the day view marks the slot that starts at this hour of the shown day as working time.
-		private static bool IsWorkingSlot(Schedule schedule, int hour)
+		private static bool IsWorkingSlot(Schedule schedule, int hour, object owner = null)
 		{
 			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
 			{
+				if (owner != null && !owner.Equals(((ScheduleAppointmentOwner)day.GetType().GetProperty("Owner").GetValue(day, null)).Value))
+					continue;
 				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
 				{
 					Type type = slot.GetType();

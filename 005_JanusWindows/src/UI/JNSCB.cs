@@ -115,6 +115,40 @@ namespace Janus.Windows.UI
 			return JNSCH.Control_Focus(control);
 		}
 
+		// The button releases the mouse capture (a) and takes the focus on a press (dbg) under these names.
+		internal static void a(System.Windows.Forms.Control control, bool value)
+		{
+			SetCapture(control, value);
+		}
+
+		internal static bool dbg(System.Windows.Forms.Control control)
+		{
+			return FocusControl(control);
+		}
+
+		// The Office 2007 renderer releases a device context it drew a theme part into (a(Graphics, IntPtr)) and
+		// asks the state of a window-theme button part (a(bool, bool, bool)).
+		internal static void a(Graphics g, System.IntPtr hdc)
+		{
+			JNSCH.Graphics_ReleaseHdc(g, hdc);
+		}
+
+		internal static int a(bool enabled, bool hot, bool pressed)
+		{
+			return JNSCH.GetRebarPartState(enabled, hot, pressed);
+		}
+
+		// The shadow corners of the balloon tool tip: a fading 4-pixel corner below (3_1) or to the right (3_2).
+		internal static void EllipticalPath3_1(Graphics g, Point location, int startAlpha, int alphaStep, Color color)
+		{
+			DrawingUtilities.DrawBottomShadowCorner(g, location, startAlpha, alphaStep, color);
+		}
+
+		internal static void EllipticalPath3_2(Graphics g, Point location, int startAlpha, int alphaStep, Color color)
+		{
+			DrawingUtilities.DrawRightShadowCorner(g, location, startAlpha, alphaStep, color);
+		}
+
 		internal static Graphics FromHDC(System.IntPtr hdc)
 		{
 			return JNSCH.Graphics_FromHdc(hdc);
@@ -291,6 +325,19 @@ namespace Janus.Windows.UI
 			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
 		{
 			Janus.Windows.EditControls.ControlUtilities.DrawImage(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
+		}
+
+		// The button and the colour button draw their image under these names.
+		internal static void DrawImage(Graphics g, Icon icon, Image image, int imageIndex, System.Windows.Forms.ImageList imageList, Rectangle bounds,
+			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
+		{
+			Draw(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
+		}
+
+		internal static void a(Graphics g, Icon icon, Image image, int imageIndex, System.Windows.Forms.ImageList imageList, Rectangle bounds,
+			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
+		{
+			Draw(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
 		}
 
 		// The name a component has on the design surface, else its type's name.

@@ -18,6 +18,16 @@ namespace Janus.Windows.UI
             return this.ApplyTo(targetFormatStyle);
         }
 
+        internal UIFormatStyle a(UIFormatStyle targetFormatStyle, bool preserveBackgroundImage)
+        {
+            return this.ApplyTo(targetFormatStyle, preserveBackgroundImage);
+        }
+
+        internal Color b()
+        {
+            return this.GetRenderingBackColorGradient();
+        }
+
         internal Color a(bool selected, bool hasFocus, JanusColorScheme colorScheme)
         {
             return this.GetHighlightColor(selected, hasFocus, colorScheme);
@@ -91,8 +101,55 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        // The progress bar and the colour picker release the style's brushes and font after drawing.
+        internal void ResetStyle()
+        {
+            this.DisposeInternal();
+        }
+
+        internal void ResetFont()
+        {
+            this.DisposeInternal();
+        }
+
+        // The bounds the style's background brush spans (a gradient is laid across them).
+        internal void SetBounds(Rectangle bounds)
+        {
+            this.GetBackgroundBrush(bounds);
+        }
+
+        internal Rectangle Rectangle
+        {
+            set { this.GetBackgroundBrush(value); }
+        }
+
+        internal Font GetFontInfo(Font inheritedFont)
+        {
+            return this.GetRenderingFont(inheritedFont);
+        }
+
+        internal void RestorState()
+        {
+            this.DisposeInternal();
+        }
+
+        internal void Free()
+        {
+            this.DisposeInternal();
+        }
+
+        internal void DisposeBrushes()
+        {
+            this.DisposeInternal();
+        }
+
         // Append, Merge and UpdateFormatStyle overlay another style, as ApplyTo does.
         internal UIFormatStyle Append(UIFormatStyle formatStyle)
+        {
+            return this.ApplyTo(formatStyle);
+        }
+
+        internal UIFormatStyle ApplyStyle(UIFormatStyle formatStyle)
         {
             return this.ApplyTo(formatStyle);
         }
