@@ -235,8 +235,6 @@ namespace Janus.Windows.GridEX.Internal
  
 	    internal virtual void PaintGridlines(Graphics g , LayoutItem item , Rectangle rect)
 		{
-			if (rowBorders == null && owner is ControlStyle)
-				rowBorders = ((ControlStyle)owner).Stylers.GridLinesPen;
 			if (rowBorders != null)
 			{
 				rowBorders.PaintGridlines(g, item, rect, owner.RightToLeft);
