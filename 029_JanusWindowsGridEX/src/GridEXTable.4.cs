@@ -380,7 +380,7 @@ namespace Janus.Windows.GridEX
                     }
 
                     rItem.Top += rItem.Height;
-                    int wdt = GetTableWidth();
+                    int wdt = GetColumnsTotalWidth();
                     if (wdt > specifiedWidth)
                         wdt = specifiedWidth;
 

@@ -647,7 +647,7 @@ namespace Janus.Windows.GridEX
 
                             int rowTableWidth = 0;
                             objCX.Top += objCX.DetailAreaHeight;
-                            textWidth = GetColsWidth();
+                            textWidth = GetColumnsTotalWidth();
                             if (textWidth > left)
                             {
                                 textWidth = left;
@@ -692,7 +692,7 @@ namespace Janus.Windows.GridEX
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((LayoutItem)objCX.Items[index]).GetBounds().Height += objCX.DetailAreaHeight;
+                                ((LayoutItem)objCX.Items[index]).Bounds.Height += objCX.DetailAreaHeight;
                             }
 
                             foreach (LayoutItem cxRekt in objCX.Items)
