@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX
             System.Drawing.Font ctDefFont = this.GridEX.Font;
 
             int ctCHeight = 0;
-            ctCHeight = this.GridEX.CalcCellHeight().Height;
+            ctCHeight = this.GridEX.GetDefaultFontSize().Height;
 
             int indentWidth = 0;
 
@@ -128,7 +128,7 @@ namespace Janus.Windows.GridEX
 
             #region Row Headers
             {
-                AddChildRecordBorders(objCX, ctRow.a().ParentRow, false, true);
+                AddIndentItems(objCX, ctRow.a().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
                     foreach (LayoutItem cxRekt in objCX.Items)
@@ -218,7 +218,7 @@ namespace Janus.Windows.GridEX
                                         Rectangle rect2 = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
-                                        rect.ConfigureWith(ctCol);
+                                        rect.SetMargins(ctCol);
                                         if (ctLayout == lastPosOnFirstRow && ctCol.ColumnIndex + ctCol.ColumnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                         {
                                             rect.Borders = BorderFlags.Right;
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
             int ctCHeight = 0;
             int cellHeight;
             LayoutItem rect;
-            ctCHeight = this.GridEX.CalcCellHeight().Height;
+            ctCHeight = this.GridEX.GetDefaultFontSize().Height;
 
 
             LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.DataRow, this);
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    AddChildRecordBorders(objCX, ctRow.a());
+                    AddIndentItems(objCX, ctRow.a());
                     if (columnsHOffset != 0)
                     {
                         foreach (LayoutItem cxRekt in objCX.Items)
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
                                             Rectangle rectLayout = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                             rect = new LayoutItem(LayoutItemType.Cell, objCX, ctCol, rectLayout);
 
-                                            rect.ConfigureWith(ctCol);
+                                            rect.SetMargins(ctCol);
 
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                                 rect.Borders = BorderFlags.Right;
