@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX
 			return this.RowHeaderFormatStyle.Merge(table.RowHeaderFormatStyle);
 		}
 
-		// The size of a line of text in the grid's font: its height is the least height of a printed row's cells.
+		// The size of a line of text in the grid's font: its height is the least height of a row's cells.
 		internal System.Drawing.Size GetDefaultFontSize()
 		{
 			return System.Windows.Forms.TextRenderer.MeasureText("Wg", this.Font);
