@@ -472,7 +472,7 @@ namespace Janus.Windows.GridEX
 				GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[this.ajy.Count];
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
 				{
-					orderedColumnSets[gridEXColumnSet.dh] = gridEXColumnSet;
+					orderedColumnSets[gridEXColumnSet.Position] = gridEXColumnSet;
 				}
 				while (distributed != delta)
 				{
