@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
                             totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.Dispose();
                         }
-                        if (row.Cells[column.Index].cox() && totalRowHeight < dataRowMinHeight)
+                        if (row.Cells[column.Index].HasImage() && totalRowHeight < dataRowMinHeight)
                             totalRowHeight = dataRowMinHeight;
                         totalRowHeight += column.TopMargin + column.BottomMargin;
                         if (cellFormatStyle != headerRowStyle)
