@@ -482,7 +482,7 @@ namespace Janus.Windows.GridEX
                     GridEXTable t = (GridEXTable)r.Table;
                     if (r is JanusGroupRow)
                     {
-                        if (r.Group.Index == 0 && t.a() == false)
+                        if (r.Group.Index == 0 && t._IsRoot() == false)
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
@@ -535,7 +535,7 @@ namespace Janus.Windows.GridEX
                     GridEXTable t = (GridEXTable)r.Table;
                     if (r is JanusGroupRow)
                     {
-                        if (r.Group.Index == 0 && t.a() == false)
+                        if (r.Group.Index == 0 && t._IsRoot() == false)
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);

@@ -189,7 +189,7 @@ namespace Janus.Windows.GridEX.Data
 				}
 			}
 
-			if( r is Janus.Data.JanusGroupRow && ( ( GridEXTable )r.Table ).a() )
+			if( r is Janus.Data.JanusGroupRow && ( ( GridEXTable )r.Table )._IsRoot() )
 			{
 				r1 = r;
 
