@@ -1,5 +1,6 @@
 // The print document printing the grid, the styles the grid prints a table's items with, the size of a line of
-// its font, how it draws the expand boxes of its hierarchical rows, and its relayout when a table's filter changes.
+// its font, how it draws the expand boxes of its hierarchical rows, its relayout when a table's filter changes, and
+// the drawing state it makes again when colours or settings change.
 namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
@@ -71,6 +72,17 @@ namespace Janus.Windows.GridEX
 		internal void FilterApply(GridEXTable table)
 		{
 			this.n();
+		}
+
+		// Drops the drawing state made from colours and settings (the style's drawing styles and painters, the tables'
+		// grid-line pens), which is made again as the grid paints; the grid is repainted.
+		internal void W()
+		{
+			if (this.ControlStyle != null)
+				this.ControlStyle.RefreshStyles();
+			if (this.RootTable != null)
+				this.RootTable.DisposeResources();
+			this.Invalidate();
 		}
 	}
 }
