@@ -20,7 +20,7 @@ namespace Janus.Windows.EditControls
     /// </summary>
     [Designer(typeof(Janus.Windows.EditControls.Design.BaseEditControlDesigner))]
 	[LicenseProvider(typeof(Janus.Windows.UI.UIBarsLicenseProvider))]
-	public class UIButton : System.Windows.Forms.Control , IFormatStyleOwner, IButtonControl, ISupportVisualStyles, JNSZ, IVisualStyleManagerListener
+	public partial class UIButton : System.Windows.Forms.Control , IFormatStyleOwner, IButtonControl, ISupportVisualStyles, JNSZ, IVisualStyleManagerListener
     {
         private static readonly object licenseContextLock = new object();
         private static bool licensed;
@@ -1759,7 +1759,7 @@ namespace Janus.Windows.EditControls
 
         protected override AccessibleObject CreateAccessibilityInstance()
         {
-            return new JNSAR(this);
+            return new ButtonAccessibleObject(this);
         }
 
         /// <summary>
