@@ -2212,7 +2212,7 @@ namespace Janus.Windows.EditControls
 						if (EffectiveButtonStyle == ButtonStyle.DropDownButton)
                             renderer.a(e.Graphics, dropDownBounds, IsHot, DropDownPressed ? true : highlight, Enabled, false, opaque, true, office2007);
 
-                        Pen myPen = new Pen(ufs.a());
+                        Pen myPen = new Pen(ufs.GetForeColorWithAlpha());
                         JNSCB.b(e.Graphics, 11, dropDownArea, 1, myPen);
                         myPen.Dispose();
                         myPen = null;
@@ -2245,7 +2245,7 @@ namespace Janus.Windows.EditControls
                             }
                         }                        
                         dropDownArea.Inflate(2, 0);
-                        Pen myPen = new Pen(ufs.a());
+                        Pen myPen = new Pen(ufs.GetForeColorWithAlpha());
                         JNSCB.b(e.Graphics, 11, dropDownArea, 1, myPen);
                         myPen.Dispose();
                         myPen = null;
@@ -2284,7 +2284,7 @@ namespace Janus.Windows.EditControls
                         this.DrawBackground(e.Graphics, ufsDown, dropDownArea, e.ClipRectangle, IsHot, DropDownPressed ? true : isActive,
                                           opaque && EffectiveButtonStyle == ButtonStyle.DropDownButton);
 					}
-                    Pen myPen = new Pen(ufs.a());
+                    Pen myPen = new Pen(ufs.GetForeColorWithAlpha());
                     JNSCB.b(e.Graphics, 11, dropDownArea, 1, myPen);
                     myPen.Dispose();
                     myPen = null;
@@ -2332,7 +2332,7 @@ namespace Janus.Windows.EditControls
 				for (int i = 0; i < 3; i++)
 				{
 					Rectangle dot = new Rectangle(x,y,2,2);
-					g.FillRectangle(fs.a(),dot);
+					g.FillRectangle(fs.ForeBrush,dot);
 					x+=3;
 				}
 			}
@@ -2395,7 +2395,7 @@ namespace Janus.Windows.EditControls
                     }
                     else
                     {
-                        LinearGradientBrush brush = new LinearGradientBrush(bounds, style.a(), style.b(), LinearGradientMode.Vertical);
+                        LinearGradientBrush brush = new LinearGradientBrush(bounds, style.BackColor, style.BackColorGradient, LinearGradientMode.Vertical);
                         Blend blend = new Blend(4);
                         blend.Positions = new float[] { 0f, 0.53f, 0.53f, 1f };
                         blend.Factors = new float[] { 0f, 0.3f, 0.35f, 1f };
