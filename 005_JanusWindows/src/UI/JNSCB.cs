@@ -138,6 +138,22 @@ namespace Janus.Windows.UI
 			return JNSCH.GetRebarPartState(enabled, hot, pressed);
 		}
 
+		// The button places its image beside its text: the image's X (ImageHorizontalAlignment) or Y
+		// (ImageVerticalAlignment), with the text bounds made room for, in the text format's reading order.
+		internal static int a(Graphics g, Size imageSize, ref Rectangle textBounds, int buttonWidth,
+			Janus.Windows.EditControls.ImageHorizontalAlignment imageAlign, string text, Janus.Windows.UI.Internal.JNSAW format, Font font)
+		{
+			return JNSCH.DrawImageListText(g, imageSize, ref textBounds, buttonWidth, imageAlign, text, format.a(), font,
+				format.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+		}
+
+		internal static int a(Graphics g, Size imageSize, ref Rectangle textBounds,
+			Janus.Windows.EditControls.ImageVerticalAlignment imageAlign, string text, Font font, Janus.Windows.UI.Internal.JNSAW format)
+		{
+			return JNSCH.DrawImageListText(g, imageSize, ref textBounds, imageAlign, text, format.a(), font,
+				format.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+		}
+
 		// The shadow corners of the balloon tool tip: a fading 4-pixel corner below (3_1) or to the right (3_2).
 		internal static void EllipticalPath3_1(Graphics g, Point location, int startAlpha, int alphaStep, Color color)
 		{
