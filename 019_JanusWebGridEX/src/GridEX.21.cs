@@ -31,6 +31,14 @@ namespace Janus.Web.GridEX
                 handler(this, e);
         }
 
+        /// <summary>
+        /// Raises LoadingRow for a row the data source manager has read from the data source.
+        /// </summary>
+        internal void OnDataRowRead(DataHolderRow dataRow)
+        {
+            OnLoadingRow(new RowLoadEventArgs(b(dataRow)));
+        }
+
         internal void ProcessGroups(string trx)
         {
             String[] sGroups = null;
@@ -382,7 +390,7 @@ namespace Janus.Web.GridEX
                     newPageSize = e.NewPageSize;
                 SetPageSize(newPageSize);
                 OnPageSizeChanged(new PageSizeChangedEventArgs(newPageSize));
-                PageChanged(true);
+                c(true);
                 UpdateCaptions();
             }
         }
@@ -680,7 +688,7 @@ namespace Janus.Web.GridEX
             PageNavigatorSettings.InternalSetPageData("FirstItemIndex", e.FirstItemIndex);
             PageNavigatorSettings.InternalSetPageData("LastItemIndex", e.LastItemIndex);
             
-            OnDataChanged();
+            azx();
             
         }
         
@@ -715,7 +723,7 @@ namespace Janus.Web.GridEX
                 g(nextPageIndex);
 
                 agm = !agl;
-                OnDataChanged();
+                azx();
                 agm = false;
                 if (!KeepSelectionOnSort)
                 {

@@ -451,13 +451,13 @@ namespace Janus.Windows.GridEX
 				{
 					bool droppedOnFieldChooser = false;
 					// Dropping on the visible zj hides the dragged column (only when it shows in the field chooser
-					// and the table uses TableLayout) or the column set, and skips all other drop
+					// and the table lays out plain columns) or the column set, and skips all other drop
 					// handling.
 					if (zj != null && zj.Visible && zj.c())
 					{
 						if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+							if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 							{
 								wt.ajq.Column.Visible = false;
 								droppedOnFieldChooser = true;
@@ -482,7 +482,7 @@ namespace Janus.Windows.GridEX
 									{
 										// A group header dropped here first removes its group,
 										// then moves its column to ajo when the table uses
-										// TableLayout; each step raises its own cancellable event.
+										// plain columns; each step raises its own cancellable event.
 										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Table, GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
@@ -493,7 +493,7 @@ namespace Janus.Windows.GridEX
 										if (wt.ajq.Group != null && wt.ajq.Group.Column != null)
 										{
 											GridEXColumn groupColumn = wt.ajq.Group.Column;
-											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.TableLayout && wt.ajo != groupColumn.Position)
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.UseColumns && wt.ajo != groupColumn.Position)
 											{
 												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, wt.ajo);
 												OnMovingColumn(moveArgs);
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX
 											wt.ajq.ColumnSet.Position = wt.ajo - 1;
 										wt.ajq.ColumnSet.Visible = true;
 									}
-									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.Column.Position || !wt.ajq.Column.Visible))
+									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && (wt.ajo != wt.ajq.Column.Position || !wt.ajq.Column.Visible))
 									{
 										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.Column, wt.ajo);
 										OnMovingColumn(columnMoveArgs);
@@ -557,7 +557,7 @@ namespace Janus.Windows.GridEX
 										// None; it goes to the target row's table, or to the
 										// column's own table when that one cannot group by the
 										// column.
-										if (wt.ajq.Column.SortOrder != SortOrder.None)
+										if (wt.ajq.Column.SortOrder != SortOrder.Unsorted)
 											newGroup.SortOrder = wt.ajq.Column.SortOrder;
 										GridEXTable targetTable = wt.ajp.Table;
 										if (!targetTable.CanGroupBy(wt.ajq.Column))
@@ -640,7 +640,7 @@ namespace Janus.Windows.GridEX
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+								if (wt.ajq.Column.ShowInFieldChooser && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 									wt.ajq.Column.Visible = false;
 							}
 							else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader && wt.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
@@ -821,9 +821,9 @@ namespace Janus.Windows.GridEX
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
-						// With zk set and TableLayout, the width goes through table.a and akz is
+						// With zk set and plain columns, the width goes through table.a and akz is
 						// set before n(); otherwise Width is assigned directly.
-						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
 							GridEXTable table = wq.Column.Table;
 							table.a(wq.Column, columnArgs.ProposedWidth);

@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using System.Security;
 using System.Threading;
+using JNSCV = Janus.Windows.UI.Internal.MenuShadowWindow;
+using JNSCY = Janus.Windows.UI.Internal.CustomToolTip;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
@@ -2573,14 +2575,14 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (UICommandBar commandBar in commandBars)
 			{
-				if (!commandBar.IsFullShown && commandBar.abj != null)
+				if (!commandBar.IsFullShown && commandBar.abm != null)
 				{
 					barStyle = commandBar.O().FormatStyle;
 					itemStyle = null;
 					
-					for (int index = 0; index < commandBar.abj.Count; index++)
+					for (int index = 0; index < commandBar.abm.Count; index++)
 					{
-						JNSCL item = commandBar.abj.csj(index);
+						JNSCL item = commandBar.abm.csj(index);
 						item.c(false);
 						item.bon = commandBar;
 						itemStyle = barStyle;
