@@ -56,9 +56,13 @@ namespace Janus.Windows.UI.Tests
 				Assert.Same(notes, group.SelectedForm);
 
 				// The first tab is the report's: a click on it brings the report to the front.
-				AccessibleObject tabs = group.AccessibilityObject;
-				Assert.Equal(2, tabs.GetChildCount());
-				Rectangle firstTab = tabs.GetChild(0).Bounds;
+				// The strip's accessible children: the two tabs, then the strip's close button.
+				AccessibleObject strip = group.AccessibilityObject;
+				Assert.Equal(3, strip.GetChildCount());
+				Assert.Equal(AccessibleRole.PageTab, strip.GetChild(0).Role);
+				Assert.Equal(AccessibleRole.PageTab, strip.GetChild(1).Role);
+				Assert.Equal(AccessibleRole.PushButton, strip.GetChild(2).Role);
+				Rectangle firstTab = strip.GetChild(0).Bounds;
 				Click(group, group.PointToClient(new Point(firstTab.X + firstTab.Width / 2, firstTab.Y + firstTab.Height / 2)));
 				Application.DoEvents();
 				Assert.Same(report, group.SelectedForm);
