@@ -1,0 +1,76 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI.StatusBar;
+using Xunit;
+
+namespace Janus.Windows.UI.Tests
+{
+	// Job 6: a UIStatusBar with a text panel that springs, a progress panel and a panel holding a control.
+	public class StatusBarTests
+	{
+		// The trial notice the status bar shows without a licence, closed as its user closes it.
+		private static void CloseTrialNotice()
+		{
+			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+			{
+				Form f = Application.OpenForms[i];
+				if (f.GetType().Name == "DesignTimeWarning")
+					f.Close();
+			}
+		}
+
+		[Fact]
+		public void PanelsAreLaidOutAcrossTheBarAndAControlPanelHoldsItsControl()
+		{
+			using (Form form = new Form())
+			{
+				form.FormBorderStyle = FormBorderStyle.Sizable;
+				form.ClientSize = new Size(600, 200);
+				UIStatusBar bar = new UIStatusBar();
+				bar.Dock = DockStyle.Bottom;
+				CloseTrialNotice();
+
+				UIStatusBarPanel text = new UIStatusBarPanel("Ready");
+				text.AutoSize = StatusBarPanelAutoSize.Spring;
+				UIStatusBarPanel progress = new UIStatusBarPanel();
+				progress.PanelType = StatusBarPanelType.ProgressBar;
+				progress.Width = 100;
+				progress.ProgressBarValue = 40;
+				UIStatusBarPanel host = new UIStatusBarPanel();
+				host.PanelType = StatusBarPanelType.ControlContainer;
+				host.Width = 80;
+				TextBox box = new TextBox();
+				host.Control = box;
+				bar.Panels.Add(text);
+				bar.Panels.Add(progress);
+				bar.Panels.Add(host);
+				form.Controls.Add(bar);
+				form.Show();
+				bar.Refresh();
+				Application.DoEvents();
+
+				// Left to right: the text panel takes what the fixed panels leave, then the progress and the
+				// control panel at their widths, the grip of the sizable form at the right edge.
+				Assert.Equal(100, progress.Bounds.Width);
+				Assert.Equal(80, host.Bounds.Width);
+				Assert.True(text.Bounds.Right < progress.Bounds.X && progress.Bounds.Right < host.Bounds.X);
+				Assert.True(text.Bounds.Width > 300);
+				Assert.True(host.Bounds.Right <= bar.ClientSize.Width - 18);
+				Assert.Same(text, bar.GetPanelAt(text.Bounds.X + 5, bar.Height / 2));
+				Assert.Same(progress, bar.GetPanelAt(progress.Bounds.X + 5, bar.Height / 2));
+
+				// The control panel hosts its control in its bounds.
+				Assert.Same(bar, box.Parent);
+				Assert.Equal(host.Bounds, box.Bounds);
+
+				// A hidden panel gives its room to the springing one.
+				int textWidth = text.Bounds.Width;
+				progress.Visible = false;
+				bar.Refresh();
+				Application.DoEvents();
+				Assert.True(text.Bounds.Width >= textWidth + 100);
+				CloseTrialNotice();
+			}
+		}
+	}
+}
