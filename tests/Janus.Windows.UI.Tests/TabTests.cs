@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using Janus.Windows.UI.Tab;
+using Xunit;
+
+namespace Janus.Windows.UI.Tests
+{
+	// Job 5: a UITab with three pages; a page selected by a click on its tab, a selection its handler
+	// cancels, and the selected page closed from the strip's close button, with their events.
+	public class TabTests
+	{
+		private static void Mouse(Control control, string method, Point point)
+		{
+			MethodInfo handler = typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+			handler.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
+		}
+
+		private static Point Centre(Rectangle r)
+		{
+			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+		}
+
+		// The point of the strip where the page's tab is.
+		private static Point FindTab(UITab tab, UITabPage page)
+		{
+			for (int y = 0; y < 40; y += 2)
+				for (int x = 0; x < tab.Width; x += 2)
+					if (tab.GetTabAt(x, y) == page)
+						return new Point(x + 2, y + 2);
+			return Point.Empty;
+		}
+
+		private static void CloseTrialNotice()
+		{
+			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+			{
+				Form f = Application.OpenForms[i];
+				if (f.GetType().Name == "DesignTimeWarning")
+					f.Close();
+			}
+		}
+
+		[Fact]
+		public void PagesAreSelectedByTheirTabsAndTheSelectedPageClosesFromTheStrip()
+		{
+			using (Form form = new Form())
+			{
+				form.ClientSize = new Size(500, 300);
+				UITab tab = new UITab();
+				CloseTrialNotice();
+				tab.Dock = DockStyle.Fill;
+				tab.FocusOnClick = false;
+				tab.ShowCloseButton = true;
+				UITabPage general = new UITabPage("General");
+				UITabPage advanced = new UITabPage("Advanced");
+				UITabPage locked = new UITabPage("Locked");
+				tab.TabPages.Add(general);
+				tab.TabPages.Add(advanced);
+				tab.TabPages.Add(locked);
+				List<string> events = new List<string>();
+				tab.ChangingSelectedTab += delegate(object sender, TabCancelEventArgs e)
+				{
+					events.Add("changing " + e.Page.Text);
+					e.Cancel = e.Page == locked;
+				};
+				tab.SelectedTabChanged += delegate(object sender, TabEventArgs e) { events.Add("changed " + e.Page.Text); };
+				tab.ClosingTab += delegate(object sender, TabCancelEventArgs e) { events.Add("closing " + e.Page.Text); };
+				tab.TabClosed += delegate(object sender, TabEventArgs e) { events.Add("closed " + e.Page.Text); };
+				form.Controls.Add(tab);
+				form.Show();
+				Application.DoEvents();
+				Assert.Same(general, tab.SelectedTab);
+				events.Clear();
+
+				// A click on the second tab selects its page.
+				Point advancedTab = FindTab(tab, advanced);
+				Assert.NotEqual(Point.Empty, advancedTab);
+				Mouse(tab, "OnMouseDown", advancedTab);
+				Mouse(tab, "OnMouseUp", advancedTab);
+				Application.DoEvents();
+				Assert.Same(advanced, tab.SelectedTab);
+				Assert.Equal(new[] { "changing Advanced", "changed Advanced" }, events.ToArray());
+
+				// The handler cancels the third page's selection.
+				events.Clear();
+				Point lockedTab = FindTab(tab, locked);
+				Mouse(tab, "OnMouseDown", lockedTab);
+				Mouse(tab, "OnMouseUp", lockedTab);
+				Assert.Same(advanced, tab.SelectedTab);
+				Assert.Equal(new[] { "changing Locked" }, events.ToArray());
+
+				// A press and release on the close button closes the selected page's tab.
+				events.Clear();
+				object closeButton = typeof(UITab).GetField("closeButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab);
+				Rectangle closeBounds = (Rectangle)closeButton.GetType().GetField("Bounds").GetValue(closeButton);
+				Mouse(tab, "OnMouseDown", Centre(closeBounds));
+				Mouse(tab, "OnMouseUp", Centre(closeBounds));
+				Application.DoEvents();
+				Assert.Equal("closing Advanced", events[0]);
+				Assert.Contains("closed Advanced", events);
+				Assert.False(advanced.TabVisible);
+				CloseTrialNotice();
+			}
+		}
+	}
+}
