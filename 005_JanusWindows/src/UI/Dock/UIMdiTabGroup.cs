@@ -419,7 +419,7 @@ namespace Janus.Windows.UI.Dock
 		// Brings a tab the strip cannot show to its front, where it is in view.
 		internal void c(UIMdiChildTab tab)
 		{
-			if (tab == null || !_tabs.Contains(tab))
+			if (tab == null || !_tabs.Contains(tab) || _tabs.IndexOf(tab) == 0)
 				return;
 			_tabs.Remove(tab);
 			_tabs.Insert(0, tab);
