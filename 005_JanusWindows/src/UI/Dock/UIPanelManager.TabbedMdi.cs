@@ -1,5 +1,6 @@
 // The manager's tabbed MDI: with TabbedMdi on and an MDI container as its ContainerControl, the MDI child
 // forms are shown as tabs in tab groups over the MDI client (UIMdiTabGroupManager).
+using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Janus.Windows.Common;
@@ -71,6 +72,12 @@ namespace Janus.Windows.UI.Dock
 				_mdiTabGroupManager.Dispose();
 				_mdiTabGroupManager = null;
 			}
+		}
+
+		// The panel wizard checks a new panel's name against every panel of the manager, members of groups included.
+		internal ArrayList E()
+		{
+			return AllPanels;
 		}
 
 		// The painter of the MDI client: its empty workspace, the background under a group's forms and its border.
