@@ -1,5 +1,6 @@
 // The manager's tabbed MDI: with TabbedMdi on and an MDI container as its ContainerControl, the MDI child
-// forms are shown as tabs in tab groups over the MDI client (UIMdiTabGroupManager).
+// forms are shown as tabs in tab groups over the MDI client (UIMdiTabGroupManager). Also the panel list the
+// panel wizard reads (E).
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
