@@ -16,6 +16,12 @@ namespace Janus.Windows.UI.Tab
 		/// <summary>
 		/// Lays the tabs out again now.
 		/// </summary>
+		// The designer's page collection editor lays the strip out again under this name.
+		internal void q()
+		{
+			UpdateLayout();
+		}
+
 		internal void UpdateLayout()
 		{
 			using (Graphics g = this.CreateGraphics())

@@ -495,6 +495,20 @@ public class UITabPage : ScrollableControl, IJanusXmlLayoutsSupport
 	/// PanelFormatStyle in step with the tab. Styles created later get the owner from their lazy
 	/// getters instead.
 	/// </summary>
+	// The designer's page collection editor (Janusf) reads and clears the page's collection and index
+	// under these names while it re-adds the pages.
+	internal UITabPageCollection pu
+	{
+		get { return PageCollectionInternal; }
+		set { PageCollectionInternal = value; }
+	}
+
+	internal int e
+	{
+		get { return index; }
+		set { index = value; }
+	}
+
 	internal UITabPageCollection PageCollectionInternal
 	{
 		get

@@ -112,6 +112,12 @@ namespace Janus.Windows.UI.Tab
             this.InnerList.Clear();
         }
 
+        // The designer's page collection editor empties the list under this name before re-adding the pages.
+        internal void c()
+        {
+            Init();
+        }
+
 		/// <summary>
 		/// Adds a new <see cref="UITabPage"/> instance to the <see cref="UITabPageCollection"/>.
 		/// </summary>
