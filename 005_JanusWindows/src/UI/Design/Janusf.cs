@@ -51,7 +51,7 @@ namespace Janus.Windows.UI.Design
 		private ArrayList items;
 		private Image itemImage;
         private UITab tab;
-        private Janusl allowedOptions;
+        private ToolbarOptions allowedOptions;
         private static object SelectionChangedEvent;
         private static object ItemsChangedEvent;
         protected override void Dispose(bool disposing)
@@ -410,34 +410,34 @@ namespace Janus.Windows.UI.Design
 			OnItemsChanged(System.EventArgs.Empty);
 			return true;
 		}
-		bool Janusn.a(Janusl option)
+		bool Janusn.a(ToolbarOptions option)
 		{
 			bool flag = (option & this.allowedOptions) != 0;
 			if (flag)
 			{
 				switch (option)
 				{
-				case Janusl.b | Janusl.c:
+				case ToolbarOptions.Add | ToolbarOptions.Remove:
 					break;
-				case Janusl.d:
+				case ToolbarOptions.Clear:
 					if (this.items.Count == 0)
 					{
 						flag = false;
 					}
 					break;
-				case Janusl.f:
+				case ToolbarOptions.MoveDown:
 					if (itemsListBox.SelectedIndex == itemsListBox.Items.Count - 1)
 					{
 						flag = false;
 					}
 					break;
-				case Janusl.e:
+				case ToolbarOptions.MoveUp:
 					if (itemsListBox.SelectedIndex < 1)
 					{
 						flag = false;
 					}
 					break;
-				case Janusl.c:
+				case ToolbarOptions.Remove:
 					if (itemsListBox.SelectedIndex == -1)
 					{
 						flag = false;
