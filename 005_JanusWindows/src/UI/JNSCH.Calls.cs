@@ -250,6 +250,15 @@ namespace Janus.Windows.UI
 			return GetOwnerWindow(control);
 		}
 
+		// An icon, an image or an image list's image, greyed when disabled (the command's combo and font
+		// pickers in a popup menu draw theirs through this).
+		internal static void DrawImage(Graphics g, Icon icon, Image image, int imageIndex, ImageList imageList, Rectangle bounds,
+			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
+		{
+			Janus.Windows.EditControls.ControlUtilities.DrawImage(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed,
+				backColor, visualStyle, useThemes, attributes);
+		}
+
 		// Repaints a control drawn by its own code; invalidateChildren also repaints its child controls.
 		internal static void Paint_ProgressBar(Control control, bool invalidateChildren)
 		{
