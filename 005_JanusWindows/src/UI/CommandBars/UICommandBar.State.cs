@@ -186,6 +186,8 @@ namespace Janus.Windows.UI.CommandBars
 		private JNSX GetTitleBar() { return this.Floater; }
 		// The customize dialog hides a bar that the user may close.
 		internal bool CanHide { get { return this.GetAllowClose(); } }
+		// The floating window shows its close button when the bar may be closed.
+		internal bool p() { return this.GetAllowClose(); }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }

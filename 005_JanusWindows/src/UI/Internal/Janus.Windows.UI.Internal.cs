@@ -412,6 +412,17 @@ namespace Janus.Windows.UI.Internal
 				}
 			return format;
 		}
+		// The customize dialog's command list measures and draws its rows under these names.
+		internal int GetItemHeight(UICommand command, Font font)
+		{
+			return this.CalculateHeight(command, font);
+		}
+
+		internal void Paint(Graphics g, JNSCL da, Rectangle r)
+		{
+			this.Draw(g, da, r);
+		}
+
 		public void Draw(Graphics g, JNSCL da, Rectangle r)
 		{
 			Brush brush = this.iFont.GetBackgroundBrush(r);
