@@ -179,6 +179,9 @@ namespace Janus.Windows.UI.CommandBars
 		// The bar is marked for layout and repainted (X), or laid out at once (Z); hz tells a layout is due.
 		internal void X() { this.Refresh(); }
 		internal void Z() { this.Layout(); }
+		internal void f(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
+		// A row that is too short for the bar lets it wrap, without touching the bar's own Wrappable default.
+		internal void a(InheritableBoolean wrappable) { this.SetWrappable(wrappable); }
 		internal bool hz { get { return this.yd; } }
 		private void InvalidateMenu() { this.Refresh(); }
 		// The bar's shortest length along its row, and its floating window.
