@@ -9,6 +9,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal ArrayList n() { return this.rows; }
 		internal bool jk { get { return this.isHorizontal; } }
 		internal UICommandManager jx { get { return this.commandManager; } }
+		internal bool jh { get { return this.isInitializing; } }
 		internal bool k() { return !this.IsLayoutSuspended; }
 		internal void u() { this.LayoutRows(); }
 		internal void a(JNSBC row) { this.RebarSizeInvalidate(row); }
