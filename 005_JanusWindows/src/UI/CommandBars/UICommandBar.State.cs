@@ -191,6 +191,15 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool CanHide { get { return this.GetAllowClose(); } }
 		// The floating window shows its close button when the bar may be closed.
 		internal bool p() { return this.GetAllowClose(); }
+		// The grip shows while the bar may be moved; the text colour falls back to the bar's; the MDI child's
+		// buttons show while the child is maximized.
+		internal bool r() { return this.IsMovable(); }
+		internal System.Drawing.Color l() { return this.GetForeColor(); }
+		internal bool aK() { return this.MdiMaximized; }
+		// ar() keeps the bar's Wrappable and row (abk, -1 when none is kept) for @as() to put back.
+		private InheritableBoolean za { get { return this.Wrappable; } }
+		private int abk = -1;
+		internal void b(int rowIndex) { this.SetRowIndex(rowIndex); }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
