@@ -296,22 +296,6 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Only styles that have already been created are forwarded, so this never creates defaults
-        /// as a side effect.
-        /// </summary>
-        internal void EndInit()
-        {
-            if (this.imageAreaFormatStyle != null)
-                imageAreaFormatStyle.EndInit();
-            if (this.infrequentItemsFormatStyle != null)
-                infrequentItemsFormatStyle.EndInit();
-            if (sidebarFormatStyle != null)
-                sidebarFormatStyle.EndInit();
-            if (stateStyles != null)
-                stateStyles.EndInit();
-        }
-
-        /// <summary>
         /// Resets the properties to their defaults values.
         /// </summary>
         public void Reset()
