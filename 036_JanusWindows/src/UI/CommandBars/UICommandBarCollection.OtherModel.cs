@@ -1,6 +1,7 @@
 // processMergeBarSettings and ProcessCommandBarsMergeInit of 036 UICommandBarCollection.cs as the first commit holds
 // them: the bars' part of an MDI merge, written against UICommandBar members (MergedBarLocation, IsMerging,
-// ClearMergeBar, copyFromMergedBarRecord, InsertBar) and manager members that no part has; nothing calls them.
+// ClearMergeBar, copyFromMergedBarRecord, InsertBar) and manager members that no part has; nothing calls them. With
+// them stand the two GetCommandBarByKey overloads that only they call (by the bar's PropertyOwner, by its BarLink).
 // The project leaves this file out of the build.
 using System;
 using System.Collections;
@@ -199,6 +200,35 @@ namespace Janus.Windows.UI.CommandBars
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Gets the <see cref="UICommandBar"/> object with the specified key.
+        /// </summary>
+        internal UICommandBar GetCommandBarByKey(string key, Guid propertyOwner)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            foreach (UICommandBar commandBar in this.List)
+            {
+                if (String.Compare(commandBar.Key, key, true, inv) == 0
+                        && propertyOwner == commandBar.PropertyOwner)
+                    return commandBar;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gets the <see cref="UICommandBar"/> object linked to the specified base command.
+        /// </summary>
+        internal UICommandBar GetCommandBarByKey(UICommand baseCommand)
+        {
+            foreach (UICommandBar commandBar in this.List)
+            {
+                if (commandBar.BarLink != null
+                    && commandBar.BarLink.BaseCommand == baseCommand)
+                    return commandBar;
+            }
+            return null;
         }
     }
 }

@@ -218,35 +218,6 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Gets the <see cref="UICommandBar"/> object with the specified key.
-        /// </summary>
-        internal UICommandBar GetCommandBarByKey(string key, Guid propertyOwner)
-        {
-            CultureInfo inv = CultureInfo.InvariantCulture;
-            foreach (UICommandBar commandBar in this.List)
-            {
-                if (String.Compare(commandBar.Key, key, true, inv) == 0
-                        && propertyOwner == commandBar.PropertyOwner)
-                    return commandBar;
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// Gets the <see cref="UICommandBar"/> object linked to the specified base command.
-        /// </summary>
-        internal UICommandBar GetCommandBarByKey(UICommand baseCommand)
-        {
-            foreach (UICommandBar commandBar in this.List)
-            {
-                if (commandBar.BarLink != null
-                    && commandBar.BarLink.BaseCommand == baseCommand)
-                    return commandBar;
-            }
-            return null;
-        }
-
-        /// <summary>
         /// Performs additional processing after a value is inserted into the collection.
         /// </summary>
         protected override void OnInsertComplete(int index, object value)
