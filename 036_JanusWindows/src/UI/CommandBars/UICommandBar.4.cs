@@ -1112,7 +1112,7 @@ namespace Janus.Windows.UI.CommandBars
             // A split-button parent on a CommandBar-type bar gets a drop-down part cds added after
             // the cell: 14 pixels wide when yx is true and w() is false, otherwise 11, and the
             // width grows by the same amount.
-            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.CommandBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.ToolBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
             {
                 if (yx && !w())
                 {
@@ -1259,7 +1259,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (itemHeight < minHeight)
                     itemHeight = minHeight;
             }
-            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.CommandBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
+            if (command.IsParent && yo == Janus.Windows.UI.CommandBars.CommandBarType.ToolBar && command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
             {
                 if (yx && !w())
                 {
