@@ -91,6 +91,17 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        // The menu bar painter (JNSCG) frees a style's brushes and reads its text brush under these names.
+        internal void DisposeBrushes()
+        {
+            this.DisposeInternal();
+        }
+
+        internal Brush GetTextBrush()
+        {
+            return this.GetForegroundBrush();
+        }
+
         internal void dgz()
         {
             this.DisposeInternal();
