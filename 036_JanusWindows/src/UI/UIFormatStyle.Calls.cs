@@ -102,6 +102,11 @@ namespace Janus.Windows.UI
             return this.GetForegroundBrush();
         }
 
+        internal bool IsNull()
+        {
+            return this.IsEmpty();
+        }
+
         internal void dgz()
         {
             this.DisposeInternal();

@@ -18,6 +18,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal UIStateStyles ac() { return this.RuntimeStateStyles; }
 		internal Icon GetIcon() { return this.RuntimeIcon; }
 		internal Color GetImageReplaceableColor() { return this.RuntimeImageReplaceableColor; }
+		// The command's own format style, which the menu bar painter lays over the bar's.
+		internal UIFormatStyle FormatStyle { get { return this.StateStyles.FormatStyle; } }
 		// A click the bar performs for the user (a mnemonic, a shortcut, a pressed item).
 		internal void InvokeClick() { this.InvokeOnClick(); }
 	}
