@@ -91,12 +91,7 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
-        // The menu bar painter (JNSCG) frees a style's brushes and reads its text brush under these names.
-        internal void DisposeBrushes()
-        {
-            this.DisposeInternal();
-        }
-
+        // The menu bar painter (JNSCG) reads a style's text brush under this name.
         internal Brush GetTextBrush()
         {
             return this.GetForegroundBrush();
