@@ -200,6 +200,10 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean za { get { return this.Wrappable; } }
 		private int abk = -1;
 		internal void b(int rowIndex) { this.SetRowIndex(rowIndex); }
+		// The form that hosts the bar, as the mouse code and the command handlers read it and Dispose clears it.
+		internal Form aE() { return this.HostForm; }
+		private Form GetOwnerForm() { return this.HostForm; }
+		private void SetParentForm(Form form) { this.HostForm = form; }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
