@@ -10,6 +10,7 @@ using Janus.Windows.UI.Internal;
 using RebarRow = Janus.Windows.UI.CommandBars.JNSBC;
 using BarPosition = Janus.Windows.UI.Internal.CommandBarOrderEntry;
 using BarPositionComparer = Janus.Windows.UI.Internal.CommandBarOrderComparer;
+using RebarLayoutCollection = Janus.Windows.UI.Internal.JNSCF;
 
 namespace Janus.Windows.UI.CommandBars
 {
