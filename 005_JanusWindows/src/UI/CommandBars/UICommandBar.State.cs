@@ -204,6 +204,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal Form aE() { return this.HostForm; }
 		private Form GetOwnerForm() { return this.HostForm; }
 		private void SetParentForm(Form form) { this.HostForm = form; }
+		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
+		internal void OnParentChanged(Form form) { this.HostForm = form; }
+		internal void UpdateData() { this.Refresh(); }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }

@@ -601,19 +601,6 @@ namespace Janus.Windows.UI.CommandBars
 			return false;
 		}
 		
-		internal bool ArrangeLinesByCommands()
-		{
-			foreach (RebarRow rebarUi in this.Rows)
-			{
-				if (rebarUi.ArrangeBars())
-				{
-					this.LayoutRows();
-					return true;
-				}
-			}
-			return false;
-		}
-		
 		internal bool AutoArrange
 		{
 			get
