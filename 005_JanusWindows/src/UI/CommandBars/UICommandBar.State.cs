@@ -207,6 +207,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
 		internal void OnParentChanged(Form form) { this.HostForm = form; }
 		internal void UpdateData() { this.Refresh(); }
+		// The drag of the bar by its grip, while one runs.
+		internal JNSCA aca;
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
