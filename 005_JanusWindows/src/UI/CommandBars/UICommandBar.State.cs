@@ -179,6 +179,9 @@ namespace Janus.Windows.UI.CommandBars
 		// The bar is marked for layout and repainted (X), or laid out at once (Z); hz tells a layout is due.
 		internal void X() { this.Refresh(); }
 		internal void Z() { this.Layout(); }
+		internal void f(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
+		// A row that is too short for the bar lets it wrap, without touching the bar's own Wrappable default.
+		internal void a(InheritableBoolean wrappable) { this.SetWrappable(wrappable); }
 		internal bool hz { get { return this.yd; } }
 		private void InvalidateMenu() { this.Refresh(); }
 		// The bar's shortest length along its row, and its floating window.
@@ -186,6 +189,26 @@ namespace Janus.Windows.UI.CommandBars
 		private JNSX GetTitleBar() { return this.Floater; }
 		// The customize dialog hides a bar that the user may close.
 		internal bool CanHide { get { return this.GetAllowClose(); } }
+		// The floating window shows its close button when the bar may be closed.
+		internal bool p() { return this.GetAllowClose(); }
+		// The grip shows while the bar may be moved; the text colour falls back to the bar's; the MDI child's
+		// buttons show while the child is maximized.
+		internal bool r() { return this.IsMovable(); }
+		internal System.Drawing.Color l() { return this.GetForeColor(); }
+		internal bool aK() { return this.MdiMaximized; }
+		// ar() keeps the bar's Wrappable and row (abk, -1 when none is kept) for @as() to put back.
+		private InheritableBoolean za { get { return this.Wrappable; } }
+		private int abk = -1;
+		internal void b(int rowIndex) { this.SetRowIndex(rowIndex); }
+		// The form that hosts the bar, as the mouse code and the command handlers read it and Dispose clears it.
+		internal Form aE() { return this.HostForm; }
+		private Form GetOwnerForm() { return this.HostForm; }
+		private void SetParentForm(Form form) { this.HostForm = form; }
+		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
+		internal void OnParentChanged(Form form) { this.HostForm = form; }
+		internal void UpdateData() { this.Refresh(); }
+		// The drag of the bar by its grip, while one runs.
+		internal JNSCA aca;
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
