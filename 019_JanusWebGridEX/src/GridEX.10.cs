@@ -26,179 +26,46 @@ namespace Janus.Web.GridEX
 		#region viewstate support
 		protected override void LoadViewState(object savedState)
 		{
-			try
+			object[] myState = savedState as object[];
+			if(myState == null) return;
+			if(myState.Length != C_GRIDEXVIEWSTATECOUNT)
+				throw new ArgumentOutOfRangeException();
+
+			base.LoadViewState(myState[0]);
+			if(myState[1] != null)
 			{
-				if(savedState == null) return;
-				object[] myState = (object[])savedState;
-				if(myState == null) return;
-				if(myState.Length != C_GRIDEXVIEWSTATECOUNT)
-					throw new ArgumentOutOfRangeException();
-
-				bool bXMLLoaded = false;
-				base.LoadViewState(myState[0]);
-				__loadBackwardStyles();
-
-				if(!IsXMLLayoutLinked())
-				{
-					if(SupportsCallBackAndXMLLayout())
-					{
-						if(myState[6] != null)
-						{
-							((IStateManager)this.Layouts).LoadViewState(myState[6]);
-							bXMLLoaded = true;
-						}
-
-						this._supportsCallBacks = true;
-						this.__dataBind();
-						this._supportsCallBacks = false;
-					}
-					else return;
-				}
-
-				this.EnsureChildControls();
-
-				if(myState[1] != null)
-				{
-					bool bRootCreated = false;
-					if(this.RootTable == null)
-					{
-						this._skipCleaningChildControls = false;
-						this.SetRootTable(new Janus.Web.GridEX.GridEXTable(this), false);
-						this._skipCleaningChildControls = true;
-						bRootCreated = true;
-					}
-
-					((IStateManager)this.RootTable).LoadViewState(myState[1]);
-
-					if(bRootCreated) _cleanChildControls();
-				}
-
-				if(myState[27] != null)
-					if(this.AllowPaging == AllowPaging.Custom && this.RowStateMode == RowStateMode.Lite)
-						((GridEXPageIndexBaseObject)this.PageNavigatorSettings).LoadViewState(myState[27]);
-
-				__selectEx(myState[2], false, false);
-
-				if(myState[3] != null)
-					((IStateManager)this.SelectedItems).LoadViewState(myState[3]);
-
-				if(myState[4] != null)
-				{
-					object[] myColCollection = (object[])myState[4];
-					if(this._columnsCollection == null) this._columnsCollection = new ArrayList();
-					this._columnsCollection.Clear();
-					this._columnsCollection.AddRange(myColCollection);
-				}
-
-				if(myState[5] != null)
-					((IStateManager)this.ClientEvents).LoadViewState(myState[5]);
-
-				if(myState[6] != null)
-					if(!bXMLLoaded)
-						((IStateManager)this.Layouts).LoadViewState(myState[6]);
-
-				if(myState[7] != null)
-					((IStateManager)this.AlternatingRowFormatStyle).LoadViewState(myState[7]);
-	            
-				if(myState[8] != null)
-					((IStateManager)this.GroupByBoxFormatStyle).LoadViewState(myState[8]);
-
-				if(myState[9] != null)
-					((IStateManager)this.GroupByBoxInfoFormatStyle).LoadViewState(myState[9]);
-
-				if(myState[10] != null)
-					((IStateManager)this.GroupRowFormatStyle).LoadViewState(myState[10]);
-
-				if(myState[11] != null)
-					((IStateManager)this.GroupIndentFormatStyle).LoadViewState(myState[11]);
-
-				if(myState[12] != null)
-					((IStateManager)this.GroupRowIndentJunctionFormatStyle).LoadViewState(myState[12]);
-
-				if(myState[13] != null)
-					((IStateManager)this.GroupTotalRowFormatStyle).LoadViewState(myState[13]);
-
-				if(myState[14] != null)
-					((IStateManager)this.HeaderFormatStyle).LoadViewState(myState[14]);
-
-				if(myState[15] != null)
-					((IStateManager)this.NewRowFormatStyle).LoadViewState(myState[15]);
-
-				if(myState[16] != null)
-					((IStateManager)this.PageNavigatorFormatStyle).LoadViewState(myState[16]);
-
-				if(myState[17] != null)
-					((IStateManager)this.PreviewRowFormatStyle).LoadViewState(myState[17]);
-
-				if(myState[18] != null)
-					((IStateManager)this.RowFormatStyle).LoadViewState(myState[18]);
-
-				if(myState[19] != null)
-					((IStateManager)this.SelectedFormatStyle).LoadViewState(myState[19]);
-
-				if(myState[20] != null)
-					((IStateManager)this.TableHeaderFormatStyle).LoadViewState(myState[20]);
-
-				if(myState[21] != null)
-					((IStateManager)this.TotalRowFormatStyle).LoadViewState(myState[21]);
-
-				if(myState[22] != null)
-					((IStateManager)this.FocusCellFormatStyle).LoadViewState(myState[22]);
-
-				if(myState[23] != null)
-					((IStateManager)this.RowHotFormatStyle).LoadViewState(myState[23]);
-
-				if(myState[24] != null)
-					((IStateManager)this.RowPressedFormatStyle).LoadViewState(myState[24]);
-
-				if(myState[25] != null)
-					((IStateManager)this.FormatStyles).LoadViewState(myState[25]);
-
-				if(myState[26] != null)
-					((IStateManager)this.ScrollBarFormatStyle).LoadViewState(myState[26]);
-
-				if(myState[27] != null)
-					((IStateManager)this.PageNavigatorSettings).LoadViewState(myState[27]);
-
-				if(myState[28] != null)
-					((IStateManager)this.BuiltInTexts).LoadViewState(myState[28]);
-
-				if(myState[29] != null)
-					((IStateManager)this.SchemeItems).LoadViewState(myState[29]);
-
-				if(myState[30] != null)
-					this.AddedColumnIndexes = new System.Collections.ArrayList((int[])myState[30]);
-
-				if(myState[31] != null)
-				{
-					this._skipCleaningChildControls = true;
-					____loadunboundcolumns(myState[31]);
-					this._skipCleaningChildControls = false;
-				}
-
-				__cleanViewStateCache();
-
-				this.___cleanCallbackData(false);
-
-				if(this.ViewState[C_CURRENTROWINDEX] != null)
-				{
-					try
-					{
-						this.__selectEx(this.__calculateRowNode(
-							(int)this.ViewState[C_CURRENTROWINDEX]), false, false);
-					}
-					catch{}
-				}
-
-				if(this._savedStateQueue != null)
-				{
-					this._savedStateQueue = null;
-				}
+				if(this.RootTable == null)
+					this.SetRootTable(new Janus.Web.GridEX.GridEXTable(this), false);
+				((IStateManager)this.RootTable).LoadViewState(myState[1]);
 			}
-			catch(Exception e)
+			if(myState[3] != null)
+				((IStateManager)this.SelectedItems).LoadViewState(myState[3]);
+			if(myState[4] != null)
 			{
-				throw e;
+				if(this._columnsCollection == null) this._columnsCollection = new ArrayList();
+				this._columnsCollection.Clear();
+				this._columnsCollection.AddRange((object[])myState[4]);
 			}
+			if(myState[5] != null)
+				((IStateManager)this.ClientEvents).LoadViewState(myState[5]);
+			if(myState[6] != null)
+				((IStateManager)this.Layouts).LoadViewState(myState[6]);
+			Func<object>[] styles = new Func<object>[] { () => this.AlternatingRowFormatStyle, () => this.GroupByBoxFormatStyle,
+				() => this.GroupByBoxInfoFormatStyle, () => this.GroupRowFormatStyle, () => this.GroupIndentFormatStyle,
+				() => this.GroupRowIndentJunctionFormatStyle, () => this.GroupTotalRowFormatStyle, () => this.HeaderFormatStyle,
+				() => this.NewRowFormatStyle, () => this.PageNavigatorFormatStyle, () => this.PreviewRowFormatStyle,
+				() => this.RowFormatStyle, () => this.SelectedFormatStyle, () => this.TableHeaderFormatStyle,
+				() => this.TotalRowFormatStyle, () => this.FocusCellFormatStyle, () => this.RowHotFormatStyle,
+				() => this.RowPressedFormatStyle, () => this.FormatStyles, () => this.ScrollBarFormatStyle };
+			for(int i = 0; i < styles.Length; i++)
+				if(myState[7 + i] != null)
+					((IStateManager)styles[i]()).LoadViewState(myState[7 + i]);
+			if(myState[27] != null)
+				((IStateManager)this.PageNavigatorSettings).LoadViewState(myState[27]);
+			if(myState[28] != null)
+				((IStateManager)this.BuiltInTexts).LoadViewState(myState[28]);
+			if(myState[29] != null)
+				((IStateManager)this.SchemeItems).LoadViewState(myState[29]);
 		}
 
 		// The number of slots in the grid's saved view state, which LoadViewState reads back.
@@ -237,67 +104,14 @@ namespace Janus.Web.GridEX
 		protected override void TrackViewState()
 		{
 			base.TrackViewState();
-
-			if(this.RootTable != null)
-				((IStateManager)this.RootTable).TrackViewState();
-			if(this._columnsCollection != null)
-				((IStateManager)this._columnsCollection).TrackViewState();
-			if(this._selectedItems != null)
-				((IStateManager)this._selectedItems).TrackViewState();
-			if(this._clientEvents != null)
-				((IStateManager)this._clientEvents).TrackViewState();
-			if(this._layoutsCollection != null)
-				((IStateManager)this._layoutsCollection).TrackViewState();
-			if(this._alternatingRowStyle != null)
-				((IStateManager)this._alternatingRowStyle).TrackViewState();
-			if(this._groupByBoxStyle != null)
-				((IStateManager)this._groupByBoxStyle).TrackViewState();
-			if(this.acn != null)
-				((IStateManager)this.acn).TrackViewState();
-			if(this._groupRowStyle != null)
-				((IStateManager)this._groupRowStyle).TrackViewState();
-			if(this.acq != null)
-				((IStateManager)this.acq).TrackViewState();
-			if(this.acr != null)
-				((IStateManager)this.acr).TrackViewState();
-			if(this._groupTotalRowStyle != null)
-				((IStateManager)this._groupTotalRowStyle).TrackViewState();
-			if(this._headerStyle != null)
-				((IStateManager)this._headerStyle).TrackViewState();
-			if(this._newRowStyle != null)
-				((IStateManager)this._newRowStyle).TrackViewState();
-			if(this.acu != null)
-				((IStateManager)this.acu).TrackViewState();
-			if(this._previewRowStyle != null)
-				((IStateManager)this._previewRowStyle).TrackViewState();
-			if(this._rowStyle != null)
-				((IStateManager)this._rowStyle).TrackViewState();
-			if(this._selectedStyle != null)
-				((IStateManager)this._selectedStyle).TrackViewState();
-			if(this.acy != null)
-				((IStateManager)this.acy).TrackViewState();
-			if(this._totalRowStyle != null)
-				((IStateManager)this._totalRowStyle).TrackViewState();
-			if(this.afu != null)
-				((IStateManager)this.afu).TrackViewState();
-			if(this.afn != null)
-				((IStateManager)this.afn).TrackViewState();
-			if(this.afo != null)
-				((IStateManager)this.afo).TrackViewState();
-			if(this._styles != null)
-				((IStateManager)this._styles).TrackViewState();
-			if(this._scrollBars != null)
-				((IStateManager)this._scrollBars).TrackViewState();
-			if(this._pageNavigatorSettings != null)
-				((IStateManager)this._pageNavigatorSettings).TrackViewState();
-			if(this.afp != null)
-				((IStateManager)this.afp).TrackViewState();
-			if(this.afm != null)
-				((IStateManager)this.afm).TrackViewState();
-			if(this.__standartStylesCacheInfo != null)
-				this.__standartStylesCacheInfo.TrackViewState();
-			if(this._unboundColumnCollection != null)
-				((IStateManager)this._unboundColumnCollection).TrackViewState();
+			object[] items = new object[] { this.RootTable, this._selectedItems, this._clientEvents, this._layoutsCollection,
+				this._alternatingRowStyle, this._groupByBoxStyle, this.acn, this._groupRowStyle, this.acq, this.acr,
+				this._groupTotalRowStyle, this._headerStyle, this._newRowStyle, this.acu, this._previewRowStyle, this._rowStyle,
+				this._selectedStyle, this.acy, this._totalRowStyle, this.afu, this.afn, this.afo, this._styles, this._scrollBars,
+				this._pageNavigatorSettings, this.afp, this.afm };
+			foreach(object item in items)
+				if(item != null)
+					((IStateManager)item).TrackViewState();
 		}
 
 		#endregion
@@ -621,7 +435,7 @@ namespace Janus.Web.GridEX
 		{	
 			if(!this.Width.IsEmpty)
 			{
-				if(IsChrom())
+				if(IsChrome)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
 				}

@@ -1,4 +1,4 @@
-// Members of GridEX that its parts use: the licence fields that InitializeLicense (GridEXclass1.cs) fills, fields
+﻿// Members of GridEX that its parts use: the licence fields that InitializeLicense (GridEXclass1.cs) fills, fields
 // the parts set and read, and the grid's data source manager.
 namespace Janus.Web.GridEX
 {
@@ -170,21 +170,6 @@ namespace Janus.Web.GridEX
 		private bool? ahq;
 		private bool isInCallback;
 		private string callbackArgument;
-		// State of the preparation of the rows and styles before rendering (GridEX.14.cs).
-		private System.Collections.ArrayList preparedTables;
-		private System.Collections.ArrayList deferredStyleSheets;
-		private System.Collections.ArrayList cachedHierarchyTables;
-		private System.Text.StringBuilder tableStyles = new System.Text.StringBuilder();
-		private System.Text.StringBuilder rowStyles = new System.Text.StringBuilder();
-		private GridEXRow pendingSelectedRow;
-		private bool needsRefresh;
-		private bool hierarchyChanged;
-		private bool rowsUpdatePending;
-		private bool rowsPrepared;
-		private bool isChangingPage;
-		private bool validateDataMember;
-		private bool preRenderDone;
-		private bool dataChanged;
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private JNSBE adc;
 		private JNSBE ade;
@@ -301,6 +286,26 @@ namespace Janus.Web.GridEX
 		internal bool akd
 		{
 			get { return this.Events[akc] != null; }
+		}
+
+		/// <summary>
+		/// Binds the grid if a binding is still due, prepares the root table's control and those of its child
+		/// tables for rendering, and registers the grid for its postback data and events (and for callbacks when
+		/// it works by callbacks).
+		/// </summary>
+		protected override void OnPreRender(System.EventArgs e)
+		{
+			this.EnsureDataBound();
+			if (this.RootTable != null)
+				this.RootTable.HI().PrepareRender();
+			base.OnPreRender(e);
+			if (this.Page == null)
+				return;
+			this.Page.ClientScript.GetPostBackEventReference(this, "");
+			if (this.OperationMode == OperationMode.CallBack)
+				this.Page.ClientScript.GetCallbackEventReference(this, "", "", "");
+			this.Page.RegisterRequiresPostBack(this);
+			this.Page.RegisterRequiresRaiseEvent(this);
 		}
 
 		/// <summary>
