@@ -298,28 +298,28 @@ namespace Janus.Web.GridEX
     private void ApplyGroupRowVisualStyle(GroupRowVisualStyle value)
     {
       if (
-        this.GroupRowFormatStyle.BackColor == this.GroupRowFormatStyle.GetDefaultBackColor(this.GroupRowVisualStyle))
-        this.GroupRowFormatStyle.BackColor = this.GroupRowFormatStyle.GetDefaultBackColor(value);
+        this.GroupRowFormatStyle.BackColor == this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleBackColor(this.GroupRowVisualStyle))
+        this.GroupRowFormatStyle.BackColor = this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleBackColor(value);
 
       if (
-        this.GroupRowIndentJunctionFormatStyle.BackColor == this.GroupRowIndentJunctionFormatStyle.GetDefaultBackColor(this.GroupRowVisualStyle))
-        this.GroupRowIndentJunctionFormatStyle.BackColor = this.GroupRowIndentJunctionFormatStyle.GetDefaultBackColor(value);
+        this.GroupRowIndentJunctionFormatStyle.BackColor == this.GroupRowIndentJunctionFormatStyle.GetDefaultGroupRowFormatStyleBackColor(this.GroupRowVisualStyle))
+        this.GroupRowIndentJunctionFormatStyle.BackColor = this.GroupRowIndentJunctionFormatStyle.GetDefaultGroupRowFormatStyleBackColor(value);
 
       if (
-        this.GroupRowFormatStyle.ForeColor == this.GroupRowFormatStyle.GetDefaultForeColor(this.GroupRowVisualStyle))
-        this.GroupRowFormatStyle.ForeColor = this.GroupRowFormatStyle.GetDefaultForeColor(value);
+        this.GroupRowFormatStyle.ForeColor == this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleForeColor(this.GroupRowVisualStyle))
+        this.GroupRowFormatStyle.ForeColor = this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleForeColor(value);
 
       if (
-        this.GroupRowFormatStyle.VerticalAlign == this.GroupRowFormatStyle.GetDefaultVerticalAlign(this.GroupRowVisualStyle))
-        this.GroupRowFormatStyle.VerticalAlign = this.GroupRowFormatStyle.GetDefaultVerticalAlign(value);
+        this.GroupRowFormatStyle.VerticalAlign == this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleVerticalAlign(this.GroupRowVisualStyle))
+        this.GroupRowFormatStyle.VerticalAlign = this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleVerticalAlign(value);
 
       if (
-        this.GroupRowFormatStyle.Height == this.GroupRowFormatStyle.GetDefaultHeight(this.GroupRowVisualStyle))
-        this.GroupRowFormatStyle.Height = this.GroupRowFormatStyle.GetDefaultHeight(value);
+        this.GroupRowFormatStyle.Height == this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleHeight(this.GroupRowVisualStyle))
+        this.GroupRowFormatStyle.Height = this.GroupRowFormatStyle.GetDefaultGroupRowFormatStyleHeight(value);
 
       if (
-        this.GroupIndentFormatStyle.BackColor == this.GroupIndentFormatStyle.GetDefaultIndentBackColor(this.GroupRowVisualStyle))
-        this.GroupIndentFormatStyle.BackColor = this.GroupIndentFormatStyle.GetDefaultIndentBackColor(value);
+        this.GroupIndentFormatStyle.BackColor == this.GroupIndentFormatStyle.GetDefaultGroupIndentFormatStyleBackColor(this.GroupRowVisualStyle))
+        this.GroupIndentFormatStyle.BackColor = this.GroupIndentFormatStyle.GetDefaultGroupIndentFormatStyleBackColor(value);
 
       if (value == GroupRowVisualStyle.Outlook2003)
       {
@@ -330,7 +330,7 @@ namespace Janus.Web.GridEX
       {
         if (this.GroupRowFormatStyle.BorderBottomColor == GridEXColors.Outlook2003GroupRowBorder)
           this.GroupRowFormatStyle.BorderBottomColor = System.Drawing.Color.Empty;
-        this.SelectedFormatStyle.Height = this.SelectedFormatStyle.GetPredefinedHeight();
+        this.SelectedFormatStyle.Height = this.SelectedFormatStyle.GetDefaultSelectedFormatStyleHeight();
       }
     }
     /// <summary>
