@@ -181,5 +181,46 @@ namespace Janus.Web.GridEX
 			kv = false;
 		}
 
+
+		private string GetPostBackClientHyperlink(string id)
+		{
+            // Ids match case-insensitively; for a table path T and column path C, colindex yields
+            // the argument T1|-1|C and valuelistindex yields T2|-1|C, while an unknown id returns
+            // an empty string.
+            if (string.Compare(id, "colindex", true) == 0)
+            {
+                return this.GridEX.Page.ClientScript.GetPostBackClientHyperlink(this.GridEX, string.Format("{0}1|-1|{1}", this.Table.FullIndexPath, this.FullIndexPath));
+            }
+            if (string.Compare(id, "valuelistindex", true) == 0)
+            {
+                return this.GridEX.Page.ClientScript.GetPostBackClientHyperlink(this.GridEX, string.Format("{0}2|-1|{1}", this.Table.FullIndexPath, this.FullIndexPath));
+            }
+            if (string.Compare(id, "valuelistcolindex", true) == 0)
+            {
+                // The group's own hyperlink builder handles this id.
+                return GridEXGroup.GetPostBackClientHyperlink(this.Group);
+            }
+            if (string.Compare(id, "sortcolumn", true) == 0)
+            {
+                // The sort link carries no column path: it is T8|1 when the table sorts ascending
+                // and T8|-1 otherwise.
+                return this.GridEX.Page.ClientScript.GetPostBackClientHyperlink(this.GridEX, string.Format("{0}8|{1}", this.Table.FullIndexPath, (this.Table.SortAscending ? "1" : "-1")));
+            }
+            return string.Empty;
+		}
+
+		internal string FullIndexPath
+		{
+			get
+			{
+				// The path is built once from the table's path followed by this column's Index, so
+				// a table path 0 and index 3 give 03, and later calls return the value kept in jz.
+				if (jz == string.Empty)
+				{
+					jz = string.Format("{0}{1}", Table.FullIndexPath, this.Index);
+				}
+				return jz;
+			}
+		}
 	}
 }

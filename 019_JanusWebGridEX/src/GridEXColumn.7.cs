@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 			DataMember = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DataMember, typeof(string), string.Empty );
 			if ( reader[LayoutsHelper.DataType] != null )
 			{
-				this.a( (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DataType, typeof(string), string.Empty ) );
+				this.UseType = (string)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DataType, typeof(string), string.Empty );
 			}
 			DataTypeCode = (System.TypeCode)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.DataTypeCodeName, typeof(TypeCode), TypeCode.String );
 
@@ -252,9 +252,9 @@ namespace Janus.Web.GridEX
 
 		private void AddFormatStyle( GridEXFormatStyle s )
 		{
-			switch ( s.StyleAppliesTo )
+			switch ( s.StyleName )
 			{
-				case StyleAppliesTo.Column:
+				case "CellStyle":
 				if ( _cellStyle == null )
 				{
 					_cellStyle = new GridEXFormatStyle( this );
@@ -266,7 +266,7 @@ namespace Janus.Web.GridEX
 					((IStateManager)_cellStyle).TrackViewState();
 				break;
 
-				case StyleAppliesTo.HeaderRows:
+				case "HeaderStyle":
 				if ( _headerStyle == null )
 				{
 					_headerStyle = new GridEXFormatStyle( this );
@@ -278,7 +278,7 @@ namespace Janus.Web.GridEX
 					((IStateManager)_headerStyle).TrackViewState();
 				break;
 
-				case StyleAppliesTo.RowCells:
+				case "ImageStyle":
 				if ( _imageStyle == null )
 				{
 					_imageStyle = new GridEXFormatStyle( this );

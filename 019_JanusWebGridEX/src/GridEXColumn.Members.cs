@@ -28,7 +28,6 @@ namespace Janus.Web.GridEX
 		// drop-down once the grid holds it (GridEXTable.AddDropDown).
 		internal string h = string.Empty;
 		private ArrayList kw;
-		private string jz = string.Empty;
 		private int kg = -1;
 		internal int kt = -1;
 		private int ju;

@@ -337,7 +337,7 @@ namespace Janus.Web.GridEX
                 if ((GridEX.IsList(property) || GridEX.IsExcluded(property)) == false)
                 {
                     GridEXColumn column = new GridEXColumn(property.Name, property.Name, this);
-                    column.SetDataTypeName(property.PropertyType.FullName);
+                    column.UseType = property.PropertyType.FullName;
                     Columns.Add(column);
                 }
             }
@@ -353,7 +353,7 @@ namespace Janus.Web.GridEX
                     continue;
 
                 GridEXColumn column = new GridEXColumn(field.Name, field.Name, this);
-                column.SetDataTypeName(dataType.FullName);
+                column.UseType = dataType.FullName;
                 Columns.Add(column);
             }
         }
@@ -368,7 +368,7 @@ namespace Janus.Web.GridEX
                     continue;
 
                 GridEXColumn column = new GridEXColumn((string)row["ColumnName"], (string)row["ColumnName"], this);
-                column.SetDataTypeName(dataType.FullName);
+                column.UseType = dataType.FullName;
                 Columns.Add(column);
             }
         }
