@@ -441,7 +441,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                kn = value;
+                ko = value;
             }
         }
 

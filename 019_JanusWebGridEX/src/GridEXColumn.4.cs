@@ -154,11 +154,11 @@ namespace Janus.Web.GridEX
                 {
                     return string.Empty;
                 }
-                return FlagsEnumConverter.ConvertToString(TemplateCells);
+                return FlagsEnumConverter.ConvertFromTemplateCells(TemplateCells);
             }
             set
             {
-                TemplateCells = FlagsEnumConverter.ConvertToEnum(value);
+                TemplateCells = FlagsEnumConverter.ConvertFromString(value);
             }
         }
 
@@ -778,7 +778,7 @@ namespace Janus.Web.GridEX
                 }
                 else if (this.HasValueList && this.ValueList != null && this.ValueList.ReplaceValues)
                 {
-                    return this.ValueList.FormatText(row.Cells[this].Value, this.CompareIgnoreCase);
+                    return this.ValueList.GetTextByValue(row.Cells[this].Value, this.CompareIgnoreCase);
                 }
             }
 

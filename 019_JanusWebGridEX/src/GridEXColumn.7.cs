@@ -220,10 +220,10 @@ namespace Janus.Web.GridEX
 						for ( int i = 0; i < ValueList.Count; i++ )
 						{
 							GridEXValueListItem valueListItem = ValueList[ i ];
-							if ( valueListItem.aov != null )
+							if ( valueListItem.vn != null )
 							{
-								valueListItem.Value = PropertyValue.ConvertValue( valueListItem.aov, this.Type );
-								valueListItem.aov = null;
+								valueListItem.Value = PropertyValue.ConvertValue( valueListItem.vn, this.Type );
+								valueListItem.vn = null;
 							}
 						}
 					}

@@ -27,16 +27,20 @@ namespace Janus.Web.GridEX
 		// The key of the drop-down that the page names for the column (UseDropDown); the table gives the column that
 		// drop-down once the grid holds it (GridEXTable.AddDropDown).
 		internal string h = string.Empty;
-		private ArrayList kw;
+		// The value list items that the column's markup gives, and the markup's values as text (default value,
+		// empty-string value and its type, check box values), which the table converts to the column's type once
+		// it parses the column (GridEXTable.9.cs).
+		internal ArrayList kw;
 		private int kg = -1;
 		internal int kt = -1;
 		private int ju;
 		private int jv;
 		private int kr = -1;
-		private string km;
-		private string kn;
-		private string kp;
-		private string kq;
+		internal string km;
+		internal string kn;
+		internal string ko;
+		internal string kp;
+		internal string kq;
 		private bool ki;
 		private bool ku;
 		private bool kv;

@@ -26,28 +26,28 @@ namespace Janus.Web.GridEX
 				{
 					GridEXColumn o = ( GridEXColumn )obj;
 					this.Columns.Add( o );
-					if ( o._valueListSource != null )
+					if ( o.kw != null )
 					{
-						for ( int i = 0; i < o._valueListSource.Count; i++ )
+						for ( int i = 0; i < o.kw.Count; i++ )
 						{
-							GridEXValueListItem item = ( GridEXValueListItem ) o._valueListSource[ i ];
-							if ( item._valueSource != null )
+							GridEXValueListItem item = ( GridEXValueListItem ) o.kw[ i ];
+							if ( item.vn != null )
 							{
-								item.Value = PropertyValue.ConvertValue( item._valueSource, o.Type );
-								item._valueSource = null;
+								item.Value = PropertyValue.ConvertValue( item.vn, o.Type );
+								item.vn = null;
 							}
 							o.ValueList.Add( item );
 						}
 					}
 					// Convert these values into the appropiate type
-					if ( o._defaultValueSource != null )
-						o.DefaultValue = PropertyValue.ConvertValue( o._defaultValueSource, o.Type );
+					if ( o.km != null )
+						o.DefaultValue = PropertyValue.ConvertValue( o.km, o.Type );
 					
-					if ( o._checkBoxTrueValueSource != null )
-						o.CheckBoxTrueValue = PropertyValue.ConvertValue( o._checkBoxTrueValueSource, o.Type );
+					if ( o.kp != null )
+						o.CheckBoxTrueValue = PropertyValue.ConvertValue( o.kp, o.Type );
 					
-					if ( o._checkBoxFalseValueSource != null )
-						o.CheckBoxFalseValue = PropertyValue.ConvertValue( o._checkBoxFalseValueSource, o.Type );							
+					if ( o.kq != null )
+						o.CheckBoxFalseValue = PropertyValue.ConvertValue( o.kq, o.Type );							
 						
 					// Parse the Columns Hierarchy
 					if ( o._parentGroupSource.Length > 0 )
@@ -62,24 +62,24 @@ namespace Janus.Web.GridEX
 						parent.Add( o );
 						this.cs[ o._parentGroupSource ] = parent;
 					}
-					if ( o._emptyStringValueSource != null )
+					if ( o.kn != null )
 					{
-						if ( o._emptyStringValueSource == Janus.Web.GridEX.EmptyStringValue.NullString )
+						if ( o.kn == "(null)" )
 							o.EmptyStringValue = null;
 						else
 						{
 							try
 							{
-								Type type = Type.GetType( o._emptyStringSourceType );
-								o.EmptyStringValue = PropertyValue.ConvertValue( o._emptyStringValueSource, type );
+								Type type = Type.GetType( o.ko );
+								o.EmptyStringValue = PropertyValue.ConvertValue( o.kn, type );
 							}
 							catch
 							{
 								o.EmptyStringValue = string.Empty;
 							}
 						}
-						o._emptyStringValueSource = null;
-						o._emptyStringSourceType = null;
+						o.kn = null;
+						o.ko = null;
 					}
 				}
 				else if ( obj is GridEXCustomGroup )
@@ -136,7 +136,7 @@ namespace Janus.Web.GridEX
 				}
 				else if ( obj is IFilterCondition )
 				{
-					this.bw = ( IFilterCondition ) obj;
+					this._UseFilterCondition = ( IFilterCondition ) obj;
 				}
 				else if ( obj is GridEXTable )
 				{
