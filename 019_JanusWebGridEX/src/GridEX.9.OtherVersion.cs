@@ -48,5 +48,11 @@ namespace Janus.Web.GridEX
 				}
 			}
 		}
+
+
+		internal JNSAV GetJNSAV()
+		{
+			return (jnsavProvider.a());		
+		}
 	}
 }

@@ -297,11 +297,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		internal JNSAV GetJNSAV()
-		{
-			return (jnsavProvider.a());		
-		}
-
 		/// <summary>
 		/// We parse <see cref="GridEXTable"/>, <see cref="GridEXFormatStyle"/>, <see cref="GridEXDropDown"/> and 
 		/// other objects that may be added to the <see cref="GridEX"/> control from markup at runtime, and add them
