@@ -149,5 +149,24 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.ResourceManager(); }
 		}
+
+		/// <summary>
+		/// Writes the space the grid leaves before the rows of another table: an empty row as high as TableSpacing,
+		/// in the grid's back colour.
+		/// </summary>
+		internal void a(System.Web.UI.HtmlTextWriter writer, JNSAI table)
+		{
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, ((int)InternalGridEXObjectType.RowSeparator).ToString());
+			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height, this.TableSpacing.ToString());
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
+			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding, "0px");
+			if (!this.BackColor.IsEmpty)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(this.BackColor));
+			}
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
 	}
 }

@@ -273,8 +273,8 @@ namespace Janus.Web.GridEX
                         if (col.Visible && (((col.EditType == EditType.TextBox)
                                     && !col.a_1())
                                     || (((this.Grid.ParentTable == null)
-                                    && (col.GZ() == 2))
-                                    || (col.GZ() == 12)))) {
+                                    && (col.ClientFilterEditType == 2))
+                                    || (col.ClientFilterEditType == 12)))) {
                             
                             if ((col.PasswordChar != 0) && !col.WordWrap) {
                                 this.Grid.HE()["ShowPasswordings"] = 1;
@@ -293,20 +293,20 @@ namespace Janus.Web.GridEX
                         }
                         
                         if ((col.Visible && !this.Grid.x() && (col.DropDown != null))) {
-                            if (((col.EditType == EditType.MultiColumnDropDown) || (col.EditType == EditType.MultiColumnCombo) || ((this.Grid.ParentTable == null) && (col.GZ() == 17)) || (col.GZ() == 18))) {
+                            if (((col.EditType == EditType.MultiColumnDropDown) || (col.EditType == EditType.MultiColumnCombo) || ((this.Grid.ParentTable == null) && (col.ClientFilterEditType == 17)) || (col.ClientFilterEditType == 18))) {
                                 col.DropDown.Visible = true;
                                 col.DropDown.a(true);
-                                if ((col.EditType == EditType.MultiColumnCombo || col.GZ() == 17)) {
+                                if ((col.EditType == EditType.MultiColumnCombo || col.ClientFilterEditType == 17)) {
                                     col.DropDown.b(true);
                                 }
                             }
                         }
                         
-                        if ((col.Visible && ((col.EditType == EditType.CalendarDropDown) || ((this.Grid.ParentTable == null) && (col.GZ() == 13))))) {
+                        if ((col.Visible && ((col.EditType == EditType.CalendarDropDown) || ((this.Grid.ParentTable == null) && (col.ClientFilterEditType == 13))))) {
                             this.Popup.Visible = true;
                         }
                         else {
-                            if ((col.Visible && ((col.EditType == EditType.CalendarCombo) || ((this.Grid.ParentTable == null) && (col.GZ() == 14))))) {
+                            if ((col.Visible && ((col.EditType == EditType.CalendarCombo) || ((this.Grid.ParentTable == null) && (col.ClientFilterEditType == 14))))) {
                                 this.Popup.Visible = true;
                             }
                         }
