@@ -1273,7 +1273,7 @@ namespace Janus.Web.GridEX
                 }
                 else if (Row.RowType == RowType.Record || Row.RowType == RowType.NewRecord || Row.RowType == RowType.TotalRow || Row.RowType == RowType.FilterRow)
                 {
-                    Pair pr = (Pair)this.TheGridEX.cellidleTemplate[((JanusCollectionElement)_column).Index];
+                    Pair pr = (Pair)this.Table.HI().primaryCache[((JanusCollectionElement)_column).Index];
                     if (pr != null)
                     {
                         if (pr.Second == null)
@@ -1292,7 +1292,7 @@ namespace Janus.Web.GridEX
                 }
                 else if (Row.RowType == RowType.GroupFooter)
                 {
-                    Pair pr = (Pair)this.TheGridEX.cellidleGroupTemplate[((JanusCollectionElement)_column).Index];
+                    Pair pr = (Pair)this.Table.HI().secondaryCache[((JanusCollectionElement)_column).Index];
                     if (pr != null)
                     {
                         if (pr.Second == null)

@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX
 				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				a().a().a(style);
 				a().b(new JNSI(StyleType.NewRecordDefault, style));
-				if (tc == null) {tc = new SortedList(); this.a(tc);}
+				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 				a().b(new JNSI(StyleType.TotalRowDefault, style));
-				if (tc == null) {tc = new SortedList(); this.a(tc);}
+				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
@@ -247,7 +247,7 @@ namespace Janus.Web.GridEX
 					style.Height = Unit.Percentage(100);
 				}
 
-				if (tc == null) {tc = new SortedList(); this.a(tc);}
+				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 
 				a().a().a(style);
 
@@ -467,8 +467,8 @@ namespace Janus.Web.GridEX
 						a().a().a(style);
 						a().b(new JNSI(StyleType.GroupFooterRowDefault, style));
 
-						td = new SortedList();
-						this.a(td);
+						secondaryCache = new SortedList();
+						this.PopulateCellSchema(secondaryCache);
 					}
 				}
 #endregion
