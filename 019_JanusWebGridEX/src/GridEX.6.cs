@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX {
             }
 
             if(table == null) {
-                if(parent.Table.r()) {
+                if(parent.Table.IsSelfReferencing()) {
                     table = parent.Table;
                 } else if(parent.Table.ChildTables.Count == 0) {
                     throw new InvalidOperationException("Can't add a new item row to a parent row from table " + parent.Table.Key + " since it doesn't have child tables.");
@@ -145,7 +145,7 @@ namespace Janus.Web.GridEX {
                 items.Add(item.GetRow());
             }
             if(items.Count > 0) {
-                this.b(items);
+                this.DeleteRows(items);
             }
         }
         #endregion
@@ -621,11 +621,11 @@ namespace Janus.Web.GridEX {
                             value = Janus.Windows.Common.Layouts.PropertyValue.ConvertValue((string)value, column.Type);
                         } catch { }
                     }
-                    bool b = this._currentRow.aqv;
+                    bool b = this._currentRow.isEditing;
                     bool c = this.DataChanged;
                     if(!b)
                         this._currentRow.BeginEdit();
-                    this._currentRow.Cells[column].a(value, true);
+                    this._currentRow.Cells[column].SetValue(value, true);
                     if(!b)
                         this._currentRow.EndEdit();
                 }
@@ -754,7 +754,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         public void RemoveFilters() {
             if((object)RootTable != null) {
-                RootTable.asw();
+                RootTable.ClearFilters();
             }
         }
         #endregion
@@ -766,7 +766,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         public void Reset() {
             Janus.Windows.Common.Layouts.JanusLayoutReader lr = new Janus.Windows.Common.Layouts.JanusLayoutReader();
-            this.a(lr, LayoutPersistenceMode.XmlFile);
+            this.LoadFromStream(lr, LayoutPersistenceMode.All);
             this.a((object)null, "", true);
         }
         #endregion Reset
@@ -811,7 +811,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <param name="newPageIndex">The target index at which to jump to; or -1 to jump to the last page.</param>
         public void GoToPage(int newPageIndex) {
-            bool bs = bcl(this.b(), newPageIndex);
+            bool bs = RequestPageChange(this.b(), newPageIndex);
             if(bs) {
                 bab();
                 agj = null;

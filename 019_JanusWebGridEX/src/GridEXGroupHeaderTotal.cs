@@ -81,17 +81,17 @@ namespace Janus.Web.GridEX
                 {
                     if (filterCondition != null)
                     {
-                        filterCondition.SetOwner(null);
+                        filterCondition.Owner = null;
                     }
                     this.filterCondition = value;
                     if (filterCondition != null && tracking)
                     {
                         if (!((IStateManager)filterCondition).IsTrackingViewState)
-                            filterCondition.BaseSetDirty();
+                            filterCondition.MarkStateDirty();
                         ((IStateManager)filterCondition).TrackViewState();
                     }
                     if (filterCondition != null)
-                        filterCondition.SetOwner(this);
+                        filterCondition.Owner = this;
                     this.FilterConditionChanged();
                 }
             }
@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX
             if (filterConditionOnDesigner != null)
             {
                 filterConditionOnDesigner.tableOverride = Table;
-                filterConditionOnDesigner.LoadViewStateFilterConditionValues();
+                filterConditionOnDesigner.InitializeParsedConditions();
                 filterConditionOnDesigner.tableOverride = null;
                 this.FilterCondition = filterConditionOnDesigner;
             }
@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX
             if (this.viewState != null)
                 JNSAW.a(this.viewState);
             if (filterCondition != null)
-                filterCondition.BaseSetDirty();
+                filterCondition.MarkStateDirty();
         }
         #region IStateManager Members
         bool IStateManager.IsTrackingViewState

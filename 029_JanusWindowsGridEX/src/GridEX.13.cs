@@ -1110,14 +1110,14 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Clamps position before assigning Row. Values below -1 become -1. A value of -1 becomes 0
-        /// when uh.a() is null and rows exist. Values past the end become RowCount - 1. For
-        /// example, with 8 rows and uh.a() null, -5 gives 0 and 12 gives 7.
+        /// when uh.NewRow is null and rows exist. Values past the end become RowCount - 1. For
+        /// example, with 8 rows and uh.NewRow null, -5 gives 0 and 12 gives 7.
         /// </summary>
         internal void MoveToRow(int position)
         {
             if (position < -1)
                 position = -1;
-            if (position == -1 && uh.a() == null && RowCount > 0)
+            if (position == -1 && uh.NewRow == null && RowCount > 0)
                 position = 0;
             if (position >= RowCount)
                 position = RowCount - 1;
@@ -1203,7 +1203,7 @@ namespace Janus.Windows.GridEX
             if (xq != row)
             {
                 if (xq != null &&
-                    xq.a() && !xr)
+                    xq.DataChanged && !xr)
                     xq.CancelEdit();
 
                 if (row != null && row.RowType == RowType.NewRecord)
@@ -1387,7 +1387,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (i(rowCell) && rowCell.ItemType != LayoutItemType.GroupHeaderRow)
                     {
-                        Rectangle r = b(rowCell.GetBounds(), rowCell.Scrollable);
+                        Rectangle r = AdjustCalcRectangle(rowCell.GetBounds(), rowCell.Scrollable);
                         if (r.Right > top)
                             top = r.Right;
                     }
@@ -1428,7 +1428,7 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle style = GetHeaderFormatStyle(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
-                LayoutRowInfo rowLayout = column.Table.a(g, null, null, style, bw(), true);
+                LayoutRowInfo rowLayout = column.Table.Layout(g, null, null, style, bw(), true);
                 int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + ge;
 
                 g.Dispose();
@@ -1452,7 +1452,7 @@ namespace Janus.Windows.GridEX
                     if (item.Column == column)
                         if (!i(item))
                         {
-                            Rectangle r = b(item.GetBounds(), item.Scrollable);
+                            Rectangle r = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                             if (r.Left <= offset)
                             {
                                 if (column.Position == 0)

@@ -146,16 +146,16 @@ namespace Janus.Windows.GridEX
                     {
                         row = this.GetRow(rowIndex);
                     }
-                    // f runs on xq both before and after b, so it reaches the row held before b
+                    // f runs on xq both before and after ChangeCurrentRow, so it reaches the row held before
                     // and the one held after it.
                     this.f(xq);
-                    this.b(row, true);
+                    this.ChangeCurrentRow(row, true);
                     this.f(xq);
                 }
                 else
                 {
                     this.f(xq);
-                    this.b((GridEXRow)null, true);
+                    this.ChangeCurrentRow((GridEXRow)null, true);
                 }
             }
             else if (xs != col)
@@ -205,7 +205,7 @@ namespace Janus.Windows.GridEX
                             {
                                 this.HandleAnError(ex, true);
                                 yk = false;
-                                this.a((object)currencyManager, EventArgs.Empty);
+                                this.CurrencyManager_PositionChanged(currencyManager, EventArgs.Empty);
                             }
                         }
                         yk = false;
@@ -561,12 +561,12 @@ namespace Janus.Windows.GridEX
 										try
 										{
 											// Begin editing the row if it is not edited already.
-											if (!xq.apy)
+											if (!xq.IsEditing)
 											{
 												if (xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord)
 												{
                                                     this.ensureEdit();
-													xq.g();
+													xq.BeginEdit();
 												}
 											}
 											// A bound column sets Cells[column].Value and then
@@ -1028,14 +1028,14 @@ namespace Janus.Windows.GridEX
                             // When xq.a() is false, the row is reset with yk and afh set, so
                             // moveCurrentCell raises no cell events. xq is cleared and n(row)
                             // runs, then the column is restored.
-                            if (!xq.a())
+                            if (!xq.DataChanged)
                             {
                                 // This may happen in new record, particularly when a combo is used.
                                 int row = Row;
                                 int col = Col;
                                 yk = true;
                                 afh = true;
-                                xq.b(false);
+                                xq.DataChanged = false;
                                 xq.CancelEdit();
                                 xq = null;
                                 this.n(row);
@@ -1061,12 +1061,12 @@ namespace Janus.Windows.GridEX
 
 						if (cre.Cancel)
 							return;
-						if (xq.apy)
+						if (xq.IsEditing)
 						{
 							yk = true;
 
 							int rowPosition = Row;
-							xq.b(false);
+							xq.DataChanged = false;
 							xq.CancelEdit();
 							xq = null;
 							this.n(rowPosition);
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.GridEX
 						{
 							int rowPosition = Row;
 							yk = true;
-							xq.b(false);
+							xq.DataChanged = false;
 							xq.CancelEdit();
 							xq = null;
 							this.n(rowPosition);
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.GridEX
                 return this.n(false);
 			}
 
-            if (xq != null && xq.apy)
+            if (xq != null && xq.IsEditing)
             {
                 if (xq.RowType == RowType.NewRecord)
                 {

@@ -10,6 +10,8 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using System.Security;
 using System.Threading;
+using JNSCV = Janus.Windows.UI.Internal.MenuShadowWindow;
+using JNSCY = Janus.Windows.UI.Internal.CustomToolTip;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
@@ -2573,14 +2575,14 @@ namespace Janus.Windows.UI.Internal
 			
 			foreach (UICommandBar commandBar in commandBars)
 			{
-				if (!commandBar.IsFullShown && commandBar.abj != null)
+				if (!commandBar.IsFullShown && commandBar.abm != null)
 				{
 					barStyle = commandBar.O().FormatStyle;
 					itemStyle = null;
 					
-					for (int index = 0; index < commandBar.abj.Count; index++)
+					for (int index = 0; index < commandBar.abm.Count; index++)
 					{
-						JNSCL item = commandBar.abj.csj(index);
+						JNSCL item = commandBar.abm.csj(index);
 						item.c(false);
 						item.bon = commandBar;
 						itemStyle = barStyle;
@@ -2920,7 +2922,7 @@ namespace Janus.Windows.UI.Internal
 		
 		/// <summary>
 		/// The shadow window exists only while visible, is never made for the Standard unthemed
-		/// look, and only when JNSCW.b() allows it.
+		/// look, and only when layered windows are there (Janusw.c).
 		/// </summary>
 		protected override void OnVisibleChanged(System.EventArgs e)
 		{
@@ -2938,7 +2940,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cat || cav != VisualStyle.Standard)
 				{
-					if (JNSCW.b())
+					if (Janusw.c())
 					{
 						bze = new JNSCV();
 						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), cat, cav);
@@ -5016,7 +5018,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (G())
 			{
-				if (JNSCW.c())
+				if (Janusw.c())
 				{
 					if (cay == null)
 					{
