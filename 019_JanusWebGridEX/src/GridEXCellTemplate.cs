@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX
 		internal GridEXCellTemplate(GridEXCell cell) : this()
 		{
 			this._Cell=cell;
-			this.ID=string.Format("CellTemplate{0}",cell.Index);
+			this.ID=string.Format("CellTemplate{0}",cell.GetColumnIndex());
 		}
 		
 		/// <summary>

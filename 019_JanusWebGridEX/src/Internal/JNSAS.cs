@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓟᓎᓛᓝᓒᓌᓊᓕᒖᓊᓕᓒᓐᓗᒣᓖᓒᓍᓍᓕᓎᒤ"));
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), this.table.a().e());
-			if (!a().b())
+			if (!this.table.Grid.WantsStandardAppearance())
 				ClassName = JNSAW.b(styleClassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
 			attribute.Remove(0, attribute.Length);
@@ -175,7 +175,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), this.table.a().e());
-			if (!a().b())
+			if (!this.table.Grid.WantsStandardAppearance())
 				ChildClassName = JNSAW.b(childclassName);
 			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());
 		}

@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     builder.AppendFormat(".{0} {{{1}}}", owner.CssNameMZ, this.GetMZStyleDefinition(style2));
                 }
                 string childCssName = owner.ChildCssName;
-                if (!(column.GridEX.b()))
+                if (!(column.GridEX.WantsStandardAppearance()))
                 {
                     childCssName = JNSAW.b(childCssName);
                 }
