@@ -59,7 +59,7 @@ namespace Janus.Web.GridEX
 			this.a(writer, false, headerStyle);
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-			if (!this.a().e())
+			if (!this.Grid.IsIE)
 			{
 				writer.AddStyleAttribute("overflow", Unit.Pixel(0).ToString());
 			}
@@ -72,7 +72,7 @@ namespace Janus.Web.GridEX
 			Array columnSets = this.ChildTable.ColumnSets.PRIVGETITEMS();
 			bool isFirst = true;
 			int totalWidth;
-			if (!this.a().e() || this.a().f())
+			if (!this.Grid.IsIE || this.Grid.IsIE8)
 			{
                 writer.AddStyleAttribute("border-collapse", "collapse");
 				totalWidth = 0;
@@ -98,7 +98,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(totalWidth).ToString());
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
-			if (!this.a().e() || this.a().f())
+			if (!this.Grid.IsIE || this.Grid.IsIE8)
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 				if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
@@ -287,7 +287,7 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-			if (!this.a().e())
+			if (!this.Grid.IsIE)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Left, Unit.Pixel(0).ToString());
 			}
@@ -298,7 +298,7 @@ namespace Janus.Web.GridEX
 				{
 					this.a().e()
 				}));
-				if (!this.a().e() || this.a().f())
+				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.c()).ToString());
 				}
@@ -529,7 +529,7 @@ namespace Janus.Web.GridEX
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 			writer.AddStyleAttribute("border-bottom-color", "Black");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
-			if (!this.a().e())
+			if (!this.Grid.IsIE)
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			}
@@ -552,7 +552,7 @@ namespace Janus.Web.GridEX
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
 			writer.AddAttribute(HtmlTextWriterAttribute.Valign, "bottom");
-			if (!this.a().e())
+			if (!this.Grid.IsIE)
 			{
 				writer.AddStyleAttribute("cursor", this.a().a());
 			}
@@ -564,7 +564,7 @@ namespace Janus.Web.GridEX
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "center");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
-			if (!this.a().e())
+			if (!this.Grid.IsIE)
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			}

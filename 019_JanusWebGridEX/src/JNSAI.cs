@@ -347,13 +347,13 @@ namespace Janus.Web.GridEX
                 if (!this.Grid.ColumnAutoResize) {
                     
                     if (this.Grid.Width.IsEmpty) {
-                        if (this.Grid.e()) {
+                        if (this.Grid.IsIE) {
                             output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
                         }
                     }
                     else {
                         if ((this.Grid.RootTable.IsTotalRowVisible() && (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed))) {
-                            if (!this.Grid.e()) {
+                            if (!this.Grid.IsIE) {
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
                             }
                             else {

@@ -66,7 +66,7 @@ namespace Janus.Web.GridEX
 			if (this.Row.Group.Index != 0)
 				innerRowsMarginLef -= this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
 
-			if (!this.a().e() || this.a().f())
+			if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 			{
 				if (childWidth > 0)
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(indent + innerRowsMarginLef).ToString());
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
 
 			if (this.a().b())
 			{
-				if (!this.a().e() || this.a().f())
+				if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if (vb.ParentRow != null)
@@ -196,7 +196,7 @@ namespace Janus.Web.GridEX
 			if (this.Row.Group.Index != 0)
 			{
 				groupOffset = this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
-				if (this.a().e())
+				if (this.GridEX.IsIE)
 					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.a().b(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
 			}
@@ -208,7 +208,7 @@ namespace Janus.Web.GridEX
 			{
 				FontUnit valSource = baseStyle.Font.Size;
 				if (!valSource.IsEmpty) { writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, baseStyle.Font.Size.ToString()); }
-				if (!this.a().e())
+				if (!this.GridEX.IsIE)
 				{
 					Unit valSource0 = baseStyle.Height;
 					if (!valSource0.IsEmpty) { writer.AddStyleAttribute(HtmlTextWriterStyle.Height, baseStyle.Height.ToString()); }
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
 					}
 					writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
-					if (this.a().e())
+					if (this.GridEX.IsIE)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 
@@ -425,7 +425,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					if (this.a().e())
+					if (this.GridEX.IsIE)
 					{
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
@@ -611,7 +611,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute("DISPLAY", "block");
 				writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
-				if ((this.a().e()) && (this.a().f()))
+				if ((this.GridEX.IsIE) && (this.GridEX.IsIE8))
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Align, "center");
 
@@ -680,7 +680,7 @@ namespace Janus.Web.GridEX
 							}
 						}
 					}
-					else if ((this.Row.Table.BrokenGroupInfo != GroupInfo.None) && (this.a().e()))
+					else if ((this.Row.Table.BrokenGroupInfo != GroupInfo.None) && (this.GridEX.IsIE))
 					{
 						if (this.Row.Table.BrokenGroupInfo == GroupInfo.Count)
 						{

@@ -59,7 +59,7 @@ namespace Janus.Web.GridEX
 					if(a().b())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
-						if(!a().e())
+						if(!this.GridEX.IsIE)
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
 						}
@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.WriteLine();
 						System.Web.UI.WebControls.Unit columnSetWidth=columnSet.Width;
-						if(!columnSetWidth.IsEmpty&&a().e())
+						if(!columnSetWidth.IsEmpty&& this.GridEX.IsIE)
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,columnSet.Width.ToString());
 						}
@@ -241,7 +241,7 @@ namespace Janus.Web.GridEX
 				if(a().b())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
-					if(!a().e()||a().f())
+					if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 					{
 						if(!this.GridEX.Hierarchical||this.vb.Table.HierarchicalMode==HierarchicalMode.UseChildTables)
 						{
@@ -250,7 +250,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!a().e()||a().f())
+				if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					j(writer);
@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX
 					if(a().b())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
-						if(!a().e()||a().f())
+						if(!this.GridEX.IsIE || this.GridEX.IsIE8)
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
 						}
@@ -384,7 +384,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.WriteLine();
 						System.Web.UI.WebControls.Unit columnSetWidth=columnSet.Width;
-						if(!columnSetWidth.IsEmpty&&a().e())
+						if(!columnSetWidth.IsEmpty&& this.GridEX.IsIE)
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,columnSet.Width.ToString());
 						}
@@ -438,13 +438,13 @@ namespace Janus.Web.GridEX
 				if(a().b())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
-					if(!a().e())
+					if(!this.GridEX.IsIE)
 					{
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(d()).ToString());
 					}
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(a().b()&&!a().e())
+				if(a().b()&&!this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					j(writer);

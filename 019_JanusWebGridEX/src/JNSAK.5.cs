@@ -35,13 +35,13 @@ namespace Janus.Web.GridEX
 					if (this.a().AllowColWidthResize)
 					{
 						z.AddStyleAttribute("table-layout", "fixed");
-						if (!this.a().e() && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
+						if (!this.GridEX.IsIE && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
 							z.AddStyleAttribute(HtmlTextWriterStyle.Width, this.d().ToString());
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.a().e())
+					if (!this.GridEX.IsIE)
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						this.j(z);
@@ -82,7 +82,7 @@ namespace Janus.Web.GridEX
 						if (this.a().AllowColWidthResize)
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
-							if (!this.a().e())
+							if (!this.GridEX.IsIE)
 							{
 								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
 							}
@@ -428,13 +428,13 @@ namespace Janus.Web.GridEX
 					if (this.a().AllowColWidthResize)
 					{
 						z.AddStyleAttribute("table-layout", "fixed");
-						if ((!this.a().e() || this.a().f()) && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
+						if ((!this.GridEX.IsIE || this.GridEX.IsIE8) && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
 							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.a().e() || this.a().f())
+					if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						this.j(z);
@@ -473,7 +473,7 @@ namespace Janus.Web.GridEX
 						if (this.a().AllowColWidthResize)
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
-							if (!this.a().e() || this.a().f())
+							if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 							{
 								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
 							}

@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX
 				if(this.a().b())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
-					if(!this.a().e())
+					if(!this.GridEX.IsIE)
 					{
 						int width = this.d();
 						if(this.Row.ParentRow != null)
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(this.a().b() && !this.a().e())
+				if(this.a().b() && !this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					this.j(writer);
@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					}
-					if(!this.a().e())
+					if(!this.GridEX.IsIE)
 					{
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
 					}
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX
 						writer.WriteLine();
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, global::a.asl("ᓝᓘᓙ"));
-						if(!columnSet.Width.IsEmpty && this.a().e())
+						if(!columnSet.Width.IsEmpty && this.GridEX.IsIE)
 						{
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Width, columnSet.Width.ToString());
 						}
@@ -260,7 +260,7 @@ namespace Janus.Web.GridEX
 		private void AddGroupHeaderAttributes(HtmlTextWriter writer)
 		{
 			this.a().a();
-			if(this.a().e())
+			if (this.GridEX.IsIE)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 			}
@@ -310,7 +310,7 @@ namespace Janus.Web.GridEX
 		private void AddRecordAttributes(HtmlTextWriter writer)
 		{
 			GridEXFormatStyle formatStyle = this.a().a();
-			if(this.a().e())
+			if (this.GridEX.IsIE)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			}

@@ -584,7 +584,7 @@ namespace Janus.Web.GridEX
 
 			if (!usedForGroup)
 			{
-				if (a().e())
+				if (this.Grid.IsIE)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
 				}
@@ -622,7 +622,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 				}
-				if (!a().e() || a().f())
+				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
 					if (row.ParentRow != null)
 					{
@@ -633,7 +633,7 @@ namespace Janus.Web.GridEX
 
 				if (a().b())
 				{
-					if (!a().e() || a().f())
+					if (!this.Grid.IsIE || this.Grid.IsIE8)
 					{
 						if (row.ParentRow != null)
 						{
@@ -711,7 +711,7 @@ namespace Janus.Web.GridEX
 			if (a().b())
 			{
 				writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
-				if (!a().e() || a().f())
+				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
 					if (!usedForGroup)
 					{

@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 bool flag = column.GridEX.HasVisualStyleVersion;
                 if (!flag)
                 {
-                    if (column.GridEX.d() && !column.GridEX.e())
+                    if (column.GridEX.d() && !column.GridEX.IsIE)
                     {
                         JNSBY.SetDefaultCustomStyles(owner.FormatStyle, column);
                     }
@@ -196,7 +196,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     style2.Appearance = owner.FormatStyle.Appearance;
                 }
                 JNSBY.GetColumnHeaderStyleAttributes(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
-                if (!(column.GridEX.e()))
+                if (!(column.GridEX.IsIE))
                 {
                     builder.AppendFormat(".{0} {{{1}}}", owner.CssNameMZ, this.GetMZStyleDefinition(style2));
                 }
