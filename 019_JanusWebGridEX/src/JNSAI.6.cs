@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute("parentRowID", row.ParentRow.b());
 					}
                     writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
-					if (this.a().a().Table != row.Table && !row.IsVisible || this.a().a().Table == row.Table && row.IsVisible)
+					if (this.ParentRow.Table != row.Table && !row.IsVisible || this.ParentRow.Table == row.Table && row.IsVisible)
 					{
                         writer.AddStyleAttribute("display", "none");
 					}

@@ -149,6 +149,23 @@ namespace Janus.Web.GridEX
 			this.secondaryCache = null;
 			this.lastTableKey = null;
 			this.headersAfterFooter = false;
+			this.lastVisibleRow = null;
+		}
+
+		private GridEXRow lastVisibleRow;
+
+		/// <summary>
+		/// The visible row the grid rendered last, of any table: the column headers written before a row are hidden
+		/// with it, or while that row is a collapsed group header.
+		/// </summary>
+		internal GridEXRow ParentRow
+		{
+			get { return this.RenderRoot.lastVisibleRow; }
+		}
+
+		internal void a(GridEXRow row)
+		{
+			this.RenderRoot.lastVisibleRow = row;
 		}
 
 		private string lastTableKey;

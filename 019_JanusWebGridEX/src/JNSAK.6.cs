@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.Row.IsVisible)
 			{
-				this.a().a(this.a());
+				this.a().a(this.Row);
 			}
 			switch(this.Row.RowType)
 			{

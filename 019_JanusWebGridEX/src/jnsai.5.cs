@@ -600,9 +600,9 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
 				if (this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad)
 				{
-					if (a().a().Table != row.Table && !row.IsVisible ||
-						a().a().Table == row.Table && row.IsVisible ||
-						a().a().Table == row.Table && a().a() == row.ParentRow && a().a().RowType == RowType.GroupHeader &&!a().a().Expanded)
+					if (this.ParentRow.Table != row.Table && !row.IsVisible ||
+						this.ParentRow.Table == row.Table && row.IsVisible ||
+						this.ParentRow.Table == row.Table && this.ParentRow == row.ParentRow && this.ParentRow.RowType == RowType.GroupHeader &&!this.ParentRow.Expanded)
 					{
 						
 						writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"), global::a.asl("ᓗᓘᓗᓎ"));
