@@ -93,7 +93,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether the column headers of the table have been written in this rendering (set for the root table when
-		/// its headers are written, so its rows write them once).
+		/// its headers are written, so its rows write them once, and for a child table that does not repeat them).
 		/// </summary>
 		internal bool tf;
 

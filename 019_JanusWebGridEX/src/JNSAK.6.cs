@@ -458,7 +458,7 @@ namespace Janus.Web.GridEX
 					this.GridEX.a(writer, this.a());
 				}
 			}
-			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
+			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().tf))
 			{
 				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null || this.a().adr)))
 				{
@@ -466,9 +466,9 @@ namespace Janus.Web.GridEX
 					{
 						this.a().c(writer, this.vb, false);
 						this.a().adr = false;
-						if(this.a().e() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
+						if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{
-							this.a().bfq().bgn(this.Row.Table);
+							this.a().tf = true;
 						}
 					}
 					else
