@@ -1,7 +1,7 @@
 // Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
-// class the row renders with while selected (b()), the width of the row's own table (d()), and the postbacks aimed at
-// the row, which its grid handles.
+// class the row renders with while selected (b()), the width of the row's own table (d()), the columns of its cell
+// table (e(writer)), and the postbacks aimed at the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK
@@ -37,6 +37,26 @@ namespace Janus.Web.GridEX
 		internal int d()
 		{
 			return this.a().RowWidth;
+		}
+
+		/// <summary>
+		/// Writes a column of the row's cell table for each visible column of the row's table, in their order, as
+		/// wide as the column.
+		/// </summary>
+		private void e(System.Web.UI.HtmlTextWriter writer)
+		{
+			foreach (GridEXColumn column in this.Row.Table.Columns.SortedColumns)
+			{
+				if (column.Visible)
+				{
+					if (!column.Width.IsEmpty)
+					{
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width, column.Width.ToString());
+					}
+					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
+					writer.RenderEndTag();
+				}
+			}
 		}
 
 		/// <summary>
