@@ -62,6 +62,22 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Whether the user can delete the rows of the table.
+		/// </summary>
+		internal bool AllowDelete
+		{
+			get { return this.tableOwner.j(); }
+		}
+
+		/// <summary>
+		/// Whether the user can edit the rows of the table.
+		/// </summary>
+		internal bool AllowEdit
+		{
+			get { return this.tableOwner.h(); }
+		}
+
+		/// <summary>
 		/// The width in pixels of the cells of a row (ColumnsWidth).
 		/// </summary>
 		internal int c()
