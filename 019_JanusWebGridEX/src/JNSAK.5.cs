@@ -261,7 +261,7 @@ namespace Janus.Web.GridEX
 					}
 					if (!this.a().b())
 					{
-						if (this.a().h() || this.a().j())
+						if (this.a().AllowEdit || this.a().AllowDelete)
 						{
 							this.h(z, formatStyle);
 						}
@@ -618,7 +618,7 @@ namespace Janus.Web.GridEX
 					}
 					if (!this.a().b())
 					{
-						if (this.a().h() || this.a().j())
+						if (this.a().AllowEdit || this.a().AllowDelete)
 						{
 							this.h(z, formatStyle);
 						}
