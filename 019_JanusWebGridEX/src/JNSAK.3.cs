@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX
 
 			bool blockedChildren = this.GridEX.HasVisualStyleVersion || this.GridEX.HasDownLevelVisualStyle;
 			JNSCC groupStyles = (JNSCC) this.a().a().StyleClasses.GetFirst(StyleType.GroupRowHeader);
-			GridEXFormatStyle baseStyle = this.a().a();
+			GridEXFormatStyle baseStyle = this.RowStyle;
 
 			AddAttributesToRender(writer);
 
@@ -587,7 +587,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							groupHeaderChildStyle = this.a().a();
+							groupHeaderChildStyle = this.RowStyle;
 							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.GridEX.RightToLeft);
 							if (this.GridEX.RightToLeft == false)
 							{

@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			GridEXFormatStyle rowStyle=a().a();
+			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
 			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&a().b()&&!a().o())
 			{
@@ -202,7 +202,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			GridEXFormatStyle rowStyle=a().a();
+			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
 			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.vb.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
 			{

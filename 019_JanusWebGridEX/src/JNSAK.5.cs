@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			GridEXFormatStyle formatStyle = this.a().a();
+			GridEXFormatStyle formatStyle = this.RowStyle;
 			if (this.Row.Table.PreviewRow)
 			{
 				bool flag = this.Row.Selected;

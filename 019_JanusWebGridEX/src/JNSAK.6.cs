@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			GridEXFormatStyle formatStyle = this.a().a();
+			GridEXFormatStyle formatStyle = this.RowStyle;
 			bool selected = this.Row.Selected;
 			this.AddAttributesToRender(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX
 
 		private void AddTotalRowAttributes(HtmlTextWriter writer)
 		{
-			GridEXFormatStyle formatStyle = this.a().a();
+			GridEXFormatStyle formatStyle = this.RowStyle;
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 			this.a(writer, formatStyle);
@@ -309,7 +309,7 @@ namespace Janus.Web.GridEX
 
 		private void AddRecordAttributes(HtmlTextWriter writer)
 		{
-			GridEXFormatStyle formatStyle = this.a().a();
+			GridEXFormatStyle formatStyle = this.RowStyle;
 			if (this.GridEX.IsIE)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));

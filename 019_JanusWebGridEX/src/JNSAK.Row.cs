@@ -1,6 +1,7 @@
 // Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
-// class the row renders with while selected (b()), the width of the row's own table (d()), the columns of its cell
+// class the row renders with while selected (b()), the style it renders with (RowStyle), the width of the row's own
+// table (d()), the columns of its cell
 // table (e(writer)), and the postbacks aimed at the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
@@ -29,6 +30,18 @@ namespace Janus.Web.GridEX
 		internal Janus.Web.GridEX.Internal.JNSI b()
 		{
 			return ((JNSS)this.vb).SelectedStyleClass;
+		}
+
+		/// <summary>
+		/// The style the row renders with: its style class's, none while the row has no class.
+		/// </summary>
+		internal GridEXFormatStyle RowStyle
+		{
+			get
+			{
+				Janus.Web.GridEX.Internal.JNSI styleClass = ((JNSS)this.vb).StyleClass;
+				return styleClass == null ? null : styleClass.Style;
+			}
 		}
 
 		/// <summary>
