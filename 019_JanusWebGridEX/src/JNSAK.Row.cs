@@ -1,8 +1,7 @@
 // Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
 // class the row renders with while selected (b()), the style it renders with (RowStyle), the width of the row's own
-// table (d()), the columns of its cell
-// table (e(writer)), and the postbacks aimed at the row, which its grid handles.
+// table (d()), the columns of its cell table (e(writer)), and the postbacks aimed at the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK
