@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX
 				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				a().a().a(style);
 				a().b(new JNSI(StyleType.NewRecordDefault, style));
-				if (tc == null) {tc = new SortedList(); this.a(tc);}
+				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
@@ -224,7 +224,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 				a().b(new JNSI(StyleType.TotalRowDefault, style));
-				if (tc == null) {tc = new SortedList(); this.a(tc);}
+				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 			}
 #endregion
 
@@ -247,7 +247,7 @@ namespace Janus.Web.GridEX
 					style.Height = Unit.Percentage(100);
 				}
 
-				if (tc == null) {tc = new SortedList(); this.a(tc);}
+				if (primaryCache == null) {primaryCache = new SortedList(); this.PopulateCellSchema(primaryCache);}
 
 				a().a().a(style);
 
@@ -467,8 +467,8 @@ namespace Janus.Web.GridEX
 						a().a().a(style);
 						a().b(new JNSI(StyleType.GroupFooterRowDefault, style));
 
-						td = new SortedList();
-						this.a(td);
+						secondaryCache = new SortedList();
+						this.PopulateCellSchema(secondaryCache);
 					}
 				}
 #endregion
@@ -584,7 +584,7 @@ namespace Janus.Web.GridEX
 
 			if (!usedForGroup)
 			{
-				if (a().e())
+				if (this.Grid.IsIE)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
 				}
@@ -600,9 +600,9 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
 				if (this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad)
 				{
-					if (a().a().Table != row.Table && !row.IsVisible ||
-						a().a().Table == row.Table && row.IsVisible ||
-						a().a().Table == row.Table && a().a() == row.ParentRow && a().a().RowType == RowType.GroupHeader &&!a().a().Expanded)
+					if (this.ParentRow.Table != row.Table && !row.IsVisible ||
+						this.ParentRow.Table == row.Table && row.IsVisible ||
+						this.ParentRow.Table == row.Table && this.ParentRow == row.ParentRow && this.ParentRow.RowType == RowType.GroupHeader &&!this.ParentRow.Expanded)
 					{
 						
 						writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"), global::a.asl("ᓗᓘᓗᓎ"));
@@ -622,7 +622,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 				}
-				if (!a().e() || a().f())
+				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
 					if (row.ParentRow != null)
 					{
@@ -633,7 +633,7 @@ namespace Janus.Web.GridEX
 
 				if (a().b())
 				{
-					if (!a().e() || a().f())
+					if (!this.Grid.IsIE || this.Grid.IsIE8)
 					{
 						if (row.ParentRow != null)
 						{
@@ -711,7 +711,7 @@ namespace Janus.Web.GridEX
 			if (a().b())
 			{
 				writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
-				if (!a().e() || a().f())
+				if (!this.Grid.IsIE || this.Grid.IsIE8)
 				{
 					if (!usedForGroup)
 					{
