@@ -711,6 +711,9 @@ namespace Janus.Windows.Schedule
         ui = this.CreateGraphics();
         flag = true;
       }
+      // The row heights come from the day font in every view: the month and week grids size
+      // their headers and appointment rows by them, also when they are laid out first.
+      this.SetAppointmentWidthValues();
       switch (this.previousView)
       {
         case ScheduleView.DayView:

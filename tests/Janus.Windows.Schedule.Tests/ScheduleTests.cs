@@ -56,12 +56,15 @@ namespace Janus.Windows.Schedule.Tests
 			}
 		}
 
-		private Schedule CreateShown()
+		// The schedule, set up by before (as a form's InitializeComponent does) and then shown.
+		private Schedule CreateShown(Action<Schedule> before = null)
 		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			Schedule schedule = WhileClosingNotice(() => new Schedule());
 			schedule.Dock = DockStyle.Fill;
 			schedule.Date = Day;
+			if (before != null)
+				before(schedule);
 			form = new Form();
 			form.ClientSize = new Size(600, 500);
 			form.Controls.Add(schedule);
@@ -180,12 +183,13 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void AnAppointmentIsPlacedInTheCellOfItsDayInTheMonthView()
 		{
-			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
-			schedule.Appointments.Add(nine);
-			schedule.View = ScheduleView.MonthView;
-			schedule.Refresh();
-			Pump();
+			// The month view is the first the schedule lays out.
+			Schedule schedule = CreateShown(s =>
+			{
+				s.View = ScheduleView.MonthView;
+				s.Appointments.Add(nine);
+			});
 			Rectangle cell = Rectangle.Empty;
 			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
 			{
