@@ -461,6 +461,8 @@ namespace Janus.Windows.Schedule
 				}
 				if (start != DateTime.MinValue && start != this.lt.StartTime)
 				{
+					// The drag ends with the drop, so the moved appointment is written to its bound row.
+					this.gz = false;
 					TimeSpan duration = this.lt.Duration;
 					this.lt.StartTime = start;
 					this.lt.Duration = duration;

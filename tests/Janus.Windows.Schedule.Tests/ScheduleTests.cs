@@ -521,7 +521,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void AnAppointmentEditedInPlaceIsWrittenBackToItsBoundRow()
+		public void AnAppointmentEditedInPlaceOrDroppedIsWrittenBackToItsBoundRow()
 		{
 			Schedule schedule = CreateShown();
 			BindReviewAndDentist(schedule);
@@ -532,8 +532,15 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal("Review", review.Text);
 			EditInPlace(schedule, review, "Design review");
 			Assert.Equal("Design review", table.Rows[0]["Subject"]);
-			review.StartTime = Day.AddHours(8);
-			Assert.Equal(Day.AddHours(8), table.Rows[0]["Start"]);
+			// Dropped two slots further down.
+			Rectangle bounds = DrawnBounds(schedule, review);
+			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 2 * (int)Field(schedule, "lj") + 2));
+			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
+			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, review);
+			DragEventArgs args = new DragEventArgs(new DataObject(review), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Assert.Equal(Day.AddHours(10), table.Rows[0]["Start"]);
+			Assert.Equal(Day.AddHours(11), table.Rows[0]["End"]);
 		}
 
 		[Fact]
