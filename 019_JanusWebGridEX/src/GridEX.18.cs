@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX {
                 }
                 string value = values.Get(this.ClientID + "CurrentColumn");
                 if (!string.IsNullOrEmpty(value)) {
-                    this.CurrentColumn = this.bal(value);
+                    this.CurrentColumn = this.GetColumnFromString(value);
                 }
             }
             if (this.DownLevel) {
@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX {
                         this.ProcessClientFilter();
                     }
                 } else if (this.adx.IndexOf("rows callback-non-groupedupdate") >= 0) {
-                    this.bdq();
+                    this.ProcessPostedRowUpdates();
                 }
                 else if (this.UpdateMode == UpdateMode.RowUpdateBatch) {
                     if (this.adx.IndexOf("<Rows IsGrouped='true'>") >= 0 || this.adx.IndexOf("<Rows IsGrouped=\"true\">") >= 0) {
@@ -216,7 +216,7 @@ namespace Janus.Web.GridEX {
                         this.ProcessClientRows();
                     }
                     else {
-                        this.bdq();
+                        this.ProcessPostedRowUpdates();
                     }
                 }
                 else {
@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX {
             }
             ArrayList rows = new ArrayList();
             rows.Add(row);
-            this.b(rows);
+            this.DeleteRows(rows);
         }
         private void HandleReservedCommandA(string eventArgument) {
         }
@@ -465,12 +465,12 @@ namespace Janus.Web.GridEX {
                 } else if (xmlAttr.Value == global::a.asl("ᒜ")) {
                     if (doc.DocumentElement.ChildNodes.Count > 0) {
                         if (doc.DocumentElement.ChildNodes.Count > 1) {
-                            this.b(doc.DocumentElement);
+                            this.DeleteRecords(doc.DocumentElement);
                         } else {
-                            this.c(doc.DocumentElement.ChildNodes[0]);
+                            this.DeleteRecord(doc.DocumentElement.ChildNodes[0]);
                         }
                     } else {
-                        this.c(doc.DocumentElement);
+                        this.DeleteRecord(doc.DocumentElement);
                     }
                 }
             }
@@ -489,7 +489,7 @@ namespace Janus.Web.GridEX {
                     throw new Exception("Los datos enviados desde el cliente estan corruptos:\rNo tiene el atributo IsGrouped o su valor es null o vacío.");
                 }
                 if (xmlAttr.Value == "callback-apply-filter") {
-                    this.a(doc.DocumentElement);
+                    this.LoadFilterRow(doc.DocumentElement);
                 }
             }
         }

@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX
 					// Card bounds from cly() are converted with RectangleToParentClient before the
 					// point is tested, matching the coordinate space used for item rectangles from
 					// a(cnc(), baq).
-					if (RectangleToParentClient(jcnc.cly(), false).Contains(clientX, clientY))
+					if (AdjustCalcRectangle(jcnc.cly(), false).Contains(clientX, clientY))
 					{
 						// Card items are scanned from last to first, so where item rectangles
 						// overlap, the one later in avy wins.
@@ -364,7 +364,7 @@ namespace Janus.Windows.GridEX
 				Rectangle r = this.AdjustCalcRectangle(toolTipItem.GetBounds(), toolTipItem.Scrollable);
 				r.Location = this.PointToScreen(r.Location);
 				this.toolTip.HoverBounds = r;
-				this.toolTip.SetColorScheme(GetColorScheme());
+				this.toolTip.SetColorScheme(this.ActiveColorScheme);
 				this.toolTip.SetText(toolTipText);
 			}
 		}
@@ -718,7 +718,7 @@ namespace Janus.Windows.GridEX
 			{
 				for (int i = 0; i < listItemBounds.Length; i++)
 				{
-					if (RectangleToParentClient(listItemBounds[i], false).Contains(clientX, clientY))
+					if (AdjustCalcRectangle(listItemBounds[i], false).Contains(clientX, clientY))
 						return i;
 				}
 			}
@@ -1273,26 +1273,26 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void RefreshTotals()
 		{
-			// After the row manager refresh, every group footer or total row waiting in
-			// refreshRows gets apm set, and the list is then cleared with c().
+			// After the row manager refresh, every group footer or total row among the grid rows
+			// in xo gets apm set, and c() then drops the marked rows so they are made again.
 			uh.RowManager.Refresh();
-			foreach (GridEXRow updateTotalRow in refreshRows)
+			foreach (GridEXRow updateTotalRow in xo)
 			{
 				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
 					updateTotalRow.apm = true;
 			}
-			refreshRows.c();
+			xo.c();
 
 			// A current footer or total row is set to null and then back to the same position so
-			// that it is set again. For example, Row 12 becomes SetRow(null) followed by
-			// SetRow(GetRow(12)).
+			// that it is set again. For example, Row 12 becomes ChangeCurrentRow(null) followed by
+			// ChangeCurrentRow(GetRow(12)).
 			if (this.xq != null)
 			{
                 if (this.xq.RowType == RowType.GroupFooter || this.xq.RowType == RowType.TotalRow)
 				{
 					int pos = Row;
-					SetRow((GridEXRow)null, true);
-				    SetRow(GetRow(pos), true);
+					ChangeCurrentRow((GridEXRow)null, true);
+				    ChangeCurrentRow(GetRow(pos), true);
 				}
 			}
 			n();
@@ -1338,17 +1338,17 @@ namespace Janus.Windows.GridEX
 
 		private GridEXRow GetDisplayRow(int rowPosition)
 		{
-			// Negative positions: -2 gives al() when newRecordNavigationMode is not None, -1 gives
-			// g(uh.a()) when an() is true, and any other negative value gives null.
+			// Negative positions: -2 gives GetFilterRow() when newRecordNavigationMode is not None, -1 gives
+			// g(uh.NewRow) when IsNewRowOnTop() is true, and any other negative value gives null.
 			if (rowPosition < 0)
 			{
 				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
 				{
-					return al();
+					return GetFilterRow();
 				}
-				else if (rowPosition == -1 && an())
+				else if (rowPosition == -1 && IsNewRowOnTop())
 				{
-					return g(uh.a());
+					return g(uh.NewRow);
 				}
 				return null;
 			}
@@ -1454,15 +1454,15 @@ namespace Janus.Windows.GridEX
 		}
 		internal void RefreshRowTotal(GridEXRow row)
 		{
-            // The pending entry is looked up in refreshRows by row.a(). Only when it is this same
-            // row object is apm set, refreshRows cleared and n() called; otherwise nothing
+            // The grid row is looked up in xo by row.a(). Only when it is this same row
+            // object is apm set, the marked rows dropped from xo and n() called; otherwise nothing
             // happens.
-            GridEXRow row2 = refreshRows.a(row.a());
+            GridEXRow row2 = xo.a(row.a());
 
 			if (row2 == row)
 			{
 				row.apm = true;
-				refreshRows.c();
+				xo.c();
 				n();
 			}			
 		}

@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX
                 {
                     return n(false);
                 }
-                if (xq.a())
+                if (xq.DataChanged)
                 {
                     // Only rows whose a() result is a JanusDataRow or JanusNewDataRow are
                     // committed; any other result skips straight to the final return true.
@@ -124,9 +124,9 @@ namespace Janus.Windows.GridEX
                         xr = false;
                         yk = false;
                         // After EndEdit the grid row is looked up again from the data row. If the
-                        // data row is not found, or c(dr, true) gives null, the old xq is kept.
+                        // data row is not found, or GetGridEXRow(dr, true) gives null, the old xq is kept.
                         JanusRow dr = uh.FindDataRow(dataRow);
-                        GridEXRow newRow = dr == null ? null : this.c(dr, true);
+                        GridEXRow newRow = dr == null ? null : this.GetGridEXRow(dr, true);
                         if (newRow == null)
                             newRow = xq;
                         xq = newRow;
@@ -679,14 +679,14 @@ namespace Janus.Windows.GridEX
                         xq = GetRow(oldRow);
                         if (item != null)
                             item.bnv = false;
-                        // The selection list is cleared with selectedItems.b(). Only a fresh item for the
+                        // The selection list is cleared with selectedItems.Clear(). Only a fresh item for the
                         // refetched row is added back, when that row is selected, and the list is
                         // then sorted again.
-                        selectedItems.b();
+                        selectedItems.Clear();
                         if (xq != null && xq.Selected)
                         {
                             JNSDN.a(xq.a()).a(true);
-                            selectedItems.a(new GridEXSelectedItem(this, xq.a()));
+                            selectedItems.Add(new GridEXSelectedItem(this, xq.a()));
                             selectedItems.Sort();
                         }
                         n();
@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
             if (xp != null && FilterMode != FilterMode.None)
             {
                 // The old filter cell values are saved in a Hashtable keyed by column object.
-                // After al() builds a new filter row, a column keeps its typed value only if the
+                // After GetFilterRow() builds a new filter row, a column keeps its typed value only if the
                 // same column object is still in RootTable.Columns.
                 if (RootTable != null && RootTable.Columns.Count > 0)
                 {
@@ -781,7 +781,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
                 xp = null;
-                xp = al();
+                xp = GetFilterRow();
                 for (int i = 0; i < RootTable.Columns.Count; i++)
                 {
                     GridEXCell dataCell = xp.Cells[i];
@@ -871,7 +871,7 @@ namespace Janus.Windows.GridEX
         {
             // zf is true while ApplyingFilter handlers run, so a nested call from a handler skips
             // the event and does not raise it again.
-            if (!zf && xq != null && xq.RowType == RowType.FilterRow && xq.a())
+            if (!zf && xq != null && xq.RowType == RowType.FilterRow && xq.DataChanged)
             {
                 if (FilterRowUpdateMode == FilterRowUpdateMode.WhenReturnKeyIsPressed && !force)
                     return false;
@@ -884,7 +884,7 @@ namespace Janus.Windows.GridEX
             }
             // Conditions are built only in Automatic mode and only while xq is a filter row whose
             // a() is true; Manual mode goes to the else branch at the end.
-            if (zi == FilterMode.Automatic && xq != null && xq.RowType == RowType.FilterRow && xq.a())
+            if (zi == FilterMode.Automatic && xq != null && xq.RowType == RowType.FilterRow && xq.DataChanged)
             {
                 GridEXFilterCondition cond = new GridEXFilterCondition();
                 GridEXFilterCondition c;
@@ -1000,9 +1000,9 @@ namespace Janus.Windows.GridEX
                     foreach (GridEXCell cell in xp.Cells)
                     {
                         if (cell.DataChanged)
-                            cell.a(false);
+                            cell.DataChanged = false;
                     }
-                    xp.c(false);
+                    xp.DataChanged = false;
                 }
                 // The selected column is saved before the filter is applied and restored
                 // afterwards, so filtering does not change which column is active. zh is true
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
                 {
                     zg = false;
                     RootTable.ApplyFilter(cond);
-                    b(xp, true);
+                    ChangeCurrentRow(xp, true);
                     FirstRow = 0;
                     Row = -2;
                     t();
@@ -1037,14 +1037,14 @@ namespace Janus.Windows.GridEX
                 // are reset, the same way as after an automatic filter.
                 if (FilterMode == FilterMode.Manual)
                 {
-                    if (xp != null && xp.a() && xp != null)
+                    if (xp != null && xp.DataChanged && xp != null)
                     {
                         foreach (GridEXCell cell in xp.Cells)
                         {
                             if (cell.DataChanged)
-                                cell.a(false);
+                                cell.DataChanged = false;
                         }
-                        xp.c(false);
+                        xp.DataChanged = false;
                     }
                 }
             }
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.GridEX
         {
             // Any exception from MoveTo, such as ArgumentOutOfRangeException for a position past
             // the last record, is not rethrown. The navigator is reset through aN() and the
-            // built-in RecordNavigatorError text is reported through a.
+            // built-in RecordNavigatorError text is reported through HandleAnError.
             try
             {
                 MoveTo(row);
@@ -1120,7 +1120,7 @@ namespace Janus.Windows.GridEX
             catch
             {
                 aN();
-                a(new Exception(BuiltInTexts[GridEXBuiltInText.RecordNavigatorError]), true);
+                HandleAnError(new Exception(BuiltInTexts[GridEXBuiltInText.RecordNavigatorError]), true);
             }
             ActiveControl = null;
             S();

@@ -39,6 +39,25 @@ namespace Janus.Windows.GridEX
 			this.OnScroll(System.EventArgs.Empty);
 		}
 
+		// Makes the cell at a row position and column current; false when the row cannot be made current.
+		internal bool c(int position, GridEXColumn column)
+		{
+			if (!this.w(position))
+				return false;
+			if (column != null)
+				this.CurrentColumn = column;
+			return true;
+		}
+
+		// Makes the cell at a row position and column index current; false when the row cannot be made current.
+		internal bool l(int position, int column)
+		{
+			if (!this.w(position))
+				return false;
+			this.Col = column;
+			return true;
+		}
+
 		// Binds the data source and member stored while the grid was initializing.
 		private void ConnectList()
 		{

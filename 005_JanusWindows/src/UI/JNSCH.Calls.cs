@@ -148,6 +148,21 @@ namespace Janus.Windows.UI
 			return DrawBorders(g, backColor, borderColor, bounds, borderStyle);
 		}
 
+		internal static Rectangle DrawRectangle(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return DrawFlatBorder(g, pen, bounds);
+		}
+
+		// The state of a window-theme button part: 1 normal, 2 hot, 3 pressed, 4 disabled.
+		internal static int GetRebarPartState(bool enabled, bool hot, bool pressed)
+		{
+			if (!enabled)
+				return 4;
+			if (pressed)
+				return 3;
+			return hot ? 2 : 1;
+		}
+
 		internal static Rectangle DrawEmptyRectWithPen(Graphics g, Pen pen, Rectangle bounds)
 		{
 			return DrawFlatBorder(g, pen, bounds);
@@ -233,6 +248,19 @@ namespace Janus.Windows.UI
 		internal static Form FindParentForm(Control control)
 		{
 			return GetOwnerWindow(control);
+		}
+
+		// Repaints a control drawn by its own code; invalidateChildren also repaints its child controls.
+		internal static void Paint_ProgressBar(Control control, bool invalidateChildren)
+		{
+			control.Invalidate(invalidateChildren);
+		}
+
+		// A click on a control drawn by its own code gives it the focus, as a click on a native control does.
+		internal static void FocusProgressBar_FixQuirk_UserClick(Control control)
+		{
+			if (!control.Focused && control.CanFocus)
+				control.Focus();
 		}
 
 		internal static Control FindParent(Control control)
