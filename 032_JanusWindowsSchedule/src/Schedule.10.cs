@@ -213,13 +213,16 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Opens the in-place text editor over an appointment; the editor starts with the given text, or
-		/// with the appointment's text when none is given.
+		/// Opens the in-place text editor over an appointment, unless editing is not allowed or an
+		/// EditingAppointment handler cancels; the editor starts with the given text, or with the
+		/// appointment's text when none is given.
 		/// </summary>
 		internal void a(AppointmentDrawer drawer, string text)
 		{
 			if (this.textEditor != null)
 				this.EndEdit();
+			if (!this.OnEditingAppointment(drawer.Appointment, text))
+				return;
 			AppointmentTextEditor editor = new AppointmentTextEditor(this, drawer.Appointment, this.useDefaultMenu);
 			editor.textBox.Text = text.Length > 0 ? text : drawer.Appointment.Text;
 			this.textEditor = editor;

@@ -54,8 +54,8 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Closes the in-place text editor, keeping the typed text unless a ValidatingAppointmentText or an
-		/// EditingAppointment handler cancels.
+		/// Closes the in-place text editor, keeping the typed text unless a ValidatingAppointmentText
+		/// handler cancels.
 		/// </summary>
 		internal void EndEdit()
 		{
@@ -70,7 +70,7 @@ namespace Janus.Windows.Schedule
 			appointment.TakeOffEdit(false);
 			ValidatingAppointmentTextEventArgs e = new ValidatingAppointmentTextEventArgs(appointment, text);
 			this.OnValidatingAppointmentText(e);
-			if (!e.Cancel && this.OnEditingAppointment(appointment, text))
+			if (!e.Cancel)
 			{
 				appointment.Text = text;
 				this.OnAppointmentEdited(appointment);

@@ -249,6 +249,31 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal("Team meeting", nine.Text);
 		}
 
+		[Fact]
+		public void AnEditingAppointmentHandlerThatCancelsOpensNoEditor()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			ScheduleAppointment asked = null;
+			schedule.EditingAppointment += delegate(object sender, AppointmentCancelEventArgs e)
+			{
+				asked = e.Appointment;
+				e.Cancel = true;
+			};
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
+			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
+			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
+			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
+			Wait(800);
+			Assert.Same(nine, asked);
+			foreach (Control child in schedule.Controls)
+				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
+		}
+
 		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
 		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
 		{
