@@ -430,7 +430,7 @@ namespace Janus.Windows.Ribbon
                         if ((subItemAdded
                             || item.CommandType == CommandType.ContainerControl
                             || (item.CommandType == CommandType.ButtonGroup
-                            && heightMargin != Ribbon.SmallItemSize))
+                            && heightMargin != Ribbon.SmallItemHeight))
                             )
                         {
                             ignoreSizingState = true;
@@ -582,7 +582,7 @@ namespace Janus.Windows.Ribbon
             int galleryGroupWidth = 0;
             fullHeight = titleWidth + galleryGroupWidth + 2;
             fullWidth = fullHeight;
-            height = Ribbon.SmallItemSize + galleryGroupWidth + 2;
+            height = Ribbon.SmallItemHeight + galleryGroupWidth + 2;
 
             if (fullHeight > Width)
                 Width = fullHeight;

@@ -18,7 +18,7 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
 
-            CliSmall = JNSDJ.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
+            CliSmall = JNSDJ.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
 
             textRenderer.WordWrap = false;
             int textWidth = 0;

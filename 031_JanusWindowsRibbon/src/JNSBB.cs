@@ -186,8 +186,8 @@ namespace Janus.Windows.Ribbon
             {
                 int dropWidth = 18;
                 CliSmall = JNSDJ.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
-                    (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall,
-                    (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
+                    (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList,
+                    (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
                 int imageWidth = ContainerControl.SmallImageSize.Width + 8;
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)

@@ -94,7 +94,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (menuOwner != null && menuOwner.Ribbon != null)
 				{
-					return menuOwner.Ribbon.ImagesSmall;
+					return menuOwner.Ribbon.ImageList;
 				}
 				return null;
 			}

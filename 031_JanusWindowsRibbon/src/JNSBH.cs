@@ -208,7 +208,7 @@ namespace Janus.Windows.Ribbon
         protected override void OnMouseDown(MouseEventArgs e)
         {
             JNSW item = this.a(e.X, e.Y);
-            this.sp.MouseDownItem = item;
+            ((ICommandHost)this.sp).MouseDownItem = item;
             if (item != null && e.Button == MouseButtons.Left)
             {
                 item.Pushed = true;
@@ -242,11 +242,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                this.DrawOuterBorder(e.Graphics, this.sp.colorScheme, this.ClientRectangle);
+                this.DrawOuterBorder(e.Graphics, this.sp.bes, this.ClientRectangle);
             }
             else
             {
-                this.OnPaintByOffice2010(e.Graphics, this.sp.colorScheme);
+                this.OnPaintByOffice2010(e.Graphics, this.sp.bes);
             }
             if (this.qn != null && this.qn.Count > 0)
             {                
@@ -378,7 +378,7 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(this.sp.Font, this.sp.UseCompatibleTextRendering, currentKeyTip, this.sp.VisualStyle, this.sp.colorScheme);
+                    JNSDD keyTipTip = new JNSDD(this.sp.Font, this.sp.UseCompatibleTextRendering, currentKeyTip, this.sp.VisualStyle, this.sp.bes);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
                     keyTipTip.IsEnabled = item.Command.IsEnabled;

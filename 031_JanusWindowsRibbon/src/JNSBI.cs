@@ -477,7 +477,7 @@ namespace Janus.Windows.Ribbon
         {
             this.ribbon.FireItemMouseEnter(null);
             JNSW item = this.GetItemAt(pt);
-            this.ribbon.SetMouseDownItem(item);
+            ((ICommandHost)this.ribbon).MouseDownItem = item;
 
             if (item != null && btn == MouseButtons.Left)
             {
@@ -530,13 +530,13 @@ namespace Janus.Windows.Ribbon
                     this.ribbon.mouseUpIn = true;
                     item.OnMouseUp(new MouseEventArgs(btn, 1, pt.X, pt.Y, 0));
                     this.ribbon.mouseUpIn = false;
-                    this.ribbon.SetMouseDownItem(null);
+                    ((ICommandHost)this.ribbon).MouseDownItem = null;
 
                     return true;
                 }
                 else
                 {
-                    this.ribbon.SetMouseDownItem(null);
+                    ((ICommandHost)this.ribbon).MouseDownItem = null;
                 }
             }
             return false;

@@ -132,7 +132,7 @@ namespace Janus.Windows.Ribbon
                     item.Visible = true;
                     x += item.ItemRect.Width;
                 }
-                if (Ribbon.KeyTipsMode == ControlBoxMode.ControlBoxButton)
+                if (Ribbon.o() == ControlBoxMode.ControlBoxButton)
                     x += 14;
                 else
                     x += extraWidth;

@@ -377,7 +377,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    Ribbon.ActiveInputItem = itemToGo;
+                    ((ICommandHost)Ribbon).ActiveInputItem = itemToGo;
                     return true;
                 }
             }
@@ -551,7 +551,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        Ribbon.ActiveInputItem = item;
+                        ((ICommandHost)Ribbon).ActiveInputItem = item;
                         return true;
                     }
                 }
@@ -572,7 +572,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        Ribbon.ActiveInputItem = item;
+                        ((ICommandHost)Ribbon).ActiveInputItem = item;
                         return true;
                     }
                 }
@@ -599,7 +599,7 @@ namespace Janus.Windows.Ribbon
                         toolTip.Persistent = true;
                         toolTip.IsEnabled = item.Command.IsEnabled;
                         if (showToolTip)
-                            toolTip.Show(this.Ribbon.ParentControl, this.Ribbon.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, cmd.KeyTip)));
+                            toolTip.Show(this.Ribbon, this.Ribbon.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, cmd.KeyTip)));
 
                         JNSCO keyTip = new JNSCO(cmd.KeyTip, item.Command, item, toolTip, toolTip.IsEnabled);
 

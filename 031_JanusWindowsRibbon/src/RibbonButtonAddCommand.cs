@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon
 
 			this.IsImageContainer = true;
 
-			int width2 = this.ribbon.LargeImageSize.Width + 10;
+			int width2 = ((ICommandHost)this.ribbon).LargeImageSize.Width + 10;
 			if (width > width2)
 				width2 = width;
 
@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
 		/// <param name="itemHeight">The height of the item.</param>
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
-			int top2 = top + this.ribbon.LargeImageSize.Height + 4;
+			int top2 = top + ((ICommandHost)this.ribbon).LargeImageSize.Height + 4;
 			this.displayRectangle = new Rectangle(left, top2, width, this.ribbon.Font.Height * 2 + 2);
 			this.vector = DrawingHelper.MeasureWordWrapString(g, textRenderer, "item calculation", this.displayRectangle, this.ribbon.Font, this.textstartwidth, false);
 			this.innerRectangle = new Rectangle(left, top, width, itemHeight);
