@@ -74,9 +74,9 @@ namespace Janus.Windows.Ribbon
 
 		public override void DropCommand(DropDownCommand cmd)
 		{
-			if (cmd.l() is DropDownCommand && cmd.l() != e())
+			if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != e())
 			{
-				DropCommand(cmd.l() as DropDownCommand);
+				DropCommand(cmd.ParentCommand as DropDownCommand);
 				if (j() != null)
 				{
 					j().DropCommand(cmd);
@@ -291,7 +291,7 @@ namespace Janus.Windows.Ribbon
 				qv = false;
 			}
 			int num3 = rf.SmallItemHeight;
-			if ((qu != null) && (qu.a() is DropDownCommand) && (((DropDownCommand)qu.a()).CommandsSizeStyle == CommandSizeStyle.Large))
+			if ((qu != null) && (qu.Command is DropDownCommand) && (((DropDownCommand)qu.Command).CommandsSizeStyle == CommandSizeStyle.Large))
 			{
 				num3 = rf.LargeImageSize.Height + 12;
 			}
@@ -305,7 +305,7 @@ namespace Janus.Windows.Ribbon
 
 		internal override void ShowChildMenu(JNSW item, bool selectItem)
 		{
-			if (j() == null || j().qu.a() != item.Command)
+			if (j() == null || j().qu.Command != item.Command)
 			{
 				if (a(CommandCloseReason.CommandFocused))
 				{
@@ -691,7 +691,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (rf is JNSAI)
 			{
-				b(CommandCloseReason.Keyboard);
+				ClosePopup(CommandCloseReason.Keyboard);
 			}
 		}
 

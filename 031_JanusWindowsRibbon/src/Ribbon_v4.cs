@@ -1801,7 +1801,7 @@ namespace Janus.Windows.Ribbon
                 // and the method recurses on it. A null owner does nothing.
                 if (bfp is DropDownCommand)
                 {
-                    ICommandContainer owner = ((CommandBase)bfp).l();
+                    ICommandContainer owner = ((CommandBase)bfp).ParentCommand;
                     if (owner != null)
                     {
                         if (owner is DropDownCommand)
