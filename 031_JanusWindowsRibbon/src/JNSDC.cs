@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
         private JNSAT _tabContent;
         private System.ComponentModel.IContainer components = null;
 
-        public JNSDC(ICommandHost owner, CommandCollection commands, Item item, RibbonGroup group)
+        public JNSDC(ICommandHost owner, CommandCollection commands, JNSW item, RibbonGroup group)
             : base(owner, commands, item, null)
         {
             _group = group;
@@ -21,31 +21,31 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeMenuBounds(System.Drawing.Graphics g)
         {
-            _menuPanels = new ArrayList();
-            if (MenuGroup == null)
+            qn = new ArrayList();
+            if (_group == null)
                 return;
-            JNSDL textRenderer = new JNSDL(!_ribbon.UseCompatibleTextRendering);
+            JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
             int width = VisualStyle == VisualStyle.Office2007 ? 6 : 2;
             int height = 0;
 
-            _tabContent = new JNSAT(_group, MenuGroup, this);
+            _tabContent = new JNSAT(_group, sp, this);
             _tabContent.IsOffice2007 = VisualStyle == VisualStyle.Office2007;
             _tabContent.CalculateFullItemWidth(g, textRenderer, Font);
-            _menuPanels.Add(_tabContent);
+            qn.Add(_tabContent);
             width += _tabContent.ml.Width;
 
-            int itemHeight = MenuGroup.ItemRowHeight;
+            int itemHeight = _group.ItemRowHeight;
             int minHeight = Font.Height;
             if (minHeight < 14)
                 minHeight = 14;
-            int tabHeight = itemHeight * MenuGroup.ItemRows
-                                 + minHeight + MenuGroup.LabelPadding.Top + MenuGroup.LabelPadding.Bottom;
-            tabHeight += 1 + MenuGroup.Padding.Top + MenuGroup.Padding.Bottom;
+            int tabHeight = itemHeight * _group.ItemRows
+                                 + minHeight + _group.LabelPadding.Top + _group.LabelPadding.Bottom;
+            tabHeight += 1 + _group.Padding.Top + _group.Padding.Bottom;
             if (VisualStyle == VisualStyle.Office2007)
                 tabHeight += 2;
-            height += tabHeight - MenuGroup.LabelPadding.Bottom;
+            height += tabHeight - _group.LabelPadding.Bottom;
 
-            Rectangle workingArea = System.Windows.Forms.Screen.GetWorkingArea(_parentWindow);
+            Rectangle workingArea = System.Windows.Forms.Screen.GetWorkingArea(rf.ParentControl);
             if (workingArea.Width < width)
                 width = workingArea.Width;
 
@@ -57,17 +57,17 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer)
         {
-            _menuBounds = ClientRectangle;
+            qm = ClientRectangle;
 
             if (VisualStyle == VisualStyle.Office2010)
-                _menuBounds.Inflate(-2, -2);
+                qm.Inflate(-2, -2);
             else
-                _menuBounds.Inflate(-3, -3);
+                qm.Inflate(-3, -3);
 
-            int width = _menuBounds.Width;
+            int width = qm.Width;
 
-            _tabContent.ComputeLayout(g, textRenderer, _menuBounds.Left, _menuBounds.Top, width,
-                                      _menuBounds.Height);
+            _tabContent.ComputeLayout(g, textRenderer, qm.Left, qm.Top, width,
+                                      qm.Height);
 
             Rectangle rec = ClientRectangle;
             if (VisualStyle == VisualStyle.Office2007)
@@ -87,17 +87,17 @@ namespace Janus.Windows.Ribbon
 
         public override void DropCommand(DropDownCommand cmd)
         {
-            if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != MenuOwnerCommand)
+            if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != e())
             {
                 DropCommand(cmd.ParentCommand as DropDownCommand);
-                if (HigherMenu != null)
-                    HigherMenu.DropCommand(cmd);
+                if (j() != null)
+                    j().DropCommand(cmd);
             }
             else
             {
                 if (_tabContent != null)
                 {
-                    foreach (Item item in _tabContent.Items)
+                    foreach (JNSW item in _tabContent.CommandLayoutItems)
                     {
                         if (item.Command == cmd && item.HasChildren)
                             ShowChildMenu(item, true);
@@ -105,28 +105,28 @@ namespace Janus.Windows.Ribbon
                 }
             }
         }
-        internal override IList<KeyTip> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
+        internal override IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
         {
-            if (HigherMenu != null)
-                return HigherMenu.GetKeyTips(g, textRenderer);
-            IList<KeyTip> list = new List<KeyTip>();
-            if (MenuGroup != null && _tabContent != null)
+            if (j() != null)
+                return j().GetKeyTips(g, textRenderer);
+            IList<JNSCO> list = new List<JNSCO>();
+            if (_group != null && _tabContent != null)
             {
-                MenuGroup.AddTabContent(_tabContent.LabelItem);
-                foreach (Item item in _tabContent.Items)
+                _group.AddTabContent(_tabContent.LabelItem);
+                foreach (JNSW item in _tabContent.CommandLayoutItems)
                 {
-                    if (item.Command is Commands.CommandGroup)
+                    if (item.Command is IKeyTipProvider)
                     {
-                        Commands.CommandGroup cg = (Commands.CommandGroup)item.Command;
+                        IKeyTipProvider cg = (IKeyTipProvider)item.Command;
                         if (cg.HasKeyTip)
                         {
                             Point pt = item.GetKeyTipLocation(g, textRenderer, Font, cg.KeyTip);
-                            JNSDD keyTip = new JNSDD(Font, _ribbon.UseCompatibleTextRendering, cg.KeyTip,
-                                                     MenuGroup.VisualStyle, MenuGroup.ImageList);
-                            keyTip.Show(_ribbon.ParentControl, PointToScreen(pt));
-                            keyTip.Enabled = item.Command.IsEnabled;
+                            JNSDD keyTip = new JNSDD(Font, rf.UseCompatibleTextRendering, cg.KeyTip,
+                                                     VisualStyle, rz);
+                            keyTip.Show(rf.ParentControl, PointToScreen(pt));
+                            keyTip.IsEnabled = item.Command.IsEnabled;
                             keyTip.Movable = true;
-                            KeyTip key = new KeyTip(cg.KeyTip, item.Command, item,keyTip, keyTip.Enabled);
+                            JNSCO key = new JNSCO(cg.KeyTip, item.Command, item,keyTip, keyTip.IsEnabled);
                             list.Add(key);
                         }
                     }
@@ -137,8 +137,8 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (MenuGroup != null)
-                MenuGroup.CloseMenu(false);
+            if (_group != null)
+                _group.CloseMenu(false);
             if (_tabContent != null)
                 _tabContent.OnMouseDown(e);
         }
@@ -182,10 +182,10 @@ namespace Janus.Windows.Ribbon
             if (rec.Width == 0 || ClientRectangle.Height == 0)
                 return;
             if (VisualStyle == VisualStyle.Office2010)
-                PaintGlowBorder(e.Graphics, ClientRectangle, _colorScheme);
+                PaintGlowBorder(e.Graphics, ClientRectangle, rz);
             else
             {
-                brush = new LinearGradientBrush(ClientRectangle, _ribbon.Ribbon.BackgroundColor, _ribbon.ColorScheme.A,
+                brush = new LinearGradientBrush(ClientRectangle, rf.Ribbon.BackgroundColor, rf.ColorScheme.A,
                                                 LinearGradientMode.Vertical);
                 try
                 {
@@ -196,23 +196,23 @@ namespace Janus.Windows.Ribbon
                     if (brush != null)
                         brush.Dispose();
                 }
-                PaintRibbonBorder(e.Graphics, ClientRectangle, _ribbon.ColorScheme);
+                PaintRibbonBorder(e.Graphics, ClientRectangle, rf.ColorScheme);
             }
-            if (_menuPanels != null)
+            if (qn != null)
             {
-                JNSDL textRenderer = new JNSDL(!_ribbon.UseCompatibleTextRendering);
+                JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
 
-                if (_isDirty)
+                if (qr)
                     ComputeLayout(e.Graphics, textRenderer);
                 if (_tabContent != null)
                 {                         
                     Color foreColorDark = Color.Black;
 
-                    if(MenuGroup != null)
-                        foreColorDark = (VisualStyle == VisualStyle.Office2007) ? MenuGroup.ForeColorLight : MenuGroup.ForeColorDark;
+                    if(_group != null)
+                        foreColorDark = (VisualStyle == VisualStyle.Office2007) ? sp.ForeColorLight : sp.ForeColorDark;
 
-                    _tabContent.Paint(e.Graphics, textRenderer, _ribbon.ColorScheme, 
-                                        _ribbon.Font, foreColorDark, e.ClipRectangle);
+                    _tabContent.Paint(e.Graphics, textRenderer, rf.ColorScheme, 
+                                        rf.Font, foreColorDark, e.ClipRectangle);
                 }
             }
         }
@@ -295,8 +295,8 @@ namespace Janus.Windows.Ribbon
 
         protected override void Dispose(bool disposing)
         {
-            if (_menuOwnerCommand is JNSAT)
-                ((JNSAT)_menuOwnerCommand).OnPopupMenuClose(false);
+            if (qu is JNSAT)
+                ((JNSAT)qu).PopupOpened = false;
             if (disposing && components != null)
                 components.Dispose();
 
