@@ -432,24 +432,24 @@ namespace Janus.Windows.Ribbon
 				itemsPanel.OnMouseDown(o);
 				return true;
 			}
-			if (n() != null)
+			if (VerticalScrollBar != null)
 			{
-				Rectangle bounds = n().Bounds;
+				Rectangle bounds = VerticalScrollBar.Bounds;
 				if (bounds.Contains(o.X, o.Y))
 				{
-					Point point = n().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+					Point point = VerticalScrollBar.PointToClient(PointToScreen(new Point(o.X, o.Y)));
 					System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point.X, point.Y, o.Delta);
-					n().c(e);
+					VerticalScrollBar.c(e);
 					return true;
 				}
 			}
-			if (m() != null)
+			if (HorizontalScrollBar != null)
 			{
-				Point point2 = m().PointToClient(PointToScreen(new Point(o.X, o.Y)));
-				if (m().Bounds.Contains(point2.X, point2.Y))
+				Point point2 = HorizontalScrollBar.PointToClient(PointToScreen(new Point(o.X, o.Y)));
+				if (HorizontalScrollBar.Bounds.Contains(point2.X, point2.Y))
 				{
 					System.Windows.Forms.MouseEventArgs e2 = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point2.X, point2.Y, o.Delta);
-					m().c(e2);
+					HorizontalScrollBar.c(e2);
 					return true;
 				}
 			}
@@ -463,24 +463,24 @@ namespace Janus.Windows.Ribbon
 				itemsPanel.OnMouseMove(o);
 				return true;
 			}
-			if (n() != null)
+			if (VerticalScrollBar != null)
 			{
-				Rectangle bounds = n().Bounds;
+				Rectangle bounds = VerticalScrollBar.Bounds;
 				if (bounds.Contains(o.X, o.Y))
 				{
-					Point point = n().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+					Point point = VerticalScrollBar.PointToClient(PointToScreen(new Point(o.X, o.Y)));
 					System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point.X, point.Y, o.Delta);
-					n().b(e);
+					VerticalScrollBar.b(e);
 					return true;
 				}
 			}
-			if (m() != null)
+			if (HorizontalScrollBar != null)
 			{
-				Point point2 = m().PointToClient(PointToScreen(new Point(o.X, o.Y)));
-				if (m().Bounds.Contains(point2.X, point2.Y))
+				Point point2 = HorizontalScrollBar.PointToClient(PointToScreen(new Point(o.X, o.Y)));
+				if (HorizontalScrollBar.Bounds.Contains(point2.X, point2.Y))
 				{
 					System.Windows.Forms.MouseEventArgs e2 = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point2.X, point2.Y, o.Delta);
-					m().b(e2);
+					HorizontalScrollBar.b(e2);
 					return true;
 				}
 			}
@@ -494,24 +494,24 @@ namespace Janus.Windows.Ribbon
 				itemsPanel.OnMouseUp(o);
 				return true;
 			}
-			if (n() != null)
+			if (VerticalScrollBar != null)
 			{
-				Rectangle bounds = n().Bounds;
+				Rectangle bounds = VerticalScrollBar.Bounds;
 				if (bounds.Contains(o.X, o.Y))
 				{
-					Point point = n().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+					Point point = VerticalScrollBar.PointToClient(PointToScreen(new Point(o.X, o.Y)));
 					System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point.X, point.Y, o.Delta);
-					n().a(e);
+					VerticalScrollBar.a(e);
 					return true;
 				}
 			}
-			if (m() != null)
+			if (HorizontalScrollBar != null)
 			{
-				Point point2 = m().PointToClient(PointToScreen(new Point(o.X, o.Y)));
-				if (m().Bounds.Contains(point2.X, point2.Y))
+				Point point2 = HorizontalScrollBar.PointToClient(PointToScreen(new Point(o.X, o.Y)));
+				if (HorizontalScrollBar.Bounds.Contains(point2.X, point2.Y))
 				{
 					System.Windows.Forms.MouseEventArgs e2 = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point2.X, point2.Y, o.Delta);
-					m().a(e2);
+					HorizontalScrollBar.a(e2);
 					return true;
 				}
 			}
@@ -520,12 +520,12 @@ namespace Janus.Windows.Ribbon
 
 		internal int HitTest(Point o)
 		{
-			if (n() != null && n().Bounds.Contains(o))
+			if (VerticalScrollBar != null && VerticalScrollBar.Bounds.Contains(o))
 			{
 				return 3;
 			}
 			Point point = PointToScreen(o);
-			if (m() != null && m().Bounds.Contains(m().PointToClient(point)))
+			if (HorizontalScrollBar != null && HorizontalScrollBar.Bounds.Contains(HorizontalScrollBar.PointToClient(point)))
 			{
 				return 4;
 			}
