@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
             bool isEnded = false;
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
-            foreach (JNSW item in this.sp.ribbonLayout.items)
+            foreach (JNSW item in this.sp.bem.items)
             {
                 if (this.qn.Contains(item))
                 {

@@ -74,6 +74,7 @@ namespace Janus.Windows.Ribbon
 		public ICommandHost Owner
 		{
 			get { return this.owner; }
+			set { this.owner = value; }
 		}
 
 		public JNSW LayoutItemOwner
