@@ -44,7 +44,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.V())
                 {
-                    return this.ribbon.bex.qa;
+                    return this.ribbon.bex.closeButton;
                 }
                 return null;
             }
@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.V())
                 {
-                    return this.ribbon.bex.qc;
+                    return this.ribbon.bex.minimizeButton;
                 }
                 return null;
             }
@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.V())
                 {
-                    return this.ribbon.bex.qd;
+                    return this.ribbon.bex.helpButton;
                 }
                 return null;
             }
@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.V())
                 {
-                    return this.ribbon.bex.qb;
+                    return this.ribbon.bex.maximizeButton;
                 }
                 return null;
             }

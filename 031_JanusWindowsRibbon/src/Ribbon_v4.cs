@@ -67,6 +67,9 @@ namespace Janus.Windows.Ribbon
         internal Size bed;
         internal JNSDR bek;
         internal JNSDQ bel;
+        // The handler of the host form's frame (caption buttons, activation) while the ribbon
+        // draws the form's title bar.
+        internal JNSAH bex;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
@@ -475,7 +478,7 @@ namespace Janus.Windows.Ribbon
             au();
             if (bex != null)
             {
-                bex.a(false);
+                bex.SetActive(false);
             }
             if (ChildMenu == null)
             {
