@@ -613,7 +613,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            using (var contextualEnumerator = this.ribbon.s().GetEnumerator())
+            using (var contextualEnumerator = this.ribbon.bec.GetEnumerator())
             {
                 while (contextualEnumerator.MoveNext())
                 {

@@ -332,7 +332,7 @@ namespace Janus.Windows.Ribbon
             this.contextualTabs = new List<JNSCP>();
             if (this.ribbon.Visible && !this.ribbon.aB())
             {
-                foreach (RibbonContextualTab current in this.ribbon.s())
+                foreach (RibbonContextualTab current in this.ribbon.bec)
                 {
                     this.contextualTabs.Add(new JNSCP(current, this.ribbon));
                 }

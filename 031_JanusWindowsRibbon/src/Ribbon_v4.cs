@@ -711,6 +711,29 @@ namespace Janus.Windows.Ribbon
         #region Tab selection
 
         /// <summary>
+        /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
+        /// contextual tabs the tab row and the title bar show; an inactive one leaves it, and when
+        /// it held SelectedTab another visible tab is selected.
+        /// </summary>
+        internal void SelectTab(RibbonContextualTab contextualTab)
+        {
+            if (contextualTab.Active)
+            {
+                if (!bec.Contains(contextualTab))
+                {
+                    bec.Add(contextualTab);
+                }
+            }
+            else if (bec.Remove(contextualTab) && ber != null && contextualTab.Tabs.Contains(ber))
+            {
+                SelectFirstVisibleTab();
+            }
+            bek.InvalidateLayout();
+            bfz.InvalidateContextualTabs();
+            InvalidateRibbonLayout();
+        }
+
+        /// <summary>
         /// Acts only on a created control with a non-empty client area, and a delta of zero does
         /// nothing. A negative delta (wheel turned toward the user) calls bek.i(false), the same
         /// call MoveFocusNext makes. A positive delta calls bek.j(false) unless the tab at index 0
@@ -1664,7 +1687,7 @@ namespace Janus.Windows.Ribbon
                         return true;
                     }
                 }
-                foreach (RibbonContextualTab contextualTab in s())
+                foreach (RibbonContextualTab contextualTab in bec)
                 {
                     if (contextualTab.HandleShortCut(shortcut, control, msg))
                     {
