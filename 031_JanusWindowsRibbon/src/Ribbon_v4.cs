@@ -735,8 +735,8 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Acts only on a created control with a non-empty client area, and a delta of zero does
-        /// nothing. A negative delta (wheel turned toward the user) calls bek.i(false), the same
-        /// call MoveFocusNext makes. A positive delta calls bek.j(false) unless the tab at index 0
+        /// nothing. A negative delta (wheel turned toward the user) calls bek.SelectNextTab(false), the same
+        /// call MoveFocusNext makes. A positive delta calls bek.SelectPreviousTab(false) unless the tab at index 0
         /// is already selected.
         /// </summary>
         private void ScrollTabs(int delta)
@@ -745,7 +745,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (delta < 0)
                 {
-                    bek.i(false);
+                    bek.SelectNextTab(false);
                     return;
                 }
                 if (delta > 0)
@@ -754,7 +754,7 @@ namespace Janus.Windows.Ribbon
                     {
                         return;
                     }
-                    bek.j(false);
+                    bek.SelectPreviousTab(false);
                 }
             }
         }
@@ -938,9 +938,9 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// bgo sits at the ends of the bek row. Left from bgo calls bek.bsj(). Left from the first
+        /// bgo sits at the ends of the bek row. Left from bgo calls bek.SelectLastTab(). Left from the first
         /// bek element, when that element is the one for ber and bgo exists, moves to bgo. Any
-        /// other Left on a JNSAL element, or with nothing focused, calls bek.j(true) and then
+        /// other Left on a JNSAL element, or with nothing focused, calls bek.SelectPreviousTab(true) and then
         /// focuses the element for ber. Elements owned by bem go to its MoveLeft, and all others go
         /// to bel.bsb.
         /// </summary>
@@ -951,7 +951,7 @@ namespace Janus.Windows.Ribbon
             bfm = global::a.bpk("");
             if (bgo != null && l() == bgo)
             {
-                bek.bsj();
+                bek.SelectLastTab();
                 return;
             }
             if (bem != null && bem.Contains(l()))
@@ -961,12 +961,12 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (bek.Tab.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (bek.Items.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).Tab == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
                 }
-                bek.j(true);
+                bek.SelectPreviousTab(true);
                 this.a((JNSW)bek.FindItem(ber));
                 return;
             }
@@ -975,7 +975,7 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Mirrors MoveFocusLeft. The last bek element for ber leads to bgo, and bgo itself calls
-        /// bek.bsi(). Otherwise bek.i(true) runs before the element for ber is focused. Unlike the
+        /// bek.SelectFirstTab(). Otherwise bek.SelectNextTab(true) runs before the element for ber is focused. Unlike the
         /// left case, a null l() skips the bgo test.
         /// </summary>
         private void MoveFocusRight()
@@ -985,7 +985,7 @@ namespace Janus.Windows.Ribbon
             bfm = global::a.bpk("");
             if (bgo != null && l() == bgo)
             {
-                bek.bsi();
+                bek.SelectFirstTab();
                 return;
             }
             if (bem != null && bem.Contains(l()))
@@ -995,12 +995,12 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (l() != null && bek.Tab.IndexOf((JNSAL)l()) == bek.Tab.Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (l() != null && bek.Items.IndexOf((JNSAL)l()) == bek.Items.Count - 1 && ((JNSAL)l()).Tab == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
                 }
-                bek.i(true);
+                bek.SelectNextTab(true);
                 this.a((JNSW)bek.FindItem(ber));
                 return;
             }
@@ -1010,7 +1010,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Tab order as coded. From bgo, focus goes to bem through MoveNext(null), or to the
         /// element for SelectedTab when there is no bem. From a JNSAL element, bel.brw() is tried,
-        /// and bek.i(false) runs when it returns false. From any other element, bel.b is tried;
+        /// and bek.SelectNextTab(false) runs when it returns false. From any other element, bel.b is tried;
         /// when it cannot move, focus goes to bgo, or to bem when bgo is null.
         /// </summary>
         private void MoveFocusNext()
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!bel.brw())
                     {
-                        bek.i(false);
+                        bek.SelectNextTab(false);
                     }
                 }
                 else if (bel != null)
