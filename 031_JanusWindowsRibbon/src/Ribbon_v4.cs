@@ -505,7 +505,7 @@ namespace Janus.Windows.Ribbon
                     Ribbon childRibbon = b(bgc);
                     if (childRibbon != null && childRibbon.AllowMerge)
                     {
-                        this.a(childRibbon);
+                        MergeRibbon(childRibbon);
                         bjr = true;
                         T();
                         return;
@@ -513,7 +513,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (AllowMerge && bjr)
                 {
-                    this.a((Ribbon)null);
+                    UnmergeRibbon();
                 }
             }
         }
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.Ribbon
         private bool ProcessFilterMessage(ref Message msg)
         {
             bool handled = false;
-            Control topLevel = JNSDJ.brd(this);
+            Control topLevel = JNSDJ.GetTopForm(this);
             if (topLevel == null || !topLevel.Enabled)
             {
                 return false;
@@ -1620,8 +1620,8 @@ namespace Janus.Windows.Ribbon
                     bff.AutoPopDelay = bhr;
                 }
                 bff.BodyWidth = SuperTipWidth;
-                bff.OfficeColorScheme = JNSDJ.brb(C());
-                bff.OfficeCustomColor = D();
+                bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
+                bff.OfficeCustomColor = EffectiveOfficeCustomColor;
                 // Most tips sit 2 pixels below element.f. Groups and JNSAI and JNSAE commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
