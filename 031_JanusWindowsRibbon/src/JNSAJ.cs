@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW  item in allItems)
 				{
-					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).bqz()))
+					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).SelectFirstItem()))
 					{
 						FocusItem = item;
 						break;
@@ -797,7 +797,7 @@ namespace Janus.Windows.Ribbon
 						return;
 					}
 				}
-				else if (jNSW.CommandType == CommandType.Gallery && !((JNSDI)jNSW).bqy())
+				else if (jNSW.CommandType == CommandType.Gallery && !((JNSDI)jNSW).SelectLastItem())
 				{
 					continue;
 				}
@@ -850,7 +850,7 @@ namespace Janus.Windows.Ribbon
 				JNSW jNSW2 = allItems[i];
 				if (jNSW2.CommandType != CommandType.Separator)
 				{
-					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).bqz())
+					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).SelectFirstItem())
 					{
 						FocusItem = jNSW2;
 						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= qm.Bottom)
