@@ -194,7 +194,7 @@ namespace Janus.Windows.Ribbon
 					}
 					else if (panelType == ControlBoxPanelType.Bottom)
 					{
-						return new JNSBA(command as ButtonCommand, this.Owner, menuOwner.menu.SmallImageSize);
+						return new JNSBA(command as ButtonCommand, this.Owner, menuOwner.SmallImageSize);
 					}
 					else
 					{
