@@ -1542,6 +1542,34 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Opens the application menu (the control box menu) under the application button, or
+        /// closes it when it is open. ControlBoxOpening can cancel the opening; ControlBoxOpened
+        /// follows it. The call returns when the menu is closed.
+        /// </summary>
+        internal void ax()
+        {
+            if (ChildMenu is JNSAJ)
+            {
+                CloseDropDown(CommandCloseReason.CloseCalled);
+                return;
+            }
+            if (!CloseDropDown(CommandCloseReason.CloseCalled))
+            {
+                return;
+            }
+            CancelEventArgs args = new CancelEventArgs();
+            OnControlBoxOpening(args);
+            if (args.Cancel)
+            {
+                return;
+            }
+            JNSAJ menu = new JNSAJ(bdy);
+            menu.qv = m();
+            OnControlBoxOpened(EventArgs.Empty);
+            menu.a(PointToScreen(new Point(bga.Left, bga.Bottom)));
+        }
+
+        /// <summary>
         /// Tooltip settings come from the element's command. ButtonCommand, GalleryItem,
         /// RibbonGroup and BackstageTab each carry SuperTipSettings. A JNSAY element uses
         /// DialogButtonSuperTipSettings from its JNSAT parent and takes that parent's command. With
