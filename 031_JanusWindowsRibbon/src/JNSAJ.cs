@@ -466,11 +466,11 @@ namespace Janus.Windows.Ribbon
 						num = leftPanel.items.IndexOf(jNSW);
 						if (menu.LeftCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.LeftCommands.a(num, jNSCQ.JNSW.Command);
+							menu.LeftCommands.InsertInternal(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.JNSW.Command);
 							menu.LeftCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
@@ -479,11 +479,11 @@ namespace Janus.Windows.Ribbon
 						num = rightPanel.items.IndexOf(jNSW);
 						if (menu.RightCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.RightCommands.a(num, jNSCQ.JNSW.Command);
+							menu.RightCommands.InsertInternal(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.JNSW.Command);
 							menu.RightCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
@@ -492,11 +492,11 @@ namespace Janus.Windows.Ribbon
 						num = bottomPanel.items.IndexOf(jNSW);
 						if (menu.BottomCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.BottomCommands.a(num, jNSCQ.JNSW.Command);
+							menu.BottomCommands.InsertInternal(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.JNSW.Command);
 							menu.BottomCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
