@@ -641,7 +641,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW = leftPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
-							FocusItem = leftPanel.c();
+							FocusItem = leftPanel.LastItem;
 						}
 						if (jNSW != null)
 						{
@@ -659,7 +659,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW2 = rightPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
-							FocusItem = rightPanel.c();
+							FocusItem = rightPanel.LastItem;
 						}
 						if (jNSW2 != null)
 						{
@@ -715,7 +715,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW = rightPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
-							FocusItem = rightPanel.c();
+							FocusItem = rightPanel.LastItem;
 						}
 						if (jNSW != null)
 						{
@@ -733,7 +733,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW2 = leftPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
-							FocusItem = leftPanel.c();
+							FocusItem = leftPanel.LastItem;
 						}
 						if (jNSW2 != null)
 						{
