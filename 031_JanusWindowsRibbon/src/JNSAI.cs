@@ -285,6 +285,21 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
+		// Draws the designer's selection frame around the item the designer selected.
+		internal void a(Graphics g)
+		{
+			if (this.designerSelectedItem == null)
+				return;
+			Rectangle rect = this.designerSelectedItem.ml;
+			rect.Width--;
+			rect.Height--;
+			using (Pen pen = new Pen(SystemColors.ControlDarkDark))
+			{
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+				g.DrawRectangle(pen, rect);
+			}
+		}
+
 		// The control inside the menu (a gallery's scroll bar) that holds the mouse; while it does,
 		// the menu keeps its focus item.
 		internal void a(Control control)
@@ -484,6 +499,8 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 			this.DrawBorder(e.Graphics);
+			if (this.sb)
+				this.a(e.Graphics);
 		}
 
 		#endregion
