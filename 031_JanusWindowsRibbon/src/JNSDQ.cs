@@ -113,6 +113,37 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // The element of a group, or of the group that lays out a command.
+        public JNSAT FindItem(RibbonGroup group)
+        {
+            foreach (JNSAT item in this.items)
+            {
+                if (item.Group == group)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        public JNSAT FindItem(CommandBase command)
+        {
+            foreach (JNSAT item in this.items)
+            {
+                if (item.CommandLayoutItems != null)
+                {
+                    foreach (JNSW element in item.CommandLayoutItems)
+                    {
+                        if (element.Command == command)
+                        {
+                            return item;
+                        }
+                    }
+                }
+            }
+            return null;
+        }
+
         public JNSAT GetItemAt(int x, int y)
         {
             foreach (JNSAT item in this.items)

@@ -1263,36 +1263,36 @@ namespace Janus.Windows.Ribbon
                     using (Graphics g = CreateGraphics())
                     {
                         SelectedTab = tab;
-                        _DrawTo_Body(g);
+                        bel.ComputeLayout(g, bel.Bounds);
                     }
                     break;
                 }
 
                 if (parent is RibbonGroup)
                 {
-                    if (_currentRibbonTabInfo != null)
+                    if (bel != null)
                     {
                         // The group is looked up directly, and if that fails by searching for the
                         // command, before its collapsed state is checked.
-                        RibbonGroupLayout groupLayout = _currentRibbonTabInfo.GetGroupLayout(parent as RibbonGroup);
+                        JNSAT groupLayout = bel.FindItem(parent as RibbonGroup);
                         if (groupLayout == null)
                         {
-                            groupLayout = _currentRibbonTabInfo.FindGroupLayout(command);
+                            groupLayout = bel.FindItem(command);
                         }
-                        if (groupLayout != null && groupLayout.IsCollapsed)
+                        if (groupLayout != null && groupLayout.vertical)
                         {
                             // While set, _droppingCommand tells the popup which command to drop
                             // once it is shown; it is cleared when the call returns.
-                            _droppingCommand = command;
-                            if (groupLayout.IsPopupShown() && GetActivePopup() != null)
+                            bfo = command;
+                            if (groupLayout.PopupOpened && ChildMenu != null)
                             {
-                                GetActivePopup().DropCommand(_droppingCommand);
+                                ChildMenu.DropCommand(command);
                             }
                             else
                             {
                                 groupLayout.ShowPopup();
                             }
-                            _droppingCommand = null;
+                            bfo = null;
                             return;
                         }
                         if (groupLayout != null)
@@ -1323,19 +1323,19 @@ namespace Janus.Windows.Ribbon
 
             if (command.ParentCommand is DropDownCommand)
             {
-                if (GetActivePopup() != null && GetActivePopup().GetDroppedCommand() == command.ParentCommand)
+                if (ChildMenu != null && ChildMenu.GetOwnerCommand() == command.ParentCommand)
                 {
-                    GetActivePopup().DropCommand(command);
+                    ChildMenu.DropCommand(command);
                     return;
                 }
                 // Only the first caller sets _droppingCommand, so in a nested chain the innermost
                 // requested command stays recorded while the outer drop-downs open.
-                if (_droppingCommand == null)
+                if (bfo == null)
                 {
-                    _droppingCommand = command;
+                    bfo = command;
                 }
                 ShowDropDown(command.ParentCommand as DropDownCommand);
-                _droppingCommand = null;
+                bfo = null;
                 return;
             }
 
@@ -1350,39 +1350,39 @@ namespace Janus.Windows.Ribbon
                 }
                 if (isControlBoxCommand)
                 {
-                    if (GetActivePopup() != null)
+                    if (ChildMenu != null)
                     {
-                        GetActivePopup().DropCommand(command);
+                        ChildMenu.DropCommand(command);
                         return;
                     }
-                    if (_controlBoxButton != null)
+                    if (bgo != null)
                     {
-                        if (_droppingCommand == null)
+                        if (bfo == null)
                         {
-                            _droppingCommand = command;
+                            bfo = command;
                         }
-                        ShowControlBoxMenu();
-                        _droppingCommand = null;
+                        ax();
+                        bfo = null;
                     }
                 }
                 return;
             }
 
-            if (_currentRibbonTabInfo.GroupLayouts != null)
+            if (bel != null)
             {
-                foreach (RibbonGroupLayout groupLayout in _currentRibbonTabInfo.GroupLayouts)
+                foreach (JNSAT groupLayout in bel.Items)
                 {
-                    foreach (RibbonItem item in groupLayout.Items)
+                    foreach (JNSW item in groupLayout.CommandLayoutItems)
                     {
-                        if (item.Item == command)
+                        if (item.Command == command)
                         {
                             // A matching item that is not a drop-down item ends the search in this
                             // group without dropping anything.
-                            if (!(item is RibbonDropDownItem))
+                            if (!(item is IDropDownCommand))
                             {
                                 break;
                             }
-                            ((RibbonDropDownItem)item).DropDown(true);
+                            ((IDropDownCommand)item).DropDown(true);
                             break;
                         }
                     }

@@ -647,7 +647,7 @@ namespace Janus.Windows.Ribbon
             // cleared.
             if (bfo != null && bfo != e.Command)
             {
-                ChildMenu.DropCommand(bfo);
+                ChildMenu.DropCommand(bfo as DropDownCommand);
                 bfo = null;
                 return;
             }
