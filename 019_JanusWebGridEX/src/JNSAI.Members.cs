@@ -62,6 +62,22 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Whether the user can delete the rows of the table.
+		/// </summary>
+		internal bool AllowDelete
+		{
+			get { return this.tableOwner.j(); }
+		}
+
+		/// <summary>
+		/// Whether the user can edit the rows of the table.
+		/// </summary>
+		internal bool AllowEdit
+		{
+			get { return this.tableOwner.h(); }
+		}
+
+		/// <summary>
 		/// The width in pixels of the cells of a row (ColumnsWidth).
 		/// </summary>
 		internal int c()
@@ -93,7 +109,7 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether the column headers of the table have been written in this rendering (set for the root table when
-		/// its headers are written, so its rows write them once).
+		/// its headers are written, so its rows write them once, and for a child table that does not repeat them).
 		/// </summary>
 		internal bool tf;
 
@@ -149,6 +165,23 @@ namespace Janus.Web.GridEX
 			this.secondaryCache = null;
 			this.lastTableKey = null;
 			this.headersAfterFooter = false;
+			this.lastVisibleRow = null;
+		}
+
+		private GridEXRow lastVisibleRow;
+
+		/// <summary>
+		/// The visible row the grid rendered last, of any table: the column headers written before a row are hidden
+		/// with it, or while that row is a collapsed group header.
+		/// </summary>
+		internal GridEXRow ParentRow
+		{
+			get { return this.RenderRoot.lastVisibleRow; }
+		}
+
+		internal void a(GridEXRow row)
+		{
+			this.RenderRoot.lastVisibleRow = row;
 		}
 
 		private string lastTableKey;

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			GridEXFormatStyle formatStyle = this.a().a();
+			GridEXFormatStyle formatStyle = this.RowStyle;
 			bool selected = this.Row.Selected;
 			this.AddAttributesToRender(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX
 				if(this.a().b())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
-					if(!this.a().e())
+					if(!this.GridEX.IsIE)
 					{
 						int width = this.d();
 						if(this.Row.ParentRow != null)
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(this.a().b() && !this.a().e())
+				if(this.a().b() && !this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					this.j(writer);
@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					}
-					if(!this.a().e())
+					if(!this.GridEX.IsIE)
 					{
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
 					}
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX
 						writer.WriteLine();
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, global::a.asl("ᓝᓘᓙ"));
-						if(!columnSet.Width.IsEmpty && this.a().e())
+						if(!columnSet.Width.IsEmpty && this.GridEX.IsIE)
 						{
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Width, columnSet.Width.ToString());
 						}
@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX
 
 		private void AddTotalRowAttributes(HtmlTextWriter writer)
 		{
-			GridEXFormatStyle formatStyle = this.a().a();
+			GridEXFormatStyle formatStyle = this.RowStyle;
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 			this.a(writer, formatStyle);
@@ -260,7 +260,7 @@ namespace Janus.Web.GridEX
 		private void AddGroupHeaderAttributes(HtmlTextWriter writer)
 		{
 			this.a().a();
-			if(this.a().e())
+			if (this.GridEX.IsIE)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 			}
@@ -309,8 +309,8 @@ namespace Janus.Web.GridEX
 
 		private void AddRecordAttributes(HtmlTextWriter writer)
 		{
-			GridEXFormatStyle formatStyle = this.a().a();
-			if(this.a().e())
+			GridEXFormatStyle formatStyle = this.RowStyle;
+			if (this.GridEX.IsIE)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			}
@@ -458,7 +458,7 @@ namespace Janus.Web.GridEX
 					this.GridEX.a(writer, this.a());
 				}
 			}
-			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
+			if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().tf) || (this.Row.Table.ParentTable != null && !this.a().tf))
 			{
 				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null || this.a().adr)))
 				{
@@ -466,9 +466,9 @@ namespace Janus.Web.GridEX
 					{
 						this.a().c(writer, this.vb, false);
 						this.a().adr = false;
-						if(this.a().e() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
+						if(this.Row.Table.GetInheritedRepeatHeaders() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{
-							this.a().bfq().bgn(this.Row.Table);
+							this.a().tf = true;
 						}
 					}
 					else
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.Row.IsVisible)
 			{
-				this.a().a(this.a());
+				this.a().a(this.Row);
 			}
 			switch(this.Row.RowType)
 			{
