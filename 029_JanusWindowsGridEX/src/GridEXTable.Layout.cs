@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX {
 
     internal LayoutRowInfo CreateGridEXLayoutRow(Graphics g, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
       int width = 0;
-      int[] rowHeights = new int[this.columnSetRowCount];
+      int[] rowHeights = new int[akb];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
       imageHeight = GridEX.ImageSize.Height;
@@ -21,12 +21,12 @@ namespace Janus.Windows.GridEX {
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
       LayoutItem c;
 
-      if (this.rowHeight == -1) {
+      if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
         int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
-        for (int r = 0; r < this.columnSetRowCount; r++) {
+        for (int r = 0; r < akb; r++) {
           rowHeights[r] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -73,10 +73,10 @@ namespace Janus.Windows.GridEX {
           row.DetailAreaHeight += rowHeights[r];
         }
       } else {
-        for (int r = 0; r < this.columnSetRowCount; r++) {
-          rowHeights[r] = this.rowHeight;
+        for (int r = 0; r < akb; r++) {
+          rowHeights[r] = aku;
         }
-        row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
+        row.DetailAreaHeight = akb * aku;
       }
 
       width = GetTableWidth(true);
@@ -109,7 +109,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int r = 0; r < this.columnSetRowCount; r++) {
+      for (int r = 0; r < akb; r++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[r];
         row.Left = save2;
@@ -193,18 +193,18 @@ namespace Janus.Windows.GridEX {
 
       int width = 0;
       int save6 = 0;
-      int[] rowHeights = new int[this.columnSetRowCount];
+      int[] rowHeights = new int[akb];
       Font defaultFont = GridEX.Font;
       LayoutItemType t = LayoutItemType.Cell;
       LayoutItem c;
 
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.NewRow, this);
 
-      if (this.rowHeight == -1) {
+      if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
         int rh = (int) f.GetHeight(g) + 2;
-        for (int i = 0; i < this.columnSetRowCount; i++) {
+        for (int i = 0; i < akb; i++) {
           rowHeights[i] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -259,12 +259,12 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        for (int i = 0; i < this.columnSetRowCount; i++) {
-          rowHeights[i] = this.rowHeight;
+        for (int i = 0; i < akb; i++) {
+          rowHeights[i] = aku;
         }
-        row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
+        row.DetailAreaHeight = akb * aku;
       }
-      if (r == null && _IsRoot()) {
+      if (r == null && IsRootTable()) {
         width = GetTableWidth(true);
         save6 = row.Left;
         if (ShouldDisplayRowHeaders) {
@@ -304,7 +304,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int i = 0; i < this.columnSetRowCount; i++) {
+      for (int i = 0; i < akb; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
@@ -388,7 +388,7 @@ namespace Janus.Windows.GridEX {
     internal LayoutRowInfo CreateGridEXTotalLayoutRow(Graphics g, GridEXRow tr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
 
       int save = 0;
-      int[] rowHeights = new int[this.columnSetRowCount];
+      int[] rowHeights = new int[akb];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
       imageHeight = GridEX.ImageSize.Height;
@@ -399,13 +399,13 @@ namespace Janus.Windows.GridEX {
 
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.TotalRow, this);
 
-      if (this.rowHeight == -1) {
+      if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
         Font f = fs.GetFont(defaultFont);
         int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
         row.DetailAreaHeight = 0;
-        for (int i = 0; i < this.columnSetRowCount; i++) {
+        for (int i = 0; i < akb; i++) {
           rowHeights[i] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -450,10 +450,10 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        for (int i = 0; i < this.columnSetRowCount; i++) {
-          rowHeights[i] = this.rowHeight;
+        for (int i = 0; i < akb; i++) {
+          rowHeights[i] = aku;
         }
-        row.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
+        row.DetailAreaHeight = akb * aku;
       }
 
       row.DetailAreaHeight += 4;
@@ -487,7 +487,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int i = 0; i < this.columnSetRowCount; i++) {
+      for (int i = 0; i < akb; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
