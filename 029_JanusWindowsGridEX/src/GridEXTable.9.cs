@@ -756,8 +756,8 @@ namespace Janus.Windows.GridEX
 				if (hasCaption)
 				{
 					int extra = 0;
-					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
-					int minWidth = this.CalcMinCaptionWidth(true);
+					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetGroupHeaderLayoutRow(graphics, gridRow, dataRow, defaultStyle, 0);
+					int minWidth = this.GetGroupIndent(true);
 					if (ShouldDisplayRowHeaders)
 						minWidth += this.RowHeaderWidth;
 
