@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
 					if (jnsc != null)
 					{
                         this.SetToolTipItem(jnsc);
-						if (jnsc.a(controlManager.a()))
+						if (jnsc.IsHotTrackable(this.controlStyle.Stylers))
 						{
 							hotItem = jnsc;
 							hotItem.Hot = true;
@@ -492,14 +492,14 @@ namespace Janus.Windows.GridEX
 						clientX = ClientRectangle.X + 1;
 					d(clientX, e.Y);                    
 				}
-				else if (!this.rowDragRectangle.IsEmpty)
+				else if (!this.wp.IsEmpty)
 				{
-					// RowDrag is raised only once the pointer leaves rowDragRectangle. The
+					// RowDrag is raised only once the pointer leaves wp. The
 					// rectangle is then emptied, so it fires once per press.
-					if (!this.rowDragRectangle.Contains(e.X, e.Y))
+					if (!this.wp.Contains(e.X, e.Y))
 					{
-						this.OnRowDrag(new RowDragEventArgs(rowDragLastPosition));
-						rowDragRectangle = Rectangle.Empty;
+						this.OnRowDrag(new RowDragEventArgs(wk));
+						wp = Rectangle.Empty;
 					}
 				}
 			}

@@ -748,22 +748,22 @@ namespace Janus.Windows.GridEX
 		{
 			if (ec != null)
 			{
-				ec.GotFocus -= new EventHandler(h);
-				ec.LostFocus -= new EventHandler(this.i);
-				ec.MouseWheel -= new MouseEventHandler(f);
-				ec.d(new EventHandler(this.j));
-				ec.b(new Janus.Windows.GridEX.EditControls.JNSBS(this.a));
-				ec.b(new EventHandler(this.g));
-				ec.KeyPress -= new KeyPressEventHandler(this.a);
-				ec.KeyDown -= new KeyEventHandler(this.a);
-				ec.KeyUp -= new KeyEventHandler(b);
-				ec.MouseDown -= new MouseEventHandler(this.a);
-				ec.MouseUp -= new MouseEventHandler(b);
-				ec.MouseMove -= new MouseEventHandler(this.c);
-				ec.MouseClick -= new MouseEventHandler(d);
-				ec.MouseDoubleClick -= new MouseEventHandler(this.e);
-				ec.Click -= new EventHandler(this.e);
-				ec.DoubleClick -= new EventHandler(f);
+				ec.GotFocus -= new EventHandler(this.OnEditorFocusChange);
+				ec.LostFocus -= new EventHandler(this.OnEditorFocusChange);
+				ec.MouseWheel -= new MouseEventHandler(this.OnEditorMouseWheel);
+				ec.d(new EventHandler(this.OnEditorFocusChange));
+				ec.b(new Janus.Windows.GridEX.EditControls.JNSBS(this.OnEditorDropDownHide));
+				ec.b(new EventHandler(this.OnEditorValueChanged));
+				ec.KeyPress -= new KeyPressEventHandler(this.OnEditorKeyPress);
+				ec.KeyDown -= new KeyEventHandler(this.OnEditorKeyDown);
+				ec.KeyUp -= new KeyEventHandler(this.OnEditorKeyUp);
+				ec.MouseDown -= new MouseEventHandler(this.OnEditorMouseDown);
+				ec.MouseUp -= new MouseEventHandler(this.OnEditorMouseUp);
+				ec.MouseMove -= new MouseEventHandler(this.OnEditorMouseMove);
+				ec.MouseClick -= new MouseEventHandler(this.OnEditorMouseClick);
+				ec.MouseDoubleClick -= new MouseEventHandler(this.OnEditorMouseDoubleClick);
+				ec.Click -= new EventHandler(this.OnEditorClick);
+				ec.DoubleClick -= new EventHandler(this.OnEditorDoubleClick);
 			}
 		}
 
@@ -776,22 +776,22 @@ namespace Janus.Windows.GridEX
 		{
 			if (xz != null)
 			{
-				xz.GotFocus += new EventHandler(h);
-				xz.LostFocus += new EventHandler(this.i);
-				xz.MouseWheel += new MouseEventHandler(f);
-				xz.c(new EventHandler(this.j));
-				xz.a(new Janus.Windows.GridEX.EditControls.JNSBS(this.a));
-				xz.a(new EventHandler(this.g));
-				xz.KeyPress += new KeyPressEventHandler(this.a);
-				xz.KeyDown += new KeyEventHandler(this.a);
-				xz.KeyUp += new KeyEventHandler(b);
-				xz.MouseDown += new MouseEventHandler(this.a);
-				xz.MouseUp += new MouseEventHandler(b);
-				xz.MouseClick += new MouseEventHandler(d);
-				xz.MouseDoubleClick += new MouseEventHandler(this.e);
-				xz.MouseMove += new MouseEventHandler(this.c);
-				xz.Click += new EventHandler(this.e);
-				xz.DoubleClick += new EventHandler(f);
+				xz.GotFocus += new EventHandler(this.OnEditorFocusChange);
+				xz.LostFocus += new EventHandler(this.OnEditorFocusChange);
+				xz.MouseWheel += new MouseEventHandler(this.OnEditorMouseWheel);
+				xz.c(new EventHandler(this.OnEditorFocusChange));
+				xz.a(new Janus.Windows.GridEX.EditControls.JNSBS(this.OnEditorDropDownHide));
+				xz.a(new EventHandler(this.OnEditorValueChanged));
+				xz.KeyPress += new KeyPressEventHandler(this.OnEditorKeyPress);
+				xz.KeyDown += new KeyEventHandler(this.OnEditorKeyDown);
+				xz.KeyUp += new KeyEventHandler(this.OnEditorKeyUp);
+				xz.MouseDown += new MouseEventHandler(this.OnEditorMouseDown);
+				xz.MouseUp += new MouseEventHandler(this.OnEditorMouseUp);
+				xz.MouseClick += new MouseEventHandler(this.OnEditorMouseClick);
+				xz.MouseDoubleClick += new MouseEventHandler(this.OnEditorMouseDoubleClick);
+				xz.MouseMove += new MouseEventHandler(this.OnEditorMouseMove);
+				xz.Click += new EventHandler(this.OnEditorClick);
+				xz.DoubleClick += new EventHandler(this.OnEditorDoubleClick);
 			}
 		}
 		/// <summary>

@@ -312,9 +312,6 @@ namespace Janus.Windows.GridEX
 		private bool isCurrencyManagerBound;
 		private bool boundDataManager;
 
-		// The area a press on a row may move in before the drag of the row starts.
-		private Rectangle rowDragRectangle;
-
 		// Layout settings: whether the group-by box shows, the indents of child tables and groups, the tree lines
 		// of a self-referencing table and the horizontal scroll step (-1 for a column at a time).
 		private bool groupByBoxVisible = true;

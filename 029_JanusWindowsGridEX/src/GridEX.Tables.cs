@@ -84,5 +84,20 @@ namespace Janus.Windows.GridEX
 				this.RootTable.DisposeResources();
 			this.Invalidate();
 		}
+
+		// The cell editor's focus moving in or out: the grid shows its focused or unfocused state as its own focus does.
+		private void OnEditorFocusChange(object sender, System.EventArgs e)
+		{
+			if (this.ContainsFocus)
+				this.BrowseStateForward();
+			else
+				this.BrowseStateBackward();
+		}
+
+		// The cell editor's wheel turns are raised as the grid's own, in the grid's coordinates.
+		private void OnEditorMouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseWheel(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((System.Windows.Forms.Control)sender, this, e));
+		}
 	}
 }
