@@ -1,5 +1,5 @@
 /*
- * Finds which layout item, row, card, column edge, list item or expand box lies under a client
+ * Finds which layout item, row, card, column edge or expand box lies under a client
  * point, and uses those hits for hot tracking and tooltips. In normal layout it walks the top,
  * bottom and body row lists; in any other layout it walks the card list. ProcessMouseMove first
  * deals with drag, pressed and customize states. Only when no button is down does it hit-test and
@@ -597,25 +597,6 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-        private bool IsRowSelectArea(int clientX, int clientY)
-        {
-            // Row headers, group indents and connectors always count as row-select areas; a Cell
-            // counts only under the condition below, and every other item type does not.
-            LayoutItem jnsc = GetItemAt(clientX, clientY);
-            switch (jnsc.ItemType)
-            {
-                case LayoutItemType.RowHeader:
-                case LayoutItemType.GroupIndent:
-                case LayoutItemType.Connector:
-                    return true;
-                case LayoutItemType.Cell:
-                    if (!drawOddEmptyRows && 7 - (clientX + emptyRowsAlwaysVisibleCount) > 0 && jnsc.LayoutRow.GridEXRow != null)
-                        return true;
-                    return false;
-                default:
-                    return false;
-            }
-        }
 
 		/// <summary>
 		/// Raises the <see cref="System.Windows.Forms.Control.MouseLeave"/> event.
@@ -702,27 +683,6 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			return null;
-		}
-
-		/// <summary>
-		/// Hits the test list item.
-		/// </summary>
-		/// <param name="clientX">The client x.</param>
-		/// <param name="clientY">The client y.</param>
-		/// <returns></returns>
-		private int GetListItemAt(int clientX, int clientY)
-		{
-			// Returns the index of the first entry in listItemBounds that contains the point after
-			// RectangleToParentClient conversion, or -1 when none does or the array is null.
-			if (listItemBounds != null)
-			{
-				for (int i = 0; i < listItemBounds.Length; i++)
-				{
-					if (AdjustCalcRectangle(listItemBounds[i], false).Contains(clientX, clientY))
-						return i;
-				}
-			}
-			return -1;
 		}
 
 		/// <summary>
@@ -1062,35 +1022,6 @@ namespace Janus.Windows.GridEX
 			return treeLineDotPen;
 		}
 
-		/// <summary>
-		/// Releasing the popup tooltip, both pens, the RootTable state, layoutCache and the
-		/// controlManager state. The pen fields are set to null after disposal, so the getters
-		/// build new pens on their next call.
-		/// </summary>
-		private void ReleaseResources()
-		{
-			if (toolTip != null)
-			{
-				toolTip.DestroyHandle();
-				toolTip = null;
-			}
-			if (treeLinePen != null)
-			{
-				treeLinePen.Dispose();
-				treeLinePen = null;
-			}
-			if (treeLineDotPen != null)
-			{
-				treeLineDotPen.Dispose();
-				treeLineDotPen = null;
-			}
-			if (RootTable != null)
-			{
-				RootTable.DisposeResources();
-			}
-			layoutCache = null;
-            controlManager.cpo();
-		}
 
         /// <summary>
         /// Indicates whether the control should display hierarchical tables.
@@ -1257,16 +1188,6 @@ namespace Janus.Windows.GridEX
             }
         }
 
-		/// <summary>
-		/// Refilters the grid.
-		/// </summary>
-		/// <param name="refilteringTable">The refiltering table.</param>
-		internal void Refilter(GridEXTable refilteringTable)
-		{
-			// Calls rebind(false) and then n().
-			rebind(false);
-			n();
-		}
 
 		/// <summary>
 		/// Refreshes the totals.
@@ -1336,37 +1257,6 @@ namespace Janus.Windows.GridEX
 			return GetGridEXRow(row);
 		}
 
-		private GridEXRow GetDisplayRow(int rowPosition)
-		{
-			// Negative positions: -2 gives GetFilterRow() when newRecordNavigationMode is not None, -1 gives
-			// g(uh.NewRow) when IsNewRowOnTop() is true, and any other negative value gives null.
-			if (rowPosition < 0)
-			{
-				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
-				{
-					return GetFilterRow();
-				}
-				else if (rowPosition == -1 && IsNewRowOnTop())
-				{
-					return g(uh.NewRow);
-				}
-				return null;
-			}
-			else if (DisplayRows.IsIndexSuspend)
-				return null;
-			else if (rowPosition == TableHeaderPosition)
-			{
-				return g(uh.a());
-			}
-			else if (rowPosition <= RowCount - 1)
-			{
-				return g(DisplayRows[rowPosition]);
-			}
-			else
-			{
-				return null;
-			}
-		}
 
 		/// <summary>
 		/// Gets the GridEXRow object for a specified DataRow.
