@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    col = this.e(row);
+                    col = e(row);
                 }
 
                 // Outside Table view the column is kept only when the flag read through JNSDN for

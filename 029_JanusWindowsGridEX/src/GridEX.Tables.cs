@@ -99,5 +99,35 @@ namespace Janus.Windows.GridEX
 		{
 			base.OnMouseWheel(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((System.Windows.Forms.Control)sender, this, e));
 		}
+
+		// Whether a row's cell in a column shows within the client area.
+		internal bool c(GridEXRow row, GridEXColumn column)
+		{
+			return row != null && this.IsCellVisible(row.Position, column);
+		}
+
+		// Makes an item's row and column the current cell; false when the move is refused.
+		internal bool a(Janus.Windows.GridEX.Internal.LayoutItem item, bool invalidate)
+		{
+			if (item.LayoutRow == null || item.LayoutRow.GridEXRow == null)
+				return false;
+			return this.moveCurrentCell(item.LayoutRow.GridEXRow.Position, item.Column, invalidate);
+		}
+
+		// Makes the selection the rows from one position to another, either way round; with sameTable only the rows of
+		// the current table. Like az, it raises one SelectionChanged when xy is set.
+		private void a(int fromPosition, int toPosition, bool sameTable)
+		{
+			xx = true;
+			selectedItems.Clear();
+			for (int position = System.Math.Min(fromPosition, toPosition); position <= System.Math.Max(fromPosition, toPosition); position++)
+			{
+				if (!sameTable || (this.t(position) && this.GetRow(position).Table == this.CurrentTable))
+					this.u(position);
+			}
+			if (xy)
+				this.OnSelectionChanged(System.EventArgs.Empty);
+			xx = false;
+		}
 	}
 }
