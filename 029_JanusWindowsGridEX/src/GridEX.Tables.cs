@@ -129,5 +129,20 @@ namespace Janus.Windows.GridEX
 				this.OnSelectionChanged(System.EventArgs.Empty);
 			xx = false;
 		}
+
+		// Whether the row at a position, or its cell in a column, can be made current: the row when the position
+		// holds one, a cell when its column's cells are selectable in that kind of row; a press on the check box of
+		// a check box column counts as selecting its cell.
+		private bool a(int position, GridEXColumn column, bool touchingCheckBox)
+		{
+			if (!this.t(position))
+				return false;
+			GridEXRow row = position == -2 ? this.GetFilterRow() : this.GetRow(position);
+			if (row == null)
+				return false;
+			if (column == null)
+				return true;
+			return IsSelectableCell(row, column) || (touchingCheckBox && column.ColumnType == ColumnType.CheckBox && column.Visible);
+		}
 	}
 }
