@@ -11,6 +11,11 @@ namespace Janus.Web.GridEX
 			this.vb = row;
 		}
 
+		/// <summary>
+		/// Whether the row control has written its filter or new row, which it writes once.
+		/// </summary>
+		private bool vc;
+
 		internal GridEXRow Row
 		{
 			get { return this.vb; }
