@@ -39,8 +39,8 @@ namespace Janus.Web.GridEX
 		private string kp;
 		private string kq;
 		private bool ki;
-		private bool ku;
-		private bool kv;
+		internal bool ku;
+		internal bool kv;
 		private Unit kk = Unit.Empty;
 
 		/// <summary>
