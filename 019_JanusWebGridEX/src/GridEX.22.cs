@@ -459,7 +459,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (this.x() && ((GridEXDropDown)this).a() && ((GridEXDropDown)this).GridEX != null)
+                if (this.x() && ((GridEXDropDown)this).DropDownEnabled && ((GridEXDropDown)this).GridEX != null)
                     return ((GridEXDropDown)this).GridEX.S;
 
                 if (this.Page != null)
@@ -478,7 +478,7 @@ namespace Janus.Web.GridEX
             {
                 if (akg)
                     return true;
-                if (this.x() && ((GridEXDropDown)this).a() && ((GridEXDropDown)this).GridEX != null)
+                if (this.x() && ((GridEXDropDown)this).DropDownEnabled && ((GridEXDropDown)this).GridEX != null)
                     return ((GridEXDropDown)this).GridEX.T;
 
                 return (this.Page != null && this.Page.IsCallback && (this.aki || this.Page.Request["__CALLBACKID"] == this.UniqueID));

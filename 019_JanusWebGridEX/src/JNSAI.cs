@@ -295,9 +295,9 @@ namespace Janus.Web.GridEX
                         if ((col.Visible && !this.Grid.x() && (col.DropDown != null))) {
                             if (((col.EditType == EditType.MultiColumnDropDown) || (col.EditType == EditType.MultiColumnCombo) || ((this.Grid.ParentTable == null) && (col.ClientFilterEditType == 17)) || (col.ClientFilterEditType == 18))) {
                                 col.DropDown.Visible = true;
-                                col.DropDown.a(true);
+                                col.DropDown.DropDownEnabled = true;
                                 if ((col.EditType == EditType.MultiColumnCombo || col.ClientFilterEditType == 17)) {
-                                    col.DropDown.b(true);
+                                    col.DropDown.AllowTyping = true;
                                 }
                             }
                         }
