@@ -268,10 +268,10 @@ namespace Janus.Web.GridEX
             this.counter = 0;
             if (this.Grid.t()) {
                 
-                if (this.Grid.h() || ((this.Grid.ParentTable == null) && (this.Grid.FilterRow != null))) {
+                if (this.Grid.IsEditing() || ((this.Grid.ParentTable == null) && (this.Grid.FilterRow != null))) {
                     foreach (GridEXColumn col in this.Grid.Columns) {
                         if (col.Visible && (((col.EditType == EditType.TextBox)
-                                    && !col.a_1())
+                                    && !col.NeedsTwoPasses)
                                     || (((this.Grid.ParentTable == null)
                                     && (col.ClientFilterEditType == 2))
                                     || (col.ClientFilterEditType == 12)))) {
@@ -280,7 +280,7 @@ namespace Janus.Web.GridEX
                                 this.Grid.HE()["ShowPasswordings"] = 1;
                             }
                             else {
-                                if (!col.a_1()) {
+                                if (!col.NeedsTwoPasses) {
                                     this.Grid.HE()["ShowEditings"] = 1;
                                 }
                                 else {
@@ -288,7 +288,7 @@ namespace Janus.Web.GridEX
                                 }
                             }
                         }
-                        else if ((col.Visible && (col.EditType == EditType.TextBox) && col.a_1())) {
+                        else if ((col.Visible && (col.EditType == EditType.TextBox) && col.NeedsTwoPasses)) {
                             this.Grid.HE()["ShowMultiLineEditings"] = 1;
                         }
                         
