@@ -74,9 +74,9 @@ namespace Janus.Windows.Ribbon
 
 		public override void DropCommand(DropDownCommand cmd)
 		{
-			if (cmd.l() is DropDownCommand && cmd.l() != e())
+			if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != e())
 			{
-				DropCommand(cmd.l() as DropDownCommand);
+				DropCommand(cmd.ParentCommand as DropDownCommand);
 				if (j() != null)
 				{
 					j().DropCommand(cmd);
@@ -282,7 +282,7 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW  item in allItems)
 				{
-					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).bqz()))
+					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).SelectFirstItem()))
 					{
 						FocusItem = item;
 						break;
@@ -291,7 +291,7 @@ namespace Janus.Windows.Ribbon
 				qv = false;
 			}
 			int num3 = rf.SmallItemHeight;
-			if ((qu != null) && (qu.a() is DropDownCommand) && (((DropDownCommand)qu.a()).CommandsSizeStyle == CommandSizeStyle.Large))
+			if ((qu != null) && (qu.Command is DropDownCommand) && (((DropDownCommand)qu.Command).CommandsSizeStyle == CommandSizeStyle.Large))
 			{
 				num3 = rf.LargeImageSize.Height + 12;
 			}
@@ -305,7 +305,7 @@ namespace Janus.Windows.Ribbon
 
 		internal override void ShowChildMenu(JNSW item, bool selectItem)
 		{
-			if (j() == null || j().qu.a() != item.Command)
+			if (j() == null || j().qu.Command != item.Command)
 			{
 				if (a(CommandCloseReason.CommandFocused))
 				{
@@ -466,11 +466,11 @@ namespace Janus.Windows.Ribbon
 						num = leftPanel.items.IndexOf(jNSW);
 						if (menu.LeftCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.LeftCommands.a(num, jNSCQ.JNSW.Command);
+							menu.LeftCommands.InsertInternal(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.JNSW.Command);
 							menu.LeftCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
@@ -479,11 +479,11 @@ namespace Janus.Windows.Ribbon
 						num = rightPanel.items.IndexOf(jNSW);
 						if (menu.RightCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.RightCommands.a(num, jNSCQ.JNSW.Command);
+							menu.RightCommands.InsertInternal(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.JNSW.Command);
 							menu.RightCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
@@ -492,11 +492,11 @@ namespace Janus.Windows.Ribbon
 						num = bottomPanel.items.IndexOf(jNSW);
 						if (menu.BottomCommands.Contains(jNSCQ.JNSW.Command))
 						{
-							menu.BottomCommands.a(num, jNSCQ.JNSW.Command);
+							menu.BottomCommands.InsertInternal(num, jNSCQ.JNSW.Command);
 						}
 						else
 						{
-							menu.a(jNSCQ.JNSW.Command);
+							menu.CleanupCommand(jNSCQ.JNSW.Command);
 							menu.BottomCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
@@ -641,7 +641,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW = leftPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
-							FocusItem = leftPanel.c();
+							FocusItem = leftPanel.LastItem;
 						}
 						if (jNSW != null)
 						{
@@ -659,7 +659,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW2 = rightPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
-							FocusItem = rightPanel.c();
+							FocusItem = rightPanel.LastItem;
 						}
 						if (jNSW2 != null)
 						{
@@ -691,7 +691,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (rf is JNSAI)
 			{
-				b(CommandCloseReason.Keyboard);
+				ClosePopup(CommandCloseReason.Keyboard);
 			}
 		}
 
@@ -715,7 +715,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW = rightPanel.GetLayoutItem(x, num);
 						if (jNSW == null)
 						{
-							FocusItem = rightPanel.c();
+							FocusItem = rightPanel.LastItem;
 						}
 						if (jNSW != null)
 						{
@@ -733,7 +733,7 @@ namespace Janus.Windows.Ribbon
 						JNSW jNSW2 = leftPanel.GetLayoutItem(x2, num2);
 						if (jNSW2 == null)
 						{
-							FocusItem = leftPanel.c();
+							FocusItem = leftPanel.LastItem;
 						}
 						if (jNSW2 != null)
 						{
@@ -797,7 +797,7 @@ namespace Janus.Windows.Ribbon
 						return;
 					}
 				}
-				else if (jNSW.CommandType == CommandType.Gallery && !((JNSDI)jNSW).bqy())
+				else if (jNSW.CommandType == CommandType.Gallery && !((JNSDI)jNSW).SelectLastItem())
 				{
 					continue;
 				}
@@ -850,7 +850,7 @@ namespace Janus.Windows.Ribbon
 				JNSW jNSW2 = allItems[i];
 				if (jNSW2.CommandType != CommandType.Separator)
 				{
-					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).bqz())
+					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).SelectFirstItem())
 					{
 						FocusItem = jNSW2;
 						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= qm.Bottom)

@@ -67,6 +67,9 @@ namespace Janus.Windows.Ribbon
         internal Size bed;
         internal JNSDR bek;
         internal JNSDQ bel;
+        // The handler of the host form's frame (caption buttons, activation) while the ribbon
+        // draws the form's title bar.
+        internal JNSAH bex;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
@@ -475,7 +478,7 @@ namespace Janus.Windows.Ribbon
             au();
             if (bex != null)
             {
-                bex.a(false);
+                bex.SetActive(false);
             }
             if (ChildMenu == null)
             {
@@ -502,7 +505,7 @@ namespace Janus.Windows.Ribbon
                     Ribbon childRibbon = b(bgc);
                     if (childRibbon != null && childRibbon.AllowMerge)
                     {
-                        this.a(childRibbon);
+                        MergeRibbon(childRibbon);
                         bjr = true;
                         T();
                         return;
@@ -510,7 +513,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (AllowMerge && bjr)
                 {
-                    this.a((Ribbon)null);
+                    UnmergeRibbon();
                 }
             }
         }
@@ -644,7 +647,7 @@ namespace Janus.Windows.Ribbon
             // cleared.
             if (bfo != null && bfo != e.Command)
             {
-                ChildMenu.DropCommand(bfo);
+                ChildMenu.DropCommand(bfo as DropDownCommand);
                 bfo = null;
                 return;
             }
@@ -708,9 +711,32 @@ namespace Janus.Windows.Ribbon
         #region Tab selection
 
         /// <summary>
+        /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
+        /// contextual tabs the tab row and the title bar show; an inactive one leaves it, and when
+        /// it held SelectedTab another visible tab is selected.
+        /// </summary>
+        internal void SelectTab(RibbonContextualTab contextualTab)
+        {
+            if (contextualTab.Active)
+            {
+                if (!bec.Contains(contextualTab))
+                {
+                    bec.Add(contextualTab);
+                }
+            }
+            else if (bec.Remove(contextualTab) && ber != null && contextualTab.Tabs.Contains(ber))
+            {
+                SelectFirstVisibleTab();
+            }
+            bek.InvalidateLayout();
+            bfz.InvalidateContextualTabs();
+            InvalidateRibbonLayout();
+        }
+
+        /// <summary>
         /// Acts only on a created control with a non-empty client area, and a delta of zero does
-        /// nothing. A negative delta (wheel turned toward the user) calls bek.i(false), the same
-        /// call MoveFocusNext makes. A positive delta calls bek.j(false) unless the tab at index 0
+        /// nothing. A negative delta (wheel turned toward the user) calls bek.SelectNextTab(false), the same
+        /// call MoveFocusNext makes. A positive delta calls bek.SelectPreviousTab(false) unless the tab at index 0
         /// is already selected.
         /// </summary>
         private void ScrollTabs(int delta)
@@ -719,7 +745,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (delta < 0)
                 {
-                    bek.i(false);
+                    bek.SelectNextTab(false);
                     return;
                 }
                 if (delta > 0)
@@ -728,7 +754,7 @@ namespace Janus.Windows.Ribbon
                     {
                         return;
                     }
-                    bek.j(false);
+                    bek.SelectPreviousTab(false);
                 }
             }
         }
@@ -912,9 +938,9 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// bgo sits at the ends of the bek row. Left from bgo calls bek.bsj(). Left from the first
+        /// bgo sits at the ends of the bek row. Left from bgo calls bek.SelectLastTab(). Left from the first
         /// bek element, when that element is the one for ber and bgo exists, moves to bgo. Any
-        /// other Left on a JNSAL element, or with nothing focused, calls bek.j(true) and then
+        /// other Left on a JNSAL element, or with nothing focused, calls bek.SelectPreviousTab(true) and then
         /// focuses the element for ber. Elements owned by bem go to its MoveLeft, and all others go
         /// to bel.bsb.
         /// </summary>
@@ -925,7 +951,7 @@ namespace Janus.Windows.Ribbon
             bfm = global::a.bpk("");
             if (bgo != null && l() == bgo)
             {
-                bek.bsj();
+                bek.SelectLastTab();
                 return;
             }
             if (bem != null && bem.Contains(l()))
@@ -935,12 +961,12 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (bek.Tab.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (bek.Items.IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).Tab == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
                 }
-                bek.j(true);
+                bek.SelectPreviousTab(true);
                 this.a((JNSW)bek.FindItem(ber));
                 return;
             }
@@ -949,7 +975,7 @@ namespace Janus.Windows.Ribbon
 
         /// <summary>
         /// Mirrors MoveFocusLeft. The last bek element for ber leads to bgo, and bgo itself calls
-        /// bek.bsi(). Otherwise bek.i(true) runs before the element for ber is focused. Unlike the
+        /// bek.SelectFirstTab(). Otherwise bek.SelectNextTab(true) runs before the element for ber is focused. Unlike the
         /// left case, a null l() skips the bgo test.
         /// </summary>
         private void MoveFocusRight()
@@ -959,7 +985,7 @@ namespace Janus.Windows.Ribbon
             bfm = global::a.bpk("");
             if (bgo != null && l() == bgo)
             {
-                bek.bsi();
+                bek.SelectFirstTab();
                 return;
             }
             if (bem != null && bem.Contains(l()))
@@ -969,12 +995,12 @@ namespace Janus.Windows.Ribbon
             }
             if (l() == null || l() is JNSAL)
             {
-                if (l() != null && bek.Tab.IndexOf((JNSAL)l()) == bek.Tab.Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
+                if (l() != null && bek.Items.IndexOf((JNSAL)l()) == bek.Items.Count - 1 && ((JNSAL)l()).Tab == ber && bgo != null)
                 {
                     this.a((JNSW)bgo);
                     return;
                 }
-                bek.i(true);
+                bek.SelectNextTab(true);
                 this.a((JNSW)bek.FindItem(ber));
                 return;
             }
@@ -984,7 +1010,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Tab order as coded. From bgo, focus goes to bem through MoveNext(null), or to the
         /// element for SelectedTab when there is no bem. From a JNSAL element, bel.brw() is tried,
-        /// and bek.i(false) runs when it returns false. From any other element, bel.b is tried;
+        /// and bek.SelectNextTab(false) runs when it returns false. From any other element, bel.b is tried;
         /// when it cannot move, focus goes to bgo, or to bem when bgo is null.
         /// </summary>
         private void MoveFocusNext()
@@ -1016,7 +1042,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!bel.brw())
                     {
-                        bek.i(false);
+                        bek.SelectNextTab(false);
                     }
                 }
                 else if (bel != null)
@@ -1096,7 +1122,7 @@ namespace Janus.Windows.Ribbon
         private bool ProcessFilterMessage(ref Message msg)
         {
             bool handled = false;
-            Control topLevel = JNSDJ.brd(this);
+            Control topLevel = JNSDJ.GetTopForm(this);
             if (topLevel == null || !topLevel.Enabled)
             {
                 return false;
@@ -1516,6 +1542,34 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Opens the application menu (the control box menu) under the application button, or
+        /// closes it when it is open. ControlBoxOpening can cancel the opening; ControlBoxOpened
+        /// follows it. The call returns when the menu is closed.
+        /// </summary>
+        internal void ax()
+        {
+            if (ChildMenu is JNSAJ)
+            {
+                CloseDropDown(CommandCloseReason.CloseCalled);
+                return;
+            }
+            if (!CloseDropDown(CommandCloseReason.CloseCalled))
+            {
+                return;
+            }
+            CancelEventArgs args = new CancelEventArgs();
+            OnControlBoxOpening(args);
+            if (args.Cancel)
+            {
+                return;
+            }
+            JNSAJ menu = new JNSAJ(bdy);
+            menu.qv = m();
+            OnControlBoxOpened(EventArgs.Empty);
+            menu.a(PointToScreen(new Point(bga.Left, bga.Bottom)));
+        }
+
+        /// <summary>
         /// Tooltip settings come from the element's command. ButtonCommand, GalleryItem,
         /// RibbonGroup and BackstageTab each carry SuperTipSettings. A JNSAY element uses
         /// DialogButtonSuperTipSettings from its JNSAT parent and takes that parent's command. With
@@ -1594,8 +1648,8 @@ namespace Janus.Windows.Ribbon
                     bff.AutoPopDelay = bhr;
                 }
                 bff.BodyWidth = SuperTipWidth;
-                bff.OfficeColorScheme = JNSDJ.brb(C());
-                bff.OfficeCustomColor = D();
+                bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
+                bff.OfficeCustomColor = EffectiveOfficeCustomColor;
                 // Most tips sit 2 pixels below element.f. Groups and JNSAI and JNSAE commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
@@ -1661,7 +1715,7 @@ namespace Janus.Windows.Ribbon
                         return true;
                     }
                 }
-                foreach (RibbonContextualTab contextualTab in s())
+                foreach (RibbonContextualTab contextualTab in bec)
                 {
                     if (contextualTab.HandleShortCut(shortcut, control, msg))
                     {
@@ -1801,7 +1855,7 @@ namespace Janus.Windows.Ribbon
                 // and the method recurses on it. A null owner does nothing.
                 if (bfp is DropDownCommand)
                 {
-                    ICommandContainer owner = ((CommandBase)bfp).l();
+                    ICommandContainer owner = ((CommandBase)bfp).ParentCommand;
                     if (owner != null)
                     {
                         if (owner is DropDownCommand)
