@@ -62,6 +62,60 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Writes the table's header, the table's image and caption in the header style, when the table shows one
+		/// (ResolveTableHeader); written among the rows (not nested), it takes a row of its own.
+		/// </summary>
+		private void a(System.Web.UI.HtmlTextWriter writer, GridEXRow row, bool nested)
+		{
+			if (this.tableOwner.ResolveTableHeader() != InheritableBoolean.True)
+			{
+				return;
+			}
+			if (!nested)
+			{
+				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
+				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
+			}
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, ((int)InternalGridEXObjectType.TableHeader).ToString());
+			if (this.Grid.HasSchemeItems)
+			{
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.TableHeader]);
+			}
+			else if (this.Grid.HasVisualStyleVersion)
+			{
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class, this.Grid.ResourceManager().a(Janus.Web.GridEX.Internal.GridEXSchemeElement.TableHeader));
+			}
+			else if (this.Grid.HasDownLevelVisualStyle)
+			{
+				GridEXFormatStyle schemeStyle = new GridEXFormatStyle();
+				this.Grid.ResourceManager().a(schemeStyle, Janus.Web.GridEX.Internal.GridEXSchemeElement.TableHeader);
+				schemeStyle.AddAttributesToRender(writer);
+			}
+			else
+			{
+				this.tableOwner.ResolveTableHeaderFormatStyle().AddAttributesToRender(writer);
+			}
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
+			string imageUrl = this.tableOwner.GetResolvedImageUrl();
+			if (!string.IsNullOrEmpty(imageUrl))
+			{
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Align, "absmiddle");
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Border, "0");
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Src, imageUrl);
+				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Img);
+				writer.RenderEndTag();
+				writer.Write("&nbsp;");
+			}
+			writer.Write(this.tableOwner.Caption);
+			writer.RenderEndTag();
+			if (!nested)
+			{
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+			}
+		}
+
+		/// <summary>
 		/// Whether the user can delete the rows of the table.
 		/// </summary>
 		internal bool AllowDelete
