@@ -132,6 +132,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The width in pixels of a row with the indents of its groups (GroupedRowWidth).
+		/// </summary>
+		internal int b()
+		{
+			return this.GroupedRowWidth;
+		}
+
+		/// <summary>
 		/// The width in pixels of the cells of a row (ColumnsWidth).
 		/// </summary>
 		internal int c()
