@@ -146,7 +146,7 @@ namespace Janus.Web.GridEX
                             {
                                 if (this.TheGridEX.SelfReferencingSettings.ExpandColumn != this.Column)
                                     indent += 12;
-                                if (this.TheGridEX.IsRTL())
+                                if (this.TheGridEX.RightToLeft)
                                 {
                                     output.AddStyleAttribute("padding-right", System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
                                 }
@@ -733,7 +733,7 @@ namespace Janus.Web.GridEX
                 output.RenderBeginTag(HtmlTextWriterTag.Input);
                 output.RenderEndTag();
             }
-            else if (Column.IsMultiLineEdit())
+            else if (Column.NeedsTwoPasses)
             {
                 if (Column.Width != Unit.Empty)
                     output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
@@ -790,7 +790,7 @@ namespace Janus.Web.GridEX
 
             if (val == 1)
             {
-                if (Column.IsMultiLineEdit())
+                if (Column.NeedsTwoPasses)
                 {
                     output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlIsNullName());
                     if (Column.Width != Unit.Empty)

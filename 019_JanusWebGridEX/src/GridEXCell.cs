@@ -13,7 +13,7 @@ using Janus.Data;
 namespace Janus.Web.GridEX
 {
     #region GridEXCell
-    public class GridEXCell: JNSS
+    public partial class GridEXCell: JNSS
     {
         #region Private Fields
 

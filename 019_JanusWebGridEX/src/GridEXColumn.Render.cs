@@ -1,5 +1,5 @@
-// The column's text for a value under the name its cells call (GetFormattedValue), and the layout of its header's
-// style that its table works out for a rendering.
+// The column's text for a value under the name its cells call (GetFormattedValue), whether its template fills a kind
+// of cells, and the layout of its header's style that its table works out for a rendering.
 namespace Janus.Web.GridEX
 {
 	public partial class GridEXColumn
@@ -8,6 +8,14 @@ namespace Janus.Web.GridEX
 		/// The layout of the header's style (its class or attributes), set when the table prepares its styles.
 		/// </summary>
 		internal Janus.Web.GridEX.StyleLayout.ColumnHeaderStyleLayout ks;
+
+		/// <summary>
+		/// Whether the column's template fills the cells of the given rows (TemplateCells).
+		/// </summary>
+		internal bool WantsTemplateCell(TemplateCells cells)
+		{
+			return (this.TemplateCells & cells) == cells;
+		}
 
 		internal string GetFormattedText(object value, bool characterCasing)
 		{

@@ -1,7 +1,8 @@
 // Members of the row control JNSAK that its parts use: the row it renders (held in vb, JNSAK.5.cs), that row's grid,
 // the control that renders the row's table (a(), whose current row, row headers and widths the parts use), the
 // class the row renders with while selected (b()), the style it renders with (RowStyle), the width of the row's own
-// table (d()), the columns of its cell table (e(writer)), and the postbacks aimed at the row, which its grid handles.
+// table (d()), the columns of its cell table (e(writer)) and its cells (j(writer, style)), and the postbacks aimed at
+// the row, which its grid handles.
 namespace Janus.Web.GridEX
 {
 	internal partial class JNSAK
@@ -72,6 +73,21 @@ namespace Janus.Web.GridEX
 					}
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 					writer.RenderEndTag();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the row's cells, one for each visible column of the row's table in their order, each through the
+		/// cell's own writer for the row's kind, with the row's style.
+		/// </summary>
+		private void j(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		{
+			foreach (GridEXColumn column in this.Row.Table.Columns.SortedColumns)
+			{
+				if (column.Visible)
+				{
+					this.Row.Cells[column].OuputCell(writer, rowStyle);
 				}
 			}
 		}
