@@ -42,8 +42,8 @@ namespace Janus.Web.GridEX
 		internal string kp;
 		internal string kq;
 		private bool ki;
-		private bool ku;
-		private bool kv;
+		internal bool ku;
+		internal bool kv;
 		private Unit kk = Unit.Empty;
 
 		/// <summary>
