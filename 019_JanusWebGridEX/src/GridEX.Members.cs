@@ -470,5 +470,42 @@ namespace Janus.Web.GridEX
 			return (typeof(System.Collections.IList).IsAssignableFrom(type) || typeof(System.ComponentModel.IListSource).IsAssignableFrom(type))
 				&& type != typeof(byte[]);
 		}
+
+		/// <summary>
+		/// Makes a bindable list of the rows a page gives for a child table as a sequence of objects or of data
+		/// rows: a view of a table named after the child table's data member, with the data rows' columns or a
+		/// column for each property of the objects, and a row for each item (null when the sequence is empty).
+		/// </summary>
+		private System.Collections.IList ObjectsToDataTable(object source, GridEXTable childTable)
+		{
+			System.Data.DataTable table = null;
+			System.ComponentModel.PropertyDescriptorCollection properties = null;
+			foreach (object item in (System.Collections.IEnumerable)source)
+			{
+				System.Data.DataRow dataRow = item as System.Data.DataRow;
+				if (dataRow != null)
+				{
+					if (table == null)
+					{
+						table = dataRow.Table.Clone();
+						table.TableName = childTable.DataMember;
+					}
+					table.ImportRow(dataRow);
+					continue;
+				}
+				if (table == null)
+				{
+					table = new System.Data.DataTable(childTable.DataMember);
+					properties = System.ComponentModel.TypeDescriptor.GetProperties(item);
+					foreach (System.ComponentModel.PropertyDescriptor property in properties)
+						table.Columns.Add(property.Name, System.Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+				}
+				System.Data.DataRow row = table.NewRow();
+				foreach (System.ComponentModel.PropertyDescriptor property in properties)
+					row[property.Name] = property.GetValue(item) ?? System.DBNull.Value;
+				table.Rows.Add(row);
+			}
+			return table == null ? null : table.DefaultView;
+		}
 	}
 }
