@@ -111,7 +111,7 @@ namespace Janus.Web.GridEX
                 throw new ArgumentException("Expanding string has bad format");
             GridEXTable table = Tables.GetTable(sExpanding[0]);
             GridEXColumn column = table.Columns.GetColumnByKey(sExpanding[3]);
-            table.Columns.Move(Int32.Parse(sExpanding[1]), Int32.Parse(sExpanding[2]));
+            table.Columns.InsertColumnAt(Int32.Parse(sExpanding[1]), Int32.Parse(sExpanding[2]));
             table.SelfReferencingSettings.ExpandColumn = column;
             if (RowStateMode == RowStateMode.Lite)
             {
