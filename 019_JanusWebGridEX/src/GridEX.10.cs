@@ -394,7 +394,7 @@ namespace Janus.Web.GridEX
 
 		protected virtual void AddCustomStyleAttributesToRender(HtmlTextWriter writer)
 		{
-			if(this.VisualStyle == VisualStyle.Custom || this.VisualStyle == VisualStyle.Office2003)
+			if(this.VisualStyle == VisualStyle.Custom || this.IsThemedLayout())
 			{
 				if(!this.IsHeaderStyleHeader())
 				{

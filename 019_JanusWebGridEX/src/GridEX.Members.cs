@@ -472,6 +472,16 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Whether the page was requested by an iPad, where the grid's box does not hide what overflows it.
+		/// </summary>
+		internal bool isIPad()
+		{
+			System.Web.HttpContext context = this.Context;
+			string agent = context != null ? context.Request.UserAgent : null;
+			return agent != null && agent.IndexOf("iPad", System.StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+
+		/// <summary>
 		/// Makes a bindable list of the rows a page gives for a child table as a sequence of objects or of data
 		/// rows: a view of a table named after the child table's data member, with the data rows' columns or a
 		/// column for each property of the objects, and a row for each item (null when the sequence is empty).
