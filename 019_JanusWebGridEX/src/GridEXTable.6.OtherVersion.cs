@@ -206,5 +206,129 @@ namespace Janus.Web.GridEX
                 GridEX.ahc = null;
             }
         }
+
+        private void b(GridEXFormatStyle style)
+        {
+            switch (style.apg)
+            {
+                case "ParentItemStyle":
+                    if (this.formatStyle1 == null)
+                    {
+                        this.formatStyle1 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle1.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle1).TrackViewState();
+                    break;
+                case "ParentItemAlternatingStyle":
+                    if (this.formatStyle4 == null)
+                    {
+                        this.formatStyle4 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle4.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle4).TrackViewState();
+                    break;
+                case "GroupStyle":
+                    if (this.formatStyle5 == null)
+                    {
+                        this.formatStyle5 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle5.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle5).TrackViewState();
+                    break;
+                case "TotalsRowStyle":
+                    if (this.formatStyle3 == null)
+                    {
+                        this.formatStyle3 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle3.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle3).TrackViewState();
+                    break;
+                case "PreviewRowStyle":
+                    if (this.formatStyle9 == null)
+                    {
+                        this.formatStyle9 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle9.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle9).TrackViewState();
+                    break;
+                case "PreviewRowSelectorStyle":
+                    if (this.formatStyle10 == null)
+                    {
+                        this.formatStyle10 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle10.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle10).TrackViewState();
+                    break;
+                case "PreviewRowAlternatingStyle":
+                    if (this.formatStyle11 == null)
+                    {
+                        this.formatStyle11 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle11.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle11).TrackViewState();
+                    break;
+                case "my":
+                    if (this.formatStyle12 == null)
+                    {
+                        this.formatStyle12 = new GridEXFormatStyle(GridEX);
+                    }
+                    this.formatStyle12.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle12).TrackViewState();
+                    break;
+            }
+        }
+
+
+        internal void a(StringBuilder sb)
+        {
+            if (GridEX.x() == false || GridEX.a())
+            {
+                if (sb.Length > 0)
+                {
+                    sb.Append("/");
+                }
+                sb.AppendFormat("{0},{1},{2},{3},{4},{5},{6},{7},{8},{9},{10},{11},{12},{13},{14},{15},{16},{17},{18},{19},{20},{21},{22},{23},{24}", this.e(), // 0
+                    Key.Trim(), // 1
+                    GridEX.Hierarchical ? (int)HierarchicalMode : -1, // 2
+                    ChildTables != null && ChildTables.Count > 0 || (SelfReferencingSettings != null && SelfReferencingSettings.a()) ? 1 : 0, // 3
+                    ChildTables != null && ChildTables.Count > 0 ? l : null, // 4
+                    f() == InheritableBoolean.True ? 1 : 0, // 5
+                    b() == InheritableBoolean.True ? 1 : 0, // 6
+                    ((int)CellLayoutMode).ToString(), // 7
+                    c() == InheritableBoolean.True && CellLayoutMode == Janus.Web.GridEX.CellLayoutMode.UseColumnSets ? 0 : 1, // 8
+                    aqm(), // 9
+                    g() ? 1 : 0, // 10
+                    g() ? (int)this.a() : -1, // 11
+                    h() ? 1 : 0, // 12
+                    j() ? 1 : 0, // 13
+                    PreviewRow ? 1 : 0,
+                    PreviewRow && ExpandablePreviewRows ? this.a() : (bool?)null, // 15
+                    PreviewRow && ExpandablePreviewRows ? g() : (bool?)null, // 16
+                    v() ? 1 : 0, // 17
+                    k(),
+                    u(),
+                    (int)this.a(),
+                    b(),
+                    i() ? 1 : 0, // 22
+                    this.BaseGroups == null || this.BaseGroups.Count == 0 ? 0 : f() ? 1 : 0, // 23
+                    GridEX.a(this).Length
+                    );
+
+            }
+            if (ChildTables != null)
+            {
+                for (int i = 0; i < ChildTables.Count; i++)
+                    ChildTables[i].a(sb);
+            }
+        }
+
 	}
 }
