@@ -416,7 +416,7 @@ namespace Janus.Web.GridEX {
                     }
                 }
 
-                exRow.a(result, columnDelimeter, rowDelimeter);
+                exRow.AppendClipString(result, columnDelimeter, rowDelimeter);
             }
             return result.ToString();
 

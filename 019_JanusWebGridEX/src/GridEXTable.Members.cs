@@ -58,5 +58,60 @@ namespace Janus.Web.GridEX
 		{
 			return this.Key;
 		}
+		/// <summary>
+		/// Writes the captions of the table's visible columns as the header of a clipboard text, laid out as its
+		/// rows' lines are (GridEXRow.AppendClipString): one line in column order, or one line per column-set row
+		/// with a slot for each column of each visible set. Tells whether it wrote anything.
+		/// </summary>
+		internal bool a(System.Text.StringBuilder sb, char d1, char d2)
+		{
+			int start = sb.Length;
+			if (this.CellLayoutMode == CellLayoutMode.UseColumns)
+			{
+				GridEXColumn[] sortedColumns = new GridEXColumn[this.Columns.Count];
+				foreach (GridEXColumn column in this.Columns)
+					sortedColumns[column.Position] = column;
+				bool first = true;
+				foreach (GridEXColumn column in sortedColumns)
+				{
+					if (!column.Visible)
+						continue;
+					if (!first)
+						sb.Append(d1);
+					first = false;
+					AppendClipCaption(sb, column);
+				}
+				return sb.Length > start;
+			}
+			GridEXColumnSet[] sortedSets = new GridEXColumnSet[this.ColumnSets.Count];
+			foreach (GridEXColumnSet set in this.ColumnSets)
+				sortedSets[set.Position] = set;
+			for (int row = 0; row < this.ColumnSetRowCount; row++)
+			{
+				if (row > 0)
+					sb.Append(d2);
+				bool first = true;
+				foreach (GridEXColumnSet set in sortedSets)
+				{
+					if (!set.Visible)
+						continue;
+					for (int slot = 0; slot < set.ColumnCount; slot++)
+					{
+						if (!first)
+							sb.Append(d1);
+						first = false;
+						GridEXColumn column = set[row, slot];
+						if (column != null && column.Visible && column.ColumnSetRow == row && column.ColumnSetColumn == slot)
+							AppendClipCaption(sb, column);
+					}
+				}
+			}
+			return sb.Length > start;
+		}
+
+		private static void AppendClipCaption(System.Text.StringBuilder sb, GridEXColumn column)
+		{
+			sb.Append('"').Append(column.Caption.Replace("\"", "\"\"")).Append('"');
+		}
 	}
 }
