@@ -591,7 +591,7 @@ namespace Janus.Web.GridEX
 
                 if (!e.Cancel)
                 {
-                    object k = R.GetDataRow();
+                    object k = R.DataItem;
 
                     // To not save complex objects like CustomBinding when using ObjectList
                     if(k is DataRowView)
@@ -877,7 +877,7 @@ namespace Janus.Web.GridEX
                     // position updated by the AllowSort feature.
                     JanusDataRow dr = aeq.FindDataRow(ok) as JanusDataRow;
                     if (dr != null)
-                        R.InnerRow = dr;
+                        R.logicalRow = dr;
                 }
                 else
                     R.CancelEdit();
@@ -939,7 +939,7 @@ namespace Janus.Web.GridEX
                         // When the DataSourceView does not support the DataSet or DataRow, we need to
                         // provide the old value for DataCell to be updated too
                         if (C.DataChanged)
-                            ov.Add(C.Column.DataMember, C.OldValue == C.Column.EmptyStringValue ? null : C.OldValue);
+                            ov.Add(C.Column.DataMember, C._oldValue == C.Column.EmptyStringValue ? null : C._oldValue);
                         else
                             ov.Add(C.Column.DataMember, C.Value == C.Column.EmptyStringValue ? null : C.Value);
                     }
