@@ -669,7 +669,7 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle myStyle = formatStyle.Merge(doc);
 
             // Get Table for the Layout Item
-            JNSAJ table = doc.aqa.a().a(layoutItem);
+            Painter table = doc.aqa.Stylers.VisualStyler(layoutItem);
 
             if (table != null)
             {
@@ -679,11 +679,11 @@ namespace Janus.Windows.GridEX
                     case LayoutItemType.RowHeader:
                     case LayoutItemType.NewRowSeparator:
                     case LayoutItemType.TotalRowSeparator:
-                        myStyle = doc.e(layoutItem.a()).a(doc);
+                        myStyle = this.GetRowHeaderFormatStyle(layoutItem.Table).Merge(doc);
                         break;
 
                     case LayoutItemType.GroupIndent:
-                        myStyle = doc.a(layoutItem, false).a(doc);
+                        myStyle = this.GetGroupIndentStyle(layoutItem, false).Merge(doc);
                         break;
 
                     case LayoutItemType.Connector:

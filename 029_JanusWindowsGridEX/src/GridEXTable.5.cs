@@ -20,12 +20,12 @@ namespace Janus.Windows.GridEX
         internal LayoutRowInfo BuildGroupTotalPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int columnsHOffset) {
             int width = 0;
 
-            int[] aCLayoutHeights = new int[akb];
+            int[] aCLayoutHeights = new int[this.columnSetRowCount];
 
             System.Drawing.Font ctDefFont = this.GridEX.Font;
 
             int ctCHeight = 0;
-            ctCHeight = this.GridEX.CalcCellHeight().Height;
+            ctCHeight = this.GridEX.GetDefaultFontSize().Height;
 
             int indentWidth = 0;
 
@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX
             int tempLayoutHeightSize;
 
             #region Calculate Layout
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 ctgStyle = ctDefStyle.Merge(ctRow.Group.GetTotalRowStyle());
                 rowStyle = ctgStyle.Merge(ctRow.RowStyle);
@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
                 objCX.DetailAreaHeight = 0;
 
 
-                for (int i = 0; i < akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
                     aCLayoutHeights[i] = tempLayoutHeightSize;
 
@@ -117,18 +117,18 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                for (int i = 0; i < akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
-                    aCLayoutHeights[i] = aku;
+                    aCLayoutHeights[i] = this.rowHeight;
                 }
 
-                objCX.DetailAreaHeight = akb * aku;
+                objCX.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
             }
             #endregion
 
             #region Row Headers
             {
-                AddChildRecordBorders(objCX, ctRow.a().ParentRow, false, true);
+                AddIndentItems(objCX, ctRow.a().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
                     foreach (LayoutItem cxRekt in objCX.Items)
@@ -139,19 +139,19 @@ namespace Janus.Windows.GridEX
 
                 int groupIndex = ctRow.a().ParentRow.Group.Index;
                 int indentLevels = Groups.Count - (groupIndex + 1);
-                if (!IsGroupIndented(Groups[Groups.Count - 1]) && indentLevels > 0)
+                if (!ShowGroupIndent(Groups[Groups.Count - 1]) && indentLevels > 0)
                 {
                     indentLevels--;
                 }
 
-                indentWidth = indentLevels * GetGroupIndent();
-                if (AreRowHeadersVisible())
+                indentWidth = indentLevels * GetGroupIndentWidthLevel();
+                if (ShouldDisplayRowHeaders)
                 {
                     indentWidth += RowHeaderWidth;
                 }
-                if (IsHierarchical() && this.HierarchicalMode == HierarchicalMode.Default)
+                if (IsAddingChildTables() && this.HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
-                    indentWidth += GetExpandColumnWidth();
+                    indentWidth += GetGroupIndentWidth();
                 }
 
                 width = objCX.Left;
@@ -183,7 +183,7 @@ namespace Janus.Windows.GridEX
 
 
                     //Cycle through the layouts
-                    for (int i = 0; i < akb; i++)
+                    for (int i = 0; i < this.columnSetRowCount; i++)
                     {
                         int startwidth = indentWidth;
                         objCX.DetailAreaHeight = aCLayoutHeights[i];
@@ -218,12 +218,12 @@ namespace Janus.Windows.GridEX
                                         Rectangle rect2 = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
-                                        rect.ConfigureWith(ctCol);
+                                        rect.SetMargins(ctCol);
                                         if (ctLayout == lastPosOnFirstRow && ctCol.ColumnIndex + ctCol.ColumnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
-                                        if (ctCol.RowIndex + ctCol.RowSpan == akb)
+                                        if (ctCol.RowIndex + ctCol.RowSpan == this.columnSetRowCount)
                                         {
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                             {
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX
                                         rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
                                         if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                             rect.Borders = BorderFlags.Right;
-                                        if (i == akb - 1)
+                                        if (i == this.columnSetRowCount - 1)
                                         {
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
             int width = 0;
             int layoutCount = 0;
 
-            int[] aCLayoutHeights = new int[this.akb];
+            int[] aCLayoutHeights = new int[this.columnSetRowCount];
 
             Font ctDefFont = this.GridEX.Font;
             GridEXFormatStyle s3, s4;
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
             int ctCHeight = 0;
             int cellHeight;
             LayoutItem rect;
-            ctCHeight = this.GridEX.CalcCellHeight().Height;
+            ctCHeight = this.GridEX.GetDefaultFontSize().Height;
 
 
             LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.DataRow, this);
@@ -318,15 +318,15 @@ namespace Janus.Windows.GridEX
             }
 
             #region Calculate Layout
-            if (this.aku == -1)
+            if (this.rowHeight == -1)
             {
                 s3 = ctDefStyle.Merge(ctRow.RowStyle);
-                s4 = s3.Merge(ctRow.a());
+                s4 = s3.a(ctRow.a());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 
-                for (int i = 0; i < this.akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
                     aCLayoutHeights[i] = tempLayoutHeightSize;
 
@@ -462,12 +462,12 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                for (int i = 0; i < this.akb; i++)
+                for (int i = 0; i < this.columnSetRowCount; i++)
                 {
-                    aCLayoutHeights[i] = this.aku;
+                    aCLayoutHeights[i] = this.rowHeight;
                 }
 
-                objCX.DetailAreaHeight = this.akb * this.aku;
+                objCX.DetailAreaHeight = this.columnSetRowCount * this.rowHeight;
             }
             #endregion
 
@@ -476,9 +476,9 @@ namespace Janus.Windows.GridEX
                 int rowHeaderWidth = 0;
                 if (objCX.rowType == LayoutRowType.EmptyRow)
                 {
-                    rowHeaderWidth = GetRowHeadersWidth(true);
+                    rowHeaderWidth = GetGroupIndent(true);
 
-                    if (AreRowHeadersVisible())
+                    if (ShouldDisplayRowHeaders)
                     {
                         rowHeaderWidth += this.RowHeaderWidth;
                         rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.Left, objCX.Top, rowHeaderWidth, objCX.DetailAreaHeight));
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    AddChildRecordBorders(objCX, ctRow.a());
+                    AddIndentItems(objCX, ctRow.a());
                     if (columnsHOffset != 0)
                     {
                         foreach (LayoutItem cxRekt in objCX.Items)
@@ -525,7 +525,7 @@ namespace Janus.Windows.GridEX
                         }
 
                         //Cycle through the layouts
-                        for (int i = 0; i < this.akb; i++)
+                        for (int i = 0; i < this.columnSetRowCount; i++)
                         {
                             int startwidth = rowHeaderWidth;
                             objCX.DetailAreaHeight = aCLayoutHeights[i];
@@ -560,7 +560,7 @@ namespace Janus.Windows.GridEX
                                             Rectangle rectLayout = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                             rect = new LayoutItem(LayoutItemType.Cell, objCX, ctCol, rectLayout);
 
-                                            rect.ConfigureWith(ctCol);
+                                            rect.SetMargins(ctCol);
 
                                             if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                                 rect.Borders = BorderFlags.Right;
@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.a());
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.a(ctRow.a());
 
                             GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.aly != null)
@@ -647,7 +647,7 @@ namespace Janus.Windows.GridEX
 
                             int rowTableWidth = 0;
                             objCX.Top += objCX.DetailAreaHeight;
-                            textWidth = GetColsWidth();
+                            textWidth = GetColumnsTotalWidth();
                             if (textWidth > left)
                             {
                                 textWidth = left;
@@ -661,7 +661,7 @@ namespace Janus.Windows.GridEX
 
                             SizeF size = new SizeF(0, 0);
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null);
-                            JNSBO sf = rect.getStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
+                            JNSBO sf = rect.GetStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
                             sf.WordWrap = true;
 
                             size = sf.MeasureString(g, text, rowPreviewTableStyle.GetFont(ctDefFont), textWidth);
@@ -669,8 +669,8 @@ namespace Janus.Windows.GridEX
                             cellHeight = (int)rowPreviewTableStyle.GetFont(ctDefFont).GetHeight(g);
 
                             objCX.DetailAreaHeight = (int)size.Height;
-                            if (objCX.DetailAreaHeight > cellHeight * this.akg)
-                                objCX.DetailAreaHeight = cellHeight * this.akg;
+                            if (objCX.DetailAreaHeight > cellHeight * this.previewRowLines)
+                                objCX.DetailAreaHeight = cellHeight * this.previewRowLines;
 
                             objCX.DetailAreaHeight += 6;
 
@@ -692,7 +692,7 @@ namespace Janus.Windows.GridEX
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((LayoutItem)objCX.Items[index]).GetBounds().Height += objCX.DetailAreaHeight;
+                                ((LayoutItem)objCX.Items[index]).Bounds.Height += objCX.DetailAreaHeight;
                             }
 
                             foreach (LayoutItem cxRekt in objCX.Items)

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
             if (ajz == CellLayoutMode.UseColumns)
                 colSets = 1;
             else
-                colSets = akb;
+                colSets = this.columnSetRowCount;
 
 			Font docFont = GridEX.Font;
 			int PRETXTHeight = 0;
@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX
 			LayoutRowInfo layi = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
 			// Estimate max sizes.
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rs = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle rsn = rs.a(row.a());
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
                     {
                     	JNSS fInf = ala.Levels[j];
 
-                        for (int k = 0; k < fInf.a(); k++)
+                        for (int k = 0; k < fInf.Count; k++)
                         {
                             JNSR info = fInf.GetColumnSetInfo(i, k);
                             if (info == null || info.RLineIndex + info.RLineSpan - 1 != i || info.ColumnIndex != k)
@@ -156,13 +156,13 @@ namespace Janus.Windows.GridEX
             {
                 for (int i = 0; i < colSets; i++)
                 {
-                    maxHS[i] = aku;
+                    maxHS[i] = this.rowHeight;
                 }
 
-                layi.Height = colSets * aku;
+                layi.Height = colSets * this.rowHeight;
             }
 
-            this.a(layi, row.a(), true, printDocument.PrintHierarchical);
+            this.AddIndentItems(layi, row.a(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX
                     layi.Height = maxHS[i];
                     layi.Left = rowStartX;
 
-                    for (int k = 0; k < fInf.a(); k++)
+                    for (int k = 0; k < fInf.Count; k++)
                     {
                         JNSR info = fInf.GetColumnSetInfo(i, k);
                         if (info != null && info.RLineIndex == i && info.ColumnIndex == k)
@@ -200,7 +200,7 @@ namespace Janus.Windows.GridEX
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
                             litem.bao = setIndex;
-                            litem.a(info.Column);
+                            litem.SetMargins(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -287,7 +287,7 @@ namespace Janus.Windows.GridEX
                         if (setIndex == 0)
                         {
                             string pStr = global::a.ciu("ᓁ");
-                            for (int line = 1; line < akg; line++)
+                            for (int line = 1; line < this.previewRowLines; line++)
                                 pStr += global::a.ciu("ᑳᑶᓁ");
 
                             layi.Height = (int)pTextSize.Height;
@@ -339,7 +339,7 @@ namespace Janus.Windows.GridEX
                         foreach (LayoutItem v in layi.items)
                         {
                             if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
-                                v.k = false;
+                                v.DrawBottomBorder = false;
                         }
 
                         if (printStyles != rowSecStyle)
@@ -375,7 +375,7 @@ namespace Janus.Windows.GridEX
             if (ajz == CellLayoutMode.UseColumns)
                 colSets = 1;
             else
-                colSets = akb;
+                colSets = this.columnSetRowCount;
 
 			Font docFont = GridEX.Font;
 			int PRETXTHeight = 0;
@@ -388,7 +388,7 @@ namespace Janus.Windows.GridEX
 			LayoutRowInfo layi = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
 			// Estimate max sizes.
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 for (int i = 0; i < colSets; i++)
                 {
@@ -398,7 +398,7 @@ namespace Janus.Windows.GridEX
                     {
                     	JNSS fInf = ala.Levels[j];
 
-                        for (int k = 0; k < fInf.a(); k++)
+                        for (int k = 0; k < fInf.Count; k++)
                         {
                             JNSR info = fInf.GetColumnSetInfo(i, k);
                             if (info == null || info.RLineIndex + info.RLineSpan - 1 != i || info.ColumnIndex != k)
@@ -483,13 +483,13 @@ namespace Janus.Windows.GridEX
             {
                 for (int i = 0; i < colSets; i++)
                 {
-                    maxHS[i] = aku;
+                    maxHS[i] = this.rowHeight;
                 }
 
-                layi.Height = colSets * aku;
+                layi.Height = colSets * this.rowHeight;
             }
 
-            this.a(layi, row.a(), true, printDocument.PrintHierarchical);
+            this.AddIndentItems(layi, row.a(), true, printDocument.PrintHierarchical);
 
             foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
@@ -509,7 +509,7 @@ namespace Janus.Windows.GridEX
                     layi.Height = maxHS[i];
                     layi.Left = rowStartX;
 
-                    for (int k = 0; k < fInf.a(); k++)
+                    for (int k = 0; k < fInf.Count; k++)
                     {
                         JNSR info = fInf.GetColumnSetInfo(i, k);
                         if (info != null && info.RLineIndex == i && info.ColumnIndex == k)
@@ -527,7 +527,7 @@ namespace Janus.Windows.GridEX
                             Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.Column, cellBounds);
                             litem.bao = setIndex;
-                            litem.a(info.Column);
+                            litem.SetMargins(info.Column);
 
                             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                             {
@@ -614,7 +614,7 @@ namespace Janus.Windows.GridEX
                         if (setIndex == 0)
                         {
                             string pStr = global::a.ciu("ᓁ");
-                            for (int line = 1; line < akg; line++)
+                            for (int line = 1; line < this.previewRowLines; line++)
                                 pStr += global::a.ciu("ᑳᑶᓁ");
 
                             layi.Height = (int)pTextSize.Height;
@@ -666,7 +666,7 @@ namespace Janus.Windows.GridEX
                         foreach (LayoutItem v in layi.items)
                         {
                             if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
-                                v.k = false;
+                                v.DrawBottomBorder = false;
                         }
 
                         if (printStyles != rowSecStyle)

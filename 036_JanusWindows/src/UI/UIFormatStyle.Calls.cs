@@ -91,6 +91,17 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        // The menu bar painter (JNSCG) reads a style's text brush under this name.
+        internal Brush GetTextBrush()
+        {
+            return this.GetForegroundBrush();
+        }
+
+        internal bool IsNull()
+        {
+            return this.IsEmpty();
+        }
+
         internal void dgz()
         {
             this.DisposeInternal();
