@@ -430,7 +430,7 @@ namespace Janus.Web.GridEX
         {
             if (column.Group != null)
             {
-                ExpandSortForGroup(column.Group);
+                column.Group.reverseSortOrder();
             }
             else if (SortKeys.Count == 0)
             {
