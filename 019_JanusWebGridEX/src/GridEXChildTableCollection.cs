@@ -28,30 +28,6 @@ namespace Janus.Web.GridEX
 
         #region Internal Methods and Properties
 
-        internal void RemoveResources()
-		{
-			for (int i = 0; i < List.Count; i++)
-			{
-				GridEXTable child = this[i];
-				child.RemoveResources();
-				child = null;
-			}
-		}
-				
-		internal bool IsDirty
-		{
-			get
-			{
-				foreach (GridEXTable child in List)
-				{
-					if (child.IsDirty)
-					{
-						return true;
-					}
-				}
-				return false;
-			}
-		}
 
 		#endregion
 		
