@@ -281,6 +281,16 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Drops the rows the grid kept from the data source manager's earlier rows (the flat row list and the page
+		/// ranges) when the manager makes its rows again, so that the next rendering or callback works them out anew.
+		/// </summary>
+		internal void CancelPendingCallbacks()
+		{
+			this.agg = null;
+			this.bab();
+		}
+
+		/// <summary>
 		/// Whether the page handles RetrievingChildSource, so that child rows come from the sources it gives.
 		/// </summary>
 		internal bool akd
