@@ -209,6 +209,11 @@ namespace Janus.Windows.UI.CommandBars
 		internal void UpdateData() { this.Refresh(); }
 		// The drag of the bar by its grip, while one runs.
 		internal JNSCA aca;
+		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
+		// as a press there does.
+		internal JNSCA DragOperation { get { return this.aca; } }
+		internal bool HitTestCaption(Point screen) { return this.abr != null && this.abr.cdl.Contains(this.PointToClient(screen)); }
+		internal void ProcessLButtonDown(Point screen) { ((JNSY)this).g(screen); }
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }

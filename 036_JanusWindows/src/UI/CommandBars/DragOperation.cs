@@ -134,6 +134,12 @@ namespace Janus.Windows.UI.CommandBars
             return dragging;
         }
 
+        // A bar in customize mode starts the drag of the command pressed on it under this name.
+        internal void ddb()
+        {
+            this.DragStart();
+        }
+
         internal void DragStart()
         {
             JNSBV.MSG msg = default(JNSBV.MSG);

@@ -59,6 +59,17 @@ namespace Janus.Windows.UI.CommandBars
 				this.bar.Location = new Point(this.bar.Location.X, point.Y - this.grip.Y);
 		}
 
+		// The customize dialog follows and ends the drag under these names.
+		internal void MouseMove(Point screen)
+		{
+			this.b(screen);
+		}
+
+		internal void End()
+		{
+			this.Complete();
+		}
+
 		/// <summary>
 		/// Ends the drag: the bar lets the pointer go and forgets the drag.
 		/// </summary>

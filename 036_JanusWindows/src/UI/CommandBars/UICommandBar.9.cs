@@ -18,6 +18,7 @@ using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Design;
+using JNSDK = Janus.Windows.UI.CommandBars.DragOperation;
 
 namespace Janus.Windows.UI.CommandBars
 {
