@@ -7,6 +7,7 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
+using JNSCG = Janus.Windows.UI.CommandBars.JNSCA;
 
 namespace Janus.Windows.UI.CommandBars
 {

@@ -4,10 +4,11 @@ using System.Windows.Forms;
 namespace Janus.Windows.UI.CommandBars
 {
 	/// <summary>
-	/// Moves a bar that the user drags by its grip. While the pointer is over one of the manager's rebars, or
-	/// within 10 pixels of the rebar's inner edge (of the form's edge when that side holds no rebar yet), the bar
-	/// docks on that side: in the row under the pointer and along it at the pointer less the point where the
-	/// grip was taken. Elsewhere the bar floats, its window that far from the pointer. Complete ends the drag.
+	/// Moves a bar that the user drags by its grip or by the caption of its floating window. While the pointer is
+	/// over one of the manager's rebars, or within 10 pixels of the rebar's inner edge (of the form's edge when
+	/// that side holds no rebar yet), the bar docks on that side: in the row under the pointer and along it at the
+	/// pointer less the point where the bar was taken. Elsewhere the bar floats, its window that far from the
+	/// pointer. A drag on an edge of the floating window resizes the window instead. Complete ends the drag.
 	/// </summary>
 	internal class JNSCA
 	{
@@ -16,6 +17,9 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandManager commandManager;
 		private UICommandBar bar;
 		private Point grip;
+		private ResizeMode mode = ResizeMode.Floating;
+		private Point start;
+		private Rectangle startBounds;
 
 		internal JNSCA(UICommandManager commandManager, UICommandBar bar, Point grip)
 		{
@@ -26,10 +30,30 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
+		/// A drag on the floating window: mode Floating moves it (grip is the pointer in the window), the other
+		/// modes move the named edge; start is the pointer on the screen when the button went down.
+		/// </summary>
+		internal JNSCA(UICommandBar bar, ResizeMode mode, Point start, Point grip)
+		{
+			this.commandManager = bar.CommandManager;
+			this.bar = bar;
+			this.mode = mode;
+			this.start = start;
+			this.grip = grip;
+			if (bar.Floater != null)
+				this.startBounds = bar.Floater.Bounds;
+		}
+
+		/// <summary>
 		/// Follows the pointer, in screen coordinates.
 		/// </summary>
 		internal void b(Point screen)
 		{
+			if (this.mode != ResizeMode.Floating)
+			{
+				this.Resize(screen);
+				return;
+			}
 			BarsDockStyle side = this.SideAt(screen);
 			if (side == BarsDockStyle.Floating)
 			{
@@ -77,6 +101,43 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			this.bar.Capture = false;
 			this.bar.ResetMouseState();
+		}
+
+		// The floating window ends its drag under this name.
+		internal void a()
+		{
+			this.Complete();
+		}
+
+		// The edge that the drag holds follows the pointer; the window keeps a minimum of its border and caption.
+		private void Resize(Point screen)
+		{
+			JNSX floater = this.bar.Floater;
+			if (floater == null)
+				return;
+			int dx = screen.X - this.start.X;
+			int dy = screen.Y - this.start.Y;
+			Rectangle bounds = this.startBounds;
+			switch (this.mode)
+			{
+				case ResizeMode.Left:
+					bounds.X += dx;
+					bounds.Width -= dx;
+					break;
+				case ResizeMode.Right:
+					bounds.Width += dx;
+					break;
+				case ResizeMode.Top:
+					bounds.Y += dy;
+					bounds.Height -= dy;
+					break;
+				case ResizeMode.Bottom:
+					bounds.Height += dy;
+					break;
+			}
+			if (bounds.Width < EdgeWidth || bounds.Height < EdgeWidth)
+				return;
+			floater.Bounds = bounds;
 		}
 
 		// The side whose rebar (or, for a side with no rebar on the form yet, whose edge of the form) lies
