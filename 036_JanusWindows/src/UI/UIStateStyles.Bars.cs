@@ -9,6 +9,12 @@ namespace Janus.Windows.UI
             return this.Merge(stateStyles);
         }
 
+        // The bar paints a command with its own state styles only when they set something.
+        internal bool IsEmpty
+        {
+            get { return !this.ShouldSerialize(); }
+        }
+
         // A paint pass frees the state styles it merged under a().
         internal void a()
         {
