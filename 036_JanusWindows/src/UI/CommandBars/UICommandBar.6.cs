@@ -776,11 +776,11 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (control != null)
                 {
-                    control.Resize -= new EventHandler(this.f);
-                    control.MouseEnter -= new EventHandler(this.b);
-                    control.MouseLeave -= new EventHandler(this.e);
-                    control.GotFocus -= new EventHandler(this.c);
-                    control.LostFocus -= new EventHandler(this.d);
+                    control.Resize -= new EventHandler(this.HostedControl_Resize);
+                    control.MouseEnter -= new EventHandler(this.HostedControl_MouseEnter);
+                    control.MouseLeave -= new EventHandler(this.HostedControl_MouseLeave);
+                    control.GotFocus -= new EventHandler(this.HostedControl_GotFocus);
+                    control.LostFocus -= new EventHandler(this.HostedControl_LostFocus);
                 }
             }
             this.Controls.Clear();
@@ -798,11 +798,11 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (control != null)
                 {
-                    control.Resize -= new EventHandler(this.f);
-                    control.MouseEnter-=new EventHandler(this.b);
-                    control.MouseLeave-=new EventHandler(this.e);
-                    control.GotFocus-=new EventHandler(this.c);
-                    control.LostFocus-=new EventHandler(this.d);
+                    control.Resize -= new EventHandler(this.HostedControl_Resize);
+                    control.MouseEnter-=new EventHandler(this.HostedControl_MouseEnter);
+                    control.MouseLeave-=new EventHandler(this.HostedControl_MouseLeave);
+                    control.GotFocus-=new EventHandler(this.HostedControl_GotFocus);
+                    control.LostFocus-=new EventHandler(this.HostedControl_LostFocus);
                     try
                     {
                         Controls.Remove(control);
