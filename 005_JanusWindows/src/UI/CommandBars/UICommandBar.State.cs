@@ -209,6 +209,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal void UpdateData() { this.Refresh(); }
 		// The drag of the bar by its grip, while one runs.
 		internal JNSCA aca;
+		// The command selected on the bar in customize mode (aT() reads it, h() selects it).
+		private UICommand SelectedControl { get { return this.aT(); } set { this.h(value); } }
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
 		internal JNSCA DragOperation { get { return this.aca; } }
