@@ -312,14 +312,6 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		ControlItemCollection Janus.Windows.UI.CommandBars.JNSY.LayoutItems
-		{
-			get
-			{
-				return byn;
-			}
-		}
-		
 		UICommand Janus.Windows.UI.CommandBars.JNSY.SelectedCommand
 		{
 			get

@@ -1,6 +1,8 @@
 // CopyFrom of 036 UICommandBar.2.cs as the first commit holds it: it takes over another bar's settings, floating
 // window and popups during a merge, written against fields (_drawGripper, _popup, _overflowPopup, _floatingWindow,
 // _mergeRowIndex, DockedRow) and a UICommand (SetBaseCommand, AttachToManager) that no part has; nothing calls it.
+// With it stand UICommandBar.2's explicit JNSY.LayoutItems and JNSY.Commands, members of a drop-container contract
+// that the kept JNSY does not have (its implementers give LayoutItems different types); nothing calls them.
 // The project leaves this file out of the build.
 using System;
 using System.Collections.Generic;
@@ -183,6 +185,16 @@ namespace Janus.Windows.UI.CommandBars
             // fully copied state.
             Visible = source.Visible;
             InvalidateForCommandManager();
+        }
+
+        LayoutItemCollection JNSY.LayoutItems
+        {
+            get { return _layoutItems; }
+        }
+
+        UICommandCollection JNSY.Commands
+        {
+            get { return Commands; }
         }
     }
 }

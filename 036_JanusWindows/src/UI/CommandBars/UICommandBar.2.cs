@@ -1152,20 +1152,10 @@ namespace Janus.Windows.UI.CommandBars
             get { return this; }
         }
 
-        LayoutItemCollection JNSY.LayoutItems
-        {
-            get { return _layoutItems; }
-        }
-
         UICommand JNSY.SelectedCommand
         {
             get { return SelectedControl; }
             set { SelectedControl = value; }
-        }
-
-        UICommandCollection JNSY.Commands
-        {
-            get { return Commands; }
         }
 
         /// <summary>
