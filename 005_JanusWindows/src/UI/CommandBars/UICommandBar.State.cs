@@ -211,6 +211,10 @@ namespace Janus.Windows.UI.CommandBars
 		internal JNSCA aca;
 		// The command selected on the bar in customize mode (aT() reads it, h() selects it).
 		private UICommand SelectedControl { get { return this.aT(); } set { this.h(value); } }
+		// The bar's thickness as the layout sets and reads it (g, am), and its shortest length, the width a new bar starts with.
+		private void SetFixedHeight(int height) { this.g(height); }
+		private int GetDefaultHeight() { return this.am(); }
+		private int GetDefaultWidth() { return this.ak(); }
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
 		internal JNSCA DragOperation { get { return this.aca; } }

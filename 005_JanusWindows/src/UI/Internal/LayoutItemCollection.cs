@@ -12,6 +12,12 @@ namespace Janus.Windows.UI.Internal
 	{
 		private Control owner;
 
+		// The control that holds the items and repaints where one changes.
+		internal LayoutItemCollection(Control owner)
+		{
+			this.owner = owner;
+		}
+
 		internal void Invalidate(Rectangle bounds)
 		{
 			this.owner.Invalidate(bounds, true);
