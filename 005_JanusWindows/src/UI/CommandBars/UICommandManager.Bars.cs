@@ -24,6 +24,13 @@ namespace Janus.Windows.UI.CommandBars
 			_dropTarget = target;
 		}
 
+		// A bar may take a key that no other bar of the manager has (keys compare ignoring case).
+		internal bool IsKeyAvailable(UICommandBar bar, string key)
+		{
+			UICommandBar other = this.CommandBars.GetCommandBarByKey(key);
+			return other == null || other == bar;
+		}
+
 		// Set while the manager is disposed: the rebars then keep their size as their bars go.
 		internal bool disposingRebars;
 
