@@ -295,6 +295,19 @@ namespace Janus.Windows.UI.CommandBars
             set { this.visualStyle = value; }
         }
 
+        // The popup menu frees the brushes its paint pass made from these styles (cqh), as ctw does for one style.
+        internal void cqh()
+        {
+            if (this.imageAreaFormatStyle != null)
+                this.imageAreaFormatStyle.DisposeInternal();
+            if (this.infrequentItemsFormatStyle != null)
+                this.infrequentItemsFormatStyle.DisposeInternal();
+            if (this.sidebarFormatStyle != null)
+                this.sidebarFormatStyle.DisposeInternal();
+            if (this.stateStyles != null)
+                this.stateStyles.Dispose();
+        }
+
         /// <summary>
         /// Resets the properties to their defaults values.
         /// </summary>
