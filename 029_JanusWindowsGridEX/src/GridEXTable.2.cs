@@ -48,12 +48,12 @@ namespace Janus.Windows.GridEX
         [Description("Specifies the property of the data source whose contents you want to display in the preview row.")]
         public string PreviewRowMember
         {
-            get { return this.akf; }
+            get { return this.previewRowMember; }
             set
             {
-                if (value != this.akf)
+                if (value != this.previewRowMember)
                 {
-                    this.akf = value;
+                    this.previewRowMember = value;
 					if (this.ake)
 						OnChanged();
 
@@ -66,15 +66,15 @@ namespace Janus.Windows.GridEX
         [Description("Specifies the number of lines to be displayed in preview rows.")]
         public int PreviewRowLines
         {
-            get { return this.akg; }
+            get { return this.previewRowLines; }
             set 
             {
                 if (value < 0) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akg)
+                if (value != this.previewRowLines)
                 {
-                    this.akg = value;
+                    this.previewRowLines = value;
 					if (this.ake)
 						OnChanged();
                 }
@@ -83,22 +83,22 @@ namespace Janus.Windows.GridEX
 
         internal bool ShowPreview
         {
-            get { return this.ake && this.akg > 0; }
+            get { return this.ake && this.previewRowLines > 0; }
         }
 
         [DefaultValue(1)]
         [Description("Indicates how many lines tall will be the column headers.")]
         public int HeaderLines
         {
-            get { return this.akh; }
+            get { return this.headerLines; }
             set 
             {
                 if (value < 1) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akh)
+                if (value != this.headerLines)
                 {
-                    this.akh = value;
+                    this.headerLines = value;
 					OnChanged();
                 }
             }
@@ -144,15 +144,15 @@ namespace Janus.Windows.GridEX
         [Description("Specifies how many lines tall will be the column set headers.")]
         public int ColumnSetHeaderLines
         {
-            get { return this.akj; }
+            get { return this.columnSetHeaderLines; }
             set 
             {
                 if (value < 1) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akj)
+                if (value != this.columnSetHeaderLines)
                 {
-                    this.akj = value;
+                    this.columnSetHeaderLines = value;
                     if (this.CellLayoutMode == CellLayoutMode.UseColumnSets)
                         OnChanged();
                 }
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
         {
             get 
             {
-                if (this.akl == -1)
+                if (this.rowHeaderWidth == -1)
                 {
                     if (this.RowHeaderContent == RowHeaderContent.RowHeaderText)
                         return 18;
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX
                     return 50; 
                 }
 
-                return this.akl;
+                return this.rowHeaderWidth;
             }
 
             set 
@@ -218,9 +218,9 @@ namespace Janus.Windows.GridEX
                 if (value < -1) 
                     throw new ArgumentOutOfRangeException();
 
-                if (value != this.akl)
+                if (value != this.rowHeaderWidth)
                 {
-                    this.akl = value;
+                    this.rowHeaderWidth = value;
 					OnChanged();
                 }
             }
@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
 
         public bool ShouldSerializeRowHeaderWidth()
         {
-            return this.akl != -1;
+            return this.rowHeaderWidth != -1;
         }
         #endregion
 
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
         {
             int tableWidth = 0;
 
-            if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.OneColumn)
+            if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumns)
             {
                 foreach (GridEXColumn col in this.Columns)
                 {
@@ -423,24 +423,24 @@ namespace Janus.Windows.GridEX
                             {
                                 // Connector.
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorRight);
-                                if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.cof(obj) != null ||
+                                if (!obj.Expanded && JNSDN.cof(obj) != null ||
                                     ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                                     i.Borders |= BorderFlags.ConnectorBottom;
-                                else if (JNSDN.GetFirstChildRow(obj) != null)
+                                else if (obj.FirstChild != null)
                                     i.Borders |= BorderFlags.ConnectorBottom;
                                 // End Connector;
                             }
-                            else if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.cof(obj) != null ||
+                            else if (!obj.Expanded && JNSDN.cof(obj) != null ||
                                      ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                             {
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
-                            else if (JNSDN.GetFirstChildRow(obj) != null)
+                            else if (obj.FirstChild != null)
                             {
                                 i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
                         }
-                        else if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.cof(obj) != null && JNSDN.coe(JNSDN.cof(obj)) != RowType.GroupFooter ||
+                        else if (!obj.Expanded && JNSDN.cof(obj) != null && JNSDN.coe(JNSDN.cof(obj)) != RowType.GroupFooter ||
                                  ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow // The row header IS the fill gap that's why we need to check its type.
                             )
                         {
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX
                         {
                             i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
-                        else if (JNSDN.GetFirstChildRow(obj) != null)
+                        else if (obj.FirstChild != null)
                         {
                             i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
@@ -531,7 +531,7 @@ namespace Janus.Windows.GridEX
                     r = new Rectangle(ROW.Left, ROW.Top, this.GetGroupIndentWidth(), ROW.Height);
                     i = null;
 
-                    if (obj == row && !objTable.IsLeafTable && JNSDN.IsLastObject(row) &&
+                    if (obj == row && !objTable.IsLeafTable && JNSDN.cny(row) &&
                         ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
                         ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
                     {
@@ -570,17 +570,17 @@ namespace Janus.Windows.GridEX
                             )
                         {
                             i.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorRight;
-                            if (!JNSDN.GetIsGroupExpanded(obj) || ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
+                            if (!obj.Expanded || ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                                 i.Borders |= BorderFlags.ConnectorBottom;
-                            else if (JNSDN.GetFirstChildRow(obj) != null)
+                            else if (obj.FirstChild != null)
                                 i.Borders |= BorderFlags.ConnectorBottom;
                         }
                         else
                             i.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                     }
-                    else if (!JNSDN.GetIsGroupExpanded(obj))
+                    else if (!obj.Expanded)
                         i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                    else if (JNSDN.GetFirstChildRow(obj) != null)
+                    else if (obj.FirstChild != null)
                         i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
 
                     ROW.Left += r.Width;
@@ -699,232 +699,6 @@ namespace Janus.Windows.GridEX
             return true;
         }
 
-        // Draw.
-        internal bool LayoutNeeded
-        {
-            get
-            {
-                if (ShouldDisplayHeaderColumns)
-                    return true;
-
-                if (this.IsNewTable)
-                    return true;
-
-                if (this.CellLayoutMode == CellLayoutMode.UseColumnSets && (this == GridEX.RootTable || this.GridEX.RootTables.Contains(this)))
-                    return true;
-
-                return false;
-            }
-        }
-
-        internal Janus.Windows.GridEX.Internal.LayoutRowInfo BuildLayout(System.Drawing.Graphics g, JanusRow parentRow, JanusRow row, GridEXFormatStyle initialStyle, int rowIndex, bool fillFreeSpace)
-        {
-            // Build design layout.
-            Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = null;
-            
-            if (this.ajz == CellLayoutMode.UseColumnSets)
-            {
-                ROW = BuildColumnSetLayout(g, parentRow, row, initialStyle, rowIndex, fillFreeSpace);
-            }
-            else
-            {
-                #region OnColumn Design Layout
-                bool headerWidth = ShouldDisplayHeaderColumns ? true : fillFreeSpace;
-                Font f = GridEX.Font;
-                int extraWidth = 0; // Store extra width in case is necessary.
-                int starX = 0;
-                // DESIGN Layout.
-                ROW = new Janus.Windows.GridEX.Internal.LayoutRowInfo(Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader, this);
-                Janus.Windows.GridEX.Internal.LayoutItem barBase;
-                int rowHeaderWidth;
-                int colHeaderHeight;
-                rowHeaderWidth = GetTableWidth(g,initialStyle,false);
-                colHeaderHeight = GetHeaderHeight(g);
-
-                if (headerWidth)
-                {
-                    ROW.Height = rowHeaderWidth;
-                }
-
-                if ((parentRow == null || row == null) && this.HasParent)
-                {
-                    // DESIGN COLUMNS: Child Level!
-                    ROW.Top = colHeaderHeight;
-                    extraWidth = GetGroupIndent(true);
-
-                    if (ShouldDisplayRowHeaders && headerWidth)
-                    {
-                        extraWidth += this.RowHeaderWidth;
-
-                        barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
-                                                        new Rectangle(ROW.Left, ROW.Top, extraWidth, ROW.Height)
-                                                        );
-                        if (HasPreview)
-                        {
-                            barBase.Borders |= BorderFlags.ConnectorTop;
-                        }
-
-                        ROW.Items.Add(barBase);
-                        barBase.Far = (rowIndex == 0);
-
-                        ROW.Left += extraWidth;
-
-                        extraWidth = 0;
-                    }
-                    // END DESIGN COLUMNS: Child Level
-                }
-                else
-                {
-                    // DESIGN LAYOUT: Parent Level.
-                    ROW.Height += colHeaderHeight;
-                    extraWidth = this.AddIndentItems(ROW, parentRow, false, true);
-                    foreach (Janus.Windows.GridEX.Internal.LayoutItem i in ROW.Items)
-                    {
-                        i.Far = rowIndex == 0;
-                    }
-                    starX = ROW.Left;
-                    ROW.Top += colHeaderHeight;
-
-                    ROW.Height = rowHeaderWidth;
-
-                    if (this.ShouldDisplayRowHeaders && headerWidth)
-                    {
-                        extraWidth += this.RowHeaderWidth;
-
-                        barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
-                                                        new Rectangle(ROW.Left, ROW.Top, extraWidth, ROW.Height)
-                                                        );
-                        barBase.Far = (rowIndex == 0);
-                        if (HasPreview)
-                        {
-                            barBase.Borders |= BorderFlags.ConnectorTop;
-                        }
-                        ROW.Items.Add(barBase);
-
-                        ROW.Left += extraWidth;
-
-                        extraWidth = 0;
-                    }
-                }
-
-                Janus.Windows.GridEX.Internal.LayoutItem[] columnArray = new Janus.Windows.GridEX.Internal.LayoutItem[Columns.Count];
-                {
-                    // Store columns by position to avoid sorting.
-                    for (int j = 0; j < this.Columns.Count; j++)
-                    {
-                        GridEXColumn column = Columns[j];
-                        int position = column.Position;
-                        columnArray[position] = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, column);
-                    }
-                }
-
-                int firstVisibleIndex = -1;
-                int lastVisibleIndex = -1;
-
-                {
-                    for (int k = 0; k < columnArray.Length; k++)
-                    {
-                        if (columnArray[k].Column.Visible)
-                        {
-                            if (firstVisibleIndex == -1)
-                                firstVisibleIndex = k;
-                            lastVisibleIndex = k;
-                        }
-                    }
-                }
-
-                bool BarRightFar = !HasPreview;
-
-                if (headerWidth)
-                {
-                    // Store as many bars as columns.                        
-                    for (int k = 0; k < columnArray.Length; k++)
-                    {
-                        if (columnArray[k].Column.Visible)
-                        {
-                            int currentWidth = columnArray[k].Column.Width + extraWidth;
-                            Rectangle headerRect = new Rectangle(ROW.Left, ROW.Top, currentWidth, ROW.Height);
-                            barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, columnArray[k].Column, headerRect);
-
-                            if (k != firstVisibleIndex || this.ShouldDisplayRowHeaders)
-                                barBase.Borders |= BorderFlags.ConnectorLeft;
-
-                            // Connector.TOP
-                            if (!BarRightFar)
-                            {
-                                barBase.Borders |= BorderFlags.ConnectorTop;
-                            }
-
-                            if (k == lastVisibleIndex)
-                            {
-                                barBase.Borders |= BorderFlags.Right;
-                            }
-                            else
-                            {
-                                barBase.Borders |= BorderFlags.ConnectorRight;
-                            }
-
-                            barBase.Borders |= BorderFlags.Bottom;
-
-                            if (columnArray[k].Column.ActAsSelector && barBase.Column.UseHeaderSelector)
-                            {
-                                barBase.BoundRow = parentRow;
-                            }
-
-                            if (barBase.Column.Position < rowIndex)
-                                barBase.Far = false;
-
-                            ROW.Left += barBase.Bounds.Width;
-                            barBase.Start = 1;
-                            barBase.Stop = 1;
-                            barBase.Spacing = 1;
-
-                            if (extraWidth != 0)
-                            {
-                                barBase.Start += extraWidth;
-                                extraWidth = 0;
-                            }
-
-                            ROW.Items.Add(barBase);
-                        }
-                    }
-                }
-
-                // Adding a TableHeader
-                if (HasPreview)
-                {
-                    int dataWidth = GetTableWidth(true);
-                    if (HasParent)
-                        dataWidth -= starX;
-                    Rectangle headerRect = new Rectangle(starX, 0, dataWidth, colHeaderHeight);
-                    barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.TableHeader, ROW, null, headerRect);
-                    barBase.Far = (rowIndex == 0);
-                    barBase.Borders = (BorderFlags.Right | BorderFlags.Bottom);
-                    ROW.Items.Add(barBase);
-                }
-
-                // Final settings.
-                ROW.OffsetY = 0;
-                ROW.Left = starX;
-                if (headerWidth)
-                    ROW.Height += ROW.Top;
-                else
-                    ROW.Height = colHeaderHeight;
-
-                ROW.Location = new Point(0, 0);
-                #endregion
-            }
-            return ROW;
-        }
-
-        internal Janus.Windows.GridEX.Internal.LayoutRowInfo BuildLayout(System.Drawing.Graphics g, GridEXFormatStyle initialStyle)
-        {
-            InheritableBoolean oldTableHeader = this.aka;
-            this.aka = InheritableBoolean.True;
-            Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = BuildColumnSetLayout(g, null, null, initialStyle, 0, false);
-            this.aka = oldTableHeader;
-            return ROW;
-        }
         #endregion
 	}
 }

@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
-                return c(graphics, row, parent, formatStyle, leftCellIndex);
+                return BuildGroupTotalPartialRow(graphics, row, parent, formatStyle, leftCellIndex);
             }
             Font font = GridEX.Font;
             int dataRowMinHeight = 0;
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
             LayoutItem cItem;
             LayoutRowInfo rItem = new LayoutRowInfo(LayoutRowType.TotalRow, this);
             int totalRowHeight;
-            if (this.aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle headerRowStyle = formatStyle.Merge(row.RowStyle);
                 Font headerRowFont = headerRowStyle.GetFont(font);
@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
                             totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.Dispose();
                         }
-                        if (row.Cells[column.Index].cox() && totalRowHeight < dataRowMinHeight)
+                        if (row.Cells[column.Index].HasImage() && totalRowHeight < dataRowMinHeight)
                             totalRowHeight = dataRowMinHeight;
                         totalRowHeight += column.TopMargin + column.BottomMargin;
                         if (cellFormatStyle != headerRowStyle)
@@ -75,9 +75,9 @@ namespace Janus.Windows.GridEX
                     headerRowStyle.Dispose();
             }
             else
-                rItem.Height = this.aku;
+                rItem.Height = this.rowHeight;
             rItem.Height += 4;
-            rowHeaderWidth = this.a(rItem, row.a(), false, true);
+            rowHeaderWidth = this.AddIndentItems(rItem, row.a(), false, true);
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
                     cellLayout.Scrollable = false;
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX
             rItem.Height -= 4;
             rItem.Top += 4;
 
-            if (e())
+            if (ShouldDisplayRowHeaders)
             {
                 rowHeaderWidth += RowHeaderWidth;
                 cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, rowHeaderWidth, rItem.Height));
@@ -159,7 +159,7 @@ namespace Janus.Windows.GridEX
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
-                return b(graphics, row, parent, formatStyle, specifiedWidth, leftCellIndex);
+                return BuildPartialRow(graphics, row, parent, formatStyle, specifiedWidth, leftCellIndex);
             }
             Size headerRowMinSize = GridEX.ImageSize;
             Font font = GridEX.Font;
@@ -171,7 +171,7 @@ namespace Janus.Windows.GridEX
             if (row.a() != null && row.a() is JNSO)
                 rItem.rowType = LayoutRowType.EmptyRow;
 
-            if (this.aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStlye = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle groupStyle = rowStlye.a(row.a());
@@ -291,14 +291,14 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                rItem.Height = this.aku;
+                rItem.Height = this.rowHeight;
             }
             int specialWidth = 0;            
 
             if (rItem.rowType == LayoutRowType.EmptyRow)
             {
                 specialWidth = GetGroupIndent(true);
-                if (e())
+                if (ShouldDisplayRowHeaders)
                 {
                     specialWidth += RowHeaderWidth;
                     LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, specialWidth, rItem.Height));
@@ -311,7 +311,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                this.a(rItem, row.a());
+                this.AddIndentItems(rItem, row.a());
             }
 
             if (leftCellIndex != 0)
@@ -380,7 +380,7 @@ namespace Janus.Windows.GridEX
                     }
 
                     rItem.Top += rItem.Height;
-                    int wdt = cjv();
+                    int wdt = GetColumnsTotalWidth();
                     if (wdt > specifiedWidth)
                         wdt = specifiedWidth;
 
@@ -397,8 +397,8 @@ namespace Janus.Windows.GridEX
 
                     wdt += indent;
                     String testString = "L";
-                    for (int i = 1; i < akg; i++)
-                        testString += "\r\nL"; //test string to measure akg lines of text.
+                    for (int i = 1; i < this.previewRowLines; i++)
+                        testString += "\r\nL"; //test string to measure this.previewRowLines lines of text.
                     rItem.Height = (int)minSize.Height;
                     int testHeight = (int)strAl.MeasureString(graphics, testString, cellFormatStyle.GetFont(font), wdt).Height;
                     if (rItem.Height > testHeight)
@@ -411,7 +411,7 @@ namespace Janus.Windows.GridEX
                         foreach (LayoutItem ci in rItem.items)
                         {
                             if (ci.ItemType == LayoutItemType.Cell)
-                                ci.k = false;
+                                ci.DrawBottomBorder = false;
                         }
                     }
                     cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null, rect);
@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
                     foreach (LayoutItem cellLayout in rItem.items)
                     {
                         if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.Top && 
-                            ajz == CellLayoutMode.UseColumnWidths &&
+                            ajz == CellLayoutMode.UseColumns &&
                             (cellLayout.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
                                 cellLayout.Borders = cellLayout.Borders ^ BorderFlags.Bottom;
                     }
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
         internal LayoutRowInfo a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
         {
             LayoutRowInfo separator = new LayoutRowInfo(LayoutRowType.Space, this);
-            separator.Table = this;
+            separator.table = this;
             separator.Height = height;
 
             LayoutItem item;
@@ -482,7 +482,7 @@ namespace Janus.Windows.GridEX
                     GridEXTable t = (GridEXTable)r.Table;
                     if (r is JanusGroupRow)
                     {
-                        if (r.Group.Index == 0 && t.a() == false)
+                        if (r.Group.Index == 0 && t._IsRoot() == false)
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
@@ -496,8 +496,8 @@ namespace Janus.Windows.GridEX
                         }
                         if (r.Table != row1.Table)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
-                            if (a((GridEXGroup)r.Group))
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
+                            if (ShowGroupIndent((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.Group = (GridEXGroup)r.Group;
@@ -535,7 +535,7 @@ namespace Janus.Windows.GridEX
                     GridEXTable t = (GridEXTable)r.Table;
                     if (r is JanusGroupRow)
                     {
-                        if (r.Group.Index == 0 && t.a() == false)
+                        if (r.Group.Index == 0 && t._IsRoot() == false)
                         {
                             rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
@@ -548,8 +548,8 @@ namespace Janus.Windows.GridEX
                         }
                         if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                         {
-                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
-                            if (a((GridEXGroup)r.Group))
+                            rect = new Rectangle(separator.Left, separator.Top, GetGroupIndentWidth(), separator.Height);
+                            if (ShowGroupIndent((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.Group = (GridEXGroup)r.Group;

@@ -18,7 +18,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.ajz == CellLayoutMode.UseColumnSets)
             {
-                return GetGroupTotalHeaderLayoutRowForColumnSets(
+                return BuildGroupTotalPartialRow(
                     graphics, group, gBand, groupStyle, freezeLevel); 
             }
             else
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
                 int cellHeight;
                 GridEXFormatStyle columnStyle;
                 Font columnFont;
-                if (aku == -1)
+                if (this.rowHeight == -1)
                 {
                     groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     groupTotalRowFont = groupTotalRowStyle.GetFont(defaultFont);
@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
                                 cellHeight = (int) columnFont.GetHeight(graphics) + 2;
                             }
 
-                            if (group.Cells[c.Index].HasImage)
+                            if (group.Cells[c.Index].HasImage())
                             {
                                 if (cellHeight < maxHeight)
                                 {
@@ -94,10 +94,10 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    row.Height = aku;
+                    row.Height = this.rowHeight;
                 }
 
-                SetLayoutRowBaseProperties(row, group.Parent.Parent, false, true);
+                AddIndentItems(row, group.Parent.Parent.a(), false, true);
 
                 if ((freezeLevel != 0))
                 {
@@ -110,20 +110,20 @@ namespace Janus.Windows.GridEX
                 int groupLevel = group.Parent.Parent.Group.Index;
                 int invisibleCount = this.Groups.Count - (groupLevel + 1);
 
-                if (!IsSimpleGroup(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
+                if (!ShowGroupIndent(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
                 {
                     invisibleCount--;
                 }
 
                 x = invisibleCount * this.GetGroupIndentWidth();
 
-                if (IsHierarchicalTable())
+                if (ShouldDisplayRowHeaders)
                 {
                     x += this.RowHeaderWidth;
                 }
-                if (IsAddingChildTables() && HierarchicalMode == HierarchicalMode.Normal)
+                if (IsAddingChildTables() && HierarchicalMode == HierarchicalMode.UseChildTables)
                 {
-                    x += GetChildTablesHeaderWidth();
+                    x += GetGroupIndentWidth();
                 }
                 
                 offset = row.Left;
@@ -169,7 +169,7 @@ namespace Janus.Windows.GridEX
                 }
 
 
-                row.Right = row.Left - 1;
+                row.Width = row.Left - 1;
                 row.Height = row.Top + row.Height;
                 row.Left = offset;
                 row.Top = -1;
@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX
 
                 LayoutItem cell;
 
-                if (aku == -1)
+                if (this.rowHeight == -1)
                 {
                     GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.Parent.RowStyle);
@@ -296,8 +296,8 @@ namespace Janus.Windows.GridEX
                     cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
-                row.Left = GetCurrentRowWidth(true);
-                if (IsHierarchicalTable())
+                row.Left = GetGroupIndent(true);
+                if (ShouldDisplayRowHeaders)
                 {
                     row.Left += this.RowHeaderWidth;
                 }
@@ -325,7 +325,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
                 }
-                row.Right = row.Left - 1;
+                row.Width = row.Left - 1;
                 row.Height = row.Top + row.Height;
                 row.Location = new Point(0, 0);
             }
@@ -343,9 +343,9 @@ namespace Janus.Windows.GridEX
         {
             int finalWidth = 0;
             bool hasCaptions = false;
-            foreach (GridEXCell cell in group.Cells)
+            foreach (GridEXCell groupCell in group.Cells)
             {
-                if (cell.Text.Length != 0)
+                if (groupCell.Text.Length != 0)
                 {
                     hasCaptions = true;
                     break;
@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX
             LayoutItem cell;
 
             // Calculate the row height.
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 int maxImageHeight = 0;
                 Size maxSize = GridEX.ImageSize;
@@ -397,7 +397,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                row.Height = aku;
+                row.Height = this.rowHeight;
             }
 
             if ((GridEX != null) && (GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
@@ -405,15 +405,15 @@ namespace Janus.Windows.GridEX
                 row.Height = (int) ((float) row.Height * 1.618f) + 1;
             }
 			
-            SetLayoutRowBaseProperties(row, group.Parent);
+            AddIndentItems(row, group.Parent.a());
 
             foreach (LayoutItem c in row.Items)
             {
                 c.Scrollable = (freezeLevel == 0);
             }
 
-            finalWidth = GetCurrentRowWidth(true) + GetGroupIndentWidth();
-            if (IsHierarchicalTable())
+            finalWidth = GetGroupIndent(true) + GetGroupIndentWidth();
+            if (ShouldDisplayRowHeaders)
             {
                 finalWidth += this.RowHeaderWidth;
             } 
@@ -451,14 +451,14 @@ namespace Janus.Windows.GridEX
             {
                 offset = ((LayoutItem) row.Items[row.Items.Count - 1]).Bounds.Left - 1;
             }
-            row.Left = row.Left + GetCurrentRowWidth(true);
+            row.Left = row.Left + GetGroupIndent(true);
             row.Items.Add(cell);
             if (hasCaptions)
             {
                 LayoutGroupTotalHeaderLayoutRow(graphics, group, gBand, groupStyle, freezeLevel, row, cell); 
             }
             row.Height = row.Top + row.Height;
-            row.Right = row.Left - 1;
+            row.Width = row.Left - 1;
             row.Top = -1;
             row.Left = offset;
             row.Location = new Point(0, 0);
@@ -479,13 +479,16 @@ namespace Janus.Windows.GridEX
             return this.ChildTables.Count != 0 && this.GridEX.Hierarchical;
         }
 
-        internal bool HasChildTables()
+        internal bool HasChildTables
         {
-            if (this.ChildTables == null)
+            get
             {
-                return false;
+                if (this.ChildTables == null)
+                {
+                    return false;
+                }
+                return this.ChildTables.Count != 0;
             }
-            return this.ChildTables.Count != 0;
         }
 
         #endregion
@@ -504,12 +507,12 @@ namespace Janus.Windows.GridEX
 		[Description("Indicates the color used to draw grid lines in the cells that belongs to the table.")]
 		public Color GridLineColor
 		{
-			get {return this.akm;}
+			get {return this.gridLineColor;}
 			set
 			{
-				if (value != this.akm)
+				if (value != this.gridLineColor)
 				{
-					this.akm = value;
+					this.gridLineColor = value;
                     OnGridLineChanged();
 				}
 			}
@@ -531,7 +534,7 @@ namespace Janus.Windows.GridEX
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGridLineColor()
 		{
-			return (!this.akm.Equals(Color.Empty));
+			return (!this.gridLineColor.Equals(Color.Empty));
 		}
 
 		/// <summary>
@@ -587,7 +590,7 @@ namespace Janus.Windows.GridEX
 
 		private Color GetDefaultOrGridLineColor()
 		{
-			if (this.akm.Equals(Color.Empty))
+			if (this.gridLineColor.Equals(Color.Empty))
 			{
 				if (GridEX != null)
 				{
@@ -595,7 +598,7 @@ namespace Janus.Windows.GridEX
 				}
 				return System.Drawing.SystemColors.ControlDark;
 			}
-			return this.akm;
+			return this.gridLineColor;
 		}
 
 		internal Pen GridLinePen
@@ -998,7 +1001,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-                if (IsRoot() || (this.ParentTable ==null))
+                if (_IsRoot() || (this.ParentTable ==null))
                     return 0;
 			    return this.ParentTable.HierarchyLevel+1;
 			}
@@ -1065,7 +1068,7 @@ namespace Janus.Windows.GridEX
         /// <returns>Integer indicating the height of the tallest header</returns>
 		internal int GetMaxColumnHeaderHeightForTable(Graphics graphics, GridEXFormatStyle groupStyle, bool fAddGroupHeaders)
 		{
-			if (this.ajz == CellLayoutMode.Default)
+			if (this.ajz == CellLayoutMode.UseColumns)
 			{
                 if (!fAddGroupHeaders && !this.ShouldDisplayHeaderColumns && !this.IsAddingFilterRow)
 				{
@@ -1074,7 +1077,7 @@ namespace Janus.Windows.GridEX
 
 				Font defaultFont = this.GridEX.Font;
 
-				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+				int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 2;
                 if (requiredWidth < this.GridEX.ImageSize.Height + 2)
                 {
                     requiredWidth = this.GridEX.ImageSize.Height + 2;
@@ -1087,7 +1090,7 @@ namespace Janus.Windows.GridEX
 						if (column.HeaderStyle != null)
 						{
 							GridEXFormatStyle columnStyle = groupStyle.Merge(column.HeaderStyle);
-							minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+							minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 5;
 							if (minHeight > requiredWidth)
 							{
 								requiredWidth = minHeight;
@@ -1108,7 +1111,7 @@ namespace Janus.Windows.GridEX
 				{
 					return 0;
 				}
-				LayoutRowInfo headerRow = this.GetHeaderLayoutRowForColumnSets(graphics, null, null, groupStyle, 0, false);
+				LayoutRowInfo headerRow = this.Layout(graphics, null, null, groupStyle, 0, false);
 				return headerRow.Height;
 			}
 		}
@@ -1117,7 +1120,7 @@ namespace Janus.Windows.GridEX
 		{
 			Font defaultFont = this.GridEX.Font;
 
-			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+			int requiredWidth = JNSCK.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 2;
             if (requiredWidth < this.GridEX.ImageSize.Height + 2)
             {
                 requiredWidth = this.GridEX.ImageSize.Height + 2;
@@ -1128,7 +1131,7 @@ namespace Janus.Windows.GridEX
 				if (columnSet.HeaderStyle != null)
 				{
 					GridEXFormatStyle columnStyle = groupStyle.Merge(columnSet.HeaderStyle);
-					minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+					minHeight = JNSCK.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.headerLines + 5;
 					if (minHeight > requiredWidth)
 					{
 						requiredWidth = minHeight;

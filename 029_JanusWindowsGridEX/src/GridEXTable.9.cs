@@ -141,7 +141,7 @@ namespace Janus.Windows.GridEX
 
 		internal Internal.LayoutRowInfo GetLayoutTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
-			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
+			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
 			Font gridFont = GridEX.Font;
 			int minLines = 0;
 
@@ -150,7 +150,7 @@ namespace Janus.Windows.GridEX
 			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
 			int[] rowHeights = new int[rowCount];
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.TotalRow, this);
-			if (this.aku == -1)
+			if (this.rowHeight == -1)
 			{
 				GridEXFormatStyle headerFormatStyle = defaultStyle.Merge(gridRow.RowStyle);
 				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
@@ -266,8 +266,8 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				for (int index = 0; index < rowCount; index++)
-					rowHeights[index] = this.aku;
-				total.DetailAreaHeight = rowCount * this.aku;
+					rowHeights[index] = this.rowHeight;
+				total.DetailAreaHeight = rowCount * this.rowHeight;
 			}
 
 			// Borde de la izquierda de la tabla.
@@ -279,7 +279,7 @@ namespace Janus.Windows.GridEX
 			{
 				// El ancho del cuerpo de la tabla.
 				total.DetailAreaHeight += 4; 
-				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
+				extraright = this.AddIndentItems(total, gridRow.a(), false, true);
 				start = total.Left;
 				total.DetailAreaHeight -= 4;
 				total.Top += 4;
@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				total.DetailAreaHeight += 4;
-				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
+				extraright = this.AddIndentItems(total, gridRow.a(), false, true);
 				start = total.Left;
 				total.DetailAreaHeight -= 4;
 				total.Top += 4;
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
 
 		internal LayoutRowInfo GetLayoutGroupTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
-			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
+			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
 			Font gridFont = GridEX.Font;
 			int minLines = 0;
 
@@ -449,7 +449,7 @@ namespace Janus.Windows.GridEX
 			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
 			int[] rowHeights = new int[rowCount];
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
-			if (this.aku == -1)
+			if (this.rowHeight == -1)
 			{
 				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GroupFormatStyle);
 				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
@@ -527,30 +527,30 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				for (int index = 0; index < rowCount; index++)
-					rowHeights[index] = this.aku;
-				total.DetailAreaHeight = rowCount * this.aku;
+					rowHeights[index] = this.rowHeight;
+				total.DetailAreaHeight = rowCount * this.rowHeight;
 			}
 
 			// Borde de la izquierda de la tabla.
 			int bottomWidth = 0;
-			CalcTableBodyWidth(total, gridRow.Totals, false, printDocument.PrintHierarchical);
+			this.AddIndentItems(total, gridRow.a(), false, printDocument.PrintHierarchical);
 			foreach (LayoutItem item in total.items)
 				item.RowIndex = 0;
 
 			// Calcula el ancho de todos los grupos.
 			// El ancho total es el ancho de los grupos definidos + el ancho de los niveles sin definir.
-            int productType = Groups.IndexOf(gridRow.Parent.Group);
+            int productType = gridRow.Parent.Group.Index;
 			int definedGroups = this.Groups.Count - (productType + 1);
             var lastGroup = Groups[Groups.Count - 1];
-			if (!GroupedColumnVisible(lastGroup) && definedGroups > 0)
+			if (!ShowGroupIndent(lastGroup) && definedGroups > 0)
 				definedGroups--;
-			int extra = definedGroups * this.RowLevelGroupWidth;
+			int extra = definedGroups * this.GetGroupIndentWidthLevel();
 
 			// Borde de la columna izquiera de Row Header.
 			if (ShouldDisplayRowHeaders)
 				extra += this.RowHeaderWidth;
-			if (HasHierarchy && printDocument.PrintHierarchical)
-				extra += this.HierarchicalIndentWidth;
+			if (IsAddingChildTables() && printDocument.PrintHierarchical)
+				extra += this.GetGroupIndentWidth();
 			int rowStartVar = total.Left;
 			int rowHeadersGap = extra;
 
@@ -603,7 +603,7 @@ namespace Janus.Windows.GridEX
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
 							}
-							if (jnsr.RLineIndex + jnsr.RLineSpan == this.akb)
+							if (jnsr.RLineIndex + jnsr.RLineSpan == this.columnSetRowCount)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders = layout.Borders | BorderFlags.Bottom;
@@ -634,7 +634,7 @@ namespace Janus.Windows.GridEX
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
 							}
-							if (index == this.akb - 1)
+							if (index == this.columnSetRowCount - 1)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders = layout.Borders | BorderFlags.Bottom;
@@ -715,7 +715,7 @@ namespace Janus.Windows.GridEX
 					rowLevelFormatStyle.Dispose();
 
 				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
-				this.CalcTableBodyWidth(total, gridRow.Cells, false, printDocument.PrintHierarchical);
+				this.AddIndentItems(total, gridRow.a(), false, printDocument.PrintHierarchical);
 				foreach (LayoutItem item in total.items)
 					item.RowIndex = 0;
 
@@ -756,8 +756,8 @@ namespace Janus.Windows.GridEX
 				if (hasCaption)
 				{
 					int extra = 0;
-					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
-					int minWidth = this.CalcMinCaptionWidth(true);
+					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetGroupHeaderLayoutRow(graphics, gridRow, dataRow, defaultStyle, 0);
+					int minWidth = this.GetGroupIndent(true);
 					if (ShouldDisplayRowHeaders)
 						minWidth += this.RowHeaderWidth;
 

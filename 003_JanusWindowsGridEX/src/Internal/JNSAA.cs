@@ -61,9 +61,9 @@ namespace Janus.Windows.GridEX.Internal
                 if (_UpDownPainter != null)
                 {
                     if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.Hot || item.Pressed))
-                        JNSCK.DrawBorder(g, _UpDownPainter, rect, BorderStyle.Flat);
+                        JNSCK.DrawBorder(g, _UpDownPainter, rect, Janus.Windows.GridEX.BorderStyle.Flat);
                     else
-                        _UpDownPainter.c(g, rect, item.Hot, item.Pressed);
+                        _UpDownPainter.DrawButtonBorder(g, rect, item.Hot, item.Pressed);
                 }
             }
         }
@@ -136,10 +136,10 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellColumnButton:
                         if (item.ButtonStyle == ButtonStyle.DownArrow)
                         {
-                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         }
                         else
-                            JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
+                            JNSFC.DrawPushButton(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDropDownButton:
                         if(JNSCK.cmz())
@@ -148,24 +148,24 @@ namespace Janus.Windows.GridEX.Internal
                             JNSCL.a(g, rect, !item.Disabled);
                         }
                         else
-                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         break;                        
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
-                        JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
+                        JNSFC.DrawPushButton(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;                    
                     case LayoutItemType.CellDownButton:
-                        JNSFC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                     case LayoutItemType.CellUpButton:
-                        JNSFC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                 }
             }
             else
             {
                 if (_UpDownPainter != null)
-                    _UpDownPainter.b(g, rect, item.Hot, item.Pressed);
+                    _UpDownPainter.DrawButton(g, rect, item.Hot, item.Pressed);
             }
         }
 
@@ -190,15 +190,15 @@ namespace Janus.Windows.GridEX.Internal
                     if (image == null)
                         image = item.Column.ButtonImage;
                 }
-                else if (item.bku is JNSA)
+                else if (item.Tag is JNSI)
                 {
-                    JNSA jnsa = (JNSA)item.bku;
-                    image = jnsa.dm;
-                    imageIndex = jnsa.a();
-                    il = jnsa.dj;
+                    JNSI jnsa = (JNSI)item.Tag;
+                    image = jnsa.ImageReference;
+                    imageIndex = jnsa.ImageIndex;
+                    il = jnsa.ImageList;
                 }
                 else
-                    image = item.bls;
+                    image = item.CaptionImage;
                 int arrowSpace = 0;
                 ButtonStyle buttonStyle;
                 switch (item.ItemType)
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX.Internal
                         break;                                                                    
                     case LayoutItemType.FilterClearButton:
                         buttonStyle = ButtonStyle.Image;
-                        image = JNSCK.FillImageBackground(JNSBL.C(), Color.Magenta);
+                        image = JNSCK.FillImageBackground(GridImageResources.Image29, Color.Magenta);
                         break;
                     case LayoutItemType.FilterRowDropDown:
                         if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty || item.Column.FilterRowComparison == ConditionOperator.NotIsEmpty)
@@ -240,8 +240,8 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
-                        JNSBO renderer = GetTextRenderer(item.bky, style);
-                        JNSCK.DrawImage(g, _UpDownPainter.b(), item.Text, image,
+                        JNSBO renderer = GetTextRenderer(item.ButtonOwner, style);
+                        JNSCK.DrawImage(g, _UpDownPainter.GetTextBrush(), item.Text, image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.IsRightToLeft(owner.RightToLeft), imageIndex, il, owner.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:
@@ -273,7 +273,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 rect.Inflate(-1, -1);
                             }
-                            _UpDownPainter.d(g, rect, item.Pressed, !item.Disabled);
+                            _UpDownPainter.DrawEllipsis(g, rect, item.Pressed, !item.Disabled);
                         }
                         break;
                     case ButtonStyle.Image:
@@ -291,11 +291,11 @@ namespace Janus.Windows.GridEX.Internal
                         if (item.Text.Length > 0)
                         {
                             JNSBO r = new JNSBO(!ds.CompatibleTextRendering);
-                            r.a(StringAlignment.Center);
-                            r.b(StringAlignment.Center);
+                            r.Alignment = StringAlignment.Center;
+                            r.LineAlignment = StringAlignment.Center;
                             r.a(true);
                             if (item.IsRightToLeft(owner.RightToLeft))
-                                r.a(RightToLeft.Yes);
+                                r.RTLLayout = RightToLeft.Yes;
 
                             Color textColor = _UpDownPainter.ControlTextColor;
                             if (item.Disabled)
@@ -310,13 +310,13 @@ namespace Janus.Windows.GridEX.Internal
                                 if (ds.GetOffice2007Renderer() != null)
                                     textColor = ds.GetOffice2007Renderer().GlyphColor;
                             }
-                            r.a(g, item.Text, rect, owner.DefaultFont, textColor);
+                            r.DrawText(g, item.Text, rect, owner.DefaultFont, textColor);
                         }
                         break;
                     case ButtonStyle.DownArrow:
                         if (ds.GetOffice2007Renderer() != null)
                         {
-                            ds.GetOffice2007Renderer().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
+                            ds.GetOffice2007Renderer().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.Disabled);
                         }
                         else if (ds.IsOfficeStyle)
                         {
@@ -333,9 +333,9 @@ namespace Janus.Windows.GridEX.Internal
                         {
                             Pen outPen;
                             if (item.Disabled)
-                                outPen = _UpDownPainter.e();
+                                outPen = _UpDownPainter.GetDisabledTextPen();
                             else
-                                outPen = _UpDownPainter.b();
+                                outPen = _UpDownPainter.GetTextPen();
                             if (item.ItemType == LayoutItemType.CellDownButton ||
                                 item.ItemType == LayoutItemType.CellUpButton)
                             {

@@ -22,6 +22,8 @@ namespace Janus.Windows.GridEX.Internal
 		internal bool DrawImages;
 
 		internal bool DrawText;
+		// Whether text too long for its cell ends with an ellipsis; wrapped text is cut at the cell's edge instead.
+		internal bool UseEllipsis = true;
 		internal bool PainterIsolated;
 		/// <summary>
 		/// Internal Use Only. DON'T remove or change its visibility.
@@ -137,6 +139,8 @@ namespace Janus.Windows.GridEX.Internal
 				text = item.Text;
 			}
 			JNSBO textRenderer = GetTextRenderer( item , style );
+			if (!this.UseEllipsis)
+				textRenderer.Trimming = StringTrimming.None;
 			Brush foreBrush = GetForeBrush( style , item , selected , focused);
 			Font font = GetFont( style );
 
@@ -486,7 +490,7 @@ namespace Janus.Windows.GridEX.Internal
 		internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style)
 		{
 			JNSBO textRenderer = item.GetStringFormat(style, !ds.CompatibleTextRendering);
-			textRenderer.ForceUpdateLineHeight(true);
+			textRenderer.MultiLines = true;
 			if (owner.RightToLeft)
 			{
                 textRenderer.RTLLayout = RightToLeft.Yes;
@@ -523,7 +527,7 @@ namespace Janus.Windows.GridEX.Internal
 			GridEXRow gridRow = item.LayoutRow.GridEXRow;
 			if (gridRow != null)
 			{
-				if (gridRow.RowType == Janus.Windows.GridEX.RowType.EmptyRow)
+				if (item.LayoutRow is LayoutRowInfo && ((LayoutRowInfo)item.LayoutRow).rowType == LayoutRowType.EmptyRow)
 					return;
 				if (gridRow.RowType == Janus.Windows.GridEX.RowType.NewRecord && !selected)
 					return;
@@ -585,20 +589,20 @@ namespace Janus.Windows.GridEX.Internal
 			}
  
 			if (ds.VisualStyle==VisualStyle.Office2007)
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
+				JNSDT.DrawCheck(g, rect, item.Column, ds.GetOffice2007Renderer(),
 					checkState, textAlignment == TextAlignment.Center,
-					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
-			else if (ds.VisualStyle==VisualStyle.Office2003)
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, ds.VisualStyle,
+					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox, true);
+			else if (ds.VisualStyle==VisualStyle.Office2003 && ds.ColorTable != null)
+				JNSDT.DrawCheck(g, rect, item.Column, ds.ColorTable,
 					checkState, textAlignment == TextAlignment.Center,
-					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox);
-			else if (ds.OfficeXPThemes)
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, checkState,
+					item.CheckBoxHot, item.CheckBoxPressed, showSmallCheckBox, true);
+			else if (ds.IsThemed)
+				JNSDT.DrawCheck(g, rect, item.Column, checkState,
 					item.CheckBoxHot, item.CheckBoxPressed, textAlignment == TextAlignment.Center,
-					showSmallCheckBox);
+					showSmallCheckBox, true);
 			else
-				GridEXEditControls.DrawCheckBox(g, rect, item.Column, checkState,
-					textAlignment == TextAlignment.Center, showSmallCheckBox);
+				JNSDT.DrawCheck(g, rect, item.Column, checkState,
+					textAlignment == TextAlignment.Center, showSmallCheckBox, true);
 		}
 	}
 }
