@@ -348,9 +348,9 @@ namespace Janus.Windows.EditControls
             // ForeColor and BackgroundImage. RestorState below undoes that before the method
             // returns.
             formatStyle = formatStyle.ApplyStyle(this.FormatStyle);
-            if (paintBackground)
+            if (needsLayout)
             {
-                PaintBorder(e.Graphics, formatStyle, stringFormat);
+                CalculateLayout(e.Graphics, formatStyle, stringFormat);
             }
 
             // The theme handle lives only for one paint. It is created here only when themes are

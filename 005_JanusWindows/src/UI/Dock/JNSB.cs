@@ -30,6 +30,16 @@ namespace Janus.Windows.UI.Dock
 			return this[color];
 		}
 
+		/// <summary>
+		/// Whether the Office scheme has dark captions: Black, or a dark custom colour.
+		/// </summary>
+		internal bool f()
+		{
+			if (_officeColorScheme == OfficeColorScheme.Custom)
+				return _officeCustomColor.GetBrightness() < 0.35f;
+			return _officeColorScheme == OfficeColorScheme.Black;
+		}
+
 		internal Color GetDefaultColor(PanelColors color)
 		{
 			return this[color];

@@ -368,6 +368,74 @@ namespace Janus.Windows.UI.Dock
 				UpdateLayout();
 		}
 
+		/// <summary>
+		/// Starts the list of panel areas that designer code gives after adding the panels; the layout
+		/// waits until EndPanelInfo.
+		/// </summary>
+		public void BeginPanelInfo()
+		{
+			SuspendPanelLayout();
+		}
+
+		/// <summary>
+		/// The docked area of a panel or group that sits directly in the container.
+		/// </summary>
+		public void AddDockPanelInfo(Guid panelId, PanelGroupStyle groupStyle, PanelDockStyle dockStyle, bool groupArea, Size size, bool inherit)
+		{
+			UIPanelBase panel = FindPanel(this.AllPanels, panelId);
+			if (panel == null)
+				return;
+			if (panel is UIPanelGroup)
+				((UIPanelGroup)panel).GroupStyle = groupStyle;
+			PanelArea area = panel._dockableArea;
+			area.SetParentArea(((IPanelContainer)this).GetPanelInfo(PanelDockState.Docked));
+			area.Container = _id;
+			area.DockStyle = dockStyle;
+			area.Size = size;
+			area.SetGroupStyle(groupStyle);
+			area.SetGroupArea(groupArea);
+			area.SetInheritance(inherit);
+		}
+
+		/// <summary>
+		/// The docked area of a panel inside a group: its size within the group.
+		/// </summary>
+		public void AddDockPanelInfo(Guid panelId, Guid containerId, int size, bool inherit)
+		{
+			ArrayList panels = this.AllPanels;
+			UIPanelBase panel = FindPanel(panels, panelId);
+			IPanelContainer container = FindPanel(panels, containerId) as IPanelContainer;
+			if (panel == null || container == null)
+				return;
+			PanelArea area = panel._dockableArea;
+			area.SetParentArea(container.GetPanelInfo(PanelDockState.Docked));
+			area.Container = containerId;
+			area.SetSize(size);
+			area.SetInheritance(inherit);
+		}
+
+		/// <summary>
+		/// The floating area of a panel; -1,-1 leaves the location or size to the default.
+		/// </summary>
+		public void AddFloatingPanelInfo(Guid panelId, Point location, Size size, bool inherit)
+		{
+			UIPanelBase panel = FindPanel(this.AllPanels, panelId);
+			if (panel == null)
+				return;
+			PanelArea area = panel._floatingArea;
+			area.Location = location;
+			area.Size = size;
+			area.SetInheritance(inherit);
+		}
+
+		/// <summary>
+		/// Ends the list of panel areas and lays the panels out.
+		/// </summary>
+		public void EndPanelInfo()
+		{
+			ResumePanelLayout();
+		}
+
 		internal bool IsLayoutSuspended()
 		{
 			return _layoutSuspendCount > 0 || _initializing;
