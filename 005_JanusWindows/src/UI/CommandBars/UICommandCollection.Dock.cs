@@ -1,4 +1,5 @@
-// The command of a key under the name the button (UIButton.AssociatedCommand) calls.
+// The command of a key under the name the button (UIButton.AssociatedCommand) calls, and the renumbering the MDI
+// tabs' open-forms menu calls after adding a command.
 namespace Janus.Windows.UI.CommandBars
 {
 	public partial class UICommandCollection
@@ -6,6 +7,11 @@ namespace Janus.Windows.UI.CommandBars
 		internal UICommand b(string key)
 		{
 			return GetCommandByKey(key);
+		}
+
+		internal void b()
+		{
+			RecalcIndex();
 		}
 	}
 }

@@ -1,6 +1,7 @@
 #if FRAMEWORK3 && THEME
 // The theme painter's members under the names the slider, the command's combo box and its popup settings call; each hands on to
 // the member of the same signature and job.
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -35,6 +36,29 @@ namespace Janus.Windows.UI.Internal
         public static bool ThemedComboThumb(Graphics g, Rectangle rect, bool isHot, bool isPressed, bool enabled)
         {
             return DrawComboButton(g, rect, isHot, isPressed, enabled);
+        }
+
+        // A toolbar button frame in the given theme state (5 checked, 6 hot and checked).
+        public static void a(Graphics g, Rectangle rect, int state)
+        {
+            DrawClassPart(g, rect, BRARORA.VSOFFICE, 1, state);
+        }
+
+        // A part of the tab control's theme, drawn straight onto the target.
+        public static void b(Graphics g, Rectangle rect, int partId)
+        {
+            DrawClassPart(g, rect, BRARORA.TAB, partId, 1);
+        }
+
+        private static void DrawClassPart(Graphics g, Rectangle rect, string className, int partId, int state)
+        {
+            IntPtr hTheme = BRARORA.OpenThemeData(IntPtr.Zero, className);
+            if (hTheme == IntPtr.Zero) return;
+            IntPtr hdc = g.GetHdc();
+            BRARORA.RECT rr = BRARORA.RECT.FromXywh(rect);
+            BRARORA.DrawThemeBackground(hTheme, hdc, partId, state, rr, rr);
+            JNSCH.Graphics_ReleaseHdc(g, hdc);
+            BRARORA.CloseThemeData(ref hTheme);
         }
     }
 }
