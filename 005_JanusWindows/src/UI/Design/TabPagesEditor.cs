@@ -41,7 +41,7 @@ namespace Janus.Windows.UI.Design
             {
                 transaction = designHost.CreateTransaction("JNStribEdit");
             }
-            TabPagesEditorForm form = new TabPagesEditorForm((UITab)context.Instance);
+            TabEditorWindow form = new TabEditorWindow((UITab)context.Instance);
             
             // OK commits the transaction; any other result cancels it and rolls back what the
             // dialog did.
