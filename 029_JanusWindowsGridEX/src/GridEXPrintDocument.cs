@@ -53,6 +53,9 @@ namespace Janus.Windows.GridEX
 
 		private ArrayList rows;
 		private int nextRow;
+		// The page of columns being printed: a table wider than the page prints its rows once for each page of
+		// its columns (its print layout's Levels), each layout item on the page its layout gives it (bao).
+		private int columnPage;
 		private int pageNumber;
 
 		#region Settings
@@ -217,8 +220,11 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 			this.aqa = new ControlStyle(this);
+			this.gridEX.vb = this;
+			this.gridEX.RootTable.ResetPrintLayout();
 			this.rows = this.gridEX.a(this);
 			this.nextRow = 0;
+			this.columnPage = 0;
 			this.pageNumber = 0;
 		}
 
@@ -227,6 +233,8 @@ namespace Janus.Windows.GridEX
 			base.OnEndPrint(e);
 			this.rows = null;
 			this.aqa = null;
+			if (this.gridEX != null && this.gridEX.vb == this)
+				this.gridEX.vb = null;
 		}
 
 		protected override void OnPrintPage(PrintPageEventArgs e)
@@ -255,7 +263,7 @@ namespace Janus.Windows.GridEX
 			rootTable.PreparePrintLayout(this, bounds);
 			int top = bounds.Top;
 
-			if (this.pageNumber == 1 || this.repeatHeaders)
+			if (this.nextRow == 0 || this.repeatHeaders)
 			{
 				JanusRow firstRow = this.nextRow < this.rows.Count ? this.GetDataRow(this.rows[this.nextRow]) : null;
 				JanusRow secondRow = this.nextRow + 1 < this.rows.Count ? this.GetDataRow(this.rows[this.nextRow + 1]) : null;
@@ -279,6 +287,7 @@ namespace Janus.Windows.GridEX
 					continue;
 				}
 				GridEXTable table = gridRow.Table ?? rootTable;
+				table.PreparePrintLayout(this, bounds);
 				LayoutRowInfo layout = this.CreateRowLayout(g, table, gridRow, dataRow);
 				if (layout == null)
 				{
@@ -292,6 +301,11 @@ namespace Janus.Windows.GridEX
 				top += layout.Height;
 				printedOne = true;
 				this.nextRow++;
+			}
+			if (this.nextRow >= this.rows.Count && this.columnPage < rootTable.GetPrintPageCount() - 1)
+			{
+				this.columnPage++;
+				this.nextRow = 0;
 			}
 			e.HasMorePages = this.nextRow < this.rows.Count;
 		}
@@ -370,6 +384,8 @@ namespace Janus.Windows.GridEX
 			layout.Location = new Point(left, top);
 			foreach (LayoutItem item in layout.Items)
 			{
+				if (item.bao != this.columnPage)
+					continue;
 				Rectangle rect = layout.GetItemRect(item.GetBounds());
 				this.gridEX.DrawPrinterRow(g, this, item, style, rect);
 			}

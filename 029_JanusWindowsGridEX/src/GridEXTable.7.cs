@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aku;
+				return this.rowHeight;
 			}
 			set
 			{
@@ -27,9 +27,9 @@ namespace Janus.Windows.GridEX
 				{
 					throw new ArgumentOutOfRangeException();
 				}
-				if (value != this.aku)
+				if (value != this.rowHeight)
 				{
-					this.aku = value;
+					this.rowHeight = value;
 					this.OnChanged();
 				}
 			}
@@ -88,13 +88,13 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return this.aky;
+				return this.groupConditionCountTitle;
 			}
 			set
 			{
-				if (value != this.aky)
+				if (value != this.groupConditionCountTitle)
 				{
-					this.aky = value;
+					this.groupConditionCountTitle = value;
 					this.OnChanged();
 				}
 			}
@@ -176,7 +176,7 @@ namespace Janus.Windows.GridEX
 
 		internal void AutoSizeColumns(int width)
 		{
-			if (this.ajz == CellLayoutMode.SingleCell)
+			if (this.ajz == CellLayoutMode.UseColumns)
 			{
 				this.AutoSizeSingleCellColumns(width);
 				return;
@@ -186,7 +186,7 @@ namespace Janus.Windows.GridEX
 
 		internal void ResizeColumn(GridEXColumn column, int width)
 		{
-			if (this.GridEX == null || this.ajz != CellLayoutMode.SingleCell)
+			if (this.GridEX == null || this.ajz != CellLayoutMode.UseColumns)
 			{
 				return;
 			}
@@ -472,7 +472,7 @@ namespace Janus.Windows.GridEX
 				GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[this.ajy.Count];
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
 				{
-					orderedColumnSets[gridEXColumnSet.dh] = gridEXColumnSet;
+					orderedColumnSets[gridEXColumnSet.Position] = gridEXColumnSet;
 				}
 				while (distributed != delta)
 				{
@@ -543,20 +543,20 @@ namespace Janus.Windows.GridEX
 			int indent = 0;
 			int columnSetHeaderHeight = 0;
 			int headerRowCount;
-			if (this.ajz == CellLayoutMode.SingleCell)
+			if (this.ajz == CellLayoutMode.UseColumns)
 			{
 				headerRowCount = 1;
 			}
-			else if (this.d())
+			else if (this.ShouldDisplayHeaderColumns)
 			{
-				headerRowCount = this.akb;
+				headerRowCount = this.columnSetRowCount;
 			}
 			else
 			{
 				headerRowCount = 0;
 			}
 			Font font = this.GridEX.Font;
-			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
+			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.headerLines + 4;
 			int tableHeaderHeight = 0;
 			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
 			if (this.TableHeaderInternal)
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 				for (int j = 0; j < this.ala.LevelCount; j++)
 				{
 					JNSS page = this.ala.Levels[j];
-					for (int k = 0; k < page.a(); k++)
+					for (int k = 0; k < page.Count; k++)
 					{
 						JNSR cell = page.GetColumnSetInfo(i, k);
 						if (cell != null && cell.RLineIndex + cell.RLineSpan - 1 == i && cell.ColumnIndex == k)
@@ -587,7 +587,7 @@ namespace Janus.Windows.GridEX
 							if (cell.Column.HeaderStyle != null)
 							{
 								GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(cell.Column.HeaderStyle);
-								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
+								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.headerLines + 4;
 								if (headerStyle != pageHeaderStyle)
 								{
 									headerStyle.Dispose();
@@ -616,15 +616,15 @@ namespace Janus.Windows.GridEX
 				}
 				layout.Height += rowHeights[i];
 			}
-			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
+			if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
 			{
-				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akj;
+				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.columnSetHeaderLines;
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.HeaderStyle != null)
 					{
 						GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(gridEXColumnSet.HeaderStyle);
-						int setHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akj;
+						int setHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.columnSetHeaderLines;
 						if (setHeight > columnSetHeaderHeight)
 						{
 							columnSetHeaderHeight = setHeight;
@@ -656,7 +656,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (row is JanusGroupRow)
 			{
-				indent = this.a(layout, row, false, pd.PrintHierarchical);
+				indent = this.AddIndentItems(layout, row, false, pd.PrintHierarchical);
 				layoutLeft = layout.Left;
 				headerLeft = layout.Left;
 				if (this.ShouldDisplayRowHeaders)
@@ -672,7 +672,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				indent = this.a(layout, row, false, pd.PrintHierarchical);
+				indent = this.AddIndentItems(layout, row, false, pd.PrintHierarchical);
 				layoutLeft = layout.Left;
 				headerLeft = layout.Left;
 				if (this.ShouldDisplayRowHeaders)
@@ -698,12 +698,12 @@ namespace Janus.Windows.GridEX
 			{
 				layout.Top = headerTop;
 				JNSS page = this.ala.Levels[pageIndex];
-				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
+				if (this._ShowColumnSetHeaders() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
 					layout.Left = pageLeft;
 					GridEXColumnSet previousColumnSet = null;
-					for (int m = 0; m < page.a(); m++)
+					for (int m = 0; m < page.Count; m++)
 					{
 						GridEXColumnSet columnSet = page.a(m);
 						if (columnSet != previousColumnSet)
@@ -737,7 +737,7 @@ namespace Janus.Windows.GridEX
 						pendingIndent = 0;
 					}
 					layout.Left = pageLeft;
-					for (int columnIndex = 0; columnIndex < page.a(); columnIndex++)
+					for (int columnIndex = 0; columnIndex < page.Count; columnIndex++)
 					{
 						JNSR cell = page.GetColumnSetInfo(rowIndex, columnIndex);
 						if (cell != null && cell.RLineIndex == rowIndex && cell.ColumnIndex == columnIndex)
