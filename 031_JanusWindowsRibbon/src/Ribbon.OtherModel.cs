@@ -919,5 +919,149 @@ namespace Janus.Windows.Ribbon
 
             return false;
         }
+
+        /// <summary>
+        /// A stored width of zero or less means no explicit width. The client width minus the body
+        /// margins is then used, so an 800 px wide control with left and right margins of 3 yields
+        /// 794.
+        /// </summary>
+        internal int BodyWidth
+        {
+            get
+            {
+                if (_bodyWidth <= 0)
+                {
+                    return ClientRectangle.Width - BodyMargin.Left - BodyMargin.Right;
+                }
+                return _bodyWidth;
+            }
+        }
+
+        /// <summary>
+        /// On a change, the old hot item is told UnHot, cleared and sent a mouse-leave if it is
+        /// mouse-aware. The new item is sent a mouse-enter before its focusability is checked, so a
+        /// non-focusable item receives the enter notification but is stored as no hot item.
+        /// Visualization events then fire with whatever was stored, which may be null.
+        /// </summary>
+        internal RibbonItem HotItem
+        {
+            get
+            {
+                return _ribbonItemHot;
+            }
+            set
+            {
+                if (_ribbonItemHot != value)
+                {
+                    if (_ribbonItemHot != null)
+                    {
+                        _ribbonItemHot.UnHot();
+                        _ribbonItemHot.Hot = false;
+
+                        if (_ribbonItemHot.Item is IMouseEventTarget)
+                        {
+                            ((IMouseEventTarget)_ribbonItemHot.Item).InvokeMouseLeave();
+                        }
+                    }
+
+                    if (value != null)
+                    {
+                        if (value.Item is IMouseEventTarget)
+                        {
+                            ((IMouseEventTarget)value.Item).InvokeMouseEnter();
+                        }
+
+                        // Non-focusable items are never kept as the hot item.
+                        if (!value.Focusable)
+                        {
+                            value = null;
+                        }
+                    }
+
+                    _ribbonItemHot = value;
+
+                    if (_ribbonItemHot != null)
+                    {
+                        _ribbonItemHot.Hot = true;
+                    }
+
+                    InvokeVisualizationEvents(_ribbonItemHot);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Bounds come from the laid-out item. Combo boxes are shrunk by 3 px at the top and
+        /// bottom, so a 22 px high combo reports 16 px.
+        /// </summary>
+        internal Rectangle GetCommandBounds(CommandBase command)
+        {
+            RibbonItem item = _GetRibbonItem(command);
+            if (item != null)
+            {
+                Rectangle r = item.ClientBounds;
+                if (item is RibbonComboBox)
+                {
+                    r.Inflate(0, -3);
+                }
+                return r;
+            }
+
+            return Rectangle.Empty;
+        }
+
+        /// <summary>
+        /// Returns null before the handle exists. Header and body layouts are refreshed
+        /// independently according to their flags. The item is looked up in the current tab first
+        /// and then in the active popup, for commands shown only there.
+        /// </summary>
+        internal RibbonItem _GetRibbonItem(CommandBase command)
+        {
+            if (!IsHandleCreated)
+            {
+                return null;
+            }
+
+            if (_invalidateRibbonTabLayout)
+            {
+                _DrawTo();
+            }
+
+            if (_invalidateRibbon)
+            {
+                _InnerDrawRibbon();
+            }
+
+            RibbonItem item = null;
+
+            if (_currentRibbonTabInfo != null)
+            {
+                item = _currentRibbonTabInfo.GetCommandItem(command);
+            }
+            if (item == null && GetActivePopup() != null)
+            {
+                item = GetActivePopup().GetCommandItem(command);
+            }
+
+            return item;
+        }
+
+        /// <summary>
+        /// Uses the caller's Graphics to refresh stale headers. Passing false means layoutCompleted
+        /// is not raised for this refresh.
+        /// </summary>
+        internal Rectangle GetContextualTabBounds(Graphics graphics, RibbonContextualTab contextualTab)
+        {
+            if (_ribbonTabHeaders != null)
+            {
+                if (_invalidateRibbonTabLayout)
+                {
+                    _DrawTo_Graphics(graphics, false);
+                    _InnerDrawRibbon();
+                }
+                return _ribbonTabHeaders.GetContextualTabBounds(contextualTab);
+            }
+            return Rectangle.Empty;
+        }
     }
 }
