@@ -144,6 +144,13 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
+        // The command at a point of the content.
+        public CommandBase GetCommandAt(int x, int y)
+        {
+            JNSAT item = this.GetItemAt(x, y);
+            return item != null ? Navigator(item).GetCommandAt(x, y) : null;
+        }
+
         public JNSAT GetItemAt(int x, int y)
         {
             foreach (JNSAT item in this.items)

@@ -560,21 +560,13 @@ namespace Janus.Windows.Ribbon
         public CommandBase GetCommandAt(int x, int y)
         {
             // The current tab's body is searched first; the quick access toolbar is consulted only
-            // when the body has no command at the point. With no current tab info the method
-            // returns null without consulting the toolbar.
-            if (_currentRibbonTabInfo != null)
+            // when the body has no command at the point.
+            if (bel != null)
             {
-                CommandBase cmd = _currentRibbonTabInfo.GetCommandAt(x, y);
-                if (cmd == null && _ribbonQuickAccessToolbar != null)
+                CommandBase cmd = bel.GetCommandAt(x, y);
+                if (cmd == null && bem != null)
                 {
-                    RibbonItem ri = _ribbonQuickAccessToolbar.GetItemAt(
-                        new Point(x, y));
-                    if (ri != null)
-                    {
-                        // The toolbar item may wrap something that is not a CommandBase, in which
-                        // case the 'as' cast yields null.
-                        return ri.Item as CommandBase;
-                    }
+                    return ((ILayoutNavigator)bem).GetCommandAt(x, y);
                 }
                 return cmd;
             }
@@ -600,23 +592,23 @@ namespace Janus.Windows.Ribbon
             _FillHash(ControlBoxMenu.RightCommands, commandsHashtable);
             _FillHash(ControlBoxMenu.BottomCommands, commandsHashtable);
 
-            foreach (RibbonTab rt1 in _ribbonTabs)
+            foreach (RibbonTab rt1 in Tabs)
             {
                 _FillHash(rt1.Groups, commandsHashtable);
             }
 
             // Child tab groups are walked separately from the top-level tabs, and only when
             // present.
-            if (_ribbonTabs.ChildTabGroups != null)
+            if (Tabs.ChildTabGroups != null)
             {
-                foreach (RibbonTab childTab in _ribbonTabs.ChildTabGroups)
+                foreach (RibbonTab childTab in Tabs.ChildTabGroups)
                 {
                     _FillHash(childTab.Groups, commandsHashtable);
                 }
             }
 
             // Commands on contextual tabs are collected even when those tabs are not active.
-            foreach (RibbonContextualTab rContextualTab in _contextualTabs)
+            foreach (RibbonContextualTab rContextualTab in ContextualTabs)
             {
                 foreach (RibbonTab rt in rContextualTab.Tabs)
                 {
