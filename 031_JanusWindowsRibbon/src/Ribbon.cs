@@ -497,14 +497,13 @@ namespace Janus.Windows.Ribbon
         /// </returns>
         public RibbonTab GetTabAt(int x, int y)
         {
-            // Delegates to the tab header layout. The result is null when the headers have not
-            // been built or no header group covers the point.
-            if (_ribbonTabHeaders != null)
+            // Delegates to the tab row. The result is null when no tab element covers the point.
+            if (bek != null)
             {
-                RibbonTabHeaderGroup ribbonTabHeaderGroup = _ribbonTabHeaders.GetTabHeaderGroupAt(x, y);
-                if (ribbonTabHeaderGroup != null)
+                JNSAL item = bek.GetItemAt(x, y);
+                if (item != null)
                 {
-                    return ribbonTabHeaderGroup.RibbonTab;
+                    return item.Tab;
                 }
             }
             return null;
