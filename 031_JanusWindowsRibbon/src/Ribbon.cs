@@ -1033,13 +1033,13 @@ namespace Janus.Windows.Ribbon
         {
             _invalidateRibbonTabLayout = true;
             _invalidateRibbon = true;
-            if (_ribbonTabHeaders != null)
+            if (bek != null)
             {
-                _ribbonTabHeaders.InvalidateHeaders();
+                bek.InvalidateLayout();
             }
-            if (_currentRibbonTabInfo != null)
+            if (bel != null)
             {
-                _currentRibbonTabInfo.LayoutDeferred();
+                bel.InvalidateLayout();
             }
             Invalidate(true);
         }
