@@ -1245,11 +1245,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         protected override void OnLeave(EventArgs e)
         {
-            if (_activeContextualTabHeadersGroups.Count > 0)
+            if (bec.Count > 0)
             {
-                for (int i = 0; i < _activeContextualTabHeadersGroups.Count; i++)
+                for (int i = 0; i < bec.Count; i++)
                 {
-                    RibbonContextualTab contextualTab = _activeContextualTabHeadersGroups[i];
+                    RibbonContextualTab contextualTab = bec[i];
                     if (contextualTab.Controls.Contains(GetHookForm()))
                     {
                         contextualTab.Active = true;
