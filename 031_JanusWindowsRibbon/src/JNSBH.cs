@@ -70,9 +70,9 @@ namespace Janus.Windows.Ribbon
 
                     if (this.focusItem != null)
                     {
-                        if (this.ownerMenu is JNSAI)
+                        if (this.GetParentMenu() != null)
                         {
-                            ((JNSAI)this.ownerMenu).FocusItem = null;
+                            this.GetParentMenu().FocusItem = null;
                         }
 
                         if (this.focusItem != this.CloseItem)
