@@ -29,7 +29,8 @@ namespace Janus.Windows.Ribbon
 		internal bool qv;
 		internal bool qs = true;
 		internal bool qr = true;
-		// qw and qx: the menu shows the images' column and the drop shadow.
+		// qw and qx are cleared by the application menu for the menus it opens inside its right
+		// panel.
 		internal bool qw = true;
 		internal bool qx = true;
 		// Scrolling: rt when the items are higher than qz, rw the items' height, rs the offset.
@@ -37,9 +38,9 @@ namespace Janus.Windows.Ribbon
 		internal int rs;
 		internal int rw;
 		internal int qz;
-		// sr: the margin left of the items (the image column) and their vertical margin; ss: the
+		// sr: the items' horizontal margin (both sides together) and their top margin; ss: the
 		// height of the top area.
-		internal Size sr = new Size(24, 2);
+		internal Size sr = new Size(2, 1);
 		internal int ss;
 		// sb: the menu is shown by a designer.
 		internal bool sb;
@@ -176,11 +177,7 @@ namespace Janus.Windows.Ribbon
 					this.focusItem.Hot = false;
 				this.focusItem = value;
 				if (this.focusItem != null)
-				{
 					this.focusItem.Hot = true;
-					if (this.parentMenu != null && this.parentMenu.qu != null)
-						this.parentMenu.FocusItem = this.qu;
-				}
 				this.Invalidate();
 			}
 		}
@@ -385,7 +382,7 @@ namespace Janus.Windows.Ribbon
 				width = System.Math.Max(width, item.Width);
 				height += this.GetItemHeight(item);
 			}
-			width += this.sr.Width + 4;
+			width += this.sr.Width + 2;
 			height += 2 * this.sr.Height + 2;
 			if (this.sj != Size.Empty)
 			{
@@ -419,6 +416,7 @@ namespace Janus.Windows.Ribbon
 		{
 			this.qm = this.ClientRectangle;
 			this.qm.Inflate(-1, -1);
+			this.qm.Inflate(-this.sr.Width / 2, 0);
 			int top = this.qm.Top + this.sr.Height - this.rs;
 			int width = this.qm.Width - (this.rt ? SystemInformation.VerticalScrollBarWidth : 0);
 			foreach (JNSW item in this.qn)
@@ -560,8 +558,7 @@ namespace Janus.Windows.Ribbon
 			JNSAI menu = new JNSAI(this, dropDown.Commands, item, dropDown);
 			menu.qv = selectItem;
 			this.childMenu = menu;
-			Point p = this.PointToScreen(new Point(item.ml.Right, item.ml.Top));
-			menu.ShowAt(p);
+			menu.a(this.PointToScreen(new Point(item.ml.Right, item.ml.Top)));
 		}
 
 		// Closes the child menu for a reason; false when the child refused to close.
