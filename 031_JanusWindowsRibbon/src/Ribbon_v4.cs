@@ -1,7 +1,7 @@
 /*
  * Connects a Ribbon control to its host form and to keyboard and mouse input. InitializeMembers
  * sets every field to its starting value: it creates the command and tab collections, the
- * JanusSuperTip held in bff and helper objects such as bek and bel, then calls N() and registers
+ * JanusSuperTip held in bff and helper objects such as bek and bel, then calls UpdateHeight() and registers
  * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
  * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
  * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
@@ -326,9 +326,9 @@ namespace Janus.Windows.Ribbon
             bgt = true;
             bht = true;
             bhu = ControlBoxDoubleClickAction.CloseForm;
-            // N() and the VisualStyleManager registration come last, after every field has its
+            // UpdateHeight() and the VisualStyleManager registration come last, after every field has its
             // starting value.
-            N();
+            UpdateHeight();
             VisualStyleManager.AddListener(this);
         }
         #endregion
@@ -617,11 +617,11 @@ namespace Janus.Windows.Ribbon
                 }
                 // Restores bhc rather than true, so the result follows whatever bhc holds.
                 Visible = bhc;
-                // For an MDI child form, N() runs again when aB() is true and the ribbon already
+                // For an MDI child form, UpdateHeight() runs again when aB() is true and the ribbon already
                 // has a height.
                 if (GetHookForm().IsMdiChild && aB() && Height > 0)
                 {
-                    N();
+                    UpdateHeight();
                 }
             }
             bhb = false;
