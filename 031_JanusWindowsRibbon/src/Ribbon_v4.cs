@@ -627,6 +627,19 @@ namespace Janus.Windows.Ribbon
             bhb = false;
         }
 
+        private bool allowMerge = true;
+
+        /// <summary>
+        /// Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.")]
+        public bool AllowMerge
+        {
+            get { return allowMerge; }
+            set { allowMerge = value; }
+        }
+
         internal bool IsRibbonVisible
         {
             get
