@@ -1,9 +1,9 @@
 /*
  * Ribbon members written against another layout model: tab header groups and hit tests, a
- * backstage view, shadow and hook window objects, layout requests and the title bar painted by
- * the ribbon itself. The built ribbon does these through its tab row (bek), its tab content
- * (bel), its title bar (bfz) and its menus, and nothing calls these members; the file is left out
- * of the build.
+ * backstage view, shadow and hook window objects, layout requests, the title bar painted by the
+ * ribbon itself and the mouse routed to that model's strip, tab and group objects. The built
+ * ribbon does these through its tab row (bek), its tab content (bel), its title bar (bfz), its
+ * quick access toolbar (bem) and its menus; the file is left out of the build.
  */
 using System;
 using System.Collections;
@@ -1062,6 +1062,221 @@ namespace Janus.Windows.Ribbon
                 return _ribbonTabHeaders.GetContextualTabBounds(contextualTab);
             }
             return Rectangle.Empty;
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.DoubleClick"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            base.OnDoubleClick(e);
+
+            // A close-on-double-click action applies only when the control box exists, ch is set,
+            // the ribbon handles the title bar, and the pointer is inside ribbonControlRect.
+            if (ribbonControlBox != null && ch != null && HandlesTitleBar && ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.Close)
+            {
+                // EventArgs carries no position, so the current cursor position is read and
+                // converted to client coordinates.
+                Point point = PointToClient(Cursor.Position);
+                if (ribbonControlRect.Contains(point))
+                {
+                    ch.Close();
+                    // Returning here keeps a double-click on the control box from also toggling
+                    // the minimized state.
+                    return;
+                }
+            }
+
+            if (ribbonBaseGroup != null)
+            {
+                Point p = PointToClient(Cursor.Position);
+                // The minimize toggle applies only when the double-click lands on a MarkerTab
+                // whose Tab is not null.
+                MarkerTab t = ribbonBaseGroup.GetTabAt(p.X, p.Y);
+                if (DoubleClickMinimizeRibbon && t != null && t.Tab != null)
+                {
+                    // Minimizing also requires EnableClickMinimize. Restoring below does not, so a
+                    // ribbon minimized in code can still be restored by double-click.
+                    if (!Minimized && EnableClickMinimize)
+                    {
+                        Minimized = true;
+                        return;
+                    }
+
+                    if (Minimized)
+                    {
+                        Minimized = false;
+                        // After restoring, the popup the minimized ribbon showed its tab in is closed.
+                        bek.CloseMinimizedPopup();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.MouseDown"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // The keyboard focus item is cleared on every mouse-down, before any button or hit
+            // test is checked.
+            this.a((JNSW)null);
+            if (e.Button == MouseButtons.Left)
+            {
+                // With the left button, focus is taken from any child control on the form, so no
+                // control there keeps keyboard focus.
+                if (ContainsFocus && ParentForm != null)
+                    ParentForm.ActiveControl = null;
+
+                // The caption strip gets the first chance. When it takes the click, the base
+                // MouseDown event is not raised and no other part sees it.
+                if (HasActiveForm && ribbonStrip.OnMouseDown(new Point(e.X, e.Y)))
+                {
+                    return;
+                }
+                // In ControlBoxButton mode, a left click inside ribbonControlRect opens the
+                // backstage instead of reaching the tabs.
+                if (o() == ControlBoxMode.ControlBoxButton && ribbonControlBox != null && ribbonControlRect.Contains(e.X, e.Y))
+                {
+                    backstageButtonClick();
+                    return;
+                }
+            }
+            else if (HasActiveForm && ribbonStrip.OnMouseDown(new Point(e.X, e.Y)))
+            {
+                return;
+            }
+
+            // The public MouseDown event is raised only after the strip and the control box have
+            // declined the click.
+            base.OnMouseDown(e);
+
+            // The remaining parts are tried in a fixed order (base group, then the toolbar below
+            // the ribbon, then the tabs), and the first that returns true ends the chain.
+            if (ribbonBaseGroup.OnMouseDown(e))
+                return;
+
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null && quickAccessToolbar.OnMouseDown(new Point(e.X, e.Y), e.Button))
+                return;
+
+            // While the backstage is active, tabs receive mouse-down only when
+            // IsRightToLeftContextMenu returns true.
+            if (!activeBackstage || IsRightToLeftContextMenu())
+            {
+                ribbonTabs.OnMouseDown(e);
+            }
+
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.MouseUp"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            // Unlike mouse-down, the base event is raised first, so MouseUp subscribers see every
+            // release.
+            base.OnMouseUp(e);
+            if (HasActiveForm && ribbonStrip.OnMouseUp(new Point(e.X, e.Y), e.Button))
+            {
+                // When the strip handles the release, the active item is reset and no other part
+                // is notified.
+                ResetActiveItem(null);
+                return;
+            }
+            // A release taken by the toolbar returns without resetting the active item.
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null && quickAccessToolbar.OnMouseUp(new Point(e.X, e.Y), e.Button))
+                return;
+
+
+            // The base group and the tabs are both offered the release, and each one that handles
+            // it resets the active item.
+            if (ribbonBaseGroup != null && ribbonBaseGroup.OnMouseUp(e))
+                ResetActiveItem(null);
+
+            if (ribbonTabs != null && ribbonTabs.OnMouseUp(e))
+            {
+                ResetActiveItem(null);
+            }
+
+        }    
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.MouseMove"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            // Hover tracking is skipped when there is no parent form, or when the ribbon sits
+            // directly on a top-level, non-MDI form that lacks focus. Only the base event is
+            // raised then.
+            if (ParentForm == null || (!ParentForm.ContainsFocus && Parent == ParentForm && !ParentForm.IsMdiChild))
+            {
+                base.OnMouseMove(e);
+                return;
+            }
+
+            if (HasActiveForm)
+            {
+                // When the strip takes the hover, the tabs' hot group and active tab are cleared
+                // so only one part looks highlighted.
+                if (ribbonStrip.OnMouseMove(new Point(e.X, e.Y)))
+                {
+                    ribbonTabs.SetHotGroup(null);
+                    ribbonTabs.SetActiveTab(null);
+                    return;
+                }
+            }
+            else
+            {
+                // Without an active form, the strip is not asked. Hovering ribbonControlRect marks
+                // the control box as the current item and leaves anywhere else clear it.
+                if (ribbonControlRect.Contains(e.X, e.Y))
+                {
+                    ribbonStrip.SetCurrentItem(ribbonControlBox);
+                    return;
+                }
+                ribbonStrip.SetCurrentItem(null);
+            }
+
+            base.OnMouseMove(e);
+
+            // A hover over the base group also clears any tab highlight, as for the strip.
+            if (ribbonBaseGroup.OnMouseMove(new Point(e.X, e.Y)))
+            {
+                ribbonTabs.SetHotGroup(null);
+                ribbonTabs.SetActiveTab(null);
+                return;
+            }
+
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null && quickAccessToolbar.OnMouseMove(new Point(e.X, e.Y)))
+                return;
+
+            // As with mouse-down, tabs track hover during the backstage only when
+            // IsRightToLeftContextMenu returns true.
+            if (!activeBackstage || IsRightToLeftContextMenu())
+                ribbonTabs.OnMouseMove(e);
+        }
+
+        /// <summary>
+        /// Resolves the actualizations when the mouse leaves the Control
+        /// </summary>
+        /// <param name="e">Stores a Event Argumen</param>
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            // Leaving the control clears hover state on the strip, the base group and the toolbar,
+            // and the tabs are repainted.
+            if (HasActiveForm)
+                ribbonStrip.ResetState();
+
+            ribbonBaseGroup.ResetState();
+            ribbonTabs.Invalidate();
+
+            if (quickAccessToolbar != null)
+                quickAccessToolbar.SetActiveItem(null);
         }
     }
 }
