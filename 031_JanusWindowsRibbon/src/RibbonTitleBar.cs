@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.V())
+                if (this.ribbon.bex != null)
                 {
                     return this.ribbon.bex.closeButton;
                 }
@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.V())
+                if (this.ribbon.bex != null)
                 {
                     return this.ribbon.bex.minimizeButton;
                 }
@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.V())
+                if (this.ribbon.bex != null)
                 {
                     return this.ribbon.bex.helpButton;
                 }
@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ribbon.V())
+                if (this.ribbon.bex != null)
                 {
                     return this.ribbon.bex.maximizeButton;
                 }
