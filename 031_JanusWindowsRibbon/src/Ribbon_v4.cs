@@ -1619,11 +1619,11 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element is JNSAY)
                 {
-                    JNSAT groupElement = element.nd as JNSAT;
+                    JNSAT groupElement = element.LayoutItemOwner as JNSAT;
                     if (groupElement != null)
                     {
                         command = ((JNSW)groupElement).Command;
-                        settings = groupElement.a().DialogButtonSuperTipSettings;
+                        settings = groupElement.Group.DialogButtonSuperTipSettings;
                     }
                 }
             }
@@ -1672,7 +1672,7 @@ namespace Janus.Windows.Ribbon
                 {
                     location = new Point(element.ml.X, element.ml.Bottom + 2);
                 }
-                if (bem != null && bem.bqc(element))
+                if (bem != null && bem.Contains(element))
                 {
                     location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
                 }
