@@ -211,6 +211,17 @@ namespace Janus.Windows.Ribbon
             get { return bdw; }
         }
 
+        private CommandCollection quickAccessCustomizeList;
+
+        /// <summary>
+        /// Returns the collection of the commands the Quick Access Toolbar's customize menu offers.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public CommandCollection QuickAccessCustomizeList
+        {
+            get { return quickAccessCustomizeList; }
+        }
+
         /// <summary>
         /// Returns the layouts saved for the Ribbon.
         /// </summary>

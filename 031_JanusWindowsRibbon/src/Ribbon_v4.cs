@@ -288,6 +288,7 @@ namespace Janus.Windows.Ribbon
             bhr = 9000;
             bdw = new CommandCollection(this, true);
             bdx = new CommandCollection(this, true);
+            quickAccessCustomizeList = new CommandCollection(this, true);
             bdy = new ControlBoxMenu(this);
             bhy = new BackstageMenu(this);
             // bdw and bdx are built with this ribbon and true. beb is built with bhy as its owner
