@@ -628,6 +628,30 @@ namespace Janus.Windows.Ribbon
             bhb = false;
         }
 
+        /// <summary>
+        /// Represents the width of the supertip shown for the commands.
+        /// </summary>
+        [DefaultValue(210)]
+        [Description("Represents the width of the supertip for the commands")]
+        public int SuperTipWidth
+        {
+            get { return bfb; }
+            set { bfb = value; }
+        }
+
+        private bool showShortcutInToolTips;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed on its tooltip.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed on its tooltip")]
+        public bool ShowShortcutInToolTips
+        {
+            get { return showShortcutInToolTips; }
+            set { showShortcutInToolTips = value; }
+        }
+
         private bool allowMerge = true;
 
         /// <summary>
