@@ -487,6 +487,26 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Records the host form's active MDI child in bgc.
+        internal void aE()
+        {
+            Form form = GetHookForm();
+            bgc = form != null ? form.ActiveMdiChild : null;
+        }
+
+        // The ribbon that sits on a form, or null.
+        internal Ribbon b(Form form)
+        {
+            foreach (Control control in form.Controls)
+            {
+                if (control is Ribbon)
+                {
+                    return (Ribbon)control;
+                }
+            }
+            return null;
+        }
+
         private void ParentForm_MdiChildActivate(object sender, EventArgs e)
         {
             // Does nothing unless u() is true.
