@@ -295,7 +295,7 @@ namespace Janus.Windows.Ribbon
             // argument and false as the flag.
             beb = new CommandCollection(bhy, false);
             bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
-            bia.a((ICommandContainer)this);
+            bia.SetParentCommand((ICommandContainer)this);
             bdz = new RibbonTabCollection(this);
             bea = new RibbonContextualTabCollection(this);
             bgi = new RibbonLayoutCollection(this);
