@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX
             int rowHeaderWidth = 0;
             int newRowHeight = 0;
             int tableHeaderHeight = GetTableHeaderHeight(g);
-            int[] setHeaderHeightArray = new int[akb];
+            int[] setHeaderHeightArray = new int[this.columnSetRowCount];
             Font font = GridEX.Font;
 
             LayoutItem layoutItem;
@@ -31,9 +31,9 @@ namespace Janus.Windows.GridEX
             if (ShouldDisplayHeaderColumns || forceHeader)
             {
                 int tempHeight;
-                for (int x = 0; x < akb; x++)
+                for (int x = 0; x < this.columnSetRowCount; x++)
                 {
-                    tempHeight = formatStyle.GetFont(font).Height * akh;
+                    tempHeight = formatStyle.GetFont(font).Height * this.headerLines;
                     if (tempHeight < (GridEX.ImageSize.Height + 2)) { tempHeight = GridEX.ImageSize.Height + 2; }
                     foreach (GridEXColumnSet cs in ajy)
                     {
@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX
                                 if (cs[x, y].HeaderStyle != null)
                                 {
                                     GridEXFormatStyle tempStyle = formatStyle.Merge(cs[x, y].HeaderStyle);
-                                    int tempNewHeight = tempStyle.GetFont(font).Height * akh;
+                                    int tempNewHeight = tempStyle.GetFont(font).Height * this.headerLines;
                                     if (tempNewHeight > tempHeight) { tempHeight = tempNewHeight; }
                                     if (tempStyle != formatStyle)
                                     {
@@ -64,14 +64,14 @@ namespace Janus.Windows.GridEX
 
             if (IsFlatMultiHeader())
             {
-                newRowHeight = formatStyle.GetFont(font).Height * akj;
+                newRowHeight = formatStyle.GetFont(font).Height * this.columnSetHeaderLines;
                 if (newRowHeight < (GridEX.ImageSize.Height + 2)) { newRowHeight = GridEX.ImageSize.Height + 2; }
                 foreach (GridEXColumnSet cs in ajy)
                 {
                     if (cs.HeaderStyle != null)
                     {
                         GridEXFormatStyle tempStyle = formatStyle.Merge(cs.HeaderStyle);
-                        int tempNewHeight = tempStyle.GetFont(font).Height * akj;
+                        int tempNewHeight = tempStyle.GetFont(font).Height * this.columnSetHeaderLines;
                         if (tempNewHeight > newRowHeight) { newRowHeight = tempNewHeight; }
                         if (tempStyle != formatStyle)
                         {
@@ -88,13 +88,13 @@ namespace Janus.Windows.GridEX
             if ((member == null || nextMember == null) && TableHeaderInternal)
             {
                 row.Top = tableHeaderHeight;
-                tableheaderWidth = GetTableHeaderWidth(true);
+                tableheaderWidth = GetGroupIndent(true);
                 if (ShouldDisplayRowHeaders)
                 {
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new System.Drawing.Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
 
-                    if (IsCollapsed())
+                    if (TableHeaderInternal)
                     {
                         layoutItem.Borders |= BorderFlags.ConnectorTop;
                     }
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
             else
             {
                 row.Height += tableHeaderHeight;
-                tableheaderWidth = FormatRow(row, member, false, true);
+                tableheaderWidth = AddIndentItems(row, member, false, true);
                 foreach (LayoutItem li in row.Items)
                 {
                     li.Visible = startColumn == 0;
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
                     tableheaderWidth += RowHeaderWidth;
                     layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
 
-                    if (IsCollapsed())
+                    if (TableHeaderInternal)
                     {
                         layoutItem.Borders = layoutItem.Borders| BorderFlags.ConnectorTop;
                     }
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
                 int allColumnsWidth = startLeft;
                 int setHeaderRowWidth = 0;
                 rowHeaderWidth = tableheaderWidth;
-                bool processTop = !IsCollapsed();
+                bool processTop = !TableHeaderInternal;
 
 
                 //Copy the columnsets to an array. so they are in the right place.
@@ -213,7 +213,7 @@ namespace Janus.Windows.GridEX
                             row.Left += setHeaderRowWidth;
                             if (rowHeaderWidth != 0)
                             {
-                                layoutItem.RowHeaderWidth = rowHeaderWidth;
+                                layoutItem.LeftMargin = rowHeaderWidth;
                                 rowHeaderWidth = 0;
                             }
                             layoutItem.ColumnSet = cs;
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX
 
                 if (ShouldDisplayHeaderColumns || forceHeader)
                 {
-                    for (int x = 0; x < akb; x++)
+                    for (int x = 0; x < this.columnSetRowCount; x++)
                     {
                         row.Height = setHeaderHeightArray[x];
                         rowHeaderWidth = tableheaderWidth;
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX
                                         if (processTop && x == 0)
                                         {
 
-                                            if (IsFlatMultiHeader() || IsCollapsed())
+                                            if (IsFlatMultiHeader() || TableHeaderInternal)
                                             {
                                                 layoutItem.Borders |= BorderFlags.Top;
                                             }
@@ -300,7 +300,7 @@ namespace Janus.Windows.GridEX
 
                                         if (rowHeaderWidth != 0)
                                         {
-                                            layoutItem.RowHeaderWidth = rowHeaderWidth;
+                                            layoutItem.LeftMargin = rowHeaderWidth;
                                             rowHeaderWidth = 0;
                                         }
 
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
                                         int tempHeight = row.Height;
                                         Rectangle r = new Rectangle(row.Left, row.Top, tempWidth, tempHeight);
                                         layoutItem = new LayoutItem(LayoutItemType.EmptyHeader, row, null, r);
-                                        layoutItem.RowHeaderWidth = j;
+                                        layoutItem.LeftMargin = rowHeaderWidth;
                                         layoutItem.RowIndex = x;
                                         layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
@@ -361,9 +361,9 @@ namespace Janus.Windows.GridEX
 
 
 
-                if (IsCollapsed())
+                if (TableHeaderInternal)
                 {
-                    Rectangle r = new Rectangle(tableHeaderLeft, 0, GetCollapsedTableHeaderWidth(true), tableHeaderHeight);
+                    Rectangle r = new Rectangle(tableHeaderLeft, 0, GetTableWidth(true), tableHeaderHeight);
                     layoutItem = new LayoutItem(LayoutItemType.TableHeader, row, null, r);
                     row.Items.Add(layoutItem);
                     layoutItem.Visible = startColumn == 0;
@@ -393,7 +393,7 @@ namespace Janus.Windows.GridEX
             Size gexNewRowSize = GridEX.ImageSize;
             newRowCellHeight = gexNewRowSize.Height;
             row = new LayoutRowInfo(LayoutRowType.NewRow,this);
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStyle = formatStyle.Merge(member.RowStyle);
                 Font rowFont = rowStyle.GetFont(font);
@@ -466,11 +466,11 @@ namespace Janus.Windows.GridEX
                     rowStyle.Dispose();
             }
             else
-                row.Height = aku;
+                row.Height = this.rowHeight;
 
             if (nextMember == null && TableHeaderInternal)
             {
-                tableheaderWidth = GetTableHeaderWidth(true);
+                tableheaderWidth = GetGroupIndent(true);
                 if (startColumn != 0)
                 {
                     foreach (LayoutItem li in row.Items)
@@ -496,7 +496,7 @@ namespace Janus.Windows.GridEX
                 if (NewRowPosition == NewRowPosition.TopRow)
                     row.Height += 4;
 
-                tableheaderWidth = FormatRow(row, member.Row, false, true);
+                tableheaderWidth = AddIndentItems(row, member.a(), false, true);
                 if (startColumn != 0)
                 {
                     foreach (LayoutItem li in row.Items)
@@ -590,7 +590,7 @@ namespace Janus.Windows.GridEX
             LayoutItem layoutItem;
             // Layout
             LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
-            if (aku == -1)
+            if (this.rowHeight == -1)
             {
                 GridEXFormatStyle rowStyle = formatStyle;
                 Font rowFont = rowStyle.GetFont(font);
@@ -629,9 +629,9 @@ namespace Janus.Windows.GridEX
                 row.Height += 2;
             }
             else
-                row.Height = aku;
+                row.Height = this.rowHeight;
 
-            tableheaderWidth = GetTableHeaderWidth(true);
+            tableheaderWidth = GetGroupIndent(true);
             if (startColumn != 0)
             {
                 foreach (LayoutItem li in row.Items)
@@ -648,7 +648,7 @@ namespace Janus.Windows.GridEX
 
                 layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
                 layoutItem.Borders = BorderFlags.Right | BorderFlags.Bottom;
-                if (IsCollapsed() || ShouldDisplayHeaderColumns) layoutItem.Borders |= BorderFlags.ConnectorTop;
+                if (TableHeaderInternal || ShouldDisplayHeaderColumns) layoutItem.Borders |= BorderFlags.ConnectorTop;
                 layoutItem.Visible = startColumn == 0;
                 row.Items.Add(layoutItem);
                 row.Left += tableheaderWidth;

@@ -56,12 +56,15 @@ namespace Janus.Windows.Schedule.Tests
 			}
 		}
 
-		private Schedule CreateShown()
+		// The schedule, set up by before (as a form's InitializeComponent does) and then shown.
+		private Schedule CreateShown(Action<Schedule> before = null)
 		{
 			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 			Schedule schedule = WhileClosingNotice(() => new Schedule());
 			schedule.Dock = DockStyle.Fill;
 			schedule.Date = Day;
+			if (before != null)
+				before(schedule);
 			form = new Form();
 			form.ClientSize = new Size(600, 500);
 			form.Controls.Add(schedule);
@@ -180,12 +183,13 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void AnAppointmentIsPlacedInTheCellOfItsDayInTheMonthView()
 		{
-			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
-			schedule.Appointments.Add(nine);
-			schedule.View = ScheduleView.MonthView;
-			schedule.Refresh();
-			Pump();
+			// The month view is the first the schedule lays out.
+			Schedule schedule = CreateShown(s =>
+			{
+				s.View = ScheduleView.MonthView;
+				s.Appointments.Add(nine);
+			});
 			Rectangle cell = Rectangle.Empty;
 			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
 			{
@@ -243,6 +247,31 @@ namespace Janus.Windows.Schedule.Tests
 			EditInPlace(schedule, nine, "");
 			Assert.Equal("", proposed);
 			Assert.Equal("Team meeting", nine.Text);
+		}
+
+		[Fact]
+		public void AnEditingAppointmentHandlerThatCancelsOpensNoEditor()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			ScheduleAppointment asked = null;
+			schedule.EditingAppointment += delegate(object sender, AppointmentCancelEventArgs e)
+			{
+				asked = e.Appointment;
+				e.Cancel = true;
+			};
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
+			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
+			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
+			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
+			Wait(800);
+			Assert.Same(nine, asked);
+			foreach (Control child in schedule.Controls)
+				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
 		}
 
 		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
@@ -517,7 +546,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void AnAppointmentEditedInPlaceIsWrittenBackToItsBoundRow()
+		public void AnAppointmentEditedInPlaceOrDroppedIsWrittenBackToItsBoundRow()
 		{
 			Schedule schedule = CreateShown();
 			BindReviewAndDentist(schedule);
@@ -528,8 +557,15 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal("Review", review.Text);
 			EditInPlace(schedule, review, "Design review");
 			Assert.Equal("Design review", table.Rows[0]["Subject"]);
-			review.StartTime = Day.AddHours(8);
-			Assert.Equal(Day.AddHours(8), table.Rows[0]["Start"]);
+			// Dropped two slots further down.
+			Rectangle bounds = DrawnBounds(schedule, review);
+			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 2 * (int)Field(schedule, "lj") + 2));
+			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
+			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, review);
+			DragEventArgs args = new DragEventArgs(new DataObject(review), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Assert.Equal(Day.AddHours(10), table.Rows[0]["Start"]);
+			Assert.Equal(Day.AddHours(11), table.Rows[0]["End"]);
 		}
 
 		[Fact]

@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
-			if (this.a(rect) || item == null || item.a() == null)
+			if (this.ZeroSize(rect) || item == null || item.BoundRow == null)
 			{
 				return;
 			}
@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Internal
 				bool isNewRecord = (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord);
 				bool isTotalRow = (item.LayoutRow.GridEXRow.RowType == RowType.TotalRow);
 				bool isRowDirty = false;
-				if ((isCurrentRow) && (!isFilterRow) && (item.LayoutRow.GridEXRow.a()))
+				if ((isCurrentRow) && (!isFilterRow) && (item.LayoutRow.GridEXRow.IsEditing))
 				{
 					isRowDirty = true;
 				}
@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                             glyphTintColor = style.ForeColor;
                 }else if( ds.VisualStyle == VisualStyle.Office2010){
-                    Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.HeaderGlyph);
+                    Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.SortArrow);
                     if (!tempGlyphColor.IsEmpty)
                         glyphTintColor = tempGlyphColor;
                 }
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.ErrorText.Length > 0)
 				{
-					Image image = gridEXControl.bG();
+					Image image = gridEXControl.bv();
 					if (image != null)
 					{
 						Rectangle rect2 = rect;

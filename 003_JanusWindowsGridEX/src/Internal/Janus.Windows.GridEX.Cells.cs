@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (((item.Value is IList)) && ((item.Column != null))) {
-		CellTextRenderer renderer = this.GetTextRenderer(item, style);
+		JNSBO renderer = this.GetTextRenderer(item, style);
 		Brush brush = this.GetForeBrush(style, item, selected, focused);
 		Font font = this.GetFont(style);
 		ILookUpTable lookUpTable = null;
@@ -36,12 +36,12 @@ namespace Janus.Windows.GridEX.Internal
 	    base.PaintForeground(g, item, style, rect, selected, focused);
 	}
 
-	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, CellTextRenderer renderer, bool rightToLeft) {
+	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, JNSBO renderer, bool rightToLeft) {
 	    if ((value is global::System.Collections.IList)) {
-		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
-		renderer.SetWordWrap(false);
+		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
+		renderer.WordWrap = false;
 		if (rightToLeft) {
-		    renderer.SetRightToLeft(RightToLeft.Yes);
+		    renderer.RTLLayout = RightToLeft.Yes;
 		}
 		IList list = (IList) value;
 		int position;
@@ -137,10 +137,10 @@ namespace Janus.Windows.GridEX.Internal
 			    }
 			    textBounds = Rectangle.FromLTRB(position, bounds.Y, limit, bounds.Bottom);
 			}
-			renderer.DrawString(g, text, textBounds, font, brush);
+			renderer.DrawText(g, text, textBounds, font, brush);
 			layoutBounds = new RectangleF((float) textBounds.X, (float) textBounds.Y, (float) textBounds.Width, (float) textBounds.Height);
 			textWidth = 0f;
-			if (renderer.UsesGdi) {
+			if (renderer.UseTextRenderer) {
 			    SizeF size = renderer.MeasureString(g, text, font, 0);
 			    textWidth = size.Width;
 			    if (rightToLeft) {
@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX.Internal
 				position += (int) textWidth;
 			    }
 			} else {
-			    format = new StringFormat(renderer.GetStringFormat());
+			    format = new StringFormat(renderer.StringFormat);
 			    format.SetMeasurableCharacterRanges(new CharacterRange[] {
 				new CharacterRange(0, text.Length)
 			    });
@@ -179,10 +179,10 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	}
 
-	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, CellTextRenderer renderer) {
+	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, JNSBO renderer) {
 	    if ((value is global::System.Collections.IList)) {
-		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
-		renderer.SetWordWrap(false);
+		renderer.Alignment = global::System.Drawing.StringAlignment.Near;
+		renderer.WordWrap = false;
 		IList list = (IList) value;
 		int width = 0;
 		for (int index = 0; index < list.Count; index++) {
@@ -220,11 +220,11 @@ namespace Janus.Windows.GridEX.Internal
 		    StringFormat format;
 		    Region[] regions;
 		    if (text.Length > 0) {
-			if (renderer.UsesGdi) {
+			if (renderer.UseTextRenderer) {
 			    width += (int) renderer.MeasureString(g, text, font, 0).Width;
 			} else {
 			    layoutArea = new RectangleF(0f, 0f, 32000f, font.Height * 2);
-			    format = new StringFormat(renderer.GetStringFormat());
+			    format = new StringFormat(renderer.StringFormat);
 			    format.SetMeasurableCharacterRanges(new CharacterRange[] {
 				new CharacterRange(0, text.Length)
 			    });
@@ -252,7 +252,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    object value = item.Value;
@@ -285,11 +285,11 @@ namespace Janus.Windows.GridEX.Internal
 	    this.UseEllipsis = false;
 	}
 
-	internal override CellTextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
-	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.ds.CompatibleTextRendering);
-	    renderer.SetWordWrap(true);
+	internal override JNSBO GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
+	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
+	    renderer.WordWrap = true;
 	    if (this.owner.RightToLeft) {
-		renderer.SetRightToLeft(RightToLeft.Yes);
+		renderer.RTLLayout = RightToLeft.Yes;
 	    }
 	    return renderer;
 	}
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    bool enabled = true;
@@ -318,15 +318,15 @@ namespace Janus.Windows.GridEX.Internal
 		if ((row.rowType == LayoutRowType.NewRow) && (row.GridEXRow != null) && !row.GridEXRow.Selected) {
 		    return;
 		}
-		GridEXRow parentRow = row.ParentRow;
+		GridEXRow parentRow = row.GridEXRow != null ? row.GridEXRow.Parent : null;
 		if ((parentRow != null) && (parentRow.RowType == RowType.GroupHeader) && (parentRow.GridEX != null) && (parentRow.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)) {
 		    int offset = (int) ((rect.Height - 1) * 0.33f);
 		    rect.Y += offset;
 		    rect.Height -= offset;
 		}
 	    }
-	    if (item.GetCell() != null) {
-		enabled = item.GetCell().Enabled;
+	    if (item.Cell != null) {
+		enabled = item.Cell.Enabled;
 	    }
 	    object value = item.Value;
 	    RowCheckState checkState = RowCheckState.Unchecked;
@@ -380,7 +380,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (base.IsOutsideClip(rect)) {
+	    if (base.ZeroSize(rect)) {
 		return;
 	    }
 	    LayoutRowInfo row = item.LayoutRow as LayoutRowInfo;
@@ -481,7 +481,7 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    if (this.ds.ColorTable != null) {
@@ -595,21 +595,21 @@ namespace Janus.Windows.GridEX.Internal
 	}
 
 	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
-	    if (this.IsOutsideClip(rect)) {
+	    if (this.ZeroSize(rect)) {
 		return;
 	    }
 	    int captionX = -1;
 	    int frozenX = 0;
 	    foreach (LayoutItem cell in item.LayoutRow.Items) {
-		if (((cell.RowRedraw) && (cell.ItemType == LayoutItemType.GroupHeaderCell)) && (cell.GroupLevel == item.GroupLevel)) {
-		    if (cell.RedrawFirstDirty) {
+		if (((cell.Visible) && (cell.ItemType == LayoutItemType.GroupHeaderCell)) && (cell.RowIndex == item.RowIndex)) {
+		    if (!cell.Scrollable) {
 			if (frozenX == 0) {
 			    frozenX = cell.Bounds.X;
 			} else {
 			    frozenX = Math.Min(cell.Bounds.X, frozenX);
 			}
 		    }
-		    if (cell.GetText().Length > 0) {
+		    if (cell.Text.Length > 0) {
 			if (((cell.Bounds.X < captionX) || (captionX == -1))) {
 			    captionX = cell.Bounds.X;
 			}
@@ -645,19 +645,19 @@ namespace Janus.Windows.GridEX.Internal
 		rect.X += item.Indent;
 	    }
 	    rect.Width -= item.Indent;
-	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.ds.CompatibleTextRendering);
+	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    if (item.IsRightToLeft(this.owner.RightToLeft)) {
-		renderer.SetRightToLeft(RightToLeft.Yes);
+		renderer.RTLLayout = RightToLeft.Yes;
 	    }
-	    renderer.SetWordWrap(false);
-	    renderer.SetTrimming(StringTrimming.EllipsisCharacter);
+	    renderer.WordWrap = false;
+	    renderer.Trimming = StringTrimming.EllipsisCharacter;
 	    Font font = this.GetFont(style);
 	    Brush brush = this.GetForeBrush(style, item, selected, focused);
 	    if (row.Group.GroupPrefix.Length > 0) {
 		int prefixWidth = 0;
 		prefixWidth = JNSCK.Ceiling(renderer.MeasureString(g, row.Group.GroupPrefix, font, 0).Width);
 		if (brush != null) {
-		    renderer.DrawString(g, row.Group.GroupPrefix, rect, font, brush);
+		    renderer.DrawText(g, row.Group.GroupPrefix, rect, font, brush);
 		}
 		if (!item.IsRightToLeft(this.owner.RightToLeft)) {
 		    rect.X += prefixWidth;
@@ -699,12 +699,12 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    if ((caption.Length > 0) && (brush != null)) {
-		renderer.DrawString(g, caption, rect, this.GetFont(style), brush);
+		renderer.DrawText(g, caption, rect, this.GetFont(style), brush);
 	    }
 	    if (brush != null) {
 		brush.Dispose();
 	    }
-	    renderer.Release();
+	    renderer.Dispose();
 	}
     }
 }

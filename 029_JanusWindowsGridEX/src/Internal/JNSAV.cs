@@ -69,7 +69,7 @@ namespace Janus.Windows.GridEX.Internal
                     if (this.a && aje.ButtonAppearance == ButtonAppearance.FlatBorderless && !item.Hot && !item.Pressed)
                         JNSCK.DrawBorder(g, aje, rect, BorderStyle.Flat);
                     else
-                        aje.c(g, rect, item.Hot, item.Pressed);
+                        aje.DrawButtonBorder(g, rect, item.Hot, item.Pressed);
                 }
             }
         }
@@ -155,27 +155,27 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CardCell:
                     case LayoutItemType.CellColumnButton:
                         if (item.ButtonStyle == ButtonStyle.DownArrow)
-                            JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                            JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         else
                             JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDropDownButton:
-                        JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
+                        JNSFC.DrawComboDropDownButton(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         break;
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
                         JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDownButton:
-                        JNSAC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                     case LayoutItemType.CellUpButton:
-                        JNSAC.l(g, rect, item.Hot, item.Pressed, true);
+                        JNSFC.DrawSpinDown(g, rect, item.Hot, item.Pressed, true);
                         break;
                 }
             }
             else if (aje != null)
-                aje.b(g, rect, item.Hot, item.Pressed);
+                aje.DrawButton(g, rect, item.Hot, item.Pressed);
         }
 
         /// <summary>
@@ -208,12 +208,12 @@ namespace Janus.Windows.GridEX.Internal
                 if (image == null)
                     image = item.Column.ButtonImage;
             }
-            else if (item.baf is JNSI)
+            else if (item.Tag is JNSI)
             {
-                JNSI radioButton = (JNSI)item.baf;
-                image = radioButton.lf;
-                imageIndex = radioButton.a();
-                imageList = radioButton.lc;
+                JNSI radioButton = (JNSI)item.Tag;
+                image = radioButton.ImageReference;
+                imageIndex = radioButton.ImageIndex;
+                imageList = radioButton.ImageList;
             }
             else
                 image = item.CaptionImage;
@@ -266,9 +266,9 @@ namespace Janus.Windows.GridEX.Internal
                         JNSBO stringFormat;
 
                         font = GetFont(style);
-                        stringFormat = GetTextRenderer(item.baj, style);
+                        stringFormat = GetTextRenderer(item.ButtonOwner, style);
 
-                        JNSCK.DrawImage(g, aje.b(), item.Text, image, rect,
+                        JNSCK.DrawImage(g, aje.GetTextBrush(), item.Text, image, rect,
                             style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.IsRightToLeft(owner.RightToLeft), imageIndex, imageList, owner.IsPrinting());
                         break;
                     }
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX.Internal
                             if (ds.UseThemes)
                                 rect.Inflate(-1, -1);
 
-                            aje.e(g, rect, item.Pressed, !item.Disabled);
+                            aje.DrawEllipsis(g, rect, item.Pressed, !item.Disabled);
                         }
                         break;
                     }
@@ -369,9 +369,9 @@ namespace Janus.Windows.GridEX.Internal
                     {
                         Pen pen;
                         if (item.Disabled)
-                            pen = aje.e();
+                            pen = aje.GetDisabledTextPen();
                         else
-                            pen = aje.b();
+                            pen = aje.GetTextPen();
 
                         if (item.ItemType == LayoutItemType.CellDownButton || item.ItemType == LayoutItemType.CellUpButton)
                             arrowWidth = rect.Height + 2;
