@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    col = e(row);
+                    col = GridEX.e(row);
                 }
 
                 // Outside Table view the column is kept only when the flag read through JNSDN for
@@ -85,8 +85,8 @@ namespace Janus.Windows.GridEX
                 return true;
 
             // The move is refused, with no events, when it would leave xq while xq is also xp, afx
-            // is WhenReturnKeyIsPressed and xq.a() returns true.
-            if (xq != null && row != xq && xq == xp && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && xq.a())
+            // is WhenReturnKeyIsPressed and xq.DataChanged is set.
+            if (xq != null && row != xq && xq == xp && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && xq.DataChanged)
             {
                 return false;
             }
@@ -285,13 +285,13 @@ namespace Janus.Windows.GridEX
 						ecuce.CancelUpdate = !update;
 						OnEndCustomEdit(ecuce);
 
-						// g, the handler that addEditControlEvents attaches to the control, runs
+						// OnEditorValueChanged, the handler that addEditControlEvents attaches to the control, runs
 						// with xz briefly restored so it sees the control, and xz is cleared again
 						// afterwards.
 						if (ecuce.DataChanged)
 						{
 							xz = ec;
-							this.g(ec, EventArgs.Empty);
+							this.OnEditorValueChanged(ec, EventArgs.Empty);
 							xz = null;
 						}
 
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
                             break;
 
                         // In Table view the selection moves to the saved next row if it still has
-                        // a data manager, otherwise f(true) runs. The column index is then
+                        // a data manager, otherwise CheckNextRow(true) runs. The column index is then
                         // restored and the control repaints at once.
                         if (viewMode == View.TableView)
                         {
@@ -855,7 +855,7 @@ namespace Janus.Windows.GridEX
                             }
                             else
                             {
-                                this.f(true);
+                                this.CheckNextRow(true);
                             }
                             Col = currentColumnIndex;
                             Update();
@@ -869,7 +869,7 @@ namespace Janus.Windows.GridEX
                                 xq.Expanded = !xq.Expanded;
                                 break;
                             }
-                            this.f(true);
+                            this.CheckNextRow(true);
                             Col = currentColumnIndex;
                             Update();
                         }
@@ -1271,7 +1271,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (row != null)
 			{
-                if (row.a())
+                if (row.DataChanged)
 				{
 					ensureEdit();
 					

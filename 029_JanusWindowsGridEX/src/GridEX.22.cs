@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX
 						at();
 					return true;
 				}
-				// In MultipleSelection mode Shift+Up/Down moves with f or g and then calls a with
+				// In MultipleSelection mode Shift+Up/Down moves with CheckNextRow or CheckPreviousRow and then calls a with
 				// Row and wf, which together give the rows to select. Any other Shift key returns
 				// false.
 				if (xg == SelectionMode.MultipleSelection)
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							f(false);
+							CheckNextRow(false);
 							a(Row, wf, false);
 							Update();
 						}
@@ -85,7 +85,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							g(false);
+							CheckPreviousRow(false);
 							a(Row, wf, false);
 							Update();
 						}
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							f(false);
+							CheckNextRow(false);
 							wf = Row;
 							Update();
 						}
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							g(false);
+							CheckPreviousRow(false);
 							wf = Row;
 							Update();
 						}
