@@ -35,6 +35,17 @@ namespace Janus.Windows.GridEX
 			return this.BasePropertyDescriptor;
 		}
 
+		// The value an emptied cell of the column takes in a row: the column's DefaultValue, else DBNull for a row of
+		// a data table and null for any other source.
+		internal object b(object dataRow)
+		{
+			if (this.DefaultValue != null)
+				return this.DefaultValue;
+			if (dataRow is System.Data.DataRowView || dataRow is System.Data.DataRow)
+				return DBNull.Value;
+			return null;
+		}
+
 		public GridEXTable Table
 		{
 			get { return this.BaseTable as GridEXTable; }
