@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
                         break;
                     case Keys.Home:
                         // Home calls d(0) and then sets Col to 0. The Col setter moves forward
-                        // past any columns that c(xq, column) rejects.
+                        // past any columns that IsSelectableCell(xq, column) rejects.
                         d(0);
                         Col = 0;
                         break;
@@ -1074,7 +1074,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// On a group header this goes to the last column of the row above. Otherwise, when xs is
         /// set and is not the column e(xq) returns, positions Col - 1 down to 0 are scanned for the
-        /// first column that c(xq, column) accepts. The result, or null when none is accepted, is
+        /// first column that IsSelectableCell(xq, column) accepts. The result, or null when none is accepted, is
         /// passed to d.
         /// </summary>
         private void gotoPreviousCell()
@@ -1093,7 +1093,7 @@ namespace Janus.Windows.GridEX
                 for (int position = Col - 1; position >= 0; position--)
                 {
                     GridEXColumn column = CurrentTable.Columns.GetColumnInPosition(position);
-                    if (c(xq, column))
+                    if (IsSelectableCell(xq, column))
                     {
                         previousColumn = column;
                         break;
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.GridEX
                     if (value < nextLastColumn.Position)
                     {
                         GridEXColumn column = CurrentTable.Columns.GetColumnInPosition(value);
-                        if (c(xq, column))
+                        if (IsSelectableCell(xq, column))
                             this.CurrentColumn = column;
                         else
                             this.Col = value + 1;

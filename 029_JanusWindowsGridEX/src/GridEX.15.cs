@@ -49,10 +49,10 @@ namespace Janus.Windows.GridEX
                 {
                     col = column;
 
-                    // When c(row, col) is false, the request goes to l with the column's bcs or
+                    // When IsSelectableCell(row, col) is false, the request goes to l with the column's bcs or
                     // bct, chosen by CellLayoutMode, and that result is returned without running
                     // the rest of the method.
-                    if (!this.c(row, col))
+                    if (!IsSelectableCell(row, col))
                     {
                         if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                             return this.l(rowIndex, col.Position);

@@ -76,12 +76,12 @@ namespace Janus.Windows.GridEX
 			if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected && button == MouseButtons.Right)
 				return;
 			bool ensureVisible = false;
-			// Cell-type items for which c(row, column) is false, and items where d() is true, set
+			// Cell-type items for which IsSelectableCell(row, column) is false, and items where d() is true, set
 			// ensureVisible; xt then stays true until selection is done and is cleared before
 			// EnsureVisible(Row).
 			if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell || item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 			{
-				if (!c(item.LayoutRow.GridEXRow, item.Column))
+				if (!IsSelectableCell(item.LayoutRow.GridEXRow, item.Column))
 					ensureVisible = true;
 			}
 			if (item.d())

@@ -100,12 +100,6 @@ namespace Janus.Windows.GridEX
 			base.OnMouseWheel(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((System.Windows.Forms.Control)sender, this, e));
 		}
 
-		// Whether a row's cell in a column shows within the client area.
-		internal bool c(GridEXRow row, GridEXColumn column)
-		{
-			return row != null && this.IsCellVisible(row.Position, column);
-		}
-
 		// Makes an item's row and column the current cell; false when the move is refused.
 		internal bool a(Janus.Windows.GridEX.Internal.LayoutItem item, bool invalidate)
 		{

@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX
 	{
         /// <summary>
         /// Uses the header row's table when a header row is given, otherwise CurrentTable. It scans
-        /// positions from the highest down to 0 and returns the first column that c(rowHeader,
+        /// positions from the highest down to 0 and returns the first column that IsSelectableCell(rowHeader,
         /// column) accepts, so it picks the last accepted column in display order. It returns null
         /// when no position qualifies.
         /// </summary>
@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX
             for (int i = num - 1; i >= 0; i--)
             {
                 GridEXColumn columnInPosition = currentTable.Columns.GetColumnInPosition(i);
-                if (c(rowHeader, columnInPosition))
+                if (IsSelectableCell(rowHeader, columnInPosition))
                 {
                     return columnInPosition;
                 }
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX
 
             foreach(GridEXColumn column in columnInPosition)
             {
-                if(c(rowHeader, column))
+                if(IsSelectableCell(rowHeader, column))
                     return column;
             }
             
