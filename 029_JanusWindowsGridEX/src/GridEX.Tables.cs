@@ -138,5 +138,28 @@ namespace Janus.Windows.GridEX
 				return true;
 			return IsSelectableCell(row, column) || (touchingCheckBox && column.ColumnType == ColumnType.CheckBox && column.Visible);
 		}
+
+		// The child control (the cell editor or the record navigator) that holds the focus within the grid, null when
+		// the grid itself or nothing in it does. Setting a control focuses it; setting null gives the focus back to the
+		// grid when a child of it holds the focus.
+		private System.Windows.Forms.Control ActiveControl
+		{
+			get
+			{
+				foreach (System.Windows.Forms.Control child in this.Controls)
+				{
+					if (child.ContainsFocus)
+						return child;
+				}
+				return null;
+			}
+			set
+			{
+				if (value != null)
+					value.Focus();
+				else if (this.ActiveControl != null)
+					this.Focus();
+			}
+		}
 	}
 }
