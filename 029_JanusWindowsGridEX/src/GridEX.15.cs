@@ -1025,7 +1025,7 @@ namespace Janus.Windows.GridEX
 
                             xq.d();
 
-                            // When xq.a() is false, the row is reset with yk and afh set, so
+                            // When xq.DataChanged is false, the row is reset with yk and afh set, so
                             // moveCurrentCell raises no cell events. xq is cleared and n(row)
                             // runs, then the column is restored.
                             if (!xq.DataChanged)

@@ -8,6 +8,9 @@ namespace Janus.Windows.GridEX
 		// The print document printing the grid, from its BeginPrint to its EndPrint; null otherwise.
 		internal GridEXPrintDocument vb;
 
+		// Whether the cell being edited held a change before its edit began; cancelling the edit gives the cell it back.
+		private bool yn;
+
 		// A table's row headers and row separators: the grid's row header style with the table's.
 		internal GridEXFormatStyle GetRowHeaderFormatStyle(GridEXTable table)
 		{

@@ -126,6 +126,21 @@ namespace Janus.Windows.GridEX
 		// Whether the row's values were changed since its edit began (the grid's DataChanged while the row is current).
 		internal bool DataChanged { get; set; }
 
+		// Makes the row's changed flag say whether any of its cells holds a change.
+		internal void d()
+		{
+			bool changed = false;
+			foreach (GridEXCell cell in this.Cells)
+			{
+				if (cell.DataChanged)
+				{
+					changed = true;
+					break;
+				}
+			}
+			this.DataChanged = changed;
+		}
+
 		public GridEXGroup Group
 		{
 			get { return this.dataRow == null ? null : this.dataRow.Group as GridEXGroup; }
