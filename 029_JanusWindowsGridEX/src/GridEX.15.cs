@@ -970,9 +970,9 @@ namespace Janus.Windows.GridEX
                             this.StartCellEdit(false, '\0', false);
 						break;
 
-					// A group header row calls e with xq.a() instead of committing.
+					// A group header row is expanded or collapsed instead of committing.
 					case RowType.GroupHeader:
-						this.e(xq.a());
+						this.ToggleRowExpand(xq.a());
 						break;
 				}
 		}

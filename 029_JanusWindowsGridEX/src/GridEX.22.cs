@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						at();
+						gotoPreviousCell();
 					return true;
 				}
 				// In MultipleSelection mode Shift+Up/Down moves with CheckNextRow or CheckPreviousRow and then calls a with
@@ -243,7 +243,7 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						aq();
+						gotoNextCell();
 					return true;
 				}
 				j(true);
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 			if (keyData == Keys.Return)
 			{
 				// Row == -1 is tested before EnterKeyBehavior, so any of the three AddRow settings
-				// makes Enter call aG there, whatever EnterKeyBehavior says.
+				// makes Enter call endEdit there, whatever EnterKeyBehavior says.
 				if (Row == -1)
 				{
 					switch (NewRowEnterKeyBehavior)
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX
 						case NewRowEnterKeyBehavior.AddRowAndMoveToAddedRow:
 							base.OnKeyDown(args);
 							if (!args.Handled)
-								aG();
+								endEdit();
 							return true;
 					}
 				}
@@ -276,7 +276,7 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						aG();
+						endEdit();
 					return true;
 				}
 				if (aaj == EnterKeyBehavior.NextCell)
@@ -302,10 +302,10 @@ namespace Janus.Windows.GridEX
 								}
 							}
 							else
-								aq();
+								gotoNextCell();
 						}
 						else
-							aq();
+							gotoNextCell();
 					}
 					return true;
 				}
@@ -345,12 +345,12 @@ namespace Janus.Windows.GridEX
 					}
 					// With && binding tighter than ||, Escape falls through when aak is false, or
 					// when nothing has changed and the grid is AutoEdit or not EditOff. Otherwise
-					// aH runs unless a KeyDown handler cancels it.
+					// cancelEdit runs unless a KeyDown handler cancels it.
 					if (!aak || !DataChanged && (AutoEdit || EditMode != EditMode.EditOff))
 						return false;
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						aH();
+						cancelEdit();
 					return true;
 			}
 			return false;
