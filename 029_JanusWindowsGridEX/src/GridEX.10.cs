@@ -778,11 +778,11 @@ namespace Janus.Windows.GridEX
 			StopSelectionScrollTimer();
 
 			if (wr)
-				d(false);
+				EndColumnResize(false);
 			if (wg)
-				this.e(false);
+				this.EndCardResize(false);
 			if (wx)
-				this.c(false);
+				this.EndHeaderDrag(false);
 			if (vx)
 				vx = false;
 

@@ -330,17 +330,17 @@ namespace Janus.Windows.GridEX
 					// order, and only one of them is handled per press.
 					if (wr)
 					{
-						d(true);
+						EndColumnResize(true);
 						return true;
 					}
 					if (wg)
 					{
-						e(true);
+						EndCardResize(true);
 						return true;
 					}
 					if (wx)
 					{
-						c(true);
+						EndHeaderDrag(true);
 						return true;
 					}
 					// With && binding tighter than ||, Escape falls through when aak is false, or

@@ -366,7 +366,7 @@ namespace Janus.Windows.GridEX
         }
         /// <summary>
         /// Acts only when focus has left the control and all its children; losing focus to a child
-        /// does nothing. It calls c(true) and d(true) when wx and wr are set, clears wb, runs the
+        /// does nothing. It cancels the header drag and the column resize when wx and wr are set, clears wb, runs the
         /// base lost-focus logic, calls ax() and finally passes null to c.
         /// </summary>
         private void BrowseStateBackward()
@@ -374,10 +374,10 @@ namespace Janus.Windows.GridEX
             if (wb && !ContainsFocus)
             {
                 if (wx)
-                    this.c(true);
+                    this.EndHeaderDrag(true);
 
                 if (wr)
-                    d(true);
+                    EndColumnResize(true);
 
                 wb = false;
 

@@ -11,6 +11,9 @@ namespace Janus.Windows.GridEX
 		// Whether the cell being edited held a change before its edit began; cancelling the edit gives the cell it back.
 		private bool yn;
 
+		// How a column's AutoSize measures it (ColumnAutoSizeMode; never Default).
+		private ColumnAutoSizeMode afp = ColumnAutoSizeMode.AllCellsAndHeader;
+
 		// A table's row headers and row separators: the grid's row header style with the table's.
 		internal GridEXFormatStyle GetRowHeaderFormatStyle(GridEXTable table)
 		{
@@ -163,6 +166,30 @@ namespace Janus.Windows.GridEX
 				else if (this.ActiveControl != null)
 					this.Focus();
 			}
+		}
+
+		// The data row of the first row after a position that belongs to a table; null when none follows.
+		private Janus.Data.JanusRow a(int position, GridEXTable table)
+		{
+			for (int next = position + 1; next < this.RowCount; next++)
+			{
+				GridEXRow row = this.GetRow(next);
+				if (row != null && row.Table == table)
+					return row.a();
+			}
+			return null;
+		}
+
+		// The data row of the last row before a position that belongs to a table; null when none comes before.
+		private Janus.Data.JanusRow b(int position, GridEXTable table)
+		{
+			for (int previous = position - 1; previous >= 0; previous--)
+			{
+				GridEXRow row = this.GetRow(previous);
+				if (row != null && row.Table == table)
+					return row.a();
+			}
+			return null;
 		}
 	}
 }
