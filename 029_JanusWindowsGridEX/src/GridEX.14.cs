@@ -1065,7 +1065,7 @@ namespace Janus.Windows.GridEX
 			// Llama al evento de validacion que puede cancelar el evento
 			base.OnValidating(e);
 
-			// j(false) runs only when neither this method nor any Validating handler cancelled.
+			// tryEndEdit(false) runs only when neither this method nor any Validating handler cancelled.
 			if (!e.Cancel)
 				this.tryEndEdit(false);
 

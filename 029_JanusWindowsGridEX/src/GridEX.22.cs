@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
 				}
 				return false;
 			}
-			// When Tab is not used for column navigation, j(true) runs first and focus then moves
+			// When Tab is not used for column navigation, tryEndEdit(true) runs first and focus then moves
 			// to the next control on the form, or on the top-level control when there is no form.
 			// If neither exists the method returns false so the key is not swallowed. This path
 			// does not raise KeyDown.
@@ -246,7 +246,7 @@ namespace Janus.Windows.GridEX
 						gotoNextCell();
 					return true;
 				}
-				j(true);
+				tryEndEdit(true);
 				Control container = FindForm();
 				if (container == null)
 					container = TopLevelControl;
@@ -443,8 +443,8 @@ namespace Janus.Windows.GridEX
 			// The pending edit is cancelled before clearing so that no edited row is left pointing
 			// at a removed item.
 			CancelCurrentEdit();
-			CurrencyManager dm = e();
-			// When e returns a CurrencyManager, its binding is suspended around the clear so bound
+			CurrencyManager dm = this.BoundCurrencyManager;
+			// When the grid is bound through a CurrencyManager, its binding is suspended around the clear so bound
 			// consumers are not updated while items are being removed.
 			if (dm != null)
 				dm.SuspendBinding();

@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
                 return false;
             }
             // Does nothing when xq is null or the value already matches xq.DataChanged. Otherwise
-            // xz.b(false) runs first if xz exists, and when clearing, j(false) can veto the change
+            // xz.b(false) runs first if xz exists, and when clearing, tryEndEdit(false) can veto the change
             // by returning false, leaving the flag as it was.
             set
             {
@@ -793,7 +793,7 @@ namespace Janus.Windows.GridEX
                     {
                         this.xz.b(false);
                     }
-                    if (value == false && !this.j(value))
+                    if (value == false && !this.tryEndEdit(value))
                     {
                         return;
                     }
