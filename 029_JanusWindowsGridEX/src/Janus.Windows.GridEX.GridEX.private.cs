@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
             {
                 currentTable = rowHeader.Table;
             }
-            if (currentTable == null || currentTable.CellLayoutMode == GridEXCellLayoutMode.OneColumnSetPerColumn)
+            if (currentTable == null || currentTable.CellLayoutMode == CellLayoutMode.UseColumns)
             {
                 num = currentTable.Columns.Count;
             }
@@ -81,7 +81,7 @@ namespace Janus.Windows.GridEX
 
             GridEXColumn[] columnInPosition;
             
-            if(rowHeader.Table.CellLayoutMode == GridEXCellLayoutMode.OneColumnSetPerColumn)
+            if(rowHeader.Table.CellLayoutMode == CellLayoutMode.UseColumns)
             {
                 columnInPosition = new GridEXColumn[rowHeader.Table.Columns.Count];
             }
