@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX
 		private Rectangle wp;
 		private bool wr;
 		private int wn;
-		private bool wi;
+		private LayoutItem wi;
 		private bool wb;
 		private bool ye;
 		private UpdatingCellEventArgs yl;
