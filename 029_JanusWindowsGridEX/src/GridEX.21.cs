@@ -750,10 +750,10 @@ namespace Janus.Windows.GridEX
 						selectedItems.Clear();
 						xx = false;
 						xy = false;
-						// xt is true during the a(position, xs, false) call only when the old
+						// xt is true during the moveCurrentCell(position, xs, false) call only when the old
 						// current row had empty cell bounds, and it is reset right after.
 						xt = !afg;
-						a(currentRow.Position, xs, false);
+						moveCurrentCell(currentRow.Position, xs, false);
 						xt = false;
 						// When selection is allowed, az() runs only if the row was selected
 						// before, and the other rows that are still visible are re-added by
