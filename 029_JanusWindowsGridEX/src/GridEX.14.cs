@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
 
 					aF();
 					// A key-started edit with deferred activation only runs aA(). Otherwise
-					// k(true) runs and, when wb is set, focus goes to the editor's inner control
+					// updateEditControl(true) runs and, when wb is set, focus goes to the editor's inner control
 					// p() if there is one, else to the editor itself.
 					if (fromKey && deferActivation)
 					{
@@ -152,7 +152,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						k(true);
+						updateEditControl(true);
 						if (xz != null && wb)
 						{
 							if (xz.EditControl != null)
@@ -288,7 +288,7 @@ namespace Janus.Windows.GridEX
 			if (fromKey && deferActivation)
 				aA();
 			else
-				k(true);
+				updateEditControl(true);
 		}
 
 		/// <summary>
@@ -745,10 +745,10 @@ namespace Janus.Windows.GridEX
 						{
 							((Janus.Data.JanusNewDataRow)xq.a()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is
-							// drawn before k(true) runs.
+							// drawn before updateEditControl(true) runs.
 							this.Invalidate();
 							this.Update();
-							k(true);
+							updateEditControl(true);
 						}
 
 						if (xq.RowType != RowType.FilterRow)

@@ -848,9 +848,9 @@ namespace Janus.Windows.GridEX
 					if (!columnSetArgs.Cancel)
 						wq.ColumnSet.Width = columnSetArgs.ProposedWidth;
 				}
-				// k(true) runs after any non-cancelled resize, even if the Sizing event itself was
+				// updateEditControl(true) runs after any non-cancelled resize, even if the Sizing event itself was
 				// cancelled.
-				k(true);
+				updateEditControl(true);
 			}
 		}
 

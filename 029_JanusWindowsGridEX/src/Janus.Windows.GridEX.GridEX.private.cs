@@ -1232,7 +1232,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// One-shot tick: the timer is stopped and disposed before k(true) runs, so k(true) runs
+		/// One-shot tick: the timer is stopped and disposed before updateEditControl(true) runs, so it runs
 		/// once per wait.
 		/// </summary>
 		private void d(object sender, System.EventArgs e)
@@ -1241,7 +1241,7 @@ namespace Janus.Windows.GridEX
             this.ya.Tick -= new System.EventHandler(d);
 			this.ya.Dispose();
 			this.ya = null;
-            this.k(true);
+            this.updateEditControl(true);
 		}
 
 		/// <summary>
