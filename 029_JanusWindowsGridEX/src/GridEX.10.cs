@@ -1136,7 +1136,7 @@ namespace Janus.Windows.GridEX
 								}
 
 								if (item.ItemType == Internal.LayoutItemType.SelfReferencingExpandBox && item.Column != null && item.Column.Table.SelfReferencingSettings.AutoSizeColumnOnExpand)
-									this.a(item.Column, true);
+									this.AutoSizeColumn(item.Column, true);
 							}
 							else
 							{

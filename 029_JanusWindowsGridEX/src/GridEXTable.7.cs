@@ -324,7 +324,7 @@ namespace Janus.Windows.GridEX
 				GridEXColumn expandColumn = this.SelfReferencingExpandColumn;
 				if (this.SelfReferencingSettings.AutoSizeColumnOnExpand)
 				{
-					this.GridEX.a(expandColumn, false);
+					this.GridEX.AutoSizeColumn(expandColumn, false);
 					this.akz = false;
 					return;
 				}
