@@ -1060,15 +1060,15 @@ namespace Janus.Windows.GridEX
 			{
 				bool handled;
 				if (viewMode == View.TableView)
-					handled = d(e);
+					handled = HandleHeaderMouseDown(e);
 				else
 					handled = HandleSpecialMouseDown(e);
 
 				if (!handled)
 				{
-					// A plain left press where f(x, y) is true sets the drag anchor wl, and
+					// A plain left press in the row-select area sets the drag anchor wl, and
 					// negative positions leave it at -1.
-					if (e.Button == MouseButtons.Left && f(e.X, e.Y) && Control.ModifierKeys == Keys.None)
+					if (e.Button == MouseButtons.Left && IsRowSelectArea(e.X, e.Y) && Control.ModifierKeys == Keys.None)
 					{
 						wl = RowPositionFromPoint(e.X, e.Y);
 						if (wl < 0)
@@ -1120,7 +1120,7 @@ namespace Janus.Windows.GridEX
 						{
 							// In table view, an expand hit toggles the row when it is xq's row or
 							// when SelectOnExpand is false. Otherwise the row is not toggled here.
-							int expandPosition = this.j(e.X, e.Y);
+							int expandPosition = this.GetExpandBoxRowAt(e.X, e.Y);
 							if (expandPosition != -1)
 							{
 								JanusRow row = aR()[expandPosition];
@@ -1147,7 +1147,7 @@ namespace Janus.Windows.GridEX
 						{
 							// In other views a group row toggles only after UpdateData succeeds,
 							// when DataChanged is set, and the row is then scrolled into view.
-							int groupPosition = k(e.X, e.Y);
+							int groupPosition = GetCardExpandBoxAt(e.X, e.Y);
 							if (groupPosition != -1)
 							{
 								if (!this.DataChanged || UpdateData())
@@ -1179,12 +1179,12 @@ namespace Janus.Windows.GridEX
 
 		private bool HandleSpecialMouseDown(MouseEventArgs e)
 		{
-			// A result other than -1 from i(x, y), stored in wh.a, runs X() and reports the press
+			// A result other than -1 from i(x, y), stored in wh.a, runs BeginCardResize() and reports the press
 			// as handled. A -1 leaves the press to the general handling.
 			wh.a = this.i(e.X, e.Y);
 			if (wh.a != -1)
 			{
-				X();
+				BeginCardResize();
 				return true;
 			}
 			return false;

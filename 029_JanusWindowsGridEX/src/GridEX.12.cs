@@ -597,6 +597,25 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+        private bool IsRowSelectArea(int clientX, int clientY)
+        {
+            // Row headers, group indents and connectors always count as row-select areas; a Cell
+            // counts only under the condition below, and every other item type does not.
+            LayoutItem jnsc = GetItemAt(clientX, clientY);
+            switch (jnsc.ItemType)
+            {
+                case LayoutItemType.RowHeader:
+                case LayoutItemType.GroupIndent:
+                case LayoutItemType.Connector:
+                    return true;
+                case LayoutItemType.Cell:
+                    if (!drawOddEmptyRows && 7 - (clientX + emptyRowsAlwaysVisibleCount) > 0 && jnsc.LayoutRow.GridEXRow != null)
+                        return true;
+                    return false;
+                default:
+                    return false;
+            }
+        }
 
 		/// <summary>
 		/// Raises the <see cref="System.Windows.Forms.Control.MouseLeave"/> event.

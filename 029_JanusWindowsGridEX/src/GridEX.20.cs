@@ -917,13 +917,13 @@ namespace Janus.Windows.GridEX
             System.Drawing.Point p = this.PointToClient(Cursor.Position);
             if (this.viewMode == 0)
             {
-                // When vf is 0, a hit on f gives the cursor from JNSCK.GetCursor(). A splitter from h,
+                // When vf is 0, a hit in the row-select area gives the cursor from JNSCK.GetCursor(). A column edge from GetColumnEdgeAt,
                 // or an item with a non-empty Text or a non-null GetImage(GetImageList()), then overrides it.
-                if (this.f(p.X, p.Y))
+                if (this.IsRowSelectArea(p.X, p.Y))
                 {
                     cursor = JNSCK.GetCursor();
                 }
-                LayoutItem splitter = this.h(p.X, p.Y);
+                LayoutItem splitter = this.GetColumnEdgeAt(p.X, p.Y);
                 if (splitter != null)
                 {
                     cursor = Cursors.VSplit;

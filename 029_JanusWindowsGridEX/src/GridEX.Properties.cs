@@ -23,12 +23,12 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Returns true when the press is consumed: either a left-button resize start on the item h
+		/// Returns true when the press is consumed: either a left-button resize start on the column edge GetColumnEdgeAt
 		/// returns for the point, or a header drag on the item e returns; otherwise false.
 		/// </summary>
 		private bool HandleHeaderMouseDown(MouseEventArgs e)
 		{
-			LayoutItem item = h(e.X, e.Y);
+			LayoutItem item = GetColumnEdgeAt(e.X, e.Y);
 			if (item != null && e.Button == MouseButtons.Left)
 			{
 				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
