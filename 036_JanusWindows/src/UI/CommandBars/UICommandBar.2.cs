@@ -313,21 +313,6 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Passes the flag on to the docked row so the row and the bar agree; nothing happens when
-        /// the value does not change.
-        /// </summary>
-        internal void SetKeepCustomizedMerged(bool value)
-        {
-            if (_keepCustomizedMerged != value)
-            {
-                _keepCustomizedMerged = value;
-
-                if (DockedRow != null)
-                    DockedRow.KeepCustomizedMerged = _keepCustomizedMerged;
-            }
-        }
-
-        /// <summary>
         /// Always false when there is no manager.
         /// </summary>
         internal bool GetUseCompatibleTextRendering()
@@ -650,151 +635,6 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Rebuilds the customize drop-down from scratch, and the new root command replaces any
-        /// earlier one. The root holds a footer entry whose submenu lists one checkable entry per
-        /// bar, each with one child per listed command, followed by a Customize entry. The built-in
-        /// texts are read from the manager, so one must be set. The Customize command is handed
-        /// back through info.
-        /// </summary>
-        private void BuildCustomizeMenu(CustomizeMenuInfo info)
-        {
-            _cmdCustomize = new UICommand();
-            if (CommandManager != null)
-                _cmdCustomize.ToolTipText = CommandManager.BuiltInTexts[CommandsBuiltInText.CustomizeButtonToolTip];
-
-            UICommand customSetupCmd = new UICommand("*Footer", "Customize and Remove button Footer");
-            // When the add/remove entry is turned off, the footer stays in the menu but is hidden.
-            if (!GetShowAddRemoveButton())
-                customSetupCmd.IsVisible = false;
-
-            customSetupCmd.Text = CommandManager.BuiltInTexts[CommandsBuiltInText.AddRemoveButtons];
-
-            _cmdCustomize.Commands.Add(customSetupCmd);
-
-            UICommand c;
-
-            if (DockedRow != null)
-            {
-                // Every bar on the docked row gets an entry; entries for bars that do not allow
-                // customizing are disabled rather than left out. An undocked bar lists only
-                // itself.
-                foreach (UICommandBar cb in DockedRow.Rows)
-                {
-                    c = new UICommand(cb.Key, cb.Text);
-                    c.SetIsCheckable(true);
-                    AddCommandBarItems(c, cb);
-                    if (!cb.GetAllowCustomize())
-                        c.Enabled = InheritableBoolean.False;
-
-                    customSetupCmd.Commands.Add(c);
-                }
-            }
-            else
-            {
-                c = new UICommand(Key, Text);
-                c.SetIsCheckable(true);
-                AddCommandBarItems(c, this);
-                customSetupCmd.Commands.Add(c);
-            }
-            {
-                UICommand cmd = new UICommand("CustomizeCommand", "Customize Command");
-                cmd.SetInternalKey("CustomizeCommand");
-                cmd.Text = CommandManager.BuiltInTexts[CommandsBuiltInText.Customize];
-                {
-                    // The copy cmd1 is the one added to the menu and wired to Command_Click. The
-                    // original cmd is the one info receives and the one hidden when customizing is
-                    // not allowed.
-                    UICommand cmd1 = new UICommand(cmd);
-                    cmd1.Click += Command_Click;
-                    customSetupCmd.Commands.Add(cmd1);
-                    // Customizing is hidden when either the bar's resolved setting or the
-                    // manager's explicit setting says False.
-                    if (!GetAllowCustomize() || CommandManager.AllowCustomize == InheritableBoolean.False)
-                    {
-                        cmd.Visible = InheritableBoolean.False;
-                    }
-                    info.CustomizeCommand = cmd;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Adds to i one proxy for each command of bar j, skipping separators and internal
-        /// commands. Each proxy copies the image, text and shortcut settings and shows the source
-        /// command's visibility as its check mark. It carries the internal key *Footer, which Command_Click uses
-        /// to recognize it, and keeps the source command in Tag so a click can toggle the real
-        /// command.
-        /// </summary>
-        private void AddCommandBarItems(UICommand i, UICommandBar j)
-        {
-            UICommand cmd;
-            foreach (UICommand c in j.Commands)
-            {
-                if (!c.IsSeparator
-                    && !c.IsInternal())
-                {
-                    cmd = new UICommand();
-                    cmd.Image = c.Image;
-                    cmd.HotImageIndex = c.HotImageIndex;
-                    cmd.HotImageKey = c.HotImageKey;
-                    cmd.ImageIndex = c.ImageIndex;
-                    cmd.ImageKey = c.ImageKey;
-                    cmd.SelectedImageIndex = c.SelectedImageIndex;
-                    cmd.SelectedImageKey = c.SelectedImageKey;
-                    cmd.LargeHotImageIndex = c.LargeHotImageIndex;
-                    cmd.LargeHotImageKey = c.LargeHotImageKey;
-                    cmd.LargeImageIndex = c.LargeImageIndex;
-                    cmd.LargeImageKey = c.LargeImageKey;
-                    cmd.LargeSelectedImageIndex = c.LargeSelectedImageIndex;
-                    cmd.LargeSelectedImageKey = c.LargeSelectedImageKey;
-                    cmd.Icon = c.Icon;
-                    cmd.Text = c.Text;
-                    cmd.Shortcut = c.Shortcut;
-                    cmd.IsChecked = c.IsVisible;
-                    cmd.SetInternalKey("*Footer");
-                    cmd.Tag = c;
-                    // Merge info is copied, so the proxy is marked as merged exactly when its
-                    // source command is.
-                    cmd.SetMergeInfo(c.MergeOwner, c.IsMergedCommand);
-                    cmd.Click += Command_Click;
-                    i.Commands.Add(cmd);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Dispatches on the internal key. A *Footer proxy shows or hides the source command in Tag
-        /// and its own check mark, and the popup stays open. CustomizeCommand closes the popup and
-        /// then opens the manager's customize dialog. Cancel and any other key only close the
-        /// popup.
-        /// </summary>
-        private void Command_Click(object sender, CommandEventArgs e)
-        {
-            if (e.Command.GetInternalKey() == "*Footer")
-            {
-                UICommand c = (UICommand)e.Command.Tag;
-                c.IsVisible = !c.IsVisible;
-
-                // The proxy's check mark is flipped on its own because the proxy holds the bool it
-                // read when the menu was built.
-                e.Command.IsChecked = !e.Command.IsChecked;
-            }
-            else if (e.Command.GetInternalKey() == "Cancel")
-            {
-                ClosePopup((PopupCloseInfo)null);
-            }
-            else if (e.Command.GetInternalKey() == "CustomizeCommand")
-            {
-                ClosePopup((PopupCloseInfo)null);
-                CommandManager.ShowCustomizeDialog();
-            }
-            else
-            {
-                ClosePopup((PopupCloseInfo)null);
-            }
-        }
-
-        /// <summary>
         /// An explicit LockCommandBar wins: False lets the bar move and True pins it. Default
         /// defers to the manager's LockCommandBars, so a manager is needed in that case.
         /// </summary>
@@ -864,23 +704,6 @@ namespace Janus.Windows.UI.CommandBars
         internal bool GetShowMinimizeDropdownButton()
         {
             return _showMinimizeDropdownButton;
-        }
-
-        /// <summary>
-        /// Resets the system buttons layout so it is rebuilt with or without the minimize drop-down
-        /// button.
-        /// </summary>
-        internal void SetShowMinimizeDropdownButton(bool value)
-        {
-            if (_showMinimizeDropdownButton != value)
-            {
-                _showMinimizeDropdownButton = value;
-
-                if (_systemButtonsLayout != null)
-                    _systemButtonsLayout.Reset();
-
-                InvalidateForCommandManager();
-            }
         }
 
         /// <summary>
