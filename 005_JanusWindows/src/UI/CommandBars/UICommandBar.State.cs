@@ -215,6 +215,11 @@ namespace Janus.Windows.UI.CommandBars
 		private void SetFixedHeight(int height) { this.g(height); }
 		private int GetDefaultHeight() { return this.am(); }
 		private int GetDefaultWidth() { return this.ak(); }
+		// The colour scheme and the Office 2007 scheme and colour the bar inherits, as its style interfaces read them.
+		private string GetColorSchemeName() { return this.InheritsColorScheme; }
+		private void SetColorSchemeName(string name) { this.InheritsColorScheme = name; }
+		private Office2007ColorScheme ColorSchemeStyle { get { return this.InheritsOffice2007ColorScheme; } }
+		private Color GetOffice2007CustomColor() { return this.InheritsOffice2007CustomColor; }
 		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
 		// as a press there does.
 		internal JNSCA DragOperation { get { return this.aca; } }
