@@ -281,6 +281,16 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Drops the rows the grid kept from the data source manager's earlier rows (the flat row list and the page
+		/// ranges) when the manager makes its rows again, so that the next rendering or callback works them out anew.
+		/// </summary>
+		internal void CancelPendingCallbacks()
+		{
+			this.agg = null;
+			this.bab();
+		}
+
+		/// <summary>
 		/// Whether the page handles RetrievingChildSource, so that child rows come from the sources it gives.
 		/// </summary>
 		internal bool akd
@@ -469,6 +479,53 @@ namespace Janus.Web.GridEX
 		{
 			return (typeof(System.Collections.IList).IsAssignableFrom(type) || typeof(System.ComponentModel.IListSource).IsAssignableFrom(type))
 				&& type != typeof(byte[]);
+		}
+
+		/// <summary>
+		/// Whether the page was requested by an iPad, where the grid's box does not hide what overflows it.
+		/// </summary>
+		internal bool isIPad()
+		{
+			System.Web.HttpContext context = this.Context;
+			string agent = context != null ? context.Request.UserAgent : null;
+			return agent != null && agent.IndexOf("iPad", System.StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+
+		/// <summary>
+		/// Makes a bindable list of the rows a page gives for a child table as a sequence of objects or of data
+		/// rows: a view of a table named after the child table's data member, with the data rows' columns or a
+		/// column for each property of the objects, and a row for each item (null when the sequence is empty).
+		/// </summary>
+		private System.Collections.IList ObjectsToDataTable(object source, GridEXTable childTable)
+		{
+			System.Data.DataTable table = null;
+			System.ComponentModel.PropertyDescriptorCollection properties = null;
+			foreach (object item in (System.Collections.IEnumerable)source)
+			{
+				System.Data.DataRow dataRow = item as System.Data.DataRow;
+				if (dataRow != null)
+				{
+					if (table == null)
+					{
+						table = dataRow.Table.Clone();
+						table.TableName = childTable.DataMember;
+					}
+					table.ImportRow(dataRow);
+					continue;
+				}
+				if (table == null)
+				{
+					table = new System.Data.DataTable(childTable.DataMember);
+					properties = System.ComponentModel.TypeDescriptor.GetProperties(item);
+					foreach (System.ComponentModel.PropertyDescriptor property in properties)
+						table.Columns.Add(property.Name, System.Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+				}
+				System.Data.DataRow row = table.NewRow();
+				foreach (System.ComponentModel.PropertyDescriptor property in properties)
+					row[property.Name] = property.GetValue(item) ?? System.DBNull.Value;
+				table.Rows.Add(row);
+			}
+			return table == null ? null : table.DefaultView;
 		}
 	}
 }
