@@ -225,6 +225,12 @@ namespace Janus.Windows.UI.CommandBars
 		internal JNSCA DragOperation { get { return this.aca; } }
 		internal bool HitTestCaption(Point screen) { return this.abr != null && this.abr.cdl.Contains(this.PointToClient(screen)); }
 		internal void ProcessLButtonDown(Point screen) { ((JNSY)this).g(screen); }
+		// A right press on the grip opens the quick customize menu, as a right click on the bar does.
+		internal void ProcessRButtonDown(Point screen)
+		{
+			if (this.CommandManager != null && this.CommandManager.ShowQuickCustomizeMenu)
+				this.CommandManager.ShowCustomizeMenu(this);
+		}
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
