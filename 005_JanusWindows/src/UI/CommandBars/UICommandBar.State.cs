@@ -77,6 +77,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The visual style manager and the style the bar paints in, as the partials read them.
 		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
 		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
+		// The visual style manager a laid-out bar registers itself (with its hosted controls) with.
+		internal VisualStyleManager x() { return this.InheritsVisualStyleManager; }
 		internal void SetVisualStyleManager(VisualStyleManager manager) { this.InheritsVisualStyleManager = manager; }
 		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
 		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
