@@ -101,6 +101,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal int LastVisibleIndex { get { return this.GetCommandBarIndex(); } }
 		internal void c(Point origin) { this.SetOrigin(origin); }
 		internal bool u() { return this.IsFullRowLayout(); }
+		// A bar that wraps is laid out in rows of commands (the one-pass layout), not along one line.
+		internal bool v() { return this.IsWrappable(); }
 		// The selected item as the popup-owner contract reads and sets it.
 		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
 		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
