@@ -1879,6 +1879,8 @@ namespace Janus.Windows.UI.CommandBars
         internal void a(UICommandBar bar, int delta) { this.PushBarsHorizontally(bar, delta); }
         internal void b(UICommandBar bar, int delta) { this.PushBarsVertically(bar, delta); }
         internal void cyz() { this.UpdateBarsLength(); }
+        // The row's thickness: the thickest visible docked bar's (a bar reads it as its own under am()).
+        internal int d() { return this.MaxBarExtent; }
         internal bool ayd { get { return this.customizing; } set { this.customizing = value; } }
 
         internal void SetNeedsArrange(bool value)
