@@ -211,6 +211,10 @@ namespace Janus.Windows.UI.CommandBars
 		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
 		internal void OnParentChanged(Form form) { this.HostForm = form; }
 		internal void UpdateData() { this.Refresh(); }
+		// Before the bar floats (by code or by a drag) its docked place is kept (af), and a double click on its
+		// floating window's caption docks it back there (ag).
+		internal void af() { this.DelFromRebar(); }
+		internal void ag() { this.RemoveFromRebar(); }
 		// The drag of the bar by its grip, while one runs.
 		internal JNSCA aca;
 		// The command selected on the bar in customize mode (aT() reads it, h() selects it).
@@ -290,7 +294,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal int abb;
 		private int aba;
 		private int aan;
-		private int aap;
+		// The row the bar left when it floated (PrevRowIndex); -1 while no docked place is kept.
+		private int aap = -1;
 		private int aau;
 		private int abg;
 		private int _cachedHeight;
