@@ -184,6 +184,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal void X() { this.Refresh(); }
 		internal void Z() { this.Layout(); }
 		internal void f(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
+		// A command added, removed or changed lays the bar out again at once.
+		private void Update_Height(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
 		// A row that is too short for the bar lets it wrap, without touching the bar's own Wrappable default.
 		internal void a(InheritableBoolean wrappable) { this.SetWrappable(wrappable); }
 		internal bool hz { get { return this.yd; } }
