@@ -213,6 +213,12 @@ namespace Janus.Windows.UI.CommandBars
 		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
 		internal void OnParentChanged(Form form) { this.HostForm = form; }
 		internal void UpdateData() { this.Refresh(); }
+		// The designer, which takes the bar's mouse-leave message, has the bar drop its hot state and repaint.
+		internal void RefreshDesignMode()
+		{
+			this.ClearHotTracking();
+			this.Invalidate();
+		}
 		// Before the bar floats (by code or by a drag) its docked place is kept (af), and a double click on its
 		// floating window's caption docks it back there (ag).
 		internal void af() { this.DelFromRebar(); }
