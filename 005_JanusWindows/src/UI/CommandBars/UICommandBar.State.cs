@@ -213,6 +213,13 @@ namespace Janus.Windows.UI.CommandBars
 		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
 		internal void OnParentChanged(Form form) { this.HostForm = form; }
 		internal void UpdateData() { this.Refresh(); }
+		// A disposed bar leaves its floating window (disposed) and its rebar.
+		private void DetachFromContainer()
+		{
+			this.Floater = null;
+			this.ParentRebar = null;
+		}
+
 		// The designer, which takes the bar's mouse-leave message, has the bar drop its hot state and repaint.
 		internal void RefreshDesignMode()
 		{
