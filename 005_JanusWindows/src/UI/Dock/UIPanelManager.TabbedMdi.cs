@@ -75,6 +75,17 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 
+		// Disposing the manager stops the tab groups, which let go of the MDI client and the form's events.
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && _mdiTabGroupManager != null)
+			{
+				_mdiTabGroupManager.Dispose();
+				_mdiTabGroupManager = null;
+			}
+			base.Dispose(disposing);
+		}
+
 		// The panel wizard checks a new panel's name against every panel of the manager, members of groups included.
 		internal ArrayList E()
 		{
