@@ -27,6 +27,7 @@ using Janus.Windows.UI;
 		private object selectedValue;
 		private bool setting = false;
 		private bool useFontInFontNames = true;
+		private bool highlightTextOnFocus = true;
 		private EventHandler selectedValueChanged;
 		private bool oldItemRemoved = false;
 		private UIComboBoxItem prevItem = null;
@@ -578,6 +579,19 @@ using Janus.Windows.UI;
 		#endregion
 		
 		#region Properties
+		/// <summary>
+		/// Gets or sets whether the whole text is selected after a font is picked from the list
+		/// </summary>
+		[
+		Description("Specifies whether the whole text is selected after a font is picked from the list."),
+		DefaultValue(true)
+		]
+		public bool HighlightTextOnFocus
+		{
+			get { return highlightTextOnFocus; }
+			set { highlightTextOnFocus = value; }
+		}
+
 		/// <summary>
 		/// Gets or sets whether the font names should be displayed using their corresponding font
 		/// </summary>
