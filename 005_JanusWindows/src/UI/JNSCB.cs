@@ -30,6 +30,12 @@ namespace Janus.Windows.UI
 			return bitmap;
 		}
 
+		// The glyph of an embedded icon file (JNSBX), under the name the panel painters call.
+		internal static Image GetImage(byte[] data)
+		{
+			return a(data);
+		}
+
 		// The UI's Office 2007 scheme for Common's: the two enums list the same schemes under the same values.
 		internal static Office2007ColorScheme a(Janus.Windows.Common.Office2007ColorScheme scheme)
 		{

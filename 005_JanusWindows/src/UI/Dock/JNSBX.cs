@@ -1,0 +1,26 @@
+// The glyphs the panel painters draw, read from the icon files embedded beside this class.
+using System.IO;
+
+namespace Janus.Windows.UI.Dock
+{
+	internal class JNSBX
+	{
+		// The chevron of a group's button bar.
+		internal static byte[] GetImageArrow()
+		{
+			return Read("ImageArrow.ico");
+		}
+
+		private static byte[] Read(string name)
+		{
+			using (Stream stream = typeof(JNSBX).Assembly.GetManifestResourceStream(typeof(JNSBX), name))
+			{
+				if (stream == null)
+					return null;
+				byte[] data = new byte[stream.Length];
+				stream.Read(data, 0, data.Length);
+				return data;
+			}
+		}
+	}
+}
