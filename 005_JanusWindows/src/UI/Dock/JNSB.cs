@@ -31,6 +31,14 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
+		/// Whether the gradients take the Office 2007 gloss, whose colour jumps halfway across.
+		/// </summary>
+		internal bool b()
+		{
+			return this.VisualStyle == PanelVisualStyle.Office2007;
+		}
+
+		/// <summary>
 		/// Whether the Office scheme has dark captions: Black, or a dark custom colour.
 		/// </summary>
 		internal bool f()
