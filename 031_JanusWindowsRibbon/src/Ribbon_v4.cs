@@ -1,7 +1,7 @@
 /*
  * Connects a Ribbon control to its host form and to keyboard and mouse input. InitializeMembers
  * sets every field to its starting value: it creates the command and tab collections, the
- * JanusSuperTip held in bff and helper objects such as bek and bel, then calls N() and registers
+ * JanusSuperTip held in bff and helper objects such as bek and bel, then calls UpdateHeight() and registers
  * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
  * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
  * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
@@ -288,13 +288,14 @@ namespace Janus.Windows.Ribbon
             bhr = 9000;
             bdw = new CommandCollection(this, true);
             bdx = new CommandCollection(this, true);
+            quickAccessCustomizeList = new CommandCollection(this, true);
             bdy = new ControlBoxMenu(this);
             bhy = new BackstageMenu(this);
             // bdw and bdx are built with this ribbon and true. beb is built with bhy as its owner
             // argument and false as the flag.
             beb = new CommandCollection(bhy, false);
             bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
-            bia.a((ICommandContainer)this);
+            bia.SetParentCommand((ICommandContainer)this);
             bdz = new RibbonTabCollection(this);
             bea = new RibbonContextualTabCollection(this);
             bgi = new RibbonLayoutCollection(this);
@@ -326,9 +327,9 @@ namespace Janus.Windows.Ribbon
             bgt = true;
             bht = true;
             bhu = ControlBoxDoubleClickAction.CloseForm;
-            // N() and the VisualStyleManager registration come last, after every field has its
+            // UpdateHeight() and the VisualStyleManager registration come last, after every field has its
             // starting value.
-            N();
+            UpdateHeight();
             VisualStyleManager.AddListener(this);
         }
         #endregion
@@ -486,6 +487,26 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Records the host form's active MDI child in bgc.
+        internal void aE()
+        {
+            Form form = GetHookForm();
+            bgc = form != null ? form.ActiveMdiChild : null;
+        }
+
+        // The ribbon that sits on a form, or null.
+        internal Ribbon b(Form form)
+        {
+            foreach (Control control in form.Controls)
+            {
+                if (control is Ribbon)
+                {
+                    return (Ribbon)control;
+                }
+            }
+            return null;
+        }
+
         private void ParentForm_MdiChildActivate(object sender, EventArgs e)
         {
             // Does nothing unless u() is true.
@@ -553,21 +574,21 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_ControlRemoved(object sender, ControlEventArgs e)
         {
-            // Every MdiClient removed from the form is passed to JNSCC.b, with no design-mode or
+            // Every MdiClient removed from the form is passed to JNSCC.Detach, with no design-mode or
             // handle check.
             if (e.Control is MdiClient)
             {
-                JNSCC.b((MdiClient)e.Control);
+                JNSCC.Detach((MdiClient)e.Control);
             }
         }
 
         private void ParentForm_ControlAdded(object sender, ControlEventArgs e)
         {
-            // An added MdiClient is passed to JNSCC.a only at run time, after the form handle
+            // An added MdiClient is passed to JNSCC.Attach only at run time, after the form handle
             // exists and while u() is true.
             if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
             {
-                JNSCC.a((MdiClient)e.Control);
+                JNSCC.Attach((MdiClient)e.Control);
             }
         }
 
@@ -617,14 +638,51 @@ namespace Janus.Windows.Ribbon
                 }
                 // Restores bhc rather than true, so the result follows whatever bhc holds.
                 Visible = bhc;
-                // For an MDI child form, N() runs again when aB() is true and the ribbon already
+                // For an MDI child form, UpdateHeight() runs again when aB() is true and the ribbon already
                 // has a height.
                 if (GetHookForm().IsMdiChild && aB() && Height > 0)
                 {
-                    N();
+                    UpdateHeight();
                 }
             }
             bhb = false;
+        }
+
+        /// <summary>
+        /// Represents the width of the supertip shown for the commands.
+        /// </summary>
+        [DefaultValue(210)]
+        [Description("Represents the width of the supertip for the commands")]
+        public int SuperTipWidth
+        {
+            get { return bfb; }
+            set { bfb = value; }
+        }
+
+        private bool showShortcutInToolTips;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed on its tooltip.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed on its tooltip")]
+        public bool ShowShortcutInToolTips
+        {
+            get { return showShortcutInToolTips; }
+            set { showShortcutInToolTips = value; }
+        }
+
+        private bool allowMerge = true;
+
+        /// <summary>
+        /// Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.")]
+        public bool AllowMerge
+        {
+            get { return allowMerge; }
+            set { allowMerge = value; }
         }
 
         internal bool IsRibbonVisible
@@ -1606,11 +1664,11 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element is JNSAY)
                 {
-                    JNSAT groupElement = element.nd as JNSAT;
+                    JNSAT groupElement = element.LayoutItemOwner as JNSAT;
                     if (groupElement != null)
                     {
                         command = ((JNSW)groupElement).Command;
-                        settings = groupElement.a().DialogButtonSuperTipSettings;
+                        settings = groupElement.Group.DialogButtonSuperTipSettings;
                     }
                 }
             }
@@ -1659,7 +1717,7 @@ namespace Janus.Windows.Ribbon
                 {
                     location = new Point(element.ml.X, element.ml.Bottom + 2);
                 }
-                if (bem != null && bem.bqc(element))
+                if (bem != null && bem.Contains(element))
                 {
                     location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
                 }
