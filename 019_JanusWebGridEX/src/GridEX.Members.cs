@@ -281,6 +281,25 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Raises RecordAdded or RecordUpdated for a row whose edited values UpdateData has written (after
+		/// AddingRecord or UpdatingRecord let it through, bbb), and hands the row to the grid's data source control
+		/// as posted edits do (InsertIntoDataSource, UpdateDataSource).
+		/// </summary>
+		private void h(GridEXRow row)
+		{
+			if (row.RowType == RowType.NewRecord)
+			{
+				this.OnRecordAdded(new RowActionEventArgs(row));
+				this.InsertIntoDataSource(row);
+			}
+			else
+			{
+				this.OnRecordUpdated(new RowActionEventArgs(row));
+				this.UpdateDataSource(row);
+			}
+		}
+
+		/// <summary>
 		/// Drops the rows the grid kept from the data source manager's earlier rows (the flat row list and the page
 		/// ranges) when the manager makes its rows again, so that the next rendering or callback works them out anew.
 		/// </summary>
