@@ -170,7 +170,7 @@ namespace Janus.Web.GridEX {
 
         string IJanusXmlLayoutsSupport.Identifier {
             get {
-                return JNSA.a1();
+                return Design.JNSA.a1();
             }
         }
 

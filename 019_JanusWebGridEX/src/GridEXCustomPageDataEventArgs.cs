@@ -48,7 +48,7 @@ namespace Janus.Web.GridEX {
             get { return pageCount; }
             set {
                 if (value < 1)
-                    throw new ArgumentException(JNSA.e8);
+                    throw new ArgumentException(Design.JNSA.e8);
                 pageCount = value;
             }
         }

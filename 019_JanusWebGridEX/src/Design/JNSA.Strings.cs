@@ -13,6 +13,7 @@ namespace Janus.Web.GridEX.Design
 		internal const string d11 = "d11";
 		internal const string d12 = "d12";
 		internal const string e7 = "e7";
+		internal const string e8 = "e8";
 		internal const string e9 = "e9";
 
 		internal static string d0() { return "d0"; }
@@ -22,6 +23,7 @@ namespace Janus.Web.GridEX.Design
 		internal static string d4() { return "d4"; }
 		internal static string d5() { return "d5"; }
 		internal static string d13() { return "d13"; }
+		internal static string a1() { return "a1"; }
 		internal static string a() { return "a"; }
 		internal static string b() { return "b"; }
 		internal static string c() { return "c"; }
