@@ -531,7 +531,7 @@ namespace Janus.Web.GridEX
                 // again.
                 m_filterCondition.Owner = null;
                 m_filterCondition.tableOverride = this.Table;
-                m_filterCondition.ResolveLayoutReferences();
+                m_filterCondition.ResolveColumns(this.Table);
                 m_filterCondition.tableOverride = null;
                 m_filterCondition.Owner = this;
             }
@@ -663,19 +663,6 @@ namespace Janus.Web.GridEX
             this.typeCasted = false;
         }
 
-        /// <summary>
-        /// Passes the cleanup down to the state bag, the format style and the filter condition, but
-        /// only to those already created.
-        /// </summary>
-        internal void DiscardUnusedObject()
-        {
-            if (this.viewState != null)
-                JNSAW.DiscardUnusedState(this.viewState);
-            if (this.formatStyle != null)
-                this.formatStyle.DiscardUnusedObject();
-            if (m_filterCondition != null)
-                m_filterCondition.DiscardUnusedObject();
-        }
 
         bool IStateManager.IsTrackingViewState
         {
