@@ -11,7 +11,6 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {	
-	///<summary>
 	///	GridEX class  for Janus.Web.GridEX
 	///</summary>
 	public class GridEXChildTableCollection : JanusChildTableCollectionBase , IJanusXmlLayoutsSupport, IStateManager

@@ -1,13 +1,3 @@
-/*
- * Holds one highlighting rule for a grid table. A row matches either through an attached filter
- * condition or through the base comparison of a column against one or two values, and matching
- * rows get the rule's format style, optionally limited to one target column. Settings that differ
- * from their defaults are mirrored into a private StateBag so they survive postbacks, while the
- * format style and filter condition save their own state beside it in a three-slot array. Saved
- * layouts write only non-default settings and refer to columns by index. Indexes and string values
- * that arrive before the columns are known are parked in fields until ResolveLayoutReferences maps
- * them onto the table's columns and converts them with the column type.
- */
 using System;
 using System.Web.UI;
 using System.Drawing.Design;
@@ -23,9 +13,6 @@ using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
-    /// <summary>
-    /// Defines a style highlighting condition that can be applied in a GridEX control.
-    /// </summary>
     public class GridEXFormatCondition : JanusConditionBase, JNSA, IJanusValidate, IConditionOwner, IJanusXmlLayoutsSupport, IStateManager
     {
         /// <summary>

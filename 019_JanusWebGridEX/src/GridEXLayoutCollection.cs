@@ -252,19 +252,6 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal GridEXLayout SavedLayout
-        {
-            get
-            {
-                foreach( GridEXLayout layout in this )
-                {
-                    GridEXLayout savedLayout = layout.SavedLayout;
-                    if ( savedLayout != null )
-                        return savedLayout;
-                }
-                return null;
-            }
-        }
         internal GridEXLayout FindLayout( string layoutKey )
         {
             foreach( GridEXLayout layout in this )
