@@ -213,5 +213,16 @@ namespace Janus.Web.GridEX
             // closed before the sort span began.
             writer.RenderEndTag(); // End Span
         }
+
+        internal string ClientID
+        {
+            get
+            {
+				// Built from the table's GridName and the group's index. Example: GridName "grid1"
+				// and Index 2 give "g_grid1_2".
+				return String.Format("g_{0}_{1}",Table.GridName,this.Index.ToString());
+            }
+        }
+
     }
 }

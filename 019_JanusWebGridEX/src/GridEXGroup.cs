@@ -530,16 +530,6 @@ namespace Janus.Web.GridEX
 
         #endregion
 
-        internal string ClientID
-        {
-            get
-            {
-				// Built from the table's GridName and the group's index. Example: GridName "grid1"
-				// and Index 2 give "g_grid1_2".
-				return String.Format("g_{0}_{1}",Table.GridName,this.Index.ToString());
-            }
-        }
-
         /// <summary>
         /// Gets a GridEXGroupCollection object which represents the collection this group belongs to.
         /// </summary>
