@@ -82,7 +82,7 @@ namespace Janus.Web.GridEX
 				for(int i = 0; i < this.uses_GroupRows.Count; i++) {
 					GridEXCustomGroupRow gr = (GridEXCustomGroupRow) this.uses_GroupRows[i];
 					gr.SetTable(this.GetTable());
-					gr.init();
+					gr.UpdateConditionColumn();
 					gr.SetTable(null);
 					this.GroupRows.Add(gr);
 				}
