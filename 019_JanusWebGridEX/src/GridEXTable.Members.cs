@@ -113,5 +113,75 @@ namespace Janus.Web.GridEX
 		{
 			sb.Append('"').Append(column.Caption.Replace("\"", "\"\"")).Append('"');
 		}
+		/// <summary>
+		/// Hands the table, once its grid holds it, the parts its markup gave (AddParsedSubObject, GridEXTable.9.cs):
+		/// the custom groups, groups, group header totals, sort keys and stored filters join their collections with
+		/// their columns resolved, and the filter condition is applied. The child tables do the same.
+		/// </summary>
+		internal void SetOwner()
+		{
+			if (db != null)
+			{
+				foreach (GridEXCustomGroup customGroup in db)
+				{
+					customGroup.SetTable(this);
+					customGroup.init();
+					customGroup.SetTable(null);
+					CustomGroups.Add(customGroup);
+				}
+				db = null;
+			}
+			if (dd != null)
+			{
+				foreach (GridEXGroup group in dd)
+				{
+					group.SetTableTemp(this);
+					group.bindlist();
+					group.SetTableTemp(null);
+					Groups.Add(group);
+				}
+				dd = null;
+			}
+			if (de != null)
+			{
+				foreach (GridEXGroupHeaderTotal total in de)
+				{
+					total.SetTable(this);
+					total.LoadViewStateUseColumn();
+					total.SetTable(null);
+					GroupHeaderTotals.Add(total);
+				}
+				de = null;
+			}
+			if (dc != null)
+			{
+				foreach (GridEXSortKey key in dc)
+				{
+					SortKeys.Add(key);
+					key.SetColumnByIndex();
+				}
+				dc = null;
+			}
+			if (df != null)
+			{
+				foreach (GridEXStoredFilter filter in df)
+				{
+					StoredFilters.Add(filter);
+					filter.ResolveColumns();
+				}
+				df = null;
+			}
+			GridEXFilterCondition condition = _UseFilterCondition as GridEXFilterCondition;
+			if (condition != null)
+			{
+				condition.tableOverride = this;
+				condition.InitializeParsedConditions();
+				condition.tableOverride = null;
+				FilterCondition = condition;
+				_UseFilterCondition = null;
+			}
+			foreach (GridEXTable child in ChildTables)
+				child.SetOwner();
+		}
 	}
 }
