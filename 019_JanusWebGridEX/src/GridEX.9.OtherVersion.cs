@@ -54,5 +54,46 @@ namespace Janus.Web.GridEX
 		{
 			return (jnsavProvider.a());		
 		}
+
+        private void CreateCalendarCombos(bool isBinding)
+        {
+            this.calCombo = null;
+            this.calendarComboEditor = null;
+            if (RootTable != null)
+            {
+                if (this.HasCalendarDropDown || this.HasCalendarCombo)
+                {
+                    this.CreateTableCalendarCombos(isBinding);
+                }
+            }
+        }
+        private void CreateTableCalendarCombos(bool isBinding)
+        {
+            foreach (GridEXTable table in this.Tables)
+            {
+                if (table.IsTemplateHierarchyTable || table.ParentTable == null && this.FilterMode != Janus.Web.GridEX.FilterMode.None)
+                {
+                    foreach (GridEXColumn column in table.Columns)
+                    {
+                        if (column.Visible && column.EditType == Janus.Web.GridEX.EditType.CalendarDropDown || column.EditTypeInternal == 13 && column.Table.ParentTable == null)
+                        {
+                            if (this.calCombo == null)
+                            {
+                                this.calCombo = new JNSBE(this);
+                                this.calCombo.Visible = false;
+                            }
+                        }
+                        else if (column.Visible && column.EditType == Janus.Web.GridEX.EditType.CalendarCombo || column.EditTypeInternal == 14 && column.Table.ParentTable == null)
+                        {
+                            if (this.calendarComboEditor == null)
+                            {
+                                this.calendarComboEditor = new JNSBE(this, true);
+                                this.calendarComboEditor.Visible = false;
+                            }
+                        }
+                    }
+                }
+            }
+        }
 	}
 }

@@ -173,8 +173,6 @@ namespace Janus.Web.GridEX
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private JNSBE adc;
 		private JNSBE ade;
-		private JNSBE calCombo;
-		private JNSBE calendarComboEditor;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
