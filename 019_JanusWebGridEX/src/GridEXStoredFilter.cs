@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX
 {
 	[ParseChildren(true)]
 	[PersistChildren(false)]
-	public class GridEXStoredFilter : JanusStoredFilterBase, Design.IGridEXStoredFilterDesigner, IJanusXmlLayoutsSupport, IStateManager
+	public class GridEXStoredFilter : JanusStoredFilterBase, IFilterCondition, Design.IGridEXStoredFilterDesigner, IJanusXmlLayoutsSupport, IStateManager
 	{
 		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		private GridEXStoredFilterCollection storedFilters;

@@ -433,7 +433,7 @@ namespace Janus.Web.GridEX
 
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
 		{
-			b(writer);
+			SerializeProperties(writer);
 			SerializeAppearance(writer);
 		}
 

@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
         {
             ResetLayout();
-            b(info);
+            XmlProperties(info);
             DeserializeProperties(info);
         }
 
@@ -409,11 +409,11 @@ namespace Janus.Web.GridEX
 
                 info.AddValue("ExpandableGroups", ExpandableGroups);
 
-            if (PreviewRowCollapseImage != Images.DefaultExpandButtonImage)
+            if (PreviewRowCollapseImage != JanusGridEX.Images.CollapseButton)
 
                 info.AddValue("PreviewRowCollapseImage", PreviewRowCollapseImage);
 
-            if (PreviewRowExpandImage != Images.DefaultExpandButtonImage)
+            if (PreviewRowExpandImage != JanusGridEX.Images.ExpandButton)
 
                 info.AddValue("PreviewRowExpandImage", PreviewRowExpandImage);
 
