@@ -164,23 +164,6 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// A stored width of zero or less means no explicit width. The client width minus the body
-        /// margins is then used, so an 800 px wide control with left and right margins of 3 yields
-        /// 794.
-        /// </summary>
-        internal int BodyWidth
-        {
-            get
-            {
-                if (_bodyWidth <= 0)
-                {
-                    return ClientRectangle.Width - BodyMargin.Left - BodyMargin.Right;
-                }
-                return _bodyWidth;
-            }
-        }
-
-        /// <summary>
         /// Acts only on a real change: the shadow refreshes without the full-refresh flag and the
         /// control repaints.
         /// </summary>
@@ -226,6 +209,17 @@ namespace Janus.Windows.Ribbon
         public CommandCollection QuickAccessCommands
         {
             get { return bdw; }
+        }
+
+        private CommandCollection quickAccessCustomizeList;
+
+        /// <summary>
+        /// Returns the collection of the commands the Quick Access Toolbar's customize menu offers.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Browsable(false)]
+        public CommandCollection QuickAccessCustomizeList
+        {
+            get { return quickAccessCustomizeList; }
         }
 
         /// <summary>
@@ -485,59 +479,6 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// On a change, the old hot item is told UnHot, cleared and sent a mouse-leave if it is
-        /// mouse-aware. The new item is sent a mouse-enter before its focusability is checked, so a
-        /// non-focusable item receives the enter notification but is stored as no hot item.
-        /// Visualization events then fire with whatever was stored, which may be null.
-        /// </summary>
-        internal RibbonItem HotItem
-        {
-            get
-            {
-                return _ribbonItemHot;
-            }
-            set
-            {
-                if (_ribbonItemHot != value)
-                {
-                    if (_ribbonItemHot != null)
-                    {
-                        _ribbonItemHot.UnHot();
-                        _ribbonItemHot.Hot = false;
-
-                        if (_ribbonItemHot.Item is IMouseEventTarget)
-                        {
-                            ((IMouseEventTarget)_ribbonItemHot.Item).InvokeMouseLeave();
-                        }
-                    }
-
-                    if (value != null)
-                    {
-                        if (value.Item is IMouseEventTarget)
-                        {
-                            ((IMouseEventTarget)value.Item).InvokeMouseEnter();
-                        }
-
-                        // Non-focusable items are never kept as the hot item.
-                        if (!value.Focusable)
-                        {
-                            value = null;
-                        }
-                    }
-
-                    _ribbonItemHot = value;
-
-                    if (_ribbonItemHot != null)
-                    {
-                        _ribbonItemHot.Hot = true;
-                    }
-
-                    InvokeVisualizationEvents(_ribbonItemHot);
-                }
-            }
-        }
-
-        /// <summary>
         /// Unmerges the current ribbon.
         /// </summary>
         public void UnmergeRibbon()
@@ -567,14 +508,13 @@ namespace Janus.Windows.Ribbon
         /// </returns>
         public RibbonTab GetTabAt(int x, int y)
         {
-            // Delegates to the tab header layout. The result is null when the headers have not
-            // been built or no header group covers the point.
-            if (_ribbonTabHeaders != null)
+            // Delegates to the tab row. The result is null when no tab element covers the point.
+            if (bek != null)
             {
-                RibbonTabHeaderGroup ribbonTabHeaderGroup = _ribbonTabHeaders.GetTabHeaderGroupAt(x, y);
-                if (ribbonTabHeaderGroup != null)
+                JNSAL item = bek.GetItemAt(x, y);
+                if (item != null)
                 {
-                    return ribbonTabHeaderGroup.RibbonTab;
+                    return item.Tab;
                 }
             }
             return null;
@@ -630,21 +570,13 @@ namespace Janus.Windows.Ribbon
         public CommandBase GetCommandAt(int x, int y)
         {
             // The current tab's body is searched first; the quick access toolbar is consulted only
-            // when the body has no command at the point. With no current tab info the method
-            // returns null without consulting the toolbar.
-            if (_currentRibbonTabInfo != null)
+            // when the body has no command at the point.
+            if (bel != null)
             {
-                CommandBase cmd = _currentRibbonTabInfo.GetCommandAt(x, y);
-                if (cmd == null && _ribbonQuickAccessToolbar != null)
+                CommandBase cmd = bel.GetCommandAt(x, y);
+                if (cmd == null && bem != null)
                 {
-                    RibbonItem ri = _ribbonQuickAccessToolbar.GetItemAt(
-                        new Point(x, y));
-                    if (ri != null)
-                    {
-                        // The toolbar item may wrap something that is not a CommandBase, in which
-                        // case the 'as' cast yields null.
-                        return ri.Item as CommandBase;
-                    }
+                    return ((ILayoutNavigator)bem).GetCommandAt(x, y);
                 }
                 return cmd;
             }
@@ -670,23 +602,23 @@ namespace Janus.Windows.Ribbon
             _FillHash(ControlBoxMenu.RightCommands, commandsHashtable);
             _FillHash(ControlBoxMenu.BottomCommands, commandsHashtable);
 
-            foreach (RibbonTab rt1 in _ribbonTabs)
+            foreach (RibbonTab rt1 in Tabs)
             {
                 _FillHash(rt1.Groups, commandsHashtable);
             }
 
             // Child tab groups are walked separately from the top-level tabs, and only when
             // present.
-            if (_ribbonTabs.ChildTabGroups != null)
+            if (Tabs.ChildTabGroups != null)
             {
-                foreach (RibbonTab childTab in _ribbonTabs.ChildTabGroups)
+                foreach (RibbonTab childTab in Tabs.ChildTabGroups)
                 {
                     _FillHash(childTab.Groups, commandsHashtable);
                 }
             }
 
             // Commands on contextual tabs are collected even when those tabs are not active.
-            foreach (RibbonContextualTab rContextualTab in _contextualTabs)
+            foreach (RibbonContextualTab rContextualTab in ContextualTabs)
             {
                 foreach (RibbonTab rt in rContextualTab.Tabs)
                 {
@@ -766,62 +698,6 @@ namespace Janus.Windows.Ribbon
                     _FillHash(rg.Commands, hash);
                 }
             }
-        }
-
-        /// <summary>
-        /// Bounds come from the laid-out item. Combo boxes are shrunk by 3 px at the top and
-        /// bottom, so a 22 px high combo reports 16 px.
-        /// </summary>
-        internal Rectangle GetCommandBounds(CommandBase command)
-        {
-            RibbonItem item = _GetRibbonItem(command);
-            if (item != null)
-            {
-                Rectangle r = item.ClientBounds;
-                if (item is RibbonComboBox)
-                {
-                    r.Inflate(0, -3);
-                }
-                return r;
-            }
-
-            return Rectangle.Empty;
-        }
-
-        /// <summary>
-        /// Returns null before the handle exists. Header and body layouts are refreshed
-        /// independently according to their flags. The item is looked up in the current tab first
-        /// and then in the active popup, for commands shown only there.
-        /// </summary>
-        internal RibbonItem _GetRibbonItem(CommandBase command)
-        {
-            if (!IsHandleCreated)
-            {
-                return null;
-            }
-
-            if (_invalidateRibbonTabLayout)
-            {
-                _DrawTo();
-            }
-
-            if (_invalidateRibbon)
-            {
-                _InnerDrawRibbon();
-            }
-
-            RibbonItem item = null;
-
-            if (_currentRibbonTabInfo != null)
-            {
-                item = _currentRibbonTabInfo.GetCommandItem(command);
-            }
-            if (item == null && GetActivePopup() != null)
-            {
-                item = GetActivePopup().GetCommandItem(command);
-            }
-
-            return item;
         }
 
         /// <summary>
@@ -1055,24 +931,6 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Uses the caller's Graphics to refresh stale headers. Passing false means layoutCompleted
-        /// is not raised for this refresh.
-        /// </summary>
-        internal Rectangle GetContextualTabBounds(Graphics graphics, RibbonContextualTab contextualTab)
-        {
-            if (_ribbonTabHeaders != null)
-            {
-                if (_invalidateRibbonTabLayout)
-                {
-                    _DrawTo_Graphics(graphics, false);
-                    _InnerDrawRibbon();
-                }
-                return _ribbonTabHeaders.GetContextualTabBounds(contextualTab);
-            }
-            return Rectangle.Empty;
-        }
-
-        /// <summary>
         /// Refreshes the body width from BodyWidth each time so that resizes take effect. Only a
         /// body with positive width and height clears _invalidateRibbon and is laid out, so a
         /// zero-size body keeps the flag set and is retried later. A collapsed body is laid out
@@ -1186,13 +1044,13 @@ namespace Janus.Windows.Ribbon
         {
             _invalidateRibbonTabLayout = true;
             _invalidateRibbon = true;
-            if (_ribbonTabHeaders != null)
+            if (bek != null)
             {
-                _ribbonTabHeaders.InvalidateHeaders();
+                bek.InvalidateLayout();
             }
-            if (_currentRibbonTabInfo != null)
+            if (bel != null)
             {
-                _currentRibbonTabInfo.LayoutDeferred();
+                bel.InvalidateLayout();
             }
             Invalidate(true);
         }
@@ -1398,11 +1256,11 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         protected override void OnLeave(EventArgs e)
         {
-            if (_activeContextualTabHeadersGroups.Count > 0)
+            if (bec.Count > 0)
             {
-                for (int i = 0; i < _activeContextualTabHeadersGroups.Count; i++)
+                for (int i = 0; i < bec.Count; i++)
                 {
-                    RibbonContextualTab contextualTab = _activeContextualTabHeadersGroups[i];
+                    RibbonContextualTab contextualTab = bec[i];
                     if (contextualTab.Controls.Contains(GetHookForm()))
                     {
                         contextualTab.Active = true;
