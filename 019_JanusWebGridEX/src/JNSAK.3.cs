@@ -153,7 +153,7 @@ namespace Janus.Web.GridEX
 
 			if (this.a().b())
 			{
-				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("G{0}", this.a().e()));
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("G{0}", this.Row.Table.e()));
 			}
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -620,7 +620,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
 
 					if (JanusClient.SupportsUpLevelScripts(this.a()))
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.a().e(), this.GridEX.ClientID, this.Row.GetRecordCount()));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.Row.Table.e(), this.GridEX.ClientID, this.Row.GetRecordCount()));
 
 					writer.RenderBeginTag(HtmlTextWriterTag.Input);
 					writer.RenderEndTag();

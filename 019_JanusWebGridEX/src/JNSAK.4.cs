@@ -64,7 +64,7 @@ namespace Janus.Web.GridEX
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(a().c()).ToString());
 						}
 					}
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),a().e()));
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.e()));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse,global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 				}
@@ -297,7 +297,7 @@ namespace Janus.Web.GridEX
 						}
 					}
 					writer.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"),global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),a().e()));
+					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓤᒙᓦᓈᓒ"),this.Row.Table.e()));
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse,global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
@@ -520,7 +520,7 @@ namespace Janus.Web.GridEX
 					separatorWidth-=JNSAW.ayr(this.GridEX.Indent);
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(separatorWidth).ToString());
-				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),a().e()));
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),this.Row.Table.e()));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
 				separatorStyle.c(writer,false);
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);

@@ -77,7 +77,7 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 					if (!this.a().o())
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.a().e()));
+						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 						if (this.a().AllowColWidthResize)
 						{
@@ -321,7 +321,7 @@ namespace Janus.Web.GridEX
 						if (this.a().AllowColWidthResize)
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
-							z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowPreviewData{0}", this.a().e()));
+							z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowPreviewData{0}", this.Row.Table.e()));
 						}
 						z.RenderBeginTag(HtmlTextWriterTag.Table);
 						if (this.a().AllowColWidthResize)
@@ -468,7 +468,7 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 					if (!this.a().o())
 					{
-						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.a().e()));
+						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 						if (this.a().AllowColWidthResize)
 						{
