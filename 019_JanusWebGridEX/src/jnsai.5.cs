@@ -405,7 +405,7 @@ namespace Janus.Web.GridEX
 						a().b(laa);
 					}
 
-					a().b(new JNSP(style));
+					a().b(new PreviewRowStyle(style));
 
 					if (this.Grid.AlternatingColors)
 					{

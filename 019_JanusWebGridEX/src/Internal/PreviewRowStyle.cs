@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX.Internal
     {
         public PreviewRowStyle(GridEXFormatStyle formatStyle)
         {
-            formatStyle = formatStyle;
+            this.formatStyle = formatStyle;
             styletype = StyleType.PreviewRowContent;
         }
 
@@ -41,9 +41,9 @@ namespace Janus.Web.GridEX.Internal
                     output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡᒉᒝᓙᓡᒉᒙᓙᓡ"));
                     break;
                 default:
-                    if (a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")] != null)
+                    if (this.GridClass.StyleCollObject[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")] != null)
                     {
-                        output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")].ToString());
+                        output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), this.GridClass.StyleCollObject[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")].ToString());
                     }
                     break;
             }
@@ -59,24 +59,24 @@ namespace Janus.Web.GridEX.Internal
                 case Appearance.Raised:
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
-                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒝᓙᓡᒉᒝᓙᓡᒉᒝᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒝᓙᓡᒉᒝᓙᓡᒉᒝᓙᓡᒉᓤᒙᓦ"), this.Table.PreviewRowLeftMargin.ToString()));
                     break;
                 case Appearance.RaisedLight:
-                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒞᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒞᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦ"), this.Table.PreviewRowLeftMargin.ToString()));
                     break;
                 case Appearance.Sunken:
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.Window)));
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.Window)));
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
-                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒙᓙᓡᒉᒜᓙᓡᒉᒛᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒙᓙᓡᒉᒜᓙᓡᒉᒛᓙᓡᒉᓤᒙᓦ"), this.Table.PreviewRowLeftMargin.ToString()));
                     break;
                 case Appearance.SunkenLight:
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
-                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒜᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒜᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦ"), this.Table.PreviewRowLeftMargin.ToString()));
                     break;
                 default:
-                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒟᓙᓡᒉᒙᓙᓡᒉᒟᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒟᓙᓡᒉᒙᓙᓡᒉᒟᓙᓡᒉᓤᒙᓦ"), this.Table.PreviewRowLeftMargin.ToString()));
                     break;
             }
         }
@@ -86,14 +86,14 @@ namespace Janus.Web.GridEX.Internal
             StringBuilder props = new StringBuilder();
 
             props.Append(global::a.asl("ᓤ"));
-            if (a().ColumnAutoResize)
+            if (this.Control.ColumnAutoResize)
             {
                 props.Append(global::a.asl("ᓠᓒᓍᓝᓑᒣᒚᒙᒙᒎᒤ"));
             }
             else
             {
                 int width = 0;
-                foreach (GridEXColumn col in a().a())
+                foreach (GridEXColumn col in this.Table.Columns)
                 {
                     if (col.Visible && JNSAW.ayq(col.Width))
                     {
@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX.Internal
                 }
             }
 
-            if (a().o())
+            if (this.GridClass.o())
             {
                 if (formatStyle.Appearance != Appearance.Custom || string.IsNullOrEmpty(formatStyle.CssClass))
                 {
@@ -140,14 +140,14 @@ namespace Janus.Web.GridEX.Internal
                     props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒉᒝᓙᓡᒉᒙᓙᓡᒤ"));
                     break;
                 default:
-                    if (a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")] != null)
+                    if (this.GridClass.StyleCollObject[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")] != null)
                     {
-                        props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")].ToString());
+                        props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), this.GridClass.StyleCollObject[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")].ToString());
                     }
 
-                    if (a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓛᓒᓐᓑᓝ")] != null)
+                    if (this.GridClass.StyleCollObject[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓛᓒᓐᓑᓝ")] != null)
                     {
-                        props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓛᓒᓐᓑᓝ")].ToString());
+                        props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), this.GridClass.StyleCollObject[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓛᓒᓐᓑᓝ")].ToString());
                     }
 
                     props.Append(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
@@ -155,13 +155,13 @@ namespace Janus.Web.GridEX.Internal
             }
             props.Append(global::a.asl("ᓦ"));
 
-            ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌ"), a().e());
+            ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌ"), this.Table.e());
             styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, props.ToString());
             props.Remove(0, props.Length);
 
             props.Append(global::a.asl("ᓤ"));
             props.Append(global::a.asl("ᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤ"));
-            if (!a().o() || (a().o() && !a().ExpandablePreviewRows))
+            if (!this.GridClass.o() || (this.GridClass.o() && !this.Table.ExpandablePreviewRows))
             {
                 props.Append(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗᒣᓛᓎᓕᓊᓝᓒᓟᓎᒤ"));
             }
@@ -172,29 +172,29 @@ namespace Janus.Web.GridEX.Internal
                 case Appearance.Raised:
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
-                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒝᓙᓡᒉᒝᓙᓡᒉᒝᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒝᓙᓡᒉᒝᓙᓡᒉᒝᓙᓡᒉᓤᒙᓦᒤ"), this.Table.PreviewRowLeftMargin.ToString());
                     break;
                 case Appearance.RaisedLight:
-                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒞᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒞᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦᒤ"), this.Table.PreviewRowLeftMargin.ToString());
                     break;
                 case Appearance.Sunken:
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.Window));
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.Window));
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
-                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒜᓙᓡᒉᒛᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒜᓙᓡᒉᒛᓙᓡᒉᓤᒙᓦᒤ"), this.Table.PreviewRowLeftMargin.ToString());
                     break;
                 case Appearance.SunkenLight:
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
-                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒜᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒜᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦᒤ"), this.Table.PreviewRowLeftMargin.ToString());
                     break;
                 default:
-                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒟᓙᓡᒉᒙᓙᓡᒉᒟᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒟᓙᓡᒉᒙᓙᓡᒉᒟᓙᓡᒉᓤᒙᓦᒤ"), this.Table.PreviewRowLeftMargin.ToString());
                     break;
             }
 
             props.Append(global::a.asl("ᓦ"));
-            ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌᓌ"), a().e());
+            ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌᓌ"), this.Table.e());
             styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, props.ToString());
         }
     }
