@@ -100,6 +100,24 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The grid's elements carry the client handlers of its script: the grid uses client script and the
+		/// browser takes up-level scripts. Else clicks post back, and elements need no ids for the script.
+		/// </summary>
+		internal bool AllowRegisterOnClick()
+		{
+			return this.useClientScript && !this.DownLevel;
+		}
+
+		/// <summary>
+		/// The page handles a click on the grid on the server (selection change, double click, column button or
+		/// link click), so the grid's elements post their clicks back.
+		/// </summary>
+		internal bool AllowRegisterServerOnClick()
+		{
+			return this.Q || this.O || this.N || this.P;
+		}
+
+		/// <summary>
 		/// A visible column of one of the grid's tables wraps its text, so the cells nest their content in a
 		/// wrapping block and no cell cuts its text with an ellipsis.
 		/// </summary>

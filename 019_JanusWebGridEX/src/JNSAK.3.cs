@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX
 
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
 
-			if (!this.a().b())
+			if (!this.GridEX.AllowRegisterOnClick())
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			}
@@ -46,7 +46,7 @@ namespace Janus.Web.GridEX
 
             writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 
-            if (this.a().b())
+            if (this.GridEX.AllowRegisterOnClick())
             {
                 if ((this.Row.Group.Index > 0) || ((this.Row.Table.ParentTable != null)))
                 {
@@ -74,7 +74,7 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 
-			if (this.a().b())
+			if (this.GridEX.AllowRegisterOnClick())
 			{
 				if (!this.GridEX.IsIE || this.GridEX.IsIE8)
 				{
@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute("HORIZONTAL-ALIGN", "center");
 			}
 
-			if (!this.a().b())
+			if (!this.GridEX.AllowRegisterOnClick())
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			}
@@ -151,7 +151,7 @@ namespace Janus.Web.GridEX
 
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 
-			if (this.a().b())
+			if (this.GridEX.AllowRegisterOnClick())
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("G{0}", this.Row.Table.e()));
 			}
@@ -160,7 +160,7 @@ namespace Janus.Web.GridEX
 
 			if (this.Row.Selected)
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, b().ClassName);
-			else if ((this.a().v()) || ((!this.a().b()) && (!this.a().d())))
+			else if ((this.GridEX.IsDesignMode()) || ((!this.GridEX.AllowRegisterOnClick()) && (!this.GridEX.AllowRegisterServerOnClick())))
 				this.vb.StyleClass.AddDesignStyleAttributes(writer);
 			else
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX
             writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 
-			if (this.a().b())
+			if (this.GridEX.AllowRegisterOnClick())
 			{
 				writer.AddStyleAttribute("MARGIN", "0px 0px 0px -1px");
 			}
@@ -265,7 +265,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, srcImage);
 
 				}
-				else if ((this.a().v()) || ((!this.a().b()) && (!this.a().d())))
+				else if ((this.GridEX.IsDesignMode()) || ((!this.GridEX.AllowRegisterOnClick()) && (!this.GridEX.AllowRegisterServerOnClick())))
 					groupStyles.a(writer);
 				else
 				{
@@ -288,7 +288,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.ClassAltNameExpandandShowTree);
 				}
 
-				if ((this.GridEX.ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
+				if ((this.GridEX.ExpandableGroups == InheritableBoolean.True) && (this.GridEX.AllowRegisterOnClick()))
 				{
 					if (this.Row.Expanded)
 						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
@@ -299,7 +299,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
 
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
-				if ((this.GridEX.ChildLoadingMode == ChildLoadingMode.OnDemand) || (!this.a().b()))
+				if ((this.GridEX.ChildLoadingMode == ChildLoadingMode.OnDemand) || (!this.GridEX.AllowRegisterOnClick()))
 				{
 					switch (this.GridEX.GroupRowVisualStyle)
 					{
@@ -378,7 +378,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (!this.a().b())
+						if (!this.GridEX.AllowRegisterOnClick())
 						{
 							if (this.Row.Expanded)
 								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
@@ -581,7 +581,7 @@ namespace Janus.Web.GridEX
 				{
 					if (!this.a().a().Z())
 					{
-						if (this.a().v() == false)
+						if (this.GridEX.IsDesignMode() == false)
 						{
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ChildClassName);
 						}

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&a().b()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.GridEX.AllowRegisterOnClick()&&!a().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 				if(a().f()==InheritableBoolean.True)
@@ -56,7 +56,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
 				if(!a().o())
 				{
-					if(a().b())
+					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 						if(!this.GridEX.IsIE)
@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!a().o()&&a().b())
+				if(!a().o()&&this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					if(a().f()==InheritableBoolean.True)
@@ -92,7 +92,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
 					}
-					else if(a().v()||!a().b()&&!a().d())
+					else if(this.GridEX.IsDesignMode()||!this.GridEX.AllowRegisterOnClick()&&!this.GridEX.AllowRegisterServerOnClick())
 					{
 						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Height,global::a.asl("ᒚᒙᒙᒎ"));
 				if(isSelected)
 				{
-					if(!a().b()&&!a().d())
+					if(!this.GridEX.AllowRegisterOnClick()&&!this.GridEX.AllowRegisterServerOnClick())
 					{
 						b().AddDesignStyleAttributes(writer);
 					}
@@ -130,7 +130,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
 					}
 				}
-				else if(a().v()||!a().b()&&!a().d())
+				else if(this.GridEX.IsDesignMode()||!this.GridEX.AllowRegisterOnClick()&&!this.GridEX.AllowRegisterServerOnClick())
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -172,7 +172,7 @@ namespace Janus.Web.GridEX
 						writer.RenderEndTag();
 					}
 				}
-				if(!a().b())
+				if(!this.GridEX.AllowRegisterOnClick())
 				{
 					e(writer,rowStyle);
 				}
@@ -204,7 +204,7 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=RowStyle;
 			int headerWidth;
-			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.vb.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&this.vb.Table.GetInheritedNewRowPosition()!=NewRowPosition.BottomRow&&this.GridEX.AllowRegisterOnClick()&&!a().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 				if(a().f()==InheritableBoolean.True)
@@ -238,7 +238,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Position,global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-				if(a().b())
+				if(this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE || this.GridEX.IsIE8)
@@ -288,7 +288,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
 				if(!a().o())
 				{
-					if(a().b())
+					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 						if(!this.GridEX.IsIE || this.GridEX.IsIE8)
@@ -301,7 +301,7 @@ namespace Janus.Web.GridEX
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse,global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(!a().o()&&a().b())
+				if(!a().o()&&this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					if(a().f()==InheritableBoolean.True)
@@ -324,7 +324,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
 					}
-					else if(a().v())
+					else if(this.GridEX.IsDesignMode())
 					{
 						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
@@ -355,7 +355,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,b().ClassName);
 				}
-				else if(a().v())
+				else if(this.GridEX.IsDesignMode())
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -400,7 +400,7 @@ namespace Janus.Web.GridEX
 						writer.RenderEndTag();
 					}
 				}
-				if(!a().b())
+				if(!this.GridEX.AllowRegisterOnClick())
 				{
 					g(writer,rowStyle);
 				}
@@ -435,7 +435,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding,global::a.asl("ᒚ"));
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing,global::a.asl("ᒙ"));
-				if(a().b())
+				if(this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE)
@@ -444,7 +444,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
-				if(a().b()&&!this.GridEX.IsIE)
+				if(this.GridEX.AllowRegisterOnClick()&&!this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 					j(writer);

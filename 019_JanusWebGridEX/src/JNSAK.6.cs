@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
-				if(!this.a().b())
+				if(!this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				}
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-				if(this.a().b())
+				if(this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE)
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(this.a().b() && !this.GridEX.IsIE)
+				if(this.GridEX.AllowRegisterOnClick() && !this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					this.j(writer);
@@ -85,7 +85,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
-				if(!this.a().b())
+				if(!this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				}
@@ -98,7 +98,7 @@ namespace Janus.Web.GridEX
 				if(!this.a().o())
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-					if(this.a().b())
+					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					}
@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(!this.a().o() && this.a().b())
+				if(!this.a().o() && this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if(this.a().f() == InheritableBoolean.True)
@@ -134,7 +134,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 					}
-					else if(this.a().v() || (!this.a().b() && !this.a().d()))
+					else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 					{
 						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
-				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -240,7 +240,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
-				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -343,7 +343,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
-				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
