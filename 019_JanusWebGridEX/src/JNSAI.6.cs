@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Left, Unit.Pixel(0).ToString());
 			}
-			if (!this.Grid.Hierarchical && this.ChildTable.ParentTable == null && this.ChildTable.Groups.Count == 0 && this.a().b())
+			if (!this.Grid.Hierarchical && this.ChildTable.ParentTable == null && this.ChildTable.Groups.Count == 0 && this.Grid.AllowRegisterOnClick())
 			{
 				writer.AddStyleAttribute("border-collapse", "collapse");
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}tc", new object[]

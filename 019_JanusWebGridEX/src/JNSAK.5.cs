@@ -32,7 +32,7 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 					z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-					if (this.a().AllowColWidthResize)
+					if (this.GridEX.AllowRegisterOnClick())
 					{
 						z.AddStyleAttribute("table-layout", "fixed");
 						if (!this.GridEX.IsIE && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
@@ -66,7 +66,7 @@ namespace Janus.Web.GridEX
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-					if (!this.a().AllowCellWidthResize)
+					if (!this.GridEX.AllowRegisterOnClick())
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					}
@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-						if (this.a().AllowColWidthResize)
+						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
 							if (!this.GridEX.IsIE)
@@ -93,7 +93,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.a().o() && this.a().AllowColWidthResize)
+					if (!this.a().o() && this.GridEX.AllowRegisterOnClick())
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						if (this.a().f() == InheritableBoolean.True)
@@ -130,7 +130,7 @@ namespace Janus.Web.GridEX
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 						}
-						else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+						else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 						{
 							this.vb.StyleClass.AddDesignStyleAttributes(z);
 						}
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 					}
-					else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 					{
 						this.vb.StyleClass.AddDesignStyleAttributes(z);
 					}
@@ -236,7 +236,7 @@ namespace Janus.Web.GridEX
 								z.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
 								z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 								Unit width = current.Width;
-								if (!width.IsEmpty && this.a().AllowCellWidthResize)
+								if (!width.IsEmpty && this.GridEX.AllowRegisterOnClick())
 								{
 									z.AddStyleAttribute(HtmlTextWriterStyle.Width, current.Width.ToString());
 								}
@@ -284,7 +284,7 @@ namespace Janus.Web.GridEX
 					}
 					else if (this.Row.IsAlternate)
 					{
-						if (this.a().DesignTimeSelected)
+						if (this.GridEX.IsDesignMode())
 						{
 							this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).AddDesignStyleAttributes(z);
 						}
@@ -293,7 +293,7 @@ namespace Janus.Web.GridEX
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().StyleClasses.GetFirst(StyleType.AlternatePreviewRowDefault).ClassName);
 						}
 					}
-					else if (this.a().DesignTimeSelected)
+					else if (this.GridEX.IsDesignMode())
 					{
 						this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowDefault).AddDesignStyleAttributes(z);
 					}
@@ -318,13 +318,13 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 						z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 						z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
-						if (this.a().AllowColWidthResize)
+						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
 							z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowPreviewData{0}", this.Row.Table.e()));
 						}
 						z.RenderBeginTag(HtmlTextWriterTag.Table);
-						if (this.a().AllowColWidthResize)
+						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 							z.AddAttribute(HtmlTextWriterAttribute.Width, this.a().c().ToString());
@@ -365,7 +365,7 @@ namespace Janus.Web.GridEX
 						}
 						z.AddAttribute(HtmlTextWriterAttribute.Colspan, num3.ToString());
 					}
-					if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 					{
 						columnCell.AddDesignStyleAttributes(z);
 					}
@@ -374,7 +374,7 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Class, columnCell.ClassName);
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
-					if (this.a().DesignTimeSelected || (!this.a().AllowDelete && !this.a().AllowEdit))
+					if (this.GridEX.IsDesignMode() || (!this.a().AllowDelete && !this.a().AllowEdit))
 					{
 						columnCell.AddDesignChildStyleAttributes(z);
 					}
@@ -425,7 +425,7 @@ namespace Janus.Web.GridEX
 					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 					z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-					if (this.a().AllowColWidthResize)
+					if (this.GridEX.AllowRegisterOnClick())
 					{
 						z.AddStyleAttribute("table-layout", "fixed");
 						if ((!this.GridEX.IsIE || this.GridEX.IsIE8) && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
@@ -457,7 +457,7 @@ namespace Janus.Web.GridEX
 					this.a().adq = null;
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
-					if (!this.a().AllowCellWidthResize)
+					if (!this.GridEX.AllowRegisterOnClick())
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 					}
@@ -470,7 +470,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.Row.Table.e()));
 						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-						if (this.a().AllowColWidthResize)
+						if (this.GridEX.AllowRegisterOnClick())
 						{
 							z.AddStyleAttribute("table-layout", "fixed");
 							if (!this.GridEX.IsIE || this.GridEX.IsIE8)
@@ -484,7 +484,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
-					if (!this.a().o() && this.a().AllowColWidthResize)
+					if (!this.a().o() && this.GridEX.AllowRegisterOnClick())
 					{
 						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 						if (this.a().f() == InheritableBoolean.True)
@@ -514,7 +514,7 @@ namespace Janus.Web.GridEX
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 						}
-						else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+						else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 						{
 							this.vb.StyleClass.AddDesignStyleAttributes(z);
 						}
@@ -552,7 +552,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 					}
-					else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					else if ((this.GridEX.IsDesignMode() && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
 					{
 						this.vb.StyleClass.AddDesignStyleAttributes(z);
 					}
@@ -593,7 +593,7 @@ namespace Janus.Web.GridEX
 								z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 								z.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
 								Unit width2 = current2.Width;
-								if (!width2.IsEmpty && this.a().AllowCellWidthResize)
+								if (!width2.IsEmpty && this.GridEX.AllowRegisterOnClick())
 								{
 									z.AddStyleAttribute(HtmlTextWriterStyle.Width, current2.Width.ToString());
 								}

@@ -618,7 +618,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
 				writer.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"), global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-				if (a().b())
+				if (this.Grid.AllowRegisterOnClick())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 				}
@@ -631,7 +631,7 @@ namespace Janus.Web.GridEX
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
 
-				if (a().b())
+				if (this.Grid.AllowRegisterOnClick())
 				{
 					if (!this.Grid.IsIE || this.Grid.IsIE8)
 					{
@@ -708,7 +708,7 @@ namespace Janus.Web.GridEX
 
 			a(writer, formatStyle);
 
-			if (a().b())
+			if (this.Grid.AllowRegisterOnClick())
 			{
 				writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 				if (!this.Grid.IsIE || this.Grid.IsIE8)
@@ -735,7 +735,7 @@ namespace Janus.Web.GridEX
 			bool isFirstColumn = true;
 			int fixedWidthColumnsCount = -1;
 			int actualColumnWidth = 0;
-			if (a().b())
+			if (this.Grid.AllowRegisterOnClick())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 				if (a().ResolveRowHeaders() == InheritableBoolean.True)
