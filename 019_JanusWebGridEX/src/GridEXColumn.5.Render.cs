@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX {
             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "16px");
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, "16px");
           }
-          if (!GridEX.b()) {
+          if (!GridEX.AllowRegisterOnClick()) {
             writer.AddAttribute(HtmlTextWriterAttribute.Onclick, aus("SelectUnselectAllRows"));
           }
           else {
@@ -124,7 +124,7 @@ namespace Janus.Web.GridEX {
                 this.a(writer, level);
                 this.ks.ApplyStyle(writer);
 
-                if (!this.GridEX.b() && Visible && AllowSort) {
+                if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowSort) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
                         this.aus("GridEX_PopupMenu"));
                 }                
@@ -158,7 +158,7 @@ namespace Janus.Web.GridEX {
 
                 writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
-                if (!this.GridEX.b() && Visible && AllowGroup) {
+                if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowGroup) {
                     writer.AddStyleAttribute("width", GridEX.a());
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
                         this.aus("Group"));

@@ -86,11 +86,11 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirst && axl(row))
 						{
-							totalWidth += columnSet.avm(this.a().ast());
+							totalWidth += columnSet.GetColumnSetWidth(this.a().ast());
 						}
 						else
 						{
-							totalWidth += columnSet.avm(-1);
+							totalWidth += columnSet.GetColumnSetWidth(-1);
 						}
 						isFirst = false;
 					}
@@ -113,11 +113,11 @@ namespace Janus.Web.GridEX
 					{
 						if (isFirst && axl(row))
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.avm(this.a().ast())).ToString());
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(this.a().ast())).ToString());
 						}
 						else
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.avm(-1)).ToString());
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.GetColumnSetWidth(-1)).ToString());
 						}
 						isFirst = false;
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -145,11 +145,11 @@ namespace Janus.Web.GridEX
 						writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 						if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 						{
-							columnSet.a(writer, headerStyle, string.Empty);
+							columnSet.RenderCS(writer, headerStyle, string.Empty);
 						}
 						captionRowStarted = true;
 					}
-					columnSet.f(writer, headerStyle);
+					columnSet.RenderCS(writer, headerStyle);
 				}
 			}
 			if (captionRowStarted)
@@ -170,11 +170,11 @@ namespace Janus.Web.GridEX
 				{
 					if (isFirst && axl(row))
 					{
-						columnSet.a(writer, headerStyle, this.a().ast());
+						columnSet.Render(writer, headerStyle, this.a().ast());
 					}
 					else
 					{
-						columnSet.a(writer, headerStyle, -1);
+						columnSet.Render(writer, headerStyle, -1);
 					}
 					isFirst = false;
 				}

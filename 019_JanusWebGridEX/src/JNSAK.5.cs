@@ -259,7 +259,7 @@ namespace Janus.Web.GridEX
 							disposable.Dispose();
 						}
 					}
-					if (!this.a().b())
+					if (!this.GridEX.AllowRegisterOnClick())
 					{
 						if (this.a().AllowEdit || this.a().AllowDelete)
 						{

@@ -797,13 +797,13 @@ namespace Janus.Web.GridEX
 					if (isFirstColumn && axl(row))
 					{
 						fixedWidthColumnsCount = a().ast();
-						column.a(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
+						column.Render(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					else
 					{
 						if (isFirstColumn && row.RowType == RowType.Record)
 							column.kv = true;
-						column.a(writer, formatStyle, -1, -1,  isFirstColumn && this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
+						column.Render(writer, formatStyle, -1, -1,  isFirstColumn && this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					isFirstColumn = false;
 				}
