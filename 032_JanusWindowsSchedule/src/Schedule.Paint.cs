@@ -170,6 +170,7 @@ namespace Janus.Windows.Schedule
 			base.OnMouseDown(e);
 			this.md = null;
 			AppointmentDrawer drawer = this.DrawerAt(e.Location);
+			this.clickedSlot = drawer == null ? this.SlotAt(e.Location) : null;
 			if (drawer != null)
 			{
 				drawer.OnMouseDown(e);
@@ -178,6 +179,57 @@ namespace Janus.Windows.Schedule
 			{
 				this.EndEdit();
 			}
+		}
+
+		// The day view slot last clicked where no appointment lies: a character typed there adds an appointment.
+		private AppointmentView clickedSlot;
+
+		private AppointmentView SlotAt(Point point)
+		{
+			if (this.helper3 == null || (this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek))
+				return null;
+			foreach (ScheduleDay day in this.helper3)
+			{
+				foreach (AppointmentView slot in day.Slots)
+				{
+					if (slot.rect.Contains(point))
+						return slot;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// A character typed into the clicked empty slot adds a one-slot appointment there (for the
+		/// slot's owner), unless an AddingAppointment handler cancels, and edits its text in place
+		/// starting with that character.
+		/// </summary>
+		protected override void OnKeyPress(KeyPressEventArgs e)
+		{
+			base.OnKeyPress(e);
+			AppointmentView slot = this.clickedSlot;
+			if (e.Handled || slot == null || this.textEditor != null || char.IsControl(e.KeyChar))
+				return;
+			this.clickedSlot = null;
+			DateTime start = slot.GetIntervalStartTime();
+			ScheduleAppointment appointment = this.CreateAppointment(start, start.AddMinutes(this.MinuteInterval), "");
+			if (slot.GetDay().Owner != null)
+				appointment.Owner = slot.GetDay().Owner.Value;
+			this.Appointments.Add(appointment);
+			if (appointment.owningCollection == null)
+				return;
+			this.RedrawControls();
+			AppointmentDrawer drawer = this.FindDrawer(appointment);
+			if (drawer == null)
+				return;
+			drawer.IsNewAppointment = true;
+			drawer.BeginEdit();
+			if (this.textEditor != null)
+			{
+				this.textEditor.textBox.Text = e.KeyChar.ToString();
+				this.textEditor.textBox.SelectionStart = 1;
+			}
+			e.Handled = true;
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)

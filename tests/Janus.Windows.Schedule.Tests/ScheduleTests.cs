@@ -294,6 +294,60 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
 		}
 
+		// Real input through the X server: xdotool runs while the form takes its messages.
+		private static void XDo(string arguments)
+		{
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Wait(200);
+		}
+
+		// The start and bounds of the day view slot at an hour.
+		private static Rectangle SlotBounds(Schedule schedule, int hour)
+		{
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
+				{
+					DateTime start = (DateTime)slot.GetType().GetMethod("GetIntervalStartTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, null);
+					if (start == Day.AddHours(hour))
+						return (Rectangle)slot.GetType().GetField("rect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(slot);
+				}
+			}
+			return Rectangle.Empty;
+		}
+
+		[Fact]
+		public void TextTypedIntoAClickedEmptySlotAddsAnAppointmentThere()
+		{
+			Schedule schedule = CreateShown();
+			bool asked = false;
+			ScheduleAppointment added = null;
+			schedule.AddingAppointment += delegate { asked = true; };
+			schedule.AppointmentAdded += delegate(object sender, AppointmentEventArgs e) { added = e.Appointment; };
+			Rectangle ten = SlotBounds(schedule, 10);
+			Rectangle twelve = SlotBounds(schedule, 12);
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			Point p = schedule.PointToScreen(new Point(ten.Left + ten.Width / 2, ten.Top + ten.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			XDo("type Lunch");
+			p = schedule.PointToScreen(new Point(twelve.Left + twelve.Width / 2, twelve.Top + twelve.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			Assert.True(asked);
+			Assert.NotNull(added);
+			Assert.Equal(Day.AddHours(10), added.StartTime);
+			Assert.Equal("Lunch", added.Text);
+			Assert.Equal(1, schedule.Appointments.Count);
+		}
+
 		[Fact]
 		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
 		{
