@@ -672,10 +672,15 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Raises AppointmentRemoved once an appointment has left the collection.
+		/// Raises AppointmentRemoved once an appointment has left the collection; a bound
+		/// appointment's row is removed from the data source.
 		/// </summary>
 		internal void ProcessAppointmentRemove(ScheduleAppointment appointment)
 		{
+			// The bound list then reports the change and the appointments are read again from its
+			// rows, so each keeps the index of its row.
+			if (appointment.boundToDataSource)
+				this.RemoveAppointmentFromDataSource(appointment);
 			this.OnAppointmentRemoved(appointment);
 		}
 

@@ -623,6 +623,23 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void ARemovedBoundAppointmentDeletesItsRowAndTheNextRowsAppointmentStillWritesToItsOwnRow()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			schedule.Refresh();
+			Pump();
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
+			schedule.Appointments.Remove(review);
+			Assert.Equal(1, table.Rows.Count);
+			Assert.Equal("Dentist", table.Rows[0]["Subject"]);
+			schedule.Appointments[0].Text = "Doctor";
+			Assert.Equal("Doctor", table.Rows[0]["Subject"]);
+			Assert.Equal(1, schedule.Appointments.Count);
+		}
+
+		[Fact]
 		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
