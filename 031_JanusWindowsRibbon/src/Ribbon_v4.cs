@@ -672,6 +672,16 @@ namespace Janus.Windows.Ribbon
             set { showShortcutInToolTips = value; }
         }
 
+        /// <summary>
+        /// Returns the help button shown at the right of the tab row.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("Represents the help button shown at the right of the tab row.")]
+        public ButtonCommand HelpButton
+        {
+            get { return bia; }
+        }
+
         private bool allowMerge = true;
 
         /// <summary>
