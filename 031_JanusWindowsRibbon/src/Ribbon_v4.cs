@@ -70,6 +70,10 @@ namespace Janus.Windows.Ribbon
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
         internal JNSAH bex;
+        // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
+        // the second one on that element, so a double click minimizes the ribbon.
+        internal JNSAL bhg;
+        internal bool bhh;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
@@ -680,6 +684,19 @@ namespace Janus.Windows.Ribbon
         public ButtonCommand HelpButton
         {
             get { return bia; }
+        }
+
+        private bool minimizeOnDoubleClick = true;
+
+        /// <summary>
+        /// Specifies whether a double click on the selected tab minimizes or restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether a double click on the selected tab minimizes or restores the Ribbon.")]
+        public bool MinimizeOnDoubleClick
+        {
+            get { return minimizeOnDoubleClick; }
+            set { minimizeOnDoubleClick = value; }
         }
 
         private bool allowMerge = true;
