@@ -228,12 +228,12 @@ namespace Janus.Windows.Ribbon
             {
                 Ribbon result = this.ribbon;
                 if (result == null && this.GetIsRibbonOperation() && this.Ribbon != null)
-                    result = this.Ribbon.RibbonStrip;
+                    result = this.Ribbon.fakeParentRibbon;
 
                 if (result != null)
                 {
-                    while (result.RibbonStrip != null)
-                        result = result.RibbonStrip;
+                    while (result.fakeParentRibbon != null)
+                        result = result.fakeParentRibbon;
                 }
                 return result;
             }
@@ -721,8 +721,8 @@ namespace Janus.Windows.Ribbon
 
                 if (ParentCommand != null)
                 {
-                    if (ParentCommand is Ribbon && Ribbon != null && Ribbon.RibbonStrip != null && !Ribbon.RibbonStrip.Enabled)
-                        return Ribbon.RibbonStrip.Enabled;
+                    if (ParentCommand is Ribbon && Ribbon != null && Ribbon.fakeParentRibbon != null && !Ribbon.fakeParentRibbon.Enabled)
+                        return Ribbon.fakeParentRibbon.Enabled;
                     return ParentCommand.IsEnabled;
                 }
                 return true;
@@ -901,7 +901,7 @@ namespace Janus.Windows.Ribbon
             if (this.Ribbon != null)
                 this.Ribbon.Command_PropertyChanged(this, propertyChanged);
 
-            if (this.GetIsRibbonOperation() && this.Ribbon != null && this.Ribbon.RibbonStrip!=null)
+            if (this.GetIsRibbonOperation() && this.Ribbon != null && this.Ribbon.fakeParentRibbon!=null)
             {
                 this.RefreshParent(this.Ribbon, propertyChanged);
             }
@@ -917,20 +917,20 @@ namespace Janus.Windows.Ribbon
         // Creo este metodo para que realize la busqueda del ribbon externo.
         internal void RefreshParent(Ribbon rb, string propertyChanged)
         {
-            if (rb != null && rb.RibbonStrip != null)
+            if (rb != null && rb.fakeParentRibbon != null)
             {
-                rb.RibbonStrip.Command_PropertyChanged(this, propertyChanged);
+                rb.fakeParentRibbon.Command_PropertyChanged(this, propertyChanged);
 
-                RefreshParent(rb.RibbonStrip,  propertyChanged);
+                RefreshParent(rb.fakeParentRibbon,  propertyChanged);
             }
         }
 
         internal void UpdateRibbonLayout(Ribbon ribbon)
         {
-            if (ribbon != null && ribbon.RibbonStrip != null)
+            if (ribbon != null && ribbon.fakeParentRibbon != null)
             {
-                ribbon.RibbonStrip.Render();
-                this.UpdateRibbonLayout(ribbon.RibbonStrip);
+                ribbon.fakeParentRibbon.Render();
+                this.UpdateRibbonLayout(ribbon.fakeParentRibbon);
             }
         }
         
@@ -942,7 +942,7 @@ namespace Janus.Windows.Ribbon
             if (this.OuterRibbon != null)
                 this.OuterRibbon.UpdateCommand(this);
             
-            else if (this.Ribbon != null && this.Ribbon.RibbonStrip != null)
+            else if (this.Ribbon != null && this.Ribbon.fakeParentRibbon != null)
                 this.UpdateRibbonLayout(this.Ribbon);
 
             else if(this.CommandsOwner != null && this.CommandsOwner.Owner is CommandBase)
@@ -1024,8 +1024,8 @@ namespace Janus.Windows.Ribbon
 
             if (this.Ribbon != null)
             {
-                if (this.Ribbon.RibbonStrip != null)
-                    this.Ribbon.RibbonStrip.ClearSelection(false);
+                if (this.Ribbon.fakeParentRibbon != null)
+                    this.Ribbon.fakeParentRibbon.ClearSelection(false);
 
                 this.Ribbon.ClearSelection(false);
             }

@@ -74,6 +74,10 @@ namespace Janus.Windows.Ribbon
         // the second one on that element, so a double click minimizes the ribbon.
         internal JNSAL bhg;
         internal bool bhh;
+        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
+        // merged into this one.
+        internal Ribbon fakeParentRibbon;
+        internal Ribbon bfu;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
@@ -489,6 +493,12 @@ namespace Janus.Windows.Ribbon
             {
                 this.a(false);
             }
+        }
+
+        // Sets the ribbon this one is merged into.
+        internal void SetOwnerRibbon(Ribbon owner)
+        {
+            fakeParentRibbon = owner;
         }
 
         // Records the host form's active MDI child in bgc.
