@@ -735,6 +735,13 @@ namespace Janus.Windows.Ribbon
 
         #region Timers and command events
 
+        // A property of a command on this ribbon changed: the tab row, the content and the
+        // quick access toolbar are laid out again.
+        internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
+        {
+            InvalidateRibbonLayout();
+        }
+
         private void Command_Click(object sender, CommandEventArgs e)
         {
             // When bfo is set and a different command is clicked, the click only drops bfo through
