@@ -735,8 +735,8 @@ namespace Janus.Windows.Ribbon
 
         #region Timers and command events
 
-        // A property of a command on this ribbon changed: the tab row, the content and the
-        // quick access toolbar are laid out again.
+        // A property of a command on this ribbon changed: the tab row and the tab content are
+        // laid out again and the ribbon repaints.
         internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
         {
             InvalidateRibbonLayout();
