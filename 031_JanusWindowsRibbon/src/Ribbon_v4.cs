@@ -696,6 +696,28 @@ namespace Janus.Windows.Ribbon
             get { return bia; }
         }
 
+        /// <summary>
+        /// Gets or sets the time in milliseconds a supertip stays up; zero or less keeps it up
+        /// until the mouse leaves.
+        /// </summary>
+        [DefaultValue(9000)]
+        [Description("The time in milliseconds a supertip stays up; zero or less keeps it up.")]
+        public int SuperTipDelay
+        {
+            get { return bhr; }
+            set { bhr = value; }
+        }
+
+        /// <summary>
+        /// Returns the texts the Ribbon shows on its built-in buttons and menus.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("The texts the Ribbon shows on its built-in buttons and menus.")]
+        public BuiltInTextList BuiltInTexts
+        {
+            get { return bgf; }
+        }
+
         private bool minimizeOnDoubleClick = true;
 
         /// <summary>
