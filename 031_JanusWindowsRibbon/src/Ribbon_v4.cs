@@ -718,6 +718,26 @@ namespace Janus.Windows.Ribbon
             get { return bgf; }
         }
 
+        private bool showCustomizeButton = true;
+
+        /// <summary>
+        /// Specifies whether the Quick Access Toolbar shows its customize button.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Quick Access Toolbar shows its customize button.")]
+        public bool ShowCustomizeButton
+        {
+            get { return showCustomizeButton; }
+            set
+            {
+                if (showCustomizeButton != value)
+                {
+                    showCustomizeButton = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
         private bool minimizeOnDoubleClick = true;
 
         /// <summary>
