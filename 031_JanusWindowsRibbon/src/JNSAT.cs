@@ -663,7 +663,7 @@ namespace Janus.Windows.Ribbon
             if (!vertical)
             {
                 textWidth = width;
-                titleRectangle = new Rectangle(left + 1, top + itemHeight - Ribbon.GroupCaptionHeight - 1, width - 2, Ribbon.GroupCaptionHeight);
+                titleRectangle = new Rectangle(left + 1, top + itemHeight - Ribbon._barBaseHeight - 1, width - 2, Ribbon._barBaseHeight);
 
                 if (Group.DialogButtonVisible)
                 {
@@ -677,8 +677,8 @@ namespace Janus.Windows.Ribbon
                 else
                     dialogBox = null;
 
-                mm = new Rectangle(left, top + itemHeight - Ribbon.GroupCaptionHeight - 1,
-                    textWidth, Ribbon.GroupCaptionHeight + 1);
+                mm = new Rectangle(left, top + itemHeight - Ribbon._barBaseHeight - 1,
+                    textWidth, Ribbon._barBaseHeight + 1);
             }
             else
             {

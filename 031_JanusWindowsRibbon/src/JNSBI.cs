@@ -818,9 +818,9 @@ namespace Janus.Windows.Ribbon
                     next = popupItem;
                 }
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
             {
-                next = this.ribbon.RibbonButton;
+                next = this.ribbon.bgo;
             }
             else if (this.items.Count > 0)
             {
@@ -857,10 +857,10 @@ namespace Janus.Windows.Ribbon
             {
                 next = (JNSW)this.items[index];
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
             {
                 // Since index is < 0 => no more items to select.
-                next = this.ribbon.RibbonButton;
+                next = this.ribbon.bgo;
             }
             else if (this.customizeItem != null && this.customizeItem.mn)
             {
