@@ -497,6 +497,17 @@ namespace Janus.Windows.Ribbon
             bhq = true;
         }
         
+        /// <summary>
+        /// A new size gets a new buffer of that size, and the tab row and the tab content are laid
+        /// out again for the new width.
+        /// </summary>
+        protected override void OnResize(System.EventArgs e)
+        {
+            base.OnResize(e);
+            SetBufferedGraphics();
+            InvalidateRibbonLayout();
+        }
+
         protected override void OnInvalidated(InvalidateEventArgs e)
         {
             // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics

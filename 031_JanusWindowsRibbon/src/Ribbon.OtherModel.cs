@@ -1278,5 +1278,111 @@ namespace Janus.Windows.Ribbon
             if (quickAccessToolbar != null)
                 quickAccessToolbar.SetActiveItem(null);
         }
+
+        /// <summary>
+        /// Handles the Resize event of the Control.
+        /// </summary>
+        /// <param name="e">The event arguments for this event.</param>
+        protected override void OnResize(EventArgs e)
+        {
+            // The base Resize event is raised before the ribbon adjusts itself.
+            base.OnResize(e);
+            if (rootNode != null)
+            {
+                // rootNode is disposed and cleared on every resize. Until it is set again, the
+                // minimized branch of PaintTitleBar stops right after Paint.
+                rootNode.Dispose();
+                rootNode = null;
+            }
+
+            // The full refresh runs only when the stored ribbonHeight no longer matches the
+            // control's Height, so a width-only resize skips it.
+            if (ribbonHeight != Height)
+            {
+                refreshRibbon();
+            }
+
+            if (HasActiveForm)
+            {
+                // The caption strip, defaultCaptionBarHeight tall, is recolored unless this is an
+                // MDI child under custom MDI that handles its own title bar.
+                if (!(IsMDIChild && UseCustomMDI && HandlesTitleBar))
+                {
+                    Rectangle captionRect = new Rectangle(this.ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, defaultCaptionBarHeight);
+                    ribbonStrip.ColorRibbonWindowFrame(captionRect);
+                }
+            }
+
+            // Strip colors and the ribbon window are updated on every resize, even when the height
+            // is unchanged.
+            ribbonStrip.SetColors();
+
+            ChangeRibbonWindow(false);
+
+            // Every path below sets SelectedTabWidthChanged to the same value and calls
+            // ParentRibbonResized, whatever state the tabs are in.
+            if (this.ribbonTabs != null && !this.ribbonTabs.TabsBounds.IsEmpty && this.IsHandleCreated)
+            {
+                if (this.ribbonTabs.Height != 0)
+                {
+                    this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                    this.ParentRibbonResized();
+                }
+                else
+                {
+                    this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                    this.ParentRibbonResized();
+                }
+            }
+            else
+            {
+                // Example: a client width of 800 with InnerPadding of 4 on the left and 6 on the
+                // right gives 790.
+                this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                this.ParentRibbonResized();
+            }
+
+            if (this.Parent != null)
+            {
+                // A custom-MDI child with a visible border is clipped so the caption rows lie
+                // outside the control's Region.
+                if (IsMDIChild && UseCustomMDI && ParentForm.FormBorderStyle != FormBorderStyle.None)
+                {
+                    // Example: a client rectangle of 0,0,800,150 with defaultCaptionBarHeight 30
+                    // becomes 0,30,800,120. If the caption bar is shown in the style tested below
+                    // and captionBarHeight is 24, it becomes 0,54,800,96.
+                    Rectangle rectMDI = ClientRectangle;
+                    rectMDI.Y += defaultCaptionBarHeight;
+                    rectMDI.Height -= defaultCaptionBarHeight;
+
+                    if (this.VisualStyle == VisualStyle.Office2010 && this.ShowCaptionBar)
+                    {
+                        rectMDI.Y += captionBarHeight;
+                        rectMDI.Height -= captionBarHeight;
+                    }
+
+                    Region region = new Region(rectMDI);
+                    this.Region = region;
+
+                    // Expanded, only the clipped area of the parent form is repainted. Minimized,
+                    // the whole form is invalidated, because the visible area changes by more than
+                    // the region.
+                    if (!this.Minimized)
+                    {
+                        Region region2 = new Region(rectMDI);
+                        ParentForm.Invalidate(region2);
+                    }
+                    else
+                    {
+                        ParentForm.Invalidate();
+                    }
+                }
+                else
+                {
+                    // Clearing Region makes the whole control visible again in every other case.
+                    this.Region = null;
+                }
+            }
+        }
     }
 }
