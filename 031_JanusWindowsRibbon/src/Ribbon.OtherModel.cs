@@ -1,9 +1,9 @@
 /*
  * Ribbon members written against another layout model: tab header groups and hit tests, a
  * backstage view, shadow and hook window objects, layout requests, the title bar painted by the
- * ribbon itself and the mouse routed to that model's strip, tab and group objects. The built
- * ribbon does these through its tab row (bek), its tab content (bel), its title bar (bfz), its
- * quick access toolbar (bem) and its menus; the file is left out of the build.
+ * ribbon itself, and the mouse and resizing routed to that model's strip, tab and group objects.
+ * The built ribbon does these through its tab row (bek), its tab content (bel), its title bar
+ * (bfz), its quick access toolbar (bem) and its menus; the file is left out of the build.
  */
 using System;
 using System.Collections;
