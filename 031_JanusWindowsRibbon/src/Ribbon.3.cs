@@ -508,6 +508,24 @@ namespace Janus.Windows.Ribbon
             InvalidateRibbonLayout();
         }
 
+        /// <summary>
+        /// The caption font is built again from the new font, and the heights and the layout that
+        /// follow from it are computed again.
+        /// </summary>
+        protected override void OnFontChanged(System.EventArgs e)
+        {
+            base.OnFontChanged(e);
+            bfz.ResetFont();
+            UpdateHeight();
+            InvalidateRibbonLayout();
+        }
+
+        protected override void OnEnabledChanged(System.EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            Invalidate();
+        }
+
         protected override void OnInvalidated(InvalidateEventArgs e)
         {
             // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics

@@ -1,7 +1,8 @@
 /*
  * Ribbon members written against another layout model: tab header groups and hit tests, a
  * backstage view, shadow and hook window objects, layout requests, the title bar painted by the
- * ribbon itself, and the mouse and resizing routed to that model's strip, tab and group objects.
+ * ribbon itself, and the control's mouse, size, font, parent and location events handled with
+ * that model's strip, tab and group objects.
  * The built ribbon does these through its tab row (bek), its tab content (bel), its title bar
  * (bfz), its quick access toolbar (bem) and its menus; the file is left out of the build.
  */
@@ -1383,6 +1384,78 @@ namespace Janus.Windows.Ribbon
                     this.Region = null;
                 }
             }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.FontChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+
+            // Text size drives the layout, so the ribbon is refreshed, the parent is notified, and
+            // the window is updated, in that order.
+            refreshRibbon();
+            ParentRibbonResized();
+            ChangeRibbonWindow(false);
+
+            if (pnlBackstage != null)
+            {
+                // The backstage panel, when it exists, follows the ribbon's font.
+                pnlBackstage.Font = Font;
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.ParentChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+
+            // The parent form lookup and control box setup run only at run time, not in the
+            // designer.
+            if (!this.DesignMode)
+            {
+                this.SetParentForm(JNSDJ.GetTopForm(this));
+                // The flag passed is true only when the ribbon sits directly on its parent form,
+                // not inside another container.
+                this.ChangeCorrectVisibleForm(this.Parent == this.ParentForm && this.Parent != null);
+
+                // Control box coordinates depend on where the ribbon sits in the form, so they are
+                // recomputed before the ribbon is refreshed.
+                InitControlBoxCoords();
+
+                refreshRibbon();
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.EnabledChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+
+            // Only ribbonPanel is repainted, and only when it exists.
+            if (ribbonPanel != null)
+                ribbonPanel.Invalidate();
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.LocationChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnLocationChanged(EventArgs e)
+        {
+            base.OnLocationChanged(e);
+
+            // Moving the control moves the control box, so its coordinates are recomputed after
+            // every location change.
+            InitControlBoxCoords();
         }
     }
 }

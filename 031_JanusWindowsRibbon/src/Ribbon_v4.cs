@@ -398,6 +398,21 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// At run time the ribbon follows the form it sits on: the form's handlers move to it and
+        /// the heights, which depend on the form's frame, are computed again.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (!DesignMode)
+            {
+                SetParentForm(JNSDJ.GetTopForm(this));
+                UpdateHeight();
+                InvalidateRibbonLayout();
+            }
+        }
+
+        /// <summary>
         /// Moves the ParentForm_* handlers from the previous form to the new one. At run time the
         /// ribbon reads the application's messages while it sits on a form.
         /// </summary>
