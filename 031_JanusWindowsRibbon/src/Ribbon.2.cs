@@ -184,10 +184,10 @@ namespace Janus.Windows.Ribbon
 
         protected override void SetVisibleCore(bool value)
         {
-            // The requested visibility is recorded in _visibleOnSetVisible unless
-            // _backstageCalling is set, which mirrors the guard in OnVisibleChanged.
-            if (!this._backstageCalling)
-                this._visibleOnSetVisible = value;
+            // The requested visibility is recorded in bhc unless bhb is set, that is unless the
+            // change comes from hiding the ribbon for a small form (UpdateVisibilityForFormSize).
+            if (!this.bhb)
+                this.bhc = value;
             base.SetVisibleCore(value);
         }
 
