@@ -272,6 +272,20 @@ namespace Janus.Windows.Ribbon
 			this.RefreshItems(command, true);
 		}
 
+		// Adds a command the designer created inside a gallery of the menu: a gallery item joins the
+		// gallery's items, any other command the gallery's drop-down commands.
+		internal void a(CommandBase command, Gallery gallery, bool editItem)
+		{
+			GalleryItem item = command as GalleryItem;
+			if (item != null)
+			{
+				gallery.GalleryItems.Add(item);
+				this.RefreshItems(command, true);
+				return;
+			}
+			this.AddNewCommand(command, gallery.Commands, editItem);
+		}
+
 		// The item the designer shows selected, or null.
 		internal void d(JNSW item)
 		{
@@ -283,7 +297,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 		// Draws the designer's selection frame around the item the designer selected.
-		internal void a(Graphics g)
+		protected void a(Graphics g)
 		{
 			if (this.designerSelectedItem == null)
 				return;
