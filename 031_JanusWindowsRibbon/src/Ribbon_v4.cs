@@ -70,6 +70,14 @@ namespace Janus.Windows.Ribbon
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
         internal JNSAH bex;
+        // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
+        // the second one on that element, so a double click minimizes the ribbon.
+        internal JNSAL bhg;
+        internal bool bhh;
+        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
+        // merged into this one.
+        internal Ribbon fakeParentRibbon;
+        internal Ribbon bfu;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
@@ -390,6 +398,21 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// At run time the ribbon follows the form it sits on: the form's handlers move to it and
+        /// the heights, which depend on the form's frame, are computed again.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (!DesignMode)
+            {
+                SetParentForm(JNSDJ.GetTopForm(this));
+                UpdateHeight();
+                InvalidateRibbonLayout();
+            }
+        }
+
+        /// <summary>
         /// Moves the ParentForm_* handlers from the previous form to the new one. At run time the
         /// ribbon reads the application's messages while it sits on a form.
         /// </summary>
@@ -485,6 +508,12 @@ namespace Janus.Windows.Ribbon
             {
                 this.a(false);
             }
+        }
+
+        // Sets the ribbon this one is merged into.
+        internal void SetOwnerRibbon(Ribbon owner)
+        {
+            fakeParentRibbon = owner;
         }
 
         // Records the host form's active MDI child in bgc.
@@ -672,6 +701,71 @@ namespace Janus.Windows.Ribbon
             set { showShortcutInToolTips = value; }
         }
 
+        /// <summary>
+        /// Returns the help button shown at the right of the tab row.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("Represents the help button shown at the right of the tab row.")]
+        public ButtonCommand HelpButton
+        {
+            get { return bia; }
+        }
+
+        /// <summary>
+        /// Gets or sets the time in milliseconds a supertip stays up; zero or less keeps it up
+        /// until the mouse leaves.
+        /// </summary>
+        [DefaultValue(9000)]
+        [Description("The time in milliseconds a supertip stays up; zero or less keeps it up.")]
+        public int SuperTipDelay
+        {
+            get { return bhr; }
+            set { bhr = value; }
+        }
+
+        /// <summary>
+        /// Returns the texts the Ribbon shows on its built-in buttons and menus.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("The texts the Ribbon shows on its built-in buttons and menus.")]
+        public BuiltInTextList BuiltInTexts
+        {
+            get { return bgf; }
+        }
+
+        private bool showCustomizeButton = true;
+
+        /// <summary>
+        /// Specifies whether the Quick Access Toolbar shows its customize button.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Quick Access Toolbar shows its customize button.")]
+        public bool ShowCustomizeButton
+        {
+            get { return showCustomizeButton; }
+            set
+            {
+                if (showCustomizeButton != value)
+                {
+                    showCustomizeButton = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        private bool minimizeOnDoubleClick = true;
+
+        /// <summary>
+        /// Specifies whether a double click on the selected tab minimizes or restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether a double click on the selected tab minimizes or restores the Ribbon.")]
+        public bool MinimizeOnDoubleClick
+        {
+            get { return minimizeOnDoubleClick; }
+            set { minimizeOnDoubleClick = value; }
+        }
+
         private bool allowMerge = true;
 
         /// <summary>
@@ -697,6 +791,13 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Timers and command events
+
+        // A property of a command on this ribbon changed: the tab row and the tab content are
+        // laid out again and the ribbon repaints.
+        internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
+        {
+            InvalidateRibbonLayout();
+        }
 
         private void Command_Click(object sender, CommandEventArgs e)
         {
