@@ -173,8 +173,6 @@ namespace Janus.Web.GridEX
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private JNSBE adc;
 		private JNSBE ade;
-		private JNSBE calCombo;
-		private JNSBE calendarComboEditor;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
@@ -278,6 +276,25 @@ namespace Janus.Web.GridEX
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
+		}
+
+		/// <summary>
+		/// Raises RecordAdded or RecordUpdated for a row whose edited values UpdateData has written (after
+		/// AddingRecord or UpdatingRecord let it through, bbb), and hands the row to the grid's data source control
+		/// as posted edits do (InsertIntoDataSource, UpdateDataSource).
+		/// </summary>
+		private void h(GridEXRow row)
+		{
+			if (row.RowType == RowType.NewRecord)
+			{
+				this.OnRecordAdded(new RowActionEventArgs(row));
+				this.InsertIntoDataSource(row);
+			}
+			else
+			{
+				this.OnRecordUpdated(new RowActionEventArgs(row));
+				this.UpdateDataSource(row);
+			}
 		}
 
 		/// <summary>

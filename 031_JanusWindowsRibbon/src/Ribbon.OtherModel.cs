@@ -1,9 +1,10 @@
 /*
  * Ribbon members written against another layout model: tab header groups and hit tests, a
  * backstage view, shadow and hook window objects, layout requests, the title bar painted by the
- * ribbon itself and the mouse routed to that model's strip, tab and group objects. The built
- * ribbon does these through its tab row (bek), its tab content (bel), its title bar (bfz), its
- * quick access toolbar (bem) and its menus; the file is left out of the build.
+ * ribbon itself, and the control's mouse, size, font, parent and location events handled with
+ * that model's strip, tab and group objects.
+ * The built ribbon does these through its tab row (bek), its tab content (bel), its title bar
+ * (bfz), its quick access toolbar (bem) and its menus; the file is left out of the build.
  */
 using System;
 using System.Collections;
@@ -1277,6 +1278,184 @@ namespace Janus.Windows.Ribbon
 
             if (quickAccessToolbar != null)
                 quickAccessToolbar.SetActiveItem(null);
+        }
+
+        /// <summary>
+        /// Handles the Resize event of the Control.
+        /// </summary>
+        /// <param name="e">The event arguments for this event.</param>
+        protected override void OnResize(EventArgs e)
+        {
+            // The base Resize event is raised before the ribbon adjusts itself.
+            base.OnResize(e);
+            if (rootNode != null)
+            {
+                // rootNode is disposed and cleared on every resize. Until it is set again, the
+                // minimized branch of PaintTitleBar stops right after Paint.
+                rootNode.Dispose();
+                rootNode = null;
+            }
+
+            // The full refresh runs only when the stored ribbonHeight no longer matches the
+            // control's Height, so a width-only resize skips it.
+            if (ribbonHeight != Height)
+            {
+                refreshRibbon();
+            }
+
+            if (HasActiveForm)
+            {
+                // The caption strip, defaultCaptionBarHeight tall, is recolored unless this is an
+                // MDI child under custom MDI that handles its own title bar.
+                if (!(IsMDIChild && UseCustomMDI && HandlesTitleBar))
+                {
+                    Rectangle captionRect = new Rectangle(this.ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, defaultCaptionBarHeight);
+                    ribbonStrip.ColorRibbonWindowFrame(captionRect);
+                }
+            }
+
+            // Strip colors and the ribbon window are updated on every resize, even when the height
+            // is unchanged.
+            ribbonStrip.SetColors();
+
+            ChangeRibbonWindow(false);
+
+            // Every path below sets SelectedTabWidthChanged to the same value and calls
+            // ParentRibbonResized, whatever state the tabs are in.
+            if (this.ribbonTabs != null && !this.ribbonTabs.TabsBounds.IsEmpty && this.IsHandleCreated)
+            {
+                if (this.ribbonTabs.Height != 0)
+                {
+                    this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                    this.ParentRibbonResized();
+                }
+                else
+                {
+                    this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                    this.ParentRibbonResized();
+                }
+            }
+            else
+            {
+                // Example: a client width of 800 with InnerPadding of 4 on the left and 6 on the
+                // right gives 790.
+                this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                this.ParentRibbonResized();
+            }
+
+            if (this.Parent != null)
+            {
+                // A custom-MDI child with a visible border is clipped so the caption rows lie
+                // outside the control's Region.
+                if (IsMDIChild && UseCustomMDI && ParentForm.FormBorderStyle != FormBorderStyle.None)
+                {
+                    // Example: a client rectangle of 0,0,800,150 with defaultCaptionBarHeight 30
+                    // becomes 0,30,800,120. If the caption bar is shown in the style tested below
+                    // and captionBarHeight is 24, it becomes 0,54,800,96.
+                    Rectangle rectMDI = ClientRectangle;
+                    rectMDI.Y += defaultCaptionBarHeight;
+                    rectMDI.Height -= defaultCaptionBarHeight;
+
+                    if (this.VisualStyle == VisualStyle.Office2010 && this.ShowCaptionBar)
+                    {
+                        rectMDI.Y += captionBarHeight;
+                        rectMDI.Height -= captionBarHeight;
+                    }
+
+                    Region region = new Region(rectMDI);
+                    this.Region = region;
+
+                    // Expanded, only the clipped area of the parent form is repainted. Minimized,
+                    // the whole form is invalidated, because the visible area changes by more than
+                    // the region.
+                    if (!this.Minimized)
+                    {
+                        Region region2 = new Region(rectMDI);
+                        ParentForm.Invalidate(region2);
+                    }
+                    else
+                    {
+                        ParentForm.Invalidate();
+                    }
+                }
+                else
+                {
+                    // Clearing Region makes the whole control visible again in every other case.
+                    this.Region = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.FontChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+
+            // Text size drives the layout, so the ribbon is refreshed, the parent is notified, and
+            // the window is updated, in that order.
+            refreshRibbon();
+            ParentRibbonResized();
+            ChangeRibbonWindow(false);
+
+            if (pnlBackstage != null)
+            {
+                // The backstage panel, when it exists, follows the ribbon's font.
+                pnlBackstage.Font = Font;
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.ParentChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+
+            // The parent form lookup and control box setup run only at run time, not in the
+            // designer.
+            if (!this.DesignMode)
+            {
+                this.SetParentForm(JNSDJ.GetTopForm(this));
+                // The flag passed is true only when the ribbon sits directly on its parent form,
+                // not inside another container.
+                this.ChangeCorrectVisibleForm(this.Parent == this.ParentForm && this.Parent != null);
+
+                // Control box coordinates depend on where the ribbon sits in the form, so they are
+                // recomputed before the ribbon is refreshed.
+                InitControlBoxCoords();
+
+                refreshRibbon();
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.EnabledChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+
+            // Only ribbonPanel is repainted, and only when it exists.
+            if (ribbonPanel != null)
+                ribbonPanel.Invalidate();
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.LocationChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnLocationChanged(EventArgs e)
+        {
+            base.OnLocationChanged(e);
+
+            // Moving the control moves the control box, so its coordinates are recomputed after
+            // every location change.
+            InitControlBoxCoords();
         }
     }
 }
