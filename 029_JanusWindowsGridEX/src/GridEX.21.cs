@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX
 					{
 						child.Visible = IsButtonVisible(child, child.Column.ButtonDisplayMode);
 					}
-					else if (child.d() == true)
+					else if (child.IsEditButton == true)
 					{
 						child.Visible = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
 					}

@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX
 	{
 		/// <summary>
 		/// Returns true when the press is consumed: either a left-button resize start on the column edge GetColumnEdgeAt
-		/// returns for the point, or a header drag on the item e returns; otherwise false.
+		/// returns for the point, or a header drag on the column, column set or group-by-box header under the point; otherwise false.
 		/// </summary>
 		private bool HandleHeaderMouseDown(MouseEventArgs e)
 		{
@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 				return true;
 			}
 			item = this.GetItemAt(e.X, e.Y);
-			if (item.b())
+			if (item.IsColumnHeader)
 			{
 				BeginHeaderDrag(e, item);
 				return true;
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX
 			if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected && button == MouseButtons.Right)
 				return;
 			bool ensureVisible = false;
-			// Cell-type items for which IsSelectableCell(row, column) is false, and items where d() is true, set
+			// Cell-type items for which IsSelectableCell(row, column) is false, and edit buttons, set
 			// ensureVisible; xt then stays true until selection is done and is cleared before
 			// EnsureVisible(Row).
 			if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell || item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
@@ -84,17 +84,17 @@ namespace Janus.Windows.GridEX
 				if (!IsSelectableCell(item.LayoutRow.GridEXRow, item.Column))
 					ensureVisible = true;
 			}
-			if (item.d())
+			if (item.IsEditButton)
 				ensureVisible = true;
 			if (ensureVisible)
 				xt = true;
 			switch (xg)
 			{
 				case SelectionMode.SingleSelection:
-					// A press on an already selected row, unless d() is true or selection is
+					// A press on an already selected row, unless on an edit button or selection is
 					// forced, leaves the selection as it is, remembers the item in ws and clears
 					// xt before returning.
-					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
+					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -118,7 +118,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case SelectionMode.MultipleSelectionSameTable:
-					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
+					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -173,7 +173,7 @@ namespace Janus.Windows.GridEX
 				// Shift passes false as the last argument and uses wf as it stands, even when
 				// negative.
 				case SelectionMode.MultipleSelection:
-					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
+					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
