@@ -132,19 +132,19 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns a copy of bounds grown one pixel upward when f() is true and one pixel leftward
-		/// when e() is true. The height or width grows by the same pixel, so the bottom and right
+		/// Returns a copy of bounds grown one pixel upward when the item has a top border and one pixel leftward
+		/// when it has a left border. The height or width grows by the same pixel, so the bottom and right
 		/// edges stay put. Example: {10,20,50,18} with both true becomes {9,19,51,19}.
 		/// </summary>
 		Rectangle InflateForGridlines(Janus.Windows.GridEX.Internal.LayoutItem item, Rectangle bounds)
 		{
-			if (item.f())
+			if (item.HasTopBorder)
 			{
 				bounds.Y -= 1;
 				bounds.Height += 1;
 			}
 
-			if (item.e())
+			if (item.HasLeftBorder)
 			{
 				bounds.X -= 1;
 				bounds.Width += 1;
