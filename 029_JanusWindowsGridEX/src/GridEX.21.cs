@@ -27,8 +27,8 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, global::System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Sets bba on each child of item so the paint pass knows which buttons to draw. When item
-		/// itself is a RowSelector, every child is skipped and keeps its old bba. Inside a
+		/// Sets Visible on each child of item so the paint pass knows which buttons to draw. When item
+		/// itself is a RowSelector, every child is skipped and keeps its old Visible. Inside a
 		/// FilterRowCell, the drop-down also shows outside the current cell when that cell has a
 		/// Value or the column compares with IsEmpty or NotIsEmpty. Other filter buttons show only
 		/// in the current cell. Column buttons follow ButtonDisplayMode, and children whose d() is
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Paints one item, then hands its children on, and always returns true. An item whose bba
+		/// Paints one item, then hands its children on, and always returns true. An item whose Visible
 		/// is false is skipped together with its children. A clip is applied when aez is set, when
 		/// a(item) is true, or when the inflated item sticks out of clipBounds. It is also applied
 		/// when style.cjr() is true, when the item is a group header, or when the renderer's aiz is
@@ -172,12 +172,12 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
 		{
-			if (!item.bba)
+			if (!item.Visible)
 			{
 				return true;
 			}
 
-			// Button flags are refreshed before painting, so the bba values the children carry
+			// Button flags are refreshed before painting, so the Visible values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
 			Painter renderer = controlStyle.Stylers.VisualStyler(item);
