@@ -286,7 +286,7 @@ namespace Janus.Windows.GridEX
 
                 objCX.DetailAreaHeight = objCX.Top;
                 objCX.Left = width;
-                objCX.layoutMargin = 0;
+                objCX.Width = 0;
                 objCX.Location = new Point(0, 0);
 
                 return objCX;
@@ -617,7 +617,7 @@ namespace Janus.Windows.GridEX
                         }
 
                         objCX.Top -= objCX.DetailAreaHeight;
-                        objCX.layoutMargin = objCX.Left - 1;
+                        objCX.Width = objCX.Left - 1;
                     }
                     #endregion
 
