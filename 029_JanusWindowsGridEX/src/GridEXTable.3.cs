@@ -293,7 +293,7 @@ namespace Janus.Windows.GridEX
 
                                         if (column.ActAsSelector && column.UseHeaderSelector)
                                         {
-                                            layoutItem.DrawRowSelector(member);
+                                            layoutItem.BoundRow = member;
                                         }
                                         layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
