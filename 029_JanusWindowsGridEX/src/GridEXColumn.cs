@@ -35,6 +35,19 @@ namespace Janus.Windows.GridEX
 			return this.BasePropertyDescriptor;
 		}
 
+		// The column's value in a row shown under a group of the column: the value of the nearest group row of the
+		// column above it (a column of multiple values groups a row under each of its values); else the row's value.
+		internal object b(JanusRow row)
+		{
+			for (JanusRow parent = row == null ? null : row.ParentRow; parent != null; parent = parent.ParentRow)
+			{
+				JanusGroupRow groupRow = parent as JanusGroupRow;
+				if (groupRow != null && groupRow.Group is GridEXGroup && ((GridEXGroup)groupRow.Group).Column == this)
+					return groupRow.GroupValue;
+			}
+			return row == null ? null : row.GetValue(this);
+		}
+
 		// The value an emptied cell of the column takes in a row: the column's DefaultValue, else DBNull for a row of
 		// a data table and null for any other source.
 		internal object b(object dataRow)
