@@ -1161,7 +1161,7 @@ namespace Janus.Windows.GridEX
 		            if (bw() != 0 && cellStyle.Scrollable)
 					{
 						int th = 0;
-						th = this.a((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
+						th = this.b((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
 						if (th != 0)
 						{
 							clientRectangle = new Rectangle(clientRectangle.Left + th - 1, clientRectangle.Top, clientRectangle.Width - th, clientRectangle.Height);

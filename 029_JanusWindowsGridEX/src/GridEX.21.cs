@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Paints one item, then hands its children on, and always returns true. An item whose Visible
 		/// is false is skipped together with its children. A clip is applied when aez is set, when
-		/// a(item) is true, or when the inflated item sticks out of clipBounds. It is also applied
+		/// the item is owner drawn, or when the inflated item sticks out of clipBounds. It is also applied
 		/// when style.cjr() is true, when the item is a group header, or when the renderer's aiz is
 		/// set. Otherwise drawing runs unclipped.
 		/// </summary>
@@ -205,7 +205,7 @@ namespace Janus.Windows.GridEX
 				clipBounds.Width = this.ClientRectangle.Width;
 			}
 
-			if (a(item))
+			if (IsOwnerDrawn(item))
 			{
 				useClip = true;
 			}
@@ -284,7 +284,7 @@ namespace Janus.Windows.GridEX
 
 				bool handled = false;
 				JNSBO textRenderer = renderer.GetTextRenderer(item, style);
-				if (a(item))
+				if (IsOwnerDrawn(item))
 				{
 					// The font is cloned for the event and disposed right after it. If a handler
 					// sets Handled, both the renderer's background and foreground painting are
