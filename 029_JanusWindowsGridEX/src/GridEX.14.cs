@@ -125,14 +125,14 @@ namespace Janus.Windows.GridEX
 					else
 					{
 						// The editor image is looked up in order: item.GetImage(GetImageList()), then
-						// this.a(item.GetImageKey()), then this.i(item.GetImageIndex()). The first non-null result
+						// GetImage(item.GetImageKey()), then GetImage(item.GetImageIndex()). The first non-null result
 						// wins.
 						GridEXFormatStyle style = f(item);
 						Image image = item.GetImage(GetImageList());
 						if (image == null)
-							image = this.a(item.GetImageKey());
+							image = this.GetImage(item.GetImageKey());
 						if (image == null)
-							image = this.i(item.GetImageIndex());
+							image = this.GetImage(item.GetImageIndex());
 
 						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)

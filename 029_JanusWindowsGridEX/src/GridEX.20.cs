@@ -642,7 +642,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.aeu.Length > 0)
             {
-                return this.a(this.aeu);
+                return this.GetImage(this.aeu);
             }
             if (this.aet == -2)
             {

@@ -366,12 +366,12 @@ namespace Janus.Windows.GridEX
 									Image image = item.GetImage((ImageList)null);
 									if (image == null)
 									{
-										image = a(item.GetImageKey());
+										image = GetImage(item.GetImageKey());
 									}
 
 									if (image == null)
 									{
-										image = this.i(item.GetImageIndex());
+										image = this.GetImage(item.GetImageIndex());
 									}
 									Size textSize = JNSCK.ImageMeasureString(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
