@@ -650,7 +650,7 @@ namespace Janus.Windows.GridEX
                 bp.MakeTransparent(Color.Magenta);
                 return bp;
             }
-            return this.i(this.aet);
+            return this.GetImage(this.aet);
         }
         [Description("The image list index value of the image displayed in rows and cells with errors."), DefaultValue(-2), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]        public int ErrorImageIndex
         {
