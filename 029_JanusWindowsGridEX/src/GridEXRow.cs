@@ -121,7 +121,31 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		public bool Selected { get; set; }
+		// Whether the row is selected: the flag the grid keeps on its data row. Setting it selects the row through the
+		// grid's selected items, or takes it out of them.
+		public bool Selected
+		{
+			get { return this.dataRow != null && Janus.Windows.GridEX.Data.JNSDN.a(this.dataRow).a(); }
+			set
+			{
+				if (value == this.Selected || this.gridEX == null)
+					return;
+				if (value)
+				{
+					this.gridEX.SelectedItems.Add(this.Position);
+					return;
+				}
+				foreach (GridEXSelectedItem item in this.gridEX.SelectedItems)
+				{
+					if (item.row == this.dataRow)
+					{
+						this.gridEX.a(item);
+						this.gridEX.SelectedItems.Remove(item);
+						break;
+					}
+				}
+			}
+		}
 
 		// Whether the row's values were changed since its edit began (the grid's DataChanged while the row is current).
 		internal bool DataChanged { get; set; }

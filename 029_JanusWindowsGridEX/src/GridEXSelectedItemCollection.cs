@@ -27,6 +27,12 @@ namespace Janus.Windows.GridEX
 			return this.InnerList.Add(item);
 		}
 
+		// Selects the row at a position of the grid and returns its new item; null when the row was already selected.
+		public GridEXSelectedItem Add(int position)
+		{
+			return this.gridEX.s(position);
+		}
+
 		public void Remove(GridEXSelectedItem item)
 		{
 			this.InnerList.Remove(item);

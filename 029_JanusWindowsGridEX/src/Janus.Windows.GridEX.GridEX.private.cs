@@ -819,7 +819,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Same search and repaint as h(), but layouts are matched to the GridEXRow through
-		/// a(item.bad, gridExRow).
+		/// IsSameRow(item.gridEXRow, gridExRow).
 		/// </summary>
 		internal void f(GridEXRow gridExRow)
 		{
@@ -834,7 +834,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.vl)
 					{
-						if (a(item.gridEXRow, gridExRow))
+						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.vm)
 					{
-						if (a(item.gridEXRow, gridExRow))
+						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -856,7 +856,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.vn)
 					{
-						if (a(item.gridEXRow, gridExRow))
+						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
