@@ -1137,7 +1137,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies aau when a(row) holds, and aaw or abj when the
+		/// FormatStyle. After that it applies aau when HasRowError(row) holds, and aaw or abj when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1162,7 +1162,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].GetCellStyle());
 			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);
 			GridEXFormatStyle bn7;
-			if (this.a(item.LayoutRow.GridEXRow))
+			if (HasRowError(item.LayoutRow.GridEXRow))
 			{
 				bn7 = bn6.Merge(this.aau);
 			}
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn8;
 			if (this.ContainsFocus || wc)
 			{
-				if (this.FocusCellDisplayMode == FocusCellDisplayMode.FocusedCell)
+				if (this.FocusCellDisplayMode == FocusCellDisplayMode.UseFocusCellFormatStyle)
 				{
 					bn8 = bn7.Merge(this.aaw);
 				}
