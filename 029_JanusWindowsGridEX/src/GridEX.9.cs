@@ -122,8 +122,8 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle formatting = rowCellStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].FormatStyle);
                                 GridEXFormatStyle hotFormatStyle;
 
-                                // aau is layered on top only when a(rowElement.awg) returns true.
-                                if (a(rowElement.awg))
+                                // aau is layered on top only when HasRowError(rowElement.awg) returns true.
+                                if (HasRowError(rowElement.awg))
                                     hotFormatStyle = formatting.Merge(aau);
                                 else
                                     hotFormatStyle = formatting;
