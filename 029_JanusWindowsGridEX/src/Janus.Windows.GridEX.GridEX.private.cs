@@ -1247,8 +1247,8 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Decides whether a cell can be edited. Link and button cells never can. Filter-row cells
 		/// follow FilterEditType, with SameAsEditType deferring to EditType. Selector columns
-		/// always can. New-record cells need an EditType other than NoEdit and item.a().i(), and
-		/// other cells need an EditType other than NoEdit and item.a().j().
+		/// always can. New-record cells need an EditType other than NoEdit and a table that allows adding, and
+		/// other cells need an EditType other than NoEdit and a table that allows editing.
 		/// </summary>
 		private static bool g(Janus.Windows.GridEX.Internal.LayoutItem item)
 		{
@@ -1282,9 +1282,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (item.LayoutRow.GridEXRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
 			{
-				return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().i();
+				return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.Table.GetDefaultOrGridEXAllowAddNew();
 			}
-			return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().j();
+			return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.Table.GetDefaultOrGridEXAllowEdit();
 		}
 	}
 }
