@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
 				Janus.Windows.GridEX.Internal.LayoutItem pressed = HotItem;
 				HotItem = null;
 				Janus.Windows.GridEX.Internal.JNSCK.SetCapture((Control)this, false);
-				h(pressed);
+				HandleLayoutButtonClick(pressed);
 			}
 
 			HotItem = null;
