@@ -902,26 +902,6 @@ namespace Janus.Windows.GridEX
 		}
 		#endregion
 
-        #region query builder        
-
-        internal void RaiseQueryBuilderTableChanged()
-        {
-            GridEX src = GridEX;
-            if (src != null)
-            {
-	            src.RaiseQueryBuilderTableChanged(this);
-            }
-        }
-        internal void RaiseQueryBuilderColumnChanged()
-        {
-            GridEX src = GridEX;
-            if (src != null)
-            {
-	            src.RaiseQueryBuilderColumnChanged(this);
-            }
-        }
-        #endregion
-
         #region Column & Child Tables & Sorting Keys collections
 
 		protected override void OnFieldRemoved(JanusFieldBase field)
@@ -1012,7 +992,7 @@ namespace Janus.Windows.GridEX
             GridEX src = GridEX;
             if (src != null)
             {
-                src.ClearSelectedItems();
+                src.aw();
             }
         }
 
