@@ -423,8 +423,8 @@ namespace Janus.Windows.GridEX
             cell = new LayoutItem(LayoutItemType.GroupHeaderRow, row, group.Group.Column, rect);
             cell.Scrollable = (freezeLevel == 0);
 
-            // Add Row selector
-            if (this.RowSelectorStyle != RowSelectorStyle.None)
+            // Add the row selector when group rows show check box selectors.
+            if (this.UseGroupRowSelectorInternal)
             {
                 LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
                 rowIndicatorCell.Bounds = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
