@@ -185,7 +185,7 @@ namespace Janus.Windows.Ribbon
                     this.mandatoryGrouping = value;
                     if (this.Ribbon != null)
                     {
-                        this.Ribbon.S();
+                        this.Ribbon.InvalidateRibbonLayout();
                     }
                 }
             }

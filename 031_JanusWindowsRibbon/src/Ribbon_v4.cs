@@ -845,7 +845,7 @@ namespace Janus.Windows.Ribbon
             }
             // Update() paints at once inside the tick, so each 10-pixel step is drawn before the
             // next tick.
-            S();
+            InvalidateRibbonLayout();
             Update();
         }
 
