@@ -456,6 +456,16 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// True when a command, tab or gallery item added to or removed from the ribbon is to be
+        /// added to or removed from the designer's container: in a designer, outside the
+        /// BeginInit/EndInit of the designer's own code, which puts its components there itself.
+        /// </summary>
+        internal bool ShouldAddOrRemove()
+        {
+            return DesignMode && !initializing;
+        }
+
+        /// <summary>
         /// Acts only after BeginInit. The layout marked current among Layouts, or the one set while
         /// initializing, is applied once every property has been set.
         /// </summary>
