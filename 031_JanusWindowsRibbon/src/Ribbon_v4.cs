@@ -733,6 +733,25 @@ namespace Janus.Windows.Ribbon
             get { return bgf; }
         }
 
+        private Font titleBarFont;
+
+        /// <summary>
+        /// Gets or sets the font of the caption the Ribbon draws in the form's title bar; null
+        /// uses the system caption font.
+        /// </summary>
+        [DefaultValue(null)]
+        [Description("The font of the caption the Ribbon draws in the form's title bar.")]
+        public Font TitleBarFont
+        {
+            get { return titleBarFont; }
+            set
+            {
+                titleBarFont = value;
+                bfz.ResetFont();
+                Invalidate();
+            }
+        }
+
         private bool showCustomizeButton = true;
 
         /// <summary>
