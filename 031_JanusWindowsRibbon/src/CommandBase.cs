@@ -929,7 +929,7 @@ namespace Janus.Windows.Ribbon
         {
             if (ribbon != null && ribbon.fakeParentRibbon != null)
             {
-                ribbon.fakeParentRibbon.Render();
+                ribbon.fakeParentRibbon.InvalidateRibbonLayout();
                 this.UpdateRibbonLayout(ribbon.fakeParentRibbon);
             }
         }

@@ -76,7 +76,7 @@ namespace Janus.Windows.Ribbon
             if (_captionVisibleChanged)
                 Properties_CaptionVisibleChanged();
 
-            if (!Ribbon.IsRibbonMinimized)
+            if (!Ribbon.Minimized)
             {
                 //Move the content a little bit if there's enough space
                 if (y > 4)
@@ -364,7 +364,7 @@ namespace Janus.Windows.Ribbon
             }
 
             System.Drawing.Point screenPt = base.PointToScreen(item, clientPt);
-            if (Ribbon.IsRibbonMinimized)
+            if (Ribbon.Minimized)
                 screenPt = new Point(screenPt.X - _headerLayoutHandler.Parent.Bounds.Width, screenPt.Y);
             return screenPt;
         }
