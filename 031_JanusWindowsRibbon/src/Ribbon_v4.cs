@@ -889,6 +889,32 @@ namespace Janus.Windows.Ribbon
         #region Tab selection
 
         /// <summary>
+        /// Asked when the focus left one of a contextual tab's controls: the tab stays active (true)
+        /// while the host form or the control that has the focus, or one of its parents, is among
+        /// the tab's controls, as OnLeave decides.
+        /// </summary>
+        internal bool RemoveContextualTab(RibbonContextualTab contextualTab)
+        {
+            Form form = GetHookForm();
+            if (form == null)
+            {
+                return false;
+            }
+            if (contextualTab.Controls.Contains(form))
+            {
+                return true;
+            }
+            for (Control c = form.ActiveControl; c != null; c = JNSDJ.GetParent(c))
+            {
+                if (contextualTab.Controls.Contains(c))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
         /// contextual tabs the tab row and the title bar show; an inactive one leaves it, and when
         /// it held SelectedTab another visible tab is selected.
