@@ -61,10 +61,10 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						at();
+						gotoPreviousCell();
 					return true;
 				}
-				// In MultipleSelection mode Shift+Up/Down moves with f or g and then calls a with
+				// In MultipleSelection mode Shift+Up/Down moves with CheckNextRow or CheckPreviousRow and then calls a with
 				// Row and wf, which together give the rows to select. Any other Shift key returns
 				// false.
 				if (xg == SelectionMode.MultipleSelection)
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							f(false);
+							CheckNextRow(false);
 							a(Row, wf, false);
 							Update();
 						}
@@ -85,7 +85,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							g(false);
+							CheckPreviousRow(false);
 							a(Row, wf, false);
 							Update();
 						}
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							f(false);
+							CheckNextRow(false);
 							wf = Row;
 							Update();
 						}
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
 						base.OnKeyDown(args);
 						if (!args.Handled)
 						{
-							g(false);
+							CheckPreviousRow(false);
 							wf = Row;
 							Update();
 						}
@@ -233,7 +233,7 @@ namespace Janus.Windows.GridEX
 				}
 				return false;
 			}
-			// When Tab is not used for column navigation, j(true) runs first and focus then moves
+			// When Tab is not used for column navigation, tryEndEdit(true) runs first and focus then moves
 			// to the next control on the form, or on the top-level control when there is no form.
 			// If neither exists the method returns false so the key is not swallowed. This path
 			// does not raise KeyDown.
@@ -243,10 +243,10 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						aq();
+						gotoNextCell();
 					return true;
 				}
-				j(true);
+				tryEndEdit(true);
 				Control container = FindForm();
 				if (container == null)
 					container = TopLevelControl;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
 			if (keyData == Keys.Return)
 			{
 				// Row == -1 is tested before EnterKeyBehavior, so any of the three AddRow settings
-				// makes Enter call aG there, whatever EnterKeyBehavior says.
+				// makes Enter call endEdit there, whatever EnterKeyBehavior says.
 				if (Row == -1)
 				{
 					switch (NewRowEnterKeyBehavior)
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX
 						case NewRowEnterKeyBehavior.AddRowAndMoveToAddedRow:
 							base.OnKeyDown(args);
 							if (!args.Handled)
-								aG();
+								endEdit();
 							return true;
 					}
 				}
@@ -276,7 +276,7 @@ namespace Janus.Windows.GridEX
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						aG();
+						endEdit();
 					return true;
 				}
 				if (aaj == EnterKeyBehavior.NextCell)
@@ -302,10 +302,10 @@ namespace Janus.Windows.GridEX
 								}
 							}
 							else
-								aq();
+								gotoNextCell();
 						}
 						else
-							aq();
+							gotoNextCell();
 					}
 					return true;
 				}
@@ -330,27 +330,27 @@ namespace Janus.Windows.GridEX
 					// order, and only one of them is handled per press.
 					if (wr)
 					{
-						d(true);
+						EndColumnResize(true);
 						return true;
 					}
 					if (wg)
 					{
-						e(true);
+						EndCardResize(true);
 						return true;
 					}
 					if (wx)
 					{
-						c(true);
+						EndHeaderDrag(true);
 						return true;
 					}
 					// With && binding tighter than ||, Escape falls through when aak is false, or
 					// when nothing has changed and the grid is AutoEdit or not EditOff. Otherwise
-					// aH runs unless a KeyDown handler cancels it.
+					// cancelEdit runs unless a KeyDown handler cancels it.
 					if (!aak || !DataChanged && (AutoEdit || EditMode != EditMode.EditOff))
 						return false;
 					base.OnKeyDown(args);
 					if (!args.Handled)
-						aH();
+						cancelEdit();
 					return true;
 			}
 			return false;
@@ -443,8 +443,8 @@ namespace Janus.Windows.GridEX
 			// The pending edit is cancelled before clearing so that no edited row is left pointing
 			// at a removed item.
 			CancelCurrentEdit();
-			CurrencyManager dm = e();
-			// When e returns a CurrencyManager, its binding is suspended around the clear so bound
+			CurrencyManager dm = this.BoundCurrencyManager;
+			// When the grid is bound through a CurrencyManager, its binding is suspended around the clear so bound
 			// consumers are not updated while items are being removed.
 			if (dm != null)
 				dm.SuspendBinding();

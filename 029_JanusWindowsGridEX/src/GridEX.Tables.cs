@@ -8,6 +8,12 @@ namespace Janus.Windows.GridEX
 		// The print document printing the grid, from its BeginPrint to its EndPrint; null otherwise.
 		internal GridEXPrintDocument vb;
 
+		// Whether the cell being edited held a change before its edit began; cancelling the edit gives the cell it back.
+		private bool yn;
+
+		// How a column's AutoSize measures it (ColumnAutoSizeMode; never Default).
+		private ColumnAutoSizeMode afp = ColumnAutoSizeMode.AllCellsAndHeader;
+
 		// A table's row headers and row separators: the grid's row header style with the table's.
 		internal GridEXFormatStyle GetRowHeaderFormatStyle(GridEXTable table)
 		{
@@ -98,6 +104,92 @@ namespace Janus.Windows.GridEX
 		private void OnEditorMouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			base.OnMouseWheel(Janus.Windows.GridEX.Internal.JNSCK.ChangeEventArgs((System.Windows.Forms.Control)sender, this, e));
+		}
+
+		// Makes an item's row and column the current cell; false when the move is refused.
+		internal bool a(Janus.Windows.GridEX.Internal.LayoutItem item, bool invalidate)
+		{
+			if (item.LayoutRow == null || item.LayoutRow.GridEXRow == null)
+				return false;
+			return this.moveCurrentCell(item.LayoutRow.GridEXRow.Position, item.Column, invalidate);
+		}
+
+		// Makes the selection the rows from one position to another, either way round; with sameTable only the rows of
+		// the current table. Like az, it raises one SelectionChanged when xy is set.
+		private void a(int fromPosition, int toPosition, bool sameTable)
+		{
+			xx = true;
+			selectedItems.Clear();
+			for (int position = System.Math.Min(fromPosition, toPosition); position <= System.Math.Max(fromPosition, toPosition); position++)
+			{
+				if (!sameTable || (this.t(position) && this.GetRow(position).Table == this.CurrentTable))
+					this.u(position);
+			}
+			if (xy)
+				this.OnSelectionChanged(System.EventArgs.Empty);
+			xx = false;
+		}
+
+		// Whether the row at a position, or its cell in a column, can be made current: the row when the position
+		// holds one, a cell when its column's cells are selectable in that kind of row; a press on the check box of
+		// a check box column counts as selecting its cell.
+		private bool a(int position, GridEXColumn column, bool touchingCheckBox)
+		{
+			if (!this.t(position))
+				return false;
+			GridEXRow row = position == -2 ? this.GetFilterRow() : this.GetRow(position);
+			if (row == null)
+				return false;
+			if (column == null)
+				return true;
+			return IsSelectableCell(row, column) || (touchingCheckBox && column.ColumnType == ColumnType.CheckBox && column.Visible);
+		}
+
+		// The child control (the cell editor or the record navigator) that holds the focus within the grid, null when
+		// the grid itself or nothing in it does. Setting a control focuses it; setting null gives the focus back to the
+		// grid when a child of it holds the focus.
+		private System.Windows.Forms.Control ActiveControl
+		{
+			get
+			{
+				foreach (System.Windows.Forms.Control child in this.Controls)
+				{
+					if (child.ContainsFocus)
+						return child;
+				}
+				return null;
+			}
+			set
+			{
+				if (value != null)
+					value.Focus();
+				else if (this.ActiveControl != null)
+					this.Focus();
+			}
+		}
+
+		// The data row of the first row after a position that belongs to a table; null when none follows.
+		private Janus.Data.JanusRow a(int position, GridEXTable table)
+		{
+			for (int next = position + 1; next < this.RowCount; next++)
+			{
+				GridEXRow row = this.GetRow(next);
+				if (row != null && row.Table == table)
+					return row.a();
+			}
+			return null;
+		}
+
+		// The data row of the last row before a position that belongs to a table; null when none comes before.
+		private Janus.Data.JanusRow b(int position, GridEXTable table)
+		{
+			for (int previous = position - 1; previous >= 0; previous--)
+			{
+				GridEXRow row = this.GetRow(previous);
+				if (row != null && row.Table == table)
+					return row.a();
+			}
+			return null;
 		}
 	}
 }
