@@ -112,8 +112,8 @@ namespace Janus.Windows.Ribbon.Design
                             CommandBase cb = (CommandBase)inst;
                             if (cb.Group != null)
                                 il = cb.Group.ImageList;
-                            else if (cb.RootContainer != null)
-                                il = cb.RootContainer.ImageList;
+                            else if (cb.Ribbon != null)
+                                il = cb.Ribbon.ImageList;
                         }
                     }
 
@@ -237,8 +237,8 @@ namespace Janus.Windows.Ribbon.Design
                         CommandBase cb = (CommandBase)inst;
                         if (cb.Group != null)
                             il = cb.Group.ImageList;
-                        else if (cb.RootContainer != null)
-                            il = cb.RootContainer.ImageList;
+                        else if (cb.Ribbon != null)
+                            il = cb.Ribbon.ImageList;
                     }
                 }
 

@@ -100,8 +100,8 @@ namespace Janus.Windows.Ribbon.Design
                     else if (inst is CommandBase)
                     {
                         CommandBase cb = inst as CommandBase;
-                        if (cb.RootContainer != null)
-                            il = cb.RootContainer.LargeImageList;
+                        if (cb.Ribbon != null)
+                            il = cb.Ribbon.LargeImageList;
                     }
 
                     ListBox list = new ListBox();
@@ -211,8 +211,8 @@ namespace Janus.Windows.Ribbon.Design
                 else if (inst is CommandBase)
                 {
                     CommandBase cb = inst as CommandBase;
-                    if (cb.RootContainer != null)
-                        il = cb.RootContainer.LargeImageList;
+                    if (cb.Ribbon != null)
+                        il = cb.Ribbon.LargeImageList;
                 }
 
                 if (il != null)
