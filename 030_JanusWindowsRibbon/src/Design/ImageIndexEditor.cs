@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon.Design
 
           if (obj is GalleryItem)
           {
-            Gallery gallery = ((GalleryItem)obj).Collection as Gallery;
+            Gallery gallery = ((GalleryItem)obj).ParentCommand as Gallery;
             if (gallery != null)
             { images = gallery.ImageList; }
           }
@@ -108,13 +108,13 @@ namespace Janus.Windows.Ribbon.Design
             else if (obj is CommandBase)
             {
               CommandBase command = (CommandBase)obj;
-              if (command.GetParent() != null)
+              if (command.Ribbon != null)
               {
-                images = command.GetParent().ImageList;
+                images = command.Ribbon.ImageList;
               }
-              else if (command.GroupParent != null)
+              else if (command.RibbonContextMenu != null)
               {
-                images = command.GroupParent.ImageList;
+                images = command.RibbonContextMenu.ImageList;
               }
             }
           }
@@ -221,13 +221,13 @@ namespace Janus.Windows.Ribbon.Design
           else if (objContext is CommandBase)
           {
             CommandBase command = (CommandBase)objContext;
-            if (command.GetParent() != null)
+            if (command.Ribbon != null)
             {
-              images = command.GetParent().ImageList;
+              images = command.Ribbon.ImageList;
             }
-            else if (command.GroupParent != null)
+            else if (command.RibbonContextMenu != null)
             {
-              images = command.GroupParent.ImageList;
+              images = command.RibbonContextMenu.ImageList;
             }
           }
         }
@@ -269,7 +269,7 @@ namespace Janus.Windows.Ribbon.Design
     private void InternalDrawImageIndexesRow(Graphics g, Rectangle bounds, int indexValue, Color foreColor, ImageList imageList)
     {
       Rectangle imageBounds = new Rectangle(bounds.Left + 1, bounds.Top + 1, 18, bounds.Height - 2);
-      imageBounds = JNSBH.a(g, SystemPens.WindowFrame, imageBounds);
+      imageBounds = JNSDJ.DrawRectangleCorner(g, SystemPens.WindowFrame, imageBounds);
       g.FillRectangle(SystemBrushes.Window, imageBounds);
       string indexString = "";
       if (indexValue == -1)

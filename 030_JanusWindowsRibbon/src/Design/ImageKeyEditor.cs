@@ -279,7 +279,7 @@ namespace Janus.Windows.Ribbon.Design
                 bounds.Top + 1,
                 18,
                 bounds.Height - 2);
-            r = UIGraphics.RenderRectangle(gr, SystemPens.WindowFrame, r);
+            r = JNSDJ.DrawRectangleCorner(gr, SystemPens.WindowFrame, r);
             gr.FillRectangle(SystemBrushes.Window, r);
 
             string txt = "";
