@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon.Design
 
         if (objContext is GalleryItem)
         {
-          Gallery gallery = ((GalleryItem)objContext).Collection as Gallery;
+          Gallery gallery = ((GalleryItem)objContext).ParentCommand as Gallery;
           if (gallery != null)
           { images = gallery.ImageList; }
         }
