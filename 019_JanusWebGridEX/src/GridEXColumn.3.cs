@@ -818,7 +818,7 @@ namespace Janus.Web.GridEX
 					}
 					if (!value && this.Table != null)
 					{
-						this.Table.GridEX.OnColumnHide(this);
+						this.Table.GridEX.RaiseColumnVisibleChanged(this);
 					}
 				} // if
 			}
