@@ -1811,7 +1811,7 @@ namespace Janus.Web.GridEX
 
       if (this.headerStyle != null)
       {
-        this.headerStyle.r();
+        this.headerStyle.AddStyleAttributesToRenderIfDefined();
       }
     }
 

@@ -58,7 +58,7 @@ namespace Janus.Web.GridEX
 			if (style != null && this._IsTrackingViewStateTable)
 			{
 				((IStateManager) style).TrackViewState();
-				style.r();
+				style.AddStyleAttributesToRenderIfDefined();
 			}
 		}
 		/// <summary>
