@@ -461,7 +461,7 @@ namespace Janus.Web.GridEX {
                 if (xmlAttr.Value == "1") {
                     this.d(doc.DocumentElement);
                 } else if (xmlAttr.Value == global::a.asl("ᒛ")) {
-                    this.e(doc.DocumentElement);
+                    this.UpdateRecord(doc.DocumentElement);
                 } else if (xmlAttr.Value == global::a.asl("ᒜ")) {
                     if (doc.DocumentElement.ChildNodes.Count > 0) {
                         if (doc.DocumentElement.ChildNodes.Count > 1) {

@@ -298,6 +298,25 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Adds the record that a posted row element describes: the grid row its Row attribute names takes the
+		/// cell values it carries in the table its Table attribute names (AddRecord), as UpdateRecord does for an
+		/// edited row.
+		/// </summary>
+		private void d(System.Xml.XmlNode r)
+		{
+			System.Xml.XmlAttribute table = r.Attributes["Table"];
+			if (table == null || table.Value.Length == 0)
+				throw new System.Exception("Invalid/Missing Layout.Table attribute.");
+			System.Xml.XmlAttribute row = r.Attributes["Row"];
+			if (row == null || row.Value.Length == 0)
+				throw new System.Exception("Invalid/Missing Layout.Row attribute.");
+			GridEXRow newRow = this.ahf.GetRow(row.Value);
+			if (newRow == null)
+				throw new System.Exception("No row with position");
+			this.AddRecord(r, newRow, this.Tables.GetTable(table.Value));
+		}
+
+		/// <summary>
 		/// Drops the rows the grid kept from the data source manager's earlier rows (the flat row list and the page
 		/// ranges) when the manager makes its rows again, so that the next rendering or callback works them out anew.
 		/// </summary>
