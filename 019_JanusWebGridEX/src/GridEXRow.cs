@@ -1057,19 +1057,19 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// Computed once and cached. Only record rows whose table passes Table.w() or
-				// Table.x() count as having templates; every other row caches false.
+				// Computed once and cached. Only record rows whose table has template columns or a
+				// preview row template count as having templates; every other row caches false.
 				if (this.hasTemplates == null)
 				{
 					if (this.RowType == RowType.Record)
 					{
-						if (this.Table.w())
+						if (this.Table.HasTemplateColumns())
 						{
 							this.hasTemplates = true;
 							return true;
 						}
 						else
-							if (this.Table.x())
+							if (this.Table.HasPreviewRowTemplate())
 						{
 							this.hasTemplates = true;
 							return true;
@@ -1562,7 +1562,7 @@ namespace Janus.Web.GridEX
 
 			foreach (GridEXColumn column in this.Table.Columns)
 			{
-				if (column.a(this.RowType) && column.ColumnType == ColumnType.Template)
+				if (column.HasTemplate(this.RowType) && column.ColumnType == ColumnType.Template)
 				{
 					if (column.CellTemplate != null)
 					{
