@@ -405,7 +405,7 @@ namespace Janus.Web.GridEX
 						a().b(laa);
 					}
 
-					a().b(new JNSP(style));
+					a().b(new PreviewRowStyle(style));
 
 					if (this.Grid.AlternatingColors)
 					{
@@ -618,7 +618,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
 				writer.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"), global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-				if (a().b())
+				if (this.Grid.AllowRegisterOnClick())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 				}
@@ -631,7 +631,7 @@ namespace Janus.Web.GridEX
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
 
-				if (a().b())
+				if (this.Grid.AllowRegisterOnClick())
 				{
 					if (!this.Grid.IsIE || this.Grid.IsIE8)
 					{
@@ -708,7 +708,7 @@ namespace Janus.Web.GridEX
 
 			a(writer, formatStyle);
 
-			if (a().b())
+			if (this.Grid.AllowRegisterOnClick())
 			{
 				writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 				if (!this.Grid.IsIE || this.Grid.IsIE8)
@@ -735,7 +735,7 @@ namespace Janus.Web.GridEX
 			bool isFirstColumn = true;
 			int fixedWidthColumnsCount = -1;
 			int actualColumnWidth = 0;
-			if (a().b())
+			if (this.Grid.AllowRegisterOnClick())
 			{
 				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 				if (a().ResolveRowHeaders() == InheritableBoolean.True)
@@ -797,13 +797,13 @@ namespace Janus.Web.GridEX
 					if (isFirstColumn && axl(row))
 					{
 						fixedWidthColumnsCount = a().ast();
-						column.a(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
+						column.Render(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					else
 					{
 						if (isFirstColumn && row.RowType == RowType.Record)
 							column.kv = true;
-						column.a(writer, formatStyle, -1, -1,  isFirstColumn && this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
+						column.Render(writer, formatStyle, -1, -1,  isFirstColumn && this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					isFirstColumn = false;
 				}

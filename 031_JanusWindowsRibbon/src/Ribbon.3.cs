@@ -497,6 +497,35 @@ namespace Janus.Windows.Ribbon
             bhq = true;
         }
         
+        /// <summary>
+        /// A new size gets a new buffer of that size, and the tab row and the tab content are laid
+        /// out again for the new width.
+        /// </summary>
+        protected override void OnResize(System.EventArgs e)
+        {
+            base.OnResize(e);
+            SetBufferedGraphics();
+            InvalidateRibbonLayout();
+        }
+
+        /// <summary>
+        /// The caption font is built again from the new font, and the heights and the layout that
+        /// follow from it are computed again.
+        /// </summary>
+        protected override void OnFontChanged(System.EventArgs e)
+        {
+            base.OnFontChanged(e);
+            bfz.ResetFont();
+            UpdateHeight();
+            InvalidateRibbonLayout();
+        }
+
+        protected override void OnEnabledChanged(System.EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            Invalidate();
+        }
+
         protected override void OnInvalidated(InvalidateEventArgs e)
         {
             // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics
