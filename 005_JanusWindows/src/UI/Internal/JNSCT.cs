@@ -3179,7 +3179,7 @@ namespace Janus.Windows.UI.Internal
 					
 					if (cat)
 					{
-						pen = new System.Drawing.Pen(cas.E);
+						pen = new System.Drawing.Pen(cas.ButtonSeparatorColor);
 					}
 					else
 					{
@@ -3233,16 +3233,16 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cas != null)
 				{
-					borderColor = cas.cdh;
+					borderColor = cas.SelectOutlineColor;
 					if (cap != null)
 					{
-						Color openColor = JNSCH.a(cas.v, cas.w, 0.8f);
+						Color openColor = JNSCH.a(cas.PressedGradientLightColor, cas.PressedGradientDarkColor, 0.8f);
 						backBrush = new System.Drawing.SolidBrush(openColor);
 					}
 					else
 					{
 						bool highlighted = (object) item == (object) caw || item.c();
-						backBrush = cas.a(((JNSCK)item).b(), highlighted, highlighted);
+						backBrush = cas.GetMenuBrush(((JNSCK)item).b(), highlighted, highlighted);
 					}
 				}
 				else
@@ -3385,8 +3385,8 @@ namespace Janus.Windows.UI.Internal
 				bool disposeBrush = false;
 				if (cas != null)
 				{
-					borderPen = cas.a();
-					backBrush = cas.a(((JNSCK)item).b(), false, (object) item == (object) caw || item.c());
+					borderPen = cas.GetSelectedOutlinePen;
+					backBrush = cas.GetMenuBrush(((JNSCK)item).b(), false, (object) item == (object) caw || item.c());
 					if (backBrush != null)
 					{
 						graphics.FillRectangle(backBrush, bounds);
@@ -3445,7 +3445,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (imageAreaPainted)
 				{
-					Brush infrequentBrush = cas.b(item.boi);
+					Brush infrequentBrush = cas.GetLightPressedBrush(item.boi);
 					
 					if (infrequentBrush != null)
 					{
@@ -3469,7 +3469,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cas != null)
 				{
-					brush = cas.a(bza);
+					brush = cas.GetLightSelectedBrush(bza);
 					if (brush != null)
 					{
 						graphics.FillRectangle(brush, bza);
@@ -3573,7 +3573,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (cas != null)
 					{
-						cas.a(graphics, byr);
+						cas.DrawPressedButtonBorder(graphics, byr);
 					}
 					else if (cav == VisualStyle.Standard)
 					{
@@ -3623,7 +3623,7 @@ namespace Janus.Windows.UI.Internal
 						System.Drawing.Rectangle expandBounds = byq.bol;
 						expandBounds.Inflate(-1, -1);
 						
-						Brush expandBrush = cas.a(true, byq.d(), byq.c());
+						Brush expandBrush = cas.GetMenuBrush(true, byq.d(), byq.c());
 						if (expandBrush != null)
 						{
 							graphics.FillRectangle(expandBrush, expandBounds);
@@ -3633,7 +3633,7 @@ namespace Janus.Windows.UI.Internal
 						
 						if (byq.d() || byq.c())
 						{
-							JNSCH.a(graphics, cas.a(), expandBounds);
+							JNSCH.a(graphics, cas.GetSelectedOutlinePen, expandBounds);
 						}
 						
 						Image expandImage = JNSCH.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
@@ -3942,7 +3942,7 @@ namespace Janus.Windows.UI.Internal
 			// The theme renderer is rebuilt on every paint and released at the end.
 			if (cas != null)
 			{
-				cas.ctc();
+				cas.ReleaseTheme();
 				cas = null;
 			}
 			
@@ -3971,7 +3971,7 @@ namespace Janus.Windows.UI.Internal
 				if (cas != null && RealStyle == VisualStyle.Office2003)
 				{
 					backColor = cas.u;
-					pen = cas.a();
+					pen = cas.GetSelectedOutlinePen;
 					disposePen = false;
 				}
 				else
