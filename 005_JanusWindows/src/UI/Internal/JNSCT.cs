@@ -2901,7 +2901,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			this.OnMouseMove(JNSCH.a((System.Windows.Forms.Control) sender, this, e));
+			this.OnMouseMove(JNSCH.MapControlPointToDesktop((System.Windows.Forms.Control) sender, this, e));
 		}
 		
 		private void c(object sender, System.EventArgs e)
@@ -3161,7 +3161,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private Brush a(Color color1, Color color2, float ratio)
 		{
-			return JNSCH.a(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
+			return JNSCH.BackColorBrush(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
 		}
 		
 		private void a(Graphics graphics, JNSCL item)
@@ -3236,7 +3236,7 @@ namespace Janus.Windows.UI.Internal
 					borderColor = cas.SelectOutlineColor;
 					if (cap != null)
 					{
-						Color openColor = JNSCH.a(cas.PressedGradientLightColor, cas.PressedGradientDarkColor, 0.8f);
+						Color openColor = JNSCH.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.8f);
 						backBrush = new System.Drawing.SolidBrush(openColor);
 					}
 					else
@@ -3999,7 +3999,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						else
 						{
-							pen = new System.Drawing.Pen(style.a());
+							pen = new System.Drawing.Pen(style.GetRenderingBackColor());
 						}
 						System.Drawing.Point ownerLocation = bzv.Location;
 						ownerLocation = base.PointToClient(ownerLocation);
@@ -4029,7 +4029,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				else if (cao is JNSCT && RealStyle == VisualStyle.OfficeXP && ((JNSCT) cao).bzp && !byg.IsOverflowItem)
 				{
-					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.a());
+					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.GetRenderingBackColor());
 					
 					System.Drawing.Point ownerLocation = byw.Location;
 					
@@ -4095,7 +4095,7 @@ namespace Janus.Windows.UI.Internal
 				itemStyle.FontBold = TriState.True;
 			}
 			
-			a(graphics, item, format, itemStyle.ctx(Font), itemStyle.a(), baseStyle, itemStyle.BackColor, itemStyle.ForeColor);
+			a(graphics, item, format, itemStyle.ctx(Font), itemStyle.GetForegroundBrush(), baseStyle, itemStyle.BackColor, itemStyle.ForeColor);
 		}
 		
 		private void a(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.Rectangle bounds, UIFormatStyle style, System.Drawing.Color backColor)
@@ -4340,19 +4340,19 @@ namespace Janus.Windows.UI.Internal
 							if (item.c() || item.d() || cat)
 							{
 								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
-								JNSCH.b(graphics, 10, arrowBounds, 1, grayPen);
+								JNSCH.DrawTriangle(graphics, 10, arrowBounds, 1, grayPen);
 								grayPen.Dispose();
 								grayPen = null;
 							}
 							else
 							{
-								JNSCH.b(graphics, 10, arrowBounds, 1, backColor);
+								JNSCH.DrawTriangle3D(graphics, 10, arrowBounds, 1, backColor);
 							}
 						}
 						else
 						{
 							System.Drawing.Pen arrowPen = new System.Drawing.Pen(foreColor);
-							JNSCH.b(graphics, 10, arrowBounds, 1, arrowPen);
+							JNSCH.DrawTriangle(graphics, 10, arrowBounds, 1, arrowPen);
 							arrowPen.Dispose();
 							arrowPen = null;
 						}
@@ -4573,11 +4573,11 @@ namespace Janus.Windows.UI.Internal
 			Color surroundColor;
 			if (cas == null)
 			{
-				surroundColor = JNSCH.a(byz.ImageAreaFormatStyle.a(), byz.ImageAreaFormatStyle.b(), 0.5f);
+				surroundColor = JNSCH.a(byz.ImageAreaFormatStyle.GetRenderingBackColor(), byz.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
 			}
 			else
 			{
-				surroundColor = JNSCH.a(cas.v, cas.w, 0.5f);
+				surroundColor = JNSCH.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.5f);
 			}
 			
 			gradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(path);
