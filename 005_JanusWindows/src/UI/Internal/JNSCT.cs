@@ -2388,8 +2388,8 @@ namespace Janus.Windows.UI.Internal
 				System.Drawing.Rectangle itemBounds = item.bol;
 				itemBounds.Location = PointToScreen(itemBounds.Location);
 				
-				JNSV contextMenu = new JNSV(t().CommandManager, item.boo, Commands, itemBounds);
-				contextMenu.cpj();
+				DragOperation drag = new DragOperation(t().CommandManager, item.boo, Commands, itemBounds);
+				drag.DragStart();
 				
 				return item;
 			}
