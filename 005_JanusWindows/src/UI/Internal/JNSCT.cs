@@ -1036,13 +1036,13 @@ namespace Janus.Windows.UI.Internal
 				UICommandBar commandBar = t();
 				commandBar.a((JNSCT) null);
 				
-				if (commandBar.z())
+				if (!commandBar.IsVertical())
 				{
-					commandBar.a(byg, false, true);
+					commandBar.SelectElement(byg, false, true);
 				}
 				else
 				{
-					commandBar.a(byg, false, false);
+					commandBar.SelectElement(byg, false, false);
 				}
 			}
 			else if (cao is JNSCT)
@@ -1264,10 +1264,10 @@ namespace Janus.Windows.UI.Internal
 				
 				if (commandBar != null)
 				{
-					if (commandBar.z())
+					if (!commandBar.IsVertical())
 					{
 						commandBar.a((JNSCT) null);
-						commandBar.a(byg, true, false);
+						commandBar.SelectElement(byg, true, false);
 					}
 					else
 					{
@@ -1889,7 +1889,7 @@ namespace Janus.Windows.UI.Internal
 											}
 											else if (cao is UICommandBar)
 											{
-												t().a(byg, false, false);
+												t().SelectElement(byg, false, false);
 												t().yj = false;
 												cae = true;
 												break;
