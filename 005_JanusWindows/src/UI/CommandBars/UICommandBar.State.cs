@@ -323,7 +323,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool yd;
 		private bool abi;
 		internal bool aay;
-		private bool yf;
+		internal bool yf;
 		private bool zt;
 		private bool yi;
 		private bool abo;

@@ -1890,7 +1890,7 @@ namespace Janus.Windows.UI.Internal
 											else if (cao is UICommandBar)
 											{
 												t().SelectElement(byg, false, false);
-												t().yj = false;
+												t().yf = false;
 												cae = true;
 												break;
 											}
@@ -2766,11 +2766,11 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (t() != null)
 			{
-				return t().u();
+				return t().GetRealView();
 			}
 			else if (cao is UIContextMenu)
 			{
-				return ((UIContextMenu) cao).k();
+				return ((UIContextMenu) cao).GetRealView();
 			}
 			return View.SmallIcons;
 		}
@@ -3065,7 +3065,7 @@ namespace Janus.Windows.UI.Internal
 		
 		protected override System.Windows.Forms.AccessibleObject CreateAccessibilityInstance()
 		{
-			return new JNSCU(this);
+			return new PopupMenuAccessibleObject(this);
 		}
 		
 		protected override void OnDoubleClick(EventArgs e)
