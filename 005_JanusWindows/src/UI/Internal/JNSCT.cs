@@ -2427,7 +2427,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				
-				u().b(command);
+				u().SelectedCommand = command;
 				Invalidate();
 			}
 			else if (caj != null)
@@ -2543,9 +2543,9 @@ namespace Janus.Windows.UI.Internal
 			cal = new ControlItemCollection(this);
 			System.Collections.ArrayList commandBars = new System.Collections.ArrayList();
 			
-			if (t().C() != null)
+			if (t().GetRow() != null)
 			{
-				commandBars = t().C().a().a(t().C().e(), false);
+				commandBars = t().GetRow().CommandBars.GetSortedBars(t().GetRow().Horizontal, false);
 			}
 			else
 			{
@@ -2600,7 +2600,7 @@ namespace Janus.Windows.UI.Internal
 						
 						if (x > maxRight)
 						{
-							UICommandBar.a(rowHeight, rowItems, TextAlign.Right);
+							UICommandBar.VerticallyAlignItemsInRow(rowHeight, rowItems, TextAlign.Right);
 							rowItems.Clear();
 							y += rowHeight;
 							
@@ -2661,7 +2661,7 @@ namespace Janus.Windows.UI.Internal
 			
 			totalHeight += rowHeight;
 			
-			UICommandBar.a(rowHeight, rowItems, TextAlign.Right);
+			UICommandBar.VerticallyAlignItemsInRow(rowHeight, rowItems, TextAlign.Right);
 			
 			if (totalHeight > 0)
 			{
