@@ -264,7 +264,7 @@ namespace Janus.Windows.UI.CommandBars
                     // Left is saved so a move caused by the resize below can be detected. abo is
                     // true only while Size is being assigned.
                     int x = Left;
-                    this.f(captionWidth);
+                    this.LengthMax = captionWidth;
                     this.abo = true;
                     // When the thickness am() differs from the current height and v() is false,
                     // the bar resizes and returns at once, skipping the move check and the final
@@ -297,7 +297,7 @@ namespace Janus.Windows.UI.CommandBars
                 // passed to a with the thickness and A(), the value GetClipper compares against
                 // TextAlign.Underneath.
                 this.yd = false;
-                this.a(am(), ye, A());
+                VerticallyAlignItemsInRow(am(), ye, A());
                 oldStyle.czo();
             }
             else
@@ -333,7 +333,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 captionWidth = ak();
-                this.f(captionWidth);
+                this.LengthMax = captionWidth;
                 this.Size = new Size(captionWidth, am());
             }
         }
@@ -526,7 +526,7 @@ namespace Janus.Windows.UI.CommandBars
                         // Top is saved to detect a move caused by resizing; abo brackets only the
                         // Size assignment.
                         int y = Top;
-                        this.f(captionWidth);
+                        this.LengthMax = captionWidth;
                         this.abo = true;
                         this.Size = new Size(am(), currentOffset + 1);
                         this.abo = false;
@@ -580,7 +580,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 captionWidth = ak();
-                this.f(captionWidth);
+                this.LengthMax = captionWidth;
                 this.Size = new Size(am(), captionWidth);
             }
         }
