@@ -905,8 +905,8 @@ namespace Janus.Windows.UI.CommandBars
             LinearGradientMode lgm  = LinearGradientMode.Vertical;
             if (!this.zj)
                 lgm = LinearGradientMode.Horizontal;
-            Color Start = style.a(style.d(), style.BackColor, style.b());
-            Color End = style.a(style.d(), style.BackColorGradient, style.c());
+            Color Start = style.GetRenderingBackColor();
+            Color End = style.GetRenderingBackColorGradient();
 
             // Creem & desenam background-ul.
             r.Inflate(1, 1);
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // The Standard style fills, then re-expands the frame by one pixel along
                         // the short axis. It draws a RaisedLight3D border only when zn is null,
-                        // using the style's a() color or BackColor when that is empty.
+                        // using the style's rendering back color or BackColor when that is empty.
                         if (zj)
                             currentBarFrame.Inflate(0, 1);
                         else
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         if (this.zn==null)
                         {
-                            Color color = oldStyle.a();
+                            Color color = oldStyle.GetRenderingBackColor();
                             if (color.IsEmpty)
                                 color = this.BackColor;
 
