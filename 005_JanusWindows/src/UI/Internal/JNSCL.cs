@@ -282,6 +282,10 @@ namespace Janus.Windows.UI.Internal
         /// True for an item that a menu shows from a bar's hidden overflow, laid out above the menu's own.
         /// </summary>
         public bool IsOverflowItem = false;
+        /// <summary>
+        /// True for an item on a bar whose command's control is placed inside the item.
+        /// </summary>
+        public bool HostsControl = false;
         public bool PaintFasterFood = false;
 
         public bool Selected = false;

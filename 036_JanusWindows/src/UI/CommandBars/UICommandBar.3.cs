@@ -1300,11 +1300,11 @@ namespace Janus.Windows.UI.CommandBars
                 if (value == null && CommandManager != null && CommandManager.H() == this)
                     return;
 
-                // The old element is cleaned up first. g is called when its d flag is set,
+                // The old element is cleaned up first. g is called when its HostsControl flag is set,
                 // c(false) is called, and its command's at() runs.
                 if (aak != null)
                 {
-                    if (aak.d)
+                    if (aak.HostsControl)
                         g(aak);
 
                     aak.c(false);

@@ -816,9 +816,9 @@ namespace Janus.Windows.UI.CommandBars
                 int deltaY = ((barHeight - item.cdl.Height) / 2);
                 item.cdl.Y += deltaY;
                 //Align Standard controls
-                if (item.d)
+                if (item.HostsControl)
                 {
-                    // For an item with d set, the hosted control is placed 2 pixels from the
+                    // For an item with HostsControl set, the hosted control is placed 2 pixels from the
                     // item's right edge and centred vertically in it. deltaY then takes the
                     // control's absolute top, and that value is what the later rectangles are
                     // shifted by.
@@ -1229,12 +1229,12 @@ namespace Janus.Windows.UI.CommandBars
 
             int itemWidth = item.cdl.Width;
             int itemHeight = item.cdl.Height;
-            // A command whose Y() is true is marked with d = true, which tells
+            // A command whose Y() is true is marked with HostsControl = true, which tells
             // VerticallyAlignItemsInRow to position its control. The control's width is added to
             // the cell, plus 2 when no image or text took any width.
             if (command.Y())
             {
-                item.d = true;
+                item.HostsControl = true;
                 this.a(g, command.Control);
                 if (itemWidth == 0)
                     itemWidth += command.Control.Width + 2;

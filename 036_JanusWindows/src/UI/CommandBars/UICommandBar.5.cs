@@ -1009,7 +1009,7 @@ namespace Janus.Windows.UI.CommandBars
                 // The hosted control is right-aligned 2 pixels inside the item and centered across
                 // it. For example, an item at y 4 that is 22 tall with a 20-pixel control gives y
                 // = 4+1 = 5. Its Enabled state follows the item.
-                if (item.cdo != null && item.d)
+                if (item.cdo != null && item.HostsControl)
                 {
                     Control hosted = item.cdo.Control;
                     int x = item.cdl.Right - hosted.Width - 2;

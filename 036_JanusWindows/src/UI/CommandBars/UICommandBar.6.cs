@@ -98,8 +98,8 @@ namespace Janus.Windows.UI.CommandBars
                         }
 
                         // captionWidth adds every measured width, including commands that end up
-                        // in the overflow list, and is later passed to f.
-                        var size = b(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
+                        // in the overflow list, and is later stored as LengthMax.
+                        var size = CalculateCommandBounds(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Width;
 
                         if (go)
@@ -134,7 +134,7 @@ namespace Janus.Windows.UI.CommandBars
                             // Accepted command: its width counts toward the bar length and its
                             // height may raise the thickness.
                             totalWidth = totalWidth + size.Width;
-                            if (comData.d)
+                            if (comData.HostsControl)
                             {
                                 f(comData);
                             }
