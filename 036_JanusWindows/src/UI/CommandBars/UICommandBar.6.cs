@@ -99,7 +99,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         // captionWidth adds every measured width, including commands that end up
                         // in the overflow list, and is later stored as LengthMax.
-                        var size = CalculateCommandBounds(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
+                        var size = CalculateCommandBounds2(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Width;
 
                         if (go)
@@ -392,9 +392,9 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             saveStyle = saveStyle.a(comm.ac().FormatStyle);
                         }
-                        // Measured with a and the command's own J(); captionWidth here accumulates
+                        // Measured with CalculateCommandBounds and the command's own J(); captionWidth here accumulates
                         // heights.
-                        Size size = this.a(g, comData, ref currentCaption, ref ry, startOffset, comm.GetCommandAlignment(), painter, saveStyle);
+                        Size size = this.CalculateCommandBounds(g, comData, ref currentCaption, ref ry, startOffset, comm.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Height;
                         if (go)
                         {
