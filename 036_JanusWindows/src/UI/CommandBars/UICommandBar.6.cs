@@ -935,10 +935,10 @@ namespace Janus.Windows.UI.CommandBars
                     Color ctrl = JNSCB.a(ColorName.Control, z());
                     Color window = JNSCB.a(ColorName.Window, z());
                     
-                    // When JNSCB.a returns true for backColor against a 25% mix of the control and
+                    // When backColor equals a 25% mix of the control and
                     // window colors, the control color is used instead. The edge line is then
                     // backColor mixed toward the window color by 0.84.
-                    if (JNSCB.a(backColor, JNSCB.a(ctrl, window, 0.25f)))
+                    if (JNSCB.CompareColors(backColor, JNSCB.a(ctrl, window, 0.25f)))
                         backColor = ctrl;
                     
                     Pen standardRectagle = new Pen(JNSCB.a(backColor, window, 0.84f));
