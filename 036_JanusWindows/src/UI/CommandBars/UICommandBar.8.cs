@@ -948,7 +948,7 @@ namespace Janus.Windows.UI.CommandBars
 				abz = Point.Empty;
             }
 
-            SetPressedElement(null);
+            CapturedElement = null;
             // The selected element stays selected if its command can activate or if it has no
             // command.
             if(GetSelectedElement() != null)
@@ -1062,7 +1062,7 @@ namespace Janus.Windows.UI.CommandBars
 								// style. A plain parent only opens its popup.
 								if (!element.Command.IsParent || element.Command.GetDropDownButtonStyle() == DropDownButtonStyle.SplitButton)
 								{
-									SetPressedElement(element);
+									CapturedElement = element;
 									SetActiveElement(element);
 									element.Pressed = true;
 								}
