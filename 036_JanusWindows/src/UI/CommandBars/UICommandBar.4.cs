@@ -1054,21 +1054,21 @@ namespace Janus.Windows.UI.CommandBars
                 Size imageSize = Size.Empty;
                 Size stringSize = Size.Empty;
                 // Image size is measured only when the resolved style is not Text. When p() is
-                // null, the image from b(command) is stored in cdh, and the size is measured only
+                // null, the image from GetCommandImage(command) is stored in cdh, and the size is measured only
                 // if that image exists.
                 if (commandStyle != CommandStyle.Text)
                 {
                     if (command.p() != null)
                     {
-                        imageSize = b(C(), command);
+                        imageSize = GetImageSize(C(), command);
                     }
                     else
                     {
-                        Image Image = b(command);
+                        Image Image = GetCommandImage(command);
                         if (Image != null)
                         {
                             item.cdh = Image;
-                            imageSize = b(C(), command);
+                            imageSize = GetImageSize(C(), command);
                         }
                     }
                 }
@@ -1196,15 +1196,15 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (command.p() != null)
                         {
-                            imageSize = b(C(), command);
+                            imageSize = GetImageSize(C(), command);
                         }
                         else
                         {
-                            Image Image = b(command);
+                            Image Image = GetCommandImage(command);
                             if (Image != null)
                             {
                                 item.cdh = Image;
-                                imageSize = b(C(), command);
+                                imageSize = GetImageSize(C(), command);
                             }
                         }
                     }
