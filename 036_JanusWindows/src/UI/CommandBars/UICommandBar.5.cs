@@ -918,9 +918,9 @@ namespace Janus.Windows.UI.CommandBars
                     }
 
                     row.b = rowSize.Height;
-                    // row.b is updated to the final row height before a(...) receives that height
+                    // row.b is updated to the final row height before VerticallyAlignItemsInRow receives that height
                     // and the row's items.
-                    a(rowSize.Height, (ICollection)row.a(), A());
+                    VerticallyAlignItemsInRow(rowSize.Height, (ICollection)row.a(), A());
                     height += rowSize.Height;
 
                     if (rowSize.Width > width)

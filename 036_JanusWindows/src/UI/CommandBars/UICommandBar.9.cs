@@ -1128,13 +1128,13 @@ namespace Janus.Windows.UI.CommandBars
         // Returns my child access object
         public override AccessibleObject GetChild(int index)
         {
-            // Indexes below ye.Count return the cell's accessible object through a(), and the next
+            // Indexes below ye.Count return the cell's accessible object through AccessibleObject, and the next
             // index returns abq's when it exists. Any other index returns the bar's own
             // AccessibilityObject rather than null.
             if (index >= 0 && index < this.a.ye.Count)
-                return ((JNSCL)this.a.ye.a(index)).a();
+                return ((JNSCL)this.a.ye.a(index)).AccessibleObject;
             else if (index >= this.a.ye.Count && this.a.abq != null)
-                return this.a.abq.a();
+                return this.a.abq.AccessibleObject;
 
             return this.a.AccessibilityObject;
         }
