@@ -633,7 +633,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            f(totalLength);
+            this.LengthMax = totalLength;
         }
 
         /// <summary>
@@ -1296,10 +1296,10 @@ namespace Janus.Windows.UI.CommandBars
                 extraLength += chevronSize;
             }
 
-            // abi is set to true before b(...), and the overflow check below reads the value left
+            // abi is set to true before PushVerticalCommands, and the overflow check below reads the value left
             // after that call.
             abi = true;
-            this.b(graphics, painter, styles, left, top, bottom - Top, extraLength, chevronSize, limitToRebar);
+            this.PushVerticalCommands(graphics, painter, styles, left, top, bottom - Top, extraLength, chevronSize, limitToRebar);
             yd = false;
 
             if (abr != null)
