@@ -315,11 +315,11 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // For vertical bars the measuring call receives top and left swapped, so its
                     // first position argument is always the one along the layout direction.
-                    controlBoxSize = b(graphics, controlBoxItem, left, top, painter, formatStyle);
+                    controlBoxSize = CalculateCommandBounds2(graphics, controlBoxItem, left, top, painter, formatStyle);
                 }
                 else
                 {
-                    controlBoxSize = this.a(graphics, controlBoxItem, top, left, painter, formatStyle);
+                    controlBoxSize = this.CalculateCommandBounds(graphics, controlBoxItem, top, left, painter, formatStyle);
                 }
 
                 zh = savedView;
@@ -380,12 +380,12 @@ namespace Janus.Windows.UI.CommandBars
                         Size itemSize;
                         if (horizontal)
                         {
-                            itemSize = this.b(graphics, item, left, top, painter, commandStyle);
+                            itemSize = this.CalculateCommandBounds2(graphics, item, left, top, painter, commandStyle);
                             if (aax < itemSize.Width) aax = itemSize.Width;
                         }
                         else
                         {
-                            itemSize = this.a(graphics, item, top, left, painter, commandStyle);
+                            itemSize = this.CalculateCommandBounds(graphics, item, top, left, painter, commandStyle);
                             if (aax < itemSize.Height) aax = itemSize.Height;
                         }
 
