@@ -355,7 +355,7 @@ namespace Janus.Windows.UI.CommandBars
                     foreach (UICommand item in Commands)
                     {
                         if (item.Y())
-                            e(item);
+                            DisplayCommand(item);
                     }
                 }
                 Refresh();

@@ -425,7 +425,7 @@ namespace Janus.Windows.UI.CommandBars
                     }
 
                     else if (command.Y())
-                        e(command);
+                        DisplayCommand(command);
 
                     formatStyle.czo();
                 }
