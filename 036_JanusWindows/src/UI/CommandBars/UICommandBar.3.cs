@@ -345,7 +345,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Work happens only on a change. zj is set true for Top, Bottom and Floating and false
             // for Left and Right by the DockStyle setter. When switching to false, every command
-            // whose Y() is true is passed to e before the repaint; switching to true does no
+            // whose Y() is true loses its hosted control (DisplayCommand) before the repaint; switching to true does no
             // per-command work.
             if (zj != value)
             {
