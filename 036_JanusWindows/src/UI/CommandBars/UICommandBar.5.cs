@@ -315,11 +315,11 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // For vertical bars the measuring call receives top and left swapped, so its
                     // first position argument is always the one along the layout direction.
-                    controlBoxSize = b(graphics, controlBoxItem, left, top, painter, formatStyle);
+                    controlBoxSize = CalculateCommandBounds2(graphics, controlBoxItem, left, top, painter, formatStyle);
                 }
                 else
                 {
-                    controlBoxSize = this.a(graphics, controlBoxItem, top, left, painter, formatStyle);
+                    controlBoxSize = this.CalculateCommandBounds(graphics, controlBoxItem, top, left, painter, formatStyle);
                 }
 
                 zh = savedView;
@@ -380,12 +380,12 @@ namespace Janus.Windows.UI.CommandBars
                         Size itemSize;
                         if (horizontal)
                         {
-                            itemSize = this.b(graphics, item, left, top, painter, commandStyle);
+                            itemSize = this.CalculateCommandBounds2(graphics, item, left, top, painter, commandStyle);
                             if (aax < itemSize.Width) aax = itemSize.Width;
                         }
                         else
                         {
-                            itemSize = this.a(graphics, item, top, left, painter, commandStyle);
+                            itemSize = this.CalculateCommandBounds(graphics, item, top, left, painter, commandStyle);
                             if (aax < itemSize.Height) aax = itemSize.Height;
                         }
 
@@ -425,7 +425,7 @@ namespace Janus.Windows.UI.CommandBars
                     }
 
                     else if (command.Y())
-                        e(command);
+                        DisplayCommand(command);
 
                     formatStyle.czo();
                 }
@@ -633,7 +633,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            f(totalLength);
+            this.LengthMax = totalLength;
         }
 
         /// <summary>
@@ -918,9 +918,9 @@ namespace Janus.Windows.UI.CommandBars
                     }
 
                     row.b = rowSize.Height;
-                    // row.b is updated to the final row height before a(...) receives that height
+                    // row.b is updated to the final row height before VerticallyAlignItemsInRow receives that height
                     // and the row's items.
-                    a(rowSize.Height, (ICollection)row.a(), A());
+                    VerticallyAlignItemsInRow(rowSize.Height, (ICollection)row.a(), A());
                     height += rowSize.Height;
 
                     if (rowSize.Width > width)
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.UI.CommandBars
                 // The hosted control is right-aligned 2 pixels inside the item and centered across
                 // it. For example, an item at y 4 that is 22 tall with a 20-pixel control gives y
                 // = 4+1 = 5. Its Enabled state follows the item.
-                if (item.cdo != null && item.d)
+                if (item.cdo != null && item.HostsControl)
                 {
                     Control hosted = item.cdo.Control;
                     int x = item.cdl.Right - hosted.Width - 2;
@@ -1296,10 +1296,10 @@ namespace Janus.Windows.UI.CommandBars
                 extraLength += chevronSize;
             }
 
-            // abi is set to true before b(...), and the overflow check below reads the value left
+            // abi is set to true before PushVerticalCommands, and the overflow check below reads the value left
             // after that call.
             abi = true;
-            this.b(graphics, painter, styles, left, top, bottom - Top, extraLength, chevronSize, limitToRebar);
+            this.PushVerticalCommands(graphics, painter, styles, left, top, bottom - Top, extraLength, chevronSize, limitToRebar);
             yd = false;
 
             if (abr != null)
