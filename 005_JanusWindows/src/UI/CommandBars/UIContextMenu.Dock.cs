@@ -1,5 +1,5 @@
 // The Office colours the MDI tabs' menu of open forms is given: they go to the menu's command manager, which the menu
-// paints its Office colours from.
+// paints its Office colours from. The open popup, which a drop-down button hit-tests.
 using System.Drawing;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
@@ -26,6 +26,11 @@ namespace Janus.Windows.UI.CommandBars
 				if (CommandManager != null)
 					CommandManager.OfficeCustomColor = value;
 			}
+		}
+
+		internal JNSCT s()
+		{
+			return ParentMenu;
 		}
 	}
 }
