@@ -111,6 +111,21 @@ namespace Janus.Windows.UI
 			return GetThemeAppProperties();
 		}
 
+		// Whether the application draws with visual styles.
+		internal static bool c()
+		{
+			return IsAppThemed();
+		}
+
+		// The client rectangle of a window, origin at zero.
+		internal static bool csq(IntPtr hwnd, ref RECT rect)
+		{
+			return GetClientRect(hwnd, ref rect);
+		}
+
+		[System.Runtime.InteropServices.DllImport("User32")]
+		private static extern bool GetClientRect(IntPtr hwnd, ref RECT rect);
+
 		// Ends the mouse capture.
 		internal static bool cta()
 		{
