@@ -49,10 +49,10 @@ namespace Janus.Windows.GridEX
                 {
                     col = column;
 
-                    // When c(row, col) is false, the request goes to l with the column's bcs or
+                    // When IsSelectableCell(row, col) is false, the request goes to l with the column's bcs or
                     // bct, chosen by CellLayoutMode, and that result is returned without running
                     // the rest of the method.
-                    if (!this.c(row, col))
+                    if (!IsSelectableCell(row, col))
                     {
                         if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                             return this.l(rowIndex, col.Position);
@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    col = this.e(row);
+                    col = GridEX.e(row);
                 }
 
                 // Outside Table view the column is kept only when the flag read through JNSDN for
@@ -85,8 +85,8 @@ namespace Janus.Windows.GridEX
                 return true;
 
             // The move is refused, with no events, when it would leave xq while xq is also xp, afx
-            // is WhenReturnKeyIsPressed and xq.a() returns true.
-            if (xq != null && row != xq && xq == xp && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && xq.a())
+            // is WhenReturnKeyIsPressed and xq.DataChanged is set.
+            if (xq != null && row != xq && xq == xp && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && xq.DataChanged)
             {
                 return false;
             }
@@ -285,13 +285,13 @@ namespace Janus.Windows.GridEX
 						ecuce.CancelUpdate = !update;
 						OnEndCustomEdit(ecuce);
 
-						// g, the handler that addEditControlEvents attaches to the control, runs
+						// OnEditorValueChanged, the handler that addEditControlEvents attaches to the control, runs
 						// with xz briefly restored so it sees the control, and xz is cleared again
 						// afterwards.
 						if (ecuce.DataChanged)
 						{
 							xz = ec;
-							this.g(ec, EventArgs.Empty);
+							this.OnEditorValueChanged(ec, EventArgs.Empty);
 							xz = null;
 						}
 
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
                             break;
 
                         // In Table view the selection moves to the saved next row if it still has
-                        // a data manager, otherwise f(true) runs. The column index is then
+                        // a data manager, otherwise CheckNextRow(true) runs. The column index is then
                         // restored and the control repaints at once.
                         if (viewMode == View.TableView)
                         {
@@ -855,7 +855,7 @@ namespace Janus.Windows.GridEX
                             }
                             else
                             {
-                                this.f(true);
+                                this.CheckNextRow(true);
                             }
                             Col = currentColumnIndex;
                             Update();
@@ -869,7 +869,7 @@ namespace Janus.Windows.GridEX
                                 xq.Expanded = !xq.Expanded;
                                 break;
                             }
-                            this.f(true);
+                            this.CheckNextRow(true);
                             Col = currentColumnIndex;
                             Update();
                         }
@@ -970,9 +970,9 @@ namespace Janus.Windows.GridEX
                             this.StartCellEdit(false, '\0', false);
 						break;
 
-					// A group header row calls e with xq.a() instead of committing.
+					// A group header row is expanded or collapsed instead of committing.
 					case RowType.GroupHeader:
-						this.e(xq.a());
+						this.ToggleRowExpand(xq.a());
 						break;
 				}
 		}
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.GridEX
 
                             xq.d();
 
-                            // When xq.a() is false, the row is reset with yk and afh set, so
+                            // When xq.DataChanged is false, the row is reset with yk and afh set, so
                             // moveCurrentCell raises no cell events. xq is cleared and n(row)
                             // runs, then the column is restored.
                             if (!xq.DataChanged)
@@ -1271,7 +1271,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (row != null)
 			{
-                if (row.a())
+                if (row.DataChanged)
 				{
 					ensureEdit();
 					
