@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX
                     writer.AddAttribute("columnSetID", this.a().e());
 					if (row != null && row.ParentRow != null)
 					{
-						writer.AddAttribute("parentRowID", row.ParentRow.b());
+						writer.AddAttribute("parentRowID", row.ParentRow.ClientObjectName);
 					}
                     writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
 					if (this.ParentRow.Table != row.Table && !row.IsVisible || this.ParentRow.Table == row.Table && row.IsVisible)

@@ -399,7 +399,7 @@ namespace Janus.Web.GridEX
 				this.AddTotalRowAttributes(writer);
 				break;
 			}
-			writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().b());
+			writer.AddAttribute(HtmlTextWriterAttribute.Id, this.Row.ClientObjectName);
 			if(this.Parent != null)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
@@ -411,7 +411,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.Row.ParentRow != null)
 			{
-				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.Row.ParentRow.b());
+				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.Row.ParentRow.ClientObjectName);
 			}
 			if(this.Row.IsChecked)
 			{

@@ -595,7 +595,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(global::a.asl("ᓝ"), a().e());
 				if (row != null && row.ParentRow != null)
 				{
-					writer.AddAttribute(global::a.asl("ᓙᓛ"), row.ParentRow.b());
+					writer.AddAttribute(global::a.asl("ᓙᓛ"), row.ParentRow.ClientObjectName);
 				}
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
 				if (this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad)
