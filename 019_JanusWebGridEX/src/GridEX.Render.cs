@@ -118,6 +118,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// A visible column of the grid's root table wraps its text (GridEXTable.HasWordWrapColumns).
+		/// </summary>
+		internal bool WantsWordWrap()
+		{
+			return this.RootTable != null && this.RootTable.HasWordWrapColumns();
+		}
+
+		/// <summary>
 		/// A visible column of one of the grid's tables wraps its text, so the cells nest their content in a
 		/// wrapping block and no cell cuts its text with an ellipsis.
 		/// </summary>
