@@ -3234,9 +3234,9 @@ namespace Janus.Web.GridEX
 							this.styleClass.ClassName = formatStyle.CssClass;
 						}
 
-						// Generated names go through JNSAW.b unless GridEX.b() is true, and the
+						// Generated names go through JNSAW.b unless GridEX.AllowRegisterOnClick() is true, and the
 						// selected names below follow the same rule.
-						if (!this.GridEX.b() && !this.styleClass.IsCustomClass)
+						if (!this.GridEX.AllowRegisterOnClick() && !this.styleClass.IsCustomClass)
 						{
 							this.styleClass.ClassName = JNSAW.b(this.styleClass.ClassName);
 						}
@@ -3262,7 +3262,7 @@ namespace Janus.Web.GridEX
 							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
 							this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
 							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
-							if (!this.GridEX.b())
+							if (!this.GridEX.AllowRegisterOnClick())
 							{
 								this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
 							}
@@ -3299,7 +3299,7 @@ namespace Janus.Web.GridEX
 							{
 								this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
 								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
-								if (!this.GridEX.b())
+								if (!this.GridEX.AllowRegisterOnClick())
 								{
 									this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
 								}
@@ -3495,7 +3495,7 @@ namespace Janus.Web.GridEX
 				{
 					this.styleClass = new JNSI(this, defaultstyle, StyleType.Row, null);
 					this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸ"), this.ClientObjectName);
-					if (!this.GridEX.b())
+					if (!this.GridEX.AllowRegisterOnClick())
 					{
 						this.styleClass.ClassName = JNSAW.b(this.styleClass.ClassName);
 					}
@@ -3516,7 +3516,7 @@ namespace Janus.Web.GridEX
 					defaultstyle.MergeWith(this.GridEX.a()[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
 					this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
 					this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
-					if (!this.GridEX.b())
+					if (!this.GridEX.AllowRegisterOnClick())
 					{
 						this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
 					}
@@ -3560,7 +3560,7 @@ namespace Janus.Web.GridEX
 					{
 						this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
 						this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
-						if (!this.GridEX.b())
+						if (!this.GridEX.AllowRegisterOnClick())
 						{
 							this.selectedStyleClass.ClassName = JNSAW.b(this.selectedStyleClass.ClassName);
 						}
