@@ -616,7 +616,7 @@ namespace Janus.Web.GridEX
 							disposable2.Dispose();
 						}
 					}
-					if (!this.a().b())
+					if (!this.GridEX.AllowRegisterOnClick())
 					{
 						if (this.a().AllowEdit || this.a().AllowDelete)
 						{
