@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.StyleLayout
 
         void IStyleLayout.ApplyStyle(HtmlTextWriter writer)
         {
-            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
+            if (((column.GridEX.IsDesignMode() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
             {
                 if (column.GridEX.HasSchemeItems)
                 {
@@ -40,7 +40,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     {
                         style.ApplyAppearanceStyleAttributes();
                     }
-                    if ((!column.GridEX.m()) && (!column.GridEX.k()))
+                    if ((!column.GridEX.WantsWordWrap()) && (!column.GridEX.WantsColumnWordWrap()))
                     {
                         style.SetStyleAttribute("text-overflow", "ellipsis");
                     }
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX.StyleLayout
 
 		void IStyleLayout.ApplyChildStyle(HtmlTextWriter writer)
 		{
-            if ((column.GridEX.v() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
+            if ((column.GridEX.IsDesignMode() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.HasDownLevelVisualStyle)
             {
                 GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
                 if (!column.GridEX.HasDownLevelVisualStyle)
@@ -103,7 +103,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     {
                         if (!(column.ShowRowSelector))
                         {
-                            if ((column.GridEX != null) && ((column.GridEX.m() || column.GridEX.k())))
+                            if ((column.GridEX != null) && ((column.GridEX.WantsWordWrap() || column.GridEX.WantsColumnWordWrap())))
                             {
                             }
                             else
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     }
                 }
                 owner.FormatStyle.SetStyleAttribute("white-space", "nowrap");
-                if ((!column.GridEX.m()) && (!column.GridEX.k()))
+                if ((!column.GridEX.WantsWordWrap()) && (!column.GridEX.WantsColumnWordWrap()))
                 {
                     owner.FormatStyle.SetStyleAttribute("text-overflow", "ellipsis");
                 }
