@@ -339,7 +339,7 @@ namespace Janus.Web.GridEX
         public override void RenderBeginTag(HtmlTextWriter output)
         {
             if (this.Grid.ParentTable == null) {
-                if (!this.Grid.v() && (this.Grid.OperationMode == OperationMode.CallBack) && !this.Grid.T && !this.Grid.S) {
+                if (!this.Grid.IsDesignMode() && (this.Grid.OperationMode == OperationMode.CallBack) && !this.Grid.T && !this.Grid.S) {
                     output.AddStyleAttribute("float", "left");
                 }
                 
