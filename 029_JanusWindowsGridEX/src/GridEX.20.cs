@@ -642,7 +642,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.aeu.Length > 0)
             {
-                return this.a(this.aeu);
+                return this.GetImage(this.aeu);
             }
             if (this.aet == -2)
             {
@@ -650,7 +650,7 @@ namespace Janus.Windows.GridEX
                 bp.MakeTransparent(Color.Magenta);
                 return bp;
             }
-            return this.i(this.aet);
+            return this.GetImage(this.aet);
         }
         [Description("The image list index value of the image displayed in rows and cells with errors."), DefaultValue(-2), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]        public int ErrorImageIndex
         {
@@ -917,13 +917,13 @@ namespace Janus.Windows.GridEX
             System.Drawing.Point p = this.PointToClient(Cursor.Position);
             if (this.viewMode == 0)
             {
-                // When vf is 0, a hit on f gives the cursor from JNSCK.GetCursor(). A splitter from h,
+                // When vf is 0, a hit in the row-select area gives the cursor from JNSCK.GetCursor(). A column edge from GetColumnEdgeAt,
                 // or an item with a non-empty Text or a non-null GetImage(GetImageList()), then overrides it.
-                if (this.f(p.X, p.Y))
+                if (this.IsRowSelectArea(p.X, p.Y))
                 {
                     cursor = JNSCK.GetCursor();
                 }
-                LayoutItem splitter = this.h(p.X, p.Y);
+                LayoutItem splitter = this.GetColumnEdgeAt(p.X, p.Y);
                 if (splitter != null)
                 {
                     cursor = Cursors.VSplit;

@@ -423,8 +423,8 @@ namespace Janus.Windows.GridEX
             cell = new LayoutItem(LayoutItemType.GroupHeaderRow, row, group.Group.Column, rect);
             cell.Scrollable = (freezeLevel == 0);
 
-            // Add Row selector
-            if (this.RowSelectorStyle != RowSelectorStyle.None)
+            // Add the row selector when group rows show check box selectors.
+            if (this.UseGroupRowSelectorInternal)
             {
                 LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
                 rowIndicatorCell.Bounds = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
@@ -902,26 +902,6 @@ namespace Janus.Windows.GridEX
 		}
 		#endregion
 
-        #region query builder        
-
-        internal void RaiseQueryBuilderTableChanged()
-        {
-            GridEX src = GridEX;
-            if (src != null)
-            {
-	            src.RaiseQueryBuilderTableChanged(this);
-            }
-        }
-        internal void RaiseQueryBuilderColumnChanged()
-        {
-            GridEX src = GridEX;
-            if (src != null)
-            {
-	            src.RaiseQueryBuilderColumnChanged(this);
-            }
-        }
-        #endregion
-
         #region Column & Child Tables & Sorting Keys collections
 
 		protected override void OnFieldRemoved(JanusFieldBase field)
@@ -1012,7 +992,7 @@ namespace Janus.Windows.GridEX
             GridEX src = GridEX;
             if (src != null)
             {
-                src.ClearSelectedItems();
+                src.aw();
             }
         }
 
