@@ -253,6 +253,7 @@ namespace Janus.Windows.Schedule
 			this.Controls.Remove(editor);
 			editor.Dispose();
 			appointment.TakeOffEdit(true);
+			appointment.isEditing = false;
 			this.Invalidate(true);
 		}
 

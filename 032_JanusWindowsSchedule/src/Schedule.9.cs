@@ -68,6 +68,7 @@ namespace Janus.Windows.Schedule
 			this.Controls.Remove(editor);
 			editor.Dispose();
 			appointment.TakeOffEdit(false);
+			appointment.isEditing = false;
 			ValidatingAppointmentTextEventArgs e = new ValidatingAppointmentTextEventArgs(appointment, text);
 			this.OnValidatingAppointmentText(e);
 			if (!e.Cancel)

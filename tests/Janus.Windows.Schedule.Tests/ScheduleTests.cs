@@ -310,7 +310,7 @@ namespace Janus.Windows.Schedule.Tests
 			Wait(200);
 		}
 
-		// The start and bounds of the day view slot at an hour.
+		// The bounds of the day view slot at an hour.
 		private static Rectangle SlotBounds(Schedule schedule, int hour)
 		{
 			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
@@ -325,6 +325,26 @@ namespace Janus.Windows.Schedule.Tests
 			return Rectangle.Empty;
 		}
 
+		private static void XClickSlot(Schedule schedule, int hour)
+		{
+			Rectangle slot = SlotBounds(schedule, hour);
+			Point p = schedule.PointToScreen(new Point(slot.Left + slot.Width / 2, slot.Top + slot.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+		}
+
+		[Fact]
+		public void AnAppointmentAddedByTypingIsEditingOnlyUntilItsEditEnds()
+		{
+			Schedule schedule = CreateShown();
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 10);
+			XDo("type L");
+			ScheduleAppointment added = schedule.Appointments[0];
+			Assert.True(added.IsEditing);
+			XClickSlot(schedule, 12);
+			Assert.False(added.IsEditing);
+		}
+
 		[Fact]
 		public void TextTypedIntoAClickedEmptySlotAddsAnAppointmentThere()
 		{
@@ -333,14 +353,10 @@ namespace Janus.Windows.Schedule.Tests
 			ScheduleAppointment added = null;
 			schedule.AddingAppointment += delegate { asked = true; };
 			schedule.AppointmentAdded += delegate(object sender, AppointmentEventArgs e) { added = e.Appointment; };
-			Rectangle ten = SlotBounds(schedule, 10);
-			Rectangle twelve = SlotBounds(schedule, 12);
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			Point p = schedule.PointToScreen(new Point(ten.Left + ten.Width / 2, ten.Top + ten.Height / 2));
-			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			XClickSlot(schedule, 10);
 			XDo("type Lunch");
-			p = schedule.PointToScreen(new Point(twelve.Left + twelve.Width / 2, twelve.Top + twelve.Height / 2));
-			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			XClickSlot(schedule, 12);
 			Assert.True(asked);
 			Assert.NotNull(added);
 			Assert.Equal(Day.AddHours(10), added.StartTime);
