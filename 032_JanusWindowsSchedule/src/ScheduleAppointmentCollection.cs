@@ -377,7 +377,7 @@ namespace Janus.Windows.Schedule
 		/// </param>
 		public void Insert(int index, ScheduleAppointment appointment)
 		{
-			if (this.schedule.NotifyAppointmentAdd(appointment))
+			if (this.schedule.OnAddingAppointment(appointment))
 			{
 				appointment.owningCollection = this;
 				// Items at index and after move up by one to make room, before the new item is
@@ -979,7 +979,7 @@ namespace Janus.Windows.Schedule
 
 		internal void IntAdd(ScheduleAppointment app)
 		{
-			if ((!isPublic)||(this.schedule.NotifyAppointmentAdd(app)))
+			if ((!isPublic)||(this.schedule.OnAddingAppointment(app)))
 			{
 				app.owningCollection = this;
 				if (isPublic)
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.Schedule
 				}
 				throw new InvalidOperationException(message);
 			}
-			if ((!isPublic)||(this.schedule.NotifyAppointmentAdd(appointment)))
+			if ((!isPublic)||(this.schedule.OnAddingAppointment(appointment)))
 			{
 				// An appointment still in edit mode has its edit committed when it is accepted, or
 				// cancelled when the add is refused, and in both cases its edit list and data row

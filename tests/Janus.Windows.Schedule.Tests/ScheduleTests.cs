@@ -656,6 +656,24 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentTypedIntoABoundScheduleIsWrittenToANewRow()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			schedule.Refresh();
+			Pump();
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 14);
+			XDo("type Lunch");
+			XClickSlot(schedule, 16);
+			Assert.Equal(3, table.Rows.Count);
+			Assert.Equal(Day.AddHours(14), table.Rows[2]["Start"]);
+			Assert.Equal("Lunch", table.Rows[2]["Subject"]);
+			Assert.Equal(3, schedule.Appointments.Count);
+		}
+
+		[Fact]
 		public void AFormatConditionColoursAndAFilterShowsOnlyTheBoundRowsThatMeetThem()
 		{
 			Schedule schedule = CreateShown();
