@@ -618,10 +618,7 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void AnAppointmentEditedInPlaceOrDroppedIsWrittenBackToItsBoundRow()
 		{
-			Schedule schedule = CreateShown();
-			BindReviewAndDentist(schedule);
-			schedule.Refresh();
-			Pump();
+			Schedule schedule = CreateShown(BindReviewAndDentist);
 			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
 			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
 			Assert.Equal("Review", review.Text);
@@ -641,10 +638,7 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void ARemovedBoundAppointmentDeletesItsRowAndTheNextRowsAppointmentStillWritesToItsOwnRow()
 		{
-			Schedule schedule = CreateShown();
-			BindReviewAndDentist(schedule);
-			schedule.Refresh();
-			Pump();
+			Schedule schedule = CreateShown(BindReviewAndDentist);
 			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
 			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
 			schedule.Appointments.Remove(review);
@@ -658,10 +652,7 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void AnAppointmentTypedIntoABoundScheduleIsWrittenToANewRow()
 		{
-			Schedule schedule = CreateShown();
-			BindReviewAndDentist(schedule);
-			schedule.Refresh();
-			Pump();
+			Schedule schedule = CreateShown(BindReviewAndDentist);
 			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 14);
