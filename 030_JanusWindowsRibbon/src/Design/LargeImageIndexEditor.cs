@@ -98,8 +98,8 @@ namespace Janus.Windows.Ribbon.Design
                     else if (inst is CommandBase)
                     {
                         CommandBase cb = inst as CommandBase;
-                        if (cb.RootContainer != null)
-                            il = cb.RootContainer.LargeImageList;
+                        if (cb.Ribbon != null)
+                            il = cb.Ribbon.LargeImageList;
                     }
 
                     ListBox list = new ListBox();
@@ -208,8 +208,8 @@ namespace Janus.Windows.Ribbon.Design
                 else if (inst is CommandBase)
                 {
                     CommandBase cb = inst as CommandBase;
-                    if (cb.RootContainer != null)
-                        il = cb.RootContainer.LargeImageList;
+                    if (cb.Ribbon != null)
+                        il = cb.Ribbon.LargeImageList;
                 }
 
                 if (il != null)
@@ -249,7 +249,7 @@ namespace Janus.Windows.Ribbon.Design
                 bounds.Top + 1,
                 18,
                 bounds.Height - 2);
-            r = UIGraphics.RenderRectangle(gr, SystemPens.WindowFrame, r);
+            r = JNSDJ.DrawRectangleCorner(gr, SystemPens.WindowFrame, r);
             gr.FillRectangle(SystemBrushes.Window, r);
 
             string txt = "";

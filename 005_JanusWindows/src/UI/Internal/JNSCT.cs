@@ -1036,13 +1036,13 @@ namespace Janus.Windows.UI.Internal
 				UICommandBar commandBar = t();
 				commandBar.a((JNSCT) null);
 				
-				if (commandBar.z())
+				if (!commandBar.IsVertical())
 				{
-					commandBar.a(byg, false, true);
+					commandBar.SelectElement(byg, false, true);
 				}
 				else
 				{
-					commandBar.a(byg, false, false);
+					commandBar.SelectElement(byg, false, false);
 				}
 			}
 			else if (cao is JNSCT)
@@ -1264,10 +1264,10 @@ namespace Janus.Windows.UI.Internal
 				
 				if (commandBar != null)
 				{
-					if (commandBar.z())
+					if (!commandBar.IsVertical())
 					{
 						commandBar.a((JNSCT) null);
-						commandBar.a(byg, true, false);
+						commandBar.SelectElement(byg, true, false);
 					}
 					else
 					{
@@ -1889,8 +1889,8 @@ namespace Janus.Windows.UI.Internal
 											}
 											else if (cao is UICommandBar)
 											{
-												t().a(byg, false, false);
-												t().yj = false;
+												t().SelectElement(byg, false, false);
+												t().yf = false;
 												cae = true;
 												break;
 											}
@@ -2388,8 +2388,8 @@ namespace Janus.Windows.UI.Internal
 				System.Drawing.Rectangle itemBounds = item.bol;
 				itemBounds.Location = PointToScreen(itemBounds.Location);
 				
-				JNSV contextMenu = new JNSV(t().CommandManager, item.boo, Commands, itemBounds);
-				contextMenu.cpj();
+				DragOperation drag = new DragOperation(t().CommandManager, item.boo, Commands, itemBounds);
+				drag.DragStart();
 				
 				return item;
 			}
@@ -2427,7 +2427,7 @@ namespace Janus.Windows.UI.Internal
 					}
 				}
 				
-				u().b(command);
+				u().SelectedCommand = command;
 				Invalidate();
 			}
 			else if (caj != null)
@@ -2543,9 +2543,9 @@ namespace Janus.Windows.UI.Internal
 			cal = new ControlItemCollection(this);
 			System.Collections.ArrayList commandBars = new System.Collections.ArrayList();
 			
-			if (t().C() != null)
+			if (t().GetRow() != null)
 			{
-				commandBars = t().C().a().a(t().C().e(), false);
+				commandBars = t().GetRow().CommandBars.GetSortedBars(t().GetRow().Horizontal, false);
 			}
 			else
 			{
@@ -2600,7 +2600,7 @@ namespace Janus.Windows.UI.Internal
 						
 						if (x > maxRight)
 						{
-							UICommandBar.a(rowHeight, rowItems, TextAlign.Right);
+							UICommandBar.VerticallyAlignItemsInRow(rowHeight, rowItems, TextAlign.Right);
 							rowItems.Clear();
 							y += rowHeight;
 							
@@ -2661,7 +2661,7 @@ namespace Janus.Windows.UI.Internal
 			
 			totalHeight += rowHeight;
 			
-			UICommandBar.a(rowHeight, rowItems, TextAlign.Right);
+			UICommandBar.VerticallyAlignItemsInRow(rowHeight, rowItems, TextAlign.Right);
 			
 			if (totalHeight > 0)
 			{
@@ -2766,11 +2766,11 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (t() != null)
 			{
-				return t().u();
+				return t().GetRealView();
 			}
 			else if (cao is UIContextMenu)
 			{
-				return ((UIContextMenu) cao).k();
+				return ((UIContextMenu) cao).GetRealView();
 			}
 			return View.SmallIcons;
 		}
@@ -2901,7 +2901,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private void a(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			this.OnMouseMove(JNSCH.a((System.Windows.Forms.Control) sender, this, e));
+			this.OnMouseMove(JNSCH.MapControlPointToDesktop((System.Windows.Forms.Control) sender, this, e));
 		}
 		
 		private void c(object sender, System.EventArgs e)
@@ -3065,7 +3065,7 @@ namespace Janus.Windows.UI.Internal
 		
 		protected override System.Windows.Forms.AccessibleObject CreateAccessibilityInstance()
 		{
-			return new JNSCU(this);
+			return new PopupMenuAccessibleObject(this);
 		}
 		
 		protected override void OnDoubleClick(EventArgs e)
@@ -3161,7 +3161,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private Brush a(Color color1, Color color2, float ratio)
 		{
-			return JNSCH.a(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
+			return JNSCH.BackColorBrush(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
 		}
 		
 		private void a(Graphics graphics, JNSCL item)
@@ -3179,7 +3179,7 @@ namespace Janus.Windows.UI.Internal
 					
 					if (cat)
 					{
-						pen = new System.Drawing.Pen(cas.E);
+						pen = new System.Drawing.Pen(cas.ButtonSeparatorColor);
 					}
 					else
 					{
@@ -3233,16 +3233,16 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cas != null)
 				{
-					borderColor = cas.cdh;
+					borderColor = cas.SelectOutlineColor;
 					if (cap != null)
 					{
-						Color openColor = JNSCH.a(cas.v, cas.w, 0.8f);
+						Color openColor = JNSCH.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.8f);
 						backBrush = new System.Drawing.SolidBrush(openColor);
 					}
 					else
 					{
 						bool highlighted = (object) item == (object) caw || item.c();
-						backBrush = cas.a(((JNSCK)item).b(), highlighted, highlighted);
+						backBrush = cas.GetMenuBrush(((JNSCK)item).b(), highlighted, highlighted);
 					}
 				}
 				else
@@ -3385,8 +3385,8 @@ namespace Janus.Windows.UI.Internal
 				bool disposeBrush = false;
 				if (cas != null)
 				{
-					borderPen = cas.a();
-					backBrush = cas.a(((JNSCK)item).b(), false, (object) item == (object) caw || item.c());
+					borderPen = cas.GetSelectedOutlinePen;
+					backBrush = cas.GetMenuBrush(((JNSCK)item).b(), false, (object) item == (object) caw || item.c());
 					if (backBrush != null)
 					{
 						graphics.FillRectangle(backBrush, bounds);
@@ -3445,7 +3445,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (imageAreaPainted)
 				{
-					Brush infrequentBrush = cas.b(item.boi);
+					Brush infrequentBrush = cas.GetLightPressedBrush(item.boi);
 					
 					if (infrequentBrush != null)
 					{
@@ -3469,7 +3469,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cas != null)
 				{
-					brush = cas.a(bza);
+					brush = cas.GetLightSelectedBrush(bza);
 					if (brush != null)
 					{
 						graphics.FillRectangle(brush, bza);
@@ -3573,7 +3573,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (cas != null)
 					{
-						cas.a(graphics, byr);
+						cas.DrawPressedButtonBorder(graphics, byr);
 					}
 					else if (cav == VisualStyle.Standard)
 					{
@@ -3623,7 +3623,7 @@ namespace Janus.Windows.UI.Internal
 						System.Drawing.Rectangle expandBounds = byq.bol;
 						expandBounds.Inflate(-1, -1);
 						
-						Brush expandBrush = cas.a(true, byq.d(), byq.c());
+						Brush expandBrush = cas.GetMenuBrush(true, byq.d(), byq.c());
 						if (expandBrush != null)
 						{
 							graphics.FillRectangle(expandBrush, expandBounds);
@@ -3633,7 +3633,7 @@ namespace Janus.Windows.UI.Internal
 						
 						if (byq.d() || byq.c())
 						{
-							JNSCH.a(graphics, cas.a(), expandBounds);
+							JNSCH.a(graphics, cas.GetSelectedOutlinePen, expandBounds);
 						}
 						
 						Image expandImage = JNSCH.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
@@ -3942,7 +3942,7 @@ namespace Janus.Windows.UI.Internal
 			// The theme renderer is rebuilt on every paint and released at the end.
 			if (cas != null)
 			{
-				cas.ctc();
+				cas.ReleaseTheme();
 				cas = null;
 			}
 			
@@ -3971,7 +3971,7 @@ namespace Janus.Windows.UI.Internal
 				if (cas != null && RealStyle == VisualStyle.Office2003)
 				{
 					backColor = cas.u;
-					pen = cas.a();
+					pen = cas.GetSelectedOutlinePen;
 					disposePen = false;
 				}
 				else
@@ -3999,7 +3999,7 @@ namespace Janus.Windows.UI.Internal
 						}
 						else
 						{
-							pen = new System.Drawing.Pen(style.a());
+							pen = new System.Drawing.Pen(style.GetRenderingBackColor());
 						}
 						System.Drawing.Point ownerLocation = bzv.Location;
 						ownerLocation = base.PointToClient(ownerLocation);
@@ -4029,7 +4029,7 @@ namespace Janus.Windows.UI.Internal
 				}
 				else if (cao is JNSCT && RealStyle == VisualStyle.OfficeXP && ((JNSCT) cao).bzp && !byg.IsOverflowItem)
 				{
-					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.a());
+					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.GetRenderingBackColor());
 					
 					System.Drawing.Point ownerLocation = byw.Location;
 					
@@ -4095,7 +4095,7 @@ namespace Janus.Windows.UI.Internal
 				itemStyle.FontBold = TriState.True;
 			}
 			
-			a(graphics, item, format, itemStyle.ctx(Font), itemStyle.a(), baseStyle, itemStyle.BackColor, itemStyle.ForeColor);
+			a(graphics, item, format, itemStyle.ctx(Font), itemStyle.GetForegroundBrush(), baseStyle, itemStyle.BackColor, itemStyle.ForeColor);
 		}
 		
 		private void a(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.Rectangle bounds, UIFormatStyle style, System.Drawing.Color backColor)
@@ -4340,19 +4340,19 @@ namespace Janus.Windows.UI.Internal
 							if (item.c() || item.d() || cat)
 							{
 								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
-								JNSCH.b(graphics, 10, arrowBounds, 1, grayPen);
+								JNSCH.DrawTriangle(graphics, 10, arrowBounds, 1, grayPen);
 								grayPen.Dispose();
 								grayPen = null;
 							}
 							else
 							{
-								JNSCH.b(graphics, 10, arrowBounds, 1, backColor);
+								JNSCH.DrawTriangle3D(graphics, 10, arrowBounds, 1, backColor);
 							}
 						}
 						else
 						{
 							System.Drawing.Pen arrowPen = new System.Drawing.Pen(foreColor);
-							JNSCH.b(graphics, 10, arrowBounds, 1, arrowPen);
+							JNSCH.DrawTriangle(graphics, 10, arrowBounds, 1, arrowPen);
 							arrowPen.Dispose();
 							arrowPen = null;
 						}
@@ -4573,11 +4573,11 @@ namespace Janus.Windows.UI.Internal
 			Color surroundColor;
 			if (cas == null)
 			{
-				surroundColor = JNSCH.a(byz.ImageAreaFormatStyle.a(), byz.ImageAreaFormatStyle.b(), 0.5f);
+				surroundColor = JNSCH.a(byz.ImageAreaFormatStyle.GetRenderingBackColor(), byz.ImageAreaFormatStyle.GetRenderingBackColorGradient(), 0.5f);
 			}
 			else
 			{
-				surroundColor = JNSCH.a(cas.v, cas.w, 0.5f);
+				surroundColor = JNSCH.a(cas.LightSelectedGradientLight, cas.LightSelectedGradientDark, 0.5f);
 			}
 			
 			gradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(path);

@@ -98,8 +98,8 @@ namespace Janus.Windows.UI.CommandBars
                         }
 
                         // captionWidth adds every measured width, including commands that end up
-                        // in the overflow list, and is later passed to f.
-                        var size = b(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
+                        // in the overflow list, and is later stored as LengthMax.
+                        var size = CalculateCommandBounds2(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Width;
 
                         if (go)
@@ -134,7 +134,7 @@ namespace Janus.Windows.UI.CommandBars
                             // Accepted command: its width counts toward the bar length and its
                             // height may raise the thickness.
                             totalWidth = totalWidth + size.Width;
-                            if (comData.d)
+                            if (comData.HostsControl)
                             {
                                 f(comData);
                             }
@@ -264,7 +264,7 @@ namespace Janus.Windows.UI.CommandBars
                     // Left is saved so a move caused by the resize below can be detected. abo is
                     // true only while Size is being assigned.
                     int x = Left;
-                    this.f(captionWidth);
+                    this.LengthMax = captionWidth;
                     this.abo = true;
                     // When the thickness am() differs from the current height and v() is false,
                     // the bar resizes and returns at once, skipping the move check and the final
@@ -297,7 +297,7 @@ namespace Janus.Windows.UI.CommandBars
                 // passed to a with the thickness and A(), the value GetClipper compares against
                 // TextAlign.Underneath.
                 this.yd = false;
-                this.a(am(), ye, A());
+                VerticallyAlignItemsInRow(am(), ye, A());
                 oldStyle.czo();
             }
             else
@@ -333,7 +333,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 captionWidth = ak();
-                this.f(captionWidth);
+                this.LengthMax = captionWidth;
                 this.Size = new Size(captionWidth, am());
             }
         }
@@ -392,9 +392,9 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             saveStyle = saveStyle.a(comm.ac().FormatStyle);
                         }
-                        // Measured with a and the command's own J(); captionWidth here accumulates
+                        // Measured with CalculateCommandBounds and the command's own J(); captionWidth here accumulates
                         // heights.
-                        Size size = this.a(g, comData, ref currentCaption, ref ry, startOffset, comm.GetCommandAlignment(), painter, saveStyle);
+                        Size size = this.CalculateCommandBounds(g, comData, ref currentCaption, ref ry, startOffset, comm.GetCommandAlignment(), painter, saveStyle);
                         captionWidth += size.Height;
                         if (go)
                         {
@@ -526,7 +526,7 @@ namespace Janus.Windows.UI.CommandBars
                         // Top is saved to detect a move caused by resizing; abo brackets only the
                         // Size assignment.
                         int y = Top;
-                        this.f(captionWidth);
+                        this.LengthMax = captionWidth;
                         this.abo = true;
                         this.Size = new Size(am(), currentOffset + 1);
                         this.abo = false;
@@ -580,7 +580,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 captionWidth = ak();
-                this.f(captionWidth);
+                this.LengthMax = captionWidth;
                 this.Size = new Size(am(), captionWidth);
             }
         }
@@ -905,8 +905,8 @@ namespace Janus.Windows.UI.CommandBars
             LinearGradientMode lgm  = LinearGradientMode.Vertical;
             if (!this.zj)
                 lgm = LinearGradientMode.Horizontal;
-            Color Start = style.a(style.d(), style.BackColor, style.b());
-            Color End = style.a(style.d(), style.BackColorGradient, style.c());
+            Color Start = style.GetRenderingBackColor();
+            Color End = style.GetRenderingBackColorGradient();
 
             // Creem & desenam background-ul.
             r.Inflate(1, 1);
@@ -935,10 +935,10 @@ namespace Janus.Windows.UI.CommandBars
                     Color ctrl = JNSCB.a(ColorName.Control, z());
                     Color window = JNSCB.a(ColorName.Window, z());
                     
-                    // When JNSCB.a returns true for backColor against a 25% mix of the control and
+                    // When backColor equals a 25% mix of the control and
                     // window colors, the control color is used instead. The edge line is then
                     // backColor mixed toward the window color by 0.84.
-                    if (JNSCB.a(backColor, JNSCB.a(ctrl, window, 0.25f)))
+                    if (JNSCB.CompareColors(backColor, JNSCB.a(ctrl, window, 0.25f)))
                         backColor = ctrl;
                     
                     Pen standardRectagle = new Pen(JNSCB.a(backColor, window, 0.84f));
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         // The Standard style fills, then re-expands the frame by one pixel along
                         // the short axis. It draws a RaisedLight3D border only when zn is null,
-                        // using the style's a() color or BackColor when that is empty.
+                        // using the style's rendering back color or BackColor when that is empty.
                         if (zj)
                             currentBarFrame.Inflate(0, 1);
                         else
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         if (this.zn==null)
                         {
-                            Color color = oldStyle.a();
+                            Color color = oldStyle.GetRenderingBackColor();
                             if (color.IsEmpty)
                                 color = this.BackColor;
 
