@@ -1,6 +1,8 @@
 // The print document printing the grid, the styles the grid prints a table's items with, the size of a line of
-// its font, how it draws the expand boxes of its hierarchical rows, its relayout when a table's filter changes, and
-// the drawing state it makes again when colours or settings change.
+// its font, how it draws the expand boxes of its hierarchical rows, its relayout when a table's filter changes, the
+// drawing state it makes again when colours or settings change, the cell editor's focus and wheel, making a pressed
+// item's cell current, the rows and cells that can be made current, the selection of a range of rows, the rows of a
+// table around a position and the child control holding the focus.
 namespace Janus.Windows.GridEX
 {
 	public partial class GridEX
