@@ -193,5 +193,11 @@ namespace Janus.Windows.GridEX
 			}
 			return null;
 		}
+
+		// Keeps the point a header was pressed at (vz), where its drag image is grabbed.
+		private void a(int x, int y)
+		{
+			this.vz = new System.Drawing.Point(x, y);
+		}
 	}
 }
