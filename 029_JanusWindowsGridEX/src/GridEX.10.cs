@@ -813,7 +813,7 @@ namespace Janus.Windows.GridEX
 
 				wu.Pressed = false;
 				wu = null;
-				h((Graphics)null);
+				DrawRolloverCell((Graphics)null);
 				this.Invalidate();
 			}
 

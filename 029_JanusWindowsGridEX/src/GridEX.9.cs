@@ -922,14 +922,14 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// When wu.a(controlStyle.a()) holds, the cell is marked through ban, passed to e and repainted at
+        /// When wu is hot-trackable under the style (IsHotTrackable), the cell is marked through ban, passed to e and repainted at
         /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
         /// </summary>
         private void DrawRolloverCell(Graphics g)
         {
             if (wu != null)
             {
-                if (wu.a(controlStyle.a()))
+                if (wu.IsHotTrackable(controlStyle.Stylers))
                 {
                     wu.Pressed = true;
                     this.e(wu);

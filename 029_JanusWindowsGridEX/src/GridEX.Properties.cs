@@ -266,13 +266,13 @@ namespace Janus.Windows.GridEX
 			}
 			if (cancel)
 				return;
-			// wu is stored and h(null) called for every item that passes the cancel and tryEndEdit()
+			// wu is stored and DrawRolloverCell(null) called for every item that passes the cancel and tryEndEdit()
 			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
 			// is allowed.
 			if (!tryEndEdit())
 				return;
 			wu = item;
-			h((Graphics)null);
+			DrawRolloverCell((Graphics)null);
 			if (allowDrag)
 			{
 				wv = 1;
