@@ -385,18 +385,18 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns 0 with no root table; otherwise the header height from RootTable.a, plus
-		/// RootTable.a(graphics) when q() is true.
+		/// Returns 0 with no root table; otherwise the header height from GetMaxColumnHeaderHeightForTable, plus
+		/// the table header height when the root table shows its header.
 		/// </summary>
 		internal int GetColumnHeaderHeight(Graphics graphics)
 		{
 			if (RootTable == null)
 				return 0;
 			GridEXFormatStyle style = GetHeaderFormatStyle(RootTable);
-			int height = RootTable.a(graphics, style, false);
+			int height = RootTable.GetMaxColumnHeaderHeightForTable(graphics, style, false);
 			style.Dispose();
 			if (RootTable.TableHeaderInternal)
-				height += RootTable.a(graphics);
+				height += RootTable.GetTableHeaderHeight(graphics);
 			return height;
 		}
 
@@ -821,12 +821,12 @@ namespace Janus.Windows.GridEX
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
-						// With zk set and plain columns, the width goes through table.a and akz is
+						// With zk set and plain columns, the width goes through table.ResizeColumn and akz is
 						// set before n(); otherwise Width is assigned directly.
 						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 						{
 							GridEXTable table = wq.Column.Table;
-							table.a(wq.Column, columnArgs.ProposedWidth);
+							table.ResizeColumn(wq.Column, columnArgs.ProposedWidth);
 							table.akz = true;
 							this.n();
 						}
