@@ -788,15 +788,15 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Does nothing unless expandableCards is on. AcceptChanges must succeed first, then
+		/// Does nothing unless ExpandableCards is on. UpdateData must succeed first, then
 		/// IsOKToCollapseCard or IsOKToExpandCard can veto the change. Only after that does the
 		/// state flip, n() run, and RowExpanded or RowCollapsed fire to match the new state.
 		/// </summary>
 		internal void ToggleCardExpand(JanusRow row)
 		{
-            if (this.expandableCards)
+            if (this.ExpandableCards)
 			{
-				if (!AcceptChanges())
+				if (!UpdateData())
 				{
 					return;
 				}
