@@ -1147,10 +1147,10 @@ namespace Janus.Windows.GridEX
 						this.k(cellStyle);
 						this.e(cellStyle);
 					}
-					// The cell rectangle is computed and then mirrored by the style when
-					// RightToLeft is Yes.
+					// The cell rectangle is computed and then the grid lines it draws are left out, on the left
+					// when RightToLeft is Yes.
 					Rectangle cellRectangle = this.AdjustCalcRectangle(cellStyle.GetBounds(), cellStyle.Scrollable);
-					cellRectangle = cellStyle.a(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+					cellRectangle = cellStyle.ExcludeGridLines(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 
 	                Rectangle clientRectangle = ClientRectangle;
 
