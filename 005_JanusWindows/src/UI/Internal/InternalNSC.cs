@@ -48,7 +48,7 @@ namespace Janus.Windows.UI.Internal
             {
                 // Only indexes within the item count return an item's accessible object; any other
                 // index returns the menu's own object rather than null.
-                return ((JNSCL)_Menu.byn.a(index)).a();
+                return ((JNSCL)_Menu.byn.a(index)).AccessibleObject;
             }
             else
             {
