@@ -1170,7 +1170,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (position == ay())
 			{
-				row = this.g(uh.TotalRow);
+				row = this.GetGridEXRow(uh.TotalRow);
 			}
 			else if (position > RowCount - 1)
 			{

@@ -416,7 +416,7 @@ namespace Janus.Windows.GridEX
 				// An empty grid has no row 0, so a row built from uh.a() is laid out instead, at
 				// the full client width.
 				if (RecordCount == 0)
-					row = this.g((JanusRow)uh.a());
+					row = this.GetGridEXRow((JanusRow)uh.a());
 				else
 					row = GetRow(0);
 				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
