@@ -1156,10 +1156,10 @@ namespace Janus.Windows.GridEX
                     // row, not on the row under the point.
                     GridArea hitTestArea = HitTest(point.X, point.Y);
                     if (hitTestArea == GridArea.GroupRow)
-                        ToggleGroupRow(xq.a());
+                        ToggleRowExpand(xq.a());
                     else if (hitTestArea == GridArea.CardCaption && yy)
                     {
-                        ToggleCardExpanded(xq.a());
+                        ToggleCardExpand(xq.a());
                     }
                 }
             }
