@@ -581,7 +581,7 @@ namespace Janus.Windows.GridEX
 				// added afterwards.
 				foreach (GridEXTable table in xv)
 				{
-					GridEXGroup group = table.a(column);
+					GridEXGroup group = table.GetGroupByColumn(column);
 					if (group != null)
 					{
 						handled = true;
