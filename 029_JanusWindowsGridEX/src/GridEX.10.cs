@@ -102,12 +102,12 @@ namespace Janus.Windows.GridEX
 			base.OnScrollBarScrollEvent(e);
 
 			// Only horizontal small steps in table view with vp at -1 are changed. Increments take
-			// their value from L(), and decrements move back to the previous column start.
+			// their value from GetNextColumnScrollPosition(), and decrements move back to the previous column start.
 			if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll && this.View == View.TableView && vp == -1)
 			{
 				if (e.Type == ScrollEventType.SmallIncrement)
 				{
-					e.NewValue = L();
+					e.NewValue = GetNextColumnScrollPosition();
 					return;
 				}
 

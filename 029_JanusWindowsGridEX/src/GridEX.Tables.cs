@@ -199,5 +199,31 @@ namespace Janus.Windows.GridEX
 		{
 			this.vz = new System.Drawing.Point(x, y);
 		}
+
+		// The horizontal scroll position of the next column, the counterpart of GetPreviousColumnScrollPosition: the
+		// start of the first scrollable column header that begins past vg, less the frozen part; 20 pixels on from vg
+		// when no header follows.
+		private int GetNextColumnScrollPosition()
+		{
+			int position = -1;
+			if (this.RootTable != null)
+			{
+				System.Drawing.Graphics g = this.CreateGraphics();
+				GridEXFormatStyle style = this.GetHeaderFormatStyle(this.RootTable);
+				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.Layout(g, (Janus.Data.JanusRow)null, (Janus.Data.JanusRow)null, style, this.bw(), true);
+				int offset = this.b(rl);
+				foreach (Janus.Windows.GridEX.Internal.LayoutItem co in rl.items)
+				{
+					if ((co.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader || co.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.EmptyHeader) && co.Scrollable)
+					{
+						int x = co.GetBounds().X - offset;
+						if (x > this.vg && (position == -1 || x < position))
+							position = x;
+					}
+				}
+				g.Dispose();
+			}
+			return position == -1 ? this.vg + 20 : position;
+		}
 	}
 }
