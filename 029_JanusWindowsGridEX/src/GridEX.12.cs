@@ -1064,7 +1064,7 @@ namespace Janus.Windows.GridEX
 					CollapseRecords();
 					if (zj != null)
 						ShowFieldChooser();
-                    this.RefreshGridRows();
+                    this.au();
 				}
 			}
 		}
