@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle result;
 			if (highlighted && (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupExpandBox) && item.LayoutRow.GridEXRow.Selected == true)
 			{
-				result = formattedStyle.Merge(this.A());
+				result = formattedStyle.Merge(this.GetSelectedFormatStyle());
 			}
 			else
 			{
