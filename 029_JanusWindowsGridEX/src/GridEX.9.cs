@@ -47,7 +47,7 @@ namespace Janus.Windows.GridEX
             // expand box and the fallback frame color, and is passed to cjq at the end only if it
             // differs from formatStyle.
             if (rowElement.GridEXRow.Selected)
-                rowFormatStyle = formatStyle.Merge(A());
+                rowFormatStyle = formatStyle.Merge(GetSelectedFormatStyle());
             else
                 rowFormatStyle = formatStyle;
 
