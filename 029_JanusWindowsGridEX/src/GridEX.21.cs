@@ -267,11 +267,11 @@ namespace Janus.Windows.GridEX
 				switch (item.ItemType)
 				{
 					case LayoutItemType.RowHeader:
-						style = d(item.a());
+						style = GetRowHeaderFormatStyle(item.Table);
 						break;
 					case LayoutItemType.NewRowSeparator:
 					case LayoutItemType.TotalRowSeparator:
-						style = b(item.a());
+						style = GetRowHeaderFormatStyle(item.Table);
 						break;
 					case LayoutItemType.GroupIndent:
 						style = GetGroupIndentStyle(item, highlighted);
