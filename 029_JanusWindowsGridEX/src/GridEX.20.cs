@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
             if (this.zj != null)
                 this.zj.Invalidate(true);
             if (this.xz != null)
-                this.xz.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None);
+                this.xz.UseThemes = (this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None;
         }
         [Description("Text used as tool tip for cells"), DefaultValue("")]        public string CellToolTipText
         {
