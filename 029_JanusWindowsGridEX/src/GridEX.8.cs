@@ -2,7 +2,7 @@
  * Paints the grid's layout rows by building a chain of format styles for each item and passing
  * each item, its style and a clip rectangle to a(graphics, item, style, bounds). It also reports
  * which row or card is last on screen. Each row painter first skips rows whose vertical band
- * misses o(). It then splits the row at a(row): items for which i(item) is true are clipped to the
+ * misses o(). It then splits the row at the frozen width b(row): items for which i(item) is true are clipped to the
  * frozen part on the left, and the rest to the scrollable part. Styles are layered table, row,
  * column, cell, then error, selection or focus; the selection layer comes from
  * GetSelectedFormatStyle and depends on xh, selectedItems, xs and xq. Row and cell error text comes from
@@ -88,10 +88,10 @@ namespace Janus.Windows.GridEX
                 {
                     selectedStyle = null;
                 }
-                // Splits the row at the x returned by a(row). For example, with bounds from 0 to
-                // 800 and a(row) of 120, the frozen part is 0..120 and the scrollable part
+                // Splits the row at the x returned by b(row), the frozen width. For example, with bounds from 0 to
+                // 800 and b(row) of 120, the frozen part is 0..120 and the scrollable part
                 // 120..800; both then pass through a(rect, false) and are intersected with o().
-                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX
                 {
                     finalRowStyle = rowFormatStyle;
                 }
-                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -535,9 +535,9 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle cellFormatStyle = null;
                 GridEXFormatStyle linkStyle = rowStyle;
-                // Items for which i(item) is true are clipped to the part left of a(row), others
+                // Items for which i(item) is true are clipped to the part left of b(row), others
                 // to the part right of it, while NewRowSeparator items use o() alone.
-                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -854,7 +854,7 @@ namespace Janus.Windows.GridEX
                 }
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle finalStyle = null;
-                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -982,7 +982,7 @@ namespace Janus.Windows.GridEX
                 {
                     selectedStyle = null;
                 }
-                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle headerStyle = GetHeaderFormatStyle(row.Table);
                 GridEXFormatStyle itemStyle = null;
-                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle scrollableBounds = Rectangle.FromLTRB(b(row), bounds.Top, bounds.Right, bounds.Bottom);
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
