@@ -713,16 +713,16 @@ namespace Janus.Windows.GridEX
                 }
             }
             // The preview starts from a(row.Table, row.a()) and adds abi. It then adds the
-            // PreviewRowFormatStyle when previewItem.a() has one, then row.bad.b(), and finally
+            // PreviewRowFormatStyle when the preview item's table has one, then row.bad.b(), and finally
             // the selection style when row.GridEXRow is selected, with no focus-cell exception.
             if (previewItem != null)
             {
                 GridEXFormatStyle customPreviewStyle = null;
                 GridEXFormatStyle previewBaseStyle = GetRowFormatStyle(row.Table, row.position);
                 GridEXFormatStyle previewStyle = previewBaseStyle.Merge(abi);
-                if (previewItem.a() != null && previewItem.a().PreviewRowFormatStyle != null)
+                if (previewItem.Table != null && previewItem.Table.PreviewRowFormatStyle != null)
                 {
-                    customPreviewStyle = previewStyle.Merge(previewItem.a().PreviewRowFormatStyle);
+                    customPreviewStyle = previewStyle.Merge(previewItem.Table.PreviewRowFormatStyle);
                     previewStyle = customPreviewStyle;
                 }
                 GridEXFormatStyle previewCellStyle = previewStyle.Merge(row.gridEXRow.b());
