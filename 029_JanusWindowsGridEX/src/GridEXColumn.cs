@@ -35,6 +35,13 @@ namespace Janus.Windows.GridEX
 			return this.BasePropertyDescriptor;
 		}
 
+		// Writes a value of the column into a data row.
+		internal void a(JanusRow row, object value)
+		{
+			if (row != null)
+				row.SetValue(this, value);
+		}
+
 		// The column's value in a row shown under a group of the column: the value of the nearest group row of the
 		// column above it (a column of multiple values groups a row under each of its values); else the row's value.
 		internal object b(JanusRow row)
