@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (Janus.Windows.GridEX.Data.JNSDN.e(xq.a()) && xq.Expanded)
                                     {
-                                        GridEXColumn col = e(xq);
+                                        GridEXColumn col = GridEX.e(xq);
                                         if (CurrentColumn == null || col == null || xs == col)
                                             xq.Expanded = false;
                                         else

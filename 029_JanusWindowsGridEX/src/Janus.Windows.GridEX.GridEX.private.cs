@@ -327,10 +327,10 @@ namespace Janus.Windows.GridEX
 						if (table.GetDefaultOrGridEXRepeatHeaders() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
 						{
 							style = this.GetHeaderFormatStyle(table);
-							rowHeight = table.a(g, style, false);
+							rowHeight = table.GetMaxColumnHeaderHeightForTable(g, style, false);
 							if (table.TableHeaderInternal)
 							{
-								rowHeight += table.a(g);
+								rowHeight += table.GetTableHeaderHeight(g);
 							}
 							style.Dispose();
 							totalHeight += rowHeight;
@@ -340,7 +340,7 @@ namespace Janus.Windows.GridEX
 					}
 					if (heights[position] == -1)
 					{
-						GridEXRow row = g(dataRow);
+						GridEXRow row = GetGridEXRow(dataRow);
                         this.a(row, false);
                         row.apm = false;
 						// Each row type gets its own style and layout method. Group headers, group
