@@ -532,7 +532,7 @@ namespace Janus.Windows.GridEX
 			GridEXTableCollection gridEXTableCollection = new GridEXTableCollection();
             if (table != null)
             {
-                gridEXTableCollection.a(table);
+                gridEXTableCollection.AddTable(table);
             }
 			return gridEXTableCollection;
 		}
