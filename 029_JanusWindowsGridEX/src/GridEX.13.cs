@@ -115,9 +115,9 @@ namespace Janus.Windows.GridEX
         {
             if (xp == null &&
                 FilterMode != FilterMode.None &&
-                uh.a() != null &&
-                uh.a().Table != null)
-                xp = new GridEXRow(uh.a(), this);
+                uh.FilterRow != null &&
+                uh.FilterRow.Table != null)
+                xp = new GridEXRow(uh.FilterRow, this);
             return xp;
         }
 

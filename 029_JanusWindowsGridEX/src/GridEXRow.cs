@@ -70,7 +70,11 @@ namespace Janus.Windows.GridEX
 				}
 				if (this.dataRow is JanusTotalRow)
 				{
-					return RowType.TotalRow;
+					return this.dataRow.ParentRow is JanusGroupRow ? RowType.GroupFooter : RowType.TotalRow;
+				}
+				if (this.dataRow is Janus.Windows.GridEX.Data.JNSDC)
+				{
+					return RowType.FilterRow;
 				}
 				return RowType.Record;
 			}

@@ -33,6 +33,23 @@ namespace Janus.Windows.GridEX.Data
             get { return this.RootRow == null ? null : this.RootRow.TotalRow; }
         }
 
+        private JNSDC filterRow;
+
+        // The data row of the grid's filter row over the root table, made again when the root table changes; null
+        // while nothing is bound.
+        internal JNSDC FilterRow
+        {
+            get
+            {
+                JanusTableBase rootTable = this.RootTable as JanusTableBase;
+                if (rootTable == null)
+                    return null;
+                if (this.filterRow == null || this.filterRow.Table != rootTable)
+                    this.filterRow = new JNSDC(rootTable);
+                return this.filterRow;
+            }
+        }
+
         protected override JanusTableBase CreateJanusTable()
         {
             return new GridEXTable();
