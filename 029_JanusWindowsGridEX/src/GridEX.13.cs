@@ -108,7 +108,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Creates the filter row lazily and caches it in xp. Creation needs FilterMode other than
-        /// None and a row from uh.a() that has a table. Until then the result is null. Once xp
+        /// None and the data manager's filter row (uh.FilterRow) with a table. Until then the result is null. Once xp
         /// exists it is returned without testing FilterMode again.
         /// </summary>
         internal GridEXRow GetFilterRow()
