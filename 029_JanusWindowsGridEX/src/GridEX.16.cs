@@ -1347,9 +1347,9 @@ namespace Janus.Windows.GridEX
                         }
                         else
                         {
-                            if (uh.a() != null)
+                            if (uh.NewRow != null)
                             {
-                                parentPos = ((JanusRow)uh.a()).RowManagerPosition;
+                                parentPos = ((JanusRow)uh.NewRow).RowManagerPosition;
                             }
                             else
                                 parentPos = -1;

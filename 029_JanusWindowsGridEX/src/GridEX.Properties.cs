@@ -413,10 +413,10 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXFormatStyle style = this.GetDefaultFormatStyle(RootTable);
 				GridEXRow row;
-				// An empty grid has no row 0, so a row built from uh.a() is laid out instead, at
+				// An empty grid has no row 0, so the new row (uh.NewRow) is laid out instead, at
 				// the full client width.
 				if (RecordCount == 0)
-					row = this.GetGridEXRow((JanusRow)uh.a());
+					row = this.GetGridEXRow((JanusRow)uh.NewRow);
 				else
 					row = GetRow(0);
 				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
