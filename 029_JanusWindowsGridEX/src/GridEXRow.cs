@@ -296,5 +296,9 @@ namespace Janus.Windows.GridEX
 
 		// Whether the table's format conditions have been applied to the row.
 		internal bool apo;
+
+		// Set while the grid's FormattingRow and LoadingRow handlers run for the row.
+		internal bool isFormatting;
+		internal bool isLoading;
 	}
 }
