@@ -15,6 +15,14 @@ namespace Janus.Windows.GridEX
 
 	public delegate void DrawGridAreaEventHandler(object sender, DrawGridAreaEventArgs e);
 
+	public delegate void ErrorEventHandler(object sender, ErrorEventArgs e);
+
+	public delegate void FetchCellToolTipTextEventHandler(object sender, FetchCellToolTipTextEventArgs e);
+
+	public delegate void CreateMultipleValueItemEventHandler(object sender, CreateMultipleValueItemEventArgs e);
+
+	public delegate void CurrentCellChangingEventHandler(object sender, CurrentCellChangingEventArgs e);
+
 }
 
 namespace Janus.Windows.GridEX.EditControls
