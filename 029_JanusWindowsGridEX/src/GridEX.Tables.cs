@@ -16,6 +16,9 @@ namespace Janus.Windows.GridEX
 		// How a column's AutoSize measures it (ColumnAutoSizeMode; never Default).
 		private ColumnAutoSizeMode afp = ColumnAutoSizeMode.AllCellsAndHeader;
 
+		// How the current cell moves through the columns of tables laid out in column sets (ColumnSetNavigation).
+		private ColumnSetNavigation zs = ColumnSetNavigation.Row;
+
 		// A table's row headers and row separators: the grid's row header style with the table's.
 		internal GridEXFormatStyle GetRowHeaderFormatStyle(GridEXTable table)
 		{

@@ -22,6 +22,44 @@ namespace Janus.Windows.GridEX
 			get { return (GridEXColumnSet)this.InnerList[index]; }
 		}
 
+		// Numbers the columns of the sets in the order the current cell moves through them (bct): row by row across
+		// all the sets in their order of position, or set after set, as the grid's ColumnSetNavigation says; a column
+		// spanning several places is numbered once, and columns outside the sets get -1.
+		internal void d()
+		{
+			if (this.table == null)
+				return;
+			foreach (GridEXColumn column in this.table.Columns)
+				column.bct = -1;
+			ArrayList sets = new ArrayList(this.InnerList);
+			sets.Sort(new PositionComparer());
+			bool byRow = this.table.GridEX == null || this.table.GridEX.ColumnSetNavigation == ColumnSetNavigation.Row;
+			int place = 0;
+			int rowCount = this.table.ColumnSetRowCount;
+			for (int outer = 0; outer < (byRow ? rowCount : sets.Count); outer++)
+			{
+				for (int inner = 0; inner < (byRow ? sets.Count : rowCount); inner++)
+				{
+					GridEXColumnSet set = (GridEXColumnSet)sets[byRow ? inner : outer];
+					int row = byRow ? outer : inner;
+					for (int columnIndex = 0; columnIndex < set.ColumnCount; columnIndex++)
+					{
+						GridEXColumn column = set[row, columnIndex];
+						if (column != null && column.bct == -1)
+							column.bct = place++;
+					}
+				}
+			}
+		}
+
+		private class PositionComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return ((GridEXColumnSet)x).Position.CompareTo(((GridEXColumnSet)y).Position);
+			}
+		}
+
 		public GridEXColumnSet Add(GridEXColumnSet columnSet)
 		{
 			columnSet.Table = this.table;

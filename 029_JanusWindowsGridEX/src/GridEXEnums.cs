@@ -69,6 +69,14 @@ namespace Janus.Windows.GridEX
         UseColumnSets
     }
 
+    // How the current cell moves through the columns of a table laid out in column sets: along each row of all the
+    // sets, or through one set after another.
+    public enum ColumnSetNavigation
+    {
+        Row = 1,
+        ColumnSet = 2
+    }
+
     internal enum CellSelectionStatus
     {
         NoCellIsSelected,
