@@ -1270,8 +1270,10 @@ namespace Janus.Windows.GridEX
 		/// <returns></returns>
 		public GridEXRow GetRow(int rowPosition)
 		{
-			// Position lookup goes through uh.a, and the result is wrapped by g; no range
-			// check is done here.
+			// Position -2 is the filter row. Other positions go through the row manager, and the result is
+			// wrapped by GetGridEXRow; no range check is done here.
+			if (rowPosition == -2)
+				return GetFilterRow();
 			JanusRow row = uh.RowManager[rowPosition];
 			return GetGridEXRow(row);
 		}

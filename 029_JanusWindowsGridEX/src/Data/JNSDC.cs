@@ -22,6 +22,12 @@ namespace Janus.Windows.GridEX.Data
 			get { return this.table; }
 		}
 
+		// The grid's position of the filter row, before the new row (-1) and the rows of the data source.
+		public override int RowManagerPosition
+		{
+			get { return -2; }
+		}
+
 		public override object GetValue(JanusFieldBase field)
 		{
 			return field == null ? null : this.values[field];
