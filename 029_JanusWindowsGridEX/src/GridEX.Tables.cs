@@ -142,7 +142,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (!this.t(position))
 				return false;
-			GridEXRow row = position == -2 ? this.GetFilterRow() : this.GetRow(position);
+			GridEXRow row = this.GetRow(position);
 			if (row == null)
 				return false;
 			if (column == null)
