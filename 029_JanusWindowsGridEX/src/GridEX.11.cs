@@ -53,7 +53,7 @@ namespace Janus.Windows.GridEX
             }
             // Later code reads the row through both row and wt.ajp, so the two must stay the same
             // object for the rest of the call.
-            LayoutRowInfo row = this.a(pt);
+            LayoutRowInfo row = this.GetRowAt(pt);
             wt.ajp = row;
             if (row != null)
             {
@@ -785,7 +785,7 @@ namespace Janus.Windows.GridEX
             // rows return their position row.e. Other rows, or no row at all, give -3.
             if (viewMode == View.TableView)
             {
-                LayoutRowInfo row = this.a(new Point(x, y));
+                LayoutRowInfo row = this.GetRowAt(new Point(x, y));
                 if (row == null)
                     return -3;
                 switch (row.rowType)
@@ -800,9 +800,9 @@ namespace Janus.Windows.GridEX
                         return -3;
                 }
             }
-            // Card view looks up the card under the point through this.b, giving card.a() or -3
+            // Card view looks up the card under the point through GetCardAt, giving card.a() or -3
             // when no card is there.
-            JNSCJ card = this.b(new Point(x, y));
+            JNSCJ card = this.GetCardAt(new Point(x, y));
             if (card != null)
             {
                 return card.a();
