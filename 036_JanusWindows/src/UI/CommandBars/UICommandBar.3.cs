@@ -1171,7 +1171,7 @@ namespace Janus.Windows.UI.CommandBars
                 aai = aaj.cdo.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
                     aaj.cdo.Shortcut != Shortcut.None)
-                    aai += " (" + JNSCB.a(aaj.cdo.Shortcut) + ")";
+                    aai += " (" + JanusShortcutHandler.GetShortcutString(aaj.cdo.Shortcut) + ")";
 
                 if (aag != null)
                 {
@@ -1235,7 +1235,7 @@ namespace Janus.Windows.UI.CommandBars
                 string text = command.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
                     command.Shortcut != Shortcut.None)
-                    text += " (" + JNSCB.a(command.Shortcut) + ")";
+                    text += " (" + JanusShortcutHandler.GetShortcutString(command.Shortcut) + ")";
 
                 JNSAT.c();
 
