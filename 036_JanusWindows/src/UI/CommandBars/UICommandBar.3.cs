@@ -1262,11 +1262,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // The open popup's J() takes priority over the bar's own focused element, so while
+                // The open popup's SelectedCommand takes priority over the bar's own focused element, so while
                 // a popup is open the command focused inside it is reported.
                 if (aaa != null &&
-                    aaa.J() != null)
-                    return aaa.J();
+                    aaa.SelectedCommand != null)
+                    return aaa.SelectedCommand;
 
                 if (aak != null)
                     return aak.cdo;
