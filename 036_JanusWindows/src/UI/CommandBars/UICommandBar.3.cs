@@ -1357,15 +1357,15 @@ namespace Janus.Windows.UI.CommandBars
         private void ShowInternalPopup(IUIElement element, bool animateState)
         {
             // Nothing opens if the current popup refuses to close. The new popup receives zj and
-            // the previous yi, then yi is overwritten with animateState, so the value passed in
+            // the previous yi (it selects its first item when shown from the keyboard), then yi is overwritten with animateState, so the value passed in
             // applies to the next popup shown, not this one. The popup is placed at the screen
             // position of the element's cdl location.
             if (ClosePopup(CommandCloseReason.CommandFocused))
             {
-                UIPopupSettings popupSettings = c(element.cdo);
+                UIPopupSettings popupSettings = GetPopupSettings(element.cdo);
                 Janus.Windows.UI.Internal.JNSCT popupMenu = new Janus.Windows.UI.Internal.JNSCT(element.cdo.Commands, element, this, popupSettings, true);
                 popupMenu.Horizontal = zj;
-                popupMenu.amh = yi;
+                popupMenu.byc = yi;
                 yi = animateState;
                 PopupMenu = popupMenu;
                 popupMenu.b(PointToScreen(element.cdl.Location));
