@@ -465,7 +465,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else if (!this.Visible && ancestor != null && ancestor.Visible && this.K() != null)
                 {
-                    this.a((JNSX)null);
+                    this.Floater = null;
                 }
             }
             else if (this.M() != null)
