@@ -4122,7 +4122,7 @@ namespace Janus.Windows.UI.Internal
 				{
 					if (!item.c() || item.d())
 					{
-						Brush brush = JNSCH.a(System.Drawing.SystemColors.Control);
+						Brush brush = JNSCH.CreateShadowBrush(System.Drawing.SystemColors.Control);
 						
 						if (brush != null)
 						{

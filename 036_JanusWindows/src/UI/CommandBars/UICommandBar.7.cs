@@ -419,14 +419,14 @@ namespace Janus.Windows.UI.CommandBars
 				backColor = abp;
 			}
 			// With no drop-down area (cds empty), a pressed button gets a sunken border. A checked
-			// button that is pressed but not hot is first filled with its back colour.
+			// button that is pressed but not hot is first filled with a dotted brush of its back colour.
 			if (command.cds.IsEmpty)
 			{
 				if (pressed)
 				{
 					if (!hot && command.cdo.IsChecked)
 					{
-						Brush brush = JNSCB.a(backColor);
+						Brush brush = JNSCH.CreateShadowBrush(backColor);
 						if (brush != null)
 						{
 							g.FillRectangle(brush, command.cdl);
@@ -462,7 +462,7 @@ namespace Janus.Windows.UI.CommandBars
 					}
 					if (!hot && command.cdo.IsChecked)
 					{
-						Brush brush = JNSCB.a(backColor);
+						Brush brush = JNSCH.CreateShadowBrush(backColor);
 						if (brush != null)
 						{
 							g.FillRectangle(brush, buttonBounds);
