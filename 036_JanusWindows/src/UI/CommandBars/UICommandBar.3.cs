@@ -1300,12 +1300,12 @@ namespace Janus.Windows.UI.CommandBars
                 if (value == null && CommandManager != null && CommandManager.H() == this)
                     return;
 
-                // The old element is cleaned up first. g is called when its HostsControl flag is set,
+                // The old element is cleaned up first. its control is deactivated (DeactivateControl) when its HostsControl flag is set,
                 // c(false) is called, and its command's at() runs.
                 if (aak != null)
                 {
                     if (aak.HostsControl)
-                        g(aak);
+                        DeactivateControl(aak);
 
                     aak.c(false);
 
