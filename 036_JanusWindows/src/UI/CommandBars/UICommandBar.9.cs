@@ -763,7 +763,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (cell.cdo.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
                     {
-                        UIPopupSettings settings = this.c(cell.cdo);
+                        UIPopupSettings settings = this.GetPopupSettings(cell.cdo);
                         JNSCT toolbar = new JNSCT(cell.cdo.Commands, cell, this, settings, false);
                         this.a(toolbar);
                         toolbar.b(this.PointToScreen(cell.cdl.Location));
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
                             {
-                                UIPopupSettings settings = this.c(this.acd);
+                                UIPopupSettings settings = this.GetPopupSettings(this.acd);
                                 JNSCT toolbar = new JNSCT(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((JNSY)toolbar);
