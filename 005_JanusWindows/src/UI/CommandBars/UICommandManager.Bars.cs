@@ -24,6 +24,11 @@ namespace Janus.Windows.UI.CommandBars
 			_dropTarget = target;
 		}
 
+		internal JNSY DropTarget
+		{
+			get { return _dropTarget; }
+		}
+
 		// A bar may take a key that no other bar of the manager has (keys compare ignoring case).
 		internal bool IsKeyAvailable(UICommandBar bar, string key)
 		{

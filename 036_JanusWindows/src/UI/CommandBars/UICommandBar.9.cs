@@ -1036,7 +1036,7 @@ namespace Janus.Windows.UI.CommandBars
                     else
                         this.a((JNSCT)null);
                 }
-                else if (this.CommandManager.m() != this.P())
+                else if (this.CommandManager.DropTarget != this.P())
                     this.a((JNSCT)null);
 
                 // CommandManager.b receives the new value only after the popup has been handled.
