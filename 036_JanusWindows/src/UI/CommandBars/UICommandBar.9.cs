@@ -1005,7 +1005,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Stores acd. With a command and no P(), a cell whose a() is true and whose
         /// AllowCustomizeCommands is not False gets a JNSCT over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
-        /// selection is cleared while CommandManager.m() is P().
+        /// selection is cleared while CommandManager.DropTarget is P().
         /// </summary>
         internal void h(UICommand value)
         {
@@ -1039,8 +1039,8 @@ namespace Janus.Windows.UI.CommandBars
                 else if (this.CommandManager.DropTarget != this.P())
                     this.a((JNSCT)null);
 
-                // CommandManager.b receives the new value only after the popup has been handled.
-                this.CommandManager.b(value);
+                // The manager's SelectedCommand receives the new value only after the popup has been handled.
+                this.CommandManager.SelectedCommand = value;
             }
             // The bar repaints whether or not a CommandManager is present.
             this.Invalidate();
