@@ -451,10 +451,10 @@ namespace Janus.Windows.UI.CommandBars
 					UICommand command = zu[i];
 
                     // Only visible, enabled, available, non-separator commands on an enabled bar
-                    // count. Commands whose fixed style is Image are skipped.
+                    // count. Commands whose resolved style (GetStyle) is Image are skipped.
                     if (command.RuntimeVisible && command.IsEnabled && command.IsAvailable() && this.Enabled && command.CommandType != CommandType.Separator)
 					{
-						CommandStyle cstyle = GetCommandFixedStyle(command);
+						CommandStyle cstyle = GetStyle(command);
 						if (cstyle != CommandStyle.Image)
 						{
 							char key = Char.ToLower(command.Mnemonic);
