@@ -286,6 +286,10 @@ namespace Janus.Windows.UI.Internal
         /// True for an item on a bar whose command's control is placed inside the item.
         /// </summary>
         public bool HostsControl = false;
+        /// <summary>
+        /// True for an item whose command has subcommands, which the item opens in a popup.
+        /// </summary>
+        public bool IsParent = false;
         public bool PaintFasterFood = false;
 
         public bool Selected = false;

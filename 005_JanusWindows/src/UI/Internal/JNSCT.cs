@@ -2618,9 +2618,9 @@ namespace Janus.Windows.UI.Internal
 								rowHeight = itemSize.Height;
 							}
 							
-							item.a(item.boo.IsParent);
+							item.IsParent = item.boo.IsParent;
 							
-							if (item.boo.Control != null && !item.a())
+							if (item.boo.Control != null && !item.IsParent)
 							{
 								System.Windows.Forms.Control control = item.boo.Control;
 								int controlX = item.bol.X + (item.bol.Width - control.Width) / 2;

@@ -418,7 +418,7 @@ namespace Janus.Windows.UI.CommandBars
                                 groupThickness = itemSize.Width;
                         }
 
-                        item.a(command.IsParent);
+                        item.IsParent = command.IsParent;
                         group.a().Add(item);
                         ye.a((JNSCK)item);
                         commandStyle.czo();

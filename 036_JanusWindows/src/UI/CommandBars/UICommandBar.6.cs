@@ -141,7 +141,7 @@ namespace Janus.Windows.UI.CommandBars
 
                             if  (size.Height > barHeight)
                                 barHeight = size.Height;
-                            comData.a(comm.IsParent);
+                            comData.IsParent = comm.IsParent;
                             this.ye.a((JNSCK)comData);
                         }
                         else
@@ -155,7 +155,7 @@ namespace Janus.Windows.UI.CommandBars
                                 {
                                     DisplayCommand(comData.cdo);
                                 }
-                                comData.a(comm.IsParent);
+                                comData.IsParent = comm.IsParent;
                                 this.abm.a((JNSCK)comData);
                             }
                         }
@@ -420,7 +420,7 @@ namespace Janus.Windows.UI.CommandBars
                             
                             if (size.Width > barWidth)
                                 barWidth = size.Width;
-                            comData.a(comm.IsParent);
+                            comData.IsParent = comm.IsParent;
                             this.ye.a((JNSCK)comData);   
                         }
                         else
@@ -432,7 +432,7 @@ namespace Janus.Windows.UI.CommandBars
                                     this.DisplayCommand(comData.cdo);
                                 }
 
-                                comData.a(comm.IsParent);
+                                comData.IsParent = comm.IsParent;
                                 this.abm.a((JNSCK)comData);
                             }
                         }

@@ -928,8 +928,8 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// A JNSCT found at the point takes the call. Otherwise any popup is closed, and a cell
-        /// whose cdo.ag() is false is selected with elm.a(false) in force. h opens a popup only
-        /// when elm.a() is true, so none opens here, and the previous value is restored afterwards.
+        /// whose cdo.ag() is false is selected with elm.IsParent false in force. h opens a popup only
+        /// when elm.IsParent is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
         void JNSY.f(Point screen)
         {
@@ -948,10 +948,10 @@ namespace Janus.Windows.UI.CommandBars
             JNSCL elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
-                bool old = elm.a();
-                elm.a(false);
+                bool old = elm.IsParent;
+                elm.IsParent = false;
                 this.h(elm.cdo);
-                elm.a(old);
+                elm.IsParent = old;
                 this.Invalidate();
                 // Update paints the bar at once instead of waiting for the queued invalidation,
                 // before CommandManager.a receives Point.Empty and 0.
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.UI.CommandBars
             return this.acd;
         }
         /// <summary>
-        /// Stores acd. With a command and no P(), a cell whose a() is true and whose
+        /// Stores acd. With a command and no P(), a cell whose IsParent is true and whose
         /// AllowCustomizeCommands is not False gets a JNSCT over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
         /// selection is cleared while CommandManager.DropTarget is P().
@@ -1019,7 +1019,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.P() == null)
                     {
                         JNSCL elm = this.ye.a(this.acd);
-                        if (elm != null && elm.a())
+                        if (elm != null && elm.IsParent)
                         {
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
                             {
