@@ -2652,7 +2652,7 @@ namespace Janus.Windows.UI.Internal
 							item.IsOverflowItem = true;
 							
 							cal.a(item);
-							byn.a(insertIndex, item);
+							byn.Insert(insertIndex, item);
 							insertIndex++;
 						}
 					}
