@@ -630,7 +630,7 @@ namespace Janus.Windows.UI.CommandBars
       }
       else
       {
-        format = this.commandBar.a(styles, highlighted, pressed, true, false);
+        format = this.commandBar.GetFormatStyle(styles, highlighted, pressed, true, false);
       }
       image = JNSCB.a(JNSBX.i());
       JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
@@ -708,7 +708,7 @@ namespace Janus.Windows.UI.CommandBars
       else
       {
         UIFormatStyle
-          format = this.commandBar.a(styles, hot, pressed, true, false);
+          format = this.commandBar.GetFormatStyle(styles, hot, pressed, true, false);
         if ((pressed) && this.d().D() != VisualStyle.Standard)
         {
           format.ForeColor = JNSCB.a(ColorName.ControlText, this.GetColorScheme());
@@ -938,7 +938,7 @@ namespace Janus.Windows.UI.CommandBars
         UIStateStyles
         buttonStyles = styles.a(this.dropDownButton.a().ae());
         UIFormatStyle
-          format = this.d().a(buttonStyles, false, false, true, false);
+          format = this.d().GetFormatStyle(buttonStyles, false, false, true, false);
         this.PaintDropDownPressedBorder(e.Graphics, this.pressedItem.azp, format);
         format.dgz();
       }

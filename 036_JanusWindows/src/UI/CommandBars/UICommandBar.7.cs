@@ -277,7 +277,7 @@ namespace Janus.Windows.UI.CommandBars
 					Color lightColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, z()), JNSCB.a(ColorName.Window, z()), 0.75f);
 					if (hot || pressed)
 					{
-						UIFormatStyle style = a(stateStyles, hot, pressed, true, false);
+						UIFormatStyle style = GetFormatStyle(stateStyles, hot, pressed, true, false);
 						// The style brush may be null, in which case nothing is drawn. When it is
 						// not null, the same brush outlines and fills the path.
 						Brush brush = style.a(shapeBounds);
@@ -315,7 +315,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 				else
 				{
-					UIFormatStyle formatStyle = a(stateStyles, hot, pressed, true, false);
+					UIFormatStyle formatStyle = GetFormatStyle(stateStyles, hot, pressed, true, false);
 					if (formatStyle.BackColor.IsEmpty)
 					{
 						// An empty back colour in the state style is filled from abp before JNSCB
@@ -823,7 +823,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			// The pushed look is applied only to non-parent or checked commands. b() false marks
 			// the disabled drawing used at 834 and 873.
-			UIFormatStyle style = a(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((JNSCK)command).b(), !command.e);
+			UIFormatStyle style = GetFormatStyle(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((JNSCK)command).b(), !command.e);
 			if (command.cdo.ag())
 			{
 				a(g, command, style, !zj);
