@@ -280,7 +280,7 @@ namespace Janus.Windows.UI.CommandBars
       // The close button fires only if the release lands inside the same button that was pressed,
       // so dragging off it cancels.
       if (this.pressedItem != null && this.pressedItem.azp.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
-        this.d().d(true);
+        this.d().SetClose(true);
       // Mouse-up always ends any press and drag state; the drag helper is finished and dropped.
       this.b((Janus.Windows.UI.Internal.JNSCK)null);
       this.oc = Point.Empty;
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.CommandBars
             // pressed during that call.
             Point location = this.PointToScreen(this.dropDownButton.azp.Location);
             this.dropDownShowing = true;
-            this.d().a(this.dropDownButton, location);
+            this.d().CreateAndShowPopup(this.dropDownButton, location);
             this.dropDownShowing = false;
             this.Invalidate();
           }
@@ -1028,13 +1028,13 @@ namespace Janus.Windows.UI.CommandBars
       {
         Point location = this.PointToScreen(this.dropDownButton.azp.Location);
         this.dropDownShowing = true;
-        this.d().a(this.dropDownButton, location);
+        this.d().CreateAndShowPopup(this.dropDownButton, location);
         this.dropDownShowing = false;
         this.Invalidate();
       }
       else
         if (item == this.closeButton && this.d() != null)
-        this.d().d(true);
+        this.d().SetClose(true);
     }
 
     void JNSA.Invalidate(Rectangle rect)
