@@ -2961,7 +2961,7 @@ namespace Janus.Windows.UI.Internal
 				string barKey = u().a(byg.boo.Key);
 				
 				commandBar = new UICommandBar(barKey);
-				commandBar.a(byg.boo.BaseCommand);
+				commandBar.SetPrvParent(byg.boo.BaseCommand);
 				
 				u().CommandBars.Add(commandBar);
 			}
@@ -2971,12 +2971,12 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 			
-			commandBar.d(false);
+			commandBar.SetClose(false);
 			
 			System.Drawing.Point cursorPosition = System.Windows.Forms.Cursor.Position;
 			commandBar.FloatingLocation = cursorPosition;
 			
-			if (commandBar.B() == null)
+			if (commandBar.Floater == null)
 			{
 				commandBar.zm = true;
 				commandBar.DockStyle = BarsDockStyle.Floating;
@@ -2988,16 +2988,16 @@ namespace Janus.Windows.UI.Internal
 			
 			Visible = false;
 			
-			commandBar.B().aiy = ResizeMode.Floating;
-			JNSCH.a((Control)commandBar.B(), true);
-			commandBar.B().aja = cursorPosition;
+			commandBar.Floater.oa = ResizeMode.Floating;
+			JNSCH.a((Control)commandBar.Floater, true);
+			commandBar.Floater.oc = cursorPosition;
 			
-			commandBar.B().aiz = new JNSU(commandBar, ResizeMode.Floating, cursorPosition, bzr);
+			commandBar.Floater.ob = new JNSCA(commandBar, ResizeMode.Floating, cursorPosition, bzr);
 			// The grab point's X is scaled to the bar width; e.g. grabbing at 50 of a 200-pixel
 			// menu over a 120-pixel bar gives 30.
-			commandBar.B().aiz.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
-			commandBar.B().aiz.st = dragHandleBounds;
-			commandBar.B().aiz.ss = this;
+			commandBar.Floater.ob.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
+			commandBar.Floater.ob.st = dragHandleBounds;
+			commandBar.Floater.ob.ss = this;
 		}
 		
 		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
