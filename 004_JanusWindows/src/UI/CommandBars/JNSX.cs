@@ -333,7 +333,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         else
         {
-          this.d().CommandManager.a((PRIREREL)null);
+          this.d().CommandManager.a((JNSY)null);
           // The caption sets a move; an edge test after it overrides that, so a 3-pixel band on
           // any edge wins over the caption.
           if (ns.azp.Contains(e.X, e.Y))
