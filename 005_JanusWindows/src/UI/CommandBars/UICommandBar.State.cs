@@ -349,7 +349,7 @@ namespace Janus.Windows.UI.CommandBars
 		private bool _keepCustomizedMerged;
 		private bool _showMinimizeDropdownButton;
 		private bool _suspendLayoutUpdate;
-		private bool _forceCommandClick;
+		internal bool _forceCommandClick;
 		private bool _commandsLocked;
 		private bool _needsLayout;
 		private bool keepPopupOpened;

@@ -3103,14 +3103,14 @@ namespace Janus.Windows.UI.Internal
 					{
 						if (item.boo.CommandManager != null && t() != null)
 						{
-							t().abr = true;
+							t()._forceCommandClick = true;
 						}
 						
 						item.boo.InvokeOnClick();
 						
 						if (t() != null)
 						{
-							t().abr = false;
+							t()._forceCommandClick = false;
 						}
 						
 						if (u() != null)
