@@ -99,14 +99,14 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// When yd is set, InitializeStructures runs before the search. The result is the bounds of
+        /// When yd is set, the commands are laid out (Layout) before the search. The result is the bounds of
         /// the first element bound to the command, else the rectangle that aaa reports, else
         /// Rectangle.Empty.
         /// </summary>
         public Rectangle GetCommandBounds(UICommand command)
         {
 			if (yd)
-                InitializeStructures();
+                Layout();
 
             if (ye != null)
             {
