@@ -27,8 +27,8 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, global::System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Sets bba on each child of item so the paint pass knows which buttons to draw. When item
-		/// itself is a RowSelector, every child is skipped and keeps its old bba. Inside a
+		/// Sets Visible on each child of item so the paint pass knows which buttons to draw. When item
+		/// itself is a RowSelector, every child is skipped and keeps its old Visible. Inside a
 		/// FilterRowCell, the drop-down also shows outside the current cell when that cell has a
 		/// Value or the column compares with IsEmpty or NotIsEmpty. Other filter buttons show only
 		/// in the current cell. Column buttons follow ButtonDisplayMode, and children whose d() is
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX
 					{
 						child.Visible = IsButtonVisible(child, child.Column.ButtonDisplayMode);
 					}
-					else if (child.d() == true)
+					else if (child.IsEditButton == true)
 					{
 						child.Visible = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
 					}
@@ -132,19 +132,19 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Returns a copy of bounds grown one pixel upward when f() is true and one pixel leftward
-		/// when e() is true. The height or width grows by the same pixel, so the bottom and right
+		/// Returns a copy of bounds grown one pixel upward when the item has a top border and one pixel leftward
+		/// when it has a left border. The height or width grows by the same pixel, so the bottom and right
 		/// edges stay put. Example: {10,20,50,18} with both true becomes {9,19,51,19}.
 		/// </summary>
 		Rectangle InflateForGridlines(Janus.Windows.GridEX.Internal.LayoutItem item, Rectangle bounds)
 		{
-			if (item.f())
+			if (item.HasTopBorder)
 			{
 				bounds.Y -= 1;
 				bounds.Height += 1;
 			}
 
-			if (item.e())
+			if (item.HasLeftBorder)
 			{
 				bounds.X -= 1;
 				bounds.Width += 1;
@@ -164,20 +164,20 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// Paints one item, then hands its children on, and always returns true. An item whose bba
+		/// Paints one item, then hands its children on, and always returns true. An item whose Visible
 		/// is false is skipped together with its children. A clip is applied when aez is set, when
-		/// a(item) is true, or when the inflated item sticks out of clipBounds. It is also applied
+		/// the item is owner drawn, or when the inflated item sticks out of clipBounds. It is also applied
 		/// when style.cjr() is true, when the item is a group header, or when the renderer's aiz is
 		/// set. Otherwise drawing runs unclipped.
 		/// </summary>
 		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
 		{
-			if (!item.bba)
+			if (!item.Visible)
 			{
 				return true;
 			}
 
-			// Button flags are refreshed before painting, so the bba values the children carry
+			// Button flags are refreshed before painting, so the Visible values the children carry
 			// match the current xq and xs.
 			UpdateButtonsVisibility(item);
 			Painter renderer = controlStyle.Stylers.VisualStyler(item);
@@ -205,7 +205,7 @@ namespace Janus.Windows.GridEX
 				clipBounds.Width = this.ClientRectangle.Width;
 			}
 
-			if (a(item))
+			if (IsOwnerDrawn(item))
 			{
 				useClip = true;
 			}
@@ -284,7 +284,7 @@ namespace Janus.Windows.GridEX
 
 				bool handled = false;
 				JNSBO textRenderer = renderer.GetTextRenderer(item, style);
-				if (a(item))
+				if (IsOwnerDrawn(item))
 				{
 					// The font is cloned for the event and disposed right after it. If a handler
 					// sets Handled, both the renderer's background and foreground painting are
@@ -366,12 +366,12 @@ namespace Janus.Windows.GridEX
 									Image image = item.GetImage((ImageList)null);
 									if (image == null)
 									{
-										image = a(item.GetImageKey());
+										image = GetImage(item.GetImageKey());
 									}
 
 									if (image == null)
 									{
-										image = this.i(item.GetImageIndex());
+										image = this.GetImage(item.GetImageIndex());
 									}
 									Size textSize = JNSCK.ImageMeasureString(graphics, item.Column, item.Text, image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
@@ -750,10 +750,10 @@ namespace Janus.Windows.GridEX
 						selectedItems.Clear();
 						xx = false;
 						xy = false;
-						// xt is true during the a(position, xs, false) call only when the old
+						// xt is true during the moveCurrentCell(position, xs, false) call only when the old
 						// current row had empty cell bounds, and it is reset right after.
 						xt = !afg;
-						a(currentRow.Position, xs, false);
+						moveCurrentCell(currentRow.Position, xs, false);
 						xt = false;
 						// When selection is allowed, az() runs only if the row was selected
 						// before, and the other rows that are still visible are re-added by

@@ -733,6 +733,25 @@ namespace Janus.Windows.Ribbon
             get { return bgf; }
         }
 
+        private Font titleBarFont;
+
+        /// <summary>
+        /// Gets or sets the font of the caption the Ribbon draws in the form's title bar; null
+        /// uses the system caption font.
+        /// </summary>
+        [DefaultValue(null)]
+        [Description("The font of the caption the Ribbon draws in the form's title bar.")]
+        public Font TitleBarFont
+        {
+            get { return titleBarFont; }
+            set
+            {
+                titleBarFont = value;
+                bfz.ResetFont();
+                Invalidate();
+            }
+        }
+
         private bool showCustomizeButton = true;
 
         /// <summary>
@@ -845,7 +864,7 @@ namespace Janus.Windows.Ribbon
             }
             // Update() paints at once inside the tick, so each 10-pixel step is drawn before the
             // next tick.
-            S();
+            InvalidateRibbonLayout();
             Update();
         }
 
@@ -868,6 +887,32 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Tab selection
+
+        /// <summary>
+        /// Asked when the focus left one of a contextual tab's controls: the tab stays active (true)
+        /// while the host form or the control that has the focus, or one of its parents, is among
+        /// the tab's controls, as OnLeave decides.
+        /// </summary>
+        internal bool RemoveContextualTab(RibbonContextualTab contextualTab)
+        {
+            Form form = GetHookForm();
+            if (form == null)
+            {
+                return false;
+            }
+            if (contextualTab.Controls.Contains(form))
+            {
+                return true;
+            }
+            for (Control c = form.ActiveControl; c != null; c = JNSDJ.GetParent(c))
+            {
+                if (contextualTab.Controls.Contains(c))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
 
         /// <summary>
         /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
