@@ -4105,7 +4105,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				if (cas != null)
 				{
-					cas.a(graphics, bounds, item);
+					cas.DrawDisabledButtonBorder(graphics, bounds, item);
 				}
 				else
 				{
