@@ -296,11 +296,11 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (horizontal)
                 {
-                    abs.cdl = new Rectangle(0, 0, totalLength, 20);
+                    abs.Bounds = new Rectangle(0, 0, totalLength, 20);
                 }
                 else
                 {
-                    abs.cdl = new Rectangle(0, 0, 20, totalLength);
+                    abs.Bounds = new Rectangle(0, 0, 20, totalLength);
                 }
 
                 UICommand controlBoxCommand = CreateControlBoxCommand();

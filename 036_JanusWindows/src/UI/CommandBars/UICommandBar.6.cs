@@ -1274,7 +1274,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (this.abs!=null)
             {
-                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.cdl);
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
                     this.abs.Draw(e.Graphics, this.yg, drawStates, D(), ForeColor);
