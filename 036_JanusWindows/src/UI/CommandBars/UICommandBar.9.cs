@@ -341,7 +341,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             if (this.abs != null && this.abs.OnMouseMove(e))
-                ((JNSY)this).b(this.abs.a());
+                this.SetToolTip(this.abs.ToolTipText);
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
             // inside its bounds calls ay and a and then returns; a point outside it calls
