@@ -578,7 +578,7 @@ namespace Janus.Windows.UI.CommandBars
       else if (this.commandBar.D() == VisualStyle.Office2010)
       {
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (highlighted || pressed)
           this.renderer.b(graphics, this.closeButton.azp, Color.Empty, highlighted, pressed, true, true);
         format = new UIFormatStyle(styles.FormatStyle);
@@ -593,7 +593,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         format = new UIFormatStyle(styles.FormatStyle);
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         Color borderColor = Color.Empty;
         if (pressed)
         {
@@ -648,7 +648,7 @@ namespace Janus.Windows.UI.CommandBars
       if (this.commandBar.D() == VisualStyle.Office2010)
       {
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (hot || pressed)
           this.renderer.b(graphics, this.dropDownButton.azp, Color.Empty, hot, pressed, true, true);
         Rectangle arrowBounds = Rectangle.Inflate(this.dropDownButton.azp, 0, -1);
@@ -662,7 +662,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         UIFormatStyle format = new UIFormatStyle(styles.FormatStyle);
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (pressed)
         {
           format.ForeColor = JNSCB.a(ColorName.ControlText, GetColorScheme());
@@ -879,9 +879,9 @@ namespace Janus.Windows.UI.CommandBars
           style == VisualStyle.Office2007 ||
           (this.commandBar.t() && style != VisualStyle.VS2005 && style != VisualStyle.VS2010))
         {
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("Default", style, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("Default", style, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
           this.renderer.a(e.Graphics, this.ClientRectangle, this.ClientRectangle, true, DockStyle.Top, style);
-          borderColor = Janus.Windows.UI.Internal.JNSCM.a(style, this.commandBar.E(), this.commandBar.F());
+          borderColor = Janus.Windows.UI.Internal.JNSCM.a(style, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
           captionColor = borderColor;
 
           if (style == VisualStyle.Office2010)
