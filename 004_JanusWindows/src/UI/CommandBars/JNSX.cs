@@ -617,7 +617,7 @@ namespace Janus.Windows.UI.CommandBars
           borderColor = this.renderer.J;
         }
         image = JNSCB.a(JNSBX.i());
-        JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
+        JNSCH.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
         format.dgz();
         if (!borderColor.IsEmpty)
         {
@@ -633,7 +633,7 @@ namespace Janus.Windows.UI.CommandBars
         format = this.commandBar.GetFormatStyle(styles, highlighted, pressed, true, false);
       }
       image = JNSCB.a(JNSBX.i());
-      JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
+      JNSCH.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
       format.dgz();
     }
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
@@ -691,7 +691,7 @@ namespace Janus.Windows.UI.CommandBars
             format.ForeColor = SystemColors.ControlText;
             borderColor = this.renderer.J;
           }
-          JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+          JNSCH.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
           format.dgz();
@@ -717,7 +717,7 @@ namespace Janus.Windows.UI.CommandBars
             graphics.FillRectangle(brush, this.dropDownButton.azp);
           }
         }
-        JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+        JNSCH.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
         format.dgz();

@@ -318,11 +318,11 @@ namespace Janus.Windows.UI.CommandBars
 					UIFormatStyle formatStyle = GetFormatStyle(stateStyles, hot, pressed, true, false);
 					if (formatStyle.BackColor.IsEmpty)
 					{
-						// An empty back colour in the state style is filled from abp before JNSCB
+						// An empty back colour in the state style is filled from abp before DrawButtonBorders
 						// paints the button.
 						formatStyle.BackColor = abp;
 					}
-					JNSCB.a(g, (JNSCK)command, null, D(), formatStyle, z(), hot, pressed);
+					JNSCH.DrawButtonBorders(g, (JNSCK)command, null, D(), formatStyle, hot, pressed);
 					formatStyle.czo();
 				}
 			}
