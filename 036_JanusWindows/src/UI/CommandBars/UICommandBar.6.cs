@@ -1376,7 +1376,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (D() != Janus.Windows.UI.VisualStyle.Standard)
                             {
                                 UIStateStyles states = drawStates.a(this.aaf.cdo.ac());
-                                UIFormatStyle oldStyle = this.a(states, false, false, true, false);
+                                UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);
                                 this.a(e.Graphics, this.aaf.cdl, oldStyle);
                                 oldStyle.czo();
                             }
