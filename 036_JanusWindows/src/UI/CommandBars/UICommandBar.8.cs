@@ -824,7 +824,7 @@ namespace Janus.Windows.UI.CommandBars
             base.OnTextChanged(e);
 
             if (zn != null)
-                zn.RedrawTitle();
+                zn.j();
         }
 
         /// <summary>
@@ -854,7 +854,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (GetTitleBar() != null)
             {
-                zn.RedrawTitle();
+                zn.j();
                 return;
             }
 
