@@ -344,7 +344,7 @@ namespace Janus.Windows.UI.CommandBars
                 this.SetToolTip(this.abs.ToolTipText);
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
-            // inside its bounds calls ay and a and then returns; a point outside it calls
+            // inside its bounds calls ay and shows the customize command's tooltip (SetToolTip) and then returns; a point outside it calls
             // abq.c(false).
             if (this.abq != null)
             {
@@ -353,7 +353,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.abq.cdl.Contains(e.X, e.Y))
                     {
                         this.ay();
-                        this.a(this.q(), this.abq);
+                        this.SetToolTip(this.q(), this.abq);
                         return;
                     }
                     else
