@@ -178,7 +178,7 @@ namespace Janus.Windows.UI.CommandBars
             DetachFromContainer();
 
             // Clear any existing controls.
-            _commands.ClearControls();
+            this.ClearControls();
             // Each command releases its own resources after the controls are cleared. The
             // collection's owner manager is then set to null.
             for (int i = 0; i < _commands.Count; i++)
