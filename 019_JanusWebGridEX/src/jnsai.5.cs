@@ -34,7 +34,7 @@ namespace Janus.Web.GridEX
 					if (column.Visible || 
 						column.ColumnSet != null && !column.Visible)
 					{
-						if (a().GridEX.HasVisualStyleVersion || a().v() && a().GridEX.HasSchemeItems)
+						if (a().GridEX.HasVisualStyleVersion || this.Grid.IsDesignMode() && a().GridEX.HasSchemeItems)
 						{
 							headerStyle = new GridEXFormatStyle();
 						}
@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							bool includeSchemeCss = a().GridEX.HasVisualStyleVersion || a().v() && a().GridEX.HasSchemeItems;
+							bool includeSchemeCss = a().GridEX.HasVisualStyleVersion || this.Grid.IsDesignMode() && a().GridEX.HasSchemeItems;
 
 							ColumnHeaderStyleOwner styleOwner = new ColumnHeaderStyleOwner(headerStyle);
 
