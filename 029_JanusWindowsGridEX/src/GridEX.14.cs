@@ -125,14 +125,14 @@ namespace Janus.Windows.GridEX
 					else
 					{
 						// The editor image is looked up in order: item.GetImage(GetImageList()), then
-						// this.a(item.GetImageKey()), then this.i(item.GetImageIndex()). The first non-null result
+						// GetImage(item.GetImageKey()), then GetImage(item.GetImageIndex()). The first non-null result
 						// wins.
 						GridEXFormatStyle style = f(item);
 						Image image = item.GetImage(GetImageList());
 						if (image == null)
-							image = this.a(item.GetImageKey());
+							image = this.GetImage(item.GetImageKey());
 						if (image == null)
-							image = this.i(item.GetImageIndex());
+							image = this.GetImage(item.GetImageIndex());
 
 						xz.StartEdit(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
 
 					aF();
 					// A key-started edit with deferred activation only runs aA(). Otherwise
-					// k(true) runs and, when wb is set, focus goes to the editor's inner control
+					// updateEditControl(true) runs and, when wb is set, focus goes to the editor's inner control
 					// p() if there is one, else to the editor itself.
 					if (fromKey && deferActivation)
 					{
@@ -152,7 +152,7 @@ namespace Janus.Windows.GridEX
 					}
 					else
 					{
-						k(true);
+						updateEditControl(true);
 						if (xz != null && wb)
 						{
 							if (xz.EditControl != null)
@@ -288,7 +288,7 @@ namespace Janus.Windows.GridEX
 			if (fromKey && deferActivation)
 				aA();
 			else
-				k(true);
+				updateEditControl(true);
 		}
 
 		/// <summary>
@@ -745,10 +745,10 @@ namespace Janus.Windows.GridEX
 						{
 							((Janus.Data.JanusNewDataRow)xq.a()).AddExtraNewRow();
 							// Invalidate followed by Update repaints at once, so the extra row is
-							// drawn before k(true) runs.
+							// drawn before updateEditControl(true) runs.
 							this.Invalidate();
 							this.Update();
-							k(true);
+							updateEditControl(true);
 						}
 
 						if (xq.RowType != RowType.FilterRow)
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.GridEX
 			// Llama al evento de validacion que puede cancelar el evento
 			base.OnValidating(e);
 
-			// j(false) runs only when neither this method nor any Validating handler cancelled.
+			// tryEndEdit(false) runs only when neither this method nor any Validating handler cancelled.
 			if (!e.Cancel)
 				this.tryEndEdit(false);
 

@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
                 foreach (JNSW item in this.items)
                 {
                     item.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
-                    item.hasBigSize = !this.ribbon.IsMinimized && item.hasBigSize;
+                    item.hasBigSize = !this.ribbon.Minimized && item.hasBigSize;
                     totalItemSize += item.Width;
                 }
 
@@ -305,7 +305,7 @@ namespace Janus.Windows.Ribbon
                 if (this.customizeItem != null)
                 {
                     this.customizeItem.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
-                    this.customizeItem.hasBigSize = !this.ribbon.IsMinimized;
+                    this.customizeItem.hasBigSize = !this.ribbon.Minimized;
                     totalItemSize += this.customizeItem.Width;
                 }
 
@@ -818,9 +818,9 @@ namespace Janus.Windows.Ribbon
                     next = popupItem;
                 }
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
             {
-                next = this.ribbon.RibbonButton;
+                next = this.ribbon.bgo;
             }
             else if (this.items.Count > 0)
             {
@@ -857,10 +857,10 @@ namespace Janus.Windows.Ribbon
             {
                 next = (JNSW)this.items[index];
             }
-            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.RibbonButton != null)
+            else if (this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon && this.ribbon.bgo != null)
             {
                 // Since index is < 0 => no more items to select.
-                next = this.ribbon.RibbonButton;
+                next = this.ribbon.bgo;
             }
             else if (this.customizeItem != null && this.customizeItem.mn)
             {

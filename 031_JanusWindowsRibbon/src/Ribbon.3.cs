@@ -456,6 +456,16 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// True when a command, tab or gallery item added to or removed from the ribbon is to be
+        /// added to or removed from the designer's container: in a designer, outside the
+        /// BeginInit/EndInit of the designer's own code, which puts its components there itself.
+        /// </summary>
+        internal bool ShouldAddOrRemove()
+        {
+            return DesignMode && !initializing;
+        }
+
+        /// <summary>
         /// Acts only after BeginInit. The layout marked current among Layouts, or the one set while
         /// initializing, is applied once every property has been set.
         /// </summary>
@@ -497,6 +507,35 @@ namespace Janus.Windows.Ribbon
             bhq = true;
         }
         
+        /// <summary>
+        /// A new size gets a new buffer of that size, and the tab row and the tab content are laid
+        /// out again for the new width.
+        /// </summary>
+        protected override void OnResize(System.EventArgs e)
+        {
+            base.OnResize(e);
+            SetBufferedGraphics();
+            InvalidateRibbonLayout();
+        }
+
+        /// <summary>
+        /// The caption font is built again from the new font, and the heights and the layout that
+        /// follow from it are computed again.
+        /// </summary>
+        protected override void OnFontChanged(System.EventArgs e)
+        {
+            base.OnFontChanged(e);
+            bfz.ResetFont();
+            UpdateHeight();
+            InvalidateRibbonLayout();
+        }
+
+        protected override void OnEnabledChanged(System.EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            Invalidate();
+        }
+
         protected override void OnInvalidated(InvalidateEventArgs e)
         {
             // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics

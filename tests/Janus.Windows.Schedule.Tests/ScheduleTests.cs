@@ -294,6 +294,76 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.GetType().GetMethod("EndEdit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, null);
 		}
 
+		// Real input through the X server: xdotool runs while the form takes its messages.
+		private static void XDo(string arguments)
+		{
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Wait(200);
+		}
+
+		// The bounds of the day view slot at an hour.
+		private static Rectangle SlotBounds(Schedule schedule, int hour)
+		{
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				foreach (object slot in (IEnumerable)day.GetType().GetProperty("Slots", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day, null))
+				{
+					DateTime start = (DateTime)slot.GetType().GetMethod("GetIntervalStartTime", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slot, null);
+					if (start == Day.AddHours(hour))
+						return (Rectangle)slot.GetType().GetField("rect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(slot);
+				}
+			}
+			return Rectangle.Empty;
+		}
+
+		private static void XClickSlot(Schedule schedule, int hour)
+		{
+			Rectangle slot = SlotBounds(schedule, hour);
+			Point p = schedule.PointToScreen(new Point(slot.Left + slot.Width / 2, slot.Top + slot.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+		}
+
+		[Fact]
+		public void AnAppointmentAddedByTypingIsEditingOnlyUntilItsEditEnds()
+		{
+			Schedule schedule = CreateShown();
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 10);
+			XDo("type L");
+			ScheduleAppointment added = schedule.Appointments[0];
+			Assert.True(added.IsEditing);
+			XClickSlot(schedule, 12);
+			Assert.False(added.IsEditing);
+		}
+
+		[Fact]
+		public void TextTypedIntoAClickedEmptySlotAddsAnAppointmentThere()
+		{
+			Schedule schedule = CreateShown();
+			bool asked = false;
+			ScheduleAppointment added = null;
+			schedule.AddingAppointment += delegate { asked = true; };
+			schedule.AppointmentAdded += delegate(object sender, AppointmentEventArgs e) { added = e.Appointment; };
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 10);
+			XDo("type Lunch");
+			XClickSlot(schedule, 12);
+			Assert.True(asked);
+			Assert.NotNull(added);
+			Assert.Equal(Day.AddHours(10), added.StartTime);
+			Assert.Equal("Lunch", added.Text);
+			Assert.Equal(1, schedule.Appointments.Count);
+		}
+
 		[Fact]
 		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
 		{
@@ -548,10 +618,7 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void AnAppointmentEditedInPlaceOrDroppedIsWrittenBackToItsBoundRow()
 		{
-			Schedule schedule = CreateShown();
-			BindReviewAndDentist(schedule);
-			schedule.Refresh();
-			Pump();
+			Schedule schedule = CreateShown(BindReviewAndDentist);
 			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
 			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
 			Assert.Equal("Review", review.Text);
@@ -566,6 +633,35 @@ namespace Janus.Windows.Schedule.Tests
 			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
 			Assert.Equal(Day.AddHours(10), table.Rows[0]["Start"]);
 			Assert.Equal(Day.AddHours(11), table.Rows[0]["End"]);
+		}
+
+		[Fact]
+		public void ARemovedBoundAppointmentDeletesItsRowAndTheNextRowsAppointmentStillWritesToItsOwnRow()
+		{
+			Schedule schedule = CreateShown(BindReviewAndDentist);
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			ScheduleAppointment review = schedule.GetAppointmentsFromDate(Day)[0];
+			schedule.Appointments.Remove(review);
+			Assert.Equal(1, table.Rows.Count);
+			Assert.Equal("Dentist", table.Rows[0]["Subject"]);
+			schedule.Appointments[0].Text = "Doctor";
+			Assert.Equal("Doctor", table.Rows[0]["Subject"]);
+			Assert.Equal(1, schedule.Appointments.Count);
+		}
+
+		[Fact]
+		public void AnAppointmentTypedIntoABoundScheduleIsWrittenToANewRow()
+		{
+			Schedule schedule = CreateShown(BindReviewAndDentist);
+			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 14);
+			XDo("type Lunch");
+			XClickSlot(schedule, 16);
+			Assert.Equal(3, table.Rows.Count);
+			Assert.Equal(Day.AddHours(14), table.Rows[2]["Start"]);
+			Assert.Equal("Lunch", table.Rows[2]["Subject"]);
+			Assert.Equal(3, schedule.Appointments.Count);
 		}
 
 		[Fact]

@@ -100,8 +100,8 @@ namespace Janus.Windows.Ribbon.Design
                     else if (inst is CommandBase)
                     {
                         CommandBase cb = inst as CommandBase;
-                        if (cb.RootContainer != null)
-                            il = cb.RootContainer.LargeImageList;
+                        if (cb.Ribbon != null)
+                            il = cb.Ribbon.LargeImageList;
                     }
 
                     ListBox list = new ListBox();
@@ -211,8 +211,8 @@ namespace Janus.Windows.Ribbon.Design
                 else if (inst is CommandBase)
                 {
                     CommandBase cb = inst as CommandBase;
-                    if (cb.RootContainer != null)
-                        il = cb.RootContainer.LargeImageList;
+                    if (cb.Ribbon != null)
+                        il = cb.Ribbon.LargeImageList;
                 }
 
                 if (il != null)
@@ -252,7 +252,7 @@ namespace Janus.Windows.Ribbon.Design
                 bounds.Top + 1,
                 18,
                 bounds.Height - 2);
-            r = UIGraphics.RenderRectangle(gr, SystemPens.WindowFrame, r);
+            r = JNSDJ.DrawRectangleCorner(gr, SystemPens.WindowFrame, r);
             gr.FillRectangle(SystemBrushes.Window, r);
 
             string txt = "";
