@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX {
                 }
 
                 this.a(writer, level);
-                this.ks.ApplyStyle(writer);
+                ((IStyleLayout)this.ks).ApplyStyle(writer);
 
                 if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowSort) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
@@ -132,7 +132,7 @@ namespace Janus.Web.GridEX {
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 if (this.GridEX.HasSchemeItems) {
                   if (this.GridEX.d()) {
-                    writer.AddAttribute(HtmlTextWriterAttribute.Class, this.ks.StyleOwner.CssNameMZ);
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, ((IStyleLayout)this.ks).StyleOwner.CssNameMZ);
                   }
                   this.a(writer, columnCount, renderHighlightStyle);
                   writer.RenderBeginTag(HtmlTextWriterTag.Div);
@@ -145,7 +145,7 @@ namespace Janus.Web.GridEX {
 
                 this.a(writer, columnCount, renderHighlightStyle);
 
-                this.ks.ApplyChildStyle(writer);
+                ((IStyleLayout)this.ks).ApplyChildStyle(writer);
 
                 if (UseHeaderSelector && !ActAsSelector) {
                     writer.AddStyleAttribute("filter", " ");
@@ -246,20 +246,20 @@ namespace Janus.Web.GridEX {
                         {
                             if (csh == Janus.Web.GridEX.SortOrder.Ascending)
                             {
-                                imageURL = this.GridEX.x();
+                                imageURL = this.GridEX.GetAscendingSortImageUrl();
                             }
                             else if (csh == Janus.Web.GridEX.SortOrder.Descending)
                             {
-                                imageURL = this.GridEX.u();
+                                imageURL = this.GridEX.GetDescendingSortImageUrl();
                             }
                         }
                         else if (this.SortIndicator == Janus.Web.GridEX.SortIndicator.Ascending)
                         {
-                            imageURL = this.GridEX.x();
+                            imageURL = this.GridEX.GetAscendingSortImageUrl();
                         }
                         else if (this.SortIndicator == Janus.Web.GridEX.SortIndicator.Descending)
                         {
-                            imageURL = this.GridEX.u();
+                            imageURL = this.GridEX.GetDescendingSortImageUrl();
                         }
 
                         writer.AddAttribute(HtmlTextWriterAttribute.Src, imageURL);
