@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX
         }
       }
 			
-      if(!Width.IsEmpty && Table.GridEX.q)
+      if(!Width.IsEmpty && Table.GridEX.IsIE)
       {
         writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Width.ToString());
       }			
@@ -351,10 +351,10 @@ namespace Janus.Web.GridEX
       writer.AddStyleAttribute(HtmlTextWriterStyle.Position, ConstantRenderNE.m_cfg);
       writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, ConstantRenderNE.m_ale);
 
-      if (Table.GridEX.j)
+      if (Table.GridEX.AllowRegisterOnClick())
       {
         writer.AddStyleAttribute(ConstantRenderNE.m_cfp, ConstantRenderNE.m_cfq);
-        if (!Table.GridEX.q || Table.GridEX.r)
+        if (!Table.GridEX.IsIE || Table.GridEX.IsIE8)
         {
           writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(GetColumnSetWidth(maxHeaderWidth)).ToString());
         }
@@ -369,7 +369,7 @@ namespace Janus.Web.GridEX
 
       // render column definitions
       int width = -1;
-      if ( Table.GridEX.j)
+      if ( Table.GridEX.AllowRegisterOnClick())
       {
         writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
         for (int i = 0; i < ColumnCount; i++)
