@@ -363,7 +363,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.vb.StyleClass.ClassName);
 				}
-				if(a().a())
+				if(this.Row.IsAlternate)
 				{
 					writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Alt,global::a.asl("ᒚ"));
 				}
