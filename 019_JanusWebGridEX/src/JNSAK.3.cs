@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX
 			else
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 
-			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) GridEXRowType.GroupHeaderRow).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) RowType.GroupHeader).ToString());
 			c(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
