@@ -579,7 +579,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					if (!this.a().a().Z())
+					if (!this.RowStyle.Z())
 					{
 						if (this.GridEX.IsDesignMode() == false)
 						{
