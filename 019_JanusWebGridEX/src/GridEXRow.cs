@@ -3869,7 +3869,7 @@ namespace Janus.Web.GridEX
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.StyleSheet);
-							JNSI.a(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
+							JNSI.GetGradientColor(formatstyle, this.GridEX.RightToLeft, this.styleClass.StyleSheet.apf);
 
 							if (!this.GridEX.RightToLeft)
 							{

@@ -588,7 +588,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderChildStyle = this.RowStyle;
-							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.GridEX.RightToLeft);
+							Janus.Web.GridEX.Internal.JNSI.GetGradientColor(groupHeaderChildStyle, this.GridEX.RightToLeft);
 							if (this.GridEX.RightToLeft == false)
 							{
 								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");
