@@ -3190,7 +3190,7 @@ namespace Janus.Web.GridEX
 
 					formatStyle = new GridEXFormatStyle(this.conditionStyle);
 					formatStyle.a(this.selectedStyleClass.StyleSheet, false);
-					this.selectedStyleClass.a(formatStyle);
+					this.selectedStyleClass.StyleSheet = formatStyle;
 				}
 				else
 				{
@@ -3885,17 +3885,17 @@ namespace Janus.Web.GridEX
 							// For each of three border sides that this style has and the selected
 							// style lacks, a border is added using the selected style's width and
 							// border style with this style's back color.
-							if (formatstyle.f() && !sk.a().f())
+							if (formatstyle.f() && !sk.StyleSheet.f())
 							{
-								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.a().q().ToString(), sk.a().BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
+								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.q().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
-							if (formatstyle.c() && !sk.a().c())
+							if (formatstyle.c() && !sk.StyleSheet.c())
 							{
-								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.a().h().ToString(), sk.a().BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
+								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.h().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
-							if (formatstyle.e() && !sk.a().e())
+							if (formatstyle.e() && !sk.StyleSheet.e())
 							{
-								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.a().m().ToString(), sk.a().BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
+								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᓤᒙᓦᒉᓤᒚᓦᒉᓤᒛᓦ"), sk.StyleSheet.m().ToString(), sk.StyleSheet.BorderStyle, ColorTranslator.ToHtml(formatstyle.BackColor)));
 							}
 
 							if (this.GridEX.RightToLeft)
