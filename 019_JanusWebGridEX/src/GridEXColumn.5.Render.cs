@@ -109,7 +109,7 @@ namespace Janus.Web.GridEX {
 
                 if (columnCount != -1) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Type, "TD");
-                    if (Table.GridEX.Hierarchical && Table.f() ==
+                    if (Table.GridEX.Hierarchical && Table.ResolveRowHeaders() ==
                         InheritableBoolean.False && Table.CellLayoutMode == CellLayoutMode.UseColumns) {
                         writer.AddStyleAttribute(HtmlTextWriterStyle.PaddingLeft, "0px");
                     }
