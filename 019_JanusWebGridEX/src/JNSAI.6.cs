@@ -606,7 +606,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				headerStyle = new GridEXFormatStyle(this.a().d());
+				headerStyle = new GridEXFormatStyle(this.a().ResolveHeaderFormatStyle());
 			}
 			this.a(writer, headerStyle, this.ChildTable.ParentTable != null, headerType, row);
 		}
