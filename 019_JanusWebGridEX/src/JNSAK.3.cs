@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX
 			else
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 
-			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) GridEXRowType.GroupHeaderRow).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) RowType.GroupHeader).ToString());
 			c(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
@@ -579,7 +579,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					if (!this.a().a().Z())
+					if (!this.RowStyle.Z())
 					{
 						if (this.GridEX.IsDesignMode() == false)
 						{
@@ -588,7 +588,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderChildStyle = this.RowStyle;
-							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.GridEX.RightToLeft);
+							Janus.Web.GridEX.Internal.JNSI.GetGradientColor(groupHeaderChildStyle, this.GridEX.RightToLeft);
 							if (this.GridEX.RightToLeft == false)
 							{
 								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");
