@@ -280,7 +280,7 @@ namespace Janus.Windows.UI.CommandBars
       // The close button fires only if the release lands inside the same button that was pressed,
       // so dragging off it cancels.
       if (this.pressedItem != null && this.pressedItem.azp.Contains(e.X, e.Y) && this.pressedItem == this.closeButton)
-        this.d().d(true);
+        this.d().SetClose(true);
       // Mouse-up always ends any press and drag state; the drag helper is finished and dropped.
       this.b((Janus.Windows.UI.Internal.JNSCK)null);
       this.oc = Point.Empty;
@@ -326,14 +326,14 @@ namespace Janus.Windows.UI.CommandBars
             // pressed during that call.
             Point location = this.PointToScreen(this.dropDownButton.azp.Location);
             this.dropDownShowing = true;
-            this.d().a(this.dropDownButton, location);
+            this.d().CreateAndShowPopup(this.dropDownButton, location);
             this.dropDownShowing = false;
             this.Invalidate();
           }
         }
         else
         {
-          this.d().CommandManager.a((PRIREREL)null);
+          this.d().CommandManager.a((JNSY)null);
           // The caption sets a move; an edge test after it overrides that, so a 3-pixel band on
           // any edge wins over the caption.
           if (ns.azp.Contains(e.X, e.Y))
@@ -578,7 +578,7 @@ namespace Janus.Windows.UI.CommandBars
       else if (this.commandBar.D() == VisualStyle.Office2010)
       {
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (highlighted || pressed)
           this.renderer.b(graphics, this.closeButton.azp, Color.Empty, highlighted, pressed, true, true);
         format = new UIFormatStyle(styles.FormatStyle);
@@ -593,7 +593,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         format = new UIFormatStyle(styles.FormatStyle);
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         Color borderColor = Color.Empty;
         if (pressed)
         {
@@ -617,7 +617,7 @@ namespace Janus.Windows.UI.CommandBars
           borderColor = this.renderer.J;
         }
         image = JNSCB.a(JNSBX.i());
-        JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
+        JNSCH.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
         format.dgz();
         if (!borderColor.IsEmpty)
         {
@@ -630,10 +630,10 @@ namespace Janus.Windows.UI.CommandBars
       }
       else
       {
-        format = this.commandBar.a(styles, highlighted, pressed, true, false);
+        format = this.commandBar.GetFormatStyle(styles, highlighted, pressed, true, false);
       }
       image = JNSCB.a(JNSBX.i());
-      JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
+      JNSCH.DrawButtonBorders(graphics, this.closeButton, image, this.d().D(), format, highlighted, this.closeButton.d());
       format.dgz();
     }
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
@@ -648,7 +648,7 @@ namespace Janus.Windows.UI.CommandBars
       if (this.commandBar.D() == VisualStyle.Office2010)
       {
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2010, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (hot || pressed)
           this.renderer.b(graphics, this.dropDownButton.azp, Color.Empty, hot, pressed, true, true);
         Rectangle arrowBounds = Rectangle.Inflate(this.dropDownButton.azp, 0, -1);
@@ -662,7 +662,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         UIFormatStyle format = new UIFormatStyle(styles.FormatStyle);
         if (this.renderer == null)
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
         if (pressed)
         {
           format.ForeColor = JNSCB.a(ColorName.ControlText, GetColorScheme());
@@ -691,7 +691,7 @@ namespace Janus.Windows.UI.CommandBars
             format.ForeColor = SystemColors.ControlText;
             borderColor = this.renderer.J;
           }
-          JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+          JNSCH.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
           format.dgz();
@@ -708,7 +708,7 @@ namespace Janus.Windows.UI.CommandBars
       else
       {
         UIFormatStyle
-          format = this.commandBar.a(styles, hot, pressed, true, false);
+          format = this.commandBar.GetFormatStyle(styles, hot, pressed, true, false);
         if ((pressed) && this.d().D() != VisualStyle.Standard)
         {
           format.ForeColor = JNSCB.a(ColorName.ControlText, this.GetColorScheme());
@@ -717,7 +717,7 @@ namespace Janus.Windows.UI.CommandBars
             graphics.FillRectangle(brush, this.dropDownButton.azp);
           }
         }
-        JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+        JNSCH.DrawButtonBorders(graphics, (Janus.Windows.UI.Internal.JNSCK)this.dropDownButton, (Image)null, this.d().D(), format, hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
         format.dgz();
@@ -879,9 +879,9 @@ namespace Janus.Windows.UI.CommandBars
           style == VisualStyle.Office2007 ||
           (this.commandBar.t() && style != VisualStyle.VS2005 && style != VisualStyle.VS2010))
         {
-          this.renderer = new Janus.Windows.UI.Internal.JNSCM("Default", style, this.commandBar.E(), this.commandBar.F());
+          this.renderer = new Janus.Windows.UI.Internal.JNSCM("Default", style, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
           this.renderer.a(e.Graphics, this.ClientRectangle, this.ClientRectangle, true, DockStyle.Top, style);
-          borderColor = Janus.Windows.UI.Internal.JNSCM.a(style, this.commandBar.E(), this.commandBar.F());
+          borderColor = Janus.Windows.UI.Internal.JNSCM.a(style, (OfficeColorScheme)this.commandBar.E(), this.commandBar.F());
           captionColor = borderColor;
 
           if (style == VisualStyle.Office2010)
@@ -938,7 +938,7 @@ namespace Janus.Windows.UI.CommandBars
         UIStateStyles
         buttonStyles = styles.a(this.dropDownButton.a().ae());
         UIFormatStyle
-          format = this.d().a(buttonStyles, false, false, true, false);
+          format = this.d().GetFormatStyle(buttonStyles, false, false, true, false);
         this.PaintDropDownPressedBorder(e.Graphics, this.pressedItem.azp, format);
         format.dgz();
       }
@@ -1028,13 +1028,13 @@ namespace Janus.Windows.UI.CommandBars
       {
         Point location = this.PointToScreen(this.dropDownButton.azp.Location);
         this.dropDownShowing = true;
-        this.d().a(this.dropDownButton, location);
+        this.d().CreateAndShowPopup(this.dropDownButton, location);
         this.dropDownShowing = false;
         this.Invalidate();
       }
       else
         if (item == this.closeButton && this.d() != null)
-        this.d().d(true);
+        this.d().SetClose(true);
     }
 
     void JNSA.Invalidate(Rectangle rect)

@@ -1171,7 +1171,7 @@ namespace Janus.Windows.UI.CommandBars
                 aai = aaj.cdo.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
                     aaj.cdo.Shortcut != Shortcut.None)
-                    aai += " (" + JNSCB.a(aaj.cdo.Shortcut) + ")";
+                    aai += " (" + JanusShortcutHandler.GetShortcutString(aaj.cdo.Shortcut) + ")";
 
                 if (aag != null)
                 {
@@ -1235,7 +1235,7 @@ namespace Janus.Windows.UI.CommandBars
                 string text = command.ToolTipText;
                 if (CommandManager.ShowShortcutInToolTips &&
                     command.Shortcut != Shortcut.None)
-                    text += " (" + JNSCB.a(command.Shortcut) + ")";
+                    text += " (" + JanusShortcutHandler.GetShortcutString(command.Shortcut) + ")";
 
                 JNSAT.c();
 
@@ -1262,11 +1262,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get
             {
-                // The open popup's J() takes priority over the bar's own focused element, so while
+                // The open popup's SelectedCommand takes priority over the bar's own focused element, so while
                 // a popup is open the command focused inside it is reported.
                 if (aaa != null &&
-                    aaa.J() != null)
-                    return aaa.J();
+                    aaa.SelectedCommand != null)
+                    return aaa.SelectedCommand;
 
                 if (aak != null)
                     return aak.cdo;
@@ -1300,12 +1300,12 @@ namespace Janus.Windows.UI.CommandBars
                 if (value == null && CommandManager != null && CommandManager.H() == this)
                     return;
 
-                // The old element is cleaned up first. g is called when its HostsControl flag is set,
+                // The old element is cleaned up first. its control is deactivated (DeactivateControl) when its HostsControl flag is set,
                 // c(false) is called, and its command's at() runs.
                 if (aak != null)
                 {
                     if (aak.HostsControl)
-                        g(aak);
+                        DeactivateControl(aak);
 
                     aak.c(false);
 
@@ -1357,15 +1357,15 @@ namespace Janus.Windows.UI.CommandBars
         private void ShowInternalPopup(IUIElement element, bool animateState)
         {
             // Nothing opens if the current popup refuses to close. The new popup receives zj and
-            // the previous yi, then yi is overwritten with animateState, so the value passed in
+            // the previous yi (it selects its first item when shown from the keyboard), then yi is overwritten with animateState, so the value passed in
             // applies to the next popup shown, not this one. The popup is placed at the screen
             // position of the element's cdl location.
             if (ClosePopup(CommandCloseReason.CommandFocused))
             {
-                UIPopupSettings popupSettings = c(element.cdo);
+                UIPopupSettings popupSettings = GetPopupSettings(element.cdo);
                 Janus.Windows.UI.Internal.JNSCT popupMenu = new Janus.Windows.UI.Internal.JNSCT(element.cdo.Commands, element, this, popupSettings, true);
                 popupMenu.Horizontal = zj;
-                popupMenu.amh = yi;
+                popupMenu.byc = yi;
                 yi = animateState;
                 PopupMenu = popupMenu;
                 popupMenu.b(PointToScreen(element.cdl.Location));

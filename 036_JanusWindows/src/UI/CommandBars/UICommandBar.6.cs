@@ -141,7 +141,7 @@ namespace Janus.Windows.UI.CommandBars
 
                             if  (size.Height > barHeight)
                                 barHeight = size.Height;
-                            comData.a(comm.IsParent);
+                            comData.IsParent = comm.IsParent;
                             this.ye.a((JNSCK)comData);
                         }
                         else
@@ -155,7 +155,7 @@ namespace Janus.Windows.UI.CommandBars
                                 {
                                     DisplayCommand(comData.cdo);
                                 }
-                                comData.a(comm.IsParent);
+                                comData.IsParent = comm.IsParent;
                                 this.abm.a((JNSCK)comData);
                             }
                         }
@@ -420,7 +420,7 @@ namespace Janus.Windows.UI.CommandBars
                             
                             if (size.Width > barWidth)
                                 barWidth = size.Width;
-                            comData.a(comm.IsParent);
+                            comData.IsParent = comm.IsParent;
                             this.ye.a((JNSCK)comData);   
                         }
                         else
@@ -432,7 +432,7 @@ namespace Janus.Windows.UI.CommandBars
                                     this.DisplayCommand(comData.cdo);
                                 }
 
-                                comData.a(comm.IsParent);
+                                comData.IsParent = comm.IsParent;
                                 this.abm.a((JNSCK)comData);
                             }
                         }
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (this.abs!=null)
             {
-                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.cdl);
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.Bounds);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
                     this.abs.Draw(e.Graphics, this.yg, drawStates, D(), ForeColor);
@@ -1376,7 +1376,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (D() != Janus.Windows.UI.VisualStyle.Standard)
                             {
                                 UIStateStyles states = drawStates.a(this.aaf.cdo.ac());
-                                UIFormatStyle oldStyle = this.a(states, false, false, true, false);
+                                UIFormatStyle oldStyle = this.GetFormatStyle(states, false, false, true, false);
                                 this.a(e.Graphics, this.aaf.cdl, oldStyle);
                                 oldStyle.czo();
                             }

@@ -99,14 +99,14 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// When yd is set, InitializeStructures runs before the search. The result is the bounds of
+        /// When yd is set, the commands are laid out (Layout) before the search. The result is the bounds of
         /// the first element bound to the command, else the rectangle that aaa reports, else
         /// Rectangle.Empty.
         /// </summary>
         public Rectangle GetCommandBounds(UICommand command)
         {
 			if (yd)
-                InitializeStructures();
+                Layout();
 
             if (ye != null)
             {
@@ -451,10 +451,10 @@ namespace Janus.Windows.UI.CommandBars
 					UICommand command = zu[i];
 
                     // Only visible, enabled, available, non-separator commands on an enabled bar
-                    // count. Commands whose fixed style is Image are skipped.
+                    // count. Commands whose resolved style (GetStyle) is Image are skipped.
                     if (command.RuntimeVisible && command.IsEnabled && command.IsAvailable() && this.Enabled && command.CommandType != CommandType.Separator)
 					{
-						CommandStyle cstyle = GetCommandFixedStyle(command);
+						CommandStyle cstyle = GetStyle(command);
 						if (cstyle != CommandStyle.Image)
 						{
 							char key = Char.ToLower(command.Mnemonic);
@@ -824,7 +824,7 @@ namespace Janus.Windows.UI.CommandBars
             base.OnTextChanged(e);
 
             if (zn != null)
-                zn.RedrawTitle();
+                zn.j();
         }
 
         /// <summary>
@@ -854,7 +854,7 @@ namespace Janus.Windows.UI.CommandBars
 
             if (GetTitleBar() != null)
             {
-                zn.RedrawTitle();
+                zn.j();
                 return;
             }
 

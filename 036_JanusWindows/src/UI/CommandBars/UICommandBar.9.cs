@@ -341,10 +341,10 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             if (this.abs != null && this.abs.OnMouseMove(e))
-                ((JNSY)this).b(this.abs.a());
+                this.SetToolTip(this.abs.ToolTipText);
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
-            // inside its bounds calls ay and a and then returns; a point outside it calls
+            // inside its bounds calls ay and shows the customize command's tooltip (SetToolTip) and then returns; a point outside it calls
             // abq.c(false).
             if (this.abq != null)
             {
@@ -353,7 +353,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.abq.cdl.Contains(e.X, e.Y))
                     {
                         this.ay();
-                        this.a(this.q(), this.abq);
+                        this.SetToolTip(this.q(), this.abq);
                         return;
                     }
                     else
@@ -465,7 +465,7 @@ namespace Janus.Windows.UI.CommandBars
                 }
                 else if (!this.Visible && ancestor != null && ancestor.Visible && this.K() != null)
                 {
-                    this.a((JNSX)null);
+                    this.Floater = null;
                 }
             }
             else if (this.M() != null)
@@ -763,7 +763,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (cell.cdo.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
                     {
-                        UIPopupSettings settings = this.c(cell.cdo);
+                        UIPopupSettings settings = this.GetPopupSettings(cell.cdo);
                         JNSCT toolbar = new JNSCT(cell.cdo.Commands, cell, this, settings, false);
                         this.a(toolbar);
                         toolbar.b(this.PointToScreen(cell.cdl.Location));
@@ -928,8 +928,8 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// A JNSCT found at the point takes the call. Otherwise any popup is closed, and a cell
-        /// whose cdo.ag() is false is selected with elm.a(false) in force. h opens a popup only
-        /// when elm.a() is true, so none opens here, and the previous value is restored afterwards.
+        /// whose cdo.ag() is false is selected with elm.IsParent false in force. h opens a popup only
+        /// when elm.IsParent is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
         void JNSY.f(Point screen)
         {
@@ -948,10 +948,10 @@ namespace Janus.Windows.UI.CommandBars
             JNSCL elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
-                bool old = elm.a();
-                elm.a(false);
+                bool old = elm.IsParent;
+                elm.IsParent = false;
                 this.h(elm.cdo);
-                elm.a(old);
+                elm.IsParent = old;
                 this.Invalidate();
                 // Update paints the bar at once instead of waiting for the queued invalidation,
                 // before CommandManager.a receives Point.Empty and 0.
@@ -1002,10 +1002,10 @@ namespace Janus.Windows.UI.CommandBars
             return this.acd;
         }
         /// <summary>
-        /// Stores acd. With a command and no P(), a cell whose a() is true and whose
+        /// Stores acd. With a command and no P(), a cell whose IsParent is true and whose
         /// AllowCustomizeCommands is not False gets a JNSCT over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
-        /// selection is cleared while CommandManager.m() is P().
+        /// selection is cleared while CommandManager.DropTarget is P().
         /// </summary>
         internal void h(UICommand value)
         {
@@ -1019,11 +1019,11 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.P() == null)
                     {
                         JNSCL elm = this.ye.a(this.acd);
-                        if (elm != null && elm.a())
+                        if (elm != null && elm.IsParent)
                         {
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
                             {
-                                UIPopupSettings settings = this.c(this.acd);
+                                UIPopupSettings settings = this.GetPopupSettings(this.acd);
                                 JNSCT toolbar = new JNSCT(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((JNSY)toolbar);
@@ -1036,11 +1036,11 @@ namespace Janus.Windows.UI.CommandBars
                     else
                         this.a((JNSCT)null);
                 }
-                else if (this.CommandManager.m() != this.P())
+                else if (this.CommandManager.DropTarget != this.P())
                     this.a((JNSCT)null);
 
-                // CommandManager.b receives the new value only after the popup has been handled.
-                this.CommandManager.b(value);
+                // The manager's SelectedCommand receives the new value only after the popup has been handled.
+                this.CommandManager.SelectedCommand = value;
             }
             // The bar repaints whether or not a CommandManager is present.
             this.Invalidate();
