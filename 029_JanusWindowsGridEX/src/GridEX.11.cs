@@ -111,10 +111,10 @@ namespace Janus.Windows.GridEX
                         }
                         if (scrollBack)
                         {
-                            // Back-scrolling needs the pointer inside the client area and this.r()
+                            // Back-scrolling needs the pointer inside the client area and the scroll value vg
                             // above zero. Each step moves the scroll value vg back by 80, so 200
                             // becomes 120.
-                            if (pt.X > 0 && this.r() > 0)
+                            if (pt.X > 0 && this.vg > 0)
                             {
                                 // The arrows and the drag header image are erased before scrolling
                                 // and Update repaints at once, so neither is left behind on the
