@@ -841,10 +841,10 @@ namespace Janus.Windows.GridEX
 
             LayoutItem item = this.GetItemAt(x, y);
             // An empty spot is reported as the group-by box when it falls inside the rectangle
-            // from H(), and as background otherwise.
+            // of the group-by box (ClientRectangleGroupByBox), and as background otherwise.
             if (item == null || item.ItemType == LayoutItemType.EmptyItem)
             {
-                if (this.H().Contains(x, y))
+                if (this.ClientRectangleGroupByBox.Contains(x, y))
                     return GridArea.GroupByBox;
                 return GridArea.BackGround;
             }
