@@ -471,7 +471,7 @@ namespace Janus.Windows.GridEX
 
             if (!Rectangle.Intersect(GetRowsBounds(), boxRect).IsEmpty)
             {
-                GridEXFormatStyle boxStyle = w();
+                GridEXFormatStyle boxStyle = this.GroupByBoxFormatStyle;
                 this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, GetRowsBounds());
             }
 
