@@ -953,13 +953,13 @@ namespace Janus.Windows.GridEX
 #region Focus related Draw ------------------------------------------------------------------------------------------------------------------------
 
         /// <summary>
-        /// Does nothing unless xq is set and z() returns true. When g is null, a Graphics is
+        /// Does nothing unless xq is set and the grid has the focus or an open drop-down (HasFocusOrDropDown). When g is null, a Graphics is
         /// created for the control and disposed at the end, unless the control is disposed or
         /// disposing, in which case nothing is drawn.
         /// </summary>
         private void DrawFocusCell(Graphics g, LayoutRowInfo layout)
         {
-            if (xq == null || !z())
+            if (xq == null || !HasFocusOrDropDown())
                 return;
 
             bool dispose = false;
