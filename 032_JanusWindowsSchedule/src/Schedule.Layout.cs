@@ -416,6 +416,11 @@ namespace Janus.Windows.Schedule
 			{
 				drawer.OnDragOver(e);
 			}
+			// A resize drops its new edge where the pointer is.
+			if (this.dragType != DragType.Move)
+			{
+				e.Effect = DragDropEffects.Move;
+			}
 			Size size = drawer != null && !drawer.Bounds.IsEmpty ? drawer.Bounds.Size : new Size(100, this.lj);
 			this.dragImage = new AppointmentDragImage(this.lt.Text, this.PointToClient(new Point(e.X, e.Y)), size, this.DayFont);
 			this.Invalidate();
@@ -434,14 +439,16 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// A moved appointment of the schedule starts at the slot it is dropped on (in a month or
 		/// week cell, on that day at its time of day), keeps its duration and is laid out there.
+		/// A resized one starts at that slot, or ends with it, and keeps its other end.
 		/// </summary>
 		protected override void OnDragDrop(DragEventArgs e)
 		{
 			base.OnDragDrop(e);
-			if (this.gz && this.lt != null && this.dragType == DragType.Move && this.helper3 != null)
+			if (this.gz && this.lt != null && this.helper3 != null)
 			{
 				Point point = this.PointToClient(new Point(e.X, e.Y));
 				DateTime start = DateTime.MinValue;
+				DateTime end = DateTime.MinValue;
 				foreach (ScheduleDay day in this.helper3)
 				{
 					if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
@@ -451,24 +458,41 @@ namespace Janus.Windows.Schedule
 							if (slot.rect.Contains(point))
 							{
 								start = slot.GetIntervalStartTime();
+								end = start.AddMinutes(this.MinuteInterval);
 							}
 						}
 					}
 					else if (day.Bounds.Contains(point))
 					{
 						start = day.Date.Add(this.lt.StartTime.TimeOfDay);
+						end = day.Date.Add(this.lt.EndTime.TimeOfDay);
 					}
 				}
-				if (start != DateTime.MinValue && start != this.lt.StartTime)
+				if (start == DateTime.MinValue)
 				{
-					// The drag ends with the drop, so the moved appointment is written to its bound row.
+					this.ClearDragImage();
+					return;
+				}
+				// The drag ends with the drop, so the changed appointment is written to its bound row.
+				if (this.dragType == DragType.Move && start != this.lt.StartTime)
+				{
 					this.gz = false;
 					TimeSpan duration = this.lt.Duration;
 					this.lt.StartTime = start;
 					this.lt.Duration = duration;
-					this.jy = true;
-					this.RedrawControls();
 				}
+				else if (this.dragType == DragType.ResizeLeft && start < this.lt.EndTime && start != this.lt.StartTime)
+				{
+					this.gz = false;
+					this.lt.StartTime = start;
+				}
+				else if (this.dragType == DragType.ResizeRight && end > this.lt.StartTime && end != this.lt.EndTime)
+				{
+					this.gz = false;
+					this.lt.EndTime = end;
+				}
+				this.jy = true;
+				this.RedrawControls();
 			}
 			this.ClearDragImage();
 		}

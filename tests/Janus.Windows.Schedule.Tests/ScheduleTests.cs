@@ -466,6 +466,26 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentDraggedByItsBottomEdgeEndsWithTheSlotUnderThePointer()
+		{
+			Schedule schedule = CreateShown(s => s.View = ScheduleView.WorkWeek);
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Mouse(schedule, "OnMouseMove", new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2), MouseButtons.None);
+			Rectangle twelve = SlotBounds(schedule, 12);
+			Point target = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
+			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
+			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, nine);
+			DragEventArgs args = new DragEventArgs(new DataObject(nine), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
+			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Assert.Equal(Day.AddHours(9), nine.StartTime);
+			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
+		}
+
+		[Fact]
 		public void SavedAppointmentsLoadIntoAnotherSchedule()
 		{
 			Schedule source = CreateShown();
