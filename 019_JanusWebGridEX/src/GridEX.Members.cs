@@ -173,8 +173,6 @@ namespace Janus.Web.GridEX
 		// The calendar pickers of the grid's date columns: the default one and the one that acts as a combo drop-down.
 		private JNSBE adc;
 		private JNSBE ade;
-		private JNSBE calCombo;
-		private JNSBE calendarComboEditor;
 		private GridEXSchemeItemsList afm;
 		private GridEXTemplatePanel[] tnpTemplateContainers;
 		private GridEXTemplatePanel[] bnpTemplateContainers;
@@ -278,6 +276,54 @@ namespace Janus.Web.GridEX
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
+		}
+
+		/// <summary>
+		/// Raises RecordAdded or RecordUpdated for a row whose edited values UpdateData has written (after
+		/// AddingRecord or UpdatingRecord let it through, bbb), and hands the row to the grid's data source control
+		/// as posted edits do (InsertIntoDataSource, UpdateDataSource).
+		/// </summary>
+		private void h(GridEXRow row)
+		{
+			if (row.RowType == RowType.NewRecord)
+			{
+				this.OnRecordAdded(new RowActionEventArgs(row));
+				this.InsertIntoDataSource(row);
+			}
+			else
+			{
+				this.OnRecordUpdated(new RowActionEventArgs(row));
+				this.UpdateDataSource(row);
+			}
+		}
+
+		/// <summary>
+		/// Adds the record that a posted row element describes: the grid row its Row attribute names takes the
+		/// cell values it carries in the table its Table attribute names (AddRecord), as UpdateRecord does for an
+		/// edited row.
+		/// </summary>
+		private void d(System.Xml.XmlNode r)
+		{
+			System.Xml.XmlAttribute table = r.Attributes["Table"];
+			if (table == null || table.Value.Length == 0)
+				throw new System.Exception("Invalid/Missing Layout.Table attribute.");
+			System.Xml.XmlAttribute row = r.Attributes["Row"];
+			if (row == null || row.Value.Length == 0)
+				throw new System.Exception("Invalid/Missing Layout.Row attribute.");
+			GridEXRow newRow = this.ahf.GetRow(row.Value);
+			if (newRow == null)
+				throw new System.Exception("No row with position");
+			this.AddRecord(r, newRow, this.Tables.GetTable(table.Value));
+		}
+
+		/// <summary>
+		/// Drops the rows the grid kept from the data source manager's earlier rows (the flat row list and the page
+		/// ranges) when the manager makes its rows again, so that the next rendering or callback works them out anew.
+		/// </summary>
+		internal void CancelPendingCallbacks()
+		{
+			this.agg = null;
+			this.bab();
 		}
 
 		/// <summary>
@@ -469,6 +515,53 @@ namespace Janus.Web.GridEX
 		{
 			return (typeof(System.Collections.IList).IsAssignableFrom(type) || typeof(System.ComponentModel.IListSource).IsAssignableFrom(type))
 				&& type != typeof(byte[]);
+		}
+
+		/// <summary>
+		/// Whether the page was requested by an iPad, where the grid's box does not hide what overflows it.
+		/// </summary>
+		internal bool isIPad()
+		{
+			System.Web.HttpContext context = this.Context;
+			string agent = context != null ? context.Request.UserAgent : null;
+			return agent != null && agent.IndexOf("iPad", System.StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+
+		/// <summary>
+		/// Makes a bindable list of the rows a page gives for a child table as a sequence of objects or of data
+		/// rows: a view of a table named after the child table's data member, with the data rows' columns or a
+		/// column for each property of the objects, and a row for each item (null when the sequence is empty).
+		/// </summary>
+		private System.Collections.IList ObjectsToDataTable(object source, GridEXTable childTable)
+		{
+			System.Data.DataTable table = null;
+			System.ComponentModel.PropertyDescriptorCollection properties = null;
+			foreach (object item in (System.Collections.IEnumerable)source)
+			{
+				System.Data.DataRow dataRow = item as System.Data.DataRow;
+				if (dataRow != null)
+				{
+					if (table == null)
+					{
+						table = dataRow.Table.Clone();
+						table.TableName = childTable.DataMember;
+					}
+					table.ImportRow(dataRow);
+					continue;
+				}
+				if (table == null)
+				{
+					table = new System.Data.DataTable(childTable.DataMember);
+					properties = System.ComponentModel.TypeDescriptor.GetProperties(item);
+					foreach (System.ComponentModel.PropertyDescriptor property in properties)
+						table.Columns.Add(property.Name, System.Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+				}
+				System.Data.DataRow row = table.NewRow();
+				foreach (System.ComponentModel.PropertyDescriptor property in properties)
+					row[property.Name] = property.GetValue(item) ?? System.DBNull.Value;
+				table.Rows.Add(row);
+			}
+			return table == null ? null : table.DefaultView;
 		}
 	}
 }

@@ -58,5 +58,130 @@ namespace Janus.Web.GridEX
 		{
 			return this.Key;
 		}
+		/// <summary>
+		/// Writes the captions of the table's visible columns as the header of a clipboard text, laid out as its
+		/// rows' lines are (GridEXRow.AppendClipString): one line in column order, or one line per column-set row
+		/// with a slot for each column of each visible set. Tells whether it wrote anything.
+		/// </summary>
+		internal bool a(System.Text.StringBuilder sb, char d1, char d2)
+		{
+			int start = sb.Length;
+			if (this.CellLayoutMode == CellLayoutMode.UseColumns)
+			{
+				GridEXColumn[] sortedColumns = new GridEXColumn[this.Columns.Count];
+				foreach (GridEXColumn column in this.Columns)
+					sortedColumns[column.Position] = column;
+				bool first = true;
+				foreach (GridEXColumn column in sortedColumns)
+				{
+					if (!column.Visible)
+						continue;
+					if (!first)
+						sb.Append(d1);
+					first = false;
+					AppendClipCaption(sb, column);
+				}
+				return sb.Length > start;
+			}
+			GridEXColumnSet[] sortedSets = new GridEXColumnSet[this.ColumnSets.Count];
+			foreach (GridEXColumnSet set in this.ColumnSets)
+				sortedSets[set.Position] = set;
+			for (int row = 0; row < this.ColumnSetRowCount; row++)
+			{
+				if (row > 0)
+					sb.Append(d2);
+				bool first = true;
+				foreach (GridEXColumnSet set in sortedSets)
+				{
+					if (!set.Visible)
+						continue;
+					for (int slot = 0; slot < set.ColumnCount; slot++)
+					{
+						if (!first)
+							sb.Append(d1);
+						first = false;
+						GridEXColumn column = set[row, slot];
+						if (column != null && column.Visible && column.ColumnSetRow == row && column.ColumnSetColumn == slot)
+							AppendClipCaption(sb, column);
+					}
+				}
+			}
+			return sb.Length > start;
+		}
+
+		private static void AppendClipCaption(System.Text.StringBuilder sb, GridEXColumn column)
+		{
+			sb.Append('"').Append(column.Caption.Replace("\"", "\"\"")).Append('"');
+		}
+		/// <summary>
+		/// Hands the table, once its grid holds it, the parts its markup gave (AddParsedSubObject, GridEXTable.9.cs):
+		/// the custom groups, groups, group header totals, sort keys and stored filters join their collections with
+		/// their columns resolved, and the filter condition is applied. The child tables do the same.
+		/// </summary>
+		internal void SetOwner()
+		{
+			if (db != null)
+			{
+				foreach (GridEXCustomGroup customGroup in db)
+				{
+					customGroup.SetTable(this);
+					customGroup.init();
+					customGroup.SetTable(null);
+					CustomGroups.Add(customGroup);
+				}
+				db = null;
+			}
+			if (dd != null)
+			{
+				foreach (GridEXGroup group in dd)
+				{
+					group.SetTableTemp(this);
+					group.bindlist();
+					group.SetTableTemp(null);
+					Groups.Add(group);
+				}
+				dd = null;
+			}
+			if (de != null)
+			{
+				foreach (GridEXGroupHeaderTotal total in de)
+				{
+					total.SetTable(this);
+					total.LoadViewStateUseColumn();
+					total.SetTable(null);
+					GroupHeaderTotals.Add(total);
+				}
+				de = null;
+			}
+			if (dc != null)
+			{
+				foreach (GridEXSortKey key in dc)
+				{
+					SortKeys.Add(key);
+					key.SetColumnByIndex();
+				}
+				dc = null;
+			}
+			if (df != null)
+			{
+				foreach (GridEXStoredFilter filter in df)
+				{
+					StoredFilters.Add(filter);
+					filter.ResolveColumns();
+				}
+				df = null;
+			}
+			GridEXFilterCondition condition = _UseFilterCondition as GridEXFilterCondition;
+			if (condition != null)
+			{
+				condition.tableOverride = this;
+				condition.InitializeParsedConditions();
+				condition.tableOverride = null;
+				FilterCondition = condition;
+				_UseFilterCondition = null;
+			}
+			foreach (GridEXTable child in ChildTables)
+				child.SetOwner();
+		}
 	}
 }

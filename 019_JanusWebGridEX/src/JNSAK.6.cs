@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
-				if(!this.a().b())
+				if(!this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				}
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-				if(this.a().b())
+				if(this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!this.GridEX.IsIE)
@@ -51,7 +51,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(this.a().b() && !this.GridEX.IsIE)
+				if(this.GridEX.AllowRegisterOnClick() && !this.GridEX.IsIE)
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					this.j(writer);
@@ -85,7 +85,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
-				if(!this.a().b())
+				if(!this.GridEX.AllowRegisterOnClick())
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				}
@@ -94,11 +94,11 @@ namespace Janus.Web.GridEX
 					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
 				}
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
-				writer.AddAttribute(HtmlTextWriterAttribute.Id, String.Format(global::a.asl("ᓤᒙᓦᓈᓒ"), this.a().e().ToString()));
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, String.Format(global::a.asl("ᓤᒙᓦᓈᓒ"), this.Row.Table.e().ToString()));
 				if(!this.a().o())
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-					if(this.a().b())
+					if(this.GridEX.AllowRegisterOnClick())
 					{
 						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
 					}
@@ -112,7 +112,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
-				if(!this.a().o() && this.a().b())
+				if(!this.a().o() && this.GridEX.AllowRegisterOnClick())
 				{
 					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 					if(this.a().f() == InheritableBoolean.True)
@@ -134,7 +134,7 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 					}
-					else if(this.a().v() || (!this.a().b() && !this.a().d()))
+					else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 					{
 						this.vb.StyleClass.AddDesignStyleAttributes(writer);
 					}
@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
-				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -240,7 +240,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
-				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -343,7 +343,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
-				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				else if(this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
 				{
 					this.vb.StyleClass.AddDesignStyleAttributes(writer);
 				}
@@ -399,7 +399,7 @@ namespace Janus.Web.GridEX
 				this.AddTotalRowAttributes(writer);
 				break;
 			}
-			writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().b());
+			writer.AddAttribute(HtmlTextWriterAttribute.Id, this.Row.ClientObjectName);
 			if(this.Parent != null)
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
@@ -411,7 +411,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.Row.ParentRow != null)
 			{
-				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.Row.ParentRow.b());
+				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.Row.ParentRow.ClientObjectName);
 			}
 			if(this.Row.IsChecked)
 			{

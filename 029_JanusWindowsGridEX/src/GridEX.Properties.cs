@@ -23,12 +23,12 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
-		/// Returns true when the press is consumed: either a left-button resize start on the item h
-		/// returns for the point, or a header drag on the item e returns; otherwise false.
+		/// Returns true when the press is consumed: either a left-button resize start on the column edge GetColumnEdgeAt
+		/// returns for the point, or a header drag on the column, column set or group-by-box header under the point; otherwise false.
 		/// </summary>
 		private bool HandleHeaderMouseDown(MouseEventArgs e)
 		{
-			LayoutItem item = h(e.X, e.Y);
+			LayoutItem item = GetColumnEdgeAt(e.X, e.Y);
 			if (item != null && e.Button == MouseButtons.Left)
 			{
 				Rectangle bounds = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 				return true;
 			}
 			item = this.GetItemAt(e.X, e.Y);
-			if (item.b())
+			if (item.IsColumnHeader)
 			{
 				BeginHeaderDrag(e, item);
 				return true;
@@ -76,25 +76,25 @@ namespace Janus.Windows.GridEX
 			if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected && button == MouseButtons.Right)
 				return;
 			bool ensureVisible = false;
-			// Cell-type items for which c(row, column) is false, and items where d() is true, set
+			// Cell-type items for which IsSelectableCell(row, column) is false, and edit buttons, set
 			// ensureVisible; xt then stays true until selection is done and is cleared before
 			// EnsureVisible(Row).
 			if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell || item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 			{
-				if (!c(item.LayoutRow.GridEXRow, item.Column))
+				if (!IsSelectableCell(item.LayoutRow.GridEXRow, item.Column))
 					ensureVisible = true;
 			}
-			if (item.d())
+			if (item.IsEditButton)
 				ensureVisible = true;
 			if (ensureVisible)
 				xt = true;
 			switch (xg)
 			{
 				case SelectionMode.SingleSelection:
-					// A press on an already selected row, unless d() is true or selection is
+					// A press on an already selected row, unless on an edit button or selection is
 					// forced, leaves the selection as it is, remembers the item in ws and clears
 					// xt before returning.
-					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
+					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -118,7 +118,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case SelectionMode.MultipleSelectionSameTable:
-					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
+					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -173,7 +173,7 @@ namespace Janus.Windows.GridEX
 				// Shift passes false as the last argument and uses wf as it stands, even when
 				// negative.
 				case SelectionMode.MultipleSelection:
-					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
+					if (!item.IsEditButton && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -848,9 +848,9 @@ namespace Janus.Windows.GridEX
 					if (!columnSetArgs.Cancel)
 						wq.ColumnSet.Width = columnSetArgs.ProposedWidth;
 				}
-				// k(true) runs after any non-cancelled resize, even if the Sizing event itself was
+				// updateEditControl(true) runs after any non-cancelled resize, even if the Sizing event itself was
 				// cancelled.
-				k(true);
+				updateEditControl(true);
 			}
 		}
 

@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX
 	{
         /// <summary>
         /// Uses the header row's table when a header row is given, otherwise CurrentTable. It scans
-        /// positions from the highest down to 0 and returns the first column that c(rowHeader,
+        /// positions from the highest down to 0 and returns the first column that IsSelectableCell(rowHeader,
         /// column) accepts, so it picks the last accepted column in display order. It returns null
         /// when no position qualifies.
         /// </summary>
@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX
             {
                 currentTable = rowHeader.Table;
             }
-            if (currentTable == null || currentTable.CellLayoutMode == GridEXCellLayoutMode.OneColumnSetPerColumn)
+            if (currentTable == null || currentTable.CellLayoutMode == CellLayoutMode.UseColumns)
             {
                 num = currentTable.Columns.Count;
             }
@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX
             for (int i = num - 1; i >= 0; i--)
             {
                 GridEXColumn columnInPosition = currentTable.Columns.GetColumnInPosition(i);
-                if (c(rowHeader, columnInPosition))
+                if (IsSelectableCell(rowHeader, columnInPosition))
                 {
                     return columnInPosition;
                 }
@@ -81,7 +81,7 @@ namespace Janus.Windows.GridEX
 
             GridEXColumn[] columnInPosition;
             
-            if(rowHeader.Table.CellLayoutMode == GridEXCellLayoutMode.OneColumnSetPerColumn)
+            if(rowHeader.Table.CellLayoutMode == CellLayoutMode.UseColumns)
             {
                 columnInPosition = new GridEXColumn[rowHeader.Table.Columns.Count];
             }
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX
 
             foreach(GridEXColumn column in columnInPosition)
             {
-                if(c(rowHeader, column))
+                if(IsSelectableCell(rowHeader, column))
                     return column;
             }
             
@@ -819,7 +819,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Same search and repaint as h(), but layouts are matched to the GridEXRow through
-		/// a(item.bad, gridExRow).
+		/// IsSameRow(item.gridEXRow, gridExRow).
 		/// </summary>
 		internal void f(GridEXRow gridExRow)
 		{
@@ -834,7 +834,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.vl)
 					{
-						if (a(item.gridEXRow, gridExRow))
+						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.vm)
 					{
-						if (a(item.gridEXRow, gridExRow))
+						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -856,7 +856,7 @@ namespace Janus.Windows.GridEX
 				{
 					foreach (Internal.LayoutRowInfo item in this.vn)
 					{
-						if (a(item.gridEXRow, gridExRow))
+						if (IsSameRow(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -1137,7 +1137,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
 		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
-		/// FormatStyle. After that it applies aau when a(row) holds, and aaw or abj when the
+		/// FormatStyle. After that it applies aau when HasRowError(row) holds, and aaw or abj when the
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
@@ -1162,7 +1162,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].GetCellStyle());
 			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);
 			GridEXFormatStyle bn7;
-			if (this.a(item.LayoutRow.GridEXRow))
+			if (HasRowError(item.LayoutRow.GridEXRow))
 			{
 				bn7 = bn6.Merge(this.aau);
 			}
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn8;
 			if (this.ContainsFocus || wc)
 			{
-				if (this.FocusCellDisplayMode == FocusCellDisplayMode.FocusedCell)
+				if (this.FocusCellDisplayMode == FocusCellDisplayMode.UseFocusCellFormatStyle)
 				{
 					bn8 = bn7.Merge(this.aaw);
 				}
@@ -1232,7 +1232,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// One-shot tick: the timer is stopped and disposed before k(true) runs, so k(true) runs
+		/// One-shot tick: the timer is stopped and disposed before updateEditControl(true) runs, so it runs
 		/// once per wait.
 		/// </summary>
 		private void d(object sender, System.EventArgs e)
@@ -1241,14 +1241,14 @@ namespace Janus.Windows.GridEX
             this.ya.Tick -= new System.EventHandler(d);
 			this.ya.Dispose();
 			this.ya = null;
-            this.k(true);
+            this.updateEditControl(true);
 		}
 
 		/// <summary>
 		/// Decides whether a cell can be edited. Link and button cells never can. Filter-row cells
 		/// follow FilterEditType, with SameAsEditType deferring to EditType. Selector columns
-		/// always can. New-record cells need an EditType other than NoEdit and item.a().i(), and
-		/// other cells need an EditType other than NoEdit and item.a().j().
+		/// always can. New-record cells need an EditType other than NoEdit and a table that allows adding, and
+		/// other cells need an EditType other than NoEdit and a table that allows editing.
 		/// </summary>
 		private static bool g(Janus.Windows.GridEX.Internal.LayoutItem item)
 		{
@@ -1282,9 +1282,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (item.LayoutRow.GridEXRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
 			{
-				return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().i();
+				return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.Table.GetDefaultOrGridEXAllowAddNew();
 			}
-			return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().j();
+			return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.Table.GetDefaultOrGridEXAllowEdit();
 		}
 	}
 }

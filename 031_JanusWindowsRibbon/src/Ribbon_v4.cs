@@ -1,7 +1,7 @@
 /*
  * Connects a Ribbon control to its host form and to keyboard and mouse input. InitializeMembers
  * sets every field to its starting value: it creates the command and tab collections, the
- * JanusSuperTip held in bff and helper objects such as bek and bel, then calls N() and registers
+ * JanusSuperTip held in bff and helper objects such as bek and bel, then calls UpdateHeight() and registers
  * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
  * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
  * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
@@ -70,6 +70,14 @@ namespace Janus.Windows.Ribbon
         // The handler of the host form's frame (caption buttons, activation) while the ribbon
         // draws the form's title bar.
         internal JNSAH bex;
+        // bhg: the tab element pressed last while its tab was already selected; bhh: the press was
+        // the second one on that element, so a double click minimizes the ribbon.
+        internal JNSAL bhg;
+        internal bool bhh;
+        // MDI merging: fakeParentRibbon is the ribbon this one is merged into, bfu the ribbon
+        // merged into this one.
+        internal Ribbon fakeParentRibbon;
+        internal Ribbon bfu;
         internal RibbonTitleBar bfz;
         internal RibbonTab ber;
         internal JanusSuperTip bff;
@@ -288,13 +296,14 @@ namespace Janus.Windows.Ribbon
             bhr = 9000;
             bdw = new CommandCollection(this, true);
             bdx = new CommandCollection(this, true);
+            quickAccessCustomizeList = new CommandCollection(this, true);
             bdy = new ControlBoxMenu(this);
             bhy = new BackstageMenu(this);
             // bdw and bdx are built with this ribbon and true. beb is built with bhy as its owner
             // argument and false as the flag.
             beb = new CommandCollection(bhy, false);
             bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
-            bia.a((ICommandContainer)this);
+            bia.SetParentCommand((ICommandContainer)this);
             bdz = new RibbonTabCollection(this);
             bea = new RibbonContextualTabCollection(this);
             bgi = new RibbonLayoutCollection(this);
@@ -326,9 +335,9 @@ namespace Janus.Windows.Ribbon
             bgt = true;
             bht = true;
             bhu = ControlBoxDoubleClickAction.CloseForm;
-            // N() and the VisualStyleManager registration come last, after every field has its
+            // UpdateHeight() and the VisualStyleManager registration come last, after every field has its
             // starting value.
-            N();
+            UpdateHeight();
             VisualStyleManager.AddListener(this);
         }
         #endregion
@@ -386,6 +395,21 @@ namespace Janus.Windows.Ribbon
         internal Form ParentForm
         {
             get { return ch; }
+        }
+
+        /// <summary>
+        /// At run time the ribbon follows the form it sits on: the form's handlers move to it and
+        /// the heights, which depend on the form's frame, are computed again.
+        /// </summary>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (!DesignMode)
+            {
+                SetParentForm(JNSDJ.GetTopForm(this));
+                UpdateHeight();
+                InvalidateRibbonLayout();
+            }
         }
 
         /// <summary>
@@ -486,6 +510,32 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Sets the ribbon this one is merged into.
+        internal void SetOwnerRibbon(Ribbon owner)
+        {
+            fakeParentRibbon = owner;
+        }
+
+        // Records the host form's active MDI child in bgc.
+        internal void aE()
+        {
+            Form form = GetHookForm();
+            bgc = form != null ? form.ActiveMdiChild : null;
+        }
+
+        // The ribbon that sits on a form, or null.
+        internal Ribbon b(Form form)
+        {
+            foreach (Control control in form.Controls)
+            {
+                if (control is Ribbon)
+                {
+                    return (Ribbon)control;
+                }
+            }
+            return null;
+        }
+
         private void ParentForm_MdiChildActivate(object sender, EventArgs e)
         {
             // Does nothing unless u() is true.
@@ -553,21 +603,21 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_ControlRemoved(object sender, ControlEventArgs e)
         {
-            // Every MdiClient removed from the form is passed to JNSCC.b, with no design-mode or
+            // Every MdiClient removed from the form is passed to JNSCC.Detach, with no design-mode or
             // handle check.
             if (e.Control is MdiClient)
             {
-                JNSCC.b((MdiClient)e.Control);
+                JNSCC.Detach((MdiClient)e.Control);
             }
         }
 
         private void ParentForm_ControlAdded(object sender, ControlEventArgs e)
         {
-            // An added MdiClient is passed to JNSCC.a only at run time, after the form handle
+            // An added MdiClient is passed to JNSCC.Attach only at run time, after the form handle
             // exists and while u() is true.
             if (!DesignMode && GetHookForm().IsHandleCreated && e.Control is MdiClient && u())
             {
-                JNSCC.a((MdiClient)e.Control);
+                JNSCC.Attach((MdiClient)e.Control);
             }
         }
 
@@ -617,14 +667,135 @@ namespace Janus.Windows.Ribbon
                 }
                 // Restores bhc rather than true, so the result follows whatever bhc holds.
                 Visible = bhc;
-                // For an MDI child form, N() runs again when aB() is true and the ribbon already
+                // For an MDI child form, UpdateHeight() runs again when aB() is true and the ribbon already
                 // has a height.
                 if (GetHookForm().IsMdiChild && aB() && Height > 0)
                 {
-                    N();
+                    UpdateHeight();
                 }
             }
             bhb = false;
+        }
+
+        /// <summary>
+        /// Represents the width of the supertip shown for the commands.
+        /// </summary>
+        [DefaultValue(210)]
+        [Description("Represents the width of the supertip for the commands")]
+        public int SuperTipWidth
+        {
+            get { return bfb; }
+            set { bfb = value; }
+        }
+
+        private bool showShortcutInToolTips;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed on its tooltip.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed on its tooltip")]
+        public bool ShowShortcutInToolTips
+        {
+            get { return showShortcutInToolTips; }
+            set { showShortcutInToolTips = value; }
+        }
+
+        /// <summary>
+        /// Returns the help button shown at the right of the tab row.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("Represents the help button shown at the right of the tab row.")]
+        public ButtonCommand HelpButton
+        {
+            get { return bia; }
+        }
+
+        /// <summary>
+        /// Gets or sets the time in milliseconds a supertip stays up; zero or less keeps it up
+        /// until the mouse leaves.
+        /// </summary>
+        [DefaultValue(9000)]
+        [Description("The time in milliseconds a supertip stays up; zero or less keeps it up.")]
+        public int SuperTipDelay
+        {
+            get { return bhr; }
+            set { bhr = value; }
+        }
+
+        /// <summary>
+        /// Returns the texts the Ribbon shows on its built-in buttons and menus.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Description("The texts the Ribbon shows on its built-in buttons and menus.")]
+        public BuiltInTextList BuiltInTexts
+        {
+            get { return bgf; }
+        }
+
+        private Font titleBarFont;
+
+        /// <summary>
+        /// Gets or sets the font of the caption the Ribbon draws in the form's title bar; null
+        /// uses the system caption font.
+        /// </summary>
+        [DefaultValue(null)]
+        [Description("The font of the caption the Ribbon draws in the form's title bar.")]
+        public Font TitleBarFont
+        {
+            get { return titleBarFont; }
+            set
+            {
+                titleBarFont = value;
+                bfz.ResetFont();
+                Invalidate();
+            }
+        }
+
+        private bool showCustomizeButton = true;
+
+        /// <summary>
+        /// Specifies whether the Quick Access Toolbar shows its customize button.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Quick Access Toolbar shows its customize button.")]
+        public bool ShowCustomizeButton
+        {
+            get { return showCustomizeButton; }
+            set
+            {
+                if (showCustomizeButton != value)
+                {
+                    showCustomizeButton = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        private bool minimizeOnDoubleClick = true;
+
+        /// <summary>
+        /// Specifies whether a double click on the selected tab minimizes or restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether a double click on the selected tab minimizes or restores the Ribbon.")]
+        public bool MinimizeOnDoubleClick
+        {
+            get { return minimizeOnDoubleClick; }
+            set { minimizeOnDoubleClick = value; }
+        }
+
+        private bool allowMerge = true;
+
+        /// <summary>
+        /// Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the Ribbon merges with the Ribbon of the active MDI child form.")]
+        public bool AllowMerge
+        {
+            get { return allowMerge; }
+            set { allowMerge = value; }
         }
 
         internal bool IsRibbonVisible
@@ -639,6 +810,13 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Timers and command events
+
+        // A property of a command on this ribbon changed: the tab row and the tab content are
+        // laid out again and the ribbon repaints.
+        internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
+        {
+            InvalidateRibbonLayout();
+        }
 
         private void Command_Click(object sender, CommandEventArgs e)
         {
@@ -686,7 +864,7 @@ namespace Janus.Windows.Ribbon
             }
             // Update() paints at once inside the tick, so each 10-pixel step is drawn before the
             // next tick.
-            S();
+            InvalidateRibbonLayout();
             Update();
         }
 
@@ -709,6 +887,32 @@ namespace Janus.Windows.Ribbon
         #endregion
 
         #region Tab selection
+
+        /// <summary>
+        /// Asked when the focus left one of a contextual tab's controls: the tab stays active (true)
+        /// while the host form or the control that has the focus, or one of its parents, is among
+        /// the tab's controls, as OnLeave decides.
+        /// </summary>
+        internal bool RemoveContextualTab(RibbonContextualTab contextualTab)
+        {
+            Form form = GetHookForm();
+            if (form == null)
+            {
+                return false;
+            }
+            if (contextualTab.Controls.Contains(form))
+            {
+                return true;
+            }
+            for (Control c = form.ActiveControl; c != null; c = JNSDJ.GetParent(c))
+            {
+                if (contextualTab.Controls.Contains(c))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
 
         /// <summary>
         /// Shows or hides a contextual tab after its Active changed: an active one joins bec, the
@@ -1606,11 +1810,11 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element is JNSAY)
                 {
-                    JNSAT groupElement = element.nd as JNSAT;
+                    JNSAT groupElement = element.LayoutItemOwner as JNSAT;
                     if (groupElement != null)
                     {
                         command = ((JNSW)groupElement).Command;
-                        settings = groupElement.a().DialogButtonSuperTipSettings;
+                        settings = groupElement.Group.DialogButtonSuperTipSettings;
                     }
                 }
             }
@@ -1659,7 +1863,7 @@ namespace Janus.Windows.Ribbon
                 {
                     location = new Point(element.ml.X, element.ml.Bottom + 2);
                 }
-                if (bem != null && bem.bqc(element))
+                if (bem != null && bem.Contains(element))
                 {
                     location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
                 }

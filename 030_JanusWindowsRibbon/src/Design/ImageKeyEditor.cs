@@ -112,8 +112,8 @@ namespace Janus.Windows.Ribbon.Design
                             CommandBase cb = (CommandBase)inst;
                             if (cb.Group != null)
                                 il = cb.Group.ImageList;
-                            else if (cb.RootContainer != null)
-                                il = cb.RootContainer.ImageList;
+                            else if (cb.Ribbon != null)
+                                il = cb.Ribbon.ImageList;
                         }
                     }
 
@@ -237,8 +237,8 @@ namespace Janus.Windows.Ribbon.Design
                         CommandBase cb = (CommandBase)inst;
                         if (cb.Group != null)
                             il = cb.Group.ImageList;
-                        else if (cb.RootContainer != null)
-                            il = cb.RootContainer.ImageList;
+                        else if (cb.Ribbon != null)
+                            il = cb.Ribbon.ImageList;
                     }
                 }
 
@@ -279,7 +279,7 @@ namespace Janus.Windows.Ribbon.Design
                 bounds.Top + 1,
                 18,
                 bounds.Height - 2);
-            r = UIGraphics.RenderRectangle(gr, SystemPens.WindowFrame, r);
+            r = JNSDJ.DrawRectangleCorner(gr, SystemPens.WindowFrame, r);
             gr.FillRectangle(SystemBrushes.Window, r);
 
             string txt = "";

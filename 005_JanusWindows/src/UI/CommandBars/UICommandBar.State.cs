@@ -77,6 +77,8 @@ namespace Janus.Windows.UI.CommandBars
 		// The visual style manager and the style the bar paints in, as the partials read them.
 		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
 		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
+		// The visual style manager a laid-out bar registers itself (with its hosted controls) with.
+		internal VisualStyleManager x() { return this.InheritsVisualStyleManager; }
 		internal void SetVisualStyleManager(VisualStyleManager manager) { this.InheritsVisualStyleManager = manager; }
 		internal VisualStyle GetActiveVisualStyle() { return this.InheritsVisualStyle; }
 		internal VisualStyle GetVisualStyle() { return this.InheritsVisualStyle; }
@@ -99,6 +101,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal int LastVisibleIndex { get { return this.GetCommandBarIndex(); } }
 		internal void c(Point origin) { this.SetOrigin(origin); }
 		internal bool u() { return this.IsFullRowLayout(); }
+		// A bar that wraps is laid out in rows of commands (the one-pass layout), not along one line.
+		internal bool v() { return this.IsWrappable(); }
 		// The selected item as the popup-owner contract reads and sets it.
 		internal JNSCL GetSelectedItem() { return this.SelectedElement; }
 		internal void SetSelectedItem(JNSCL item) { this.SelectedElement = item; }
@@ -180,6 +184,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal void X() { this.Refresh(); }
 		internal void Z() { this.Layout(); }
 		internal void f(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
+		// A command added, removed or changed lays the bar out again at once.
+		private void Update_Height(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
 		// A row that is too short for the bar lets it wrap, without touching the bar's own Wrappable default.
 		internal void a(InheritableBoolean wrappable) { this.SetWrappable(wrappable); }
 		internal bool hz { get { return this.yd; } }
@@ -207,8 +213,47 @@ namespace Janus.Windows.UI.CommandBars
 		// The rebar hands its bars the form it now sits on, and has them refresh when its look changes.
 		internal void OnParentChanged(Form form) { this.HostForm = form; }
 		internal void UpdateData() { this.Refresh(); }
+		// A disposed bar leaves its floating window (disposed) and its rebar.
+		private void DetachFromContainer()
+		{
+			this.Floater = null;
+			this.ParentRebar = null;
+		}
+
+		// The designer, which takes the bar's mouse-leave message, has the bar drop its hot state and repaint.
+		internal void RefreshDesignMode()
+		{
+			this.ClearHotTracking();
+			this.Invalidate();
+		}
+		// Before the bar floats (by code or by a drag) its docked place is kept (af), and a double click on its
+		// floating window's caption docks it back there (ag).
+		internal void af() { this.DelFromRebar(); }
+		internal void ag() { this.RemoveFromRebar(); }
 		// The drag of the bar by its grip, while one runs.
 		internal JNSCA aca;
+		// The command selected on the bar in customize mode (aT() reads it, h() selects it).
+		private UICommand SelectedControl { get { return this.aT(); } set { this.h(value); } }
+		// The bar's thickness as the layout sets and reads it (g, am), and its shortest length, the width a new bar starts with.
+		private void SetFixedHeight(int height) { this.g(height); }
+		private int GetDefaultHeight() { return this.am(); }
+		private int GetDefaultWidth() { return this.ak(); }
+		// The colour scheme and the Office 2007 scheme and colour the bar inherits, as its style interfaces read them.
+		private string GetColorSchemeName() { return this.InheritsColorScheme; }
+		private void SetColorSchemeName(string name) { this.InheritsColorScheme = name; }
+		private Office2007ColorScheme ColorSchemeStyle { get { return this.InheritsOffice2007ColorScheme; } }
+		private Color GetOffice2007CustomColor() { return this.InheritsOffice2007CustomColor; }
+		// The customize dialog drags a bar under these names: the bar's grip under a screen point starts the drag
+		// as a press there does.
+		internal JNSCA DragOperation { get { return this.aca; } }
+		internal bool HitTestCaption(Point screen) { return this.abr != null && this.abr.cdl.Contains(this.PointToClient(screen)); }
+		internal void ProcessLButtonDown(Point screen) { ((JNSY)this).g(screen); }
+		// A right press on the grip opens the quick customize menu, as a right click on the bar does.
+		internal void ProcessRButtonDown(Point screen)
+		{
+			if (this.CommandManager != null && this.CommandManager.ShowQuickCustomizeMenu)
+				this.CommandManager.ShowCustomizeMenu(this);
+		}
 		// The text format, the text rendering and the state styles a layout or paint pass works with.
 		internal bool k() { return this.GetUseCompatibleTextRendering(); }
 		internal UIStateStyles Y() { return this.GetStateStyles(); }
@@ -264,7 +309,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal int abb;
 		private int aba;
 		private int aan;
-		private int aap;
+		// The row the bar left when it floated (PrevRowIndex); -1 while no docked place is kept.
+		private int aap = -1;
 		private int aau;
 		private int abg;
 		private int _cachedHeight;
@@ -277,7 +323,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool yd;
 		private bool abi;
 		internal bool aay;
-		private bool yf;
+		internal bool yf;
 		private bool zt;
 		private bool yi;
 		private bool abo;

@@ -345,7 +345,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Work happens only on a change. zj is set true for Top, Bottom and Floating and false
             // for Left and Right by the DockStyle setter. When switching to false, every command
-            // whose Y() is true is passed to e before the repaint; switching to true does no
+            // whose Y() is true loses its hosted control (DisplayCommand) before the repaint; switching to true does no
             // per-command work.
             if (zj != value)
             {
@@ -355,7 +355,7 @@ namespace Janus.Windows.UI.CommandBars
                     foreach (UICommand item in Commands)
                     {
                         if (item.Y())
-                            e(item);
+                            DisplayCommand(item);
                     }
                 }
                 Refresh();
@@ -1300,11 +1300,11 @@ namespace Janus.Windows.UI.CommandBars
                 if (value == null && CommandManager != null && CommandManager.H() == this)
                     return;
 
-                // The old element is cleaned up first. g is called when its d flag is set,
+                // The old element is cleaned up first. g is called when its HostsControl flag is set,
                 // c(false) is called, and its command's at() runs.
                 if (aak != null)
                 {
-                    if (aak.d)
+                    if (aak.HostsControl)
                         g(aak);
 
                     aak.c(false);
