@@ -444,7 +444,9 @@ namespace Janus.Windows.Schedule
 		protected override void OnDragDrop(DragEventArgs e)
 		{
 			base.OnDragDrop(e);
-			if (this.gz && this.lt != null && this.helper3 != null)
+			// Under Mono the drop can arrive after the drag call has returned (gz already lowered):
+			// the schedule's own drag is known by the dragged appointment.
+			if (this.lt != null && e.Data.GetData(typeof(ScheduleAppointment)) == this.lt && this.helper3 != null)
 			{
 				Point point = this.PointToClient(new Point(e.X, e.Y));
 				DateTime start = DateTime.MinValue;

@@ -474,13 +474,12 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Rectangle bounds = DrawnBounds(schedule, nine);
-			Mouse(schedule, "OnMouseMove", new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2), MouseButtons.None);
 			Rectangle twelve = SlotBounds(schedule, 12);
-			Point target = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
-			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
-			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, nine);
-			DragEventArgs args = new DragEventArgs(new DataObject(nine), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
-			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2));
+			Point to = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
 		}
