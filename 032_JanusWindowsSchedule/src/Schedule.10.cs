@@ -230,6 +230,7 @@ namespace Janus.Windows.Schedule
 			editor.Bounds = drawer.Bounds;
 			editor.BringToFront();
 			editor.textBox.Focus();
+			drawer.Appointment.isEditing = true;
 		}
 
 		/// <summary>

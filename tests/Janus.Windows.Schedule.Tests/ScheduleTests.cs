@@ -231,6 +231,18 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentIsEditingWhileItsTextEditorIsOpen()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			ClickAndWait(schedule, nine);
+			Assert.True(nine.IsEditing);
+		}
+
+		[Fact]
 		public void AValidatingAppointmentTextHandlerThatCancelsKeepsTheOldText()
 		{
 			Schedule schedule = CreateShown();
@@ -263,19 +275,14 @@ namespace Janus.Windows.Schedule.Tests
 			};
 			schedule.Refresh();
 			Pump();
-			Rectangle bounds = DrawnBounds(schedule, nine);
-			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
-			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
-			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
-			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Wait(800);
+			ClickAndWait(schedule, nine);
 			Assert.Same(nine, asked);
 			foreach (Control child in schedule.Controls)
 				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
 		}
 
-		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
-		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
+		// Clicks the appointment and waits as long as its in-place editor takes to open.
+		private static void ClickAndWait(Schedule schedule, ScheduleAppointment appointment)
 		{
 			Rectangle bounds = DrawnBounds(schedule, appointment);
 			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
@@ -283,6 +290,12 @@ namespace Janus.Windows.Schedule.Tests
 			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
 			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
 			Wait(800);
+		}
+
+		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
+		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
+		{
+			ClickAndWait(schedule, appointment);
 			TextBox editor = null;
 			foreach (Control child in schedule.Controls)
 			{
