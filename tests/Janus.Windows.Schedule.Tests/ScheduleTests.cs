@@ -231,6 +231,18 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentIsEditingWhileItsTextEditorIsOpen()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			ClickAndWait(schedule, nine);
+			Assert.True(nine.IsEditing);
+		}
+
+		[Fact]
 		public void AValidatingAppointmentTextHandlerThatCancelsKeepsTheOldText()
 		{
 			Schedule schedule = CreateShown();
@@ -263,19 +275,14 @@ namespace Janus.Windows.Schedule.Tests
 			};
 			schedule.Refresh();
 			Pump();
-			Rectangle bounds = DrawnBounds(schedule, nine);
-			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
-			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
-			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
-			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Wait(800);
+			ClickAndWait(schedule, nine);
 			Assert.Same(nine, asked);
 			foreach (Control child in schedule.Controls)
 				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
 		}
 
-		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
-		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
+		// Clicks the appointment and waits as long as its in-place editor takes to open.
+		private static void ClickAndWait(Schedule schedule, ScheduleAppointment appointment)
 		{
 			Rectangle bounds = DrawnBounds(schedule, appointment);
 			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
@@ -283,6 +290,12 @@ namespace Janus.Windows.Schedule.Tests
 			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
 			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
 			Wait(800);
+		}
+
+		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
+		private static void EditInPlace(Schedule schedule, ScheduleAppointment appointment, string text)
+		{
+			ClickAndWait(schedule, appointment);
 			TextBox editor = null;
 			foreach (Control child in schedule.Controls)
 			{
@@ -463,6 +476,25 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
 			Assert.Equal(bounds.Top + 4 * lj, DrawnBounds(schedule, nine).Top);
+		}
+
+		[Fact]
+		public void AnAppointmentDraggedByItsBottomEdgeEndsWithTheSlotUnderThePointer()
+		{
+			Schedule schedule = CreateShown(s => s.View = ScheduleView.WorkWeek);
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Rectangle twelve = SlotBounds(schedule, 12);
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2));
+			Point to = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			Assert.Equal(Day.AddHours(9), nine.StartTime);
+			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
 		}
 
 		[Fact]
