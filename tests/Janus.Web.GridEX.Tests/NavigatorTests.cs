@@ -36,19 +36,14 @@ namespace Janus.Web.GridEX.Tests
 		}
 
 		[Fact]
-		public void NextPageLinkShowsTheSecondPage()
-		{
-			string html = Follow(PagedInTwos(), "Show Next Page");
-			Assert.Contains(">Lamp<", html);
-			Assert.DoesNotContain(">Chair<", html);
-		}
-
-		[Fact]
-		public void PreviousPageLinkShowsOnlyFromTheSecondPage()
+		public void NextAndPreviousPageLinksMoveBetweenThePages()
 		{
 			string first = PagedInTwos();
 			Assert.DoesNotContain("title=\"Show Previous Page\"", first);
-			string back = Follow(Follow(first, "Show Next Page"), "Show Previous Page");
+			string second = Follow(first, "Show Next Page");
+			Assert.Contains(">Lamp<", second);
+			Assert.DoesNotContain(">Chair<", second);
+			string back = Follow(second, "Show Previous Page");
 			Assert.Contains(">Chair<", back);
 			Assert.DoesNotContain(">Lamp<", back);
 		}

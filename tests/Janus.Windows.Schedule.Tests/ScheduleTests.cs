@@ -346,19 +346,6 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void AnAppointmentAddedByTypingIsEditingOnlyUntilItsEditEnds()
-		{
-			Schedule schedule = CreateShown();
-			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XClickSlot(schedule, 10);
-			XDo("type L");
-			ScheduleAppointment added = schedule.Appointments[0];
-			Assert.True(added.IsEditing);
-			XClickSlot(schedule, 12);
-			Assert.False(added.IsEditing);
-		}
-
-		[Fact]
 		public void TextTypedIntoAClickedEmptySlotAddsAnAppointmentThere()
 		{
 			Schedule schedule = CreateShown();
@@ -369,7 +356,10 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 10);
 			XDo("type Lunch");
+			// The added appointment is editing until its edit ends.
+			Assert.True(schedule.Appointments[0].IsEditing);
 			XClickSlot(schedule, 12);
+			Assert.False(schedule.Appointments[0].IsEditing);
 			Assert.True(asked);
 			Assert.NotNull(added);
 			Assert.Equal(Day.AddHours(10), added.StartTime);
