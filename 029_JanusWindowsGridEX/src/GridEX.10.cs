@@ -813,6 +813,7 @@ namespace Janus.Windows.GridEX
 
 				wu.Pressed = false;
 				wu = null;
+				wv = 0;
 				DrawRolloverCell((Graphics)null);
 				this.Invalidate();
 			}
@@ -1173,8 +1174,8 @@ namespace Janus.Windows.GridEX
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			HandleMouseDown(e);
-			// c(null) runs after every press, whichever path HandleMouseDown took.
-			this.c((Janus.Windows.GridEX.Internal.LayoutItem)null);
+			// The hot item is cleared after every press, whichever path HandleMouseDown took.
+			this.SetHotItem(null);
 		}
 
 		private bool HandleSpecialMouseDown(MouseEventArgs e)

@@ -706,7 +706,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Keeps zj's visibility in line with the grid, calls c with null, repaints the grid and
+        /// Keeps zj's visibility in line with the grid, clears the hot item, repaints the grid and
         /// closes any open dropdown on the current cell.
         /// </summary>
         private void ab()
@@ -715,7 +715,7 @@ namespace Janus.Windows.GridEX
             {
                 zj.Visible = this.Visible;
             }
-            this.c((LayoutItem)null);
+            this.SetHotItem(null);
             this.Invalidate();
             CurrentCellDroppedDown = false;
         }

@@ -2,7 +2,8 @@
  * Finds which layout item, row, card, column edge or expand box lies under a client
  * point, and uses those hits for hot tracking and tooltips. In normal layout it walks the top,
  * bottom and body row lists; in any other layout it walks the card list. ProcessMouseMove first
- * deals with drag, pressed and customize states. Only when no button is down does it hit-test and
+ * extends a row selection, tracks a column or card resize and moves or starts a header drag. Only
+ * when no button is down does it hit-test and
  * call SetHotItem, which also picks the tooltip item. Layout properties store their backing field
  * and call n(); the rest of the file expands rows and cards, selects the image list, and maps
  * positions, data records and totals to GridEXRow objects through uh and g.
@@ -468,29 +469,21 @@ namespace Janus.Windows.GridEX
         /// <returns>True if no MouseMove Event should be fired</returns>
 		internal bool ProcessMouseMove(MouseEventArgs e)
 		{
-            // With tooltips turned off, the move goes straight to the base handler and true is
-            // returned. Drag, pressed-state and hot-tracking handling are all skipped.
-            if (!this.allowToolTip)
-            {
-                base.OnMouseMove(e);
-                return true;
-            }
-
 			int clientX;
 			if (e.Button != 0)
 			{
 				// UpdatePressedItem runs only when HotItem returns an item.
 				if (HotItem != null)
 					UpdatePressedItem(e);
-				// During a column drag, X is clamped before d is called: any X outside the client
-				// rectangle becomes ClientRectangle.X + 1. For example, with a client area of
-				// 0..500, X = 620 becomes 1.
-				if (this.columnDragIndex != -1)
+				// While a row-selection drag is anchored (wl), X is clamped before the selection
+				// is extended: any X outside the client rectangle becomes ClientRectangle.X + 1.
+				// For example, with a client area of 0..500, X = 620 becomes 1.
+				if (this.wl != -1)
 				{
 					clientX = e.X;
 					if (clientX < ClientRectangle.X || clientX > ClientRectangle.Right)
 						clientX = ClientRectangle.X + 1;
-					d(clientX, e.Y);                    
+					ExtendMouseSelection(clientX, e.Y);
 				}
 				else if (!this.wp.IsEmpty)
 				{
@@ -505,38 +498,38 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-                this.b((LayoutItem)null);
+                this.HotItem = null;
 			}
-			// Pressed group-by-box, header and add-new states are checked in that order. The first
+			// Column resize, card resize and header drag are checked in that order. The first
 			// one set is handled and ends processing with true, so no hot tracking happens.
-			if (this.pressedGroupByBox)
+			if (this.wr)
 			{
-				Z();
+				TrackColumnResize();
 				return true;
 			}
-			if (this.pressedHeader)
+			if (this.wg)
 			{
-				Y();
+				TrackCardResize();
 				return true;
 			}
-			if (this.pressedAddNewButton)
+			if (this.wx)
 			{
 				aa();
 				return true;
 			}
 
-			// Moving outside customizeArea ends column customization. V() runs only when the mode
-			// was 1, and customizeArea and customMode are reset in every case.
-			if (customizeColumn && !customizeArea.Contains(e.X, e.Y))
+			// Moving out of the drag area around the press point vz (twice the system drag size, as wp)
+			// starts the header drag. The drag image is made only when the pressed header may be
+			// dragged (wv 1), and wv is reset in every case.
+			Size dragSize = SystemInformation.DragSize;
+			if (wu != null && wv != 0 && e.Button == MouseButtons.Left && !new Rectangle(vz.X - dragSize.Width, vz.Y - dragSize.Height, dragSize.Width * 2, dragSize.Height * 2).Contains(e.X, e.Y))
 			{
-				int tmpRet = customMode;
-				customizeColumn =  false;
+				int tmpRet = wv;
+				wv = 0;
 				if (tmpRet == 1)
-				{						
-					V();
+				{
+					StartHeaderDragImage();
 				}
-				customizeArea = Rectangle.Empty;
-				customMode = 0;
 				return true;
 			}
             // Hit testing and hot tracking happen only when no mouse button is down.
@@ -562,9 +555,8 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Acts only when HotItem.IsButton is true. Inside the item's rectangle, HotItem.Pressed is set when
-		/// hoveredCell.Pressed was false; outside, it is cleared when hoveredCell.Pressed was true. For
-		/// spinner up or down buttons, spinner.g() or spinner.f() is called alongside, and each
-		/// change repaints with e(hoveredCell).
+		/// it was false; outside, it is cleared when it was true. For up or down buttons the editor's
+		/// repeater is resumed or suspended alongside, and each change repaints with e(wd).
 		/// </summary>
 		private void UpdatePressedItem(MouseEventArgs e)
 		{
@@ -572,27 +564,27 @@ namespace Janus.Windows.GridEX
 			{
                 if (this.AdjustCalcRectangle(HotItem.GetBounds(), HotItem.Scrollable).Contains(e.X, e.Y))
 				{
-                    if (!hoveredCell.Pressed)
+                    if (!wd.Pressed)
 					{
 						HotItem.Pressed = true;
-                        if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
+                        if (this.wd.ItemType == LayoutItemType.CellDownButton || this.wd.ItemType == LayoutItemType.CellUpButton)
 						{
-							if (this.spinner != null)
-								this.spinner.g();
+							if (this.xz != null)
+								this.xz.ResumeUpDownRepeater();
 						}
-						this.e(hoveredCell);                        
+						this.e(wd);                        
 					}
                     return;
 				}
-				else if (hoveredCell.Pressed)
+				else if (wd.Pressed)
 				{
                     HotItem.Pressed = false;
-                    if (this.hoveredCell.ItemType == LayoutItemType.CellDownButton || this.hoveredCell.ItemType == LayoutItemType.CellUpButton)
+                    if (this.wd.ItemType == LayoutItemType.CellDownButton || this.wd.ItemType == LayoutItemType.CellUpButton)
 					{
-						if (this.spinner != null)
-							this.spinner.f();
+						if (this.xz != null)
+							this.xz.SuspendUpDownRepeater();
 					}
-					this.e(hoveredCell);
+					this.e(wd);
 				}
 			}
 		}
@@ -609,7 +601,7 @@ namespace Janus.Windows.GridEX
                 case LayoutItemType.Connector:
                     return true;
                 case LayoutItemType.Cell:
-                    if (!drawOddEmptyRows && 7 - (clientX + emptyRowsAlwaysVisibleCount) > 0 && jnsc.LayoutRow.GridEXRow != null)
+                    if (!jnsc.Table.ShouldDisplayRowHeaders && 7 - (clientX + vg) > 0 && jnsc.LayoutRow.GridEXRow != null)
                         return true;
                     return false;
                 default:

@@ -367,7 +367,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Acts only when focus has left the control and all its children; losing focus to a child
         /// does nothing. It cancels the header drag and the column resize when wx and wr are set, clears wb, runs the
-        /// base lost-focus logic, calls ax() and finally passes null to c.
+        /// base lost-focus logic, calls ax() and finally clears the hot item.
         /// </summary>
         private void BrowseStateBackward()
         {
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX
 
                 ax();
 
-                this.c((LayoutItem)null);
+                this.SetHotItem(null);
             }
         }
 
