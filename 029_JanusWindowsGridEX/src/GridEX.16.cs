@@ -1087,7 +1087,7 @@ namespace Janus.Windows.GridEX
         protected internal override void OnNavigatorButtonClick(int button)
         {
             // Button indexes 0 to 4 map to first, previous, next, last and new record; any other
-            // index only reaches S().
+            // index only gives the focus back.
             switch (button)
             {
                 case 0:
@@ -1106,7 +1106,7 @@ namespace Janus.Windows.GridEX
                     MoveToNewRecord();
                     break;
             }
-            S();
+            FocusGridOrEditor();
         }
         protected internal override void OnNavigatorMoveToRow(int row)
         {
@@ -1123,12 +1123,12 @@ namespace Janus.Windows.GridEX
                 HandleAnError(new Exception(BuiltInTexts[GridEXBuiltInText.RecordNavigatorError]), true);
             }
             ActiveControl = null;
-            S();
+            FocusGridOrEditor();
         }
         /// <summary>
         /// Syncs fx with xq, only when fx is set. A root-table row passes its RecordPosition and
-        /// whether it is the new record. A child-table row passes the RecordPosition of the
-        /// JanusRow given by JNSDN.coc and false. With no row, -1 is passed.
+        /// whether it is the new record (the navigator then shows the position button). A child-table
+        /// row passes the RecordPosition of the JanusRow given by JNSDN.coc and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
@@ -1138,17 +1138,17 @@ namespace Janus.Windows.GridEX
                 {
                     if (xq.Table == RootTable)
                     {
-                        fx.b(xq.a().RecordPosition);
-                        fx.c(xq.RowType == RowType.NewRecord);
+                        fx.Item = xq.a().RecordPosition;
+                        fx.ShowPositionButton = xq.RowType == RowType.NewRecord;
                     }
                     else
                     {
-                        fx.c(false);
-                        fx.b(((JanusRow)JNSDN.coc(xq.a())).RecordPosition);
+                        fx.ShowPositionButton = false;
+                        fx.Item = ((JanusRow)JNSDN.coc(xq.a())).RecordPosition;
                     }
                 }
                 else
-                    fx.b(-1);
+                    fx.Item = -1;
             }
         }
         /// <summary>

@@ -241,14 +241,14 @@ namespace Janus.Windows.GridEX
 
       /// <summary>
       /// Runs from RepaintControl outside painting and reacts only when RowCount differs from
-      /// oldRowCount. If the index binding is missing or suspended, it returns before updating
+      /// oldRowCount. If the row list (aR()) is missing or suspended, it returns before updating
       /// oldRowCount, so the same change is detected again on a later repaint.
       /// </summary>
       private void checkCurrentRecordWhenRowCountChange()
       {
          if (RowCount != oldRowCount)
          {
-            if (indexBinding == null || indexBinding.IsIndexSuspend)
+            if (aR() == null || aR().IsIndexSuspend)
             {
                return;
             }
@@ -274,9 +274,9 @@ namespace Janus.Windows.GridEX
                }
             }
 
-            if (recordNavigator != null)
+            if (fx != null)
             {
-               recordNavigator.SetRootRow(uh.RootRow);
+               fx.ItemCount = RecordCount;
             }
 
             OnRowCountChanged(EventArgs.Empty);
@@ -422,6 +422,9 @@ namespace Janus.Windows.GridEX
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
          aah = new ControlStyle(this);
+         // The record navigator shows at the start of the horizontal scroll bar while RecordNavigator is set.
+         SetRecordNavigator(new Janus.Windows.GridEX.EditControls.JNSEY(controlStyle));
+         SetRecordNavigatorText(builtInTextList[GridEXBuiltInText.RecordNavigator]);
          selectedItems = new GridEXSelectedItemCollection(this);
          mouseHandler = new MouseHandler(this);
          InitRibbonActions();

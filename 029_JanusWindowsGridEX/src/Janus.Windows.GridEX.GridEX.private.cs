@@ -511,7 +511,7 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <summary>
-		/// After refreshing uh, it passes RootTable.i() to fx.b() only when both RootTable and fx
+		/// After refreshing uh, it shows fx's add-new button as the root table allows new records, only when both RootTable and fx
 		/// exist, then calls n().
 		/// </summary>
 		internal void au()
@@ -519,7 +519,7 @@ namespace Janus.Windows.GridEX
 			uh.Refresh(false);
             if (RootTable != null && fx != null)
             {
-                this.fx.b(RootTable.GetDefaultOrGridEXAllowAddNew());
+                this.fx.ShowAddNewButton = RootTable.GetDefaultOrGridEXAllowAddNew();
             }
 			this.n();
 		}

@@ -938,7 +938,7 @@ namespace Janus.Windows.GridEX
         {
             if (this.fx != null)
             {
-                return this.fx.j() + '|' + this.fx.k();
+                return this.fx.FirstText + '|' + this.fx.OfText;
             }
             return string.Empty;
         }
@@ -959,8 +959,8 @@ namespace Janus.Windows.GridEX
             string labelOf = value.Substring(index + 1);
             if (this.fx != null)
             {
-                this.fx.a(labelText);
-                this.fx.b(labelOf);
+                this.fx.FirstText = labelText;
+                this.fx.OfText = labelOf;
             }
         }
         /// <summary>

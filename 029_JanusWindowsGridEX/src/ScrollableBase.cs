@@ -151,7 +151,18 @@ namespace Janus.Windows.GridEX
 				|| (this.scrollBars == ScrollBars.Automatic && this.horizontalScrollBarWanted);
 			int barWidth = this.ScrollBarWidth;
 			int verticalWidth = vertical ? barWidth : 0;
+			// The record navigator shares the horizontal scroll bar's row, at its start, and shows the row
+			// even when no horizontal scroll bar does.
+			bool navigator = this.recordNavigator && this.fx != null;
+			int navigatorWidth = 0;
+			if (navigator)
+			{
+				this.fx.OnRightToLeftChanged();
+				navigatorWidth = Math.Min(this.fx.Width, Math.Max(0, rect.Width - verticalWidth));
+			}
 			int horizontalHeight = horizontal ? barWidth : 0;
+			if (navigator)
+				horizontalHeight = Math.Max(horizontalHeight, this.fx.Height);
 			if (vertical)
 			{
 				int x = this.IsRightToLeft() ? rect.Left : rect.Right - verticalWidth;
@@ -159,9 +170,16 @@ namespace Janus.Windows.GridEX
 			}
 			if (horizontal)
 			{
-				int x = this.IsRightToLeft() ? rect.Left + verticalWidth : rect.Left;
-				this.horizontalScrollBar.Bounds = new Rectangle(x, rect.Bottom - horizontalHeight, Math.Max(0, rect.Width - verticalWidth), horizontalHeight);
+				int x = this.IsRightToLeft() ? rect.Left + verticalWidth : rect.Left + navigatorWidth;
+				this.horizontalScrollBar.Bounds = new Rectangle(x, rect.Bottom - horizontalHeight, Math.Max(0, rect.Width - verticalWidth - navigatorWidth), horizontalHeight);
 			}
+			if (navigator)
+			{
+				int x = this.IsRightToLeft() ? rect.Right - navigatorWidth : rect.Left;
+				this.fx.Location = new Point(x, rect.Bottom - horizontalHeight);
+			}
+			if (this.fx != null)
+				this.fx.Visible = navigator;
 			this.verticalScrollBar.Visible = vertical;
 			this.horizontalScrollBar.Visible = horizontal;
 			rect.Width = Math.Max(0, rect.Width - verticalWidth);
@@ -217,7 +235,55 @@ namespace Janus.Windows.GridEX
 		{
 		}
 
-		// The record navigator's buttons and position box hand their actions on to the control.
+		// The record navigator the derived control hands in (SetRecordNavigator), shown while RecordNavigator is
+		// set; its buttons and position box hand their actions on to the control.
+		internal JNSEY fx;
+		private bool recordNavigator;
+
+		[Category("Behavior"), DefaultValue(false), Description("Indicates whether the record navigator should be shown.")]
+		public bool RecordNavigator
+		{
+			get { return this.recordNavigator; }
+			set
+			{
+				if (this.recordNavigator != value)
+				{
+					this.recordNavigator = value;
+					this.AdjustLayout();
+					this.Invalidate();
+				}
+			}
+		}
+
+		internal void SetRecordNavigator(JNSEY navigator)
+		{
+			this.fx = navigator;
+			navigator.TabStop = false;
+			navigator.Visible = false;
+			navigator.Click += new JNSFA(this.OnNavigatorClick);
+			navigator.MoveToRow += new EventHandler(this.OnNavigatorMoveToRow);
+			navigator.Resize += new EventHandler(this.OnNavigatorSizeChanged);
+			navigator.HandleCreated += new EventHandler(this.OnNavigatorSizeChanged);
+			this.Controls.Add(navigator);
+			this.AdjustLayout();
+		}
+
+		private void OnNavigatorClick(object sender, NavigatorButtonEventArgs e)
+		{
+			this.OnNavigatorButtonClick((int)e.Button);
+		}
+
+		private void OnNavigatorMoveToRow(object sender, EventArgs e)
+		{
+			this.OnNavigatorMoveToRow(this.fx.Item);
+		}
+
+		// The navigator sizes itself once it has a handle and whenever its texts, count or buttons change.
+		private void OnNavigatorSizeChanged(object sender, EventArgs e)
+		{
+			this.AdjustLayout();
+		}
+
 		protected internal virtual void OnNavigatorButtonClick(int button)
 		{
 		}
