@@ -4,8 +4,8 @@
  * internalSetData, which gets a CurrencyManager from the binding context and passes it to
  * setDataSource. UpdateRecords and RepaintControl then rebuild the rows, pick the current row and
  * react to row-count changes. Layouts are read and written through layout readers and writers, and
- * loading a layout always rebinds to data afterwards. Painting goes through OnPaint and a cache,
- * with DrawGridEX choosing the painter for the active view. Shared flags such as initializing,
+ * loading a layout always rebinds to data afterwards. Painting goes through OnPaint and a cache
+ * (GridEX.Paint.cs paints the buffer). Shared flags such as initializing,
  * isOverPainting, needPaintCache and suspendUpdateUI decide which of these steps may run at a
  * given moment.
  */
@@ -401,13 +401,6 @@ namespace Janus.Windows.GridEX
          {
             OnRootTableChanged(EventArgs.Empty);
          }
-
-         // useExpandable is only ever switched on here, when there is more than one child
-         // relation. It is never switched back off here.
-         if (!useExpandable)
-         {
-            useExpandable = childRelations.Count > 1;
-         }
       }
 
       #endregion Data Binding members
@@ -426,15 +419,10 @@ namespace Janus.Windows.GridEX
          SetRecordNavigator(new Janus.Windows.GridEX.EditControls.JNSEY(controlStyle));
          SetRecordNavigatorText(builtInTextList[GridEXBuiltInText.RecordNavigator]);
          selectedItems = new GridEXSelectedItemCollection(this);
-         mouseHandler = new MouseHandler(this);
-         InitRibbonActions();
          formatStyles = new GridEXFormatStyleCollection(this);
          gridEXDropDownCollection = new GridEXDropDownCollection(this);
          myGridEXLayoutCollection = new GridEXLayoutCollection(this);
          watermarkImage = new GridEXWatermarkImage(this);
-
-         InitializeValueTips();
-         InitializeExpandableColumnEditorControl();
       }
 
       #region RootTable
@@ -463,7 +451,6 @@ namespace Janus.Windows.GridEX
             {
                RootTable._SetGridEX(null);
             }
-            childRelations = getChildRelations(value);
             uh.RootTable = value;
             if (value != null)
             {
@@ -474,15 +461,13 @@ namespace Janus.Windows.GridEX
       }
 
       /// <summary>
-      /// Clears the current find and rebuilds the records, then recalculates sizes and scrolls back
+      /// Rebuilds the records, then recalculates sizes and scrolls back
       /// to the origin. An existing field chooser is shown only in table view and hidden in the
       /// other views. fireCalculateDimensions only controls whether RootTableChanged is raised.
       /// </summary>
       internal void resetRootTable(bool fireCalculateDimensions)
       {
-         currentFind = null;
          UpdateRecords();
-         InitRibbonActions();
          t();
          vg = 0;
          vq = 0;
@@ -870,31 +855,16 @@ namespace Janus.Windows.GridEX
 
       internal void UpdateRecords()
       {
-         // Does nothing during layout initialization. Otherwise it clears hover states and the
-         // selection, and locks UI updates while the view is refreshed.
+         // Does nothing during layout initialization. Otherwise it clears the hot and pressed items
+         // of the layout being replaced and the selection, and locks UI updates while the view is
+         // refreshed.
          if (initializing)
          {
             return;
          }
 
-         if (mouseHandler != null)
-         {
-            mouseHandler.ResetFlag();
-         }
-         if (headerPainter != null)
-         {
-            headerPainter.ResetHotState();
-         }
-
-         if (buttonFlatPainter != null)
-         {
-            buttonFlatPainter.ResetHotState();
-         }
-
-         if (fieldChooserPainter != null)
-         {
-            fieldChooserPainter.ResetHotState();
-         }
+         SetHotItem(null);
+         HotItem = null;
 
          suspendUpdateUI = true;
          if (selectedItems != null)
@@ -911,10 +881,6 @@ namespace Janus.Windows.GridEX
 
          suspendUpdateUI = false;
 
-         if (currentFind != null && FilterMode == FilterMode.Manual)
-         {
-            currentFind.SetRootRow(uh.RootRow);
-         }
          vh = 0;
 
          if (currencyManager != null && currencyManager.Count > 0)
@@ -1004,37 +970,6 @@ namespace Janus.Windows.GridEX
             return (Image) formatedImages[column];
          }
          return null;
-      }
-
-      /// <summary>
-      /// Copies the client area and layout scroll offsets into the main painter's cell layout.
-      /// Horizontal lines are centered in table view and near-aligned in the other views. The
-      /// control style is the background only in alpha mode. The current font is recorded in
-      /// oldFont.
-      /// </summary>
-      internal void persistenceSave()
-      {
-         CalculateClientArea();
-         mainPainter.CellLayoutParm.Rectangle = ClientRectangle;
-         mainPainter.CellLayoutParm.HorizontalScrollOffset = layoutHorizontalOffset;
-         mainPainter.CellLayoutParm.VerticalScrollOffset = layoutVerticalOffset;
-         if (viewMode == View.TableView)
-         {
-            mainPainter.CellLayoutParm.HLinesStyle = TextAlignment.Center;
-         }
-         else
-         {
-            mainPainter.CellLayoutParm.HLinesStyle = TextAlignment.Near;
-         }
-         if (backColorAlphaMode)
-         {
-            mainPainter.CellLayoutParm.Background = controlStyle;
-         }
-         else
-         {
-            mainPainter.CellLayoutParm.Background = null;  
-         }
-         oldFont = this.Font;
       }
 
       protected override void OnResize(EventArgs e)
@@ -1208,8 +1143,7 @@ namespace Janus.Windows.GridEX
             {
                UpdateData();
                // Grouping and the field chooser belong to table view, so leaving it hides the
-               // chooser and removes all groups. A field chooser painter is still created, because
-               // DrawGridEX draws it in every view.
+               // chooser and removes all groups.
                if (value != View.TableView)
                {
                   HideFieldChooser();
@@ -1217,42 +1151,31 @@ namespace Janus.Windows.GridEX
                   {
                      RootTable.Groups.Clear();
                   }
-
-                  if (fieldChooserPainter == null)
-                  {
-                     fieldChooserPainter = new FieldChooserPainter();
-                  }
                }
 
                viewMode = value;
                vg = 0;
                vq = 0;
 
-               // Auto-size widths are cleared so they are recalculated for the new view, and
+               // The root table's layout, with its auto-size widths, is built again for the new view, and
                // scroll offsets restart at 0.
                if (RootTable != null)
                {
-                  RootTable.ColumnSets.ClearAutoSizeColumnCalculatedWidths();
+                  RootTable.akz = true;
                }
-               UpdateTableColumnSetOverrides();
 
                t();
                RepaintControl();
                // Non-table views show only root-table rows, so a current row from a child table
-               // moves to row 0. isTableView is updated only after this repaint and before
-               // EnsureVisible.
+               // moves to row 0.
                if (viewMode != View.TableView && xq != null && xq.Table != RootTable)
                {
                   Row = 0;
                }
 
-               isTableView = viewMode == View.TableView;
                EnsureVisible();
 
-               if (accessibleObjectInfos != null)
-               {
-                  accessibleObjectInfos.NotifyClients(AccessibleEvents.Reorder);
-               }
+               AccessibilityNotifyClients(AccessibleEvents.Reorder, -1);
             }
          }
       }
@@ -1308,74 +1231,6 @@ namespace Janus.Windows.GridEX
             if (View == View.TableView)
                FirstRow = value;
             else JNSSetVScrolling(value);
-         }
-      }
-
-      /// <summary>
-      /// Clamps the value to the range 0 to scrollWidth minus the client width. For example,
-      /// scrollWidth 1000 and width 400 turn 700 into 600. When the content is narrower than the
-      /// client, the result is 0.
-      /// </summary>
-      private int ScrollPosition
-      {
-         get { return vg; }
-         set
-         {
-            if (value < 0)
-            {
-               value = 0;
-            }
-            if (value != vg)
-            {
-               if (!needPaintCache)
-               {
-                  Draw3DBorder();
-               }
-               if (value + ClientRectangle.Width > scrollWidth)
-               {
-                  value = scrollWidth - ClientRectangle.Width;
-               }
-               if (value < 0)
-               {
-                  value = 0;
-               }
-               if (!isDesiredSize)
-               {
-                  PaintGridEX();
-               }
-
-               int oldPos = vg;
-               vg = value;
-               // The view painter may adjust the requested offset, so vg takes the
-               // painter's actual offset.
-               ViewPainter.Scroll(vg);
-               vg = ViewPainter.HorizontalScrollOffset;
-               if (!isDesiredSize
-                   && ViewPainter.HorizontalScrollOffset !=
-                   oldPos)
-               {
-                  // While UI updates are suspended it only invalidates. Otherwise it tries the
-                  // incremental painter and falls back to a full invalidate and update.
-                  if (suspendUpdateUI)
-                  {
-                     Invalidate();
-                  }
-                  else if (!Use3DPainter(oldPos, value))
-                  {
-                     Invalidate();
-                     Update();
-                  }
-               }
-               if (!isDesiredSize && !suspendUpdateUI)
-               {
-                  Update();
-               }
-
-               // Repositions the cell editor and raises Scroll after every real change.
-               updateEditControl();
-
-               OnScroll(EventArgs.Empty);
-            }
          }
       }
 
@@ -1524,28 +1379,6 @@ namespace Janus.Windows.GridEX
       }
 
       /// <summary>
-      /// Paints at once through a Graphics created for the control. When immediate painting is not
-      /// allowed, or the handle is missing or being disposed, it only sets needPaintCache.
-      /// </summary>
-      internal void Draw3DBorder()
-      {
-         if (!canPaintImmediately)
-         {
-            needPaintCache = true;
-            return;
-         }
-         if (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
-         {
-            needPaintCache = true;
-            return;
-         }
-         Graphics gi = CreateGraphics();
-         DrawGridEX(gi);
-         gi.Dispose();
-         gi = null;
-      }
-
-      /// <summary>
       /// Used as the painter's pixels per step in table view only. Card and single-record views use
       /// 1, so a change repaints only in table view.
       /// </summary>
@@ -1567,84 +1400,6 @@ namespace Janus.Windows.GridEX
                   RepaintControl();
                }
             }
-         }
-      }
-
-      private void DrawGridEX(Graphics gi)
-      {
-         if (uh == null)
-         {
-            return;
-         }
-
-         // suspendUpdateUI is set so ScrollPosition changes made during this paint only
-         // invalidate.
-         suspendUpdateUI = true;
-         AdjustControlsSize();
-         if (viewMode == View.TableView)
-         {
-            if (ViewPainter != null)
-               ViewPainter.VertPixelsPerStep = horizontalScrollIncrement;
-            PaintTableView(gi);
-         }
-         else if (viewMode == View.CardView)
-         {
-            if (ViewPainter != null)
-               ViewPainter.VertPixelsPerStep = 1;
-            PaintCardView(gi);
-         }
-         else
-         {
-            if (ViewPainter != null)
-               ViewPainter.VertPixelsPerStep = 1;
-            PaintSingleRecordView(gi);
-         }
-
-         // Pending ghost drop feedback is cleared after the view is painted.
-         if (ghostDropFeedBackSource != null)
-         {
-            ShowGhosting(null);
-            ghostDropFeedBackSource = null;
-         }
-         // Filter painters of both headers and the field chooser are drawn last, over the view.
-         Draw(headerPainter, gi);
-         Draw(headerPainter2, gi);
-         Draw(fieldChooserPainter, gi);
-         Draw(buttonFlatPainter, gi);
-         // An open cell editor is cancelled if its cell is no longer visible after painting.
-         if (xz != null && !IsCellVisible(Row, Col))
-         {
-            tryEndEdit(false);
-         }
-         // The navigator gets the current root row on every paint. The new-record button is only
-         // ever set visible here, never hidden.
-         recordNavigator.SetRootRow(uh.RootRow);
-         if (RootTable != null && RootTable.GetDefaultOrGridEXAllowAddNew())
-         {
-            recordNavigator.SetNewRecordVisible(true);
-         }
-         suspendUpdateUI = false;
-      }
-
-      /// <summary>
-      /// A null header painter is skipped. Only its filter painter is drawn here.
-      /// </summary>
-      internal void Draw(HeaderPainter painter, Graphics gi)
-      {
-         if (painter != null)
-         {
-            Draw(painter.FilterPainter, gi);
-         }
-      }
-
-      /// <summary>
-      /// A null field chooser painter is skipped. Only its filter painter is drawn here.
-      /// </summary>
-      internal void Draw(FieldChooserPainter painter, Graphics gi)
-      {
-         if (painter != null)
-         {
-            Draw(painter.FilterPainter, gi);
          }
       }
 

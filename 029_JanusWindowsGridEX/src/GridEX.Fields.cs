@@ -300,7 +300,6 @@ namespace Janus.Windows.GridEX
 		// behind its rows.
 		private GridEXBuiltInTextList builtInTextList;
 		private ArrayList formatedImages;
-		private MouseHandler mouseHandler;
 		private GridEXWatermarkImage watermarkImage;
 
 		// The currency manager of the bound list, whether the grid handles its events, and whether its list is
