@@ -148,14 +148,8 @@ namespace Janus.Windows.GridEX
 						SaveComponentSettings();
 				}
 				catch { }
-				ReleasePrintDocument();
-				// componentHelper and messageFilter are set to null after disposal, so a repeated
-				// Dispose call skips them.
-				if (componentHelper != null)
-				{
-					componentHelper.Dispose();
-					componentHelper = null;
-				}
+				// The grid lets go of a print document printing it.
+				vb = null;
 				// Every drop-down in dropDowns is disposed, but the collection itself is left as
 				// it is.
 				foreach (GridEXDropDown dropDown in gridEXDropDownCollection)
@@ -163,26 +157,24 @@ namespace Janus.Windows.GridEX
 					dropDown.Dispose();
 				}
 
-				if (dragTipForm != null)
+				// A header drag image and the tooltip window (with its message filter) are let go and set
+				// to null, so a repeated Dispose call skips them.
+				if (wt != null)
 				{
-					dragTipForm.Close();
+					wt.Dispose();
+					wt = null;
 				}
-
-				if (previewControl != null)
+				if (toolTip != null)
 				{
-					previewControl.Release();
+					toolTip.Reset();
+					toolTip = null;
 				}
-				if (messageFilter != null)
-				{
-					messageFilter.Dispose();
-					messageFilter = null;
-				}
-				this.BindTabFamily(null);
 				// Passing null to the setter also clears the data source manager's BindableRootList and refreshes
 				// the record status. This happens before DataSource is cleared.
 				this.BoundCurrencyManager = null; // unregister event handlers for currency manager
 				DataSource = null;
-				nav.ReleaseEventsHandler();
+				if (fx != null)
+					fx.Dispose();
 				// Removes the child controls from the grid after their owners have released them.
 				this.Controls.Clear();
 			}
@@ -375,10 +367,10 @@ namespace Janus.Windows.GridEX
 					}
 
 					this.UpdateRecords();
-					if (navigationBar != null)
+					if (fx != null)
 					{
-						// The navigation bar can be used only while a manager is attached.
-						navigationBar.Enabled = this.currencyManager != null;
+						// The record navigator can be used only while a manager is attached.
+						fx.Enabled = this.currencyManager != null;
 					}
 
 					// forceFetching is set only in the Bound branch, so OnCurrencyManagerBound
@@ -408,9 +400,9 @@ namespace Janus.Windows.GridEX
 		// when the data source is empty.
 		private void SyncCurrentRow(Boolean allowInserion)
 		{
-			// Skips syncing while syncing is suspended or turned off, or when no manager is
-			// attached.
-			if (!this.suspendCurrencySync && this.currencySyncEnabled && CurrencyManager != null)
+			// Skips syncing while the grid moves the manager itself (yk), while it does not handle the
+			// manager's events, or when no manager is attached.
+			if (!this.yk && this.isCurrencyManagerBound && CurrencyManager != null)
 			{
 				// Position -1, a null list and an empty list are all treated as "no current item".
 				if (this.currencyManager.Position == -1 || this.currencyManager.List == null
@@ -532,30 +524,24 @@ namespace Janus.Windows.GridEX
 				initializing = false;
 				#region Persist Settings
 
-				// Stored settings are applied only when the provider returns a manager other than
-				// the default one. SetProperties fills the grid before ApplySettings uses them.
-				settingsManager = settingsProvider.GetSettingsManager();
-				if (settingsManager != null && settingsManager != defaultSettingsManager)
-				{
-					settingsManager.SetProperties(this);
-					ApplySettings();
-				}
+				// Stored settings are applied only when the grid saves its settings (SaveSettings),
+				// as Dispose saves them.
+				if (SaveSettings && !this.DesignMode)
+					LoadComponentSettings();
 				#endregion
 
 				#region Bind the internal Data Source
 
-				// The list is connected after the settings are applied and before OnLayoutLoad,
-				// UpdateRecordStatus and the tab-family binding. PerformInitialLayout runs last,
-				// once all of these are in place.
+				// The list is connected after the settings are applied and before OnLayoutLoad and
+				// UpdateRecordStatus. The layout pass t() runs last, once all of these are in place.
 				ConnectList();
 				#endregion
 
 				OnLayoutLoad(EventArgs.Empty);
 
 				UpdateRecords();
-				this.BindTabFamily(tabFamily, isLocked, true);
 
-				PerformInitialLayout();
+				t();
 			}
 		}
 		#endregion
