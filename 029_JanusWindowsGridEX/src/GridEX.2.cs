@@ -2,9 +2,9 @@
  * Writes the grid's own settings into a layout through a JanusLayoutWriter, with one AddValue call
  * per setting, and skips each setting that is still at its default, so the layout holds only
  * changes. Each check compares a property or field with a fixed default: the enum's zero value via
- * default(T), a literal number, a named InheritableBoolean member or a boolean. Nothing is read
- * back or changed here. Any code that restores such a layout has to assume these same defaults for
- * keys that are absent, or omitted settings come back wrong.
+ * default(T), a literal number, a named InheritableBoolean member or a boolean. Any code that
+ * restores such a layout has to assume these same defaults for keys that are absent, or omitted
+ * settings come back wrong; DeserializeCodeGridEXProperties reads them back so.
  */
 using System;
 using System.ComponentModel;
@@ -208,6 +208,91 @@ namespace Janus.Windows.GridEX
             // stated the same way, so that unchanged values stay out of the layout.
             if (this.afx != default(FilterRowUpdateMode))
                 writer.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒾᓙᓍᓊᓝᓎᒶᓘᓍᓎ"), this.afx);
+        }
+
+        /// <summary>
+        /// Reads back what SerializeCodeGridEXProperties writes, key for key, with the defaults it compares
+        /// against, so a setting that was not written comes back at its default.
+        /// </summary>
+        private void DeserializeCodeGridEXProperties(JanusLayoutReader reader)
+        {
+            this.BoundMode = (BoundMode)JanusLayoutReader.GetPropertyValue(reader, "BoundMode", typeof(BoundMode), default(BoundMode));
+            this.aew = (InvalidValueAction)JanusLayoutReader.GetPropertyValue(reader, "InvalidValueAction", typeof(InvalidValueAction), InvalidValueAction.DiscardChanges);
+            this.aes = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓛᓛᓘᓛᓜ"), typeof(bool), true);
+            this.aer = (UpdateMode)JanusLayoutReader.GetPropertyValue(reader, "UpdateMode", typeof(UpdateMode), default(UpdateMode));
+            this.aen = (IncrementalSearchMode)JanusLayoutReader.GetPropertyValue(reader, "IncrementalSearchMode", typeof(IncrementalSearchMode), default(IncrementalSearchMode));
+            this.AllowAddNew = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowAddNew", typeof(InheritableBoolean), InheritableBoolean.False);
+            this.yw = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowCardSizing", typeof(bool), true);
+            this.zz = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowColumnDrag", typeof(bool), true);
+            this.zo = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowDelete", typeof(InheritableBoolean), InheritableBoolean.False);
+            this.zp = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(InheritableBoolean), InheritableBoolean.True);
+            this.zm = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓕᓕᓘᓠᒻᓎᓖᓘᓟᓎᒬᓘᓕᓞᓖᓗᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.ym = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoEdit", typeof(bool), false);
+            this.yv = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓞᓝᓘᓖᓊᓝᓒᓌᒼᓘᓛᓝ"), typeof(bool), true);
+            this.yp = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒬᓊᓙᓝᓒᓘᓗᒹᓛᓎᓏᓒᓡ"), typeof(string), String.Empty);
+            this.ys = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒫᓘᓛᓍᓎᓛᓜ"), typeof(bool), true);
+            this.yz = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒱᓎᓊᓍᓎᓛᓜ"), typeof(bool), true);
+            this.yq = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 12);
+            this.yr = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒲᓗᓗᓎᓛᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 0);
+            this.yt = (CardViewGridlines)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓊᓛᓍᒿᓒᓎᓠᒰᓛᓒᓍᓕᓒᓗᓎᓜ"), typeof(CardViewGridlines), default(CardViewGridlines));
+            this.yo = (int)JanusLayoutReader.GetPropertyValue(reader, "CardWidth", typeof(int), 250);
+            this.aem = (CellToolTip)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙ"), typeof(CellToolTip), CellToolTip.UseCellToolTipText);
+            this.ael = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓎᓕᓕᒽᓘᓘᓕᒽᓒᓙᒽᓎᓡᓝ"), typeof(string), global::a.ciu(""));
+            this.zk = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒻᓎᓜᓒᓣᓎ"), typeof(bool), false);
+            this.zq = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.zr = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒼᓎᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.zx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
+            this.zy = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓖᓙᓝᓢᒻᓘᓠᓜ"), typeof(bool), false);
+            this.yi = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓟᓎᓗᓝᒮᓛᓛᓘᓛᒱᓊᓗᓍᓕᓒᓗᓐ"), typeof(bool), true);
+            this.yy = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒬᓊᓛᓍᓜ"), typeof(bool), true);
+            this.aaa = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒮᓡᓙᓊᓗᓍᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.zi = (FilterMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ"), typeof(FilterMode), default(FilterMode));
+            this.aad = (FocusStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓘᓌᓞᓜᒼᓝᓢᓕᓎ"), typeof(FocusStyle), default(FocusStyle));
+            this.aex = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓛᓘᓣᓎᓗᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), 0);
+            this.zu = (GridLines)JanusLayoutReader.GetPropertyValue(reader, "GridLines", typeof(GridLines), GridLines.Both);
+            this.xd = (bool)JanusLayoutReader.GetPropertyValue(reader, "GroupByBoxVisible", typeof(bool), true);
+            this.xf = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupIndent", typeof(int), 16);
+            this.GroupMode = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Expanded);
+            this.GroupTotals = (GroupTotals)JanusLayoutReader.GetPropertyValue(reader, "GroupTotals", typeof(GroupTotals), GroupTotals.Never);
+            this.zl = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒱᓒᓍᓎᒬᓘᓕᓞᓖᓗᓜᓀᓑᓎᓗᒰᓛᓘᓞᓙᓎᓍ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.za = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), default(HideSelection));
+            this.xm = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒱᓒᓎᓛᓊᓛᓌᓑᓒᓌᓊᓕ"), typeof(bool), false);
+            this.xe = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒲᓗᓍᓎᓗᓝ"), typeof(int), 18);
+            this.NewRowPosition = (NewRowPosition)JanusLayoutReader.GetPropertyValue(reader, "NewRowPosition", typeof(NewRowPosition), NewRowPosition.TopRow);
+            this.zw = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.True);
+            this.zn = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.xg = (SelectionMode)JanusLayoutReader.GetPropertyValue(reader, "SelectionMode", typeof(SelectionMode), default(SelectionMode));
+            this.yu = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓑᓘᓠᒮᓖᓙᓝᓢᒯᓒᓎᓕᓍᓜ"), typeof(bool), true);
+            this.zd = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ"), typeof(int), 4);
+            this.TotalRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "TotalRow", typeof(InheritableBoolean), InheritableBoolean.False);
+            this.xi = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓛᓎᓎᒵᓒᓗᓎᓜ"), typeof(bool), true);
+            this.viewMode = (View)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒿᓒᓎᓠ"), typeof(View), default(View));
+            this.RecordNavigator = (bool)JanusLayoutReader.GetPropertyValue(reader, "RecordNavigator", typeof(bool), false);
+            this.ScrollBars = (ScrollBars)JanusLayoutReader.GetPropertyValue(reader, "ScrollBars", typeof(ScrollBars), Janus.Windows.GridEX.ScrollBars.Automatic);
+            this.aai = (TabKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, "TabKeyBehavior", typeof(TabKeyBehavior), default(TabKeyBehavior));
+            this.aaj = (EnterKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, "EnterKeyBehavior", typeof(EnterKeyBehavior), default(EnterKeyBehavior));
+            this.afw = (NewRowEnterKeyBehavior)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒷᓎᓠᒻᓘᓠᒮᓗᓝᓎᓛᒴᓎᓢᒫᓎᓑᓊᓟᓒᓘᓛ"), typeof(NewRowEnterKeyBehavior), default(NewRowEnterKeyBehavior));
+            this.aak = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓌᓌᓎᓙᓝᓜᒮᓜᓌᓊᓙᓎ"), typeof(bool), true);
+            this.aao = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ"), typeof(InheritableBoolean), InheritableBoolean.False);
+            this.aej = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒾᓙᓍᓊᓝᓎᒸᓗᒵᓎᓊᓟᓎ"), typeof(bool), true);
+            this.aek = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓎᓕᓊᓢᒮᓍᓒᓝᓒᓘᓗᒸᓗᒬᓕᓒᓌᓔ"), typeof(bool), false);
+            this.xh = (CellSelectionMode)JanusLayoutReader.GetPropertyValue(reader, "CellSelectionMode", typeof(CellSelectionMode), default(CellSelectionMode));
+            PropertyValue builtInTexts = reader[global::a.ciu("ᒫᓞᓒᓕᓝᒲᓗᒽᓎᓡᓝᓜ")];
+            if (builtInTexts != null)
+                builtInTexts.DeserializeObject(this.builtInTextList);
+            else
+                this.builtInTextList.Reset();
+            this.AllowChildTableGroups = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒪᓕᓕᓘᓠᒬᓑᓒᓕᓍᒽᓊᓋᓕᓎᒰᓛᓘᓞᓙᓜ"), typeof(bool), false);
+            this.DynamicFiltering = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓢᓗᓊᓖᓒᓌᒯᓒᓕᓝᓎᓛᓒᓗᓐ"), typeof(bool), false);
+            this.afj = (TotalRowPosition)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ"), typeof(TotalRowPosition), default(TotalRowPosition));
+            this.afk = (RowHeaderContent)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ"), typeof(RowHeaderContent), RowHeaderContent.RowHeaderText);
+            this.RowCheckStateBehavior = (RowCheckStateBehavior)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ"), typeof(RowCheckStateBehavior), default(RowCheckStateBehavior));
+            this.afn = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒾᓜᓎᒰᓛᓘᓞᓙᒻᓘᓠᒼᓎᓕᓎᓌᓝᓘᓛ"), typeof(bool), false);
+            this.afo = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒼᓎᓕᓎᓌᓝᒸᓗᒮᓡᓙᓊᓗᓍ"), typeof(bool), true);
+            this.ColumnAutoSizeMode = (ColumnAutoSizeMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒬᓘᓕᓞᓖᓗᒪᓞᓝᓘᒼᓒᓣᓎᒶᓘᓍᓎ"), typeof(ColumnAutoSizeMode), default(ColumnAutoSizeMode));
+            this.afz = (FilterRowButtonStyle)JanusLayoutReader.GetPropertyValue(reader, "FilterRowButtonStyle", typeof(FilterRowButtonStyle), FilterRowButtonStyle.ClearButton);
+            this.afy = (FilterConditionOperator)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒭᓎᓏᓊᓞᓕᓝᒯᓒᓕᓝᓎᓛᒻᓘᓠᒬᓘᓖᓙᓊᓛᓒᓜᓘᓗ"), typeof(FilterConditionOperator), default(FilterConditionOperator));
+            this.afx = (FilterRowUpdateMode)JanusLayoutReader.GetPropertyValue(reader, global::a.ciu("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒾᓙᓍᓊᓝᓎᒶᓘᓍᓎ"), typeof(FilterRowUpdateMode), default(FilterRowUpdateMode));
         }
 
         #endregion

@@ -37,14 +37,14 @@ namespace Janus.Windows.GridEX
             GridEXLayout layout = new GridEXLayout();
             JanusLayoutWriter writer = new JanusLayoutWriter();
             // A drop-down grid serializes itself through its IJanusXmlLayoutsSupport
-            // implementation; every other grid writes through a(writer, layout.a()).
+            // implementation; every other grid writes the parts its layout type names.
             if (this is GridEXDropDown)
             {
                 ((IJanusXmlLayoutsSupport)this).Serialize(writer);
             }
             else
             {
-                this.a(writer, layout.LayoutType);
+                this.WriteXmlLayout(writer, layout.LayoutType);
             }
             // Stores the writer under the same "GridEX" key that LoadLayoutFile looks up, then
             // copies DataMember and DataSource onto the layout.
@@ -72,29 +72,27 @@ namespace Janus.Windows.GridEX
             {
                 this.xq = null;
                 JanusLayoutReader layoutReader = pv.GetLayoutReader();
-                this.a(layoutReader, 0);
-                // Clears uy before deserializing, so entries from the previous layout never carry
+                this.ReadXmlLayout(layoutReader, 0);
+                // Clears the Layouts before deserializing, so entries from the previous layout never carry
                 // over into the loaded set.
-                this.uy.Clear();
+                this.Layouts.Clear();
                 pv = layoutReader["HilightedRows"];
                 if (pv != null)
                 {
-                    pv.DeserializeObject(this.uy);
+                    pv.DeserializeObject(this.Layouts);
                 }
-                // uy.cjl() yields either a layout or null, and that choice picks one of the two
-                // branches below.
-                GridEXLayout layout = this.uy.cjl();
+                // Layouts.cjl() yields the layout stored as current or null, and that choice picks one of
+                // the two branches below.
+                GridEXLayout layout = this.Layouts.cjl();
                 if (layout != null)
                 {
-                    this.uy.a(layout);
                     // Assigns the data source and member onto the layout before it becomes
                     // CurrentLayout, so the new layout carries them from the start.
                     layout.DataSourceV = this.dataSource;
                     layout.DataMemberV = this.dataMm;
                     this.CurrentLayout = layout;
-                    // Applies the rest of the reader's contents through c only after CurrentLayout
-                    // has been replaced.
-                    this.c(layoutReader);
+                    // Applies the filter row's cell values only after CurrentLayout has been replaced.
+                    this.InternalLoadCellFormats(layoutReader);
                 }
                 else
                 {
@@ -112,11 +110,11 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void SaveLayoutFile(Stream stream)
         {
-            // Calls uw.Update() when uw exists, before the control is captured, so the saved state
-            // includes it.
-            if (this.uw != null)
+            // Calls Update() on the current layout when there is one, before the control is captured, so
+            // the saved state includes it.
+            if (this.currentLayout != null)
             {
-                this.uw.Update();
+                this.currentLayout.Update();
             }
             PropertyValue pv = new PropertyValue("GridEX", this);
             pv.LayoutType = "Janus.Windows.GridEX.GridEX, Janus.Windows.GridEX";

@@ -585,8 +585,8 @@ namespace Janus.Windows.GridEX
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeBuiltInTextsData()
 		{
-			// Never serialized while uw is set; otherwise the decision follows BuiltInTexts.cpk().
-			return uw == null && BuiltInTexts.cpk();
+			// Never serialized while a current layout holds them; otherwise the decision follows BuiltInTexts.cpk().
+			return currentLayout == null && BuiltInTexts.cpk();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]

@@ -139,9 +139,6 @@ namespace Janus.Windows.GridEX
             ((IDropListOwner) this).OnDropListHide(true);
          }
 
-         FieldChooserRestoke(true);
-         FieldChooserRestoke(false);
-
          // Tries to commit a pending edit first. If the commit fails, the edit is cancelled so it
          // does not carry over to the new binding.
          if (!UpdateData())
@@ -641,9 +638,6 @@ namespace Janus.Windows.GridEX
          {
             OnCurrentLayoutChanged(EventArgs.Empty);
          }
-
-         // Drop-down data members are updated after the layout is applied, whichever branch ran.
-         UpdateDropDownDataMember(false);
       }
 
       /// <summary>
@@ -843,7 +837,7 @@ namespace Janus.Windows.GridEX
             }
          }
 
-         if (currentLayout == null && smallImageList != null && smallImageList.Images.Count > 0)
+         if (currentLayout == null && aam != null && aam.Images.Count > 0)
          {
             return true;
          }
@@ -1075,7 +1069,7 @@ namespace Janus.Windows.GridEX
          brush.Dispose();
          brush = null;
 
-         PaintHelper.Draw(gi, BackgroundImage, backgroundImgAlpha, cr, paintRect,
+         JNSCK.DrawBackgroundImage(gi, BackgroundImage, zb, cr, paintRect,
                           255, AlphaMode.Opaque);
          if (watermarkImage.Image != null)
          {
@@ -1264,14 +1258,14 @@ namespace Janus.Windows.GridEX
                   {
                      TopIndex = value;
                      RepaintControl();
-                     Draw3DBorder();
+                     Update();
                   }
                }
                else
                {
                   TopIndex = value;
                   RepaintControl();
-                  Draw3DBorder();
+                  Update();
                }
 
                OnScroll(EventArgs.Empty);
@@ -1350,7 +1344,7 @@ namespace Janus.Windows.GridEX
          }
          else if (moveScroll)
          {
-            parm1.Offset(oldRowsWidth, -vq);
+            parm1.Offset(-ClientRectangle.Left, -vq);
          }
          // Right to left, X is mirrored. For example, client right 500, X 20 and width 100 give X
          // 380.

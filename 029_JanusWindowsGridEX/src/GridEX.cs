@@ -5,7 +5,7 @@
  * was never written restores the default. Format styles and other style objects are reset before
  * being read into, so nothing stale survives a load. The two cell methods store each non-empty
  * cell value under a key built from "Cells" plus a number, and convert those values back when
- * reading.
+ * reading. WriteXmlLayout and ReadXmlLayout write and read the parts of the grid a layout holds.
  */
 using System;
 using System.Drawing;
@@ -315,6 +315,85 @@ namespace Janus.Windows.GridEX
                     if (cell.Value != null && cell.Text.Length > 0)
                         dataWriter.AddValue("Cells" + cell.Column.Index, cell.Value);
                 }
+        }
+
+        /// <summary>
+        /// Writes the parts of the grid that the mode names: the root table with its columns, groups and
+        /// child tables, the appearance settings and the other settings. All is written by SaveLayoutFile
+        /// and GetLayout for a layout of every part.
+        /// </summary>
+        internal void WriteXmlLayout(JanusLayoutWriter writer, PersistenceMode mode)
+        {
+            if ((mode & PersistenceMode.TableStructure) != 0 && this.RootTable != null)
+                writer.AddValue("RootTable", this.RootTable);
+            if ((mode & PersistenceMode.AppearanceProperties) != 0)
+                this.InternalSaveLayoutToStreamInternal(writer);
+            if ((mode & PersistenceMode.OtherProperties) != 0)
+                this.SerializeCodeGridEXProperties(writer);
+        }
+
+        /// <summary>
+        /// Reads the parts that the mode names, as WriteXmlLayout writes them; no mode (0) reads every part,
+        /// so Reset with an empty reader brings every setting back to its default. A root table in the
+        /// layout is read into the grid's root table, or becomes the root table when the grid has none.
+        /// </summary>
+        internal void ReadXmlLayout(JanusLayoutReader reader, PersistenceMode mode)
+        {
+            if (mode == 0)
+                mode = PersistenceMode.All;
+            if ((mode & PersistenceMode.TableStructure) != 0)
+            {
+                PropertyValue pv = reader["RootTable"];
+                if (pv != null)
+                {
+                    if (this.RootTable == null)
+                    {
+                        GridEXTable table = new GridEXTable();
+                        pv.DeserializeObject(table);
+                        this.setRootTable(table, true);
+                    }
+                    else
+                    {
+                        pv.DeserializeObject(this.RootTable);
+                    }
+                }
+            }
+            if ((mode & PersistenceMode.AppearanceProperties) != 0)
+                this.InternalLoadLayoutFromStreamInternal(reader);
+            if ((mode & PersistenceMode.OtherProperties) != 0)
+                this.DeserializeCodeGridEXProperties(reader);
+            this.n();
+        }
+
+        string IJanusXmlLayoutsSupport.Identifier
+        {
+            get { return null; }
+        }
+
+        bool IJanusXmlLayoutsSupport.IsCollection
+        {
+            get { return false; }
+        }
+
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
+        // The whole grid as a layout file holds it: every part, the layouts of its Layouts collection and the
+        // values of the filter row's cells.
+        void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+        {
+            this.WriteXmlLayout(writer, PersistenceMode.All);
+            if (this.Layouts.Count > 0)
+                writer.AddValue("HilightedRows", this.Layouts);
+            this.InternalSaveCellFormats(writer);
+        }
+
+        void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+        {
+            this.ReadXmlLayout(reader, PersistenceMode.All);
+            this.InternalLoadCellFormats(reader);
         }
     }
 }

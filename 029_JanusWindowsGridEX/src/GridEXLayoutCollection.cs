@@ -129,7 +129,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		// Reads the layouts back in order; the one stored as current becomes the grid's current layout.
+		// Reads the layouts back in order; cjl() then gives the one stored as current.
 		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
 		{
 			this.Clear();
@@ -143,16 +143,17 @@ namespace Janus.Windows.GridEX
 				index++;
 				pv = reader[typeof(GridEXLayout).Name + index];
 			}
-			if (this.gridEX != null)
+		}
+
+		// The layout that a layout file stored as the grid's current one; null when none was.
+		internal GridEXLayout cjl()
+		{
+			foreach (GridEXLayout layout in this.InnerList)
 			{
-				foreach (GridEXLayout layout in this.InnerList)
-				{
-					if (layout.ReadCurrentFlag())
-					{
-						this.gridEX.CurrentLayout = layout;
-					}
-				}
+				if (layout.ReadCurrentFlag())
+					return layout;
 			}
+			return null;
 		}
 	}
 }
