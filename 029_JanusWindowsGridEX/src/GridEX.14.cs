@@ -1121,16 +1121,6 @@ namespace Janus.Windows.GridEX
 
 		#region Grid EX events
 
-		private void OnControlEnter(System.Object sender, System.EventArgs e)
-		{
-			F();
-		}
-
-		private void OnControlLeave(System.Object sender, System.EventArgs e)
-		{
-			G();
-		}
-
 		#endregion
 
 		#region IsSelectableColumn, IsSelectableCell

@@ -794,16 +794,6 @@ namespace Janus.Windows.GridEX
             n();
         }
         /// <summary>
-        /// Besides the relayout, accessibility clients are told the rows were reordered when agc is
-        /// set.
-        /// </summary>
-        internal void aM()
-        {
-            n();
-            if (agc != null)
-                agc.NotifyClients(AccessibleEvents.Reorder);
-        }
-        /// <summary>
         /// Handlers are added and removed without a lock. The delegate is read, combined or
         /// removed, and swapped in with CompareExchange. If another thread changed ze in between,
         /// the swap fails and the loop tries again with the newer value.

@@ -101,17 +101,6 @@ namespace Janus.Windows.GridEX
             }
         }
 
-        /// <summary>
-        /// Chooses between two GetImage indexes depending on whether edit controls are themed; the
-        /// indexes are passed through unchanged.
-        /// </summary>
-        internal Image GetButtonImage()
-        {
-            if (IsThemeEnabled(ThemedArea.EditControls))
-                return GetImage(14);
-            return GetImage(2);
-        }
-
         #endregion
 
         #region Overrides

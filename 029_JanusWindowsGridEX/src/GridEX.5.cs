@@ -27,26 +27,6 @@ namespace Janus.Windows.GridEX
 {
 	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
-        /// <summary>
-        /// Calls a on every item of every drawing in the list, passing the right-to-left flag and
-        /// the inverse of UseCompatibleTextRendering; a null list does nothing.
-        /// </summary>
-        private void PaintRowExpandAreas(ArrayList cardDrawings, Graphics g)
-		{
-            if (cardDrawings != null)
-            {
-                for (int i = 0; i < cardDrawings.Count; ++i)
-                {
-                    Internal.JNSCI drawing = cardDrawings[i] as Internal.JNSCI;
-                    for (int j = 0; j < drawing.Items.Count; ++j)
-                    {
-                        Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
-                        bf.a(controlStyle.Stylers.EditControls, RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
-                    }
-                }
-            }
-        }
-
 		/// <summary>
 		/// Must run before vr is read. It sets vj and refills vk from the row at vh onward,
 		/// stopping once a new column would start past the client's right edge, so only cards that

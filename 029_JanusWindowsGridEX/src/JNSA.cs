@@ -48,17 +48,6 @@ namespace Janus.Windows.GridEX
 			return null;
 		}
 
-		internal void ciw()
-		{
-			GridEXRow[] array = new GridEXRow[this.rowTable.Values.Count];
-			this.rowTable.Values.CopyTo(array, 0);
-			foreach (GridEXRow row in array)
-			{
-				row.cld();
-			}
-			this.rowTable.Clear();
-		}
-
 		internal void b()
 		{
 			foreach (GridEXRow row in this.rowTable.Values)

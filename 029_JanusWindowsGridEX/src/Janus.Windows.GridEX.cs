@@ -148,32 +148,6 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Returns true whenever there is nothing to commit: xq is null, xq is not a new-record
-        /// row, CurrentTable.i() is true, or currentTable names a table other than CurrentTable.
-        /// Passing null applies the commit whichever table is current. Only when UpdateData() is
-        /// reached does the result depend on it: on success n(0) runs before true is returned, on
-        /// failure false is returned with no further call.
-        /// </summary>
-        internal bool CommitNewRecord(GridEXTable currentTable)
-        {
-            if (this.xq != null && this.xq.RowType == RowType.NewRecord && !this.CurrentTable.i())
-            {
-                if (currentTable == null || currentTable == this.CurrentTable)
-                {
-                    if (this.UpdateData())
-                    {
-                        this.n(0);
-                        return true;
-                    }
-                    else
-                    {
-                        return false;
-                    }
-                }
-            }
-            return true;
-        }
-        /// <summary>
         /// Reads the bool straight from uh, with no InheritableBoolean mapping in between.
         /// </summary>
         internal bool AllowsAddNew()
@@ -712,23 +686,6 @@ namespace Janus.Windows.GridEX
                 }
                 this.uh.TableTotalRows = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value, false);
             }
-        }
-        /// <summary>
-        /// A null table resets every row in xo; otherwise only rows whose Table is that very table.
-        /// Each matching row gets e() and has apo cleared, and n() runs once after the loop even
-        /// when no row matched.
-        /// </summary>
-        internal void ResetRowLayouts(GridEXTable table)
-        {
-            foreach (GridEXRow row in this.xo)
-            {
-                if (table == null || row.Table == table)
-                {
-                    row.e();
-                    row.apo = false;
-                }
-            }
-            this.n();
         }
         /// <summary>
         /// Copies xo into an array and loops over the copy, so the loop does not rely on xo staying

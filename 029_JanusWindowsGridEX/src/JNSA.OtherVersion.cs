@@ -1,0 +1,21 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using Janus.Data;
+
+namespace Janus.Windows.GridEX
+{
+	internal partial class JNSA
+	{
+		internal void ciw()
+		{
+			GridEXRow[] array = new GridEXRow[this.rowTable.Values.Count];
+			this.rowTable.Values.CopyTo(array, 0);
+			foreach (GridEXRow row in array)
+			{
+				row.cld();
+			}
+			this.rowTable.Clear();
+		}
+	}
+}
