@@ -152,7 +152,7 @@ namespace Janus.Windows.GridEX
 
 		private bool TryFastHorizontalScroll(int oldPosition, int newPosition)
 		{
-			if (!CanUseFastScroll() || bw() != 0 || base.d())
+			if (!CanUseFastScroll() || bw() != 0 || base.IsRightToLeft())
 				return false;
 
 			Rectangle area = this.ClientRectangle;

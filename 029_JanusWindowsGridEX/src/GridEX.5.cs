@@ -318,9 +318,9 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void JNSSetVScrolling(int offset)
 		{
-			// vj is set by both layout passes; while it is false and a view is active, t() is
-			// called first, before vr is used as the limit.
-			if (this.viewMode != View.None && !vj)
+			// vj is set by both layout passes; while it is false, t() is called first, before vr is
+			// used as the limit.
+			if (!vj)
 				t();
 
 			int maxOffset = vr + yq * 2;
@@ -330,13 +330,15 @@ namespace Janus.Windows.GridEX
 				offset = 0;
 
 			// An unchanged offset does nothing: no repaint and no Scroll event.
+			// As when the top row moves in table view, an open cell editor is ended first, and placed
+			// again over its cell afterwards when it stays open.
 			if (offset != vq)
 			{
-				aI();
+				tryEndEdit(false);
 				vq = offset;
 				base.VerticalScrollBar.Value = vq;
 				Invalidate();
-				k(true);
+				updateEditControl(true);
 				OnScroll(EventArgs.Empty);
 			}
 		}

@@ -694,8 +694,9 @@ namespace Janus.Windows.GridEX
 		{
 			// The left-to-right lower bound scales with wh.a + 1. Example: CardSpacing 10 and wh.a
 			// 1 give (24 + 10) * 2 + 5 = 73. In right-to-left the client left edge is the lower
-			// bound and that value, passed through a(limit, false), gives the upper one.
-			aI();
+			// bound and that value, passed through a(limit, false), gives the upper one. An open cell
+			// editor is ended first.
+			tryEndEdit(false);
 			wg = true;
 			if (RightToLeft == RightToLeft.No)
 			{
@@ -711,6 +712,22 @@ namespace Janus.Windows.GridEX
 			wh.d = -1;
 		}
 
+		// The card column whose right separator line (yx, laid out while cards can be sized) lies under the point: the
+		// line after the first column gives 0; -1 when the point is on no line.
+		private int i(int x, int y)
+		{
+			if (yx == null)
+				return -1;
+			for (int line = 0; line < yx.Length; line++)
+			{
+				if (yx[line].IsEmpty)
+					continue;
+				if (this.AdjustCalcRectangle(yx[line], false).Contains(x, y))
+					return line;
+			}
+			return -1;
+		}
+
 		private void TrackCardResize()
 		{
 			// The cursor is clamped between wh.b and wh.c; an unchanged position does no work.
@@ -722,8 +739,8 @@ namespace Janus.Windows.GridEX
 				x = wh.c;
 			if (x == wh.d)
 				return;
-			// The lines in yx are passed to JNSCK.a at the old width before g applies the new
-			// width, and again afterwards.
+			// The lines in yx are passed to JNSCK.a at the old width before the separator lines are
+			// laid out again for the new width, and again afterwards.
 			if (wh.d != -1)
 			{
 				foreach (Rectangle line in yx)
@@ -742,7 +759,7 @@ namespace Janus.Windows.GridEX
 				cardWidth = (ClientRectangle.Right - x - yq / 2) / (wh.a + 1) - CardSpacing;
 			else
 				cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
-			this.g(cardWidth);
+			this.JNSAdjustVirtualVerticalScroll(cardWidth);
 			wh.d = x;
 			foreach (Rectangle line in yx)
 			{
@@ -893,9 +910,9 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				// On cancel, yo is passed back to g, replacing the width applied live while
-				// tracking.
-				this.g(yo);
+				// On cancel, the separator lines are laid out again for yo, replacing the width
+				// applied live while tracking.
+				this.JNSAdjustVirtualVerticalScroll(yo);
 			}
 			// wh.a is reset to -1 and wg cleared, so no card resize stays active after this call.
 			wh.a = -1;

@@ -29,6 +29,12 @@ namespace Janus.Windows.GridEX
 		{
 		}
 
+		// The custom group whose rows the column stands for; null for a column of a field.
+		public GridEXCustomGroup CustomGroup
+		{
+			get { return this.BaseCustomGroup as GridEXCustomGroup; }
+		}
+
 		// The column's place in the navigation order of its table's column sets; -1 when no set holds it.
 		internal int bct = -1;
 
