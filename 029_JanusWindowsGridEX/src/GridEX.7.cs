@@ -87,6 +87,16 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Lays the rows out until the layout is current (vj), as a press does, so that items painted outside the
+        /// paint pass (a dragged header's image, the field chooser's list) find the layout their painting reads.
+        /// </summary>
+        internal void p()
+        {
+            while (!vj)
+                t();
+        }
+
+        /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
         /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
