@@ -130,18 +130,18 @@ namespace Janus.Windows.GridEX
                 else if (xz.OnMouseWheel(e.Delta))
                     return;
             }
-            // In CardView the scroller moves exactly one SmallStep per event whatever the size of
-            // the delta: a negative delta advances and a positive one goes back, and a zero delta
-            // does nothing. For example, Value 40 with SmallStep 10 becomes 50 on a delta of -120
-            // and 30 on +120.
+            // In CardView the vertical scroll bar moves exactly one SmallChange per event whatever the
+            // size of the delta, through its down (4) and up (0) arrows: a negative delta advances and
+            // a positive one goes back, and a zero delta does nothing. For example, Value 40 with
+            // SmallChange 10 becomes 50 on a delta of -120 and 30 on +120.
             if (viewMode == View.CardView)
             {
-                if (this.UseScrollBars)
+                if (base.IsVerticalScrollBarVisible)
                 {
                     if (e.Delta < 0)
-                        this.Scroller.NewValue(Scroller.Value + Scroller.SmallStep);
+                        base.VerticalScrollBar.DoScroll(4);
                     else if (e.Delta > 0)
-                        this.Scroller.NewValue(Scroller.Value - Scroller.SmallStep);
+                        base.VerticalScrollBar.DoScroll(0);
                 }
 
                 // The base handler still runs after the card scroll, so base wheel handling

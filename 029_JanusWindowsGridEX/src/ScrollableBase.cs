@@ -205,6 +205,19 @@ namespace Janus.Windows.GridEX
 			this.AdjustLayout();
 		}
 
+		// The wheel scrolls the vertical scroll bar, when it shows, by the system's lines a notch: each line is one step
+		// of its down (4) or up (0) arrow, handed on as a scroll of the bar.
+		protected override void OnMouseWheel(MouseEventArgs e)
+		{
+			if (this.verticalScrollBar.Visible)
+			{
+				int lines = e.Delta / SystemInformation.MouseWheelScrollDelta * SystemInformation.MouseWheelScrollLines;
+				for (int line = 0; line < Math.Abs(lines); line++)
+					this.verticalScrollBar.DoScroll(lines < 0 ? 4 : 0);
+			}
+			base.OnMouseWheel(e);
+		}
+
 		// Runs when the client area changes.
 		protected virtual void OnClientResize()
 		{
