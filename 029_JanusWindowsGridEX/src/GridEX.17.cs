@@ -676,8 +676,8 @@ namespace Janus.Windows.GridEX
         internal void AutoSizeColumn(GridEXColumn column, bool adjustingByUI)
         {
             // Returns without measuring when the control is disposed or disposing, has no data
-            // binder, is not in Table view, or has no column to size.
-            if (this.IsDisposed || this.Disposing || GetDataBinder() == null)
+            // source manager (uh), is not in Table view, or has no column to size.
+            if (this.IsDisposed || this.Disposing || uh == null)
                 return;
 
 			if (View != View.TableView) //autosize on table only
@@ -686,11 +686,11 @@ namespace Janus.Windows.GridEX
 			if (column == null)
 				return;
 
-            // Rows to measure are gathered into listForAdjust according to the column's effective
-            // auto-size mode; ColumnHeader mode gathers none.
+            // Rows to measure are gathered into listForAdjust according to the grid's auto-size
+            // mode; ColumnHeader mode gathers none.
             ArrayList listForAdjust = new ArrayList();
             Graphics graph = this.CreateGraphics();
-            ColumnAutoSizeMode autoSizeMode = column.GetAutoSizeMode(this);
+            ColumnAutoSizeMode autoSizeMode = this.ColumnAutoSizeMode;
 			switch (autoSizeMode)
 			{
 				case ColumnAutoSizeMode.AllCellsAndHeader:
@@ -796,9 +796,6 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                // PrepareRows runs before GetGridEXRow is called for any of the collected rows.
-                PrepareRows();
-
                 foreach (JanusRow janusRow in listForAdjust)
                 {
                     GridEXRow gridExRow = null;
@@ -851,7 +848,7 @@ namespace Janus.Windows.GridEX
 			// example, a 900-pixel client with a 20-pixel row header raises a 150-pixel result to
 			// 880.
 			if (column.Table == RootTable && column.Table.SelfReferencingExpandColumn == column && column.Visible
-				&& column.GetCellInfo().GetRowSpan() == 1)
+				&& column.RowSpan == 1)
             {
                 int width2 = ClientRectangle.Width;
 				if (column.Table.ShouldDisplayRowHeaders)
@@ -872,15 +869,14 @@ namespace Janus.Windows.GridEX
                 // Get New width
                 maxWidth = e.ProposedWidth;
             }
-            // When zk is set, AllowSize is switched off around the width assignment and
-            // RecalculateColumnSizes and then restored; the table is marked as needing layout
-            // before the relayout n() runs.
+            // When zk is set, AllowSize is switched off while the table's ResizeColumn gives the
+            // column its width and the following columns the difference, and then restored; the
+            // table is marked as needing layout before the relayout n() runs.
             if (zk)
             {
                 bool allowSize = column.AllowSize;
                 column.AllowSize = false;
-                column.Width = maxWidth;
-                RecalculateColumnSizes();
+                column.Table.ResizeColumn(column, maxWidth);
                 column.AllowSize = allowSize;
                 column.Table.akz = true;
                 n();

@@ -150,8 +150,6 @@ namespace Janus.Windows.GridEX
                 detailsWriter.AddValue("Office2007ColorScheme", this.Office2007ColorScheme);
             if (ShouldSerializeOffice2007CustomColor())
                 detailsWriter.AddValue("Office2007CustomColor", this.Office2007CustomColor);
-            if (VisualStyleAreas.a())
-                detailsWriter.AddValue("VisualStyleAreas", this.VisualStyleAreas);
         }
 
         /// <summary>
@@ -263,13 +261,6 @@ namespace Janus.Windows.GridEX
             if (pvVisualStyle != null)
                 this.Office2007CustomColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "Office2007CustomColor", typeof(Color), Color.Empty);
 
-            // If present, the stored areas are deserialized into the existing VisualStyleAreas
-            // object; otherwise ckx() is called on it.
-            pvVisualStyle = detailsReader["VisualStyleAreas"];
-            if (pvVisualStyle != null)
-                pvVisualStyle.DeserializeObject(this.VisualStyleAreas);
-            else
-                this.VisualStyleAreas.ckx();
         }
 
         /// <summary>
@@ -288,10 +279,10 @@ namespace Janus.Windows.GridEX
                     Object value = JanusLayoutReader.GetPropertyValue(dataReader, "Cells" + i.ToString(), typeof(string), null);
                     if (value != null)
                     {
-                        // Conversion happens only when the column has a Type and compares by type.
+                        // Conversion happens only when the column has a Type and compares by value.
                         // Example: a column of type int with stored "42" gets 42. In any other
                         // case the raw string is passed on.
-                        if (this.xp.Cells[i].Column.Type != null && this.xp.Cells[i].Column.CompareTarget == CompareTarget.Type)
+                        if (this.xp.Cells[i].Column.Type != null && this.xp.Cells[i].Column.CompareTarget == CompareTarget.Value)
                             value = PropertyValue.ConvertValue((string)value, this.xp.Cells[i].Column.Type);
                         // zg is cleared each time a value is applied, and stays as it was when no
                         // key matched.

@@ -27,6 +27,23 @@ namespace Janus.Windows.GridEX
 			get { return this.row.GridEX; }
 		}
 
+		// The group header total a group row shows in this cell: the one of the column's table aligned to the column;
+		// null in other rows or when none is.
+		internal GridEXGroupHeaderTotal HeaderTotal
+		{
+			get
+			{
+				if (this.row.RowType != RowType.GroupHeader || this.column.Table == null)
+					return null;
+				foreach (GridEXGroupHeaderTotal total in this.column.Table.GroupHeaderTotals)
+				{
+					if (total.ColumnAlign == this.column)
+						return total;
+				}
+				return null;
+			}
+		}
+
 		// The style the format conditions that target the cell's column give it.
 		private GridEXFormatStyle conditionStyle;
 
