@@ -338,14 +338,10 @@ namespace Janus.Windows.GridEX
 					case LayoutItemType.ColumnSetHeader:
 						toolTipText = this.toolTipItem.ColumnSet.HeaderToolTip;
 						break;
-					// Row headers and card captions show the row's RootTableToolTip, but only when
-					// the item has a GridEXRow.
+					// These item types never get text (a row has no tooltip of its own), so an empty
+					// string is passed on below.
 					case LayoutItemType.RowHeader:
 					case LayoutItemType.CardCaption:
-						if (this.toolTipItem.LayoutRow.GridEXRow != null)
-							toolTipText = this.toolTipItem.LayoutRow.GridEXRow.RootTableToolTip;
-						break;
-					// These item types never get text, so an empty string is passed on below.
 					case LayoutItemType.PreviewRow:
 					case LayoutItemType.GroupByBoxInfo:
 					case LayoutItemType.GroupByBoxHeader:
@@ -781,7 +777,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Does nothing unless ExpandableCards is on. UpdateData must succeed first, then
-		/// IsOKToCollapseCard or IsOKToExpandCard can veto the change. Only after that does the
+		/// CollapsingRow or ExpandingRow (k or j) can veto the change. Only after that does the
 		/// state flip, n() run, and RowExpanded or RowCollapsed fire to match the new state.
 		/// </summary>
 		internal void ToggleCardExpand(JanusRow row)
@@ -795,12 +791,12 @@ namespace Janus.Windows.GridEX
 				JNSBW jwsrd = JNSDN.a(row);
 				if (jwsrd.b())
 				{
-					if (!IsOKToCollapseCard(row))
+					if (!k(row))
 					{
 						return;
 					}
 				}
-				else if (!IsOKToExpandCard(row))
+				else if (!j(row))
 				{
 					return;
 				}
@@ -1127,8 +1123,8 @@ namespace Janus.Windows.GridEX
 		internal ImageList GetImageList()
 		{
 			// A drop-down with a parent uses its parent grid's list, which in turn applies the
-			// same rules. Otherwise the express theme uses BuiltInImages, and in all other cases
-			// the control's own imageList is used.
+			// same rules. Otherwise the internal image source uses InternalImages, and in all other
+			// cases the control's own imageList is used.
 			if(this is GridEXDropDown)
 			{
 				GridEXDropDown dp = this as GridEXDropDown;
@@ -1136,9 +1132,9 @@ namespace Janus.Windows.GridEX
 					return dp.ParentGridViewDropDown.GridEX.GetImageList();
 			}
 
-			if (UseExpressTheme)
+			if (aal == ImageSource.InternalImageList)
 			{
- 				return BuiltInImages;
+ 				return InternalImages;
 			}   
 			return imageList; 
 		}
@@ -1191,8 +1187,8 @@ namespace Janus.Windows.GridEX
                 // Follows the same theme rule as GetImageList but reads imageList directly,
                 // without going to a parent drop-down's list, and returns Size.Empty when there is
                 // no list.
-                if (UseExpressTheme)
-                    return BuiltInImages.ImageSize;
+                if (aal == ImageSource.InternalImageList)
+                    return InternalImages.ImageSize;
                 else if (imageList != null)
                     return imageList.ImageSize;
                 return Size.Empty;

@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
 		private bool afg;
 		private bool afr;
 		private Rectangle afv;
-		private ImageSource aal;
+		private ImageSource aal = ImageSource.ExternalImageList;
 		private int vp;
 		private bool xc;
 		private bool aez;
