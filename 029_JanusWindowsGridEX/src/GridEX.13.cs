@@ -456,13 +456,13 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (col.ActAsSelector && col.Visible)
                                     {
-                                        this.h(!xq.IsChecked);
+                                        this.SetCurrentRowChecked(!xq.IsChecked);
                                         OnCellValueChanged(new ColumnActionEventArgs(col));
                                         break;
                                     }
                                     if (col.ShowRowSelector && col.Visible)
                                     {
-                                        this.h(!xq.IsChecked);
+                                        this.SetCurrentRowChecked(!xq.IsChecked);
                                         break;
                                     }
                                 }
@@ -609,7 +609,7 @@ namespace Janus.Windows.GridEX
                         else if (viewMode != View.TableView)
                             if (xs == null)
                                 if (e.KeyChar == '+' || e.KeyChar == '-')
-                                    f(xq.a());
+                                    ToggleCardExpand(xq.a());
                     }
 
                     // The sign keys are not consumed above, so they fall through to this test. If
@@ -686,7 +686,7 @@ namespace Janus.Windows.GridEX
 
                     if (nextCol != null)
                     {
-                        d(nextCol);
+                        CurrentColumn = nextCol;
                         az();
                         Update();
                         return;
@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
 
                     if (nextCol != null)
                     {
-                        d(nextCol);
+                        CurrentColumn = nextCol;
                         az();
                         Update();
                         return;
@@ -1099,7 +1099,7 @@ namespace Janus.Windows.GridEX
                         break;
                     }
                 }
-                d(previousColumn);
+                CurrentColumn = previousColumn;
                 return;
             }
             // At the first column, or with no current column, the move goes to the last column of
