@@ -82,24 +82,9 @@ namespace Janus.Windows.GridEX
                         if (dataRow is System.Data.DataRowView)
                             dataRow = ((System.Data.DataRowView)dataRow).Row;
                         yk = true;
-                        // In WhenValueListChanges mode each changed cell's value is written to the
-                        // data row here. Unchanged cells of a new record get the column
-                        // DefaultValue. UnboundFetch columns are never written.
-                        if (UpdateMode == UpdateMode.WhenValueListChanges)
-                        {
-                            foreach (GridEXCell tempCell in xq.Cells)
-                            {
-                                if (tempCell.Column.BoundMode != ColumnBoundMode.UnboundFetch)
-                                {
-                                    if (tempCell.DataChanged)
-                                        tempCell.Column.a(xq.a(), tempCell.Value);
-                                    else
-                                        if (xq.RowType == RowType.NewRecord && tempCell.Column.DefaultValue != null)
-                                        tempCell.Column.a(xq.a(), tempCell.Column.DefaultValue);
-                                }
-                            }
-                        }
-                        else
+                        // A cell's value is written to the data row as it changes, so only the
+                        // unchanged cells of a new record get the column DefaultValue here.
+                        // UnboundFetch columns are never written.
                         {
                             //fill with default value in a new row
                             if (xq.RowType == RowType.NewRecord)

@@ -1039,8 +1039,8 @@ namespace Janus.Windows.GridEX
         protected virtual void OnCurrentCellChanged(EventArgs e)
         {
             // The accessibility notification is sent first, and it is sent whether or not anyone
-            // has subscribed. When agc is null the null-conditional call skips it without error.
-            agc?.NotifyClients(AccessibleEvents.Selection);
+            // has subscribed.
+            AccessibilityNotifyClients(AccessibleEvents.Selection, -1);
 
             // Subscribers run only after the accessibility notification. An exception here does
             // not undo that notification.

@@ -772,8 +772,8 @@ namespace Janus.Windows.GridEX
                         throw new InvalidOperationException("InvalidValueAction.Continue and InvalidValueAction.ContinueAndShowErrorMessage are not a valid value for InvalidValueAction property when UpdateMode property in set to UpdateMode.CellUpdate");
                     }
                 }
-                // None is stored as DiscardChanges, so the property never reads back as None.
-                if (value == InvalidValueAction.None)
+                // Default is stored as DiscardChanges, so the property never reads back as Default.
+                if (value == InvalidValueAction.Default)
                 {
                     value = InvalidValueAction.DiscardChanges;
                 }

@@ -755,10 +755,9 @@ namespace Janus.Windows.GridEX
 						xt = !afg;
 						moveCurrentCell(currentRow.Position, xs, false);
 						xt = false;
-						// When selection is allowed, az() runs only if the row was selected
-						// before, and the other rows that are still visible are re-added by
-						// RowManagerPosition. With NoSelection, az() always runs.
-						if (SelectionMode != Janus.Windows.GridEX.SelectionMode.NoSelection)
+						// Every selection mode allows selection: az() runs only if the row was
+						// selected before, and the other rows that are still visible are re-added by
+						// RowManagerPosition.
 						{
 							if (wasSelected == true)
 							{
@@ -773,10 +772,6 @@ namespace Janus.Windows.GridEX
 								}
 							}
 							xx = false;
-						}
-						else
-						{
-							az();
 						}
 
 						afh = false;
@@ -960,9 +955,9 @@ namespace Janus.Windows.GridEX
 					throw new InvalidEnumArgumentException();
 				}
 
-				// None is stored as RowHeaderText, so the getter never returns None. Setting None
-				// while RowHeaderText is already stored changes nothing and skips n().
-				if (value == Janus.Windows.GridEX.RowHeaderContent.None)
+				// Default is stored as RowHeaderText, so the getter never returns Default. Setting
+				// Default while RowHeaderText is already stored changes nothing and skips n().
+				if (value == Janus.Windows.GridEX.RowHeaderContent.Default)
 				{
 					value = Janus.Windows.GridEX.RowHeaderContent.RowHeaderText;
 				}

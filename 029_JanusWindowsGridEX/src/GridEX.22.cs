@@ -365,19 +365,14 @@ namespace Janus.Windows.GridEX
 		internal void a(JanusRow row, RowChangeType change)
 		{
 			OnDataSourceManagerRowChange(row, change);
-			if (agc != null)
+			switch (change)
 			{
-				switch (change)
-				{
-					case RowChangeType.Add:
-					case RowChangeType.Delete:
-					case RowChangeType.Move:
-					case RowChangeType.Change:
-					case RowChangeType.PropertyDescriptorAdded:
-					case RowChangeType.PropertyDescriptorDeleted:
-						agc.NotifyClients(AccessibleEvents.Reorder);
-						break;
-				}
+				case RowChangeType.Add:
+				case RowChangeType.Delete:
+				case RowChangeType.Move:
+				case RowChangeType.Change:
+					AccessibilityNotifyClients(AccessibleEvents.Reorder, -1);
+					break;
 			}
 			if (!uo)
 			{

@@ -375,7 +375,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void UpdateCellError(DataRow dataRow, GridEXCell cell)
         {
-            if (cell == null || cell.Column.BoundMode != BoundMode.Bound)
+            if (cell == null || cell.Column.BoundMode != ColumnBoundMode.Bound)
             {
                 return;
             }
@@ -410,7 +410,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void UpdateCellError(IDataErrorInfo errorInfo, GridEXCell cell)
         {
-            if (cell == null || errorInfo == null || cell.Column == null || cell.Column.BoundMode != BoundMode.Bound)
+            if (cell == null || errorInfo == null || cell.Column == null || cell.Column.BoundMode != ColumnBoundMode.Bound)
             {
                 return;
             }
@@ -419,7 +419,7 @@ namespace Janus.Windows.GridEX
             // also treated as no error, so both paths clear the cell's error text.
             try
             {
-                if (cell.Column.BoundMode == BoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
+                if (cell.Column.BoundMode == ColumnBoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
                 {
                     error = errorInfo[cell.Column.DataMember];
                 }

@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
                         // Conversion happens only when the column has a Type and compares by value.
                         // Example: a column of type int with stored "42" gets 42. In any other
                         // case the raw string is passed on.
-                        if (this.xp.Cells[i].Column.Type != null && this.xp.Cells[i].Column.CompareTarget == CompareTarget.Value)
+                        if (this.xp.Cells[i].Column.Type != null && this.xp.Cells[i].Column.CompareTarget == ColumnCompareTarget.Value)
                             value = PropertyValue.ConvertValue((string)value, this.xp.Cells[i].Column.Type);
                         // zg is cleared each time a value is applied, and stays as it was when no
                         // key matched.
