@@ -643,8 +643,8 @@ namespace Janus.Windows.GridEX
 				{
 					lastTable = (GridEXTable)(object)row.Table;
 					// The header step runs only when includeHeaders is true, and a row delimiter
-					// follows it only when lastTable.a returns true.
-					if (lastTable.a(builder, columnDelimeter, rowDelimeter))
+					// follows it only when lastTable.AddHeaders returns true.
+					if (lastTable.AddHeaders(builder, columnDelimeter, rowDelimeter))
 						builder.Append(rowDelimeter);
 				}
 				// Each row is converted with g and passed to this.a with false before gridRow.a

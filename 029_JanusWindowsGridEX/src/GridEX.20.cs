@@ -848,9 +848,9 @@ namespace Janus.Windows.GridEX
         {
             if (this.viewMode == 0 && this.bw() != 0)
             {
-                // Rows whose azx.CellLayoutMode is not JNSAS.Grid get 0. So do all rows when vf is
+                // Rows whose table does not lay out plain columns (UseColumns) get 0. So do all rows when vf is
                 // nonzero or no columns are frozen.
-                if (row.Table.CellLayoutMode != JNSAS.Grid)
+                if (row.Table.CellLayoutMode != CellLayoutMode.UseColumns)
                 {
                     return 0;
                 }

@@ -989,7 +989,7 @@ namespace Janus.Windows.GridEX
 					style = GetGroupTotalRowFormatStyle(row.Table);
 					if (row.Group != null && row.Group.Column != null)
 					{
-						style = style.Merge(row.Group.Column.GroupRowStyle);
+						style = style.Merge(row.Group.GroupFormatStyle);
 					}
 					break;
 				case RowType.Record:
@@ -1016,7 +1016,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (row.Group.Column != null)
 						{
-							style = style.Merge(row.Group.Column.GroupRowStyle);
+							style = style.Merge(row.Group.GroupFormatStyle);
 						}
 					}
 					break;

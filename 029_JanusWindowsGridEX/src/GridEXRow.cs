@@ -154,6 +154,26 @@ namespace Janus.Windows.GridEX
 		// Whether the row's values were changed since its edit began (the grid's DataChanged while the row is current).
 		internal bool DataChanged { get; set; }
 
+		// Appends the row's text as the clipboard holds it: the text of its visible cells in column order, separated
+		// by the delimiter (the line break separates rows and stays with the caller).
+		internal void a(System.Text.StringBuilder builder, char delimiter, char linebreak)
+		{
+			GridEXColumn[] columns = new GridEXColumn[this.Table.Columns.Count];
+			foreach (GridEXColumn column in this.Table.Columns)
+				columns[column.Position] = column;
+			bool first = true;
+			foreach (GridEXColumn column in columns)
+			{
+				if (column == null || !column.Visible)
+					continue;
+				if (!first)
+					builder.Append(delimiter);
+				else
+					first = false;
+				builder.Append(this.Cells[column].Text);
+			}
+		}
+
 		// Makes the row's changed flag say whether any of its cells holds a change.
 		internal void d()
 		{
