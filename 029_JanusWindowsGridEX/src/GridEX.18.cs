@@ -657,36 +657,6 @@ namespace Janus.Windows.GridEX
 		}
 
         /// <summary>
-        /// Runs the three root-table steps in a fixed order: prepare, then update, then complete.
-        /// </summary>
-        private void RefreshRootTable()
-		{
-			this.PrepareRootTable();
-			this.UpdateRootTable();
-			this.CompleteRootTable();
-		}
-
-        /// <summary>
-        /// This step does nothing while ul is true or when RootTable is null, so it can be called
-        /// before a root table exists. The update and complete steps use the same guard.
-        /// </summary>
-        internal void PrepareRootTable()
-        {
-            if (!(this.ul || this.RootTable == null))
-                this.RootTable.cks();
-        }
-
-        /// <summary>
-        /// Has the same ul and null guard as PrepareRootTable. RefreshRootTable calls it between
-        /// the prepare and complete steps.
-        /// </summary>
-        internal void UpdateRootTable()
-        {
-            if (!(this.ul || this.RootTable == null))
-                this.RootTable.cjz();
-        }
-
-        /// <summary>
         /// Returns false only when a ColumnVisibleChanging handler leaves Cancel set. With no
         /// handlers the change is allowed.
         /// </summary>
@@ -705,15 +675,6 @@ namespace Janus.Windows.GridEX
         {
             ColumnActionEventArgs e = new ColumnActionEventArgs(column);
             this.OnColumnVisibleChanged(e);
-        }
-
-        /// <summary>
-        /// Last of the three root-table steps, with the same ul and null guard.
-        /// </summary>
-        internal void CompleteRootTable()
-        {
-            if (!(this.ul || this.RootTable == null))
-                this.RootTable.ckb();
         }
 
 		/// <summary>
