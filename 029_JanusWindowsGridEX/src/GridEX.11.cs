@@ -36,20 +36,13 @@ namespace Janus.Windows.GridEX
             Point pt = Control.MousePosition;
             wt.Move();
             pt = this.PointToClient(pt);
-            // A drop over any field chooser control in afi is accepted straight away and skips all
-            // grid-side handling. The chooser test is given the screen position, not the client
-            // point.
-            if (afi != null)
+            // A drop over the visible field chooser (zj), where a dropped column is hidden, is
+            // accepted straight away and skips all grid-side handling; the chooser is tested with
+            // the screen position, not the client point.
+            if (zj != null && zj.c())
             {
-                foreach (JNSK item in afi)
-                {
-                    GridEXFieldChooserControl chooser = item as GridEXFieldChooserControl;
-                    if (chooser != null && this.a(chooser, Control.MousePosition))
-                    {
-                        wt.a(true);
-                        return;
-                    }
-                }
+                wt.a(true);
+                return;
             }
             // Later code reads the row through both row and wt.ajp, so the two must stay the same
             // object for the rest of the call.
