@@ -212,7 +212,7 @@ namespace Janus.Windows.GridEX
                         vj = false;
                     }
                     base.ShowHorizontalScrollBar(true);
-                    HorizontalScroll.SmallChange = 8;
+                    base.HorizontalScrollBar.SmallChange = 8;
                     if (!vj)
                     {
                         return;
@@ -284,7 +284,7 @@ namespace Janus.Windows.GridEX
                 // formatted before its layout row is built.
                 if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.NewRow))
                 {
-                    GridEXRow row = this.g(uh.NewRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.NewRow);
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
@@ -305,7 +305,7 @@ namespace Janus.Windows.GridEX
                 // really is the root table's total row.
                 if (afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
                 {
-                    GridEXRow row = this.g(uh.TotalRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.apm = false;

@@ -60,6 +60,17 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// The visible column set shown at the given position (sets ordered by Position).
+		public GridEXColumnSet GetColumnSetInPosition(int position)
+		{
+			foreach (GridEXColumnSet columnSet in this.InnerList)
+			{
+				if (columnSet.Visible && columnSet.Position == position)
+					return columnSet;
+			}
+			return null;
+		}
+
 		public GridEXColumnSet Add(GridEXColumnSet columnSet)
 		{
 			columnSet.Table = this.table;
