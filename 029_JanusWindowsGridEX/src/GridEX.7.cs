@@ -606,7 +606,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Formats a grid row once. apo records that it was done, and force repeats the work. Rows
         /// whose a() is null or has no parent are skipped. When aes is set, data and new-record
-        /// rows first run the row and cell overloads of a, with j cleared.
+        /// rows first read their row error (HasRowError) and each cell's error (UpdateCellError).
         /// </summary>
         internal void a(GridEXRow row, bool force)
         {
@@ -620,13 +620,12 @@ namespace Janus.Windows.GridEX
                         {
                             if (row.DataRow != null)
                             {
-                                row.j = false;
-                                a(row);
+                                HasRowError(row);
                             }
                             foreach (GridEXCell cell in row.Cells)
                             {
                                 if (cell != null )
-                                    a(cell);
+                                    UpdateCellError(cell);
                             }
                         }
                     }
@@ -658,16 +657,24 @@ namespace Janus.Windows.GridEX
                         // its old value. With no condition, ConditionRowCount is 0.
                         if (row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)
                         {
-                            JanusRow[] matchingRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
-                            int matchCount = matchingRows.Length;
+                            int matchCount = 0;
+                            foreach (JanusRow dataRow in row.a().GetDataRows(row.Table))
+                            {
+                                if (row.Table.GroupCondition.a(dataRow))
+                                    matchCount++;
+                            }
                             row.ConditionRowCount = matchCount;
                             if (matchCount > 0)
                                 row.a(row.Table.GroupCondition.FormatStyle, false);
                         }
                         else if (row.Table.UseGroupCondition)
                         {
-                            JanusRow[] groupRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
-                            int groupCount = groupRows.Length;
+                            int groupCount = 0;
+                            foreach (JanusRow dataRow in row.a().GetDataRows(row.Table))
+                            {
+                                if (row.Table.GroupCondition.a(dataRow))
+                                    groupCount++;
+                            }
                             if (groupCount > 0)
                                 row.a( row.Table.GroupCondition.FormatStyle, false );
                         }

@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Decides whether a row is in error. When row.j is false, the error text is read from the
+        /// Decides whether a row is in error. The error text is read from the
         /// data item, checking IDataErrorInfo.Error first and then DataRow.RowError; a null from
         /// either is passed to row.a as an empty string. Data items of neither kind leave row.a
         /// uncalled. The answer is whether row.b() is non-empty afterward.
@@ -325,7 +325,6 @@ namespace Janus.Windows.GridEX
         {
             try
             {
-                if (!row.j)
                 {
                     if (row.DataRow is IDataErrorInfo)
                     {

@@ -66,6 +66,9 @@ namespace Janus.Windows.GridEX
 			set { this.formatStyle = value; }
 		}
 
+		// The style the preview row of a matching row takes; null for none.
+		public GridEXFormatStyle PreviewRowFormatStyle { get; set; }
+
 		public GridEXTable Table
 		{
 			get { return this.collection != null ? this.collection.Table : this.bpv; }
