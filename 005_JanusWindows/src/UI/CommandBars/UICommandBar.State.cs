@@ -74,8 +74,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
 
-		// The visual style manager and the style the bar paints in, as the partials read them.
-		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
+		// The colour scheme the manager's visual style manager gives the bar (its style, themes, text colour and
+		// Office 2007 scheme override the bar's own), and the visual style manager, as the partials read them.
+		private JanusColorScheme VisualManager { get { return this.InheritsColorSchema; } }
 		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
 		// The visual style manager a laid-out bar registers itself (with its hosted controls) with.
 		internal VisualStyleManager x() { return this.InheritsVisualStyleManager; }
@@ -336,7 +337,7 @@ namespace Janus.Windows.UI.CommandBars
 		private bool abn;
 		private bool aby;
 		private bool yk;
-		private bool zo;
+		internal bool zo;
 		private bool yp;
 		private bool yb;
 		private bool aas;
@@ -378,6 +379,14 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
 		}
+
+		// The popup the bar has open in the designer, which takes its commands' events as the bar's own.
+		private JNSCT ActivePopupDesignMode { get { return this.DesignMode ? this.PopupMenu : null; } }
+		// A command's hosted control is taken off the bar, and a new bar type or an expanded command lays the
+		// bar out again.
+		private void RemoveCommandControl(UICommand command) { this.DisplayCommand(command); }
+		private void UpdateCommandBarTypeLayout() { this.Layout(); }
+		private void LayoutItemsPositionChanged(UICommand command) { this.Layout(); }
 
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
 		internal void aI()

@@ -37,6 +37,13 @@ namespace Janus.Windows.UI.Internal
 				ChildMenu.HandleCommandCollapsed(command);
 		}
 
+		// The designer's open menu closes the submenu of a command that collapses.
+		internal void OnOpenerCmdCollapsedIfVisible(UICommand command)
+		{
+			if (Visible)
+				HandleCommandCollapsed(command);
+		}
+
 		// True for a menu that drops down below its item (from a horizontal bar), false for one that
 		// opens beside it.
 		internal bool Horizontal

@@ -2978,7 +2978,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (commandBar.Floater == null)
 			{
-				commandBar.zm = true;
+				commandBar.zo = true;
 				commandBar.DockStyle = BarsDockStyle.Floating;
 			}
 			

@@ -832,7 +832,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (VisualManager.VisualStyle == Common.VisualStyle.Standard)
                         return VisualStyle.Standard;
-                    else if (VisualManager.VisualStyle == Common.VisualStyle.VSNET2005)
+                    else if (VisualManager.VisualStyle == Common.VisualStyle.VS2005)
                         return VisualStyle.VS2005;
                     else if (VisualManager.VisualStyle == Common.VisualStyle.Office2007)
                         return VisualStyle.Office2007;
@@ -881,7 +881,7 @@ namespace Janus.Windows.UI.CommandBars
             get
             {
                 if (VisualManager != null)
-                    return ColorSchemeConverter.Convert(VisualManager.Office2007ColorScheme);
+                    return JNSCB.a(VisualManager.Office2007ColorScheme);
 
                 return _office2007ColorScheme;
             }
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         void ICommandOwner.OnCommandClicked(CommandEventArgs e)
         {
-            if (!_forceCommandClick && ActivePopupDesignMode == null && !_commands.Contains(e.Command) && !e.Command.IsOverflowButton)
+            if (!_forceCommandClick && ActivePopupDesignMode == null && !_commands.Contains(e.Command) && e.Command != _cmdCustomize)
                 return;
 
             _forceCommandClick = false;

@@ -296,6 +296,20 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
+        // The bar that a menu of the command was torn off into (its PrvParent is bound to the command's base);
+        // null when there is none.
+        internal UICommandBar a(UICommand command)
+        {
+            while (command != null && command.BaseCommand != null)
+                command = command.BaseCommand;
+            foreach (UICommandBar bar in this.List)
+            {
+                if (bar.J() != null && bar.J().BaseCommand == command)
+                    return bar;
+            }
+            return null;
+        }
+
         // The rows ask for their bars in order under this name.
         internal ArrayList a(bool horz, bool compareMergeRow)
         {
