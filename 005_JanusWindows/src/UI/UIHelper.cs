@@ -42,6 +42,20 @@ namespace Janus.Windows.UI
 			return DrawingUtilities.TranslateMouseEventArgs(source, target, e);
 		}
 
+		// The rebar a command bar lies in: its parent, unless the bar floats in its own window.
+		internal static Control GetRebarParent(Control bar)
+		{
+			Control parent = bar.Parent;
+			return parent is Janus.Windows.UI.CommandBars.JNSX ? null : parent;
+		}
+
+		// A combo about to drop its list from the keyboard closes a list it still has open.
+		internal static void ClearComboPopup(UIComboBase combo)
+		{
+			if (combo.DroppedDown)
+				combo.DroppedDown = false;
+		}
+
 		internal static bool FocusControl(Control control)
 		{
 			return JNSCH.Control_Focus(control);

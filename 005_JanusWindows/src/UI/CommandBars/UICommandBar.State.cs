@@ -388,6 +388,93 @@ namespace Janus.Windows.UI.CommandBars
 		private void UpdateCommandBarTypeLayout() { this.Layout(); }
 		private void LayoutItemsPositionChanged(UICommand command) { this.Layout(); }
 
+		// While the layout updates are held back (a bar's settings applied one after another) Location and the
+		// location setters take the position as given (a); a bar whose rebar holds its layout back keeps its
+		// origin (j).
+		internal bool a() { return this._suspendLayoutUpdate; }
+		internal bool j() { return this.M() != null && this.M().j(); }
+		// An item's image is placed in its image area by the command's image alignment; a hosted control takes
+		// the bar's look; the items of a row of a vertical bar are centred across it.
+		private void a(JNSCL element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
+		private void a(Graphics g, Control control) { this.SetImageListColorScheme(g, control); }
+		private void b(int barWidth, ICollection items, TextAlign alignText) { this.HorizontallyAlignItemsInRow(barWidth, items, alignText); }
+
+		// A window shown for the selected element; it goes when the selection moves.
+		private NativeWindow aad;
+		// The bar takes the mouse while it is enabled and shown (Q, CanInteract), and follows the pointer in a
+		// menu it opened while the manager lets it hot-track (H).
+		private bool CanInteract() { return this.Enabled && this.Visible; }
+		internal bool Q() { return this.CanInteract(); }
+		internal bool H() { return this.CommandManager == null || this.CommandManager.e(this); }
+		// The floating window's edges resize it unless the bar is locked in place.
+		internal bool lo { get { return !this.IsMovable(); } }
+		// The chevron turns hot under the pointer (ay). Moving onto another item of a toolbar while a popup is
+		// open starts the menu-mode timer, which closes the popup if the pointer stays out of it (aP); staying
+		// on the item stops it (aQ).
+		internal void ay() { this.e(this.abq); }
+		internal void aP() { this.StartMenuModeTimer(); }
+		internal void aQ() { this.StopMenuModeTimer(); }
+		// Hot tracking starts again from nothing: no hot item and no item the tooltip follows.
+		private void ResetHotElements()
+		{
+			this.e((JNSCL)null);
+			this.aaj = null;
+		}
+		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
+		private void SetKeyboardMode(JNSCL element, JNSCT menu)
+		{
+			if (element == null && this.aak != null && this.aak.IsKeyboardFocus)
+				this.DeactivateControl(this.aak);
+		}
+		// A bar that moves inside a row while its layout is its own keeps that place as its origin.
+		private void ChangeLocationPriv(Point location) { this.SetOrigin(location); }
+		// The bar's place in the manager, and its place where the merged bars are sorted.
+		internal int Index { get { return this.GetCommandBarIndex(); } }
+		internal Point MergedBarLocation { get { return this.Location; } }
+		internal bool IsMerging { get { return this.isMerged; } }
+		// A row's layout read from a layout file puts back the location the bar had before its row was set.
+		internal Point SavedLocation { get { return this.Location; } set { this.Location = value; } }
+		// The rows place a visible bar again (Arrange), lay out a bar that has no size yet (RedrawActually),
+		// and put a bar back into the row it was saved in (savedRow, RearrangeBar).
+		internal void Arrange()
+		{
+			this.isArranged = true;
+			if (this.GetRow() != null)
+				this.GetRow().AdjustBar(this);
+		}
+		internal void RedrawActually(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
+		internal int savedRow { get { return this.aav; } }
+		internal void RearrangeBar(int rowIndex) { this.SetRowIndex(rowIndex); }
+		// The customize dialog drops the bar's hot command and drag feedback when the drag goes elsewhere, and
+		// reads the caption of the bar's floating window.
+		internal void SetHotCommand(UICommand command) { this.e(command == null ? null : this.ye.GetElement(command)); }
+		internal void OnDragDropOverlayed(UICommand command) { ((JNSY)this).f(Cursor.Position); }
+		internal JNSX FloatingMiniFrame { get { return this.Floater; } }
+		// A layout read starts from a bar placed nowhere: no row, no docked row, no place kept from a merge.
+		private void ResetLayoutProperties()
+		{
+			this.rowIndex = -1;
+			this.dockedRowIndex = -1;
+			this.restoredLocation = Point.Empty;
+			this.restoredMergeRowIndex = -1;
+		}
+		// The bar's commands read from a layout are bound to the manager's commands of the same key.
+		private void UpdateCommandsFromManager()
+		{
+			foreach (UICommand command in this.commands)
+			{
+				if (command.BaseCommand != null)
+					continue;
+				UICommand baseCommand = this.CommandManager.Commands[command.Key];
+				if (baseCommand != null && baseCommand != command)
+					command.BindTo(baseCommand);
+			}
+		}
+		// The bar reads the manager's settings through its Inherits getters: it lays out and repaints with them.
+		private void ApplyManagerSettings() { this.InvalidateForCommandManager(); }
+		// Once the bar and its manager are both initialized, the bar takes its place on the manager's rebars.
+		private void AttachToManager() { this.SyncSettingsWithManager(); }
+
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
 		internal void aI()
 		{

@@ -11,6 +11,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal UICommandManager jx { get { return this.commandManager; } }
 		internal bool jh { get { return this.isInitializing; } }
 		internal bool k() { return !this.IsLayoutSuspended; }
+		// The bars keep their origins while the rebar's layout is held back.
+		internal bool j() { return this.IsLayoutSuspended; }
 		internal void u() { this.LayoutRows(); }
 		internal void a(JNSBC row) { this.RebarSizeInvalidate(row); }
 

@@ -186,6 +186,8 @@ namespace Janus.Windows.UI.Internal
 
         public bool Hot = false;
 
+        public bool Selected = false;
+
         #endregion
     }
 
@@ -291,8 +293,6 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         public bool IsParent = false;
         public bool PaintFasterFood = false;
-
-        public bool Selected = false;
 
         public System.Drawing.Rectangle ArrowBounds = Rectangle.Empty;
 

@@ -44,6 +44,15 @@ namespace Janus.Windows.UI.Internal
 				HandleCommandCollapsed(command);
 		}
 
+		// A context menu's settings as its UIContextMenu shows it: the item selected at once (popupIndex, -1
+		// for none), how it was dropped, that it is a context menu (no item it drops from) and whether it
+		// activates itself (no form of the application is active); a bar's popups are placed at screen points.
+		internal int popupIndex = -1;
+		internal int ShowDropped;
+		internal bool IsContextMenu;
+		internal bool UseActivate;
+		internal bool UseScreenCoordinates;
+
 		// True for a menu that drops down below its item (from a horizontal bar), false for one that
 		// opens beside it.
 		internal bool Horizontal

@@ -32,7 +32,9 @@ namespace Janus.Windows.UI.Internal
 			byf = location;
 			Bounds = new Rectangle(location, bye);
 
-			if (byc)
+			if (popupIndex >= 0 && popupIndex < byn.Count)
+				this.b(byn.GetElement(popupIndex));
+			else if (byc)
 			{
 				foreach (JNSCL item in byn)
 				{

@@ -40,6 +40,9 @@ namespace Janus.Windows.UI.Internal
 	/// </summary>
 	internal class JNSCD : IComparer
 	{
+		// The width of the drop-down arrow that a split button's arrow part shows.
+		internal const int PopUpArrow = 10;
+
 		#region CONSTRUCTORS
 		/// <summary>
 		/// Initializes a new instance 

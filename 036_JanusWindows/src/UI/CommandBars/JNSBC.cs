@@ -1876,6 +1876,11 @@ namespace Janus.Windows.UI.CommandBars
         internal int d(UICommandBar bar) { return this.GetMaximumLeft(bar); }
         internal int e(UICommandBar bar) { return this.GetBarLimit(bar); }
         internal int f(UICommandBar bar) { return this.GetFittingLength(bar); }
+        // A bar may reach the row's end only while the bars fill the row (f); a bar may grow while the row lays
+        // its bars out (h); a bar keeps its place while the row moves its bars (i).
+        internal bool f() { return this.BarsFillRow(); }
+        internal bool h() { return this.LayoutEnabled; }
+        internal bool i() { return this.movingBars; }
         internal void a(UICommandBar bar, int delta) { this.PushBarsHorizontally(bar, delta); }
         internal void b(UICommandBar bar, int delta) { this.PushBarsVertically(bar, delta); }
         internal void cyz() { this.UpdateBarsLength(); }

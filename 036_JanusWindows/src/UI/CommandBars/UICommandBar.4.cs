@@ -1125,9 +1125,9 @@ namespace Janus.Windows.UI.CommandBars
                     itemWidth += 11;
                 }
             }
-            // When command.O() is not empty, command.Size replaces the computed width and height,
+            // When command.Size is not empty, it replaces the computed width and height,
             // including any split-button width.
-            Size commandSize = command.O();
+            Size commandSize = command.Size;
             if (!commandSize.IsEmpty)
             {
                 Size size = command.Size;
@@ -1272,7 +1272,7 @@ namespace Janus.Windows.UI.CommandBars
                     itemWidth += 11;
                 }
             }
-            Size commandSize = command.O();
+            Size commandSize = command.Size;
             if (!commandSize.IsEmpty)
             {
                 Size size = command.Size;

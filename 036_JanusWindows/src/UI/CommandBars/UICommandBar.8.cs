@@ -20,6 +20,8 @@ using Janus.Windows.UI.Internal;
 using Timer=System.Windows.Forms.Timer;
 using UIElement = Janus.Windows.UI.Internal.JNSCL;
 using UIRebarMenu = Janus.Windows.UI.Internal.JNSCT;
+using UIUtilities = Janus.Windows.UI.UIHelper;
+using UIBaseRebar = Janus.Windows.UI.CommandBars.UIRebar;
 
 namespace Janus.Windows.UI.CommandBars
 {
