@@ -475,6 +475,50 @@ namespace Janus.Windows.UI.CommandBars
 		// Once the bar and its manager are both initialized, the bar takes its place on the manager's rebars.
 		private void AttachToManager() { this.SyncSettingsWithManager(); }
 
+		// A paint pass starts by telling whether the bar draws in the themed or Office 2007 look (yx), which
+		// widens a split button's arrow part.
+		private void b(bool themedLook) { this.yx = themedLook; }
+		// A hosted control that takes the focus leaves no item hot.
+		private void U() { this.ResetHotElements(); }
+		// The selected item whose popup is open is framed in a darker shade of its back colour, on the sides
+		// that the popup does not join.
+		private void a(Graphics g, Rectangle r, UIFormatStyle format)
+		{
+			JNSCT menu = this.GetActiveMenu();
+			if (menu == null || (this.aaf == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
+				return;
+			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
+			int right = r.Right - 1;
+			int bottom = r.Bottom - 1;
+			using (Pen pen = new Pen(ControlPaint.Dark(color, 0.4f)))
+			{
+				if (menu.Horizontal)
+				{
+					g.DrawLine(pen, r.X, r.Y, r.X, bottom);
+					g.DrawLine(pen, right, r.Y, right, bottom);
+					if (menu.IsMainMenu)
+						g.DrawLine(pen, r.X, bottom, right, bottom);
+					else
+					{
+						g.DrawLine(pen, r.X, r.Y, right, r.Y);
+						g.DrawLine(pen, r.X, r.Bottom, right, r.Bottom);
+					}
+				}
+				else
+				{
+					g.DrawLine(pen, r.X, r.Y, right, r.Y);
+					g.DrawLine(pen, r.X, bottom, right, bottom);
+					if (menu.IsMainMenu)
+						g.DrawLine(pen, right, r.Y, right, bottom);
+					else
+					{
+						g.DrawLine(pen, r.X, r.Y, r.X, bottom);
+						g.DrawLine(pen, r.Right, r.Y, r.Right, bottom);
+					}
+				}
+			}
+		}
+
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
 		internal void aI()
 		{

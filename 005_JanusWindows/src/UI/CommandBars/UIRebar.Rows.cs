@@ -13,6 +13,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool k() { return !this.IsLayoutSuspended; }
 		// The bars keep their origins while the rebar's layout is held back.
 		internal bool j() { return this.IsLayoutSuspended; }
+		// A bar that moves has the rebar repaint the rows behind it.
+		internal void UpdateBands() { this.Invalidate(); }
 		internal void u() { this.LayoutRows(); }
 		internal void a(JNSBC row) { this.RebarSizeInvalidate(row); }
 

@@ -11,6 +11,7 @@ using RebarRow = Janus.Windows.UI.CommandBars.JNSBC;
 using BarPosition = Janus.Windows.UI.Internal.CommandBarOrderEntry;
 using BarPositionComparer = Janus.Windows.UI.Internal.CommandBarOrderComparer;
 using RebarLayoutCollection = Janus.Windows.UI.Internal.JNSCF;
+using RebarThemeRenderer = Janus.Windows.UI.Internal.JNSCX;
 
 namespace Janus.Windows.UI.CommandBars
 {

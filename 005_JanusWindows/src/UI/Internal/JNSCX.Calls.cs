@@ -22,6 +22,18 @@ namespace Janus.Windows.UI.Internal
             DrawBarGripper(g, rect, barRect, gripperContentRect, orientation, tickStyle, enabled, down, select, focused);
         }
 
+        // The rebar's themed background: the dock area's gradient over the client rectangle, taken across the
+        // top-level control's width (clipRect), with the side strip along a horizontal rebar's rows.
+        public void Paint(Graphics g, Rectangle rect, Rectangle clipRect, bool horizontal, DockStyle dock)
+        {
+            DrawDockAreaBackground(g, rect, clipRect, horizontal, dock);
+        }
+
+        public void End()
+        {
+            ReleaseTheme();
+        }
+
         public void CleanUp()
         {
             ReleaseTheme();
