@@ -272,6 +272,24 @@ namespace Janus.Windows.UI
 				control.Focus();
 		}
 
+		// A menu item's check area: its check style's background (the highlight blended toward the window
+		// when it has none, darker while hot) framed in the highlight colour; a disabled item keeps the frame
+		// only.
+		internal static void a(Graphics g, Rectangle bounds, UIFormatStyle style, bool themed, bool hot, bool enabled)
+		{
+			Color back = style != null ? style.BackColor : Color.Empty;
+			if (back.IsEmpty)
+				back = a(SystemColors.Highlight, SystemColors.Window, hot ? 0.5f : 0.7f);
+			Color border = SystemColors.Highlight;
+			if (enabled)
+			{
+				using (SolidBrush brush = new SolidBrush(back))
+					g.FillRectangle(brush, bounds);
+			}
+			using (Pen pen = new Pen(border))
+				g.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+		}
+
 		internal static Control FindParent(Control control)
 		{
 			return control == null ? null : control.Parent;

@@ -519,6 +519,35 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
+		// The chevron's menu closes: the infrequent items hide again (e); it lays out and paints the items that
+		// do not fit on the bar as the bar measures and paints them, with the menu's text format.
+		internal void e(bool showInfrequentItems) { this.SetShowInfrequentItems(showInfrequentItems); }
+
+		private JNSAW a(StringFormat format)
+		{
+			JNSAW text = new JNSAW(this.k());
+			text.a(format.Alignment);
+			text.b(format.LineAlignment);
+			text.c(format.HotkeyPrefix == System.Drawing.Text.HotkeyPrefix.Show);
+			return text;
+		}
+
+		internal Size a(Graphics g, JNSCL item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
+		{
+			using (JNSAW text = this.a(format))
+			{
+				return horizontal ? this.CalculateCommandBounds2(g, item, x, y, text, style) : this.CalculateCommandBounds(g, item, y, x, text, style);
+			}
+		}
+
+		internal void a(Graphics g, JNSCX theme, JNSCL item, UIStateStyles styles, StringFormat format, Rectangle clip)
+		{
+			using (JNSAW text = this.a(format))
+			{
+				this.a(g, this.yg, item, styles, text, clip);
+			}
+		}
+
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
 		internal void aI()
 		{

@@ -28,6 +28,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
+		// A closing popup menu sets the menu's open popup (closing the one before), and hides the infrequent
+		// items again.
+		internal void a(JNSCT menu) { this.ParentMenu = menu; }
+		internal void b(bool showInfrequentItems) { this.ShowInfrequentItems = showInfrequentItems; }
+
 		internal JNSCT s()
 		{
 			return ParentMenu;

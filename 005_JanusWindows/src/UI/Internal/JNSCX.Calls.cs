@@ -34,6 +34,23 @@ namespace Janus.Windows.UI.Internal
             ReleaseTheme();
         }
 
+        // The themed popup menu's background, drawn as the main menu's; its tear-off handle, drawn as the
+        // pivot gripper; the colour that erases the border where a drop-down joins its pressed bar button.
+        public void a(Graphics g, Rectangle rect)
+        {
+            DrawMainMenu(g, rect);
+        }
+
+        public static void a(Graphics g, Rectangle rect, bool themed)
+        {
+            DrawPivotGripper(g, rect, themed);
+        }
+
+        internal Color u
+        {
+            get { return PressedColor; }
+        }
+
         public void CleanUp()
         {
             ReleaseTheme();
