@@ -192,6 +192,12 @@ namespace Janus.Windows.UI
 			return GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}
 
+		// The text colour of a disabled item: the two colours blended.
+		internal static Color GetButtonTextColor(Color colorOne, Color colorTwo, float alpha)
+		{
+			return GetSystemColorBlend(colorOne, colorTwo, alpha);
+		}
+
 		internal static Color GetColor(Color colorOne, Color colorTwo, float alpha)
 		{
 			return GetSystemColorBlend(colorOne, colorTwo, alpha);

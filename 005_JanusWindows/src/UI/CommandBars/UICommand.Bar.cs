@@ -85,6 +85,8 @@ namespace Janus.Windows.UI.CommandBars
 		internal bool CanBePressed() { return this.IsEnabled && !this.IsExcludedFromNavigation(); }
 		// A parent stays selected after the mouse is released, since its popup stays open.
 		internal bool CanActivate() { return this.IsParent; }
+		// A menu that goes leaves none of its commands held down.
+		internal void ResetVisited() { cgm = false; }
 		internal void OnUnPressed()
 		{
 			cgm = false;

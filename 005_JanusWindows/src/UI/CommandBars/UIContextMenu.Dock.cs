@@ -33,6 +33,11 @@ namespace Janus.Windows.UI.CommandBars
 		internal void a(JNSCT menu) { this.ParentMenu = menu; }
 		internal void b(bool showInfrequentItems) { this.ShowInfrequentItems = showInfrequentItems; }
 
+		// The height and width of the control the menu drops down from (a button's drop-down), -1 when it is
+		// shown at a point: the menu then opens below the control, or above it when there is more room there.
+		internal int cuc = -1;
+		internal int cud = -1;
+
 		internal JNSCT s()
 		{
 			return ParentMenu;

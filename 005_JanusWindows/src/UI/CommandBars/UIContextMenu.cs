@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Collections.Generic;
 using StringsOffice2003=Janus.Windows.UI.Internal.JNSAF;
 using StringsXPV2003=Janus.Windows.UI.Internal.JNSAY;
+using ControlExtensions = Janus.Windows.UI.JNSCH;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using System.Runtime.CompilerServices;
@@ -1149,6 +1150,8 @@ namespace Janus.Windows.UI.CommandBars
                 CodeAccessPermission.RevertAssert();
             }
             
+            if (cuc >= 0 && cud >= 0)
+                pos = parent.DropFrom(pos, new Size(cud, cuc));
             parent.b(pos);
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;

@@ -53,6 +53,18 @@ namespace Janus.Windows.UI.Internal
 		internal bool UseActivate;
 		internal bool UseScreenCoordinates;
 
+		// A context menu dropped from a control (a button's drop-down) is placed as a bar's menu dropped from
+		// its item: below the control, or above it when there is more room there. Given the control's bottom
+		// left and size, it answers the control's top left, the point the menu is then opened at.
+		private Size ownerSize = Size.Empty;
+
+		internal Point DropFrom(Point bottomLeft, Size owner)
+		{
+			ownerSize = owner;
+			byh = true;
+			return new Point(bottomLeft.X, bottomLeft.Y - owner.Height);
+		}
+
 		// True for a menu that drops down below its item (from a horizontal bar), false for one that
 		// opens beside it.
 		internal bool Horizontal

@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.Internal
 			bzs = cav == VisualStyle.Standard;
 			Font = cao.Font;
 			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
-			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : Size.Empty);
+			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : ownerSize);
 
 			using (Graphics graphics = CreateGraphics())
 			{
