@@ -235,6 +235,11 @@ namespace Janus.Windows.UI
 			return GetImage(imageList, item, view);
 		}
 
+		internal static int GetIconSize(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		{
+			return GetImageIndex(imageList, item, view);
+		}
+
 		internal static Image csg(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
 		{
 			return GetImage(imageList, item, view);

@@ -91,6 +91,13 @@ namespace Janus.Windows.UI
             this.DisposeInternal();
         }
 
+        // The customize list's painter (JNSCG) fills a selected combo's button with the style's back colour as
+        // it is rendered.
+        internal Color GetActualColor()
+        {
+            return this.GetRenderingBackColor();
+        }
+
         // The menu bar painter (JNSCG) reads a style's text brush under this name.
         internal Brush GetTextBrush()
         {

@@ -14,6 +14,7 @@ namespace Janus.Windows.UI.CommandBars
 	using Janus.Windows.UI.Tab;
 
 	using Janus.Windows.UI.Internal;
+	using JNSCY = Janus.Windows.UI.Internal.CustomToolTip;
 
 	/// <summary>
 	/// CustomizeForm
@@ -744,7 +745,7 @@ namespace Janus.Windows.UI.CommandBars
 		private void uiManager_CommandChanged(object sender, EventArgs e)
 		{
 			this.KillPopUpForm();
-			if(this.uiCommandManager.SelectedControl != null)
+			if(this.uiCommandManager.SelectedCommand != null)
 			{
 				btnModifySelection.Enabled = true;
 				btnDescription.Enabled = true;
@@ -1255,7 +1256,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		private bool IsParentToAComboForm(IntPtr hWnd)
 		{
-			foreach(UIPopupContainerControl winForm in this.uiCommandManager.AssociatedPopupForms)
+			foreach(JNSCT winForm in this.uiCommandManager.AssociatedPopupForms)
 			{
 				if(winForm.Handle == hWnd)
 					return true;
@@ -1414,7 +1415,7 @@ namespace Janus.Windows.UI.CommandBars
 											// Over a popup form the move is let through, unless
 											// the popup's control reports a hit there, in which
 											// case it stays eaten.
-											foreach(Janus.Windows.UI.CommandBars.UIPopupContainerControl form in this.uiCommandManager.AssociatedPopupForms)
+											foreach(JNSCT form in this.uiCommandManager.AssociatedPopupForms)
 											{
 												if(form.Bounds.Contains(pt2))
 												{
@@ -1469,7 +1470,7 @@ namespace Janus.Windows.UI.CommandBars
 											// A press over a popup form is passed on so the popup
 											// can handle it. Every popup is tested and there is no
 											// early exit.
-											foreach(Janus.Windows.UI.CommandBars.UIPopupContainerControl form in this.CommandManager.AssociatedPopupForms)
+											foreach(JNSCT form in this.CommandManager.AssociatedPopupForms)
 											{
 												if(form.Bounds.Contains(pt))
 												{
@@ -1672,9 +1673,9 @@ namespace Janus.Windows.UI.CommandBars
 				return;
 			}
 
-			if(this.CommandManager.SelectedControl != null)
+			if(this.CommandManager.SelectedCommand != null)
 			{
-				string desc = this.CommandManager.SelectedControl.Description;
+				string desc = this.CommandManager.SelectedCommand.Description;
 				// An empty description falls back to the manager's built-in "no description" text.
 				if(desc.Length <= 0)
 					desc = uiCommandManager.BuiltInTexts[CommandsBuiltInText.NoDescriptionAvailable];
@@ -1690,7 +1691,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		private void btnModifySelection_Click(object sender, EventArgs e)
 		{
-			if(this.uiCommandManager.SelectedControl != null)
+			if(this.uiCommandManager.SelectedCommand != null)
 			{
 				Point pt = btnModifySelection.PointToScreen( new Point(0,0));
 				this.uiCommandManager.ShowCommandProperties(pt,this.btnModifySelection.Height);

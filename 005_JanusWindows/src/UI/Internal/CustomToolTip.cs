@@ -918,5 +918,28 @@ namespace Janus.Windows.UI.Internal
 		{
 			this.HideImmediately();
 		}
+
+		// The customize dialog's description popup: shown at once, at a screen point when UseScreenPosition is
+		// set (ScreenLocation), else at the pointer; HideAll takes it down with its timers.
+		internal bool UseScreenPosition;
+
+		internal Point ScreenLocation
+		{
+			get { return Location; }
+			set { Location = value; }
+		}
+
+		internal void Popup(string text, Control control)
+		{
+			if (!UseScreenPosition)
+				Location = Point.Empty;
+			ShowDelay = 0;
+			Show(text, control);
+		}
+
+		internal void HideAll()
+		{
+			HideImmediately();
+		}
 	}
 }

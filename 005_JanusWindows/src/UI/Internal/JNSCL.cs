@@ -274,7 +274,10 @@ namespace Janus.Windows.UI.Internal
         /// <summary>
         /// True while the item is selected, that is drawn highlighted.
         /// </summary>
-        internal bool HasSelection() { return this.Selected; }
+        internal bool HasSelection() { return this.Selected || this.Pressed; }
+
+        // Set while the item is drawn as a row of the customize dialog's command list.
+        internal bool InCustomizeList;
 
         /// <summary>
         /// The shortcut text shown right-aligned in a menu row; empty when the command has none.

@@ -65,6 +65,15 @@ namespace Janus.Windows.UI.Internal
 			return new Point(bottomLeft.X, bottomLeft.Y - owner.Height);
 		}
 
+		// The customize dialog lets a press through over an open menu (one of its manager's popup forms) that
+		// holds an item under the screen point.
+		internal JNSCT GetPopupControl() { return this; }
+		internal bool HitTest(Point screen)
+		{
+			Point client = PointToClient(screen);
+			return a(client.X, client.Y) != null;
+		}
+
 		// True for a menu that drops down below its item (from a horizontal bar), false for one that
 		// opens beside it.
 		internal bool Horizontal

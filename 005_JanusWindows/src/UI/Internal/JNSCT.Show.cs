@@ -47,6 +47,8 @@ namespace Janus.Windows.UI.Internal
 			}
 
 			Visible = true;
+			if (u() != null && !u().AssociatedPopupForms.Contains(this))
+				u().AssociatedPopupForms.Add(this);
 			if (!(cao is JNSCT))
 				k();
 		}

@@ -340,6 +340,8 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			B();
+			if (u() != null)
+				u().AssociatedPopupForms.Remove(this);
 			// Setting cae ends the modal loop in k(), so no further messages are pumped for this
 			// menu once disposal starts.
 			cae = true;

@@ -51,6 +51,22 @@ namespace Janus.Windows.UI.Internal
             get { return PressedColor; }
         }
 
+        // The toolbar theme's colours as the customize list's painter (JNSCG) takes them: the image margin's
+        // gradient, a hot row's background and frame, the control colour, and the separator line.
+        internal Color ImageAreaBackColor { get { return SelectedUncheckedGradientLight; } }
+        internal Color ImageAreaGradientColor { get { return SelectedUncheckedGradientDark; } }
+        internal Color HotBackColor { get { return SelectedColor; } }
+        internal Color HotBorderColor { get { return SelectOutlineColor; } }
+        internal Color ControlColor { get { return MainMenuBarColor; } }
+
+        internal static Color GetSeparatorColor()
+        {
+            JNSCX theme = new JNSCX("Toolbar", true);
+            Color color = theme.ButtonSeparatorColor;
+            theme.ReleaseTheme();
+            return color;
+        }
+
         public void CleanUp()
         {
             ReleaseTheme();

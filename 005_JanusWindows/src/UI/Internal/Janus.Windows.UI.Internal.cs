@@ -415,6 +415,13 @@ namespace Janus.Windows.UI.Internal
 				}
 			return format;
 		}
+		// A checked command's image is framed sunken, as a pressed button.
+		void DrawButton(Graphics g, JNSCL da, Rectangle r)
+		{
+			if (da.Command != null && da.Command.IsChecked && !da.ImageRectangle.IsEmpty)
+				JNSCH.DrawRectangle(g, this.iControlColor, SystemColors.ControlDark, da.ImageRectangle, BorderStyle.SunkenLight3D);
+		}
+
 		// The customize dialog's command list measures and draws its rows under these names.
 		internal int GetItemHeight(UICommand command, Font font)
 		{
