@@ -266,6 +266,13 @@ namespace Janus.Windows.UI
 				DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);
 		}
 
+		// A drop-down button's arrow in the colour, pointing by direction, centred in the bounds.
+		internal static void b(Graphics g, Rectangle bounds, bool vertical, Color color, int direction)
+		{
+			using (Pen pen = new Pen(color))
+				DrawingUtilities.DrawVerticalTriangle(g, Janus.Windows.UI.Internal.JNSCD.PopUpArrow, bounds, direction, pen);
+		}
+
 		internal static void DrawDropDownArrow(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
 		{
 			DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);

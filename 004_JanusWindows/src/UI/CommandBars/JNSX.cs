@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
 using JNSCG = Janus.Windows.UI.CommandBars.JNSCA;
+using JNSBX = Janus.Windows.UI.Dock.JNSBX;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -17,7 +18,7 @@ namespace Janus.Windows.UI.CommandBars
     internal Janus.Windows.UI.Internal.JNSCK ns = null;
     private Janus.Windows.UI.Internal.JNSCL dropDownButton = null;
     private Janus.Windows.UI.Internal.JNSCK closeButton = null;
-    private Janus.Windows.UI.Internal.JNSBQ dropDownShadow = null;
+    private Janus.Windows.UI.Internal.MenuShadowWindow dropDownShadow = null;
     internal bool nw = false;
     string tagText = "";
     private UICommandBar commandBar;
@@ -936,7 +937,7 @@ namespace Janus.Windows.UI.CommandBars
       if (!this.d().t() && this.pressedItem != null && this.d().D() == VisualStyle.OfficeXP && this.pressedItem == this.dropDownButton)
       {
         UIStateStyles
-        buttonStyles = styles.a(this.dropDownButton.a().ae());
+        buttonStyles = styles.a(this.dropDownButton.cdo.ac());
         UIFormatStyle
           format = this.d().GetFormatStyle(buttonStyles, false, false, true, false);
         this.PaintDropDownPressedBorder(e.Graphics, this.pressedItem.azp, format);
@@ -1003,7 +1004,7 @@ namespace Janus.Windows.UI.CommandBars
         {
           if (Janus.Windows.UI.Internal.JNSCO.b())
           {
-            this.dropDownShadow = new Janus.Windows.UI.Internal.JNSBQ();
+            this.dropDownShadow = new Janus.Windows.UI.Internal.MenuShadowWindow();
             this.dropDownShadow.axk = menu.IsMainMenu;
             this.dropDownShadow.a(bounds, this.d().t(), this.d().D(), GetColorScheme());
           }
@@ -1015,6 +1016,11 @@ namespace Janus.Windows.UI.CommandBars
         pen.Dispose();
         pen = null;
       }
+    }
+    // The caption of the window, which the customize dialog shows the move cursor over.
+    internal Rectangle captionRect
+    {
+      get { return this.ns != null ? this.ns.azp : Rectangle.Empty; }
     }
     #region JNSA Members
     Control JNSA.ParentControl

@@ -7,6 +7,8 @@ using Janus.Windows.UI.Tab;
 
 using Drawing = System.Drawing.Drawing2D;
 using System.Windows.Forms.VisualStyles;
+using JNSBZ = Janus.Windows.UI.Internal.JNSCK;
+using JNSCA = Janus.Windows.UI.Internal.JNSCL;
 
 
 using System;
@@ -3212,7 +3214,7 @@ namespace Janus.Windows.UI.Internal
             if (ax)
             {
                 Rectangle rectangle = au;
-                foreach (Janus.Windows.UI.CommandBars.JNSBW current in ay)
+                foreach (Janus.Windows.UI.CommandBars.JNSBN current in ay)
                 {
                     rectangle.Height = current.b;
                     this.DrawBandBackground(at, rectangle, av, aw, az);

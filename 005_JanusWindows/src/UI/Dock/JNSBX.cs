@@ -11,6 +11,12 @@ namespace Janus.Windows.UI.Dock
 			return Read("ImageArrow.ico");
 		}
 
+		// The close glyph of a floating bar's window.
+		internal static byte[] i()
+		{
+			return Read("Close.ico");
+		}
+
 		private static byte[] Read(string name)
 		{
 			using (Stream stream = typeof(JNSBX).Assembly.GetManifestResourceStream(typeof(JNSBX), name))

@@ -280,6 +280,19 @@ namespace Janus.Windows.UI.Internal
             this.Create(puBounds, pbSelected, puStyle);
         }
 
+        // The shadow under a floating bar's pressed drop-down button, made with the bar's colour scheme; a
+        // button that drops a main menu below it casts no bottom shadow onto the menu (axk).
+        internal void a(Rectangle puBounds, bool pbSelected, VisualStyle puStyle, Janus.Windows.Common.JanusColorScheme colorScheme)
+        {
+            this.Create(puBounds, pbSelected, puStyle);
+        }
+
+        internal bool axk
+        {
+            get { return !_ShowBottomShadow; }
+            set { _ShowBottomShadow = !value; }
+        }
+
         internal void a(Rectangle puBounds)
         {
             this.SetBounds(puBounds);

@@ -11,6 +11,12 @@ namespace Janus.Windows.UI.Internal
     /// </summary>
     internal class JNSCO :  IComparer
     {
+        // Whether drop shadows can be shown (layered windows), as the popup menu asks before making its own.
+        internal static bool b()
+        {
+            return Janusw.c();
+        }
+
         private UICommandCollection _OwnerCollection = null;
 
         internal JNSCO(UICommandCollection ownerCollection)
@@ -147,6 +153,13 @@ namespace Janus.Windows.UI.Internal
     /// </summary>
     internal class JNSCQ : IComparer
     {
+        // A floating bar's window shown again when the application becomes active is raised above the others
+        // without taking the activation.
+        internal static void dga(IntPtr handle)
+        {
+            BRARORA.SetWindowPos(handle, IntPtr.Zero, 0, 0, 0, 0, 0x13);
+        }
+
         private UICommandCollection _OwnerCollection = null;
 
         internal JNSCQ(UICommandCollection ownerCollection)
