@@ -36,6 +36,13 @@ namespace Janus.Windows.UI
 			return a(data);
 		}
 
+		// Whether the bar painter draws a style's buttons with its own colours (Office 2003, VS 2005, Office 2007)
+		// rather than through the system theme.
+		internal static bool a(VisualStyle style)
+		{
+			return style == VisualStyle.Office2003 || style == VisualStyle.VS2005 || style == VisualStyle.Office2007;
+		}
+
 		// The UI's Office 2007 scheme for Common's: the two enums list the same schemes under the same values.
 		internal static Office2007ColorScheme a(Janus.Windows.Common.Office2007ColorScheme scheme)
 		{

@@ -1,8 +1,8 @@
-// Six members of UICommandBar.8.cs as the first commit holds them, written against a newer bar (a UIUtilities image
-// and colour helper, a CommandBarVisualStyleRenderer with OSVersionInfo, IsFocusedBar, pens from the renderer, a
-// Lock/Clone/ClearAll command collection, CanActivate and IsExcludedFromNavigation on commands, SetKeyboardMode) that
-// no part has: DrawCommandImage, DrawBackground, ProcessUpKey, ClearDesignerCommands, SelectFirstElement and
-// ShowCommandPopupMenu. Nothing calls them. The project leaves this file out of the build.
+// Six members of UICommandBar.8.cs as the first commit holds them, written against a newer bar (UIUtilities' image
+// and colour drawing, a CommandBarVisualStyleRenderer with OSVersionInfo, IsFocusedBar, pens from the renderer, a
+// Lock/Clone/ClearAll command collection) that no part has: DrawCommandImage, DrawBackground, ProcessUpKey,
+// ClearDesignerCommands, SelectFirstElement and ShowCommandPopupMenu. Nothing calls them (the selected item's frame
+// that DrawBackground draws is drawn by the bar's a(Graphics, Rectangle, UIFormatStyle)). The project leaves this file out of the build.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;

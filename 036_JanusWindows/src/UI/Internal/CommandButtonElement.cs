@@ -5,7 +5,7 @@ using Janus.Windows.UI;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal class CommandButtonElement : ButtonElement
+	internal partial class CommandButtonElement : ButtonElement
 	{
 		/// <summary>
 		/// Contains the <see cref="UICommandBar"/> that contains this element.
@@ -116,27 +116,6 @@ namespace Janus.Windows.UI.Internal
 		{
 			get{return this.accessibleRole;}
 			set{this.accessibleRole = value;}
-		}
-
-		/// <exclude />
-		public AccessibleObject AccessibleObject
-		{
-			get
-			{
-				if(this.accessibleObject == null)
-				{
-					Control c = null;
-					if(this.OwnerCollection != null)
-					{
-						c = this.OwnerCollection.cpc;
-					}
-					else
-						c = this.ParentControl;
-					
-					accessibleObject = new JNSCP(this,c);
-				}
-				return this.accessibleObject;
-			}
 		}
 	}
 }
