@@ -529,6 +529,18 @@ namespace Janus.Windows.EditControls
 			}
 		}
 
+		// A combo command's copy on a bar follows the base command's combo: through its data manager when that
+		// combo is bound (GetItemsNotifier, null otherwise), whose list the copy is bound to (AttachNotifyTo).
+		internal CurrencyManager GetItemsNotifier()
+		{
+			return this.DataManager;
+		}
+
+		internal void AttachNotifyTo(CurrencyManager notifier)
+		{
+			this.DataSource = notifier.List;
+		}
+
 		// The binding manager of the data source, for the designers that list its fields.
 		internal BindingManagerBase GetBindingManager()
 		{
