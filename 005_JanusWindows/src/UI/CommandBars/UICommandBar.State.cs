@@ -548,6 +548,19 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
+		// The bar's smart-tag panel, made the first time the designer asks for it.
+		private Janus.Windows.UI.Design.CommandBarDesignerActionList designerActionList;
+
+		internal Janus.Windows.UI.Design.CommandBarDesignerActionList DesignerActionList
+		{
+			get
+			{
+				if (this.designerActionList == null && this.Site != null && this.Site.DesignMode)
+					this.designerActionList = new Janus.Windows.UI.Design.CommandBarDesignerActionList(this);
+				return this.designerActionList;
+			}
+		}
+
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
 		internal void aI()
 		{

@@ -10,7 +10,7 @@ using System.Windows.Forms.Design.Behavior ;
 
 namespace Janus.Windows.UI.Design
 {
-	public class CommandBarDesigner : ControlDesigner
+	public partial class CommandBarDesigner : ControlDesigner
 	{
 		// Methods
 		public CommandBarDesigner()
@@ -39,18 +39,6 @@ namespace Janus.Windows.UI.Design
 			}
 		}
 		
-		  private void OnActiveDesignerChanged(object s, ActiveDesignerEventArgs e)
-		  {
-               if (this.Control != null)
-			   {
-                     UICommandBar bar = (UICommandBar) this.Control;
-				     if (bar.DesignerActionList != null)
-				     {
-					   bar.DesignerActionList.Reset();
-				     }
-			   }
-		  }
-
 		  public override SelectionRules SelectionRules
 		  {
 		       get
