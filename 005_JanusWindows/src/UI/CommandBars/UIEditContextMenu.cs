@@ -58,11 +58,6 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         internal System.Collections.ArrayList _extendedControls = null;
 
-        // The designer's serializer writes the extended controls under these names, against the component that
-        // holds the menu (its manager).
-        internal System.Collections.ArrayList customizedControls { get { return this._extendedControls; } }
-        internal UICommandManager ContainerControl { get { return this.manager; } }
-
         /// <summary>
         /// CreateCommands runs before manager is assigned; it reads only the text fields, so this
         /// order is harmless. Any step that needed the manager would have to move after the

@@ -1,13 +1,10 @@
-// RebarDesigner's verb handler and CommitChanges of 005 Design/RebarDesigner.cs as the first commit holds them: the
-// handler opens a RebarCommandBarsDesignerDialog that no part defines, and no verb of the designer names it (the
-// designer has no Verbs); CommitChanges is called only by it.
-// The project leaves this file out of the build.
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Design
 {
-    public partial class RebarDesigner
+    public partial class RebarDesigner : System.Windows.Forms.Design.ParentControlDesigner
     {
         private void VerbEditCommandBarsEventHandler(object sender, EventArgs e)
         {

@@ -8,8 +8,8 @@ using Janus.Windows.UI.Design;
 namespace Janus.Windows.UI.Design
 {
     /// <summary>
-    /// Designer for the rebar container: its grid is never drawn, and command-bar edits are
-    /// reported as a change to CommandManager.
+    /// Designer for the rebar container: it has no move or resize handles and its grid is never
+    /// drawn.
     /// </summary>
     public partial class RebarDesigner : System.Windows.Forms.Design.ParentControlDesigner
     {

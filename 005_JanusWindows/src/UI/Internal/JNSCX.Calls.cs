@@ -67,17 +67,6 @@ namespace Janus.Windows.UI.Internal
             return color;
         }
 
-        // A tab's colours in the tab strip's theme, as the tab element draws it: the light and dark ends of its
-        // gradient, its back colour and its border.
-        internal Color cdl { get { return SelectedUncheckedGradientLight; } }
-        internal Color cdm { get { return SelectedUncheckedGradientDark; } }
-        internal Color F { get { return MainMenuBarColor; } }
-
-        internal Pen GetPen()
-        {
-            return new Pen(ToolStripBorderColor);
-        }
-
         public void CleanUp()
         {
             ReleaseTheme();
