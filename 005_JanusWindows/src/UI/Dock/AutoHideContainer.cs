@@ -20,6 +20,45 @@ namespace Janus.Windows.UI.Dock
 		int step;
 		System.ComponentModel.Container components;
 
+		/// <summary>
+		/// A container for the panel beside the strip: it takes the panel's docked width (or height)
+		/// along the strip's side of the area that the visible strips leave free.
+		/// </summary>
+		internal AutoHideContainer(UIAutoHideStrip strip, UIPanelBase panel)
+		{
+			this.InitializeComponent();
+			this.strip = strip;
+			this.panel = panel;
+			this.panelManager = strip.PanelManager;
+			this.dock = strip.StripDock;
+			Control container = this.panelManager.ContainerControl;
+			Rectangle area = container.DisplayRectangle;
+			foreach (Control c in container.Controls)
+			{
+				UIAutoHideStrip other = c as UIAutoHideStrip;
+				if (other != null && other.Visible)
+				{
+					switch (other.StripDock)
+					{
+						case AutoHideStripDock.Left: area = Rectangle.FromLTRB(Math.Max(area.Left, other.Right), area.Top, area.Right, area.Bottom); break;
+						case AutoHideStripDock.Right: area = Rectangle.FromLTRB(area.Left, area.Top, Math.Min(area.Right, other.Left), area.Bottom); break;
+						case AutoHideStripDock.Top: area = Rectangle.FromLTRB(area.Left, Math.Max(area.Top, other.Bottom), area.Right, area.Bottom); break;
+						case AutoHideStripDock.Bottom: area = Rectangle.FromLTRB(area.Left, area.Top, area.Right, Math.Min(area.Bottom, other.Top)); break;
+					}
+				}
+			}
+			int width = Math.Min(Math.Max(panel.Width, panel.MinimumSize.Width), area.Width - 1) + 1;
+			int height = Math.Min(Math.Max(panel.Height, panel.MinimumSize.Height), area.Height - 1) + 1;
+			switch (this.dock)
+			{
+				case AutoHideStripDock.Left: this.originalRectangle = new Rectangle(area.Left, area.Top, width, area.Height); break;
+				case AutoHideStripDock.Right: this.originalRectangle = new Rectangle(area.Right - width, area.Top, width, area.Height); break;
+				case AutoHideStripDock.Top: this.originalRectangle = new Rectangle(area.Left, area.Top, area.Width, height); break;
+				default: this.originalRectangle = new Rectangle(area.Left, area.Bottom - height, area.Width, height); break;
+			}
+			panel.AutoHidePanelForm = this;
+		}
+
 		internal void show(bool animate, bool activate)
 		{
 			this.panel.setAutoHideVisible();
@@ -143,7 +182,7 @@ namespace Janus.Windows.UI.Dock
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			this.panelManager.VisualStyle.hideContainer(e.Graphics, this.panel, this.ClientRectangle);
+			this.panelManager.PanelLayoutStyle.DrawBackground(e.Graphics, this, this.ClientRectangle);
 			base.OnPaint(e);
 		}
 
@@ -319,7 +358,7 @@ namespace Janus.Windows.UI.Dock
 				if (this.Parent != null)
 					this.Parent.Resize -= new EventHandler(Parent_Resize);
 
-				this.panel.AutoHideContainer = null;
+				this.panel.AutoHidePanelForm = null;
 				this.panel.DockCore = dockStyle;
 
 				if (this.parent != null)

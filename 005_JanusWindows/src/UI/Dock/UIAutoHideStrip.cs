@@ -1,5 +1,5 @@
 // The strip along one side of the container that shows a tab for each auto-hide panel docked to that
-// side. Pointing at or clicking a tab slides the panel out in a UIAutoHidePanelForm.
+// side. Pointing at or clicking a tab slides the panel out in an AutoHideContainer.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -15,7 +15,7 @@ namespace Janus.Windows.UI.Dock
 		private UIPanelManager _manager;
 		private AutoHideStripDock _stripDock;
 		private ArrayList _panels = new ArrayList();
-		private UIAutoHidePanelForm _panelForm;
+		private AutoHideContainer _panelForm;
 		private UIPanelBase _hotPanel;
 
 		internal UIAutoHideStrip(UIPanelManager manager, AutoHideStripDock stripDock)
@@ -73,12 +73,12 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal UIPanelBase ActivePanel
 		{
-			get { return this._panelForm != null ? this._panelForm.Panel : null; }
+			get { return this._panelForm != null ? this._panelForm.getPanel : null; }
 		}
 
 		internal void SetPanels(ArrayList panels)
 		{
-			if (this._panelForm != null && !panels.Contains(this._panelForm.Panel))
+			if (this._panelForm != null && !panels.Contains(this._panelForm.getPanel))
 				RemovePanelForm();
 			this._panels = panels;
 			UpdateVisibility();
@@ -91,12 +91,12 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (panel == null || !this._panels.Contains(panel) || panel.Closed)
 				return;
-			if (this._panelForm != null && this._panelForm.Panel != panel)
+			if (this._panelForm != null && this._panelForm.getPanel != panel)
 				RemovePanelForm();
 			if (this._panelForm == null)
 			{
-				this._panelForm = new UIAutoHidePanelForm(this, panel);
-				this._panelForm.ShowPanel();
+				this._panelForm = new AutoHideContainer(this, panel);
+				this._panelForm.show(true, focus);
 			}
 			if (focus)
 				panel.Focus();
@@ -105,8 +105,8 @@ namespace Janus.Windows.UI.Dock
 
 		internal void Deactivate(UIPanelBase panel)
 		{
-			if (this._panelForm != null && this._panelForm.Panel == panel)
-				this._panelForm.Close(true);
+			if (this._panelForm != null && this._panelForm.getPanel == panel)
+				this._panelForm.hide(true);
 		}
 
 		/// <summary>
@@ -115,17 +115,14 @@ namespace Janus.Windows.UI.Dock
 		internal void RemovePanelForm()
 		{
 			if (this._panelForm != null)
-				this._panelForm.Close(false);
+				this._panelForm.hide(false);
 		}
 
-		// Called by the panel form once it has closed.
-		internal void OnPanelFormClosed(UIAutoHidePanelForm form)
+		// Called by the container once it has put the panel back.
+		internal void unReferenceAutoHideContainer()
 		{
-			if (this._panelForm == form)
-			{
-				this._panelForm = null;
-				this.Invalidate();
-			}
+			this._panelForm = null;
+			this.Invalidate();
 		}
 
 		/// <summary>

@@ -88,7 +88,8 @@ namespace Janus.Windows.UI.Dock
 		private bool _sizingBarErased = false;
 		private bool _holderChangedSuspended = false;
 		private Rectangle _clientRectangleWithoutCaption;
-		private UIAutoHidePanelForm _autoHidePanelForm;
+		private AutoHideContainer _autoHidePanelForm;
+		private bool _autoHideVisible;
 		private bool _initializing;
 		private IPanelContainer _parentGroup;
 
@@ -1266,7 +1267,7 @@ namespace Janus.Windows.UI.Dock
 						if (AutoHideStrip != null)
 							AutoHideStrip.Deactivate(this);
 						else if (_autoHidePanelForm != null)
-							_autoHidePanelForm.Close(true);
+							_autoHidePanelForm.hide(true);
 					}
 				}
 			}
@@ -2906,7 +2907,7 @@ namespace Janus.Windows.UI.Dock
 			//This should always be called.
 			if (_autoHidePanelForm != null)
 			{
-				_autoHidePanelForm.Close(false);
+				_autoHidePanelForm.hide(false);
 			}
 
 			if (_autoHideStrip != null)
@@ -4153,10 +4154,45 @@ namespace Janus.Windows.UI.Dock
 			}
 		}
 
-		internal UIAutoHidePanelForm AutoHidePanelForm
+		internal AutoHideContainer AutoHidePanelForm
 		{
 			get { return _autoHidePanelForm; }
 			set { _autoHidePanelForm = value; }
+		}
+
+		/// <summary>
+		/// Marks the auto-hide panel as slid out of its strip.
+		/// </summary>
+		internal void setAutoHideVisible()
+		{
+			_autoHideVisible = true;
+		}
+
+		/// <summary>
+		/// Whether the auto-hide panel is slid out in its container.
+		/// </summary>
+		internal bool IsAutoHideVisible
+		{
+			get { return _autoHideVisible && _autoHidePanelForm != null; }
+		}
+
+		internal System.Windows.Forms.DockStyle DockCore
+		{
+			get { return base.Dock; }
+			set { SetDock(value); }
+		}
+
+		/// <summary>
+		/// Takes the panel back from its auto-hide container: a panel that is still auto-hide goes
+		/// back to the parent it had before it slid out, any other to its holder.
+		/// </summary>
+		internal void ResumeLayout(System.Windows.Forms.Control parent)
+		{
+			_autoHideVisible = false;
+			if (AutoHide)
+				SetParent2(parent);
+			else
+				OnHolderChanged();
 		}
 
 		/// <summary>
