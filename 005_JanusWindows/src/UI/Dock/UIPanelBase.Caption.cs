@@ -1,5 +1,5 @@
 // What the caption bar (PanelCaption) asks of its panel: the group it is locked in, the task-pane
-// selector of an Office task pane, and which pin its auto-hide button shows.
+// selector of an Office task pane, its drag grip and caption host, and which pin its auto-hide button shows.
 namespace Janus.Windows.UI.Dock
 {
 	public abstract partial class UIPanelBase
@@ -27,6 +27,21 @@ namespace Janus.Windows.UI.Dock
 		{
 			get { return ParentGroup != null && ParentGroup.GroupStyle == PanelGroupStyle.OfficeTaskPane; }
 		}
+
+		/// <summary>
+		/// A member whose caption drags its whole group shows a grip at the caption's start while the
+		/// group may be dragged.
+		/// </summary>
+		internal bool ShowDragHandle
+		{
+			get { return ParentGroup != null && ParentGroup.DragsAsGroup() && ParentGroup.OkToDrag(); }
+		}
+
+		/// <summary>
+		/// The control that hosts controls on the panel's caption, if one does; it is repainted with
+		/// the caption's buttons.
+		/// </summary>
+		internal System.Windows.Forms.Control ContainerCaptionControl { get; set; }
 
 		// The pin of the auto-hide button (UIPanelManager.GetIcon): lying while the panel auto-hides,
 		// standing while it is docked.
