@@ -7,7 +7,7 @@ using Janus.Windows.EditControls;
 
 namespace Janus.Windows.UI
 {
-	internal class Janusf
+	internal partial class Janusf
 	{
 		internal static Color a(Color color1, Color color2, float ratio)
 		{
@@ -39,15 +39,7 @@ namespace Janus.Windows.UI
 			DrawingUtilities.DrawReversibleFrames(rectangles);
 		}
 
-		internal static Image a(ImageList imageList, Internal.Janusl item, CommandBars.View view)
-		{
-			return DrawingUtilities.GetItemImage(imageList, item, view);
-		}
 
-		internal static int b(ImageList imageList, Internal.Janusl item, CommandBars.View view)
-		{
-			return DrawingUtilities.GetItemImageIndex(imageList, item, view);
-		}
 
 		internal static void a(Graphics graphics, int size, Rectangle bounds, int direction, Pen pen)
 		{

@@ -1,5 +1,6 @@
 // The Office colours the MDI tabs' menu of open forms is given: they go to the menu's command manager, which the menu
-// paints its Office colours from. The open popup, which a drop-down button hit-tests.
+// paints its Office colours from; a panel group's menu of its panels likewise, opened leftwards from its caption's
+// list button. The open popup, which a drop-down button hit-tests.
 using System.Drawing;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
@@ -26,6 +27,16 @@ namespace Janus.Windows.UI.CommandBars
 				if (CommandManager != null)
 					CommandManager.OfficeCustomColor = value;
 			}
+		}
+
+		// Opens the menu leftwards, its right edge at the point it is shown at (a panel caption's
+		// list button, at the caption's right end).
+		internal bool cub;
+
+		// The Office colour scheme of the panels whose menu this is.
+		internal void a(OfficeColorScheme scheme)
+		{
+			OfficeColorScheme = scheme;
 		}
 
 		internal JNSCT s()

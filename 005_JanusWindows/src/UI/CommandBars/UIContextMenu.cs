@@ -1150,6 +1150,8 @@ namespace Janus.Windows.UI.CommandBars
             }
             
             parent.b(pos);
+            if (cub)
+                parent.Left = pos.X - parent.Width;
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;
         }

@@ -43,6 +43,12 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal System.Windows.Forms.Control ContainerCaptionControl { get; set; }
 
+		// The Office colour scheme the panel paints with, which the menus it opens take.
+		internal Janus.Windows.Common.OfficeColorScheme c()
+		{
+			return PanelManager != null ? PanelManager.OfficeColorScheme : Janus.Windows.Common.OfficeColorScheme.Default;
+		}
+
 		// The pin of the auto-hide button (UIPanelManager.GetIcon): lying while the panel auto-hides,
 		// standing while it is docked.
 		internal int AutoHideOpenIcon
