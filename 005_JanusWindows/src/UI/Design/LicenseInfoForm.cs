@@ -7,7 +7,7 @@ namespace Janus.Windows.UI.Design
     using System.Windows.Forms;
     using Microsoft.Win32;
 
-    internal class LicenseInfoForm : Form
+    internal partial class LicenseInfoForm : Form
     {
         private Panel panelAssembly;
         private Label label1;
@@ -39,7 +39,7 @@ namespace Janus.Windows.UI.Design
         /// <summary>
         /// This variable is used to identify the tag for the license file.
         /// </summary>
-        private UIBarsLicenseProvider.licenseFileTag _LicenseFileTag;
+        private UIBarsLicenseProvider.BarsLicense _LicenseFileTag;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -66,42 +66,32 @@ namespace Janus.Windows.UI.Design
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            this.labelAssembly.Text = Janus.Windows.UI.CommandBars.UICommandManager.GetUIVersionString();
+            this.labelAssembly.Text = Janus.Windows.UI.Tab.UITab.GetUIVersionString();
         }
 
-        internal void ShowLicenseInfo(UICommandManager manager)
-        {
-            _LicenseFileTag = manager.GetLicenseFileTag();
-            ShowLicenseInfo();
-        }
 
-        internal void ShowLicenseInfo(Janus.Windows.UI.Dock.UIPanelManager manager)
-        {
-            _LicenseFileTag = manager.GetLicenseFileTag();
-            ShowLicenseInfo();
-        }
 
         internal void ShowLicenseInfo(Janus.Windows.UI.StatusBar.UIStatusBar bar)
         {
-            _LicenseFileTag = bar.GetLicenseFileTag();
+            _LicenseFileTag = bar.GetLicenseInfo();
             ShowLicenseInfo();
         }
 
         internal void ShowLicenseInfo(Janus.Windows.EditControls.UIComboBase comboBoxBase)
         {
-            _LicenseFileTag = comboBoxBase.GetLicenseFileTag();
+            _LicenseFileTag = comboBoxBase.GetLicenser();
             ShowLicenseInfo();
         }
 
         internal void ShowLicenseInfo(Janus.Windows.EditControls.UIColorPicker colorPicker)
         {
-            _LicenseFileTag = colorPicker.GetLicenseFileTag();
+            _LicenseFileTag = colorPicker.LicenseItem;
             ShowLicenseInfo();
         }
 
         internal void ShowLicenseInfo(Janus.Windows.UI.Tab.UITab uitab)
         {
-            _LicenseFileTag = uitab.GetLicenseFileTag();
+            _LicenseFileTag = uitab.GetLicenseStatus();
             ShowLicenseInfo();
         }
         private void ShowLicenseInfo()
@@ -124,7 +114,7 @@ namespace Janus.Windows.UI.Design
             else
             {
                 this.postLicense.Visible = true;
-                this.postLicenseProductKey.Text = _LicenseFileTag.GetLicenseKey();
+                this.postLicenseProductKey.Text = _LicenseFileTag.LicenseKey;
                 this.panel1.Visible = false;
                 this.ClientSize = new Size(this.ClientSize.Width, this.ClientSize.Height - this.panel1.Height);
             }
