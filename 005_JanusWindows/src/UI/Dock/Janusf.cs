@@ -5,7 +5,7 @@ using Janus.Windows.UI.Dock.Internal;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal class Janusf : Janusd, IMessageFilter
+    internal partial class Janusf : PanelGroupLayout, IMessageFilter
     {
         #region Types
 
@@ -71,12 +71,12 @@ namespace Janus.Windows.UI.Dock
         {
             return tileOrientation == Janusf.fn.a;
         }
-        internal override bool m()
+        internal override bool AcceptsGroups
         {
-            return true;
+            get { return true; }
         }
 
-        internal override bool a(MouseEventArgs e)
+        internal override bool ProcessMouseDown(MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -90,27 +90,27 @@ namespace Janus.Windows.UI.Dock
             return true;
         }
 
-        internal override void a(Janusd layout)
+        internal override void ProcessChildDropInfo(PanelDropInfo layout)
         {
-            if (layout.g && layout.e == vp.GroupStyle)
+            if (layout.CreateNewGroup && layout.Orientation == panelGroup.GroupStyle)
             {
-                layout.g = false;
-                layout.f = layout.b.DockIndex + layout.f;
-                layout.b = vp;
+                layout.CreateNewGroup = false;
+                layout.TargetIndex = layout.TargetGroup.DockIndex + layout.TargetIndex;
+                layout.TargetGroup = panelGroup;
             }
         }
 
-        internal override bool j()
+        internal override bool IsTab
         {
-            return false;
+            get { return false; }
         }
 
-        internal override bool n()
+        internal override bool ShouldDragGroup()
         {
-            return vp.IsRootFloatingWindow && t().Count > 1;
+            return panelGroup.IsRootFloatingWindow && VisiblePanels.Count > 1;
         }
 
-        internal override bool b(MouseEventArgs e)
+        internal override bool ProcessMouseMove(MouseEventArgs e)
         {
             if (splitterIndex != -1)
             {
@@ -120,7 +120,7 @@ namespace Janus.Windows.UI.Dock
             return true;
         }
 
-        internal override bool c(MouseEventArgs e)
+        internal override bool ProcessMouseUp(MouseEventArgs e)
         {
             if (splitterIndex != -1)
             {
@@ -130,64 +130,64 @@ namespace Janus.Windows.UI.Dock
             return true;
         }
 
-        internal override void a(PaintEventArgs e)
+        internal override void ProcessPaint(PaintEventArgs e)
         {
             if (wg != null)
             {
                 UIPanelManager uIPanelManager = null;
-                if (vp != null)
+                if (panelGroup != null)
                 {
-                    uIPanelManager = vp.PanelManager;
+                    uIPanelManager = panelGroup.PanelManager;
                 }
                 if (uIPanelManager != null)
                 {
-                    Janusa painter = uIPanelManager.au();
+                    JNSAA painter = uIPanelManager.PanelLayoutStyle;
                     foreach (Janusf.fm splitter in wg)
                     {
-                        painter.a(e.Graphics, splitter.a);
+                        painter.DrawBackground(e.Graphics, panelGroup, splitter.a);
                     }
                 }
             }
         }
 
-        internal override bool c(UIPanelBase panel)
+        internal override bool ProcessCloseButtonClick(UIPanelBase panel)
         {
             return false;
         }
 
-        internal override void e(UIPanelBase panel)
+        internal override void OnPanelResize(UIPanelBase panel)
         {
-            if (!t().Contains(panel))
+            if (!VisiblePanels.Contains(panel))
             {
                 return;
             }
-            if (t().Count < 1)
+            if (VisiblePanels.Count < 1)
             {
-                this.b();
+                RefreshGroupLayout();
                 return;
             }
             int totalSize = 0;
-            foreach (UIPanelBase item in t())
+            foreach (UIPanelBase item in VisiblePanels)
             {
                 totalSize += item.TileSize;
             }
             int available = 0;
             if (IsHorizontal())
             {
-                available = vp.Width;
+                available = panelGroup.Width;
             }
             else
             {
-                available = vp.Height;
+                available = panelGroup.Height;
             }
-            available -= vp.RealSplitterSize * (t().Count - 1);
+            available -= panelGroup.SizingBarSize * (VisiblePanels.Count - 1);
             float ratio = (float)available / (float)totalSize;
-            foreach (UIPanelBase item in t())
+            foreach (UIPanelBase item in VisiblePanels)
             {
                 item.TileSize = (int)((float)item.TileSize * ratio);
             }
             totalSize = 0;
-            foreach (UIPanelBase item in t())
+            foreach (UIPanelBase item in VisiblePanels)
             {
                 totalSize += item.TileSize;
             }
@@ -195,7 +195,7 @@ namespace Janus.Windows.UI.Dock
             {
                 panel.TileSize -= totalSize - available;
             }
-            int index = t().IndexOf(panel);
+            int index = VisiblePanels.IndexOf(panel);
             UIPanelBase neighbor = this.FindAdjacentPanel(index, true);
             if (neighbor == null)
             {
@@ -203,7 +203,7 @@ namespace Janus.Windows.UI.Dock
             }
             if (neighbor == null)
             {
-                this.b();
+                RefreshGroupLayout();
                 return;
             }
             int currentSize = 0;
@@ -218,16 +218,16 @@ namespace Janus.Windows.UI.Dock
             totalSize = panel.TileSize + neighbor.TileSize;
             panel.TileSize = currentSize;
             neighbor.TileSize = totalSize - currentSize;
-            this.b();
+            RefreshGroupLayout();
         }
 
         private UIPanelBase FindAdjacentPanel(int index, bool ignoreVisibility)
         {
             int found = -1;
-            for (int i = index + 1; i < t().Count; i++)
+            for (int i = index + 1; i < VisiblePanels.Count; i++)
             {
-                UIPanelBase candidate = (UIPanelBase)t()[i];
-                if (ignoreVisibility || candidate.a6())
+                UIPanelBase candidate = (UIPanelBase)VisiblePanels[i];
+                if (ignoreVisibility || candidate.Visible)
                 {
                     found = i;
                     break;
@@ -237,8 +237,8 @@ namespace Janus.Windows.UI.Dock
             {
                 for (int i = index - 1; i >= 0; i--)
                 {
-                    UIPanelBase candidate = (UIPanelBase)t()[i];
-                    if (ignoreVisibility || candidate.a6())
+                    UIPanelBase candidate = (UIPanelBase)VisiblePanels[i];
+                    if (ignoreVisibility || candidate.Visible)
                     {
                         found = i;
                         break;
@@ -249,7 +249,7 @@ namespace Janus.Windows.UI.Dock
             {
                 return null;
             }
-            return (UIPanelBase)t()[found];
+            return (UIPanelBase)VisiblePanels[found];
         }
 
         private int GetLength(Size size)
@@ -261,63 +261,69 @@ namespace Janus.Windows.UI.Dock
             return size.Height;
         }
 
-        internal override Size a()
+        internal override Size MinimumSize
         {
-            int width = 0;
-            int height = -1;
-            foreach (UIPanelBase item in t())
+            get
             {
-                Size minimumSize = item.GetMinimumSize();
-                width += minimumSize.Width;
-                if (height < minimumSize.Height)
+                int width = 0;
+                int height = -1;
+                foreach (UIPanelBase item in VisiblePanels)
                 {
-                    height = minimumSize.Height;
-                }
-            }
-            width += (t().Count - 1) * vp.RealSplitterSize;
-            if (height > 0)
-            {
-                height += vp.CaptionSize;
-            }
-            return new Size(width, height);
-        }
-
-        internal override Size c()
-        {
-            int width = 0;
-            int height = 0;
-            bool limited = t().Count > 0;
-            foreach (UIPanelBase item in t())
-            {
-                Size maximumSize = item.GetMaximumSize();
-                if (limited)
-                {
-                    if (maximumSize.Width == 0)
+                    Size minimumSize = item.GetMinimumSize();
+                    width += minimumSize.Width;
+                    if (height < minimumSize.Height)
                     {
-                        limited = false;
-                    }
-                    else
-                    {
-                        width += maximumSize.Width;
+                        height = minimumSize.Height;
                     }
                 }
-                if (height > maximumSize.Height || height == 0)
-                {
-                    height = maximumSize.Height;
-                }
-            }
-            if (limited)
-            {
-                width += (t().Count - 1) * vp.RealSplitterSize;
+                width += (VisiblePanels.Count - 1) * panelGroup.SizingBarSize;
                 if (height > 0)
                 {
-                    height += vp.CaptionSize;
+                    height += panelGroup.GetCaptionBarHeight();
                 }
+                return new Size(width, height);
             }
-            return new Size(width, height);
         }
 
-        internal override Cursor a(Point point)
+        internal override Size MaximumSize
+        {
+            get
+            {
+                int width = 0;
+                int height = 0;
+                bool limited = VisiblePanels.Count > 0;
+                foreach (UIPanelBase item in VisiblePanels)
+                {
+                    Size maximumSize = item.GetMaximumSize();
+                    if (limited)
+                    {
+                        if (maximumSize.Width == 0)
+                        {
+                            limited = false;
+                        }
+                        else
+                        {
+                            width += maximumSize.Width;
+                        }
+                    }
+                    if (height > maximumSize.Height || height == 0)
+                    {
+                        height = maximumSize.Height;
+                    }
+                }
+                if (limited)
+                {
+                    width += (VisiblePanels.Count - 1) * panelGroup.SizingBarSize;
+                    if (height > 0)
+                    {
+                        height += panelGroup.GetCaptionBarHeight();
+                    }
+                }
+                return new Size(width, height);
+            }
+        }
+
+        internal override Cursor GetCursor(Point point)
         {
             if (wg != null)
             {
@@ -331,7 +337,7 @@ namespace Janus.Windows.UI.Dock
                     return Cursors.HSplit;
                 }
             }
-            return base.a(point);
+            return base.GetCursor(point);
         }
 
         protected int d(int x, int y)
@@ -341,7 +347,7 @@ namespace Janus.Windows.UI.Dock
                 for (int i = 0; i < wg.Length; i++)
                 {
                     Janusf.fm splitter = wg[i];
-                    if (splitter.a.Contains(x, y) && splitter.b.a6() && splitter.c.a6())
+                    if (splitter.a.Contains(x, y) && splitter.b.Visible && splitter.c.Visible)
                     {
                         return i;
                     }
@@ -360,7 +366,7 @@ namespace Janus.Windows.UI.Dock
             int num;
             if (!IsHorizontal())
             {
-                Rectangle area = new Rectangle(v().Left, splitter.b.Top, v().Width, splitter.b.Height + splitter.c.Height);
+                Rectangle area = new Rectangle(DisplayRectangle.Left, splitter.b.Top, DisplayRectangle.Width, splitter.b.Height + splitter.c.Height);
                 Rectangle firstRange;
                 firstRange = new Rectangle(area.Left, area.Top, area.Width, area.Height);
                 num = splitter.b.GetMaximumSize().Height;
@@ -397,7 +403,7 @@ namespace Janus.Windows.UI.Dock
             }
             else
             {
-                Rectangle area = new Rectangle(splitter.b.Left, v().Top, splitter.b.Width + splitter.c.Width, v().Height);
+                Rectangle area = new Rectangle(splitter.b.Left, DisplayRectangle.Top, splitter.b.Width + splitter.c.Width, DisplayRectangle.Height);
                 Rectangle firstRange;
                 firstRange = new Rectangle(area.Left, area.Top, area.Width, area.Height);
                 num = splitter.b.GetMaximumSize().Width;
@@ -432,43 +438,43 @@ namespace Janus.Windows.UI.Dock
                     dragBounds = splitter.a;
                 }
             }
-            dragBounds.Location = vp.PointToScreen(dragBounds.Location);
+            dragBounds.Location = panelGroup.PointToScreen(dragBounds.Location);
             splitterRectangle = splitter.a;
-            splitterRectangle.Location = vp.PointToScreen(splitterRectangle.Location);
-            Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            splitterRectangle.Location = panelGroup.PointToScreen(splitterRectangle.Location);
+            DrawingUtilities.DrawReversibleFrames(new Rectangle[] { splitterRectangle });
             dragStart = splitterRectangle.Location;
             Application.AddMessageFilter(this);
         }
         private Rectangle GetSplitterRectangle(int x, int y)
         {
-            Point point = vp.PointToScreen(new Point(x, y));
+            Point point = panelGroup.PointToScreen(new Point(x, y));
             Rectangle empty = Rectangle.Empty;
             int position;
             if (!IsHorizontal())
             {
-                position = point.Y - vp.RealSplitterSize / 2;
+                position = point.Y - panelGroup.SizingBarSize / 2;
                 if (position < dragBounds.Y)
                 {
                     position = dragBounds.Y;
                 }
-                else if (position + vp.RealSplitterSize > dragBounds.Bottom)
+                else if (position + panelGroup.SizingBarSize > dragBounds.Bottom)
                 {
-                    position = dragBounds.Bottom - vp.RealSplitterSize;
+                    position = dragBounds.Bottom - panelGroup.SizingBarSize;
                 }
-                empty = new Rectangle(dragBounds.X, position, dragBounds.Width, vp.RealSplitterSize);
+                empty = new Rectangle(dragBounds.X, position, dragBounds.Width, panelGroup.SizingBarSize);
             }
             else
             {
-                position = point.X - vp.RealSplitterSize / 2;
+                position = point.X - panelGroup.SizingBarSize / 2;
                 if (position < dragBounds.Left)
                 {
                     position = dragBounds.Left;
                 }
-                else if (position + vp.RealSplitterSize > dragBounds.Right)
+                else if (position + panelGroup.SizingBarSize > dragBounds.Right)
                 {
-                    position = dragBounds.Right - vp.RealSplitterSize;
+                    position = dragBounds.Right - panelGroup.SizingBarSize;
                 }
-                empty = new Rectangle(position, dragBounds.Y, vp.RealSplitterSize, dragBounds.Height);
+                empty = new Rectangle(position, dragBounds.Y, panelGroup.SizingBarSize, dragBounds.Height);
             }
             return empty;
         }
@@ -477,27 +483,27 @@ namespace Janus.Windows.UI.Dock
             Rectangle rectangle = GetSplitterRectangle(x, y);
             if (rectangle != splitterRectangle)
             {
-                Janusr.a(splitterRectangle, vp.RealSplitterSize);
+                DrawingUtilities.DrawReversibleFrames(new Rectangle[] { splitterRectangle });
                 splitterRectangle = rectangle;
-                Janusr.a(splitterRectangle, vp.RealSplitterSize);
+                DrawingUtilities.DrawReversibleFrames(new Rectangle[] { splitterRectangle });
             }
         }
         internal void h()
         {
-            Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            DrawingUtilities.DrawReversibleFrames(new Rectangle[] { splitterRectangle });
             splitterRectangle = Rectangle.Empty;
         }
         internal void a(int x, int y, bool cancel)
         {
-            Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            DrawingUtilities.DrawReversibleFrames(new Rectangle[] { splitterRectangle });
             if (!cancel)
             {
                 Janusf.fm splitter = wg[splitterIndex];
-                if (vp.PanelManager != null)
+                if (panelGroup.PanelManager != null)
                 {
-                    vp.PanelManager.a4();
+                    panelGroup.PanelManager.OnPanelSizing("BeginSizing", panelGroup);
                 }
-                this.y();
+                DetachPanelEvents();
                 if (!IsHorizontal())
                 {
                     int size = splitter.b.Height;
@@ -506,7 +512,7 @@ namespace Janus.Windows.UI.Dock
                     size = splitter.c.Height;
                     size += dragStart.Y - splitterRectangle.Y;
                     splitter.c.Height = size;
-                    foreach (UIPanelBase item in t())
+                    foreach (UIPanelBase item in VisiblePanels)
                     {
                         item.TileSize = item.Height;
                     }
@@ -519,21 +525,21 @@ namespace Janus.Windows.UI.Dock
                     size = splitter.c.Width;
                     size += dragStart.X - splitterRectangle.X;
                     splitter.c.Width = size;
-                    foreach (UIPanelBase item in t())
+                    foreach (UIPanelBase item in VisiblePanels)
                     {
                         item.TileSize = item.Width;
                     }
                 }
-                w();
-                this.b();
-                if (vp.PanelManager != null)
+                AttachPanelEvents();
+                RefreshGroupLayout();
+                if (panelGroup.PanelManager != null)
                 {
-                    vp.PanelManager.a1();
+                    panelGroup.PanelManager.OnPanelSized("EndSizing", panelGroup);
                 }
             }
             else
             {
-                vp.Capture = false;
+                panelGroup.Capture = false;
             }
             dragBounds = Rectangle.Empty;
             splitterIndex = -1;

@@ -4193,6 +4193,7 @@ namespace Janus.Windows.UI.Dock
 				SetParent2(parent);
 			else
 				OnHolderChanged();
+			UpdateVisibility();
 		}
 
 		/// <summary>

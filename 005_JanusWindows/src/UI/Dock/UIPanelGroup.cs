@@ -1,5 +1,6 @@
 // A group of docking panels. It holds its panels and hands the work of
-// arranging them to one of the group layouts in 036 UIPanelGroup.cs / JNSCG and 004 PanelGroup.Horizontal.cs.
+// arranging them to one of the group layouts in 036 UIPanelGroup.cs / JNSCG, 004 PanelGroup.Horizontal.cs and 005
+// Janusf (tiles), and hands it the mouse and painting on its own parts.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -197,9 +198,10 @@ namespace Janus.Windows.UI.Dock
 					return new DropDownPanelGroupLayout(this);
 				case PanelGroupStyle.OutlookNavigator:
 					return new JNSCG(this);
+				case PanelGroupStyle.HorizontalTiles:
+					return new Janusf(this, Janusf.fn.a);
 				default:
-					// No kept layout arranges tiles yet.
-					return null;
+					return new Janusf(this, Janusf.fn.b);
 			}
 		}
 
@@ -277,6 +279,53 @@ namespace Janus.Windows.UI.Dock
 		internal BorderEdges GetBorderEdges(UIPanelBase panel)
 		{
 			return GetBorderEdge(panel);
+		}
+
+		#endregion
+
+		#region Input and painting handed to the layout
+
+		// The layout answers the mouse on its own parts (tabs, splitters, buttons) first; it returns
+		// true where the panel's own handling goes on.
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (_layout == null || _layout.ProcessMouseDown(e))
+				base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			if (_layout == null || _layout.ProcessMouseMove(e))
+				base.OnMouseMove(e);
+		}
+
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			if (_layout == null || _layout.ProcessMouseUp(e))
+				base.OnMouseUp(e);
+		}
+
+		protected override void OnDoubleClick(EventArgs e)
+		{
+			if (_layout == null || _layout.ProcessDoubleClick())
+				base.OnDoubleClick(e);
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (_layout != null && PanelManager != null)
+				_layout.ProcessPaint(e);
+		}
+
+		public override Cursor Cursor
+		{
+			get
+			{
+				Cursor cursor = _layout != null ? _layout.GetCursor(this.PointToClient(Cursor.Position)) : null;
+				return cursor != null ? cursor : base.Cursor;
+			}
+			set { base.Cursor = value; }
 		}
 
 		#endregion
