@@ -17,7 +17,7 @@ namespace Janus.Windows.EditControls
 	/// Represents a button that the user can use to select the color.
 	/// </summary>
 	[LicenseProvider(typeof(UIBarsLicenseProvider)), ]
-	public class UIColorButton : UIButton
+	public partial class UIColorButton : UIButton
 	{
 		private UIColorPicker colorPicker;
 		private bool hasImage = true;
@@ -212,37 +212,6 @@ namespace Janus.Windows.EditControls
 			this.OnAutomaticButtonClick(e);
 		}
 		
-        /// <summary>
-        /// Resets the control to show the theme colors and settings.
-        /// </summary>
-        internal override void ResetColorScheme()
-        {
-            this.BackColor = EnsureValidOfficeColor("BackColor");
-
-            if (this.colorPicker != null)
-            {
-                this.colorPicker.VisualStyle = this.VisualStyle;
-                this.colorPicker.Office2007ColorScheme = Office2007ColorScheme;
-                this.colorPicker.Office2007CustomColor = Office2007CustomColor;
-                this.colorPicker.UseThemes = this.UseThemes;
-                this.colorPicker.VisualStyleManager = VisualStyleManager;
-            }
-            if (this.DropDownContextMenu != null)
-            {
-                this.DropDownContextMenu.VisualStyle = this.VisualStyle;
-                this.DropDownContextMenu.Office2007CustomColor = this.Office2007CustomColor;
-                this.DropDownContextMenu.Office2007ColorScheme = this.Office2007ColorScheme;
-                if (this.UseThemes)
-                    this.DropDownContextMenu.UseThemes = Janus.Windows.UI.InheritableBoolean.True;
-                else
-                    this.DropDownContextMenu.UseThemes = Janus.Windows.UI.InheritableBoolean.False;
-                this.DropDownContextMenu.ApplyOffice2007ColorScheme(VisualStyleManager);
-            }
-
-            JNSCB.PaintContextMenu(this.VisualStyle, this.ResolveIInheritableUIColors());
-
-            this.InvalidateLayout();
-        }
 
         /// <summary>
         /// Gets or sets a value indicating whether the text of the Button will be taken from the name of the Color. 

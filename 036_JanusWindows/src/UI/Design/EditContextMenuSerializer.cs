@@ -61,16 +61,15 @@ namespace Janus.Windows.UI.Design
                 UIEditContextMenu uiMenu=(UIEditContextMenu)value;
 
                 // additional code to add the child components to the menu
-                if (uiMenu.customizedControls!=null && uiMenu.customizedControls.Count>0)
+                if (uiMenu._extendedControls!=null && uiMenu._extendedControls.Count>0)
                 {
-                    foreach(System.Windows.Forms.Control c in uiMenu.customizedControls)
+                    foreach(System.Windows.Forms.Control c in uiMenu._extendedControls)
                     {
-                        CodeFieldReferenceExpression uiMenuField=new CodeFieldReferenceExpression(new CodeThisReferenceExpression(), manager.GetName(uiMenu.ContainerControl));
-                        CodePropertyReferenceExpression customizedControlsProp=new CodePropertyReferenceExpression(uiMenuField,"CustomizedControls");
+                        CodeFieldReferenceExpression uiMenuField=new CodeFieldReferenceExpression(new CodeThisReferenceExpression(), manager.GetName(uiMenu));
                         CodeFieldReferenceExpression customizedControlField=new CodeFieldReferenceExpression(new CodeThisReferenceExpression(), manager.GetName(c));
                         CodePrimitiveExpression prim=new CodePrimitiveExpression(true);
                         CodeMethodInvokeExpression method =
-                            new CodeMethodInvokeExpression(customizedControlsProp, "CustomizedControls.Add", new CodeExpression[]{customizedControlField,prim});
+                            new CodeMethodInvokeExpression(uiMenuField, "SetUseJanusEditMenu", new CodeExpression[]{customizedControlField,prim});
                         stat.Add(method);
                     }
                 }
