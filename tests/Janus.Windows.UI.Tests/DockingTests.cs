@@ -75,6 +75,17 @@ namespace Janus.Windows.UI.Tests
 			onMouseDown.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
 		}
 
+		// The slid-out panel goes back to its strip in steps of a timer.
+		private static void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(5);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+		}
+
 		[Fact]
 		public void PanelsDockToTheWindowSidesAndCloseAutoHideAndFloatAsTheUserAsks()
 		{
@@ -112,7 +123,7 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(explorer.AutoHideActive);
 			Assert.NotSame(form, explorer.Parent);
 			explorer.AutoHideActive = false;
-			Application.DoEvents();
+			WaitFor(delegate { return !explorer.AutoHideActive; });
 			Assert.False(explorer.Visible);
 			Assert.False(explorer.AutoHideActive);
 
@@ -207,6 +218,60 @@ namespace Janus.Windows.UI.Tests
 				Assert.Equal(output.Id, group.Panels[0].Id);
 				Assert.Equal("Tasks", group.Panels[1].Text);
 			}
+		}
+
+		[Fact]
+		public void AClickOnAGroupTabSelectsItsPanel()
+		{
+			Assert.Same(output, bottomGroup.SelectedPanel);
+			// The tab strip runs along the group's bottom edge; a click on the second tab selects Tasks.
+			for (int x = 2; x < bottomGroup.Width && bottomGroup.SelectedPanel != tasks; x += 4)
+			{
+				Click(bottomGroup, new Point(x, bottomGroup.Height - 6));
+				Application.DoEvents();
+			}
+			Assert.Same(tasks, bottomGroup.SelectedPanel);
+			Assert.True(tasks.Visible);
+		}
+
+		[Fact]
+		public void TiledPanelsLieSideBySideAndTheSplitterBetweenThemMovesTheirEdge()
+		{
+			UIPanelGroup tiles = new UIPanelGroup(PanelGroupStyle.HorizontalTiles);
+			tiles.Size = new Size(400, 120);
+			UIPanel first = new UIPanel("First");
+			first.Size = new Size(100, 120);
+			UIPanel second = new UIPanel("Second");
+			second.Size = new Size(300, 120);
+			tiles.Panels.Add(first);
+			tiles.Panels.Add(second);
+			manager.Panels.Add(tiles);
+			tiles.DockStyle = PanelDockStyle.Top;
+			Application.DoEvents();
+
+			Assert.Same(tiles, first.Parent);
+			Assert.Same(tiles, second.Parent);
+			Assert.Equal(first.Top, second.Top);
+			Assert.Equal(first.Height, second.Height);
+			Assert.True(first.Right < second.Left);
+			// The widths keep the panels' own proportion, 1 to 3.
+			Assert.InRange(second.Width, 3 * first.Width - 3, 3 * first.Width + 3);
+
+			// Dragging the splitter between them 30 pixels to the right widens the first panel by as much.
+			int width = first.Width;
+			int x = (first.Right + second.Left) / 2;
+			int y = first.Top + first.Height / 2;
+			Click(tiles, new Point(x, y));
+			Invoke(tiles, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x + 30, y, 0));
+			Invoke(tiles, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x + 30, y, 0));
+			Application.DoEvents();
+			Assert.InRange(first.Width, width + 28, width + 32);
+			Assert.True(first.Right < second.Left);
+		}
+
+		private static void Invoke(Control control, string method, MouseEventArgs e)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
 		}
 	}
 }

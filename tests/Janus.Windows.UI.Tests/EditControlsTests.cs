@@ -1,0 +1,206 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Janus.Windows.EditControls;
+using Xunit;
+
+namespace Janus.Windows.UI.Tests
+{
+	// Job 7: the edit controls on a window take the user's clicks and keys and raise their events.
+	public class EditControlsTests : IDisposable
+	{
+		private Form form;
+
+		public EditControlsTests()
+		{
+			form = new Form();
+			form.ClientSize = new Size(500, 300);
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point(0, 0);
+			form.Show();
+			Pump();
+		}
+
+		public void Dispose()
+		{
+			form.Dispose();
+		}
+
+		// Real input through the X server, as a user gives it.
+		private static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Pump();
+		}
+
+		private static void Pump()
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(15);
+			}
+		}
+
+		private static void ClickCentre(Control control)
+		{
+			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+		}
+
+		// The trial notice the licence check opens for a control type without a key, closed as a user closes it.
+		private static void CloseTrialNotice()
+		{
+			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+			{
+				Form f = Application.OpenForms[i];
+				if (f.GetType().Name == "DesignTimeWarning")
+					f.Close();
+			}
+		}
+
+		private T Add<T>(T control, Rectangle bounds) where T : Control
+		{
+			CloseTrialNotice();
+			control.Bounds = bounds;
+			form.Controls.Add(control);
+			Pump();
+			return control;
+		}
+
+		[Fact]
+		public void AButtonClickedWithTheMouseRaisesClickAndGivesItsWindowTheButtonsResult()
+		{
+			UIButton button = Add(new UIButton(), new Rectangle(10, 10, 100, 30));
+			button.Text = "OK";
+			button.DialogResult = DialogResult.OK;
+			int clicks = 0;
+			button.Click += delegate { clicks++; };
+
+			ClickCentre(button);
+
+			Assert.Equal(1, clicks);
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+		}
+
+		[Fact]
+		public void ACheckBoxTogglesOnAClickAndOnTheSpaceKey()
+		{
+			UICheckBox check = Add(new UICheckBox(), new Rectangle(10, 50, 150, 24));
+			check.Text = "Word wrap";
+			int changes = 0;
+			check.CheckedChanged += delegate { changes++; };
+
+			ClickCentre(check);
+			Assert.True(check.Checked);
+			Assert.Equal(1, changes);
+
+			check.Focus();
+			XDo("key space");
+			Assert.False(check.Checked);
+			Assert.Equal(2, changes);
+		}
+
+		[Fact]
+		public void ARadioButtonClickedInAGroupBoxUnchecksTheOtherOne()
+		{
+			UIGroupBox group = Add(new UIGroupBox(), new Rectangle(10, 90, 200, 100));
+			group.Text = "Size";
+			CloseTrialNotice();
+			UIRadioButton small = new UIRadioButton();
+			CloseTrialNotice();
+			UIRadioButton large = new UIRadioButton();
+			CloseTrialNotice();
+			small.Text = "Small";
+			small.Bounds = new Rectangle(10, 25, 150, 24);
+			large.Text = "Large";
+			large.Bounds = new Rectangle(10, 55, 150, 24);
+			group.Controls.Add(small);
+			group.Controls.Add(large);
+			small.Checked = true;
+			Pump();
+
+			ClickCentre(large);
+
+			Assert.True(large.Checked);
+			Assert.False(small.Checked);
+		}
+
+		[Fact]
+		public void AComboBoxMovesToTheNextItemOnTheDownKey()
+		{
+			UIComboBox combo = Add(new UIComboBox(), new Rectangle(250, 10, 150, 24));
+			combo.Items.Add(new UIComboBoxItem("Red"));
+			combo.Items.Add(new UIComboBoxItem("Green"));
+			combo.Items.Add(new UIComboBoxItem("Blue"));
+			combo.SelectedIndex = 0;
+			int changes = 0;
+			combo.SelectedIndexChanged += delegate { changes++; };
+
+			combo.Focus();
+			XDo("key Down");
+
+			Assert.Equal(1, combo.SelectedIndex);
+			Assert.Equal("Green", combo.Text);
+			Assert.Equal(1, changes);
+		}
+
+		[Fact]
+		public void TheSliderMovesByItsSmallChangeOnTheArrowKeysAndStopsAtItsEnds()
+		{
+			Slider slider = Add(new Slider(), new Rectangle(250, 50, 200, 40));
+			slider.Minimum = 0;
+			slider.Maximum = 10;
+			slider.SmallChange = 3;
+			slider.Value = 8;
+			int changes = 0;
+			slider.ValueChanged += delegate { changes++; };
+
+			slider.Focus();
+			XDo("key Left");
+			Assert.Equal(5, slider.Value);
+			XDo("key Right key Right");
+			Assert.Equal(10, slider.Value);
+			Assert.Equal(3, changes);
+		}
+
+		[Fact]
+		public void AProgressBarRefusesAValueOutsideItsRange()
+		{
+			UIProgressBar bar = Add(new UIProgressBar(), new Rectangle(250, 100, 200, 20));
+			bar.Maximum = 50;
+			int changes = 0;
+			bar.ValueChanged += delegate { changes++; };
+
+			bar.Value = 40;
+			Assert.Throws<Exception>(delegate { bar.Value = 51; });
+
+			Assert.Equal(40, bar.Value);
+			Assert.Equal(1, changes);
+		}
+
+		[Fact]
+		public void AColourButtonTakesTheColourChosenInItsPicker()
+		{
+			UIColorButton button = Add(new UIColorButton(), new Rectangle(250, 140, 120, 30));
+			int changes = 0;
+			button.SelectedColorChanged += delegate { changes++; };
+
+			button.ColorPicker.SelectedColor = Color.Red;
+
+			Assert.Equal(Color.Red, button.SelectedColor);
+			Assert.Equal(1, changes);
+		}
+	}
+}
