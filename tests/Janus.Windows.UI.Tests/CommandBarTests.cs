@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
 using Xunit;
+using static Janus.Windows.UI.Tests.UserInput;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -86,31 +87,6 @@ namespace Janus.Windows.UI.Tests
 		{
 			form.Close();
 			form.Dispose();
-		}
-
-		// Real input through the X server, as a user gives it.
-		private static void XDo(string arguments)
-		{
-			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
-			info.UseShellExecute = false;
-			using (Process process = Process.Start(info))
-			{
-				while (!process.HasExited)
-				{
-					Application.DoEvents();
-					Thread.Sleep(10);
-				}
-			}
-			Pump();
-		}
-
-		private static void Pump()
-		{
-			for (int i = 0; i < 20; i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(15);
-			}
 		}
 
 		private void ClickCommand(UICommandBar bar, string key)

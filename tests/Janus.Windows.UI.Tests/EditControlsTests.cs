@@ -1,10 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 using Janus.Windows.EditControls;
 using Xunit;
+using static Janus.Windows.UI.Tests.UserInput;
 
 namespace Janus.Windows.UI.Tests
 {
@@ -26,48 +25,6 @@ namespace Janus.Windows.UI.Tests
 		public void Dispose()
 		{
 			form.Dispose();
-		}
-
-		// Real input through the X server, as a user gives it.
-		private static void XDo(string arguments)
-		{
-			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
-			info.UseShellExecute = false;
-			using (Process process = Process.Start(info))
-			{
-				while (!process.HasExited)
-				{
-					Application.DoEvents();
-					Thread.Sleep(10);
-				}
-			}
-			Pump();
-		}
-
-		private static void Pump()
-		{
-			for (int i = 0; i < 20; i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(15);
-			}
-		}
-
-		private static void ClickCentre(Control control)
-		{
-			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
-			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
-		}
-
-		// The trial notice the licence check opens for a control type without a key, closed as a user closes it.
-		private static void CloseTrialNotice()
-		{
-			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
-			{
-				Form f = Application.OpenForms[i];
-				if (f.GetType().Name == "DesignTimeWarning")
-					f.Close();
-			}
 		}
 
 		private T Add<T>(T control, Rectangle bounds) where T : Control

@@ -1,0 +1,52 @@
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Janus.Windows.UI.Tests
+{
+	// Real input through the X server, as a user gives it, and the message pump the tests run between steps.
+	internal static class UserInput
+	{
+		internal static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Pump();
+		}
+
+		internal static void Pump()
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(15);
+			}
+		}
+
+		internal static void ClickCentre(Control control)
+		{
+			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+		}
+
+		// The trial notice the licence check opens for a control type without a key, closed as a user closes it.
+		internal static void CloseTrialNotice()
+		{
+			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+			{
+				Form f = Application.OpenForms[i];
+				if (f.GetType().Name == "DesignTimeWarning")
+					f.Close();
+			}
+		}
+	}
+}
