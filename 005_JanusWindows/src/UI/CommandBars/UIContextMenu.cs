@@ -1150,17 +1150,11 @@ namespace Janus.Windows.UI.CommandBars
             }
             
             parent.b(pos);
-            if (cub)
-                parent.Left = pos.X - parent.Width;
-            // A menu dropped from a control (cuc, cud: its height and width) that would leave the screen
-            // opens above the control, or ends at the control's right edge.
-            Rectangle workingArea = Screen.GetWorkingArea(pos);
-            if (cuc >= 0 && parent.Bottom > workingArea.Bottom)
-                parent.Top = pos.Y - cuc - parent.Height;
-            if (cud >= 0 && parent.Right > workingArea.Right)
-                parent.Left = pos.X + cud - parent.Width;
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;
+
+            if (cub)
+                parent.Left = pos.X - parent.Width;
         }
 
         public void Show(Control control, Point pos)
