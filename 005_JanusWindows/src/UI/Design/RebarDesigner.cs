@@ -8,10 +8,10 @@ using Janus.Windows.UI.Design;
 namespace Janus.Windows.UI.Design
 {
     /// <summary>
-    /// Designer for the rebar container: its grid is never drawn, and command-bar edits are
-    /// reported as a change to CommandManager.
+    /// Designer for the rebar container: it has no move or resize handles and its grid is never
+    /// drawn.
     /// </summary>
-    public class RebarDesigner : System.Windows.Forms.Design.ParentControlDesigner
+    public partial class RebarDesigner : System.Windows.Forms.Design.ParentControlDesigner
     {
         public RebarDesigner()
             : base()
@@ -27,25 +27,6 @@ namespace Janus.Windows.UI.Design
             }
         }
 
-        private void VerbEditCommandBarsEventHandler(object sender, EventArgs e)
-        {
-            if (Control is Janus.Windows.UI.CommandBars.UIRebar)
-            {
-                RebarCommandBarsDesignerDialog d = new RebarCommandBarsDesignerDialog();
-                d.InitDialog((Control as Janus.Windows.UI.CommandBars.UIRebar).CommandManager);
-                // A result other than OK reports no change.
-                if (d.DialogResult == DialogResult.OK)
-                    CommitChanges();
-            }
-        }
-        private void CommitChanges()
-        {
-            // Changing then changed must both be raised so the designer records the edit and marks
-            // the document modified.
-            PropertyDescriptor prop = TypeDescriptor.GetProperties(Component)["CommandManager"];
-            RaiseComponentChanging(prop);
-            RaiseComponentChanged(prop, null, Component.Site);
-        }
         public override void Initialize(IComponent component)
         {
             base.Initialize(component);
