@@ -42,12 +42,6 @@ namespace Janus.Windows.UI
 			return (Office2007ColorScheme)(int)scheme;
 		}
 
-		// Office 2007 and 2010 paint their own buttons; the other styles take the system theme's.
-		internal static bool a(VisualStyle style)
-		{
-			return style == VisualStyle.Office2007 || style == VisualStyle.Office2010;
-		}
-
 		internal static Color a(Color colorOne, Color colorTwo, float alpha)
 		{
 			return JNSCH.GetSystemColorBlend(colorOne, colorTwo, alpha);

@@ -33,7 +33,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.item != null)
                 {
-                    return this.item.AccessibleRole;
+                    return this.item.a();
                 }
                 return base.Role;
             }
@@ -45,7 +45,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // Only a menu item for which c() holds gets menu-item states; every other item
                 // reports Default.
-                if ((this.item.AccessibleRole == AccessibleRole.MenuItem) && this.item.c())
+                if ((this.item.a() == AccessibleRole.MenuItem) && this.item.c())
                 {
                     // This cast assumes such an item is always a JNSCK; any other type throws
                     // here.
@@ -73,7 +73,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     // Tooltip-role items read the command's tooltip text, while others use bok
                     // with every occurrence of one marker string replaced.
-                    string str = (this.item.AccessibleRole == AccessibleRole.ToolTip) ? this.Command.ToolTipText : this.item.bok.Replace(b.a("ᒏ"), b.a(""));
+                    string str = (this.item.a() == AccessibleRole.ToolTip) ? this.Command.ToolTipText : this.item.bok.Replace(b.a("ᒏ"), b.a(""));
                     return str;
                 }
                 // Items without a command expose a fixed name rather than null.

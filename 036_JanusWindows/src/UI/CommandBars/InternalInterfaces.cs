@@ -9,6 +9,14 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     internal delegate void UICommandEventHandler(object sender, UICommandEventArgs e);
 
+    internal interface ICommandBarContainer
+    {
+        UICommand SelectedCommand { get;set;}
+        UICommandCollection Commands { get;}
+        Control Control { get;}
+        Janus.Windows.UI.Internal.RowsCollection LayoutItems { get;}
+    }
+    
     internal interface IRebarOwner
     {
         void OnBarAdded(UICommandBar toolBar);

@@ -5,7 +5,7 @@ using Janus.Windows.UI;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal partial class CommandButtonElement : ButtonElement
+	internal class CommandButtonElement : ButtonElement
 	{
 		/// <summary>
 		/// Contains the <see cref="UICommandBar"/> that contains this element.
@@ -49,6 +49,10 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private AccessibleRole accessibleRole;
 
+		/// <summary>
+		/// The accessible object of this <see cref="CommandButtonElement"/>, created on first use.
+		/// </summary>
+		private AccessibleObject accessibleObject = null;
 		
 		public CommandButtonElement()
 		{
@@ -114,5 +118,25 @@ namespace Janus.Windows.UI.Internal
 			set{this.accessibleRole = value;}
 		}
 
+		/// <exclude />
+		public AccessibleObject AccessibleObject
+		{
+			get
+			{
+				if(this.accessibleObject == null)
+				{
+					Control c = null;
+					if(this.OwnerCollection != null)
+					{
+						c = this.OwnerCollection.cpc;
+					}
+					else
+						c = this.ParentControl;
+					
+					accessibleObject = new JNSCP(this,c);
+				}
+				return this.accessibleObject;
+			}
+		}
 	}
 }
