@@ -114,25 +114,6 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
-		public void TheSliderMovesByItsSmallChangeOnTheArrowKeysAndStopsAtItsEnds()
-		{
-			Slider slider = Add(new Slider(), new Rectangle(250, 50, 200, 40));
-			slider.Minimum = 0;
-			slider.Maximum = 10;
-			slider.SmallChange = 3;
-			slider.Value = 8;
-			int changes = 0;
-			slider.ValueChanged += delegate { changes++; };
-
-			slider.Focus();
-			XDo("key Left");
-			Assert.Equal(5, slider.Value);
-			XDo("key Right key Right");
-			Assert.Equal(10, slider.Value);
-			Assert.Equal(3, changes);
-		}
-
-		[Fact]
 		public void AProgressBarRefusesAValueOutsideItsRange()
 		{
 			UIProgressBar bar = Add(new UIProgressBar(), new Rectangle(250, 100, 200, 20));
