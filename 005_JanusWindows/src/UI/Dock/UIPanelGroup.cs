@@ -217,6 +217,14 @@ namespace Janus.Windows.UI.Dock
 			this.Invalidate();
 		}
 
+		// Once the group's display area is known again, its layout lays the members out over it.
+		protected override void RefreshLayout()
+		{
+			base.RefreshLayout();
+			if (_layout != null && PanelManager != null && this.Visible)
+				_layout.RefreshGroupLayout();
+		}
+
 		internal override void UpdateRelationships()
 		{
 			base.UpdateRelationships();
