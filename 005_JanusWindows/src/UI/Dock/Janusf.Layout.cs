@@ -20,7 +20,10 @@ namespace Janus.Windows.UI.Dock
                 panelGroup.Invalidate();
                 return;
             }
+            // With no display area yet there is nothing to measure; the panels keep their sizes.
             Rectangle area = DisplayRectangle;
+            if (area.Width <= 0 || area.Height <= 0)
+                return;
             int splitterSize = panelGroup.SizingBarSize;
             int available = Math.Max(0, (IsHorizontal() ? area.Width : area.Height) - splitterSize * (panels.Count - 1));
             long total = 0;
