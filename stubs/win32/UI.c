@@ -3,7 +3,7 @@
  * own managed queue, which native code cannot read: here PeekMessage finds no message, and WaitMessage lets
  * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
  * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
- * through their own handlers while the loop runs. */
+ * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames (below). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <string.h>
@@ -59,3 +59,17 @@ int GetMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max)
 
 int TranslateMessage(MSGAPI *msg) { return 0; }
 intptr_t DispatchMessage(MSGAPI *msg) { return 0; }
+
+/* The hatched frames that follow a dragged panel or splitter (DrawingUtilities.DrawReversibleFrames) are inverted
+ * on the screen DC through a clip region. Under Mono the screen DC is win32.c's 1x1 measuring bitmap, on which
+ * nothing shows, so no region is made: the frame is not drawn while the drag itself goes on. */
+typedef struct { int left, top, right, bottom; } RGNRECT;
+HANDLE CreateRectRgnIndirect(RGNRECT *rect) { return 0; }
+int CombineRgn(HANDLE dest, HANDLE src1, HANDLE src2, int mode) { return 0; }
+int SelectClipRgn(HANDLE hdc, HANDLE region) { return 1; }
+int GetClipBox(HANDLE hdc, RGNRECT *rect)
+{
+	if (rect)
+		memset(rect, 0, sizeof(*rect));
+	return 1;
+}
