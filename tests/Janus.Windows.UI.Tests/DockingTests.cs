@@ -75,7 +75,7 @@ namespace Janus.Windows.UI.Tests
 			onMouseDown.Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0) });
 		}
 
-		// The slid-out panel goes back to its strip in steps of a timer.
+		// The auto-hide panel slides out of its strip and back in steps of a timer.
 		private static void WaitFor(Func<bool> condition)
 		{
 			DateTime end = DateTime.Now.AddSeconds(5);
@@ -118,7 +118,7 @@ namespace Janus.Windows.UI.Tests
 			Assert.NotNull(strip);
 			Assert.True(strip.Visible);
 			Click(strip, new Point(strip.Width / 2, 10));
-			Application.DoEvents();
+			WaitFor(delegate { return explorer.Parent != null && explorer.Parent.Width > explorer.Width; });
 			Assert.True(explorer.Visible);
 			Assert.True(explorer.AutoHideActive);
 			Assert.NotSame(form, explorer.Parent);
