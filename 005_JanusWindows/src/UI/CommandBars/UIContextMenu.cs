@@ -1155,6 +1155,9 @@ namespace Janus.Windows.UI.CommandBars
             parent.b(pos);
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;
+
+            if (cub)
+                parent.Left = pos.X - parent.Width;
         }
 
         public void Show(Control control, Point pos)

@@ -1,0 +1,144 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.EditControls;
+using Xunit;
+using static Janus.Windows.UI.Tests.UserInput;
+
+namespace Janus.Windows.UI.Tests
+{
+	// Job 7: the edit controls on a window take the user's clicks and keys and raise their events.
+	public class EditControlsTests : IDisposable
+	{
+		private Form form;
+
+		public EditControlsTests()
+		{
+			form = new Form();
+			form.ClientSize = new Size(500, 300);
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point(0, 0);
+			form.Show();
+			Pump();
+		}
+
+		public void Dispose()
+		{
+			form.Dispose();
+		}
+
+		private T Add<T>(T control, Rectangle bounds) where T : Control
+		{
+			CloseTrialNotice();
+			control.Bounds = bounds;
+			form.Controls.Add(control);
+			Pump();
+			return control;
+		}
+
+		[Fact]
+		public void AButtonClickedWithTheMouseRaisesClickAndGivesItsWindowTheButtonsResult()
+		{
+			UIButton button = Add(new UIButton(), new Rectangle(10, 10, 100, 30));
+			button.Text = "OK";
+			button.DialogResult = DialogResult.OK;
+			int clicks = 0;
+			button.Click += delegate { clicks++; };
+
+			ClickCentre(button);
+
+			Assert.Equal(1, clicks);
+			Assert.Equal(DialogResult.OK, form.DialogResult);
+		}
+
+		[Fact]
+		public void ACheckBoxTogglesOnAClickAndOnTheSpaceKey()
+		{
+			UICheckBox check = Add(new UICheckBox(), new Rectangle(10, 50, 150, 24));
+			check.Text = "Word wrap";
+			int changes = 0;
+			check.CheckedChanged += delegate { changes++; };
+
+			ClickCentre(check);
+			Assert.True(check.Checked);
+			Assert.Equal(1, changes);
+
+			check.Focus();
+			XDo("key space");
+			Assert.False(check.Checked);
+			Assert.Equal(2, changes);
+		}
+
+		[Fact]
+		public void ARadioButtonClickedInAGroupBoxUnchecksTheOtherOne()
+		{
+			UIGroupBox group = Add(new UIGroupBox(), new Rectangle(10, 90, 200, 100));
+			group.Text = "Size";
+			CloseTrialNotice();
+			UIRadioButton small = new UIRadioButton();
+			CloseTrialNotice();
+			UIRadioButton large = new UIRadioButton();
+			CloseTrialNotice();
+			small.Text = "Small";
+			small.Bounds = new Rectangle(10, 25, 150, 24);
+			large.Text = "Large";
+			large.Bounds = new Rectangle(10, 55, 150, 24);
+			group.Controls.Add(small);
+			group.Controls.Add(large);
+			small.Checked = true;
+			Pump();
+
+			ClickCentre(large);
+
+			Assert.True(large.Checked);
+			Assert.False(small.Checked);
+		}
+
+		[Fact]
+		public void AComboBoxMovesToTheNextItemOnTheDownKey()
+		{
+			UIComboBox combo = Add(new UIComboBox(), new Rectangle(250, 10, 150, 24));
+			combo.Items.Add(new UIComboBoxItem("Red"));
+			combo.Items.Add(new UIComboBoxItem("Green"));
+			combo.Items.Add(new UIComboBoxItem("Blue"));
+			combo.SelectedIndex = 0;
+			int changes = 0;
+			combo.SelectedIndexChanged += delegate { changes++; };
+
+			combo.Focus();
+			XDo("key Down");
+
+			Assert.Equal(1, combo.SelectedIndex);
+			Assert.Equal("Green", combo.Text);
+			Assert.Equal(1, changes);
+		}
+
+		[Fact]
+		public void AProgressBarRefusesAValueOutsideItsRange()
+		{
+			UIProgressBar bar = Add(new UIProgressBar(), new Rectangle(250, 100, 200, 20));
+			bar.Maximum = 50;
+			int changes = 0;
+			bar.ValueChanged += delegate { changes++; };
+
+			bar.Value = 40;
+			Assert.Throws<Exception>(delegate { bar.Value = 51; });
+
+			Assert.Equal(40, bar.Value);
+			Assert.Equal(1, changes);
+		}
+
+		[Fact]
+		public void AColourButtonTakesTheColourChosenInItsPicker()
+		{
+			UIColorButton button = Add(new UIColorButton(), new Rectangle(250, 140, 120, 30));
+			int changes = 0;
+			button.SelectedColorChanged += delegate { changes++; };
+
+			button.ColorPicker.SelectedColor = Color.Red;
+
+			Assert.Equal(Color.Red, button.SelectedColor);
+			Assert.Equal(1, changes);
+		}
+	}
+}
