@@ -36,20 +36,13 @@ namespace Janus.Windows.GridEX
             Point pt = Control.MousePosition;
             wt.Move();
             pt = this.PointToClient(pt);
-            // A drop over any field chooser control in afi is accepted straight away and skips all
-            // grid-side handling. The chooser test is given the screen position, not the client
-            // point.
-            if (afi != null)
+            // A drop over the visible field chooser (zj), where a dropped column is hidden, is
+            // accepted straight away and skips all grid-side handling; the chooser is tested with
+            // the screen position, not the client point.
+            if (zj != null && zj.c())
             {
-                foreach (JNSK item in afi)
-                {
-                    GridEXFieldChooserControl chooser = item as GridEXFieldChooserControl;
-                    if (chooser != null && this.a(chooser, Control.MousePosition))
-                    {
-                        wt.a(true);
-                        return;
-                    }
-                }
+                wt.a(true);
+                return;
             }
             // Later code reads the row through both row and wt.ajp, so the two must stay the same
             // object for the rest of the call.
@@ -706,7 +699,7 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
-        /// Keeps zj's visibility in line with the grid, calls c with null, repaints the grid and
+        /// Keeps zj's visibility in line with the grid, clears the hot item, repaints the grid and
         /// closes any open dropdown on the current cell.
         /// </summary>
         private void ab()
@@ -715,7 +708,7 @@ namespace Janus.Windows.GridEX
             {
                 zj.Visible = this.Visible;
             }
-            this.c((LayoutItem)null);
+            this.SetHotItem(null);
             this.Invalidate();
             CurrentCellDroppedDown = false;
         }
