@@ -1943,7 +1943,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Recursion to get all the records from the GridEXRow's children, child groups..
 		/// </summary>
-		private GridEXRow[] GetRecordsInRows(GridEXRow[] rows)
+		internal GridEXRow[] GetRecordsInRows(GridEXRow[] rows)
 		{
 			// Walks a flat list: each direct child that is a group header is expanded recursively
 			// over the same list, and direct child records are kept. Footers, totals and rows of

@@ -309,5 +309,40 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.tableOwner.StyleClasses.GetFirst(StyleType.SelectedRowDefault); }
 		}
+
+		/// <summary>
+		/// Whether the rows of the table carry the client handlers of the grid's script (AllowRegisterOnClick):
+		/// the script, not the server, then lays out and styles them.
+		/// </summary>
+		internal bool n()
+		{
+			return this.Grid.AllowRegisterOnClick();
+		}
+
+		/// <summary>
+		/// Whether the table's records expand and collapse one at a time on the server: a hierarchical grid whose
+		/// table has child tables, rendered without the grid's script.
+		/// </summary>
+		internal bool ExpandRowByRow
+		{
+			get { return this.Grid.Hierarchical && this.tableOwner.ChildTables.Count > 0 && !this.n(); }
+		}
+
+		/// <summary>
+		/// Whether a row stands under a parent record, so a tree-line cell stands before its cells.
+		/// </summary>
+		internal bool b(GridEXRow row)
+		{
+			return row != null && row.ParentRow != null && row.ParentRow.RowType == RowType.Record;
+		}
+
+		/// <summary>
+		/// The pixels by which the tables of a group header at the given level stand out of line in XHTML strict
+		/// mode: each nested level's table is drawn one pixel to the left (MARGIN-LEFT -1px).
+		/// </summary>
+		internal int atm(int groupIndex)
+		{
+			return groupIndex;
+		}
 	}
 }

@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
 			{
 				groupOffset = this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
 				if (this.GridEX.IsIE)
-					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.a().b(this.Row.Group.Index) : 0;
+					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -385,7 +385,7 @@ namespace Janus.Web.GridEX
 							else
 								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
 
-							writer.AddStyleAttribute("CURSOR", this.a().a());
+							writer.AddStyleAttribute("CURSOR", this.GridEX.BrowserSpecificValue);
 							writer.RenderBeginTag(HtmlTextWriterTag.A);
 						}
 
@@ -633,7 +633,7 @@ namespace Janus.Web.GridEX
 				writer.Write(this.Row.Group.GroupPrefix);
 				writer.Write("&nbsp;");
 
-				strBorder = this.a().a();
+				strBorder = this.Row.ResolvedGroupImage;
 
 				if (!String.IsNullOrEmpty(strBorder))
 				{
@@ -661,14 +661,14 @@ namespace Janus.Web.GridEX
 
 				if (this.Row.Table.CompleteGroupInfo != GroupInfo.None || this.Row.Table.BrokenGroupInfo != GroupInfo.None)
 				{
-					if ((this.Row.Table.CompleteGroupInfo != GroupInfo.None) && (this.a().f()))
+					if ((this.Row.Table.CompleteGroupInfo != GroupInfo.None) && (this.Row.AllChildRecordsInPage))
 					{
 						if (this.Row.Table.CompleteGroupInfo == GroupInfo.Count)
 						{
 							infoProperties = this.Row.Table.GroupCountInfoText.Split('|');
 							if (infoProperties.Length == 2)
 							{
-								writer.Write(String.Format("{0}{1}{2}", infoProperties[0], this.GridEX.a(this.a(), this.a().w()), infoProperties[1]));
+								writer.Write(String.Format("{0}{1}{2}", infoProperties[0], this.Row.GetRecordCount(), infoProperties[1]));
 							}
 						}
 						else
@@ -676,7 +676,7 @@ namespace Janus.Web.GridEX
 							infoRangeProperties = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangeProperties.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{1}{3}{4}", infoRangeProperties[0], infoRangeProperties[1], this.GridEX.a(this.a(), this.a().w()), infoRangeProperties[2], infoRangeProperties[3]));
+								writer.Write(String.Format("{0}{1}{2}{1}{3}{4}", infoRangeProperties[0], infoRangeProperties[1], this.Row.GetRecordCount(), infoRangeProperties[2], infoRangeProperties[3]));
 							}
 						}
 					}
@@ -687,7 +687,7 @@ namespace Janus.Web.GridEX
 							infoPropertiesImags = this.Row.Table.GroupCountInfoText.Split('|');
 							if (infoPropertiesImags.Length == 2)
 							{
-								writer.Write(String.Format("{0}{1}{2}", infoPropertiesImags[0], this.GridEX.a(this.a(), this.a().w()), infoPropertiesImags[1]));
+								writer.Write(String.Format("{0}{1}{2}", infoPropertiesImags[0], this.Row.GetRecordCount(), infoPropertiesImags[1]));
 							}
 						}
 						else
@@ -695,7 +695,7 @@ namespace Janus.Web.GridEX
 							infoRangePropertiesImgs = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangePropertiesImgs.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.a().bga(), infoRangePropertiesImgs[1], this.a().bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.a()), infoRangePropertiesImgs[3]));
+								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.bga(), infoRangePropertiesImgs[1], this.bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.a().a()), infoRangePropertiesImgs[3]));
 							}
 						}
 					}

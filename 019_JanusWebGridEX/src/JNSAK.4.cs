@@ -144,7 +144,7 @@ namespace Janus.Web.GridEX
 			}
 			if(a().f()==InheritableBoolean.True)
 			{
-				this.GridEX.a(writer,RowHeaderType.FilterRow);
+				a().a(writer,RowHeaderType.FilterRow);
 			}
 			Array columnSets;
 			if(a().o())

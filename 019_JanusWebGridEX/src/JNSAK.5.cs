@@ -214,7 +214,7 @@ namespace Janus.Web.GridEX
 				{
 					if (this.Row.Table.PreviewRow)
 					{
-						this.GridEX.c(z, this.Row.PreviewRowVisible);
+						this.a().c(z, this.Row.PreviewRowVisible);
 					}
 					else
 					{
@@ -305,7 +305,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
-					this.d(z);
+					this.c(z);
 					if (!this.Row.PreviewRowVisible)
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
@@ -355,10 +355,10 @@ namespace Janus.Web.GridEX
 					{
 						this.a().drawHeaderElement(z, RowHeaderType.RowPreview, this.vb);
 					}
-					ColumnCell columnCell = (ColumnCell)this.a().a().e();
+					Janus.Web.GridEX.Internal.JNSI columnCell = this.a().a().StyleClasses.GetFirst(StyleType.PreviewRowContent);
 					if (!this.a().o())
 					{
-						int num3 = (int)this.a().a().a()["ColumnCount"];
+						int num3 = this.Row.Table.Columns.VisibleColumnCount;
 						if (this.Row.Table.ExpandablePreviewRows)
 						{
 							num3++;
@@ -577,7 +577,7 @@ namespace Janus.Web.GridEX
 				}
 				if (this.Row.Table.PreviewRow && this.Row.Table.ExpandablePreviewRows && this.Row.Table.PreviewRow)
 				{
-					this.GridEX.c(z, false);
+					this.a().c(z, false);
 				}
 				if (this.a().o())
 				{

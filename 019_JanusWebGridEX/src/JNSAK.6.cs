@@ -179,7 +179,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.a().f() == InheritableBoolean.True)
 			{
-				this.GridEX.a(writer, RowHeaderType.TotalRow);
+				this.a().a(writer, RowHeaderType.TotalRow);
 			}
 			if(this.Row.Table.ExpandablePreviewRows && this.Row.Table.Groups != null && this.Row.Table.Groups.Count == 0)
 			{
@@ -214,7 +214,7 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				this.c(writer, formatStyle);
+				this.j(writer, formatStyle);
 			}
 			if(nested || fixedBottomTotal)
 			{
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
 			{
 				if(this.a().n() || this.Row.Table.PreviewRow)
 				{
-					if(this.a().i())
+					if(this.Row.a() is JanusDataRow)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.Record)).ToString());
 					}
@@ -351,7 +351,7 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
 				}
-				if(this.a().x())
+				if(this.a().ExpandRowByRow)
 				{
 					this.b(writer);
 				}

@@ -7,6 +7,7 @@ namespace Janus.Web.GridEX
 		GroupFooter = 0x00000003,
 		TotalRow = 0x00000004,
 		NewRecord = 0x00000005,
-		FilterRow = 0x00000006
+		FilterRow = 0x00000006,
+		MiscRecord = 0x00000007
 	}
 }

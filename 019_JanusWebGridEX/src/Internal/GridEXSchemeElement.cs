@@ -180,6 +180,16 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		TableHeader,
         DropDownButton,
-        TextEditor
+        TextEditor,
+
+		/// <summary>
+		/// Determines the image of an expanded group header's button.
+		/// </summary>
+		GroupCollapseFilterImage,
+
+		/// <summary>
+		/// Determines the image of a collapsed group header's button.
+		/// </summary>
+		GroupExpandFilterImage
 	}
 }

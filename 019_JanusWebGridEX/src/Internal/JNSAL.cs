@@ -72,6 +72,8 @@ namespace Janus.Web.GridEX.Internal
             grxSchemeElements[34] = "NewRecordRowOutlook2003";
             grxSchemeElements[35] = "GroupFooterRow";
             grxSchemeElements[36] = "FilterRow";
+            grxSchemeElements[(int)GridEXSchemeElement.GroupCollapseFilterImage] = "GroupCollapseFilterImage";
+            grxSchemeElements[(int)GridEXSchemeElement.GroupExpandFilterImage] = "GroupExpandFilterImage";
         }
 
         public string a(GridEXSchemeElement element)

@@ -1,0 +1,467 @@
+// Writers of the row control JNSAK that its row renderers share: the indent cells that stand before the cells of a
+// nested row (a group indent for each parent group header, a tree-line cell for each parent record) and their
+// columns, the attributes of the row's cell table, the postbacks that expand, collapse and select the row, the
+// command cells of the script-less column-set layout, the cells of a column set and the group footer row.
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Janus.Web.GridEX
+{
+	internal partial class JNSAK
+	{
+		/// <summary>
+		/// Whether the tree-line cell being written stands beside the row itself (true), which joins the line to
+		/// the row, or beside a row below it (false), where the line only passes by.
+		/// </summary>
+		internal bool vg = true;
+
+		/// <summary>
+		/// Whether the tree line ends at the row: the row is the last child of its parent record.
+		/// </summary>
+		internal bool vh;
+
+		/// <summary>
+		/// The width in pixels of the table that holds the rows of a group: the row width with the group indents.
+		/// </summary>
+		private int e()
+		{
+			return this.a().b();
+		}
+
+		/// <summary>
+		/// Writes the columns of the indent cells that the row's children stand behind (see g).
+		/// </summary>
+		internal void i(HtmlTextWriter writer)
+		{
+			if (this.vb.ParentRow != null)
+			{
+				this.vb.ParentRow.RowControl.i(writer);
+				if (this.vb.ParentRow.RowType == RowType.Record)
+				{
+					this.WriteIndentColumn(writer, this.GridEX.Indent);
+				}
+			}
+			if (this.vb.RowType == RowType.GroupHeader)
+			{
+				this.WriteIndentColumn(writer, this.GridEX.GroupIndent);
+			}
+		}
+
+		/// <summary>
+		/// Writes the columns of the indent cells that stand before the row's own cells (see k).
+		/// </summary>
+		internal void j(HtmlTextWriter writer)
+		{
+			if (this.vb.ParentRow != null)
+			{
+				this.vb.ParentRow.RowControl.i(writer);
+				if (this.vb.RowType == RowType.Record && this.a().b(this.vb))
+				{
+					this.WriteIndentColumn(writer, this.GridEX.Indent);
+				}
+			}
+		}
+
+		private void WriteIndentColumn(HtmlTextWriter writer, Unit width)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(JNSAW.ayr(width)).ToString());
+			writer.RenderBeginTag(HtmlTextWriterTag.Col);
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Writes the indent cells that the row's children stand behind: those of the row's parents, the row's own
+		/// tree-line cell under a parent record (its line passes on unless the row is the last child), and a group
+		/// indent when the row is a group header.
+		/// </summary>
+		internal void g(HtmlTextWriter writer)
+		{
+			this.g(writer, false);
+		}
+
+		private void g(HtmlTextWriter writer, bool separator)
+		{
+			if (this.vb.ParentRow != null)
+			{
+				this.vb.ParentRow.RowControl.g(writer, separator);
+				if (this.vb.ParentRow.RowType == RowType.Record)
+				{
+					this.vh = this.GridEX.y() && this.vb.ParentRow.GetLastChildRow(this.vb.Table) == this.vb;
+					this.vg = false;
+					this.c(writer, separator);
+					this.vg = true;
+					this.vh = false;
+				}
+			}
+			if (this.vb.RowType == RowType.GroupHeader)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(this.GridEX.GroupIndent)).ToString());
+				if (separator)
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(4).ToString());
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				if (!separator)
+				{
+					writer.Write("&nbsp;");
+				}
+				writer.RenderEndTag();
+			}
+		}
+
+		/// <summary>
+		/// Writes the indent cells that stand before the row's own cells: its parents' (g), and for a record under a
+		/// parent record its own tree-line cell.
+		/// </summary>
+		private void k(HtmlTextWriter writer)
+		{
+			this.f(writer, false);
+			if (this.vb.RowType == RowType.Record && this.a().b(this.vb))
+			{
+				this.f(writer);
+			}
+		}
+
+		/// <summary>
+		/// Writes the indent cells of the row's parents (g); on a separator row they are four pixels high.
+		/// </summary>
+		private void f(HtmlTextWriter writer, bool separator)
+		{
+			if (this.vb.ParentRow != null)
+			{
+				this.vb.ParentRow.RowControl.g(writer, separator);
+			}
+		}
+
+		/// <summary>
+		/// Writes the row's tree-line cell, an indent as wide as the grid's Indent beside a row under a parent
+		/// record.
+		/// </summary>
+		internal void f(HtmlTextWriter writer)
+		{
+			this.c(writer, false);
+		}
+
+		/// <summary>
+		/// Writes a tree-line cell. With the grid's TreeLines the cell draws the line down its middle, unless the line
+		/// has ended (vh); beside the row itself (vg) the line turns to the row and stops there when the row is its
+		/// parent's last child.
+		/// </summary>
+		private void c(HtmlTextWriter writer, bool separator)
+		{
+			int indent = JNSAW.ayr(this.GridEX.Indent);
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(indent).ToString());
+			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
+			if (separator)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(4).ToString());
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+			}
+			else
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			if (this.GridEX.TreeLines && !this.vh)
+			{
+				bool last = this.vg && this.vb.ParentRow != null && this.GridEX.y() && this.vb.ParentRow.GetLastChildRow(this.vb.Table) == this.vb;
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
+				writer.AddStyleAttribute(HtmlTextWriterStyle.MarginLeft, Unit.Pixel(indent / 2).ToString());
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(last ? 50 : 100).ToString());
+				writer.AddStyleAttribute("border-left", "1px dotted gray");
+				if (this.vg && !separator)
+				{
+					writer.AddStyleAttribute("border-bottom", "1px dotted gray");
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Span);
+				writer.RenderEndTag();
+			}
+			else if (!separator)
+			{
+				writer.Write("&nbsp;");
+			}
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Adds the attributes of the table row that holds the row's cells: on the script-less path, when the page
+		/// handles clicks on the grid, a click selects the row by postback.
+		/// </summary>
+		private void c(HtmlTextWriter writer)
+		{
+			if (!this.GridEX.AllowRegisterOnClick() && this.GridEX.AllowRegisterServerOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null && this.vb.RowType == RowType.Record)
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.PostBackScript(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ")));
+			}
+		}
+
+		/// <summary>
+		/// Adds the attributes of a row whose table expands its rows one by one: a double click expands or collapses
+		/// the row by postback.
+		/// </summary>
+		private void b(HtmlTextWriter writer)
+		{
+			if (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.IsDesignMode() && this.GridEX.Page != null)
+			{
+				writer.AddAttribute("ondblclick", this.a(this.vb.Expanded ? "COLLAPSE" : "EXPAND"));
+			}
+		}
+
+		/// <summary>
+		/// The client script that posts the grid back to expand ("EXPAND") or collapse ("COLLAPSE") the row.
+		/// </summary>
+		private string a(string action)
+		{
+			return this.PostBackScript(action == "COLLAPSE" ? global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ") : global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"));
+		}
+
+		/// <summary>
+		/// The client script that posts a command for the row back to the grid, followed by the row's id.
+		/// </summary>
+		private string PostBackScript(string command)
+		{
+			string rowId = string.Format("{0}_R{1}", this.GridEX.ClientID, this.vb.ManagerPosition);
+			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, command + rowId);
+		}
+
+		/// <summary>
+		/// The spacer that indents the caption of a nested group header standing without its parents' indent cells:
+		/// as wide as the group indent for each group level above it.
+		/// </summary>
+		private string a(Unit groupIndent)
+		{
+			if (this.vb.ParentRow != null || this.vb.Group == null || this.vb.Group.Index == 0)
+			{
+				return string.Empty;
+			}
+			return string.Format("<span style=\"display:inline-block;width:{0}\"></span>", Unit.Pixel(this.vb.Group.Index * JNSAW.ayr(groupIndent)));
+		}
+
+		/// <summary>
+		/// Writes the check box of a group header row when the table shows selectors in group rows.
+		/// </summary>
+		private void b(HtmlTextWriter writer, GridEXTable table)
+		{
+			if (!table.RowGroupRowSelector())
+			{
+				return;
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
+			writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
+			if (this.vb.IsChecked)
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Input);
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// The number, within its group, of the first record of a group header that the page shows.
+		/// </summary>
+		private int bga()
+		{
+			GridEXRow[] records = this.vb.GetChildRecords(this.vb.Table);
+			GridEXRow[] pageRecords = this.vb.GetRecordsInRows(this.GridEX.GetRowsInPage());
+			return pageRecords.Length == 0 ? 0 : Array.IndexOf(records, pageRecords[0]) + 1;
+		}
+
+		/// <summary>
+		/// The number, within its group, of the last record of a group header that the page shows.
+		/// </summary>
+		private int bgc()
+		{
+			int first = this.bga();
+			return first == 0 ? 0 : first + this.vb.GetRecordsInRows(this.GridEX.GetRowsInPage()).Length - 1;
+		}
+
+		/// <summary>
+		/// Writes the row's cells in a column set: the set's table with the cells in the rows and order of the set's
+		/// columns (GridEXColumnSet.ColumnsOrder), an empty cell where the set leaves one.
+		/// </summary>
+		private void a(GridEXColumnSet columnSet, HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+			foreach (string token in columnSet.ColumnsOrder)
+			{
+				if (token == "<tr>")
+				{
+					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+				}
+				else if (token == "</tr>")
+				{
+					writer.RenderEndTag();
+				}
+				else if (token.StartsWith("<column "))
+				{
+					int start = token.IndexOf('"') + 1;
+					int index = int.Parse(token.Substring(start, token.IndexOf('"', start) - start));
+					this.Row.Cells[this.Row.Table.Columns[index]].OuputCell(writer, rowStyle);
+				}
+				else
+				{
+					writer.RenderBeginTag(HtmlTextWriterTag.Td);
+					writer.RenderEndTag();
+				}
+			}
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Writes the command cell of a record in the script-less column-set layout: a link that deletes the row by
+		/// postback when the table allows deleting.
+		/// </summary>
+		private void h(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		{
+			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			if (this.a().AllowDelete && this.GridEX.Page != null)
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Href, "javascript:" + this.PostBackScript(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ")));
+				writer.RenderBeginTag(HtmlTextWriterTag.A);
+				writer.Write("&times;");
+				writer.RenderEndTag();
+			}
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Writes the command cell of the filter row in the script-less column-set layout: the clear-filter image,
+		/// a link that removes the filters by postback.
+		/// </summary>
+		private void e(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		{
+			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			if (this.GridEX.Page != null)
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Href, "javascript:" + this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, global::a.asl("ᒻᓎᓖᓘᓟᓎᒯᓒᓕᓝᓎᓛᒣ")));
+				writer.RenderBeginTag(HtmlTextWriterTag.A);
+				writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+				writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.ClearFilterImageUrl);
+				writer.RenderBeginTag(HtmlTextWriterTag.Img);
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+			}
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Writes the command cell of the new row in the script-less column-set layout: the new-row image.
+		/// </summary>
+		private void g(HtmlTextWriter writer, GridEXFormatStyle rowStyle)
+		{
+			writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+			writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.RowHeaderNewImageUrl);
+			writer.RenderBeginTag(HtmlTextWriterTag.Img);
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Writes a group footer row: the row's attributes, the indent cells of its parents, the row header when the
+		/// table shows row headers, then the footer's cells (the group totals) in the row's style.
+		/// </summary>
+		private void n(HtmlTextWriter writer)
+		{
+			GridEXFormatStyle formatStyle = this.RowStyle;
+			this.AddAttributesToRender(writer);
+			if (this.vb.StyleClass != null)
+			{
+				if (this.GridEX.IsDesignMode() || (!this.GridEX.AllowRegisterOnClick() && !this.GridEX.AllowRegisterServerOnClick()))
+				{
+					this.vb.StyleClass.AddDesignStyleAttributes(writer);
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.vb.StyleClass.ClassName);
+				}
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+			this.a().adq = this.vb;
+			this.f(writer, false);
+			this.a().adq = null;
+			if (this.a().f() == InheritableBoolean.True)
+			{
+				this.a().drawHeaderElement(writer, RowHeaderType.GroupFooter, this.vb);
+			}
+			if (this.a().o())
+			{
+				foreach (GridEXColumnSet columnSet in this.Row.Table.ColumnSets.PRIVGETITEMS())
+				{
+					if (columnSet.Visible)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
+						writer.RenderBeginTag(HtmlTextWriterTag.Td);
+						this.a(columnSet, writer, formatStyle);
+						writer.RenderEndTag();
+					}
+				}
+			}
+			else
+			{
+				this.j(writer, formatStyle);
+			}
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Adds the row's own style, the one its FormattingRow and RowLoad handlers set (RowStyle), to the row when it
+		/// holds one and the row is not selected.
+		/// </summary>
+		private void a(HtmlTextWriter writer)
+		{
+			if (!this.vb.Selected && !this.vb.RowStyle.IsEmpty)
+			{
+				this.vb.RowStyle.AddAttributesToRender(writer);
+			}
+		}
+
+		/// <summary>
+		/// Adds the row-wide values of the style the row renders with: its font size and height.
+		/// </summary>
+		private void a(HtmlTextWriter writer, GridEXFormatStyle formatStyle)
+		{
+			this.a(writer, formatStyle, true);
+		}
+
+		/// <summary>
+		/// Adds the row-wide values of the style the row renders with: its font size and, when the table row holds
+		/// the cells itself (not a nested table of them), its height.
+		/// </summary>
+		private void a(HtmlTextWriter writer, GridEXFormatStyle formatStyle, bool holdsCells)
+		{
+			if (formatStyle == null)
+			{
+				return;
+			}
+			if (!formatStyle.Font.Size.IsEmpty)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, formatStyle.Font.Size.ToString());
+			}
+			if (holdsCells && !formatStyle.Height.IsEmpty)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, formatStyle.Height.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Clears the controls of the row before the containers of its cell templates join it again.
+		/// </summary>
+		internal void axt()
+		{
+			this.Controls.Clear();
+		}
+	}
+}
