@@ -161,7 +161,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 			if (this.a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
-				this.a(writer, headerStyle, nested, RowHeaderType.ColumnSetHeader, row);
+				this.RenderRowHeader(writer, headerStyle, nested, RowHeaderType.ColumnSetHeader, row);
 			}
 			isFirst = true;
 			foreach (GridEXColumnSet columnSet in columnSets)
@@ -608,7 +608,7 @@ namespace Janus.Web.GridEX
 			{
 				headerStyle = new GridEXFormatStyle(this.a().ResolveHeaderFormatStyle());
 			}
-			this.a(writer, headerStyle, this.ChildTable.ParentTable != null, headerType, row);
+			this.RenderRowHeader(writer, headerStyle, this.ChildTable.ParentTable != null, headerType, row);
 		}
 	}
 }

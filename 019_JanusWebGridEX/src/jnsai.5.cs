@@ -785,7 +785,7 @@ namespace Janus.Web.GridEX
 
 			if (a().ResolveRowHeaders() == InheritableBoolean.True)
 			{
-				a(writer, formatStyle, usedForGroup, RowHeaderType.ColumnHeader, row);
+				RenderRowHeader(writer, formatStyle, usedForGroup, RowHeaderType.ColumnHeader, row);
 			}
 
 			

@@ -22,10 +22,9 @@ namespace Janus.Web.GridEX
             // Stays null in the Office2003 and XP layouts. The later child-style block that reads
             // it is guarded by the same use flag, so it is only dereferenced when it was assigned.
             JNSAS ss = null;
-            // Office2003 and XP layouts take their look from the grid's scheme styles instead of
-            // the RowHeaderStyle property.
-            bool use = (this.Parent.Layout == GridEXLayout.Office2003 ||
-                       this.Parent.Layout == GridEXLayout.XP);
+            // The grid's visual styles take their look from the grid's scheme styles instead of
+            // the table's row header class.
+            bool use = this.Grid.HasVisualStyleVersion || this.Grid.HasDownLevelVisualStyle;
             if (use)
             {
                 // Group footers skip the scheme styling entirely and only pick up the back colour
@@ -37,46 +36,43 @@ namespace Janus.Web.GridEX
                     // colours are never written.
                     vstStyle = new GridEXFormatStyle();
                     vstStyle.Appearance = Appearance.Custom;
-                    if (this.Parent.UseGridSchemeManager)
+                    if (this.Grid.HasSchemeItems)
                     {
                         // With the scheme manager, the cell's look comes only from the class name
                         // the scheme supplies for row headers.
-                        vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, this.Parent.SchemeItems[GridEXSchemeItem.RowHeader]);
+                        vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.RowHeader]);
                     }
-                    else if (this.Parent.Layout == GridEXLayout.Office2003)
+                    else if (this.Grid.HasDownLevelVisualStyle)
                     {
-                        // In Office2003 without the scheme manager, the processor fills the new
+                        // In a down-level visual style without scheme items, the theme fills the new
                         // style, and its values are then emitted as inline attributes on the cell.
-                        this.Parent.m_jnsmStyleProcessor.ApplyStyle(vstStyle, GridEXSchemeElement.RowHeader);
+                        this.Grid.ResourceManager().a(vstStyle, GridEXSchemeElement.RowHeader);
 
                         vstStyle.AddAttributesToRender(vbtWriter);
                     }
                     else
                     {
-                        // In XP, the processor's other ApplyStyle overload returns a class name
-                        // instead of filling a style object.
-                        vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, this.Parent.m_jnsmStyleProcessor.ApplyStyle(GridEXSchemeElement.RowHeader));
+                        // Otherwise the theme gives a class name instead of filling a style object.
+                        vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.ResourceManager().a(GridEXSchemeElement.RowHeader));
                     }
                 }
                 else
                 {
-                    // The view state holds nothing under this key until a value is stored there.
-                    // In that case the cast yields null and no background colour is written.
-                    string groupFooterBackColor = (string)this.Parent.ViewState["GFF.BackColor"];
-                    if (groupFooterBackColor != null)
+                    // The group total rows' back colour, when their style sets one.
+                    System.Drawing.Color groupFooterBackColor = this.Grid.GroupTotalRowFormatStyle.BackColor;
+                    if (!groupFooterBackColor.IsEmpty)
                     {
-                        vbtWriter.AddStyleAttribute("background-color", groupFooterBackColor);
+                        vbtWriter.AddStyleAttribute("background-color", System.Drawing.ColorTranslator.ToHtml(groupFooterBackColor));
                     }
                 }
             }
             else
             {
-                // The cast throws InvalidCastException if RowHeaderStyle is not a JNSAS instance.
-                // This happens before any attribute is queued.
-                ss = (JNSAS)this.Parent.RowHeaderStyle;
+                // The table's row header class, registered while the table's styles are prepared.
+                ss = (JNSAS)this.Parent.StyleClasses.GetFirst(StyleType.RowHeader);
                 // When style caching is on, the row header's design style attributes are inlined
                 // on the cell. Group footers get nothing here in that mode.
-                if (this.Parent.AllowStyleCaching)
+                if (this.Grid.IsDesignMode() || (!this.Grid.AllowRegisterOnClick() && !this.Grid.AllowRegisterServerOnClick()))
                 {
                     if (vrwkType != RowHeaderType.GroupFooter)
                     {
@@ -89,10 +85,10 @@ namespace Janus.Web.GridEX
                     // class. A null row or a null style leaves the cell without a class.
                     if (vrwRow != null)
                     {
-                        GridEXFormatStyle fstyle = vrwRow.FormatStyle;
-                        if (fstyle != null)
+                        JNSI rowClass = ((JNSS)vrwRow).StyleClass;
+                        if (rowClass != null)
                         {
-                            vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, ((JNSS)fstyle).StyleClass.ClassName);
+                            vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, rowClass.ClassName);
                         }
                     }
                 }
@@ -109,7 +105,7 @@ namespace Janus.Web.GridEX
             // Queues the cell's width and border colours. It runs before the Td begin tag so that
             // they apply to the cell.
             AddRowHeaderBorders(vbtWriter, vstStyle, vbFilter, vrwkType, vrwRow);
-            c(vbtWriter, vrwkType);
+            AddRowHeaderWidth(vbtWriter, vrwkType, vrwRow);
             // Preview rows and rows carrying a preview are taller, so their header content is
             // pinned to the top rather than centred.
             if (vrwkType == RowHeaderType.RowWithPreview)
@@ -201,7 +197,7 @@ namespace Janus.Web.GridEX
             // It centres the new-record image as an unrepeated background.
             if (vrwkType == RowHeaderType.NewRecord)
             {
-                vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", Parent.NewRecordImageUrl));
+                vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", this.Grid.RowHeaderNewImageUrl));
                 vbtWriter.AddStyleAttribute("background-position", "center center");
                 vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
             }
@@ -210,7 +206,7 @@ namespace Janus.Web.GridEX
             {
                 // In Office2003, the inner element fills the cell's height, is positioned
                 // relatively, drops padding and is vertically centred.
-                if (this.Parent.Layout == GridEXLayout.Office2003)
+                if (this.Grid.HasDownLevelVisualStyle)
                 {
                     vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
                     vbtWriter.AddStyleAttribute("position", "relative");
@@ -222,7 +218,7 @@ namespace Janus.Web.GridEX
             {
                 // This mirrors the cell styling above but uses the child variants, so the inner
                 // element gets the matching child class or child design attributes.
-                if (this.Parent.AllowStyleCaching)
+                if (this.Grid.IsDesignMode() || (!this.Grid.AllowRegisterOnClick() && !this.Grid.AllowRegisterServerOnClick()))
                 {
                     if (vrwkType != RowHeaderType.GroupFooter)
                     {
@@ -233,10 +229,10 @@ namespace Janus.Web.GridEX
                 {
                     if (vrwRow != null)
                     {
-                        GridEXFormatStyle fstyle = vrwRow.FormatStyle;
-                        if (fstyle != null)
+                        JNSI rowClass = ((JNSS)vrwRow).StyleClass;
+                        if (rowClass != null)
                         {
-                            vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, ((JNSS)fstyle).StyleClass.ChildClassName);
+                            vbtWriter.AddAttribute(HtmlTextWriterAttribute.Class, rowClass.ChildClassName);
                         }
                     }
                 }
@@ -266,14 +262,14 @@ namespace Janus.Web.GridEX
             {
                 if (vrwkType == RowHeaderType.TotalRow)
                 {
-                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", this.Parent.TotalRowImageUrl));
+                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", this.Grid.TotalImageUrl));
                     vbtWriter.AddStyleAttribute("background-position", "center center");
                     vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
 
                 }
                 else if (vrwkType == RowHeaderType.FilterRow)
                 {
-                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", this.Parent.FilterRowImageUrl));
+                    vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", this.Grid.RowHeaderFilterImageUrl));
                     vbtWriter.AddStyleAttribute("background-position", "center center");
                     vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
                 }
@@ -307,7 +303,7 @@ namespace Janus.Web.GridEX
                 {
                     vbtWriter.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
                     vbtWriter.AddAttribute(HtmlTextWriterAttribute.Border, "0");
-                    vbtWriter.AddAttribute(HtmlTextWriterAttribute.Src, this.Parent.TotalRowImageUrl);
+                    vbtWriter.AddAttribute(HtmlTextWriterAttribute.Src, this.Grid.TotalImageUrl);
                     vbtWriter.RenderBeginTag(HtmlTextWriterTag.Img);
                     vbtWriter.RenderEndTag();
                 }
@@ -315,7 +311,7 @@ namespace Janus.Web.GridEX
                 {
                     vbtWriter.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
                     vbtWriter.AddAttribute(HtmlTextWriterAttribute.Border, "0");
-                    vbtWriter.AddAttribute(HtmlTextWriterAttribute.Src, this.Parent.FilterRowImageUrl);
+                    vbtWriter.AddAttribute(HtmlTextWriterAttribute.Src, this.Grid.RowHeaderFilterImageUrl);
                     vbtWriter.RenderBeginTag(HtmlTextWriterTag.Img);
                     vbtWriter.RenderEndTag();
                 }
@@ -331,7 +327,7 @@ namespace Janus.Web.GridEX
                         vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
                         vbtWriter.RenderBeginTag(HtmlTextWriterTag.Span);
                     }
-                    if (!this.Parent.DesignMode)
+                    if (!this.Grid.IsDesignMode())
                     {
                         vbtWriter.Write("&nbsp;");
                     }
@@ -499,7 +495,7 @@ namespace Janus.Web.GridEX
                         if (vrwkType != RowHeaderType.RowWithPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-right-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         break;
                     }
@@ -510,12 +506,12 @@ namespace Janus.Web.GridEX
                         if (vrwkType != RowHeaderType.RowPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-bottom-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         if (vrwkType != RowHeaderType.RowWithPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-right-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         break;
                     }
@@ -524,12 +520,12 @@ namespace Janus.Web.GridEX
                         if (vrwkType != RowHeaderType.RowPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-bottom-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         if (vrwkType != RowHeaderType.RowWithPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-right-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         break;
                     }
@@ -538,12 +534,12 @@ namespace Janus.Web.GridEX
                         if (vrwkType != RowHeaderType.RowPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-bottom-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         if (vrwkType != RowHeaderType.RowWithPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-right-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         break;
                     }
@@ -552,10 +548,41 @@ namespace Janus.Web.GridEX
                         if (vrwkType != RowHeaderType.RowWithPreview &&
                             vrwkType != RowHeaderType.GroupFooter)
                         {
-                            vbtWriter.AddStyleAttribute("border-right-color", vstStyle.BorderColor);
+                            vbtWriter.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(vstStyle.BorderColor));
                         }
                         break;
                     }
+            }
+        }
+
+        /// <summary>
+        /// Queues the header cell's attributes by the kind of row: a new row's header centres its image.
+        /// </summary>
+        private void b(HtmlTextWriter vbtWriter, RowHeaderType vrwkType)
+        {
+            if (vrwkType == RowHeaderType.NewRecord)
+            {
+                vbtWriter.AddAttribute(HtmlTextWriterAttribute.Align, "center");
+            }
+        }
+
+        /// <summary>
+        /// Queues the attributes of the header's inner element: the row indicator image, centred, in the header of
+        /// the grid's current row. Without header text the element takes the indicator's 18 pixels.
+        /// </summary>
+        private void a(HtmlTextWriter vbtWriter, GridEXFormatStyle vstStyle, bool vbFilter, RowHeaderType vrwkType, GridEXRow vrwRow, bool vbNoText)
+        {
+            if (vrwRow == null || vrwRow != this.Grid.GetRow() || (vrwkType != RowHeaderType.Row && vrwkType != RowHeaderType.RowWithPreview))
+            {
+                return;
+            }
+            vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", this.Grid.RowHeadersImageUrl));
+            vbtWriter.AddStyleAttribute("background-position", "center center");
+            vbtWriter.AddStyleAttribute("background-repeat", "no-repeat");
+            if (vbNoText)
+            {
+                vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline-block");
+                vbtWriter.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
             }
         }
 
