@@ -563,5 +563,21 @@ namespace Janus.Web.GridEX
 			}
 			return table == null ? null : table.DefaultView;
 		}
-	}
+	
+
+		private System.Collections.Hashtable clientFeatures;
+
+		/// <summary>
+		/// The client-side features (editors, progressive search, focus rectangles) that the grid's script provides
+		/// for the rendering, by name; the tables mark those their columns use.
+		/// </summary>
+		internal System.Collections.Hashtable HE()
+		{
+			if (this.clientFeatures == null)
+			{
+				this.clientFeatures = new System.Collections.Hashtable();
+			}
+			return this.clientFeatures;
+		}
+}
 }

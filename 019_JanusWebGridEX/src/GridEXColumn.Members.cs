@@ -77,5 +77,24 @@ namespace Janus.Web.GridEX
 				return null;
 			}
 		}
-	}
+	
+
+		/// <summary>
+		/// The width in pixels the column takes in the table: its own width, with the given width the first column
+		/// takes in addition (-1 for none) and the expandable preview rows' 18-pixel button column.
+		/// </summary>
+		internal int a(int extraWidth, bool expandablePreview)
+		{
+			int width = JNSAW.ayr(this.Width);
+			if (extraWidth != -1)
+			{
+				width += extraWidth;
+			}
+			if (expandablePreview)
+			{
+				width += 18;
+			}
+			return width;
+		}
+}
 }

@@ -19,5 +19,21 @@ namespace Janus.Web.GridEX
 			}
 			this.InternalAdd(style);
 		}
-	}
+	
+
+		/// <summary>
+		/// Forgets the styles kept under keys that begin with the given table key.
+		/// </summary>
+		internal void b(string tableKey)
+		{
+			for (int i = this.InnerList.Count - 1; i >= 0; i--)
+			{
+				string key = ((GridEXFormatStyle)this.InnerList[i]).Key;
+				if (key != null && key.StartsWith(tableKey))
+				{
+					this.InnerList.RemoveAt(i);
+				}
+			}
+		}
+}
 }

@@ -116,5 +116,20 @@ namespace Janus.Web.GridEX
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}
-	}
+	
+
+		/// <summary>
+		/// The width in pixels that the first column of the table's headers takes in addition to its own: the
+		/// hierarchical expand column of the records (18 pixels) when the grid shows the table's child tables,
+		/// else -1.
+		/// </summary>
+		internal int ast()
+		{
+			if (this.GridEX.Hierarchical && this.HierarchicalMode == HierarchicalMode.UseChildTables && this.ChildTables.Count > 0)
+			{
+				return 18;
+			}
+			return -1;
+		}
+}
 }

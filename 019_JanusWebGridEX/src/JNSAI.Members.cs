@@ -344,5 +344,63 @@ namespace Janus.Web.GridEX
 		{
 			return groupIndex;
 		}
-	}
+	
+
+		/// <summary>
+		/// Forgets the style classes registered for the table in the last rendering, before its styles are prepared
+		/// again.
+		/// </summary>
+		private void axm()
+		{
+			this.tableOwner.StyleClasses.Clear();
+		}
+
+		/// <summary>
+		/// Forgets the styles the table kept among the grid's internal styles (those under keys made from the
+		/// table's key), before its styles are prepared again.
+		/// </summary>
+		private void ClearStyles()
+		{
+			this.tableOwner.a().b(this.tableOwner.e());
+		}
+
+		/// <summary>
+		/// Whether the first column of the table's headers also stands over the hierarchical expand column of its
+		/// records (GridEXTable.ast).
+		/// </summary>
+		private bool axl(GridEXRow row)
+		{
+			return this.tableOwner.ast() != -1;
+		}
+
+		/// <summary>
+		/// Opens the block and table that hold a row written apart from the records (the total row), with the
+		/// attributes queued for the block; the table is as wide as the columns when it stands for the columns.
+		/// </summary>
+		private void b(System.Web.UI.HtmlTextWriter writer, bool columnsWidth)
+		{
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding, "0");
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing, "0");
+			writer.AddStyleAttribute("border-collapse", "collapse");
+			if (columnsWidth)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(this.c()).ToString());
+			}
+			if (this.Grid.RightToLeft)
+			{
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Dir, "rtl");
+			}
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
+		}
+
+		/// <summary>
+		/// Closes the table and block that b(writer, columnsWidth) opened.
+		/// </summary>
+		private void b(System.Web.UI.HtmlTextWriter writer)
+		{
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+}
 }

@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
                         bool FirstTime = true;
                         foreach (GridEXColumn col in this.Table.Columns.SortedColumns) {
                             if (col.Visible) {
-                                num = (num + col.Gx(FirstTime));
+                                num = (num + col.a(-1, false));
                                 
                                 if (FirstTime) {
                                     FirstTime = false;
@@ -254,11 +254,11 @@ namespace Janus.Web.GridEX
         {
             this.secondaryCache = null;
             this.primaryCache = null;
-            this.g();
+            this.Reset();
             this.axm();
-            this.Grid.SK();
+            this.ClearStyles();
             this.h();
-            foreach (GridEXTable t in this.Grid.ChildTables) {
+            foreach (GridEXTable t in this.ChildTable.ChildTables) {
                 t.HI().ResetLayout();
             }
         }
@@ -266,10 +266,10 @@ namespace Janus.Web.GridEX
         internal void PrepareRender()
         {
             this.counter = 0;
-            if (this.Grid.t()) {
+            if (this.n()) {
                 
                 if (this.Grid.IsEditing() || ((this.Grid.ParentTable == null) && (this.Grid.FilterRow != null))) {
-                    foreach (GridEXColumn col in this.Grid.Columns) {
+                    foreach (GridEXColumn col in this.ChildTable.Columns) {
                         if (col.Visible && (((col.EditType == EditType.TextBox)
                                     && !col.NeedsTwoPasses)
                                     || (((this.Grid.ParentTable == null)
@@ -322,11 +322,11 @@ namespace Janus.Web.GridEX
                 }
             }
             
-            this.g();
+            this.Reset();
             this.axm();
-            this.Grid.ClearStyles();
+            this.ClearStyles();
             this.h();
-            foreach (GridEXTable t in this.Grid.ChildTables) {
+            foreach (GridEXTable t in this.ChildTable.ChildTables) {
                 t.HI().PrepareRender();
             }
         }

@@ -128,5 +128,14 @@ namespace Janus.Web.GridEX.Internal
 		{
 			return this.styleClasses.IndexOf(styleClass);
 		}
-	}
+	
+
+		/// <summary>
+		/// Forgets every registered class.
+		/// </summary>
+		internal void Clear()
+		{
+			this.styleClasses.Clear();
+		}
+}
 }
