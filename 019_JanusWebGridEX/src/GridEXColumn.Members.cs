@@ -96,5 +96,13 @@ namespace Janus.Web.GridEX
 			}
 			return width;
 		}
+
+		/// <summary>
+		/// The column's name in the grid's client names and style classes: its table's key and its index.
+		/// </summary>
+		internal string e()
+		{
+			return this.Table.e() + "_" + this.Index.ToString();
+		}
 }
 }

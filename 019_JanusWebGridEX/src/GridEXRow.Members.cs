@@ -12,5 +12,11 @@ namespace Janus.Web.GridEX
 		{
 			return this.logicalRow;
 		}
+
+		/// <summary>
+		/// Whether the indent cells being written stand beside the row itself (true), not beside the column headers
+		/// written before it (false), where the row's tree line does not turn to it.
+		/// </summary>
+		internal bool aqk = true;
 	}
 }

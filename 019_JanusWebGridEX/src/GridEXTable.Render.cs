@@ -131,5 +131,60 @@ namespace Janus.Web.GridEX
 			}
 			return -1;
 		}
+
+		/// <summary>
+		/// Whether the table's rows are among the rows the page shows.
+		/// </summary>
+		internal bool t()
+		{
+			GridEXRow[] rows = this.GridEX.y() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			foreach (GridEXRow row in rows)
+			{
+				if (row.Table == this)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the table is a child table of a hierarchical grid, whose rows the page loads with their parents.
+		/// </summary>
+		internal bool v()
+		{
+			return this.ParentTable != null && this.GridEX.Hierarchical;
+		}
+
+		/// <summary>
+		/// Whether rows of one of the table's child tables are among the rows the page shows.
+		/// </summary>
+		internal bool r()
+		{
+			foreach (GridEXTable childTable in this.ChildTables)
+			{
+				if (childTable.t() || childTable.r())
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the table's style sheet comes from the grid's scheme items rather than its own styles.
+		/// </summary>
+		internal bool d()
+		{
+			return this.GridEX.HasSchemeItems;
+		}
+
+		/// <summary>
+		/// Whether the table shows no row headers.
+		/// </summary>
+		internal bool f()
+		{
+			return this.ResolveRowHeaders() != InheritableBoolean.True;
+		}
 }
 }

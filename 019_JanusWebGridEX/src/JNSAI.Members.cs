@@ -402,5 +402,46 @@ namespace Janus.Web.GridEX
 			writer.RenderEndTag();
 			writer.RenderEndTag();
 		}
+
+		/// <summary>
+		/// Queues the attributes of the block that holds the column headers: the header style's back colour and,
+		/// unless the headers stand inside a group's rows, the block's full width.
+		/// </summary>
+		private void a(System.Web.UI.HtmlTextWriter writer, bool usedForGroup, GridEXFormatStyle headerStyle)
+		{
+			if (!usedForGroup)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Percentage(100).ToString());
+			}
+			if (headerStyle != null && !headerStyle.BackColor.IsEmpty)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(headerStyle.BackColor));
+			}
+		}
+
+		/// <summary>
+		/// Queues the attributes of the column headers' table: collapsed borders and the header style's font.
+		/// </summary>
+		private void a(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle headerStyle)
+		{
+			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse, "collapse");
+			if (headerStyle != null && !string.IsNullOrEmpty(headerStyle.Font.Name))
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontFamily, headerStyle.Font.Name);
+			}
+		}
+
+		/// <summary>
+		/// The class that stands for the table's style: its registered default row class, else one made from the
+		/// table's row format style.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI TableStyle
+		{
+			get
+			{
+				Janus.Web.GridEX.Internal.JNSI rowClass = this.tableOwner.StyleClasses.GetFirst(StyleType.RowDefault);
+				return rowClass ?? new Janus.Web.GridEX.Internal.JNSI(StyleType.RowDefault, this.tableOwner.GetRowFormatStyle());
+			}
+		}
 }
 }

@@ -168,7 +168,7 @@ namespace Janus.Web.GridEX
 			writer.RenderBeginTag(HtmlTextWriterTag.Td);
 			if (this.GridEX.TreeLines && !this.vh)
 			{
-				bool last = this.vg && this.vb.ParentRow != null && this.GridEX.y() && this.vb.ParentRow.GetLastChildRow(this.vb.Table) == this.vb;
+				bool last = this.vg && this.vb.aqk && this.vb.ParentRow != null && this.GridEX.y() && this.vb.ParentRow.GetLastChildRow(this.vb.Table) == this.vb;
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
 				writer.AddStyleAttribute(HtmlTextWriterStyle.MarginLeft, Unit.Pixel(indent / 2).ToString());
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(last ? 50 : 100).ToString());

@@ -64,7 +64,7 @@ namespace Janus.Web.GridEX
 							{
 								IStyleLayout styleUser = stylesStack[i];
 
-								if  (styleUser.StyleOwner.FormatStyle.d(headerStyle))
+								if  (styleUser.StyleOwner.FormatStyle.IsEqualTo(headerStyle))
 								{
 									lastStyleOwner = styleUser.StyleOwner;
 									lastStyleOwnerCssClassIndex = i + 1;
@@ -339,11 +339,11 @@ namespace Janus.Web.GridEX
 #region SelectedItem style
 
 				style = a().GetRowFormatStyle();
-				style.a(a().a(), false);
-				Unit bw = a().a().a().BorderWidth;
+				style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
+				Unit bw = this.Grid.SelectedFormatStyle.BorderWidth;
 				if (!bw.IsEmpty)
 				{
-					style.BorderWidth = a().a().a().BorderWidth;
+					style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 				}
 				a().a().a(style);
 				
@@ -376,7 +376,7 @@ namespace Janus.Web.GridEX
 					}
 
 					style = new GridEXFormatStyle(style);
-					style.a(a().a(), false);
+					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (a().GridEX.HasVisualStyleVersion)
 					{
 						style.BorderStyle = BorderStyle.None;
@@ -421,7 +421,7 @@ namespace Janus.Web.GridEX
 				{
 					Unit previewRowMinHeight = a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
 					style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
-					style.a(a().a(), false);
+					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
 					if (!previewRowMinHeight.IsEmpty)
 					{
 						style.Height = previewRowMinHeight;
@@ -444,10 +444,10 @@ namespace Janus.Web.GridEX
 
 					a().b(new JNSCC(this.Grid.GroupIndent, style, a().ResolveGroupRowIndentJunctionFormatStyle(), a().ResolveGroupIndentFormatStyle()));
 					style = new GridEXFormatStyle(a().ResolveGroupRowFormatStyle());
-					style.a(a().a(), false);
-					if (!a().a().a().BorderWidth.IsEmpty)
+					style.MergeWithEx(this.Grid.SelectedFormatStyle, false);
+					if (!this.Grid.SelectedFormatStyle.BorderWidth.IsEmpty)
 					{
-						style.BorderWidth = a().a().a().BorderWidth;
+						style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 					}
 					if (a().GridEX.HasVisualStyleVersion)
 					{
@@ -497,12 +497,12 @@ namespace Janus.Web.GridEX
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
-						a().b(new JNSBX(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						a().b(new JNSBX(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new HierarchicalRowHeaderStyle(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 				}
@@ -531,12 +531,12 @@ namespace Janus.Web.GridEX
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
-						a().b(new JNSBX(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new HierarchicalRowHeaderStyle(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						a().b(new JNSBX(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
+						a().b(new HierarchicalRowHeaderStyle(a().ResolveHeaderFormatStyle().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 
