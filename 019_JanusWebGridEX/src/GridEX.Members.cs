@@ -579,5 +579,30 @@ namespace Janus.Web.GridEX
 			}
 			return this.clientFeatures;
 		}
+
+		/// <summary>
+		/// Whether the grid takes the look of the Windows theme (its Default visual style), with larger check boxes.
+		/// </summary>
+		internal bool IsXPStyle()
+		{
+			return this.VisualStyle == VisualStyle.Default;
+		}
+
+		/// <summary>
+		/// Whether the first column of the row's table also stands over the table's hierarchical expand column
+		/// (GridEXTable.ast), so its cells take that column's width too.
+		/// </summary>
+		internal bool IsColumnHeaderSelected(GridEXRow row)
+		{
+			return row != null && row.Table.ast() != -1;
+		}
+
+		/// <summary>
+		/// The width in pixels of the hierarchical expand column of a grid that shows child tables, else -1.
+		/// </summary>
+		internal int GetHeaderbarColumnIndent()
+		{
+			return this.Hierarchical && this.RootTable.HierarchicalMode == HierarchicalMode.UseChildTables ? 18 : -1;
+		}
 }
 }

@@ -140,7 +140,7 @@ namespace Janus.Web.GridEX
                         if (JNSAW.IsNotNothing(this.TheGridEX.Indent))
                         {
                             int indent = 0;
-                            if (this.Row.ParentRow == null || this.Row.ParentRow.Table == this.TheGridEX)
+                            if (this.Row.ParentRow == null || this.Row.ParentRow.Table == this.TheGridEX.RootTable)
                                 indent = Row.GetIndent() * (int)this.TheGridEX.Indent.Value;
                             if (indent > 0 || this.TheGridEX.SelfReferencingSettings.ExpandColumn != this.Column)
                             {
@@ -222,7 +222,7 @@ namespace Janus.Web.GridEX
 
         private string GetCustomFormatString()
         {
-            object o = Column.GetCustomValue(Row.DataRow);
+            object o = this.Value;
             return this.FormatOLEString(o);
         }
 
@@ -396,7 +396,7 @@ namespace Janus.Web.GridEX
                     output.AddAttribute("text", Text);
             }
 
-            CellToolTip theTip = Column.ToolTipCell;
+            CellToolTip theTip = Column.getCellToolTip();
             if (theTip != CellToolTip.NoToolTip)
             {
                 string ttip = string.Empty;
@@ -404,7 +404,7 @@ namespace Janus.Web.GridEX
                 {
                     ttip = ToolTipText;
                     if (ttip.Length == 0)
-                        ttip = Column.GetCellToolTipValue();
+                        ttip = Column.getColToolTipText();
                 }
                 else if(theTip == CellToolTip.UseHeaderToolTip)
                     ttip = Column.HeaderToolTip;
@@ -978,8 +978,8 @@ namespace Janus.Web.GridEX
                         bool showIcon = false;
                         bool canExpand = (Row.ParentRow == null || Row.ParentRow.RowType != RowType.GroupHeader ||
                                     TheGridEX.SelfReferencingSettings.HierarchicalGroupMode != HierarchicalGroupMode.AllRows)
-                            && (_row.ChildrenLoaded == false || _row.ChildrenCount != 0)
-                            && (!this.TheGridEX.ShowParentRows || Row.HasChildInGroup());
+                            && (_row.ChildrenLoaded == false || _row.Children != 0)
+                            && (TheGridEX.SelfReferencingSettings.HierarchicalGroupMode != HierarchicalGroupMode.ParentRows || Row.HasChildInGroup());
 
                         if (((Table.ChildLoadingMode == ChildLoadingMode.OnPageLoad && Row.ChildrenLoaded) ||
                             Table.ChildLoadingMode == ChildLoadingMode.OnDemand) && canExpand)
@@ -1047,7 +1047,7 @@ namespace Janus.Web.GridEX
             }
 
 
-            if (!this.TheGridEX.IsEditing() && _row.EditType == EditStatus.InEditOperation
+            if (!this.TheGridEX.IsEditing() && _row.EditState == EditStatus.InEditOperation
                     && Column.EditType != EditType.NoEdit)
             {
                 this.OutputEditHTML(output);
@@ -1207,92 +1207,6 @@ namespace Janus.Web.GridEX
                         this.OutputWholeContent(output, maxWidth);
                     break;
             }
-        }
-
-        internal void AddClassStyle(HtmlTextWriter output, GridEXFormatStyle colStyle)
-        {
-            output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
-
-            if (!Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox)
-                output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
-
-            if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
-            {
-                if (!Column.ShowRowSelector)
-                    output.AddStyleAttribute(HtmlTextWriterStyle.Height, "100%");
-            }
-              
-            // Adjust the width a bit to accommodate the borders.
-            if (TheGridEX.IsColumnHeaderSelected(this.Row))
-            {
-                int indent = this.TheGridEX.GetHeaderbarColumnIndent();
-                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
-                {
-                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
-                        indent += (int)Column.Width.Value;
-                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
-                }
-                else if(!Column.Width.IsEmpty)
-                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, Column.Width.ToString());
-            }
-            else if (!Column.Width.IsEmpty)
-                output.AddStyleAttribute(HtmlTextWriterStyle.Width, Column.Width.ToString());
-
-            if (Column.Trimming == Trimming.Ellipsis && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
-            {
-                if (!TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
-                    output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
-
-            }
-            else if (Column.Trimming == Trimming.NoTrimming && !Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox
-                && !TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
-            {
-                output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "clip");
-            }
-
-            switch (colStyle.Appearance)
-            {
-                case Appearance.Raised:
-                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
-                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
-
-                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 5px");
-                    else
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
-                    break;
-                case Appearance.RaisedLight:
-                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 6px");
-                    else
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
-                    break;
-                case Appearance.Sunken:
-                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
-                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
-                    output.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
-                    output.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
-                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 5px");
-                    else
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
-                    break;
-                case Appearance.SunkenLight:
-                    output.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
-                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
-                    else
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
-                    break;
-                default:
-                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 6px");
-                    else
-                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
-                    break;
-            }
-
-            colStyle.AddAttributesToRender(output);
         }
     }
 }

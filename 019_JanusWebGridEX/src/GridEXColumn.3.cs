@@ -1000,5 +1000,21 @@ namespace Janus.Web.GridEX
                 return res;
             }
         }
-	}
+	
+
+        internal CellToolTip getCellToolTip()
+        {
+            return (this.CellToolTip == CellToolTip.Default) ? this.Table.getCellToolTip() : this.CellToolTip;
+        }
+
+        internal string getColToolTipText()
+        {
+            if (this.CellToolTip == CellToolTip.Default)
+                return this.Table.getTableToolTipText();
+            else if (this.CellToolTip == CellToolTip.UseCellToolTipText)
+                return this.CellToolTipText;
+            else
+                return string.Empty;
+        }
+}
 }

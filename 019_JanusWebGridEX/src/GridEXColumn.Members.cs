@@ -104,5 +104,13 @@ namespace Janus.Web.GridEX
 		{
 			return this.Table.e() + "_" + this.Index.ToString();
 		}
+
+		/// <summary>
+		/// The client id of the column's editor and of the elements its cells' values travel in.
+		/// </summary>
+		internal string EditControlID
+		{
+			get { return this.GridEX.ClientID + "_" + this.e(); }
+		}
 }
 }

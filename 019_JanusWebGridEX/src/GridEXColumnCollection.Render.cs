@@ -41,5 +41,19 @@ namespace Janus.Web.GridEX
 			}
 			return result;
 		}
-	}
+	
+
+		/// <summary>
+		/// The position of the visible column shown first, the one that also stands over the hierarchical expand
+		/// column (-1 when no column is visible).
+		/// </summary>
+		internal int LastSelectedHead
+		{
+			get
+			{
+				int index = this.GetFirstVisibleIndex();
+				return index == -1 ? -1 : this[index].Position;
+			}
+		}
+}
 }

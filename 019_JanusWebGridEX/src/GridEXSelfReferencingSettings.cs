@@ -629,6 +629,13 @@ namespace Janus.Web.GridEX
 
         #endregion
 
+        /// <summary>
+        /// Whether the settings name an expand column of their table.
+        /// </summary>
+        internal bool HasValidColumn()
+        {
+            return this.ExpandColumn != null;
+        }
     }
 }
 #endregion

@@ -186,5 +186,104 @@ namespace Janus.Web.GridEX
 		{
 			return this.ResolveRowHeaders() != InheritableBoolean.True;
 		}
+
+		/// <summary>
+		/// Whether a date format is one the table's date editors take as it stands: a format of its own (a composite
+		/// "{0:...}" format gives its inner part) that formats a date.
+		/// </summary>
+		internal bool IsDefaultDateValue(ref string format)
+		{
+			if (string.IsNullOrEmpty(format))
+			{
+				return false;
+			}
+			if (format.StartsWith("{0:") && format.EndsWith("}"))
+			{
+				format = format.Substring(3, format.Length - 4);
+			}
+			try
+			{
+				System.DateTime.Today.ToString(format);
+				return true;
+			}
+			catch (System.FormatException)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The client handler of a check box or expand icon in the table's rows: the given call while the grid is
+		/// enabled, none while it is disabled.
+		/// </summary>
+		internal string RenderCheckEvent(string script)
+		{
+			return this.GridEX.Enabled ? script : string.Empty;
+		}
+
+		/// <summary>
+		/// The table's position among the grid's tables, which names its client styles and handlers.
+		/// </summary>
+		internal int TableStylesIndex
+		{
+			get { return this.GridEX.Tables.IndexOf(this); }
+		}
+
+		/// <summary>
+		/// The blank image that keeps the place of an expand icon.
+		/// </summary>
+		internal string GetBlankImage()
+		{
+			return this.GridEX.bbf("blank.gif");
+		}
+
+		/// <summary>
+		/// The images of the expand icon of a self-referencing row: the grid's expand and collapse images, else its
+		/// closed and opened images.
+		/// </summary>
+		internal string GetCollapseImage()
+		{
+			return this.GridEX.CollapseImageUrl;
+		}
+
+		internal string GetDefaultCollapseImage()
+		{
+			return this.GridEX.OpenedImageUrl;
+		}
+
+		internal string GetExpandImage()
+		{
+			return this.GridEX.ExpandImageUrl;
+		}
+
+		internal string GetDefaultExpandImage()
+		{
+			return this.GridEX.ClosedImageUrl;
+		}
+
+		/// <summary>
+		/// The table's cell tool tips: its own setting, else its parent table's, else the grid's.
+		/// </summary>
+		internal CellToolTip getCellToolTip()
+		{
+			if (this.CellToolTip != CellToolTip.Default)
+			{
+				return this.CellToolTip;
+			}
+			return this.ParentTable != null ? this.ParentTable.getCellToolTip() : this.GridEX.CellToolTip;
+		}
+
+		/// <summary>
+		/// The tool tip text of the table's cells when they use a tool tip text: its own, else its parent table's,
+		/// else the grid's.
+		/// </summary>
+		internal string getTableToolTipText()
+		{
+			if (!string.IsNullOrEmpty(this.CellToolTipText))
+			{
+				return this.CellToolTipText;
+			}
+			return this.ParentTable != null ? this.ParentTable.getTableToolTipText() : this.GridEX.CellToolTipText;
+		}
 }
 }

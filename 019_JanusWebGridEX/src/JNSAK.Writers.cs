@@ -224,8 +224,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private string PostBackScript(string command)
 		{
-			string rowId = string.Format("{0}_R{1}", this.GridEX.ClientID, this.vb.ManagerPosition);
-			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, command + rowId);
+			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, command + this.vb.RowID);
 		}
 
 		/// <summary>
