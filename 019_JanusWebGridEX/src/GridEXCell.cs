@@ -466,7 +466,7 @@ namespace Janus.Web.GridEX
 
             GridEXRow row = c.Row;
             GridEX gridEX = Table.GridEX;
-            if (Table.PreviewRow && (row.PreviewRowVisible || ( Table.ExpandablePreviewRows && row.RowExpandable ) || gridEX.AllowInGroupPreview()))
+            if (Table.PreviewRow && (row.PreviewRowVisible || ( Table.ExpandablePreviewRows && row.PreviewExpanded )))
             {
                 // Stop Rendering bottom borders on normal rows that reside right before the PreviewRows
                 if (Table.GridLines != GridLines.Horizontal)
@@ -545,7 +545,7 @@ namespace Janus.Web.GridEX
                 }
             }
 
-            if (Table.RecordsNavigation == InheritableBoolean.True)
+            if (Table.ResolveRowHeaders() == InheritableBoolean.True)
             {
                 switch (Table.GridLines)
                 {
@@ -1004,7 +1004,7 @@ namespace Janus.Web.GridEX
                     this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, _styleclassFormatStyle);
                     if (this._styleClass == null)
                     {
-                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
+                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionColumnKeys[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
                         this._styleClass = new Internal.JNSI(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         this._styleClass.ClassName = clsname;
@@ -1020,7 +1020,7 @@ namespace Janus.Web.GridEX
                     this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, tmpfs);
                     if (this._styleClass == null)
                     {
-                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
+                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionColumnKeys[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
                         this._styleClass = new Internal.JNSI(this, tmpfs, StyleType.CustomCell, row_sc);
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         this._styleClass.ClassName = clsname;
@@ -1036,7 +1036,7 @@ namespace Janus.Web.GridEX
                     this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, _styleclassFormatStyle);
                     if (this._styleClass == null)
                     {
-                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
+                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionColumnKeys[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
                         this._styleClass = new Internal.JNSI(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
                         this._styleClass.ClassName = clsname;
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);

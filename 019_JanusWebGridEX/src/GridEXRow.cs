@@ -1608,7 +1608,7 @@ namespace Janus.Web.GridEX
 					// expressions inside the template already have values when the container joins
 					// the row.
 					t.DataBind();
-					rc.lh = t;
+					rc.template = t;
 					// RowControl.axt() runs once, before the first container is added, and only
 					// when at least one template cell exists.
 					if (!first)
@@ -1673,7 +1673,7 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Calls auy() on each existing cell and skips null entries. When the cells were never
+		/// Calls ResetDirty() on each existing cell and skips null entries. When the cells were never
 		/// created, nothing happens and no collection is built.
 		/// </summary>
 		private void CommitCellValues()
@@ -1684,7 +1684,7 @@ namespace Janus.Web.GridEX
 				{
 					if (cell != null)
 					{
-						cell.auy();
+						cell.ResetDirty();
 					}
 				}
 			}
@@ -4268,14 +4268,14 @@ namespace Janus.Web.GridEX
 		internal void CalculateTotals()
 		{
 			// Fills the cell of each aggregated column with the parent's total for that column,
-			// passing false to the cell's a(value, bool). It runs from the constructor, so the
+			// passing false to the cell's SetValue(value, bool). It runs from the constructor, so the
 			// parent must be set when the row is wrapped.
 			foreach (GridEXColumn c in this.Table.Columns)
 			{
 				if (c.AggregateFunction != AggregateFunction.None)
 				{
 					object t = this.logicalRow.ParentRow.GetTotal(c, JNSV.ConvertIn(c.AggregateFunction));
-					this.Cells[((JanusCollectionElement)c).Index].a(t, false);
+					this.Cells[((JanusCollectionElement)c).Index].SetValue(t, false);
 				}
 			}
 		}
@@ -4283,7 +4283,7 @@ namespace Janus.Web.GridEX
 		internal void ResetStyle()
 		{
 			// Undoes what SetStyleClass and the condition passes produced so they can run again
-			// from the start. Cells are reset through ava(), except on group header and footer
+			// from the start. Cells are reset through ResetStyleClass(), except on group header and footer
 			// rows. When no class was assigned, only styleIndex is reset.
 			this.styleIndex = 0;
 
@@ -4295,7 +4295,7 @@ namespace Janus.Web.GridEX
 				{
 					foreach (GridEXCell cell in this.Cells)
 					{
-						cell.ava();
+						cell.ResetStyleClass();
 					}
 				}
 
