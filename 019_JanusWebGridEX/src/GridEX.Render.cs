@@ -94,6 +94,15 @@ namespace Janus.Web.GridEX
 			return this.VisualStyle == VisualStyle.Office2003Blue || this.VisualStyle == VisualStyle.Office2003Olive || this.VisualStyle == VisualStyle.Office2003Silver;
 		}
 
+		/// <summary>
+		/// Whether the grid's header style sets a border colour, which then frames the grid in place of the visual
+		/// style's header colour.
+		/// </summary>
+		internal bool IsHeaderStyleHeader()
+		{
+			return !this.HeaderFormatStyle.BorderColor.IsEmpty;
+		}
+
 		internal bool WantsStandardAppearance()
 		{
 			return this.VisualStyle == VisualStyle.Standard;
