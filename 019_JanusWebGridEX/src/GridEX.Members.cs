@@ -604,5 +604,37 @@ namespace Janus.Web.GridEX
 		{
 			return this.Hierarchical && this.RootTable.HierarchicalMode == HierarchicalMode.UseChildTables ? 18 : -1;
 		}
+
+		/// <summary>
+		/// The child rows of a child-table row that belong to the given table.
+		/// </summary>
+		internal Janus.Data.JanusRow[] b(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		{
+			System.Collections.ArrayList rows = new System.Collections.ArrayList();
+			foreach (Janus.Data.JanusRow row in tableRow.GetChildRows())
+			{
+				if (row.Table == table)
+				{
+					rows.Add(row);
+				}
+			}
+			return (Janus.Data.JanusRow[])rows.ToArray(typeof(Janus.Data.JanusRow));
+		}
+
+		/// <summary>
+		/// The checked child rows of a child-table row that belong to the given table.
+		/// </summary>
+		internal Janus.Data.JanusRow[] c(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		{
+			System.Collections.ArrayList rows = new System.Collections.ArrayList();
+			foreach (Janus.Data.JanusRow row in this.b(tableRow, table))
+			{
+				if (row.IsChecked)
+				{
+					rows.Add(row);
+				}
+			}
+			return (Janus.Data.JanusRow[])rows.ToArray(typeof(Janus.Data.JanusRow));
+		}
 }
 }

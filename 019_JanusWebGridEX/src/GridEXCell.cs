@@ -608,7 +608,7 @@ namespace Janus.Web.GridEX
 
         internal void CheckAndSetSelectedStyleClass()
         {
-            if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+            if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
             {
                 this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((JNSS)this).StyleClass.ChildClassName));
             }
@@ -630,7 +630,7 @@ namespace Janus.Web.GridEX
             if (TheGridEX.IsColumnHeaderSelected(this.Row))
             {
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
-                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                 {
                     if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
@@ -875,7 +875,7 @@ namespace Janus.Web.GridEX
             if (TheGridEX.IsColumnHeaderSelected(this.Row))
             {
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
-                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                 {
                     if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
@@ -909,7 +909,7 @@ namespace Janus.Web.GridEX
             if (TheGridEX.IsColumnHeaderSelected(this.Row))
             {
                 int indent = this.TheGridEX.GetHeaderbarColumnIndent();
-                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                 {
                     if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
                         indent += (int)Column.Width.Value;
@@ -1162,7 +1162,7 @@ namespace Janus.Web.GridEX
                 if (TheGridEX.IsColumnHeaderSelected(this.Row))
                 {
                     int indent = this.TheGridEX.GetHeaderbarColumnIndent();
-                    if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                    if (indent != -1 && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
                     {
                         if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
                             indent += (int)Column.Width.Value;

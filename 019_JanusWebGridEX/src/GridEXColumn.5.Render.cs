@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX {
         #region helpers
         private void RenderHeaderSelector(HtmlTextWriter writer) {
           writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
-          if (GridEX.e()) {
+          if (!GridEX.IsXPStyle()) {
             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "13px");
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, "13px");
           }
@@ -44,7 +44,7 @@ namespace Janus.Web.GridEX {
           }
 
           if (Table.ParentTable == null) {
-            if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows && Table.v() ||
+            if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows && Table.u() ||
                 (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectPage && Table.u())) {
               writer.AddAttribute(HtmlTextWriterAttribute.Checked, String.Empty);
             }
@@ -52,7 +52,7 @@ namespace Janus.Web.GridEX {
           else {
             if (GridEX.HeaderSelectorMode == HeaderSelectorMode.SelectAllRows) {
               if (Table.ct != null) {
-                JanusTableRow row = JNSCH.bfc(Table.ct.a());
+                JanusTableRow row = JNSCH.a(Table.ct.a(), Table);
                 if (row != null && row.IsChecked) {
                   writer.AddAttribute(HtmlTextWriterAttribute.Checked, String.Empty);
                 }
@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX {
             }
             else {
               if (Table.ct != null) {
-                JanusTableRow row = JNSCH.bfc(Table.ct.a());
+                JanusTableRow row = JNSCH.a(Table.ct.a(), Table);
                 if (row != null) {
                   int countChecked = GridEX.c(row, Table).Length;
                   int count = GridEX.b(row, Table).Length;
@@ -121,7 +121,7 @@ namespace Janus.Web.GridEX {
                     }
                 }
 
-                this.a(writer, level);
+                this.AddHeaderAttributes(writer, level);
                 ((IStyleLayout)this.ks).ApplyStyle(writer);
 
                 if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowSort) {
@@ -131,10 +131,10 @@ namespace Janus.Web.GridEX {
 
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 if (this.GridEX.HasSchemeItems) {
-                  if (this.GridEX.d()) {
+                  if (this.GridEX.HasVisualStyleVersion) {
                     writer.AddAttribute(HtmlTextWriterAttribute.Class, ((IStyleLayout)this.ks).StyleOwner.CssNameMZ);
                   }
-                  this.a(writer, columnCount, renderHighlightStyle);
+                  this.AddHeaderStyleAttributes(writer, columnCount, renderHighlightStyle);
                   writer.RenderBeginTag(HtmlTextWriterTag.Div);
                 }
 
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX {
                 if (this.GridEX.IsCustom && IsSorted)
                     this.kv = true;
 
-                this.a(writer, columnCount, renderHighlightStyle);
+                this.AddHeaderStyleAttributes(writer, columnCount, renderHighlightStyle);
 
                 ((IStyleLayout)this.ks).ApplyChildStyle(writer);
 
@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX {
                 writer.RenderBeginTag(HtmlTextWriterTag.Span);
 
                 if (!this.GridEX.AllowRegisterOnClick() && Visible && AllowGroup) {
-                    writer.AddStyleAttribute("width", GridEX.a());
+                    writer.AddStyleAttribute("width", Unit.Pixel(12).ToString());
                     writer.AddAttribute(HtmlTextWriterAttribute.Onclick, 
                         this.aus("Group"));
                     writer.RenderBeginTag(HtmlTextWriterTag.A);
@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX {
                 }
                 if (Visible && (!UseHeaderSelector || (UseHeaderSelector && !ActAsSelector))) {
                     // renders the header image
-                    string strHeaderImageURL = this.a();
+                    string strHeaderImageURL = this.ResolvedHeaderImage;
                     if (!String.IsNullOrEmpty(strHeaderImageURL)) {
                         writer.AddAttribute(HtmlTextWriterAttribute.Src, strHeaderImageURL);
                         writer.AddAttribute(HtmlTextWriterAttribute.Align, HeaderImageAlignment);
@@ -216,7 +216,7 @@ namespace Janus.Web.GridEX {
                         {
                             writer.AddStyleAttribute("vertical-align", "middle");
                         }
-                        if (!this.GridEX.g()) {
+                        if (!this.GridEX.IsIE) {
                             if (this.GridEX.IsCustom || this.GridEX.HasSchemeItems) {
                                 writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "inline");
                             }

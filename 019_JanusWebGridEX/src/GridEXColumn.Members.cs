@@ -112,5 +112,29 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.GridEX.ClientID + "_" + this.e(); }
 		}
+
+		/// <summary>
+		/// The client script that posts a header command back to the grid: the header's click sorts by the column
+		/// ("GridEX_PopupMenu"), its group image groups by it ("Group"), its selector checks or unchecks all the
+		/// records ("SelectUnselectAllRows").
+		/// </summary>
+		private string aus(string action)
+		{
+			string argument;
+			if (action == "Group")
+			{
+				argument = string.Format("{0}:1:{1}:{2}", global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), this.Table.e(), this.Key);
+			}
+			else if (action == "SelectUnselectAllRows")
+			{
+				CheckedChangeAction change = this.Table.u() ? CheckedChangeAction.HeaderUncheck : CheckedChangeAction.HeaderCheck;
+				argument = string.Format("{0}:{1}", global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), (int)change);
+			}
+			else
+			{
+				argument = string.Format("{0}:{1}:{2}", global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), this.Table.e(), this.Key);
+			}
+			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, argument);
+		}
 }
 }

@@ -47,13 +47,10 @@ namespace Janus.Web.GridEX
 		/// The position of the visible column shown first, the one that also stands over the hierarchical expand
 		/// column (-1 when no column is visible).
 		/// </summary>
-		internal int LastSelectedHead
+		internal int GetFirstVisibleColumnPosition()
 		{
-			get
-			{
-				int index = this.GetFirstVisibleIndex();
-				return index == -1 ? -1 : this[index].Position;
-			}
+			int index = this.GetFirstVisibleIndex();
+			return index == -1 ? -1 : this[index].Position;
 		}
 }
 }

@@ -625,5 +625,31 @@ namespace Janus.Web.GridEX
       writer.RenderEndTag();
       writer.RenderEndTag();
     }
-  }
+  
+
+    /// <summary>
+    /// The last sub-column of the set that one of its columns occupies (-1 when the set holds none).
+    /// </summary>
+    internal int LastColumnSetPosition
+    {
+      get
+      {
+        int last = -1;
+        if (columns != null)
+        {
+          for (int i = 0; i < columns.GetLength(0); i++)
+          {
+            for (int j = 0; j < columns.GetLength(1); j++)
+            {
+              if (columns[i, j] != null && j > last)
+              {
+                last = j;
+              }
+            }
+          }
+        }
+        return last;
+      }
+    }
+}
 }

@@ -285,5 +285,26 @@ namespace Janus.Web.GridEX
 			}
 			return this.ParentTable != null ? this.ParentTable.getTableToolTipText() : this.GridEX.CellToolTipText;
 		}
+
+		/// <summary>
+		/// Whether every record of the table that the page shows is checked (and the page shows one).
+		/// </summary>
+		internal bool u()
+		{
+			GridEXRow[] rows = this.GridEX.y() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			bool any = false;
+			foreach (GridEXRow row in rows)
+			{
+				if (row.Table == this && row.RowType == RowType.Record)
+				{
+					if (!row.IsChecked)
+					{
+						return false;
+					}
+					any = true;
+				}
+			}
+			return any;
+		}
 }
 }
