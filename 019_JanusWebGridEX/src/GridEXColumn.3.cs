@@ -758,10 +758,6 @@ namespace Janus.Web.GridEX
 					}
 					this.ViewState["ColIndex"] = value;
 				}
-				if (recreateSchema && this.GridEX != null && this.GridEX.FrozenDataSource != null)
-				{
-					this.GridEX.FrozenDataSource.ViewTable = null;
-				} 
 			}
 		}
 
@@ -811,10 +807,6 @@ namespace Janus.Web.GridEX
 					else
 					{
 						this.ViewState["Visible"] = value;
-					}
-					if (this.GridEX != null && this.GridEX.FrozenDataSource != null)
-					{
-						this.GridEX.FrozenDataSource.ViewTable = null;
 					}
 					if (!value && this.Table != null)
 					{

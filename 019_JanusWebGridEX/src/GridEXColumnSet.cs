@@ -25,7 +25,7 @@ namespace Janus.Web.GridEX
   using Janus.Web.GridEX.Internal;
   using Janus.Data;
 
-  public class GridEXColumnSet : IJanusXmlLayoutsSupport, IGridEXColumnSetDesigner, IStateManager
+  public partial class GridEXColumnSet : IJanusXmlLayoutsSupport, IGridEXColumnSetDesigner, IStateManager
   {
   	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
     private GridEXTable gridEXTable;

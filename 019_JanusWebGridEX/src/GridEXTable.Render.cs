@@ -306,5 +306,25 @@ namespace Janus.Web.GridEX
 			}
 			return any;
 		}
+
+		/// <summary>
+		/// A template column's template changed: the table's rows make their template containers again.
+		/// </summary>
+		internal void OnTemplateChanged()
+		{
+			this.InvalidateChildControls(false);
+		}
+
+		/// <summary>
+		/// The rows' child controls (their template containers) are made again: the grid binds again before it
+		/// renders, which makes the rows and their templates anew.
+		/// </summary>
+		internal void InvalidateChildControls(bool columnTypeChanged)
+		{
+			if (this.GridEX != null)
+			{
+				this.GridEX.azx();
+			}
+		}
 }
 }

@@ -270,15 +270,6 @@ namespace Janus.Web.GridEX
 		protected override bool OnClear()
 		{
 			bool cleared = base.OnClear();
-			if (cleared)
-			{
-				// remove sorting from columns
-				foreach(GridEXSortKey sk in this)
-				{
-					if (sk.Column != null && !sk.Column.SortKey.IsEmpty)
-						sk.Column.SortKey = SortKeyHelper.Clear(sk.Column.SortKey);
-				}
-			}
 			return cleared;
 		}
 
@@ -301,9 +292,6 @@ namespace Janus.Web.GridEX
 				(sk as IStateManager).TrackViewState();
 			}
 
-			// remove sorting from columns
-			if (sk.Column != null && !sk.Column.SortKey.IsEmpty)
-				sk.Column.SortKey = SortKeyHelper.Clear(sk.Column.SortKey);
 
 			if (!this.parsing && this._GetGridEX() != null)
 				this._GetGridEX().DataChanged = true;
