@@ -636,5 +636,13 @@ namespace Janus.Web.GridEX
 			}
 			return (Janus.Data.JanusRow[])rows.ToArray(typeof(Janus.Data.JanusRow));
 		}
+
+		/// <summary>
+		/// Whether the grid is bound: its data source manager holds the bound rows.
+		/// </summary>
+		internal bool IsDataBound
+		{
+			get { return this._gridDataBinder != null && (object)this._gridDataBinder.RootRow != null; }
+		}
 }
 }

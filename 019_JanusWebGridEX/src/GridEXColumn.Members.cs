@@ -136,5 +136,15 @@ namespace Janus.Web.GridEX
 			}
 			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, argument);
 		}
+
+		/// <summary>
+		/// Forgets the column's cached width, visible index and order.
+		/// </summary>
+		internal void CleanCaches()
+		{
+			this.width = -1;
+			this.visibleIndex = -1;
+			this.columnOrder = -1;
+		}
 }
 }

@@ -616,7 +616,6 @@ namespace Janus.Web.GridEX
                 
             _SortedColumns = null;        
             
-            if (this.GridEX == null || !this.GridEX.enforceAppliedLayout)
             {
                 this.Clear();
                 int index = 0;
@@ -645,17 +644,6 @@ namespace Janus.Web.GridEX
                     }
                 }
                 while (p != null);
-            }
-            else 
-            {
-                for (int i = 0; i < this.Count; i++)
-                {
-                    PropertyValue p = info["CE_" + i];
-                    if (p != null)
-                    {
-                        p.DeserializeObject(this[i]);
-                    }
-                }
             }
         }
 
@@ -746,7 +734,6 @@ namespace Janus.Web.GridEX
 
 					BaseAdd(column);
 					((IStateManager)column).LoadViewState(savedStates[i]);
-                    Table.dataLoaded = true;
 				}
 			}
             this.enableAdd = true;
@@ -839,7 +826,7 @@ namespace Janus.Web.GridEX
 				trackingCollection = true;
 			}
             
-            Table._ColumnSizes = null;
+            Table.GetJNSAI().Reset();
 		}
 		
 		/// <summary>
@@ -897,7 +884,7 @@ namespace Janus.Web.GridEX
                 }
             }
             
-            Table._ColumnSizes = null;
+            Table.GetJNSAI().Reset();
 		}
 
 		/// <summary>
@@ -925,7 +912,7 @@ namespace Janus.Web.GridEX
 			{
 				trackingCollection = true;
 			}
-            Table._ColumnSizes = null;
+            Table.GetJNSAI().Reset();
 		}
 		
 		#endregion

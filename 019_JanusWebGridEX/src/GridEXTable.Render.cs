@@ -326,5 +326,15 @@ namespace Janus.Web.GridEX
 				this.GridEX.azx();
 			}
 		}
+
+		/// <summary>
+		/// The table's columns changed: the order of its visible columns and the widths worked out from them are
+		/// worked out again.
+		/// </summary>
+		internal void EnsureVisibilityOfColumns()
+		{
+			this.Columns._SortedColumns = null;
+			this.GetJNSAI().Reset();
+		}
 }
 }
