@@ -48,16 +48,6 @@ namespace Janus.Web.GridEX
 		{
 		}
 
-		internal void EscapeColumns()
-		{
-			for (int i = 0; i < List.Count; i++)
-			{
-				GridEXGroup group = (GridEXGroup)this.List[i];
-				group.EscapeColumns();
-				group = null;
-			}
-		}
-
 		#region Public Properties
 		/// <summary>
 		/// Gets a <see cref="Janus.Web.GridEX.GridEXGroup"/> by the specified index.
@@ -392,15 +382,6 @@ namespace Janus.Web.GridEX
 			return null;
 		}
 
-		internal void UnescapeColumns()
-		{
-            for (int i = 0; i < List.Count; i++)
-            {
-                GridEXGroup group = (GridEXGroup) List[i];
-                group.UnescapeColumn( );
-            }
-		}
-
 		void IStateManager.LoadViewState(object savedState)
 		{
 			if (savedState == null)
@@ -502,16 +483,11 @@ namespace Janus.Web.GridEX
 			if (group.Column != null)
 			{
 				// The grouped column is hidden only when the table has no auto-size mode.
-				if (Table.AutoSizeColumnsMode == AutoSizeColumnsMode.None)
+				if (!Table.GridEX.ColumnAutoResize)
 				{
 					group.Column.Visible = false;
 				}
 
-				// Non-empty escaped properties are replaced by the result of JNSAW.b.
-				if (!group.Column._escapedProperties.IsEmpty)
-				{
-					group.Column._escapedProperties = JNSAW.b(group.Column._escapedProperties);
-				}
 			}
 				
 			if (_isTrackingViewState)
@@ -529,21 +505,6 @@ namespace Janus.Web.GridEX
 		protected override bool OnClear()
 		{
 			bool baseReturn = base.OnClear();
-
-			// The column step runs only if the base OnClear returns true.
-			if (baseReturn)
-			{
-				foreach (GridEXGroup group in this)
-				{
-					if (group.Column != null)
-					{
-						if (!group.Column._escapedProperties.IsEmpty)
-						{
-							JNSAW.a(group.Column._escapedProperties);
-						}
-					}
-				}
-			}
 
 			return baseReturn;
 		}
@@ -578,18 +539,6 @@ namespace Janus.Web.GridEX
 			{
 				_viewStateTrashed = true;
 				_loadingViewState = true;
-			}
-
-			GridEXGroup group = (GridEXGroup)value;
-
-			if (group.Column != null)
-			{
-				if (!group.Column._escapedProperties.IsEmpty)
-				{
-					// Non-empty escaped properties of the removed group's column are replaced by
-					// the result of JNSAW.a.
-					group.Column._escapedProperties = JNSAW.a(group.Column._escapedProperties);
-				}
 			}
 		}
 
