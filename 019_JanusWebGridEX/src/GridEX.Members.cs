@@ -644,5 +644,26 @@ namespace Janus.Web.GridEX
 		{
 			get { return this._gridDataBinder != null && (object)this._gridDataBinder.RootRow != null; }
 		}
+
+		/// <summary>
+		/// Whether a field is left out of a retrieved structure: a row-state field (IsDataRowStateType).
+		/// </summary>
+		internal bool IsExcluded(System.ComponentModel.PropertyDescriptor property)
+		{
+			return GridEX.IsDataRowStateType(property.PropertyType);
+		}
+
+		internal bool IsExcluded(System.Type type)
+		{
+			return GridEX.IsDataRowStateType(type);
+		}
+
+		/// <summary>
+		/// Whether a field's type has no column kind in the grid: binary data (IsByteArrayType).
+		/// </summary>
+		internal bool IsUnsupportedType(System.Type type)
+		{
+			return GridEX.IsByteArrayType(type);
+		}
 }
 }

@@ -412,7 +412,6 @@ namespace Janus.Web.GridEX
                     table.DataMember = table.Key = property.Name;
                     if (this._IsTrackingViewStateTable)
                         ((IStateManager)table).TrackViewState();
-                    table.GetDesignerSettings().Visible = false;
 
                     ChildTables.Add(table);
 
@@ -435,8 +434,6 @@ namespace Janus.Web.GridEX
             else if (SortKeys.Count == 0)
             {
                 SortKeys.Add(new GridEXSortKey(column));
-                if (!column.groupByBoxWidth.IsEmpty)
-                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
                 this.GridEX.azx();
             }
             else
@@ -454,10 +451,6 @@ namespace Janus.Web.GridEX
                     SortKeys.Clear();
                     SortKeys.Add(key);
                 }
-
-
-                if (!column.groupByBoxWidth.IsEmpty)
-                    column.groupByBoxWidth = (Unit)(JNSAW.ayr(column.groupByBoxWidth) - 16);
             }
 
             if (this.GridEX.SelectedItems.Count > 0 && !this.GridEX.KeepSelectionOnSort)
