@@ -180,7 +180,7 @@ namespace Janus.Web.GridEX
         protected virtual object SaveViewState()
         {
             object[] myState = new object[5];
-            if (this.kj)
+            if (((IStateManager)this).IsTrackingViewState)
                 SavedLayoutSettings();
 
             if (this.jx != null)

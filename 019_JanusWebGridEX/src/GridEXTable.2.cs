@@ -51,9 +51,6 @@ namespace Janus.Web.GridEX
                         GetStateBag()["AllowEdit"] = null;
                     else
                         GetStateBag()["AllowEdit"] = value;
-
-                    if (GridEX != null)
-                        GridEX.EditorsNotLoaded = true;
                 }
             }
         }
@@ -186,12 +183,6 @@ namespace Janus.Web.GridEX
                         GetStateBag()["CellLayoutMode"] = null;
                     else
                         GetStateBag()["CellLayoutMode"] = value;
-
-                    if ((this.GridEX != null &&
-                        this.GridEX.MinimumAutoResizeColumnSet != -1) && this.GridEX.ColumnAutoResize)
-                    {
-                        this.GridEX.MinimumAutoResizeColumnSet = -1;
-                    }
                 }
             }
         }
@@ -475,7 +466,7 @@ namespace Janus.Web.GridEX
                     {
                         foreach (GridEXColumnSet columnSet in this.columnSets)
                         {
-                            columnSet.RowSetsUpdated();
+                            columnSet.ResetColumnSetInternal();
                         }
                     }
                 }
