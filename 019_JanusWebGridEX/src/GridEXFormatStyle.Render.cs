@@ -276,6 +276,33 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The colour of one border side in HTML form, falling back to the border colour.
+		/// </summary>
+		internal string BorderLeftColorString
+		{
+			get { return this.SideColor(this.BorderLeftColor); }
+		}
+
+		internal string BorderTopColorString
+		{
+			get { return this.SideColor(this.BorderTopColor); }
+		}
+
+		internal string BorderRightColorString
+		{
+			get { return this.SideColor(this.BorderRightColor); }
+		}
+
+		/// <summary>
+		/// The back colour of a group row in the Outlook 2003 look, in HTML form: the style's own (the grid sets the
+		/// look's colours on its group row style).
+		/// </summary>
+		internal string OutlookBackColorString
+		{
+			get { return ColorTranslator.ToHtml(this.BackColor); }
+		}
+
+		/// <summary>
 		/// The four border colours (top, right, bottom, left), each side falling back to the border colour.
 		/// </summary>
 		internal string BorderColors

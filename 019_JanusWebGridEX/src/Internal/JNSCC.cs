@@ -7,7 +7,7 @@ using Janus.Web.GridEX;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSCC:JNSI
+	internal partial class JNSCC:JNSI
 	{
 		private System.Drawing.Color bufbackColor = System.Drawing.Color.Empty;
 
@@ -143,21 +143,7 @@ namespace Janus.Web.GridEX.Internal
 
 		public override void AddDesignChildStyleAttributes(HtmlTextWriter output)
 		{
-			if (!this.mstyle.GlobalizationCalendarAttributesSet)
-                this.mstyle.GlobalizationPlan();
-            this.mstyle.SaveStyleAttributes(output);
-		}
-
-        public void addGroupCaptionStyleAttributes(System.Web.UI.HtmlTextWriter writer)
-		{
-			writer.AddStyleAttribute("width","100%");
-			if(this.paintingManager == null || !this.paintingManager.GroupByBoxInfoVisible)
-			{
-				writer.AddStyleAttribute("display","none");
-			}
-			writer.AddStyleAttribute("position","relative");
-			writer.AddStyleAttribute("height","14px");
-			writer.AddStyleAttribute("left",this.indent.ToString());
+			this.mstyle.AddAttributesToRender(output);
 		}
 
         public void addGroupCaptionImgStyleAttributes(System.Web.UI.HtmlTextWriter writer)
@@ -219,7 +205,7 @@ namespace Janus.Web.GridEX.Internal
 
 		private void applyOutlook2003Style(GridEXFormatStyle style,bool setbackcolor)
 		{
-			style.useOutlook2003 = (this.paintingManager.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
+			bool useOutlook2003 = (this.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
 			switch(style.Appearance)
 			{
 				case Appearance.Sunken:
@@ -248,7 +234,7 @@ namespace Janus.Web.GridEX.Internal
 					}
 					else if (!style.BackColor.IsEmpty)
 					{
-						if (style.useOutlook2003)
+						if (useOutlook2003)
 						{
 							style.SetStyleAttribute("background-color",style.OutlookBackColorString);
 						}
@@ -281,14 +267,6 @@ namespace Janus.Web.GridEX.Internal
 			{
 				this.applyOutlook2003Style(style,true);
 			}
-			if(style.useGroupFilterColorStyle)
-			{
-				JNSI parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
-				if(parent != null && !parent.paintingManager.useGroupFilterColorStyle)
-				{
-					style.SetStyleAttribute("border-top-color",string.Format("{0},{1},{2}",parent.paintingManager.GroupFilterColor.ToString(),parent.paintingManager.BorderStyle,ColorTranslator.ToHtml(this.mstyle.BackColor)));
-				}
-			}
 		}
 
 		private void addGroupCaptionExpandingControlStyle(GridEXFormatStyle style)
@@ -320,7 +298,7 @@ namespace Janus.Web.GridEX.Internal
 
 		private void addGroupCaptionExpandedControlStyle(GridEXFormatStyle style)
 		{
-			style.BackColor = (this.paintingManager.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003?this.mstyle.GetOutlookBackColor(GroupRowVisualStyle.Standard):this.mstyle.BackColor); 
+			style.BackColor = this.mstyle.BackColor;
 			style.Width = System.Web.UI.WebControls.Unit.Pixel(12);
 			style.Height = System.Web.UI.WebControls.Unit.Pixel(12);
 			style.Padding = "2px 2px 2px 2px";
@@ -377,7 +355,7 @@ namespace Janus.Web.GridEX.Internal
 
 			if(this.controlStyle.Appearance != Appearance.Custom)
 			{
-				if (this.paintingManager.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+				if (this.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 				{
 					this.controlStyle.BorderBottomColor = this.mstyle.BorderBottomColor;
 				}
@@ -388,22 +366,6 @@ namespace Janus.Web.GridEX.Internal
 
 			if (this.controlStyle.BorderTop.Length==0 && this.mstyle.BorderTop.Length > 0)
 				controlStyle.SetStyleAttribute("border-top",mstyle.BorderTop);
-			
-			JNSI parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
-			if(this.controlStyle.useGroupFilterColorStyle) 
-			{
-				if(parent != null && !parent.paintingManager.useGroupFilterColorStyle)
-				{					
-					this.controlStyle.SetStyleAttribute("border-top-color",string.Format("{0},{1},{2}",parent.paintingManager.GroupFilterColor.ToString(),parent.paintingManager.BorderStyle,ColorTranslator.ToHtml(this.mstyle.BackColor)));
-				}
-			}
-			if(this.controlStyle.useColumnFilterColorStyle) 
-			{
-				if(parent != null && !parent.paintingManager.useColumnFilterColorStyle)
-				{
-					this.controlStyle.SetStyleAttribute("border-left-color",string.Format("{0},{1},{2}",parent.paintingManager.ColumnFilterColor.ToString(),parent.paintingManager.BorderStyle,ColorTranslator.ToHtml(this.mstyle.BackColor)));
-				}
-			}
 		}
 
         public void addColumnStyleAttributes(System.Web.UI.HtmlTextWriter writer)
@@ -422,7 +384,7 @@ namespace Janus.Web.GridEX.Internal
 		}
 		private void addGroupCaptionAltColumnStyleAttributes(GridEXFormatStyle style)
 		{
-			if(!this.paintingManager.PreviewRow)
+			if(!this.Table.PreviewRow)
 			{
 				if(JNSAW.toPixels(this.indent)>0)
 				{
@@ -488,7 +450,7 @@ namespace Janus.Web.GridEX.Internal
             GridEXFormatStyle firstStyle = null;
             System.Text.StringBuilder styledefinitioncsstext = new System.Text.StringBuilder();
 
-			if(this.paintingManager.TemplatesUsingDefaultStyle)
+			if(this.mstyle.IsCssClass)
 				return;
 			 // HeaderIndent
 			if(!this.headerStyle.IsEmpty)
@@ -496,9 +458,9 @@ namespace Janus.Web.GridEX.Internal
 				this.addGroupCaptionIndentStyleAttributes();		    
 			
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
-				styledefinitioncsstext.Append(this.headerStyle.GetStyleAttribute());
-				this.classNameHeaderIndent = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameHeaderIndent);
-				styledefinition.AppendFormat(base.StyleFormatDefinition,this.classNameHeaderIndent,styledefinitioncsstext.ToString());	
+				styledefinitioncsstext.Append(this.headerStyle.CsStyleSheet);
+				this.classNameHeaderIndent = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameHeaderIndent);
+				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameHeaderIndent,styledefinitioncsstext.ToString());	
 			}
 			else
 			{
@@ -510,9 +472,9 @@ namespace Janus.Web.GridEX.Internal
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
 				firstStyle = new GridEXFormatStyle();
 				this.addGroupCaptionAltColumnStyleAttributes(firstStyle);
-				styledefinitioncsstext.Append(firstStyle.GetStyleAttribute());
-				this.classAltNameNormalColumn = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumnExpanded);
-				styledefinition.AppendFormat(base.StyleFormatDefinition,this.classAltNameNormalColumn ,styledefinitioncsstext.ToString());	
+				styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
+				this.classAltNameNormalColumn = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumnExpanded);
+				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameNormalColumn ,styledefinitioncsstext.ToString());	
 			}
 			// GroupRow style: borders, border colors, vertical alignment and appearance of the group row
 			firstStyle = new GridEXFormatStyle();
@@ -538,9 +500,9 @@ namespace Janus.Web.GridEX.Internal
 			firstStyle.Appearance = this.mstyle.Appearance;
 			this.addGroupCaptionExpandingStyleAttributes(firstStyle);
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
-			styledefinitioncsstext.Append(firstStyle.GetStyleAttribute());
-			this.classNameGroupBox = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRow);
-			styledefinition.AppendFormat(base.StyleFormatDefinition,this.classNameGroupBox ,styledefinitioncsstext.ToString());	
+			styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
+			this.classNameGroupBox = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRow);
+			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameGroupBox ,styledefinitioncsstext.ToString());	
 
 			// Alternate GroupRow style
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -559,9 +521,9 @@ namespace Janus.Web.GridEX.Internal
             if (!tmpColor.IsEmpty)
                 firstStyle.BorderTopColor = this.mstyle.BorderTopColor;
 			this.addGroupCaptionExpandedControlStyle(firstStyle);
-			styledefinitioncsstext.Append(firstStyle.GetStyleAttribute());
-			this.classAltNameExpandandShowTree = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRowCollapsed);
-			styledefinition.AppendFormat(base.StyleFormatDefinition,this.classAltNameExpandandShowTree ,styledefinitioncsstext.ToString());	
+			styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
+			this.classAltNameExpandandShowTree = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupRowCollapsed);
+			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameExpandandShowTree ,styledefinitioncsstext.ToString());	
 			
             // GroupCaptionStyle
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -584,8 +546,8 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("position:relative;");
 			styledefinitioncsstext.Append("width:0px;");
 			styledefinitioncsstext.Append("");
-            this.classNameCaption = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupText);
-			styledefinition.AppendFormat(base.StyleFormatDefinition,this.classNameCaption ,styledefinitioncsstext.ToString());
+            this.classNameCaption = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameGroupText);
+			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameCaption ,styledefinitioncsstext.ToString());
 			
             // AltCaptionStyle
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -608,8 +570,8 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("top:0px;");
 			styledefinitioncsstext.Append("width:" + indent.ToString()+";");
 			styledefinitioncsstext.Append("");
-            this.classNameControl = JNSAW.fixKeyName(this.paintingManager.UniqueID+ Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControl);
-			styledefinition.AppendFormat(base.StyleFormatDefinition,this.classNameControl,styledefinitioncsstext.ToString());
+            this.classNameControl = JNSAW.fixKeyName(this.ClassNamePrefix+ Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControl);
+			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameControl,styledefinitioncsstext.ToString());
 
             // AltTextStyle
 			styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
@@ -631,17 +593,17 @@ namespace Janus.Web.GridEX.Internal
 			styledefinitioncsstext.Append("top:0px;");
 			styledefinitioncsstext.Append("width:" + this.mstyle.Width.ToString()+";");
 			styledefinitioncsstext.Append("");
-            this.classNameNormalColumn = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumn);
-			styledefinition.AppendFormat(base.StyleFormatDefinition,this.classNameNormalColumn ,styledefinitioncsstext.ToString());
+            this.classNameNormalColumn = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameNormalColumn);
+			styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameNormalColumn ,styledefinitioncsstext.ToString());
 
 			if(!this.controlStyle.IsEmpty)
 			{
 				this.addControlStyle();	
 
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
-				styledefinitioncsstext.Append(this.controlStyle.GetStyleAttribute());
-				this.classNameExpandShowTree = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControlExpanded);
-				styledefinition.AppendFormat(base.StyleFormatDefinition,this.classNameExpandShowTree ,styledefinitioncsstext.ToString());	
+				styledefinitioncsstext.Append(this.controlStyle.CsStyleSheet);
+				this.classNameExpandShowTree = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameControlExpanded);
+				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classNameExpandShowTree ,styledefinitioncsstext.ToString());	
 			}
 			else
 			{
@@ -652,9 +614,9 @@ namespace Janus.Web.GridEX.Internal
 				firstStyle = new GridEXFormatStyle();
 				this.addGroupCaptionHeaderIndentStyleAttributes(firstStyle);
 				styledefinitioncsstext.Remove(0,styledefinitioncsstext.Length);
-				styledefinitioncsstext.Append(firstStyle.GetStyleAttribute());
-				this.classAltNameJunction = JNSAW.fixKeyName(this.paintingManager.UniqueID + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameJunctionExpanded);
-				styledefinition.AppendFormat(base.StyleFormatDefinition,this.classAltNameJunction ,styledefinitioncsstext.ToString());	
+				styledefinitioncsstext.Append(firstStyle.CsStyleSheet);
+				this.classAltNameJunction = JNSAW.fixKeyName(this.ClassNamePrefix + Janus.Web.GridEX.Internal.ClassSuffixes.ClassNameJunctionExpanded);
+				styledefinition.AppendFormat(JNSCC.StyleFormatDefinition,this.classAltNameJunction ,styledefinitioncsstext.ToString());	
 			}
 		}
 	}
