@@ -13,7 +13,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSO : Form, JNSC, PRIREREL
+    internal class JNSO : Form, ICommandHost, ICommandLayout
     {
         private const int WS_POPUP = unchecked((int)0x80000000);
         private const int WS_CLIPSIBLINGS = 0x04000000;
@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
         protected bool requiresRecalculate;
         protected bool requiresRemeasure;
         protected CommandBase parentItem;
-        internal JNSI ownerItem;
+        internal JNSW ownerItem;
         internal bool selectFirstAvailable;
         internal bool positionBelow;
         internal bool positionFlipped;
@@ -86,10 +86,10 @@ namespace Janus.Windows.Ribbon
         protected int mostHeightFreeSpace;
         private bool exitPreFilterMessageLoop;
         private bool ignoreNextMouseUp;
-        protected JNSI focusItem;
-        private JNSI designHotItem;
+        protected JNSW focusItem;
+        private JNSW designHotItem;
         private JNSO childMenu;
-        internal JNSC parentMenu;
+        internal ICommandHost parentMenu;
         private Timer openSubMenuTimer;
         private Timer closeSubMenuTimer;
         protected int maxItemRows;
@@ -99,9 +99,9 @@ namespace Janus.Windows.Ribbon
         private Point resizeMouseDownLocation;
         private DropDownResizeMode dropDownResizeMode;
         private Size oldSize;
-        private JNSDH pressedScrollBar;
-        private JNSDH verticalScrollBar;
-        private JNSI selectedItem;
+        private JNSDO pressedScrollBar;
+        private JNSDO verticalScrollBar;
+        private JNSW selectedItem;
         internal int currentVerticalScrollPos;
         protected bool ownsVerticalScroll;
         private bool delayToSetSize;
@@ -109,12 +109,12 @@ namespace Janus.Windows.Ribbon
         protected int currentRowsHeight;
         private List<CommandBase> mdiCommands;
         internal bool mousePassedInsideMenu;
-        public JNSAT parentMenuColorScheme;
+        public JNSDF parentMenuColorScheme;
         internal JNSV shadow;
         internal bool designInMenu;
         private JNSBN newItemButton;
         internal JNSN editItem;
-        private JNSI designSelectedItem;
+        private JNSW designSelectedItem;
         internal CommandBase editingCommand;
         private CommandBase newCommand;
         private bool isPrimarySelection;
@@ -143,8 +143,8 @@ namespace Janus.Windows.Ribbon
 
         private static readonly object DropDownEvent = new object();
 
-        public JNSO(JNSC owner, CommandCollection commands,
-                               JNSI item, DropDownCommand parentCommand)
+        public JNSO(ICommandHost owner, CommandCollection commands,
+                               JNSW item, DropDownCommand parentCommand)
         {
             animateOnHide = true;
             InitializeComponent();
@@ -199,7 +199,7 @@ namespace Janus.Windows.Ribbon
                 else
                     popupType = PopupMenuType.CommandList;
             }
-            else if (item != null && item.a() is RibbonGroup)
+            else if (item != null && item.Component is RibbonGroup)
                 popupType = PopupMenuType.RibbonGroupCommands;
 
             Font = parentMenu.Font;
@@ -270,32 +270,32 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        #region PRIREREL Members
+        #region ICommandLayout Members
 
-        bool PRIREREL.CanAddCommand(CommandType commandType)
+        bool ICommandLayout.CanAddCommand(CommandType commandType)
         {
             return true;
         }
 
-        void PRIREREL.AddNewCommand(CommandBase command, bool editItem)
+        void ICommandLayout.AddNewCommand(CommandBase command, bool editItem)
         {
-            JNSA parentCommand = DropDownItem as JNSA;
+            ICommandContainer parentCommand = DropDownItem as ICommandContainer;
             if (parentCommand == null && parentMenu is RibbonContextMenu)
-                parentCommand = parentMenu as JNSA;
+                parentCommand = parentMenu as ICommandContainer;
             AddDesignCommand(command, parentCommand, editItem);
         }
 
-        Point PRIREREL.PointToScreen(Point clientPoint)
+        Point ICommandLayout.PointToScreen(Point clientPoint)
         {
             return PointToScreen(clientPoint);
         }
 
-        Control PRIREREL.Control
+        Control ICommandLayout.Control
         {
             get { return this; }
         }
 
-        ImageList PRIREREL.DesingerImageList
+        ImageList ICommandLayout.DesingerImageList
         {
             get
             {
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSDH PressedScrollBar
+        internal JNSDO PressedScrollBar
         {
             get { return pressedScrollBar; }
             set { pressedScrollBar = value; }
@@ -398,7 +398,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual JNSI FocusItem
+        internal virtual JNSW FocusItem
         {
             get { return focusItem; }
             set
@@ -412,13 +412,13 @@ namespace Janus.Windows.Ribbon
                         focusItem.Hot = false;
                         if (value != null)
                             StopOpenSubMenuTimer();
-                        if (focusItem.a() is JNSF)
-                            ((JNSF)focusItem.a()).InvokeMouseLeave();
+                        if (focusItem.Command is IMouseEventTarget)
+                            ((IMouseEventTarget)focusItem.Command).InvokeMouseLeave();
                     }
                     if (value != null)
                     {
-                        if (value.a() is JNSF)
-                            ((JNSF)value.a()).InvokeMouseEnter();
+                        if (value.Command is IMouseEventTarget)
+                            ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                         if (!value.Focusable)
                             value = null;
                     }
@@ -451,7 +451,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSI SelectedItem
+        public JNSW SelectedItem
         {
             get { return selectedItem; }
             set
@@ -529,7 +529,7 @@ namespace Janus.Windows.Ribbon
             if (parentItem is MdiListCommand)
                 SetMdiListBinding();
             if (ownerItem != null)
-                parentRect = new Rectangle(position, ownerItem.me.Size);
+                parentRect = new Rectangle(position, ownerItem.ml.Size);
             else
                 parentRect = new Rectangle(position, ownerSize);
             subMenuBounds = parentRect;
@@ -567,9 +567,9 @@ namespace Janus.Windows.Ribbon
 
             OnDropDown(new CommandEventArgs(DropDownItem));
 
-            if (ownerItem != null && ownerItem.a() is DropDownCommand)
+            if (ownerItem != null && ownerItem.Command is DropDownCommand)
             {
-                ((DropDownCommand)ownerItem.a()).d();
+                ((DropDownCommand)ownerItem.Command).d();
             }
 
             if (!designInMenu)
@@ -599,11 +599,11 @@ namespace Janus.Windows.Ribbon
         {
             if (flat != null)
             {
-                foreach (JNSI itm in flat)
+                foreach (JNSW itm in flat)
                 {
-                    if (itm.mo == command)
+                    if (itm.Command == command)
                     {
-                        return itm.me;
+                        return itm.ml;
                     }
                 }
 
@@ -615,13 +615,13 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
-        public JNSI GetItemOfCommand(CommandBase command)
+        public JNSW GetItemOfCommand(CommandBase command)
         {
             if (flat != null)
             {
-                foreach (JNSI itm in flat)
+                foreach (JNSW itm in flat)
                 {
-                    if (itm.mo == command)
+                    if (itm.Command == command)
                     {
                         return itm;
                     }
@@ -634,13 +634,13 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal JNSI FindItemFromPoint(int x, int y)
+        internal JNSW FindItemFromPoint(int x, int y)
         {
             if (flat != null)
             {
-                foreach (JNSI itm in flat)
+                foreach (JNSW itm in flat)
                 {
-                    if (itm.me.Contains(x, y))
+                    if (itm.ml.Contains(x, y))
                     {
                         if (itm is JNSDF)
                         {
@@ -653,7 +653,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        protected JNSI CreateItem(CommandBase command)
+        protected JNSW CreateItem(CommandBase command)
         {
             if (command == editingCommand)
             {
@@ -672,7 +672,7 @@ namespace Janus.Windows.Ribbon
             switch (command.CommandType)
             {
                 case CommandType.Gallery:
-                    return new JNSBM(command as Gallery, (JNSC)this, PopupWidth, this);
+                    return new JNSDI(command as Gallery, (ICommandHost)this, PopupWidth, this);
                 case CommandType.ContainerControl:
                     return new JNSAL(command as ContainerControlCommand, this, true);
                 case CommandType.Separator:
@@ -688,7 +688,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected int CalculateItemHeight(JNSI wi, int itemHeight)
+        protected int CalculateItemHeight(JNSW wi, int itemHeight)
         {
             switch (wi.CommandType)
             {
@@ -707,7 +707,7 @@ namespace Janus.Windows.Ribbon
                     else
                         return itemHeight;
                 case CommandType.Gallery:
-                    return ((JNSBM)wi).b().Height;
+                    return ((JNSDI)wi).ViewportSize.Height;
                 case CommandType.Separator:
                     if (wi is JNSCD)
                         return 2;
@@ -719,12 +719,12 @@ namespace Janus.Windows.Ribbon
 
         internal void SetMdiListBinding()
         {
-            if (this.parentMenu != null && ownerItem != null && ownerItem.a() is MdiListCommand)
+            if (this.parentMenu != null && ownerItem != null && ownerItem.Command is MdiListCommand)
             {
                 Form frm = this.parentMenu.ParentForm;
                 if (frm != null && frm.MdiChildren.Length > 0)
                 {
-                    DropDownCommand parent = ownerItem.a() as DropDownCommand;
+                    DropDownCommand parent = ownerItem.Command as DropDownCommand;
                     mdiCommands = new List<CommandBase>();
                     if (parent.Commands.Count > 0)
                     {
@@ -734,12 +734,12 @@ namespace Janus.Windows.Ribbon
 
                     int posIndex = 1;
 
-                    bool mustIncludeIcon = ((MdiListCommand)ownerItem.a()).ShowFormIcon;
+                    bool mustIncludeIcon = ((MdiListCommand)ownerItem.Command).ShowFormIcon;
                     ButtonCommand cmd;
                     foreach (Form form in frm.MdiChildren)
                     {
                         cmd = new ButtonCommand();
-                        cmd.a((JNSA)parent);
+                        cmd.a((ICommandContainer)parent);
                         cmd.Text = form.Text;
                         cmd.KeyTip = posIndex.ToString();
                         cmd.CheckOnClick = true;
@@ -757,7 +757,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public virtual void ComputeLayout(Graphics g, JNST textRenderer)
+        public virtual void ComputeLayout(Graphics g, JNSDL textRenderer)
         {
             this.SuspendLayout();
 
@@ -808,16 +808,16 @@ namespace Janus.Windows.Ribbon
             int sumh = cliprect.Top;
             int y = sumh - currentVerticalScrollPos;
             int i;
-            JNSI itm;
+            JNSW itm;
             int height;
             for (i = 0; i < flat.Count; i++)
             {
-                itm = (JNSI)flat[i];
+                itm = (JNSW)flat[i];
                 height = CalculateItemHeight(itm, itemHeight);
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
                 //ensure tabbing in ContainerControl are tabbable
-                if (itm is JNSAL && (itm.me.Top < cliprect.Top || itm.me.Bottom > cliprect.Bottom))
+                if (itm is JNSAL && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
                 {
                     ((JNSAL)itm).bkl();
                 }
@@ -827,11 +827,11 @@ namespace Janus.Windows.Ribbon
 
             if (focusItem == null && selectFirstAvailable)
             {
-                foreach (JNSI wi in flat)
+                foreach (JNSW wi in flat)
                 {
-                    if (wi.mg && wi.CommandType != CommandType.Separator)
+                    if (wi.mo && wi.CommandType != CommandType.Separator)
                     {
-                        if (wi.CommandType != CommandType.Gallery || ((JNSBM)wi).bmk())
+                        if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
                         {
                             FocusItem = wi;
                             break;
@@ -846,8 +846,8 @@ namespace Janus.Windows.Ribbon
 
             // Calculate the scrollbar
             int itemH = parentMenu.SmallItemHeight;
-            if (ownerItem != null && ownerItem.a() is DropDownCommand &&
-                       ((DropDownCommand)ownerItem.a()).CommandsSizeStyle == CommandSizeStyle.Large)
+            if (ownerItem != null && ownerItem.Command is DropDownCommand &&
+                       ((DropDownCommand)ownerItem.Command).CommandsSizeStyle == CommandSizeStyle.Large)
                 itemH = parentMenu.LargeImageSize.Height + 12;
             if (ownsVerticalScroll)
                 AdjustVerticalScroll(cliprect, 0, currentRowsHeight - 1, cliprect.Height,
@@ -863,7 +863,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (verticalScrollBar == null)
                 {
-                    verticalScrollBar = new JNSDH(ScrollBarType.Vertical);
+                    verticalScrollBar = new JNSDO(ScrollBarType.Vertical);
                     verticalScrollBar.a(new ScrollEventHandler(OnVerticalScroll));
                     verticalScrollBar.MouseDown += new MouseEventHandler(OnScrollBarMouseDown);
                     verticalScrollBar.MouseUp += new MouseEventHandler(OnScrollBarMouseUp);
@@ -907,7 +907,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected void RelocateItem(JNSI wi, int index,
+        protected void RelocateItem(JNSW wi, int index,
                                  ArrayList itemsList, ref JNSBI wiContainer)
         {
             if (wiContainer == null || !wiContainer.a(wi.CommandType))
@@ -935,11 +935,11 @@ namespace Janus.Windows.Ribbon
             itemsList.Insert(index, wi);
         }
 
-        protected void RelocateGalleryItems(JNSBM gallery, int index)
+        protected void RelocateGalleryItems(JNSDI gallery, int index)
         {
             JNSBI wiContainer = null;
-            JNSI wi;
-            foreach (CommandBase cmd in gallery.a().Commands)
+            JNSW wi;
+            foreach (CommandBase cmd in gallery.Gallery.Commands)
             {
                 if (cmd.Visible)
                 {
@@ -950,14 +950,14 @@ namespace Janus.Windows.Ribbon
             }
             if (designInMenu)
             {
-                RelocateItem((JNSI)gallery.a(), index, flat, ref wiContainer);
+                RelocateItem((JNSW)gallery.a(), index, flat, ref wiContainer);
             }
         }
 
         public virtual void ComputeMenuBounds(Graphics g)
         {
             flat = new ArrayList();
-            JNST splitItemText = new JNST(!parentMenu.UseCompatibleTextRendering);
+            JNSDL splitItemText = new JNSDL(!parentMenu.UseCompatibleTextRendering);
             splitItemText.c(true);
             int maxWidth = 0;
             int y = menuMargins.Height;
@@ -980,7 +980,7 @@ namespace Janus.Windows.Ribbon
 
             if (parentItem is Gallery)
             {
-                JNSBM gallWin = new JNSBM(parentItem as Gallery, (JNSC)this, this.PopupWidth, this, false);
+                JNSDI gallWin = new JNSDI(parentItem as Gallery, (ICommandHost)this, this.PopupWidth, this, false);
                 RelocateItem(gallWin, 0, flat, ref wiContainer);
             }
             else
@@ -989,14 +989,14 @@ namespace Janus.Windows.Ribbon
                 {
                     if (command.Visible)
                     {
-                        JNSI wi = CreateItem(command);
+                        JNSW wi = CreateItem(command);
                         RelocateItem(wi, flat.Count, flat, ref wiContainer);
                     }
                 }
             }
             if (designInMenu && !(parentItem is Gallery))
             {
-                JNSI wiInsertHere = NewItemButton;
+                JNSW wiInsertHere = NewItemButton;
                 RelocateItem(wiInsertHere, flat.Count, flat, ref wiContainer);
             }
 
@@ -1004,7 +1004,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (CommandBase command in mdiCommands)
                 {
-                    JNSI wi = CreateItem(command);
+                    JNSW wi = CreateItem(command);
                     RelocateItem(wi, flat.Count, flat, ref wiContainer);
                 }
             }
@@ -1013,19 +1013,19 @@ namespace Janus.Windows.Ribbon
             JNSCC comparer = new JNSCC();
             flat.Sort(comparer);
 
-            JNSI item;
+            JNSW item;
             int i;
             for (i = 0; i < flat.Count; i++)
             {
-                item = (JNSI)flat[i];
+                item = (JNSW)flat[i];
                 if (item.CommandType == CommandType.Gallery)
-                    RelocateGalleryItems((JNSBM)item, i + 1);
+                    RelocateGalleryItems((JNSDI)item, i + 1);
             }
 
             bool contaisGallery = false;
             menuItemFullTextMaxLength = 0;
             int fullHeight = y;
-            foreach (JNSI wi in flat)
+            foreach (JNSW wi in flat)
             {
                 wi.CalculateFullItemWidth(g, splitItemText, parentMenu.Font);
                 cmdHeight = CalculateItemHeight(wi, itemHeight);
@@ -1034,14 +1034,14 @@ namespace Janus.Windows.Ribbon
                     rowCount++;
                     currentRowsHeight += cmdHeight;
 
-                    if (wi.mj > menuItemFullTextMaxLength)
-                        menuItemFullTextMaxLength = wi.mj;
+                    if (wi.Width > menuItemFullTextMaxLength)
+                        menuItemFullTextMaxLength = wi.Width;
                 }
                 else
                 {
-                    if (dropDownResizeMode == DropDownResizeMode.None && ((Gallery)wi.a()).AllowDropDownResize)
+                    if (dropDownResizeMode == DropDownResizeMode.None && ((Gallery)wi.Command).AllowDropDownResize)
                         dropDownResizeMode = DropDownResizeMode.Height;
-                    if (dropDownResizeMode == DropDownResizeMode.Height && ((Gallery)wi.a()).AllowResizeColumns)
+                    if (dropDownResizeMode == DropDownResizeMode.Height && ((Gallery)wi.Command).AllowResizeColumns)
                         dropDownResizeMode = DropDownResizeMode.Both;
                     contaisGallery = true;
                 }
@@ -1050,8 +1050,8 @@ namespace Janus.Windows.Ribbon
                 else
                     ownsVerticalScroll = true;
 
-                if (wi.mj > maxWidth)
-                    maxWidth = wi.mj;
+                if (wi.Width > maxWidth)
+                    maxWidth = wi.Width;
             }
 
             if (!ownsVerticalScroll && dropDownResizeMode != DropDownResizeMode.None && !contaisGallery)
@@ -1110,29 +1110,27 @@ namespace Janus.Windows.Ribbon
             requiresRemeasure = false;
         }
 
-        private void RecalculateGalleryDimensions(Graphics g, JNST splitItemText, int menuHeight, int otherItemsHeight, ref int width)
+        private void RecalculateGalleryDimensions(Graphics g, JNSDL splitItemText, int menuHeight, int otherItemsHeight, ref int width)
         {
             int galHeight = menuHeight - otherItemsHeight;
-            IList<JNSBM> gallContainerList = new List<JNSBM>();
-            foreach (JNSI win in flat)
-                if (win is JNSBM)
-                    gallContainerList.Add(win as JNSBM);
+            IList<JNSDI> gallContainerList = new List<JNSDI>();
+            foreach (JNSW win in flat)
+                if (win is JNSDI)
+                    gallContainerList.Add(win as JNSDI);
 
             int winHeight = galHeight / gallContainerList.Count;
             int winHeightExtra = galHeight % gallContainerList.Count;
             for (int i = 0; i < gallContainerList.Count; i++)
             {
-                JNSBM gallWin = gallContainerList[i];
-                gallWin.b();
-                gallWin.ajp = true;
+                JNSDI gallWin = gallContainerList[i];
                 if (i == gallContainerList.Count - 1)
-                    gallWin.a(new Size(gallWin.b().Width + SystemInformation.VerticalScrollBarWidth, winHeight + winHeightExtra));
+                    gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + SystemInformation.VerticalScrollBarWidth, winHeight + winHeightExtra);
                 else
-                    gallWin.a(new Size(gallWin.b().Width + SystemInformation.VerticalScrollBarWidth, winHeight));
+                    gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + SystemInformation.VerticalScrollBarWidth, winHeight);
 
                 gallWin.CalculateFullItemWidth(g, splitItemText, parentMenu.Font);
-                if (gallWin.mj + menuMargins.Width > width)
-                    width = gallWin.mj + menuMargins.Width;
+                if (gallWin.Width + menuMargins.Width > width)
+                    width = gallWin.Width + menuMargins.Width;
             }
         }
 
@@ -1223,9 +1221,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (childMenu.ownerItem != null)
                 {
-                    if (childMenu.ownerItem.a() is DropDownCommand)
+                    if (childMenu.ownerItem.Command is DropDownCommand)
                     {
-                        DropDownCommand dcCommand = childMenu.ownerItem.mo as DropDownCommand;
+                        DropDownCommand dcCommand = childMenu.ownerItem.Command as DropDownCommand;
                         if (!dcCommand.a(reason))
                             return false;
                     }
@@ -1316,9 +1314,9 @@ namespace Janus.Windows.Ribbon
                 }
                 return;
             }
-            foreach (JNSI win in flat)
+            foreach (JNSW win in flat)
             {
-                if (win.a() == cmd && win.HasChildren)
+                if (win.Command == cmd && win.HasChildren)
                 {
                     ShowChildMenu(win, true);
                     return;
@@ -1326,11 +1324,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private JNSI GetLastItem()
+        private JNSW GetLastItem()
         {
             for (int i = flat.Count - 1; i >= 0; i--)
             {
-                JNSI win = (JNSI)flat[i];
+                JNSW win = (JNSW)flat[i];
                 if (win.CommandType != CommandType.Separator)
                     return win;
             }
@@ -1352,7 +1350,7 @@ namespace Janus.Windows.Ribbon
                 lastIndex = flat.Count - 1;
             for (int i = lastIndex; i >= 0; i--)
             {
-                JNSI wi = (JNSI)flat[i];
+                JNSW wi = (JNSW)flat[i];
                 if (wi.CommandType == CommandType.Separator)
                 {
                     if (lastIndex != 0) continue;
@@ -1362,22 +1360,22 @@ namespace Janus.Windows.Ribbon
                     if (wi == null)
                         return;
                 }
-                else if (wi.CommandType == CommandType.Gallery && !((JNSBM)wi).bmj())
+                else if (wi.CommandType == CommandType.Gallery && !((JNSDI)wi).SelectLastItem())
                     continue;
 
                 FocusItem = wi;
 
-                if (wi.me.Bottom > cliprect.Bottom)
+                if (wi.ml.Bottom > cliprect.Bottom)
                 {
-                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.me.Bottom - cliprect.Bottom);
+                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
                     return;
                 }
-                if (wi.me.Top >= cliprect.Top)
+                if (wi.ml.Top >= cliprect.Top)
                 {
                     // item is fully visible
                     break;
                 }
-                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.me.Top);
+                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.ml.Top);
                 return;
             }
         }
@@ -1394,7 +1392,7 @@ namespace Janus.Windows.Ribbon
             int length = flat.Count;
             if (length <= 0) return;
 
-            JNSI last = (JNSI)flat[length - 1];
+            JNSW last = (JNSW)flat[length - 1];
             if (last.CommandType == CommandType.Separator)
                 length--;
 
@@ -1409,18 +1407,18 @@ namespace Janus.Windows.Ribbon
 
             for (int i = index; i < length; i++)
             {
-                JNSI wi = (JNSI)flat[i];
+                JNSW wi = (JNSW)flat[i];
                 if (wi.CommandType != CommandType.Separator)
                 {
-                    if (wi.CommandType != CommandType.Gallery || ((JNSBM)wi).bmk())
+                    if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
                     {
                         FocusItem = wi;
 
-                        if (wi.me.Bottom <= cliprect.Bottom)
+                        if (wi.ml.Bottom <= cliprect.Bottom)
                         {
                             break;
                         }
-                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.me.Bottom - cliprect.Bottom);
+                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
                         return;
                     }
                 }
@@ -1436,9 +1434,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyUp()
         {
-            if (focusItem is JNSBM)
+            if (focusItem is JNSDI)
             {
-                ((JNSBM)focusItem).c();
+                ((JNSDI)focusItem).SelectUp();
                 return;
             }
 
@@ -1447,9 +1445,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyDown()
         {
-            if (focusItem is JNSBM)
+            if (focusItem is JNSDI)
             {
-                ((JNSBM)focusItem).d();
+                ((JNSDI)focusItem).SelectDown();
                 return;
             }
 
@@ -1458,9 +1456,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyLeft()
         {
-            if (focusItem != null && focusItem is JNSBM)
+            if (focusItem != null && focusItem is JNSDI)
             {
-                ((JNSBM)focusItem).e();
+                ((JNSDI)focusItem).SelectLeft();
                 return;
             }
 
@@ -1468,18 +1466,18 @@ namespace Janus.Windows.Ribbon
                 CloseMenu(CommandCloseReason.Keyboard);
         }
 
-        public virtual bool HandleKeyRight(JNSCN.k msg)
+        public virtual bool HandleKeyRight(JNSDP.n msg)
         {
             if (focusItem != null && childMenu == null)
             {
-                if (focusItem is JNSBM)
+                if (focusItem is JNSDI)
                 {
-                    ((JNSBM)focusItem).f();
+                    ((JNSDI)focusItem).SelectRight();
                     return false;
                 }
-                if (focusItem.mg && focusItem.HasChildren)
+                if (focusItem.mo && focusItem.HasChildren)
                 {
-                    JNSCN.k msg2 = default(JNSCN.k);
+                    JNSDP.n msg2 = default(JNSDP.n);
                     JNSCN.a(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
@@ -1496,7 +1494,7 @@ namespace Janus.Windows.Ribbon
             {
                 for (int i = 0; i < flat.Count; i++)
                 {
-                    CommandBase command = ((JNSI)flat[i]).a();
+                    CommandBase command = ((JNSW)flat[i]).Command;
                     if (command != null && command.HasMnemonic &&
                         command.IsEnabled && command.Visible && command is ButtonCommand)
                     {
@@ -1504,7 +1502,7 @@ namespace Janus.Windows.Ribbon
 
                         if (ichar == ch1)
                         {
-                            this.FocusItem = (JNSI)flat[i];
+                            this.FocusItem = (JNSW)flat[i];
                             if (this.FocusItem.HasChildren)
                             {
                                 ShowChildMenu(FocusItem, true);
@@ -1527,10 +1525,10 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseDown(JNSCN.k msg)
+        protected virtual void OnWMMouseDown(JNSDP.n msg)
         {
             // user clicked somewhere
-            JNSCN.j cp = default(JNSCN.j);
+            JNSDP.POINT cp = default(JNSDP.POINT);
             Point p1 = Cursor.Position;
             cp.a = p1.X;
             cp.b = p1.Y;
@@ -1539,7 +1537,7 @@ namespace Janus.Windows.Ribbon
 
             JNSO tempM;
             Point p;
-            JNSI wi;
+            JNSW wi;
 
             Rectangle r = this.Bounds;
             if (!r.Contains(cp.a, cp.b))
@@ -1577,7 +1575,7 @@ namespace Janus.Windows.Ribbon
                     wi = FindItemFromPoint(p.X, p.Y);
                     if (wi != null)
                     {
-                        if (!wi.mg || wi.CommandType == CommandType.Separator)
+                        if (!wi.mo || wi.CommandType == CommandType.Separator)
                         {
                             wi = null;
                         }
@@ -1588,9 +1586,9 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseUp(JNSCN.k msg)
+        protected virtual void OnWMMouseUp(JNSDP.n msg)
         {
-            JNSCN.j cp = default(JNSCN.j);
+            JNSDP.POINT cp = default(JNSDP.POINT);
             Point p1 = Cursor.Position;
             cp.a = p1.X;
             cp.b = p1.Y;
@@ -1726,10 +1724,10 @@ namespace Janus.Windows.Ribbon
 
         private void DoPopMenu()
         {
-            JNSCN.k msg = default(JNSCN.k);
+            JNSDP.n msg = default(JNSDP.n);
             bool post_quit = false;
             Point p1;
-            JNSCN.j lCurPos = default(JNSCN.j);
+            JNSDP.POINT lCurPos = default(JNSDP.POINT);
             bool redirectToMenu = false;
 
             while (!exitPreFilterMessageLoop)
@@ -1860,16 +1858,16 @@ namespace Janus.Windows.Ribbon
                                             break;
                                         case VK_RETURN:
                                             if (FocusItem != null &&
-                                                FocusItem.mg)
+                                                FocusItem.mo)
                                             {
-                                                JNSCN.k msgPlaceholder = default(JNSCN.k);
+                                                JNSDP.n msgPlaceholder = default(JNSDP.n);
                                                 JNSCN.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
                                                 post_quit = true;
-                                                if (FocusItem is JNSBM)
+                                                if (FocusItem is JNSDI)
                                                 {
-                                                    ((JNSBM)FocusItem).g();
+                                                    ((JNSDI)FocusItem).ClickHoverItem();
                                                 }
                                                 else
                                                 {
@@ -1909,8 +1907,8 @@ namespace Janus.Windows.Ribbon
                                     {
                                         StopOpenSubMenuTimer();
                                         CloseMenu(CommandCloseReason.CommandClicked);
-                                        if (FocusItem != null && FocusItem.a().Enabled)
-                                            FocusItem.a().InvokeOnClick();
+                                        if (FocusItem != null && FocusItem.Command.Enabled)
+                                            FocusItem.Command.InvokeOnClick();
                                     }
 
                                     SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
@@ -1958,7 +1956,7 @@ namespace Janus.Windows.Ribbon
                         if (eatMessage)
                         {
                             // remove the message from the queue
-                            JNSCN.k removed = default(JNSCN.k);
+                            JNSDP.n removed = default(JNSDP.n);
                             JNSCN.a(ref removed, IntPtr.Zero, (uint)msg.azw, (uint)msg.azw);
                         }
                         else if (!post_quit)
@@ -1989,30 +1987,30 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual IList<JNSAG> GetKeyTips(Graphics g, JNST textRenderer)
+        internal virtual IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
         {
             if (ChildMenu != null)
                 return ChildMenu.GetKeyTips(g, textRenderer);
 
-            IList<JNSAG> keyTips = new List<JNSAG>();
+            IList<JNSCO> keyTips = new List<JNSCO>();
             if (Ribbon != null)
             {
                 Ribbon.a((object)DropDownItem);
-                foreach (JNSI wi in this.flat)
+                foreach (JNSW wi in this.flat)
                 {
-                    if (!(wi.a() is Gallery) && wi.a() is JNSE)
+                    if (!(wi.Command is Gallery) && wi.Command is IKeyTipProvider)
                     {
-                        JNSE keyTiped = (JNSE)wi.a();
+                        IKeyTipProvider keyTiped = (IKeyTipProvider)wi.Command;
                         if (keyTiped.HasKeyTip)
                         {
                             Point center = wi.GetKeyTipLocation(g, textRenderer, Font, keyTiped.KeyTip);
                             if (center.Y < this.ClientRectangle.Bottom && center.Y >= this.ClientRectangle.Top)
                             {
-                                JNSAF tip = new JNSAF(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, this.parentMenuColorScheme);
-                                tip.vy = wi.a().IsEnabled;
+                                JNSDD tip = new JNSDD(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, this.parentMenuColorScheme);
+                                tip.vy = wi.Command.IsEnabled;
                                 tip.b(true);
                                 tip.a(parentMenu.ParentControl, PointToScreen(center));
-                                JNSAG w = new JNSAG(keyTiped.KeyTip, wi.a(), wi, tip, tip.vy);
+                                JNSCO w = new JNSCO(keyTiped.KeyTip, wi.Command, wi, tip, tip.vy);
                                 keyTips.Add(w);
                             }
                         }
@@ -2022,7 +2020,7 @@ namespace Janus.Windows.Ribbon
             return keyTips;
         }
 
-        private JNSO GetParentMenuAt(JNSCN.j cursorPos)
+        private JNSO GetParentMenuAt(JNSDP.POINT cursorPos)
         {
             if (parentMenu is JNSO)
             {
@@ -2037,7 +2035,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        private bool CheckIfMenuContainsClick(JNSCN.j cursorPos)
+        private bool CheckIfMenuContainsClick(JNSDP.POINT cursorPos)
         {
             if (this.Bounds.Contains(cursorPos.a, cursorPos.b))
             {
@@ -2056,12 +2054,12 @@ namespace Janus.Windows.Ribbon
             if (itemList == null)
                 return null;
 
-            foreach (JNSI wi in itemList)
+            foreach (JNSW wi in itemList)
             {
                 if (wi is JNSK)
                 {
                     ArrayList wl = new ArrayList();
-                    foreach (JNSI wi2 in ((JNSK)wi).mv)
+                    foreach (JNSW wi2 in ((JNSK)wi).mv)
                         wl.Add(wi2);
                     ContainerControlCommand wci = GetParentCommand(childControl, ref exitLoop, wl);
                     if (wci != null)
@@ -2101,14 +2099,14 @@ namespace Janus.Windows.Ribbon
             lastToolTipCommand = null;
         }
 
-        internal void ShowToolTip(JNSI wi)
+        internal void ShowToolTip(JNSW wi)
         {
             if (parentMenu != null && !parentMenu.ShowToolTips)
                 return;
             ButtonCommand b = null;
             if (wi != null)
             {
-                b = wi.a() as ButtonCommand;
+                b = wi.Command as ButtonCommand;
             }
             if (b == null || b.SuperTipSettings.IsEmpty)
             {
@@ -2128,7 +2126,7 @@ namespace Janus.Windows.Ribbon
                 string text = "";
                 if (ShowShortcutInToolTips && b.Shortcut != Shortcut.None)
                     text += "<br/><i>" + JNSBH.a(b.Shortcut) + "</ i>";
-                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.me.Bottom + 10);
+                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.ml.Bottom + 10);
                 p1 = PointToScreen(p1);
                 SuperTipSettings sp1 = b.lq.Clone();
                 sp1.HeaderText += text;
@@ -2208,20 +2206,20 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void HandleNonGalleryClick(JNSI wi)
+        private void HandleNonGalleryClick(JNSW wi)
         {
             StopOpenSubMenuTimer();
-            if (wi.a() is ContainerControlCommand)
+            if (wi.Command is ContainerControlCommand)
             {
-                Control control = ((ContainerControlCommand)wi.a()).Control;
+                Control control = ((ContainerControlCommand)wi.Command).Control;
                 if (control != null)
                 {
                     JNSBH.bly(control);
                     JNSBH.a(control, true);
                 }
-                if (wi.a().Enabled)
+                if (wi.Command.Enabled)
                 {
-                    wi.a().InvokeOnClick();
+                    wi.Command.InvokeOnClick();
                     return;
                 }
             }
@@ -2235,27 +2233,27 @@ namespace Janus.Windows.Ribbon
                         if (win != null && win.rg)
                         {
                             CloseMenu(CommandCloseReason.CommandClicked);
-                            if (wi.a().Enabled)
-                                wi.a().InvokeOnClick();
+                            if (wi.Command.Enabled)
+                                wi.Command.InvokeOnClick();
                             return;
                         }
                     }
-                    if (wi.a().IsEnabled && wi.a() is ButtonCommand)
+                    if (wi.Command.IsEnabled && wi.Command is ButtonCommand)
                     {
-                        ButtonCommand cmd = (ButtonCommand)wi.a();
+                        ButtonCommand cmd = (ButtonCommand)wi.Command;
                         if (cmd.CheckOnClick || cmd.ActAsOptionButton)
                             cmd.Checked = true;
                     }
                     ShowChildMenu(wi, true);
                     return;
                 }
-                if (wi.a().CanBeClicked)
+                if (wi.Command.CanBeClicked)
                 {
                     CloseMenu(CommandCloseReason.CommandClicked);
 
                     // Launch the event
-                    if (wi.a().Enabled)
-                        wi.a().InvokeOnClick();
+                    if (wi.Command.Enabled)
+                        wi.Command.InvokeOnClick();
                 }
             }
         }
@@ -2370,18 +2368,18 @@ namespace Janus.Windows.Ribbon
             catch { }
         }
 
-        internal virtual void ShowChildMenu(JNSI wi, bool selectItem)
+        internal virtual void ShowChildMenu(JNSW wi, bool selectItem)
         {
             if (ChildMenu == null ||
-                ChildMenu.ownerItem.a() != wi.a())
+                ChildMenu.ownerItem.Command != wi.Command)
             {
                 if (this.CloseChildMenu(CommandCloseReason.CommandFocused))
                 {
-                    DropDownCommand dc = wi.a() as DropDownCommand;
+                    DropDownCommand dc = wi.Command as DropDownCommand;
                     if (dc != null && dc.c())
                     {
                         JNSO m1 = new JNSO(this, dc.Commands, wi,
-                                                          wi.a() as DropDownCommand);
+                                                          wi.Command as DropDownCommand);
                         m1.defaultSizeStyle = defaultSizeStyle;
                         if (popupType != PopupMenuType.RibbonGroupCommands)
                         {
@@ -2390,7 +2388,7 @@ namespace Janus.Windows.Ribbon
                         }
 
                         m1.selectFirstAvailable = selectItem;
-                        m1.ShowMenuInternal(PointToScreen(wi.me.Location));
+                        m1.ShowMenuInternal(PointToScreen(wi.ml.Location));
                     }
                 }
             }
@@ -2481,7 +2479,7 @@ namespace Janus.Windows.Ribbon
             int addY = mouseMovePoint.Y - resizeMouseDownLocation.Y;
             int withSc = SystemInformation.VerticalScrollBarArrowHeight * 2 + 4;
             withSc += messageRect.Height;
-            JNSBM gallWin;
+            JNSDI gallWin;
             if (Size.Height + addY < withSc)
             {
                 delayToSetSize = true;
@@ -2489,12 +2487,12 @@ namespace Janus.Windows.Ribbon
                 addY = withSc - this.Size.Height;
             }
 
-            foreach (JNSI win in flat)
+            foreach (JNSW win in flat)
             {
                 Size s;
                 if (win.CommandType == CommandType.Gallery)
                 {
-                    gallWin = win as JNSBM;
+                    gallWin = win as JNSDI;
                     if (this.dropDownResizeMode == DropDownResizeMode.Both)
                     {
                         addW = mouseMovePoint.X - resizeMouseDownLocation.X;
@@ -2505,16 +2503,16 @@ namespace Janus.Windows.Ribbon
                             addW = menuItemFullTextMaxLength - this.Size.Width;
                         }
                     }
-                    s = gallWin.b();
+                    s = gallWin.ViewportSize;
 
-                    gallWin.a(new Size(gallWin.b().Width + addW, gallWin.b().Height + addY));
+                    gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + addW, gallWin.ViewportSize.Height + addY);
 
-                    Size newSize = gallWin.b();
+                    Size newSize = gallWin.ViewportSize;
                     addY = newSize.Height - s.Height;
                     addW = newSize.Width - s.Width;
-                    if (s.Height == gallWin.b().Height && !dragRect.Contains(dragRect.X, mouseMovePoint.Y))
+                    if (s.Height == gallWin.ViewportSize.Height && !dragRect.Contains(dragRect.X, mouseMovePoint.Y))
                         mouseMovePoint.Y = dragRect.Top;
-                    if (s.Width == gallWin.b().Width && mouseMovePoint.X < dragRect.X && !dragRect.Contains(mouseMovePoint.X, dragRect.Y))
+                    if (s.Width == gallWin.ViewportSize.Width && mouseMovePoint.X < dragRect.X && !dragRect.Contains(mouseMovePoint.X, dragRect.Y))
                         mouseMovePoint.X = dragRect.X;
                 }
             }
@@ -2534,10 +2532,10 @@ namespace Janus.Windows.Ribbon
         private void OnWheelOfMouse(int delta)
         {
             Point location = PointToClient(Cursor.Position);
-            JNSI item = FindItemFromPoint(location.X, location.Y);
-            if (item is JNSBM)
+            JNSW item = FindItemFromPoint(location.X, location.Y);
+            if (item is JNSDI)
             {
-                ((JNSBM)item).c(delta);
+                ((JNSDI)item).c(delta);
                 return;
             }
             if (verticalScrollBar != null)
@@ -2640,10 +2638,10 @@ namespace Janus.Windows.Ribbon
             if (s != null && s.SelectionCount > 0)
             {
                 // reset state of subgalleries
-                foreach (JNSI win in flat)
+                foreach (JNSW win in flat)
                 {
-                    if (win is JNSBM)
-                        ((JNSBM)win).a((CommandBase)null);
+                    if (win is JNSDI)
+                        ((JNSDI)win).SelectedCommand = null;
                 }
 
                 foreach (Component v2 in s.GetSelectedComponents())
@@ -2659,20 +2657,20 @@ namespace Janus.Windows.Ribbon
                         }
 
                         bool gallItem = wc is GalleryItem;
-                        foreach (JNSI win in flat)
+                        foreach (JNSW win in flat)
                         {
                             if (gallItem)
                             {
-                                if (win.a() != wc.l())
+                                if (win.Command != wc.l())
                                     continue;
 
-                                if (win is JNSBM)
-                                    ((JNSBM)win).a(wc);
+                                if (win is JNSDI)
+                                    ((JNSDI)win).SelectedCommand = wc;
                                 else
                                     DesignSelectedItem = null;
                                 return true;
                             }
-                            if (win.a() == wc)
+                            if (win.Command == wc)
                             {
                                 DesignSelectedItem = win;
                                 return true;
@@ -2757,7 +2755,7 @@ namespace Janus.Windows.Ribbon
 
             if (flat != null && flat.Count > 0)
             {
-                JNST textRenderer = new JNST(!parentMenu.UseCompatibleTextRendering);
+                JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
                 textRenderer.c(true);
 
                 if (requiresRemeasure)
@@ -2784,9 +2782,9 @@ namespace Janus.Windows.Ribbon
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
                     }
 
-                    foreach (JNSI win in container.ahy)
+                    foreach (JNSW win in container.ahy)
                     {
-                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.me);
+                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.ml);
                         if (rect1.Width > 0 && rect1.Height > 0)
                         {
                             win.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme,
@@ -2846,16 +2844,16 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSI wi = FindItemFromPoint(e.X, e.Y);
+            JNSW wi = FindItemFromPoint(e.X, e.Y);
 
             if (designInMenu)
             {
                 if (wi is JNSBN) wi.OnMouseMove(e);
                 DesignHotItem = wi;
-                if (wi is JNSBM)
+                if (wi is JNSDI)
                 {
-                    JNSBM gall = wi as JNSBM;
-                    gall.b(gall.a(e.X, e.Y));
+                    JNSDI gall = wi as JNSDI;
+                    gall.HoverItem = gall.GetItemAt(e.X, e.Y);
                 }
                 return;
             }
@@ -2870,7 +2868,7 @@ namespace Janus.Windows.Ribbon
                 showToolTipOnFocus = true;
                 FocusItem = wi;
                 showToolTipOnFocus = false;
-                if (FocusItem != null && wi != null && wi.a() != null && wi.HasChildren)
+                if (FocusItem != null && wi != null && wi.Command != null && wi.HasChildren)
                 {
                     if (ChildMenu == null ||
                         ChildMenu.ownerItem != wi)
@@ -2892,7 +2890,7 @@ namespace Janus.Windows.Ribbon
             DesignHotItem = null;
             if (this.Ribbon != null)
             {
-                this.Ribbon.c((JNSI)null);
+                this.Ribbon.c((JNSW)null);
                 this.Ribbon.Y();
             }
         }
@@ -2911,7 +2909,7 @@ namespace Janus.Windows.Ribbon
             }
             if (designInMenu)
             {
-                JNSI wi = FindItemFromPoint(e.X, e.Y);
+                JNSW wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
                     if (wi is JNSBN)
@@ -2921,27 +2919,27 @@ namespace Janus.Windows.Ribbon
                     }
                     if (wi.CommandType == CommandType.Gallery)
                     {
-                        JNSI witemp = ((JNSBM)wi).a(e.X, e.Y);
+                        JNSW witemp = ((JNSDI)wi).GetItemAt(e.X, e.Y);
                         if (witemp != null)
                             wi = witemp;
                     }
-                    if (wi.a() != null && wi.a().l() != null)
+                    if (wi.Command != null && wi.Command.l() != null)
                     {
                         dragMouseDownLocation = new Point(e.X, e.Y);
-                        SelectComponent(wi.a());
+                        SelectComponent(wi.Command);
                         return;
                     }
                 }
             }
             else
             {
-                JNSI wi = FindItemFromPoint(e.X, e.Y);
+                JNSW wi = FindItemFromPoint(e.X, e.Y);
                 if (wi is JNSDF)
                 {
                     wi.OnMouseDown(e);
                     return;
                 }
-                if (wi != null && wi.mo != null && wi.mo.Enabled)
+                if (wi != null && wi.Command != null && wi.Command.Enabled)
                     wi.OnMouseDown(e);
             }
         }
@@ -2961,7 +2959,7 @@ namespace Janus.Windows.Ribbon
             // DESIGN TIME
             if (designInMenu)
             {
-                JNSI wi = FindItemFromPoint(e.X, e.Y);
+                JNSW wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
                     if (e.Button == MouseButtons.Left)
@@ -2977,25 +2975,25 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSI wi2 = FindItemFromPoint(e.X, e.Y);
+            JNSW wi2 = FindItemFromPoint(e.X, e.Y);
             if (wi2 is JNSDF)
             {
                 wi2.OnMouseUp(e);
                 return;
             }
-            if (wi2 != null && wi2.mo != null && wi2.mo.Enabled)
+            if (wi2 != null && wi2.Command != null && wi2.Command.Enabled)
             {
                 if (wi2.CommandType == CommandType.Gallery || e.Button != MouseButtons.Left)
                 {
                     if (Ribbon != null && e.Button == MouseButtons.Right && Ribbon.ShowQuickCustomizeMenu)
                     {
-                        ((JNSC)Ribbon).ShowQuickCustomizeMenu(wi2.a());
+                        ((ICommandHost)Ribbon).ShowQuickCustomizeMenu(wi2.Command);
                         ClosePopup();
                     }
                     wi2.OnMouseUp(e);
                     return;
                 }
-                if (wi2.a() is JNSF)
+                if (wi2.Command is IMouseEventTarget)
                     HandleNonGalleryClick(wi2);
             }
         }
@@ -3015,7 +3013,7 @@ namespace Janus.Windows.Ribbon
             if (drgevent.Data.GetDataPresent(typeof(JNSCZ)))
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
-                JNSI wi = this.FindItemFromPoint(p.X, p.Y);
+                JNSW wi = this.FindItemFromPoint(p.X, p.Y);
                 if (!(wi is JNSBN))
                 {
                     if (Control.ModifierKeys == Keys.Control)
@@ -3046,7 +3044,7 @@ namespace Janus.Windows.Ribbon
             {
                 JNSCZ dd = (JNSCZ)e.Data.GetData(typeof(JNSCZ));
                 Point p = this.PointToClient(new Point(e.X, e.Y));
-                JNSI wi = this.FindItemFromPoint(p.X, p.Y);
+                JNSW wi = this.FindItemFromPoint(p.X, p.Y);
                 if (wi != null && wi != dd.a())
                 {
                     int index = flat.IndexOf(wi);
@@ -3189,13 +3187,13 @@ namespace Janus.Windows.Ribbon
 
         protected void DrawSelectedItem(Graphics g)
         {
-            if (DesignHotItem != null && !(DesignHotItem is JNSBN) && DesignHotItem.a() != editingCommand)
+            if (DesignHotItem != null && !(DesignHotItem is JNSBN) && DesignHotItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignHotItem.me, DashStyle.Dot);
+                DrawTickedLine(g, DesignHotItem.ml, DashStyle.Dot);
             }
-            if (DesignSelectedItem != null && DesignSelectedItem.a() != editingCommand)
+            if (DesignSelectedItem != null && DesignSelectedItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignSelectedItem.me, DashStyle.Solid);
+                DrawTickedLine(g, DesignSelectedItem.ml, DashStyle.Solid);
             }
 
             if (parentMenu.Site != null)
@@ -3207,11 +3205,11 @@ namespace Janus.Windows.Ribbon
                     {
                         if (v4 is CommandBase)
                         {
-                            foreach (JNSI wii in flat)
+                            foreach (JNSW wii in flat)
                             {
-                                if (wii.mo == v4)
+                                if (wii.Command == v4)
                                 {
-                                    DrawTickedLine(g, wii.me, DashStyle.Dot);
+                                    DrawTickedLine(g, wii.ml, DashStyle.Dot);
                                     break;
                                 }
                             }
@@ -3338,7 +3336,7 @@ namespace Janus.Windows.Ribbon
         }
 
         private void DrawImageMargin(Graphics g, Rectangle messageSquare,
-                                     JNSAT colors)
+                                     JNSDF colors)
         {
             using (Brush brush2 = new SolidBrush(colors.n))
             {
@@ -3351,7 +3349,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSI DesignSelectedItem
+        internal JNSW DesignSelectedItem
         {
             get
             {
@@ -3361,7 +3359,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (designSelectedItem != value)
                 {
-                    if (value != null && value.a().l() == null)
+                    if (value != null && value.Command.l() == null)
                     {
                         ChildMenu = null;
                         value = null;
@@ -3371,7 +3369,7 @@ namespace Janus.Windows.Ribbon
                     if (designSelectedItem != null)
                     {
                         if (designSelectedItem.CommandType != CommandType.Gallery &&
-                            designSelectedItem.a() is DropDownCommand)
+                            designSelectedItem.Command is DropDownCommand)
                             ShowChildMenu(designSelectedItem, false);
                         else
                             ChildMenu = null;
@@ -3382,7 +3380,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSI DesignHotItem
+        internal JNSW DesignHotItem
         {
             get
             {
@@ -3398,7 +3396,7 @@ namespace Janus.Windows.Ribbon
                         if (this.designHotItem is JNSBN)
                             this.designHotItem.Hot = false;
                         else if (this.designHotItem.CommandType == CommandType.Gallery)
-                            ((JNSBM)this.designHotItem).b((JNSI)null);
+                            ((JNSDI)this.designHotItem).HoverItem = null;
                     }
                     if (value is JNSBN)
                         value.Hot = true;
@@ -3499,7 +3497,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void AddDesignCommand(CommandBase command, JNSA dcc, bool editItem)
+        internal void AddDesignCommand(CommandBase command, ICommandContainer dcc, bool editItem)
         {
             EndItemEdit(false);
 
@@ -3590,18 +3588,18 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void BeginItemEdit(JNSI wi)
+        private void BeginItemEdit(JNSW wi)
         {
             if (wi != null && CanEditSelection)
             {
-                editingCommand = wi.a();
+                editingCommand = wi.Command;
                 RemeasureItems();
             }
         }
 
-        private void ShowDesignContextMenu(JNSI wi)
+        private void ShowDesignContextMenu(JNSW wi)
         {
-            if (wi != null && wi.a() != null)
+            if (wi != null && wi.Command != null)
             {
                 RibbonContextMenu menu1 = new RibbonContextMenu();
                 if (this.Ribbon != null)
@@ -3613,13 +3611,13 @@ namespace Janus.Windows.Ribbon
                 ButtonCommand moveDown = new ButtonCommand("$MoveDownItem", "コマンドを一つ下へ移動する");
                 moveDown.ImageIndex = 12;
                 ButtonCommand AddToQuickAccess = new ButtonCommand("$AddToQuickAccessMenuItem", "クイック アクセス ツールバーへコマンドを追加する");
-                if (wi.a().j() == 0) moveUp.Enabled = false;
-                if (wi.a().j() == wi.a().l().Commands.Count - 1) moveDown.Enabled = false;
-                if (Ribbon == null || Ribbon.QuickAccessCommands.Contains(wi.a())) AddToQuickAccess.Visible = false;
-                deleteItem.Tag = wi.a();
-                moveDown.Tag = wi.a();
-                moveUp.Tag = wi.a();
-                AddToQuickAccess.Tag = wi.a();
+                if (wi.Command.j() == 0) moveUp.Enabled = false;
+                if (wi.Command.j() == wi.Command.l().Commands.Count - 1) moveDown.Enabled = false;
+                if (Ribbon == null || Ribbon.QuickAccessCommands.Contains(wi.Command)) AddToQuickAccess.Visible = false;
+                deleteItem.Tag = wi.Command;
+                moveDown.Tag = wi.Command;
+                moveUp.Tag = wi.Command;
+                AddToQuickAccess.Tag = wi.Command;
                 menu1.Commands.Add(deleteItem);
                 menu1.Commands.Add(moveUp);
                 menu1.Commands.Add(moveDown);
@@ -3684,17 +3682,17 @@ namespace Janus.Windows.Ribbon
             rcm1.Dispose();
         }
 
-        private void DoDesignMouseUp(JNSI wi, MouseEventArgs e)
+        private void DoDesignMouseUp(JNSW wi, MouseEventArgs e)
         {
             if (wi is JNSBN)
             {
                 wi.OnMouseUp(e);
                 return;
             }
-            if (wi is JNSBM)
+            if (wi is JNSDI)
             {
-                JNSBM gall = (JNSBM)wi;
-                JNSI wi2 = gall.a(e.X, e.Y);
+                JNSDI gall = (JNSDI)wi;
+                JNSW wi2 = gall.GetItemAt(e.X, e.Y);
                 if (wi2 is JNSBE)
                 {
                     wi2.OnMouseUp(e);
@@ -3745,9 +3743,9 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
 
-        #region JNSC Members
+        #region ICommandHost Members
 
-        Control JNSC.ParentControl
+        Control ICommandHost.ParentControl
         {
             get
             {
@@ -3755,27 +3753,27 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        int JNSC.SmallItemHeight
+        int ICommandHost.SmallItemHeight
         {
             get { return parentMenu.SmallItemHeight; }
         }
 
-        Size JNSC.SmallImageSize
+        Size ICommandHost.SmallImageSize
         {
             get { return parentMenu.SmallImageSize; }
         }
 
-        Size JNSC.LargeImageSize
+        Size ICommandHost.LargeImageSize
         {
             get { return parentMenu.LargeImageSize; }
         }
 
-        Font JNSC.Font
+        Font ICommandHost.Font
         {
             get { return parentMenu.Font; }
         }
 
-        JNSAT JNSC.ColorScheme
+        JNSDF ICommandHost.ColorScheme
         {
             get
             {
@@ -3783,7 +3781,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        JNSI JNSC.FocusItem
+        JNSW ICommandHost.FocusItem
         {
             get
             {
@@ -3795,7 +3793,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        JNSI JNSC.MouseDownItem
+        JNSW ICommandHost.MouseDownItem
         {
             get
             {
@@ -3810,53 +3808,53 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        ImageList JNSC.GetImageList(CommandBase command)
+        ImageList ICommandHost.GetImageList(CommandBase command)
         {
             return parentMenu.GetImageList(command);
         }
 
-        ImageList JNSC.GetLargeImageList(CommandBase command)
+        ImageList ICommandHost.GetLargeImageList(CommandBase command)
         {
             return parentMenu.GetLargeImageList(command);
         }
 
-        int JNSC.MaxItemRows
+        int ICommandHost.MaxItemRows
         {
             get { return parentMenu.MaxItemRows; }
         }
 
-        JNSI JNSC.ActiveInputItem
+        JNSW ICommandHost.ActiveInputItem
         {
             get { return parentMenu.ActiveInputItem; }
             set { parentMenu.ActiveInputItem = value; }
         }
 
-        ISite JNSC.Site
+        ISite ICommandHost.Site
         {
             get { return parentMenu.Site; }
         }
 
-        Point JNSC.PointToScreen(Point clientPoint)
+        Point ICommandHost.PointToScreen(Point clientPoint)
         {
             return this.PointToScreen(clientPoint);
         }
 
-        bool JNSC.UseCompatibleTextRendering
+        bool ICommandHost.UseCompatibleTextRendering
         {
             get { return parentMenu.UseCompatibleTextRendering; }
         }
 
-        RightToLeft JNSC.RightToLeft
+        RightToLeft ICommandHost.RightToLeft
         {
             get { return parentMenu.RightToLeft; }
         }
 
-        bool JNSC.IsInDesignMode
+        bool ICommandHost.IsInDesignMode
         {
             get { return parentMenu.IsInDesignMode; }
         }
 
-        JNSO JNSC.ChildMenu
+        JNSO ICommandHost.ChildMenu
         {
             get
             {
@@ -3868,17 +3866,17 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        CommandCollection JNSC.Commands
+        CommandCollection ICommandHost.Commands
         {
             get { return ItemCollection; }
         }
 
-        Form JNSC.ParentForm
+        Form ICommandHost.ParentForm
         {
             get { return parentMenu.ParentForm; }
         }
 
-        JNSI JNSC.SelectedItem
+        JNSW ICommandHost.SelectedItem
         {
             get
             {
@@ -3890,12 +3888,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        bool JNSC.ShowToolTips
+        bool ICommandHost.ShowToolTips
         {
             get { return parentMenu.ShowToolTips; }
         }
 
-        void JNSC.ShowQuickCustomizeMenu(CommandBase command)
+        void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
         {
             if (Ribbon != null)
             {
@@ -3903,7 +3901,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        Ribbon JNSC.Ribbon
+        Ribbon ICommandHost.Ribbon
         {
             get { return Ribbon; }
         }
@@ -3937,9 +3935,9 @@ namespace Janus.Windows.Ribbon
             if (ownerItem != null)
             {
                 ownerItem.Active = false;
-                if (ownerItem.a() is DropDownCommand)
+                if (ownerItem.Command is DropDownCommand)
                 {
-                    ((DropDownCommand)ownerItem.a()).b();
+                    ((DropDownCommand)ownerItem.Command).b();
                     if (ownerItem is JNSBO)
                     {
                         ((JNSBL)(JNSBO)ownerItem).a(false);
@@ -3956,10 +3954,10 @@ namespace Janus.Windows.Ribbon
             }
             if (flat != null)
             {
-                foreach (JNSI win in flat)
+                foreach (JNSW win in flat)
                 {
                     if (win.CommandType == CommandType.Gallery)
-                        ((JNSBM)win).Dispose();
+                        ((JNSDI)win).Dispose();
                 }
             }
 
@@ -3995,8 +3993,8 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (object win in flat)
                 {
-                    if (win is JNSI)
-                        ((JNSI)win).Dispose();
+                    if (win is JNSW)
+                        ((JNSW)win).Dispose();
                 }
                 flat.Clear();
                 flat = null;
