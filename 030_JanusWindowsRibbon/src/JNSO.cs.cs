@@ -204,7 +204,7 @@ namespace Janus.Windows.Ribbon
 
             Font = parentMenu.Font;
             if (Ribbon != null)
-                superTip = Ribbon.gf;
+                superTip = Ribbon.bff;
             if (superTip == null)
             {
                 superTip = new JanusSuperTip();
@@ -300,7 +300,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 if (Ribbon != null)
-                    return Ribbon.ew;
+                    return Ribbon.bjw;
                 return null;
             }
         }
@@ -481,7 +481,7 @@ namespace Janus.Windows.Ribbon
                     StopCloseSubMenuTimer();
                     if (childMenu != null)
                     {
-                        JNSCN.a(childMenu.Handle, HideAnimationTime, HideAnimationFlags);
+                        NativeMethods.AnimateWindow(childMenu.Handle, HideAnimationTime, HideAnimationFlags);
                         childMenu.DropDown -= new CommandEventHandler(OnChildMenuDropDown);
                         childMenu.Dispose();
                     }
@@ -542,7 +542,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSCN.bmr(Handle, SW_SHOWNOACTIVATE);
+            JNSDP.brm(Handle, SW_SHOWNOACTIVATE);
             if (Control.MouseButtons != MouseButtons.None)
             {
                 ignoreNextMouseUp = true;
@@ -550,10 +550,10 @@ namespace Janus.Windows.Ribbon
 
             if (takeFocusOnShow)
             {
-                JNSCN.f(Handle);
+                JNSDP.f(Handle);
                 takeFocusOnShow = false;
             }
-            if (shadow == null && !designInMenu && JNSBH.a())
+            if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
                 shadow = new JNSV(parentMenuColorScheme.eg);
                 Point p = this.Location;
@@ -574,7 +574,7 @@ namespace Janus.Windows.Ribbon
 
             if (!designInMenu)
             {
-                JNSCN.b();
+                JNSDP.b();
 
                 // pop-up...
                 DoPopMenu();
@@ -870,8 +870,8 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.Ribbon != null)
                 {
-                    verticalScrollBar.a(this.Ribbon.Office2007ColorScheme);
-                    verticalScrollBar.a(this.Ribbon.Office2007CustomColor);
+                    verticalScrollBar.a(this.Ribbon.EffectiveOfficeColorScheme);
+                    verticalScrollBar.a(this.Ribbon.EffectiveOfficeCustomColor);
                 }
 
                 verticalScrollBar.b(minValue);
@@ -1224,13 +1224,13 @@ namespace Janus.Windows.Ribbon
                     if (childMenu.ownerItem.Command is DropDownCommand)
                     {
                         DropDownCommand dcCommand = childMenu.ownerItem.Command as DropDownCommand;
-                        if (!dcCommand.a(reason))
+                        if (!dcCommand.ClosePopup(reason))
                             return false;
                     }
                 }
                 else if (parentMenu is RibbonContextMenu)
                 {
-                    if (((RibbonContextMenu)parentMenu).a(reason))
+                    if (((RibbonContextMenu)parentMenu).CloseMenu(reason))
                     {
                         ChildMenu = null;
                         return true;
@@ -1261,7 +1261,7 @@ namespace Janus.Windows.Ribbon
             }
             else if (parentMenu is RibbonStatusBar)
             {
-                ((RibbonStatusBar)parentMenu).a((JNSO)null);
+                ((RibbonStatusBar)parentMenu).PopupMenu = null;
             }
         }
 
@@ -1270,10 +1270,10 @@ namespace Janus.Windows.Ribbon
             if (parentMenu is JNSO)
                 return ((JNSO)parentMenu).CloseChildMenu(reason);
             if (parentMenu is Ribbon)
-                return ((Ribbon)parentMenu).a(reason);
+                return ((Ribbon)parentMenu).CloseDropDown(reason);
             if (parentMenu is RibbonContextMenu)
-                return ((RibbonContextMenu)parentMenu).a(reason);
-            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).a(reason);
+                return ((RibbonContextMenu)parentMenu).CloseMenu(reason);
+            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).ClosePopup(reason);
         }
 
         public bool CloseAllMenus(CommandCloseReason reason)
@@ -1281,10 +1281,10 @@ namespace Janus.Windows.Ribbon
             if (parentMenu is JNSO)
                 return ((JNSO)parentMenu).CloseAllMenus(reason);
             if (parentMenu is Ribbon)
-                return ((Ribbon)parentMenu).a(reason);
+                return ((Ribbon)parentMenu).CloseDropDown(reason);
             if (parentMenu is RibbonContextMenu)
-                return ((RibbonContextMenu)parentMenu).a(reason);
-            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).a(reason);
+                return ((RibbonContextMenu)parentMenu).CloseMenu(reason);
+            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).ClosePopup(reason);
         }
 
         public void CloseDropDown(DropDownCommand cmd)
@@ -1305,9 +1305,9 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public virtual void DropCommand(DropDownCommand cmd)
         {
-            if (cmd.l() is DropDownCommand && cmd.l() != DropDownItem)
+            if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != DropDownItem)
             {
-                DropCommand(cmd.l() as DropDownCommand);
+                DropCommand(cmd.ParentCommand as DropDownCommand);
                 if (ChildMenu != null)
                 {
                     ChildMenu.DropCommand(cmd);
@@ -1478,7 +1478,7 @@ namespace Janus.Windows.Ribbon
                 if (focusItem.mo && focusItem.HasChildren)
                 {
                     JNSDP.n msg2 = default(JNSDP.n);
-                    JNSCN.a(ref msg2, IntPtr.Zero, 0u, 0u);
+                    JNSDP.a(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
                     return true;
@@ -1530,8 +1530,8 @@ namespace Janus.Windows.Ribbon
             // user clicked somewhere
             JNSDP.POINT cp = default(JNSDP.POINT);
             Point p1 = Cursor.Position;
-            cp.a = p1.X;
-            cp.b = p1.Y;
+            cp.x = p1.X;
+            cp.y = p1.Y;
 
             bool doUpdateRibbon;
 
@@ -1540,13 +1540,13 @@ namespace Janus.Windows.Ribbon
             JNSW wi;
 
             Rectangle r = this.Bounds;
-            if (!r.Contains(cp.a, cp.b))
+            if (!r.Contains(cp.x, cp.y))
             {
                 // mouse click out of this menu
                 if (!CheckIfMenuContainsClick(cp))
                 {
                     // mouse doesn't click inside the other menus.... close them...
-                    if (!HaveFocus(msg.a, this.Controls))
+                    if (!HaveFocus(msg.hwnd, this.Controls))
                     {
                         doUpdateRibbon = Ribbon != null && this.Controls.Count > 0;
                         CloseAllMenus(CommandCloseReason.AppClicked);
@@ -1565,7 +1565,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            else if (!this.IsDisposed && msg.a == this.Handle)
+            else if (!this.IsDisposed && msg.hwnd == this.Handle)
             {
                 p = PointToClient(p1);
                 wi = null;
@@ -1590,12 +1590,12 @@ namespace Janus.Windows.Ribbon
         {
             JNSDP.POINT cp = default(JNSDP.POINT);
             Point p1 = Cursor.Position;
-            cp.a = p1.X;
-            cp.b = p1.Y;
+            cp.x = p1.X;
+            cp.y = p1.Y;
 
             if (!CheckIfMenuContainsClick(cp))
             {
-                if (HaveFocus(msg.a, this.Controls))
+                if (HaveFocus(msg.hwnd, this.Controls))
                 {
                     // check if it is really inside
                     SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
@@ -1603,7 +1603,7 @@ namespace Janus.Windows.Ribbon
                     Control ctrl = null;
                     try
                     {
-                        ctrl = Control.FromHandle(msg.a);
+                        ctrl = Control.FromHandle(msg.hwnd);
                     }
                     finally
                     {
@@ -1632,7 +1632,7 @@ namespace Janus.Windows.Ribbon
                     eatMessage = true;
                     return;
                 }
-                if (HaveFocus(msg.a, this.Controls))
+                if (HaveFocus(msg.hwnd, this.Controls))
                 {
                     // check if it is really inside
                     SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
@@ -1640,7 +1640,7 @@ namespace Janus.Windows.Ribbon
                     Control ctrl = null;
                     try
                     {
-                        ctrl = Control.FromHandle(msg.a);
+                        ctrl = Control.FromHandle(msg.hwnd);
                     }
                     finally
                     {
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
             }
-            else if (msg.a != Handle)
+            else if (msg.hwnd != Handle)
             {
                 if (ignoreNextMouseUp)
                 {
@@ -1682,7 +1682,7 @@ namespace Janus.Windows.Ribbon
                 Control ctrl = null;
                 try
                 {
-                    ctrl = Control.FromHandle(msg.a);
+                    ctrl = Control.FromHandle(msg.hwnd);
                 }
                 finally
                 {
@@ -1732,20 +1732,20 @@ namespace Janus.Windows.Ribbon
 
             while (!exitPreFilterMessageLoop)
             {
-                if (JNSCN.a())
+                if (JNSDP.a())
                 {
-                    while (!exitPreFilterMessageLoop && JNSCN.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
+                    while (!exitPreFilterMessageLoop && JNSDP.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
                     {
                         eatMessage = false;
 
-                        switch (msg.azw)
+                        switch (msg.message)
                         {
                             case WM_MOUSEMOVE:
-                                if (!IsDisposed && msg.a != this.Handle)
+                                if (!IsDisposed && msg.hwnd != this.Handle)
                                 {
                                     p1 = Cursor.Position;
-                                    lCurPos.a = p1.X;
-                                    lCurPos.b = p1.Y;
+                                    lCurPos.x = p1.X;
+                                    lCurPos.y = p1.Y;
 
                                     if (mousePassedInsideMenu)
                                         OnMouseLeave(EventArgs.Empty);
@@ -1754,7 +1754,7 @@ namespace Janus.Windows.Ribbon
                                     {
                                         if (wheelCatcher != IntPtr.Zero)
                                         {
-                                            JNSCN.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+                                            JNSDP.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
                                         }
                                         eatMessage = true;
                                     }
@@ -1778,7 +1778,7 @@ namespace Janus.Windows.Ribbon
                             case WM_MBUTTONUP:
                             case WM_MBUTTONDBLCLK:
                             case WM_XBUTTONUP:
-                                if (pressedScrollBar == null || pressedScrollBar.Handle != msg.a)
+                                if (pressedScrollBar == null || pressedScrollBar.Handle != msg.hwnd)
                                     OnWMMouseUp(msg);
                                 break;
 
@@ -1798,11 +1798,11 @@ namespace Janus.Windows.Ribbon
                                 if (ownsVerticalScroll)
                                 {
                                     p1 = Cursor.Position;
-                                    lCurPos.a = p1.X;
-                                    lCurPos.b = p1.Y;
-                                    if (Bounds.Contains(lCurPos.a, lCurPos.b))
+                                    lCurPos.x = p1.X;
+                                    lCurPos.y = p1.Y;
+                                    if (Bounds.Contains(lCurPos.x, lCurPos.y))
                                     {
-                                        long delta = (short)((((long)msg.b) >> 16) & 0xFFFF) / 120;
+                                        long delta = (short)((((long)msg.wParam) >> 16) & 0xFFFF) / 120;
 
                                         OnWheelOfMouse((int)delta);
                                         eatMessage = true;
@@ -1810,14 +1810,14 @@ namespace Janus.Windows.Ribbon
                                 }
                                 break;
                             case WM_SYSKEYDOWN:
-                                if ((int)msg.b == VK_MENU)
+                                if ((int)msg.wParam == VK_MENU)
                                 {
                                     exitPreFilterMessageLoop = true;
                                     eatMessage = true;
                                 }
-                                else if (!HaveFocus(msg.a, this.Controls))
+                                else if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
-                                    msg.azw = WM_KEYDOWN;
+                                    msg.message = WM_KEYDOWN;
                                     goto case WM_KEYDOWN;
                                 }
                                 break;
@@ -1825,20 +1825,20 @@ namespace Janus.Windows.Ribbon
                             case WM_CHAR:
                                 eatMessage = false;
                                 redirectToMenu = false;
-                                if (!HaveFocus(msg.a, this.Controls))
+                                if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
                                     redirectToMenu = true;
                                 }
                                 break;
                             case WM_KEYDOWN:
                                 redirectToMenu = false;
-                                if (!HaveFocus(msg.a, this.Controls))
+                                if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
                                     redirectToMenu = true;
                                     eatMessage = true;
                                     // this window is the top window
                                     // and process the keyboard events
-                                    switch ((int)msg.b)
+                                    switch ((int)msg.wParam)
                                     {
                                         case VK_UP:
                                             HandleKeyUp();
@@ -1861,7 +1861,7 @@ namespace Janus.Windows.Ribbon
                                                 FocusItem.mo)
                                             {
                                                 JNSDP.n msgPlaceholder = default(JNSDP.n);
-                                                JNSCN.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
+                                                JNSDP.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
                                                 post_quit = true;
@@ -1886,8 +1886,8 @@ namespace Janus.Windows.Ribbon
                                                 Ribbon rg = Ribbon;
                                                 if (CloseMenu(CommandCloseReason.Keyboard))
                                                 {
-                                                    if (rg != null && rg.g() && rg.z() != null)
-                                                        rg.Z();
+                                                    if (rg != null && rg.m() && rg.bfp != null)
+                                                        rg.KeyTipsBack();
 
                                                     redirectToMenu = false;
                                                 }
@@ -1900,9 +1900,9 @@ namespace Janus.Windows.Ribbon
                                     if (exitPreFilterMessageLoop)
                                         eatMessage = false;
                                 }
-                                else if ((int)msg.b == VK_RETURN)
+                                else if ((int)msg.wParam == VK_RETURN)
                                 {
-                                    JNSCN.e(JNSCN.a(IntPtr.Zero, IDC_ARROW));
+                                    JNSDP.SetCursor(JNSDP.LoadCursor(IntPtr.Zero, (int)IDC_ARROW));
                                     if (FocusItem != null)
                                     {
                                         StopOpenSubMenuTimer();
@@ -1916,7 +1916,7 @@ namespace Janus.Windows.Ribbon
                                     Control ctrl = null;
                                     try
                                     {
-                                        ctrl = Control.FromHandle(msg.a);
+                                        ctrl = Control.FromHandle(msg.hwnd);
                                     }
                                     finally
                                     {
@@ -1942,13 +1942,13 @@ namespace Janus.Windows.Ribbon
                                 break;
                             case WM_KEYUP:
                             case WM_SYSKEYUP:
-                                if (!HaveFocus(msg.a, this.Controls))
+                                if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
                                     eatMessage = true;
                                 }
                                 else
                                 {
-                                    JNSBH.bly(this);
+                                    JNSDJ.SetFocus(this);
                                 }
                                 break;
                         }
@@ -1957,25 +1957,25 @@ namespace Janus.Windows.Ribbon
                         {
                             // remove the message from the queue
                             JNSDP.n removed = default(JNSDP.n);
-                            JNSCN.a(ref removed, IntPtr.Zero, (uint)msg.azw, (uint)msg.azw);
+                            JNSDP.a(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
                         }
                         else if (!post_quit)
                         {
-                            if (JNSCN.a(ref msg, IntPtr.Zero, 0u, 0u))
+                            if (JNSDP.a(ref msg, IntPtr.Zero, 0u, 0u) != 0)
                             {
-                                if (msg.azw == WM_KEYDOWN || msg.azw == WM_CHAR)
+                                if (msg.message == WM_KEYDOWN || msg.message == WM_CHAR)
                                 {
                                     // process this message by ourselves
                                     if (redirectToMenu)
                                     {
-                                        msg.a = this.Handle;
+                                        msg.hwnd = this.Handle;
                                     }
                                 }
 
-                                JNSCN.a(ref msg);
+                                JNSDP.a(ref msg);
                                 try
                                 {
-                                    JNSCN.b(ref msg);
+                                    JNSDP.b(ref msg);
                                 }
                                 catch (SEHException) { }
                             }
@@ -1995,7 +1995,7 @@ namespace Janus.Windows.Ribbon
             IList<JNSCO> keyTips = new List<JNSCO>();
             if (Ribbon != null)
             {
-                Ribbon.a((object)DropDownItem);
+                Ribbon.bfp = DropDownItem as ICommandContainer;
                 foreach (JNSW wi in this.flat)
                 {
                     if (!(wi.Command is Gallery) && wi.Command is IKeyTipProvider)
@@ -2006,11 +2006,11 @@ namespace Janus.Windows.Ribbon
                             Point center = wi.GetKeyTipLocation(g, textRenderer, Font, keyTiped.KeyTip);
                             if (center.Y < this.ClientRectangle.Bottom && center.Y >= this.ClientRectangle.Top)
                             {
-                                JNSDD tip = new JNSDD(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, this.parentMenuColorScheme);
-                                tip.vy = wi.Command.IsEnabled;
-                                tip.b(true);
-                                tip.a(parentMenu.ParentControl, PointToScreen(center));
-                                JNSCO w = new JNSCO(keyTiped.KeyTip, wi.Command, wi, tip, tip.vy);
+                                JNSDD tip = new JNSDD(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, parentMenu.VisualStyle, this.parentMenuColorScheme);
+                                tip.IsEnabled = wi.Command.IsEnabled;
+                                tip.CenterText = true;
+                                tip.Show(parentMenu.ParentControl, PointToScreen(center));
+                                JNSCO w = new JNSCO(keyTiped.KeyTip, wi.Command, wi, tip, tip.IsEnabled);
                                 keyTips.Add(w);
                             }
                         }
@@ -2025,7 +2025,7 @@ namespace Janus.Windows.Ribbon
             if (parentMenu is JNSO)
             {
                 JNSO m1 = (JNSO)parentMenu;
-                if (m1.Bounds.Contains(cursorPos.a, cursorPos.b))
+                if (m1.Bounds.Contains(cursorPos.x, cursorPos.y))
                     return m1;
                 else if (m1.parentMenu is JNSO)
                 {
@@ -2037,7 +2037,7 @@ namespace Janus.Windows.Ribbon
 
         private bool CheckIfMenuContainsClick(JNSDP.POINT cursorPos)
         {
-            if (this.Bounds.Contains(cursorPos.a, cursorPos.b))
+            if (this.Bounds.Contains(cursorPos.x, cursorPos.y))
             {
                 return true;
             }
@@ -2074,15 +2074,15 @@ namespace Janus.Windows.Ribbon
                     {
                         if (cch.Control == childControl)
                             return cch;
-                        if (JNSCN.bmu(cch.Control.Handle, childControl.Handle))
+                        if (JNSDP.bmu(cch.Control.Handle, childControl.Handle))
                             return cch;
 
-                        Control ctrl = JNSBH.blx(childControl);
+                        Control ctrl = JNSDJ.GetParent(childControl);
                         while (ctrl != null)
                         {
                             if (ctrl == cch.Control)
                                 return cch;
-                            ctrl = JNSBH.blx(ctrl);
+                            ctrl = JNSDJ.GetParent(ctrl);
                         }
                     }
                 }
@@ -2125,12 +2125,12 @@ namespace Janus.Windows.Ribbon
                 lastToolTipCommand = b;
                 string text = "";
                 if (ShowShortcutInToolTips && b.Shortcut != Shortcut.None)
-                    text += "<br/><i>" + JNSBH.a(b.Shortcut) + "</ i>";
+                    text += "<br/><i>" + JNSDJ.ShortcutToText(b.Shortcut) + "</ i>";
                 Point p1 = new Point(PointToClient(Cursor.Position).X, wi.ml.Bottom + 10);
                 p1 = PointToScreen(p1);
-                SuperTipSettings sp1 = b.lq.Clone();
+                SuperTipSettings sp1 = b.SuperTipSettings.Clone();
                 sp1.HeaderText += text;
-                superTip.Office2007ColorScheme = JNSBH.blw(SuperTipOffice2007ColorScheme);
+                superTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(JNSDJ.ConvertOfficeColorScheme(SuperTipOffice2007ColorScheme));
                 superTip.Office2007CustomColor = SuperTipOffice2007CustomColor;
                 if (Ribbon != null)
                 {
@@ -2181,7 +2181,7 @@ namespace Janus.Windows.Ribbon
                     if (parentMenu is JNSO)
                         return ((JNSO)parentMenu).SuperTipOffice2007ColorScheme;
                     if (parentMenu is Ribbon)
-                        return ((Ribbon)parentMenu).Office2007ColorScheme;
+                        return JNSDJ.ConvertToOffice2007OfficeColorScheme(((Ribbon)parentMenu).EffectiveOfficeColorScheme);
                     if (parentMenu is RibbonContextMenu)
                         return ((RibbonContextMenu)parentMenu).Office2007ColorScheme;
                 }
@@ -2198,7 +2198,7 @@ namespace Janus.Windows.Ribbon
                     if (parentMenu is JNSO)
                         return ((JNSO)parentMenu).SuperTipOffice2007CustomColor;
                     if (parentMenu is Ribbon)
-                        return ((Ribbon)parentMenu).Office2007CustomColor;
+                        return ((Ribbon)parentMenu).EffectiveOfficeCustomColor;
                     if (parentMenu is RibbonContextMenu)
                         return ((RibbonContextMenu)parentMenu).Office2007CustomColor;
                 }
@@ -2214,8 +2214,8 @@ namespace Janus.Windows.Ribbon
                 Control control = ((ContainerControlCommand)wi.Command).Control;
                 if (control != null)
                 {
-                    JNSBH.bly(control);
-                    JNSBH.a(control, true);
+                    JNSDJ.SetFocus(control);
+                    JNSDJ.SetControlCapture(control, true);
                 }
                 if (wi.Command.Enabled)
                 {
@@ -2264,7 +2264,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (c.Handle == handle)
                     return true;
-                if (JNSCN.bmu(c.Handle, handle))
+                if (JNSDP.bmu(c.Handle, handle))
                     return true;
                 Control ctrl2 = Control.FromHandle(handle);
                 if (ctrl2 != null)
@@ -2272,12 +2272,12 @@ namespace Janus.Windows.Ribbon
                     Form frm = ctrl2.FindForm();
                     if (frm != null && frm.Owner == this)
                         return true;
-                    ctrl2 = JNSBH.blx(ctrl2);
+                    ctrl2 = JNSDJ.GetParent(ctrl2);
                     while (ctrl2 != null)
                     {
                         if (ctrl2 == c)
                             return true;
-                        ctrl2 = JNSBH.blx(ctrl2);
+                        ctrl2 = JNSDJ.GetParent(ctrl2);
                     }
                 }
             }
@@ -2447,7 +2447,7 @@ namespace Janus.Windows.Ribbon
                 this.RemeasureItems();
             }
             else if (this.Capture)
-                JNSBH.a(this, false);
+                JNSDJ.SetControlCapture(this, false);
 
             collectMouseMoveLocation = false;
             resizeMouseDownLocation = Point.Empty;
@@ -2468,7 +2468,7 @@ namespace Janus.Windows.Ribbon
         private void doChangeMouseDownSize(Point mouseMovePoint)
         {
             collectMouseMoveLocation = true;
-            JNSBH.a(this, true);
+            JNSDJ.SetControlCapture(this, true);
             if (delayToSetSize)
             {
                 if (mouseMovePoint.Y < dragRect.Top)
@@ -2735,9 +2735,9 @@ namespace Janus.Windows.Ribbon
                     return;
 
                 case WM_CHAR:
-                    if (Ribbon != null && Ribbon.g())
+                    if (Ribbon != null && Ribbon.m())
                     {
-                        Ribbon.a((char)(int)m.WParam);
+                        Ribbon.ProcessKeyTipChar((char)(int)m.WParam);
                         return;
                     }
                     ProcessChar((char)(int)m.WParam);
@@ -2923,7 +2923,7 @@ namespace Janus.Windows.Ribbon
                         if (witemp != null)
                             wi = witemp;
                     }
-                    if (wi.Command != null && wi.Command.l() != null)
+                    if (wi.Command != null && wi.Command.ParentCommand != null)
                     {
                         dragMouseDownLocation = new Point(e.X, e.Y);
                         SelectComponent(wi.Command);
@@ -3049,20 +3049,20 @@ namespace Janus.Windows.Ribbon
                 {
                     int index = flat.IndexOf(wi);
                     if (this.parentMenu is RibbonContextMenu)
-                        RibbonContextMenu.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                        RibbonContextMenu.SetDirty((Component)(parentMenu as RibbonContextMenu), "Commands");
                     else if (parentMenu is CommandBase)
                     {
                         if (this.Ribbon != null)
                             this.Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonContextMenu != null)
-                            RibbonContextMenu.a((Component)(parentMenu as CommandBase), "DropDown");
+                            RibbonContextMenu.SetDirty((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonStatusBar != null)
-                            RibbonStatusBar.a((Component)(parentMenu as CommandBase), "DropDown");
+                            RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as CommandBase), "DropDown");
                     }
                     else if (this.parentMenu is Ribbon)
                         this.Ribbon.a((Component)Ribbon, "DropDown");
                     else if (this.parentMenu is RibbonStatusBar)
-                        RibbonStatusBar.a((Component)(parentMenu as RibbonStatusBar), "DropDown");
+                        RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
                     ItemCollection.a(index, dd.a().a());
                     RemeasureItems();
                 }
@@ -3131,10 +3131,10 @@ namespace Janus.Windows.Ribbon
 
                 if (animateOnHide)
                 {
-                    JNSCN.a(Handle, HideAnimationTime, HideAnimationFlags);
+                    NativeMethods.AnimateWindow(Handle, HideAnimationTime, HideAnimationFlags);
                 }
             }
-            else if (shadow == null && !designInMenu && JNSBH.a())
+            else if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
                 shadow = new JNSV(parentMenuColorScheme.eg);
                 if (this is JNSU || this is JNSP)
@@ -3181,7 +3181,7 @@ namespace Janus.Windows.Ribbon
                 rect1.Y -= 2;
                 rect1.Height = 4;
             }
-            JNSBH.a(graphics, pen, rect1);
+            JNSDJ.DrawRectangleCorner(graphics, pen, rect1);
             pen.Dispose();
         }
 
@@ -3223,7 +3223,7 @@ namespace Janus.Windows.Ribbon
         {
             using (Pen pen = new Pen(parentMenuColorScheme.l))
             {
-                JNSBH.a(g, pen, this.ClientRectangle);
+                JNSDJ.DrawRectangleCorner(g, pen, this.ClientRectangle);
             }
         }
 
@@ -3359,7 +3359,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (designSelectedItem != value)
                 {
-                    if (value != null && value.Command.l() == null)
+                    if (value != null && value.Command.ParentCommand == null)
                     {
                         ChildMenu = null;
                         value = null;
@@ -3550,9 +3550,9 @@ namespace Janus.Windows.Ribbon
                                     Ribbon.a((Component)Ribbon, "DropDown");
                             }
                             else if (parentMenu is RibbonStatusBar)
-                                ((RibbonStatusBar)parentMenu).a((Component)(parentMenu as RibbonStatusBar), "DropDown");
+                                ((RibbonStatusBar)parentMenu).UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
                             else if (parentMenu is RibbonContextMenu)
-                                ((RibbonContextMenu)parentMenu).a((Component)(parentMenu as RibbonContextMenu), "DropDown");
+                                ((RibbonContextMenu)parentMenu).SetDirty((Component)(parentMenu as RibbonContextMenu), "DropDown");
                             NotifyComponentChanging(bc, "DropDown");
                             object v5 = bc.Text;
                             bc.Text = sPKt;
@@ -3603,7 +3603,7 @@ namespace Janus.Windows.Ribbon
             {
                 RibbonContextMenu menu1 = new RibbonContextMenu();
                 if (this.Ribbon != null)
-                    menu1.ImageList = this.Ribbon.ew;
+                    menu1.ImageList = this.Ribbon.bjw;
                 ButtonCommand deleteItem = new ButtonCommand("$MoveTopItem", "クイック アクセス ツールバーから削除する");
                 deleteItem.ImageIndex = 8;
                 ButtonCommand moveUp = new ButtonCommand("$MoveUpItem", "コマンドを一つ移動");
@@ -3612,7 +3612,7 @@ namespace Janus.Windows.Ribbon
                 moveDown.ImageIndex = 12;
                 ButtonCommand AddToQuickAccess = new ButtonCommand("$AddToQuickAccessMenuItem", "クイック アクセス ツールバーへコマンドを追加する");
                 if (wi.Command.j() == 0) moveUp.Enabled = false;
-                if (wi.Command.j() == wi.Command.l().Commands.Count - 1) moveDown.Enabled = false;
+                if (wi.Command.j() == wi.Command.ParentCommand.Commands.Count - 1) moveDown.Enabled = false;
                 if (Ribbon == null || Ribbon.QuickAccessCommands.Contains(wi.Command)) AddToQuickAccess.Visible = false;
                 deleteItem.Tag = wi.Command;
                 moveDown.Tag = wi.Command;

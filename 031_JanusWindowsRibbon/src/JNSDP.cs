@@ -263,5 +263,26 @@ namespace Janus.Windows.Ribbon
 
 		[DllImport("uxtheme.dll", CharSet = CharSet.Unicode)]
 		public static extern int DrawThemeTextEx(IntPtr hTheme, IntPtr hdc, int partId, int stateId, IntPtr text, int length, int flags, ref RECT rect, ref DTTOPTS options);
+
+		[DllImport("user32.dll", EntryPoint = "WaitMessage")]
+		public static extern bool a();
+
+		[DllImport("user32.dll", EntryPoint = "PeekMessage")]
+		public static extern bool a(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax, uint remove);
+
+		[DllImport("user32.dll", EntryPoint = "TranslateMessage")]
+		public static extern bool a(ref n msg);
+
+		[DllImport("user32.dll", EntryPoint = "DispatchMessage")]
+		public static extern IntPtr b(ref n msg);
+
+		[DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
+		public static extern bool b();
+
+		[DllImport("user32.dll", EntryPoint = "SetFocus")]
+		public static extern IntPtr f(IntPtr hWnd);
+
+		[DllImport("user32.dll", EntryPoint = "IsChild")]
+		public static extern bool bmu(IntPtr parent, IntPtr hWnd);
 	}
 }
