@@ -2,19 +2,19 @@ using System.Collections.Generic;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBI
+    internal class MenuItemGroup
     {
-        public IList<JNSI> ahy;
+        public IList<JNSW> ahy;
         private CommandType buttonType;
 
-        public JNSBI(CommandType commandType)
+        public MenuItemGroup(CommandType commandType)
         {
 
             if (commandType == CommandType.ContainerControl)
                 commandType = CommandType.SmallButton;
 
             this.buttonType = commandType;
-            this.ahy = new List<JNSI>();
+            this.ahy = new List<JNSW>();
         }
 
         /// <summary>
@@ -44,16 +44,16 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        public void a(JNSI item)
+        public void a(JNSW item)
         {
             ahy.Add(item);
         }
         public int blz()
         {
             int num = 0;
-            foreach (JNSI item in ahy)
+            foreach (JNSW item in ahy)
             {
-                num += item.me.Height;
+                num += item.ml.Height;
             }
             return num;
         }

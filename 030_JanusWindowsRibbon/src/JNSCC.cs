@@ -4,19 +4,19 @@ using System.Collections;
 namespace Janus.Windows.Ribbon
 {
 	///<exclude/>
-	internal class JNSCC : IComparer
+	internal class MenuItemOrderComparer : IComparer
 	{
-		internal JNSCC()
+		internal MenuItemOrderComparer()
 		{
 		}
 		#region IComparer Members
 		
 		public int Compare(object x, object y)
 		{
-			if (!(x is JNSI) || !(y is JNSI))
+			if (!(x is JNSW) || !(y is JNSW))
 				throw new InvalidOperationException();
-			JNSI jI = (JNSI)x;
-			JNSI jI2 =(JNSI)y;
+			JNSW jI = (JNSW)x;
+			JNSW jI2 =(JNSW)y;
 			if (jI.CommandType == CommandType.Gallery && jI2.CommandType != CommandType.Gallery)
 			{
 				return 1;
@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return -1;
 			}
-			return ((JNSH)jI).a().CompareTo(((JNSH)jI2).a());
+			return jI.m_Order.CompareTo(jI2.m_Order);
 		}
 		
 		#endregion

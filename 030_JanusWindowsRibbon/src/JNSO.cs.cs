@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
         internal JNSV shadow;
         internal bool designInMenu;
         private JNSBN newItemButton;
-        internal JNSN editItem;
+        internal JNSCR editItem;
         private JNSW designSelectedItem;
         internal CommandBase editingCommand;
         private CommandBase newCommand;
@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
         protected int verticalLineSpacing;
         internal Size ownerSize;
         internal CommandSizeStyle defaultSizeStyle;
-        protected IList<JNSBI> containers;
+        protected IList<MenuItemGroup> containers;
         internal int verticalOffset;
         internal JanusSuperTip superTip;
         private ButtonCommand lastToolTipCommand;
@@ -459,13 +459,13 @@ namespace Janus.Windows.Ribbon
                 if (selectedItem != value)
                 {
                     if (selectedItem != null)
-                        selectedItem.Selected = false;
+                        selectedItem.Invalidate();
                     selectedItem = value;
                     if (selectedItem != null)
                     {
                         StopOpenSubMenuTimer();
                         StopCloseSubMenuTimer();
-                        selectedItem.Selected = true;
+                        selectedItem.Invalidate();
                     }
                 }
             }
@@ -642,9 +642,9 @@ namespace Janus.Windows.Ribbon
                 {
                     if (itm.ml.Contains(x, y))
                     {
-                        if (itm is JNSDF)
+                        if (itm is JNSBD)
                         {
-                            return ((JNSDF)itm).a(x, y);
+                            return ((JNSBD)itm).GetLayoutItem(x, y);
                         }
                         return itm;
                     }
@@ -665,7 +665,7 @@ namespace Janus.Windows.Ribbon
                         style = defaultSizeStyle;
                 }
 
-                editItem = new JNSN(command, this, style);
+                editItem = new JNSCR(command, this, style);
                 return editItem;
             }
 
@@ -674,17 +674,17 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Gallery:
                     return new JNSDI(command as Gallery, (ICommandHost)this, PopupWidth, this);
                 case CommandType.ContainerControl:
-                    return new JNSAL(command as ContainerControlCommand, this, true);
+                    return new JNSCT(command as ContainerControlCommand, this, true);
                 case CommandType.Separator:
-                    return new JNSAE(command, this);
+                    return new JNSDN(command, this);
                 default:
                     CommandSizeStyle styleSmall = ((ButtonCommand)command).GetSizeStyle();
                     if (styleSmall == CommandSizeStyle.Default)
                         styleSmall = defaultSizeStyle;
                     if (styleSmall == CommandSizeStyle.Large)
-                        return new JNSAZ(command as ButtonCommand, this);
+                        return new JNSDM(command as ButtonCommand, this);
                     else
-                        return new JNSS(command as ButtonCommand, this);
+                        return new JNSBC(command as ButtonCommand, this);
             }
         }
 
@@ -693,13 +693,13 @@ namespace Janus.Windows.Ribbon
             switch (wi.CommandType)
             {
                 case CommandType.LargeButton:
-                    return ((JNSAZ)wi).a;
+                    return ((JNSDM)wi).staticHeight;
                 case CommandType.SmallButton:
                     return itemHeight;
                 case CommandType.ContainerControl:
-                    if (wi is JNSAK && ((JNSAK)wi).a() != null)
+                    if (wi is BRARORA && ((BRARORA)wi).Control != null)
                     {
-                        int h = ((JNSAK)wi).a().Height;
+                        int h = ((BRARORA)wi).Control.Height;
                         if (h < itemHeight)
                             return itemHeight;
                         else return h;
@@ -709,10 +709,10 @@ namespace Janus.Windows.Ribbon
                 case CommandType.Gallery:
                     return ((JNSDI)wi).ViewportSize.Height;
                 case CommandType.Separator:
-                    if (wi is JNSCD)
+                    if (wi is JNSCU)
                         return 2;
                     else
-                        return ((JNSAE)wi).a(this.Font);
+                        return ((JNSDN)wi).GetHeight(this.Font);
                 default: return itemHeight;
             }
         }
@@ -739,7 +739,7 @@ namespace Janus.Windows.Ribbon
                     foreach (Form form in frm.MdiChildren)
                     {
                         cmd = new ButtonCommand();
-                        cmd.a((ICommandContainer)parent);
+                        cmd.SetParentCommand((ICommandContainer)parent);
                         cmd.Text = form.Text;
                         cmd.KeyTip = posIndex.ToString();
                         cmd.CheckOnClick = true;
@@ -817,9 +817,9 @@ namespace Janus.Windows.Ribbon
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
                 //ensure tabbing in ContainerControl are tabbable
-                if (itm is JNSAL && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
+                if (itm is JNSCT && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
                 {
-                    ((JNSAL)itm).bkl();
+                    ((JNSCT)itm).RemoveControl();
                 }
 
                 y += height;
@@ -908,36 +908,36 @@ namespace Janus.Windows.Ribbon
         }
 
         protected void RelocateItem(JNSW wi, int index,
-                                 ArrayList itemsList, ref JNSBI wiContainer)
+                                 ArrayList itemsList, ref MenuItemGroup wiContainer)
         {
             if (wiContainer == null || !wiContainer.a(wi.CommandType))
             {
-                if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.a() != CommandType.Gallery)
+                if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.lw != CommandType.Gallery)
                 {
-                    JNSCD separator = new JNSCD();
-                    ((JNSH)separator).a(itemsList.Count);
+                    JNSCU separator = new JNSCU(this);
+                    separator.m_Order = itemsList.Count;
                     itemsList.Add(separator);
                     wiContainer.a(separator);
                 }
 
                 if (wi.CommandType == CommandType.Separator)
-                    wiContainer = new JNSBI(CommandType.SmallButton);
+                    wiContainer = new MenuItemGroup(CommandType.SmallButton);
                 else
-                    wiContainer = new JNSBI(wi.CommandType);
+                    wiContainer = new MenuItemGroup(wi.CommandType);
 
                 containers.Add(wiContainer);
             }
 
             wiContainer.a(wi);
 
-            ((JNSH)wi).a(itemsList.Count);
+            wi.m_Order = itemsList.Count;
 
             itemsList.Insert(index, wi);
         }
 
         protected void RelocateGalleryItems(JNSDI gallery, int index)
         {
-            JNSBI wiContainer = null;
+            MenuItemGroup wiContainer = null;
             JNSW wi;
             foreach (CommandBase cmd in gallery.Gallery.Commands)
             {
@@ -948,17 +948,13 @@ namespace Janus.Windows.Ribbon
                     index++;
                 }
             }
-            if (designInMenu)
-            {
-                RelocateItem((JNSW)gallery.a(), index, flat, ref wiContainer);
-            }
         }
 
         public virtual void ComputeMenuBounds(Graphics g)
         {
             flat = new ArrayList();
             JNSDL splitItemText = new JNSDL(!parentMenu.UseCompatibleTextRendering);
-            splitItemText.c(true);
+            splitItemText.ShowHotkeyPrefix = true;
             int maxWidth = 0;
             int y = menuMargins.Height;
             currentRowsHeight = 0;
@@ -967,8 +963,8 @@ namespace Janus.Windows.Ribbon
             int rowCount = 0;
             int cmdHeight = 0;
 
-            containers = new List<JNSBI>();
-            JNSBI wiContainer = null;
+            containers = new List<MenuItemGroup>();
+            MenuItemGroup wiContainer = null;
 
             // clear old controls first
             foreach (Control ctrl in this.Controls)
@@ -1010,7 +1006,7 @@ namespace Janus.Windows.Ribbon
             }
 
             // Sort the items
-            JNSCC comparer = new JNSCC();
+            MenuItemOrderComparer comparer = new MenuItemOrderComparer();
             flat.Sort(comparer);
 
             JNSW item;
@@ -1517,7 +1513,7 @@ namespace Janus.Windows.Ribbon
                             return;
                         }
                     }
-                    else if (flat[i] is JNSDF && ((JNSDF)flat[i]).a(ichar))
+                    else if (flat[i] is JNSBD && ((JNSBD)flat[i]).HandleMnemonic(ichar))
                     {
                         return;
                     }
@@ -2068,7 +2064,7 @@ namespace Janus.Windows.Ribbon
 
                 if (wi.CommandType == CommandType.ContainerControl)
                 {
-                    ContainerControlCommand cch = ((JNSAK)wi).a();
+                    ContainerControlCommand cch = ((BRARORA)wi).Command;
 
                     if (cch.Control != null)
                     {
@@ -2756,7 +2752,7 @@ namespace Janus.Windows.Ribbon
             if (flat != null && flat.Count > 0)
             {
                 JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
-                textRenderer.c(true);
+                textRenderer.ShowHotkeyPrefix = true;
 
                 if (requiresRemeasure)
                     ComputeMenuBounds(e.Graphics);
@@ -2771,12 +2767,12 @@ namespace Janus.Windows.Ribbon
                     darkFore = parentMenu.ColorScheme.dn;
 
                 // paint the image margin rect first
-                foreach (JNSBI container in containers)
+                foreach (MenuItemGroup container in containers)
                 {
-                    if (container.a() == CommandType.SmallButton)
+                    if (container.lw == CommandType.SmallButton)
                     {
                         Rectangle collectionRect = new Rectangle(cliprect.X,
-                          container.ahy[0].me.Top,
+                          container.ahy[0].ml.Top,
                           parentMenu.SmallImageSize.Width + 8,
                           container.blz());
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
@@ -2934,7 +2930,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 JNSW wi = FindItemFromPoint(e.X, e.Y);
-                if (wi is JNSDF)
+                if (wi is JNSBD)
                 {
                     wi.OnMouseDown(e);
                     return;
@@ -2976,7 +2972,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSW wi2 = FindItemFromPoint(e.X, e.Y);
-            if (wi2 is JNSDF)
+            if (wi2 is JNSBD)
             {
                 wi2.OnMouseUp(e);
                 return;
@@ -2985,7 +2981,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (wi2.CommandType == CommandType.Gallery || e.Button != MouseButtons.Left)
                 {
-                    if (Ribbon != null && e.Button == MouseButtons.Right && Ribbon.ShowQuickCustomizeMenu)
+                    if (Ribbon != null && e.Button == MouseButtons.Right)
                     {
                         ((ICommandHost)Ribbon).ShowQuickCustomizeMenu(wi2.Command);
                         ClosePopup();

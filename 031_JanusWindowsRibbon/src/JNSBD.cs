@@ -219,14 +219,14 @@ namespace Janus.Windows.Ribbon
 
 				case CommandType.Gallery:
 					JNSDI galleryItem = item as JNSDI;
-					return galleryItem.GetGalleryLayoutItemSize().Height;
+					return galleryItem.ViewportSize.Height;
 
 				case CommandType.Separator:
 					if (item is JNSCU)
 					{
 						return 2;
 					}
-					return (item as JNSDN).GetSeparatorHeight(menuOwner.Font);
+					return (item as JNSDN).GetHeight(menuOwner.Font);
 
 				default:
 					return defaultSmallItemHeight;

@@ -19,6 +19,8 @@ namespace Janus.Windows.Ribbon
 		// The column and the row a container's layout puts the item in.
 		internal int groupIndex;
 		internal int rowIndex;
+		// The item's place in a popup menu's list before galleries are moved to its end.
+		internal int m_Order;
 		private object component;
 		internal Ribbon ribbon;
 		private ICommandHost owner;
