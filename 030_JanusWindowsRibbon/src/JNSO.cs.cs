@@ -555,7 +555,7 @@ namespace Janus.Windows.Ribbon
             }
             if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
-                shadow = new JNSV(parentMenuColorScheme.eg);
+                shadow = new JNSV(parentMenuColorScheme.WindowShadowColor);
                 Point p = this.Location;
                 Size s;
                 Point pz;
@@ -2744,7 +2744,7 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            using (Brush brush2 = new SolidBrush(parentMenuColorScheme.m))
+            using (Brush brush2 = new SolidBrush(parentMenuColorScheme.MenuPanelBackColor3))
             {
                 e.Graphics.FillRectangle(brush2, this.ClientRectangle);
             }
@@ -2764,7 +2764,7 @@ namespace Janus.Windows.Ribbon
                 if (this.Ribbon != null)
                     darkFore = this.Ribbon.ForeColorDark;
                 else
-                    darkFore = parentMenu.ColorScheme.dn;
+                    darkFore = parentMenu.ColorScheme.ForeColor;
 
                 // paint the image margin rect first
                 foreach (MenuItemGroup container in containers)
@@ -3132,7 +3132,7 @@ namespace Janus.Windows.Ribbon
             }
             else if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
-                shadow = new JNSV(parentMenuColorScheme.eg);
+                shadow = new JNSV(parentMenuColorScheme.WindowShadowColor);
                 if (this is JNSU || this is JNSP)
                     shadow.a(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
                 else if (this is JNSCY)
@@ -3217,7 +3217,7 @@ namespace Janus.Windows.Ribbon
 
         protected virtual void DrawBorder(Graphics g)
         {
-            using (Pen pen = new Pen(parentMenuColorScheme.l))
+            using (Pen pen = new Pen(parentMenuColorScheme.MenuBorder))
             {
                 JNSDJ.DrawRectangleCorner(g, pen, this.ClientRectangle);
             }
@@ -3230,12 +3230,12 @@ namespace Janus.Windows.Ribbon
                 Rectangle r1 = messageRect;
                 r1.Y--;
                 Brush v5 = new LinearGradientBrush(r1, Color.White,
-                                                   parentMenuColorScheme.r,
+                                                   parentMenuColorScheme.MenuResizeBarBackgroundGradient,
                                                    LinearGradientMode.Vertical);
 
                 g.FillRectangle(v5, messageRect);
 
-                using (Pen pen = new Pen(parentMenuColorScheme.q))
+                using (Pen pen = new Pen(parentMenuColorScheme.MenuResizeBarBorder))
                 {
                     g.DrawLine(pen, messageRect.X, messageRect.Y, messageRect.Right - 1, messageRect.Y);
                 }
@@ -3248,19 +3248,19 @@ namespace Janus.Windows.Ribbon
                     for (int i = 0; i < 4; i++)
                     {
                         g.FillRectangle(Brushes.White, new Rectangle(px - 1, py + 1, 2, 2));
-                        using (Pen pen = new Pen(parentMenuColorScheme.s))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                         {
                             g.DrawLine(pen, px, py, px + 0.5f, py);
                         }
-                        using (Pen pen = new Pen(parentMenuColorScheme.t))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                         {
                             g.DrawLine(pen, px + 1, py, px + 1.5f, py);
                         }
-                        using (Pen pen = new Pen(parentMenuColorScheme.u))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                         {
                             g.DrawLine(pen, px, py + 1, px + 0.5f, py + 1);
                         }
-                        using (Pen pen = new Pen(parentMenuColorScheme.v))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                         {
                             g.DrawLine(pen, px + 1, py + 1, px + 1.5f, py + 1);
                         }
@@ -3274,56 +3274,56 @@ namespace Janus.Windows.Ribbon
                     int py2 = dragRect.Y + (dragRect.Height - pw2) / 2 + 1;
                     g.FillRectangle(Brushes.White, new Rectangle(px2 - 1, py2 + 1, 2, 2));
 
-                    using (Pen pen = new Pen(parentMenuColorScheme.s))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                     {
                         g.DrawLine(pen, px2, py2, px2 + 0.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.t))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                     {
                         g.DrawLine(pen, px2 + 1, py2, px2 + 1.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.u))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                     {
                         g.DrawLine(pen, px2, py2 + 1, px2 + 0.5f, py2 + 1);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.v))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                     {
                         g.DrawLine(pen, px2 + 1, py2 + 1, px2 + 1.5f, py2 + 1);
                     }
                     py2 += 4;
                     g.FillRectangle(Brushes.White, new Rectangle(px2 - 1, py2 + 1, 2, 2));
-                    using (Pen pen = new Pen(parentMenuColorScheme.s))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                     {
                         g.DrawLine(pen, px2, py2, px2 + 0.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.t))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                     {
                         g.DrawLine(pen, px2 + 1, py2, px2 + 1.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.u))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                     {
                         g.DrawLine(pen, px2, py2 + 1, px2 + 0.5f, py2 + 1);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.v))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                     {
                         g.DrawLine(pen, px2 + 1, py2 + 1, px2 + 1.5f, py2 + 1);
                     }
 
                     px2 -= 4;
                     g.FillRectangle(Brushes.White, new Rectangle(px2 - 1, py2 + 1, 2, 2));
-                    using (Pen pen = new Pen(parentMenuColorScheme.s))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                     {
                         g.DrawLine(pen, px2, py2, px2 + 0.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.t))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                     {
                         g.DrawLine(pen, px2 + 1, py2, px2 + 1.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.u))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                     {
                         g.DrawLine(pen, px2, py2 + 1, px2 + 0.5f, py2 + 1);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.v))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                     {
                         g.DrawLine(pen, px2 + 1, py2 + 1, px2 + 1.5f, py2 + 1);
                     }
@@ -3334,11 +3334,11 @@ namespace Janus.Windows.Ribbon
         private void DrawImageMargin(Graphics g, Rectangle messageSquare,
                                      JNSDF colors)
         {
-            using (Brush brush2 = new SolidBrush(colors.n))
+            using (Brush brush2 = new SolidBrush(colors.ImageAreaBackground))
             {
                 g.FillRectangle(brush2, messageSquare);
             }
-            using (Pen pen = new Pen(colors.o))
+            using (Pen pen = new Pen(colors.MenuSeparator))
             {
                 g.DrawLine(pen, messageSquare.Right, messageSquare.Y, messageSquare.Right,
                            messageSquare.Bottom - 1);

@@ -15,6 +15,7 @@ namespace Janus.Windows.Ribbon
 		private readonly VisualStyle visualStyle;
 
 		internal Color m, n, q, r, s, B, C, D, E, F, H, I, J, K, L, M, N, W, aa, ab, ag, ah, ai, aj, ao, ap, aq, ax, ay, az, aA, aB, aC, aD, aF, aG, aH, aJ, aK, aL, aM, aN, aO, aP, aQ, aR, aS, aT, aU, aV, aW, aX, aY, aZ, ba, bb, bc, bd, be, bf, bg, bh, bi, bj, bk, bl, bm, bn, bo, bp, bq, br, bs, bt, bu, bv, bw, bx, by, bz, bA, bB, bC, bD, bE, bF, bG, bH, bI, bJ, bK, bL, bM, bN, bO, bP, bQ, bR, bS, bT, bU, bV, bW, bX, bY, bZ, ca, cb, cc, cd, ce, cf, cg, ch, ci, cj, cl, cm, cn, co, cp, cq, cr, cs, ct, cu, cv, cw, cx, cy, cz, cA, cB, cC, cD, cE, cF, cG, cH, cI, cK, cL, cT, cU, cV, cW, cX, cY, cZ, da, db, dc, dd, dh, di, dj, dk, dl, dm, dn, @do, dp, dq, dz, dA, dB, dC, dD, dE, dF, dG, dH, dI, dJ, dK, dL, dN, dO, dP, dQ, dR, dS, dT, dU, dV, dW, dX, dY, dZ, ea, eb, ec, ed, ee, ef, eg, eh, ei, ej, ek, em, en, eu, ev, ew, ex;
+		internal Color MenuBorder, ImageAreaBackground, MenuSeparator, MenuResizeBarBorder, MenuResizeBarBackgroundGradient, ResizeGripperColor1, ResizeGripperColor2, ResizeGripperColor3, ResizeGripperColor4, WindowShadowColor;
 		internal Color ButtonGroupBorder, ButtonGroupBottomEnd, ButtonGroupBottomStart, ButtonGroupTopEnd, ButtonGroupTopStart, ClnBorder, DarkTabGroupBackColor1, DarkTabGroupBackColor2, DarkTabGroupBottomGradientMid, DarkTabGroupBottomGradientStart, DarkTabGroupInnerStroke, DarkTabGroupOuterStrokeBottom, DarkTabGroupOuterStrokeTopEnd, DarkTabGroupTopColor1, DarkTabGroupTopColor2, DarkTabGroupTopGradientMid, DarkTabGroupTopGradientStart, ForeColor, ForeColorWhenTextIsHidden, HighlightTextColor, MenuPanelBackColor2, MenuPanelBackColor3, OuterBorder, OuterBorderGradient, RibbonContextGroupHotTrakedShadowColor, RibbonContextGroupHotTrakedStartColor, RibbonGroupHotTrakedBoder1, RibbonGroupHotTrakedBoder2, RibbonGroupHotTrakedBorderEnd, RibbonGroupHotTrakedBorderStart, RibbonGroupHotTrakedBottomGradientEnd, RibbonGroupHotTrakedBottomGradientStart, RibbonGroupHotTrakedLight, RibbonGroupHotTrakedTopGradientEnd, RibbonGroupHotTrakedTopGradientStart, RibbonGroupNormalBottomGradientEnd, RibbonGroupNormalBottomGradientStart, RibbonGroupNormalTopGradientEnd, RibbonGroupNormalTopGradientStart, RibbonGroupTextBottomGradientEnd, RibbonGroupTextBottomGradientStart, RibbonGroupTextColor, RibbonGroupTextRectangleGradientEnd, RibbonGroupTextRectangleGradientStart, RibbonGroupTextSmoothing, RibbonGroupVerticalBottomBackground, RibbonGroupVerticalBottomGradientEnd, RibbonGroupVerticalHotTrakedBorderEnd, RibbonGroupVerticalHotTrakedBorderStart, RibbonGroupVerticalTopBackground, RibbonInactiveGroupTextColor, SeparatorDark, SeparatorDarkEnd, SeparatorDarkStart, SeparatorLight, SeparatorLightEnd, SeparatorLightStart, SeparatorShadow, SeparatorShadowDark, SeparatorShadowLight, TopColor, TopColor2, backgroundGradientDark, backgroundGradientLight, backgroundGradientLighter, backgroundGradientLightest, backgroundGradientSelectedDark, backgroundGradientSelectedLight, backgroundGradientSelectedLighter, backgroundGradientSelectedLightest, cellBackColor, commandTextColor, commandTextHiddenColor, m_ToolbarButtonArrowColor, m_ToolbarButtonArrowColor2, menuSeparatorDark, normalText, sizeGripDark, sizeGripLight, tab2010QuickAccessBorbder, tab2010QuickAccessBorbderBack, tab2010QuickAcess1, tab2010QuickAcess2, TooltipBackgroundGradient, TooltipBorder, TooltipSeparator;
 
 		public JNSDF(Color[] colors, VisualStyle visualStyle)
@@ -248,6 +249,16 @@ namespace Janus.Windows.Ribbon
 			this.HighlightTextColor = At(colors, OfficeSchemeInformationBase.RibbonForeColorLight);
 			this.MenuPanelBackColor2 = At(colors, OfficeSchemeInformationBase.ControlBoxMenuRightPanelColor);
 			this.MenuPanelBackColor3 = At(colors, OfficeSchemeInformationBase.MenuBackground);
+			this.MenuBorder = At(colors, OfficeSchemeInformationBase.MenuBorder);
+			this.ImageAreaBackground = At(colors, OfficeSchemeInformationBase.ImageAreaBackground);
+			this.MenuSeparator = At(colors, OfficeSchemeInformationBase.MenuSeparator);
+			this.MenuResizeBarBorder = At(colors, OfficeSchemeInformationBase.MenuResizeBarBorder);
+			this.MenuResizeBarBackgroundGradient = At(colors, OfficeSchemeInformationBase.MenuResizeBarBackgroundGradient);
+			this.ResizeGripperColor1 = At(colors, OfficeSchemeInformationBase.ResizeGripperColor1);
+			this.ResizeGripperColor2 = At(colors, OfficeSchemeInformationBase.ResizeGripperColor2);
+			this.ResizeGripperColor3 = At(colors, OfficeSchemeInformationBase.ResizeGripperColor3);
+			this.ResizeGripperColor4 = At(colors, OfficeSchemeInformationBase.ResizeGripperColor4);
+			this.WindowShadowColor = At(colors, OfficeSchemeInformationBase.WindowShadowColor);
 			this.OuterBorder = At(colors, OfficeSchemeInformationBase.Border);
 			this.OuterBorderGradient = At(colors, OfficeSchemeInformationBase.BorderLight);
 			this.RibbonContextGroupHotTrakedShadowColor = At(colors, OfficeSchemeInformationBase.ContextualTabBorder);
