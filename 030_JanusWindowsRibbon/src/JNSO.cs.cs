@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
         private List<CommandBase> mdiCommands;
         internal bool mousePassedInsideMenu;
         public JNSDF parentMenuColorScheme;
-        internal JNSV shadow;
+        internal MenuShadowWindow shadow;
         internal bool designInMenu;
         private JNSBN newItemButton;
         internal JNSCR editItem;
@@ -152,8 +152,8 @@ namespace Janus.Windows.Ribbon
             if (item != null)
             {
                 item.Active = true;
-                if (item is JNSBL)
-                    ((JNSBL)item).a(true);
+                if (item is JNSBZ)
+                    ((JNSBZ)item).DroppedDown = true;
             }
 
             FormBorderStyle = FormBorderStyle.None;
@@ -555,14 +555,14 @@ namespace Janus.Windows.Ribbon
             }
             if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
-                shadow = new JNSV(parentMenuColorScheme.WindowShadowColor);
+                shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
                 Point p = this.Location;
                 Size s;
                 Point pz;
                 s = new Size(Bounds.Width + 4, Bounds.Height + 4);
                 pz = PointToClient(subMenuBounds.Location);
-                shadow.sa = new Rectangle(pz, subMenuBounds.Size);
-                shadow.a(new Rectangle(p, s));
+                shadow.clientbounds = new Rectangle(pz, subMenuBounds.Size);
+                shadow.ControlBounds(new Rectangle(p, s));
             }
 
             OnDropDown(new CommandEventArgs(DropDownItem));
@@ -2052,10 +2052,10 @@ namespace Janus.Windows.Ribbon
 
             foreach (JNSW wi in itemList)
             {
-                if (wi is JNSK)
+                if (wi is JNSBD)
                 {
                     ArrayList wl = new ArrayList();
-                    foreach (JNSW wi2 in ((JNSK)wi).mv)
+                    foreach (JNSW wi2 in ((JNSBD)wi).items)
                         wl.Add(wi2);
                     ContainerControlCommand wci = GetParentCommand(childControl, ref exitLoop, wl);
                     if (wci != null)
@@ -2223,10 +2223,10 @@ namespace Janus.Windows.Ribbon
             {
                 if (wi.HasChildren)
                 {
-                    if (wi is JNSS)
+                    if (wi is JNSBB)
                     {
-                        JNSS win = wi as JNSS;
-                        if (win != null && win.rg)
+                        JNSBB win = wi as JNSBB;
+                        if (win != null && win.CliLeftPart)
                         {
                             CloseMenu(CommandCloseReason.CommandClicked);
                             if (wi.Command.Enabled)
@@ -2455,7 +2455,7 @@ namespace Janus.Windows.Ribbon
             dragMouseDownLocation = Point.Empty;
             this.AllowDrop = true;
             ChildMenu = null;
-            JNSCZ dd1 = new JNSCZ(DesignSelectedItem);
+            JNSCQ dd1 = new JNSCQ(DesignSelectedItem);
             this.DoDragDrop(dd1, DragDropEffects.All);
 
             this.AllowDrop = false;
@@ -3006,7 +3006,7 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnDragOver(DragEventArgs drgevent)
         {
-            if (drgevent.Data.GetDataPresent(typeof(JNSCZ)))
+            if (drgevent.Data.GetDataPresent(typeof(JNSCQ)))
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
                 JNSW wi = this.FindItemFromPoint(p.X, p.Y);
@@ -3036,12 +3036,12 @@ namespace Janus.Windows.Ribbon
         protected override void OnDragDrop(DragEventArgs e)
         {
             FocusItem = null;
-            if (e.Data.GetDataPresent(typeof(JNSCZ)))
+            if (e.Data.GetDataPresent(typeof(JNSCQ)))
             {
-                JNSCZ dd = (JNSCZ)e.Data.GetData(typeof(JNSCZ));
+                JNSCQ dd = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
                 Point p = this.PointToClient(new Point(e.X, e.Y));
                 JNSW wi = this.FindItemFromPoint(p.X, p.Y);
-                if (wi != null && wi != dd.a())
+                if (wi != null && wi != dd.JNSW)
                 {
                     int index = flat.IndexOf(wi);
                     if (this.parentMenu is RibbonContextMenu)
@@ -3049,17 +3049,17 @@ namespace Janus.Windows.Ribbon
                     else if (parentMenu is CommandBase)
                     {
                         if (this.Ribbon != null)
-                            this.Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                            NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                         if (RibbonContextMenu != null)
                             RibbonContextMenu.SetDirty((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonStatusBar != null)
                             RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as CommandBase), "DropDown");
                     }
                     else if (this.parentMenu is Ribbon)
-                        this.Ribbon.a((Component)Ribbon, "DropDown");
+                        NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                     else if (this.parentMenu is RibbonStatusBar)
                         RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
-                    ItemCollection.a(index, dd.a().a());
+                    ItemCollection.InsertInternal(index, dd.JNSW.Command);
                     RemeasureItems();
                 }
             }
@@ -3098,7 +3098,7 @@ namespace Janus.Windows.Ribbon
         {
             if (shadow != null)
             {
-                shadow.b(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
+                shadow.MoveShadow(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
             }
             base.OnResize(e);
         }
@@ -3132,13 +3132,13 @@ namespace Janus.Windows.Ribbon
             }
             else if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
-                shadow = new JNSV(parentMenuColorScheme.WindowShadowColor);
-                if (this is JNSU || this is JNSP)
-                    shadow.a(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
-                else if (this is JNSCY)
-                    shadow.a(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));
+                shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
+                if (this is JNSDC)
+                    shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
+                else if (this is JNSBH)
+                    shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));
                 else
-                    shadow.a(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
+                    shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
             }
         }
 
@@ -3484,9 +3484,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
+                    NotifyComponentChanged((Component)DropDownItem, "DropDown", null, null);
                 else if (this.Ribbon != null)
-                    this.Ribbon.a((Component)ownerRibbon, "DropDown");
+                    NotifyComponentChanged((Component)ownerRibbon, "DropDown", null, null);
 
                 collection.Add(command);
                 RemeasureItems();
@@ -3509,9 +3509,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
+                    NotifyComponentChanged((Component)DropDownItem, "DropDown", null, null);
                 else if (Ribbon != null)
-                    Ribbon.a((Component)ownerRibbon, "DropDown");
+                    NotifyComponentChanged((Component)ownerRibbon, "DropDown", null, null);
 
                 dcc.Commands.Add(command);
                 RemeasureItems();
@@ -3539,11 +3539,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                             }
                             else if (parentMenu is RibbonStatusBar)
                                 ((RibbonStatusBar)parentMenu).UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
@@ -3607,8 +3607,8 @@ namespace Janus.Windows.Ribbon
                 ButtonCommand moveDown = new ButtonCommand("$MoveDownItem", "コマンドを一つ下へ移動する");
                 moveDown.ImageIndex = 12;
                 ButtonCommand AddToQuickAccess = new ButtonCommand("$AddToQuickAccessMenuItem", "クイック アクセス ツールバーへコマンドを追加する");
-                if (wi.Command.j() == 0) moveUp.Enabled = false;
-                if (wi.Command.j() == wi.Command.ParentCommand.Commands.Count - 1) moveDown.Enabled = false;
+                if (wi.Command.ParentCommand.Commands.IndexOf(wi.Command) == 0) moveUp.Enabled = false;
+                if (wi.Command.ParentCommand.Commands.IndexOf(wi.Command) == wi.Command.ParentCommand.Commands.Count - 1) moveDown.Enabled = false;
                 if (Ribbon == null || Ribbon.QuickAccessCommands.Contains(wi.Command)) AddToQuickAccess.Visible = false;
                 deleteItem.Tag = wi.Command;
                 moveDown.Tag = wi.Command;
@@ -3636,36 +3636,36 @@ namespace Janus.Windows.Ribbon
                         break;
                     case "$MoveUpItem":
                         {
-                            int i = wi.j();
+                            int i = wi.CommandsOwner != null ? wi.CommandsOwner.IndexOf(wi) : -1;
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)
-                                col.a(i - 1, wi);
+                                col.InsertInternal(i - 1, wi);
                         }
                         break;
                     case "$MoveDownItem":
                         {
-                            int i = wi.j();
+                            int i = wi.CommandsOwner != null ? wi.CommandsOwner.IndexOf(wi) : -1;
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)
-                                col.a(i + 1, wi);
+                                col.InsertInternal(i + 1, wi);
                         }
                         break;
                     case "$AddToQuickAccessMenuItem":
@@ -3695,7 +3695,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
             }
-            else if (wi is JNSS && isPrimarySelection)
+            else if (wi is JNSBB && isPrimarySelection)
             {
                 BeginItemEdit(wi);
             }
@@ -3934,9 +3934,9 @@ namespace Janus.Windows.Ribbon
                 if (ownerItem.Command is DropDownCommand)
                 {
                     ((DropDownCommand)ownerItem.Command).b();
-                    if (ownerItem is JNSBO)
+                    if (ownerItem is JNSBZ)
                     {
-                        ((JNSBL)(JNSBO)ownerItem).a(false);
+                        ((JNSBZ)ownerItem).DroppedDown = false;
                         ownerItem.Hot = false;
                     }
                 }

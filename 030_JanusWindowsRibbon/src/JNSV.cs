@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
     using System.Security.Permissions;
     using System.Windows.Forms;
 
-    internal class JNSV : NativeWindow
+    internal class MenuShadowWindow : NativeWindow
     {
         private Color vColor;
         private Bitmap vRightSmallCornerBitmap;
@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
         internal Rectangle clientbounds = Rectangle.Empty;
         internal Rectangle bounds = Rectangle.Empty;
 
-        public JNSV(Color shadowColor)
+        public MenuShadowWindow(Color shadowColor)
         {
             this.vColor = shadowColor;
         }
@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
             this.bounds = bounds;
             cp.ExStyle += 0x80000;
             this.CreateHandle(cp);
-            NativeMethods.SetWindowPos(this.Handle, 4);
+            JNSDP.brm(this.Handle, 4);
             this.PaintLayeredWindow();
         }
 
@@ -50,33 +50,33 @@ namespace Janus.Windows.Ribbon
                 graphics.ExcludeClip(this.clientbounds);
             }
             this.Paint(graphics, rect);
-            IntPtr hdc = NativeMethods.GetDC(IntPtr.Zero);
-            IntPtr dC = NativeMethods.CreateCompatibleDC(hdc);
+            IntPtr hdc = JNSDP.GetDC(IntPtr.Zero);
+            IntPtr dC = JNSDP.CreateCompatibleDC(hdc);
             IntPtr ptr3 = image.GetHbitmap(Color.FromArgb(0));
-            IntPtr ptr4 = NativeMethods.SelectObject(dC, ptr3);
-            NativeMethods.SIZE size = new NativeMethods.SIZE {
+            IntPtr ptr4 = JNSDP.SelectObject(dC, ptr3);
+            JNSDP.SIZE size = new JNSDP.SIZE {
                 cx = bounds.Width,
                 cy = bounds.Height
             };
-            NativeMethods.POINT point = new NativeMethods.POINT {
+            JNSDP.POINT point = new JNSDP.POINT {
                 x = bounds.X,
                 y = bounds.Y
             };
-            NativeMethods.POINT point2 = new NativeMethods.POINT {
+            JNSDP.POINT point2 = new JNSDP.POINT {
                 x = 0,
                 y = 0
             };
-            NativeMethods.BLENDFUNCTION blendfunc = new NativeMethods.BLENDFUNCTION {
+            JNSDP.BLENDFUNCTION blendfunc = new JNSDP.BLENDFUNCTION {
                 BlendOp = 0,
                 SourceConstantAlpha = 0xff,
                 AlphaFormat = 1,
                 BlendFlags = 0
             };
-            NativeMethods.UpdateLayeredWindow(this.Handle, hdc, ref point, ref size, dC, ref point2, 0, ref blendfunc, 2);
-            NativeMethods.SelectObject(dC, ptr4);
-            NativeMethods.ReleaseDC(IntPtr.Zero, hdc);
-            NativeMethods.DeleteObject(ptr3);
-            NativeMethods.DeleteDC(dC);
+            JNSDP.UpdateLayeredWindow(this.Handle, hdc, ref point, ref size, dC, ref point2, 0, ref blendfunc, 2);
+            JNSDP.SelectObject(dC, ptr4);
+            JNSDP.ReleaseDC(IntPtr.Zero, hdc);
+            JNSDP.DeleteObject(ptr3);
+            JNSDP.DeleteDC(dC);
             graphics.Dispose();
             graphics = null;
             image.Dispose();
@@ -99,12 +99,12 @@ namespace Janus.Windows.Ribbon
 
         protected void WmPaint(ref System.Windows.Forms.Message m)
         {
-            NativeMethods.PAINTSTRUCT lpPaint = new NativeMethods.PAINTSTRUCT();
-            IntPtr dC = NativeMethods.BeginPaint(m.HWnd, ref lpPaint);
-            NativeMethods.RECT lpRect = new NativeMethods.RECT();
-            NativeMethods.GetWindowRect(m.HWnd, ref lpRect);
+            JNSDP.PAINTSTRUCT lpPaint = new JNSDP.PAINTSTRUCT();
+            IntPtr dC = JNSDP.BeginPaint(m.HWnd, ref lpPaint);
+            JNSDP.RECT lpRect = new JNSDP.RECT();
+            JNSDP.GetClientRect(m.HWnd, ref lpRect);
             Rectangle rect = new Rectangle(0, 0, lpRect.Right - lpRect.Left, lpRect.Bottom - lpRect.Top);
-            using (Graphics graphics = GraphicsHelper.FromHdc(dC))
+            using (Graphics graphics = JNSDJ.Graphics_FromHdc(dC))
             {
                 Bitmap image = new Bitmap(bounds.Width, bounds.Height);
                 using (Graphics graphics2 = Graphics.FromImage(image))
@@ -115,7 +115,7 @@ namespace Janus.Windows.Ribbon
                 image.Dispose();
                 image = null;
             }
-            NativeMethods.EndPaint(m.HWnd, ref lpPaint);
+            JNSDP.EndPaint(m.HWnd, ref lpPaint);
         }
 
         internal void MoveShadow(Rectangle newBounds)
