@@ -2408,7 +2408,7 @@ namespace Janus.Windows.Ribbon
             {
                 RemeasureItems();
             }
-            if (command != null && command.l() is Gallery)
+            if (command != null && command.ParentCommand is Gallery)
             {
                 RemeasureItems();
             }
@@ -2531,7 +2531,7 @@ namespace Janus.Windows.Ribbon
             JNSW item = FindItemFromPoint(location.X, location.Y);
             if (item is JNSDI)
             {
-                ((JNSDI)item).c(delta);
+                ((JNSDI)item).ScrollBy(delta);
                 return;
             }
             if (verticalScrollBar != null)
@@ -2657,7 +2657,7 @@ namespace Janus.Windows.Ribbon
                         {
                             if (gallItem)
                             {
-                                if (win.Command != wc.l())
+                                if (win.Command != wc.ParentCommand)
                                     continue;
 
                                 if (win is JNSDI)
@@ -3522,11 +3522,11 @@ namespace Janus.Windows.Ribbon
         {
             if (editItem != null)
             {
-                if (!cancel && editItem.a().Text.Length == 0)
+                if (!cancel && editItem.TextBox.Text.Length == 0)
                     cancel = true;
 
-                string sPKt = editItem.a().Text;
-                editItem.bjv();
+                string sPKt = editItem.TextBox.Text;
+                editItem.RemoveTextBox();
 
                 editItem = null;
                 if (!cancel)
@@ -3741,6 +3741,11 @@ namespace Janus.Windows.Ribbon
 
         #region ICommandHost Members
 
+        public VisualStyle VisualStyle
+        {
+            get { return parentMenu != null ? parentMenu.VisualStyle : VisualStyle.Office2007; }
+        }
+
         Control ICommandHost.ParentControl
         {
             get
@@ -3893,7 +3898,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Ribbon != null)
             {
-                Ribbon.a(command, Ribbon.ia);
+                Ribbon.ShowQuickCustomizeMenu(command);
             }
         }
 
