@@ -6,13 +6,11 @@ using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Janus.Windows.Ribbon.Design;
-using Janus.Windows.UI;
-using Janus.Windows.Ribbon.Internal;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBN : JNSI
+    internal class JNSBN : JNSW
     {
-        public JNSBN(JNSC itemOwner, PRIREREL owner, bool drawImageArea)
+        public JNSBN(ICommandHost itemOwner, ICommandLayout owner, bool drawImageArea)
             : base(null, itemOwner, null)
         {
             _owner = owner;
@@ -28,7 +26,7 @@ namespace Janus.Windows.Ribbon
         #region Field attributes
         private Rectangle _inputRectangle;
         private Rectangle _arrowRectangle;
-        private PRIREREL _owner;
+        private ICommandLayout _owner;
         private bool _arrowHot;
         private RibbonContextMenu _menu;
         private bool _pressedOnInput;
@@ -168,40 +166,38 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public override void CalculateFullItemWidth(Graphics g, JNST textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            if (this.ImageSize != null)
+            if (this.Owner != null)
             {
-                int k = this.ImageSize.Width + 8;
-                _showText = false;
-                _wrapText = false;
+                int k = this.Owner.SmallImageSize.Width + 8;
+                this.mw = false;
                 int j = 100;
-                _fullWidth = k + j + 20;
+                this.Width = k + j + 20;
             }
-            _width = _fullWidth;
         }
 
-        public override void ComputeLayout(Graphics g, JNST textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            if (this.ImageSize != null)
+            if (this.Owner != null)
             {
-                int k = this.ImageSize.Width + 8;
-                this.imageRectangle = new Rectangle(left, top, k, itemHeight);
+                int k = this.Owner.SmallImageSize.Width + 8;
+                this.c = new Rectangle(left, top, k, itemHeight);
                 int j = left + k + 10;
-                this.textRectangle = Rectangle.Empty;
+                this.mm = Rectangle.Empty;
                 _inputRectangle = new Rectangle(j, top + 2, 100, itemHeight - 4);
                 _arrowRectangle = new Rectangle(_inputRectangle.Right - 13, _inputRectangle.Y + 2, 11, _inputRectangle.Height - 4);
-                _rectangle = new Rectangle(left, top, width, itemHeight);
+                this.ml = new Rectangle(left, top, width, itemHeight);
             }
         }
 
-        public override void Paint(Graphics g, JNST textRenderer, JNSAT colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             if ((_drawImageArea))
             {
-                using (Brush bi = new SolidBrush(colorScheme.n))
+                using (Brush bi = new SolidBrush(colorScheme.ImageAreaBackground))
                 {
-                    g.FillRectangle(bi, imageRectangle);
+                    g.FillRectangle(bi, this.c);
                 }
             }
             Pen pen = null;
@@ -215,7 +211,7 @@ namespace Janus.Windows.Ribbon
                 pen = new Pen(Color.FromArgb(171, 171, 171));
             }
             Brush brush = new SolidBrush(Color.FromArgb(171, 171, 171));
-            JNSBH.a(g, pen, _inputRectangle);
+            JNSDJ.DrawRectangleCorner(g, pen, _inputRectangle);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
@@ -225,8 +221,8 @@ namespace Janus.Windows.Ribbon
             pen.Dispose();
             if ((_drawImageArea))
             {
-                Pen pen2 = new Pen(colorScheme.o);
-                g.DrawLine(pen2, imageRectangle.Right, imageRectangle.Y, imageRectangle.Right, imageRectangle.Bottom);
+                Pen pen2 = new Pen(colorScheme.MenuSeparator);
+                g.DrawLine(pen2, this.c.Right, this.c.Y, this.c.Right, this.c.Bottom);
                 pen2.Dispose();
             }
             if ((this.Hot))
@@ -235,19 +231,19 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawArrow(Graphics g, JNSAT h)
+        private void DrawArrow(Graphics g, JNSDF h)
         {
             if ((_arrowHot))
             {
-                JNSAH.e(g, _arrowRectangle, h, true);
+                JNSBY.b(g, _arrowRectangle, h, true);
             }
             Pen i = new Pen(Color.FromArgb(130, Color.White));
-            Pen j = new Pen(h.bU);
+            Pen j = new Pen(h.m_ToolbarButtonArrowColor);
             Rectangle k = _arrowRectangle;
             k.Inflate(-1, -1);
             Rectangle l = k;
-            JNSBH.a(g, l.Width + 3, l, 1, i);
-            JNSBH.a(g, k.Width + 3, k, 1, j);
+            JNSDJ.DrawVerticalArrow(g, l.Width + 3, l, 1, i);
+            JNSDJ.DrawVerticalArrow(g, k.Width + 3, k, 1, j);
             i.Dispose();
             j.Dispose();
         }
