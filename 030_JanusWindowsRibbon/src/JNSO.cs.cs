@@ -138,6 +138,13 @@ namespace Janus.Windows.Ribbon
         internal bool showToolTipOnFocus;
         private bool eatMessage;
         private Point lastMouseMovePosition;
+        // The item under the mouse while a control inside the menu holds it.
+        private JNSW mouseItem;
+        private Size imageSize = Size.Empty;
+        private int visualStyleRevision;
+        private bool noActiveForm;
+        // The menu shows the container control of its owner command below the commands.
+        internal bool containerExists;
 
         private System.ComponentModel.IContainer components;
 
@@ -386,6 +393,26 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // The image size of the menu's items when its owner asks for one other than its own.
+        internal Size ImageSize
+        {
+            get { return imageSize; }
+            set { imageSize = value; }
+        }
+
+        internal int VisualStyleRevision
+        {
+            get { return visualStyleRevision; }
+            set { visualStyleRevision = value; }
+        }
+
+        // The menu was opened while no form of the application was active.
+        internal bool NoActiveForm
+        {
+            get { return noActiveForm; }
+            set { noActiveForm = value; }
+        }
+
         public int PopupWidth
         {
             get
@@ -569,7 +596,7 @@ namespace Janus.Windows.Ribbon
 
             if (ownerItem != null && ownerItem.Command is DropDownCommand)
             {
-                ((DropDownCommand)ownerItem.Command).d();
+                ((DropDownCommand)ownerItem.Command).InvokeDropDownOpened();
             }
 
             if (!designInMenu)
@@ -2877,6 +2904,18 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Tells the items the mouse entered and left while a control inside the menu holds the mouse.
+        protected void TrackMouseLeave(JNSW item)
+        {
+            if (item == mouseItem)
+                return;
+            if (mouseItem != null && mouseItem.Owner is IMouseEventTarget)
+                ((IMouseEventTarget)mouseItem.Owner).InvokeMouseLeave();
+            mouseItem = item;
+            if (item != null && item.Owner is IMouseEventTarget)
+                ((IMouseEventTarget)item.Owner).InvokeMouseEnter();
+        }
+
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
@@ -3761,7 +3800,7 @@ namespace Janus.Windows.Ribbon
 
         Size ICommandHost.SmallImageSize
         {
-            get { return parentMenu.SmallImageSize; }
+            get { return imageSize != Size.Empty ? imageSize : parentMenu.SmallImageSize; }
         }
 
         Size ICommandHost.LargeImageSize
@@ -3938,7 +3977,7 @@ namespace Janus.Windows.Ribbon
                 ownerItem.Active = false;
                 if (ownerItem.Command is DropDownCommand)
                 {
-                    ((DropDownCommand)ownerItem.Command).b();
+                    ((DropDownCommand)ownerItem.Command).InvokeDropDownClosed();
                     if (ownerItem is JNSBZ)
                     {
                         ((JNSBZ)ownerItem).DroppedDown = false;

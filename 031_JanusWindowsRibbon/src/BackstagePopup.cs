@@ -657,7 +657,7 @@ namespace Janus.Windows.Ribbon
 
 		bool ICommandHost.IsInDesignMode => parentHost.IsInDesignMode;
 
-		JNSAI ICommandHost.ChildMenu
+		JNSO ICommandHost.ChildMenu
 		{
 			get
 			{

@@ -108,16 +108,31 @@ namespace Janus.Windows.Ribbon
 		}
 
 		/// <summary>
-		/// Asks the parent whether the drop-down may close; when it may, the parent hears that it closed.
+		/// Asks the parent whether the drop-down may close; false when a handler cancelled it.
 		/// </summary>
 		internal bool ClosePopup(CommandCloseReason reason)
 		{
 			if (this.ParentCommand == null)
 				return true;
-			if (this.ParentCommand.CommandDropDownClosing(new DropDownClosingEventArgs(this, reason)))
-				return false;
-			this.ParentCommand.CommandDropDownClosed(new CommandEventArgs(this));
-			return true;
+			return !this.ParentCommand.CommandDropDownClosing(new DropDownClosingEventArgs(this, reason));
+		}
+
+		/// <summary>
+		/// Tells the parent that the drop-down opened.
+		/// </summary>
+		internal void InvokeDropDownOpened()
+		{
+			if (this.ParentCommand != null)
+				this.ParentCommand.CommandDropDownOpened(new CommandEventArgs(this));
+		}
+
+		/// <summary>
+		/// Tells the parent that the drop-down closed.
+		/// </summary>
+		internal void InvokeDropDownClosed()
+		{
+			if (this.ParentCommand != null)
+				this.ParentCommand.CommandDropDownClosed(new CommandEventArgs(this));
 		}
 
 		internal virtual void CommandDisposed(CommandBase cmd)

@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
         bool UseCompatibleTextRendering { get; }
         RightToLeft RightToLeft { get; }
         bool IsInDesignMode { get; }
-        JNSAI ChildMenu { get; set; }
+        JNSO ChildMenu { get; set; }
         CommandCollection Commands { get; }
         Form ParentForm { get; }
         JNSW SelectedItem { get; set; }

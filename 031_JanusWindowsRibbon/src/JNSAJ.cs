@@ -3,7 +3,7 @@ namespace Janus.Windows.Ribbon
 
 
 
-	internal class JNSAJ : JNSAI
+	internal class JNSAJ : JNSO
 	{
 		ControlBoxMenu menu;
 		JNSBD leftPanel;
@@ -18,14 +18,14 @@ namespace Janus.Windows.Ribbon
 			: base(controlBoxMenu.Ribbon, null, null, null)
 		{
 			menu = controlBoxMenu;
-			sp = controlBoxMenu.Ribbon;
-			sr = new System.Drawing.Size(12, 24);
-			ss = 18;
+			ownerRibbon = controlBoxMenu.Ribbon;
+			menuMargins = new System.Drawing.Size(12, 24);
+			verticalLineSpacing = 18;
 		}
 
 		protected override void Dispose(bool disposing)
 		{
-			sp = null; 
+			ownerRibbon = null; 
 			if (leftPanel != null)
 			{
 				leftPanel.Dispose();
@@ -74,16 +74,16 @@ namespace Janus.Windows.Ribbon
 
 		public override void DropCommand(DropDownCommand cmd)
 		{
-			if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != e())
+			if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != DropDownItem)
 			{
 				DropCommand(cmd.ParentCommand as DropDownCommand);
-				if (j() != null)
+				if (ChildMenu != null)
 				{
-					j().DropCommand(cmd);
+					ChildMenu.DropCommand(cmd);
 				}
 				return;
 			}
-			foreach (JNSW  entry in qn)
+			foreach (JNSW  entry in flat)
 			{
 				if (entry is JNSBD)
 				{
@@ -110,32 +110,32 @@ namespace Janus.Windows.Ribbon
 			bottomAreaHeight = 0;
 			if (VisualStyle == VisualStyle.Office2007)
 			{
-				sr = new System.Drawing.Size(12, 24);
+				menuMargins = new System.Drawing.Size(12, 24);
 			}
 			else
 			{
-				if (sp != null)
+				if (Ribbon != null)
 				{
-					ss = sp.beu - 1;
+					verticalLineSpacing = Ribbon.beu - 1;
 				}
 				else
 				{
-					ss = 18;
+					verticalLineSpacing = 18;
 				}
 				bottomAreaHeight = 16;
-				sr = new System.Drawing.Size(2, ss);
+				menuMargins = new System.Drawing.Size(2, verticalLineSpacing);
 			}
 			int num = 0;
-			qn = new System.Collections.ArrayList();
-			JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+			flat = new System.Collections.ArrayList();
+			JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
 			textRenderer.ShowHotkeyPrefix = true;
-			int height = sr.Height;
-			rw = 0;
+			int height = menuMargins.Height;
+			currentRowsHeight = 0;
 			int num2 = 0;
 			int num3 = 0;
-			if (menu.LeftCommands.Count > 0 || sb)
+			if (menu.LeftCommands.Count > 0 || designInMenu)
 			{
-				leftPanel = new JNSBD(menu.LeftCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Left);
+				leftPanel = new JNSBD(menu.LeftCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Left);
 				leftPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if ((menu.LeftPanelWidth > 0) && (leftPanel.items.Count > 0))
 				{
@@ -143,9 +143,9 @@ namespace Janus.Windows.Ribbon
 				}
 				if (leftPanel.Width > 0)
 				{
-					qn.Add(leftPanel);
+					flat.Add(leftPanel);
 					num = num + leftPanel.Width;
-					num2 = leftPanel.GetContentHeight(rf.SmallItemHeight);
+					num2 = leftPanel.GetContentHeight(parentMenu.SmallItemHeight);
 				}
 				else
 				{
@@ -156,9 +156,9 @@ namespace Janus.Windows.Ribbon
 			{
 				leftPanel = null;
 			}
-			if (menu.RightCommands.Count > 0 || sb)
+			if (menu.RightCommands.Count > 0 || designInMenu)
 			{
-				rightPanel = new JNSBD(menu.RightCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Right);
+				rightPanel = new JNSBD(menu.RightCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Right);
 				rightPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if ((menu.RightPanelWidth > 0) && (rightPanel.items.Count > 0))
 				{
@@ -166,9 +166,9 @@ namespace Janus.Windows.Ribbon
 				}
 				if (rightPanel.Width > 0)
 				{
-					qn.Add(rightPanel);
+					flat.Add(rightPanel);
 					num = num + rightPanel.Width;
-					num3 = rightPanel.GetContentHeight(rf.SmallItemHeight);
+					num3 = rightPanel.GetContentHeight(parentMenu.SmallItemHeight);
 				}
 				else
 				{
@@ -179,14 +179,14 @@ namespace Janus.Windows.Ribbon
 			{
 				rightPanel = null;
 			}
-			if (menu.BottomCommands.Count > 0 || sb)
+			if (menu.BottomCommands.Count > 0 || designInMenu)
 			{
-				bottomPanel = new JNSBD(menu.BottomCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Bottom);
+				bottomPanel = new JNSBD(menu.BottomCommands, this, this, parentMenu.SmallItemHeight, ControlBoxPanelType.Bottom);
 				bottomPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if (bottomPanel.Width > 0)
 				{
-					qn.Add(bottomPanel);
-					int val = bottomPanel.GetContentHeight(rf.SmallItemHeight) + 1;
+					flat.Add(bottomPanel);
+					int val = bottomPanel.GetContentHeight(parentMenu.SmallItemHeight) + 1;
 					if (VisualStyle == VisualStyle.Office2010)
 					{
 						val = val + 3;
@@ -216,69 +216,69 @@ namespace Janus.Windows.Ribbon
 			}
 			BuildItemList();
 			height = height + bottomAreaHeight;
-			num += sr.Width;
-			if (rt)
+			num += menuMargins.Width;
+			if (ownsVerticalScroll)
 			{
 				num += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
 			}
 			System.Drawing.Size size = new System.Drawing.Size(num, height);
 			System.Drawing.Point position = GetPosition(size);
-			if (size.Height > qz)
+			if (size.Height > mostHeightFreeSpace)
 			{
-				size.Height = qz;
+				size.Height = mostHeightFreeSpace;
 				size.Width += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
 				position = GetPosition(size);
-				rt = true;
+				ownsVerticalScroll = true;
 			}
-			rw = System.Math.Max(num2, num3);
+			currentRowsHeight = System.Math.Max(num2, num3);
 			Bounds = new System.Drawing.Rectangle(position, size);
 			ComputeLayout(g, textRenderer);
-			qs = false;
+			requiresRemeasure = false;
 		}
 
 		public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer)
 		{
 			SuspendLayout();
-			qm = ClientRectangle;
-			qm.Inflate(-sr.Width / 2, 0);
-			qm.Height -= (sr.Height + bottomAreaHeight);
-			qm.Y += ss;
-			int x = qm.Left;
-			int num = qm.Top;
-			int height = qm.Height;
+			cliprect = ClientRectangle;
+			cliprect.Inflate(-menuMargins.Width / 2, 0);
+			cliprect.Height -= (menuMargins.Height + bottomAreaHeight);
+			cliprect.Y += verticalLineSpacing;
+			int x = cliprect.Left;
+			int num = cliprect.Top;
+			int height = cliprect.Height;
 			int left = x;
-			if (rs < 0)
+			if (currentVerticalScrollPos < 0)
 			{
-				rs = 0;
+				currentVerticalScrollPos = 0;
 			}
-			num = num - rs;
-			if ((sp != null && sp.o() == ControlBoxMode.BackstageMenu) || sp.o() == ControlBoxMode.ControlBoxTab)
+			num = num - currentVerticalScrollPos;
+			if ((Ribbon != null && Ribbon.o() == ControlBoxMode.BackstageMenu) || Ribbon.o() == ControlBoxMode.ControlBoxTab)
 			{
-				backstageItem = new JNSAN(sp.BackstageMenu);
-				backstageItem.CalculateFullItemWidth(g, textRenderer, sp.Font);
-				backstageItem.ComputeLayout(g, textRenderer, 1, 1, backstageItem.Width, ss - 1);
+				backstageItem = new JNSAN(Ribbon.BackstageMenu);
+				backstageItem.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
+				backstageItem.ComputeLayout(g, textRenderer, 1, 1, backstageItem.Width, verticalLineSpacing - 1);
 			}
 			if (leftPanel != null)
 			{
-				leftPanel.ComputeLayout(g, textRenderer, left, num, leftPanel.Width, height + rs);
+				leftPanel.ComputeLayout(g, textRenderer, left, num, leftPanel.Width, height + currentVerticalScrollPos);
 				left = left + leftPanel.Width;
 			}
 			if (rightPanel != null)
 			{
-				rightPanel.ComputeLayout(g, textRenderer, left, num, rightPanel.Width, height + rs);
+				rightPanel.ComputeLayout(g, textRenderer, left, num, rightPanel.Width, height + currentVerticalScrollPos);
 			}
 			if (bottomPanel != null)
 			{
 				if (VisualStyle == VisualStyle.Office2007)
 				{
-					bottomPanel.ComputeLayout(g, textRenderer, x, qm.Bottom + 4, qm.Width, bottomAreaHeight - 1);
+					bottomPanel.ComputeLayout(g, textRenderer, x, cliprect.Bottom + 4, cliprect.Width, bottomAreaHeight - 1);
 				}
 				else
 				{
-					bottomPanel.ComputeLayout(g, textRenderer, x, qm.Bottom + 2, qm.Width - 4, bottomAreaHeight - 1);
+					bottomPanel.ComputeLayout(g, textRenderer, x, cliprect.Bottom + 2, cliprect.Width - 4, bottomAreaHeight - 1);
 				}
 			}
-			if (FocusItem == null && qv)
+			if (FocusItem == null && selectFirstAvailable)
 			{
 				foreach (JNSW  item in allItems)
 				{
@@ -288,49 +288,49 @@ namespace Janus.Windows.Ribbon
 						break;
 					}
 				}
-				qv = false;
+				selectFirstAvailable = false;
 			}
-			int num3 = rf.SmallItemHeight;
-			if ((qu != null) && (qu.Command is DropDownCommand) && (((DropDownCommand)qu.Command).CommandsSizeStyle == CommandSizeStyle.Large))
+			int num3 = parentMenu.SmallItemHeight;
+			if ((ownerItem != null) && (ownerItem.Command is DropDownCommand) && (((DropDownCommand)ownerItem.Command).CommandsSizeStyle == CommandSizeStyle.Large))
 			{
-				num3 = rf.LargeImageSize.Height + 12;
+				num3 = parentMenu.LargeImageSize.Height + 12;
 			}
-			if (rt)
+			if (ownsVerticalScroll)
 			{
-				a(qm, 0, rw - 1, qm.Height, rs, num3);
+				AdjustVerticalScroll(cliprect, 0, currentRowsHeight - 1, cliprect.Height, currentVerticalScrollPos, num3);
 			}
 			ResumeLayout();
-			qr = false;
+			requiresRecalculate = false;
 		}
 
 		internal override void ShowChildMenu(JNSW item, bool selectItem)
 		{
-			if (j() == null || j().qu.Command != item.Command)
+			if (ChildMenu == null || ChildMenu.ownerItem.Command != item.Command)
 			{
-				if (a(CommandCloseReason.CommandFocused))
+				if (CloseChildMenu(CommandCloseReason.CommandFocused))
 				{
 					DropDownCommand dropDownCommand = item.Command as DropDownCommand;
 					if (dropDownCommand != null && dropDownCommand.c())
 					{
-						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
+						JNSO jNSAI = new JNSO(this, dropDownCommand.Commands, item, item.Command as DropDownCommand);
 						if (leftPanel != null && leftPanel.items.Contains(item))
 						{
 							if (rightPanel != null)
 							{
-								jNSAI.sj = new System.Drawing.Size(rightPanel.ml.Width - 4, qm.Height);
-								jNSAI.sk = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
+								jNSAI.minimumMenuSize = new System.Drawing.Size(rightPanel.ml.Width - 4, cliprect.Height);
+								jNSAI.globalLocation = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
 							}
 							else if (menu.RightPanelWidth > 0)
 							{
-								jNSAI.sj = new System.Drawing.Size(menu.RightPanelWidth - 4, qm.Height);
-								jNSAI.sk = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
+								jNSAI.minimumMenuSize = new System.Drawing.Size(menu.RightPanelWidth - 4, cliprect.Height);
+								jNSAI.globalLocation = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
 							}
-							jNSAI.su = CommandSizeStyle.Large;
+							jNSAI.defaultSizeStyle = CommandSizeStyle.Large;
 						}
-						jNSAI.qw = false;
-						jNSAI.qx = false;
-						jNSAI.qv = selectItem;
-						jNSAI.a(PointToScreen(item.ml.Location));
+						jNSAI.positionBelow = false;
+						jNSAI.positionFlipped = false;
+						jNSAI.selectFirstAvailable = selectItem;
+						jNSAI.ShowMenuInternal(PointToScreen(item.ml.Location));
 					}
 				}
 			}
@@ -339,9 +339,9 @@ namespace Janus.Windows.Ribbon
 		void DrawOffice2010Border(System.Drawing.Graphics g)
 		{
 			System.Drawing.Rectangle clientRectangle = ClientRectangle;
-			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(clientRectangle.X, clientRectangle.Top, clientRectangle.Width, ss);
+			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(clientRectangle.X, clientRectangle.Top, clientRectangle.Width, verticalLineSpacing);
 			System.Drawing.Rectangle rect2 = new System.Drawing.Rectangle(clientRectangle.X, clientRectangle.Bottom - bottomAreaHeight, clientRectangle.Width, bottomAreaHeight);
-			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, rz.dj, rz.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, parentMenuColorScheme.dj, parentMenuColorScheme.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 			{
 				System.Drawing.Drawing2D.Blend blend = new System.Drawing.Drawing2D.Blend(4);
 				blend.Positions = new[] { 0f, 0.2f, 0.8f, 1f };
@@ -351,15 +351,15 @@ namespace Janus.Windows.Ribbon
 			}
 			if (backstageItem != null)
 			{
-				System.Drawing.Color foreColorDark = sp.ForeColorDark;
+				System.Drawing.Color foreColorDark = Ribbon.ForeColorDark;
 				if (!backstageItem.Selected)
 				{
-					foreColorDark = sp.ForeColorLight;
+					foreColorDark = Ribbon.ForeColorLight;
 				}
-				JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
-				backstageItem.Paint(g, textRenderer, sp.bes, sp.Font, foreColorDark, ClientRectangle);
+				JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+				backstageItem.Paint(g, textRenderer, Ribbon.bes, Ribbon.Font, foreColorDark, ClientRectangle);
 			}
-			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect2, rz.dj, rz.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect2, parentMenuColorScheme.dj, parentMenuColorScheme.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 			{
 				System.Drawing.Drawing2D.Blend blend2 = new System.Drawing.Drawing2D.Blend(4);
 				blend2.Positions = new[] { 0f, 0.2f, 0.8f, 1f };
@@ -367,7 +367,7 @@ namespace Janus.Windows.Ribbon
 				linearGradientBrush2.Blend = blend2;
 				g.FillRectangle(linearGradientBrush2, rect2);
 			}
-			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.cj))
 			{
 				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
 				g.DrawLine(pen, clientRectangle.X, rect.Bottom - 1, clientRectangle.Right - 1, rect.Bottom - 1);
@@ -384,22 +384,22 @@ namespace Janus.Windows.Ribbon
 				return;
 			}
 			System.Drawing.Rectangle clientRectangle = ClientRectangle;
-			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(parentMenuColorScheme.cj))
 			{
 				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen, clientRectangle);
 			}
-			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(rz.ck))
+			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(parentMenuColorScheme.ck))
 			{
 				clientRectangle = JNSDJ.DrawRectangleCorner(g, pen2, clientRectangle);
 			}
-			int val = (sr.Width - 8) / 2;
+			int val = (menuMargins.Width - 8) / 2;
 			int val2 = 14;
 			int val3 = 2 + bottomAreaHeight;
 			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(clientRectangle.Left, clientRectangle.Top, clientRectangle.Width, val2);
 			System.Drawing.Rectangle rect2 = new System.Drawing.Rectangle(clientRectangle.Left, val2, val, clientRectangle.Height - val2 - bottomAreaHeight);
 			System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(clientRectangle.Right - val, val2, val, clientRectangle.Height - val2 - bottomAreaHeight);
 			System.Drawing.Rectangle rect4 = new System.Drawing.Rectangle(clientRectangle.Left, clientRectangle.Bottom - val3, clientRectangle.Width, val3);
-			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(rz.cl))
+			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(parentMenuColorScheme.cl))
 			{
 				g.FillRectangle(brush, rect2);
 				g.FillRectangle(brush, rect3);
@@ -407,11 +407,11 @@ namespace Janus.Windows.Ribbon
 			int val4 = rect.Height / 2;
 			System.Drawing.Rectangle rect5 = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width, val4);
 			System.Drawing.Rectangle rect6 = new System.Drawing.Rectangle(rect.X, rect5.Bottom, rect.Width, rect.Bottom - rect5.Bottom);
-			using (System.Drawing.Brush brush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, rz.cm, rz.cn, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			using (System.Drawing.Brush brush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, parentMenuColorScheme.cm, parentMenuColorScheme.cn, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 			{
 				g.FillRectangle(brush2, rect5);
 			}
-			using (System.Drawing.Brush brush3 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, rz.co, rz.cp, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			using (System.Drawing.Brush brush3 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, parentMenuColorScheme.co, parentMenuColorScheme.cp, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 			{
 				g.FillRectangle(brush3, rect6);
 			}
@@ -420,12 +420,12 @@ namespace Janus.Windows.Ribbon
 				val4 = val3 / 2;
 				rect5 = new System.Drawing.Rectangle(rect4.X, rect4.Y, rect4.Width, val4 - 1);
 				rect6 = new System.Drawing.Rectangle(rect4.X, rect5.Bottom, rect4.Width, rect4.Bottom - rect5.Bottom);
-				using (System.Drawing.Brush brush4 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, rz.cq, rz.cr, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				using (System.Drawing.Brush brush4 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, parentMenuColorScheme.cq, parentMenuColorScheme.cr, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 				{
 					g.FillRectangle(brush4, rect5);
 				}
 				rect6.Y -= 1;
-				using (System.Drawing.Brush brush5 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, rz.cs, rz.di, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				using (System.Drawing.Brush brush5 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, parentMenuColorScheme.cs, parentMenuColorScheme.di, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 				{
 					rect6.Y += 1;
 					g.FillRectangle(brush5, rect6);
@@ -433,17 +433,17 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				using (System.Drawing.Brush brush6 = new System.Drawing.SolidBrush(rz.cl))
+				using (System.Drawing.Brush brush6 = new System.Drawing.SolidBrush(parentMenuColorScheme.cl))
 				{
 					g.FillRectangle(brush6, rect4);
 				}
 			}
 			System.Drawing.Rectangle rect7 = new System.Drawing.Rectangle(rect2.Right, rect.Bottom, rect3.X - rect2.Right, rect4.Top - rect.Bottom);
-			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(rz.ck))
+			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(parentMenuColorScheme.ck))
 			{
 				rect7 = JNSDJ.DrawRectangleCorner(g, pen3, rect7);
 			}
-			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(rz.cj))
+			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(parentMenuColorScheme.cj))
 			{
 				rect7 = JNSDJ.DrawRectangleCorner(g, pen4, rect7);
 			}
@@ -457,7 +457,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSCQ jNSCQ = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
 				System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
-				JNSW jNSW = a(point.X, point.Y);
+				JNSW jNSW = FindItemFromPoint(point.X, point.Y);
 				if (jNSW != null && jNSW != jNSCQ.JNSW)
 				{
 					int num = 0;
@@ -500,7 +500,7 @@ namespace Janus.Windows.Ribbon
 							menu.BottomCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
-					y();
+					RemeasureItems();
 				}
 			}
 			base.OnDragDrop(e);
@@ -513,42 +513,42 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(rz.p))
+			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(parentMenuColorScheme.p))
 			{
 				e.Graphics.FillRectangle(brush, ClientRectangle);
 			}
-			if ((qn != null) && (qn.Count > 0))
+			if ((flat != null) && (flat.Count > 0))
 			{
-				JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+				JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
 				textRenderer.ShowHotkeyPrefix = true;
-				if (qs)
+				if (requiresRemeasure)
 				{
 					ComputeMenuBounds(e.Graphics);
 				}
-				if (qr)
+				if (requiresRecalculate)
 				{
 					ComputeLayout(e.Graphics, textRenderer);
 				}
 				System.Drawing.Color parentForeColor = ForeColor;
-				if (base.a() != null)
+				if (base.Ribbon != null)
 				{
-					parentForeColor = base.a().ForeColorDark;
+					parentForeColor = base.Ribbon.ForeColorDark;
 				}
-				foreach (JNSW item in qn)
+				foreach (JNSW item in flat)
 				{
 					if (item != bottomPanel)
 					{
 						System.Drawing.Rectangle rectangle2 = System.Drawing.Rectangle.Intersect(e.ClipRectangle, item.ml);
 						if ((rectangle2.Width > 0) && (rectangle2.Height > 0))
 						{
-							item.Paint(e.Graphics, textRenderer, rf.ColorScheme, Font, parentForeColor, e.ClipRectangle);
+							item.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme, Font, parentForeColor, e.ClipRectangle);
 						}
 					}
 				}
 				DrawBorder(e.Graphics);
 				if (bottomPanel != null)
 				{
-					bottomPanel.Paint(e.Graphics, textRenderer, rf.ColorScheme, Font, parentForeColor, e.ClipRectangle);
+					bottomPanel.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme, Font, parentForeColor, e.ClipRectangle);
 				}
 			}
 			else
@@ -559,16 +559,16 @@ namespace Janus.Windows.Ribbon
 			{
 				if (VisualStyle == VisualStyle.Office2010)
 				{
-					System.Drawing.Color x = rz.X;
+					System.Drawing.Color x = parentMenuColorScheme.X;
 					System.Drawing.Rectangle rect = new System.Drawing.Rectangle(leftPanel.ml.Right, leftPanel.ml.Top, 1, leftPanel.ml.Height);
-					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, rz.W, x, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, parentMenuColorScheme.W, x, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 					System.Drawing.Drawing2D.Blend blend = new System.Drawing.Drawing2D.Blend(4);
 					blend.Positions = new[] { 0f, 0.33f, 0.85f, 1f };
 					blend.Factors = new[] { 0f, 0.6f, 1f, 1f };
 					linearGradientBrush.Blend = blend;
 					System.Drawing.Pen pen = new System.Drawing.Pen(linearGradientBrush);
 					e.Graphics.DrawLine(pen, rect.Right - 2, rect.Top, rect.Right - 2, rect.Bottom - 1);
-					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect, System.Drawing.Color.FromArgb(40, rz.I), System.Drawing.Color.FromArgb(128, rz.I), System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect, System.Drawing.Color.FromArgb(40, parentMenuColorScheme.I), System.Drawing.Color.FromArgb(128, parentMenuColorScheme.I), System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 					linearGradientBrush2.Blend = blend;
 					System.Drawing.Pen pen2 = new System.Drawing.Pen(linearGradientBrush2);
 					e.Graphics.DrawLine(pen2, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
@@ -580,57 +580,57 @@ namespace Janus.Windows.Ribbon
 				}
 				else
 				{
-					using (System.Drawing.Pen pen3 = new System.Drawing.Pen(rz.r))
+					using (System.Drawing.Pen pen3 = new System.Drawing.Pen(parentMenuColorScheme.r))
 					{
 						e.Graphics.DrawLine(pen3, leftPanel.ml.Right, leftPanel.ml.Top, leftPanel.ml.Right, leftPanel.ml.Bottom - 1);
 					}
 				}
 			}
-			if (sb)
+			if (designInMenu)
 			{
-				base.a(e.Graphics);
+				base.DrawSelectedItem(e.Graphics);
 			}
 		}
 
 		void DrawApplicationButton(System.Drawing.Graphics g)
 		{
-			if (sp.bgo != null)
+			if (Ribbon.bgo != null)
 			{
-				System.Drawing.Rectangle bga = sp.bga;
-				if (sp.p())
+				System.Drawing.Rectangle bga = Ribbon.bga;
+				if (Ribbon.p())
 				{
-					bga.Y -= sp.bgq;
+					bga.Y -= Ribbon.bgq;
 				}
-				if (sp.bgo.Pushed || sp.bgo.a())
+				if (Ribbon.bgo.Pushed || Ribbon.bgo.a())
 				{
-					JNSBY.b(g, bga, rz);
+					JNSBY.b(g, bga, parentMenuColorScheme);
 				}
-				else if ((sp.bgo.Hot || sp.bgo.Active) || sp.bgo.my)
+				else if ((Ribbon.bgo.Hot || Ribbon.bgo.Active) || Ribbon.bgo.my)
 				{
-					if (sp.bgo.na != 255)
+					if (Ribbon.bgo.na != 255)
 					{
-						JNSBY.a(g, bga, rz);
+						JNSBY.a(g, bga, parentMenuColorScheme);
 					}
-					JNSBY.a(g, bga, sp.bgo.na, rz);
+					JNSBY.a(g, bga, Ribbon.bgo.na, parentMenuColorScheme);
 				}
 				else
 				{
-					JNSBY.a(g, bga, rz);
+					JNSBY.a(g, bga, parentMenuColorScheme);
 				}
-				if (sp.w() != null)
+				if (Ribbon.w() != null)
 				{
 					System.Drawing.Rectangle rectangle = bga;
 					rectangle.Inflate(-6, -6);
 					rectangle.X++;
 					rectangle.Y++;
-					JNSDJ.DrawImage(g, sp.r(), rectangle, true, System.Drawing.SystemColors.Window, sp.t());
+					JNSDJ.DrawImage(g, Ribbon.r(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.t());
 				}
 			}
 		}
 
 		public override void HandleKeyLeft()
 		{
-			if (FocusItem != null && j() == null)
+			if (FocusItem != null && ChildMenu == null)
 			{
 				if (rightPanel != null && rightPanel.items.Contains(FocusItem))
 				{
@@ -689,15 +689,15 @@ namespace Janus.Windows.Ribbon
 					}
 				}
 			}
-			if (rf is JNSAI)
+			if (parentMenu is JNSO)
 			{
-				ClosePopup(CommandCloseReason.Keyboard);
+				CloseMenu(CommandCloseReason.Keyboard);
 			}
 		}
 
 		public override bool HandleKeyRight(JNSDP.n msg)
 		{
-			if (FocusItem != null && j() == null)
+			if (FocusItem != null && ChildMenu == null)
 			{
 				if (FocusItem.mo && FocusItem.HasChildren)
 				{
@@ -806,16 +806,16 @@ namespace Janus.Windows.Ribbon
 				{
 					break;
 				}
-				if (jNSW.ml.Bottom > qm.Bottom)
+				if (jNSW.ml.Bottom > cliprect.Bottom)
 				{
-					a(g() + (jNSW.ml.Bottom - qm.Bottom));
+					VerticalScrollPosition = VerticalScrollPosition + (jNSW.ml.Bottom - cliprect.Bottom);
 					return;
 				}
-				if (jNSW.ml.Top >= qm.Top)
+				if (jNSW.ml.Top >= cliprect.Top)
 				{
 					break;
 				}
-				a(g() - (qm.Top - jNSW.ml.Top));
+				VerticalScrollPosition = VerticalScrollPosition - (cliprect.Top - jNSW.ml.Top);
 				return;
 			}
 		}
@@ -840,9 +840,9 @@ namespace Janus.Windows.Ribbon
 			if (num > num2 - 1)
 			{
 				FocusItem = null;
-				qv = true;
-				a(0);
-				x();
+				selectFirstAvailable = true;
+				VerticalScrollPosition = 0;
+				RecalculateItemPositions();
 				return;
 			}
 			for (int i = num; i < num2; i++)
@@ -853,11 +853,11 @@ namespace Janus.Windows.Ribbon
 					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).SelectFirstItem())
 					{
 						FocusItem = jNSW2;
-						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= qm.Bottom)
+						if (menu == null || jNSW2.Command == null || menu.BottomCommands.Contains(jNSW2.Command) || jNSW2.ml.Bottom <= cliprect.Bottom)
 						{
 							break;
 						}
-						a(g() + (jNSW2.ml.Bottom - qm.Bottom));
+						VerticalScrollPosition = VerticalScrollPosition + (jNSW2.ml.Bottom - cliprect.Bottom);
 						return;
 					}
 					continue;
@@ -865,9 +865,9 @@ namespace Janus.Windows.Ribbon
 				if (num == num2 - 1)
 				{
 					FocusItem = null;
-					qv = true;
-					a(0);
-					x();
+					selectFirstAvailable = true;
+					VerticalScrollPosition = 0;
+					RecalculateItemPositions();
 				}
 			}
 		}
@@ -892,12 +892,12 @@ namespace Janus.Windows.Ribbon
 
 		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
 		{
-			if (j() != null)
+			if (ChildMenu != null)
 			{
-				return j().GetKeyTips(g, textRenderer);
+				return ChildMenu.GetKeyTips(g, textRenderer);
 			}
 			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
-			if (base.a() != null)
+			if (base.Ribbon != null)
 			{
 				foreach (JNSW current in allItems)
 				{
@@ -909,11 +909,11 @@ namespace Janus.Windows.Ribbon
 							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);
 							if (keyTipLocation.Y < ClientRectangle.Bottom && keyTipLocation.Y >= ClientRectangle.Top)
 							{
-								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, VisualStyle, rz);
+								JNSDD jNSDD = new JNSDD(Font, parentMenu.UseCompatibleTextRendering, jNSC.KeyTip, VisualStyle, parentMenuColorScheme);
 								jNSDD.CenterText = true;
 								jNSDD.IsEnabled = current.Command.IsEnabled;
 								jNSDD.Persistent = true;
-								jNSDD.Show(rf.ParentControl, PointToScreen(keyTipLocation));
+								jNSDD.Show(parentMenu.ParentControl, PointToScreen(keyTipLocation));
 								JNSCO item = new JNSCO(jNSC.KeyTip, current.Command, current, jNSDD, jNSDD.IsEnabled);
 								list.Add(item);
 							}
@@ -926,7 +926,7 @@ namespace Janus.Windows.Ribbon
 
 		internal override bool OnComponentSelected(System.ComponentModel.Design.ISelectionService sS)
 		{
-			b(false);
+			EndItemEdit(false);
 			if (sS != null && sS.SelectionCount > 0)
 			{
 				foreach (System.ComponentModel.Component current in sS.GetSelectedComponents())
@@ -934,9 +934,9 @@ namespace Janus.Windows.Ribbon
 					if (current is CommandBase)
 					{
 						CommandBase commandBase = current as CommandBase;
-						if (e() == current)
+						if (DropDownItem == current)
 						{
-							d(null);
+							DesignSelectedItem = null;
 							return true;
 						}
 						bool flag = commandBase is GalleryItem;
@@ -946,34 +946,34 @@ namespace Janus.Windows.Ribbon
 							{
 								if (current2.Command == commandBase.ParentCommand)
 								{
-									d(null);
+									DesignSelectedItem = null;
 									return true;
 								}
 							}
 							else if (current2.Command == commandBase)
 							{
-								d(current2);
+								DesignSelectedItem = current2;
 								return true;
 							}
 						}
 					}
 				}
-				d(null);
-				if (j() != null)
+				DesignSelectedItem = null;
+				if (ChildMenu != null)
 				{
-					if (!j().OnComponentSelected(sS))
+					if (!ChildMenu.OnComponentSelected(sS))
 					{
-						n();
+						ClosePopup();
 					}
 					return false;
 				}
-				n();
+				ClosePopup();
 				return false;
 			}
-			d(null);
-			if (j() != null)
+			DesignSelectedItem = null;
+			if (ChildMenu != null)
 			{
-				j().OnComponentSelected(sS);
+				ChildMenu.OnComponentSelected(sS);
 				return false;
 			}
 			return false;

@@ -869,7 +869,7 @@ namespace Janus.Windows.Ribbon
             if (Owner.VisualStyle == VisualStyle.Office2010)
                 r.Y += 2;
 
-            tabPopup.a(Owner.PointToScreen(new Point(r.X, r.Top)));
+            tabPopup.ShowMenuInternal(Owner.PointToScreen(new Point(r.X, r.Top)));
         }
 
         private void OnPopupDisposed(object sender, EventArgs e)

@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 
 		internal IList<JNSW> items;
 		private CommandCollection m_commands;
-		private JNSAI menuOwner;
+		private JNSO menuOwner;
 		private int smallItemHeight;
 		private ControlBoxPanelType panelType;
 		private JNSW focusedItem;
@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBD(CommandCollection commands, ICommandHost owner, JNSAI menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
+		public JNSBD(CommandCollection commands, ICommandHost owner, JNSO menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
 			: base(null, owner, null)
 		{
 			m_commands = commands;
@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (menuOwner != null)
 			{
-				menuOwner.AddNewCommand(command, m_commands, editItem);
+				menuOwner.AddDesignCommand(command, m_commands, editItem);
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon
 
 		protected JNSW CreateLayoutItem(CommandBase command)
 		{
-			if (command == menuOwner.editCommand)
+			if (command == menuOwner.editingCommand)
 			{
 				CommandSizeStyle style = CommandSizeStyle.Small;
 				if (command is ButtonCommand && panelType == ControlBoxPanelType.Top)
@@ -194,7 +194,7 @@ namespace Janus.Windows.Ribbon
 					}
 					else if (panelType == ControlBoxPanelType.Bottom)
 					{
-						return new JNSBA(command as ButtonCommand, this.Owner, menuOwner.SmallImageSize);
+						return new JNSBA(command as ButtonCommand, this.Owner, ((ICommandHost)menuOwner).SmallImageSize);
 					}
 					else
 					{

@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
             JNSBH popup = new JNSBH(this.Ribbon, this.Owner, items, this);
             this.Active = true;
 
-            popup.a(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
+            popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
 
             this.Active = false;
         }

@@ -326,7 +326,7 @@ namespace Janus.Windows.Ribbon
 
 				this.ShowingPopup = true;
 
-				popup.Show(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
+				popup.ShowMenuInternal(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
 
 				this.ShowingPopup = false;
 			}

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBH : JNSAI
+    internal class JNSBH : JNSO
     {
         private int iconHeight;
 
@@ -16,10 +16,10 @@ namespace Janus.Windows.Ribbon
         public JNSBH(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, JNSW item)
             : base(owner, null, item, null)
         {
-            this.sp = ribbon;
-            this.qn = layoutItems;
+            this.ownerRibbon = ribbon;
+            this.flat = layoutItems;
 
-            foreach (JNSW layoutItem in this.qn)
+            foreach (JNSW layoutItem in this.flat)
             {
                 layoutItem.Owner = this;
             }
@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.focusItem != null)
                     {
-                        if (value == null && this.qu != null && this.focusItem == this.qu.parentItem)
+                        if (value == null && this.ownerItem != null && this.focusItem == this.ownerItem.parentItem)
                         {
                             return;
                         }
@@ -70,14 +70,14 @@ namespace Janus.Windows.Ribbon
 
                     if (this.focusItem != null)
                     {
-                        if (this.GetParentMenu() != null)
+                        if (this.parentMenu is JNSO)
                         {
-                            this.GetParentMenu().FocusItem = null;
+                            ((JNSO)this.parentMenu).FocusItem = null;
                         }
 
                         if (this.focusItem != this.CloseItem)
                         {
-                            if (this.qu != null && this.qu.parentItem == this.focusItem)
+                            if (this.ownerItem != null && this.ownerItem.parentItem == this.focusItem)
                             {
                                 this.FocusItemElement(this.focusItem);
                             }
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeMenuBounds(Graphics g)
         {
-            JNSDL textRenderer = new JNSDL(!this.sp.UseCompatibleTextRendering);
+            JNSDL textRenderer = new JNSDL(!this.Ribbon.UseCompatibleTextRendering);
 
             int width = 2 + 2;
             int height = 2 + 2;
@@ -111,9 +111,9 @@ namespace Janus.Windows.Ribbon
                 height += 2;
             }
 
-            foreach (JNSW layoutItem in this.qn)
+            foreach (JNSW layoutItem in this.flat)
             {
-                layoutItem.CalculateFullItemWidth(g, textRenderer, this.sp.Font);
+                layoutItem.CalculateFullItemWidth(g, textRenderer, this.Ribbon.Font);
                 width += layoutItem.Width;
             }
             height += this.iconHeight;
@@ -129,23 +129,23 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer)
         {
-            this.qm = this.ClientRectangle;
-            this.qm.Inflate(-3, -3);
+            this.cliprect = this.ClientRectangle;
+            this.cliprect.Inflate(-3, -3);
 
             int locX = 2; // 1 client + 1 border.
             int locY = 2; // 1 client + 1 border.
             if (this.VisualStyle == VisualStyle.Office2010) { locX++; locY++; }
 
-            foreach (JNSW item in this.qn)
+            foreach (JNSW item in this.flat)
             {
                 item.ComputeLayout(g, null, locX, locY, item.Width, this.iconHeight);
                 locX += item.ml.Width;
             }
 
-            if (this.FocusItem == null && this.qv && this.qn.Count > 0)
+            if (this.FocusItem == null && this.selectFirstAvailable && this.flat.Count > 0)
             {
-                this.FocusItem = (JNSW)this.qn[0];
-                this.qv = false;
+                this.FocusItem = (JNSW)this.flat[0];
+                this.selectFirstAvailable = false;
             }
 
             if (this.VisualStyle == VisualStyle.Office2010)
@@ -175,8 +175,8 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
-            if (this.activeControl != null)
+            JNSW item = this.FindItemFromPoint(e.X, e.Y);
+            if (this.PressedScrollBar != null)
             {
                 if (item is JNSCW)
                 {
@@ -193,9 +193,9 @@ namespace Janus.Windows.Ribbon
 
                 if (item != this.FocusItem)
                 {
-                    this.isInternalFocusChange = true;
+                    this.showToolTipOnFocus = true;
                     this.FocusItem = item;
-                    this.isInternalFocusChange = false;
+                    this.showToolTipOnFocus = false;
                 }
             }
         }
@@ -207,8 +207,8 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
-            ((ICommandHost)this.sp).MouseDownItem = item;
+            JNSW item = this.FindItemFromPoint(e.X, e.Y);
+            ((ICommandHost)this.Ribbon).MouseDownItem = item;
             if (item != null && e.Button == MouseButtons.Left)
             {
                 item.Pushed = true;
@@ -225,7 +225,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            JNSW item = this.a(e.X, e.Y);
+            JNSW item = this.FindItemFromPoint(e.X, e.Y);
             if (item != null)
             {
                 item.OnMouseUp(e);
@@ -242,33 +242,33 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                this.DrawOuterBorder(e.Graphics, this.sp.bes, this.ClientRectangle);
+                this.DrawOuterBorder(e.Graphics, this.Ribbon.bes, this.ClientRectangle);
             }
             else
             {
-                this.OnPaintByOffice2010(e.Graphics, this.sp.bes);
+                this.OnPaintByOffice2010(e.Graphics, this.Ribbon.bes);
             }
-            if (this.qn != null && this.qn.Count > 0)
+            if (this.flat != null && this.flat.Count > 0)
             {                
-                JNSDL textRenderer = new JNSDL(!this.sp.UseCompatibleTextRendering);
-                if (this.qs)
+                JNSDL textRenderer = new JNSDL(!this.Ribbon.UseCompatibleTextRendering);
+                if (this.requiresRemeasure)
                 {
                     this.ComputeMenuBounds(e.Graphics); // This may have slow resizing performance.
                 }
-                if (this.qr)
+                if (this.requiresRecalculate)
                 {
                     this.ComputeLayout(e.Graphics, textRenderer);
                 }
 
                 Color color = this.ForeColor;
-				if (this.sp != null)
+				if (this.Ribbon != null)
 				{
-					color = this.sp.ForeColorDark;
+					color = this.Ribbon.ForeColorDark;
 				}
 
-                foreach (JNSW item in this.qn)
+                foreach (JNSW item in this.flat)
                 {
-                    item.Paint(e.Graphics, textRenderer, this.sp.ColorScheme, this.Font, color, e.ClipRectangle);
+                    item.Paint(e.Graphics, textRenderer, this.Ribbon.ColorScheme, this.Font, color, e.ClipRectangle);
                 }
             }
         }
@@ -351,9 +351,9 @@ namespace Janus.Windows.Ribbon
 
         internal override IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
         {
-            if (this.qu != null)
+            if (this.ownerItem != null)
             {
-                return this.qu.GetKeyTips(g, textRenderer);
+                return this.ownerItem.GetKeyTips(g, textRenderer);
             }
 
             IList<JNSCO> result = new List<JNSCO>();
@@ -363,9 +363,9 @@ namespace Janus.Windows.Ribbon
             bool isEnded = false;
             string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
 
-            foreach (JNSW item in this.sp.bem.items)
+            foreach (JNSW item in this.Ribbon.bem.items)
             {
-                if (this.qn.Contains(item))
+                if (this.flat.Contains(item))
                 {
                     string currentKeyTip;
                     // Roman
@@ -378,11 +378,11 @@ namespace Janus.Windows.Ribbon
                         currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
                     }
 
-                    JNSDD keyTipTip = new JNSDD(this.sp.Font, this.sp.UseCompatibleTextRendering, currentKeyTip, this.sp.VisualStyle, this.sp.bes);
+                    JNSDD keyTipTip = new JNSDD(this.Ribbon.Font, this.Ribbon.UseCompatibleTextRendering, currentKeyTip, this.Ribbon.VisualStyle, this.Ribbon.bes);
                     keyTipTip.CenterText = true;
                     keyTipTip.Persistent = true;
                     keyTipTip.IsEnabled = item.Command.IsEnabled;
-                    keyTipTip.Show(this.sp, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.sp.Font, currentKeyTip)));
+                    keyTipTip.Show(this.Ribbon, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.Ribbon.Font, currentKeyTip)));
                     JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.Command, item, keyTipTip, keyTipTip.IsEnabled);
                     result.Add(commandKeyTips);
                 }

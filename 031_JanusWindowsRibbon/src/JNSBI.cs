@@ -575,7 +575,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal virtual Point PointToScreen(JNSW item, Point clientPt)
         {
-            if (item.Owner is JNSAI)
+            if (item.Owner is JNSO)
             {
                 return item.Owner.PointToScreen(clientPt);
             }

@@ -2,14 +2,14 @@
  * The popup of a minimized ribbon: a click on a tab shows the tab's groups in a window under the
  * tab row, as wide as the ribbon. The groups are the popup's own tab content (JNSDQ), owned by
  * the popup so that they paint and take the mouse there; a click on another tab builds them again
- * (RefreshItems, through the ribbon's bel.brv()).
+ * (RefreshItems, when the ribbon's bel.brv() asks the popup to measure itself again).
  */
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBJ : JNSAI
+	internal class JNSBJ : JNSO
 	{
 		private JNSDQ content;
 
@@ -19,48 +19,49 @@ namespace Janus.Windows.Ribbon
 			this.content = new JNSDQ(ribbon, this);
 		}
 
-		internal override void RefreshItems(CommandBase command, bool relayout)
+		// Builds the groups again for the selected tab and, with relayout, measures and lays the
+		// popup out at the next paint.
+		internal void RefreshItems(bool relayout)
 		{
-			this.qn = new System.Collections.ArrayList();
+			this.flat = new System.Collections.ArrayList();
 			this.content.InvalidateLayout();
 			if (relayout)
 			{
-				this.qs = true;
-				this.qr = true;
+				this.requiresRemeasure = true;
+				this.requiresRecalculate = true;
 				this.Invalidate();
 			}
 		}
 
 		public override void ComputeMenuBounds(Graphics g)
 		{
-			if (this.qn == null)
-				this.RefreshItems(null, false);
-			int width = this.sp.ClientRectangle.Width;
-			int height = this.SmallItemHeight * this.MaxItemRows + this.sp._barBaseHeight + 2 * this.sr.Height + 4;
+			this.RefreshItems(false);
+			int width = this.Ribbon.ClientRectangle.Width;
+			int height = ((ICommandHost)this).SmallItemHeight * ((ICommandHost)this).MaxItemRows + this.Ribbon._barBaseHeight + 2 * this.menuMargins.Height + 4;
 			Size size = new Size(width, height);
 			this.Bounds = new Rectangle(this.GetPosition(size), size);
-			this.ComputeLayout(g, new JNSDL(!this.UseCompatibleTextRendering));
-			this.qs = false;
+			this.ComputeLayout(g, new JNSDL(!((ICommandHost)this).UseCompatibleTextRendering));
+			this.requiresRemeasure = false;
 		}
 
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer)
 		{
-			this.qm = this.ClientRectangle;
-			this.qm.Inflate(-1, -this.sr.Height);
-			this.content.ComputeLayout(g, this.qm);
-			this.qr = false;
+			this.cliprect = this.ClientRectangle;
+			this.cliprect.Inflate(-1, -this.menuMargins.Height);
+			this.content.ComputeLayout(g, this.cliprect);
+			this.requiresRecalculate = false;
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			using (Brush brush = new SolidBrush(this.rz != null ? this.rz.MenuPanelBackColor3 : SystemColors.Control))
+			using (Brush brush = new SolidBrush(this.parentMenuColorScheme != null ? this.parentMenuColorScheme.MenuPanelBackColor3 : SystemColors.Control))
 			{
 				e.Graphics.FillRectangle(brush, this.ClientRectangle);
 			}
-			if (this.qs)
+			if (this.requiresRemeasure)
 				this.ComputeMenuBounds(e.Graphics);
-			if (this.qr)
-				this.ComputeLayout(e.Graphics, new JNSDL(!this.UseCompatibleTextRendering));
+			if (this.requiresRecalculate)
+				this.ComputeLayout(e.Graphics, new JNSDL(!((ICommandHost)this).UseCompatibleTextRendering));
 			this.content.Paint(e.Graphics, e.ClipRectangle);
 			this.DrawBorder(e.Graphics);
 		}

@@ -250,17 +250,17 @@ namespace Janus.Windows.Ribbon
 				{
 					owner = (Ribbon)((JNSW)this).Ribbon;
 				}
-				JNSAI pop = new JNSAI(owner, dropDown.Commands, this, dropDown);
-				pop.qv = selectFirstItem;
+				JNSO pop = new JNSO(owner, dropDown.Commands, this, dropDown);
+				pop.selectFirstAvailable = selectFirstItem;
 				this.DroppedDown = true;
 				this.canDropDown = false;
 				if (owner != null)
 				{
-					pop.a(owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
+					pop.ShowMenuInternal(owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
 				}
 				else
 				{
-					pop.a(((JNSW)this).Owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
+					pop.ShowMenuInternal(((JNSW)this).Owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
 				}
 				this.canDropDown = true;
 				this.DroppedDown = false;

@@ -86,11 +86,11 @@ namespace Janus.Windows.Ribbon
 				{
 					owner = (Ribbon)((JNSW)this).Ribbon;
 				}
-				JNSAI pop = new JNSAI(owner, dropDown.Commands, this, dropDown);
-				pop.qv = selectFirstItem;
+				JNSO pop = new JNSO(owner, dropDown.Commands, this, dropDown);
+				pop.selectFirstAvailable = selectFirstItem;
 				this.DroppedDown = true;
 				this.canDropDown = false;
-				pop.a(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Y)));
+				pop.ShowMenuInternal(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Y)));
 				this.canDropDown = true;
 				this.DroppedDown = false;
 			}

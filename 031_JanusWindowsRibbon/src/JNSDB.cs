@@ -354,7 +354,7 @@ namespace Janus.Windows.Ribbon
         }
         internal override System.Drawing.Point PointToScreen(JNSW item, System.Drawing.Point clientPt)
         {
-            if (item.Owner is JNSAI)
+            if (item.Owner is JNSO)
                 return item.Owner.PointToScreen(clientPt);
             if (!Ribbon.IsRibbonClosed)
             {

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDC : JNSAI
+    internal class JNSDC : JNSO
     {
         private RibbonGroup _group;
         private JNSAT _tabContent;
@@ -21,17 +21,17 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeMenuBounds(System.Drawing.Graphics g)
         {
-            qn = new ArrayList();
+            flat = new ArrayList();
             if (_group == null)
                 return;
-            JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+            JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
             int width = VisualStyle == VisualStyle.Office2007 ? 6 : 2;
             int height = 0;
 
-            _tabContent = new JNSAT(_group, sp, this);
+            _tabContent = new JNSAT(_group, Ribbon, this);
             _tabContent.IsOffice2007 = VisualStyle == VisualStyle.Office2007;
             _tabContent.CalculateFullItemWidth(g, textRenderer, Font);
-            qn.Add(_tabContent);
+            flat.Add(_tabContent);
             width += _tabContent.ml.Width;
 
             int itemHeight = _group.ItemRowHeight;
@@ -45,7 +45,7 @@ namespace Janus.Windows.Ribbon
                 tabHeight += 2;
             height += tabHeight - _group.LabelPadding.Bottom;
 
-            Rectangle workingArea = System.Windows.Forms.Screen.GetWorkingArea(rf.ParentControl);
+            Rectangle workingArea = System.Windows.Forms.Screen.GetWorkingArea(parentMenu.ParentControl);
             if (workingArea.Width < width)
                 width = workingArea.Width;
 
@@ -57,17 +57,17 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer)
         {
-            qm = ClientRectangle;
+            cliprect = ClientRectangle;
 
             if (VisualStyle == VisualStyle.Office2010)
-                qm.Inflate(-2, -2);
+                cliprect.Inflate(-2, -2);
             else
-                qm.Inflate(-3, -3);
+                cliprect.Inflate(-3, -3);
 
-            int width = qm.Width;
+            int width = cliprect.Width;
 
-            _tabContent.ComputeLayout(g, textRenderer, qm.Left, qm.Top, width,
-                                      qm.Height);
+            _tabContent.ComputeLayout(g, textRenderer, cliprect.Left, cliprect.Top, width,
+                                      cliprect.Height);
 
             Rectangle rec = ClientRectangle;
             if (VisualStyle == VisualStyle.Office2007)
@@ -87,11 +87,11 @@ namespace Janus.Windows.Ribbon
 
         public override void DropCommand(DropDownCommand cmd)
         {
-            if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != e())
+            if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != DropDownItem)
             {
                 DropCommand(cmd.ParentCommand as DropDownCommand);
-                if (j() != null)
-                    j().DropCommand(cmd);
+                if (ChildMenu != null)
+                    ChildMenu.DropCommand(cmd);
             }
             else
             {
@@ -107,8 +107,8 @@ namespace Janus.Windows.Ribbon
         }
         internal override IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
         {
-            if (j() != null)
-                return j().GetKeyTips(g, textRenderer);
+            if (ChildMenu != null)
+                return ChildMenu.GetKeyTips(g, textRenderer);
             IList<JNSCO> list = new List<JNSCO>();
             if (_group != null && _tabContent != null)
             {
@@ -121,9 +121,9 @@ namespace Janus.Windows.Ribbon
                         if (cg.HasKeyTip)
                         {
                             Point pt = item.GetKeyTipLocation(g, textRenderer, Font, cg.KeyTip);
-                            JNSDD keyTip = new JNSDD(Font, rf.UseCompatibleTextRendering, cg.KeyTip,
-                                                     VisualStyle, rz);
-                            keyTip.Show(rf.ParentControl, PointToScreen(pt));
+                            JNSDD keyTip = new JNSDD(Font, parentMenu.UseCompatibleTextRendering, cg.KeyTip,
+                                                     VisualStyle, parentMenuColorScheme);
+                            keyTip.Show(parentMenu.ParentControl, PointToScreen(pt));
                             keyTip.IsEnabled = item.Command.IsEnabled;
                             keyTip.Movable = true;
                             JNSCO key = new JNSCO(cg.KeyTip, item.Command, item,keyTip, keyTip.IsEnabled);
@@ -182,10 +182,10 @@ namespace Janus.Windows.Ribbon
             if (rec.Width == 0 || ClientRectangle.Height == 0)
                 return;
             if (VisualStyle == VisualStyle.Office2010)
-                PaintGlowBorder(e.Graphics, ClientRectangle, rz);
+                PaintGlowBorder(e.Graphics, ClientRectangle, parentMenuColorScheme);
             else
             {
-                brush = new LinearGradientBrush(ClientRectangle, rf.Ribbon.BackgroundColor, rf.ColorScheme.A,
+                brush = new LinearGradientBrush(ClientRectangle, parentMenu.Ribbon.BackgroundColor, parentMenu.ColorScheme.A,
                                                 LinearGradientMode.Vertical);
                 try
                 {
@@ -196,23 +196,23 @@ namespace Janus.Windows.Ribbon
                     if (brush != null)
                         brush.Dispose();
                 }
-                PaintRibbonBorder(e.Graphics, ClientRectangle, rf.ColorScheme);
+                PaintRibbonBorder(e.Graphics, ClientRectangle, parentMenu.ColorScheme);
             }
-            if (qn != null)
+            if (flat != null)
             {
-                JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+                JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
 
-                if (qr)
+                if (requiresRecalculate)
                     ComputeLayout(e.Graphics, textRenderer);
                 if (_tabContent != null)
                 {                         
                     Color foreColorDark = Color.Black;
 
                     if(_group != null)
-                        foreColorDark = (VisualStyle == VisualStyle.Office2007) ? sp.ForeColorLight : sp.ForeColorDark;
+                        foreColorDark = (VisualStyle == VisualStyle.Office2007) ? Ribbon.ForeColorLight : Ribbon.ForeColorDark;
 
-                    _tabContent.Paint(e.Graphics, textRenderer, rf.ColorScheme, 
-                                        rf.Font, foreColorDark, e.ClipRectangle);
+                    _tabContent.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme, 
+                                        parentMenu.Font, foreColorDark, e.ClipRectangle);
                 }
             }
         }
@@ -295,8 +295,8 @@ namespace Janus.Windows.Ribbon
 
         protected override void Dispose(bool disposing)
         {
-            if (qu is JNSAT)
-                ((JNSAT)qu).PopupOpened = false;
+            if (ownerItem is JNSAT)
+                ((JNSAT)ownerItem).PopupOpened = false;
             if (disposing && components != null)
                 components.Dispose();
 

@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
 
         private int itemWidth;
 
-        private JNSAI menuOwner;
+        private JNSO menuOwner;
 
         internal bool scrollable;
 
@@ -59,12 +59,12 @@ namespace Janus.Windows.Ribbon
 
         #region | Constructor, Dispose |
 
-        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSAI menuOwner)
+        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSO menuOwner)
             : this(gallery, owner, proposedColumns, menuOwner, true)
         {
         }
 
-        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSAI menuOwner, bool displayDescription)
+        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSO menuOwner, bool displayDescription)
             : base(gallery, owner, null)
         {
             this.gallery = gallery;
@@ -94,7 +94,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.menuOwner != null)
             {
-                this.menuOwner.a(command, this.Gallery, editItem);
+                this.menuOwner.AddDesignCommand(command, this.Gallery, editItem);
             }
         }
 
@@ -220,7 +220,7 @@ namespace Janus.Windows.Ribbon
                     this.scrollPosition = value;
                     if (this.menuOwner != null)
                     {
-                        this.menuOwner.x();
+                        this.menuOwner.RecalculateItemPositions();
                     }
                 }
             }
@@ -900,12 +900,12 @@ namespace Janus.Windows.Ribbon
 
         private void ScrollBar_MouseUp(object sender, MouseEventArgs e)
         {
-            this.menuOwner.a(null);
+            this.menuOwner.PressedScrollBar = null;
         }
 
         private void ScrollBar_MouseDown(object sender, MouseEventArgs e)
         {
-            this.menuOwner.a(this.scrollBar);
+            this.menuOwner.PressedScrollBar = this.scrollBar;
         }
 
         private void ScrollBar_Scroll(object sender, ScrollEventArgs e)
@@ -1183,7 +1183,7 @@ namespace Janus.Windows.Ribbon
             {
                 item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
             }
-            if (this.menuOwner.sb)
+            if (this.menuOwner.designInMenu)
             {
                 this.DrawDesignerSelection(g);
             }

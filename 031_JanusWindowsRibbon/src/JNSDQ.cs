@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon
             this.itemsDirty = true;
             if (this.ribbon.ChildMenu != null)
             {
-                this.ribbon.ChildMenu.y();
+                this.ribbon.ChildMenu.RemeasureItems();
             }
         }
 

@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 
         private AccessibleObject accessibilityObject;
 
-        private JNSAI minimizedPopup;
+        private JNSO minimizedPopup;
 
         public JNSDR(Ribbon ribbon)
         {
@@ -1657,7 +1657,7 @@ namespace Janus.Windows.Ribbon
                     else if (this.ribbon.Minimized)
                     {
                         this.ribbon.Minimized = false;
-                        this.ribbon.a((JNSAI)null);
+                        this.ribbon.a((JNSO)null);
                     }
                 }
                 return true;
@@ -1752,7 +1752,7 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wasSelected)
                                 {
-                                    this.ribbon.a((JNSAI)null);
+                                    this.ribbon.a((JNSO)null);
                                 }
                                 else
                                 {
@@ -1773,7 +1773,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.ribbon.a((JNSAI)null);
+                this.ribbon.a((JNSO)null);
             }
             return this.Bounds.Contains(e.X, e.Y) && item != null;
         }
@@ -1927,7 +1927,7 @@ namespace Janus.Windows.Ribbon
             {
                 y--;
             }
-            this.minimizedPopup.a(this.ribbon.PointToScreen(new System.Drawing.Point(x, y)));
+            this.minimizedPopup.ShowMenuInternal(this.ribbon.PointToScreen(new System.Drawing.Point(x, y)));
             this.ribbon.d(false);
             this.minimizedPopup = null;
         }

@@ -164,9 +164,9 @@ namespace Janus.Windows.Ribbon
             {
                 return;
             }
-            if (ChildMenu.GetOwnerCommand() is ICommandContainer)
+            if (ChildMenu.DropDownItem is ICommandContainer)
             {
-                bfp = (ICommandContainer)ChildMenu.GetOwnerCommand();
+                bfp = (ICommandContainer)ChildMenu.DropDownItem;
             }
             using (Graphics g = ChildMenu.CreateGraphics())
             {
@@ -228,13 +228,13 @@ namespace Janus.Windows.Ribbon
         }
 
         // Replaces the drop-down or application menu open on the ribbon, closing the old one.
-        internal void a(JNSAI menu)
+        internal void a(JNSO menu)
         {
             if (childMenu == menu)
             {
                 return;
             }
-            JNSAI old = childMenu;
+            JNSO old = childMenu;
             childMenu = menu;
             if (old != null && !old.IsDisposed)
             {

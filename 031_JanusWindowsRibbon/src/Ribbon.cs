@@ -1181,7 +1181,7 @@ namespace Janus.Windows.Ribbon
 
             if (command.ParentCommand is DropDownCommand)
             {
-                if (ChildMenu != null && ChildMenu.GetOwnerCommand() == command.ParentCommand)
+                if (ChildMenu != null && ChildMenu.DropDownItem == command.ParentCommand)
                 {
                     ChildMenu.DropCommand(command);
                     return;
@@ -1667,7 +1667,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSAI ICommandHost.ChildMenu
+        JNSO ICommandHost.ChildMenu
         {
             get { return childMenu; }
             set { childMenu = value; }

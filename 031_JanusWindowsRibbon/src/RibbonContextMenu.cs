@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 
 		private CommandCollection commands;
-		private JNSAI childMenu;
+		private JNSO childMenu;
   		private string key;
 		private ImageList largeImageList;
 		private ImageList imageList;
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.childMenu != null)
 
-				this.childMenu.ClosePopup(CommandCloseReason.CommandClicked);
+				this.childMenu.CloseMenu(CommandCloseReason.CommandClicked);
 
 			this.OnCommandClick(e);
 		}
@@ -540,7 +540,7 @@ namespace Janus.Windows.Ribbon
 		internal void UpdateMenuItems()
 		{
 			if (this.childMenu != null)
-				this.childMenu.RefreshItems(null, true);
+				this.childMenu.RecalculateSizesAndItemPositions(null, true);
 		}
 
 		private void InstallFilter()
@@ -627,7 +627,7 @@ namespace Janus.Windows.Ribbon
 			get { return null; }
 		}
 
-		internal JNSAI ChildMenu
+		internal JNSO ChildMenu
 		{
 			get { return this.childMenu; }
 			set
@@ -1300,11 +1300,11 @@ namespace Janus.Windows.Ribbon
 		{
 			if (childMenu != null)
 			{
-				if (childMenu.GetOwnerCommand() != null)
+				if (childMenu.DropDownItem != null)
 				{
-					if (childMenu.GetOwnerCommand() is DropDownCommand)
+					if (childMenu.DropDownItem is DropDownCommand)
 					{
-						DropDownCommand cmd = childMenu.GetOwnerCommand() as DropDownCommand;
+						DropDownCommand cmd = childMenu.DropDownItem as DropDownCommand;
 						if (cmd.ClosePopup(reason))
 						{
 							ChildMenu = null;
@@ -1389,7 +1389,7 @@ namespace Janus.Windows.Ribbon
 			// This command belong to a popup menu, show it immediately.
 			if (cmd.ParentCommand is DropDownCommand)
 			{
-				if (this.childMenu != null && childMenu.GetOwnerCommand() == cmd.ParentCommand)
+				if (this.childMenu != null && childMenu.DropDownItem == cmd.ParentCommand)
 					this.childMenu.DropCommand(cmd);
 				else
 					DropDownCommand(cmd.ParentCommand as DropDownCommand);
@@ -1410,10 +1410,10 @@ namespace Janus.Windows.Ribbon
 		{
 			if (this.childMenu != null)
 			{
-				if (childMenu.GetOwnerCommand() == cmd)
+				if (childMenu.DropDownItem == cmd)
 					CloseMenu(CommandCloseReason.CloseCalled);
 				else
-					childMenu.CloseCommand(cmd);
+					childMenu.CloseDropDown(cmd);
 			}
 		}
 
@@ -1428,10 +1428,10 @@ namespace Janus.Windows.Ribbon
 			if (this.commands.Count == 0 && !DesignMode)
 				return;
 
-			JNSAI jp = null;
+			JNSO jp = null;
 			if (jp == null)
 			{
-				jp = new JNSAI(this, this.commands, null, null);
+				jp = new JNSO(this, this.commands, null, null);
 			}
 
 			// Set some member variables on the popup object.
@@ -1453,7 +1453,7 @@ namespace Janus.Windows.Ribbon
 			}
 			OnOpened(System.EventArgs.Empty);
 
-			jp.ShowAt(pos);
+			jp.ShowMenuInternal(pos);
 		}
 
 		#endregion
@@ -1507,11 +1507,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				JNSAI menu = this.childMenu;
+				JNSO menu = this.childMenu;
 				if (menu != null)
 				{
-					while (menu.GetParentMenu() != null)
-						menu = menu.GetParentMenu();
+					while (menu.parentMenu is JNSO)
+						menu = (JNSO)menu.parentMenu;
 				}
 				return menu;
 			}
@@ -1623,11 +1623,11 @@ namespace Janus.Windows.Ribbon
 
 		Point ICommandHost.PointToScreen(Point clientPoint)
 		{
-			JNSAI menu = this.childMenu;
+			JNSO menu = this.childMenu;
 			if (menu != null)
 			{
-				while (menu.GetParentMenu() != null)
-					menu = menu.GetParentMenu();
+				while (menu.parentMenu is JNSO)
+					menu = (JNSO)menu.parentMenu;
 				return menu.PointToScreen(clientPoint);
 			}
 			return clientPoint;
@@ -1648,7 +1648,7 @@ namespace Janus.Windows.Ribbon
 			get { return DesignMode; }
 		}
 
-		JNSAI ICommandHost.ChildMenu
+		JNSO ICommandHost.ChildMenu
 		{
 			get { return this.childMenu; }
 			set { this.ChildMenu = value; }

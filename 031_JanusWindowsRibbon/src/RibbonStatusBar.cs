@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
                     command.Key = command.Name;
             }
             if (PopupMenu != null)
-                PopupMenu.RefreshItems(command, true);
+                PopupMenu.RecalculateSizesAndItemPositions(command, true);
             UpdateLayout();
         }
 
@@ -63,14 +63,14 @@ namespace Janus.Windows.Ribbon
                     Controls.Remove(control);
             }
             if (PopupMenu != null)
-                PopupMenu.RefreshItems(command, true);
+                PopupMenu.RecalculateSizesAndItemPositions(command, true);
             UpdateLayout();
         }
 
         void ICommandContainer.CommandClicked(CommandEventArgs e)
         {
             if (PopupMenu != null)
-                PopupMenu.ClosePopup(CommandCloseReason.CommandClicked);
+                PopupMenu.CloseMenu(CommandCloseReason.CommandClicked);
             OnCommandClick(e);
         }
 
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSAI ICommandHost.ChildMenu
+        JNSO ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
@@ -439,7 +439,7 @@ namespace Janus.Windows.Ribbon
         private CommandCollection leftPanelCommands;
         private CommandCollection rightPanelCommands;
         private bool needLayout = false;
-        private JNSAI popupMenu;
+        private JNSO popupMenu;
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
@@ -679,7 +679,7 @@ namespace Janus.Windows.Ribbon
             if (renderObject != null)
                 return renderObject;
             if (popupMenu != null)
-                renderObject = this.popupMenu.GetRenderObject(command);
+                renderObject = this.popupMenu.GetItemOfCommand(command);
             return renderObject;
         }
 
@@ -915,9 +915,9 @@ namespace Janus.Windows.Ribbon
         {
             if (PopupMenu != null)
             {
-                if (PopupMenu.GetOwnerCommand() != null && PopupMenu.GetOwnerCommand() is DropDownCommand)
+                if (PopupMenu.DropDownItem != null && PopupMenu.DropDownItem is DropDownCommand)
                 {
-                    DropDownCommand dropCommand = PopupMenu.GetOwnerCommand() as DropDownCommand;
+                    DropDownCommand dropCommand = PopupMenu.DropDownItem as DropDownCommand;
                     if (dropCommand.ClosePopup(reason))
                     {
                         this.PopupMenu = null;
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.Ribbon
             get { return this.rightPanelCommands; }
         }
 
-        internal JNSAI PopupMenu
+        internal JNSO PopupMenu
         {
             get { return this.popupMenu; }
             set

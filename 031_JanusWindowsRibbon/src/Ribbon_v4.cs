@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
         private JNSW mouseDownItem;
         private JNSW activeInputItem;
         private JNSW selectedItem;
-        private JNSAI childMenu;
+        private JNSO childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
         private System.ComponentModel.IContainer bju;
@@ -187,7 +187,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The drop-down or application menu window open on the ribbon, if any.
-        internal JNSAI ChildMenu
+        internal JNSO ChildMenu
         {
             get { return childMenu; }
         }
@@ -1706,22 +1706,22 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when d() is null or the close went ahead. Returns false when the
         /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
-        /// Cancel. On success, a((JNSAI)null) runs, while a(false) is skipped for keyboard closes.
+        /// Cancel. On success, a((JNSO)null) runs, while a(false) is skipped for keyboard closes.
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
             if (ChildMenu != null)
             {
-                if (ChildMenu.e() != null && ChildMenu.e() is DropDownCommand)
+                if (ChildMenu.DropDownItem != null && ChildMenu.DropDownItem is DropDownCommand)
                 {
-                    DropDownCommand dropDown = ChildMenu.e() as DropDownCommand;
+                    DropDownCommand dropDown = ChildMenu.DropDownItem as DropDownCommand;
                     if (dropDown.ClosePopup(reason))
                     {
                         if (reason != CommandCloseReason.Keyboard)
                         {
                             this.a(false);
                         }
-                        this.a((JNSAI)null);
+                        this.a((JNSO)null);
                         return true;
                     }
                     return false;
@@ -1738,7 +1738,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.a(false);
                 }
-                this.a((JNSAI)null);
+                this.a((JNSO)null);
                 OnControlBoxClosed(EventArgs.Empty);
                 return true;
             }
@@ -1768,9 +1768,9 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             JNSAJ menu = new JNSAJ(bdy);
-            menu.qv = m();
+            menu.selectFirstAvailable = m();
             OnControlBoxOpened(EventArgs.Empty);
-            menu.a(PointToScreen(new Point(bga.Left, bga.Bottom)));
+            menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
         }
 
         /// <summary>
@@ -1854,7 +1854,7 @@ namespace Janus.Windows.Ribbon
                 bff.BodyWidth = SuperTipWidth;
                 bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
-                // Most tips sit 2 pixels below element.f. Groups and JNSAI and JNSAE commands use
+                // Most tips sit 2 pixels below element.f. Groups and JNSO and JNSAE commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
@@ -1869,7 +1869,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element.Owner != null)
                 {
-                    if (element.Owner is JNSAI)
+                    if (element.Owner is JNSO)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
