@@ -3172,7 +3172,7 @@ namespace Janus.Windows.Ribbon
             else if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
                 shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
-                if (this is JNSDC)
+                if (this is JNSDC || this is JNSBJ)
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
                 else if (this is JNSBH)
                     shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));
