@@ -139,7 +139,7 @@ namespace Janus.Windows.Ribbon
                         HasMnemonic = false;
                     }
 
-                    AttachLayoutSerializationElement("Text");
+                    RefreshParent("Text");
                 }
 
             }
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon
                 if (_image != value)
                 {
                     _image = value;
-                    AttachLayoutSerializationElement("Image");
+                    RefreshParent("Image");
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeImage != value)
                 {
                     _largeImage = value;
-                    AttachLayoutSerializationElement("LargeImage");
+                    RefreshParent("LargeImage");
                 }
             }
         }
@@ -265,7 +265,7 @@ namespace Janus.Windows.Ribbon
                 if (_imageIndex != value)
                 {
                     _imageIndex = value;
-                    AttachLayoutSerializationElement("ImageIndex");
+                    RefreshParent("ImageIndex");
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeImageIndex != value)
                 {
                     _largeImageIndex = value;
-                    AttachLayoutSerializationElement("LargeImageIndex");
+                    RefreshParent("LargeImageIndex");
                 }
             }
         }
@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
                 if (_imageKey != value)
                 {
                     _imageKey = value;
-                    AttachLayoutSerializationElement("ImageKey");
+                    RefreshParent("ImageKey");
                 }
             }
         }
@@ -327,7 +327,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeImageKey != value)
                 {
                     _largeImageKey = value;
-                    AttachLayoutSerializationElement("LargeImageKey");
+                    RefreshParent("LargeImageKey");
                 }
             }
         }
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
                 if (_icon != value)
                 {
                     _icon = value;
-                    AttachLayoutSerializationElement("Icon");
+                    RefreshParent("Icon");
                 }
             }
         }
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeIcon != value)
                 {
                     _largeIcon = value;
-                    AttachLayoutSerializationElement("LargeIcon");
+                    RefreshParent("LargeIcon");
                 }
             }
         }
@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
                 if (sizeStyle != value)
                 {
                     sizeStyle = value;
-                    AttachLayoutSerializationElement("SizeStyle");
+                    RefreshParent("SizeStyle");
                 }
             }
         }
@@ -440,7 +440,7 @@ namespace Janus.Windows.Ribbon
                 if (checkedAsOption != value)
                 {
                     checkedAsOption = value;
-                    OnCheckedAsOptionChanged();
+                    UpdateParent();
                 }
             }
         }
@@ -467,7 +467,7 @@ namespace Janus.Windows.Ribbon
                 if (_description != value)
                 {
                     _description = value;
-                    AttachLayoutSerializationElement("Description");
+                    RefreshParent("Description");
                 }
             }
         }
@@ -570,7 +570,7 @@ namespace Janus.Windows.Ribbon
                 if (style != value)
                 {
                     style = value;
-                    AttachLayoutSerializationElement("Style");
+                    RefreshParent("Style");
                 }
             }
         }
@@ -630,7 +630,7 @@ namespace Janus.Windows.Ribbon
             if (Container != null)
                 Container.CommandCheckedChanged(e);
 
-            OnCheckedAsOptionChanged();
+            UpdateParent();
 
             OnCheckedChanged(e);
         }
@@ -1007,7 +1007,7 @@ namespace Janus.Windows.Ribbon
 
         void IInvalidatable.Invalidate()
         {
-            OnCheckedAsOptionChanged();
+            UpdateParent();
         }
         #endregion
     }

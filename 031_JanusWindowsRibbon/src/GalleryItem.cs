@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 
         void IInvalidatable.Invalidate()
         {
-            Invalidate();
+            UpdateParent();
         }
 
         [Browsable(false)]
@@ -89,8 +89,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (CommandContainer != null)
-                    return CommandContainer as Gallery;
+                if (ParentCommand != null)
+                    return ParentCommand as Gallery;
                 return null;
             }
         }
@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
                 if (backcolor != value)
                 {
                     backcolor = value;
-                    Invalidate();
+                    UpdateParent();
                 }
             }
         }
@@ -127,7 +127,7 @@ namespace Janus.Windows.Ribbon
                 if (itemType != value)
                 {
                     itemType = value;
-                    InvalidateProperty("ItemType");
+                    RefreshParent("ItemType");
                 }
             }
         }
@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
                 if (text != value)
                 {
                     text = value;
-                    InvalidateProperty("Text");
+                    RefreshParent("Text");
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon
                 if (description != value)
                 {
                     description = value;
-                    InvalidateProperty("Description");
+                    RefreshParent("Description");
                 }
             }
         }
@@ -217,7 +217,7 @@ namespace Janus.Windows.Ribbon
                 if (image != value)
                 {
                     image = value;
-                    InvalidateProperty("Image");
+                    RefreshParent("Image");
                 }
             }
         }
@@ -236,7 +236,7 @@ namespace Janus.Windows.Ribbon
                 if (icon != value)
                 {
                     icon = value;
-                    InvalidateProperty("Icon");
+                    RefreshParent("Icon");
                 }
             }
         }
@@ -257,7 +257,7 @@ namespace Janus.Windows.Ribbon
                 if (imageIndex != value)
                 {
                     imageIndex = value;
-                    InvalidateProperty("ImageIndex");
+                    RefreshParent("ImageIndex");
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace Janus.Windows.Ribbon
                 if (imageKey != value)
                 {
                     imageKey = value;
-                    InvalidateProperty("ImageKey");
+                    RefreshParent("ImageKey");
                 }
             }
         }
@@ -386,7 +386,7 @@ namespace Janus.Windows.Ribbon
                 if (style != value)
                 {
                     style = value;
-                    InvalidateProperty("Style");
+                    RefreshParent("Style");
                 }
             }
         }
@@ -418,7 +418,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                         isChecked = value;
-                    Invalidate();
+                    UpdateParent();
                 }
             }
         }

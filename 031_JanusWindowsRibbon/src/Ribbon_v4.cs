@@ -818,6 +818,17 @@ namespace Janus.Windows.Ribbon
             InvalidateRibbonLayout();
         }
 
+        // A command's look changed: the ribbon repaints the group that shows it, or the whole
+        // ribbon when no group of the selected tab does.
+        internal void UpdateCommand(CommandBase command)
+        {
+            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            if (group != null)
+                Invalidate(group.ml);
+            else
+                Invalidate();
+        }
+
         private void Command_Click(object sender, CommandEventArgs e)
         {
             // When bfo is set and a different command is clicked, the click only drops bfo through

@@ -55,12 +55,12 @@ namespace Janus.Windows.Ribbon
             {
                 // Rejecting null keeps the _title.Length check in Serialize from failing.
                 if (value == null) throw new ArgumentNullException("value");
-                // Changed fires only when the text differs, so setting the same title twice raises
-                // no notification.
+                // The parent hears of the change only when the text differs, so setting the same
+                // title twice raises no notification.
                 if (_title != value)
                 {
                     _title = value;
-                    Changed("Title");
+                    RefreshParent("Title");
                 }
             }
         }
@@ -99,7 +99,7 @@ namespace Janus.Windows.Ribbon
 
         void IInvalidatable.Invalidate()
         {
-            Invalidate();
+            UpdateParent();
         }
         
         public override object Clone()
