@@ -602,8 +602,8 @@ namespace Janus.Windows.Ribbon
         {
             if (SizeStyle == CommandSizeStyle.Default)
             {
-                if (Container != null)
-                    return Container.DefaultSizeStyle;
+                if (ParentCommand != null)
+                    return ParentCommand.DefaultSizeStyle;
 
                 return CommandSizeStyle.Small;
             }
@@ -627,8 +627,8 @@ namespace Janus.Windows.Ribbon
         {
             CommandEventArgs e = new CommandEventArgs(this);
 
-            if (Container != null)
-                Container.CommandCheckedChanged(e);
+            if (ParentCommand != null)
+                ParentCommand.CommandCheckedChanged(e);
 
             UpdateParent();
 
@@ -714,10 +714,10 @@ namespace Janus.Windows.Ribbon
             if (_description.Length > 0)
                 writer.AddValue("Description", _description);
 
-            if (_DescriptionNormalForegroundStyle.IsSerialized)
+            if (_DescriptionNormalForegroundStyle.IsSet())
                 writer.AddValue("DescriptionNormalForegroundStyle", _DescriptionNormalForegroundStyle);
 
-            if (_ForegroundStyle.IsSerialized)
+            if (_ForegroundStyle.IsSet())
                 writer.AddValue("ForegroundStyle", _ForegroundStyle);
 
             if (_icon != null)
@@ -778,13 +778,13 @@ namespace Janus.Windows.Ribbon
             if (PV != null)
                 PV.DeserializeObject(_DescriptionNormalForegroundStyle);
             else
-                _DescriptionNormalForegroundStyle.InitializeClass();
+                _DescriptionNormalForegroundStyle.Reset();
 
             PV = reader["ForegroundStyle"];
             if (PV != null)
                 PV.DeserializeObject(_ForegroundStyle);
             else
-                _ForegroundStyle.InitializeClass();
+                _ForegroundStyle.Reset();
 
             PV = reader["superTipSettings"];
             if (PV != null)

@@ -538,9 +538,9 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("IsSelected", true);
             if (description.Length > 0)
                 writer.AddValue("Description", description);
-            if (m_DescriptionForegroundStyle.IsDirty())
+            if (m_DescriptionForegroundStyle.IsSet())
                 writer.AddValue("Description" + "ForegroundStyle", m_DescriptionForegroundStyle);
-            if (m_ForegroundStyle.IsDirty())
+            if (m_ForegroundStyle.IsSet())
                 writer.AddValue("ForegroundStyle", m_ForegroundStyle);
             if (icon != null)
                 writer.AddValue("Icon", icon);

@@ -122,7 +122,7 @@ namespace Janus.Windows.Ribbon
             base.Serialize(writer);
             // Only non-default values are written: an unstyled foreground and an empty title
             // produce no entries.
-            if (_foregroundStyle.HasStyle())
+            if (_foregroundStyle.IsSet())
             { 
                 writer.AddValue("ForegroundStyle", _foregroundStyle);
             }
