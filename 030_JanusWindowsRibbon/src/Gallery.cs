@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
 				if (this._itemsBackColor != value)
 				{
 					this._itemsBackColor = value;
-					this.Invalidate();
+					this.UpdateParent();
 				}
 			}
 		}
@@ -287,7 +287,7 @@ namespace Janus.Windows.Ribbon
 					if (this._selectedItem != null)
 						this._selectedItem.isSelected = true;
 
-					this.Invalidate();
+					this.UpdateParent();
 					this.OnSelectedItemChanged(EventArgs.Empty);
 
 					if (this.Ribbon != null)

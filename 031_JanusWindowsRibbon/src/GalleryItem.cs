@@ -26,7 +26,7 @@ namespace Janus.Windows.Ribbon
         private Color backcolor;
         private int imageIndex;
         private string imageKey;
-        private bool isSelected;
+        internal bool isSelected;
 
         #region Events declarations
         private static readonly object EventMouseEnter = new object();

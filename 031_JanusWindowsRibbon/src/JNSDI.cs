@@ -77,7 +77,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 this.itemsPerRow = gallery.MaxGalleryColumns;
-                this.minColumns = gallery.b();
+                this.minColumns = gallery.MinColumns;
             }
             this.maxColumns = gallery.MaxGalleryColumns;
             this.mo = true;
@@ -506,7 +506,7 @@ namespace Janus.Windows.Ribbon
                 {
                     width = imageSize.Width + 4;
                 }
-                if (item.Text.Length > 0 && item.b() != CommandStyle.Image)
+                if (item.Text.Length > 0 && item.Style2 != CommandStyle.Image)
                 {
                     int textWidth = (int)textRenderer.MeasureText(g, item.Text, item.ForegroundStyle, font, 0, 0).Width + 3;
                     if (sideBySide | imageSize.IsEmpty)
@@ -559,7 +559,7 @@ namespace Janus.Windows.Ribbon
                 {
                     height = imageSize.Height + 4;
                 }
-                if (item.Text.Length > 0 && item.b() != CommandStyle.Image)
+                if (item.Text.Length > 0 && item.Style2 != CommandStyle.Image)
                 {
                     if (!sideBySide | imageSize.IsEmpty)
                     {
@@ -617,13 +617,13 @@ namespace Janus.Windows.Ribbon
             {
                 if (galleryItem.Visible)
                 {
-                    if (galleryItem.ItemType == GalleryItemType.Separator)
+                    if (galleryItem.ItemType == GalleryItemType.GalleryTitle)
                     {
-                        this.items.Add(new JNSDN(galleryItem, this.a()));
+                        this.items.Add(new JNSDN(galleryItem, this.Owner));
                     }
                     else
                     {
-                        this.items.Add(new JNSAQ(galleryItem, this.a(), this, this.displayDescription));
+                        this.items.Add(new JNSAQ(galleryItem, this.Owner, this, this.displayDescription));
                     }
                 }
             }
@@ -686,9 +686,9 @@ namespace Janus.Windows.Ribbon
                 {
                     visibleRows = this.gallery.MaxGalleryRows;
                 }
-                if (visibleRows < this.gallery.c())
+                if (visibleRows < this.gallery.MinRows)
                 {
-                    visibleRows = this.gallery.c();
+                    visibleRows = this.gallery.MinRows;
                 }
                 int rowsHeight = visibleRows * this.itemHeight;
                 if (this.BoxSize.Height > rowsHeight)
@@ -719,9 +719,9 @@ namespace Janus.Windows.Ribbon
                 {
                     visibleRows = rowCount + separatorCount;
                 }
-                if (visibleRows < this.gallery.c())
+                if (visibleRows < this.gallery.MinRows)
                 {
-                    visibleRows = this.gallery.c();
+                    visibleRows = this.gallery.MinRows;
                 }
                 this.ItemsPerRow = columns;
                 if (rowCount > this.gallery.MaxGalleryRows && this.gallery.MaxGalleryRows > 0)
@@ -820,7 +820,7 @@ namespace Janus.Windows.Ribbon
                         {
                             width -= SystemInformation.VerticalScrollBarWidth;
                         }
-                        height = ((JNSDN)item).a(font);
+                        height = ((JNSDN)item).GetHeight(font);
                     }
                     else
                     {
