@@ -184,14 +184,14 @@ namespace Janus.Windows.Ribbon
                     if (args.Cancel && selectedTab != null && value != null) return;
 
                     if (selectedTab != null)
-                        selectedTab.IsSelected = false;
+                        selectedTab.SelectedCore = false;
 
                     CommandEventArgs e = new CommandEventArgs(value);
 
                     selectedTab = value;
 
                     if (selectedTab != null)
-                        selectedTab.IsSelected = true;
+                        selectedTab.SelectedCore = true;
 
                     this.Invalidate();
                     this.OnSelectedTabChanged(e);
@@ -303,7 +303,7 @@ namespace Janus.Windows.Ribbon
             if (this.ShouldSerializeBackColor()) return true;
             if (this.AllowMerge != true) return true;
             if (this.Enabled != true) return true;
-            if (this.ForegroundStyle.WasModified()) return true;
+            if (this.ForegroundStyle.IsSet()) return true;
             if (this.Icon != null) return true;
             if (this.Image != null) return true;
             if (this.ImageIndex != -1) return true;
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 
         private void ComputeColors()
         {
-            int value = Utils.GetLight(backColor);
+            int value = JNSDJ.GetBrightness(backColor);
 
             double XD = 2.0, YD = 2.0, ZD = 2.0;
 
@@ -355,7 +355,7 @@ namespace Janus.Windows.Ribbon
             double Z = Math.Min(backColor.B * ZD, 255);
             Color grayColor = Color.FromArgb((int)X, (int)Y, (int)Z);
 
-            leftColor = Utils.GetMixedColor(this.BackColor, grayColor, 0.65f);
+            leftColor = JNSDJ.BlendColors(this.BackColor, grayColor, 0.65f);
 
             if (value > 120)
             {

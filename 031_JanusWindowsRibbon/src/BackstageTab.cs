@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
                 if (this._text != value)
                 {
                     this._text = value;
-					this.RapidInvalidate("Text");
+					this.RefreshParent("Text");
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
                 if (this.font != value)
                 {
                     this.font = value;
-                    this.RapidInvalidate("Font");
+                    this.RefreshParent("Font");
                 }
             }
         }
@@ -256,7 +256,7 @@ namespace Janus.Windows.Ribbon
                 if (this._image != value)
                 {
                     this._image = value;
-					this.RapidInvalidate("Image");
+					this.RefreshParent("Image");
                 }
             }
         }
@@ -274,7 +274,7 @@ namespace Janus.Windows.Ribbon
 				if (this._icon != value)
 				{
 					this._icon = value;
-					this.RapidInvalidate("Icon");
+					this.RefreshParent("Icon");
 				}
 			}
 		}
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
 				if (this._imageIndex != value)
 				{
 					this._imageIndex = value;
-					this.RapidInvalidate("ImageIndex");
+					this.RefreshParent("ImageIndex");
 				}
 			}
 		}
@@ -311,7 +311,7 @@ namespace Janus.Windows.Ribbon
                 if (this.imageKey != value)
                 {
                     this.imageKey = value;
-					this.RapidInvalidate("ImageKey");
+					this.RefreshParent("ImageKey");
                 }
             }
         }
@@ -340,9 +340,9 @@ namespace Janus.Windows.Ribbon
                     Ribbon.BackstageMenu.SelectedTab = this;
                 }
 
-                if (Owner != null)
+                if (OuterRibbon != null)
                 {
-                    Owner.BackstageMenu.SelectedTab = this;
+                    OuterRibbon.BackstageMenu.SelectedTab = this;
                 }
             }
         }
@@ -380,12 +380,12 @@ namespace Janus.Windows.Ribbon
                 if (this._tabPage != value)
                 {
                     if (this._tabPage != null)
-                        this._tabPage.Owner = null;
+                        this._tabPage.a = null;
 
                     this._tabPage = value;
 
                     if (this._tabPage != null)
-                        this._tabPage.Owner = this;
+                        this._tabPage.a = this;
                 }
             }
         }
@@ -432,7 +432,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.font != null)
                 writer.AddValue("Font", this.Font);
-            if (this._foregroundStyle.IsSerializable)
+            if (this._foregroundStyle.IsSet())
             {
                 writer.AddValue("ForegroundStyle", this._foregroundStyle);
             }
@@ -480,7 +480,7 @@ namespace Janus.Windows.Ribbon
             {
                 pvForeground.DeserializeObject(this._foregroundStyle);
             }
-            else this._foregroundStyle.ResetStyle();
+            else this._foregroundStyle.Reset();
 
             PropertyValue pvSuperTipSettings = reader["SuperTipSettings"];
             if (pvSuperTipSettings != null)
@@ -505,7 +505,7 @@ namespace Janus.Windows.Ribbon
 
         void IInvalidatable.Invalidate()
         {
-            Invalidate();
+            UpdateParent();
         }
 
         #endregion
