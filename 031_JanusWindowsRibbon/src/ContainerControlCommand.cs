@@ -174,10 +174,10 @@ namespace Janus.Windows.Ribbon
             cmd.Shortcut = obj.Shortcut;
             cmd.SizeStyle = obj.SizeStyle;
             cmd.Style = obj.Style;
-            if (obj.superTipSettings != null)
+            if (obj._superTipSettings != null)
             {
-                cmd.superTipSettings = obj.SuperTipSettings.Clone();
-                cmd.superTipSettings.ImageListProvider = cmd;
+                cmd._superTipSettings = obj.SuperTipSettings.Clone();
+                cmd._superTipSettings.ImageListProvider = cmd;
             }
             cmd.Text = obj.Text;
             cmd.Visible = obj.Visible;

@@ -1290,7 +1290,7 @@ namespace Janus.Windows.Ribbon
 			if (e.Component is CommandBase)
 			{
 				CommandBase cmd = (CommandBase)e.Component;
-				cmd.UpdateKey();
+				cmd.AddSiteName();
 			}
 		}
 		#endregion

@@ -955,7 +955,7 @@ namespace Janus.Windows.Ribbon
                     superTipLocation = PointToScreen(superTipLocation);
 
 
-                SuperTipSettings tipSettings = command.superTipSettings.Clone();
+                SuperTipSettings tipSettings = command.SuperTipSettings.Clone();
                 tipSettings.HeaderText += hintText;
                 this.toolTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme);
                 this.toolTip.OfficeCustomColor = OfficeCustomColor;
