@@ -50,46 +50,46 @@ namespace Janus.Windows.Ribbon
         }
         void ICommandContainer.CommandAdded(CommandBase command)
         {
-            if (CommandsOwner != null)
-                CommandsOwner.CommandAdded(command);
+            if (ParentCommand != null)
+                ParentCommand.CommandAdded(command);
         }
         void ICommandContainer.CommandRemoved(CommandBase command)
         {
-            if (CommandsOwner != null)
-                CommandsOwner.CommandRemoved(command);
+            if (ParentCommand != null)
+                ParentCommand.CommandRemoved(command);
         }
         void ICommandContainer.CommandClicked(CommandEventArgs e){
-            if (CommandsOwner != null)
-                CommandsOwner.CommandClicked(e);
+            if (ParentCommand != null)
+                ParentCommand.CommandClicked(e);
         }
         bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
         {
-            if (CommandsOwner != null)
-                return CommandsOwner.CommandDropDownClosing(e);
+            if (ParentCommand != null)
+                return ParentCommand.CommandDropDownClosing(e);
             return false;
         }
         void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
         {
-            if (CommandsOwner != null)
-                CommandsOwner.CommandDropDownClosed(e);
+            if (ParentCommand != null)
+                ParentCommand.CommandDropDownClosed(e);
         }
         void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
         {
-            if (CommandsOwner != null)
-                CommandsOwner.CommandDropDownOpened(e);
+            if (ParentCommand != null)
+                ParentCommand.CommandDropDownOpened(e);
         }
         bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
         {
-            if (CommandsOwner != null)
-                return CommandsOwner.CommandDropDownOpening(e);
+            if (ParentCommand != null)
+                return ParentCommand.CommandDropDownOpening(e);
             return false;
         }
         Ribbon ICommandContainer.Ribbon
         {
             get 
             {
-                if (CommandsOwner != null)
-                    return CommandsOwner.Ribbon;
+                if (ParentCommand != null)
+                    return ParentCommand.Ribbon;
                 return null;
             }
         
@@ -98,8 +98,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (CommandsOwner != null)
-                    return CommandsOwner.RibbonContextMenu;
+                if (ParentCommand != null)
+                    return ParentCommand.RibbonContextMenu;
                 return null;
             }
         }
@@ -253,7 +253,7 @@ namespace Janus.Windows.Ribbon
                 if (boxStyle != value)
                 {
                     boxStyle = value;
-                    SetDirty("BoxStyle");
+                    RefreshParent("BoxStyle");
                 }
             }
         }
@@ -280,7 +280,7 @@ namespace Janus.Windows.Ribbon
                 if (centerItems != value)
                 {
                     centerItems = value;
-                    SetDirty("CenterItems");
+                    RefreshParent("CenterItems");
                 }
             }
         }
@@ -300,7 +300,7 @@ namespace Janus.Windows.Ribbon
                     if (value < 0)
                         throw new ArgumentException("The space between the items cannot be negative");
                     itemsSpace = value;
-                    SetDirty("ItemsSpace");
+                    RefreshParent("ItemsSpace");
                 }
             }
         }
@@ -317,7 +317,7 @@ namespace Janus.Windows.Ribbon
                 if (autoSize != value)
                 {
                     autoSize = value;
-                    SetDirty("AllowAutoSizeItems");
+                    RefreshParent("AllowAutoSizeItems");
                 }
             }
         }

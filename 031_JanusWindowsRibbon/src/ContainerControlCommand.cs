@@ -87,7 +87,7 @@ namespace Janus.Windows.Ribbon
                     this.control = value;
                     if (control != null)
                         control.Enabled = Enabled;
-                    SetDirty("Control");
+                    RefreshParent("Control");
                     
                 }
             }
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
                 if (width != value)
                 {
                     this.width = value;
-                    SetDirty("ControlWidth");
+                    RefreshParent("ControlWidth");
                 }
             }
         }
