@@ -139,7 +139,7 @@ namespace Janus.Windows.Ribbon
                         HasMnemonic = false;
                     }
 
-                    AttachLayoutSerializationElement("Text");
+                    RefreshParent("Text");
                 }
 
             }
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon
                 if (_image != value)
                 {
                     _image = value;
-                    AttachLayoutSerializationElement("Image");
+                    RefreshParent("Image");
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeImage != value)
                 {
                     _largeImage = value;
-                    AttachLayoutSerializationElement("LargeImage");
+                    RefreshParent("LargeImage");
                 }
             }
         }
@@ -265,7 +265,7 @@ namespace Janus.Windows.Ribbon
                 if (_imageIndex != value)
                 {
                     _imageIndex = value;
-                    AttachLayoutSerializationElement("ImageIndex");
+                    RefreshParent("ImageIndex");
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeImageIndex != value)
                 {
                     _largeImageIndex = value;
-                    AttachLayoutSerializationElement("LargeImageIndex");
+                    RefreshParent("LargeImageIndex");
                 }
             }
         }
@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
                 if (_imageKey != value)
                 {
                     _imageKey = value;
-                    AttachLayoutSerializationElement("ImageKey");
+                    RefreshParent("ImageKey");
                 }
             }
         }
@@ -327,7 +327,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeImageKey != value)
                 {
                     _largeImageKey = value;
-                    AttachLayoutSerializationElement("LargeImageKey");
+                    RefreshParent("LargeImageKey");
                 }
             }
         }
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
                 if (_icon != value)
                 {
                     _icon = value;
-                    AttachLayoutSerializationElement("Icon");
+                    RefreshParent("Icon");
                 }
             }
         }
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
                 if (_largeIcon != value)
                 {
                     _largeIcon = value;
-                    AttachLayoutSerializationElement("LargeIcon");
+                    RefreshParent("LargeIcon");
                 }
             }
         }
@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
                 if (sizeStyle != value)
                 {
                     sizeStyle = value;
-                    AttachLayoutSerializationElement("SizeStyle");
+                    RefreshParent("SizeStyle");
                 }
             }
         }
@@ -440,7 +440,7 @@ namespace Janus.Windows.Ribbon
                 if (checkedAsOption != value)
                 {
                     checkedAsOption = value;
-                    OnCheckedAsOptionChanged();
+                    UpdateParent();
                 }
             }
         }
@@ -467,7 +467,7 @@ namespace Janus.Windows.Ribbon
                 if (_description != value)
                 {
                     _description = value;
-                    AttachLayoutSerializationElement("Description");
+                    RefreshParent("Description");
                 }
             }
         }
@@ -570,7 +570,7 @@ namespace Janus.Windows.Ribbon
                 if (style != value)
                 {
                     style = value;
-                    AttachLayoutSerializationElement("Style");
+                    RefreshParent("Style");
                 }
             }
         }
@@ -602,8 +602,8 @@ namespace Janus.Windows.Ribbon
         {
             if (SizeStyle == CommandSizeStyle.Default)
             {
-                if (Container != null)
-                    return Container.DefaultSizeStyle;
+                if (ParentCommand != null)
+                    return ParentCommand.DefaultSizeStyle;
 
                 return CommandSizeStyle.Small;
             }
@@ -627,10 +627,10 @@ namespace Janus.Windows.Ribbon
         {
             CommandEventArgs e = new CommandEventArgs(this);
 
-            if (Container != null)
-                Container.CommandCheckedChanged(e);
+            if (ParentCommand != null)
+                ParentCommand.CommandCheckedChanged(e);
 
-            OnCheckedAsOptionChanged();
+            UpdateParent();
 
             OnCheckedChanged(e);
         }
@@ -714,10 +714,10 @@ namespace Janus.Windows.Ribbon
             if (_description.Length > 0)
                 writer.AddValue("Description", _description);
 
-            if (_DescriptionNormalForegroundStyle.IsSerialized)
+            if (_DescriptionNormalForegroundStyle.IsSet())
                 writer.AddValue("DescriptionNormalForegroundStyle", _DescriptionNormalForegroundStyle);
 
-            if (_ForegroundStyle.IsSerialized)
+            if (_ForegroundStyle.IsSet())
                 writer.AddValue("ForegroundStyle", _ForegroundStyle);
 
             if (_icon != null)
@@ -778,13 +778,13 @@ namespace Janus.Windows.Ribbon
             if (PV != null)
                 PV.DeserializeObject(_DescriptionNormalForegroundStyle);
             else
-                _DescriptionNormalForegroundStyle.InitializeClass();
+                _DescriptionNormalForegroundStyle.Reset();
 
             PV = reader["ForegroundStyle"];
             if (PV != null)
                 PV.DeserializeObject(_ForegroundStyle);
             else
-                _ForegroundStyle.InitializeClass();
+                _ForegroundStyle.Reset();
 
             PV = reader["superTipSettings"];
             if (PV != null)
@@ -1007,7 +1007,7 @@ namespace Janus.Windows.Ribbon
 
         void IInvalidatable.Invalidate()
         {
-            OnCheckedAsOptionChanged();
+            UpdateParent();
         }
         #endregion
     }
