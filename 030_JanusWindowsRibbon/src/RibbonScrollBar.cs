@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
         private int dragStartValue;
         private bool mouseOver;
         private RibbonScrollBar.ScrollArea[] areas = new RibbonScrollBar.ScrollArea[10];
-        private JNSAX colors;
+        private RibbonScrollBarColors colors;
         private Office2007ColorScheme colorScheme;
         private Color baseColor;
         private int largeChange = 1;
@@ -70,7 +70,7 @@ namespace Janus.Windows.Ribbon
             base.SetStyle(ControlStyles.ResizeRedraw, true);
             base.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             this.BackColor = Color.Transparent;
-            this.colors = new JNSAX();
+            this.colors = new RibbonScrollBarColors();
             this.InitializeTimers();
         }
 
@@ -667,7 +667,7 @@ namespace Janus.Windows.Ribbon
             ScrollArea area;
             bool disabled = !this.Enabled;
 
-            Janus.Windows.Common.Office2007ScrollBarRenderer renderer = Janus.Windows.Common.Office2007SchemeInformation.GetScrollbarRenderer(JNSBH.blw(this.ColorScheme), this.BaseColor);
+            JNSDO.Renderer renderer = new JNSDO.Renderer(this);
             renderer.DrawScrollBackground(g, this.ClientRectangle, this.barType == ScrollBarType.Vertical);
             if (this.barType == ScrollBarType.Vertical)
             {

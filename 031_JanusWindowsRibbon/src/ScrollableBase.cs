@@ -465,11 +465,11 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return Janus.Windows.Ribbon.JNSDJ.brc(this.OfficeColorScheme);
+                return Janus.Windows.Ribbon.JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
             }
             set
             {
-                this.OfficeColorScheme = Janus.Windows.Ribbon.JNSDJ.a(value);
+                this.OfficeColorScheme = Janus.Windows.Ribbon.JNSDJ.ConvertOfficeColorScheme(value);
             }
         }
 
