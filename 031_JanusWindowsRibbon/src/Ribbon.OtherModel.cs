@@ -2,7 +2,8 @@
  * Ribbon members written against another layout model: tab header groups and hit tests, a
  * backstage view, shadow and hook window objects, layout requests, the title bar painted by the
  * ribbon itself, and the control's mouse, size, font, parent and location events handled with
- * that model's strip, tab and group objects.
+ * that model's strip, tab and group objects, its body and header layout (_DrawTo_*) and its paint
+ * from a back buffer.
  * The built ribbon does these through its tab row (bek), its tab content (bel), its title bar
  * (bfz), its quick access toolbar (bem) and its menus; the file is left out of the build.
  */
@@ -1457,5 +1458,164 @@ namespace Janus.Windows.Ribbon
             // every location change.
             InitControlBoxCoords();
         }
+
+        /// <summary>
+        /// Refreshes the body width from BodyWidth each time so that resizes take effect. Only a
+        /// body with positive width and height clears _invalidateRibbon and is laid out, so a
+        /// zero-size body keeps the flag set and is retried later. A collapsed body is laid out
+        /// into the existing group bounds rather than the body rectangle.
+        /// </summary>
+        private void _DrawTo_Body(Graphics graphics)
+        {
+            _bodyBounds.Width = BodyWidth;
+            if (_bodyBounds.Width > 0 && _bodyBounds.Height > 0)
+            {
+                _invalidateRibbon = false;
+
+                if (!_bodyCollapsed)
+                {
+                    _currentRibbonTabInfo.Layout(graphics, _bodyBounds);
+                }
+                else
+                {
+                    _currentRibbonTabInfo.Layout(graphics,
+                        _currentRibbonTabInfo.RibbonGroupBounds);
+                }
+                if (_layoutCompleted != null)
+                {
+                    _layoutCompleted(this, EventArgs.Empty);
+                }
+            }
+            else
+            {
+                // When there is no room for the body and the ribbon is not minimized, the tab's
+                // items are hidden.
+                if (!Minimized)
+                {
+                    _currentRibbonTabInfo.HideItems();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The header area starts below the title bar and is _ribbonTabsTop high; it is empty when
+        /// the ribbon is collapsed. Office2010 on a classic frame with a caption bar shifts it
+        /// right by the control box width. With no selected tab the body shrinks to zero size.
+        /// layoutCompleted is raised only for the non-client drawing path.
+        /// </summary>
+        internal void _DrawTo_Graphics(Graphics graphics, bool drawOnNonClientArea)
+        {
+            Rectangle nonClientAreaRectangle = Rectangle.Empty;
+
+            if (!IsCollapsed())
+            {
+                Rectangle rct = ClientRectangle;
+                nonClientAreaRectangle = new Rectangle(rct.Left,
+                    ClientRectangle.Top + _titleBarHeight, ClientRectangle.Width, _ribbonTabsTop);
+                if (IsClassicFrame() && this.VisualStyle == VisualStyle.Office2010 && ShowCaptionBar)
+                    nonClientAreaRectangle.X = nonClientAreaRectangle.X + this.ControlBoxBounds.Width;
+            }
+
+            // The flag is cleared before the layout runs.
+            _invalidateRibbonTabLayout = false;
+            _ribbonTabHeaders.LayoutRibbonTabHeaders(graphics, nonClientAreaRectangle, _captionIndent);
+
+            if (SelectedTab == null)
+            {
+                _bodyBounds = new Rectangle(_bodyBounds.X, _bodyBounds.Top, 0, 0);
+            }
+
+            if (_layoutCompleted != null)
+            {
+                if (drawOnNonClientArea)
+                {
+                    _layoutCompleted(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A temporary Graphics from CreateGraphics is used only for measuring during the body
+        /// layout and is disposed right after.
+        /// </summary>
+        private void _InnerDrawRibbon()
+        {
+            using (Graphics g = CreateGraphics())
+            {
+                _DrawTo_Body(g);
+            }
+        }
+
+        /// <summary>
+        /// Lays out the headers first and then the body, because the body rectangle depends on the
+        /// header layout.
+        /// </summary>
+        private void _DrawTo()
+        {
+            using (Graphics g = CreateGraphics())
+            {
+                _DrawTo_Graphics(g, true);
+            }
+            _InnerDrawRibbon();
+        }
+
+        /// <summary>
+        /// The first paint with a shadow triggers one full shadow refresh and then sets
+        /// skipRefreshing. A zero-size control or a re-entrant call only runs the base paint, and
+        /// the re-entrant case invalidates again so the skipped paint is requested anew. The parent
+        /// form is hooked on the first paint unless a theme change is in progress. The back buffer
+        /// is created on demand, re-rendered when invalid and copied to the screen.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (this._shadow != null && !this._shadow.skipRefreshing)
+            {
+                _shadow.Refresh(true);
+                _shadow.skipRefreshing = true;
+            }
+            Rectangle bounds = ClientRectangle;
+            if (bounds.Width == 0 || ClientRectangle.Height == 0 || _isPainting)
+            {
+                base.OnPaint(e);
+                if (_isPainting)
+                    Invalidate(true);
+                return;
+            }
+            // Guards against re-entrant painting while the back buffer is being rendered.
+            _isPainting = true;
+
+            try
+            {
+                if (_hookWindow == null)
+                {
+                    if (!IsInThemeChanging() || this._inThemeChangingTermination)
+                    {
+                        Form parentForm = JNSDJ.GetTopForm(this);
+                        HookForm(parentForm);
+                    }
+                }
+
+                if (!_backBufferValid || _backBuffer == null)
+                {
+                    if (_backBuffer == null)
+                    {
+                        _CreateBackBuffer();
+                    }
+                    _RenderBackBuffer(ClientRectangle);
+                }
+
+                if (_backBufferValid && _backBuffer != null)
+                {
+                    _backBuffer.Render(e.Graphics);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
+            base.OnPaint(e);
+            _isPainting = false;
+        }
+
     }
 }

@@ -1,13 +1,12 @@
 /*
  * Holds the ribbon control's appearance properties, hot and pushed item tracking, merge entry
  * points, hit testing, command lookup, contextual tab activation, height calculation, layout
- * invalidation, backstage toggling, drop-down routing and painting. Layout is lazy. Invalidation
- * methods set _invalidateRibbonTabLayout for the tab headers and _invalidateRibbon for the body,
- * and _DrawTo, _InnerDrawRibbon or painting later redo only the flagged part. Lookups that return
- * bounds or items force that layout first, so their answers match the current state. UpdateHeight
- * derives the title bar, tab row and body heights from the font and window frame and assigns
- * Height. Painting copies a back buffer that is rebuilt only when invalid, and the shadow object,
- * when one exists, is refreshed after layout changes.
+ * invalidation, backstage toggling and drop-down routing. Layout is lazy. Invalidation methods
+ * set _invalidateRibbonTabLayout for the tab headers and _invalidateRibbon for the body, and the
+ * layout pass in Ribbon.Frame.cs later redoes only the flagged part. Lookups that return bounds or
+ * items force that layout first, so their answers match the current state. UpdateHeight derives
+ * the title bar, tab row and body heights from the font and window frame and assigns Height. The
+ * frame handler, when one exists, is refreshed after layout changes.
  */
 using System;
 using System.Collections;
@@ -89,9 +88,9 @@ namespace Janus.Windows.Ribbon
                     _visualStyle = value;
                     // The toolbar is created on demand, for example by UpdateHeight when it sits
                     // below the ribbon, so it can still be null here.
-                    if (_ribbonQuickAccessToolbar != null)
+                    if (bem != null)
                     {
-                        this._ribbonQuickAccessToolbar.InvalidateGroups();
+                        bem.Refresh();
                     }
                     UpdateHeight();
                     InvalidateRibbonLayout();
@@ -743,7 +742,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void UpdateHeight()
         {
-            UpdateHeight(IsMinimizedLayoutDesired());
+            UpdateHeight(v());
         }
 
         /// <summary>
@@ -751,22 +750,29 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void UpdateHeight(Boolean checkDwm)
         {
-            // Skipped while a tab is added at design time or a merge is running, so intermediate
-            // states never resize the control. Worked example with a default font: a caption
-            // height of 23 is raised to 26, then +4 when the ribbon handles the title bar in the
-            // non-client region, giving 30. A measured text height of 15 beats a tab text height
-            // of 13, so the row becomes 16 + 6 = 22 and tabs start at 25.
-            if (_designTimeAddingTab || _isMerging)
+            // Skipped while a merge is running, so intermediate states never resize the control.
+            // Worked example with a default font: a caption height of 23 is raised to 26, then +4
+            // when the ribbon paints the form's frame, giving 30. A measured text height of 15
+            // beats an image height of 13, so the row becomes 16 + 6 = 22 and tabs start at 25.
+            if (_isMerging)
             {
                 return;
             }
 
             try
             {
-                if (AllowsTitleBarContent())
+                // A ribbon merged into its MDI parent's ribbon shows nothing of its own.
+                if (aB())
+                {
+                    Height = 0;
+                    return;
+                }
+
+                Form hookForm = GetHookForm();
+                if (ShowCaptionBar)
                 {
                     int titleBarHeight = SystemInformation.CaptionHeight;
-                    if (_hookWindow != null && ((_hookWindow.FormBorderStyle == FormBorderStyle.FixedToolWindow) || (_hookWindow.FormBorderStyle == FormBorderStyle.SizableToolWindow)))
+                    if (hookForm != null && ((hookForm.FormBorderStyle == FormBorderStyle.FixedToolWindow) || (hookForm.FormBorderStyle == FormBorderStyle.SizableToolWindow)))
                     {
                         titleBarHeight = SystemInformation.ToolWindowCaptionHeight;
                     }
@@ -780,7 +786,8 @@ namespace Janus.Windows.Ribbon
 
                     _titleBarHeight = titleBarHeight;
 
-                    if (this.IsNonClientRegionContained && HandlesTitleBar)
+                    // The frame handler draws the frame's top border inside the strip.
+                    if (bex != null && HandlesTitleBar)
                     {
                         _titleBarHeight += 4;
                     }
@@ -790,7 +797,7 @@ namespace Janus.Windows.Ribbon
                     _titleBarHeight = 0;
                 }
 
-                _tabRowHeight = _tabTextSize.Height;
+                _tabRowHeight = bed.Height;
 
                 // Font.Height is the fallback until a handle exists. Afterwards the measured text
                 // height is used, plus one pixel for fonts that RibbonHelper does not consider
@@ -805,7 +812,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
 
-                // The row is the larger of the tab text height and the measured text height plus
+                // The row is the larger of the image height and the measured text height plus
                 // one.
                 if (additionalHeight + 1 > _tabRowHeight)
                 {
@@ -814,11 +821,11 @@ namespace Janus.Windows.Ribbon
 
                 _tabRowHeight += 6;
 
-                // A _layoutSetting of -1 means the tab top is computed; any other value is used
-                // directly.
-                if (_layoutSetting != -1)
+                // A tab row height (bhs) of -1 means the tab top is computed; any other value is
+                // used directly.
+                if (bhs != -1)
                 {
-                    _ribbonTabsTop = _layoutSetting;
+                    _ribbonTabsTop = bhs;
                 }
                 else
                 {
@@ -830,21 +837,21 @@ namespace Janus.Windows.Ribbon
                     }
                 }
 
-                // A collapsed ribbon has no tab row.
-                if (IsCollapsed())
+                // A ribbon without shown tabs has no tab row.
+                if (q())
                 {
                     _ribbonTabsTop = 0;
                 }
 
-                // A borderless hook form has no title bar. With no hook form or no shadow, a
-                // collapsed ribbon also drops its title bar.
-                if (GetHookForm() != null && GetHookForm().FormBorderStyle == FormBorderStyle.None)
+                // A borderless hook form has no title bar. Without a frame handler, a ribbon
+                // without a tab row also drops its title bar.
+                if (hookForm != null && hookForm.FormBorderStyle == FormBorderStyle.None)
                 {
                     _titleBarHeight = 0;
                 }
-                else if (GetHookForm() == null || _shadow == null)
+                else if (hookForm == null || bex == null)
                 {
-                    if (IsCollapsed())
+                    if (q())
                     {
                         _titleBarHeight = 0;
                     }
@@ -858,21 +865,22 @@ namespace Janus.Windows.Ribbon
                 }
 
                 int tabBodyHeight;
+                int height;
 
-                if (!_bodyCollapsed)
+                if (!Minimized)
                 {
                     // The body height is the item rows times the row height, plus the bar base and
-                    // the paddings. With MaxItemRows 3, a 22 px row, a 14 px base and zero paddings
-                    // that is 80 px.
+                    // the paddings. With MaxItemRows 3, a 22 px row, a 14 px base and a padding of
+                    // 1 and 4 px that is 85 px.
                     tabBodyHeight = _tabRowHeight * MaxItemRows + _barBaseHeight + BodyPadding.Top + BodyPadding.Bottom;
                     tabBodyHeight += GroupPadding.Top + GroupPadding.Bottom;
 
                     // A body is reserved only when a tab is selected and either regular tabs exist
                     // or the selected tab comes from a contextual tab; otherwise the body has zero
                     // size.
-                    if (ber != null && (_ribbonTabs.Count > 0 || ber.ParentCommandContainer is RibbonContextualTab))
+                    if (ber != null && (bdz.Count > 0 || ber.ParentCommandContainer is RibbonContextualTab))
                     {
-                        _setBodyHeight = _ribbonTabsTop + tabBodyHeight + this.BodyMargin.Bottom;
+                        height = _ribbonTabsTop + tabBodyHeight + this.BodyMargin.Bottom;
                         _bodyBounds = new Rectangle(this.BodyMargin.Left,
                             _ribbonTabsTop + _titleBarHeight,
                             ClientRectangle.Width - this.BodyMargin.Left - this.BodyMargin.Right,
@@ -880,7 +888,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        _setBodyHeight = _ribbonTabsTop;
+                        height = _ribbonTabsTop;
                         _bodyBounds = new Rectangle(this.BodyMargin.Left, _ribbonTabsTop + _titleBarHeight, 0, 0);
                     }
                     // On a classic frame in Office2010 the body moves up one pixel and the height
@@ -889,145 +897,51 @@ namespace Janus.Windows.Ribbon
                     if (IsClassicFrame() && this.VisualStyle == VisualStyle.Office2010)
                     {
                         _bodyBounds.Y -= 1;
-                        _setBodyHeight--;
+                        height--;
                     }
                 }
                 else
                 {
-                    // A collapsed body leaves only the tab row and the bottom margin.
-                    _setBodyHeight = _ribbonTabsTop + this.BodyMargin.Bottom;
+                    // A minimized ribbon keeps only the tab row and the bottom margin.
+                    height = _ribbonTabsTop + this.BodyMargin.Bottom;
                     _bodyBounds = new Rectangle(this.BodyMargin.Left, _ribbonTabsTop + _titleBarHeight, 0, 0);
                 }
 
-                if (_captionArea != null && AllowsTitleBarContent())
+                if (ShowCaptionBar)
                 {
                     Rectangle rct = ClientRectangle;
                     Rectangle captionBounds = new Rectangle(rct.X, ClientRectangle.Y, ClientRectangle.Width, _titleBarHeight);
-                    // On a classic frame with a shadow, the caption area is limited to
-                    // CaptionIndent instead of the full width.
-                    if (IsClassicFrame() && _shadow != null)
+                    // On a classic frame the frame handler paints the caption, and the strip is
+                    // limited to CaptionIndent instead of the full width.
+                    if (IsClassicFrame())
                         captionBounds.Width = CaptionIndent;
 
-                    _captionArea.SetCaptionBounds(captionBounds);
+                    bfz.Bounds = captionBounds;
                 }
 
                 // A quick access toolbar below the ribbon adds a fixed 26 px and is created here
-                // if it does not exist yet.
+                // if it does not exist yet (the title bar's own toolbar stays above).
                 if (QuickAccessPosition == QuickAccessPosition.BelowRibbon)
                 {
                     int quickAccessHeight = 26;
-                    _setBodyHeight += quickAccessHeight;
-                    if (_ribbonQuickAccessToolbar == null)
+                    height += quickAccessHeight;
+                    if (bem == null || bem is JNSDB)
                     {
-                        _ribbonQuickAccessToolbar = new RibbonQuickAccessToolbar(this);
+                        bem = new JNSBI(this);
                     }
                 }
 
                 // The title bar is added last; assigning Height resizes the control.
-                _setBodyHeight += _titleBarHeight;
-                Height = _setBodyHeight;
+                height += _titleBarHeight;
+                Height = height;
             }
             catch { }
         }
 
-        /// <summary>
-        /// Refreshes the body width from BodyWidth each time so that resizes take effect. Only a
-        /// body with positive width and height clears _invalidateRibbon and is laid out, so a
-        /// zero-size body keeps the flag set and is retried later. A collapsed body is laid out
-        /// into the existing group bounds rather than the body rectangle.
-        /// </summary>
-        private void _DrawTo_Body(Graphics graphics)
+        // The frame handler paints a frame of its own, not the desktop's glass.
+        internal bool IsClassicFrame()
         {
-            _bodyBounds.Width = BodyWidth;
-            if (_bodyBounds.Width > 0 && _bodyBounds.Height > 0)
-            {
-                _invalidateRibbon = false;
-
-                if (!_bodyCollapsed)
-                {
-                    _currentRibbonTabInfo.Layout(graphics, _bodyBounds);
-                }
-                else
-                {
-                    _currentRibbonTabInfo.Layout(graphics,
-                        _currentRibbonTabInfo.RibbonGroupBounds);
-                }
-                if (_layoutCompleted != null)
-                {
-                    _layoutCompleted(this, EventArgs.Empty);
-                }
-            }
-            else
-            {
-                // When there is no room for the body and the ribbon is not minimized, the tab's
-                // items are hidden.
-                if (!Minimized)
-                {
-                    _currentRibbonTabInfo.HideItems();
-                }
-            }
-        }
-
-        /// <summary>
-        /// The header area starts below the title bar and is _ribbonTabsTop high; it is empty when
-        /// the ribbon is collapsed. Office2010 on a classic frame with a caption bar shifts it
-        /// right by the control box width. With no selected tab the body shrinks to zero size.
-        /// layoutCompleted is raised only for the non-client drawing path.
-        /// </summary>
-        internal void _DrawTo_Graphics(Graphics graphics, bool drawOnNonClientArea)
-        {
-            Rectangle nonClientAreaRectangle = Rectangle.Empty;
-
-            if (!IsCollapsed())
-            {
-                Rectangle rct = ClientRectangle;
-                nonClientAreaRectangle = new Rectangle(rct.Left,
-                    ClientRectangle.Top + _titleBarHeight, ClientRectangle.Width, _ribbonTabsTop);
-                if (IsClassicFrame() && this.VisualStyle == VisualStyle.Office2010 && ShowCaptionBar)
-                    nonClientAreaRectangle.X = nonClientAreaRectangle.X + this.ControlBoxBounds.Width;
-            }
-
-            // The flag is cleared before the layout runs.
-            _invalidateRibbonTabLayout = false;
-            _ribbonTabHeaders.LayoutRibbonTabHeaders(graphics, nonClientAreaRectangle, _captionIndent);
-
-            if (SelectedTab == null)
-            {
-                _bodyBounds = new Rectangle(_bodyBounds.X, _bodyBounds.Top, 0, 0);
-            }
-
-            if (_layoutCompleted != null)
-            {
-                if (drawOnNonClientArea)
-                {
-                    _layoutCompleted(this, EventArgs.Empty);
-                }
-            }
-        }
-
-        /// <summary>
-        /// A temporary Graphics from CreateGraphics is used only for measuring during the body
-        /// layout and is disposed right after.
-        /// </summary>
-        private void _InnerDrawRibbon()
-        {
-            using (Graphics g = CreateGraphics())
-            {
-                _DrawTo_Body(g);
-            }
-        }
-
-        /// <summary>
-        /// Lays out the headers first and then the body, because the body rectangle depends on the
-        /// header layout.
-        /// </summary>
-        private void _DrawTo()
-        {
-            using (Graphics g = CreateGraphics())
-            {
-                _DrawTo_Graphics(g, true);
-            }
-            _InnerDrawRibbon();
+            return bex != null && !IsCompositionEnabled;
         }
 
         internal void InvalidateTabLayout()
@@ -1060,9 +974,9 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal void RefreshShadow(bool value)
         {
-            if (_shadow != null && !_isMerging)
+            if (bex != null && !_isMerging)
             {
-                _shadow.Refresh(value);
+                bex.Refresh(value);
             }
         }
 
@@ -1296,64 +1210,6 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs pevent)
         {
-        }
-
-        /// <summary>
-        /// The first paint with a shadow triggers one full shadow refresh and then sets
-        /// skipRefreshing. A zero-size control or a re-entrant call only runs the base paint, and
-        /// the re-entrant case invalidates again so the skipped paint is requested anew. The parent
-        /// form is hooked on the first paint unless a theme change is in progress. The back buffer
-        /// is created on demand, re-rendered when invalid and copied to the screen.
-        /// </summary>
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            if (this._shadow != null && !this._shadow.skipRefreshing)
-            {
-                _shadow.Refresh(true);
-                _shadow.skipRefreshing = true;
-            }
-            Rectangle bounds = ClientRectangle;
-            if (bounds.Width == 0 || ClientRectangle.Height == 0 || _isPainting)
-            {
-                base.OnPaint(e);
-                if (_isPainting)
-                    Invalidate(true);
-                return;
-            }
-            // Guards against re-entrant painting while the back buffer is being rendered.
-            _isPainting = true;
-
-            try
-            {
-                if (_hookWindow == null)
-                {
-                    if (!IsInThemeChanging() || this._inThemeChangingTermination)
-                    {
-                        Form parentForm = JNSDJ.GetTopForm(this);
-                        HookForm(parentForm);
-                    }
-                }
-
-                if (!_backBufferValid || _backBuffer == null)
-                {
-                    if (_backBuffer == null)
-                    {
-                        _CreateBackBuffer();
-                    }
-                    _RenderBackBuffer(ClientRectangle);
-                }
-
-                if (_backBufferValid && _backBuffer != null)
-                {
-                    _backBuffer.Render(e.Graphics);
-                }
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(ex.ToString());
-            }
-            base.OnPaint(e);
-            _isPainting = false;
         }
 
         #region ICommandContainer Members

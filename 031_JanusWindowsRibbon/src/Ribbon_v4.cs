@@ -89,6 +89,7 @@ namespace Janus.Windows.Ribbon
         internal bool bhn;
         internal bool bho;
         internal bool bhq;
+        internal BufferedGraphics bhp;
         internal int bhr;
         internal BackstageMenu bhy;
         internal ButtonCommand bia;

@@ -1,0 +1,338 @@
+/*
+ * The ribbon's frame state and its paint pass. The short getters answer what the title bar, the tab
+ * row and the tabs ask about the form the ribbon sits on: whether it sits on one (u), whether the
+ * frame is on glass (p), maximized (x) or active (v), whether this ribbon is merged into another
+ * one (aB), the icon and the application button's size. The layout pass a(Graphics, bool) places
+ * the title bar strip, the tab row and the tab content in the heights UpdateHeight computes;
+ * PaintVisualStyle paints them into the buffer that OnPaint copies to the screen.
+ */
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon
+    {
+        private bool handlesTitleBar = true;
+
+        // True while MergeRibbon or UnmergeRibbon moves tabs and commands between two ribbons;
+        // heights and frames are not recomputed for the intermediate states.
+        private bool _isMerging;
+
+        /// <summary>
+        /// Specifies whether the Ribbon can paint its contents in the Title bar of the Form.
+        /// </summary>
+        [Description("Specifies whether the Ribbon can paint its contents in the Title bar of the Form.")]
+        [DefaultValue(true)]
+        public bool HandlesTitleBar
+        {
+            get { return handlesTitleBar; }
+            set
+            {
+                if (handlesTitleBar != value)
+                {
+                    handlesTitleBar = value;
+                    UpdateHeight();
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
+        // True when the ribbon sits on an MDI child form; the parent's ribbon shows its title bar.
+        internal bool IsMDIChild
+        {
+            get
+            {
+                Form form = GetHookForm();
+                return form != null && form.IsMdiChild;
+            }
+        }
+
+        // The ribbon paints the title bar strip above its tabs (the application button, the quick
+        // access toolbar and the caption) unless it leaves the title bar to the form or sits on an
+        // MDI child.
+        internal bool ShowCaptionBar
+        {
+            get { return HandlesTitleBar && !IsMDIChild; }
+        }
+
+        // The ribbon sits on a form, whose caption, frame and MDI children it follows.
+        internal bool u()
+        {
+            return GetHookForm() != null;
+        }
+
+        // The form's frame is on glass: the desktop composes the window and the ribbon's frame
+        // handler extends the glass into the title bar strip.
+        internal bool p()
+        {
+            return IsCompositionEnabled && bex != null;
+        }
+
+        // The form is maximized: its frame lies outside the screen, so the title bar's content
+        // moves down by the frame's visible part.
+        internal bool x()
+        {
+            Form form = GetHookForm();
+            return form != null && form.WindowState == FormWindowState.Maximized;
+        }
+
+        // The form's caption is painted active.
+        internal bool v()
+        {
+            if (bex != null)
+            {
+                return bex.IsActive();
+            }
+            Form form = GetHookForm();
+            return form == null || form == Form.ActiveForm || form.ContainsFocus;
+        }
+
+        // This ribbon is merged into the ribbon of its MDI parent, which shows its tabs and
+        // commands; it paints no application button or quick access toolbar of its own.
+        internal bool aB()
+        {
+            return fakeParentRibbon != null;
+        }
+
+        // No tab of the ribbon or of its active contextual tabs is shown, so the ribbon has no tab
+        // row and nothing is selected in it.
+        internal bool q()
+        {
+            foreach (RibbonTab tab in Tabs)
+            {
+                if (tab.Visible)
+                {
+                    return false;
+                }
+            }
+            foreach (RibbonContextualTab contextualTab in bec)
+            {
+                foreach (RibbonTab tab in contextualTab.Tabs)
+                {
+                    if (tab.Visible)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
+        // The size of the round application button, or of the form's icon that stands in the
+        // title bar in its place.
+        internal Size aw()
+        {
+            if (o() == ControlBoxMode.ControlBoxButton)
+            {
+                return new Size(36, 36);
+            }
+            return SystemInformation.SmallIconSize;
+        }
+
+        // The form's icon, drawn on the application button and in the title bar.
+        internal Icon r()
+        {
+            Form form = GetHookForm();
+            return form != null && form.ShowIcon ? form.Icon : null;
+        }
+
+        // The colour of the title bar strip and of the tab row where no frame or glass paints them.
+        internal Color h()
+        {
+            return bes.B;
+        }
+
+        // Repaints the title bar strip: through the frame handler when it paints the caption,
+        // else in the ribbon's client area; update paints at once.
+        internal void g(bool update)
+        {
+            if (bex != null)
+            {
+                bex.Refresh(update);
+                return;
+            }
+            Invalidate(bfz.Bounds);
+            if (update)
+            {
+                Update();
+            }
+        }
+
+        // Redraws the title bar strip at once.
+        internal void U()
+        {
+            g(true);
+        }
+
+        // The margins of the tab content inside the ribbon: one pixel at each side and seven
+        // below the groups, where the content's bottom border and shadow are drawn.
+        internal Padding g()
+        {
+            return new Padding(1, 0, 1, 7);
+        }
+
+        internal Padding BodyMargin
+        {
+            get { return g(); }
+        }
+
+        // The space between the tab row and the groups.
+        internal Padding BodyPadding
+        {
+            get { return new Padding(0, 1, 0, 0); }
+        }
+
+        // The space a group keeps below its command rows and caption.
+        internal Padding GroupPadding
+        {
+            get { return new Padding(0, 0, 0, 4); }
+        }
+
+        // The first tab starts right of the round application button when the title bar strip
+        // holds it, else at the ribbon's left edge.
+        internal int FirstTabOffset
+        {
+            get
+            {
+                if (bgo != null && o() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !aB())
+                {
+                    return bga.Right + 2;
+                }
+                return 2;
+            }
+        }
+
+        // The bounds of a contextual tab's tabs in the tab row, laid out first when stale.
+        internal Rectangle a(Graphics g, RibbonContextualTab contextualTab)
+        {
+            if (bek.Bounds.IsEmpty)
+            {
+                a(g, false);
+            }
+            return bek.GetContextualTabBounds(contextualTab);
+        }
+
+        /// <summary>
+        /// Lays the ribbon out in the heights UpdateHeight computed: the title bar strip at the top,
+        /// the tab row under it and, when layoutContent is set or the content is stale, the selected
+        /// tab's groups in the body.
+        /// </summary>
+        internal void a(Graphics g, bool layoutContent)
+        {
+            Rectangle client = ClientRectangle;
+            bfz.Bounds = new Rectangle(client.X, client.Y, client.Width, ShowCaptionBar && !aB() ? _titleBarHeight : 0);
+            if (_invalidateRibbonTabLayout || bek.Bounds.IsEmpty)
+            {
+                _invalidateRibbonTabLayout = false;
+                Rectangle tabRow = q() ? Rectangle.Empty : new Rectangle(client.X, client.Y + _titleBarHeight, client.Width, _ribbonTabsTop);
+                bek.ComputeLayout(g, tabRow, 0);
+            }
+            if (layoutContent || _invalidateRibbon)
+            {
+                _invalidateRibbon = false;
+                _bodyBounds.Width = client.Width - BodyMargin.Left - BodyMargin.Right;
+                if (!Minimized && SelectedTab != null && _bodyBounds.Width > 0 && _bodyBounds.Height > 0)
+                {
+                    bel.ComputeLayout(g, ContentBounds());
+                }
+                else
+                {
+                    bel.Bounds = Rectangle.Empty;
+                }
+                if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
+                {
+                    bem.ComputeLayout(g, client.X, client.Bottom - 26);
+                }
+            }
+        }
+
+        // The area the groups take inside the body: the body less its bottom margin and paddings.
+        private Rectangle ContentBounds()
+        {
+            Rectangle bounds = _bodyBounds;
+            bounds.Y += BodyPadding.Top;
+            bounds.Height -= BodyMargin.Bottom + BodyPadding.Top + BodyPadding.Bottom;
+            return bounds;
+        }
+
+        /// <summary>
+        /// Paints the whole ribbon into g: the background, the title bar strip, the body with the
+        /// selected tab's groups, the quick access toolbar below the ribbon and the tab row over
+        /// them, so the selected tab joins the body.
+        /// </summary>
+        internal void PaintVisualStyle(Graphics g, Rectangle clipRectangle)
+        {
+            Rectangle client = ClientRectangle;
+            if (client.Width <= 0 || client.Height <= 0)
+            {
+                return;
+            }
+            a(g, false);
+            JNSDF colors = bes;
+            using (Brush brush = new SolidBrush(h()))
+            {
+                g.FillRectangle(brush, client);
+            }
+            if (!bfz.Bounds.IsEmpty)
+            {
+                bfz.Paint(g, v(), true);
+            }
+            Rectangle body = _bodyBounds;
+            if (!Minimized && SelectedTab != null && body.Width > 0 && body.Height > 0)
+            {
+                using (Brush brush = new LinearGradientBrush(body, colors.K, colors.N, LinearGradientMode.Vertical))
+                {
+                    g.FillRectangle(brush, body);
+                }
+                using (Pen pen = new Pen(colors.H))
+                {
+                    g.DrawRectangle(pen, body.X, body.Y, body.Width - 1, body.Height - 1);
+                }
+                bel.Paint(g, clipRectangle);
+            }
+            if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
+            {
+                bem.OnPaint(g, colors, clipRectangle);
+            }
+            bek.Paint(g, clipRectangle);
+        }
+
+        /// <summary>
+        /// Copies the buffered picture of the ribbon to the screen, painting it first when it is
+        /// stale. Without a buffer (no handle yet, or an empty size) the ribbon paints straight onto
+        /// the screen.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (_isPainting)
+            {
+                return;
+            }
+            _isPainting = true;
+            try
+            {
+                if (bhp == null)
+                {
+                    SetBufferedGraphics();
+                }
+                if (bhp != null)
+                {
+                    UpdateBufferedGraphics(ClientRectangle);
+                    bhp.Render(e.Graphics);
+                }
+                else
+                {
+                    PaintVisualStyle(e.Graphics, e.ClipRectangle);
+                }
+            }
+            finally
+            {
+                _isPainting = false;
+            }
+            base.OnPaint(e);
+        }
+    }
+}
