@@ -51,8 +51,8 @@ namespace Janus.Windows.Ribbon
             const int WM_NCHITTEST = 0x84;
 
             // The hit test is handled here only for a non-MDI ribbon whose caption bar is shown
-            // and whose nonClientArea and ribbonStrip both exist.
-            if (m.Msg == WM_NCHITTEST && nonClientArea != null && ribbonStrip != null && !IsMDIChild && ShowCaptionBar)
+            // and whose frame handler (bex) paints the form's frame.
+            if (m.Msg == WM_NCHITTEST && bex != null && !IsMDIChild && ShowCaptionBar)
             {
                 // LParam holds the screen point packed into one integer, and Point(int) takes X
                 // from the low 16 bits and Y from the high 16 bits.
@@ -60,10 +60,10 @@ namespace Janus.Windows.Ribbon
                 Point point = PointToClient(wordPoint);
                 if (ch != null && ch.FormBorderStyle != FormBorderStyle.None)
                 {
-                    // Points inside the strip's caption rectangle on a bordered window are
-                    // answered with -1, and base processing is skipped. All other points go to the
-                    // base control.
-                    if (ribbonStrip.CaptionInvalidateRect().Contains(point))
+                    // Points inside the title bar strip on a bordered window are answered with -1
+                    // (transparent), so the form's frame handler takes them; base processing is
+                    // skipped. All other points go to the base control.
+                    if (bfz.Bounds.Contains(point))
                     {
                         m.Result = new System.IntPtr(-1);
                         return;
@@ -80,15 +80,15 @@ namespace Janus.Windows.Ribbon
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
-            // While _backstageCalling is set, the visibility change is not saved, so changes made
-            // during backstage calls do not replace the saved state.
-            if (!_backstageCalling)
-                SaveVisibleState();
-            // The strip re-checks whether a control box exists each time visibility changes.
-            if (ribbonStrip != null)
-                ribbonStrip.UpdateControlBoxExists();
+            // While bhb is set (the ribbon is hidden for a small form), the visibility change is
+            // not saved, so those changes do not replace the requested state in bhc.
+            if (!bhb)
+                bhc = Visible;
+            // The title bar lays out again, and so re-checks whether its application button
+            // exists, each time visibility changes.
+            bfz.InvalidateLayout();
 
-            if (nonClientArea != null && ParentForm != null && !this.DesignMode)
+            if (bex != null && ParentForm != null && !this.DesignMode)
             {
                 if (IsMDIChild)
                 {
@@ -114,20 +114,20 @@ namespace Janus.Windows.Ribbon
         {
             base.OnSystemColorsChanged(e);
 
-            // The cached nonClientArea is disposed and cleared, so it cannot outlive the old
-            // colors. The theme notification goes out first, and only when ch has a created
-            // handle.
-            if (nonClientArea != null)
+            // The frame handler (bex) is disposed and cleared, so it cannot outlive the old
+            // colors. The form is told of the theme change first (WM_THEMECHANGED), and only when
+            // ch has a created handle.
+            if (bex != null)
             {
                 if (ch != null && ch.IsHandleCreated)
-                    Win32.NotifyThemeChanged(ParentForm.Handle, "ThemeChanged");
-                nonClientArea.Dispose();
-                nonClientArea = null;
+                    JNSDP.a(ParentForm.Handle, 0x031A, IntPtr.Zero, IntPtr.Zero);
+                bex.Dispose();
+                bex = null;
             }
 
-            // The ribbon is refreshed twice: once here after the non-client area is dropped, and
-            // again below after composition and strip colors are updated.
-            refreshRibbon();
+            // The ribbon is refreshed twice: once here after the frame handler is dropped, and
+            // again below after composition and the title bar's colors are updated.
+            InvalidateRibbonLayout();
 
             // Composition is queried only on OS major version 6 or later. In the designer, or on
             // earlier versions, it is always false.
@@ -147,17 +147,16 @@ namespace Janus.Windows.Ribbon
                 this.ChangeCorrectVisibleForm(true, false);
             }
 
-            if (ribbonStrip != null)
+            bfz.InvalidateLayout();
+
+            InvalidateRibbonLayout();
+
+            // The quick access toolbar is rebuilt after the final refresh, so it picks up the new
+            // colors.
+            if (bem != null)
             {
-                ribbonStrip.SetColors();
+                bem.Refresh();
             }
-
-            refreshRibbon();
-
-            // The control box and the quick access toolbar are rebuilt after the final refresh, so
-            // they pick up the new colors.
-            ResetRibbonControl();
-            ResetQuickAccessToolbar();
 
             try
             {
