@@ -95,7 +95,7 @@ namespace Janus.Windows.Ribbon
 
         private void Container_Add(Component component, string name)
         {
-            if (this.ribbon != null && (this.ribbon.IsInDesignMode() && (this.ribbon.Container != null)))
+            if (this.ribbon != null && (this.ribbon.IsInDesignMode && (this.ribbon.Container != null)))
             {
                 if ((name != null) && ((name.Length > 0) && (this.ribbon.Site != null)))
                 {
@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon
                         case CommandMergeType.MergeItems:
                             if (target != null)
                             {
-                                target.Tabs.MergeCollection(tab.Tabs);
+                                target.Tabs.a(tab.Tabs);
                             }
                             else
                             {
@@ -405,7 +405,7 @@ namespace Janus.Windows.Ribbon
                 if (!item.IsInParent)
                 {
                     item.RestoreHidden(false);
-                    item.Tabs.UnMergeCollection();
+                    item.Tabs.f();
                 }
                 else if (item.PrimaryContextualTab != null)
                 {

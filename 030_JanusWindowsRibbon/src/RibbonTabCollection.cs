@@ -166,7 +166,7 @@ namespace Janus.Windows.Ribbon
 			for (int index = 0; index < base.List.Count; index--, index++)
 			{
 				RibbonTab tab = (RibbonTab)base.List[index];
-				a(tab);
+				RemoveCore(tab);
 			}
 		}
 
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
 				{
 					if (owner.Ribbon != null)
 					{
-						item.SetParentSelected(owner.Ribbon.gu, false);
+						item.SetParentSelected(owner.Ribbon.fakeParentRibbon, false);
 					}
 				}
 				else
@@ -385,7 +385,7 @@ namespace Janus.Windows.Ribbon
 					break;
 				}
 			}
-			BRARORA comparer = new BRARORA();
+			RibbonTabMergeOrderComparer comparer = new RibbonTabMergeOrderComparer();
 			InnerList.Sort(comparer);
 			UpdateIndexes();
 		}

@@ -493,8 +493,8 @@ namespace Janus.Windows.Ribbon
         public void MergeRibbon(Ribbon mergedRibbon)
         {
             _MergeRibbon(mergedRibbon);
-            // The creating-merged flag is cleared only after the merge has finished.
-            _creatingMergedRibbon = false;
+            // The merging flag is cleared only after the merge has finished.
+            _isMerging = false;
         }
 
         /// <summary>
@@ -606,11 +606,11 @@ namespace Janus.Windows.Ribbon
                 _FillHash(rt1.Groups, commandsHashtable);
             }
 
-            // Child tab groups are walked separately from the top-level tabs, and only when
-            // present.
-            if (Tabs.ChildTabGroups != null)
+            // Tabs set aside from merged ribbons (Tabs.bel) are walked separately from the
+            // top-level tabs, and only when present.
+            if (Tabs.bel != null)
             {
-                foreach (RibbonTab childTab in Tabs.ChildTabGroups)
+                foreach (RibbonTab childTab in Tabs.bel)
                 {
                     _FillHash(childTab.Groups, commandsHashtable);
                 }

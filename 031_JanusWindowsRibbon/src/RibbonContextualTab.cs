@@ -490,9 +490,9 @@ namespace Janus.Windows.Ribbon
         internal Ribbon GetTopMostParentRibbon()
         {
             Ribbon topRibbon = parentRibbon;
-            while (topRibbon != null && topRibbon.Grouping != null)
+            while (topRibbon != null && topRibbon.fakeParentRibbon != null)
             {
-                topRibbon = topRibbon.Grouping;
+                topRibbon = topRibbon.fakeParentRibbon;
             }
             return topRibbon;
         }
@@ -553,12 +553,109 @@ namespace Janus.Windows.Ribbon
             set { this.absoluteMergeOrder = value; }
         }
 
+        // The place of the contextual tab in its collection, kept by the collection's ReIndex.
+        internal int Index
+        {
+            get { return this.absoluteMergeOrder; }
+        }
+
+        internal void SetIndex(int value)
+        {
+            this.absoluteMergeOrder = value;
+        }
+
+        internal int c()
+        {
+            return this.absoluteMergeOrder;
+        }
+
+        // The place the contextual tab had before a merge, restored by the unmerge's sort.
+        private int mergedIndex = -1;
+
+        internal int g()
+        {
+            return this.mergedIndex;
+        }
+
+        internal void RemoveMerged(int index)
+        {
+            this.mergedIndex = index;
+        }
+
+        // True for a contextual tab that came into this collection from a merged ribbon.
+        private bool isInParent;
+        private Ribbon mergedRibbon;
+
+        internal bool IsInParent
+        {
+            get { return this.isInParent; }
+        }
+
+        internal bool e()
+        {
+            return this.isInParent;
+        }
+
+        // Marks the contextual tab (and so its tabs, see RibbonTab.ParentSelected) as merged into ribbon, or, with false, as back in
+        // its own ribbon; an unmerge by another ribbon than the one it was merged into is ignored.
+        internal void PreCreated(Ribbon ribbon, bool value)
+        {
+            if (this.isInParent == value)
+            {
+                return;
+            }
+            if (!value && this.mergedRibbon != ribbon)
+            {
+                return;
+            }
+            this.mergedRibbon = value ? ribbon : null;
+            this.PreCreated(value);
+        }
+
+        internal void PreCreated(bool value)
+        {
+            this.isInParent = value;
+            if (!value)
+            {
+                this.SetParentRibbon(null);
+            }
+        }
+
+        // Shows the contextual tab in ribbon, the ribbon it is merged into.
+        internal void Merge(Ribbon ribbon)
+        {
+            this.SetParentRibbon(ribbon);
+            foreach (RibbonTab tab in this.Tabs)
+            {
+                tab.SetRibbonParent(ribbon);
+            }
+        }
+
+        // Hides the contextual tab's tabs while a merged contextual tab of the same key hides it.
+        internal void RestoreHidden(bool hidden)
+        {
+            foreach (RibbonTab tab in this.Tabs)
+            {
+                tab.Hidden = hidden;
+            }
+        }
+
+        // The contextual tab of the same key that this merged one hides or takes the place of.
+        internal RibbonContextualTab PrimaryContextualTab
+        {
+            get { return this.originalContextualTab; }
+            set { this.originalContextualTab = value; }
+        }
+
+        // Cleared with the merge state when the contextual tab leaves a merge.
+        internal RibbonContextualTab preMergeTab;
+
         internal bool IsRibbonVisible()
         {
             if (this.Ribbon != null)
             {
-                if (this.Ribbon.Grouping != null && (!Ribbon.Grouping.Enabled))
-                    return Ribbon.Grouping.Enabled;
+                if (this.Ribbon.fakeParentRibbon != null && (!Ribbon.fakeParentRibbon.Enabled))
+                    return Ribbon.fakeParentRibbon.Enabled;
 
                 return this.Ribbon.Enabled;
             }

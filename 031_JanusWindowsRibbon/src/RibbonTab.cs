@@ -490,7 +490,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         if (!this.parentSelected && parent is RibbonContextualTab)
-          return ((RibbonContextualTab)parent).ParentSelected;
+          return ((RibbonContextualTab)parent).IsInParent;
         return this.parentSelected;
       }
       set { this.parentSelected = value; }
@@ -517,6 +517,23 @@ namespace Janus.Windows.Ribbon
     {
       get { return this.index; }
       internal set { this.index = value; }
+    }
+
+    // The tab came into this collection from a merged ribbon.
+    internal bool c()
+    {
+      return this.ParentSelected;
+    }
+
+    // The place the tab had before the merge (the merge and unmerge sorts read it).
+    internal int d()
+    {
+      return this.mergedIndex;
+    }
+
+    internal int e()
+    {
+      return this.mergedIndex;
     }
 
     internal int MergedIndex

@@ -1,0 +1,125 @@
+/*
+ * MDI ribbon merging: the ribbon of an MDI parent takes the tabs, contextual tabs, quick access
+ * commands and application menu commands of its active child's ribbon by each one's MergeType, and
+ * gives them back on unmerge; the merged child ribbon shows nothing of its own meanwhile. Contextual
+ * tabs joining or leaving the collection are bound to the ribbon here.
+ */
+using System;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon
+    {
+        /// <summary>
+        /// Merges mergedRibbon into this ribbon, after giving back what a ribbon merged before
+        /// brought; null only unmerges. RibbonUnmerged and RibbonMerged are raised for each step.
+        /// </summary>
+        private void _MergeRibbon(Ribbon mergedRibbon)
+        {
+            if (mergedRibbon == this || (mergedRibbon != null && mergedRibbon == bfu))
+            {
+                return;
+            }
+            _isMerging = true;
+            Ribbon unmerged = bfu;
+            try
+            {
+                if (unmerged != null)
+                {
+                    Tabs.f();
+                    ContextualTabs.UnMerge();
+                    QuickAccessCommands.Unmerge();
+                    ControlBoxMenu.LeftCommands.Unmerge();
+                    ControlBoxMenu.RightCommands.Unmerge();
+                    ControlBoxMenu.BottomCommands.Unmerge();
+                    unmerged.SetOwnerRibbon(null);
+                    bfu = null;
+                }
+                if (mergedRibbon != null)
+                {
+                    bfu = mergedRibbon;
+                    mergedRibbon.SetOwnerRibbon(this);
+                    Tabs.a(mergedRibbon.Tabs);
+                    ContextualTabs.MergeCollection(mergedRibbon.ContextualTabs);
+                    QuickAccessCommands.Merge(mergedRibbon.QuickAccessCommands);
+                    ControlBoxMenu.LeftCommands.Merge(mergedRibbon.ControlBoxMenu.LeftCommands);
+                    ControlBoxMenu.RightCommands.Merge(mergedRibbon.ControlBoxMenu.RightCommands);
+                    ControlBoxMenu.BottomCommands.Merge(mergedRibbon.ControlBoxMenu.BottomCommands);
+                }
+            }
+            finally
+            {
+                _isMerging = false;
+            }
+            if (unmerged != null)
+            {
+                unmerged.UpdateHeight();
+                unmerged.InvalidateRibbonLayout();
+            }
+            if (mergedRibbon != null)
+            {
+                mergedRibbon.UpdateHeight();
+            }
+            if (ber == null || !ber.Visible || (ber.Ribbon != this && !Tabs.Contains(ber)))
+            {
+                SelectFirstVisibleTab();
+            }
+            if (bem != null)
+            {
+                bem.Refresh();
+            }
+            bek.InvalidateLayout();
+            bfz.InvalidateContextualTabs();
+            UpdateHeight();
+            InvalidateRibbonLayout();
+            if (unmerged != null && RibbonUnmerged != null)
+            {
+                RibbonUnmerged(this, EventArgs.Empty);
+            }
+            if (mergedRibbon != null && RibbonMerged != null)
+            {
+                RibbonMerged(this, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// A contextual tab joined the collection: its controls activate it when they get the
+        /// focus, and an active one is shown. layout lays the ribbon out at once; a merge moving
+        /// tabs lays out once at its end.
+        /// </summary>
+        internal void BindTab(RibbonContextualTab contextualTab, bool layout)
+        {
+            contextualTab.AddEventControlHandler();
+            if (contextualTab.Active && !bec.Contains(contextualTab))
+            {
+                bec.Add(contextualTab);
+            }
+            if (layout)
+            {
+                bek.InvalidateLayout();
+                bfz.InvalidateContextualTabs();
+                InvalidateRibbonLayout();
+            }
+        }
+
+        /// <summary>
+        /// A contextual tab left the collection: its controls no longer activate it and it is no
+        /// longer shown; when it held the selected tab another visible tab is selected.
+        /// </summary>
+        internal void UnbindTab(RibbonContextualTab contextualTab, bool layout)
+        {
+            contextualTab.RemoveEventControlHandler();
+            if (bec.Remove(contextualTab) && ber != null && contextualTab.Tabs.Contains(ber))
+            {
+                SelectFirstVisibleTab();
+            }
+            if (layout)
+            {
+                bek.InvalidateLayout();
+                bfz.InvalidateContextualTabs();
+                InvalidateRibbonLayout();
+            }
+        }
+    }
+}
