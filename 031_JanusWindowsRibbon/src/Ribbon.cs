@@ -821,20 +821,11 @@ namespace Janus.Windows.Ribbon
 
                 _tabRowHeight += 6;
 
-                // A tab row height (bhs) of -1 means the tab top is computed; any other value is
-                // used directly.
-                if (bhs != -1)
-                {
-                    _ribbonTabsTop = bhs;
-                }
-                else
-                {
-                    _ribbonTabsTop = _tabRowHeight + 3;
+                _ribbonTabsTop = _tabRowHeight + 3;
 
-                    if (this.VisualStyle == VisualStyle.Office2010 && IsClassicFrame())
-                    {
-                        _ribbonTabsTop += 1;
-                    }
+                if (this.VisualStyle == VisualStyle.Office2010 && IsClassicFrame())
+                {
+                    _ribbonTabsTop += 1;
                 }
 
                 // A ribbon without shown tabs has no tab row.

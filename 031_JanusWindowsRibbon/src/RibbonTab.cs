@@ -249,7 +249,7 @@ namespace Janus.Windows.Ribbon
       }
       if (this.parent is RibbonContextualTab)
       {
-        return (this.parent as RibbonContextualTab).GetRibbonParent();
+        return (this.parent as RibbonContextualTab).GetTopMostParentRibbon();
       }
       else
       {
