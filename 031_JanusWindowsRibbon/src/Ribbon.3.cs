@@ -618,7 +618,7 @@ namespace Janus.Windows.Ribbon
             {
                 // Handlers are removed before each object is disposed, so a late event cannot call
                 // back into this ribbon.
-                bff.ToolTipPopUp -= new ToolTipPopUpEventHandler(_popupInfoToolTipPopUp);
+                bff.ToolTipPopUp -= new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
                 ((Component)bff).Dispose();
                 bff = null;
             }
@@ -639,14 +639,14 @@ namespace Janus.Windows.Ribbon
             // Each command is detached from this ribbon as host and owner before being disposed.
             for (int i = 0; i < QuickAccessCommands.Count; i++)
             {
-                QuickAccessCommands[i].SetRibbonHost(null);
+                QuickAccessCommands[i].SetParentCommand(null);
                 QuickAccessCommands[i].CommandsOwner = null;
                 QuickAccessCommands[i].Dispose();
             }
             
             for (int i = 0; i < bdx.Count; i++)
             {
-                bdx[i].SetRibbonHost(null);
+                bdx[i].SetParentCommand(null);
                 bdx[i].CommandsOwner = null;
                 bdx[i].Dispose();
             }
@@ -655,13 +655,13 @@ namespace Janus.Windows.Ribbon
             // null) before Dispose.
             for (int i = 0; i < Tabs.Count; i++)
             {
-                Tabs[i].SetTabHost(null);
+                Tabs[i].ParentCommandContainer = null;
                 Tabs[i].Dispose();
             }
 
             for (int i = 0; i < ContextualTabs.Count; i++)
             {
-                ContextualTabs[i].Owner = null;
+                ContextualTabs[i].ribbon = null;
                 ContextualTabs[i].Dispose();
             }
             
@@ -675,9 +675,9 @@ namespace Janus.Windows.Ribbon
                 bia.Dispose();
             }
 
-            if (GetOwnerForm() != null)
+            if (ParentForm != null)
             {
-                this.SetOwnerForm(null);
+                this.SetParentForm(null);
             }
 
             if (bel != null)

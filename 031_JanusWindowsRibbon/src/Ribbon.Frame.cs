@@ -58,6 +58,20 @@ namespace Janus.Windows.Ribbon
             get { return HandlesTitleBar && !IsMDIChild; }
         }
 
+        // Applies new visual style manager defaults: the colour scheme follows them by itself
+        // (bes), the title bar, the quick access toolbar and the heights are built again.
+        internal void UpdateVisualStyle()
+        {
+            bfz.ResetFont();
+            bfz.InvalidateLayout();
+            if (bem != null)
+            {
+                bem.Refresh();
+            }
+            UpdateHeight();
+            InvalidateRibbonLayout();
+        }
+
         // The ribbon sits on a form, whose caption, frame and MDI children it follows.
         internal bool u()
         {

@@ -467,7 +467,6 @@ namespace Janus.Windows.Ribbon
         private int defaultCommandHorizontalPadding;
         private VisualStyle visualStyle = VisualStyle.Office2007;
         private bool showSizeGrip = true;
-        private PopupStatusManager popupLink;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RibbonStatusBar"/> class.
@@ -531,7 +530,7 @@ namespace Janus.Windows.Ribbon
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
-                Popup.Refresh(false);
+                Popup.Invalidate(true);
         }
 
         internal void UpdateLayout()
@@ -651,7 +650,7 @@ namespace Janus.Windows.Ribbon
             if (element != null)
             {
                 Rectangle rectangle = element.ml;
-                if (element is ItemCommandRenderUnit)
+                if (element is JNSBG)
                     rectangle.Inflate(0, -3);
                 return rectangle;
             }
@@ -955,7 +954,7 @@ namespace Janus.Windows.Ribbon
                     superTipLocation = PointToScreen(superTipLocation);
 
 
-                SuperTipSettings tipSettings = command.superTipSettings.Clone();
+                SuperTipSettings tipSettings = command.SuperTipSettings.Clone();
                 tipSettings.HeaderText += hintText;
                 this.toolTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme);
                 this.toolTip.OfficeCustomColor = OfficeCustomColor;
@@ -992,10 +991,10 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal PopupStatusManager Popup
+        internal JNSAI Popup
         {
-            get { return popupLink; }
-            set { popupLink = value; }
+            get { return PopupMenu; }
+            set { PopupMenu = value; }
         }
 
         #endregion
@@ -1718,13 +1717,13 @@ namespace Janus.Windows.Ribbon
             this.HideToolTip();
             for (int i = 0; i < leftPanelCommands.Count; i++)
             {
-                leftPanelCommands[i].SetRibbon(null);
+                leftPanelCommands[i].SetParentCommand(null);
                 leftPanelCommands[i].CommandsOwner = null;
                 leftPanelCommands[i].Dispose();
             }
             for (int i = 0; i < rightPanelCommands.Count; i++)
             {
-                rightPanelCommands[i].SetRibbon(null);
+                rightPanelCommands[i].SetParentCommand(null);
                 rightPanelCommands[i].CommandsOwner = null;
                     rightPanelCommands[i].Dispose();
             }
