@@ -382,6 +382,22 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Saves the ribbon's current state to a stream, as a layout that LoadLayoutFile reads.
+        /// </summary>
+        public void SaveLayoutFile(System.IO.Stream stream)
+        {
+            GetLayout().Save(stream);
+        }
+
+        /// <summary>
+        /// Applies the state that SaveLayoutFile wrote to the stream.
+        /// </summary>
+        public void LoadLayoutFile(System.IO.Stream stream)
+        {
+            LoadLayout(RibbonLayout.FromStream(stream));
+        }
+
+        /// <summary>
         /// Whether the ribbon saves its layout into the application settings when it is disposed.
         /// </summary>
         [DefaultValue(false)]
