@@ -900,36 +900,6 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
 
-        public static string a(object obj)
-        {
-            string text = "";
-            if (obj is RibbonTab)
-            {
-                RibbonTab tab = ((RibbonTab)(obj));
-                text = global::a.bjq("ᓄ") + tab.d() + global::a.bjq("ᓆ");
-                if (tab.Key.Length > 0)
-                    text += global::a.bjq("ᒉᒖᒉᒐ") + tab.Key +
-                        global::a.bjq("ᒐ");
-            }
-            else if (obj is RibbonContextualTab)
-            {
-                RibbonContextualTab tab = ((RibbonContextualTab)(obj));
-                text = global::a.bjq("ᓄ") + tab.c() + global::a.bjq("ᓆ");
-                if (tab.Key.Length > 0)
-                    text += global::a.bjq("ᒉᒖᒉᒐ") + tab.Key +
-                        global::a.bjq("ᒐ");
-            }
-            else if (obj is CommandBase)
-            {
-                CommandBase button = ((CommandBase)(obj));
-                text = global::a.bjq("ᓄ") + button.j() + global::a.bjq("ᓆ");
-                if (button.Key.Length > 0)
-                    text += global::a.bjq("ᒉᒖᒉᒐ") + button.Key +
-                        global::a.bjq("ᒐ");
-            }
-            return text;
-        }
-
         internal static Office2007ColorScheme a(Janus.Windows.Common.Office2007ColorScheme c)
         {
             switch (c)

@@ -62,7 +62,7 @@ namespace Janus.Windows.Ribbon
 
                 applicationDefaultTexts[(int)textID] = value;
 
-                ribbon.InvalidateUI();
+                ribbon.InvalidateRibbonLayout();
             }
         }
 

@@ -198,6 +198,25 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // A designer removes only the components of the form it edits, not inherited ones.
+        internal bool IsRemovable
+        {
+            get { return IsInheritedComponent; }
+        }
+
+        // A designer moves the components an inherited form lets it change.
+        internal bool IsMovable
+        {
+            get { return IsInheritedComponentModificable; }
+        }
+
+        // The ribbon a command created by a designer belongs to before it joins a collection.
+        internal Ribbon ParentRibbon
+        {
+            get { return this.Ribbon; }
+            set { this.disableLayoutFromRibbon = value; }
+        }
+
         #endregion
 
         #region Public properties

@@ -722,6 +722,19 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // A designer removes only the contextual tabs of the form it edits (IsRibbonDesignMode) and
+        // moves those an inherited form lets it change (IsInheritedReadOnly is false only for a
+        // read-only inherited one).
+        internal bool IsRemovable
+        {
+            get { return this.IsRibbonDesignMode; }
+        }
+
+        internal bool IsShortcutMovable
+        {
+            get { return this.IsInheritedReadOnly; }
+        }
+
         internal int VisibleTabCount
         {
             get

@@ -117,6 +117,26 @@ namespace Janus.Windows.Ribbon
             List.Remove(group);
         }
 
+        public void AddRange(RibbonGroup[] groups)
+        {
+            foreach (RibbonGroup group in groups)
+            {
+                Add(group);
+            }
+        }
+
+        /// <summary>
+        /// Removes the groups one by one, so each leaves its tab as Remove takes it out (the base
+        /// Clear would skip OnRemoveComplete).
+        /// </summary>
+        public new void Clear()
+        {
+            while (Count > 0)
+            {
+                Remove(this[0]);
+            }
+        }
+
         public bool Contains(RibbonGroup group)
         {
             return List.Contains(group);

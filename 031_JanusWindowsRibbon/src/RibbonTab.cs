@@ -909,6 +909,26 @@ namespace Janus.Windows.Ribbon
       }
     }
 
+    // A designer removes only the tabs of the form it edits, not inherited ones, and moves the
+    // tabs an inherited form lets it change.
+    internal bool IsRemovable
+    {
+      get { return this.GetInheritance() == InheritanceAttribute.NotInherited; }
+    }
+
+    internal bool IsShortcutMovable
+    {
+      get { return this.GetInheritance() != InheritanceAttribute.InheritedReadOnly; }
+    }
+
+    private InheritanceAttribute GetInheritance()
+    {
+      if (this.Container == null)
+        return InheritanceAttribute.NotInherited;
+      IInheritanceService service = (IInheritanceService)this.GetService(typeof(IInheritanceService));
+      return service != null ? service.GetInheritanceAttribute(this) : InheritanceAttribute.NotInherited;
+    }
+
     internal bool Hidden
     {
       get { return this.hidden; }

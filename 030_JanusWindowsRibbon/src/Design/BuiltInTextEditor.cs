@@ -7,7 +7,7 @@ using System.ComponentModel.Design;
 
 namespace Janus.Windows.Ribbon.Design
 {
-    internal class BuiltInTextEditor : UserControl, ISelectionChecker
+    internal class BuiltInTextEditor : UserControl, ICommandEditorPage
     {
         #region Events
 
@@ -55,8 +55,8 @@ namespace Janus.Windows.Ribbon.Design
                 DataRow row = dataTable.NewRow();
                 row[parameterIdColumn] = i;
                 row[nameColumn] = builtInText.ToString();
-                row[descriptionColumn] = textList.a(builtInText);
-                row[valueColumn] = textList.b(builtInText);
+                row[descriptionColumn] = textList.GetDefaultText(builtInText);
+                row[valueColumn] = textList.GetRibbonText(builtInText);
                 dataTable.Rows.Add(row);
             }
             dataTable.DefaultView.AllowNew = false;
@@ -83,9 +83,9 @@ namespace Janus.Windows.Ribbon.Design
 
         #endregion
 
-        #region Implementation of ISelectionChecker
+        #region Implementation of ICommandEditorPage
 
-        object ISelectionChecker.SelectedObject
+        object ICommandEditorPage.SelectedObject
         {
             get { return this.selectedObject; }
             set
@@ -195,22 +195,22 @@ namespace Janus.Windows.Ribbon.Design
 
         #endregion
 
-        #region ISelectionChecker Members
+        #region ICommandEditorPage Members
 
-        Image ISelectionChecker.ItemImage
+        Image ICommandEditorPage.ItemImage
         {
             get { return null; }
             set { }
         }
 
-        event EventHandler ISelectionChecker.SelectedObjectChanged
+        event EventHandler ICommandEditorPage.SelectedObjectChanged
         {
             add { this.Events.AddHandler(SelectedObjectChangedEvent, value); }
             remove { this.Events.RemoveHandler(SelectedObjectChangedEvent, value); }
         }
         private static readonly object SelectedObjectChangedEvent = new object();
 
-        event EventHandler ISelectionChecker.RefreshTree
+        event EventHandler ICommandEditorPage.RefreshTree
         {
             add { this.Events.AddHandler(RefreshTreeEvent, value); }
             remove { this.Events.RemoveHandler(RefreshTreeEvent, value); }
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon.Design
             if (handler != null) { handler(this, e); }
         }
 
-        bool ISelectionChecker.CommitChanges()
+        bool ICommandEditorPage.CommitChanges()
         {
             foreach (DataRow row in dataTable.Rows)
             {
@@ -243,9 +243,9 @@ namespace Janus.Windows.Ribbon.Design
 
         #endregion
 
-        #region ISelectionChecker Members
+        #region ICommandEditorPage Members
 
-        void ISelectionChecker.SetSite(ISite site)
+        void ICommandEditorPage.SetSite(ISite site)
         {
         }
         #endregion
@@ -261,10 +261,10 @@ namespace Janus.Windows.Ribbon.Design
         }
         #endregion
 
-        #region ISelectionChecker Members
+        #region ICommandEditorPage Members
 
 
-        bool ISelectionChecker.Support(ToolbarOptions option)
+        bool ICommandEditorPage.Support(ToolbarOptions option)
         {
             return false;
         }

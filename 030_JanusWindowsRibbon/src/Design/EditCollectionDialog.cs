@@ -8,7 +8,7 @@ using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon.Design
 {
     [ToolboxItem(false)]
-    internal class EditCollectionDialog : UserControl, ICollectionEditUI
+    internal class EditCollectionDialog : UserControl, ICommandEditorPage
     {
         #region private data
         private IContainer components;
@@ -98,12 +98,12 @@ namespace Janus.Windows.Ribbon.Design
         internal void AddStatusBarPanels()
         {
             if (ribbon != null)
-                ribbon.AddStatusBarPanels();
+                ribbon.InvalidateRibbonLayout();
             else
-                ribbonStatusBar.RefreshControls();
+                ribbonStatusBar.UpdateLayout();
         }
 
-        object ICollectionEditUI.SelectedObject
+        object ICommandEditorPage.SelectedObject
         {
             get { return objCollection; }
             set
@@ -123,7 +123,7 @@ namespace Janus.Windows.Ribbon.Design
             CommandCollection col = objCollection as CommandCollection;
             if (col != null)
             {
-                if (col.commandManager.CanBeParentTo(CommandType.StatusBarPanel) && ribbonStatusBar != null)
+                if (col.parent.CanBeParentTo(CommandType.StatusBarPanel) && ribbonStatusBar != null)
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewStatusBarPanelCommand");
                     AddCommand.Image = myImgList.Images[13];
@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.SmallButton))
+                if (col.parent.CanBeParentTo(CommandType.SmallButton))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewSmallButtonCommand");
                     AddCommand.Image = myImgList.Images[13];
@@ -145,7 +145,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.DropDownButton))
+                if (col.parent.CanBeParentTo(CommandType.DropDownButton))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewDropDownButtonCommand");
                     AddCommand.Image = myImgList.Images[15];
@@ -156,7 +156,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.ButtonGroup))
+                if (col.parent.CanBeParentTo(CommandType.ButtonGroup))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewButtonGroupCommand");
                     AddCommand.Image = myImgList.Images[10];
@@ -167,7 +167,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.Box))
+                if (col.parent.CanBeParentTo(CommandType.Box))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewCommandBoxCommand");
                     AddCommand.Image = myImgList.Images[14];
@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.Separator))
+                if (col.parent.CanBeParentTo(CommandType.Separator))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewSeparatorCommand");
                     AddCommand.Image = myImgList.Images[20];
@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.Label))
+                if (col.parent.CanBeParentTo(CommandType.Label))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewLabelCommand");
                     AddCommand.Image = myImgList.Images[19];
@@ -197,7 +197,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.ContainerControl))
+                if (col.parent.CanBeParentTo(CommandType.ContainerControl))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewComboBoxCommand");
                     AddCommand.Image = myImgList.Images[12];
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon.Design
                     dropDownButton1.DropDownItems.Add(AddCommand);
                 }
 
-                if (col.commandManager.CanBeParentTo(CommandType.Gallery))
+                if (col.parent.CanBeParentTo(CommandType.Gallery))
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewGalleryCommand");
                     AddCommand.Image = myImgList.Images[18];
@@ -347,12 +347,12 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
-        bool ICollectionEditUI.CommitChanges()
+        bool ICommandEditorPage.CommitChanges()
         {
             return Commit();
         }
 
-        Image ICollectionEditUI.ItemImage
+        Image ICommandEditorPage.ItemImage
         {
             get { return _icon; }
             set
@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
-        void ICollectionEditUI.SetSite(ISite site)
+        void ICommandEditorPage.SetSite(ISite site)
         {
         }
 
@@ -395,7 +395,7 @@ namespace Janus.Windows.Ribbon.Design
             ArrayList toCheck = new ArrayList();
             foreach (CommandBase item in col)
                 toCheck.Add(item);
-            col.ClearItems();
+            col.Clear();
             CommandBase[] ar = new CommandBase[internalCollection.Count];
             internalCollection.CopyTo(ar);
             col.AddRange(ar);
@@ -415,7 +415,7 @@ namespace Janus.Windows.Ribbon.Design
             ArrayList toCheck = new ArrayList();            
             foreach (RibbonGroup item in groups)
                 toCheck.Add(item);
-            groups.ClearItems();
+            groups.Clear();
             RibbonGroup[] ar = new RibbonGroup[internalCollection.Count];
             internalCollection.CopyTo(ar);
             groups.AddRange(ar);
@@ -435,7 +435,7 @@ namespace Janus.Windows.Ribbon.Design
             ArrayList toCheck = new ArrayList();
             foreach (RibbonContextualTab item in tabColl)
                 toCheck.Add(item);
-            tabColl.ClearItems();
+            tabColl.Clear();
             RibbonContextualTab[] ar = new RibbonContextualTab[internalCollection.Count];
             internalCollection.CopyTo(ar);
             tabColl.AddRange(ar);
@@ -455,7 +455,7 @@ namespace Janus.Windows.Ribbon.Design
             ArrayList toCheck = new ArrayList();
             foreach (GalleryItem item in col)
                 toCheck.Add(item);
-            col.ClearItems();
+            col.Clear();
             GalleryItem[] ar = new GalleryItem[internalCollection.Count];
             internalCollection.CopyTo(ar);
             col.AddRange(ar);
@@ -475,7 +475,7 @@ namespace Janus.Windows.Ribbon.Design
             ArrayList toCheck = new ArrayList();
             foreach (RibbonTab item in tabCol)
                 toCheck.Add(item);
-            tabCol.ClearItems();
+            tabCol.Clear();
             RibbonTab[] ar = new RibbonTab[internalCollection.Count];
             internalCollection.CopyTo(ar);
             tabCol.AddRange(ar);
@@ -489,7 +489,7 @@ namespace Janus.Windows.Ribbon.Design
             return true;
         }
 
-        bool ICollectionEditUI.Support(ToolbarOptions option)
+        bool ICommandEditorPage.Support(ToolbarOptions option)
         {
             bool ret = (option & _options) != 0;
             
@@ -721,9 +721,9 @@ namespace Janus.Windows.Ribbon.Design
         }
         #endregion
 
-        #region ICollectionEditUI Members
+        #region ICommandEditorPage Members
 
-        event EventHandler ICollectionEditUI.SelectedObjectChanged
+        event EventHandler ICommandEditorPage.SelectedObjectChanged
         {
             add
             {
@@ -738,7 +738,7 @@ namespace Janus.Windows.Ribbon.Design
         /// <summary>
         /// Occurs when refresh treeview
         /// </summary>
-        event EventHandler ICollectionEditUI.RefreshTree
+        event EventHandler ICommandEditorPage.RefreshTree
         {
             add
             {

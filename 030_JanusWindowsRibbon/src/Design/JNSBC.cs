@@ -9,13 +9,13 @@ using Microsoft.Win32;
 namespace Janus.Windows.Ribbon.Design
 {
 	[System.ComponentModel.ToolboxItem(false)]
-	internal class JNSBC : System.Windows.Forms.Form
+	internal class RibbonDesigner : System.Windows.Forms.Form
 	{
 		#region Designer Code
 
 		private System.ComponentModel.IContainer components = null;
 
-		internal JNSBC()
+		internal RibbonDesigner()
 		{
 			this.InitializeComponent();
 			this.AutoScaleMode = AutoScaleMode.None;
@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon.Design
 		private void InitializeComponent() 
 		{
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(JNSBC));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RibbonDesigner));
             this.buttonPanel = new System.Windows.Forms.Panel();
             this.cancelButton = new System.Windows.Forms.Button();
             this.okButton = new System.Windows.Forms.Button();
@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon.Design
             this.cancelButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.cancelButton.Location = new System.Drawing.Point(544, 12);
-            this.cancelButton.Name = "Janus.Windows.Ribbon.RibbonEditor.JNSBC.cancelButton";
+            this.cancelButton.Name = "Janus.Windows.Ribbon.RibbonEditor.RibbonDesigner.cancelButton";
             this.cancelButton.Size = new System.Drawing.Size(80, 24);
             this.cancelButton.TabIndex = 1;
             this.cancelButton.Text = "Cancel";
@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon.Design
             this.okButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.okButton.Location = new System.Drawing.Point(456, 12);
-            this.okButton.Name = "Janus.Windows.Ribbon.RibbonEditor.JNSBC.okButton";
+            this.okButton.Name = "Janus.Windows.Ribbon.RibbonEditor.RibbonDesigner.okButton";
             this.okButton.Size = new System.Drawing.Size(80, 24);
             this.okButton.TabIndex = 0;
             this.okButton.Text = "OK";
@@ -127,7 +127,7 @@ namespace Janus.Windows.Ribbon.Design
             this.Controls.Add(this.tabControl);
             this.Controls.Add(this.buttonPanel);
             this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.Name = "Janus.Windows.Ribbon.RibbonEditor.JNSBC";
+            this.Name = "Janus.Windows.Ribbon.RibbonEditor.RibbonDesigner";
             this.Padding = new System.Windows.Forms.Padding(4);
             this.ShowInTaskbar = false;
             this.buttonPanel.ResumeLayout(false);
@@ -261,7 +261,7 @@ namespace Janus.Windows.Ribbon.Design
                             }
                             else if (this.selectedPage.Name == "tabPageLayout")
                             {
-                                this.EditorPanel = new JNSDG();
+                                this.EditorPanel = new RibbonLayoutPage();
                                 return;
                             }
                         }
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon.Design
         {
             this.SelectedPage = this.tabControl.SelectedTab;
         }
-        private JNSBB EditorPanel
+        private IRibbonDesignerPage EditorPanel
         {
             get
             {
@@ -367,7 +367,7 @@ namespace Janus.Windows.Ribbon.Design
             }
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus\\Windows\\Janus.Windows.Ribbon.RibbonEditor\\Janus.Windows.Ribbon.RibbonEditor.JNSBC");
+                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus\\Windows\\Janus.Windows.Ribbon.RibbonEditor\\Janus.Windows.Ribbon.RibbonEditor.RibbonDesigner");
                 if (WindowState == System.Windows.Forms.FormWindowState.Normal)
                 {
                     key.SetValue("Width", this.Width);
@@ -386,7 +386,7 @@ namespace Janus.Windows.Ribbon.Design
             base.OnLoad(e);
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus\\Windows\\Janus.Windows.Ribbon.RibbonEditor\\Janus.Windows.Ribbon.RibbonEditor.JNSBC");
+                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus\\Windows\\Janus.Windows.Ribbon.RibbonEditor\\Janus.Windows.Ribbon.RibbonEditor.RibbonDesigner");
                 Rectangle rectangle = new Rectangle();
                 string windowState = (string)key.GetValue("WindowState", System.Windows.Forms.FormWindowState.Normal);
                 if (windowState == "Normal")
@@ -464,7 +464,7 @@ namespace Janus.Windows.Ribbon.Design
         private Ribbon ribbon;
         private RibbonStatusBar statusBar;
         private System.Windows.Forms.TabPage selectedPage;
-        private JNSBB editorPanel;
+        private IRibbonDesignerPage editorPanel;
 
 		#endregion Private Fields
 

@@ -12,7 +12,7 @@ using System.Windows.Forms.Design.Behavior;
 
 namespace Janus.Windows.Ribbon.Design
 {
-	internal class JNSCX : UserControl, JNSBB
+	internal class JNSCX : UserControl, IRibbonDesignerPage
 	{
 		private ImageList imageList1;
 		private System.Windows.Forms.SaveFileDialog saveFileDialog1;
@@ -276,7 +276,7 @@ namespace Janus.Windows.Ribbon.Design
 		}
 		#endregion
 
-		Ribbon JNSBB.Ribbon
+		Ribbon IRibbonDesignerPage.Ribbon
 		{
 			get { return ribbon; }
 			set
@@ -292,7 +292,7 @@ namespace Janus.Windows.Ribbon.Design
 				}
 			}
 		}
-		RibbonStatusBar JNSBB.StatusBar
+		RibbonStatusBar IRibbonDesignerPage.StatusBar
 		{
 			get { return statusBar; }
 			set
@@ -308,11 +308,11 @@ namespace Janus.Windows.Ribbon.Design
 				}
 			}
 		}
-		void JNSBB.Unload()
+		void IRibbonDesignerPage.Unload()
 		{
 		}
 
-		bool JNSBB.CommitChanges()
+		bool IRibbonDesignerPage.CommitChanges()
 		{
 			return true;
 		}
@@ -351,16 +351,16 @@ namespace Janus.Windows.Ribbon.Design
 		private TreeNode CreateRibbonNode(RibbonLayout lay)
 		{
 			string text = "";
-			if (lay.a() == null)
+			if (lay.ParentCollection == null)
 			{
 				text = "RootRibbon";
 			}
 			else
 			{
-				text = "[ " + lay.a().IndexOf(lay) + " ] " + lay.Key + " ]";
+				text = "[ " + lay.ParentCollection.IndexOf(lay) + " ] " + lay.Key + " ]";
 			}
 			TreeNode node = new TreeNode(text, 2, 2);
-			if (lay.abc)
+			if (lay.IsCurrentLayout)
 			{
 				node.SelectedImageIndex = 3;
 				node.ImageIndex = 3;
@@ -380,9 +380,9 @@ namespace Janus.Windows.Ribbon.Design
 			{
 				TreeNode node = treeView1.SelectedNode;
 				RibbonLayout lay = (RibbonLayout)node.Tag;
-				if (lay.a() != null)
+				if (lay.ParentCollection != null)
 				{
-					lay.a().Remove(lay);
+					lay.ParentCollection.Remove(lay);
 				}
 				Load();
 				this.UpdateButtons();
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon.Design
 		void btnAddRootLayout_Click(object sender, EventArgs e)
 		{
 			JNSAM dlg = new JNSAM();
-			dlg.a("");
+			dlg.FileName = "";
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
 				if (ribbon != null)
@@ -402,7 +402,7 @@ namespace Janus.Windows.Ribbon.Design
 					ribbon.Layouts.Add(layout);
 					try
 					{
-						layout.Key = dlg.a();	
+						layout.Key = dlg.FileName;	
 					}
 					catch
 					{
@@ -439,16 +439,16 @@ namespace Janus.Windows.Ribbon.Design
 							lay.Update();
 						RibbonLayout lay2 = lay.CloneLayout(true);
 						lay2.Key = "Copy of " + lay.Key;
-                        if (lay.a() != null)
+                        if (lay.ParentCollection != null)
 						{
-                            if (lay.a().Contains(lay2.Key))
+                            if (lay.ParentCollection.Contains(lay2.Key))
 							{
 								int index = 1;
-                                while (lay.a().Contains(lay2.Key + index))
+                                while (lay.ParentCollection.Contains(lay2.Key + index))
 									index++;
 								lay2.Key = lay2.Key + index;
 							}
-							lay.a().Add(lay2);
+							lay.ParentCollection.Add(lay2);
 						}
 						ribbon.CurrentLayout = lay2;
 					}
@@ -469,7 +469,7 @@ namespace Janus.Windows.Ribbon.Design
 				if (node != null && this.ribbon != null)
 				{
 					RibbonLayout lay = (RibbonLayout)node.Tag;
-					if (lay.a() == null)
+					if (lay.ParentCollection == null)
 					{
 						this.OnSelectTab(EventArgs.Empty);
 						return;
@@ -545,7 +545,7 @@ namespace Janus.Windows.Ribbon.Design
 			}
 			this.OnDataChanged(EventArgs.Empty);
 		}
-		event System.EventHandler JNSBB.SelectTab
+		event System.EventHandler IRibbonDesignerPage.SelectTab
 		{
 			add
 			{
@@ -569,7 +569,7 @@ namespace Janus.Windows.Ribbon.Design
 		{
 			if (treeView1.SelectedNode == null)
 			{
-				if (this.ribbon != null && ((RibbonLayout)treeView1.SelectedNode.Tag).a() == null)
+				if (this.ribbon != null && ((RibbonLayout)treeView1.SelectedNode.Tag).ParentCollection == null)
 				{
 					propertyGrid1.SelectedObject = null;
 				}
@@ -589,9 +589,9 @@ namespace Janus.Windows.Ribbon.Design
 
 			if (this.ribbon != null)
 			{
-				this.btnCloneLayout.Enabled = isRibbonSelected && ((RibbonLayout)treeView1.SelectedNode.Tag).a() != null;
-				this.btnRemoveLayout.Enabled = isRibbonSelected && ((RibbonLayout)treeView1.SelectedNode.Tag).a() != null;
-				this.btnAddChildLayout.Enabled = isRibbonSelected && ((RibbonLayout)treeView1.SelectedNode.Tag).a() != null;
+				this.btnCloneLayout.Enabled = isRibbonSelected && ((RibbonLayout)treeView1.SelectedNode.Tag).ParentCollection != null;
+				this.btnRemoveLayout.Enabled = isRibbonSelected && ((RibbonLayout)treeView1.SelectedNode.Tag).ParentCollection != null;
+				this.btnAddChildLayout.Enabled = isRibbonSelected && ((RibbonLayout)treeView1.SelectedNode.Tag).ParentCollection != null;
 			}
 		}
 		void btnAddChildLayout_Click(object sender, EventArgs e)

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace Janus.Windows.Ribbon.Design
 {
 	[ToolboxItem(false)]
-	internal class JNSDG : System.Windows.Forms.UserControl, JNSBB
+	internal class RibbonLayoutPage : System.Windows.Forms.UserControl, IRibbonDesignerPage
 	{
 		private System.ComponentModel.IContainer components;
         private Label label1;
@@ -24,7 +24,7 @@ namespace Janus.Windows.Ribbon.Design
         private RibbonStatusBar statusBar;
         private bool suppressSelection;
         private object selectedObject;
-        private JNSY editor;
+        private ICommandEditorPage editor;
         public event EventHandler DataChanged
         {
             add
@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
-        internal JNSDG()
+        internal RibbonLayoutPage()
 		{
 			this.InitializeComponent();
 		}
@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon.Design
 		private void InitializeComponent()
 		{
             this.components = new System.ComponentModel.Container();
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(JNSDG));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RibbonLayoutPage));
             this.label2 = new System.Windows.Forms.Label();
             this.panel1 = new System.Windows.Forms.Panel();
             this.panel4 = new System.Windows.Forms.Panel();
@@ -205,14 +205,14 @@ namespace Janus.Windows.Ribbon.Design
             this.label1.TabIndex = 0;
             this.label1.Text = "Layout:";
             // 
-            // JNSDG
+            // RibbonLayoutPage
             // 
             this.Controls.Add(this.label1);
             this.Controls.Add(this.comboBox1);
             this.Controls.Add(this.panel1);
             this.Controls.Add(this.label2);
             this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.Name = "JNSDG";
+            this.Name = "RibbonLayoutPage";
             this.Size = new System.Drawing.Size(672, 416);
             this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -434,7 +434,7 @@ namespace Janus.Windows.Ribbon.Design
 
         private TreeNode CreateNode(RibbonContextualTab contextualTab)
         {
-            TreeNode node = new TreeNode(JNSBH.a(contextualTab), 0, 0);
+            TreeNode node = new TreeNode(a(contextualTab), 0, 0);
             node.Tag = contextualTab;
             node.Nodes.Add(this.CreateNode(contextualTab.Tabs));
             return node;
@@ -442,7 +442,7 @@ namespace Janus.Windows.Ribbon.Design
 
         private TreeNode CreateNode(RibbonTab tab)
         {
-            TreeNode node = new TreeNode(JNSBH.a(tab), 4, 4);
+            TreeNode node = new TreeNode(a(tab), 4, 4);
             node.Nodes.Add(this.CreateNode(tab.Groups));
             node.Tag = tab;
             return node;
@@ -540,7 +540,7 @@ namespace Janus.Windows.Ribbon.Design
                     imageIndex = 19;
                     break;
             }
-            TreeNode node = new TreeNode(JNSBH.a(command), imageIndex, imageIndex);
+            TreeNode node = new TreeNode(a(command), imageIndex, imageIndex);
             node.Tag = command;
             if (command is DropDownCommand)
             {
@@ -622,6 +622,37 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
+        // The text of a tree node: the element's text and, when it has one, its key.
+        private static string a(object obj)
+        {
+            string text = "";
+            if (obj is RibbonTab)
+            {
+                RibbonTab tab = ((RibbonTab)(obj));
+                text = global::a.bjq("ᓄ") + tab.Text + global::a.bjq("ᓆ");
+                if (tab.Key.Length > 0)
+                    text += global::a.bjq("ᒉᒖᒉᒐ") + tab.Key +
+                        global::a.bjq("ᒐ");
+            }
+            else if (obj is RibbonContextualTab)
+            {
+                RibbonContextualTab tab = ((RibbonContextualTab)(obj));
+                text = global::a.bjq("ᓄ") + tab.Text + global::a.bjq("ᓆ");
+                if (tab.Key.Length > 0)
+                    text += global::a.bjq("ᒉᒖᒉᒐ") + tab.Key +
+                        global::a.bjq("ᒐ");
+            }
+            else if (obj is CommandBase)
+            {
+                CommandBase button = ((CommandBase)(obj));
+                text = global::a.bjq("ᓄ") + button.Name + global::a.bjq("ᓆ");
+                if (button.Key.Length > 0)
+                    text += global::a.bjq("ᒉᒖᒉᒐ") + button.Key +
+                        global::a.bjq("ᒐ");
+            }
+            return text;
+        }
+
         object SelectedObject
         {
             get
@@ -645,29 +676,29 @@ namespace Janus.Windows.Ribbon.Design
                     {
                         if (this.treeView1.SelectedNode.Parent.Tag is Ribbon)
                         {
-                            this.SetEditor(new JNSDO(this.ribbon));
+                            this.SetEditor(new EditCollectionDialog(this.ribbon));
                         }
                         else if (this.ribbon != null)
                         {
-                            this.SetEditor(new JNSDA(this.ribbon));
+                            this.SetEditor(new EditCollectionDialog(this.ribbon));
                         }
                         else
                         {
-                            this.SetEditor(new JNSDA(this.statusBar));
+                            this.SetEditor(new EditCollectionDialog(this.statusBar));
                         }
                     }
                     else if (this.ribbon != null)
                     {
-                        this.SetEditor(new JNSDA(this.ribbon));
+                        this.SetEditor(new EditCollectionDialog(this.ribbon));
                     }
                     else
                     {
-                        this.SetEditor(new JNSDA(this.statusBar));
+                        this.SetEditor(new EditCollectionDialog(this.statusBar));
                     }
                 }
                 else if (this.selectedObject is BuiltInTextList)
                 {
-                    this.SetEditor(new JNSBZ(this.ribbon.BuiltInTexts));
+                    this.SetEditor(new BuiltInTextEditor(this.ribbon.BuiltInTexts));
                 }
                 else
                 {
@@ -697,7 +728,7 @@ namespace Janus.Windows.Ribbon.Design
             return null;
         }
 
-        JNSY Editor
+        ICommandEditorPage Editor
         {
             get
             {
@@ -705,7 +736,7 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
-        void SetEditor(JNSY value)
+        void SetEditor(ICommandEditorPage value)
         {
             if (this.editor != value)
             {
@@ -804,24 +835,24 @@ namespace Janus.Windows.Ribbon.Design
 
         private static object SelectTabEvent = new object();
 
-        event EventHandler JNSBB.SelectTab
+        event EventHandler IRibbonDesignerPage.SelectTab
         {
             add
             {
-                this.Events.AddHandler(JNSDG.SelectTabEvent, value);
+                this.Events.AddHandler(RibbonLayoutPage.SelectTabEvent, value);
             }
             remove
             {
-                this.Events.RemoveHandler(JNSDG.SelectTabEvent, value);
+                this.Events.RemoveHandler(RibbonLayoutPage.SelectTabEvent, value);
             }
         }
 
-        void JNSBB.Unload()
+        void IRibbonDesignerPage.Unload()
         {
             this.SetEditor(null);
         }
 
-        bool JNSBB.CommitChanges()
+        bool IRibbonDesignerPage.CommitChanges()
         {
             if (this.editor != null)
             {
@@ -830,7 +861,7 @@ namespace Janus.Windows.Ribbon.Design
             return true;
         }
 
-        Ribbon JNSBB.Ribbon
+        Ribbon IRibbonDesignerPage.Ribbon
         {
             get
             {
@@ -846,7 +877,7 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
-        RibbonStatusBar JNSBB.StatusBar
+        RibbonStatusBar IRibbonDesignerPage.StatusBar
         {
             get
             {

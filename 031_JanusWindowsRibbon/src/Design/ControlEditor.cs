@@ -52,15 +52,15 @@ namespace Janus.Windows.Ribbon.Design
             {
                 ribbonsContainer = contrCommand.Ribbon.Parent;
             }
-            else if (contrCommand.Bar != null)
+            else if (contrCommand.RibbonStatusStrip != null)
             {
-                ribbonsContainer = contrCommand.Bar.FindForm();
+                ribbonsContainer = contrCommand.RibbonStatusStrip.FindForm();
                 if (ribbonsContainer == null)
-                    ribbonsContainer = contrCommand.Bar.Parent;
+                    ribbonsContainer = contrCommand.RibbonStatusStrip.Parent;
             }
-            else if (contrCommand.CommandsOwner != null && contrCommand.CommandsOwner.GetOwner() is RibbonContextMenu)
+            else if (contrCommand.CommandsOwner != null && contrCommand.CommandsOwner.parent is RibbonContextMenu)
             {
-                Control ctl = ((RibbonContextMenu)contrCommand.CommandsOwner.GetOwner()).SourceControl;
+                Control ctl = ((RibbonContextMenu)contrCommand.CommandsOwner.parent).SourceControl;
                 Form form = JNSDJ.GetTopForm(ctl);
                 ribbonsContainer = form;
             }

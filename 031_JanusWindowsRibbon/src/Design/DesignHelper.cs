@@ -34,7 +34,7 @@ namespace Janus.Windows.Ribbon.Design
         {
             using (RibbonDesigner ribbonDesigner = new RibbonDesigner())
             {
-                ribbonDesigner.Initialize(ribbon);
+                ribbonDesigner.a(ribbon);
                 return ribbonDesigner.DialogResult;
             }
         }
@@ -43,7 +43,7 @@ namespace Janus.Windows.Ribbon.Design
         {
             using (RibbonDesigner ribbonDesigner = new RibbonDesigner())
             {
-                ribbonDesigner.Initialize(statusBar);
+                ribbonDesigner.a(statusBar);
                 return ribbonDesigner.DialogResult;
             }
         }
