@@ -602,15 +602,11 @@ namespace Janus.Windows.Ribbon
                 this.backstageItem = new JNSAN(this.ribbon.BackstageMenu);
                 this.items.Add(this.backstageItem);
             }
-            using (var tabEnumerator = this.ribbon.Tabs.GetEnumerator())
+            foreach (RibbonTab ribbonTab in this.ribbon.Tabs)
             {
-                while (tabEnumerator.MoveNext())
+                if (ribbonTab.Visible)
                 {
-                    var ribbonTab = tabEnumerator.Current;
-                    if (ribbonTab.Visible)
-                    {
-                        this.items.Add(new JNSAL(ribbonTab, this.ribbon));
-                    }
+                    this.items.Add(new JNSAL(ribbonTab, this.ribbon));
                 }
             }
             using (var contextualEnumerator = this.ribbon.bec.GetEnumerator())
@@ -618,15 +614,11 @@ namespace Janus.Windows.Ribbon
                 while (contextualEnumerator.MoveNext())
                 {
                     var contextualTab = contextualEnumerator.Current;
-                    using (var contextualTabEnumerator = contextualTab.Tabs.GetEnumerator())
+                    foreach (RibbonTab tab in contextualTab.Tabs)
                     {
-                        while (contextualTabEnumerator.MoveNext())
+                        if (tab.Visible)
                         {
-                            var tab = contextualTabEnumerator.Current;
-                            if (tab.Visible)
-                            {
-                                this.items.Add(new JNSAL(tab, this.ribbon, true));
-                            }
+                            this.items.Add(new JNSAL(tab, this.ribbon, true));
                         }
                     }
                 }

@@ -181,6 +181,59 @@ namespace Janus.Windows.Ribbon
             g(true);
         }
 
+        // The active MDI child of the ribbon's form while it is maximized: its window buttons
+        // stand at the right of the tab row.
+        internal Form aD()
+        {
+            Form form = GetHookForm();
+            if (form == null || !form.IsMdiContainer)
+            {
+                return null;
+            }
+            Form child = form.ActiveMdiChild;
+            return child != null && child.WindowState == FormWindowState.Maximized ? child : null;
+        }
+
+        internal bool aC()
+        {
+            return aD() != null;
+        }
+
+        // The tab row's buttons for the maximized MDI child: close, restore and minimize it.
+        internal void aF()
+        {
+            Form child = aD();
+            if (child != null)
+            {
+                child.Close();
+            }
+        }
+
+        internal void aG()
+        {
+            Form child = aD();
+            if (child != null)
+            {
+                child.WindowState = FormWindowState.Normal;
+            }
+        }
+
+        internal void aH()
+        {
+            Form child = aD();
+            if (child != null)
+            {
+                child.WindowState = FormWindowState.Minimized;
+            }
+        }
+
+        // The size of the square buttons in the tab row (help, minimize, the MDI child's window
+        // buttons): a little less than the row, at least 16 px.
+        internal int I()
+        {
+            return System.Math.Max(16, _tabRowHeight - 4);
+        }
+
         // The margins of the tab content inside the ribbon: one pixel at each side and seven
         // below the groups, where the content's bottom border and shadow are drawn.
         internal Padding g()

@@ -786,6 +786,26 @@ namespace Janus.Windows.Ribbon
             set { minimizeOnDoubleClick = value; }
         }
 
+        private bool allowMinimize = true;
+
+        /// <summary>
+        /// Specifies whether the Office 2010 tab row shows the button that minimizes and restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the tab row shows the button that minimizes and restores the Ribbon.")]
+        public bool AllowMinimize
+        {
+            get { return allowMinimize; }
+            set
+            {
+                if (allowMinimize != value)
+                {
+                    allowMinimize = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
         private bool allowMerge = true;
 
         /// <summary>
