@@ -171,14 +171,12 @@ namespace Janus.Windows.Ribbon
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
-        // True when the desktop composes windows (DWM, glass frames); read again when the form's
-        // theme or frame changes.
-        private bool compositionEnabled;
-
+        // True when the desktop composes windows (DWM, glass frames): bgr, queried when the ribbon
+        // is built and again when the system colours (and so the theme or frame) change.
         internal bool IsCompositionEnabled
         {
-            get { return compositionEnabled; }
-            set { compositionEnabled = value; }
+            get { return bgr; }
+            set { bgr = value; }
         }
 
         // True while a designer hosts the ribbon.
