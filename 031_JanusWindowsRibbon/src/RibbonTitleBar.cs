@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                if (!this.ribbon.IsInDesignMode && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.GetHookForm() != null)
+                if (!this.ribbon.IsInDesignMode && this.ribbon.ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.CloseForm && this.ribbon.GetHookForm() != null)
                 {
                     this.ribbon.GetHookForm().Close();
                 }
@@ -504,7 +504,7 @@ namespace Janus.Windows.Ribbon
                                         }
                                         if (this.ribbon.IsInDesignMode)
                                         {
-                                            this.ribbon.a((Component)current.a());
+                                            this.ribbon.a((Component)current.ContextualTab);
                                         }
                                         return true;
                                     }
@@ -674,7 +674,7 @@ namespace Janus.Windows.Ribbon
             {
                 availableWidth -= HelpButton.ml.Width;
             }
-            if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == RibbonQuickAccessToolbarPosition.AboveRibbon)
+            if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
                 if (this.quickAccessToolbar == null)
                 {
@@ -731,7 +731,7 @@ namespace Janus.Windows.Ribbon
                 while (enumerator.MoveNext())
                 {
                     JNSCP current = enumerator.Current;
-                    Rectangle tabBounds = this.ribbon.a(g, current.a());
+                    Rectangle tabBounds = this.ribbon.a(g, current.ContextualTab);
                     if (tabBounds.IsEmpty)
                     {
                         current.mn = false;

@@ -771,6 +771,17 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        /// <summary>
+        /// Specifies what a double click on the application button does.
+        /// </summary>
+        [DefaultValue(ControlBoxDoubleClickAction.CloseForm)]
+        [Description("Specifies what a double click on the application button does.")]
+        public ControlBoxDoubleClickAction ControlBoxDoubleClickAction
+        {
+            get { return bhu; }
+            set { bhu = value; }
+        }
+
         private bool minimizeOnDoubleClick = true;
 
         /// <summary>
