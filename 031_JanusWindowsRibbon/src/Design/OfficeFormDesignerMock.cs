@@ -11,11 +11,11 @@ namespace Janus.Windows.Ribbon.Design
         {
             InitializeComponent();
 
-            Control c = contextualTab.Ribbon.GetRibbonTabsContainer();
+            Control c = contextualTab.Ribbon.GetHookForm();
             if (c == null)
                 c = contextualTab.Ribbon.Parent;
 
-            ucDesignOnOpen uc = new ucDesignOnOpen(contextualTab, c);
+            ContextualTabSettingsForm uc = new ContextualTabSettingsForm(contextualTab, c);
             uc.Dock = DockStyle.Fill;
             pnlMain.Controls.Add(uc);
         }
