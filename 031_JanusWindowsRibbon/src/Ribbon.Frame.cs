@@ -282,6 +282,48 @@ namespace Janus.Windows.Ribbon
             return bek.GetContextualTabBounds(contextualTab);
         }
 
+        // The bounds of a tab's header in the tab row as far as it is visible between the scroll
+        // buttons; empty while the tab has no header there.
+        internal Rectangle GetTabBounds(RibbonTab tab)
+        {
+            if (bek.Bounds.IsEmpty)
+            {
+                using (Graphics g = CreateGraphics())
+                {
+                    a(g, false);
+                }
+            }
+            JNSAL item = bek.FindItem(tab);
+            return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
+        }
+
+        // The groups of the selected tab that are shown.
+        internal int VisibleGroupsCount
+        {
+            get
+            {
+                int count = 0;
+                if (SelectedTab != null)
+                {
+                    foreach (RibbonGroup group in SelectedTab.Groups)
+                    {
+                        if (group.Visible)
+                        {
+                            count++;
+                        }
+                    }
+                }
+                return count;
+            }
+        }
+
+        // Raised after the layout pass has laid out the tab content.
+        internal event System.EventHandler LayoutComplete
+        {
+            add { Events.AddHandler(EventLayoutComplete, value); }
+            remove { Events.RemoveHandler(EventLayoutComplete, value); }
+        }
+
         /// <summary>
         /// Lays the ribbon out in the heights UpdateHeight computed: the title bar strip at the top,
         /// the tab row under it and, when layoutContent is set or the content is stale, the selected
@@ -312,6 +354,11 @@ namespace Janus.Windows.Ribbon
                 if (bgk == QuickAccessPosition.BelowRibbon && bem != null && !aB())
                 {
                     bem.ComputeLayout(g, client.X, client.Bottom - 26);
+                }
+                System.EventHandler handler = Events[EventLayoutComplete] as System.EventHandler;
+                if (handler != null)
+                {
+                    handler(this, System.EventArgs.Empty);
                 }
             }
         }

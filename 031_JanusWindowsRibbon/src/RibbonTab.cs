@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         if (this.Ribbon != null)
-          return this.Ribbon.GetTabRectangle(this);
+          return this.Ribbon.GetTabBounds(this);
         return Rectangle.Empty;
       }
     }

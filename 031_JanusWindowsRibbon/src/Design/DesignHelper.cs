@@ -12,8 +12,17 @@ namespace Janus.Windows.Ribbon.Design
     /// <summary>
     /// Defines a set of methods for design.
     /// </summary>
-    public class DesignHelper
+    public partial class DesignHelper
     {
+        /// <summary>
+        /// Validates the Ribbon licence when a component is sited in a designer, in the designer's
+        /// licence context (a trial licence applies as it does at run time).
+        /// </summary>
+        internal static void Init()
+        {
+            LicenseManager.Validate(typeof(Ribbon));
+        }
+
         public static void ShowAboutBox(Ribbon ribbon)
         {
             using (AboutBoxOfficeForm aboutBox = new AboutBoxOfficeForm())
@@ -50,7 +59,7 @@ namespace Janus.Windows.Ribbon.Design
 
         public static void RemoveFromOwner(RibbonTab tab)
         {
-            tab.Owner.RemoveCore(tab);
+            ((ITabContainer)tab.ParentCommandContainer).RemoveCore(tab);
         }        
         public static void RemoveFromOwner(CommandBase command)
         {
@@ -65,97 +74,14 @@ namespace Janus.Windows.Ribbon.Design
             return command.ParentCommand as System.ComponentModel.Component;
         }
 
-        public static CommandBase GetCommandAt(object glyphOwner, Point point)
-        {
-            ItemsBox itemsBox = glyphOwner as ItemsBox;
-            if (itemsBox != null)
-                return itemsBox.GetCommandAt(point);
-
-            return null;
-        }
-
-        public static Rectangle GetCommandBounds(object glyphOwner, CommandBase command)
-        {
-            ItemsBox itemsBox = glyphOwner as ItemsBox;
-            if (itemsBox != null)
-                return itemsBox.GetCommandBounds(command);
-
-            return Rectangle.Empty;
-        }
-
-        public static Rectangle GetBackstageBarBounds(object glyphOwner)
-        {
-            ItemsBox itemsBox = glyphOwner as ItemsBox;
-            if (itemsBox != null)
-                return itemsBox.GetBackstageBarBounds();
-
-            return Rectangle.Empty;
-        }
-
-        public static bool ProcessBackstageMouseDown(Ribbon ribbon, MouseButtons button, int x, int y)
-        {
-            return ribbon.ProcessBackstageMouseDown(button, x, y);
-        }
-
-        public static bool ProcessBackstageMouseUp(Ribbon ribbon, MouseButtons button, int x, int y)
-        {
-            return ribbon.ProcessBackstageMouseUp(button, x, y);
-        }
-
-        public static bool ProcessBackstageMouseMove(Ribbon ribbon, MouseButtons button, int x, int y)
-        {
-            return ribbon.ProcessBackstageMouseMove(button, x, y);
-        }
-
-        public static ISupportsDesignerMouse GetRibbonGroup(Ribbon ribbon, Point pt)
-        {
-            return ribbon.groupsPanel.GetRibbonGroup(pt.X, pt.Y);
-        }
-
-        public static ISupportsDesignerMouse GetPanelHandler(RibbonStatusBar statusBar, Point pt)
-        {
-            return statusBar.GetPanelHandler(pt.X, pt.Y);
-        }
-
-        public static void SetDesignerMouse(Ribbon ribbon, bool value)
-        {
-            ribbon.SetDesignerMouse(value);
-        }
-        public static void SetDesignerMouse(RibbonStatusBar statusBar, bool value)
-        {
-            statusBar.SetDesignerMouse(value);
-        }
-
         public static void SetDesigner(RibbonStatusBar statusBar, object designer)
         {
-            statusBar.Designer = designer;
-        }
-
-        public static void SetDesigner(Ribbon ribbon, object designer)
-        {
-            ribbon.Designer = designer;
-
-            try
-            {
-                if (designer != null && ribbon.Site != null)
-                {
-                    IDesignerHost host = (IDesignerHost)ribbon.Site.GetService(typeof(IDesignerHost));
-                    if (host != null)
-                    {
-                        ribbon.allowItemRecursion = !host.Loading;
-                    }
-                }
-            }
-            catch
-            {
-            }
-
-
+            statusBar.designer = designer;
         }
 
         public static void SetDesigner(RibbonContextMenu contextMenu, object designer)
         {
-            contextMenu.Designer = designer;
+            contextMenu.designer = designer;
         }
 
         public static void HideChildMenu(RibbonContextMenu contextMenu)
@@ -178,21 +104,13 @@ namespace Janus.Windows.Ribbon.Design
                 return false;
         }
 
-        public static void PerformFormSubclassVisibleChanged(OfficeFormAdorner formAdorner)
-        {
-            if (formAdorner != null && formAdorner.ParentRibbon != null)
-            {
-                ((OfficeForm)formAdorner.ParentRibbon).OnVisibleChanged(null, EventArgs.Empty);
-            }
-        }
-
         public static void AddLayoutCompleteHandler(RibbonStatusBar statusBar, EventHandler eh)
         {
-            statusBar.LayoutComplete += eh;
+            statusBar.LayoutPerformed += eh;
         }
         public static void RemoveLayoutCompleteHandler(RibbonStatusBar statusBar, EventHandler eh)
         {
-            statusBar.LayoutComplete -= eh;
+            statusBar.LayoutPerformed -= eh;
         }
 
         public static void AddLayoutCompleteHandler(Ribbon ribbon, EventHandler eh)
@@ -202,40 +120,6 @@ namespace Janus.Windows.Ribbon.Design
         public static void RemoveLayoutCompleteHandler(Ribbon ribbon, EventHandler eh)
         {
             ribbon.LayoutComplete -= eh;
-        }
-
-        public static int HitTest(RibbonStatusBar statusBar, Point pt)
-        {
-            return (int)statusBar.HitTest(pt.X, pt.Y);
-        }
-
-        public static int HitTest(Ribbon ribbon, Point pt)
-        {
-            return (int)ribbon.HitTest(pt.X, pt.Y);
-        }
-
-        public static int BackstageHitTest(Ribbon ribbon, Point screenPt)
-        {
-            return ribbon.BackstageHitTest(screenPt);
-        }
-
-        public static bool GetDesignerItemPressed(RibbonStatusBar statusBar)
-        {
-            return statusBar.designerItemPressed;
-        }
-
-        public static void SetDesignerItemPresed(RibbonStatusBar statusBar, bool value)
-        {
-            statusBar.designerItemPressed = value;
-        }
-        public static bool GetDesignerItemPressed(Ribbon ribbon)
-        {
-            return ribbon.designerItemPressed;
-        }
-
-        public static void SetDesignerItemPresed(Ribbon ribbon, bool value)
-        {
-            ribbon.designerItemPressed = value;
         }
 
         public static bool IsRibbonGroup(CommandBase command)
@@ -320,61 +204,9 @@ namespace Janus.Windows.Ribbon.Design
             return ribbon.VisibleGroupsCount;
         }
 
-        public static Rectangle GetRibbonBounds(Ribbon ribbon)
-        {
-            return ribbon.GetRibbonBounds();
-        }
-
-        public static object GetItemsBox(Ribbon ribbon, CommandBase command)
-        {
-            return ribbon.GetItemsBox(command) as OverflowRibbonItem.OverflowPopUp;
-        }
-
-        public static object GetItemsBox(RibbonStatusBar statusBar, CommandBase command)
-        {
-            return statusBar.GetItemsBox(command) as OverflowRibbonItem.OverflowPopUp;
-        }
-
-        public static object GetDropInfo(object itemsBox, Point pt, CommandBase command)
-        {
-            OverflowRibbonItem.OverflowPopUp ob = itemsBox as OverflowRibbonItem.OverflowPopUp;
-            if (ob != null)
-                return ob.GetDropInfo(pt, command);
-
-            return null;
-        }
-
-        public static Rectangle GetDropRect(object dropInfo)
-        {
-            TabDropInfo di = dropInfo as TabDropInfo;
-            if (di != null)
-                return di.dropRect;
-            else
-                throw new ArgumentException();
-        }
-
-        public static int GetDropIndex(object dropInfo)
-        {
-            TabDropInfo di = dropInfo as TabDropInfo;
-            if (di != null)
-                return di.Index;
-            else
-                throw new ArgumentException();
-        }
-
         public static Rectangle GetTabBounds(Ribbon ribbon, RibbonTab tab)
         {
             return ribbon.GetTabBounds(tab);
-        }
-
-        public static void DrawGlyphHot(Control ctl, Graphics graphics, Rectangle bounds)
-        {
-            ItemsBox itemsBox = ctl as ItemsBox;
-            if (itemsBox != null)
-            {
-                JNSDF colorScheme = itemsBox.ColorScheme;
-                RibbonPainter.DrawRectangleFromColorScheme(graphics, bounds, colorScheme, true);
-            }
         }
 
         public static void InsertCommand(CommandBase owner, int index, CommandBase command)
@@ -398,17 +230,6 @@ namespace Janus.Windows.Ribbon.Design
         public static void ShowBackStageMenu(Ribbon ribbon)
         {
             ribbon.ShowBackstageMenu_DesignTime();
-        }
-
-        public static void PerformDesignHostComplete(Ribbon ribbon)
-        {
-            LayoutEngine layout = ribbon.layoutEngine as LayoutEngine;
-            ribbon.allowItemRecursion = true;
-            ribbon.Invalidate();
-            if (layout != null)
-            {
-                layout.PerformLayout(null, EventArgs.Empty);
-            }
         }
 
         /// <summary>
