@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
             if (this.active != value)
             {
                 this.active = value;
-                if (((this.ribbon != null) && !this.ribbon.IsInDesignMode) || ((this.adorner != null) && !this.adorner.f()))
+                if (((this.ribbon != null) && !this.ribbon.IsInDesignMode) || ((this.adorner != null) && !this.adorner.IsDesignMode))
                 {
                     this.Refresh(true);
                 }
@@ -603,7 +603,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.GetRenderer() != null)
 			{
-				this.GetRenderer().bqh();
+				this.GetRenderer().InvalidateLayout();
 				ribbon.Invalidate();
 			}
 			Refresh(false);
@@ -640,7 +640,7 @@ namespace Janus.Windows.Ribbon
                     bool flag = (this.ribbon != null) && this.ribbon.IsInDesignMode;
                     if (!flag)
                     {
-                        flag = (this.adorner != null) && this.adorner.f();
+                        flag = (this.adorner != null) && this.adorner.IsDesignMode;
                     }
                     if (!flag)
                     {
@@ -869,7 +869,7 @@ namespace Janus.Windows.Ribbon
 						{
                             this.SetActive(((ICommandHost)this.ribbon).IsInDesignMode || (this.form == Form.ActiveForm));
 						}
-						else if ((this.adorner != null) && this.adorner.f())
+						else if ((this.adorner != null) && this.adorner.IsDesignMode)
 						{
 							this.SetActive(true);
 						}

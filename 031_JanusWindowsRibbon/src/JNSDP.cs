@@ -187,6 +187,20 @@ namespace Janus.Windows.Ribbon
 		[DllImport("user32.dll", EntryPoint = "GetMessage")]
 		public static extern int a(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax);
 
+		// TRACKMOUSEEVENT: size (a), flags (b), tracked window (bao), hover time (c)
+		[StructLayout(LayoutKind.Sequential)]
+		internal struct fe
+		{
+			public int a;
+			public int b;
+			public IntPtr bao;
+			public int c;
+		}
+
+		// TrackMouseEvent
+		[DllImport("user32.dll", EntryPoint = "TrackMouseEvent")]
+		public static extern bool a(ref fe eventTrack);
+
 		// DwmIsCompositionEnabled
 		[DllImport("dwmapi.dll", EntryPoint = "DwmIsCompositionEnabled")]
 		public static extern int a(ref bool enabled);

@@ -531,6 +531,8 @@ namespace Janus.Windows.Ribbon
             Invalidate();
             if (Popup != null)
                 Popup.Invalidate(true);
+            if (frameHandler != null)
+                frameHandler.InvalidateNonClientArea();
         }
 
         internal void UpdateLayout()
@@ -1620,6 +1622,41 @@ namespace Janus.Windows.Ribbon
             this.leftBarManager.Draw(g, drawKit, this.colorScheme, Font, clientRectangle);
             this.rightBarManager.Draw(g, drawKit, this.colorScheme, Font, clientRectangle);
             drawKit.ResetFormat();
+        }
+
+        // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
+        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
+        // status bar has it repaint the frame when the colours change.
+        private JNSAH frameHandler;
+
+        internal void a(JNSAH handler)
+        {
+            this.frameHandler = handler;
+        }
+
+        internal void c(EventHandler handler)
+        {
+            LayoutChanged += handler;
+        }
+
+        internal void d(EventHandler handler)
+        {
+            LayoutChanged -= handler;
+        }
+
+        internal void a(Graphics g, Rectangle rect, int padding)
+        {
+            DrawPopup(g, rect, padding);
+        }
+
+        internal void a(Graphics g, Rectangle rect, bool border)
+        {
+            DrawLeftPopup(g, rect, border);
+        }
+
+        internal void b(Graphics g, Rectangle rect)
+        {
+            DrawRightPopup(g, rect);
         }
 
         internal void DrawPopup(Graphics g, Rectangle rect, int padding)
