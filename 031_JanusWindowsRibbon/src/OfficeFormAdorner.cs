@@ -37,13 +37,13 @@ namespace Janus.Windows.Ribbon
 		/// The live renderer for the form's non-client area. It is null while no form is attached,
 		/// before the form has a handle, or when the glass effect leaves the frame to the OS.
 		/// </summary>
-		internal OfficeFormRenderer formAdorner;
+		internal JNSAH formAdorner;
 
         /// <summary>
         /// Rebuilt as a whole by RefreshColors whenever the scheme, custom color or visual style
         /// changes.
         /// </summary>
-        internal OfficeFormRendererData data;
+        internal JNSDF data;
 
         private OfficeColorScheme officeColorScheme;
 		private System.Drawing.Color officeCustomColor;
@@ -484,7 +484,7 @@ namespace Janus.Windows.Ribbon
                     // Clears the renderer's font field before the non-client area and title bar
                     // are refreshed.
                     if (formAdorner != null)
-                        formAdorner.font = null;
+                        formAdorner.captionFont = null;
 
                     this.RefreshNonClientsArea();
 				}
@@ -533,10 +533,10 @@ namespace Janus.Windows.Ribbon
 			get {
                 // An obsolete alias that converts to and from OfficeColorScheme, so both names
                 // share one stored value.
-                return ColorSchemeConverter.GetOffice2007ColorScheme(this.OfficeColorScheme);
+                return JNSDJ.ConvertToOffice2007OfficeColorScheme(this.OfficeColorScheme);
 			}
 			set {
-				this.OfficeColorScheme = ColorSchemeConverter.GetOfficeColorScheme(value);
+				this.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(value);
 			}
 		}
 
@@ -624,13 +624,13 @@ namespace Janus.Windows.Ribbon
             // custom color is passed in both cases.
             if (VisualStyle == VisualStyle.Office2010)
             {
-                data = new OfficeFormRendererData(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
-                    ColorSchemeConverter.GetCommonColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
+                data = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(
+                    JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
             else
             {
-                data = new OfficeFormRendererData(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
-                    ColorSchemeConverter.GetCommonColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
+                data = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(
+                    JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor), this.VisualStyle);
             }
 
 
@@ -643,15 +643,15 @@ namespace Janus.Windows.Ribbon
 		private void RefreshTextTitleBar()
 		{
 			if(this.formAdorner != null)
-				this.formAdorner.RefreshTiteBar();
+				this.formAdorner.Refresh(false);
 		}
 
 		private void RefreshNonClientsArea()
 		{
 			if(this.formAdorner != null)
 			{
-				this.formAdorner.RefreshNonClientsArea();
-				this.formAdorner.RefreshTiteBar();
+				this.formAdorner.ResetNonClientArea();
+				this.formAdorner.Refresh(false);
 			}
 		}
         #endregion
