@@ -89,6 +89,7 @@ namespace Janus.Windows.Ribbon
         internal bool bhn;
         internal bool bho;
         internal bool bhq;
+        internal BufferedGraphics bhp;
         internal int bhr;
         internal BackstageMenu bhy;
         internal ButtonCommand bia;
@@ -170,14 +171,12 @@ namespace Janus.Windows.Ribbon
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
-        // True when the desktop composes windows (DWM, glass frames); read again when the form's
-        // theme or frame changes.
-        private bool compositionEnabled;
-
+        // True when the desktop composes windows (DWM, glass frames): bgr, queried when the ribbon
+        // is built and again when the system colours (and so the theme or frame) change.
         internal bool IsCompositionEnabled
         {
-            get { return compositionEnabled; }
-            set { compositionEnabled = value; }
+            get { return bgr; }
+            set { bgr = value; }
         }
 
         // True while a designer hosts the ribbon.
@@ -772,6 +771,17 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        /// <summary>
+        /// Specifies what a double click on the application button does.
+        /// </summary>
+        [DefaultValue(ControlBoxDoubleClickAction.CloseForm)]
+        [Description("Specifies what a double click on the application button does.")]
+        public ControlBoxDoubleClickAction ControlBoxDoubleClickAction
+        {
+            get { return bhu; }
+            set { bhu = value; }
+        }
+
         private bool minimizeOnDoubleClick = true;
 
         /// <summary>
@@ -783,6 +793,26 @@ namespace Janus.Windows.Ribbon
         {
             get { return minimizeOnDoubleClick; }
             set { minimizeOnDoubleClick = value; }
+        }
+
+        private bool allowMinimize = true;
+
+        /// <summary>
+        /// Specifies whether the Office 2010 tab row shows the button that minimizes and restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the tab row shows the button that minimizes and restores the Ribbon.")]
+        public bool AllowMinimize
+        {
+            get { return allowMinimize; }
+            set
+            {
+                if (allowMinimize != value)
+                {
+                    allowMinimize = value;
+                    InvalidateRibbonLayout();
+                }
+            }
         }
 
         private bool allowMerge = true;
