@@ -563,5 +563,107 @@ namespace Janus.Web.GridEX
 			}
 			return table == null ? null : table.DefaultView;
 		}
-	}
+	
+
+		private System.Collections.Hashtable clientFeatures;
+
+		/// <summary>
+		/// The client-side features (editors, progressive search, focus rectangles) that the grid's script provides
+		/// for the rendering, by name; the tables mark those their columns use.
+		/// </summary>
+		internal System.Collections.Hashtable HE()
+		{
+			if (this.clientFeatures == null)
+			{
+				this.clientFeatures = new System.Collections.Hashtable();
+			}
+			return this.clientFeatures;
+		}
+
+		/// <summary>
+		/// Whether the grid takes the look of the Windows theme (its Default visual style), with larger check boxes.
+		/// </summary>
+		internal bool IsXPStyle()
+		{
+			return this.VisualStyle == VisualStyle.Default;
+		}
+
+		/// <summary>
+		/// Whether the first column of the row's table also stands over the table's hierarchical expand column
+		/// (GridEXTable.ast), so its cells take that column's width too.
+		/// </summary>
+		internal bool IsColumnHeaderSelected(GridEXRow row)
+		{
+			return row != null && row.Table.ast() != -1;
+		}
+
+		/// <summary>
+		/// The width in pixels of the hierarchical expand column of a grid that shows child tables, else -1.
+		/// </summary>
+		internal int GetHeaderbarColumnIndent()
+		{
+			return this.Hierarchical && this.RootTable.HierarchicalMode == HierarchicalMode.UseChildTables ? 18 : -1;
+		}
+
+		/// <summary>
+		/// The child rows of a child-table row that belong to the given table.
+		/// </summary>
+		internal Janus.Data.JanusRow[] b(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		{
+			System.Collections.ArrayList rows = new System.Collections.ArrayList();
+			foreach (Janus.Data.JanusRow row in tableRow.GetChildRows())
+			{
+				if (row.Table == table)
+				{
+					rows.Add(row);
+				}
+			}
+			return (Janus.Data.JanusRow[])rows.ToArray(typeof(Janus.Data.JanusRow));
+		}
+
+		/// <summary>
+		/// The checked child rows of a child-table row that belong to the given table.
+		/// </summary>
+		internal Janus.Data.JanusRow[] c(Janus.Data.JanusTableRow tableRow, GridEXTable table)
+		{
+			System.Collections.ArrayList rows = new System.Collections.ArrayList();
+			foreach (Janus.Data.JanusRow row in this.b(tableRow, table))
+			{
+				if (row.IsChecked)
+				{
+					rows.Add(row);
+				}
+			}
+			return (Janus.Data.JanusRow[])rows.ToArray(typeof(Janus.Data.JanusRow));
+		}
+
+		/// <summary>
+		/// Whether the grid is bound: its data source manager holds the bound rows.
+		/// </summary>
+		internal bool IsDataBound
+		{
+			get { return this._gridDataBinder != null && (object)this._gridDataBinder.RootRow != null; }
+		}
+
+		/// <summary>
+		/// Whether a field is left out of a retrieved structure: a row-state field (IsDataRowStateType).
+		/// </summary>
+		internal bool IsExcluded(System.ComponentModel.PropertyDescriptor property)
+		{
+			return GridEX.IsDataRowStateType(property.PropertyType);
+		}
+
+		internal bool IsExcluded(System.Type type)
+		{
+			return GridEX.IsDataRowStateType(type);
+		}
+
+		/// <summary>
+		/// Whether a field's type has no column kind in the grid: binary data (IsByteArrayType).
+		/// </summary>
+		internal bool IsUnsupportedType(System.Type type)
+		{
+			return GridEX.IsByteArrayType(type);
+		}
+}
 }

@@ -77,5 +77,74 @@ namespace Janus.Web.GridEX
 				return null;
 			}
 		}
-	}
+	
+
+		/// <summary>
+		/// The width in pixels the column takes in the table: its own width, with the given width the first column
+		/// takes in addition (-1 for none) and the expandable preview rows' 18-pixel button column.
+		/// </summary>
+		internal int a(int extraWidth, bool expandablePreview)
+		{
+			int width = JNSAW.ayr(this.Width);
+			if (extraWidth != -1)
+			{
+				width += extraWidth;
+			}
+			if (expandablePreview)
+			{
+				width += 18;
+			}
+			return width;
+		}
+
+		/// <summary>
+		/// The column's name in the grid's client names and style classes: its table's key and its index.
+		/// </summary>
+		internal string e()
+		{
+			return this.Table.e() + "_" + this.Index.ToString();
+		}
+
+		/// <summary>
+		/// The client id of the column's editor and of the elements its cells' values travel in.
+		/// </summary>
+		internal string EditControlID
+		{
+			get { return this.GridEX.ClientID + "_" + this.e(); }
+		}
+
+		/// <summary>
+		/// The client script that posts a header command back to the grid: the header's click sorts by the column
+		/// ("GridEX_PopupMenu"), its group image groups by it ("Group"), its selector checks or unchecks all the
+		/// records ("SelectUnselectAllRows").
+		/// </summary>
+		private string aus(string action)
+		{
+			string argument;
+			if (action == "Group")
+			{
+				argument = string.Format("{0}:1:{1}:{2}", global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), this.Table.e(), this.Key);
+			}
+			else if (action == "SelectUnselectAllRows")
+			{
+				CheckedChangeAction change = this.Table.u() ? CheckedChangeAction.HeaderUncheck : CheckedChangeAction.HeaderCheck;
+				argument = string.Format("{0}:{1}", global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), (int)change);
+			}
+			else
+			{
+				argument = string.Format("{0}:{1}:{2}", global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), this.Table.e(), this.Key);
+			}
+			return this.GridEX.Page.ClientScript.GetPostBackEventReference(this.GridEX, argument);
+		}
+
+		/// <summary>
+		/// Forgets the column's cached width, visible index and order.
+		/// </summary>
+		internal void CleanCaches()
+		{
+			this.width = -1;
+			this.visibleIndex = -1;
+			this.columnOrder = -1;
+		}
+}
 }

@@ -13,7 +13,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSO : Form, JNSC, PRIREREL
+    internal class JNSO : Form, ICommandHost, ICommandLayout
     {
         private const int WS_POPUP = unchecked((int)0x80000000);
         private const int WS_CLIPSIBLINGS = 0x04000000;
@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
         protected bool requiresRecalculate;
         protected bool requiresRemeasure;
         protected CommandBase parentItem;
-        internal JNSI ownerItem;
+        internal JNSW ownerItem;
         internal bool selectFirstAvailable;
         internal bool positionBelow;
         internal bool positionFlipped;
@@ -86,10 +86,10 @@ namespace Janus.Windows.Ribbon
         protected int mostHeightFreeSpace;
         private bool exitPreFilterMessageLoop;
         private bool ignoreNextMouseUp;
-        protected JNSI focusItem;
-        private JNSI designHotItem;
+        protected JNSW focusItem;
+        private JNSW designHotItem;
         private JNSO childMenu;
-        internal JNSC parentMenu;
+        internal ICommandHost parentMenu;
         private Timer openSubMenuTimer;
         private Timer closeSubMenuTimer;
         protected int maxItemRows;
@@ -99,9 +99,9 @@ namespace Janus.Windows.Ribbon
         private Point resizeMouseDownLocation;
         private DropDownResizeMode dropDownResizeMode;
         private Size oldSize;
-        private JNSDH pressedScrollBar;
-        private JNSDH verticalScrollBar;
-        private JNSI selectedItem;
+        private JNSDO pressedScrollBar;
+        private JNSDO verticalScrollBar;
+        private JNSW selectedItem;
         internal int currentVerticalScrollPos;
         protected bool ownsVerticalScroll;
         private bool delayToSetSize;
@@ -109,12 +109,12 @@ namespace Janus.Windows.Ribbon
         protected int currentRowsHeight;
         private List<CommandBase> mdiCommands;
         internal bool mousePassedInsideMenu;
-        public JNSAT parentMenuColorScheme;
-        internal JNSV shadow;
+        public JNSDF parentMenuColorScheme;
+        internal MenuShadowWindow shadow;
         internal bool designInMenu;
         private JNSBN newItemButton;
-        internal JNSN editItem;
-        private JNSI designSelectedItem;
+        internal JNSCR editItem;
+        private JNSW designSelectedItem;
         internal CommandBase editingCommand;
         private CommandBase newCommand;
         private bool isPrimarySelection;
@@ -131,20 +131,27 @@ namespace Janus.Windows.Ribbon
         protected int verticalLineSpacing;
         internal Size ownerSize;
         internal CommandSizeStyle defaultSizeStyle;
-        protected IList<JNSBI> containers;
+        protected IList<MenuItemGroup> containers;
         internal int verticalOffset;
         internal JanusSuperTip superTip;
         private ButtonCommand lastToolTipCommand;
         internal bool showToolTipOnFocus;
         private bool eatMessage;
         private Point lastMouseMovePosition;
+        // The item under the mouse while a control inside the menu holds it.
+        private JNSW mouseItem;
+        private Size imageSize = Size.Empty;
+        private int visualStyleRevision;
+        private bool noActiveForm;
+        // The menu shows the container control of its owner command below the commands.
+        internal bool containerExists;
 
         private System.ComponentModel.IContainer components;
 
         private static readonly object DropDownEvent = new object();
 
-        public JNSO(JNSC owner, CommandCollection commands,
-                               JNSI item, DropDownCommand parentCommand)
+        public JNSO(ICommandHost owner, CommandCollection commands,
+                               JNSW item, DropDownCommand parentCommand)
         {
             animateOnHide = true;
             InitializeComponent();
@@ -152,8 +159,8 @@ namespace Janus.Windows.Ribbon
             if (item != null)
             {
                 item.Active = true;
-                if (item is JNSBL)
-                    ((JNSBL)item).a(true);
+                if (item is JNSBZ)
+                    ((JNSBZ)item).DroppedDown = true;
             }
 
             FormBorderStyle = FormBorderStyle.None;
@@ -199,12 +206,12 @@ namespace Janus.Windows.Ribbon
                 else
                     popupType = PopupMenuType.CommandList;
             }
-            else if (item != null && item.a() is RibbonGroup)
+            else if (item != null && item.Component is RibbonGroup)
                 popupType = PopupMenuType.RibbonGroupCommands;
 
             Font = parentMenu.Font;
             if (Ribbon != null)
-                superTip = Ribbon.gf;
+                superTip = Ribbon.bff;
             if (superTip == null)
             {
                 superTip = new JanusSuperTip();
@@ -270,37 +277,37 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        #region PRIREREL Members
+        #region ICommandLayout Members
 
-        bool PRIREREL.CanAddCommand(CommandType commandType)
+        bool ICommandLayout.CanAddCommand(CommandType commandType)
         {
             return true;
         }
 
-        void PRIREREL.AddNewCommand(CommandBase command, bool editItem)
+        void ICommandLayout.AddNewCommand(CommandBase command, bool editItem)
         {
-            JNSA parentCommand = DropDownItem as JNSA;
+            ICommandContainer parentCommand = DropDownItem as ICommandContainer;
             if (parentCommand == null && parentMenu is RibbonContextMenu)
-                parentCommand = parentMenu as JNSA;
+                parentCommand = parentMenu as ICommandContainer;
             AddDesignCommand(command, parentCommand, editItem);
         }
 
-        Point PRIREREL.PointToScreen(Point clientPoint)
+        Point ICommandLayout.PointToScreen(Point clientPoint)
         {
             return PointToScreen(clientPoint);
         }
 
-        Control PRIREREL.Control
+        Control ICommandLayout.Control
         {
             get { return this; }
         }
 
-        ImageList PRIREREL.DesingerImageList
+        ImageList ICommandLayout.DesingerImageList
         {
             get
             {
                 if (Ribbon != null)
-                    return Ribbon.ew;
+                    return Ribbon.bjw;
                 return null;
             }
         }
@@ -341,7 +348,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSDH PressedScrollBar
+        internal JNSDO PressedScrollBar
         {
             get { return pressedScrollBar; }
             set { pressedScrollBar = value; }
@@ -386,6 +393,26 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // The image size of the menu's items when its owner asks for one other than its own.
+        internal Size ImageSize
+        {
+            get { return imageSize; }
+            set { imageSize = value; }
+        }
+
+        internal int VisualStyleRevision
+        {
+            get { return visualStyleRevision; }
+            set { visualStyleRevision = value; }
+        }
+
+        // The menu was opened while no form of the application was active.
+        internal bool NoActiveForm
+        {
+            get { return noActiveForm; }
+            set { noActiveForm = value; }
+        }
+
         public int PopupWidth
         {
             get
@@ -398,7 +425,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual JNSI FocusItem
+        internal virtual JNSW FocusItem
         {
             get { return focusItem; }
             set
@@ -412,13 +439,13 @@ namespace Janus.Windows.Ribbon
                         focusItem.Hot = false;
                         if (value != null)
                             StopOpenSubMenuTimer();
-                        if (focusItem.a() is JNSF)
-                            ((JNSF)focusItem.a()).InvokeMouseLeave();
+                        if (focusItem.Command is IMouseEventTarget)
+                            ((IMouseEventTarget)focusItem.Command).InvokeMouseLeave();
                     }
                     if (value != null)
                     {
-                        if (value.a() is JNSF)
-                            ((JNSF)value.a()).InvokeMouseEnter();
+                        if (value.Command is IMouseEventTarget)
+                            ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                         if (!value.Focusable)
                             value = null;
                     }
@@ -451,7 +478,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSI SelectedItem
+        public JNSW SelectedItem
         {
             get { return selectedItem; }
             set
@@ -459,13 +486,13 @@ namespace Janus.Windows.Ribbon
                 if (selectedItem != value)
                 {
                     if (selectedItem != null)
-                        selectedItem.Selected = false;
+                        selectedItem.Invalidate();
                     selectedItem = value;
                     if (selectedItem != null)
                     {
                         StopOpenSubMenuTimer();
                         StopCloseSubMenuTimer();
-                        selectedItem.Selected = true;
+                        selectedItem.Invalidate();
                     }
                 }
             }
@@ -481,7 +508,7 @@ namespace Janus.Windows.Ribbon
                     StopCloseSubMenuTimer();
                     if (childMenu != null)
                     {
-                        JNSCN.a(childMenu.Handle, HideAnimationTime, HideAnimationFlags);
+                        NativeMethods.AnimateWindow(childMenu.Handle, HideAnimationTime, HideAnimationFlags);
                         childMenu.DropDown -= new CommandEventHandler(OnChildMenuDropDown);
                         childMenu.Dispose();
                     }
@@ -529,7 +556,7 @@ namespace Janus.Windows.Ribbon
             if (parentItem is MdiListCommand)
                 SetMdiListBinding();
             if (ownerItem != null)
-                parentRect = new Rectangle(position, ownerItem.me.Size);
+                parentRect = new Rectangle(position, ownerItem.ml.Size);
             else
                 parentRect = new Rectangle(position, ownerSize);
             subMenuBounds = parentRect;
@@ -542,7 +569,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSCN.bmr(Handle, SW_SHOWNOACTIVATE);
+            JNSDP.brm(Handle, SW_SHOWNOACTIVATE);
             if (Control.MouseButtons != MouseButtons.None)
             {
                 ignoreNextMouseUp = true;
@@ -550,31 +577,31 @@ namespace Janus.Windows.Ribbon
 
             if (takeFocusOnShow)
             {
-                JNSCN.f(Handle);
+                JNSDP.f(Handle);
                 takeFocusOnShow = false;
             }
-            if (shadow == null && !designInMenu && JNSBH.a())
+            if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
-                shadow = new JNSV(parentMenuColorScheme.eg);
+                shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
                 Point p = this.Location;
                 Size s;
                 Point pz;
                 s = new Size(Bounds.Width + 4, Bounds.Height + 4);
                 pz = PointToClient(subMenuBounds.Location);
-                shadow.sa = new Rectangle(pz, subMenuBounds.Size);
-                shadow.a(new Rectangle(p, s));
+                shadow.clientbounds = new Rectangle(pz, subMenuBounds.Size);
+                shadow.ControlBounds(new Rectangle(p, s));
             }
 
             OnDropDown(new CommandEventArgs(DropDownItem));
 
-            if (ownerItem != null && ownerItem.a() is DropDownCommand)
+            if (ownerItem != null && ownerItem.Command is DropDownCommand)
             {
-                ((DropDownCommand)ownerItem.a()).d();
+                ((DropDownCommand)ownerItem.Command).InvokeDropDownOpened();
             }
 
             if (!designInMenu)
             {
-                JNSCN.b();
+                JNSDP.b();
 
                 // pop-up...
                 DoPopMenu();
@@ -599,11 +626,11 @@ namespace Janus.Windows.Ribbon
         {
             if (flat != null)
             {
-                foreach (JNSI itm in flat)
+                foreach (JNSW itm in flat)
                 {
-                    if (itm.mo == command)
+                    if (itm.Command == command)
                     {
-                        return itm.me;
+                        return itm.ml;
                     }
                 }
 
@@ -615,13 +642,13 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
-        public JNSI GetItemOfCommand(CommandBase command)
+        public JNSW GetItemOfCommand(CommandBase command)
         {
             if (flat != null)
             {
-                foreach (JNSI itm in flat)
+                foreach (JNSW itm in flat)
                 {
-                    if (itm.mo == command)
+                    if (itm.Command == command)
                     {
                         return itm;
                     }
@@ -634,17 +661,17 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal JNSI FindItemFromPoint(int x, int y)
+        internal JNSW FindItemFromPoint(int x, int y)
         {
             if (flat != null)
             {
-                foreach (JNSI itm in flat)
+                foreach (JNSW itm in flat)
                 {
-                    if (itm.me.Contains(x, y))
+                    if (itm.ml.Contains(x, y))
                     {
-                        if (itm is JNSDF)
+                        if (itm is JNSBD)
                         {
-                            return ((JNSDF)itm).a(x, y);
+                            return ((JNSBD)itm).GetLayoutItem(x, y);
                         }
                         return itm;
                     }
@@ -653,7 +680,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        protected JNSI CreateItem(CommandBase command)
+        protected JNSW CreateItem(CommandBase command)
         {
             if (command == editingCommand)
             {
@@ -665,41 +692,41 @@ namespace Janus.Windows.Ribbon
                         style = defaultSizeStyle;
                 }
 
-                editItem = new JNSN(command, this, style);
+                editItem = new JNSCR(command, this, style);
                 return editItem;
             }
 
             switch (command.CommandType)
             {
                 case CommandType.Gallery:
-                    return new JNSBM(command as Gallery, (JNSC)this, PopupWidth, this);
+                    return new JNSDI(command as Gallery, (ICommandHost)this, PopupWidth, this);
                 case CommandType.ContainerControl:
-                    return new JNSAL(command as ContainerControlCommand, this, true);
+                    return new JNSCT(command as ContainerControlCommand, this, true);
                 case CommandType.Separator:
-                    return new JNSAE(command, this);
+                    return new JNSDN(command, this);
                 default:
                     CommandSizeStyle styleSmall = ((ButtonCommand)command).GetSizeStyle();
                     if (styleSmall == CommandSizeStyle.Default)
                         styleSmall = defaultSizeStyle;
                     if (styleSmall == CommandSizeStyle.Large)
-                        return new JNSAZ(command as ButtonCommand, this);
+                        return new JNSDM(command as ButtonCommand, this);
                     else
-                        return new JNSS(command as ButtonCommand, this);
+                        return new JNSBC(command as ButtonCommand, this);
             }
         }
 
-        protected int CalculateItemHeight(JNSI wi, int itemHeight)
+        protected int CalculateItemHeight(JNSW wi, int itemHeight)
         {
             switch (wi.CommandType)
             {
                 case CommandType.LargeButton:
-                    return ((JNSAZ)wi).a;
+                    return ((JNSDM)wi).staticHeight;
                 case CommandType.SmallButton:
                     return itemHeight;
                 case CommandType.ContainerControl:
-                    if (wi is JNSAK && ((JNSAK)wi).a() != null)
+                    if (wi is BRARORA && ((BRARORA)wi).Control != null)
                     {
-                        int h = ((JNSAK)wi).a().Height;
+                        int h = ((BRARORA)wi).Control.Height;
                         if (h < itemHeight)
                             return itemHeight;
                         else return h;
@@ -707,24 +734,24 @@ namespace Janus.Windows.Ribbon
                     else
                         return itemHeight;
                 case CommandType.Gallery:
-                    return ((JNSBM)wi).b().Height;
+                    return ((JNSDI)wi).ViewportSize.Height;
                 case CommandType.Separator:
-                    if (wi is JNSCD)
+                    if (wi is JNSCU)
                         return 2;
                     else
-                        return ((JNSAE)wi).a(this.Font);
+                        return ((JNSDN)wi).GetHeight(this.Font);
                 default: return itemHeight;
             }
         }
 
         internal void SetMdiListBinding()
         {
-            if (this.parentMenu != null && ownerItem != null && ownerItem.a() is MdiListCommand)
+            if (this.parentMenu != null && ownerItem != null && ownerItem.Command is MdiListCommand)
             {
                 Form frm = this.parentMenu.ParentForm;
                 if (frm != null && frm.MdiChildren.Length > 0)
                 {
-                    DropDownCommand parent = ownerItem.a() as DropDownCommand;
+                    DropDownCommand parent = ownerItem.Command as DropDownCommand;
                     mdiCommands = new List<CommandBase>();
                     if (parent.Commands.Count > 0)
                     {
@@ -734,12 +761,12 @@ namespace Janus.Windows.Ribbon
 
                     int posIndex = 1;
 
-                    bool mustIncludeIcon = ((MdiListCommand)ownerItem.a()).ShowFormIcon;
+                    bool mustIncludeIcon = ((MdiListCommand)ownerItem.Command).ShowFormIcon;
                     ButtonCommand cmd;
                     foreach (Form form in frm.MdiChildren)
                     {
                         cmd = new ButtonCommand();
-                        cmd.a((JNSA)parent);
+                        cmd.SetParentCommand((ICommandContainer)parent);
                         cmd.Text = form.Text;
                         cmd.KeyTip = posIndex.ToString();
                         cmd.CheckOnClick = true;
@@ -757,7 +784,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public virtual void ComputeLayout(Graphics g, JNST textRenderer)
+        public virtual void ComputeLayout(Graphics g, JNSDL textRenderer)
         {
             this.SuspendLayout();
 
@@ -808,18 +835,18 @@ namespace Janus.Windows.Ribbon
             int sumh = cliprect.Top;
             int y = sumh - currentVerticalScrollPos;
             int i;
-            JNSI itm;
+            JNSW itm;
             int height;
             for (i = 0; i < flat.Count; i++)
             {
-                itm = (JNSI)flat[i];
+                itm = (JNSW)flat[i];
                 height = CalculateItemHeight(itm, itemHeight);
                 itm.ComputeLayout(g, textRenderer, cliprect.Left, y, width, height);
 
                 //ensure tabbing in ContainerControl are tabbable
-                if (itm is JNSAL && (itm.me.Top < cliprect.Top || itm.me.Bottom > cliprect.Bottom))
+                if (itm is JNSCT && (itm.ml.Top < cliprect.Top || itm.ml.Bottom > cliprect.Bottom))
                 {
-                    ((JNSAL)itm).bkl();
+                    ((JNSCT)itm).RemoveControl();
                 }
 
                 y += height;
@@ -827,11 +854,11 @@ namespace Janus.Windows.Ribbon
 
             if (focusItem == null && selectFirstAvailable)
             {
-                foreach (JNSI wi in flat)
+                foreach (JNSW wi in flat)
                 {
-                    if (wi.mg && wi.CommandType != CommandType.Separator)
+                    if (wi.mo && wi.CommandType != CommandType.Separator)
                     {
-                        if (wi.CommandType != CommandType.Gallery || ((JNSBM)wi).bmk())
+                        if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
                         {
                             FocusItem = wi;
                             break;
@@ -846,8 +873,8 @@ namespace Janus.Windows.Ribbon
 
             // Calculate the scrollbar
             int itemH = parentMenu.SmallItemHeight;
-            if (ownerItem != null && ownerItem.a() is DropDownCommand &&
-                       ((DropDownCommand)ownerItem.a()).CommandsSizeStyle == CommandSizeStyle.Large)
+            if (ownerItem != null && ownerItem.Command is DropDownCommand &&
+                       ((DropDownCommand)ownerItem.Command).CommandsSizeStyle == CommandSizeStyle.Large)
                 itemH = parentMenu.LargeImageSize.Height + 12;
             if (ownsVerticalScroll)
                 AdjustVerticalScroll(cliprect, 0, currentRowsHeight - 1, cliprect.Height,
@@ -863,15 +890,15 @@ namespace Janus.Windows.Ribbon
             {
                 if (verticalScrollBar == null)
                 {
-                    verticalScrollBar = new JNSDH(ScrollBarType.Vertical);
+                    verticalScrollBar = new JNSDO(ScrollBarType.Vertical);
                     verticalScrollBar.a(new ScrollEventHandler(OnVerticalScroll));
                     verticalScrollBar.MouseDown += new MouseEventHandler(OnScrollBarMouseDown);
                     verticalScrollBar.MouseUp += new MouseEventHandler(OnScrollBarMouseUp);
                 }
                 if (this.Ribbon != null)
                 {
-                    verticalScrollBar.a(this.Ribbon.Office2007ColorScheme);
-                    verticalScrollBar.a(this.Ribbon.Office2007CustomColor);
+                    verticalScrollBar.a(this.Ribbon.EffectiveOfficeColorScheme);
+                    verticalScrollBar.a(this.Ribbon.EffectiveOfficeCustomColor);
                 }
 
                 verticalScrollBar.b(minValue);
@@ -907,39 +934,39 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected void RelocateItem(JNSI wi, int index,
-                                 ArrayList itemsList, ref JNSBI wiContainer)
+        protected void RelocateItem(JNSW wi, int index,
+                                 ArrayList itemsList, ref MenuItemGroup wiContainer)
         {
             if (wiContainer == null || !wiContainer.a(wi.CommandType))
             {
-                if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.a() != CommandType.Gallery)
+                if (containers.Count > 0 && wiContainer != null && wi.CommandType != CommandType.Gallery && wiContainer.lw != CommandType.Gallery)
                 {
-                    JNSCD separator = new JNSCD();
-                    ((JNSH)separator).a(itemsList.Count);
+                    JNSCU separator = new JNSCU(this);
+                    separator.m_Order = itemsList.Count;
                     itemsList.Add(separator);
                     wiContainer.a(separator);
                 }
 
                 if (wi.CommandType == CommandType.Separator)
-                    wiContainer = new JNSBI(CommandType.SmallButton);
+                    wiContainer = new MenuItemGroup(CommandType.SmallButton);
                 else
-                    wiContainer = new JNSBI(wi.CommandType);
+                    wiContainer = new MenuItemGroup(wi.CommandType);
 
                 containers.Add(wiContainer);
             }
 
             wiContainer.a(wi);
 
-            ((JNSH)wi).a(itemsList.Count);
+            wi.m_Order = itemsList.Count;
 
             itemsList.Insert(index, wi);
         }
 
-        protected void RelocateGalleryItems(JNSBM gallery, int index)
+        protected void RelocateGalleryItems(JNSDI gallery, int index)
         {
-            JNSBI wiContainer = null;
-            JNSI wi;
-            foreach (CommandBase cmd in gallery.a().Commands)
+            MenuItemGroup wiContainer = null;
+            JNSW wi;
+            foreach (CommandBase cmd in gallery.Gallery.Commands)
             {
                 if (cmd.Visible)
                 {
@@ -948,17 +975,13 @@ namespace Janus.Windows.Ribbon
                     index++;
                 }
             }
-            if (designInMenu)
-            {
-                RelocateItem((JNSI)gallery.a(), index, flat, ref wiContainer);
-            }
         }
 
         public virtual void ComputeMenuBounds(Graphics g)
         {
             flat = new ArrayList();
-            JNST splitItemText = new JNST(!parentMenu.UseCompatibleTextRendering);
-            splitItemText.c(true);
+            JNSDL splitItemText = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+            splitItemText.ShowHotkeyPrefix = true;
             int maxWidth = 0;
             int y = menuMargins.Height;
             currentRowsHeight = 0;
@@ -967,8 +990,8 @@ namespace Janus.Windows.Ribbon
             int rowCount = 0;
             int cmdHeight = 0;
 
-            containers = new List<JNSBI>();
-            JNSBI wiContainer = null;
+            containers = new List<MenuItemGroup>();
+            MenuItemGroup wiContainer = null;
 
             // clear old controls first
             foreach (Control ctrl in this.Controls)
@@ -980,7 +1003,7 @@ namespace Janus.Windows.Ribbon
 
             if (parentItem is Gallery)
             {
-                JNSBM gallWin = new JNSBM(parentItem as Gallery, (JNSC)this, this.PopupWidth, this, false);
+                JNSDI gallWin = new JNSDI(parentItem as Gallery, (ICommandHost)this, this.PopupWidth, this, false);
                 RelocateItem(gallWin, 0, flat, ref wiContainer);
             }
             else
@@ -989,14 +1012,14 @@ namespace Janus.Windows.Ribbon
                 {
                     if (command.Visible)
                     {
-                        JNSI wi = CreateItem(command);
+                        JNSW wi = CreateItem(command);
                         RelocateItem(wi, flat.Count, flat, ref wiContainer);
                     }
                 }
             }
             if (designInMenu && !(parentItem is Gallery))
             {
-                JNSI wiInsertHere = NewItemButton;
+                JNSW wiInsertHere = NewItemButton;
                 RelocateItem(wiInsertHere, flat.Count, flat, ref wiContainer);
             }
 
@@ -1004,28 +1027,28 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (CommandBase command in mdiCommands)
                 {
-                    JNSI wi = CreateItem(command);
+                    JNSW wi = CreateItem(command);
                     RelocateItem(wi, flat.Count, flat, ref wiContainer);
                 }
             }
 
             // Sort the items
-            JNSCC comparer = new JNSCC();
+            MenuItemOrderComparer comparer = new MenuItemOrderComparer();
             flat.Sort(comparer);
 
-            JNSI item;
+            JNSW item;
             int i;
             for (i = 0; i < flat.Count; i++)
             {
-                item = (JNSI)flat[i];
+                item = (JNSW)flat[i];
                 if (item.CommandType == CommandType.Gallery)
-                    RelocateGalleryItems((JNSBM)item, i + 1);
+                    RelocateGalleryItems((JNSDI)item, i + 1);
             }
 
             bool contaisGallery = false;
             menuItemFullTextMaxLength = 0;
             int fullHeight = y;
-            foreach (JNSI wi in flat)
+            foreach (JNSW wi in flat)
             {
                 wi.CalculateFullItemWidth(g, splitItemText, parentMenu.Font);
                 cmdHeight = CalculateItemHeight(wi, itemHeight);
@@ -1034,14 +1057,14 @@ namespace Janus.Windows.Ribbon
                     rowCount++;
                     currentRowsHeight += cmdHeight;
 
-                    if (wi.mj > menuItemFullTextMaxLength)
-                        menuItemFullTextMaxLength = wi.mj;
+                    if (wi.Width > menuItemFullTextMaxLength)
+                        menuItemFullTextMaxLength = wi.Width;
                 }
                 else
                 {
-                    if (dropDownResizeMode == DropDownResizeMode.None && ((Gallery)wi.a()).AllowDropDownResize)
+                    if (dropDownResizeMode == DropDownResizeMode.None && ((Gallery)wi.Command).AllowDropDownResize)
                         dropDownResizeMode = DropDownResizeMode.Height;
-                    if (dropDownResizeMode == DropDownResizeMode.Height && ((Gallery)wi.a()).AllowResizeColumns)
+                    if (dropDownResizeMode == DropDownResizeMode.Height && ((Gallery)wi.Command).AllowResizeColumns)
                         dropDownResizeMode = DropDownResizeMode.Both;
                     contaisGallery = true;
                 }
@@ -1050,8 +1073,8 @@ namespace Janus.Windows.Ribbon
                 else
                     ownsVerticalScroll = true;
 
-                if (wi.mj > maxWidth)
-                    maxWidth = wi.mj;
+                if (wi.Width > maxWidth)
+                    maxWidth = wi.Width;
             }
 
             if (!ownsVerticalScroll && dropDownResizeMode != DropDownResizeMode.None && !contaisGallery)
@@ -1110,29 +1133,27 @@ namespace Janus.Windows.Ribbon
             requiresRemeasure = false;
         }
 
-        private void RecalculateGalleryDimensions(Graphics g, JNST splitItemText, int menuHeight, int otherItemsHeight, ref int width)
+        private void RecalculateGalleryDimensions(Graphics g, JNSDL splitItemText, int menuHeight, int otherItemsHeight, ref int width)
         {
             int galHeight = menuHeight - otherItemsHeight;
-            IList<JNSBM> gallContainerList = new List<JNSBM>();
-            foreach (JNSI win in flat)
-                if (win is JNSBM)
-                    gallContainerList.Add(win as JNSBM);
+            IList<JNSDI> gallContainerList = new List<JNSDI>();
+            foreach (JNSW win in flat)
+                if (win is JNSDI)
+                    gallContainerList.Add(win as JNSDI);
 
             int winHeight = galHeight / gallContainerList.Count;
             int winHeightExtra = galHeight % gallContainerList.Count;
             for (int i = 0; i < gallContainerList.Count; i++)
             {
-                JNSBM gallWin = gallContainerList[i];
-                gallWin.b();
-                gallWin.ajp = true;
+                JNSDI gallWin = gallContainerList[i];
                 if (i == gallContainerList.Count - 1)
-                    gallWin.a(new Size(gallWin.b().Width + SystemInformation.VerticalScrollBarWidth, winHeight + winHeightExtra));
+                    gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + SystemInformation.VerticalScrollBarWidth, winHeight + winHeightExtra);
                 else
-                    gallWin.a(new Size(gallWin.b().Width + SystemInformation.VerticalScrollBarWidth, winHeight));
+                    gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + SystemInformation.VerticalScrollBarWidth, winHeight);
 
                 gallWin.CalculateFullItemWidth(g, splitItemText, parentMenu.Font);
-                if (gallWin.mj + menuMargins.Width > width)
-                    width = gallWin.mj + menuMargins.Width;
+                if (gallWin.Width + menuMargins.Width > width)
+                    width = gallWin.Width + menuMargins.Width;
             }
         }
 
@@ -1223,16 +1244,16 @@ namespace Janus.Windows.Ribbon
             {
                 if (childMenu.ownerItem != null)
                 {
-                    if (childMenu.ownerItem.a() is DropDownCommand)
+                    if (childMenu.ownerItem.Command is DropDownCommand)
                     {
-                        DropDownCommand dcCommand = childMenu.ownerItem.mo as DropDownCommand;
-                        if (!dcCommand.a(reason))
+                        DropDownCommand dcCommand = childMenu.ownerItem.Command as DropDownCommand;
+                        if (!dcCommand.ClosePopup(reason))
                             return false;
                     }
                 }
                 else if (parentMenu is RibbonContextMenu)
                 {
-                    if (((RibbonContextMenu)parentMenu).a(reason))
+                    if (((RibbonContextMenu)parentMenu).CloseMenu(reason))
                     {
                         ChildMenu = null;
                         return true;
@@ -1263,7 +1284,7 @@ namespace Janus.Windows.Ribbon
             }
             else if (parentMenu is RibbonStatusBar)
             {
-                ((RibbonStatusBar)parentMenu).a((JNSO)null);
+                ((RibbonStatusBar)parentMenu).PopupMenu = null;
             }
         }
 
@@ -1272,10 +1293,10 @@ namespace Janus.Windows.Ribbon
             if (parentMenu is JNSO)
                 return ((JNSO)parentMenu).CloseChildMenu(reason);
             if (parentMenu is Ribbon)
-                return ((Ribbon)parentMenu).a(reason);
+                return ((Ribbon)parentMenu).CloseDropDown(reason);
             if (parentMenu is RibbonContextMenu)
-                return ((RibbonContextMenu)parentMenu).a(reason);
-            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).a(reason);
+                return ((RibbonContextMenu)parentMenu).CloseMenu(reason);
+            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).ClosePopup(reason);
         }
 
         public bool CloseAllMenus(CommandCloseReason reason)
@@ -1283,10 +1304,10 @@ namespace Janus.Windows.Ribbon
             if (parentMenu is JNSO)
                 return ((JNSO)parentMenu).CloseAllMenus(reason);
             if (parentMenu is Ribbon)
-                return ((Ribbon)parentMenu).a(reason);
+                return ((Ribbon)parentMenu).CloseDropDown(reason);
             if (parentMenu is RibbonContextMenu)
-                return ((RibbonContextMenu)parentMenu).a(reason);
-            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).a(reason);
+                return ((RibbonContextMenu)parentMenu).CloseMenu(reason);
+            return !(parentMenu is RibbonStatusBar) || ((RibbonStatusBar)parentMenu).ClosePopup(reason);
         }
 
         public void CloseDropDown(DropDownCommand cmd)
@@ -1307,18 +1328,18 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public virtual void DropCommand(DropDownCommand cmd)
         {
-            if (cmd.l() is DropDownCommand && cmd.l() != DropDownItem)
+            if (cmd.ParentCommand is DropDownCommand && cmd.ParentCommand != DropDownItem)
             {
-                DropCommand(cmd.l() as DropDownCommand);
+                DropCommand(cmd.ParentCommand as DropDownCommand);
                 if (ChildMenu != null)
                 {
                     ChildMenu.DropCommand(cmd);
                 }
                 return;
             }
-            foreach (JNSI win in flat)
+            foreach (JNSW win in flat)
             {
-                if (win.a() == cmd && win.HasChildren)
+                if (win.Command == cmd && win.HasChildren)
                 {
                     ShowChildMenu(win, true);
                     return;
@@ -1326,11 +1347,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private JNSI GetLastItem()
+        private JNSW GetLastItem()
         {
             for (int i = flat.Count - 1; i >= 0; i--)
             {
-                JNSI win = (JNSI)flat[i];
+                JNSW win = (JNSW)flat[i];
                 if (win.CommandType != CommandType.Separator)
                     return win;
             }
@@ -1352,7 +1373,7 @@ namespace Janus.Windows.Ribbon
                 lastIndex = flat.Count - 1;
             for (int i = lastIndex; i >= 0; i--)
             {
-                JNSI wi = (JNSI)flat[i];
+                JNSW wi = (JNSW)flat[i];
                 if (wi.CommandType == CommandType.Separator)
                 {
                     if (lastIndex != 0) continue;
@@ -1362,22 +1383,22 @@ namespace Janus.Windows.Ribbon
                     if (wi == null)
                         return;
                 }
-                else if (wi.CommandType == CommandType.Gallery && !((JNSBM)wi).bmj())
+                else if (wi.CommandType == CommandType.Gallery && !((JNSDI)wi).SelectLastItem())
                     continue;
 
                 FocusItem = wi;
 
-                if (wi.me.Bottom > cliprect.Bottom)
+                if (wi.ml.Bottom > cliprect.Bottom)
                 {
-                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.me.Bottom - cliprect.Bottom);
+                    this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
                     return;
                 }
-                if (wi.me.Top >= cliprect.Top)
+                if (wi.ml.Top >= cliprect.Top)
                 {
                     // item is fully visible
                     break;
                 }
-                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.me.Top);
+                this.VerticalScrollPosition = this.VerticalScrollPosition - (cliprect.Top - wi.ml.Top);
                 return;
             }
         }
@@ -1394,7 +1415,7 @@ namespace Janus.Windows.Ribbon
             int length = flat.Count;
             if (length <= 0) return;
 
-            JNSI last = (JNSI)flat[length - 1];
+            JNSW last = (JNSW)flat[length - 1];
             if (last.CommandType == CommandType.Separator)
                 length--;
 
@@ -1409,18 +1430,18 @@ namespace Janus.Windows.Ribbon
 
             for (int i = index; i < length; i++)
             {
-                JNSI wi = (JNSI)flat[i];
+                JNSW wi = (JNSW)flat[i];
                 if (wi.CommandType != CommandType.Separator)
                 {
-                    if (wi.CommandType != CommandType.Gallery || ((JNSBM)wi).bmk())
+                    if (wi.CommandType != CommandType.Gallery || ((JNSDI)wi).SelectFirstItem())
                     {
                         FocusItem = wi;
 
-                        if (wi.me.Bottom <= cliprect.Bottom)
+                        if (wi.ml.Bottom <= cliprect.Bottom)
                         {
                             break;
                         }
-                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.me.Bottom - cliprect.Bottom);
+                        this.VerticalScrollPosition = this.VerticalScrollPosition + (wi.ml.Bottom - cliprect.Bottom);
                         return;
                     }
                 }
@@ -1436,9 +1457,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyUp()
         {
-            if (focusItem is JNSBM)
+            if (focusItem is JNSDI)
             {
-                ((JNSBM)focusItem).c();
+                ((JNSDI)focusItem).SelectUp();
                 return;
             }
 
@@ -1447,9 +1468,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyDown()
         {
-            if (focusItem is JNSBM)
+            if (focusItem is JNSDI)
             {
-                ((JNSBM)focusItem).d();
+                ((JNSDI)focusItem).SelectDown();
                 return;
             }
 
@@ -1458,9 +1479,9 @@ namespace Janus.Windows.Ribbon
 
         public virtual void HandleKeyLeft()
         {
-            if (focusItem != null && focusItem is JNSBM)
+            if (focusItem != null && focusItem is JNSDI)
             {
-                ((JNSBM)focusItem).e();
+                ((JNSDI)focusItem).SelectLeft();
                 return;
             }
 
@@ -1468,19 +1489,19 @@ namespace Janus.Windows.Ribbon
                 CloseMenu(CommandCloseReason.Keyboard);
         }
 
-        public virtual bool HandleKeyRight(JNSCN.k msg)
+        public virtual bool HandleKeyRight(JNSDP.n msg)
         {
             if (focusItem != null && childMenu == null)
             {
-                if (focusItem is JNSBM)
+                if (focusItem is JNSDI)
                 {
-                    ((JNSBM)focusItem).f();
+                    ((JNSDI)focusItem).SelectRight();
                     return false;
                 }
-                if (focusItem.mg && focusItem.HasChildren)
+                if (focusItem.mo && focusItem.HasChildren)
                 {
-                    JNSCN.k msg2 = default(JNSCN.k);
-                    JNSCN.a(ref msg2, IntPtr.Zero, 0u, 0u);
+                    JNSDP.n msg2 = default(JNSDP.n);
+                    JNSDP.a(ref msg2, IntPtr.Zero, 0u, 0u);
 
                     ShowChildMenu(focusItem, true);
                     return true;
@@ -1496,7 +1517,7 @@ namespace Janus.Windows.Ribbon
             {
                 for (int i = 0; i < flat.Count; i++)
                 {
-                    CommandBase command = ((JNSI)flat[i]).a();
+                    CommandBase command = ((JNSW)flat[i]).Command;
                     if (command != null && command.HasMnemonic &&
                         command.IsEnabled && command.Visible && command is ButtonCommand)
                     {
@@ -1504,7 +1525,7 @@ namespace Janus.Windows.Ribbon
 
                         if (ichar == ch1)
                         {
-                            this.FocusItem = (JNSI)flat[i];
+                            this.FocusItem = (JNSW)flat[i];
                             if (this.FocusItem.HasChildren)
                             {
                                 ShowChildMenu(FocusItem, true);
@@ -1519,7 +1540,7 @@ namespace Janus.Windows.Ribbon
                             return;
                         }
                     }
-                    else if (flat[i] is JNSDF && ((JNSDF)flat[i]).a(ichar))
+                    else if (flat[i] is JNSBD && ((JNSBD)flat[i]).HandleMnemonic(ichar))
                     {
                         return;
                     }
@@ -1527,28 +1548,28 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseDown(JNSCN.k msg)
+        protected virtual void OnWMMouseDown(JNSDP.n msg)
         {
             // user clicked somewhere
-            JNSCN.j cp = default(JNSCN.j);
+            JNSDP.POINT cp = default(JNSDP.POINT);
             Point p1 = Cursor.Position;
-            cp.a = p1.X;
-            cp.b = p1.Y;
+            cp.x = p1.X;
+            cp.y = p1.Y;
 
             bool doUpdateRibbon;
 
             JNSO tempM;
             Point p;
-            JNSI wi;
+            JNSW wi;
 
             Rectangle r = this.Bounds;
-            if (!r.Contains(cp.a, cp.b))
+            if (!r.Contains(cp.x, cp.y))
             {
                 // mouse click out of this menu
                 if (!CheckIfMenuContainsClick(cp))
                 {
                     // mouse doesn't click inside the other menus.... close them...
-                    if (!HaveFocus(msg.a, this.Controls))
+                    if (!HaveFocus(msg.hwnd, this.Controls))
                     {
                         doUpdateRibbon = Ribbon != null && this.Controls.Count > 0;
                         CloseAllMenus(CommandCloseReason.AppClicked);
@@ -1567,7 +1588,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            else if (!this.IsDisposed && msg.a == this.Handle)
+            else if (!this.IsDisposed && msg.hwnd == this.Handle)
             {
                 p = PointToClient(p1);
                 wi = null;
@@ -1577,7 +1598,7 @@ namespace Janus.Windows.Ribbon
                     wi = FindItemFromPoint(p.X, p.Y);
                     if (wi != null)
                     {
-                        if (!wi.mg || wi.CommandType == CommandType.Separator)
+                        if (!wi.mo || wi.CommandType == CommandType.Separator)
                         {
                             wi = null;
                         }
@@ -1588,16 +1609,16 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        protected virtual void OnWMMouseUp(JNSCN.k msg)
+        protected virtual void OnWMMouseUp(JNSDP.n msg)
         {
-            JNSCN.j cp = default(JNSCN.j);
+            JNSDP.POINT cp = default(JNSDP.POINT);
             Point p1 = Cursor.Position;
-            cp.a = p1.X;
-            cp.b = p1.Y;
+            cp.x = p1.X;
+            cp.y = p1.Y;
 
             if (!CheckIfMenuContainsClick(cp))
             {
-                if (HaveFocus(msg.a, this.Controls))
+                if (HaveFocus(msg.hwnd, this.Controls))
                 {
                     // check if it is really inside
                     SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
@@ -1605,7 +1626,7 @@ namespace Janus.Windows.Ribbon
                     Control ctrl = null;
                     try
                     {
-                        ctrl = Control.FromHandle(msg.a);
+                        ctrl = Control.FromHandle(msg.hwnd);
                     }
                     finally
                     {
@@ -1634,7 +1655,7 @@ namespace Janus.Windows.Ribbon
                     eatMessage = true;
                     return;
                 }
-                if (HaveFocus(msg.a, this.Controls))
+                if (HaveFocus(msg.hwnd, this.Controls))
                 {
                     // check if it is really inside
                     SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
@@ -1642,7 +1663,7 @@ namespace Janus.Windows.Ribbon
                     Control ctrl = null;
                     try
                     {
-                        ctrl = Control.FromHandle(msg.a);
+                        ctrl = Control.FromHandle(msg.hwnd);
                     }
                     finally
                     {
@@ -1671,7 +1692,7 @@ namespace Janus.Windows.Ribbon
                     return;
                 }
             }
-            else if (msg.a != Handle)
+            else if (msg.hwnd != Handle)
             {
                 if (ignoreNextMouseUp)
                 {
@@ -1684,7 +1705,7 @@ namespace Janus.Windows.Ribbon
                 Control ctrl = null;
                 try
                 {
-                    ctrl = Control.FromHandle(msg.a);
+                    ctrl = Control.FromHandle(msg.hwnd);
                 }
                 finally
                 {
@@ -1726,28 +1747,28 @@ namespace Janus.Windows.Ribbon
 
         private void DoPopMenu()
         {
-            JNSCN.k msg = default(JNSCN.k);
+            JNSDP.n msg = default(JNSDP.n);
             bool post_quit = false;
             Point p1;
-            JNSCN.j lCurPos = default(JNSCN.j);
+            JNSDP.POINT lCurPos = default(JNSDP.POINT);
             bool redirectToMenu = false;
 
             while (!exitPreFilterMessageLoop)
             {
-                if (JNSCN.a())
+                if (JNSDP.a())
                 {
-                    while (!exitPreFilterMessageLoop && JNSCN.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
+                    while (!exitPreFilterMessageLoop && JNSDP.a(ref msg, IntPtr.Zero, 0u, 0u, 0u))
                     {
                         eatMessage = false;
 
-                        switch (msg.azw)
+                        switch (msg.message)
                         {
                             case WM_MOUSEMOVE:
-                                if (!IsDisposed && msg.a != this.Handle)
+                                if (!IsDisposed && msg.hwnd != this.Handle)
                                 {
                                     p1 = Cursor.Position;
-                                    lCurPos.a = p1.X;
-                                    lCurPos.b = p1.Y;
+                                    lCurPos.x = p1.X;
+                                    lCurPos.y = p1.Y;
 
                                     if (mousePassedInsideMenu)
                                         OnMouseLeave(EventArgs.Empty);
@@ -1756,7 +1777,7 @@ namespace Janus.Windows.Ribbon
                                     {
                                         if (wheelCatcher != IntPtr.Zero)
                                         {
-                                            JNSCN.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
+                                            JNSDP.a(wheelCatcher, WM_MOUSELEAVE, IntPtr.Zero, IntPtr.Zero);
                                         }
                                         eatMessage = true;
                                     }
@@ -1780,7 +1801,7 @@ namespace Janus.Windows.Ribbon
                             case WM_MBUTTONUP:
                             case WM_MBUTTONDBLCLK:
                             case WM_XBUTTONUP:
-                                if (pressedScrollBar == null || pressedScrollBar.Handle != msg.a)
+                                if (pressedScrollBar == null || pressedScrollBar.Handle != msg.hwnd)
                                     OnWMMouseUp(msg);
                                 break;
 
@@ -1800,11 +1821,11 @@ namespace Janus.Windows.Ribbon
                                 if (ownsVerticalScroll)
                                 {
                                     p1 = Cursor.Position;
-                                    lCurPos.a = p1.X;
-                                    lCurPos.b = p1.Y;
-                                    if (Bounds.Contains(lCurPos.a, lCurPos.b))
+                                    lCurPos.x = p1.X;
+                                    lCurPos.y = p1.Y;
+                                    if (Bounds.Contains(lCurPos.x, lCurPos.y))
                                     {
-                                        long delta = (short)((((long)msg.b) >> 16) & 0xFFFF) / 120;
+                                        long delta = (short)((((long)msg.wParam) >> 16) & 0xFFFF) / 120;
 
                                         OnWheelOfMouse((int)delta);
                                         eatMessage = true;
@@ -1812,14 +1833,14 @@ namespace Janus.Windows.Ribbon
                                 }
                                 break;
                             case WM_SYSKEYDOWN:
-                                if ((int)msg.b == VK_MENU)
+                                if ((int)msg.wParam == VK_MENU)
                                 {
                                     exitPreFilterMessageLoop = true;
                                     eatMessage = true;
                                 }
-                                else if (!HaveFocus(msg.a, this.Controls))
+                                else if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
-                                    msg.azw = WM_KEYDOWN;
+                                    msg.message = WM_KEYDOWN;
                                     goto case WM_KEYDOWN;
                                 }
                                 break;
@@ -1827,20 +1848,20 @@ namespace Janus.Windows.Ribbon
                             case WM_CHAR:
                                 eatMessage = false;
                                 redirectToMenu = false;
-                                if (!HaveFocus(msg.a, this.Controls))
+                                if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
                                     redirectToMenu = true;
                                 }
                                 break;
                             case WM_KEYDOWN:
                                 redirectToMenu = false;
-                                if (!HaveFocus(msg.a, this.Controls))
+                                if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
                                     redirectToMenu = true;
                                     eatMessage = true;
                                     // this window is the top window
                                     // and process the keyboard events
-                                    switch ((int)msg.b)
+                                    switch ((int)msg.wParam)
                                     {
                                         case VK_UP:
                                             HandleKeyUp();
@@ -1860,16 +1881,16 @@ namespace Janus.Windows.Ribbon
                                             break;
                                         case VK_RETURN:
                                             if (FocusItem != null &&
-                                                FocusItem.mg)
+                                                FocusItem.mo)
                                             {
-                                                JNSCN.k msgPlaceholder = default(JNSCN.k);
-                                                JNSCN.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
+                                                JNSDP.n msgPlaceholder = default(JNSDP.n);
+                                                JNSDP.a(ref msgPlaceholder, IntPtr.Zero, 0u, 0u); // remove the pending character message
 
                                                 eatMessage = false;
                                                 post_quit = true;
-                                                if (FocusItem is JNSBM)
+                                                if (FocusItem is JNSDI)
                                                 {
-                                                    ((JNSBM)FocusItem).g();
+                                                    ((JNSDI)FocusItem).ClickHoverItem();
                                                 }
                                                 else
                                                 {
@@ -1888,8 +1909,8 @@ namespace Janus.Windows.Ribbon
                                                 Ribbon rg = Ribbon;
                                                 if (CloseMenu(CommandCloseReason.Keyboard))
                                                 {
-                                                    if (rg != null && rg.g() && rg.z() != null)
-                                                        rg.Z();
+                                                    if (rg != null && rg.m() && rg.bfp != null)
+                                                        rg.KeyTipsBack();
 
                                                     redirectToMenu = false;
                                                 }
@@ -1902,15 +1923,15 @@ namespace Janus.Windows.Ribbon
                                     if (exitPreFilterMessageLoop)
                                         eatMessage = false;
                                 }
-                                else if ((int)msg.b == VK_RETURN)
+                                else if ((int)msg.wParam == VK_RETURN)
                                 {
-                                    JNSCN.e(JNSCN.a(IntPtr.Zero, IDC_ARROW));
+                                    JNSDP.SetCursor(JNSDP.LoadCursor(IntPtr.Zero, (int)IDC_ARROW));
                                     if (FocusItem != null)
                                     {
                                         StopOpenSubMenuTimer();
                                         CloseMenu(CommandCloseReason.CommandClicked);
-                                        if (FocusItem != null && FocusItem.a().Enabled)
-                                            FocusItem.a().InvokeOnClick();
+                                        if (FocusItem != null && FocusItem.Command.Enabled)
+                                            FocusItem.Command.InvokeOnClick();
                                     }
 
                                     SecurityPermission sp1 = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
@@ -1918,7 +1939,7 @@ namespace Janus.Windows.Ribbon
                                     Control ctrl = null;
                                     try
                                     {
-                                        ctrl = Control.FromHandle(msg.a);
+                                        ctrl = Control.FromHandle(msg.hwnd);
                                     }
                                     finally
                                     {
@@ -1944,13 +1965,13 @@ namespace Janus.Windows.Ribbon
                                 break;
                             case WM_KEYUP:
                             case WM_SYSKEYUP:
-                                if (!HaveFocus(msg.a, this.Controls))
+                                if (!HaveFocus(msg.hwnd, this.Controls))
                                 {
                                     eatMessage = true;
                                 }
                                 else
                                 {
-                                    JNSBH.bly(this);
+                                    JNSDJ.SetFocus(this);
                                 }
                                 break;
                         }
@@ -1958,26 +1979,26 @@ namespace Janus.Windows.Ribbon
                         if (eatMessage)
                         {
                             // remove the message from the queue
-                            JNSCN.k removed = default(JNSCN.k);
-                            JNSCN.a(ref removed, IntPtr.Zero, (uint)msg.azw, (uint)msg.azw);
+                            JNSDP.n removed = default(JNSDP.n);
+                            JNSDP.a(ref removed, IntPtr.Zero, (uint)msg.message, (uint)msg.message);
                         }
                         else if (!post_quit)
                         {
-                            if (JNSCN.a(ref msg, IntPtr.Zero, 0u, 0u))
+                            if (JNSDP.a(ref msg, IntPtr.Zero, 0u, 0u) != 0)
                             {
-                                if (msg.azw == WM_KEYDOWN || msg.azw == WM_CHAR)
+                                if (msg.message == WM_KEYDOWN || msg.message == WM_CHAR)
                                 {
                                     // process this message by ourselves
                                     if (redirectToMenu)
                                     {
-                                        msg.a = this.Handle;
+                                        msg.hwnd = this.Handle;
                                     }
                                 }
 
-                                JNSCN.a(ref msg);
+                                JNSDP.a(ref msg);
                                 try
                                 {
-                                    JNSCN.b(ref msg);
+                                    JNSDP.b(ref msg);
                                 }
                                 catch (SEHException) { }
                             }
@@ -1989,30 +2010,30 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal virtual IList<JNSAG> GetKeyTips(Graphics g, JNST textRenderer)
+        internal virtual IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
         {
             if (ChildMenu != null)
                 return ChildMenu.GetKeyTips(g, textRenderer);
 
-            IList<JNSAG> keyTips = new List<JNSAG>();
+            IList<JNSCO> keyTips = new List<JNSCO>();
             if (Ribbon != null)
             {
-                Ribbon.a((object)DropDownItem);
-                foreach (JNSI wi in this.flat)
+                Ribbon.bfp = DropDownItem as ICommandContainer;
+                foreach (JNSW wi in this.flat)
                 {
-                    if (!(wi.a() is Gallery) && wi.a() is JNSE)
+                    if (!(wi.Command is Gallery) && wi.Command is IKeyTipProvider)
                     {
-                        JNSE keyTiped = (JNSE)wi.a();
+                        IKeyTipProvider keyTiped = (IKeyTipProvider)wi.Command;
                         if (keyTiped.HasKeyTip)
                         {
                             Point center = wi.GetKeyTipLocation(g, textRenderer, Font, keyTiped.KeyTip);
                             if (center.Y < this.ClientRectangle.Bottom && center.Y >= this.ClientRectangle.Top)
                             {
-                                JNSAF tip = new JNSAF(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, this.parentMenuColorScheme);
-                                tip.vy = wi.a().IsEnabled;
-                                tip.b(true);
-                                tip.a(parentMenu.ParentControl, PointToScreen(center));
-                                JNSAG w = new JNSAG(keyTiped.KeyTip, wi.a(), wi, tip, tip.vy);
+                                JNSDD tip = new JNSDD(this.Font, parentMenu.UseCompatibleTextRendering, keyTiped.KeyTip, parentMenu.VisualStyle, this.parentMenuColorScheme);
+                                tip.IsEnabled = wi.Command.IsEnabled;
+                                tip.CenterText = true;
+                                tip.Show(parentMenu.ParentControl, PointToScreen(center));
+                                JNSCO w = new JNSCO(keyTiped.KeyTip, wi.Command, wi, tip, tip.IsEnabled);
                                 keyTips.Add(w);
                             }
                         }
@@ -2022,12 +2043,12 @@ namespace Janus.Windows.Ribbon
             return keyTips;
         }
 
-        private JNSO GetParentMenuAt(JNSCN.j cursorPos)
+        private JNSO GetParentMenuAt(JNSDP.POINT cursorPos)
         {
             if (parentMenu is JNSO)
             {
                 JNSO m1 = (JNSO)parentMenu;
-                if (m1.Bounds.Contains(cursorPos.a, cursorPos.b))
+                if (m1.Bounds.Contains(cursorPos.x, cursorPos.y))
                     return m1;
                 else if (m1.parentMenu is JNSO)
                 {
@@ -2037,9 +2058,9 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        private bool CheckIfMenuContainsClick(JNSCN.j cursorPos)
+        private bool CheckIfMenuContainsClick(JNSDP.POINT cursorPos)
         {
-            if (this.Bounds.Contains(cursorPos.a, cursorPos.b))
+            if (this.Bounds.Contains(cursorPos.x, cursorPos.y))
             {
                 return true;
             }
@@ -2056,12 +2077,12 @@ namespace Janus.Windows.Ribbon
             if (itemList == null)
                 return null;
 
-            foreach (JNSI wi in itemList)
+            foreach (JNSW wi in itemList)
             {
-                if (wi is JNSK)
+                if (wi is JNSBD)
                 {
                     ArrayList wl = new ArrayList();
-                    foreach (JNSI wi2 in ((JNSK)wi).mv)
+                    foreach (JNSW wi2 in ((JNSBD)wi).items)
                         wl.Add(wi2);
                     ContainerControlCommand wci = GetParentCommand(childControl, ref exitLoop, wl);
                     if (wci != null)
@@ -2070,21 +2091,21 @@ namespace Janus.Windows.Ribbon
 
                 if (wi.CommandType == CommandType.ContainerControl)
                 {
-                    ContainerControlCommand cch = ((JNSAK)wi).a();
+                    ContainerControlCommand cch = ((BRARORA)wi).Command;
 
                     if (cch.Control != null)
                     {
                         if (cch.Control == childControl)
                             return cch;
-                        if (JNSCN.bmu(cch.Control.Handle, childControl.Handle))
+                        if (JNSDP.bmu(cch.Control.Handle, childControl.Handle))
                             return cch;
 
-                        Control ctrl = JNSBH.blx(childControl);
+                        Control ctrl = JNSDJ.GetParent(childControl);
                         while (ctrl != null)
                         {
                             if (ctrl == cch.Control)
                                 return cch;
-                            ctrl = JNSBH.blx(ctrl);
+                            ctrl = JNSDJ.GetParent(ctrl);
                         }
                     }
                 }
@@ -2101,14 +2122,14 @@ namespace Janus.Windows.Ribbon
             lastToolTipCommand = null;
         }
 
-        internal void ShowToolTip(JNSI wi)
+        internal void ShowToolTip(JNSW wi)
         {
             if (parentMenu != null && !parentMenu.ShowToolTips)
                 return;
             ButtonCommand b = null;
             if (wi != null)
             {
-                b = wi.a() as ButtonCommand;
+                b = wi.Command as ButtonCommand;
             }
             if (b == null || b.SuperTipSettings.IsEmpty)
             {
@@ -2127,12 +2148,12 @@ namespace Janus.Windows.Ribbon
                 lastToolTipCommand = b;
                 string text = "";
                 if (ShowShortcutInToolTips && b.Shortcut != Shortcut.None)
-                    text += "<br/><i>" + JNSBH.a(b.Shortcut) + "</ i>";
-                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.me.Bottom + 10);
+                    text += "<br/><i>" + JNSDJ.ShortcutToText(b.Shortcut) + "</ i>";
+                Point p1 = new Point(PointToClient(Cursor.Position).X, wi.ml.Bottom + 10);
                 p1 = PointToScreen(p1);
-                SuperTipSettings sp1 = b.lq.Clone();
+                SuperTipSettings sp1 = b.SuperTipSettings.Clone();
                 sp1.HeaderText += text;
-                superTip.Office2007ColorScheme = JNSBH.blw(SuperTipOffice2007ColorScheme);
+                superTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(JNSDJ.ConvertOfficeColorScheme(SuperTipOffice2007ColorScheme));
                 superTip.Office2007CustomColor = SuperTipOffice2007CustomColor;
                 if (Ribbon != null)
                 {
@@ -2183,7 +2204,7 @@ namespace Janus.Windows.Ribbon
                     if (parentMenu is JNSO)
                         return ((JNSO)parentMenu).SuperTipOffice2007ColorScheme;
                     if (parentMenu is Ribbon)
-                        return ((Ribbon)parentMenu).Office2007ColorScheme;
+                        return JNSDJ.ConvertToOffice2007OfficeColorScheme(((Ribbon)parentMenu).EffectiveOfficeColorScheme);
                     if (parentMenu is RibbonContextMenu)
                         return ((RibbonContextMenu)parentMenu).Office2007ColorScheme;
                 }
@@ -2200,7 +2221,7 @@ namespace Janus.Windows.Ribbon
                     if (parentMenu is JNSO)
                         return ((JNSO)parentMenu).SuperTipOffice2007CustomColor;
                     if (parentMenu is Ribbon)
-                        return ((Ribbon)parentMenu).Office2007CustomColor;
+                        return ((Ribbon)parentMenu).EffectiveOfficeCustomColor;
                     if (parentMenu is RibbonContextMenu)
                         return ((RibbonContextMenu)parentMenu).Office2007CustomColor;
                 }
@@ -2208,20 +2229,20 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void HandleNonGalleryClick(JNSI wi)
+        private void HandleNonGalleryClick(JNSW wi)
         {
             StopOpenSubMenuTimer();
-            if (wi.a() is ContainerControlCommand)
+            if (wi.Command is ContainerControlCommand)
             {
-                Control control = ((ContainerControlCommand)wi.a()).Control;
+                Control control = ((ContainerControlCommand)wi.Command).Control;
                 if (control != null)
                 {
-                    JNSBH.bly(control);
-                    JNSBH.a(control, true);
+                    JNSDJ.SetFocus(control);
+                    JNSDJ.SetControlCapture(control, true);
                 }
-                if (wi.a().Enabled)
+                if (wi.Command.Enabled)
                 {
-                    wi.a().InvokeOnClick();
+                    wi.Command.InvokeOnClick();
                     return;
                 }
             }
@@ -2229,33 +2250,33 @@ namespace Janus.Windows.Ribbon
             {
                 if (wi.HasChildren)
                 {
-                    if (wi is JNSS)
+                    if (wi is JNSBB)
                     {
-                        JNSS win = wi as JNSS;
-                        if (win != null && win.rg)
+                        JNSBB win = wi as JNSBB;
+                        if (win != null && win.CliLeftPart)
                         {
                             CloseMenu(CommandCloseReason.CommandClicked);
-                            if (wi.a().Enabled)
-                                wi.a().InvokeOnClick();
+                            if (wi.Command.Enabled)
+                                wi.Command.InvokeOnClick();
                             return;
                         }
                     }
-                    if (wi.a().IsEnabled && wi.a() is ButtonCommand)
+                    if (wi.Command.IsEnabled && wi.Command is ButtonCommand)
                     {
-                        ButtonCommand cmd = (ButtonCommand)wi.a();
+                        ButtonCommand cmd = (ButtonCommand)wi.Command;
                         if (cmd.CheckOnClick || cmd.ActAsOptionButton)
                             cmd.Checked = true;
                     }
                     ShowChildMenu(wi, true);
                     return;
                 }
-                if (wi.a().CanBeClicked)
+                if (wi.Command.CanBeClicked)
                 {
                     CloseMenu(CommandCloseReason.CommandClicked);
 
                     // Launch the event
-                    if (wi.a().Enabled)
-                        wi.a().InvokeOnClick();
+                    if (wi.Command.Enabled)
+                        wi.Command.InvokeOnClick();
                 }
             }
         }
@@ -2266,7 +2287,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (c.Handle == handle)
                     return true;
-                if (JNSCN.bmu(c.Handle, handle))
+                if (JNSDP.bmu(c.Handle, handle))
                     return true;
                 Control ctrl2 = Control.FromHandle(handle);
                 if (ctrl2 != null)
@@ -2274,12 +2295,12 @@ namespace Janus.Windows.Ribbon
                     Form frm = ctrl2.FindForm();
                     if (frm != null && frm.Owner == this)
                         return true;
-                    ctrl2 = JNSBH.blx(ctrl2);
+                    ctrl2 = JNSDJ.GetParent(ctrl2);
                     while (ctrl2 != null)
                     {
                         if (ctrl2 == c)
                             return true;
-                        ctrl2 = JNSBH.blx(ctrl2);
+                        ctrl2 = JNSDJ.GetParent(ctrl2);
                     }
                 }
             }
@@ -2370,18 +2391,18 @@ namespace Janus.Windows.Ribbon
             catch { }
         }
 
-        internal virtual void ShowChildMenu(JNSI wi, bool selectItem)
+        internal virtual void ShowChildMenu(JNSW wi, bool selectItem)
         {
             if (ChildMenu == null ||
-                ChildMenu.ownerItem.a() != wi.a())
+                ChildMenu.ownerItem.Command != wi.Command)
             {
                 if (this.CloseChildMenu(CommandCloseReason.CommandFocused))
                 {
-                    DropDownCommand dc = wi.a() as DropDownCommand;
+                    DropDownCommand dc = wi.Command as DropDownCommand;
                     if (dc != null && dc.c())
                     {
                         JNSO m1 = new JNSO(this, dc.Commands, wi,
-                                                          wi.a() as DropDownCommand);
+                                                          wi.Command as DropDownCommand);
                         m1.defaultSizeStyle = defaultSizeStyle;
                         if (popupType != PopupMenuType.RibbonGroupCommands)
                         {
@@ -2390,7 +2411,7 @@ namespace Janus.Windows.Ribbon
                         }
 
                         m1.selectFirstAvailable = selectItem;
-                        m1.ShowMenuInternal(PointToScreen(wi.me.Location));
+                        m1.ShowMenuInternal(PointToScreen(wi.ml.Location));
                     }
                 }
             }
@@ -2414,7 +2435,7 @@ namespace Janus.Windows.Ribbon
             {
                 RemeasureItems();
             }
-            if (command != null && command.l() is Gallery)
+            if (command != null && command.ParentCommand is Gallery)
             {
                 RemeasureItems();
             }
@@ -2449,7 +2470,7 @@ namespace Janus.Windows.Ribbon
                 this.RemeasureItems();
             }
             else if (this.Capture)
-                JNSBH.a(this, false);
+                JNSDJ.SetControlCapture(this, false);
 
             collectMouseMoveLocation = false;
             resizeMouseDownLocation = Point.Empty;
@@ -2461,7 +2482,7 @@ namespace Janus.Windows.Ribbon
             dragMouseDownLocation = Point.Empty;
             this.AllowDrop = true;
             ChildMenu = null;
-            JNSCZ dd1 = new JNSCZ(DesignSelectedItem);
+            JNSCQ dd1 = new JNSCQ(DesignSelectedItem);
             this.DoDragDrop(dd1, DragDropEffects.All);
 
             this.AllowDrop = false;
@@ -2470,7 +2491,7 @@ namespace Janus.Windows.Ribbon
         private void doChangeMouseDownSize(Point mouseMovePoint)
         {
             collectMouseMoveLocation = true;
-            JNSBH.a(this, true);
+            JNSDJ.SetControlCapture(this, true);
             if (delayToSetSize)
             {
                 if (mouseMovePoint.Y < dragRect.Top)
@@ -2481,7 +2502,7 @@ namespace Janus.Windows.Ribbon
             int addY = mouseMovePoint.Y - resizeMouseDownLocation.Y;
             int withSc = SystemInformation.VerticalScrollBarArrowHeight * 2 + 4;
             withSc += messageRect.Height;
-            JNSBM gallWin;
+            JNSDI gallWin;
             if (Size.Height + addY < withSc)
             {
                 delayToSetSize = true;
@@ -2489,12 +2510,12 @@ namespace Janus.Windows.Ribbon
                 addY = withSc - this.Size.Height;
             }
 
-            foreach (JNSI win in flat)
+            foreach (JNSW win in flat)
             {
                 Size s;
                 if (win.CommandType == CommandType.Gallery)
                 {
-                    gallWin = win as JNSBM;
+                    gallWin = win as JNSDI;
                     if (this.dropDownResizeMode == DropDownResizeMode.Both)
                     {
                         addW = mouseMovePoint.X - resizeMouseDownLocation.X;
@@ -2505,16 +2526,16 @@ namespace Janus.Windows.Ribbon
                             addW = menuItemFullTextMaxLength - this.Size.Width;
                         }
                     }
-                    s = gallWin.b();
+                    s = gallWin.ViewportSize;
 
-                    gallWin.a(new Size(gallWin.b().Width + addW, gallWin.b().Height + addY));
+                    gallWin.BoxSize = new Size(gallWin.ViewportSize.Width + addW, gallWin.ViewportSize.Height + addY);
 
-                    Size newSize = gallWin.b();
+                    Size newSize = gallWin.ViewportSize;
                     addY = newSize.Height - s.Height;
                     addW = newSize.Width - s.Width;
-                    if (s.Height == gallWin.b().Height && !dragRect.Contains(dragRect.X, mouseMovePoint.Y))
+                    if (s.Height == gallWin.ViewportSize.Height && !dragRect.Contains(dragRect.X, mouseMovePoint.Y))
                         mouseMovePoint.Y = dragRect.Top;
-                    if (s.Width == gallWin.b().Width && mouseMovePoint.X < dragRect.X && !dragRect.Contains(mouseMovePoint.X, dragRect.Y))
+                    if (s.Width == gallWin.ViewportSize.Width && mouseMovePoint.X < dragRect.X && !dragRect.Contains(mouseMovePoint.X, dragRect.Y))
                         mouseMovePoint.X = dragRect.X;
                 }
             }
@@ -2534,10 +2555,10 @@ namespace Janus.Windows.Ribbon
         private void OnWheelOfMouse(int delta)
         {
             Point location = PointToClient(Cursor.Position);
-            JNSI item = FindItemFromPoint(location.X, location.Y);
-            if (item is JNSBM)
+            JNSW item = FindItemFromPoint(location.X, location.Y);
+            if (item is JNSDI)
             {
-                ((JNSBM)item).c(delta);
+                ((JNSDI)item).ScrollBy(delta);
                 return;
             }
             if (verticalScrollBar != null)
@@ -2640,10 +2661,10 @@ namespace Janus.Windows.Ribbon
             if (s != null && s.SelectionCount > 0)
             {
                 // reset state of subgalleries
-                foreach (JNSI win in flat)
+                foreach (JNSW win in flat)
                 {
-                    if (win is JNSBM)
-                        ((JNSBM)win).a((CommandBase)null);
+                    if (win is JNSDI)
+                        ((JNSDI)win).SelectedCommand = null;
                 }
 
                 foreach (Component v2 in s.GetSelectedComponents())
@@ -2659,20 +2680,20 @@ namespace Janus.Windows.Ribbon
                         }
 
                         bool gallItem = wc is GalleryItem;
-                        foreach (JNSI win in flat)
+                        foreach (JNSW win in flat)
                         {
                             if (gallItem)
                             {
-                                if (win.a() != wc.l())
+                                if (win.Command != wc.ParentCommand)
                                     continue;
 
-                                if (win is JNSBM)
-                                    ((JNSBM)win).a(wc);
+                                if (win is JNSDI)
+                                    ((JNSDI)win).SelectedCommand = wc;
                                 else
                                     DesignSelectedItem = null;
                                 return true;
                             }
-                            if (win.a() == wc)
+                            if (win.Command == wc)
                             {
                                 DesignSelectedItem = win;
                                 return true;
@@ -2737,9 +2758,9 @@ namespace Janus.Windows.Ribbon
                     return;
 
                 case WM_CHAR:
-                    if (Ribbon != null && Ribbon.g())
+                    if (Ribbon != null && Ribbon.m())
                     {
-                        Ribbon.a((char)(int)m.WParam);
+                        Ribbon.ProcessKeyTipChar((char)(int)m.WParam);
                         return;
                     }
                     ProcessChar((char)(int)m.WParam);
@@ -2750,15 +2771,15 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            using (Brush brush2 = new SolidBrush(parentMenuColorScheme.m))
+            using (Brush brush2 = new SolidBrush(parentMenuColorScheme.MenuPanelBackColor3))
             {
                 e.Graphics.FillRectangle(brush2, this.ClientRectangle);
             }
 
             if (flat != null && flat.Count > 0)
             {
-                JNST textRenderer = new JNST(!parentMenu.UseCompatibleTextRendering);
-                textRenderer.c(true);
+                JNSDL textRenderer = new JNSDL(!parentMenu.UseCompatibleTextRendering);
+                textRenderer.ShowHotkeyPrefix = true;
 
                 if (requiresRemeasure)
                     ComputeMenuBounds(e.Graphics);
@@ -2770,23 +2791,23 @@ namespace Janus.Windows.Ribbon
                 if (this.Ribbon != null)
                     darkFore = this.Ribbon.ForeColorDark;
                 else
-                    darkFore = parentMenu.ColorScheme.dn;
+                    darkFore = parentMenu.ColorScheme.ForeColor;
 
                 // paint the image margin rect first
-                foreach (JNSBI container in containers)
+                foreach (MenuItemGroup container in containers)
                 {
-                    if (container.a() == CommandType.SmallButton)
+                    if (container.lw == CommandType.SmallButton)
                     {
                         Rectangle collectionRect = new Rectangle(cliprect.X,
-                          container.ahy[0].me.Top,
+                          container.ahy[0].ml.Top,
                           parentMenu.SmallImageSize.Width + 8,
                           container.blz());
                         DrawImageMargin(e.Graphics, collectionRect, parentMenu.ColorScheme);
                     }
 
-                    foreach (JNSI win in container.ahy)
+                    foreach (JNSW win in container.ahy)
                     {
-                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.me);
+                        Rectangle rect1 = Rectangle.Intersect(e.ClipRectangle, win.ml);
                         if (rect1.Width > 0 && rect1.Height > 0)
                         {
                             win.Paint(e.Graphics, textRenderer, parentMenu.ColorScheme,
@@ -2846,16 +2867,16 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSI wi = FindItemFromPoint(e.X, e.Y);
+            JNSW wi = FindItemFromPoint(e.X, e.Y);
 
             if (designInMenu)
             {
                 if (wi is JNSBN) wi.OnMouseMove(e);
                 DesignHotItem = wi;
-                if (wi is JNSBM)
+                if (wi is JNSDI)
                 {
-                    JNSBM gall = wi as JNSBM;
-                    gall.b(gall.a(e.X, e.Y));
+                    JNSDI gall = wi as JNSDI;
+                    gall.HoverItem = gall.GetItemAt(e.X, e.Y);
                 }
                 return;
             }
@@ -2870,7 +2891,7 @@ namespace Janus.Windows.Ribbon
                 showToolTipOnFocus = true;
                 FocusItem = wi;
                 showToolTipOnFocus = false;
-                if (FocusItem != null && wi != null && wi.a() != null && wi.HasChildren)
+                if (FocusItem != null && wi != null && wi.Command != null && wi.HasChildren)
                 {
                     if (ChildMenu == null ||
                         ChildMenu.ownerItem != wi)
@@ -2883,6 +2904,18 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Tells the items the mouse entered and left while a control inside the menu holds the mouse.
+        protected void TrackMouseLeave(JNSW item)
+        {
+            if (item == mouseItem)
+                return;
+            if (mouseItem != null && mouseItem.Owner is IMouseEventTarget)
+                ((IMouseEventTarget)mouseItem.Owner).InvokeMouseLeave();
+            mouseItem = item;
+            if (item != null && item.Owner is IMouseEventTarget)
+                ((IMouseEventTarget)item.Owner).InvokeMouseEnter();
+        }
+
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
@@ -2892,7 +2925,7 @@ namespace Janus.Windows.Ribbon
             DesignHotItem = null;
             if (this.Ribbon != null)
             {
-                this.Ribbon.c((JNSI)null);
+                this.Ribbon.c((JNSW)null);
                 this.Ribbon.Y();
             }
         }
@@ -2911,7 +2944,7 @@ namespace Janus.Windows.Ribbon
             }
             if (designInMenu)
             {
-                JNSI wi = FindItemFromPoint(e.X, e.Y);
+                JNSW wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
                     if (wi is JNSBN)
@@ -2921,27 +2954,27 @@ namespace Janus.Windows.Ribbon
                     }
                     if (wi.CommandType == CommandType.Gallery)
                     {
-                        JNSI witemp = ((JNSBM)wi).a(e.X, e.Y);
+                        JNSW witemp = ((JNSDI)wi).GetItemAt(e.X, e.Y);
                         if (witemp != null)
                             wi = witemp;
                     }
-                    if (wi.a() != null && wi.a().l() != null)
+                    if (wi.Command != null && wi.Command.ParentCommand != null)
                     {
                         dragMouseDownLocation = new Point(e.X, e.Y);
-                        SelectComponent(wi.a());
+                        SelectComponent(wi.Command);
                         return;
                     }
                 }
             }
             else
             {
-                JNSI wi = FindItemFromPoint(e.X, e.Y);
-                if (wi is JNSDF)
+                JNSW wi = FindItemFromPoint(e.X, e.Y);
+                if (wi is JNSBD)
                 {
                     wi.OnMouseDown(e);
                     return;
                 }
-                if (wi != null && wi.mo != null && wi.mo.Enabled)
+                if (wi != null && wi.Command != null && wi.Command.Enabled)
                     wi.OnMouseDown(e);
             }
         }
@@ -2961,7 +2994,7 @@ namespace Janus.Windows.Ribbon
             // DESIGN TIME
             if (designInMenu)
             {
-                JNSI wi = FindItemFromPoint(e.X, e.Y);
+                JNSW wi = FindItemFromPoint(e.X, e.Y);
                 if (wi != null)
                 {
                     if (e.Button == MouseButtons.Left)
@@ -2977,25 +3010,25 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            JNSI wi2 = FindItemFromPoint(e.X, e.Y);
-            if (wi2 is JNSDF)
+            JNSW wi2 = FindItemFromPoint(e.X, e.Y);
+            if (wi2 is JNSBD)
             {
                 wi2.OnMouseUp(e);
                 return;
             }
-            if (wi2 != null && wi2.mo != null && wi2.mo.Enabled)
+            if (wi2 != null && wi2.Command != null && wi2.Command.Enabled)
             {
                 if (wi2.CommandType == CommandType.Gallery || e.Button != MouseButtons.Left)
                 {
-                    if (Ribbon != null && e.Button == MouseButtons.Right && Ribbon.ShowQuickCustomizeMenu)
+                    if (Ribbon != null && e.Button == MouseButtons.Right)
                     {
-                        ((JNSC)Ribbon).ShowQuickCustomizeMenu(wi2.a());
+                        ((ICommandHost)Ribbon).ShowQuickCustomizeMenu(wi2.Command);
                         ClosePopup();
                     }
                     wi2.OnMouseUp(e);
                     return;
                 }
-                if (wi2.a() is JNSF)
+                if (wi2.Command is IMouseEventTarget)
                     HandleNonGalleryClick(wi2);
             }
         }
@@ -3012,10 +3045,10 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnDragOver(DragEventArgs drgevent)
         {
-            if (drgevent.Data.GetDataPresent(typeof(JNSCZ)))
+            if (drgevent.Data.GetDataPresent(typeof(JNSCQ)))
             {
                 Point p = this.PointToClient(new Point(drgevent.X, drgevent.Y));
-                JNSI wi = this.FindItemFromPoint(p.X, p.Y);
+                JNSW wi = this.FindItemFromPoint(p.X, p.Y);
                 if (!(wi is JNSBN))
                 {
                     if (Control.ModifierKeys == Keys.Control)
@@ -3042,30 +3075,30 @@ namespace Janus.Windows.Ribbon
         protected override void OnDragDrop(DragEventArgs e)
         {
             FocusItem = null;
-            if (e.Data.GetDataPresent(typeof(JNSCZ)))
+            if (e.Data.GetDataPresent(typeof(JNSCQ)))
             {
-                JNSCZ dd = (JNSCZ)e.Data.GetData(typeof(JNSCZ));
+                JNSCQ dd = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
                 Point p = this.PointToClient(new Point(e.X, e.Y));
-                JNSI wi = this.FindItemFromPoint(p.X, p.Y);
-                if (wi != null && wi != dd.a())
+                JNSW wi = this.FindItemFromPoint(p.X, p.Y);
+                if (wi != null && wi != dd.JNSW)
                 {
                     int index = flat.IndexOf(wi);
                     if (this.parentMenu is RibbonContextMenu)
-                        RibbonContextMenu.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                        RibbonContextMenu.SetDirty((Component)(parentMenu as RibbonContextMenu), "Commands");
                     else if (parentMenu is CommandBase)
                     {
                         if (this.Ribbon != null)
-                            this.Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                            NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                         if (RibbonContextMenu != null)
-                            RibbonContextMenu.a((Component)(parentMenu as CommandBase), "DropDown");
+                            RibbonContextMenu.SetDirty((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonStatusBar != null)
-                            RibbonStatusBar.a((Component)(parentMenu as CommandBase), "DropDown");
+                            RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as CommandBase), "DropDown");
                     }
                     else if (this.parentMenu is Ribbon)
-                        this.Ribbon.a((Component)Ribbon, "DropDown");
+                        NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                     else if (this.parentMenu is RibbonStatusBar)
-                        RibbonStatusBar.a((Component)(parentMenu as RibbonStatusBar), "DropDown");
-                    ItemCollection.a(index, dd.a().a());
+                        RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
+                    ItemCollection.InsertInternal(index, dd.JNSW.Command);
                     RemeasureItems();
                 }
             }
@@ -3104,7 +3137,7 @@ namespace Janus.Windows.Ribbon
         {
             if (shadow != null)
             {
-                shadow.b(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
+                shadow.MoveShadow(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
             }
             base.OnResize(e);
         }
@@ -3133,18 +3166,18 @@ namespace Janus.Windows.Ribbon
 
                 if (animateOnHide)
                 {
-                    JNSCN.a(Handle, HideAnimationTime, HideAnimationFlags);
+                    NativeMethods.AnimateWindow(Handle, HideAnimationTime, HideAnimationFlags);
                 }
             }
-            else if (shadow == null && !designInMenu && JNSBH.a())
+            else if (shadow == null && !designInMenu && JNSDJ.SupportsLayeredWindows())
             {
-                shadow = new JNSV(parentMenuColorScheme.eg);
-                if (this is JNSU || this is JNSP)
-                    shadow.a(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
-                else if (this is JNSCY)
-                    shadow.a(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));
+                shadow = new MenuShadowWindow(parentMenuColorScheme.WindowShadowColor);
+                if (this is JNSDC || this is JNSBJ)
+                    shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 3)));
+                else if (this is JNSBH)
+                    shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 3, Bounds.Height + 3)));
                 else
-                    shadow.a(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
+                    shadow.ControlBounds(new Rectangle(Location, new Size(Bounds.Width + 4, Bounds.Height + 4)));
             }
         }
 
@@ -3183,19 +3216,19 @@ namespace Janus.Windows.Ribbon
                 rect1.Y -= 2;
                 rect1.Height = 4;
             }
-            JNSBH.a(graphics, pen, rect1);
+            JNSDJ.DrawRectangleCorner(graphics, pen, rect1);
             pen.Dispose();
         }
 
         protected void DrawSelectedItem(Graphics g)
         {
-            if (DesignHotItem != null && !(DesignHotItem is JNSBN) && DesignHotItem.a() != editingCommand)
+            if (DesignHotItem != null && !(DesignHotItem is JNSBN) && DesignHotItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignHotItem.me, DashStyle.Dot);
+                DrawTickedLine(g, DesignHotItem.ml, DashStyle.Dot);
             }
-            if (DesignSelectedItem != null && DesignSelectedItem.a() != editingCommand)
+            if (DesignSelectedItem != null && DesignSelectedItem.Command != editingCommand)
             {
-                DrawTickedLine(g, DesignSelectedItem.me, DashStyle.Solid);
+                DrawTickedLine(g, DesignSelectedItem.ml, DashStyle.Solid);
             }
 
             if (parentMenu.Site != null)
@@ -3207,11 +3240,11 @@ namespace Janus.Windows.Ribbon
                     {
                         if (v4 is CommandBase)
                         {
-                            foreach (JNSI wii in flat)
+                            foreach (JNSW wii in flat)
                             {
-                                if (wii.mo == v4)
+                                if (wii.Command == v4)
                                 {
-                                    DrawTickedLine(g, wii.me, DashStyle.Dot);
+                                    DrawTickedLine(g, wii.ml, DashStyle.Dot);
                                     break;
                                 }
                             }
@@ -3223,9 +3256,9 @@ namespace Janus.Windows.Ribbon
 
         protected virtual void DrawBorder(Graphics g)
         {
-            using (Pen pen = new Pen(parentMenuColorScheme.l))
+            using (Pen pen = new Pen(parentMenuColorScheme.MenuBorder))
             {
-                JNSBH.a(g, pen, this.ClientRectangle);
+                JNSDJ.DrawRectangleCorner(g, pen, this.ClientRectangle);
             }
         }
 
@@ -3236,12 +3269,12 @@ namespace Janus.Windows.Ribbon
                 Rectangle r1 = messageRect;
                 r1.Y--;
                 Brush v5 = new LinearGradientBrush(r1, Color.White,
-                                                   parentMenuColorScheme.r,
+                                                   parentMenuColorScheme.MenuResizeBarBackgroundGradient,
                                                    LinearGradientMode.Vertical);
 
                 g.FillRectangle(v5, messageRect);
 
-                using (Pen pen = new Pen(parentMenuColorScheme.q))
+                using (Pen pen = new Pen(parentMenuColorScheme.MenuResizeBarBorder))
                 {
                     g.DrawLine(pen, messageRect.X, messageRect.Y, messageRect.Right - 1, messageRect.Y);
                 }
@@ -3254,19 +3287,19 @@ namespace Janus.Windows.Ribbon
                     for (int i = 0; i < 4; i++)
                     {
                         g.FillRectangle(Brushes.White, new Rectangle(px - 1, py + 1, 2, 2));
-                        using (Pen pen = new Pen(parentMenuColorScheme.s))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                         {
                             g.DrawLine(pen, px, py, px + 0.5f, py);
                         }
-                        using (Pen pen = new Pen(parentMenuColorScheme.t))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                         {
                             g.DrawLine(pen, px + 1, py, px + 1.5f, py);
                         }
-                        using (Pen pen = new Pen(parentMenuColorScheme.u))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                         {
                             g.DrawLine(pen, px, py + 1, px + 0.5f, py + 1);
                         }
-                        using (Pen pen = new Pen(parentMenuColorScheme.v))
+                        using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                         {
                             g.DrawLine(pen, px + 1, py + 1, px + 1.5f, py + 1);
                         }
@@ -3280,56 +3313,56 @@ namespace Janus.Windows.Ribbon
                     int py2 = dragRect.Y + (dragRect.Height - pw2) / 2 + 1;
                     g.FillRectangle(Brushes.White, new Rectangle(px2 - 1, py2 + 1, 2, 2));
 
-                    using (Pen pen = new Pen(parentMenuColorScheme.s))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                     {
                         g.DrawLine(pen, px2, py2, px2 + 0.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.t))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                     {
                         g.DrawLine(pen, px2 + 1, py2, px2 + 1.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.u))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                     {
                         g.DrawLine(pen, px2, py2 + 1, px2 + 0.5f, py2 + 1);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.v))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                     {
                         g.DrawLine(pen, px2 + 1, py2 + 1, px2 + 1.5f, py2 + 1);
                     }
                     py2 += 4;
                     g.FillRectangle(Brushes.White, new Rectangle(px2 - 1, py2 + 1, 2, 2));
-                    using (Pen pen = new Pen(parentMenuColorScheme.s))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                     {
                         g.DrawLine(pen, px2, py2, px2 + 0.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.t))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                     {
                         g.DrawLine(pen, px2 + 1, py2, px2 + 1.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.u))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                     {
                         g.DrawLine(pen, px2, py2 + 1, px2 + 0.5f, py2 + 1);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.v))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                     {
                         g.DrawLine(pen, px2 + 1, py2 + 1, px2 + 1.5f, py2 + 1);
                     }
 
                     px2 -= 4;
                     g.FillRectangle(Brushes.White, new Rectangle(px2 - 1, py2 + 1, 2, 2));
-                    using (Pen pen = new Pen(parentMenuColorScheme.s))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor1))
                     {
                         g.DrawLine(pen, px2, py2, px2 + 0.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.t))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor2))
                     {
                         g.DrawLine(pen, px2 + 1, py2, px2 + 1.5f, py2);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.u))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor3))
                     {
                         g.DrawLine(pen, px2, py2 + 1, px2 + 0.5f, py2 + 1);
                     }
-                    using (Pen pen = new Pen(parentMenuColorScheme.v))
+                    using (Pen pen = new Pen(parentMenuColorScheme.ResizeGripperColor4))
                     {
                         g.DrawLine(pen, px2 + 1, py2 + 1, px2 + 1.5f, py2 + 1);
                     }
@@ -3338,20 +3371,20 @@ namespace Janus.Windows.Ribbon
         }
 
         private void DrawImageMargin(Graphics g, Rectangle messageSquare,
-                                     JNSAT colors)
+                                     JNSDF colors)
         {
-            using (Brush brush2 = new SolidBrush(colors.n))
+            using (Brush brush2 = new SolidBrush(colors.ImageAreaBackground))
             {
                 g.FillRectangle(brush2, messageSquare);
             }
-            using (Pen pen = new Pen(colors.o))
+            using (Pen pen = new Pen(colors.MenuSeparator))
             {
                 g.DrawLine(pen, messageSquare.Right, messageSquare.Y, messageSquare.Right,
                            messageSquare.Bottom - 1);
             }
         }
 
-        internal JNSI DesignSelectedItem
+        internal JNSW DesignSelectedItem
         {
             get
             {
@@ -3361,7 +3394,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (designSelectedItem != value)
                 {
-                    if (value != null && value.a().l() == null)
+                    if (value != null && value.Command.ParentCommand == null)
                     {
                         ChildMenu = null;
                         value = null;
@@ -3371,7 +3404,7 @@ namespace Janus.Windows.Ribbon
                     if (designSelectedItem != null)
                     {
                         if (designSelectedItem.CommandType != CommandType.Gallery &&
-                            designSelectedItem.a() is DropDownCommand)
+                            designSelectedItem.Command is DropDownCommand)
                             ShowChildMenu(designSelectedItem, false);
                         else
                             ChildMenu = null;
@@ -3382,7 +3415,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSI DesignHotItem
+        internal JNSW DesignHotItem
         {
             get
             {
@@ -3398,7 +3431,7 @@ namespace Janus.Windows.Ribbon
                         if (this.designHotItem is JNSBN)
                             this.designHotItem.Hot = false;
                         else if (this.designHotItem.CommandType == CommandType.Gallery)
-                            ((JNSBM)this.designHotItem).b((JNSI)null);
+                            ((JNSDI)this.designHotItem).HoverItem = null;
                     }
                     if (value is JNSBN)
                         value.Hot = true;
@@ -3490,16 +3523,16 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
+                    NotifyComponentChanged((Component)DropDownItem, "DropDown", null, null);
                 else if (this.Ribbon != null)
-                    this.Ribbon.a((Component)ownerRibbon, "DropDown");
+                    NotifyComponentChanged((Component)ownerRibbon, "DropDown", null, null);
 
                 collection.Add(command);
                 RemeasureItems();
             }
         }
 
-        internal void AddDesignCommand(CommandBase command, JNSA dcc, bool editItem)
+        internal void AddDesignCommand(CommandBase command, ICommandContainer dcc, bool editItem)
         {
             EndItemEdit(false);
 
@@ -3515,9 +3548,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
+                    NotifyComponentChanged((Component)DropDownItem, "DropDown", null, null);
                 else if (Ribbon != null)
-                    Ribbon.a((Component)ownerRibbon, "DropDown");
+                    NotifyComponentChanged((Component)ownerRibbon, "DropDown", null, null);
 
                 dcc.Commands.Add(command);
                 RemeasureItems();
@@ -3528,11 +3561,11 @@ namespace Janus.Windows.Ribbon
         {
             if (editItem != null)
             {
-                if (!cancel && editItem.a().Text.Length == 0)
+                if (!cancel && editItem.TextBox.Text.Length == 0)
                     cancel = true;
 
-                string sPKt = editItem.a().Text;
-                editItem.bjv();
+                string sPKt = editItem.TextBox.Text;
+                editItem.RemoveTextBox();
 
                 editItem = null;
                 if (!cancel)
@@ -3545,16 +3578,16 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                             }
                             else if (parentMenu is RibbonStatusBar)
-                                ((RibbonStatusBar)parentMenu).a((Component)(parentMenu as RibbonStatusBar), "DropDown");
+                                ((RibbonStatusBar)parentMenu).UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
                             else if (parentMenu is RibbonContextMenu)
-                                ((RibbonContextMenu)parentMenu).a((Component)(parentMenu as RibbonContextMenu), "DropDown");
+                                ((RibbonContextMenu)parentMenu).SetDirty((Component)(parentMenu as RibbonContextMenu), "DropDown");
                             NotifyComponentChanging(bc, "DropDown");
                             object v5 = bc.Text;
                             bc.Text = sPKt;
@@ -3590,22 +3623,22 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void BeginItemEdit(JNSI wi)
+        private void BeginItemEdit(JNSW wi)
         {
             if (wi != null && CanEditSelection)
             {
-                editingCommand = wi.a();
+                editingCommand = wi.Command;
                 RemeasureItems();
             }
         }
 
-        private void ShowDesignContextMenu(JNSI wi)
+        private void ShowDesignContextMenu(JNSW wi)
         {
-            if (wi != null && wi.a() != null)
+            if (wi != null && wi.Command != null)
             {
                 RibbonContextMenu menu1 = new RibbonContextMenu();
                 if (this.Ribbon != null)
-                    menu1.ImageList = this.Ribbon.ew;
+                    menu1.ImageList = this.Ribbon.bjw;
                 ButtonCommand deleteItem = new ButtonCommand("$MoveTopItem", "クイック アクセス ツールバーから削除する");
                 deleteItem.ImageIndex = 8;
                 ButtonCommand moveUp = new ButtonCommand("$MoveUpItem", "コマンドを一つ移動");
@@ -3613,13 +3646,13 @@ namespace Janus.Windows.Ribbon
                 ButtonCommand moveDown = new ButtonCommand("$MoveDownItem", "コマンドを一つ下へ移動する");
                 moveDown.ImageIndex = 12;
                 ButtonCommand AddToQuickAccess = new ButtonCommand("$AddToQuickAccessMenuItem", "クイック アクセス ツールバーへコマンドを追加する");
-                if (wi.a().j() == 0) moveUp.Enabled = false;
-                if (wi.a().j() == wi.a().l().Commands.Count - 1) moveDown.Enabled = false;
-                if (Ribbon == null || Ribbon.QuickAccessCommands.Contains(wi.a())) AddToQuickAccess.Visible = false;
-                deleteItem.Tag = wi.a();
-                moveDown.Tag = wi.a();
-                moveUp.Tag = wi.a();
-                AddToQuickAccess.Tag = wi.a();
+                if (wi.Command.ParentCommand.Commands.IndexOf(wi.Command) == 0) moveUp.Enabled = false;
+                if (wi.Command.ParentCommand.Commands.IndexOf(wi.Command) == wi.Command.ParentCommand.Commands.Count - 1) moveDown.Enabled = false;
+                if (Ribbon == null || Ribbon.QuickAccessCommands.Contains(wi.Command)) AddToQuickAccess.Visible = false;
+                deleteItem.Tag = wi.Command;
+                moveDown.Tag = wi.Command;
+                moveUp.Tag = wi.Command;
+                AddToQuickAccess.Tag = wi.Command;
                 menu1.Commands.Add(deleteItem);
                 menu1.Commands.Add(moveUp);
                 menu1.Commands.Add(moveDown);
@@ -3642,36 +3675,36 @@ namespace Janus.Windows.Ribbon
                         break;
                     case "$MoveUpItem":
                         {
-                            int i = wi.j();
+                            int i = wi.CommandsOwner != null ? wi.CommandsOwner.IndexOf(wi) : -1;
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)
-                                col.a(i - 1, wi);
+                                col.InsertInternal(i - 1, wi);
                         }
                         break;
                     case "$MoveDownItem":
                         {
-                            int i = wi.j();
+                            int i = wi.CommandsOwner != null ? wi.CommandsOwner.IndexOf(wi) : -1;
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
+                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
                                 else if (parentMenu is CommandBase)
-                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
+                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
                                 else if (parentMenu is Ribbon)
-                                    Ribbon.a((Component)Ribbon, "DropDown");
+                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)
-                                col.a(i + 1, wi);
+                                col.InsertInternal(i + 1, wi);
                         }
                         break;
                     case "$AddToQuickAccessMenuItem":
@@ -3684,24 +3717,24 @@ namespace Janus.Windows.Ribbon
             rcm1.Dispose();
         }
 
-        private void DoDesignMouseUp(JNSI wi, MouseEventArgs e)
+        private void DoDesignMouseUp(JNSW wi, MouseEventArgs e)
         {
             if (wi is JNSBN)
             {
                 wi.OnMouseUp(e);
                 return;
             }
-            if (wi is JNSBM)
+            if (wi is JNSDI)
             {
-                JNSBM gall = (JNSBM)wi;
-                JNSI wi2 = gall.a(e.X, e.Y);
+                JNSDI gall = (JNSDI)wi;
+                JNSW wi2 = gall.GetItemAt(e.X, e.Y);
                 if (wi2 is JNSBE)
                 {
                     wi2.OnMouseUp(e);
                     return;
                 }
             }
-            else if (wi is JNSS && isPrimarySelection)
+            else if (wi is JNSBB && isPrimarySelection)
             {
                 BeginItemEdit(wi);
             }
@@ -3745,9 +3778,14 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
 
-        #region JNSC Members
+        #region ICommandHost Members
 
-        Control JNSC.ParentControl
+        public VisualStyle VisualStyle
+        {
+            get { return parentMenu != null ? parentMenu.VisualStyle : VisualStyle.Office2007; }
+        }
+
+        Control ICommandHost.ParentControl
         {
             get
             {
@@ -3755,27 +3793,27 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        int JNSC.SmallItemHeight
+        int ICommandHost.SmallItemHeight
         {
             get { return parentMenu.SmallItemHeight; }
         }
 
-        Size JNSC.SmallImageSize
+        Size ICommandHost.SmallImageSize
         {
-            get { return parentMenu.SmallImageSize; }
+            get { return imageSize != Size.Empty ? imageSize : parentMenu.SmallImageSize; }
         }
 
-        Size JNSC.LargeImageSize
+        Size ICommandHost.LargeImageSize
         {
             get { return parentMenu.LargeImageSize; }
         }
 
-        Font JNSC.Font
+        Font ICommandHost.Font
         {
             get { return parentMenu.Font; }
         }
 
-        JNSAT JNSC.ColorScheme
+        JNSDF ICommandHost.ColorScheme
         {
             get
             {
@@ -3783,7 +3821,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        JNSI JNSC.FocusItem
+        JNSW ICommandHost.FocusItem
         {
             get
             {
@@ -3795,7 +3833,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        JNSI JNSC.MouseDownItem
+        JNSW ICommandHost.MouseDownItem
         {
             get
             {
@@ -3810,53 +3848,53 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        ImageList JNSC.GetImageList(CommandBase command)
+        ImageList ICommandHost.GetImageList(CommandBase command)
         {
             return parentMenu.GetImageList(command);
         }
 
-        ImageList JNSC.GetLargeImageList(CommandBase command)
+        ImageList ICommandHost.GetLargeImageList(CommandBase command)
         {
             return parentMenu.GetLargeImageList(command);
         }
 
-        int JNSC.MaxItemRows
+        int ICommandHost.MaxItemRows
         {
             get { return parentMenu.MaxItemRows; }
         }
 
-        JNSI JNSC.ActiveInputItem
+        JNSW ICommandHost.ActiveInputItem
         {
             get { return parentMenu.ActiveInputItem; }
             set { parentMenu.ActiveInputItem = value; }
         }
 
-        ISite JNSC.Site
+        ISite ICommandHost.Site
         {
             get { return parentMenu.Site; }
         }
 
-        Point JNSC.PointToScreen(Point clientPoint)
+        Point ICommandHost.PointToScreen(Point clientPoint)
         {
             return this.PointToScreen(clientPoint);
         }
 
-        bool JNSC.UseCompatibleTextRendering
+        bool ICommandHost.UseCompatibleTextRendering
         {
             get { return parentMenu.UseCompatibleTextRendering; }
         }
 
-        RightToLeft JNSC.RightToLeft
+        RightToLeft ICommandHost.RightToLeft
         {
             get { return parentMenu.RightToLeft; }
         }
 
-        bool JNSC.IsInDesignMode
+        bool ICommandHost.IsInDesignMode
         {
             get { return parentMenu.IsInDesignMode; }
         }
 
-        JNSO JNSC.ChildMenu
+        JNSO ICommandHost.ChildMenu
         {
             get
             {
@@ -3868,17 +3906,17 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        CommandCollection JNSC.Commands
+        CommandCollection ICommandHost.Commands
         {
             get { return ItemCollection; }
         }
 
-        Form JNSC.ParentForm
+        Form ICommandHost.ParentForm
         {
             get { return parentMenu.ParentForm; }
         }
 
-        JNSI JNSC.SelectedItem
+        JNSW ICommandHost.SelectedItem
         {
             get
             {
@@ -3890,20 +3928,20 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        bool JNSC.ShowToolTips
+        bool ICommandHost.ShowToolTips
         {
             get { return parentMenu.ShowToolTips; }
         }
 
-        void JNSC.ShowQuickCustomizeMenu(CommandBase command)
+        void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
         {
             if (Ribbon != null)
             {
-                Ribbon.a(command, Ribbon.ia);
+                Ribbon.ShowQuickCustomizeMenu(command);
             }
         }
 
-        Ribbon JNSC.Ribbon
+        Ribbon ICommandHost.Ribbon
         {
             get { return Ribbon; }
         }
@@ -3937,12 +3975,12 @@ namespace Janus.Windows.Ribbon
             if (ownerItem != null)
             {
                 ownerItem.Active = false;
-                if (ownerItem.a() is DropDownCommand)
+                if (ownerItem.Command is DropDownCommand)
                 {
-                    ((DropDownCommand)ownerItem.a()).b();
-                    if (ownerItem is JNSBO)
+                    ((DropDownCommand)ownerItem.Command).InvokeDropDownClosed();
+                    if (ownerItem is JNSBZ)
                     {
-                        ((JNSBL)(JNSBO)ownerItem).a(false);
+                        ((JNSBZ)ownerItem).DroppedDown = false;
                         ownerItem.Hot = false;
                     }
                 }
@@ -3956,10 +3994,10 @@ namespace Janus.Windows.Ribbon
             }
             if (flat != null)
             {
-                foreach (JNSI win in flat)
+                foreach (JNSW win in flat)
                 {
                     if (win.CommandType == CommandType.Gallery)
-                        ((JNSBM)win).Dispose();
+                        ((JNSDI)win).Dispose();
                 }
             }
 
@@ -3995,8 +4033,8 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (object win in flat)
                 {
-                    if (win is JNSI)
-                        ((JNSI)win).Dispose();
+                    if (win is JNSW)
+                        ((JNSW)win).Dispose();
                 }
                 flat.Clear();
                 flat = null;

@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.Internal
 			bzs = cav == VisualStyle.Standard;
 			Font = cao.Font;
 			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
-			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : Size.Empty);
+			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : ownerSize);
 
 			using (Graphics graphics = CreateGraphics())
 			{
@@ -32,7 +32,9 @@ namespace Janus.Windows.UI.Internal
 			byf = location;
 			Bounds = new Rectangle(location, bye);
 
-			if (byc)
+			if (popupIndex >= 0 && popupIndex < byn.Count)
+				this.b(byn.GetElement(popupIndex));
+			else if (byc)
 			{
 				foreach (JNSCL item in byn)
 				{
@@ -45,6 +47,8 @@ namespace Janus.Windows.UI.Internal
 			}
 
 			Visible = true;
+			if (u() != null && !u().AssociatedPopupForms.Contains(this))
+				u().AssociatedPopupForms.Add(this);
 			if (!(cao is JNSCT))
 				k();
 		}
