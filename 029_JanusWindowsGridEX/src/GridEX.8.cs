@@ -262,12 +262,12 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle totalStyle = null;
                                 GridEXFormatStyle cellStyle = null;
                                 GridEXFormatStyle finalStyle = null;
-                                // When the cell's bvt is a GridEXGroupHeaderTotal, its FormatStyle
+                                // When the cell has a group header total (HeaderTotal), its FormatStyle
                                 // sits between the row style and the cell's own FormatStyle;
                                 // otherwise the cell style sits directly on the row style. In both
                                 // cases a selected row adds GetSelectedFormatStyle on top, with no
                                 // exception for the current cell.
-                                GridEXGroupHeaderTotal headerTotal = row.gridEXRow.Cells[item.Column.Index].bvt as GridEXGroupHeaderTotal;
+                                GridEXGroupHeaderTotal headerTotal = row.gridEXRow.Cells[item.Column.Index].HeaderTotal;
                                 if (headerTotal != null)
                                 {
                                     totalStyle = rowFormatStyle.Merge(headerTotal.FormatStyle);

@@ -73,6 +73,18 @@ namespace Janus.Windows.GridEX
 			return this.BaseIndexOf(key);
 		}
 
+		// The first visible column in position order; null when no column shows.
+		internal GridEXColumn a()
+		{
+			GridEXColumn first = null;
+			foreach (GridEXColumn column in this)
+			{
+				if (column.Visible && (first == null || column.Position < first.Position))
+					first = column;
+			}
+			return first;
+		}
+
 		// The visible column shown at the given position (columns ordered by Position).
 		public GridEXColumn GetColumnInPosition(int position)
 		{
