@@ -56,7 +56,8 @@ namespace Janus.Windows.GridEX
 			GridEX objGrid = this.GridEX;
 			if (objGrid != null)
 			{
-				objGrid.PrepareForTableChange();
+				// A pending row edit is committed before the tables change and the data is fetched again.
+				objGrid.UpdateData();
                 objGrid.Refetch();
 			}
 		}

@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX
 
             if (objTable != null && objTable.GridEX != null)
 			{
-                objTable.GridEX.RefetchColumns();
+                objTable.GridEX.Refetch();
 			}
 
 		}

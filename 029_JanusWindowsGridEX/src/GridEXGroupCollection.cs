@@ -283,7 +283,6 @@ namespace Janus.Windows.GridEX
         {
             if (this.GetGridEX() != null) {
                 this.GetGridEX().Refetch();
-                this.GetGridEX().Rebind();
             }
         }
         protected override void OnClearComplete()

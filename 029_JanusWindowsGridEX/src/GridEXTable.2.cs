@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 		private void OnFormattingChanged()
 		{
 			if(GridEX!=null)
-				GridEX.OnFormattingChanged(true);
+				GridEX.m(true);
 		}
         [DefaultValue("")]
         [Editor(typeof(Janus.Windows.GridEX.Design.DataMemberEditor), typeof(System.Drawing.Design.UITypeEditor))]
