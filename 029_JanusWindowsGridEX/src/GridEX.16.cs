@@ -641,8 +641,8 @@ namespace Janus.Windows.GridEX
                     if (forceChanged)
                     {
                         GridEXSelectedItem item = null;
-                        // The selected item at the row position is found first, because its bnv
-                        // flag must be cleared after the row object is replaced.
+                        // The selected item at the row position is found first, before the row
+                        // object is replaced.
                         for (int i = 0; i < selectedItems.Count; i++)
                         {
                             GridEXSelectedItem tmp = selectedItems[i];
@@ -662,8 +662,6 @@ namespace Janus.Windows.GridEX
                             return;
                         }
                         xq = GetRow(oldRow);
-                        if (item != null)
-                            item.bnv = false;
                         // The selection list is cleared with selectedItems.Clear(). Only a fresh item for the
                         // refetched row is added back, when that row is selected, and the list is
                         // then sorted again.

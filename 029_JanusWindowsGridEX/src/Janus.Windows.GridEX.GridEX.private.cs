@@ -647,7 +647,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (table != null && table.GridEX != this)
 			{
-				throw new InvalidOperationException(Strings.GetString("InvalidTableInGrid"));
+				throw new InvalidOperationException(Res.GetString("InvalidTableInGrid"));
 			}
 
 			// A null table is passed through to uh. Afterward, null falls back to RootTable for
@@ -686,19 +686,18 @@ namespace Janus.Windows.GridEX
 		{
 			if (table != null && table.GridEX != this)
 			{
-				throw new InvalidOperationException(Strings.GetString("InvalidTableInGrid"));
+				throw new InvalidOperationException(Res.GetString("InvalidTableInGrid"));
 			}
 			uh.CollapseDataRows(table);
 		}
 
 		/// <summary>
-		/// Clears the row's selected flag and the item's bnv, then repaints the row. It does not
+		/// Clears the row's selected flag, then repaints the row. It does not
 		/// remove the item from selectedItems.
 		/// </summary>
 		internal void a(GridEXSelectedItem item)
 		{
 			Janus.Windows.GridEX.Data.JNSDN.a(item.row).a(false);
-			item.bnv = false;
 			this.h(item.row);
 			if (!xx)
 			{
@@ -720,7 +719,6 @@ namespace Janus.Windows.GridEX
 			{
 				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.row).a(false);
 				this.h(selectedItem.row);
-				selectedItem.bnv = false;
 			}
 			selectedItems.Clear();
 			if (!xx)

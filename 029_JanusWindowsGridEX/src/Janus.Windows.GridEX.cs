@@ -1192,7 +1192,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Get-only, so callers change the collection's contents, never the reference held in aaf.
+        /// Get-only, so callers change the collection's contents, never the reference the grid holds.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
@@ -1200,7 +1200,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aaf;
+                return this.gridEXDropDownCollection;
             }
         }
         /// <summary>
