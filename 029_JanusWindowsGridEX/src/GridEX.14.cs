@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
 					aF();
@@ -166,13 +166,14 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				// For the filter row, columns whose FilterEditType is NoEdit are never edited.
-				// When item.bah is set, k and e run on the item before the editor opens.
+				// When the item has child items (its buttons), their visibility is refreshed and the item
+				// repainted before the editor opens.
 				item = b(xq, xs);
 				if (item != null && item.Column.FilterEditType != FilterEditType.NoEdit)
 				{
 					if (item.ChildItems != null)
 					{
-						k(item);
+						UpdateButtonsVisibility(item);
 						this.e(item);
 					}
 
@@ -184,7 +185,7 @@ namespace Janus.Windows.GridEX
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
 						if (xz != null)
-							xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+							xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}

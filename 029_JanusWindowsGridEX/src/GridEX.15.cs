@@ -1122,8 +1122,8 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Does nothing while ya is set or vj is false. The style comes from b for the filter row
-		/// and from a for other rows; with refreshList and a bah list, k and e are applied to it
-		/// first.
+		/// and from a for other rows; with refreshList and child items (buttons), their visibility is
+		/// refreshed (UpdateButtonsVisibility) and the item repainted first.
 		/// </summary>
 		private void updateEditControl(bool refreshList)
 		{
@@ -1144,7 +1144,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (refreshList && cellStyle.ChildItems != null)
 					{
-						this.k(cellStyle);
+						this.UpdateButtonsVisibility(cellStyle);
 						this.e(cellStyle);
 					}
 					// The cell rectangle is computed and then the grid lines it draws are left out, on the left
@@ -1183,7 +1183,7 @@ namespace Janus.Windows.GridEX
 
                     xz.SetBounds(cellRectangle, clientRectangle);
 				 
-	                Size size = cellStyle.b(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+	                Size size = cellStyle.ExcludeGridLines(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes).Size;
 					xz.SetComboVirtualWidth(size.Width);
 					// On first showing, focus goes to the control or to its inner control p(), and
 					// only while the grid holds focus; errors while focusing are ignored.
