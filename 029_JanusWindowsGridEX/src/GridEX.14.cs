@@ -96,9 +96,10 @@ namespace Janus.Windows.GridEX
 
 				if (!cancel)
 				{
-					// yc holds ContainsFocus only while yb.A() runs, and is reset to false right
-					// after.
-					ad();
+					// The grid's handlers leave the editor container yb before its old editor ends, so
+					// they are attached once when the new editor starts. yc holds ContainsFocus only
+					// while yb.A() runs, and is reset to false right after.
+					removeEditControlEvents(yb);
 					yc = this.ContainsFocus;
 					yb.A();
 					yc = false;
@@ -142,7 +143,7 @@ namespace Janus.Windows.GridEX
 						xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
-					aF();
+					addEditControlEvents();
 					// A key-started edit with deferred activation only runs aA(). Otherwise
 					// updateEditControl(true) runs and, when wb is set, focus goes to the editor's inner control
 					// p() if there is one, else to the editor itself.
@@ -285,7 +286,7 @@ namespace Janus.Windows.GridEX
 				xz.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
-			aF();
+			addEditControlEvents();
 			if (fromKey && deferActivation)
 				aA();
 			else

@@ -412,6 +412,9 @@ namespace Janus.Windows.GridEX
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
          aah = new ControlStyle(this);
+         // The container of the cell editors, shown over the cell being edited.
+         yb = new Janus.Windows.GridEX.EditControls.JNSCA();
+         this.Controls.Add(yb);
          // The record navigator shows at the start of the horizontal scroll bar while RecordNavigator is set.
          SetRecordNavigator(new Janus.Windows.GridEX.EditControls.JNSEY(controlStyle));
          SetRecordNavigatorText(builtInTextList[GridEXBuiltInText.RecordNavigator]);
