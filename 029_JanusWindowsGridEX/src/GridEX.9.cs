@@ -1011,17 +1011,18 @@ namespace Janus.Windows.GridEX
             if (xs != null)
             {
                 // In SingleCell mode the focused cell is framed when the layout has an item for
-                // xs. h() and g() each trim one pixel, from the width and the height respectively.
+                // xs. A right and a bottom border each trim one pixel, from the width and the height
+                // respectively.
                 if (xh == CellSelectionMode.SingleCell)
                 {
                     LayoutItem layoutColumn = layout.b(xs);
                     if (layoutColumn != null)
                     {
                         cellRect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);
-                        if (layoutColumn.h())
+                        if (layoutColumn.HasRightBorder)
                             cellRect.Width -= 1;
 
-                        if (layoutColumn.g())
+                        if (layoutColumn.HasBottomBorder)
                             cellRect.Height -= 1;
 
                         FocusStyle appearance = aad;

@@ -128,6 +128,17 @@ namespace Janus.Windows.GridEX.Internal
             return null;
         }
 
+        // The item showing the column's cell in this row (a cell, card cell or filter cell); null when the row shows none.
+        internal LayoutItem b(GridEXColumn column)
+        {
+            foreach (LayoutItem item in items)
+            {
+                if (item.Column == column && (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell || item.ItemType == LayoutItemType.FilterRowCell))
+                    return item;
+            }
+            return null;
+        }
+
         public LayoutItem GetHeaderOrTotalItem(GridEXColumn column)
         {
             foreach (LayoutItem item in items)
