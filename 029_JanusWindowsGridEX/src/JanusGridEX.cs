@@ -735,7 +735,6 @@ namespace Janus.Windows.GridEX.EditControls
     }
     internal delegate void EditControlEventHandler(object sender, JNSBR e);
 
-    internal delegate void EditControlNotifyEventHandler(object sender, JNSEZ e);
     internal enum NavigatorButton
     {
         MoveFirst = 0,
