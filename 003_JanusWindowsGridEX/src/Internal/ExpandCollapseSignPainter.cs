@@ -99,14 +99,14 @@ namespace Janus.Windows.GridEX.Internal
 					foreColor = ds.ColorTable.GetColor(GridColors.CardCaptionText);
 			}
 
-			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
+			bool isFilter = Data.JNSDN.a(item.LayoutRow.GridEXRow.a()).b();
 			if (!isFilter)
 			{
-				Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
+				Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image03, Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 			else
 			{
-				Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
+				Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image04, Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, owner.RightToLeft);
 			}
 		}
 

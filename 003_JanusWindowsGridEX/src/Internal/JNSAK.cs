@@ -68,27 +68,27 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					if (!this.owner.IsPrinting())
 					{
-						Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.h(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+						Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image08, Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 					}
 				}
 				else if (isFilterRow)
 				{
-					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.j(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+					Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image10, Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				else if (isTotalRow)
 				{
-					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, owner.RightToLeft);
+					Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image32, Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				else if (isCurrentRow)
 				{
 					if (!owner.IsPrinting())
 					{
-						Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.e(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+						Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image05, Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 					}
 				}
 				else if (isNewRecord)
 				{
-					Painter.DrawImage(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
+					Painter.DrawImage(g, JNSCK.FillImageBackground(GridImageResources.Image20, Color.Magenta), rect, glyphTintColor, owner.RightToLeft, ImageHorizontalAlignment.Far, owner.RightToLeft);
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.ErrorText.Length > 0)
 				{
