@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    if (item.Cell != null) {
-		enabled = item.Cell.Enabled;
+		enabled = item.Enabled;
 	    }
 	    object value = item.Value;
 	    RowCheckState checkState = RowCheckState.Unchecked;
@@ -366,7 +366,6 @@ namespace Janus.Windows.GridEX.Internal
 	private TextAlignment checkAlignment;
 
 	internal CheckBoxCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
-	    this.HandlesMouse = true;
 	    this.checkAlignment = TextAlignment.Center;
 	}
 
@@ -423,7 +422,7 @@ namespace Janus.Windows.GridEX.Internal
 		    cell = item.LayoutRow.GridEXRow.Cells[item.Column];
 		}
 		if (cell != null) {
-		    enabled = cell.Enabled;
+		    enabled = item.Enabled;
 		    if (cell.Text.Length > 0) {
 			Image image = null;
 			if (cell.HasValue) {
