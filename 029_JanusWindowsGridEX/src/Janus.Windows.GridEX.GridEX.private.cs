@@ -54,10 +54,10 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                num = currentTable.ColumnSets.a();
+                num = currentTable.ColumnSets.Count;
             }
             // The count comes from Columns in one-column-set-per-column mode and from
-            // ColumnSets.a() in other modes, so the scan covers one slot per position.
+            // ColumnSets.Count in other modes, so the scan covers one slot per position.
             for (int i = num - 1; i >= 0; i--)
             {
                 GridEXColumn columnInPosition = currentTable.Columns.GetColumnInPosition(i);
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                columnInPosition = new GridEXColumn[rowHeader.Table.ColumnSets.a()];
+                columnInPosition = new GridEXColumn[rowHeader.Table.ColumnSets.Count];
             }
 
 
