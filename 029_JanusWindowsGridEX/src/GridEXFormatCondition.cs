@@ -74,6 +74,12 @@ namespace Janus.Windows.GridEX
 			get { return this.collection != null ? this.collection.Table : this.bpv; }
 		}
 
+		// The condition's place in its table's FormatConditions; -1 when no collection holds it.
+		public int Index
+		{
+			get { return this.collection != null ? this.collection.IndexOf(this) : -1; }
+		}
+
 		internal void SetCollection(GridEXFormatConditionCollection collection)
 		{
 			this.collection = collection;

@@ -1348,7 +1348,7 @@ namespace Janus.Windows.GridEX.Internal
             else if (o is GridEXFormatCondition)
             {
                 GridEXFormatCondition condition = (GridEXFormatCondition)o;
-                str = StringDecryptor.Decrypt("ᓄ") + ((JanusCollectionElement)condition).Index + StringDecryptor.Decrypt("ᓆ");
+                str = StringDecryptor.Decrypt("ᓄ") + condition.Index + StringDecryptor.Decrypt("ᓆ");
                 if (condition.Key.Length > 0)
                 {
                     str = str + StringDecryptor.Decrypt("ᒉᒖᒉᒐ") + condition.Key + StringDecryptor.Decrypt("ᒐ");
