@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Acts only in CellUpdate mode with a current row. Record and new-record rows whose apy is
-		/// false get aK, xq.g and f in that order before the editor opens; other row types are left
+		/// false get ensureEdit, xq.BeginEdit and f in that order before the editor opens; other row types are left
 		/// alone.
 		/// </summary>
 		private void PrepareCellUpdate()
@@ -218,7 +218,7 @@ namespace Janus.Windows.GridEX
 			bool isDataRow = xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord;
 			if (isDataRow && !xq.IsEditing)
 			{
-				aK();
+				ensureEdit();
 				xq.BeginEdit();
 				f(xq);
 			}

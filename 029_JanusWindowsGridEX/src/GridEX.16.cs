@@ -56,10 +56,10 @@ namespace Janus.Windows.GridEX
                     // committed; any other result skips straight to the final return true.
                     if (xq.a() is Janus.Data.JanusDataRow || xq.a() is Janus.Data.JanusNewDataRow)
                     {
-                        // aK() may replace xq, so the row is saved in tmp and put back before it
+                        // ensureEdit() may replace xq, so the row is saved in tmp and put back before it
                         // is validated and written.
                         GridEXRow tmp = xq;
-                        aK();
+                        ensureEdit();
                         xq = tmp;
                         // When i(tmp) refuses the row, f(xq) is called and the edit stays open, so
                         // the caller sees false and the row is not ended.

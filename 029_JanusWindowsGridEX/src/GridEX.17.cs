@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX
                     // whether this call made the first change.
                     bool dataChanged = DataChanged;
                     // In CellUpdate mode (aer) a row other than the filter row is put into edit
-                    // first, calling BeginRowEdit and then xq.StartEdit in that order, and only
+                    // first, calling ensureEdit and then xq.BeginEdit in that order, and only
                     // when xq is not already editing. The cell is then assigned here, ahead of the
                     // SetValue call below.
                     if (aer == UpdateMode.CellUpdate && xq.RowType != RowType.FilterRow)
@@ -329,7 +329,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (this.xq.RowType == RowType.Record || this.xq.RowType == RowType.NewRecord)
                             {
-                                this.BeginRowEdit();
+                                this.ensureEdit();
                                 this.xq.BeginEdit();
                             }
                         }
