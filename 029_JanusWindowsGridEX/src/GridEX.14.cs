@@ -260,9 +260,9 @@ namespace Janus.Windows.GridEX
 				xz.ControlStyle = controlStyle;
 			this.Controls.Add(xz);
 
-			// Non-custom filter editors use the base style from this.a(null) merged with the
+			// Non-custom filter editors use the grid's row style, with no table's, merged with the
 			// column's CellStyle, not the per-item style f(item).
-			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
+			GridEXFormatStyle baseStyle = new GridEXFormatStyle(this.RowFormatStyle);
 			GridEXFormatStyle cellStyle = baseStyle.Merge(item.Column.CellStyle);
 			object value = item.Value;
 

@@ -61,9 +61,9 @@ namespace Janus.Windows.GridEX
                         GridEXRow tmp = xq;
                         ensureEdit();
                         xq = tmp;
-                        // When i(tmp) refuses the row, f(xq) is called and the edit stays open, so
-                        // the caller sees false and the row is not ended.
-                        if (!i(tmp))
+                        // When AddingRecord or UpdatingRecord refuses the row (canUpdateRow), f(xq) is
+                        // called and the edit stays open, so the caller sees false and the row is not ended.
+                        if (!canUpdateRow(tmp))
                         {
                             f(xq);
                             return false;
