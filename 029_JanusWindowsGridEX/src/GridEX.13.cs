@@ -1434,9 +1434,9 @@ namespace Janus.Windows.GridEX
                 g.Dispose();
                 g = null;
 
-                // When column.Table.a() is false, the layout origin's X is replaced with
-                // column.Table.b(true) before any item is measured.
-                if (!column.Table.a())
+                // For a child table (not the root), the layout origin's X is replaced with
+                // its group indent before any item is measured.
+                if (!column.Table._IsRoot())
                 {
                     Point p = rowLayout.Location;
                     p.X = column.Table.GetGroupIndent(true);

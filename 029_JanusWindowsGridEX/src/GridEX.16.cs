@@ -1293,12 +1293,12 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// If xq is already the new record and xq.Table.a() is true, the method returns at once, so
+        /// If xq is already the root table's new record, the method returns at once, so
         /// the pending new record is not committed or recreated.
         /// </summary>
         public void MoveToNewRecord()
         {
-            if (xq != null && xq.Table != null && xq.Table.a() && xq.RowType == RowType.NewRecord)
+            if (xq != null && xq.Table != null && xq.Table._IsRoot() && xq.RowType == RowType.NewRecord)
             {
                 return;
             }
