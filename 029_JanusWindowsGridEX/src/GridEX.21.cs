@@ -167,8 +167,8 @@ namespace Janus.Windows.GridEX
 		/// Paints one item, then hands its children on, and always returns true. An item whose Visible
 		/// is false is skipped together with its children. A clip is applied when aez is set, when
 		/// the item is owner drawn, or when the inflated item sticks out of clipBounds. It is also applied
-		/// when style.cjr() is true, when the item is a group header, or when the renderer's aiz is
-		/// set. Otherwise drawing runs unclipped.
+		/// when style.cjr() is true, when the item is a group header, or when the renderer is isolated
+		/// (PainterIsolated, as the check box painters are). Otherwise drawing runs unclipped.
 		/// </summary>
 		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
 		{
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
 
 			if (renderer != null)
 			{
-				if (renderer.aiz)
+				if (renderer.PainterIsolated)
 				{
 					useClip = true;
 				}

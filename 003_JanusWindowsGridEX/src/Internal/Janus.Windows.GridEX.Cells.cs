@@ -366,6 +366,7 @@ namespace Janus.Windows.GridEX.Internal
 	private TextAlignment checkAlignment;
 
 	internal CheckBoxCellPainter(IRenderContext owner, DrawingStyle drawingStyle) : base(owner, drawingStyle) {
+	    this.PainterIsolated = true;
 	    this.checkAlignment = TextAlignment.Center;
 	}
 
