@@ -65,10 +65,10 @@ namespace Janus.Windows.GridEX
 				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
 					value = xs.b(xq.a());
 
-				bool editsText = item.Column.EditTarget == EditTarget.Text;
+				bool editsText = item.Column.CompareTarget == ColumnCompareTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
 				bool replacesByDropDown = item.Column.DropDown != null && item.Column.DropDown.ReplaceValues;
-				// Text-targeted columns start from the display text item.Text. A replacing value
+				// Text-targeted columns (compared by their text) start from the display text item.Text. A replacing value
 				// list, a replacing drop-down or a check-box editor keeps the value chosen above
 				// instead.
 				if (editsText && !replacesByValueList && !replacesByDropDown && item.Column.EditType != EditType.CheckBox)
