@@ -359,8 +359,8 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Reacts to a change of a data-manager row. The virtual hook runs first. Accessibility
 		/// clients then get a Reorder notice for structural or item changes. Finally, when uo is
-		/// false and an item was changed or deleted while there is no current row xq, a(false) is
-		/// called.
+		/// false and an item was changed or deleted while there is no current row xq, the current row
+		/// is taken from the currency manager again (SyncCurrentRow(false), with no refetch).
 		/// </summary>
 		internal void a(JanusRow row, RowChangeType change)
 		{
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
 				if (change == RowChangeType.Change || change == RowChangeType.Delete)
 				{
 					if (xq == null)
-						a(false);
+						SyncCurrentRow(false);
 				}
 			}
 		}
