@@ -604,42 +604,6 @@ namespace Janus.Windows.GridEX
 		}
 
 		/// <exclude />
-		internal void ResetNoFieldColumns2()
-		{
-			var noFieldItems = new ArrayList();
-			foreach (GridEXSortKey sortKey in SortKeys)
-			{
-				if (sortKey.Column == null || sortKey.Column.a() == null)
-					noFieldItems.Add(sortKey);
-			}
-			foreach (GridEXSortKey sortKey in noFieldItems) SortKeys.Remove(sortKey);
-			noFieldItems.Clear();
-			foreach (GridEXGroup group in Groups)
-			{
-				if (group.CustomGroup == null)
-					if (group.Column == null || group.Column.a() == null)
-						noFieldItems.Add(group);
-			}
-			foreach (GridEXGroup group in noFieldItems) Groups.Remove(group);
-			noFieldItems.Clear();
-			foreach (GridEXFormatCondition formatCondition in akt)
-			{
-				if (formatCondition.TargetColumn != null && formatCondition.TargetColumn.a() == null)
-					formatCondition.TargetColumn = null;
-				if (formatCondition.Column == null || formatCondition.Column.a() == null)
-					if (formatCondition.FilterCondition == null || !formatCondition.a(this))
-						noFieldItems.Add(formatCondition);
-			}
-			foreach (GridEXFormatCondition formatCondition in noFieldItems) akt.Remove(formatCondition);
-			if (FilterApplied != null) FilterApplied.cln();
-			foreach (GridEXStoredFilter storedFilter in StoredFilters)
-				if (storedFilter.FilterCondition != null)
-					storedFilter.FilterCondition.cln();
-			foreach (GridEXCustomGroup customGroup in CustomGroups) customGroup.cor();
-			foreach (GridEXTable childTable in ChildTables) childTable.ResetNoFieldColumns2();
-		}
-
-		/// <exclude />
 		internal bool _IsRoot()
 		{
 			if (ajx != null)
