@@ -1,0 +1,138 @@
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// The mouse on the grid as a user moves it, through the X server: a column edge dragged, a header dragged to
+	// another place, the record navigator's buttons.
+	public partial class GridEXTests
+	{
+		private static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(15);
+			}
+		}
+
+		// Presses at one client point of the control, moves the pointer in steps to another and lets go there.
+		private static void Drag(Control control, Point from, Point to)
+		{
+			Point start = control.PointToScreen(from);
+			Point end = control.PointToScreen(to);
+			XDo("mousemove --sync " + start.X + " " + start.Y + " mousedown 1");
+			for (int step = 1; step <= 4; step++)
+			{
+				int x = start.X + (end.X - start.X) * step / 4;
+				int y = start.Y + (end.Y - start.Y) * step / 4;
+				XDo("mousemove --sync " + x + " " + y);
+			}
+			XDo("mouseup 1");
+		}
+
+		private GridEX CreateBoundCustomers()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			Application.DoEvents();
+			return grid;
+		}
+
+		// The first client point of the column headers, found down the left of the grid.
+		private static Point FindHeaderRow(GridEX grid)
+		{
+			for (int y = 0; y < grid.Height; y++)
+			{
+				for (int x = 0; x < grid.Width; x++)
+				{
+					if (grid.HitTest(x, y) == GridArea.ColumnHeader)
+						return new Point(x, y + 3);
+				}
+			}
+			return Point.Empty;
+		}
+
+		// The client x of the right edge of the column's header, on the header row.
+		private static int FindHeaderRightEdge(GridEX grid, GridEXColumn column, int y)
+		{
+			int right = -1;
+			for (int x = 0; x < grid.Width; x++)
+			{
+				if (grid.ColumnFromPoint(x, y) == column)
+					right = x;
+			}
+			return right;
+		}
+
+		[Fact]
+		public void DraggingAColumnHeaderEdgeResizesTheColumn()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXColumn column = grid.RootTable.Columns["Id"];
+			int width = column.Width;
+			Point header = FindHeaderRow(grid);
+			int edge = FindHeaderRightEdge(grid, column, header.Y);
+			Assert.True(edge > 0);
+
+			Drag(grid, new Point(edge, header.Y), new Point(edge + 40, header.Y));
+
+			Assert.InRange(column.Width, width + 30, width + 50);
+		}
+
+		[Fact]
+		public void DraggingAColumnHeaderOntoTheFirstHeaderMovesTheColumn()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXColumn first = grid.RootTable.Columns["Id"];
+			GridEXColumn second = grid.RootTable.Columns["Name"];
+			Point header = FindHeaderRow(grid);
+			int firstRight = FindHeaderRightEdge(grid, first, header.Y);
+			int secondRight = FindHeaderRightEdge(grid, second, header.Y);
+
+			Drag(grid, new Point((firstRight + secondRight) / 2, header.Y), new Point(header.X + 4, header.Y));
+
+			Assert.Equal(0, second.Position);
+			Assert.Equal(1, first.Position);
+		}
+
+		[Fact]
+		public void RecordNavigatorButtonsMoveTheCurrentRow()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.RecordNavigator = true;
+			Application.DoEvents();
+			Control navigator = null;
+			foreach (Control child in grid.Controls)
+			{
+				if (child.GetType().Name == "JNSEY")
+					navigator = child;
+			}
+			Assert.NotNull(navigator);
+			Assert.True(navigator.Visible);
+			grid.Row = 0;
+
+			// Without the add-new button the navigator ends with its last-record button.
+			Point last = navigator.PointToScreen(new Point(navigator.Width - 10, navigator.Height / 2));
+			XDo("mousemove --sync " + last.X + " " + last.Y + " click 1");
+
+			Assert.Equal(2, grid.Row);
+		}
+	}
+}
