@@ -7,7 +7,7 @@ namespace Janus.Windows.Example
         private Janus.Windows.GridEX.GridEX gridEX1;
 
         // The grid: customers with their orders (a child table through the relation), bound to a small DataSet
-        // and shown in table view; View in the PropertyGrid switches it to cards.
+        // and shown in table view with its record navigator; View in the PropertyGrid switches it to cards.
         private void AddGridEXSample()
         {
             DataSet data = new DataSet("Shop");
@@ -31,6 +31,7 @@ namespace Janus.Windows.Example
             gridEX1.DataSource = data;
             gridEX1.DataMember = "Customers";
             gridEX1.RetrieveStructure(true);
+            gridEX1.RecordNavigator = true;
             AddSample(gridEX1);
         }
     }
