@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX
 			// in the first column.
 			int tNoFirst = 0;
 
-		    GridEXFormatStyle ci = x();
+		    GridEXFormatStyle ci = GetCardCaptionFormatStyle();
             Janus.Data.JanusRowManager rowManager = aR();
             Point pLocation = new Point(yq, yq);
 
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
 				this.a(gRow, false);
 				gRow.apm = false;
 
-				GridEXFormatStyle formatStyle = h(gRow.a());
+				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
 				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
 				Internal.JNSCJ drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX
 			int p = 0;
             int height = 0;
 
-			GridEXFormatStyle ci = x();
+			GridEXFormatStyle ci = GetCardCaptionFormatStyle();
 			Janus.Data.JanusRowManager rowManager = this.aR();
 			Point pLocation = new Point(yq, yq);
 
@@ -230,7 +230,7 @@ namespace Janus.Windows.GridEX
 				this.a(gRow, false);
 				gRow.apm = false;
 
-				GridEXFormatStyle formatStyle = h(gRow.a());
+				GridEXFormatStyle formatStyle = GetCardColumnHeaderFormatStyle(gRow.Table);
 				GridEXFormatStyle cFormatStyle = this.GetRowFormatStyle(RootTable, gRow.a());
 
 				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - yq * 2 - spacing);

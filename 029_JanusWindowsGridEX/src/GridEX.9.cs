@@ -53,12 +53,12 @@ namespace Janus.Windows.GridEX
 
             // headerFormatStyle starts the card-body chain and is also used for item types that
             // have no case of their own. hotHeaderFormatStyle is the base for card headers.
-            GridEXFormatStyle headerFormatStyle = this.a(RootTable, rowElement.b());
-            GridEXFormatStyle hotHeaderFormatStyle = h(rowElement.b());
+            GridEXFormatStyle headerFormatStyle = this.GetRowFormatStyle(RootTable, rowElement.b());
+            GridEXFormatStyle hotHeaderFormatStyle = GetCardColumnHeaderFormatStyle(rowElement.GridEXRow.Table);
             // The chain runs from the header style to the row's RowStyle and then to the row's own
             // style, giving formatStyle2, which every card cell starts from.
             GridEXFormatStyle combinedFormatStyle = headerFormatStyle.Merge(rowElement.GridEXRow.RowStyle);
-            GridEXFormatStyle formatStyle2 = combinedFormatStyle.Merge(rowElement.GridEXRow.a());
+            GridEXFormatStyle formatStyle2 = combinedFormatStyle.a(rowElement.GridEXRow.a());
             Rectangle rect = AdjustCalcRectangle(rowElement.cly(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
-                            GridEXFormatStyle captionStyle = rowFormatStyle.Merge(rowElement.GridEXRow.a());
+                            GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.a());
                             DrawRow(g, item, captionStyle, GetRowsBounds());
                             break;
                         }
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (item.ItemType == LayoutItemType.GroupByBoxInfo)
                     {
-                        itemStyle = this.j(item.BoundRow);
+                        itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
 
                         DrawRow(g, item, itemStyle, GetRowsBounds());
 
@@ -526,7 +526,7 @@ namespace Janus.Windows.GridEX
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxTableHeader)
                     {
-                        itemStyle = this.j(item.BoundRow);
+                        itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
                         Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         DrawRow(g, item, itemStyle, GetRowsBounds());
                         itemStyle.Dispose();

@@ -56,6 +56,24 @@ namespace Janus.Windows.GridEX
 			return this.GroupTotalRowFormatStyle.Merge(table.GroupTotalRowFormatStyle);
 		}
 
+		// A card's caption: the root table's rows' style with the grid's card caption style over it.
+		internal GridEXFormatStyle GetCardCaptionFormatStyle()
+		{
+			return this.GetDefaultFormatStyle(this.RootTable).Merge(this.CardCaptionFormatStyle);
+		}
+
+		// The headers of a card's fields: the table's header style with the grid's card column header style over it.
+		internal GridEXFormatStyle GetCardColumnHeaderFormatStyle(GridEXTable table)
+		{
+			return this.GetHeaderFormatStyle(table).Merge(this.CardColumnHeaderFormatStyle);
+		}
+
+		// The group-by box's information text and table headers: the grid's style with the table's.
+		internal GridEXFormatStyle GetGroupByBoxInfoFormatStyle(GridEXTable table)
+		{
+			return this.GroupByBoxInfoFormatStyle.Merge(table.GroupByBoxInfoFormatStyle);
+		}
+
 		// A table's new row at the top: its rows' style with the new row styles over it.
 		internal GridEXFormatStyle GetNewRowFormatStyle(GridEXTable table)
 		{

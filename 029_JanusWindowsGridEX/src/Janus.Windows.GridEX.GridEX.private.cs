@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX
 			Rectangle clientRectangle = base.ClientRectangle;
 			xo.a(xq);
 			int columnIndex = 0;
-			GridEXFormatStyle cardStyle = x();
+			GridEXFormatStyle cardStyle = GetCardCaptionFormatStyle();
 			Janus.Data.JanusRowManager rows = aR();
 			Point point = new Point(yq, yq);
 			int extraSpacing = 0;
@@ -220,12 +220,12 @@ namespace Janus.Windows.GridEX
                 this.a(row, false);
                 row.apm = false;
 
-				GridEXFormatStyle tableStyle = GetGroupTotalRowFormatStyle(row.Table);
+				GridEXFormatStyle tableStyle = GetCardColumnHeaderFormatStyle(row.Table);
 
 				// Each style is passed to cjq() once the card item has been measured, as every
 				// style obtained in this file is.
-				GridEXFormatStyle rootStyle = a(RootTable, row.Table);
-				Internal.JNSCJ cardItem = a(g, false, row, cardStyle, tableStyle, rootStyle);
+				GridEXFormatStyle rootStyle = GetRowFormatStyle(RootTable, row.a());
+				Internal.JNSCJ cardItem = CreateRowDrawing(g, false, row, cardStyle, tableStyle, rootStyle);
 				rootStyle.Dispose();
 				tableStyle.Dispose();
 				// Only the very first card skips the height check, so it is placed even if it is
