@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
 			if (vr + yq + spacing > ClientRectangle.Height)
 			{
 				base.ShowVerticalScrollBar(true);
-				b(0, vr + yq * 2 + spacing, ClientRectangle.Height, vq);
+				base.SetVerticalScrollRange(0, vr + yq * 2 + spacing, ClientRectangle.Height, vq);
 				base.VerticalScrollBar.SmallChange = 4;
 			}
 			else
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
                 if (RootTable.Columns.bbq != null)
                     item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(GetImageList());
 
-                if (this.aes && this.a(row))
+                if (this.aes && HasRowError(row))
                     item.CaptionImage = this.bv();
 
                 renderer.avy.Add(item);
@@ -508,14 +508,14 @@ namespace Janus.Windows.GridEX
 						Image im = column.HeaderImage;
                         if (im == null)
                         {
-                            im = this.i(column.HeaderImageIndex);
+                            im = this.GetImage(column.HeaderImageIndex);
                             if (im == null)
-                                im = this.a(column.HeaderImageKey);
+                                im = this.GetImage(column.HeaderImageKey);
                         }
 
 						GridEXFormatStyle sc = columnHeaderStyle.Merge(column.HeaderStyle);
 					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.GetStringFormat(sc, !UseCompatibleTextRendering);
-						hCaptionWidth = this.a(g, column.Caption, sc, ftext, im, column);
+						hCaptionWidth = this.GetTextWidth(g, column.Caption, sc, ftext, im, column);
                         ftext.Dispose();
 						// A derived style has cjq called only when it is a different object from
 						// the style it was derived from. This pattern repeats below and leaves the
