@@ -428,11 +428,11 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public override void Refresh()
         {
-            // Reformats CurrentRow when there is one, then redisplays the filter row, passing true
-            // only when DataChanged is false.
+            // Reformats CurrentRow when there is one, then rebuilds the display with its filter row
+            // (m), forcing the current row to be fetched again only when DataChanged is false.
             if (CurrentRow != null)
                 this.a(CurrentRow, true);
-            DisplayFilterRow(!DataChanged);
+            this.m(!DataChanged);
         }
 
         /// <summary>
