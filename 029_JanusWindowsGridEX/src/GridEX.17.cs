@@ -1120,18 +1120,18 @@ namespace Janus.Windows.GridEX
             System.Drawing.Point clientPt = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
             this.vx = false;
-            // This handling runs only when wk is the left button. When an element under the cursor
-            // has a row, ExpandGroup is called and the method returns at once, so neither the base
-            // handler nor RowDoubleClick runs.
+            // This handling runs only when wk is the left button. When an expand box lies under the
+            // cursor, its row is toggled, as the second press of the double click did not, and the
+            // method returns at once, so neither the base handler nor RowDoubleClick runs.
             if (wk == System.Windows.Forms.MouseButtons.Left)
             {
                 System.Drawing.Point point = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
-                LayoutItem element = GetElementFromPoint(point.X, point.Y);
+                int expandPosition = GetExpandBoxRowAt(point.X, point.Y);
 
-                if (element != null && element.LayoutRow.GridEXRow != null)
+                if (expandPosition != -1)
                 {
-                    ExpandGroup(element.LayoutRow.GridEXRow, true);
+                    ToggleRowExpand(GetRow(expandPosition).a());
                     return;
                 }
                 else if (xq != null)
