@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
                             cellText = EditTextBox.Text;
                         else
                             if (cell.Column.CompareTarget == ColumnCompareTarget.Value)
-                            cellText = cell.Column.a(value, true);
+                            cellText = System.Convert.ToString(Janus.Windows.GridEX.EditControls.JNSCA.FormatFilterValue(cell.Column, value));
                         else
                             cellText = cell.Text;
                     }

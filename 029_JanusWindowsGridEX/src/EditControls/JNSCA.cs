@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		// The text a filter cell's text editor starts with for a value of a column that is not text: the value in
 		// the column's format string (the current culture's format without one).
-		private static object FormatFilterValue(GridEXColumn column, object value)
+		internal static object FormatFilterValue(GridEXColumn column, object value)
 		{
 			if (value == null || value == DBNull.Value || value is string)
 			{
