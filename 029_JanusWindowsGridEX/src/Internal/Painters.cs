@@ -565,7 +565,7 @@ namespace Janus.Windows.GridEX.Internal
 					checkState = TriState.False;
 				}
 			}
-			if (item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].ValueIsIcon)
+			if (item.LayoutRow.GridEXRow!=null && item.LayoutRow.GridEXRow.Cells[item.Column].HasImage())
 			{
 				Image img =null;
 				if (item.LayoutRow.GridEXRow.Cells[item.Column].HasValue)
