@@ -337,7 +337,8 @@ namespace Janus.Windows.UI.CommandBars
 		private bool abn;
 		private bool aby;
 		private bool yk;
-		internal bool zo;
+		// Set while the bar must be placed again even on the dock style it has (a new, restored or re-synced bar).
+		internal bool zo { get { return this.layoutDirty; } set { this.layoutDirty = value; } }
 		private bool yp;
 		private bool yb;
 		private bool aas;
