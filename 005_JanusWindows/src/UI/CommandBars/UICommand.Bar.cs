@@ -105,6 +105,7 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal Control ToolStripItem { get { return this.Control; } }
 		internal bool FocusControl() { return UIHelper.FocusControl(this.Control); }
-		internal void ReleaseResources() { this.Dispose(); }
+		// A disposed bar's command lets go of the base command it is bound to.
+		internal void ReleaseResources() { this.Perform(); }
 	}
 }

@@ -14,7 +14,16 @@ namespace Janus.Windows.UI.CommandBars
 		internal UICommandManager OwnerManager
 		{
 			get { return this.owner != null ? this.owner.GetCommandManager() : null; }
-			set { this.owner = value; }
+			set
+			{
+				// A collection given up by its bar no longer answers to its commands.
+				if (value == null)
+				{
+					foreach (UICommand command in this.List)
+						UnsubscribeCommandEvents(command);
+				}
+				this.owner = value;
+			}
 		}
 
 		internal UICommandCollection UIElements { get { return this.instanceBackup; } }
