@@ -268,6 +268,8 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (animate)
 			{
+				// A slide-out still running stops first, so its timer is not left behind.
+				this.DestroyTimer();
 				this.showTimer = new Timer();
 				this.showTimer.Interval = 22;
 				this.showTimer.Tick += new EventHandler(hide_Tick);
