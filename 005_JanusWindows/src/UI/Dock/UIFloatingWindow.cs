@@ -44,7 +44,7 @@ namespace Janus.Windows.UI.Dock
 			if (_panel.FloatingLocation != new Point(-1, -1))
 				this.Location = _panel.FloatingLocation;
 			_panel.SetParent2(this);
-			_panel.Dock = DockStyle.Fill;
+			_panel.Bounds = this.ClientRectangle;
 			_panel.SetFloatingWindow(this);
 			_panel.TextChanged += new EventHandler(Panel_TextChanged);
 			this.Show();
@@ -65,9 +65,17 @@ namespace Janus.Windows.UI.Dock
 				_panel.TextChanged += new EventHandler(Panel_TextChanged);
 				this.Text = _panel.Text;
 				_panel.SetParent2(this);
-				_panel.Dock = DockStyle.Fill;
+				_panel.Bounds = this.ClientRectangle;
 				_panel.SetFloatingWindow(this);
 			}
+		}
+
+		// The panel fills the window; its dock is the panel's own (none while it floats).
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			if (_panel != null && _panel.Parent == this)
+				_panel.Bounds = this.ClientRectangle;
 		}
 
 		private void Panel_TextChanged(object sender, EventArgs e)
