@@ -78,6 +78,21 @@ namespace Janus.Windows.UI.Dock
 				_panel.Bounds = this.ClientRectangle;
 		}
 
+		// The window never disposes the panels it holds: they leave it first (a panel docked back, or one
+		// being disposed, which disposes its window).
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				for (int i = this.Controls.Count - 1; i >= 0; i--)
+				{
+					if (this.Controls[i] is UIPanelBase)
+						this.Controls.RemoveAt(i);
+				}
+			}
+			base.Dispose(disposing);
+		}
+
 		private void Panel_TextChanged(object sender, EventArgs e)
 		{
 			this.Text = _panel.Text;
