@@ -249,7 +249,7 @@ namespace Janus.Windows.Ribbon
       }
       if (this.parent is RibbonContextualTab)
       {
-        return (this.parent as RibbonContextualTab).GetRibbonParent();
+        return (this.parent as RibbonContextualTab).GetTopMostParentRibbon();
       }
       else
       {
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         if (this.Ribbon != null)
-          return this.Ribbon.GetTabRectangle(this);
+          return this.Ribbon.GetTabBounds(this);
         return Rectangle.Empty;
       }
     }
@@ -490,7 +490,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         if (!this.parentSelected && parent is RibbonContextualTab)
-          return ((RibbonContextualTab)parent).ParentSelected;
+          return ((RibbonContextualTab)parent).IsInParent;
         return this.parentSelected;
       }
       set { this.parentSelected = value; }
@@ -517,6 +517,23 @@ namespace Janus.Windows.Ribbon
     {
       get { return this.index; }
       internal set { this.index = value; }
+    }
+
+    // The tab came into this collection from a merged ribbon.
+    internal bool c()
+    {
+      return this.ParentSelected;
+    }
+
+    // The place the tab had before the merge (the merge and unmerge sorts read it).
+    internal int d()
+    {
+      return this.mergedIndex;
+    }
+
+    internal int e()
+    {
+      return this.mergedIndex;
     }
 
     internal int MergedIndex
@@ -890,6 +907,26 @@ namespace Janus.Windows.Ribbon
         if (this.key == null) this.key = this.Site.Name;
         if (this.Site.Name != null) this.Name = this.Site.Name;
       }
+    }
+
+    // A designer removes only the tabs of the form it edits, not inherited ones, and moves the
+    // tabs an inherited form lets it change.
+    internal bool IsRemovable
+    {
+      get { return this.GetInheritance() == InheritanceAttribute.NotInherited; }
+    }
+
+    internal bool IsShortcutMovable
+    {
+      get { return this.GetInheritance() != InheritanceAttribute.InheritedReadOnly; }
+    }
+
+    private InheritanceAttribute GetInheritance()
+    {
+      if (this.Container == null)
+        return InheritanceAttribute.NotInherited;
+      IInheritanceService service = (IInheritanceService)this.GetService(typeof(IInheritanceService));
+      return service != null ? service.GetInheritanceAttribute(this) : InheritanceAttribute.NotInherited;
     }
 
     internal bool Hidden

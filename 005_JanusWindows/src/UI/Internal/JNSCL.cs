@@ -186,6 +186,8 @@ namespace Janus.Windows.UI.Internal
 
         public bool Hot = false;
 
+        public bool Selected = false;
+
         #endregion
     }
 
@@ -272,7 +274,10 @@ namespace Janus.Windows.UI.Internal
         /// <summary>
         /// True while the item is selected, that is drawn highlighted.
         /// </summary>
-        internal bool HasSelection() { return this.Selected; }
+        internal bool HasSelection() { return this.Selected || this.Pressed; }
+
+        // Set while the item is drawn as a row of the customize dialog's command list.
+        internal bool InCustomizeList;
 
         /// <summary>
         /// The shortcut text shown right-aligned in a menu row; empty when the command has none.
@@ -291,8 +296,6 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         public bool IsParent = false;
         public bool PaintFasterFood = false;
-
-        public bool Selected = false;
 
         public System.Drawing.Rectangle ArrowBounds = Rectangle.Empty;
 
