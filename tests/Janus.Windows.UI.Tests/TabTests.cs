@@ -60,10 +60,11 @@ namespace Janus.Windows.UI.Tests
 				tab.TabPages.Add(advanced);
 				tab.TabPages.Add(locked);
 				List<string> events = new List<string>();
+				bool lockThird = true;
 				tab.ChangingSelectedTab += delegate(object sender, TabCancelEventArgs e)
 				{
 					events.Add("changing " + e.Page.Text);
-					e.Cancel = e.Page == locked;
+					e.Cancel = lockThird && e.Page == locked;
 				};
 				tab.SelectedTabChanged += delegate(object sender, TabEventArgs e) { events.Add("changed " + e.Page.Text); };
 				tab.ClosingTab += delegate(object sender, TabCancelEventArgs e) { events.Add("closing " + e.Page.Text); };
@@ -91,8 +92,9 @@ namespace Janus.Windows.UI.Tests
 				Assert.Same(advanced, tab.SelectedTab);
 				Assert.Equal(new[] { "changing Locked" }, events.ToArray());
 
-				// A press and release on the close button closes the selected page's tab.
+				// A press and release on the close button closes the selected page's tab; the next tab is selected.
 				events.Clear();
+				lockThird = false;
 				object closeButton = typeof(UITab).GetField("closeButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab);
 				Rectangle closeBounds = (Rectangle)closeButton.GetType().GetField("Bounds").GetValue(closeButton);
 				Mouse(tab, "OnMouseDown", Centre(closeBounds));
@@ -101,6 +103,7 @@ namespace Janus.Windows.UI.Tests
 				Assert.Equal("closing Advanced", events[0]);
 				Assert.Contains("closed Advanced", events);
 				Assert.False(advanced.TabVisible);
+				Assert.Same(locked, tab.SelectedTab);
 				CloseTrialNotice();
 			}
 		}

@@ -1,6 +1,7 @@
-// A new status bar: the licence check first, its panels, docked to the bottom of its parent, and a message
+// A new status bar: the licence check first, its panels, a status bar's height, docked to the bottom of its parent, and a message
 // filter through which the keyboard-state panels follow Caps Lock, Num Lock, Insert and Scroll Lock (Dispose
 // takes the filter off).
+using System.Drawing;
 using System.Security;
 using System.Security.Permissions;
 using System.Windows.Forms;
@@ -14,6 +15,7 @@ namespace Janus.Windows.UI.StatusBar
 			AddLicenseInfo();
 			InitializeComponent();
 			_panels = new UIStatusBarPanelCollection(this);
+			this.Size = new Size(100, 22);
 			this.Dock = DockStyle.Bottom;
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer
 				| ControlStyles.SupportsTransparentBackColor | ControlStyles.ResizeRedraw, true);
