@@ -59,9 +59,10 @@ namespace Janus.Windows.UI.Tests
 				Assert.Same(text, bar.GetPanelAt(text.Bounds.X + 5, bar.Height / 2));
 				Assert.Same(progress, bar.GetPanelAt(progress.Bounds.X + 5, bar.Height / 2));
 
-				// The control panel hosts its control in its bounds.
+				// The control panel hosts its control in its bounds (a one-line text box keeps its own height).
 				Assert.Same(bar, box.Parent);
-				Assert.Equal(host.Bounds, box.Bounds);
+				Assert.Equal(host.Bounds.Location, box.Location);
+				Assert.Equal(host.Bounds.Width, box.Width);
 
 				// A hidden panel gives its room to the springing one.
 				int textWidth = text.Bounds.Width;
