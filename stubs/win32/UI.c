@@ -3,7 +3,8 @@
  * own managed queue, which native code cannot read: here PeekMessage finds no message, and WaitMessage lets
  * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
  * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
- * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames (below). */
+ * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames and the
+ * window-style calls of the tabbed MDI client (below). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <string.h>
@@ -73,3 +74,8 @@ int GetClipBox(HANDLE hdc, RGNRECT *rect)
 		memset(rect, 0, sizeof(*rect));
 	return 1;
 }
+
+/* Window styles and window procedures stay Mono's own: a window reports no Win32 style bits (so the tabbed MDI
+ * client has no client edge to take off) and a style or procedure set here changes nothing. */
+int GetWindowLong(HANDLE hwnd, int index) { return 0; }
+intptr_t SetWindowLong(HANDLE hwnd, int index, intptr_t value) { return 0; }
