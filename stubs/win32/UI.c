@@ -4,7 +4,7 @@
  * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
  * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
  * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames and the
- * window-style calls of the tabbed MDI client (below). */
+ * window-style and window-DC calls of the tabbed MDI client (below). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <string.h>
@@ -79,3 +79,8 @@ int GetClipBox(HANDLE hdc, RGNRECT *rect)
  * client has no client edge to take off) and a style or procedure set here changes nothing. */
 int GetWindowLong(HANDLE hwnd, int index) { return 0; }
 intptr_t SetWindowLong(HANDLE hwnd, int index, intptr_t value) { return 0; }
+
+/* The UI assembly's GetWindowDC (Janus.Windows.UI.dll.config maps it here): a DC that draws on the window, as
+ * win32.c's GetDC(hwnd) does, for Graphics.FromHdc; an X11 window has no non-client area of its own. */
+HANDLE GetDC(HANDLE hwnd);
+HANDLE UIGetWindowDC(HANDLE hwnd) { return GetDC(hwnd); }
