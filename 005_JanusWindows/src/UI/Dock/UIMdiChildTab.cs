@@ -91,12 +91,12 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// Closes the tab's form.
+		/// Releases the tab (when the tabbed MDI is turned off or its group goes): it leaves its group,
+		/// and the form stays open as a plain MDI child.
 		/// </summary>
 		public void Dispose()
 		{
-			if (!this._form.IsDisposed)
-				this._form.Dispose();
+			this._group = null;
 		}
 	}
 }

@@ -192,7 +192,7 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// Takes the form's tab out of the group and hands it back (disposing the form when asked).
+		/// Takes the form's tab out of the group and hands it back (released when asked).
 		/// </summary>
 		internal UIMdiChildTab Remove(Form form, bool dispose)
 		{
