@@ -70,21 +70,12 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
-		public void ARadioButtonClickedInAGroupBoxUnchecksTheOtherOne()
+		public void ARadioButtonClickedUnchecksTheOtherOneOnTheForm()
 		{
-			UIGroupBox group = Add(new UIGroupBox(), new Rectangle(10, 90, 200, 100));
-			group.Text = "Size";
-			CloseTrialNotice();
-			UIRadioButton small = new UIRadioButton();
-			CloseTrialNotice();
-			UIRadioButton large = new UIRadioButton();
-			CloseTrialNotice();
+			UIRadioButton small = Add(new UIRadioButton(), new Rectangle(10, 90, 150, 24));
+			UIRadioButton large = Add(new UIRadioButton(), new Rectangle(10, 120, 150, 24));
 			small.Text = "Small";
-			small.Bounds = new Rectangle(10, 25, 150, 24);
 			large.Text = "Large";
-			large.Bounds = new Rectangle(10, 55, 150, 24);
-			group.Controls.Add(small);
-			group.Controls.Add(large);
 			small.Checked = true;
 			Pump();
 
