@@ -308,8 +308,8 @@ namespace Janus.Windows.GridEX
 										// screen location.
 										Rectangle rectangle = this.toolTipItem.GetTextRect(this.toolTipItem.GetBounds(), RightToLeft == RightToLeft.Yes);
 										Size size = rectangle.Size;
-										Size size2 = this.toolTipItem.a();
-										if (size2.Width > size.Width || (this.toolTipItem.a().Height > size.Height))
+										Size size2 = this.toolTipItem.CustomSize;
+										if (size2.Width > size.Width || (this.toolTipItem.CustomSize.Height > size.Height))
 										{
 											pointScreenCoords = this.AdjustCalcRectangle(this.toolTipItem.GetBounds(), this.toolTipItem.Scrollable).Location;
 											pointScreenCoords = PointToScreen(pointScreenCoords);

@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
 					aF();
@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
 						if (xz != null)
-							xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+							xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}

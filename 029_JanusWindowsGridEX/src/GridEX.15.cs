@@ -1183,7 +1183,7 @@ namespace Janus.Windows.GridEX
 
                     xz.SetBounds(cellRectangle, clientRectangle);
 				 
-	                Size size = cellStyle.b(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+	                Size size = cellStyle.ExcludeGridLines(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes).Size;
 					xz.SetComboVirtualWidth(size.Width);
 					// On first showing, focus goes to the control or to its inner control p(), and
 					// only while the grid holds focus; errors while focusing are ignored.

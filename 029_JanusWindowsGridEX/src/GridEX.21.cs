@@ -329,19 +329,19 @@ namespace Janus.Windows.GridEX
 				renderer.rowBorders = controlStyle.Stylers.GridLinesPen;
 				renderer.PaintGridlines(graphics, item, bounds);
 
-				// When item.a() is false, a text size is stored with item.a(Size) for
+				// When the item has no custom size yet, a text size is stored in CustomSize for
 				// truncated-text tooltips. Preview rows and text cells store a size only in
 				// TruncatedText mode, and other item types store an empty size.
-				if (item.a() == false)
+				if (item.HasCustomSize == false)
 				{
 					switch (item.ItemType)
 					{
 						case LayoutItemType.PreviewRow:
 							{
 								textRenderer.WordWrap = true;
-								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
+								if (item.Table.CellToolTipInternal == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.ImageMeasureString(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.CustomSize = (JNSCK.ImageMeasureString(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
         /// <summary>
-        /// Calls a on every item of every drawing in the list, passing the right-to-left flag and
+        /// Calls CreateButtons on every item of every drawing in the list, passing the right-to-left flag and
         /// the inverse of UseCompatibleTextRendering; a null list does nothing.
         /// </summary>
         private void PaintRowExpandAreas(ArrayList cardDrawings, Graphics g)
@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
                     for (int j = 0; j < drawing.Items.Count; ++j)
                     {
                         Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
-                        bf.a(controlStyle.Stylers.EditControls, RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
+                        bf.CreateButtons(controlStyle.Stylers.EditControls, RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
                     }
                 }
             }

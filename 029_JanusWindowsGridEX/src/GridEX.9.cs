@@ -1018,10 +1018,10 @@ namespace Janus.Windows.GridEX
                     if (layoutColumn != null)
                     {
                         cellRect = this.AdjustCalcRectangle(layoutColumn.GetBounds(), layoutColumn.Scrollable);
-                        if (layoutColumn.h())
+                        if (layoutColumn.HasRightBorder)
                             cellRect.Width -= 1;
 
-                        if (layoutColumn.g())
+                        if (layoutColumn.HasBottomBorder)
                             cellRect.Height -= 1;
 
                         FocusStyle appearance = aad;

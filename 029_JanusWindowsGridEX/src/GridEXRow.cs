@@ -291,6 +291,35 @@ namespace Janus.Windows.GridEX
 		}
 	
 
+		// Drops the styles the format conditions gave the row and its cells, so that they are applied again.
+		internal void e()
+		{
+			this.conditionStyle = null;
+			this.conditionPreviewStyle = null;
+			if (this.cells != null)
+			{
+				foreach (GridEXCell cell in this.cells)
+				{
+					cell.bvi = false;
+				}
+			}
+		}
+
+		// A group footer's or the total row's totals changed: the row is laid out and formatted again.
+		internal void clf()
+		{
+			this.e();
+			this.apo = false;
+			this.apm = true;
+		}
+
+		// Releases what the row holds when the grid drops its rows: its styles and its cells.
+		internal void cld()
+		{
+			this.e();
+			this.cells = null;
+		}
+
 		// Set on the visible rows a refresh affects; cleared when the row's layout row is built again.
 		internal bool apm;
 
