@@ -116,5 +116,225 @@ namespace Janus.Web.GridEX
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}
-	}
+	
+
+		/// <summary>
+		/// The width in pixels that the first column of the table's headers takes in addition to its own: the
+		/// hierarchical expand column of the records (18 pixels) when the grid shows the table's child tables,
+		/// else -1.
+		/// </summary>
+		internal int ast()
+		{
+			if (this.GridEX.Hierarchical && this.HierarchicalMode == HierarchicalMode.UseChildTables && this.ChildTables.Count > 0)
+			{
+				return 18;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// Whether the table's rows are among the rows the page shows.
+		/// </summary>
+		internal bool t()
+		{
+			GridEXRow[] rows = this.GridEX.y() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			foreach (GridEXRow row in rows)
+			{
+				if (row.Table == this)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the table is a child table of a hierarchical grid, whose rows the page loads with their parents.
+		/// </summary>
+		internal bool v()
+		{
+			return this.ParentTable != null && this.GridEX.Hierarchical;
+		}
+
+		/// <summary>
+		/// Whether rows of one of the table's child tables are among the rows the page shows.
+		/// </summary>
+		internal bool r()
+		{
+			foreach (GridEXTable childTable in this.ChildTables)
+			{
+				if (childTable.t() || childTable.r())
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Whether the table's style sheet comes from the grid's scheme items rather than its own styles.
+		/// </summary>
+		internal bool d()
+		{
+			return this.GridEX.HasSchemeItems;
+		}
+
+		/// <summary>
+		/// Whether the table shows no row headers.
+		/// </summary>
+		internal bool f()
+		{
+			return this.ResolveRowHeaders() != InheritableBoolean.True;
+		}
+
+		/// <summary>
+		/// Whether a date format is one the table's date editors take as it stands: a format of its own (a composite
+		/// "{0:...}" format gives its inner part) that formats a date.
+		/// </summary>
+		internal bool IsDefaultDateValue(ref string format)
+		{
+			if (string.IsNullOrEmpty(format))
+			{
+				return false;
+			}
+			if (format.StartsWith("{0:") && format.EndsWith("}"))
+			{
+				format = format.Substring(3, format.Length - 4);
+			}
+			try
+			{
+				System.DateTime.Today.ToString(format);
+				return true;
+			}
+			catch (System.FormatException)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The client handler of a check box or expand icon in the table's rows: the given call while the grid is
+		/// enabled, none while it is disabled.
+		/// </summary>
+		internal string RenderCheckEvent(string script)
+		{
+			return this.GridEX.Enabled ? script : string.Empty;
+		}
+
+		/// <summary>
+		/// The table's position among the grid's tables, which names its client styles and handlers.
+		/// </summary>
+		internal int TableStylesIndex
+		{
+			get { return this.GridEX.Tables.IndexOf(this); }
+		}
+
+		/// <summary>
+		/// The blank image that keeps the place of an expand icon.
+		/// </summary>
+		internal string GetBlankImage()
+		{
+			return this.GridEX.bbf("blank.gif");
+		}
+
+		/// <summary>
+		/// The images of the expand icon of a self-referencing row: the grid's expand and collapse images, else its
+		/// closed and opened images.
+		/// </summary>
+		internal string GetCollapseImage()
+		{
+			return this.GridEX.CollapseImageUrl;
+		}
+
+		internal string GetDefaultCollapseImage()
+		{
+			return this.GridEX.OpenedImageUrl;
+		}
+
+		internal string GetExpandImage()
+		{
+			return this.GridEX.ExpandImageUrl;
+		}
+
+		internal string GetDefaultExpandImage()
+		{
+			return this.GridEX.ClosedImageUrl;
+		}
+
+		/// <summary>
+		/// The table's cell tool tips: its own setting, else its parent table's, else the grid's.
+		/// </summary>
+		internal CellToolTip getCellToolTip()
+		{
+			if (this.CellToolTip != CellToolTip.Default)
+			{
+				return this.CellToolTip;
+			}
+			return this.ParentTable != null ? this.ParentTable.getCellToolTip() : this.GridEX.CellToolTip;
+		}
+
+		/// <summary>
+		/// The tool tip text of the table's cells when they use a tool tip text: its own, else its parent table's,
+		/// else the grid's.
+		/// </summary>
+		internal string getTableToolTipText()
+		{
+			if (!string.IsNullOrEmpty(this.CellToolTipText))
+			{
+				return this.CellToolTipText;
+			}
+			return this.ParentTable != null ? this.ParentTable.getTableToolTipText() : this.GridEX.CellToolTipText;
+		}
+
+		/// <summary>
+		/// Whether every record of the table that the page shows is checked (and the page shows one).
+		/// </summary>
+		internal bool u()
+		{
+			GridEXRow[] rows = this.GridEX.y() ? this.GridEX.GetRowsInPage() : this.GridEX.azm();
+			bool any = false;
+			foreach (GridEXRow row in rows)
+			{
+				if (row.Table == this && row.RowType == RowType.Record)
+				{
+					if (!row.IsChecked)
+					{
+						return false;
+					}
+					any = true;
+				}
+			}
+			return any;
+		}
+
+		/// <summary>
+		/// A template column's template changed: the table's rows make their template containers again.
+		/// </summary>
+		internal void OnTemplateChanged()
+		{
+			this.InvalidateChildControls(false);
+		}
+
+		/// <summary>
+		/// The rows' child controls (their template containers) are made again: the grid binds again before it
+		/// renders, which makes the rows and their templates anew.
+		/// </summary>
+		internal void InvalidateChildControls(bool columnTypeChanged)
+		{
+			if (this.GridEX != null)
+			{
+				this.GridEX.azx();
+			}
+		}
+
+		/// <summary>
+		/// The table's columns changed: the order of its visible columns and the widths worked out from them are
+		/// worked out again.
+		/// </summary>
+		internal void EnsureVisibilityOfColumns()
+		{
+			this.Columns._SortedColumns = null;
+			this.GetJNSAI().Reset();
+		}
+}
 }

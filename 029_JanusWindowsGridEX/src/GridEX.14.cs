@@ -96,9 +96,10 @@ namespace Janus.Windows.GridEX
 
 				if (!cancel)
 				{
-					// yc holds ContainsFocus only while yb.A() runs, and is reset to false right
-					// after.
-					ad();
+					// The grid's handlers leave the editor container yb before its old editor ends, so
+					// they are attached once when the new editor starts. yc holds ContainsFocus only
+					// while yb.A() runs, and is reset to false right after.
+					removeEditControlEvents(yb);
 					yc = this.ContainsFocus;
 					yb.A();
 					yc = false;
@@ -142,7 +143,7 @@ namespace Janus.Windows.GridEX
 						xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
-					aF();
+					addEditControlEvents();
 					// A key-started edit with deferred activation only runs aA(). Otherwise
 					// updateEditControl(true) runs and, when wb is set, focus goes to the editor's inner control
 					// p() if there is one, else to the editor itself.
@@ -166,13 +167,14 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				// For the filter row, columns whose FilterEditType is NoEdit are never edited.
-				// When item.bah is set, k and e run on the item before the editor opens.
+				// When the item has child items (its buttons), their visibility is refreshed and the item
+				// repainted before the editor opens.
 				item = b(xq, xs);
 				if (item != null && item.Column.FilterEditType != FilterEditType.NoEdit)
 				{
 					if (item.ChildItems != null)
 					{
-						k(item);
+						UpdateButtonsVisibility(item);
 						this.e(item);
 					}
 
@@ -284,7 +286,7 @@ namespace Janus.Windows.GridEX
 				xz.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
-			aF();
+			addEditControlEvents();
 			if (fromKey && deferActivation)
 				aA();
 			else
@@ -1120,16 +1122,6 @@ namespace Janus.Windows.GridEX
 		#endregion
 
 		#region Grid EX events
-
-		private void OnControlEnter(System.Object sender, System.EventArgs e)
-		{
-			F();
-		}
-
-		private void OnControlLeave(System.Object sender, System.EventArgs e)
-		{
-			G();
-		}
 
 		#endregion
 

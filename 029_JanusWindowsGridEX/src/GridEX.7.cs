@@ -87,6 +87,16 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Lays the rows out until the layout is current (vj), as a press does, so that items painted outside the
+        /// paint pass (a dragged header's image, the field chooser's list) find the layout their painting reads.
+        /// </summary>
+        internal void p()
+        {
+            while (!vj)
+                t();
+        }
+
+        /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
         /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
@@ -202,7 +212,7 @@ namespace Janus.Windows.GridEX
                         vj = false;
                     }
                     base.ShowHorizontalScrollBar(true);
-                    HorizontalScroll.SmallChange = 8;
+                    base.HorizontalScrollBar.SmallChange = 8;
                     if (!vj)
                     {
                         return;
@@ -274,7 +284,7 @@ namespace Janus.Windows.GridEX
                 // formatted before its layout row is built.
                 if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.NewRow))
                 {
-                    GridEXRow row = this.g(uh.NewRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.NewRow);
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
@@ -295,7 +305,7 @@ namespace Janus.Windows.GridEX
                 // really is the root table's total row.
                 if (afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
                 {
-                    GridEXRow row = this.g(uh.TotalRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.apm = false;
@@ -596,7 +606,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Formats a grid row once. apo records that it was done, and force repeats the work. Rows
         /// whose a() is null or has no parent are skipped. When aes is set, data and new-record
-        /// rows first run the row and cell overloads of a, with j cleared.
+        /// rows first read their row error (HasRowError) and each cell's error (UpdateCellError).
         /// </summary>
         internal void a(GridEXRow row, bool force)
         {
@@ -610,13 +620,12 @@ namespace Janus.Windows.GridEX
                         {
                             if (row.DataRow != null)
                             {
-                                row.j = false;
-                                a(row);
+                                HasRowError(row);
                             }
                             foreach (GridEXCell cell in row.Cells)
                             {
                                 if (cell != null )
-                                    a(cell);
+                                    UpdateCellError(cell);
                             }
                         }
                     }
@@ -648,16 +657,24 @@ namespace Janus.Windows.GridEX
                         // its old value. With no condition, ConditionRowCount is 0.
                         if (row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)
                         {
-                            JanusRow[] matchingRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
-                            int matchCount = matchingRows.Length;
+                            int matchCount = 0;
+                            foreach (JanusRow dataRow in row.a().GetDataRows(row.Table))
+                            {
+                                if (row.Table.GroupCondition.a(dataRow))
+                                    matchCount++;
+                            }
                             row.ConditionRowCount = matchCount;
                             if (matchCount > 0)
                                 row.a(row.Table.GroupCondition.FormatStyle, false);
                         }
                         else if (row.Table.UseGroupCondition)
                         {
-                            JanusRow[] groupRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
-                            int groupCount = groupRows.Length;
+                            int groupCount = 0;
+                            foreach (JanusRow dataRow in row.a().GetDataRows(row.Table))
+                            {
+                                if (row.Table.GroupCondition.a(dataRow))
+                                    groupCount++;
+                            }
                             if (groupCount > 0)
                                 row.a( row.Table.GroupCondition.FormatStyle, false );
                         }

@@ -262,12 +262,12 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle totalStyle = null;
                                 GridEXFormatStyle cellStyle = null;
                                 GridEXFormatStyle finalStyle = null;
-                                // When the cell's bvt is a GridEXGroupHeaderTotal, its FormatStyle
+                                // When the cell has a group header total (HeaderTotal), its FormatStyle
                                 // sits between the row style and the cell's own FormatStyle;
                                 // otherwise the cell style sits directly on the row style. In both
                                 // cases a selected row adds GetSelectedFormatStyle on top, with no
                                 // exception for the current cell.
-                                GridEXGroupHeaderTotal headerTotal = row.gridEXRow.Cells[item.Column.Index].bvt as GridEXGroupHeaderTotal;
+                                GridEXGroupHeaderTotal headerTotal = row.gridEXRow.Cells[item.Column.Index].HeaderTotal;
                                 if (headerTotal != null)
                                 {
                                     totalStyle = rowFormatStyle.Merge(headerTotal.FormatStyle);
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Decides whether a row is in error. When row.j is false, the error text is read from the
+        /// Decides whether a row is in error. The error text is read from the
         /// data item, checking IDataErrorInfo.Error first and then DataRow.RowError; a null from
         /// either is passed to row.a as an empty string. Data items of neither kind leave row.a
         /// uncalled. The answer is whether row.b() is non-empty afterward.
@@ -325,7 +325,6 @@ namespace Janus.Windows.GridEX
         {
             try
             {
-                if (!row.j)
                 {
                     if (row.DataRow is IDataErrorInfo)
                     {
@@ -375,7 +374,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void UpdateCellError(DataRow dataRow, GridEXCell cell)
         {
-            if (cell == null || cell.Column.BoundMode != BoundMode.Bound)
+            if (cell == null || cell.Column.BoundMode != ColumnBoundMode.Bound)
             {
                 return;
             }
@@ -410,7 +409,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void UpdateCellError(IDataErrorInfo errorInfo, GridEXCell cell)
         {
-            if (cell == null || errorInfo == null || cell.Column == null || cell.Column.BoundMode != BoundMode.Bound)
+            if (cell == null || errorInfo == null || cell.Column == null || cell.Column.BoundMode != ColumnBoundMode.Bound)
             {
                 return;
             }
@@ -419,7 +418,7 @@ namespace Janus.Windows.GridEX
             // also treated as no error, so both paths clear the cell's error text.
             try
             {
-                if (cell.Column.BoundMode == BoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
+                if (cell.Column.BoundMode == ColumnBoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
                 {
                     error = errorInfo[cell.Column.DataMember];
                 }

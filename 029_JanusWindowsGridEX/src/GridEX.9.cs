@@ -367,7 +367,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Acts only when focus has left the control and all its children; losing focus to a child
         /// does nothing. It cancels the header drag and the column resize when wx and wr are set, clears wb, runs the
-        /// base lost-focus logic, calls ax() and finally passes null to c.
+        /// base lost-focus logic, calls ax() and finally clears the hot item.
         /// </summary>
         private void BrowseStateBackward()
         {
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX
 
                 ax();
 
-                this.c((LayoutItem)null);
+                this.SetHotItem(null);
             }
         }
 
@@ -1011,7 +1011,8 @@ namespace Janus.Windows.GridEX
             if (xs != null)
             {
                 // In SingleCell mode the focused cell is framed when the layout has an item for
-                // xs. h() and g() each trim one pixel, from the width and the height respectively.
+                // xs. A right and a bottom border each trim one pixel, from the width and the height
+                // respectively.
                 if (xh == CellSelectionMode.SingleCell)
                 {
                     LayoutItem layoutColumn = layout.b(xs);

@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
                     command.Key = command.Name;
             }
             if (PopupMenu != null)
-                PopupMenu.RefreshItems(command, true);
+                PopupMenu.RecalculateSizesAndItemPositions(command, true);
             UpdateLayout();
         }
 
@@ -63,14 +63,14 @@ namespace Janus.Windows.Ribbon
                     Controls.Remove(control);
             }
             if (PopupMenu != null)
-                PopupMenu.RefreshItems(command, true);
+                PopupMenu.RecalculateSizesAndItemPositions(command, true);
             UpdateLayout();
         }
 
         void ICommandContainer.CommandClicked(CommandEventArgs e)
         {
             if (PopupMenu != null)
-                PopupMenu.ClosePopup(CommandCloseReason.CommandClicked);
+                PopupMenu.CloseMenu(CommandCloseReason.CommandClicked);
             OnCommandClick(e);
         }
 
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        JNSAI ICommandHost.ChildMenu
+        JNSO ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
@@ -439,7 +439,7 @@ namespace Janus.Windows.Ribbon
         private CommandCollection leftPanelCommands;
         private CommandCollection rightPanelCommands;
         private bool needLayout = false;
-        private JNSAI popupMenu;
+        private JNSO popupMenu;
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
@@ -467,7 +467,6 @@ namespace Janus.Windows.Ribbon
         private int defaultCommandHorizontalPadding;
         private VisualStyle visualStyle = VisualStyle.Office2007;
         private bool showSizeGrip = true;
-        private PopupStatusManager popupLink;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RibbonStatusBar"/> class.
@@ -531,7 +530,9 @@ namespace Janus.Windows.Ribbon
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
-                Popup.Refresh(false);
+                Popup.Invalidate(true);
+            if (frameHandler != null)
+                frameHandler.InvalidateNonClientArea();
         }
 
         internal void UpdateLayout()
@@ -651,7 +652,7 @@ namespace Janus.Windows.Ribbon
             if (element != null)
             {
                 Rectangle rectangle = element.ml;
-                if (element is ItemCommandRenderUnit)
+                if (element is JNSBG)
                     rectangle.Inflate(0, -3);
                 return rectangle;
             }
@@ -679,7 +680,7 @@ namespace Janus.Windows.Ribbon
             if (renderObject != null)
                 return renderObject;
             if (popupMenu != null)
-                renderObject = this.popupMenu.GetRenderObject(command);
+                renderObject = this.popupMenu.GetItemOfCommand(command);
             return renderObject;
         }
 
@@ -915,9 +916,9 @@ namespace Janus.Windows.Ribbon
         {
             if (PopupMenu != null)
             {
-                if (PopupMenu.GetOwnerCommand() != null && PopupMenu.GetOwnerCommand() is DropDownCommand)
+                if (PopupMenu.DropDownItem != null && PopupMenu.DropDownItem is DropDownCommand)
                 {
-                    DropDownCommand dropCommand = PopupMenu.GetOwnerCommand() as DropDownCommand;
+                    DropDownCommand dropCommand = PopupMenu.DropDownItem as DropDownCommand;
                     if (dropCommand.ClosePopup(reason))
                     {
                         this.PopupMenu = null;
@@ -955,7 +956,7 @@ namespace Janus.Windows.Ribbon
                     superTipLocation = PointToScreen(superTipLocation);
 
 
-                SuperTipSettings tipSettings = command.superTipSettings.Clone();
+                SuperTipSettings tipSettings = command.SuperTipSettings.Clone();
                 tipSettings.HeaderText += hintText;
                 this.toolTip.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(this.OfficeColorScheme);
                 this.toolTip.OfficeCustomColor = OfficeCustomColor;
@@ -992,10 +993,10 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal PopupStatusManager Popup
+        internal JNSAI Popup
         {
-            get { return popupLink; }
-            set { popupLink = value; }
+            get { return PopupMenu; }
+            set { PopupMenu = value; }
         }
 
         #endregion
@@ -1066,7 +1067,7 @@ namespace Janus.Windows.Ribbon
             get { return this.rightPanelCommands; }
         }
 
-        internal JNSAI PopupMenu
+        internal JNSO PopupMenu
         {
             get { return this.popupMenu; }
             set
@@ -1623,6 +1624,41 @@ namespace Janus.Windows.Ribbon
             drawKit.ResetFormat();
         }
 
+        // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
+        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
+        // status bar has it repaint the frame when the colours change.
+        private JNSAH frameHandler;
+
+        internal void a(JNSAH handler)
+        {
+            this.frameHandler = handler;
+        }
+
+        internal void c(EventHandler handler)
+        {
+            LayoutChanged += handler;
+        }
+
+        internal void d(EventHandler handler)
+        {
+            LayoutChanged -= handler;
+        }
+
+        internal void a(Graphics g, Rectangle rect, int padding)
+        {
+            DrawPopup(g, rect, padding);
+        }
+
+        internal void a(Graphics g, Rectangle rect, bool border)
+        {
+            DrawLeftPopup(g, rect, border);
+        }
+
+        internal void b(Graphics g, Rectangle rect)
+        {
+            DrawRightPopup(g, rect);
+        }
+
         internal void DrawPopup(Graphics g, Rectangle rect, int padding)
         {
             if (needLayout)
@@ -1718,13 +1754,13 @@ namespace Janus.Windows.Ribbon
             this.HideToolTip();
             for (int i = 0; i < leftPanelCommands.Count; i++)
             {
-                leftPanelCommands[i].SetRibbon(null);
+                leftPanelCommands[i].SetParentCommand(null);
                 leftPanelCommands[i].CommandsOwner = null;
                 leftPanelCommands[i].Dispose();
             }
             for (int i = 0; i < rightPanelCommands.Count; i++)
             {
-                rightPanelCommands[i].SetRibbon(null);
+                rightPanelCommands[i].SetParentCommand(null);
                 rightPanelCommands[i].CommandsOwner = null;
                     rightPanelCommands[i].Dispose();
             }

@@ -89,6 +89,7 @@ namespace Janus.Windows.Ribbon
         internal bool bhn;
         internal bool bho;
         internal bool bhq;
+        internal BufferedGraphics bhp;
         internal int bhr;
         internal BackstageMenu bhy;
         internal ButtonCommand bia;
@@ -147,7 +148,7 @@ namespace Janus.Windows.Ribbon
         private JNSW mouseDownItem;
         private JNSW activeInputItem;
         private JNSW selectedItem;
-        private JNSAI childMenu;
+        private JNSO childMenu;
         internal RibbonContextMenu bgp;
         internal Form ch;
         private System.ComponentModel.IContainer bju;
@@ -170,14 +171,12 @@ namespace Janus.Windows.Ribbon
         private bool? _useCompatibleTextRendering;
         private string _applicationName = "";
         private string _documentName = "";
-        // True when the desktop composes windows (DWM, glass frames); read again when the form's
-        // theme or frame changes.
-        private bool compositionEnabled;
-
+        // True when the desktop composes windows (DWM, glass frames): bgr, queried when the ribbon
+        // is built and again when the system colours (and so the theme or frame) change.
         internal bool IsCompositionEnabled
         {
-            get { return compositionEnabled; }
-            set { compositionEnabled = value; }
+            get { return bgr; }
+            set { bgr = value; }
         }
 
         // True while a designer hosts the ribbon.
@@ -187,7 +186,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // The drop-down or application menu window open on the ribbon, if any.
-        internal JNSAI ChildMenu
+        internal JNSO ChildMenu
         {
             get { return childMenu; }
         }
@@ -772,6 +771,17 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        /// <summary>
+        /// Specifies what a double click on the application button does.
+        /// </summary>
+        [DefaultValue(ControlBoxDoubleClickAction.CloseForm)]
+        [Description("Specifies what a double click on the application button does.")]
+        public ControlBoxDoubleClickAction ControlBoxDoubleClickAction
+        {
+            get { return bhu; }
+            set { bhu = value; }
+        }
+
         private bool minimizeOnDoubleClick = true;
 
         /// <summary>
@@ -783,6 +793,26 @@ namespace Janus.Windows.Ribbon
         {
             get { return minimizeOnDoubleClick; }
             set { minimizeOnDoubleClick = value; }
+        }
+
+        private bool allowMinimize = true;
+
+        /// <summary>
+        /// Specifies whether the Office 2010 tab row shows the button that minimizes and restores the Ribbon.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the tab row shows the button that minimizes and restores the Ribbon.")]
+        public bool AllowMinimize
+        {
+            get { return allowMinimize; }
+            set
+            {
+                if (allowMinimize != value)
+                {
+                    allowMinimize = value;
+                    InvalidateRibbonLayout();
+                }
+            }
         }
 
         private bool allowMerge = true;
@@ -816,6 +846,17 @@ namespace Janus.Windows.Ribbon
         internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
         {
             InvalidateRibbonLayout();
+        }
+
+        // A command's look changed: the ribbon repaints the group that shows it, or the whole
+        // ribbon when no group of the selected tab does.
+        internal void UpdateCommand(CommandBase command)
+        {
+            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            if (group != null)
+                Invalidate(group.ml);
+            else
+                Invalidate();
         }
 
         private void Command_Click(object sender, CommandEventArgs e)
@@ -1706,22 +1747,22 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns true when d() is null or the close went ahead. Returns false when the
         /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
-        /// Cancel. On success, a((JNSAI)null) runs, while a(false) is skipped for keyboard closes.
+        /// Cancel. On success, a((JNSO)null) runs, while a(false) is skipped for keyboard closes.
         /// </summary>
         internal bool CloseDropDown(CommandCloseReason reason)
         {
             if (ChildMenu != null)
             {
-                if (ChildMenu.e() != null && ChildMenu.e() is DropDownCommand)
+                if (ChildMenu.DropDownItem != null && ChildMenu.DropDownItem is DropDownCommand)
                 {
-                    DropDownCommand dropDown = ChildMenu.e() as DropDownCommand;
+                    DropDownCommand dropDown = ChildMenu.DropDownItem as DropDownCommand;
                     if (dropDown.ClosePopup(reason))
                     {
                         if (reason != CommandCloseReason.Keyboard)
                         {
                             this.a(false);
                         }
-                        this.a((JNSAI)null);
+                        this.a((JNSO)null);
                         return true;
                     }
                     return false;
@@ -1738,7 +1779,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.a(false);
                 }
-                this.a((JNSAI)null);
+                this.a((JNSO)null);
                 OnControlBoxClosed(EventArgs.Empty);
                 return true;
             }
@@ -1768,9 +1809,9 @@ namespace Janus.Windows.Ribbon
                 return;
             }
             JNSAJ menu = new JNSAJ(bdy);
-            menu.qv = m();
+            menu.selectFirstAvailable = m();
             OnControlBoxOpened(EventArgs.Empty);
-            menu.a(PointToScreen(new Point(bga.Left, bga.Bottom)));
+            menu.ShowMenuInternal(PointToScreen(new Point(bga.Left, bga.Bottom)));
         }
 
         /// <summary>
@@ -1854,7 +1895,7 @@ namespace Janus.Windows.Ribbon
                 bff.BodyWidth = SuperTipWidth;
                 bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
-                // Most tips sit 2 pixels below element.f. Groups and JNSAI and JNSAE commands use
+                // Most tips sit 2 pixels below element.f. Groups and JNSO and JNSAE commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
@@ -1869,7 +1910,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (element.Owner != null)
                 {
-                    if (element.Owner is JNSAI)
+                    if (element.Owner is JNSO)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }

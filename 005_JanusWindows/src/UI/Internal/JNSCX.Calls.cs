@@ -22,6 +22,51 @@ namespace Janus.Windows.UI.Internal
             DrawBarGripper(g, rect, barRect, gripperContentRect, orientation, tickStyle, enabled, down, select, focused);
         }
 
+        // The rebar's themed background: the dock area's gradient over the client rectangle, taken across the
+        // top-level control's width (clipRect), with the side strip along a horizontal rebar's rows.
+        public void Paint(Graphics g, Rectangle rect, Rectangle clipRect, bool horizontal, DockStyle dock)
+        {
+            DrawDockAreaBackground(g, rect, clipRect, horizontal, dock);
+        }
+
+        public void End()
+        {
+            ReleaseTheme();
+        }
+
+        // The themed popup menu's background, drawn as the main menu's; its tear-off handle, drawn as the
+        // pivot gripper; the colour that erases the border where a drop-down joins its pressed bar button.
+        public void a(Graphics g, Rectangle rect)
+        {
+            DrawMainMenu(g, rect);
+        }
+
+        public static void a(Graphics g, Rectangle rect, bool themed)
+        {
+            DrawPivotGripper(g, rect, themed);
+        }
+
+        internal Color u
+        {
+            get { return PressedColor; }
+        }
+
+        // The toolbar theme's colours as the customize list's painter (JNSCG) takes them: the image margin's
+        // gradient, a hot row's background and frame, the control colour, and the separator line.
+        internal Color ImageAreaBackColor { get { return SelectedUncheckedGradientLight; } }
+        internal Color ImageAreaGradientColor { get { return SelectedUncheckedGradientDark; } }
+        internal Color HotBackColor { get { return SelectedColor; } }
+        internal Color HotBorderColor { get { return SelectOutlineColor; } }
+        internal Color ControlColor { get { return MainMenuBarColor; } }
+
+        internal static Color GetSeparatorColor()
+        {
+            JNSCX theme = new JNSCX("Toolbar", true);
+            Color color = theme.ButtonSeparatorColor;
+            theme.ReleaseTheme();
+            return color;
+        }
+
         public void CleanUp()
         {
             ReleaseTheme();
