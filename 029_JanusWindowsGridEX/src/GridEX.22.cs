@@ -643,6 +643,13 @@ namespace Janus.Windows.GridEX
 			uh.cjj();
 		}
 
+		// Drops the grid rows (with their row and cell settings) kept in xo, but for the current row.
+		internal void ReleaseKeptRows()
+		{
+			xo.a(xq);
+			xo.c();
+		}
+
 		/// <summary>
 		/// Determines whether chec box selectors are shown in group rows.
 		/// </summary>

@@ -561,12 +561,12 @@ namespace Janus.Windows.GridEX
                     }
 
                     // When zy is set, the space left above vt is filled with empty rows that share
-                    // one GridEXRow over uh.a(). rowPosition goes up by one for each, so each
+                    // one GridEXRow over uh.EmptyRow. rowPosition goes up by one for each, so each
                     // empty row gets the style for the next position. For example, after root row
                     // 6 the fill uses positions 7, 8 and so on.
                     if (zy && top < vt)
                     {
-                        GridEXRow row = new GridEXRow( uh.a() , this );
+                        GridEXRow row = new GridEXRow( uh.EmptyRow , this );
                         while (top < vt )
                         {
                             rowPosition++;
@@ -574,7 +574,7 @@ namespace Janus.Windows.GridEX
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
                             formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
-                            previousRow = uh.a();
+                            previousRow = uh.EmptyRow;
                             emptyRow.gridEXRow = row;
                             emptyRow.position = rowPosition;
                             emptyRow.Location = new Point(ClientRectangle.Left, top);

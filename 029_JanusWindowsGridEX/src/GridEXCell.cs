@@ -52,6 +52,18 @@ namespace Janus.Windows.GridEX
 			this.conditionStyle = GridEXFormatStyle.Combine(this.conditionStyle, style, allowMerge);
 		}
 
+		// Whether the format conditions have given the cell a style; cleared, the cell takes them anew when its row
+		// is formatted again.
+		internal bool bvi
+		{
+			get { return this.conditionStyle != null; }
+			set
+			{
+				if (!value)
+					this.conditionStyle = null;
+			}
+		}
+
 		// The cell's style from the format conditions; null when none applies.
 		internal GridEXFormatStyle ApplyFormatStyle()
 		{

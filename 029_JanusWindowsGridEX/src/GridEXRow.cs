@@ -333,13 +333,6 @@ namespace Janus.Windows.GridEX
 			this.apm = true;
 		}
 
-		// Releases what the row holds when the grid drops its rows: its styles and its cells.
-		internal void cld()
-		{
-			this.e();
-			this.cells = null;
-		}
-
 		// Set on the visible rows a refresh affects; cleared when the row's layout row is built again.
 		internal bool apm;
 

@@ -837,7 +837,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Computed by uh.a() on each read; nothing is cached here.
+        /// Computed by uh.RecordCount on each read; nothing is cached here.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.uh.a();
+                return this.uh.RecordCount;
             }
         }
         /// <summary>

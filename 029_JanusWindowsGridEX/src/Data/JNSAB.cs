@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using Janus.Data;
 
 namespace Janus.Windows.GridEX.Data
@@ -48,6 +50,115 @@ namespace Janus.Windows.GridEX.Data
                     this.filterRow = new JNSDC(rootTable);
                 return this.filterRow;
             }
+        }
+
+        private JNSO emptyRow;
+
+        // The data-less row the grid's empty rows below the last record stand on.
+        internal JanusRow EmptyRow
+        {
+            get
+            {
+                if (this.emptyRow == null)
+                    this.emptyRow = new JNSO(this);
+                return this.emptyRow;
+            }
+        }
+
+        // The number of the root table's records that the filter lets through; 0 while nothing is bound.
+        internal int RecordCount
+        {
+            get
+            {
+                JanusTableBase rootTable = this.RootTable as JanusTableBase;
+                if (this.RootRow == null || rootTable == null)
+                    return 0;
+                return this.RootRow.GetDataRows(rootTable).Length;
+            }
+        }
+
+        // The root table's records that are checked (cjh) and those that are not (b).
+        internal ArrayList cjh()
+        {
+            return this.GetRowsOfCheckState(true);
+        }
+
+        internal ArrayList b()
+        {
+            return this.GetRowsOfCheckState(false);
+        }
+
+        private ArrayList GetRowsOfCheckState(bool isChecked)
+        {
+            ArrayList rows = new ArrayList();
+            JanusTableBase rootTable = this.RootTable as JanusTableBase;
+            if (this.RootRow == null || rootTable == null)
+                return rows;
+            foreach (JanusRow row in this.RootRow.GetDataRows(rootTable))
+            {
+                if ((row.CheckedState == CheckedState.Checked) == isChecked)
+                    rows.Add(row);
+            }
+            return rows;
+        }
+
+        // Once the grid no longer keeps row settings, it drops the grid rows it keeps but for the current one.
+        internal void cjj()
+        {
+            this.grid.ReleaseKeptRows();
+        }
+
+        // The rows to print in the order they are shown: the root table's rows (a), or those of every table of a
+        // hierarchical grid (b). includeCollapsed adds the rows under collapsed groups and parents; selectionOnly
+        // keeps the selected rows alone.
+        internal ArrayList a(bool includeCollapsed, bool selectionOnly)
+        {
+            return this.GetPrintRows(includeCollapsed, selectionOnly, false);
+        }
+
+        internal ArrayList b(bool includeCollapsed, bool selectionOnly)
+        {
+            return this.GetPrintRows(includeCollapsed, selectionOnly, true);
+        }
+
+        private ArrayList GetPrintRows(bool includeCollapsed, bool selectionOnly, bool childTables)
+        {
+            ArrayList rows = new ArrayList();
+            if (this.RootRow == null)
+                return rows;
+            List<JanusRow> shown = new List<JanusRow>();
+            this.RootRow.FillList(shown, true);
+            foreach (JanusRow row in shown)
+            {
+                this.AddPrintRow(rows, row, selectionOnly, childTables);
+                if (includeCollapsed && !row.Expanded)
+                    this.AddCollapsedRows(rows, row, selectionOnly, childTables);
+            }
+            return rows;
+        }
+
+        private void AddCollapsedRows(ArrayList rows, JanusRow parent, bool selectionOnly, bool childTables)
+        {
+            if (!parent.CanHaveChildren() || (!childTables && !(parent is JanusGroupRow) && parent.Table != this.RootTable))
+                return;
+            foreach (JanusRow row in parent.Rows)
+            {
+                if (!row.Visible)
+                    continue;
+                this.AddPrintRow(rows, row, selectionOnly, childTables);
+                this.AddCollapsedRows(rows, row, selectionOnly, childTables);
+            }
+        }
+
+        private void AddPrintRow(ArrayList rows, JanusRow row, bool selectionOnly, bool childTables)
+        {
+            if (row.IsVirtualRow() || row is JanusNewDataRow || row is JNSDC)
+                return;
+            if (!childTables && row.Table != this.RootTable)
+                return;
+            if (selectionOnly && !(row.Tag is JNSBW && ((JNSBW)row.Tag).a()))
+                return;
+            rows.Add(row);
         }
 
         protected override JanusTableBase CreateJanusTable()
