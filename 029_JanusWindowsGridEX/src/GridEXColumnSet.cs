@@ -116,6 +116,20 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Once the table's ColumnSetRowCount changed: a column placed below the last row moves to the last row, and a
+		// span past it is cut at it.
+		internal void e()
+		{
+			int rowCount = this.Table == null ? int.MaxValue : this.Table.ColumnSetRowCount;
+			foreach (GridEXColumn column in this.columns)
+			{
+				if (column.RowIndex >= rowCount)
+					column.RowIndex = rowCount - 1;
+				if (column.RowIndex + column.RowSpan > rowCount)
+					column.RowSpan = rowCount - column.RowIndex;
+			}
+		}
+
 		// The format of the set's header text.
 		internal Janus.Windows.GridEX.Internal.JNSBO a(GridEXFormatStyle style, bool useTextRenderer)
 		{

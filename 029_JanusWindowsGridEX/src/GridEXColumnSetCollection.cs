@@ -52,7 +52,21 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		private class PositionComparer : IComparer
+		// Puts the sets in their order of position and numbers their positions 0, 1, 2... without gaps, as the
+		// table lays them out when it starts to use column sets.
+		internal void b()
+		{
+			ArrayList sets = new ArrayList(this.InnerList);
+			sets.Sort(new PositionComparer());
+			this.InnerList.Clear();
+			for (int i = 0; i < sets.Count; i++)
+			{
+				((GridEXColumnSet)sets[i]).Position = i;
+				this.InnerList.Add(sets[i]);
+			}
+		}
+
+		internal class PositionComparer : IComparer
 		{
 			public int Compare(object x, object y)
 			{

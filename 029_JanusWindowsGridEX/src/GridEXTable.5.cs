@@ -285,6 +285,7 @@ namespace Janus.Windows.GridEX
                 #endregion
 
                 objCX.DetailAreaHeight = objCX.Top;
+                objCX.Height = objCX.DetailAreaHeight;
                 objCX.Left = width;
                 objCX.Width = 0;
                 objCX.Location = new Point(0, 0);
@@ -717,6 +718,7 @@ namespace Janus.Windows.GridEX
                     #endregion
 
                     objCX.DetailAreaHeight = objCX.Top + objCX.DetailAreaHeight;
+                    objCX.Height = objCX.DetailAreaHeight;
                     objCX.Left = width;
                     objCX.Top = -1;
                     objCX.Location = new Point(0, 0);

@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.Internal
         // The width of the laid-out items; for a card, the caption strip height, its selector and its whole size.
         internal int Width;
         internal int CardHeight;
-        // The height the table's layout gives a row that shows no grid row (headers, totals, separators).
+        // The height the table's layout gives the row.
         private int height;
         internal LayoutItem CardSelectorItem;
         internal Size SizeRowTotal;
@@ -61,17 +61,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (rowType == LayoutRowType.EmptyRow)
                     return emptyRowHeight;
-                if (gridEXRow == null)
-                    return height;
-
-                try
-                {
-                    return gridEXRow.a();
-                }
-                catch
-                {
-                    return 0;
-                }
+                return height;
             }
             set
             {
