@@ -61,6 +61,12 @@ namespace Janus.Windows.GridEX
 		public GridEXFormatStyle GroupFormatStyle { get; set; }
 		public bool AllowRemove { get; set; } = true;
 
+		// The group's own style laid over its total rows: its GroupFormatStyle (null when it sets none).
+		internal GridEXFormatStyle GetTotalRowStyle()
+		{
+			return this.GroupFormatStyle;
+		}
+
 		// The table whose columns the group names while it is loaded from a layout, before it joins the table's
 		// groups.
 		private GridEXTable loadingTable;

@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX
                         {
                             int cellHeight = groupTotalRowHeight;
                             GridEXFormatStyle columnStyle = groupBaseRowStyle;
-                            GridEXGroupHeaderTotal groupHeaderTotalColumn = group.Cells[c.Index].ValueAsIGridEXBuilder as GridEXGroupHeaderTotal;
+                            GridEXGroupHeaderTotal groupHeaderTotalColumn = group.Cells[c.Index].HeaderTotal;
                             if (groupHeaderTotalColumn != null)
                             {
                                 columnStyle = groupBaseRowStyle.Merge(groupHeaderTotalColumn.FormatStyle);
@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX
                                     cellHeight = Internal.JNSCK.GetBestHeight(graphics, columnFont,
                                       group.Cells[c.Index].Text, writer,
                                       c.Width - c.LeftMargin - c.RightMargin - 2, c.MinLines, c.MaxLines);
-                                    writer.IsMeasure = false;
+                                    writer.MultiLines = false;
                                     cellHeight = Internal.JNSCK.GetBestHeight(graphics, columnFont,
                                                                           group.Cells[c.Index].Text,
                                                                           writer,
@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX
                         if (firstLeft)
                         {
                             firstLeft = false;
-                            cell.OwnsUIState = false;
+                            cell.Selectable = false;
                         }
                     }
                 }

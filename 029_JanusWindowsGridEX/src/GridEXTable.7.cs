@@ -562,7 +562,7 @@ namespace Janus.Windows.GridEX
 			if (this.TableHeaderInternal)
 			{
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.GetTableHeaderFormatStyle(this);
-				tableHeaderStyle.a(pageHeaderStyle.a());
+				tableHeaderStyle.Font = pageHeaderStyle.GetFont(font);
 				tableHeaderHeight = JNSCK.RoundToInt(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
 				if (tableHeaderHeight < this.GridEX.ImageSize.Height + 2)
 				{

@@ -23,16 +23,17 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (ds.IsOfficeStyle)
             {
+                // The Office renderer draws a cell's button with a plain control's border, not a ribbon edit's.
                 if (ds.GetOffice2007Renderer() != null)
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton ||
                         item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr);
+                            ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, false);
                     }
                     else
-                        ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.blr, _shrinkUp, _shrinkDown);
+                        ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, false, _shrinkUp, _shrinkDown);
                 }
                 else
                 {
@@ -109,7 +110,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0.0f, 0.53f, 0.53f, 1.0f };
-                    if (!ds.a().a())
+                    if (!ds.IsOfficeStyle)
                         blend.Factors = new float[] { 0.0f, 0.17f, 0.19f, 1.0f };
                     else
                         blend.Factors = new float[] { 0.0f, 0.6f, 0.6f, 1.0f };
@@ -293,7 +294,7 @@ namespace Janus.Windows.GridEX.Internal
                             JNSBO r = new JNSBO(!ds.CompatibleTextRendering);
                             r.Alignment = StringAlignment.Center;
                             r.LineAlignment = StringAlignment.Center;
-                            r.a(true);
+                            r.NoClipping = true;
                             if (item.IsRightToLeft(owner.RightToLeft))
                                 r.RTLLayout = RightToLeft.Yes;
 

@@ -641,9 +641,9 @@ namespace Janus.Windows.GridEX.Internal
 		rect.Height -= offset;
 	    }
 	    if (!item.IsRightToLeft(this.owner.RightToLeft)) {
-		rect.X += item.Indent;
+		rect.X += item.LeftMargin;
 	    }
-	    rect.Width -= item.Indent;
+	    rect.Width -= item.LeftMargin;
 	    JNSBO renderer = item.GetStringFormat(style, !this.ds.CompatibleTextRendering);
 	    if (item.IsRightToLeft(this.owner.RightToLeft)) {
 		renderer.RTLLayout = RightToLeft.Yes;

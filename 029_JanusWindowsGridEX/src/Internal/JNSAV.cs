@@ -36,15 +36,16 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (ds.IsOfficeStyle)
             {
+                // The Office renderer draws a cell's button with a plain control's border, not a ribbon edit's.
                 if (ds.GetOffice2007Renderer() != null)
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton || item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.Hot || item.Pressed)
-                            ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
+                            ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, false);
                     }
                     else
-                        ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
+                        ds.GetOffice2007Renderer().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, false);
                     return;
                 }                
 
@@ -128,7 +129,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     blend = new Blend(4);
                     blend.Positions = new float[] { 0.0F, 0.53F, 0.53F, 1.0F };
-                    if (!ds.a().a())
+                    if (!ds.IsOfficeStyle)
                         blend.Factors = new float[] { 0.0F, 0.17F, 0.19F, 1.0F };
                     else
                         blend.Factors = new float[] { 0.0F, 0.6F, 0.6F, 1.0F };
@@ -328,7 +329,7 @@ namespace Janus.Windows.GridEX.Internal
                         JNSBO stringFormat = new JNSBO(!ds.CompatibleTextRendering);
                         stringFormat.Alignment = StringAlignment.Center;
                         stringFormat.LineAlignment = StringAlignment.Center;
-                        stringFormat.a(true);
+                        stringFormat.NoClipping = true;
                         if (item.IsRightToLeft(owner.RightToLeft))
                             stringFormat.RTLLayout = RightToLeft.Yes;
 
