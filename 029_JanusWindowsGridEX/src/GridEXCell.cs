@@ -108,6 +108,17 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Whether the cell's value is a picture (an image or an icon), which a check box cell shows in place of its
+		// check box.
+		internal bool ValueIsIcon
+		{
+			get
+			{
+				object value = this.Value;
+				return value is System.Drawing.Image || value is System.Drawing.Icon;
+			}
+		}
+
 		// Whether the cell holds a value: neither null nor DBNull.
 		public bool HasValue
 		{

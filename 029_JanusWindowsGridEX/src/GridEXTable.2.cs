@@ -682,7 +682,8 @@ namespace Janus.Windows.GridEX
                 }
                 else if (i.ItemType == LayoutItemType.Connector)
                 {
-                    i.Stop = 0;
+                    // With no expand box after it, the last connector points at nothing on its right.
+                    i.Borders &= ~BorderFlags.ConnectorRight;
                     break;
                 }
             }
