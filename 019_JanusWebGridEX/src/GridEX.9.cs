@@ -309,7 +309,6 @@ namespace Janus.Web.GridEX
 			{
                 SetRootTable((GridEXTable)obj);
                 ((GridEXTable)obj).SetOwner();
-                RootTable.parentTable = null;
 
                 if (this._dropDownList != null)
 				{
@@ -714,7 +713,7 @@ namespace Janus.Web.GridEX
 		{
             if (RootTable != null)
             {
-                RootTable.ResetRowStates();
+                RootTable.ClearCachedData();
             }
             this.GetActiveRows().Clear();
         }

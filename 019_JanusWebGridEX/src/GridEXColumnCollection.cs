@@ -734,6 +734,7 @@ namespace Janus.Web.GridEX
 
 					BaseAdd(column);
 					((IStateManager)column).LoadViewState(savedStates[i]);
+                    Table.da = true;
 				}
 			}
             this.enableAdd = true;

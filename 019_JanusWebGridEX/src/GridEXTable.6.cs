@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         PropertyDescriptor[] IGridEXTableDesigner.GetFields(bool includeFields, bool includeChildLists)
         {
-            if (GridEX != null && GridEX.G())
+            if (GridEX != null && GridEX.DataSource == null && GridEX.DataSourceID.Length == 0)
             {
                 return new PropertyDescriptor[0];
             }
@@ -111,7 +111,6 @@ namespace Janus.Web.GridEX
             SortKeys.Clear();
             ChildTables.Clear();
             CellLayoutMode = CellLayoutMode.UseColumns;
-            PreviewRowTemplate.Controls.Clear();
             IDataSourceFieldSchema[] list = schema.GetFields();
             this.AddColumns(list);
         }
@@ -125,7 +124,6 @@ namespace Janus.Web.GridEX
             SortKeys.Clear();
             ChildTables.Clear();
             CellLayoutMode = CellLayoutMode.UseColumns;
-            PreviewRowTemplate.Controls.Clear();
             object dataSource = GridEX.GetDataSourceData(GetDataMember());
             if (dataSource is ITypedList)
             {
@@ -184,7 +182,7 @@ namespace Janus.Web.GridEX
             for (int i = 0; i < Groups.Count; i++)
             {
                 if (Groups[i].Column == group.Column)
-                    group.c();
+                    group.reverseSortOrder();
             }
         }
     }

@@ -66,7 +66,7 @@ namespace Janus.Web.GridEX
             this.formatConditions = null;
             if (this.groupCondition != null)
             {
-                this.groupCondition.tableOverride = null;
+                this.groupCondition.m_table = null;
             }
             this.groupCondition = null;
 

@@ -49,19 +49,6 @@ namespace Janus.Web.GridEX
 					if ( o.kq != null )
 						o.CheckBoxFalseValue = PropertyValue.ConvertValue( o.kq, o.Type );							
 						
-					// Parse the Columns Hierarchy
-					if ( o._parentGroupSource.Length > 0 )
-					{
-						if ( this.cs == null )
-							this.cs = new Hashtable();
-
-						ArrayList parent = ( ArrayList ) this.cs[ o._parentGroupSource ];					
-						if ( parent == null )
-							parent = new ArrayList();
-						
-						parent.Add( o );
-						this.cs[ o._parentGroupSource ] = parent;
-					}
 					if ( o.kn != null )
 					{
 						if ( o.kn == "(null)" )

@@ -336,5 +336,22 @@ namespace Janus.Web.GridEX
 			this.Columns._SortedColumns = null;
 			this.GetJNSAI().Reset();
 		}
+
+		/// <summary>
+		/// Whether the table's columns were loaded from view state, so its sort keys and groups find their columns
+		/// again by index once the table's own state is loaded.
+		/// </summary>
+		internal bool da;
+
+		/// <summary>
+		/// Marks the table's rows to be made again from its data: the grid binds again before it renders.
+		/// </summary>
+		internal void SetRebind(bool rebind)
+		{
+			if (rebind && this.GridEX != null)
+			{
+				this.GridEX.azx();
+			}
+		}
 }
 }
