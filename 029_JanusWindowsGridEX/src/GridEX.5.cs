@@ -27,26 +27,6 @@ namespace Janus.Windows.GridEX
 {
 	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
-        /// <summary>
-        /// Calls a on every item of every drawing in the list, passing the right-to-left flag and
-        /// the inverse of UseCompatibleTextRendering; a null list does nothing.
-        /// </summary>
-        private void PaintRowExpandAreas(ArrayList cardDrawings, Graphics g)
-		{
-            if (cardDrawings != null)
-            {
-                for (int i = 0; i < cardDrawings.Count; ++i)
-                {
-                    Internal.JNSCI drawing = cardDrawings[i] as Internal.JNSCI;
-                    for (int j = 0; j < drawing.Items.Count; ++j)
-                    {
-                        Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
-                        bf.a(controlStyle.Stylers.EditControls, RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
-                    }
-                }
-            }
-        }
-
 		/// <summary>
 		/// Must run before vr is read. It sets vj and refills vk from the row at vh onward,
 		/// stopping once a new column would start past the client's right edge, so only cards that
@@ -338,9 +318,9 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void JNSSetVScrolling(int offset)
 		{
-			// vj is set by both layout passes; while it is false and a view is active, t() is
-			// called first, before vr is used as the limit.
-			if (this.viewMode != View.None && !vj)
+			// vj is set by both layout passes; while it is false, t() is called first, before vr is
+			// used as the limit.
+			if (!vj)
 				t();
 
 			int maxOffset = vr + yq * 2;
@@ -350,13 +330,15 @@ namespace Janus.Windows.GridEX
 				offset = 0;
 
 			// An unchanged offset does nothing: no repaint and no Scroll event.
+			// As when the top row moves in table view, an open cell editor is ended first, and placed
+			// again over its cell afterwards when it stays open.
 			if (offset != vq)
 			{
-				aI();
+				tryEndEdit(false);
 				vq = offset;
 				base.VerticalScrollBar.Value = vq;
 				Invalidate();
-				k(true);
+				updateEditControl(true);
 				OnScroll(EventArgs.Empty);
 			}
 		}

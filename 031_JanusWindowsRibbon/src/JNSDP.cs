@@ -187,6 +187,20 @@ namespace Janus.Windows.Ribbon
 		[DllImport("user32.dll", EntryPoint = "GetMessage")]
 		public static extern int a(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax);
 
+		// TRACKMOUSEEVENT: size (a), flags (b), tracked window (bao), hover time (c)
+		[StructLayout(LayoutKind.Sequential)]
+		internal struct fe
+		{
+			public int a;
+			public int b;
+			public IntPtr bao;
+			public int c;
+		}
+
+		// TrackMouseEvent
+		[DllImport("user32.dll", EntryPoint = "TrackMouseEvent")]
+		public static extern bool a(ref fe eventTrack);
+
 		// DwmIsCompositionEnabled
 		[DllImport("dwmapi.dll", EntryPoint = "DwmIsCompositionEnabled")]
 		public static extern int a(ref bool enabled);
@@ -263,5 +277,26 @@ namespace Janus.Windows.Ribbon
 
 		[DllImport("uxtheme.dll", CharSet = CharSet.Unicode)]
 		public static extern int DrawThemeTextEx(IntPtr hTheme, IntPtr hdc, int partId, int stateId, IntPtr text, int length, int flags, ref RECT rect, ref DTTOPTS options);
+
+		[DllImport("user32.dll", EntryPoint = "WaitMessage")]
+		public static extern bool a();
+
+		[DllImport("user32.dll", EntryPoint = "PeekMessage")]
+		public static extern bool a(ref n msg, IntPtr hWnd, uint filterMin, uint filterMax, uint remove);
+
+		[DllImport("user32.dll", EntryPoint = "TranslateMessage")]
+		public static extern bool a(ref n msg);
+
+		[DllImport("user32.dll", EntryPoint = "DispatchMessage")]
+		public static extern IntPtr b(ref n msg);
+
+		[DllImport("user32.dll", EntryPoint = "ReleaseCapture")]
+		public static extern bool b();
+
+		[DllImport("user32.dll", EntryPoint = "SetFocus")]
+		public static extern IntPtr f(IntPtr hWnd);
+
+		[DllImport("user32.dll", EntryPoint = "IsChild")]
+		public static extern bool bmu(IntPtr parent, IntPtr hWnd);
 	}
 }

@@ -59,7 +59,7 @@ namespace Janus.Windows.Ribbon
 
         private AccessibleObject accessibilityObject;
 
-        private JNSAI minimizedPopup;
+        private JNSO minimizedPopup;
 
         public JNSDR(Ribbon ribbon)
         {
@@ -602,15 +602,11 @@ namespace Janus.Windows.Ribbon
                 this.backstageItem = new JNSAN(this.ribbon.BackstageMenu);
                 this.items.Add(this.backstageItem);
             }
-            using (var tabEnumerator = this.ribbon.Tabs.GetEnumerator())
+            foreach (RibbonTab ribbonTab in this.ribbon.Tabs)
             {
-                while (tabEnumerator.MoveNext())
+                if (ribbonTab.Visible)
                 {
-                    var ribbonTab = tabEnumerator.Current;
-                    if (ribbonTab.Visible)
-                    {
-                        this.items.Add(new JNSAL(ribbonTab, this.ribbon));
-                    }
+                    this.items.Add(new JNSAL(ribbonTab, this.ribbon));
                 }
             }
             using (var contextualEnumerator = this.ribbon.bec.GetEnumerator())
@@ -618,15 +614,11 @@ namespace Janus.Windows.Ribbon
                 while (contextualEnumerator.MoveNext())
                 {
                     var contextualTab = contextualEnumerator.Current;
-                    using (var contextualTabEnumerator = contextualTab.Tabs.GetEnumerator())
+                    foreach (RibbonTab tab in contextualTab.Tabs)
                     {
-                        while (contextualTabEnumerator.MoveNext())
+                        if (tab.Visible)
                         {
-                            var tab = contextualTabEnumerator.Current;
-                            if (tab.Visible)
-                            {
-                                this.items.Add(new JNSAL(tab, this.ribbon, true));
-                            }
+                            this.items.Add(new JNSAL(tab, this.ribbon, true));
                         }
                     }
                 }
@@ -1657,7 +1649,7 @@ namespace Janus.Windows.Ribbon
                     else if (this.ribbon.Minimized)
                     {
                         this.ribbon.Minimized = false;
-                        this.ribbon.a((JNSAI)null);
+                        this.ribbon.a((JNSO)null);
                     }
                 }
                 return true;
@@ -1752,7 +1744,7 @@ namespace Janus.Windows.Ribbon
                             {
                                 if (wasSelected)
                                 {
-                                    this.ribbon.a((JNSAI)null);
+                                    this.ribbon.a((JNSO)null);
                                 }
                                 else
                                 {
@@ -1773,7 +1765,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                this.ribbon.a((JNSAI)null);
+                this.ribbon.a((JNSO)null);
             }
             return this.Bounds.Contains(e.X, e.Y) && item != null;
         }
@@ -1927,7 +1919,7 @@ namespace Janus.Windows.Ribbon
             {
                 y--;
             }
-            this.minimizedPopup.a(this.ribbon.PointToScreen(new System.Drawing.Point(x, y)));
+            this.minimizedPopup.ShowMenuInternal(this.ribbon.PointToScreen(new System.Drawing.Point(x, y)));
             this.ribbon.d(false);
             this.minimizedPopup = null;
         }

@@ -192,6 +192,12 @@ namespace Janus.Windows.UI
 			return GetSystemColorBlend(colorOne, colorTwo, alpha);
 		}
 
+		// The text colour of a disabled item: the two colours blended.
+		internal static Color GetButtonTextColor(Color colorOne, Color colorTwo, float alpha)
+		{
+			return GetSystemColorBlend(colorOne, colorTwo, alpha);
+		}
+
 		internal static Color GetColor(Color colorOne, Color colorTwo, float alpha)
 		{
 			return GetSystemColorBlend(colorOne, colorTwo, alpha);
@@ -227,6 +233,11 @@ namespace Janus.Windows.UI
 		internal static Image GetCheckImage(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
 		{
 			return GetImage(imageList, item, view);
+		}
+
+		internal static int GetIconSize(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		{
+			return GetImageIndex(imageList, item, view);
 		}
 
 		internal static Image csg(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
@@ -270,6 +281,24 @@ namespace Janus.Windows.UI
 		{
 			if (!control.Focused && control.CanFocus)
 				control.Focus();
+		}
+
+		// A menu item's check area: its check style's background (the highlight blended toward the window
+		// when it has none, darker while hot) framed in the highlight colour; a disabled item keeps the frame
+		// only.
+		internal static void a(Graphics g, Rectangle bounds, UIFormatStyle style, bool themed, bool hot, bool enabled)
+		{
+			Color back = style != null ? style.BackColor : Color.Empty;
+			if (back.IsEmpty)
+				back = a(SystemColors.Highlight, SystemColors.Window, hot ? 0.5f : 0.7f);
+			Color border = SystemColors.Highlight;
+			if (enabled)
+			{
+				using (SolidBrush brush = new SolidBrush(back))
+					g.FillRectangle(brush, bounds);
+			}
+			using (Pen pen = new Pen(border))
+				g.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
 		}
 
 		internal static Control FindParent(Control control)
