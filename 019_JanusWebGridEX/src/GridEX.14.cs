@@ -263,7 +263,6 @@ namespace Janus.Web.GridEX
 				if ((_layout.PersistenceModeInternal & LayoutPersistenceMode.OtherProperties) != 0)
 				{
                     WriteLayoutProperties(writer);
-                    WriteSelectedItems(writer);
 				}
 			}
 			else
@@ -273,7 +272,6 @@ namespace Janus.Web.GridEX
 				WriteDropDowns(writer);
 				WriteAppearanceValues(writer);
                 WriteLayoutProperties(writer);
-				WriteSelectedItems(writer);
 			}
 		}
 		#endregion

@@ -665,10 +665,6 @@ using Janus.Windows.Common.Layouts;
                 if (this._dropDownList == null)
                 {
                     this._dropDownList = new GridEXDropDownCollection(this);
-                    if (this.IsTrackingViewState)
-                    {
-                        this._dropDownList.b();
-                    }
                 }
                 return this._dropDownList;
             }
@@ -748,7 +744,7 @@ using Janus.Windows.Common.Layouts;
                     }
                     if (this.IsDesignMode())
                     {
-                        this.baa();
+                        this.azx();
                     }
                 }
             }

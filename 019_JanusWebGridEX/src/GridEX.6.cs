@@ -798,9 +798,8 @@ namespace Janus.Web.GridEX {
 
             if(this.RootTable != null) {
                 this.RootTable.SetGridEX(this);
-                this.a(true);
+                this.OnRootTableChanged(true);
             }
-            aeq.amk = true;
             aic = false;
         }
         #endregion

@@ -347,7 +347,7 @@ namespace Janus.Web.GridEX
 			c(bbh(from));
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
 			PageNavigatorSettings.InternalSetPageData(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
-			azz();
+			bab();
 		}
 
 		private int bba(int row)

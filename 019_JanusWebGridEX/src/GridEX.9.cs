@@ -670,7 +670,6 @@ namespace Janus.Web.GridEX
 					{
 						this.SetRootTable(null);
 					}
-					SetFieldsSelections();
 				}
 			}
 			if (readAppearancePropertiesFlag)

@@ -665,5 +665,15 @@ namespace Janus.Web.GridEX
 		{
 			return GridEX.IsByteArrayType(type);
 		}
+
+		/// <summary>
+		/// Connects the grid to its new root table: the rows it made for the old one are dropped, so they are made
+		/// anew for the new table.
+		/// </summary>
+		private void ConnectRootTable()
+		{
+			this.agh = null;
+			this.GetActiveRows().Clear();
+		}
 }
 }

@@ -694,9 +694,6 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		public GridEX() {
 			this.InitializeLicense();
-			if (!this.IsDropDown) {
-				this.InitializeDefaults();
-			}
 			this.CreateDataBinder();
 		}
 		/// <summary>

@@ -81,7 +81,7 @@ namespace Janus.Web.GridEX
 				if (agq != null)
 					Array.Clear(agq, 0, agq.Length);
 				agq = null;
-				if (afz)
+				if (this.ChildControlsCreated)
 					Controls.Clear();
 				ConnectRootTable();
 			}
