@@ -541,7 +541,7 @@ namespace Janus.Web.GridEX
 			}
 			else if (PagingMode == PagingMode.ParentRecords)
 			{
-				bool visibleOnly = w();
+				bool visibleOnly = HasAppliedFilters;
 				ArrayList collapsedGroups = new ArrayList();
 				ArrayList expandedGroups = new ArrayList();
 				int rangeStart = 0, rangeRowCount = 0, parentCount = 0, totalRows = 0;
@@ -580,8 +580,8 @@ namespace Janus.Web.GridEX
 									{
 										parentCount++;
 										if (this.ChildLoadingMode != ChildLoadingMode.OnPageLoad)
-											rangeRowCount += GridEXRow.d(row);
-										totalRows += GridEXRow.bgq(row);
+											rangeRowCount += GridEXRow.GetChildCount(row);
+										totalRows += GridEXRow.GetVisibleRecordCount(row);
 									}
 									else
 									{
@@ -680,7 +680,7 @@ namespace Janus.Web.GridEX
 								if (sendFirstRecord)
 									firstRecord = (topGroups[index] as JanusRow).GetDataRows((topGroups[index] as JanusRow).Table)[0] as JanusDataRow;
 							}
-							rangeRowCount += GridEXRow.d((topGroups[index] as JanusRow));
+							rangeRowCount += GridEXRow.GetChildCount((topGroups[index] as JanusRow));
 							if (sendFirstRecord)
 							{
 								if (ago == null)
@@ -698,7 +698,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							parentCount++;
-							rangeRowCount += GridEXRow.d((topGroups[index] as JanusRow));
+							rangeRowCount += GridEXRow.GetChildCount((topGroups[index] as JanusRow));
 						}
 					}
 					if (parentCount == 0)
@@ -798,14 +798,14 @@ namespace Janus.Web.GridEX
 					{
 						for (int k = 0; k < expandedGroups.Count; k++)
 						{
-							rangeRowCount += GridEXRow.d((expandedGroups[k] as JanusRow));
+							rangeRowCount += GridEXRow.GetChildCount((expandedGroups[k] as JanusRow));
 						}
 					}
 					if (collapsedGroups.Count > 0)
 					{
 						for (int k = 0; k < collapsedGroups.Count; k++)
 						{
-							rangeRowCount += GridEXRow.d((collapsedGroups[k] as JanusRow));
+							rangeRowCount += GridEXRow.GetChildCount((collapsedGroups[k] as JanusRow));
 						}
 					}
 

@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 
 			theStyle.SetStyleAttribute("vertical-align", "middle");
-			if (!column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails)
+			if (!column.GridEX.HasSchemeItems && !column.GridEX.HasVisualStyleVersion)
 			{
 				theStyle.SetStyleAttribute("overflow-y", "hidden");
 			}
@@ -82,26 +82,19 @@ namespace Janus.Web.GridEX.Internal
 		{
 			Unit theWidth = Unit.Empty;
 
-			if (column.GridEXStyle._columnHeaderWidth.IsEmpty)
+			if (column.IsGrouped || column.IsSorted)
 			{
-				if (column.IsGrouped || column.IsSorted)
+				if (column.Width.IsPixel())
 				{
-					if (column.Width.IsPixel())
+					if (column.GridEX.HasSchemeItems || column.GridEX.HasVisualStyleVersion)
 					{
-						if (column.GridEX.HasSchemeItems || column.GridEX.ShowExpandDetails)
+						if (column.ColumnSet != null)
 						{
-							if (column.ColumnSet != null)
-							{
-								theWidth = Unit.Pixel((int)(column.ColumnSetWidth - 16 - 1));
-							}
-							else
-							{
-								theWidth = (column.Width.GetPixelValue() - 16 - 1 < 0) ? Unit.Pixel((int)column.Width.GetPixelValue()) : Unit.Pixel((int)(column.Width.GetPixelValue() - 16 - 1)) ;
-							}
+							theWidth = Unit.Pixel((int)(column.ColumnSetWidth - 16 - 1));
 						}
 						else
 						{
-							theWidth = column.Width;
+							theWidth = (column.Width.GetPixelValue() - 16 - 1 < 0) ? Unit.Pixel((int)column.Width.GetPixelValue()) : Unit.Pixel((int)(column.Width.GetPixelValue() - 16 - 1)) ;
 						}
 					}
 					else
@@ -113,12 +106,13 @@ namespace Janus.Web.GridEX.Internal
 				{
 					theWidth = column.Width;
 				}
-				if (!theWidth.IsEmpty) { if (theWidth.IsPixel()) { if (theWidth.GetPixelValue() > 0) { theWidth = Unit.Pixel((int)(theWidth.GetPixelValue() - 1)); } else {theWidth = Unit.Pixel(0); } } }
 			}
 			else
 			{
-				theWidth = column.GridEXStyle._columnHeaderWidth;
+				theWidth = column.Width;
 			}
+			if (!theWidth.IsEmpty) { if (theWidth.IsPixel()) { if (theWidth.GetPixelValue() > 0) { theWidth = Unit.Pixel((int)(theWidth.GetPixelValue() - 1)); } else {theWidth = Unit.Pixel(0); } } }
+
 			return theWidth;
 		}
 		public static void GetColumnHeaderStyleAttributes(GridEXFormatStyle theStyle, GridEXColumn column, bool shouldSetWidth, bool performCustomSettings)
@@ -138,17 +132,12 @@ namespace Janus.Web.GridEX.Internal
 			{
 				theStyle.SetStyleAttribute("overflow-x", "hidden");
 			}
-			if (column == null || (!column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails))
+			if (column == null || (!column.GridEX.HasSchemeItems && !column.GridEX.HasVisualStyleVersion))
 			{
 				theStyle.SetStyleAttribute("overflow-y", "hidden");
 			}
 
 			theStyle.SetStyleAttribute("vertical-align", "middle");
-			if (column != null && !column.GridEX.AllowFiltering && !column.GridEX.HasSchemeItems && !column.GridEX.ShowExpandDetails)
-			{
-				column.GridEX.ShowColumnHeaders();
-			}
-
 			if (column != null && column.ColumnSet != null && column.GridEX.HasSchemeItems)
 			{
 				theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
@@ -157,7 +146,7 @@ namespace Janus.Web.GridEX.Internal
 			{
 				if(theStyle.VerticalAlign == "" || theStyle.VerticalAlign == "bottom")
 				{
-					if (column != null && (column.GridEX.HasSchemeItems || column.GridEX.ShowExpandDetails))
+					if (column != null && (column.GridEX.HasSchemeItems || column.GridEX.HasVisualStyleVersion))
 					{
 						theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
 					}
