@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX {
         }
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer) {
-            b(writer);
+            this.Validate();
             this.Serialize(writer);
             this.SerializeHeaderStyles(writer);
         }

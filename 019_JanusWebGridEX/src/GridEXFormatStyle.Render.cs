@@ -378,5 +378,14 @@ namespace Janus.Web.GridEX
 		{
 			this.AddAttributesToRender(writer, useCssClassOnly);
 		}
-	}
+	
+
+		/// <summary>
+		/// Prepares the style's state for persistence: its unset entries are dropped.
+		/// </summary>
+		internal void Validate()
+		{
+			JNSAW.CompactStateBag(this.ViewState);
+		}
+}
 }

@@ -276,5 +276,14 @@ namespace Janus.Web.GridEX
             RestoreItemState();
         }
         #endregion
-    }
+    
+
+        /// <summary>
+        /// Forgets the item's saved state before the item starts tracking its view state.
+        /// </summary>
+        internal void ResetSavedState()
+        {
+            JNSAW.ClearBag(this.viewState);
+        }
+}
 }

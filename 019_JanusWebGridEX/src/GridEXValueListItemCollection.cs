@@ -94,9 +94,9 @@ namespace Janus.Web.GridEX
             {
                 base.BaseReplaceValues = value;
                 if (!this.ReplaceValues)
-                    this.OwnerColumn["ReplaceValues"] = this.ReplaceValues;
+                    this.OwnerColumn.LayoutProperties["ReplaceValues"] = this.ReplaceValues;
                 else
-                    this.OwnerColumn["ReplaceValues"] = null;
+                    this.OwnerColumn.LayoutProperties["ReplaceValues"] = null;
             }
         }
 
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
                 if (!((IStateManager)item).IsTrackingViewState)
                     item.ResetSavedState();
 
-                item.IsTrackingItem = true;
+                item.vo = true;
 
                 ((IStateManager)item).TrackViewState();
             }
@@ -471,5 +471,14 @@ namespace Janus.Web.GridEX
             return "";
         }
         #endregion
-    }
+    
+
+        /// <summary>
+        /// Prepares the list's state for persistence: its unset entries are dropped.
+        /// </summary>
+        internal void Validate()
+        {
+            JNSAW.CompactStateBag(this.savedState);
+        }
+}
 }
