@@ -152,7 +152,11 @@ namespace Janus.Web.GridEX
 		private bool isCurrentLayoutLoadedByCode;
 		private bool isLayoutLoading;
 		private bool isViewStateTrackingStarted;
-		private bool isSelectableFields;
+		/// <summary>
+		/// Whether a layout loads onto the grid's existing structure (the root table, its child tables, columns and
+		/// column sets keep their items and take the layout's settings) rather than replacing it.
+		/// </summary>
+		internal bool isSelectableFields;
 		private bool isExpandDropDownsCollectionNeeded;
 		private string lastLoadedLayoutString;
 		private string lastLoadedQualifiedLayoutString;

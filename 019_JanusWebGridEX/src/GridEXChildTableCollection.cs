@@ -158,7 +158,7 @@ namespace Janus.Web.GridEX
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
         {
             int i;
-            if (GridEX != null && GridEX.DynamicDeserializationMethod)
+            if (GridEX != null && GridEX.isSelectableFields)
             {
                 for (i = 0; i < List.Count; i++)
                 {
@@ -313,7 +313,7 @@ namespace Janus.Web.GridEX
 		private void SetParentGridEX()
 		{
 			if (this.GridEX != null)
-				this.GridEX.SetMustUpdateLayout();
+				this.GridEX.MarkLayoutsChanged();
 		}
         #endregion
 

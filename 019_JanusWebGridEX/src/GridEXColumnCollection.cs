@@ -616,6 +616,7 @@ namespace Janus.Web.GridEX
                 
             _SortedColumns = null;        
             
+            if (this.GridEX == null || !this.GridEX.isSelectableFields)
             {
                 this.Clear();
                 int index = 0;
@@ -644,6 +645,17 @@ namespace Janus.Web.GridEX
                     }
                 }
                 while (p != null);
+            }
+            else 
+            {
+                for (int i = 0; i < this.Count; i++)
+                {
+                    PropertyValue p = info["CE_" + i];
+                    if (p != null)
+                    {
+                        p.DeserializeObject(this[i]);
+                    }
+                }
             }
         }
 

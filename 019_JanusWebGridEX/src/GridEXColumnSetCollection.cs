@@ -452,7 +452,7 @@ namespace Janus.Web.GridEX
         {
             int num2;
             Janus.Windows.Common.Layouts.PropertyValue ownerValue;
-            if ((this.GRIDEXPROTECTED() != null) && this.GRIDEXPROTECTED().preserveColumnSets)
+            if ((this.GRIDEXPROTECTED() != null) && this.GRIDEXPROTECTED().isSelectableFields)
             {
                 for (num2 = 0; num2 < Count; num2++)
                 {

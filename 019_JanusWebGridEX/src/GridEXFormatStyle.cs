@@ -2066,19 +2066,18 @@ namespace Janus.Web.GridEX
                     return GetDefaultGroupIndentFormatStyleBackColor(GroupRowVisualStyle.Standard);
 
                 case Janus.Web.GridEX.PredefinedStyle.SelectedFormatStyle:
-                    // For the selected style the answer can depend on the owning grid. In designer
-                    // preview or a publish profile, when the grid is not in its designed state,
-                    // the colour is read from the scheme's SelectedRow entry through a temporary
-                    // style; in the designed state it is Empty. A detached style, or a grid in
-                    // neither mode, gets SystemColors.Highlight.
+                    // For the selected style the answer can depend on the owning grid. At design
+                    // time, when the grid takes a visual style, the colour is read from the theme's
+                    // SelectedRow entry through a temporary style; otherwise it is Empty. A detached
+                    // style, or a grid at run time, gets SystemColors.Highlight.
                     if (_owner != null)
                     {
-                        if (_owner.GridEX.IsDesignerPreview() || _owner.GridEX.IsPublishProfile)
+                        if (_owner.GridEX.IsDesignMode())
                         {
-                            if (!_owner.GridEX.IsInDesignedState())
+                            if (_owner.GridEX.HasVisualStyleVersion || _owner.GridEX.HasDownLevelVisualStyle)
                             {
                                 Janus.Web.GridEX.GridEXFormatStyle style = new Janus.Web.GridEX.GridEXFormatStyle();
-                                _owner.GridEX.Scheme.GetFormatStyle(style, Janus.Web.GridEX.Internal.GridEXSchemeElement.SelectedRow);
+                                _owner.GridEX.ResourceManager().a(style, Janus.Web.GridEX.Internal.GridEXSchemeElement.SelectedRow);
                                 return style.BackColor;
                             }
                             else

@@ -103,7 +103,7 @@ namespace Janus.Web.GridEX.Internal
 				return;
 			StringBuilder attribute = new StringBuilder();
 			attribute.Append(global::a.asl("ᓤ"));
-			if (!formatStyle.BackColor.IsEmpty && formatStyle.a())
+			if (!formatStyle.BackColor.IsEmpty && formatStyle.ShouldSerializeBackColor())
 				attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣᓤᒙᓦᒤ"), System.Drawing.ColorTranslator.ToHtml(formatStyle.BackColor));
 			if (this.formatStyle.BackgroundImageDrawMode != BackgroundImageDrawMode.None && this.formatStyle.BackgroundImage.Length > 0)
 			{
