@@ -116,6 +116,108 @@ namespace Janus.Web.GridEX
 
 		#endregion
 
+		private void myDrawLayeredPageSelector(HtmlTextWriter writer, GridEXPageNavigatorPanelCollection navigators)
+		{
+			if(navigators != null)
+			{
+				for(int i = 0; i < navigators.Count; i++)
+				{
+					GridEXPageNavigatorPanel myPanel = navigators[i];
+					if(myPanel is GridEXPageNavigatorPageSelectorSliderPanel && myPanel.Visible)
+					{
+						int positionIndex = myPanel.Index;
+						if(positionIndex == -1) positionIndex = 0;
+						writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}__slideseclectortemplate_{1}", this.ClientID, positionIndex));
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "absolute");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.ZIndex, "2000000");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
+                        
+						if((myPanel as GridEXPageNavigatorPageSelectorSliderPanel).ClientSideTemplate == null)
+						{
+							writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, "#FFFFFF");
+							writer.AddStyleAttribute("border", "1px solid #AAABBB");
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "5px 10px 5px 10px");
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(20).ToString());
+							writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
+							writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "center");
+						}
+
+						writer.RenderBeginTag(HtmlTextWriterTag.Div);
+
+						if((myPanel as GridEXPageNavigatorPageSelectorSliderPanel).ClientSideTemplate == null)
+						{
+							string[] segments = (myPanel as GridEXPageNavigatorPageSelectorSliderPanel).SliderPageSelectorText.Split(new char[]{'|'});
+							if(segments != null && segments.Length == 2)
+							{
+								writer.Write(segments[0]);
+								writer.Write("&nbsp;");
+								writer.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, "bold");
+								writer.RenderBeginTag(HtmlTextWriterTag.Span);
+								writer.RenderEndTag();
+								writer.Write("&nbsp;");
+								writer.Write(segments[1]);
+								writer.Write("&nbsp;");
+								writer.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, "bold");
+								writer.RenderBeginTag(HtmlTextWriterTag.Span);
+								writer.RenderEndTag();
+							}
+						}
+
+						writer.RenderEndTag();
+					}
+				}
+			}		
+		}
+
+		private void DrawLayeredPageSelector(HtmlTextWriter writer)
+		{
+			if(this.PageNavigatorSettings.PageNavigatorPosition == PageNavigatorPosition.Bottom)
+			{
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.BottomPageNavigatorPanels);
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.TopPageNavigatorPanels);
+			}
+			else if(this.PageNavigatorSettings.PageNavigatorPosition == PageNavigatorPosition.Both)
+			{
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.BottomPageNavigatorPanels);
+			}
+			else
+			{
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.TopPageNavigatorPanels);
+			}
+		}
+
+		internal protected string RegisterExtraHTML()
+		{
+			StringWriter swriter = new StringWriter();
+			HtmlTextWriter writer = new  HtmlTextWriter(swriter);
+
+			RenderCommonObjects(writer);
+			renderGarbageDiv(writer);
+
+            DrawLayeredPageSelector(writer);
+
+			if(SupportsCallBackAndXMLLayout() && !this.IsSmallMode() && !(this is GridEXDropDown) && _dropDownList != null && _dropDownList.Count > 0)
+			{
+				foreach(GridEXDropDown myDropDown in _dropDownList)
+				{
+					myDropDown.RenderControl(writer);
+				}
+			}
+
+			if(SupportsCallBackAndXMLLayout() && !this.IsSmallMode() && this._hiddenColumnChooser != null)
+			{
+				this._hiddenColumnChooser.RenderControl(writer);
+			}
+				
+			if(SupportsCallBackAndXMLLayout() && !this.IsSmallMode() && this._hiddenFieldChooser != null)
+			{
+				this._hiddenFieldChooser.RenderControl(writer);
+			}
+
+			return swriter.ToString();
+		}
+
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		internal protected virtual void RegisterStartupScript()
 		{
