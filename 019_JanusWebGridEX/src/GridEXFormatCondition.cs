@@ -287,6 +287,16 @@ namespace Janus.Web.GridEX
                     this.ViewState["Key"] = value;
             }
         }
+
+        /// <summary>
+        /// Gives a condition without a key one made from its position in its collection, so the condition is
+        /// identified in view state, layouts and client class names.
+        /// </summary>
+        internal void EnsureID()
+        {
+            if (this.Key.Length == 0)
+                this.Key = string.Format("FormatCondition{0}", ((JanusCollectionElement)this).Index);
+        }
         /// <summary>
         /// Gets the FormatConditionCollection collection that contains this FormatCondition object.
         /// </summary>
