@@ -391,7 +391,7 @@ namespace Janus.Web.GridEX
                 SetPageSize(newPageSize);
                 OnPageSizeChanged(new PageSizeChangedEventArgs(newPageSize));
                 c(true);
-                UpdateCaptions();
+                ChangePageCount(GetPageCount());
             }
         }
 
@@ -681,7 +681,7 @@ namespace Janus.Web.GridEX
                 adt = e.DataSource;
             else
                 adt = null;
-            OnDataPagingBound();
+            azx();
 
             g(NewIndex);
 
