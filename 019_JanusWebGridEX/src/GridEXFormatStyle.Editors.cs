@@ -10,5 +10,14 @@ namespace Janus.Web.GridEX
 				result.MergeWith(style);
 			return result;
 		}
-	}
+	
+
+		/// <summary>
+		/// Prepares the style's state for persistence: its unset entries are dropped.
+		/// </summary>
+		internal void Validate()
+		{
+			JNSAW.CompactStateBag(this.ViewState);
+		}
+}
 }

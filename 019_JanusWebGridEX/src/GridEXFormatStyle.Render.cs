@@ -379,13 +379,5 @@ namespace Janus.Web.GridEX
 			this.AddAttributesToRender(writer, useCssClassOnly);
 		}
 	
-
-		/// <summary>
-		/// Prepares the style's state for persistence: its unset entries are dropped.
-		/// </summary>
-		internal void Validate()
-		{
-			JNSAW.CompactStateBag(this.ViewState);
-		}
 }
 }
