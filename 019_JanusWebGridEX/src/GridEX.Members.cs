@@ -567,7 +567,6 @@ namespace Janus.Web.GridEX
 			}
 			return table == null ? null : table.DefaultView;
 		}
-	
 
 		private System.Collections.Hashtable clientFeatures;
 
@@ -679,5 +678,5 @@ namespace Janus.Web.GridEX
 			this.agh = null;
 			this.GetActiveRows().Clear();
 		}
-}
+	}
 }

@@ -992,7 +992,6 @@ namespace Janus.Web.GridEX
                 return res;
             }
         }
-	
 
         internal CellToolTip getCellToolTip()
         {
@@ -1008,5 +1007,5 @@ namespace Janus.Web.GridEX
             else
                 return string.Empty;
         }
-}
+	}
 }

@@ -77,7 +77,6 @@ namespace Janus.Web.GridEX
 				return null;
 			}
 		}
-	
 
 		/// <summary>
 		/// The width in pixels the column takes in the table: its own width, with the given width the first column
@@ -165,5 +164,5 @@ namespace Janus.Web.GridEX
 		{
 			get { return JNSAW.b(this.e()); }
 		}
-}
+	}
 }

@@ -41,7 +41,6 @@ namespace Janus.Web.GridEX
 			}
 			return result;
 		}
-	
 
 		/// <summary>
 		/// The position of the visible column shown first, the one that also stands over the hierarchical expand
@@ -52,5 +51,5 @@ namespace Janus.Web.GridEX
 			int index = this.GetFirstVisibleIndex();
 			return index == -1 ? -1 : this[index].Position;
 		}
-}
+	}
 }

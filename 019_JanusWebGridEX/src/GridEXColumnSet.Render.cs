@@ -625,7 +625,6 @@ namespace Janus.Web.GridEX
       writer.RenderEndTag();
       writer.RenderEndTag();
     }
-  
 
     /// <summary>
     /// The last sub-column of the set that one of its columns occupies (-1 when the set holds none).
@@ -651,5 +650,5 @@ namespace Janus.Web.GridEX
         return last;
       }
     }
-}
+  }
 }

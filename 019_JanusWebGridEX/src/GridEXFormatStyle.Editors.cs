@@ -10,7 +10,6 @@ namespace Janus.Web.GridEX
 				result.MergeWith(style);
 			return result;
 		}
-	
 
 		/// <summary>
 		/// Prepares the style's state for persistence: its unset entries are dropped.
@@ -19,5 +18,5 @@ namespace Janus.Web.GridEX
 		{
 			JNSAW.CompactStateBag(this.ViewState);
 		}
-}
+	}
 }

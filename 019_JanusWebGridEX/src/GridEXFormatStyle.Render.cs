@@ -378,6 +378,5 @@ namespace Janus.Web.GridEX
 		{
 			this.AddAttributesToRender(writer, useCssClassOnly);
 		}
-	
-}
+	}
 }

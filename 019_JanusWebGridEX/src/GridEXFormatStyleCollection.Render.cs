@@ -19,7 +19,6 @@ namespace Janus.Web.GridEX
 			}
 			this.InternalAdd(style);
 		}
-	
 
 		/// <summary>
 		/// Forgets the styles kept under keys that begin with the given table key.
@@ -35,5 +34,5 @@ namespace Janus.Web.GridEX
 				}
 			}
 		}
-}
+	}
 }

@@ -18,7 +18,6 @@ namespace Janus.Web.GridEX
 		/// written before it (false), where the row's tree line does not turn to it.
 		/// </summary>
 		internal bool aqk = true;
-	
 
 		/// <summary>
 		/// The row's level in a self-referencing table: the number of its parent records in its own table.
@@ -49,5 +48,5 @@ namespace Janus.Web.GridEX
 		{
 			return this.Children > 0;
 		}
-}
+	}
 }

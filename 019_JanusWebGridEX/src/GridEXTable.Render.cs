@@ -116,7 +116,6 @@ namespace Janus.Web.GridEX
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}
-	
 
 		/// <summary>
 		/// The width in pixels that the first column of the table's headers takes in addition to its own: the
@@ -353,5 +352,5 @@ namespace Janus.Web.GridEX
 				this.GridEX.azx();
 			}
 		}
-}
+	}
 }

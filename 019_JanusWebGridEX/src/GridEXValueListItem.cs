@@ -276,7 +276,6 @@ namespace Janus.Web.GridEX
             RestoreItemState();
         }
         #endregion
-    
 
         /// <summary>
         /// Forgets the item's saved state before the item starts tracking its view state.
@@ -285,5 +284,5 @@ namespace Janus.Web.GridEX
         {
             JNSAW.ClearBag(this.viewState);
         }
-}
+    }
 }

@@ -471,7 +471,6 @@ namespace Janus.Web.GridEX
             return "";
         }
         #endregion
-    
 
         /// <summary>
         /// Prepares the list's state for persistence: its unset entries are dropped.
@@ -480,5 +479,5 @@ namespace Janus.Web.GridEX
         {
             JNSAW.CompactStateBag(this.savedState);
         }
-}
+    }
 }

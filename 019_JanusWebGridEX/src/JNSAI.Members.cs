@@ -344,7 +344,6 @@ namespace Janus.Web.GridEX
 		{
 			return groupIndex;
 		}
-	
 
 		/// <summary>
 		/// Forgets the style classes registered for the table in the last rendering, before its styles are prepared
@@ -443,5 +442,5 @@ namespace Janus.Web.GridEX
 				return rowClass ?? new Janus.Web.GridEX.Internal.JNSI(StyleType.RowDefault, this.tableOwner.GetRowFormatStyle());
 			}
 		}
-}
+	}
 }

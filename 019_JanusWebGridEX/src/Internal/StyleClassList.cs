@@ -128,7 +128,6 @@ namespace Janus.Web.GridEX.Internal
 		{
 			return this.styleClasses.IndexOf(styleClass);
 		}
-	
 
 		/// <summary>
 		/// Forgets every registered class.
@@ -137,5 +136,5 @@ namespace Janus.Web.GridEX.Internal
 		{
 			this.styleClasses.Clear();
 		}
-}
+	}
 }
