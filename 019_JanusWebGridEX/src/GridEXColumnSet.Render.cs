@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX
       writer.RenderBeginTag(HtmlTextWriterTag.Td);
 
       writer.AddStyleAttribute(HtmlTextWriterStyle.Width, ConstantRenderNE.m_adi);
-      if (forceHeight && Table.GridEX.m_constanta == false)
+      if (forceHeight)
       {
         writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "24px");
       }
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX
 
       for (int i = 0; i < ColumnCount; i++)
       {
-        columnWidth = GridEXColumn.a(i == 0 && maxHeaderWidth != -1? maxHeaderWidth :  -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, Table.BoundField);
+        columnWidth = GridEXColumn.ActualWidth(i == 0 && maxHeaderWidth != -1? maxHeaderWidth :  -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, InheritableBoolean.Default);
         if (columnWidth != -1)
         {
           totalWidth += columnWidth;
@@ -374,7 +374,7 @@ namespace Janus.Web.GridEX
         writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
         for (int i = 0; i < ColumnCount; i++)
         {
-          width = GridEXColumn.a(i == 0 && maxHeaderWidth != -1 ? maxHeaderWidth : -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, Table.BoundField);
+          width = GridEXColumn.ActualWidth(i == 0 && maxHeaderWidth != -1 ? maxHeaderWidth : -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, InheritableBoolean.Default);
           if (width != -1)
           {
             writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
