@@ -12,13 +12,18 @@ namespace Janus.Web.GridEX.Internal
     /// <summary>
     /// This is an internal System class. Do not work with this API.
     /// </summary>
-    internal class JNSCJ : JNSI
+    internal partial class JNSCJ : JNSI
     {
+        /// <summary>
+        /// The grid's container class, under which the rules of the classes are nested.
+        /// </summary>
+        private const string RulePrefix = ".GridEXCnt1 ";
+
         public JNSCJ (GridEXCell cell, GridEXFormatStyle formatStyle)
         {
             owner = (JNSS) cell;
             styletype = StyleType.GroupFooterCell;
-            formatStyle = new GridEXFormatStyle (formatStyle);
+            this.formatStyle = new GridEXFormatStyle (formatStyle);
         }
 
         public GridEXCell This { get { return (GridEXCell) owner; } }
@@ -30,8 +35,8 @@ namespace Janus.Web.GridEX.Internal
 
         private GridEXRow Row { get { return This.Row; } }
 
-        public override void ClearStyleClass() { This.ClearStyleClass(); }
-        protected void BeginStyles (StringBuilder sb) { This.BeginStyles(sb, formatStyle); }
+        public override void ClearStyleClass() { This.ResetStyleClass(); }
+        protected void BeginStyles (StringBuilder sb) { This.OutputIEStyle(sb, formatStyle); }
 
         private Color GetBackColor (GridEXFormatStyle style)
         {
@@ -39,13 +44,7 @@ namespace Janus.Web.GridEX.Internal
                 return style.BackColor;
             }
 
-            if (f.Row != null) {
-                if (! f.Row.HeaderStyle.BackColor.IsEmpty) {
-                    return f.Row.HeaderStyle.BackColor;
-                }
-            }
-
-            JNSI rowstyle = f.Row.GroupByBox;
+            JNSI rowstyle = ((JNSS) Row).StyleClass;
             if (rowstyle != null) {
                 return rowstyle.Style.BackColor;
             }
@@ -54,87 +53,17 @@ namespace Janus.Web.GridEX.Internal
 
         private void ApplyAppearance (GridEXFormatStyle style)
         {
-            if (This.GridEX.aw() || This.GridEX.af())
-            {
-                if (f.Style.UseSkinBackground == InheritableBoolean.True)
-                    style.SetStyleAttribute("backgroundImage", "none");
-
-                if (style.Appearance != Appearance.Custom || string.IsNullOrEmpty(style.CssClass))
-                    style.Appearance = Appearance.Empty;
+            if (style.BackColor.IsEmpty) {
+                style.BackColor = GetBackColor (style);
             }
-
-            if (style.Appearance != Appearance.Custom)
-            {
-                switch (style.Appearance)
-                {
-                    case Appearance.Sunken:
-                    case Appearance.Raised:
-                        style.SetStyleAttribute("borderTopColor", style.GetBorderTopColor());
-                        style.SetStyleAttribute("borderLeftColor", style.GetBorderLeftColor());
-                        style.SetStyleAttribute("borderBottomColor", style.GetBorderBottomColor());
-                        style.SetStyleAttribute("borderRightColor", style.GetBorderRightColor());
-                        style.SetStyleAttribute("borderStyle", "solid");
-                        break;
-
-                    case Appearance.SunkenLight:
-                        style.SetStyleAttribute("borderTopColor", style.GetBorderTopColor());
-                        style.SetStyleAttribute("borderBottomColor", style.GetBorderBottomColor());
-                        style.SetStyleAttribute("borderRightColor", style.GetBorderRightColor());
-                        style.SetStyleAttribute("borderStyle", "solid solid solid none");
-                        break;
-
-                    case Appearance.RaisedLight:
-                        style.SetStyleAttribute("borderRightColor", style.GetBorderRightColor());
-                        style.SetStyleAttribute("borderTopColor", style.GetBorderTopColor());
-                        style.SetStyleAttribute("borderBottomColor", style.GetBorderBottomColor());
-                        style.SetStyleAttribute("borderLeftColor", style.GetBorderLeftColor());
-                        style.SetStyleAttribute("borderStyle", "solid solid solid none");
-                        break;
-
-                    default:
-                        {
-                            if (Column.ColumnSet != null) {
-                                if (Column.ColumnSetRow + Column.RowSpan == Column.Table.ColumnSetRowCount) {
-                                    style.SetStyleAttribute("borderBottomColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
-                                }
-
-                                if (Column.Table.ColumnSets.srg == Column.ColumnSet.Position) {
-                                    if (Column.ColumnSetColumn == Column.ColumnSet.ColumnCount || Column.ColumnSetColumn + Column.ColSpan == Column.ColumnSet.ColumnCount) {
-                                        style.SetStyleAttribute("borderRightColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
-                                    }
-                                }
-
-                                if (Column.ColumnSetRow == 0) {
-                                    JNSI columnsetstyle = Column.Table.TableHeader.Style;
-                                    if (columnsetstyle != null && !columnsetstyle.Style.ff () && columnsetstyle.Style.BorderTop.Length > 0) {
-                                        style.SetStyleAttribute("borderTop", string.Format ("{0}px {1} {2}", columnsetstyle.Style.a ().ToString (), columnsetstyle.Style.BorderStyle, ColorTranslator.ToHtml (GetBackColor (style))));
-                                    }
-                                }
-
-                            } else {
-
-                                if (Column.Position == f.Style.Columns.sdc) {
-                                    style.SetStyleAttribute("borderRightColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
-                                }
-
-                                style.SetStyleAttribute("borderBottomColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
-                            }
-                            
-                            if (f.Style.UseSkinBackground == InheritableBoolean.True)
-                                style.SetStyleAttribute("backgroundImage", "none");
-                        }
-                        break;
-                }
-            }
-
-            style.FinalizeSelfStyle (true);
+            JNSI.GetGradientColor (style, false);
         }
 
         public override void RegisterSelectedStyleSheetDefinition (JNSI selectedclass, StringBuilder styledefinition)
         {
             GridEXFormatStyle selectedstyle = selectedclass.Style;
-            if (! f.Style.HasForeColor() && ! selectedclass.Style.HasForeColor()) {
-                styledefinition.AppendFormat("{0}.{1}, {0}.{2} {{color: {3};}}", (object)GridEXStyleSheet.grs, (object)selectedclass.ClassName, (object)ClassName, (object)selectedclass.Style.ForeColor);
+            if (formatStyle.ForeColor.IsEmpty && ! selectedstyle.ForeColor.IsEmpty) {
+                styledefinition.AppendFormat("{0}.{1} .{2} {{color: {3};}}", RulePrefix, selectedclass.ClassName, ClassName, ColorTranslator.ToHtml (selectedstyle.ForeColor));
             }
 
             string selectedstylesheet = JNSAX.RegisterSelectedStyleSheetDefinition (Column, selectedstyle, selectedclass.ClassName, ClassName);
@@ -150,89 +79,45 @@ namespace Janus.Web.GridEX.Internal
 
         public override void AddDesignChildStyleAttributes (HtmlTextWriter output)
         {
-            This.AddDesignChildStyleAttributes (output, formatStyle);
+            ((JNSS) This).AddDesignChildStyleAttributes (output);
         }
 
         public override void ApplyDesignStyleSheet()
         {
-            if (! formatStyle.fc()) {
+            if (! formatStyle.IsDynamic) {
                 if (formatStyle.Appearance == Appearance.Empty) {
-                    formatStyle.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((JNSS) Row).StyleClass.Style.Appearance;
                 }
                 ApplyAppearance (formatStyle);
             }
         }
 
-        protected string BuildWrapperStyle()
-        {
-            StringBuilder sb = new StringBuilder ();
 
-            sb.Append("{");
-            sb.Append("border-top-color:silver;border-left-color:silver;border-bottom-color:silver;border-right-color:silver;border-style:solid;");
-            sb.Append("background-image:none;");
-
-            if (This.Column.ColumnType == ColumnType.Image) {
-                sb.Append("vertical-align:top;text-align:left;");
-            }
-
-            This.BeginStyles(sb);
-
-            sb.Append("}");
-
-            return sb.ToString();
-        }
 
         public override void RegisterStyleSheetDefinition (StringBuilder styledefinition)
         {
-            ClassName = This.UniqueID + "_DGR";
-            if (! f.Design) {
-                ClassName = JNSAW.b(styleClassName);
-            }
+            string name = string.Format ("gridEXGroupFooterCell_{0}_{1}", Row.Table.Key, ((JanusCollectionElement) Column).Index);
+            ClassName = JNSAW.EscapeClientName (name + "_DGR");
+            ChildClassName = JNSAW.EscapeClientName (name + "_DGRC");
 
-            if (f.@as ())
-            {
-                fr = This.UniqueID + "_DSRDGR";
-                if (!f.Design)
-                {
-                    fr = JNSAW.b(fr);
-                }
-            }
-
-            ChildClassName = This.UniqueID + "_DGRC";
-
-            if (! f.Design) {
-                ChildClassName = JNSAW.b(childclassName);
-            }
-
-            if (! formatStyle.fc()) 
+            if (! formatStyle.IsDynamic) 
             {
                 if (formatStyle.Appearance == Appearance.Empty) 
                 {
-                    formatStyle.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((JNSS) Row).StyleClass.Style.Appearance;
                 }
 
-                formatStyle.CopyUnsetPropertiesFrom(((JNSS) This).StyleClass.Style);
+                formatStyle.MergeWith(((JNSS) Row).StyleClass.Style);
 
                 ApplyAppearance(formatStyle);
             }
 
-            if (f.Design && This.AllowSize) {
-                formatStyle.Width = Unit.Empty;
-            }
-
-            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, styleClassName, formatStyle.AY ()});
-
-            if (f.@as ())
-            {
-                styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, fr, BuildWrapperStyle() });
-            }
+            styledefinition.AppendFormat("{0}.{1} {2}", RulePrefix, styleClassName, formatStyle.ToStyleString ());
 
             StringBuilder ss = new StringBuilder ();
             BeginStyles(ss);
 
-            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, childclassName, ss.ToString () });
-
-            This.ClearLayoutStylesForeColorAlignment ();
+            styledefinition.AppendFormat("\r.{0} {1}", childclassName, ss.ToString ());
         }
 
     }
