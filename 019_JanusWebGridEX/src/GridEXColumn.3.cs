@@ -758,10 +758,6 @@ namespace Janus.Web.GridEX
 					}
 					this.ViewState["ColIndex"] = value;
 				}
-				if (recreateSchema && this.GridEX != null && this.GridEX.FrozenDataSource != null)
-				{
-					this.GridEX.FrozenDataSource.ViewTable = null;
-				} 
 			}
 		}
 
@@ -811,10 +807,6 @@ namespace Janus.Web.GridEX
 					else
 					{
 						this.ViewState["Visible"] = value;
-					}
-					if (this.GridEX != null && this.GridEX.FrozenDataSource != null)
-					{
-						this.GridEX.FrozenDataSource.ViewTable = null;
 					}
 					if (!value && this.Table != null)
 					{
@@ -1000,5 +992,21 @@ namespace Janus.Web.GridEX
                 return res;
             }
         }
-	}
+	
+
+        internal CellToolTip getCellToolTip()
+        {
+            return (this.CellToolTip == CellToolTip.Default) ? this.Table.getCellToolTip() : this.CellToolTip;
+        }
+
+        internal string getColToolTipText()
+        {
+            if (this.CellToolTip == CellToolTip.Default)
+                return this.Table.getTableToolTipText();
+            else if (this.CellToolTip == CellToolTip.UseCellToolTipText)
+                return this.CellToolTipText;
+            else
+                return string.Empty;
+        }
+}
 }

@@ -340,6 +340,8 @@ namespace Janus.Windows.UI.Internal
 			}
 			
 			B();
+			if (u() != null)
+				u().AssociatedPopupForms.Remove(this);
 			// Setting cae ends the modal loop in k(), so no further messages are pumped for this
 			// menu once disposal starts.
 			cae = true;
@@ -2978,7 +2980,7 @@ namespace Janus.Windows.UI.Internal
 			
 			if (commandBar.Floater == null)
 			{
-				commandBar.zm = true;
+				commandBar.zo = true;
 				commandBar.DockStyle = BarsDockStyle.Floating;
 			}
 			
