@@ -364,6 +364,97 @@ namespace Janus.Web.GridEX
 			return this.GetCss();
 		}
 
+		/// <summary>
+		/// The style's CSS text, without its borders when asked.
+		/// </summary>
+		internal string b(bool excludeBorders)
+		{
+			return this.GetCss(excludeBorders);
+		}
+
+		/// <summary>
+		/// The style's CSS text under a down-level visual style: its colours, font and listed attributes.
+		/// </summary>
+		internal string ad()
+		{
+			return this.GetRowCss();
+		}
+
+		/// <summary>
+		/// The colours of the style as CSS text, with the default back colour of its kind.
+		/// </summary>
+		internal string ae()
+		{
+			return this.GetColorsCss(false, this.GetDefaultBackColor());
+		}
+
+		/// <summary>
+		/// The style sets a back colour of its own.
+		/// </summary>
+		internal bool u()
+		{
+			return !this.BackColor.IsEmpty;
+		}
+
+		/// <summary>
+		/// Whether the style's back colour goes into its CSS text.
+		/// </summary>
+		internal bool apk
+		{
+			get { return this.UseDefaultStyle; }
+			set { this.UseDefaultStyle = value; }
+		}
+
+		/// <summary>
+		/// The group row draws the group border of its visual style (Outlook 2003).
+		/// </summary>
+		internal bool apf
+		{
+			get { return this.HasGroupBorder; }
+			set { this.HasGroupBorder = value; }
+		}
+
+		/// <summary>
+		/// The style has a border on the top (f), bottom (c), left (d) or right (e) side.
+		/// </summary>
+		internal bool f()
+		{
+			return this.BorderTop.Length > 0 || !this.BorderTopWidth.IsEmpty;
+		}
+
+		internal bool c()
+		{
+			return this.BorderBottom.Length > 0;
+		}
+
+		internal bool d()
+		{
+			return this.BorderLeft.Length > 0 || !this.BorderLeftWidth.IsEmpty;
+		}
+
+		internal bool e()
+		{
+			return this.BorderRight.Length > 0 || !this.BorderRightWidth.IsEmpty;
+		}
+
+		/// <summary>
+		/// The width of the top (q), bottom (h) and right (m) border, falling back to the border width.
+		/// </summary>
+		internal string q()
+		{
+			return this.SideWidth(this.BorderTopWidth);
+		}
+
+		internal string h()
+		{
+			return this.SideWidth(Unit.Empty);
+		}
+
+		internal string m()
+		{
+			return this.SideWidth(this.BorderRightWidth);
+		}
+
 		internal static void a(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle style)
 		{
 			AddStyleAttributesToRender(writer, style);

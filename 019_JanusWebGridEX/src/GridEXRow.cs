@@ -3189,7 +3189,7 @@ namespace Janus.Web.GridEX
 					this.styleClass.StyleSheet.MergeWith(this.conditionStyle);
 
 					formatStyle = new GridEXFormatStyle(this.conditionStyle);
-					formatStyle.a(this.selectedStyleClass.StyleSheet, false);
+					formatStyle.MergeWithEx(this.selectedStyleClass.StyleSheet, false);
 					this.selectedStyleClass.StyleSheet = formatStyle;
 				}
 				else
@@ -3259,7 +3259,7 @@ namespace Janus.Web.GridEX
 						if (!this.selectedStyleClass.StyleSheet.Z())
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
-							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
+							formatStyle.MergeWithEx(this.selectedStyleClass.StyleSheet, false);
 							this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
 							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.ClassName);
 							if (!this.GridEX.AllowRegisterOnClick())
@@ -3279,7 +3279,7 @@ namespace Janus.Web.GridEX
 						if (!this.selectedStyleClass.StyleSheet.Z())
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
-							formatStyle.a(this.selectedStyleClass.StyleSheet, false);
+							formatStyle.MergeWithEx(this.selectedStyleClass.StyleSheet, false);
 
 							// Among registered selected classes with the same style, the first
 							// whose name contains this class name is reused, so the selected
@@ -3410,16 +3410,16 @@ namespace Janus.Web.GridEX
 					this.StyleManager.a().beo(oldStyleClass);
 				}
 
-				// Selected classes are the shared ones, q() for records and l() for headers; other
+				// Selected classes are the table's shared ones for records and for group headers; other
 				// row types keep their current selected class.
 				if (this.RowType == RowType.Record)
 				{
-					this.selectedStyleClass = this.StyleManager.a().q();
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.GroupHeader)
 				{
-					this.selectedStyleClass = this.StyleManager.a().l();
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedGroupRowDefault);
 				}
 
 				// Cells are styled after the row's class is chosen. Column-set layouts include
@@ -3455,29 +3455,29 @@ namespace Janus.Web.GridEX
 				switch (this.RowType)
 				{
 					case RowType.NewRecord:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.a()[this.Table.e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ")]);
 						break;
 					case RowType.Record:
 						if (this.IsAlternate)
 						{
-							defaultstyle = new GridEXFormatStyle(this.GridEX.a()[this.Table.e() + global::a.asl("ᓊᓕᓝ")]);
+							defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓊᓕᓝ")]);
 						}
 						else
 						{
-							defaultstyle = new GridEXFormatStyle(this.GridEX.a()[this.Table.e() + global::a.asl("ᓛᓘᓠ")]);
+							defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓛᓘᓠ")]);
 						}
 						break;
 					case RowType.GroupHeader:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.a()[this.Table.e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ")]);
 						break;
 					case RowType.GroupFooter:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.a()[this.Table.e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ")]);
 						break;
 					case RowType.TotalRow:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.a()[this.Table.e() + global::a.asl("ᓝᓘᓝᓊᓕ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[this.Table.e() + global::a.asl("ᓝᓘᓝᓊᓕ")]);
 						break;
 					case RowType.FilterRow:
-						defaultstyle = new GridEXFormatStyle(this.GridEX.a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")]);
+						defaultstyle = new GridEXFormatStyle(this.GridEX.InternalFormatStyles[global::a.asl("ᓏᓒᓕᓝᓎᓛ")]);
 						break;
 				}
 				if (defaultstyle != null)
@@ -3513,7 +3513,7 @@ namespace Janus.Web.GridEX
 					defaultstyle = new GridEXFormatStyle(defaultstyle);
 
 					// Applies the selected style
-					defaultstyle.MergeWith(this.GridEX.a()[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
+					defaultstyle.MergeWith(this.GridEX.InternalFormatStyles[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
 					this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
 					this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 					if (!this.GridEX.AllowRegisterOnClick())
@@ -3553,7 +3553,7 @@ namespace Janus.Web.GridEX
 					defaultstyle = new GridEXFormatStyle(defaultstyle);
 					// A shared normal class was found, so only the selected variant is looked up
 					// by style and row type, or created and registered.
-					defaultstyle.MergeWith(this.GridEX.a()[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
+					defaultstyle.MergeWith(this.GridEX.InternalFormatStyles[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
 
 					this.selectedStyleClass = this.StyleManager.a().a(StyleType.SelectedRow, defaultstyle, this.RowType);
 					if (this.selectedStyleClass == null)
@@ -3595,50 +3595,51 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				// Empty style: shared classes are used. Records choose a() or n() through
-				// IsAlternate, headers use k() with l() as selected, and footer, new-record, total
-				// and filter rows use m(), d(), r() and h(), each with q() as selected.
+				// Empty style: the table's shared default classes are used. Records choose the
+				// alternate or plain row class through IsAlternate, headers use the group row class
+				// with its selected class, and footer, new-record, total and filter rows use their
+				// kind's class, each with the selected row class.
 				if (this.RowType == RowType.Record)
 				{
 					if (this.IsAlternate)
 					{
-						this.styleClass = this.StyleManager.a().a();
+						this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.AlternateRowDefault);
 					}
 					else
 					{
-						this.styleClass = this.StyleManager.a().n();
+						this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.RowDefault);
 					}
-					this.selectedStyleClass = this.StyleManager.a().q();
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.GroupHeader)
 				{
-					this.styleClass = this.StyleManager.a().k();
-					this.selectedStyleClass = this.StyleManager.a().l();
+					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.GroupRowDefault);
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedGroupRowDefault);
 				}
 				else
 					if (this.RowType == RowType.GroupFooter)
 				{
-					this.styleClass = this.StyleManager.a().m();
-					this.selectedStyleClass = this.StyleManager.a().q();
+					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.GroupFooterRowDefault);
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.NewRecord)
 				{
-					this.styleClass = this.StyleManager.a().d();
-					this.selectedStyleClass = this.StyleManager.a().q();
+					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.NewRecordDefault);
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.TotalRow)
 				{
-					this.styleClass = this.StyleManager.a().r();
-					this.selectedStyleClass = this.StyleManager.a().q();
+					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.TotalRowDefault);
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				else
 					if (this.RowType == RowType.FilterRow)
 				{
-					this.styleClass = this.StyleManager.a().h();
-					this.selectedStyleClass = this.StyleManager.a().q();
+					this.styleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.FilterDefault);
+					this.selectedStyleClass = this.StyleManager.a().StyleClasses.GetFirst(StyleType.SelectedRowDefault);
 				}
 				if (this.RowType == RowType.GroupFooter ||
 					this.RowType == RowType.Record ||

@@ -37,6 +37,14 @@ namespace Janus.Web.GridEX
 			get { return this.GetJNSAI(); }
 		}
 
+		/// <summary>
+		/// Whether the table lays its cells out in column sets.
+		/// </summary>
+		internal bool o()
+		{
+			return this.HasColumnSetLayout();
+		}
+
 		internal JNSAI HI()
 		{
 			return this.GetJNSAI();
@@ -94,14 +102,49 @@ namespace Janus.Web.GridEX
 		{
 			styleClass.GridClass = this.GetJNSAI();
 			this.StyleClasses.AddStyleClass(styleClass);
+			if (styleClass.Owner is GridEXRow)
+			{
+				this.StyleClasses.Take(styleClass);
+			}
 		}
 
 		/// <summary>
-		/// The registered class of the given kind whose style equals the given one, or null.
+		/// The registered class of the given kind whose style equals the given one, or null; a row takes the class found.
 		/// </summary>
 		internal Janus.Web.GridEX.Internal.JNSI b(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
-			return this.StyleClasses.GetStyleClass(styleType, formatStyle);
+			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle));
+		}
+
+		internal Janus.Web.GridEX.Internal.JNSI a(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			return this.b(styleType, formatStyle);
+		}
+
+		/// <summary>
+		/// The registered class of the given kind for rows of the given kind whose style equals the given one, or null;
+		/// a row takes the class found.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI a(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
+		{
+			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle, rowType));
+		}
+
+		private Janus.Web.GridEX.Internal.JNSI Taken(Janus.Web.GridEX.Internal.JNSI styleClass)
+		{
+			if (styleClass != null)
+			{
+				this.StyleClasses.Take(styleClass);
+			}
+			return styleClass;
+		}
+
+		/// <summary>
+		/// A row gives up the class it held (it takes another one).
+		/// </summary>
+		internal void beo(Janus.Web.GridEX.Internal.JNSI styleClass)
+		{
+			this.StyleClasses.Release(styleClass);
 		}
 
 		internal Janus.Web.GridEX.Internal.JNSI[] beq(StyleType styleType, GridEXFormatStyle formatStyle)

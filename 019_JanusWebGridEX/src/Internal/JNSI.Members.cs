@@ -63,6 +63,19 @@ namespace Janus.Web.GridEX.Internal
 		}
 
 		/// <summary>
+		/// Whether the class's rules have been written.
+		/// </summary>
+		public bool a()
+		{
+			return this.IsRegistered;
+		}
+
+		public void a(bool registered)
+		{
+			this.IsRegistered = registered;
+		}
+
+		/// <summary>
 		/// The held format style under the name the group-row style class uses.
 		/// </summary>
 		protected GridEXFormatStyle mstyle

@@ -124,6 +124,54 @@ namespace Janus.Web.GridEX.Internal
 			return null;
 		}
 
+		/// <summary>
+		/// The registered class of the given kind, owned by a row of the given kind, whose style equals the given one,
+		/// or null.
+		/// </summary>
+		internal JNSI GetStyleClass(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
+		{
+			foreach (JNSI styleClass in this.styleClasses)
+			{
+				GridEXRow row = styleClass.Owner as GridEXRow;
+				if (styleClass.StyleType == styleType && row != null && row.RowType == rowType && styleClass.StyleSheet != null && styleClass.StyleSheet.IsEqualTo(formatStyle))
+				{
+					return styleClass;
+				}
+			}
+			return null;
+		}
+
+		private readonly Hashtable holders = new Hashtable();
+
+		/// <summary>
+		/// A row takes a registered class as its own; the class stays registered while a row holds it.
+		/// </summary>
+		internal void Take(JNSI styleClass)
+		{
+			object count = this.holders[styleClass];
+			this.holders[styleClass] = count == null ? 1 : (int)count + 1;
+		}
+
+		/// <summary>
+		/// A row gives up a class it held. A class that no row holds any more is forgotten, so its rule is not
+		/// written; classes no row took (the table's default classes) stay.
+		/// </summary>
+		internal void Release(JNSI styleClass)
+		{
+			object count = this.holders[styleClass];
+			if (count == null)
+			{
+				return;
+			}
+			if ((int)count > 1)
+			{
+				this.holders[styleClass] = (int)count - 1;
+				return;
+			}
+			this.holders.Remove(styleClass);
+			this.styleClasses.Remove(styleClass);
+		}
+
 		internal int IndexOf(JNSI styleClass)
 		{
 			return this.styleClasses.IndexOf(styleClass);
@@ -136,6 +184,7 @@ namespace Janus.Web.GridEX.Internal
 		internal void Clear()
 		{
 			this.styleClasses.Clear();
+			this.holders.Clear();
 		}
 }
 }
