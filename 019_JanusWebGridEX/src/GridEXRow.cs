@@ -427,9 +427,9 @@ namespace Janus.Web.GridEX
 						if (keys == null)
 						{
 							object innerRow = (this.logicalRow as DataHolderRow).DataRow;
-							if (innerRow != null && innerRow is JNSBE)
+							if (innerRow != null && innerRow is Data.JNSBE)
 							{
-								JNSBE innerDataRow = (JNSBE)innerRow;
+								Data.JNSBE innerDataRow = (Data.JNSBE)innerRow;
 								GridEXTable table = (GridEXTable)this.logicalRow.Table;
 								if (table.Columns.Contains(table.DataKeyMember))
 								{
