@@ -466,6 +466,12 @@ namespace Janus.Web.GridEX
 					callbackName = "DropDownPopupContentByItem";
 					renderResult = true;
 				}
+				else if (eventArgument.IndexOf("CustomCallBack", 0) == 0)
+				{
+					this.u(eventArgument);
+					callbackName = "CustomCallBack";
+					renderResult = true;
+				}
 				else if (eventArgument.IndexOf("GetNextPage", 0) == 0)
 				{
 					callbackName = "GetNextPage";
