@@ -240,6 +240,7 @@ namespace Janus.Data
                     if (rootTable != null)
                         rootTable.DataSourceManager = null;
                     rootTable = value;
+                    filterRow = null;
                     if (rootTable != null)
                         rootTable.DataSourceManager = this;
                     this.RootTableChanged();
@@ -512,6 +513,23 @@ namespace Janus.Data
         public JanusRootRow RootRow
         {
             get { return rootRow; }
+        }
+
+        private JanusFilterRow filterRow;
+
+        /// <summary>
+        /// The row that holds the values typed to filter the root table by; null while the manager has no root table.
+        /// </summary>
+        public JanusRow FilterRow
+        {
+            get
+            {
+                if (filterRow == null && rootTable != null)
+                {
+                    filterRow = new JanusFilterRow(this);
+                }
+                return filterRow;
+            }
         }
 
         public JanusRow NonGroupedRootRow

@@ -201,10 +201,6 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("OperationMode", this.OperationMode);
 			}
-			if (this.outlookAppearanceStyle != null)
-			{
-				writer.AddValue("OutlookAppearanceStyle", outlookAppearanceStyle);
-			}
 			if (!this.RepeatBrokenHierarchy)
 			{
 				writer.AddValue("RepeatBrokenHierarchy", this.RepeatBrokenHierarchy);

@@ -17,6 +17,10 @@ namespace Janus.Web.GridEX.Data
 			{
 				return RowType.NewRecord;
 			}
+			if (row is JanusFilterRow)
+			{
+				return RowType.FilterRow;
+			}
 			if (row is JanusTotalRow)
 			{
 				return row.ParentRow is JanusGroupRow ? RowType.GroupFooter : RowType.TotalRow;
