@@ -89,5 +89,13 @@ namespace Janus.Web.GridEX
 
             colStyle.AddAttributesToRender(output);
         }
+
+        internal void CheckAndSetSelectedStyleClass()
+        {
+            if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+            {
+                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((JNSS)this).StyleClass.ChildClassName));
+            }
+        }
     }
 }

@@ -606,14 +606,6 @@ namespace Janus.Web.GridEX
             theStyle.IsDynamic = true;
         }
 
-        internal void CheckAndSetSelectedStyleClass()
-        {
-            if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.GetFirstVisibleColumnPosition() == Column.Position)
-            {
-                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((JNSS)this).StyleClass.ChildClassName));
-            }
-        }
-
         internal void OuputClassStyle(StringBuilder sb)
         {
             System.Web.UI.WebControls.Unit w = GetColumnWidth();
@@ -654,7 +646,6 @@ namespace Janus.Web.GridEX
         internal void OutputIEStyle(StringBuilder sb, GridEXFormatStyle columnStyle)
         {
             sb.Append("<style"); 
-            this.TheGridEX.SetFixedLayout();
             if (this.TheGridEX.IsThemedLayout() || this.TheGridEX.IsXPStyle())
             {
                 if (Column.Trimming == Trimming.Ellipsis)
@@ -682,7 +673,6 @@ namespace Janus.Web.GridEX
 
             sb.Append(";OVERFLOW:hidden;POSITION:RELATIVE;");
 
-            if (!this.TheGridEX.IsCardView())
             {
                 if (Column.Trimming == Trimming.Ellipsis && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
                 {
@@ -1219,7 +1209,6 @@ namespace Janus.Web.GridEX
                 styledefinition.AppendFormat("\r{0}_Button {1}", Registerprop, ccfs.ToStyleString());
             }
             _IsCloned = true;
-            CheckAndSetSelectedStyleClass();
         }
 
         void JNSS.SetSelectedStyleClass(Janus.Web.GridEX.Internal.JNSI styleclass)

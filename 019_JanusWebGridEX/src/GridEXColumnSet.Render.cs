@@ -72,9 +72,9 @@ namespace Janus.Web.GridEX
     {
       if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
-        if (style.Appearance != Appearance.Custom && style.BackColor != style.HeaderAppereance.BackColor)
+        if (style.Appearance != Appearance.Custom && style.BackColor != style.GetDefaultBackColor())
         {
-          style.ResetHeaderAppereance();
+          style.ApplyAppearanceStyleAttributes();
         }
         style.AddAttributesToRender(writer);
       }
@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX
         {
           GridEXFormatStyle tempStyle = new GridEXFormatStyle();
           Table.GridEX.a().a(tempStyle, GridEXSchemeElement.ColumnSetHeaderCaption);
-          tempStyle.e(writer);
+          tempStyle.AddCellAppearanceToRender(writer);
           tempStyle.AddAttributesToRender(writer);
         }
       }

@@ -36,7 +36,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     {
                         column.GridEX.a().a(style, GridEXSchemeElement.ColumnHeader);
                     }
-                    else if (!(style.t()))
+                    else if (style.Appearance != Appearance.Custom)
                     {
                         style.ApplyAppearanceStyleAttributes();
                     }
@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX.StyleLayout
                     style.Appearance = styleOwner.FormatStyle.Appearance;
                 }
                 JNSBY.GetColumnHeaderStyleAttributes(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
-                style.b(writer, !column.GridEX.HasDownLevelVisualStyle);
+                style.c(writer, !column.GridEX.HasDownLevelVisualStyle);
             }
             else
             {
@@ -135,7 +135,7 @@ namespace Janus.Web.GridEX.StyleLayout
             GridEXColumn column = this.column;
             if ((column != null) && (column.GridEX != null))
             {
-                if (column.GridEX.j() || column.GridEX.l())
+                if (column.GridEX.IsMozila || column.GridEX.IsChrome)
                 {
                     if (column.Trimming == Trimming.Ellipsis)
                     {
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.StyleLayout
                 bool flag = column.GridEX.HasVisualStyleVersion;
                 if (!flag)
                 {
-                    if (column.GridEX.d() && !column.GridEX.IsIE)
+                    if (!column.GridEX.ColumnAutoResize && !column.GridEX.IsIE)
                     {
                         JNSBY.SetDefaultCustomStyles(owner.FormatStyle, column);
                     }
