@@ -266,6 +266,180 @@ namespace Janus.Web.GridEX
 				((IStateManager)this._unboundColumnCollection).TrackViewState();
 		}
 		#endregion
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal protected virtual void RegisterStartupScript()
+		{
+			if(!IsXMLLayoutLinked() || !SupportsCallBackAndXMLLayout())
+				return;
+
+            
+			if(this.IsSmallMode())
+				return;
+
+			StringBuilder builder = new StringBuilder();
+
+
+			if(!this.SendHiddenColumnsToClient || this.AddedColumnIndexes.Count == 0)
+			{
+				if(IsTablet())
+				{
+					_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYHIDDENCOLUMN_TABLET, this.ClientID);
+				}
+				else
+				{
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYHIDDENCOLUMN, this.ClientID);
+				}
+			}
+
+			if(_columnsCollection == null || _columnsCollection.Count == 0)
+			{
+				if(IsTablet())
+				{
+					_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITCOLUMNSCOLLECTION_TABLET, this.ClientID);
+				}
+				else
+				{
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCOLUMNSCOLLECTION, this.ClientID);
+				}
+			}
+
+			if(this.ClientEvents == null || this.ClientEvents.Count == 0)
+			{
+				if(IsTablet())
+				{
+					_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYEVENTS_TABLET, this.ClientID);
+				}
+				else
+				{
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYEVENTS, this.ClientID);
+				}
+			}
+
+			string alwaysCallBackVal = this.__generateTriggerString();
+
+			if(IsTablet())
+			{
+				_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITCLIENTSIDE_TABLET, this.ClientID, alwaysCallBackVal);
+			}
+			else
+			{
+				builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCLIENTSIDE, this.ClientID, alwaysCallBackVal);
+			}
+
+			if(!this.IsAJaxEnabled())
+			{
+				if(this._hiddenColumnChooser != null)
+				{
+					DateTimeFormatInfo myCulture = CultureInfo.CurrentCulture.DateTimeFormat;
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCALENDARTEMPLATE,
+							  this._hiddenColumnChooser.ClientID,
+							  (int)myCulture.FirstDayOfWeek,
+							  myCulture.AMDesignator, myCulture.PMDesignator);
+				}
+
+				if(this._hiddenFieldChooser != null)
+				{
+					DateTimeFormatInfo myCulture = CultureInfo.CurrentCulture.DateTimeFormat;
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCALENDARTEMPLATE,
+						this._hiddenFieldChooser.ClientID,
+						(int)myCulture.FirstDayOfWeek,
+						myCulture.AMDesignator, myCulture.PMDesignator);
+				}
+			}
+
+			if(IsTablet())
+			{
+				_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_CACHEDATA_TABLET, 
+					this.ClientID, this.__GetCacheInPageOnDemand() ? 1 : 0);
+				_initScriptBuilder.Append(this.RootTable.getTableCachedData());
+			}
+			else
+			{
+				if(this.OperationMode == OperationMode.CallBack)
+				{
+					foreach(GridEXTable myTable in this.Tables)
+					{
+						if(myTable.IsMainTable == false && myTable.bindChildTable())
+						{
+							foreach(GridEXColumn col in myTable.Columns)
+							{
+								if(col.DropDown != null)
+								{
+									if(col.EditType == EditType.MultiColumnCombo || col.EditType == EditType.MultiColumnDropDown)
+									{
+										builder.AppendFormat(GridEXCommon.CacheScripts.C_LOADDATACACHE, col.DropDown.ClientID);
+									}
+								}
+							}
+						}
+					}
+				}
+				builder.AppendFormat(GridEXCommon.CacheScripts.C_CACHEDATA, 
+					this.ClientID, this.__GetCacheInPageOnDemand() ? 1 : 0,
+					this.DataMode == DataMode.Unbound ? 1 : 0);
+			}
+
+            if(this.IsAJaxEnabled())
+                Janus.Web.Common.JanusCommon.RegisterAJAXClientScriptBlockEx(
+                    GetDefaultScriptManager(), this,
+                    typeof(GridEX), string.Format("{0}_clientside", this.ClientID),
+                    string.Format("__clientside_{0}", this.ClientID),
+                    this.__translateGlobalResourceString(builder.ToString(), string.Empty)
+                    );
+            else
+            this.Page.ClientScript.RegisterClientScriptBlock(
+				typeof(GridEX), string.Format("{0}_clientside", this.ClientID), 
+				string.Format("__GridEX_startup_scripts__{0}(\r\ndoNothing);\r\n", builder.ToString()));
+
+			if(this._columnListSetupScript != null)
+			{
+				StringBuilder builder2 = new StringBuilder();
+				for(int i = 0; i < this._columnListSetupScript.Count; i++)
+				{
+					if(i > 0) builder2.Append("\r\n");
+					builder2.AppendFormat("__GridEX_controlobject_load__{0}", this._columnListSetupScript[i]);
+				}
+				string setupScript = string.Format(GridEXCommon.CacheScripts.C_INITCOLUMNLISTEDIT, 
+					builder2.ToString());
+
+				if(this.IsAJaxEnabled())
+					Janus.Web.Common.JanusCommon.RegisterAJAXStartupScriptEx(
+						GetDefaultScriptManager(), this,
+						typeof(GridEX),
+						string.Format("__GridEX_startup_scripts__{0}__1", this.ClientID),
+						string.Format("__GridEX_startup_scripts__{0}(event || window.event);", this.ClientID),
+						this.__translateGlobalResourceString(setupScript, string.Empty)
+						);
+				else
+				{
+					setupScript = string.Format("__GridEX_startup_scripts__{0} = function doNothing()\r\n{{\r\n{1}\r\n}};", this.ClientID, setupScript);
+
+					this.Page.ClientScript.RegisterStartupScript(
+						typeof(GridEX), string.Format("__GridEX_startup_scripts__{0}__1", this.ClientID), 
+						setupScript);
+				}
+			}
+
+			if(!string.IsNullOrEmpty(_outlookGroupByBoxClientSide))
+			{
+				if(this.IsAJaxEnabled())
+					Janus.Web.Common.JanusCommon.RegisterAJAXStartupScriptEx(
+						GetDefaultScriptManager(), this,
+						typeof(GridEX),
+						string.Format("__GridEX_outlookGroupByBox_setup_{0}", this.ClientID),
+						string.Format("__GridEX_startup_scripts__{0}(evet || window.event);", this.ClientID),
+						this.__translateGlobalResourceString(_outlookGroupByBoxClientSide, string.Empty)
+						);
+				else
+				{
+					string clientSideScript = string.Format("__GridEX_startup_scripts__{0} = function doNothin()\r\n{{\r\n{1}\r\n}};", this.ClientID, _outlookGroupByBoxClientSide);
+					this.Page.ClientScript.RegisterStartupScript(
+						typeof(GridEX), string.Format("__GridEX_outlookGroupByBox_setup_{0}", this.ClientID), 
+						clientSideScript);
+				}
+			}
+		}
 	}
 	#endregion
 }

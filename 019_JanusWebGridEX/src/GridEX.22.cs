@@ -509,8 +509,6 @@ namespace Janus.Web.GridEX
                 this.adc.bfa();
             }
 
-            RegisterGridEXClientDefinition();
-            RegisterStartupScript();
         }
 
         private string bde(string argument)
