@@ -35,5 +35,13 @@ namespace Janus.Web.GridEX
         return false;
       }
     }
-	}
+	
+    // The FilterMode setter of another version also dropped two cached members, which this version's grid does
+    // not hold (its filter row comes from the data manager).
+    private void ResetFilterModeCaches()
+    {
+          aei = null;
+          aej = null;
+    }
+}
 }

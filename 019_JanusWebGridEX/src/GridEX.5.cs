@@ -91,8 +91,6 @@ namespace Janus.Web.GridEX
             this.ViewState[TextDecoder.Decode("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ")] = null;
           else
             this.ViewState[TextDecoder.Decode("ᒯᓒᓕᓝᓎᓛᒶᓘᓍᓎ")] = value;
-          aei = null;
-          aej = null;
         }
       }
     }

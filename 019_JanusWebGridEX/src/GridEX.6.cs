@@ -663,6 +663,14 @@ namespace Janus.Web.GridEX {
             }
             return rowPosition;
         }
+        /// <summary>
+        /// The filter row left the root table without a filter (ahg): the rows shown, worked out once (azl), are
+        /// worked out again from the data.
+        /// </summary>
+        internal void baw() {
+            this.ahg = false;
+            this.agg = null;
+        }
         internal Janus.Data.JanusRow[] azl() {
             if(this.agg == null) {
                 if(ahg) {
