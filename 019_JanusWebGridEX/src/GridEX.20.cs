@@ -597,7 +597,7 @@ namespace Janus.Web.GridEX {
                 if (aeq.RootList != null && aeq.RootList is IBindingList) {
                     return null;
                 }
-                JNSBE newRow =    new JNSBE(((JanusRow) newDataRow).Table as GridEXTable);
+                Data.JNSBE newRow =    new Data.JNSBE(((JanusRow) newDataRow).Table as GridEXTable);
                 return newRow;
             }
             return args.NewRow;

@@ -703,6 +703,24 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The rows under a row that a page range spans (GetChildCount) and that count into the total (GetDirectChildCount).
+		/// </summary>
+		internal static int d(JanusRow r)
+		{
+			return GetChildCount(r);
+		}
+
+		internal static int bgq(JanusRow r)
+		{
+			return GetDirectChildCount(r);
+		}
+
+		/// <summary>
+		/// The grid has raised FormattingRow for the row.
+		/// </summary>
+		internal bool aqi;
+
+		/// <summary>
 		/// Gets the number of non-table based child rows
 		/// </summary>
 		internal static int GetChildCount(JanusRow r)

@@ -4,41 +4,37 @@ using Janus.Data;
 namespace Janus.Web.GridEX.Data
 {
 	/// <summary>
-	/// A data item of the grid: an item of the data source with the values of the table's bound columns read from it
-	/// (each by its data member), kept at the columns' collection index.
+	/// A data item of the grid, kept as a row cache: the values of the table's columns at the columns' index. A new
+	/// row's item starts empty (its values are typed in the grid); an item made from a source item holds the
+	/// values of the bound columns read from it (each by its data member).
 	/// </summary>
-	internal class JNSBE
+	internal class JNSBE : JanusRowCache
 	{
 		private readonly object dataItem;
-		private readonly object[] fieldValues;
 
-		public JNSBE(object dataItem, GridEXTable table)
+		public JNSBE(GridEXTable table)
+		{
+			this.FieldValues = new object[table.Columns.Count];
+		}
+
+		public JNSBE(object dataItem, GridEXTable table) : this(table)
 		{
 			this.dataItem = dataItem;
-			this.fieldValues = new object[table.Columns.Count];
 			foreach (GridEXColumn column in table.Columns)
 			{
 				if (!string.IsNullOrEmpty(column.DataMember))
 				{
-					this.fieldValues[((JanusCollectionElement)column).Index] = DataBinder.GetPropertyValue(dataItem, column.DataMember);
+					this.FieldValues[((JanusCollectionElement)column).Index] = DataBinder.GetPropertyValue(dataItem, column.DataMember);
 				}
 			}
 		}
 
 		/// <summary>
-		/// The item of the data source.
+		/// The item of the data source the values were read from (null for a new row's item).
 		/// </summary>
 		public object DataItem
 		{
 			get { return this.dataItem; }
-		}
-
-		/// <summary>
-		/// The values of the bound columns (an object array indexed like the table's columns).
-		/// </summary>
-		public object FieldValues
-		{
-			get { return this.fieldValues; }
 		}
 	}
 }
