@@ -1,0 +1,36 @@
+using Janus.Web.UI.Tests;
+using Xunit;
+
+namespace Janus.Web.GridEX.Tests
+{
+	// The grid page answers a callback posted as the client posts it (the form with __CALLBACKID and
+	// __CALLBACKPARAM): the grid's dispatcher hands the request to its handler, whose answer comes back.
+	[Collection("Site")]
+	public class CallbackTests
+	{
+		SiteFixture site;
+
+		public CallbackTests(SiteFixture site)
+		{
+			this.site = site;
+		}
+
+		[Fact]
+		public void HierarchyCallbackAnswersWithTheRootTableAlone()
+		{
+			string html = site.Get("GridEX/Grid.aspx");
+			string answer = site.Post("GridEX/Grid.aspx", html, "__CALLBACKID", "Grid", "__CALLBACKPARAM", "GetHierarchyInfo");
+			Assert.Contains("<Hierarchy><Table ", answer);
+			Assert.Contains("ParentKey=\"\" ChildTables=\"0\" /></Hierarchy>", answer);
+		}
+
+		[Fact]
+		public void ChildRowsCallbackForNoRowAnswersEmpty()
+		{
+			string html = site.Get("GridEX/Grid.aspx");
+			string answer = site.Post("GridEX/Grid.aspx", html, "__CALLBACKID", "Grid", "__CALLBACKPARAM", "GetChildRowsByParentRow");
+			Assert.DoesNotContain("<tr", answer);
+			Assert.DoesNotContain("Chair", answer);
+		}
+	}
+}
