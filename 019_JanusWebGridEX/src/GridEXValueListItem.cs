@@ -198,6 +198,23 @@ namespace Janus.Web.GridEX
         }
         #endregion
 
+        /// <summary>
+        /// The item is tracked by its collection: it stores its text and value in its view state when saved.
+        /// </summary>
+        internal bool IsTrackingItem
+        {
+            get { return vo; }
+            set { vo = value; }
+        }
+
+        /// <summary>
+        /// Forgets the state saved in the item's view state.
+        /// </summary>
+        internal void ResetSavedState()
+        {
+            JNSAW.ClearBag(viewState);
+        }
+
         #region IStateManager Members
 
         bool IStateManager.IsTrackingViewState

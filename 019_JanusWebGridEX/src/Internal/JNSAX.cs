@@ -13,9 +13,8 @@ namespace Janus.Web.GridEX.Internal
 		public JNSAX(GridEXCell cell, GridEXFormatStyle formatStyle)
 			: base((JNSS)cell, new GridEXFormatStyle(formatStyle), JNSAX.CellType(cell.Row.RowType), ((JNSS)cell.Row).StyleClass)
 		{
-			string name = string.Format("gridEXCell_{0}_{1}", cell.Row.Table.Key, ((JanusCollectionElement)cell.Column).Index);
-			this.ClassName = JNSAW.EscapeClientName(name);
-			this.ChildClassName = JNSAW.EscapeClientName(name + "_0");
+			this.ClassName = cell.Column.ColumnIDFS;
+			this.ChildClassName = this.ClassName + "_0";
 		}
 
 		private static StyleType CellType(RowType rowType)
