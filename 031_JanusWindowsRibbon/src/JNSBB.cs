@@ -49,14 +49,14 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.DDCommand != null && this.DDCommand.Shortcut != Shortcut.None)
                 {
-                    if (ContainerControl != null)
+                    if (Owner != null)
                     {
-                        if (ContainerControl.Ribbon != null)
-                            return ContainerControl.Ribbon.ShowShortcutInMenus;
+                        if (Owner.Ribbon != null)
+                            return Owner.Ribbon.ShowShortcutInMenus;
                         else
-                            if (ContainerControl is ContextMenuStripControl)
+                            if (Owner is JNSO)
                             {
-                                RibbonContextMenu menu = ((ContextMenuStripControl)ContainerControl).CliContext;
+                                RibbonContextMenu menu = ((JNSO)Owner).RibbonContextMenu;
                                 if (menu != null)
                                     return menu.ShowShortcutInMenus;
                             }
@@ -116,9 +116,9 @@ namespace Janus.Windows.Ribbon
                 {
                     if (DDCommand.Commands.Count > 0)
                         return true;
-                    if (ContainerControl is Gallery)
+                    if (DDCommand is Gallery)
                         return true;
-                    if (ContainerControl is MdiListCommand && ContainerControl.ParentForm != null && ContainerControl.ParentForm.MdiChildren.Length > 0)
+                    if (DDCommand is MdiListCommand && Owner.ParentForm != null && Owner.ParentForm.MdiChildren.Length > 0)
                         return true;
                 }
                 return false;
@@ -164,9 +164,9 @@ namespace Janus.Windows.Ribbon
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             int dropWidth = 18;
-            if (ContainerControl != null)
+            if (Owner != null)
             {
-                Size imageSize = ContainerControl.SmallImageSize;
+                Size imageSize = Owner.SmallImageSize;
                 int imageWidth = imageSize.Width + 8;
                 c = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
                 mm = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
@@ -182,18 +182,18 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font of this item</param>
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            if (ContainerControl != null)
+            if (Owner != null)
             {
                 int dropWidth = 18;
-                CliSmall = JNSDJ.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
+                mv = JNSDJ.ButtonCommandImageAvailable(DDCommand, CommandSizeStyle.Small, 
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList,
                     (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
-                int imageWidth = ContainerControl.SmallImageSize.Width + 8;
+                int imageWidth = Owner.SmallImageSize.Width + 8;
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)
                     val += "   |   " + JNSDJ.ShortcutToText(this.DDCommand.Shortcut);
-                int textWidth = (int)textRenderer.MeasureText(g,val, this.DDCommand.ForegroundStyle, ContainerControl.Font).Width + 1 + 8;
-                CliItemWidth = imageWidth + textWidth + dropWidth;
+                int textWidth = (int)textRenderer.MeasureText(g,val, this.DDCommand.ForegroundStyle, Owner.Font, 0, 0).Width + 1 + 8;
+                Width = imageWidth + textWidth + dropWidth;
             }
         }
 
@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Hot || Selected)
             {
-                bool enabled = IsEnabled;
+                bool enabled = Command.IsEnabled;
 
                 if (enabled)
                     DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, true, false, false);
@@ -258,11 +258,11 @@ namespace Janus.Windows.Ribbon
 
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Alignment = StringAlignment.Near;
-            textRenderer.DrawText(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+            textRenderer.DrawText(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
             if (ShowShortcut)
             {
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, JNSDJ.ShortcutToText(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+                textRenderer.DrawText(g, JNSDJ.ShortcutToText(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
             if (DDCommand != null)
@@ -271,10 +271,10 @@ namespace Janus.Windows.Ribbon
                 {
                     Rectangle infIma = c;
                     infIma.Inflate(2, 2);
-                    DrawCheckBoxText(g, infIma, colorScheme, CliSmall, foreColor);
+                    DrawCheckBoxText(g, infIma, colorScheme, mv, foreColor);
                 }
             }
-            if (CliSmall)
+            if (mv)
                 JNSDJ.CommandButtonDrawImage(g, DDCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
             if (!smallImageSize)
             {
                 Image image = JNSDJ.ObtainBitmap(JNSBM.a());
-                Rectangle bounds = c;
+                Rectangle bounds = this.c;
                 if (image != null)
                 {
                     
@@ -419,7 +419,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (ContainerControl != null && ContainerControl.CommandType == CommandType.Label)
+                if (Command != null && Command.CommandType == CommandType.Label)
                     return false;
                 return true;
             }

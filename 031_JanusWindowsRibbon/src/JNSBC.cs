@@ -20,14 +20,14 @@ namespace Janus.Windows.Ribbon
 			if (((JNSW)this).Owner != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = JNSDJ.ButtonCommandImageAvailable(base.a(), CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
+				mv = JNSDJ.ButtonCommandImageAvailable(base.ButtonCommand, CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).Command), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).Command));
 				int imageWidth = 0;
 				if (mv)
 				{
 					imageWidth = ((JNSW)this).Owner.SmallImageSize.Width + 8;
 				}
 				// The measured width is truncated, then 5 pixels of padding are added.
-				int textWidth = ((int)textRenderer.MeasureText(g, base.Command.Text, base.Command.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
+				int textWidth = ((int)textRenderer.MeasureText(g, base.ButtonCommand.Text, base.ButtonCommand.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
 				// Example: a 16-pixel image gives 24, text measuring 50.7 gives 55, so mu = 24 +
 				// 55 + 18 = 97.
 				Width = imageWidth + textWidth + dropDownButtonWidth;

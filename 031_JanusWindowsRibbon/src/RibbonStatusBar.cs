@@ -1718,13 +1718,13 @@ namespace Janus.Windows.Ribbon
             this.HideToolTip();
             for (int i = 0; i < leftPanelCommands.Count; i++)
             {
-                leftPanelCommands[i].SetRibbon(null);
+                leftPanelCommands[i].SetParentCommand(null);
                 leftPanelCommands[i].CommandsOwner = null;
                 leftPanelCommands[i].Dispose();
             }
             for (int i = 0; i < rightPanelCommands.Count; i++)
             {
-                rightPanelCommands[i].SetRibbon(null);
+                rightPanelCommands[i].SetParentCommand(null);
                 rightPanelCommands[i].CommandsOwner = null;
                     rightPanelCommands[i].Dispose();
             }

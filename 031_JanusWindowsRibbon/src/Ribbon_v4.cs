@@ -688,6 +688,19 @@ namespace Janus.Windows.Ribbon
             set { bfb = value; }
         }
 
+        private bool showShortcutInMenus;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed in menus.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed in menus")]
+        public bool ShowShortcutInMenus
+        {
+            get { return showShortcutInMenus; }
+            set { showShortcutInMenus = value; }
+        }
+
         private bool showShortcutInToolTips;
 
         /// <summary>
