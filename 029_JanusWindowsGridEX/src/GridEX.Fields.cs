@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
 		private bool afg;
 		private bool afr;
 		private Rectangle afv;
-		private ImageSource aal;
+		private ImageSource aal = ImageSource.ExternalImageList;
 		private int vp;
 		private bool xc;
 		private bool aez;
@@ -300,7 +300,6 @@ namespace Janus.Windows.GridEX
 		// behind its rows.
 		private GridEXBuiltInTextList builtInTextList;
 		private ArrayList formatedImages;
-		private MouseHandler mouseHandler;
 		private GridEXWatermarkImage watermarkImage;
 
 		// The currency manager of the bound list, whether the grid handles its events, and whether its list is

@@ -467,7 +467,6 @@ namespace Janus.Windows.Ribbon
         private int defaultCommandHorizontalPadding;
         private VisualStyle visualStyle = VisualStyle.Office2007;
         private bool showSizeGrip = true;
-        private PopupStatusManager popupLink;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RibbonStatusBar"/> class.
@@ -531,7 +530,9 @@ namespace Janus.Windows.Ribbon
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
-                Popup.Refresh(false);
+                Popup.Invalidate(true);
+            if (frameHandler != null)
+                frameHandler.InvalidateNonClientArea();
         }
 
         internal void UpdateLayout()
@@ -651,7 +652,7 @@ namespace Janus.Windows.Ribbon
             if (element != null)
             {
                 Rectangle rectangle = element.ml;
-                if (element is ItemCommandRenderUnit)
+                if (element is JNSBG)
                     rectangle.Inflate(0, -3);
                 return rectangle;
             }
@@ -992,10 +993,10 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal PopupStatusManager Popup
+        internal JNSAI Popup
         {
-            get { return popupLink; }
-            set { popupLink = value; }
+            get { return PopupMenu; }
+            set { PopupMenu = value; }
         }
 
         #endregion
@@ -1621,6 +1622,41 @@ namespace Janus.Windows.Ribbon
             this.leftBarManager.Draw(g, drawKit, this.colorScheme, Font, clientRectangle);
             this.rightBarManager.Draw(g, drawKit, this.colorScheme, Font, clientRectangle);
             drawKit.ResetFormat();
+        }
+
+        // The frame handler of the form whose bottom frame the status bar paints (DrawPopup,
+        // DrawLeftPopup, DrawRightPopup): it follows the status bar's LayoutChanged (c, d), and the
+        // status bar has it repaint the frame when the colours change.
+        private JNSAH frameHandler;
+
+        internal void a(JNSAH handler)
+        {
+            this.frameHandler = handler;
+        }
+
+        internal void c(EventHandler handler)
+        {
+            LayoutChanged += handler;
+        }
+
+        internal void d(EventHandler handler)
+        {
+            LayoutChanged -= handler;
+        }
+
+        internal void a(Graphics g, Rectangle rect, int padding)
+        {
+            DrawPopup(g, rect, padding);
+        }
+
+        internal void a(Graphics g, Rectangle rect, bool border)
+        {
+            DrawLeftPopup(g, rect, border);
+        }
+
+        internal void b(Graphics g, Rectangle rect)
+        {
+            DrawRightPopup(g, rect);
         }
 
         internal void DrawPopup(Graphics g, Rectangle rect, int padding)

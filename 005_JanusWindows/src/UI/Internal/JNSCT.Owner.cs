@@ -37,6 +37,43 @@ namespace Janus.Windows.UI.Internal
 				ChildMenu.HandleCommandCollapsed(command);
 		}
 
+		// The designer's open menu closes the submenu of a command that collapses.
+		internal void OnOpenerCmdCollapsedIfVisible(UICommand command)
+		{
+			if (Visible)
+				HandleCommandCollapsed(command);
+		}
+
+		// A context menu's settings as its UIContextMenu shows it: the item selected at once (popupIndex, -1
+		// for none), how it was dropped, that it is a context menu (no item it drops from) and whether it
+		// activates itself (no form of the application is active); a bar's popups are placed at screen points.
+		internal int popupIndex = -1;
+		internal int ShowDropped;
+		internal bool IsContextMenu;
+		internal bool UseActivate;
+		internal bool UseScreenCoordinates;
+
+		// A context menu dropped from a control (a button's drop-down) is placed as a bar's menu dropped from
+		// its item: below the control, or above it when there is more room there. Given the control's bottom
+		// left and size, it answers the control's top left, the point the menu is then opened at.
+		private Size ownerSize = Size.Empty;
+
+		internal Point DropFrom(Point bottomLeft, Size owner)
+		{
+			ownerSize = owner;
+			byh = true;
+			return new Point(bottomLeft.X, bottomLeft.Y - owner.Height);
+		}
+
+		// The customize dialog lets a press through over an open menu (one of its manager's popup forms) that
+		// holds an item under the screen point.
+		internal JNSCT GetPopupControl() { return this; }
+		internal bool HitTest(Point screen)
+		{
+			Point client = PointToClient(screen);
+			return a(client.X, client.Y) != null;
+		}
+
 		// True for a menu that drops down below its item (from a horizontal bar), false for one that
 		// opens beside it.
 		internal bool Horizontal
