@@ -2564,10 +2564,10 @@ namespace Janus.Windows.Ribbon
             if (verticalScrollBar != null)
             {
                 if (delta < 0)
-                    verticalScrollBar.d(verticalScrollBar.i() + verticalScrollBar.j());
+                    verticalScrollBar.d(verticalScrollBar.k() + verticalScrollBar.l());
                 else if (delta > 0)
-                    verticalScrollBar.d(verticalScrollBar.i() - verticalScrollBar.j());
-                VerticalScrollPosition = verticalScrollBar.i();
+                    verticalScrollBar.d(verticalScrollBar.k() - verticalScrollBar.l());
+                VerticalScrollPosition = verticalScrollBar.k();
             }
         }
 
