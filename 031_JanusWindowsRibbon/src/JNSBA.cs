@@ -18,30 +18,29 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
 
-            CliSmall = JNSDJ.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
+            mv = JNSDJ.ButtonCommandImageAvailable(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.LargeImageList);
 
             textRenderer.WordWrap = false;
             int textWidth = 0;
             if (buttonCommand.Text.Length > 0)
             {
-                textWidth = (int)textRenderer.MeasureText(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font).Width + 1;
-                CliText = true;
-                if (!CliSmall)
+                textWidth = (int)textRenderer.MeasureText(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font, 0, 0).Width + 1;
+                mw = true;
+                if (!mv)
                     textWidth += 4;
             }
             else
-                CliText = false;
+                mw = false;
             int imageWidth = 0;
-            if (CliSmall)
+            if (mv)
                 imageWidth = smallImageSize.Width + 6;
-            CliItemWidth = imageWidth + textWidth;
-            if (CliItemWidth < smallImageSize.Width + 6)
-                CliItemWidth = smallImageSize.Width + 6;
-            SetFullItemWidth(CliItemWidth);
+            Width = imageWidth + textWidth;
+            if (Width < smallImageSize.Width + 6)
+                Width = smallImageSize.Width + 6;
         }
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            if (CliSmall)
+            if (mv)
             {
                 int imageWidth = smallImageSize.Width;
                 int imageHeight = smallImageSize.Height;
@@ -61,7 +60,7 @@ namespace Janus.Windows.Ribbon
             bool isPushed = Pushed;
             bool isChecked = buttonCommand.Checked;
 
-            if (IsEnabled || Active)
+            if (buttonCommand.IsEnabled || Active)
             {
                 if (isHot || isChecked || isPushed) 
                 {
@@ -72,15 +71,15 @@ namespace Janus.Windows.Ribbon
             }
             else
                 DrawRectangle(g, colorScheme);
-            if (CliText)
+            if (mw)
             {
                 Rectangle rectangle = mm;
                 textRenderer.LineAlignment = StringAlignment.Center;
                 textRenderer.Alignment = StringAlignment.Near;
-                textRenderer.DrawText(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
+                textRenderer.DrawText(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, font, foreColor,colorScheme.en,buttonCommand.IsEnabled);
                 textRenderer.WordWrap = false;
             }
-            if (CliSmall)
+            if (mv)
             {
                 JNSDJ.CommandButtonDrawImage(g, buttonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
             }
