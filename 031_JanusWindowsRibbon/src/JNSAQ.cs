@@ -21,7 +21,7 @@ namespace Janus.Windows.Ribbon
         {
             this._galleryItem = item;
             if (item != null)
-                this._galleryItemsOwner = item.Owner as Gallery;
+                this._galleryItemsOwner = item.Gallery;
 
             this.HasValidDescriptionRegion = displayDescription && item.Style != CommandStyle.Image;
         }
@@ -68,7 +68,7 @@ namespace Janus.Windows.Ribbon
 
                 if (this.mw)
                 {
-                    Font font = base.Item.Font;
+                    Font font = base.Owner.Font;
                     int textWidth = (int)textRenderer.MeasureText(g, _galleryItem.Text, _galleryItem.ForegroundStyle, font, width, 0).Width + 1;
 
                     if (this._showDescription)
@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
         {
             StringAlignment textAlignment;
             Gallery sender = this._galleryItemsOwner;
-            bool isRightToLeft = this.Item.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
+            bool isRightToLeft = this.Owner.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
             System.Windows.Forms.TextImageRelation relationship = sender.ItemsTextImageRelation;
 
             switch (sender.ItemsTextAlignment)
@@ -342,17 +342,17 @@ namespace Janus.Windows.Ribbon
             }
 
             // Drawing the text.
-            textRenderer.IsWordWrapping = false;
-            textRenderer.DrawString(g, this._galleryItem.Text, this.mm, this._galleryItem.ForegroundStyle, font, foreColor, colorScheme.en, this._galleryItem.IsEnabled);
+            textRenderer.WordWrap = false;
+            textRenderer.DrawText(g, this._galleryItem.Text, this.mm, this._galleryItem.ForegroundStyle, font, foreColor, colorScheme.en, this._galleryItem.IsEnabled);
             
             // Drawing the description.
             if (this._showDescription)
             {
-                textRenderer.IsWordWrapping = true;
-                textRenderer.TextAlignment = StringAlignment.Near;
+                textRenderer.WordWrap = true;
+                textRenderer.Alignment = StringAlignment.Near;
 
-                textRenderer.DrawString(g, _galleryItem.Description, _descriptionRectangle, _galleryItem.DescriptionForegroundStyle, font, foreColor, colorScheme.en, _galleryItem.IsEnabled);
-                textRenderer.IsWordWrapping = false;
+                textRenderer.DrawText(g, _galleryItem.Description, _descriptionRectangle, _galleryItem.DescriptionForegroundStyle, font, foreColor, colorScheme.en, _galleryItem.IsEnabled);
+                textRenderer.WordWrap = false;
             }
 
             // Drawing the icon.
