@@ -218,7 +218,7 @@ namespace Janus.Windows.Ribbon
 					for (int i = 0; i < this._commands.Count; i++)
 					{
 						CommandBase item = this._commands[i];
-						item.ParentCommand = null;
+						item.SetParentCommand(null);
 						item.CommandsOwner = null;
 						item.Dispose();
 					}
