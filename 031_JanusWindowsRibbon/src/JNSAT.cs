@@ -515,7 +515,7 @@ namespace Janus.Windows.Ribbon
             }
 
 
-            if (HasDialogBox && Group.ShowDialogBox)
+            if (HasDialogBox && Group.DialogButtonVisible)
             {
                 JNSW item = new JNSAV(Ribbon, this);
                 item.CalculateFullItemWidth(g, textRenderer, font);
@@ -1742,8 +1742,8 @@ namespace Janus.Windows.Ribbon
 
                 if (dialogBox.ml.Contains(e.X, e.Y))
                 {
-                    Ribbon.OnCommandClick(CommandCloseReason.CommandClicked);
-                    Group.OnPopupDialogButtonClicked();
+                    Ribbon.CloseDropDown(CommandCloseReason.CommandClicked);
+                    Group.PerformDialogButtonClick();
                 }
             }
             else
