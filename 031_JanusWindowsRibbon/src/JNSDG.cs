@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
 
 		public int GetFullItemHeight(int maximumHeight)
 		{
-			int maxHeight = CommandBase.SmallItemHeight;
+			int maxHeight = Owner.SmallItemHeight;
 			int num;
 
 			foreach (JNSW layoutItemBase in CommandLayoutItems)
@@ -153,7 +153,7 @@ namespace Janus.Windows.Ribbon
 			int mw;
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
-				mw = GetFullItemHeight(layoutItem, CommandBase.SmallItemHeight * CommandBase.MaxItemRows);
+				mw = GetFullItemHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
 				layoutItem.ParentRow = ParentRow;
 				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.GetCalcWidth(), mw);
 				currentLeft += layoutItem.Width + ButtonGroupDistance;
@@ -175,7 +175,7 @@ namespace Janus.Windows.Ribbon
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
-					CommandBase.ActiveInputItem = layoutItem;
+					Owner.ActiveInputItem = layoutItem;
 					return true;
 				}
 			}
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
-					CommandBase.ActiveInputItem = layoutItem;
+					Owner.ActiveInputItem = layoutItem;
 					return true;
 				}
 			}
@@ -231,7 +231,7 @@ namespace Janus.Windows.Ribbon
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
-					CommandBase.ActiveInputItem = layoutItem;
+					Owner.ActiveInputItem = layoutItem;
 					return true;
 				}
 			}
@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
 
 				if (!(layoutItem.Command is SeparatorCommand))
 				{
-					CommandBase.ActiveInputItem = layoutItem;
+					Owner.ActiveInputItem = layoutItem;
 					return true;
 				}
 			}
@@ -305,7 +305,7 @@ namespace Janus.Windows.Ribbon
 						return true;
 					}
 
-					CommandBase.ActiveInputItem = layoutItem;
+					Owner.ActiveInputItem = layoutItem;
 					return true;
 				}
 			}
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
 						return true;
 					}
 
-					CommandBase.ActiveInputItem = layoutItem;
+					Owner.ActiveInputItem = layoutItem;
 					return true;
 				}
 			}
@@ -355,7 +355,7 @@ namespace Janus.Windows.Ribbon
 
 						if (showToolTip)
 						{
-							keyTipTooltip.Show(CommandBase.ParentControl, CommandBase.ParentControl.PointToScreen(
+							keyTipTooltip.Show(Owner.ParentControl, Owner.ParentControl.PointToScreen(
 								layoutItem.GetKeyTipLocation(g, textRenderer, font, command.KeyTip)));
 						}
 
@@ -414,7 +414,7 @@ namespace Janus.Windows.Ribbon
 
 		void ILayoutNavigator.RemoveControls()
 		{
-			if (CommandBase!=null && CommandBase.ParentControl != null)
+			if (Owner != null && Owner.ParentControl != null)
 			{
 				foreach (JNSW layoutItem in CommandLayoutItems)
 				{
@@ -422,9 +422,9 @@ namespace Janus.Windows.Ribbon
 					{
 						Control control = ((BRARORA)layoutItem).Control;
 
-						if (CommandBase.ParentControl.Controls.Contains(control))
+						if (Owner.ParentControl.Controls.Contains(control))
 						{
-							CommandBase.ParentControl.Controls.Remove(control);
+							Owner.ParentControl.Controls.Remove(control);
 						}
 					}
 					else if (layoutItem is ILayoutNavigator)

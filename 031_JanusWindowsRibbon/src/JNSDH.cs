@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
         {
             if (Command.BoxStyle == BoxStyle.Horizontal)
             {
-                int h = Command.SmallItemHeight;
+                int h = Owner.SmallItemHeight;
                 foreach (JNSW item in this.CommandLayoutItems)
                 {
                     int max = GetMinSmallHeight(item, height);
@@ -645,15 +645,15 @@ namespace Janus.Windows.Ribbon
         
         void ILayoutNavigator.RemoveControls()
         {
-            if (Command != null && Command.ParentControl != null)
+            if (Owner != null && Owner.ParentControl != null)
             {
                 foreach (JNSW item in CommandLayoutItems)
                 {
                     if (item is BRARORA)
                     {
                         Control ctrl = ((BRARORA)item).Item;
-                        if (Command.ParentControl.Controls.Contains(ctrl))
-                            Command.ParentControl.Controls.Remove(ctrl);
+                        if (Owner.ParentControl.Controls.Contains(ctrl))
+                            Owner.ParentControl.Controls.Remove(ctrl);
                     }
                     else if (item is ILayoutNavigator)
                     {
