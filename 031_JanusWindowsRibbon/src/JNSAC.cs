@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
                     }
                     bool flag = base.Hot || base.Active;
                     bool flag2 = base.Pushed;
-                    if (base.Selected || ((base.Owner.IsEnabled || base.Active) && (flag || flag2)))
+                    if (base.Selected || ((this.backstageTab.IsEnabled || base.Active) && (flag || flag2)))
                     {
                         this.DrawButtonBackground(g, this.ml, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
                     }
@@ -315,7 +315,7 @@ namespace Janus.Windows.Ribbon
                         System.Drawing.Rectangle rectangle = this.mm;
                         textRenderer.Alignment = System.Drawing.StringAlignment.Center;
                         textRenderer.LineAlignment = System.Drawing.StringAlignment.Near;
-                        textRenderer.DrawText(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.Owner.IsEnabled);
+                        textRenderer.DrawText(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, this.backstageTab.IsEnabled);
                         textRenderer.ShowHotkeyPrefix = false;
                     }
                     if (this.mv)
@@ -352,7 +352,7 @@ namespace Janus.Windows.Ribbon
             {
                 keyTip = global::a.bpk("ᓀ");
             }
-            System.Drawing.SizeF sizeF = textRenderer.DrawText(g, keyTip, font, 0, 0);
+            System.Drawing.SizeF sizeF = textRenderer.MeasureText(g, keyTip, font, 0, 0);
             int x = this.mm.X - (int)sizeF.Width + 4;
             int y = this.mm.Y + this.mm.Height / 2 - (int)sizeF.Height - 4;
             return new System.Drawing.Point(x, y);
@@ -360,7 +360,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
         {
-            if (base.Owner is Janus.Windows.Ribbon.IMouseEventTarget && base.Owner.IsEnabled)
+            if (base.Command is Janus.Windows.Ribbon.IMouseEventTarget && this.backstageTab.IsEnabled)
             {
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
@@ -368,20 +368,20 @@ namespace Janus.Windows.Ribbon
                     {
                         this.g.Ribbon.bg().d(Janus.Windows.Ribbon.CommandCloseReason.CommandClicked);
                     }
-                    base.Owner.InvokeOnClick();
+                    this.backstageTab.InvokeOnClick();
                 }
                 else if (base.Owner != null && base.Owner.MouseDownItem == this && e.Button == System.Windows.Forms.MouseButtons.Right)
                 {
-                    base.Owner.ShowQuickCustomizeMenu(base.Owner);
+                    base.Owner.ShowQuickCustomizeMenu(base.Command);
                 }
-                ((Janus.Windows.Ribbon.IMouseEventTarget)base.Owner).InvokeMouseUp(e);
+                ((Janus.Windows.Ribbon.IMouseEventTarget)base.Command).InvokeMouseUp(e);
                 return;
             }
             if (e.Button == System.Windows.Forms.MouseButtons.Right && base.Owner != null && base.Owner.MouseDownItem == this)
             {
-                if (base.Owner != null && base.Owner.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
+                if (base.Owner != null && base.Command.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
-                    base.Owner.ShowQuickCustomizeMenu(base.Owner);
+                    base.Owner.ShowQuickCustomizeMenu(base.Command);
                 }
             }
         }
