@@ -3088,14 +3088,14 @@ namespace Janus.Windows.Ribbon
                     else if (parentMenu is CommandBase)
                     {
                         if (this.Ribbon != null)
-                            NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
+                            this.Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonContextMenu != null)
                             RibbonContextMenu.SetDirty((Component)(parentMenu as CommandBase), "DropDown");
                         if (RibbonStatusBar != null)
                             RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as CommandBase), "DropDown");
                     }
                     else if (this.parentMenu is Ribbon)
-                        NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
+                        this.Ribbon.a((Component)Ribbon, "DropDown");
                     else if (this.parentMenu is RibbonStatusBar)
                         RibbonStatusBar.UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
                     ItemCollection.InsertInternal(index, dd.JNSW.Command);
@@ -3523,9 +3523,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    NotifyComponentChanged((Component)DropDownItem, "DropDown", null, null);
+                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
                 else if (this.Ribbon != null)
-                    NotifyComponentChanged((Component)ownerRibbon, "DropDown", null, null);
+                    this.Ribbon.a((Component)ownerRibbon, "DropDown");
 
                 collection.Add(command);
                 RemeasureItems();
@@ -3548,9 +3548,9 @@ namespace Janus.Windows.Ribbon
                 isPrimarySelection = false;
                 this.NewItemButton = null;
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
-                    NotifyComponentChanged((Component)DropDownItem, "DropDown", null, null);
+                    DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
                 else if (Ribbon != null)
-                    NotifyComponentChanged((Component)ownerRibbon, "DropDown", null, null);
+                    Ribbon.a((Component)ownerRibbon, "DropDown");
 
                 dcc.Commands.Add(command);
                 RemeasureItems();
@@ -3578,11 +3578,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
+                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
                                 else if (parentMenu is CommandBase)
-                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
+                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
                                 else if (parentMenu is Ribbon)
-                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
+                                    Ribbon.a((Component)Ribbon, "DropDown");
                             }
                             else if (parentMenu is RibbonStatusBar)
                                 ((RibbonStatusBar)parentMenu).UpdateDesignerSelection((Component)(parentMenu as RibbonStatusBar), "DropDown");
@@ -3679,11 +3679,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
+                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
                                 else if (parentMenu is CommandBase)
-                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
+                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
                                 else if (parentMenu is Ribbon)
-                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
+                                    Ribbon.a((Component)Ribbon, "DropDown");
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)
@@ -3696,11 +3696,11 @@ namespace Janus.Windows.Ribbon
                             if (Ribbon != null)
                             {
                                 if (parentMenu is RibbonContextMenu)
-                                    NotifyComponentChanged((Component)(parentMenu as RibbonContextMenu), "Commands", null, null);
+                                    Ribbon.a((Component)(parentMenu as RibbonContextMenu), "Commands");
                                 else if (parentMenu is CommandBase)
-                                    NotifyComponentChanged((Component)(parentMenu as CommandBase), "DropDown", null, null);
+                                    Ribbon.a((Component)(parentMenu as CommandBase), "DropDown");
                                 else if (parentMenu is Ribbon)
-                                    NotifyComponentChanged((Component)Ribbon, "DropDown", null, null);
+                                    Ribbon.a((Component)Ribbon, "DropDown");
                             }
                             CommandCollection col = wi.CommandsOwner;
                             if (col != null)

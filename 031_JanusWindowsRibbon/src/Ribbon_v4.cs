@@ -861,6 +861,15 @@ namespace Janus.Windows.Ribbon
             InvalidateRibbonLayout();
         }
 
+        // The designer hears that a member of a component on the ribbon is about to change.
+        internal void a(Component component, string memberName)
+        {
+            ISite site = component != null && component.Site != null ? component.Site : this.Site;
+            System.ComponentModel.Design.IComponentChangeService service = site != null ? (System.ComponentModel.Design.IComponentChangeService)site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService)) : null;
+            if (service != null && component != null)
+                service.OnComponentChanging(component, TypeDescriptor.GetProperties(component).Find(memberName, true));
+        }
+
         // A command's look changed: the ribbon repaints the group that shows it, or the whole
         // ribbon when no group of the selected tab does.
         internal void UpdateCommand(CommandBase command)
