@@ -15,7 +15,7 @@ namespace Janus.Windows.Ribbon
         internal JNSAR(Ribbon ribbon, Gallery gallery)
             : base(null, null, null, false)
         {
-            this._ribbon = ribbon;
+            this.Ribbon = ribbon;
             _gallery = gallery;
         }
 
@@ -25,8 +25,7 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            this._rectanglePrefWidth = (int)textRenderer.MeasureText(g, "__more_options__", font, 0, 0).Width + 4;
-            base.a(this._rectanglePrefWidth);
+            this.Width = (int)textRenderer.MeasureText(g, "__more_options__", font, 0, 0).Width + 4;
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
@@ -43,7 +42,7 @@ namespace Janus.Windows.Ribbon
 
             using (Brush foreBrush = new SolidBrush(foreColor))
             {
-                textRenderer.DrawString(g, "__more_options__", this.ml, font, foreBrush);
+                textRenderer.DrawText(g, "__more_options__", this.ml, font, foreBrush);
             }
         }
 
@@ -53,7 +52,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="e">Arguments.</param>
         public override void OnMouseUp(MouseEventArgs e)
         {
-            this._ribbon.UnselectItem(_gallery, GalleryController.Name);
+            this.Ribbon.UnselectItem(_gallery, GalleryController.Name);
 
             // Create a new item and add it to the gallery collection.
             GalleryItem newItem = new GalleryItem();

@@ -48,9 +48,9 @@ namespace Janus.Windows.Ribbon
 			{
 				// The command's own role wins unless it is Default; otherwise captioned items read
 				// as static text and plain ones as separators.
-				if (GetCommand() != null && GetCommand().AccessibleRole != AccessibleRole.Default)
+				if (Command != null && Command.AccessibleRole != AccessibleRole.Default)
 				{
-					return GetCommand().AccessibleRole;
+					return Command.AccessibleRole;
 				}
 
 				if (text.Length > 0)
@@ -120,8 +120,8 @@ namespace Janus.Windows.Ribbon
 					textRenderer.Alignment = previousAlignment;
 
 
-					// Only a heading where GetRow returns 0 gets a line along its bottom edge.
-					if (GetRow() == 0)
+					// Only a heading in row 0 gets a line along its bottom edge.
+					if (rowIndex == 0)
 					{
 						g.DrawLine(pen, this.ml.Left, this.ml.Bottom - 1, this.ml.Right - 1, this.ml.Bottom - 1);
 					}
@@ -130,7 +130,7 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				if (GetVisualStyle() == VisualStyle.Office2010)
+				if (VisualStyle == VisualStyle.Office2010)
 				{
 					pen.DashStyle = DashStyle.Dash;
 				}
@@ -139,7 +139,7 @@ namespace Janus.Windows.Ribbon
 				// the item's left edge.
 				if (!simpleStyle)
 				{
-					left += GetOwner().SmallImageSize.Width + 16;
+					left += Owner.SmallImageSize.Width + 16;
 				}
 
 				g.DrawLine(pen, left, this.ml.Top, this.ml.Right - 1, this.ml.Top);
