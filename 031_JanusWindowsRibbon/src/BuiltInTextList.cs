@@ -115,15 +115,15 @@ namespace Janus.Windows.Ribbon
 
             defaultTexts = new string[enumSize];
 
-            defaultTexts[(int)RibbonBuiltInText.Customize] = "Customize Quick Access Toolbar";
+            defaultTexts[(int)RibbonBuiltInText.CustomizeQA] = "Customize Quick Access Toolbar";
             defaultTexts[(int)RibbonBuiltInText.QuickAccessToolbarTooltip] = "Quick Access Toolbar";
             defaultTexts[(int)RibbonBuiltInText.Help] = "Help";
             defaultTexts[(int)RibbonBuiltInText.Collapse] = "Collapse the Ribbon";
             defaultTexts[(int)RibbonBuiltInText.Expand] = "Expand the Ribbon";
             defaultTexts[(int)RibbonBuiltInText.ShowQuickAccessPopup] = "Show above Ribbon only quick access toolbar";
             defaultTexts[(int)RibbonBuiltInText.ShowRibbon] = "Show full Ribbon";
-            defaultTexts[(int)RibbonBuiltInText.AddItemToQuickAccess] = "Add to Quick Access Toolbar";
-            defaultTexts[(int)RibbonBuiltInText.RemoveItemFromQuickAccess] = "Remove from Quick Access Toolbar";
+            defaultTexts[(int)RibbonBuiltInText.AddToQA] = "Add to Quick Access Toolbar";
+            defaultTexts[(int)RibbonBuiltInText.RemoveFromQA] = "Remove from Quick Access Toolbar";
             defaultTexts[(int)RibbonBuiltInText.AddCustomControl] = "Add Custom Control...";
             defaultTexts[(int)RibbonBuiltInText.SubMenuItem] = "";
         }
