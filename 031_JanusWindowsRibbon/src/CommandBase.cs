@@ -650,11 +650,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.Ribbon != null)
                 {
-                    return this.Ribbon.GetBounds(this);
+                    return this.Ribbon.GetCommandBounds(this);
                 }
                 else if (this.RibbonStatusStrip != null)
                 {
-                    return this.RibbonStatusStrip.GetBounds(this);
+                    return this.RibbonStatusStrip.GetCommandBounds(this);
                 }
 
                 return System.Drawing.Rectangle.Empty;
@@ -929,7 +929,7 @@ namespace Janus.Windows.Ribbon
                 this.OuterRibbon.Command_PropertyChanged(this, propertyChanged);
 
             if (this.RibbonStatusStrip != null)
-                this.RibbonStatusStrip.Command_PropertyChanged(this, propertyChanged);
+                this.RibbonStatusStrip.UpdateLayout(this, propertyChanged);
 
         }
 

@@ -870,6 +870,17 @@ namespace Janus.Windows.Ribbon
                 service.OnComponentChanging(component, TypeDescriptor.GetProperties(component).Find(memberName, true));
         }
 
+        // The bounds of a command's element in the selected tab's groups, in the ribbon's client
+        // coordinates, or Rectangle.Empty when no group shows it.
+        internal Rectangle GetCommandBounds(CommandBase command)
+        {
+            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            if (group == null)
+                return Rectangle.Empty;
+            JNSW item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
+            return item != null ? item.ml : group.ml;
+        }
+
         // A command's look changed: the ribbon repaints the group that shows it, or the whole
         // ribbon when no group of the selected tab does.
         internal void UpdateCommand(CommandBase command)
