@@ -37,6 +37,8 @@ namespace Janus.Windows.Ribbon
         private AccessibleObject accessibilityObject;
         internal BackstageMenuLayoutEngine layoutEngine;
         internal bool hideLastClicked = true;
+        // The menu's tab in the tab row while it is shown there.
+        internal JNSAN gv;
 
         #endregion
 

@@ -117,11 +117,11 @@ namespace Janus.Windows.Ribbon
             int num = Janus.Windows.Ribbon.JNSDJ.GetBrightness(baseColor);
             if (num > 120)
             {
-                color2 = Janus.Windows.Ribbon.JNSDJ.b(baseColor, 0.35f);
+                color2 = Janus.Windows.Ribbon.JNSDJ.GetDarkerColor(baseColor, 0.35f);
             }
             else
             {
-                color2 = Janus.Windows.Ribbon.JNSDJ.b(baseColor, 0.1f);
+                color2 = Janus.Windows.Ribbon.JNSDJ.GetDarkerColor(baseColor, 0.1f);
             }
             int[] array = new int[]
             {
@@ -269,12 +269,12 @@ namespace Janus.Windows.Ribbon
                 if (num > 120)
                 {
                     color3 = Janus.Windows.Ribbon.JNSDJ.BlendColors(color, System.Drawing.Color.White, 0.25f);
-                    color2 = Janus.Windows.Ribbon.JNSDJ.a(color, 0.3f);
+                    color2 = Janus.Windows.Ribbon.JNSDJ.GetLightColor(color, 0.3f);
                 }
                 else
                 {
                     color3 = Janus.Windows.Ribbon.JNSDJ.BlendColors(color, System.Drawing.Color.White, 0.15f);
-                    color2 = Janus.Windows.Ribbon.JNSDJ.a(color, 0.6f);
+                    color2 = Janus.Windows.Ribbon.JNSDJ.GetLightColor(color, 0.6f);
                 }
                 using (System.Drawing.Pen pen = new System.Drawing.Pen(color2))
                 {

@@ -705,7 +705,7 @@ namespace Janus.Windows.Ribbon
                         return;
                     }
 
-                    LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, JNSDJ.c(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
+                    LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, JNSDJ.GetGrayColor(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
                     g.FillRectangle(linearGradientBrush, rect2);
                     color = Color.FromArgb(100, color);
                 }
@@ -975,8 +975,8 @@ namespace Janus.Windows.Ribbon
             GraphicsPath path2 = GetExpandedTabPath(bottomR);
 
             using (Brush bottomBrush = new LinearGradientBrush(
-                r, Color.FromArgb(64, JNSDJ.c(bg1, 0.7f)),
-                Color.FromArgb(160, JNSDJ.c(bg1, 0.6f)), LinearGradientMode.Vertical))
+                r, Color.FromArgb(64, JNSDJ.GetGrayColor(bg1, 0.7f)),
+                Color.FromArgb(160, JNSDJ.GetGrayColor(bg1, 0.6f)), LinearGradientMode.Vertical))
             { g.FillPath(bottomBrush, path2); }
 
             using (GraphicsPath path3 = new GraphicsPath())
@@ -1061,8 +1061,8 @@ namespace Janus.Windows.Ribbon
             r.Inflate(-1, 0);
 
             using (Brush brush = new LinearGradientBrush(r,
-                                                               JNSDJ.c(backColor, 0.5f),
-                                                               JNSDJ.c(backColor, 0.2f),
+                                                               JNSDJ.GetGrayColor(backColor, 0.5f),
+                                                               JNSDJ.GetGrayColor(backColor, 0.2f),
                                                                LinearGradientMode.Vertical))
             {
                 g.FillRectangle(brush, r);
@@ -1073,7 +1073,7 @@ namespace Janus.Windows.Ribbon
             g.DrawLine(pen, rect.X + 1, rect.Bottom - 2, rect.X, rect.Bottom - 1);
             pen.Dispose();
 
-            pen = new Pen(Color.FromArgb(160, JNSDJ.c(backColor, 0.75f)));
+            pen = new Pen(Color.FromArgb(160, JNSDJ.GetGrayColor(backColor, 0.75f)));
             g.DrawLine(pen, rect.Right - 2, rect.Y + 2, rect.Right - 2, rect.Bottom - 2);
             g.DrawLine(pen, rect.Right - 2, rect.Bottom - 2, rect.Right - 1, rect.Bottom - 1);
             pen.Dispose();

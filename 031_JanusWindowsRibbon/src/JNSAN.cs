@@ -22,7 +22,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (backstageMenu != null)
 				{
-					return backstageMenu.c();
+					return backstageMenu.AccessibilityObject;
 				}
 				return base.AccessibilityObject;
 			}
@@ -105,7 +105,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color = JNSDJ.BlendColors(backstageMenu.b(), backstageMenu.BackColor, 0.5f);
+			Color color = JNSDJ.BlendColors(backstageMenu.RightColor, backstageMenu.BackColor, 0.5f);
 			if (base.Hot)
 			{
 				color = JNSDJ.BlendColors(color, Color.White, 0.7f);
@@ -121,11 +121,11 @@ namespace Janus.Windows.Ribbon
 			int num = JNSDJ.GetBrightness(backColor);
 			if (num > 120)
 			{
-				color = JNSDJ.b(backstageMenu.a(), 0.15f);
+				color = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.15f);
 			}
 			else
 			{
-				color = JNSDJ.b(backstageMenu.a(), 0.1f);
+				color = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.1f);
 			}
 			using (Pen pen2 = new Pen(color))
 			{
@@ -150,7 +150,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.AddLine(tabBounds.Right - 1, tabBounds.Bottom - 1, tabBounds.X + 1, tabBounds.Bottom - 1);
 			graphicsPath.AddLine(tabBounds.X + 1, tabBounds.Bottom - 1, tabBounds.X + 1, tabBounds.Y + 1);
 			graphicsPath.AddLine(tabBounds.X + 1, tabBounds.Y + 1, tabBounds.X + 2, tabBounds.Y);
-			Color color = backstageMenu.a();
+			Color color = backstageMenu.LeftColor;
 			Color backColor = color;
 			if (rectangle.Height > 0 && rectangle.Width > 0)
 			{
@@ -162,7 +162,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
-			Color color2 = JNSDJ.BlendColors(backstageMenu.b(), backstageMenu.BackColor, 0.1f);
+			Color color2 = JNSDJ.BlendColors(backstageMenu.RightColor, backstageMenu.BackColor, 0.1f);
 			using (Pen pen = new Pen(color2))
 			{
 				g.DrawPath(pen, graphicsPath);
@@ -171,14 +171,14 @@ namespace Janus.Windows.Ribbon
 			b(g, tabBounds, backstageMenu.BackColor);
 			tabBounds.Height--;
 			graphicsPath = GetTabPath(tabBounds);
-			int num = JNSDJ.a(backstageMenu.BackColor);
+			int num = JNSDJ.GetBrightness(backstageMenu.BackColor);
 			if (num > 120)
 			{
-				color2 = JNSDJ.b(backstageMenu.a(), 0.2f);
+				color2 = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.2f);
 			}
 			else
 			{
-				color2 = JNSDJ.b(backstageMenu.a(), 0.1f);
+				color2 = JNSDJ.GetDarkerColor(backstageMenu.LeftColor, 0.1f);
 			}
 			using (Pen pen2 = new Pen(color2))
 			{
@@ -231,7 +231,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			Color c3 = backstageMenu.b();
+			Color c3 = backstageMenu.RightColor;
 			if (base.Hot)
 			{
 				c3 = JNSDJ.BlendColors(c3, Color.White, 0.4f);
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
 			{
 				return;
 			}
-			Color c3 = backstageMenu.b();
+			Color c3 = backstageMenu.RightColor;
 			graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(empty);
 			pathGradientBrush = new PathGradientBrush(graphicsPath);

@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
         {
             if (visibleBounds.Width <= 0 || visibleBounds.Height <= 0)
                 return;
-            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, JNSDJ.c(themeColor, 1f)), LinearGradientMode.Vertical);
+            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, JNSDJ.GetGrayColor(themeColor, 1f)), LinearGradientMode.Vertical);
             Blend blend = new Blend();
             blend.Positions = new float[] { 0f, 0.25F, 0.75F, 1f };
             blend.Factors = new float[] { 0f, 0.1F, 0.3F, 1f };
