@@ -214,8 +214,8 @@ namespace Janus.Windows.Ribbon
                 int maxWidth = 0;
                 if (!isSingleRow)
                 {
-                    maxWidth = JNSDJ.FindBestWidth(g, textRenderer, Group, GroupStyle.ForegroundStyle, font, 0, titleWidth);
-                    RectangleF layoutRectangle = JNSDJ.MeasureString(g, Group.Text,
+                    maxWidth = JNSDJ.countChars(g, textRenderer, Group.Text, GroupStyle.ForegroundStyle, font, 0, titleWidth);
+                    RectangleF layoutRectangle = JNSDJ.MeasureStringCharRanges(g, Group.Text,
                         new Rectangle(0, 0, maxWidth, font.Height * 2), Owner.Font
                     );
 
@@ -696,7 +696,7 @@ namespace Janus.Windows.Ribbon
                 mm = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
 
                 Font font = GroupStyle.ForegroundStyle.GetFont(Owner.Font);
-                titleTextBounds = JNSDJ.MeasureString(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
+                titleTextBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
                 if (Owner.VisualStyle == VisualStyle.Office2010)
                     titleTextBounds.Y -= 3;
 
@@ -1605,9 +1605,9 @@ namespace Janus.Windows.Ribbon
                 {
                     DrawHotTrackedVerticalImage(graphics, colorScheme);
 
-                    JNSDJ.DrawIcon(graphics, Group.Icon, Group.Image, Group.ImageIndex,
+                    JNSDJ.DrawButtonImage(graphics, Group.Icon, Group.Image, Group.ImageIndex,
                        Group.ImageKey,
-                       Owner.GetImageList(Owner),
+                       Owner.GetImageList(Group),
                        this.subImageRectangle, Group.IsEnabled, false, colorScheme
                        );
                 }
@@ -1658,7 +1658,7 @@ namespace Janus.Windows.Ribbon
 
                 using (Pen shadow = new Pen(Color.FromArgb(130, Color.White)))
                 {
-                    JNSDJ.DrawTextEffect(g, this.titleWidth, r1, 1, shadow);
+                    JNSDJ.DrawVerticalArrow(g, this.titleWidth, r1, 1, shadow);
                 }
 
                 Color col = colorScheme.RibbonGroupTextColor;
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
 
                 using (Pen titleBarLine = new Pen(col))
                 {
-                    JNSDJ.DrawTextEffect(g, titleWidth, titleTextBounds, 1, titleBarLine);
+                    JNSDJ.DrawVerticalArrow(g, titleWidth, titleTextBounds, 1, titleBarLine);
                 }
             }
             else
@@ -1689,8 +1689,8 @@ namespace Janus.Windows.Ribbon
             {
                 DrawSubImageBox(g, colorScheme);
 
-                JNSDJ.DrawIcon(g, Group.Icon, Group.Image, Group.ImageIndex,
-                    Group.ImageKey, Owner.GetImageList(Owner),
+                JNSDJ.DrawButtonImage(g, Group.Icon, Group.Image, Group.ImageIndex,
+                    Group.ImageKey, Owner.GetImageList(Group),
                     this.subImageRectangle, Group.IsEnabled, false, colorScheme);
             }
         }
