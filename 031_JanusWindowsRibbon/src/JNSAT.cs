@@ -207,14 +207,14 @@ namespace Janus.Windows.Ribbon
         {
             if (vertical)
             {
-                titleWidth = (int)textRenderer.MeasureText(g, "AAA", GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                titleWidth = (int)textRenderer.MeasureText(g, "AAA", Group.ForegroundStyle, font, 0, 0).Width;
                 if (titleWidth < 12)
                     titleWidth = 12;
 
                 int maxWidth = 0;
                 if (!isSingleRow)
                 {
-                    maxWidth = JNSDJ.countChars(g, textRenderer, Group.Text, GroupStyle.ForegroundStyle, font, 0, titleWidth);
+                    maxWidth = JNSDJ.countChars(g, textRenderer, Group.Text, Group.ForegroundStyle, font, 0, titleWidth);
                     RectangleF layoutRectangle = JNSDJ.MeasureStringCharRanges(g, Group.Text,
                         new Rectangle(0, 0, maxWidth, font.Height * 2), Owner.Font
                     );
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    maxWidth = (int)textRenderer.MeasureText(g, Group.Text, GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                    maxWidth = (int)textRenderer.MeasureText(g, Group.Text, Group.ForegroundStyle, font, 0, 0).Width;
                 }
 
                 if (maxWidth > Owner.LargeImageSize.Width + 10)
@@ -575,7 +575,7 @@ namespace Janus.Windows.Ribbon
             this.width = Width;
 
             // calculeaza latimea titlului
-            int titleWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, font, 0, 0).Width + 1;
+            int titleWidth = (int)textRenderer.MeasureText(g, Text, Group.ForegroundStyle, font, 0, 0).Width + 1;
             if (vertical)
                 titleWidth += 2;
 
@@ -682,7 +682,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                textWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, Owner.Font, 0, 0).Width;
+                textWidth = (int)textRenderer.MeasureText(g, Text, Group.ForegroundStyle, Owner.Font, 0, 0).Width;
 
                 dialogBox = null;
                 textWidth = width;
@@ -695,12 +695,12 @@ namespace Janus.Windows.Ribbon
 
                 mm = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
 
-                Font font = GroupStyle.ForegroundStyle.GetFont(Owner.Font);
+                Font font = Group.ForegroundStyle.GetFont(Owner.Font);
                 titleTextBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
                 if (Owner.VisualStyle == VisualStyle.Office2010)
                     titleTextBounds.Y -= 3;
 
-                GroupStyle.ForegroundStyle.ReleaseFont();
+                Group.ForegroundStyle.ResetFont();
                 RemoveContainersControlFromParent();
 
                 titleRectangle = Rectangle.Empty;
@@ -897,7 +897,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.LineAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -1592,7 +1592,7 @@ namespace Janus.Windows.Ribbon
 
                 foreColor = Ribbon.ForeColorDark;
 
-                textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1649,7 +1649,7 @@ namespace Janus.Windows.Ribbon
                 textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
-                textRenderer.DrawText(g, this.Text, mm, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(g, this.Text, mm, Group.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
