@@ -503,7 +503,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.CommandType == CommandType.ContainerControl)
                     {
-                        item.AttachContainerGroup(itemGroup.Bounds);
+                        item.AttachContainerGroup(itemGroup.GetBounds());
                     }
 
                     if (item.CommandType == CommandType.ButtonGroup)
@@ -785,7 +785,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSDK group in groupLayout)
                 {
-                    if (group.HasResizableItem(ignoreSizingState))
+                    if (group.ResizeToNextSize(ignoreSizingState))
                         return true;
                 }
             }
@@ -801,9 +801,9 @@ namespace Janus.Windows.Ribbon
                     for (int i = groupLayout.Count - 1; i >= 0; i--)
                     {
                         JNSDK group = groupLayout[i];
-                        if (group.HasResizableItem(true))
+                        if (group.ResizeToNextSize(true))
                         {
-                            group.ResizeItems();
+                            group.PerformNextResize();
                             Measure(g, textRenderer, font);
                             break;
                         }
