@@ -496,7 +496,7 @@ namespace Janus.Windows.Ribbon
                 if (colNum >= 0)
                     colDone = mColumns[colNum];
                 if (colDone != null)
-                    return colDone.SelectGoDown(selectedItem);
+                    return colDone.SelectNextDown(selectedItem);
             }
             return false;
         }
@@ -532,7 +532,7 @@ namespace Janus.Windows.Ribbon
                 if (colNum >= 0)
                     colDone = mColumns[colNum];
                 if (colDone != null)
-                    return colDone.SelectGoUp(selectedItem);
+                    return colDone.SelectPreviousDown(selectedItem);
             }
             return false;
         }
