@@ -1517,7 +1517,7 @@ namespace Janus.Windows.Ribbon
         JNSO ICommandHost.ChildMenu
         {
             get { return childMenu; }
-            set { childMenu = value; }
+            set { this.a(value); }
         }
 
         CommandCollection ICommandHost.Commands
