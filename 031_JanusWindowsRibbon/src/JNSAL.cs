@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
             {
                 JNSDJ.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
                     tab.ImageKey, Owner.GetImageList(this.Command), c,
-                    tab.h(), false, colorScheme);
+                    tab.CommandEnabled, false, colorScheme);
             }
 
             if (RendersOnGlass)
@@ -396,7 +396,7 @@ namespace Janus.Windows.Ribbon
                     SmoothingMode mode = g.SmoothingMode;
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.h());
+                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.CommandEnabled);
                     renderer.brk();
                     g.SmoothingMode = mode;
                     g.TextRenderingHint = hint;
@@ -404,13 +404,13 @@ namespace Janus.Windows.Ribbon
                 else
                 {
                     JNSDJ.a(g, tab.Text, mm, f, foreColor, colorScheme.en,
-                    tab.h(), tab.ForegroundStyle);
+                    tab.CommandEnabled, tab.ForegroundStyle);
                 }
             }
             else
             {
                 textRenderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
-                    tab.h());
+                    tab.CommandEnabled);
             }
         }
         #endregion
