@@ -397,7 +397,7 @@ namespace Janus.Windows.Ribbon
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
                     renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.CommandEnabled);
-                    renderer.brk();
+                    renderer.ResetFormat();
                     g.SmoothingMode = mode;
                     g.TextRenderingHint = hint;
                 }

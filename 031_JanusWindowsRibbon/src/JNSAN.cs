@@ -325,7 +325,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSDL jNSDL = new JNSDL(false);
 				jNSDL.DrawText(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
-				jNSDL.brk();
+				jNSDL.ResetFormat();
 			}
 			else
 			{
