@@ -403,7 +403,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSDJ.a(g, tab.Text, mm, f, foreColor, colorScheme.en,
+                    JNSDJ.DrawTextPath(g, tab.Text, mm, f, foreColor, colorScheme.en,
                     tab.CommandEnabled, tab.ForegroundStyle);
                 }
             }

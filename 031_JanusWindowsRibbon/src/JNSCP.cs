@@ -194,7 +194,7 @@ namespace Janus.Windows.Ribbon
                 visibleBounds.Width - 2, visibleBounds.Height - 5 + this.Ribbon.activeTabHeightOffset - 5);
             if (fillRectangle.Width <= 0 || fillRectangle.Height <= 0) return;
             {
-                Color colorTab = JNSDJ.a (themeColor, Color.White, 0.75F);
+                Color colorTab = JNSDJ.BlendColors(themeColor, Color.White, 0.75F);
                 using (LinearGradientBrush linearBrush = new LinearGradientBrush(fillRectangle,
                     System.Drawing.Color.FromArgb(170, colorTab),
                     System.Drawing.Color.FromArgb(5, colorTab),
