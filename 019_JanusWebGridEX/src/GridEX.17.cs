@@ -201,10 +201,6 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddValue("OperationMode", this.OperationMode);
 			}
-			if (this.outlookAppearanceStyle != null)
-			{
-				writer.AddValue("OutlookAppearanceStyle", outlookAppearanceStyle);
-			}
 			if (!this.RepeatBrokenHierarchy)
 			{
 				writer.AddValue("RepeatBrokenHierarchy", this.RepeatBrokenHierarchy);
@@ -464,6 +460,12 @@ namespace Janus.Web.GridEX
 				{
 					this.ProcessDropDownPopupContentByItem(eventArgument);
 					callbackName = "DropDownPopupContentByItem";
+					renderResult = true;
+				}
+				else if (eventArgument.IndexOf("CustomCallBack", 0) == 0)
+				{
+					this.u(eventArgument);
+					callbackName = "CustomCallBack";
 					renderResult = true;
 				}
 				else if (eventArgument.IndexOf("GetNextPage", 0) == 0)

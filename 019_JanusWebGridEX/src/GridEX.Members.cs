@@ -152,7 +152,11 @@ namespace Janus.Web.GridEX
 		private bool isCurrentLayoutLoadedByCode;
 		private bool isLayoutLoading;
 		private bool isViewStateTrackingStarted;
-		private bool isSelectableFields;
+		/// <summary>
+		/// Whether a layout loads onto the grid's existing structure (the root table, its child tables, columns and
+		/// column sets keep their items and take the layout's settings) rather than replacing it.
+		/// </summary>
+		internal bool isSelectableFields;
 		private bool isExpandDropDownsCollectionNeeded;
 		private string lastLoadedLayoutString;
 		private string lastLoadedQualifiedLayoutString;
@@ -563,7 +567,6 @@ namespace Janus.Web.GridEX
 			}
 			return table == null ? null : table.DefaultView;
 		}
-	
 
 		private System.Collections.Hashtable clientFeatures;
 
@@ -665,5 +668,15 @@ namespace Janus.Web.GridEX
 		{
 			return GridEX.IsByteArrayType(type);
 		}
-}
+
+		/// <summary>
+		/// Connects the grid to its new root table: the rows it made for the old one are dropped, so they are made
+		/// anew for the new table.
+		/// </summary>
+		private void ConnectRootTable()
+		{
+			this.agh = null;
+			this.GetActiveRows().Clear();
+		}
+	}
 }

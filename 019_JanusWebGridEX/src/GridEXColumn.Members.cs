@@ -77,7 +77,17 @@ namespace Janus.Web.GridEX
 				return null;
 			}
 		}
-	
+
+		/// <summary>
+		/// Sets the column's width from a width in pixels that an older layout holds (-1 for none).
+		/// </summary>
+		internal void a(int width)
+		{
+			if (width != -1)
+			{
+				this.Width = System.Web.UI.WebControls.Unit.Pixel(width);
+			}
+		}
 
 		/// <summary>
 		/// The width in pixels the column takes in the table: its own width, with the given width the first column
@@ -146,5 +156,24 @@ namespace Janus.Web.GridEX
 			this.visibleIndex = -1;
 			this.columnOrder = -1;
 		}
-}
+
+		/// <summary>
+		/// Sets the column's width in pixels, as a layout stores it (-1 leaves the width unset).
+		/// </summary>
+		internal void a(int width)
+		{
+			if (width != -1)
+			{
+				this.Width = Unit.Pixel(width);
+			}
+		}
+
+		/// <summary>
+		/// The class name that names the column's cells in the style rules of a selected row's first and last cells.
+		/// </summary>
+		internal string ColumnIDFS
+		{
+			get { return JNSAW.b(this.e()); }
+		}
+	}
 }

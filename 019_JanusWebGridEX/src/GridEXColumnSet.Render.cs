@@ -72,9 +72,9 @@ namespace Janus.Web.GridEX
     {
       if (Table.GridEX.HasVisualStyleVersion == false && Table.GridEX.HasDownLevelVisualStyle == false)
       {
-        if (style.Appearance != Appearance.Custom && style.BackColor != style.HeaderAppereance.BackColor)
+        if (style.Appearance != Appearance.Custom && style.BackColor != style.GetDefaultBackColor())
         {
-          style.ResetHeaderAppereance();
+          style.ApplyAppearanceStyleAttributes();
         }
         style.AddAttributesToRender(writer);
       }
@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX
         {
           GridEXFormatStyle tempStyle = new GridEXFormatStyle();
           Table.GridEX.a().a(tempStyle, GridEXSchemeElement.ColumnSetHeaderCaption);
-          tempStyle.e(writer);
+          tempStyle.AddCellAppearanceToRender(writer);
           tempStyle.AddAttributesToRender(writer);
         }
       }
@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX
       writer.RenderBeginTag(HtmlTextWriterTag.Td);
 
       writer.AddStyleAttribute(HtmlTextWriterStyle.Width, ConstantRenderNE.m_adi);
-      if (forceHeight && Table.GridEX.m_constanta == false)
+      if (forceHeight)
       {
         writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "24px");
       }
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX
 
       for (int i = 0; i < ColumnCount; i++)
       {
-        columnWidth = GridEXColumn.a(i == 0 && maxHeaderWidth != -1? maxHeaderWidth :  -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, Table.BoundField);
+        columnWidth = GridEXColumn.ActualWidth(i == 0 && maxHeaderWidth != -1? maxHeaderWidth :  -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, InheritableBoolean.Default);
         if (columnWidth != -1)
         {
           totalWidth += columnWidth;
@@ -374,7 +374,7 @@ namespace Janus.Web.GridEX
         writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
         for (int i = 0; i < ColumnCount; i++)
         {
-          width = GridEXColumn.a(i == 0 && maxHeaderWidth != -1 ? maxHeaderWidth : -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, Table.BoundField);
+          width = GridEXColumn.ActualWidth(i == 0 && maxHeaderWidth != -1 ? maxHeaderWidth : -1, GetColumnWidth(i), i == 0 && index == 0 && Table.PreviewRow && Table.ExpandablePreviewRows, InheritableBoolean.Default);
           if (width != -1)
           {
             writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
@@ -625,7 +625,6 @@ namespace Janus.Web.GridEX
       writer.RenderEndTag();
       writer.RenderEndTag();
     }
-  
 
     /// <summary>
     /// The last sub-column of the set that one of its columns occupies (-1 when the set holds none).
@@ -651,5 +650,5 @@ namespace Janus.Web.GridEX
         return last;
       }
     }
-}
+  }
 }
