@@ -1088,7 +1088,7 @@ namespace Janus.Windows.GridEX
 		{
 			GridEXFormatStyle fs = GetRowStyle(row);
 			// The font is resolved with cjo(Font), using the control's Font, before it is spread
-			// into the style; a(true) is then called on the result.
+			// into the style; a(true) then makes the result a plain style that can be set elsewhere.
 			ApplyFont(fs, fs.GetFont(Font));
 			fs.a(true);
 			return fs;

@@ -105,6 +105,25 @@ namespace Janus.Windows.GridEX
 			return this.Merge(gridRow == null ? null : gridRow.ApplyRowFormatStyle());
 		}
 
+		// Makes the style a plain one that no grid or table holds (no predefined style, no owner), so that it can be
+		// set to a table's, column's or cell's style.
+		internal void a(bool standalone)
+		{
+			if (standalone)
+			{
+				this.predefinedStyle = PredefinedStyle.None;
+				this.owner = null;
+				this.GridEX = null;
+				this.GridEXTable = null;
+			}
+		}
+
+		// Whether the style draws a background image, which a drawn item keeps within the rows' area.
+		internal bool cjr()
+		{
+			return this.BackgroundImage != null;
+		}
+
 		// Puts every value of the style back to its default.
 		public void Reset()
 		{
