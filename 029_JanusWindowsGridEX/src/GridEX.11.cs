@@ -419,10 +419,11 @@ namespace Janus.Windows.GridEX
                             if (wt.ajq.ItemType == LayoutItemType.ColumnHeader &&
                                 !wt.ajq.Column.AllowGroup)
                                 wt.a(false);
-                            // When s() or t() is true for the dragged item's table, the box row
-                            // must belong to that same table. Otherwise it must belong to that
-                            // table's a() table, or to RootTable when a() is null.
-                            if (wt.ajq.Table.s() || wt.ajq.Table.t())
+                            // When the dragged item's table is the root table, or its parent table
+                            // does not group by the item's column (CanGroupBy), the box row must belong
+                            // to that same table. Otherwise it must belong to the parent table, or to
+                            // RootTable when there is none.
+                            if (wt.ajq.Table._IsRoot() || wt.ajq.Table.ParentTable == null || wt.ajq.Column == null || !wt.ajq.Table.ParentTable.CanGroupBy(wt.ajq.Column))
                             {
                                 if (row.Table != wt.ajq.Table)
                                     wt.a(false);
