@@ -1185,6 +1185,9 @@ namespace Janus.Windows.GridEX
                 return true;
             if (!UpdateData())
                 return false;
+            // A position no row stands at (t) makes nothing current.
+            if (position != -3 && !t(position))
+                return false;
             GridEXRow row = position == -3 ? null : GetRow(position);
             if (row == null && position != -3)
                 return false;

@@ -412,6 +412,7 @@ namespace Janus.Windows.GridEX
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
          aah = new ControlStyle(this);
+         CreatePredefinedStyles();
          // The container of the cell editors, shown over the cell being edited.
          yb = new Janus.Windows.GridEX.EditControls.JNSCA();
          this.Controls.Add(yb);
