@@ -180,8 +180,52 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		// Position among the table's columns, and the place in a column set (row, column and spans).
-		public int Position { get; set; }
+		// Position among the table's columns: its place in the Columns collection until one is set. Setting one moves
+		// the columns between the old and the new place by one, so a table's positions stay 0 to Count - 1.
+		private int position = -1;
+
+		public int Position
+		{
+			get
+			{
+				if (this.position >= 0 || this.Table == null)
+					return this.position < 0 ? 0 : this.position;
+				return this.Table.Columns.IndexOf(this);
+			}
+			set
+			{
+				GridEXTable table = this.Table;
+				if (table == null)
+				{
+					this.position = value;
+					return;
+				}
+				int count = table.Columns.Count;
+				if (value > count - 1)
+					value = count - 1;
+				if (value < 0)
+					value = 0;
+				int old = this.Position;
+				if (old == value)
+					return;
+				foreach (GridEXColumn column in table.Columns)
+				{
+					if (column == this)
+						continue;
+					int place = column.Position;
+					if (old < value && place > old && place <= value)
+						column.position = place - 1;
+					else if (old > value && place >= value && place < old)
+						column.position = place + 1;
+					else
+						column.position = place;
+				}
+				this.position = value;
+				this.OnSettingsChanged();
+			}
+		}
+
+		// The place in a column set (row, column and spans).
 		public GridEXColumnSet ColumnSet { get; set; }
 		public int RowIndex { get; set; }
 		public int ColumnIndex { get; set; }
