@@ -58,6 +58,8 @@ namespace Janus.Windows.GridEX.EditControls
             }
             m_CurrentEdit.BorderStyle = System.Windows.Forms.BorderStyle.None;
             m_CurrentEdit.ValueType = NumericEditValueType.Int32;
+            // An empty position box (no current record) holds a null value.
+            m_CurrentEdit.NullBehavior = NumericEditNullBehavior.AllowNull;
             m_CurrentEdit.FormatMask = NumericEditFormatMask.Number;
             m_CurrentEdit.TextAlign = HorizontalAlignment.Right;
             m_CurrentEdit.Multiline = false;
