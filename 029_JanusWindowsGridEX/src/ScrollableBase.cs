@@ -173,7 +173,7 @@ namespace Janus.Windows.GridEX
 				int x = this.IsRightToLeft() ? rect.Left + verticalWidth : rect.Left + navigatorWidth;
 				this.horizontalScrollBar.Bounds = new Rectangle(x, rect.Bottom - horizontalHeight, Math.Max(0, rect.Width - verticalWidth - navigatorWidth), horizontalHeight);
 			}
-			if (navigator)
+			if (navigator && this.fx.IsHandleCreated)
 			{
 				int x = this.IsRightToLeft() ? rect.Right - navigatorWidth : rect.Left;
 				this.fx.Location = new Point(x, rect.Bottom - horizontalHeight);
@@ -277,6 +277,7 @@ namespace Janus.Windows.GridEX
 			navigator.MoveToRow += new EventHandler(this.OnNavigatorMoveToRow);
 			navigator.Resize += new EventHandler(this.OnNavigatorSizeChanged);
 			navigator.HandleCreated += new EventHandler(this.OnNavigatorSizeChanged);
+			navigator.LocationChanged += new EventHandler(this.OnNavigatorSizeChanged);
 			this.Controls.Add(navigator);
 			this.AdjustLayout();
 		}
@@ -291,7 +292,8 @@ namespace Janus.Windows.GridEX
 			this.OnNavigatorMoveToRow(this.fx.Item);
 		}
 
-		// The navigator sizes itself once it has a handle and whenever its texts, count or buttons change.
+		// The navigator sizes itself once it has a handle and whenever its texts, count or buttons change; it is placed
+		// once it has a handle, and again when its window is moved from that place (as the window made for it arrives).
 		private void OnNavigatorSizeChanged(object sender, EventArgs e)
 		{
 			this.AdjustLayout();
