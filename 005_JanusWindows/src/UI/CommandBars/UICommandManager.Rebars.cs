@@ -6,7 +6,7 @@ namespace Janus.Windows.UI.CommandBars
 {
 	// What the rebars, rows, bars and popup menus ask of the manager under their own names: whether the bars
 	// hold their layout back (f), the drop target of a dragged command (A), the bars laid out again after a
-	// merged command is hidden (r), the open menus closed (HideCommands, b), the next bar taking the keyboard
+	// merged command is hidden (r), the open menus closed (HideCommands), the menu focus (b), the next bar taking the keyboard
 	// (F), the predefined styles the rebars and toolbars start from, the context menu a component holds, and
 	// the customize dialog's Modify Selection menu.
 	public partial class UICommandManager
@@ -26,17 +26,18 @@ namespace Janus.Windows.UI.CommandBars
 			_dropSide = dropSide;
 		}
 
-		// The menus open on the bars close; the active bar keeps its own unless includeActiveBar is set.
-		internal void HideCommands(bool includeActiveBar)
+		// A click on a rebar closes the menus open on every bar; unless keepFocus is set, no bar keeps the
+		// menu focus.
+		internal void HideCommands(bool keepFocus)
 		{
 			foreach (UICommandBar bar in this.CommandBars)
-			{
-				if (includeActiveBar || bar != this.ActiveBar)
-					bar.CloseActiveMenus(CommandCloseReason.AppClicked);
-			}
+				bar.CloseActiveMenus(CommandCloseReason.AppClicked);
+			if (!keepFocus)
+				this.SetFocus(false);
 		}
 
-		internal void b(bool includeActiveBar) { this.HideCommands(includeActiveBar); }
+		// A bar that opens a popup takes the menu focus from the bar that had it (b(false), then d(bar)).
+		internal void b(bool focus) { this.SetFocus(focus); }
 
 		// Ctrl+Tab in a menu: the next visible bar after the active one selects its first item.
 		internal void F()
@@ -50,7 +51,7 @@ namespace Janus.Windows.UI.CommandBars
 				UICommandBar bar = this.CommandBars[(start + i + count) % count];
 				if (bar.Visible && bar != this.ActiveBar)
 				{
-					this.HideCommands(true);
+					this.HideCommands(false);
 					bar.SelectNextElement();
 					return;
 				}

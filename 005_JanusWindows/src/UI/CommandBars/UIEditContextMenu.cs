@@ -269,7 +269,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     pasteCommand.IsEnabled = false;
                 }
-                else if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Text))
+                else if (Clipboard.ContainsText(TextDataFormat.Text))
                 {
                     pasteCommand.IsEnabled = true;
                 }
