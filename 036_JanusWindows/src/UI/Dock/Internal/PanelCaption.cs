@@ -198,7 +198,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			m_captionBounds = m_parentPanel.DisplayRectangle;
 			if (m_parentPanel.GroupedPanelsShowGroupBorder && m_parentPanel.IsInLockedGroup)
 				m_captionBounds.Inflate(1, 1);
-			m_captionBounds.Height = m_parentPanel.CaptionHeight;
+			m_captionBounds.Height = m_parentPanel.GetCaptionBarHeight();
 
 			if (m_parentPanel.ParentGroup != null)
 			{
