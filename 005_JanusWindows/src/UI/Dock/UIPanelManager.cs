@@ -823,19 +823,50 @@ namespace Janus.Windows.UI.Dock
 
 		#region Styles
 
+		/// <summary>
+		/// A caption's style: the palette's caption colours (back, gradient, text) for the caption style, or
+		/// the active caption's, with the default panel settings' style of that caption over them.
+		/// </summary>
 		internal UIFormatStyle GetDefaultStyle(PanelCaptionStyle captionStyle, bool active)
 		{
+			PanelColors back, gradient, text;
+			UIFormatStyle settings;
 			if (active)
-				return _defaultPanelSettings.ActiveCaptionFormatStyle;
-			switch (captionStyle)
 			{
-				case PanelCaptionStyle.Dark:
-					return _defaultPanelSettings.DarkCaptionFormatStyle;
-				case PanelCaptionStyle.Light:
-					return _defaultPanelSettings.LightCaptionFormatStyle;
-				default:
-					return _defaultPanelSettings.CaptionFormatStyle;
+				back = PanelColors.ActiveCaption;
+				gradient = PanelColors.ActiveCaptionGradient;
+				text = PanelColors.PressedElementText;
+				settings = _defaultPanelSettings.ActiveCaptionFormatStyle;
 			}
+			else
+			{
+				switch (captionStyle)
+				{
+					case PanelCaptionStyle.Dark:
+						back = PanelColors.DarkCaption;
+						gradient = PanelColors.DarkCaptionGradient;
+						text = PanelColors.DarkCaptionText;
+						settings = _defaultPanelSettings.DarkCaptionFormatStyle;
+						break;
+					case PanelCaptionStyle.Light:
+						back = PanelColors.LightCaption;
+						gradient = PanelColors.LightCaptionGradient;
+						text = PanelColors.LightCaptionText;
+						settings = _defaultPanelSettings.LightCaptionFormatStyle;
+						break;
+					default:
+						back = PanelColors.Caption;
+						gradient = PanelColors.CaptionGradient;
+						text = PanelColors.CaptionText;
+						settings = _defaultPanelSettings.CaptionFormatStyle;
+						break;
+				}
+			}
+			UIFormatStyle style = new UIFormatStyle();
+			style.BackColor = GetDefaultColor(back);
+			style.BackColorGradient = GetDefaultColor(gradient);
+			style.ForeColor = GetDefaultColor(text);
+			return style.Append(settings);
 		}
 
 		internal UIFormatStyle GetPanelStyle(PanelCaptionStyle captionStyle, bool active)
@@ -845,7 +876,7 @@ namespace Janus.Windows.UI.Dock
 
 		internal UIFormatStyle GetActiveCaptionFormatStyle()
 		{
-			return _defaultPanelSettings.ActiveCaptionFormatStyle;
+			return GetDefaultStyle(PanelCaptionStyle.Standard, true);
 		}
 
 		internal UIFormatStyle GetDisabledCaptionFormatStyle()
