@@ -29,12 +29,12 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// A member whose caption drags its whole group shows a grip at the caption's start while the
-		/// group may be dragged.
+		/// A member of an Office task pane, whose caption is the selector of the pane's panels, shows a
+		/// grip before the selector while the pane may be dragged.
 		/// </summary>
 		internal bool ShowDragHandle
 		{
-			get { return ParentGroup != null && ParentGroup.DragsAsGroup() && ParentGroup.OkToDrag(); }
+			get { return ShowTabsList && ParentGroup.OkToDrag(); }
 		}
 
 		/// <summary>
