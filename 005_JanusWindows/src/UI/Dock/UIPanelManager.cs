@@ -886,17 +886,43 @@ namespace Janus.Windows.UI.Dock
 			return style;
 		}
 
-		private static UIFormatStyle GetStateStyle(UIStateStyles styles, bool hot, bool selected, bool pressed, bool disabled)
+		// A tab's or caption button's style in its state: the palette's colours of that state, with the
+		// settings' style of the state over them.
+		private UIFormatStyle GetStateStyle(UIStateStyles styles, bool hot, bool selected, bool pressed, bool disabled)
 		{
+			UIFormatStyle palette = new UIFormatStyle();
+			UIFormatStyle settings;
 			if (disabled)
-				return styles.DisabledFormatStyle;
-			if (pressed)
-				return styles.PressedFormatStyle;
-			if (selected)
-				return styles.SelectedFormatStyle;
-			if (hot)
-				return styles.HotFormatStyle;
-			return styles.FormatStyle;
+			{
+				palette.ForeColor = GetDefaultColor(PanelColors.DisabledText);
+				settings = styles.DisabledFormatStyle;
+			}
+			else if (pressed)
+			{
+				palette.BackColor = GetDefaultColor(PanelColors.PressedElement);
+				palette.BackColorGradient = GetDefaultColor(PanelColors.PressedElementGradient);
+				palette.ForeColor = GetDefaultColor(PanelColors.PressedElementText);
+				settings = styles.PressedFormatStyle;
+			}
+			else if (selected)
+			{
+				palette.BackColor = GetDefaultColor(PanelColors.SelectedTab);
+				palette.ForeColor = GetDefaultColor(PanelColors.CaptionText);
+				settings = styles.SelectedFormatStyle;
+			}
+			else if (hot)
+			{
+				palette.BackColor = GetDefaultColor(PanelColors.HotElement);
+				palette.BackColorGradient = GetDefaultColor(PanelColors.HotElementGradient);
+				palette.ForeColor = GetDefaultColor(PanelColors.HotElementText);
+				settings = styles.HotFormatStyle;
+			}
+			else
+			{
+				palette.ForeColor = GetDefaultColor(PanelColors.CaptionText);
+				settings = styles.FormatStyle;
+			}
+			return palette.Append(settings);
 		}
 
 		internal UIFormatStyle GetTabButtonFormatStyle(bool hot, bool selected, bool pressed, bool disabled)
