@@ -348,6 +348,8 @@ namespace Janus.Windows.UI.Internal
 			cp.Height = toolTipBounds.Height;
 			cp.Width = toolTipBounds.Width;
 			cp.Parent = IntPtr.Zero;
+			// The window has no caption text (Mono's window creation takes no null caption).
+			cp.Caption = string.Empty;
 			// Tool window keeps it off the taskbar and topmost keeps it over the owner form.
 			cp.ExStyle = NativeMethods.WS_EX_TOOLWINDOW |
 				NativeMethods.WS_EX_TOPMOST;
