@@ -36,11 +36,6 @@ namespace Janus.Windows.GridEX
 {
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
-        internal void v()
-        {
-            a(false);
-        }
-
         /// <summary>
         /// Measures the group-by band at the top of the client area and stores its height in vw.
         /// When the box is hidden or there is no root table, vw becomes 0 and nothing is measured,

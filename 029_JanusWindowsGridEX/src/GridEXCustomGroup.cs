@@ -47,22 +47,6 @@ namespace Janus.Windows.GridEX
 			get { return this.CollectionOwner as GridEXTable; }
 		}
 
-		// Once the table's columns are bound again: the composite columns that have lost their field are dropped.
-		internal void cor()
-		{
-			GridEXColumn[] columns = this.CompositeColumns;
-			if (columns == null)
-				return;
-			System.Collections.Generic.List<GridEXColumn> kept = new System.Collections.Generic.List<GridEXColumn>();
-			foreach (GridEXColumn column in columns)
-			{
-				if (column != null && column.a() != null)
-					kept.Add(column);
-			}
-			if (kept.Count != columns.Length)
-				this.CompositeColumns = kept.ToArray();
-		}
-
 		// The table of the group: the one it is loaded for, else the one whose collection holds it.
 		internal GridEXTable MainTable
 		{

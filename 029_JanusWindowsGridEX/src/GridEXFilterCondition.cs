@@ -94,22 +94,6 @@ namespace Janus.Windows.GridEX
 			return (GridEXFilterCondition)this.BaseClone();
 		}
 
-		// Once the table's columns are bound again: the sub-conditions on a column that has lost its field are
-		// dropped, the others looked through in turn.
-		internal void cln()
-		{
-			if (this.Conditions == null)
-				return;
-			for (int i = this.Conditions.Count - 1; i >= 0; i--)
-			{
-				GridEXFilterCondition condition = this.Conditions[i];
-				if (condition.Column != null && condition.Column.a() == null)
-					((System.Collections.IList)this.Conditions).RemoveAt(i);
-				else
-					condition.cln();
-			}
-		}
-
 		// Whether a data row meets the condition and its sub-conditions.
 		internal bool Evaluate(JanusRow row)
 		{
