@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (childTable.akz)
                     {
-                        childTable.a(clientBounds.Width);
+                        childTable.AutoSizeColumns(clientBounds.Width);
                     }
                 }
             }
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
             // horizontal scrolling is needed.
             if (RootTable != null)
             {
-                vi = RootTable.a(false);
+                vi = RootTable.GetTableWidth(false);
             }
             else
             {
@@ -392,7 +392,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
-                                        layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
+                                        layoutRow.azy = !JNSDN.c(currentRow) && previousRow!=null ;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)
@@ -488,10 +488,10 @@ namespace Janus.Windows.GridEX
                                 {
                                     GridEXFormatStyle formatStyle = GetTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo totalRow;
-                                    // When table.a() is true, the total row is built without the
+                                    // A root table's total row is built without the
                                     // previous row; otherwise the previous row is passed just as
                                     // for data rows.
-                                    if (table.a())
+                                    if (table._IsRoot())
                                     {
                                         totalRow = table.d(graphics, row, null, formatStyle, bw() );
                                     }
@@ -522,11 +522,11 @@ namespace Janus.Windows.GridEX
 
                                 break;
                         }
-                        // For root-table rows, rowPosition is reset to row.a(), so empty rows
+                        // For root-table rows, rowPosition is reset to the row's Position, so empty rows
                         // added later continue counting from the last root row.
                         if (row.Table == RootTable)
                         {
-                            rowPosition = row.a();
+                            rowPosition = row.Position;
                         }
                         layoutRow.gridEXRow = row;
                         // e holds the row-manager index, which links the painted row back to its
