@@ -663,6 +663,14 @@ namespace Janus.Web.GridEX {
             }
             return rowPosition;
         }
+        /// <summary>
+        /// The filter row left the root table without a filter (ahg): the rows shown, worked out once (azl), are
+        /// worked out again from the data.
+        /// </summary>
+        internal void baw() {
+            this.ahg = false;
+            this.agg = null;
+        }
         internal Janus.Data.JanusRow[] azl() {
             if(this.agg == null) {
                 if(ahg) {
@@ -798,9 +806,8 @@ namespace Janus.Web.GridEX {
 
             if(this.RootTable != null) {
                 this.RootTable.SetGridEX(this);
-                this.a(true);
+                this.OnRootTableChanged(true);
             }
-            aeq.amk = true;
             aic = false;
         }
         #endregion

@@ -687,6 +687,19 @@ namespace Janus.Windows.Ribbon
             set { bfb = value; }
         }
 
+        private bool showShortcutInMenus;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed in menus.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed in menus")]
+        public bool ShowShortcutInMenus
+        {
+            get { return showShortcutInMenus; }
+            set { showShortcutInMenus = value; }
+        }
+
         private bool showShortcutInToolTips;
 
         /// <summary>
@@ -846,6 +859,26 @@ namespace Janus.Windows.Ribbon
         internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
         {
             InvalidateRibbonLayout();
+        }
+
+        // The designer hears that a member of a component on the ribbon is about to change.
+        internal void a(Component component, string memberName)
+        {
+            ISite site = component != null && component.Site != null ? component.Site : this.Site;
+            System.ComponentModel.Design.IComponentChangeService service = site != null ? (System.ComponentModel.Design.IComponentChangeService)site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService)) : null;
+            if (service != null && component != null)
+                service.OnComponentChanging(component, TypeDescriptor.GetProperties(component).Find(memberName, true));
+        }
+
+        // The bounds of a command's element in the selected tab's groups, in the ribbon's client
+        // coordinates, or Rectangle.Empty when no group shows it.
+        internal Rectangle GetCommandBounds(CommandBase command)
+        {
+            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            if (group == null)
+                return Rectangle.Empty;
+            JNSW item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
+            return item != null ? item.ml : group.ml;
         }
 
         // A command's look changed: the ribbon repaints the group that shows it, or the whole
