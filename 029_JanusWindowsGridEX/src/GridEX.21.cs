@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX
 
 			if (!useClip)
 			{
-				if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+				if (style.BackgroundImage != null || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 				{
 					useClip = true;
 				}
@@ -239,11 +239,11 @@ namespace Janus.Windows.GridEX
 				Region clipRegion = null, oldClip = null;
 				if (useClip)
 				{
-					// The clip is the visible part of the inflated item; for cjr() styles and
+					// The clip is the visible part of the inflated item; for styles with a background image and
 					// group headers it is further limited to o(). An empty result returns before
 					// graphics.Clip is touched, and the children are not painted either.
 					Rectangle clipRect = Rectangle.Intersect(clipBounds, this.InflateForGridlines(item, bounds));
-					if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+					if (style.BackgroundImage != null || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 					{
 						clipRect = Rectangle.Intersect(clipRect, this.GetRowsBounds());
 					}
@@ -1087,10 +1087,10 @@ namespace Janus.Windows.GridEX
 		public GridEXFormatStyle GetRowFormatStyle(GridEXRow row)
 		{
 			GridEXFormatStyle fs = GetRowStyle(row);
-			// The font is resolved with cjo(Font), using the control's Font, before it is spread
-			// into the style; a(true) is then called on the result.
+			// The font is resolved with the control's Font before it is spread into the style; the
+			// result is detached from the grid style it was made from.
 			ApplyFont(fs, fs.GetFont(Font));
-			fs.a(true);
+			fs.Owner = null;
 			return fs;
 		}
 
@@ -1117,7 +1117,7 @@ namespace Janus.Windows.GridEX
 				fs = fs.Merge(cell.GetCellStyle());
 			}
 			ApplyFont(fs, fs.GetFont(Font));
-			fs.a(true);
+			fs.Owner = null;
 			return fs;
 		}
 

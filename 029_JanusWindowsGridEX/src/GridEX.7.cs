@@ -741,7 +741,7 @@ namespace Janus.Windows.GridEX
             {
                 if( xq.a() == row || xq.RowType != RowType.FilterRow && xq.a().DataSourceManager == null )
                 {
-                    this.j( false );
+                    this.tryEndEdit( false );
                     currentRowReset = true;
                     this.ChangeCurrentRow((GridEXRow)null, false);
                     this.xs = null;
@@ -793,7 +793,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Responds to a change below row. Every visible group header and total row gets apm, and
-        /// each visible row that row descends from gets apm only when its app is false. If the
+        /// each visible row that row descends from gets apm unless its FormattingRow handlers are running. If the
         /// current row wraps row and xr is false, c(row) also runs for it.
         /// </summary>
         internal void b(JanusRow row)
@@ -813,7 +813,7 @@ namespace Janus.Windows.GridEX
                 if (row != null && row.IsDescendentOf(visibleRow.a()))
                 {
                     invalidated = true ;
-                    visibleRow.apm =!visibleRow.app ;
+                    visibleRow.apm =!visibleRow.isFormatting ;
                 }
             }
             invalidated |= !( gridRow == null );

@@ -19,6 +19,20 @@ namespace Janus.Windows.GridEX
 			this.az();
 		}
 
+		// Makes the row at a position current without committing the edit of the row left (it was removed), and
+		// selects it; a current row already at the position stays as it is.
+		internal void m(int position)
+		{
+			if (this.xq == null || this.xq.Position != position)
+			{
+				GridEXRow row = position == -3 ? null : this.GetRow(position);
+				if (row == null && position != -3)
+					return;
+				this.ChangeCurrentRow(row, this.xq == null || position >= this.xq.Position);
+			}
+			this.az();
+		}
+
 		// Scrolls the table view to a horizontal position, kept within the scroll bar's range: the rows are laid out
 		// at the new position and the shown pixels moved, or the grid repainted.
 		internal void d(int position)
