@@ -419,10 +419,10 @@ namespace Janus.Windows.GridEX
                             if (wt.ajq.ItemType == LayoutItemType.ColumnHeader &&
                                 !wt.ajq.Column.AllowGroup)
                                 wt.a(false);
-                            // When s() or t() is true for the dragged item's table, the box row
+                            // When the dragged item's table is the root or a self-referencing table, the box row
                             // must belong to that same table. Otherwise it must belong to that
-                            // table's a() table, or to RootTable when a() is null.
-                            if (wt.ajq.Table.s() || wt.ajq.Table.t())
+                            // table's parent table, or to RootTable when it has none.
+                            if (wt.ajq.Table._IsRoot() || wt.ajq.Table.IsSelfReferencingTableInternal)
                             {
                                 if (row.Table != wt.ajq.Table)
                                     wt.a(false);

@@ -1195,7 +1195,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Does nothing when row is already in xq. The outgoing row gets CancelEdit when its a()
         /// holds and xr is false; this runs before xq is replaced so it applies to the old row. A
-        /// NewRecord row gets h() before it becomes current. ui takes the DataRow of a record, and
+        /// NewRecord row has its changed flag read from its cells (d()) before it becomes current. ui takes the DataRow of a record, and
         /// for other rows it is cleared only when isForward is true. aN() runs after the switch.
         /// </summary>
         void ChangeCurrentRow(GridEXRow row, bool isForward)
@@ -1207,7 +1207,7 @@ namespace Janus.Windows.GridEX
                     xq.CancelEdit();
 
                 if (row != null && row.RowType == RowType.NewRecord)
-                    row.h();
+                    row.d();
 
                 if (row != null && row.RowType == RowType.Record)
                     ui = row.DataRow;
@@ -1420,7 +1420,7 @@ namespace Janus.Windows.GridEX
             }
             // Horizontal adjustment is made only for a visible column of this grid. The row layout
             // is built with a temporary Graphics that is disposed right after offset is computed
-            // from rowLayout.a(bw()), ClientRectangle.Left and ge.
+            // from the frozen columns' right edge, ClientRectangle.Left and the border width.
             if (column != null && column.Visible)
             {
                 if (column.Table == null || column.Table.GridEX != this)
@@ -1429,7 +1429,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle style = GetHeaderFormatStyle(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
                 LayoutRowInfo rowLayout = column.Table.Layout(g, null, null, style, bw(), true);
-                int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + ge;
+                int offset = rowLayout.GetRightEdge(bw()) - ClientRectangle.Left + BorderWidth;
 
                 g.Dispose();
                 g = null;

@@ -365,13 +365,13 @@ namespace Janus.Windows.GridEX
 			this.n(false);
 			CurrentColumn = yf;
 			yf = null;
-			// Restoring continues only while Row is still -2. aJ runs first, and the saved
+			// Restoring continues only while Row is still -2. The filter cell's editor opens again first, and the saved
 			// selection is applied only when one was captured (start >= 0) and a text box still
 			// exists.
 			if (Row != -2)
 				return;
 
-			aJ();
+			StartCellEdit(false, '\0', false);
 			if (selectionStart >= 0 && EditTextBox != null)
 			{
 				EditTextBox.SelectionStart = selectionStart;

@@ -570,7 +570,7 @@ namespace Janus.Windows.GridEX
 												}
 											}
 											// A bound column sets Cells[column].Value and then
-											// refreshes the cell through a, h and e. An
+											// refreshes the row's changed flag and the cell's condition style. An
 											// UnboundFetch column only stores the value in the
 											// cell through a.
 											if (!(column.BoundMode == Janus.Windows.GridEX.ColumnBoundMode.UnboundFetch))
@@ -578,8 +578,8 @@ namespace Janus.Windows.GridEX
 												xq.Cells[column].Value = ecuce.Value;
 
 												xq.Cells[column.Index].SetValue(xq.Cells[column].Value, true);
-												xq.h();
-												xq.Cells[column.Index].e();      
+												xq.d();
+												xq.Cells[column.Index].bvi = false;
 											}
 											else
 											{
@@ -1087,7 +1087,8 @@ namespace Janus.Windows.GridEX
 						DataChanged = false;
 						OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(xq));
 					}
-					bf();
+					// The open editor is placed and styled again for the row's restored values.
+					updateEditControl();
 				}
 			}
 		}

@@ -119,6 +119,15 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Once a new row's data row is made, a cell changed before writes its value into it.
+		internal void c()
+		{
+			if (this.DataChanged)
+			{
+				this.Value = this.Value;
+			}
+		}
+
 		// Whether the cell holds a value: neither null nor DBNull.
 		public bool HasValue
 		{
