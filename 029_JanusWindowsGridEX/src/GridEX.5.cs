@@ -391,16 +391,46 @@ namespace Janus.Windows.GridEX
 			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, yo);
 		}
 
-		/// <summary>
-		/// Returns a drawing whose avy items are the caption, optional expand box and selector,
-		/// then a header and a cell for each shown field. Its awd size is the card width by the
-		/// summed height.
-		/// </summary>
 		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
 		{
             if (RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
                 return b(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
+            return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth, null);
+		}
 
+		/// <summary>
+		/// The card of a table that uses column sets: the fields of its visible sets, set by set in their order of
+		/// position, each set's columns row by row.
+		/// </summary>
+		private Janus.Windows.GridEX.Internal.JNSCJ b(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
+		{
+			ArrayList sets = new ArrayList(RootTable.ColumnSets);
+			sets.Sort(new GridEXColumnSetCollection.PositionComparer());
+			ArrayList fields = new ArrayList();
+			foreach (GridEXColumnSet set in sets)
+			{
+				if (!set.Visible)
+					continue;
+				for (int setRow = 0; setRow < RootTable.ColumnSetRowCount; setRow++)
+				{
+					for (int setColumn = 0; setColumn < set.ColumnCount; setColumn++)
+					{
+						GridEXColumn column = set[setRow, setColumn];
+						if (column != null && !fields.Contains(column))
+							fields.Add(column);
+					}
+				}
+			}
+			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth, (GridEXColumn[])fields.ToArray(typeof(GridEXColumn)));
+		}
+
+		/// <summary>
+		/// Returns a drawing whose avy items are the caption, optional expand box and selector,
+		/// then a header and a cell for each shown field (the table's columns by position, or the given fields).
+		/// Its awd size is the card width by the summed height.
+		/// </summary>
+		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth, GridEXColumn[] fields)
+		{
 		    int captionHeight = 0;
 
             // The height of the image size also serves as the minimum height for ImageAndText fields and as
@@ -416,14 +446,14 @@ namespace Janus.Windows.GridEX
 
             if (yz)
             {
-                if (row.CardCaptionText.Length > 0 && row.Table.Columns.bbp != null)
+                if (row.CardCaptionText.Length > 0 && row.Table.Columns.CardCaptionColumn != null)
                 {
                     Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.GetStringFormatter(gridStyle, !UseCompatibleTextRendering);
                     // The caption is measured at cardWidth - 4 within the caption column's
-                    // MinLines and MaxLines, plus 8 pixels. Without caption text, or without bbp,
+                    // MinLines and MaxLines, plus 8 pixels. Without caption text, or without a caption column,
                     // it is a single font line plus 8; for example, a font height of 15.4 gives
                     // 23.
-                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.GetBestHeight(g, gridStyle.GetFont(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
+                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.GetBestHeight(g, gridStyle.GetFont(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.CardCaptionColumn.MinLines, RootTable.Columns.CardCaptionColumn.MaxLines) + 8;
                     ftext.Dispose();
                 }
                 else
@@ -437,8 +467,8 @@ namespace Janus.Windows.GridEX
                 Janus.Windows.GridEX.Internal.LayoutItem captionItem = item;
                 item.LeftMargin = 2;
 
-                if (RootTable.Columns.bbq != null)
-                    item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(GetImageList());
+                if (RootTable.Columns.CardCaptionColumn != null)
+                    item.CaptionImage = row.Cells[RootTable.Columns.CardCaptionColumn.Index].GetImage(GetImageList());
 
                 if (this.aes && HasRowError(row))
                     item.CaptionImage = this.bv();
@@ -527,6 +557,9 @@ namespace Janus.Windows.GridEX
 					if (hCaptionWidth > maxCaptionWidth)
 						maxCaptionWidth = hCaptionWidth;
 				}
+
+				if (fields != null)
+					columns = fields;
 
 				// The label column is capped at cardWidth - 4, so very long header text cannot
 				// take the whole card.

@@ -85,6 +85,22 @@ namespace Janus.Windows.GridEX
 			return first;
 		}
 
+		// The column whose cell captions the cards, after the grid's CardCaptionPrefix, and gives the caption its image:
+		// the first visible column in position order that is no row selector; null when none shows.
+		internal GridEXColumn CardCaptionColumn
+		{
+			get
+			{
+				GridEXColumn first = null;
+				foreach (GridEXColumn column in this)
+				{
+					if (column.Visible && !column.ActAsSelector && (first == null || column.Position < first.Position))
+						first = column;
+				}
+				return first;
+			}
+		}
+
 		// The visible column shown at the given position (columns ordered by Position).
 		public GridEXColumn GetColumnInPosition(int position)
 		{

@@ -272,7 +272,24 @@ namespace Janus.Windows.GridEX
 		public string RowHeaderImageKey { get; set; } = "";
 		public int RowHeaderImageIndex { get; set; } = -1;
 		public string PreviewRowText { get; set; } = "";
-		public string CardCaptionText { get; set; } = "";
+		// The caption of the row's card: the text set, else the grid's CardCaptionPrefix and the text of the table's
+		// card caption column.
+		private string cardCaptionText;
+
+		public string CardCaptionText
+		{
+			get
+			{
+				if (this.cardCaptionText != null)
+					return this.cardCaptionText;
+				GridEXTable table = this.Table;
+				GridEXColumn column = table == null ? null : table.Columns.CardCaptionColumn;
+				if (column == null || this.gridEX == null)
+					return "";
+				return this.gridEX.CardCaptionPrefix + this.Cells[column.Index].Text;
+			}
+			set { this.cardCaptionText = value; }
+		}
 		public bool PreviewRowVisible { get; set; } = true;
 
 		// Whether an edit begun on the row has not yet been ended or cancelled.
