@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
-			if (this.ds.VisualStyle == VisualStyle.Standard)
+			if (this.ds.IsThemed)
 			{
 				if (item.Pressed || item.Hot)
 				{

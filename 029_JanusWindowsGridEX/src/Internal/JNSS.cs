@@ -149,7 +149,8 @@ namespace Janus.Windows.GridEX.Internal
 			int columnCount = 0;
 			for (int i = start; i < end; i++)
 				columnCount += ((ColumnGroup)groups[i]).Widths.Length;
-			int rowCount = Math.Max(this.table.ColumnSetRowCount, 1);
+			// Plain columns have one header row; column sets have the table's ColumnSetRowCount.
+			int rowCount = this.table.CellLayoutMode == CellLayoutMode.UseColumnSets ? Math.Max(this.table.ColumnSetRowCount, 1) : 1;
 			page.widths = new int[columnCount];
 			page.columnSets = new GridEXColumnSet[columnCount];
 			page.cells = new JNSR[rowCount, columnCount];
