@@ -1,0 +1,119 @@
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.GridEX;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// The grid's data jobs as a user has them: sorting by a header click, groups with totals, the filter, child
+	// tables and layout files.
+	public partial class GridEXTests
+	{
+		// Sales in two regions.
+		private static DataTable CreateSales()
+		{
+			DataTable sales = new DataTable("Sales");
+			sales.Columns.Add("Region", typeof(string));
+			sales.Columns.Add("Amount", typeof(int));
+			sales.Rows.Add("North", 10);
+			sales.Rows.Add("South", 20);
+			sales.Rows.Add("North", 30);
+			return sales;
+		}
+
+		private GridEX CreateBoundSales()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateSales();
+			grid.RetrieveStructure();
+			Application.DoEvents();
+			return grid;
+		}
+
+		[Fact]
+		public void ClickingAColumnHeaderSortsTheRowsByThatColumn()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Point header = FindHeaderRow(grid);
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			int x = header.X;
+			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != name)
+				x++;
+			Point click = grid.PointToScreen(new Point(x + 5, header.Y));
+
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+
+			Assert.Equal(1, grid.RootTable.SortKeys.Count);
+			Assert.Equal("Gamma", grid.GetRow(0).Cells["Name"].Value);
+			Assert.Equal("Alpha", grid.GetRow(2).Cells["Name"].Value);
+		}
+
+		[Fact]
+		public void GroupingByAColumnMakesGroupRowsThatCollapseAndExpandWithTheirTotals()
+		{
+			GridEX grid = CreateBoundSales();
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
+			Application.DoEvents();
+
+			grid.CollapseGroups();
+			Assert.Equal(2, grid.RowCount);
+			Assert.Equal(RowType.GroupHeader, grid.GetRow(0).RowType);
+			grid.ExpandGroups();
+			Assert.Equal(5, grid.RowCount);
+			Assert.Equal(60, System.Convert.ToInt32(grid.GetTotal(grid.RootTable.Columns["Amount"], AggregateFunction.Sum)));
+		}
+
+		[Fact]
+		public void ApplyFilterKeepsTheMatchingRowsAndRemoveFiltersShowsAllAgain()
+		{
+			GridEX grid = CreateBoundCustomers();
+
+			grid.RootTable.ApplyFilter(new GridEXFilterCondition(grid.RootTable.Columns["Name"], ConditionOperator.Equal, "Beta"));
+			Application.DoEvents();
+			Assert.Equal(1, grid.RowCount);
+			Assert.Equal("Beta", grid.GetRow(0).Cells["Name"].Value);
+
+			grid.RemoveFilters();
+			Application.DoEvents();
+			Assert.Equal(3, grid.RowCount);
+		}
+
+		[Fact]
+		public void ChildTableRowsShowUnderTheirParentWhenItIsExpanded()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.Hierarchical = true;
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			Application.DoEvents();
+			Assert.Equal(1, grid.RootTable.ChildTables.Count);
+			int collapsed = grid.RowCount;
+
+			grid.ExpandRecords();
+			Application.DoEvents();
+
+			Assert.True(grid.RowCount > collapsed);
+		}
+
+		[Fact]
+		public void ALayoutFileSavedAndLoadedAgainRestoresTheColumnWidths()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			name.Width = 140;
+			MemoryStream file = new MemoryStream();
+			grid.SaveLayoutFile(file);
+
+			name.Width = 60;
+			file.Position = 0;
+			grid.LoadLayoutFile(file);
+
+			Assert.Equal(140, grid.RootTable.Columns["Name"].Width);
+		}
+	}
+}
