@@ -45,11 +45,6 @@ namespace Janus.Web.GridEX
             }
 		}
 		
-		internal string GetUrl(string scriptName)
-		{
-			return this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX), string.Format("Janus.Web.GridEX.Scripts.{0}", scriptName));
-		}
-		
 		internal object GetScriptManager()
 		{
 			if (this.ahs == null)

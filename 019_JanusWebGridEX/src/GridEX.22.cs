@@ -506,7 +506,7 @@ namespace Janus.Web.GridEX
 
             if (this.adc != null)
             {                
-                this.adc.bfa();
+                this.adc.RegisterCultureScripts();
             }
 
         }

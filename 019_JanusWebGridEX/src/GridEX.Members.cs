@@ -678,5 +678,26 @@ namespace Janus.Web.GridEX
 			this.agh = null;
 			this.GetActiveRows().Clear();
 		}
+
+		/// <summary>
+		/// The address of one of the grid's client scripts, served from its resources.
+		/// </summary>
+		internal string GetUrl(string scriptName)
+		{
+			return this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX), string.Format("Janus.Web.GridEX.Scripts.{0}", scriptName));
+		}
+
+		/// <summary>
+		/// The name of the built-in image of a drop-down button.
+		/// </summary>
+		internal static readonly string un = "jsDropDown.gif";
+
+		/// <summary>
+		/// The image of the calendar popup's drop-down button: the grid's DropDownButtonImage, else the built-in one.
+		/// </summary>
+		internal string t()
+		{
+			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.bbf(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
+		}
 	}
 }

@@ -72,7 +72,7 @@ namespace Janus.Web.GridEX
             writer.AddStyleAttribute(a.ase(@"ᓍᓒᓜᓙᓕᓊᓢ"), a.ase(@"ᓗᓘᓗᓎ"));
             writer.AddStyleAttribute(a.ase(@"ᓟᓒᓜᓒᓋᓒᓕᓒᓝᓢ"), a.ase(@"ᓑᓒᓍᓍᓎᓗ"));
             writer.AddStyleAttribute(a.ase(@"ᓣᒖᓒᓗᓍᓎᓡ"), a.ase(@"ᒚᒙᒙᒚ"));
-            if (Owner.i())
+            if (IsMozilla)
             {
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Height,
                     Unit.Pixel(250).ToString());
@@ -83,7 +83,7 @@ namespace Janus.Web.GridEX
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Height,
                     Unit.Pixel(170).ToString());
             }
-            if (Owner.y())
+            if (Owner.RightToLeft)
             {
                 writer.AddAttribute(a.ase(@"ᓍᓒᓛ"), a.ase(@"ᓛᓝᓕ"));
             }
@@ -92,7 +92,7 @@ namespace Janus.Web.GridEX
             gridexadvstyle.c(writer);
             // The name attribute mirrors ClientID only when i() is true, matching the other name
             // attributes set under the same test in Render.
-            if (Owner != null && Owner.i())
+            if (Owner != null && IsMozilla)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Name, ClientID);
             }
@@ -168,10 +168,10 @@ namespace Janus.Web.GridEX
 
             sb.Append(a.ase(@"ᒉᑶᑳᒥᒘᓜᓝᓢᓕᓎᒧᑶᑳ"));
 
-            // In R() mode the block is only stored here and Render writes it. Otherwise it is
+            // In callback mode (S) the block is only stored here and Render writes it. Otherwise it is
             // registered under a key that includes ClientID, so each instance adds its own block
             // once, and the calendar script is registered as well.
-            if (Owner != null && Owner.R)
+            if (Owner != null && Owner.S)
             {
                 _scriptST = new StringBuilder();
                 _scriptST.Append(sb.ToString());
@@ -204,7 +204,7 @@ namespace Janus.Web.GridEX
                 JanusClient.SupportsUpLevelScripts(Owner)))
             {
                 dummy = string.Format(a.ase(@"ᒥᓜᓌᓛᓒᓙᓝᒉᓝᓢᓙᓎᒦᒋᓝᓎᓡᓝᒘᓓᓊᓟᓊᓜᓌᓛᓒᓙᓝᒋᒉᓕᓊᓗᓐᓞᓊᓐᓎᒦᒋᓓᓊᓟᓊᓜᓌᓛᓒᓙᓝᒋᒉᓜᓛᓌᒦᒋᓤᒙᓦᒋᒧᒥᒘᓜᓌᓛᓒᓙᓝᒧ"),
-                        Owner.d(a.ase(@"ᓐᓛᓒᓍᒮᓁᓌᓊᓕᓎᓗᓍᓊᓛᒗᓓᓜ")));
+                        Owner.GetUrl(a.ase(@"ᓐᓛᓒᓍᒮᓁᓌᓊᓕᓎᓗᓍᓊᓛᒗᓓᓜ")));
 
             }
             if (dummy.Length > 0)
@@ -240,9 +240,9 @@ namespace Janus.Web.GridEX
                     months += a.ase(@"ᒐ") + month + a.ase(@"ᒐ");
                 }
             }
-            // In R() mode the declarations are appended to the owner's xq buffer instead of going
+            // In callback mode (S) the declarations are appended to the owner's xq buffer instead of going
             // through the page's script manager. Both paths produce one array per name list.
-            if (Owner != null && Owner.R)
+            if (Owner != null && Owner.S)
             {
                 Owner.ahr.AppendFormat(
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓖᓘᓗᓝᓑᓜᒉᒦᒉᓄᓤᒚᓦᓆᒤ"),
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX
 
                 }
             }
-            if (Owner != null && Owner.R)
+            if (Owner != null && Owner.S)
             {
                 Owner.ahr.AppendFormat(
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓜᓑᓘᓛᓝᓈᓖᓘᓗᓝᓑᓜᒉᒦᒉᓄᓤᒚᓦᓆᒤ"),
@@ -279,7 +279,7 @@ namespace Janus.Web.GridEX
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓜᓑᓘᓛᓝᓈᓖᓘᓗᓝᓑᓜ"), ClientID), months);
             }
             StringBuilder script;
-            if (Owner != null && Owner.R)
+            if (Owner != null && Owner.S)
             {
                 script = new StringBuilder();
                 // FirstDayOfWeek is written as its DayOfWeek number, from 0 for Sunday to 6 for
@@ -324,10 +324,10 @@ namespace Janus.Web.GridEX
                 OnPreRender(EventArgs.Empty);
             }
             writer.WriteLine();
-            // In the owner's R() mode the style block is not registered with the page. It is held
+            // In the owner's callback mode (S) the style block is not registered with the page. It is held
             // in _scriptST and written inline, ahead of the control's markup, so the styles arrive
             // together with the HTML.
-            if (Owner != null && Owner.R && _scriptST != null)
+            if (Owner != null && Owner.S && _scriptST != null)
             {
                 writer.Write(_scriptST.ToString());
             }
@@ -337,7 +337,7 @@ namespace Janus.Web.GridEX
             // carries the calendar body from RenderContents.
             writer.AddAttribute(HtmlTextWriterAttribute.Id,
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓌᓘᓖᓖᓘᓗ"), ClientID));
-            if (Owner.i())
+            if (IsMozilla)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Name,
                     string.Format(a.ase(@"ᓤᒙᓦᓈᓌᓘᓖᓖᓘᓗ"), ClientID));
@@ -612,10 +612,10 @@ namespace Janus.Web.GridEX
                 }
             }
             //Header
-            c5.c(Owner.EditorsFormatStyle);
+            c5.MergeWith(Owner.EditorsFormatStyle);
             if (!Owner.HasVisualStyleVersion)
             {
-                c5.e(writer);
+                c5.AddCellAppearanceToRender(writer);
             }
             else
             {
@@ -827,7 +827,7 @@ namespace Janus.Web.GridEX
                             }
                             if (!Owner.HasVisualStyleVersion)
                             {
-                                c5.e(writer);
+                                c5.AddCellAppearanceToRender(writer);
                             }
                             
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(54).ToString());
@@ -880,7 +880,7 @@ namespace Janus.Web.GridEX
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(19).ToString());
                             if (!Owner.HasVisualStyleVersion)
                             {
-                                c5.e(writer);
+                                c5.AddCellAppearanceToRender(writer);
                             }
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
                             if (!Owner.HasVisualStyleVersion)
@@ -937,7 +937,7 @@ namespace Janus.Web.GridEX
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(19).ToString());
                             if (!Owner.HasVisualStyleVersion)
                             {
-                                c5.e(writer);
+                                c5.AddCellAppearanceToRender(writer);
                             }
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
                             if (!Owner.HasVisualStyleVersion)
