@@ -167,8 +167,8 @@ namespace Janus.Windows.GridEX
 		/// Paints one item, then hands its children on, and always returns true. An item whose Visible
 		/// is false is skipped together with its children. A clip is applied when aez is set, when
 		/// the item is owner drawn, or when the inflated item sticks out of clipBounds. It is also applied
-		/// when style.cjr() is true, when the item is a group header, or when the renderer's aiz is
-		/// set. Otherwise drawing runs unclipped.
+		/// when style.cjr() is true, when the item is a group header, or when the renderer is isolated
+		/// (PainterIsolated, as the check box painters are). Otherwise drawing runs unclipped.
 		/// </summary>
 		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
 		{
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
 
 			if (renderer != null)
 			{
-				if (renderer.aiz)
+				if (renderer.PainterIsolated)
 				{
 					useClip = true;
 				}
@@ -329,19 +329,19 @@ namespace Janus.Windows.GridEX
 				renderer.rowBorders = controlStyle.Stylers.GridLinesPen;
 				renderer.PaintGridlines(graphics, item, bounds);
 
-				// When item.a() is false, a text size is stored with item.a(Size) for
+				// When the item has no custom size yet, a text size is stored in CustomSize for
 				// truncated-text tooltips. Preview rows and text cells store a size only in
 				// TruncatedText mode, and other item types store an empty size.
-				if (item.a() == false)
+				if (item.HasCustomSize == false)
 				{
 					switch (item.ItemType)
 					{
 						case LayoutItemType.PreviewRow:
 							{
 								textRenderer.WordWrap = true;
-								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
+								if (item.Table.CellToolTipInternal == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.ImageMeasureString(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.CustomSize = (JNSCK.ImageMeasureString(graphics, null, item.Text, null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;

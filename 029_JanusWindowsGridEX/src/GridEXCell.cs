@@ -52,6 +52,18 @@ namespace Janus.Windows.GridEX
 			this.conditionStyle = GridEXFormatStyle.Combine(this.conditionStyle, style, allowMerge);
 		}
 
+		// Whether the format conditions have given the cell a style; cleared, the cell takes them anew when its row
+		// is formatted again.
+		internal bool bvi
+		{
+			get { return this.conditionStyle != null; }
+			set
+			{
+				if (!value)
+					this.conditionStyle = null;
+			}
+		}
+
 		// The cell's style from the format conditions; null when none applies.
 		internal GridEXFormatStyle ApplyFormatStyle()
 		{
@@ -93,6 +105,17 @@ namespace Janus.Windows.GridEX
 			{
 				object value = this.Value;
 				return value == null || value == System.DBNull.Value ? "" : value.ToString();
+			}
+		}
+
+		// Whether the cell's value is a picture (an image or an icon), which a check box cell shows in place of its
+		// check box.
+		internal bool ValueIsIcon
+		{
+			get
+			{
+				object value = this.Value;
+				return value is System.Drawing.Image || value is System.Drawing.Icon;
 			}
 		}
 

@@ -837,7 +837,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Computed by uh.a() on each read; nothing is cached here.
+        /// Computed by uh.RecordCount on each read; nothing is cached here.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.uh.a();
+                return this.uh.RecordCount;
             }
         }
         /// <summary>
@@ -1192,7 +1192,7 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// Get-only, so callers change the collection's contents, never the reference held in aaf.
+        /// Get-only, so callers change the collection's contents, never the reference the grid holds.
         /// </summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [Browsable(false)]
@@ -1200,7 +1200,7 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                return this.aaf;
+                return this.gridEXDropDownCollection;
             }
         }
         /// <summary>
