@@ -30,6 +30,17 @@ namespace Janus.Data
             }
         }
 
+        /// <summary>
+        /// The filter row's position among the rows: before the new row (-1) and the rows of the data source.
+        /// </summary>
+        public override int RowManagerPosition
+        {
+            get
+            {
+                return -2;
+            }
+        }
+
         public override object GetValue(JanusFieldBase field)
         {
             return field == null ? null : this.values[field];
