@@ -156,24 +156,5 @@ namespace Janus.Web.GridEX
 			this.visibleIndex = -1;
 			this.columnOrder = -1;
 		}
-
-		/// <summary>
-		/// Sets the column's width in pixels, as a layout stores it (-1 leaves the width unset).
-		/// </summary>
-		internal void a(int width)
-		{
-			if (width != -1)
-			{
-				this.Width = Unit.Pixel(width);
-			}
-		}
-
-		/// <summary>
-		/// The class name that names the column's cells in the style rules of a selected row's first and last cells.
-		/// </summary>
-		internal string ColumnIDFS
-		{
-			get { return JNSAW.b(this.e()); }
-		}
 	}
 }

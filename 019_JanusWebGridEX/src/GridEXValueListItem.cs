@@ -293,13 +293,5 @@ namespace Janus.Web.GridEX
             RestoreItemState();
         }
         #endregion
-
-        /// <summary>
-        /// Forgets the item's saved state before the item starts tracking its view state.
-        /// </summary>
-        internal void ResetSavedState()
-        {
-            JNSAW.ClearBag(this.viewState);
-        }
     }
 }

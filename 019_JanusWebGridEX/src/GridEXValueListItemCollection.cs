@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
                 if (!((IStateManager)item).IsTrackingViewState)
                     item.ResetSavedState();
 
-                item.vo = true;
+                item.IsTrackingItem = true;
 
                 ((IStateManager)item).TrackViewState();
             }
