@@ -696,10 +696,12 @@ namespace Janus.Web.GridEX {
             }
             return this.agg;
         }
+        // The grid rows of the rows shown (azl), made again when those are worked out again.
         internal GridEXRow[] azm() {
-            if(agh == null) {
+            Janus.Data.JanusRow[] visibleRows = azl();
+            if(agh == null || aghSource != visibleRows) {
                 ArrayList res = new ArrayList();
-                Janus.Data.JanusRow[] visibleRows = azl();
+                this.aghSource = visibleRows;
                 for(int i = 0; i < visibleRows.Length; i++) {
                     res.Add(this.b(visibleRows[i]));
                 }

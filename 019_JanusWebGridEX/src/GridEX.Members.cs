@@ -141,6 +141,8 @@ namespace Janus.Web.GridEX
 		private string agb;
 		private string agc;
 		private GridEXRow[] agh;
+		// The rows shown (agg) that agh was made from.
+		private Janus.Data.JanusRow[] aghSource;
 		private GridEXFormatStyleCollection afv;
 		private bool aet;
 		private bool aht;
@@ -270,7 +272,8 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them.
+		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them, then
+		/// divides the new rows into pages (keeping the current page while it still exists).
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
@@ -280,6 +283,7 @@ namespace Janus.Web.GridEX
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
+			this.c(false);
 		}
 
 		/// <summary>

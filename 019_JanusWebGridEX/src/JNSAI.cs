@@ -400,7 +400,7 @@ namespace Janus.Web.GridEX
                 }
             }
             catch (Exception ex) {
-                throw ex;
+                throw;
             }
         }
         
