@@ -237,88 +237,88 @@ namespace Janus.Web.GridEX {
         protected virtual void RaisePostBackEvent(string eventArgument) {
             if (!string.IsNullOrEmpty(eventArgument)) {
                 if (this.T == true) { return; } //procesado en RaisePostData
-                if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ")) == 0) {
+                if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), System.StringComparison.Ordinal) == 0) {
                     this.ProcessGroups(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0) {
                     this.ProcessGroupByBoxHeaderClick();
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0) >= 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0, System.StringComparison.Ordinal) >= 0) {
                     this.t(eventArgument);
                 }
                 else if (eventArgument.IndexOf("<DoubleClick>", 0) >= 0) {
                     this.OnDoubleClick(EventArgs.Empty);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒵᓒᓗᓔᒬᓕᓒᓌᓔᓎᓍ"), 0) >= 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒵᓒᓗᓔᒬᓕᓒᓌᓔᓎᓍ"), 0, System.StringComparison.Ordinal) >= 0) {
                     this.v(eventArgument);
                 }
-                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) == 0) {
+                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) == 0) {
                     this.ProcessColumnHeaderClick(eventArgument);
                 }
                 else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒶᓘᓟᓎᓍ"), true) == 0) {
                     this.RaiseColumnMoved();
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓊᓗᓐᓎᒹᓊᓐᓎᒼᓒᓣᓎ")) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓊᓗᓐᓎᒹᓊᓐᓎᒼᓒᓣᓎ"), System.StringComparison.Ordinal) == 0) {
                     this.PageSizeChange(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒹᓊᓐᓎ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒹᓊᓐᓎ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.s(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒫᓕᓘᓌᓔ"), 0) >= 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒫᓕᓘᓌᓔ"), 0, System.StringComparison.Ordinal) >= 0) {
                     this.r(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒬᓘᓕᓞᓖᓗᒼᓠᓊᓙᓙᓒᓗᓐ"), 0) >= 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒬᓘᓕᓞᓖᓗᒼᓠᓊᓙᓙᓒᓗᓐ"), 0, System.StringComparison.Ordinal) >= 0) {
                     this.ProcessExpanding();
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓕᓒᓌᓔᒱᓎᓊᓍᓎᓛᒼᓎᓕᓎᓌᓝᓘᓛ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓕᓒᓌᓔᒱᓎᓊᓍᓎᓛᒼᓎᓕᓎᓌᓝᓘᓛ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.k(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.x(eventArgument);
                 }
                 else if (eventArgument.IndexOf("DoPostBack", 0) == 0) {
                     this.bdo();
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.n(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.m(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.n(string.Empty);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.p(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.o(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.p(string.Empty);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.w(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒮᓍᓒᓝᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓍᓒᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.i(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓊᓗᓌᓎᓕᒮᓍᓒᓝᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓊᓗᓌᓎᓕᒮᓍᓒᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.HandleReservedCommandA(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓖᓖᓒᓝᒮᓍᓒᓝᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓖᓖᓒᓝᒮᓍᓒᓝᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.h(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.e(eventArgument);
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒪᓙᓙᓕᓢᒯᓒᓕᓝᓎᓛᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒪᓙᓙᓕᓢᒯᓒᓕᓝᓎᓛᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.bdg();
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒻᓎᓖᓘᓟᓎᒯᓒᓕᓝᓎᓛᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒻᓎᓖᓘᓟᓎᒯᓒᓕᓝᓎᓛᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.bdi();
                 }
-                else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓎᓌᓔᒣ"), 0) == 0) {
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓎᓌᓔᒣ"), 0, System.StringComparison.Ordinal) == 0) {
                     this.HandleReservedCommandB(eventArgument);
                 }
                 if (this._layout != null) {

@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX {
         internal void ProcessColumnHeaderClick(string eventArgument) {
             string[] parts = null;
             if (adw == null || adw.Length == 0) {
-                if (eventArgument == null || eventArgument.Length == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) < 0) {
+                if (eventArgument == null || eventArgument.Length == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) < 0) {
                     return;
                 }
                 string argument =           eventArgument.Substring(18);

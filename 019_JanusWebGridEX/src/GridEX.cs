@@ -974,7 +974,7 @@ namespace Janus.Web.GridEX
 				}
 				HttpBrowserCapabilities hData = this.Page.Request.Browser;
 
-				if (hData.Platform.ToLower().IndexOf(global::a.asl("ᓖᓊᓌ")) == 0)
+				if (hData.Platform.ToLower().IndexOf(global::a.asl("ᓖᓊᓌ"), System.StringComparison.Ordinal) == 0)
 				{
 					return true;
 				}

@@ -2161,7 +2161,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					if (str.IndexOf(global::a.asl("ᒋ")) != -1)
+					if (str.IndexOf(global::a.asl("ᒋ"), System.StringComparison.Ordinal) != -1)
 					{
 						string escaped = str.Replace(global::a.asl("ᒋ"), global::a.asl("ᒋᒋ"));
 						return escaped;
