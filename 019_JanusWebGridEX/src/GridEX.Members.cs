@@ -141,6 +141,8 @@ namespace Janus.Web.GridEX
 		private string agb;
 		private string agc;
 		private GridEXRow[] agh;
+		// The rows shown (agg) that agh was made from.
+		private Janus.Data.JanusRow[] aghSource;
 		private GridEXFormatStyleCollection afv;
 		private bool aet;
 		private bool aht;
@@ -270,7 +272,8 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them.
+		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them, then
+		/// divides the new rows into pages (keeping the current page while it still exists).
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
@@ -280,6 +283,7 @@ namespace Janus.Web.GridEX
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
+			this.c(false);
 		}
 
 		/// <summary>
@@ -677,6 +681,27 @@ namespace Janus.Web.GridEX
 		{
 			this.agh = null;
 			this.GetActiveRows().Clear();
+		}
+
+		/// <summary>
+		/// The address of one of the grid's client scripts, served from its resources.
+		/// </summary>
+		internal string GetUrl(string scriptName)
+		{
+			return this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX), string.Format("Janus.Web.GridEX.Scripts.{0}", scriptName));
+		}
+
+		/// <summary>
+		/// The name of the built-in image of a drop-down button.
+		/// </summary>
+		internal static readonly string un = "jsDropDown.gif";
+
+		/// <summary>
+		/// The image of the calendar popup's drop-down button: the grid's DropDownButtonImage, else the built-in one.
+		/// </summary>
+		internal string t()
+		{
+			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.bbf(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
 		}
 	}
 }
