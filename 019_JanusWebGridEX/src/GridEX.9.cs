@@ -309,7 +309,6 @@ namespace Janus.Web.GridEX
 			{
                 SetRootTable((GridEXTable)obj);
                 ((GridEXTable)obj).SetOwner();
-                RootTable.parentTable = null;
 
                 if (this._dropDownList != null)
 				{
@@ -671,7 +670,6 @@ namespace Janus.Web.GridEX
 					{
 						this.SetRootTable(null);
 					}
-					SetFieldsSelections();
 				}
 			}
 			if (readAppearancePropertiesFlag)
@@ -714,7 +712,7 @@ namespace Janus.Web.GridEX
 		{
             if (RootTable != null)
             {
-                RootTable.ResetRowStates();
+                RootTable.ClearCachedData();
             }
             this.GetActiveRows().Clear();
         }

@@ -159,7 +159,6 @@ namespace Janus.Web.GridEX
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}
-	
 
 		/// <summary>
 		/// The width in pixels that the first column of the table's headers takes in addition to its own: the
@@ -379,5 +378,22 @@ namespace Janus.Web.GridEX
 			this.Columns._SortedColumns = null;
 			this.GetJNSAI().Reset();
 		}
-}
+
+		/// <summary>
+		/// Whether the table's columns were loaded from view state, so its sort keys and groups find their columns
+		/// again by index once the table's own state is loaded.
+		/// </summary>
+		internal bool da;
+
+		/// <summary>
+		/// Marks the table's rows to be made again from its data: the grid binds again before it renders.
+		/// </summary>
+		internal void SetRebind(bool rebind)
+		{
+			if (rebind && this.GridEX != null)
+			{
+				this.GridEX.azx();
+			}
+		}
+	}
 }

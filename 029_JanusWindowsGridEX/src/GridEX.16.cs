@@ -56,14 +56,14 @@ namespace Janus.Windows.GridEX
                     // committed; any other result skips straight to the final return true.
                     if (xq.a() is Janus.Data.JanusDataRow || xq.a() is Janus.Data.JanusNewDataRow)
                     {
-                        // aK() may replace xq, so the row is saved in tmp and put back before it
+                        // ensureEdit() may replace xq, so the row is saved in tmp and put back before it
                         // is validated and written.
                         GridEXRow tmp = xq;
-                        aK();
+                        ensureEdit();
                         xq = tmp;
-                        // When i(tmp) refuses the row, f(xq) is called and the edit stays open, so
-                        // the caller sees false and the row is not ended.
-                        if (!i(tmp))
+                        // When AddingRecord or UpdatingRecord refuses the row (canUpdateRow), f(xq) is
+                        // called and the edit stays open, so the caller sees false and the row is not ended.
+                        if (!canUpdateRow(tmp))
                         {
                             f(xq);
                             return false;
@@ -641,8 +641,8 @@ namespace Janus.Windows.GridEX
                     if (forceChanged)
                     {
                         GridEXSelectedItem item = null;
-                        // The selected item at the row position is found first, because its bnv
-                        // flag must be cleared after the row object is replaced.
+                        // The selected item at the row position is found first, before the row
+                        // object is replaced.
                         for (int i = 0; i < selectedItems.Count; i++)
                         {
                             GridEXSelectedItem tmp = selectedItems[i];
@@ -662,8 +662,6 @@ namespace Janus.Windows.GridEX
                             return;
                         }
                         xq = GetRow(oldRow);
-                        if (item != null)
-                            item.bnv = false;
                         // The selection list is cleared with selectedItems.Clear(). Only a fresh item for the
                         // refetched row is added back, when that row is selected, and the list is
                         // then sorted again.
@@ -1295,12 +1293,12 @@ namespace Janus.Windows.GridEX
             }
         }
         /// <summary>
-        /// If xq is already the new record and xq.Table.a() is true, the method returns at once, so
+        /// If xq is already the root table's new record, the method returns at once, so
         /// the pending new record is not committed or recreated.
         /// </summary>
         public void MoveToNewRecord()
         {
-            if (xq != null && xq.Table != null && xq.Table.a() && xq.RowType == RowType.NewRecord)
+            if (xq != null && xq.Table != null && xq.Table._IsRoot() && xq.RowType == RowType.NewRecord)
             {
                 return;
             }

@@ -66,9 +66,18 @@ namespace Janus.Windows.GridEX
 			set { this.formatStyle = value; }
 		}
 
+		// The style the preview row of a matching row takes; null for none.
+		public GridEXFormatStyle PreviewRowFormatStyle { get; set; }
+
 		public GridEXTable Table
 		{
 			get { return this.collection != null ? this.collection.Table : this.bpv; }
+		}
+
+		// The condition's place in its table's FormatConditions; -1 when no collection holds it.
+		public int Index
+		{
+			get { return this.collection != null ? this.collection.IndexOf(this) : -1; }
 		}
 
 		internal void SetCollection(GridEXFormatConditionCollection collection)

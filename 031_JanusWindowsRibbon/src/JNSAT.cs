@@ -207,15 +207,15 @@ namespace Janus.Windows.Ribbon
         {
             if (vertical)
             {
-                titleWidth = (int)textRenderer.MeasureText(g, "AAA", GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                titleWidth = (int)textRenderer.MeasureText(g, "AAA", Group.ForegroundStyle, font, 0, 0).Width;
                 if (titleWidth < 12)
                     titleWidth = 12;
 
                 int maxWidth = 0;
                 if (!isSingleRow)
                 {
-                    maxWidth = JNSDJ.FindBestWidth(g, textRenderer, Group, GroupStyle.ForegroundStyle, font, 0, titleWidth);
-                    RectangleF layoutRectangle = JNSDJ.MeasureString(g, Group.Text,
+                    maxWidth = JNSDJ.countChars(g, textRenderer, Group.Text, Group.ForegroundStyle, font, 0, titleWidth);
+                    RectangleF layoutRectangle = JNSDJ.MeasureStringCharRanges(g, Group.Text,
                         new Rectangle(0, 0, maxWidth, font.Height * 2), Owner.Font
                     );
 
@@ -224,7 +224,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    maxWidth = (int)textRenderer.MeasureText(g, Group.Text, GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                    maxWidth = (int)textRenderer.MeasureText(g, Group.Text, Group.ForegroundStyle, font, 0, 0).Width;
                 }
 
                 if (maxWidth > Owner.LargeImageSize.Width + 10)
@@ -503,7 +503,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.CommandType == CommandType.ContainerControl)
                     {
-                        item.AttachContainerGroup(itemGroup.Bounds);
+                        item.AttachContainerGroup(itemGroup.GetBounds());
                     }
 
                     if (item.CommandType == CommandType.ButtonGroup)
@@ -515,7 +515,7 @@ namespace Janus.Windows.Ribbon
             }
 
 
-            if (HasDialogBox && Group.ShowDialogBox)
+            if (HasDialogBox && Group.DialogButtonVisible)
             {
                 JNSW item = new JNSAV(Ribbon, this);
                 item.CalculateFullItemWidth(g, textRenderer, font);
@@ -575,7 +575,7 @@ namespace Janus.Windows.Ribbon
             this.width = Width;
 
             // calculeaza latimea titlului
-            int titleWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, font, 0, 0).Width + 1;
+            int titleWidth = (int)textRenderer.MeasureText(g, Text, Group.ForegroundStyle, font, 0, 0).Width + 1;
             if (vertical)
                 titleWidth += 2;
 
@@ -682,7 +682,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                textWidth = (int)textRenderer.MeasureText(g, Text, GroupStyle.ForegroundStyle, Owner.Font, 0, 0).Width;
+                textWidth = (int)textRenderer.MeasureText(g, Text, Group.ForegroundStyle, Owner.Font, 0, 0).Width;
 
                 dialogBox = null;
                 textWidth = width;
@@ -695,12 +695,12 @@ namespace Janus.Windows.Ribbon
 
                 mm = new Rectangle(left, titleTop, textWidth, Owner.Font.Height * 2);
 
-                Font font = GroupStyle.ForegroundStyle.GetFont(Owner.Font);
-                titleTextBounds = JNSDJ.MeasureString(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
+                Font font = Group.ForegroundStyle.GetFont(Owner.Font);
+                titleTextBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, Group.Text, mm, font, titleWidth, isSingleRow);
                 if (Owner.VisualStyle == VisualStyle.Office2010)
                     titleTextBounds.Y -= 3;
 
-                GroupStyle.ForegroundStyle.ReleaseFont();
+                Group.ForegroundStyle.ResetFont();
                 RemoveContainersControlFromParent();
 
                 titleRectangle = Rectangle.Empty;
@@ -785,7 +785,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSDK group in groupLayout)
                 {
-                    if (group.HasResizableItem(ignoreSizingState))
+                    if (group.ResizeToNextSize(ignoreSizingState))
                         return true;
                 }
             }
@@ -801,9 +801,9 @@ namespace Janus.Windows.Ribbon
                     for (int i = groupLayout.Count - 1; i >= 0; i--)
                     {
                         JNSDK group = groupLayout[i];
-                        if (group.HasResizableItem(true))
+                        if (group.ResizeToNextSize(true))
                         {
-                            group.ResizeItems();
+                            group.PerformNextResize();
                             Measure(g, textRenderer, font);
                             break;
                         }
@@ -897,7 +897,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.LineAlignment = StringAlignment.Far;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -958,7 +958,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Trimming = StringTrimming.EllipsisCharacter;
 
-            textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle, font,
+            textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle, font,
                 foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
             );
 
@@ -1592,7 +1592,7 @@ namespace Janus.Windows.Ribbon
 
                 foreColor = Ribbon.ForeColorDark;
 
-                textRenderer.DrawText(graphics, this.Text, mm, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(graphics, this.Text, mm, Group.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1605,9 +1605,9 @@ namespace Janus.Windows.Ribbon
                 {
                     DrawHotTrackedVerticalImage(graphics, colorScheme);
 
-                    JNSDJ.DrawIcon(graphics, Group.Icon, Group.Image, Group.ImageIndex,
+                    JNSDJ.DrawButtonImage(graphics, Group.Icon, Group.Image, Group.ImageIndex,
                        Group.ImageKey,
-                       Owner.GetImageList(Owner),
+                       Owner.GetImageList(Group),
                        this.subImageRectangle, Group.IsEnabled, false, colorScheme
                        );
                 }
@@ -1649,7 +1649,7 @@ namespace Janus.Windows.Ribbon
                 textRenderer.LineAlignment = StringAlignment.Near;
 
                 foreColor = Ribbon.ForeColorDark;
-                textRenderer.DrawText(g, this.Text, mm, this.GroupStyle.ForegroundStyle,
+                textRenderer.DrawText(g, this.Text, mm, Group.ForegroundStyle,
                     font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
                 );
 
@@ -1658,7 +1658,7 @@ namespace Janus.Windows.Ribbon
 
                 using (Pen shadow = new Pen(Color.FromArgb(130, Color.White)))
                 {
-                    JNSDJ.DrawTextEffect(g, this.titleWidth, r1, 1, shadow);
+                    JNSDJ.DrawVerticalArrow(g, this.titleWidth, r1, 1, shadow);
                 }
 
                 Color col = colorScheme.RibbonGroupTextColor;
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.Ribbon
 
                 using (Pen titleBarLine = new Pen(col))
                 {
-                    JNSDJ.DrawTextEffect(g, titleWidth, titleTextBounds, 1, titleBarLine);
+                    JNSDJ.DrawVerticalArrow(g, titleWidth, titleTextBounds, 1, titleBarLine);
                 }
             }
             else
@@ -1689,8 +1689,8 @@ namespace Janus.Windows.Ribbon
             {
                 DrawSubImageBox(g, colorScheme);
 
-                JNSDJ.DrawIcon(g, Group.Icon, Group.Image, Group.ImageIndex,
-                    Group.ImageKey, Owner.GetImageList(Owner),
+                JNSDJ.DrawButtonImage(g, Group.Icon, Group.Image, Group.ImageIndex,
+                    Group.ImageKey, Owner.GetImageList(Group),
                     this.subImageRectangle, Group.IsEnabled, false, colorScheme);
             }
         }
@@ -1742,8 +1742,8 @@ namespace Janus.Windows.Ribbon
 
                 if (dialogBox.ml.Contains(e.X, e.Y))
                 {
-                    Ribbon.OnCommandClick(CommandCloseReason.CommandClicked);
-                    Group.OnPopupDialogButtonClicked();
+                    Ribbon.CloseDropDown(CommandCloseReason.CommandClicked);
+                    Group.PerformDialogButtonClick();
                 }
             }
             else

@@ -176,7 +176,6 @@ namespace Janus.Web.GridEX.Internal
 		{
 			return this.styleClasses.IndexOf(styleClass);
 		}
-	
 
 		/// <summary>
 		/// Forgets every registered class.
@@ -186,5 +185,5 @@ namespace Janus.Web.GridEX.Internal
 			this.styleClasses.Clear();
 			this.holders.Clear();
 		}
-}
+	}
 }
