@@ -574,6 +574,36 @@ namespace Janus.Windows.Common.Layouts
             return ConvertValue(value, destinationType, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// Converts a value typed by a user: a date in the given format, a number in any of the culture's number
+        /// forms (thousands separators, currency; a whole number for an integer type), else as ConvertValue does. A value that cannot be converted is
+        /// given back as its text when the caller hands it on for conversion (keepTextWhenInvalid).
+        /// </summary>
+        public static object ConvertValue(string value, Type destinationType, CultureInfo cultureInfo, bool keepTextWhenInvalid, string formatString)
+        {
+            if (value != null && !destinationType.IsEnum)
+            {
+                TypeCode code = Type.GetTypeCode(destinationType);
+                DateTime date;
+                decimal number;
+                if (code == TypeCode.DateTime && !string.IsNullOrEmpty(formatString) && DateTime.TryParseExact(value, formatString, cultureInfo, DateTimeStyles.AllowWhiteSpaces, out date))
+                    return date;
+                if (code >= TypeCode.SByte && code <= TypeCode.Decimal && decimal.TryParse(value, NumberStyles.Any, cultureInfo, out number)
+                    && (code >= TypeCode.Single || number == decimal.Truncate(number)))
+                    return Convert.ChangeType(number, code, cultureInfo);
+            }
+            try
+            {
+                return ConvertValue(value, destinationType, cultureInfo);
+            }
+            catch (Exception)
+            {
+                if (keepTextWhenInvalid)
+                    return value;
+                throw;
+            }
+        }
+
         public static object ConvertValue(string value, Type destinationType, CultureInfo cultureInfo)
         {
             if (value == null)
