@@ -79,6 +79,17 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Sets the column's width from a width in pixels that an older layout holds (-1 for none).
+		/// </summary>
+		internal void a(int width)
+		{
+			if (width != -1)
+			{
+				this.Width = System.Web.UI.WebControls.Unit.Pixel(width);
+			}
+		}
+
+		/// <summary>
 		/// The width in pixels the column takes in the table: its own width, with the given width the first column
 		/// takes in addition (-1 for none) and the expandable preview rows' 18-pixel button column.
 		/// </summary>

@@ -5,6 +5,15 @@ namespace Janus.Web.GridEX
 	public partial class GridEXColumn
 	{
 		/// <summary>
+		/// The CSS class of the column's cells in the record, new-record, total and filter rows (the cell style
+		/// class JNSAX's name).
+		/// </summary>
+		internal string ColumnIDFS
+		{
+			get { return JNSAW.EscapeClientName(string.Format("gridEXCell_{0}_{1}", this.Table.Key, ((Janus.Data.JanusCollectionElement)this).Index)); }
+		}
+
+		/// <summary>
 		/// The layout of the header's style (its class or attributes), set when the table prepares its styles.
 		/// </summary>
 		internal Janus.Web.GridEX.StyleLayout.ColumnHeaderStyleLayout ks;

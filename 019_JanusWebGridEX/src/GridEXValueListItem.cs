@@ -207,6 +207,14 @@ namespace Janus.Web.GridEX
             set { vo = value; }
         }
 
+        /// <summary>
+        /// Forgets the state saved in the item's view state.
+        /// </summary>
+        internal void ResetSavedState()
+        {
+            JNSAW.ClearBag(viewState);
+        }
+
         #region IStateManager Members
 
         bool IStateManager.IsTrackingViewState
