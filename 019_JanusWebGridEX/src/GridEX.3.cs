@@ -423,7 +423,7 @@ using Janus.Windows.Common.Layouts;
         }
 
         [Category("Data"), Bindable(true), DefaultValue((string)null), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Description("Gets or sets the data source for which the GridEX control displays its data.")]
-        public object DataSource
+        public override object DataSource
         {
             get
             {
@@ -616,7 +616,7 @@ using Janus.Windows.Common.Layouts;
         }
 
         [Category("Data"), DefaultValue(""), Description("Gets or sets the name of a list in a DataSource for which the GridEX control displays its data.")]
-        public string DataMember
+        public override string DataMember
         {
             get
             {

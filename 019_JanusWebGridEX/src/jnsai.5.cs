@@ -801,7 +801,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (isFirstColumn && row.RowType == RowType.Record)
+						if (isFirstColumn && row != null && row.RowType == RowType.Record)
 							column.kv = true;
 						column.Render(writer, formatStyle, -1, -1,  isFirstColumn && this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
