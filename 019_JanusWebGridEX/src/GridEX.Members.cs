@@ -270,7 +270,8 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them.
+		/// rows from them, drops the rows kept from an earlier binding, works out the pages again (keeping the
+		/// current page when it still stands) and makes the child controls for them.
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
@@ -279,6 +280,7 @@ namespace Janus.Web.GridEX
 			this.aeq.RootList = data as System.Collections.IList;
 			this.agg = null;
 			this.bab();
+			this.c(false);
 			this.CreateBoundChildControls();
 		}
 

@@ -188,11 +188,12 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Writes the table's records: the rows of the current page when the grid pages, else every displayed row,
-		/// each through its row control, in the table that holds them.
+		/// each through its row control with its style class, in the table that holds them.
 		/// </summary>
 		internal void e(System.Web.UI.HtmlTextWriter writer)
 		{
 			GridEXRow[] rows = this.Grid.y() ? this.Grid.GetRowsInPage() : this.Grid.azm();
+			this.SetRowStyleClasses(rows);
 			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Type, ((int)InternalGridEXObjectType.TableRows).ToString());
 			if (this.Grid.RightToLeft)
 			{
@@ -209,6 +210,24 @@ namespace Janus.Web.GridEX
 			}
 			writer.RenderEndTag();
 			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Gives the rows their style classes before they are written: with alternating colours every second
+		/// record (the second, fourth ...) takes the alternate class.
+		/// </summary>
+		private void SetRowStyleClasses(GridEXRow[] rows)
+		{
+			int recordIndex = 0;
+			foreach (GridEXRow row in rows)
+			{
+				if (row.RowType == RowType.Record && this.Grid.AlternatingColors)
+				{
+					row.IsAlternate = (recordIndex + 1) % 2 == 0;
+					recordIndex++;
+				}
+				((JNSS)row).SetStyleClass();
+			}
 		}
 
 		/// <summary>
