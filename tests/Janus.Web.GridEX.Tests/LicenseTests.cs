@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Janus.Web.GridEX.Tests
 {
-	// A user whose trial began long ago: the provider's trial record in the registry is aged, then the grid's
+	// A user whose trial began long ago: the trial record in the registry is that of an old trial, then the grid's
 	// licence is asked for as the designer and the run time ask for it.
 	public class LicenseTests
 	{
@@ -19,25 +19,36 @@ namespace Janus.Web.GridEX.Tests
 		{
 		}
 
-		// The record's install date is written at these positions, each digit of yyyyMMdd shifted by 99.
+		// The record (36 characters) holds the install date and the date of the last use at these positions, each
+		// digit of yyyyMMdd shifted by 99 and 109, the number of uses at 10 and 23 (shifted by 102) and the trial's
+		// state at 30 (119 while it runs), as the provider writes it.
 		static readonly int[] InstallDatePositions = { 12, 25, 3, 8, 33, 11, 28, 5 };
+		static readonly int[] LastUsePositions = { 34, 22, 6, 4, 15, 29, 19, 16 };
 
-		static string Age(string record, DateTime installed)
+		static string Record(DateTime installed, int uses)
 		{
-			char[] chars = record.ToCharArray();
-			string digits = installed.ToString("yyyyMMdd");
-			for (int i = 0; i < InstallDatePositions.Length; i++)
-				chars[InstallDatePositions[i]] = (char)(digits[i] - '0' + 99);
+			char[] chars = new string((char)102, 36).ToCharArray();
+			string installDigits = installed.ToString("yyyyMMdd"), lastUseDigits = DateTime.Today.AddDays(-1).ToString("yyyyMMdd");
+			for (int i = 0; i < 8; i++)
+			{
+				chars[InstallDatePositions[i]] = (char)(installDigits[i] - '0' + 99);
+				chars[LastUsePositions[i]] = (char)(lastUseDigits[i] - '0' + 109);
+			}
+			chars[10] = (char)(uses / 10 + 102);
+			chars[23] = (char)(uses % 10 + 102);
+			chars[30] = (char)119;
 			return new string(chars);
 		}
 
-		static License Validate(LicenseContext context)
+		// The licence for a grid, asked for with the grid as the instance, as its constructor asks (asked for the
+		// type alone, the licence manager goes on to the base types and gives no licence back).
+		static License Validate(LicenseContext context, GridEX grid)
 		{
 			LicenseContext old = LicenseManager.CurrentContext;
 			LicenseManager.CurrentContext = context;
 			try
 			{
-				return LicenseManager.Validate(typeof(GridEX), null);
+				return LicenseManager.Validate(typeof(GridEX), grid);
 			}
 			finally
 			{
@@ -48,18 +59,19 @@ namespace Janus.Web.GridEX.Tests
 		[Fact]
 		public void ExpiredTrialIsRefusedAtDesignTimeAndFlaggedAtRunTime()
 		{
+			GridEX grid = new GridEX();
 			string[] before = Registry.ClassesRoot.GetSubKeyNames();
 			// The first design-time use starts the trial and writes its record.
-			Assert.NotNull(Validate(new DesignContext()));
+			Assert.NotNull(Validate(new DesignContext(), grid));
 			string recordKey = Registry.ClassesRoot.GetSubKeyNames().Except(before).Single();
 			try
 			{
 				using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(recordKey, true))
-					key.SetValue(null, Age((string)key.GetValue(null), DateTime.Today.AddDays(-60)));
+					key.SetValue(null, Record(DateTime.Today.AddDays(-60), 5));
 
-				Assert.Throws<LicenseException>(() => Validate(new DesignContext()));
+				Assert.Throws<LicenseException>(() => Validate(new DesignContext(), grid));
 
-				License runtime = Validate(new RunContext());
+				License runtime = Validate(new RunContext(), grid);
 				Assert.True((bool)runtime.GetType().GetField("bValidated").GetValue(runtime));
 				Assert.False(string.IsNullOrEmpty((string)runtime.GetType().GetField("oTimebomb").GetValue(runtime)));
 			}
