@@ -471,6 +471,7 @@ namespace Janus.Web.GridEX.EditControls
 			{
 			}
 			this._editBox.DecimalDigits = 0;
+			this._editBox.ValueType = NumericEditValueType.Int32;
 			Controls.Add(this._editBox);
 		}
 
@@ -495,7 +496,6 @@ namespace Janus.Web.GridEX.EditControls
 			_editBox.NullBehavior = this.NullBehavior;
 			_editBox.TabIndex = TabIndex;
 			_editBox.VisualStyle = VisualStyle;
-			_editBox.ValueType = NumericEditValueType.Int32;
 		}
 
 		/// <include file='IntegerUpDown.doc.xml' path='docs/doc[@for="IntegerUpDown.OnPreRender"]/*' />
