@@ -412,8 +412,9 @@ namespace Janus.Web.GridEX.EditControls
             else
             {
                 // The two lists are matched by position. For example, txt "x_0,undefined" with
-                // value "a,b" gives the value of row x_0 in the ValueMember column, then "b".
-                string[] values = value.Split(',');
+                // value "a,b" gives the value of row x_0 in the ValueMember column, then "b". A page
+                // without the client script posts no raw-value list (and no "undefined" entries).
+                string[] values = value == null ? new string[0] : value.Split(',');
                 GridEXColumn col = DropDownList.Columns[ValueMember];
                 string[] arr = txt.Split(',');
                 newValues = new object[arr.Length];
