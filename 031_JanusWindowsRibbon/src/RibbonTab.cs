@@ -398,7 +398,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         return (!this.activated && this.ParentSelected
-          && (this.Ribbon != null && this.Ribbon.tabCollection != null && this.Equals(this.Ribbon.tabCollection.SelectedTab)))
+          && (this.Ribbon != null && this.Equals(this.Ribbon.SelectedTab)))
           || this.activated;
       }
       set
