@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
 
 			int width = (int)textRenderer.MeasureText(g, StringResources.AddCmdStr, null, font, 0, 0).Width + 2;
 			this.IsImageContainer = true;
-			this.fullItemWidth = width + textstartwidth;
+			this.Width = width + textstartwidth;
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace Janus.Windows.Ribbon
 		public JNSBG(ButtonCommand command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
-			textCenterAligned = command.CommandStyle != CommandStyle.Image;
+			textCenterAligned = command.Style != CommandStyle.Image;
 			this.UseTopText = command.Text.IndexOf("|") <= 0;
 		}
 

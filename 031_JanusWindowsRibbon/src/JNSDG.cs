@@ -155,7 +155,7 @@ namespace Janus.Windows.Ribbon
 			{
 				mw = GetFullItemHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
 				layoutItem.ParentRow = ParentRow;
-				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.GetCalcWidth(), mw);
+				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.Width, mw);
 				currentLeft += layoutItem.Width + ButtonGroupDistance;
 			}
 		}

@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 		{
 			isItemContainer = true;
 			subItems = new List<RibbonButtonBase>();
-			fullItemWidth = 75;
+			Width = 75;
 		}
 
 		/// <summary>
@@ -74,11 +74,11 @@ namespace Janus.Windows.Ribbon
 		{
 			if (Pushed)
 			{
-				this.ribbon.NotifyComponentChanging(this.ribbon.SelectedTab, "NewTab");
+				this.Ribbon.NotifyComponentChanging(this.Ribbon.SelectedTab, "NewTab");
 
 				RibbonGroup gr = new RibbonGroup();
-				gr.Text = StringResources.NewGroupStr + this.ribbon.SelectedTab.Groups.Count;
-				this.ribbon.SelectedTab.Groups.Add(gr);
+				gr.Text = StringResources.NewGroupStr + this.Ribbon.SelectedTab.Groups.Count;
+				this.Ribbon.SelectedTab.Groups.Add(gr);
 			}				
 		}
 

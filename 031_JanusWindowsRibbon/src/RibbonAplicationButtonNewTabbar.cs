@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 		internal RibbonAplicationButtonNewTabbar(Ribbon ribbon)
 			: base(null, ribbon)
 		{
-			this.ribbon = ribbon;
+			this.Ribbon = ribbon;
 		}
 
 		/// <summary>
@@ -27,8 +27,8 @@ namespace Janus.Windows.Ribbon
 		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			this.fullItemWidth = (int)textRenderer.MeasureText(g, "+ Add new tab", font, 0, 0).Width + 4;
-			this.SetFullItemWidth(this.fullItemWidth);
+			this.Width = (int)textRenderer.MeasureText(g, "+ Add new tab", font, 0, 0).Width + 4;
+			this.SetFullItemWidth(this.Width);
 		}
 
 		/// <summary>
@@ -68,8 +68,8 @@ namespace Janus.Windows.Ribbon
 		public override void OnMouseUp(MouseEventArgs e)
 		{
 			RibbonTab tab = new RibbonTab();
-			tab.Text = StringResources.TabStr + (this.ribbon.Tabs.Count + 1);
-			this.ribbon.Tabs.Add(tab);
+			tab.Text = StringResources.TabStr + (this.Ribbon.Tabs.Count + 1);
+			this.Ribbon.Tabs.Add(tab);
 		}
 	}
 }

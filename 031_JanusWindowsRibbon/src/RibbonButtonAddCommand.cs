@@ -84,9 +84,9 @@ namespace Janus.Windows.Ribbon
 			if (width > width2)
 				width2 = width;
 
-			this.fullItemWidth = width2;
+			this.Width = width2;
 
-			this.SetFullItemWidth(this.fullItemWidth);
+			this.SetFullItemWidth(this.Width);
 		}
 
 		/// <summary>
