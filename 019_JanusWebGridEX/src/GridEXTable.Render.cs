@@ -37,6 +37,14 @@ namespace Janus.Web.GridEX
 			get { return this.GetJNSAI(); }
 		}
 
+		/// <summary>
+		/// Whether the table lays its cells out in column sets.
+		/// </summary>
+		internal bool o()
+		{
+			return this.HasColumnSetLayout();
+		}
+
 		internal JNSAI HI()
 		{
 			return this.GetJNSAI();
@@ -94,14 +102,49 @@ namespace Janus.Web.GridEX
 		{
 			styleClass.GridClass = this.GetJNSAI();
 			this.StyleClasses.AddStyleClass(styleClass);
+			if (styleClass.Owner is GridEXRow)
+			{
+				this.StyleClasses.Take(styleClass);
+			}
 		}
 
 		/// <summary>
-		/// The registered class of the given kind whose style equals the given one, or null.
+		/// The registered class of the given kind whose style equals the given one, or null; a row takes the class found.
 		/// </summary>
 		internal Janus.Web.GridEX.Internal.JNSI b(StyleType styleType, GridEXFormatStyle formatStyle)
 		{
-			return this.StyleClasses.GetStyleClass(styleType, formatStyle);
+			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle));
+		}
+
+		internal Janus.Web.GridEX.Internal.JNSI a(StyleType styleType, GridEXFormatStyle formatStyle)
+		{
+			return this.b(styleType, formatStyle);
+		}
+
+		/// <summary>
+		/// The registered class of the given kind for rows of the given kind whose style equals the given one, or null;
+		/// a row takes the class found.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI a(StyleType styleType, GridEXFormatStyle formatStyle, RowType rowType)
+		{
+			return this.Taken(this.StyleClasses.GetStyleClass(styleType, formatStyle, rowType));
+		}
+
+		private Janus.Web.GridEX.Internal.JNSI Taken(Janus.Web.GridEX.Internal.JNSI styleClass)
+		{
+			if (styleClass != null)
+			{
+				this.StyleClasses.Take(styleClass);
+			}
+			return styleClass;
+		}
+
+		/// <summary>
+		/// A row gives up the class it held (it takes another one).
+		/// </summary>
+		internal void beo(Janus.Web.GridEX.Internal.JNSI styleClass)
+		{
+			this.StyleClasses.Release(styleClass);
 		}
 
 		internal Janus.Web.GridEX.Internal.JNSI[] beq(StyleType styleType, GridEXFormatStyle formatStyle)
@@ -116,7 +159,6 @@ namespace Janus.Web.GridEX
 		{
 			return this.StyleClasses.IndexOf(styleClass);
 		}
-	
 
 		/// <summary>
 		/// The width in pixels that the first column of the table's headers takes in addition to its own: the
@@ -336,5 +378,22 @@ namespace Janus.Web.GridEX
 			this.Columns._SortedColumns = null;
 			this.GetJNSAI().Reset();
 		}
-}
+
+		/// <summary>
+		/// Whether the table's columns were loaded from view state, so its sort keys and groups find their columns
+		/// again by index once the table's own state is loaded.
+		/// </summary>
+		internal bool da;
+
+		/// <summary>
+		/// Marks the table's rows to be made again from its data: the grid binds again before it renders.
+		/// </summary>
+		internal void SetRebind(bool rebind)
+		{
+			if (rebind && this.GridEX != null)
+			{
+				this.GridEX.azx();
+			}
+		}
+	}
 }
