@@ -12,6 +12,8 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 		
 		private bool textCenterAligned;
+		// The panel's text is drawn in the item's text area (no '|' separated second part).
+		internal bool UseTopText;
 
 		#endregion
 
@@ -68,11 +70,11 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseUp(MouseEventArgs e)
 		{
-			if (this.Owner is IMouseEventTarget && this.Owner.Enabled)
+			if (this.Command is IMouseEventTarget && this.Command.Enabled)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
-					if ((this.Pushed) && (this.Command.PanelBehavior == PanelBehavior.Command))
+					if ((this.Pushed) && (this.Command.PanelBehavior == PanelBehavior.Button))
 					{
 						Command.InvokeOnClick();
 					}
@@ -82,7 +84,7 @@ namespace Janus.Windows.Ribbon
 					this.Owner.ShowQuickCustomizeMenu(base.Command);
 				}
 
-				(this.Owner as IMouseEventTarget).InvokeMouseUp(e);
+				(this.Command as IMouseEventTarget).InvokeMouseUp(e);
 			}
 		}
 
@@ -100,9 +102,9 @@ namespace Janus.Windows.Ribbon
 			this.ml = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
 			{
-				if (imageAndTextAreaExists)
+				if (mv)
 				{
-					textRenderer.AlignTextToLeft();
+					textRenderer.Alignment = StringAlignment.Near;
 
 					switch (this.Command.TextAlignment)
 					{
@@ -126,13 +128,13 @@ namespace Janus.Windows.Ribbon
 
 					Rectangle textBounds = this.ml;
 
-					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Command.Font, this.Command.ForegroundStyle);
-					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
-					textArea = textBounds;
+					int aNewx = JNSDJ.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
+					c = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
+					mm = textBounds;
 				}
 				else
 				{
-					this.textArea = new Rectangle(left + 2, top, width - 4, itemHeight);
+					this.mm = new Rectangle(left + 2, top, width - 4, itemHeight);
 				}
 			}
 
@@ -140,7 +142,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{			
-			StringAlignment align = textRenderer.GetOldAlignment();
+			StringAlignment align = textRenderer.Alignment;
 			switch (this.Command.TextAlignment)
 			{
 				case HorizontalAlignment.Left:
@@ -183,19 +185,19 @@ namespace Janus.Windows.Ribbon
 			// Draw Text.
 			if (this.UseTopText)
 			{
-				Rectangle txtBounds = this.textArea;
+				Rectangle txtBounds = this.mm;
 				textRenderer.Alignment = StringAlignment.Center;
-				textRenderer.ShowMnemonic(false);
+				textRenderer.ShowHotkeyPrefix = false;
 				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
 			}
 
 			// Draw image.
-			if (imageAndTextAreaExists)
+			if (mv)
 			{
-				JNSDJ.DrawButtonImageAndText(g, this.Command, this.Command.GetLargeImageList(this.Owner), this.Command.GetImageList(this.Owner), this.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
+				JNSDJ.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
 			}
 
-			textRenderer.SetStringAlignment(align);
+			textRenderer.Alignment = align;
 		}
 		#endregion
 	}
