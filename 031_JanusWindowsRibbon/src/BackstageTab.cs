@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             if (_superTipSettings.Text != null && _superTipSettings.Text.Length > 0)
                 return true;
-            if (_superTipSettings.ToolTipStyle != ToolTipStyle.Windows)
+            if (_superTipSettings.ToolTipStyle != ToolTipStyle.Office2007)
                 return true;
             if (_superTipSettings.WordWrap)
                 return true;
@@ -208,7 +208,7 @@ namespace Janus.Windows.Ribbon
             _superTipSettings.ImageIndex = -1;
             _superTipSettings.ImageKey = "";
             _superTipSettings.Text = "";
-            _superTipSettings.ToolTipStyle = ToolTipStyle.Windows;
+            _superTipSettings.ToolTipStyle = ToolTipStyle.Office2007;
             _superTipSettings.WordWrap = false;
         }
 

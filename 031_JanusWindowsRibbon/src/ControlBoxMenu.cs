@@ -172,7 +172,7 @@ namespace Janus.Windows.Ribbon
             if (superTipSettings.ImageIndex != -1) return true;
             if (superTipSettings.ImageKey != null && superTipSettings.ImageKey.Length > 0) return true;
             if (superTipSettings.Text != null && superTipSettings.Text.Length > 0) return true;
-            if (superTipSettings.ToolTipStyle != ToolTipStyle.Default) return true;
+            if (superTipSettings.ToolTipStyle != ToolTipStyle.Office2007) return true;
             if (superTipSettings.WordWrap) return true;
             return false;
         }
@@ -190,7 +190,7 @@ namespace Janus.Windows.Ribbon
             superTipSettings.ImageIndex = -1;
             superTipSettings.ImageKey = "";
             superTipSettings.Text = "";
-            superTipSettings.ToolTipStyle = ToolTipStyle.Default;
+            superTipSettings.ToolTipStyle = ToolTipStyle.Office2007;
             superTipSettings.WordWrap = false;
         }
         #region Internal methods.

@@ -246,7 +246,7 @@ namespace Janus.Windows.Ribbon
         /// Represents the image list index value of the image displayed on the item.
         /// </summary>
         [Localizable(true), DefaultValue(-1)]
-        [TypeConverter(typeof(ImageIndexConverter))]
+        [TypeConverter(typeof(Design.ImageIndexConverter))]
         [Editor(typeof(ImageIndexEditor), typeof(UITypeEditor))]
         [Description("Represents the image list index value of the image displayed on the item.")]
         public int ImageIndex
@@ -267,7 +267,7 @@ namespace Janus.Windows.Ribbon
         /// Represents the key accessor for the image in the ImageList displayed on the item.
         /// </summary>
         [Localizable(true), DefaultValue(null)]
-        [TypeConverter(typeof(ImageKeyConverter))]
+        [TypeConverter(typeof(Design.ImageKeyConverter))]
         [Editor(typeof(ImageKeyEditor), typeof(UITypeEditor))]
         [Description("Represents the key accessor for the image in the ImageList displayed on the item.")]
         public string ImageKey
@@ -347,7 +347,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             if (superTipSettings.Text != null && superTipSettings.Text.Length > 0)
                 return true;
-            if (superTipSettings.ToolTipStyle != ToolTipStyle.TrackBar)
+            if (superTipSettings.ToolTipStyle != ToolTipStyle.Office2007)
                 return true;
             if (superTipSettings.WordWrap != false)
                 return true;
@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
             this.superTipSettings.ImageIndex = -1;
             this.superTipSettings.ImageKey = "";
             this.superTipSettings.Text = "";
-            this.superTipSettings.ToolTipStyle = ToolTipStyle.TrackBar;
+            this.superTipSettings.ToolTipStyle = ToolTipStyle.Office2007;
             this.superTipSettings.WordWrap = false;
         }
 

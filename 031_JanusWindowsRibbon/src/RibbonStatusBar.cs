@@ -696,8 +696,9 @@ namespace Janus.Windows.Ribbon
         {
             if(e.Component is CommandBase)
             {
+                // As RibbonContextMenu's rename handler: the command takes its new site name as Name.
                 CommandBase cmd = (CommandBase)e.Component;
-                cmd.InvalidateLayout();
+                cmd.AddSiteName();
             }
         }
 
@@ -993,7 +994,7 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal JNSAI Popup
+        internal JNSO Popup
         {
             get { return PopupMenu; }
             set { PopupMenu = value; }
@@ -1108,7 +1109,6 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.hotCommand != null)
                     {
-                        this.hotCommand.UnselectLinks();
                         this.hotCommand.Hot = false;
                         if (hotCommand.Command is IMouseEventTarget)
                             ((IMouseEventTarget)hotCommand.Command).InvokeMouseLeave();
@@ -1442,8 +1442,7 @@ namespace Janus.Windows.Ribbon
                         componentChangeService.ComponentRename -= ComponentRenamed;
                 }
                 base.Site = value;
-                if(DesignMode)
-                    DesignHelper.UpdateCommandsCollectionEditor();
+                // (No commands collection editor exists in the build to refresh here.)
                 if(value != null)
                 {
                     IComponentChangeService componentChangeService = ((IComponentChangeService)value.GetService(typeof(IComponentChangeService)));

@@ -55,7 +55,9 @@ namespace Janus.Windows.Ribbon
             get { return designerMouseIn; }
             set
             {
-                if (statusBar_ != null && statusBar_.contextMenu_ != null && statusBar_.ChildMenu != null)
+                // No hover mark while the status bar has a popup open (the status bar keeps no
+                // context menu of its own: ICommandContainer.RibbonContextMenu is null).
+                if (statusBar_ != null && statusBar_.PopupMenu != null)
                 {
                     value = false;
                 }
