@@ -113,7 +113,6 @@ namespace Janus.Windows.Ribbon
 					for (int i = 0; i < this._galleryItems.Count; i++)
 					{
 						CommandBase cmd = this._galleryItems[i];
-						cmd.PropertyChanged = null; // Avoid events propagation.
 						cmd.CommandsOwner = null;
 						cmd.Dispose();
 					}
@@ -290,12 +289,8 @@ namespace Janus.Windows.Ribbon
 					this.UpdateParent();
 					this.OnSelectedItemChanged(EventArgs.Empty);
 
-					if (this.Ribbon != null)
-					{
-						if (this.Ribbon.selectionNotifier != null)
-							this.Ribbon.selectionNotifier.NotifySelectedItemChanged(this, this._selectedItem);
-						else this.Ribbon.OnSelectedItemChanged(this, this._selectedItem);
-					}
+					// (The ribbon keeps no selection notifier or gallery selection event of its own:
+					// the gallery's SelectedItemChanged above is the one raised.)
 				}
 			}
 		}
@@ -549,7 +544,7 @@ namespace Janus.Windows.Ribbon
 			c.CommandsSizeStyle = CommandsSizeStyle;
 			c.Description = Description;
 			c.Enabled = Enabled;
-			c._galleryItems = _galleryItems.Clone(c);
+			c._galleryItems = _galleryItems.a(c);
 			c.Icon = Icon;
 			c.Image = Image;
 			c.ItemsImageAlignment = ItemsImageAlignment;

@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
                     if (alj != null)
                         item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
-                        item.b(false);
+                        item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
                 }
                 else
@@ -556,7 +556,7 @@ namespace Janus.Windows.Ribbon
                     if (alj != null)
                         item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
-                        item.b(false);
+                        item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
                 }
             }
