@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
             this.Ribbon = ribbon;
             this.qaBarOwner = qaBarOwner;
 
-            this.defaultAccessibleName = "Customize Quick Access Toolbar";
+            this.AccessibleName = "Customize Quick Access Toolbar";
         }
 
         #endregion
@@ -34,9 +34,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ButtonStyle != null && this.ButtonStyle.AccessibleRole != AccessibleRole.Default)
+                if (this.Command != null && this.Command.AccessibleRole != AccessibleRole.Default)
                 {
-                    return this.ButtonStyle.AccessibleRole;
+                    return this.Command.AccessibleRole;
                 }
                 return AccessibleRole.ButtonDropDown;
             }
@@ -66,43 +66,40 @@ namespace Janus.Windows.Ribbon
             {
                 if (Selected || Pushed)
                 {
-                    JNSBY.DrawButton_Toolbar_Pushed(g, this.ml, colorScheme, true);
+                    JNSBY.c(g, this.ml, colorScheme, true);
                 }
                 else
                 {
-                    JNSBY.DrawButton_Toolbar_Hot(g, this.ml, colorScheme, true);
+                    JNSBY.e(g, this.ml, colorScheme, true);
                 }
             }
             else if (Selected)
             {
-                JNSBY.DrawButton_Toolbar_Selected(g, this.ml, colorScheme, true);
+                JNSBY.d(g, this.ml, colorScheme, true);
             }
+            // Hot, pushed and selected backgrounds as the quick access menu button (JNSBX) draws them.
+            // The glyph: two right-pointing arrows 4 pixels apart, each over a lighter shadow copy
+            // (the overflow chevron of the items Shrink hid).
             Color focusColorLight = Color.FromArgb(130, Color.White);
             Rectangle rcDots = ml;
             Rectangle rcDotsShadow = ml;
-            if (this.CommandSizeStyle == CommandSizeStyle.Small)
-            {
-                rcDots.Inflate(-1, -1);
-                rcDotsShadow.Inflate(-1, -1);
-            }
-            else
-            {
-                focusColorLight = Color.FromArgb(170, 210, 210, 210);
-                rcDotsShadow.X += 1;
-            }
+            // The quick access bar holds small buttons only (JNSBF: small image + 6; this one 13 wide),
+            // so the large-size variant (light 170/210 grey, shadow one pixel right) never applies.
+            rcDots.Inflate(-1, -1);
+            rcDotsShadow.Inflate(-1, -1);
 
             Pen focusPenLight = new Pen(focusColorLight);
             Pen focusPenDark = new Pen(colorScheme.commandTextColor);
 
             rcDots.Offset(-2, 1);
             rcDotsShadow.Offset(-2, 1);
-            JNSDJ.DrawDottedLine(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
-            JNSDJ.DrawDottedLine(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
+            JNSDJ.DrawHorzArrow(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
+            JNSDJ.DrawHorzArrow(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
 
             rcDots.Offset(4, 0);
             rcDotsShadow.Offset(4, 0);
-            JNSDJ.DrawDottedLine(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
-            JNSDJ.DrawDottedLine(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
+            JNSDJ.DrawHorzArrow(g, rcDotsShadow.Width, rcDotsShadow, 1, focusPenLight);
+            JNSDJ.DrawHorzArrow(g, rcDots.Width - 1, rcDots, 1, focusPenDark);
 
             focusPenDark.Dispose();
             focusPenLight.Dispose();
@@ -119,7 +116,7 @@ namespace Janus.Windows.Ribbon
 
         public void DropDown()
         {
-            ArrayList items = qaBarOwner.GetManageQAToolBarCommandItems();
+            ArrayList items = qaBarOwner.GetNonVisibleChildItems();
 
             // Show Manage QA toolbar menu.            
             JNSBH popup = new JNSBH(this.Ribbon, this.Owner, items, this);
@@ -137,7 +134,7 @@ namespace Janus.Windows.Ribbon
                 keyTip = "" + keyTip;
             }
 
-            int textWidth = (int)textRenderer.GetTextSize(g, keyTip, font, 0, 0).Width;
+            int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 
             int xCenter = ml.X + ((ml.Width - textWidth) / 2);
 

@@ -53,9 +53,9 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				if (this.ButtonStyle != null && this.ButtonStyle.AccessibleRole != AccessibleRole.Default)
+				if (group != null && group.AccessibleRole != AccessibleRole.Default)
 				{
-					return this.ButtonStyle.AccessibleRole;
+					return group.AccessibleRole;
 				}
 				return AccessibleRole.ToolBar;
 			}
@@ -73,7 +73,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (group.AccessibleDescription != null && group.AccessibleDescription.Length > 0)
                     {
-                        return this.ButtonStyle.AccessibleDescription;
+                        return group.AccessibleDescription;
                     }
                     if (group.SuperTipSettings != null)
                     {
@@ -96,9 +96,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.ButtonStyle != null && this.ButtonStyle.AccessibleName != null && this.ButtonStyle.AccessibleName.Length>0)
+                if (group != null && group.AccessibleName != null && group.AccessibleName.Length>0)
                 {
-                    return this.ButtonStyle.AccessibleName;
+                    return group.AccessibleName;
                 }
                 if (group != null && group.Text != null)
                 {
@@ -169,12 +169,10 @@ namespace Janus.Windows.Ribbon
         /// <param name="font">The font.</param>
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			if (this.ButtonStyle != null)
-			{
-				imageAndTextAreaExists = JNSDJ.UseLargeIconExists(group.Icon, group.Image, this.ButtonStyle.GetImageList(this.CommandSizeStyle), group.ImageIndex, group.ImageKey);
-				Width = this.DefaultSmallImageSize.Width + 6;
-				base.SetLayoutItemWidth(Width);
-			}
+			// The group's image as the group element (JNSAT) finds it: the host's image list for the group.
+			mv = JNSDJ.PreviewAvailable(group.Icon, group.Image, Owner.GetImageList(group), group.ImageIndex, group.ImageKey);
+			Width = this.DefaultSmallImageSize.Width + 6;
+			base.AssignItemWidth(Width);
 		}
 
         /// <summary>
@@ -188,21 +186,18 @@ namespace Janus.Windows.Ribbon
         /// <param name="itemHeight">Height of the item.</param>
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
-			if (this.ButtonStyle != null)
+			if (mv)
 			{
-				if (imageAndTextAreaExists)
-				{
-					int w, h;
+				int w, h;
 
-					Size size = this.DefaultSmallImageSize;
-					w = size.Width;
-					h = this.DefaultSmallImageSize.Height;
+				Size size = this.DefaultSmallImageSize;
+				w = size.Width;
+				h = this.DefaultSmallImageSize.Height;
 
-					imageArea = new Rectangle(left + 2, top + ((itemHeight - h) / 2), w, h);
-				}
-
-				this.ml = new Rectangle(left, top, width, itemHeight);
+				c = new Rectangle(left + 2, top + ((itemHeight - h) / 2), w, h);
 			}
+
+			this.ml = new Rectangle(left, top, width, itemHeight);
 		}
 
         /// <summary>
@@ -216,8 +211,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="clipRectangle">The clip rectangle.</param>
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
-			if (this.ButtonStyle != null &&
-                this.ButtonStyle.CommandSizeStyle == CommandSizeStyle.Small)
+			// A quick access item is a small button (CalculateFullItemWidth: small image + 6).
 			{
                 bool active = this.Hot || this.Active;
                 bool pushed = this.Pushed;
@@ -230,7 +224,7 @@ namespace Janus.Windows.Ribbon
                     active = false;
                 }
 
-                if (this.ButtonStyle.IsEnabled)
+                if (group.IsEnabled)
 				{
 					if (active || selected || pushed)
 					{
@@ -245,9 +239,9 @@ namespace Janus.Windows.Ribbon
 				g.SmoothingMode = smoothingMode;
 			}
 
-			if (this.imageAndTextAreaExists)
+			if (this.mv)
 			{
-				JNSDJ.DrawLargeImage(g, group.Icon, group.Image, group.ImageIndex, group.ImageKey, this.ButtonStyle.GetImageList(this.CommandSizeStyle), this.imageArea, group.IsEnabled, this.ButtonStyle.Ribbon.AutomaticColor, colorScheme);
+				JNSDJ.DrawButtonImage(g, group.Icon, group.Image, group.ImageIndex, group.ImageKey, Owner.GetImageList(group), this.c, group.IsEnabled, false, colorScheme);
 			}
 		}
 
@@ -285,7 +279,8 @@ namespace Janus.Windows.Ribbon
 			path.AddLine(bounds.X, bounds.Bottom - 3, bounds.X, bounds.Y + 2);
 
             var alpha = 130;
-            if (this.group.Ribbon != null && this.group.Ribbon.IsVista)
+            // Over the glass caption (desktop composition) the fill stays faint.
+            if (this.group.Ribbon != null && this.group.Ribbon.IsCompositionEnabled)
             {
                 alpha = 40;
             }
@@ -320,7 +315,7 @@ namespace Janus.Windows.Ribbon
 			if (!this.ShowingPopup)
 			{
                 JNSDC popup = new JNSDC(
-                    ButtonStyle,
+                    this.Owner,
                     group.Commands,
                     this, group);
 
@@ -346,7 +341,7 @@ namespace Janus.Windows.Ribbon
 			{
 				keyTip = "" + keyTip;
 			}
-			int textWidth = (int)textRenderer.GetTextSize(g, keyTip, font, 0, 0).Width;
+			int textWidth = (int)textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
 
 			int xCenter = ml.X + ((ml.Width - textWidth) / 2);
 			int ybase = ml.Bottom - 10;
