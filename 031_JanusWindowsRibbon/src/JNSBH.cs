@@ -42,23 +42,24 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.focusItem != null)
                     {
-                        if (value == null && this.ownerItem != null && this.focusItem == this.ownerItem.parentItem)
+                        // As JNSO's setter: the item that owns the open child menu keeps its focus.
+                        if (value == null && this.ChildMenu != null && this.focusItem == this.ChildMenu.ownerItem)
                         {
                             return;
                         }
 
                         this.focusItem.Hot = false;
-                        if (this.focusItem.Owner is IMouseEventTarget)
+                        if (this.focusItem.Command is IMouseEventTarget)
                         {
-                            ((IMouseEventTarget)this.focusItem.Owner).InvokeMouseLeave();
+                            ((IMouseEventTarget)this.focusItem.Command).InvokeMouseLeave();
                         }
                     }
 
                     if (value != null)
                     {
-                        if (value.Owner is IMouseEventTarget)
+                        if (value.Command is IMouseEventTarget)
                         {
-                            ((IMouseEventTarget)value.Owner).InvokeMouseEnter();
+                            ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                         }
                         if (!value.Focusable)
                         {
@@ -75,21 +76,21 @@ namespace Janus.Windows.Ribbon
                             ((JNSO)this.parentMenu).FocusItem = null;
                         }
 
-                        if (this.focusItem != this.CloseItem)
+                        if (this.focusItem != this.SelectedItem)
                         {
-                            if (this.ownerItem != null && this.ownerItem.parentItem == this.focusItem)
+                            if (this.ChildMenu != null && this.ChildMenu.ownerItem == this.focusItem)
                             {
-                                this.FocusItemElement(this.focusItem);
+                                this.SelectedItem = this.focusItem;
                             }
                             else
                             {
-                                base.FocusItemElement(null);
+                                this.SelectedItem = null;
                             }
                         }
 
                         this.focusItem.Hot = true;
                     }
-                    this.SetUpKeyTipsForItem(this.focusItem);
+                    this.ShowToolTip(this.focusItem);
                     this.Invalidate();
                 }
             }

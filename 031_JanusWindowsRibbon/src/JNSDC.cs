@@ -29,21 +29,23 @@ namespace Janus.Windows.Ribbon
             int height = 0;
 
             _tabContent = new JNSAT(_group, Ribbon, this);
-            _tabContent.IsOffice2007 = VisualStyle == VisualStyle.Office2007;
+            // (The group element reads the visual style from its host, this popup.)
             _tabContent.CalculateFullItemWidth(g, textRenderer, Font);
             flat.Add(_tabContent);
             width += _tabContent.ml.Width;
 
-            int itemHeight = _group.ItemRowHeight;
+            // The group's height as the ribbon's body (UpdateHeight): rows of small items, the caption
+            // base (font height, at least 14) with the body padding, then the group padding.
+            int itemHeight = Ribbon.SmallItemHeight;
             int minHeight = Font.Height;
             if (minHeight < 14)
                 minHeight = 14;
-            int tabHeight = itemHeight * _group.ItemRows
-                                 + minHeight + _group.LabelPadding.Top + _group.LabelPadding.Bottom;
-            tabHeight += 1 + _group.Padding.Top + _group.Padding.Bottom;
+            int tabHeight = itemHeight * Ribbon.MaxItemRows
+                                 + minHeight + Ribbon.BodyPadding.Top + Ribbon.BodyPadding.Bottom;
+            tabHeight += 1 + Ribbon.GroupPadding.Top + Ribbon.GroupPadding.Bottom;
             if (VisualStyle == VisualStyle.Office2007)
                 tabHeight += 2;
-            height += tabHeight - _group.LabelPadding.Bottom;
+            height += tabHeight - Ribbon.BodyPadding.Bottom;
 
             Rectangle workingArea = System.Windows.Forms.Screen.GetWorkingArea(parentMenu.ParentControl);
             if (workingArea.Width < width)
