@@ -617,13 +617,13 @@ namespace Janus.Windows.Ribbon
 				{
 					JNSBY.a(g, bga, parentMenuColorScheme);
 				}
-				if (Ribbon.w() != null)
+				if (Ribbon.GetHookForm() != null)
 				{
 					System.Drawing.Rectangle rectangle = bga;
 					rectangle.Inflate(-6, -6);
 					rectangle.X++;
 					rectangle.Y++;
-					JNSDJ.DrawImage(g, Ribbon.r(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.t());
+					JNSDJ.DrawImage(g, Ribbon.r(), rectangle, true, System.Drawing.SystemColors.Window, Ribbon.IsCompositionEnabled);
 				}
 			}
 		}

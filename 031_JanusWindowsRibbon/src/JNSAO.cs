@@ -7,6 +7,11 @@ namespace Janus.Windows.Ribbon
 	internal class JNSAO : JNSW, IDropDownCommand
 	{
 		private bool showPressed;
+		// The hot glow's alpha (255: fully hot; below, JNSBY paints the glow faded over the normal
+		// face) and whether the glow shows without the mouse over the button. Nothing in the build
+		// animates them yet: the button paints fully hot or not at all.
+		internal byte na;
+		internal bool my;
 		public JNSAO(Ribbon ribbon) : base((Control)ribbon)
 		{
 			Ribbon = ribbon;
@@ -113,7 +118,7 @@ namespace Janus.Windows.Ribbon
 					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
 				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
-				Ribbon.bff.OfficeColorScheme = JNSDJ.brb(Ribbon.EffectiveOfficeColorScheme);
+				Ribbon.bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(Ribbon.EffectiveOfficeColorScheme);
 				Ribbon.bff.OfficeCustomColor = Ribbon.EffectiveOfficeCustomColor;
 				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
