@@ -106,18 +106,20 @@ namespace Janus.Windows.Ribbon
 			{
 				if (selectedItem != value)
 				{
+					// An item's Selected reads this host's SelectedItem (JNSW), so as JNSO does the old and
+					// the new item only repaint.
 					if (selectedItem != null)
 					{
-						selectedItem.Selected = false;
+						selectedItem.Invalidate();
 					}
 					selectedItem = value;
 					if (selectedItem != null)
 					{
-						selectedItem.Selected = true;
+						selectedItem.Invalidate();
 					}
 					if (value is JNSAC)
 					{
-						SelectedTab = ((JNSAC)(object)value).a();
+						SelectedTab = ((JNSAC)(object)value).Tab;
 					}
 				}
 			}
@@ -286,7 +288,7 @@ namespace Janus.Windows.Ribbon
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
 			foreach (JNSW item in itemsPanel.CommandLayoutItems)
 			{
-				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
+				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
 				{
 					SelectedItemCore = item;
 					break;
@@ -299,7 +301,7 @@ namespace Janus.Windows.Ribbon
 			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.Width + ScrollPosition.X, ClientRectangle.Height - 2);
 			if (selectedItem != null && selectedItem is JNSAC)
 			{
-				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).a();
+				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).Tab;
 				if (backstageTab != null)
 				{
 					backstageTab.TabPage.Bounds = new Rectangle(0, -ScrollPosition.Y, width, height);
