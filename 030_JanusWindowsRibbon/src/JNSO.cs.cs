@@ -2925,7 +2925,7 @@ namespace Janus.Windows.Ribbon
             DesignHotItem = null;
             if (this.Ribbon != null)
             {
-                this.Ribbon.c((JNSW)null);
+                this.Ribbon.ShowSuperTip(null);
                 this.Ribbon.Y();
             }
         }

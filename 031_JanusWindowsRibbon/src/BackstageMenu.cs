@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
                 {
                     base.Text = value;
 
-                    CommandPropertyChanged(false);
+                    OnChanged(false);
 
                 }
             }
@@ -447,7 +447,7 @@ namespace Janus.Windows.Ribbon
 
         void ICommandContainer.RemoveCore(CommandBase command)
         {
-            this.Commands.Remove(command, false);
+            this.Commands.RemoveInternal(command);
         }
 
         void ICommandContainer.InsertCommand(int index, CommandBase command)
