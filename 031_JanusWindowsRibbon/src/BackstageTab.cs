@@ -325,7 +325,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (!SelectedCore && HasParent && Ribbon != null && Ribbon.BackstageControl != null && Equals(Ribbon.BackstageControl.SelectedTab))
+                if (!SelectedCore && ParentCommand != null && Ribbon != null && Ribbon.BackstageControl != null && Equals(Ribbon.BackstageControl.SelectedTab))
                 {
                     return true;
                 }
