@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.ribbon != null)
                 {
-                    this.ribbon.FireItemMouseEnter(this.hotItem);
+                    this.ribbon.ShowSuperTip(this.hotItem);
                 }
             }
             else
@@ -156,7 +156,7 @@ namespace Janus.Windows.Ribbon
             }
             if (item is SeparatorCommand)
             {
-                return new JNSCZ(item, this.ribbon, null);
+                return new SeparatorLayoutItem(item, this.ribbon, null);
             }
             return new JNSCB(item as ButtonCommand, this.ribbon, this);
         }
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (item.mn)
                 {
-                    this.Width += item.Width;
+                    this.fullWidth += item.Width;
                 }
             }
 
@@ -255,8 +255,8 @@ namespace Janus.Windows.Ribbon
             if (this.popupItem != null)
             {
                 this.popupItem.CalculateFullItemWidth(g, null, null);
-                this.popupItem.ComputeLayout(g, null, this.bounds.X + this.Width, this.bounds.Y, this.popupItem.Width, this.bounds.Height);
-                this.Width += this.popupItem.Width;
+                this.popupItem.ComputeLayout(g, null, this.bounds.X + this.fullWidth, this.bounds.Y, this.popupItem.Width, this.bounds.Height);
+                this.fullWidth += this.popupItem.Width;
             }
         }
 
@@ -475,7 +475,7 @@ namespace Janus.Windows.Ribbon
         /// <returns>Whethe the mouse operation was successful.</returns>
         public bool FormMouseDown(Point pt, MouseButtons btn)
         {
-            this.ribbon.FireItemMouseEnter(null);
+            this.ribbon.ShowSuperTip(null);
             JNSW item = this.GetItemAt(pt);
             ((ICommandHost)this.ribbon).MouseDownItem = item;
 
@@ -523,7 +523,9 @@ namespace Janus.Windows.Ribbon
                 JNSW item = this.GetItemAt(pt);
                 if (btn == MouseButtons.Right && item == null)
                 {
-                    this.ribbon.FireContextMenuEvent(null, false);
+                    // A right click on the bar outside its items: the customize menu without a
+                    // command (toolbar position and minimize entries only).
+                    this.ribbon.ShowQuickCustomizeMenu(null);
                 }
                 if (item != null)
                 {
