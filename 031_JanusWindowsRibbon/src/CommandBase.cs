@@ -964,8 +964,8 @@ namespace Janus.Windows.Ribbon
             else if (this.Ribbon != null && this.Ribbon.fakeParentRibbon != null)
                 this.UpdateRibbonLayout(this.Ribbon);
 
-            else if(this.CommandsOwner != null && this.CommandsOwner.Owner is CommandBase)
-                (this.CommandsOwner.Owner as CommandBase).UpdateParent();
+            else if(this.CommandsOwner != null && this.CommandsOwner.parent is CommandBase)
+                (this.CommandsOwner.parent as CommandBase).UpdateParent();
 
             if (this.RibbonStatusStrip != null)
                 this.RibbonStatusStrip.Invalidate();
@@ -1043,10 +1043,12 @@ namespace Janus.Windows.Ribbon
 
             if (this.Ribbon != null)
             {
+                // A click ends keyboard selection: the ribbon leaves key tip mode and clears its
+                // focused item (Ribbon.a(false)).
                 if (this.Ribbon.fakeParentRibbon != null)
-                    this.Ribbon.fakeParentRibbon.ClearSelection(false);
+                    this.Ribbon.fakeParentRibbon.a(false);
 
-                this.Ribbon.ClearSelection(false);
+                this.Ribbon.a(false);
             }
 
             var eventArgs = new CommandEventArgs(this);
