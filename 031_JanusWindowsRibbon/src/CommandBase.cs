@@ -51,7 +51,6 @@ namespace Janus.Windows.Ribbon
         private QuickAccessVisibility quickAccessVisibility;
         internal CommandCollection commandsOwner;
         private AccessibleObject accessibilityObject;
-        internal ShortcutSupport supportsShortcutValue;
         internal Ribbon ribbon;
         private bool allowAddToQuickAccessBar;
         internal Ribbon disableLayoutFromRibbon;
