@@ -9,10 +9,11 @@ namespace Janus.Windows.Ribbon
         public JNSAC(BackstageTab backStageTab, ICommandHost owner, JNSW layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
         {
             this.backstageTab = backStageTab;
-            JNSAE backstageOwner = owner as JNSAE;
+            // A tab item's host is the backstage view (JNSAB hands it its own host, the BackstagePopup).
+            BackstagePopup backstageOwner = owner as BackstagePopup;
             if (backstageOwner != null)
             {
-                this.backstageMenu = backstageOwner.a();
+                this.backstageMenu = backstageOwner.OwnerMenu;
             }
         }
 

@@ -1928,7 +1928,7 @@ namespace Janus.Windows.Ribbon
                 bff.BodyWidth = SuperTipWidth;
                 bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
-                // Most tips sit 2 pixels below element.f. Groups and JNSO and JNSAE commands use
+                // Most tips sit 2 pixels below element.f. Groups and JNSO and BackstagePopup commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
@@ -1947,7 +1947,7 @@ namespace Janus.Windows.Ribbon
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
-                    else if (element.Owner is JNSAE)
+                    else if (element.Owner is BackstagePopup)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
