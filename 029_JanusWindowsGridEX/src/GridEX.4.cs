@@ -462,14 +462,15 @@ namespace Janus.Windows.GridEX
       }
 
       /// <summary>
-      /// Rebuilds the records, then recalculates sizes and scrolls back
+      /// Rebuilds the records and the table list, then recalculates sizes and scrolls back
       /// to the origin. An existing field chooser is shown only in table view and hidden in the
       /// other views. fireCalculateDimensions only controls whether RootTableChanged is raised.
       /// </summary>
       internal void resetRootTable(bool fireCalculateDimensions)
       {
          UpdateRecords();
-         t();
+         // The grid's table list (the root table and its child tables, av()) is rebuilt with the layout.
+         av();
          vg = 0;
          vq = 0;
          if (zj != null)
