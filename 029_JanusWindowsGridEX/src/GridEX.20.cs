@@ -1020,6 +1020,19 @@ namespace Janus.Windows.GridEX
             this.aaw.ClearCache();
             this.n();
         }
+        // The colour table of an area's drawing style; an area drawn the classic way (no theme's table) takes the
+        // system colours' table.
+        private JNSDO ColorsOf(DrawingStyle style)
+        {
+            if (style.ColorTable != null)
+                return style.ColorTable;
+            if (this.classicColors == null)
+                this.classicColors = new JNSDO();
+            return this.classicColors;
+        }
+
+        private JNSDO classicColors;
+
         /// <summary>
         /// Background colour for a predefined style, read from the controlStyle colour table under the
         /// matching GridColors entry. Styles without an entry, such as NewRowFormatStyle, give
@@ -1030,23 +1043,23 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBox);
+                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBox);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfo);
+                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.Header);
+                    return ColorsOf(this.controlStyle.Stylers.Headers).GetColor(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRow);
+                    return ColorsOf(this.controlStyle.Stylers.GroupRows).GetColor(GridColors.GroupRow);
                 case PredefinedStyle.AlternatingRowFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.AlternatingRow);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.AlternatingRow);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaption);
+                    return ColorsOf(this.controlStyle.Stylers.Cards).GetColor(GridColors.CardCaption);
                 case PredefinedStyle.SelectedInactiveFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.SelectedInactive);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.SelectedInactive);
                 case PredefinedStyle.RowFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowColor);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.WindowColor);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.NewRowFormatStyle:
                 case PredefinedStyle.GroupTotalRowFormatStyle:
                 case PredefinedStyle.TotalRowFormatStyle:
@@ -1071,17 +1084,17 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxGradient);
+                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxGradient);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient);
+                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderGradient);
+                    return ColorsOf(this.controlStyle.Stylers.Headers).GetColor(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowGradient);
+                    return ColorsOf(this.controlStyle.Stylers.GroupRows).GetColor(GridColors.GroupRowGradient);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionGradient);
+                    return ColorsOf(this.controlStyle.Stylers.Cards).GetColor(GridColors.CardCaptionGradient);
                 default:
                     return Color.Empty;
             }
@@ -1094,11 +1107,11 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.RowFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowTextColor);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.WindowTextColor);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoText);
+                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderText);
+                    return ColorsOf(this.controlStyle.Stylers.Headers).GetColor(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
                     // they use Highlight when bmo is set and ControlDark when it is not. Other
@@ -1115,11 +1128,11 @@ namespace Janus.Windows.GridEX
                         }
                         return SystemColors.ControlDark;
                     }
-                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowText);
+                    return ColorsOf(this.controlStyle.Stylers.GroupRows).GetColor(GridColors.GroupRowText);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionText);
+                    return ColorsOf(this.controlStyle.Stylers.Cards).GetColor(GridColors.CardCaptionText);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightTextColor);
+                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.HighlightTextColor);
                 default:
                     return Color.Empty;
             }

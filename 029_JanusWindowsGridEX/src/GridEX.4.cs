@@ -413,6 +413,8 @@ namespace Janus.Windows.GridEX
          controlStyle = new ControlStyle(this);
          aah = new ControlStyle(this);
          CreatePredefinedStyles();
+         // The grid's background is the window colour its layout writer leaves out.
+         this.BackColor = SystemColors.Window;
          // The container of the cell editors, shown over the cell being edited.
          yb = new Janus.Windows.GridEX.EditControls.JNSCA();
          this.Controls.Add(yb);

@@ -105,7 +105,7 @@ namespace Janus.Windows.GridEX
 		private AlphaMode aat;
 		private InvalidValueAction aew = InvalidValueAction.DiscardChanges;
 		private int vq;
-		private Color zt;
+		private Color zt = System.Drawing.SystemColors.ControlDark;
 		private GridEXFormatStyle aaw;
 		private int yo = 250;
 		private FocusStyle aad;
@@ -113,7 +113,7 @@ namespace Janus.Windows.GridEX
 		private GridLines zu = GridLines.Both;
 		private string aeu;
 		private int aet;
-		private Color aac;
+		private Color aac = System.Drawing.SystemColors.Window;
 		private GridEXFormatStyle abi;
 		private GridEXFormatStyle abk;
 		private bool yv = true;
@@ -206,7 +206,7 @@ namespace Janus.Windows.GridEX
 		private string afs;
 		private bool wc;
 		private FocusCellDisplayMode we;
-		private Color xj;
+		private Color xj = System.Drawing.SystemColors.ControlDark;
 		private bool wy;
 		private bool vx;
 		private bool zg;

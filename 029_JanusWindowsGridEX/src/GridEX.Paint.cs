@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX
 
 		// Paints PaintRect into g: the background, then in table view the data area's rows and over them the fixed
 		// rows at the top (group-by box, headers, filter and new row) and the total row fixed at the bottom, or the
-		// cards of the other views; last the focus of the current row.
+		// cards of the other views; last the focus of the current row, and the control's border around it all.
 		private void e(Graphics g)
 		{
 			Rectangle area = this.PaintRect.IsEmpty ? this.ClientRectangle : this.PaintRect;
@@ -73,6 +73,8 @@ namespace Janus.Windows.GridEX
 				g.Clip = oldClip;
 				oldClip.Dispose();
 			}
+			// The border BorderStyle asks for, around the whole control.
+			base.a(g);
 		}
 
 		private void DrawLayoutRows(Graphics g, JNSCW rows, Rectangle area)

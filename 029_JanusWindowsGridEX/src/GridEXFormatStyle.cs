@@ -131,15 +131,50 @@ namespace Janus.Windows.GridEX
 			this.ClearCache();
 		}
 
-		// A new style with this style's values, overridden by the values the given style sets.
+		// A new style with this style's values, overridden by the values the given style sets. A colour a grid's
+		// predefined style leaves empty is the grid's colour for that kind of area (its visual style's, GridEX.a/b/c),
+		// on either side.
 		internal GridEXFormatStyle Merge(GridEXFormatStyle style)
 		{
 			GridEXFormatStyle merged = new GridEXFormatStyle(this);
+			merged.FillPredefinedColors(this);
 			if (style != null)
 			{
-				merged.CopyFrom(style, true);
+				if (style.IsGridPredefinedStyle())
+				{
+					GridEXFormatStyle filled = new GridEXFormatStyle(style);
+					filled.FillPredefinedColors(style);
+					merged.CopyFrom(filled, true);
+				}
+				else
+				{
+					merged.CopyFrom(style, true);
+				}
 			}
 			return merged;
+		}
+
+		// Whether the style is one of a grid's own predefined styles (a table's predefined styles lay only what
+		// they set over the grid's).
+		private bool IsGridPredefinedStyle()
+		{
+			return this.predefinedStyle != PredefinedStyle.None && this.owner is GridEX;
+		}
+
+		// The back, gradient and text colours left empty take the grid's colours for the predefined style of source.
+		private void FillPredefinedColors(GridEXFormatStyle source)
+		{
+			if (!source.IsGridPredefinedStyle())
+			{
+				return;
+			}
+			GridEX grid = (GridEX)source.owner;
+			if (this.BackColor.IsEmpty)
+				this.BackColor = grid.a(source.predefinedStyle);
+			if (this.BackColorGradient.IsEmpty)
+				this.BackColorGradient = grid.b(source.predefinedStyle);
+			if (this.ForeColor.IsEmpty)
+				this.ForeColor = grid.c(source.predefinedStyle);
 		}
 
 		// A copy of the style for printing on the document: while the document translates system colours, the
