@@ -463,16 +463,25 @@ namespace Janus.Windows.GridEX
         /// Draws nothing when the band is empty or lies outside o(). The background is painted for
         /// a new layout item that carries no row and no column.
         /// </summary>
+        // The band the group-by box is painted in: in table view the fixed area above the rows (the rows' area, vs
+        // to vt, starts under it), the client area in the other views.
+        private Rectangle GetGroupByBoxBounds()
+        {
+            if (viewMode == Janus.Windows.GridEX.View.TableView)
+                return Rectangle.FromLTRB(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Right, vs);
+            return ClientRectangle;
+        }
+
         internal void DrawGroupByBoxBackground(Graphics g, bool printing)
         {
             Rectangle boxRect = ClientRectangleGroupByBox;
             if (boxRect.IsEmpty)
                 return;
 
-            if (!Rectangle.Intersect(GetRowsBounds(), boxRect).IsEmpty)
+            if (!Rectangle.Intersect(GetGroupByBoxBounds(), boxRect).IsEmpty)
             {
                 GridEXFormatStyle boxStyle = this.GroupByBoxFormatStyle;
-                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, GetRowsBounds());
+                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, GetGroupByBoxBounds());
             }
 
         }
@@ -489,7 +498,7 @@ namespace Janus.Windows.GridEX
             rect.Height = layout.Height;
             rect.Y = layout.Location.Y;
 
-            if (!Rectangle.Intersect(GetRowsBounds(), rect).IsEmpty)
+            if (!Rectangle.Intersect(GetGroupByBoxBounds(), rect).IsEmpty)
             {
                 foreach (LayoutItem item in layout.items)
                 {
@@ -497,7 +506,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
 
-                        DrawRow(g, item, itemStyle, GetRowsBounds());
+                        DrawRow(g, item, itemStyle, GetGroupByBoxBounds());
 
                         itemStyle.Dispose();
                     }
@@ -513,7 +522,7 @@ namespace Janus.Windows.GridEX
                         else
                             hotItemStyle = new GridEXFormatStyle(itemStyle);
 
-                        DrawRow(g, item, hotItemStyle, GetRowsBounds());
+                        DrawRow(g, item, hotItemStyle, GetGroupByBoxBounds());
                         hotItemStyle.Dispose();
                         itemStyle.Dispose();
                     }
@@ -528,7 +537,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
                         Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                        DrawRow(g, item, itemStyle, GetRowsBounds());
+                        DrawRow(g, item, itemStyle, GetGroupByBoxBounds());
                         itemStyle.Dispose();
                     }
                 }

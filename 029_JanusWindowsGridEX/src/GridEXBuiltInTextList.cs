@@ -18,7 +18,8 @@ namespace Janus.Windows.GridEX
 			"Drag a column header here to group by that column.",
 			"None",
 			"Today",
-			"Record:",
+			// The record navigator's label and the word between the position and the count, split at '|'.
+			"Record:|of",
 			"Invalid record number.",
 			"",
 			"None",

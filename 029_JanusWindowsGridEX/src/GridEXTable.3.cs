@@ -131,7 +131,9 @@ namespace Janus.Windows.GridEX
             else
             {
                 row.Height += tableHeaderHeight;
-                tableheaderWidth = AddIndentItems(row, member, false, true);
+                // The headers over the root rows (no row of their own) cover the indent of the rows below them, as
+                // those under a table header do; AddIndentItems has no row to indent for.
+                tableheaderWidth = member == null ? GetGroupIndent(true) : AddIndentItems(row, member, false, true);
                 foreach (LayoutItem li in row.Items)
                 {
                     li.Visible = startColumn == 0;

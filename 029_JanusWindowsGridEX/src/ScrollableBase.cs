@@ -42,15 +42,20 @@ namespace Janus.Windows.GridEX
 			get { return this.horizontalScrollBar; }
 		}
 
+		// Whether the layout shows the scroll bar: what the last layout placed, known even while the control (or
+		// its form) is not shown yet, when the bars' own Visible reads false.
 		internal bool IsVerticalScrollBarVisible
 		{
-			get { return this.verticalScrollBar.Visible; }
+			get { return this.verticalScrollBarShown; }
 		}
 
 		internal bool IsHorizontalScrollBarVisible
 		{
-			get { return this.horizontalScrollBar.Visible; }
+			get { return this.horizontalScrollBarShown; }
 		}
+
+		private bool verticalScrollBarShown;
+		private bool horizontalScrollBarShown;
 
 		// Asks for the vertical scroll bar; ScrollBars decides whether it shows.
 		internal void ShowVerticalScrollBar(bool value)
@@ -182,6 +187,8 @@ namespace Janus.Windows.GridEX
 				this.fx.Visible = navigator;
 			this.verticalScrollBar.Visible = vertical;
 			this.horizontalScrollBar.Visible = horizontal;
+			this.verticalScrollBarShown = vertical;
+			this.horizontalScrollBarShown = horizontal;
 			rect.Width = Math.Max(0, rect.Width - verticalWidth);
 			rect.Height = Math.Max(0, rect.Height - horizontalHeight);
 			if (vertical && this.IsRightToLeft())
