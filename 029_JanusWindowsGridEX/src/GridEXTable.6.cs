@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
                     row.Height = this.rowHeight;
                 }
 
-                AddIndentItems(row, group.Parent.Parent.a(), false, true);
+                AddIndentItems(row, group.a().ParentRow, false, true);
 
                 if ((freezeLevel != 0))
                 {
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                int groupLevel = group.Parent.Parent.Group.Index;
+                int groupLevel = group.a().ParentRow.Group.Index;
                 int invisibleCount = this.Groups.Count - (groupLevel + 1);
 
                 if (!ShowGroupIndent(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                 if (this.rowHeight == -1)
                 {
                     GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
-                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.Parent.RowStyle);
+                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.RowStyle);
                     Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
                     int groupTotalRowHeight = JNSCK.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
 
@@ -370,7 +370,7 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle groupStyleSub = groupStyle.Merge(group.Group.GroupFormatStyle);
                 GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.Merge(group.RowStyle);
-                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.Parent.RowStyle);
+                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.RowStyle);
 
                 row.Height = (int)groupBaseRowStyle.GetFont(this.GridEX.Font).GetHeight(graphics) + 6;
                 if (row.Height < maxImageHeight + 4)
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
                 row.Height = (int) ((float) row.Height * 1.618f) + 1;
             }
 			
-            AddIndentItems(row, group.Parent.a());
+            AddIndentItems(row, group.a());
 
             foreach (LayoutItem c in row.Items)
             {

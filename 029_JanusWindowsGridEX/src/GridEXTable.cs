@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX
 			int alyIndex = (int)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
 			if (alyIndex >= 0 && GridEX != null && alyIndex < GridEX.FormatStyles.Count) PreviewRowFormatStyle = GridEX.FormatStyles[alyIndex];
 			info.DeserializeObject(global::a.ciu("ᒼᓎᓕᓏᒻᓎᓏᓎᓛᓎᓗᓌᓒᓗᓐᒼᓎᓝᓝᓒᓗᓐᓜ"), SelfReferencingSettings);
-			alj = (string)JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓐ"), typeof(string), false);
+			alj = JanusLayoutReader.GetPropertyValue(info, global::a.ciu("ᒽᓊᓐ"), typeof(string), null);
 			akz = true;
 			RefreshGrid();
 		}

@@ -89,7 +89,7 @@ namespace Janus.Windows.GridEX.Tests
 			grid.Hierarchical = true;
 			grid.DataSource = CreateCustomers();
 			grid.DataMember = "Customers";
-			grid.RetrieveStructure();
+			grid.RetrieveStructure(true);
 			Application.DoEvents();
 			Assert.Equal(1, grid.RootTable.ChildTables.Count);
 			int collapsed = grid.RowCount;
