@@ -1,10 +1,63 @@
 // The columns of a grid table: its Janus.Data fields, by index, key or position.
+using System.Collections.Generic;
 using Janus.Data;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.GridEX
 {
-	public class GridEXColumnCollection : JanusFieldCollectionBase
+	public class GridEXColumnCollection : JanusFieldCollectionBase, IJanusXmlLayoutsSupport
 	{
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get { return null; }
+		}
+
+		bool IJanusXmlLayoutsSupport.IsCollection
+		{
+			get { return true; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return "Column"; }
+		}
+
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
+		{
+			for (int i = 0; i < this.Count; i++)
+				info.AddValue("Column" + i, this[i]);
+		}
+
+		// A column of the layout takes the table's column of the same key, or joins the table; the positions the
+		// layout gives are set once all are read.
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
+		{
+			Dictionary<GridEXColumn, int> positions = new Dictionary<GridEXColumn, int>();
+			for (int i = 0; info["Column" + i] != null; i++)
+			{
+				PropertyValue pv = info["Column" + i];
+				JanusLayoutReader columnReader = pv.GetLayoutReader();
+				string key = (string)JanusLayoutReader.GetPropertyValue(columnReader, "Key", typeof(string), "");
+				GridEXColumn column = key.Length > 0 && this.Contains(key) ? this[key] : null;
+				if (column == null)
+				{
+					column = new GridEXColumn();
+					pv.DeserializeObject(column);
+					this.Add(column);
+				}
+				else
+				{
+					pv.DeserializeObject(column);
+				}
+				positions[column] = column.LayoutPosition(columnReader);
+			}
+			foreach (KeyValuePair<GridEXColumn, int> position in positions)
+			{
+				if (position.Value >= 0 && position.Value < this.Count)
+					position.Key.Position = position.Value;
+			}
+		}
+
 		internal GridEXColumnCollection(GridEXTable table) : base(table)
 		{
 		}
