@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             if (_superTipSettings.Text != null && _superTipSettings.Text.Length > 0)
                 return true;
-            if (_superTipSettings.ToolTipStyle != ToolTipStyle.Windows)
+            if (_superTipSettings.ToolTipStyle != ToolTipStyle.Office2007)
                 return true;
             if (_superTipSettings.WordWrap)
                 return true;
@@ -208,7 +208,7 @@ namespace Janus.Windows.Ribbon
             _superTipSettings.ImageIndex = -1;
             _superTipSettings.ImageKey = "";
             _superTipSettings.Text = "";
-            _superTipSettings.ToolTipStyle = ToolTipStyle.Windows;
+            _superTipSettings.ToolTipStyle = ToolTipStyle.Office2007;
             _superTipSettings.WordWrap = false;
         }
 
@@ -284,7 +284,7 @@ namespace Janus.Windows.Ribbon
 		/// </summary>
 		[DefaultValue(-1), Description("Represents the image list index value of the image " + 
          "displayed on the tab."), Localizable(true), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)),
-		TypeConverter(typeof(ImageIndexConverter))]
+		TypeConverter(typeof(Design.ImageIndexConverter))]
 		public int ImageIndex
 		{
 			get { return this._imageIndex; }
@@ -302,7 +302,7 @@ namespace Janus.Windows.Ribbon
 		/// Gets or sets the key accessor for the image in the ImageList.
 		/// </summary>
 		[Description("Represents the key accessor for the image in the ImageList " +
-         "displayed on the tab."), TypeConverter(typeof(ImageKeyConverter)), Editor(typeof(ImageKeyEditor), typeof(UITypeEditor)), Localizable(true), DefaultValue((string)null)]
+         "displayed on the tab."), TypeConverter(typeof(Design.ImageKeyConverter)), Editor(typeof(ImageKeyEditor), typeof(UITypeEditor)), Localizable(true), DefaultValue((string)null)]
         public string ImageKey
         {
             get { return this.imageKey; }
@@ -325,7 +325,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (!SelectedCore && HasParent && Ribbon != null && Ribbon.BackstageControl != null && Equals(Ribbon.BackstageControl.SelectedTab))
+                if (!SelectedCore && ParentCommand != null && Ribbon != null && Ribbon.BackstageControl != null && Equals(Ribbon.BackstageControl.SelectedTab))
                 {
                     return true;
                 }
