@@ -1,0 +1,51 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.GridEX;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// The grid's look: format conditions and visual styles, seen in what it paints.
+	public partial class GridEXTests
+	{
+		private static int CountPixels(Bitmap image, Color color)
+		{
+			int count = 0;
+			for (int y = 0; y < image.Height; y++)
+				for (int x = 0; x < image.Width; x++)
+					if (image.GetPixel(x, y).ToArgb() == color.ToArgb())
+						count++;
+			return count;
+		}
+
+		[Fact]
+		public void AFormatConditionPaintsTheMatchingRowWithItsStyle()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Color marker = Color.FromArgb(250, 10, 20);
+			Assert.Equal(0, CountPixels(Render(grid), marker));
+
+			GridEXFormatCondition condition = new GridEXFormatCondition(grid.RootTable.Columns["Name"], ConditionOperator.Equal, "Beta");
+			condition.FormatStyle.BackColor = marker;
+			grid.RootTable.FormatConditions.Add(condition);
+			grid.Refresh();
+			Application.DoEvents();
+
+			Assert.True(CountPixels(Render(grid), marker) > 100);
+		}
+
+		[Fact]
+		public void AnOfficeVisualStylePaintsTheGridOtherwiseThanTheStandardOne()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Bitmap standard = Render(grid);
+
+			grid.VisualStyle = VisualStyle.Office2007;
+			Application.DoEvents();
+
+			Assert.False(SameImage(standard, Render(grid)));
+		}
+	}
+}
