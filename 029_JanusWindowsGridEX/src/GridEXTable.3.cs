@@ -382,7 +382,7 @@ namespace Janus.Windows.GridEX
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
-                return CompleteLayout(g, member, nextMember, formatStyle, startColumn);
+                return CreateGridEXLayoutRow(g, member, nextMember, formatStyle, startColumn);
             }
             int tableheaderWidth = 0;
             int rowHeaderWidth = 0;
@@ -579,7 +579,7 @@ namespace Janus.Windows.GridEX
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
-                return CompleteLayout(g, formatStyle, startColumn);
+                return CreateGridEXLayoutRow(g, formatStyle, startColumn);
             }
             Rectangle r;
             int tableheaderWidth = 0;
@@ -706,148 +706,6 @@ namespace Janus.Windows.GridEX
                 row.Location = new Point(0, 0);
                 return row;
             }
-        }
-
-        /// <summary>
-        /// The new row's layout when the table uses column sets: the sets' cells laid out as a record's
-        /// (BuildPartialRow), kept as the new row, with the thin separator under it when the new row stands at the top.
-        /// </summary>
-        private LayoutRowInfo CompleteLayout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
-        {
-            LayoutRowInfo row = BuildPartialRow(g, member, nextMember, formatStyle, GetColumnsTotalWidth(), startColumn);
-            row.rowType = LayoutRowType.NewRow;
-            if (NewRowPosition == NewRowPosition.TopRow)
-                AddSeparator(row);
-            return row;
-        }
-
-        /// <summary>
-        /// The filter row's layout when the table uses column sets: a filter cell for each column at its row and
-        /// column of its set (an empty cell where a set has no visible column), the sets side by side in their order
-        /// of position, each row of the sets as high as its tallest cell font, then the thin separator under it.
-        /// </summary>
-        private LayoutRowInfo CompleteLayout(Graphics g, GridEXFormatStyle formatStyle, int startColumn)
-        {
-            LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
-            Font font = GridEX.Font;
-            int minHeight = Math.Max(GridEX.ImageSize.Height, 17) + 2;
-            int[] heights = new int[this.columnSetRowCount];
-            ArrayList sets = new ArrayList();
-            foreach (GridEXColumnSet set in ajy)
-            {
-                if (set.Visible)
-                    sets.Add(set);
-            }
-            sets.Sort(new GridEXColumnSetCollection.PositionComparer());
-            for (int i = 0; i < heights.Length; i++)
-            {
-                if (this.rowHeight != -1)
-                {
-                    heights[i] = this.rowHeight;
-                    continue;
-                }
-                int height = JNSCK.RoundToInt(formatStyle.GetFont(font).GetHeight(g)) + 2;
-                foreach (GridEXColumnSet set in sets)
-                {
-                    for (int k = 0; k < set.ColumnCount; k++)
-                    {
-                        GridEXColumn column = set[i, k];
-                        if (column == null || !column.Visible || column.RowIndex != i || column.ColumnIndex != k || column.RowSpan > 1)
-                            continue;
-                        GridEXFormatStyle cellStyle = formatStyle.Merge(column.CellStyle);
-                        int cellHeight = JNSCK.RoundToInt(cellStyle.GetFont(font).GetHeight(g)) + column.TopMargin + column.BottomMargin;
-                        if (cellStyle != formatStyle)
-                            cellStyle.Dispose();
-                        if (cellHeight > height)
-                            height = cellHeight;
-                    }
-                }
-                heights[i] = Math.Max(height, minHeight) + 2;
-            }
-
-            GridLines gridLines = GetDefaultOrGridEXGridLines();
-            int indent = GetGroupIndent(true);
-            if (ShouldDisplayRowHeaders)
-            {
-                int totalHeight = 0;
-                foreach (int height in heights)
-                    totalHeight += height;
-                LayoutItem header = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, indent + RowHeaderWidth, totalHeight));
-                header.Borders = BorderFlags.Right | BorderFlags.Bottom;
-                if (TableHeaderInternal || ShouldDisplayHeaderColumns)
-                    header.Borders |= BorderFlags.ConnectorTop;
-                header.Scrollable = startColumn == 0;
-                row.Items.Add(header);
-                row.Left += indent + RowHeaderWidth;
-                indent = 0;
-            }
-            int cellsLeft = row.Left;
-            for (int i = 0; i < heights.Length; i++)
-            {
-                int left = cellsLeft;
-                int extra = indent;
-                foreach (GridEXColumnSet set in sets)
-                {
-                    for (int k = 0; k < set.ColumnCount; k++)
-                    {
-                        GridEXColumn column = set[i, k];
-                        if (column != null && column.Visible && column.RowIndex != i)
-                        {
-                            left += set.GetColumnWidth(k) + extra;
-                            extra = 0;
-                            continue;
-                        }
-                        if (column != null && column.Visible && column.ColumnIndex != k)
-                            continue;
-                        bool empty = column == null || !column.Visible;
-                        int height = 0;
-                        for (int r = i; r < (empty ? i + 1 : Math.Min(i + column.RowSpan, heights.Length)); r++)
-                            height += heights[r];
-                        int width = (empty ? set.GetColumnWidth(k) : column.Width) + extra;
-                        LayoutItem item = new LayoutItem(empty ? LayoutItemType.EmptyCell : LayoutItemType.FilterRowCell, row, column, new Rectangle(left, row.Top, width, height));
-                        if (gridLines == GridLines.Both || gridLines == GridLines.Vertical)
-                            item.Borders = BorderFlags.Right;
-                        if (gridLines == GridLines.Both || gridLines == GridLines.Horizontal)
-                            item.Borders |= BorderFlags.Bottom;
-                        if (!empty)
-                            item.SetMargins(column);
-                        item.LeftMargin += extra;
-                        extra = 0;
-                        item.Scrollable = set.Position >= startColumn;
-                        row.Items.Add(item);
-                        left += width;
-                    }
-                }
-                row.Left = Math.Max(row.Left, left);
-                row.Top += heights[i];
-            }
-            row.Width = row.Left;
-            row.Height = row.Top;
-            AddSeparator(row);
-            row.Top = row.Height;
-            row.Location = new Point(0, 0);
-            return row;
-        }
-
-        // Adds the thin line that separates a new row or the filter row from the records under the row's items.
-        private static void AddSeparator(LayoutRowInfo row)
-        {
-            int left = int.MaxValue;
-            int right = 0;
-            foreach (LayoutItem item in row.Items)
-            {
-                if (item.ItemType == LayoutItemType.RowHeader || item.ItemType == LayoutItemType.Cell
-                    || item.ItemType == LayoutItemType.EmptyCell || item.ItemType == LayoutItemType.FilterRowCell)
-                {
-                    left = Math.Min(left, item.Bounds.Left);
-                    right = Math.Max(right, item.Bounds.Right);
-                }
-            }
-            if (right <= left)
-                return;
-            LayoutItem separator = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, new Rectangle(left, row.Height, right - left, 4));
-            row.Items.Add(separator);
-            row.Height += 4;
         }
         #endregion
     }

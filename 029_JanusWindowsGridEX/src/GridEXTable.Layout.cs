@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX {
 
     internal LayoutRowInfo CreateGridEXLayoutRow(Graphics g, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
       int width = 0;
-      int[] rowHeights = new int[akb];
+      int[] rowHeights = new int[columnSetRowCount];
       Font defaultFont = GridEX.Font;
       int imageHeight = 0;
       imageHeight = GridEX.ImageSize.Height;
@@ -21,12 +21,12 @@ namespace Janus.Windows.GridEX {
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
       LayoutItem c;
 
-      if (aku == -1) {
+      if (rowHeight == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
         int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
 
-        for (int r = 0; r < akb; r++) {
+        for (int r = 0; r < columnSetRowCount; r++) {
           rowHeights[r] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -73,10 +73,10 @@ namespace Janus.Windows.GridEX {
           row.DetailAreaHeight += rowHeights[r];
         }
       } else {
-        for (int r = 0; r < akb; r++) {
-          rowHeights[r] = aku;
+        for (int r = 0; r < columnSetRowCount; r++) {
+          rowHeights[r] = rowHeight;
         }
-        row.DetailAreaHeight = akb * aku;
+        row.DetailAreaHeight = columnSetRowCount * rowHeight;
       }
 
       width = GetTableWidth(true);
@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom;
-        if (NeedsVerticalScrollBar() || NeedsHorizontalScrollBar() || HasVerticalScrollBar())
+        if (TableHeaderInternal || ShouldDisplayHeaderColumns)
           c.HeaderBorders |= BorderFlags.ConnectorTop;
 
         c.Scrollable = frozenColumnPos == 0;
@@ -109,7 +109,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int r = 0; r < akb; r++) {
+      for (int r = 0; r < columnSetRowCount; r++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[r];
         row.Left = save2;
@@ -183,6 +183,7 @@ namespace Janus.Windows.GridEX {
       c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds2);
       row.items.Add(c);
       row.DetailAreaHeight = row.Top + row.DetailAreaHeight;
+      row.Height = row.DetailAreaHeight;
       row.Left = save;
       row.Top = -1;
       row.SetOffset(new Point(0, 0));
@@ -193,18 +194,18 @@ namespace Janus.Windows.GridEX {
 
       int width = 0;
       int save6 = 0;
-      int[] rowHeights = new int[akb];
+      int[] rowHeights = new int[columnSetRowCount];
       Font defaultFont = GridEX.Font;
       LayoutItemType t = LayoutItemType.Cell;
       LayoutItem c;
 
       LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.NewRow, this);
 
-      if (aku == -1) {
+      if (rowHeight == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
         Font f = fs.GetFont(defaultFont);
         int rh = (int) f.GetHeight(g) + 2;
-        for (int i = 0; i < akb; i++) {
+        for (int i = 0; i < columnSetRowCount; i++) {
           rowHeights[i] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
             if (columnSet.Visible) {
@@ -259,12 +260,12 @@ namespace Janus.Windows.GridEX {
         }
       }
       else {
-        for (int i = 0; i < akb; i++) {
-          rowHeights[i] = aku;
+        for (int i = 0; i < columnSetRowCount; i++) {
+          rowHeights[i] = rowHeight;
         }
-        row.DetailAreaHeight = akb * aku;
+        row.DetailAreaHeight = columnSetRowCount * rowHeight;
       }
-      if (r == null && IsRootTable()) {
+      if (r == null && _IsRoot()) {
         width = GetTableWidth(true);
         save6 = row.Left;
         if (ShouldDisplayRowHeaders) {
@@ -304,7 +305,7 @@ namespace Janus.Windows.GridEX {
         GridEXColumnSet columnSet = ajy[i];
         orderedColumnSets[columnSet.Position] = columnSet;
       }
-      for (int i = 0; i < akb; i++) {
+      for (int i = 0; i < columnSetRowCount; i++) {
         offsetWidth = width;
         row.DetailAreaHeight = rowHeights[i];
         row.Left = save2;
@@ -381,189 +382,10 @@ namespace Janus.Windows.GridEX {
       }
 
       row.DetailAreaHeight = row.Top + row.DetailAreaHeight;
+      row.Height = row.DetailAreaHeight;
       row.SetOffset(new Point(0, 0));
       return row;
     }
 
-    internal LayoutRowInfo CreateGridEXTotalLayoutRow(Graphics g, GridEXRow tr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
-
-      int save = 0;
-      int[] rowHeights = new int[akb];
-      Font defaultFont = GridEX.Font;
-      int imageHeight = 0;
-      imageHeight = GridEX.ImageSize.Height;
-      int width = 0;
-      LayoutItem c;
-
-      LayoutItemType t = LayoutItemType.TotalRowCell;
-
-      LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.TotalRow, this);
-
-      if (aku == -1) {
-        GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
-        Font f = fs.GetFont(defaultFont);
-        int rh = JNSCK.Ceiling(f.GetHeight(g)) + 2;
-
-        row.DetailAreaHeight = 0;
-        for (int i = 0; i < akb; i++) {
-          rowHeights[i] = rh;
-          foreach (GridEXColumnSet columnSet in ajy) {
-            if (columnSet.Visible) {
-              for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
-                GridEXColumn col = columnSet[i, cc];
-                if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == cc) {
-                  int nrh = rh;
-                  GridEXFormatStyle cs = fs.Merge(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
-                  Font cf = cs.GetFont(defaultFont);
-                  if (cf != f || col.WordWrap) {
-                    JNSBO sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
-                    nrh = JNSCK.GetBestHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
-                    sf.Dispose();
-                  }
-
-                  if (tr.Cells[((JanusCollectionElement) col).Index].IsInEditMode() && (nrh < imageHeight)) {
-                    nrh = imageHeight;
-                  }
-                  nrh += col.TopMargin + col.BottomMargin;
-
-                  if (cs != fs) {
-                    cs.ClearCache();
-                  }
-                  if (col.RowSpan > 1) {
-                    int bh = 0;
-                    for (int ic = col.RowIndex; ic < (col.RowIndex + col.RowSpan - 1); ic++) {
-                      bh += rowHeights[ic];
-                    }
-                    nrh -= bh;
-                  }
-                  if (nrh > rowHeights[i]) {
-                    rowHeights[i] = nrh;
-                  }
-                }
-              }
-            }
-          }
-          row.DetailAreaHeight += rowHeights[i];
-          if (fs != defaultFormatStyle) {
-            fs.ClearCache();
-          }
-        }
-      }
-      else {
-        for (int i = 0; i < akb; i++) {
-          rowHeights[i] = aku;
-        }
-        row.DetailAreaHeight = akb * aku;
-      }
-
-      row.DetailAreaHeight += 4;
-      width = AddIndentItems(row, tr.a(), false, true);
-
-      save = row.Left;
-      row.DetailAreaHeight -= 4;
-      row.Top += 4;
-
-      if (ShouldDisplayRowHeaders) {
-        width += RowHeaderWidth;
-        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
-        c.HeaderBorders |= BorderFlags.ConnectorTop;
-        row.items.Add(c);
-        row.Left += width;
-        width = 0;
-      }
-
-      if (frozenColumnPos != 0) {
-        foreach (LayoutItem cell in row.items) {
-          cell.Scrollable = false;
-        }
-      }
-
-      int offsetWidth = 0;
-      int save2 = row.Left;
-      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
-
-      // order the column sets layout based on their arrangement in table
-      for (int i = 0; i < ajy.Count; i++) {
-        GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.Position] = columnSet;
-      }
-      for (int i = 0; i < akb; i++) {
-        offsetWidth = width;
-        row.DetailAreaHeight = rowHeights[i];
-        row.Left = save2;
-        for (int s = 0; s < ajy.Count; s++) {
-          GridEXColumnSet columnSet = orderedColumnSets[s];
-          if (columnSet.Visible) {
-            for (int j = 0; j < columnSet.ColumnCount; j++) {
-              GridEXColumn col = columnSet[i, j];
-              if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == j) {
-                int columnWidth = col.Width + offsetWidth;
-
-                int rowHeight = 0;
-                if (col.RowSpan > 1) {
-                  for (int k = col.RowIndex; k < (col.RowIndex + col.RowSpan); k++) {
-                    rowHeight += rowHeights[k];
-                  }
-                }
-                else {
-                  rowHeight = rowHeights[i];
-                }
-                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
-                c = new LayoutItem(t, row, col, bounds);
-                c.SetMargins(col);
-                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
-                  c.Borders = BorderFlags.Right;
-                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
-                  c.Borders |= BorderFlags.Bottom;
-                row.Left += c.Bounds.Width;
-
-                if (offsetWidth != 0) {
-                  c.LeftMargin += offsetWidth;
-                  offsetWidth = 0;
-                }
-                c.Scrollable = columnSet.Position >= frozenColumnPos;
-                row.items.Add(c);
-              }
-              else if (col == null || !col.Visible) {
-                int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
-                int rowHeight = row.DetailAreaHeight;
-                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
-                c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
-
-                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
-                  c.Borders = BorderFlags.Right;
-                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
-                  c.Borders |= BorderFlags.Bottom;
-
-                row.Left += c.Bounds.Width;
-                if (offsetWidth != 0) {
-                  c.LeftMargin += offsetWidth;
-                  offsetWidth = 0;
-                }
-                c.Scrollable = columnSet.Position >= frozenColumnPos;
-                row.items.Add(c);
-              }
-              else {
-                if (col.RowIndex != i) {
-                  row.Left += columnSet.GetColumnWidth(j) + offsetWidth;
-                }
-                offsetWidth = 0;
-              }
-            }
-          }
-        }
-        row.Top += row.DetailAreaHeight;
-      }
-      int width2 = row.Left - save;
-      row.Left = save;
-      Rectangle bounds2 = new Rectangle(row.Left, 0, width2, 4);
-      c = new LayoutItem(LayoutItemType.TotalRowSeparator, row, null, bounds2);
-      row.Left += c.Bounds.Width;
-      row.items.Add(c);
-      row.DetailAreaHeight = row.Top;
-
-      row.SetOffset(new Point(0, 0));
-      return row;
-    }
   }
 }
