@@ -701,5 +701,207 @@ namespace Janus.Windows.GridEX
         }
 
         #endregion
-	}
+	
+
+        // The column header row of a table of plain columns (a table using column sets takes its column-set header,
+        // Layout): the row header, a header for each visible column in position order and the table header.
+        internal Janus.Windows.GridEX.Internal.LayoutRowInfo BuildLayout(System.Drawing.Graphics g, JanusRow parentRow, JanusRow row, GridEXFormatStyle initialStyle, int rowIndex, bool fillFreeSpace)
+        {
+            // Build design layout.
+            Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = null;
+            
+            if (this.ajz == CellLayoutMode.UseColumnSets)
+            {
+                ROW = Layout(g, parentRow, row, initialStyle, rowIndex, fillFreeSpace);
+            }
+            else
+            {
+                #region OnColumn Design Layout
+                bool headerWidth = ShouldDisplayHeaderColumns ? true : fillFreeSpace;
+                Font f = GridEX.Font;
+                int extraWidth = 0; // Store extra width in case is necessary.
+                int starX = 0;
+                // DESIGN Layout.
+                ROW = new Janus.Windows.GridEX.Internal.LayoutRowInfo(Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader, this);
+                Janus.Windows.GridEX.Internal.LayoutItem barBase;
+                int rowHeaderWidth;
+                int colHeaderHeight;
+                rowHeaderWidth = GetMaxColumnHeaderHeightForTable(g, initialStyle, false);
+                colHeaderHeight = GetTableHeaderHeight(g);
+
+                if (headerWidth)
+                {
+                    ROW.Height = rowHeaderWidth;
+                }
+
+                if ((parentRow == null || row == null) && this.HasParent)
+                {
+                    // DESIGN COLUMNS: Child Level!
+                    ROW.Top = colHeaderHeight;
+                    extraWidth = GetGroupIndent(true);
+
+                    if (ShouldDisplayRowHeaders && headerWidth)
+                    {
+                        extraWidth += this.RowHeaderWidth;
+
+                        barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
+                                                        new Rectangle(ROW.Left, ROW.Top, extraWidth, ROW.Height)
+                                                        );
+                        if (TableHeaderInternal)
+                        {
+                            barBase.Borders |= BorderFlags.ConnectorTop;
+                        }
+
+                        ROW.Items.Add(barBase);
+                        barBase.Visible = (rowIndex == 0);
+
+                        ROW.Left += extraWidth;
+
+                        extraWidth = 0;
+                    }
+                    // END DESIGN COLUMNS: Child Level
+                }
+                else
+                {
+                    // DESIGN LAYOUT: Parent Level.
+                    ROW.Height += colHeaderHeight;
+                    extraWidth = this.AddIndentItems(ROW, parentRow, false, true);
+                    foreach (Janus.Windows.GridEX.Internal.LayoutItem i in ROW.Items)
+                    {
+                        i.Visible = rowIndex == 0;
+                    }
+                    starX = ROW.Left;
+                    ROW.Top += colHeaderHeight;
+
+                    ROW.Height = rowHeaderWidth;
+
+                    if (this.ShouldDisplayRowHeaders && headerWidth)
+                    {
+                        extraWidth += this.RowHeaderWidth;
+
+                        barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
+                                                        new Rectangle(ROW.Left, ROW.Top, extraWidth, ROW.Height)
+                                                        );
+                        barBase.Visible = (rowIndex == 0);
+                        if (TableHeaderInternal)
+                        {
+                            barBase.Borders |= BorderFlags.ConnectorTop;
+                        }
+                        ROW.Items.Add(barBase);
+
+                        ROW.Left += extraWidth;
+
+                        extraWidth = 0;
+                    }
+                }
+
+                Janus.Windows.GridEX.Internal.LayoutItem[] columnArray = new Janus.Windows.GridEX.Internal.LayoutItem[Columns.Count];
+                {
+                    // Store columns by position to avoid sorting.
+                    for (int j = 0; j < this.Columns.Count; j++)
+                    {
+                        GridEXColumn column = Columns[j];
+                        int position = column.Position;
+                        columnArray[position] = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, column);
+                    }
+                }
+
+                int firstVisibleIndex = -1;
+                int lastVisibleIndex = -1;
+
+                {
+                    for (int k = 0; k < columnArray.Length; k++)
+                    {
+                        if (columnArray[k].Column.Visible)
+                        {
+                            if (firstVisibleIndex == -1)
+                                firstVisibleIndex = k;
+                            lastVisibleIndex = k;
+                        }
+                    }
+                }
+
+                bool BarRightFar = !TableHeaderInternal;
+
+                if (headerWidth)
+                {
+                    // Store as many bars as columns.                        
+                    for (int k = 0; k < columnArray.Length; k++)
+                    {
+                        if (columnArray[k].Column.Visible)
+                        {
+                            int currentWidth = columnArray[k].Column.Width + extraWidth;
+                            Rectangle headerRect = new Rectangle(ROW.Left, ROW.Top, currentWidth, ROW.Height);
+                            barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, columnArray[k].Column, headerRect);
+
+                            if (k != firstVisibleIndex || this.ShouldDisplayRowHeaders)
+                                barBase.Borders |= BorderFlags.ConnectorLeft;
+
+                            // Connector.TOP
+                            if (!BarRightFar)
+                            {
+                                barBase.Borders |= BorderFlags.ConnectorTop;
+                            }
+
+                            if (k == lastVisibleIndex)
+                            {
+                                barBase.Borders |= BorderFlags.Right;
+                            }
+                            else
+                            {
+                                barBase.Borders |= BorderFlags.ConnectorRight;
+                            }
+
+                            barBase.Borders |= BorderFlags.Bottom;
+
+                            if (columnArray[k].Column.ActAsSelector && barBase.Column.UseHeaderSelector)
+                            {
+                                barBase.BoundRow = parentRow;
+                            }
+
+                            if (barBase.Column.Position < rowIndex)
+                                barBase.Visible = false;
+
+                            ROW.Left += barBase.Bounds.Width;
+                            barBase.LeftMargin = 1;
+                            barBase.RightMargin = 1;
+                            barBase.TopMargin = 1;
+
+                            if (extraWidth != 0)
+                            {
+                                barBase.LeftMargin += extraWidth;
+                                extraWidth = 0;
+                            }
+
+                            ROW.Items.Add(barBase);
+                        }
+                    }
+                }
+
+                // Adding a TableHeader
+                if (TableHeaderInternal)
+                {
+                    int dataWidth = GetTableWidth(true);
+                    if (HasParent)
+                        dataWidth -= starX;
+                    Rectangle headerRect = new Rectangle(starX, 0, dataWidth, colHeaderHeight);
+                    barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.TableHeader, ROW, null, headerRect);
+                    barBase.Visible = (rowIndex == 0);
+                    barBase.Borders = (BorderFlags.Right | BorderFlags.Bottom);
+                    ROW.Items.Add(barBase);
+                }
+
+                // Final settings.
+                ROW.Left = starX;
+                if (headerWidth)
+                    ROW.Height += ROW.Top;
+                else
+                    ROW.Height = colHeaderHeight;
+
+                ROW.Location = new Point(0, 0);
+                #endregion
+            }
+            return ROW;
+        }
+}
 }

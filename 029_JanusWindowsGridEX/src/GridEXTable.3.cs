@@ -15,6 +15,8 @@ namespace Janus.Windows.GridEX
         #region "Internal Methods"
         internal LayoutRowInfo Layout(Graphics g, JanusRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn, bool forceHeader)
         {
+            if (ajz == CellLayoutMode.UseColumns)
+                return BuildLayout(g, member, nextMember, formatStyle, startColumn, forceHeader);
 
             int tableHeaderLeft = 0;
             int tableheaderWidth = 0;
