@@ -469,6 +469,8 @@ namespace Janus.Windows.GridEX
       internal void resetRootTable(bool fireCalculateDimensions)
       {
          UpdateRecords();
+         // Tables is built again for the new root table and its child tables.
+         av();
          t();
          vg = 0;
          vq = 0;

@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
 
 		internal void av()
 		{
-			// Tables is replaced, not modified, so it holds only RootTable (or nothing) afterward.
+			// Tables is replaced, not modified: it holds RootTable and its child tables (or nothing) afterward.
 			xv = n(RootTable);
 			this.n();
 		}
