@@ -23,9 +23,7 @@ namespace Janus.Windows.GridEX
             int rowHeaderWidth = 0;
             int newRowHeight = 0;
             int tableHeaderHeight = GetTableHeaderHeight(g);
-            // A table of plain columns has one line of headers; one using column sets has a line per set row.
-            int headerRowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.columnSetRowCount;
-            int[] setHeaderHeightArray = new int[headerRowCount];
+            int[] setHeaderHeightArray = new int[this.columnSetRowCount];
             Font font = GridEX.Font;
 
             LayoutItem layoutItem;
@@ -36,27 +34,6 @@ namespace Janus.Windows.GridEX
             if (ShouldDisplayHeaderColumns || forceHeader)
             {
                 int tempHeight;
-                if (this.ajz == CellLayoutMode.UseColumns)
-                {
-                    tempHeight = formatStyle.GetFont(font).Height * this.headerLines;
-                    if (tempHeight < (GridEX.ImageSize.Height + 2)) { tempHeight = GridEX.ImageSize.Height + 2; }
-                    foreach (GridEXColumn column in Columns)
-                    {
-                        if (column.Visible && column.HeaderStyle != null)
-                        {
-                            GridEXFormatStyle tempStyle = formatStyle.Merge(column.HeaderStyle);
-                            int tempNewHeight = tempStyle.GetFont(font).Height * this.headerLines;
-                            if (tempNewHeight > tempHeight) { tempHeight = tempNewHeight; }
-                            if (tempStyle != formatStyle)
-                            {
-                                tempStyle.Dispose(); tempStyle = null;
-                            }
-                        }
-                    }
-                    setHeaderHeightArray[0] = tempHeight + 4;
-                    row.Height += setHeaderHeightArray[0];
-                }
-                else
                 for (int x = 0; x < this.columnSetRowCount; x++)
                 {
                     tempHeight = formatStyle.GetFont(font).Height * this.headerLines;
@@ -252,12 +229,7 @@ namespace Janus.Windows.GridEX
                 }
 
 
-                if ((ShouldDisplayHeaderColumns || forceHeader) && this.ajz == CellLayoutMode.UseColumns)
-                {
-                    LayoutPlainColumnHeaders(row, member, setHeaderHeightArray[0], tableheaderWidth, startLeft, startColumn, ref maxRight);
-                    row.Top += row.Height;
-                }
-                else if (ShouldDisplayHeaderColumns || forceHeader)
+                if (ShouldDisplayHeaderColumns || forceHeader)
                 {
                     for (int x = 0; x < this.columnSetRowCount; x++)
                     {
@@ -408,59 +380,6 @@ namespace Janus.Windows.GridEX
             row.Location = new Point(0, 0);
             return row;
         }
-        // The header line of a table of plain columns: a header per visible column in position order, as wide as
-        // the column's cells below it (the first one also covering the indent before it), hidden left of the first
-        // scrolled column like the cells are.
-        private void LayoutPlainColumnHeaders(LayoutRowInfo row, JanusRow member, int height, int indentWidth, int startLeft, int startColumn, ref int maxRight)
-        {
-            row.Height = height;
-            row.Left = startLeft;
-            GridEXColumn[] byPosition = new GridEXColumn[Columns.Count];
-            for (int n = 0; n < Columns.Count; n++)
-            {
-                GridEXColumn column = Columns[n];
-                byPosition[column.Position] = column;
-            }
-            int firstVisible = -1, lastVisible = -1;
-            for (int k = 0; k < byPosition.Length; k++)
-            {
-                if (byPosition[k] != null && byPosition[k].Visible)
-                {
-                    if (firstVisible == -1)
-                        firstVisible = k;
-                    lastVisible = k;
-                }
-            }
-            for (int k = 0; k < byPosition.Length; k++)
-            {
-                GridEXColumn column = byPosition[k];
-                if (column == null || !column.Visible)
-                    continue;
-                Rectangle r = new Rectangle(row.Left, row.Top, column.Width + indentWidth, row.Height);
-                LayoutItem layoutItem = new LayoutItem(LayoutItemType.ColumnHeader, row, column, r);
-                if (k != firstVisible || ShouldDisplayRowHeaders)
-                    layoutItem.Borders |= BorderFlags.ConnectorLeft;
-                layoutItem.Borders |= BorderFlags.ConnectorTop;
-                if (k == lastVisible)
-                    layoutItem.Borders |= BorderFlags.Right;
-                else
-                    layoutItem.Borders |= BorderFlags.ConnectorRight;
-                layoutItem.Borders |= BorderFlags.Bottom;
-                if (column.ActAsSelector && column.UseHeaderSelector)
-                    layoutItem.BoundRow = member;
-                row.Left += r.Width;
-                if (indentWidth != 0)
-                {
-                    layoutItem.LeftMargin = indentWidth;
-                    indentWidth = 0;
-                }
-                if (maxRight < r.Right)
-                    maxRight = r.Right;
-                row.Items.Add(layoutItem);
-                layoutItem.Visible = column.Position >= startColumn;
-            }
-        }
-
         internal LayoutRowInfo Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
         {
             if (ajz == CellLayoutMode.UseColumnSets)
