@@ -68,7 +68,7 @@ namespace Janus.Windows.GridEX
             return null;
         }
 
-        // The colours of the theme the area is drawn by; null when it is drawn in the classic way.
+        // The colours of the theme the area is drawn by; the system colours when it is drawn in the classic way.
         internal JNSDO ColorTable
         {
             get
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
                         renderer = new VS2010ControlRenderer();
                     if (renderer != null)
                         this.colorTable = new JNSDO(renderer);
-                    else if (this.IsThemed)
+                    else
                         this.colorTable = new JNSDO();
                     this.colorTableDone = true;
                 }

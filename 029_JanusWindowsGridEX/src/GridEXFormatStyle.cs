@@ -81,9 +81,31 @@ namespace Janus.Windows.GridEX
 			return this.owner;
 		}
 
+		// The colours drawn: the style's own, else, for a grid's predefined style, the grid's default colour of that
+		// style in its visual style (back colour, its gradient and text colour).
 		internal Color GetBackColor()
 		{
-			return this.BackColor;
+			GridEX grid = this.GetDefaultsGrid(this.BackColor);
+			return grid == null ? this.BackColor : grid.a(this.predefinedStyle);
+		}
+
+		internal Color GetBackColorGradient()
+		{
+			GridEX grid = this.GetDefaultsGrid(this.BackColorGradient);
+			return grid == null ? this.BackColorGradient : grid.b(this.predefinedStyle);
+		}
+
+		internal Color GetForeColor()
+		{
+			GridEX grid = this.GetDefaultsGrid(this.ForeColor);
+			return grid == null ? this.ForeColor : grid.c(this.predefinedStyle);
+		}
+
+		private GridEX GetDefaultsGrid(Color own)
+		{
+			if (!own.IsEmpty || this.predefinedStyle == PredefinedStyle.None || this.owner == null)
+				return null;
+			return this.owner.GridEX;
 		}
 
 		// A format condition's style laid on the style an earlier condition gave: merged over it when the condition
@@ -238,14 +260,16 @@ namespace Janus.Windows.GridEX
 		// The brush that fills a rectangle with the style's back color, or its gradient; null with no back color.
 		internal Brush GetBackBrush(Rectangle rect)
 		{
-			if (this.BackColor.IsEmpty)
+			Color backColor = this.GetBackColor();
+			if (backColor.IsEmpty)
 			{
 				return null;
 			}
-			Color back = this.Alpha < 255 ? Color.FromArgb(this.Alpha, this.BackColor) : this.BackColor;
-			if (!this.BackColorGradient.IsEmpty && rect.Width > 0 && rect.Height > 0)
+			Color back = this.Alpha < 255 ? Color.FromArgb(this.Alpha, backColor) : backColor;
+			Color backGradient = this.GetBackColorGradient();
+			if (!backGradient.IsEmpty && rect.Width > 0 && rect.Height > 0)
 			{
-				Color gradient = this.Alpha < 255 ? Color.FromArgb(this.Alpha, this.BackColorGradient) : this.BackColorGradient;
+				Color gradient = this.Alpha < 255 ? Color.FromArgb(this.Alpha, backGradient) : backGradient;
 				return new System.Drawing.Drawing2D.LinearGradientBrush(rect, back, gradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 			}
 			return new SolidBrush(back);

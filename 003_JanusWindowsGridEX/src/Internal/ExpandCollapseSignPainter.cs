@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Internal
 			Rectangle imageRectangle = new Rectangle(0, 0, rect.Height - 4, rect.Height - 4);
 			imageRectangle.X = rect.X + (rect.Width - imageRectangle.Width) / 2;
 			imageRectangle.Y = rect.Y + (rect.Height - imageRectangle.Height) / 2;
-			Color foreColor = style.ForeColor;
+			Color foreColor = style.GetForeColor();
 			if (ds.VisualStyle == VisualStyle.Standard)
 			{
 				if (ds.UseThemes)

@@ -124,8 +124,8 @@ namespace Janus.Windows.GridEX.Internal
                         if (selected)
                             if (focused)
                                 return base.GetBackBrush(rect, item, style, selected, focused);
-                        backColor = style.BackColor;
-                        backColorGradient = style.BackColorGradient;
+                        backColor = style.GetBackColor();
+                        backColorGradient = style.GetBackColorGradient();
                         if (backColorGradient.IsEmpty)
                             backColorGradient = JNSCK.Blend(backColor, Color.Black, 0.25f);
                     }

@@ -164,8 +164,8 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     if (!item.Pressed && !item.Hot)
                     {
-                        Col1 = style.BackColor;
-                        Col2 = style.BackColorGradient;
+                        Col1 = style.GetBackColor();
+                        Col2 = style.GetBackColorGradient();
                         if (Col2.IsEmpty)
                             Col2 = JNSCK.Blend(Col1, Color.Black, 0.5F);
                     }

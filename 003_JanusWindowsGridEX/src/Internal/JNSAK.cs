@@ -56,9 +56,9 @@ namespace Janus.Windows.GridEX.Internal
 					isRowDirty = true;
 				}
 				Color glyphTintColor = ds.ColorTable.GetColor(GridColors.HeaderBorder);
-                if (ds.VisualStyle == VisualStyle.Standard && !ds.UseThemes && style != null && !style.ForeColor.IsEmpty)
+                if (ds.VisualStyle == VisualStyle.Standard && !ds.UseThemes && style != null && !style.GetForeColor().IsEmpty)
                 {
-                            glyphTintColor = style.ForeColor;
+                            glyphTintColor = style.GetForeColor();
                 }else if( ds.VisualStyle == VisualStyle.Office2010){
                     Color tempGlyphColor = ds.ColorTable.GetColor(GridColors.SortArrow);
                     if (!tempGlyphColor.IsEmpty)

@@ -561,12 +561,12 @@ namespace Janus.Windows.GridEX.Internal
 		    startColor = this.ds.ColorTable.GetColor(GridColors.GroupRow);
 		    endColor = this.ds.ColorTable.GetColor(GridColors.GroupRowGradient);
 		} else {
-		    startColor = style.BackColor;
-		    if (style.BackColorGradient.IsEmpty) {
-			endColor = style.BackColor;
+		    startColor = style.GetBackColor();
+		    if (style.GetBackColorGradient().IsEmpty) {
+			endColor = style.GetBackColor();
 			startColor = JNSCK.Blend(Color.White, endColor, 0.75f);
 		    } else {
-			endColor = style.BackColorGradient;
+			endColor = style.GetBackColorGradient();
 		    }
 		}
 		rect = Rectangle.Inflate(this.gradientBounds, 1, 1);

@@ -62,14 +62,14 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 else
                 {
-                    color1 = style.BackColor;
-                    if (style.BackColorGradient.IsEmpty)
+                    color1 = style.GetBackColor();
+                    if (style.GetBackColorGradient().IsEmpty)
                     {
-                        color2 = style.BackColor;
+                        color2 = style.GetBackColor();
                         color1 = JNSCK.Blend(Color.White, color2, 0.75f);
                     }
                     else
-                        color2 = style.BackColorGradient;
+                        color2 = style.GetBackColorGradient();
                 }
 
                 rect = System.Drawing.Rectangle.Inflate(a, 1, 1);

@@ -167,7 +167,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal virtual Brush GetForeBrush(GridEXFormatStyle style, bool selected, bool focused)
 		{
-			Brush foreBrush = JNSCK.GetSolidBrush(style.ForeColor, style.Alpha, style.ForeColorAlphaMode);
+			Brush foreBrush = JNSCK.GetSolidBrush(style.GetForeColor(), style.Alpha, style.ForeColorAlphaMode);
 			return foreBrush;
 		}
 
