@@ -245,7 +245,7 @@ namespace Janus.Windows.GridEX
 					Rectangle clipRect = Rectangle.Intersect(clipBounds, this.InflateForGridlines(item, bounds));
 					if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 					{
-						clipRect = Rectangle.Intersect(clipRect, this.GetRowsBounds());
+						clipRect = Rectangle.Intersect(clipRect, this.ClientRectangle);
 					}
 
 					if (clipRect.IsEmpty)

@@ -33,7 +33,7 @@ namespace Janus.Windows.GridEX
         private void DrawRowItems(Graphics graphics, LayoutRowInfo row, LayoutRowInfo otherRow, Rectangle clipBounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
                 GridEXFormatStyle emptyStyle = new GridEXFormatStyle();
                 foreach (LayoutItem item in row.items)
@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
         private void DrawTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = GetTotalRowFormatStyle(row.Table);
                 GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
@@ -95,8 +95,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
-                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, ClientRectangle);
+                frozenBounds = Rectangle.Intersect(frozenBounds, ClientRectangle);
                 foreach (LayoutItem item in row.items)
                 {
                     // The separator is clipped only to o(), while other items get the frozen or
@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX
                     // every pass, so its original value is not used again after the split.
                     if (item.ItemType == LayoutItemType.TotalRowSeparator)
                     {
-                        bounds = GetRowsBounds();
+                        bounds = ClientRectangle;
                     }
                     else if (!i(item))
                     {
@@ -229,7 +229,7 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
             GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
                 GridEXFormatStyle finalRowStyle;
                 if (row.gridEXRow.Selected)
@@ -245,8 +245,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
-                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, ClientRectangle);
+                frozenBounds = Rectangle.Intersect(frozenBounds, ClientRectangle);
                 // Group header cells are painted only when item.Text has text, and are clipped to
                 // the frozen or scrollable part. Every other item is painted with the whole-row
                 // style and the method's bounds, without the split.
@@ -257,7 +257,7 @@ namespace Janus.Windows.GridEX
                         if ((item.Text).Length > 0)
                         {
                             Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                            if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
+                            if (!Rectangle.Intersect(ClientRectangle, itemBounds).IsEmpty)
                             {
                                 GridEXFormatStyle totalStyle = null;
                                 GridEXFormatStyle cellStyle = null;
@@ -307,7 +307,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                        if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
+                        if (!Rectangle.Intersect(ClientRectangle, itemBounds).IsEmpty)
                         {
                             DrawRow(graphics, item, finalRowStyle, bounds);
                         }
@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
         {
             LayoutItem previewItem = null;
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
                 GridEXFormatStyle baseStyle = null;
                 GridEXFormatStyle newRowStyle = null;
@@ -540,8 +540,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
-                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, ClientRectangle);
+                frozenBounds = Rectangle.Intersect(frozenBounds, ClientRectangle);
                 foreach (LayoutItem item in row.items)
                 {
                     // The preview item is only remembered here; the item != previewItem check
@@ -553,7 +553,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
-                        bounds = GetRowsBounds();
+                        bounds = ClientRectangle;
                     }
                     else if (!i(item))
                     {
@@ -567,7 +567,7 @@ namespace Janus.Windows.GridEX
                     {
                         Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
                         // An item is painted when its overlap with o() has positive height.
-                        if (Rectangle.Intersect(GetRowsBounds(), itemBounds).Height > 0)
+                        if (Rectangle.Intersect(ClientRectangle, itemBounds).Height > 0)
                         {
                             // Link columns get aav layered on the row style first. The column's
                             // CellStyle, the cell's a() and the cell's FormatStyle then follow in
@@ -837,7 +837,7 @@ namespace Janus.Windows.GridEX
         {
             GridEXFormatStyle tableStyle = GetFilterRowFormatStyle(row.Table);
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty == false)
+            if (Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty == false)
             {
                 GridEXFormatStyle selectedStyle = null;
                 if (row.GridEXRow.Selected)
@@ -857,13 +857,13 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
-                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, ClientRectangle);
+                frozenBounds = Rectangle.Intersect(frozenBounds, ClientRectangle);
                 foreach (LayoutItem item in row.items)
                 {
                     if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
-                        bounds = GetRowsBounds();
+                        bounds = ClientRectangle;
                     }
                     else if (!i(item))
                     {
@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
                         bounds = frozenBounds;
                     }
                     Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
+                    if (!Rectangle.Intersect(ClientRectangle, itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
                         {
@@ -955,7 +955,7 @@ namespace Janus.Windows.GridEX
         private void DrawGroupTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            if (!Rectangle.Intersect(GetRowsBounds(), rowBounds).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = GetGroupTotalRowFormatStyle(row.Table);
                 GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.GroupFormatStyle);
@@ -985,8 +985,8 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = AdjustCalcRectangle(scrollableBounds, false);
                 frozenBounds = AdjustCalcRectangle(frozenBounds, false);
-                scrollableBounds = Rectangle.Intersect(scrollableBounds, GetRowsBounds());
-                frozenBounds = Rectangle.Intersect(frozenBounds, GetRowsBounds());
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, ClientRectangle);
+                frozenBounds = Rectangle.Intersect(frozenBounds, ClientRectangle);
                 foreach (LayoutItem item in row.items)
                 {
                     if (!i(item))
@@ -998,7 +998,7 @@ namespace Janus.Windows.GridEX
                         bounds = frozenBounds;
                     }
                     Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
+                    if (!Rectangle.Intersect(ClientRectangle, itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
                         {
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.GridEX
         {
             Rectangle originalBounds = bounds;
             Rectangle rowBounds = new Rectangle(row.Location.X, row.Location.Y, ClientRectangle.Width, row.Height);
-            rowBounds = Rectangle.Intersect(GetRowsBounds(), rowBounds);
+            rowBounds = Rectangle.Intersect(ClientRectangle, rowBounds);
             if (!rowBounds.IsEmpty)
             {
                 GridEXFormatStyle headerStyle = GetHeaderFormatStyle(row.Table);
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.GridEX
                         bounds = frozenBounds;
                     }
                     Rectangle itemBounds = AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                    if (!Rectangle.Intersect(GetRowsBounds(), itemBounds).IsEmpty)
+                    if (!Rectangle.Intersect(ClientRectangle, itemBounds).IsEmpty)
                     {
                         if (item.ItemType == LayoutItemType.TableHeader)
                         {

@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX
 
             if (backBrush != null)
             {
-                Rectangle rect2 = Rectangle.Intersect(GetRowsBounds(), rect);
+                Rectangle rect2 = Rectangle.Intersect(ClientRectangle, rect);
                 if (!rect2.IsEmpty)
                     g.FillRectangle(backBrush, rect2);
             }
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
             foreach (LayoutItem item in rowElement.avy)
             {
                 Rectangle rect3 = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                rect3 = Rectangle.Intersect(rect3, GetRowsBounds());
+                rect3 = Rectangle.Intersect(rect3, ClientRectangle);
 
                 switch (item.ItemType)
                 {
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
                                 // When the layering returns the same object, nothing is passed to
                                 // cjq.
                                 GridEXFormatStyle headerStyle = hotHeaderFormatStyle.Merge(item.Column.HeaderStyle);
-                                DrawRow(g, item, headerStyle, GetRowsBounds());
+                                DrawRow(g, item, headerStyle, ClientRectangle);
                                 if (headerStyle != hotHeaderFormatStyle)
                                     headerStyle.Dispose();
                             }
@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX
                                     hotFormatStyle = formatting.Merge(aau);
                                 else
                                     hotFormatStyle = formatting;
-                                DrawRow(g, item, hotFormatStyle, GetRowsBounds());
+                                DrawRow(g, item, hotFormatStyle, ClientRectangle);
 
                                 // Styles are passed to cjq in reverse order of creation, each only
                                 // when it is a new object. The chain stops at formatStyle2, which
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
                             else
                             {
                                 // Card cells without a column use the card-body style directly.
-                                DrawRow(g, item, formatStyle2, GetRowsBounds());
+                                DrawRow(g, item, formatStyle2, ClientRectangle);
                             }
                         }
 
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX
                         // row and selection styling never reach it.
                         GridEXFormatStyle formatStyle1 = new GridEXFormatStyle();
 
-                        DrawRow(g, item, formatStyle1, GetRowsBounds());
+                        DrawRow(g, item, formatStyle1, ClientRectangle);
 
                         break;
                     case LayoutItemType.CardCaption:
@@ -162,19 +162,19 @@ namespace Janus.Windows.GridEX
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
                             GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.a());
-                            DrawRow(g, item, captionStyle, GetRowsBounds());
+                            DrawRow(g, item, captionStyle, ClientRectangle);
                             break;
                         }
 
                     case LayoutItemType.CardExpandBox:
                         {
-                            DrawRow(g, item, rowFormatStyle, GetRowsBounds());
+                            DrawRow(g, item, rowFormatStyle, ClientRectangle);
                             break;
                         }
 
                     default:
                         {
-                            DrawRow(g, item, headerFormatStyle, GetRowsBounds());
+                            DrawRow(g, item, headerFormatStyle, ClientRectangle);
                             break;
                         }
                 }
@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX
             // The previous clip is restored before the temporary region is disposed.
             if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null && ys)
             {
-                Region clipRegion = new Region(GetRowsBounds());
+                Region clipRegion = new Region(ClientRectangle);
                 Region originalClip = g.Clip;
                 g.Clip = clipRegion;
 
@@ -469,10 +469,10 @@ namespace Janus.Windows.GridEX
             if (boxRect.IsEmpty)
                 return;
 
-            if (!Rectangle.Intersect(GetRowsBounds(), boxRect).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, boxRect).IsEmpty)
             {
                 GridEXFormatStyle boxStyle = this.GroupByBoxFormatStyle;
-                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, GetRowsBounds());
+                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, ClientRectangle);
             }
 
         }
@@ -489,7 +489,7 @@ namespace Janus.Windows.GridEX
             rect.Height = layout.Height;
             rect.Y = layout.Location.Y;
 
-            if (!Rectangle.Intersect(GetRowsBounds(), rect).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rect).IsEmpty)
             {
                 foreach (LayoutItem item in layout.items)
                 {
@@ -497,7 +497,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
 
-                        DrawRow(g, item, itemStyle, GetRowsBounds());
+                        DrawRow(g, item, itemStyle, ClientRectangle);
 
                         itemStyle.Dispose();
                     }
@@ -513,7 +513,7 @@ namespace Janus.Windows.GridEX
                         else
                             hotItemStyle = new GridEXFormatStyle(itemStyle);
 
-                        DrawRow(g, item, hotItemStyle, GetRowsBounds());
+                        DrawRow(g, item, hotItemStyle, ClientRectangle);
                         hotItemStyle.Dispose();
                         itemStyle.Dispose();
                     }
@@ -528,7 +528,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
                         Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                        DrawRow(g, item, itemStyle, GetRowsBounds());
+                        DrawRow(g, item, itemStyle, ClientRectangle);
                         itemStyle.Dispose();
                     }
                 }

@@ -37,7 +37,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (text != null && text.Length > 0)
 			{
-				Rectangle rect = Rectangle.Intersect(this.AdjustCalcRectangle(row.GetContentBounds(), false), this.GetRowsBounds());
+				Rectangle rect = Rectangle.Intersect(this.AdjustCalcRectangle(row.GetContentBounds(), false), this.ClientRectangle);
 				rect.Inflate(-3, 0);
 				if (rect.Width > 0 && rect.Height > 0)
 				{
