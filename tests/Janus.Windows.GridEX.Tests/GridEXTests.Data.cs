@@ -68,6 +68,27 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void DraggingAColumnHeaderIntoTheGroupByBoxGroupsByThatColumn()
+		{
+			GridEX grid = CreateBoundSales();
+			Point header = FindHeaderRow(grid);
+			GridEXColumn region = grid.RootTable.Columns["Region"];
+			int x = header.X;
+			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != region)
+				x++;
+			Point box = Point.Empty;
+			for (int y = 0; y < header.Y && box.IsEmpty; y++)
+				if (grid.HitTest(grid.Width - 20, y) == GridArea.GroupByBox)
+					box = new Point(grid.Width - 20, y + 4);
+
+			Drag(grid, new Point(x + 5, header.Y), box);
+
+			Assert.Equal(1, grid.RootTable.Groups.Count);
+			Assert.Equal(region, grid.RootTable.Groups[0].Column);
+			Assert.Equal(RowType.GroupHeader, grid.GetRow(0).RowType);
+		}
+
+		[Fact]
 		public void ApplyFilterKeepsTheMatchingRowsAndRemoveFiltersShowsAllAgain()
 		{
 			GridEX grid = CreateBoundCustomers();
