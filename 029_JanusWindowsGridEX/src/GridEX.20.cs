@@ -1020,19 +1020,6 @@ namespace Janus.Windows.GridEX
             this.aaw.ClearCache();
             this.n();
         }
-        // The colour table of an area's drawing style; an area drawn the classic way (no theme's table) takes the
-        // system colours' table.
-        private JNSDO ColorsOf(DrawingStyle style)
-        {
-            if (style.ColorTable != null)
-                return style.ColorTable;
-            if (this.classicColors == null)
-                this.classicColors = new JNSDO();
-            return this.classicColors;
-        }
-
-        private JNSDO classicColors;
-
         /// <summary>
         /// Background colour for a predefined style, read from the controlStyle colour table under the
         /// matching GridColors entry. Styles without an entry, such as NewRowFormatStyle, give
@@ -1043,23 +1030,23 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBox);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBox);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxInfo);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.Headers).GetColor(GridColors.Header);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupRows).GetColor(GridColors.GroupRow);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRow);
                 case PredefinedStyle.AlternatingRowFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.AlternatingRow);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.AlternatingRow);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.Cards).GetColor(GridColors.CardCaption);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaption);
                 case PredefinedStyle.SelectedInactiveFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.SelectedInactive);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.SelectedInactive);
                 case PredefinedStyle.RowFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.WindowColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowColor);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.HighlightColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.NewRowFormatStyle:
                 case PredefinedStyle.GroupTotalRowFormatStyle:
                 case PredefinedStyle.TotalRowFormatStyle:
@@ -1084,17 +1071,17 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.SelectedFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.HighlightColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightColor);
                 case PredefinedStyle.GroupByBoxFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxGradient);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxGradient);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxInfoGradient);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.Headers).GetColor(GridColors.HeaderGradient);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupRows).GetColor(GridColors.GroupRowGradient);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowGradient);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.Cards).GetColor(GridColors.CardCaptionGradient);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionGradient);
                 default:
                     return Color.Empty;
             }
@@ -1107,11 +1094,11 @@ namespace Janus.Windows.GridEX
             switch (i)
             {
                 case PredefinedStyle.RowFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.WindowTextColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.WindowTextColor);
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GroupByBox).GetColor(GridColors.GroupByBoxInfoText);
+                    return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.Headers).GetColor(GridColors.HeaderText);
+                    return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
                     // they use Highlight when bmo is set and ControlDark when it is not. Other
@@ -1128,11 +1115,11 @@ namespace Janus.Windows.GridEX
                         }
                         return SystemColors.ControlDark;
                     }
-                    return ColorsOf(this.controlStyle.Stylers.GroupRows).GetColor(GridColors.GroupRowText);
+                    return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowText);
                 case PredefinedStyle.CardCaptionFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.Cards).GetColor(GridColors.CardCaptionText);
+                    return this.controlStyle.Stylers.Cards.ColorTable.GetColor(GridColors.CardCaptionText);
                 case PredefinedStyle.SelectedFormatStyle:
-                    return ColorsOf(this.controlStyle.Stylers.GridLines).GetColor(GridColors.HighlightTextColor);
+                    return this.controlStyle.Stylers.GridLines.ColorTable.GetColor(GridColors.HighlightTextColor);
                 default:
                     return Color.Empty;
             }
