@@ -47,9 +47,11 @@ namespace Janus.Windows.GridEX
 			get { return this.verticalScrollBar.Visible; }
 		}
 
+		// Whether the grid has asked for the horizontal scroll bar (its own state, also while the control itself is
+		// hidden, as a drop-down's list is until it drops down).
 		internal bool IsHorizontalScrollBarVisible
 		{
-			get { return this.horizontalScrollBar.Visible; }
+			get { return this.horizontalScrollBarWanted; }
 		}
 
 		// Asks for the vertical scroll bar; ScrollBars decides whether it shows.
