@@ -72,6 +72,36 @@ namespace Janus.Windows.Ribbon
             InvalidateRibbonLayout();
         }
 
+        /// <summary>
+        /// In a designer a renamed command, tab or contextual tab of the ribbon takes its new name
+        /// (ComponentChangeService_ComponentRename).
+        /// </summary>
+        public override System.ComponentModel.ISite Site
+        {
+            get { return base.Site; }
+            set
+            {
+                System.ComponentModel.Design.IComponentChangeService service;
+                if (base.Site != null)
+                {
+                    service = (System.ComponentModel.Design.IComponentChangeService)base.Site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
+                    if (service != null)
+                    {
+                        service.ComponentRename -= ComponentChangeService_ComponentRename;
+                    }
+                }
+                base.Site = value;
+                if (value != null)
+                {
+                    service = (System.ComponentModel.Design.IComponentChangeService)value.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
+                    if (service != null)
+                    {
+                        service.ComponentRename += ComponentChangeService_ComponentRename;
+                    }
+                }
+            }
+        }
+
         // The ribbon sits on a form, whose caption, frame and MDI children it follows.
         internal bool u()
         {
