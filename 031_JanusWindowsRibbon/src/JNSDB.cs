@@ -27,6 +27,22 @@ namespace Janus.Windows.Ribbon
                 return VisualStyle.Office2007;
             }
         }
+        // True while Shrink can still hide the customize button or a shown command to make room.
+        internal bool bpz()
+        {
+            if (customizeItem != null && customizeItem.mn)
+                return true;
+            if (items != null)
+            {
+                foreach (JNSW item in items)
+                {
+                    if (item.mn)
+                        return true;
+                }
+            }
+            return false;
+        }
+
         public override void Shrink(Graphics g)
         {
             if (customizeItem != null && customizeItem.mn)

@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             }
             this.HotButton = null;
-            return this.quickAccessToolbar != null && this.quickAccessToolbar.a(point);
+            return this.quickAccessToolbar != null && this.quickAccessToolbar.FormMouseMove(point);
         }
         private void SendSystemMessage(Point point, int message, IntPtr wParam)
         {
@@ -477,7 +477,7 @@ namespace Janus.Windows.Ribbon
                 this.ribbon.a((CommandBase)null, false);
                 return true;
             }
-            if (this.quickAccessToolbar != null && this.quickAccessToolbar.b(point, button))
+            if (this.quickAccessToolbar != null && this.quickAccessToolbar.FormMouseUp(point, button))
             {
                 this.ribbon.b((JNSW)null);
                 return true;
@@ -493,14 +493,14 @@ namespace Janus.Windows.Ribbon
                             JNSCP current = enumerator.Current;
                             if (current.ml.Contains(point))
                             {
-                                foreach (RibbonTab tab in current.Command.Tabs)
+                                foreach (RibbonTab tab in current.ContextualTab.Tabs)
                                 {
                                     if (tab.Visible && tab.Enabled)
                                     {
                                         this.ribbon.SelectedTab = tab;
                                         if (this.ribbon.Minimized)
                                         {
-                                            this.ribbon.bek.bso();
+                                            this.ribbon.bek.ShowMinimizedPopup();
                                         }
                                         if (this.ribbon.IsInDesignMode)
                                         {
