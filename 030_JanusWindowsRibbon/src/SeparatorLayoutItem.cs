@@ -15,7 +15,7 @@ namespace Janus.Windows.Ribbon
     internal class SeparatorLayoutItem : JNSW
     {
         /// <exclude/>
-        public SeparatorLayoutItem(CommandBase command, SubCommand owner, JNSW layoutItemOwner)
+        public SeparatorLayoutItem(CommandBase command, ICommandHost owner, JNSW layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
         }
@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
         /// <exclude/>
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            FullItemWidth = 8;
+            Width = 8;
             Width = 8;
         }
 

@@ -156,7 +156,7 @@ namespace Janus.Windows.Ribbon
             }
             if (item is SeparatorCommand)
             {
-                return new JNSCZ(item, this.ribbon, null);
+                return new SeparatorLayoutItem(item, this.ribbon, null);
             }
             return new JNSCB(item as ButtonCommand, this.ribbon, this);
         }
@@ -243,7 +243,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (item.mn)
                 {
-                    this.Width += item.Width;
+                    this.fullWidth += item.Width;
                 }
             }
 
@@ -255,8 +255,8 @@ namespace Janus.Windows.Ribbon
             if (this.popupItem != null)
             {
                 this.popupItem.CalculateFullItemWidth(g, null, null);
-                this.popupItem.ComputeLayout(g, null, this.bounds.X + this.Width, this.bounds.Y, this.popupItem.Width, this.bounds.Height);
-                this.Width += this.popupItem.Width;
+                this.popupItem.ComputeLayout(g, null, this.bounds.X + this.fullWidth, this.bounds.Y, this.popupItem.Width, this.bounds.Height);
+                this.fullWidth += this.popupItem.Width;
             }
         }
 

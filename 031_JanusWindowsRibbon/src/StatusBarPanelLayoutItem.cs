@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
             get { return designerMouseIn; }
             set
             {
-                if (statusBar_ != null && statusBar_.contextMenu_ != null && statusBar_.ChildMenu != null)
+                if (statusBar_ != null && statusBar_.PopupMenu != null)
                 {
                     value = false;
                 }
