@@ -32,7 +32,6 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
             Width = 8;
-            Width = 8;
         }
 
         /// <exclude/>
