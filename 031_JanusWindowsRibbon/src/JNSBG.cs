@@ -12,6 +12,10 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 		
 		private bool textCenterAligned;
+		// The panel shows an image beside its text; the areas ComputeLayout gives them.
+		private bool imageAndTextAreaExists;
+		private Rectangle imageArea;
+		private Rectangle textArea;
 
 		#endregion
 
@@ -20,7 +24,7 @@ namespace Janus.Windows.Ribbon
 		public JNSBG(ButtonCommand command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
-			textCenterAligned = command.CommandStyle != CommandStyle.Image;
+			textCenterAligned = command.Style != CommandStyle.Image;
 			this.UseTopText = command.Text.IndexOf("|") <= 0;
 		}
 
@@ -61,6 +65,9 @@ namespace Janus.Windows.Ribbon
 				return base.Focusable;
 			}
 		}
+		// The text stands alone, centred over the panel, unless it is split by '|'.
+		internal bool UseTopText { get; set; }
+
 		public new StatusBarPanel Command
 		{
 			get { return base.Command as StatusBarPanel; }
@@ -68,11 +75,11 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseUp(MouseEventArgs e)
 		{
-			if (this.Owner is IMouseEventTarget && this.Owner.Enabled)
+			if (this.Owner is IMouseEventTarget && this.Owner.ParentControl.Enabled)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
-					if ((this.Pushed) && (this.Command.PanelBehavior == PanelBehavior.Command))
+					if ((this.Pushed) && (this.Command.PanelBehavior == PanelBehavior.Button))
 					{
 						Command.InvokeOnClick();
 					}
@@ -89,6 +96,7 @@ namespace Janus.Windows.Ribbon
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
 			base.CalculateFullItemWidth(g, textRenderer, font);
+			imageAndTextAreaExists = JNSDJ.PreviewAvailable(this.Command.Icon, this.Command.Image, this.Owner.GetImageList(this.Command), this.Command.ImageIndex, this.Command.ImageKey);
 			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
 			{
 				Width = this.Command.Width;
@@ -102,7 +110,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (imageAndTextAreaExists)
 				{
-					textRenderer.AlignTextToLeft();
+					textRenderer.Alignment = StringAlignment.Near;
 
 					switch (this.Command.TextAlignment)
 					{
@@ -126,7 +134,7 @@ namespace Janus.Windows.Ribbon
 
 					Rectangle textBounds = this.ml;
 
-					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Command.Font, this.Command.ForegroundStyle);
+					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, this.Owner.Font, this.Command.ForegroundStyle);
 					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
 					textArea = textBounds;
 				}
@@ -140,7 +148,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{			
-			StringAlignment align = textRenderer.GetOldAlignment();
+			StringAlignment align = textRenderer.Alignment;
 			switch (this.Command.TextAlignment)
 			{
 				case HorizontalAlignment.Left:
@@ -165,7 +173,8 @@ namespace Janus.Windows.Ribbon
 				pushed = false;
 			}
 
-			if (DroppedDown)
+			// The panel whose quick customize menu is open draws selected.
+			if (this.Owner.ChildMenu != null && this.Owner.MouseDownItem == this)
 			{
 				pushed = false;
 				selected = true;
@@ -185,17 +194,17 @@ namespace Janus.Windows.Ribbon
 			{
 				Rectangle txtBounds = this.textArea;
 				textRenderer.Alignment = StringAlignment.Center;
-				textRenderer.ShowMnemonic(false);
+				textRenderer.ShowHotkeyPrefix = false;
 				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
 			}
 
 			// Draw image.
 			if (imageAndTextAreaExists)
 			{
-				JNSDJ.DrawButtonImageAndText(g, this.Command, this.Command.GetLargeImageList(this.Owner), this.Command.GetImageList(this.Owner), this.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
+				JNSDJ.DrawButtonImageAndText(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
 			}
 
-			textRenderer.SetStringAlignment(align);
+			textRenderer.Alignment = align;
 		}
 		#endregion
 	}
