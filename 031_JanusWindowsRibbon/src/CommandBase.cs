@@ -654,7 +654,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else if (this.RibbonStatusStrip != null)
                 {
-                    return this.RibbonStatusStrip.GetBounds(this);
+                    return this.RibbonStatusStrip.GetCommandBounds(this);
                 }
 
                 return System.Drawing.Rectangle.Empty;
@@ -929,7 +929,7 @@ namespace Janus.Windows.Ribbon
                 this.OuterRibbon.Command_PropertyChanged(this, propertyChanged);
 
             if (this.RibbonStatusStrip != null)
-                this.RibbonStatusStrip.Command_PropertyChanged(this, propertyChanged);
+                this.RibbonStatusStrip.UpdateLayout(this, propertyChanged);
 
         }
 

@@ -327,6 +327,40 @@ namespace Janus.Windows.Ribbon
             return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
         }
 
+        // The bounds of a command's element on the ribbon: in the selected tab's groups or in the
+        // quick access toolbar; empty while the command shows nowhere.
+        internal Rectangle GetBounds(CommandBase command)
+        {
+            foreach (JNSAT group in bel.Items)
+            {
+                if (group.Command == command)
+                {
+                    return group.ml;
+                }
+                if (group.CommandLayoutItems != null)
+                {
+                    foreach (JNSW element in group.CommandLayoutItems)
+                    {
+                        if (element.Command == command)
+                        {
+                            return element.ml;
+                        }
+                    }
+                }
+            }
+            if (bem != null && bem.items != null)
+            {
+                foreach (JNSW element in bem.items)
+                {
+                    if (element.Command == command && element.mn)
+                    {
+                        return element.ml;
+                    }
+                }
+            }
+            return Rectangle.Empty;
+        }
+
         // The groups of the selected tab that are shown.
         internal int VisibleGroupsCount
         {
