@@ -309,5 +309,139 @@ namespace Janus.Web.GridEX
 		{
 			get { return this.tableOwner.StyleClasses.GetFirst(StyleType.SelectedRowDefault); }
 		}
-	}
+
+		/// <summary>
+		/// Whether the rows of the table carry the client handlers of the grid's script (AllowRegisterOnClick):
+		/// the script, not the server, then lays out and styles them.
+		/// </summary>
+		internal bool n()
+		{
+			return this.Grid.AllowRegisterOnClick();
+		}
+
+		/// <summary>
+		/// Whether the table's records expand and collapse one at a time on the server: a hierarchical grid whose
+		/// table has child tables, rendered without the grid's script.
+		/// </summary>
+		internal bool ExpandRowByRow
+		{
+			get { return this.Grid.Hierarchical && this.tableOwner.ChildTables.Count > 0 && !this.n(); }
+		}
+
+		/// <summary>
+		/// Whether a row stands under a parent record, so a tree-line cell stands before its cells.
+		/// </summary>
+		internal bool b(GridEXRow row)
+		{
+			return row != null && row.ParentRow != null && row.ParentRow.RowType == RowType.Record;
+		}
+
+		/// <summary>
+		/// The pixels by which the tables of a group header at the given level stand out of line in XHTML strict
+		/// mode: each nested level's table is drawn one pixel to the left (MARGIN-LEFT -1px).
+		/// </summary>
+		internal int atm(int groupIndex)
+		{
+			return groupIndex;
+		}
+	
+
+		/// <summary>
+		/// Forgets the style classes registered for the table in the last rendering, before its styles are prepared
+		/// again.
+		/// </summary>
+		private void axm()
+		{
+			this.tableOwner.StyleClasses.Clear();
+		}
+
+		/// <summary>
+		/// Forgets the styles the table kept among the grid's internal styles (those under keys made from the
+		/// table's key), before its styles are prepared again.
+		/// </summary>
+		private void ClearStyles()
+		{
+			this.tableOwner.a().b(this.tableOwner.e());
+		}
+
+		/// <summary>
+		/// Whether the first column of the table's headers also stands over the hierarchical expand column of its
+		/// records (GridEXTable.ast).
+		/// </summary>
+		private bool axl(GridEXRow row)
+		{
+			return this.tableOwner.ast() != -1;
+		}
+
+		/// <summary>
+		/// Opens the block and table that hold a row written apart from the records (the total row), with the
+		/// attributes queued for the block; the table is as wide as the columns when it stands for the columns.
+		/// </summary>
+		private void b(System.Web.UI.HtmlTextWriter writer, bool columnsWidth)
+		{
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Div);
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellpadding, "0");
+			writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Cellspacing, "0");
+			writer.AddStyleAttribute("border-collapse", "collapse");
+			if (columnsWidth)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(this.c()).ToString());
+			}
+			if (this.Grid.RightToLeft)
+			{
+				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Dir, "rtl");
+			}
+			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Table);
+		}
+
+		/// <summary>
+		/// Closes the table and block that b(writer, columnsWidth) opened.
+		/// </summary>
+		private void b(System.Web.UI.HtmlTextWriter writer)
+		{
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+
+		/// <summary>
+		/// Queues the attributes of the block that holds the column headers: the header style's back colour and,
+		/// unless the headers stand inside a group's rows, the block's full width.
+		/// </summary>
+		private void a(System.Web.UI.HtmlTextWriter writer, bool usedForGroup, GridEXFormatStyle headerStyle)
+		{
+			if (!usedForGroup)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Percentage(100).ToString());
+			}
+			if (headerStyle != null && !headerStyle.BackColor.IsEmpty)
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(headerStyle.BackColor));
+			}
+		}
+
+		/// <summary>
+		/// Queues the attributes of the column headers' table: collapsed borders and the header style's font.
+		/// </summary>
+		private void a(System.Web.UI.HtmlTextWriter writer, GridEXFormatStyle headerStyle)
+		{
+			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BorderCollapse, "collapse");
+			if (headerStyle != null && !string.IsNullOrEmpty(headerStyle.Font.Name))
+			{
+				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontFamily, headerStyle.Font.Name);
+			}
+		}
+
+		/// <summary>
+		/// The class that stands for the table's style: its registered default row class, else one made from the
+		/// table's row format style.
+		/// </summary>
+		internal Janus.Web.GridEX.Internal.JNSI TableStyle
+		{
+			get
+			{
+				Janus.Web.GridEX.Internal.JNSI rowClass = this.tableOwner.StyleClasses.GetFirst(StyleType.RowDefault);
+				return rowClass ?? new Janus.Web.GridEX.Internal.JNSI(StyleType.RowDefault, this.tableOwner.GetRowFormatStyle());
+			}
+		}
+}
 }

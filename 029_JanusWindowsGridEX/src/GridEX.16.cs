@@ -82,24 +82,9 @@ namespace Janus.Windows.GridEX
                         if (dataRow is System.Data.DataRowView)
                             dataRow = ((System.Data.DataRowView)dataRow).Row;
                         yk = true;
-                        // In WhenValueListChanges mode each changed cell's value is written to the
-                        // data row here. Unchanged cells of a new record get the column
-                        // DefaultValue. UnboundFetch columns are never written.
-                        if (UpdateMode == UpdateMode.WhenValueListChanges)
-                        {
-                            foreach (GridEXCell tempCell in xq.Cells)
-                            {
-                                if (tempCell.Column.BoundMode != ColumnBoundMode.UnboundFetch)
-                                {
-                                    if (tempCell.DataChanged)
-                                        tempCell.Column.a(xq.a(), tempCell.Value);
-                                    else
-                                        if (xq.RowType == RowType.NewRecord && tempCell.Column.DefaultValue != null)
-                                        tempCell.Column.a(xq.a(), tempCell.Column.DefaultValue);
-                                }
-                            }
-                        }
-                        else
+                        // A cell's value is written to the data row as it changes, so only the
+                        // unchanged cells of a new record get the column DefaultValue here.
+                        // UnboundFetch columns are never written.
                         {
                             //fill with default value in a new row
                             if (xq.RowType == RowType.NewRecord)
@@ -794,16 +779,6 @@ namespace Janus.Windows.GridEX
             n();
         }
         /// <summary>
-        /// Besides the relayout, accessibility clients are told the rows were reordered when agc is
-        /// set.
-        /// </summary>
-        internal void aM()
-        {
-            n();
-            if (agc != null)
-                agc.NotifyClients(AccessibleEvents.Reorder);
-        }
-        /// <summary>
         /// Handlers are added and removed without a lock. The delegate is read, combined or
         /// removed, and swapped in with CompareExchange. If another thread changed ze in between,
         /// the swap fails and the loop tries again with the newer value.
@@ -1087,7 +1062,7 @@ namespace Janus.Windows.GridEX
         protected internal override void OnNavigatorButtonClick(int button)
         {
             // Button indexes 0 to 4 map to first, previous, next, last and new record; any other
-            // index only reaches S().
+            // index only gives the focus back.
             switch (button)
             {
                 case 0:
@@ -1106,7 +1081,7 @@ namespace Janus.Windows.GridEX
                     MoveToNewRecord();
                     break;
             }
-            S();
+            FocusGridOrEditor();
         }
         protected internal override void OnNavigatorMoveToRow(int row)
         {
@@ -1123,12 +1098,12 @@ namespace Janus.Windows.GridEX
                 HandleAnError(new Exception(BuiltInTexts[GridEXBuiltInText.RecordNavigatorError]), true);
             }
             ActiveControl = null;
-            S();
+            FocusGridOrEditor();
         }
         /// <summary>
         /// Syncs fx with xq, only when fx is set. A root-table row passes its RecordPosition and
-        /// whether it is the new record. A child-table row passes the RecordPosition of the
-        /// JanusRow given by JNSDN.coc and false. With no row, -1 is passed.
+        /// whether it is the new record (the navigator then shows the position button). A child-table
+        /// row passes the RecordPosition of the JanusRow given by JNSDN.coc and false. With no row, -1 is passed.
         /// </summary>
         void aN()
         {
@@ -1138,17 +1113,17 @@ namespace Janus.Windows.GridEX
                 {
                     if (xq.Table == RootTable)
                     {
-                        fx.b(xq.a().RecordPosition);
-                        fx.c(xq.RowType == RowType.NewRecord);
+                        fx.Item = xq.a().RecordPosition;
+                        fx.ShowPositionButton = xq.RowType == RowType.NewRecord;
                     }
                     else
                     {
-                        fx.c(false);
-                        fx.b(((JanusRow)JNSDN.coc(xq.a())).RecordPosition);
+                        fx.ShowPositionButton = false;
+                        fx.Item = ((JanusRow)JNSDN.coc(xq.a())).RecordPosition;
                     }
                 }
                 else
-                    fx.b(-1);
+                    fx.Item = -1;
             }
         }
         /// <summary>

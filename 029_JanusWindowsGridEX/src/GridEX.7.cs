@@ -87,6 +87,16 @@ namespace Janus.Windows.GridEX
         }
 
         /// <summary>
+        /// Lays the rows out until the layout is current (vj), as a press does, so that items painted outside the
+        /// paint pass (a dragged header's image, the field chooser's list) find the layout their painting reads.
+        /// </summary>
+        internal void p()
+        {
+            while (!vj)
+                t();
+        }
+
+        /// <summary>
         /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
         /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
         /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
@@ -202,7 +212,7 @@ namespace Janus.Windows.GridEX
                         vj = false;
                     }
                     base.ShowHorizontalScrollBar(true);
-                    HorizontalScroll.SmallChange = 8;
+                    base.HorizontalScrollBar.SmallChange = 8;
                     if (!vj)
                     {
                         return;
@@ -274,7 +284,7 @@ namespace Janus.Windows.GridEX
                 // formatted before its layout row is built.
                 if (RootTable.GetDefaultOrGridEXAllowAddNew() && (RootTable.GetDefaultOrGridEXNewRowPosition() == NewRowPosition.TopRow && null != uh.NewRow))
                 {
-                    GridEXRow row = this.g(uh.NewRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.NewRow);
                     // apm is the flag the refresh methods set on affected visible rows; placing a
                     // row in the layout clears it.
                     row.apm = false;
@@ -295,7 +305,7 @@ namespace Janus.Windows.GridEX
                 // really is the root table's total row.
                 if (afj == TotalRowPosition.BottomFixed && uh.TotalRow != null)
                 {
-                    GridEXRow row = this.g(uh.TotalRow);
+                    GridEXRow row = this.GetGridEXRow((JanusRow)uh.TotalRow);
                     if (row.RowType == RowType.TotalRow && row.Table == RootTable)
                     {
                         row.apm = false;

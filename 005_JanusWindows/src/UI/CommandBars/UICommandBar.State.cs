@@ -74,8 +74,9 @@ namespace Janus.Windows.UI.CommandBars
 		internal void SetRebar(UIRebar rebar) { this.zr = rebar; }
 		internal UIRebar ownerRebar { get { return this.zr; } set { this.zr = value; } }
 
-		// The visual style manager and the style the bar paints in, as the partials read them.
-		private VisualStyleManager VisualManager { get { return this.InheritsVisualStyleManager; } }
+		// The colour scheme the manager's visual style manager gives the bar (its style, themes, text colour and
+		// Office 2007 scheme override the bar's own), and the visual style manager, as the partials read them.
+		private JanusColorScheme VisualManager { get { return this.InheritsColorSchema; } }
 		internal VisualStyleManager GetVisualStyleManager() { return this.InheritsVisualStyleManager; }
 		// The visual style manager a laid-out bar registers itself (with its hosted controls) with.
 		internal VisualStyleManager x() { return this.InheritsVisualStyleManager; }
@@ -336,7 +337,7 @@ namespace Janus.Windows.UI.CommandBars
 		private bool abn;
 		private bool aby;
 		private bool yk;
-		private bool zo;
+		internal bool zo;
 		private bool yp;
 		private bool yb;
 		private bool aas;
@@ -377,6 +378,187 @@ namespace Janus.Windows.UI.CommandBars
 		Color JNSK.OfficeCustomColor
 		{
 			get { return this.CommandManager != null ? this.CommandManager.OfficeCustomColor : Color.Empty; }
+		}
+
+		// The popup the bar has open in the designer, which takes its commands' events as the bar's own.
+		private JNSCT ActivePopupDesignMode { get { return this.DesignMode ? this.PopupMenu : null; } }
+		// A command's hosted control is taken off the bar, and a new bar type or an expanded command lays the
+		// bar out again.
+		private void RemoveCommandControl(UICommand command) { this.DisplayCommand(command); }
+		private void UpdateCommandBarTypeLayout() { this.Layout(); }
+		private void LayoutItemsPositionChanged(UICommand command) { this.Layout(); }
+
+		// While the layout updates are held back (a bar's settings applied one after another) Location and the
+		// location setters take the position as given (a); a bar whose rebar holds its layout back keeps its
+		// origin (j).
+		internal bool a() { return this._suspendLayoutUpdate; }
+		internal bool j() { return this.M() != null && this.M().j(); }
+		// An item's image is placed in its image area by the command's image alignment; a hosted control takes
+		// the bar's look; the items of a row of a vertical bar are centred across it.
+		private void a(JNSCL element, ContentAlignment alignment, Size size) { this.GetCommandRegionContentAlignment(element, alignment, size); }
+		private void a(Graphics g, Control control) { this.SetImageListColorScheme(g, control); }
+		private void b(int barWidth, ICollection items, TextAlign alignText) { this.HorizontallyAlignItemsInRow(barWidth, items, alignText); }
+
+		// A window shown for the selected element; it goes when the selection moves.
+		private NativeWindow aad;
+		// The bar takes the mouse while it is enabled and shown (Q, CanInteract), and follows the pointer in a
+		// menu it opened while the manager lets it hot-track (H).
+		private bool CanInteract() { return this.Enabled && this.Visible; }
+		internal bool Q() { return this.CanInteract(); }
+		internal bool H() { return this.CommandManager == null || this.CommandManager.e(this); }
+		// The floating window's edges resize it unless the bar is locked in place.
+		internal bool lo { get { return !this.IsMovable(); } }
+		// The chevron turns hot under the pointer (ay). Moving onto another item of a toolbar while a popup is
+		// open starts the menu-mode timer, which closes the popup if the pointer stays out of it (aP); staying
+		// on the item stops it (aQ).
+		internal void ay() { this.e(this.abq); }
+		internal void aP() { this.StartMenuModeTimer(); }
+		internal void aQ() { this.StopMenuModeTimer(); }
+		// Hot tracking starts again from nothing: no hot item and no item the tooltip follows.
+		private void ResetHotElements()
+		{
+			this.e((JNSCL)null);
+			this.aaj = null;
+		}
+		// With no element holding the keyboard, an item whose hosted control has the keys gives them back.
+		private void SetKeyboardMode(JNSCL element, JNSCT menu)
+		{
+			if (element == null && this.aak != null && this.aak.IsKeyboardFocus)
+				this.DeactivateControl(this.aak);
+		}
+		// A bar that moves inside a row while its layout is its own keeps that place as its origin.
+		private void ChangeLocationPriv(Point location) { this.SetOrigin(location); }
+		// The bar's place in the manager, and its place where the merged bars are sorted.
+		internal int Index { get { return this.GetCommandBarIndex(); } }
+		internal Point MergedBarLocation { get { return this.Location; } }
+		internal bool IsMerging { get { return this.isMerged; } }
+		// A row's layout read from a layout file puts back the location the bar had before its row was set.
+		internal Point SavedLocation { get { return this.Location; } set { this.Location = value; } }
+		// The rows place a visible bar again (Arrange), lay out a bar that has no size yet (RedrawActually),
+		// and put a bar back into the row it was saved in (savedRow, RearrangeBar).
+		internal void Arrange()
+		{
+			this.isArranged = true;
+			if (this.GetRow() != null)
+				this.GetRow().AdjustBar(this);
+		}
+		internal void RedrawActually(bool includeNonVisible) { this.LayoutCommands(includeNonVisible); }
+		internal int savedRow { get { return this.aav; } }
+		internal void RearrangeBar(int rowIndex) { this.SetRowIndex(rowIndex); }
+		// The customize dialog drops the bar's hot command and drag feedback when the drag goes elsewhere, and
+		// reads the caption of the bar's floating window.
+		internal void SetHotCommand(UICommand command) { this.e(command == null ? null : this.ye.GetElement(command)); }
+		internal void OnDragDropOverlayed(UICommand command) { ((JNSY)this).f(Cursor.Position); }
+		internal JNSX FloatingMiniFrame { get { return this.Floater; } }
+		// A layout read starts from a bar placed nowhere: no row, no docked row, no place kept from a merge.
+		private void ResetLayoutProperties()
+		{
+			this.rowIndex = -1;
+			this.dockedRowIndex = -1;
+			this.restoredLocation = Point.Empty;
+			this.restoredMergeRowIndex = -1;
+		}
+		// The bar's commands read from a layout are bound to the manager's commands of the same key.
+		private void UpdateCommandsFromManager()
+		{
+			foreach (UICommand command in this.commands)
+			{
+				if (command.BaseCommand != null)
+					continue;
+				UICommand baseCommand = this.CommandManager.Commands[command.Key];
+				if (baseCommand != null && baseCommand != command)
+					command.BindTo(baseCommand);
+			}
+		}
+		// The bar reads the manager's settings through its Inherits getters: it lays out and repaints with them.
+		private void ApplyManagerSettings() { this.InvalidateForCommandManager(); }
+		// Once the bar and its manager are both initialized, the bar takes its place on the manager's rebars.
+		private void AttachToManager() { this.SyncSettingsWithManager(); }
+
+		// A paint pass starts by telling whether the bar draws in the themed or Office 2007 look (yx), which
+		// widens a split button's arrow part.
+		private void b(bool themedLook) { this.yx = themedLook; }
+		// A hosted control that takes the focus leaves no item hot.
+		private void U() { this.ResetHotElements(); }
+		// The selected item whose popup is open is framed in a darker shade of its back colour, on the sides
+		// that the popup does not join.
+		private void a(Graphics g, Rectangle r, UIFormatStyle format)
+		{
+			JNSCT menu = this.GetActiveMenu();
+			if (menu == null || (this.aaf == this.abq && this.Focused && this.CommandBarType != CommandBarType.Menu))
+				return;
+			Color color = format.BackColor.IsEmpty ? JNSCB.GetColor(ColorName.Control, this.z()) : format.BackColor;
+			int right = r.Right - 1;
+			int bottom = r.Bottom - 1;
+			using (Pen pen = new Pen(ControlPaint.Dark(color, 0.4f)))
+			{
+				if (menu.Horizontal)
+				{
+					g.DrawLine(pen, r.X, r.Y, r.X, bottom);
+					g.DrawLine(pen, right, r.Y, right, bottom);
+					if (menu.IsMainMenu)
+						g.DrawLine(pen, r.X, bottom, right, bottom);
+					else
+					{
+						g.DrawLine(pen, r.X, r.Y, right, r.Y);
+						g.DrawLine(pen, r.X, r.Bottom, right, r.Bottom);
+					}
+				}
+				else
+				{
+					g.DrawLine(pen, r.X, r.Y, right, r.Y);
+					g.DrawLine(pen, r.X, bottom, right, bottom);
+					if (menu.IsMainMenu)
+						g.DrawLine(pen, right, r.Y, right, bottom);
+					else
+					{
+						g.DrawLine(pen, r.X, r.Y, r.X, bottom);
+						g.DrawLine(pen, r.Right, r.Y, r.Right, bottom);
+					}
+				}
+			}
+		}
+
+		// The chevron's menu closes: the infrequent items hide again (e); it lays out and paints the items that
+		// do not fit on the bar as the bar measures and paints them, with the menu's text format.
+		internal void e(bool showInfrequentItems) { this.SetShowInfrequentItems(showInfrequentItems); }
+
+		private JNSAW a(StringFormat format)
+		{
+			JNSAW text = new JNSAW(this.k());
+			text.a(format.Alignment);
+			text.b(format.LineAlignment);
+			text.c(format.HotkeyPrefix == System.Drawing.Text.HotkeyPrefix.Show);
+			return text;
+		}
+
+		internal Size a(Graphics g, JNSCL item, int x, int y, StringFormat format, UIFormatStyle style, bool horizontal)
+		{
+			using (JNSAW text = this.a(format))
+			{
+				return horizontal ? this.CalculateCommandBounds2(g, item, x, y, text, style) : this.CalculateCommandBounds(g, item, y, x, text, style);
+			}
+		}
+
+		internal void a(Graphics g, JNSCX theme, JNSCL item, UIStateStyles styles, StringFormat format, Rectangle clip)
+		{
+			using (JNSAW text = this.a(format))
+			{
+				this.a(g, this.yg, item, styles, text, clip);
+			}
+		}
+
+		// The bar's smart-tag panel, made the first time the designer asks for it.
+		private Janus.Windows.UI.Design.CommandBarDesignerActionList designerActionList;
+
+		internal Janus.Windows.UI.Design.CommandBarDesignerActionList DesignerActionList
+		{
+			get
+			{
+				if (this.designerActionList == null && this.Site != null && this.Site.DesignMode)
+					this.designerActionList = new Janus.Windows.UI.Design.CommandBarDesignerActionList(this);
+				return this.designerActionList;
+			}
 		}
 
 		// The restore, minimize and close buttons at a menu bar's end act on the maximized MDI child.
