@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
             {
                 RibbonContextualTab ct = tab.ParentCommandContainer as RibbonContextualTab;
 
-                if (ct.o() == 1)
+                if (ct.VisibleTabCount == 1)
                 {
                     JNSCP headerItem = new JNSCP(
                         tab.ParentCommandContainer as RibbonContextualTab,
@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
             {
                 JNSDJ.DrawButtonImage(g, tab.Icon, tab.Image, tab.ImageIndex,
                     tab.ImageKey, Owner.GetImageList(this.Command), c,
-                    tab.h(), false, colorScheme);
+                    tab.CommandEnabled, false, colorScheme);
             }
 
             if (RendersOnGlass)
@@ -396,21 +396,21 @@ namespace Janus.Windows.Ribbon
                     SmoothingMode mode = g.SmoothingMode;
                     g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.h());
-                    renderer.brk();
+                    renderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, f, foreColor, colorScheme.en, tab.CommandEnabled);
+                    renderer.ResetFormat();
                     g.SmoothingMode = mode;
                     g.TextRenderingHint = hint;
                 }
                 else
                 {
-                    JNSDJ.a(g, tab.Text, mm, f, foreColor, colorScheme.en,
-                    tab.h(), tab.ForegroundStyle);
+                    JNSDJ.DrawTextPath(g, tab.Text, mm, f, foreColor, colorScheme.en,
+                    tab.CommandEnabled, tab.ForegroundStyle);
                 }
             }
             else
             {
                 textRenderer.DrawText(g, tab.Text, mm, tab.ForegroundStyle, font, foreColor, colorScheme.en,
-                    tab.h());
+                    tab.CommandEnabled);
             }
         }
         #endregion
@@ -705,7 +705,7 @@ namespace Janus.Windows.Ribbon
                         return;
                     }
 
-                    LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, JNSDJ.c(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
+                    LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, JNSDJ.GetLightColor(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
                     g.FillRectangle(linearGradientBrush, rect2);
                     color = Color.FromArgb(100, color);
                 }
@@ -975,8 +975,8 @@ namespace Janus.Windows.Ribbon
             GraphicsPath path2 = GetExpandedTabPath(bottomR);
 
             using (Brush bottomBrush = new LinearGradientBrush(
-                r, Color.FromArgb(64, JNSDJ.c(bg1, 0.7f)),
-                Color.FromArgb(160, JNSDJ.c(bg1, 0.6f)), LinearGradientMode.Vertical))
+                r, Color.FromArgb(64, JNSDJ.GetLightColor(bg1, 0.7f)),
+                Color.FromArgb(160, JNSDJ.GetLightColor(bg1, 0.6f)), LinearGradientMode.Vertical))
             { g.FillPath(bottomBrush, path2); }
 
             using (GraphicsPath path3 = new GraphicsPath())
@@ -1061,8 +1061,8 @@ namespace Janus.Windows.Ribbon
             r.Inflate(-1, 0);
 
             using (Brush brush = new LinearGradientBrush(r,
-                                                               JNSDJ.c(backColor, 0.5f),
-                                                               JNSDJ.c(backColor, 0.2f),
+                                                               JNSDJ.GetLightColor(backColor, 0.5f),
+                                                               JNSDJ.GetLightColor(backColor, 0.2f),
                                                                LinearGradientMode.Vertical))
             {
                 g.FillRectangle(brush, r);
@@ -1073,7 +1073,7 @@ namespace Janus.Windows.Ribbon
             g.DrawLine(pen, rect.X + 1, rect.Bottom - 2, rect.X, rect.Bottom - 1);
             pen.Dispose();
 
-            pen = new Pen(Color.FromArgb(160, JNSDJ.c(backColor, 0.75f)));
+            pen = new Pen(Color.FromArgb(160, JNSDJ.GetLightColor(backColor, 0.75f)));
             g.DrawLine(pen, rect.Right - 2, rect.Y + 2, rect.Right - 2, rect.Bottom - 2);
             g.DrawLine(pen, rect.Right - 2, rect.Bottom - 2, rect.Right - 1, rect.Bottom - 1);
             pen.Dispose();

@@ -132,12 +132,12 @@ namespace Janus.Windows.Ribbon
             textRenderer.Alignment = StringAlignment.Center;
             if (this.mv && !this.Ribbon.isContextualTabInvisible)
             {
-                JNSDJ.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
+                JNSDJ.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
             }
-                Ribbon ActTab = this.ContextualTab.yc;
+                Ribbon ActTab = this.ContextualTab.Ribbon;
                 if (this.ContextualTab.e())
                 {
-                    ActTab = this.ContextualTab.b();
+                    ActTab = this.ContextualTab.GetTopMostParentRibbon();
                 }
                 if (ActTab != null && ActTab.IsCompositionEnabled && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
                 {
@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    JNSDJ.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.d(), false, colorScheme);
+                    JNSDJ.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
 
                 }
                 if(setbold==true)
@@ -194,7 +194,7 @@ namespace Janus.Windows.Ribbon
                 visibleBounds.Width - 2, visibleBounds.Height - 5 + this.Ribbon.activeTabHeightOffset - 5);
             if (fillRectangle.Width <= 0 || fillRectangle.Height <= 0) return;
             {
-                Color colorTab = JNSDJ.a (themeColor, Color.White, 0.75F);
+                Color colorTab = JNSDJ.BlendColors(themeColor, Color.White, 0.75F);
                 using (LinearGradientBrush linearBrush = new LinearGradientBrush(fillRectangle,
                     System.Drawing.Color.FromArgb(170, colorTab),
                     System.Drawing.Color.FromArgb(5, colorTab),
@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
         {
             if (visibleBounds.Width <= 0 || visibleBounds.Height <= 0)
                 return;
-            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, JNSDJ.c(themeColor, 1f)), LinearGradientMode.Vertical);
+            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, JNSDJ.GetLightColor(themeColor, 1f)), LinearGradientMode.Vertical);
             Blend blend = new Blend();
             blend.Positions = new float[] { 0f, 0.25F, 0.75F, 1f };
             blend.Factors = new float[] { 0f, 0.1F, 0.3F, 1f };
