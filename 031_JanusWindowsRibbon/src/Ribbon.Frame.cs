@@ -361,6 +361,28 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
+        // A tab of the ribbon changed: relayOut lays the tab row, the contextual tab groups and the
+        // content out again; a change of looks only repaints.
+        internal void RibbonTabChangesApplied(bool relayOut)
+        {
+            if (relayOut)
+            {
+                bek.InvalidateLayout();
+                bfz.InvalidateContextualTabs();
+                InvalidateRibbonLayout();
+            }
+            else
+            {
+                Invalidate();
+            }
+        }
+
+        // A tab's state (enabled, selected) changed: the ribbon repaints.
+        internal void RibbonDisplayUpdated()
+        {
+            Invalidate();
+        }
+
         // The groups of the selected tab that are shown.
         internal int VisibleGroupsCount
         {

@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
       if (disposing)
       {
         realParent = null;
-        if (this.ParentCommandContainer != null) this.ParentCommandContainer.TabDisposed(this);
+        if (this.ParentCommandContainer != null) ((ITabContainer)this.ParentCommandContainer).TabDisposed(this);
         // Dispose groups.
         foreach (RibbonGroup item in this.Groups)
         {
