@@ -44,7 +44,7 @@ namespace Janus.Windows.Ribbon
 				{
 					if (!(owner is Ribbon) && owner.Ribbon != null)
 					{
-						owner.Ribbon.a(owner as Component, global::a.bjq("ᒴᓎᓢ"));
+						owner.Ribbon.AddToContainer(owner as Component, global::a.bjq("ᒴᓎᓢ"));
 					}
 					AddToContainer(ribbonTab, name);
 					ribbonTab.ParentCommandContainer = owner as ICommandContainer;

@@ -383,6 +383,23 @@ namespace Janus.Windows.Ribbon
             Invalidate();
         }
 
+        // Puts a component of the ribbon (a tab or group whose commands are read from a layout)
+        // into the designer's container when a designer hosts the ribbon outside its own
+        // initialization, named from baseName and the first free number.
+        internal void AddToContainer(System.ComponentModel.Component component, string baseName)
+        {
+            if (component == null || component.Site != null || !ShouldAddOrRemove() || Container == null)
+            {
+                return;
+            }
+            int index = 1;
+            while (Container.Components[baseName + index] != null)
+            {
+                index++;
+            }
+            Container.Add(component, baseName + index);
+        }
+
         // The groups of the selected tab that are shown.
         internal int VisibleGroupsCount
         {
