@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
                 if (item.Container==null)
                 {
                     if (!(alj is Ribbon) && alj.Ribbon!=null)
-                        alj.Ribbon.a(alj as Component, "Items");
+                        alj.Ribbon.AddToContainer(alj as Component, "Items");
                     // If there is no alj.Ribbon at this point
                     // it would change to a Ribbon after the AddRange method
                     // so it won't add the new galleryItems to the container later
@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
                 propertyValue.DeserializeObject(item);
                 source.Add(item);
                 // Index is assigned from the layout order, not from the item's previous position.
-                item.a(index);
+                item.CollectionIndex = index;
                 index += 1;
                 propertyValue = reader["Items" + index];
             }
@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
         private void UpdateIndices()
         {
             for (int i=0;i<Count;i++)
-                ((GalleryItem)List[i]).a(i);
+                ((GalleryItem)List[i]).CollectionIndex = i;
         }
         #endregion
 
@@ -430,7 +430,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (CommandBase command in this)
             {
-                command.b(IndexOf(command as GalleryItem));
+                command.MoveTo(IndexOf(command as GalleryItem));
             }
         }
 
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
                     if (alj != null)
                         item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
-                        item.b(false);
+                        item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
                 }
                 else
@@ -556,7 +556,7 @@ namespace Janus.Windows.Ribbon
                     if (alj != null)
                         item.SetIsRibbonOperation(alj.Ribbon, false);
                     else
-                        item.b(false);
+                        item.SetIsRibbonOperation(false);
                     item.loadLayoutTo = null;
                 }
             }
@@ -574,7 +574,7 @@ namespace Janus.Windows.Ribbon
             // an oldItem that is not in the list gives index -1 and the setter throws
             // ArgumentOutOfRangeException.
             List[index] = newItem;
-            newItem.a(index);
+            newItem.CollectionIndex = index;
         }
     }
 }

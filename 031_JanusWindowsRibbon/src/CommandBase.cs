@@ -393,6 +393,35 @@ namespace Janus.Windows.Ribbon
         internal Ribbon loadLayoutTo;
         internal CommandBase holderCommand;
 
+        // The command's place in the collection that owns it (CommandCollection keeps it).
+        internal int CollectionIndex
+        {
+            get { return this.collectionIndex; }
+            set { this.collectionIndex = value; }
+        }
+        private int collectionIndex = -1;
+
+        // The place the command had before an MDI merge, which the unmerge's sort (JNSCH) restores;
+        // -1 while none is recorded.
+        private int mergedIndex = -1;
+
+        internal void MoveTo(int index)
+        {
+            this.mergedIndex = index;
+        }
+
+        internal int k()
+        {
+            return this.mergedIndex;
+        }
+
+        // The command came into the collection from a merged ribbon (the merge's sort, JNSCE, puts
+        // it after the own commands of the same merge order).
+        internal bool i()
+        {
+            return this.Migrated;
+        }
+
         internal bool Migrated
         {
             get { return this.loadLayoutTo != null; }
@@ -964,8 +993,8 @@ namespace Janus.Windows.Ribbon
             else if (this.Ribbon != null && this.Ribbon.fakeParentRibbon != null)
                 this.UpdateRibbonLayout(this.Ribbon);
 
-            else if(this.CommandsOwner != null && this.CommandsOwner.Owner is CommandBase)
-                (this.CommandsOwner.Owner as CommandBase).UpdateParent();
+            else if(this.CommandsOwner != null && this.CommandsOwner.parent is CommandBase)
+                (this.CommandsOwner.parent as CommandBase).UpdateParent();
 
             if (this.RibbonStatusStrip != null)
                 this.RibbonStatusStrip.Invalidate();

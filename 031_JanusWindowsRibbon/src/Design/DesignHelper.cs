@@ -129,7 +129,7 @@ namespace Janus.Windows.Ribbon.Design
 
         public static int GetCommandIndex(CommandBase command)
         {
-            return command.Index;
+            return command.CollectionIndex;
         }
 
         public static CommandType GetCommandType(CommandBase command)
