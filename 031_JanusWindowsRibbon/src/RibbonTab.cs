@@ -929,6 +929,12 @@ namespace Janus.Windows.Ribbon
       return service != null ? service.GetInheritanceAttribute(this) : InheritanceAttribute.NotInherited;
     }
 
+    // The tab lays its commands out on a ribbon (a status bar has no tabs).
+    internal bool IsRibbon
+    {
+      get { return this.Ribbon != null; }
+    }
+
     internal bool Hidden
     {
       get { return this.hidden; }
