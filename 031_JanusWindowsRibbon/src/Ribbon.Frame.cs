@@ -400,21 +400,6 @@ namespace Janus.Windows.Ribbon
             Container.Add(component, baseName + index);
         }
 
-        // A command's looks changed: its element repaints, or the whole ribbon while the command
-        // shows nowhere on it.
-        internal void UpdateCommand(CommandBase command)
-        {
-            Rectangle bounds = GetBounds(command);
-            if (bounds.IsEmpty)
-            {
-                Invalidate();
-            }
-            else
-            {
-                Invalidate(bounds);
-            }
-        }
-
         // The groups of the selected tab that are shown.
         internal int VisibleGroupsCount
         {
