@@ -102,6 +102,16 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Lets go of the item pressed with the mouse, whose look follows the old style.
+        private void ResetPushedState()
+        {
+            if (mouseDownItem != null)
+            {
+                mouseDownItem.Pushed = false;
+                mouseDownItem = null;
+            }
+        }
+
         // The ribbon sits on a form, whose caption, frame and MDI children it follows.
         internal bool u()
         {
