@@ -795,6 +795,24 @@ namespace Janus.Windows.Ribbon
             set { minimizeOnDoubleClick = value; }
         }
 
+        /// <summary>
+        /// Specifies the minimum width of the tabs when the tab row is too narrow for them.
+        /// </summary>
+        [DefaultValue(34)]
+        [Description("Specifies the minimum width of the tabs.")]
+        public int TabMinWidth
+        {
+            get { return beq; }
+            set
+            {
+                if (beq != value)
+                {
+                    beq = value;
+                    InvalidateRibbonLayout();
+                }
+            }
+        }
+
         private bool allowMinimize = true;
 
         /// <summary>
