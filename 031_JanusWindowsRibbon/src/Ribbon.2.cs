@@ -1,12 +1,9 @@
 /*
- * Draws the ribbon's caption, tabs, quick access toolbar and groups in a fixed order, and hands
- * mouse input to the strip, the base group, the toolbar and the tabs, stopping at the first one
- * that takes it. Resizing, font, parent, visibility and system color changes recompute the layout,
- * recolor the window frame and, for an MDI child with a border, clip the control with a Region
- * that hides the caption. rootNode, ribbonStrip, ribbonTabs, ribbonBaseGroup, quickAccessToolbar
- * and the backstage flags are shared by these paths, so a change in one handler shows up in the
- * others. The remaining members store event handlers in the control's Events list and raise them
- * on request.
+ * The ribbon's accessibility object, its window procedure (the title bar strip is transparent to
+ * the hit test while the frame handler bex paints the form's frame) and its visibility and system
+ * colour handlers, which lay the title bar (bfz) and the ribbon out again and rebuild the frame
+ * handler and the quick access toolbar. The remaining members store event handlers in the
+ * control's Events list and raise them on request.
  */
 using System;
 using System.Windows.Forms;
