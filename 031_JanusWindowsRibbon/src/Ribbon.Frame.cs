@@ -6,6 +6,7 @@
  * the title bar strip, the tab row and the tab content in the heights UpdateHeight computes;
  * PaintVisualStyle paints them into the buffer that OnPaint copies to the screen.
  */
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -173,6 +174,24 @@ namespace Janus.Windows.Ribbon
                 }
             }
             return true;
+        }
+
+        // The colour scheme is a dark one (Black, or a dark custom colour): tab texts and
+        // highlights on it are drawn light.
+        internal bool y()
+        {
+            OfficeColorScheme scheme = EffectiveOfficeColorScheme;
+            if (scheme == OfficeColorScheme.Black)
+            {
+                return true;
+            }
+            return scheme == OfficeColorScheme.Custom && EffectiveOfficeCustomColor.GetBrightness() <= 0.25f;
+        }
+
+        // Windows Vista or later, whose glass the ribbon's highlights are lighter on.
+        internal bool IsVista
+        {
+            get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6; }
         }
 
         // The size of the round application button, or of the form's icon that stands in the
@@ -408,6 +427,20 @@ namespace Janus.Windows.Ribbon
                 index++;
             }
             Container.Add(component, baseName + index);
+        }
+
+        // A contextual tab's looks or tabs changed (RibbonContextualTab.OnRefreshNeeded): the tab
+        // row, the contextual groups and the content are laid out again, and with reloadImages the
+        // quick access toolbar builds its items (and their images) again.
+        internal void ActiveLayoutChanged(bool reloadImages)
+        {
+            if (reloadImages && bem != null)
+            {
+                bem.Refresh();
+            }
+            bek.InvalidateLayout();
+            bfz.InvalidateContextualTabs();
+            InvalidateRibbonLayout();
         }
 
         // The groups of the selected tab that are shown.
