@@ -194,6 +194,24 @@ namespace Janus.Windows.Ribbon
             get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6; }
         }
 
+        // While the minimized ribbon's popup shows the selected tab's groups (d, set by the tab
+        // row around the popup), the selected tab header draws selected (G).
+        private bool minimizedPopupOpen;
+
+        internal void d(bool open)
+        {
+            if (minimizedPopupOpen != open)
+            {
+                minimizedPopupOpen = open;
+                Invalidate();
+            }
+        }
+
+        internal bool G()
+        {
+            return minimizedPopupOpen;
+        }
+
         // The size of the round application button, or of the form's icon that stands in the
         // title bar in its place.
         internal Size aw()
