@@ -275,6 +275,8 @@ namespace Janus.Windows.Ribbon
                 writer.AddValue("OfficeScrollBarStyle", bin);
             if (!bgs)
                 writer.AddValue("AutoHideApplicationMenu", bgs);
+            if (!ShowControlBoxButton)
+                writer.AddValue("ShowControlBoxButton", false);
             if (bhz != ControlBoxMode.Default)
                 writer.AddValue("ControlBoxMode", bhz);
             if (bhl != null)

@@ -358,13 +358,38 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        // The mode in effect: Default is the round button in the Office 2007 style and the tab in
-        // the Office 2010 style.
+        // The mode in effect: none while ShowControlBoxButton is off; Default is the round button in
+        // the Office 2007 style and the tab in the Office 2010 style.
         internal ControlBoxMode o()
         {
+            if (!showControlBoxButton)
+                return ControlBoxMode.None;
             if (bhz != ControlBoxMode.Default)
                 return bhz;
             return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
+        }
+
+        private bool showControlBoxButton = true;
+
+        /// <summary>
+        /// Specifies whether the ribbon shows its application button (or tab); false shows none,
+        /// whatever ControlBoxMode says.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the ribbon shows its application button.")]
+        public bool ShowControlBoxButton
+        {
+            get { return showControlBoxButton; }
+            set
+            {
+                if (showControlBoxButton != value)
+                {
+                    showControlBoxButton = value;
+                    bek.InvalidateLayout();
+                    bfz.InvalidateLayout();
+                    InvalidateRibbonLayout();
+                }
+            }
         }
 
         /// <summary>
