@@ -1026,14 +1026,14 @@ namespace Janus.Windows.Ribbon
 			else if (component is RibbonContextualTab)
 			{
 				RibbonContextualTab contextualTab = (RibbonContextualTab)component;
-				tag = "t:" + contextualTab.ScopeTag + ";";
+				tag = "t:" + contextualTab.Index + ";";
 				if (contextualTab.Key.Length > 0)
 					tag += "k:'" + contextualTab.Key + "';";
 			}
 			else if (component is CommandBase)
 			{
 				CommandBase button = (CommandBase)component;
-				tag = "t:" + button.BaseIndex + ";";
+				tag = "t:" + button.CollectionIndex + ";";
 				if (button.Key.Length > 0)
 					tag += "k:'" + button.Key + "';";
 			}

@@ -525,12 +525,13 @@ namespace Janus.Windows.Ribbon
       return this.ParentSelected;
     }
 
-    // The place the tab had before the merge (the merge and unmerge sorts read it).
+    // The tab's place in its collection (the merge sort and the designer's tree read it).
     internal int d()
     {
-      return this.mergedIndex;
+      return this.index;
     }
 
+    // The place the tab had before the merge (the unmerge sort reads it).
     internal int e()
     {
       return this.mergedIndex;

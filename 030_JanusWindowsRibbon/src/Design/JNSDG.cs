@@ -622,14 +622,14 @@ namespace Janus.Windows.Ribbon.Design
             }
         }
 
-        // The text of a tree node: the element's text and, when it has one, its key.
+        // The text of a tree node: the element's index and, when it has one, its key.
         private static string a(object obj)
         {
             string text = "";
             if (obj is RibbonTab)
             {
                 RibbonTab tab = ((RibbonTab)(obj));
-                text = global::a.bjq("ᓄ") + tab.Text + global::a.bjq("ᓆ");
+                text = global::a.bjq("ᓄ") + tab.Index + global::a.bjq("ᓆ");
                 if (tab.Key.Length > 0)
                     text += global::a.bjq("ᒉᒖᒉᒐ") + tab.Key +
                         global::a.bjq("ᒐ");
@@ -637,7 +637,7 @@ namespace Janus.Windows.Ribbon.Design
             else if (obj is RibbonContextualTab)
             {
                 RibbonContextualTab tab = ((RibbonContextualTab)(obj));
-                text = global::a.bjq("ᓄ") + tab.Text + global::a.bjq("ᓆ");
+                text = global::a.bjq("ᓄ") + tab.Index + global::a.bjq("ᓆ");
                 if (tab.Key.Length > 0)
                     text += global::a.bjq("ᒉᒖᒉᒐ") + tab.Key +
                         global::a.bjq("ᒐ");
@@ -645,7 +645,7 @@ namespace Janus.Windows.Ribbon.Design
             else if (obj is CommandBase)
             {
                 CommandBase button = ((CommandBase)(obj));
-                text = global::a.bjq("ᓄ") + button.Name + global::a.bjq("ᓆ");
+                text = global::a.bjq("ᓄ") + button.CollectionIndex + global::a.bjq("ᓆ");
                 if (button.Key.Length > 0)
                     text += global::a.bjq("ᒉᒖᒉᒐ") + button.Key +
                         global::a.bjq("ᒐ");
