@@ -993,7 +993,7 @@ namespace Janus.Windows.Ribbon
             this.backBufferValid = true;
         }
 
-        internal JNSAI Popup
+        internal JNSO Popup
         {
             get { return PopupMenu; }
             set { PopupMenu = value; }
