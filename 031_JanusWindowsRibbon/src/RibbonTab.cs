@@ -398,7 +398,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         return (!this.activated && this.ParentSelected
-          && (this.Ribbon != null && this.Ribbon.tabCollection != null && this.Equals(this.Ribbon.tabCollection.SelectedTab)))
+          && (this.Ribbon != null && this.Ribbon.fakeParentRibbon != null && this.Equals(this.Ribbon.fakeParentRibbon.SelectedTab)))
           || this.activated;
       }
       set
@@ -580,9 +580,9 @@ namespace Janus.Windows.Ribbon
         if (ParentCommandContainer != null)
         {
           if (this.parent is Ribbon && this.Ribbon != null 
-            && this.Ribbon.tabCollection != null
-            && !this.Ribbon.tabCollection.Enabled)
-            return this.Ribbon.tabCollection.Enabled;
+            && this.Ribbon.fakeParentRibbon != null
+            && !this.Ribbon.fakeParentRibbon.Enabled)
+            return this.Ribbon.fakeParentRibbon.Enabled;
           return ParentCommandContainer.IsEnabled;
         }
 
