@@ -944,6 +944,13 @@ namespace Janus.Windows.Ribbon
         }
         #endregion
 
+        // The command is measured and placed again by the ribbons and the status bar that show
+        // it (no single property changed).
+        internal void InvalidateLayout()
+        {
+            this.RefreshParent(null);
+        }
+
         internal void RefreshParent(string propertyChanged)
         {
             if (this.Ribbon != null)
