@@ -198,6 +198,18 @@ namespace Janus.Windows.Ribbon
 
             base.AssignItemWidth(Width);
         }
+        // Moves the tab header, with its image and text, to x (the tab row scrolling its tabs).
+        internal void b(int x)
+        {
+            int dx = x - ml.X;
+            ml.Offset(dx, 0);
+            if (!c.IsEmpty)
+            {
+                c.Offset(dx, 0);
+            }
+            mm.Offset(dx, 0);
+        }
+
         public override void ComputeLayout(Graphics g,
             JNSDL textRenderer,
             int left, int top, int width, int itemHeight)
