@@ -2,9 +2,12 @@
  * The ribbon's frame state and its paint pass. The short getters answer what the title bar, the tab
  * row and the tabs ask about the form the ribbon sits on: whether it sits on one (u), whether the
  * frame is on glass (p), maximized (x) or active (v), whether this ribbon is merged into another
- * one (aB), the icon and the application button's size. The layout pass a(Graphics, bool) places
- * the title bar strip, the tab row and the tab content in the heights UpdateHeight computes;
- * PaintVisualStyle paints them into the buffer that OnPaint copies to the screen.
+ * one (aB), whether the scheme is dark (y), the icon and the application button's size, the
+ * maximized MDI child whose window buttons the tab row shows. The layout pass a(Graphics, bool)
+ * places the title bar strip, the tab row and the tab content in the heights UpdateHeight computes
+ * (with the body margins and paddings here); PaintVisualStyle paints them into the buffer that
+ * OnPaint copies to the screen. The bounds of tabs and commands, the notices of changed tabs and
+ * contextual tabs, the designer's container and rename notices complete the file.
  */
 using System;
 using System.ComponentModel;
