@@ -284,7 +284,7 @@ namespace Janus.Windows.Ribbon
 		/// </summary>
 		[DefaultValue(-1), Description("Represents the image list index value of the image " + 
          "displayed on the tab."), Localizable(true), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)),
-		TypeConverter(typeof(ImageIndexConverter))]
+		TypeConverter(typeof(Design.ImageIndexConverter))]
 		public int ImageIndex
 		{
 			get { return this._imageIndex; }
@@ -302,7 +302,7 @@ namespace Janus.Windows.Ribbon
 		/// Gets or sets the key accessor for the image in the ImageList.
 		/// </summary>
 		[Description("Represents the key accessor for the image in the ImageList " +
-         "displayed on the tab."), TypeConverter(typeof(ImageKeyConverter)), Editor(typeof(ImageKeyEditor), typeof(UITypeEditor)), Localizable(true), DefaultValue((string)null)]
+         "displayed on the tab."), TypeConverter(typeof(Design.ImageKeyConverter)), Editor(typeof(ImageKeyEditor), typeof(UITypeEditor)), Localizable(true), DefaultValue((string)null)]
         public string ImageKey
         {
             get { return this.imageKey; }

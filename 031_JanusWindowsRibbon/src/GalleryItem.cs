@@ -246,7 +246,7 @@ namespace Janus.Windows.Ribbon
         /// Represents the image list index value of the image displayed on the item.
         /// </summary>
         [Localizable(true), DefaultValue(-1)]
-        [TypeConverter(typeof(ImageIndexConverter))]
+        [TypeConverter(typeof(Design.ImageIndexConverter))]
         [Editor(typeof(ImageIndexEditor), typeof(UITypeEditor))]
         [Description("Represents the image list index value of the image displayed on the item.")]
         public int ImageIndex
@@ -267,7 +267,7 @@ namespace Janus.Windows.Ribbon
         /// Represents the key accessor for the image in the ImageList displayed on the item.
         /// </summary>
         [Localizable(true), DefaultValue(null)]
-        [TypeConverter(typeof(ImageKeyConverter))]
+        [TypeConverter(typeof(Design.ImageKeyConverter))]
         [Editor(typeof(ImageKeyEditor), typeof(UITypeEditor))]
         [Description("Represents the key accessor for the image in the ImageList displayed on the item.")]
         public string ImageKey
