@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Set by UpdateHeight and widened by _DrawTo_Body before each body layout.
+        /// Set by UpdateHeight and widened by the layout pass (a) before each body layout.
         /// </summary>
         internal Rectangle BodyBounds
         {
