@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Acts only on a real change: the shadow refreshes without the full-refresh flag and the
+        /// Acts only on a real change: the frame handler refreshes without the full-refresh flag and the
         /// control repaints.
         /// </summary>
         internal bool MinimizedState
