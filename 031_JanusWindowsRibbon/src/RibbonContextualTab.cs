@@ -472,7 +472,7 @@ namespace Janus.Windows.Ribbon
             set
             {
                 if (value != null && value.Length <= 0)
-                    throw new ArgumentException(Ribbon.RibbongResources.KeyCannotBeEmpty);
+                    throw new ArgumentException("Key cannot be String.Empty.");
                 if (this.key != value)
                     this.key = value;
             }
@@ -772,7 +772,7 @@ namespace Janus.Windows.Ribbon
 
             foreach (RibbonTab tab in this.Tabs)
             {
-                if (tab.HandleShortCut(shortcut, ctl, message)) return true;
+                if (tab.SearchShortcut(shortcut, ctl, message)) return true;
             }
             return false;
         }
@@ -940,7 +940,7 @@ namespace Janus.Windows.Ribbon
                     for (int i = 0; i < this.tabs.Count; i++)
                     {
                         RibbonTab tab = this.tabs[i];
-                        tab.SetOwner(null);
+                        tab.ParentCommandContainer = null;
                         tab.Dispose();
                     }
                 }
