@@ -982,7 +982,7 @@ namespace Janus.Windows.Ribbon
 			if (!this.backColor.IsEmpty) writer.AddValue("BackColor", this.backColor);
 
 			// Foreground Style.
-            if (this.foreStyle.ShouldSerialize()) writer.AddValue("ForegroundStyle", this.foreStyle);
+            if (this.foreStyle.IsSet()) writer.AddValue("ForegroundStyle", this.foreStyle);
 
 			// Serialize Image and Icon
             if (this.icon != null) writer.AddValue("Icon", this.icon);

@@ -762,7 +762,7 @@ namespace Janus.Windows.Ribbon
 			{
 				writer.AddValue("Commands", _commands);
 			}
-            if (foregroundStyle.IsModified())
+            if (foregroundStyle.IsSet())
             {
                 writer.AddValue("ForegroundStyle", foregroundStyle);
             }

@@ -670,7 +670,7 @@ namespace Janus.Windows.Ribbon
         writer.AddValue("AllowMerge", allowMerge);
       if (!this.enabled)
         writer.AddValue("Enabled", enabled);
-      if (this.ribbonForegroundStyle.ShouldSerialize())
+      if (this.ribbonForegroundStyle.IsSet())
         writer.AddValue("ForegroundStyle", ribbonForegroundStyle);
       if (this.groupCollection.Count > 0)
         writer.AddValue("Groups", this.groupCollection);
@@ -713,7 +713,7 @@ namespace Janus.Windows.Ribbon
       if (prop != null)
         prop.DeserializeObject(this.ribbonForegroundStyle);
       else
-        this.ribbonForegroundStyle.ResetState();
+        this.ribbonForegroundStyle.Reset();
       icon = (Icon)JanusLayoutReader.GetPropertyValue(reader, "Icon", typeof(Icon), null);
       image = (Image)JanusLayoutReader.GetPropertyValue(reader, "Image", typeof(Image), null);
       imageIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "ImageIndex", typeof(int), -1);
