@@ -88,7 +88,7 @@ namespace Janus.Windows.Ribbon
 		internal static void DrawTextPath(Graphics g, string text, Rectangle rect, Font font,
 			Color textColor, Color textLineColor, bool drawTextShadow, RibbonForegroundStyle foregroundStyle)
 		{
-			textColor = foregroundStyle.GetForeground(textColor, textLineColor, drawTextShadow);
+			textColor = foregroundStyle.GetForeColor(textColor, textLineColor, drawTextShadow);
 
 			GraphicsPath tPath = new GraphicsPath();
 			SolidBrush textBrush = new SolidBrush(textColor);
@@ -116,7 +116,7 @@ namespace Janus.Windows.Ribbon
 
 			textBrush.Dispose();
 
-			foregroundStyle.Dispose();
+			tPath.Dispose();
 		}
 
 		internal static Color GetLightColor(Color color, float colorDegree)
