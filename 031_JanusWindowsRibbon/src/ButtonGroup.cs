@@ -237,8 +237,8 @@ namespace Janus.Windows.Ribbon
 		{
 			base.InitializeFields();
 			this._commands = new CommandCollection(this, false);
-			this.DefaultMergeType = CommandMergeType.MergeItems;
-			this.MergeType = this.DefaultMergeType;
+			this.defaultMergeType = CommandMergeType.MergeItems;
+			this.MergeType = this.defaultMergeType;
 		}
 
 		/// <summary>

@@ -687,8 +687,8 @@ namespace Janus.Windows.Ribbon
             this._dialogButtonSuperTipSettings = new SuperTipSettings();
             this._dialogButtonSuperTipSettings.ImageListProvider = this;
             this._dialogButtonKeyTip = "";
-            this.allowAddToQuickAccessBar = CommandMergeType.MergeItems;
-            this.MergeType = this.allowAddToQuickAccessBar;
+            this.defaultMergeType = CommandMergeType.MergeItems;
+            this.MergeType = this.defaultMergeType;
 
             this.foregroundStyle = new RibbonForegroundStyle(this);
         }
