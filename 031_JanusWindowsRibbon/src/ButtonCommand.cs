@@ -533,7 +533,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             if (_superTipSettings.Text != null && _superTipSettings.Text.Length > 0)
                 return true;
-            if (_superTipSettings.ToolTipStyle != ToolTipStyle.Office2003)
+            if (_superTipSettings.ToolTipStyle != ToolTipStyle.Office2007)
                 return true;
             if (_superTipSettings.WordWrap != false)
                 return true;
@@ -554,7 +554,7 @@ namespace Janus.Windows.Ribbon
             _superTipSettings.ImageIndex = -1;
             _superTipSettings.ImageKey = "";
             _superTipSettings.Text = "";
-            _superTipSettings.ToolTipStyle = ToolTipStyle.Office2003;
+            _superTipSettings.ToolTipStyle = ToolTipStyle.Office2007;
             _superTipSettings.WordWrap = false;
         }
         /// <summary>

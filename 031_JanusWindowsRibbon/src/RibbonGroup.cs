@@ -530,7 +530,7 @@ namespace Janus.Windows.Ribbon
             if ((_superTipSettings.Text != null) && (_superTipSettings.Text.Length > 0))
                 return true;
 
-            if (_superTipSettings.ToolTipStyle != Janus.Windows.Common.ToolTipStyle.Inherit)
+            if (_superTipSettings.ToolTipStyle != Janus.Windows.Common.ToolTipStyle.Office2007)
                 return true;
 
             if (_superTipSettings.WordWrap)
@@ -556,7 +556,7 @@ namespace Janus.Windows.Ribbon
             _superTipSettings.ImageKey = "";
 
             _superTipSettings.Text = "";
-            _superTipSettings.ToolTipStyle = Janus.Windows.Common.ToolTipStyle.Inherit;
+            _superTipSettings.ToolTipStyle = Janus.Windows.Common.ToolTipStyle.Office2007;
             _superTipSettings.WordWrap = false;
         }
 
