@@ -198,6 +198,23 @@ namespace Janus.Web.GridEX
         }
         #endregion
 
+        /// <summary>
+        /// The item is tracked by its collection: it stores its text and value in its view state when saved.
+        /// </summary>
+        internal bool IsTrackingItem
+        {
+            get { return vo; }
+            set { vo = value; }
+        }
+
+        /// <summary>
+        /// Forgets the state saved in the item's view state.
+        /// </summary>
+        internal void ResetSavedState()
+        {
+            JNSAW.ClearBag(viewState);
+        }
+
         #region IStateManager Members
 
         bool IStateManager.IsTrackingViewState
@@ -276,5 +293,13 @@ namespace Janus.Web.GridEX
             RestoreItemState();
         }
         #endregion
+
+        /// <summary>
+        /// Forgets the item's saved state before the item starts tracking its view state.
+        /// </summary>
+        internal void ResetSavedState()
+        {
+            JNSAW.ClearBag(this.viewState);
+        }
     }
 }

@@ -679,7 +679,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.Ribbon != null)
                 {
-                    return this.Ribbon.GetBounds(this);
+                    return this.Ribbon.GetCommandBounds(this);
                 }
                 else if (this.RibbonStatusStrip != null)
                 {
