@@ -130,7 +130,7 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
             }
             textRenderer.Alignment = StringAlignment.Center;
-            if (this.mv && !this.Ribbon.isContextualTabInvisible)
+            if (this.mv && !this.Ribbon.Minimized)
             {
                 JNSDJ.DrawButtonImage(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
             }
@@ -165,9 +165,10 @@ namespace Janus.Windows.Ribbon
                         textRenderer.DrawText(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
                     }
                 }
-                if (this.mv && this.Ribbon.isContextualTabInvisible)
+                if (this.mv && this.Ribbon.Minimized)
                 {
                     //la ribbon está minimizada o la ficha contextual no se muestra
+                    // (minimized: the icon is drawn over the band, not under it)
                     Image im = this.ContextualTab.Image;
                     if (this.ContextualTab.Icon != null)
                         im = this.ContextualTab.Icon.ToBitmap();
@@ -181,6 +182,10 @@ namespace Janus.Windows.Ribbon
             
         }
 
+        // How far the header's band reaches below the header: nothing, since the tab row paints the
+        // band over the contextual tabs themselves (JNSDR.PaintContextualTabGroups).
+        private const int BandOffset = 0;
+
         private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, JNSDF colorScheme)
         {
             if (this.Ribbon.IsCompositionEnabled)
@@ -191,7 +196,7 @@ namespace Janus.Windows.Ribbon
                 g.FillRectangle(brush, colorTabArea);
             }
             Rectangle fillRectangle = new Rectangle(visibleBounds.X +1, visibleBounds.Y +1 + 4,
-                visibleBounds.Width - 2, visibleBounds.Height - 5 + this.Ribbon.activeTabHeightOffset - 5);
+                visibleBounds.Width - 2, visibleBounds.Height - 5 + BandOffset - 5);
             if (fillRectangle.Width <= 0 || fillRectangle.Height <= 0) return;
             {
                 Color colorTab = JNSDJ.BlendColors(themeColor, Color.White, 0.75F);
@@ -208,7 +213,7 @@ namespace Janus.Windows.Ribbon
                     linearBrush.Dispose();
                     //BORDES LATERALES
                     fillRectangle = new Rectangle(visibleBounds.X , visibleBounds.Y ,
-                visibleBounds.Width , visibleBounds.Height +this.Ribbon.activeTabHeightOffset);
+                visibleBounds.Width , visibleBounds.Height + BandOffset);
                     using (LinearGradientBrush linearBrush2 = new LinearGradientBrush(fillRectangle,
                         themeColor,
                         System.Drawing.Color.FromArgb(20, themeColor),

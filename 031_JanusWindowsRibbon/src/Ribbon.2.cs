@@ -139,9 +139,9 @@ namespace Janus.Windows.Ribbon
 
             if (ch != null)
             {
-                // The form visibility handling is re-applied with true and false when ch is set,
-                // before the colors are reset.
-                this.ChangeCorrectVisibleForm(true, false);
+                // The form's frame is taken up again (a(true, false): hooked, not painted at
+                // once) when ch is set, before the colors are reset.
+                this.a(true, false);
             }
 
             bfz.InvalidateLayout();

@@ -641,7 +641,8 @@ namespace Janus.Windows.Ribbon
                 bff = null;
             }
 
-            StopControlBoxAnimation();
+            // No control box animation or caption timer runs in this model (the title bar strip
+            // paints its caption and control box in the paint pass), so none is stopped here.
 
             if (bgp != null)
             {
@@ -652,7 +653,6 @@ namespace Janus.Windows.Ribbon
             // disposal.
             VisualStyleManager.RemoveListener(this);
             SetParentForm(null);
-            StopCaptionTimer();
             
             // Each command is detached from this ribbon as host and owner before being disposed.
             for (int i = 0; i < QuickAccessCommands.Count; i++)

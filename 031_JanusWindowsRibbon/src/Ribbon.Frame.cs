@@ -255,6 +255,34 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Takes up the form's frame again after the frame handler was dropped (the form's handle
+        // was recreated or the system colours changed); update paints at once. hookFrame tells
+        // whether a frame handler may hook the form (false in the designer), but this model
+        // leaves the frame to the system: no frame handler here handles the form's non-client
+        // messages (JNSAH has no WndProc of its own), so bex stays unset, the title bar strip is
+        // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
+        // means computing the heights that depend on it and laying out.
+        internal void a(bool hookFrame, bool update)
+        {
+            if (_isMerging)
+            {
+                return;
+            }
+            UpdateHeight();
+            InvalidateRibbonLayout();
+            if (update && IsHandleCreated)
+            {
+                Update();
+            }
+        }
+
+        // The colour a hot tab's border fades to at its foot, where it meets the tab content: the
+        // colour the tab row draws a tab's border with (JNSAL's corner colour).
+        internal Color i()
+        {
+            return bes.C;
+        }
+
         // Redraws the title bar strip at once.
         internal void U()
         {
