@@ -365,23 +365,24 @@ namespace Janus.Windows.Ribbon
         }
         internal override void Invalidate(bool update)
         {
-            if (_headerLayoutHandler != null && !Ribbon._layoutSuspended)
+            // Not while the ribbon merges (its title bar lays out again once the merge is done).
+            if (_headerLayoutHandler != null && !Ribbon._isMerging)
                 _headerLayoutHandler.Invalidate(update);
         }
         internal override System.Drawing.Point PointToScreen(JNSW item, System.Drawing.Point clientPt)
         {
             if (item.Owner is JNSO)
                 return item.Owner.PointToScreen(clientPt);
-            if (!Ribbon.IsRibbonClosed)
+            // The title bar strip lies in the ribbon's client area unless the frame handler (bex)
+            // paints it in the form's frame, above and left of the client area.
+            if (Ribbon.bex != null)
             {
                 //Account for the padding that the caption group has
-                clientPt.Y = clientPt.Y - _headerLayoutHandler.Parent.Bounds.Height;
-                clientPt.X = clientPt.X - _headerLayoutHandler.Parent.Bounds.Width;
+                clientPt.Y = clientPt.Y - _headerLayoutHandler.Bounds.Height;
+                clientPt.X = clientPt.X - _headerLayoutHandler.FrameSize.Width;
             }
 
             System.Drawing.Point screenPt = base.PointToScreen(item, clientPt);
-            if (Ribbon.Minimized)
-                screenPt = new Point(screenPt.X - _headerLayoutHandler.Parent.Bounds.Width, screenPt.Y);
             return screenPt;
         }
     }

@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
 
         // True while MergeRibbon or UnmergeRibbon moves tabs and commands between two ribbons;
         // heights and frames are not recomputed for the intermediate states.
-        private bool _isMerging;
+        internal bool _isMerging;
 
         /// <summary>
         /// Specifies whether the Ribbon can paint its contents in the Title bar of the Form.
