@@ -1108,7 +1108,6 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.hotCommand != null)
                     {
-                        this.hotCommand.UnselectLinks();
                         this.hotCommand.Hot = false;
                         if (hotCommand.Command is IMouseEventTarget)
                             ((IMouseEventTarget)hotCommand.Command).InvokeMouseLeave();
@@ -1442,8 +1441,6 @@ namespace Janus.Windows.Ribbon
                         componentChangeService.ComponentRename -= ComponentRenamed;
                 }
                 base.Site = value;
-                if(DesignMode)
-                    DesignHelper.UpdateCommandsCollectionEditor();
                 if(value != null)
                 {
                     IComponentChangeService componentChangeService = ((IComponentChangeService)value.GetService(typeof(IComponentChangeService)));
