@@ -115,17 +115,17 @@ namespace Janus.Windows.Ribbon
 
             defaultTexts = new string[enumSize];
 
+            defaultTexts[(int)RibbonBuiltInText.Minimize] = "Minimize";
+            defaultTexts[(int)RibbonBuiltInText.Maximize] = "Maximize";
+            defaultTexts[(int)RibbonBuiltInText.Close] = "Close";
+            defaultTexts[(int)RibbonBuiltInText.Restore] = "Restore";
             defaultTexts[(int)RibbonBuiltInText.CustomizeQA] = "Customize Quick Access Toolbar";
-            defaultTexts[(int)RibbonBuiltInText.QuickAccessToolbarTooltip] = "Quick Access Toolbar";
-            defaultTexts[(int)RibbonBuiltInText.Help] = "Help";
-            defaultTexts[(int)RibbonBuiltInText.Collapse] = "Collapse the Ribbon";
-            defaultTexts[(int)RibbonBuiltInText.Expand] = "Expand the Ribbon";
-            defaultTexts[(int)RibbonBuiltInText.ShowQuickAccessPopup] = "Show above Ribbon only quick access toolbar";
-            defaultTexts[(int)RibbonBuiltInText.ShowRibbon] = "Show full Ribbon";
-            defaultTexts[(int)RibbonBuiltInText.AddToQA] = "Add to Quick Access Toolbar";
             defaultTexts[(int)RibbonBuiltInText.RemoveFromQA] = "Remove from Quick Access Toolbar";
-            defaultTexts[(int)RibbonBuiltInText.AddCustomControl] = "Add Custom Control...";
-            defaultTexts[(int)RibbonBuiltInText.SubMenuItem] = "";
+            defaultTexts[(int)RibbonBuiltInText.AddToQA] = "Add to Quick Access Toolbar";
+            defaultTexts[(int)RibbonBuiltInText.ShowBelowRibbon] = "Show Quick Access Toolbar Below the Ribbon";
+            defaultTexts[(int)RibbonBuiltInText.ShowAboveRibbon] = "Show Quick Access Toolbar Above the Ribbon";
+            defaultTexts[(int)RibbonBuiltInText.MinimizeRibbon] = "Minimize the Ribbon";
+            defaultTexts[(int)RibbonBuiltInText.CustomizeMoreCommands] = "More Commands...";
         }
 
         internal bool WasModified()
