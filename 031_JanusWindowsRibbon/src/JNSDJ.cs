@@ -1128,7 +1128,7 @@ namespace Janus.Windows.Ribbon
 			string displayText, JNSDL ribbonLayoutAlgorithm, Font font, RibbonForegroundStyle foregroundStyle)
 		{
 			int left = 0;
-			StringAlignment alignStyle = ribbonLayoutAlgorithm.TextAlignment;
+			StringAlignment alignStyle = ribbonLayoutAlgorithm.Alignment;
 			bool rightToLeft = ribbonLayoutAlgorithm.RightToLeft == RightToLeft.Yes;
 			if (rightToLeft)
 			{
