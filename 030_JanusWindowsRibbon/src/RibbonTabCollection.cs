@@ -385,7 +385,7 @@ namespace Janus.Windows.Ribbon
 					break;
 				}
 			}
-			RibbonTabMergeOrderComparer comparer = new RibbonTabMergeOrderComparer();
+			JNSCF comparer = new JNSCF();
 			InnerList.Sort(comparer);
 			UpdateIndexes();
 		}

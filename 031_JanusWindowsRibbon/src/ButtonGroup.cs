@@ -333,7 +333,7 @@ namespace Janus.Windows.Ribbon
 		public override object Clone()
 		{
 			ButtonGroup clone = new ButtonGroup();
-			clone._commands = this.Commands.CreateCloneForOwner(clone);
+			clone._commands = this.Commands.Clone(clone);
 			clone.Enabled = this.Enabled;
 			clone.Key = this.Key;
 			clone.Tag = this.Tag;

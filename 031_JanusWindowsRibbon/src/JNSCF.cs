@@ -20,8 +20,8 @@ namespace Janus.Windows.Ribbon
 			num = num.CompareTo(right.MergeOrder);
 			if (num == 0)
 			{
-				bool leftIsContextual = left.d();
-				bool rightIsContextual = right.d();
+				bool leftIsContextual = left.c();
+				bool rightIsContextual = right.c();
 				num = leftIsContextual.CompareTo(rightIsContextual);
 				if (num == 0)
 				{

@@ -525,7 +525,7 @@ namespace Janus.Windows.Ribbon
       return this.ParentSelected;
     }
 
-    // The tab's place in its collection (the merge sort and the designer's tree read it).
+    // The tab's place in its collection.
     internal int d()
     {
       return this.index;
