@@ -12,10 +12,8 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 		
 		private bool textCenterAligned;
-		// The panel shows an image beside its text; the areas ComputeLayout gives them.
-		private bool imageAndTextAreaExists;
-		private Rectangle imageArea;
-		private Rectangle textArea;
+		// The panel's text is drawn in the item's text area (no '|' separated second part).
+		internal bool UseTopText;
 
 		#endregion
 
@@ -65,9 +63,6 @@ namespace Janus.Windows.Ribbon
 				return base.Focusable;
 			}
 		}
-		// The text stands alone, centred over the panel, unless it is split by '|'.
-		internal bool UseTopText { get; set; }
-
 		public new StatusBarPanel Command
 		{
 			get { return base.Command as StatusBarPanel; }
@@ -75,7 +70,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseUp(MouseEventArgs e)
 		{
-			if (this.Owner is IMouseEventTarget && this.Owner.ParentControl.Enabled)
+			if (this.Command is IMouseEventTarget && this.Command.Enabled)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
@@ -89,14 +84,13 @@ namespace Janus.Windows.Ribbon
 					this.Owner.ShowQuickCustomizeMenu(base.Command);
 				}
 
-				(this.Owner as IMouseEventTarget).InvokeMouseUp(e);
+				(this.Command as IMouseEventTarget).InvokeMouseUp(e);
 			}
 		}
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
 			base.CalculateFullItemWidth(g, textRenderer, font);
-			imageAndTextAreaExists = JNSDJ.PreviewAvailable(this.Command.Icon, this.Command.Image, this.Owner.GetImageList(this.Command), this.Command.ImageIndex, this.Command.ImageKey);
 			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
 			{
 				Width = this.Command.Width;
@@ -108,7 +102,7 @@ namespace Janus.Windows.Ribbon
 			this.ml = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
 			{
-				if (imageAndTextAreaExists)
+				if (mv)
 				{
 					textRenderer.Alignment = StringAlignment.Near;
 
@@ -134,13 +128,13 @@ namespace Janus.Windows.Ribbon
 
 					Rectangle textBounds = this.ml;
 
-					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, this.Owner.Font, this.Command.ForegroundStyle);
-					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
-					textArea = textBounds;
+					int aNewx = JNSDJ.CalculateImageLeft(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Owner.Font, this.Command.ForegroundStyle);
+					c = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
+					mm = textBounds;
 				}
 				else
 				{
-					this.textArea = new Rectangle(left + 2, top, width - 4, itemHeight);
+					this.mm = new Rectangle(left + 2, top, width - 4, itemHeight);
 				}
 			}
 
@@ -192,16 +186,16 @@ namespace Janus.Windows.Ribbon
 			// Draw Text.
 			if (this.UseTopText)
 			{
-				Rectangle txtBounds = this.textArea;
+				Rectangle txtBounds = this.mm;
 				textRenderer.Alignment = StringAlignment.Center;
 				textRenderer.ShowHotkeyPrefix = false;
 				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
 			}
 
 			// Draw image.
-			if (imageAndTextAreaExists)
+			if (mv)
 			{
-				JNSDJ.DrawButtonImageAndText(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
+				JNSDJ.CommandButtonDrawImage(g, this.Command, this.Owner.GetLargeImageList(this.Command), this.Owner.GetImageList(this.Command), this.c, this.SizeStyle, this.UseBitmap, colorScheme);
 			}
 
 			textRenderer.Alignment = align;

@@ -1195,46 +1195,5 @@ namespace Janus.Windows.Ribbon
 					return rect.Left + (rect.Width - imageSize.Width) / 2;
 			}
 		}
-	
-		// Places an image of imageSize and the text in textBounds (the item's area of the given
-		// width) by the image's alignment: the text takes what the image leaves. Returns the
-		// image's left edge.
-		internal static int DrawButtonImageAndText(Graphics g, Size imageSize, ref Rectangle textBounds, int width, HorizontalAlignment imageAlignment, string text, JNSDL textRenderer, Font font, RibbonForegroundStyle foregroundStyle)
-		{
-			const int spacing = 3;
-			int textWidth = (int)Math.Ceiling(textRenderer.MeasureText(g, text, foregroundStyle, font, 0, 0).Width);
-			int left = textBounds.Left;
-			int imageLeft;
-			switch (imageAlignment)
-			{
-				case HorizontalAlignment.Right:
-					imageLeft = left + width - imageSize.Width - spacing;
-					textBounds = new Rectangle(left + spacing, textBounds.Y, Math.Max(0, imageLeft - left - 2 * spacing), textBounds.Height);
-					break;
-				case HorizontalAlignment.Center:
-					int total = imageSize.Width + spacing + textWidth;
-					imageLeft = left + Math.Max(spacing, (width - total) / 2);
-					textBounds = new Rectangle(imageLeft + imageSize.Width + spacing, textBounds.Y, Math.Max(0, left + width - (imageLeft + imageSize.Width + 2 * spacing)), textBounds.Height);
-					break;
-				default:
-					imageLeft = left + spacing;
-					textBounds = new Rectangle(imageLeft + imageSize.Width + spacing, textBounds.Y, Math.Max(0, width - imageSize.Width - 3 * spacing), textBounds.Height);
-					break;
-			}
-			return imageLeft;
-		}
-
-		// Draws the command's image in imageArea: its large image when it shows large, else its
-		// small one, from its icon, image or image list.
-		internal static void DrawButtonImageAndText(Graphics g, ButtonCommand command, ImageList largeImageList, ImageList imageList, Rectangle imageArea, CommandSizeStyle sizeStyle, bool useBitmap, JNSDF colorScheme)
-		{
-			bool large = sizeStyle == CommandSizeStyle.Large;
-			if (large && (command.LargeImage != null || command.LargeImageIndex >= 0 || !string.IsNullOrEmpty(command.LargeImageKey)))
-			{
-				DrawButtonImage(g, null, command.LargeImage, command.LargeImageIndex, command.LargeImageKey, largeImageList, imageArea, command.IsEnabled, useBitmap, colorScheme);
-				return;
-			}
-			DrawButtonImage(g, command.Icon, command.Image, command.ImageIndex, command.ImageKey, imageList, imageArea, command.IsEnabled, useBitmap, colorScheme);
-		}
-}
+	}
 }

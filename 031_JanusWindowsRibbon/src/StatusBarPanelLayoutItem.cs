@@ -55,6 +55,8 @@ namespace Janus.Windows.Ribbon
             get { return designerMouseIn; }
             set
             {
+                // No hover mark while the status bar has a popup open (the status bar keeps no
+                // context menu of its own: ICommandContainer.RibbonContextMenu is null).
                 if (statusBar_ != null && statusBar_.PopupMenu != null)
                 {
                     value = false;
