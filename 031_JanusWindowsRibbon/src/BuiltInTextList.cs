@@ -115,13 +115,17 @@ namespace Janus.Windows.Ribbon
 
             defaultTexts = new string[enumSize];
 
+            // One default per RibbonBuiltInText value: the caption buttons' tool tips (JNSCD) and the
+            // entries of the quick access customize menu (Ribbon.ShowQuickCustomizeMenu). (The list
+            // also named texts the enumeration does not hold: QuickAccessToolbarTooltip, Help,
+            // Collapse, Expand, ShowQuickAccessPopup, ShowRibbon, AddCustomControl, SubMenuItem.)
             defaultTexts[(int)RibbonBuiltInText.Minimize] = "Minimize";
             defaultTexts[(int)RibbonBuiltInText.Maximize] = "Maximize";
             defaultTexts[(int)RibbonBuiltInText.Close] = "Close";
             defaultTexts[(int)RibbonBuiltInText.Restore] = "Restore";
             defaultTexts[(int)RibbonBuiltInText.CustomizeQA] = "Customize Quick Access Toolbar";
-            defaultTexts[(int)RibbonBuiltInText.RemoveFromQA] = "Remove from Quick Access Toolbar";
             defaultTexts[(int)RibbonBuiltInText.AddToQA] = "Add to Quick Access Toolbar";
+            defaultTexts[(int)RibbonBuiltInText.RemoveFromQA] = "Remove from Quick Access Toolbar";
             defaultTexts[(int)RibbonBuiltInText.ShowBelowRibbon] = "Show Quick Access Toolbar Below the Ribbon";
             defaultTexts[(int)RibbonBuiltInText.ShowAboveRibbon] = "Show Quick Access Toolbar Above the Ribbon";
             defaultTexts[(int)RibbonBuiltInText.MinimizeRibbon] = "Minimize the Ribbon";
