@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon.Design
                 if (svc != null)
                 {
                     RibbonContextualTab tab = ((RibbonContextualTab)context.Instance);
-                    RibbonControl ribbon = tab.Ribbon;
+                    Janus.Windows.Ribbon.Ribbon ribbon = tab.Ribbon;
                     IDesignerHost host = (IDesignerHost)provider.GetService(typeof(IDesignerHost));
                     DesignerTransaction trans = null;
                     if (host != null)
@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon.Design
                         trans = host.CreateTransaction("#ContextualTab");
                     }
 
-                    JNSQ f = new JNSQ(tab);
+                    OfficeFormDesignerMock f = new OfficeFormDesignerMock(tab);
                     if (svc.ShowDialog(f) == DialogResult.OK)
                     {
                         if (trans != null)
