@@ -347,7 +347,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             if (superTipSettings.Text != null && superTipSettings.Text.Length > 0)
                 return true;
-            if (superTipSettings.ToolTipStyle != ToolTipStyle.TrackBar)
+            if (superTipSettings.ToolTipStyle != ToolTipStyle.Office2007)
                 return true;
             if (superTipSettings.WordWrap != false)
                 return true;
@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
             this.superTipSettings.ImageIndex = -1;
             this.superTipSettings.ImageKey = "";
             this.superTipSettings.Text = "";
-            this.superTipSettings.ToolTipStyle = ToolTipStyle.TrackBar;
+            this.superTipSettings.ToolTipStyle = ToolTipStyle.Office2007;
             this.superTipSettings.WordWrap = false;
         }
 

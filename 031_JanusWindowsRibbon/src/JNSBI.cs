@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.ribbon != null)
                 {
-                    this.ribbon.FireItemMouseEnter(this.hotItem);
+                    this.ribbon.ShowSuperTip(this.hotItem);
                 }
             }
             else
@@ -475,7 +475,7 @@ namespace Janus.Windows.Ribbon
         /// <returns>Whethe the mouse operation was successful.</returns>
         public bool FormMouseDown(Point pt, MouseButtons btn)
         {
-            this.ribbon.FireItemMouseEnter(null);
+            this.ribbon.ShowSuperTip(null);
             JNSW item = this.GetItemAt(pt);
             ((ICommandHost)this.ribbon).MouseDownItem = item;
 
@@ -523,7 +523,9 @@ namespace Janus.Windows.Ribbon
                 JNSW item = this.GetItemAt(pt);
                 if (btn == MouseButtons.Right && item == null)
                 {
-                    this.ribbon.FireContextMenuEvent(null, false);
+                    // A right click on the bar outside its items: the customize menu without a
+                    // command (toolbar position and minimize entries only).
+                    this.ribbon.ShowQuickCustomizeMenu(null);
                 }
                 if (item != null)
                 {

@@ -116,7 +116,7 @@ namespace Janus.Windows.Ribbon
 
 			textBrush.Dispose();
 
-			tPath.Dispose();
+			foregroundStyle.ResetFont();
 		}
 
 		internal static Color GetLightColor(Color color, float colorDegree)

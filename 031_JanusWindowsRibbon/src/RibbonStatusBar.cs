@@ -696,8 +696,9 @@ namespace Janus.Windows.Ribbon
         {
             if(e.Component is CommandBase)
             {
+                // As RibbonContextMenu's rename handler: the command takes its new site name as Name.
                 CommandBase cmd = (CommandBase)e.Component;
-                cmd.InvalidateLayout();
+                cmd.AddSiteName();
             }
         }
 

@@ -823,19 +823,50 @@ namespace Janus.Windows.UI.Dock
 
 		#region Styles
 
+		/// <summary>
+		/// A caption's style: the palette's caption colours (back, gradient, text) for the caption style, or
+		/// the active caption's, with the default panel settings' style of that caption over them.
+		/// </summary>
 		internal UIFormatStyle GetDefaultStyle(PanelCaptionStyle captionStyle, bool active)
 		{
+			PanelColors back, gradient, text;
+			UIFormatStyle settings;
 			if (active)
-				return _defaultPanelSettings.ActiveCaptionFormatStyle;
-			switch (captionStyle)
 			{
-				case PanelCaptionStyle.Dark:
-					return _defaultPanelSettings.DarkCaptionFormatStyle;
-				case PanelCaptionStyle.Light:
-					return _defaultPanelSettings.LightCaptionFormatStyle;
-				default:
-					return _defaultPanelSettings.CaptionFormatStyle;
+				back = PanelColors.ActiveCaption;
+				gradient = PanelColors.ActiveCaptionGradient;
+				text = PanelColors.PressedElementText;
+				settings = _defaultPanelSettings.ActiveCaptionFormatStyle;
 			}
+			else
+			{
+				switch (captionStyle)
+				{
+					case PanelCaptionStyle.Dark:
+						back = PanelColors.DarkCaption;
+						gradient = PanelColors.DarkCaptionGradient;
+						text = PanelColors.DarkCaptionText;
+						settings = _defaultPanelSettings.DarkCaptionFormatStyle;
+						break;
+					case PanelCaptionStyle.Light:
+						back = PanelColors.LightCaption;
+						gradient = PanelColors.LightCaptionGradient;
+						text = PanelColors.LightCaptionText;
+						settings = _defaultPanelSettings.LightCaptionFormatStyle;
+						break;
+					default:
+						back = PanelColors.Caption;
+						gradient = PanelColors.CaptionGradient;
+						text = PanelColors.CaptionText;
+						settings = _defaultPanelSettings.CaptionFormatStyle;
+						break;
+				}
+			}
+			UIFormatStyle style = new UIFormatStyle();
+			style.BackColor = GetDefaultColor(back);
+			style.BackColorGradient = GetDefaultColor(gradient);
+			style.ForeColor = GetDefaultColor(text);
+			return style.Append(settings);
 		}
 
 		internal UIFormatStyle GetPanelStyle(PanelCaptionStyle captionStyle, bool active)
@@ -845,7 +876,7 @@ namespace Janus.Windows.UI.Dock
 
 		internal UIFormatStyle GetActiveCaptionFormatStyle()
 		{
-			return _defaultPanelSettings.ActiveCaptionFormatStyle;
+			return GetDefaultStyle(PanelCaptionStyle.Standard, true);
 		}
 
 		internal UIFormatStyle GetDisabledCaptionFormatStyle()
@@ -855,17 +886,43 @@ namespace Janus.Windows.UI.Dock
 			return style;
 		}
 
-		private static UIFormatStyle GetStateStyle(UIStateStyles styles, bool hot, bool selected, bool pressed, bool disabled)
+		// A tab's or caption button's style in its state: the palette's colours of that state, with the
+		// settings' style of the state over them.
+		private UIFormatStyle GetStateStyle(UIStateStyles styles, bool hot, bool selected, bool pressed, bool disabled)
 		{
+			UIFormatStyle palette = new UIFormatStyle();
+			UIFormatStyle settings;
 			if (disabled)
-				return styles.DisabledFormatStyle;
-			if (pressed)
-				return styles.PressedFormatStyle;
-			if (selected)
-				return styles.SelectedFormatStyle;
-			if (hot)
-				return styles.HotFormatStyle;
-			return styles.FormatStyle;
+			{
+				palette.ForeColor = GetDefaultColor(PanelColors.DisabledText);
+				settings = styles.DisabledFormatStyle;
+			}
+			else if (pressed)
+			{
+				palette.BackColor = GetDefaultColor(PanelColors.PressedElement);
+				palette.BackColorGradient = GetDefaultColor(PanelColors.PressedElementGradient);
+				palette.ForeColor = GetDefaultColor(PanelColors.PressedElementText);
+				settings = styles.PressedFormatStyle;
+			}
+			else if (selected)
+			{
+				palette.BackColor = GetDefaultColor(PanelColors.SelectedTab);
+				palette.ForeColor = GetDefaultColor(PanelColors.CaptionText);
+				settings = styles.SelectedFormatStyle;
+			}
+			else if (hot)
+			{
+				palette.BackColor = GetDefaultColor(PanelColors.HotElement);
+				palette.BackColorGradient = GetDefaultColor(PanelColors.HotElementGradient);
+				palette.ForeColor = GetDefaultColor(PanelColors.HotElementText);
+				settings = styles.HotFormatStyle;
+			}
+			else
+			{
+				palette.ForeColor = GetDefaultColor(PanelColors.CaptionText);
+				settings = styles.FormatStyle;
+			}
+			return palette.Append(settings);
 		}
 
 		internal UIFormatStyle GetTabButtonFormatStyle(bool hot, bool selected, bool pressed, bool disabled)
