@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 
             if (DesignerMouseIn)
             {
-                JNSW addCommandLayoutItem = new ItemButtonAddCommand(statusBar_, this);
+                JNSW addCommandLayoutItem = new JNSBN(statusBar_, this, false);
                 layoutItems_.Add(addCommandLayoutItem);
             }
 
