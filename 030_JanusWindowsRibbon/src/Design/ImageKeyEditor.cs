@@ -110,8 +110,10 @@ namespace Janus.Windows.Ribbon.Design
                         else if (inst is CommandBase)
                         {
                             CommandBase cb = (CommandBase)inst;
-                            if (cb.Group != null)
-                                il = cb.Group.ImageList;
+                            if (cb.RibbonStatusStrip != null)
+                                il = cb.RibbonStatusStrip.ImageList;
+                            else if (cb.RibbonContextMenu != null)
+                                il = cb.RibbonContextMenu.ImageList;
                             else if (cb.Ribbon != null)
                                 il = cb.Ribbon.ImageList;
                         }
@@ -235,8 +237,10 @@ namespace Janus.Windows.Ribbon.Design
                     else if (inst is CommandBase)
                     {
                         CommandBase cb = (CommandBase)inst;
-                        if (cb.Group != null)
-                            il = cb.Group.ImageList;
+                        if (cb.RibbonStatusStrip != null)
+                            il = cb.RibbonStatusStrip.ImageList;
+                        else if (cb.RibbonContextMenu != null)
+                            il = cb.RibbonContextMenu.ImageList;
                         else if (cb.Ribbon != null)
                             il = cb.Ribbon.ImageList;
                     }
