@@ -1427,7 +1427,7 @@ namespace Janus.Windows.Ribbon
             graphics.Clip = clip;
             region.Dispose();
             System.Drawing.Rectangle topBoundsRect = bounds;
-            topBoundsRect.Height = this.ribbon.E().Height;
+            topBoundsRect.Height = this.ribbon.BodyBounds.Height;
             if (topBoundsRect.Height == 0)
             {
                 topBoundsRect.Height = 69;
@@ -1535,7 +1535,7 @@ namespace Janus.Windows.Ribbon
             graphics.Clip = clip;
             region.Dispose();
             System.Drawing.Rectangle topBoundsRect = bounds;
-            topBoundsRect.Height = this.ribbon.E().Height;
+            topBoundsRect.Height = this.ribbon.BodyBounds.Height;
             if (topBoundsRect.Height == 0)
             {
                 topBoundsRect.Height = 69;
