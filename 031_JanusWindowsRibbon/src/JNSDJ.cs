@@ -154,24 +154,24 @@ namespace Janus.Windows.Ribbon
 								  (int)(color.B * colorDegree) + i);
 		}
 
-		internal static Janus.Windows.UI.OfficeColorScheme GetOfficeColorScheme(OfficeColorScheme officeColorScheme)
+		internal static Janus.Windows.Common.OfficeColorScheme GetOfficeColorScheme(OfficeColorScheme officeColorScheme)
 		{
 			switch (officeColorScheme)
 			{
 				case OfficeColorScheme.Black:
-					return Janus.Windows.UI.OfficeColorScheme.Black;
+					return Janus.Windows.Common.OfficeColorScheme.Black;
 
 				case OfficeColorScheme.Blue:
-					return Janus.Windows.UI.OfficeColorScheme.Blue;
+					return Janus.Windows.Common.OfficeColorScheme.Blue;
 
 				case OfficeColorScheme.Custom:
-					return Janus.Windows.UI.OfficeColorScheme.Custom;
+					return Janus.Windows.Common.OfficeColorScheme.Custom;
 
 				case OfficeColorScheme.Silver:
-					return Janus.Windows.UI.OfficeColorScheme.Silver;
+					return Janus.Windows.Common.OfficeColorScheme.Silver;
 
 				default:
-					return Janus.Windows.UI.OfficeColorScheme.Default;
+					return Janus.Windows.Common.OfficeColorScheme.Default;
 			}
 		}
 
