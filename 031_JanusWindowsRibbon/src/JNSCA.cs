@@ -16,9 +16,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				if (this.Component.i() && this.Component.a() != null)
+				// A command merged in from another ribbon draws as the ribbon it is merged into.
+				CommandBase command = ((JNSW)this).Command;
+				if (command != null && command.i() && command.loadLayoutTo != null)
 				{
-					return ((JNSW)this).Command.Command.t();
+					return command.loadLayoutTo.IsCompositionEnabled;
 				}
 				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.IsCompositionEnabled);
 			}
