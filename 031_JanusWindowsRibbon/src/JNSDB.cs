@@ -27,22 +27,11 @@ namespace Janus.Windows.Ribbon
                 return VisualStyle.Office2007;
             }
         }
-        // True while Shrink can still hide the customize button or a shown command to make room.
-        internal bool bpz()
-        {
-            if (customizeItem != null && customizeItem.mn)
-                return true;
-            if (items != null)
-            {
-                foreach (JNSW item in items)
-                {
-                    if (item.mn)
-                        return true;
-                }
-            }
-            return false;
-        }
-
+        // The bar's items, customize button, overflow button and bounds are JNSBI's items,
+        // customizeItem, popupItem and bounds (this file named them _tabPanels, _contextCaption,
+        // _keyTipItem and _contentRect); an item is shown while its mn is set and ml holds its
+        // bounds, as in JNSBI. (Its items' CaptionVisible flags, which nothing read, are gone, as
+        // JNSBI's hasBigSize.)
         public override void Shrink(Graphics g)
         {
             if (customizeItem != null && customizeItem.mn)
@@ -77,20 +66,21 @@ namespace Janus.Windows.Ribbon
             if(headerWidth > 0)
                 headerWidth += 14;
             if (customizeItem != null && customizeItem.mn)
-                headerWidth += customizeItem.Width;
+                headerWidth += customizeItem.ml.Width;
 
             if (popupItem != null)
             {
                 popupItem.CalculateFullItemWidth(g, null, null);
                 popupItem.ComputeLayout(g,null, bounds.X + headerWidth, bounds.Y, popupItem.Width, bounds.Height);
-                headerWidth += popupItem.Width;
+                headerWidth += popupItem.ml.Width;
             }
             bounds.Width = headerWidth;
         }
         public override void ComputeLayout(System.Drawing.Graphics g, int x, int y)
         {
-            if (_captionVisibleChanged)
-                Properties_CaptionVisibleChanged();
+            // As JNSBI.ComputeLayout: the items are made again after the quick access commands changed.
+            if (isUpdateLayout)
+                CreateQuickaccessLayout();
 
             if (!Ribbon.Minimized)
             {
@@ -117,7 +107,6 @@ namespace Janus.Windows.Ribbon
                 foreach (var item in items)
                 {//First we need to compute the total width of all the items
                     item.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
-                    item.CaptionVisible = !Ribbon.CaptionVisible && item.CaptionVisible;
                     headerWidth += item.Width;
                 }
 
@@ -135,7 +124,6 @@ namespace Janus.Windows.Ribbon
                 if (customizeItem != null)
                 {
                     customizeItem.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
-                    customizeItem.CaptionVisible = !Ribbon.CaptionVisible;
                     headerWidth += customizeItem.Width;
                 }
 

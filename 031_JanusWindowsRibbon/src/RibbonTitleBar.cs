@@ -474,7 +474,7 @@ namespace Janus.Windows.Ribbon
             }
             if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                this.ribbon.a((CommandBase)null, false);
+                this.ribbon.ShowQuickCustomizeMenu(null);
                 return true;
             }
             if (this.quickAccessToolbar != null && this.quickAccessToolbar.FormMouseUp(point, button))
@@ -694,7 +694,9 @@ namespace Janus.Windows.Ribbon
                     int remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                     while (remaining < 30)
                     {
-                        if (!this.quickAccessToolbar.bpz())
+                        // JNSBI.AnyPopupOpen answers whether an item (or the customize button) is
+                        // still shown, that is, whether Shrink has anything left to hide.
+                        if (!this.quickAccessToolbar.AnyPopupOpen())
                         {
                             break;
                         }
@@ -745,7 +747,7 @@ namespace Janus.Windows.Ribbon
                                 int remaining = tabBounds.X - (this.quickAccessToolbar.bounds.Width + 20);
                                 while (remaining < 30)
                                 {
-                                    if (!this.quickAccessToolbar.bpz())
+                                    if (!this.quickAccessToolbar.AnyPopupOpen())
                                     {
                                         break;
                                     }
