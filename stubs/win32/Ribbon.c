@@ -2,12 +2,15 @@
  * Mono on X11 (built into the same libjanuswin32.so). There is no desktop composition here, the window manager
  * draws the frames: composition reports off, so the ribbon and the form adorner paint without glass. An icon's
  * handle under Mono is its libgdiplus bitmap, and a bitmap handle is a libgdiplus bitmap (as DeleteObject in
- * win32.c takes it): GetIconInfo hands out a copy of the icon's bitmap as its colour bitmap, with no mask. */
+ * win32.c takes it): GetIconInfo hands out a copy of the icon's bitmap as its colour bitmap, with no mask. Mono
+ * draws the text boxes' carets itself, so GetCaretPos has none to report (the context menu then opens at the middle
+ * of the text box). */
 #include <dlfcn.h>
 #include <stddef.h>
 
 typedef void *HANDLE;
 typedef struct { int fIcon; int xHotspot, yHotspot; HANDLE hbmMask; HANDLE hbmColor; } ICONINFOAPI;
+typedef struct { int x, y; } CARETPOINTAPI;
 
 int DwmIsCompositionEnabled(int *enabled)
 {
@@ -40,4 +43,13 @@ int GetIconInfo(HANDLE icon, ICONINFOAPI *info)
 		return 0;
 	info->hbmColor = copy;
 	return 1;
+}
+
+int GetCaretPos(CARETPOINTAPI *point)
+{
+	if (point != NULL) {
+		point->x = 0;
+		point->y = 0;
+	}
+	return 0;
 }
