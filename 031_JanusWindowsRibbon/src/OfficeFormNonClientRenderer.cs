@@ -1,7 +1,8 @@
 /*
  * The frame handler an OfficeFormAdorner puts on its form: the form's frame handler JNSAH with no
- * ribbon, whose title bar reads the adorner's document and application names. On creation the
- * form's frame is recomputed (performUpdate) and its non-client area repainted (invalidate).
+ * ribbon, whose title bar reads the adorner's document and application names and whose frame is
+ * painted in the adorner's colours. On creation the form's frame is recomputed (performUpdate) and
+ * its non-client area repainted (invalidate).
  */
 using System.Windows.Forms;
 
@@ -38,6 +39,14 @@ namespace Janus.Windows.Ribbon
                 }
                 return text;
             }
+        }
+
+        /// <summary>
+        /// Gets the adorner's colours (built from its visual style and colour scheme).
+        /// </summary>
+        public override JNSDF ColorScheme
+        {
+            get { return this.adorner != null ? this.adorner.data : null; }
         }
 
         /// <summary>
