@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
             // Draws a check mark.
             if (!imageDrawn)
             {
-                Image check = JNSDJ.GetResourceImage(ImageResourceName.Checked);
+                Image check = JNSDJ.ObtainBitmap(JNSBM.a());
 
                 Rectangle checkBounds = this.c;
 
