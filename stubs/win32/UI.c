@@ -4,7 +4,7 @@
  * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
  * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
  * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames and the
- * window-style and window-DC calls of the tabbed MDI client (below). */
+ * window-style and window-DC calls of the tabbed MDI client and the tooltip's DestroyWindow (below). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <string.h>
@@ -84,3 +84,32 @@ intptr_t SetWindowLong(HANDLE hwnd, int index, intptr_t value) { return 0; }
  * win32.c's GetDC(hwnd) does, for Graphics.FromHdc; an X11 window has no non-client area of its own. */
 HANDLE GetDC(HANDLE hwnd);
 HANDLE UIGetWindowDC(HANDLE hwnd) { return GetDC(hwnd); }
+
+/* DestroyWindow: Mono's own destruction of the window (System.Windows.Forms.XplatUI.DestroyWindow, reached through
+ * the embedding functions as WaitMessage reaches Application.DoEvents), for a window that no NativeWindow holds any
+ * more (the custom tooltip lets its window go first: Mono destroys no window through a NativeWindow that is not a
+ * control's). */
+static void *destroy_window;
+
+int DestroyWindow(HANDLE hwnd)
+{
+	void *exception = 0;
+	void *args[1];
+	if (!destroy_window) {
+		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		p_mono_runtime_invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+		if (image_loaded && class_from_name && method_from_name && p_mono_runtime_invoke) {
+			void *image = image_loaded("System.Windows.Forms");
+			void *xplatui = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : 0;
+			if (xplatui)
+				destroy_window = method_from_name(xplatui, "DestroyWindow", 1);
+		}
+	}
+	if (!destroy_window || hwnd == 0)
+		return 0;
+	args[0] = &hwnd;
+	p_mono_runtime_invoke(destroy_window, 0, args, &exception);
+	return exception == 0;
+}

@@ -237,6 +237,9 @@ namespace Janus.Windows.UI
 		[DllImport("User32.dll")]
 		public static extern int ShowWindow(IntPtr hWnd, int cmdShow);
 
+		[DllImport("User32")]
+		public static extern bool DestroyWindow(IntPtr hWnd);
+
 
 		[DllImport("Gdi32")]
 		public static extern bool DeleteDC(IntPtr hDc);

@@ -527,7 +527,11 @@ namespace Janus.Windows.UI.Internal
 			if (IsCreated)
 			{
 				NativeMethods.ShowWindow(Handle, SW_HIDE);
-				DestroyHandle();
+				// The window is let go and then destroyed (Mono destroys no window through a NativeWindow
+				// that is not a control's).
+				IntPtr handle = Handle;
+				ReleaseHandle();
+				NativeMethods.DestroyWindow(handle);
 				// The message filter is removed on a later tick rather than here, since Hide can
 				// run from inside PreFilterMessage.
 				RemoveTimer = new Timer();
@@ -567,7 +571,9 @@ namespace Janus.Windows.UI.Internal
 			if (IsCreated)
 			{
 				NativeMethods.ShowWindow(Handle, SW_HIDE);
-				DestroyHandle();
+				IntPtr handle = Handle;
+				ReleaseHandle();
+				NativeMethods.DestroyWindow(handle);
 				// Unlike Hide, the filter is removed at once here, and a pending removal timer is
 				// cancelled.
 				new SecurityPermission(SecurityPermissionFlag.UnmanagedCode).Assert();
