@@ -90,6 +90,12 @@ namespace Janus.Windows.UI.Dock
 					break;
 			}
 
+			// The container starts one pixel wide (or high), not empty: Mono never shows a window that
+			// was made without size, even once it grows.
+			if (orgRect.Width < 1)
+				orgRect.Width = 1;
+			if (orgRect.Height < 1)
+				orgRect.Height = 1;
 			this.panelManager.ContainerControl.Controls.Add(this);
 			this.Bounds = orgRect;
 			this.BringToFront();
