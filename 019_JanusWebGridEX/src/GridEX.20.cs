@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX {
         internal void ProcessColumnHeaderClick(string eventArgument) {
             string[] parts = null;
             if (adw == null || adw.Length == 0) {
-                if (eventArgument == null || eventArgument.Length == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) < 0) {
+                if (eventArgument == null || eventArgument.Length == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) < 0) {
                     return;
                 }
                 string argument =           eventArgument.Substring(18);
@@ -597,7 +597,7 @@ namespace Janus.Web.GridEX {
                 if (aeq.RootList != null && aeq.RootList is IBindingList) {
                     return null;
                 }
-                JNSBE newRow =    new JNSBE(((JanusRow) newDataRow).Table as GridEXTable);
+                Data.JNSBE newRow =    new Data.JNSBE(((JanusRow) newDataRow).Table as GridEXTable);
                 return newRow;
             }
             return args.NewRow;

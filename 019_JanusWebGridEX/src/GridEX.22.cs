@@ -506,11 +506,9 @@ namespace Janus.Web.GridEX
 
             if (this.adc != null)
             {                
-                this.adc.bfa();
+                this.adc.RegisterCultureScripts();
             }
 
-            RegisterGridEXClientDefinition();
-            RegisterStartupScript();
         }
 
         private string bde(string argument)

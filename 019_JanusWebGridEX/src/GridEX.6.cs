@@ -663,6 +663,14 @@ namespace Janus.Web.GridEX {
             }
             return rowPosition;
         }
+        /// <summary>
+        /// The filter row left the root table without a filter (ahg): the rows shown, worked out once (azl), are
+        /// worked out again from the data.
+        /// </summary>
+        internal void baw() {
+            this.ahg = false;
+            this.agg = null;
+        }
         internal Janus.Data.JanusRow[] azl() {
             if(this.agg == null) {
                 if(ahg) {
@@ -688,10 +696,12 @@ namespace Janus.Web.GridEX {
             }
             return this.agg;
         }
+        // The grid rows of the rows shown (azl), made again when those are worked out again.
         internal GridEXRow[] azm() {
-            if(agh == null) {
+            Janus.Data.JanusRow[] visibleRows = azl();
+            if(agh == null || aghSource != visibleRows) {
                 ArrayList res = new ArrayList();
-                Janus.Data.JanusRow[] visibleRows = azl();
+                this.aghSource = visibleRows;
                 for(int i = 0; i < visibleRows.Length; i++) {
                     res.Add(this.b(visibleRows[i]));
                 }
@@ -798,9 +808,8 @@ namespace Janus.Web.GridEX {
 
             if(this.RootTable != null) {
                 this.RootTable.SetGridEX(this);
-                this.a(true);
+                this.OnRootTableChanged(true);
             }
-            aeq.amk = true;
             aic = false;
         }
         #endregion

@@ -141,6 +141,8 @@ namespace Janus.Web.GridEX
 		private string agb;
 		private string agc;
 		private GridEXRow[] agh;
+		// The rows shown (agg) that agh was made from.
+		private Janus.Data.JanusRow[] aghSource;
 		private GridEXFormatStyleCollection afv;
 		private bool aet;
 		private bool aht;
@@ -152,7 +154,11 @@ namespace Janus.Web.GridEX
 		private bool isCurrentLayoutLoadedByCode;
 		private bool isLayoutLoading;
 		private bool isViewStateTrackingStarted;
-		private bool isSelectableFields;
+		/// <summary>
+		/// Whether a layout loads onto the grid's existing structure (the root table, its child tables, columns and
+		/// column sets keep their items and take the layout's settings) rather than replacing it.
+		/// </summary>
+		internal bool isSelectableFields;
 		private bool isExpandDropDownsCollectionNeeded;
 		private string lastLoadedLayoutString;
 		private string lastLoadedQualifiedLayoutString;
@@ -266,7 +272,8 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them.
+		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them, then
+		/// divides the new rows into pages (keeping the current page while it still exists).
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
@@ -276,6 +283,7 @@ namespace Janus.Web.GridEX
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
+			this.c(false);
 		}
 
 		/// <summary>
@@ -563,7 +571,6 @@ namespace Janus.Web.GridEX
 			}
 			return table == null ? null : table.DefaultView;
 		}
-	
 
 		private System.Collections.Hashtable clientFeatures;
 
@@ -665,5 +672,36 @@ namespace Janus.Web.GridEX
 		{
 			return GridEX.IsByteArrayType(type);
 		}
-}
+
+		/// <summary>
+		/// Connects the grid to its new root table: the rows it made for the old one are dropped, so they are made
+		/// anew for the new table.
+		/// </summary>
+		private void ConnectRootTable()
+		{
+			this.agh = null;
+			this.GetActiveRows().Clear();
+		}
+
+		/// <summary>
+		/// The address of one of the grid's client scripts, served from its resources.
+		/// </summary>
+		internal string GetUrl(string scriptName)
+		{
+			return this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX), string.Format("Janus.Web.GridEX.Scripts.{0}", scriptName));
+		}
+
+		/// <summary>
+		/// The name of the built-in image of a drop-down button.
+		/// </summary>
+		internal static readonly string un = "jsDropDown.gif";
+
+		/// <summary>
+		/// The image of the calendar popup's drop-down button: the grid's DropDownButtonImage, else the built-in one.
+		/// </summary>
+		internal string t()
+		{
+			return string.IsNullOrEmpty(this.DropDownButtonImage) ? this.bbf(GridEX.un) : this.ResolveClientUrl(this.DropDownButtonImage);
+		}
+	}
 }

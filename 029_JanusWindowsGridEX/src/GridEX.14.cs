@@ -65,10 +65,10 @@ namespace Janus.Windows.GridEX
 				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
 					value = xs.b(xq.a());
 
-				bool editsText = item.Column.EditTarget == EditTarget.Text;
+				bool editsText = item.Column.CompareTarget == ColumnCompareTarget.Text;
 				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
 				bool replacesByDropDown = item.Column.DropDown != null && item.Column.DropDown.ReplaceValues;
-				// Text-targeted columns start from the display text item.Text. A replacing value
+				// Text-targeted columns (compared by their text) start from the display text item.Text. A replacing value
 				// list, a replacing drop-down or a check-box editor keeps the value chosen above
 				// instead.
 				if (editsText && !replacesByValueList && !replacesByDropDown && item.Column.EditType != EditType.CheckBox)
@@ -96,9 +96,10 @@ namespace Janus.Windows.GridEX
 
 				if (!cancel)
 				{
-					// yc holds ContainsFocus only while yb.A() runs, and is reset to false right
-					// after.
-					ad();
+					// The grid's handlers leave the editor container yb before its old editor ends, so
+					// they are attached once when the new editor starts. yc holds ContainsFocus only
+					// while yb.A() runs, and is reset to false right after.
+					removeEditControlEvents(yb);
 					yc = this.ContainsFocus;
 					yb.A();
 					yc = false;
@@ -139,10 +140,10 @@ namespace Janus.Windows.GridEX
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+						xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
-					aF();
+					addEditControlEvents();
 					// A key-started edit with deferred activation only runs aA(). Otherwise
 					// updateEditControl(true) runs and, when wb is set, focus goes to the editor's inner control
 					// p() if there is one, else to the editor itself.
@@ -166,13 +167,14 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				// For the filter row, columns whose FilterEditType is NoEdit are never edited.
-				// When item.bah is set, k and e run on the item before the editor opens.
+				// When the item has child items (its buttons), their visibility is refreshed and the item
+				// repainted before the editor opens.
 				item = b(xq, xs);
 				if (item != null && item.Column.FilterEditType != FilterEditType.NoEdit)
 				{
 					if (item.ChildItems != null)
 					{
-						k(item);
+						UpdateButtonsVisibility(item);
 						this.e(item);
 					}
 
@@ -184,7 +186,7 @@ namespace Janus.Windows.GridEX
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
 						if (xz != null)
-							xz.SetComboVirtualWidth(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
+							xz.SetComboVirtualWidth(item.ExcludeGridLines(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}
@@ -205,7 +207,7 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Acts only in CellUpdate mode with a current row. Record and new-record rows whose apy is
-		/// false get aK, xq.g and f in that order before the editor opens; other row types are left
+		/// false get ensureEdit, xq.BeginEdit and f in that order before the editor opens; other row types are left
 		/// alone.
 		/// </summary>
 		private void PrepareCellUpdate()
@@ -216,7 +218,7 @@ namespace Janus.Windows.GridEX
 			bool isDataRow = xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord;
 			if (isDataRow && !xq.IsEditing)
 			{
-				aK();
+				ensureEdit();
 				xq.BeginEdit();
 				f(xq);
 			}
@@ -258,9 +260,9 @@ namespace Janus.Windows.GridEX
 				xz.ControlStyle = controlStyle;
 			this.Controls.Add(xz);
 
-			// Non-custom filter editors use the base style from this.a(null) merged with the
+			// Non-custom filter editors use the grid's row style, with no table's, merged with the
 			// column's CellStyle, not the per-item style f(item).
-			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
+			GridEXFormatStyle baseStyle = new GridEXFormatStyle(this.RowFormatStyle);
 			GridEXFormatStyle cellStyle = baseStyle.Merge(item.Column.CellStyle);
 			object value = item.Value;
 
@@ -284,7 +286,7 @@ namespace Janus.Windows.GridEX
 				xz.StartEditFilterBar(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
-			aF();
+			addEditControlEvents();
 			if (fromKey && deferActivation)
 				aA();
 			else
@@ -363,13 +365,13 @@ namespace Janus.Windows.GridEX
 			this.n(false);
 			CurrentColumn = yf;
 			yf = null;
-			// Restoring continues only while Row is still -2. aJ runs first, and the saved
+			// Restoring continues only while Row is still -2. The filter cell's editor opens again first, and the saved
 			// selection is applied only when one was captured (start >= 0) and a text box still
 			// exists.
 			if (Row != -2)
 				return;
 
-			aJ();
+			StartCellEdit(false, '\0', false);
 			if (selectionStart >= 0 && EditTextBox != null)
 			{
 				EditTextBox.SelectionStart = selectionStart;

@@ -570,7 +570,7 @@ namespace Janus.Windows.GridEX
 												}
 											}
 											// A bound column sets Cells[column].Value and then
-											// refreshes the cell through a, h and e. An
+											// refreshes the row's changed flag and the cell's condition style. An
 											// UnboundFetch column only stores the value in the
 											// cell through a.
 											if (!(column.BoundMode == Janus.Windows.GridEX.ColumnBoundMode.UnboundFetch))
@@ -578,8 +578,8 @@ namespace Janus.Windows.GridEX
 												xq.Cells[column].Value = ecuce.Value;
 
 												xq.Cells[column.Index].SetValue(xq.Cells[column].Value, true);
-												xq.h();
-												xq.Cells[column.Index].e();      
+												xq.d();
+												xq.Cells[column.Index].bvi = false;
 											}
 											else
 											{
@@ -1087,7 +1087,8 @@ namespace Janus.Windows.GridEX
 						DataChanged = false;
 						OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(xq));
 					}
-					bf();
+					// The open editor is placed and styled again for the row's restored values.
+					updateEditControl();
 				}
 			}
 		}
@@ -1122,8 +1123,8 @@ namespace Janus.Windows.GridEX
 
 		/// <summary>
 		/// Does nothing while ya is set or vj is false. The style comes from b for the filter row
-		/// and from a for other rows; with refreshList and a bah list, k and e are applied to it
-		/// first.
+		/// and from a for other rows; with refreshList and child items (buttons), their visibility is
+		/// refreshed (UpdateButtonsVisibility) and the item repainted first.
 		/// </summary>
 		private void updateEditControl(bool refreshList)
 		{
@@ -1144,7 +1145,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (refreshList && cellStyle.ChildItems != null)
 					{
-						this.k(cellStyle);
+						this.UpdateButtonsVisibility(cellStyle);
 						this.e(cellStyle);
 					}
 					// The cell rectangle is computed and then the grid lines it draws are left out, on the left
@@ -1183,7 +1184,7 @@ namespace Janus.Windows.GridEX
 
                     xz.SetBounds(cellRectangle, clientRectangle);
 				 
-	                Size size = cellStyle.b(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+	                Size size = cellStyle.ExcludeGridLines(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes).Size;
 					xz.SetComboVirtualWidth(size.Width);
 					// On first showing, focus goes to the control or to its inner control p(), and
 					// only while the grid holds focus; errors while focusing are ignored.

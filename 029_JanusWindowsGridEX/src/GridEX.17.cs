@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX
                     // whether this call made the first change.
                     bool dataChanged = DataChanged;
                     // In CellUpdate mode (aer) a row other than the filter row is put into edit
-                    // first, calling BeginRowEdit and then xq.StartEdit in that order, and only
+                    // first, calling ensureEdit and then xq.BeginEdit in that order, and only
                     // when xq is not already editing. The cell is then assigned here, ahead of the
                     // SetValue call below.
                     if (aer == UpdateMode.CellUpdate && xq.RowType != RowType.FilterRow)
@@ -329,7 +329,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (this.xq.RowType == RowType.Record || this.xq.RowType == RowType.NewRecord)
                             {
-                                this.BeginRowEdit();
+                                this.ensureEdit();
                                 this.xq.BeginEdit();
                             }
                         }
@@ -428,11 +428,11 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public override void Refresh()
         {
-            // Reformats CurrentRow when there is one, then redisplays the filter row, passing true
-            // only when DataChanged is false.
+            // Reformats CurrentRow when there is one, then rebuilds the display with its filter row
+            // (m), forcing the current row to be fetched again only when DataChanged is false.
             if (CurrentRow != null)
                 this.a(CurrentRow, true);
-            DisplayFilterRow(!DataChanged);
+            this.m(!DataChanged);
         }
 
         /// <summary>
@@ -1120,18 +1120,18 @@ namespace Janus.Windows.GridEX
             System.Drawing.Point clientPt = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
             this.vx = false;
-            // This handling runs only when wk is the left button. When an element under the cursor
-            // has a row, ExpandGroup is called and the method returns at once, so neither the base
-            // handler nor RowDoubleClick runs.
+            // This handling runs only when wk is the left button. When an expand box lies under the
+            // cursor, its row is toggled, as the second press of the double click did not, and the
+            // method returns at once, so neither the base handler nor RowDoubleClick runs.
             if (wk == System.Windows.Forms.MouseButtons.Left)
             {
                 System.Drawing.Point point = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
-                LayoutItem element = GetElementFromPoint(point.X, point.Y);
+                int expandPosition = GetExpandBoxRowAt(point.X, point.Y);
 
-                if (element != null && element.LayoutRow.GridEXRow != null)
+                if (expandPosition != -1)
                 {
-                    ExpandGroup(element.LayoutRow.GridEXRow, true);
+                    ToggleRowExpand(GetRow(expandPosition).a());
                     return;
                 }
                 else if (xq != null)

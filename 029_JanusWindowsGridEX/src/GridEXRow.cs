@@ -272,7 +272,24 @@ namespace Janus.Windows.GridEX
 		public string RowHeaderImageKey { get; set; } = "";
 		public int RowHeaderImageIndex { get; set; } = -1;
 		public string PreviewRowText { get; set; } = "";
-		public string CardCaptionText { get; set; } = "";
+		// The caption of the row's card: the text set, else the grid's CardCaptionPrefix and the text of the table's
+		// card caption column.
+		private string cardCaptionText;
+
+		public string CardCaptionText
+		{
+			get
+			{
+				if (this.cardCaptionText != null)
+					return this.cardCaptionText;
+				GridEXTable table = this.Table;
+				GridEXColumn column = table == null ? null : table.Columns.CardCaptionColumn;
+				if (column == null || this.gridEX == null)
+					return "";
+				return this.gridEX.CardCaptionPrefix + this.Cells[column.Index].Text;
+			}
+			set { this.cardCaptionText = value; }
+		}
 		public bool PreviewRowVisible { get; set; } = true;
 
 		// Whether an edit begun on the row has not yet been ended or cancelled.
@@ -310,6 +327,28 @@ namespace Janus.Windows.GridEX
 			this.isEditing = false;
 		}
 	
+
+		// Drops the styles the format conditions gave the row and its cells, so that they are applied again.
+		internal void e()
+		{
+			this.conditionStyle = null;
+			this.conditionPreviewStyle = null;
+			if (this.cells != null)
+			{
+				foreach (GridEXCell cell in this.cells)
+				{
+					cell.bvi = false;
+				}
+			}
+		}
+
+		// A group footer's or the total row's totals changed: the row is laid out and formatted again.
+		internal void clf()
+		{
+			this.e();
+			this.apo = false;
+			this.apm = true;
+		}
 
 		// Set on the visible rows a refresh affects; cleared when the row's layout row is built again.
 		internal bool apm;

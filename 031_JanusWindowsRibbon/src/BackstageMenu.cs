@@ -37,6 +37,8 @@ namespace Janus.Windows.Ribbon
         private AccessibleObject accessibilityObject;
         internal BackstageMenuLayoutEngine layoutEngine;
         internal bool hideLastClicked = true;
+        // The menu's tab in the tab row while it is shown there.
+        internal JNSAN gv;
 
         #endregion
 
@@ -101,7 +103,7 @@ namespace Janus.Windows.Ribbon
                 {
                     base.Text = value;
 
-                    CommandPropertyChanged(false);
+                    OnChanged(false);
 
                 }
             }
@@ -445,7 +447,7 @@ namespace Janus.Windows.Ribbon
 
         void ICommandContainer.RemoveCore(CommandBase command)
         {
-            this.Commands.Remove(command, false);
+            this.Commands.RemoveInternal(command);
         }
 
         void ICommandContainer.InsertCommand(int index, CommandBase command)

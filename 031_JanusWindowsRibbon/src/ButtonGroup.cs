@@ -218,7 +218,7 @@ namespace Janus.Windows.Ribbon
 					for (int i = 0; i < this._commands.Count; i++)
 					{
 						CommandBase item = this._commands[i];
-						item.ParentCommand = null;
+						item.SetParentCommand(null);
 						item.CommandsOwner = null;
 						item.Dispose();
 					}
@@ -237,8 +237,8 @@ namespace Janus.Windows.Ribbon
 		{
 			base.InitializeFields();
 			this._commands = new CommandCollection(this, false);
-			this.DefaultMergeType = CommandMergeType.MergeItems;
-			this.MergeType = this.DefaultMergeType;
+			this.defaultMergeType = CommandMergeType.MergeItems;
+			this.MergeType = this.defaultMergeType;
 		}
 
 		/// <summary>

@@ -51,7 +51,6 @@ namespace Janus.Windows.Ribbon
         private QuickAccessVisibility quickAccessVisibility;
         internal CommandCollection commandsOwner;
         private AccessibleObject accessibilityObject;
-        internal ShortcutSupport supportsShortcutValue;
         internal Ribbon ribbon;
         private bool allowAddToQuickAccessBar;
         internal Ribbon disableLayoutFromRibbon;
@@ -650,11 +649,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.Ribbon != null)
                 {
-                    return this.Ribbon.GetBounds(this);
+                    return this.Ribbon.GetCommandBounds(this);
                 }
                 else if (this.RibbonStatusStrip != null)
                 {
-                    return this.RibbonStatusStrip.GetBounds(this);
+                    return this.RibbonStatusStrip.GetCommandBounds(this);
                 }
 
                 return System.Drawing.Rectangle.Empty;
@@ -929,7 +928,7 @@ namespace Janus.Windows.Ribbon
                 this.OuterRibbon.Command_PropertyChanged(this, propertyChanged);
 
             if (this.RibbonStatusStrip != null)
-                this.RibbonStatusStrip.Command_PropertyChanged(this, propertyChanged);
+                this.RibbonStatusStrip.UpdateLayout(this, propertyChanged);
 
         }
 
@@ -964,8 +963,8 @@ namespace Janus.Windows.Ribbon
             else if (this.Ribbon != null && this.Ribbon.fakeParentRibbon != null)
                 this.UpdateRibbonLayout(this.Ribbon);
 
-            else if(this.CommandsOwner != null && this.CommandsOwner.Owner is CommandBase)
-                (this.CommandsOwner.Owner as CommandBase).UpdateParent();
+            else if(this.CommandsOwner != null && this.CommandsOwner.parent is CommandBase)
+                (this.CommandsOwner.parent as CommandBase).UpdateParent();
 
             if (this.RibbonStatusStrip != null)
                 this.RibbonStatusStrip.Invalidate();
@@ -1043,10 +1042,12 @@ namespace Janus.Windows.Ribbon
 
             if (this.Ribbon != null)
             {
+                // A click ends keyboard selection: the ribbon leaves key tip mode and clears its
+                // focused item (Ribbon.a(false)).
                 if (this.Ribbon.fakeParentRibbon != null)
-                    this.Ribbon.fakeParentRibbon.ClearSelection(false);
+                    this.Ribbon.fakeParentRibbon.a(false);
 
-                this.Ribbon.ClearSelection(false);
+                this.Ribbon.a(false);
             }
 
             var eventArgs = new CommandEventArgs(this);

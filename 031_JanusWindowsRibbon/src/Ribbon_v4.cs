@@ -687,6 +687,19 @@ namespace Janus.Windows.Ribbon
             set { bfb = value; }
         }
 
+        private bool showShortcutInMenus;
+
+        /// <summary>
+        /// Gets or sets whether the shortcut of the command is displayed in menus.
+        /// </summary>
+        [DefaultValue(false)]
+        [Description("Indicates whether the shortcut of the command is displayed in menus")]
+        public bool ShowShortcutInMenus
+        {
+            get { return showShortcutInMenus; }
+            set { showShortcutInMenus = value; }
+        }
+
         private bool showShortcutInToolTips;
 
         /// <summary>
@@ -846,6 +859,26 @@ namespace Janus.Windows.Ribbon
         internal void Command_PropertyChanged(CommandBase command, string propertyChanged)
         {
             InvalidateRibbonLayout();
+        }
+
+        // The designer hears that a member of a component on the ribbon is about to change.
+        internal void a(Component component, string memberName)
+        {
+            ISite site = component != null && component.Site != null ? component.Site : this.Site;
+            System.ComponentModel.Design.IComponentChangeService service = site != null ? (System.ComponentModel.Design.IComponentChangeService)site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService)) : null;
+            if (service != null && component != null)
+                service.OnComponentChanging(component, TypeDescriptor.GetProperties(component).Find(memberName, true));
+        }
+
+        // The bounds of a command's element in the selected tab's groups, in the ribbon's client
+        // coordinates, or Rectangle.Empty when no group shows it.
+        internal Rectangle GetCommandBounds(CommandBase command)
+        {
+            JNSAT group = bel != null ? bel.FindItem(command) : null;
+            if (group == null)
+                return Rectangle.Empty;
+            JNSW item = ((ILayoutNavigator)group).GetCommandLayoutItem(command);
+            return item != null ? item.ml : group.ml;
         }
 
         // A command's look changed: the ribbon repaints the group that shows it, or the whole
@@ -1895,7 +1928,7 @@ namespace Janus.Windows.Ribbon
                 bff.BodyWidth = SuperTipWidth;
                 bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
-                // Most tips sit 2 pixels below element.f. Groups and JNSO and JNSAE commands use
+                // Most tips sit 2 pixels below element.f. Groups and JNSO and BackstagePopup commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
@@ -1914,7 +1947,7 @@ namespace Janus.Windows.Ribbon
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
-                    else if (element.Owner is JNSAE)
+                    else if (element.Owner is BackstagePopup)
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
