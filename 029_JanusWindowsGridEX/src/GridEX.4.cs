@@ -413,6 +413,8 @@ namespace Janus.Windows.GridEX
          controlStyle = new ControlStyle(this);
          aah = new ControlStyle(this);
          CreatePredefinedStyles();
+         // The grid's background is the window colour its layout writer leaves out.
+         this.BackColor = SystemColors.Window;
          // The container of the cell editors, shown over the cell being edited.
          yb = new Janus.Windows.GridEX.EditControls.JNSCA();
          this.Controls.Add(yb);
@@ -462,14 +464,15 @@ namespace Janus.Windows.GridEX
       }
 
       /// <summary>
-      /// Rebuilds the records, then recalculates sizes and scrolls back
+      /// Rebuilds the records and the table list, then recalculates sizes and scrolls back
       /// to the origin. An existing field chooser is shown only in table view and hidden in the
       /// other views. fireCalculateDimensions only controls whether RootTableChanged is raised.
       /// </summary>
       internal void resetRootTable(bool fireCalculateDimensions)
       {
          UpdateRecords();
-         t();
+         // The grid's table list (the root table and its child tables, av()) is rebuilt with the layout.
+         av();
          vg = 0;
          vq = 0;
          if (zj != null)
