@@ -1292,6 +1292,8 @@ return null;
 				|| !int.TryParse(rowClientID.Substring(prefix.Length), out position)
 				|| this.GridDataBinder.RootRow == null)
 				return null;
+			// The positions are those the shown rows take when they are worked out.
+			this.azl();
 			foreach (Janus.Data.JanusRow row in ((Janus.Data.JanusRow)this.GridDataBinder.RootRow).GetDataRows(this.RootTable))
 			{
 				if (Data.JNSBV.GetRowPosition(row) == position)
@@ -1405,6 +1407,30 @@ if (row != null)
 }
 return null;
 }
+		/// <summary>
+		/// Binds the list to the rows its data source selected; a list given no columns of data first takes the
+		/// structure of its data source (RetrieveStructure), so that its value and display members have columns.
+		/// </summary>
+		protected override void PerformDataBinding(System.Collections.IEnumerable data)
+		{
+			if (data != null && !this.HasDataColumns())
+				this.RetrieveStructure();
+			base.PerformDataBinding(data);
+		}
+
+		// Whether the list's root table has a column bound to a field of the data.
+		private bool HasDataColumns()
+		{
+			if (this.RootTable == null)
+				return false;
+			foreach (GridEXColumn column in this.RootTable.Columns)
+			{
+				if (!column.ActAsSelector && !string.IsNullOrEmpty(column.DataMember))
+					return true;
+			}
+			return false;
+		}
+
 		private void initDropDown()
 		{
 			this.RootTable = new GridEXTable();

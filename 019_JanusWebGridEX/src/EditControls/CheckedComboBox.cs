@@ -61,6 +61,12 @@ namespace Janus.Web.GridEX.EditControls
         /// applies the values once binding has produced them.
         /// </summary>
         private bool valuesListReady;
+
+        // The checked rows' client ids and values posted before the drop-down had rows (the page binds the
+        // combo after the post data is loaded); they are taken once the drop-down is bound.
+        private string pendingPostedIds;
+        private string pendingPostedValues;
+        private bool hasPendingPost;
         /// <summary>
         /// The raw list last assigned to Values; UpdateCheckedRows turns it into checked values.
         /// </summary>
@@ -413,7 +419,7 @@ namespace Janus.Web.GridEX.EditControls
             {
                 // The two lists are matched by position. For example, txt "x_0,undefined" with
                 // value "a,b" gives the value of row x_0 in the ValueMember column, then "b".
-                string[] values = value.Split(',');
+                string[] values = value == null ? new string[0] : value.Split(',');
                 GridEXColumn col = DropDownList.Columns[ValueMember];
                 string[] arr = txt.Split(',');
                 newValues = new object[arr.Length];
@@ -435,11 +441,12 @@ namespace Janus.Web.GridEX.EditControls
                     }
                     else
                     {
-                        // Looks the row up by its client id and reads the ValueMember column; if
-                        // no row matches, the slot stays null.
+                        // Looks the row up by its client id and reads the ValueMember column (the
+                        // data row's ValueMember field when the list has no such column); if no row
+                        // matches, the slot stays null.
                         JanusRow row = DropDownList.FindItemByClientID(arr[i]);
                         if (row != null)
-                            newValues[i] = row.GetValue(col);
+                            newValues[i] = col != null ? row.GetValue(col) : DropDownList.getValue(row.DataRow);
                     }
                 }
             }
@@ -786,6 +793,11 @@ namespace Janus.Web.GridEX.EditControls
                 this.UpdateCheckedRows();
                 this.valuesListReady = false;
             }
+            if (this.hasPendingPost && this.DropDownList.GridDataBinder.RootRow != null)
+            {
+                this.hasPendingPost = false;
+                this.ExtractValues(this.pendingPostedIds, this.pendingPostedValues);
+            }
         }
 
         /// <summary>
@@ -981,8 +993,16 @@ namespace Janus.Web.GridEX.EditControls
                 // clears it, since ExtractValues turns null into an empty array.
                 if (txt != null)
                 {
-                    ExtractValues(txt == string.Empty || txt == "undefined" ? null : txt,
-                        currentValues);
+                    string ids = txt == string.Empty || txt == "undefined" ? null : txt;
+                    if (ids != null && this.DropDownList.GridDataBinder.RootRow == null)
+                    {
+                        // No rows to find the ids in yet: they are taken when the combo is bound.
+                        this.pendingPostedIds = ids;
+                        this.pendingPostedValues = currentValues;
+                        this.hasPendingPost = true;
+                    }
+                    else
+                        ExtractValues(ids, currentValues);
                 }
                 // The edit action field is stored on every load, whether or not the values field
                 // was posted.

@@ -356,8 +356,8 @@ namespace Janus.Web.GridEX.EditControls
 			if (_editBox != null)
 			{
 				object o = _editBox.Value;
-				if (o is int)
-					return (int)o;
+				if (!Janus.Web.GridEX.Internal.JNSBQ.IsNull(o))
+					return Convert.ToInt32(o, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return 0;
 		}
@@ -460,6 +460,8 @@ namespace Janus.Web.GridEX.EditControls
 			Controls.Clear();
 			this._editBox = new NumericEditBox();
 			this._editBox.ID = String.Format("{0}_edit", ID);
+			// The box holds an Int32 from the start, so the value the control gives it keeps that type.
+			this._editBox.ValueType = NumericEditValueType.Int32;
 			try
 			{
 				if (IsInDesignMode)
@@ -859,8 +861,8 @@ namespace Janus.Web.GridEX.EditControls
 				string s = collection[this.ClientID + "_event"];
 				if (_editBox == null)
 					this.EnsureChildControls();
-				else if (String.IsNullOrEmpty(s))
-					s = collection[_editBox.ClientID];
+				if (String.IsNullOrEmpty(s))
+					s = collection[_editBox.UniqueID];
 				
 				_editBox.ValidationState = s;
 				_editBox.SetDirty = true;
@@ -871,7 +873,7 @@ namespace Janus.Web.GridEX.EditControls
 				else
 				{
 					this._loadingPostValue = true;
-					this.Value = (int)editVal;
+					this.Value = Convert.ToInt32(editVal, System.Globalization.CultureInfo.InvariantCulture);
 					this._loadingPostValue = false;
 				}
 			}
