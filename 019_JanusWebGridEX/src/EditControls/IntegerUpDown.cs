@@ -460,8 +460,6 @@ namespace Janus.Web.GridEX.EditControls
 			Controls.Clear();
 			this._editBox = new NumericEditBox();
 			this._editBox.ID = String.Format("{0}_edit", ID);
-			// The box holds an Int32 from the start, so the value the control gives it keeps that type.
-			this._editBox.ValueType = NumericEditValueType.Int32;
 			try
 			{
 				if (IsInDesignMode)
@@ -473,6 +471,7 @@ namespace Janus.Web.GridEX.EditControls
 			{
 			}
 			this._editBox.DecimalDigits = 0;
+			this._editBox.ValueType = NumericEditValueType.Int32;
 			Controls.Add(this._editBox);
 		}
 
@@ -497,7 +496,6 @@ namespace Janus.Web.GridEX.EditControls
 			_editBox.NullBehavior = this.NullBehavior;
 			_editBox.TabIndex = TabIndex;
 			_editBox.VisualStyle = VisualStyle;
-			_editBox.ValueType = NumericEditValueType.Int32;
 		}
 
 		/// <include file='IntegerUpDown.doc.xml' path='docs/doc[@for="IntegerUpDown.OnPreRender"]/*' />
