@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX
+	{
+        internal void v()
+        {
+            a(false);
+        }
+	}
+}
