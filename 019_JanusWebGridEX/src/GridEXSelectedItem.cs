@@ -95,6 +95,17 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The row, when it is known or its grid can look it up; null for an item read back from view state that
+		/// has no grid yet.
+		/// </summary>
+		internal GridEXRow FindRow()
+		{
+			if (_Row == null && _GridEX == null)
+				return null;
+			return GetRow();
+		}
+
+		/// <summary>
 		/// Returns a GridEXRow instance that is associated to the selected row.
 		/// </summary>
 		/// <returns>A new instance of GridEXRow class.</returns>

@@ -37,7 +37,9 @@ namespace Janus.Web.GridEX
 			{
 				((IStateManager)item).TrackViewState();
 			}
-			return List.Add(item);
+			index = List.Add(item);
+			row.SetSelected(true);
+			return index;
 		}
 
 		internal int AddInternal(GridEXRow row, bool flag)
@@ -65,6 +67,35 @@ namespace Janus.Web.GridEX
 			{
 				List.RemoveAt(index);
 			}
+		}
+
+		/// <summary>
+		/// Clears the selected flag of a row taken out of the selection.
+		/// </summary>
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			GridEXRow row = ((GridEXSelectedItem)value).FindRow();
+			if (row != null)
+			{
+				row.SetSelected(false);
+			}
+			base.OnRemoveComplete(index, value);
+		}
+
+		/// <summary>
+		/// Clears the selected flag of the rows the collection holds before it empties.
+		/// </summary>
+		protected override void OnClear()
+		{
+			foreach (GridEXSelectedItem item in List)
+			{
+				GridEXRow row = item.FindRow();
+				if (row != null)
+				{
+					row.SetSelected(false);
+				}
+			}
+			base.OnClear();
 		}
 
 		/// <summary>
