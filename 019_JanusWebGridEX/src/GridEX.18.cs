@@ -332,20 +332,11 @@ namespace Janus.Web.GridEX {
         #endregion
         #region--- Métodos Privados ---
         /// <summary>
-        /// Devuelve la fila a partir del clientid de la cache.
+        /// Deletes the row that a postback argument ("command:row id") names.
         /// </summary>
-        private GridEXRow GetRowByClientId(string ClientID) {
-            GridEXRow gridEXRow = null;
-            try {
-                int rowIndex = ClientID.LastIndexOf('_');
-                int id = int.Parse(ClientID.Substring(rowIndex + 1));
-                gridEXRow = this.ahf.GetRow(id);
-            } catch{}
-            return gridEXRow;
-        }
         /// <param name="eventArgument">Valor de la cadena proveniente del Evento</param>
         internal void e(string eventArgument) {
-            GridEXRow row = this.GetRowByClientId(eventArgument);
+            GridEXRow row = this.bap(eventArgument);
             if (row == null) {
                 return;
             }

@@ -650,6 +650,7 @@ namespace Janus.Web.GridEX {
                         row.Tag = new Janus.Web.GridEX.Data.JNSBV();
                     }
                     (row.Tag as Janus.Web.GridEX.Data.JNSBV).rowPosition = rowPosition;
+                    this.ahf.Add(rowPosition, row);
                     rowPosition++;
                 }
 
@@ -677,6 +678,8 @@ namespace Janus.Web.GridEX {
                     baw();
                 }
                 agg = new Janus.Data.JanusRow[0];
+                // The row map (ahf) takes each shown row by its position, by which postbacks name the rows.
+                this.ahf.Clear();
                 ArrayList res = new ArrayList();
                 int rowPosition = 0;
                 for(int i = 0; i < aeq.RowManager.Count; i++) {

@@ -76,55 +76,57 @@ namespace Janus.Web.GridEX
 			return null;
 		}
 
+		// Sets the table's properties again from the entries their setters keep in the state bag (under the same
+		// keys), after the bag is read back from view state.
 		private void InitViewState()
 		{
-			if (GetStateBag()["AllowAddNew"] != null)
+			if (GetStateBag()[AllowAddNewKey] != null)
 			{
-				this.AllowAddNew = (InheritableBoolean)GetStateBag()["AllowAddNew"];
+				this.AllowAddNew = (InheritableBoolean)GetStateBag()[AllowAddNewKey];
 			}
-			if (GetStateBag()["AllowChildTableGroups"] != null)
+			if (GetStateBag()[AllowChildTableGroupsKey] != null)
 			{
-				this.AllowChildTableGroups = (InheritableBoolean)GetStateBag()["AllowChildTableGroups"];
+				this.AllowChildTableGroups = (InheritableBoolean)GetStateBag()[AllowChildTableGroupsKey];
 			}
 			if (GetStateBag()["Caption"] != null)
 			{
 				this.Caption = (string)GetStateBag()["Caption"];
 			}
-			if (GetStateBag()["DataMember"] != null)
+			if (GetStateBag()[DataMemberKey] != null)
 			{
-				this.DataMember = (string)GetStateBag()["DataMember"];
+				this.DataMember = (string)GetStateBag()[DataMemberKey];
 			}
-			if (GetStateBag()["DataKeyMember"] != null)
+			if (GetStateBag()[DataKeyMemberKey] != null)
 			{
-				this.DataKeyMember = (string)GetStateBag()["DataKeyMember"];
+				this.DataKeyMember = (string)GetStateBag()[DataKeyMemberKey];
 			}
-			if (GetStateBag()["FilterParentRows"] != null)
+			if (GetStateBag()[FilterParentRowsKey] != null)
 			{
-				this.FilterParentRows = (bool)GetStateBag()["FilterParentRows"];
+				this.FilterParentRows = (bool)GetStateBag()[FilterParentRowsKey];
 			}
 			if (GetStateBag()["GroupMode"] != null)
 			{
 				this.GroupMode = (GroupMode)GetStateBag()["GroupMode"];
 			}
-			if (GetStateBag()["GroupTotals"] != null)
+			if (GetStateBag()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] != null)
 			{
-				this.GroupTotals = (GroupTotals)GetStateBag()["GroupTotals"];
+				this.GroupTotals = (GroupTotals)GetStateBag()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"];
 			}
-			if (GetStateBag()["HierarchicalMode"] != null)
+			if (GetStateBag()["AH_MODE"] != null)
 			{
-				this.HierarchicalMode = (HierarchicalMode)GetStateBag()["HierarchicalMode"];
+				this.HierarchicalMode = (HierarchicalMode)GetStateBag()["AH_MODE"];
 			}
-			if (GetStateBag()["Key"] != null)
+			if (GetStateBag()[KeyKey] != null)
 			{
-				this.Key = (string)GetStateBag()["Key"];
+				this.Key = (string)GetStateBag()[KeyKey];
 			}
-			if (GetStateBag()["NewRowPosition"] != null)
+			if (GetStateBag()["POSNEWROW"] != null)
 			{
-				this.NewRowPosition = (NewRowPosition)GetStateBag()["NewRowPosition"];
+				this.NewRowPosition = (NewRowPosition)GetStateBag()["POSNEWROW"];
 			}
-			if (GetStateBag()["TotalRow"] != null)
+			if (GetStateBag()[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] != null)
 			{
-				this.TotalRow = (InheritableBoolean)GetStateBag()["TotalRow"];
+				this.TotalRow = (InheritableBoolean)GetStateBag()[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")];
 			}
 		}
 

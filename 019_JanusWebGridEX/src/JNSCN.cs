@@ -107,7 +107,9 @@ namespace Janus.Web.GridEX
         //GridEXRow by ID ( Web - StringFormat )
         public GridEXRow GetRow(string id)
         {
-            int indexr = id.LastIndexOf("_R");
+            // The shown rows are worked out (which fills the map) before a row is looked up by its id.
+            this._GridEX.azl();
+            int indexr = id.LastIndexOf("_R", StringComparison.Ordinal);
             int value = int.Parse(id.Substring(indexr + 2));
 
             if (value == -1)
