@@ -881,12 +881,16 @@ namespace Janus.Web.GridEX
         {
         }
 
+        // Expands or collapses a record (with child rows) or a group header of a table whose groups expand; the rows
+        // shown and the pages are then worked out again.
         internal void ToggleRow(JanusRow row)
         {
             GridEXTable t = (GridEXTable) row.Table;
-            if (t.IsSelfReferencing() || row is JanusDataRow)
+            if (t.IsSelfReferencing() || row is JanusDataRow || (row is JanusGroupRow && t.IsExpandableGroups()))
             {
                 row.Expanded = !row.Expanded;
+                this.CancelPendingCallbacks();
+                this.c(false);
             }
         }
 

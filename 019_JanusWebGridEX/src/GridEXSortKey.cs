@@ -222,6 +222,12 @@ namespace Janus.Web.GridEX
 				((IStateManager)ViewState).TrackViewState();
 		}
 
+		// Marks every entry of the key's state as changed, so that the key saves all of it.
+		internal void SetDirty()
+		{
+			JNSAW.a(ViewState);
+		}
+
 		internal void ClearViewState()
 		{
 			if(_objViewState != null)

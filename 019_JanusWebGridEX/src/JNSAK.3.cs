@@ -419,6 +419,10 @@ namespace Janus.Web.GridEX
 
 						writer.RenderBeginTag(HtmlTextWriterTag.Img);
 						writer.RenderEndTag();
+						if (!this.GridEX.AllowRegisterOnClick())
+						{
+							writer.RenderEndTag();	// A
+						}
 					}
 
 					writer.RenderEndTag();	// Span

@@ -290,6 +290,8 @@ namespace Janus.Web.GridEX
 				if (!(sk as IStateManager).IsTrackingViewState)
 					sk.SetColumnByIndex();
 				(sk as IStateManager).TrackViewState();
+				// The key's column and order, set before it tracked its state, are saved with it.
+				sk.SetDirty();
 			}
 
 

@@ -84,5 +84,27 @@ namespace Janus.Web.GridEX.Tests
 			string loaded = site.Post("GridEX/Grid.aspx", fresh, "LayoutXml", layout, "LoadLayout", "Load the layout");
 			Assert.Equal("Bulb,Chair,Desk,Lamp,Rug,Shelf", Order(loaded));
 		}
+
+		// Posts the postback that the link on the given row's expand or collapse image makes (its onclick, as a
+		// browser without the grid's scripts runs it).
+		string FollowRowLink(string html, string rowID)
+		{
+			System.Text.RegularExpressions.Match call = System.Text.RegularExpressions.Regex.Match(html,
+				"<a onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*" + rowID + ")&#39;\\)\"[^>]*><img");
+			Assert.True(call.Success, "no expand or collapse link for " + rowID);
+			return site.Post("GridEX/Grid.aspx", html, "__EVENTTARGET", call.Groups[1].Value,
+				"__EVENTARGUMENT", System.Web.HttpUtility.HtmlDecode(call.Groups[2].Value));
+		}
+
+		[Fact]
+		public void GroupCollapsedAndExpandedByPostback()
+		{
+			string grouped = Apply("GroupByCategory", "on", "Sort", "Name");
+			string collapsed = FollowRowLink(grouped, "Grid_R0");
+			Assert.Contains("Furniture", collapsed);
+			Assert.Equal("Bulb,Lamp,Rug", Order(collapsed));
+			string expanded = FollowRowLink(collapsed, "Grid_R0");
+			Assert.Equal("Chair,Desk,Shelf,Bulb,Lamp,Rug", Order(expanded));
+		}
 	}
 }
