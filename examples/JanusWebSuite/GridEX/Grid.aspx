@@ -1,4 +1,4 @@
-<%@ Page Language="C#" CodeFile="Grid.aspx.cs" Inherits="JanusWebSuite.GridEX.GridPage" %>
+<%@ Page Language="C#" ValidateRequest="false" CodeFile="Grid.aspx.cs" Inherits="JanusWebSuite.GridEX.GridPage" %>
 <%@ Register Assembly="Janus.Web.GridEX" Namespace="Janus.Web.GridEX" TagPrefix="jgx" %>
 <!DOCTYPE html>
 <html>
