@@ -62,8 +62,10 @@ namespace Janus.Web.GridEX.Tests
 		public void CopyGivesTheRowsAsTabSeparatedText()
 		{
 			string html = site.Get("GridEX/Export.aspx");
-			string result = site.Post("GridEX/Export.aspx", html, "Copy", "Copy as text");
-			Assert.Matches("2\tDesk\t120", result);
+			string result = site.Post("GridEX/Export.aspx", html, "SelectedID", "2", "Copy", "Copy as text");
+			// Text values are quoted (the page encodes the quotes).
+			Assert.Matches("2\t&quot;Desk&quot;\t120", result);
+			Assert.DoesNotContain("Chair", result.Substring(result.IndexOf("<pre>", StringComparison.Ordinal)));
 		}
 	}
 }

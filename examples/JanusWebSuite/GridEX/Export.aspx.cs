@@ -59,6 +59,7 @@ namespace JanusWebSuite.GridEX
 
 		protected void Copy_Click(object sender, EventArgs e)
 		{
+			MarkRows();
 			ClipText.Text = Grid.GetClipString();
 		}
 	}
