@@ -281,7 +281,7 @@ namespace Janus.Web.GridEX
 		{
 			if (_dropDownList != null && _dropDownList.Count >  0)
             {
-				info.AddValue("DropDowns", _dropDownList);
+				info.AddValue(Localization.Translate("ESptEpxot"), _dropDownList);
             }
 		}
 		#endregion
@@ -290,7 +290,7 @@ namespace Janus.Web.GridEX
 		private void WriteTable(JanusLayoutWriter info)
 		{
 			if(RootTable != null)
-				info.AddValue("Table", RootTable);
+				info.AddValue(Localization.Translate("sppuUbcmf"), RootTable);
 		}
 		#endregion
 
@@ -298,7 +298,7 @@ namespace Janus.Web.GridEX
 		private void WriteFormatStyles(JanusLayoutWriter info)
 		{
 			if(_styles != null && _styles.Count > 0)
-				info.AddValue("FormatStyles", _styles);
+				info.AddValue(Localization.Translate("tuzmfTuzmfttUuzqfT"), _styles);
         }
 		#endregion
 

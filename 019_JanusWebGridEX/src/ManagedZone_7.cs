@@ -288,7 +288,10 @@ namespace Janus.Web.GridEX
 			if (this.tracking)
 			{
 				if (!(sk as IStateManager).IsTrackingViewState)
+				{
 					sk.SetColumnByIndex();
+					sk.SetDirty();
+				}
 				(sk as IStateManager).TrackViewState();
 			}
 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" CodeFile="Grid.aspx.cs" Inherits="JanusWebSuite.GridEX.GridPage" %>
+<%@ Page Language="C#" CodeFile="Grid.aspx.cs" Inherits="JanusWebSuite.GridEX.GridPage" ValidateRequest="false" %>
 <%@ Register Assembly="Janus.Web.GridEX" Namespace="Janus.Web.GridEX" TagPrefix="jgx" %>
 <!DOCTYPE html>
 <html>
