@@ -24,6 +24,7 @@ namespace JanusWebSuite.GridEX
 			colours.Rows.Add("green", "Green");
 			colours.Rows.Add("blue", "Blue");
 			Colours.DataSource = colours;
+			Colours.RetrieveStructure();
 			Colours.DataBind();
 			if (!IsPostBack)
 				Delivery.Value = new DateTime(2024, 5, 1);
