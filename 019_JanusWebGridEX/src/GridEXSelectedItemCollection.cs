@@ -106,39 +106,6 @@ namespace Janus.Web.GridEX
 			return List.Count > 0 ? this[0].GetRow() : null;
 		}
 
-		/// <summary>
-		/// A row taken into the selection reads as selected (GridEXRow.Selected), and one left out as not selected.
-		/// </summary>
-		protected override void OnInsertComplete(int index, object value)
-		{
-			GridEXRow row = ((GridEXSelectedItem)value).GetRow();
-			if (row != null)
-			{
-				row.SetSelected(true);
-			}
-		}
-
-		protected override void OnRemoveComplete(int index, object value)
-		{
-			GridEXRow row = ((GridEXSelectedItem)value).GetRow();
-			if (row != null)
-			{
-				row.SetSelected(false);
-			}
-		}
-
-		protected override void OnClear()
-		{
-			foreach (GridEXSelectedItem item in List)
-			{
-				GridEXRow row = item.GetRow();
-				if (row != null)
-				{
-					row.SetSelected(false);
-				}
-			}
-		}
-
 		public int IndexOf(GridEXRow row)
 		{
 			for (int i = 0; i < List.Count; i++)
