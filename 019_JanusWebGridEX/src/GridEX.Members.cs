@@ -272,14 +272,17 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Hands the rows that the data source selected to the data source manager, which makes the grid's
-		/// rows from them, drops the rows kept from an earlier binding and makes the child controls for them, then
-		/// divides the new rows into pages (keeping the current page while it still exists).
+		/// rows from them (sorted by the tables' sort keys, which view state may have given before the rows were
+		/// made), drops the rows kept from an earlier binding and makes the child controls for them, then divides
+		/// the new rows into pages (keeping the current page while it still exists).
 		/// </summary>
 		protected override void PerformDataBinding(System.Collections.IEnumerable data)
 		{
 			base.PerformDataBinding(data);
 			this.agi = data;
 			this.aeq.RootList = data as System.Collections.IList;
+			if (this.RootTable != null)
+				this.RootTable.RefreshSorts();
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();

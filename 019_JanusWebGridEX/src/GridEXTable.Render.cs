@@ -45,6 +45,18 @@ namespace Janus.Web.GridEX
 			return this.HasColumnSetLayout();
 		}
 
+		/// <summary>
+		/// Sorts the rows of the table and of its child tables by their sort keys again (keys that view state or a
+		/// layout gave before the rows were made).
+		/// </summary>
+		internal void RefreshSorts()
+		{
+			if (this.SortKeys.Count > 0)
+				this.BaseRefreshSort();
+			foreach (GridEXTable childTable in this.ChildTables)
+				childTable.RefreshSorts();
+		}
+
 		internal JNSAI HI()
 		{
 			return this.GetJNSAI();
