@@ -293,6 +293,8 @@ namespace Janus.Web.GridEX
 					sk.SetDirty();
 				}
 				(sk as IStateManager).TrackViewState();
+				// The key's column and order, set before it tracked its state, are saved with it.
+				sk.SetDirty();
 			}
 
 
