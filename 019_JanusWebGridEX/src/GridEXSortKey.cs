@@ -139,15 +139,6 @@ namespace Janus.Web.GridEX
 			SortOrder = SortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
 		}
 
-		/// <summary>
-		/// Marks the key's column and order dirty, so the next SaveViewState writes them although they were set
-		/// before tracking began.
-		/// </summary>
-		internal void SetDirty()
-		{
-			JNSAW.a(this.ViewState);
-		}
-
 		internal void SetColumnByIndex()
 		{
 			if(base.BaseField == null && _oColumnIndex != -1)

@@ -288,10 +288,7 @@ namespace Janus.Web.GridEX
 			if (this.tracking)
 			{
 				if (!(sk as IStateManager).IsTrackingViewState)
-				{
 					sk.SetColumnByIndex();
-					sk.SetDirty();
-				}
 				(sk as IStateManager).TrackViewState();
 				// The key's column and order, set before it tracked its state, are saved with it.
 				sk.SetDirty();
