@@ -157,6 +157,7 @@ namespace Janus.Web.GridEX
 			for (int i = 0; i < states.Length; i++)
 			{
 				GridEXSelectedItem item = new GridEXSelectedItem();
+				item.GridEX = this.gridEX;
 				List.Add(item);
 				((IStateManager)item).LoadViewState(states[i]);
 			}
