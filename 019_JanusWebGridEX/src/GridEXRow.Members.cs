@@ -42,6 +42,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// The bound row the grid row shows (LogicalRow).
+		/// </summary>
+		internal JanusRow b()
+		{
+			return this.LogicalRow;
+		}
+
+		/// <summary>
 		/// Whether the row has child rows to show under it in its group.
 		/// </summary>
 		internal bool HasChildInGroup()
