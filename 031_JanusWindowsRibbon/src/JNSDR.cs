@@ -1794,7 +1794,9 @@ namespace Janus.Windows.Ribbon
                 JNSAL item = this.GetItemAt(e.X, e.Y);
                 if (e.Button == MouseButtons.Right && item == this.pressedItem)
                 {
-                    this.ribbon.a((CommandBase)null, false);
+                    // A right click on a tab: the customize menu without a command (as the quick
+                    // access bar does outside its items).
+                    this.ribbon.ShowQuickCustomizeMenu(null);
                 }
                 if (item != null)
                 {

@@ -474,7 +474,7 @@ namespace Janus.Windows.Ribbon
             }
             if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
             {
-                this.ribbon.a((CommandBase)null, false);
+                this.ribbon.ShowQuickCustomizeMenu(null);
                 return true;
             }
             if (this.quickAccessToolbar != null && this.quickAccessToolbar.b(point, button))
