@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             }
             this.HotButton = null;
-            return this.quickAccessToolbar != null && this.quickAccessToolbar.a(point);
+            return this.quickAccessToolbar != null && this.quickAccessToolbar.FormMouseMove(point);
         }
         private void SendSystemMessage(Point point, int message, IntPtr wParam)
         {
@@ -477,7 +477,7 @@ namespace Janus.Windows.Ribbon
                 this.ribbon.ShowQuickCustomizeMenu(null);
                 return true;
             }
-            if (this.quickAccessToolbar != null && this.quickAccessToolbar.b(point, button))
+            if (this.quickAccessToolbar != null && this.quickAccessToolbar.FormMouseUp(point, button))
             {
                 this.ribbon.b((JNSW)null);
                 return true;
@@ -694,7 +694,9 @@ namespace Janus.Windows.Ribbon
                     int remaining = availableWidth - (this.quickAccessToolbar.bounds.Width + 20);
                     while (remaining < 30)
                     {
-                        if (!this.quickAccessToolbar.bpz())
+                        // JNSBI.AnyPopupOpen answers whether an item (or the customize button) is
+                        // still shown, that is, whether Shrink has anything left to hide.
+                        if (!this.quickAccessToolbar.AnyPopupOpen())
                         {
                             break;
                         }
@@ -745,7 +747,7 @@ namespace Janus.Windows.Ribbon
                                 int remaining = tabBounds.X - (this.quickAccessToolbar.bounds.Width + 20);
                                 while (remaining < 30)
                                 {
-                                    if (!this.quickAccessToolbar.bpz())
+                                    if (!this.quickAccessToolbar.AnyPopupOpen())
                                     {
                                         break;
                                     }
