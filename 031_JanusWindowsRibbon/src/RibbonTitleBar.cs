@@ -493,14 +493,14 @@ namespace Janus.Windows.Ribbon
                             JNSCP current = enumerator.Current;
                             if (current.ml.Contains(point))
                             {
-                                foreach (RibbonTab tab in current.Command.Tabs)
+                                foreach (RibbonTab tab in current.ContextualTab.Tabs)
                                 {
                                     if (tab.Visible && tab.Enabled)
                                     {
                                         this.ribbon.SelectedTab = tab;
                                         if (this.ribbon.Minimized)
                                         {
-                                            this.ribbon.bek.bso();
+                                            this.ribbon.bek.ShowMinimizedPopup();
                                         }
                                         if (this.ribbon.IsInDesignMode)
                                         {
