@@ -27,16 +27,21 @@ namespace Janus.Windows.Ribbon
                 return VisualStyle.Office2007;
             }
         }
+        // The bar's items, customize button, overflow button and bounds are JNSBI's items,
+        // customizeItem, popupItem and bounds (this file named them _tabPanels, _contextCaption,
+        // _keyTipItem and _contentRect); an item is shown while its mn is set and ml holds its
+        // bounds, as in JNSBI. (Its items' CaptionVisible flags, which nothing read, are gone, as
+        // JNSBI's hasBigSize.)
         public override void Shrink(Graphics g)
         {
-            if (_contextCaption != null && _contextCaption.Visible)
-                _contextCaption.Visible = false;
-            if (_keyTipItem == null)
-                _keyTipItem = new JNSBE(Ribbon, this);
+            if (customizeItem != null && customizeItem.mn)
+                customizeItem.mn = false;
+            if (popupItem == null)
+                popupItem = new JNSBE(Ribbon, this);
 
-            for (int i = _tabPanels.Count - 1; i >= 0; i--)
+            for (int i = items.Count - 1; i >= 0; i--)
             {
-                JNSW item = _tabPanels[i];
+                JNSW item = items[i];
                 if(item.mn)
                 {
                     item.mn = false;
@@ -48,7 +53,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
 
-            foreach (JNSW item in _tabPanels)
+            foreach (JNSW item in items)
             {
                 if (item.mn)
                 {
@@ -56,25 +61,26 @@ namespace Janus.Windows.Ribbon
 
                 }
             }
-            _tabsBackRect = new Rectangle(_contentRect.X, _contentRect.Y, headerWidth,
-                                 _contentRect.Height);
+            _tabsBackRect = new Rectangle(bounds.X, bounds.Y, headerWidth,
+                                 bounds.Height);
             if(headerWidth > 0)
                 headerWidth += 14;
-            if (_contextCaption != null && _contextCaption.Visible)
-                headerWidth += _contextCaption.Bounds.Width;
+            if (customizeItem != null && customizeItem.mn)
+                headerWidth += customizeItem.ml.Width;
 
-            if (_keyTipItem != null)
+            if (popupItem != null)
             {
-                _keyTipItem.CalculateFullItemWidth(g, null, null);
-                _keyTipItem.ComputeLayout(g,null, _contentRect.X + headerWidth, _contentRect.Y, _keyTipItem.Bounds.Width, _contentRect.Height);
-                headerWidth += _keyTipItem.Bounds.Width;
+                popupItem.CalculateFullItemWidth(g, null, null);
+                popupItem.ComputeLayout(g,null, bounds.X + headerWidth, bounds.Y, popupItem.Width, bounds.Height);
+                headerWidth += popupItem.ml.Width;
             }
-            _contentRect.Width = headerWidth;
+            bounds.Width = headerWidth;
         }
         public override void ComputeLayout(System.Drawing.Graphics g, int x, int y)
         {
-            if (_captionVisibleChanged)
-                Properties_CaptionVisibleChanged();
+            // As JNSBI.ComputeLayout: the items are made again after the quick access commands changed.
+            if (isUpdateLayout)
+                CreateQuickaccessLayout();
 
             if (!Ribbon.Minimized)
             {
@@ -92,17 +98,16 @@ namespace Janus.Windows.Ribbon
             if (VisualStyle != VisualStyle.Office2007)
                 extraWidth = 5;
 
-            if (_tabPanels.Count > 0 || Ribbon.ShowCustomizeButton)
+            if (items.Count > 0 || Ribbon.ShowCustomizeButton)
             {//There are items in the ribbon. Compute tabs rectangle
                 int headerWidth = 0;
                 int headerHeight = 22;
-                _keyTipItem = null;
+                popupItem = null;
                 JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
-                foreach (var item in _tabPanels)
+                foreach (var item in items)
                 {//First we need to compute the total width of all the items
                     item.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
-                    item.CaptionVisible = !Ribbon.CaptionVisible && item.CaptionVisible;
-                    headerWidth += item.Bounds.Width;
+                    headerWidth += item.Width;
                 }
 
                 _tabsBackRect = new Rectangle(x, y, headerWidth, headerHeight);
@@ -110,56 +115,55 @@ namespace Janus.Windows.Ribbon
                 //Account for the bounces
                 if (VisualStyle == VisualStyle.Office2010)
                 {
-                    if (headerWidth > 0 || _contextCaption != null)
+                    if (headerWidth > 0 || customizeItem != null)
                         headerWidth += 10;
                 }
                 else if (headerWidth > 0)
                     headerWidth += 14;
 
-                if (_contextCaption != null)
+                if (customizeItem != null)
                 {
-                    _contextCaption.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
-                    _contextCaption.CaptionVisible = !Ribbon.CaptionVisible;
-                    headerWidth += _contextCaption.Bounds.Width;
+                    customizeItem.CalculateFullItemWidth(g, textRenderer, Ribbon.Font);
+                    headerWidth += customizeItem.Width;
                 }
 
-                _contentRect = new Rectangle(x, y, headerWidth, headerHeight);
+                bounds = new Rectangle(x, y, headerWidth, headerHeight);
 
                 x += extraWidth;
-                foreach (var item in _tabPanels)
+                foreach (var item in items)
                 {
-                    item.ComputeLayout(g, null, x, y, item.Bounds.Width, headerHeight);
-                    item.Visible = true;
-                    x += item.ItemRect.Width;
+                    item.ComputeLayout(g, null, x, y, item.Width, headerHeight);
+                    item.mn = true;
+                    x += item.ml.Width;
                 }
                 if (Ribbon.o() == ControlBoxMode.ControlBoxButton)
                     x += 14;
                 else
                     x += extraWidth;
-                if (_contextCaption != null)
+                if (customizeItem != null)
                 {
-                    _contextCaption.ComputeLayout(g, null, x, y, _contextCaption.Bounds.Width, headerHeight);
-                    _contextCaption.Visible =  true;
+                    customizeItem.ComputeLayout(g, null, x, y, customizeItem.Width, headerHeight);
+                    customizeItem.mn =  true;
                 }
             }
             else
             {
-                _contentRect = Rectangle.Empty;
+                bounds = Rectangle.Empty;
             }
         }
 
 
         internal override JNSW GetItemAt(Point pt)
         {
-            if (_contextCaption != null && _contextCaption.Visible && _contextCaption.ItemRect.Contains(pt))
-                return _contextCaption;
-            if (_keyTipItem != null && _keyTipItem.ItemRect.Contains(pt))
-                return _keyTipItem;
-            if (_tabPanels != null)
+            if (customizeItem != null && customizeItem.mn && customizeItem.ml.Contains(pt))
+                return customizeItem;
+            if (popupItem != null && popupItem.ml.Contains(pt))
+                return popupItem;
+            if (items != null)
             {
-                foreach (var item in _tabPanels)
+                foreach (var item in items)
                 {
-                    if (item.Visible && item.ItemRect.Contains(pt))
+                    if (item.mn && item.ml.Contains(pt))
                         return item;
                 }
             }
@@ -206,9 +210,9 @@ namespace Janus.Windows.Ribbon
         public override void OnPaint(Graphics g, JNSDF  colorScheme, Rectangle clipRectangle)
         {//Draw all items that are visible in the current state of ribbon. The items should already have been positioned.
 
-            if (_contentRect.Width <= 0 || _contentRect.Height <= 0)
+            if (bounds.Width <= 0 || bounds.Height <= 0)
                 return;
-            int x = _contentRect.X;
+            int x = bounds.X;
 
             if (VisualStyle == VisualStyle.Office2010)
             {
@@ -220,24 +224,24 @@ namespace Janus.Windows.Ribbon
 
             JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
 
-            foreach (var item in _tabPanels)
+            foreach (var item in items)
             {
-                if (item.Visible)
+                if (item.mn)
                 {
-                    item.Paint(g, textRenderer, Ribbon.ImageList, Ribbon.Font, Ribbon.ForeColorDark,  clipRectangle);
-                    x += item.ItemRect.Width;
+                    item.Paint(g, textRenderer, colorScheme, Ribbon.Font, Ribbon.ForeColorDark,  clipRectangle);
+                    x += item.ml.Width;
                 }
             }
             if (VisualStyle == VisualStyle.Office2010)
                 PaintSeparator(g, colorScheme, x + 2);
 
-            if (_contextCaption != null && _contextCaption.Visible)
+            if (customizeItem != null && customizeItem.mn)
             {
-                _contextCaption.Paint(g, null, Ribbon.ImageList,null, Color.Empty, clipRectangle);
+                customizeItem.Paint(g, null, colorScheme,null, Color.Empty, clipRectangle);
             }
-            if (_keyTipItem != null)
+            if (popupItem != null)
             {
-                _keyTipItem.Paint(g, null, Ribbon.ImageList, null, Color.Empty, clipRectangle);
+                popupItem.Paint(g, null, colorScheme, null, Color.Empty, clipRectangle);
             }
         }
 
@@ -245,7 +249,7 @@ namespace Janus.Windows.Ribbon
         {
             SmoothingMode mode = g.SmoothingMode;
 
-            Rectangle recSep = new Rectangle(x, _contentRect.Y + 5, 3, _contentRect.Height - 9);
+            Rectangle recSep = new Rectangle(x, bounds.Y + 5, 3, bounds.Height - 9);
             Rectangle recInner = recSep;
             recInner.Y -= 1;
             recInner.Height += 1;
