@@ -766,7 +766,8 @@ namespace Janus.Windows.Ribbon
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
             foreach (JNSDK group in groupLayout)
             {
-                group.AdjustHeigh(subHeight, Group.ItemsSpace);
+                // JNSDK.ComputeLayout spreads the items of a sub group's last column over the height.
+                group.ComputeLayout(subHeight, Group.ItemsSpace);
             }
         }
 

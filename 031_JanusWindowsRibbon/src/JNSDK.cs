@@ -31,6 +31,10 @@ namespace Janus.Windows.Ribbon
 			this.commandsType = commandsType;
 		}
 
+		// The width of the column the group element (JNSAT) measures for these items while it
+		// splits its commands into sub groups.
+		public int Width { get; set; }
+
 		public int GroupTitleAlpha
         {
             get { return groupTitleAlpha; }
