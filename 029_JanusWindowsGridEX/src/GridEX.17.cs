@@ -428,11 +428,11 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public override void Refresh()
         {
-            // Reformats CurrentRow when there is one, then redisplays the filter row, passing true
-            // only when DataChanged is false.
+            // Reformats CurrentRow when there is one, then rebuilds the display with its filter row
+            // (m), forcing the current row to be fetched again only when DataChanged is false.
             if (CurrentRow != null)
                 this.a(CurrentRow, true);
-            DisplayFilterRow(!DataChanged);
+            this.m(!DataChanged);
         }
 
         /// <summary>
@@ -1120,18 +1120,18 @@ namespace Janus.Windows.GridEX
             System.Drawing.Point clientPt = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
             this.vx = false;
-            // This handling runs only when wk is the left button. When an element under the cursor
-            // has a row, ExpandGroup is called and the method returns at once, so neither the base
-            // handler nor RowDoubleClick runs.
+            // This handling runs only when wk is the left button. When an expand box lies under the
+            // cursor, its row is toggled, as the second press of the double click did not, and the
+            // method returns at once, so neither the base handler nor RowDoubleClick runs.
             if (wk == System.Windows.Forms.MouseButtons.Left)
             {
                 System.Drawing.Point point = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
-                LayoutItem element = GetElementFromPoint(point.X, point.Y);
+                int expandPosition = GetExpandBoxRowAt(point.X, point.Y);
 
-                if (element != null && element.LayoutRow.GridEXRow != null)
+                if (expandPosition != -1)
                 {
-                    ExpandGroup(element.LayoutRow.GridEXRow, true);
+                    ToggleRowExpand(GetRow(expandPosition).a());
                     return;
                 }
                 else if (xq != null)

@@ -36,11 +36,6 @@ namespace Janus.Windows.GridEX
 {
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
-        internal void v()
-        {
-            a(false);
-        }
-
         /// <summary>
         /// Measures the group-by band at the top of the client area and stores its height in vw.
         /// When the box is hidden or there is no root table, vw becomes 0 and nothing is measured,
@@ -120,7 +115,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (childTable.akz)
                     {
-                        childTable.a(clientBounds.Width);
+                        childTable.AutoSizeColumns(clientBounds.Width);
                     }
                 }
             }
@@ -149,7 +144,7 @@ namespace Janus.Windows.GridEX
             // horizontal scrolling is needed.
             if (RootTable != null)
             {
-                vi = RootTable.a(false);
+                vi = RootTable.GetTableWidth(false);
             }
             else
             {
@@ -397,7 +392,7 @@ namespace Janus.Windows.GridEX
                                         layoutRow = table.Layout(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
                                         layoutRow.dataRow = currentRow;
-                                        layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
+                                        layoutRow.azy = !JNSDN.c(currentRow) && previousRow!=null ;
                                     }
                                     layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)
@@ -493,10 +488,10 @@ namespace Janus.Windows.GridEX
                                 {
                                     GridEXFormatStyle formatStyle = GetTotalRowFormatStyle(table);
                                     Internal.LayoutRowInfo totalRow;
-                                    // When table.a() is true, the total row is built without the
+                                    // A root table's total row is built without the
                                     // previous row; otherwise the previous row is passed just as
                                     // for data rows.
-                                    if (table.a())
+                                    if (table._IsRoot())
                                     {
                                         totalRow = table.d(graphics, row, null, formatStyle, bw() );
                                     }
@@ -527,11 +522,11 @@ namespace Janus.Windows.GridEX
 
                                 break;
                         }
-                        // For root-table rows, rowPosition is reset to row.a(), so empty rows
+                        // For root-table rows, rowPosition is reset to the row's Position, so empty rows
                         // added later continue counting from the last root row.
                         if (row.Table == RootTable)
                         {
-                            rowPosition = row.a();
+                            rowPosition = row.Position;
                         }
                         layoutRow.gridEXRow = row;
                         // e holds the row-manager index, which links the painted row back to its
@@ -746,7 +741,7 @@ namespace Janus.Windows.GridEX
             {
                 if( xq.a() == row || xq.RowType != RowType.FilterRow && xq.a().DataSourceManager == null )
                 {
-                    this.j( false );
+                    this.tryEndEdit( false );
                     currentRowReset = true;
                     this.ChangeCurrentRow((GridEXRow)null, false);
                     this.xs = null;
@@ -798,7 +793,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Responds to a change below row. Every visible group header and total row gets apm, and
-        /// each visible row that row descends from gets apm only when its app is false. If the
+        /// each visible row that row descends from gets apm unless its FormattingRow handlers are running. If the
         /// current row wraps row and xr is false, c(row) also runs for it.
         /// </summary>
         internal void b(JanusRow row)
@@ -818,7 +813,7 @@ namespace Janus.Windows.GridEX
                 if (row != null && row.IsDescendentOf(visibleRow.a()))
                 {
                     invalidated = true ;
-                    visibleRow.apm =!visibleRow.app ;
+                    visibleRow.apm =!visibleRow.isFormatting ;
                 }
             }
             invalidated |= !( gridRow == null );
