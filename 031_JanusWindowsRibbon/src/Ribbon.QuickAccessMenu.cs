@@ -1,0 +1,73 @@
+/*
+ * The menu of the quick access toolbar's customize button (JNSBX.ShowQuickAccessMenu calls
+ * a(location, size)). It lists, under a Customize Quick Access Toolbar caption, the commands of
+ * QuickAccessCustomizeList (the collection CommandBase's obsolete member points to for "the
+ * customize menu"), each checked while it is on the toolbar; a click adds the command to
+ * QuickAccessCommands or removes it. More Commands... raises CustomizeCommandClick only (the
+ * application answers it). The toolbar position and Minimize the Ribbon entries follow, as on the
+ * right-click menu (ShowQuickCustomizeMenu), and are handled by ContextMenu_CommandClick.
+ */
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon
+    {
+        /// <summary>
+        /// Opens the quick access customize menu at a screen point, the bottom left corner of the
+        /// customize button (whose size is given; the menu finds its own room on the screen).
+        /// </summary>
+        internal void a(Point screenLocation, Size buttonSize)
+        {
+            if (DesignMode)
+                return;
+            if (bgp != null)
+            {
+                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                bgp.CommandClick -= new CommandEventHandler(QuickAccessMenu_CommandClick);
+                bgp.Dispose();
+            }
+            customizedCommand = null;
+            bgp = new RibbonContextMenu();
+            bgp.VisualStyle = VisualStyle;
+
+            LabelCommand caption = new LabelCommand();
+            caption.Text = bgf[RibbonBuiltInText.CustomizeQA];
+            bgp.Commands.Add(caption);
+
+            foreach (CommandBase command in quickAccessCustomizeList)
+            {
+                // Buttons carry the text; other commands are listed by key.
+                ButtonCommand button = command as ButtonCommand;
+                ButtonCommand item = new ButtonCommand(command.Key, button != null ? button.Text : command.Key);
+                item.Tag = command;
+                item.Checked = bdw.Contains(command);
+                bgp.Commands.Add(item);
+            }
+
+            AddCustomizeMenuItem(CustomizeCommandButton.MoreCommands, RibbonBuiltInText.CustomizeMoreCommands);
+            bgp.Commands.Add(new SeparatorCommand());
+            AddCustomizeMenuItem(CustomizeCommandButton.QuickAccessBarPosition,
+                bgk == QuickAccessPosition.AboveRibbon ? RibbonBuiltInText.ShowBelowRibbon : RibbonBuiltInText.ShowAboveRibbon);
+            ButtonCommand minimize = AddCustomizeMenuItem(CustomizeCommandButton.MinimizeRibbon, RibbonBuiltInText.MinimizeRibbon);
+            minimize.Checked = Minimized;
+
+            bgp.CommandClick += new CommandEventHandler(ContextMenu_CommandClick);
+            bgp.CommandClick += new CommandEventHandler(QuickAccessMenu_CommandClick);
+            bgp.Show(screenLocation);
+        }
+
+        // An entry standing for a command of QuickAccessCustomizeList puts the command on the
+        // quick access toolbar or takes it off.
+        private void QuickAccessMenu_CommandClick(object sender, CommandEventArgs e)
+        {
+            CommandBase command = e.Command.Tag as CommandBase;
+            if (command == null)
+                return;
+            if (bdw.Contains(command))
+                bdw.Remove(command);
+            else
+                bdw.Add(command);
+        }
+    }
+}
