@@ -115,7 +115,7 @@ namespace Janus.Windows.Ribbon
             int penTop = itemRect.Top + (itemRect.Height - penHeightHalf - 2) / 2;
             int penBottomLeft = itemRect.X + (itemRect.Width - penWidth) / 2;
 
-            if (this.a() == VisualStyle.Office2010)
+            if (this.VisualStyle == VisualStyle.Office2010)
             {
                 g.DrawLine(penBlack, penBottomLeft - 1, penTop, penBottomLeft + penWidth, penTop);
 
