@@ -579,7 +579,7 @@ namespace Janus.Windows.Ribbon
                 CommandBase command = (CommandBase)e.Component;
                 if (command.Ribbon == this)
                 {
-                    command.h();
+                    command.AddSiteName();
                 }
             }
             else if (e.Component is RibbonTab)
@@ -587,7 +587,7 @@ namespace Janus.Windows.Ribbon
                 RibbonTab tab = (RibbonTab)e.Component;
                 if (tab.Ribbon == this)
                 {
-                    tab.i();
+                    tab.ReadName();
                 }
             }
             else if (e.Component is RibbonContextualTab)
@@ -595,7 +595,7 @@ namespace Janus.Windows.Ribbon
                 RibbonContextualTab contextualTab = (RibbonContextualTab)e.Component;
                 if (contextualTab.Ribbon == this)
                 {
-                    contextualTab.j();
+                    contextualTab.SetRibbonNameIfEmpty();
                 }
             }
         }
