@@ -42,11 +42,11 @@ namespace Janus.Windows.Ribbon
 
 		public override void Dispose()
 		{
-			this.ClearHotItemTimers();
-
-			onMouseDownItem = null;
+			// The panel keeps no hover timers; its pressed and hot items are pressedItem and
+			// focusedItem.
+			pressedItem = null;
 			m_commands = null;
-			onMouseMoveItem = null;
+			focusedItem = null;
 			menuOwner = null;
 			(this as JNSW).Owner = null;
 			items.Clear();
@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon
 			if (command == menuOwner.editingCommand)
 			{
 				CommandSizeStyle style = CommandSizeStyle.Small;
-				if (command is ButtonCommand && panelType == ControlBoxPanelType.Top)
+				if (command is ButtonCommand && panelType == ControlBoxPanelType.Left)
 				{
 					style = CommandSizeStyle.Large;
 				}
@@ -183,12 +183,13 @@ namespace Janus.Windows.Ribbon
 					JNSDN separator = new JNSDN(command, this.Owner);
 					if (panelType == ControlBoxPanelType.Right)
 					{
-						separator.vertical = true;
+						// The right panel has no image column: its separators run from the left edge.
+						separator.simpleStyle = true;
 					}
 					return separator;
 
 				default:
-					if (panelType == ControlBoxPanelType.Top)
+					if (panelType == ControlBoxPanelType.Left)
 					{
 						return new JNSDM(command as ButtonCommand, this.Owner);
 					}
@@ -207,7 +208,9 @@ namespace Janus.Windows.Ribbon
 		{
 			if (item is JNSCR)
 			{
-				return (item as JNSCR).layoutItemHeight;
+				// JNSCR keeps its row height in imageWidth: the small row height, or a large image
+				// plus 12 for a large command.
+				return (item as JNSCR).imageWidth;
 			}
 			switch (item.CommandType)
 			{
