@@ -125,19 +125,19 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				minWidth += CommandBase.SmallImageSize.Width;
+				minWidth += Owner.SmallImageSize.Width;
 			}
 
 			Width = minWidth;
 
-			base.CalculateFullItemWidth(minWidth);
+			base.AssignItemWidth(minWidth);
 		}
 
        	public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
 		{
-			Region = new Rectangle(left, top, width, height);
+			ml = new Rectangle(left, top, width, height);
 
-			int currentLeft = Region.Left;
+			int currentLeft = ml.Left;
 
 			if (Style == ButtonStyle.TextOnly)
 			{
@@ -148,13 +148,13 @@ namespace Janus.Windows.Ribbon
 				currentLeft += 3;
 			}
 
-			int currentTop = Region.Top;
+			int currentTop = ml.Top;
             
 			int mw;
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
 				mw = GetFullItemHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
-				layoutItem.ParentRow = ParentRow;
+				layoutItem.rowIndex = rowIndex;
 				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.Width, mw);
 				currentLeft += layoutItem.Width + ButtonGroupDistance;
 			}
@@ -334,7 +334,7 @@ namespace Janus.Windows.Ribbon
 
 	    void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
 		{
-			bool useCompatibleTextRendering = CommandBase.UseCompatibleTextRendering;
+			bool useCompatibleTextRendering = Owner.UseCompatibleTextRendering;
 			
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
@@ -368,7 +368,7 @@ namespace Janus.Windows.Ribbon
 
 	    CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
 		{
-			if (Region.Contains(x, y))
+			if (ml.Contains(x, y))
 			{
 				foreach (JNSW layoutItem in CommandLayoutItems)
 				{
@@ -449,7 +449,7 @@ namespace Janus.Windows.Ribbon
 
 			if(DrawBorder)
 			{
-                Rectangle orig = Region;
+                Rectangle orig = ml;
 				Rectangle border = orig;
 				border.Y -= 1;
 				border.Height += 1;
@@ -509,21 +509,21 @@ namespace Janus.Windows.Ribbon
 
 		private void DrawCommandSeparator(Graphics g, int left, Color c)
 		{
-			int top = Region.Top + 1;
+			int top = ml.Top + 1;
 
 			Pen pen = new Pen(Color.FromArgb(30, c));
-			g.DrawLine(pen, left, top, left, Region.Bottom - 2);
+			g.DrawLine(pen, left, top, left, ml.Bottom - 2);
 			left++;
 			pen.Dispose();
 
 			pen = new Pen(Color.FromArgb(50, Color.White));
-			g.DrawLine(pen, left, top, left, Region.Bottom - 2);
+			g.DrawLine(pen, left, top, left, ml.Bottom - 2);
 			pen.Dispose();
 		}
 
 		private Rectangle DrawOutlineOffice(Graphics g, JNSDF scheme)
 		{
-			Rectangle region = Region;
+			Rectangle region = ml;
 			Rectangle region2 = region;
 			region2.Inflate(-1, -1);
 
@@ -614,7 +614,7 @@ namespace Janus.Windows.Ribbon
 			{
 				Janus.Windows.Ribbon.Design.JNSE d = new Janus.Windows.Ribbon.Design.JNSE();
 				d.Index = 0;
-				d.Bounds = Region;
+				d.Bounds = ml;
 
 				return d;
 			}
