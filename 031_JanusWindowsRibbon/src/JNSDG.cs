@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using ButtonStyle=Janus.Windows.Ribbon.ButtonStyle;
 
 namespace Janus.Windows.Ribbon
 {
@@ -60,15 +59,12 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
+        // The space between the group's buttons. (The first-commit file also spaced a text-only
+        // style 2 pixels apart and 2 in from the left; no button style of this ribbon is text only.)
         private int ButtonGroupDistance
 		{
 			get
 			{
-				if (Style == ButtonStyle.TextOnly)
-				{
-					return 2;
-				}
-
 				return 0;
 			}
 		}
@@ -139,14 +135,7 @@ namespace Janus.Windows.Ribbon
 
 			int currentLeft = ml.Left;
 
-			if (Style == ButtonStyle.TextOnly)
-			{
-				currentLeft += 2;
-			}
-			else
-			{
-				currentLeft += 3;
-			}
+			currentLeft += 3;
 
 			int currentTop = ml.Top;
             
