@@ -772,7 +772,7 @@ namespace Janus.Windows.Ribbon
 
             foreach (RibbonTab tab in this.Tabs)
             {
-                if (tab.HandleShortCut(shortcut, ctl, message)) return true;
+                if (tab.SearchShortcut(shortcut, ctl, message)) return true;
             }
             return false;
         }
