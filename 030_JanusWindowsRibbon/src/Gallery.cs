@@ -289,8 +289,7 @@ namespace Janus.Windows.Ribbon
 					this.UpdateParent();
 					this.OnSelectedItemChanged(EventArgs.Empty);
 
-					// (The ribbon keeps no selection notifier or gallery selection event of its own:
-					// the gallery's SelectedItemChanged above is the one raised.)
+					// The gallery's SelectedItemChanged (above) is the selection event.
 				}
 			}
 		}

@@ -116,9 +116,8 @@ namespace Janus.Windows.Ribbon
             defaultTexts = new string[enumSize];
 
             // One default per RibbonBuiltInText value: the caption buttons' tool tips (JNSCD) and the
-            // entries of the quick access customize menu (Ribbon.ShowQuickCustomizeMenu). (The list
-            // also named texts the enumeration does not hold: QuickAccessToolbarTooltip, Help,
-            // Collapse, Expand, ShowQuickAccessPopup, ShowRibbon, AddCustomControl, SubMenuItem.)
+            // entries of the quick access menus (Ribbon.ShowQuickCustomizeMenu and the customize
+            // button's menu).
             defaultTexts[(int)RibbonBuiltInText.Minimize] = "Minimize";
             defaultTexts[(int)RibbonBuiltInText.Maximize] = "Maximize";
             defaultTexts[(int)RibbonBuiltInText.Close] = "Close";

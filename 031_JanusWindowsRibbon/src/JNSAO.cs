@@ -8,8 +8,8 @@ namespace Janus.Windows.Ribbon
 	{
 		private bool showPressed;
 		// The hot glow's alpha (255: fully hot; below, JNSBY paints the glow faded over the normal
-		// face) and whether the glow shows without the mouse over the button. Nothing in the build
-		// animates them yet: the button paints fully hot or not at all.
+		// face) and whether the glow shows without the mouse over the button. Nothing animates
+		// them: the button paints fully hot or not at all.
 		internal byte na;
 		internal bool my;
 		public JNSAO(Ribbon ribbon) : base((Control)ribbon)

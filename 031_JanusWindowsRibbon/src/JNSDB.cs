@@ -28,10 +28,8 @@ namespace Janus.Windows.Ribbon
             }
         }
         // The bar's items, customize button, overflow button and bounds are JNSBI's items,
-        // customizeItem, popupItem and bounds (this file named them _tabPanels, _contextCaption,
-        // _keyTipItem and _contentRect); an item is shown while its mn is set and ml holds its
-        // bounds, as in JNSBI. (Its items' CaptionVisible flags, which nothing read, are gone, as
-        // JNSBI's hasBigSize.)
+        // customizeItem, popupItem and bounds; an item is shown while its mn is set and ml holds
+        // its bounds, as in JNSBI.
         public override void Shrink(Graphics g)
         {
             if (customizeItem != null && customizeItem.mn)

@@ -59,8 +59,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-        // The space between the group's buttons. (The first-commit file also spaced a text-only
-        // style 2 pixels apart and 2 in from the left; no button style of this ribbon is text only.)
+        // The space between the group's buttons.
         private int ButtonGroupDistance
 		{
 			get

@@ -1442,7 +1442,6 @@ namespace Janus.Windows.Ribbon
                         componentChangeService.ComponentRename -= ComponentRenamed;
                 }
                 base.Site = value;
-                // (No commands collection editor exists in the build to refresh here.)
                 if(value != null)
                 {
                     IComponentChangeService componentChangeService = ((IComponentChangeService)value.GetService(typeof(IComponentChangeService)));
