@@ -200,7 +200,7 @@ namespace Janus.Windows.Ribbon
 			((IMouseEventTarget)((JNSW)this).Command).InvokeMouseDown(e);
 			if (e.Button == MouseButtons.Left && this.Command().Enabled)
 			{
-				if (this.Command().DropDownStyle == DropDownButtonStyle.None)
+				if (this.Command().DropDownStyle == DropDownButtonStyle.DropDown)
 				{
 					if (!this.DroppedDown)
 					{
