@@ -29,9 +29,11 @@ namespace Janus.Windows.Ribbon
             get
             {
                 string text = "";
-                GalleryGroup group = Owner as GalleryGroup;
-                if (group != null && group.PopupGallery != null)
-                    text = group.PopupGallery.DialogButtonSuperTipSettings.HeaderText;
+                // The dialog button belongs to its group element (JNSAT), whose group holds the
+                // button's super tip, as Ribbon.ShowSuperTip reads it.
+                JNSAT groupElement = LayoutItemOwner as JNSAT;
+                if (groupElement != null && groupElement.Group != null)
+                    text = groupElement.Group.DialogButtonSuperTipSettings.HeaderText;
                 if (text != null && text.Length > 0)
                     return text;
                 return base.AccessibleName;
@@ -103,17 +105,18 @@ namespace Janus.Windows.Ribbon
                 if (value != base.Hot)
                 {
                     base.Hot = value;
-                    GalleryGroup group = Owner as GalleryGroup;
-                    if (group != null && group.PopupGallery.Ribbon != null)
+                    // The ribbon shows the group's dialog button super tip while the button is hot.
+                    JNSAT groupElement = LayoutItemOwner as JNSAT;
+                    if (groupElement != null && groupElement.Group != null && groupElement.Group.Ribbon != null)
                     {
                         if (value)
                         {
-                            group.PopupGallery.Ribbon.d(null);
-                            group.PopupGallery.Ribbon.d(this);
+                            groupElement.Group.Ribbon.ShowSuperTip(null);
+                            groupElement.Group.Ribbon.ShowSuperTip(this);
                         }
                         else
                         {
-                            group.PopupGallery.Ribbon.d(null);
+                            groupElement.Group.Ribbon.ShowSuperTip(null);
                         }
                     }
                 }
