@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 {
     class CommandSeparator : JNSW
     {
-        public CommandSeparator(CommandBase command, RibbonLayoutItem owner, JNSW layoutItemOwner) : base(command, owner, layoutItemOwner)
+        public CommandSeparator(CommandBase command, ICommandHost owner, JNSW layoutItemOwner) : base(command, owner, layoutItemOwner)
         {
         }
 
