@@ -237,6 +237,10 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // Where the key tip goes on the item: 0 above it, 1 in its middle, otherwise below it
+        // (counted modulo 3 past 3).
+        internal int KeyTipAttempt { get; set; }
+
         public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
         {
             int x = 0;
