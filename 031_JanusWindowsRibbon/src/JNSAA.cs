@@ -27,6 +27,17 @@ namespace Janus.Windows.Ribbon
 			return this.selectedItem;
 		}
 
+		// The child item whose bounds hold a point, or null.
+		internal JNSW a(int x, int y)
+		{
+			foreach (JNSW item in this.CommandLayoutItems)
+			{
+				if (item.ml.Contains(x, y))
+					return item;
+			}
+			return null;
+		}
+
 		internal void a(JNSW item)
 		{
 			if (this.selectedItem == item)

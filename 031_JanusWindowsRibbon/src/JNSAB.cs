@@ -25,7 +25,7 @@ namespace Janus.Windows.Ribbon
         {
             if (((JNSW) this).Owner != null)
             {
-                return this.ng.SelectedItem;
+                return ((JNSW) this).Owner.SelectedItem;
             }
             return null;
         }
@@ -87,12 +87,12 @@ namespace Janus.Windows.Ribbon
                 else
                 {
                     this.Width = 0;
-                    this.a(0);
+                    this.AssignItemWidth(0);
                     return;
                 }
             }
             this.Width = val + 12;
-            this.a(this.Width);
+            this.AssignItemWidth(this.Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int barHeight)
