@@ -109,7 +109,7 @@ namespace Janus.Windows.Ribbon
             base.OnBeforePaint();
             if (CheckBox != null && this.Ribbon != null)
             {
-                checkbox.ForeColor = this.Ribbon.ColorTable.TextColor;
+                checkbox.ForeColor = this.Ribbon.ForeColorDark;
                 checkbox.OfficeColorScheme = StyleConverter.Convert(this.Ribbon.OfficeColorScheme);
                 checkbox.OfficeCustomColor = this.Ribbon.OfficeCustomColor;
             }
