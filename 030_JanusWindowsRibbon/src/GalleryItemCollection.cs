@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
                 propertyValue.DeserializeObject(item);
                 source.Add(item);
                 // Index is assigned from the layout order, not from the item's previous position.
-                item.a(index);
+                item.Index = index;
                 index += 1;
                 propertyValue = reader["Items" + index];
             }
@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
         private void UpdateIndices()
         {
             for (int i=0;i<Count;i++)
-                ((GalleryItem)List[i]).a(i);
+                ((GalleryItem)List[i]).Index = i;
         }
         #endregion
 
@@ -574,7 +574,7 @@ namespace Janus.Windows.Ribbon
             // an oldItem that is not in the list gives index -1 and the setter throws
             // ArgumentOutOfRangeException.
             List[index] = newItem;
-            newItem.a(index);
+            newItem.Index = index;
         }
     }
 }

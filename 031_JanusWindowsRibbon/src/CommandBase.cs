@@ -705,6 +705,10 @@ namespace Janus.Windows.Ribbon
             get { return x; }
         }
   
+        // The command's position in the collection that holds it, kept by the collection as
+        // commands are read, inserted, sorted or swapped.
+        internal int Index { get; set; }
+
         internal void SetX(int value)
         {
             x = value;

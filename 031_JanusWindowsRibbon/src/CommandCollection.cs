@@ -99,7 +99,7 @@ namespace Janus.Windows.Ribbon
 
                 propertyValue.DeserializeObject(command);
                 deserialized.Add(command);
-                command.CollectionIndex = index;
+                command.Index = index;
                 index++;
                 propertyValue = reader["Command" + index];
             }
@@ -452,7 +452,7 @@ namespace Janus.Windows.Ribbon
                 CommandBase c = (CommandBase)List[i];
                 if (c.CommandsOwner == this)
                 {
-                    c.CollectionIndex = i;
+                    c.Index = i;
                 }
             }
         }
@@ -741,7 +741,7 @@ namespace Janus.Windows.Ribbon
             int index = List.IndexOf(fromCommand);
             List[index] = toCommand;
             // Setează noua comandă ca fiind pe același index cu cea veche.
-            toCommand.CollectionIndex = index;
+            toCommand.Index = index;
         }
     }
 }

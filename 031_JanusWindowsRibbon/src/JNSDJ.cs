@@ -1033,7 +1033,7 @@ namespace Janus.Windows.Ribbon
 			else if (component is CommandBase)
 			{
 				CommandBase button = (CommandBase)component;
-				tag = "t:" + button.BaseIndex + ";";
+				tag = "t:" + button.Index + ";";
 				if (button.Key.Length > 0)
 					tag += "k:'" + button.Key + "';";
 			}

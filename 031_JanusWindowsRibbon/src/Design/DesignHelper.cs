@@ -190,7 +190,8 @@ namespace Janus.Windows.Ribbon.Design
 
         public static void ShowFileMenu(Ribbon ribbon)
         {
-            ribbon.ShowFileMenu_DesignTime();
+            // The file menu is the application (control box) menu under the application button.
+            ribbon.ax();
         }
 
         public static bool OwnerCanParentCommandType(object owner, CommandType commandType)
@@ -224,12 +225,12 @@ namespace Janus.Windows.Ribbon.Design
 
         public static int GetSmallItemHeight(RibbonContextMenu cm)
         {
-            return cm.SmallItemHeight;
+            return ((ICommandHost)cm).SmallItemHeight;
         }
 
         public static void ShowBackStageMenu(Ribbon ribbon)
         {
-            ribbon.ShowBackstageMenu_DesignTime();
+            ribbon.ShowBackstage();
         }
 
         /// <summary>
