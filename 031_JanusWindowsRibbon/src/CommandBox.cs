@@ -194,8 +194,8 @@ namespace Janus.Windows.Ribbon
             boxStyle = BoxStyle.Vertical;
             itemsSpace = 0;
             autoSize = true;
-            mergeType = CommandMergeType.MergeItems;
-            MergeType = mergeType;
+            defaultMergeType = CommandMergeType.MergeItems;
+            MergeType = defaultMergeType;
         }
         private void Initialize()
         {

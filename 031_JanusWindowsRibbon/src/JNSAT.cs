@@ -2021,23 +2021,25 @@ namespace Janus.Windows.Ribbon
                         && Ribbon.bem.ProcessMouseMove(this.ml.X + this.ml.Width / 2);
                 }
 
-                if (selectedItem.Owner != this)
+                // An element inside a container of the group (a button group, a command box) moves
+                // through that container; otherwise the walk goes up to the group's own element.
+                if (selectedItem.LayoutItemOwner != this)
                 {
-                    if (selectedItem.Owner is ILayoutNavigator)
+                    if (selectedItem.LayoutItemOwner is ILayoutNavigator)
                     {
-                        return ((ILayoutNavigator)selectedItem.Owner).MoveDown(selectedItem);
+                        return ((ILayoutNavigator)selectedItem.LayoutItemOwner).MoveDown(selectedItem);
                     }
                     else
                     {
-                        selectedItem = selectedItem.Owner;
+                        selectedItem = selectedItem.LayoutItemOwner;
                         while (selectedItem != null)
                         {
-                            if (selectedItem.Owner == this)
+                            if (selectedItem.LayoutItemOwner == this)
                             {
                                 break;
                             }
 
-                            selectedItem = selectedItem.Owner;
+                            selectedItem = selectedItem.LayoutItemOwner;
                         }
                     }
                 }
@@ -2089,23 +2091,25 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                if (selectedItem.Owner != this)
+                // An element inside a container of the group (a button group, a command box) moves
+                // through that container; otherwise the walk goes up to the group's own element.
+                if (selectedItem.LayoutItemOwner != this)
                 {
-                    if (selectedItem.Owner is ILayoutNavigator)
+                    if (selectedItem.LayoutItemOwner is ILayoutNavigator)
                     {
-                        return ((ILayoutNavigator)selectedItem.Owner).MoveUp(selectedItem);
+                        return ((ILayoutNavigator)selectedItem.LayoutItemOwner).MoveUp(selectedItem);
                     }
                     else
                     {
-                        selectedItem = selectedItem.Owner;
+                        selectedItem = selectedItem.LayoutItemOwner;
                         while (selectedItem != null)
                         {
-                            if (selectedItem.Owner == this)
+                            if (selectedItem.LayoutItemOwner == this)
                             {
                                 break;
                             }
 
-                            selectedItem = selectedItem.Owner;
+                            selectedItem = selectedItem.LayoutItemOwner;
                         }
                     }
                 }

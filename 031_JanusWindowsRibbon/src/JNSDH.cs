@@ -240,7 +240,7 @@ namespace Janus.Windows.Ribbon
             }
             Width = totalWidth;
             
-            base.SetFullItemWidth(Width);
+            base.AssignItemWidth(Width);
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
