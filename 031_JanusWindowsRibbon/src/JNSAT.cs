@@ -2062,7 +2062,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (dialogBox != null)
                     {
-                        Ribbon.OnLayoutCommandMouseDown(dialogBox);
+                        Owner.ActiveInputItem = dialogBox;
                         return true;
                     }
                     else if (Ribbon.bem != null
@@ -2085,7 +2085,7 @@ namespace Janus.Windows.Ribbon
                 groupIndex = 0;
                 if (dialogBox != null)
                 {
-                    Ribbon.OnLayoutCommandMouseDown(dialogBox);
+                    Owner.ActiveInputItem = dialogBox;
                     return true;
                 }
             }

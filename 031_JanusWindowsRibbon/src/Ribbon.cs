@@ -1477,10 +1477,12 @@ namespace Janus.Windows.Ribbon
             set { mouseDownItem = value; }
         }
 
+        // The element the keyboard moves to in the groups and the quick access bar: the ribbon's
+        // focused item, drawn hot (l() and a(item)).
         JNSW ICommandHost.ActiveInputItem
         {
-            get { return activeInputItem; }
-            set { activeInputItem = value; }
+            get { return l(); }
+            set { a(value); }
         }
 
         JNSW ICommandHost.SelectedItem

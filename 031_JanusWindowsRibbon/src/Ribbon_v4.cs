@@ -146,7 +146,6 @@ namespace Janus.Windows.Ribbon
         private bool showToolTips = true;
         private JNSW focusItem;
         private JNSW mouseDownItem;
-        private JNSW activeInputItem;
         private JNSW selectedItem;
         private JNSO childMenu;
         internal RibbonContextMenu bgp;
