@@ -1717,7 +1717,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else if (item.Tab != null && item.Tab.Enabled)
                     {
-                        this.ribbon.Z();
+                        this.ribbon.HideSuperTip();
                         if (this.ribbon.bhg == item)
                         {
                             this.ribbon.bhh = true;
@@ -1759,7 +1759,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        this.ribbon.Z();
+                        this.ribbon.HideSuperTip();
                     }
                 }
             }

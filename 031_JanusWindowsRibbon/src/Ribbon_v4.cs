@@ -1492,7 +1492,7 @@ namespace Janus.Windows.Ribbon
                             // Escape, the arrows and Tab return straight away, handled only when
                             // m() is true. These keys never reach ProcessShortcut below.
                             case Keys.Escape:
-                                Z();
+                                HideSuperTip();
                                 if (m())
                                 {
                                     KeyTipsBack();
