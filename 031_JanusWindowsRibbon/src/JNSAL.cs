@@ -129,7 +129,9 @@ namespace Janus.Windows.Ribbon
                         return false;
                     }
 
-                    if (!tab.Ribbon.Minimized || tab.Ribbon.G())
+                    // A minimized ribbon shows its selected tab only while the minimized popup
+                    // (JNSBJ, the ribbon's child menu then) is open.
+                    if (!tab.Ribbon.Minimized || tab.Ribbon.ChildMenu is JNSBJ)
                     {
                         return tab.Selected;
                     }
