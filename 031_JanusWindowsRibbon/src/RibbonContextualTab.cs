@@ -940,7 +940,7 @@ namespace Janus.Windows.Ribbon
                     for (int i = 0; i < this.tabs.Count; i++)
                     {
                         RibbonTab tab = this.tabs[i];
-                        tab.SetOwner(null);
+                        tab.ParentCommandContainer = null;
                         tab.Dispose();
                     }
                 }
