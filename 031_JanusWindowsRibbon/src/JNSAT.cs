@@ -1337,9 +1337,11 @@ namespace Janus.Windows.Ribbon
 
             Rectangle r2 = r;
             Color topBottomColorWhite = colorScheme.DarkTabGroupTopColor2;
-            if (Ribbon.IsContextual)
+            // The selected tab of a contextual tab set tints the group with the set's colour (as the
+            // tab item does).
+            if (Ribbon.SelectedTab != null && Ribbon.SelectedTab.ParentCommandContainer is RibbonContextualTab)
             {
-                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
+                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.ParentCommandContainer).BackColor;
                 topBottomColorWhite = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
@@ -1399,9 +1401,11 @@ namespace Janus.Windows.Ribbon
 
             Rectangle r2 = r;
             Color endColor = colorScheme.DarkTabGroupTopColor2;
-            if (Ribbon.IsContextual)
+            // The selected tab of a contextual tab set tints the group with the set's colour (as the
+            // tab item does).
+            if (Ribbon.SelectedTab != null && Ribbon.SelectedTab.ParentCommandContainer is RibbonContextualTab)
             {
-                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
+                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.ParentCommandContainer).BackColor;
                 endColor = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
