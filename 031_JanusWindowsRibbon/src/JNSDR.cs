@@ -1155,7 +1155,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return;
                 }
-                Color color = JNSDJ.BlendColors(group.Command.BackColor, Color.White, 0.75f);
+                Color color = JNSDJ.BlendColors(group.ContextualTab.BackColor, Color.White, 0.75f);
                 LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rect, Color.FromArgb(170, color), Color.FromArgb(5, color), LinearGradientMode.Vertical);
                 var positions = new float[5];
                 positions[1] = 0.5f;
@@ -1180,7 +1180,7 @@ namespace Janus.Windows.Ribbon
             }
             extraHeight = ((this.ribbon != null) ? this.ribbon.bgq : 0);
             System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(bounds.X, bounds.Y - extraHeight, bounds.Width, bounds.Height + extraHeight);
-            LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(rect3, group.Command.BackColor, Color.FromArgb(20, group.Command.BackColor), LinearGradientMode.Vertical);
+            LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(rect3, group.ContextualTab.BackColor, Color.FromArgb(20, group.ContextualTab.BackColor), LinearGradientMode.Vertical);
             var positions2 = new float[5];
             positions2[1] = 0.5f;
             positions2[2] = 0.51f;
