@@ -368,7 +368,8 @@ namespace Janus.Windows.Ribbon
 					{
 						if (item.ml.Top < this.ml.Top || item.ml.Bottom > this.ml.Bottom)
 						{
-							(item as JNSCT).InitPanelLayoutItems();
+							// A container item outside the panel takes its control off the menu.
+							(item as JNSCT).RemoveControl();
 						}
 					}
 					cy += panelItemHeight;
