@@ -293,7 +293,6 @@ namespace Janus.Windows.Ribbon
                 foreach (JNSW item in this.items)
                 {
                     item.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
-                    item.hasBigSize = !this.ribbon.Minimized && item.hasBigSize;
                     totalItemSize += item.Width;
                 }
 
@@ -305,7 +304,6 @@ namespace Janus.Windows.Ribbon
                 if (this.customizeItem != null)
                 {
                     this.customizeItem.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
-                    this.customizeItem.hasBigSize = !this.ribbon.Minimized;
                     totalItemSize += this.customizeItem.Width;
                 }
 
