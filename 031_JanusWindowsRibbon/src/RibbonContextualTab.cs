@@ -772,7 +772,7 @@ namespace Janus.Windows.Ribbon
 
             foreach (RibbonTab tab in this.Tabs)
             {
-                if (tab.HandleShortCut(shortcut, ctl, message)) return true;
+                if (tab.SearchShortcut(shortcut, ctl, message)) return true;
             }
             return false;
         }
@@ -940,7 +940,7 @@ namespace Janus.Windows.Ribbon
                     for (int i = 0; i < this.tabs.Count; i++)
                     {
                         RibbonTab tab = this.tabs[i];
-                        tab.SetOwner(null);
+                        tab.ParentCommandContainer = null;
                         tab.Dispose();
                     }
                 }
