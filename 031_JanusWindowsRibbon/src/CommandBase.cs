@@ -392,14 +392,6 @@ namespace Janus.Windows.Ribbon
         internal Ribbon loadLayoutTo;
         internal CommandBase holderCommand;
 
-        // The command's place in the collection that owns it (CommandCollection keeps it).
-        internal int CollectionIndex
-        {
-            get { return this.collectionIndex; }
-            set { this.collectionIndex = value; }
-        }
-        private int collectionIndex = -1;
-
         // The place the command had before an MDI merge, which the unmerge's sort (JNSCH) restores;
         // -1 while none is recorded.
         private int mergedIndex = -1;
@@ -734,6 +726,10 @@ namespace Janus.Windows.Ribbon
             get { return x; }
         }
   
+        // The command's position in the collection that holds it, kept by the collection as
+        // commands are read, inserted, sorted or swapped.
+        internal int Index { get; set; }
+
         internal void SetX(int value)
         {
             x = value;

@@ -1717,7 +1717,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else if (item.Tab != null && item.Tab.Enabled)
                     {
-                        this.ribbon.Z();
+                        this.ribbon.HideSuperTip();
                         if (this.ribbon.bhg == item)
                         {
                             this.ribbon.bhh = true;
@@ -1759,7 +1759,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        this.ribbon.Z();
+                        this.ribbon.HideSuperTip();
                     }
                 }
             }
@@ -1794,7 +1794,9 @@ namespace Janus.Windows.Ribbon
                 JNSAL item = this.GetItemAt(e.X, e.Y);
                 if (e.Button == MouseButtons.Right && item == this.pressedItem)
                 {
-                    this.ribbon.a((CommandBase)null, false);
+                    // A right click on a tab: the customize menu without a command (as the quick
+                    // access bar does outside its items).
+                    this.ribbon.ShowQuickCustomizeMenu(null);
                 }
                 if (item != null)
                 {

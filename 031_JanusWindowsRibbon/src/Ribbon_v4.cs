@@ -146,7 +146,6 @@ namespace Janus.Windows.Ribbon
         private bool showToolTips = true;
         private JNSW focusItem;
         private JNSW mouseDownItem;
-        private JNSW activeInputItem;
         private JNSW selectedItem;
         private JNSO childMenu;
         internal RibbonContextMenu bgp;
@@ -1536,7 +1535,7 @@ namespace Janus.Windows.Ribbon
                             // Escape, the arrows and Tab return straight away, handled only when
                             // m() is true. These keys never reach ProcessShortcut below.
                             case Keys.Escape:
-                                Z();
+                                HideSuperTip();
                                 if (m())
                                 {
                                     KeyTipsBack();

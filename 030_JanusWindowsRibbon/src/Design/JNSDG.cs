@@ -645,7 +645,7 @@ namespace Janus.Windows.Ribbon.Design
             else if (obj is CommandBase)
             {
                 CommandBase button = ((CommandBase)(obj));
-                text = global::a.bjq("ᓄ") + button.CollectionIndex + global::a.bjq("ᓆ");
+                text = global::a.bjq("ᓄ") + button.Index + global::a.bjq("ᓆ");
                 if (button.Key.Length > 0)
                     text += global::a.bjq("ᒉᒖᒉᒐ") + button.Key +
                         global::a.bjq("ᒐ");
