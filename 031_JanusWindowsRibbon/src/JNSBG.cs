@@ -167,7 +167,8 @@ namespace Janus.Windows.Ribbon
 				pushed = false;
 			}
 
-			if (DroppedDown)
+			// The panel whose quick customize menu is open draws selected.
+			if (this.Owner.ChildMenu != null && this.Owner.MouseDownItem == this)
 			{
 				pushed = false;
 				selected = true;
