@@ -766,7 +766,8 @@ namespace Janus.Windows.Ribbon
             int subHeight = Owner.SmallItemHeight * Owner.MaxItemRows;
             foreach (JNSDK group in groupLayout)
             {
-                group.AdjustHeigh(subHeight, Group.ItemsSpace);
+                // JNSDK.ComputeLayout spreads the items of a sub group's last column over the height.
+                group.ComputeLayout(subHeight, Group.ItemsSpace);
             }
         }
 
@@ -1336,9 +1337,11 @@ namespace Janus.Windows.Ribbon
 
             Rectangle r2 = r;
             Color topBottomColorWhite = colorScheme.DarkTabGroupTopColor2;
-            if (Ribbon.IsContextual)
+            // The selected tab of a contextual tab set tints the group with the set's colour (as the
+            // tab item does).
+            if (Ribbon.SelectedTab != null && Ribbon.SelectedTab.ParentCommandContainer is RibbonContextualTab)
             {
-                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
+                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.ParentCommandContainer).BackColor;
                 topBottomColorWhite = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
@@ -1398,9 +1401,11 @@ namespace Janus.Windows.Ribbon
 
             Rectangle r2 = r;
             Color endColor = colorScheme.DarkTabGroupTopColor2;
-            if (Ribbon.IsContextual)
+            // The selected tab of a contextual tab set tints the group with the set's colour (as the
+            // tab item does).
+            if (Ribbon.SelectedTab != null && Ribbon.SelectedTab.ParentCommandContainer is RibbonContextualTab)
             {
-                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
+                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.ParentCommandContainer).BackColor;
                 endColor = Color.FromArgb(178, JNSDJ.BlendColors(Color.White, JNSDJ.BlendColors(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
             }
 
@@ -2020,23 +2025,25 @@ namespace Janus.Windows.Ribbon
                         && Ribbon.bem.ProcessMouseMove(this.ml.X + this.ml.Width / 2);
                 }
 
-                if (selectedItem.Owner != this)
+                // An element inside a container of the group (a button group, a command box) moves
+                // through that container; otherwise the walk goes up to the group's own element.
+                if (selectedItem.LayoutItemOwner != this)
                 {
-                    if (selectedItem.Owner is ILayoutNavigator)
+                    if (selectedItem.LayoutItemOwner is ILayoutNavigator)
                     {
-                        return ((ILayoutNavigator)selectedItem.Owner).MoveDown(selectedItem);
+                        return ((ILayoutNavigator)selectedItem.LayoutItemOwner).MoveDown(selectedItem);
                     }
                     else
                     {
-                        selectedItem = selectedItem.Owner;
+                        selectedItem = selectedItem.LayoutItemOwner;
                         while (selectedItem != null)
                         {
-                            if (selectedItem.Owner == this)
+                            if (selectedItem.LayoutItemOwner == this)
                             {
                                 break;
                             }
 
-                            selectedItem = selectedItem.Owner;
+                            selectedItem = selectedItem.LayoutItemOwner;
                         }
                     }
                 }
@@ -2059,7 +2066,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (dialogBox != null)
                     {
-                        Ribbon.OnLayoutCommandMouseDown(dialogBox);
+                        Owner.ActiveInputItem = dialogBox;
                         return true;
                     }
                     else if (Ribbon.bem != null
@@ -2082,29 +2089,31 @@ namespace Janus.Windows.Ribbon
                 groupIndex = 0;
                 if (dialogBox != null)
                 {
-                    Ribbon.OnLayoutCommandMouseDown(dialogBox);
+                    Owner.ActiveInputItem = dialogBox;
                     return true;
                 }
             }
             else
             {
-                if (selectedItem.Owner != this)
+                // An element inside a container of the group (a button group, a command box) moves
+                // through that container; otherwise the walk goes up to the group's own element.
+                if (selectedItem.LayoutItemOwner != this)
                 {
-                    if (selectedItem.Owner is ILayoutNavigator)
+                    if (selectedItem.LayoutItemOwner is ILayoutNavigator)
                     {
-                        return ((ILayoutNavigator)selectedItem.Owner).MoveUp(selectedItem);
+                        return ((ILayoutNavigator)selectedItem.LayoutItemOwner).MoveUp(selectedItem);
                     }
                     else
                     {
-                        selectedItem = selectedItem.Owner;
+                        selectedItem = selectedItem.LayoutItemOwner;
                         while (selectedItem != null)
                         {
-                            if (selectedItem.Owner == this)
+                            if (selectedItem.LayoutItemOwner == this)
                             {
                                 break;
                             }
 
-                            selectedItem = selectedItem.Owner;
+                            selectedItem = selectedItem.LayoutItemOwner;
                         }
                     }
                 }
