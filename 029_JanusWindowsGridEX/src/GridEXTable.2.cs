@@ -765,7 +765,9 @@ namespace Janus.Windows.GridEX
                 {
                     // DESIGN LAYOUT: Parent Level.
                     ROW.Height += colHeaderHeight;
-                    extraWidth = this.AddIndentItems(ROW, parentRow, false, true);
+                    // The headers over the root rows (no row of their own) cover the indent of the rows below them;
+                    // AddIndentItems has no row to indent for.
+                    extraWidth = parentRow == null ? GetGroupIndent(true) : this.AddIndentItems(ROW, parentRow, false, true);
                     foreach (Janus.Windows.GridEX.Internal.LayoutItem i in ROW.Items)
                     {
                         i.Visible = rowIndex == 0;
