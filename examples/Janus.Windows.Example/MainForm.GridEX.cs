@@ -31,6 +31,8 @@ namespace Janus.Windows.Example
             gridEX1.DataSource = data;
             gridEX1.DataMember = "Customers";
             gridEX1.RetrieveStructure(true);
+            // The customers' orders show under each customer, behind its expand box.
+            gridEX1.Hierarchical = true;
             gridEX1.RecordNavigator = true;
             AddSample(gridEX1);
         }

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
@@ -133,6 +134,53 @@ namespace Janus.Windows.GridEX.Tests
 			XDo("mousemove --sync " + last.X + " " + last.Y + " click 1");
 
 			Assert.Equal(2, grid.Row);
+		}
+
+		[Fact]
+		public void ClickingARowsExpandBoxShowsItsChildRowsAndClickingAgainHidesThem()
+		{
+			DataSet data = new DataSet("Shop");
+			DataTable customers = data.Tables.Add("Customers");
+			customers.Columns.Add("Id", typeof(int));
+			customers.Columns.Add("Name", typeof(string));
+			customers.Rows.Add(1, "Alpha");
+			customers.Rows.Add(2, "Beta");
+			DataTable orders = data.Tables.Add("Orders");
+			orders.Columns.Add("CustomerId", typeof(int));
+			orders.Columns.Add("Amount", typeof(decimal));
+			orders.Rows.Add(1, 10m);
+			orders.Rows.Add(1, 12.5m);
+			data.Relations.Add("CustomerOrders", customers.Columns["Id"], orders.Columns["CustomerId"]);
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = data;
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure(true);
+			grid.Hierarchical = true;
+			Application.DoEvents();
+			Assert.Equal(2, grid.RowCount);
+
+			// The first expand box down the left of the grid is the first customer's.
+			Point box = Point.Empty;
+			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
+			{
+				for (int x = 0; x < 40 && box.IsEmpty; x++)
+				{
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						box = new Point(x + 4, y + 4);
+				}
+			}
+			Assert.False(box.IsEmpty);
+			Point screen = grid.PointToScreen(box);
+
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+			Assert.True(grid.GetRow(0).Expanded);
+			Assert.Equal(4, grid.RowCount);
+
+			// Apart from the first click, so that the two make no double click.
+			Thread.Sleep(SystemInformation.DoubleClickTime + 100);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+			Assert.False(grid.GetRow(0).Expanded);
+			Assert.Equal(2, grid.RowCount);
 		}
 	}
 }

@@ -238,10 +238,31 @@ namespace Janus.Windows.GridEX.Data
 			throw new System.InvalidOperationException();
 		}
 
+		// Whether a row shows an expand box: it has children, or (its child rows loaded, as once it was expanded) one
+		// of its child tables' rows holds a visible row; HasChildren does not look into a leaf child table's rows.
 		internal static bool e( Janus.Data.JanusRow r )
 		{
 			if (r.HasChildren())
 				return true;
+			if (!r.ChildrenLoaded || r.Rows == null)
+				return false;
+			foreach (Janus.Data.JanusRow child in r.Rows)
+			{
+				if (child is Janus.Data.JanusTableRow)
+				{
+					if (child.Rows == null)
+						continue;
+					foreach (Janus.Data.JanusRow grandChild in child.Rows)
+					{
+						if (grandChild.Visible)
+							return true;
+					}
+				}
+				else if (child.Visible)
+				{
+					return true;
+				}
+			}
 			return false;
 		}
 	}
