@@ -76,6 +76,38 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void ExporterInCheckedRowsModeWritesOnlyTheCheckedRows()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.GetRow(1).IsChecked = true;
+
+			GridEXExporter exporter = new GridEXExporter();
+			exporter.GridEX = grid;
+			exporter.ExportMode = ExportMode.CheckedRows;
+			MemoryStream stream = new MemoryStream();
+			exporter.Export(stream);
+			string xml = Encoding.UTF8.GetString(stream.ToArray());
+
+			Assert.Contains("Beta", xml);
+			Assert.DoesNotContain("Alpha", xml);
+			Assert.DoesNotContain("Gamma", xml);
+		}
+
+		[Fact]
+		public void GetClipStringGivesTheSelectedRowUnderItsColumnHeaders()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.Row = 2;
+			Application.DoEvents();
+
+			string clip = grid.GetClipString();
+
+			Assert.Contains("Name", clip);
+			Assert.Contains("Gamma", clip);
+			Assert.DoesNotContain("Alpha", clip);
+		}
+
+		[Fact]
 		public void PrintDocumentPrintsTheGridsRowsOnPages()
 		{
 			GridEX grid = CreateShownGrid();
