@@ -759,6 +759,9 @@ namespace Janus.Windows.GridEX
 							OnFirstChange(new RowActionEventArgs(xq));
 						}
 
+						// The row now holds a change (DataChanged): the first change is raised once, and the row's
+						// edit is written when it is left or UpdateData runs.
+						xq.DataChanged = true;
 						f(xq);
 					}
 

@@ -452,8 +452,8 @@ namespace Janus.Windows.GridEX
 									// current culture. Other strings go through JNSCK. A
 									// non-string value that is not assignable tries JNSCK, then
 									// Convert.ChangeType, so a long 5 for an int column becomes 5
-									// if JNSCK returns null.
-									if (value != null && value != DBNull.Value && value.GetType() != t)
+									// if JNSCK returns null. A column of no known type takes the value as it is.
+									if (value != null && value != DBNull.Value && t != null && value.GetType() != t)
 									{
 										string str = value as string;
 										if (str != null)
@@ -1126,6 +1126,10 @@ namespace Janus.Windows.GridEX
 		/// and from a for other rows; with refreshList and child items (buttons), their visibility is
 		/// refreshed (UpdateButtonsVisibility) and the item repainted first.
 		/// </summary>
+		// Where the cell editor was last placed: the cell and the area it may use.
+		private Rectangle editorCellBounds;
+		private Rectangle editorAreaBounds;
+
 		private void updateEditControl(bool refreshList)
 		{
 			if (ya != null || !vj)
@@ -1179,10 +1183,15 @@ namespace Janus.Windows.GridEX
 						clientRectangle.Height = vt - clientRectangle.Top;
 
 					// The old bounds are invalidated before the move, so the spot the editor
-					// leaves is repainted.
-					Invalidate(xz.Bounds);
-
-                    xz.SetBounds(cellRectangle, clientRectangle);
+					// leaves is repainted. An editor already shown where it goes stays as it is: the paint that
+					// places it again (OnPaint) would otherwise invalidate the grid, and paint again, for ever.
+					if (!xz.Visible || cellRectangle != this.editorCellBounds || clientRectangle != this.editorAreaBounds)
+					{
+						Invalidate(xz.Bounds);
+						xz.SetBounds(cellRectangle, clientRectangle);
+						this.editorCellBounds = cellRectangle;
+						this.editorAreaBounds = clientRectangle;
+					}
 				 
 	                Size size = cellStyle.ExcludeGridLines(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes).Size;
 					xz.SetComboVirtualWidth(size.Width);

@@ -271,7 +271,25 @@ namespace Janus.Windows.GridEX
 		public bool UseHeaderSelector { get; set; }
 
 		// Data and comparison.
-		public Type Type { get; set; }
+		// The type of the column's values: the one set, else a bound column's field type (its property descriptor),
+		// else the type of its DataTypeCode (none for Object).
+		private Type type;
+
+		public Type Type
+		{
+			get
+			{
+				if (this.type != null)
+					return this.type;
+				System.ComponentModel.PropertyDescriptor descriptor = this.BoundMode == ColumnBoundMode.Bound ? this.BasePropertyDescriptor : null;
+				if (descriptor != null)
+					return descriptor.PropertyType;
+				if (this.DataTypeCode == TypeCode.Object || this.DataTypeCode == TypeCode.Empty || this.DataTypeCode == TypeCode.DBNull)
+					return null;
+				return Type.GetType("System." + this.DataTypeCode.ToString());
+			}
+			set { this.type = value; }
+		}
 		public TypeCode DataTypeCode { get; set; } = TypeCode.Object;
 		public ColumnBoundMode BoundMode { get; set; } = ColumnBoundMode.Bound;
 		public ColumnCompareTarget CompareTarget { get; set; }

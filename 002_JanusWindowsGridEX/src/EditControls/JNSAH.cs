@@ -12,8 +12,13 @@ namespace Janus.Windows.GridEX.EditControls
 		private const int ES_AUTOHSCROLL = 0x0080;
 		private const int WM_CHAR = 0x0102;
 
+		// Set once the text box is built: Mono asks for CreateParams from the base text box's constructor, before the
+		// text box's document (which Multiline reads) exists.
+		private readonly bool constructed;
+
 		internal JNSAH() : base(false)
 		{
+			this.constructed = true;
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -50,7 +55,7 @@ namespace Janus.Windows.GridEX.EditControls
 			get	
 			{
 				CreateParams cp = base.CreateParams;
-				if (!Multiline && TextAlign == HorizontalAlignment.Left)
+				if (this.constructed && !Multiline && TextAlign == HorizontalAlignment.Left)
 				{
 					if ((cp.Style & ES_AUTOVSCROLL) != 0)
 						cp.Style ^= ES_AUTOVSCROLL;

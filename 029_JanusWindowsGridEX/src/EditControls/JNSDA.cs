@@ -33,10 +33,11 @@ namespace Janus.Windows.GridEX.EditControls
 		/// <summary>
 		/// Sets the value list whose items the editor offers (null for a plain text editor).
 		/// </summary>
+		// The editor keeps its text box with or without a list (EditControlBase's DropDownButtonVisible is whether the
+		// text area shows: off, a text cell's editor had no text box to type in).
 		internal void a(GridEXValueListItemCollection valueList)
 		{
 			this.valueList = valueList;
-			this.DropDownButtonVisible = valueList != null;
 		}
 
 		/// <summary>

@@ -1,0 +1,98 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.GridEX;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// Moving the current row: the Move methods, Find, the keyboard and what HitTest tells of a point.
+	public partial class GridEXTests
+	{
+		[Fact]
+		public void MoveMethodsChangeTheCurrentRow()
+		{
+			GridEX grid = CreateBoundCustomers();
+
+			grid.MoveFirst();
+			Assert.Equal(0, grid.Row);
+			grid.MoveNext();
+			Assert.Equal(1, grid.Row);
+			grid.MoveLast();
+			Assert.Equal(2, grid.Row);
+			grid.MovePrevious();
+			Assert.Equal(1, grid.Row);
+			grid.MoveTo(0);
+			Assert.Equal(0, grid.Row);
+			Assert.Equal("Alpha", grid.GetRow().Cells["Name"].Value);
+		}
+
+		[Fact]
+		public void FindMakesTheFirstMatchingRowCurrent()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.MoveFirst();
+
+			Assert.True(grid.Find(grid.RootTable.Columns["Name"], ConditionOperator.Equal, "Gamma", 0, 1));
+			Assert.Equal(2, grid.Row);
+			Assert.False(grid.Find(grid.RootTable.Columns["Name"], ConditionOperator.Equal, "Delta", 0, 1));
+			Assert.Equal(2, grid.Row);
+		}
+
+		[Fact]
+		public void ArrowKeysMoveTheCurrentRow()
+		{
+			GridEX grid = CreateBoundCustomers();
+			// Without editing, so that the click leaves the focus on the grid rather than on a cell's editor.
+			grid.AllowEdit = InheritableBoolean.False;
+			Point header = FindHeaderRow(grid);
+			// A click on the first row's cell gives the grid the focus and makes that row current.
+			Point cell = grid.PointToScreen(new Point(header.X + 10, header.Y + 20));
+			XDo("mousemove --sync " + cell.X + " " + cell.Y + " click 1");
+			Assert.Equal(0, grid.Row);
+
+			XDo("key Down");
+			Assert.Equal(1, grid.Row);
+			XDo("key Down");
+			Assert.Equal(2, grid.Row);
+			XDo("key Up");
+			Assert.Equal(1, grid.Row);
+		}
+
+		[Fact]
+		public void HitTestTellsTheAreaUnderAPoint()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Point header = FindHeaderRow(grid);
+			Assert.NotEqual(Point.Empty, header);
+
+			Assert.Equal(GridArea.ColumnHeader, grid.HitTest(header.X + 10, header.Y));
+			Assert.Equal(GridArea.Cell, grid.HitTest(header.X + 10, header.Y + 20));
+			Assert.Equal(GridArea.GroupByBox, grid.HitTest(header.X + 10, 4));
+			Assert.Equal(GridArea.BackGround, grid.HitTest(grid.Width / 2, grid.Height - 40));
+			Assert.Equal(GridArea.None, grid.HitTest(-5, -5));
+		}
+
+		[Fact]
+		public void TextTypedInAClickedCellIsWrittenToTheRowByUpdateData()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Point header = FindHeaderRow(grid);
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			int x = header.X;
+			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != name)
+				x++;
+			// A click on the first row's Name cell makes the row current and opens the cell's editor.
+			Point cell = grid.PointToScreen(new Point(x + 10, header.Y + 20));
+			XDo("mousemove --sync " + cell.X + " " + cell.Y + " click 1");
+			Assert.Equal(0, grid.Row);
+			Assert.Equal(EditMode.EditOn, grid.EditMode);
+
+			XDo("key ctrl+a");
+			XDo("type --delay 20 Omega");
+			Assert.True(grid.UpdateData());
+
+			Assert.Equal("Omega", grid.GetRow(0).Cells["Name"].Value);
+		}
+	}
+}
