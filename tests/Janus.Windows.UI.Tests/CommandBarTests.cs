@@ -123,12 +123,13 @@ namespace Janus.Windows.UI.Tests
 		[Fact]
 		public void MenuDropDownItemClickRaisesCommandClick()
 		{
-			ClickCommand(form.MenuBar, "cmdFile");
 			UICommand newFile = form.Manager.Commands["cmdNew"];
 			Rectangle file = form.MenuBar.GetCommandBounds(form.MenuBar.Commands["cmdFile"]);
-			// The first item of the drop-down lies just below the File button.
+			Point title = form.MenuBar.PointToScreen(new Point(file.Left + file.Width / 2, file.Top + file.Height / 2));
+			// The first item of the drop-down lies just below the File button. The open menu holds the
+			// thread in its own loop until an item is picked, so both clicks go in one run of xdotool.
 			Point p = form.MenuBar.PointToScreen(new Point(file.Left + 20, file.Bottom + 12));
-			XDo("mousemove " + p.X + " " + p.Y + " click 1");
+			XDo("mousemove " + title.X + " " + title.Y + " click 1 sleep 0.5 mousemove " + p.X + " " + p.Y + " click 1");
 			Assert.Equal(new[] { newFile.Key }, form.Clicked.ToArray());
 		}
 
@@ -157,8 +158,8 @@ namespace Janus.Windows.UI.Tests
 			};
 			Pump();
 			Point at = panel.PointToScreen(new Point(100, 100));
-			XDo("mousemove " + at.X + " " + at.Y + " click 3");
-			XDo("mousemove " + (at.X + 20) + " " + (at.Y + 12) + " click 1");
+			// The menu holds the thread in its own loop until an item is picked: one run of xdotool opens it and picks.
+			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 mousemove " + (at.X + 20) + " " + (at.Y + 12) + " click 1");
 			Assert.Equal(new[] { "cmdCopy" }, form.Clicked.ToArray());
 		}
 

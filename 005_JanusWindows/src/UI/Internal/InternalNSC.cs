@@ -87,6 +87,8 @@ namespace Janus.Windows.UI.Internal
             loCreateParams.Height = puBounds.Height;
             loCreateParams.Width = puBounds.Width;
             loCreateParams.Parent = IntPtr.Zero;
+            // The shadow has no caption; an empty one, since Mono cannot make a window with none.
+            loCreateParams.Caption = "";
             // WS_POPUP with no parent gives a window that has no owner, so the shadow floats over
             // other windows independently of the menu.
             loCreateParams.Style = unchecked((int)(0x80000000)); // WS_POPUP

@@ -23,6 +23,9 @@ namespace Janus.Windows.UI.Internal
 			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
 			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : ownerSize);
 
+			// The window is made hidden, so that showing it below maps it: a window made with the popup styles
+			// (which leave out WS_VISIBLE) while the control counts as visible is never shown under Mono.
+			Visible = false;
 			using (Graphics graphics = CreateGraphics())
 			{
 				a(graphics);
