@@ -3,8 +3,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	// Shortcut keys: while the manager's form is active, a key pressed with its modifiers is offered to the
-	// bars and then the context menus, whose ProcessShortcut clicks the command with that shortcut.
+	// Shortcut keys: while a window of the manager's form has the keyboard, a key pressed with its modifiers is offered to the
+	// bars and then the context menus, whose ProcessShortcut clicks the command with that shortcut. A bar looks
+	// through the manager's commands, which hold the commands of every menu level.
 	public partial class UICommandManager : IMessageFilter
 	{
 		private const int WM_KEYDOWN = 0x100;
@@ -35,17 +36,19 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN)
 				return false;
+			// The key must go to a window of the manager's form (Form.ActiveForm stays empty where no window
+			// manager activates forms).
 			Form form = this.Form;
-			if (form == null || form.IsDisposed || Form.ActiveForm != form)
+			Control sender = Control.FromHandle(m.HWnd);
+			if (form == null || form.IsDisposed || sender == null || sender.FindForm() != form)
 				return false;
 			Keys key = ((Keys)(int)(long)m.WParam & Keys.KeyCode) | Control.ModifierKeys;
 			Shortcut shortcut = (Shortcut)key;
 			if (!Enum.IsDefined(typeof(Shortcut), shortcut))
 				return false;
-			Control sender = Control.FromHandle(m.HWnd);
 			foreach (UICommandBar bar in _commandBars)
 			{
-				if (bar.ProcessShortcut(shortcut, bar.Commands, sender, m))
+				if (bar.ProcessShortcut(shortcut, _commands, sender, m))
 					return true;
 			}
 			foreach (UIContextMenu menu in _contextMenus)
