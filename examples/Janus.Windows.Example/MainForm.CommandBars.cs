@@ -65,7 +65,7 @@ namespace Janus.Windows.Example
             Panel commandsPanel = new Panel();
             commandsPanel.Name = "commandsPanel";
             commandsPanel.Size = new Size(220, 90);
-            commandsPanel.BorderStyle = BorderStyle.FixedSingle;
+            commandsPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             TextBox editBox = new TextBox();
             editBox.Text = "Right-click me";
             editBox.Location = new Point(8, 8);
