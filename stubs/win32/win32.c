@@ -43,6 +43,16 @@ static int (*pGdipCreateFromXDrawable_linux)(XID, void *, void **);
 static int (*pGdipDrawImageRectI)(void *, void *, int, int, int, int);
 static int (*pGdipGetImageWidth)(void *, unsigned *);
 static int (*pGdipGetImageHeight)(void *, unsigned *);
+static int (*pGdipBitmapGetPixel)(void *, int, int, unsigned *);
+/* libX11 and libXext: the 1-bit mask that gives a layered window the shape of the pixels it paints */
+static XID (*pXCreatePixmap)(void *, XID, unsigned, unsigned, unsigned);
+static int (*pXFreePixmap)(void *, XID);
+static void *(*pXCreateGC)(void *, XID, unsigned long, void *);
+static int (*pXFreeGC)(void *, void *);
+static int (*pXSetForeground)(void *, void *, unsigned long);
+static int (*pXFillRectangle)(void *, XID, void *, int, int, unsigned, unsigned);
+static int (*pXDrawPoint)(void *, XID, void *, int, int);
+static void (*pXShapeCombineMask)(void *, XID, int, int, int, XID, int);
 
 static void *display;
 static int loaded;
@@ -61,12 +71,18 @@ static int init(void)
 			LOAD(x11, XUnmapWindow); LOAD(x11, XMoveWindow); LOAD(x11, XResizeWindow); LOAD(x11, XReparentWindow);
 			LOAD(x11, XGetWindowAttributes); LOAD(x11, XTranslateCoordinates); LOAD(x11, XQueryTree);
 			LOAD(x11, XFree); LOAD(x11, XDefaultDepth); LOAD(x11, XDefaultRootWindow);
+			LOAD(x11, XCreatePixmap); LOAD(x11, XFreePixmap); LOAD(x11, XCreateGC); LOAD(x11, XFreeGC);
+			LOAD(x11, XSetForeground); LOAD(x11, XFillRectangle); LOAD(x11, XDrawPoint);
+			void *xext = dlopen("libXext.so.6", RTLD_LAZY);
+			if (xext)
+				LOAD(xext, XShapeCombineMask);
 			display = pXOpenDisplay(NULL);
 		}
 		if (gdip) {
 			LOAD(gdip, GdipCreateBitmapFromScan0); LOAD(gdip, GdipGetImageGraphicsContext);
 			LOAD(gdip, GdipDeleteGraphics); LOAD(gdip, GdipDisposeImage); LOAD(gdip, GdipCreateFromXDrawable_linux);
 			LOAD(gdip, GdipDrawImageRectI); LOAD(gdip, GdipGetImageWidth); LOAD(gdip, GdipGetImageHeight);
+			LOAD(gdip, GdipBitmapGetPixel);
 		}
 		loaded = 1;
 	}
@@ -197,6 +213,32 @@ HANDLE DeleteObject(HANDLE obj)
 }
 
 /* Moves the window to the destination and paints the memory DC's bitmap on it (no alpha blending with the screen). */
+/* X has no per-pixel alpha without a compositing manager: a layered window takes the shape of the pixels its
+ * bitmap paints (alpha above zero), so the parts it leaves see-through (a menu shadow's inside) let what lies
+ * below show and take the mouse. */
+static void shape_to_bitmap(XID hwnd, void *bitmap, unsigned width, unsigned height, int sx, int sy)
+{
+	XID top, mask;
+	void *gc;
+	if (pXShapeCombineMask == NULL || pGdipBitmapGetPixel == NULL || pXCreatePixmap == NULL || width == 0 || height == 0)
+		return;
+	top = top_window(hwnd);
+	mask = pXCreatePixmap(display, top, width, height, 1);
+	gc = pXCreateGC(display, mask, 0, NULL);
+	pXSetForeground(display, gc, 0);
+	pXFillRectangle(display, mask, gc, 0, 0, width, height);
+	pXSetForeground(display, gc, 1);
+	for (unsigned y = 0; y < height; y++)
+		for (unsigned x = 0; x < width; x++) {
+			unsigned argb = 0;
+			if (pGdipBitmapGetPixel(bitmap, (int)x + sx, (int)y + sy, &argb) == 0 && (argb >> 24) != 0)
+				pXDrawPoint(display, mask, gc, (int)x, (int)y);
+		}
+	pXShapeCombineMask(display, top, 0, 0, 0, mask, 0);
+	pXFreeGC(display, gc);
+	pXFreePixmap(display, mask);
+}
+
 int UpdateLayeredWindow(HANDLE hwnd, HANDLE hdcDst, POINTAPI *pos, SIZEAPI *size, HANDLE hdcSrc, POINTAPI *src,
 	int key, void *blend, int flags)
 {
@@ -210,6 +252,7 @@ int UpdateLayeredWindow(HANDLE hwnd, HANDLE hdcDst, POINTAPI *pos, SIZEAPI *size
 	if (dc != NULL && dc->bitmap != NULL) {
 		pGdipGetImageWidth(dc->bitmap, &width);
 		pGdipGetImageHeight(dc->bitmap, &height);
+		shape_to_bitmap((XID)(uintptr_t)hwnd, dc->bitmap, width, height, src ? src->x : 0, src ? src->y : 0);
 		pGdipCreateFromXDrawable_linux((XID)(uintptr_t)hwnd, display, &graphics);
 		if (graphics != NULL) {
 			pGdipDrawImageRectI(graphics, dc->bitmap, src ? -src->x : 0, src ? -src->y : 0, width, height);

@@ -50,6 +50,8 @@ namespace Janus.Windows.UI.Internal
 			}
 
 			Visible = true;
+			// The menu is fully shown: from now on a release of the left button on an item clicks it.
+			bzc = true;
 			if (u() != null && !u().AssociatedPopupForms.Contains(this))
 				u().AssociatedPopupForms.Add(this);
 			if (!(cao is JNSCT))
