@@ -132,6 +132,10 @@ namespace Janus.Windows.UI
 			return ReleaseCapture();
 		}
 
+		// Destroys a window that no NativeWindow holds any more (the menu shadow's).
+		[System.Runtime.InteropServices.DllImport("User32")]
+		internal static extern bool DestroyWindow(IntPtr hWnd);
+
 		// Waits until a message arrives in the queue.
 		internal static bool csk()
 		{

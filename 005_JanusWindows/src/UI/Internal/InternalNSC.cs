@@ -276,6 +276,15 @@ namespace Janus.Windows.UI.Internal
             this.UpdateLayer();
         }
 
+        // The shadow lets its window go and then destroys it (Mono destroys no window through a NativeWindow
+        // that is not a control's).
+        public override void DestroyHandle()
+        {
+            IntPtr handle = Handle;
+            ReleaseHandle();
+            BRARORA.DestroyWindow(handle);
+        }
+
         // The popup menu creates and moves its shadow under these names.
         internal void a(Rectangle puBounds, bool pbSelected, VisualStyle puStyle)
         {
