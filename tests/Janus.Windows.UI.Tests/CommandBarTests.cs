@@ -176,9 +176,9 @@ namespace Janus.Windows.UI.Tests
 			box.Focus();
 			box.SelectAll();
 			Point at = box.PointToScreen(new Point(10, 5));
-			XDo("mousemove " + at.X + " " + at.Y + " click 3");
-			// Undo, Cut, Copy, Paste, Delete, Select All: Cut is the second item.
-			XDo("mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
+			// Undo, Cut, Copy, Paste, Delete, Select All: Cut is the second item. The open menu holds the thread in
+			// its own loop until an item is picked, so one run of xdotool opens it and picks.
+			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
 			Assert.Equal("", box.Text);
 		}
 	}
