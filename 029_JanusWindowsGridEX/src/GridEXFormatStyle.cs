@@ -81,9 +81,31 @@ namespace Janus.Windows.GridEX
 			return this.owner;
 		}
 
+		// The colours drawn: the style's own, else, for a grid's predefined style, the grid's default colour of that
+		// style in its visual style (back colour, its gradient and text colour).
 		internal Color GetBackColor()
 		{
-			return this.BackColor;
+			GridEX grid = this.GetDefaultsGrid(this.BackColor);
+			return grid == null ? this.BackColor : grid.a(this.predefinedStyle);
+		}
+
+		internal Color GetBackColorGradient()
+		{
+			GridEX grid = this.GetDefaultsGrid(this.BackColorGradient);
+			return grid == null ? this.BackColorGradient : grid.b(this.predefinedStyle);
+		}
+
+		internal Color GetForeColor()
+		{
+			GridEX grid = this.GetDefaultsGrid(this.ForeColor);
+			return grid == null ? this.ForeColor : grid.c(this.predefinedStyle);
+		}
+
+		private GridEX GetDefaultsGrid(Color own)
+		{
+			if (!own.IsEmpty || this.predefinedStyle == PredefinedStyle.None || this.owner == null)
+				return null;
+			return this.owner.GridEX;
 		}
 
 		// A format condition's style laid on the style an earlier condition gave: merged over it when the condition
@@ -131,15 +153,50 @@ namespace Janus.Windows.GridEX
 			this.ClearCache();
 		}
 
-		// A new style with this style's values, overridden by the values the given style sets.
+		// A new style with this style's values, overridden by the values the given style sets. A colour a grid's
+		// predefined style leaves empty is the grid's colour for that kind of area (its visual style's, GridEX.a/b/c),
+		// on either side.
 		internal GridEXFormatStyle Merge(GridEXFormatStyle style)
 		{
 			GridEXFormatStyle merged = new GridEXFormatStyle(this);
+			merged.FillPredefinedColors(this);
 			if (style != null)
 			{
-				merged.CopyFrom(style, true);
+				if (style.IsGridPredefinedStyle())
+				{
+					GridEXFormatStyle filled = new GridEXFormatStyle(style);
+					filled.FillPredefinedColors(style);
+					merged.CopyFrom(filled, true);
+				}
+				else
+				{
+					merged.CopyFrom(style, true);
+				}
 			}
 			return merged;
+		}
+
+		// Whether the style is one of a grid's own predefined styles (a table's predefined styles lay only what
+		// they set over the grid's).
+		private bool IsGridPredefinedStyle()
+		{
+			return this.predefinedStyle != PredefinedStyle.None && this.owner is GridEX;
+		}
+
+		// The back, gradient and text colours left empty take the grid's colours for the predefined style of source.
+		private void FillPredefinedColors(GridEXFormatStyle source)
+		{
+			if (!source.IsGridPredefinedStyle())
+			{
+				return;
+			}
+			GridEX grid = (GridEX)source.owner;
+			if (this.BackColor.IsEmpty)
+				this.BackColor = grid.a(source.predefinedStyle);
+			if (this.BackColorGradient.IsEmpty)
+				this.BackColorGradient = grid.b(source.predefinedStyle);
+			if (this.ForeColor.IsEmpty)
+				this.ForeColor = grid.c(source.predefinedStyle);
 		}
 
 		// A copy of the style for printing on the document: while the document translates system colours, the
@@ -238,14 +295,16 @@ namespace Janus.Windows.GridEX
 		// The brush that fills a rectangle with the style's back color, or its gradient; null with no back color.
 		internal Brush GetBackBrush(Rectangle rect)
 		{
-			if (this.BackColor.IsEmpty)
+			Color backColor = this.GetBackColor();
+			if (backColor.IsEmpty)
 			{
 				return null;
 			}
-			Color back = this.Alpha < 255 ? Color.FromArgb(this.Alpha, this.BackColor) : this.BackColor;
-			if (!this.BackColorGradient.IsEmpty && rect.Width > 0 && rect.Height > 0)
+			Color back = this.Alpha < 255 ? Color.FromArgb(this.Alpha, backColor) : backColor;
+			Color backGradient = this.GetBackColorGradient();
+			if (!backGradient.IsEmpty && rect.Width > 0 && rect.Height > 0)
 			{
-				Color gradient = this.Alpha < 255 ? Color.FromArgb(this.Alpha, this.BackColorGradient) : this.BackColorGradient;
+				Color gradient = this.Alpha < 255 ? Color.FromArgb(this.Alpha, backGradient) : backGradient;
 				return new System.Drawing.Drawing2D.LinearGradientBrush(rect, back, gradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
 			}
 			return new SolidBrush(back);
