@@ -149,6 +149,22 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void UndockingAPanelLikeACaptionDoubleClickFloatsItAndDockingPutsItBack()
+		{
+			explorer.UndockPanel();
+			Application.DoEvents();
+			Assert.Equal(PanelDockState.Floating, explorer.DockState);
+			Assert.NotNull(explorer.FloatingWindow);
+			Assert.Same(explorer.FloatingWindow, explorer.Parent);
+
+			explorer.DockPanel();
+			Application.DoEvents();
+			Assert.Null(explorer.FloatingWindow);
+			Assert.Same(form, explorer.Parent);
+			Assert.Equal(DockStyle.Left, explorer.Dock);
+		}
+
+		[Fact]
 		public void ClosingAPanelIsCancelledByThePanelClosingHandlerAndReportedOnceItCloses()
 		{
 			bool cancel = true;

@@ -617,8 +617,11 @@ namespace Janus.Windows.UI.Dock
 			UpdateAutoHideStrip();
 		}
 
+		// A panel docked or undocked (DockPanel, UndockPanel, a caption double click) moves to its new holder:
+		// a floating window, or the container.
 		internal void OnPanelDockStatusChanged(UIPanelBase panel)
 		{
+			panel.OnHolderChanged();
 			UpdateLayout();
 		}
 
