@@ -1155,7 +1155,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return;
                 }
-                Color color = JNSDJ.BlendColors(group.Command.BackColor, Color.White, 0.75f);
+                Color color = JNSDJ.BlendColors(group.ContextualTab.BackColor, Color.White, 0.75f);
                 LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rect, Color.FromArgb(170, color), Color.FromArgb(5, color), LinearGradientMode.Vertical);
                 var positions = new float[5];
                 positions[1] = 0.5f;
@@ -1180,7 +1180,7 @@ namespace Janus.Windows.Ribbon
             }
             extraHeight = ((this.ribbon != null) ? this.ribbon.bgq : 0);
             System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(bounds.X, bounds.Y - extraHeight, bounds.Width, bounds.Height + extraHeight);
-            LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(rect3, group.Command.BackColor, Color.FromArgb(20, group.Command.BackColor), LinearGradientMode.Vertical);
+            LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(rect3, group.ContextualTab.BackColor, Color.FromArgb(20, group.ContextualTab.BackColor), LinearGradientMode.Vertical);
             var positions2 = new float[5];
             positions2[1] = 0.5f;
             positions2[2] = 0.51f;
@@ -1427,7 +1427,7 @@ namespace Janus.Windows.Ribbon
             graphics.Clip = clip;
             region.Dispose();
             System.Drawing.Rectangle topBoundsRect = bounds;
-            topBoundsRect.Height = this.ribbon.E().Height;
+            topBoundsRect.Height = this.ribbon.BodyBounds.Height;
             if (topBoundsRect.Height == 0)
             {
                 topBoundsRect.Height = 69;
@@ -1535,7 +1535,7 @@ namespace Janus.Windows.Ribbon
             graphics.Clip = clip;
             region.Dispose();
             System.Drawing.Rectangle topBoundsRect = bounds;
-            topBoundsRect.Height = this.ribbon.E().Height;
+            topBoundsRect.Height = this.ribbon.BodyBounds.Height;
             if (topBoundsRect.Height == 0)
             {
                 topBoundsRect.Height = 69;
@@ -1717,7 +1717,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else if (item.Tab != null && item.Tab.Enabled)
                     {
-                        this.ribbon.Z();
+                        this.ribbon.HideSuperTip();
                         if (this.ribbon.bhg == item)
                         {
                             this.ribbon.bhh = true;
@@ -1759,7 +1759,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        this.ribbon.Z();
+                        this.ribbon.HideSuperTip();
                     }
                 }
             }
@@ -1794,7 +1794,9 @@ namespace Janus.Windows.Ribbon
                 JNSAL item = this.GetItemAt(e.X, e.Y);
                 if (e.Button == MouseButtons.Right && item == this.pressedItem)
                 {
-                    this.ribbon.a((CommandBase)null, false);
+                    // A right click on a tab: the customize menu without a command (as the quick
+                    // access bar does outside its items).
+                    this.ribbon.ShowQuickCustomizeMenu(null);
                 }
                 if (item != null)
                 {
