@@ -2,23 +2,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.UI.StatusBar;
 using Xunit;
+using static Janus.Windows.UI.Tests.UserInput;
 
 namespace Janus.Windows.UI.Tests
 {
 	// Job 6: a UIStatusBar with a text panel that springs, a progress panel and a panel holding a control.
 	public class StatusBarTests
 	{
-		// The trial notice the status bar shows without a licence, closed as its user closes it.
-		private static void CloseTrialNotice()
-		{
-			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
-			{
-				Form f = Application.OpenForms[i];
-				if (f.GetType().Name == "DesignTimeWarning")
-					f.Close();
-			}
-		}
-
 		[Fact]
 		public void PanelsAreLaidOutAcrossTheBarAndAControlPanelHoldsItsControl()
 		{
@@ -71,6 +61,35 @@ namespace Janus.Windows.UI.Tests
 				Application.DoEvents();
 				Assert.True(text.Bounds.Width >= textWidth + 100);
 				CloseTrialNotice();
+			}
+		}
+
+		[Fact]
+		public void AClickOnAPanelRaisesPanelClickWithThatPanel()
+		{
+			using (Form form = new Form())
+			{
+				form.ClientSize = new Size(600, 200);
+				form.StartPosition = FormStartPosition.Manual;
+				form.Location = new Point(0, 0);
+				UIStatusBar bar = new UIStatusBar();
+				CloseTrialNotice();
+				UIStatusBarPanel text = new UIStatusBarPanel("Ready");
+				text.AutoSize = StatusBarPanelAutoSize.Spring;
+				UIStatusBarPanel mode = new UIStatusBarPanel("INS");
+				mode.Width = 80;
+				bar.Panels.Add(text);
+				bar.Panels.Add(mode);
+				UIStatusBarPanel clicked = null;
+				bar.PanelClick += delegate(object sender, StatusBarEventArgs e) { clicked = e.Panel; };
+				form.Controls.Add(bar);
+				form.Show();
+				Pump();
+
+				Point p = bar.PointToScreen(new Point(mode.Bounds.X + mode.Bounds.Width / 2, bar.Height / 2));
+				XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+
+				Assert.Same(mode, clicked);
 			}
 		}
 	}

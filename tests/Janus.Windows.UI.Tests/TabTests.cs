@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Janus.Windows.UI.Tab;
 using Xunit;
+using static Janus.Windows.UI.Tests.UserInput;
 
 namespace Janus.Windows.UI.Tests
 {
@@ -30,16 +31,6 @@ namespace Janus.Windows.UI.Tests
 					if (tab.GetTabAt(x, y) == page)
 						return new Point(x + 2, y + 2);
 			return Point.Empty;
-		}
-
-		private static void CloseTrialNotice()
-		{
-			for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
-			{
-				Form f = Application.OpenForms[i];
-				if (f.GetType().Name == "DesignTimeWarning")
-					f.Close();
-			}
 		}
 
 		[Fact]
