@@ -4,7 +4,8 @@
  * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
  * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
  * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames and the
- * window-style and window-DC calls of the tabbed MDI client and the tooltip's DestroyWindow (below). */
+ * window-style and window-DC calls of the tabbed MDI client, the tooltip's DestroyWindow and the status bar's
+ * GetKeyboardState (below). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <string.h>
@@ -112,4 +113,37 @@ int DestroyWindow(HANDLE hwnd)
 	args[0] = &hwnd;
 	p_mono_runtime_invoke(destroy_window, 0, args, &exception);
 	return exception == 0;
+}
+
+/* GetKeyboardState for the status bar's toggle-key panels: the X keyboard's lock indicators (Caps Lock, Num Lock and
+ * Scroll Lock, the first three of the core keyboard's indicators) as the toggled state of those keys; no other key
+ * is reported down. */
+int GetKeyboardState(unsigned char *states)
+{
+	static void *display;
+	static void *(*open_display)(const char *);
+	static int (*indicator_state)(void *, unsigned, unsigned *);
+	unsigned indicators = 0;
+	if (states == 0)
+		return 0;
+	memset(states, 0, 256);
+	if (!indicator_state) {
+		void *x11 = dlopen("libX11.so.6", RTLD_LAZY);
+		if (x11) {
+			open_display = dlsym(x11, "XOpenDisplay");
+			indicator_state = dlsym(x11, "XkbGetIndicatorState");
+		}
+	}
+	if (!display && open_display)
+		display = open_display(0);
+	/* XkbUseCoreKbd is 0x0100; Success is 0. */
+	if (display && indicator_state && indicator_state(display, 0x0100, &indicators) == 0) {
+		if (indicators & 1)
+			states[0x14] = 1;
+		if (indicators & 2)
+			states[0x90] = 1;
+		if (indicators & 4)
+			states[0x91] = 1;
+	}
+	return 1;
 }
