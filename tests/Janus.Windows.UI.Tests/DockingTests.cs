@@ -165,6 +165,26 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void APanelDraggedByItsCaptionFloatsAndDraggedToTheWindowEdgeDocksThereAgain()
+		{
+			Point caption = explorer.PointToScreen(new Point(60, 8));
+			UserInput.XDo("mousemove --sync " + caption.X + " " + caption.Y + " mousedown 1");
+			UserInput.XDo("mousemove --sync " + (caption.X + 20) + " " + (caption.Y + 20));
+			UserInput.XDo("mousemove --sync 400 300 mouseup 1");
+			Assert.Equal(PanelDockState.Floating, explorer.DockState);
+			Assert.Same(explorer.FloatingWindow, explorer.Parent);
+
+			caption = explorer.PointToScreen(new Point(40, 8));
+			Point edge = form.PointToScreen(new Point(4, 300));
+			UserInput.XDo("mousemove --sync " + caption.X + " " + caption.Y + " mousedown 1");
+			UserInput.XDo("mousemove --sync " + (caption.X + 20) + " " + (caption.Y + 20));
+			UserInput.XDo("mousemove --sync " + edge.X + " " + edge.Y + " mouseup 1");
+			Assert.Equal(PanelDockState.Docked, explorer.DockState);
+			Assert.Same(form, explorer.Parent);
+			Assert.Equal(DockStyle.Left, explorer.Dock);
+		}
+
+		[Fact]
 		public void ClosingAPanelIsCancelledByThePanelClosingHandlerAndReportedOnceItCloses()
 		{
 			bool cancel = true;
