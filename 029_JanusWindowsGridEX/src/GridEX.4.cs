@@ -408,6 +408,8 @@ namespace Janus.Windows.GridEX
          // property that reaches them is used.
          xo = new JNSA(this);
          uh = new Janus.Windows.GridEX.Data.JNSAB(this);
+         // The grid's tables: none until a root table is set.
+         xv = n((GridEXTable)null);
          builtInTextList = new GridEXBuiltInTextList(this);
          formatedImages = new ArrayList();
          controlStyle = new ControlStyle(this);
