@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX
 
             if (backBrush != null)
             {
-                Rectangle rect2 = Rectangle.Intersect(GetRowsBounds(), rect);
+                Rectangle rect2 = Rectangle.Intersect(ClientRectangle, rect);
                 if (!rect2.IsEmpty)
                     g.FillRectangle(backBrush, rect2);
             }
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
             foreach (LayoutItem item in rowElement.avy)
             {
                 Rectangle rect3 = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                rect3 = Rectangle.Intersect(rect3, GetRowsBounds());
+                rect3 = Rectangle.Intersect(rect3, ClientRectangle);
 
                 switch (item.ItemType)
                 {
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
                                 // When the layering returns the same object, nothing is passed to
                                 // cjq.
                                 GridEXFormatStyle headerStyle = hotHeaderFormatStyle.Merge(item.Column.HeaderStyle);
-                                DrawRow(g, item, headerStyle, GetRowsBounds());
+                                DrawRow(g, item, headerStyle, ClientRectangle);
                                 if (headerStyle != hotHeaderFormatStyle)
                                     headerStyle.Dispose();
                             }
@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX
                                     hotFormatStyle = formatting.Merge(aau);
                                 else
                                     hotFormatStyle = formatting;
-                                DrawRow(g, item, hotFormatStyle, GetRowsBounds());
+                                DrawRow(g, item, hotFormatStyle, ClientRectangle);
 
                                 // Styles are passed to cjq in reverse order of creation, each only
                                 // when it is a new object. The chain stops at formatStyle2, which
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
                             else
                             {
                                 // Card cells without a column use the card-body style directly.
-                                DrawRow(g, item, formatStyle2, GetRowsBounds());
+                                DrawRow(g, item, formatStyle2, ClientRectangle);
                             }
                         }
 
@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX
                         // row and selection styling never reach it.
                         GridEXFormatStyle formatStyle1 = new GridEXFormatStyle();
 
-                        DrawRow(g, item, formatStyle1, GetRowsBounds());
+                        DrawRow(g, item, formatStyle1, ClientRectangle);
 
                         break;
                     case LayoutItemType.CardCaption:
@@ -162,19 +162,19 @@ namespace Janus.Windows.GridEX
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
                             GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.a());
-                            DrawRow(g, item, captionStyle, GetRowsBounds());
+                            DrawRow(g, item, captionStyle, ClientRectangle);
                             break;
                         }
 
                     case LayoutItemType.CardExpandBox:
                         {
-                            DrawRow(g, item, rowFormatStyle, GetRowsBounds());
+                            DrawRow(g, item, rowFormatStyle, ClientRectangle);
                             break;
                         }
 
                     default:
                         {
-                            DrawRow(g, item, headerFormatStyle, GetRowsBounds());
+                            DrawRow(g, item, headerFormatStyle, ClientRectangle);
                             break;
                         }
                 }
@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX
             // The previous clip is restored before the temporary region is disposed.
             if (controlStyle.Stylers.Cards.GetOffice2007Renderer() != null && ys)
             {
-                Region clipRegion = new Region(GetRowsBounds());
+                Region clipRegion = new Region(ClientRectangle);
                 Region originalClip = g.Clip;
                 g.Clip = clipRegion;
 
@@ -463,25 +463,16 @@ namespace Janus.Windows.GridEX
         /// Draws nothing when the band is empty or lies outside o(). The background is painted for
         /// a new layout item that carries no row and no column.
         /// </summary>
-        // The band the group-by box is painted in: in table view the fixed area above the rows (the rows' area, vs
-        // to vt, starts under it), the client area in the other views.
-        private Rectangle GetGroupByBoxBounds()
-        {
-            if (viewMode == Janus.Windows.GridEX.View.TableView)
-                return Rectangle.FromLTRB(ClientRectangle.Left, ClientRectangle.Top, ClientRectangle.Right, vs);
-            return ClientRectangle;
-        }
-
         internal void DrawGroupByBoxBackground(Graphics g, bool printing)
         {
             Rectangle boxRect = ClientRectangleGroupByBox;
             if (boxRect.IsEmpty)
                 return;
 
-            if (!Rectangle.Intersect(GetGroupByBoxBounds(), boxRect).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, boxRect).IsEmpty)
             {
                 GridEXFormatStyle boxStyle = this.GroupByBoxFormatStyle;
-                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, GetGroupByBoxBounds());
+                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, ClientRectangle);
             }
 
         }
@@ -498,7 +489,7 @@ namespace Janus.Windows.GridEX
             rect.Height = layout.Height;
             rect.Y = layout.Location.Y;
 
-            if (!Rectangle.Intersect(GetGroupByBoxBounds(), rect).IsEmpty)
+            if (!Rectangle.Intersect(ClientRectangle, rect).IsEmpty)
             {
                 foreach (LayoutItem item in layout.items)
                 {
@@ -506,7 +497,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
 
-                        DrawRow(g, item, itemStyle, GetGroupByBoxBounds());
+                        DrawRow(g, item, itemStyle, ClientRectangle);
 
                         itemStyle.Dispose();
                     }
@@ -522,7 +513,7 @@ namespace Janus.Windows.GridEX
                         else
                             hotItemStyle = new GridEXFormatStyle(itemStyle);
 
-                        DrawRow(g, item, hotItemStyle, GetGroupByBoxBounds());
+                        DrawRow(g, item, hotItemStyle, ClientRectangle);
                         hotItemStyle.Dispose();
                         itemStyle.Dispose();
                     }
@@ -537,7 +528,7 @@ namespace Janus.Windows.GridEX
                     {
                         itemStyle = this.GetGroupByBoxInfoFormatStyle(item.Table);
                         Rectangle itemRect = this.AdjustCalcRectangle(item.GetBounds(), item.Scrollable);
-                        DrawRow(g, item, itemStyle, GetGroupByBoxBounds());
+                        DrawRow(g, item, itemStyle, ClientRectangle);
                         itemStyle.Dispose();
                     }
                 }

@@ -42,20 +42,22 @@ namespace Janus.Windows.GridEX
 			get { return this.horizontalScrollBar; }
 		}
 
-		// Whether the layout shows the scroll bar: what the last layout placed, known even while the control (or
-		// its form) is not shown yet, when the bars' own Visible reads false.
+		// Whether the layout shows the vertical scroll bar: what the last layout placed, known even while the control
+		// (or its form) is not shown yet, when the bar's own Visible reads false.
 		internal bool IsVerticalScrollBarVisible
 		{
 			get { return this.verticalScrollBarShown; }
 		}
 
+		// Whether the grid has asked for the horizontal scroll bar (its own state, also while the control itself is
+		// hidden, as a drop-down's list is until it drops down, and also when ScrollBars leaves it out: the layout
+		// pass that asks for it then lays out once, not forever).
 		internal bool IsHorizontalScrollBarVisible
 		{
-			get { return this.horizontalScrollBarShown; }
+			get { return this.horizontalScrollBarWanted; }
 		}
 
 		private bool verticalScrollBarShown;
-		private bool horizontalScrollBarShown;
 
 		// Asks for the vertical scroll bar; ScrollBars decides whether it shows.
 		internal void ShowVerticalScrollBar(bool value)
@@ -188,7 +190,6 @@ namespace Janus.Windows.GridEX
 			this.verticalScrollBar.Visible = vertical;
 			this.horizontalScrollBar.Visible = horizontal;
 			this.verticalScrollBarShown = vertical;
-			this.horizontalScrollBarShown = horizontal;
 			rect.Width = Math.Max(0, rect.Width - verticalWidth);
 			rect.Height = Math.Max(0, rect.Height - horizontalHeight);
 			if (vertical && this.IsRightToLeft())
