@@ -294,6 +294,9 @@ namespace Janus.Windows.GridEX
 					this.nextRow++;
 					continue;
 				}
+				// The row's items read their values, images and styles from the grid row.
+				layout.gridEXRow = gridRow;
+				layout.dataRow = dataRow;
 				// A row that does not fit waits for the next page, unless it is the page's first.
 				if (printedOne && top + layout.Height > bounds.Bottom)
 					break;

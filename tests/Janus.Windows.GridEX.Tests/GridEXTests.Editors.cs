@@ -118,12 +118,21 @@ namespace Janus.Windows.GridEX.Tests
 
 			GridEXPrintDocument document = new GridEXPrintDocument();
 			document.GridEX = grid;
-			document.PrintController = new PreviewPrintController();
+			PreviewPrintController preview = new PreviewPrintController();
+			document.PrintController = preview;
 			int pages = 0;
 			document.PrintPage += delegate { pages++; };
 			document.Print();
 
 			Assert.True(pages >= 1);
+			// The first page holds the headers and the rows' text: dark pixels on the white page.
+			Bitmap page = new Bitmap(preview.GetPreviewPageInfo()[0].Image);
+			int dark = 0;
+			for (int y = 0; y < page.Height; y += 2)
+				for (int x = 0; x < page.Width; x += 2)
+					if (page.GetPixel(x, y).GetBrightness() < 0.4f)
+						dark++;
+			Assert.True(dark > 50);
 		}
 	}
 }
