@@ -1178,11 +1178,13 @@ namespace Janus.Windows.GridEX
 					if (viewMode == View.TableView && Row >= 0 && Row < RowCount)
 						clientRectangle.Height = vt - clientRectangle.Top;
 
-					// The old bounds are invalidated before the move, so the spot the editor
-					// leaves is repainted.
-					Invalidate(xz.Bounds);
+					// When the editor moves, the spot it leaves is repainted; an editor that stays where it is asks
+					// for no paint (it is placed again after each paint).
+					Rectangle oldEditorBounds = xz.Bounds;
 
                     xz.SetBounds(cellRectangle, clientRectangle);
+					if (xz.Bounds != oldEditorBounds)
+						Invalidate(oldEditorBounds);
 				 
 	                Size size = cellStyle.ExcludeGridLines(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes).Size;
 					xz.SetComboVirtualWidth(size.Width);

@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
 		private int vg;
 		private GridEXFormatStyle aav;
 		private GridEXTableCollection xv;
-		private int wl;
+		private int wl = -1; // the row where a drag selection in the row-select area began; -1 for none
 		private bool yg;
 		private bool afh;
 		private AlphaMode aar;

@@ -12,8 +12,13 @@ namespace Janus.Windows.GridEX.EditControls
 		private const int ES_AUTOHSCROLL = 0x0080;
 		private const int WM_CHAR = 0x0102;
 
+		// Set once the box is made: the base TextBox asks for its parameters while it is being made (under Mono
+		// before it can tell whether it is multiline), and the single-line style bits are added from then on.
+		private readonly bool made;
+
 		internal JNSAH() : base(false)
 		{
+			this.made = true;
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -50,7 +55,7 @@ namespace Janus.Windows.GridEX.EditControls
 			get	
 			{
 				CreateParams cp = base.CreateParams;
-				if (!Multiline && TextAlign == HorizontalAlignment.Left)
+				if (this.made && !Multiline && TextAlign == HorizontalAlignment.Left)
 				{
 					if ((cp.Style & ES_AUTOVSCROLL) != 0)
 						cp.Style ^= ES_AUTOVSCROLL;
