@@ -31,12 +31,12 @@ namespace Janus.Windows.GridEX.EditControls
 		}
 
 		/// <summary>
-		/// Sets the value list whose items the editor offers (null for a plain text editor).
+		/// Sets the value list whose items the editor offers (null for a plain text editor). The editor keeps its
+		/// text box either way (the cell's drop-down button is the cell's own item).
 		/// </summary>
 		internal void a(GridEXValueListItemCollection valueList)
 		{
 			this.valueList = valueList;
-			this.DropDownButtonVisible = valueList != null;
 		}
 
 		/// <summary>
