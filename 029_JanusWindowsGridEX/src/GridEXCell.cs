@@ -148,7 +148,18 @@ namespace Janus.Windows.GridEX
 		}
 
 		public System.Drawing.Image Image { get; set; }
-		public bool DataChanged { get; set; }
+		private bool dataChanged;
+
+		public bool DataChanged
+		{
+			get { return this.dataChanged; }
+			set
+			{
+				this.dataChanged = value;
+				if (value)
+					this.row.DataChanged = true;
+			}
+		}
 
 		// The error the cell's data reports, and whether the cell's image is the error image put there for it.
 		private string errorText = "";

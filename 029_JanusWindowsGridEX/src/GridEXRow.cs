@@ -152,7 +152,22 @@ namespace Janus.Windows.GridEX
 		}
 
 		// Whether the row's values were changed since its edit began (the grid's DataChanged while the row is current).
-		internal bool DataChanged { get; set; }
+		// A change of a cell changes the row; a row whose changes are dropped drops its cells' changes too.
+		private bool dataChanged;
+
+		internal bool DataChanged
+		{
+			get { return this.dataChanged; }
+			set
+			{
+				this.dataChanged = value;
+				if (!value && this.cells != null)
+				{
+					foreach (GridEXCell cell in this.cells)
+						cell.DataChanged = false;
+				}
+			}
+		}
 
 		// Appends the row's text as the clipboard holds it: the text of its visible cells in column order, separated
 		// by the delimiter (the line break separates rows and stays with the caller).
