@@ -271,7 +271,20 @@ namespace Janus.Windows.GridEX
 		public bool UseHeaderSelector { get; set; }
 
 		// Data and comparison.
-		public Type Type { get; set; }
+		private Type type;
+
+		// The type of the column's values: the one set, else the type of the data field the column is bound to.
+		public Type Type
+		{
+			get
+			{
+				if (this.type != null)
+					return this.type;
+				System.ComponentModel.PropertyDescriptor descriptor = this.a();
+				return descriptor == null ? null : descriptor.PropertyType;
+			}
+			set { this.type = value; }
+		}
 		public TypeCode DataTypeCode { get; set; } = TypeCode.Object;
 		public ColumnBoundMode BoundMode { get; set; } = ColumnBoundMode.Bound;
 		public ColumnCompareTarget CompareTarget { get; set; }

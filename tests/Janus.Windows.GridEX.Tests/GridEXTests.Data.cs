@@ -89,6 +89,26 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void TextTypedIntoACellIsWrittenToTheDataSourceWhenTheRowIsUpdated()
+		{
+			DataSet data = CreateCustomers();
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = data;
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			Application.DoEvents();
+			Rectangle cell = grid.GetCellBounds(1, grid.RootTable.Columns["Name"]);
+			Point click = grid.PointToScreen(new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
+
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+			XDo("type Delta");
+			Assert.True(grid.DataChanged);
+			grid.UpdateData();
+
+			Assert.Equal("Delta", data.Tables["Customers"].Rows[1]["Name"]);
+		}
+
+		[Fact]
 		public void ApplyFilterKeepsTheMatchingRowsAndRemoveFiltersShowsAllAgain()
 		{
 			GridEX grid = CreateBoundCustomers();
