@@ -294,10 +294,9 @@ namespace Janus.Web.GridEX
 				this.CalculateTotals();
 			}
 
-			// Templates are created after the totals and only when the grid exists and GridEX.ahb
-			// is false. Otherwise they are created later, by DataBindTemplates or by reading
-			// PreviewRowTemplate.
-			if (gridex != null && !gridex.ahb)
+			// Templates are created after the totals when the row has a grid; DataBindTemplates
+			// binds them later.
+			if (gridex != null)
 			{
 				this.CreateTemplates();
 			}
