@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX {
                     if (string.IsNullOrEmpty(argument)) {
                         argument = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒹᒪᒻᒪᒶ")];
                     }
-                    if (string.Compare(argument, global::a.asl("ᒻᓎᓜᓞᓖᓎᒮᓍᓒᓝᓒᓗᓐ"), true) == 0) {
+                    if (string.Compare(argument, global::a.asl("ᒻᓎᓜᓞᓖᓎᒮᓍᓒᓝᓒᓗᓐ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
                         string target = this.Page.Request["__EVENTTARGET"];
                         if (string.IsNullOrEmpty(target)) {
                             target = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒲᒭ")];
@@ -237,10 +237,10 @@ namespace Janus.Web.GridEX {
         protected virtual void RaisePostBackEvent(string eventArgument) {
             if (!string.IsNullOrEmpty(eventArgument)) {
                 if (this.T == true) { return; } //procesado en RaisePostData
-                if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), System.StringComparison.Ordinal) == 0) {
+                if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), System.StringComparison.OrdinalIgnoreCase) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), System.StringComparison.Ordinal) == 0) {
                     this.ProcessGroups(eventArgument);
                 }
-                else if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0) {
+                else if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
                     this.ProcessGroupByBoxHeaderClick();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0, System.StringComparison.Ordinal) >= 0) {
@@ -252,10 +252,10 @@ namespace Janus.Web.GridEX {
                 else if (eventArgument.IndexOf(global::a.asl("ᒵᓒᓗᓔᒬᓕᓒᓌᓔᓎᓍ"), 0, System.StringComparison.Ordinal) >= 0) {
                     this.v(eventArgument);
                 }
-                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) == 0) {
+                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.OrdinalIgnoreCase) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), System.StringComparison.Ordinal) == 0) {
                     this.ProcessColumnHeaderClick(eventArgument);
                 }
-                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒶᓘᓟᓎᓍ"), true) == 0) {
+                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒶᓘᓟᓎᓍ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
                     this.RaiseColumnMoved();
                 }
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓊᓗᓐᓎᒹᓊᓐᓎᒼᓒᓣᓎ"), System.StringComparison.Ordinal) == 0) {

@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX {
 				return global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ");
 			}
 			set {
-				if (string.Compare(value, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(value, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					ViewState[global::a.asl("ᒬᓕᓎᓊᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")] = null;
 				}
 				else {
@@ -94,7 +94,7 @@ namespace Janus.Web.GridEX {
 		}
 		internal string ClearFilterImageUrl {
 			get {
-				if (string.Compare(ClearFilterImage, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(ClearFilterImage, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					return bbf(ClearFilterImage);
 				}
 				return ClearFilterImage;
@@ -215,7 +215,7 @@ namespace Janus.Web.GridEX {
 				return global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ");
 			}
 			set {
-				if (string.Compare(value, global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(value, global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒲᓖᓊᓐᓎ")] = null;
 				}
 				else {
@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX {
 						return ThemeResources.a(global::a.asl("ᓓᓜᒻᓘᓠᒲᓗᓍᓒᓌᓊᓝᓘᓛᒗᓐᓒᓏ"));
 					}
 				}
-				if (String.Compare(global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), RowHeadersImage, true) == 0) {
+				if (String.Compare(global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), RowHeadersImage, System.StringComparison.OrdinalIgnoreCase) == 0) {
 					return bbf(RowHeadersImage);
 				}
 				return RowHeadersImage;
@@ -249,7 +249,7 @@ namespace Janus.Web.GridEX {
 				return global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ");
 			}
 			set {
-				if (string.Compare(value, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(value, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒷᓎᓠᒲᓖᓊᓐᓎ")] = null;
 				}
 				else {
@@ -264,7 +264,7 @@ namespace Janus.Web.GridEX {
 						return this.ThemeResources.a(global::a.asl("ᓓᓜᒷᒻᓘᓠᒲᓗᓍᓒᓌᓊᓝᓘᓛᒗᓐᓒᓏ"));
 					}
 				}
-				if (String.Compare(this.RowHeaderNewImage, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(this.RowHeaderNewImage, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					return bbf(this.RowHeaderNewImage);
 				}
 				return this.RowHeaderNewImage;
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX {
 				return global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ");
 			}
 			set {
-				if (string.Compare(value, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(value, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒮᓍᓒᓝᒲᓖᓊᓐᓎ")] = null;
 				}
 				else {
@@ -293,7 +293,7 @@ namespace Janus.Web.GridEX {
 		}
 		internal string RowHeaderEditImageUrl {
 			get {
-				if (string.Compare(this.RowHeaderEditImage, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(this.RowHeaderEditImage, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					return bbf(this.RowHeaderEditImage);
 				}
 				return this.RowHeaderEditImage;
@@ -312,7 +312,7 @@ namespace Janus.Web.GridEX {
 				return global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ");
 			}
 			set {
-				if (string.Compare(value, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(value, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")] = null;
 				}
 				else {
@@ -322,7 +322,7 @@ namespace Janus.Web.GridEX {
 		}
 		internal string RowHeaderFilterImageUrl {
 			get {
-				if (String.Compare(this.RowHeaderFilterImage, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(this.RowHeaderFilterImage, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					return bbf(this.RowHeaderFilterImage);
 				}
 				return this.RowHeaderFilterImage;
@@ -505,7 +505,7 @@ namespace Janus.Web.GridEX {
 				return global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ");
 			}
 			set {
-				if (String.Compare(value, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(value, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒲᓖᓊᓐᓎ")] = null;
 				}
 				else {
@@ -515,7 +515,7 @@ namespace Janus.Web.GridEX {
 		}
 		internal string TotalImageUrl {
 			get {
-				if (String.Compare(TotalImage, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), true) == 0) {
+				if (string.Compare(TotalImage, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), System.StringComparison.OrdinalIgnoreCase) == 0) {
 					return bbf(TotalImage);
 				}
 				return TotalImage;

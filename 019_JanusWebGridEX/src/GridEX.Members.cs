@@ -283,6 +283,10 @@ namespace Janus.Web.GridEX
 			this.aeq.RootList = data as System.Collections.IList;
 			if (this.RootTable != null)
 				this.RootTable.RefreshSorts();
+			// The root of a self-referencing table starts collapsed, as its records do: it is expanded, so that
+			// the records at the top of the tree show.
+			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.aeq.RootRow != null)
+				this.aeq.RootRow.Expanded = true;
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();

@@ -951,7 +951,7 @@ namespace Janus.Web.GridEX
 				}
 				HttpBrowserCapabilities hData = this.Page.Request.Browser;
 
-				if (String.Compare(hData.Browser, global::a.asl("ᒲᒮ"), true) == 0
+				if (string.Compare(hData.Browser, global::a.asl("ᒲᒮ"), System.StringComparison.OrdinalIgnoreCase) == 0
 					&& hData.MajorVersion == 5
 					&& hData.MinorVersion < 5)
 				{
@@ -995,7 +995,7 @@ namespace Janus.Web.GridEX
 				}
 				HttpBrowserCapabilities hData = this.Page.Request.Browser;
 
-				if (String.Compare(hData.Browser, global::a.asl("ᒲᒮ"), true) == 0
+				if (string.Compare(hData.Browser, global::a.asl("ᒲᒮ"), System.StringComparison.OrdinalIgnoreCase) == 0
 					&& hData.MajorVersion == 5
 					&& hData.MinorVersion == 5)
 				{

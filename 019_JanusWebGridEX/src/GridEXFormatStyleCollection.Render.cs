@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX
 		{
 			for (int i = this.InnerList.Count - 1; i >= 0; i--)
 			{
-				if (string.Compare(((GridEXFormatStyle)this.InnerList[i]).Key, style.Key) == 0)
+				if (string.CompareOrdinal(((GridEXFormatStyle)this.InnerList[i]).Key, style.Key) == 0)
 				{
 					this.InnerList.RemoveAt(i);
 				}
@@ -28,7 +28,7 @@ namespace Janus.Web.GridEX
 			for (int i = this.InnerList.Count - 1; i >= 0; i--)
 			{
 				string key = ((GridEXFormatStyle)this.InnerList[i]).Key;
-				if (key != null && key.StartsWith(tableKey))
+				if (key != null && key.StartsWith(tableKey, System.StringComparison.Ordinal))
 				{
 					this.InnerList.RemoveAt(i);
 				}

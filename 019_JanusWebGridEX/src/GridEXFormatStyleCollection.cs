@@ -70,12 +70,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                // Linear search that returns the first style whose Key matches using
-                // case-sensitive string.Compare, so a later style with the same key can never be
-                // reached this way.
+                // Linear search that returns the first style whose Key matches (ordinally, case
+                // included), so a later style with the same key can never be reached this way.
                 foreach (GridEXFormatStyle style in this.List)
                 {
-                    if (string.Compare(style.Key, key) == 0)
+                    if (string.CompareOrdinal(style.Key, key) == 0)
                     {
                         return style;
                     }
