@@ -889,6 +889,16 @@ namespace Janus.Web.GridEX
             if (t.IsSelfReferencing() || row is JanusDataRow || (row is JanusGroupRow && t.IsExpandableGroups()))
             {
                 row.Expanded = !row.Expanded;
+                // A record of a self-referencing table holds its child records in a table row that starts
+                // collapsed: it opens with the record.
+                if (row.Expanded && t.IsSelfReferencing())
+                {
+                    foreach (JanusRow child in row.Rows)
+                    {
+                        if (child is JanusTableRow && !child.Expanded)
+                            child.Expanded = true;
+                    }
+                }
                 this.CancelPendingCallbacks();
                 this.c(false);
             }

@@ -952,9 +952,15 @@ namespace Janus.Web.GridEX
 		}
 		// Marks all values the table records dirty, so the next SaveViewState writes them even if they were set
 		// before tracking began.
+		// Marks the table's saved properties, and its child tables', as changed, so that they are all saved: a table
+		// made before the grid tracked its state (RetrieveStructure) saves its key and data member this way.
 		internal void SetDirty()
 		{
 			JNSAW.a(GetStateBag());
+			foreach (GridEXTable child in this.ChildTables)
+			{
+				child.SetDirty();
+			}
 		}
 
 		private StateBag GetStateBag()

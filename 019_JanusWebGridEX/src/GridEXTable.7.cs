@@ -24,6 +24,14 @@ namespace Janus.Web.GridEX
 		object IStateManager.SaveViewState()
 		{
 			object[] array = new object[bs];
+			// The key, data member and caption a table takes when it is made (a child table made from a relation)
+			// go into the state bag under their setters' keys, so that they are saved with the rest.
+			if (!string.IsNullOrEmpty(this.Key))
+				GetStateBag()[KeyKey] = this.Key;
+			if (!string.IsNullOrEmpty(this.DataMember))
+				GetStateBag()[DataMemberKey] = this.DataMember;
+			if (!string.IsNullOrEmpty(this.Caption))
+				GetStateBag()["Caption"] = this.Caption;
 			if (this.viewState != null)
 			{
 				JNSAW.a(this.viewState);

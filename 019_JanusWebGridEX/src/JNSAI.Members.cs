@@ -340,11 +340,11 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether the table's records expand and collapse one at a time on the server: a hierarchical grid whose
-		/// table has child tables, rendered without the grid's script.
+		/// table has child tables or refers to itself, rendered without the grid's script.
 		/// </summary>
 		internal bool ExpandRowByRow
 		{
-			get { return this.Grid.Hierarchical && this.tableOwner.ChildTables.Count > 0 && !this.n(); }
+			get { return this.Grid.Hierarchical && (this.tableOwner.ChildTables.Count > 0 || this.tableOwner.IsSelfReferencing()) && !this.n(); }
 		}
 
 		/// <summary>

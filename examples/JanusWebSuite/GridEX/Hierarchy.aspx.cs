@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using System.Web.UI;
+using Janus.Web.GridEX;
+
+namespace JanusWebSuite.GridEX
+{
+	// Two hierarchical grids: categories with their products as a child table (a DataSet relation), and the staff
+	// as a self-referencing tree (each person under the manager whose ID their ManagerID holds). The rows expand
+	// and collapse by postback.
+	public partial class HierarchyPage : Page
+	{
+		static DataSet Shop()
+		{
+			DataSet shop = new DataSet("Shop");
+			DataTable categories = shop.Tables.Add("Categories");
+			categories.Columns.Add("CategoryID", typeof(int));
+			categories.Columns.Add("Category", typeof(string));
+			categories.Rows.Add(1, "Furniture");
+			categories.Rows.Add(2, "Lighting");
+			DataTable products = shop.Tables.Add("Products");
+			products.Columns.Add("ProductID", typeof(int));
+			products.Columns.Add("CategoryID", typeof(int));
+			products.Columns.Add("Product", typeof(string));
+			products.Rows.Add(1, 1, "Chair");
+			products.Rows.Add(2, 1, "Desk");
+			products.Rows.Add(3, 2, "Lamp");
+			products.Rows.Add(4, 2, "Bulb");
+			shop.Relations.Add("CategoryProducts", categories.Columns["CategoryID"], products.Columns["CategoryID"]);
+			return shop;
+		}
+
+		static DataTable StaffTable()
+		{
+			DataTable staff = new DataTable("Staff");
+			staff.Columns.Add("ID", typeof(int));
+			staff.Columns.Add("ManagerID", typeof(int));
+			staff.Columns.Add("Person", typeof(string));
+			staff.Rows.Add(1, DBNull.Value, "Ada");
+			staff.Rows.Add(2, 1, "Ben");
+			staff.Rows.Add(3, 1, "Cleo");
+			staff.Rows.Add(4, 2, "Dan");
+			return staff;
+		}
+
+		protected void Page_Load(object sender, EventArgs e)
+		{
+			Categories.DataSource = Shop();
+			Categories.DataMember = "Categories";
+			if (!IsPostBack)
+				Categories.RetrieveStructure(true);
+			Categories.DataBind();
+
+			Staff.DataSource = StaffTable();
+			if (!IsPostBack)
+			{
+				Staff.RetrieveStructure();
+				Staff.RootTable.HierarchicalMode = HierarchicalMode.SelfReferencing;
+				Staff.RootTable.SelfReferencingSettings.ParentDataMember = "ID";
+				Staff.RootTable.SelfReferencingSettings.ChildDataMember = "ManagerID";
+			}
+			Staff.DataBind();
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Web;
+using Janus.Web.UI.Tests;
+using Xunit;
+
+namespace Janus.Web.GridEX.Tests
+{
+	// The hierarchy page (GridEX/Hierarchy.aspx): categories with their products as a child table, and the staff as a
+	// self-referencing tree. A record expands and collapses by the postback its row makes when it is double-clicked
+	// (as a browser without the grid's scripts runs it).
+	[Collection("Site")]
+	public class HierarchyTests
+	{
+		SiteFixture site;
+
+		public HierarchyTests(SiteFixture site)
+		{
+			this.site = site;
+		}
+
+		string Toggle(string html, string rowID)
+		{
+			Match call = Regex.Match(html, "ondblclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*" + rowID + ")&#39;\\)\"");
+			Assert.True(call.Success, "no expand or collapse postback for " + rowID);
+			return site.Post("GridEX/Hierarchy.aspx", html, "__EVENTTARGET", call.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(call.Groups[2].Value));
+		}
+
+		[Fact]
+		public void ChildTableRowsShowUnderTheirExpandedParent()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			Assert.Contains(">Furniture<", html);
+			Assert.DoesNotContain(">Chair<", html);
+			string expanded = Toggle(html, "Categories_R0");
+			Assert.Contains(">Chair<", expanded);
+			Assert.Contains(">Desk<", expanded);
+			Assert.DoesNotContain(">Lamp<", expanded);
+			string collapsed = Toggle(expanded, "Categories_R0");
+			Assert.DoesNotContain(">Chair<", collapsed);
+			Assert.Contains(">Lighting<", collapsed);
+		}
+
+		[Fact]
+		public void SelfReferencingTreeShowsTheRecordsUnderAnExpandedOne()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			Assert.Contains(">Ada<", html);
+			Assert.DoesNotContain(">Ben<", html);
+			string expanded = Toggle(html, "Staff_R0");
+			Assert.Contains(">Ben<", expanded);
+			Assert.Contains(">Cleo<", expanded);
+			Assert.DoesNotContain(">Dan<", expanded);
+		}
+	}
+}
