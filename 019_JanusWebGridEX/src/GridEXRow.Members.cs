@@ -41,6 +41,31 @@ namespace Janus.Web.GridEX
 			get { return string.Format("{0}_R{1}", this.GridEX.ClientID, this.ManagerPosition); }
 		}
 
+		private bool editingBeforeUpdate;
+
+		/// <summary>
+		/// The grid writes posted values into the row: meanwhile the row counts as in edit, so that a value set on its
+		/// cells (by the grid or an event handler) is not committed by a BeginEdit/EndEdit of its own (GridEX.SetValue);
+		/// afterwards the row's edit state is what it was.
+		/// </summary>
+		internal void SetUpdating(bool updating)
+		{
+			if (updating)
+			{
+				this.editingBeforeUpdate = this.isEditing;
+				this.isEditing = true;
+			}
+			else
+			{
+				this.isEditing = this.editingBeforeUpdate;
+			}
+		}
+
+		internal void d(bool updating)
+		{
+			this.SetUpdating(updating);
+		}
+
 		/// <summary>
 		/// The bound row the grid row shows (LogicalRow).
 		/// </summary>
