@@ -67,6 +67,14 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
+		/// Takes the expanded state the client posted for the row.
+		/// </summary>
+		internal void h(bool expanded)
+		{
+			this.Expanded = expanded;
+		}
+
+		/// <summary>
 		/// The bound row the grid row shows (LogicalRow).
 		/// </summary>
 		internal JanusRow b()
