@@ -146,7 +146,6 @@ namespace Janus.Windows.Ribbon
         private bool showToolTips = true;
         private JNSW focusItem;
         private JNSW mouseDownItem;
-        private JNSW activeInputItem;
         private JNSW selectedItem;
         private JNSO childMenu;
         internal RibbonContextMenu bgp;
@@ -579,7 +578,7 @@ namespace Janus.Windows.Ribbon
                 CommandBase command = (CommandBase)e.Component;
                 if (command.Ribbon == this)
                 {
-                    command.h();
+                    command.AddSiteName();
                 }
             }
             else if (e.Component is RibbonTab)
@@ -587,7 +586,7 @@ namespace Janus.Windows.Ribbon
                 RibbonTab tab = (RibbonTab)e.Component;
                 if (tab.Ribbon == this)
                 {
-                    tab.i();
+                    tab.ReadName();
                 }
             }
             else if (e.Component is RibbonContextualTab)
@@ -595,7 +594,7 @@ namespace Janus.Windows.Ribbon
                 RibbonContextualTab contextualTab = (RibbonContextualTab)e.Component;
                 if (contextualTab.Ribbon == this)
                 {
-                    contextualTab.j();
+                    contextualTab.SetRibbonNameIfEmpty();
                 }
             }
         }
@@ -1493,7 +1492,7 @@ namespace Janus.Windows.Ribbon
                             // Escape, the arrows and Tab return straight away, handled only when
                             // m() is true. These keys never reach ProcessShortcut below.
                             case Keys.Escape:
-                                Z();
+                                HideSuperTip();
                                 if (m())
                                 {
                                     KeyTipsBack();
