@@ -413,6 +413,17 @@ namespace Janus.Web.GridEX
             }
         }
 
+        /// <summary>
+        /// Raises RowCheckedChanged for the row that a postback argument ("command:row id") names, whose checked
+        /// state the posted data gave.
+        /// </summary>
+        internal void k(string argument)
+        {
+            GridEXRow row = this.bap(argument);
+            if (row != null)
+                this.k(row);
+        }
+
         internal void k(GridEXRow row)
         {
             this.OnRowCheckedChanged(new RowCheckedChangedEventArgs(row, row.IsChecked ? CheckedChangeAction.RowCheck : CheckedChangeAction.RowUncheck));
