@@ -73,6 +73,15 @@ namespace Janus.Web.GridEX.Tests
 		}
 
 		[Fact]
+		public void FilterByCategoryLeavesTheOtherRowsOut()
+		{
+			string filtered = Apply("Category", "Lighting");
+			Assert.Equal("Lamp,Bulb", Order(filtered));
+			// The filter is removed on the next postback with no category.
+			Assert.Equal("Chair,Desk,Lamp,Shelf,Bulb,Rug", Order(site.Post("GridEX/Grid.aspx", filtered, "Category", "", "Apply", "Apply")));
+		}
+
+		[Fact]
 		public void SavedLayoutLoadedBackKeepsTheSort()
 		{
 			string sorted = Apply("Sort", "Name");

@@ -16,6 +16,7 @@
 				<asp:ListItem Value="PriceDescending">By price, highest first</asp:ListItem>
 			</asp:DropDownList>
 			<asp:CheckBox ID="GroupByCategory" runat="server" Text="Group by category" />
+			Only the category: <asp:TextBox ID="Category" runat="server" />
 			Rows in a page: <asp:TextBox ID="PageSize" runat="server" />
 			Page: <asp:TextBox ID="PageNumber" runat="server" />
 			<asp:Button ID="Apply" runat="server" Text="Apply" OnClick="Apply_Click" />

@@ -5,8 +5,8 @@ using Janus.Web.GridEX;
 
 namespace JanusWebSuite.GridEX
 {
-	// A grid of products bound to a DataTable: sorted, grouped by category and paged as the page's controls
-	// ask, with the total of the prices; its layout is saved to the text box and loaded back from it.
+	// A grid of products bound to a DataTable: sorted, grouped by category, filtered by category and paged as the
+	// page's controls ask, with the total of the prices; its layout is saved to the text box and loaded back from it.
 	public partial class GridPage : Page
 	{
 		static DataTable Products()
@@ -50,6 +50,10 @@ namespace JanusWebSuite.GridEX
 			table.Groups.Clear();
 			if (GroupByCategory.Checked)
 				table.Groups.Add("Category");
+			if (Category.Text.Length > 0)
+				table.ApplyFilter(new GridEXFilterCondition(table.Columns["Category"], ConditionOperator.Equal, Category.Text));
+			else
+				Grid.RemoveFilters();
 			int size;
 			if (int.TryParse(PageSize.Text, out size))
 			{
