@@ -250,6 +250,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
+			((JNSS)row).SetStyleClass();
 			this.j(writer);
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
@@ -265,6 +266,7 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
+			((JNSS)row).SetStyleClass();
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
 			writer.AddStyleAttribute("border-collapse", "collapse");
 			if (!this.a().GridEX.RightToLeft)

@@ -189,6 +189,12 @@ namespace Janus.Web.GridEX
 #region Filter styles
 			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 			{
+				// The filter row's style: the grid's filter row style over its control style, kept under the key the
+				// filter row reads.
+				GridEXFormatStyle filterStyle = new GridEXFormatStyle(this.Grid, this.Grid.FilterRowFormatStyle);
+				filterStyle.MergeControlStyle(this.Grid.ControlStyle);
+				filterStyle.Key = global::a.asl("ᓏᓒᓕᓝᓎᓛ");
+				a().a().a(filterStyle);
 				GridEXFormatStyle formatStyle = a().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
 				JNSI kx = new JNSI(StyleType.FilterDefault, formatStyle);
@@ -345,6 +351,7 @@ namespace Janus.Web.GridEX
 				{
 					style.BorderWidth = this.Grid.SelectedFormatStyle.BorderWidth;
 				}
+				style.Key = global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ");
 				a().a().a(style);
 				
 

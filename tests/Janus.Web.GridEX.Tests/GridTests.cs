@@ -81,6 +81,16 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Equal("Chair,Desk,Lamp,Shelf,Bulb,Rug", Order(site.Post("GridEX/Grid.aspx", filtered, "Category", "", "Apply", "Apply")));
 		}
 
+		// The filter row (Janus.Data's filter row under the grid's own row) stands above the records with a text box
+		// for each column.
+		[Fact]
+		public void FilterRowHasABoxForEachColumn()
+		{
+			string html = Apply("ShowFilterRow", "on");
+			Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(html, "<input name=\"Grid_ENCell[0-3]\"").Count);
+			Assert.True(html.IndexOf("Grid_ENCell0", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
+		}
+
 		[Fact]
 		public void SavedLayoutLoadedBackKeepsTheSort()
 		{

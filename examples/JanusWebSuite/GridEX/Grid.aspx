@@ -17,6 +17,7 @@
 			</asp:DropDownList>
 			<asp:CheckBox ID="GroupByCategory" runat="server" Text="Group by category" />
 			Only the category: <asp:TextBox ID="Category" runat="server" />
+			<asp:CheckBox ID="ShowFilterRow" runat="server" Text="Show the filter row" />
 			Rows in a page: <asp:TextBox ID="PageSize" runat="server" />
 			Page: <asp:TextBox ID="PageNumber" runat="server" />
 			<asp:Button ID="Apply" runat="server" Text="Apply" OnClick="Apply_Click" />

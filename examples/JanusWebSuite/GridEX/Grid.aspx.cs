@@ -5,8 +5,9 @@ using Janus.Web.GridEX;
 
 namespace JanusWebSuite.GridEX
 {
-	// A grid of products bound to a DataTable: sorted, grouped by category, filtered by category and paged as the
-	// page's controls ask, with the total of the prices; its layout is saved to the text box and loaded back from it.
+	// A grid of products bound to a DataTable: sorted, grouped by category, filtered by category (and shown with its
+	// filter row) and paged as the page's controls ask, with the total of the prices; its layout is saved to the text
+	// box and loaded back from it.
 	public partial class GridPage : Page
 	{
 		static DataTable Products()
@@ -27,6 +28,7 @@ namespace JanusWebSuite.GridEX
 
 		protected void Page_Load(object sender, EventArgs e)
 		{
+			Grid.FilterMode = ShowFilterRow.Checked ? FilterMode.Automatic : FilterMode.None;
 			Grid.DataSource = Products();
 			if (!IsPostBack)
 				Grid.RetrieveStructure();
