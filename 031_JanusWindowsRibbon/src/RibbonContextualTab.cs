@@ -472,7 +472,7 @@ namespace Janus.Windows.Ribbon
             set
             {
                 if (value != null && value.Length <= 0)
-                    throw new ArgumentException(Ribbon.RibbongResources.KeyCannotBeEmpty);
+                    throw new ArgumentException("Key cannot be String.Empty.");
                 if (this.key != value)
                     this.key = value;
             }
