@@ -392,6 +392,27 @@ namespace Janus.Windows.Ribbon
         internal Ribbon loadLayoutTo;
         internal CommandBase holderCommand;
 
+        // The place the command had before an MDI merge, which the unmerge's sort (JNSCH) restores;
+        // -1 while none is recorded.
+        private int mergedIndex = -1;
+
+        internal void MoveTo(int index)
+        {
+            this.mergedIndex = index;
+        }
+
+        internal int k()
+        {
+            return this.mergedIndex;
+        }
+
+        // The command came into the collection from a merged ribbon (the merge's sort, JNSCE, puts
+        // it after the own commands of the same merge order).
+        internal bool i()
+        {
+            return this.Migrated;
+        }
+
         internal bool Migrated
         {
             get { return this.loadLayoutTo != null; }
@@ -705,6 +726,10 @@ namespace Janus.Windows.Ribbon
             get { return x; }
         }
   
+        // The command's position in the collection that holds it, kept by the collection as
+        // commands are read, inserted, sorted or swapped.
+        internal int Index { get; set; }
+
         internal void SetX(int value)
         {
             x = value;
@@ -913,6 +938,13 @@ namespace Janus.Windows.Ribbon
                 this.tag = null;
         }
         #endregion
+
+        // The command is measured and placed again by the ribbons and the status bar that show
+        // it (no single property changed).
+        internal void InvalidateLayout()
+        {
+            this.RefreshParent(null);
+        }
 
         internal void RefreshParent(string propertyChanged)
         {

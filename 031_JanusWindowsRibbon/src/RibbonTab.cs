@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
       if (disposing)
       {
         realParent = null;
-        if (this.ParentCommandContainer != null) this.ParentCommandContainer.TabDisposed(this);
+        if (this.ParentCommandContainer != null) ((ITabContainer)this.ParentCommandContainer).TabDisposed(this);
         // Dispose groups.
         foreach (RibbonGroup item in this.Groups)
         {
@@ -398,7 +398,7 @@ namespace Janus.Windows.Ribbon
       get
       {
         return (!this.activated && this.ParentSelected
-          && (this.Ribbon != null && this.Equals(this.Ribbon.SelectedTab)))
+          && (this.Ribbon != null && this.Ribbon.fakeParentRibbon != null && this.Equals(this.Ribbon.fakeParentRibbon.SelectedTab)))
           || this.activated;
       }
       set
@@ -525,12 +525,13 @@ namespace Janus.Windows.Ribbon
       return this.ParentSelected;
     }
 
-    // The place the tab had before the merge (the merge and unmerge sorts read it).
+    // The tab's place in its collection.
     internal int d()
     {
-      return this.mergedIndex;
+      return this.index;
     }
 
+    // The place the tab had before the merge (the unmerge sort reads it).
     internal int e()
     {
       return this.mergedIndex;
@@ -579,9 +580,9 @@ namespace Janus.Windows.Ribbon
         if (ParentCommandContainer != null)
         {
           if (this.parent is Ribbon && this.Ribbon != null 
-            && this.Ribbon.tabCollection != null
-            && !this.Ribbon.tabCollection.Enabled)
-            return this.Ribbon.tabCollection.Enabled;
+            && this.Ribbon.fakeParentRibbon != null
+            && !this.Ribbon.fakeParentRibbon.Enabled)
+            return this.Ribbon.fakeParentRibbon.Enabled;
           return ParentCommandContainer.IsEnabled;
         }
 
@@ -927,6 +928,12 @@ namespace Janus.Windows.Ribbon
         return InheritanceAttribute.NotInherited;
       IInheritanceService service = (IInheritanceService)this.GetService(typeof(IInheritanceService));
       return service != null ? service.GetInheritanceAttribute(this) : InheritanceAttribute.NotInherited;
+    }
+
+    // The tab lays its commands out on a ribbon (a status bar has no tabs).
+    internal bool IsRibbon
+    {
+      get { return this.Ribbon != null; }
     }
 
     internal bool Hidden

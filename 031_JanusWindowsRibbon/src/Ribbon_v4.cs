@@ -146,7 +146,6 @@ namespace Janus.Windows.Ribbon
         private bool showToolTips = true;
         private JNSW focusItem;
         private JNSW mouseDownItem;
-        private JNSW activeInputItem;
         private JNSW selectedItem;
         private JNSO childMenu;
         internal RibbonContextMenu bgp;
@@ -358,13 +357,38 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        // The mode in effect: Default is the round button in the Office 2007 style and the tab in
-        // the Office 2010 style.
+        // The mode in effect: none while ShowControlBoxButton is off; Default is the round button in
+        // the Office 2007 style and the tab in the Office 2010 style.
         internal ControlBoxMode o()
         {
+            if (!showControlBoxButton)
+                return ControlBoxMode.None;
             if (bhz != ControlBoxMode.Default)
                 return bhz;
             return VisualStyle == VisualStyle.Office2010 ? ControlBoxMode.ControlBoxTab : ControlBoxMode.ControlBoxButton;
+        }
+
+        private bool showControlBoxButton = true;
+
+        /// <summary>
+        /// Specifies whether the ribbon shows its application button (or tab); false shows none,
+        /// whatever ControlBoxMode says.
+        /// </summary>
+        [DefaultValue(true)]
+        [Description("Specifies whether the ribbon shows its application button.")]
+        public bool ShowControlBoxButton
+        {
+            get { return showControlBoxButton; }
+            set
+            {
+                if (showControlBoxButton != value)
+                {
+                    showControlBoxButton = value;
+                    bek.InvalidateLayout();
+                    bfz.InvalidateLayout();
+                    InvalidateRibbonLayout();
+                }
+            }
         }
 
         /// <summary>
@@ -579,7 +603,7 @@ namespace Janus.Windows.Ribbon
                 CommandBase command = (CommandBase)e.Component;
                 if (command.Ribbon == this)
                 {
-                    command.h();
+                    command.AddSiteName();
                 }
             }
             else if (e.Component is RibbonTab)
@@ -587,7 +611,7 @@ namespace Janus.Windows.Ribbon
                 RibbonTab tab = (RibbonTab)e.Component;
                 if (tab.Ribbon == this)
                 {
-                    tab.i();
+                    tab.ReadName();
                 }
             }
             else if (e.Component is RibbonContextualTab)
@@ -595,7 +619,7 @@ namespace Janus.Windows.Ribbon
                 RibbonContextualTab contextualTab = (RibbonContextualTab)e.Component;
                 if (contextualTab.Ribbon == this)
                 {
-                    contextualTab.j();
+                    contextualTab.SetRibbonNameIfEmpty();
                 }
             }
         }
@@ -806,6 +830,24 @@ namespace Janus.Windows.Ribbon
         {
             get { return minimizeOnDoubleClick; }
             set { minimizeOnDoubleClick = value; }
+        }
+
+        /// <summary>
+        /// Specifies the minimum width of the tabs when the tab row is too narrow for them.
+        /// </summary>
+        [DefaultValue(34)]
+        [Description("Specifies the minimum width of the tabs.")]
+        public int TabMinWidth
+        {
+            get { return beq; }
+            set
+            {
+                if (beq != value)
+                {
+                    beq = value;
+                    InvalidateRibbonLayout();
+                }
+            }
         }
 
         private bool allowMinimize = true;
@@ -1493,7 +1535,7 @@ namespace Janus.Windows.Ribbon
                             // Escape, the arrows and Tab return straight away, handled only when
                             // m() is true. These keys never reach ProcessShortcut below.
                             case Keys.Escape:
-                                Z();
+                                HideSuperTip();
                                 if (m())
                                 {
                                     KeyTipsBack();
