@@ -213,8 +213,9 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Gives the rows their style classes before they are written: with alternating colours every second
-		/// record (the second, fourth ...) takes the alternate class.
+		/// Gives the rows their style classes before they are written, after the page has formatted each in the
+		/// grid's FormattingRow event: with alternating colours every second record (the second, fourth ...) takes
+		/// the alternate class.
 		/// </summary>
 		private void SetRowStyleClasses(GridEXRow[] rows)
 		{
@@ -226,6 +227,7 @@ namespace Janus.Web.GridEX
 					row.IsAlternate = (recordIndex + 1) % 2 == 0;
 					recordIndex++;
 				}
+				this.Grid.i(row);
 				((JNSS)row).SetStyleClass();
 			}
 		}

@@ -53,5 +53,17 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains(">Cleo<", expanded);
 			Assert.DoesNotContain(">Dan<", expanded);
 		}
+
+		// The page's FormattingRow handler writes the people with no manager in bold; the other rows keep the style.
+		[Fact]
+		public void FormattingRowStylesTheRowsItChanges()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			string ada = Regex.Match(html, "<tr ondblclick=\"[^\"]*Staff_R0[^\"]*\"[^>]*>").Value;
+			Assert.Contains("font-weight:bold", ada);
+			string furniture = Regex.Match(html, "<tr ondblclick=\"[^\"]*Categories_R0[^\"]*\"[^>]*>").Value;
+			Assert.NotEqual("", furniture);
+			Assert.DoesNotContain("font-weight:bold", furniture);
+		}
 	}
 }

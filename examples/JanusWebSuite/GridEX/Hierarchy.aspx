@@ -11,7 +11,7 @@
 		<h2>Categories and their products</h2>
 		<jgx:GridEX ID="Categories" runat="server" Hierarchical="true" />
 		<h2>Staff under their managers</h2>
-		<jgx:GridEX ID="Staff" runat="server" Hierarchical="true" />
+		<jgx:GridEX ID="Staff" runat="server" Hierarchical="true" OnFormattingRow="Staff_FormattingRow" />
 	</form>
 </body>
 </html>

@@ -6,8 +6,8 @@ using Janus.Web.GridEX;
 namespace JanusWebSuite.GridEX
 {
 	// Two hierarchical grids: categories with their products as a child table (a DataSet relation), and the staff
-	// as a self-referencing tree (each person under the manager whose ID their ManagerID holds). The rows expand
-	// and collapse by postback.
+	// as a self-referencing tree (each person under the manager whose ID their ManagerID holds), the people with
+	// no manager in bold (FormattingRow). The rows expand and collapse by postback.
 	public partial class HierarchyPage : Page
 	{
 		static DataSet Shop()
@@ -60,6 +60,13 @@ namespace JanusWebSuite.GridEX
 				Staff.RootTable.SelfReferencingSettings.ChildDataMember = "ManagerID";
 			}
 			Staff.DataBind();
+		}
+
+		// The people at the top of the tree (with no manager) are written in bold.
+		protected void Staff_FormattingRow(object sender, RowLoadEventArgs e)
+		{
+			if (e.Row.RowType == RowType.Record && e.Row.Cells["ManagerID"].Value == DBNull.Value)
+				e.Row.RowStyle.Font.Bold = true;
 		}
 	}
 }
