@@ -3641,8 +3641,8 @@ namespace Janus.Web.GridEX
             }
 
             string value = null;
-            // Empty and null entries are skipped. "background-image" is wrapped as url(value), so
-            // "img/a.png" becomes "url(img/a.png)", and it is left out when the draw mode is None.
+            // Empty and null entries are skipped. "background-image" is written as url(value) by the
+            // writer, so "img/a.png" becomes "url(img/a.png)", and it is left out when the draw mode is None.
             // All other keys are written verbatim. A writer exception for one entry is swallowed
             // and the loop continues.
             foreach (string key in this._AttributesList.Keys)
@@ -3659,7 +3659,7 @@ namespace Janus.Web.GridEX
                     {
                         if (this.BackgroundImageDrawMode != Janus.Web.GridEX.BackgroundImageDrawMode.None)
                         {
-                            writer.AddStyleAttribute("background-image", String.Format("url({0})", value));
+                            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(value));
                         }
                     }
                     else

@@ -235,6 +235,19 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Marks every item of the bag dirty, so that the whole bag is saved.
 		/// </summary>
+		/// <summary>
+		/// The address a background image style gives, without a url(...) around it: the writer puts that around
+		/// the address itself (Mono's writer always does, so an address given with it would be wrapped twice).
+		/// </summary>
+		internal static string BackgroundImageAddress(string value)
+		{
+			if (value != null && value.StartsWith("url(", StringComparison.OrdinalIgnoreCase) && value.EndsWith(")", StringComparison.Ordinal))
+			{
+				return value.Substring(4, value.Length - 5);
+			}
+			return value;
+		}
+
 		internal static void a(StateBag bag)
 		{
 			bag.SetDirty(true);

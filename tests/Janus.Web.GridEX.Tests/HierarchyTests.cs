@@ -54,6 +54,15 @@ namespace Janus.Web.GridEX.Tests
 			Assert.DoesNotContain(">Dan<", expanded);
 		}
 
+		// The column headers' background images are written once each as url(address).
+		[Fact]
+		public void HeaderBackgroundImagesAreWrittenOnce()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			Assert.Contains("background-image:url(", html);
+			Assert.DoesNotContain("url(url(", html);
+		}
+
 		// The page's FormattingRow handler writes the people with no manager in bold; the other rows keep the style.
 		[Fact]
 		public void FormattingRowStylesTheRowsItChanges()

@@ -1804,7 +1804,7 @@ namespace Janus.Web.GridEX.EditControls
 				{
 					if (selItem.Image.Length > 0)
 					{
-						output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", selItem.Image));
+						output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, JNSAW.BackgroundImageAddress(selItem.Image));
 						output.AddStyleAttribute(StringResources.BackgroundPosition, "left center");
 						output.AddStyleAttribute(StringResources.BackgroundRepeat, "no-repeat");
 						output.AddStyleAttribute(StringResources.TextIndent, Unit.Pixel(18).ToString());
