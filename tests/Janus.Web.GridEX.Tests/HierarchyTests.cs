@@ -54,6 +54,14 @@ namespace Janus.Web.GridEX.Tests
 			Assert.DoesNotContain(">Dan<", expanded);
 		}
 
+		// The page counts the category records in LoadingRow: on a postback the grid reads its two categories once.
+		[Fact]
+		public void LoadingRowIsRaisedForEachRecordRead()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			Assert.Contains("Categories read: 2<", Toggle(html, "Categories_R1"));
+		}
+
 		// The column headers' background images are written once each as url(address).
 		[Fact]
 		public void HeaderBackgroundImagesAreWrittenOnce()

@@ -9,7 +9,8 @@
 	<form id="form1" runat="server">
 		<h1>GridEX hierarchy</h1>
 		<h2>Categories and their products</h2>
-		<jgx:GridEX ID="Categories" runat="server" Hierarchical="true" />
+		<jgx:GridEX ID="Categories" runat="server" Hierarchical="true" OnLoadingRow="Categories_LoadingRow" />
+		<p>Categories read: <asp:Literal ID="Loaded" runat="server" EnableViewState="false" /></p>
 		<h2>Staff under their managers</h2>
 		<jgx:GridEX ID="Staff" runat="server" Hierarchical="true" OnFormattingRow="Staff_FormattingRow" />
 	</form>

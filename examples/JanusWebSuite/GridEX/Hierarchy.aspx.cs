@@ -7,7 +7,8 @@ namespace JanusWebSuite.GridEX
 {
 	// Two hierarchical grids: categories with their products as a child table (a DataSet relation), and the staff
 	// as a self-referencing tree (each person under the manager whose ID their ManagerID holds), the people with
-	// no manager in bold (FormattingRow). The rows expand and collapse by postback.
+	// no manager in bold (FormattingRow). The rows expand and collapse by postback; the page counts the category
+	// records the grid reads (LoadingRow).
 	public partial class HierarchyPage : Page
 	{
 		static DataSet Shop()
@@ -60,6 +61,13 @@ namespace JanusWebSuite.GridEX
 				Staff.RootTable.SelfReferencingSettings.ChildDataMember = "ManagerID";
 			}
 			Staff.DataBind();
+		}
+
+		// Counts the category records the grid reads from its data source (LoadingRow).
+		protected void Categories_LoadingRow(object sender, RowLoadEventArgs e)
+		{
+			if (e.Row.RowType == RowType.Record && e.Row.Table.Key == "Categories")
+				Loaded.Text = Convert.ToString(int.Parse("0" + Loaded.Text) + 1);
 		}
 
 		// The people at the top of the tree (with no manager) are written in bold.
