@@ -882,8 +882,13 @@ namespace Janus.Web.GridEX
         }
 
         // Expands or collapses a record (with child rows) or a group header of a table whose groups expand; the rows
-        // shown and the pages are then worked out again.
+        // shown and the pages are then worked out again, and the row's new state is kept for the next requests.
         internal void ToggleRow(JanusRow row)
+        {
+            ToggleRow(row, true);
+        }
+
+        internal void ToggleRow(JanusRow row, bool keepState)
         {
             GridEXTable t = (GridEXTable) row.Table;
             if (t.IsSelfReferencing() || row is JanusDataRow || (row is JanusGroupRow && t.IsExpandableGroups()))
@@ -899,6 +904,11 @@ namespace Janus.Web.GridEX
                             child.Expanded = true;
                     }
                 }
+                if (keepState)
+                    this.KeepExpandedState(row);
+                // The row manager lists the shown rows again in their order (the rows a self-referencing record
+                // shows were listed before the rows above them).
+                this.aeq.RowManager.Refresh();
                 this.CancelPendingCallbacks();
                 this.c(false);
             }

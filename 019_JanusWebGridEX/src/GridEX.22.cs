@@ -151,16 +151,20 @@ namespace Janus.Web.GridEX
             }
         }
 
+        // A column button's postback ("command:row id:column index"): the row becomes the current row, and
+        // ColumnButtonClick is raised for the column.
         private void t(string argument)
         {
-            string s = argument;
-            string[] sa = s.Split(':');
+            string[] sa = argument.Split(':');
+            if (sa.Length < 3)
+                return;
 
-            GridEXRow row = this.ahf.GetRow(sa[1] + "-" + sa[2]);
+            GridEXRow row = this.ahf.GetRow(sa[1]);
             if (row == null)
                 return;
 
-            this.OnColumnButtonClick(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[3])]));
+            this.c(row);
+            this.OnColumnButtonClick(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[2])]));
         }
         #endregion
         #region Event OnCustomCallBack

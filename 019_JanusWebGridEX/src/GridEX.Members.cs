@@ -287,6 +287,7 @@ namespace Janus.Web.GridEX
 			// the records at the top of the tree show.
 			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.aeq.RootRow != null)
 				this.aeq.RootRow.Expanded = true;
+			this.RestoreExpandedStates();
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();

@@ -628,9 +628,11 @@ namespace Janus.Web.GridEX
             output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
             if (!this.TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
                 output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
-            if (this.TheGridEX.Page != null && !this.TheGridEX.AllowUserInteraction && this.TheGridEX.Enabled)
+            // Without the grid's scripts the button posts the grid back with its row and column
+            // ("command:row id:column index"), which raises ColumnButtonClick.
+            if (this.TheGridEX.Page != null && (!this.TheGridEX.AllowUserInteraction || !this.TheGridEX.AllowRegisterOnClick()) && this.TheGridEX.Enabled)
             {
-                output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX, string.Format("GridButtonClick|{0}|{1}", Row.RowID, ((JanusCollectionElement)Column).Index)));
+                output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX, string.Format("{0}:{1}:{2}", global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), Row.RowID, ((JanusCollectionElement)Column).Index)));
             }
             else if (this.TheGridEX.Enabled)
             {

@@ -156,5 +156,14 @@ namespace Janus.Web.GridEX
 			this.visibleIndex = -1;
 			this.columnOrder = -1;
 		}
+
+		/// <summary>
+		/// Marks the settings the column holds in its state as changed, so that it saves them all: a column set up
+		/// before it was added to a tracking table (its type, button text ...) keeps them over postbacks.
+		/// </summary>
+		internal void SetDirty()
+		{
+			JNSAW.a(this.ViewState);
+		}
 	}
 }

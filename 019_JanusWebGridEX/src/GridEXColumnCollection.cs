@@ -885,6 +885,7 @@ namespace Janus.Web.GridEX
 					column.CleanCaches();
 				}
 				((IStateManager)column).TrackViewState();
+				column.SetDirty();
 				trackingCollection = true;
 				TrackCollectionViewState();
 			}

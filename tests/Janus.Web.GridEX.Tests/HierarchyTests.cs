@@ -62,6 +62,30 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("Categories read: 2<", Toggle(html, "Categories_R1"));
 		}
 
+		// A record stays expanded over the next postbacks: expanding the second category keeps the first one's
+		// products (the rows under the first category put the second at position 3).
+		[Fact]
+		public void ExpandedRecordsStayExpandedOverPostbacks()
+		{
+			string first = Toggle(site.Get("GridEX/Hierarchy.aspx"), "Categories_R0");
+			string both = Toggle(first, "Categories_R3");
+			Assert.Contains(">Chair<", both);
+			Assert.Contains(">Lamp<", both);
+			Assert.Contains(">Bulb<", both);
+		}
+
+		// A Greet button posts the grid back with its row: ColumnButtonClick finds that row as the current one.
+		[Fact]
+		public void ColumnButtonRaisesColumnButtonClickForItsRow()
+		{
+			string html = Toggle(site.Get("GridEX/Hierarchy.aspx"), "Staff_R0");
+			Match button = Regex.Match(html, "<input type=\"button\" value=\"Greet\" onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*Staff_R2:[0-9]+)&#39;\\)\"");
+			Assert.True(button.Success, "no Greet button on the third row");
+			string greeted = site.Post("GridEX/Hierarchy.aspx", html, "__EVENTTARGET", button.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(button.Groups[2].Value));
+			Assert.Contains("Greeted Cleo (Greet)", greeted);
+		}
+
 		// The column headers' background images are written once each as url(address).
 		[Fact]
 		public void HeaderBackgroundImagesAreWrittenOnce()

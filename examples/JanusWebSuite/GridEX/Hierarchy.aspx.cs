@@ -8,7 +8,7 @@ namespace JanusWebSuite.GridEX
 	// Two hierarchical grids: categories with their products as a child table (a DataSet relation), and the staff
 	// as a self-referencing tree (each person under the manager whose ID their ManagerID holds), the people with
 	// no manager in bold (FormattingRow). The rows expand and collapse by postback; the page counts the category
-	// records the grid reads (LoadingRow).
+	// records the grid reads (LoadingRow) and greets the person whose Greet button is pressed (ColumnButtonClick).
 	public partial class HierarchyPage : Page
 	{
 		static DataSet Shop()
@@ -59,6 +59,11 @@ namespace JanusWebSuite.GridEX
 				Staff.RootTable.HierarchicalMode = HierarchicalMode.SelfReferencing;
 				Staff.RootTable.SelfReferencingSettings.ParentDataMember = "ID";
 				Staff.RootTable.SelfReferencingSettings.ChildDataMember = "ManagerID";
+				GridEXColumn greet = new GridEXColumn();
+				greet.Key = "Greet";
+				greet.ColumnType = ColumnType.Button;
+				greet.ButtonText = "Greet";
+				Staff.RootTable.Columns.Add(greet);
 			}
 			Staff.DataBind();
 		}
@@ -68,6 +73,12 @@ namespace JanusWebSuite.GridEX
 		{
 			if (e.Row.RowType == RowType.Record && e.Row.Table.Key == "Categories")
 				Loaded.Text = Convert.ToString(int.Parse("0" + Loaded.Text) + 1);
+		}
+
+		// A person's Greet button (ColumnButtonClick): the row of the button is the grid's current row.
+		protected void Staff_ColumnButtonClick(object sender, ColumnActionEventArgs e)
+		{
+			Greeted.Text = "Greeted " + Staff.GetRow().Cells["Person"].Value + " (" + e.Column.Key + ")";
 		}
 
 		// The people at the top of the tree (with no manager) are written in bold.
