@@ -906,8 +906,8 @@ namespace Janus.Web.GridEX
                 }
                 if (keepState)
                     this.KeepExpandedState(row);
-                // The row manager lists the shown rows again in their order (the rows a self-referencing record
-                // shows were listed before the rows above them).
+                // The row manager lists the shown rows again, so that the rows under an expanded record (of a
+                // self-referencing table too) stand right after it.
                 this.aeq.RowManager.Refresh();
                 this.CancelPendingCallbacks();
                 this.c(false);
