@@ -442,8 +442,23 @@ namespace Janus.Web.GridEX
             RowCheckedChangedEventArgs geea = null;
             if (sa.Length == 2)
             {
+                // The header's selector ("command:action"): the records take the check it asks for.
                 cca = (CheckedChangeAction)int.Parse(sa[1]);
+                if (cca == CheckedChangeAction.HeaderCheck)
+                    this.CheckAllRecords();
+                else if (cca == CheckedChangeAction.HeaderUncheck)
+                    this.UnCheckAllRecords();
                 geea = new RowCheckedChangedEventArgs(null, cca);
+            }
+            else if (sa.Length == 3)
+            {
+                // A row's selector ("command:action:row id"): the row takes the check, which raises
+                // RowCheckedChanged for it.
+                cca = (CheckedChangeAction)int.Parse(sa[1]);
+                GridEXRow checkedRow = this.ahf.GetRow(sa[2]);
+                if (checkedRow != null)
+                    checkedRow.IsChecked = cca == CheckedChangeAction.RowCheck;
+                return;
             }
             else
             {

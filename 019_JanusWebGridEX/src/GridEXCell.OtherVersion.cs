@@ -610,6 +610,15 @@ namespace Janus.Web.GridEX
             {
                 if (!this.TheGridEX.AllowUserInteraction)
                     output.AddAttribute(HtmlTextWriterAttribute.Onclick, Row.Table.RenderCheckEvent(string.Format("javascript:__onCheckClick('{0}')", Row.RowID)));
+                else if (this.TheGridEX.Page != null && !this.TheGridEX.AllowRegisterOnClick() && (_column.ActAsSelector || _column.ShowRowSelector)
+                    && (Row.RowType == RowType.Record || Row.RowType == RowType.GroupHeader))
+                {
+                    // Without the grid's scripts a row's selector posts the grid back with the row and the check
+                    // it asks for ("command:action:row id").
+                    CheckedChangeAction action = Row.IsChecked ? CheckedChangeAction.RowUncheck : CheckedChangeAction.RowCheck;
+                    output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX,
+                        string.Format("{0}:{1}:{2}", global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), (int)action, Row.RowID)));
+                }
                 else if (this.TheGridEX.Page != null)
                     output.AddAttribute("designPage", "1");
             }

@@ -74,6 +74,28 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains(">Bulb<", both);
 		}
 
+		// Posts the postback of the check box whose postback argument ends with the given text.
+		string Check(string html, string argumentEnd)
+		{
+			Match box = Regex.Match(html, "<input type=\"checkbox\"[^>]*? onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*" + argumentEnd + ")&#39;\\)\"");
+			Assert.True(box.Success, "no check box posting " + argumentEnd);
+			return site.Post("GridEX/Hierarchy.aspx", html, "__EVENTTARGET", box.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(box.Groups[2].Value));
+		}
+
+		// A record's check box checks it by postback (GetCheckedRows finds it), and unchecks it again; the header's
+		// check box checks every record.
+		[Fact]
+		public void CheckBoxesCheckTheirRecordsByPostback()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			Assert.Contains("Checked: <", html);
+			string lighting = Check(html, ":Categories_R1");
+			Assert.Contains("Checked: Lighting<", lighting);
+			Assert.Contains("Checked: <", Check(lighting, ":Categories_R1"));
+			Assert.Contains("Checked: Furniture,Lighting<", Check(html, ":[0-9]"));
+		}
+
 		// A Greet button posts the grid back with its row: ColumnButtonClick finds that row as the current one.
 		[Fact]
 		public void ColumnButtonRaisesColumnButtonClickForItsRow()

@@ -11,6 +11,7 @@
 		<h2>Categories and their products</h2>
 		<jgx:GridEX ID="Categories" runat="server" Hierarchical="true" OnLoadingRow="Categories_LoadingRow" />
 		<p>Categories read: <asp:Literal ID="Loaded" runat="server" EnableViewState="false" /></p>
+		<p><asp:Literal ID="CheckedCategories" runat="server" EnableViewState="false" /></p>
 		<h2>Staff under their managers</h2>
 		<jgx:GridEX ID="Staff" runat="server" Hierarchical="true" OnFormattingRow="Staff_FormattingRow" OnColumnButtonClick="Staff_ColumnButtonClick" />
 		<p><asp:Literal ID="Greeted" runat="server" EnableViewState="false" /></p>

@@ -5,10 +5,11 @@ using Janus.Web.GridEX;
 
 namespace JanusWebSuite.GridEX
 {
-	// Two hierarchical grids: categories with their products as a child table (a DataSet relation), and the staff
-	// as a self-referencing tree (each person under the manager whose ID their ManagerID holds), the people with
-	// no manager in bold (FormattingRow). The rows expand and collapse by postback; the page counts the category
-	// records the grid reads (LoadingRow) and greets the person whose Greet button is pressed (ColumnButtonClick).
+	// Two hierarchical grids: categories (with a check box each) and their products as a child table (a DataSet
+	// relation), and the staff as a self-referencing tree (each person under the manager whose ID their ManagerID
+	// holds), the people with no manager in bold (FormattingRow). The rows expand and collapse by postback; the page
+	// counts the category records the grid reads (LoadingRow), lists the checked categories (GetCheckedRows) and
+	// greets the person whose Greet button is pressed (ColumnButtonClick).
 	public partial class HierarchyPage : Page
 	{
 		static DataSet Shop()
@@ -49,7 +50,13 @@ namespace JanusWebSuite.GridEX
 			Categories.DataSource = Shop();
 			Categories.DataMember = "Categories";
 			if (!IsPostBack)
+			{
 				Categories.RetrieveStructure(true);
+				GridEXColumn selector = new GridEXColumn();
+				selector.Key = "Check";
+				selector.ActAsSelector = true;
+				Categories.RootTable.Columns.Insert(0, selector);
+			}
 			Categories.DataBind();
 
 			Staff.DataSource = StaffTable();
@@ -66,6 +73,16 @@ namespace JanusWebSuite.GridEX
 				Staff.RootTable.Columns.Add(greet);
 			}
 			Staff.DataBind();
+		}
+
+		// The categories checked with their selectors (GetCheckedRows), after the postbacks of the page.
+		protected void Page_PreRender(object sender, EventArgs e)
+		{
+			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+			foreach (GridEXRow row in Categories.GetCheckedRows())
+				if (row.Table.Key == "Categories")
+					names.Add(Convert.ToString(row.Cells["Category"].Value));
+			CheckedCategories.Text = "Checked: " + string.Join(",", names.ToArray());
 		}
 
 		// Counts the category records the grid reads from its data source (LoadingRow).
