@@ -149,11 +149,10 @@ namespace Janus.Web.GridEX
 			((IStateManager)this.ViewState).LoadViewState(savedState);
 						
 			//Row
-			int rowIndex = this.ViewState["Position"] != null ? (int)this.ViewState["Position"] : GridEX.emptyCurrentRow;
-			// Example: a saved Position of 3, with _position still at the empty marker, fetches
-			// row 3 from the grid. A saved null yields the marker, so no lookup happens.
-			if (rowIndex != this._position)
-				_Row = GridEX.GetRow(rowIndex);
+			// The saved position is kept; GetRow looks the row up at it once the grid has its rows (view
+			// state is read before the grid binds). A saved null yields the empty marker: no row.
+			this._position = this.ViewState["Position"] != null ? (int)this.ViewState["Position"] : GridEX.emptyCurrentRow;
+			this._Row = null;
 		}
 
 		object IStateManager.SaveViewState()
@@ -161,6 +160,8 @@ namespace Janus.Web.GridEX
 			//Row
 			if (_Row != null)
 				this.ViewState["Position"] = _Row.Position;
+			else if (_position != GridEX.emptyCurrentRow)
+				this.ViewState["Position"] = _position;
 			else 
 				this.ViewState["Position"] = null;
 

@@ -1,0 +1,48 @@
+using System;
+using System.Data;
+using System.Web.UI;
+using Janus.Web.GridEX;
+
+namespace JanusWebSuite.GridEX
+{
+	// A grid of products whose rows are selected by clicking them (each click posts the page back, SelectionChanged)
+	// and whose selected row the Delete button deletes (Delete, RecordsDeleted). The products are made again on
+	// every request, so a deleted row comes back on the next one.
+	public partial class RowsPage : Page
+	{
+		static DataTable Products()
+		{
+			DataTable table = new DataTable("Products");
+			table.Columns.Add("ID", typeof(int));
+			table.Columns.Add("Name", typeof(string));
+			table.Rows.Add(1, "Chair");
+			table.Rows.Add(2, "Desk");
+			table.Rows.Add(3, "Lamp");
+			return table;
+		}
+
+		protected void Page_Load(object sender, EventArgs e)
+		{
+			Grid.DataSource = Products();
+			if (!IsPostBack)
+				Grid.RetrieveStructure();
+			Grid.DataBind();
+		}
+
+		protected void Grid_SelectionChanged(object sender, EventArgs e)
+		{
+			GridEXRow row = Grid.SelectedItems.Count > 0 ? Grid.SelectedItems[0].GetRow() : null;
+			Selected.Text = "Selected: " + (row == null ? "" : Convert.ToString(row.Cells["Name"].Value));
+		}
+
+		protected void DeleteSelected_Click(object sender, EventArgs e)
+		{
+			Grid.Delete();
+		}
+
+		protected void Grid_RecordsDeleted(object sender, EventArgs e)
+		{
+			Deleted.Text = "Deleted";
+		}
+	}
+}
