@@ -182,7 +182,9 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// The rows of the child tables under the row that the argument names ("GetChildRowsByParentRow:row id"),
-		/// written as the grid writes its rows; the parent row is expanded. Empty when the argument names no row.
+		/// written as the grid writes its rows (each with its style class) once it is prepared as for a rendering;
+		/// the parent row is expanded.
+		/// Empty when the argument names no row.
 		/// </summary>
 		private string GetChildRowsByParentRow(string argument)
 		{
@@ -196,12 +198,15 @@ namespace Janus.Web.GridEX
 				return string.Empty;
 			}
 			parent.Expanded = true;
+			// The tables are prepared for writing as before a rendering (the answer comes before the page's PreRender).
+			this.PreRenderAll();
 			StringWriter output = new StringWriter();
 			HtmlTextWriter writer = new HtmlTextWriter(output);
 			foreach (GridEXTable table in parent.Table.ChildTables)
 			{
 				foreach (GridEXRow child in parent.GetChildRows(table))
 				{
+					((JNSS)child).SetStyleClass();
 					child.RowControl.RenderControl(writer);
 				}
 			}

@@ -24,6 +24,18 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("ParentKey=\"\" ChildTables=\"0\" /></Hierarchy>", answer);
 		}
 
+		// Load on demand: the child rows of a category, asked for by the parent row's id, come back written as the
+		// grid writes rows, and only those.
+		[Fact]
+		public void ChildRowsCallbackAnswersWithTheRowsUnderTheParent()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			string answer = site.Post("GridEX/Hierarchy.aspx", html, "__CALLBACKID", "Categories", "__CALLBACKPARAM", "GetChildRowsByParentRow:Categories_R0");
+			Assert.Contains(">Chair<", answer);
+			Assert.Contains(">Desk<", answer);
+			Assert.DoesNotContain(">Lamp<", answer);
+		}
+
 		[Fact]
 		public void ChildRowsCallbackForNoRowAnswersEmpty()
 		{
