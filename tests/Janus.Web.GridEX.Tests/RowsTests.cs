@@ -6,8 +6,9 @@ using Xunit;
 
 namespace Janus.Web.GridEX.Tests
 {
-	// The rows page (GridEX/Rows.aspx): a click on a row selects it by postback (as a browser without the grid's
-	// scripts runs the row's onclick), and the page's Delete button deletes the selected row.
+	// The rows page (GridEX/Rows.aspx): a click on a row selects it and a click on a column header sorts by the
+	// column, by postback (as a browser without the grid's scripts runs their onclick); the page's Delete button
+	// deletes the selected row.
 	[Collection("Site")]
 	public class RowsTests
 	{
@@ -24,6 +25,34 @@ namespace Janus.Web.GridEX.Tests
 			Assert.True(call.Success, "no click postback for " + rowID);
 			return site.Post("GridEX/Rows.aspx", html, "__EVENTTARGET", call.Groups[1].Value,
 				"__EVENTARGUMENT", HttpUtility.HtmlDecode(call.Groups[2].Value));
+		}
+
+		// The products' names in the order the page shows them.
+		static string Order(string html)
+		{
+			System.Collections.Generic.SortedList<int, string> found = new System.Collections.Generic.SortedList<int, string>();
+			foreach (string name in new[] { "Chair", "Desk", "Lamp" })
+			{
+				int at = html.IndexOf(">" + name + "<", StringComparison.Ordinal);
+				if (at >= 0)
+					found.Add(at, name);
+			}
+			return string.Join(",", found.Values);
+		}
+
+		// A click on a column header sorts by the column, a second click the other way round.
+		[Fact]
+		public void HeaderClickSortsByTheColumn()
+		{
+			string html = site.Get("GridEX/Rows.aspx");
+			Match header = Regex.Match(html, "<td[^>]*? onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*:Products:Name)&#39;\\)\"");
+			Assert.True(header.Success, "no header postback for Name");
+			string ascending = site.Post("GridEX/Rows.aspx", html, "__EVENTTARGET", header.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(header.Groups[2].Value));
+			Assert.Equal("Chair,Desk,Lamp", Order(ascending));
+			string descending = site.Post("GridEX/Rows.aspx", ascending, "__EVENTTARGET", header.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(header.Groups[2].Value));
+			Assert.Equal("Lamp,Desk,Chair", Order(descending));
 		}
 
 		[Fact]
