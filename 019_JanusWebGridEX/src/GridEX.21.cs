@@ -45,9 +45,11 @@ namespace Janus.Web.GridEX
 
             if (adw == null || adw == string.Empty)
             {
-                if (trx == null || trx.Length == 0 || trx.IndexOf("igcommand_groups") < 0)
+                // A column header's group image posts "command:1:table key:column key" (add a group).
+                string command = global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ");
+                if (trx == null || trx.Length <= command.Length || trx.IndexOf(command, StringComparison.Ordinal) != 0)
                     return;
-                string sInfo = trx.Substring(15);
+                string sInfo = trx.Substring(command.Length + 1);
                 string[] sParts = sInfo.Split(':');
                 if (Int32.Parse(sParts[0]) == 1)
                 {
@@ -85,6 +87,9 @@ namespace Janus.Web.GridEX
                     column = targetTable.Columns.GetColumnByKey(sGroupKey[1]);
                 }
                 group = new GridEXGroup(column);
+                // A group added with no position (a header's group image) comes after the table's groups.
+                if (newPos == -1)
+                    newPos = table.Groups.Count;
             }
             else
             {

@@ -50,6 +50,10 @@ namespace Janus.Web.GridEX
 		{
 			if (agp != null)
 				return agp;
+			// The pages are divided again when the shown rows were worked out again since (a group or sort added
+			// by a postback regroups the rows after the grid bound).
+			if (this.y() && this.AllowPaging != AllowPaging.Custom && this.pagesSource != this.azl())
+				this.c(false);
 
 			if (AllowPaging ==  AllowPaging.Custom)
 			{
@@ -431,7 +435,8 @@ namespace Janus.Web.GridEX
 				RequestCustomPageData();
 				return;
 			}
-			i(BuildPageRanges(azl()));
+			this.pagesSource = azl();
+			i(BuildPageRanges(this.pagesSource));
 			if (g() > 0)
 			{
 				if (adv == true || reload == false)

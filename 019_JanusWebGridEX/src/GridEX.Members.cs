@@ -143,6 +143,8 @@ namespace Janus.Web.GridEX
 		private GridEXRow[] agh;
 		// The rows shown (agg) that agh was made from.
 		private Janus.Data.JanusRow[] aghSource;
+		// The rows shown (agg) that the pages were divided from.
+		private Janus.Data.JanusRow[] pagesSource;
 		private GridEXFormatStyleCollection afv;
 		private bool aet;
 		private bool aht;

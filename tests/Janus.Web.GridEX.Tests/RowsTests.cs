@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Janus.Web.GridEX.Tests
 {
-	// The rows page (GridEX/Rows.aspx): a click on a row selects it and a click on a column header sorts by the
-	// column, by postback (as a browser without the grid's scripts runs their onclick); the page's Delete button
+	// The rows page (GridEX/Rows.aspx): a click on a row selects it, a click on a column header sorts by the column
+	// and one on its group image groups by it, by postback (as a browser without the grid's scripts runs their onclick); the page's Delete button
 	// deletes the selected row.
 	[Collection("Site")]
 	public class RowsTests
@@ -53,6 +53,18 @@ namespace Janus.Web.GridEX.Tests
 			string descending = site.Post("GridEX/Rows.aspx", ascending, "__EVENTTARGET", header.Groups[1].Value,
 				"__EVENTARGUMENT", HttpUtility.HtmlDecode(header.Groups[2].Value));
 			Assert.Equal("Lamp,Desk,Chair", Order(descending));
+		}
+
+		// A column header's group image groups the rows by the column: a group header for each name.
+		[Fact]
+		public void HeaderGroupImageGroupsByTheColumn()
+		{
+			string html = site.Get("GridEX/Rows.aspx");
+			Match image = Regex.Match(html, "<a onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*:1:Products:Name)&#39;\\)\"");
+			Assert.True(image.Success, "no group postback for Name");
+			string grouped = site.Post("GridEX/Rows.aspx", html, "__EVENTTARGET", image.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(image.Groups[2].Value));
+			Assert.Equal(3, Regex.Matches(grouped, "Name: &nbsp;(Chair|Desk|Lamp)&nbsp;").Count);
 		}
 
 		[Fact]
