@@ -7,8 +7,8 @@ using Xunit;
 namespace Janus.Web.GridEX.Tests
 {
 	// The rows page (GridEX/Rows.aspx): a click on a row selects it, a click on a column header sorts by the column
-	// and one on its group image groups by it, by postback (as a browser without the grid's scripts runs their onclick); the page's Delete button
-	// deletes the selected row.
+	// and one on its group image groups by it, by postback (as a browser without the grid's scripts runs their
+	// onclick); the page's Delete button deletes the selected row.
 	[Collection("Site")]
 	public class RowsTests
 	{
