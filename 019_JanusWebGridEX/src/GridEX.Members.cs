@@ -294,6 +294,12 @@ namespace Janus.Web.GridEX
 			this.bab();
 			this.CreateBoundChildControls();
 			this.c(false);
+			// The selection read back from view state finds its rows, which then read as selected.
+			if (this._selectedItems != null)
+			{
+				foreach (GridEXSelectedItem item in this._selectedItems)
+					item.FindRow();
+			}
 		}
 
 		/// <summary>

@@ -112,10 +112,12 @@ namespace Janus.Web.GridEX
 		public GridEXRow GetRow()
 		{
 			// The row is looked up from the stored position and cached in _Row, so later calls
-			// skip the lookup.
+			// skip the lookup; the row found reads as selected.
 			if (_Row == null && _position != GridEX.emptyCurrentRow)
 			{
 				_Row = GridEX.GetRow(_position);
+				if (_Row != null)
+					_Row.SetSelected(true);
 			}
 			return _Row;
 		}

@@ -73,6 +73,25 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("Selected: Desk<", Click(site.Get("GridEX/Rows.aspx"), "Grid_R1"));
 		}
 
+		// The class of the table row that holds the given row's cells.
+		static string RowClass(string html, string rowID)
+		{
+			return Regex.Match(html, "<tr class=\"([^\"]*)\" onclick=\"[^\"]*" + rowID + "&#39;").Groups[1].Value;
+		}
+
+		// The selected row keeps its selected class over the next postbacks (the selection is kept in view state).
+		[Fact]
+		public void SelectedRowStaysSelectedOverPostbacks()
+		{
+			string clicked = Click(site.Get("GridEX/Rows.aspx"), "Grid_R1");
+			string selectedClass = RowClass(clicked, "Grid_R1");
+			Assert.NotEqual("", selectedClass);
+			Assert.NotEqual(RowClass(clicked, "Grid_R0"), selectedClass);
+			string again = site.Post("GridEX/Rows.aspx", clicked);
+			Assert.Equal(selectedClass, RowClass(again, "Grid_R1"));
+			Assert.NotEqual(selectedClass, RowClass(again, "Grid_R2"));
+		}
+
 		[Fact]
 		public void DeleteButtonDeletesTheSelectedRow()
 		{
