@@ -171,12 +171,11 @@ namespace Janus.Web.GridEX {
                 GridEXColumn column = table.Columns.GetColumnByKey(parts[1]);
                 ColumnActionEventArgs args = new ColumnActionEventArgs(column);
                 handler(this, args);
+                // The list the handler filled is the current row's.
                 if (column.HasValueList && column.ValueList != null) {
-                    column.ValueList.b = false;
                     column.ValueList.it = GetRow().b();
                     return;
                 }
-                column.DropDown.d = false;
                 column.DropDown.ParentRow = GetRow().b();
             }
         }

@@ -21,6 +21,12 @@ namespace Janus.Web.GridEX
         private bool isTrackingState = false;
 
         internal bool UseItemImages = true;
+
+        /// <summary>
+        /// The grid row whose cell the list was filled for by the grid's DropDown event (null for a list that
+        /// depends on no row).
+        /// </summary>
+        internal Janus.Data.JanusRow it;
         internal string ItemImagesRelativePath = string.Empty;
 
 		#region Constructor
