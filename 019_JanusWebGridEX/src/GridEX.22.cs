@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX
                     }
                 }
                 if (json != null)
-                    this.b()[row.b()] = json;
+                    this.HiddenColumnValues[row.b()] = json;
                 #endregion
             }
         }

@@ -145,6 +145,23 @@ namespace Janus.Web.GridEX
 		private Janus.Data.JanusRow[] aghSource;
 		// The rows shown (agg) that the pages were divided from.
 		private Janus.Data.JanusRow[] pagesSource;
+
+		private System.Collections.Hashtable hiddenColumnValues;
+
+		/// <summary>
+		/// The values of the hidden columns of each row formatted for the client (SendHiddenColumnsToClient), as
+		/// JSON text by the row's data row; made on first use.
+		/// </summary>
+		internal System.Collections.Hashtable HiddenColumnValues
+		{
+			get
+			{
+				if (this.hiddenColumnValues == null)
+					this.hiddenColumnValues = new System.Collections.Hashtable();
+				return this.hiddenColumnValues;
+			}
+		}
+
 		private GridEXFormatStyleCollection afv;
 		private bool aet;
 		private bool aht;
