@@ -20,6 +20,12 @@ namespace Janus.Web.GridEX
 		internal bool aqk = true;
 
 		/// <summary>
+		/// Whether selecting the row raises SelectionChanged even while it is already the one selected row
+		/// (GridEX.c(row, makeCurrent)); nothing sets it, so selecting the selected row again raises no event.
+		/// </summary>
+		internal bool aqy;
+
+		/// <summary>
 		/// The row's level in a self-referencing table: the number of its parent records in its own table.
 		/// </summary>
 		internal int GetIndent()
