@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX
                     }
                 }
                 if (json != null)
-                    this.b()[row.b()] = json;
+                    this.HiddenColumnValues[row.b()] = json;
                 #endregion
             }
         }
@@ -151,16 +151,20 @@ namespace Janus.Web.GridEX
             }
         }
 
+        // A column button's postback ("command:row id:column index"): the row becomes the current row, and
+        // ColumnButtonClick is raised for the column.
         private void t(string argument)
         {
-            string s = argument;
-            string[] sa = s.Split(':');
+            string[] sa = argument.Split(':');
+            if (sa.Length < 3)
+                return;
 
-            GridEXRow row = this.ahf.GetRow(sa[1] + "-" + sa[2]);
+            GridEXRow row = this.ahf.GetRow(sa[1]);
             if (row == null)
                 return;
 
-            this.OnColumnButtonClick(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[3])]));
+            this.c(row);
+            this.OnColumnButtonClick(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[2])]));
         }
         #endregion
         #region Event OnCustomCallBack
@@ -413,6 +417,17 @@ namespace Janus.Web.GridEX
             }
         }
 
+        /// <summary>
+        /// Raises RowCheckedChanged for the row that a postback argument ("command:row id") names, whose checked
+        /// state the posted data gave.
+        /// </summary>
+        internal void k(string argument)
+        {
+            GridEXRow row = this.bap(argument);
+            if (row != null)
+                this.k(row);
+        }
+
         internal void k(GridEXRow row)
         {
             this.OnRowCheckedChanged(new RowCheckedChangedEventArgs(row, row.IsChecked ? CheckedChangeAction.RowCheck : CheckedChangeAction.RowUncheck));
@@ -427,8 +442,23 @@ namespace Janus.Web.GridEX
             RowCheckedChangedEventArgs geea = null;
             if (sa.Length == 2)
             {
+                // The header's selector ("command:action"): the records take the check it asks for.
                 cca = (CheckedChangeAction)int.Parse(sa[1]);
+                if (cca == CheckedChangeAction.HeaderCheck)
+                    this.CheckAllRecords();
+                else if (cca == CheckedChangeAction.HeaderUncheck)
+                    this.UnCheckAllRecords();
                 geea = new RowCheckedChangedEventArgs(null, cca);
+            }
+            else if (sa.Length == 3)
+            {
+                // A row's selector ("command:action:row id"): the row takes the check, which raises
+                // RowCheckedChanged for it.
+                cca = (CheckedChangeAction)int.Parse(sa[1]);
+                GridEXRow checkedRow = this.ahf.GetRow(sa[2]);
+                if (checkedRow != null)
+                    checkedRow.IsChecked = cca == CheckedChangeAction.RowCheck;
+                return;
             }
             else
             {

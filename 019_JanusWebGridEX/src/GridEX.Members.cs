@@ -143,6 +143,25 @@ namespace Janus.Web.GridEX
 		private GridEXRow[] agh;
 		// The rows shown (agg) that agh was made from.
 		private Janus.Data.JanusRow[] aghSource;
+		// The rows shown (agg) that the pages were divided from.
+		private Janus.Data.JanusRow[] pagesSource;
+
+		private System.Collections.Hashtable hiddenColumnValues;
+
+		/// <summary>
+		/// The values of the hidden columns of each row formatted for the client (SendHiddenColumnsToClient), as
+		/// JSON text by the row's data row; made on first use.
+		/// </summary>
+		internal System.Collections.Hashtable HiddenColumnValues
+		{
+			get
+			{
+				if (this.hiddenColumnValues == null)
+					this.hiddenColumnValues = new System.Collections.Hashtable();
+				return this.hiddenColumnValues;
+			}
+		}
+
 		private GridEXFormatStyleCollection afv;
 		private bool aet;
 		private bool aht;
@@ -283,10 +302,21 @@ namespace Janus.Web.GridEX
 			this.aeq.RootList = data as System.Collections.IList;
 			if (this.RootTable != null)
 				this.RootTable.RefreshSorts();
+			// The root of a self-referencing table starts collapsed, as its records do: it is expanded, so that
+			// the records at the top of the tree show.
+			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.aeq.RootRow != null)
+				this.aeq.RootRow.Expanded = true;
+			this.RestoreExpandedStates();
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();
 			this.c(false);
+			// The selection read back from view state finds its rows, which then read as selected.
+			if (this._selectedItems != null)
+			{
+				foreach (GridEXSelectedItem item in this._selectedItems)
+					item.FindRow();
+			}
 		}
 
 		/// <summary>
