@@ -32,8 +32,8 @@ namespace Janus.Web.GridEX {
             if (this.RequiresDataBinding) {
                 EnsureDataBound();
             }
-            if (E()) {
-                this.bah();
+            if (this.IsCurrentLayoutKeyPending) {
+                this.SetCurrentLayout();
             }
             if (!this.DownLevel) {
                 this.adw = values[this.ClientID + "eventparameter"];

@@ -116,9 +116,9 @@ namespace Janus.Web.GridEX
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (E())
+            if (this.IsCurrentLayoutKeyPending)
             {
-                bah();
+                this.SetCurrentLayout();
             }
         }
         public static readonly int emptyCurrentRow = -4;
