@@ -479,7 +479,7 @@ namespace Janus.Windows.Ribbon
             }
             if (this.quickAccessToolbar != null && this.quickAccessToolbar.FormMouseUp(point, button))
             {
-                this.ribbon.b((JNSW)null);
+                ((ICommandHost)this.ribbon).MouseDownItem = null;
                 return true;
             }
             if (button == MouseButtons.Left)
