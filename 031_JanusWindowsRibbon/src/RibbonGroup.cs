@@ -252,7 +252,7 @@ namespace Janus.Windows.Ribbon
 
         void IInvalidatable.Invalidate()
         {
-            this.InvalidateLayout();
+            this.UpdateParent();
         }
         #endregion
 
