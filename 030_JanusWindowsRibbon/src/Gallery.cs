@@ -113,6 +113,7 @@ namespace Janus.Windows.Ribbon
 					for (int i = 0; i < this._galleryItems.Count; i++)
 					{
 						CommandBase cmd = this._galleryItems[i];
+						cmd.SetParentCommand(null);
 						cmd.CommandsOwner = null;
 						cmd.Dispose();
 					}

@@ -656,7 +656,7 @@ namespace Janus.Windows.Ribbon
                 for (int i = 0; i < _commands.Count; i++)
                 {
                     CommandBase cmd = _commands[i];
-                    cmd.SetCommandHandler(null);
+                    cmd.SetParentCommand(null);
                     cmd.CommandsOwner = null;
 
                     cmd.Dispose();
