@@ -71,7 +71,9 @@ namespace Janus.Windows.Ribbon
       if (disposing)
       {
         realParent = null;
-        if (this.ParentCommandContainer != null) this.ParentCommandContainer.TabDisposed(this);
+        // The tab's container (the ribbon or a contextual tab) holds it as an ITabContainer.
+        ITabContainer tabContainer = this.ParentCommandContainer as ITabContainer;
+        if (tabContainer != null) tabContainer.TabDisposed(this);
         // Dispose groups.
         foreach (RibbonGroup item in this.Groups)
         {
