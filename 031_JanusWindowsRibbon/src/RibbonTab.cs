@@ -581,9 +581,9 @@ namespace Janus.Windows.Ribbon
         if (ParentCommandContainer != null)
         {
           if (this.parent is Ribbon && this.Ribbon != null 
-            && this.Ribbon.tabCollection != null
-            && !this.Ribbon.tabCollection.Enabled)
-            return this.Ribbon.tabCollection.Enabled;
+            && this.Ribbon.fakeParentRibbon != null
+            && !this.Ribbon.fakeParentRibbon.Enabled)
+            return this.Ribbon.fakeParentRibbon.Enabled;
           return ParentCommandContainer.IsEnabled;
         }
 
