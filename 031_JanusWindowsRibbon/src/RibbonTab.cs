@@ -816,22 +816,26 @@ namespace Janus.Windows.Ribbon
       return false;
     }
 
+    // A change of the tab's text, image or visibility lays the ribbon (and the ribbon it is
+    // merged into) out again, as a command's property change does; relayOut marks a change of
+    // the tab's visibility.
     internal void OnChanged(bool relayOut)
     {
       if (this.Ribbon != null)
-        this.Ribbon.RibbonTabChangesApplied(relayOut);
+        this.Ribbon.InvalidateRibbonLayout();
 
       if (GetRibbonParent() != null)
-        GetRibbonParent().RibbonTabChangesApplied(relayOut);
+        GetRibbonParent().InvalidateRibbonLayout();
     }
 
+    // A change of the tab's enabled state repaints the ribbons that show it.
     internal void RefreshParentState()
     {
       if (this.Ribbon != null)
-        this.Ribbon.RibbonDisplayUpdated();
+        this.Ribbon.Invalidate(true);
 
       if (GetRibbonParent() != null)
-        GetRibbonParent().RibbonDisplayUpdated();
+        GetRibbonParent().Invalidate(true);
     }
 
     #endregion
