@@ -472,7 +472,7 @@ namespace Janus.Windows.Ribbon
             set
             {
                 if (value != null && value.Length <= 0)
-                    throw new ArgumentException(Ribbon.RibbongResources.KeyCannotBeEmpty);
+                    throw new ArgumentException("Key cannot be String.Empty.");
                 if (this.key != value)
                     this.key = value;
             }
@@ -799,10 +799,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
+        // A change of the set's caption lays its ribbons out again, as a tab's change does.
         internal void OnRefreshNeeded(bool reloadImages)
         {
-            if (this.Ribbon != null) this.Ribbon.ActiveLayoutChanged(reloadImages);
-            if (GetTopMostParentRibbon() != null) GetTopMostParentRibbon().ActiveLayoutChanged(reloadImages);
+            if (this.Ribbon != null) this.Ribbon.InvalidateRibbonLayout();
+            if (GetTopMostParentRibbon() != null) GetTopMostParentRibbon().InvalidateRibbonLayout();
         }
 
         internal void InvalidateRibbon()
