@@ -39,13 +39,13 @@ namespace Janus.Windows.Ribbon
         protected override void OnInsertComplete(int index, object value)
         {
           Control control = (Control) value;
-          this.ribbonContextualTab.OnCollectionAdd(control);
+          this.ribbonContextualTab.AddEventControlHandler(control);
         }
 
         protected override void OnRemoveComplete(int index, object value)
         {
           Control control = (Control) value;
-          this.ribbonContextualTab.OnCollectionRemove(control);
+          this.ribbonContextualTab.RemoveEventControlHandler(control);
         }
     }
 }
