@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
                 if (item.Container==null)
                 {
                     if (!(alj is Ribbon) && alj.Ribbon!=null)
-                        alj.Ribbon.a(alj as Component, "Items");
+                        alj.Ribbon.AddToContainer(alj as Component, "Items");
                     // If there is no alj.Ribbon at this point
                     // it would change to a Ribbon after the AddRange method
                     // so it won't add the new galleryItems to the container later
@@ -430,7 +430,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (CommandBase command in this)
             {
-                command.b(IndexOf(command as GalleryItem));
+                command.MoveTo(IndexOf(command as GalleryItem));
             }
         }
 

@@ -2,10 +2,14 @@
  * The ribbon's frame state and its paint pass. The short getters answer what the title bar, the tab
  * row and the tabs ask about the form the ribbon sits on: whether it sits on one (u), whether the
  * frame is on glass (p), maximized (x) or active (v), whether this ribbon is merged into another
- * one (aB), the icon and the application button's size. The layout pass a(Graphics, bool) places
- * the title bar strip, the tab row and the tab content in the heights UpdateHeight computes;
- * PaintVisualStyle paints them into the buffer that OnPaint copies to the screen.
+ * one (aB), whether the scheme is dark (y), the icon and the application button's size, the
+ * maximized MDI child whose window buttons the tab row shows. The layout pass a(Graphics, bool)
+ * places the title bar strip, the tab row and the tab content in the heights UpdateHeight computes
+ * (with the body margins and paddings here); PaintVisualStyle paints them into the buffer that
+ * OnPaint copies to the screen. The bounds of tabs and commands, the notices of changed tabs and
+ * contextual tabs, the designer's container and rename notices complete the file.
  */
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -19,7 +23,7 @@ namespace Janus.Windows.Ribbon
 
         // True while MergeRibbon or UnmergeRibbon moves tabs and commands between two ribbons;
         // heights and frames are not recomputed for the intermediate states.
-        private bool _isMerging;
+        internal bool _isMerging;
 
         /// <summary>
         /// Specifies whether the Ribbon can paint its contents in the Title bar of the Form.
@@ -70,6 +74,46 @@ namespace Janus.Windows.Ribbon
             }
             UpdateHeight();
             InvalidateRibbonLayout();
+        }
+
+        /// <summary>
+        /// In a designer a renamed command, tab or contextual tab of the ribbon takes its new name
+        /// (ComponentChangeService_ComponentRename).
+        /// </summary>
+        public override System.ComponentModel.ISite Site
+        {
+            get { return base.Site; }
+            set
+            {
+                System.ComponentModel.Design.IComponentChangeService service;
+                if (base.Site != null)
+                {
+                    service = (System.ComponentModel.Design.IComponentChangeService)base.Site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
+                    if (service != null)
+                    {
+                        service.ComponentRename -= ComponentChangeService_ComponentRename;
+                    }
+                }
+                base.Site = value;
+                if (value != null)
+                {
+                    service = (System.ComponentModel.Design.IComponentChangeService)value.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
+                    if (service != null)
+                    {
+                        service.ComponentRename += ComponentChangeService_ComponentRename;
+                    }
+                }
+            }
+        }
+
+        // Lets go of the item pressed with the mouse, whose look follows the old style.
+        private void ResetPushedState()
+        {
+            if (mouseDownItem != null)
+            {
+                mouseDownItem.Pushed = false;
+                mouseDownItem = null;
+            }
         }
 
         // The ribbon sits on a form, whose caption, frame and MDI children it follows.
@@ -135,6 +179,42 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
+        // The colour scheme is a dark one (Black, or a dark custom colour): tab texts and
+        // highlights on it are drawn light.
+        internal bool y()
+        {
+            OfficeColorScheme scheme = EffectiveOfficeColorScheme;
+            if (scheme == OfficeColorScheme.Black)
+            {
+                return true;
+            }
+            return scheme == OfficeColorScheme.Custom && EffectiveOfficeCustomColor.GetBrightness() <= 0.25f;
+        }
+
+        // Windows Vista or later, whose glass the ribbon's highlights are lighter on.
+        internal bool IsVista
+        {
+            get { return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6; }
+        }
+
+        // While the minimized ribbon's popup shows the selected tab's groups (d, set by the tab
+        // row around the popup), the selected tab header draws selected (G).
+        private bool minimizedPopupOpen;
+
+        internal void d(bool open)
+        {
+            if (minimizedPopupOpen != open)
+            {
+                minimizedPopupOpen = open;
+                Invalidate();
+            }
+        }
+
+        internal bool G()
+        {
+            return minimizedPopupOpen;
+        }
+
         // The size of the round application button, or of the form's icon that stands in the
         // title bar in its place.
         internal Size aw()
@@ -173,6 +253,34 @@ namespace Janus.Windows.Ribbon
             {
                 Update();
             }
+        }
+
+        // Takes up the form's frame again after the frame handler was dropped (the form's handle
+        // was recreated or the system colours changed); update paints at once. hookFrame tells
+        // whether a frame handler may hook the form (false in the designer), but this model
+        // leaves the frame to the system: no frame handler here handles the form's non-client
+        // messages (JNSAH has no WndProc of its own), so bex stays unset, the title bar strip is
+        // painted in the ribbon's client area (ShowCaptionBar) and taking the frame up again
+        // means computing the heights that depend on it and laying out.
+        internal void a(bool hookFrame, bool update)
+        {
+            if (_isMerging)
+            {
+                return;
+            }
+            UpdateHeight();
+            InvalidateRibbonLayout();
+            if (update && IsHandleCreated)
+            {
+                Update();
+            }
+        }
+
+        // The colour a hot tab's border fades to at its foot, where it meets the tab content: the
+        // colour the tab row draws a tab's border with (JNSAL's corner colour).
+        internal Color i()
+        {
+            return bes.C;
         }
 
         // Redraws the title bar strip at once.
@@ -295,6 +403,93 @@ namespace Janus.Windows.Ribbon
             }
             JNSAL item = bek.FindItem(tab);
             return item != null ? bek.GetVisibleBounds(item) : Rectangle.Empty;
+        }
+
+        // The bounds of a command's element on the ribbon: in the selected tab's groups or in the
+        // quick access toolbar; empty while the command shows nowhere.
+        internal Rectangle GetBounds(CommandBase command)
+        {
+            foreach (JNSAT group in bel.Items)
+            {
+                if (group.Command == command)
+                {
+                    return group.ml;
+                }
+                if (group.CommandLayoutItems != null)
+                {
+                    foreach (JNSW element in group.CommandLayoutItems)
+                    {
+                        if (element.Command == command)
+                        {
+                            return element.ml;
+                        }
+                    }
+                }
+            }
+            if (bem != null && bem.items != null)
+            {
+                foreach (JNSW element in bem.items)
+                {
+                    if (element.Command == command && element.mn)
+                    {
+                        return element.ml;
+                    }
+                }
+            }
+            return Rectangle.Empty;
+        }
+
+        // A tab of the ribbon changed: relayOut lays the tab row, the contextual tab groups and the
+        // content out again; a change of looks only repaints.
+        internal void RibbonTabChangesApplied(bool relayOut)
+        {
+            if (relayOut)
+            {
+                bek.InvalidateLayout();
+                bfz.InvalidateContextualTabs();
+                InvalidateRibbonLayout();
+            }
+            else
+            {
+                Invalidate();
+            }
+        }
+
+        // A tab's state (enabled, selected) changed: the ribbon repaints.
+        internal void RibbonDisplayUpdated()
+        {
+            Invalidate();
+        }
+
+        // Puts a component of the ribbon (a tab or group whose commands are read from a layout)
+        // into the designer's container when a designer hosts the ribbon outside its own
+        // initialization, named from baseName and the first free number.
+        internal void AddToContainer(System.ComponentModel.Component component, string baseName)
+        {
+            if (component == null || component.Site != null || !ShouldAddOrRemove() || Container == null)
+            {
+                return;
+            }
+            int index = 1;
+            while (Container.Components[baseName + index] != null)
+            {
+                index++;
+            }
+            Container.Add(component, baseName + index);
+        }
+
+        // A contextual tab's looks or tabs changed (RibbonContextualTab.OnRefreshNeeded): the tab
+        // row, the contextual groups and the content are laid out again, and with reloadImages the
+        // quick access toolbar builds its items (and their images) again.
+        internal void ActiveLayoutChanged(bool reloadImages)
+        {
+            if (reloadImages && bem != null)
+            {
+                bem.Refresh();
+            }
+            bek.InvalidateLayout();
+            bfz.InvalidateContextualTabs();
+            InvalidateRibbonLayout();
         }
 
         // The groups of the selected tab that are shown.

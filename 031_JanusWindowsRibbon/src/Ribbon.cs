@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Set by UpdateHeight and widened by _DrawTo_Body before each body layout.
+        /// Set by UpdateHeight and widened by the layout pass (a) before each body layout.
         /// </summary>
         internal Rectangle BodyBounds
         {
@@ -163,7 +163,7 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Acts only on a real change: the shadow refreshes without the full-refresh flag and the
+        /// Acts only on a real change: the frame handler refreshes without the full-refresh flag and the
         /// control repaints.
         /// </summary>
         internal bool MinimizedState
