@@ -129,9 +129,7 @@ namespace Janus.Windows.Ribbon
                         return false;
                     }
 
-                    // A minimized ribbon shows its selected tab only while the minimized popup
-                    // (JNSBJ, the ribbon's child menu then) is open.
-                    if (!tab.Ribbon.Minimized || tab.Ribbon.ChildMenu is JNSBJ)
+                    if (!tab.Ribbon.Minimized || tab.Ribbon.G())
                     {
                         return tab.Selected;
                     }

@@ -279,8 +279,7 @@ namespace Janus.Windows.Ribbon
 			path.AddLine(bounds.X, bounds.Bottom - 3, bounds.X, bounds.Y + 2);
 
             var alpha = 130;
-            // Over the glass caption (desktop composition) the fill stays faint.
-            if (this.group.Ribbon != null && this.group.Ribbon.IsCompositionEnabled)
+            if (this.group.Ribbon != null && this.group.Ribbon.IsVista)
             {
                 alpha = 40;
             }
