@@ -352,9 +352,10 @@ namespace Janus.Windows.Ribbon
 
         internal override IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
         {
-            if (this.ownerItem != null)
+            // An open child menu shows its own key tips, as in the other menus.
+            if (this.ChildMenu != null)
             {
-                return this.ownerItem.GetKeyTips(g, textRenderer);
+                return this.ChildMenu.GetKeyTips(g, textRenderer);
             }
 
             IList<JNSCO> result = new List<JNSCO>();
