@@ -335,7 +335,8 @@ namespace Janus.Windows.Ribbon
             outerBorderPath.AddArc(rect.X, rect.Bottom - 5, 4, 4, 90, 90);
             outerBorderPath.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
 
-            Color panelColor = this.ownerMenu != null ? this.ownerMenu.OFBackColor : profile.MenuPanelBackColor2;
+            // The overflow menu opens from the quick access bar, never from another menu.
+            Color panelColor = profile.MenuPanelBackColor2;
             using (System.Drawing.Brush brush = new SolidBrush(panelColor))
             {
                 g.FillPath(brush, outerBorderPath);
