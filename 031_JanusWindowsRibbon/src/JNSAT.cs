@@ -2265,6 +2265,30 @@ namespace Janus.Windows.Ribbon
             RemoveContainersControlFromParent();
         }
 
+        // Takes the controls of the group's container items, and of those inside its button groups
+        // and command boxes, off the host control, as those containers do in RemoveControls.
+        private void RemoveContainersControlFromParent()
+        {
+            if (Owner != null && Owner.ParentControl != null)
+            {
+                foreach (JNSW item in CommandLayoutItems)
+                {
+                    if (item is BRARORA)
+                    {
+                        Control control = ((BRARORA)item).Control;
+                        if (Owner.ParentControl.Controls.Contains(control))
+                        {
+                            Owner.ParentControl.Controls.Remove(control);
+                        }
+                    }
+                    else if (item is ILayoutNavigator)
+                    {
+                        ((ILayoutNavigator)item).RemoveControls();
+                    }
+                }
+            }
+        }
+
         void IDropDownCommand.DropDown(bool selectFirstItem)
         {
             ShowPopup();

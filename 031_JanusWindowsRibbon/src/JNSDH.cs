@@ -651,7 +651,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item is BRARORA)
                     {
-                        Control ctrl = ((BRARORA)item).Item;
+                        Control ctrl = ((BRARORA)item).Control;
                         if (Owner.ParentControl.Controls.Contains(ctrl))
                             Owner.ParentControl.Controls.Remove(ctrl);
                     }
