@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsLastItem(selectedItem))
+            if (colDone.SelectNextDown(selectedItem))
                 return true;
 
             int row = 0;
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsFirstItem(selectedItem))
+            if (colDone.SelectPreviousDown(selectedItem))
                 return true;
             
             int row = 0;
@@ -427,7 +427,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsLastColumnItem(selectedItem))
+            if (colDone.SelectNextRight(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -449,7 +449,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsFirstColumnItem(selectedItem))
+            if (colDone.SelectNextLeft(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
