@@ -438,7 +438,7 @@ namespace Janus.Windows.Ribbon
 
             if (SelectItem(column, row, true))
                 return true;
-            return GetContainerOverItem() is ILayoutNavigator && ((ILayoutNavigator)GetContainerOverItem()).MoveRight(this);
+            return LayoutItemOwner is ILayoutNavigator && ((ILayoutNavigator)LayoutItemOwner).MoveRight(this);
         }
 
         bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
@@ -460,7 +460,7 @@ namespace Janus.Windows.Ribbon
 
             if (SelectItem(column, row, false))
                 return true;
-            return GetContainerOverItem() is ILayoutNavigator && ((ILayoutNavigator)GetContainerOverItem()).MoveLeft(this);
+            return LayoutItemOwner is ILayoutNavigator && ((ILayoutNavigator)LayoutItemOwner).MoveLeft(this);
         }
 
         bool ILayoutNavigator.MoveDown(JNSW selectedItem)
