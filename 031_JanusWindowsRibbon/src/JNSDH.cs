@@ -292,7 +292,7 @@ namespace Janus.Windows.Ribbon
             int total = this.ml.Height;
             foreach (JNSDK column in mColumns)
             {
-                column.Center(total, Command.ItemsSpace);
+                column.ComputeLayout(total, Command.ItemsSpace);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSDK column in mColumns)
                 {
-                    if (column.CanAutoSizeItems(true))
+                    if (column.ResizeToNextSize(true))
                         return true;
                 }
             }
@@ -316,9 +316,9 @@ namespace Janus.Windows.Ribbon
                 for (int i = mColumns.Count - 1; i >= 0; i--)
                 {
                     JNSDK column = mColumns[i];
-                    if (column.CanAutoSizeItems(true))
+                    if (column.ResizeToNextSize(true))
                     {
-                        column.AutoSizeItems();
+                        column.PerformNextResize();
                         return;
                     }
                 }
