@@ -669,7 +669,7 @@ namespace Janus.Windows.Ribbon
             {
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = DashStyle.Dot;
-                JNSDJ.JNSDI(g, pen, ml);                
+                JNSDJ.DrawRectangleCorner(g, pen, ml);                
                 pen.Dispose();
             }
             foreach (JNSW item in CommandLayoutItems)
