@@ -17,6 +17,28 @@ namespace Janus.Windows.Ribbon
 		{
 		}
 
+		// The height a child item takes in a column at most maxHeight high (the host's rows of
+		// small items): a large button, a gallery or a separator spans the column, a button group
+		// or a command box is as high as its own items need, anything else takes one small row.
+		internal int GetAdjustedHeight(JNSW item, int maxHeight)
+		{
+			if (item is JNSDG)
+				return ((JNSDG)item).GetFullItemHeight(maxHeight);
+			if (item is JNSDH)
+				return ((JNSDH)item).GetMinSmallHeight(maxHeight);
+			if (item is JNSX)
+				return ((JNSX)item).SizeStyle == CommandSizeStyle.Large ? maxHeight : Owner.SmallItemHeight;
+			switch (item.CommandType)
+			{
+				case CommandType.LargeButton:
+				case CommandType.Gallery:
+				case CommandType.Separator:
+					return maxHeight;
+				default:
+					return Owner.SmallItemHeight;
+			}
+		}
+
 		public override bool HasChildren
 		{
 			get { return this.CommandLayoutItems.Count > 0; }

@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW jnsw in this.CommandLayoutItems)
                 {
-                    int num3 = this.a(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
+                    int num3 = this.GetAdjustedHeight(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
                     if (num3 < (((JNSW) this).Owner.SmallItemHeight + 4))
                     {

@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
 
 			foreach (JNSW layoutItemBase in CommandLayoutItems)
 			{
-				num = GetFullItemHeight(layoutItemBase, maximumHeight);
+				num = GetAdjustedHeight(layoutItemBase, maximumHeight);
 
 				if (num > maxHeight)
 				{
@@ -141,7 +141,7 @@ namespace Janus.Windows.Ribbon
 			int mw;
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
-				mw = GetFullItemHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
+				mw = GetAdjustedHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
 				layoutItem.rowIndex = rowIndex;
 				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.Width, mw);
 				currentLeft += layoutItem.Width + ButtonGroupDistance;

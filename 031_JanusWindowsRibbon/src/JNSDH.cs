@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
                 int h = Owner.SmallItemHeight;
                 foreach (JNSW item in this.CommandLayoutItems)
                 {
-                    int max = GetMinSmallHeight(item, height);
+                    int max = GetAdjustedHeight(item, height);
                     if (max > h)
                         h = max;
                 }
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
                         JNSW item = CreateLayoutItem(command);
                         item.CalculateFullItemWidth(g, textRenderer, font);
 
-                        int itemHeight = GetMinSmallHeight(item, height);
+                        int itemHeight = GetAdjustedHeight(item, height);
                         if (curHeight + itemHeight > height)
                         {
                             curRow = 0;
@@ -257,7 +257,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in CommandLayoutItems)
                 {
-                    int itemMinHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    int itemMinHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     if (y + itemMinHeight > ml.Top + realHeight + 2)
                     {
                         y = ml.Top;
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in CommandLayoutItems)
                 {
-                    int itemHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    int itemHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     item.mRTLEnabled = mRTLEnabled;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
                     x += item.ml.Width + space;
