@@ -264,7 +264,6 @@ namespace Janus.Windows.Ribbon
                         x += maxWidth;
                         maxWidth = 0;
                     }
-                    item.mRTLEnabled = mRTLEnabled;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemMinHeight);
                     y += itemMinHeight + space;
                     if (item.ml.Width > maxWidth)
@@ -276,7 +275,6 @@ namespace Janus.Windows.Ribbon
                 foreach (JNSW item in CommandLayoutItems)
                 {
                     int itemHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
-                    item.mRTLEnabled = mRTLEnabled;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
                     x += item.ml.Width + space;
                 }
