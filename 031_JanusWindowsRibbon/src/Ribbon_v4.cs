@@ -912,6 +912,15 @@ namespace Janus.Windows.Ribbon
                 service.OnComponentChanging(component, TypeDescriptor.GetProperties(component).Find(memberName, true));
         }
 
+        // Makes a component on the ribbon the designer's selection (a click on it in design mode).
+        internal void a(Component component)
+        {
+            ISite site = component != null && component.Site != null ? component.Site : this.Site;
+            System.ComponentModel.Design.ISelectionService service = site != null ? (System.ComponentModel.Design.ISelectionService)site.GetService(typeof(System.ComponentModel.Design.ISelectionService)) : null;
+            if (service != null && component != null)
+                service.SetSelectedComponents(new object[] { component }, System.ComponentModel.Design.SelectionTypes.Replace);
+        }
+
         // The bounds of a command's element in the selected tab's groups, in the ribbon's client
         // coordinates, or Rectangle.Empty when no group shows it.
         internal Rectangle GetCommandBounds(CommandBase command)
