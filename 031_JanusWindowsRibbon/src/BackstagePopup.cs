@@ -405,7 +405,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
 				{
-					((JNSAA)(object)itemsPanel).Command.Command.InvokeOnClick();
+					((JNSAA)(object)itemsPanel).a().Command.InvokeOnClick();
 				}
 				return true;
 			}
@@ -691,7 +691,7 @@ namespace Janus.Windows.Ribbon
 
 		void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
 		{
-			ribbon.a(command, ribbon.bha);
+			ribbon.ShowQuickCustomizeMenu(command);
 		}
 
 		Janus.Windows.Ribbon.Ribbon ICommandHost.Ribbon => ribbon;
