@@ -550,7 +550,9 @@ namespace Janus.Windows.Ribbon
 			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
 			if (ribbon != null)
 			{
-				ribbon.a((object)OwnerMenu);
+				// The key tips shown are the backstage menu's level (Ribbon.KeyTipsBack goes from it
+				// back to the top level tips).
+				ribbon.bfp = OwnerMenu;
 				foreach (JNSW item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.Command is IKeyTipProvider)

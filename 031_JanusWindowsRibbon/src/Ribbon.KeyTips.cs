@@ -213,6 +213,14 @@ namespace Janus.Windows.Ribbon
                         bfp = (ICommandContainer)command;
                     }
                 }
+                else if (backstageControl != null)
+                {
+                    // The backstage item opened the backstage: its commands' tips show next.
+                    using (Graphics g = backstageControl.CreateGraphics())
+                    {
+                        bfi = backstageControl.GetKeyTips(g, new JNSDL(!UseCompatibleTextRendering));
+                    }
+                }
                 else
                 {
                     this.a(false);
