@@ -1641,7 +1641,7 @@ namespace Janus.Windows.Ribbon
                         {
                             this.ribbon.Minimized = true;
                         }
-                        else if (item.Command.g())
+                        else if (item.Tab == this.ribbon.SelectedTab)
                         {
                             this.ribbon.bhg = item;
                         }
