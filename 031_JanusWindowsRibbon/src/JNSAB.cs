@@ -413,7 +413,7 @@ namespace Janus.Windows.Ribbon
                         continue;
                     }
                     jnsw = this.GetLastSelectableItem();
-                    num3 = ((JNSV) jnsw).a();
+                    num3 = this.CommandLayoutItems.IndexOf(jnsw);
                     if (jnsw == null)
                     {
                         return;
