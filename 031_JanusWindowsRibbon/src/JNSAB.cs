@@ -355,7 +355,7 @@ namespace Janus.Windows.Ribbon
                 JNSW item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
-                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).bqz())
+                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).SelectFirstItem())
                     {
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
