@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    internal class JNSAB : JNSAA
+    internal class JNSAB : JNSAA, ICommandLayout
     {
         private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
         internal bool nm;
@@ -233,7 +233,7 @@ namespace Janus.Windows.Ribbon
             pen.Dispose();
         }
 
-        public override JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
+        public JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
         {
             switch (command.CommandType)
             {
@@ -247,7 +247,35 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal override void AddNewCommand(CommandBase command, bool editItem)
+        // The designer's add item (JNSAP) drops new commands into the panel: the kinds it lays out.
+        bool ICommandLayout.CanAddCommand(CommandType commandType)
+        {
+            return commandType == Janus.Windows.Ribbon.CommandType.SmallButton
+                || commandType == Janus.Windows.Ribbon.CommandType.LargeButton
+                || commandType == Janus.Windows.Ribbon.CommandType.BackstageTab;
+        }
+
+        void ICommandLayout.AddNewCommand(CommandBase command, bool editItem)
+        {
+            this.AddNewCommand(command, editItem);
+        }
+
+        Point ICommandLayout.PointToScreen(Point clientPoint)
+        {
+            return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.PointToScreen(clientPoint) : clientPoint;
+        }
+
+        Control ICommandLayout.Control
+        {
+            get { return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.ParentControl : null; }
+        }
+
+        ImageList ICommandLayout.DesingerImageList
+        {
+            get { return this.Ribbon != null ? this.Ribbon.ImageList : null; }
+        }
+
+        internal void AddNewCommand(CommandBase command, bool editItem)
         {
             if (this.backstageMenu != null)
             {
