@@ -143,8 +143,6 @@ namespace Janus.Windows.Ribbon
         private Size imageSize = Size.Empty;
         private int visualStyleRevision;
         private bool noActiveForm;
-        // The menu shows the container control of its owner command below the commands.
-        internal bool containerExists;
 
         private System.ComponentModel.IContainer components;
 

@@ -21,7 +21,7 @@ namespace Janus.Windows.Ribbon
 		private ControlBoxPanelType panelType;
 		private JNSW focusedItem;
 		private JNSW pressedItem;
-		private JNSCW containerLayoutItem;
+		private JNSBN containerLayoutItem;
 
 		#endregion
 
@@ -109,13 +109,14 @@ namespace Janus.Windows.Ribbon
 			get { return AccessibleRole.Grouping; }
 		}
 
-		public JNSCW ContainerLayoutItem
+		// The designer's new-command item at the end of the panel while the menu is designed.
+		public JNSBN ContainerLayoutItem
 		{
 			get
 			{
 				if (containerLayoutItem == null)
 				{
-					containerLayoutItem = new JNSCW(this.Command as ContainerControlCommand, this, false);
+					containerLayoutItem = new JNSBN(this.Owner, this, false);
 				}
 				return containerLayoutItem;
 			}
@@ -328,7 +329,7 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 
-			if (menuOwner.containerExists)
+			if (menuOwner.designInMenu)
 			{
 				items.Add(ContainerLayoutItem);
 			}

@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
             JNSW item = this.FindItemFromPoint(e.X, e.Y);
             if (this.PressedScrollBar != null)
             {
-                if (item is JNSCW)
+                if (item is JNSBN)
                 {
                     item.OnMouseMove(e);
                 }

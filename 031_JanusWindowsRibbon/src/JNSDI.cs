@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon
 
         private JNSW hoverItem;
 
-        private JNSCW contextMenu;
+        private JNSBN contextMenu;
 
         private JNSDO scrollBar;
 
@@ -367,13 +367,13 @@ namespace Janus.Windows.Ribbon
 
         #region | Context menu |
 
-        public JNSCW ContextMenu
+        public JNSBN ContextMenu
         {
             get
             {
                 if (this.contextMenu == null)
                 {
-                    this.contextMenu = new JNSCW(this.a(), this, true);
+                    this.contextMenu = new JNSBN(this.Owner, this, true);
                 }
                 return this.contextMenu;
             }
