@@ -142,7 +142,7 @@ namespace Janus.Windows.Ribbon
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
 				mw = GetAdjustedHeight(layoutItem, Owner.SmallItemHeight * Owner.MaxItemRows);
-				layoutItem.rowIndex = rowIndex;
+				layoutItem.ComputeFrom = ComputeFrom;
 				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.Width, mw);
 				currentLeft += layoutItem.Width + ButtonGroupDistance;
 			}

@@ -264,6 +264,7 @@ namespace Janus.Windows.Ribbon
                         x += maxWidth;
                         maxWidth = 0;
                     }
+                    item.ComputeFrom = ComputeFrom;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemMinHeight);
                     y += itemMinHeight + space;
                     if (item.ml.Width > maxWidth)
@@ -275,6 +276,7 @@ namespace Janus.Windows.Ribbon
                 foreach (JNSW item in CommandLayoutItems)
                 {
                     int itemHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    item.ComputeFrom = ComputeFrom;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
                     x += item.ml.Width + space;
                 }

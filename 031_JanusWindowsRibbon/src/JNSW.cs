@@ -21,6 +21,10 @@ namespace Janus.Windows.Ribbon
 		internal int rowIndex;
 		// The item's place in a popup menu's list before galleries are moved to its end.
 		internal int m_Order;
+		// The y (in the host's coordinates) below which the ribbon shows the item's super tip: the
+		// bottom of the group that holds it, set by the group element and handed on by button
+		// groups and command boxes to their items.
+		internal int ComputeFrom;
 		private object component;
 		internal Ribbon ribbon;
 		private ICommandHost owner;

@@ -1979,11 +1979,11 @@ namespace Janus.Windows.Ribbon
                 bff.BodyWidth = SuperTipWidth;
                 bff.OfficeColorScheme = JNSDJ.ConvertOfficeColorScheme(EffectiveOfficeColorScheme);
                 bff.OfficeCustomColor = EffectiveOfficeCustomColor;
-                // Most tips sit 2 pixels below element.f. Groups and JNSO and BackstagePopup commands use
+                // Most tips sit 2 pixels below element.ComputeFrom. Groups and JNSO and BackstagePopup commands use
                 // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
                 // bem.PointToScreen. Other points are converted to screen coordinates through
                 // element.a() when it exists, otherwise through the ribbon.
-                Point location = new Point(element.ml.X, element.f + 2);
+                Point location = new Point(element.ml.X, element.ComputeFrom + 2);
                 if (element.Command is RibbonGroup)
                 {
                     location = new Point(element.ml.X, element.ml.Bottom + 2);
