@@ -82,8 +82,8 @@ namespace Janus.Windows.Ribbon
             if (CommandLayoutItems.Count == 0)
             {
                 JNSE tgl = new JNSE();
-                tgl.Ruq = ml;
-                tgl.Ref = 0;
+                tgl.Bounds = ml;
+                tgl.Index = 0;
                 return tgl;
             }
             bool ctrlPressed = Control.ModifierKeys == Keys.Control;
@@ -100,18 +100,18 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.items[0];
-                        tgl.Ruq = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
+                        tgl.Bounds = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
+                        tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
                         JNSW lastItem = col.items[col.items.Count - 1];
                         JNSE tgl = new JNSE();
-                        tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
+                        tgl.Bounds = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
+                        tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
-                            tgl.Ref++;
+                            tgl.Index++;
                         return tgl;
                     }
                 }
@@ -125,19 +125,19 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.items[0];
-                        tgl.Ruq = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
+                        tgl.Bounds = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
+                        tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
                         JNSW lastItem = col.GetItems()[col.items.Count - 1];
                         JNSE tgl = new JNSE();
-                        tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
+                        tgl.Bounds = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
+                        tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
-                            tgl.Ref++;
+                            tgl.Index++;
                         return tgl;
                     }
                 }
