@@ -598,7 +598,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (groupIndex == groupLayout.Count - 1)
                 {
-                    item.ShowItemSplitters = false;
+                    item.DrawBorder = false;
                     item.Width -= 6;
                     totalHeight -= 6;
                 }
@@ -622,7 +622,7 @@ namespace Janus.Windows.Ribbon
 
                     if (groupTotalHeight >= nextGroupTotalHeight)
                     {
-                        item.ShowItemSplitters = false;
+                        item.DrawBorder = false;
                         item.Width -= 6;
                     }
                 }
