@@ -39,6 +39,32 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
+		// The layout item of one of the container's commands, owned by the container and shown by
+		// the container's host (the kinds a ribbon group holds; the backstage panel has its own).
+		public virtual JNSW CreateLayoutItem(CommandBase command)
+		{
+			switch (command.CommandType)
+			{
+				case CommandType.Separator:
+					return new CommandSeparator(command, Owner, this);
+				case CommandType.ButtonGroup:
+					return new JNSDG(command, Owner, this);
+				case CommandType.Box:
+					return new JNSDH((CommandBox)command, Owner, this);
+				case CommandType.ContainerControl:
+					return new BRARORA((ContainerControlCommand)command, Owner, this);
+				case CommandType.DropDownButton:
+					return new JNSBZ((DropDownCommand)command, Owner, this);
+				case CommandType.Label:
+					return new JNSAZ((LabelCommand)command, Owner, this);
+				case CommandType.Gallery:
+					// The in-ribbon gallery item the sub groups resize column by column (JNSDK).
+					return new JNSCY((Gallery)command, Owner, this, -1);
+				default:
+					return new JNSBG((ButtonCommand)command, Owner, this);
+			}
+		}
+
 		// Where a command dragged over the container in the designer would drop; null where the
 		// container takes none (groups, button groups and command boxes answer).
 		internal virtual Design.JNSE GetDropInfo(System.Drawing.Point pt, CommandBase command)

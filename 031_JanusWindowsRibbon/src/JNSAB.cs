@@ -233,7 +233,7 @@ namespace Janus.Windows.Ribbon
             pen.Dispose();
         }
 
-        public JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
+        public override JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
         {
             switch (command.CommandType)
             {
