@@ -11,11 +11,16 @@ namespace Janus.Windows.Ribbon
 	{
 		private CommandSizeStyle sizeStyle;
 		private bool showText = true;
+		// Whether the command's text is a single row (holds no line break), as the group element
+		// reads its group's caption; a large drop-down button then puts its arrow on a row of its
+		// own below the text.
+		internal bool b;
 
 		public JNSX(CommandBase command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			ButtonCommand button = command as ButtonCommand;
+			this.b = button == null || button.Text == null || button.Text.IndexOf(System.Environment.NewLine) <= 0;
 			this.sizeStyle = button != null ? button.SizeStyle : CommandSizeStyle.Default;
 			// A command left at Default takes the size its container gives its commands.
 			if (this.sizeStyle == CommandSizeStyle.Default && command != null && command.ParentCommand != null)
