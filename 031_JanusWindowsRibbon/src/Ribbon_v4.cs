@@ -646,20 +646,20 @@ namespace Janus.Windows.Ribbon
 
         private void ParentForm_LocationChanged(object sender, EventArgs e)
         {
-            // bez.f() runs on every move of the form, and also on every resize (see
-            // ParentForm_SizeChanged), but only while bez exists.
-            if (bez != null)
+            // The open backstage lays itself out again over the form on every move and resize of
+            // the form (see ParentForm_SizeChanged).
+            if (backstageControl != null)
             {
-                bez.f();
+                backstageControl.UpdatePopupBounds();
             }
         }
 
         private void ParentForm_SizeChanged(object sender, EventArgs e)
         {
             UpdateVisibilityForFormSize();
-            if (bez != null)
+            if (backstageControl != null)
             {
-                bez.f();
+                backstageControl.UpdatePopupBounds();
             }
         }
 
@@ -1208,7 +1208,7 @@ namespace Janus.Windows.Ribbon
         /// Each MoveFocus* method starts the same way: ar(), then bfp and bfm are cleared. This
         /// drops a partly typed key tip sequence, and a later KeyTipsBack with bfp null ends in
         /// a(false). Down is then given to bem when it owns the focused element l(), otherwise to
-        /// bez when present, otherwise to bel.c.
+        /// the open backstage, otherwise to bel.c.
         /// </summary>
         private void MoveFocusDown()
         {
@@ -1220,16 +1220,16 @@ namespace Janus.Windows.Ribbon
                 ((ILayoutNavigator)bem).MoveDown(l());
                 return;
             }
-            if (bez != null)
+            if (backstageControl != null)
             {
-                bez.i();
+                backstageControl.SelectNextItem();
                 return;
             }
             bel.c(l());
         }
 
         /// <summary>
-        /// Up follows the same bem-then-bez order. From a JNSAL element, focus goes to bem only
+        /// Up follows the same bem-then-backstage order. From a JNSAL element, focus goes to bem only
         /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
         /// ml.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
         /// move, focus returns to the element bek gives for SelectedTab.
@@ -1244,9 +1244,9 @@ namespace Janus.Windows.Ribbon
                 ((ILayoutNavigator)bem).MoveUp(l());
                 return;
             }
-            if (bez != null)
+            if (backstageControl != null)
             {
-                bez.h();
+                backstageControl.SelectPreviousItem();
                 return;
             }
             if (l() is JNSAL)
