@@ -288,7 +288,7 @@ namespace Janus.Windows.Ribbon
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
 			foreach (JNSW item in itemsPanel.CommandLayoutItems)
 			{
-				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
+				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Tab.SelectedCore && SelectedItemCore != item)
 				{
 					SelectedItemCore = item;
 					break;
