@@ -321,7 +321,7 @@ namespace Janus.Windows.Ribbon
                     }
                     if (this.mv)
                     {
-                        Janus.Windows.Ribbon.JNSDJ.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.bd(), colorScheme);
+                        Janus.Windows.Ribbon.JNSDJ.DrawButtonImage(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.IsCompositionEnabled, colorScheme);
                     }
                 }
             }
