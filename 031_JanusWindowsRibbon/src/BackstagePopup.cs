@@ -288,7 +288,7 @@ namespace Janus.Windows.Ribbon
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.Width, num);
 			foreach (JNSW item in itemsPanel.CommandLayoutItems)
 			{
-				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
+				if (item is JNSAC && ((JNSAC)(object)item).Tab != null && ((JNSAC)(object)item).Tab.SelectedCore && SelectedItemCore != item)
 				{
 					SelectedItemCore = item;
 					break;
@@ -405,7 +405,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
 				{
-					((JNSAA)(object)itemsPanel).Command.Command.InvokeOnClick();
+					((JNSAA)(object)itemsPanel).a().Command.InvokeOnClick();
 				}
 				return true;
 			}
@@ -550,7 +550,9 @@ namespace Janus.Windows.Ribbon
 			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
 			if (ribbon != null)
 			{
-				ribbon.a((object)OwnerMenu);
+				// The key tips shown are the backstage menu's level (Ribbon.KeyTipsBack goes from it
+				// back to the top level tips).
+				ribbon.bfp = OwnerMenu;
 				foreach (JNSW item in itemsPanel.CommandLayoutItems)
 				{
 					if (item.Command is IKeyTipProvider)
@@ -691,7 +693,7 @@ namespace Janus.Windows.Ribbon
 
 		void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
 		{
-			ribbon.a(command, ribbon.bha);
+			ribbon.ShowQuickCustomizeMenu(command);
 		}
 
 		Janus.Windows.Ribbon.Ribbon ICommandHost.Ribbon => ribbon;
