@@ -271,22 +271,17 @@ namespace Janus.Windows.GridEX
 		public bool UseHeaderSelector { get; set; }
 
 		// Data and comparison.
-		// The type of the column's values: the one set, else a bound column's field type (its property descriptor),
-		// else the type of its DataTypeCode (none for Object).
 		private Type type;
 
+		// The type of the column's values: the one set, else the type of the data field the column is bound to.
 		public Type Type
 		{
 			get
 			{
 				if (this.type != null)
 					return this.type;
-				System.ComponentModel.PropertyDescriptor descriptor = this.BoundMode == ColumnBoundMode.Bound ? this.BasePropertyDescriptor : null;
-				if (descriptor != null)
-					return descriptor.PropertyType;
-				if (this.DataTypeCode == TypeCode.Object || this.DataTypeCode == TypeCode.Empty || this.DataTypeCode == TypeCode.DBNull)
-					return null;
-				return Type.GetType("System." + this.DataTypeCode.ToString());
+				System.ComponentModel.PropertyDescriptor descriptor = this.a();
+				return descriptor == null ? null : descriptor.PropertyType;
 			}
 			set { this.type = value; }
 		}

@@ -69,7 +69,7 @@ namespace Janus.Windows.Ribbon
                 int h = Owner.SmallItemHeight;
                 foreach (JNSW item in this.CommandLayoutItems)
                 {
-                    int max = GetMinSmallHeight(item, height);
+                    int max = GetAdjustedHeight(item, height);
                     if (max > h)
                         h = max;
                 }
@@ -82,8 +82,8 @@ namespace Janus.Windows.Ribbon
             if (CommandLayoutItems.Count == 0)
             {
                 JNSE tgl = new JNSE();
-                tgl.Ruq = ml;
-                tgl.Ref = 0;
+                tgl.Bounds = ml;
+                tgl.Index = 0;
                 return tgl;
             }
             bool ctrlPressed = Control.ModifierKeys == Keys.Control;
@@ -100,18 +100,18 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.items[0];
-                        tgl.Ruq = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
+                        tgl.Bounds = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
+                        tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
                         JNSW lastItem = col.items[col.items.Count - 1];
                         JNSE tgl = new JNSE();
-                        tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
+                        tgl.Bounds = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
+                        tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
-                            tgl.Ref++;
+                            tgl.Index++;
                         return tgl;
                     }
                 }
@@ -125,19 +125,19 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.items[0];
-                        tgl.Ruq = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(firstItem);
+                        tgl.Bounds = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
+                        tgl.Index = CommandLayoutItems.IndexOf(firstItem);
                         return tgl;
                     }
                     else
                     {
                         JNSW lastItem = col.GetItems()[col.items.Count - 1];
                         JNSE tgl = new JNSE();
-                        tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
+                        tgl.Bounds = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
                             lastItem.ml.Width, colRect.Height);
-                        tgl.Ref = CommandLayoutItems.IndexOf(lastItem);
+                        tgl.Index = CommandLayoutItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Contains(command))
-                            tgl.Ref++;
+                            tgl.Index++;
                         return tgl;
                     }
                 }
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
                         JNSW item = CreateLayoutItem(command);
                         item.CalculateFullItemWidth(g, textRenderer, font);
 
-                        int itemHeight = GetMinSmallHeight(item, height);
+                        int itemHeight = GetAdjustedHeight(item, height);
                         if (curHeight + itemHeight > height)
                         {
                             curRow = 0;
@@ -257,14 +257,14 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in CommandLayoutItems)
                 {
-                    int itemMinHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    int itemMinHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     if (y + itemMinHeight > ml.Top + realHeight + 2)
                     {
                         y = ml.Top;
                         x += maxWidth;
                         maxWidth = 0;
                     }
-                    item.mRTLEnabled = mRTLEnabled;
+                    item.ComputeFrom = ComputeFrom;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemMinHeight);
                     y += itemMinHeight + space;
                     if (item.ml.Width > maxWidth)
@@ -275,8 +275,8 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in CommandLayoutItems)
                 {
-                    int itemHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
-                    item.mRTLEnabled = mRTLEnabled;
+                    int itemHeight = GetAdjustedHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    item.ComputeFrom = ComputeFrom;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
                     x += item.ml.Width + space;
                 }
@@ -292,7 +292,7 @@ namespace Janus.Windows.Ribbon
             int total = this.ml.Height;
             foreach (JNSDK column in mColumns)
             {
-                column.Center(total, Command.ItemsSpace);
+                column.ComputeLayout(total, Command.ItemsSpace);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSDK column in mColumns)
                 {
-                    if (column.CanAutoSizeItems(true))
+                    if (column.ResizeToNextSize(true))
                         return true;
                 }
             }
@@ -316,9 +316,9 @@ namespace Janus.Windows.Ribbon
                 for (int i = mColumns.Count - 1; i >= 0; i--)
                 {
                     JNSDK column = mColumns[i];
-                    if (column.CanAutoSizeItems(true))
+                    if (column.ResizeToNextSize(true))
                     {
-                        column.AutoSizeItems();
+                        column.PerformNextResize();
                         return;
                     }
                 }
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsLastItem(selectedItem))
+            if (colDone.SelectNextDown(selectedItem))
                 return true;
 
             int row = 0;
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsFirstItem(selectedItem))
+            if (colDone.SelectPreviousDown(selectedItem))
                 return true;
             
             int row = 0;
@@ -427,7 +427,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsLastColumnItem(selectedItem))
+            if (colDone.SelectNextRight(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -438,7 +438,7 @@ namespace Janus.Windows.Ribbon
 
             if (SelectItem(column, row, true))
                 return true;
-            return GetContainerOverItem() is ILayoutNavigator && ((ILayoutNavigator)GetContainerOverItem()).MoveRight(this);
+            return LayoutItemOwner is ILayoutNavigator && ((ILayoutNavigator)LayoutItemOwner).MoveRight(this);
         }
 
         bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
@@ -449,7 +449,7 @@ namespace Janus.Windows.Ribbon
             }
 
             JNSDK colDone = mColumns[selectedItem.groupIndex];
-            if (colDone.IsFirstColumnItem(selectedItem))
+            if (colDone.SelectNextLeft(selectedItem))
                 return true;
 
             int row = selectedItem.rowIndex;
@@ -460,7 +460,7 @@ namespace Janus.Windows.Ribbon
 
             if (SelectItem(column, row, false))
                 return true;
-            return GetContainerOverItem() is ILayoutNavigator && ((ILayoutNavigator)GetContainerOverItem()).MoveLeft(this);
+            return LayoutItemOwner is ILayoutNavigator && ((ILayoutNavigator)LayoutItemOwner).MoveLeft(this);
         }
 
         bool ILayoutNavigator.MoveDown(JNSW selectedItem)
@@ -651,7 +651,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item is BRARORA)
                     {
-                        Control ctrl = ((BRARORA)item).Item;
+                        Control ctrl = ((BRARORA)item).Control;
                         if (Owner.ParentControl.Controls.Contains(ctrl))
                             Owner.ParentControl.Controls.Remove(ctrl);
                     }
@@ -669,7 +669,7 @@ namespace Janus.Windows.Ribbon
             {
                 Pen pen = new Pen(Color.Black);
                 pen.DashStyle = DashStyle.Dot;
-                JNSDJ.JNSDI(g, pen, ml);                
+                JNSDJ.DrawRectangleCorner(g, pen, ml);                
                 pen.Dispose();
             }
             foreach (JNSW item in CommandLayoutItems)

@@ -12,13 +12,13 @@ namespace Janus.Windows.GridEX.EditControls
 		private const int ES_AUTOHSCROLL = 0x0080;
 		private const int WM_CHAR = 0x0102;
 
-		// Set once the text box is built: Mono asks for CreateParams from the base text box's constructor, before the
-		// text box's document (which Multiline reads) exists.
-		private readonly bool constructed;
+		// Set once the box is made: the base TextBox asks for its parameters while it is being made (under Mono
+		// before it can tell whether it is multiline), and the single-line style bits are added from then on.
+		private readonly bool made;
 
 		internal JNSAH() : base(false)
 		{
-			this.constructed = true;
+			this.made = true;
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX.EditControls
 			get	
 			{
 				CreateParams cp = base.CreateParams;
-				if (this.constructed && !Multiline && TextAlign == HorizontalAlignment.Left)
+				if (this.made && !Multiline && TextAlign == HorizontalAlignment.Left)
 				{
 					if ((cp.Style & ES_AUTOVSCROLL) != 0)
 						cp.Style ^= ES_AUTOVSCROLL;

@@ -31,7 +31,8 @@ namespace Janus.Windows.GridEX.EditControls
 		}
 
 		/// <summary>
-		/// Sets the value list whose items the editor offers (null for a plain text editor).
+		/// Sets the value list whose items the editor offers (null for a plain text editor). The editor keeps its
+		/// text box either way (the cell's drop-down button is the cell's own item).
 		/// </summary>
 		// The editor keeps its text box with or without a list (EditControlBase's DropDownButtonVisible is whether the
 		// text area shows: off, a text cell's editor had no text box to type in).

@@ -610,6 +610,15 @@ namespace Janus.Web.GridEX
             {
                 if (!this.TheGridEX.AllowUserInteraction)
                     output.AddAttribute(HtmlTextWriterAttribute.Onclick, Row.Table.RenderCheckEvent(string.Format("javascript:__onCheckClick('{0}')", Row.RowID)));
+                else if (this.TheGridEX.Page != null && !this.TheGridEX.AllowRegisterOnClick() && (_column.ActAsSelector || _column.ShowRowSelector)
+                    && (Row.RowType == RowType.Record || Row.RowType == RowType.GroupHeader))
+                {
+                    // Without the grid's scripts a row's selector posts the grid back with the row and the check
+                    // it asks for ("command:action:row id").
+                    CheckedChangeAction action = Row.IsChecked ? CheckedChangeAction.RowUncheck : CheckedChangeAction.RowCheck;
+                    output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX,
+                        string.Format("{0}:{1}:{2}", global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), (int)action, Row.RowID)));
+                }
                 else if (this.TheGridEX.Page != null)
                     output.AddAttribute("designPage", "1");
             }
@@ -628,9 +637,11 @@ namespace Janus.Web.GridEX
             output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
             if (!this.TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
                 output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
-            if (this.TheGridEX.Page != null && !this.TheGridEX.AllowUserInteraction && this.TheGridEX.Enabled)
+            // Without the grid's scripts the button posts the grid back with its row and column
+            // ("command:row id:column index"), which raises ColumnButtonClick.
+            if (this.TheGridEX.Page != null && (!this.TheGridEX.AllowUserInteraction || !this.TheGridEX.AllowRegisterOnClick()) && this.TheGridEX.Enabled)
             {
-                output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX, string.Format("GridButtonClick|{0}|{1}", Row.RowID, ((JanusCollectionElement)Column).Index)));
+                output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX, string.Format("{0}:{1}:{2}", global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), Row.RowID, ((JanusCollectionElement)Column).Index)));
             }
             else if (this.TheGridEX.Enabled)
             {
