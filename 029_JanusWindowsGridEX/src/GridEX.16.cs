@@ -663,10 +663,11 @@ namespace Janus.Windows.GridEX
                         }
                         xq = GetRow(oldRow);
                         // The selection list is cleared with selectedItems.Clear(). Only a fresh item for the
-                        // refetched row is added back, when that row is selected, and the list is
-                        // then sorted again.
+                        // refetched row is added back, when that row is selected (as it was before the clear
+                        // unselected the rows), and the list is then sorted again.
+                        bool keepSelected = xq != null && xq.Selected;
                         selectedItems.Clear();
-                        if (xq != null && xq.Selected)
+                        if (keepSelected)
                         {
                             JNSDN.a(xq.a()).a(true);
                             selectedItems.Add(new GridEXSelectedItem(this, xq.a()));

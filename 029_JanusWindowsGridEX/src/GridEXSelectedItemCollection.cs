@@ -33,6 +33,21 @@ namespace Janus.Windows.GridEX
 			return this.gridEX.s(position);
 		}
 
+		// Clearing the selection unselects its rows: each row's selected flag is cleared and the row repainted, so a
+		// row left by a new selection (az, SelectRange) no longer shows selected.
+		protected override void OnClear()
+		{
+			foreach (GridEXSelectedItem item in this.InnerList)
+			{
+				if (item.row == null)
+					continue;
+				Janus.Windows.GridEX.Data.JNSDN.a(item.row).a(false);
+				if (this.gridEX != null)
+					this.gridEX.h(item.row);
+			}
+			base.OnClear();
+		}
+
 		public void Remove(GridEXSelectedItem item)
 		{
 			this.InnerList.Remove(item);

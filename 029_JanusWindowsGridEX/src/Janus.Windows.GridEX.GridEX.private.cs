@@ -746,7 +746,7 @@ namespace Janus.Windows.GridEX
 		/// become Y 39 and height 22. With no match nothing is invalidated. Other views repaint the
 		/// whole control.
 		/// </summary>
-		private void h(Janus.Data.JanusRow row)
+		internal void h(Janus.Data.JanusRow row)
 		{
 			if (row == null)
 			{

@@ -94,5 +94,26 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal("Omega", grid.GetRow(0).Cells["Name"].Value);
 		}
+
+		[Fact]
+		public void ClickingAnotherRowUnselectsTheRowSelectedBefore()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.AllowEdit = InheritableBoolean.False;
+			Point header = FindHeaderRow(grid);
+			Point first = grid.PointToScreen(new Point(header.X + 10, header.Y + 20));
+			XDo("mousemove --sync " + first.X + " " + first.Y + " click 1");
+			Assert.True(grid.GetRow(0).Selected);
+
+			// The third row, apart in time from the first click so that the two make no double click.
+			System.Threading.Thread.Sleep(SystemInformation.DoubleClickTime + 100);
+			Point third = grid.PointToScreen(new Point(header.X + 10, header.Y + 52));
+			XDo("mousemove --sync " + third.X + " " + third.Y + " click 1");
+
+			Assert.Equal(2, grid.Row);
+			Assert.Equal(1, grid.SelectedItems.Count);
+			Assert.False(grid.GetRow(0).Selected);
+			Assert.True(grid.GetRow(2).Selected);
+		}
 	}
 }
