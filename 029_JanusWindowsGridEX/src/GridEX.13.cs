@@ -555,7 +555,7 @@ namespace Janus.Windows.GridEX
         private void SelectRange(int pos, int endPos, bool sameTable)
         {
             xx = true;
-            selectedItems.Clear();
+            ClearSelectedRows();
 
             if (pos > endPos)
             {

@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX
 		private void a(int fromPosition, int toPosition, bool sameTable)
 		{
 			xx = true;
-			selectedItems.Clear();
+			this.ClearSelectedRows();
 			for (int position = System.Math.Min(fromPosition, toPosition); position <= System.Math.Max(fromPosition, toPosition); position++)
 			{
 				if (!sameTable || (this.t(position) && this.GetRow(position).Table == this.CurrentTable))

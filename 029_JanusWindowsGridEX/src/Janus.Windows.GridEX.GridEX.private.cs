@@ -1002,6 +1002,19 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Takes every selected row out of the selection without an event: each row's selected flag is dropped and
+		// the row repainted before the list is emptied (an emptied list alone left the old rows painted and flagged
+		// as selected, and a flagged row was not selected again).
+		internal void ClearSelectedRows()
+		{
+			foreach (GridEXSelectedItem selectedItem in selectedItems)
+			{
+				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.row).a(false);
+				this.h(selectedItem.row);
+			}
+			selectedItems.Clear();
+		}
+
 		/// <summary>
 		/// Makes the selection exactly the current Row. It skips the work when Row is -3 with
 		/// nothing selected, or when the single selected item already has Row and xq's row. While
@@ -1020,7 +1033,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			xx = true;
-			selectedItems.Clear();
+			this.ClearSelectedRows();
 			this.u(Row);
 			// A Row of -2 resets wf to 0; any other Row is copied.
 			if (Row == -2)
