@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    internal class JNSAB : JNSAA
+    internal class JNSAB : JNSAA, ICommandLayout
     {
         private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
         internal bool nm;
@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW jnsw in this.CommandLayoutItems)
                 {
-                    int num3 = this.a(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
+                    int num3 = this.GetAdjustedHeight(jnsw, ((JNSW) this).Owner.SmallItemHeight * ((JNSW) this).Owner.MaxItemRows) + 4;
                     jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
                     if (num3 < (((JNSW) this).Owner.SmallItemHeight + 4))
                     {
@@ -247,7 +247,35 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal override void AddNewCommand(CommandBase command, bool editItem)
+        // The designer's add item (JNSAP) drops new commands into the panel: the kinds it lays out.
+        bool ICommandLayout.CanAddCommand(CommandType commandType)
+        {
+            return commandType == Janus.Windows.Ribbon.CommandType.SmallButton
+                || commandType == Janus.Windows.Ribbon.CommandType.LargeButton
+                || commandType == Janus.Windows.Ribbon.CommandType.BackstageTab;
+        }
+
+        void ICommandLayout.AddNewCommand(CommandBase command, bool editItem)
+        {
+            this.AddNewCommand(command, editItem);
+        }
+
+        Point ICommandLayout.PointToScreen(Point clientPoint)
+        {
+            return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.PointToScreen(clientPoint) : clientPoint;
+        }
+
+        Control ICommandLayout.Control
+        {
+            get { return ((JNSW) this).Owner != null ? ((JNSW) this).Owner.ParentControl : null; }
+        }
+
+        ImageList ICommandLayout.DesingerImageList
+        {
+            get { return this.Ribbon != null ? this.Ribbon.ImageList : null; }
+        }
+
+        internal void AddNewCommand(CommandBase command, bool editItem)
         {
             if (this.backstageMenu != null)
             {
@@ -355,7 +383,7 @@ namespace Janus.Windows.Ribbon
                 JNSW item = this.CommandLayoutItems[i];
                 if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
-                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).bqz())
+                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).SelectFirstItem())
                     {
                         if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
                         {
@@ -413,7 +441,7 @@ namespace Janus.Windows.Ribbon
                         continue;
                     }
                     jnsw = this.GetLastSelectableItem();
-                    num3 = ((JNSV) jnsw).a();
+                    num3 = this.CommandLayoutItems.IndexOf(jnsw);
                     if (jnsw == null)
                     {
                         return;

@@ -23,6 +23,9 @@ namespace Janus.Windows.UI.Internal
 			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
 			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : ownerSize);
 
+			// The window is made hidden, so that showing it below maps it: a window made with the popup styles
+			// (which leave out WS_VISIBLE) while the control counts as visible is never shown under Mono.
+			Visible = false;
 			using (Graphics graphics = CreateGraphics())
 			{
 				a(graphics);
@@ -47,6 +50,8 @@ namespace Janus.Windows.UI.Internal
 			}
 
 			Visible = true;
+			// The menu is fully shown: from now on a release of the left button on an item clicks it.
+			bzc = true;
 			if (u() != null && !u().AssociatedPopupForms.Contains(this))
 				u().AssociatedPopupForms.Add(this);
 			if (!(cao is JNSCT))
