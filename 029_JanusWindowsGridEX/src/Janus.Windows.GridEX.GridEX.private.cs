@@ -1002,16 +1002,10 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		// Takes every selected row out of the selection without an event: each row's selected flag is dropped and
-		// the row repainted before the list is emptied (an emptied list alone left the old rows painted and flagged
-		// as selected, and a flagged row was not selected again).
+		// Takes every selected row out of the selection without an event: the list's clear drops each row's selected
+		// flag and repaints the row (GridEXSelectedItemCollection.OnClear) before the list is emptied.
 		internal void ClearSelectedRows()
 		{
-			foreach (GridEXSelectedItem selectedItem in selectedItems)
-			{
-				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.row).a(false);
-				this.h(selectedItem.row);
-			}
 			selectedItems.Clear();
 		}
 
