@@ -63,7 +63,9 @@ namespace Janus.Windows.GridEX
 					{
 						if (card.GridEXRow == null || !card.cly().IntersectsWith(area))
 							continue;
-						GridEXFormatStyle style = this.GetRowFormatStyle(this.RootTable, card.b());
+						// A card is drawn from its caption's style (the caption, its expand box and its frame), the
+						// card's fields from the rows' style.
+						GridEXFormatStyle style = this.GetCardCaptionFormatStyle();
 						this.DrawFormattedRow(g, card, style);
 					}
 				}
