@@ -293,8 +293,28 @@ namespace Janus.Windows.GridEX
 		public object DefaultValue { get; set; }
 
 		// Editing.
-		public GridEXValueListItemCollection ValueList { get; set; }
-		public bool HasValueList { get; set; }
+		// The column's value list: HasValueList set gives the column a list of its own (the designers and the input
+		// mask dialog set it, then add to ValueList); cleared, the column has none. Callers that see HasValueList read
+		// ValueList without a check.
+		private GridEXValueListItemCollection valueList;
+
+		public GridEXValueListItemCollection ValueList
+		{
+			get { return this.valueList; }
+			set { this.valueList = value; }
+		}
+
+		public bool HasValueList
+		{
+			get { return this.valueList != null; }
+			set
+			{
+				if (!value)
+					this.valueList = null;
+				else if (this.valueList == null)
+					this.valueList = new GridEXValueListItemCollection(this);
+			}
+		}
 		public GridEXDropDown DropDown { get; set; }
 		// The list the cell editor offers, when it differs from the list the cells show; and whether an edit must
 		// take a value from the list.

@@ -92,5 +92,35 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.NotNull(edit.ShownDialog);
 			Assert.True(edit.ShownDialogControls > 0);
 		}
+			[Fact]
+		public void TheValueListDesignerListsTheItemsOfAColumnsValueList()
+		{
+			CreateShownGrid();
+			GridEXValueListItemCollection list = new GridEXValueListItemCollection();
+			list.Add(new GridEXValueListItem(1, "One"));
+			list.Add(new GridEXValueListItem(2, "Two"));
+			Type designerType = typeof(GridEX).Assembly.GetType("Janus.Windows.GridEX.Design.ValueListDesigner");
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate { CloseOpenNotices(); };
+			timer.Start();
+			Form designer = (Form)Activator.CreateInstance(designerType, true);
+			string shownError = null;
+			Application.ThreadException += delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { shownError = e.Exception.ToString(); };
+			designerType.GetMethod("SetValues", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(designer, new object[] { list, typeof(int), null });
+			GridEX grid = (GridEX)designerType.GetField("gridEX1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(designer);
+			designer.Show();
+			Application.DoEvents();
+			timer.Stop();
+			timer.Dispose();
+
+			Assert.Null(shownError);
+			Assert.Equal(2, grid.RowCount);
+			Assert.Equal(0, grid.RootTable.Columns["Value"].Position);
+			Assert.Equal(1, grid.RootTable.Columns["Text"].Position);
+			Assert.Equal("Two", grid.GetRow(1).Cells["Text"].Text);
+			designer.Close();
+		}
 	}
 }

@@ -62,7 +62,8 @@ namespace Janus.Windows.GridEX.Design
                         this.gridEX1.SetDataBinding(list, "");
                         this.gridEX1.RetrieveStructure();
                         this.gridEX1.RootTable.Columns["Value"].Position = 0;
-                        this.gridEX1.RootTable.Columns["DisplayText"].Position = 1;
+                        // The item's text is its Text property (this generation's item has no DisplayText).
+                        this.gridEX1.RootTable.Columns["Text"].Position = 1;
                         this.gridEX1.RootTable.Columns["ImageIndex"].Position = 2;
                         this.gridEX1.RootTable.Columns["Image"].Position = 3;
 
