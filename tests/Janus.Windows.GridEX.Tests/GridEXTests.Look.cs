@@ -47,5 +47,15 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.False(SameImage(standard, Render(grid)));
 		}
+			[Fact]
+		public void TheSortGlyphOfAGroupInTheGroupByBoxHasNoMagentaGround()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.GroupByBoxVisible = true;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+
+			Assert.Equal(0, CountPixels(Render(grid), Color.Magenta));
+		}
 	}
 }

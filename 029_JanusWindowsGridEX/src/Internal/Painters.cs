@@ -255,7 +255,11 @@ namespace Janus.Windows.GridEX.Internal
 				ColorMap cMap = new ColorMap();
 				cMap.NewColor = foreColor;
 				cMap.OldColor = Color.Black;
-				ColorMap[] cMaps = new ColorMap[]{cMap};
+				// The glyphs come on a magenta ground (JNSCK.FillImageBackground), which is drawn as transparent.
+				ColorMap groundMap = new ColorMap();
+				groundMap.OldColor = Color.Magenta;
+				groundMap.NewColor = Color.Transparent;
+				ColorMap[] cMaps = new ColorMap[]{cMap, groundMap};
 				colorMode.SetRemapTable(cMaps);
 				Rectangle imageRect;
 
