@@ -822,8 +822,9 @@ namespace Janus.Windows.GridEX
 			{
 				Janus.Windows.GridEX.Internal.LayoutItem item = this.GetItemAt(e.X, e.Y);
 				// The deferred action runs only if the release hits the same item type, row and
-				// column as the press.
-				if (ws.ItemType == item.ItemType && ws.LayoutRow.GridEXRow == item.LayoutRow.GridEXRow && ws.Column == item.Column)
+				// column as the press (a release over no item, or an item of no row, runs nothing).
+				if (item != null && ws.LayoutRow != null && item.LayoutRow != null
+					&& ws.ItemType == item.ItemType && ws.LayoutRow.GridEXRow == item.LayoutRow.GridEXRow && ws.Column == item.Column)
 					this.SelectLayoutItem(item, MouseButtons.Left, true);
 				ws = null;
 			}

@@ -115,5 +115,29 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.False(grid.GetRow(0).Selected);
 			Assert.True(grid.GetRow(2).Selected);
 		}
+
+		[Fact]
+		public void DraggingDownTheRowHeadersOfAMultipleSelectionGridSelectsTheRows()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.AllowEdit = InheritableBoolean.False;
+			grid.SelectionMode = SelectionMode.MultipleSelection;
+			grid.RowHeaders = InheritableBoolean.True;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+			// The row headers: the first point of the first row that is a row header.
+			int x = 0;
+			while (x < grid.Width && grid.HitTest(x, header.Y + 20) != GridArea.RowHeader)
+				x++;
+			Assert.True(x < grid.Width);
+
+			// From the first row's header down to the third's, the button held.
+			Drag(grid, new Point(x + 4, header.Y + 20), new Point(x + 4, header.Y + 52));
+
+			Assert.Equal(3, grid.SelectedItems.Count);
+			Assert.True(grid.GetRow(0).Selected);
+			Assert.True(grid.GetRow(1).Selected);
+			Assert.True(grid.GetRow(2).Selected);
+		}
 	}
 }
