@@ -36,5 +36,29 @@ namespace Janus.Windows.GridEX.Tests
 				Assert.NotEqual(SystemColors.Window.ToArgb(), painted.ToArgb());
 			}
 		}
+
+		[Fact]
+		public void DraggingTheLineRightOfTheCardsWidensThem()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.View = View.CardView;
+			Application.DoEvents();
+			int width = grid.CardWidth;
+
+			// The right edge of the first card, along its caption line (the caption and the expand box at its end); the
+			// separator runs in the spacing after it.
+			int y = 0;
+			while (y < grid.Height && grid.HitTest(40, y) != GridArea.CardCaption)
+				y++;
+			int right = 40;
+			while (right < grid.Width && (grid.HitTest(right, y) == GridArea.CardCaption || grid.HitTest(right, y) == GridArea.ExpandBox))
+				right++;
+			Assert.True(right < grid.Width);
+			int separator = right + grid.CardSpacing / 2;
+
+			Drag(grid, new Point(separator, y + 20), new Point(separator + 40, y + 20));
+
+			Assert.True(grid.CardWidth > width, "card width " + grid.CardWidth + " after a drag from " + width);
+		}
 	}
 }
