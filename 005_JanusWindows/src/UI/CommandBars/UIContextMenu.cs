@@ -1152,6 +1152,10 @@ namespace Janus.Windows.UI.CommandBars
             
             if (cuc >= 0 && cud >= 0)
                 pos = parent.DropFrom(pos, new Size(cud, cuc));
+            // The menu takes the mouse: a control that opens it from its MouseUp still holds the capture
+            // under Mono, which would keep every click of the open menu.
+            if (control != null)
+                control.Capture = false;
             parent.b(pos);
             // Stays true for the whole of parent.Show. If Show throws, the flag is left set.
             this.isInternalShow = false;
