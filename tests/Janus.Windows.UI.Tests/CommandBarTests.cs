@@ -136,9 +136,24 @@ namespace Janus.Windows.UI.Tests
 		[Fact]
 		public void ShortcutKeyRaisesCommandClick()
 		{
-			form.Activate();
-			Pump();
-			XDo("key ctrl+n");
+			// A click into the window gives it the keyboard, as a user does before pressing the key.
+			ClickCentre(form);
+			// The manager sees the key through its message filter, which the application's message loop runs
+			// (Mono's DoEvents passes no message through the filters): the key is pressed while the loop runs.
+			Process key = Process.Start(new ProcessStartInfo("xdotool", "key ctrl+n") { UseShellExecute = false });
+			int ticks = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				if (key.HasExited && ++ticks > 5)
+				{
+					timer.Stop();
+					Application.ExitThread();
+				}
+			};
+			timer.Start();
+			Application.Run();
+			timer.Dispose();
 			Assert.Equal(new[] { "cmdNew" }, form.Clicked.ToArray());
 		}
 
