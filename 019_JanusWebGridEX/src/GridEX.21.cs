@@ -45,9 +45,11 @@ namespace Janus.Web.GridEX
 
             if (adw == null || adw == string.Empty)
             {
-                if (trx == null || trx.Length == 0 || trx.IndexOf("igcommand_groups") < 0)
+                // A column header's group image posts "command:1:table key:column key" (add a group).
+                string command = global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ");
+                if (trx == null || trx.Length <= command.Length || trx.IndexOf(command, StringComparison.Ordinal) != 0)
                     return;
-                string sInfo = trx.Substring(15);
+                string sInfo = trx.Substring(command.Length + 1);
                 string[] sParts = sInfo.Split(':');
                 if (Int32.Parse(sParts[0]) == 1)
                 {
@@ -85,6 +87,9 @@ namespace Janus.Web.GridEX
                     column = targetTable.Columns.GetColumnByKey(sGroupKey[1]);
                 }
                 group = new GridEXGroup(column);
+                // A group added with no position (a header's group image) comes after the table's groups.
+                if (newPos == -1)
+                    newPos = table.Groups.Count;
             }
             else
             {
@@ -882,13 +887,33 @@ namespace Janus.Web.GridEX
         }
 
         // Expands or collapses a record (with child rows) or a group header of a table whose groups expand; the rows
-        // shown and the pages are then worked out again.
+        // shown and the pages are then worked out again, and the row's new state is kept for the next requests.
         internal void ToggleRow(JanusRow row)
+        {
+            ToggleRow(row, true);
+        }
+
+        internal void ToggleRow(JanusRow row, bool keepState)
         {
             GridEXTable t = (GridEXTable) row.Table;
             if (t.IsSelfReferencing() || row is JanusDataRow || (row is JanusGroupRow && t.IsExpandableGroups()))
             {
                 row.Expanded = !row.Expanded;
+                // A record of a self-referencing table holds its child records in a table row that starts
+                // collapsed: it opens with the record.
+                if (row.Expanded && t.IsSelfReferencing())
+                {
+                    foreach (JanusRow child in row.Rows)
+                    {
+                        if (child is JanusTableRow && !child.Expanded)
+                            child.Expanded = true;
+                    }
+                }
+                if (keepState)
+                    this.KeepExpandedState(row);
+                // The row manager lists the shown rows again, so that the rows under an expanded record (of a
+                // self-referencing table too) stand right after it.
+                this.aeq.RowManager.Refresh();
                 this.CancelPendingCallbacks();
                 this.c(false);
             }

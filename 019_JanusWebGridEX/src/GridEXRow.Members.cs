@@ -20,6 +20,12 @@ namespace Janus.Web.GridEX
 		internal bool aqk = true;
 
 		/// <summary>
+		/// Whether selecting the row raises SelectionChanged even while it is already the one selected row
+		/// (GridEX.c(row, makeCurrent)); nothing sets it, so selecting the selected row again raises no event.
+		/// </summary>
+		internal bool aqy;
+
+		/// <summary>
 		/// The row's level in a self-referencing table: the number of its parent records in its own table.
 		/// </summary>
 		internal int GetIndent()
@@ -39,6 +45,39 @@ namespace Janus.Web.GridEX
 		internal string RowID
 		{
 			get { return string.Format("{0}_R{1}", this.GridEX.ClientID, this.ManagerPosition); }
+		}
+
+		private bool editingBeforeUpdate;
+
+		/// <summary>
+		/// The grid writes posted values into the row: meanwhile the row counts as in edit, so that a value set on its
+		/// cells (by the grid or an event handler) is not committed by a BeginEdit/EndEdit of its own (GridEX.SetValue);
+		/// afterwards the row's edit state is what it was.
+		/// </summary>
+		internal void SetUpdating(bool updating)
+		{
+			if (updating)
+			{
+				this.editingBeforeUpdate = this.isEditing;
+				this.isEditing = true;
+			}
+			else
+			{
+				this.isEditing = this.editingBeforeUpdate;
+			}
+		}
+
+		internal void d(bool updating)
+		{
+			this.SetUpdating(updating);
+		}
+
+		/// <summary>
+		/// Takes the expanded state the client posted for the row.
+		/// </summary>
+		internal void h(bool expanded)
+		{
+			this.Expanded = expanded;
 		}
 
 		/// <summary>

@@ -112,10 +112,12 @@ namespace Janus.Web.GridEX
 		public GridEXRow GetRow()
 		{
 			// The row is looked up from the stored position and cached in _Row, so later calls
-			// skip the lookup.
+			// skip the lookup; the row found reads as selected.
 			if (_Row == null && _position != GridEX.emptyCurrentRow)
 			{
 				_Row = GridEX.GetRow(_position);
+				if (_Row != null)
+					_Row.SetSelected(true);
 			}
 			return _Row;
 		}
@@ -149,11 +151,10 @@ namespace Janus.Web.GridEX
 			((IStateManager)this.ViewState).LoadViewState(savedState);
 						
 			//Row
-			int rowIndex = this.ViewState["Position"] != null ? (int)this.ViewState["Position"] : GridEX.emptyCurrentRow;
-			// Example: a saved Position of 3, with _position still at the empty marker, fetches
-			// row 3 from the grid. A saved null yields the marker, so no lookup happens.
-			if (rowIndex != this._position)
-				_Row = GridEX.GetRow(rowIndex);
+			// The saved position is kept; GetRow looks the row up at it once the grid has its rows (view
+			// state is read before the grid binds). A saved null yields the empty marker: no row.
+			this._position = this.ViewState["Position"] != null ? (int)this.ViewState["Position"] : GridEX.emptyCurrentRow;
+			this._Row = null;
 		}
 
 		object IStateManager.SaveViewState()
@@ -161,6 +162,8 @@ namespace Janus.Web.GridEX
 			//Row
 			if (_Row != null)
 				this.ViewState["Position"] = _Row.Position;
+			else if (_position != GridEX.emptyCurrentRow)
+				this.ViewState["Position"] = _position;
 			else 
 				this.ViewState["Position"] = null;
 

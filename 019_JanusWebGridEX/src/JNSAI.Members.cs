@@ -213,8 +213,9 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Gives the rows their style classes before they are written: with alternating colours every second
-		/// record (the second, fourth ...) takes the alternate class.
+		/// Gives the rows their style classes before they are written, after the page has formatted each in the
+		/// grid's FormattingRow event: with alternating colours every second record (the second, fourth ...) takes
+		/// the alternate class.
 		/// </summary>
 		private void SetRowStyleClasses(GridEXRow[] rows)
 		{
@@ -226,6 +227,7 @@ namespace Janus.Web.GridEX
 					row.IsAlternate = (recordIndex + 1) % 2 == 0;
 					recordIndex++;
 				}
+				this.Grid.i(row);
 				((JNSS)row).SetStyleClass();
 			}
 		}
@@ -340,11 +342,11 @@ namespace Janus.Web.GridEX
 
 		/// <summary>
 		/// Whether the table's records expand and collapse one at a time on the server: a hierarchical grid whose
-		/// table has child tables, rendered without the grid's script.
+		/// table has child tables or refers to itself, rendered without the grid's script.
 		/// </summary>
 		internal bool ExpandRowByRow
 		{
-			get { return this.Grid.Hierarchical && this.tableOwner.ChildTables.Count > 0 && !this.n(); }
+			get { return this.Grid.Hierarchical && (this.tableOwner.ChildTables.Count > 0 || this.tableOwner.IsSelfReferencing()) && !this.n(); }
 		}
 
 		/// <summary>

@@ -17,6 +17,61 @@ namespace Janus.Windows.Ribbon
 		{
 		}
 
+		// The height a child item takes in a column at most maxHeight high (the host's rows of
+		// small items): a large button, a gallery or a separator spans the column, a button group
+		// or a command box is as high as its own items need, anything else takes one small row.
+		internal int GetAdjustedHeight(JNSW item, int maxHeight)
+		{
+			if (item is JNSDG)
+				return ((JNSDG)item).GetFullItemHeight(maxHeight);
+			if (item is JNSDH)
+				return ((JNSDH)item).GetMinSmallHeight(maxHeight);
+			if (item is JNSX)
+				return ((JNSX)item).SizeStyle == CommandSizeStyle.Large ? maxHeight : Owner.SmallItemHeight;
+			switch (item.CommandType)
+			{
+				case CommandType.LargeButton:
+				case CommandType.Gallery:
+				case CommandType.Separator:
+					return maxHeight;
+				default:
+					return Owner.SmallItemHeight;
+			}
+		}
+
+		// The layout item of one of the container's commands, owned by the container and shown by
+		// the container's host (the kinds a ribbon group holds; the backstage panel has its own).
+		public virtual JNSW CreateLayoutItem(CommandBase command)
+		{
+			switch (command.CommandType)
+			{
+				case CommandType.Separator:
+					return new CommandSeparator(command, Owner, this);
+				case CommandType.ButtonGroup:
+					return new JNSDG(command, Owner, this);
+				case CommandType.Box:
+					return new JNSDH((CommandBox)command, Owner, this);
+				case CommandType.ContainerControl:
+					return new BRARORA((ContainerControlCommand)command, Owner, this);
+				case CommandType.DropDownButton:
+					return new JNSBZ((DropDownCommand)command, Owner, this);
+				case CommandType.Label:
+					return new JNSAZ((LabelCommand)command, Owner, this);
+				case CommandType.Gallery:
+					// The in-ribbon gallery item the sub groups resize column by column (JNSDK).
+					return new JNSCY((Gallery)command, Owner, this, -1);
+				default:
+					return new JNSBG((ButtonCommand)command, Owner, this);
+			}
+		}
+
+		// Where a command dragged over the container in the designer would drop; null where the
+		// container takes none (groups, button groups and command boxes answer).
+		internal virtual Design.JNSE GetDropInfo(System.Drawing.Point pt, CommandBase command)
+		{
+			return null;
+		}
+
 		public override bool HasChildren
 		{
 			get { return this.CommandLayoutItems.Count > 0; }
