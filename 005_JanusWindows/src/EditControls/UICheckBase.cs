@@ -78,6 +78,15 @@ namespace Janus.Windows.EditControls
         private Janus.Windows.UI.VisualStyle visualStyle = Janus.Windows.UI.VisualStyle.Standard;
         private TextAlignment textAlignment = TextAlignment.Near;
         private UIFormatStyle formatStyle = new UIFormatStyle();
+
+        /// <summary>
+        /// A check box or radio button may be given a transparent back colour (the customize dialog's are),
+        /// as the other edit controls may.
+        /// </summary>
+        public UICheckBase()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
         private bool hot = false;
         private bool pushed = false;
         private bool wordWrap = true;
