@@ -395,11 +395,14 @@ namespace Janus.Windows.UI.Internal
 			// A fresh copy is made per item so merging command and hot styles never changes the
 			// shared base style.
 			UIFormatStyle format = new UIFormatStyle(this.iFont);
+			// The style comes from the base command; the manager's own commands, which the list shows, are
+			// their own base.
+			UICommand baseCommand = data.Command.BaseCommand != null ? data.Command.BaseCommand : data.Command;
 
-			if (!data.Command.BaseCommand.FormatStyle.IsNull())
+			if (!baseCommand.FormatStyle.IsNull())
 			{
 				// Keeps font settings excepts background color modes.
-				format = format.Merge(data.Command.BaseCommand.FormatStyle);
+				format = format.Merge(baseCommand.FormatStyle);
 			}
 			if (data.HasSelection())
 				if (this.iUseThemes && this.iVisualStyle != VisualStyle.Office2003)
