@@ -746,7 +746,7 @@ namespace Janus.Windows.GridEX
 		/// become Y 39 and height 22. With no match nothing is invalidated. Other views repaint the
 		/// whole control.
 		/// </summary>
-		private void h(Janus.Data.JanusRow row)
+		internal void h(Janus.Data.JanusRow row)
 		{
 			if (row == null)
 			{
@@ -1002,6 +1002,13 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Takes every selected row out of the selection without an event: the list's clear drops each row's selected
+		// flag and repaints the row (GridEXSelectedItemCollection.OnClear) before the list is emptied.
+		internal void ClearSelectedRows()
+		{
+			selectedItems.Clear();
+		}
+
 		/// <summary>
 		/// Makes the selection exactly the current Row. It skips the work when Row is -3 with
 		/// nothing selected, or when the single selected item already has Row and xq's row. While
@@ -1020,7 +1027,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			xx = true;
-			selectedItems.Clear();
+			this.ClearSelectedRows();
 			this.u(Row);
 			// A Row of -2 resets wf to 0; any other Row is copied.
 			if (Row == -2)
