@@ -339,6 +339,27 @@ namespace Janus.Windows.GridEX
         /// <param name="gBand">The band row node of the band collection the group belongs to.</param>
         /// <param name="groupStyle">The formatting style for the group header row.</param>
         /// <returns>The calculated layout row.</returns>
+        // The width the table's cells take across a row: its visible columns, or its visible column sets.
+        private int GetCellsWidth()
+        {
+            int width = 0;
+            if (this.CellLayoutMode == CellLayoutMode.UseColumnSets)
+            {
+                foreach (GridEXColumnSet columnSet in this.ColumnSets)
+                {
+                    if (columnSet.Visible)
+                        width += columnSet.Width;
+                }
+                return width;
+            }
+            foreach (GridEXColumn column in this.Columns)
+            {
+                if (column.Visible)
+                    width += column.Width;
+            }
+            return width;
+        }
+
         internal LayoutRowInfo GetGroupHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
         {
             int finalWidth = 0;
@@ -418,6 +439,12 @@ namespace Janus.Windows.GridEX
                 finalWidth += this.RowHeaderWidth;
             } 
             finalWidth -= row.Left;
+            // Without total cells in the header, the caption runs on to the right of the row's cells (it ended where
+            // the cells begin, which clipped the caption to the indent).
+            if (!hasCaptions)
+            {
+                finalWidth += this.GetCellsWidth();
+            }
 
             Rectangle rect = new Rectangle(row.Left, row.Top, finalWidth, row.Height);
             cell = new LayoutItem(LayoutItemType.GroupHeaderRow, row, group.Group.Column, rect);

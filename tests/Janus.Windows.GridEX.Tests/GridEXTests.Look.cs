@@ -57,5 +57,34 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(0, CountPixels(Render(grid), Color.Magenta));
 		}
+			[Fact]
+		public void AGroupRowRunsAcrossTheColumnsOfTheTable()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Color marker = Color.FromArgb(20, 200, 30);
+			grid.GroupRowFormatStyle.BackColor = marker;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+			Bitmap image = Render(grid);
+
+			int columnsWidth = 0;
+			foreach (GridEXColumn column in grid.RootTable.Columns)
+				if (column.Visible)
+					columnsWidth += column.Width;
+			int widest = 0;
+			for (int y = 0; y < image.Height; y++)
+			{
+				int count = 0;
+				for (int x = 0; x < image.Width; x++)
+				{
+					// The style's back colour, or the gradient the visual style draws from it.
+					Color pixel = image.GetPixel(x, y);
+					if (pixel.G > 150 && pixel.R < 150 && pixel.B < 150)
+						count++;
+				}
+				widest = System.Math.Max(widest, count);
+			}
+			Assert.True(widest >= columnsWidth * 8 / 10, "group row " + widest + " px wide, columns " + columnsWidth);
+		}
 	}
 }
