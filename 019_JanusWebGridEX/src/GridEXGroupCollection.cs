@@ -506,7 +506,24 @@ namespace Janus.Web.GridEX
 		{
 			bool baseReturn = base.OnClear();
 
+			// The columns the groups hid show again when the groups go.
+			if (baseReturn)
+			{
+				foreach (GridEXGroup group in this.List)
+				{
+					this.ShowGroupColumn(group);
+				}
+			}
 			return baseReturn;
+		}
+
+		// Shows again the column a group hid when it was added (OnInsertComplete).
+		private void ShowGroupColumn(GridEXGroup group)
+		{
+			if (group != null && group.Column != null && Table != null && Table.GridEX != null && !Table.GridEX.ColumnAutoResize)
+			{
+				group.Column.Visible = true;
+			}
 		}
 
 		protected override void OnClearComplete()
@@ -532,6 +549,7 @@ namespace Janus.Web.GridEX
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			base.OnRemoveComplete(index, value);
+			this.ShowGroupColumn(value as GridEXGroup);
 
 			// Removal shifts positions, so while tracking the same full-form flags as for a clear
 			// are set.
