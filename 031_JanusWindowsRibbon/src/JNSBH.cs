@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
             JNSW item = this.FindItemFromPoint(e.X, e.Y);
             if (this.PressedScrollBar != null)
             {
-                if (item is JNSCW)
+                if (item is JNSBN)
                 {
                     item.OnMouseMove(e);
                 }
@@ -335,7 +335,8 @@ namespace Janus.Windows.Ribbon
             outerBorderPath.AddArc(rect.X, rect.Bottom - 5, 4, 4, 90, 90);
             outerBorderPath.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
 
-            Color panelColor = this.ownerMenu != null ? this.ownerMenu.OFBackColor : profile.MenuPanelBackColor2;
+            // The overflow menu opens from the quick access bar, never from another menu.
+            Color panelColor = profile.MenuPanelBackColor2;
             using (System.Drawing.Brush brush = new SolidBrush(panelColor))
             {
                 g.FillPath(brush, outerBorderPath);
@@ -352,9 +353,10 @@ namespace Janus.Windows.Ribbon
 
         internal override IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
         {
-            if (this.ownerItem != null)
+            // An open child menu shows its own key tips, as in the other menus.
+            if (this.ChildMenu != null)
             {
-                return this.ownerItem.GetKeyTips(g, textRenderer);
+                return this.ChildMenu.GetKeyTips(g, textRenderer);
             }
 
             IList<JNSCO> result = new List<JNSCO>();

@@ -87,6 +87,8 @@ namespace Janus.Windows.UI.Internal
             loCreateParams.Height = puBounds.Height;
             loCreateParams.Width = puBounds.Width;
             loCreateParams.Parent = IntPtr.Zero;
+            // The shadow has no caption; an empty one, since Mono cannot make a window with none.
+            loCreateParams.Caption = "";
             // WS_POPUP with no parent gives a window that has no owner, so the shadow floats over
             // other windows independently of the menu.
             loCreateParams.Style = unchecked((int)(0x80000000)); // WS_POPUP
@@ -272,6 +274,15 @@ namespace Janus.Windows.UI.Internal
             // The layer is rebuilt at once, because a layered window does not repaint itself when
             // its bounds change.
             this.UpdateLayer();
+        }
+
+        // The shadow lets its window go and then destroys it (Mono destroys no window through a NativeWindow
+        // that is not a control's).
+        public override void DestroyHandle()
+        {
+            IntPtr handle = Handle;
+            ReleaseHandle();
+            BRARORA.DestroyWindow(handle);
         }
 
         // The popup menu creates and moves its shadow under these names.
