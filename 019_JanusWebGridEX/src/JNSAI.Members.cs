@@ -215,7 +215,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Gives the rows their style classes before they are written, after the page has formatted each in the
 		/// grid's FormattingRow event: with alternating colours every second record (the second, fourth ...) takes
-		/// the alternate class.
+		/// the alternate class; the table's format conditions then style the records they hold for.
 		/// </summary>
 		private void SetRowStyleClasses(GridEXRow[] rows)
 		{
@@ -229,6 +229,7 @@ namespace Janus.Web.GridEX
 				}
 				this.Grid.i(row);
 				((JNSS)row).SetStyleClass();
+				row.ApplyFormatConditions();
 			}
 		}
 

@@ -117,6 +117,18 @@ namespace Janus.Web.GridEX.Tests
 			Assert.DoesNotContain("url(url(", html);
 		}
 
+		// The page's format condition writes the Lighting category in red; Furniture keeps its colour.
+		[Fact]
+		public void FormatConditionStylesTheRecordsItHoldsFor()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			string lighting = Regex.Match(html, "<tr ondblclick=\"[^\"]*Categories_R1[^\"]*\"[^>]*>").Value;
+			Assert.Contains("color:Red", lighting);
+			string furniture = Regex.Match(html, "<tr ondblclick=\"[^\"]*Categories_R0[^\"]*\"[^>]*>").Value;
+			Assert.NotEqual("", furniture);
+			Assert.DoesNotContain("color:Red", furniture);
+		}
+
 		// The page's FormattingRow handler writes the people with no manager in bold; the other rows keep the style.
 		[Fact]
 		public void FormattingRowStylesTheRowsItChanges()

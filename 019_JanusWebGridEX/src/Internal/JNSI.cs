@@ -655,6 +655,12 @@ namespace Janus.Web.GridEX.Internal
 					}
 
 					break;
+				case StyleType.RowCondition:
+
+					// A format condition's class holds the row's style merged with the condition's.
+					this.formatStyle.AddAttributesToRender(output);
+
+					break;
 				case StyleType.Row:
 
 					if (this.owner != null)

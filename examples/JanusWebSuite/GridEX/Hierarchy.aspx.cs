@@ -5,11 +5,11 @@ using Janus.Web.GridEX;
 
 namespace JanusWebSuite.GridEX
 {
-	// Two hierarchical grids: categories (with a check box each) and their products as a child table (a DataSet
-	// relation), and the staff as a self-referencing tree (each person under the manager whose ID their ManagerID
-	// holds), the people with no manager in bold (FormattingRow). The rows expand and collapse by postback; the page
-	// counts the category records the grid reads (LoadingRow), lists the checked categories (GetCheckedRows) and
-	// greets the person whose Greet button is pressed (ColumnButtonClick).
+	// Two hierarchical grids: categories (with a check box each, Lighting in red by a format condition) and their
+	// products as a child table (a DataSet relation), and the staff as a self-referencing tree (each person under
+	// the manager whose ID their ManagerID holds), the people with no manager in bold (FormattingRow). The rows
+	// expand and collapse by postback; the page counts the category records the grid reads (LoadingRow), lists the
+	// checked categories (GetCheckedRows) and greets the person whose Greet button is pressed (ColumnButtonClick).
 	public partial class HierarchyPage : Page
 	{
 		static DataSet Shop()
@@ -56,6 +56,9 @@ namespace JanusWebSuite.GridEX
 				selector.Key = "Check";
 				selector.ActAsSelector = true;
 				Categories.RootTable.Columns.Insert(0, selector);
+				GridEXFormatCondition lighting = new GridEXFormatCondition(Categories.RootTable.Columns["Category"], ConditionOperator.Equal, "Lighting");
+				lighting.FormatStyle.ForeColor = System.Drawing.Color.Red;
+				Categories.RootTable.FormatConditions.Add(lighting);
 			}
 			Categories.DataBind();
 
