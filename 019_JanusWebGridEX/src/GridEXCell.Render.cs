@@ -996,7 +996,14 @@ namespace Janus.Web.GridEX
                             Table.ChildLoadingMode == ChildLoadingMode.OnDemand) && canExpand)
                         {
                             output.AddStyleAttribute("padding", "2px 3px");
-                            if (Row.Expanded)
+                            if (this.TheGridEX.Page != null && !this.TheGridEX.AllowRegisterOnClick() && !this.TheGridEX.IsDesignMode())
+                            {
+                                // Without the grid's scripts the icon posts the grid back to collapse or
+                                // expand the record ("command" followed by the row's id).
+                                string command = Row.Expanded ? global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ") : global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ");
+                                output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX, command + Row.RowID));
+                            }
+                            else if (Row.Expanded)
                             {
                                 output.AddAttribute(HtmlTextWriterAttribute.Onclick, Row.Table.RenderCheckEvent("javascript:__onCollapseIconClick"));
                             }

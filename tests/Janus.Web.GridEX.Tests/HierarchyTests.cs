@@ -19,6 +19,12 @@ namespace Janus.Web.GridEX.Tests
 			this.site = site;
 		}
 
+		// Whether the page shows a person's name as a cell's text (after the expand icon's space in the expand column).
+		static bool Shows(string html, string name)
+		{
+			return Regex.IsMatch(html, "(>|&nbsp;)" + name + "<");
+		}
+
 		string Toggle(string html, string rowID)
 		{
 			Match call = Regex.Match(html, "ondblclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*" + rowID + ")&#39;\\)\"");
@@ -46,12 +52,12 @@ namespace Janus.Web.GridEX.Tests
 		public void SelfReferencingTreeShowsTheRecordsUnderAnExpandedOne()
 		{
 			string html = site.Get("GridEX/Hierarchy.aspx");
-			Assert.Contains(">Ada<", html);
-			Assert.DoesNotContain(">Ben<", html);
+			Assert.True(Shows(html, "Ada"));
+			Assert.False(Shows(html, "Ben"));
 			string expanded = Toggle(html, "Staff_R0");
-			Assert.Contains(">Ben<", expanded);
-			Assert.Contains(">Cleo<", expanded);
-			Assert.DoesNotContain(">Dan<", expanded);
+			Assert.True(Shows(expanded, "Ben"));
+			Assert.True(Shows(expanded, "Cleo"));
+			Assert.False(Shows(expanded, "Dan"));
 		}
 
 		// The page counts the category records in LoadingRow: on a postback the grid reads its two categories once.
@@ -60,6 +66,25 @@ namespace Janus.Web.GridEX.Tests
 		{
 			string html = site.Get("GridEX/Hierarchy.aspx");
 			Assert.Contains("Categories read: 2<", Toggle(html, "Categories_R1"));
+		}
+
+		// The expand icon in a self-referencing record's expand column expands it by postback, and then collapses it.
+		[Fact]
+		public void ExpandIconOfATreeRecordExpandsAndCollapsesIt()
+		{
+			string html = site.Get("GridEX/Hierarchy.aspx");
+			string expanded = ClickIcon(html, "Staff_R0");
+			Assert.True(Shows(expanded, "Ben"));
+			string collapsed = ClickIcon(expanded, "Staff_R0");
+			Assert.False(Shows(collapsed, "Ben"));
+		}
+
+		string ClickIcon(string html, string rowID)
+		{
+			Match icon = Regex.Match(html, "<span onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*" + rowID + ")&#39;\\)\"");
+			Assert.True(icon.Success, "no expand icon for " + rowID);
+			return site.Post("GridEX/Hierarchy.aspx", html, "__EVENTTARGET", icon.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(icon.Groups[2].Value));
 		}
 
 		// A record stays expanded over the next postbacks: expanding the second category keeps the first one's

@@ -69,6 +69,7 @@ namespace JanusWebSuite.GridEX
 				Staff.RootTable.HierarchicalMode = HierarchicalMode.SelfReferencing;
 				Staff.RootTable.SelfReferencingSettings.ParentDataMember = "ID";
 				Staff.RootTable.SelfReferencingSettings.ChildDataMember = "ManagerID";
+				Staff.RootTable.SelfReferencingSettings.ExpandColumn = Staff.RootTable.Columns["Person"];
 				GridEXColumn greet = new GridEXColumn();
 				greet.Key = "Greet";
 				greet.ColumnType = ColumnType.Button;
