@@ -47,6 +47,15 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("quantity 1;", result);
 		}
 
+		// A combo bound to a data source takes back the item the client chose (by its position) once the page binds it.
+		[Fact]
+		public void BoundComboTakesBackTheChosenItem()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			string result = site.Post("GridEX/Editors.aspx", html, "Shade_ComposedValue", "2_blue", "Send", "Send");
+			Assert.Contains("shade blue", result);
+		}
+
 		// The checked combo takes back the rows the client checked, posted as the list's client row ids.
 		[Fact]
 		public void CheckedComboTakesBackTheCheckedRows()

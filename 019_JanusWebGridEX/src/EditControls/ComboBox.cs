@@ -68,6 +68,10 @@ namespace Janus.Web.GridEX.EditControls
 		private JNSW schemeElementsHelper;
 		private object m_externalDataSource;
 		internal bool m_willUseSelectedIndexOnPostBack;
+
+		// The item position a post-back chose before the combo's data-bound items were made (the page binds the
+		// combo after its post data is read); the combo takes it when it binds (-1 for none).
+		private int pendingPostedIndex = -1;
 		private StringBuilder cssIncludesLinks = new StringBuilder();
 		private string m_ajaxInitialClientDefinition;
 		internal Hashtable cssItemsDict;
@@ -1333,6 +1337,9 @@ namespace Janus.Web.GridEX.EditControls
 			m_willUseSelectedIndexOnPostBack = true;
 			base.DataBind();
 			HandlePostBackData();
+			if (this.pendingPostedIndex >= 0 && this.pendingPostedIndex < Items.Count)
+				SelectedIndex = this.pendingPostedIndex;
+			this.pendingPostedIndex = -1;
 			m_willUseSelectedIndexOnPostBack = false;
 		}
 	#endregion
@@ -2490,6 +2497,8 @@ namespace Janus.Web.GridEX.EditControls
 					int newSelectedIndex = int.Parse(compositeValue.Substring(0, indiceSeparador), CultureInfo.InvariantCulture);
 					if (newSelectedIndex != -1 && this.LoadingMode == ComboBoxLoadingMode.OnDemand && (items == null || items.Count == 0))
 						this.SetSelectedIndex(newSelectedIndex, null);
+					else if (newSelectedIndex >= Items.Count && this.LoadingMode != ComboBoxLoadingMode.OnDemand)
+						this.pendingPostedIndex = newSelectedIndex;
 					else
 						SelectedIndex = newSelectedIndex;
 				}

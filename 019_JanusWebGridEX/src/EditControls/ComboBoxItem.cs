@@ -355,10 +355,25 @@ namespace Janus.Web.GridEX.EditControls
 		}
 		object IStateManager.SaveViewState()
 		{
+			// A bound item keeps the text and value its combo's members read from its data row, so that the
+			// row itself (a DataRowView cannot be serialized) is saved only when no value member reads it,
+			// and then as its text when it cannot be serialized.
+			if (this.dataRow != null)
+			{
+				string text = this.Text;
+				object value = this.Value;
+			}
+			// An item made by binding says so, so that the combo's next binding replaces it.
+			if (this.force)
+			{
+				this.GetViewState()["@Bound"] = true;
+			}
 			 Triplet triplet1 = new Triplet();
  			triplet1.First = (this._ViewState == null) ? null : ((IStateManager) this._ViewState).SaveViewState();
 			triplet1.Second = (this.formatStyle == null) ? null : ((IStateManager) this.formatStyle).SaveViewState();
-			triplet1.Third = ((this._ViewState["@Value"] == null) && (this.dataRow != null)) ? this.dataRow : null;
+			triplet1.Third = ((this._ViewState["@Value"] == null) && (this.dataRow != null))
+				? (this.dataRow.GetType().IsSerializable ? this.dataRow : (object)Convert.ToString(this.dataRow, System.Globalization.CultureInfo.InvariantCulture))
+				: null;
 			if (((triplet1.First == null) && (triplet1.Second == null)) && (triplet1.Third == null))
 			{
 				return null;
@@ -373,6 +388,10 @@ namespace Janus.Web.GridEX.EditControls
 				if (savedState.First != null)
 				{
 					((IStateManager) this.GetViewState()).LoadViewState(savedState.First);
+					if (this.GetViewState()["@Bound"] != null)
+					{
+						this.force = true;
+					}
 				}
 				if (savedState.Second != null)
 				{

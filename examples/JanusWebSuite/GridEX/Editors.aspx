@@ -14,6 +14,7 @@
 		<p>Delivery: <jcal:CalendarCombo ID="Delivery" runat="server" /></p>
 		<p>Product: <jed:ComboBox ID="Product" runat="server" /></p>
 		<p>Colours: <jed:CheckedComboBox ID="Colours" runat="server" ValueMember="Code" DisplayMember="Name" /></p>
+		<p>Shade: <jed:ComboBox ID="Shade" runat="server" ValueMember="Code" DisplayMember="Name" /></p>
 		<p><asp:Button ID="Send" runat="server" Text="Send" /></p>
 		<p><asp:Label ID="Posted" runat="server" EnableViewState="false" /></p>
 	</form>

@@ -26,6 +26,8 @@ namespace JanusWebSuite.GridEX
 			Colours.DataSource = colours;
 			Colours.RetrieveStructure();
 			Colours.DataBind();
+			Shade.DataSource = colours;
+			Shade.DataBind();
 			if (!IsPostBack)
 				Delivery.Value = new DateTime(2024, 5, 1);
 		}
@@ -33,8 +35,8 @@ namespace JanusWebSuite.GridEX
 		protected void Page_PreRender(object sender, EventArgs e)
 		{
 			if (IsPostBack)
-				Posted.Text = string.Format(CultureInfo.InvariantCulture, "Phone {0}; quantity {1}; delivery {2:yyyy-MM-dd}; product {3}; colours {4}",
-					Phone.Text, Quantity.Value, Delivery.Value, Product.SelectedValue, string.Join(",", Colours.CheckedValues));
+				Posted.Text = string.Format(CultureInfo.InvariantCulture, "Phone {0}; quantity {1}; delivery {2:yyyy-MM-dd}; product {3}; colours {4}; shade {5}",
+					Phone.Text, Quantity.Value, Delivery.Value, Product.SelectedValue, string.Join(",", Colours.CheckedValues), Shade.SelectedValue);
 		}
 	}
 }
