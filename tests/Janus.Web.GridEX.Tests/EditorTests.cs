@@ -47,6 +47,15 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("quantity 1;", result);
 		}
 
+		// A quantity posted beyond the up-down's range takes the nearest bound (Minimum 0, Maximum 99).
+		[Fact]
+		public void QuantityOutOfRangeTakesTheNearestBound()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			Assert.Contains("quantity 99;", site.Post("GridEX/Editors.aspx", html, "Quantity_edit", "150", "Send", "Send"));
+			Assert.Contains("quantity 0;", site.Post("GridEX/Editors.aspx", html, "Quantity_edit", "-5", "Send", "Send"));
+		}
+
 		// A combo bound to a data source takes back the item the client chose (by its position) once the page binds it.
 		[Fact]
 		public void BoundComboTakesBackTheChosenItem()

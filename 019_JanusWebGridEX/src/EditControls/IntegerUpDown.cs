@@ -870,8 +870,14 @@ namespace Janus.Web.GridEX.EditControls
 					this.BindableValue = null;
 				else
 				{
+					// A posted number out of the control's range takes the nearest bound.
+					int posted = Convert.ToInt32(editVal, System.Globalization.CultureInfo.InvariantCulture);
+					if (posted < Minimum)
+						posted = Minimum;
+					else if (posted > Maximum)
+						posted = Maximum;
 					this._loadingPostValue = true;
-					this.Value = Convert.ToInt32(editVal, System.Globalization.CultureInfo.InvariantCulture);
+					this.Value = posted;
 					this._loadingPostValue = false;
 				}
 			}
