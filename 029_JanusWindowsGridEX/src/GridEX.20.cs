@@ -1034,6 +1034,7 @@ namespace Janus.Windows.GridEX
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
                     return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfo);
                 case PredefinedStyle.HeaderFormatStyle:
+                case PredefinedStyle.RowHeaderFormatStyle:
                     return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.Header);
                 case PredefinedStyle.GroupRowFormatStyle:
                     return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRow);
@@ -1077,6 +1078,7 @@ namespace Janus.Windows.GridEX
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
                     return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient);
                 case PredefinedStyle.HeaderFormatStyle:
+                case PredefinedStyle.RowHeaderFormatStyle:
                     return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderGradient);
                 case PredefinedStyle.GroupRowFormatStyle:
                     return this.controlStyle.Stylers.GroupRows.ColorTable.GetColor(GridColors.GroupRowGradient);
@@ -1098,6 +1100,7 @@ namespace Janus.Windows.GridEX
                 case PredefinedStyle.GroupByBoxInfoFormatStyle:
                     return this.controlStyle.Stylers.GroupByBox.ColorTable.GetColor(GridColors.GroupByBoxInfoText);
                 case PredefinedStyle.HeaderFormatStyle:
+                case PredefinedStyle.RowHeaderFormatStyle:
                     return this.controlStyle.Stylers.Headers.ColorTable.GetColor(GridColors.HeaderText);
                 case PredefinedStyle.GroupRowFormatStyle:
                     // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise

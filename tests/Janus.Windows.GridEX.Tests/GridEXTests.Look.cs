@@ -86,5 +86,29 @@ namespace Janus.Windows.GridEX.Tests
 			}
 			Assert.True(widest >= columnsWidth * 8 / 10, "group row " + widest + " px wide, columns " + columnsWidth);
 		}
+			[Fact]
+		public void RowHeadersArePaintedInTheHeadersColours()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.RowHeaders = InheritableBoolean.True;
+			Application.DoEvents();
+			Bitmap image = Render(grid);
+
+			// A row header drawn from no colour was a black gradient down each row.
+			int headerPixels = 0;
+			int dark = 0;
+			for (int y = 0; y < image.Height; y++)
+				for (int x = 0; x < image.Width; x++)
+				{
+					if (grid.HitTest(x, y) != GridArea.RowHeader)
+						continue;
+					headerPixels++;
+					Color pixel = image.GetPixel(x, y);
+					if (pixel.R < 60 && pixel.G < 60 && pixel.B < 60)
+						dark++;
+				}
+			Assert.True(headerPixels > 100, headerPixels + " row header pixels");
+			Assert.True(dark < headerPixels / 10, dark + " of " + headerPixels + " row header pixels dark");
+		}
 	}
 }
