@@ -447,7 +447,9 @@ namespace Janus.Windows.GridEX
         {
             get
             {
-                if (!xd || vw < 1)
+                // Only table view lays out (and paints) the group-by box; the card views keep the height a table
+                // layout left in vw.
+                if (!xd || vw < 1 || viewMode != View.TableView)
                     return Rectangle.Empty;
                 else
                 {

@@ -59,6 +59,8 @@ namespace Janus.Windows.GridEX.Tests
 			Drag(grid, new Point(separator, y + 20), new Point(separator + 40, y + 20));
 
 			Assert.True(grid.CardWidth > width, "card width " + grid.CardWidth + " after a drag from " + width);
+			// Right of the cards lies the background (card view has no group-by box).
+			Assert.Equal(GridArea.BackGround, grid.HitTest(grid.Width - 20, y));
 		}
 	}
 }
