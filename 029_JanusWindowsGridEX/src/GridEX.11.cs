@@ -29,6 +29,15 @@ namespace Janus.Windows.GridEX
         /// under the pointer, and finishes by drawing or erasing the arrows. Every exit sets the
         /// acceptance flag through wt.a. Only the header-row path may also scroll the grid.
         /// </summary>
+        // Whether a header of the layout is the one being dragged: the drag carries a copy of it (the layout's own
+        // items are released when it is laid out again), so the two are matched by kind, column, set and group.
+        private bool IsDraggedHeader(LayoutItem item)
+        {
+            LayoutItem dragged = wt == null ? null : wt.ajq;
+            return dragged != null && item != null && item.ItemType == dragged.ItemType && item.Column == dragged.Column
+                && item.ColumnSet == dragged.ColumnSet && item.Group == dragged.Group;
+        }
+
         private void aa()
         {
             // The pointer is read in screen coordinates before wt.Move() and only then turned into
@@ -173,7 +182,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     // Hovering over the dragged header itself ends the scan with
                                     // no target, so no arrows show.
-                                    if (column == wt.ajq)
+                                    if (IsDraggedHeader(column))
                                         break;
 
                                     if (this.RightToLeft != RightToLeft.Yes)
@@ -316,7 +325,7 @@ namespace Janus.Windows.GridEX
                                 if (column.ItemType == LayoutItemType.ColumnSetHeader &&
                                     marker.Contains(pt))
                                 {
-                                    if (column != wt.ajq)
+                                    if (!IsDraggedHeader(column))
                                     {
                                         if (this.RightToLeft != RightToLeft.Yes)
                                         {

@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
 			// ends this drag.
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
-			wt = CreateDragHeader(graphics, item, bounds.Width, bounds.Height);
+			wt = CreateDragHeader(graphics, item.Copy(), bounds.Width, bounds.Height);
 			graphics.Dispose();
 			// Update() lets pending painting finish before wt.a(true) and the header is painted
 			// into wt.
@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle style = GetHeaderFormatStyle(item.Table);
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
-			wt = CreateDragHeader(graphics, item, bounds.Width, bounds.Height);
+			wt = CreateDragHeader(graphics, item.Copy(), bounds.Width, bounds.Height);
 			graphics.Dispose();
 			this.Update();
 			wt.a(true);

@@ -1495,11 +1495,16 @@ internal class LayoutItem
             return image;
         }
 
+        // The table of the item's layout row; an item held apart from a row, or in a row of no table (the header a
+        // drag carries), takes its column's table.
         internal GridEXTable Table
         {
             get
             {
-                return this.LayoutRow.Table;
+                GridEXTable table = this.LayoutRow != null ? this.LayoutRow.Table : null;
+                if (table == null && this.Column != null)
+                    table = this.Column.Table;
+                return table;
             }
         }
 
@@ -1619,6 +1624,13 @@ internal class LayoutItem
                 }
                 return false;
             }
+        }
+
+        // A copy of the item that keeps its row, column, group and column set when the layout it came from is laid
+        // out again (which releases the layout's items): what a dragged header carries.
+        internal LayoutItem Copy()
+        {
+            return (LayoutItem)this.MemberwiseClone();
         }
 
         public void Release()
