@@ -30,6 +30,9 @@ namespace Janus.Windows.Example
             AddExplorerBarSample();
             AddTimeLineSample();
             AddScheduleSample();
+            AddCommandBarsSample();
+            AddGridEXSample();
+            AddGridEXEditorsSample();
         }
 
         private void InitializeComponent()
