@@ -110,5 +110,30 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(headerPixels > 100, headerPixels + " row header pixels");
 			Assert.True(dark < headerPixels / 10, dark + " of " + headerPixels + " row header pixels dark");
 		}
+			[Fact]
+		public void AGroupRowShowsItsExpandBox()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.Hierarchical = false;
+			grid.RowHeaders = InheritableBoolean.True;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+			Bitmap image = Render(grid);
+
+			int boxPixels = 0;
+			int dark = 0;
+			for (int y = 0; y < image.Height; y++)
+				for (int x = 0; x < image.Width; x++)
+				{
+					if (grid.HitTest(x, y) != GridArea.ExpandBox)
+						continue;
+					boxPixels++;
+					Color pixel = image.GetPixel(x, y);
+					if (pixel.R < 100 && pixel.G < 100 && pixel.B < 100)
+						dark++;
+				}
+			Assert.True(boxPixels > 100, boxPixels + " expand box pixels");
+			Assert.True(dark >= 3 * 5, dark + " dark pixels in the expand boxes");
+		}
 	}
 }

@@ -103,5 +103,42 @@ namespace Janus.Windows.GridEX.Internal
         internal override void PaintAddornments(System.Drawing.Graphics g, LayoutItem item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
         {
         }
+
+        // A group's expand box is drawn on the group row's ground: arrows in the VS2010 and Office 2010 styles, the
+        // themed box image in an Office or themed style, else a classic box with its minus, and its plus when the
+        // group is collapsed. (003's group expand-box painter, JNSX, stands on a base class no part holds.)
+        internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            if (item.ItemType != LayoutItemType.GroupExpandBox)
+            {
+                base.PaintForeground(g, item, style, rect, selected, focused);
+                return;
+            }
+            if (this.ZeroSize(rect) || item.LayoutRow == null || item.LayoutRow.GridEXRow == null)
+                return;
+            bool expanded = item.LayoutRow.GridEXRow.Expanded;
+            if (owner.IsPrinting() && owner.PrintDocument != null && owner.PrintDocument.PrintCollapsedRows)
+                expanded = true;
+            if (ds.VisualStyle == VisualStyle.VS2010 || ds.VisualStyle == VisualStyle.Office2010)
+            {
+                rect.X += 4;
+                ExpandBoxPainter.PaintArrow(g, rect, expanded, item.Hot);
+                return;
+            }
+            if ((ds.IsOfficeStyle || ds.UseThemes) && !owner.IsPrinting())
+            {
+                using (Image image = ExpandBoxPainter.CreateExpandBoxImage(ds, expanded))
+                    g.DrawImageUnscaled(image, rect.X + (rect.Width - image.Width) / 2, rect.Y + (rect.Height - image.Height) / 2);
+                return;
+            }
+            Rectangle box = new Rectangle(rect.X + (rect.Width - 9) / 2, rect.Y + (rect.Height - 9) / 2, 9, 9);
+            g.FillRectangle(SystemBrushes.Window, box);
+            g.DrawRectangle(SystemPens.ControlDark, box.X, box.Y, box.Width - 1, box.Height - 1);
+            int middleX = box.X + box.Width / 2;
+            int middleY = box.Y + box.Height / 2;
+            g.DrawLine(SystemPens.WindowText, box.X + 2, middleY, box.Right - 3, middleY);
+            if (!expanded)
+                g.DrawLine(SystemPens.WindowText, middleX, box.Y + 2, middleX, box.Bottom - 3);
+        }
     }
 }
