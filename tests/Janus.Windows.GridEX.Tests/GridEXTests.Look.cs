@@ -135,5 +135,27 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(boxPixels > 100, boxPixels + " expand box pixels");
 			Assert.True(dark >= 3 * 5, dark + " dark pixels in the expand boxes");
 		}
+			[Fact]
+		public void ClickingAGroupsExpandBoxCollapsesTheGroup()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.Hierarchical = false;
+			grid.RowHeaders = InheritableBoolean.True;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			grid.ExpandGroups();
+			Application.DoEvents();
+			int expandedCount = grid.RowCount;
+
+			Point box = Point.Empty;
+			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
+				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						box = new Point(x + 5, y + 5);
+			Assert.False(box.IsEmpty);
+			Point screen = grid.PointToScreen(box);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+
+			Assert.Equal(expandedCount - 1, grid.RowCount);
+		}
 	}
 }
