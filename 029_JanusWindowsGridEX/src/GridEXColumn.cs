@@ -253,7 +253,31 @@ namespace Janus.Windows.GridEX
 		public int ActualWidth { get; set; }
 		public int BoundWidth { get; set; }
 		public Color BoundImageMaskColor { get; set; } = Color.Empty;
-		public SortOrder SortOrder { get; set; }
+		// The order the column is sorted in: its group's, else its sort key's, in its table (nothing called the
+		// table's RefreshSortIndicators, so a sorted column's header showed no arrow); a column of no table keeps
+		// the order set.
+		private SortOrder sortOrder;
+
+		public SortOrder SortOrder
+		{
+			get
+			{
+				if (this.Table == null)
+					return this.sortOrder;
+				foreach (GridEXGroup group in this.Table.Groups)
+				{
+					if (group.Column == this)
+						return group.SortOrder;
+				}
+				foreach (GridEXSortKey sortKey in this.Table.SortKeys)
+				{
+					if (sortKey.Column == this)
+						return sortKey.SortOrder;
+				}
+				return SortOrder.Unsorted;
+			}
+			set { this.sortOrder = value; }
+		}
 		public SortIndicator SortIndicator { get; set; }
 		public bool IsSorted { get; set; }
 		public bool IsGrouped { get; set; }

@@ -157,5 +157,29 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(expandedCount - 1, grid.RowCount);
 		}
+			[Fact]
+		public void ASortedColumnsHeaderShowsASortArrow()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.VisualStyle = VisualStyle.Standard;
+			Application.DoEvents();
+			Bitmap unsorted = Render(grid);
+			GridEXColumn column = grid.RootTable.Columns["Id"];
+			Point header = FindHeaderRow(grid);
+			int right = FindHeaderRightEdge(grid, column, header.Y);
+			Point click = grid.PointToScreen(new Point(right - 30, header.Y));
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+			XDo("mousemove --sync 0 0");
+			Assert.Equal(SortOrder.Ascending, column.SortOrder);
+			Bitmap sorted = Render(grid);
+
+			// The header of the column changes on the right, where the arrow is drawn, though its caption stays.
+			int changed = 0;
+			for (int y = header.Y - 3; y < header.Y + 14 && y < grid.Height; y++)
+				for (int x = right - 20; x < right; x++)
+					if (x >= 0 && unsorted.GetPixel(x, y).ToArgb() != sorted.GetPixel(x, y).ToArgb())
+						changed++;
+			Assert.True(changed >= 8, changed + " pixels changed at the header's right");
+		}
 	}
 }

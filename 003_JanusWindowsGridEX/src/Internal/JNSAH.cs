@@ -64,6 +64,34 @@ namespace Janus.Windows.GridEX.Internal
 			return rect2;
 		}
 
+		// The sort arrow: the image of the resources, or, where the resources hold a blank placeholder (no pixel
+		// drawn), a black triangle of the same size, pointing up for an ascending sort (black is drawn in the glyph
+		// colour).
+		internal static Image GetSortGlyph(Bitmap resource, bool ascending)
+		{
+			int width = resource != null && resource.Width >= 7 ? resource.Width : 16;
+			int height = resource != null && resource.Height >= 4 ? resource.Height : 16;
+			if (resource != null)
+			{
+				for (int y = 0; y < resource.Height; y++)
+					for (int x = 0; x < resource.Width; x++)
+						if (resource.GetPixel(x, y).A != 0)
+							return resource;
+			}
+			Bitmap glyph = new Bitmap(width, height);
+			using (Graphics graphics = Graphics.FromImage(glyph))
+			{
+				graphics.Clear(Color.Transparent);
+				int left = (width - 7) / 2;
+				int top = (height - 4) / 2;
+				Point[] triangle = ascending
+					? new Point[] { new Point(left + 3, top), new Point(left + 7, top + 4), new Point(left - 1, top + 4) }
+					: new Point[] { new Point(left - 1, top), new Point(left + 7, top), new Point(left + 3, top + 4) };
+				graphics.FillPolygon(Brushes.Black, triangle);
+			}
+			return glyph;
+		}
+
 		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
             SortOrder direction = SortOrder.Unsorted;
@@ -97,11 +125,11 @@ namespace Janus.Windows.GridEX.Internal
 			Image image = null;
             if (direction == SortOrder.Ascending)
             {
-                image = JNSCK.FillImageBackground(JNSBX._156_1310_A_SortAscending(), Color.Magenta);
+                image = JNSCK.FillImageBackground(JNSAH.GetSortGlyph(JNSBX._156_1310_A_SortAscending(), true), Color.Magenta);
             }
 			else if (direction == SortOrder.Descending)
 			{
-                image = JNSCK.FillImageBackground(JNSBX._156_1310_A_SortDescending(), Color.Magenta);
+                image = JNSCK.FillImageBackground(JNSAH.GetSortGlyph(JNSBX._156_1310_A_SortDescending(), false), Color.Magenta);
 			}
 			if (image != null)
 			{
