@@ -602,6 +602,21 @@ namespace Janus.Windows.GridEX
 		internal void ResumeSort()
 		{
 			BaseResumeSort();
+			this.RelayoutGrid();
+		}
+
+		// A change of the sort keys re-sorts the rows (Janus.Data) and lays the grid out again, so that the rows are
+		// shown in their new order (the grid was painted in the old order until something else repainted it).
+		protected override void OnSortSettingsChanged(CollectionChangeType change, JanusSortFieldBase sortField)
+		{
+			base.OnSortSettingsChanged(change, sortField);
+			this.RelayoutGrid();
+		}
+
+		private void RelayoutGrid()
+		{
+			if (this.GridEX != null && this.GridEX.IsHandleCreated)
+				this.GridEX.n();
 		}
 
 		/// <summary>

@@ -181,5 +181,19 @@ namespace Janus.Windows.GridEX.Tests
 						changed++;
 			Assert.True(changed >= 8, changed + " pixels changed at the header's right");
 		}
+			[Fact]
+		public void ASortKeyAddedInCodeShowsTheRowsInTheirNewOrder()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.RootTable.SortKeys.Add(new GridEXSortKey(grid.RootTable.Columns["Id"], SortOrder.Descending));
+			Application.DoEvents();
+			Assert.Equal(3, grid.GetRow(0).Cells["Id"].Value);
+
+			// What the grid shows is what a full repaint shows.
+			Bitmap shown = Render(grid);
+			grid.Refresh();
+			Application.DoEvents();
+			Assert.True(SameImage(shown, Render(grid)));
+		}
 	}
 }
