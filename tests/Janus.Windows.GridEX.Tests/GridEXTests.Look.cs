@@ -110,5 +110,90 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(headerPixels > 100, headerPixels + " row header pixels");
 			Assert.True(dark < headerPixels / 10, dark + " of " + headerPixels + " row header pixels dark");
 		}
+			[Fact]
+		public void AGroupRowShowsItsExpandBox()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.Hierarchical = false;
+			grid.RowHeaders = InheritableBoolean.True;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+			Bitmap image = Render(grid);
+
+			int boxPixels = 0;
+			int dark = 0;
+			for (int y = 0; y < image.Height; y++)
+				for (int x = 0; x < image.Width; x++)
+				{
+					if (grid.HitTest(x, y) != GridArea.ExpandBox)
+						continue;
+					boxPixels++;
+					Color pixel = image.GetPixel(x, y);
+					if (pixel.R < 100 && pixel.G < 100 && pixel.B < 100)
+						dark++;
+				}
+			Assert.True(boxPixels > 100, boxPixels + " expand box pixels");
+			Assert.True(dark >= 3 * 5, dark + " dark pixels in the expand boxes");
+		}
+			[Fact]
+		public void ClickingAGroupsExpandBoxCollapsesTheGroup()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.Hierarchical = false;
+			grid.RowHeaders = InheritableBoolean.True;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			grid.ExpandGroups();
+			Application.DoEvents();
+			int expandedCount = grid.RowCount;
+
+			Point box = Point.Empty;
+			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
+				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						box = new Point(x + 5, y + 5);
+			Assert.False(box.IsEmpty);
+			Point screen = grid.PointToScreen(box);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+
+			Assert.Equal(expandedCount - 1, grid.RowCount);
+		}
+			[Fact]
+		public void ASortedColumnsHeaderShowsASortArrow()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.VisualStyle = VisualStyle.Standard;
+			Application.DoEvents();
+			Bitmap unsorted = Render(grid);
+			GridEXColumn column = grid.RootTable.Columns["Id"];
+			Point header = FindHeaderRow(grid);
+			int right = FindHeaderRightEdge(grid, column, header.Y);
+			Point click = grid.PointToScreen(new Point(right - 30, header.Y));
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+			XDo("mousemove --sync 0 0");
+			Assert.Equal(SortOrder.Ascending, column.SortOrder);
+			Bitmap sorted = Render(grid);
+
+			// The header of the column changes on the right, where the arrow is drawn, though its caption stays.
+			int changed = 0;
+			for (int y = header.Y - 3; y < header.Y + 14 && y < grid.Height; y++)
+				for (int x = right - 20; x < right; x++)
+					if (x >= 0 && unsorted.GetPixel(x, y).ToArgb() != sorted.GetPixel(x, y).ToArgb())
+						changed++;
+			Assert.True(changed >= 8, changed + " pixels changed at the header's right");
+		}
+			[Fact]
+		public void ASortKeyAddedInCodeShowsTheRowsInTheirNewOrder()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.RootTable.SortKeys.Add(new GridEXSortKey(grid.RootTable.Columns["Id"], SortOrder.Descending));
+			Application.DoEvents();
+			Assert.Equal(3, grid.GetRow(0).Cells["Id"].Value);
+
+			// What the grid shows is what a full repaint shows.
+			Bitmap shown = Render(grid);
+			grid.Refresh();
+			Application.DoEvents();
+			Assert.True(SameImage(shown, Render(grid)));
+		}
 	}
 }
