@@ -182,5 +182,30 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.False(grid.GetRow(0).Expanded);
 			Assert.Equal(2, grid.RowCount);
 		}
+
+		[Fact]
+		public void AHeaderDraggedWhileTheGridPaintsAgainStillGroupsWhenDroppedInTheGroupByBox()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Point header = FindHeaderRow(grid);
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			int x = header.X;
+			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != name)
+				x++;
+			Point start = grid.PointToScreen(new Point(x + 5, header.Y));
+			Point box = grid.PointToScreen(new Point(grid.Width - 20, 6));
+
+			XDo("mousemove --sync " + start.X + " " + start.Y + " mousedown 1");
+			for (int step = 1; step <= 4; step++)
+			{
+				XDo("mousemove --sync " + (start.X + (box.X - start.X) * step / 4) + " " + (start.Y + (box.Y - start.Y) * step / 4));
+				// Each paint lays the rows out again, which releases the items of the layout before.
+				grid.Refresh();
+			}
+			XDo("mouseup 1");
+
+			Assert.Equal(1, grid.RootTable.Groups.Count);
+			Assert.Equal(name, grid.RootTable.Groups[0].Column);
+		}
 	}
 }
