@@ -3306,7 +3306,7 @@ namespace Janus.Web.GridEX
 							this.selectedStyleClass = null;
 							foreach (JNSI sc in stFormatStyles)
 							{
-								if (sc.ClassName.IndexOf(this.styleClass.ClassName) >= 0)
+								if (sc.ClassName.IndexOf(this.styleClass.ClassName, StringComparison.Ordinal) >= 0)
 								{
 									this.selectedStyleClass = sc;
 									break;
