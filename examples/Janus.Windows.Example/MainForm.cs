@@ -31,6 +31,10 @@ namespace Janus.Windows.Example
             AddTimeLineSample();
             AddScheduleSample();
             AddCommandBarsSample();
+            AddDockingSample();
+            AddMdiTabsSample();
+            AddTabStatusBarSample();
+            AddEditControlsSample();
             AddGridEXSample();
             AddGridEXEditorsSample();
         }
