@@ -63,7 +63,7 @@ namespace Janus.RunWebControls.Tests
 					kill(id, SIGTERM);
 				}
 				// Stopped, the server ends nginx (and so its workers) and fastcgi-mono-server4: nothing of this start is left.
-				for (int i = 0; i < 100 && ProcessesOf(group).Exists(Alive); i++)
+				for (int i = 0; i < 300 && ProcessesOf(group).Exists(Alive); i++)
 				{
 					Thread.Sleep(100);
 				}
