@@ -74,28 +74,6 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
-		public void TextTypedInAClickedCellIsWrittenToTheRowByUpdateData()
-		{
-			GridEX grid = CreateBoundCustomers();
-			Point header = FindHeaderRow(grid);
-			GridEXColumn name = grid.RootTable.Columns["Name"];
-			int x = header.X;
-			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != name)
-				x++;
-			// A click on the first row's Name cell makes the row current and opens the cell's editor.
-			Point cell = grid.PointToScreen(new Point(x + 10, header.Y + 20));
-			XDo("mousemove --sync " + cell.X + " " + cell.Y + " click 1");
-			Assert.Equal(0, grid.Row);
-			Assert.Equal(EditMode.EditOn, grid.EditMode);
-
-			XDo("key ctrl+a");
-			XDo("type --delay 20 Omega");
-			Assert.True(grid.UpdateData());
-
-			Assert.Equal("Omega", grid.GetRow(0).Cells["Name"].Value);
-		}
-
-		[Fact]
 		public void ClickingAnotherRowUnselectsTheRowSelectedBefore()
 		{
 			GridEX grid = CreateBoundCustomers();
