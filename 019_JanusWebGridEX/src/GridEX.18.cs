@@ -80,12 +80,12 @@ namespace Janus.Web.GridEX {
                         table.b(hidClientTableInfo);
                     }
                     if (rootTableWithRows == null) {
-                        if (table.e()) {
+                        if (table.HasSelectorColumns()) {
                             rootTableWithRows = new ArrayList();
                             rootTableWithRows.Add(table);
                         }
                     }
-                    else if (!rootTableWithRows.Contains(table) && table.e()) {
+                    else if (!rootTableWithRows.Contains(table) && table.HasSelectorColumns()) {
                         rootTableWithRows.Add(table);
                     }
                 }
@@ -124,7 +124,7 @@ namespace Janus.Web.GridEX {
                             if ((row.RowType == RowType.Record || row.RowType == RowType.GroupHeader) == true) {
                                 if (rootTableWithRows != null) {
                                     bool hasRootTable = rootTableWithRows.Contains(row.Table);
-                                    if (hasRootTable && row.Table.cy == null) {
+                                    if (hasRootTable && row.Table.cachedRow == null) {
                                         bool state = infoRow[3] == "1";
                                         if (state != row.IsChecked || this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild && row.ChildrenLoaded == true && row.Children > 0) {
                                             row.IsChecked = state;
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX {
             return false;
         }
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection values) {
-            if (this.I() && this.aij) {
+            if (this.IsAjaxCallback() && this.aij) {
                 return false;
             }
             bool changed = LoadPostData(postDataKey, values);
@@ -181,7 +181,7 @@ namespace Janus.Web.GridEX {
                         if (string.IsNullOrEmpty(target)) {
                             target = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒲᒭ")];
                         }
-                        if (string.Compare(target, this.UniqueID, true) == 0 && !this.I() && !this.S) {
+                        if (string.Compare(target, this.UniqueID, true) == 0 && !this.IsAjaxCallback() && !this.S) {
                             changed = false;
                         }
                     }
@@ -349,6 +349,9 @@ namespace Janus.Web.GridEX {
         private void HandleReservedCommandB(string eventArgument) {
         }
         internal void bdg() {
+        }
+        // The client's plain postback ("DoPostBack"): the grid's posted state was taken with its post data.
+        internal void bdo() {
         }
         internal void bdi() {
             if (this.RowStateMode == RowStateMode.Lite && this.adu == false) {

@@ -526,6 +526,7 @@ namespace Janus.Web.GridEX
                 {
                     if (dropDown.T)
                     {
+                        this.ahm = true;
                         dropDown.Z();
 
                         this.ahr.Append(dropDown.ahr);
@@ -639,7 +640,7 @@ namespace Janus.Web.GridEX
         private void a(XmlDocument document)
         {
             JanusCallBack.UpdateControls(this._controlsToUpdate, document);
-            if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this.ahh != null && this.ahh.Count > 0 && this.ahm)))
+            if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this._dropDownList != null && this._dropDownList.Count > 0 && this.ahm)))
                 GridEX.a(document, this);
         }
         #region Callback methods

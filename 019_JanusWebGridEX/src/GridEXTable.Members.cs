@@ -59,6 +59,19 @@ namespace Janus.Web.GridEX
 			return this.Key;
 		}
 		/// <summary>
+		/// Expands the table's rows that the client posted as expanded (their row ids, separated by '|').
+		/// </summary>
+		internal void b(string expandedRows)
+		{
+			foreach (string id in expandedRows.Split('|'))
+			{
+				GridEXRow row = this.GridEX.ahf.GetRow(id);
+				if (row != null && row.Table == this)
+					row.Expanded = true;
+			}
+		}
+
+		/// <summary>
 		/// Writes the captions of the table's visible columns as the header of a clipboard text, laid out as its
 		/// rows' lines are (GridEXRow.AppendClipString): one line in column order, or one line per column-set row
 		/// with a slot for each column of each visible set. Tells whether it wrote anything.

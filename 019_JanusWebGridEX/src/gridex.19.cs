@@ -617,6 +617,14 @@ namespace Janus.Web.GridEX
                 R.CancelEdit();
         }
 
+        // The row made current after a new row was added drops the values posted into its cells: it shows what its data holds.
+        private void ResetNewRow(GridEXRow row)
+        {
+            if (row != null)
+                foreach (GridEXCell cell in row.Cells)
+                    cell.ResetDirty();
+        }
+
         private string NormalizeEditValue(string sv, GridEXColumn c)
         {
             return NormalizeEditValue(sv, c, false);
