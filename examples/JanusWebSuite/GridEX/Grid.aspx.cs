@@ -7,7 +7,7 @@ namespace JanusWebSuite.GridEX
 {
 	// A grid of products bound to a DataTable: sorted, grouped by category, filtered by category (and shown with its
 	// filter row) and paged as the page's controls ask, with the total of the prices; its layout is saved to the text
-	// box and loaded back from it.
+	// box as a layout file (SaveLayoutFile) and loaded back from it (LoadLayoutFile).
 	public partial class GridPage : Page
 	{
 		static DataTable Products()
@@ -71,14 +71,15 @@ namespace JanusWebSuite.GridEX
 
 		protected void SaveLayout_Click(object sender, EventArgs e)
 		{
-			LayoutXml.Text = Grid.GetLayout().LayoutString;
+			System.IO.MemoryStream file = new System.IO.MemoryStream();
+			Grid.SaveLayoutFile(file);
+			file.Position = 0;
+			LayoutXml.Text = new System.IO.StreamReader(file).ReadToEnd();
 		}
 
 		protected void LoadLayout_Click(object sender, EventArgs e)
 		{
-			GridEXLayout layout = new GridEXLayout();
-			layout.LayoutString = LayoutXml.Text;
-			Grid.LoadLayout(layout);
+			Grid.LoadLayoutFile(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(LayoutXml.Text.Trim())));
 			Grid.DataBind();
 		}
 	}
