@@ -124,7 +124,7 @@ namespace Janus.Web.GridEX {
                             if ((row.RowType == RowType.Record || row.RowType == RowType.GroupHeader) == true) {
                                 if (rootTableWithRows != null) {
                                     bool hasRootTable = rootTableWithRows.Contains(row.Table);
-                                    if (hasRootTable && row.Table.cachedRow == null) {
+                                    if (hasRootTable && row.Table.cachedValue5 == null) {
                                         bool state = infoRow[3] == "1";
                                         if (state != row.IsChecked || this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild && row.ChildrenLoaded == true && row.Children > 0) {
                                             row.IsChecked = state;
