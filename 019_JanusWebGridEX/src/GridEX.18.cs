@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX {
                 if (!string.IsNullOrEmpty(this.adx)) {
                     string isPostBackClientID = values["__EVENTTARGET"];
                     string isPostBackMethodName = values["__EVENTARGUMENT"];
-                    if (isPostBackClientID != null && isPostBackMethodName != null && string.Compare(isPostBackClientID, this.ClientID, true) == 0 && string.Compare(isPostBackMethodName, "DoPostBack", true) == 0) { this.aig = false; }
+                    if (isPostBackClientID != null && isPostBackMethodName != null && string.Compare(isPostBackClientID, this.ClientID, true) == 0 && string.Compare(isPostBackMethodName, "DoPostBack", true) == 0) { this._trackChanges = false; }
                 }
                 string value = values.Get(this.ClientID + "CurrentColumn");
                 if (!string.IsNullOrEmpty(value)) {

@@ -526,7 +526,6 @@ namespace Janus.Web.GridEX
                 {
                     if (dropDown.T)
                     {
-                        this.ahm = true;
                         dropDown.Z();
 
                         this.ahr.Append(dropDown.ahr);
@@ -640,7 +639,7 @@ namespace Janus.Web.GridEX
         private void a(XmlDocument document)
         {
             JanusCallBack.UpdateControls(this._controlsToUpdate, document);
-            if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this._dropDownList != null && this._dropDownList.Count > 0 && this.ahm)))
+            if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this._dropDownList != null && this._dropDownList.Count > 0 && this._renderingEnabled)))
                 GridEX.a(document, this);
         }
         #region Callback methods

@@ -126,7 +126,6 @@ namespace Janus.Web.GridEX
 		private bool agm;
 		private bool agl;
 		private bool agk;
-		private bool aig;
 		private bool ahg;
 		private bool? aef;
 		internal bool? aeg;
@@ -192,8 +191,6 @@ namespace Janus.Web.GridEX
 		private GridEXRow ail;
 		private bool aii;
 		private bool aij;
-		// Whether a drop-down of the grid rendered to answer the callback: the page's scripts and hidden fields go with the answer.
-		private bool ahm;
 		private bool? ahq;
 		private bool isInCallback;
 		private string callbackArgument;

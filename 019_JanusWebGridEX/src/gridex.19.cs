@@ -200,7 +200,7 @@ namespace Janus.Web.GridEX
 
 			r.SetUpdating(false);
 
-			if (aig)
+			if (_trackChanges)
 				ApplyFilterRow(r);
 
 			if (RootTable.FilterCondition == null)
@@ -584,7 +584,7 @@ namespace Janus.Web.GridEX
                     if (!ncar.Contains(C) && C.DefaultValue != null)
                         R.Cells[C].SetValue(C.DefaultValue, true);
 
-            if (aig)
+            if (_trackChanges)
             {
                 RowActionCancelEventArgs e = new RowActionCancelEventArgs(this._currentRow);
                 OnAddingRecord(e);
@@ -863,7 +863,7 @@ namespace Janus.Web.GridEX
                 }
             }
 
-            if (aig)
+            if (_trackChanges)
             {
                 RowActionCancelEventArgs re = new RowActionCancelEventArgs(R);
                 OnUpdatingRecord(re);
