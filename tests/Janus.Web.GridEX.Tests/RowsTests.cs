@@ -8,7 +8,8 @@ namespace Janus.Web.GridEX.Tests
 {
 	// The rows page (GridEX/Rows.aspx): a click on a row selects it, a click on a column header sorts by the column
 	// and one on its group image groups by it, by postback (as a browser without the grid's scripts runs their
-	// onclick); the page's Delete button deletes the selected row.
+	// onclick); the page's Delete button deletes the selected row; a row edited or added in the grid is posted as
+	// its client posts it.
 	[Collection("Site")]
 	public class RowsTests
 	{
@@ -31,7 +32,7 @@ namespace Janus.Web.GridEX.Tests
 		static string Order(string html)
 		{
 			System.Collections.Generic.SortedList<int, string> found = new System.Collections.Generic.SortedList<int, string>();
-			foreach (string name in new[] { "Chair", "Desk", "Lamp" })
+			foreach (string name in new[] { "Chair", "Desk", "Lamp", "Bench" })
 			{
 				int at = html.IndexOf(">" + name + "<", StringComparison.Ordinal);
 				if (at >= 0)
@@ -90,6 +91,22 @@ namespace Janus.Web.GridEX.Tests
 			string again = site.Post("GridEX/Rows.aspx", clicked);
 			Assert.Equal(selectedClass, RowClass(again, "Grid_R1"));
 			Assert.NotEqual(selectedClass, RowClass(again, "Grid_R2"));
+		}
+
+		// Posts a row the way the grid's client scripts do, from a browser that runs them (the grid reads its posted
+		// rows only from such a browser): the <grid>IsSimple field holds a Rows element whose IsGrouped tells what
+		// was done, with the row's table and id and a Cell element for each column given.
+		string PostRow(string isGrouped, string rowID, string cells)
+		{
+			return site.PostAs("Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)", "GridEX/Rows.aspx", site.Get("GridEX/Rows.aspx"),
+				"GridIsSimple", "<Rows IsGrouped='" + isGrouped + "' Table='Products' Row='" + rowID + "'>" + cells + "</Rows>");
+		}
+
+		// The new row (id -1) with its posted values is added to the data.
+		[Fact]
+		public void PostedNewRowIsAdded()
+		{
+			Assert.Equal("Chair,Desk,Lamp,Bench", Order(PostRow("1", "Grid_R-1", "<Cell Column='ID'>4</Cell><Cell Column='Name'>Bench</Cell>")));
 		}
 
 		[Fact]

@@ -17,12 +17,13 @@ namespace Janus.Web.UI.Tests
 		class WorkerRequest : SimpleWorkerRequest
 		{
 			byte[] body;
-			string page;
+			string page, userAgent;
 
-			public WorkerRequest(string page, string query, TextWriter output, byte[] body) : base(page, query, output)
+			public WorkerRequest(string page, string query, TextWriter output, byte[] body, string userAgent) : base(page, query, output)
 			{
 				this.body = body;
 				this.page = page;
+				this.userAgent = userAgent;
 			}
 
 			// Pages in sub-folders: the whole path is the page (SimpleWorkerRequest would take what follows the
@@ -58,6 +59,8 @@ namespace Janus.Web.UI.Tests
 					return "application/x-www-form-urlencoded";
 				if (body != null && index == HeaderContentLength)
 					return body.Length.ToString();
+				if (userAgent != null && index == HeaderUserAgent)
+					return userAgent;
 				return base.GetKnownRequestHeader(index);
 			}
 
@@ -72,10 +75,10 @@ namespace Janus.Web.UI.Tests
 			}
 		}
 
-		public string Request(string page, string query, string body)
+		public string Request(string page, string query, string body, string userAgent = null)
 		{
 			StringWriter output = new StringWriter();
-			HttpRuntime.ProcessRequest(new WorkerRequest(page, query ?? "", output, body == null ? null : Encoding.UTF8.GetBytes(body)));
+			HttpRuntime.ProcessRequest(new WorkerRequest(page, query ?? "", output, body == null ? null : Encoding.UTF8.GetBytes(body), userAgent));
 			return output.ToString();
 		}
 
@@ -141,6 +144,12 @@ namespace Janus.Web.UI.Tests
 		// Posts the page's form back: its hidden fields as rendered, plus the given fields.
 		public string Post(string page, string html, params string[] fields)
 		{
+			return PostAs(null, page, html, fields);
+		}
+
+		// The same post from a browser that sends the given user agent.
+		public string PostAs(string userAgent, string page, string html, params string[] fields)
+		{
 			NameValueCollection form = new NameValueCollection();
 			foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*>"))
 			{
@@ -153,7 +162,7 @@ namespace Janus.Web.UI.Tests
 			StringBuilder body = new StringBuilder();
 			foreach (string name in form.AllKeys)
 				body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(name)).Append('=').Append(HttpUtility.UrlEncode(form[name]));
-			return Checked(host.Request(page, null, body.ToString()));
+			return Checked(host.Request(page, null, body.ToString(), userAgent));
 		}
 
 		static string Attribute(string tag, string name)

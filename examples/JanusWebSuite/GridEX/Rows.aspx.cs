@@ -6,8 +6,9 @@ using Janus.Web.GridEX;
 namespace JanusWebSuite.GridEX
 {
 	// A grid of products whose rows are selected by clicking them (each click posts the page back, SelectionChanged)
-	// and whose selected row the Delete button deletes (Delete, RecordsDeleted). The products are made again on
-	// every request, so a deleted row comes back on the next one.
+	// and whose selected row the Delete button deletes (Delete, RecordsDeleted); rows edited or added in the grid
+	// come back in the rows the grid's client posts. The products are made again on every request, so a deleted,
+	// edited or added row is as it was on the next one.
 	public partial class RowsPage : Page
 	{
 		static DataTable Products()
