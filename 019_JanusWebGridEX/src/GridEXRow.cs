@@ -1690,7 +1690,8 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Calls ResetDirty() on each existing cell and skips null entries. When the cells were never
+		/// Writes the changed value of each existing cell (but those of unbound-fetch columns) into the
+		/// row's data and calls ResetDirty() on the cell; skips null entries. When the cells were never
 		/// created, nothing happens and no collection is built.
 		/// </summary>
 		private void CommitCellValues()
@@ -1701,6 +1702,8 @@ namespace Janus.Web.GridEX
 				{
 					if (cell != null)
 					{
+						if (cell.DataChanged && cell.Column.BoundMode != ColumnBoundMode.UnboundFetch)
+							cell.Column.SetValue(this.logicalRow, cell.Value);
 						cell.ResetDirty();
 					}
 				}

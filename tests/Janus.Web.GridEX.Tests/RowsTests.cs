@@ -102,6 +102,13 @@ namespace Janus.Web.GridEX.Tests
 				"GridIsSimple", "<Rows IsGrouped='" + isGrouped + "' Table='Products' Row='" + rowID + "'>" + cells + "</Rows>");
 		}
 
+		// An edited row (IsGrouped holds the grid's mark for it as the grid holds it, a hidden string) is written to the data.
+		[Fact]
+		public void PostedEditIsWrittenToTheRow()
+		{
+			Assert.Equal("Chair,Bench,Lamp", Order(PostRow("\u149b", "Grid_R1", "<Cell Column='Name'>Bench</Cell>")));
+		}
+
 		// The new row (id -1) with its posted values is added to the data.
 		[Fact]
 		public void PostedNewRowIsAdded()
