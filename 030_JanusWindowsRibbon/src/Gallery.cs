@@ -9,6 +9,8 @@ using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.Ribbon.Design;
 using Janus.Windows.UI.CommandBars;
+using ContentAlignment = System.Drawing.ContentAlignment;
+using TextImageRelation = System.Windows.Forms.TextImageRelation;
 
 
 #pragma warning disable 0108

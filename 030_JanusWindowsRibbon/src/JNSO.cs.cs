@@ -2924,7 +2924,7 @@ namespace Janus.Windows.Ribbon
             if (this.Ribbon != null)
             {
                 this.Ribbon.ShowSuperTip(null);
-                this.Ribbon.Y();
+                this.Ribbon.HideSuperTip();
             }
         }
 
@@ -3955,7 +3955,7 @@ namespace Janus.Windows.Ribbon
             StopCloseSubMenuTimer();
             if (Ribbon != null)
             {
-                Ribbon.Y();
+                Ribbon.HideSuperTip();
                 if (this.Controls.Count > 0)
                     Ribbon.G();
             }

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
     [Designer("Janus.Windows.Ribbon.Design.BackstageMenuDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
     [ToolboxItem(false)]
     [DesignTimeVisible(false)]
-    public class BackstageMenu : RibbonTab, ICommandContainer, IRibbonElement
+    public class BackstageMenu : RibbonTab, ICommandContainer, IInvalidatable
     {
         #region Static
 
@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
         private BackstageTab selectedTab;
         private Color leftColor, rightColor;
         private AccessibleObject accessibilityObject;
-        internal BackstageMenuLayoutEngine layoutEngine;
+        internal BackstagePopup layoutEngine;
         internal bool hideLastClicked = true;
         // The menu's tab in the tab row while it is shown there.
         internal JNSAN gv;
@@ -165,7 +165,7 @@ namespace Janus.Windows.Ribbon
         [Browsable(false)]
         public CommandCollection Commands
         {
-            get { return ribbon != null ? ribbon.commands : commands; }
+            get { return ribbon != null ? ribbon.beb : commands; }
         }
         /// <summary>
         /// The backstage tab selected

@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
 		internal bool TryShow(Rectangle o)
 		{
 			tabBounds = o;
-			ribbon.z();
+			ribbon.HideSuperTip();
 			if (ribbon.Parent != null)
 			{
 				Parent = ribbon.Parent;
@@ -312,14 +312,14 @@ namespace Janus.Windows.Ribbon
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
-			Color color = JNSDJ.BlendColors(backstageMenu.b(), Color.White, 0.85f);
+			Color color = JNSDJ.BlendColors(backstageMenu.RightColor, Color.White, 0.85f);
 			System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen = new Pen(linearGradientBrush))
 			{
 				e.Graphics.DrawLine(pen, 0, 0, Right - 1, 0);
 			}
 			linearGradientBrush.Dispose();
-			color = JNSDJ.BlendColors(backstageMenu.BackColor, backstageMenu.b(), 0.3f);
+			color = JNSDJ.BlendColors(backstageMenu.BackColor, backstageMenu.RightColor, 0.3f);
 			linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
 			using (Pen pen2 = new Pen(linearGradientBrush))
 			{

@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
 			{
 				((BackstageTab)commandBase).Text = commandBase.Key;
 			}
-			Ribbon.d(commandBase);
+			Ribbon.UpdateCommand(commandBase);
 		}
 	}
 }

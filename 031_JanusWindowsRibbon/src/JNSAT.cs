@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 if (this.vertical)
-                    return RibbonLocalizedStrings.GroupExpandVertical;
+                    return "Open";
                 return base.DefaultAcction;
             }
         }
@@ -142,7 +142,7 @@ namespace Janus.Windows.Ribbon
             }
             set
             {
-                if (Ribbon != null && Ribbon.FormRibbonStyle != FormRibbonStyle.None
+                if (Ribbon != null && Ribbon.HandlesTitleBar
                     && Ribbon.FindForm() != null)
                     value = false;
 
@@ -501,11 +501,6 @@ namespace Janus.Windows.Ribbon
                 JNSDK itemGroup = groupLayout[groupIndex];
                 foreach (JNSW item in itemGroup.items)
                 {
-                    if (item.CommandType == CommandType.ContainerControl)
-                    {
-                        item.AttachContainerGroup(itemGroup.GetBounds());
-                    }
-
                     if (item.CommandType == CommandType.ButtonGroup)
                     {
                         totalWidth = AdjustedGroupForVersion(item as JNSDG, groupIndex, totalWidth, width);
@@ -514,52 +509,6 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-
-            if (HasDialogBox && Group.DialogButtonVisible)
-            {
-                JNSW item = new JNSAV(Ribbon, this);
-                item.CalculateFullItemWidth(g, textRenderer, font);
-
-                int heightMargin = GetAdjustedHeight(item, width);
-                if (totalHeight + heightMargin > width)
-                {
-                    row = 0;
-                    totalWidth += subWidth + itemWidth;
-                    totalHeight = heightMargin + itemWidth;
-
-                    subWidth = item.Width;
-                }
-                else
-                {
-                    if (item.Width > subWidth)
-                    {
-                        subWidth = item.Width;
-                        totalHeight += heightMargin + itemWidth;
-                    }
-                    else
-                        totalHeight += heightMargin + itemWidth;
-                }
-
-                CommandType commandType = item.CommandType;
-                if (lastGroup == null || commandType != lastGroup.commandsType)
-                {
-                    // schimbam groupul
-                    row = 0;
-
-                    lastGroup = new JNSDK(Ribbon, commandType);
-                    groupLayout.Add(lastGroup);
-                }
-
-                item.rowIndex = row;
-                item.groupIndex = groupLayout.Count - 1;
-                lastGroup.items.Add(item);
-                CommandLayoutItems.Add(item);
-
-                row++;
-
-                if (row >= Owner.MaxItemRows)
-                    row = 0;
-            }
 
             if (subWidth > 0)
                 totalWidth += subWidth;
@@ -629,6 +578,18 @@ namespace Janus.Windows.Ribbon
             }
 
             return totalHeight;
+        }
+
+        // True when one of the group's items is a large button.
+        private bool HasLargeItem
+        {
+            get
+            {
+                foreach (JNSW item in CommandLayoutItems)
+                    if (item.CommandType == CommandType.LargeButton)
+                        return true;
+                return false;
+            }
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
@@ -769,28 +730,6 @@ namespace Janus.Windows.Ribbon
                 // JNSDK.ComputeLayout spreads the items of a sub group's last column over the height.
                 group.ComputeLayout(subHeight, Group.ItemsSpace);
             }
-        }
-
-        public bool HasResizableItem(bool ignoreSizingState)
-        {
-            if (Ribbon != null && Ribbon.IsDocked)
-                return false;
-
-            if (Group == null)
-                return false;
-
-            if (fullHeight > width && fullHeight > height)
-                return true;
-
-            if (Group.AllowAutoSizeItems && !vertical)
-            {
-                foreach (JNSDK group in groupLayout)
-                {
-                    if (group.ResizeToNextSize(ignoreSizingState))
-                        return true;
-                }
-            }
-            return false;
         }
 
         public void SetVertical(Graphics g, JNSDL textRenderer, bool makeVertical, Font font)
@@ -1013,12 +952,12 @@ namespace Janus.Windows.Ribbon
             if (vertical)
             {
                 i = hotTrackOpacity / 255d * 155d;
-                JNSBY.DrawShadow(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
+                JNSBY.b(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
             }
             else
             {
                 double alpha = hotTrackOpacity / 255d * 210d;
-                JNSBY.DrawFadeShadow(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
+                JNSBY.c(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
             }
         }
 
@@ -1331,7 +1270,7 @@ namespace Janus.Windows.Ribbon
         {
             DrawOffice2003SubTab(g, colorScheme);
 
-            Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
+            Padding margin = Ribbon != null ? Ribbon.GroupPadding : Padding.Empty;
 
             Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
 
@@ -1395,7 +1334,7 @@ namespace Janus.Windows.Ribbon
                 return;
             }
 
-            Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
+            Padding margin = Ribbon != null ? Ribbon.GroupPadding : Padding.Empty;
 
             Rectangle r = new Rectangle(ml.X, ml.Y - margin.Top, ml.Width, ml.Height + margin.Top + margin.Bottom - 1);
 
@@ -1604,7 +1543,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle textShadowRectangle = titleTextBounds;
                 textShadowRectangle.Offset(0, 1);
 
-                JNSBY.DrawFade(graphics, textShadowRectangle, 1, CaptionShadow, colorScheme.RibbonInactiveGroupTextColor);
+                JNSBY.a(graphics, textShadowRectangle, 1, mo, colorScheme.RibbonInactiveGroupTextColor);
 
                 if (!this.subImageRectangle.IsEmpty)
                 {

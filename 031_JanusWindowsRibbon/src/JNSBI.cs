@@ -95,7 +95,6 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.hotItem != null)
                 {
-                    this.hotItem.CleanClickTime();
                     this.hotItem.Hot = false;
                     if (this.hotItem.Owner is IMouseEventTarget)
                     {
@@ -898,7 +897,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    ribbon.ribbonTabArea.ResetHotItemsToActive();
+                    ribbon.a(this.ribbon.bek.FindItem(this.ribbon.SelectedTab));
                 }
             }
             return false;
@@ -920,12 +919,12 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        this.ribbon.ribbonTabArea.ResetHotItemsToActive();
+                        this.ribbon.a(this.ribbon.bek.FindItem(this.ribbon.SelectedTab));
                     }
                 }
-                else if (this.ribbon.ribbonPage != null)
+                else if (this.ribbon.bel != null)
                 {
-                    this.ribbon.ribbonPage.SelectFirstItemInLastRow(null);
+                    this.ribbon.bel.c();
                 }
             }
             return false;

@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		{
             this.Ribbon = ribbon;
 			this.qaBarOwner = qaBarOwner;
-            this.ms = "EmptyItem";
+            this.AccessibleName = "EmptyItem";
 		}
 
 		public override void Invalidate()

@@ -114,7 +114,6 @@ namespace Janus.Windows.Ribbon
             IList<JNSCO> list = new List<JNSCO>();
             if (_group != null && _tabContent != null)
             {
-                _group.AddTabContent(_tabContent.LabelItem);
                 foreach (JNSW item in _tabContent.CommandLayoutItems)
                 {
                     if (item.Command is IKeyTipProvider)
@@ -127,7 +126,7 @@ namespace Janus.Windows.Ribbon
                                                      VisualStyle, parentMenuColorScheme);
                             keyTip.Show(parentMenu.ParentControl, PointToScreen(pt));
                             keyTip.IsEnabled = item.Command.IsEnabled;
-                            keyTip.Movable = true;
+                            keyTip.Persistent = true;
                             JNSCO key = new JNSCO(cg.KeyTip, item.Command, item,keyTip, keyTip.IsEnabled);
                             list.Add(key);
                         }
@@ -139,8 +138,6 @@ namespace Janus.Windows.Ribbon
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (_group != null)
-                _group.CloseMenu(false);
             if (_tabContent != null)
                 _tabContent.OnMouseDown(e);
         }
@@ -187,7 +184,7 @@ namespace Janus.Windows.Ribbon
                 PaintGlowBorder(e.Graphics, ClientRectangle, parentMenuColorScheme);
             else
             {
-                brush = new LinearGradientBrush(ClientRectangle, parentMenu.Ribbon.BackgroundColor, parentMenu.ColorScheme.A,
+                brush = new LinearGradientBrush(ClientRectangle, parentMenu.Ribbon.h(), parentMenu.ColorScheme.A,
                                                 LinearGradientMode.Vertical);
                 try
                 {

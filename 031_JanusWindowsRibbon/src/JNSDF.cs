@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 	{
 		private readonly VisualStyle visualStyle;
 
-		internal Color m, n, q, r, s, B, C, D, E, F, H, I, J, K, L, M, N, W, aa, ab, ag, ah, ai, aj, ao, ap, aq, ax, ay, az, aA, aB, aC, aD, aF, aG, aH, aJ, aK, aL, aM, aN, aO, aP, aQ, aR, aS, aT, aU, aV, aW, aX, aY, aZ, ba, bb, bc, bd, be, bf, bg, bh, bi, bj, bk, bl, bm, bn, bo, bp, bq, br, bs, bt, bu, bv, bw, bx, by, bz, bA, bB, bC, bD, bE, bF, bG, bH, bI, bJ, bK, bL, bM, bN, bO, bP, bQ, bR, bS, bT, bU, bV, bW, bX, bY, bZ, ca, cb, cc, cd, ce, cf, cg, ch, ci, cj, cl, cm, cn, co, cp, cq, cr, cs, ct, cu, cv, cw, cx, cy, cz, cA, cB, cC, cD, cE, cF, cG, cH, cI, cK, cL, cT, cU, cV, cW, cX, cY, cZ, da, db, dc, dd, dh, di, dj, dk, dl, dm, dn, @do, dp, dq, dz, dA, dB, dC, dD, dE, dF, dG, dH, dI, dJ, dK, dL, dN, dO, dP, dQ, dR, dS, dT, dU, dV, dW, dX, dY, dZ, ea, eb, ec, ed, ee, ef, eg, eh, ei, ej, ek, em, en, eu, ev, ew, ex;
+		internal Color p, A, X, ck, m, n, q, r, s, B, C, D, E, F, H, I, J, K, L, M, N, W, aa, ab, ag, ah, ai, aj, ao, ap, aq, ax, ay, az, aA, aB, aC, aD, aF, aG, aH, aJ, aK, aL, aM, aN, aO, aP, aQ, aR, aS, aT, aU, aV, aW, aX, aY, aZ, ba, bb, bc, bd, be, bf, bg, bh, bi, bj, bk, bl, bm, bn, bo, bp, bq, br, bs, bt, bu, bv, bw, bx, by, bz, bA, bB, bC, bD, bE, bF, bG, bH, bI, bJ, bK, bL, bM, bN, bO, bP, bQ, bR, bS, bT, bU, bV, bW, bX, bY, bZ, ca, cb, cc, cd, ce, cf, cg, ch, ci, cj, cl, cm, cn, co, cp, cq, cr, cs, ct, cu, cv, cw, cx, cy, cz, cA, cB, cC, cD, cE, cF, cG, cH, cI, cK, cL, cT, cU, cV, cW, cX, cY, cZ, da, db, dc, dd, dh, di, dj, dk, dl, dm, dn, @do, dp, dq, dz, dA, dB, dC, dD, dE, dF, dG, dH, dI, dJ, dK, dL, dN, dO, dP, dQ, dR, dS, dT, dU, dV, dW, dX, dY, dZ, ea, eb, ec, ed, ee, ef, eg, eh, ei, ej, ek, em, en, eu, ev, ew, ex;
 		internal Color MenuBorder, ImageAreaBackground, MenuSeparator, MenuResizeBarBorder, MenuResizeBarBackgroundGradient, ResizeGripperColor1, ResizeGripperColor2, ResizeGripperColor3, ResizeGripperColor4, WindowShadowColor;
 		internal Color ButtonGroupBorder, ButtonGroupBottomEnd, ButtonGroupBottomStart, ButtonGroupTopEnd, ButtonGroupTopStart, ClnBorder, DarkTabGroupBackColor1, DarkTabGroupBackColor2, DarkTabGroupBottomGradientMid, DarkTabGroupBottomGradientStart, DarkTabGroupInnerStroke, DarkTabGroupOuterStrokeBottom, DarkTabGroupOuterStrokeTopEnd, DarkTabGroupTopColor1, DarkTabGroupTopColor2, DarkTabGroupTopGradientMid, DarkTabGroupTopGradientStart, ForeColor, ForeColorWhenTextIsHidden, HighlightTextColor, MenuPanelBackColor2, MenuPanelBackColor3, OuterBorder, OuterBorderGradient, RibbonContextGroupHotTrakedShadowColor, RibbonContextGroupHotTrakedStartColor, RibbonGroupHotTrakedBoder1, RibbonGroupHotTrakedBoder2, RibbonGroupHotTrakedBorderEnd, RibbonGroupHotTrakedBorderStart, RibbonGroupHotTrakedBottomGradientEnd, RibbonGroupHotTrakedBottomGradientStart, RibbonGroupHotTrakedLight, RibbonGroupHotTrakedTopGradientEnd, RibbonGroupHotTrakedTopGradientStart, RibbonGroupNormalBottomGradientEnd, RibbonGroupNormalBottomGradientStart, RibbonGroupNormalTopGradientEnd, RibbonGroupNormalTopGradientStart, RibbonGroupTextBottomGradientEnd, RibbonGroupTextBottomGradientStart, RibbonGroupTextColor, RibbonGroupTextRectangleGradientEnd, RibbonGroupTextRectangleGradientStart, RibbonGroupTextSmoothing, RibbonGroupVerticalBottomBackground, RibbonGroupVerticalBottomGradientEnd, RibbonGroupVerticalHotTrakedBorderEnd, RibbonGroupVerticalHotTrakedBorderStart, RibbonGroupVerticalTopBackground, RibbonInactiveGroupTextColor, SeparatorDark, SeparatorDarkEnd, SeparatorDarkStart, SeparatorLight, SeparatorLightEnd, SeparatorLightStart, SeparatorShadow, SeparatorShadowDark, SeparatorShadowLight, TopColor, TopColor2, backgroundGradientDark, backgroundGradientLight, backgroundGradientLighter, backgroundGradientLightest, backgroundGradientSelectedDark, backgroundGradientSelectedLight, backgroundGradientSelectedLighter, backgroundGradientSelectedLightest, cellBackColor, commandTextColor, commandTextHiddenColor, m_ToolbarButtonArrowColor, m_ToolbarButtonArrowColor2, menuSeparatorDark, normalText, sizeGripDark, sizeGripLight, tab2010QuickAccessBorbder, tab2010QuickAccessBorbderBack, tab2010QuickAcess1, tab2010QuickAcess2, TooltipBackgroundGradient, TooltipBorder, TooltipSeparator;
 
@@ -23,9 +23,11 @@ namespace Janus.Windows.Ribbon
 			this.visualStyle = visualStyle;
 			this.m = At(colors, OfficeSchemeInformationBase.StateButtonGlyphColor1);
 			this.n = At(colors, OfficeSchemeInformationBase.CaptionHotButtonBorder1);
+			this.p = At(colors, OfficeSchemeInformationBase.MenuBorder);
 			this.q = At(colors, 1);
 			this.r = At(colors, 2);
 			this.s = At(colors, 3);
+			this.A = At(colors, OfficeSchemeInformationBase.RibbonBackgroundGradient);
 			this.B = At(colors, 12);
 			this.C = At(colors, 13);
 			this.D = At(colors, 14);
@@ -39,6 +41,7 @@ namespace Janus.Windows.Ribbon
 			this.M = At(colors, 22);
 			this.N = At(colors, 23);
 			this.W = At(colors, 32);
+			this.X = At(colors, OfficeSchemeInformationBase.RibbonGroupBorderGradient);
 			this.aa = At(colors, 36);
 			this.ab = At(colors, 37);
 			this.ag = At(colors, 43);
@@ -137,6 +140,7 @@ namespace Janus.Windows.Ribbon
 			this.ch = At(colors, 146);
 			this.ci = At(colors, 147);
 			this.cj = At(colors, OfficeSchemeInformationBase.FileMenuBorder);
+			this.ck = At(colors, OfficeSchemeInformationBase.FileMenuBorderLight);
 			this.cl = At(colors, OfficeSchemeInformationBase.FileMenuBackground);
 			this.cm = At(colors, OfficeSchemeInformationBase.FileMenuLight);
 			this.cn = At(colors, OfficeSchemeInformationBase.FileMenuLightGradient);

@@ -87,6 +87,22 @@ namespace Janus.Windows.Ribbon
             this.SmallChange = smallChange;
         }
 
+        // The mouse presses, moves and releases that the backstage view passes on to its scroll bars.
+        internal void c(MouseEventArgs e)
+        {
+            this.OnMouseDown(e);
+        }
+
+        internal void b(MouseEventArgs e)
+        {
+            this.OnMouseMove(e);
+        }
+
+        internal void a(MouseEventArgs e)
+        {
+            this.OnMouseUp(e);
+        }
+
         internal int k()
         {
             return this.Value;

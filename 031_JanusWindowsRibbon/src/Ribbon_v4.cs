@@ -85,6 +85,10 @@ namespace Janus.Windows.Ribbon
         internal BuiltInTextList bgf;
         internal bool bgr;
         internal bool bhb;
+        // Set while the designer's add-command menu is open.
+        internal bool bgz;
+        // Set while a quick access item handles a mouse release.
+        internal bool mouseUpIn;
         internal bool bhc;
         internal bool bhn;
         internal bool bho;
@@ -310,7 +314,7 @@ namespace Janus.Windows.Ribbon
             aI();
             bia.Image = JNSDJ.ObtainBitmap(JNSBM.g());
             bia.Visible = false;
-            bia.hs = false;
+            bia.AllowAddToQuickAccessBar = false;
             bef = 3;
             bed = new Size(16, 16);
             bee = new Size(32, 32);
@@ -472,26 +476,26 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Acts only when bew exists. It passes the form's new handle, read through GetHookForm(), to
+        /// Acts only when bex exists. It passes the form's new handle, read through GetHookForm(), to
         /// JNSDP.b.
         /// </summary>
         private void ParentForm_HandleCreated(object sender, EventArgs e)
         {
-            if (bew != null)
+            if (bex != null)
             {
                 JNSDP.b(GetHookForm().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
             }
         }
 
         /// <summary>
-        /// After the host form recreates its handle, W() runs first. bex is then either moved to
+        /// After the host form recreates its handle, key tip mode ends first (a(false)). bex is then either moved to
         /// the new handle, which ends the method in design mode, or the new handle goes to
         /// JNSDP.b and bex is disposed. The closing a(!IsInDesignMode, true) runs both after that
         /// disposal and when bex is null.
         /// </summary>
         private void ParentForm_HandleRecreated(object sender, EventArgs e)
         {
-            W();
+            this.a(false);
             if (bex != null)
             {
                 if (IsInDesignMode)
@@ -539,6 +543,12 @@ namespace Janus.Windows.Ribbon
             fakeParentRibbon = owner;
         }
 
+        // The colour scheme (bes) is built again from the scheme and custom colour set.
+        internal void aI()
+        {
+            colorSchemeCache = null;
+        }
+
         // Records the host form's active MDI child in bgc.
         internal void aE()
         {
@@ -580,7 +590,7 @@ namespace Janus.Windows.Ribbon
                     {
                         MergeRibbon(childRibbon);
                         bjr = true;
-                        T();
+                        U();
                         return;
                     }
                 }
@@ -975,7 +985,7 @@ namespace Janus.Windows.Ribbon
                 if (bfr + bel.a() < ClientRectangle.Width - g().Left - g().Right)
                 {
                     bfr = ClientRectangle.Width - g().Left - g().Right;
-                    av();
+                    ((Timer)sender).Stop();
                 }
             }
             else
@@ -984,7 +994,7 @@ namespace Janus.Windows.Ribbon
                 if (bfr + bel.a() > ClientRectangle.Width - g().Left - g().Right)
                 {
                     bfr = ClientRectangle.Width - g().Left - g().Right;
-                    av();
+                    ((Timer)sender).Stop();
                 }
             }
             // Update() paints at once inside the tick, so each 10-pixel step is drawn before the

@@ -66,6 +66,8 @@ namespace Janus.Windows.EditControls
 		private bool threeSate = false;
 		// Made for one paint when themes are in use; the drawing helpers use their own drawing when it is null.
 		private ThemedRenderer __themedRenderer;
+		private Janus.Windows.Common.OfficeColorScheme officeColorScheme;
+		private Color officeCustomColor;
 
 		#endregion
 
@@ -86,6 +88,28 @@ namespace Janus.Windows.EditControls
 		}
 
         #endregion
+
+        /// <summary>
+        /// The Office color scheme of the ribbon that hosts the control.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Janus.Windows.Common.OfficeColorScheme OfficeColorScheme
+        {
+            get { return officeColorScheme; }
+            set { officeColorScheme = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// The base color of the hosting ribbon's Custom color scheme.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public Color OfficeCustomColor
+        {
+            get { return officeCustomColor; }
+            set { officeCustomColor = value; Invalidate(); }
+        }
 
         #region Windows Forms Designer generated code
 

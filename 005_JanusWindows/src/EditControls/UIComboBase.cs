@@ -25,7 +25,8 @@ namespace Janus.Windows.EditControls
 		JNSF,
 		JNSA,
 		IFormatStyleOwner,
-		ITextBoxOwner
+		ITextBoxOwner,
+		IRibbonEditControl
 	{
 		#region Private Members
 
@@ -62,6 +63,9 @@ namespace Janus.Windows.EditControls
 		private bool _autoSize = true;
 		private bool _useThemes = true;
 		private VisualStyle _visualStyle = VisualStyle.Standard;
+		private bool actAsRibbonEditControl;
+		private OfficeColorScheme officeColorScheme;
+		private Color officeCustomColor;
 		private BorderStyle _borderStyle = BorderStyle.SunkenLight3D;
 		private HoverMode _hoverMode = HoverMode.None;
 		private UIStateStyles _stateStyles = null;
@@ -535,6 +539,39 @@ namespace Janus.Windows.EditControls
 					invalidateLayout();
 				}
 			}
+		}
+
+		/// <summary>
+		/// If set to true, the control behaves as a ribbon edit control.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public bool ActAsRibbonEditControl
+		{
+			get { return actAsRibbonEditControl; }
+			set { actAsRibbonEditControl = value; }
+		}
+
+		/// <summary>
+		/// The Office color scheme of the ribbon that hosts the control.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public OfficeColorScheme OfficeColorScheme
+		{
+			get { return officeColorScheme; }
+			set { officeColorScheme = value; Invalidate(); }
+		}
+
+		/// <summary>
+		/// The base color of the hosting ribbon's Custom color scheme.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public Color OfficeCustomColor
+		{
+			get { return officeCustomColor; }
+			set { officeCustomColor = value; Invalidate(); }
 		}
 
 		/// <summary>

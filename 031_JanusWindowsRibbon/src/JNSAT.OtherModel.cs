@@ -1,0 +1,84 @@
+/*
+ * Group element (JNSAT) text written against another layout model: the group's container controls
+ * attached to their column's bounds and the dialog button laid out as one of the group's command
+ * items (CalculateFullItemWidth), and a resize test for a docked ribbon that nothing calls. The
+ * built group element places the dialog button in its caption (ComputeLayout) and collapses
+ * through SetVertical; the file is left out of the build.
+ */
+
+// In CalculateFullItemWidth, in the loop over the groupLayout columns:
+                    if (item.CommandType == CommandType.ContainerControl)
+                    {
+                        item.AttachContainerGroup(itemGroup.GetBounds());
+                    }
+
+// In CalculateFullItemWidth, after the columns:
+            if (HasDialogBox && Group.DialogButtonVisible)
+            {
+                JNSW item = new JNSAV(Ribbon, this);
+                item.CalculateFullItemWidth(g, textRenderer, font);
+
+                int heightMargin = GetAdjustedHeight(item, width);
+                if (totalHeight + heightMargin > width)
+                {
+                    row = 0;
+                    totalWidth += subWidth + itemWidth;
+                    totalHeight = heightMargin + itemWidth;
+
+                    subWidth = item.Width;
+                }
+                else
+                {
+                    if (item.Width > subWidth)
+                    {
+                        subWidth = item.Width;
+                        totalHeight += heightMargin + itemWidth;
+                    }
+                    else
+                        totalHeight += heightMargin + itemWidth;
+                }
+
+                CommandType commandType = item.CommandType;
+                if (lastGroup == null || commandType != lastGroup.commandsType)
+                {
+                    // schimbam groupul
+                    row = 0;
+
+                    lastGroup = new JNSDK(Ribbon, commandType);
+                    groupLayout.Add(lastGroup);
+                }
+
+                item.rowIndex = row;
+                item.groupIndex = groupLayout.Count - 1;
+                lastGroup.items.Add(item);
+                CommandLayoutItems.Add(item);
+
+                row++;
+
+                if (row >= Owner.MaxItemRows)
+                    row = 0;
+            }
+
+
+        public bool HasResizableItem(bool ignoreSizingState)
+        {
+            if (Ribbon != null && Ribbon.IsDocked)
+                return false;
+
+            if (Group == null)
+                return false;
+
+            if (fullHeight > width && fullHeight > height)
+                return true;
+
+            if (Group.AllowAutoSizeItems && !vertical)
+            {
+                foreach (JNSDK group in groupLayout)
+                {
+                    if (group.ResizeToNextSize(ignoreSizingState))
+                        return true;
+                }
+            }
+            return false;
+        }
+
