@@ -10,34 +10,36 @@ namespace Janus.Windows.Ribbon
     using System.Windows.Forms;
     using System.Drawing.Imaging;
 
-    internal class GalleryLayoutItem : JNSBO, JNSL, JNSR
+    internal class JNSCY : JNSBZ, ILayoutNavigator, IDropDownCommand
     {
         private int columns;
-        private IList<JNSI> items;
+        private IList<JNSW> items;
         private Gallery gallery;
         private int itemWidth;
         private int itemHeight;
         private Rectangle itemsBounds;
-        private JNSDE pushedButton;
-        private JNSDE hotButton;
-        private JNSDE scrollUpButton;
-        private JNSDE scrollDownButton;
-        private JNSDE expandButton;
+        private JNSCK pushedButton;
+        private JNSCK hotButton;
+        private JNSCK scrollUpButton;
+        private JNSCK scrollDownButton;
+        private JNSCK expandButton;
         private int scrollPosition;
         private Timer scrollTimer;
         private int maxScrollPosition;
         private Rectangle galleryBounds;
         private Ribbon ribbon;
-        private JNSI hotItem;
+        private JNSW hotItem;
         internal bool collapseWhenEmpty;
+        // Set once the group has taken columns away (JNSDK): the layout keeps the shrunk count.
+        internal bool aig;
 
-        public GalleryLayoutItem(Gallery gallery, JNSC owner, JNSI itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
+        public JNSCY(Gallery gallery, ICommandHost owner, JNSW itemOwner, int maxColumns) : base(gallery, owner, itemOwner)
         {
             this.gallery = gallery;
             this.scrollPosition = 0;
             if (this.gallery != null)
             {
-                this.scrollPosition = this.gallery.g;
+                this.scrollPosition = this.gallery.previousCurrentItemRow;
             }
             if (maxColumns > 0)
             {
@@ -56,7 +58,7 @@ namespace Janus.Windows.Ribbon
                 this.columns = visibleCount;
             }
             this.ribbon = gallery.Ribbon;
-            base.b = (gallery.Text.IndexOf(global::a.bjq("ᒉ")) <= 0);
+            this.b = (gallery.Text.IndexOf(global::a.bjq("ᒉ")) <= 0);
         }
 
         public override CommandType CommandType
@@ -97,7 +99,7 @@ namespace Janus.Windows.Ribbon
                         return false;
                     }
                 }
-                if (this.columns >= this.gallery.b())
+                if (this.columns >= this.gallery.MinColumns)
                 {
                     return false;
                 }
@@ -128,8 +130,8 @@ namespace Janus.Windows.Ribbon
         private void RecalculateLayout()
         {
             System.Drawing.Graphics graphics = this.ribbon.CreateGraphics();
-            JNST textRenderer = new JNST(!base.a().UseCompatibleTextRendering);
-            this.ComputeLayout(graphics, textRenderer, this.me.Left, this.me.Top, this.me.Width, this.me.Height);
+            JNSDL textRenderer = new JNSDL(!Owner.UseCompatibleTextRendering);
+            this.ComputeLayout(graphics, textRenderer, this.ml.Left, this.ml.Top, this.ml.Width, this.ml.Height);
             graphics.Dispose();
         }
 
@@ -137,10 +139,10 @@ namespace Janus.Windows.Ribbon
         {
             if (this.items != null)
             {
-                JNSBD found = null;
-                foreach (JNSBD layoutItem in this.items)
+                JNSAQ found = null;
+                foreach (JNSAQ layoutItem in this.items)
                 {
-                    if (layoutItem.a() == galleryItem)
+                    if (layoutItem.Command == galleryItem)
                     {
                         found = layoutItem;
                         break;
@@ -149,12 +151,12 @@ namespace Janus.Windows.Ribbon
                 if (found != null)
                 {
                     int visibleRows = (this.itemsBounds.Height / this.itemHeight);
-                    this.ScrollPosition = (found.afz - (visibleRows - 1));
+                    this.ScrollPosition = (found.rowIndex - (visibleRows - 1));
                 }
             }
         }
 
-        public override bool Active
+        public new bool Active
         {
             get
             {
@@ -177,7 +179,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSDE HotButton
+        public JNSCK HotButton
         {
             get
             {
@@ -195,16 +197,16 @@ namespace Janus.Windows.Ribbon
                     if (this.hotButton != null)
                     {
                         this.hotButton.Hot = true;
-                        if (base.a().FocusItem != this)
+                        if (Owner.FocusItem != this)
                         {
-                            base.a().FocusItem = null;
+                            Owner.FocusItem = null;
                         }
                     }
                 }
             }
         }
 
-        internal JNSI HotItem
+        internal JNSW HotItem
         {
             get
             {
@@ -216,31 +218,30 @@ namespace Janus.Windows.Ribbon
                 {
                     if (this.hotItem != null)
                     {
-                        this.hotItem.b();
                         this.hotItem.Hot = false;
-                        if (this.hotItem.a() is JNSF)
+                        if (this.hotItem.Command is IMouseEventTarget)
                         {
-                            ((JNSF)this.hotItem.a()).InvokeMouseLeave();
+                            ((IMouseEventTarget)this.hotItem.Command).InvokeMouseLeave();
                         }
                     }
-                    if ((value != null) && (value.a() is JNSF))
+                    if ((value != null) && (value.Command is IMouseEventTarget))
                     {
-                        ((JNSF)value.a()).InvokeMouseEnter();
+                        ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                     }
                     this.hotItem = value;
                     if (this.hotItem != null)
                     {
                         this.hotItem.Hot = true;
                     }
-                    if (base.a().Ribbon != null)
+                    if (Owner.Ribbon != null)
                     {
-                        base.a().Ribbon.d(this.hotItem);
+                        Owner.Ribbon.ShowSuperTip(this.hotItem);
                     }
                 }
             }
         }
 
-        public JNSDE PushedButton
+        public JNSCK PushedButton
         {
             get
             {
@@ -287,7 +288,7 @@ namespace Janus.Windows.Ribbon
                     this.scrollPosition = value;
                     if (this.gallery != null)
                     {
-                        this.gallery.g = this.scrollPosition;
+                        this.gallery.previousCurrentItemRow = this.scrollPosition;
                     }
                     this.RecalculateLayout();
                     this.Invalidate();
@@ -297,7 +298,7 @@ namespace Janus.Windows.Ribbon
 
         private Size GetImageSize(GalleryItem item)
         {
-            bool hasImage = JNSBH.a(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
+            bool hasImage = JNSDJ.PreviewAvailable(item.Icon, item.Image, this.gallery.ImageList, item.ImageIndex, item.ImageKey);
             if (hasImage)
             {
                 if (!this.gallery.ImageSize.IsEmpty)
@@ -320,13 +321,13 @@ namespace Janus.Windows.Ribbon
             return System.Drawing.Size.Empty;
         }
 
-        protected virtual int GetItemWidth(System.Drawing.Graphics graphics, JNST textRenderer, System.Drawing.Font font)
+        protected virtual int GetItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
         {
             if (this.gallery.ItemsWidth > 0)
             {
                 return this.gallery.ItemsWidth;
             }
-            System.Drawing.Size largeImageSize = base.a().LargeImageSize;
+            System.Drawing.Size largeImageSize = Owner.LargeImageSize;
             int width = largeImageSize.Width;
             bool textAboveOrBelow = ((this.gallery.ItemsTextImageRelation == TextImageRelation.ImageAboveText) || (this.gallery.ItemsTextImageRelation == TextImageRelation.TextAboveImage));
             foreach (GalleryItem item in this.gallery.GalleryItems)
@@ -337,9 +338,9 @@ namespace Janus.Windows.Ribbon
                 {
                     currentWidth = imageSize.Width + 4;
                 }
-                if ((item.Text.Length > 0) && (item.b() != CommandStyle.Image))
+                if ((item.Text.Length > 0) && (item.Style2 != CommandStyle.Image))
                 {
-                    int textWidth = ((int)textRenderer.a(graphics, item.Text, item.ForegroundStyle, font, 0, 0).Width) + 3;
+                    int textWidth = ((int)textRenderer.MeasureText(graphics, item.Text, item.ForegroundStyle, font, 0, 0).Width) + 3;
                     if (textAboveOrBelow)
                     {
                         if (textWidth > currentWidth)
@@ -360,12 +361,12 @@ namespace Janus.Windows.Ribbon
             }
             if (width == 0)
             {
-                return base.a().LargeImageSize.Width;
+                return Owner.LargeImageSize.Width;
             }
             return width;
         }
 
-        protected virtual int GetItemHeight(System.Drawing.Graphics graphics, JNST textRenderer, System.Drawing.Font font)
+        protected virtual int GetItemHeight(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
         {
             if (this.gallery.ItemsHeight > 0)
             {
@@ -373,10 +374,10 @@ namespace Janus.Windows.Ribbon
             }
             if (this.gallery.GalleryItems.Count == 0)
             {
-                return base.a().LargeImageSize.Height;
+                return Owner.LargeImageSize.Height;
             }
             bool textAboveOrBelow = ((this.gallery.ItemsTextImageRelation == TextImageRelation.ImageAboveText) || (this.gallery.ItemsTextImageRelation == TextImageRelation.TextAboveImage));
-            int height = base.a().SmallItemHeight;
+            int height = Owner.SmallItemHeight;
             foreach (GalleryItem item in this.gallery.GalleryItems)
             {
                 int currentHeight = 0;
@@ -385,7 +386,7 @@ namespace Janus.Windows.Ribbon
                 {
                     currentHeight = imageSize.Height + 4;
                 }
-                if ((item.Text.Length > 0) && (item.b() != CommandStyle.Image))
+                if ((item.Text.Length > 0) && (item.Style2 != CommandStyle.Image))
                 {
                     int textHeight = font.Height + 4;
                     if (textAboveOrBelow)
@@ -406,13 +407,13 @@ namespace Janus.Windows.Ribbon
             return height;
         }
 
-        public bool CanShrink(bool force)
+        public bool ResizeToNextSize(bool force)
         {
             if (this.IsCollapsed)
             {
                 return false;
             }
-            if (this.columns > this.gallery.b())
+            if (this.columns > this.gallery.MinColumns)
             {
                 return true;
             }
@@ -423,19 +424,25 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
+        // True when no further column can be taken away.
+        internal bool IsAtMinimumSize()
+        {
+            return !this.ResizeToNextSize(false);
+        }
+
         public void LayoutScrollButtons()
         {
             if (this.scrollUpButton == null)
             {
-                this.scrollUpButton = new JNSDE(this.ribbon, JNSDE.ScrollButtonType.ScrollUp);
+                this.scrollUpButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.ScrollUp);
             }
             if (this.scrollDownButton == null)
             {
-                this.scrollDownButton = new JNSDE(this.ribbon, JNSDE.ScrollButtonType.ScrollDown);
+                this.scrollDownButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.ScrollDown);
             }
             if (this.expandButton == null)
             {
-                this.expandButton = new JNSDE(this.ribbon, JNSDE.ScrollButtonType.Expand);
+                this.expandButton = new JNSCK(this.ribbon, this.gallery, JNSCK.ScrollButtonType.Expand);
             }
             int buttonHeight = this.galleryBounds.Height / 3;
             int remainder = this.galleryBounds.Height % 3;
@@ -448,7 +455,7 @@ namespace Janus.Windows.Ribbon
                 y++;
                 remainder--;
             }
-            this.scrollUpButton.me = bounds;
+            this.scrollUpButton.ml = bounds;
             y += buttonHeight;
             bounds = new Rectangle(x, y, 15, buttonHeight);
             if (remainder > 0)
@@ -457,20 +464,20 @@ namespace Janus.Windows.Ribbon
                 y++;
                 remainder--;
             }
-            this.scrollDownButton.me = bounds;
+            this.scrollDownButton.ml = bounds;
             y += buttonHeight;
             bounds = new Rectangle(x, y, 15, buttonHeight);
-            this.expandButton.me = bounds;
+            this.expandButton.ml = bounds;
         }
 
-        public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, JNST textRenderer, System.Drawing.Font font)
+        public override void CalculateFullItemWidth(System.Drawing.Graphics graphics, JNSDL textRenderer, System.Drawing.Font font)
         {
-            this.items = new List<JNSI>();
+            this.items = new List<JNSW>();
             foreach (GalleryItem item in this.gallery.GalleryItems)
             {
                 if (item.ItemType == GalleryItemType.Item)
                 {
-                    this.items.Add(new JNSBD(item, base.a(), this, false));
+                    this.items.Add(new JNSAQ(item, Owner, this, false));
                 }
             }
             this.itemWidth = this.GetItemWidth(graphics, textRenderer, font);
@@ -479,17 +486,17 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon != null)
                 {
-                    base.mj = this.ribbon.u().Height;
+                    base.Width = Owner.LargeImageSize.Height;
                 }
                 else
                 {
-                    base.mj = 48;
+                    base.Width = 48;
                 }
                 if (this.IsCollapsed)
                 {
                     base.CalculateFullItemWidth(graphics, textRenderer, font);
                 }
-                base.mm = base.mj;
+                base.AssignItemWidth(base.Width);
             }
             else
             {
@@ -499,17 +506,17 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    base.mj = (((this.itemWidth * this.columns) + 15) + 4);
+                    base.Width = (((this.itemWidth * this.columns) + 15) + 4);
                 }
-                base.mm = base.mj;
+                base.AssignItemWidth(base.Width);
             }
         }
 
-        public override void ComputeLayout(System.Drawing.Graphics graphics, JNST textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(System.Drawing.Graphics graphics, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             if (width == 0)
             {
-                base.me = Rectangle.Empty;
+                base.ml = Rectangle.Empty;
                 this.LayoutScrollButtons();
             }
             else
@@ -522,21 +529,22 @@ namespace Janus.Windows.Ribbon
                 }
                 if (!this.IsCollapsed)
                 {
-                    this.columns = this.gallery.MaxGalleryColumns;
+                    if (!this.aig)
+                        this.columns = this.gallery.MaxGalleryColumns;
                     if ((this.columns <= 0) && (this.itemWidth > 0))
                     {
                         this.columns = width / this.itemWidth;
                     }
-                    base.me = new Rectangle(left, top, width, itemHeight);
+                    base.ml = new Rectangle(left, top, width, itemHeight);
                     this.galleryBounds = new Rectangle(left, top + 3, width, itemHeight - 6);
-                    this.itemsBounds = new Rectangle(left + 2, top + 5, width - 4 - 15, base.me.Height - 10);
+                    this.itemsBounds = new Rectangle(left + 2, top + 5, width - 4 - 15, base.ml.Height - 10);
                     int x = this.itemsBounds.X;
                     int y = this.itemsBounds.Y;
                     y -= this.scrollPosition * this.itemHeight;
                     int right = left + width - 15 - 2;
                     this.LayoutScrollButtons();
                     int row = 1;
-                    foreach (JNSBD layoutItem in this.items)
+                    foreach (JNSAQ layoutItem in this.items)
                     {
                         if ((x + this.itemWidth) > right)
                         {
@@ -545,8 +553,8 @@ namespace Janus.Windows.Ribbon
                             row++;
                         }
                         layoutItem.ComputeLayout(graphics, textRenderer, x, y, this.itemWidth, this.itemHeight);
-                        layoutItem.f = this.f;
-                        layoutItem.afz = row - 1;
+                        layoutItem.ComputeFrom = this.ComputeFrom;
+                        layoutItem.rowIndex = row - 1;
                         x += this.itemWidth;
                     }
                     int visibleRows = this.itemsBounds.Height / this.itemHeight;
@@ -559,8 +567,8 @@ namespace Janus.Windows.Ribbon
                     {
                         this.EnsureVisible(this.gallery.SelectedItem);
                     }
-                    this.scrollUpButton.mg = (this.scrollPosition != 0);
-                    this.scrollDownButton.mg = this.scrollPosition < this.maxScrollPosition;
+                    this.scrollUpButton.mo = (this.scrollPosition != 0);
+                    this.scrollDownButton.mo = this.scrollPosition < this.maxScrollPosition;
                 }
                 else
                 {
@@ -569,13 +577,13 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal JNSI GetItemAt(int x, int y)
+        internal JNSW GetItemAt(int x, int y)
         {
             if (this.items != null)
             {
-                foreach (JNSI item in this.items)
+                foreach (JNSW item in this.items)
                 {
-                    if (item.me.Contains(x, y))
+                    if (item.ml.Contains(x, y))
                     {
                         return item;
                     }
@@ -584,7 +592,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        public override void Paint(System.Drawing.Graphics g, JNST textRenderer, JNSAT colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
+        public override void Paint(System.Drawing.Graphics g, JNSDL textRenderer, JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRectangle)
         {
             if (this.IsCollapsed)
             {
@@ -592,35 +600,35 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                System.Drawing.Color backColor = colorScheme.ar;
+                System.Drawing.Color backColor = colorScheme.aw;
                 if (base.Hot)
                 {
-                    backColor = colorScheme.@as;
+                    backColor = colorScheme.ax;
                 }
                 using (Brush brush = new SolidBrush(backColor))
                 {
                     g.FillRectangle(brush, this.galleryBounds);
                 }
-                using (Pen pen = new Pen(colorScheme.at))
+                using (Pen pen = new Pen(colorScheme.ay))
                 {
-                    JNSBH.a(g, pen, this.galleryBounds);
+                    JNSDJ.DrawRectangleCorner(g, pen, this.galleryBounds);
                 }
                 switch (this.gallery.ItemsTextAlignment)
                 {
                     case ContentAlignment.TopLeft:
                     case ContentAlignment.TopCenter:
                     case ContentAlignment.TopRight:
-                        textRenderer.b(StringAlignment.Near);
+                        textRenderer.LineAlignment = (StringAlignment.Near);
                         break;
 
                     case ContentAlignment.BottomLeft:
                     case ContentAlignment.BottomCenter:
                     case ContentAlignment.BottomRight:
-                        textRenderer.b(StringAlignment.Far);
+                        textRenderer.LineAlignment = (StringAlignment.Far);
                         break;
 
                     default:
-                        textRenderer.b(StringAlignment.Center);
+                        textRenderer.LineAlignment = (StringAlignment.Center);
                         break;
                 }
                 switch (this.gallery.ItemsTextAlignment)
@@ -628,25 +636,25 @@ namespace Janus.Windows.Ribbon
                     case ContentAlignment.BottomLeft:
                     case ContentAlignment.MiddleLeft:
                     case ContentAlignment.TopLeft:
-                        textRenderer.a(StringAlignment.Near);
+                        textRenderer.Alignment = (StringAlignment.Near);
                         break;
 
                     case ContentAlignment.BottomRight:
                     case ContentAlignment.TopRight:
                     case ContentAlignment.MiddleRight:
-                        textRenderer.a(StringAlignment.Far);
+                        textRenderer.Alignment = (StringAlignment.Far);
                         break;
 
                     default:
-                        textRenderer.a(StringAlignment.Center);
+                        textRenderer.Alignment = (StringAlignment.Center);
                         break;
                 }
                 System.Drawing.Region clipRegion = new Region(this.itemsBounds);
                 System.Drawing.Region oldClip = g.Clip;
                 g.Clip = clipRegion;
-                foreach (JNSI item in this.items)
+                foreach (JNSW item in this.items)
                 {
-                    Rectangle visibleBounds = Rectangle.Intersect(this.itemsBounds, item.me);
+                    Rectangle visibleBounds = Rectangle.Intersect(this.itemsBounds, item.ml);
                     if ((visibleBounds.Width > 0) && (visibleBounds.Height > 0))
                     {
                         item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
@@ -654,9 +662,9 @@ namespace Janus.Windows.Ribbon
                 }
                 clipRegion.Dispose();
                 g.Clip = oldClip;
-                this.scrollUpButton.a(g, colorScheme);
-                this.scrollDownButton.a(g, colorScheme);
-                this.expandButton.a(g, colorScheme);
+                this.scrollUpButton.c(g, colorScheme);
+                this.scrollDownButton.c(g, colorScheme);
+                this.expandButton.c(g, colorScheme);
             }
         }
 
@@ -668,7 +676,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSDE button = this.GetScrollButtonAt(e.X, e.Y);
+                JNSCK button = this.GetScrollButtonAt(e.X, e.Y);
                 this.HotButton = button;
                 if ((button != null))
                 {
@@ -676,7 +684,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSI item = this.GetItemAt(e.X, e.Y);
+                    JNSW item = this.GetItemAt(e.X, e.Y);
                     this.HotItem = item;
                     if (item != null)
                     {
@@ -695,7 +703,7 @@ namespace Janus.Windows.Ribbon
             else
             {
                 this.PushedButton = null;
-                JNSI item = this.GetItemAt(e.X, e.Y);
+                JNSW item = this.GetItemAt(e.X, e.Y);
                 if (item != null)
                 {
                     item.OnMouseUp(e);
@@ -711,15 +719,15 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                JNSDE button = this.GetScrollButtonAt(e.X, e.Y);
+                JNSCK button = this.GetScrollButtonAt(e.X, e.Y);
                 if ((e.Button == MouseButtons.Left))
                 {
                     this.PushedButton = button;
                 }
                 if (button == null)
                 {
-                    JNSI item = this.GetItemAt(e.X, e.Y);
-                    base.a().MouseDownItem = item;
+                    JNSW item = this.GetItemAt(e.X, e.Y);
+                    Owner.MouseDownItem = item;
                     if ((item != null) && (e.Button == MouseButtons.Left))
                     {
                         item.Pushed = true;
@@ -733,47 +741,47 @@ namespace Janus.Windows.Ribbon
                 {
                     if ((this.ribbon != null))
                     {
-                        ((JNSC)this.ribbon).ShowQuickCustomizeMenu(base.a());
+                        ((ICommandHost)this.ribbon).ShowQuickCustomizeMenu(((JNSW)this).Command);
                     }
                 }
             }
         }
 
-        internal JNSDE GetScrollButtonAt(int x, int y)
+        internal JNSCK GetScrollButtonAt(int x, int y)
         {
-            if (this.scrollUpButton != null && this.scrollUpButton.me.Contains(x, y))
+            if (this.scrollUpButton != null && this.scrollUpButton.ml.Contains(x, y))
             {
                 return this.scrollUpButton;
             }
-            if (this.scrollDownButton != null && this.scrollDownButton.me.Contains(x, y))
+            if (this.scrollDownButton != null && this.scrollDownButton.ml.Contains(x, y))
             {
                 return this.scrollDownButton;
             }
-            if (this.expandButton != null && this.expandButton.me.Contains(x, y))
+            if (this.expandButton != null && this.expandButton.ml.Contains(x, y))
             {
                 return this.expandButton;
             }
             return null;
         }
 
-        public void PressScrollButton(JNSDE button)
+        public void PressScrollButton(JNSCK button)
         {
-            if (button.mg)
+            if (button.mo)
             {
                 button.Pushed = true;
-                switch (button.a())
+                switch (button.ButtonType)
                 {
-                    case JNSDE.ScrollButtonType.ScrollUp:
+                    case JNSCK.ScrollButtonType.ScrollUp:
                         this.ScrollPosition = this.ScrollPosition - 1;
                         this.StartScrollTimer();
                         break;
 
-                    case JNSDE.ScrollButtonType.ScrollDown:
+                    case JNSCK.ScrollButtonType.ScrollDown:
                         this.ScrollPosition = this.ScrollPosition + 1;
                         this.StartScrollTimer();
                         break;
 
-                    case JNSDE.ScrollButtonType.Expand:
+                    case JNSCK.ScrollButtonType.Expand:
                         this.DropDown(false);
                         break;
 
@@ -810,7 +818,7 @@ namespace Janus.Windows.Ribbon
             this.scrollTimer.Interval = 100;
             if (this.pushedButton != null)
             {
-                if (this.pushedButton.a() == JNSDE.ScrollButtonType.ScrollUp)
+                if (this.pushedButton.ButtonType == JNSCK.ScrollButtonType.ScrollUp)
                 {
                     this.ScrollPosition = this.ScrollPosition - 1;
                 }
@@ -831,99 +839,99 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    JNSC control = base.a().ParentControl as JNSC;
-                    if ((control == null) && (base.a() is Ribbon))
+                    ICommandHost control = Owner.ParentControl as ICommandHost;
+                    if ((control == null) && (Owner is Ribbon))
                     {
-                        control = (Ribbon)base.a();
+                        control = (Ribbon)Owner;
                     }
                     JNSO dropDown = new JNSO(control, this.gallery.Commands, null, this.gallery);
                     System.Drawing.Point location;
                     if (control != null)
                     {
-                        location = control.PointToScreen(base.me.Location);
+                        location = control.PointToScreen(base.ml.Location);
                     }
                     else
                     {
-                        location = base.a().PointToScreen(base.me.Location);
+                        location = Owner.PointToScreen(base.ml.Location);
                     }
-                    dropDown.pj = base.me.Size;
-                    dropDown.b((this.itemsBounds.Width / this.itemWidth));
-                    dropDown.ns = selectFirstItem;
-                    dropDown.a(location);
+                    dropDown.ownerSize = base.ml.Size;
+                    dropDown.PopupWidth = (this.itemsBounds.Width / this.itemWidth);
+                    dropDown.selectFirstAvailable = selectFirstItem;
+                    dropDown.ShowMenuInternal(location);
                     this.PushedButton = null;
                 }
             }
         }
 
-        bool JNSL.SelectLastItem()
+        bool ILayoutNavigator.SelectLastItem()
         {
-            base.a().ActiveInputItem = this;
+            Owner.ActiveInputItem = this;
             return true;
         }
 
-        bool JNSL.SelectFirstItem()
+        bool ILayoutNavigator.SelectFirstItem()
         {
-            base.a().ActiveInputItem = this;
+            Owner.ActiveInputItem = this;
             return true;
         }
 
-        bool JNSL.MoveNext(JNSI selectedItem)
+        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
         {
-            return ((JNSL)this).MoveRight(selectedItem);
+            return ((ILayoutNavigator)this).MoveRight(selectedItem);
         }
 
-        bool JNSL.MovePrevious(JNSI selectedItem)
+        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
         {
-            return ((JNSL)this).MoveLeft(selectedItem);
+            return ((ILayoutNavigator)this).MoveLeft(selectedItem);
         }
 
-        bool JNSL.MoveRight(JNSI selectedItem)
+        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                return ((JNSL)this).SelectFirstItem();
+                return ((ILayoutNavigator)this).SelectFirstItem();
             }
-            return (this.ms is JNSL) && ((JNSL)this.ms).MoveRight(this);
+            return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveRight(this);
         }
 
-        bool JNSL.MoveLeft(JNSI selectedItem)
+        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                return ((JNSL)this).SelectLastItem();
+                return ((ILayoutNavigator)this).SelectLastItem();
             }
-            return (this.ms is JNSL) && ((JNSL)this.ms).MoveLeft(this);
+            return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveLeft(this);
         }
 
-        bool JNSL.MoveDown(JNSI selectedItem)
+        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
         {
-            return (this.ms is JNSL) && ((JNSL)this.ms).MoveDown(this);
+            return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveDown(this);
         }
 
-        bool JNSL.MoveUp(JNSI selectedItem)
+        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
         {
-            return (this.ms is JNSL) && ((JNSL)this.ms).MoveUp(this);
+            return (this.LayoutItemOwner is ILayoutNavigator) && ((ILayoutNavigator)this.LayoutItemOwner).MoveUp(this);
         }
 
-        CommandBase JNSL.GetCommandAt(int x, int y)
+        CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
-            if (this.me.Contains(x, y))
+            if (this.ml.Contains(x, y))
             {
-                JNSI item = this.GetItemAt(x, y);
+                JNSW item = this.GetItemAt(x, y);
                 if (item != null)
                 {
-                    return item.a();
+                    return item.Command;
                 }
-                return base.a();
+                return ((JNSW)this).Command;
             }
             return null;
         }
 
-        JNSI JNSL.GetCommandLayoutItem(CommandBase command)
+        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
-            foreach (JNSI item in this.items)
+            foreach (JNSW item in this.items)
             {
-                if (item.a() == command)
+                if (item.Command == command)
                 {
                     return item;
                 }
@@ -931,53 +939,53 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void JNSL.AddKeyTips(System.Drawing.Graphics g, JNST textRenderer, System.Drawing.Font font, IList<JNSAG> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
-            JNSE keyTipOwner = this.gallery;
+            IKeyTipProvider keyTipOwner = this.gallery;
             if (keyTipOwner.HasKeyTip)
             {
-                JNSAF keyTipWindow = new JNSAF(font, base.a().UseCompatibleTextRendering, keyTipOwner.KeyTip, this.ribbon.ft);
-                keyTipWindow.b(true);
-                keyTipWindow.vy = this.gallery.IsEnabled;
-                keyTipWindow.a(base.a().ParentControl, base.a().ParentControl.PointToScreen(this.GetKeyTipLocation(g, textRenderer, font, keyTipOwner.KeyTip)));
-                JNSAG keyTip = new JNSAG(keyTipOwner.KeyTip, this.gallery, this, keyTipWindow, keyTipWindow.vy);
+                JNSDD keyTipWindow = new JNSDD(font, Owner.UseCompatibleTextRendering, keyTipOwner.KeyTip, this.ribbon.VisualStyle, Owner.ColorScheme);
+                keyTipWindow.CenterText = true;
+                keyTipWindow.IsEnabled = this.gallery.IsEnabled;
+                keyTipWindow.Show(Owner.ParentControl, Owner.ParentControl.PointToScreen(this.GetKeyTipLocation(g, textRenderer, font, keyTipOwner.KeyTip)));
+                JNSCO keyTip = new JNSCO(keyTipOwner.KeyTip, this.gallery, this, keyTipWindow, keyTipWindow.IsEnabled);
                 keyTips.Add(keyTip);
             }
         }
 
-        void JNSL.RemoveControls()
+        void ILayoutNavigator.RemoveControls()
         {
-            if (((base.a() != null) && (base.a().ParentControl != null)))
+            if (((Owner != null) && (Owner.ParentControl != null)))
             {
-                foreach (JNSI item in this.items)
+                foreach (JNSW item in this.items)
                 {
-                    if (item is JNSAK)
+                    if (item is BRARORA)
                     {
-                        Control control = ((JNSAK)item).a();
-                        if (base.a().ParentControl.Controls.Contains(control))
+                        Control control = ((BRARORA)item).Control;
+                        if (Owner.ParentControl.Controls.Contains(control))
                         {
-                            base.a().ParentControl.Controls.Remove(control);
+                            Owner.ParentControl.Controls.Remove(control);
                         }
                     }
-                    else if (item is JNSL)
+                    else if (item is ILayoutNavigator)
                     {
-                        ((JNSL)item).RemoveControls();
+                        ((ILayoutNavigator)item).RemoveControls();
                     }
                 }
             }
         }
 
-        void JNSR.DropDown(bool selectFirstItem)
+        void IDropDownCommand.DropDown(bool selectFirstItem)
         {
             this.DropDown(selectFirstItem);
         }
 
-        public override Point GetKeyTipLocation(System.Drawing.Graphics g, JNST textRenderer, System.Drawing.Font font, string keyTip)
+        public override Point GetKeyTipLocation(System.Drawing.Graphics g, JNSDL textRenderer, System.Drawing.Font font, string keyTip)
         {
             if (this.expandButton != null)
             {
-                int x = this.expandButton.me.X + 8;
-                int y = this.expandButton.me.Bottom - 3;
+                int x = this.expandButton.ml.X + 8;
+                int y = this.expandButton.ml.Bottom - 3;
                 return new Point(x, y);
             }
             return base.GetKeyTipLocation(g, textRenderer, font, keyTip);

@@ -39,7 +39,6 @@ namespace Janus.Windows.Ribbon
             {
                 font = this.backstageTab.Font;
             }
-            base.q = (base.Command != null);
             if (base.Owner != null)
             {
                 this.mv = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
@@ -365,9 +364,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
-                    if (this.g.Ribbon != null && this.g.Ribbon.bg() != null)
+                    if (base.Ribbon != null && base.Ribbon.ChildMenu != null)
                     {
-                        this.g.Ribbon.bg().d(Janus.Windows.Ribbon.CommandCloseReason.CommandClicked);
+                        base.Ribbon.CloseDropDown(Janus.Windows.Ribbon.CommandCloseReason.CommandClicked);
                     }
                     this.backstageTab.InvokeOnClick();
                 }

@@ -116,7 +116,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (Ribbon != null)
 				{
-					verticalLineSpacing = Ribbon.beu - 1;
+					verticalLineSpacing = Ribbon.TabRowHeight - 1;
 				}
 				else
 				{

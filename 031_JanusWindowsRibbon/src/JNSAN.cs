@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
 				mm = new Rectangle(left + num, top, num3, itemHeight);
 			}
 			ml = new Rectangle(left, top, width, itemHeight);
-			bpq();
+			ComputeImageAndTextBounds();
 		}
 		private void PaintNormalTab(Graphics g, JNSDF h)
 		{

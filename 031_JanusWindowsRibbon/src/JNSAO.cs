@@ -41,7 +41,7 @@ namespace Janus.Windows.Ribbon
 				{
 					if (!value)
 					{
-						((JNSW)this).b();
+						this.b();
 					}
 					base.Hot = value;
 					if (value)

@@ -977,9 +977,6 @@ namespace Janus.Windows.Ribbon
 			Region[] regions = g.MeasureCharacterRanges(text, font, rect, sf);
 			int f1 = (int)(font.SizeInPoints / 2);
 
-			if (ribbonLayoutAlgorithm.IsPrimaryRow)
-				f1 = (int)font.SizeInPoints - (int)font.SizeInPoints / 4;
-
 			RectangleF tRect = regions[0].GetBounds(g);
 			if (tRect.Y <= rect.Y + 5)
 				return new Rectangle(rect.Left + (rect.Width - width) / 2, rect.Top + height - 1, width, height);

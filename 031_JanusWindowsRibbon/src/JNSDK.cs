@@ -205,18 +205,6 @@ namespace Janus.Windows.Ribbon
 		{
 			switch (commandsType)
 			{
-				case CommandType.ButtonGroup:
-					{
-						JNSDG buttonGroup = items[0] as JNSDG;
-
-						if (buttonGroup != null)
-						{
-							buttonGroup.Resize(true);
-						}
-
-						break;
-					}
-
 				case CommandType.SmallButton:
 					foreach (JNSX item in items)
 					{

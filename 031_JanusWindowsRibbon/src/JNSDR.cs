@@ -623,7 +623,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            if (this.ribbon.n())
+            if (this.ribbon.IsInDesignMode)
             {
                 this.items.Add(new JNSAX(this.ribbon));
             }

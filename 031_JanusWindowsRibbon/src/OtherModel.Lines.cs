@@ -3,8 +3,13 @@
  * its tab content's label item over before the key tips are listed (GetKeyTips), and the group
  * closing its menu on a press in the popup (OnMouseDown); the built popup lays the group out
  * itself (ComputeMenuBounds) and its menus close through JNSO. The quick access toolbar (JNSBI):
- * an item's click time cleared when it stops being hot; built items keep no click time. The file
- * is left out of the build.
+ * an item's click time cleared when it stops being hot; built items keep no click time. The
+ * backstage tab item (JNSAC): a flag q set to whether it has a command, which built items lack.
+ * JNSDJ.CalculateBaseLineRectangle: a primary-row setting of the text renderer, which the built
+ * renderer (JNSDL) lacks. JNSDK.PerformNextResize: a button group resize step; ResizeToNextSize
+ * offers none for button groups, so the step is never taken. The in-ribbon gallery (JNSCY, 030's
+ * GalleryLayoutItem.cs): a b() call on the item that stops being hot, which built items lack.
+ * The file is left out of the build.
  */
 
 // GetKeyTips, inside if (_group != null && _tabContent != null):
@@ -16,3 +21,26 @@
 
 // JNSBI.SetItemUnderMouse, first inside if (this.hotItem != null):
                     this.hotItem.CleanClickTime();
+
+// JNSAC.CalculateFullItemWidth, after the font is chosen:
+            base.q = (base.Command != null);
+
+// JNSDJ.CalculateBaseLineRectangle, after int f1 = (int)(font.SizeInPoints / 2);
+			if (ribbonLayoutAlgorithm.IsPrimaryRow)
+				f1 = (int)font.SizeInPoints - (int)font.SizeInPoints / 4;
+
+// JNSDK.PerformNextResize, first case of the switch:
+				case CommandType.ButtonGroup:
+					{
+						JNSDG buttonGroup = items[0] as JNSDG;
+
+						if (buttonGroup != null)
+						{
+							buttonGroup.Resize(true);
+						}
+
+						break;
+					}
+
+// JNSCY.HotItem setter, first inside if (this.hotItem != null):
+                        this.hotItem.b();

@@ -1,0 +1,51 @@
+/*
+ * The designer's "new tab" item at the end of the tab row (shown while the ribbon is in design
+ * mode): a click adds a tab to the ribbon, made through the designer host when there is one, and
+ * selects it.
+ */
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSAX : JNSAL
+    {
+        public JNSAX(Ribbon ribbon)
+            : base(null, ribbon, false)
+        {
+        }
+
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            Width = 75;
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            ml = new Rectangle(left, top, width, itemHeight);
+        }
+
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            JNSBY.e(g, ml, colorScheme, true);
+            textRenderer.Alignment = StringAlignment.Center;
+            textRenderer.LineAlignment = StringAlignment.Center;
+            using (Brush brush = new SolidBrush(foreColor))
+            {
+                textRenderer.DrawText(g, "New Tab", ml, font, brush);
+            }
+        }
+
+        public override void OnMouseUp(MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Left)
+                return;
+            IDesignerHost host = Ribbon.Site != null ? (IDesignerHost)Ribbon.Site.GetService(typeof(IDesignerHost)) : null;
+            RibbonTab tab = host != null ? (RibbonTab)host.CreateComponent(typeof(RibbonTab)) : new RibbonTab();
+            tab.Text = tab.Site != null ? tab.Site.Name : "New Tab";
+            Ribbon.Tabs.Add(tab);
+            Ribbon.SelectedTab = tab;
+        }
+    }
+}
