@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
                 this.columns = visibleCount;
             }
             this.ribbon = gallery.Ribbon;
-            this.b = (gallery.Text.IndexOf(global::a.bjq("ᒉ")) <= 0);
+            this.forceParseNewLines = (gallery.Text.IndexOf(global::a.bjq("ᒉ")) <= 0);
         }
 
         public override CommandType CommandType

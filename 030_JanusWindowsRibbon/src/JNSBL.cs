@@ -1,9 +1,9 @@
 /*
- * JNSBL is the ribbon layout item for a button command, in large style with the image above the
+ * JNSBL (built as JNSX, the name 031 calls it by) is the ribbon layout item for a button command, in large style with the image above the
  * text or small style with the image beside it. Callers first run CalculateFullItemWidth, which
- * sets mk from JNSBH.a and ml from whether text is shown, and stores the width in mj and mm.
- * ComputeLayout then fills c with the image rectangle, b with the text rectangle and me with the
- * item bounds. Paint and GetKeyTipLocation read these results, so they depend on the two earlier
+ * sets mv from JNSDJ.ButtonCommandImageAvailable and mw from whether text is shown, and stores the
+ * width in Width and the item width. ComputeLayout then fills c with the image rectangle, mm with
+ * the text rectangle and ml with the item bounds. Paint and GetKeyTipLocation read these results, so they depend on the two earlier
  * calls having run. ArrowWidth, UseBitmap and SmallItemSize are virtual and return fixed or base
  * values here.
  */
@@ -12,27 +12,32 @@ namespace Janus.Windows.Ribbon {
     using System.Drawing;
     using System.Windows.Forms;
 
-    internal class JNSBL : JNSI {
+    internal class JNSX : JNSW {
         private CommandSizeStyle sizeStyle;
         private bool showText;
         /// <summary>
         /// True when the text has no newline after its first character; IndexOf &gt; 0 means a
         /// newline at index 0 also counts as none. In large style, true selects plain single-line
-        /// measurement and false selects measurement through JNSBH.a.
+        /// measurement and false selects measurement through JNSDJ.countChars.
         /// </summary>
         internal bool forceParseNewLines;
         private bool combine;
 
-        public JNSBL(ButtonCommand command, JNSC owner, JNSI layoutItemOwner) : base(command, owner, layoutItemOwner) {
-            this.sizeStyle = command.GetSizeStyle();
+        public JNSX(CommandBase command, ICommandHost owner, JNSW layoutItemOwner) : base(command, owner, layoutItemOwner) {
+            ButtonCommand button = command as ButtonCommand;
+            if (button == null) {
+                this.sizeStyle = CommandSizeStyle.Small;
+                return;
+            }
+            this.sizeStyle = button.GetSizeStyle();
             // Text is shown for every CommandStyle except Image.
-            this.showText = !(command.CommandStyle == CommandStyle.Image);
-            this.forceParseNewLines = !(command.Text.IndexOf("\n") > 0);
+            this.showText = !(button.Style == CommandStyle.Image);
+            this.forceParseNewLines = !(button.Text.IndexOf("\n") > 0);
         }
 
         public ButtonCommand Button {
             get {
-                return base.mo as ButtonCommand;
+                return base.Command as ButtonCommand;
             }
         }
 
@@ -44,7 +49,7 @@ namespace Janus.Windows.Ribbon {
 
         public virtual Size SmallItemSize {
             get {
-                return base.mb.SmallImageSize;
+                return base.Owner.SmallImageSize;
             }
         }
 
@@ -88,7 +93,7 @@ namespace Janus.Windows.Ribbon {
             }
         }
 
-        public virtual string Text {
+        public override string Text {
             get {
                 return this.Button.Text;
             }
@@ -106,30 +111,30 @@ namespace Janus.Windows.Ribbon {
         /// when above 3: mr 4 gives 1, mr 6 gives 0, and mr 3 stays 3 and falls to the default
         /// bottom row.
         /// </summary>
-        public override Point GetKeyTipLocation(Graphics g, JNST textRenderer, Font font, string keyTip) {
+        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip) {
             int x = 0;
             int y = 0;
             if (this.SizeStyle == CommandSizeStyle.Large) {
-                int w = (int) textRenderer.a(g, keyTip, font, 0, 0).Width;
-                x = base.me.X + (base.me.Width - w) / 2;
-                y = base.me.Bottom - 6;
+                int w = (int) textRenderer.MeasureText(g, keyTip, font, 0, 0).Width;
+                x = base.ml.X + (base.ml.Width - w) / 2;
+                y = base.ml.Bottom - 6;
             } else {
-                int keyTipPosition = base.mr;
-                if (base.mr > 3) {
-                    keyTipPosition = base.mr % 3;
+                int keyTipPosition = base.rowIndex;
+                if (base.rowIndex > 3) {
+                    keyTipPosition = base.rowIndex % 3;
                 }
-                x = base.me.X + 11;
+                x = base.ml.X + 11;
                 switch (keyTipPosition) {
                     case 0:
-                        y = base.me.Y - 8;
+                        y = base.ml.Y - 8;
                         break;
                     case 1:
                         // Vertically centers one text line. For example, me.Y 10, Height 22 and
                         // font.Height 13 give y = 10 + (22 - 14) / 2 = 14.
-                        y = base.me.Y + ((base.me.Height - (font.Height + 1)) / 2);
+                        y = base.ml.Y + ((base.ml.Height - (font.Height + 1)) / 2);
                         break;
                     default:
-                        y = base.me.Bottom - 6;
+                        y = base.ml.Bottom - 6;
                         break;
                 }
             }
@@ -140,58 +145,58 @@ namespace Janus.Windows.Ribbon {
         /// Must run before ComputeLayout and Paint, because it sets mk, ml and the width those
         /// methods rely on.
         /// </summary>
-        public override void CalculateFullItemWidth(Graphics g, JNST textRenderer, Font font) {
-            if (base.mo != null) {
-                base.mk = JNSBH.a(this.Button, this.SizeStyle, base.mo.GetImageList(base.mb), base.mo.GetLargeImageList(base.mb));
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font) {
+            if (base.Owner != null && this.Button != null) {
+                base.mv = JNSDJ.ButtonCommandImageAvailable(this.Button, this.SizeStyle, base.Owner.GetImageList(base.Command), base.Owner.GetLargeImageList(base.Command));
                 if (this.SizeStyle == CommandSizeStyle.Large) {
                     int textWidth = 0;
-                    if (this.ShowText && (this.Button.CommandStyle != CommandStyle.Image) && (this.Text.Length > 0)) {
+                    if (this.ShowText && (this.Button.Style != CommandStyle.Image) && (this.Text.Length > 0)) {
                         if (!this.forceParseNewLines) {
-                            // Multi-line text is measured through JNSBH.a with room for
+                            // Multi-line text is measured through JNSDJ.countChars with room for
                             // ArrowWidth, plus 4 px of padding.
-                            textWidth = JNSBH.a(g, textRenderer, this.Text, this.Button.ForegroundStyle, font, 0, this.ArrowWidth) + 4;
+                            textWidth = JNSDJ.countChars(g, textRenderer, this.Text, this.Button.ForegroundStyle, font, 0, this.ArrowWidth) + 4;
                             if (this.ArrowWidth > 0) {
-                                Font tempFont = this.Button.ForegroundStyle.a(font);
+                                Font tempFont = this.Button.ForegroundStyle.GetFont(font);
                                 // When an arrow exists and the measured text reaches into the last
                                 // 4 px of the width, the arrow's width is added. The
                                 // ForegroundStyle.a call is paired with ForegroundStyle.b
                                 // afterwards.
-                                RectangleF stringRectangle = JNSBH.a(g, this.Button.Text, new Rectangle(0, 0, textWidth, font.Height * 2), tempFont);
+                                RectangleF stringRectangle = JNSDJ.MeasureStringCharRanges(g, this.Button.Text, new Rectangle(0, 0, textWidth, font.Height * 2), tempFont);
                                 if (stringRectangle.Right > (textWidth - 4)) {
                                     textWidth += this.ArrowWidth;
                                 }
-                                this.Button.ForegroundStyle.b();
+                                this.Button.ForegroundStyle.ResetFont();
                             }
                         }
                         else {
-                            SizeF sizeWithoutWrapping = textRenderer.a(g, this.Button.Text, this.Button.ForegroundStyle, font, 0, 0);
+                            SizeF sizeWithoutWrapping = textRenderer.MeasureText(g, this.Button.Text, this.Button.ForegroundStyle, font, 0, 0);
                             textWidth = (int) sizeWithoutWrapping.Width;
                             textWidth++;
                         }
-                        base.ml = true;
+                        base.mw = true;
                     }
                     else {
-                        base.ml = false;
+                        base.mw = false;
                     }
                     // The large item width is the larger of image width + 10 and text width. For
                     // example, a 32 px image gives 42, and text measuring 50 widens it to 50.
-                    int itemWidth = base.mo.LargeImageSize.Width + 10;
+                    int itemWidth = base.Owner.LargeImageSize.Width + 10;
                     if (textWidth > itemWidth) {
                         itemWidth = textWidth;
                     }
-                    base.mj = itemWidth;
+                    base.Width = itemWidth;
                 }
                 else {
                     // Sets the same renderer state that Paint restores with a(false) after drawing
                     // text, so measurement matches painting.
-                    textRenderer.a(false);
+                    textRenderer.WordWrap = false;
                     int textSize = 0;
                     if (this.ShowText && (this.Text.Length > 0)) {
-                        textSize = (int) textRenderer.a(g, this.Text, this.Button.ForegroundStyle, font, 0, 0).Width;
-                        base.ml = true;
+                        textSize = (int) textRenderer.MeasureText(g, this.Text, this.Button.ForegroundStyle, font, 0, 0).Width;
+                        base.mw = true;
                         // 4 px of padding is added only when there is neither an image nor an
                         // arrow; an arrow instead trims 2 px.
-                        if (!base.mk && (this.ArrowWidth == 0)) {
+                        if (!base.mv && (this.ArrowWidth == 0)) {
                             textSize += 4;
                         }
                         else if (this.ArrowWidth > 0) {
@@ -199,53 +204,53 @@ namespace Janus.Windows.Ribbon {
                         }
                     }
                     else {
-                        base.ml = false;
+                        base.mw = false;
                     }
                     int imageSize = 0;
-                    if (base.mk) {
+                    if (base.mv) {
                         imageSize = this.SmallItemSize.Width + 6;
                     }
                     // Width is image slot + text + arrow, with a floor of one image slot. For
                     // example, a 16 px image and 40 px of text give 22 + 40 = 62; no image and no
                     // text give 0, raised to 22.
-                    base.mj = (imageSize + textSize) + this.ArrowWidth;
-                    if (base.mj < (this.SmallItemSize.Width + 6)) {
-                        base.mj = this.SmallItemSize.Width + 6;
+                    base.Width = (imageSize + textSize) + this.ArrowWidth;
+                    if (base.Width < (this.SmallItemSize.Width + 6)) {
+                        base.Width = this.SmallItemSize.Width + 6;
                     }
                 }
                 // mm is kept equal to the computed width.
-                base.mm = base.mj;
+                base.AssignItemWidth(base.Width);
             }
         }
 
-        public override void ComputeLayout(Graphics g, JNST textRenderer, int left, int top, int width, int itemHeight) {
-            if (base.mo != null) {
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight) {
+            if (base.Owner != null && this.Button != null) {
                 if (this.SizeStyle == CommandSizeStyle.Large) {
                     // The large image is centered horizontally, 4 px below the top, so the text,
                     // which starts at top + image height + 4, begins at the image's bottom edge.
-                    if (base.mk) {
-                        int x = left + ((width - base.mo.LargeImageSize.Width) / 2);
-                        base.c = new Rectangle(x, top + 4, base.mo.LargeImageSize.Width, base.mo.LargeImageSize.Height);
+                    if (base.mv) {
+                        int x = left + ((width - base.Owner.LargeImageSize.Width) / 2);
+                        base.c = new Rectangle(x, top + 4, base.Owner.LargeImageSize.Width, base.Owner.LargeImageSize.Height);
                     }
                     else {
                         base.c = Rectangle.Empty;
                     }
-                    if (base.ml) {
-                        int textTop = (top + base.mo.LargeImageSize.Height) + 4;
-                        base.b = new Rectangle(left, textTop, width, (itemHeight + top) - textTop);
-                        if (base.b.Bottom > (top + itemHeight)) {
-                            base.b = new Rectangle(left, top + base.mo.LargeImageSize.Height, width, itemHeight - base.mo.LargeImageSize.Height);
+                    if (base.mw) {
+                        int textTop = (top + base.Owner.LargeImageSize.Height) + 4;
+                        base.mm = new Rectangle(left, textTop, width, (itemHeight + top) - textTop);
+                        if (base.mm.Bottom > (top + itemHeight)) {
+                            base.mm = new Rectangle(left, top + base.Owner.LargeImageSize.Height, width, itemHeight - base.Owner.LargeImageSize.Height);
                         }
                     }
                     else {
-                        base.b = Rectangle.Empty;
+                        base.mm = Rectangle.Empty;
                     }
                 }
-                else if (base.mk) {
+                else if (base.mv) {
                     Size smallImageSize = this.SmallItemSize;
                     int imageWidth = smallImageSize.Width;
                     int imageHeight = this.SmallItemSize.Height;
-                    if (!base.ml) {
+                    if (!base.mw) {
                         // The small image is vertically centered and inset 3 px without text or 2
                         // px with text.
                         base.c = new Rectangle(left + 3, top + ((itemHeight - imageHeight) / 2), imageWidth, imageHeight);
@@ -255,18 +260,18 @@ namespace Janus.Windows.Ribbon {
                     }
                     // Text starts 4 px after the image and leaves room for the arrow. For example,
                     // left 0, width 62 and a 16 px image give text at x 20 with width 42.
-                    base.b = new Rectangle((left + imageWidth) + 4, top, (width - imageWidth) - 4 - this.ArrowWidth, itemHeight);
+                    base.mm = new Rectangle((left + imageWidth) + 4, top, (width - imageWidth) - 4 - this.ArrowWidth, itemHeight);
                 }
                 else {
-                    base.b = new Rectangle(left + 2, top, width - 4, itemHeight);
+                    base.mm = new Rectangle(left + 2, top, width - 4, itemHeight);
                 }
-                base.me = new Rectangle(left, top, width, itemHeight);
+                base.ml = new Rectangle(left, top, width, itemHeight);
             }
         }
 
-        public override void Paint(Graphics g, JNST textRenderer, JNSAT colorScheme, Font font, Color foreColor, Rectangle clipRect) {
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect) {
             // Returns without drawing when the item is not attached to a command and its owner.
-            if (((this.Button == null) || (base.mo == null)) || (base.mb == null)) {
+            if ((this.Button == null) || (base.Owner == null)) {
                 return;
             }
             // Active counts as hot, so an active button is highlighted like a hovered one.
@@ -281,32 +286,32 @@ namespace Janus.Windows.Ribbon {
             }
             // The background is drawn only for an enabled or active item that is hot, checked or
             // pushed; an idle button shows only its text and image.
-            if (base.mo.IsEnabled || base.Active) {
+            if (base.Command.IsEnabled || base.Active) {
                 if (hot || check || pushed) {
-                    base.DrawButtonBackground(g, colorScheme, this.SizeStyle, hot, check, pushed);
+                    base.DrawButtonBackground(g, base.ml, colorScheme, this.SizeStyle, hot, check, pushed);
                 }
             }
-            if (base.ml) {
-                Rectangle textRect = base.b;
+            if (base.mw) {
+                Rectangle textRect = base.mm;
                 // Large text uses different alignment from small text and is moved 2 px down;
                 // a(false) afterwards restores the state used for measuring.
                 if (this.SizeStyle == CommandSizeStyle.Large) {
-                    textRenderer.a(true);
-                    textRenderer.b(StringAlignment.Near);
-                    textRenderer.a(StringAlignment.Center);
+                    textRenderer.WordWrap = true;
+                    textRenderer.LineAlignment = StringAlignment.Near;
+                    textRenderer.Alignment = StringAlignment.Center;
                     textRect.Y += 2;
                 }
                 else {
-                    textRenderer.b(StringAlignment.Center);
-                    textRenderer.a(StringAlignment.Near);
+                    textRenderer.LineAlignment = StringAlignment.Center;
+                    textRenderer.Alignment = StringAlignment.Near;
                 }
-                textRenderer.a(g, this.Text, textRect, this.Button.ForegroundStyle, font, foreColor, colorScheme.ei, base.mo.IsEnabled);
-                textRenderer.a(false);
+                textRenderer.DrawText(g, this.Text, textRect, this.Button.ForegroundStyle, font, foreColor, colorScheme.ei, base.Command.IsEnabled);
+                textRenderer.WordWrap = false;
             }
             // The image is drawn last, after the background and text, into the rectangle c chosen
             // by ComputeLayout.
-            if (base.mk) {
-                JNSBH.a(g, this.Button, base.mo.GetLargeImageList(base.mb), base.mo.GetImageList(base.mb), base.c, this.SizeStyle, this.UseBitmap);
+            if (base.mv) {
+                JNSDJ.CommandButtonDrawImage(g, this.Button, base.Owner.GetLargeImageList(base.Command), base.Owner.GetImageList(base.Command), base.c, this.SizeStyle, this.UseBitmap, colorScheme);
             }
         }
     }

@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.Command as ContainerControlCommand;
+                return base.Command as ContainerControlCommand;
             }
         }
 

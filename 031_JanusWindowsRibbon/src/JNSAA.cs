@@ -1,9 +1,11 @@
 /*
  * A layout item that holds other layout items: a ribbon group, a button group, a menu column or
  * a backstage panel. CommandLayoutItems are the items it lays out, in order; a() is the child
- * item that is selected in it, which the container repaints as the selection moves.
+ * item that is selected in it, which the container repaints as the selection moves. The mouse
+ * goes on to the child item under the pointer.
  */
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
@@ -61,7 +63,7 @@ namespace Janus.Windows.Ribbon
 					// The in-ribbon gallery item the sub groups resize column by column (JNSDK).
 					return new JNSCY((Gallery)command, Owner, this, -1);
 				default:
-					return new JNSBG((ButtonCommand)command, Owner, this);
+					return new JNSX(command, Owner, this);
 			}
 		}
 
@@ -91,6 +93,36 @@ namespace Janus.Windows.Ribbon
 					return item;
 			}
 			return null;
+		}
+
+		// A press, a move and a release go to the child item under the pointer; the release goes
+		// to the item pressed, which clicks only when released over itself. The item under the
+		// pointer is the selected (hot) one.
+		public override void OnMouseDown(MouseEventArgs e)
+		{
+			JNSW item = this.a(e.X, e.Y);
+			if (item != null)
+				item.OnMouseDown(e);
+		}
+
+		public override void OnMouseMove(MouseEventArgs e)
+		{
+			JNSW item = this.a(e.X, e.Y);
+			JNSW previous = this.a();
+			if (previous != null && previous != item)
+				previous.Hot = false;
+			this.a(item);
+			if (item != null)
+				item.OnMouseMove(e);
+			else if (this.Ribbon != null)
+				this.Ribbon.ShowSuperTip(null);
+		}
+
+		public override void OnMouseUp(MouseEventArgs e)
+		{
+			JNSW item = this.Owner != null && this.CommandLayoutItems.Contains(this.Owner.MouseDownItem) ? this.Owner.MouseDownItem : this.a(e.X, e.Y);
+			if (item != null)
+				item.OnMouseUp(e);
 		}
 
 		internal void a(JNSW item)

@@ -239,7 +239,7 @@ namespace Janus.Windows.Ribbon
             {
                 case Janus.Windows.Ribbon.CommandType.SmallButton:
                 case Janus.Windows.Ribbon.CommandType.LargeButton:
-                    return new JNSBG((ButtonCommand) command, ((JNSW) this).Owner, this);
+                    return new JNSX(command, ((JNSW) this).Owner, this);
 
                 case Janus.Windows.Ribbon.CommandType.BackstageTab:
                     return new JNSAC((BackstageTab) command, ((JNSW) this).Owner, this);

@@ -57,7 +57,7 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				if (base.b || this.SizeStyle != Janus.Windows.Ribbon.CommandSizeStyle.Large)
+				if (base.forceParseNewLines || this.SizeStyle != Janus.Windows.Ribbon.CommandSizeStyle.Large)
 				{
 					return base.Text;
 				}
@@ -152,7 +152,7 @@ namespace Janus.Windows.Ribbon
 			else
 			{
 				Font font = this.Command().ForegroundStyle.GetFont(((JNSW)this).Owner.Font);
-				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
+				this.arrowGlyphBounds = JNSDJ.CalculateBaseLineRectangle(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.forceParseNewLines);
 				this.Command().ForegroundStyle.ResetFont();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
 				this.arrowBounds.Inflate(0, -1);

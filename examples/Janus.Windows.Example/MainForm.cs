@@ -37,6 +37,7 @@ namespace Janus.Windows.Example
             AddEditControlsSample();
             AddGridEXSample();
             AddGridEXEditorsSample();
+            AddRibbonSample();
         }
 
         private void InitializeComponent()

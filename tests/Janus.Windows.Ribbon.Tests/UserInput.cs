@@ -1,0 +1,42 @@
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon.Tests
+{
+	// Real input through the X server, as a user gives it, and the message pump the tests run between steps.
+	internal static class UserInput
+	{
+		internal static void XDo(string arguments)
+		{
+			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
+			info.UseShellExecute = false;
+			using (Process process = Process.Start(info))
+			{
+				while (!process.HasExited)
+				{
+					Application.DoEvents();
+					Thread.Sleep(10);
+				}
+			}
+			Pump();
+		}
+
+		internal static void Pump()
+		{
+			for (int i = 0; i < 20; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(15);
+			}
+		}
+
+		// A click at the centre of a rectangle in the control's client coordinates.
+		internal static void Click(Control control, Rectangle bounds)
+		{
+			Point p = control.PointToScreen(new Point(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+		}
+	}
+}
