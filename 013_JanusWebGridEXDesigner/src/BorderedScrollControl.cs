@@ -318,17 +318,17 @@ namespace Janus.Web.GridEX.Designer
 				BorderStyle style = borderStyle;
 
 				if(style != BorderStyle.None) {
-					rect = JNSAC.a(g, theme.b(), rect);
+					rect = PaintHelper.DrawFlatBorder(g, theme.b(), rect);
 
 					Pen pen = new Pen(System.Drawing.SystemColors.Window );
 
-					JNSAC.a(g, pen, rect);
+					PaintHelper.DrawFlatBorder(g, pen, rect);
 
 					pen.Dispose();
 				}
 			}
 			else
-				JNSAC.a(g, controlStyle, rect, borderStyle);
+				PaintHelper.DrawBorder(g, controlStyle, rect, borderStyle);
 		}
 		private void UpdateLayout() {
 			LayoutControls(ClientRectangle);

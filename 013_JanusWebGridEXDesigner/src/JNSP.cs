@@ -445,7 +445,7 @@ namespace Janus.Web.GridEX.Designer
 		{
 			if (this.themePainter != null)
 			{
-				this.themePainter.aep();
+				this.themePainter.Dispose();
 				this.themePainter = null;
 			}
 			this.themed = false;
@@ -524,7 +524,7 @@ namespace Janus.Web.GridEX.Designer
 							sortOrder = item.xt.SortOrder;
 							break;
 					}
-					this.themePainter.a(graphics, bounds, item, style.aes(this.Font), item.b(), item.yb, item.yc, sortOrder, item.a(this.C()), style, format, style.a());
+					this.themePainter.PaintHeader(graphics, bounds, item, style.aes(this.Font), item.b(), item.yb, item.yc, sortOrder, item.a(this.C()), style, format, style.a());
 					// Selector columns get a check box drawn over the themed header, and it is
 					// always passed as unchecked.
 					if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.xt != null && item.xt.ActAsSelector && item.xt.UseHeaderSelector)
@@ -572,7 +572,7 @@ namespace Janus.Web.GridEX.Designer
 				num2--;
 				num4++;
 			}
-			bounds = Janus.Web.GridEX.Designer.Internal.JNSAC.a(graphics, pen, new Rectangle(num, num2, num3, num4));
+			bounds = PaintHelper.DrawFlatBorder(graphics, pen, new Rectangle(num, num2, num3, num4));
 			return bounds;
 		}
 		/// <summary>
@@ -891,7 +891,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.NoWrap;
 			}
-			Janus.Web.GridEX.Designer.Internal.JNSAC.a(graphics, style.a(), text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.aes(this.Font), this.RightToLeft == RightToLeft.Yes);
+			PaintHelper.DrawImageAndText(graphics, style.a(), text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.aes(this.Font), this.RightToLeft == RightToLeft.Yes);
 		}
 		/// <summary>
 		/// Zero-sized items are skipped before any style is resolved, so no aeu() is needed on that
@@ -917,12 +917,12 @@ namespace Janus.Web.GridEX.Designer
 					// classic drawing compares the row objects themselves.
 					if (item.xu.GridEXRow != null && item.xu.GridEXRow.a() != null && this.currentRow != null && item.xu.GridEXRow.a() == this.currentRow.a())
 					{
-						Janus.Web.GridEX.Designer.Internal.JNSAH.a(graphics, this.GetImage(12), rectangle, this.themePainter.h);
+						Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.h);
 					}
 				}
 				else if (item.xu.GridEXRow != null && item.xu.GridEXRow == this.currentRow)
 				{
-					Janus.Web.GridEX.Designer.Internal.JNSAH.a(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
+					Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
 				}
 			}
 			paintGridEXFormatStyle.aeu();
@@ -1001,7 +1001,7 @@ namespace Janus.Web.GridEX.Designer
 				{
 					if (base.a(Janus.Win.Appearance.ThemedArea.Headers))
 					{
-						this.themePainter.a(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.None, null, style, null, null);
+						this.themePainter.PaintHeader(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.None, null, style, null, null);
 						return true;
 					}
 					return false;

@@ -1382,20 +1382,20 @@ namespace Janus.Web.GridEX.Designer
                         // Both ends are mixed with BaseBackColor, the start by BlendValue and the
                         // end by BlendGradientValue, and are then passed to JNSAC.a with alpha and
                         // the back alpha mode.
-                        backgroundBrush = JNSAC.a(this.BlendColors(BaseBackColor, backColor, BlendValue), this.BlendColors(BaseBackColor, backColorGradient, BlendGradientValue), rect, backgroundGradientMode, alpha, backColorAlphaMode);
+                        backgroundBrush = PaintHelper.CreateBackgroundBrush(this.BlendColors(BaseBackColor, backColor, BlendValue), this.BlendColors(BaseBackColor, backColorGradient, BlendGradientValue), rect, backgroundGradientMode, alpha, backColorAlphaMode);
                     }
                 }
                 else if (BlendValue != 0 && !backColor.IsEmpty)
                 {
                     // Solid fill with a blend: the back colour is mixed with BaseBackColor by
                     // BlendValue.
-                    backgroundBrush = JNSAC.a(this.BlendColors(BaseBackColor, backColor, BlendValue), alpha, backColorAlphaMode);
+                    backgroundBrush = PaintHelper.CreateBrush(this.BlendColors(BaseBackColor, backColor, BlendValue), alpha, backColorAlphaMode);
                 }
                 else
                 {
                     // No blend or no back colour: the back colour is passed as is, even when it is
                     // Empty.
-                    backgroundBrush = JNSAC.a(backColor, alpha, backColorAlphaMode);
+                    backgroundBrush = PaintHelper.CreateBrush(backColor, alpha, backColorAlphaMode);
                 }
             }
             return backgroundBrush;
@@ -1485,7 +1485,7 @@ namespace Janus.Web.GridEX.Designer
             {
                 if (foreBrush == null)
                 {
-                    foreBrush = JNSAC.a(foreColor, alpha, foreColorAlphaMode);
+                    foreBrush = PaintHelper.CreateBrush(foreColor, alpha, foreColorAlphaMode);
                 }
                 return foreBrush;
             }

@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX.Designer.Design
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    using Janus.Web.Data;
+    using Janus.Data;
 
     [EditorBrowsable(EditorBrowsableState.Advanced)]
     public class FilterConditionEditor : UITypeEditor

@@ -9,7 +9,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Janus.Web.GridEX;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Globalization;
 
 namespace Janus.Web.GridEX.Designer.Design

@@ -14,7 +14,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.Designer.Internal;
@@ -854,21 +854,21 @@ namespace Janus.Web.GridEX.Designer
 			TextAlignment headerAlignment = TextAlignment.Empty;
 			if (headerAlignment == TextAlignment.Empty)
 			{
-				stringFormat.Alignment = JNSAC.b(formatStyle.TextAlignment);
+				stringFormat.Alignment = PaintHelper.GetHorizontalAlignment(formatStyle.TextAlignment);
 			}
 			else
 			{
-				stringFormat.Alignment = JNSAC.b(headerAlignment);
+				stringFormat.Alignment = PaintHelper.GetHorizontalAlignment(headerAlignment);
 			}
 			stringFormat.Trimming = StringTrimming.EllipsisCharacter;
 			TextAlignment headerAlignment2 = TextAlignment.Empty;
 			if (headerAlignment2 == TextAlignment.Empty)
 			{
-				stringFormat.LineAlignment = JNSAC.a(formatStyle.LineAlignment);
+				stringFormat.LineAlignment = PaintHelper.GetLineAlignment(formatStyle.LineAlignment);
 			}
 			else
 			{
-				stringFormat.LineAlignment = JNSAC.a(headerAlignment2);
+				stringFormat.LineAlignment = PaintHelper.GetLineAlignment(headerAlignment2);
 			}
 			stringFormat.FormatFlags = (StringFormatFlags.FitBlackBox | StringFormatFlags.LineLimit);
 			return stringFormat;

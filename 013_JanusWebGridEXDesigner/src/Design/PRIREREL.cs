@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX.Designer.Design
     using System.ComponentModel;
     using System.Windows.Forms;
 
-    using Janus.Web.Data;
+    using Janus.Data;
 
     using Janus.Web.GridEX.Designer.Internal;
     using Janus.Web.GridEX.Designer.EditControls;

@@ -12,7 +12,7 @@ using System.ComponentModel.Design;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Designer;
 using Janus.Web.GridEX.Designer.Internal;

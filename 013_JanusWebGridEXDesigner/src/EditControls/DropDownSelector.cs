@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					{
 						// The first item for which JNSAC.a returns zero wins, so duplicates
 						// resolve to the lowest index.
-						if (JNSAC.a(this.items[i], value, (IComparer)null, true) == 0)
+						if (PaintHelper.CompareValues(this.items[i], value, (IComparer)null, true) == 0)
 						{
 							this.selectedIndex = i;
 							return;

@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Designer;
 using Janus.Web.GridEX;
 

@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 	/// <summary>
 	/// Summary description for TranslucentFeedbackDrawer.
 	/// </summary>
-	internal class TranslucentFeedbackDrawer : FeedbackDrawer
+	internal class JNSAG : JNSY
 	{
 		/// <summary>
 		/// Becomes true once Move has drawn the image, so the next Move restores lastPosition;
@@ -44,14 +44,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// </summary>
 		private IntPtr arrowsBitmap;
 
-		public TranslucentFeedbackDrawer(Graphics g, GridEXItem item, int width, int height)
+		public JNSAG(Graphics g, JNSAL item, int width, int height)
 		{
 			this.Initialize(g, item, width, height);
 		}
 
-		private void Initialize(Graphics g, GridEXItem item, int width, int height)
+		private void Initialize(Graphics g, JNSAL item, int width, int height)
 		{
-			this.gridEXItem = item;
+			this.pg = item;
 
 			// Only the size is used; the origin is always zero.
 			headerRect = new Rectangle(0,0,width, height);
@@ -88,7 +88,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 				hdcTemp = NativeMethods.GetDC(IntPtr.Zero);
 				// Top-left of the image on screen. For example, a cursor at (500,300) with xpos
 				// (20,8) gives (480,292).
-				Point pt = new Point(x - this.xpos.X, y - this.xpos.Y);
+				Point pt = new Point(x - this.pk.X, y - this.pk.Y);
 
 				header = NativeMethods.CreateCompatibleDC(hdcTemp);
 

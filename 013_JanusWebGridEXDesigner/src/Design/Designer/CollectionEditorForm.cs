@@ -21,11 +21,9 @@ using System.Drawing.Design;
 using Microsoft.Win32;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.GridEX.Summaries;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Designer.Design;
-using Janus.Web.GridEX.Designer.TypeConverters;
 using Janus.Web.GridEX.Designer.Internal;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer

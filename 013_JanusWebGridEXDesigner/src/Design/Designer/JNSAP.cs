@@ -18,7 +18,6 @@ using System.Windows.Forms;
 
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.GridEX.Design.Editors;
 using Janus.Web.GridEX.EditControls;
 
 using Janus.Web.GridEX.Designer.Internal;
@@ -379,13 +378,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXFormatStyle sCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 7, 7);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 7, 7);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXStoredFilterCollection fCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, fCollection), 13, 13);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, fCollection), 13, 13);
 			return node;
         }
 
@@ -408,13 +407,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXGroupHeaderTotalCollection sCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 9, 9);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 9, 9);
 			return node;
 		}
 
         private TreeNode BuildNode(GridEXDropDown dropDown)
         {
-            TreeNode node = new TreeNode(JNSAC.Id(grid, dropDown), 14, 14);
+            TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, dropDown), 14, 14);
             node.Nodes.Add(this.CreateNode(dropDown.Columns));
             node.Nodes.Add(this.CreateNode(dropDown.ColumnSets));
             node.Nodes.Add(this.CreateNode(dropDown.FormatConditions));
@@ -428,7 +427,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			try
 			{
-				TreeNode node = new TreeNode(JNSAC.Id((GridEX) rootTable, grid), 3, 3);
+				TreeNode node = new TreeNode(PaintHelper.GetObjectReference((GridEX) rootTable, grid), 3, 3);
 
 				// Without a root table a placeholder node with no Tag is added, so selecting it
 				// clears the page.
@@ -516,7 +515,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// </summary>
 		private TreeNode BuildNode(GridEXTable rootTable)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, rootTable), 4, 4);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, rootTable), 4, 4);
 			node.Nodes.Add(this.CreateNode(rootTable.Columns));
 			node.Nodes.Add(this.CreateNode(rootTable.ColumnSets));
 			node.Nodes.Add(this.CreateNode(rootTable.FormatConditions));
@@ -533,13 +532,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXFormatStyleCollection sCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 7, 7);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 7, 7);
 			return node;
         }
 
         private TreeNode BuildNode(GridEXDropDownCollection sCollection)
         {
-            TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 14, 14);
+            TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 14, 14);
             // Each entry goes through CreateNode, which gives it the drop-down subtree.
             foreach (object d in sCollection)
                 node.Nodes.Add(this.CreateNode(d));                
@@ -548,43 +547,43 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXColumnCollection cCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, cCollection), 5, 5);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, cCollection), 5, 5);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXColumnSetCollection csCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, csCollection), 6, 6);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, csCollection), 6, 6);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXFormatConditionCollection fcCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, fcCollection), 13, 13);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, fcCollection), 13, 13);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXSortKeyCollection srCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, srCollection), 8, 8);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, srCollection), 8, 8);
 			return node;
 		}
 
         private TreeNode BuildNode(GridEXCustomGroupCollection gCollection)
         {
-            TreeNode node = new TreeNode(JNSAC.Id(grid, gCollection), 9, 9);
+            TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, gCollection), 9, 9);
             return node;
         }
 
 		private TreeNode BuildNode(GridEXGroupCollection gCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, gCollection), 9, 9);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, gCollection), 9, 9);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXChildTableCollection childTables)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, childTables), 10, 10);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, childTables), 10, 10);
 			// Each child table is built by the GridEXTable overload, which repeats this for its
 			// own children.
 			foreach (object table in childTables)
