@@ -14,8 +14,6 @@ using System.Security;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Janus.Data;
-using Janus.Win;
-using Janus.Win.Appearance;
 using Janus.Windows.GridEX.Design;
 using Janus.Windows.GridEX.Internal;
 namespace Janus.Web.GridEX.Designer
@@ -572,7 +570,7 @@ namespace Janus.Web.GridEX.Designer
 				num2--;
 				num4++;
 			}
-			bounds = PaintHelper.DrawFlatBorder(graphics, pen, new Rectangle(num, num2, num3, num4));
+			bounds = Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawFlatBorder(graphics, pen, new Rectangle(num, num2, num3, num4));
 			return bounds;
 		}
 		/// <summary>
@@ -891,7 +889,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.NoWrap;
 			}
-			PaintHelper.DrawImageAndText(graphics, style.a(), text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.aes(this.Font), this.RightToLeft == RightToLeft.Yes);
+			Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawImageAndText(graphics, style.a(), text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.aes(this.Font), this.RightToLeft == RightToLeft.Yes);
 		}
 		/// <summary>
 		/// Zero-sized items are skipped before any style is resolved, so no aeu() is needed on that
@@ -999,7 +997,7 @@ namespace Janus.Web.GridEX.Designer
 				Janus.Web.GridEX.Designer.Internal.LayoutItemType itemType = item.xy;
 				if (itemType == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 				{
-					if (base.a(Janus.Win.Appearance.ThemedArea.Headers))
+					if (base.a(ThemedArea.Headers))
 					{
 						this.themePainter.PaintHeader(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.None, null, style, null, null);
 						return true;
@@ -1059,7 +1057,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void E()
 		{
-			if (this.cm != null && base.a(Janus.Win.Appearance.ThemedArea.All))
+			if (this.cm != null && base.a(ThemedArea.All))
 			{
 				if (!this.themed)
 				{

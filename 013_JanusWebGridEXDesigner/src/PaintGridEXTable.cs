@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX.Designer
 			PaintGridEXFormatStyle vFormatStyle = JNSP.ga.c(table);
 			// The height is the larger of the font-derived value and f().Height, plus 2, then 2
 			// more; for values 14 and 16 that gives max(16, 18) + 2 = 20.
-			vHeight = PaintHelper.Round(vFormatStyle.aes(JNSP.ga.Font).GetHeight(graphics)) + 2;
+			vHeight = Janus.Web.GridEX.Designer.Internal.PaintHelper.Round(vFormatStyle.aes(JNSP.ga.Font).GetHeight(graphics)) + 2;
 			if (vHeight < JNSP.ga.f().Height + 2)
 			{
 				vHeight = JNSP.ga.f().Height + 2;
@@ -437,12 +437,12 @@ namespace Janus.Web.GridEX.Designer
 					if (JNSP.ga != null)
 					{
 						vFormatStyle = JNSP.ga.b(table);
-						vPen = PaintHelper.CreateDottedPen(PaintGridEXTable.GetGridLineColor(table), vFormatStyle.BackColor);
+						vPen = Janus.Web.GridEX.Designer.Internal.PaintHelper.CreateDottedPen(PaintGridEXTable.GetGridLineColor(table), vFormatStyle.BackColor);
 						vFormatStyle.aeu();
 					}
 					else
 					{
-						vPen = PaintHelper.CreateDottedPen(PaintGridEXTable.GetGridLineColor(table), System.Drawing.SystemColors.Window);
+						vPen = Janus.Web.GridEX.Designer.Internal.PaintHelper.CreateDottedPen(PaintGridEXTable.GetGridLineColor(table), System.Drawing.SystemColors.Window);
 					}
 				}
 			}

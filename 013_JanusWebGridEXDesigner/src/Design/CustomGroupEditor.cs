@@ -16,12 +16,12 @@ namespace Janus.Web.GridEX.Designer.Design
 	/// <summary>
 	/// Pairs a value with display text; ToString returns the text, so lists show the name.
 	/// </summary>
-	internal class ValueDisplayItem
+	internal class ComboItem
 	{
 		private object value;
 		private string display;
 
-		internal ValueDisplayItem(object obj, string name)
+		internal ComboItem(object obj, string name)
 		{
 			this.value = obj;
 			this.display = name;

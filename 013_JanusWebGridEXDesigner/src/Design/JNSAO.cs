@@ -935,7 +935,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			r.Width -= 1;
 			r.Height -= 1;
 
-			Brush b = new SolidBrush(PaintHelper.BlendColors(Color.White, SystemColors.Control, 0.75f));
+			Brush b = new SolidBrush(Janus.Web.GridEX.Designer.Internal.PaintHelper.BlendColors(Color.White, SystemColors.Control, 0.75f));
 			graph.FillRectangle(b, r);
 			b.Dispose();
 			b = null;

@@ -67,7 +67,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			// further 4-pixel inset on every side. A 100x24 control therefore gives a 92x24 line
 			// area and an 84x16 text area.
 			r.Inflate(-4, 0);
-			PaintHelper.DrawFlatBorder(e.Graphics, SystemPens.ControlDark, r);
+			Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawFlatBorder(e.Graphics, SystemPens.ControlDark, r);
 			r.Inflate(-4, -4);
 			
 			b = null;

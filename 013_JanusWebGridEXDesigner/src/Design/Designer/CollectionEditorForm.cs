@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 			for (int i = 0; i < _objects.Count; i++)
 			{
-				listViewObjects.Items.Add(new ListBoxItem(_objects[i],
+				listViewObjects.Items.Add(new ComboItem(_objects[i],
 					GetDescription(i, _objects[i])));
 			}
 		}
@@ -1057,7 +1057,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			if (listViewObjects.SelectedItem != null)
 			{
 				int index = listViewObjects.SelectedIndex;
-				_objects.Remove (((ListBoxItem) listViewObjects.SelectedItem).Object);
+				_objects.Remove (((ComboItem) listViewObjects.SelectedItem).Value);
 				UpdateListView();
 				if (index < listViewObjects.Items.Count)
 				{
@@ -1115,7 +1115,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// </summary>
 		private void CreateAndEditSelectedObjectValueList ()
 		{
-			GridEXColumn column = (GridEXColumn) ((ListBoxItem) listViewObjects.SelectedItem).Object;
+			GridEXColumn column = (GridEXColumn) ((ComboItem) listViewObjects.SelectedItem).Value;
 			ValueListDesigner valueListDesigner = new ValueListDesigner();
 			valueListDesigner.SetValueList(column.ValueList, column.Type);
 			valueListDesigner.ShowDialog();
@@ -1658,7 +1658,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			if (listViewObjects.SelectedIndex == -1)
 				this.propertyGrid.SelectedObject = null;
 			else
-				this.propertyGrid.SelectedObject = ((ListBoxItem) listViewObjects.SelectedItem).Object;
+				this.propertyGrid.SelectedObject = ((ComboItem) listViewObjects.SelectedItem).Value;
 			
 			OnSelectedObjectChanged (EventArgs.Empty);			
 		}
@@ -1789,7 +1789,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				Rectangle box = new Rectangle (x, e.Bounds.Y, e.Bounds.Right - x, e.Bounds.Height);
 				Brush brush = new SolidBrush(e.ForeColor);
 
-				e.Graphics.DrawString(((ListBoxItem) listViewObjects.Items[e.Index]).Text,
+				e.Graphics.DrawString(((ComboItem) listViewObjects.Items[e.Index]).Display,
 					listViewObjects.Font, brush, box, format);
 
 				brush.Dispose();

@@ -165,7 +165,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			ArrayList list = new ArrayList();
 			// First entry carries no layout, so choosing it in the combo is ignored by the
 			// selection handler.
-			list.Add(new JNSAB(null, StringDecoder.Decode("ᒑᓗᓘᓗᓎᒒ")));
+			list.Add(new ComboItem(null, StringDecoder.Decode("ᒑᓗᓘᓗᓎᒒ")));
 			
 			// Add Each Layout, and child Layouts recursivly
 			object existing = null;
@@ -177,7 +177,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			cbLayoutSelect.DataSource = list;
 			foreach (object item in cbLayoutSelect.Items)
 			{
-				existing = ((JNSAB) item).JNSAM;
+				existing = ((ComboItem) item).Value;
 				if (existing != null && existing is GridEXLayout && (GridEXLayout) existing == grid.CurrentLayout)
 				{
 					cbLayoutSelect.SelectedItem = item;
@@ -193,7 +193,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				// Indents three spaces per nesting level: a child of a root layout (depth 1)
 				// starts with 3 spaces, a grandchild with 6. The index is the position within its
 				// own parent collection, not in the flat list.
-				list.Add(new JNSAB(layout, new string(' ', depth * 3) + GetLayoutText(layouts.IndexOf(layout), layout)));
+				list.Add(new ComboItem(layout, new string(' ', depth * 3) + GetLayoutText(layouts.IndexOf(layout), layout)));
 				AddLayouts(list, layout.ChildLayouts, depth + 1);				
 			}
 		}
@@ -993,7 +993,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			if (this.cbLayoutSelect.SelectedItem != null)
 			{
-				object existing = ((JNSAB) this.cbLayoutSelect.SelectedItem).JNSAM;
+				object existing = ((ComboItem) this.cbLayoutSelect.SelectedItem).Value;
 
 				// Only entries that carry a layout switch layouts; the first, layout-less entry
 				// does nothing.
