@@ -15,7 +15,7 @@ using Janus.Windows.GridEX;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-	public class BuiltInTextsPage : UserControl, IGridEXDesignerItem
+	public class BuiltInTextsPage : UserControl, JNSB
 	{
         private Janus.Windows.GridEX.GridEX grid;
         private Container components = null;
@@ -148,7 +148,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		#region IGridEXDesignerItem Members
 
-		object IGridEXDesignerItem.SelectedObject
+		object JNSB.SelectedObject
 		{
 			get
 			{
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				DataChanged(this, e);
 		}
 
-		bool IGridEXDesignerItem.CommitChanges()
+		bool JNSB.CommitChanges()
 		{
 			// Called before any rows are read, so edits made in the grid are in the table when
 			// they are copied.
@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			return true;
 		}
 
-		Image IGridEXDesignerItem.ItemImage
+		Image JNSB.ItemImage
 		{
 			get
 			{
@@ -216,7 +216,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// Handlers are stored in the control's Events list under a private static key, and the
 		/// matching lookup uses the same key.
 		/// </summary>
-		event EventHandler IGridEXDesignerItem.SelectedObjectChanged
+		event EventHandler JNSB.SelectedObjectChanged
 		{
 			add
 			{
@@ -228,7 +228,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 		
-		event EventHandler IGridEXDesignerItem.RefreshTree
+		event EventHandler JNSB.RefreshTree
 		{
 			add
 			{
@@ -258,7 +258,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				DisableCancel(this, e);
 		}
 
-		bool IGridEXDesignerItem.Support(ToolbarOptions option)
+		bool JNSB.Support(ToolbarOptions option)
 		{
 			return false;
 		}

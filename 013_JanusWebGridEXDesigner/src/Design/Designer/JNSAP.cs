@@ -790,7 +790,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 	                }
 	                else
 	                {
-	                    this.CurrentPage = new JNSQ();
+	                    this.CurrentPage = new CollectionEditorForm();
 	                }
 
 	                ShowCurrentPage();

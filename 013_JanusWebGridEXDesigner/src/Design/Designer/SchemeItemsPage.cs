@@ -18,7 +18,7 @@ using System.Data;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
 {
-	public partial class SchemeItemsPage : System.Windows.Forms.UserControl, ISelectableObjectDataPoster
+	public partial class SchemeItemsPage : System.Windows.Forms.UserControl, JNSB
 	{
 		/// <summary>
 		/// The list being edited. It must implement IDesignerSchemeItemsList and be one of the four
@@ -135,7 +135,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		}
 
 		#region ISelectableObjectDataPoster Members
-		object ISelectableObjectDataPoster.SelectedObject
+		object JNSB.SelectedObject
 		{
 			get
 			{
@@ -194,12 +194,12 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			return true;
 		}
 
-		bool ISelectableObjectDataPoster.CommitChanges()
+		bool JNSB.CommitChanges()
 		{
 			return this.CommitChanges();
 		}
 
-		System.Drawing.Image ISelectableObjectDataPoster.ItemImage
+		System.Drawing.Image JNSB.ItemImage
 		{
 			get
 			{
@@ -213,7 +213,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// Handlers are kept in the component's EventHandlerList under a static key instead of in a
 		/// field. RefreshTree reads them back with the same key.
 		/// </summary>
-		event System.EventHandler ISelectableObjectDataPoster.SelectedObjectChanged {
+		event System.EventHandler JNSB.SelectedObjectChanged {
 			add {
 				this.Events.AddHandler( EVENT_SELECTED_OBJECT_CHANGED, value );
 			}
@@ -222,7 +222,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 		}
 
-		event System.EventHandler ISelectableObjectDataPoster.RefreshTree
+		event System.EventHandler JNSB.RefreshTree
 		{
 			add
 			{
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// <summary>
 		/// Returns false for every toolbar option.
 		/// </summary>
-		bool ISelectableObjectDataPoster.Support(ToolbarOptions option)
+		bool JNSB.Support(ToolbarOptions option)
 		{
 			return false;
 		}
