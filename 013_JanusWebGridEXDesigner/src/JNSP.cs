@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX.Designer
 	/// Settings are kept in private fields behind short-named getter and setter pairs, and most
 	/// setters write only when the value actually changes.
 	/// </summary>
-	internal class JNSP : JNSE, Janus.Web.GridEX.Designer.Internal.JNSO
+	internal class JNSP : BorderedScrollControl, Janus.Web.GridEX.Designer.Internal.JNSO
 	{
 		/// <summary>
 		/// Every constructor overwrites this, so it always refers to the most recently created
@@ -505,7 +505,7 @@ namespace Janus.Web.GridEX.Designer
 		{
 			try
 			{
-				if (this.themePainter != null && base.a(ThemedArea.Headers))
+				if (this.themePainter != null && base.IsThemed(ThemedArea.Headers))
 				{
 					SortOrder sortOrder = SortOrder.None;
 					StringFormat format = item.a(style);
@@ -975,12 +975,12 @@ namespace Janus.Web.GridEX.Designer
 			}
 			// Flat headers hand drawing to the painters shown, in a 7-pixel-wide box: -1 for
 			// ascending and 1 for descending. Nothing is drawn when cm is null.
-			if (this.cm != null)
+			if (this.controlStyle != null)
 			{
 				Rectangle arrowBounds = new Rectangle(x, bounds.Top, 7, bounds.Height + 1);
 				if (sortOrder == SortOrder.Ascending)
 				{
-					this.cm.a(graphics, arrowBounds, -1);
+					this.controlStyle.a(graphics, arrowBounds, -1);
 					return;
 				}
 				base.o().a(graphics, arrowBounds, 1);
@@ -997,7 +997,7 @@ namespace Janus.Web.GridEX.Designer
 				Janus.Web.GridEX.Designer.Internal.LayoutItemType itemType = item.xy;
 				if (itemType == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 				{
-					if (base.a(ThemedArea.Headers))
+					if (base.IsThemed(ThemedArea.Headers))
 					{
 						this.themePainter.PaintHeader(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.None, null, style, null, null);
 						return true;
@@ -1057,7 +1057,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void E()
 		{
-			if (this.cm != null && base.a(ThemedArea.All))
+			if (this.controlStyle != null && base.IsThemed(ThemedArea.All))
 			{
 				if (!this.themed)
 				{

@@ -672,7 +672,7 @@ namespace Janus.Web.GridEX.Designer
                 // The cast requires the owner to be a JNSE.
                 if (this.Owner != null)
                 {
-                    return ((JNSE)(this.Owner)).v();
+                    return ((BorderedScrollControl)(this.Owner)).GetBackColor();
                 }
                 return SystemColors.Window;
             }

@@ -25,7 +25,7 @@ using System.Windows.Forms.Design;
 
 namespace Janus.Web.GridEX.Designer.Design
 {
-	internal class JNSAO : JNSE
+	internal class JNSAO : BorderedScrollControl
 	{
 		#region Fields
 
@@ -109,7 +109,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			Graphics g = this.CreateGraphics();
 
 			this.layoutSource = PaintGridEXTable.a(this.table, g, this.m_gridPainter.a(this.table));
-			this.layoutSource.xs = this.h().Location;
+			this.layoutSource.xs = this.GetClientArea().Location;
 
 			// Calculate table width.
 			this.width = 0;
@@ -123,12 +123,12 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			this.d();
 
-			// Scrolling is enabled only when the headers are wider than h(). Otherwise _offset is
+			// Scrolling is enabled only when the headers are wider than GetClientArea(). Otherwise _offset is
 			// reset directly, which skips the setter's k().d call.
-			if (this.width > this.h().Width)
+			if (this.width > this.GetClientArea().Width)
 			{
-				this.k().e(6);
-				this.a(0, this.width, this.h().Width, this._offset);
+				this.GetHorizontalScrollBar().e(6);
+				this.a(0, this.width, this.GetClientArea().Width, this._offset);
 				this.b(true);
 			}
 			else
@@ -152,8 +152,8 @@ namespace Janus.Web.GridEX.Designer.Design
 				// Keeps the view from scrolling past either end of the table. With width 500 and
 				// h() 300 wide, 250 becomes 200 and -10 becomes 0; when width is smaller than h(),
 				// the first clamp goes negative and the second brings it back to 0.
-				if (value + this.h().Width > this.width)
-					value = this.width - this.h().Width;
+				if (value + this.GetClientArea().Width > this.width)
+					value = this.width - this.GetClientArea().Width;
 
 				if (value < 0)
 					value = 0;
@@ -161,7 +161,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				if (this._offset != value)
 				{
 					this._offset = value;
-					this.k().d(this._offset);
+					this.GetHorizontalScrollBar().d(this._offset);
 					this.Invalidate();
 				}
 			}
@@ -250,10 +250,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			switch (scrollCode)
 			{
 				case 2:
-					this.offset = this.k().f();
+					this.offset = this.GetHorizontalScrollBar().f();
 					break;
 				case 3:
-					this.offset = this.k().f();
+					this.offset = this.GetHorizontalScrollBar().f();
 					break;
 			}
 		}
@@ -382,12 +382,12 @@ namespace Janus.Web.GridEX.Designer.Design
 					ResourceCultureManager.get("GridEXDesigner_LayoutDragColumnStripe_Message"),
 					this.Font,
 					SystemBrushes.ControlDark,
-					this.h(),
+					this.GetClientArea(),
 					drawFormat);
 				drawFormat.Dispose();
 			}
 
-			base.a(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
+			base.DrawBorder(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
 		}
 
 		private Janus.Web.GridEX.Designer.Internal.JNSAK a(Point p)
@@ -444,9 +444,9 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (this.dragData.b != -1)
 			{
 				// DrawReversibleLine inverts pixels, so drawing the old line again erases it. Both
-				// lines run in screen coordinates from the header's top to the bottom of h().
+				// lines run in screen coordinates from the header's top to the bottom of GetClientArea().
 				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
-				Point bottom = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+				Point bottom = this.PointToScreen(new Point(this.dragData.b, GetClientArea().Bottom));
 				ControlPaint.DrawReversibleLine(top, bottom, System.Drawing.Color.Black);
 			}
 
@@ -455,7 +455,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			dragData.b = x;
 
 			Point startPosition = this.PointToScreen(new Point(dragData.b, r.Top));
-			Point endPosition = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+			Point endPosition = this.PointToScreen(new Point(this.dragData.b, GetClientArea().Bottom));
 			ControlPaint.DrawReversibleLine(startPosition, endPosition, System.Drawing.Color.Black);
 		}
 
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (dragData.b != -1)
 			{
 				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
-				Point bottom = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+				Point bottom = this.PointToScreen(new Point(this.dragData.b, GetClientArea().Bottom));
 				ControlPaint.DrawReversibleLine(top, bottom, System.Drawing.Color.Black);
 			}
 
@@ -690,18 +690,18 @@ namespace Janus.Web.GridEX.Designer.Design
 								indicator.Move();
 							}
 						}
-						else if (cp.X > this.h().Right - JNSAO.padding)
+						else if (cp.X > this.GetClientArea().Right - JNSAO.padding)
 						{
-							// The new offset is capped so the table's end meets h().Right. With
-							// width 1000, h().Right 400 and offset 560, 640 is capped to 600.
+							// The new offset is capped so the table's end meets GetClientArea().Right. With
+							// width 1000, GetClientArea().Right 400 and offset 560, 640 is capped to 600.
 							int width = PaintGridEXTable.adn(target.xo);
-							if (width - offset > this.h().Right)
+							if (width - offset > this.GetClientArea().Right)
 							{
 								this.indicator.EraseArrows();
 								this.indicator.EraseHeader();
 								int newOffset = offset + 10 * JNSAO.padding;
-								if (width - newOffset < this.h().Right)
-									newOffset = width - this.h().Right;
+								if (width - newOffset < this.GetClientArea().Right)
+									newOffset = width - this.GetClientArea().Right;
 
 								this.offset = newOffset;
 								this.Update();
@@ -779,8 +779,8 @@ namespace Janus.Web.GridEX.Designer.Design
 							{
 								if (drawRect.X < 0)
 									drawRect.X = 0;
-								if (drawRect.X > this.h().Right)
-									drawRect.X = this.h().Right;
+								if (drawRect.X > this.GetClientArea().Right)
+									drawRect.X = this.GetClientArea().Right;
 								drawRect.Location = this.PointToScreen(drawRect.Location);
 								indicator.DrawArrows(drawRect);
 							}
@@ -886,8 +886,8 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		/// <summary>
 		/// Maps a layout rectangle to control coordinates, subtracting offset only when flag is
-		/// set. Right-to-left, x is mirrored within the larger of width and h().Width from
-		/// h().Left, plus ch. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
+		/// set. Right-to-left, x is mirrored within the larger of width and GetClientArea().Width from
+		/// GetClientArea().Left, plus ch. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
 		/// 300 plus ch.
 		/// </summary>
 		private Rectangle a(Rectangle r, bool flag)
@@ -902,15 +902,15 @@ namespace Janus.Web.GridEX.Designer.Design
 			{
 				// Calculate table width.
 				int tableWidth = 0;
-				if (width < this.h().Width)
+				if (width < this.GetClientArea().Width)
 				{
-					Rectangle rr = this.h();
+					Rectangle rr = this.GetClientArea();
 					tableWidth = rr.Width;
 				}
 				else
 					tableWidth = width;
 
-				tableWidth += this.h().Left;
+				tableWidth += this.GetClientArea().Left;
 				int left = tableWidth - r.Right;
 
 				left += this.ch;

@@ -3,7 +3,7 @@
  * instead of scrolling the panel. Selection and change notifications from the editor are raised
  * again with this control as sender. A label click or a newly selected condition scrolls the
  * matching control into view. Whenever the editor or this control is resized, UpdateScrollBars
- * compares the editor's padded size with the rectangle from base.h(). The horizontalOffset and
+ * compares the editor's padded size with the rectangle from base.GetClientArea(). The horizontalOffset and
  * verticalOffset fields are shared by the offset setters, EnsureControlVisible and the scroll bar
  * callback.
  */
@@ -18,7 +18,7 @@ using Janus.Web.GridEX.Designer.Design;
 
 namespace Janus.Web.GridEX.Designer.EditControls
 {	
-	internal class FilterConditionScrollPanel : JNSE
+	internal class FilterConditionScrollPanel : BorderedScrollControl
 	{
 		private JNSU filterEditor;
 		private System.Windows.Forms.Panel editorPanel;
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			editorPanel.Controls.Add(filterEditor);
 			Controls.Add(editorPanel);
 			this.b(ThemedArea.None);
-			this.cm.a(ButtonAppearance.Light3D);
+			this.controlStyle.a(ButtonAppearance.Light3D);
 		}
 
 		private void filterEditor_LabelClick(object sender, EventArgs e)
@@ -190,7 +190,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 			if (this.editorPanel != null)
 			{
-				this.editorPanel.Bounds = base.h();
+				this.editorPanel.Bounds = base.GetClientArea();
 			}
 
 			this.UpdateScrollBars();
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-            base.a(e.Graphics, null);
+            base.DrawBorder(e.Graphics, null);
 		}
 		#endregion
 
@@ -238,12 +238,12 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			}
 
 			Rectangle rectangle = this.EditorBounds;
-			Rectangle rectangle2 = base.h();
+			Rectangle rectangle2 = base.GetClientArea();
 
 			if (rectangle.Width > rectangle2.Width)
 			{
 				this.b(true);
-				this.a(0, this.EditorBounds.Width, base.h().Width, this.horizontalOffset);
+				this.a(0, this.EditorBounds.Width, base.GetClientArea().Width, this.horizontalOffset);
 			}
 			else
 			{
@@ -254,7 +254,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			if (rectangle.Height > rectangle2.Height)
 			{
 				this.a(true);
-				this.b(0, this.EditorBounds.Height, base.h().Height, this.verticalOffset);
+				this.b(0, this.EditorBounds.Height, base.GetClientArea().Height, this.verticalOffset);
 			}
 			else
 			{
@@ -279,8 +279,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					value = 0;
 				}
 
-				this.k().d(value);
-				this.horizontalOffset = this.k().f();
+				this.GetHorizontalScrollBar().d(value);
+				this.horizontalOffset = this.GetHorizontalScrollBar().f();
 				this.filterEditor.Left = -(this.horizontalOffset - 2);
 			}
 		}
@@ -299,8 +299,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					value = 0;
 				}
 
-				this.l().d(value);
-				this.verticalOffset = this.l().f();
+				this.GetVerticalScrollBar().d(value);
+				this.verticalOffset = this.GetVerticalScrollBar().f();
 				this.filterEditor.Top = -(this.verticalOffset - 4);
 			}
 		}
@@ -315,12 +315,12 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			{
 				case 2:
 				case 3:
-					this.ScrollOffsetX = this.k().f();
+					this.ScrollOffsetX = this.GetHorizontalScrollBar().f();
 					break;
 
 				case 0:
 				case 1:
-					this.ScrollOffsetY = this.l().f();
+					this.ScrollOffsetY = this.GetVerticalScrollBar().f();
 					break;
 			}
 		}
