@@ -5,7 +5,7 @@
  * flags, size or right-to-left reading runs LayoutControls. It shrinks the bounds by the border
  * width, decides which bars show, positions them, and calls OnClientResize when the leftover
  * rectangle differs from the stored one. Scroll bar events reach OnScrollBarScroll as one of four
- * codes, and the mouse wheel moves the vertical bar. The JNSAA style object is shared with both
+ * codes, and the mouse wheel moves the vertical bar. The ButtonVisualStyle style object is shared with both
  * bars and colors the horizontal panel.
  */
 using System;
@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal int borderWidth;
 		private bool stateFlag;
-		internal JNSAA controlStyle;
+		internal ButtonVisualStyle controlStyle;
 
 		/// <summary>
 		/// InitializeComponents must run before UpdateLayout, because LayoutControls returns at
@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX.Designer
         void JNSD.OnControlStyleChanged()
         {
             // Invalidate(true) also repaints the scroll bars, which share the same style object.
-            this.horizontalPanel.BackColor = controlStyle.a();
+            this.horizontalPanel.BackColor = controlStyle.Control;
             this.Invalidate(true);
         }
         #endregion
@@ -116,7 +116,7 @@ namespace Janus.Web.GridEX.Designer
         /// </summary>
         private void InitializeComponents()
         {
-            this.controlStyle = new JNSAA(this);
+            this.controlStyle = new ButtonVisualStyle(this);
             this.verticalScrollBar = new JNSH(ScrollBarType.Vertical);
             this.verticalScrollBar.dz = this.controlStyle;
             this.horizontalScrollBar = new JNSH(ScrollBarType.Horizontal);
@@ -600,7 +600,7 @@ namespace Janus.Web.GridEX.Designer
 		#region Propiedades Públicas
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public JNSAA GetControlStyle() {
+		public ButtonVisualStyle GetControlStyle() {
 			return controlStyle;
 		}
 
@@ -608,12 +608,12 @@ namespace Janus.Web.GridEX.Designer
 		/// The style is stored before the try, so it is kept even if recoloring or passing it to
 		/// the bars throws; such exceptions are swallowed.
 		/// </summary>
-		internal void SetControlStyle(JNSAA value) {
+		internal void SetControlStyle(ButtonVisualStyle value) {
 			controlStyle = value;
 
             try
             {
-                this.horizontalPanel.BackColor = controlStyle.a();
+                this.horizontalPanel.BackColor = controlStyle.Control;
                 this.verticalScrollBar.dz = value;
                 this.horizontalScrollBar.dz = value;
             }
@@ -627,7 +627,7 @@ namespace Janus.Web.GridEX.Designer
 		protected override void OnSystemColorsChanged(EventArgs e) {
 			base.OnSystemColorsChanged (e);
 			if(controlStyle != null) {
-				controlStyle.adw();
+				controlStyle.Reset();
 				ClearBorderPen();
 			}
 		}

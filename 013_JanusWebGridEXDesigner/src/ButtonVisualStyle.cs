@@ -74,9 +74,9 @@ namespace Janus.Web.GridEX.Designer
 		/// May be null, and every use is guarded; it is told of style changes and supplies the idle
 		/// border pen for Flat and PopUp.
 		/// </summary>
-		internal GridEXImageButton owner;
+		internal JNSD owner;
 
-		internal ButtonVisualStyle(GridEXImageButton owner)
+		internal ButtonVisualStyle(JNSD owner)
 		{
 			this.owner = owner;
 		}
@@ -288,10 +288,10 @@ namespace Janus.Web.GridEX.Designer
 				// Each assignment runs that shade's setter and handler, so its pens and brushes
 				// are disposed and OnStyleChanged fires once for each shade that changed, before
 				// the calls below.
-				ControlDark = PaintHelper.Blend(Color.Black, control, 0.5f);
-				ControlDarkDark = PaintHelper.Blend(Color.Black, control, 0.75f);
+				ControlDark = PaintHelper.BlendColors(Color.Black, control, 0.5f);
+				ControlDarkDark = PaintHelper.BlendColors(Color.Black, control, 0.75f);
 				ControlLight = control;
-				ControlLightLight = PaintHelper.Blend(Color.White, control, 0.75f);
+				ControlLightLight = PaintHelper.BlendColors(Color.White, control, 0.75f);
 			}
 			// The checkered scroll-bar brush is built from control and controlLightLight, so it
 			// must be dropped here as well.
@@ -951,10 +951,10 @@ namespace Janus.Web.GridEX.Designer
 					case ButtonAppearance.Flat:
 					case ButtonAppearance.FlatBorderless:
 						brush = InvertedButtonSelectHighlightBrush;
-						bounds = PaintHelper.DrawBorder(graphics, FlatBorderPen, bounds);
+						bounds = PaintHelper.DrawFlatBorder(graphics, FlatBorderPen, bounds);
 						break;
 					case ButtonAppearance.Regular:
-						bounds = PaintHelper.DrawBorder(graphics, ControlDarkDarkPen, bounds);
+						bounds = PaintHelper.DrawFlatBorder(graphics, ControlDarkDarkPen, bounds);
 						break;
 					case ButtonAppearance.Light3D:
 					case ButtonAppearance.PopUp:
@@ -981,23 +981,23 @@ namespace Janus.Web.GridEX.Designer
 						// fill.
 						if (hot)
 						{
-							bounds = PaintHelper.DrawBorder(graphics, FlatBorderPen, bounds);
+							bounds = PaintHelper.DrawFlatBorder(graphics, FlatBorderPen, bounds);
 							brush = FlatHighlightBrush;
 						}
 						break;
 					case ButtonAppearance.Flat:
 						if (hot)
 						{
-							bounds = PaintHelper.DrawBorder(graphics, FlatBorderPen, bounds);
+							bounds = PaintHelper.DrawFlatBorder(graphics, FlatBorderPen, bounds);
 							brush = FlatHighlightBrush;
 						}
 						else if (owner != null)
 						{
-							bounds = PaintHelper.DrawBorder(graphics, owner.FlatBorderPen, bounds);
+							bounds = PaintHelper.DrawFlatBorder(graphics, owner.FlatBorderPen, bounds);
 						}
 						else
 						{
-							bounds = PaintHelper.DrawBorder(graphics, ControlDarkDarkPen, bounds);
+							bounds = PaintHelper.DrawFlatBorder(graphics, ControlDarkDarkPen, bounds);
 						}
 						break;
 					case ButtonAppearance.PopUp:
@@ -1007,11 +1007,11 @@ namespace Janus.Web.GridEX.Designer
 						}
 						else if (owner != null)
 						{
-							bounds = PaintHelper.DrawBorder(graphics, owner.FlatBorderPen, bounds);
+							bounds = PaintHelper.DrawFlatBorder(graphics, owner.FlatBorderPen, bounds);
 						}
 						else
 						{
-							bounds = PaintHelper.DrawBorder(graphics, ControlDarkDarkPen, bounds);
+							bounds = PaintHelper.DrawFlatBorder(graphics, ControlDarkDarkPen, bounds);
 						}
 						break;
 				}

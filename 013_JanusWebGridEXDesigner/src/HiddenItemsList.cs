@@ -350,7 +350,7 @@ namespace Janus.Web.GridEX.Designer
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e) {
 			// The client area is filled even when there is no preview or table.
-			e.Graphics.FillRectangle(controlStyle.f(), GetClientArea());
+			e.Graphics.FillRectangle(controlStyle.WindowBrush, GetClientArea());
 
             if (gridPreview != null && table != null)
             {

@@ -980,7 +980,7 @@ namespace Janus.Web.GridEX.Designer
 				Rectangle arrowBounds = new Rectangle(x, bounds.Top, 7, bounds.Height + 1);
 				if (sortOrder == SortOrder.Ascending)
 				{
-					this.controlStyle.a(graphics, arrowBounds, -1);
+					this.controlStyle.DrawVerticalArrow(graphics, arrowBounds, -1);
 					return;
 				}
 				base.o().a(graphics, arrowBounds, 1);

@@ -2,7 +2,7 @@
  * A custom-painted control that shows one value from an object array and lets the user pick
  * another from a context menu that opens below it on a left click. Items, SelectedIndex and
  * SelectedItem all share the selectedIndex field, where -1 means nothing is selected. Mouse events
- * keep the hot and pressed flags current, and each change repaints the control through the JNSAA
+ * keep the hot and pressed flags current, and each change repaints the control through the ButtonVisualStyle
  * renderer. A menu click writes its position back through SelectedIndex, which raises
  * SelectedIndexChanged.
  */
@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 	internal class DropDownSelector : Control, JNSD
 	{
-		private JNSAA renderer;
+		private ButtonVisualStyle renderer;
 
 		public DropDownSelector()
 		{
@@ -28,10 +28,10 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				ControlStyles.ResizeRedraw |
 				ControlStyles.AllPaintingInWmPaint |
 				ControlStyles.OptimizedDoubleBuffer, true);
-			this.renderer = new JNSAA(this);
+			this.renderer = new ButtonVisualStyle(this);
 		}
 
-		public JNSAA Renderer
+		public ButtonVisualStyle Renderer
 		{
 			get
 			{
@@ -161,12 +161,12 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			this.renderer.a(e.Graphics, this.ClientRectangle, this.hot, this.pressed);
+			this.renderer.DrawBackground(e.Graphics, this.ClientRectangle, this.hot, this.pressed);
 			Rectangle clientRectangle = this.ClientRectangle;
 			// This is the 10-pixel strip at the right edge. For a 100x20 client area it spans x 90
 			// to 100.
 			Rectangle rect = new Rectangle(clientRectangle.Right - 10, clientRectangle.Top, 10, clientRectangle.Height);
-			this.renderer.a(e.Graphics, rect, 1, this.pressed, this.hot, this.Enabled);
+			this.renderer.DrawVerticalArrow(e.Graphics, rect, 1, this.pressed, this.hot, this.Enabled);
 			// The text area is inset by 2 on each side and then loses 6 more in width. A 100x20
 			// area becomes 90x16 at (2,2). Text is centered vertically and does not wrap.
 			clientRectangle.Inflate(-2, -2);

@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			editorPanel.Controls.Add(filterEditor);
 			Controls.Add(editorPanel);
 			this.b(ThemedArea.None);
-			this.controlStyle.a(ButtonAppearance.Light3D);
+			this.controlStyle.Appearance = ButtonAppearance.Light3D;
 		}
 
 		private void filterEditor_LabelClick(object sender, EventArgs e)

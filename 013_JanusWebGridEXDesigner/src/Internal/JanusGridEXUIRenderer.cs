@@ -215,19 +215,19 @@ namespace Janus.Web.GridEX.Designer.Internal
         /// Cached in penShadowOfControl; its colour is a Blend of ShadowOfControl and lightControl
         /// with weight 0.75.
         /// </summary>
-        public Pen ShadowControlLight { get { if (penShadowOfControl == null) penShadowOfControl = new Pen(CodePlexDrawingUtils.Blend(ShadowOfControl, lightControl, 0.75f)); return penShadowOfControl; } }
+        public Pen ShadowControlLight { get { if (penShadowOfControl == null) penShadowOfControl = new Pen(PaintHelper.BlendColors(ShadowOfControl, lightControl, 0.75f)); return penShadowOfControl; } }
         /// <summary>
         /// Cached in penShadowOfControlDarker; it uses the same two colours as ShadowControlLight,
         /// blended at 0.5.
         /// </summary>
-        public Pen PenShadowControlLight2 { get { if (penShadowOfControlDarker == null) penShadowOfControlDarker = new Pen(CodePlexDrawingUtils.Blend(ShadowOfControl, lightControl, 0.5f)); return penShadowOfControlDarker; } }
+        public Pen PenShadowControlLight2 { get { if (penShadowOfControlDarker == null) penShadowOfControlDarker = new Pen(PaintHelper.BlendColors(ShadowOfControl, lightControl, 0.5f)); return penShadowOfControlDarker; } }
         public Pen PenShadowControlLight { get { if (penShadowControlLight == null) penShadowControlLight = new Pen(LightShadowColor); return penShadowControlLight; } }
         /// <summary>
         /// PenShadowControlDark and PenShadowControlLight4 blend shadowControl with ShadowOfControl
         /// at 0.35 and 0.1, and are cached in penShadowControlDark and penShadowControlDarker.
         /// </summary>
-        public Pen PenShadowControlDark { get { if (penShadowControlDark == null) penShadowControlDark = new Pen(CodePlexDrawingUtils.Blend(shadowControl, ShadowOfControl, 0.35f)); return penShadowControlDark; } }
-        public Pen PenShadowControlLight4 { get { if (penShadowControlDarker == null) penShadowControlDarker = new Pen(CodePlexDrawingUtils.Blend(shadowControl, ShadowOfControl, 0.1f)); return penShadowControlDarker; } }
+        public Pen PenShadowControlDark { get { if (penShadowControlDark == null) penShadowControlDark = new Pen(PaintHelper.BlendColors(shadowControl, ShadowOfControl, 0.35f)); return penShadowControlDark; } }
+        public Pen PenShadowControlLight4 { get { if (penShadowControlDarker == null) penShadowControlDarker = new Pen(PaintHelper.BlendColors(shadowControl, ShadowOfControl, 0.1f)); return penShadowControlDarker; } }
         public Brush SolidShadowControlLight { get { if (solidShadowControlLight == null) solidShadowControlLight = new SolidBrush(ShadowControlLightColor); return solidShadowControlLight; } }
         /// <summary>
         /// Fills the header background, draws a border chosen by state (selected column, filtered
@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX.Designer.Internal
                     // from a blend of LightShadowColor and _Trans to a blend of red and _Trans.
                     // Its rectangle starts one pixel higher and is one pixel taller than the
                     // header.
-                    brush = new LinearGradientBrush(new Rectangle(rectangle.X, rectangle.Y - 1, rectangle.Width, rectangle.Height + 1), CodePlexDrawingUtils.Blend(LightShadowColor, _Trans, 0.5f), CodePlexDrawingUtils.Blend(Color.Red, _Trans, 0.35f), 90f);
+                    brush = new LinearGradientBrush(new Rectangle(rectangle.X, rectangle.Y - 1, rectangle.Width, rectangle.Height + 1), PaintHelper.BlendColors(LightShadowColor, _Trans, 0.5f), PaintHelper.BlendColors(Color.Red, _Trans, 0.35f), 90f);
 
                     Pen borderPen = new Pen(brush);
                     // Outer ring: the top and left edges use the gradient pen, and the bottom and
@@ -354,7 +354,7 @@ namespace Janus.Web.GridEX.Designer.Internal
             Brush headerpenFore = this.SolidShadowControlLight;
             if (foreColor != null)
                 headerpenFore = foreColor;
-            CodePlexDrawingUtils.PaintCellContent(graphics, headerpenFore, headerText, image, clientTextRectangle, headerstyle.ImageHorizontalAlignment, headerstyle.ImageVerticalAlignment,format, font, false);
+            PaintHelper.DrawImageAndText(graphics, headerpenFore, headerText, image, clientTextRectangle, headerstyle.ImageHorizontalAlignment, headerstyle.ImageVerticalAlignment,format, font, false);
         }
         /// <summary>
         /// Horizontal (0 degree) gradient between two blends of LightShadowColor and
@@ -362,13 +362,13 @@ namespace Janus.Web.GridEX.Designer.Internal
         /// </summary>
         public Brush GetFilterGroupGradient(Rectangle rect)
         {
-            return new LinearGradientBrush(rect, CodePlexDrawingUtils.Blend(LightShadowColor, ShadowHighlight, 0.95f), CodePlexDrawingUtils.Blend(LightShadowColor, ShadowHighlight, 0.5f), 0f);
+            return new LinearGradientBrush(rect, PaintHelper.BlendColors(LightShadowColor, ShadowHighlight, 0.95f), PaintHelper.BlendColors(LightShadowColor, ShadowHighlight, 0.5f), 0f);
         }
         /// <summary>
         /// Gradient for a selected tab, from ShadowControlDarker to a 0.25 blend of
         /// LightShadowColor and ShadowControlDarker.
         /// </summary>
-        public Brush GetFilterItemGradient(Rectangle rect) { return new LinearGradientBrush(rect, ShadowControlDarker, CodePlexDrawingUtils.Blend(LightShadowColor, ShadowControlDarker, 0.25f), 0f); }
+        public Brush GetFilterItemGradient(Rectangle rect) { return new LinearGradientBrush(rect, ShadowControlDarker, PaintHelper.BlendColors(LightShadowColor, ShadowControlDarker, 0.25f), 0f); }
         /// <summary>
         /// Draws one filter tab: a chamfered background, an optional image, then text. It always
         /// returns true.
@@ -539,13 +539,13 @@ namespace Janus.Web.GridEX.Designer.Internal
             {
                 // ownCell uses the same red-tinted gradient as a filtered header in PaintHeader,
                 // drawn through the shaded-rectangle helper.
-                backBrush = new LinearGradientBrush(rectangle, CodePlexDrawingUtils.Blend(LightShadowColor, _Trans, 0.5f), CodePlexDrawingUtils.Blend(Color.Red, _Trans, 0.35f), 90f);
+                backBrush = new LinearGradientBrush(rectangle, PaintHelper.BlendColors(LightShadowColor, _Trans, 0.5f), PaintHelper.BlendColors(Color.Red, _Trans, 0.35f), 90f);
                 Pen pen = new Pen(backBrush);
-                CodePlexDrawingUtils.DrawShadedRectangle(graphics, pen, rectangle); pen.Dispose();
+                PaintHelper.DrawFlatBorder(graphics, pen, rectangle); pen.Dispose();
             }
             else
             {
-                CodePlexDrawingUtils.DrawShadedRectangle(graphics, ShadowControlLight, rectangle);
+                PaintHelper.DrawFlatBorder(graphics, ShadowControlLight, rectangle);
                 // These lines stop one pixel short of each corner. The two inner rings after them
                 // add a light top and left edge and darker bottom and right edges.
                 graphics.DrawLine(PenShadowControlLight2, rectangle.Left, rectangle.Bottom - 2, rectangle.Left, rectangle.Top + 1);

@@ -266,24 +266,24 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// inner ring. For example, Raised on (0,0,10,10) draws an outer light/dark-shadow ring,
 		/// then an inner highlight/shadow ring at (1,1,8,8), and returns (2,2,6,6).
 		/// </summary>
-		public static Rectangle DrawBorder(Graphics graphics, GridPainter painter, Rectangle bounds, BorderStyle borderStyle)
+		public static Rectangle DrawBorder(Graphics graphics, ButtonVisualStyle painter, Rectangle bounds, BorderStyle borderStyle)
 		{
 			if (painter == null || borderStyle == BorderStyle.None)
 				return bounds;
 			Pen pen = null;
 	
 			if (borderStyle == BorderStyle.Flat)
-				return DrawFlatBorder(graphics, painter.Pens.FlatBorderPen, bounds);
+				return DrawFlatBorder(graphics, painter.FlatBorderPen, bounds);
 
 			switch (borderStyle)
 			{
 				case BorderStyle.RaisedLight3D:
 				case BorderStyle.Raised:
-					pen = painter.GetLightPen();
+					pen = painter.ControlLightPen;
 					break;
 				case BorderStyle.SunkenLight3D:
 				case BorderStyle.Sunken:
-					pen = painter.GetShadowPen();
+					pen = painter.ControlDarkPen;
 					break;
 			}
 
@@ -295,14 +295,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 			switch (borderStyle)
 			{
 				case BorderStyle.Raised:
-					pen = painter.GetDarkShadowPen();
+					pen = painter.ControlDarkDarkPen;
 					break;
 				case BorderStyle.RaisedLight3D:
-					pen = painter.GetShadowPen();
+					pen = painter.ControlDarkPen;
 					break;
 				case BorderStyle.SunkenLight3D:
 				case BorderStyle.Sunken:
-					pen = painter.GetLightPen();
+					pen = painter.ControlLightPen;
 					break;
 			}
 	       	
@@ -313,16 +313,16 @@ namespace Janus.Web.GridEX.Designer.Internal
 			{
 				bounds.Inflate(-1,-1);
 				if (borderStyle == BorderStyle.Raised)
-					pen = painter.GetHighlightPen();
+					pen = painter.ControlLightLightPen;
 				else
-					pen = painter.GetDarkShadowPen();
+					pen = painter.ControlDarkDarkPen;
 				graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
 				graphics.DrawLine(pen, bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
 
 				if (borderStyle == BorderStyle.Raised)
-					pen = painter.GetShadowPen();
+					pen = painter.ControlDarkPen;
 				else
-					pen = painter.GetHighlightPen();
+					pen = painter.ControlLightLightPen;
 				graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
 				graphics.DrawLine(pen, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);
 			}
