@@ -318,7 +318,7 @@ namespace Janus.Web.GridEX.Designer
 				BorderStyle style = borderStyle;
 
 				if(style != BorderStyle.None) {
-					rect = PaintHelper.DrawFlatBorder(g, theme.b(), rect);
+					rect = PaintHelper.DrawFlatBorder(g, theme.PenShadowControlDark, rect);
 
 					Pen pen = new Pen(System.Drawing.SystemColors.Window );
 

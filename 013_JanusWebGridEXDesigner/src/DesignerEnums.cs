@@ -94,6 +94,14 @@ namespace Janus.Web.GridEX.Designer
 		All = 1023
 	}
 
+	internal enum ScrollBars
+	{
+		Vertical,
+		Horizontal,
+		Both,
+		Automatic
+	}
+
 	internal enum ScrollBarType
 	{
 		Vertical,
