@@ -48,23 +48,23 @@ namespace Janus.Web.GridEX.Designer.Internal
 		internal static extern IntPtr c(IntPtr hObject);
 
 		/// <summary>
-		/// A Win32 RECT, passed by reference.
+		/// A Win32 RECT (left pa, top b, right c, bottom d), passed by reference.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]
 		internal class ab
 		{
-			internal int left;
-			internal int top;
-			internal int right;
-			internal int bottom;
+			internal int pa;
+			internal int b;
+			internal int c;
+			internal int d;
 
 			internal static ab a(Rectangle r)
 			{
 				ab rect = new ab();
-				rect.left = r.Left;
-				rect.top = r.Top;
-				rect.right = r.Right;
-				rect.bottom = r.Bottom;
+				rect.pa = r.Left;
+				rect.b = r.Top;
+				rect.c = r.Right;
+				rect.d = r.Bottom;
 				return rect;
 			}
 		}
