@@ -128,12 +128,12 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (this.width > this.GetClientArea().Width)
 			{
 				this.GetHorizontalScrollBar().e(6);
-				this.a(0, this.width, this.GetClientArea().Width, this._offset);
-				this.b(true);
+				this.SetHorizontalScrollRange(0, this.width, this.GetClientArea().Width, this._offset);
+				this.SetHorizontalScrollRequired(true);
 			}
 			else
 			{
-				this.b(false);
+				this.SetHorizontalScrollRequired(false);
 				this._offset = 0;
 			}
 

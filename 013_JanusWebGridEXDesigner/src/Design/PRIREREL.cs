@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX.Designer.Design
     using Janus.Web.GridEX.Designer.EditControls;
     internal class PRIREREL : System.Windows.Forms.Form
     {
-        private JNSAI filterEditor;
+        private FilterConditionScrollPanel filterEditor;
         private System.Windows.Forms.Button btnOk;
         private System.Windows.Forms.Button btnCancel;
         private System.ComponentModel.Container components = null;        
@@ -46,7 +46,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
         public GridEXFilterCondition a()
         {
-            return filterEditor.a();
+            return filterEditor.f();
         }
 
         public void a(GridEXFilterCondition value)
@@ -71,13 +71,13 @@ namespace Janus.Web.GridEX.Designer.Design
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(PRIREREL));
 
-            this.filterEditor = new JNSAI();
+            this.filterEditor = new FilterConditionScrollPanel();
             this.btnOk = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
 
 			filterEditor.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right | AnchorStyles.Bottom;
-			filterEditor.DockPadding.All =  1;
+			filterEditor.Padding = new Padding(1);
 			filterEditor.a((GridEXFilterCondition)null);
 			filterEditor.Font = new System.Drawing.Font(global::a.adj("ᒽᓊᓑᓘᓖᓊ"), 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((Byte)(0)));
 			filterEditor.Location = new Point(0, 2);

@@ -20,7 +20,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 {	
 	internal class FilterConditionScrollPanel : BorderedScrollControl
 	{
-		private JNSU filterEditor;
+		private FilterItemControl filterEditor;
 		private System.Windows.Forms.Panel editorPanel;
 		private EventHandler selectedFilterChanged;
 		private EventHandler changed;
@@ -41,19 +41,19 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		private void InitializeControls()
 		{
 			editorPanel = new Panel();
-			filterEditor = new JNSU();
+			filterEditor = new FilterItemControl();
 		
 			filterEditor.Location = new Point(2, 4);			
 			// Growth or shrinkage of the editor must recompute the scroll ranges, so its Resize
 			// feeds UpdateScrollBars.
 			filterEditor.Resize += new EventHandler(this.filterEditor_Resize);
 
-			filterEditor.c(new EventHandler(this.filterEditor_SelectedFilterChanged));
-			filterEditor.a(new EventHandler(this.filterEditor_Changed));
-			filterEditor.e(new EventHandler(this.filterEditor_LabelClick));
+			filterEditor.SelectedFilterConditionChanged += new EventHandler(this.filterEditor_SelectedFilterChanged);
+			filterEditor.FilterChanged += new EventHandler(this.filterEditor_Changed);
+			filterEditor.ActiveControlChanged += new EventHandler(this.filterEditor_LabelClick);
 			editorPanel.Controls.Add(filterEditor);
 			Controls.Add(editorPanel);
-			this.b(ThemedArea.None);
+			this.SetThemedAreas(ThemedArea.None);
 			this.controlStyle.Appearance = ButtonAppearance.Light3D;
 		}
 
@@ -61,7 +61,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		{
 			// EnsureControlVisible ignores a null control, so nothing scrolls when j() returns
 			// nothing.
-			Control c = this.filterEditor.j();
+			Control c = this.filterEditor.GetActiveControl();
 
 			this.BringControlIntoView(c);
 		}
@@ -242,24 +242,24 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 			if (rectangle.Width > rectangle2.Width)
 			{
-				this.b(true);
-				this.a(0, this.EditorBounds.Width, base.GetClientArea().Width, this.horizontalOffset);
+				this.SetHorizontalScrollRequired(true);
+				this.SetHorizontalScrollRange(0, this.EditorBounds.Width, base.GetClientArea().Width, this.horizontalOffset);
 			}
 			else
 			{
 				this.ScrollOffsetX = 0;
-				this.b(false);
+				this.SetHorizontalScrollRequired(false);
 			}
 
 			if (rectangle.Height > rectangle2.Height)
 			{
-				this.a(true);
-				this.b(0, this.EditorBounds.Height, base.GetClientArea().Height, this.verticalOffset);
+				this.SetVerticalScrollRequired(true);
+				this.SetVerticalScrollRange(0, this.EditorBounds.Height, base.GetClientArea().Height, this.verticalOffset);
 			}
 			else
 			{
 				this.ScrollOffsetY = 0;
-				this.a(false);
+				this.SetVerticalScrollRequired(false);
 			}
 		}
 
@@ -331,27 +331,27 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 		public GridEXFilterCondition f()
 		{
-			return this.filterEditor.f();
+			return this.filterEditor.Condition;
 		}
 
         public void a(GridEXFilterCondition condition)
         {
-            this.filterEditor.a(condition);
+            this.filterEditor.Condition = condition;
         }
 
 		public GridEXTable g()
 		{
-			return this.filterEditor.a();
+			return this.filterEditor.Table;
 		}
 
 		public void a(GridEXTable table)
 		{
-			this.filterEditor.a(table);
+			this.filterEditor.Table = table;
 		}
 
 		public GridEXFilterCondition h()
 		{
-			return this.filterEditor.u();
+			return this.filterEditor.SelectedBracket == null ? null : this.filterEditor.SelectedBracket.Condition;
 		}
 
 		/// <summary>
@@ -360,8 +360,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		/// </summary>
 		public void b(GridEXFilterCondition value)
 		{
-			this.filterEditor.e(value);
-			JNSU control = this.filterEditor.c(value);
+			FilterItemControl control = this.filterEditor.SearchItemControl(value);
+			this.filterEditor.SelectedBracket = control;
 
 			if (control != null)
 			{
