@@ -59,9 +59,7 @@ namespace Janus.Web.GridEX.Designer
 		Raised,
 		RaisedLight3D,
 		Sunken,
-		SunkenLight3D,
-		FixedSingle,
-		FixedDialog
+		SunkenLight3D
 	}
 
 	internal enum ButtonAppearance

@@ -33,8 +33,8 @@ namespace Janus.Web.GridEX.Designer.Design
 		{
             // The first two rows are fixed. Row 0 carries a null value, and row 1 carries a marker
             // object that EditValue recognises by its index, never by its value.
-            lb.Items.Add( new TableFilterCondition( null, "(none)" ) );
-            lb.Items.Add( new TableFilterCondition( new object(), "-- edit simple filter condition --" ) );
+            lb.Items.Add( new ComboItem( null, "(none)" ) );
+            lb.Items.Add( new ComboItem( new object(), "-- edit simple filter condition --" ) );
 
 			// The current condition is preselected. A condition that is not a simple one, not null
 			// and not a stored filter leaves nothing selected.
@@ -52,13 +52,13 @@ namespace Janus.Web.GridEX.Designer.Design
 				// Stored filters follow from row 2, each labelled with its position in
 				// StoredFilters; for example, the first filter with key "Active" shows as "[0] Key
 				// = Active".
-				lb.Items.Add( new TableFilterCondition( filter, "[" + table.StoredFilters.IndexOf( filter ) + "] Key = " + filter.Key + "" ) );
+				lb.Items.Add( new ComboItem( filter, "[" + table.StoredFilters.IndexOf( filter ) + "] Key = " + filter.Key + "" ) );
 				if( table.FilterCondition == filter )
 				{
 					lb.SelectedIndex = lb.Items.Count - 1;
 				}
 			}
-            lb.BorderStyle = BorderStyle.None;
+            lb.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
@@ -81,31 +81,31 @@ namespace Janus.Web.GridEX.Designer.Design
 					wfEditorService.DropDownControl(lb);
 					if( lb.SelectedIndex == 1 ) 
 					{
-						FilterConditionEditorForm editorForm	= new FilterConditionEditorForm();
+						PRIREREL editorForm	= new PRIREREL();
                         editorForm.Text = "Simple GridEX Filter Condition Editor";
-						editorForm.SetGridEXTable( table );
+						editorForm.a( table );
 
 						if( table.FilterCondition is GridEXFilterCondition )
 						{
 							// A clone is edited so that cancelling the dialog leaves the table's
 							// own condition untouched.
-							editorForm.SetGridEXFilterCondition( ((GridEXFilterCondition)(table.FilterCondition)).Clone() );
+							editorForm.a( ((GridEXFilterCondition)(table.FilterCondition)).Clone() );
 						}
 						else
 						{
-							editorForm.SetGridEXFilterCondition( new GridEXFilterCondition() );
+							editorForm.a( new GridEXFilterCondition() );
 						}
 
 						if( wfEditorService.ShowDialog( editorForm ) == DialogResult.OK )
 						{
-							value = editorForm.GetGridEXFilterCondition();
+							value = editorForm.a();
 						}
 					}
 					else
 					{
 						// Row 0 yields null, and a stored-filter row yields that
 						// GridEXStoredFilter.
-						value = ((TableFilterCondition)lb.SelectedItem).ObjectValue;
+						value = ((ComboItem)lb.SelectedItem).Value;
 					}
 				}    	
 				

@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				{
 					e.Graphics.FillRectangle(SystemBrushes.Control, rect);
 				}
-				DesignHelper.DrawRectangle(e.Graphics, SystemPens.ControlDark, rect);
+				PaintHelper.DrawFlatBorder(e.Graphics, SystemPens.ControlDark, rect);
 			}
 
 			if (txtValue2.Visible)
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				{
 					e.Graphics.FillRectangle(SystemBrushes.Control, rect);
 				}
-				DesignHelper.DrawRectangle(e.Graphics, SystemPens.ControlDark, rect);
+				PaintHelper.DrawFlatBorder(e.Graphics, SystemPens.ControlDark, rect);
 			}
 
 			// The bracket sits 8 pixels right of the negation toggle, at x 46 for its left of 4
@@ -188,7 +188,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				rect.Size = this.preferedSize;
 				Pen pen = SystemPens.Highlight;
 
-				DesignHelper.DrawRectangle(e.Graphics, pen, rect);
+				PaintHelper.DrawFlatBorder(e.Graphics, pen, rect);
 			}
 
 		}
@@ -344,7 +344,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				items.Add(new ComboItem(null, "<Seleccionar columna>"));
 				foreach (GridEXColumn column in columns)
 				{
-					items.Add(new ComboItem(column, DesignHelper.GetDescription(table.GridEX, column))); 
+					items.Add(new ComboItem(column, PaintHelper.GetObjectReference(table.GridEX, column))); 
 				}
 				
 				foreach (object item in items)
