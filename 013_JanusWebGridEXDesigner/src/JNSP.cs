@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX.Designer
 		private GridEXTable rootTable;
 		private PaintGridEXFormatStyle rowFormatStyle;
 		private InheritableBoolean primarySetting = InheritableBoolean.False;
-		private InheritableBoolean secondarySetting = InheritableBoolean.Inherit;
+		private InheritableBoolean secondarySetting = InheritableBoolean.Default;
 		/// <summary>
 		/// Subtracted from the X of scrolling items in Table view by AdjustForScroll.
 		/// </summary>
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				throw new InvalidEnumArgumentException();
 			}
-			if (value == InheritableBoolean.Inherit)
+			if (value == InheritableBoolean.Default)
 			{
 				value = InheritableBoolean.True;
 			}
@@ -207,7 +207,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				throw new InvalidEnumArgumentException();
 			}
-			if (value == InheritableBoolean.Inherit)
+			if (value == InheritableBoolean.Default)
 			{
 				value = InheritableBoolean.True;
 			}

@@ -416,12 +416,12 @@ namespace Janus.Web.GridEX.Designer.Design
                 this.cmbColHeader.Items.Clear();
                 cmbColHeader.Items.Add(InheritableBoolean.True);
                 cmbColHeader.Items.Add(InheritableBoolean.False);
-                cmbColHeader.Items.Add(InheritableBoolean.Inherit);
+                cmbColHeader.Items.Add(InheritableBoolean.Default);
 
                 this.cmbColSetHeader.Items.Clear();
                 cmbColSetHeader.Items.Add(InheritableBoolean.True);
                 cmbColSetHeader.Items.Add(InheritableBoolean.False);
-                cmbColSetHeader.Items.Add(InheritableBoolean.Inherit);
+                cmbColSetHeader.Items.Add(InheritableBoolean.Default);
 
                 this.layoutGrid1.Table = table;
                 this.layoutGrid1.ThemedArea = ThemedArea.All;

@@ -122,7 +122,7 @@ namespace Janus.Web.GridEX.Designer.Design
             this.gridValueItems.EmptyRows = true;
             this.gridValueItems.FlatBorderColor = System.Drawing.SystemColors.ControlDark;
             this.gridValueItems.GroupByBoxVisible = false;
-            this.gridValueItems.GroupRowVisualStyle = Janus.Windows.GridEX.GroupRowVisualStyle.Default;
+            this.gridValueItems.GroupRowVisualStyle = Janus.Windows.GridEX.GroupRowVisualStyle.Standard;
             this.gridValueItems.Location = new System.Drawing.Point(8, 32);
             this.gridValueItems.Name = global::a.adj("ᓐᓛᓒᓍ");
             this.gridValueItems.Size = new System.Drawing.Size(344, 184);

@@ -1339,7 +1339,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			// child's current logical operator.
 			JanusGridEXButton bb = new JanusGridEXButton();
 			bb.AllowUnselectedItem = true;
-			bb.Texts = new object[] {LogicalOperator.Undefined, LogicalOperator.And, LogicalOperator.Or};
+			bb.Texts = new object[] {LogicalOperator.None, LogicalOperator.And, LogicalOperator.Or};
 			bb.SelectedItem = cond.LogicalOperator;
 			bb.Tag = cond;
 			bb.ButtonStyle.Appearance = ButtonAppearance.Flat;

@@ -117,7 +117,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			this.grid.Size = new System.Drawing.Size(432, 360);
 			this.grid.TabIndex = 0;
 			this.grid.ThemedAreas = Janus.Windows.GridEX.ThemedArea.None;
-			this.grid.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
+			this.grid.VisualStyle = Janus.Windows.Common.VisualStyle.Office2003;
 			this.grid.ColumnButtonClick += new Janus.Windows.GridEX.ColumnActionEventHandler(this.grid_ColumnButtonClick);
 			// 
 			// BuiltInTextsPage

@@ -641,7 +641,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			for (int i = 0; i < _objects.Count; i++)
 			{
 				GridEXCustomGroup group = (GridEXCustomGroup) _objects[i];
-				if (group.CustomGroupType == CustomGroupType.Composite)
+				if (group.CustomGroupType == CustomGroupType.CompositeColumns)
 				{
 					if (group.CompositeColumns == null)
 					{

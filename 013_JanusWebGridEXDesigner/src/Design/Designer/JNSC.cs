@@ -33,7 +33,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         private ComboBox comboBoxParentRootMode;
         private Label label3;
         private CheckBox checkBoxTreatChildRowsAsRoot;
-        private JNSA colorEditParentRootValue;
+        private FilterValueEditorControl colorEditParentRootValue;
         private GroupBox groupBoxParentRootValue;
         private ComboBox comboBoxFormattingMember;
         private ComboBox comboBoxExpandCollapseColumn;
@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 case HierarchicalMode.SelfReferencing:
                     this.radioButtonRecursiveHierarchy.Checked = true;
                     break;
-                case HierarchicalMode.Manual:
+                case HierarchicalMode.UseChildTables:
                     this.radioButtonManual.Checked = true;
                     break;
             }
@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
             this.fillComboWithColumns(this.table);
             // The stored root value is loaded even when the mode does not use it. In that case its
             // group box stays disabled.
-            this.colorEditParentRootValue.SetValue(srs.ParentRootValue);
+            this.colorEditParentRootValue.SetGridEXFilterValue(srs.ParentRootValue);
             this.checkBoxTreatChildRowsAsRoot.Checked = srs.TreatOrphanRowsAsRoot;
             this.fillCombo(this.comboBoxFormattingMember, ((IGridEXTableDesigner)this.table).GetFields(false, true));
 
@@ -116,7 +116,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 // was.
                 if (this.radioButtonManual.Checked)
                 {
-                    this.table.HierarchicalMode = HierarchicalMode.Manual;
+                    this.table.HierarchicalMode = HierarchicalMode.UseChildTables;
                 }
                 else if (this.radioButtonRecursiveHierarchy.Checked)
                 {
@@ -143,9 +143,9 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
                 // A root value is kept only for SpecificValue. Any other mode clears it to null,
                 // even if the editor holds a value.
-                if (this.table.SelfReferencingSettings.ParentRootMode == ParentRootMode.SpecificValue)
+                if (this.table.SelfReferencingSettings.ParentRootMode == ParentRootMode.UseParentRootValue)
                 {
-                    this.table.SelfReferencingSettings.ParentRootValue = this.colorEditParentRootValue.GetValue();
+                    this.table.SelfReferencingSettings.ParentRootValue = this.colorEditParentRootValue.GetGridEXFilterValue();
                 }
                 else
                 {
@@ -214,7 +214,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         {
             ParentRootMode prm = (ParentRootMode)this.comboBoxParentRootMode.SelectedItem;
 
-            this.groupBoxParentRootValue.Enabled = prm == ParentRootMode.SpecificValue;
+            this.groupBoxParentRootValue.Enabled = prm == ParentRootMode.UseParentRootValue;
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         {
             this.GroupBoxSelfReferencing = new GroupBox();
             this.groupBoxParentRootValue = new GroupBox();
-            this.colorEditParentRootValue = new JNSA();
+            this.colorEditParentRootValue = new FilterValueEditorControl();
             this.label3 = new Label();
             this.checkBoxTreatChildRowsAsRoot = new CheckBox();
             this.comboBoxParentRootMode = new ComboBox();

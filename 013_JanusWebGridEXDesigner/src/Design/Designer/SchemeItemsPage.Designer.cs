@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
             this.gridEX.Size = new System.Drawing.Size(432, 360);
             this.gridEX.TabIndex = 0;
             this.gridEX.ThemedAreas = Janus.Windows.GridEX.ThemedArea.None;
-            this.gridEX.VisualStyle = Janus.Windows.GridEX.VisualStyle.Office2003;
+            this.gridEX.VisualStyle = Janus.Windows.Common.VisualStyle.Office2003;
             this.gridEX.ColumnButtonClick += new Janus.Windows.GridEX.ColumnActionEventHandler(this.gridEX_ColumnButtonClick);
             // 
             // SchemeItemsPage
