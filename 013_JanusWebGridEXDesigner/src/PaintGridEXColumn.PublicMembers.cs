@@ -29,11 +29,11 @@ namespace Janus.Web.GridEX.Designer
             StringFormat sf = new StringFormat();
             if( ta == TextAlignment.Empty )
             {
-                sf.Alignment = Janus.Web.GridEX.Designer.Internal.AlignmentConverter.GetHorizontalAlignment( formatStyle.TextAlignment );
+                sf.Alignment = Janus.Web.GridEX.Designer.Internal.PaintHelper.GetHorizontalAlignment( formatStyle.TextAlignment );
             }
             else
             {
-                sf.Alignment = Janus.Web.GridEX.Designer.Internal.AlignmentConverter.GetHorizontalAlignment( ta );
+                sf.Alignment = Janus.Web.GridEX.Designer.Internal.PaintHelper.GetHorizontalAlignment( ta );
             }
 
             Trimming trimming = Trimming.Ellipsis;
@@ -48,11 +48,11 @@ namespace Janus.Web.GridEX.Designer
 
             if( ca == TextAlignment.Empty )
             {
-                sf.LineAlignment = Janus.Web.GridEX.Designer.Internal.AlignmentConverter.GetVerticalAlignment( formatStyle.LineAlignment );
+                sf.LineAlignment = Janus.Web.GridEX.Designer.Internal.PaintHelper.GetLineAlignment( formatStyle.LineAlignment );
             }
             else
             {
-                sf.LineAlignment = Janus.Web.GridEX.Designer.Internal.AlignmentConverter.GetVerticalAlignment( ca );
+                sf.LineAlignment = Janus.Web.GridEX.Designer.Internal.PaintHelper.GetLineAlignment( ca );
             }
             
             // LineLimit lays out only the lines that fit completely in the layout rectangle, and

@@ -58,7 +58,7 @@ namespace Janus.Web.GridEX.Designer.Design
                         GridEXStoredFilter filter = context.Instance as GridEXStoredFilter;
                         if (filter != null)
                         {
-                            prirerel.a(filter.GetTable());
+                            prirerel.a(filter.Table);
                         }
                         else
                         {

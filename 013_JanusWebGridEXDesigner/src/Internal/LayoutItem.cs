@@ -275,10 +275,10 @@ namespace Janus.Web.GridEX.Designer.Internal
                     }
                     break;
                 case LayoutItemType.TableHeader:
-                    StringFormat tableHeaderStringFormat = RenderResources.StringFormat(style);
+                    StringFormat tableHeaderStringFormat = PaintHelper.CreateStringFormat(style);
                     return tableHeaderStringFormat;
             }
-            return RenderResources.StringFormat(style);
+            return PaintHelper.CreateStringFormat(style);
         }
         #endregion
     }
