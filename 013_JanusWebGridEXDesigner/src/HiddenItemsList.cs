@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX.Designer
                         GridEXColumn itemColumn = columns[i];
 
                         JNSAL item = new JNSAL(LayoutItemType.ColumnHeader, layoutRow, itemColumn);
-                        item.xv = new Rectangle(0, itemTop, itemWidth, itemHeight);
+                        item.Rectangle = new Rectangle(0, itemTop, itemWidth, itemHeight);
                         itemTop += itemHeight;
 
                         layoutRow.a.Add(item);
@@ -254,7 +254,7 @@ namespace Janus.Web.GridEX.Designer
 					
 								JNSAL columnItem = new JNSAL(LayoutItemType.ColumnHeader, layoutRow, column);
 					
-								columnItem.xv = new Rectangle(0, top, width, itemHeight);
+								columnItem.Rectangle = new Rectangle(0, top, width, itemHeight);
 								top += itemHeight;
 					
 								layoutRow.a.Add(columnItem);
@@ -305,8 +305,8 @@ namespace Janus.Web.GridEX.Designer
 								// Column set items carry no column; the set itself goes into ya.
 								JNSAL addedLayout = new JNSAL(LayoutItemType.ColumnSetHeader, layoutRow, null);
 					
-								addedLayout.ya = columnSet3;
-								addedLayout.xv = new Rectangle(0, setTop, setWidth, itemHeight);
+								addedLayout.ColumnSet = columnSet3;
+								addedLayout.Rectangle = new Rectangle(0, setTop, setWidth, itemHeight);
 								setTop += itemHeight;
 					
 								layoutRow.a.Add(addedLayout);
@@ -364,7 +364,7 @@ namespace Janus.Web.GridEX.Designer
 				
 				foreach(JNSAL layoutItem in layoutRow.a)
 					gridPreview.d(e.Graphics, layoutItem, evalFormatStyle,
-						layoutItem.xv);
+						layoutItem.Rectangle);
 				
 				evalFormatStyle.aeu();
 				
@@ -477,7 +477,7 @@ namespace Janus.Web.GridEX.Designer
 			// it goes to the preview.
 			if(layoutRow != null && gridPreview != null)
 				foreach(JNSAL layoutItem in layoutRow.a) {
-					Rectangle bounds = layoutItem.aeq();
+					Rectangle bounds = layoutItem.RenderRectangle;
 
 					if(bounds.Contains(e.X, e.Y)) {
 						this.SetPressedItem(layoutItem);
@@ -502,7 +502,7 @@ namespace Janus.Web.GridEX.Designer
             if (layoutRow != null && gridPreview != null)
                 foreach (JNSAL layoutItem2 in layoutRow.a)
                 {
-                    Rectangle bounds = layoutItem2.aeq();
+                    Rectangle bounds = layoutItem2.RenderRectangle;
 
                     if (bounds.Contains(e.X, e.Y))
                     {

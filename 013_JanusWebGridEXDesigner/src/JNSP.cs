@@ -408,7 +408,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL item, int x, int y)
 		{
-			Rectangle bounds = item.aeq();
+			Rectangle bounds = item.RenderRectangle;
 			PaintGridEXFormatStyle style = this.a(item.a());
 			Graphics graphics = base.CreateGraphics();
 			this.dragBuffer = this.CreateDragBuffer(graphics, item, bounds.Width, bounds.Height);
@@ -509,23 +509,23 @@ namespace Janus.Web.GridEX.Designer
 				{
 					SortOrder sortOrder = SortOrder.None;
 					StringFormat format = item.a(style);
-					switch (item.xy)
+					switch (item.Type)
 					{
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader:
 							format.FormatFlags |= StringFormatFlags.NoWrap;
-							sortOrder = item.xt.SortOrder;
+							sortOrder = item.Column.SortOrder;
 							break;
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader:
 							format.FormatFlags |= StringFormatFlags.NoWrap;
 							break;
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader:
-							sortOrder = item.xt.SortOrder;
+							sortOrder = item.Column.SortOrder;
 							break;
 					}
-					this.themePainter.PaintHeader(graphics, bounds, item, style.aes(this.Font), item.b(), item.yb, item.yc, sortOrder, item.a(this.C()), style, format, style.a());
+					this.themePainter.PaintHeader(graphics, bounds, item, style.aes(this.Font), item.Caption, item.yb, item.yc, sortOrder, item.GetImage(this.C()), style, format, style.a());
 					// Selector columns get a check box drawn over the themed header, and it is
 					// always passed as unchecked.
-					if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.xt != null && item.xt.ActAsSelector && item.xt.UseHeaderSelector)
+					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.Column != null && item.Column.ActAsSelector && item.Column.UseHeaderSelector)
 					{
 						bool on = false;
 						Janus.Web.GridEX.Designer.Internal.JNST.a(graphics, bounds, item.yb, item.yc, false, on);
@@ -768,9 +768,9 @@ namespace Janus.Web.GridEX.Designer
 					{
 						bounds = this.DrawGridBorder(graphics, bounds);
 					}
-					else if (item.yd != 0)
+					else if (item.headerBordersMask != 0)
 					{
-						bounds = this.DrawGridLines(graphics, bounds, item.yd, PaintGridEXTable.adl(item.a()));
+						bounds = this.DrawGridLines(graphics, bounds, item.headerBordersMask, PaintGridEXTable.adl(item.a()));
 					}
 				}
 				if (style.Appearance != 0 && style.Appearance != Appearance.Flat)
@@ -786,7 +786,7 @@ namespace Janus.Web.GridEX.Designer
 					}
 				}
 			}
-			if (item.xy != Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupHeaderRow)
+			if (item.Type != Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupHeaderRow)
 			{
 				if (drawContent)
 				{
@@ -803,11 +803,11 @@ namespace Janus.Web.GridEX.Designer
 		{
 			ColumnType columnType;
 			Image image = item.a((ImageList)null);
-			if (item.xy == 0 || item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.CardCell)
+			if (item.Type == 0 || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.CardCell)
 			{
-				columnType = item.xt.ColumnType;
+				columnType = item.Column.ColumnType;
 			}
-			else if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.xt.ActAsSelector && item.xt.UseHeaderSelector)
+			else if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.Column.ActAsSelector && item.Column.UseHeaderSelector)
 			{
 				columnType = ColumnType.CheckBox;
 			}
@@ -842,7 +842,7 @@ namespace Janus.Web.GridEX.Designer
 					drawText = true;
 					break;
 				default:
-					drawText = item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow;
+					drawText = item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow;
 					break;
 			}
 			if (!drawText || bounds.IsEmpty)
@@ -863,29 +863,29 @@ namespace Janus.Web.GridEX.Designer
 			// Reserves room for the arrow at the right edge: 12 pixels for column headers and 24
 			// for group-by headers. With a content width of 80, a column header's arrow starts at
 			// Right - 12 and the text gets 68 pixels.
-			if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader)
+			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader)
 			{
-				if (item.xt.SortOrder != SortOrder.None)
+				if (item.Column.SortOrder != SortOrder.None)
 				{
-					if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 					{
-						this.DrawSortArrow(graphics, bounds, bounds.Right - 12, item.xt.SortOrder, style.Appearance == Appearance.Flat);
+						this.DrawSortArrow(graphics, bounds, bounds.Right - 12, item.Column.SortOrder, style.Appearance == Appearance.Flat);
 						bounds.Width -= 12;
 					}
 					else
 					{
-						this.DrawSortArrow(graphics, bounds, bounds.Right - 24, item.xt.SortOrder, style.Appearance == Appearance.Flat);
+						this.DrawSortArrow(graphics, bounds, bounds.Right - 24, item.Column.SortOrder, style.Appearance == Appearance.Flat);
 						bounds.Width -= 24;
 					}
 				}
 			}
 			// Preview rows always wrap and total cells never wrap; the XOR clears NoWrap only
 			// because the check guarantees it is set.
-			if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) != 0)
+			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) != 0)
 			{
 				formatInfo.FormatFlags ^= StringFormatFlags.NoWrap;
 			}
-			if ((item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupTotalCell || item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.TotalRowCell) && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) == 0)
+			if ((item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupTotalCell || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.TotalRowCell) && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) == 0)
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.NoWrap;
 			}
@@ -902,9 +902,9 @@ namespace Janus.Web.GridEX.Designer
 			{
 				return;
 			}
-			PaintGridEXFormatStyle paintGridEXFormatStyle = this.a(item.xu.Table);
+			PaintGridEXFormatStyle paintGridEXFormatStyle = this.a(item.Row.Table);
 			this.a(graphics, item, paintGridEXFormatStyle, bounds);
-			if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
+			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 			{
 				// The indicator box is 16 pixels wide and starts 18 pixels in from the right edge:
 				// with Right at 20, it spans x 2 to 18.
@@ -913,12 +913,12 @@ namespace Janus.Web.GridEX.Designer
 				{
 					// Themed drawing compares the objects returned by a() on the two rows, while
 					// classic drawing compares the row objects themselves.
-					if (item.xu.GridEXRow != null && item.xu.GridEXRow.a() != null && this.currentRow != null && item.xu.GridEXRow.a() == this.currentRow.a())
+					if (item.Row.GridEXRow != null && item.Row.GridEXRow.a() != null && this.currentRow != null && item.Row.GridEXRow.a() == this.currentRow.a())
 					{
 						Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.h);
 					}
 				}
-				else if (item.xu.GridEXRow != null && item.xu.GridEXRow == this.currentRow)
+				else if (item.Row.GridEXRow != null && item.Row.GridEXRow == this.currentRow)
 				{
 					Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
 				}
@@ -994,7 +994,7 @@ namespace Janus.Web.GridEX.Designer
 		{
 			if (this.themed)
 			{
-				Janus.Web.GridEX.Designer.Internal.LayoutItemType itemType = item.xy;
+				Janus.Web.GridEX.Designer.Internal.LayoutItemType itemType = item.Type;
 				if (itemType == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 				{
 					if (base.IsThemed(ThemedArea.Headers))
@@ -1014,7 +1014,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		private void DrawItem(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style)
 		{
-			this.d(graphics, item, style, this.AdjustForScroll(item.aeq(), item.xz));
+			this.d(graphics, item, style, this.AdjustForScroll(item.RenderRectangle, item.xz));
 		}
 		/// <summary>
 		/// Themed header items other than row headers try DrawThemedHeader first and fall through
@@ -1028,7 +1028,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				if (item.b())
 				{
-					if (item.xy != Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
+					if (item.Type != Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 					{
 						if (this.DrawThemedHeader(graphics, bounds, item, style))
 						{
@@ -1037,7 +1037,7 @@ namespace Janus.Web.GridEX.Designer
 					}
 				}
 			}
-			switch (item.xy)
+			switch (item.Type)
 			{
 				case Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupHeaderRow:
 					this.a(graphics, item, style, bounds);

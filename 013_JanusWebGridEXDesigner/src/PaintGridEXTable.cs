@@ -253,10 +253,10 @@ namespace Janus.Web.GridEX.Designer
 						vRow.c = vRow.c + vColumnSetWidth;
 						if (vIndent != 0)
 						{
-							vLayoutItem.xw = vIndent;
+							vLayoutItem.IndentWidth = vIndent;
 							vIndent = 0;
 						}
-						vLayoutItem.ya = vColumnSet;
+						vLayoutItem.ColumnSet = vColumnSet;
 						vRow.a.Add(vLayoutItem);
 					}
 				}
@@ -307,11 +307,11 @@ namespace Janus.Web.GridEX.Designer
 									}
 									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vColumnWidth, vColumnHeight);
 									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader, vRow, vGridEXColumn, vArea);
-									vLayoutItem.ya = vColumnSet;
-									vRow.c = vRow.c + vLayoutItem.xv.Width;
+									vLayoutItem.ColumnSet = vColumnSet;
+									vRow.c = vRow.c + vLayoutItem.Rectangle.Width;
 									if (vIndent != 0)
 									{
-										vLayoutItem.xw = vIndent;
+										vLayoutItem.IndentWidth = vIndent;
 										vIndent = 0;
 									}
 									vRow.a.Add(vLayoutItem);
@@ -323,10 +323,10 @@ namespace Janus.Web.GridEX.Designer
 									int vEmptyWidth = vColumnSet.GetColumnWidth(vColumnSetColumn) + vIndent;
 									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vEmptyWidth, vRow.b);
 									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader, vRow, null, vArea);
-									vLayoutItem.xw = vColumnSetColumn;
-									vLayoutItem.xx = vColumnSetRow;
-									vLayoutItem.ya = vColumnSet;
-									vRow.c = vRow.c + vLayoutItem.xv.Width;
+									vLayoutItem.IndentWidth = vColumnSetColumn;
+									vLayoutItem.RowIndex = vColumnSetRow;
+									vLayoutItem.ColumnSet = vColumnSet;
+									vRow.c = vRow.c + vLayoutItem.Rectangle.Width;
 									vIndent = 0;
 									vRow.a.Add(vLayoutItem);
 								}

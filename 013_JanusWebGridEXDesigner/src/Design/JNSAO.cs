@@ -117,8 +117,8 @@ namespace Janus.Web.GridEX.Designer.Design
 			// a width of 340.
 			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
 			{
-				if (l.xv.Right > this.width)
-					this.width = l.xv.Right;
+				if (l.Rectangle.Right > this.width)
+					this.width = l.Rectangle.Right;
 			}
 
 			this.d();
@@ -219,12 +219,12 @@ namespace Janus.Web.GridEX.Designer.Design
 			{
 				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
 				{
-					if (l.ya == this._selectedObject || (l.xt != null && l.xt.ColumnSet == this._selectedObject))
+					if (l.ColumnSet == this._selectedObject || (l.Column != null && l.Column.ColumnSet == this._selectedObject))
 					{
 						if (this.selectionRect.IsEmpty)
-							this.selectionRect = l.aeq();
+							this.selectionRect = l.RenderRectangle;
 						else
-							this.selectionRect = Rectangle.Union(this.selectionRect, l.aeq());
+							this.selectionRect = Rectangle.Union(this.selectionRect, l.RenderRectangle);
 					}
 				}
 			}
@@ -232,9 +232,9 @@ namespace Janus.Web.GridEX.Designer.Design
 			{
 				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
 				{
-					if (l.xt == this._selectedObject)
+					if (l.Column == this._selectedObject)
 					{
-						this.selectionRect = l.aeq();
+						this.selectionRect = l.RenderRectangle;
 						break;
 					}
 				}
@@ -270,17 +270,17 @@ namespace Janus.Web.GridEX.Designer.Design
 				Janus.Web.GridEX.Designer.Internal.JNSAL l = this.b(e.X, e.Y);
 				if (l != null)
 				{
-					Rectangle r = this.a(l.aeq(), l.xz);
+					Rectangle r = this.a(l.RenderRectangle, l.xz);
 					dragSource = l;
 
 					this.dragData.b = -1;
 					this.dragging = true;
 					// The minimum line x is the header's left edge plus padding. With r.Right 180
 					// and width 100 it is 88, which dragColumnWidth turns into a width of 9.
-					if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.dragData.a = r.Right - (int)l.xt.Width.Value + JNSAO.padding;
+					if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.dragData.a = r.Right - (int)l.Column.Width.Value + JNSAO.padding;
 					else
-						this.dragData.a = r.Right - (int)l.ya.Width.Value + JNSAO.padding;
+						this.dragData.a = r.Right - (int)l.ColumnSet.Width.Value + JNSAO.padding;
 
 					// This call blocks until the mouse is released, while OnQueryContinueDrag
 					// moves the guide line and applies the width at the end.
@@ -295,13 +295,13 @@ namespace Janus.Web.GridEX.Designer.Design
 					// selection.
 					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.a)
 					{
-						Rectangle r = this.a(l0.aeq(), l0.xz);
+						Rectangle r = this.a(l0.RenderRectangle, l0.xz);
 						if (r.Contains(e.X, e.Y))
 						{
-							if (l0.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-								c = l0.xt;
-							else if (l0.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
-								c = l0.ya;
+							if (l0.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+								c = l0.Column;
+							else if (l0.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								c = l0.ColumnSet;
 							l = l0;
 							break;
 						}
@@ -356,9 +356,9 @@ namespace Janus.Web.GridEX.Designer.Design
 			this.m_gridPainter.E();
 			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
 			{
-				r = this.a(l.aeq(), l.xz);
+				r = this.a(l.RenderRectangle, l.xz);
 
-				if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader)
+				if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader)
 					this.a(e.Graphics, r);
 				else
 					this.m_gridPainter.d(e.Graphics, l, f, r);
@@ -438,7 +438,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (x == dragData.b)
 				return;
 
-			Rectangle r = this.a(dragSource.aeq(), dragSource.xz);
+			Rectangle r = this.a(dragSource.RenderRectangle, dragSource.xz);
 			// Erase previous line.
 			//
 			if (this.dragData.b != -1)
@@ -475,7 +475,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (x < dragData.a)
 				x = dragData.a;
 
-			Rectangle r = this.a(dragSource.aeq(), dragSource.xz);
+			Rectangle r = this.a(dragSource.RenderRectangle, dragSource.xz);
 			if (dragData.b != -1)
 			{
 				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
@@ -487,10 +487,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			//
 			if (!e)
 			{
-				if (dragSource.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-					dragSource.xt.Width = (int)dragSource.xt.Width.Value + (x - r.Right + 1);
-				else if (dragSource.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
-					dragSource.ya.Width = (int)dragSource.ya.Width.Value + (x - r.Right + 1);
+				if (dragSource.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+					dragSource.Column.Width = (int)dragSource.Column.Width.Value + (x - r.Right + 1);
+				else if (dragSource.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+					dragSource.ColumnSet.Width = (int)dragSource.ColumnSet.Width.Value + (x - r.Right + 1);
 				this.a();
 			}
 		}
@@ -534,16 +534,16 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			if (this.beginDrag(me.X, me.Y))
 			{
-				Rectangle r = this.a(item.aeq(), item.xz);
+				Rectangle r = this.a(item.RenderRectangle, item.xz);
 
-				if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+				if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 				{
-					GridEXColumn col = item.xt;
+					GridEXColumn col = item.Column;
 
 					// The column is detached and the layout rebuilt before the drag starts. It is
 					// re-added only when dropped on an empty header, so a drop anywhere else
 					// leaves it removed.
-					item.ya.Remove(col);
+					item.ColumnSet.Remove(col);
 					this.a();
 					this.Update();
 					this.a(item, me.X - r.X, me.Y - r.Y);
@@ -614,7 +614,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL l, int x, int y)
 		{
-			Rectangle r = l.aeq();
+			Rectangle r = l.RenderRectangle;
 			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.a());
 			bool oldValue = this.AllowDrop;
 			this.AllowDrop = true;
@@ -670,10 +670,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			{
 				if (target.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 				{
-					if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.indicator.a(target.xo == this.indicator.pg.xt.Table);
+					if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.indicator.a(target.xo == this.indicator.pg.Column.Table);
 					else
-						this.indicator.a(target.xo == this.indicator.pg.ya.Table);
+						this.indicator.a(target.xo == this.indicator.pg.ColumnSet.Table);
 
 					if (this.indicator.a())
 					{
@@ -719,21 +719,21 @@ namespace Janus.Web.GridEX.Designer.Design
 
 						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.a)
 						{
-							drawRect = this.a(item.aeq(), item.xz);
+							drawRect = this.a(item.RenderRectangle, item.xz);
 
-							if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+							if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 							{
 								// A dragged column only targets empty headers. Entering a new one
 								// highlights it as the hint, and flag records that the cursor is
 								// still on a hint.
-								if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader && drawRect.Contains(cp))
+								if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader && drawRect.Contains(cp))
 								{
 									if (item == this.indicator.pg)
 										break;
 									else if (item != this.hintSource)
 									{
 										this.hintSource = item;
-										this.selectionRect = item.aeq();
+										this.selectionRect = item.RenderRectangle;
 										this.indicator.EraseHeader();
 										this.Invalidate();
 										this.Update();
@@ -743,8 +743,8 @@ namespace Janus.Web.GridEX.Designer.Design
 									break;
 								}
 							}
-							else if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
-								&& item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+							else if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+								&& item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
 								&& drawRect.Contains(cp))
 							{
 								if (item == this.indicator.pg)
@@ -756,12 +756,12 @@ namespace Janus.Web.GridEX.Designer.Design
 								if (cp.X - drawRect.X > drawRect.Right - cp.X)
 								{
 									drawRect = new Rectangle(drawRect.Right, drawRect.Top, 0, drawRect.Height);
-									indicator.pd = item.ya.Position + 1;
+									indicator.pd = item.ColumnSet.Position + 1;
 								}
 								else
 								{
 									drawRect = new Rectangle(drawRect.Left, drawRect.Top, 0, drawRect.Height);
-									indicator.pd = item.ya.Position;
+									indicator.pd = item.ColumnSet.Position;
 								}
 
 								break;
@@ -771,7 +771,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 						if (this.indicator.pd != -1)
 						{
-							Rectangle sourceRect = this.a(this.indicator.pg.aeq(), this.indicator.pg.xz);
+							Rectangle sourceRect = this.a(this.indicator.pg.RenderRectangle, this.indicator.pg.xz);
 							// Arrows stay hidden when the marker sits on the dragged header's own
 							// left or right edge in the same row. Otherwise x is clamped to
 							// 0..h().Right before it is converted to screen coordinates.
@@ -834,23 +834,23 @@ namespace Janus.Web.GridEX.Designer.Design
 						{
 							if (this.indicator.pf.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 							{
-								if (indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								if (indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 								{
 									// pd counts positions with the dragged set still present, so a
 									// later target shifts down by one. A set at 1 dropped at pd 4
 									// ends at 3, and pd 0 gives 0.
-									if (this.indicator.pd <= this.indicator.pg.ya.Position)
-										this.indicator.pg.ya.Position = this.indicator.pd;
+									if (this.indicator.pd <= this.indicator.pg.ColumnSet.Position)
+										this.indicator.pg.ColumnSet.Position = this.indicator.pd;
 									else
-										this.indicator.pg.ya.Position = this.indicator.pd - 1;
-									this.indicator.pg.ya.Visible = true;
+										this.indicator.pg.ColumnSet.Position = this.indicator.pd - 1;
+									this.indicator.pg.ColumnSet.Visible = true;
 								}
 								else if (hintSource != null)
 								{
 									// The column is added to the hinted header's ya with that
 									// item's xx and xw, and the column becomes the selection.
-									this.hintSource.ya.Add(this.indicator.pg.xt, this.hintSource.xx, this.hintSource.xw);
-									selectedObject = indicator.pg.xt;
+									this.hintSource.ColumnSet.Add(this.indicator.pg.Column, this.hintSource.RowIndex, this.hintSource.IndentWidth);
+									selectedObject = indicator.pg.Column;
 								}
 							}
 						}
@@ -962,13 +962,13 @@ namespace Janus.Web.GridEX.Designer.Design
 			Point p = new Point(x, y);
 			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
 			{
-				Rectangle r = this.a(l.aeq(), l.xz);
-				if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+				Rectangle r = this.a(l.RenderRectangle, l.xz);
+				if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 				{
 					Rectangle rr = new Rectangle(r.Right - 3, r.Top, 5, r.Height);
 					if (rr.Contains(p))
 					{
-						if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+						if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 							return l;
 					}
 				}

@@ -327,7 +327,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 
             // Text placement comes from layoutResult applied to the original bounds, so the insets
             // the border branches made to rectangle do not move the text or the glyph.
-            Rectangle clientTextRectangle = layoutResult.GetTextBounds(bounds);
+            Rectangle clientTextRectangle = layoutResult.GetRenderRectangle(bounds);
             // A sort glyph is drawn only when the text area is wider than 16 pixels. It takes a
             // 16-pixel strip at the right and the text loses that width: a 90-pixel area puts the
             // glyph at Right-16 and leaves 74 pixels for text. SortOrder.None reserves nothing.

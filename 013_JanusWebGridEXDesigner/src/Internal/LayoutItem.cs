@@ -78,6 +78,17 @@ namespace Janus.Web.GridEX.Designer.Internal
         internal bool Enabled = true;
 
         /// <summary>
+        /// Whether the item scrolls with the grid's horizontal scroll.
+        /// </summary>
+        internal bool xz = true;
+
+        /// <summary>
+        /// Hot (under the mouse) and pressed states of a header.
+        /// </summary>
+        internal bool yb;
+        internal bool yc;
+
+        /// <summary>
         /// Creates new instance of the row header with an optional column.
         /// </summary>
         internal JNSAL(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column, Rectangle rect)

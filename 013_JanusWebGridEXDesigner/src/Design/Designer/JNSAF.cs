@@ -385,8 +385,8 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 case "GridEXSelfReferencingSettings.ConfigureRelation":
                     // Clearing and then reassigning SelectedObject makes the property grid reread
                     // every value the dialog changed.
-                    GridEXSelfReferencingDesignerForm dialog = new GridEXSelfReferencingDesignerForm();
-                    if (dialog.ShowDialog((GridEXSelfReferencingSettings)this.selectedObject) == DialogResult.OK)
+                    JNSC dialog = new JNSC();
+                    if (dialog.display((GridEXSelfReferencingSettings)this.selectedObject) == DialogResult.OK)
                     {
                         ((PropertyGrid)this.propertyGrid).SelectedObject = null;
                         ((PropertyGrid)this.propertyGrid).SelectedObject = this.selectedObject;
