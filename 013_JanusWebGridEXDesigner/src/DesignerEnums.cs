@@ -5,7 +5,7 @@ using System;
 
 namespace Janus.Web.GridEX.Designer
 {
-	internal enum TextAlignment
+	public enum TextAlignment
 	{
 		Empty,
 		Near,
@@ -13,7 +13,7 @@ namespace Janus.Web.GridEX.Designer
 		Far
 	}
 
-	internal enum AlphaMode
+	public enum AlphaMode
 	{
 		Empty,
 		Default,
@@ -23,7 +23,7 @@ namespace Janus.Web.GridEX.Designer
 		Inherit
 	}
 
-	internal enum BackgroundGradientMode
+	public enum BackgroundGradientMode
 	{
 		Empty,
 		Solid,
@@ -33,7 +33,7 @@ namespace Janus.Web.GridEX.Designer
 		DiagonalBackwards
 	}
 
-	internal enum ImageHorizontalAlignment
+	public enum ImageHorizontalAlignment
 	{
 		Empty,
 		Center,
@@ -42,7 +42,7 @@ namespace Janus.Web.GridEX.Designer
 		AfterText
 	}
 
-	internal enum ImageVerticalAlignment
+	public enum ImageVerticalAlignment
 	{
 		Empty,
 		Center,
@@ -106,7 +106,7 @@ namespace Janus.Web.GridEX.Designer
 		Horizontal
 	}
 
-	internal enum PredefinedStyle
+	public enum PredefinedStyle
 	{
 		None,
 		RowFormatStyle,

@@ -366,7 +366,7 @@ namespace Janus.Web.GridEX.Designer
 					gridPreview.d(e.Graphics, layoutItem, evalFormatStyle,
 						layoutItem.Rectangle);
 				
-				evalFormatStyle.aeu();
+				evalFormatStyle.DisposeResources();
 				
 				// A null theme always takes DrawBorder's unthemed path.
 				base.DrawBorder(e.Graphics, null);
@@ -411,7 +411,7 @@ namespace Janus.Web.GridEX.Designer
             PaintGridEXFormatStyle evalFormatStyle = gridPreview.a(table);
             System.Drawing.Graphics g = CreateGraphics();
 
-            int fs_height = PaintHelper.Round(evalFormatStyle.aes(gridPreview.Font).GetHeight(g)) + 2;
+            int fs_height = PaintHelper.Round(evalFormatStyle.GetFont(gridPreview.Font).GetHeight(g)) + 2;
           
             int pm_height = gridPreview.f().Height + 2;
             if (fs_height < pm_height)

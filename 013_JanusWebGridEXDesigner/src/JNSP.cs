@@ -409,7 +409,7 @@ namespace Janus.Web.GridEX.Designer
 		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL item, int x, int y)
 		{
 			Rectangle bounds = item.RenderRectangle;
-			PaintGridEXFormatStyle style = this.a(item.a());
+			PaintGridEXFormatStyle style = this.a(item.TableHeader);
 			Graphics graphics = base.CreateGraphics();
 			this.dragBuffer = this.CreateDragBuffer(graphics, item, bounds.Width, bounds.Height);
 			graphics.Dispose();
@@ -432,7 +432,7 @@ namespace Janus.Web.GridEX.Designer
 			this.B();
 			// Releases the header style resolved at the start, as the other callers of
 			// a(GridEXTable) also do.
-			style.aeu();
+			style.DisposeResources();
 			base.Capture = true;
 		}
 		/// <summary>
@@ -463,13 +463,13 @@ namespace Janus.Web.GridEX.Designer
 		internal PaintGridEXFormatStyle a(GridEXTable table)
 		{
 			PaintGridEXFormatStyle result = null;
-			result = this.headerFormatStyle.a(this.formatState, this.GetForeAlphaMode(), this.GetBackAlphaMode());
+			result = this.headerFormatStyle.ApplyDefaults(this.formatState, this.GetBackAlphaMode(), this.GetForeAlphaMode());
 			return result;
 		}
 		internal PaintGridEXFormatStyle b(GridEXTable table)
 		{
 			PaintGridEXFormatStyle result = null;
-			result = this.rowFormatStyle.a(this.formatState, this.GetForeAlphaMode(), this.GetBackAlphaMode());
+			result = this.rowFormatStyle.ApplyDefaults(this.formatState, this.GetBackAlphaMode(), this.GetForeAlphaMode());
 			return result;
 		}
 		/// <summary>
@@ -480,10 +480,10 @@ namespace Janus.Web.GridEX.Designer
 		internal PaintGridEXFormatStyle c(GridEXTable table)
 		{
 			PaintGridEXFormatStyle paintGridEXFormatStyle = this.a(table);
-			PaintGridEXFormatStyle paintGridEXFormatStyle2 = paintGridEXFormatStyle.a(this.tableHeaderFormatStyle);
+			PaintGridEXFormatStyle paintGridEXFormatStyle2 = paintGridEXFormatStyle.Merge(this.tableHeaderFormatStyle);
 			if (paintGridEXFormatStyle2 != paintGridEXFormatStyle)
 			{
-				paintGridEXFormatStyle.aeu();
+				paintGridEXFormatStyle.DisposeResources();
 			}
 			return paintGridEXFormatStyle2;
 		}
@@ -508,7 +508,7 @@ namespace Janus.Web.GridEX.Designer
 				if (this.themePainter != null && base.IsThemed(ThemedArea.Headers))
 				{
 					SortOrder sortOrder = SortOrder.None;
-					StringFormat format = item.a(style);
+					StringFormat format = item.StringFormat(style);
 					switch (item.Type)
 					{
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader:
@@ -522,7 +522,7 @@ namespace Janus.Web.GridEX.Designer
 							sortOrder = item.Column.SortOrder;
 							break;
 					}
-					this.themePainter.PaintHeader(graphics, bounds, item, style.aes(this.Font), item.Caption, item.yb, item.yc, sortOrder, item.GetImage(this.C()), style, format, style.a());
+					this.themePainter.PaintHeader(graphics, bounds, item, style.GetFont(this.Font), item.Caption, item.yb, item.yc, sortOrder, item.GetImage(this.C()), style, format, style.ForeBrush);
 					// Selector columns get a check box drawn over the themed header, and it is
 					// always passed as unchecked.
 					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.Column != null && item.Column.ActAsSelector && item.Column.UseHeaderSelector)
@@ -764,13 +764,13 @@ namespace Janus.Web.GridEX.Designer
 			{
 				if (style.Appearance == 0 || style.Appearance == Appearance.Flat)
 				{
-					if (item.b())
+					if (item.IsHeader)
 					{
 						bounds = this.DrawGridBorder(graphics, bounds);
 					}
 					else if (item.headerBordersMask != 0)
 					{
-						bounds = this.DrawGridLines(graphics, bounds, item.headerBordersMask, PaintGridEXTable.adl(item.a()));
+						bounds = this.DrawGridLines(graphics, bounds, item.headerBordersMask, PaintGridEXTable.adl(item.TableHeader));
 					}
 				}
 				if (style.Appearance != 0 && style.Appearance != Appearance.Flat)
@@ -779,7 +779,7 @@ namespace Janus.Web.GridEX.Designer
 				}
 				if (this.ShouldFillBackground())
 				{
-					Brush brush = style.a(bounds);
+					Brush brush = style.GetBackgroundBrush(bounds);
 					if (brush != null)
 					{
 						graphics.FillRectangle(brush, bounds);
@@ -802,7 +802,7 @@ namespace Janus.Web.GridEX.Designer
 		private void DrawContent(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds)
 		{
 			ColumnType columnType;
-			Image image = item.a((ImageList)null);
+			Image image = item.GetImage((ImageList)null);
 			if (item.Type == 0 || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.CardCell)
 			{
 				columnType = item.Column.ColumnType;
@@ -819,7 +819,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				columnType = ColumnType.Text;
 			}
-			bounds = item.a(bounds);
+			bounds = item.GetRenderRectangle(bounds);
 			if (bounds.IsEmpty)
 			{
 				return;
@@ -849,13 +849,13 @@ namespace Janus.Web.GridEX.Designer
 			{
 				return;
 			}
-			string text = item.b();
+			string text = item.Caption;
 			// Image cells keep their image but draw with empty text.
 			if (text == null || columnType == ColumnType.Image)
 			{
 				text = string.Empty;
 			}
-			StringFormat formatInfo = item.a(style);
+			StringFormat formatInfo = item.StringFormat(style);
 			if (this.RightToLeft == RightToLeft.Yes)
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
@@ -889,7 +889,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.NoWrap;
 			}
-			Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawImageAndText(graphics, style.a(), text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.aes(this.Font), this.RightToLeft == RightToLeft.Yes);
+			Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawImageAndText(graphics, style.ForeBrush, text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 		}
 		/// <summary>
 		/// Zero-sized items are skipped before any style is resolved, so no aeu() is needed on that
@@ -923,7 +923,7 @@ namespace Janus.Web.GridEX.Designer
 					Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
 				}
 			}
-			paintGridEXFormatStyle.aeu();
+			paintGridEXFormatStyle.DisposeResources();
 		}
 		/// <summary>
 		/// Draws nothing when there is no sort order, when the area is narrower than 9 pixels, or
@@ -1026,7 +1026,7 @@ namespace Janus.Web.GridEX.Designer
 		{
 			if (this.themed)
 			{
-				if (item.b())
+				if (item.IsHeader)
 				{
 					if (item.Type != Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 					{

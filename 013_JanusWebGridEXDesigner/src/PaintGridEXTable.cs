@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX.Designer
 			PaintGridEXFormatStyle vFormatStyle = JNSP.ga.c(table);
 			// The height is the larger of the font-derived value and f().Height, plus 2, then 2
 			// more; for values 14 and 16 that gives max(16, 18) + 2 = 20.
-			vHeight = Janus.Web.GridEX.Designer.Internal.PaintHelper.Round(vFormatStyle.aes(JNSP.ga.Font).GetHeight(graphics)) + 2;
+			vHeight = Janus.Web.GridEX.Designer.Internal.PaintHelper.Round(vFormatStyle.GetFont(JNSP.ga.Font).GetHeight(graphics)) + 2;
 			if (vHeight < JNSP.ga.f().Height + 2)
 			{
 				vHeight = JNSP.ga.f().Height + 2;
@@ -136,7 +136,7 @@ namespace Janus.Web.GridEX.Designer
 				{
 					// Each band starts at the base style's font height and grows to the tallest
 					// merged column style in that row; with 13 and 16, the band is 16 + 4 = 20.
-					vRowMaxHeight = (int)formatStyle.aes(vFont).GetHeight(graphics);
+					vRowMaxHeight = (int)formatStyle.GetFont(vFont).GetHeight(graphics);
 					foreach (GridEXColumnSet vColumnSet in table.ColumnSets)
 					{
 						for (int vColumnSetColumn = 0; vColumnSetColumn < vColumnSet.ColumnCount; vColumnSetColumn++)
@@ -147,8 +147,8 @@ namespace Janus.Web.GridEX.Designer
 								vColumnFormatStyle = PaintGridEXColumn.a(vGridEXColumn);
 								if (vColumnFormatStyle != null)
 								{
-									vMergedFormatStyle = formatStyle.a(vColumnFormatStyle);
-									vColumnSetRowHeight = (int)vMergedFormatStyle.aes(vFont).GetHeight(graphics);
+									vMergedFormatStyle = formatStyle.Merge(vColumnFormatStyle);
+									vColumnSetRowHeight = (int)vMergedFormatStyle.GetFont(vFont).GetHeight(graphics);
 									if (vColumnSetRowHeight > vRowMaxHeight)
 									{
 										vRowMaxHeight = vColumnSetRowHeight;
@@ -157,7 +157,7 @@ namespace Janus.Web.GridEX.Designer
 									// caller's formatStyle is left as it was.
 									if (vMergedFormatStyle != formatStyle)
 									{
-										vMergedFormatStyle.aeu();
+										vMergedFormatStyle.DisposeResources();
 										vMergedFormatStyle = null;
 									}
 								}
@@ -176,21 +176,21 @@ namespace Janus.Web.GridEX.Designer
 			{
 				// The column set header band is one height shared by all sets: the tallest merged
 				// set style font height plus 4.
-				vColumnSetHeaderAreaHeight = (int)formatStyle.aes(vFont).GetHeight(graphics);
+				vColumnSetHeaderAreaHeight = (int)formatStyle.GetFont(vFont).GetHeight(graphics);
 				foreach (GridEXColumnSet vGridEXColumnSet in table.ColumnSets)
 				{
 					vColumnSetFormatStyle = PaintGridEXColumnSet.a(vGridEXColumnSet);
 					if (vColumnSetFormatStyle != null)
 					{
-						vMergedFormatStyle = formatStyle.a(vColumnSetFormatStyle);
-						vColumnSetRowHeight = (int)vMergedFormatStyle.aes(vFont).GetHeight(graphics);
+						vMergedFormatStyle = formatStyle.Merge(vColumnSetFormatStyle);
+						vColumnSetRowHeight = (int)vMergedFormatStyle.GetFont(vFont).GetHeight(graphics);
 						if (vColumnSetRowHeight > vColumnSetHeaderAreaHeight)
 						{
 							vColumnSetHeaderAreaHeight = vColumnSetRowHeight;
 						}
 						if (vMergedFormatStyle != formatStyle)
 						{
-							vMergedFormatStyle.aeu();
+							vMergedFormatStyle.DisposeResources();
 							vMergedFormatStyle = null;
 						}
 					}
@@ -438,7 +438,7 @@ namespace Janus.Web.GridEX.Designer
 					{
 						vFormatStyle = JNSP.ga.b(table);
 						vPen = Janus.Web.GridEX.Designer.Internal.PaintHelper.CreateDottedPen(PaintGridEXTable.GetGridLineColor(table), vFormatStyle.BackColor);
-						vFormatStyle.aeu();
+						vFormatStyle.DisposeResources();
 					}
 					else
 					{

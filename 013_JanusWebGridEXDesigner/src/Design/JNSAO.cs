@@ -552,7 +552,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				{
 					// A column set stays in place and travels in a DataObject, while the indicator
 					// shows a copy of its header painted at the origin.
-					PaintGridEXFormatStyle f = m_gridPainter.a(item.a());
+					PaintGridEXFormatStyle f = m_gridPainter.a(item.TableHeader);
 
 					this.AllowDrop = true;
 					this.dragDrop = true;
@@ -578,7 +578,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					m_gridPainter.B();
 					item.yc = true;
 
-					f.aeu();
+					f.DisposeResources();
 
 					DataObject data = new DataObject();
 					data.SetData("Janus.GridEX.Designer.HeaderItem", false, item);
@@ -639,7 +639,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			l.yc = true;
 
 			m_gridPainter.B();
-			f.aeu();
+			f.DisposeResources();
 
 			DoDragDrop(l, DragDropEffects.Move);
 
