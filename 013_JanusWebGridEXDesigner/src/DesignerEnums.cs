@@ -100,6 +100,12 @@ namespace Janus.Web.GridEX.Designer
 		Automatic
 	}
 
+	internal enum View
+	{
+		Table,
+		Card
+	}
+
 	internal enum ScrollBarType
 	{
 		Vertical,

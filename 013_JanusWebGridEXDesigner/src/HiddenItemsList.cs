@@ -39,7 +39,7 @@ namespace Janus.Web.GridEX.Designer
         /// </summary>
         private int itemHeight = 16;
         private int itemCount;
-        private JNSAK layoutRow;
+        private LayoutRow layoutRow;
         /// <summary>
         /// Index of the first matching entry that gets an item; entries before it get none.
         /// </summary>
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX.Designer
                     itemHeight = MeasureItemHeight();
                     // A new row is built every time, so items from an earlier rebuild, including a
                     // hot or pressed one, are no longer in layoutRow.
-                    this.layoutRow = new JNSAK(LayoutRowType.ColumnHeader, this.table);
+                    this.layoutRow = new LayoutRow(LayoutRowType.ColumnHeader, this.table);
                         
                     int itemTop = this.GetClientArea().Top;
                     int itemWidth = this.GetClientArea().Width;
@@ -200,7 +200,7 @@ namespace Janus.Web.GridEX.Designer
                         item.Rectangle = new Rectangle(0, itemTop, itemWidth, itemHeight);
                         itemTop += itemHeight;
 
-                        layoutRow.a.Add(item);
+                        layoutRow.Headers.Add(item);
                     }
 
                 }
@@ -244,7 +244,7 @@ namespace Janus.Web.GridEX.Designer
 							}
 					
 							itemHeight = MeasureItemHeight();
-							layoutRow = new JNSAK(LayoutRowType.ColumnHeader, table);
+							layoutRow = new LayoutRow(LayoutRowType.ColumnHeader, table);
 
 							int top = this.GetClientArea().Top;
 							int width = this.GetClientArea().Width;
@@ -257,7 +257,7 @@ namespace Janus.Web.GridEX.Designer
 								columnItem.Rectangle = new Rectangle(0, top, width, itemHeight);
 								top += itemHeight;
 					
-								layoutRow.a.Add(columnItem);
+								layoutRow.Headers.Add(columnItem);
 							}
 						}
 						else {
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX.Designer
 					
 							itemHeight = MeasureItemHeight();
 					
-							layoutRow = new JNSAK(LayoutRowType.ColumnHeader, table);
+							layoutRow = new LayoutRow(LayoutRowType.ColumnHeader, table);
 					
 							int setTop = this.GetClientArea().Top;
 							int setWidth = this.GetClientArea().Width;
@@ -309,13 +309,13 @@ namespace Janus.Web.GridEX.Designer
 								addedLayout.Rectangle = new Rectangle(0, setTop, setWidth, itemHeight);
 								setTop += itemHeight;
 					
-								layoutRow.a.Add(addedLayout);
+								layoutRow.Headers.Add(addedLayout);
 							}
 						}
 			}
 
 			if(layoutRow != null) {
-				layoutRow.xs = new Point(this.borderWidth, this.borderWidth);
+				layoutRow.ItemOffsetPoint = new Point(this.borderWidth, this.borderWidth);
 				int borderHeight = this.borderWidth * 2;
 
 				// The height fits exactly visibleItemCount rows plus the border. For example, a
@@ -362,7 +362,7 @@ namespace Janus.Web.GridEX.Designer
 				
                 PaintGridEXFormatStyle evalFormatStyle = gridPreview.a(this.table);
 				
-				foreach(JNSAL layoutItem in layoutRow.a)
+				foreach(JNSAL layoutItem in layoutRow.Headers)
 					gridPreview.d(e.Graphics, layoutItem, evalFormatStyle,
 						layoutItem.Rectangle);
 				
@@ -476,7 +476,7 @@ namespace Janus.Web.GridEX.Designer
 			// without a set, so SetColumnSetDesigner must have been called in that mode; otherwise
 			// it goes to the preview.
 			if(layoutRow != null && gridPreview != null)
-				foreach(JNSAL layoutItem in layoutRow.a) {
+				foreach(JNSAL layoutItem in layoutRow.Headers) {
 					Rectangle bounds = layoutItem.RenderRectangle;
 
 					if(bounds.Contains(e.X, e.Y)) {
@@ -500,7 +500,7 @@ namespace Janus.Web.GridEX.Designer
             JNSAL layoutItem = null;
 
             if (layoutRow != null && gridPreview != null)
-                foreach (JNSAL layoutItem2 in layoutRow.a)
+                foreach (JNSAL layoutItem2 in layoutRow.Headers)
                 {
                     Rectangle bounds = layoutItem2.RenderRectangle;
 

@@ -30,7 +30,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal static JNSP ga = null;
 		private GridEX gridEX;
-		private JNSG currentRow;
+		private Janus.Web.GridEX.Designer.Internal.IGridEXRow currentRow;
 		private Janus.Web.GridEX.Designer.Internal.JNSY dragBuffer;
 		/// <summary>
 		/// Starts at gb (-1) and is passed into every style resolution; nothing in this class
@@ -67,7 +67,7 @@ namespace Janus.Web.GridEX.Designer
 		private int horizontalScroll;
 		private bool drawGridBorder = true;
 		private Color gridLineColor = SystemColors.ControlDark;
-		private GridLineStyle gridLineStyle = GridLineStyle.Delimeter;
+		private GridLineStyle gridLineStyle = GridLineStyle.SmallDots;
 		private int rowHeight = 16;
 		/// <summary>
 		/// Set together with themePainter by E() and cleared together with it by B(); the themed
@@ -507,7 +507,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				if (this.themePainter != null && base.IsThemed(ThemedArea.Headers))
 				{
-					SortOrder sortOrder = SortOrder.None;
+					SortOrder sortOrder = SortOrder.Unsorted;
 					StringFormat format = item.StringFormat(style);
 					switch (item.Type)
 					{
@@ -555,17 +555,17 @@ namespace Janus.Web.GridEX.Designer
 			{
 				return bounds;
 			}
-			Pen pen = base.t();
+			Pen pen = base.GetBorderPen();
 			int num = bounds.Left;
 			int num2 = bounds.Top;
 			int num3 = bounds.Width;
 			int num4 = bounds.Height;
-			if (num > 0 || base.c() != 0)
+			if (num > 0 || base.borderWidth != 0)
 			{
 				num--;
 				num3++;
 			}
-			if (num2 > 0 || base.c() != 0)
+			if (num2 > 0 || base.borderWidth != 0)
 			{
 				num2--;
 				num4++;
@@ -770,7 +770,7 @@ namespace Janus.Web.GridEX.Designer
 					}
 					else if (item.headerBordersMask != 0)
 					{
-						bounds = this.DrawGridLines(graphics, bounds, item.headerBordersMask, PaintGridEXTable.adl(item.TableHeader));
+						bounds = this.DrawGridLines(graphics, bounds, item.headerBordersMask, PaintGridEXTable.GetGridLinePen(item.TableHeader));
 					}
 				}
 				if (style.Appearance != 0 && style.Appearance != Appearance.Flat)
@@ -865,7 +865,7 @@ namespace Janus.Web.GridEX.Designer
 			// Right - 12 and the text gets 68 pixels.
 			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader)
 			{
-				if (item.Column.SortOrder != SortOrder.None)
+				if (item.Column.SortOrder != SortOrder.Unsorted)
 				{
 					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 					{
@@ -934,7 +934,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		private void DrawSortArrow(Graphics graphics, Rectangle bounds, int x, SortOrder sortOrder, bool flat)
 		{
-			if (sortOrder == SortOrder.None || bounds.Width < 9 || this.dragBuffer != null)
+			if (sortOrder == SortOrder.Unsorted || bounds.Width < 9 || this.dragBuffer != null)
 			{
 				return;
 			}
@@ -983,7 +983,7 @@ namespace Janus.Web.GridEX.Designer
 					this.controlStyle.DrawVerticalArrow(graphics, arrowBounds, -1);
 					return;
 				}
-				base.o().a(graphics, arrowBounds, 1);
+				base.GetControlStyle().DrawVerticalArrow(graphics, arrowBounds, 1);
 			}
 		}
 		/// <summary>
@@ -999,7 +999,7 @@ namespace Janus.Web.GridEX.Designer
 				{
 					if (base.IsThemed(ThemedArea.Headers))
 					{
-						this.themePainter.PaintHeader(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.None, null, style, null, null);
+						this.themePainter.PaintHeader(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.Unsorted, null, style, null, null);
 						return true;
 					}
 					return false;

@@ -102,17 +102,17 @@ namespace Janus.Web.GridEX.Designer
 		/// table's own value. It passes null for both neighbouring rows, so the hierarchy-indent
 		/// branch of the main overload runs.
 		/// </summary>
-		internal static Janus.Web.GridEX.Designer.Internal.JNSAK CreateColumnHeaderLayout(GridEXTable table, System.Drawing.Graphics graphics, PaintGridEXFormatStyle formatStyle)
+		internal static Janus.Web.GridEX.Designer.Internal.LayoutRow CreateColumnHeaderLayout(GridEXTable table, System.Drawing.Graphics graphics, PaintGridEXFormatStyle formatStyle)
 		{
 			InheritableBoolean vColumnSetHeaders;
-			Janus.Web.GridEX.Designer.Internal.JNSAK vTableLayoutRow;
+			Janus.Web.GridEX.Designer.Internal.LayoutRow vTableLayoutRow;
 			vColumnSetHeaders = table.ColumnSetHeaders;
 			table.ColumnSetHeaders = InheritableBoolean.True;
 			vTableLayoutRow = PaintGridEXTable.CreateColumnHeaderLayout(table, graphics, null, null, formatStyle);
 			table.ColumnSetHeaders = vColumnSetHeaders;
 			return vTableLayoutRow;
 		}
-		internal static Janus.Web.GridEX.Designer.Internal.JNSAK CreateColumnHeaderLayout(GridEXTable table, System.Drawing.Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSK precedingRow, Janus.Web.GridEX.Designer.Internal.JNSK followingRow, PaintGridEXFormatStyle formatStyle)
+		internal static Janus.Web.GridEX.Designer.Internal.LayoutRow CreateColumnHeaderLayout(GridEXTable table, System.Drawing.Graphics graphics, Janus.Web.GridEX.Designer.Internal.LayoutRow precedingRow, Janus.Web.GridEX.Designer.Internal.LayoutRow followingRow, PaintGridEXFormatStyle formatStyle)
 		{
 			int vTableLayoutRowColumnXBase = 0;
 			int vRowMoveUp = 0;
@@ -123,7 +123,7 @@ namespace Janus.Web.GridEX.Designer
 			int[] vRowsMaxHeight = new int[table.ColumnSetRowCount];
 			System.Drawing.Font vFont = JNSP.ga.Font;
 			Janus.Web.GridEX.Designer.Internal.JNSAL vLayoutItem;
-			Janus.Web.GridEX.Designer.Internal.JNSAK vRow = new Janus.Web.GridEX.Designer.Internal.JNSAK(Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader, table);
+			Janus.Web.GridEX.Designer.Internal.LayoutRow vRow = new Janus.Web.GridEX.Designer.Internal.LayoutRow(Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader, table);
 			int vColumnSetRowHeight;
 			int vRowMaxHeight;
 			GridEXColumn vGridEXColumn;
@@ -144,7 +144,7 @@ namespace Janus.Web.GridEX.Designer
 							vGridEXColumn = vColumnSet[vColumnSetRow, vColumnSetColumn];
 							if (vGridEXColumn != null)
 							{
-								vColumnFormatStyle = PaintGridEXColumn.a(vGridEXColumn);
+								vColumnFormatStyle = PaintGridEXColumn.GetColumnFormatStyle(vGridEXColumn);
 								if (vColumnFormatStyle != null)
 								{
 									vMergedFormatStyle = formatStyle.Merge(vColumnFormatStyle);
@@ -169,7 +169,7 @@ namespace Janus.Web.GridEX.Designer
 						}
 					}
 					vRowsMaxHeight[vColumnSetRow] = vRowMaxHeight + 4;
-					vRow.b = vRow.b + vRowsMaxHeight[vColumnSetRow];
+					vRow.Height = vRow.Height + vRowsMaxHeight[vColumnSetRow];
 				}
 			}
 			if (PaintGridEXTable.ShowColumnSetHeaders(table))
@@ -179,7 +179,7 @@ namespace Janus.Web.GridEX.Designer
 				vColumnSetHeaderAreaHeight = (int)formatStyle.GetFont(vFont).GetHeight(graphics);
 				foreach (GridEXColumnSet vGridEXColumnSet in table.ColumnSets)
 				{
-					vColumnSetFormatStyle = PaintGridEXColumnSet.a(vGridEXColumnSet);
+					vColumnSetFormatStyle = PaintGridEXColumnSet.GetFormatStyle(vGridEXColumnSet);
 					if (vColumnSetFormatStyle != null)
 					{
 						vMergedFormatStyle = formatStyle.Merge(vColumnSetFormatStyle);
@@ -196,7 +196,7 @@ namespace Janus.Web.GridEX.Designer
 					}
 				}
 				vColumnSetHeaderAreaHeight = vColumnSetHeaderAreaHeight + 4;
-				vRow.b = vRow.b + vColumnSetHeaderAreaHeight;
+				vRow.Height = vRow.Height + vColumnSetHeaderAreaHeight;
 			}
 			// When either neighbouring row is missing, the header items start below the table
 			// header and the hierarchy indent is kept so the first header item can absorb it.
@@ -207,11 +207,11 @@ namespace Janus.Web.GridEX.Designer
 			}
 			else
 			{
-				vRow.b = vRow.b + vTableHeaderAreaHeight;
+				vRow.Height = vRow.Height + vTableHeaderAreaHeight;
 				vRowMoveUp = 0;
 				vTableLayoutRowColumnXBase = vRow.c;
 				vRow.d = vRow.d + vTableHeaderAreaHeight;
-				vRow.b = vRow.b - vTableHeaderAreaHeight;
+				vRow.Height = vRow.Height - vTableHeaderAreaHeight;
 			}
 			if (PaintGridEXTable.ShowRowHeaders(table))
 			{
@@ -219,9 +219,9 @@ namespace Janus.Web.GridEX.Designer
 				// The row header is as wide as the pending indent plus RowHeaderWidth and as tall
 				// as all header bands together. vRowMoveUp is then cleared, so the indent is not
 				// added again.
-				System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vRowMoveUp, vRow.b);
+				System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vRowMoveUp, vRow.Height);
 				vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader, vRow, null, vArea);
-				vRow.a.Add(vLayoutItem);
+				vRow.Headers.Add(vLayoutItem);
 				vRow.c = vRow.c + vRowMoveUp;
 				vRowMoveUp = 0;
 			}
@@ -238,7 +238,7 @@ namespace Janus.Web.GridEX.Designer
 			}
 			if (PaintGridEXTable.ShowColumnSetHeaders(table))
 			{
-				vRow.b = vColumnSetHeaderAreaHeight;
+				vRow.Height = vColumnSetHeaderAreaHeight;
 				vRow.c = vTableLayoutRowColumnX;
 				for (int vIndex = 0; vIndex < table.ColumnSets.Count; vIndex++)
 				{
@@ -248,7 +248,7 @@ namespace Janus.Web.GridEX.Designer
 						// Only the first visible set is widened by the pending indent, and xw
 						// records that amount on its item.
 						int vColumnSetWidth = (int)vColumnSet.Width.Value + vIndent;
-						System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vColumnSetWidth, vRow.b);
+						System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vColumnSetWidth, vRow.Height);
 						vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader, vRow, null, vArea);
 						vRow.c = vRow.c + vColumnSetWidth;
 						if (vIndent != 0)
@@ -257,18 +257,18 @@ namespace Janus.Web.GridEX.Designer
 							vIndent = 0;
 						}
 						vLayoutItem.ColumnSet = vColumnSet;
-						vRow.a.Add(vLayoutItem);
+						vRow.Headers.Add(vLayoutItem);
 					}
 				}
 				// Moves d down past the column set header band before the column header rows are
 				// placed.
-				vRow.d = vRow.d + vRow.b;
+				vRow.d = vRow.d + vRow.Height;
 			}
 			if (PaintGridEXTable.ShowColumnHeaders(table))
 			{
 				for (int vColumnSetRow = 0; vColumnSetRow < table.ColumnSetRowCount; vColumnSetRow++)
 				{
-					vRow.b = vRowsMaxHeight[vColumnSetRow];
+					vRow.Height = vRowsMaxHeight[vColumnSetRow];
 					// The indent is restored for every band, so the first cell placed in each band
 					// is widened by it.
 					vIndent = vRowMoveUp;
@@ -303,7 +303,7 @@ namespace Janus.Web.GridEX.Designer
 									}
 									else
 									{
-										vColumnHeight = vRow.b;
+										vColumnHeight = vRow.Height;
 									}
 									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vColumnWidth, vColumnHeight);
 									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader, vRow, vGridEXColumn, vArea);
@@ -314,21 +314,21 @@ namespace Janus.Web.GridEX.Designer
 										vLayoutItem.IndentWidth = vIndent;
 										vIndent = 0;
 									}
-									vRow.a.Add(vLayoutItem);
+									vRow.Headers.Add(vLayoutItem);
 								}
 								else if (vGridEXColumn == null || !vGridEXColumn.Visible)
 								{
 									// Fills an unused cell with an EmptyHeader item that records
 									// its column in xw and its row in xx.
 									int vEmptyWidth = vColumnSet.GetColumnWidth(vColumnSetColumn) + vIndent;
-									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vEmptyWidth, vRow.b);
+									System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vRow.c, vRow.d, vEmptyWidth, vRow.Height);
 									vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader, vRow, null, vArea);
 									vLayoutItem.IndentWidth = vColumnSetColumn;
 									vLayoutItem.RowIndex = vColumnSetRow;
 									vLayoutItem.ColumnSet = vColumnSet;
 									vRow.c = vRow.c + vLayoutItem.Rectangle.Width;
 									vIndent = 0;
-									vRow.a.Add(vLayoutItem);
+									vRow.Headers.Add(vLayoutItem);
 								}
 								else
 								{
@@ -350,7 +350,7 @@ namespace Janus.Web.GridEX.Designer
 							vColumnSetX = vRow.c;
 						}
 					}
-					vRow.d = vRow.d + vRow.b;
+					vRow.d = vRow.d + vRow.Height;
 				}
 			}
 			if (PaintGridEXTable.ShowTableHeader(table))
@@ -358,14 +358,14 @@ namespace Janus.Web.GridEX.Designer
 				// The table header sits at y 0 from the base x, spanning the full header width.
 				System.Drawing.Rectangle vArea = new System.Drawing.Rectangle(vTableLayoutRowColumnXBase, 0, PaintGridEXTable.GetHeaderWidth(table), vTableHeaderAreaHeight);
 				vLayoutItem = new Janus.Web.GridEX.Designer.Internal.JNSAL(Janus.Web.GridEX.Designer.Internal.LayoutItemType.TableHeader, vRow, null, vArea);
-				vRow.a.Add(vLayoutItem);
+				vRow.Headers.Add(vLayoutItem);
 			}
 			vRow.e = 0;
 			vRow.c = vTableLayoutRowColumnXBase;
 			// After all bands are placed, d holds the bottom of the last band, and that value is
 			// copied into b before the row is returned.
-			vRow.b = vRow.d;
-			vRow.xs = new System.Drawing.Point(0, 0);
+			vRow.Height = vRow.d;
+			vRow.ItemOffsetPoint = new System.Drawing.Point(0, 0);
 			return vRow;
 		}
 		internal static int GetIndentWidth()
@@ -412,23 +412,23 @@ namespace Janus.Web.GridEX.Designer
 			{
 				Janus.Web.GridEX.GridLineStyle vGridLineStyle = table.GridLineStyle;
 				PaintGridEXFormatStyle vFormatStyle;
-				// Inherit is resolved from the direct parent only, then from JNSP.ga.x() when
+				// Default (inherit) is resolved from the direct parent only, then from JNSP.ga.x() when
 				// JNSP.ga is present.
-				if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Inherit)
+				if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Default)
 				{
 					if (table.ParentTable != null)
 					{
 						vGridLineStyle = table.ParentTable.GridLineStyle;
 					}
-					if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Inherit && JNSP.ga != null)
+					if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Default && JNSP.ga != null)
 					{
 						vGridLineStyle = JNSP.ga.x();
 					}
 				}
-				// Solid3D gets a plain 1-pixel pen in the grid line colour. Other styles get a pen
-				// from JNSAC.a built from that colour and a background colour, the format style's
+				// Solid gets a plain 1-pixel pen in the grid line colour. Other styles get a pen
+				// from PaintHelper.CreateDottedPen built from that colour and a background colour, the format style's
 				// back colour when available and otherwise SystemColors.Window.
-				if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Solid3D)
+				if (vGridLineStyle == Janus.Web.GridEX.GridLineStyle.Solid)
 				{
 					vPen = new System.Drawing.Pen(PaintGridEXTable.GetGridLineColor(table), 1);
 				}

@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		private JNSP m_gridPainter = null;
 		private GridEXTable table = null;
-		private Janus.Web.GridEX.Designer.Internal.JNSAK layoutSource = null;
+		private Janus.Web.GridEX.Designer.Internal.LayoutRow layoutSource = null;
 		/// <summary>
 		/// Scroll position in layout pixels. Write it through the offset property so the value is
 		/// clamped and the display follows.
@@ -108,14 +108,14 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			Graphics g = this.CreateGraphics();
 
-			this.layoutSource = PaintGridEXTable.a(this.table, g, this.m_gridPainter.a(this.table));
-			this.layoutSource.xs = this.GetClientArea().Location;
+			this.layoutSource = PaintGridEXTable.CreateColumnHeaderLayout(this.table, g, this.m_gridPainter.a(this.table));
+			this.layoutSource.ItemOffsetPoint = this.GetClientArea().Location;
 
 			// Calculate table width.
 			this.width = 0;
 			// Width is the largest right edge among the items, so items ending at 120 and 340 give
 			// a width of 340.
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 			{
 				if (l.Rectangle.Right > this.width)
 					this.width = l.Rectangle.Right;
@@ -217,7 +217,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			if (this._selectedObject is GridEXColumnSet)
 			{
-				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 				{
 					if (l.ColumnSet == this._selectedObject || (l.Column != null && l.Column.ColumnSet == this._selectedObject))
 					{
@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			}
 			else if (this._selectedObject is GridEXColumn)
 			{
-				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 				{
 					if (l.Column == this._selectedObject)
 					{
@@ -293,7 +293,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					// The first item containing the point decides the selection: a column header
 					// selects its xt, a column-set header its ya, and any other item clears the
 					// selection.
-					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.a)
+					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.Headers)
 					{
 						Rectangle r = this.a(l0.RenderRectangle, l0.xz);
 						if (r.Contains(e.X, e.Y))
@@ -333,7 +333,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			get
 			{
 				if (this.layoutSource != null)
-					return this.layoutSource.b;
+					return this.layoutSource.Height;
 				else
 					return 0;
 			}
@@ -354,7 +354,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			// instead.
 			PaintGridEXFormatStyle f = this.m_gridPainter.a(this.table);
 			this.m_gridPainter.E();
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 			{
 				r = this.a(l.RenderRectangle, l.xz);
 
@@ -390,11 +390,11 @@ namespace Janus.Web.GridEX.Designer.Design
 			base.DrawBorder(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
 		}
 
-		private Janus.Web.GridEX.Designer.Internal.JNSAK a(Point p)
+		private Janus.Web.GridEX.Designer.Internal.LayoutRow a(Point p)
 		{
 			// Returns layoutSource only when p.Y lies from xs.Y up to, but not including, xs.Y
 			// plus its b value; x is never checked.
-			if (this.layoutSource != null && p.Y >= this.layoutSource.xs.Y && p.Y < layoutSource.xs.Y + this.layoutSource.b)
+			if (this.layoutSource != null && p.Y >= this.layoutSource.ItemOffsetPoint.Y && p.Y < layoutSource.ItemOffsetPoint.Y + this.layoutSource.Height)
 				return this.layoutSource;
 
 			return null;
@@ -663,17 +663,17 @@ namespace Janus.Web.GridEX.Designer.Design
 			//
 			cp = this.PointToClient(cp);
 
-			Janus.Web.GridEX.Designer.Internal.JNSAK target = this.a(cp);
+			Janus.Web.GridEX.Designer.Internal.LayoutRow target = this.a(cp);
 
 			this.indicator.pf = target;
 			if (target != null)
 			{
-				if (target.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+				if (target.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 				{
 					if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.indicator.a(target.xo == this.indicator.pg.Column.Table);
+						this.indicator.a(target.OwnerTable == this.indicator.pg.Column.Table);
 					else
-						this.indicator.a(target.xo == this.indicator.pg.ColumnSet.Table);
+						this.indicator.a(target.OwnerTable == this.indicator.pg.ColumnSet.Table);
 
 					if (this.indicator.a())
 					{
@@ -694,7 +694,7 @@ namespace Janus.Web.GridEX.Designer.Design
 						{
 							// The new offset is capped so the table's end meets GetClientArea().Right. With
 							// width 1000, GetClientArea().Right 400 and offset 560, 640 is capped to 600.
-							int width = PaintGridEXTable.adn(target.xo);
+							int width = PaintGridEXTable.GetTableWidth(target.OwnerTable);
 							if (width - offset > this.GetClientArea().Right)
 							{
 								this.indicator.EraseArrows();
@@ -717,7 +717,7 @@ namespace Janus.Web.GridEX.Designer.Design
 						
 						bool flag = false;
 
-						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.a)
+						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.Headers)
 						{
 							drawRect = this.a(item.RenderRectangle, item.xz);
 
@@ -832,7 +832,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					{
 						if (this.indicator.pd != -1 || this.hintSource != null)
 						{
-							if (this.indicator.pf.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+							if (this.indicator.pf.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 							{
 								if (indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 								{
@@ -960,7 +960,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		private Janus.Web.GridEX.Designer.Internal.JNSAL b(int x, int y)
 		{
 			Point p = new Point(x, y);
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 			{
 				Rectangle r = this.a(l.RenderRectangle, l.xz);
 				if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)

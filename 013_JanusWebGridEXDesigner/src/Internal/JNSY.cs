@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 		/// <summary>
 		/// The layout row under the cursor.
 		/// </summary>
-		internal JNSAK pf;
+		internal LayoutRow pf;
 		/// <summary>
 		/// Position the item would take in its column set if dropped; -1 when none.
 		/// </summary>

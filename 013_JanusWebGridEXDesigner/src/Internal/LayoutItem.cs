@@ -276,7 +276,7 @@ namespace Janus.Web.GridEX.Designer.Internal
                 case LayoutItemType.ColumnHeader:
                     if (this.Column != null)
                     {
-                        return PaintGridEXColumn.GetStringFormat(this.Column, style);
+                        return PaintGridEXColumn.GetColumnStringFormat(this.Column, style);
                     }
                     break;
                 case LayoutItemType.ColumnSetHeader:

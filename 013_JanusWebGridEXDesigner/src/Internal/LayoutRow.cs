@@ -45,6 +45,14 @@ namespace Janus.Web.GridEX.Designer.Internal
         internal int MaxHeight;
 
         /// <summary>
+        /// Left and top where the next item is placed while the row is laid out, and the left of
+        /// the row's scrolling part.
+        /// </summary>
+        internal int c;
+        internal int d;
+        internal int e;
+
+        /// <summary>
         /// Creates a new row of headers.
         /// </summary>
         internal LayoutRow(LayoutRowType rowType, GridEXTable table)
