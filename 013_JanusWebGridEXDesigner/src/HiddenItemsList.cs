@@ -213,7 +213,7 @@ namespace Janus.Web.GridEX.Designer
 						table = gridPreview.p();
 				
 					if(table != null)
-						if(table.CellLayoutMode == CellLayoutMode.Manual) {
+						if(table.CellLayoutMode == CellLayoutMode.UseColumnSets) {
 							foreach(GridEXColumn hiddenColumn in table.Columns)
 								if(!hiddenColumn.Visible)
 									itemCount++;

@@ -915,7 +915,7 @@ namespace Janus.Web.GridEX.Designer
 					// classic drawing compares the row objects themselves.
 					if (item.Row.GridEXRow != null && item.Row.GridEXRow.a() != null && this.currentRow != null && item.Row.GridEXRow.a() == this.currentRow.a())
 					{
-						Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.h);
+						Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.ShadowControlDark);
 					}
 				}
 				else if (item.Row.GridEXRow != null && item.Row.GridEXRow == this.currentRow)

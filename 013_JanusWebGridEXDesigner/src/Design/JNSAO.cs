@@ -615,7 +615,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL l, int x, int y)
 		{
 			Rectangle r = l.RenderRectangle;
-			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.a());
+			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.TableHeader);
 			bool oldValue = this.AllowDrop;
 			this.AllowDrop = true;
 			this.dragDrop = true;
@@ -887,8 +887,8 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// <summary>
 		/// Maps a layout rectangle to control coordinates, subtracting offset only when flag is
 		/// set. Right-to-left, x is mirrored within the larger of width and GetClientArea().Width from
-		/// GetClientArea().Left, plus ch. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
-		/// 300 plus ch.
+		/// GetClientArea().Left, plus the border width. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
+		/// 300 plus the border width.
 		/// </summary>
 		private Rectangle a(Rectangle r, bool flag)
 		{
@@ -913,7 +913,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				tableWidth += this.GetClientArea().Left;
 				int left = tableWidth - r.Right;
 
-				left += this.ch;
+				left += this.borderWidth;
 				if (flag)
 					left -= offset;
 

@@ -815,11 +815,11 @@ namespace Janus.Web.GridEX.Designer.EditControls {
 									return this.currentMask; 
 							  }  
 							   set {
-										// When JNSAC.CheckMask accepts the value, only the mode
+										// When PaintHelper.CheckMask accepts the value, only the mode
 										// switches. Neither currentMask nor MaskTxt receives the
 										// value.
 										if (this.decimalTest) {
-											if (Janus.Web.GridEX.Designer.Internal.JNSAC.CheckMask(value)) {
+											if (Janus.Web.GridEX.Designer.Internal.PaintHelper.CheckMask(value)) {
 												this.AllowDecimals = true;
 												return;
 											}

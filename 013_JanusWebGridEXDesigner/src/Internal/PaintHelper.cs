@@ -77,6 +77,15 @@ namespace Janus.Web.GridEX.Designer.Internal
 		}
 
 		/// <summary>
+		/// Whether a mask is a numeric format string (a standard numeric format letter with an
+		/// optional precision, such as "N2" or "C"), which the mask editor tests with its numeric box.
+		/// </summary>
+		internal static bool CheckMask(string mask)
+		{
+			return mask != null && System.Text.RegularExpressions.Regex.IsMatch(mask, "^[CcDdEeFfGgNnPpXx][0-9]{0,2}$");
+		}
+
+		/// <summary>
 		/// Math.Round rounds midpoints to the nearest even number, so 2.5 gives 2 and 3.5 gives 4.
 		/// </summary>
 		public static int Round(float value)
@@ -628,7 +637,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			else if (component is GridEXGroupHeaderTotal)
 			{
 				GridEXGroupHeaderTotal total = (GridEXGroupHeaderTotal) component;
-				reference = "Columns[" + total.ParentCollection.IndexOf(total) + "]";
+				reference = "Columns[" + ((JanusCollectionElement)total).Index + "]";
 				if (total.Key.Length > 0)
 					reference +=  ".Find(\"" + total.Key + "\")";
 			}

@@ -622,7 +622,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			foreach (GridEXGroupHeaderTotal groupHeaderTotal in gheadersTotals)
 				groupHeaderTotal.SetTable(null);
 
-			gheadersTotalsColl.AddRange(gheadersTotals);
+			foreach (GridEXGroupHeaderTotal groupHeaderTotal in gheadersTotals) gheadersTotalsColl.Add(groupHeaderTotal);
 
 			return true;
 		}
@@ -727,7 +727,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				for (int i = table.Groups.Count - 1; i >= 0; i--)
 				{
 					GridEXGroup newGroup = table.Groups[i];
-					if (newGroup.CustomGroup != null && !table.CustomGroups.Contains(newGroup.CustomGroup))
+					if (newGroup.CustomGroup != null && !((System.Collections.IList)table.CustomGroups).Contains(newGroup.CustomGroup))
 						table.Groups.RemoveAt(i);
 				}
 			}
@@ -846,7 +846,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			GridEXDropDown[] dropDowns = new GridEXDropDown[_objects.Count];
 			_objects.CopyTo(dropDowns);
 
-			dropDownsColl.AddRange(dropDowns);
+			foreach (GridEXDropDown dropDown in dropDowns) dropDownsColl.Add(dropDown);
 
 			return true;
 		}
