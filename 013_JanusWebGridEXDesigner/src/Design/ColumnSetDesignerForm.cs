@@ -26,7 +26,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		private System.ComponentModel.Container components;
 		private System.Windows.Forms.Button cmdAdd;
 		private System.Windows.Forms.Button cmdRemove;
-		private GridEXLayoutGridHitTest layoutGrid1;
+		private JNSAO layoutGrid1;
 		private System.Windows.Forms.Label tabColSetList;
 		private System.Windows.Forms.Label tabLayoutGrid;
 		private System.Windows.Forms.Panel panelAttributes;
@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Button cmdAddColHeaders;
 		private System.Windows.Forms.Button cmdAddColSetHeaders;
-		private GridEXColSetLayoutGrid colSetLayoutGrid1;
+		private HiddenItemsList colSetLayoutGrid1;
 		private System.Windows.Forms.Button btnOk;
 		private System.Windows.Forms.Button btnCancel;
 		private PropertyGrid propertyGrid;
@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			InitializeComponent();
 			// This subscription comes after InitializeComponent because layoutGrid1 is created
 			// there. After it, every layout edit rebuilds the column set list.
-			this.layoutGrid1.LayoutChanged += new EventHandler(this.layout_Changed);
+			this.layoutGrid1.headerDragged += new EventHandler(this.layout_Changed);
 		}
 
 		/// <summary>
@@ -76,8 +76,8 @@ namespace Janus.Web.GridEX.Designer.Design
 		#region Windows Form Designer generated code
         private void InitializeComponent()
         {
-            layoutGrid1 = new GridEXLayoutGridHitTest();
-            colSetLayoutGrid1 = new GridEXColSetLayoutGrid();
+            layoutGrid1 = new JNSAO();
+            colSetLayoutGrid1 = new HiddenItemsList();
             cmdAdd = new System.Windows.Forms.Button();
             cmdRemove = new System.Windows.Forms.Button();
             tabColSetList = new System.Windows.Forms.Label();
@@ -110,16 +110,16 @@ namespace Janus.Web.GridEX.Designer.Design
             layoutGrid1.Name = "layoutGrid1";
             layoutGrid1.Size = new System.Drawing.Size(400, 120);
             layoutGrid1.TabIndex = 0;
-            layoutGrid1.SelectionChanged += new EventHandler(this.layoutGrid1_SelectionChanged);
+            layoutGrid1.SelectedObjectChange += new EventHandler(this.layoutGrid1_SelectionChanged);
             // 
             // colSetLayoutGrid1
             // 
             colSetLayoutGrid1.AllowDrop = true;
-            colSetLayoutGrid1.Table = null;
-            colSetLayoutGrid1.SelectedIndex = 0;
+            colSetLayoutGrid1.SetTable(null);
+            colSetLayoutGrid1.SetTopIndex(0);
             colSetLayoutGrid1.Location = new System.Drawing.Point(8, 64);
             colSetLayoutGrid1.Name = "colSetLayoutGrid1";
-            colSetLayoutGrid1.RowCount = 8;
+            colSetLayoutGrid1.SetVisibleItemCount(8);
             colSetLayoutGrid1.Size = new System.Drawing.Size(144, 120);
             colSetLayoutGrid1.TabIndex = 7;
             // 
@@ -367,7 +367,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			GridEXColumnSet colset = _table.ColumnSets.Add();
-			this.layoutGrid1.Layout = colset;
+			this.layoutGrid1.selectedObject = colset;
 			this.layoutGrid1.Refresh();
 			AdjustLayoutSize();
 		}
@@ -423,14 +423,14 @@ namespace Janus.Web.GridEX.Designer.Design
                 cmbColSetHeader.Items.Add(InheritableBoolean.False);
                 cmbColSetHeader.Items.Add(InheritableBoolean.Default);
 
-                this.layoutGrid1.Table = table;
-                this.layoutGrid1.ThemedArea = ThemedArea.All;
+                this.layoutGrid1.a(table);
+                this.layoutGrid1.SetThemedAreas(ThemedArea.All);
 
-                this.colSetLayoutGrid1.AddIGridEXRow(true);
-                this.colSetLayoutGrid1.ConnectToGrid(new GridEXWrapper(grid));
-                this.colSetLayoutGrid1.Table = table;
-                this.colSetLayoutGrid1.SetLayoutGrid(layoutGrid1);
-                this.colSetLayoutGrid1.RowCount = 6;
+                this.colSetLayoutGrid1.SetShowUngroupedColumns(true);
+                this.colSetLayoutGrid1.SetGridPreview(new JNSP(grid));
+                this.colSetLayoutGrid1.SetTable(table);
+                this.colSetLayoutGrid1.SetColumnSetDesigner(layoutGrid1);
+                this.colSetLayoutGrid1.SetVisibleItemCount(6);
 
                 // Setting SelectedIndex fires the combo handlers, which write the same value back;
                 // _table is already set, so their guard passes. For example, a value of 3 selects
@@ -465,7 +465,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		private void AdjustLayoutSize()
 		{
-			Size size = this.layoutGrid1.GetLayoutSize(new Size(((GridEXLayoutGrid)this.layoutGrid1).LayoutArea.Width, this.layoutGrid1.LayoutHeight));
+			Size size = this.layoutGrid1.CalculateSize(new Size(this.layoutGrid1.GetClientArea().Width, this.layoutGrid1.TableWidth));
 			if (size.Height < this.colSetLayoutGrid1.Height)
 			{
 				this.layoutGrid1.Height = this.colSetLayoutGrid1.Height;
@@ -491,7 +491,7 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		private void layoutGrid1_SelectionChanged(object sender, System.EventArgs e)
 		{
-			this.propertyGrid.SelectedObject = this.layoutGrid1.Layout;
+			this.propertyGrid.SelectedObject = this.layoutGrid1.selectedObject;
 			bool enabled = true;
             if (propertyGrid.SelectedObject is GridEXColumnSet)
             {
@@ -501,7 +501,7 @@ namespace Janus.Web.GridEX.Designer.Design
             else if (propertyGrid.SelectedObject is GridEXColumn)
             {
                 GridEXColumn column = (GridEXColumn)propertyGrid.SelectedObject;
-                this.tabAttributes.Text = "    Layout Grid : " + ((Janus.Web.Data.JanusCollectionElement)column).Index + " ( " + column.Key + " )";
+                this.tabAttributes.Text = "    Layout Grid : " + ((Janus.Data.JanusCollectionElement)column).Index + " ( " + column.Key + " )";
             }
             else
             {
@@ -516,7 +516,7 @@ namespace Janus.Web.GridEX.Designer.Design
         /// </summary>
         private void layout_Changed(object sender, EventArgs e)
         {
-            this.colSetLayoutGrid1.UpdateColumnSets();
+            this.colSetLayoutGrid1.RefreshItems();
             this.colSetLayoutGrid1.Refresh();
         }
 
@@ -540,9 +540,9 @@ namespace Janus.Web.GridEX.Designer.Design
 		private void cmdRemove_Click(object sender, System.EventArgs e)
 		{
             ((CollectionBase)_table.ColumnSets).Clear();
-            this.layoutGrid1.Layout = null;
+            this.layoutGrid1.selectedObject = null;
 			this.layoutGrid1.Refresh();
-			this.layoutGrid1.Layout = null;
+			this.layoutGrid1.selectedObject = null;
 			AdjustLayoutSize();
 		}
 
@@ -567,18 +567,18 @@ namespace Janus.Web.GridEX.Designer.Design
 		{
 			try 
 			{
-				if (this.layoutGrid1.Layout is GridEXColumnSet)
+				if (this.layoutGrid1.selectedObject is GridEXColumnSet)
 				{
-					_table.ColumnSets.Remove((GridEXColumnSet)layoutGrid1.Layout);
+					_table.ColumnSets.Remove((GridEXColumnSet)layoutGrid1.selectedObject);
 				}
-				else if (this.layoutGrid1.Layout is GridEXColumn)
+				else if (this.layoutGrid1.selectedObject is GridEXColumn)
 				{
-					GridEXColumn c = (GridEXColumn)this.layoutGrid1.Layout;
+					GridEXColumn c = (GridEXColumn)this.layoutGrid1.selectedObject;
 					c.ColumnSet.Remove(c);
 					this.colSetLayoutGrid1.Refresh();
 				}				
 				this.layoutGrid1.Refresh();
-				layoutGrid1.Layout = null;
+				layoutGrid1.selectedObject = null;
 			}
 			catch{}
 		}
@@ -599,7 +599,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			this.colSetLayoutGrid1.Refresh();
 			layoutGrid1.Refresh();
 			AdjustLayoutSize();
-			layoutGrid1.Layout = null;
+			layoutGrid1.selectedObject = null;
 		}
 
 		private void btnOk_Click(object sender, System.EventArgs e)
