@@ -595,5 +595,15 @@ namespace Janus.Windows.GridEX.EditControls
                     this.integerEditBox = value;
             }
         }
+
+		/// <summary>
+		/// The scroll margin and minimum size a scrolling container has, which the designers' generated
+		/// code sets; the box does not scroll, so they are only kept.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public System.Drawing.Size AutoScrollMargin { get; set; }
+
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public System.Drawing.Size AutoScrollMinSize { get; set; }
 	}
 }

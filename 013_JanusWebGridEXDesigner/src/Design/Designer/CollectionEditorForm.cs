@@ -1117,7 +1117,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			GridEXColumn column = (GridEXColumn) ((ComboItem) listViewObjects.SelectedItem).Value;
 			ValueListDesigner valueListDesigner = new ValueListDesigner();
-			valueListDesigner.SetValueList(column.ValueList, column.Type);
+			valueListDesigner.a(column.ValueList, column.Type);
 			valueListDesigner.ShowDialog();
 		}
 
@@ -1231,10 +1231,10 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// </summary>
 		private void AddColumn()
 		{
-			AddColumnForm frm = new AddColumnForm();
+			GridEXColumnForm frm = new GridEXColumnForm();
 			GridEXTable table = ((GridEXColumnCollection)_collection).Table;
 
-			GridEXColumn column = frm.ShowForm(table, GenerateUniqueKey(typeof(GridEXColumn), "Column", 1), this.FindForm());
+			GridEXColumn column = frm.AddColumn(table, GenerateUniqueKey(typeof(GridEXColumn), "Column", 1), this.FindForm());
 			if (column != null)
 			{
 				AddObject (column);

@@ -41,8 +41,6 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		private System.Windows.Forms.Splitter splitter;
 		private System.Windows.Forms.TreeView tvStructure;
 
-		private Janus.Web.GridEX.EditControls.MultiColumnCombo multiColumnCombo;
-
 		/// <summary>
 		/// Supplies the data source, data member and design-time HTML refresh used when the layout
 		/// changes.
@@ -90,12 +88,6 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			{
 				DataChanged(this, e);
 			}
-		}
-
-		internal Janus.Web.GridEX.EditControls.MultiColumnCombo ColumnCombo
-		{
-			get {return multiColumnCombo;}
-			set {multiColumnCombo = value;}
 		}
 
 		#region JNSL Members
