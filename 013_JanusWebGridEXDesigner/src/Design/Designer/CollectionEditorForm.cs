@@ -817,7 +817,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				_objects.CopyTo(storedFilters);
 
 				foreach (GridEXStoredFilter sf in storedFilters)
-					sf.SetTable(null);
+					((IGridEXStoredFilterDesigner)sf).StoredFilters = null;
 
 				storedFiltersColl.AddRange(storedFilters);
 
@@ -1257,7 +1257,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			GridEXStoredFilter storedFilter = new GridEXStoredFilter ();
 			storedFilter.Key = GenerateUniqueKey(typeof(GridEXStoredFilter), "StoredFilter", 1);
-			storedFilter.SetTable(((GridEXStoredFilterCollection) _collection).Table);
+			((IGridEXStoredFilterDesigner)storedFilter).StoredFilters = (GridEXStoredFilterCollection) _collection;
 			AddObject (storedFilter);
 		}
 

@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 // A drop-down with no collection gets no dialog and re-reads the structure from
                 // its current DataSource and DataMember.
                 if (dropDown.DropDownCollection != null)
-                    dataSourceDialog.LoadData(dropDown.DropDownCollection.GridEX,
+                    dataSourceDialog.ShowDialog(dropDown.DropDownCollection.GridEX,
                         dropDown.DataSource, dropDown.DataMember);
 
                 // With a collection, the new source and member are applied and retrieved only when
@@ -428,8 +428,8 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 {
                     if (dropDown.DropDownCollection != null)
                     {
-                        dropDown.DataSource = dataSourceDialog.GetDataSource();
-                        dropDown.DataMember = dataSourceDialog.GetDataMember();
+                        dropDown.DataSource = dataSourceDialog.DataSource;
+                        dropDown.DataMember = dataSourceDialog.DataMember;
                     }
                     dropDown.RetrieveStructure(false);
                     // Retrieving replaces the drop-down's columns, so the host tree is refreshed.
