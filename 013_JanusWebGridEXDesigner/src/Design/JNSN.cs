@@ -22,10 +22,12 @@ namespace Janus.Web.GridEX.Designer.Design
 			this.StartPosition = FormStartPosition.CenterParent;
 			this.editor.SetBounds(0, 0, 600, 360);
 			this.editor.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			this.btnOk.Name = "btnOk";
 			this.btnOk.Text = "OK";
 			this.btnOk.SetBounds(432, 368, 75, 24);
 			this.btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.btnOk.Click += new EventHandler(this.btnOk_Click);
+			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Text = "Cancel";
 			this.btnCancel.SetBounds(516, 368, 75, 24);
 			this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;

@@ -970,7 +970,9 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				this.tbBtnRemove.Enabled = false;
 				this.tbBtnValuesList.Enabled = false;
 				this.tbBtnAddObject.Style = ToolBarButtonStyle.PushButton;
-				this.tbBtnAddObject.DropDownMenu = null;
+				// Mono's ToolBarButton takes no null menu: a menu is cleared only when one is set.
+				if (this.tbBtnAddObject.DropDownMenu != null)
+					this.tbBtnAddObject.DropDownMenu = null;
 			}
 			else
 			{
@@ -993,7 +995,8 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				else if (this.tbBtnAddObject.Style != ToolBarButtonStyle.PushButton)
 				{
 					this.tbBtnAddObject.Style = ToolBarButtonStyle.PushButton;
-					this.tbBtnAddObject.DropDownMenu = null;
+					if (this.tbBtnAddObject.DropDownMenu != null)
+						this.tbBtnAddObject.DropDownMenu = null;
 				}
 				
 			}

@@ -40,9 +40,11 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			}
 			this.cmbDataSource.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cmbColumn.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.btnOk.Name = "btnOk";
 			this.btnOk.Text = "OK";
 			this.btnOk.DialogResult = DialogResult.OK;
 			this.btnOk.SetBounds(156, 116, 75, 24);
+			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Text = "Cancel";
 			this.btnCancel.DialogResult = DialogResult.Cancel;
 			this.btnCancel.SetBounds(237, 116, 75, 24);
