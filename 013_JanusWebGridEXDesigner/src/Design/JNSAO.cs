@@ -101,6 +101,16 @@ namespace Janus.Web.GridEX.Designer.Design
 			a();
 		}
 
+		/// <summary>
+		/// Lays the table's headers out again before repainting, so the sets and columns the column
+		/// set form adds or removes show.
+		/// </summary>
+		public override void Refresh()
+		{
+			a();
+			base.Refresh();
+		}
+
 		internal void a()
 		{
 			if (this.m_gridPainter == null)
