@@ -13,7 +13,7 @@ namespace Janus.Web.Designer.Example
 	/// Creates the web controls as a page designer would (each sited under its ID) and opens the designer
 	/// dialogs on them; the text box below lists what the controls hold after each dialog.
 	/// </summary>
-	public class MainForm : Form
+	public partial class MainForm : Form
 	{
 		public readonly UICommandManager Bars;
 		public readonly UIPanelManager Panels;
@@ -60,6 +60,7 @@ namespace Janus.Web.Designer.Example
 			panels.Click += delegate { ShowPanelDesigner(); };
 			buttons.Controls.Add(commands);
 			buttons.Controls.Add(panels);
+			AddGridEXDesigners(buttons);
 			state = new TextBox();
 			state.Multiline = true;
 			state.ReadOnly = true;
@@ -121,8 +122,16 @@ namespace Janus.Web.Designer.Example
 			if (Panels.RootPanel is UIPanelGroup)
 				foreach (UIPanelBase panel in ((UIPanelGroup)Panels.RootPanel).Panels)
 					text.Append(" ").Append(panel.Key);
+			DescribeGridEX(text);
 			state.Text = text.ToString();
 		}
+
+		/// <summary>
+		/// The GridEX designers' buttons and state (GridEX/GridEXDesigners.cs, built with Janus.Web.GridEX.Designer).
+		/// </summary>
+		partial void AddGridEXDesigners(FlowLayoutPanel buttons);
+
+		partial void DescribeGridEX(System.Text.StringBuilder text);
 	}
 
 	/// <summary>

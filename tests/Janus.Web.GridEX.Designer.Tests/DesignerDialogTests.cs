@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Janus.Web.GridEX.Designer.Design;
+using Janus.Web.GridEX.Designer.Design.Designer;
+using Xunit;
+
+namespace Janus.Web.GridEX.Designer.Tests
+{
+	public class DesignerDialogTests
+	{
+		[Fact]
+		public void ColumnSetDesignerAddsAColumnSetToTheTable()
+		{
+			GridEX grid = NewGrid();
+			DialogResult result = Drive(() =>
+				{
+					using (ColumnSetDesignerForm dialog = new ColumnSetDesignerForm())
+						return dialog.ShowDesigner(grid, grid.RootTable, null);
+				},
+				f => Find<Button>(f, b => b.Name == "cmdAdd").PerformClick());
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(1, grid.RootTable.ColumnSets.Count);
+			Assert.Equal(CellLayoutMode.UseColumnSets, grid.RootTable.CellLayoutMode);
+		}
+
+		[Fact]
+		public void FilterEditorBuildsTheConditionOfAStoredFilter()
+		{
+			GridEX grid = NewGrid();
+			GridEXStoredFilter filter = new GridEXStoredFilter();
+			filter.Key = "Cheap";
+			grid.RootTable.StoredFilters.Add(filter);
+			GridEXColumn price = grid.RootTable.Columns["Price"];
+			object value = null;
+			Drive(() =>
+				{
+					value = new FilterConditionEditor().EditValue(new Context(filter, "FilterCondition"), new Services(), new GridEXFilterCondition());
+					return DialogResult.OK;
+				},
+				f => Select(Find<ComboBox>(f, c => c.Name == "cmbColumn"), price),
+				f => Select(Find<ComboBox>(f, c => c.Name == "cmbOperator"), ConditionOperator.LessThan),
+				f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3");
+
+			GridEXFilterCondition condition = Assert.IsType<GridEXFilterCondition>(value);
+			Assert.Same(price, condition.Column);
+			Assert.Equal(ConditionOperator.LessThan, condition.ConditionOperator);
+			Assert.Equal("3", Convert.ToString(condition.Value1));
+		}
+
+		[Fact]
+		public void CustomGroupRowsEditorAddsARow()
+		{
+			GridEX grid = NewGrid();
+			GridEXCustomGroup group = new GridEXCustomGroup();
+			group.Key = "Prices";
+			grid.RootTable.CustomGroups.Add(group);
+			Drive(() =>
+				{
+					new CustomGroupRowsEditor().EditValue(new Context(group, "GroupRows"), new Services(), group.GroupRows);
+					return DialogResult.OK;
+				},
+				f => ClickToolBarButton(Find<ToolBar>(f, t => t.Buttons.Count > 0), "Add"));
+
+			Assert.Equal(1, group.GroupRows.Count);
+		}
+
+		static GridEX NewGrid()
+		{
+			DataSet data = new DataSet("Shop");
+			DataTable products = data.Tables.Add("Products");
+			products.Columns.Add("ID", typeof(int));
+			products.Columns.Add("Name", typeof(string));
+			products.Columns.Add("Price", typeof(decimal));
+			products.Rows.Add(1, "Tea", 2.5m);
+			products.Rows.Add(2, "Coffee", 3m);
+			GridEX grid = new GridEX();
+			grid.ID = "Grid";
+			grid.Site = new DesignSite(grid);
+			grid.DataSource = data;
+			grid.DataMember = "Products";
+			grid.RetrieveStructure();
+			return grid;
+		}
+
+		/// <summary>
+		/// Opens a dialog and, once it shows, runs each step on the open form as a user acts on its controls,
+		/// one step a tick; then closes it with its OK button. A trial notice that opens over it is closed
+		/// first, as a user closes it.
+		/// </summary>
+		static DialogResult Drive(Func<DialogResult> show, params Action<Form>[] steps)
+		{
+			List<Action<Form>> actions = new List<Action<Form>>(steps);
+			actions.Add(f => Find<Button>(f, b => b.DialogResult == DialogResult.OK || b.Name.StartsWith("btnOk", StringComparison.OrdinalIgnoreCase)).PerformClick());
+			int next = 0;
+			Exception failure = null;
+			Timer timer = new Timer { Interval = 300 };
+			timer.Tick += (s, e) =>
+			{
+				Form top = null;
+				foreach (Form form in Application.OpenForms)
+					if (form.Visible)
+						top = form;
+				if (top == null || next >= actions.Count)
+					return;
+				Action<Form> action = actions[next];
+				if (top.GetType().Assembly != typeof(ColumnSetDesignerForm).Assembly)
+					action = f => Find<Button>(f, b => true).PerformClick();
+				else
+					next++;
+				top.BeginInvoke((MethodInvoker)delegate
+				{
+					try { action(top); }
+					catch (Exception ex) { failure = ex; top.Close(); }
+				});
+			};
+			timer.Start();
+			DialogResult result;
+			try
+			{
+				result = show();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			if (failure != null)
+				throw new Exception("A step failed", failure);
+			return result;
+		}
+
+		static void Select(ComboBox combo, object value)
+		{
+			foreach (object item in combo.Items)
+				if (Equals(item.GetType().GetProperty("Value").GetValue(item), value))
+					combo.SelectedItem = item;
+			Assert.NotNull(combo.SelectedItem);
+		}
+
+		/// <summary>
+		/// Raises the bar's ButtonClick for the button as a mouse click on it does.
+		/// </summary>
+		static void ClickToolBarButton(ToolBar bar, string tag)
+		{
+			foreach (ToolBarButton button in bar.Buttons)
+				if ((string)button.Tag == tag)
+				{
+					typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(button) });
+					return;
+				}
+			throw new InvalidOperationException("no button " + tag);
+		}
+
+		static T Find<T>(Control root, Predicate<T> match) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T;
+				if (found != null && match(found))
+					return found;
+				found = Find(child, match);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		class DesignSite : ISite
+		{
+			readonly IComponent component;
+			public DesignSite(IComponent component) { this.component = component; }
+			public IComponent Component { get { return component; } }
+			public IContainer Container { get { return null; } }
+			public bool DesignMode { get { return true; } }
+			public string Name { get { return ((System.Web.UI.Control)component).ID; } set { } }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		/// <summary>
+		/// The property grid's context of a property being edited.
+		/// </summary>
+		class Context : ITypeDescriptorContext
+		{
+			readonly object instance;
+			readonly PropertyDescriptor property;
+			public Context(object instance, string property) { this.instance = instance; this.property = TypeDescriptor.GetProperties(instance)[property]; }
+			public IContainer Container { get { return null; } }
+			public object Instance { get { return instance; } }
+			public PropertyDescriptor PropertyDescriptor { get { return property; } }
+			public void OnComponentChanged() { }
+			public bool OnComponentChanging() { return true; }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		/// <summary>
+		/// The property grid's editor service: a modal dialog is shown as the property grid shows it.
+		/// </summary>
+		class Services : IServiceProvider, IWindowsFormsEditorService
+		{
+			public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
+			public void CloseDropDown() { }
+			public void DropDownControl(Control control) { }
+			public DialogResult ShowDialog(Form dialog) { return dialog.ShowDialog(); }
+		}
+	}
+}
