@@ -39,7 +39,7 @@ namespace Janus.Web.GridEX.Designer
         /// </summary>
         private int itemHeight = 16;
         private int itemCount;
-        private JNSAK layoutRow;
+        private LayoutRow layoutRow;
         /// <summary>
         /// Index of the first matching entry that gets an item; entries before it get none.
         /// </summary>
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX.Designer
                     itemHeight = MeasureItemHeight();
                     // A new row is built every time, so items from an earlier rebuild, including a
                     // hot or pressed one, are no longer in layoutRow.
-                    this.layoutRow = new JNSAK(LayoutRowType.ColumnHeader, this.table);
+                    this.layoutRow = new LayoutRow(LayoutRowType.ColumnHeader, this.table);
                         
                     int itemTop = this.GetClientArea().Top;
                     int itemWidth = this.GetClientArea().Width;
@@ -197,10 +197,10 @@ namespace Janus.Web.GridEX.Designer
                         GridEXColumn itemColumn = columns[i];
 
                         JNSAL item = new JNSAL(LayoutItemType.ColumnHeader, layoutRow, itemColumn);
-                        item.xv = new Rectangle(0, itemTop, itemWidth, itemHeight);
+                        item.Rectangle = new Rectangle(0, itemTop, itemWidth, itemHeight);
                         itemTop += itemHeight;
 
-                        layoutRow.a.Add(item);
+                        layoutRow.Headers.Add(item);
                     }
 
                 }
@@ -213,7 +213,7 @@ namespace Janus.Web.GridEX.Designer
 						table = gridPreview.p();
 				
 					if(table != null)
-						if(table.CellLayoutMode == CellLayoutMode.Manual) {
+						if(table.CellLayoutMode == CellLayoutMode.UseColumnSets) {
 							foreach(GridEXColumn hiddenColumn in table.Columns)
 								if(!hiddenColumn.Visible)
 									itemCount++;
@@ -244,7 +244,7 @@ namespace Janus.Web.GridEX.Designer
 							}
 					
 							itemHeight = MeasureItemHeight();
-							layoutRow = new JNSAK(LayoutRowType.ColumnHeader, table);
+							layoutRow = new LayoutRow(LayoutRowType.ColumnHeader, table);
 
 							int top = this.GetClientArea().Top;
 							int width = this.GetClientArea().Width;
@@ -254,10 +254,10 @@ namespace Janus.Web.GridEX.Designer
 					
 								JNSAL columnItem = new JNSAL(LayoutItemType.ColumnHeader, layoutRow, column);
 					
-								columnItem.xv = new Rectangle(0, top, width, itemHeight);
+								columnItem.Rectangle = new Rectangle(0, top, width, itemHeight);
 								top += itemHeight;
 					
-								layoutRow.a.Add(columnItem);
+								layoutRow.Headers.Add(columnItem);
 							}
 						}
 						else {
@@ -294,7 +294,7 @@ namespace Janus.Web.GridEX.Designer
 					
 							itemHeight = MeasureItemHeight();
 					
-							layoutRow = new JNSAK(LayoutRowType.ColumnHeader, table);
+							layoutRow = new LayoutRow(LayoutRowType.ColumnHeader, table);
 					
 							int setTop = this.GetClientArea().Top;
 							int setWidth = this.GetClientArea().Width;
@@ -305,17 +305,17 @@ namespace Janus.Web.GridEX.Designer
 								// Column set items carry no column; the set itself goes into ya.
 								JNSAL addedLayout = new JNSAL(LayoutItemType.ColumnSetHeader, layoutRow, null);
 					
-								addedLayout.ya = columnSet3;
-								addedLayout.xv = new Rectangle(0, setTop, setWidth, itemHeight);
+								addedLayout.ColumnSet = columnSet3;
+								addedLayout.Rectangle = new Rectangle(0, setTop, setWidth, itemHeight);
 								setTop += itemHeight;
 					
-								layoutRow.a.Add(addedLayout);
+								layoutRow.Headers.Add(addedLayout);
 							}
 						}
 			}
 
 			if(layoutRow != null) {
-				layoutRow.xs = new Point(this.borderWidth, this.borderWidth);
+				layoutRow.ItemOffsetPoint = new Point(this.borderWidth, this.borderWidth);
 				int borderHeight = this.borderWidth * 2;
 
 				// The height fits exactly visibleItemCount rows plus the border. For example, a
@@ -350,7 +350,7 @@ namespace Janus.Web.GridEX.Designer
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e) {
 			// The client area is filled even when there is no preview or table.
-			e.Graphics.FillRectangle(controlStyle.f(), GetClientArea());
+			e.Graphics.FillRectangle(controlStyle.WindowBrush, GetClientArea());
 
             if (gridPreview != null && table != null)
             {
@@ -362,11 +362,11 @@ namespace Janus.Web.GridEX.Designer
 				
                 PaintGridEXFormatStyle evalFormatStyle = gridPreview.a(this.table);
 				
-				foreach(JNSAL layoutItem in layoutRow.a)
+				foreach(JNSAL layoutItem in layoutRow.Headers)
 					gridPreview.d(e.Graphics, layoutItem, evalFormatStyle,
-						layoutItem.xv);
+						layoutItem.Rectangle);
 				
-				evalFormatStyle.aeu();
+				evalFormatStyle.DisposeResources();
 				
 				// A null theme always takes DrawBorder's unthemed path.
 				base.DrawBorder(e.Graphics, null);
@@ -411,7 +411,7 @@ namespace Janus.Web.GridEX.Designer
             PaintGridEXFormatStyle evalFormatStyle = gridPreview.a(table);
             System.Drawing.Graphics g = CreateGraphics();
 
-            int fs_height = JNSAC.a(evalFormatStyle.aes(gridPreview.Font).GetHeight(g)) + 2;
+            int fs_height = PaintHelper.Round(evalFormatStyle.GetFont(gridPreview.Font).GetHeight(g)) + 2;
           
             int pm_height = gridPreview.f().Height + 2;
             if (fs_height < pm_height)
@@ -476,8 +476,8 @@ namespace Janus.Web.GridEX.Designer
 			// without a set, so SetColumnSetDesigner must have been called in that mode; otherwise
 			// it goes to the preview.
 			if(layoutRow != null && gridPreview != null)
-				foreach(JNSAL layoutItem in layoutRow.a) {
-					Rectangle bounds = layoutItem.aeq();
+				foreach(JNSAL layoutItem in layoutRow.Headers) {
+					Rectangle bounds = layoutItem.RenderRectangle;
 
 					if(bounds.Contains(e.X, e.Y)) {
 						this.SetPressedItem(layoutItem);
@@ -500,9 +500,9 @@ namespace Janus.Web.GridEX.Designer
             JNSAL layoutItem = null;
 
             if (layoutRow != null && gridPreview != null)
-                foreach (JNSAL layoutItem2 in layoutRow.a)
+                foreach (JNSAL layoutItem2 in layoutRow.Headers)
                 {
-                    Rectangle bounds = layoutItem2.aeq();
+                    Rectangle bounds = layoutItem2.RenderRectangle;
 
                     if (bounds.Contains(e.X, e.Y))
                     {

@@ -3,7 +3,7 @@
  * instead of scrolling the panel. Selection and change notifications from the editor are raised
  * again with this control as sender. A label click or a newly selected condition scrolls the
  * matching control into view. Whenever the editor or this control is resized, UpdateScrollBars
- * compares the editor's padded size with the rectangle from base.h(). The horizontalOffset and
+ * compares the editor's padded size with the rectangle from base.GetClientArea(). The horizontalOffset and
  * verticalOffset fields are shared by the offset setters, EnsureControlVisible and the scroll bar
  * callback.
  */
@@ -18,9 +18,9 @@ using Janus.Web.GridEX.Designer.Design;
 
 namespace Janus.Web.GridEX.Designer.EditControls
 {	
-	internal class FilterConditionScrollPanel : JNSE
+	internal class FilterConditionScrollPanel : BorderedScrollControl
 	{
-		private JNSU filterEditor;
+		private FilterItemControl filterEditor;
 		private System.Windows.Forms.Panel editorPanel;
 		private EventHandler selectedFilterChanged;
 		private EventHandler changed;
@@ -41,27 +41,27 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		private void InitializeControls()
 		{
 			editorPanel = new Panel();
-			filterEditor = new JNSU();
+			filterEditor = new FilterItemControl();
 		
 			filterEditor.Location = new Point(2, 4);			
 			// Growth or shrinkage of the editor must recompute the scroll ranges, so its Resize
 			// feeds UpdateScrollBars.
 			filterEditor.Resize += new EventHandler(this.filterEditor_Resize);
 
-			filterEditor.c(new EventHandler(this.filterEditor_SelectedFilterChanged));
-			filterEditor.a(new EventHandler(this.filterEditor_Changed));
-			filterEditor.e(new EventHandler(this.filterEditor_LabelClick));
+			filterEditor.SelectedFilterConditionChanged += new EventHandler(this.filterEditor_SelectedFilterChanged);
+			filterEditor.FilterChanged += new EventHandler(this.filterEditor_Changed);
+			filterEditor.ActiveControlChanged += new EventHandler(this.filterEditor_LabelClick);
 			editorPanel.Controls.Add(filterEditor);
 			Controls.Add(editorPanel);
-			this.b(ThemedArea.None);
-			this.cm.a(ButtonAppearance.Light3D);
+			this.SetThemedAreas(ThemedArea.None);
+			this.controlStyle.Appearance = ButtonAppearance.Light3D;
 		}
 
 		private void filterEditor_LabelClick(object sender, EventArgs e)
 		{
 			// EnsureControlVisible ignores a null control, so nothing scrolls when j() returns
 			// nothing.
-			Control c = this.filterEditor.j();
+			Control c = this.filterEditor.GetActiveControl();
 
 			this.BringControlIntoView(c);
 		}
@@ -190,7 +190,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 			if (this.editorPanel != null)
 			{
-				this.editorPanel.Bounds = base.h();
+				this.editorPanel.Bounds = base.GetClientArea();
 			}
 
 			this.UpdateScrollBars();
@@ -198,7 +198,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-            base.a(e.Graphics, null);
+            base.DrawBorder(e.Graphics, null);
 		}
 		#endregion
 
@@ -238,28 +238,28 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			}
 
 			Rectangle rectangle = this.EditorBounds;
-			Rectangle rectangle2 = base.h();
+			Rectangle rectangle2 = base.GetClientArea();
 
 			if (rectangle.Width > rectangle2.Width)
 			{
-				this.b(true);
-				this.a(0, this.EditorBounds.Width, base.h().Width, this.horizontalOffset);
+				this.SetHorizontalScrollRequired(true);
+				this.SetHorizontalScrollRange(0, this.EditorBounds.Width, base.GetClientArea().Width, this.horizontalOffset);
 			}
 			else
 			{
 				this.ScrollOffsetX = 0;
-				this.b(false);
+				this.SetHorizontalScrollRequired(false);
 			}
 
 			if (rectangle.Height > rectangle2.Height)
 			{
-				this.a(true);
-				this.b(0, this.EditorBounds.Height, base.h().Height, this.verticalOffset);
+				this.SetVerticalScrollRequired(true);
+				this.SetVerticalScrollRange(0, this.EditorBounds.Height, base.GetClientArea().Height, this.verticalOffset);
 			}
 			else
 			{
 				this.ScrollOffsetY = 0;
-				this.a(false);
+				this.SetVerticalScrollRequired(false);
 			}
 		}
 
@@ -279,8 +279,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					value = 0;
 				}
 
-				this.k().d(value);
-				this.horizontalOffset = this.k().f();
+				this.GetHorizontalScrollBar().d(value);
+				this.horizontalOffset = this.GetHorizontalScrollBar().f();
 				this.filterEditor.Left = -(this.horizontalOffset - 2);
 			}
 		}
@@ -299,8 +299,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					value = 0;
 				}
 
-				this.l().d(value);
-				this.verticalOffset = this.l().f();
+				this.GetVerticalScrollBar().d(value);
+				this.verticalOffset = this.GetVerticalScrollBar().f();
 				this.filterEditor.Top = -(this.verticalOffset - 4);
 			}
 		}
@@ -315,12 +315,12 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			{
 				case 2:
 				case 3:
-					this.ScrollOffsetX = this.k().f();
+					this.ScrollOffsetX = this.GetHorizontalScrollBar().f();
 					break;
 
 				case 0:
 				case 1:
-					this.ScrollOffsetY = this.l().f();
+					this.ScrollOffsetY = this.GetVerticalScrollBar().f();
 					break;
 			}
 		}
@@ -331,27 +331,27 @@ namespace Janus.Web.GridEX.Designer.EditControls
 
 		public GridEXFilterCondition f()
 		{
-			return this.filterEditor.f();
+			return this.filterEditor.Condition;
 		}
 
         public void a(GridEXFilterCondition condition)
         {
-            this.filterEditor.a(condition);
+            this.filterEditor.Condition = condition;
         }
 
 		public GridEXTable g()
 		{
-			return this.filterEditor.a();
+			return this.filterEditor.Table;
 		}
 
 		public void a(GridEXTable table)
 		{
-			this.filterEditor.a(table);
+			this.filterEditor.Table = table;
 		}
 
 		public GridEXFilterCondition h()
 		{
-			return this.filterEditor.u();
+			return this.filterEditor.SelectedBracket == null ? null : this.filterEditor.SelectedBracket.Condition;
 		}
 
 		/// <summary>
@@ -360,8 +360,8 @@ namespace Janus.Web.GridEX.Designer.EditControls
 		/// </summary>
 		public void b(GridEXFilterCondition value)
 		{
-			this.filterEditor.e(value);
-			JNSU control = this.filterEditor.c(value);
+			FilterItemControl control = this.filterEditor.SearchItemControl(value);
+			this.filterEditor.SelectedBracket = control;
 
 			if (control != null)
 			{
