@@ -14,6 +14,12 @@ namespace Janus.Web.Common
 			set { bag[key] = value; }
 		}
 
+		/// <summary>Sets an attribute that the element renders with its value.</summary>
+		public void Add(string key, string value)
+		{
+			bag[key] = value;
+		}
+
 		public ICollection Keys
 		{
 			get { return bag.Keys; }
