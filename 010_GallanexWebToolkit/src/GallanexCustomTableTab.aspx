@@ -10,7 +10,11 @@
     <form id="Form1" runat="server">
         <asp:Label ID="lblError" runat="server" ForeColor="Red" Visible="false" />
         <input type="hidden" id="TableID" runat="server" />
-        <jwc:UICommandManager ID="UICommandManager1" runat="server" />
+        <jwc:UICommandManager ID="UICommandManager1" runat="server">
+            <jwc:UICommandBar runat="server" Key="Records" CommandBarType="ToolBar">
+                <Command Key="New" Text="New" />
+            </jwc:UICommandBar>
+        </jwc:UICommandManager>
         <asp:Button ID="btnNew" runat="server" Text="New" />
         <asp:Button ID="btnEdit" runat="server" Text="Edit" />
         <asp:Button ID="btnDelete" runat="server" Text="Delete" />

@@ -841,6 +841,15 @@ namespace Gallanex.Web.Toolkit
         }
         #endregion
 
+        /// <summary>
+        ///The New command opens the edit page on a new record of the table on view.
+        /// </summary>
+        private void UICommandManager1_CommandClick(object sender, Janus.Web.UI.CommandBars.CommandEventArgs e)
+        {
+            if (e.Command != null && e.Command.Key == "New")
+                Response.Redirect("GallanexCustomTableTab_Edit.aspx?tbl=" + HttpUtility.UrlEncode(TableID.Value) + "&id=" + Guid.Empty.ToString() + "&type=" + HttpUtility.UrlEncode(Request.QueryString["type"]));
+        }
+
         private void GridEX1_FormattingRow(object sender, RowLoadEventArgs e)
         {
             try
