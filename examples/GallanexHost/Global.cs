@@ -9,14 +9,17 @@ using Act.Web.Framework.Core;
 
 namespace GallanexHost
 {
-	/// <summary>Fills the CRM with a contact and an "Orders" table, opens the contact's session and loads the plug-in.</summary>
+	/// <summary>Fills the CRM with two contacts and an "Orders" table with an order of each, opens the session of the first
+	/// (the user, whose tabs the workgroup's wg/Gallanex/Impact/Users files set) and loads the plug-in.</summary>
 	public class Global : HttpApplication
 	{
 		protected void Application_Start(object sender, EventArgs e)
 		{
 			ActFramework framework = new ActFramework(Server.MapPath("~/wg"));
-			Contact contact = new Contact { FullName = "Ann Smith" };
+			Contact contact = new Contact { ID = new Guid("6d1c3a52-8f0e-4b7a-9c21-5e4f3b2a1d10"), FullName = "Ann Smith" };
+			Contact other = new Contact { FullName = "Bob Jones" };
 			framework.Contacts.Add(contact);
+			framework.Contacts.Add(other);
 			framework.CurrentUserRecord = contact;
 
 			CustomEntityDescriptor orders = new CustomEntityDescriptor("ORDERS", "Orders", TableEntityParentEntity.PERSON);
@@ -36,6 +39,12 @@ namespace GallanexHost
 			due.SetValue(order, new DateTime(2026, 3, 4));
 			order.Links.Contacts.Add(contact.ID);
 			order.Update();
+
+			CustomEntity otherOrder = new CustomEntity { Descriptor = orders };
+			amount.SetValue(otherOrder, "7.00");
+			status.SetValue(otherOrder, "Open");
+			otherOrder.Links.Contacts.Add(other.ID);
+			otherOrder.Update();
 
 			SessionManager session = new SessionManager(framework, HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/') + "/")
 			{
