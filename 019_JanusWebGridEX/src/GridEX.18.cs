@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX {
                 if (!string.IsNullOrEmpty(this.adx)) {
                     string isPostBackClientID = values["__EVENTTARGET"];
                     string isPostBackMethodName = values["__EVENTARGUMENT"];
-                    if (isPostBackClientID != null && isPostBackMethodName != null && string.Compare(isPostBackClientID, this.ClientID, true) == 0 && string.Compare(isPostBackMethodName, "DoPostBack", true) == 0) { this.aig = false; }
+                    if (isPostBackClientID != null && isPostBackMethodName != null && string.Compare(isPostBackClientID, this.ClientID, true) == 0 && string.Compare(isPostBackMethodName, "DoPostBack", true) == 0) { this._trackChanges = false; }
                 }
                 string value = values.Get(this.ClientID + "CurrentColumn");
                 if (!string.IsNullOrEmpty(value)) {
@@ -124,7 +124,7 @@ namespace Janus.Web.GridEX {
                             if ((row.RowType == RowType.Record || row.RowType == RowType.GroupHeader) == true) {
                                 if (rootTableWithRows != null) {
                                     bool hasRootTable = rootTableWithRows.Contains(row.Table);
-                                    if (hasRootTable && row.Table.cachedRow == null) {
+                                    if (hasRootTable && row.Table.cachedValue5 == null) {
                                         bool state = infoRow[3] == "1";
                                         if (state != row.IsChecked || this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild && row.ChildrenLoaded == true && row.Children > 0) {
                                             row.IsChecked = state;
