@@ -39,13 +39,13 @@ namespace Gallanex.Web.Toolkit.Tests
 		}
 
 		// The plug-in names the users file with "\" separators: File.Exists looks for that name, and XmlReader reads it
-		// as a URI, where "\" is a separator; on Linux the file is written under both names.
+		// as a URI, where "\" is a separator; on Linux the file is written under both names (one, with MONO_IOMAP).
 		private void WriteUsersFile(int appMode)
 		{
 			string xml = "<NewDataSet><Table><UserID>" + _session.CurrentContactID + "</UserID><AppMode>" + appMode + "</AppMode></Table></NewDataSet>";
 			string wg = _session.Framework.SupplementalFileManager.Workgroup.Path;
-			File.WriteAllText(wg + "\\Gallanex\\Impact\\Users\\Users.Admin.XML", xml);
 			Directory.CreateDirectory(Path.Combine(wg, "Gallanex", "Impact", "Users"));
+			File.WriteAllText(wg + "\\Gallanex\\Impact\\Users\\Users.Admin.XML", xml);
 			File.WriteAllText(Path.Combine(wg, "Gallanex", "Impact", "Users", "Users.Admin.XML"), xml);
 		}
 
