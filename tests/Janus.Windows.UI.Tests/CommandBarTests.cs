@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using Janus.Windows.EditControls;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
 using Xunit;
@@ -138,23 +139,36 @@ namespace Janus.Windows.UI.Tests
 		{
 			// A click into the window gives it the keyboard, as a user does before pressing the key.
 			ClickCentre(form);
-			// The manager sees the key through its message filter, which the application's message loop runs
-			// (Mono's DoEvents passes no message through the filters): the key is pressed while the loop runs.
-			Process key = Process.Start(new ProcessStartInfo("xdotool", "key ctrl+n") { UseShellExecute = false });
-			int ticks = 0;
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-			timer.Tick += delegate
-			{
-				if (key.HasExited && ++ticks > 5)
-				{
-					timer.Stop();
-					Application.ExitThread();
-				}
-			};
-			timer.Start();
-			Application.Run();
-			timer.Dispose();
+			// The manager sees the key through its message filter, which the application's message loop runs.
+			XDoInMessageLoop("key ctrl+n");
 			Assert.Equal(new[] { "cmdNew" }, form.Clicked.ToArray());
+		}
+
+		[Fact]
+		public void TextTypedIntoATextCommandReachesTheCommandAndItsEvent()
+		{
+			List<string> changed = new List<string>();
+			form.Manager.CommandControlValueChanged += delegate(object sender, CommandEventArgs e) { changed.Add(e.Command.Key); };
+			ClickCommand(form.ToolBar, "cmdFind");
+			XDo("type abc");
+			Assert.Equal("abc", form.Manager.Commands["cmdFind"].ControlValue);
+			Assert.Contains("cmdFind", changed);
+		}
+
+		[Fact]
+		public void AnItemPickedFromAComboCommandsListReachesTheCommandAndItsEvent()
+		{
+			UICommand zoom = form.Manager.Commands["cmdZoom"];
+			foreach (int percent in new[] { 50, 100, 200 })
+				zoom.GetUIComboBox().Items.Add(new UIComboBoxItem(percent + "%", (object)percent));
+			List<string> changed = new List<string>();
+			form.Manager.CommandControlValueChanged += delegate(object sender, CommandEventArgs e) { changed.Add(e.Command.Key); };
+			ClickCommand(form.ToolBar, "cmdZoom");
+			// F4 opens the list, Down twice moves to its second item and Enter picks it: the combo takes these
+			// keys as dialog keys, which only the application's message loop offers.
+			XDoInMessageLoop("key F4 sleep 0.3 key Down Down Return");
+			Assert.Equal(100, zoom.ControlValue);
+			Assert.Contains("cmdZoom", changed);
 		}
 
 		[Fact]

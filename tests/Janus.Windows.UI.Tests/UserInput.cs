@@ -23,6 +23,29 @@ namespace Janus.Windows.UI.Tests
 			Pump();
 		}
 
+		// Keys that a control takes as dialog keys or that a message filter sees reach it only through the
+		// application's message loop (Mono's DoEvents passes no message through either): the loop runs while
+		// xdotool gives the input, and ends a little after it.
+		internal static void XDoInMessageLoop(string arguments)
+		{
+			Process input = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false });
+			int ticks = 0;
+			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					if (input.HasExited && ++ticks > 5)
+					{
+						timer.Stop();
+						Application.ExitThread();
+					}
+				};
+				timer.Start();
+				Application.Run();
+			}
+			input.Dispose();
+		}
+
 		internal static void Pump()
 		{
 			for (int i = 0; i < 20; i++)

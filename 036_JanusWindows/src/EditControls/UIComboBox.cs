@@ -59,9 +59,10 @@ namespace Janus.Windows.EditControls
         private UIComboBoxItemCollection baseItems;
 		private bool sorted = false;
 		private object dataSource = null;
-		private BindingMemberInfo displayInfo;
-		private BindingMemberInfo valueInfo;
-		private BindingMemberInfo dataMemberInfo;
+		// Unbound members are empty, not null (an empty BindingMemberInfo has a null member under Mono).
+		private BindingMemberInfo displayInfo = new BindingMemberInfo("");
+		private BindingMemberInfo valueInfo = new BindingMemberInfo("");
+		private BindingMemberInfo dataMemberInfo = new BindingMemberInfo("");
 		private bool bindingContextFound = false;
 		/// <summary>
 		/// The manager the BindingContext returned for dataSource and DataMember; it is null while
