@@ -54,6 +54,8 @@ namespace Janus.Windows.Schedule.Tests
 			RegistryKey key = Registry.CurrentUser.CreateSubKey(TrialKey);
 			object before = key.GetValue(TrialValue);
 			key.SetValue(TrialValue, ExpiredRecord(DateTime.Today.AddDays(-60), DateTime.Today.AddDays(-20)));
+			// written out now: Mono saves a changed key a few seconds later, after the new domain has read it
+			key.Flush();
 			LicenseContext context = LicenseManager.CurrentContext;
 			LicenseManager.CurrentContext = new DesigntimeLicenseContext();
 			try
