@@ -18,7 +18,6 @@ using System.Windows.Forms;
 
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.GridEX.Design.Editors;
 using Janus.Web.GridEX.EditControls;
 
 using Janus.Web.GridEX.Designer.Internal;
@@ -41,8 +40,6 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		private System.Windows.Forms.Panel pnlMain;
 		private System.Windows.Forms.Splitter splitter;
 		private System.Windows.Forms.TreeView tvStructure;
-
-		private Janus.Web.GridEX.EditControls.MultiColumnCombo multiColumnCombo;
 
 		/// <summary>
 		/// Supplies the data source, data member and design-time HTML refresh used when the layout
@@ -91,12 +88,6 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			{
 				DataChanged(this, e);
 			}
-		}
-
-		internal Janus.Web.GridEX.EditControls.MultiColumnCombo ColumnCombo
-		{
-			get {return multiColumnCombo;}
-			set {multiColumnCombo = value;}
 		}
 
 		#region JNSL Members
@@ -166,7 +157,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			ArrayList list = new ArrayList();
 			// First entry carries no layout, so choosing it in the combo is ignored by the
 			// selection handler.
-			list.Add(new JNSAB(null, StringDecoder.Decode("ᒑᓗᓘᓗᓎᒒ")));
+			list.Add(new ComboItem(null, StringDecoder.Decode("ᒑᓗᓘᓗᓎᒒ")));
 			
 			// Add Each Layout, and child Layouts recursivly
 			object existing = null;
@@ -178,7 +169,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			cbLayoutSelect.DataSource = list;
 			foreach (object item in cbLayoutSelect.Items)
 			{
-				existing = ((JNSAB) item).JNSAM;
+				existing = ((ComboItem) item).Value;
 				if (existing != null && existing is GridEXLayout && (GridEXLayout) existing == grid.CurrentLayout)
 				{
 					cbLayoutSelect.SelectedItem = item;
@@ -194,7 +185,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				// Indents three spaces per nesting level: a child of a root layout (depth 1)
 				// starts with 3 spaces, a grandchild with 6. The index is the position within its
 				// own parent collection, not in the flat list.
-				list.Add(new JNSAB(layout, new string(' ', depth * 3) + GetLayoutText(layouts.IndexOf(layout), layout)));
+				list.Add(new ComboItem(layout, new string(' ', depth * 3) + GetLayoutText(layouts.IndexOf(layout), layout)));
 				AddLayouts(list, layout.ChildLayouts, depth + 1);				
 			}
 		}
@@ -379,13 +370,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXFormatStyle sCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 7, 7);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 7, 7);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXStoredFilterCollection fCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, fCollection), 13, 13);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, fCollection), 13, 13);
 			return node;
         }
 
@@ -408,13 +399,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXGroupHeaderTotalCollection sCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 9, 9);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 9, 9);
 			return node;
 		}
 
         private TreeNode BuildNode(GridEXDropDown dropDown)
         {
-            TreeNode node = new TreeNode(JNSAC.Id(grid, dropDown), 14, 14);
+            TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, dropDown), 14, 14);
             node.Nodes.Add(this.CreateNode(dropDown.Columns));
             node.Nodes.Add(this.CreateNode(dropDown.ColumnSets));
             node.Nodes.Add(this.CreateNode(dropDown.FormatConditions));
@@ -428,7 +419,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			try
 			{
-				TreeNode node = new TreeNode(JNSAC.Id((GridEX) rootTable, grid), 3, 3);
+				TreeNode node = new TreeNode(PaintHelper.GetObjectReference((GridEX) rootTable, grid), 3, 3);
 
 				// Without a root table a placeholder node with no Tag is added, so selecting it
 				// clears the page.
@@ -516,7 +507,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// </summary>
 		private TreeNode BuildNode(GridEXTable rootTable)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, rootTable), 4, 4);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, rootTable), 4, 4);
 			node.Nodes.Add(this.CreateNode(rootTable.Columns));
 			node.Nodes.Add(this.CreateNode(rootTable.ColumnSets));
 			node.Nodes.Add(this.CreateNode(rootTable.FormatConditions));
@@ -533,13 +524,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXFormatStyleCollection sCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 7, 7);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 7, 7);
 			return node;
         }
 
         private TreeNode BuildNode(GridEXDropDownCollection sCollection)
         {
-            TreeNode node = new TreeNode(JNSAC.Id(grid, sCollection), 14, 14);
+            TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, sCollection), 14, 14);
             // Each entry goes through CreateNode, which gives it the drop-down subtree.
             foreach (object d in sCollection)
                 node.Nodes.Add(this.CreateNode(d));                
@@ -548,43 +539,43 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 		private TreeNode BuildNode(GridEXColumnCollection cCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, cCollection), 5, 5);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, cCollection), 5, 5);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXColumnSetCollection csCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, csCollection), 6, 6);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, csCollection), 6, 6);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXFormatConditionCollection fcCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, fcCollection), 13, 13);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, fcCollection), 13, 13);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXSortKeyCollection srCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, srCollection), 8, 8);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, srCollection), 8, 8);
 			return node;
 		}
 
         private TreeNode BuildNode(GridEXCustomGroupCollection gCollection)
         {
-            TreeNode node = new TreeNode(JNSAC.Id(grid, gCollection), 9, 9);
+            TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, gCollection), 9, 9);
             return node;
         }
 
 		private TreeNode BuildNode(GridEXGroupCollection gCollection)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, gCollection), 9, 9);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, gCollection), 9, 9);
 			return node;
 		}
 
 		private TreeNode BuildNode(GridEXChildTableCollection childTables)
 		{
-			TreeNode node = new TreeNode(JNSAC.Id(grid, childTables), 10, 10);
+			TreeNode node = new TreeNode(PaintHelper.GetObjectReference(grid, childTables), 10, 10);
 			// Each child table is built by the GridEXTable overload, which repeats this for its
 			// own children.
 			foreach (object table in childTables)
@@ -791,7 +782,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 	                }
 	                else
 	                {
-	                    this.CurrentPage = new JNSQ();
+	                    this.CurrentPage = new CollectionEditorForm();
 	                }
 
 	                ShowCurrentPage();
@@ -994,7 +985,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			if (this.cbLayoutSelect.SelectedItem != null)
 			{
-				object existing = ((JNSAB) this.cbLayoutSelect.SelectedItem).JNSAM;
+				object existing = ((ComboItem) this.cbLayoutSelect.SelectedItem).Value;
 
 				// Only entries that carry a layout switch layouts; the first, layout-less entry
 				// does nothing.
