@@ -1,5 +1,6 @@
 // The selected rows of a grid: GridEX.SelectedItems (select, add, remove, the first selected row) and the grid's view
-// state. What the flag of the Add forms means is not shown by the callers; it changes nothing here.
+// state. What the flag of the Add forms means is not shown by their callers; it changes nothing (ave's flag is the
+// row's posted selected state).
 using System.Collections;
 using System.Web.UI;
 
@@ -52,8 +53,16 @@ namespace Janus.Web.GridEX
 			return Add(row, flag);
 		}
 
+		/// <summary>
+		/// Takes the selected state the client posted for the row: selects it, or takes it out of the selection.
+		/// </summary>
 		internal int ave(GridEXRow row, bool flag)
 		{
+			if (!flag)
+			{
+				avg(row);
+				return -1;
+			}
 			return Add(row, flag);
 		}
 
