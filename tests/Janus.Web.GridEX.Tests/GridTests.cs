@@ -91,6 +91,16 @@ namespace Janus.Web.GridEX.Tests
 			Assert.True(html.IndexOf("Grid_ENCell0", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
 		}
 
+		// A value typed into the filter row, posted as the grid's client posts it (the <grid>IsSimple field, read from a
+		// browser that runs the grid's scripts), filters the rows.
+		[Fact]
+		public void TypedFilterRowFiltersTheRows()
+		{
+			string filtered = site.PostAs("Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)", "GridEX/Grid.aspx", Apply("ShowFilterRow", "on"),
+				"ShowFilterRow", "on", "GridIsSimple", "<ApplyFilter IsGrouped='callback-apply-filter'><Deleted Column='Category'>Lighting</Deleted></ApplyFilter>");
+			Assert.Equal("Lamp,Bulb", Order(filtered));
+		}
+
 		[Fact]
 		public void SavedLayoutLoadedBackKeepsTheSort()
 		{
