@@ -21,9 +21,19 @@ namespace Janus.Windows.Ribbon
             this.vColor = shadowColor;
         }
 
+        // The window is let go before it is destroyed (a toolkit may destroy a window only through a
+        // control's own NativeWindow).
+        public override void DestroyHandle()
+        {
+            IntPtr handle = this.Handle;
+            this.ReleaseHandle();
+            JNSDP.DestroyWindow(handle);
+        }
+
         public void ControlBounds(Rectangle bounds)
         {
             CreateParams cp = new CreateParams {
+                Caption = string.Empty,
                 X = bounds.X,
                 Y = bounds.Y,
                 Height = bounds.Height,

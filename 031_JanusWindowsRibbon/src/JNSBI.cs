@@ -96,14 +96,14 @@ namespace Janus.Windows.Ribbon
                 if (this.hotItem != null)
                 {
                     this.hotItem.Hot = false;
-                    if (this.hotItem.Owner is IMouseEventTarget)
+                    if (this.hotItem.Command is IMouseEventTarget)
                     {
-                        ((IMouseEventTarget)this.hotItem.Owner).InvokeMouseLeave();
+                        ((IMouseEventTarget)this.hotItem.Command).InvokeMouseLeave();
                     }
                 }
-                if (value != null && value.Owner is IMouseEventTarget)
+                if (value != null && value.Command is IMouseEventTarget)
                 {
-                    ((IMouseEventTarget)value.Owner).InvokeMouseEnter();
+                    ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                 }
 
                 this.hotItem = value;

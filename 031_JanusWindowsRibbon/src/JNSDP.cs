@@ -209,6 +209,10 @@ namespace Janus.Windows.Ribbon
 		[DllImport("user32.dll", EntryPoint = "RemoveProp", CharSet = CharSet.Auto)]
 		public static extern IntPtr b(IntPtr hWnd, string name);
 
+		// DestroyWindow
+		[DllImport("user32.dll", EntryPoint = "DestroyWindow")]
+		public static extern bool DestroyWindow(IntPtr hWnd);
+
 		// GetWindowDC
 		[DllImport("user32.dll", EntryPoint = "GetWindowDC")]
 		public static extern IntPtr d(IntPtr hWnd);

@@ -196,22 +196,27 @@ namespace Janus.Windows.Ribbon
 
 		public virtual void OnMouseDown(MouseEventArgs e)
 		{
-			if (e.Button == MouseButtons.Left && this.mo)
+			if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) && this.mo)
 			{
-				this.Pushed = true;
+				this.Pushed = e.Button == MouseButtons.Left;
 				if (this.owner != null)
 					this.owner.MouseDownItem = this;
 			}
 		}
 
+		// A left release over the pressed item clicks its command; a right release over the item
+		// pressed opens the quick access customise menu for its command.
 		public virtual void OnMouseUp(MouseEventArgs e)
 		{
 			bool wasPushed = this.Pushed;
+			bool pressedHere = this.owner != null && this.owner.MouseDownItem == this;
 			this.Pushed = false;
-			if (this.owner != null && this.owner.MouseDownItem == this)
+			if (pressedHere)
 				this.owner.MouseDownItem = null;
 			if (wasPushed && this.ml.Contains(e.X, e.Y) && this.Command != null)
 				this.Command.InvokeOnClick();
+			else if (e.Button == MouseButtons.Right && pressedHere && this.Command != null && this.Command.CommandType != CommandType.Separator)
+				this.owner.ShowQuickCustomizeMenu(this.Command);
 		}
 
 		public override void DoDefaultAction()

@@ -1,11 +1,49 @@
 /* Stand-in for the user32 calls that the Ribbon's popup menu window (JNSO) makes around its modal loop, for Mono
  * on X11 (built into the same libjanuswin32.so; the loop itself runs on UI.c's WaitMessage and PeekMessage). Mono
- * keeps capture, focus and the window tree in its own managed toolkit, which native code cannot reach: there is
- * no native capture to release, no window to focus, IsChild answers no so that the menu walks the controls'
- * parents itself, and AnimateWindow leaves the window to the Hide or Dispose that follows it, without animation. */
+ * keeps capture, focus and the window tree in its own managed toolkit: ReleaseCapture lets Mono's capture go
+ * (System.Windows.Forms.XplatUI.GrabInfo and UngrabWindow, reached through Mono's embedding functions as UI.c
+ * reaches Application.DoEvents), so that a menu opened from a mouse handler gets the clicks that follow; there is
+ * no window to focus, IsChild answers no so that the menu walks the controls' parents itself, and AnimateWindow
+ * leaves the window to the Hide or Dispose that follows it, without animation. */
+#include <dlfcn.h>
+
 typedef void *HANDLE;
 
-int ReleaseCapture(void) { return 1; }
+int ReleaseCapture(void)
+{
+	static void *grab_info, *ungrab_window;
+	static void *(*invoke)(void *, void *, void **, void **);
+	void *exception = 0;
+	HANDLE hwnd = 0;
+	int confined = 0;
+	int area[4];
+	void *args[3];
+	if (!grab_info) {
+		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+		if (image_loaded && class_from_name && method_from_name && invoke) {
+			void *image = image_loaded("System.Windows.Forms");
+			void *xplatui = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : 0;
+			if (xplatui) {
+				grab_info = method_from_name(xplatui, "GrabInfo", 3);
+				ungrab_window = method_from_name(xplatui, "UngrabWindow", 1);
+			}
+		}
+	}
+	if (!grab_info || !ungrab_window)
+		return 0;
+	args[0] = &hwnd;
+	args[1] = &confined;
+	args[2] = area;
+	invoke(grab_info, 0, args, &exception);
+	if (exception || hwnd == 0)
+		return 1;
+	args[0] = &hwnd;
+	invoke(ungrab_window, 0, args, &exception);
+	return exception == 0;
+}
 
 HANDLE SetFocus(HANDLE hwnd) { return 0; }
 

@@ -61,5 +61,54 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(new[] { "tab View", "click zoom", "tab Home", "click paste" }, events);
 			}
 		}
+
+		// The point of the ribbon where a command shows, found as a user finds it: by looking over the ribbon.
+		private static Rectangle Find(Ribbon ribbon, CommandBase command)
+		{
+			for (int y = 0; y < ribbon.Height; y += 2)
+				for (int x = 0; x < ribbon.Width; x += 2)
+					if (ribbon.GetCommandAt(x, y) == command)
+						return new Rectangle(x, y, 4, 4);
+			return Rectangle.Empty;
+		}
+
+		// Job 2: the quick access toolbar runs its commands and its customise menu adds a command to it;
+		// a double click on the selected tab minimises the ribbon.
+		[Fact]
+		public void QuickAccessToolbarAndMinimisingByDoubleClick()
+		{
+			Ribbon ribbon = new Ribbon();
+			RibbonTab home = new RibbonTab("Home");
+			RibbonGroup edit = new RibbonGroup("edit", "Edit");
+			ButtonCommand cut = new ButtonCommand("cut", "Cut");
+			edit.Commands.Add(cut);
+			home.Groups.Add(edit);
+			ribbon.Tabs.Add(home);
+			ButtonCommand save = new ButtonCommand("save", "Save");
+			ribbon.QuickAccessCommands.Add(save);
+			List<string> events = new List<string>();
+			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("click " + e.Command.Key); };
+			ribbon.MinimizedChanged += delegate { events.Add("minimized " + ribbon.Minimized); };
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Rectangle saveAt = Find(ribbon, save);
+				Assert.False(saveAt.IsEmpty);
+				Click(ribbon, saveAt);
+
+				// A right click on Cut opens the customise menu at the pointer (the menu runs its own message
+				// loop while it is open); its first entry adds Cut.
+				Point p = ribbon.PointToScreen(new Point(cut.Bounds.X + 8, cut.Bounds.Y + 8));
+				XDo("mousemove --sync " + p.X + " " + p.Y + " click 3 sleep 1 mousemove --sync " + (p.X + 40) + " " + (p.Y + 12) + " click 1");
+				Assert.True(ribbon.QuickAccessCommands.Contains(cut));
+
+				Rectangle tab = home.Bounds;
+				Point t = ribbon.PointToScreen(new Point(tab.X + tab.Width / 2, tab.Y + tab.Height / 2));
+				XDo("mousemove --sync " + t.X + " " + t.Y + " click --repeat 2 --delay 80 1");
+				Assert.True(ribbon.Minimized);
+				Assert.Equal(new[] { "click save", "minimized True" }, events);
+			}
+		}
 	}
 }
