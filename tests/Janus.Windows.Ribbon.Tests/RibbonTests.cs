@@ -39,6 +39,9 @@ namespace Janus.Windows.Ribbon.Tests
 			RibbonGroup show = new RibbonGroup("show", "Show");
 			ButtonCommand zoom = new ButtonCommand("zoom", "Zoom");
 			show.Commands.Add(zoom);
+			DropDownCommand layout = new DropDownCommand("layout", "Layout");
+			layout.Commands.Add(new ButtonCommand("portrait", "Portrait"));
+			show.Commands.Add(layout);
 			view.Groups.Add(show);
 			ribbon.Tabs.Add(home);
 			ribbon.Tabs.Add(view);
@@ -46,6 +49,8 @@ namespace Janus.Windows.Ribbon.Tests
 			List<string> events = new List<string>();
 			ribbon.SelectedTabChanged += delegate(object sender, TabEventArgs e) { events.Add("tab " + e.Tab.Text); };
 			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("click " + e.Command.Key); };
+			ribbon.CommandDropDownOpened += delegate(object sender, CommandEventArgs e) { events.Add("opened " + e.Command.Key); };
+			ribbon.CommandDropDownClosed += delegate(object sender, CommandEventArgs e) { events.Add("closed " + e.Command.Key); };
 			using (Form form = NewForm(ribbon))
 			{
 				form.Show();
@@ -55,10 +60,14 @@ namespace Janus.Windows.Ribbon.Tests
 				Click(ribbon, view.Bounds);
 				Assert.Same(view, ribbon.SelectedTab);
 				Click(ribbon, zoom.Bounds);
+				// The drop-down opens below its button (its menu runs its own message loop); a click on its
+				// entry closes it and runs the entry.
+				Point drop = ribbon.PointToScreen(new Point(layout.Bounds.X + 10, layout.Bounds.Y + 10));
+				XDo("mousemove --sync " + drop.X + " " + drop.Y + " click 1 sleep 1 mousemove --sync " + (drop.X + 20) + " " + (ribbon.PointToScreen(Point.Empty).Y + layout.Bounds.Bottom + 12) + " click 1");
 				Click(ribbon, home.Bounds);
 				Click(ribbon, paste.Bounds);
 
-				Assert.Equal(new[] { "tab View", "click zoom", "tab Home", "click paste" }, events);
+				Assert.Equal(new[] { "tab View", "click zoom", "opened layout", "closed layout", "click portrait", "tab Home", "click paste" }, events);
 			}
 		}
 
