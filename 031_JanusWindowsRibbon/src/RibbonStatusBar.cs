@@ -484,6 +484,14 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
+        /// Gets the default size of the control: one row of panels, as high as an Office status bar.
+        /// </summary>
+        protected override Size DefaultSize
+        {
+            get { return new Size(200, 23); }
+        }
+
+        /// <summary>
         /// Gets or sets the foreground color of the control.
         /// </summary>
         [Browsable(false)]

@@ -119,5 +119,118 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(new[] { "click save", "minimized True" }, events);
 			}
 		}
+	
+		// A ribbon with one tab holding one group of the given commands.
+		private static Ribbon NewRibbon(string tabText, params CommandBase[] commands)
+		{
+			Ribbon ribbon = new Ribbon();
+			RibbonTab tab = new RibbonTab(tabText);
+			tab.Key = tabText;
+			RibbonGroup group = new RibbonGroup("group" + tabText, tabText);
+			foreach (CommandBase command in commands)
+				group.Commands.Add(command);
+			tab.Groups.Add(group);
+			ribbon.Tabs.Add(tab);
+			return ribbon;
+		}
+
+		// Job 5: an MDI parent's ribbon takes its child's tabs on MergeRibbon, where a click selects them and runs
+		// their commands, and gives them back on UnmergeRibbon (the parent's own tab is selected again).
+		[Fact]
+		public void MergedTabsAreClickedOnTheParentRibbonUntilUnmerged()
+		{
+			ButtonCommand print = new ButtonCommand("print", "Print");
+			Ribbon parent = NewRibbon("Home", new ButtonCommand("open", "Open"));
+			Ribbon child = NewRibbon("Document", print);
+			RibbonTab document = child.Tabs[0];
+			List<string> events = new List<string>();
+			parent.RibbonMerged += delegate { events.Add("merged"); };
+			parent.RibbonUnmerged += delegate { events.Add("unmerged"); };
+			parent.SelectedTabChanged += delegate(object sender, TabEventArgs e) { events.Add("tab " + e.Tab.Text); };
+			child.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("child click " + e.Command.Key); };
+			parent.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("parent click " + e.Command.Key); };
+			using (Form form = NewForm(parent))
+			{
+				form.Show();
+				Pump();
+				parent.MergeRibbon(child);
+				Pump();
+				// The child's tab follows the parent's own tab in the parent's tab row.
+				Rectangle home = parent.Tabs[0].Bounds;
+				Click(parent, new Rectangle(home.Right + 4, home.Y, 30, home.Height));
+				Assert.Same(document, parent.SelectedTab);
+				Click(parent, Find(parent, print));
+				parent.UnmergeRibbon();
+				Pump();
+				Assert.NotSame(document, parent.SelectedTab);
+				// The merged command still belongs to the child's ribbon, whose handlers run it.
+				Assert.Equal(new[] { "merged", "tab Document", "child click print", "tab Home", "unmerged" }, events);
+			}
+		}
+
+		// Job 7: a click on a status bar panel raises the bar's CommandClick; a RibbonContextMenu shown at a
+		// point runs the entry clicked.
+		[Fact]
+		public void StatusBarPanelAndContextMenuEntriesAreClicked()
+		{
+			using (Form form = new Form())
+			{
+				form.StartPosition = FormStartPosition.Manual;
+				form.Location = new Point(0, 0);
+				form.ClientSize = new Size(600, 300);
+				RibbonStatusBar bar = new RibbonStatusBar();
+				bar.Dock = DockStyle.Bottom;
+				StatusBarPanel panel = new StatusBarPanel();
+				panel.Key = "zoom";
+				panel.Text = "Zoom 100%";
+				panel.PanelBehavior = PanelBehavior.Button;
+				bar.LeftPanelCommands.Add(panel);
+				List<string> events = new List<string>();
+				bar.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("bar " + e.Command.Key); };
+				form.Controls.Add(bar);
+				form.Show();
+				Pump();
+				Click(bar, panel.Bounds);
+
+				RibbonContextMenu menu = new RibbonContextMenu();
+				menu.Commands.Add(new ButtonCommand("copy", "Copy"));
+				menu.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("menu " + e.Command.Key); };
+				Point at = form.PointToScreen(new Point(100, 100));
+				// The menu runs its own message loop while it is open: the click on its entry comes from the
+				// same xdotool run, a second later.
+				Timer show = new Timer();
+				show.Interval = 100;
+				show.Tick += delegate { show.Stop(); menu.Show(at); };
+				show.Start();
+				XDo("sleep 1 mousemove --sync " + (at.X + 30) + " " + (at.Y + 12) + " click 1");
+				Assert.Equal(new[] { "bar zoom", "menu copy" }, events);
+			}
+		}
+
+		// Job 8: a layout saved to a stream and loaded again brings back the tabs, groups and commands
+		// as they were when it was saved.
+		[Fact]
+		public void ALayoutSavedAndLoadedBringsTheRibbonBack()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"), new ButtonCommand("copy", "Copy"));
+			ribbon.QuickAccessCommands.Add(new ButtonCommand("save", "Save"));
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				System.IO.MemoryStream stream = new System.IO.MemoryStream();
+				ribbon.SaveLayoutFile(stream);
+				ribbon.Tabs[0].Text = "Changed";
+				ribbon.Tabs[0].Groups[0].Commands.RemoveAt(1);
+				ribbon.QuickAccessCommands.Clear();
+				stream.Position = 0;
+				ribbon.LoadLayoutFile(stream);
+				Pump();
+				Assert.Equal("Home", ribbon.Tabs[0].Text);
+				Assert.Equal(2, ribbon.Tabs[0].Groups[0].Commands.Count);
+				Assert.Equal("copy", ribbon.Tabs[0].Groups[0].Commands[1].Key);
+				Assert.Equal(1, ribbon.QuickAccessCommands.Count);
+			}
+		}
 	}
 }
