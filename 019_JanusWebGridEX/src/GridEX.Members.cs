@@ -126,7 +126,6 @@ namespace Janus.Web.GridEX
 		private bool agm;
 		private bool agl;
 		private bool agk;
-		private bool aig;
 		private bool ahg;
 		private bool? aef;
 		internal bool? aeg;

@@ -21,11 +21,9 @@ using System.Drawing.Design;
 using Microsoft.Win32;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.GridEX.Summaries;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Designer.Design;
-using Janus.Web.GridEX.Designer.TypeConverters;
 using Janus.Web.GridEX.Designer.Internal;
 
 namespace Janus.Web.GridEX.Designer.Design.Designer
@@ -35,7 +33,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 	/// members to set the collection, commit, and listen for selection and tree-refresh events.
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class CollectionEditorForm : UserControl, ICollectionEditorForm
+	internal class CollectionEditorForm : UserControl, JNSB
 	{
 		private global::System.ComponentModel.IContainer components;
 		/// <summary>
@@ -130,7 +128,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// throws. Assigning the same reference again does nothing, so pending edits in _objects
 		/// are not discarded.
 		/// </summary>
-		object ICollectionEditorForm.SelectedObject
+		object JNSB.SelectedObject
 		{
 			get { return _collection; }
 			set
@@ -302,7 +300,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 
 			for (int i = 0; i < _objects.Count; i++)
 			{
-				listViewObjects.Items.Add(new ListBoxItem(_objects[i],
+				listViewObjects.Items.Add(new ComboItem(_objects[i],
 					GetDescription(i, _objects[i])));
 			}
 		}
@@ -335,7 +333,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// true is returned. A false result means a validator rejected an item and the live
 		/// collection was left as it was.
 		/// </summary>
-		bool ICollectionEditorForm.CommitChanges()
+		bool JNSB.CommitChanges()
 		{
 			bool ok = true;
 
@@ -391,7 +389,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// The row height is the font height plus 2, raised to the image height plus 2 when the
 		/// image is taller. For example, a 13-pixel font with a 16-pixel image gives 18.
 		/// </summary>
-		System.Drawing.Image ICollectionEditorForm.ItemImage
+		System.Drawing.Image JNSB.ItemImage
 		{
 			get
 			{
@@ -624,7 +622,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			foreach (GridEXGroupHeaderTotal groupHeaderTotal in gheadersTotals)
 				groupHeaderTotal.SetTable(null);
 
-			gheadersTotalsColl.AddRange(gheadersTotals);
+			foreach (GridEXGroupHeaderTotal groupHeaderTotal in gheadersTotals) gheadersTotalsColl.Add(groupHeaderTotal);
 
 			return true;
 		}
@@ -643,7 +641,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			for (int i = 0; i < _objects.Count; i++)
 			{
 				GridEXCustomGroup group = (GridEXCustomGroup) _objects[i];
-				if (group.CustomGroupType == CustomGroupType.Composite)
+				if (group.CustomGroupType == CustomGroupType.CompositeColumns)
 				{
 					if (group.CompositeColumns == null)
 					{
@@ -729,7 +727,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				for (int i = table.Groups.Count - 1; i >= 0; i--)
 				{
 					GridEXGroup newGroup = table.Groups[i];
-					if (newGroup.CustomGroup != null && !table.CustomGroups.Contains(newGroup.CustomGroup))
+					if (newGroup.CustomGroup != null && !((System.Collections.IList)table.CustomGroups).Contains(newGroup.CustomGroup))
 						table.Groups.RemoveAt(i);
 				}
 			}
@@ -819,7 +817,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				_objects.CopyTo(storedFilters);
 
 				foreach (GridEXStoredFilter sf in storedFilters)
-					sf.SetTable(null);
+					((IGridEXStoredFilterDesigner)sf).StoredFilters = null;
 
 				storedFiltersColl.AddRange(storedFilters);
 
@@ -848,7 +846,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			GridEXDropDown[] dropDowns = new GridEXDropDown[_objects.Count];
 			_objects.CopyTo(dropDowns);
 
-			dropDownsColl.AddRange(dropDowns);
+			foreach (GridEXDropDown dropDown in dropDowns) dropDownsColl.Add(dropDown);
 
 			return true;
 		}
@@ -921,7 +919,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// last: with an empty list both values are -1, so it is false. Add keeps the masked
 		/// result.
 		/// </summary>
-		bool ICollectionEditorForm.Support(ToolbarOptions option)
+		bool JNSB.Support(ToolbarOptions option)
 		{
 			bool supported = (option & supportedOptions) != 0;
 
@@ -972,7 +970,9 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				this.tbBtnRemove.Enabled = false;
 				this.tbBtnValuesList.Enabled = false;
 				this.tbBtnAddObject.Style = ToolBarButtonStyle.PushButton;
-				this.tbBtnAddObject.DropDownMenu = null;
+				// Mono's ToolBarButton takes no null menu: a menu is cleared only when one is set.
+				if (this.tbBtnAddObject.DropDownMenu != null)
+					this.tbBtnAddObject.DropDownMenu = null;
 			}
 			else
 			{
@@ -995,7 +995,8 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				else if (this.tbBtnAddObject.Style != ToolBarButtonStyle.PushButton)
 				{
 					this.tbBtnAddObject.Style = ToolBarButtonStyle.PushButton;
-					this.tbBtnAddObject.DropDownMenu = null;
+					if (this.tbBtnAddObject.DropDownMenu != null)
+						this.tbBtnAddObject.DropDownMenu = null;
 				}
 				
 			}
@@ -1059,7 +1060,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			if (listViewObjects.SelectedItem != null)
 			{
 				int index = listViewObjects.SelectedIndex;
-				_objects.Remove (((ListBoxItem) listViewObjects.SelectedItem).Object);
+				_objects.Remove (((ComboItem) listViewObjects.SelectedItem).Value);
 				UpdateListView();
 				if (index < listViewObjects.Items.Count)
 				{
@@ -1117,9 +1118,9 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// </summary>
 		private void CreateAndEditSelectedObjectValueList ()
 		{
-			GridEXColumn column = (GridEXColumn) ((ListBoxItem) listViewObjects.SelectedItem).Object;
+			GridEXColumn column = (GridEXColumn) ((ComboItem) listViewObjects.SelectedItem).Value;
 			ValueListDesigner valueListDesigner = new ValueListDesigner();
-			valueListDesigner.SetValueList(column.ValueList, column.Type);
+			valueListDesigner.a(column.ValueList, column.Type);
 			valueListDesigner.ShowDialog();
 		}
 
@@ -1137,13 +1138,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// The handlers live in the Component.Events list under the static keys rather than in
 		/// delegate fields.
 		/// </summary>
-		event EventHandler ICollectionEditorForm.SelectedObjectChanged
+		event EventHandler JNSB.SelectedObjectChanged
 		{
 			add { Events.AddHandler(CollectionEditorForm.EventSelectedObjectChanged, value); }
 			remove { Events.RemoveHandler( CollectionEditorForm.EventSelectedObjectChanged, value); }
 		}
 
-		event EventHandler ICollectionEditorForm.RefreshTree
+		event EventHandler JNSB.RefreshTree
 		{
 			add { Events.AddHandler(CollectionEditorForm.EventRefreshTree, value); }
 			remove { Events.RemoveHandler( CollectionEditorForm.EventRefreshTree, value); }
@@ -1233,10 +1234,10 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		/// </summary>
 		private void AddColumn()
 		{
-			AddColumnForm frm = new AddColumnForm();
+			GridEXColumnForm frm = new GridEXColumnForm();
 			GridEXTable table = ((GridEXColumnCollection)_collection).Table;
 
-			GridEXColumn column = frm.ShowForm(table, GenerateUniqueKey(typeof(GridEXColumn), "Column", 1), this.FindForm());
+			GridEXColumn column = frm.AddColumn(table, GenerateUniqueKey(typeof(GridEXColumn), "Column", 1), this.FindForm());
 			if (column != null)
 			{
 				AddObject (column);
@@ -1259,7 +1260,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			GridEXStoredFilter storedFilter = new GridEXStoredFilter ();
 			storedFilter.Key = GenerateUniqueKey(typeof(GridEXStoredFilter), "StoredFilter", 1);
-			storedFilter.SetTable(((GridEXStoredFilterCollection) _collection).Table);
+			((IGridEXStoredFilterDesigner)storedFilter).StoredFilters = (GridEXStoredFilterCollection) _collection;
 			AddObject (storedFilter);
 		}
 
@@ -1660,7 +1661,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			if (listViewObjects.SelectedIndex == -1)
 				this.propertyGrid.SelectedObject = null;
 			else
-				this.propertyGrid.SelectedObject = ((ListBoxItem) listViewObjects.SelectedItem).Object;
+				this.propertyGrid.SelectedObject = ((ComboItem) listViewObjects.SelectedItem).Value;
 			
 			OnSelectedObjectChanged (EventArgs.Empty);			
 		}
@@ -1791,7 +1792,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 				Rectangle box = new Rectangle (x, e.Bounds.Y, e.Bounds.Right - x, e.Bounds.Height);
 				Brush brush = new SolidBrush(e.ForeColor);
 
-				e.Graphics.DrawString(((ListBoxItem) listViewObjects.Items[e.Index]).Text,
+				e.Graphics.DrawString(((ComboItem) listViewObjects.Items[e.Index]).Display,
 					listViewObjects.Font, brush, box, format);
 
 				brush.Dispose();
