@@ -24,8 +24,9 @@ namespace Janus.Windows.Example
     }
 
     /// <summary>
-    /// A form with a ribbon of two tabs (Home: Clipboard and Font groups; View: a Show group) and a ribbon status
-    /// bar whose panel names the last command clicked.
+    /// A form with a ribbon of two tabs (Home: Clipboard and Font groups; View: a Show group and a Design group,
+    /// whose commands open the ribbon designer and the about box) and a ribbon status bar whose panel names the
+    /// last command clicked.
     /// </summary>
     public class RibbonForm : Form
     {
@@ -59,6 +60,10 @@ namespace Janus.Windows.Example
             show.Commands.Add(new CheckBoxCommand("ruler", "Ruler"));
             show.Commands.Add(new CheckBoxCommand("gridlines", "Gridlines"));
             view.Groups.Add(show);
+            RibbonGroup design = new RibbonGroup("design", "Design");
+            design.Commands.Add(new ButtonCommand("designer", "Designer"));
+            design.Commands.Add(new ButtonCommand("about", "About"));
+            view.Groups.Add(design);
 
             ribbon1.Tabs.Add(home);
             ribbon1.Tabs.Add(view);
@@ -73,7 +78,14 @@ namespace Janus.Windows.Example
             statusPanel.AutoSize = StatusBarPanelAutoSize.Spring;
             ribbonStatusBar1.LeftPanelCommands.Add(statusPanel);
 
-            ribbon1.CommandClick += delegate(object sender, CommandEventArgs e) { statusPanel.Text = "Clicked " + e.Command.Key; };
+            ribbon1.CommandClick += delegate(object sender, CommandEventArgs e)
+            {
+                statusPanel.Text = "Clicked " + e.Command.Key;
+                if (e.Command.Key == "designer")
+                    Ribbon.Design.DesignHelper.ShowRibbonDesigner(ribbon1);
+                else if (e.Command.Key == "about")
+                    Ribbon.Design.DesignHelper.ShowAboutBox(ribbon1);
+            };
 
             ClientSize = new Size(640, 400);
             Text = "Ribbon";

@@ -236,7 +236,8 @@ namespace Janus.Windows.Ribbon.Design
             }
             else
             {
-                dropDownButton1.DropDown = null;
+                // Mono's drop-down button takes no null drop-down: its entries are cleared instead.
+                dropDownButton1.DropDownItems.Clear();
                 dropDownButton1.ShowDropDownArrow = false;
             }
         }

@@ -1,0 +1,87 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Janus.Windows.Ribbon.Design;
+using Xunit;
+using static Janus.Windows.Ribbon.Tests.UserInput;
+
+// The tests give real input to windows on one X display: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Janus.Windows.Ribbon.Tests
+{
+	public class RibbonMoreTests
+	{
+		// Runs the steps on the dialog that open shows, once it is up (the dialog runs its own message loop).
+		private static void OnDialog(Action open, Action<Form> steps)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+				if (dialog == null)
+					return;
+				timer.Stop();
+				Pump();
+				steps(dialog);
+			};
+			timer.Start();
+			open();
+			timer.Dispose();
+		}
+
+		private static Control Find(Control parent, Func<Control, bool> match)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				Control found = match(child) ? child : Find(child, match);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		// Job 9: the ribbon designer lists the ribbon's tabs; on the Tabs page, New adds a tab, which OK keeps
+		// (under Mono OK asks first whether to save the changes: Yes). The about box names the assembly.
+		[Fact]
+		public void RibbonDesignerAddsATabAndTheAboutBoxOpens()
+		{
+			Ribbon ribbon = new Ribbon();
+			RibbonTab home = new RibbonTab("Home");
+			ribbon.Tabs.Add(home);
+			using (Form form = new Form())
+			{
+				ribbon.Dock = DockStyle.Top;
+				form.Controls.Add(ribbon);
+				form.Show();
+				Pump();
+				DialogResult result = DialogResult.None;
+				OnDialog(delegate { result = DesignHelper.ShowRibbonDesigner(ribbon); }, delegate(Form dialog)
+				{
+					TreeView tree = (TreeView)Find(dialog, c => c is TreeView);
+					Assert.Same(home, tree.Nodes[0].Nodes[0].Nodes[0].Tag);
+					Click(tree, tree.Nodes[0].Nodes[0].Bounds);
+					ToolStrip tools = (ToolStrip)Find(dialog, c => c is ToolStrip && c.Name == "toolBar1");
+					Click(tools, tools.Items[0].Bounds);
+					Button ok = (Button)Find(dialog, c => c.Text == "OK");
+					Point at = ok.PointToScreen(new Point(40, 12));
+					XDo("mousemove --sync " + at.X + " " + at.Y + " click 1 sleep 1 key Return");
+				});
+				Assert.Equal(DialogResult.OK, result);
+				Assert.Equal(2, ribbon.Tabs.Count);
+
+				string about = null;
+				OnDialog(delegate { DesignHelper.ShowAboutBox(ribbon); }, delegate(Form dialog)
+				{
+					about = dialog.Text;
+					Button ok = (Button)Find(dialog, c => c is Button);
+					Click(ok, ok.ClientRectangle);
+				});
+				Assert.Equal("Janus.Windows.Ribbon", about);
+				Assert.Empty(Application.OpenForms.Cast<Form>().Where(f => f.Modal));
+			}
+		}
+	}
+}
