@@ -50,6 +50,7 @@ namespace Janus.Windows.Ribbon
         internal BackstageMenu(Ribbon ribbon)
         {
             this.ribbon = ribbon;
+            this.realParent = ribbon;
             this.InitializeFields();
         }
 

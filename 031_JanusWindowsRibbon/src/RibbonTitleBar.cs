@@ -565,7 +565,9 @@ namespace Janus.Windows.Ribbon
             this.controlBoxButton = this.ribbon.bgo;
             this.layoutDirty = false;
             int topOffset = 0;
-            if (!this.ribbon.p())
+            // Above the strip only where the frame handler (bex) paints the caption in the form's frame;
+            // a caption strip in the ribbon's client area holds the button.
+            if (!this.ribbon.p() && this.ribbon.bex != null)
             {
                 this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
             }

@@ -232,5 +232,51 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(1, ribbon.QuickAccessCommands.Count);
 			}
 		}
+	
+		// Where the application button sits on the ribbon (the title bar lays it out).
+		private static Rectangle ApplicationButton(Ribbon ribbon)
+		{
+			return (Rectangle)typeof(Ribbon).GetField("bga", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(ribbon);
+		}
+
+		// Job 3: the application button opens the application menu, whose entries run their commands; in
+		// backstage mode the backstage item opens the backstage view, where a click selects a backstage tab.
+		[Fact]
+		public void ApplicationMenuAndBackstageOpenFromTheirButtons()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			ribbon.ControlBoxMenu.LeftCommands.Add(new ButtonCommand("new", "New"));
+			List<string> events = new List<string>();
+			ribbon.ControlBoxOpened += delegate { events.Add("menu opened"); };
+			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("click " + e.Command.Key); };
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Rectangle button = ApplicationButton(ribbon);
+				Point at = ribbon.PointToScreen(new Point(button.X + button.Width / 2, button.Y + button.Height / 2));
+				Point entry = ribbon.PointToScreen(new Point(button.X + 40, button.Bottom + 32));
+				XDo("mousemove --sync " + at.X + " " + at.Y + " click 1 sleep 1 mousemove --sync " + entry.X + " " + entry.Y + " click 1");
+
+				ribbon.ControlBoxMode = ControlBoxMode.BackstageMenu;
+				foreach (string text in new[] { "Info", "Print" })
+				{
+					BackstageTab tab = new BackstageTab();
+					tab.Text = text;
+					ribbon.BackstageMenu.Commands.Add(tab);
+				}
+				ribbon.BackstageOpened += delegate { events.Add("backstage opened"); };
+				ribbon.BackstageMenu.SelectedTabChanged += delegate(object sender, CommandEventArgs e) { events.Add("backstage tab " + ((BackstageTab)e.Command).Text); };
+				Pump();
+				// The backstage item stands first in the tab row; the backstage view opens below the row.
+				Rectangle home = ribbon.Tabs[0].Bounds;
+				Click(ribbon, new Rectangle(home.X - 24, home.Y, 8, home.Height));
+				// The view covers the form below the tab row, its first tab selected.
+				Control view = form.Controls[0];
+				Assert.Equal("BackstagePopup", view.GetType().Name);
+				Assert.True(view.Visible && view.Top == home.Bottom + 1);
+				Assert.Equal(new[] { "menu opened", "click new", "backstage tab Info", "backstage opened" }, events);
+			}
+		}
 	}
 }
