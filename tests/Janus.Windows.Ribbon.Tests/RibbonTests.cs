@@ -278,5 +278,46 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(new[] { "menu opened", "click new", "backstage tab Info", "backstage opened" }, events);
 			}
 		}
+	
+		// Job 9: DesignHelper opens the ribbon designer and the about box as modal windows, which a user closes.
+		[Fact]
+		public void DesignerAndAboutBoxOpenAndClose()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				List<string> opened = new List<string>();
+				// While a dialog is up a timer notes it and closes it as a user does: a click on its cancel button,
+				// or its close key.
+				Timer closer = new Timer();
+				closer.Interval = 500;
+				closer.Tick += delegate
+				{
+					Form top = Form.ActiveForm;
+					foreach (Form f in Application.OpenForms)
+						if (f.Modal)
+							top = f;
+					if (top != null && top != form && top.Modal)
+					{
+						opened.Add(top.GetType().Name);
+						Control cancel = (top.CancelButton ?? top.AcceptButton) as Control;
+						string input = "key Escape";
+						if (cancel != null)
+						{
+							Point c = cancel.PointToScreen(new Point(cancel.Width / 2, cancel.Height / 2));
+							input = "mousemove --sync " + c.X + " " + c.Y + " click 1";
+						}
+						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", input) { UseShellExecute = false });
+					}
+				};
+				closer.Start();
+				Janus.Windows.Ribbon.Design.DesignHelper.ShowRibbonDesigner(ribbon);
+				Janus.Windows.Ribbon.Design.DesignHelper.ShowAboutBox(ribbon);
+				closer.Stop();
+				Assert.Equal(2, new HashSet<string>(opened).Count);
+			}
+		}
 	}
 }
