@@ -35,6 +35,12 @@ namespace Janus.Windows.Ribbon.Tests
 			clipboard.Commands.Add(new SeparatorCommand());
 			clipboard.Commands.Add(new CheckBoxCommand("bold", "Bold"));
 			home.Groups.Add(clipboard);
+			RibbonGroup styles = new RibbonGroup("styles", "Styles");
+			Gallery gallery = new Gallery("gallery", "Styles");
+			gallery.GalleryItems.Add(new GalleryItem("normal", "Normal"));
+			gallery.GalleryItems.Add(new GalleryItem("heading", "Heading"));
+			styles.Commands.Add(gallery);
+			home.Groups.Add(styles);
 			RibbonTab view = new RibbonTab("View");
 			RibbonGroup show = new RibbonGroup("show", "Show");
 			ButtonCommand zoom = new ButtonCommand("zoom", "Zoom");
@@ -66,8 +72,10 @@ namespace Janus.Windows.Ribbon.Tests
 				XDo("mousemove --sync " + drop.X + " " + drop.Y + " click 1 sleep 1 mousemove --sync " + (drop.X + 20) + " " + (ribbon.PointToScreen(Point.Empty).Y + layout.Bounds.Bottom + 12) + " click 1");
 				Click(ribbon, home.Bounds);
 				Click(ribbon, paste.Bounds);
+				// The gallery shows its items in the group; a click on one runs it.
+				Click(ribbon, new Rectangle(gallery.Bounds.X + 6, gallery.Bounds.Y + 10, 8, 8));
 
-				Assert.Equal(new[] { "tab View", "click zoom", "opened layout", "closed layout", "click portrait", "tab Home", "click paste" }, events);
+				Assert.Equal(new[] { "tab View", "click zoom", "opened layout", "closed layout", "click portrait", "tab Home", "click paste", "click normal" }, events);
 			}
 		}
 
