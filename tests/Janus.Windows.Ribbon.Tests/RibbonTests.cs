@@ -327,5 +327,46 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(2, new HashSet<string>(opened).Count);
 			}
 		}
+	
+		// The colour the ribbon paints at a point of its groups' body.
+		private static Color BodyColour(Ribbon ribbon)
+		{
+			using (Bitmap bitmap = new Bitmap(ribbon.Width, ribbon.Height))
+			{
+				ribbon.DrawToBitmap(bitmap, new Rectangle(Point.Empty, ribbon.Size));
+				return bitmap.GetPixel(ribbon.Width - 20, ribbon.Height - 30);
+			}
+		}
+
+		// Job 6: the Office 2007 colour schemes and the Office 2010 style paint the ribbon in their own colours,
+		// and the tabs still answer clicks in each.
+		[Fact]
+		public void StylesAndColourSchemesPaintTheirOwnColours()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			RibbonTab view = new RibbonTab("View");
+			view.Key = "View";
+			ribbon.Tabs.Add(view);
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				ribbon.OfficeColorScheme = OfficeColorScheme.Blue;
+				Pump();
+				Color blue = BodyColour(ribbon);
+				ribbon.OfficeColorScheme = OfficeColorScheme.Black;
+				Pump();
+				Color black = BodyColour(ribbon);
+				ribbon.VisualStyle = VisualStyle.Office2010;
+				Pump();
+				Color office2010 = BodyColour(ribbon);
+				Assert.NotEqual(blue, black);
+				Assert.NotEqual(black, office2010);
+				Assert.True(black.GetBrightness() < blue.GetBrightness());
+
+				Click(ribbon, view.Bounds);
+				Assert.Same(view, ribbon.SelectedTab);
+			}
+		}
 	}
 }
