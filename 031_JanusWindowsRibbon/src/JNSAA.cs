@@ -2,7 +2,8 @@
  * A layout item that holds other layout items: a ribbon group, a button group, a menu column or
  * a backstage panel. CommandLayoutItems are the items it lays out, in order; a() is the child
  * item that is selected in it, which the container repaints as the selection moves. The mouse
- * goes on to the child item under the pointer.
+ * goes on to the child item under the pointer; the item the pointer enters gets its command's mouse
+ * enter and its super tip, the one it leaves its mouse leave.
  */
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -109,13 +110,22 @@ namespace Janus.Windows.Ribbon
 		{
 			JNSW item = this.a(e.X, e.Y);
 			JNSW previous = this.a();
-			if (previous != null && previous != item)
-				previous.Hot = false;
-			this.a(item);
+			if (previous != item)
+			{
+				if (previous != null)
+				{
+					previous.Hot = false;
+					if (previous.Command is IMouseEventTarget)
+						((IMouseEventTarget)previous.Command).InvokeMouseLeave();
+				}
+				if (item != null && item.Command is IMouseEventTarget)
+					((IMouseEventTarget)item.Command).InvokeMouseEnter();
+				this.a(item);
+				if (this.Ribbon != null)
+					this.Ribbon.ShowSuperTip(item);
+			}
 			if (item != null)
 				item.OnMouseMove(e);
-			else if (this.Ribbon != null)
-				this.Ribbon.ShowSuperTip(null);
 		}
 
 		public override void OnMouseUp(MouseEventArgs e)

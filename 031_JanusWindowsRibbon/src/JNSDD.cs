@@ -594,6 +594,7 @@ namespace Janus.Windows.Ribbon
 				this.SetLocation(this.ShowLocation);
 			}
 			CreateParams createParams = new CreateParams();
+			createParams.Caption = string.Empty;
 			createParams.X = this.bounds.X;
 			createParams.Y = this.bounds.Y;
 			createParams.Style = int.MinValue;
@@ -712,6 +713,15 @@ namespace Janus.Windows.Ribbon
 				this.removeFilterTimer.Start();
 				this.visible = false;
 			}
+		}
+
+		// The window is let go before it is destroyed (a toolkit may destroy a window only through a
+		// control's own NativeWindow).
+		public override void DestroyHandle()
+		{
+			IntPtr handle = this.Handle;
+			this.ReleaseHandle();
+			JNSDP.DestroyWindow(handle);
 		}
 
 		internal void Destroy()

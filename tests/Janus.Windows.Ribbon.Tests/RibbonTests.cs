@@ -368,5 +368,49 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Same(view, ribbon.SelectedTab);
 			}
 		}
+	
+		// Job 4: an active contextual tab joins the tab row and is clicked there; Alt and a tab's key tip
+		// select the tab from the keyboard; resting the pointer on a command with SuperTip settings pops
+		// its SuperTip up.
+		[Fact]
+		public void ContextualTabsKeyTipsAndSuperTips()
+		{
+			ButtonCommand cut = new ButtonCommand("cut", "Cut");
+			cut.SuperTipSettings.HeaderText = "Cut";
+			cut.SuperTipSettings.Text = "Moves the selection to the clipboard.";
+			Ribbon ribbon = NewRibbon("Home", cut);
+			RibbonTab view = new RibbonTab("View");
+			view.Key = "View";
+			view.KeyTip = "W";
+			ribbon.Tabs.Add(view);
+			RibbonContextualTab picture = new RibbonContextualTab("Picture Tools");
+			RibbonTab format = new RibbonTab("Format");
+			format.Key = "Format";
+			picture.Tabs.Add(format);
+			ribbon.ContextualTabs.Add(picture);
+			List<string> events = new List<string>();
+			ribbon.SelectedTabChanged += delegate(object sender, TabEventArgs e) { events.Add("tab " + e.Tab.Text); };
+			ribbon.SuperTipComponent.ToolTipPopUp += delegate { events.Add("supertip"); };
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Assert.True(format.Bounds.IsEmpty);
+				picture.Active = true;
+				Pump();
+				Assert.False(format.Bounds.IsEmpty);
+				Click(ribbon, format.Bounds);
+
+				XDo("windowfocus --sync " + form.Handle.ToInt64());
+				XDo("key alt sleep 1.2 key w");
+				Pump();
+
+				Click(ribbon, ribbon.Tabs[0].Bounds);
+				Rectangle at = cut.Bounds;
+				Point p = ribbon.PointToScreen(new Point(at.X + at.Width / 2, at.Y + at.Height / 2));
+				XDo("mousemove --sync " + p.X + " " + (p.Y - 2) + " sleep 0.2 mousemove --sync " + p.X + " " + p.Y + " sleep 1.5");
+				Assert.Equal(new[] { "tab Format", "tab View", "tab Home", "supertip" }, events);
+			}
+		}
 	}
 }
