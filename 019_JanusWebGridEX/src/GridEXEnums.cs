@@ -87,5 +87,6 @@ namespace Janus.Web.GridEX
 		Office2003Olive = 4,
 		Office2003Silver = 5,
 		Custom = 6,
+		Office2007 = 7,
 	}
 }
