@@ -128,17 +128,12 @@ namespace Janus.Windows.Ribbon
 
         public JNSAT FindItem(CommandBase command)
         {
+            // A command inside a button group or a command box counts as its group's too.
             foreach (JNSAT item in this.items)
             {
-                if (item.CommandLayoutItems != null)
+                if (item.CommandLayoutItems != null && Navigator(item).GetCommandLayoutItem(command) != null)
                 {
-                    foreach (JNSW element in item.CommandLayoutItems)
-                    {
-                        if (element.Command == command)
-                        {
-                            return item;
-                        }
-                    }
+                    return item;
                 }
             }
             return null;

@@ -49,6 +49,21 @@ namespace Janus.Windows.Ribbon.Tests
 			layout.Commands.Add(new ButtonCommand("portrait", "Portrait"));
 			show.Commands.Add(layout);
 			view.Groups.Add(show);
+			// The other kinds of commands, shown beside them: a button group, a text box, a combo box, a
+			// container control and an MDI window list.
+			RibbonGroup more = new RibbonGroup("more", "More");
+			ButtonGroup align = new ButtonGroup("align");
+			ButtonCommand left = new ButtonCommand("left", "Left");
+			align.Commands.Add(left);
+			align.Commands.Add(new ButtonCommand("right", "Right"));
+			more.Commands.Add(align);
+			more.Commands.Add(new TextBoxCommand("find", "Find"));
+			more.Commands.Add(new ComboBoxCommand("size", "Size"));
+			ContainerControlCommand host = new ContainerControlCommand("host", "Host");
+			host.Control = new TextBox();
+			more.Commands.Add(host);
+			more.Commands.Add(new MdiListCommand("windows", "Windows"));
+			view.Groups.Add(more);
 			ribbon.Tabs.Add(home);
 			ribbon.Tabs.Add(view);
 
@@ -66,6 +81,7 @@ namespace Janus.Windows.Ribbon.Tests
 				Click(ribbon, view.Bounds);
 				Assert.Same(view, ribbon.SelectedTab);
 				Click(ribbon, zoom.Bounds);
+				Click(ribbon, left.Bounds);
 				// The drop-down opens below its button (its menu runs its own message loop); a click on its
 				// entry closes it and runs the entry.
 				Point drop = ribbon.PointToScreen(new Point(layout.Bounds.X + 10, layout.Bounds.Y + 10));
@@ -75,7 +91,7 @@ namespace Janus.Windows.Ribbon.Tests
 				// The gallery shows its items in the group; a click on one runs it.
 				Click(ribbon, new Rectangle(gallery.Bounds.X + 6, gallery.Bounds.Y + 10, 8, 8));
 
-				Assert.Equal(new[] { "tab View", "click zoom", "opened layout", "closed layout", "click portrait", "tab Home", "click paste", "click normal" }, events);
+				Assert.Equal(new[] { "tab View", "click zoom", "click left", "opened layout", "closed layout", "click portrait", "tab Home", "click paste", "click normal" }, events);
 			}
 		}
 
