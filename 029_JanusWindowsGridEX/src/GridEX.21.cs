@@ -178,7 +178,9 @@ namespace Janus.Windows.GridEX
 			}
 
 			// Button flags are refreshed before painting, so the Visible values the children carry
-			// match the current xq and xs.
+			// match the current xq and xs. A cell makes its buttons (drop-down, up-down, row selector, tree expand box)
+			// the first time it is painted.
+			item.CreateButtons(controlStyle.GetStyle(GridStyleArea.EditControls), false, graphics, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 			UpdateButtonsVisibility(item);
 			Painter renderer = controlStyle.Stylers.VisualStyler(item);
 			bool useClip = aez;

@@ -104,6 +104,12 @@ namespace Janus.Windows.GridEX
 			get
 			{
 				object value = this.Value;
+				// A value list or a drop-down that replaces values shows the text of the value's item or row.
+				GridEXValueListItem item = value != null && this.column.HasValueList && this.column.ValueList.ReplaceValues ? this.column.ValueList[value] : null;
+				if (item != null)
+					return item.Text;
+				if (value != null && this.column.DropDown != null && this.column.DropDown.ReplaceValues)
+					return this.column.DropDown.GetMemberText(value, "", false);
 				return value == null || value == System.DBNull.Value ? "" : value.ToString();
 			}
 		}

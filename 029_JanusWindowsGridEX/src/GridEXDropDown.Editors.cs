@@ -341,6 +341,9 @@ namespace Janus.Windows.GridEX
 			if (this.Height < 40)
 				this.UpdateSizes();
 
+			// The list keeps its binding (and so its rows) in the popup, which has no binding context to give it.
+			if (this.BindingContext == null)
+				this.BindingContext = this.GridEXBindingContext_fortest;
 			this.Visible = true;
 			this.popup = Janus.Windows.GridEX.EditControls.DropDownPopup.Show(this, new Point(screenBounds.Left, screenBounds.Bottom), new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 			this.Focus();

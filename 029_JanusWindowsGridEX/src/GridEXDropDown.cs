@@ -9,6 +9,8 @@ namespace Janus.Windows.GridEX
 
 		public GridEXDropDown()
 		{
+			// A list shows its column headers and rows only.
+			this.GroupByBoxVisible = false;
 		}
 
 		// The name the grid's columns give to pick this drop-down.

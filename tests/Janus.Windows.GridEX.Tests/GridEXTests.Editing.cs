@@ -1,0 +1,99 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// Cells edited through their editors as a user edits them: the drop-down button of a cell, its list, its
+	// up-down buttons, its check box.
+	public partial class GridEXTests
+	{
+		// Two tasks with a kind and an owner (ids), a due date, a count and a done flag, bound to a shown grid.
+		private GridEX CreateBoundTasks(out DataTable tasks)
+		{
+			tasks = new DataTable("Tasks");
+			tasks.Columns.Add("Kind", typeof(int));
+			tasks.Columns.Add("Owner", typeof(int));
+			tasks.Columns.Add("Due", typeof(DateTime));
+			tasks.Columns.Add("Count", typeof(int));
+			tasks.Columns.Add("Done", typeof(bool));
+			tasks.Rows.Add(1, 1, new DateTime(2024, 3, 5), 4, false);
+			tasks.Rows.Add(2, 2, new DateTime(2024, 3, 9), 7, true);
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = tasks;
+			grid.RetrieveStructure();
+			return grid;
+		}
+
+		private static void ClickAt(Control control, Point point)
+		{
+			Point screen = control.PointToScreen(point);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+		}
+
+		// A point on the drop-down or up-down button at the right end of a cell.
+		private static Point CellButton(GridEX grid, int row, GridEXColumn column, int dy)
+		{
+			Rectangle cell = grid.GetCellBounds(row, column);
+			return new Point(cell.Right - 8, cell.Top + cell.Height / 2 + dy);
+		}
+
+		[Fact]
+		public void AValueListColumnShowsItsItemsTextsAndItsComboWritesThePickedItemsValue()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn kind = grid.RootTable.Columns["Kind"];
+			kind.EditType = EditType.Combo;
+			kind.HasValueList = true;
+			kind.ValueList.Add(1, "Bug");
+			kind.ValueList.Add(2, "Task");
+			kind.ValueList.Add(3, "Idea");
+			Application.DoEvents();
+			Assert.Equal("Task", grid.GetRow(1).Cells["Kind"].Text);
+
+			// The first row's drop-down button opens the list under the cell; its second item is clicked.
+			ClickAt(grid, CellButton(grid, 0, kind, 0));
+			Rectangle cell = grid.GetCellBounds(0, kind);
+			ClickAt(grid, new Point(cell.Left + 10, cell.Bottom + cell.Height * 3 / 2 + 2));
+			grid.UpdateData();
+
+			Assert.Equal(2, tasks.Rows[0]["Kind"]);
+		}
+
+		[Fact]
+		public void ADropDownGridColumnWritesTheValueOfTheRowPickedInItsList()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			DataTable people = new DataTable("People");
+			people.Columns.Add("Id", typeof(int));
+			people.Columns.Add("Name", typeof(string));
+			people.Rows.Add(1, "Ann");
+			people.Rows.Add(2, "Bob");
+			GridEXDropDown list = new GridEXDropDown();
+			grid.DropDowns.Add(list);
+			list.DataSource = people;
+			list.RetrieveStructure();
+			list.ValueMember = "Id";
+			list.DisplayMember = "Name";
+			list.ReplaceValues = true;
+			GridEXColumn owner = grid.RootTable.Columns["Owner"];
+			owner.EditType = EditType.MultiColumnCombo;
+			owner.DropDown = list;
+			Application.DoEvents();
+			Assert.Equal("Bob", grid.GetRow(1).Cells["Owner"].Text);
+
+			ClickAt(grid, CellButton(grid, 0, owner, 0));
+			Assert.Equal(2, list.RowCount);
+			Rectangle bob = list.GetCellBounds(1, list.RootTable.Columns["Name"]);
+			ClickAt(list, new Point(bob.Left + 10, bob.Top + bob.Height / 2));
+			grid.UpdateData();
+
+			Assert.Equal(2, tasks.Rows[0]["Owner"]);
+		}
+	}
+}
