@@ -14,8 +14,6 @@ using System.Security;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Janus.Data;
-using Janus.Win;
-using Janus.Win.Appearance;
 using Janus.Windows.GridEX.Design;
 using Janus.Windows.GridEX.Internal;
 namespace Janus.Web.GridEX.Designer
@@ -24,7 +22,7 @@ namespace Janus.Web.GridEX.Designer
 	/// Settings are kept in private fields behind short-named getter and setter pairs, and most
 	/// setters write only when the value actually changes.
 	/// </summary>
-	internal class JNSP : JNSE, Janus.Web.GridEX.Designer.Internal.JNSO
+	internal class JNSP : BorderedScrollControl, Janus.Web.GridEX.Designer.Internal.JNSO
 	{
 		/// <summary>
 		/// Every constructor overwrites this, so it always refers to the most recently created
@@ -32,7 +30,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal static JNSP ga = null;
 		private GridEX gridEX;
-		private JNSG currentRow;
+		private Janus.Web.GridEX.Designer.Internal.IGridEXRow currentRow;
 		private Janus.Web.GridEX.Designer.Internal.JNSY dragBuffer;
 		/// <summary>
 		/// Starts at gb (-1) and is passed into every style resolution; nothing in this class
@@ -62,14 +60,14 @@ namespace Janus.Web.GridEX.Designer
 		private GridEXTable rootTable;
 		private PaintGridEXFormatStyle rowFormatStyle;
 		private InheritableBoolean primarySetting = InheritableBoolean.False;
-		private InheritableBoolean secondarySetting = InheritableBoolean.Inherit;
+		private InheritableBoolean secondarySetting = InheritableBoolean.Default;
 		/// <summary>
 		/// Subtracted from the X of scrolling items in Table view by AdjustForScroll.
 		/// </summary>
 		private int horizontalScroll;
 		private bool drawGridBorder = true;
 		private Color gridLineColor = SystemColors.ControlDark;
-		private GridLineStyle gridLineStyle = GridLineStyle.Delimeter;
+		private GridLineStyle gridLineStyle = GridLineStyle.SmallDots;
 		private int rowHeight = 16;
 		/// <summary>
 		/// Set together with themePainter by E() and cleared together with it by B(); the themed
@@ -186,7 +184,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				throw new InvalidEnumArgumentException();
 			}
-			if (value == InheritableBoolean.Inherit)
+			if (value == InheritableBoolean.Default)
 			{
 				value = InheritableBoolean.True;
 			}
@@ -209,7 +207,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				throw new InvalidEnumArgumentException();
 			}
-			if (value == InheritableBoolean.Inherit)
+			if (value == InheritableBoolean.Default)
 			{
 				value = InheritableBoolean.True;
 			}
@@ -410,8 +408,8 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL item, int x, int y)
 		{
-			Rectangle bounds = item.aeq();
-			PaintGridEXFormatStyle style = this.a(item.a());
+			Rectangle bounds = item.RenderRectangle;
+			PaintGridEXFormatStyle style = this.a(item.TableHeader);
 			Graphics graphics = base.CreateGraphics();
 			this.dragBuffer = this.CreateDragBuffer(graphics, item, bounds.Width, bounds.Height);
 			graphics.Dispose();
@@ -434,7 +432,7 @@ namespace Janus.Web.GridEX.Designer
 			this.B();
 			// Releases the header style resolved at the start, as the other callers of
 			// a(GridEXTable) also do.
-			style.aeu();
+			style.DisposeResources();
 			base.Capture = true;
 		}
 		/// <summary>
@@ -445,7 +443,7 @@ namespace Janus.Web.GridEX.Designer
 		{
 			if (this.themePainter != null)
 			{
-				this.themePainter.aep();
+				this.themePainter.Dispose();
 				this.themePainter = null;
 			}
 			this.themed = false;
@@ -465,13 +463,13 @@ namespace Janus.Web.GridEX.Designer
 		internal PaintGridEXFormatStyle a(GridEXTable table)
 		{
 			PaintGridEXFormatStyle result = null;
-			result = this.headerFormatStyle.a(this.formatState, this.GetForeAlphaMode(), this.GetBackAlphaMode());
+			result = this.headerFormatStyle.ApplyDefaults(this.formatState, this.GetBackAlphaMode(), this.GetForeAlphaMode());
 			return result;
 		}
 		internal PaintGridEXFormatStyle b(GridEXTable table)
 		{
 			PaintGridEXFormatStyle result = null;
-			result = this.rowFormatStyle.a(this.formatState, this.GetForeAlphaMode(), this.GetBackAlphaMode());
+			result = this.rowFormatStyle.ApplyDefaults(this.formatState, this.GetBackAlphaMode(), this.GetForeAlphaMode());
 			return result;
 		}
 		/// <summary>
@@ -482,10 +480,10 @@ namespace Janus.Web.GridEX.Designer
 		internal PaintGridEXFormatStyle c(GridEXTable table)
 		{
 			PaintGridEXFormatStyle paintGridEXFormatStyle = this.a(table);
-			PaintGridEXFormatStyle paintGridEXFormatStyle2 = paintGridEXFormatStyle.a(this.tableHeaderFormatStyle);
+			PaintGridEXFormatStyle paintGridEXFormatStyle2 = paintGridEXFormatStyle.Merge(this.tableHeaderFormatStyle);
 			if (paintGridEXFormatStyle2 != paintGridEXFormatStyle)
 			{
-				paintGridEXFormatStyle.aeu();
+				paintGridEXFormatStyle.DisposeResources();
 			}
 			return paintGridEXFormatStyle2;
 		}
@@ -507,27 +505,27 @@ namespace Janus.Web.GridEX.Designer
 		{
 			try
 			{
-				if (this.themePainter != null && base.a(ThemedArea.Headers))
+				if (this.themePainter != null && base.IsThemed(ThemedArea.Headers))
 				{
-					SortOrder sortOrder = SortOrder.None;
-					StringFormat format = item.a(style);
-					switch (item.xy)
+					SortOrder sortOrder = SortOrder.Unsorted;
+					StringFormat format = item.StringFormat(style);
+					switch (item.Type)
 					{
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader:
 							format.FormatFlags |= StringFormatFlags.NoWrap;
-							sortOrder = item.xt.SortOrder;
+							sortOrder = item.Column.SortOrder;
 							break;
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader:
 							format.FormatFlags |= StringFormatFlags.NoWrap;
 							break;
 						case Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader:
-							sortOrder = item.xt.SortOrder;
+							sortOrder = item.Column.SortOrder;
 							break;
 					}
-					this.themePainter.a(graphics, bounds, item, style.aes(this.Font), item.b(), item.yb, item.yc, sortOrder, item.a(this.C()), style, format, style.a());
+					this.themePainter.PaintHeader(graphics, bounds, item, style.GetFont(this.Font), item.Caption, item.yb, item.yc, sortOrder, item.GetImage(this.C()), style, format, style.ForeBrush);
 					// Selector columns get a check box drawn over the themed header, and it is
 					// always passed as unchecked.
-					if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.xt != null && item.xt.ActAsSelector && item.xt.UseHeaderSelector)
+					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.Column != null && item.Column.ActAsSelector && item.Column.UseHeaderSelector)
 					{
 						bool on = false;
 						Janus.Web.GridEX.Designer.Internal.JNST.a(graphics, bounds, item.yb, item.yc, false, on);
@@ -557,22 +555,22 @@ namespace Janus.Web.GridEX.Designer
 			{
 				return bounds;
 			}
-			Pen pen = base.t();
+			Pen pen = base.GetBorderPen();
 			int num = bounds.Left;
 			int num2 = bounds.Top;
 			int num3 = bounds.Width;
 			int num4 = bounds.Height;
-			if (num > 0 || base.c() != 0)
+			if (num > 0 || base.borderWidth != 0)
 			{
 				num--;
 				num3++;
 			}
-			if (num2 > 0 || base.c() != 0)
+			if (num2 > 0 || base.borderWidth != 0)
 			{
 				num2--;
 				num4++;
 			}
-			bounds = Janus.Web.GridEX.Designer.Internal.JNSAC.a(graphics, pen, new Rectangle(num, num2, num3, num4));
+			bounds = Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawFlatBorder(graphics, pen, new Rectangle(num, num2, num3, num4));
 			return bounds;
 		}
 		/// <summary>
@@ -766,13 +764,13 @@ namespace Janus.Web.GridEX.Designer
 			{
 				if (style.Appearance == 0 || style.Appearance == Appearance.Flat)
 				{
-					if (item.b())
+					if (item.IsHeader)
 					{
 						bounds = this.DrawGridBorder(graphics, bounds);
 					}
-					else if (item.yd != 0)
+					else if (item.headerBordersMask != 0)
 					{
-						bounds = this.DrawGridLines(graphics, bounds, item.yd, PaintGridEXTable.adl(item.a()));
+						bounds = this.DrawGridLines(graphics, bounds, item.headerBordersMask, PaintGridEXTable.GetGridLinePen(item.TableHeader));
 					}
 				}
 				if (style.Appearance != 0 && style.Appearance != Appearance.Flat)
@@ -781,14 +779,14 @@ namespace Janus.Web.GridEX.Designer
 				}
 				if (this.ShouldFillBackground())
 				{
-					Brush brush = style.a(bounds);
+					Brush brush = style.GetBackgroundBrush(bounds);
 					if (brush != null)
 					{
 						graphics.FillRectangle(brush, bounds);
 					}
 				}
 			}
-			if (item.xy != Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupHeaderRow)
+			if (item.Type != Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupHeaderRow)
 			{
 				if (drawContent)
 				{
@@ -804,12 +802,12 @@ namespace Janus.Web.GridEX.Designer
 		private void DrawContent(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style, Rectangle bounds)
 		{
 			ColumnType columnType;
-			Image image = item.a((ImageList)null);
-			if (item.xy == 0 || item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.CardCell)
+			Image image = item.GetImage((ImageList)null);
+			if (item.Type == 0 || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.CardCell)
 			{
-				columnType = item.xt.ColumnType;
+				columnType = item.Column.ColumnType;
 			}
-			else if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.xt.ActAsSelector && item.xt.UseHeaderSelector)
+			else if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader && item.Column.ActAsSelector && item.Column.UseHeaderSelector)
 			{
 				columnType = ColumnType.CheckBox;
 			}
@@ -821,7 +819,7 @@ namespace Janus.Web.GridEX.Designer
 			{
 				columnType = ColumnType.Text;
 			}
-			bounds = item.a(bounds);
+			bounds = item.GetRenderRectangle(bounds);
 			if (bounds.IsEmpty)
 			{
 				return;
@@ -844,20 +842,20 @@ namespace Janus.Web.GridEX.Designer
 					drawText = true;
 					break;
 				default:
-					drawText = item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow;
+					drawText = item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow;
 					break;
 			}
 			if (!drawText || bounds.IsEmpty)
 			{
 				return;
 			}
-			string text = item.b();
+			string text = item.Caption;
 			// Image cells keep their image but draw with empty text.
 			if (text == null || columnType == ColumnType.Image)
 			{
 				text = string.Empty;
 			}
-			StringFormat formatInfo = item.a(style);
+			StringFormat formatInfo = item.StringFormat(style);
 			if (this.RightToLeft == RightToLeft.Yes)
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
@@ -865,33 +863,33 @@ namespace Janus.Web.GridEX.Designer
 			// Reserves room for the arrow at the right edge: 12 pixels for column headers and 24
 			// for group-by headers. With a content width of 80, a column header's arrow starts at
 			// Right - 12 and the text gets 68 pixels.
-			if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader)
+			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupByBoxHeader)
 			{
-				if (item.xt.SortOrder != SortOrder.None)
+				if (item.Column.SortOrder != SortOrder.Unsorted)
 				{
-					if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+					if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 					{
-						this.DrawSortArrow(graphics, bounds, bounds.Right - 12, item.xt.SortOrder, style.Appearance == Appearance.Flat);
+						this.DrawSortArrow(graphics, bounds, bounds.Right - 12, item.Column.SortOrder, style.Appearance == Appearance.Flat);
 						bounds.Width -= 12;
 					}
 					else
 					{
-						this.DrawSortArrow(graphics, bounds, bounds.Right - 24, item.xt.SortOrder, style.Appearance == Appearance.Flat);
+						this.DrawSortArrow(graphics, bounds, bounds.Right - 24, item.Column.SortOrder, style.Appearance == Appearance.Flat);
 						bounds.Width -= 24;
 					}
 				}
 			}
 			// Preview rows always wrap and total cells never wrap; the XOR clears NoWrap only
 			// because the check guarantees it is set.
-			if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) != 0)
+			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.PreviewRow && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) != 0)
 			{
 				formatInfo.FormatFlags ^= StringFormatFlags.NoWrap;
 			}
-			if ((item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupTotalCell || item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.TotalRowCell) && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) == 0)
+			if ((item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupTotalCell || item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.TotalRowCell) && (formatInfo.FormatFlags & StringFormatFlags.NoWrap) == 0)
 			{
 				formatInfo.FormatFlags |= StringFormatFlags.NoWrap;
 			}
-			Janus.Web.GridEX.Designer.Internal.JNSAC.a(graphics, style.a(), text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.aes(this.Font), this.RightToLeft == RightToLeft.Yes);
+			Janus.Web.GridEX.Designer.Internal.PaintHelper.DrawImageAndText(graphics, style.ForeBrush, text, image, bounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, formatInfo, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 		}
 		/// <summary>
 		/// Zero-sized items are skipped before any style is resolved, so no aeu() is needed on that
@@ -904,9 +902,9 @@ namespace Janus.Web.GridEX.Designer
 			{
 				return;
 			}
-			PaintGridEXFormatStyle paintGridEXFormatStyle = this.a(item.xu.Table);
+			PaintGridEXFormatStyle paintGridEXFormatStyle = this.a(item.Row.Table);
 			this.a(graphics, item, paintGridEXFormatStyle, bounds);
-			if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
+			if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 			{
 				// The indicator box is 16 pixels wide and starts 18 pixels in from the right edge:
 				// with Right at 20, it spans x 2 to 18.
@@ -915,17 +913,17 @@ namespace Janus.Web.GridEX.Designer
 				{
 					// Themed drawing compares the objects returned by a() on the two rows, while
 					// classic drawing compares the row objects themselves.
-					if (item.xu.GridEXRow != null && item.xu.GridEXRow.a() != null && this.currentRow != null && item.xu.GridEXRow.a() == this.currentRow.a())
+					if (item.Row.GridEXRow != null && item.Row.GridEXRow.a() != null && this.currentRow != null && item.Row.GridEXRow.a() == this.currentRow.a())
 					{
-						Janus.Web.GridEX.Designer.Internal.JNSAH.a(graphics, this.GetImage(12), rectangle, this.themePainter.h);
+						Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(12), rectangle, this.themePainter.ShadowControlDark);
 					}
 				}
-				else if (item.xu.GridEXRow != null && item.xu.GridEXRow == this.currentRow)
+				else if (item.Row.GridEXRow != null && item.Row.GridEXRow == this.currentRow)
 				{
-					Janus.Web.GridEX.Designer.Internal.JNSAH.a(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
+					Janus.Web.GridEX.Designer.Internal.JNSAH.PaintRemapImage(graphics, this.GetImage(16), rectangle, paintGridEXFormatStyle.ForeColor);
 				}
 			}
-			paintGridEXFormatStyle.aeu();
+			paintGridEXFormatStyle.DisposeResources();
 		}
 		/// <summary>
 		/// Draws nothing when there is no sort order, when the area is narrower than 9 pixels, or
@@ -936,7 +934,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		private void DrawSortArrow(Graphics graphics, Rectangle bounds, int x, SortOrder sortOrder, bool flat)
 		{
-			if (sortOrder == SortOrder.None || bounds.Width < 9 || this.dragBuffer != null)
+			if (sortOrder == SortOrder.Unsorted || bounds.Width < 9 || this.dragBuffer != null)
 			{
 				return;
 			}
@@ -977,15 +975,15 @@ namespace Janus.Web.GridEX.Designer
 			}
 			// Flat headers hand drawing to the painters shown, in a 7-pixel-wide box: -1 for
 			// ascending and 1 for descending. Nothing is drawn when cm is null.
-			if (this.cm != null)
+			if (this.controlStyle != null)
 			{
 				Rectangle arrowBounds = new Rectangle(x, bounds.Top, 7, bounds.Height + 1);
 				if (sortOrder == SortOrder.Ascending)
 				{
-					this.cm.a(graphics, arrowBounds, -1);
+					this.controlStyle.DrawVerticalArrow(graphics, arrowBounds, -1);
 					return;
 				}
-				base.o().a(graphics, arrowBounds, 1);
+				base.GetControlStyle().DrawVerticalArrow(graphics, arrowBounds, 1);
 			}
 		}
 		/// <summary>
@@ -996,12 +994,12 @@ namespace Janus.Web.GridEX.Designer
 		{
 			if (this.themed)
 			{
-				Janus.Web.GridEX.Designer.Internal.LayoutItemType itemType = item.xy;
+				Janus.Web.GridEX.Designer.Internal.LayoutItemType itemType = item.Type;
 				if (itemType == Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 				{
-					if (base.a(Janus.Win.Appearance.ThemedArea.Headers))
+					if (base.IsThemed(ThemedArea.Headers))
 					{
-						this.themePainter.a(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.None, null, style, null, null);
+						this.themePainter.PaintHeader(graphics, bounds, item, null, "", item.yb, item.yc, SortOrder.Unsorted, null, style, null, null);
 						return true;
 					}
 					return false;
@@ -1016,7 +1014,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		private void DrawItem(Graphics graphics, Janus.Web.GridEX.Designer.Internal.JNSAL item, PaintGridEXFormatStyle style)
 		{
-			this.d(graphics, item, style, this.AdjustForScroll(item.aeq(), item.xz));
+			this.d(graphics, item, style, this.AdjustForScroll(item.RenderRectangle, item.xz));
 		}
 		/// <summary>
 		/// Themed header items other than row headers try DrawThemedHeader first and fall through
@@ -1028,9 +1026,9 @@ namespace Janus.Web.GridEX.Designer
 		{
 			if (this.themed)
 			{
-				if (item.b())
+				if (item.IsHeader)
 				{
-					if (item.xy != Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
+					if (item.Type != Janus.Web.GridEX.Designer.Internal.LayoutItemType.RowHeader)
 					{
 						if (this.DrawThemedHeader(graphics, bounds, item, style))
 						{
@@ -1039,7 +1037,7 @@ namespace Janus.Web.GridEX.Designer
 					}
 				}
 			}
-			switch (item.xy)
+			switch (item.Type)
 			{
 				case Janus.Web.GridEX.Designer.Internal.LayoutItemType.GroupHeaderRow:
 					this.a(graphics, item, style, bounds);
@@ -1059,7 +1057,7 @@ namespace Janus.Web.GridEX.Designer
 		/// </summary>
 		internal void E()
 		{
-			if (this.cm != null && base.a(Janus.Win.Appearance.ThemedArea.All))
+			if (this.controlStyle != null && base.IsThemed(ThemedArea.All))
 			{
 				if (!this.themed)
 				{

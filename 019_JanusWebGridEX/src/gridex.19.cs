@@ -200,7 +200,7 @@ namespace Janus.Web.GridEX
 
 			r.SetUpdating(false);
 
-			if (aig)
+			if (_trackChanges)
 				ApplyFilterRow(r);
 
 			if (RootTable.FilterCondition == null)
@@ -584,7 +584,7 @@ namespace Janus.Web.GridEX
                     if (!ncar.Contains(C) && C.DefaultValue != null)
                         R.Cells[C].SetValue(C.DefaultValue, true);
 
-            if (aig)
+            if (_trackChanges)
             {
                 RowActionCancelEventArgs e = new RowActionCancelEventArgs(this._currentRow);
                 OnAddingRecord(e);
@@ -615,6 +615,14 @@ namespace Janus.Web.GridEX
             }
             else
                 R.CancelEdit();
+        }
+
+        // The row made current after a new row was added drops the values posted into its cells: it shows what its data holds.
+        private void ResetNewRow(GridEXRow row)
+        {
+            if (row != null)
+                foreach (GridEXCell cell in row.Cells)
+                    cell.ResetDirty();
         }
 
         private string NormalizeEditValue(string sv, GridEXColumn c)
@@ -855,7 +863,7 @@ namespace Janus.Web.GridEX
                 }
             }
 
-            if (aig)
+            if (_trackChanges)
             {
                 RowActionCancelEventArgs re = new RowActionCancelEventArgs(R);
                 OnUpdatingRecord(re);

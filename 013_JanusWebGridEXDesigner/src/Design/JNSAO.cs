@@ -25,7 +25,7 @@ using System.Windows.Forms.Design;
 
 namespace Janus.Web.GridEX.Designer.Design
 {
-	internal class JNSAO : JNSE
+	internal class JNSAO : BorderedScrollControl
 	{
 		#region Fields
 
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		private JNSP m_gridPainter = null;
 		private GridEXTable table = null;
-		private Janus.Web.GridEX.Designer.Internal.JNSAK layoutSource = null;
+		private Janus.Web.GridEX.Designer.Internal.LayoutRow layoutSource = null;
 		/// <summary>
 		/// Scroll position in layout pixels. Write it through the offset property so the value is
 		/// clamped and the display follows.
@@ -101,6 +101,16 @@ namespace Janus.Web.GridEX.Designer.Design
 			a();
 		}
 
+		/// <summary>
+		/// Lays the table's headers out again before repainting, so the sets and columns the column
+		/// set form adds or removes show.
+		/// </summary>
+		public override void Refresh()
+		{
+			a();
+			base.Refresh();
+		}
+
 		internal void a()
 		{
 			if (this.m_gridPainter == null)
@@ -108,32 +118,32 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			Graphics g = this.CreateGraphics();
 
-			this.layoutSource = PaintGridEXTable.a(this.table, g, this.m_gridPainter.a(this.table));
-			this.layoutSource.xs = this.h().Location;
+			this.layoutSource = PaintGridEXTable.CreateColumnHeaderLayout(this.table, g, this.m_gridPainter.a(this.table));
+			this.layoutSource.ItemOffsetPoint = this.GetClientArea().Location;
 
 			// Calculate table width.
 			this.width = 0;
 			// Width is the largest right edge among the items, so items ending at 120 and 340 give
 			// a width of 340.
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 			{
-				if (l.xv.Right > this.width)
-					this.width = l.xv.Right;
+				if (l.Rectangle.Right > this.width)
+					this.width = l.Rectangle.Right;
 			}
 
 			this.d();
 
-			// Scrolling is enabled only when the headers are wider than h(). Otherwise _offset is
+			// Scrolling is enabled only when the headers are wider than GetClientArea(). Otherwise _offset is
 			// reset directly, which skips the setter's k().d call.
-			if (this.width > this.h().Width)
+			if (this.width > this.GetClientArea().Width)
 			{
-				this.k().e(6);
-				this.a(0, this.width, this.h().Width, this._offset);
-				this.b(true);
+				this.GetHorizontalScrollBar().e(6);
+				this.SetHorizontalScrollRange(0, this.width, this.GetClientArea().Width, this._offset);
+				this.SetHorizontalScrollRequired(true);
 			}
 			else
 			{
-				this.b(false);
+				this.SetHorizontalScrollRequired(false);
 				this._offset = 0;
 			}
 
@@ -152,8 +162,8 @@ namespace Janus.Web.GridEX.Designer.Design
 				// Keeps the view from scrolling past either end of the table. With width 500 and
 				// h() 300 wide, 250 becomes 200 and -10 becomes 0; when width is smaller than h(),
 				// the first clamp goes negative and the second brings it back to 0.
-				if (value + this.h().Width > this.width)
-					value = this.width - this.h().Width;
+				if (value + this.GetClientArea().Width > this.width)
+					value = this.width - this.GetClientArea().Width;
 
 				if (value < 0)
 					value = 0;
@@ -161,7 +171,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				if (this._offset != value)
 				{
 					this._offset = value;
-					this.k().d(this._offset);
+					this.GetHorizontalScrollBar().d(this._offset);
 					this.Invalidate();
 				}
 			}
@@ -217,24 +227,24 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			if (this._selectedObject is GridEXColumnSet)
 			{
-				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 				{
-					if (l.ya == this._selectedObject || (l.xt != null && l.xt.ColumnSet == this._selectedObject))
+					if (l.ColumnSet == this._selectedObject || (l.Column != null && l.Column.ColumnSet == this._selectedObject))
 					{
 						if (this.selectionRect.IsEmpty)
-							this.selectionRect = l.aeq();
+							this.selectionRect = l.RenderRectangle;
 						else
-							this.selectionRect = Rectangle.Union(this.selectionRect, l.aeq());
+							this.selectionRect = Rectangle.Union(this.selectionRect, l.RenderRectangle);
 					}
 				}
 			}
 			else if (this._selectedObject is GridEXColumn)
 			{
-				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 				{
-					if (l.xt == this._selectedObject)
+					if (l.Column == this._selectedObject)
 					{
-						this.selectionRect = l.aeq();
+						this.selectionRect = l.RenderRectangle;
 						break;
 					}
 				}
@@ -250,10 +260,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			switch (scrollCode)
 			{
 				case 2:
-					this.offset = this.k().f();
+					this.offset = this.GetHorizontalScrollBar().f();
 					break;
 				case 3:
-					this.offset = this.k().f();
+					this.offset = this.GetHorizontalScrollBar().f();
 					break;
 			}
 		}
@@ -270,17 +280,17 @@ namespace Janus.Web.GridEX.Designer.Design
 				Janus.Web.GridEX.Designer.Internal.JNSAL l = this.b(e.X, e.Y);
 				if (l != null)
 				{
-					Rectangle r = this.a(l.aeq(), l.xz);
+					Rectangle r = this.a(l.RenderRectangle, l.xz);
 					dragSource = l;
 
 					this.dragData.b = -1;
 					this.dragging = true;
 					// The minimum line x is the header's left edge plus padding. With r.Right 180
 					// and width 100 it is 88, which dragColumnWidth turns into a width of 9.
-					if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.dragData.a = r.Right - (int)l.xt.Width.Value + JNSAO.padding;
+					if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.dragData.a = r.Right - (int)l.Column.Width.Value + JNSAO.padding;
 					else
-						this.dragData.a = r.Right - (int)l.ya.Width.Value + JNSAO.padding;
+						this.dragData.a = r.Right - (int)l.ColumnSet.Width.Value + JNSAO.padding;
 
 					// This call blocks until the mouse is released, while OnQueryContinueDrag
 					// moves the guide line and applies the width at the end.
@@ -293,15 +303,15 @@ namespace Janus.Web.GridEX.Designer.Design
 					// The first item containing the point decides the selection: a column header
 					// selects its xt, a column-set header its ya, and any other item clears the
 					// selection.
-					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.a)
+					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.Headers)
 					{
-						Rectangle r = this.a(l0.aeq(), l0.xz);
+						Rectangle r = this.a(l0.RenderRectangle, l0.xz);
 						if (r.Contains(e.X, e.Y))
 						{
-							if (l0.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-								c = l0.xt;
-							else if (l0.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
-								c = l0.ya;
+							if (l0.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+								c = l0.Column;
+							else if (l0.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								c = l0.ColumnSet;
 							l = l0;
 							break;
 						}
@@ -333,7 +343,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			get
 			{
 				if (this.layoutSource != null)
-					return this.layoutSource.b;
+					return this.layoutSource.Height;
 				else
 					return 0;
 			}
@@ -354,11 +364,11 @@ namespace Janus.Web.GridEX.Designer.Design
 			// instead.
 			PaintGridEXFormatStyle f = this.m_gridPainter.a(this.table);
 			this.m_gridPainter.E();
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 			{
-				r = this.a(l.aeq(), l.xz);
+				r = this.a(l.RenderRectangle, l.xz);
 
-				if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader)
+				if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader)
 					this.a(e.Graphics, r);
 				else
 					this.m_gridPainter.d(e.Graphics, l, f, r);
@@ -382,19 +392,19 @@ namespace Janus.Web.GridEX.Designer.Design
 					ResourceCultureManager.get("GridEXDesigner_LayoutDragColumnStripe_Message"),
 					this.Font,
 					SystemBrushes.ControlDark,
-					this.h(),
+					this.GetClientArea(),
 					drawFormat);
 				drawFormat.Dispose();
 			}
 
-			base.a(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
+			base.DrawBorder(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
 		}
 
-		private Janus.Web.GridEX.Designer.Internal.JNSAK a(Point p)
+		private Janus.Web.GridEX.Designer.Internal.LayoutRow a(Point p)
 		{
 			// Returns layoutSource only when p.Y lies from xs.Y up to, but not including, xs.Y
 			// plus its b value; x is never checked.
-			if (this.layoutSource != null && p.Y >= this.layoutSource.xs.Y && p.Y < layoutSource.xs.Y + this.layoutSource.b)
+			if (this.layoutSource != null && p.Y >= this.layoutSource.ItemOffsetPoint.Y && p.Y < layoutSource.ItemOffsetPoint.Y + this.layoutSource.Height)
 				return this.layoutSource;
 
 			return null;
@@ -438,15 +448,15 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (x == dragData.b)
 				return;
 
-			Rectangle r = this.a(dragSource.aeq(), dragSource.xz);
+			Rectangle r = this.a(dragSource.RenderRectangle, dragSource.xz);
 			// Erase previous line.
 			//
 			if (this.dragData.b != -1)
 			{
 				// DrawReversibleLine inverts pixels, so drawing the old line again erases it. Both
-				// lines run in screen coordinates from the header's top to the bottom of h().
+				// lines run in screen coordinates from the header's top to the bottom of GetClientArea().
 				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
-				Point bottom = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+				Point bottom = this.PointToScreen(new Point(this.dragData.b, GetClientArea().Bottom));
 				ControlPaint.DrawReversibleLine(top, bottom, System.Drawing.Color.Black);
 			}
 
@@ -455,7 +465,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			dragData.b = x;
 
 			Point startPosition = this.PointToScreen(new Point(dragData.b, r.Top));
-			Point endPosition = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+			Point endPosition = this.PointToScreen(new Point(this.dragData.b, GetClientArea().Bottom));
 			ControlPaint.DrawReversibleLine(startPosition, endPosition, System.Drawing.Color.Black);
 		}
 
@@ -475,11 +485,11 @@ namespace Janus.Web.GridEX.Designer.Design
 			if (x < dragData.a)
 				x = dragData.a;
 
-			Rectangle r = this.a(dragSource.aeq(), dragSource.xz);
+			Rectangle r = this.a(dragSource.RenderRectangle, dragSource.xz);
 			if (dragData.b != -1)
 			{
 				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
-				Point bottom = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+				Point bottom = this.PointToScreen(new Point(this.dragData.b, GetClientArea().Bottom));
 				ControlPaint.DrawReversibleLine(top, bottom, System.Drawing.Color.Black);
 			}
 
@@ -487,10 +497,10 @@ namespace Janus.Web.GridEX.Designer.Design
 			//
 			if (!e)
 			{
-				if (dragSource.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-					dragSource.xt.Width = (int)dragSource.xt.Width.Value + (x - r.Right + 1);
-				else if (dragSource.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
-					dragSource.ya.Width = (int)dragSource.ya.Width.Value + (x - r.Right + 1);
+				if (dragSource.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+					dragSource.Column.Width = (int)dragSource.Column.Width.Value + (x - r.Right + 1);
+				else if (dragSource.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+					dragSource.ColumnSet.Width = (int)dragSource.ColumnSet.Width.Value + (x - r.Right + 1);
 				this.a();
 			}
 		}
@@ -534,16 +544,16 @@ namespace Janus.Web.GridEX.Designer.Design
 
 			if (this.beginDrag(me.X, me.Y))
 			{
-				Rectangle r = this.a(item.aeq(), item.xz);
+				Rectangle r = this.a(item.RenderRectangle, item.xz);
 
-				if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+				if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 				{
-					GridEXColumn col = item.xt;
+					GridEXColumn col = item.Column;
 
 					// The column is detached and the layout rebuilt before the drag starts. It is
 					// re-added only when dropped on an empty header, so a drop anywhere else
 					// leaves it removed.
-					item.ya.Remove(col);
+					item.ColumnSet.Remove(col);
 					this.a();
 					this.Update();
 					this.a(item, me.X - r.X, me.Y - r.Y);
@@ -552,7 +562,7 @@ namespace Janus.Web.GridEX.Designer.Design
 				{
 					// A column set stays in place and travels in a DataObject, while the indicator
 					// shows a copy of its header painted at the origin.
-					PaintGridEXFormatStyle f = m_gridPainter.a(item.a());
+					PaintGridEXFormatStyle f = m_gridPainter.a(item.TableHeader);
 
 					this.AllowDrop = true;
 					this.dragDrop = true;
@@ -578,7 +588,7 @@ namespace Janus.Web.GridEX.Designer.Design
 					m_gridPainter.B();
 					item.yc = true;
 
-					f.aeu();
+					f.DisposeResources();
 
 					DataObject data = new DataObject();
 					data.SetData("Janus.GridEX.Designer.HeaderItem", false, item);
@@ -614,8 +624,8 @@ namespace Janus.Web.GridEX.Designer.Design
 		/// </summary>
 		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL l, int x, int y)
 		{
-			Rectangle r = l.aeq();
-			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.a());
+			Rectangle r = l.RenderRectangle;
+			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.TableHeader);
 			bool oldValue = this.AllowDrop;
 			this.AllowDrop = true;
 			this.dragDrop = true;
@@ -639,7 +649,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			l.yc = true;
 
 			m_gridPainter.B();
-			f.aeu();
+			f.DisposeResources();
 
 			DoDragDrop(l, DragDropEffects.Move);
 
@@ -663,17 +673,17 @@ namespace Janus.Web.GridEX.Designer.Design
 			//
 			cp = this.PointToClient(cp);
 
-			Janus.Web.GridEX.Designer.Internal.JNSAK target = this.a(cp);
+			Janus.Web.GridEX.Designer.Internal.LayoutRow target = this.a(cp);
 
 			this.indicator.pf = target;
 			if (target != null)
 			{
-				if (target.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+				if (target.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 				{
-					if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
-						this.indicator.a(target.xo == this.indicator.pg.xt.Table);
+					if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.indicator.a(target.OwnerTable == this.indicator.pg.Column.Table);
 					else
-						this.indicator.a(target.xo == this.indicator.pg.ya.Table);
+						this.indicator.a(target.OwnerTable == this.indicator.pg.ColumnSet.Table);
 
 					if (this.indicator.a())
 					{
@@ -690,18 +700,18 @@ namespace Janus.Web.GridEX.Designer.Design
 								indicator.Move();
 							}
 						}
-						else if (cp.X > this.h().Right - JNSAO.padding)
+						else if (cp.X > this.GetClientArea().Right - JNSAO.padding)
 						{
-							// The new offset is capped so the table's end meets h().Right. With
-							// width 1000, h().Right 400 and offset 560, 640 is capped to 600.
-							int width = PaintGridEXTable.adn(target.xo);
-							if (width - offset > this.h().Right)
+							// The new offset is capped so the table's end meets GetClientArea().Right. With
+							// width 1000, GetClientArea().Right 400 and offset 560, 640 is capped to 600.
+							int width = PaintGridEXTable.GetTableWidth(target.OwnerTable);
+							if (width - offset > this.GetClientArea().Right)
 							{
 								this.indicator.EraseArrows();
 								this.indicator.EraseHeader();
 								int newOffset = offset + 10 * JNSAO.padding;
-								if (width - newOffset < this.h().Right)
-									newOffset = width - this.h().Right;
+								if (width - newOffset < this.GetClientArea().Right)
+									newOffset = width - this.GetClientArea().Right;
 
 								this.offset = newOffset;
 								this.Update();
@@ -717,23 +727,23 @@ namespace Janus.Web.GridEX.Designer.Design
 						
 						bool flag = false;
 
-						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.a)
+						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.Headers)
 						{
-							drawRect = this.a(item.aeq(), item.xz);
+							drawRect = this.a(item.RenderRectangle, item.xz);
 
-							if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+							if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
 							{
 								// A dragged column only targets empty headers. Entering a new one
 								// highlights it as the hint, and flag records that the cursor is
 								// still on a hint.
-								if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader && drawRect.Contains(cp))
+								if (item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader && drawRect.Contains(cp))
 								{
 									if (item == this.indicator.pg)
 										break;
 									else if (item != this.hintSource)
 									{
 										this.hintSource = item;
-										this.selectionRect = item.aeq();
+										this.selectionRect = item.RenderRectangle;
 										this.indicator.EraseHeader();
 										this.Invalidate();
 										this.Update();
@@ -743,8 +753,8 @@ namespace Janus.Web.GridEX.Designer.Design
 									break;
 								}
 							}
-							else if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
-								&& item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+							else if (this.indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+								&& item.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
 								&& drawRect.Contains(cp))
 							{
 								if (item == this.indicator.pg)
@@ -756,12 +766,12 @@ namespace Janus.Web.GridEX.Designer.Design
 								if (cp.X - drawRect.X > drawRect.Right - cp.X)
 								{
 									drawRect = new Rectangle(drawRect.Right, drawRect.Top, 0, drawRect.Height);
-									indicator.pd = item.ya.Position + 1;
+									indicator.pd = item.ColumnSet.Position + 1;
 								}
 								else
 								{
 									drawRect = new Rectangle(drawRect.Left, drawRect.Top, 0, drawRect.Height);
-									indicator.pd = item.ya.Position;
+									indicator.pd = item.ColumnSet.Position;
 								}
 
 								break;
@@ -771,7 +781,7 @@ namespace Janus.Web.GridEX.Designer.Design
 
 						if (this.indicator.pd != -1)
 						{
-							Rectangle sourceRect = this.a(this.indicator.pg.aeq(), this.indicator.pg.xz);
+							Rectangle sourceRect = this.a(this.indicator.pg.RenderRectangle, this.indicator.pg.xz);
 							// Arrows stay hidden when the marker sits on the dragged header's own
 							// left or right edge in the same row. Otherwise x is clamped to
 							// 0..h().Right before it is converted to screen coordinates.
@@ -779,8 +789,8 @@ namespace Janus.Web.GridEX.Designer.Design
 							{
 								if (drawRect.X < 0)
 									drawRect.X = 0;
-								if (drawRect.X > this.h().Right)
-									drawRect.X = this.h().Right;
+								if (drawRect.X > this.GetClientArea().Right)
+									drawRect.X = this.GetClientArea().Right;
 								drawRect.Location = this.PointToScreen(drawRect.Location);
 								indicator.DrawArrows(drawRect);
 							}
@@ -832,25 +842,25 @@ namespace Janus.Web.GridEX.Designer.Design
 					{
 						if (this.indicator.pd != -1 || this.hintSource != null)
 						{
-							if (this.indicator.pf.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+							if (this.indicator.pf.RowType == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
 							{
-								if (indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								if (indicator.pg.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 								{
 									// pd counts positions with the dragged set still present, so a
 									// later target shifts down by one. A set at 1 dropped at pd 4
 									// ends at 3, and pd 0 gives 0.
-									if (this.indicator.pd <= this.indicator.pg.ya.Position)
-										this.indicator.pg.ya.Position = this.indicator.pd;
+									if (this.indicator.pd <= this.indicator.pg.ColumnSet.Position)
+										this.indicator.pg.ColumnSet.Position = this.indicator.pd;
 									else
-										this.indicator.pg.ya.Position = this.indicator.pd - 1;
-									this.indicator.pg.ya.Visible = true;
+										this.indicator.pg.ColumnSet.Position = this.indicator.pd - 1;
+									this.indicator.pg.ColumnSet.Visible = true;
 								}
 								else if (hintSource != null)
 								{
 									// The column is added to the hinted header's ya with that
 									// item's xx and xw, and the column becomes the selection.
-									this.hintSource.ya.Add(this.indicator.pg.xt, this.hintSource.xx, this.hintSource.xw);
-									selectedObject = indicator.pg.xt;
+									this.hintSource.ColumnSet.Add(this.indicator.pg.Column, this.hintSource.RowIndex, this.hintSource.IndentWidth);
+									selectedObject = indicator.pg.Column;
 								}
 							}
 						}
@@ -886,9 +896,9 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		/// <summary>
 		/// Maps a layout rectangle to control coordinates, subtracting offset only when flag is
-		/// set. Right-to-left, x is mirrored within the larger of width and h().Width from
-		/// h().Left, plus ch. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
-		/// 300 plus ch.
+		/// set. Right-to-left, x is mirrored within the larger of width and GetClientArea().Width from
+		/// GetClientArea().Left, plus the border width. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
+		/// 300 plus the border width.
 		/// </summary>
 		private Rectangle a(Rectangle r, bool flag)
 		{
@@ -902,18 +912,18 @@ namespace Janus.Web.GridEX.Designer.Design
 			{
 				// Calculate table width.
 				int tableWidth = 0;
-				if (width < this.h().Width)
+				if (width < this.GetClientArea().Width)
 				{
-					Rectangle rr = this.h();
+					Rectangle rr = this.GetClientArea();
 					tableWidth = rr.Width;
 				}
 				else
 					tableWidth = width;
 
-				tableWidth += this.h().Left;
+				tableWidth += this.GetClientArea().Left;
 				int left = tableWidth - r.Right;
 
-				left += this.ch;
+				left += this.borderWidth;
 				if (flag)
 					left -= offset;
 
@@ -935,7 +945,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			r.Width -= 1;
 			r.Height -= 1;
 
-			Brush b = new SolidBrush(Janus.Web.GridEX.Designer.Internal.JNSAC.a(Color.White, SystemColors.Control, 0.75f));
+			Brush b = new SolidBrush(Janus.Web.GridEX.Designer.Internal.PaintHelper.BlendColors(Color.White, SystemColors.Control, 0.75f));
 			graph.FillRectangle(b, r);
 			b.Dispose();
 			b = null;
@@ -960,15 +970,15 @@ namespace Janus.Web.GridEX.Designer.Design
 		private Janus.Web.GridEX.Designer.Internal.JNSAL b(int x, int y)
 		{
 			Point p = new Point(x, y);
-			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.Headers)
 			{
-				Rectangle r = this.a(l.aeq(), l.xz);
-				if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+				Rectangle r = this.a(l.RenderRectangle, l.xz);
+				if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 				{
 					Rectangle rr = new Rectangle(r.Right - 3, r.Top, 5, r.Height);
 					if (rr.Contains(p))
 					{
-						if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+						if (l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.Type == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
 							return l;
 					}
 				}
