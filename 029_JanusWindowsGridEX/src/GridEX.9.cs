@@ -403,6 +403,8 @@ namespace Janus.Windows.GridEX
             BrowseStateBackward();
         }
 
+        private bool enteringEditor;
+
         protected override void OnEnter(EventArgs e)
         {
             // With AutoEdit on, a current xs, EditMode off and the current cell visible, a(false,
@@ -417,12 +419,22 @@ namespace Janus.Windows.GridEX
 
             // If xz is visible, focus moves into it: to xz.EditControl when that is non-null, otherwise to
             // xz itself.
-            if (xz != null && xz.Visible)
+            // Under Mono the focus moved into the editor enters the grid again before the form takes the editor as
+            // its active control: that second Enter leaves the focus where the first puts it.
+            if (xz != null && xz.Visible && !this.enteringEditor)
             {
-                if (xz.EditControl != null)
-                    xz.EditControl.Select();
-                else
-                    xz.Select();
+                this.enteringEditor = true;
+                try
+                {
+                    if (xz.EditControl != null)
+                        xz.EditControl.Select();
+                    else
+                        xz.Select();
+                }
+                finally
+                {
+                    this.enteringEditor = false;
+                }
             }
 
             base.OnEnter(e);

@@ -25,13 +25,25 @@ namespace Janus.Windows.GridEX.Tests
 			GridEX grid = CreateShownGrid();
 			grid.DataSource = tasks;
 			grid.RetrieveStructure();
+			foreach (GridEXColumn column in grid.RootTable.Columns)
+				column.Width = 75;
 			return grid;
 		}
 
-		private static void ClickAt(Control control, Point point)
+		// A click, then keys if any; an editor's box is licensed, so the trial notice it may show is closed as a
+		// user closes it.
+		private static void ClickAt(Control control, Point point, string keys = null)
 		{
 			Point screen = control.PointToScreen(point);
-			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+			using (Timer notices = new Timer())
+			{
+				notices.Interval = 100;
+				notices.Tick += delegate { CloseOpenNotices(); };
+				notices.Start();
+				XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+				if (keys != null)
+					XDo(keys);
+			}
 		}
 
 		// A point on the drop-down or up-down button at the right end of a cell.
@@ -42,7 +54,7 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
-		public void AValueListColumnShowsItsItemsTextsAndItsComboWritesThePickedItemsValue()
+		public void AValueListColumnShowsItsItemsTextsAndItsComboCompletesATypedText()
 		{
 			DataTable tasks;
 			GridEX grid = CreateBoundTasks(out tasks);
@@ -55,10 +67,9 @@ namespace Janus.Windows.GridEX.Tests
 			Application.DoEvents();
 			Assert.Equal("Task", grid.GetRow(1).Cells["Kind"].Text);
 
-			// The first row's drop-down button opens the list under the cell; its second item is clicked.
-			ClickAt(grid, CellButton(grid, 0, kind, 0));
+			// "Ta" typed into the first row's combo is completed to the item Task.
 			Rectangle cell = grid.GetCellBounds(0, kind);
-			ClickAt(grid, new Point(cell.Left + 10, cell.Bottom + cell.Height * 3 / 2 + 2));
+			ClickAt(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2), "key ctrl+a type Ta");
 			grid.UpdateData();
 
 			Assert.Equal(2, tasks.Rows[0]["Kind"]);
@@ -94,6 +105,55 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(2, tasks.Rows[0]["Owner"]);
+		}
+
+		[Fact]
+		public void ADateTypedIntoACalendarCellIsWrittenWhenTheRowIsUpdated()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn due = grid.RootTable.Columns["Due"];
+			due.EditType = EditType.CalendarCombo;
+			Application.DoEvents();
+			Rectangle cell = grid.GetCellBounds(0, due);
+
+			ClickAt(grid, new Point(cell.Left + 20, cell.Top + cell.Height / 2), "key ctrl+a type 03/07/2024");
+			grid.UpdateData();
+
+			Assert.Equal(new DateTime(2024, 3, 7), tasks.Rows[0]["Due"]);
+		}
+
+		[Fact]
+		public void TheUpButtonOfAnUpDownCellRaisesItsValueByOneAClick()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn count = grid.RootTable.Columns["Count"];
+			count.EditType = EditType.IntegerUpDown;
+			Application.DoEvents();
+
+			// The up button is the upper half of the buttons at the cell's right end.
+			ClickAt(grid, CellButton(grid, 0, count, -3), "click 1");
+			grid.UpdateData();
+
+			Assert.Equal(6, tasks.Rows[0]["Count"]);
+		}
+
+		[Fact]
+		public void ClickingACheckBoxCellChecksItAndTheRowWritesTheCheck()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn done = grid.RootTable.Columns["Done"];
+			done.ColumnType = ColumnType.CheckBox;
+			done.EditType = EditType.CheckBox;
+			Application.DoEvents();
+			Rectangle cell = grid.GetCellBounds(0, done);
+
+			ClickAt(grid, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
+			grid.UpdateData();
+
+			Assert.Equal(true, tasks.Rows[0]["Done"]);
 		}
 	}
 }

@@ -550,7 +550,8 @@ namespace Janus.Windows.GridEX.EditControls
 
         private NumericEdit CreateIntegerEditBox()
         {
-            NumericEdit nedit = new NumericEdit();
+            // The box is part of the up-down, whose own licence check covers it (as NumericEditBox's box).
+            NumericEdit nedit = new NumericEdit(false);
             if (this.minimum < 0)
                 nedit.SetNegativeContext(true);
             else

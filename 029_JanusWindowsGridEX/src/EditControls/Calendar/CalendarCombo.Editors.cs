@@ -17,6 +17,12 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			this.Value = value;
 		}
 
+		// The edit style, as the constructor sets it (a(object) above would take it for a value).
+		internal new void a(EditStyle editStyle)
+		{
+			base.a(editStyle);
+		}
+
 		internal void b(object value)
 		{
 			this.SetValue(value);
