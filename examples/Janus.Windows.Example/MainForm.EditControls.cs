@@ -7,8 +7,8 @@ namespace Janus.Windows.Example
 {
     public partial class MainForm
     {
-        // Edit controls (job 7 of issue 15): a button, a check box, two radio buttons, a combo box, a colour button
-        // and a progress bar that the button advances; the check box shows what happened.
+        // Edit controls (job 7 of issue 15): a button, a check box in a group box, two radio buttons, a combo box, a
+        // font picker, a colour button and a progress bar that the button advances.
         private void AddEditControlsSample()
         {
             UIButton button = new UIButton();
@@ -38,10 +38,19 @@ namespace Janus.Windows.Example
             foreach (string item in new string[] { "Red", "Green", "Blue" })
                 combo.Items.Add(new UIComboBoxItem(item));
             combo.SelectedIndex = 0;
+            UIGroupBox group = new UIGroupBox();
+            group.Name = "uiGroupBox1";
+            group.Text = "&Options";
+            group.Size = new Size(150, 60);
+            check.Location = new Point(10, 24);
+            group.Controls.Add(check);
+            UIFontPicker font = new UIFontPicker();
+            font.Name = "uiFontPicker1";
+            font.Size = new Size(160, 24);
             UIColorButton color = new UIColorButton();
             color.Name = "uiColorButton1";
             color.Size = new Size(120, 28);
-            foreach (Control control in new Control[] { button, progress, check, small, large, combo, color })
+            foreach (Control control in new Control[] { button, progress, group, small, large, combo, font, color })
                 AddSample(control);
         }
     }

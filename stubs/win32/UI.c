@@ -86,6 +86,32 @@ intptr_t SetWindowLong(HANDLE hwnd, int index, intptr_t value) { return 0; }
 HANDLE GetDC(HANDLE hwnd);
 HANDLE UIGetWindowDC(HANDLE hwnd) { return GetDC(hwnd); }
 
+/* The UI assembly's SetParent (mapped here as GetWindowDC is): a null parent is the desktop, as in Win32. A Mono
+ * handle is the client window inside the control's outer window, and the outer window is the one that goes to the
+ * desktop, so the combo boxes' and the font picker's drop-down lists, parented to it while open, show above the form;
+ * win32.c's SetParent gives it back to its previous parent when the list closes. */
+HANDLE SetParent(HANDLE child, HANDLE parent);
+HANDLE GetDesktopWindow(void);
+HANDLE UISetParent(HANDLE child, HANDLE parent)
+{
+	static void *x11, *display;
+	static int (*query_tree)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned *);
+	static int (*x_free)(void *);
+	unsigned long root, outer = 0, *children = 0;
+	unsigned n;
+	if (parent != 0 || child == 0)
+		return SetParent(child, parent);
+	if (!x11 && (x11 = dlopen("libX11.so.6", RTLD_LAZY)) != 0) {
+		void *(*open_display)(const char *) = dlsym(x11, "XOpenDisplay");
+		query_tree = dlsym(x11, "XQueryTree");
+		x_free = dlsym(x11, "XFree");
+		display = open_display ? open_display(0) : 0;
+	}
+	if (display && query_tree && query_tree(display, (unsigned long)(uintptr_t)child, &root, &outer, &children, &n) && children)
+		x_free(children);
+	return SetParent(outer ? (HANDLE)(uintptr_t)outer : child, GetDesktopWindow());
+}
+
 /* DestroyWindow: Mono's own destruction of the window (System.Windows.Forms.XplatUI.DestroyWindow, reached through
  * the embedding functions as WaitMessage reaches Application.DoEvents), for a window that no NativeWindow holds any
  * more (the custom tooltip lets its window go first: Mono destroys no window through a NativeWindow that is not a

@@ -131,5 +131,38 @@ namespace Janus.Windows.UI.Tests
 			Assert.Equal(Color.Red, button.SelectedColor);
 			Assert.Equal(1, changes);
 		}
+			[Fact]
+		public void AFontPickerTakesTheFamilyClickedInItsListAndRaisesSelectedValueChanged()
+		{
+			UIFontPicker picker = Add(new UIFontPicker(), new Rectangle(250, 180, 180, 24));
+			FontFamily[] families = { FontFamily.GenericSansSerif, FontFamily.GenericSerif, FontFamily.GenericMonospace };
+			picker.SetFamilies(families);
+			int changes = 0;
+			picker.SelectedValueChanged += delegate { changes++; };
+
+			// The drop-down button at the right end opens the list below the picker; the second family is
+			// one row into it.
+			Point button = picker.PointToScreen(new Point(picker.Width - 8, picker.Height / 2));
+			XDo("mousemove " + button.X + " " + button.Y + " click 1 sleep 0.3 mousemove " + (button.X - 60) + " " + (button.Y + 40) + " click 1");
+
+			Assert.Equal(families[1].Name, ((FontFamily)picker.SelectedValue).Name);
+			Assert.Equal(1, changes);
+		}
+
+		[Fact]
+		public void AGroupBoxsMnemonicMovesTheFocusToTheControlItHolds()
+		{
+			UIGroupBox group = Add(new UIGroupBox(), new Rectangle(10, 160, 200, 100));
+			group.Text = "&Options";
+			TextBox name = new TextBox { Dock = DockStyle.Fill };
+			group.Controls.Add(name);
+			Button other = Add(new Button(), new Rectangle(250, 250, 80, 24));
+			ClickCentre(other);
+
+			XDoInMessageLoop("key alt+o");
+
+			Assert.True(name.Focused);
+			Assert.True(name.Top > 0);
+		}
 	}
 }

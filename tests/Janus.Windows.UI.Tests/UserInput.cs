@@ -25,11 +25,12 @@ namespace Janus.Windows.UI.Tests
 
 		// Keys that a control takes as dialog keys or that a message filter sees reach it only through the
 		// application's message loop (Mono's DoEvents passes no message through either): the loop runs while
-		// xdotool gives the input, and ends a little after it.
+		// xdotool gives the input, and ends a little after it, leaving the windows open.
 		internal static void XDoInMessageLoop(string arguments)
 		{
 			Process input = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false });
 			int ticks = 0;
+			ApplicationContext loop = new ApplicationContext();
 			using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
 			{
 				timer.Tick += delegate
@@ -37,11 +38,11 @@ namespace Janus.Windows.UI.Tests
 					if (input.HasExited && ++ticks > 5)
 					{
 						timer.Stop();
-						Application.ExitThread();
+						loop.ExitThread();
 					}
 				};
 				timer.Start();
-				Application.Run();
+				Application.Run(loop);
 			}
 			input.Dispose();
 		}

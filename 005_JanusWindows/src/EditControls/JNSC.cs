@@ -797,6 +797,9 @@ namespace Janus.Windows.EditControls
             }
 
             this.isOpen = true;
+            // Hidden first, so that showing it maps the window: made without WS_VISIBLE while the control counts
+            // as visible, it is never shown under Mono.
+            Visible = false;
             Show();
             
             VerticalScrollBar.Invalidate();

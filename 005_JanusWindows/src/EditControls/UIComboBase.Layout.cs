@@ -11,7 +11,7 @@ namespace Janus.Windows.EditControls
 	{
 		private bool buttonVisible = true;
 
-		// Whether the drop-down button is shown; a combo hosted on a command bar hides it, the bar drawing its own.
+		// Whether the drop-down button is shown; a combo hosted on a command bar hides it (F4 or Alt+Down opens its list).
 		internal bool ButtonVisible
 		{
 			get { return buttonVisible; }
