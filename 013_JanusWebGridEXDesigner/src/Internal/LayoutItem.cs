@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX.Designer.Internal
     /// <summary>
     /// Represents a column header.
     /// </summary>
-    internal class LayoutItem
+    internal class JNSAL
     {
         /// <summary>
         /// Associated column (if any).
@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX.Designer.Internal
         /// <summary>
         /// Creates new instance of the row header with an optional column.
         /// </summary>
-        internal LayoutItem(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column)
+        internal JNSAL(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column)
             : this(type, owner, column, Rectangle.Empty)
         {
         }
@@ -78,9 +78,20 @@ namespace Janus.Web.GridEX.Designer.Internal
         internal bool Enabled = true;
 
         /// <summary>
+        /// Whether the item scrolls with the grid's horizontal scroll.
+        /// </summary>
+        internal bool xz = true;
+
+        /// <summary>
+        /// Hot (under the mouse) and pressed states of a header.
+        /// </summary>
+        internal bool yb;
+        internal bool yc;
+
+        /// <summary>
         /// Creates new instance of the row header with an optional column.
         /// </summary>
-        internal LayoutItem(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column, Rectangle rect)
+        internal JNSAL(LayoutItemType type, ILayoutItemOwner owner, GridEXColumn column, Rectangle rect)
         {
             this.Column = column;
             this.Row = owner;
@@ -265,7 +276,7 @@ namespace Janus.Web.GridEX.Designer.Internal
                 case LayoutItemType.ColumnHeader:
                     if (this.Column != null)
                     {
-                        return PaintGridEXColumn.GetStringFormat(this.Column, style);
+                        return PaintGridEXColumn.GetColumnStringFormat(this.Column, style);
                     }
                     break;
                 case LayoutItemType.ColumnSetHeader:
@@ -275,10 +286,10 @@ namespace Janus.Web.GridEX.Designer.Internal
                     }
                     break;
                 case LayoutItemType.TableHeader:
-                    StringFormat tableHeaderStringFormat = RenderResources.StringFormat(style);
+                    StringFormat tableHeaderStringFormat = PaintHelper.CreateStringFormat(style);
                     return tableHeaderStringFormat;
             }
-            return RenderResources.StringFormat(style);
+            return PaintHelper.CreateStringFormat(style);
         }
         #endregion
     }
