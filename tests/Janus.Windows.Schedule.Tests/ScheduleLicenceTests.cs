@@ -38,6 +38,10 @@ namespace Janus.Windows.Schedule.Tests
 		private static void CreateAtDesignTime()
 		{
 			LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+			// written in the domain that reads it: under Mono the record written by the test's domain was not
+			// always on disk yet when the new domain read it
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TrialKey))
+				key.SetValue(TrialValue, ExpiredRecord(DateTime.Today.AddDays(-60), DateTime.Today.AddDays(-20)));
 			try
 			{
 				new Schedule();
@@ -53,9 +57,6 @@ namespace Janus.Windows.Schedule.Tests
 		{
 			RegistryKey key = Registry.CurrentUser.CreateSubKey(TrialKey);
 			object before = key.GetValue(TrialValue);
-			key.SetValue(TrialValue, ExpiredRecord(DateTime.Today.AddDays(-60), DateTime.Today.AddDays(-20)));
-			// written out now: Mono saves a changed key a few seconds later, after the new domain has read it
-			key.Flush();
 			LicenseContext context = LicenseManager.CurrentContext;
 			LicenseManager.CurrentContext = new DesigntimeLicenseContext();
 			try
