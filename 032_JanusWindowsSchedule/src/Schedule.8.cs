@@ -34,9 +34,11 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Gets or sets the condition an appointment must meet to be shown.
+		/// Gets or sets the condition an appointment must meet to be shown: a filter condition or one of
+		/// the stored filters, chosen in the property grid's list or made in the filter dialog.
 		/// </summary>
-		[Browsable(false)]
+		[TypeConverter(typeof(Design.TableFilterConverter))]
+		[Editor(typeof(Design.TableFilterConditionEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue(null)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public IFilterCondition FilterCondition

@@ -50,6 +50,29 @@ namespace Janus.Windows.Example
                 }
             };
             samplesPanel.Controls.Add(preview);
+
+            // The schedule bound to a table of rows with a Kind field; the FilterCondition property in the grid
+            // then offers the filter dialog (or a stored filter) on the bound fields.
+            System.Windows.Forms.Button bind = new System.Windows.Forms.Button();
+            bind.Name = "scheduleBindButton";
+            bind.Text = "Schedule: bind to a table";
+            bind.Size = new System.Drawing.Size(160, 32);
+            bind.Click += delegate
+            {
+                System.Data.DataTable table = new System.Data.DataTable("Appointments");
+                table.Columns.Add("Start", typeof(DateTime));
+                table.Columns.Add("End", typeof(DateTime));
+                table.Columns.Add("Subject", typeof(string));
+                table.Columns.Add("Kind", typeof(string));
+                table.Rows.Add(today.AddHours(9), today.AddHours(10), "Review", "work");
+                table.Rows.Add(today.AddHours(13), today.AddHours(14), "Dentist", "home");
+                schedule1.StartTimeMember = "Start";
+                schedule1.EndTimeMember = "End";
+                schedule1.TextMember = "Subject";
+                schedule1.DataSource = table;
+                schedule1.RetrieveFields();
+            };
+            samplesPanel.Controls.Add(bind);
         }
     }
 }
