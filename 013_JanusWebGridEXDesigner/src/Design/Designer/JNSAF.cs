@@ -24,7 +24,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
     /// Represents a framework for general designers.
     /// </summary>
     [ToolboxItem(false)]
-    internal class JNSAF : System.Windows.Forms.UserControl, IToolbarItem
+    internal class JNSAF : System.Windows.Forms.UserControl, JNSB
     {
         /// <summary>
         /// Identity keys for the two interface events, whose handlers live in the inherited Events
@@ -180,7 +180,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// Setting the object always rebuilds both the property grid and the toolbar, even when the
         /// same object is assigned again.
         /// </summary>
-        object IToolbarItem.SelectedObject
+        object JNSB.SelectedObject
         {
             get { return this.selectedObject; }
             set
@@ -300,7 +300,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// Always succeeds because the property grid writes edits straight into the selected
         /// object, leaving nothing buffered to commit.
         /// </summary>
-        bool IToolbarItem.CommitChanges()
+        bool JNSB.CommitChanges()
         {
             return true;
         }
@@ -308,7 +308,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// <summary>
         /// No image is supplied, and any assigned image is ignored.
         /// </summary>
-        System.Drawing.Image IToolbarItem.ItemImage
+        System.Drawing.Image JNSB.ItemImage
         {
             get
             {
@@ -324,7 +324,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// True when option shares at least one flag bit with the supported options; for example,
         /// option bit 2 against supported bits 2 and 4 gives a non-zero result.
         /// </summary>
-        bool IToolbarItem.Support(ToolbarOptions option)
+        bool JNSB.Support(ToolbarOptions option)
         {
             return (this.supportedToolbarOptions & option) != 0;
         }
@@ -385,8 +385,8 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 case "GridEXSelfReferencingSettings.ConfigureRelation":
                     // Clearing and then reassigning SelectedObject makes the property grid reread
                     // every value the dialog changed.
-                    GridEXSelfReferencingDesignerForm dialog = new GridEXSelfReferencingDesignerForm();
-                    if (dialog.ShowDialog((GridEXSelfReferencingSettings)this.selectedObject) == DialogResult.OK)
+                    JNSC dialog = new JNSC();
+                    if (dialog.display((GridEXSelfReferencingSettings)this.selectedObject) == DialogResult.OK)
                     {
                         ((PropertyGrid)this.propertyGrid).SelectedObject = null;
                         ((PropertyGrid)this.propertyGrid).SelectedObject = this.selectedObject;
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 // A drop-down with no collection gets no dialog and re-reads the structure from
                 // its current DataSource and DataMember.
                 if (dropDown.DropDownCollection != null)
-                    dataSourceDialog.LoadData(dropDown.DropDownCollection.GridEX,
+                    dataSourceDialog.ShowDialog(dropDown.DropDownCollection.GridEX,
                         dropDown.DataSource, dropDown.DataMember);
 
                 // With a collection, the new source and member are applied and retrieved only when
@@ -428,8 +428,8 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
                 {
                     if (dropDown.DropDownCollection != null)
                     {
-                        dropDown.DataSource = dataSourceDialog.GetDataSource();
-                        dropDown.DataMember = dataSourceDialog.GetDataMember();
+                        dropDown.DataSource = dataSourceDialog.DataSource;
+                        dropDown.DataMember = dataSourceDialog.DataMember;
                     }
                     dropDown.RetrieveStructure(false);
                     // Retrieving replaces the drop-down's columns, so the host tree is refreshed.
@@ -529,13 +529,13 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
         /// <summary>
         /// Stored in the shared Events list under its static key; this class never raises it.
         /// </summary>
-        event EventHandler IToolbarItem.SelectedObjectChanged
+        event EventHandler JNSB.SelectedObjectChanged
         {
             add { this.Events.AddHandler(EventSelectedObjectChanged, value); }
             remove { this.Events.RemoveHandler(EventSelectedObjectChanged, value); }
         }
 
-        event EventHandler IToolbarItem.RefreshTree
+        event EventHandler JNSB.RefreshTree
         {
             add { this.Events.AddHandler(EventRefreshTree, value); }
             remove { this.Events.RemoveHandler(EventRefreshTree, value); }
