@@ -447,7 +447,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void ADroppedAppointmentStartsAtTheSlotUnderThePointer()
+		public void ADraggedAppointmentStartsAtTheSlotUnderThePointer()
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
@@ -455,17 +455,17 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Rectangle bounds = DrawnBounds(schedule, nine);
-			int lj = (int)Field(schedule, "lj");
-			Mouse(schedule, "OnMouseMove", new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), MouseButtons.None);
-			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 4 * lj + 2));
-			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
-			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, nine);
-			DragEventArgs args = new DragEventArgs(new DataObject(nine), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
-			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Rectangle eleven = SlotBounds(schedule, 11);
+			// Taken by its first slot and let go over the slot of 11:00.
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height / 2));
+			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
-			Assert.Equal(bounds.Top + 4 * lj, DrawnBounds(schedule, nine).Top);
+			Assert.Equal(eleven.Top, DrawnBounds(schedule, nine).Top);
 		}
 
 		[Fact]
