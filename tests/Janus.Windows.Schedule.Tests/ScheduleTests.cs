@@ -447,7 +447,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void ADroppedAppointmentStartsAtTheSlotUnderThePointer()
+		public void ADraggedAppointmentStartsAtTheSlotUnderThePointer()
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
@@ -455,17 +455,17 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Rectangle bounds = DrawnBounds(schedule, nine);
-			int lj = (int)Field(schedule, "lj");
-			Mouse(schedule, "OnMouseMove", new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), MouseButtons.None);
-			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 4 * lj + 2));
-			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
-			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, nine);
-			DragEventArgs args = new DragEventArgs(new DataObject(nine), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
-			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Rectangle eleven = SlotBounds(schedule, 11);
+			// Taken by its first slot and let go over the slot of 11:00.
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height / 2));
+			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
-			Assert.Equal(bounds.Top + 4 * lj, DrawnBounds(schedule, nine).Top);
+			Assert.Equal(eleven.Top, DrawnBounds(schedule, nine).Top);
 		}
 
 		[Fact]
@@ -1038,7 +1038,13 @@ namespace Janus.Windows.Schedule.Tests
 		private static void XClick(Control control, Point point)
 		{
 			Point p = control.PointToScreen(point);
-			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
+			XStart("mousemove --sync " + p.X + " " + p.Y + " click 1");
+		}
+
+		// Starts xdotool without waiting for it, for input into a modal dialog.
+		private static void XStart(string arguments)
+		{
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", arguments);
 			info.UseShellExecute = false;
 			System.Diagnostics.Process.Start(info).Dispose();
 		}
@@ -1055,18 +1061,74 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void AStoredFilterAppliedToTheScheduleFiltersItsBoundRows()
+		public void AStoredFilterMadeInTheFilterEditorFiltersTheBoundRows()
 		{
 			Schedule schedule = CreateShown();
 			BindReviewAndDentist(schedule);
 			ScheduleStoredFilter home = new ScheduleStoredFilter();
 			home.Key = "home";
-			home.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
 			schedule.StoredFilters.Add(home);
+			// The user picks the field Kind, types "home" and presses OK, with real clicks and keys.
+			int step = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				Form dialog = null;
+				foreach (Form open in OpenForms())
+				{
+					if (open.GetType().Name == "AdvancedFilterForm" && open.Visible)
+						dialog = open;
+				}
+				if (dialog == null)
+					return;
+				Control editor = FindByType(dialog, "FilterConditionEditor");
+				ComboBox field = (ComboBox)editor.GetType().GetField("cboField", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+				TextBox value = (TextBox)editor.GetType().GetField("txtValue1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+				if (step == 0)
+					XClick(field, new Point(field.Width / 2, field.Height / 2));
+				else if (step == 1)
+				{
+					int kind = 0;
+					while (((ON)field.Items[kind]).Object != schedule.Fields["Kind"])
+						kind++;
+					// the item in the list the combo dropped down
+					XClick(field, new Point(field.Width / 2, field.Height + 2 + kind * field.ItemHeight + field.ItemHeight / 2));
+				}
+				else if (step == 2)
+					XClick(value, new Point(5, 5));
+				else if (step == 3)
+					XStart("type home");
+				else if (step == 4)
+					XClick(dialog, "okButton");
+				else if (step > 8)
+					dialog.Close();
+				step++;
+			};
+			timer.Start();
+			try
+			{
+				home.FilterCondition = (ScheduleFilterCondition)new Design.FilterConditionEditor().EditValue(new EditContext(home), new EditContext(home), null);
+			}
+			finally
+			{
+				timer.Stop();
+			}
 			schedule.FilterCondition = schedule.StoredFilters[0];
 			schedule.Refresh();
 			Pump();
 			Assert.Equal(new[] { "Dentist" }, DrawnTexts(schedule));
+		}
+
+		private static Control FindByType(Control parent, string typeName)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				Control found = child.GetType().Name == typeName ? child : FindByType(child, typeName);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		// The start times of the appointments with this text that the view lays out, in order.
