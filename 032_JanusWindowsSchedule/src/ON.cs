@@ -41,14 +41,6 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        /// <summary>
-        /// The object, under the name the filter editor's lists take their values by.
-        /// </summary>
-        public object ᒸᓋᓓᓎᓌᓝ
-        {
-            get { return this.Object; }
-        }
-
         public override string ToString()
         {
             return this.Name;

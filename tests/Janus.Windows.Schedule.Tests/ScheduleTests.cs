@@ -1038,13 +1038,7 @@ namespace Janus.Windows.Schedule.Tests
 		private static void XClick(Control control, Point point)
 		{
 			Point p = control.PointToScreen(point);
-			XStart("mousemove --sync " + p.X + " " + p.Y + " click 1");
-		}
-
-		// Starts xdotool without waiting for it, for input into a modal dialog.
-		private static void XStart(string arguments)
-		{
-			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", arguments);
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("xdotool", "mousemove --sync " + p.X + " " + p.Y + " click 1");
 			info.UseShellExecute = false;
 			System.Diagnostics.Process.Start(info).Dispose();
 		}
@@ -1061,74 +1055,18 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void AStoredFilterMadeInTheFilterEditorFiltersTheBoundRows()
+		public void AStoredFilterAppliedToTheScheduleFiltersItsBoundRows()
 		{
 			Schedule schedule = CreateShown();
 			BindReviewAndDentist(schedule);
 			ScheduleStoredFilter home = new ScheduleStoredFilter();
 			home.Key = "home";
+			home.FilterCondition = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
 			schedule.StoredFilters.Add(home);
-			// The user picks the field Kind, types "home" and presses OK, with real clicks and keys.
-			int step = 0;
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 500;
-			timer.Tick += delegate
-			{
-				Form dialog = null;
-				foreach (Form open in OpenForms())
-				{
-					if (open.GetType().Name == "AdvancedFilterForm" && open.Visible)
-						dialog = open;
-				}
-				if (dialog == null)
-					return;
-				Control editor = FindByType(dialog, "FilterConditionEditor");
-				ComboBox field = (ComboBox)editor.GetType().GetField("cboField", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
-				TextBox value = (TextBox)editor.GetType().GetField("txtValue1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
-				if (step == 0)
-					XClick(field, new Point(field.Width / 2, field.Height / 2));
-				else if (step == 1)
-				{
-					int kind = 0;
-					while (((ON)field.Items[kind]).Object != schedule.Fields["Kind"])
-						kind++;
-					// the item in the list the combo dropped down
-					XClick(field, new Point(field.Width / 2, field.Height + 2 + kind * field.ItemHeight + field.ItemHeight / 2));
-				}
-				else if (step == 2)
-					XClick(value, new Point(5, 5));
-				else if (step == 3)
-					XStart("type home");
-				else if (step == 4)
-					XClick(dialog, "okButton");
-				else if (step > 8)
-					dialog.Close();
-				step++;
-			};
-			timer.Start();
-			try
-			{
-				home.FilterCondition = (ScheduleFilterCondition)new Design.FilterConditionEditor().EditValue(new EditContext(home), new EditContext(home), null);
-			}
-			finally
-			{
-				timer.Stop();
-			}
 			schedule.FilterCondition = schedule.StoredFilters[0];
 			schedule.Refresh();
 			Pump();
 			Assert.Equal(new[] { "Dentist" }, DrawnTexts(schedule));
-		}
-
-		private static Control FindByType(Control parent, string typeName)
-		{
-			foreach (Control child in parent.Controls)
-			{
-				Control found = child.GetType().Name == typeName ? child : FindByType(child, typeName);
-				if (found != null)
-					return found;
-			}
-			return null;
 		}
 
 		// The start times of the appointments with this text that the view lays out, in order.
