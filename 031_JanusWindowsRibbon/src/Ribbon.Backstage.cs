@@ -55,6 +55,10 @@ namespace Janus.Windows.Ribbon
             Rectangle itemBounds = item != null ? item.ml : Rectangle.Empty;
             if (view.TryShow(itemBounds))
             {
+                // Its window style leaves WS_VISIBLE out (CreateParams): the window is shown again so
+                // that it is shown itself, not only marked visible.
+                view.Visible = false;
+                view.Visible = true;
                 backstageControl = view;
                 OnBackstageOpened(EventArgs.Empty);
             }

@@ -286,6 +286,7 @@ namespace Janus.Windows.Ribbon.Tests
 				foreach (string text in new[] { "Info", "Print" })
 				{
 					BackstageTab tab = new BackstageTab();
+					tab.Key = text;
 					tab.Text = text;
 					ribbon.BackstageMenu.Commands.Add(tab);
 				}
@@ -295,11 +296,13 @@ namespace Janus.Windows.Ribbon.Tests
 				// The backstage item stands first in the tab row; the backstage view opens below the row.
 				Rectangle home = ribbon.Tabs[0].Bounds;
 				Click(ribbon, new Rectangle(home.X - 24, home.Y, 8, home.Height));
-				// The view covers the form below the tab row, its first tab selected.
+				// The view covers the form below the tab row and shows its tabs down its left side, the first
+				// one selected; a click selects the second and runs it as a command.
 				Control view = form.Controls[0];
 				Assert.Equal("BackstagePopup", view.GetType().Name);
-				Assert.True(view.Visible && view.Top == home.Bottom + 1);
-				Assert.Equal(new[] { "menu opened", "click new", "backstage tab Info", "backstage opened" }, events);
+				Assert.Equal(home.Bottom + 1, view.Top);
+				Click(view, new Rectangle(20, 50, 40, 4));
+				Assert.Equal(new[] { "menu opened", "click new", "backstage tab Info", "backstage opened", "backstage tab Print", "click Print" }, events);
 			}
 		}
 	
