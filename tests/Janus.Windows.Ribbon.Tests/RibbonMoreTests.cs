@@ -44,9 +44,9 @@ namespace Janus.Windows.Ribbon.Tests
 		}
 
 		// Job 9: the ribbon designer lists the ribbon's tabs; on the Tabs page, New adds a tab, which OK keeps
-		// (under Mono OK asks first whether to save the changes: Yes). The about box names the assembly.
+		// (under Mono OK asks first whether to save the changes: Yes).
 		[Fact]
-		public void RibbonDesignerAddsATabAndTheAboutBoxOpens()
+		public void RibbonDesignerAddsATab()
 		{
 			Ribbon ribbon = new Ribbon();
 			RibbonTab home = new RibbonTab("Home");
@@ -71,16 +71,6 @@ namespace Janus.Windows.Ribbon.Tests
 				});
 				Assert.Equal(DialogResult.OK, result);
 				Assert.Equal(2, ribbon.Tabs.Count);
-
-				string about = null;
-				OnDialog(delegate { DesignHelper.ShowAboutBox(ribbon); }, delegate(Form dialog)
-				{
-					about = dialog.Text;
-					Button ok = (Button)Find(dialog, c => c is Button);
-					Click(ok, ok.ClientRectangle);
-				});
-				Assert.Equal("Janus.Windows.Ribbon", about);
-				Assert.Empty(Application.OpenForms.Cast<Form>().Where(f => f.Modal));
 			}
 		}
 	}

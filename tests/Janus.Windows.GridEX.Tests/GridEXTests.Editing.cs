@@ -1,0 +1,159 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.GridEX;
+using Xunit;
+
+namespace Janus.Windows.GridEX.Tests
+{
+	// Cells edited through their editors as a user edits them: the drop-down button of a cell, its list, its
+	// up-down buttons, its check box.
+	public partial class GridEXTests
+	{
+		// Two tasks with a kind and an owner (ids), a due date, a count and a done flag, bound to a shown grid.
+		private GridEX CreateBoundTasks(out DataTable tasks)
+		{
+			tasks = new DataTable("Tasks");
+			tasks.Columns.Add("Kind", typeof(int));
+			tasks.Columns.Add("Owner", typeof(int));
+			tasks.Columns.Add("Due", typeof(DateTime));
+			tasks.Columns.Add("Count", typeof(int));
+			tasks.Columns.Add("Done", typeof(bool));
+			tasks.Rows.Add(1, 1, new DateTime(2024, 3, 5), 4, false);
+			tasks.Rows.Add(2, 2, new DateTime(2024, 3, 9), 7, true);
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = tasks;
+			grid.RetrieveStructure();
+			foreach (GridEXColumn column in grid.RootTable.Columns)
+				column.Width = 75;
+			return grid;
+		}
+
+		// A click, then keys if any; an editor's box is licensed, so the trial notice it may show is closed as a
+		// user closes it.
+		private static void ClickAt(Control control, Point point, string keys = null)
+		{
+			Point screen = control.PointToScreen(point);
+			using (Timer notices = new Timer())
+			{
+				notices.Interval = 100;
+				notices.Tick += delegate { CloseOpenNotices(); };
+				notices.Start();
+				XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+				if (keys != null)
+					XDo(keys);
+			}
+		}
+
+		// A point on the drop-down or up-down button at the right end of a cell.
+		private static Point CellButton(GridEX grid, int row, GridEXColumn column, int dy)
+		{
+			Rectangle cell = grid.GetCellBounds(row, column);
+			return new Point(cell.Right - 8, cell.Top + cell.Height / 2 + dy);
+		}
+
+		[Fact]
+		public void AValueListColumnShowsItsItemsTextsAndItsComboCompletesATypedText()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn kind = grid.RootTable.Columns["Kind"];
+			kind.EditType = EditType.Combo;
+			kind.HasValueList = true;
+			kind.ValueList.Add(1, "Bug");
+			kind.ValueList.Add(2, "Task");
+			kind.ValueList.Add(3, "Idea");
+			Application.DoEvents();
+			Assert.Equal("Task", grid.GetRow(1).Cells["Kind"].Text);
+
+			// "Ta" typed into the first row's combo is completed to the item Task.
+			Rectangle cell = grid.GetCellBounds(0, kind);
+			ClickAt(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2), "key ctrl+a type Ta");
+			grid.UpdateData();
+
+			Assert.Equal(2, tasks.Rows[0]["Kind"]);
+		}
+
+		[Fact]
+		public void ADropDownGridColumnWritesTheValueOfTheRowPickedInItsList()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			DataTable people = new DataTable("People");
+			people.Columns.Add("Id", typeof(int));
+			people.Columns.Add("Name", typeof(string));
+			people.Rows.Add(1, "Ann");
+			people.Rows.Add(2, "Bob");
+			GridEXDropDown list = new GridEXDropDown();
+			grid.DropDowns.Add(list);
+			list.DataSource = people;
+			list.RetrieveStructure();
+			list.ValueMember = "Id";
+			list.DisplayMember = "Name";
+			list.ReplaceValues = true;
+			GridEXColumn owner = grid.RootTable.Columns["Owner"];
+			owner.EditType = EditType.MultiColumnCombo;
+			owner.DropDown = list;
+			Application.DoEvents();
+			Assert.Equal("Bob", grid.GetRow(1).Cells["Owner"].Text);
+
+			ClickAt(grid, CellButton(grid, 0, owner, 0));
+			Assert.Equal(2, list.RowCount);
+			Rectangle bob = list.GetCellBounds(1, list.RootTable.Columns["Name"]);
+			ClickAt(list, new Point(bob.Left + 10, bob.Top + bob.Height / 2));
+			grid.UpdateData();
+
+			Assert.Equal(2, tasks.Rows[0]["Owner"]);
+		}
+
+		[Fact]
+		public void ADateTypedIntoACalendarCellIsWrittenWhenTheRowIsUpdated()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn due = grid.RootTable.Columns["Due"];
+			due.EditType = EditType.CalendarCombo;
+			Application.DoEvents();
+			Rectangle cell = grid.GetCellBounds(0, due);
+
+			ClickAt(grid, new Point(cell.Left + 20, cell.Top + cell.Height / 2), "key ctrl+a type 03/07/2024");
+			grid.UpdateData();
+
+			Assert.Equal(new DateTime(2024, 3, 7), tasks.Rows[0]["Due"]);
+		}
+
+		[Fact]
+		public void TheUpButtonOfAnUpDownCellRaisesItsValueByOneAClick()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn count = grid.RootTable.Columns["Count"];
+			count.EditType = EditType.IntegerUpDown;
+			Application.DoEvents();
+
+			// The up button is the upper half of the buttons at the cell's right end.
+			ClickAt(grid, CellButton(grid, 0, count, -3), "click 1");
+			grid.UpdateData();
+
+			Assert.Equal(6, tasks.Rows[0]["Count"]);
+		}
+
+		[Fact]
+		public void ClickingACheckBoxCellChecksItAndTheRowWritesTheCheck()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn done = grid.RootTable.Columns["Done"];
+			done.ColumnType = ColumnType.CheckBox;
+			done.EditType = EditType.CheckBox;
+			Application.DoEvents();
+			Rectangle cell = grid.GetCellBounds(0, done);
+
+			ClickAt(grid, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
+			grid.UpdateData();
+
+			Assert.Equal(true, tasks.Rows[0]["Done"]);
+		}
+	}
+}
