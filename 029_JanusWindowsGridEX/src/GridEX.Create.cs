@@ -20,7 +20,8 @@ namespace Janus.Windows.GridEX
 			this.SetStyle(ControlStyles.ResizeRedraw, true);
 			this.SetStyle(ControlStyles.UserPaint, true);
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
-			this.SetStyle(ControlStyles.StandardDoubleClick, true);
+			// The grid raises Click and DoubleClick itself when the button is released (OnMouseUp).
+			this.SetStyle(ControlStyles.StandardClick | ControlStyles.StandardDoubleClick, false);
 		}
 
 		// The licence the grid was created with; null for a drop-down grid.

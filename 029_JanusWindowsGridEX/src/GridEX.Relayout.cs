@@ -9,6 +9,8 @@ namespace Janus.Windows.GridEX
 		{
 			this.t();
 			this.RepaintControl();
+			// The record navigator shows where the current row stands now (a sort moves it).
+			this.aN();
 		}
 
 		// Makes the row at a position current (-3 for none) and selects it; the row is left as it is when its edit

@@ -158,6 +158,24 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(expandedCount - 1, grid.RowCount);
 		}
 			[Fact]
+		public void WithoutRowHeadersADoubleClickOnAGroupRowCollapsesIt()
+		{
+			// A group row has its expand box in the row headers only; without them it opens and closes by a double
+			// click (or the + and - keys).
+			GridEX grid = CreateBoundCustomers();
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			grid.ExpandGroups();
+			Application.DoEvents();
+			int expandedCount = grid.RowCount;
+			Point header = FindHeaderRow(grid);
+			Point group = grid.PointToScreen(new Point(grid.Width / 3, header.Y + 20));
+			Assert.Equal(GridArea.GroupRow, grid.HitTest(grid.Width / 3, header.Y + 20));
+
+			XDo("mousemove --sync " + group.X + " " + group.Y + " click --repeat 2 --delay 80 1");
+
+			Assert.Equal(expandedCount - 1, grid.RowCount);
+		}
+			[Fact]
 		public void ASortedColumnsHeaderShowsASortArrow()
 		{
 			GridEX grid = CreateBoundCustomers();

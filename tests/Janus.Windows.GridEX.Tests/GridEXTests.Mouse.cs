@@ -137,6 +137,35 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void TheRecordNavigatorShowsTheCurrentRowsNewPlaceAfterAHeaderClickSorts()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.RecordNavigator = true;
+			grid.Row = 0;
+			Application.DoEvents();
+			Control navigator = null;
+			foreach (Control child in grid.Controls)
+			{
+				if (child.GetType().Name == "JNSEY")
+					navigator = child;
+			}
+			Point header = FindHeaderRow(grid);
+			int x = header.X;
+			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != grid.RootTable.Columns["Name"])
+				x++;
+			Point click = grid.PointToScreen(new Point(x + 5, header.Y));
+
+			// Twice: descending, so the current Alpha goes from the first place to the third.
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+
+			Assert.Equal("Alpha", grid.GetRow().Cells["Name"].Value);
+			Assert.Equal(2, grid.Row);
+			// The navigator's box shows the current row's place, counted from 1.
+			Assert.Equal("3", navigator.Controls[0].Text);
+		}
+
+		[Fact]
 		public void ClickingARowsExpandBoxShowsItsChildRowsAndClickingAgainHidesThem()
 		{
 			DataSet data = new DataSet("Shop");
