@@ -92,6 +92,7 @@ namespace Janus.Windows.GridEX
                                         // are tested, so a child that contains the point wins. If
                                         // no child contains it, the parent item itself is
                                         // returned.
+                                        PrepareButtons(jnsc, null, this.Font);
                                         if (jnsc.ChildItems != null)
                                         {
                                             foreach (LayoutItem jdsn in jnsc.ChildItems)
@@ -162,6 +163,7 @@ namespace Janus.Windows.GridEX
 								rect = this.AdjustCalcRectangle(jnsc2.GetBounds(), jnsc2.Scrollable);
 								if (rect.Contains(clientX, clientY))
 								{
+									PrepareButtons(jnsc2, null, this.Font);
 									if (jnsc2.ChildItems != null)
 									{
 										foreach (LayoutItem jcnd in jnsc2.ChildItems)

@@ -94,6 +94,14 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		// Makes an item's buttons (drop-down, up-down, row selector, tree expand box) the first time it is painted or
+		// hit, and sets which of them show.
+		void PrepareButtons(Janus.Windows.GridEX.Internal.LayoutItem item, Graphics graphics, Font font)
+		{
+			item.CreateButtons(controlStyle.GetStyle(GridStyleArea.EditControls), false, graphics, font, this.RightToLeft == RightToLeft.Yes);
+			UpdateButtonsVisibility(item);
+		}
+
 		/// <summary>
 		/// Decides visibility for one button by comparing its row and column with xq and xs.
 		/// </summary>
@@ -178,10 +186,8 @@ namespace Janus.Windows.GridEX
 			}
 
 			// Button flags are refreshed before painting, so the Visible values the children carry
-			// match the current xq and xs. A cell makes its buttons (drop-down, up-down, row selector, tree expand box)
-			// the first time it is painted.
-			item.CreateButtons(controlStyle.GetStyle(GridStyleArea.EditControls), false, graphics, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
-			UpdateButtonsVisibility(item);
+			// match the current xq and xs.
+			PrepareButtons(item, graphics, style.GetFont(this.Font));
 			Painter renderer = controlStyle.Stylers.VisualStyler(item);
 			bool useClip = aez;
 			// A preview row ignores the caller's horizontal clip and uses the full client width.

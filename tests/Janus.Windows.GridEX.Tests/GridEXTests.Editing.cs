@@ -155,5 +155,44 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(true, tasks.Rows[0]["Done"]);
 		}
+
+		[Fact]
+		public void TheDeleteKeyDeletesTheSelectedRow()
+		{
+			DataSet data = CreateCustomers();
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = data;
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.AllowDelete = InheritableBoolean.True;
+			grid.AllowEdit = InheritableBoolean.False;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+
+			// The second row, Beta.
+			ClickAt(grid, new Point(header.X + 10, header.Y + 36), "key Delete");
+
+			Assert.Equal(2, grid.RowCount);
+			Assert.Equal(2, data.Tables["Customers"].Rows.Count);
+			Assert.Equal("Gamma", data.Tables["Customers"].Rows[1]["Name"]);
+		}
+
+		[Fact]
+		public void ClickingARowsCheckBoxChecksTheRow()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.RootTable.Columns["Id"].ShowRowSelector = true;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+
+			// The check box at the left of the second row's first cell.
+			ClickAt(grid, new Point(header.X + 8, header.Y + 36));
+
+			Assert.False(grid.GetRow(0).IsChecked);
+			Assert.True(grid.GetRow(1).IsChecked);
+		}
 	}
 }
