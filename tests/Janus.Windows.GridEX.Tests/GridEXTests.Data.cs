@@ -156,5 +156,35 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(140, grid.RootTable.Columns["Name"].Width);
 		}
+
+		[Fact]
+		public void AGridThatSavesItsSettingsGetsItsColumnWidthsBackWhenMadeAgain()
+		{
+			// The grid saves its layout under its settings key when it is disposed and loads it when its
+			// initialization ends, as a form's designer code makes it. Mono's settings base class reads the
+			// settings service from the component's site, which the form's components container gives.
+			string key = "GridEXTests" + System.Guid.NewGuid().ToString("N");
+			GridEX grid = CreateShownGrid();
+			new System.ComponentModel.Container().Add(grid);
+			grid.SettingsKey = key;
+			grid.SaveSettings = true;
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.RootTable.Columns["Name"].Width = 150;
+			form.Dispose();
+
+			GridEX again = CreateShownGrid();
+			new System.ComponentModel.Container().Add(again);
+			((System.ComponentModel.ISupportInitialize)again).BeginInit();
+			again.SettingsKey = key;
+			again.SaveSettings = true;
+			again.DataSource = CreateCustomers();
+			again.DataMember = "Customers";
+			((System.ComponentModel.ISupportInitialize)again).EndInit();
+
+			Assert.Equal(150, again.RootTable.Columns["Name"].Width);
+			Assert.Equal(3, again.RowCount);
+		}
 	}
 }
