@@ -55,6 +55,27 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void EditControlsTakeTheirValuesFromClicksAndTyping()
+		{
+			IntegerUpDown upDown = null;
+			NumericEditBox numeric = null;
+			EditBox edit = null;
+			ShowWithNoticesClosed(
+				delegate { upDown = new IntegerUpDown(); upDown.Value = 5; return upDown; },
+				delegate { numeric = new NumericEditBox(); return numeric; },
+				delegate { edit = new EditBox(); return edit; });
+
+			// The up button is the upper half of the buttons at the up-down's right end.
+			ClickAt(upDown, new Point(upDown.Width - 6, 4));
+			ClickAt(numeric, new Point(10, numeric.Height / 2), "key ctrl+a type 42.5");
+			ClickAt(edit, new Point(10, edit.Height / 2), "type hello");
+
+			Assert.Equal(6, upDown.Value);
+			Assert.Equal(42.5m, Convert.ToDecimal(numeric.Value));
+			Assert.Equal("hello", edit.Text);
+		}
+
+		[Fact]
 		public void ExporterWritesTheGridsColumnsAndRowsAsSpreadsheetXml()
 		{
 			GridEX grid = CreateShownGrid();
