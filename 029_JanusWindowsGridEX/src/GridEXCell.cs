@@ -93,10 +93,20 @@ namespace Janus.Windows.GridEX
 				Janus.Data.JanusRow dataRow = this.row.a();
 				if (dataRow != null)
 				{
+					this.KeepNewRowValue(value);
 					dataRow.SetValue(this.column, value);
 					this.DataChanged = true;
 				}
 			}
+		}
+
+		// The value given to a cell of the new row, which has no data row to hold it until its edit begins.
+		private object newRowValue;
+
+		private void KeepNewRowValue(object value)
+		{
+			if (this.row.RowType == RowType.NewRecord)
+				this.newRowValue = value;
 		}
 
 		public string Text
@@ -130,7 +140,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (this.DataChanged)
 			{
-				this.Value = this.Value;
+				this.Value = this.row.RowType == RowType.NewRecord ? this.newRowValue : this.Value;
 			}
 		}
 
@@ -222,6 +232,7 @@ namespace Janus.Windows.GridEX
 			Janus.Data.JanusRow dataRow = this.row.a();
 			if (dataRow != null)
 			{
+				this.KeepNewRowValue(value);
 				dataRow.SetValue(this.column, value);
 			}
 			if (dataChanged)

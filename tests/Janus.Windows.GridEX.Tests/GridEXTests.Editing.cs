@@ -157,6 +157,27 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void TextTypedIntoTheNewRowAddsARecordWithIt()
+		{
+			DataSet data = CreateCustomers();
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = data;
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.AllowAddNew = InheritableBoolean.True;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+			Point newRow = new Point(grid.Width / 3, header.Y + 20);
+			Assert.Equal(GridArea.NewRowCell, grid.HitTest(newRow.X, newRow.Y));
+
+			ClickAt(grid, newRow, "type Delta");
+			grid.UpdateData();
+
+			Assert.Equal(4, data.Tables["Customers"].Rows.Count);
+			Assert.Equal("Delta", data.Tables["Customers"].Rows[3]["Name"]);
+		}
+
+		[Fact]
 		public void TheDeleteKeyDeletesTheSelectedRow()
 		{
 			DataSet data = CreateCustomers();
