@@ -35,11 +35,7 @@ namespace Janus.Windows.Example
             AddSample(schedule1);
 
             // The schedule's current view printed in a print preview.
-            System.Windows.Forms.Button preview = new System.Windows.Forms.Button();
-            preview.Name = "schedulePreviewButton";
-            preview.Text = "Schedule print preview";
-            preview.Size = new System.Drawing.Size(160, 32);
-            preview.Click += delegate
+            AddScheduleButton("schedulePreviewButton", "Schedule print preview", delegate
             {
                 Janus.Windows.Schedule.SchedulePrintDocument document = new Janus.Windows.Schedule.SchedulePrintDocument();
                 document.Schedule = schedule1;
@@ -48,16 +44,11 @@ namespace Janus.Windows.Example
                     dialog.Document = document;
                     dialog.ShowDialog(this);
                 }
-            };
-            samplesPanel.Controls.Add(preview);
+            });
 
             // The schedule bound to a table of rows with a Kind field; the FilterCondition property in the grid
             // then offers the filter dialog (or a stored filter) on the bound fields.
-            System.Windows.Forms.Button bind = new System.Windows.Forms.Button();
-            bind.Name = "scheduleBindButton";
-            bind.Text = "Schedule: bind to a table";
-            bind.Size = new System.Drawing.Size(160, 32);
-            bind.Click += delegate
+            AddScheduleButton("scheduleBindButton", "Schedule: bind to a table", delegate
             {
                 System.Data.DataTable table = new System.Data.DataTable("Appointments");
                 table.Columns.Add("Start", typeof(DateTime));
@@ -71,8 +62,42 @@ namespace Janus.Windows.Example
                 schedule1.TextMember = "Subject";
                 schedule1.DataSource = table;
                 schedule1.RetrieveFields();
-            };
-            samplesPanel.Controls.Add(bind);
+            });
+
+            // The appointments saved to a file in the temporary folder and loaded from it again.
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "schedule1-appointments.xml");
+            AddScheduleButton("scheduleSaveButton", "Save appointments", delegate
+            {
+                using (System.IO.Stream stream = System.IO.File.Create(file))
+                    schedule1.SaveAppointments(stream);
+            });
+            AddScheduleButton("scheduleLoadButton", "Load appointments", delegate
+            {
+                if (System.IO.File.Exists(file))
+                    using (System.IO.Stream stream = System.IO.File.OpenRead(file))
+                        schedule1.LoadAppointments(stream);
+            });
+
+            // The designer dialog that the schedule designer's Edit verb opens, on a schedule of a design surface
+            // as a form designer holds it.
+            AddScheduleButton("scheduleDesignerButton", "Schedule designer", delegate
+            {
+                System.ComponentModel.Design.DesignSurface surface = new System.ComponentModel.Design.DesignSurface(typeof(System.Windows.Forms.Form));
+                System.ComponentModel.Design.IDesignerHost host = (System.ComponentModel.Design.IDesignerHost)surface.GetService(typeof(System.ComponentModel.Design.IDesignerHost));
+                System.ComponentModel.IComponent designed = host.CreateComponent(typeof(Janus.Windows.Schedule.Schedule));
+                ((System.ComponentModel.Design.ComponentDesigner)host.GetDesigner(designed)).Verbs[0].Invoke();
+            });
+        }
+
+        // A button beside the samples that starts one of the schedule's jobs.
+        private void AddScheduleButton(string name, string text, EventHandler click)
+        {
+            System.Windows.Forms.Button button = new System.Windows.Forms.Button();
+            button.Name = name;
+            button.Text = text;
+            button.Size = new System.Drawing.Size(160, 32);
+            button.Click += click;
+            samplesPanel.Controls.Add(button);
         }
     }
 }
