@@ -225,8 +225,15 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
-			EditInPlace(schedule, nine, "Standup");
+			// Clicked, typed into once the editor opens, and left by a click on another slot.
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			Wait(800);
 			Assert.True(schedule.SelectedAppointments.Contains(nine));
+			XDo("key ctrl+a type Standup");
+			XClickSlot(schedule, 14);
 			Assert.Equal("Standup", nine.Text);
 		}
 
