@@ -96,6 +96,8 @@ namespace Janus.Windows.Schedule
 				if (this.ownerSetting != value)
 				{
 					this.ownerSetting = value;
+					// the appointments are read again into the owners' columns, or out of them
+					this.jy = true;
 					this.RedrawControls();
 				}
 			}

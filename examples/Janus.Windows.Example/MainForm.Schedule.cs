@@ -32,6 +32,11 @@ namespace Janus.Windows.Example
             daily.EndEdit();
             standup.RecurrencePattern = daily;
             schedule1.Appointments.Add(standup);
+            // Two owners: MultiOwner in the grid shows each owner's appointments in a column of its own.
+            schedule1.Owners.Add("anne", "Anne");
+            schedule1.Owners.Add("bob", "Bob");
+            schedule1.Appointments[0].Owner = "anne";
+            schedule1.Appointments[1].Owner = "bob";
             AddSample(schedule1);
 
             // The schedule's current view printed in a print preview.

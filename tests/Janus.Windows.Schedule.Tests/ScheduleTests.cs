@@ -83,8 +83,10 @@ namespace Janus.Windows.Schedule.Tests
 			foreach (object drawer in (IList)Field(schedule, "list6"))
 			{
 				Type type = drawer.GetType();
-				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment)
-					return (Rectangle)type.GetField("Bounds").GetValue(drawer);
+				// drawers the last layout left unplaced keep empty bounds
+				Rectangle bounds = (Rectangle)type.GetField("Bounds").GetValue(drawer);
+				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment && !bounds.IsEmpty)
+					return bounds;
 			}
 			return Rectangle.Empty;
 		}
@@ -620,13 +622,14 @@ namespace Janus.Windows.Schedule.Tests
 			Schedule schedule = CreateShown();
 			schedule.Owners.Add("anne", "Anne");
 			schedule.Owners.Add("bob", "Bob");
-			schedule.MultiOwner = true;
 			ScheduleAppointment anne = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Anne's");
 			anne.Owner = "anne";
 			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
 			bob.Owner = "bob";
 			schedule.Appointments.Add(anne);
 			schedule.Appointments.Add(bob);
+			// Switched to one column an owner once the appointments are there, as from the property grid.
+			schedule.MultiOwner = true;
 			schedule.Refresh();
 			Pump();
 			Dictionary<object, Rectangle> columns = new Dictionary<object, Rectangle>();
