@@ -38,6 +38,8 @@ namespace Janus.Windows.Example
             schedule1.Appointments[0].Owner = "anne";
             schedule1.Appointments[1].Owner = "bob";
             AddSample(schedule1);
+            // The working hours in the grid: an hour range's RecurrencePattern opens the recurrence form.
+            AddComponent("schedule1.WorkingHourSchema", schedule1.WorkingHourSchema);
 
             // The schedule's current view printed in a print preview.
             AddScheduleButton("schedulePreviewButton", "Schedule print preview", delegate
