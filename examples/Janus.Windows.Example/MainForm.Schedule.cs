@@ -53,8 +53,8 @@ namespace Janus.Windows.Example
                 }
             });
 
-            // The schedule bound to a table of rows with a Kind field; the FilterCondition property in the grid
-            // then offers the filter dialog (or a stored filter) on the bound fields.
+            // The schedule bound to a table of rows with a Kind field, for filters and format conditions on bound
+            // fields (the FilterCondition property in the grid lists the stored filters).
             AddScheduleButton("scheduleBindButton", "Schedule: bind to a table", delegate
             {
                 System.Data.DataTable table = new System.Data.DataTable("Appointments");
