@@ -83,8 +83,10 @@ namespace Janus.Windows.Schedule.Tests
 			foreach (object drawer in (IList)Field(schedule, "list6"))
 			{
 				Type type = drawer.GetType();
-				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment)
-					return (Rectangle)type.GetField("Bounds").GetValue(drawer);
+				// drawers the last layout left unplaced keep empty bounds
+				Rectangle bounds = (Rectangle)type.GetField("Bounds").GetValue(drawer);
+				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment && !bounds.IsEmpty)
+					return bounds;
 			}
 			return Rectangle.Empty;
 		}
@@ -225,8 +227,15 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
-			EditInPlace(schedule, nine, "Standup");
+			// Clicked, typed into once the editor opens, and left by a click on another slot.
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			Wait(800);
 			Assert.True(schedule.SelectedAppointments.Contains(nine));
+			XDo("key ctrl+a type Standup");
+			XClickSlot(schedule, 14);
 			Assert.Equal("Standup", nine.Text);
 		}
 
@@ -613,13 +622,14 @@ namespace Janus.Windows.Schedule.Tests
 			Schedule schedule = CreateShown();
 			schedule.Owners.Add("anne", "Anne");
 			schedule.Owners.Add("bob", "Bob");
-			schedule.MultiOwner = true;
 			ScheduleAppointment anne = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Anne's");
 			anne.Owner = "anne";
 			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
 			bob.Owner = "bob";
 			schedule.Appointments.Add(anne);
 			schedule.Appointments.Add(bob);
+			// Switched to one column an owner once the appointments are there, as from the property grid.
+			schedule.MultiOwner = true;
 			schedule.Refresh();
 			Pump();
 			Dictionary<object, Rectangle> columns = new Dictionary<object, Rectangle>();
