@@ -47,7 +47,7 @@ namespace Janus.Data
 					{
 						if (row.IsVirtualRow())
 						{
-							if (row.Table != null && !row.Table.IsRootTable() )
+							if (row.Table != null && (!row.Table.IsRootTable() || row.Table.IsSelfReferencingTable))
 								count += row.Rows.VisibleCount;
 						}
 						else

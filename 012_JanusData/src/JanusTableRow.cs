@@ -23,9 +23,11 @@ namespace Janus.Data
             this.preventGroups = preventGroups;
             newRowRow = new JanusNewDataRow(this);
             this.table = table;
+            // The rows of a self-referencing table show as their parent data row opens: its table rows are expanded
+            // as the others.
             if (this.table.IsSelfReferencingTable)
             {
-                Expanded = false;
+                Expanded = DefaultExpandedValue;
             }
             IsRoot = true;                       
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
@@ -210,6 +211,41 @@ namespace Janus.Windows.GridEX.Tests
 			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
 			Assert.False(grid.GetRow(0).Expanded);
 			Assert.Equal(2, grid.RowCount);
+		}
+
+		[Fact]
+		public void ClickingTheExpandBoxOfASelfReferencingRowShowsItsChildUnderIt()
+		{
+			// Items whose ParentId names the Id of their parent: Child under Root.
+			DataTable items = new DataTable("Items");
+			items.Columns.Add("Name", typeof(string));
+			items.Columns.Add("Id", typeof(int));
+			items.Columns.Add("ParentId", typeof(int));
+			items.Rows.Add("Root", 1, DBNull.Value);
+			items.Rows.Add("Child", 2, 1);
+			items.Rows.Add("Other", 3, DBNull.Value);
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = items;
+			grid.RetrieveStructure();
+			grid.RootTable.HierarchicalMode = HierarchicalMode.SelfReferencing;
+			grid.RootTable.SelfReferencingSettings.ParentDataMember = "Id";
+			grid.RootTable.SelfReferencingSettings.ChildDataMember = "ParentId";
+			Application.DoEvents();
+			Assert.Equal(2, grid.RowCount);
+
+			// The one expand box is Root's, in its first cell.
+			Point box = Point.Empty;
+			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
+				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						box = new Point(x + 4, y + 4);
+			Assert.False(box.IsEmpty);
+			Point screen = grid.PointToScreen(box);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+
+			Assert.Equal(3, grid.RowCount);
+			Assert.Equal("Child", grid.GetRow(1).Cells["Name"].Value);
+			Assert.Equal("Other", grid.GetRow(2).Cells["Name"].Value);
 		}
 
 		[Fact]
