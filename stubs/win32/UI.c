@@ -1,9 +1,8 @@
 /* Stand-in for the user32 message-queue functions that the command bars' popup menu (Janus.Windows.UI) runs
  * its modal loop on, for Mono on X11 (built into the same libjanuswin32.so). Mono keeps window messages in its
- * own managed queue, which native code cannot read: here PeekMessage finds no message, and WaitMessage lets
- * Mono dispatch what is waiting (System.Windows.Forms.Application.DoEvents, reached through Mono's embedding
- * functions, which the mono executable exports), so the menu's windows get their mouse and keyboard messages
- * through their own handlers while the loop runs. Also the gdi32 region functions of the drag frames and the
+ * own managed queue, which native code reads through Mono's embedding functions (which the mono executable
+ * exports): WaitMessage dispatches the mouse and other messages waiting there, and keeps a keyboard message for
+ * the loop's PeekMessage and GetMessage (below). Also the gdi32 region functions of the drag frames and the
  * window-style and window-DC calls of the tabbed MDI client, the tooltip's DestroyWindow and the status bar's
  * GetKeyboardState (below). */
 #define _GNU_SOURCE
@@ -36,31 +35,180 @@ static void *find_do_events(void)
 	return do_events;
 }
 
-/* Dispatches the messages waiting in Mono's queue, then gives the processor up for a moment. */
+/* Mono's own queue functions (System.Windows.Forms.XplatUI), reached through the embedding functions as DoEvents is,
+ * on messages of Mono's MSG type, each held by a GC handle so that it stays put between calls. */
+static void *x_peek, *x_translate, *x_dispatch, *x_start_loop, *msg_class, *f_hwnd, *f_message, *f_wparam, *f_lparam;
+static void *(*p_thread_current)(void);
+static unsigned held, taken;   /* GC handles of the key message waiting for the loop and of the one it took */
+static void *(*p_unbox)(void *);
+static void *(*p_target)(unsigned);
+static void (*p_free)(unsigned);
+
+static int find_xplatui(void)
+{
+	if (!x_start_loop) {
+		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		void *(*field_from_name)(void *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_get_field_from_name");
+		void *image, *xplatui;
+		p_mono_runtime_invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+		p_thread_current = dlsym(RTLD_DEFAULT, "mono_thread_current");
+		p_unbox = dlsym(RTLD_DEFAULT, "mono_object_unbox");
+		p_target = dlsym(RTLD_DEFAULT, "mono_gchandle_get_target");
+		p_free = dlsym(RTLD_DEFAULT, "mono_gchandle_free");
+		if (!image_loaded || !class_from_name || !method_from_name || !field_from_name || !p_thread_current
+			|| !p_mono_runtime_invoke || !p_unbox || !p_target || !p_free
+			|| !(image = image_loaded("System.Windows.Forms"))
+			|| !(xplatui = class_from_name(image, "System.Windows.Forms", "XplatUI"))
+			|| !(msg_class = class_from_name(image, "System.Windows.Forms", "MSG")))
+			return 0;
+		x_peek = method_from_name(xplatui, "PeekMessage", 6);
+		x_translate = method_from_name(xplatui, "TranslateMessage", 1);
+		x_dispatch = method_from_name(xplatui, "DispatchMessage", 1);
+		f_hwnd = field_from_name(msg_class, "hwnd");
+		f_message = field_from_name(msg_class, "message");
+		f_wparam = field_from_name(msg_class, "wParam");
+		f_lparam = field_from_name(msg_class, "lParam");
+		if (!x_peek || !x_translate || !x_dispatch || !f_hwnd || !f_message || !f_wparam || !f_lparam)
+			return 0;
+		x_start_loop = method_from_name(xplatui, "StartLoop", 1);
+	}
+	return x_start_loop != 0;
+}
+
+/* Takes the next message off Mono's queue into a new MSG held by a GC handle; 0 when none waits. */
+static unsigned next_message(void)
+{
+	void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
+	void *(*object_new)(void *, void *) = dlsym(RTLD_DEFAULT, "mono_object_new");
+	unsigned (*gchandle_new)(void *, int) = dlsym(RTLD_DEFAULT, "mono_gchandle_new");
+	void *msg, *queue, *result, *exception = 0, *args[6];
+	void *hwnd = 0;
+	int min = 0, max = 0;
+	unsigned remove = 1, handle;
+	if (!domain_get || !object_new || !gchandle_new || !(msg = object_new(domain_get(), msg_class)))
+		return 0;
+	handle = gchandle_new(msg, 1);
+	/* The calling thread's queue (each thread that makes windows has its own). */
+	args[0] = p_thread_current();
+	queue = p_mono_runtime_invoke(x_start_loop, 0, args, &exception);
+	if (exception || !queue) {
+		p_free(handle);
+		return 0;
+	}
+	args[0] = queue; args[1] = p_unbox(msg); args[2] = &hwnd; args[3] = &min; args[4] = &max; args[5] = &remove;
+	result = p_mono_runtime_invoke(x_peek, 0, args, &exception);
+	if (exception || !result || !*(unsigned char *)p_unbox(result)) {
+		p_free(handle);
+		return 0;
+	}
+	return handle;
+}
+
+static void read_message(unsigned handle, MSGAPI *msg)
+{
+	void (*field_get)(void *, void *, void *) = dlsym(RTLD_DEFAULT, "mono_field_get_value");
+	void *object = p_target(handle);
+	memset(msg, 0, sizeof(*msg));
+	field_get(object, f_hwnd, &msg->hwnd);
+	field_get(object, f_message, &msg->message);
+	field_get(object, f_wparam, &msg->wparam);
+	field_get(object, f_lparam, &msg->lparam);
+}
+
+static void *call_on(void *method, unsigned handle)
+{
+	void *exception = 0, *args[1];
+	args[0] = p_unbox(p_target(handle));
+	return p_mono_runtime_invoke(method, 0, args, &exception);
+}
+
+/* Waits for input. Mono's waiting messages are translated and dispatched, as Application.DoEvents does, so the menu's
+ * windows get their mouse messages through their own handlers while the loop runs; a keyboard message (WM_KEYDOWN to
+ * WM_SYSKEYUP) is kept for the loop instead, which reads it through PeekMessage and GetMessage and drives the menu
+ * with it, as it does in Win32. */
 int WaitMessage(void)
 {
-	void *exception = 0;
-	void *method = find_do_events();
-	if (method)
-		p_mono_runtime_invoke(method, 0, 0, &exception);
+	MSGAPI msg;
+	unsigned handle;
+	if (held)
+		return 1;
+	if (!find_xplatui()) {
+		void *exception = 0;
+		void *method = find_do_events();
+		if (method)
+			p_mono_runtime_invoke(method, 0, 0, &exception);
+	} else {
+		while ((handle = next_message()) != 0) {
+			read_message(handle, &msg);
+			if (msg.message >= 0x100 && msg.message <= 0x105) {
+				held = handle;
+				return 1;
+			}
+			call_on(x_translate, handle);
+			call_on(x_dispatch, handle);
+			p_free(handle);
+		}
+	}
 	usleep(10000);
 	return 1;
 }
 
-int PeekMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
-int PeekMessageW(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove) { return 0; }
+/* The kept keyboard message, left in place or taken (PM_REMOVE); no other message is ever waiting here. */
+int PeekMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove)
+{
+	if (!held)
+		return 0;
+	if (msg)
+		read_message(held, msg);
+	if (remove & 1) {
+		if (taken)
+			p_free(taken);
+		taken = held;
+		held = 0;
+	}
+	return 1;
+}
+int PeekMessageW(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove)
+{
+	return PeekMessage(msg, hwnd, min, max, remove);
+}
 
-/* Waits as WaitMessage does and hands back an empty message. */
+/* Takes the kept keyboard message, after waiting as WaitMessage does when there is none (an empty message then). */
 int GetMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max)
 {
-	WaitMessage();
-	if (msg)
+	if (!held)
+		WaitMessage();
+	if (!PeekMessage(msg, hwnd, min, max, 1) && msg)
 		memset(msg, 0, sizeof(*msg));
 	return 1;
 }
 
-int TranslateMessage(MSGAPI *msg) { return 0; }
-intptr_t DispatchMessage(MSGAPI *msg) { return 0; }
+/* Translation and dispatch of the message last taken (other messages were dispatched by WaitMessage). */
+static int is_taken(MSGAPI *msg)
+{
+	MSGAPI t;
+	if (!taken || !msg)
+		return 0;
+	read_message(taken, &t);
+	return t.hwnd == msg->hwnd && t.message == msg->message && t.wparam == msg->wparam;
+}
+
+int TranslateMessage(MSGAPI *msg)
+{
+	return is_taken(msg) && call_on(x_translate, taken) != 0;
+}
+
+intptr_t DispatchMessage(MSGAPI *msg)
+{
+	if (!is_taken(msg))
+		return 0;
+	call_on(x_dispatch, taken);
+	p_free(taken);
+	taken = 0;
+	return 0;
+}
 
 /* The hatched frames that follow a dragged panel or splitter (DrawingUtilities.DrawReversibleFrames) are inverted
  * on the screen DC through a clip region. Under Mono the screen DC is win32.c's 1x1 measuring bitmap, on which

@@ -135,6 +135,17 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void KeysInAnOpenMenuPickItsCommand()
+		{
+			Rectangle file = form.MenuBar.GetCommandBounds(form.MenuBar.Commands["cmdFile"]);
+			Point title = form.MenuBar.PointToScreen(new Point(file.Left + file.Width / 2, file.Top + file.Height / 2));
+			// Down moves to the menu's first item and Enter picks it, in the same run of xdotool as the click that
+			// opens the menu (the open menu holds the thread in its own loop).
+			XDo("mousemove " + title.X + " " + title.Y + " click 1 sleep 0.5 key Down Down Return");
+			Assert.Equal(new[] { "cmdExit" }, form.Clicked.ToArray());
+		}
+
+		[Fact]
 		public void ShortcutKeyRaisesCommandClick()
 		{
 			// A click into the window gives it the keyboard, as a user does before pressing the key.

@@ -1844,6 +1844,10 @@ namespace Janus.Windows.UI.Internal
 												handled = true;
 												
 												B();
+												// As for a click, the bar takes the item's command although its own commands do
+												// not hold it, and closes the menu.
+												if (t() != null)
+													t()._forceCommandClick = true;
 												F().boo.InvokeOnClick();
 												
 												if (t() == null || t().CommandManager == null)
