@@ -83,8 +83,10 @@ namespace Janus.Windows.Schedule.Tests
 			foreach (object drawer in (IList)Field(schedule, "list6"))
 			{
 				Type type = drawer.GetType();
-				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment)
-					return (Rectangle)type.GetField("Bounds").GetValue(drawer);
+				// drawers the last layout left unplaced keep empty bounds
+				Rectangle bounds = (Rectangle)type.GetField("Bounds").GetValue(drawer);
+				if (type.GetProperty("Appointment").GetValue(drawer, null) == appointment && !bounds.IsEmpty)
+					return bounds;
 			}
 			return Rectangle.Empty;
 		}
@@ -225,8 +227,15 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
-			EditInPlace(schedule, nine, "Standup");
+			// Clicked, typed into once the editor opens, and left by a click on another slot.
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			Wait(800);
 			Assert.True(schedule.SelectedAppointments.Contains(nine));
+			XDo("key ctrl+a type Standup");
+			XClickSlot(schedule, 14);
 			Assert.Equal("Standup", nine.Text);
 		}
 
@@ -447,7 +456,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void ADroppedAppointmentStartsAtTheSlotUnderThePointer()
+		public void ADraggedAppointmentStartsAtTheSlotUnderThePointer()
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
@@ -455,17 +464,17 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Rectangle bounds = DrawnBounds(schedule, nine);
-			int lj = (int)Field(schedule, "lj");
-			Mouse(schedule, "OnMouseMove", new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2), MouseButtons.None);
-			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 4 * lj + 2));
-			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
-			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, nine);
-			DragEventArgs args = new DragEventArgs(new DataObject(nine), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
-			typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(schedule, new object[] { args });
+			Rectangle eleven = SlotBounds(schedule, 11);
+			// Taken by its first slot and let go over the slot of 11:00.
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height / 2));
+			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
-			Assert.Equal(bounds.Top + 4 * lj, DrawnBounds(schedule, nine).Top);
+			Assert.Equal(eleven.Top, DrawnBounds(schedule, nine).Top);
 		}
 
 		[Fact]
@@ -613,13 +622,14 @@ namespace Janus.Windows.Schedule.Tests
 			Schedule schedule = CreateShown();
 			schedule.Owners.Add("anne", "Anne");
 			schedule.Owners.Add("bob", "Bob");
-			schedule.MultiOwner = true;
 			ScheduleAppointment anne = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Anne's");
 			anne.Owner = "anne";
 			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
 			bob.Owner = "bob";
 			schedule.Appointments.Add(anne);
 			schedule.Appointments.Add(bob);
+			// Switched to one column an owner once the appointments are there, as from the property grid.
+			schedule.MultiOwner = true;
 			schedule.Refresh();
 			Pump();
 			Dictionary<object, Rectangle> columns = new Dictionary<object, Rectangle>();
