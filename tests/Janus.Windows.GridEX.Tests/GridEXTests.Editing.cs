@@ -121,6 +121,26 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(new DateTime(2024, 3, 7), tasks.Rows[0]["Due"]);
+
+			// The drop-down button opens March 2024 on the screen under the cell; a click on Tuesday of its third week
+			// picks the 12th.
+			ClickAt(grid, CellButton(grid, 0, due, 0));
+			Control calendar = FindByText(grid, "MonthCalendarControl");
+			ClickAt(calendar, new Point(72, 80));
+			grid.UpdateData();
+
+			Assert.Equal(new DateTime(2024, 3, 12), tasks.Rows[0]["Due"]);
+		}
+
+		private static Control FindByText(Control parent, string text)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				Control found = child.Text == text ? child : FindByText(child, text);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		[Fact]

@@ -1614,6 +1614,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 			this.Visible = false;
 			this.Parent = owner as System.Windows.Forms.Control;
+			// Asking where the window is sends its move into the owner to the window system before SetParent takes
+			// it to the desktop (else the move, sent later, puts it back inside the owner, out of sight).
+			this.PointToScreen(Point.Empty);
 
 			int _left = bounds.Right - this.Width - 3;
 			int _top = bounds.Bottom + 1;
