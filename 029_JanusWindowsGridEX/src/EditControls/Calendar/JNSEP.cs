@@ -716,9 +716,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					}
 					else
 						if (result.Focusable)
-						brush3 = textBrush;
-					else
 						brush3 = SystemBrushes.GrayText;
+					else
+						brush3 = textBrush;
 
 					if (result.Visible)
 					{
