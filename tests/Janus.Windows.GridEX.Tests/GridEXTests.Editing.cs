@@ -121,6 +121,26 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(new DateTime(2024, 3, 7), tasks.Rows[0]["Due"]);
+
+			// The drop-down button opens March 2024 on the screen under the cell; a click on Tuesday of its third week
+			// picks the 12th.
+			ClickAt(grid, CellButton(grid, 0, due, 0));
+			Control calendar = FindByText(grid, "MonthCalendarControl");
+			ClickAt(calendar, new Point(72, 80));
+			grid.UpdateData();
+
+			Assert.Equal(new DateTime(2024, 3, 12), tasks.Rows[0]["Due"]);
+		}
+
+		private static Control FindByText(Control parent, string text)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				Control found = child.Text == text ? child : FindByText(child, text);
+				if (found != null)
+					return found;
+			}
+			return null;
 		}
 
 		[Fact]
@@ -154,6 +174,66 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(true, tasks.Rows[0]["Done"]);
+		}
+
+		[Fact]
+		public void TextTypedIntoTheNewRowAddsARecordWithIt()
+		{
+			DataSet data = CreateCustomers();
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = data;
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.AllowAddNew = InheritableBoolean.True;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+			Point newRow = new Point(grid.Width / 3, header.Y + 20);
+			Assert.Equal(GridArea.NewRowCell, grid.HitTest(newRow.X, newRow.Y));
+
+			ClickAt(grid, newRow, "type Delta");
+			grid.UpdateData();
+
+			Assert.Equal(4, data.Tables["Customers"].Rows.Count);
+			Assert.Equal("Delta", data.Tables["Customers"].Rows[3]["Name"]);
+		}
+
+		[Fact]
+		public void TheDeleteKeyDeletesTheSelectedRow()
+		{
+			DataSet data = CreateCustomers();
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = data;
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.AllowDelete = InheritableBoolean.True;
+			grid.AllowEdit = InheritableBoolean.False;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+
+			// The second row, Beta.
+			ClickAt(grid, new Point(header.X + 10, header.Y + 36), "key Delete");
+
+			Assert.Equal(2, grid.RowCount);
+			Assert.Equal(2, data.Tables["Customers"].Rows.Count);
+			Assert.Equal("Gamma", data.Tables["Customers"].Rows[1]["Name"]);
+		}
+
+		[Fact]
+		public void ClickingARowsCheckBoxChecksTheRow()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure();
+			grid.RootTable.Columns["Id"].ShowRowSelector = true;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+
+			// The check box at the left of the second row's first cell.
+			ClickAt(grid, new Point(header.X + 8, header.Y + 36));
+
+			Assert.False(grid.GetRow(0).IsChecked);
+			Assert.True(grid.GetRow(1).IsChecked);
 		}
 	}
 }
