@@ -68,7 +68,7 @@ namespace Janus.Windows.Ribbon
                 }
                 if (command == null)
                 {
-                    string commandTypeName = (string)JanusLayoutReader.GetPropertyValue(commandReader, "Command_Type", typeof(string), "");
+                    string commandTypeName = (string)JanusLayoutReader.GetPropertyValue(commandReader, StringDecoder.Decode("ᒬᓘᓖᓖᓊᓗᓍᒽᓢᓙᓎ"), typeof(string), "");
                     Type commandType = Type.GetType(commandTypeName);
                     if (commandType != null && typeof(CommandBase).IsAssignableFrom(commandType))
                     {
