@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Janus.Windows.EditControls;
@@ -180,6 +182,33 @@ namespace Janus.Windows.UI.Tests
 			XDoInMessageLoop("key F4 sleep 0.3 key Down Down Return");
 			Assert.Equal(100, zoom.ControlValue);
 			Assert.Contains("cmdZoom", changed);
+		}
+
+		[Fact]
+		public void ALayoutSavedToAFileBringsACommandsStateBackAndTheBarsAndMenusKeepTheirCommands()
+		{
+			UICommand bold = form.Manager.Commands["cmdBold"];
+			string file = Path.GetTempFileName();
+			try
+			{
+				ClickCommand(form.ToolBar, "cmdBold");
+				using (FileStream stream = File.Create(file))
+					form.Manager.SaveLayoutFile(stream);
+				ClickCommand(form.ToolBar, "cmdBold");
+				Assert.False(bold.IsChecked);
+				using (FileStream stream = File.OpenRead(file))
+					form.Manager.LoadLayoutFile(stream);
+				Pump();
+				Assert.True(bold.IsChecked);
+				Assert.Equal(new[] { "cmdNew", "cmdExit" }, form.Manager.Commands["cmdFile"].Commands.Cast<UICommand>().Select(c => c.Key));
+				// The loaded toolbar still shows the toggle and answers its click.
+				ClickCommand(form.ToolBar, "cmdBold");
+				Assert.False(bold.IsChecked);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
 		}
 
 		[Fact]

@@ -4408,7 +4408,7 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Rebuilds the child collection from the "Command0", "Command1", … entries, stopping at
+        /// Rebuilds the child collection from the "C0", "C1", … entries, stopping at
         /// the first missing index. Existing children found by name are reused and updated in
         /// place. Any other entry becomes a new command.
         /// </summary>
@@ -4423,7 +4423,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     UICommandCollection childCommands = new UICommandCollection(this);
                     int i = 0;                    
-                    PropertyValue childCommandReader = childrenLayoutReader["Command" + i];
+                    PropertyValue childCommandReader = childrenLayoutReader["C" + i];
                     while (childCommandReader != null)
                     {
                         PropertyValue childCommandPropValue = childrenLayoutReader[i];
@@ -4436,7 +4436,7 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         childCommandPropValue.DeserializeObject(childCommand);
                         i++;
-                        childCommandReader = childrenLayoutReader["Command" + i];
+                        childCommandReader = childrenLayoutReader["C" + i];
                         childCommands.AddInternal(childCommand);
                     }
 

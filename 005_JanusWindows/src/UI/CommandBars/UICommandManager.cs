@@ -465,6 +465,13 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				_loadingLayout = false;
 			}
+			// A loaded bar has lost its size and lies at its rebar's origin: it is laid out again and its row
+			// places it on the row.
+			foreach (UICommandBar bar in _commandBars)
+				bar.f(true);
+			foreach (UIRebar rebar in new UIRebar[] { _topRebar, _bottomRebar, _leftRebar, _rightRebar })
+				for (int i = 0; rebar != null && i < rebar.Rows.Count; i++)
+					((JNSBC)rebar.Rows[i]).SetBounds(((JNSBC)rebar.Rows[i]).ayc, true);
 			InvalidateCommandBars();
 		}
 
@@ -478,14 +485,31 @@ namespace Janus.Windows.UI.CommandBars
 				info.AddValue("ContextMenus", _contextMenus);
 		}
 
+		/// <summary>
+		/// The manager's commands and bars are saved each under its key: each entry is read into the command or
+		/// bar of that key, a new one for a key the manager lacks, so the bars and menus keep the commands they show.
+		/// </summary>
 		internal void Deserialize(JanusLayoutReader info)
 		{
 			PropertyValue pv = info["Commands"];
-			if (pv != null)
-				pv.DeserializeObject(_commands);
+			JanusLayoutReader entries = pv == null ? null : pv.GetLayoutReader();
+			for (int i = 0; entries != null && i < entries.Count; i++)
+			{
+				UICommand command = _commands.GetCommandByKey(entries[i].Name);
+				if (command == null)
+					_commands.Add(command = new UICommand(entries[i].Name));
+				entries[i].DeserializeObject(command);
+			}
+			// Then each menu's sub-commands are bound to the manager's commands they stand for.
+			for (int i = 0; entries != null && i < entries.Count; i++)
+				_commands.GetCommandByKey(entries[i].Name).Deserialize(entries[i], this);
 			pv = info["CommandBars"];
-			if (pv != null)
-				pv.DeserializeObject(_commandBars);
+			entries = pv == null ? null : pv.GetLayoutReader();
+			for (int i = 0; entries != null && i < entries.Count; i++)
+			{
+				UICommandBar bar = _commandBars.Contains(entries[i].Name) ? _commandBars[entries[i].Name] : new UICommandBar(this, entries[i].Name);
+				entries[i].DeserializeObject(bar);
+			}
 			pv = info["ContextMenus"];
 			if (pv != null)
 				pv.DeserializeObject(_contextMenus);

@@ -253,14 +253,14 @@ namespace Janus.Windows.UI.CommandBars
                 JanusLayoutReader commandCollectionReader = commandsProperty.GetLayoutReader();
                 if (commandCollectionReader != null)
                 {
-                    // index counts the commands accepted so far and builds the "Command" + index
-                    // name used to test whether another entry exists. childIndex walks the
-                    // children by position. For example, with children Command0, a CommandGroup
-                    // and Command1: Command0 is accepted (index 1), the group is skipped, Command1
-                    // is accepted (index 2), and the loop stops because Command2 is not found.
+                    // index counts the commands accepted so far and builds the "C" + index name
+                    // (the collection's element name) used to test whether another entry exists.
+                    // childIndex walks the children by position. For example, with children C0, a
+                    // CommandGroup and C1: C0 is accepted (index 1), the group is skipped, C1 is
+                    // accepted (index 2), and the loop stops because C2 is not found.
                     int index = 0;
                     int childIndex = 0;
-                    PropertyValue childProperty = commandCollectionReader["Command" + index];
+                    PropertyValue childProperty = commandCollectionReader["C" + index];
 
                     while (childProperty != null)
                     {
@@ -290,7 +290,7 @@ namespace Janus.Windows.UI.CommandBars
                                 command.Deserialize(childProperty, CommandManager);
                             }
                             index++;
-                            childProperty = commandCollectionReader["Command" + index];
+                            childProperty = commandCollectionReader["C" + index];
                             // Each command is added after the next name is looked up, and commands
                             // keep the order in which they appear in the layout.
                             commands.AddInternal(command);
