@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
@@ -209,6 +211,44 @@ namespace Janus.Windows.UI.Tests
 			{
 				File.Delete(file);
 			}
+		}
+
+		private static Color PixelAt(Control control, int x, int y)
+		{
+			using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+			{
+				control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, control.Size));
+				return bitmap.GetPixel(x, y);
+			}
+		}
+
+		// Job 11: the colour scheme a visual style manager holds, named by the command manager and by an edit
+		// control, gives the bars, the rebar and the control its colours.
+		[Fact]
+		public void AColourSchemeOfTheVisualStyleManagerPaintsTheBarsAndAButton()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new Container());
+			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red });
+			styles.ColorSchemes.Add(new JanusColorScheme("Blue") { ControlColor = Color.Blue });
+			UIButton button = new UIButton { Text = "OK", Location = new Point(20, 200), Size = new Size(100, 30) };
+			form.Controls.Add(button);
+			Pump();
+			CloseTrialNotice();
+			form.Manager.VisualStyleManager = styles;
+			button.VisualStyleManager = styles;
+			Color[] bar = new Color[2], rebar = new Color[2], face = new Color[2];
+			for (int i = 0; i < 2; i++)
+			{
+				form.Manager.ColorScheme = button.ColorScheme = i == 0 ? "Red" : "Blue";
+				Pump();
+				bar[i] = PixelAt(form.ToolBar, form.ToolBar.Width - 5, form.ToolBar.Height / 2);
+				rebar[i] = PixelAt(form.TopRebar, form.TopRebar.Width - 5, form.TopRebar.Height - 5);
+				face[i] = PixelAt(button, 5, 15);
+			}
+			Assert.Equal(Color.Red.ToArgb(), bar[0].ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), bar[1].ToArgb());
+			Assert.NotEqual(rebar[0], rebar[1]);
+			Assert.True(face[0].R > face[0].B && face[1].B > face[1].R);
 		}
 
 		[Fact]

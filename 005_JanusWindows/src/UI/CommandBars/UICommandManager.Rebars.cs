@@ -59,16 +59,16 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		// The style a rebar (PredefinedStyle.Rebar) or a toolbar (PredefinedStyle.CommandBar) starts from in
-		// the manager's visual style: the light and dark ends of its background.
+		// the manager's visual style and the colours of its colour scheme: the light and dark ends of its background.
 		internal UIFormatStyle GetFormatStyle(PredefinedStyle style)
 		{
 			UIFormatStyle result = new UIFormatStyle();
 			if (style == PredefinedStyle.None)
 				return result;
-			CommandBarStyleColors colors = new CommandBarStyleColors();
-			colors.ApplyVisualStyle(this.VisualStyle);
-			Color light = colors.BackgroundColor.IsEmpty ? SystemColors.Control : colors.BackgroundColor;
-			Color dark = colors.CommandBarFaceColor.IsEmpty ? SystemColors.Control : colors.CommandBarFaceColor;
+			CommandBarPalette colors = new CommandBarPalette();
+			colors.UpdateColors(this.VisualStyle, this.o());
+			Color light = colors.SelectedBackColor.IsEmpty ? SystemColors.Control : colors.SelectedBackColor;
+			Color dark = colors.ControlLightColor.IsEmpty ? SystemColors.Control : colors.ControlLightColor;
 			result.BackColor = light;
 			result.BackColorGradient = dark;
 			return result;
