@@ -251,6 +251,34 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(face[0].R > face[0].B && face[1].B > face[1].R);
 		}
 
+		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
+		// its Bars page, and its Rename button opens the name form, which renames the bar.
+		[Fact]
+		public void TheCustomiseDialogHidesABarByItsCheckBoxAndRenamesIt()
+		{
+			form.ToolBar.AllowRename = true;
+			form.Manager.ShowCustomizeDialog();
+			Pump();
+			CloseTrialNotice();
+			CustomizeForm dialog = Application.OpenForms.OfType<CustomizeForm>().Single();
+			try
+			{
+				ListViewItem item = dialog.lvwToolbars.Items.Cast<ListViewItem>().First(i => i.Tag == form.ToolBar);
+				Point box = dialog.lvwToolbars.PointToScreen(new Point(item.Bounds.Left + 8, item.Bounds.Top + item.Bounds.Height / 2));
+				XDo("mousemove " + box.X + " " + box.Y + " click 1");
+				Assert.False(form.ToolBar.Visible);
+				// The modal name form holds the thread in its own loop: one run of xdotool clicks Rename (the bar
+				// is selected by its check box), types the name and presses Enter.
+				Point rename = dialog.btnRename.PointToScreen(new Point(dialog.btnRename.Width / 2, dialog.btnRename.Height / 2));
+				XDo("mousemove " + rename.X + " " + rename.Y + " click 1 sleep 0.8 key ctrl+a t o o l s Return");
+				Assert.Equal("tools", form.ToolBar.Key);
+			}
+			finally
+			{
+				dialog.Close();
+			}
+		}
+
 		[Fact]
 		public void ContextMenuOpensOnRightClickAndItsCommandRaisesCommandClick()
 		{
