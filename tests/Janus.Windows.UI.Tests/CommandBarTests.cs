@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
@@ -180,6 +184,99 @@ namespace Janus.Windows.UI.Tests
 			XDoInMessageLoop("key F4 sleep 0.3 key Down Down Return");
 			Assert.Equal(100, zoom.ControlValue);
 			Assert.Contains("cmdZoom", changed);
+		}
+
+		[Fact]
+		public void ALayoutSavedToAFileBringsACommandsStateBackAndTheBarsAndMenusKeepTheirCommands()
+		{
+			UICommand bold = form.Manager.Commands["cmdBold"];
+			string file = Path.GetTempFileName();
+			try
+			{
+				ClickCommand(form.ToolBar, "cmdBold");
+				using (FileStream stream = File.Create(file))
+					form.Manager.SaveLayoutFile(stream);
+				ClickCommand(form.ToolBar, "cmdBold");
+				Assert.False(bold.IsChecked);
+				using (FileStream stream = File.OpenRead(file))
+					form.Manager.LoadLayoutFile(stream);
+				Pump();
+				Assert.True(bold.IsChecked);
+				Assert.Equal(new[] { "cmdNew", "cmdExit" }, form.Manager.Commands["cmdFile"].Commands.Cast<UICommand>().Select(c => c.Key));
+				// The loaded toolbar still shows the toggle and answers its click.
+				ClickCommand(form.ToolBar, "cmdBold");
+				Assert.False(bold.IsChecked);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		private static Color PixelAt(Control control, int x, int y)
+		{
+			using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+			{
+				control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, control.Size));
+				return bitmap.GetPixel(x, y);
+			}
+		}
+
+		// Job 11: the colour scheme a visual style manager holds, named by the command manager and by an edit
+		// control, gives the bars, the rebar and the control its colours.
+		[Fact]
+		public void AColourSchemeOfTheVisualStyleManagerPaintsTheBarsAndAButton()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new Container());
+			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red });
+			styles.ColorSchemes.Add(new JanusColorScheme("Blue") { ControlColor = Color.Blue });
+			UIButton button = new UIButton { Text = "OK", Location = new Point(20, 200), Size = new Size(100, 30) };
+			form.Controls.Add(button);
+			Pump();
+			CloseTrialNotice();
+			form.Manager.VisualStyleManager = styles;
+			button.VisualStyleManager = styles;
+			Color[] bar = new Color[2], rebar = new Color[2], face = new Color[2];
+			for (int i = 0; i < 2; i++)
+			{
+				form.Manager.ColorScheme = button.ColorScheme = i == 0 ? "Red" : "Blue";
+				Pump();
+				bar[i] = PixelAt(form.ToolBar, form.ToolBar.Width - 5, form.ToolBar.Height / 2);
+				rebar[i] = PixelAt(form.TopRebar, form.TopRebar.Width - 5, form.TopRebar.Height - 5);
+				face[i] = PixelAt(button, 5, 15);
+			}
+			Assert.Equal(Color.Red.ToArgb(), bar[0].ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), bar[1].ToArgb());
+			Assert.NotEqual(rebar[0], rebar[1]);
+			Assert.True(face[0].R > face[0].B && face[1].B > face[1].R);
+		}
+
+		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
+		// its Bars page, and its Rename button opens the name form, which renames the bar.
+		[Fact]
+		public void TheCustomiseDialogHidesABarByItsCheckBoxAndRenamesIt()
+		{
+			form.ToolBar.AllowRename = true;
+			form.Manager.ShowCustomizeDialog();
+			Pump();
+			CloseTrialNotice();
+			CustomizeForm dialog = Application.OpenForms.OfType<CustomizeForm>().Single();
+			try
+			{
+				ListViewItem item = dialog.lvwToolbars.Items.Cast<ListViewItem>().First(i => i.Tag == form.ToolBar);
+				Point box = dialog.lvwToolbars.PointToScreen(new Point(item.Bounds.Left + 8, item.Bounds.Top + item.Bounds.Height / 2));
+				XDo("mousemove " + box.X + " " + box.Y + " click 1");
+				Assert.False(form.ToolBar.Visible);
+				// The modal name form holds the thread in its own loop: one run of xdotool clicks Rename (the bar
+				// is selected by its check box), types the name and presses Enter.
+				Point rename = dialog.btnRename.PointToScreen(new Point(dialog.btnRename.Width / 2, dialog.btnRename.Height / 2));
+				XDo("mousemove " + rename.X + " " + rename.Y + " click 1 sleep 0.8 key ctrl+a t o o l s Return");
+				Assert.Equal("tools", form.ToolBar.Key);
+			}
+			finally
+			{
+				dialog.Close();
+			}
 		}
 
 		[Fact]
