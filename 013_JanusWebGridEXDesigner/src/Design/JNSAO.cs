@@ -505,6 +505,16 @@ namespace Janus.Web.GridEX.Designer.Design
 			}
 		}
 
+		/// <summary>
+		/// Accepts a header dragged over the grid, so that releasing the button ends the drag as a
+		/// drop (Mono ends a drag no control accepts as cancelled); OnQueryContinueDrag does the drop.
+		/// </summary>
+		protected override void OnDragOver(DragEventArgs e)
+		{
+			base.OnDragOver(e);
+			e.Effect = e.AllowedEffect;
+		}
+
 		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
 		{
 			if (this.dragging)
