@@ -128,6 +128,15 @@ namespace Janus.Web.GridEX.Designer
 			}
 		}
 
+		/// <summary>
+		/// Builds the items again before repainting, so the columns the column set form takes out of
+		/// or puts into sets show.
+		/// </summary>
+		public override void Refresh() {
+			RefreshItems();
+			base.Refresh();
+		}
+
 		public void RefreshItems() {
 			// itemCount ends as the total number of matching entries, not the number of items
 			// built.
