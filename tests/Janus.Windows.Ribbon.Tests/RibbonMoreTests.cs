@@ -73,36 +73,5 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(2, ribbon.Tabs.Count);
 			}
 		}
-
-		// Job 8: the commands of a layout loaded from a stream come back as the kinds of command they were
-		// saved as, so they show in their group and a click runs them.
-		[Fact]
-		public void CommandsOfALoadedLayoutAreClicked()
-		{
-			Ribbon ribbon = new Ribbon();
-			RibbonTab home = new RibbonTab("Home");
-			RibbonGroup clipboard = new RibbonGroup("clipboard", "Clipboard");
-			clipboard.Commands.Add(new ButtonCommand("paste", "Paste"));
-			home.Groups.Add(clipboard);
-			ribbon.Tabs.Add(home);
-			string clicked = null;
-			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { clicked = e.Command.Key; };
-			using (Form form = new Form())
-			{
-				ribbon.Dock = DockStyle.Top;
-				form.Controls.Add(ribbon);
-				form.Show();
-				Pump();
-				System.IO.MemoryStream stream = new System.IO.MemoryStream();
-				ribbon.SaveLayoutFile(stream);
-				stream.Position = 0;
-				ribbon.LoadLayoutFile(stream);
-				Pump();
-				CommandBase paste = ribbon.Tabs[0].Groups[0].Commands[0];
-				Assert.IsType<ButtonCommand>(paste);
-				Click(ribbon, paste.Bounds);
-				Assert.Equal("paste", clicked);
-			}
-		}
 	}
 }

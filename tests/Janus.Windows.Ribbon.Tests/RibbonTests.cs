@@ -232,12 +232,14 @@ namespace Janus.Windows.Ribbon.Tests
 		}
 
 		// Job 8: a layout saved to a stream and loaded again brings back the tabs, groups and commands
-		// as they were when it was saved.
+		// as they were when it was saved, each command as the kind it was saved as.
 		[Fact]
 		public void ALayoutSavedAndLoadedBringsTheRibbonBack()
 		{
 			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"), new ButtonCommand("copy", "Copy"));
 			ribbon.QuickAccessCommands.Add(new ButtonCommand("save", "Save"));
+			string clicked = null;
+			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { clicked = e.Command.Key; };
 			using (Form form = NewForm(ribbon))
 			{
 				form.Show();
@@ -254,6 +256,11 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(2, ribbon.Tabs[0].Groups[0].Commands.Count);
 				Assert.Equal("copy", ribbon.Tabs[0].Groups[0].Commands[1].Key);
 				Assert.Equal(1, ribbon.QuickAccessCommands.Count);
+				// The commands come back as the kinds they were saved as, so they show and a click runs them.
+				CommandBase copy = ribbon.Tabs[0].Groups[0].Commands[1];
+				Assert.IsType<ButtonCommand>(copy);
+				Click(ribbon, copy.Bounds);
+				Assert.Equal("copy", clicked);
 			}
 		}
 	
