@@ -367,14 +367,16 @@ namespace Janus.Windows.Ribbon
         }
 
         // The first tab starts right of the round application button when the title bar strip
-        // holds it, else at the ribbon's left edge.
+        // holds it (4 px from the left, aw() wide), else at the ribbon's left edge. The tab row is
+        // laid out before the title bar strip makes the button (bgo) and places it (bga), so the
+        // offset follows the mode, not those two.
         internal int FirstTabOffset
         {
             get
             {
-                if (bgo != null && o() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !aB())
+                if (o() == ControlBoxMode.ControlBoxButton && ShowCaptionBar && !aB())
                 {
-                    return bga.Right + 2;
+                    return 4 + aw().Width + 2;
                 }
                 return 2;
             }

@@ -244,6 +244,9 @@ namespace Janus.Windows.Ribbon.Tests
 			{
 				form.Show();
 				Pump();
+				// The tab row starts right of the application button, and stands there again after the load.
+				Rectangle tab = ribbon.Tabs[0].Bounds;
+				Assert.True(tab.X > ApplicationButton(ribbon).Right, tab + " " + ApplicationButton(ribbon));
 				System.IO.MemoryStream stream = new System.IO.MemoryStream();
 				ribbon.SaveLayoutFile(stream);
 				ribbon.Tabs[0].Text = "Changed";
@@ -253,6 +256,7 @@ namespace Janus.Windows.Ribbon.Tests
 				ribbon.LoadLayoutFile(stream);
 				Pump();
 				Assert.Equal("Home", ribbon.Tabs[0].Text);
+				Assert.Equal(tab, ribbon.Tabs[0].Bounds);
 				Assert.Equal(2, ribbon.Tabs[0].Groups[0].Commands.Count);
 				Assert.Equal("copy", ribbon.Tabs[0].Groups[0].Commands[1].Key);
 				Assert.Equal(1, ribbon.QuickAccessCommands.Count);
