@@ -9,11 +9,11 @@
 // In CalculateFullItemWidth, in the loop over the groupLayout columns:
                     if (item.CommandType == CommandType.ContainerControl)
                     {
-                        item.AttachContainerGroup(itemGroup.GetBounds());
+                        item.AttachContainerGroup(itemGroup.Bounds);
                     }
 
 // In CalculateFullItemWidth, after the columns:
-            if (HasDialogBox && Group.DialogButtonVisible)
+            if (HasDialogBox && Parent.ShowDialogBox)
             {
                 JNSW item = new JNSAV(Ribbon, this);
                 item.CalculateFullItemWidth(g, textRenderer, font);
@@ -25,13 +25,13 @@
                     totalWidth += subWidth + itemWidth;
                     totalHeight = heightMargin + itemWidth;
 
-                    subWidth = item.Width;
+                    subWidth = item.optimalWidth;
                 }
                 else
                 {
-                    if (item.Width > subWidth)
+                    if (item.optimalWidth > subWidth)
                     {
-                        subWidth = item.Width;
+                        subWidth = item.optimalWidth;
                         totalHeight += heightMargin + itemWidth;
                     }
                     else
@@ -39,7 +39,7 @@
                 }
 
                 CommandType commandType = item.CommandType;
-                if (lastGroup == null || commandType != lastGroup.commandsType)
+                if (lastGroup == null || commandType != lastGroup.CommandType)
                 {
                     // schimbam groupul
                     row = 0;
@@ -50,15 +50,14 @@
 
                 item.rowIndex = row;
                 item.groupIndex = groupLayout.Count - 1;
-                lastGroup.items.Add(item);
-                CommandLayoutItems.Add(item);
+                lastGroup.commands.Add(item);
+                Layouts.Add(item);
 
                 row++;
 
-                if (row >= Owner.MaxItemRows)
+                if (row >= Parent.MaxItemRows)
                     row = 0;
             }
-
 
         public bool HasResizableItem(bool ignoreSizingState)
         {
@@ -75,10 +74,9 @@
             {
                 foreach (JNSDK group in groupLayout)
                 {
-                    if (group.ResizeToNextSize(ignoreSizingState))
+                    if (group.HasResizableItem(ignoreSizingState))
                         return true;
                 }
             }
             return false;
         }
-

@@ -111,7 +111,7 @@ namespace Janus.Windows.Ribbon
             get
             {
                 if (this.vertical)
-                    return "Open";
+                    return RibbonLocalizedStrings.GroupExpandVertical;
                 return base.DefaultAcction;
             }
         }
