@@ -570,9 +570,10 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <summary>
-        /// Paints the whole ribbon into g: the background, the title bar strip, the body with the
-        /// selected tab's groups, the quick access toolbar below the ribbon and the tab row over
-        /// them, so the selected tab joins the body.
+        /// Paints the whole ribbon into g: the background, the body with the selected tab's groups,
+        /// the quick access toolbar below the ribbon, the tab row over them, so the selected tab
+        /// joins the body, and the title bar strip last, so the round application button, which
+        /// reaches into the tab row, shows whole.
         /// </summary>
         internal void PaintVisualStyle(Graphics g, Rectangle clipRectangle)
         {
@@ -586,10 +587,6 @@ namespace Janus.Windows.Ribbon
             using (Brush brush = new SolidBrush(h()))
             {
                 g.FillRectangle(brush, client);
-            }
-            if (!bfz.Bounds.IsEmpty)
-            {
-                bfz.Paint(g, v(), true);
             }
             Rectangle body = _bodyBounds;
             if (!Minimized && SelectedTab != null && body.Width > 0 && body.Height > 0)
@@ -609,6 +606,10 @@ namespace Janus.Windows.Ribbon
                 bem.OnPaint(g, colors, clipRectangle);
             }
             bek.Paint(g, clipRectangle);
+            if (!bfz.Bounds.IsEmpty)
+            {
+                bfz.Paint(g, v(), true);
+            }
         }
 
         /// <summary>

@@ -92,6 +92,8 @@ namespace Janus.Windows.Ribbon
                     {
                         bem.Refresh();
                     }
+                    // The title bar strip holds the round button in one style and the icon in the other.
+                    bfz.InvalidateLayout();
                     UpdateHeight();
                     InvalidateRibbonLayout();
                     ResetPushedState();

@@ -390,6 +390,9 @@ namespace Janus.Windows.Ribbon.Tests
 				ribbon.VisualStyle = VisualStyle.Office2010;
 				Pump();
 				Color office2010 = BodyColour(ribbon);
+				// The title bar is laid out again: the round application button, which reaches into the tab
+				// row, gives way to the form's icon.
+				Assert.True(ApplicationButton(ribbon).Bottom <= ribbon.Tabs[0].Bounds.Y, ApplicationButton(ribbon) + " " + ribbon.Tabs[0].Bounds);
 				Assert.NotEqual(blue, black);
 				Assert.NotEqual(black, office2010);
 				Assert.True(black.GetBrightness() < blue.GetBrightness());
