@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 using Janus.Windows.UI.Dock;
 using Xunit;
 
@@ -303,6 +304,33 @@ namespace Janus.Windows.UI.Tests
 			Application.DoEvents();
 			Assert.InRange(first.Width, width + 28, width + 32);
 			Assert.True(first.Right < second.Left);
+		}
+
+		// Job 11: the colour scheme of the manager's visual style manager gives the panels their colours in
+		// place of the system ones: the caption and the tab strip of a group take the scheme's control colour.
+		[Fact]
+		public void AColourSchemeOfTheVisualStyleManagerPaintsThePanels()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new System.ComponentModel.Container());
+			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red });
+			Color caption = PixelAt(explorer, explorer.Width / 2, 4);
+			Color strip = PixelAt(bottomGroup, 40, bottomGroup.Height - 6);
+			manager.VisualStyleManager = styles;
+			manager.ColorScheme = "Red";
+			Application.DoEvents();
+			Assert.NotEqual(Color.Red.ToArgb(), caption.ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), PixelAt(explorer, explorer.Width / 2, 4).ToArgb());
+			Color redStrip = PixelAt(bottomGroup, 40, bottomGroup.Height - 6);
+			Assert.True(redStrip.R > redStrip.G + 60 && strip.R < strip.G + 30);
+		}
+
+		private static Color PixelAt(Control control, int x, int y)
+		{
+			using (Bitmap bitmap = new Bitmap(control.Width, control.Height))
+			{
+				control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, control.Size));
+				return bitmap.GetPixel(x, y);
+			}
 		}
 
 		private static void Invoke(Control control, string method, MouseEventArgs e)

@@ -1,5 +1,5 @@
 // The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) read their colours from, under the name
-// they use: PanelColorTable, the panel palette of this part, built for the painter's visual style.
+// they use: PanelColorTable, the panel palette of this part, built for the painter's visual style and colour scheme.
 using System;
 using System.Drawing;
 using Janus.Windows.Common;
@@ -8,13 +8,12 @@ namespace Janus.Windows.UI.Dock
 {
 	internal class JNSB : PanelColorTable
 	{
-		private JanusColorScheme _colorScheme;
 		private OfficeColorScheme _officeColorScheme;
 		private Color _officeCustomColor;
 
 		internal JNSB(PanelVisualStyle visualStyle, bool useThemes, JanusColorScheme colorScheme, OfficeColorScheme officeColorScheme, Color officeCustomColor)
 		{
-			this._colorScheme = colorScheme;
+			this.ColorScheme = colorScheme;
 			this._officeColorScheme = officeColorScheme;
 			this._officeCustomColor = officeCustomColor;
 			this.UseThemes = useThemes;

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.UI.Dock
 {
@@ -11,6 +12,9 @@ namespace Janus.Windows.UI.Dock
         private bool useThemes;
         private Color[] colors = new Color[ColorCount];
         private bool isOliveTheme;
+
+        // The colour scheme whose colours the palette mixes; without one, the system colours.
+        internal JanusColorScheme ColorScheme;
 
         internal Color this[PanelColors color]
         {
@@ -48,6 +52,11 @@ namespace Janus.Windows.UI.Dock
             get { return isOliveTheme; }
         }
 
+        private Color SchemeColor(ColorName name)
+        {
+            return JNSCB.a(name, ColorScheme);
+        }
+
         private bool ThemesAvailable()
         {
             return useThemes && Janus.Windows.UI.Internal.Janusw.d();
@@ -59,88 +68,88 @@ namespace Janus.Windows.UI.Dock
             if (visualStyle == PanelVisualStyle.Office2003 && ThemesAvailable() && LoadThemeColors())
                 return;
 
-            Color selectedBack = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Highlight, 0.1f);
-            Color lightBack = Janus.Windows.UI.Janusf.a(selectedBack, SystemColors.Window, 0.33f);
+            Color selectedBack = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Highlight), 0.1f);
+            Color lightBack = Janus.Windows.UI.Janusf.a(selectedBack, SchemeColor(ColorName.Window), 0.33f);
             float brightness = (lightBack.R + lightBack.G + lightBack.B) / 3f / 255f;
             if (brightness >= 0.85f)
             {
                 float darken = brightness - 0.45f;
-                selectedBack = Janus.Windows.UI.Janusf.a(Janus.Windows.UI.Janusf.a(selectedBack, Color.Black, 1f - darken), SystemColors.Window, 0.33f);
+                selectedBack = Janus.Windows.UI.Janusf.a(Janus.Windows.UI.Janusf.a(selectedBack, Color.Black, 1f - darken), SchemeColor(ColorName.Window), 0.33f);
             }
             else
             {
                 selectedBack = lightBack;
             }
-            Color hotBack = Janus.Windows.UI.Janusf.a(Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
+            Color hotBack = Janus.Windows.UI.Janusf.a(Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Highlight), 0.8f), SchemeColor(ColorName.Window), 0.53f);
 
-            colors[41] = Janus.Windows.UI.Janusf.a(SystemColors.ControlDark, SystemColors.ControlLightLight, 0.7f);
-            colors[26] = SystemColors.ControlDark;
-            colors[2] = SystemColors.ControlText;
-            colors[5] = SystemColors.Window;
-            colors[27] = SystemColors.ControlDark;
-            colors[11] = SystemColors.Window;
+            colors[41] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.ControlDark), SystemColors.ControlLightLight, 0.7f);
+            colors[26] = SchemeColor(ColorName.ControlDark);
+            colors[2] = SchemeColor(ColorName.ControlText);
+            colors[5] = SchemeColor(ColorName.Window);
+            colors[27] = SchemeColor(ColorName.ControlDark);
+            colors[11] = SchemeColor(ColorName.Window);
             colors[9] = SystemColors.AppWorkspace;
-            colors[8] = SystemColors.ControlText;
-            colors[25] = SystemColors.ControlText;
-            colors[14] = SystemColors.HighlightText;
+            colors[8] = SchemeColor(ColorName.ControlText);
+            colors[25] = SchemeColor(ColorName.ControlText);
+            colors[14] = SchemeColor(ColorName.HighlightText);
             colors[17] = Color.Empty;
-            colors[31] = SystemColors.Control;
-            colors[32] = SystemColors.ControlText;
-            colors[30] = Janus.Windows.UI.Janusf.a(SystemColors.Control, Color.Black, 0.54f);
-            colors[36] = SystemColors.Highlight;
-            colors[37] = SystemColors.Control;
-            colors[39] = SystemColors.ControlText;
+            colors[31] = SchemeColor(ColorName.Control);
+            colors[32] = SchemeColor(ColorName.ControlText);
+            colors[30] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), Color.Black, 0.54f);
+            colors[36] = SchemeColor(ColorName.Highlight);
+            colors[37] = SchemeColor(ColorName.Control);
+            colors[39] = SchemeColor(ColorName.ControlText);
             colors[18] = selectedBack;
             colors[15] = hotBack;
-            colors[12] = Janus.Windows.UI.Janusf.a(SystemColors.Highlight, SystemColors.Window, 0.5f);
-            colors[42] = SystemColors.GrayText;
+            colors[12] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Highlight), SchemeColor(ColorName.Window), 0.5f);
+            colors[42] = SchemeColor(ColorName.GrayText);
 
             if (visualStyle == PanelVisualStyle.Office2003)
             {
-                colors[21] = SystemColors.Control;
-                colors[22] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Window, 0.21f);
-                colors[0] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Window, 0.27f);
-                colors[1] = SystemColors.Control;
-                colors[3] = SystemColors.Control;
-                colors[4] = SystemColors.ControlDark;
-                colors[6] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Window, 0.21f);
-                colors[7] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Window, 0.96f);
-                colors[23] = SystemColors.Window;
-                colors[24] = SystemColors.Control;
-                colors[28] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Window, 0.21f);
+                colors[21] = SchemeColor(ColorName.Control);
+                colors[22] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Window), 0.21f);
+                colors[0] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Window), 0.27f);
+                colors[1] = SchemeColor(ColorName.Control);
+                colors[3] = SchemeColor(ColorName.Control);
+                colors[4] = SchemeColor(ColorName.ControlDark);
+                colors[6] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Window), 0.21f);
+                colors[7] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Window), 0.96f);
+                colors[23] = SchemeColor(ColorName.Window);
+                colors[24] = SchemeColor(ColorName.Control);
+                colors[28] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Window), 0.21f);
                 colors[33] = hotBack;
                 colors[34] = hotBack;
-                colors[35] = SystemColors.ControlText;
-                colors[20] = SystemColors.ControlText;
-                colors[10] = Janus.Windows.UI.Janusf.a(SystemColors.Window, SystemColors.Control, 0.5f);
+                colors[35] = SchemeColor(ColorName.ControlText);
+                colors[20] = SchemeColor(ColorName.ControlText);
+                colors[10] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Window), SchemeColor(ColorName.Control), 0.5f);
                 colors[19] = selectedBack;
-                colors[13] = Janus.Windows.UI.Janusf.a(SystemColors.Highlight, SystemColors.Window, 0.5f);
+                colors[13] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Highlight), SchemeColor(ColorName.Window), 0.5f);
                 colors[16] = hotBack;
                 colors[29] = Color.White;
                 colors[40] = colors[28];
                 return;
             }
 
-            colors[21] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Info, 0.5f);
+            colors[21] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Info), 0.5f);
             colors[22] = Color.Empty;
-            colors[0] = SystemColors.Control;
+            colors[0] = SchemeColor(ColorName.Control);
             colors[1] = Color.Empty;
-            colors[3] = SystemColors.ControlDark;
+            colors[3] = SchemeColor(ColorName.ControlDark);
             colors[4] = Color.Empty;
             colors[6] = SystemColors.ControlLight;
             colors[7] = Color.Empty;
-            colors[23] = SystemColors.Control;
+            colors[23] = SchemeColor(ColorName.Control);
             colors[24] = Color.Empty;
-            colors[28] = SystemColors.Control;
-            colors[33] = SystemColors.ActiveCaption;
+            colors[28] = SchemeColor(ColorName.Control);
+            colors[33] = SchemeColor(ColorName.ActiveCaption);
             colors[34] = Color.Empty;
             colors[35] = SystemColors.ActiveCaptionText;
             colors[20] = Color.Empty;
-            colors[10] = SystemColors.Control;
+            colors[10] = SchemeColor(ColorName.Control);
             colors[19] = Color.Empty;
             colors[13] = Color.Empty;
             colors[16] = Color.Empty;
-            colors[29] = Janus.Windows.UI.Janusf.a(SystemColors.Control, SystemColors.Info, 0.5f);
+            colors[29] = Janus.Windows.UI.Janusf.a(SchemeColor(ColorName.Control), SchemeColor(ColorName.Info), 0.5f);
             colors[40] = Color.Empty;
         }
 

@@ -34,21 +34,21 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// The visual style manager and colour scheme the menus the manager opens (the MDI tabs' menu of
-		/// open forms) take.
+		/// The visual style manager and colour scheme the panels and the menus the manager opens (the MDI
+		/// tabs' menu of open forms) take.
 		/// </summary>
 		[DefaultValue(null)]
 		public VisualStyleManager VisualStyleManager
 		{
 			get { return _visualStyleManager; }
-			set { _visualStyleManager = value; }
+			set { _visualStyleManager = value; _painter = null; _colorTable = null; RefreshPanels(); }
 		}
 
 		[DefaultValue("")]
 		public string ColorScheme
 		{
 			get { return _colorScheme; }
-			set { _colorScheme = value; }
+			set { _colorScheme = value; _painter = null; _colorTable = null; RefreshPanels(); }
 		}
 
 		// Starts or stops the tab groups as TabbedMdi, the container form and its IsMdiContainer allow.

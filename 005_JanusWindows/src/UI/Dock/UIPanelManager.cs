@@ -341,14 +341,16 @@ namespace Janus.Windows.UI.Dock
 				_colorTable = new PanelColorTable();
 				_colorTable.UseThemes = _useThemes;
 				_colorTable.VisualStyle = _visualStyle;
+				_colorTable.ColorScheme = GetJanusColorScheme();
 				_colorTable.Refresh();
 			}
 			return _colorTable[color];
 		}
 
+		// The colour scheme of the visual style manager the panels take their colours from, or null.
 		internal JanusColorScheme GetJanusColorScheme()
 		{
-			return new JanusColorScheme();
+			return _visualStyleManager != null ? _visualStyleManager.ColorSchemes[_colorScheme] : null;
 		}
 
 		#endregion
