@@ -105,6 +105,30 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void AnOpenComboListScrollsByItsScrollBarsThumbAndArrow()
+		{
+			UIComboBox combo = Add(new UIComboBox(), new Rectangle(250, 40, 150, 24));
+			for (int i = 0; i < 40; i++)
+				combo.Items.Add(new UIComboBoxItem("Item " + i));
+			combo.SelectedIndex = 0;
+			// The list opens under the combo, as wide as it, eight rows high, with its vertical scroll bar inside
+			// its right border; a click on its top row picks the first visible item.
+			Point drop = combo.PointToScreen(new Point(combo.Width - 8, combo.Height / 2));
+			Point bar = combo.PointToScreen(new Point(combo.Width - 9, combo.Height + 2));
+			Point row = combo.PointToScreen(new Point(20, combo.Height + 8));
+			int arrow = SystemInformation.VerticalScrollBarArrowHeight;
+			string open = "mousemove --sync " + drop.X + " " + drop.Y + " click 1 sleep 0.3 ";
+			string pickTopRow = " sleep 0.3 mousemove --sync " + row.X + " " + row.Y + " click 1";
+
+			// The thumb, dragged from the top of the track far below the list, stops at the last page.
+			XDo(open + "mousemove --sync " + bar.X + " " + (bar.Y + arrow + 4) + " mousedown 1 sleep 0.2 mousemove_relative --sync 0 100 sleep 0.2 mousemove_relative --sync 0 200 sleep 0.2 mouseup 1" + pickTopRow);
+			Assert.Equal(32, combo.SelectedIndex);
+
+			XDo(open + "mousemove --sync " + bar.X + " " + (bar.Y + arrow / 2) + " click 1" + pickTopRow);
+			Assert.Equal(31, combo.SelectedIndex);
+		}
+
+		[Fact]
 		public void AProgressBarRefusesAValueOutsideItsRange()
 		{
 			UIProgressBar bar = Add(new UIProgressBar(), new Rectangle(250, 100, 200, 20));

@@ -801,6 +801,9 @@ namespace Janus.Windows.EditControls
             // as visible, it is never shown under Mono.
             Visible = false;
             Show();
+            // Created as a control, the list creates its children's windows (the scroll bar), which showing a
+            // child window without a parent does not do under Mono.
+            CreateControl();
             
             VerticalScrollBar.Invalidate();
         }
