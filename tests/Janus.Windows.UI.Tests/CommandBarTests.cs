@@ -293,11 +293,31 @@ namespace Janus.Windows.UI.Tests
 				if (e.Button == MouseButtons.Right)
 					menu.Show(panel, e.Location);
 			};
+			// While the menu is open, its window is drawn into a bitmap: the items' text shows inside its frame.
+			int dark = -1;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Control popup = (Control)typeof(UIContextMenu).GetProperty("ParentMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu, null);
+				if (popup == null || !popup.Visible || dark >= 0)
+					return;
+				using (Bitmap image = new Bitmap(popup.Width, popup.Height))
+				{
+					popup.DrawToBitmap(image, new Rectangle(Point.Empty, image.Size));
+					dark = 0;
+					for (int y = 4; y < image.Height - 4; y++)
+						for (int x = 4; x < image.Width - 4; x++)
+							dark += image.GetPixel(x, y).GetBrightness() < 0.3f ? 1 : 0;
+				}
+			};
 			Pump();
+			timer.Start();
 			Point at = panel.PointToScreen(new Point(100, 100));
 			// The menu holds the thread in its own loop until an item is picked: one run of xdotool opens it and picks.
 			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 mousemove " + (at.X + 20) + " " + (at.Y + 12) + " click 1");
+			timer.Dispose();
 			Assert.Equal(new[] { "cmdCopy" }, form.Clicked.ToArray());
+			Assert.True(dark > 20, "the open menu shows its items' text");
 		}
 
 		[Fact]

@@ -187,11 +187,13 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		/// <summary>
-		/// The popup settings a menu of the given style starts from.
+		/// The popup settings a menu of the given style starts from: its items' text in the control text colour.
 		/// </summary>
 		internal UIPopupSettings GetDefaultPopupSettings(VisualStyle style)
 		{
-			return new UIPopupSettings(this, style, false);
+			UIPopupSettings settings = new UIPopupSettings(this, style, false);
+			settings.StateStyles.FormatStyle.ForeColor = SystemColors.ControlText;
+			return settings;
 		}
 
 		internal UIPopupSettings GetPopupSettings(VisualStyle style)
