@@ -267,7 +267,7 @@ namespace Janus.Windows.Schedule
             }
             set
             {
-                if ((value != null) && (value.OwnerSchedule != this))
+                if ((value != null) && (value.Schedule != this))
                 {
                     throw new InvalidOperationException(global::a.bcu("ᒽᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓖᓞᓜᓝᒉᓋᓎᓕᓘᓗᓐᒉᓝᓘᒉᓝᓑᓎᒉᒵᓊᓢᓘᓞᓝᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕ"));
                 }

@@ -1000,7 +1000,7 @@ namespace Janus.Windows.Schedule.Tests
 				{
 					PropertyGrid grid = FindControl<PropertyGrid>(dialog);
 					shown = grid != null ? grid.SelectedObject : "";
-					// The user opens the layout tab, makes a new layout and closes with OK, with real clicks.
+					// The user opens the layout tab, makes a new layout current and closes with OK, with real clicks.
 					Rectangle tab = tabs.GetTabRect(1);
 					XClick(tabs, new Point(tab.Left + tab.Width / 2, tab.Top + tab.Height / 2));
 				}
@@ -1011,9 +1011,14 @@ namespace Janus.Windows.Schedule.Tests
 				}
 				else if (step == 2)
 				{
+					Button current = FindButton(tabs.SelectedTab, "Set as current");
+					XClick(current, new Point(current.Width / 2, current.Height / 2));
+				}
+				else if (step == 3)
+				{
 					XClick(dialog, "Button2");
 				}
-				else if (step > 6)
+				else if (step > 7)
 				{
 					dialog.Close();
 				}
@@ -1031,6 +1036,7 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Same(schedule, shown);
 			Assert.Equal(1, schedule.Layouts.Count);
 			Assert.Equal("Layout1", schedule.Layouts[0].Key);
+			Assert.Same(schedule.Layouts[0], schedule.CurrentLayout);
 		}
 
 		private static Button FindButton(Control parent, string text)
