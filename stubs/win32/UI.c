@@ -234,7 +234,8 @@ intptr_t SetWindowLong(HANDLE hwnd, int index, intptr_t value) { return 0; }
 HANDLE GetDC(HANDLE hwnd);
 HANDLE UIGetWindowDC(HANDLE hwnd) { return GetDC(hwnd); }
 
-/* The UI assembly's SetParent (mapped here as GetWindowDC is): a null parent is the desktop, as in Win32. A Mono
+/* The UI assembly's SetParent (mapped here as GetWindowDC is): a null parent is the desktop, as in Win32, and so is
+ * the desktop window itself (the TimeLine's drop-down calendar is parented to GetDesktopWindow()). A Mono
  * handle is the client window inside the control's outer window, and the outer window is the one that goes to the
  * desktop, so the combo boxes' and the font picker's drop-down lists, parented to it while open, show above the form;
  * win32.c's SetParent gives it back to its previous parent when the list closes. */
@@ -247,7 +248,7 @@ HANDLE UISetParent(HANDLE child, HANDLE parent)
 	static int (*x_free)(void *);
 	unsigned long root, outer = 0, *children = 0;
 	unsigned n;
-	if (parent != 0 || child == 0)
+	if ((parent != 0 && parent != GetDesktopWindow()) || child == 0)
 		return SetParent(child, parent);
 	if (!x11 && (x11 = dlopen("libX11.so.6", RTLD_LAZY)) != 0) {
 		void *(*open_display)(const char *) = dlsym(x11, "XOpenDisplay");

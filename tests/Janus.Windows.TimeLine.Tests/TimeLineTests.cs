@@ -550,14 +550,16 @@ namespace Janus.Windows.TimeLine.Tests
 			AddItems(timeLine);
 			DateTime target = Day.AddDays(9);
 			bool dropped = false;
+			Point click = timeLine.PointToScreen(new Point(40, 8)), shown = Point.Empty;
 			RunModal(
 				() => XDo("windowfocus " + form.Handle.ToInt64()),
-				// A click on the upper tier opens the drop-down calendar.
+				// A click on the upper tier opens the drop-down calendar at the click.
 				() => XClick(timeLine, new Point(40, 8)),
-				() => dropped = timeLine.DropDownCalendar.Visible,
+				() => { dropped = timeLine.DropDownCalendar.Visible; shown = timeLine.DropDownCalendar.PointToScreen(Point.Empty); },
 				() => XClick(timeLine.DropDownCalendar, DayCell(timeLine.DropDownCalendar, target)),
 				() => { });
 			Assert.True(dropped);
+			Assert.True(Math.Abs(shown.X - click.X) <= 3 && Math.Abs(shown.Y - click.Y) <= 3, "the calendar shows at " + shown + ", the click was at " + click);
 			Assert.False(timeLine.DropDownCalendar.Visible);
 			Assert.Equal(target, timeLine.FirstDate.Date);
 		}
