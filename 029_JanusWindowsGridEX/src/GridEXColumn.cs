@@ -169,6 +169,19 @@ namespace Janus.Windows.GridEX
 			get { return this.Table == null ? null : this.Table.GridEX; }
 		}
 
+		// A setting or the caption changed: the column's table lays its grid out again.
+		protected override void OnSettingsChanged()
+		{
+			base.OnSettingsChanged();
+			if (this.Table != null)
+				this.Table.OnChanged();
+		}
+
+		protected override void OnDisplayNameChanged()
+		{
+			this.OnSettingsChanged();
+		}
+
 		/// <summary>
 		/// Resizes the column to fit the values of its rows; a column of no grid is left as it is.
 		/// </summary>

@@ -133,6 +133,25 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.False(SameImage(table, cards));
 		}
 
+		[Fact]
+		public void ColumnSettingsChangedInCodeOnAShownGridLayTheHeadersOutAgain()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXColumn id = grid.RootTable.Columns["Id"];
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			Point header = FindHeaderRow(grid);
+			int nameEdge = FindHeaderRightEdge(grid, name, header.Y);
+
+			id.Width += 50;
+			Application.DoEvents();
+			Assert.Equal(nameEdge + 50, FindHeaderRightEdge(grid, name, header.Y));
+
+			id.Visible = false;
+			Application.DoEvents();
+			Assert.Equal(-1, FindHeaderRightEdge(grid, id, header.Y));
+			Assert.Equal(nameEdge + 50 - id.Width, FindHeaderRightEdge(grid, name, header.Y));
+		}
+
 		public void Dispose()
 		{
 			if (form != null)
