@@ -363,10 +363,13 @@ namespace Janus.Windows.GridEX
 				owner.OnDropListHide(true);
 		}
 
+		// The list gives the focus back to its owner when it closes with the focus.
 		private void ReleasePopup()
 		{
 			ToolStripDropDown oldPopup = this.popup;
 			this.popup = null;
+			if (oldPopup != null && this.ContainsFocus && this.listOwner is Control)
+				((Control)this.listOwner).Focus();
 			this.listOwner = null;
 			Janus.Windows.GridEX.EditControls.DropDownPopup.Close(oldPopup, new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 			this.Visible = false;
@@ -444,6 +447,16 @@ namespace Janus.Windows.GridEX
 			if (this.listOwner != null && this.RouteKeys(keyData))
 				return true;
 			return base.ProcessDialogKey(keyData);
+		}
+
+		// Under Mono the popup that holds the open list takes the keys' dialog-key step itself and passes them on to
+		// KeyDown.
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if (this.listOwner != null && this.RouteKeys(e.KeyData))
+				e.Handled = true;
+			else
+				base.OnKeyDown(e);
 		}
 
 		protected override void OnMouseClick(MouseEventArgs e)

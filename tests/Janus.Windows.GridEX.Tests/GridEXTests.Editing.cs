@@ -73,6 +73,15 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(2, tasks.Rows[0]["Kind"]);
+
+			// In the list its button opens, Down moves to Idea and Enter picks it; opened again, Up and Enter pick Task.
+			ClickAt(grid, CellButton(grid, 0, kind, 0), "key Down Return");
+			grid.UpdateData();
+			Assert.Equal(3, tasks.Rows[0]["Kind"]);
+			ClickAt(grid, CellButton(grid, 0, kind, 2), "key Up Return");
+			grid.UpdateData();
+
+			Assert.Equal(2, tasks.Rows[0]["Kind"]);
 		}
 
 		[Fact]
@@ -105,6 +114,12 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(2, tasks.Rows[0]["Owner"]);
+
+			// Opened again on Bob, the list takes Up to Ann and Enter picks her.
+			ClickAt(grid, CellButton(grid, 0, owner, 0), "key Up Return");
+			grid.UpdateData();
+
+			Assert.Equal(1, tasks.Rows[0]["Owner"]);
 		}
 
 		[Fact]

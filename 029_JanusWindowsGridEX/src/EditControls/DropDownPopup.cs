@@ -40,8 +40,12 @@ namespace Janus.Windows.GridEX.EditControls
 				return;
 			popup.Closed -= closed;
 			popup.Close();
+			ToolStripItem host = popup.Items.Count > 0 ? popup.Items[0] : null;
 			popup.Items.Clear();
 			popup.Dispose();
+			// A control host left to the finalizer disposes the control it held, there on the finalizer's thread.
+			if (host != null)
+				System.GC.SuppressFinalize(host);
 		}
 	}
 }

@@ -133,10 +133,13 @@ namespace Janus.Windows.GridEX.EditControls
 				listOwner.OnDropListHide(true);
 		}
 
+		// The list gives the focus back to its owner when it closes with the focus.
 		private void ReleasePopup()
 		{
 			ToolStripDropDown oldPopup = this.popup;
 			this.popup = null;
+			if (oldPopup != null && this.ContainsFocus && this.owner is Control)
+				((Control)this.owner).Focus();
 			this.owner = null;
 			DropDownPopup.Close(oldPopup, new ToolStripDropDownClosedEventHandler(this.Popup_Closed));
 		}
@@ -267,11 +270,12 @@ namespace Janus.Windows.GridEX.EditControls
 			return false;
 		}
 
-		protected override bool ProcessDialogKey(Keys keyData)
+		// The list's keys are input keys (IsInputKey), so they come to KeyDown, not to ProcessDialogKey.
+		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			if (this.owner != null && this.RouteKeys(keyData))
-				return true;
-			return base.ProcessDialogKey(keyData);
+			if (this.owner != null && this.RouteKeys(e.KeyData))
+				e.Handled = true;
+			base.OnKeyDown(e);
 		}
 
 		protected override bool IsInputKey(Keys keyData)
