@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing.Design;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
+using Microsoft.Win32;
 using Janus.Web.GridEX.Designer.Design;
 using Janus.Web.GridEX.Designer.Design.Designer;
 using Xunit;
@@ -29,23 +31,40 @@ namespace Janus.Web.GridEX.Designer.Tests
 			Assert.Equal(CellLayoutMode.UseColumnSets, grid.RootTable.CellLayoutMode);
 		}
 
+		/// <summary>
+		/// The grid's own editor of a format condition's FilterCondition, taken as the property grid takes it,
+		/// opens the designer assembly's filter dialog, which it finds in the suite's folder that the installer writes to the registry.
+		/// </summary>
 		[Fact]
-		public void FilterEditorBuildsTheConditionOfAStoredFilter()
+		public void FilterConditionPropertyEditsThroughTheDesignerFilterDialog()
 		{
 			GridEX grid = NewGrid();
-			GridEXStoredFilter filter = new GridEXStoredFilter();
-			filter.Key = "Cheap";
-			grid.RootTable.StoredFilters.Add(filter);
+			GridEXFormatCondition format = new GridEXFormatCondition();
+			format.Key = "Cheap";
+			format.FilterCondition = new GridEXFilterCondition();
+			grid.RootTable.FormatConditions.Add(format);
 			GridEXColumn price = grid.RootTable.Columns["Price"];
+			string key = @"SOFTWARE\Janus\Licence\" + typeof(GridEX).Assembly.GetName().Name;
 			object value = null;
-			Drive(() =>
-				{
-					value = new FilterConditionEditor().EditValue(new Context(filter, "FilterCondition"), new Services(), new GridEXFilterCondition());
-					return DialogResult.OK;
-				},
-				f => Select(Find<ComboBox>(f, c => c.Name == "cmbColumn"), price),
-				f => Select(Find<ComboBox>(f, c => c.Name == "cmbOperator"), ConditionOperator.LessThan),
-				f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3");
+			using (RegistryKey install = Registry.LocalMachine.CreateSubKey(key))
+				install.SetValue("PATH", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + @"\bin");
+			try
+			{
+				Drive(() =>
+					{
+						Context context = new Context(format, "FilterCondition");
+						UITypeEditor editor = (UITypeEditor)context.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+						value = editor.EditValue(context, new Services(), format.FilterCondition);
+						return DialogResult.OK;
+					},
+					f => Select(Find<ComboBox>(f, c => c.Name == "cmbColumn"), price),
+					f => Select(Find<ComboBox>(f, c => c.Name == "cmbOperator"), ConditionOperator.LessThan),
+					f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3");
+			}
+			finally
+			{
+				Registry.LocalMachine.DeleteSubKeyTree(key, false);
+			}
 
 			GridEXFilterCondition condition = Assert.IsType<GridEXFilterCondition>(value);
 			Assert.Same(price, condition.Column);

@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX.Design {
 				string Assembly = GridEXDesigner.GetDesignerAssembly();
 				if ( Assembly!= "" ){
 					System.Reflection.Assembly remoteAssembly = System.AppDomain.CurrentDomain.Load ( JNSAW.ToAssemblyName( Assembly) );
-					System.Type remoteType = remoteAssembly.GetType("Janus.Web.GridEX.Design.ColorEditor");
+					System.Type remoteType = remoteAssembly.GetType("Janus.Web.GridEX.Designer.Design.ColorEditor");
 					editor = System.Activator.CreateInstance ( remoteType, null );
 					if ( editor == null ){
 						throw new InvalidOperationException ("Error loading remote editor");

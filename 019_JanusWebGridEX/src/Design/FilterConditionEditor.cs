@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX.Design
 				if ( path != "" )
 				{
 					System.Reflection.Assembly assembly = System.AppDomain.CurrentDomain.Load( JNSAW.JNSCU( path ) );
-					Type type = assembly.GetType( "Janus.Web.GridEX.Dialog.FilterEditorDialog" );
+					Type type = assembly.GetType( "Janus.Web.GridEX.Designer.Design.FilterConditionEditor" );
 					editor = Activator.CreateInstance( type );
 
 					if ( editor == null )

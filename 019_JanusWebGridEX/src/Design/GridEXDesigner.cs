@@ -267,7 +267,7 @@ namespace Janus.Web.GridEX.Design {
             return result2;
         }
         // at the beginning we load just the Design Dll, but to run it, then, Web.GridEX.dll need to execute it
-        internal static string fileDesign = "Janus.Web.GridEX.Design.dll";
+        internal static string fileDesign = "Janus.Web.GridEX.Designer.dll";
         internal static string fileGridEXAssembly = "Janus.Web.GridEX.Design.v9.dll";
         internal static string fileGridEXAssemblyWeb = "Janus.Web.GridEX.v9.dll";
 
