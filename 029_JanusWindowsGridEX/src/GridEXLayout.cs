@@ -134,10 +134,11 @@ namespace Janus.Windows.GridEX
 			get { return this.collection == null ? null : this.collection.ParentLayout; }
 		}
 
-		// Whether the layout belongs to a grid's Layouts collection.
+		// Whether the layout can be loaded: one made in code, or one that a grid's Layouts collection holds
+		// (through its parents for a child layout).
 		internal bool IsExternalLayout
 		{
-			get { return this.GridEX != null; }
+			get { return this.collection == null || this.GridEX != null; }
 		}
 
 		// The layout that holds the settings to apply.

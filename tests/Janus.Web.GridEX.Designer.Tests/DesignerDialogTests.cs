@@ -89,6 +89,37 @@ namespace Janus.Web.GridEX.Designer.Tests
 			Assert.Equal(1, group.GroupRows.Count);
 		}
 
+		/// <summary>
+		/// The scheme items dialog lists one row a scheme item in its grid; a value typed into a row's
+		/// Customized cell reaches the grid's scheme items on OK.
+		/// </summary>
+		[Fact]
+		public void SchemeItemsDialogCustomizesAnItem()
+		{
+			GridEX grid = NewGrid();
+			int rows = 0;
+			DialogResult result = Drive(() =>
+				{
+					using (SchemeItemsDialog dialog = new SchemeItemsDialog())
+						return dialog.ShowSchemeItems(grid.SchemeItems);
+				},
+				f =>
+				{
+					Janus.Windows.GridEX.GridEX items = Find<Janus.Windows.GridEX.GridEX>(f, g => true);
+					rows = items.RowCount;
+					items.Row = 0;
+					Janus.Windows.GridEX.GridEXRow row = items.GetRow();
+					row.BeginEdit();
+					row.Cells["Customized"].Value = "Red";
+					row.EndEdit();
+				},
+				f => ((Button)f.AcceptButton).PerformClick());
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(Enum.GetValues(typeof(GridEXSchemeItem)).Length, rows);
+			Assert.Equal("Red", ((IDesignerSchemeItemsList)grid.SchemeItems).GetCustomizedValue(0));
+		}
+
 		static GridEX NewGrid()
 		{
 			DataSet data = new DataSet("Shop");
