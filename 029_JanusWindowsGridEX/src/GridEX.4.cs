@@ -1118,6 +1118,10 @@ namespace Janus.Windows.GridEX
       /// </summary>
       protected override void OnClientResize()
       {
+         // With ColumnAutoResize on, the columns are fitted again to the new client width.
+         if (zk && xv != null)
+            foreach (GridEXTable table in xv)
+               table.akz = true;
          t();
          RepaintControl();
          base.OnClientResize();

@@ -90,14 +90,14 @@ namespace Janus.Web.GridEX.Designer.Tests
 		}
 
 		/// <summary>
-		/// The scheme items dialog lists one row a scheme item in its grid; a value typed into a row's
-		/// Customized cell reaches the grid's scheme items on OK.
+		/// The scheme items dialog lists one row a scheme item in its grid, whose columns fill its width; a value
+		/// typed into a row's Customized cell reaches the grid's scheme items on OK.
 		/// </summary>
 		[Fact]
 		public void SchemeItemsDialogCustomizesAnItem()
 		{
 			GridEX grid = NewGrid();
-			int rows = 0;
+			int rows = 0, shownWidth = 0, gridWidth = 0;
 			DialogResult result = Drive(() =>
 				{
 					using (SchemeItemsDialog dialog = new SchemeItemsDialog())
@@ -107,6 +107,10 @@ namespace Janus.Web.GridEX.Designer.Tests
 				{
 					Janus.Windows.GridEX.GridEX items = Find<Janus.Windows.GridEX.GridEX>(f, g => true);
 					rows = items.RowCount;
+					gridWidth = items.Width;
+					foreach (Janus.Windows.GridEX.GridEXColumn column in items.RootTable.Columns)
+						if (column.Visible)
+							shownWidth += column.Width;
 					items.Row = 0;
 					Janus.Windows.GridEX.GridEXRow row = items.GetRow();
 					row.BeginEdit();
@@ -117,6 +121,7 @@ namespace Janus.Web.GridEX.Designer.Tests
 
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(Enum.GetValues(typeof(GridEXSchemeItem)).Length, rows);
+			Assert.InRange(shownWidth, gridWidth / 2, gridWidth);
 			Assert.Equal("Red", ((IDesignerSchemeItemsList)grid.SchemeItems).GetCustomizedValue(0));
 		}
 
