@@ -94,6 +94,11 @@ namespace Janus.Web.Designer.Example
 				text.Append(condition.Column.Key).Append(" ").Append(condition.ConditionOperator).Append(" ").Append(condition.Value1);
 			text.AppendLine();
 			text.Append("Custom group Prices rows: ").Append(table.CustomGroups[0].GroupRows.Count);
+			text.AppendLine();
+			text.Append("Customized scheme items:");
+			foreach (GridEXSchemeItem item in Enum.GetValues(typeof(GridEXSchemeItem)))
+				if (((IDesignerSchemeItemsList)Grid.SchemeItems).GetCustomizedValue((int)item) != null)
+					text.Append(" ").Append(item).Append("=").Append(((IDesignerSchemeItemsList)Grid.SchemeItems).GetCustomizedValue((int)item));
 		}
 
 		/// <summary>
