@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.Drawing.Design;
 using System.Reflection;
 using System.Windows.Forms;
@@ -33,7 +34,7 @@ namespace Janus.Web.GridEX.Designer.Tests
 
 		/// <summary>
 		/// The grid's own editor of a format condition's FilterCondition, taken as the property grid takes it,
-		/// opens the designer assembly's filter dialog, which it finds in the suite's folder that the installer writes to the registry.
+		/// opens the designer assembly's filter dialog.
 		/// </summary>
 		[Fact]
 		public void FilterConditionPropertyEditsThroughTheDesignerFilterDialog()
@@ -44,12 +45,8 @@ namespace Janus.Web.GridEX.Designer.Tests
 			format.FilterCondition = new GridEXFilterCondition();
 			grid.RootTable.FormatConditions.Add(format);
 			GridEXColumn price = grid.RootTable.Columns["Price"];
-			string key = @"SOFTWARE\Janus\Licence\" + typeof(GridEX).Assembly.GetName().Name;
 			object value = null;
-			using (RegistryKey install = Registry.LocalMachine.CreateSubKey(key))
-				install.SetValue("PATH", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + @"\bin");
-			try
-			{
+			Installed(() =>
 				Drive(() =>
 					{
 						Context context = new Context(format, "FilterCondition");
@@ -59,12 +56,7 @@ namespace Janus.Web.GridEX.Designer.Tests
 					},
 					f => Select(Find<ComboBox>(f, c => c.Name == "cmbColumn"), price),
 					f => Select(Find<ComboBox>(f, c => c.Name == "cmbOperator"), ConditionOperator.LessThan),
-					f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3");
-			}
-			finally
-			{
-				Registry.LocalMachine.DeleteSubKeyTree(key, false);
-			}
+					f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3"));
 
 			GridEXFilterCondition condition = Assert.IsType<GridEXFilterCondition>(value);
 			Assert.Same(price, condition.Column);
@@ -87,6 +79,28 @@ namespace Janus.Web.GridEX.Designer.Tests
 				f => ClickToolBarButton(Find<ToolBar>(f, t => t.Buttons.Count > 0), "Add"));
 
 			Assert.Equal(1, group.GroupRows.Count);
+		}
+
+		/// <summary>
+		/// A format style's BackColor edits through the grid's own colour editor, which hands the work to the
+		/// designer assembly's: the colour picked in its drop-down list comes back.
+		/// </summary>
+		[Fact]
+		public void BackColorPropertyEditsThroughTheDesignerColorEditor()
+		{
+			GridEXFormatStyle style = new GridEXFormatStyle();
+			object value = null;
+			Installed(() => Drive(() =>
+			{
+				Context context = new Context(style, "BackColor");
+				UITypeEditor editor = (UITypeEditor)context.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+				Services services = new Services();
+				services.DropDown = list => Find<ListBox>(list, l => l.Items.Contains(Color.Tomato)).SelectedItem = Color.Tomato;
+				value = editor.EditValue(context, services, style.BackColor);
+				return DialogResult.OK;
+			}));
+
+			Assert.Equal(Color.Tomato, value);
 		}
 
 		/// <summary>
@@ -189,6 +203,25 @@ namespace Janus.Web.GridEX.Designer.Tests
 			return result;
 		}
 
+		/// <summary>
+		/// Runs an action with the suite's folder (this one) in the registry, as its installer writes it; the
+		/// grid's editors find the designer assembly there.
+		/// </summary>
+		static void Installed(Action action)
+		{
+			string key = @"SOFTWARE\Janus\Licence\" + typeof(GridEX).Assembly.GetName().Name;
+			using (RegistryKey install = Registry.LocalMachine.CreateSubKey(key))
+				install.SetValue("PATH", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + @"\bin");
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Registry.LocalMachine.DeleteSubKeyTree(key, false);
+			}
+		}
+
 		static void Select(ComboBox combo, object value)
 		{
 			foreach (object item in combo.Items)
@@ -260,7 +293,8 @@ namespace Janus.Web.GridEX.Designer.Tests
 		{
 			public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
 			public void CloseDropDown() { }
-			public void DropDownControl(Control control) { }
+			public Action<Control> DropDown;
+			public void DropDownControl(Control control) { if (DropDown != null) DropDown(control); }
 			public DialogResult ShowDialog(Form dialog) { return dialog.ShowDialog(); }
 		}
 	}
