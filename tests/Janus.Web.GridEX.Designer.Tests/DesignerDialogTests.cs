@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Design;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
+using Microsoft.Win32;
 using Janus.Web.GridEX.Designer.Design;
 using Janus.Web.GridEX.Designer.Design.Designer;
 using Xunit;
@@ -29,23 +32,31 @@ namespace Janus.Web.GridEX.Designer.Tests
 			Assert.Equal(CellLayoutMode.UseColumnSets, grid.RootTable.CellLayoutMode);
 		}
 
+		/// <summary>
+		/// The grid's own editor of a format condition's FilterCondition, taken as the property grid takes it,
+		/// opens the designer assembly's filter dialog.
+		/// </summary>
 		[Fact]
-		public void FilterEditorBuildsTheConditionOfAStoredFilter()
+		public void FilterConditionPropertyEditsThroughTheDesignerFilterDialog()
 		{
 			GridEX grid = NewGrid();
-			GridEXStoredFilter filter = new GridEXStoredFilter();
-			filter.Key = "Cheap";
-			grid.RootTable.StoredFilters.Add(filter);
+			GridEXFormatCondition format = new GridEXFormatCondition();
+			format.Key = "Cheap";
+			format.FilterCondition = new GridEXFilterCondition();
+			grid.RootTable.FormatConditions.Add(format);
 			GridEXColumn price = grid.RootTable.Columns["Price"];
 			object value = null;
-			Drive(() =>
-				{
-					value = new FilterConditionEditor().EditValue(new Context(filter, "FilterCondition"), new Services(), new GridEXFilterCondition());
-					return DialogResult.OK;
-				},
-				f => Select(Find<ComboBox>(f, c => c.Name == "cmbColumn"), price),
-				f => Select(Find<ComboBox>(f, c => c.Name == "cmbOperator"), ConditionOperator.LessThan),
-				f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3");
+			Installed(() =>
+				Drive(() =>
+					{
+						Context context = new Context(format, "FilterCondition");
+						UITypeEditor editor = (UITypeEditor)context.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+						value = editor.EditValue(context, new Services(), format.FilterCondition);
+						return DialogResult.OK;
+					},
+					f => Select(Find<ComboBox>(f, c => c.Name == "cmbColumn"), price),
+					f => Select(Find<ComboBox>(f, c => c.Name == "cmbOperator"), ConditionOperator.LessThan),
+					f => Find<TextBox>(f, t => t.Name == "txtValue1").Text = "3"));
 
 			GridEXFilterCondition condition = Assert.IsType<GridEXFilterCondition>(value);
 			Assert.Same(price, condition.Column);
@@ -68,6 +79,64 @@ namespace Janus.Web.GridEX.Designer.Tests
 				f => ClickToolBarButton(Find<ToolBar>(f, t => t.Buttons.Count > 0), "Add"));
 
 			Assert.Equal(1, group.GroupRows.Count);
+		}
+
+		/// <summary>
+		/// A format style's BackColor edits through the grid's own colour editor, which hands the work to the
+		/// designer assembly's: the colour picked in its drop-down list comes back.
+		/// </summary>
+		[Fact]
+		public void BackColorPropertyEditsThroughTheDesignerColorEditor()
+		{
+			GridEXFormatStyle style = new GridEXFormatStyle();
+			object value = null;
+			Installed(() => Drive(() =>
+			{
+				Context context = new Context(style, "BackColor");
+				UITypeEditor editor = (UITypeEditor)context.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+				Services services = new Services();
+				services.DropDown = list => Find<ListBox>(list, l => l.Items.Contains(Color.Tomato)).SelectedItem = Color.Tomato;
+				value = editor.EditValue(context, services, style.BackColor);
+				return DialogResult.OK;
+			}));
+
+			Assert.Equal(Color.Tomato, value);
+		}
+
+		/// <summary>
+		/// The scheme items dialog lists one row a scheme item in its grid, whose columns fill its width; a value
+		/// typed into a row's Customized cell reaches the grid's scheme items on OK.
+		/// </summary>
+		[Fact]
+		public void SchemeItemsDialogCustomizesAnItem()
+		{
+			GridEX grid = NewGrid();
+			int rows = 0, shownWidth = 0, gridWidth = 0;
+			DialogResult result = Drive(() =>
+				{
+					using (SchemeItemsDialog dialog = new SchemeItemsDialog())
+						return dialog.ShowSchemeItems(grid.SchemeItems);
+				},
+				f =>
+				{
+					Janus.Windows.GridEX.GridEX items = Find<Janus.Windows.GridEX.GridEX>(f, g => true);
+					rows = items.RowCount;
+					gridWidth = items.Width;
+					foreach (Janus.Windows.GridEX.GridEXColumn column in items.RootTable.Columns)
+						if (column.Visible)
+							shownWidth += column.Width;
+					items.Row = 0;
+					Janus.Windows.GridEX.GridEXRow row = items.GetRow();
+					row.BeginEdit();
+					row.Cells["Customized"].Value = "Red";
+					row.EndEdit();
+				},
+				f => ((Button)f.AcceptButton).PerformClick());
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(Enum.GetValues(typeof(GridEXSchemeItem)).Length, rows);
+			Assert.InRange(shownWidth, gridWidth / 2, gridWidth);
+			Assert.Equal("Red", ((IDesignerSchemeItemsList)grid.SchemeItems).GetCustomizedValue(0));
 		}
 
 		static GridEX NewGrid()
@@ -132,6 +201,25 @@ namespace Janus.Web.GridEX.Designer.Tests
 			if (failure != null)
 				throw new Exception("A step failed", failure);
 			return result;
+		}
+
+		/// <summary>
+		/// Runs an action with the suite's folder (this one) in the registry, as its installer writes it; the
+		/// grid's editors find the designer assembly there.
+		/// </summary>
+		static void Installed(Action action)
+		{
+			string key = @"SOFTWARE\Janus\Licence\" + typeof(GridEX).Assembly.GetName().Name;
+			using (RegistryKey install = Registry.LocalMachine.CreateSubKey(key))
+				install.SetValue("PATH", AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + @"\bin");
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Registry.LocalMachine.DeleteSubKeyTree(key, false);
+			}
 		}
 
 		static void Select(ComboBox combo, object value)
@@ -205,7 +293,8 @@ namespace Janus.Web.GridEX.Designer.Tests
 		{
 			public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
 			public void CloseDropDown() { }
-			public void DropDownControl(Control control) { }
+			public Action<Control> DropDown;
+			public void DropDownControl(Control control) { if (DropDown != null) DropDown(control); }
 			public DialogResult ShowDialog(Form dialog) { return dialog.ShowDialog(); }
 		}
 	}
