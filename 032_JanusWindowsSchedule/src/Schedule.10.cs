@@ -183,8 +183,21 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void OnSelectionChanged()
 		{
+			this.SetDrawerStates();
 			this.Invalidate(true);
 			this.OnSelectedAppointmentsChanged(System.EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Each placed appointment takes the state it is drawn in: Normal (framed, in the selection colours, editable in
+		/// place) when it is selected, Focus otherwise.
+		/// </summary>
+		private void SetDrawerStates()
+		{
+			foreach (System.Collections.ArrayList drawers in new System.Collections.ArrayList[] { this.list6, this.list7 })
+				foreach (AppointmentDrawer drawer in drawers)
+					if (!drawer.Bounds.IsEmpty)
+						drawer.State = drawer.Appointment.Selected ? AppointmentState.Normal : AppointmentState.Focus;
 		}
 
 		/// <summary>
@@ -279,9 +292,9 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// True: the text and images of an appointment that is edited in place are not drawn under the editor.
+		/// True: the appointments not selected are drawn without their text, and one edited in place without its images.
 		/// </summary>
-		internal bool qo = true;
+		internal bool qo;
 
 		private Pen outlinePen;
 

@@ -727,6 +727,7 @@ namespace Janus.Windows.Schedule
           this.DrawWeekView(ui);
           break;
       }
+      this.SetDrawerStates();
       if (flag)
       {
         ui.Dispose();

@@ -406,9 +406,10 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
+		// Whether the appointment belongs to a series: its master, an occurrence or an exception.
 		public bool IsRecurring
 		{
-			get { return this.recurrenceState == RecurrenceState.Master; }
+			get { return this.recurrenceState != RecurrenceState.NotRecurring; }
 		}
 
 		public RecurrenceState RecurrenceState

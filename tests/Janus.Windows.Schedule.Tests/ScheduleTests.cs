@@ -427,6 +427,36 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(unselected, PaintedColour(schedule, eleven));
 		}
 
+		[Fact]
+		public void InTheClassicWorkWeekViewOnlyTheSelectedAppointmentIsFramed()
+		{
+			Schedule schedule = CreateShown(s => { s.View = ScheduleView.WorkWeek; s.VisualStyle = VisualStyle.Standard; });
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			ScheduleAppointment eleven = new ScheduleAppointment(Day.AddHours(11), Day.AddHours(12), "Review");
+			schedule.Appointments.Add(eleven);
+			schedule.SelectedAppointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			using (Bitmap bitmap = new Bitmap(schedule.Width, schedule.Height))
+			{
+				schedule.DrawToBitmap(bitmap, new Rectangle(0, 0, schedule.Width, schedule.Height));
+				// Five pixels above an hour's slot: the top of the frame over the selected appointment, the slot above
+				// elsewhere.
+				Func<int, Color> above = hour => bitmap.GetPixel(SlotBounds(schedule, hour).Left + 100, SlotBounds(schedule, hour).Top - 5);
+				Assert.NotEqual(above(14), above(9));
+				Assert.Equal(above(14), above(11));
+				// The appointment not selected still shows its text: dark pixels inside its borders.
+				Rectangle review = DrawnBounds(schedule, eleven);
+				int dark = 0;
+				for (int y = review.Top + 2; y < review.Bottom - 2; y++)
+					for (int x = review.Left + 8; x < review.Right - 2; x++)
+						if (bitmap.GetPixel(x, y).GetBrightness() < 0.3f)
+							dark++;
+				Assert.True(dark > 20, dark + " dark pixels");
+			}
+		}
+
 		// The colour the schedule paints near the right end of an appointment, clear of its text.
 		private static Color PaintedColour(Schedule schedule, ScheduleAppointment appointment)
 		{
