@@ -1,8 +1,8 @@
-/* Stand-in for the user32 message-queue functions that the command bars' popup menu (Janus.Windows.UI) runs
- * its modal loop on, for Mono on X11 (built into the same libjanuswin32.so). Mono keeps window messages in its
- * own managed queue, which native code reads through Mono's embedding functions (which the mono executable
- * exports): WaitMessage dispatches the mouse and other messages waiting there, and keeps a keyboard message for
- * the loop's PeekMessage and GetMessage (below). Also the gdi32 region functions of the drag frames and the
+/* Stand-in for the user32 message-queue functions that the command bars' popup menu and the drag of a command
+ * (Janus.Windows.UI) run their modal loops on, for Mono on X11 (built into the same libjanuswin32.so). Mono keeps
+ * window messages in its own managed queue, which native code reads through Mono's embedding functions (which the
+ * mono executable exports): WaitMessage dispatches the messages waiting there, and keeps a keyboard or mouse message
+ * for the loop's PeekMessage and GetMessage (below). Also the gdi32 region functions of the drag frames and the
  * window-style and window-DC calls of the tabbed MDI client, the tooltip's DestroyWindow and the status bar's
  * GetKeyboardState (below). */
 #define _GNU_SOURCE
@@ -124,10 +124,10 @@ static void *call_on(void *method, unsigned handle)
 	return p_mono_runtime_invoke(method, 0, args, &exception);
 }
 
-/* Waits for input. Mono's waiting messages are translated and dispatched, as Application.DoEvents does, so the menu's
- * windows get their mouse messages through their own handlers while the loop runs; a keyboard message (WM_KEYDOWN to
- * WM_SYSKEYUP) is kept for the loop instead, which reads it through PeekMessage and GetMessage and drives the menu
- * with it, as it does in Win32. */
+/* Waits for input. Mono's waiting messages are translated and dispatched, as Application.DoEvents does; a keyboard
+ * message (WM_KEYDOWN to WM_SYSKEYUP) or a mouse message (WM_MOUSEMOVE to WM_MOUSEHWHEEL) is kept for the loop
+ * instead, which reads it through PeekMessage and GetMessage and drives the menu or the drag with it, dispatching
+ * what it does not take, as it does in Win32. */
 int WaitMessage(void)
 {
 	MSGAPI msg;
@@ -142,7 +142,7 @@ int WaitMessage(void)
 	} else {
 		while ((handle = next_message()) != 0) {
 			read_message(handle, &msg);
-			if (msg.message >= 0x100 && msg.message <= 0x105) {
+			if ((msg.message >= 0x100 && msg.message <= 0x105) || (msg.message >= 0x200 && msg.message <= 0x20E)) {
 				held = handle;
 				return 1;
 			}
@@ -155,7 +155,7 @@ int WaitMessage(void)
 	return 1;
 }
 
-/* The kept keyboard message, left in place or taken (PM_REMOVE); no other message is ever waiting here. */
+/* The kept input message, left in place or taken (PM_REMOVE); no other message is ever waiting here. */
 int PeekMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove)
 {
 	if (!held)
@@ -175,7 +175,7 @@ int PeekMessageW(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned 
 	return PeekMessage(msg, hwnd, min, max, remove);
 }
 
-/* Takes the kept keyboard message, after waiting as WaitMessage does when there is none (an empty message then). */
+/* Takes the kept input message, after waiting as WaitMessage does when there is none (an empty message then). */
 int GetMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max)
 {
 	if (!held)

@@ -279,6 +279,33 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		// Job 8: while the customise dialog is open, a command pressed on a bar is selected and dragged (the drag
+		// holds the thread in its own loop until the button is let go) to another place on the bar.
+		[Fact]
+		public void InCustomiseModeACommandDraggedOnABarMovesThere()
+		{
+			form.Manager.ShowCustomizeDialog();
+			Pump();
+			CloseTrialNotice();
+			CustomizeForm dialog = Application.OpenForms.OfType<CustomizeForm>().Single();
+			try
+			{
+				Rectangle save = form.ToolBar.GetCommandBounds(form.ToolBar.Commands["cmdSave"]);
+				Rectangle print = form.ToolBar.GetCommandBounds(form.ToolBar.Commands["cmdPrint"]);
+				Point from = form.ToolBar.PointToScreen(new Point(save.Left + save.Width / 2, save.Top + save.Height / 2));
+				Point to = form.ToolBar.PointToScreen(new Point(print.Right - 3, print.Top + print.Height / 2));
+				XDo("mousemove " + from.X + " " + from.Y + " mousedown 1 sleep 0.3 mousemove " + (from.X + 10) + " " + from.Y +
+					" sleep 0.3 mousemove " + to.X + " " + to.Y + " sleep 0.3 mouseup 1");
+				Assert.Equal(new[] { "cmdBold", "cmdPrint", "cmdSave", "cmdZoom", "cmdFind" },
+					form.ToolBar.Commands.Cast<UICommand>().Select(c => c.Key).ToArray());
+				Assert.Empty(form.Clicked);
+			}
+			finally
+			{
+				dialog.Close();
+			}
+		}
+
 		[Fact]
 		public void ContextMenuOpensOnRightClickAndItsCommandRaisesCommandClick()
 		{

@@ -1013,6 +1013,14 @@ namespace Janus.Windows.UI.CommandBars
 					CommandManager.SetFocus(true);
 			}
 
+			// In customize mode a left press selects the command under the pointer and drags it (or the bar by
+			// its grip); nothing is clicked.
+			if (CommandManager != null && CommandManager.IsCustomizing && e.Button == MouseButtons.Left)
+			{
+				ProcessLButtonDown(Cursor.Position);
+				return;
+			}
+
 			// A right click only opens the quick customize menu, and only when
 			// ShowQuickCustomizeMenu is set.
 			if (e.Button == MouseButtons.Right)
