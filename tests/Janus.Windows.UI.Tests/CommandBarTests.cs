@@ -279,26 +279,60 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
-		// Job 8: while the customise dialog is open, a command pressed on a bar is selected and dragged (the drag
-		// holds the thread in its own loop until the button is let go) to another place on the bar.
-		[Fact]
-		public void InCustomiseModeACommandDraggedOnABarMovesThere()
+		// Presses a command of a bar and lets it go over the right end of a command of a bar, in customise mode
+		// (the drag holds the thread in its own loop until the button is let go; Escape ends a drag left hanging).
+		private void DragCommand(UICommandBar bar, string key, UICommandBar target, string targetKey)
+		{
+			Rectangle r = bar.GetCommandBounds(bar.Commands[key]);
+			Rectangle t = target.GetCommandBounds(target.Commands[targetKey]);
+			Point from = bar.PointToScreen(new Point(r.Left + r.Width / 2, r.Top + r.Height / 2));
+			Point to = target.PointToScreen(new Point(t.Right - 2, t.Top + t.Height / 2));
+			XDo("mousemove " + from.X + " " + from.Y + " mousedown 1 sleep 0.3 mousemove " + (from.X + 10) + " " + from.Y +
+				" sleep 0.3 mousemove " + to.X + " " + to.Y + " sleep 0.3 mouseup 1 sleep 0.3 key Escape");
+		}
+
+		private CustomizeForm OpenCustomiseDialog()
 		{
 			form.Manager.ShowCustomizeDialog();
 			Pump();
 			CloseTrialNotice();
-			CustomizeForm dialog = Application.OpenForms.OfType<CustomizeForm>().Single();
+			return Application.OpenForms.OfType<CustomizeForm>().Single();
+		}
+
+		private static string[] Keys(UICommandBar bar)
+		{
+			return bar.Commands.Cast<UICommand>().Select(c => c.Key).ToArray();
+		}
+
+		// Job 8: while the customise dialog is open, a command pressed on a bar is selected and dragged to another
+		// place on the bar, and is not clicked.
+		[Fact]
+		public void InCustomiseModeACommandDraggedOnABarMovesThere()
+		{
+			CustomizeForm dialog = OpenCustomiseDialog();
 			try
 			{
-				Rectangle save = form.ToolBar.GetCommandBounds(form.ToolBar.Commands["cmdSave"]);
-				Rectangle print = form.ToolBar.GetCommandBounds(form.ToolBar.Commands["cmdPrint"]);
-				Point from = form.ToolBar.PointToScreen(new Point(save.Left + save.Width / 2, save.Top + save.Height / 2));
-				Point to = form.ToolBar.PointToScreen(new Point(print.Right - 3, print.Top + print.Height / 2));
-				XDo("mousemove " + from.X + " " + from.Y + " mousedown 1 sleep 0.3 mousemove " + (from.X + 10) + " " + from.Y +
-					" sleep 0.3 mousemove " + to.X + " " + to.Y + " sleep 0.3 mouseup 1");
-				Assert.Equal(new[] { "cmdBold", "cmdPrint", "cmdSave", "cmdZoom", "cmdFind" },
-					form.ToolBar.Commands.Cast<UICommand>().Select(c => c.Key).ToArray());
+				DragCommand(form.ToolBar, "cmdSave", form.ToolBar, "cmdPrint");
+				Assert.Equal(new[] { "cmdBold", "cmdPrint", "cmdSave", "cmdZoom", "cmdFind" }, Keys(form.ToolBar));
 				Assert.Empty(form.Clicked);
+			}
+			finally
+			{
+				dialog.Close();
+			}
+		}
+
+		// A command dragged over a menu's command opens its menu as a place to drop (the menu runs no loop of its own
+		// in customise mode, which would take the release) and, let go beside it, joins the menu bar.
+		[Fact]
+		public void InCustomiseModeACommandDraggedOverAMenuJoinsTheMenuBar()
+		{
+			CustomizeForm dialog = OpenCustomiseDialog();
+			try
+			{
+				DragCommand(form.ToolBar, "cmdBold", form.MenuBar, "cmdFile");
+				Assert.Equal(new[] { "cmdFile", "cmdBold" }, Keys(form.MenuBar));
+				Assert.DoesNotContain("cmdBold", Keys(form.ToolBar));
 			}
 			finally
 			{

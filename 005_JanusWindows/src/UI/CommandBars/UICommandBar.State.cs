@@ -135,8 +135,15 @@ namespace Janus.Windows.UI.CommandBars
 		internal JNSCL a(int x, int y) { return this.GetCommandElementAt(x, y); }
 		internal ImageList a(View view, UICommand command) { return this.InheritsImageList(view, command); }
 
-		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces.
-		internal void a(JNSCT menu) { this.aaa = menu; }
+		// A closing popup menu or a drag sets the bar's open menu without disposing the one it replaces, except in
+		// customize mode, where the menus a drag opens run no loop that would close them.
+		internal void a(JNSCT menu)
+		{
+			JNSCT old = this.aaa;
+			this.aaa = menu;
+			if (old != null && old != menu && this.CommandManager != null && this.CommandManager.IsCustomizing)
+				old.Dispose();
+		}
 
 		// The element the pointer holds down, the selected element and the element the tooltip
 		// shows; the open popup menu and the focused element under the names the input code uses.

@@ -6,7 +6,7 @@ namespace Janus.Windows.UI.Internal
 {
 	// Opening the menu: the look is taken from the owner, the items are laid out in one column (image
 	// column, text, shortcut), the menu is placed against the item it drops from and shown; the first
-	// menu of a chain then runs the message loop until it closes.
+	// menu of a chain then runs the message loop until it closes (outside customize mode).
 	internal partial class JNSCT
 	{
 		/// <summary>
@@ -54,7 +54,8 @@ namespace Janus.Windows.UI.Internal
 			bzc = true;
 			if (u() != null && !u().AssociatedPopupForms.Contains(this))
 				u().AssociatedPopupForms.Add(this);
-			if (!(cao is JNSCT))
+			// In customize mode the menu stays open as a place to drop commands; the drag drives it.
+			if (!(cao is JNSCT) && (u() == null || !u().IsCustomizing))
 				k();
 		}
 
