@@ -244,6 +244,9 @@ namespace Janus.Windows.Ribbon.Tests
 			{
 				form.Show();
 				Pump();
+				// The tab row starts right of the application button, and stands there again after the load.
+				Rectangle tab = ribbon.Tabs[0].Bounds;
+				Assert.True(tab.X > ApplicationButton(ribbon).Right, tab + " " + ApplicationButton(ribbon));
 				System.IO.MemoryStream stream = new System.IO.MemoryStream();
 				ribbon.SaveLayoutFile(stream);
 				ribbon.Tabs[0].Text = "Changed";
@@ -253,6 +256,7 @@ namespace Janus.Windows.Ribbon.Tests
 				ribbon.LoadLayoutFile(stream);
 				Pump();
 				Assert.Equal("Home", ribbon.Tabs[0].Text);
+				Assert.Equal(tab, ribbon.Tabs[0].Bounds);
 				Assert.Equal(2, ribbon.Tabs[0].Groups[0].Commands.Count);
 				Assert.Equal("copy", ribbon.Tabs[0].Groups[0].Commands[1].Key);
 				Assert.Equal(1, ribbon.QuickAccessCommands.Count);
@@ -386,6 +390,9 @@ namespace Janus.Windows.Ribbon.Tests
 				ribbon.VisualStyle = VisualStyle.Office2010;
 				Pump();
 				Color office2010 = BodyColour(ribbon);
+				// The title bar is laid out again: the round application button, which reaches into the tab
+				// row, gives way to the form's icon.
+				Assert.True(ApplicationButton(ribbon).Bottom <= ribbon.Tabs[0].Bounds.Y, ApplicationButton(ribbon) + " " + ribbon.Tabs[0].Bounds);
 				Assert.NotEqual(blue, black);
 				Assert.NotEqual(black, office2010);
 				Assert.True(black.GetBrightness() < blue.GetBrightness());
