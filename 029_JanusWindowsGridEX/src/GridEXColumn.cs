@@ -173,7 +173,7 @@ namespace Janus.Windows.GridEX
 		protected override void OnSettingsChanged()
 		{
 			base.OnSettingsChanged();
-			if (this.Table != null)
+			if (this.Table != null && !this.Table.IsAutoSizing)
 				this.Table.OnChanged();
 		}
 

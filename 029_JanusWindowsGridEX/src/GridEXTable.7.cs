@@ -176,12 +176,16 @@ namespace Janus.Windows.GridEX
 
 		internal void AutoSizeColumns(int width)
 		{
+			// The widths set while the columns are fitted are the layout's own: they lay the grid out no second time.
+			this.IsAutoSizing = true;
 			if (this.ajz == CellLayoutMode.UseColumns)
 			{
 				this.AutoSizeSingleCellColumns(width);
+				this.IsAutoSizing = false;
 				return;
 			}
 			this.AutoSizeColumnSets(width);
+			this.IsAutoSizing = false;
 		}
 
 		internal void ResizeColumn(GridEXColumn column, int width)

@@ -104,6 +104,9 @@ namespace Janus.Windows.GridEX
 		}
 
 		// A setting of the table changed: its grid lays out again.
+		// Whether the table is fitting its columns to the grid's width (AutoSizeColumns).
+		internal bool IsAutoSizing;
+
 		internal void OnChanged()
 		{
 			if (this.GridEX != null)
