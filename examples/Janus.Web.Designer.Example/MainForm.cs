@@ -101,7 +101,10 @@ namespace Janus.Web.Designer.Example
 		{
 			if (Type.GetType("Mono.Runtime") == null)
 				return (T)Activator.CreateInstance(typeof(T));
-			return (T)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T));
+			object designer = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T));
+			// Its finalizer would dispose it through the same base members, which throw.
+			GC.SuppressFinalize(designer);
+			return (T)designer;
 		}
 
 		void ShowState()
