@@ -338,6 +338,7 @@ namespace Janus.Windows.Schedule
 			this.ResetAppointmentFormatStyle();
 			this.ResetWorkingHourBackgroundStyle();
 			this.ResetAlternatingWorkingHourBackgroundStyle();
+			this.OnAreaStyleChanged(EventArgs.Empty);
 			this.Invalidate(true);
 		}
 

@@ -546,6 +546,21 @@ namespace Janus.Windows.Schedule
 			return this.office2007Renderer;
 		}
 
+		/// <summary>
+		/// Gives the predefined format styles the default colours of the active visual style and
+		/// colour scheme when either changes.
+		/// </summary>
+		internal override void OnAreaStyleChanged(EventArgs e)
+		{
+			Janus.Windows.Common.Office2007ControlRenderer renderer = this.VisualStyle == VisualStyle.Office2010
+				? Janus.Windows.Common.Office2010SchemeInformation.GetControlRenderer(this.OfficeColorScheme.Convert(), this.OfficeCustomColor) : null;
+			foreach (ScheduleFormatStyle style in new ScheduleFormatStyle[] { this.hourBackgroundStyle, this.workingHourBackgroundStyle,
+				this.selectedFormatStyle, this.selectedInactiveFormatStyle, this.allDayAreaBackgroundStyle, this.appointmentsFormatStyle,
+				this.timeNavigatorFormatStyle, this.headersFormatStyle, this.weekDaysBackgroundStyle, this.monthDaysFormatStyle,
+				this.alternatingMonthDaysFormatStyle })
+				style.SetFormatStyle(this.VisualStyle, this.GetActiveColorScheme(), this.OfficeColorScheme, this.OfficeCustomColor, renderer);
+		}
+
 		private Office2007ScheduleRenderer office2007Renderer;
 		private Office2007ColorScheme office2007RendererScheme;
 		private Color office2007RendererColor;

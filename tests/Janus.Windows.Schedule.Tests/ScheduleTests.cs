@@ -457,6 +457,26 @@ namespace Janus.Windows.Schedule.Tests
 			}
 		}
 
+		[Fact]
+		public void NonWorkingHoursTakeTheColoursOfTheVisualStyle()
+		{
+			Schedule schedule = CreateShown(s => s.VisualStyle = VisualStyle.Office2007);
+			Func<Color> evening = () =>
+			{
+				using (Bitmap bitmap = new Bitmap(schedule.Width, schedule.Height))
+				{
+					schedule.DrawToBitmap(bitmap, new Rectangle(0, 0, schedule.Width, schedule.Height));
+					// six in the evening, outside the default working hours
+					Rectangle slot = SlotBounds(schedule, 18);
+					return bitmap.GetPixel(slot.Left + 100, slot.Top + slot.Height / 2);
+				}
+			};
+			Assert.Equal(Color.FromArgb(230, 237, 247).ToArgb(), evening().ToArgb());
+			schedule.VisualStyle = VisualStyle.Standard;
+			Pump();
+			Assert.Equal(Color.FromArgb(192, 192, 0).ToArgb(), evening().ToArgb());
+		}
+
 		// The colour the schedule paints near the right end of an appointment, clear of its text.
 		private static Color PaintedColour(Schedule schedule, ScheduleAppointment appointment)
 		{
