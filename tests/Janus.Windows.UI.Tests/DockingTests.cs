@@ -150,6 +150,26 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void AClickOnTheStripTabOfAnAutoHiddenGroupsSecondPanelSlidesTheGroupOutWithThatPanelSelected()
+		{
+			// The strip at the bottom shows a tab for each panel of the group: Output's, then Tasks'.
+			bottomGroup.AutoHide = true;
+			Application.DoEvents();
+			Assert.False(bottomGroup.Visible);
+			Control strip = FindAutoHideStrip(DockStyle.Bottom);
+			int x;
+			using (Graphics g = strip.CreateGraphics())
+				x = 4 + 8 + (int)g.MeasureString("Output", output.Font).Width + 4 + 10;
+			Point p = strip.PointToScreen(new Point(x, strip.Height / 2));
+			UserInput.XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			WaitFor(delegate { return bottomGroup.Parent != null && bottomGroup.Parent.Height > bottomGroup.Height; });
+			Assert.True(bottomGroup.AutoHideActive);
+			Assert.True(bottomGroup.Visible);
+			Assert.Same(tasks, bottomGroup.SelectedPanel);
+			Assert.True(tasks.Visible);
+		}
+
+		[Fact]
 		public void UndockingAPanelLikeACaptionDoubleClickFloatsItAndDockingPutsItBack()
 		{
 			explorer.UndockPanel();

@@ -214,7 +214,7 @@ namespace Janus.Windows.UI.Dock
 				{
 
 					mousePosition = this.strip.PointToClient(Cursor.Position);
-					if (this.strip.PanelFromPoint(mousePosition.X, mousePosition.Y) == this.panel)
+					if (this.strip.GetHost(this.strip.PanelFromPoint(mousePosition.X, mousePosition.Y)) == this.panel)
 						mustHide = false;
 
 				}

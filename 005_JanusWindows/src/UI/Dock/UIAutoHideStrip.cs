@@ -1,5 +1,6 @@
 // The strip along one side of the container that shows a tab for each auto-hide panel docked to that
-// side. Pointing at or clicking a tab slides the panel out in an AutoHideContainer.
+// side, and for each panel of an auto-hide group. Pointing at or clicking a tab slides the panel (or its
+// group, with that panel selected) out in an AutoHideContainer.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -69,11 +70,23 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// The panel slid out of the strip, or null.
+		/// The panel slid out of the strip (of a group, its selected panel), or null.
 		/// </summary>
 		internal UIPanelBase ActivePanel
 		{
-			get { return this._panelForm != null ? this._panelForm.getPanel : null; }
+			get
+			{
+				UIPanelBase panel = this._panelForm != null ? this._panelForm.getPanel : null;
+				return panel is UIPanelGroup ? ((UIPanelGroup)panel).SelectedPanel : panel;
+			}
+		}
+
+		/// <summary>
+		/// The panel or auto-hide group that slides out for the panel of a tab.
+		/// </summary>
+		internal UIPanelBase GetHost(UIPanelBase panel)
+		{
+			return panel == null || this._panels.Contains(panel) ? panel : panel.ParentGroup;
 		}
 
 		internal void SetPanels(ArrayList panels)
@@ -89,13 +102,16 @@ namespace Janus.Windows.UI.Dock
 		/// </summary>
 		internal void Activate(UIPanelBase panel, bool focus)
 		{
-			if (panel == null || !this._panels.Contains(panel) || panel.Closed)
+			UIPanelBase host = GetHost(panel);
+			if (host == null || !this._panels.Contains(host) || panel.Closed)
 				return;
-			if (this._panelForm != null && this._panelForm.getPanel != panel)
+			if (host != panel)
+				((UIPanelGroup)host).SelectedPanel = panel;
+			if (this._panelForm != null && this._panelForm.getPanel != host)
 				RemovePanelForm();
 			if (this._panelForm == null)
 			{
-				this._panelForm = new AutoHideContainer(this, panel);
+				this._panelForm = new AutoHideContainer(this, host);
 				this._panelForm.show(true, focus);
 			}
 			if (focus)
@@ -105,7 +121,7 @@ namespace Janus.Windows.UI.Dock
 
 		internal void Deactivate(UIPanelBase panel)
 		{
-			if (this._panelForm != null && this._panelForm.getPanel == panel)
+			if (this._panelForm != null && this._panelForm.getPanel == GetHost(panel))
 				this._panelForm.hide(true);
 		}
 
@@ -160,15 +176,17 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// The tab of each open panel, laid one after the other along the strip.
+		/// The tab of each open panel, laid one after the other along the strip; a group shows a tab for
+		/// each of its panels.
 		/// </summary>
 		private ArrayList GetTabBounds(Graphics g)
 		{
 			ArrayList tabs = new ArrayList();
 			int position = TabGap;
-			foreach (UIPanelBase panel in this._panels)
+			foreach (UIPanelBase item in this._panels)
+			foreach (UIPanelBase panel in item is UIPanelGroup ? (IEnumerable)((UIPanelGroup)item).Panels : new UIPanelBase[] { item })
 			{
-				if (panel.Closed)
+				if (panel.Closed || item.Closed)
 					continue;
 				int length = GetTabLength(g, panel);
 				Rectangle bounds = this.IsVertical
