@@ -21,7 +21,7 @@ namespace Janus.Windows.UI.Internal
 			bzs = cav == VisualStyle.Standard;
 			Font = cao.Font;
 			bzf = cav == VisualStyle.Standard ? new Size(3, 3) : new Size(2, 2);
-			bzw = new Rectangle(screenPoint, byg != null ? byg.bol.Size : ownerSize);
+			bzw = new Rectangle(screenPoint, byg != null && ownerSize.IsEmpty ? byg.bol.Size : ownerSize);
 
 			// The window is made hidden, so that showing it below maps it: a window made with the popup styles
 			// (which leave out WS_VISIBLE) while the control counts as visible is never shown under Mono.
@@ -69,6 +69,22 @@ namespace Janus.Windows.UI.Internal
 			byd = false;
 			byn = new ControlItemCollection(this);
 			byq = null;
+
+			// A menu dropped from a colour-picker or control-popup command holds that command's control alone,
+			// at the control's own size (a colour picker lays its cells out first).
+			UICommand popupCommand = byg != null ? byg.boo : null;
+			if (popupCommand != null && popupCommand.Control != null && (popupCommand.CommandType == CommandType.ColorPickerCommand || popupCommand.CommandType == CommandType.ControlPopup))
+			{
+				Control control = popupCommand.Control;
+				if (control is Janus.Windows.EditControls.UIColorPicker)
+					((Janus.Windows.EditControls.UIColorPicker) control).UpdateLayout();
+				if (!Controls.Contains(control))
+					Controls.Add(control);
+				control.Location = new Point(bzf.Width, bzf.Height);
+				bye = new Size(control.Width + bzf.Width * 2, control.Height + bzf.Height * 2);
+				bzd = new Rectangle(Point.Empty, bye);
+				return;
+			}
 
 			UIFormatStyle style = new UIFormatStyle(byz.StateStyles.FormatStyle);
 			int imageColumnWidth = 0;
