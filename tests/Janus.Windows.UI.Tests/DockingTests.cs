@@ -167,6 +167,15 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(bottomGroup.Visible);
 			Assert.Same(tasks, bottomGroup.SelectedPanel);
 			Assert.True(tasks.Visible);
+
+			// The pin on the slid-out group's caption (left of its close button) docks the whole group again.
+			Point pin = tasks.PointToScreen(new Point(tasks.Width - 30, 10));
+			UserInput.XDo("mousemove --sync " + pin.X + " " + pin.Y + " click 1");
+			Assert.False(bottomGroup.AutoHide);
+			Assert.Same(form, bottomGroup.Parent);
+			Assert.True(bottomGroup.Visible);
+			Assert.Same(bottomGroup, tasks.Parent);
+			Assert.Null(FindAutoHideStrip(DockStyle.Bottom));
 		}
 
 		[Fact]

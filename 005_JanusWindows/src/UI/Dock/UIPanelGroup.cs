@@ -264,6 +264,12 @@ namespace Janus.Windows.UI.Dock
 
 		internal bool AutoHideActivePanel(UIPanelBase panel)
 		{
+			// A member of an auto-hidden group is hidden with the group: its pin docks the whole group again.
+			if (ShouldBeAnAutoHidePanel && !panel.AutoHide)
+			{
+				DoPanelButtonClick(PanelButtonType.AutoHideButton);
+				return true;
+			}
 			return _layout != null && _layout.ProcessAutoHideButtonClick(panel);
 		}
 
