@@ -202,13 +202,21 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.False(box.IsEmpty);
 			Point screen = grid.PointToScreen(box);
 
+			// What the grid shows right after each click is what a full repaint shows: the child rows, and Beta
+			// below them, where the layout puts them.
 			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+			Bitmap shown = Render(grid);
+			grid.Refresh();
+			Assert.True(SameImage(shown, Render(grid)));
 			Assert.True(grid.GetRow(0).Expanded);
 			Assert.Equal(4, grid.RowCount);
 
 			// Apart from the first click, so that the two make no double click.
 			Thread.Sleep(SystemInformation.DoubleClickTime + 100);
 			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+			shown = Render(grid);
+			grid.Refresh();
+			Assert.True(SameImage(shown, Render(grid)));
 			Assert.False(grid.GetRow(0).Expanded);
 			Assert.Equal(2, grid.RowCount);
 		}

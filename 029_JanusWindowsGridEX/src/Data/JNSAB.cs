@@ -161,6 +161,29 @@ namespace Janus.Windows.GridEX.Data
             rows.Add(row);
         }
 
+        // A row's expand or collapse asks the grid first (ExpandingRow, CollapsingRow) and tells it after; the grid
+        // then lays its rows out again and repaints.
+        protected override bool OnExpandingRow(JanusRow row)
+        {
+            return this.grid.j(row);
+        }
+
+        protected override bool OnCollapsingRow(JanusRow row)
+        {
+            return this.grid.k(row);
+        }
+
+        protected override void OnRowExpanded(JanusRow row)
+        {
+            this.grid.l(row);
+        }
+
+        protected override void OnRowCollapsed(JanusRow row)
+        {
+            this.grid.m(row);
+            this.grid.n();
+        }
+
         protected override JanusTableBase CreateJanusTable()
         {
             return new GridEXTable();
