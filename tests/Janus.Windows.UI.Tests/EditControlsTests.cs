@@ -117,14 +117,28 @@ namespace Janus.Windows.UI.Tests
 			Point bar = combo.PointToScreen(new Point(combo.Width - 9, combo.Height + 2));
 			Point row = combo.PointToScreen(new Point(20, combo.Height + 8));
 			int arrow = SystemInformation.VerticalScrollBarArrowHeight;
-			string open = "mousemove --sync " + drop.X + " " + drop.Y + " click 1 sleep 0.3 ";
-			string pickTopRow = " sleep 0.3 mousemove --sync " + row.X + " " + row.Y + " click 1";
+			// X hands a press to the window under the pointer at that moment: each step waits for the list.
+			Action open = delegate
+			{
+				XDo("mousemove --sync " + drop.X + " " + drop.Y + " click 1");
+				for (int i = 0; i < 30 && !combo.DroppedDown; i++) Pump();
+				Pump();
+			};
+			Action pickTopRow = delegate
+			{
+				XDo("mousemove --sync " + row.X + " " + row.Y + " click 1");
+				for (int i = 0; i < 30 && combo.DroppedDown; i++) Pump();
+			};
 
 			// The thumb, dragged from the top of the track far below the list, stops at the last page.
-			XDo(open + "mousemove --sync " + bar.X + " " + (bar.Y + arrow + 4) + " mousedown 1 sleep 0.2 mousemove_relative --sync 0 100 sleep 0.2 mousemove_relative --sync 0 200 sleep 0.2 mouseup 1" + pickTopRow);
+			open();
+			XDo("mousemove --sync " + bar.X + " " + (bar.Y + arrow + 4) + " mousedown 1 sleep 0.2 mousemove_relative --sync 0 100 sleep 0.2 mousemove_relative --sync 0 200 sleep 0.2 mouseup 1");
+			pickTopRow();
 			Assert.Equal(32, combo.SelectedIndex);
 
-			XDo(open + "mousemove --sync " + bar.X + " " + (bar.Y + arrow / 2) + " click 1" + pickTopRow);
+			open();
+			XDo("mousemove --sync " + bar.X + " " + (bar.Y + arrow / 2) + " click 1");
+			pickTopRow();
 			Assert.Equal(31, combo.SelectedIndex);
 		}
 
@@ -176,7 +190,11 @@ namespace Janus.Windows.UI.Tests
 			// The drop-down button at the right end opens the list below the picker; the second family is
 			// one row into it.
 			Point button = picker.PointToScreen(new Point(picker.Width - 8, picker.Height / 2));
-			XDo("mousemove " + button.X + " " + button.Y + " click 1 sleep 0.3 mousemove " + (button.X - 60) + " " + (button.Y + 40) + " click 1");
+			XDo("mousemove --sync " + button.X + " " + button.Y + " click 1");
+			for (int i = 0; i < 30 && !picker.DroppedDown; i++) Pump();
+			Pump();
+			XDo("mousemove --sync " + (button.X - 60) + " " + (button.Y + 40) + " click 1");
+			for (int i = 0; i < 30 && picker.DroppedDown; i++) Pump();
 
 			Assert.Equal(families[1].Name, ((FontFamily)picker.SelectedValue).Name);
 			Assert.Equal(1, changes);
