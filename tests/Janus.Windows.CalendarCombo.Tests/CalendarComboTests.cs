@@ -133,8 +133,8 @@ namespace Janus.Windows.CalendarCombo.Tests
 		private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XKeyEvent e);
 
 		// Presses and releases the keys (X key names) on the form's window, which gets the keyboard focus, while the
-		// application's message loop runs: the keys come in as typed.
-		private static void TypeKeys(Form form, params string[] keys)
+		// application's message loop runs until done (up to 5 s): the keys come in as typed.
+		private static void TypeKeys(Form form, Func<bool> done, params string[] keys)
 		{
 			IntPtr display = XOpenDisplay(IntPtr.Zero);
 			XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
@@ -154,8 +154,13 @@ namespace Janus.Windows.CalendarCombo.Tests
 
 			ApplicationContext context = new ApplicationContext();
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 300;
-			timer.Tick += delegate { context.ExitThread(); };
+			DateTime end = DateTime.Now.AddSeconds(5);
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				if (done() || DateTime.Now > end)
+					context.ExitThread();
+			};
 			timer.Start();
 			Application.Run(context);
 			timer.Dispose();
@@ -258,13 +263,13 @@ namespace Janus.Windows.CalendarCombo.Tests
 			Click(calendar, calendar.Width - 1, calendar.Height / 2);
 			Assert.True(combo.DroppedDown);
 
-			TypeKeys(form, "Right", "Down", "Return");
+			TypeKeys(form, () => !combo.DroppedDown, "Right", "Down", "Return");
 			Assert.Equal(1, closeUps);
 			Assert.False(combo.DroppedDown);
 			Assert.Equal(new DateTime(2024, 3, 23, 10, 30, 0), combo.Value);
 
 			combo.DroppedDown = true;
-			TypeKeys(form, "Right", "Escape");
+			TypeKeys(form, () => !combo.DroppedDown, "Right", "Escape");
 			Assert.False(combo.DroppedDown);
 			Assert.Equal(new DateTime(2024, 3, 23, 10, 30, 0), combo.Value);
 		}

@@ -13,14 +13,15 @@ namespace Janus.Windows.Ribbon.Tests
 {
 	public class RibbonMoreTests
 	{
-		// Runs the steps on the dialog that open shows, once it is up (the dialog runs its own message loop).
-		private static void OnDialog(Action open, Action<Form> steps)
+		// Runs the steps on the dialog that open shows over the given one, once it is up (the dialog runs its own
+		// message loop).
+		private static void OnDialog(Action open, Action<Form> steps, Form over = null)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 200;
 			timer.Tick += delegate
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f != over);
 				if (dialog == null)
 					return;
 				timer.Stop();
@@ -67,7 +68,7 @@ namespace Janus.Windows.Ribbon.Tests
 					Click(tools, tools.Items[0].Bounds);
 					Button ok = (Button)Find(dialog, c => c.Text == "OK");
 					Point at = ok.PointToScreen(new Point(40, 12));
-					XDo("mousemove --sync " + at.X + " " + at.Y + " click 1 sleep 1 key Return");
+					OnDialog(delegate { XDo("mousemove --sync " + at.X + " " + at.Y + " click 1"); }, delegate(Form box) { Click(box, Find(box, c => c.Text == "Yes").Bounds); }, dialog);
 				});
 				Assert.Equal(DialogResult.OK, result);
 				Assert.Equal(2, ribbon.Tabs.Count);

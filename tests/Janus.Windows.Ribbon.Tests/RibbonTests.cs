@@ -85,7 +85,7 @@ namespace Janus.Windows.Ribbon.Tests
 				// The drop-down opens below its button (its menu runs its own message loop); a click on its
 				// entry closes it and runs the entry.
 				Point drop = ribbon.PointToScreen(new Point(layout.Bounds.X + 10, layout.Bounds.Y + 10));
-				XDo("mousemove --sync " + drop.X + " " + drop.Y + " click 1 sleep 1 mousemove --sync " + (drop.X + 20) + " " + (ribbon.PointToScreen(Point.Empty).Y + layout.Bounds.Bottom + 12) + " click 1");
+				InMenu("mousemove --sync " + (drop.X + 20) + " " + (ribbon.PointToScreen(Point.Empty).Y + layout.Bounds.Bottom + 12) + " click 1", delegate { XDo("mousemove --sync " + drop.X + " " + drop.Y + " click 1"); });
 				Click(ribbon, home.Bounds);
 				Click(ribbon, paste.Bounds);
 				// The gallery shows its items in the group; a click on one runs it.
@@ -130,10 +130,9 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.False(saveAt.IsEmpty);
 				Click(ribbon, saveAt);
 
-				// A right click on Cut opens the customise menu at the pointer (the menu runs its own message
-				// loop while it is open); its first entry adds Cut.
+				// A right click on Cut opens the customise menu at the pointer; its first entry adds Cut.
 				Point p = ribbon.PointToScreen(new Point(cut.Bounds.X + 8, cut.Bounds.Y + 8));
-				XDo("mousemove --sync " + p.X + " " + p.Y + " click 3 sleep 1 mousemove --sync " + (p.X + 40) + " " + (p.Y + 12) + " click 1");
+				InMenu("mousemove --sync " + (p.X + 40) + " " + (p.Y + 12) + " click 1", delegate { XDo("mousemove --sync " + p.X + " " + p.Y + " click 3"); });
 				Assert.True(ribbon.QuickAccessCommands.Contains(cut));
 
 				Rectangle tab = home.Bounds;
@@ -220,13 +219,12 @@ namespace Janus.Windows.Ribbon.Tests
 				menu.Commands.Add(new ButtonCommand("copy", "Copy"));
 				menu.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("menu " + e.Command.Key); };
 				Point at = form.PointToScreen(new Point(100, 100));
-				// The menu runs its own message loop while it is open: the click on its entry comes from the
-				// same xdotool run, a second later.
-				Timer show = new Timer();
-				show.Interval = 100;
-				show.Tick += delegate { show.Stop(); menu.Show(at); };
-				show.Start();
-				XDo("sleep 1 mousemove --sync " + (at.X + 30) + " " + (at.Y + 12) + " click 1");
+				// The menu is shown from the form's message queue, whose timers tick.
+				InMenu("mousemove --sync " + (at.X + 30) + " " + (at.Y + 12) + " click 1", delegate
+				{
+					form.BeginInvoke((MethodInvoker)delegate { menu.Show(at); });
+					Pump();
+				});
 				Assert.Equal(new[] { "bar zoom", "menu copy" }, events);
 			}
 		}
@@ -291,7 +289,7 @@ namespace Janus.Windows.Ribbon.Tests
 				Rectangle button = ApplicationButton(ribbon);
 				Point at = ribbon.PointToScreen(new Point(button.X + button.Width / 2, button.Y + button.Height / 2));
 				Point entry = ribbon.PointToScreen(new Point(button.X + 40, button.Bottom + 32));
-				XDo("mousemove --sync " + at.X + " " + at.Y + " click 1 sleep 1 mousemove --sync " + entry.X + " " + entry.Y + " click 1");
+				InMenu("mousemove --sync " + entry.X + " " + entry.Y + " click 1", delegate { XDo("mousemove --sync " + at.X + " " + at.Y + " click 1"); });
 
 				ribbon.ControlBoxMode = ControlBoxMode.BackstageMenu;
 				foreach (string text in new[] { "Info", "Print" })
@@ -327,8 +325,9 @@ namespace Janus.Windows.Ribbon.Tests
 				form.Show();
 				Pump();
 				List<string> opened = new List<string>();
-				// While a dialog is up a timer notes it and closes it as a user does: a click on its cancel button,
-				// or its close key.
+				// While a dialog is up a timer notes it and closes it as a user does, once: a click on its cancel
+				// button, or its close key.
+				Form closing = null;
 				Timer closer = new Timer();
 				closer.Interval = 500;
 				closer.Tick += delegate
@@ -337,8 +336,9 @@ namespace Janus.Windows.Ribbon.Tests
 					foreach (Form f in Application.OpenForms)
 						if (f.Modal)
 							top = f;
-					if (top != null && top != form && top.Modal)
+					if (top != null && top != form && top.Modal && top != closing)
 					{
+						closing = top;
 						opened.Add(top.GetType().Name);
 						Control cancel = (top.CancelButton ?? top.AcceptButton) as Control;
 						string input = "key Escape";
@@ -442,6 +442,8 @@ namespace Janus.Windows.Ribbon.Tests
 				Rectangle at = cut.Bounds;
 				Point p = ribbon.PointToScreen(new Point(at.X + at.Width / 2, at.Y + at.Height / 2));
 				XDo("mousemove --sync " + p.X + " " + (p.Y - 2) + " sleep 0.2 mousemove --sync " + p.X + " " + p.Y + " sleep 1.5");
+				for (int i = 0; i < 20 && !events.Contains("supertip"); i++)
+					Pump();
 				Assert.Equal(new[] { "tab Format", "tab View", "tab Home", "supertip" }, events);
 			}
 		}

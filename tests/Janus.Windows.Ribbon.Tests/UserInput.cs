@@ -23,6 +23,31 @@ namespace Janus.Windows.Ribbon.Tests
 			Pump();
 		}
 
+		// Gives the input in a menu once it is up. The menu runs its own message loop (JNSO.DoPopMenu) from the
+		// moment its window shows until it closes (open() returns then): a timer that ticks inside that loop gives
+		// the input (or after 10 s).
+		internal static void InMenu(string arguments, System.Action open)
+		{
+			Process input = null;
+			int ticks = 0;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				if (input == null && (++ticks > 200 || new StackTrace().ToString().Contains("DoPopMenu")))
+				{
+					timer.Stop();
+					input = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false });
+				}
+			};
+			timer.Start();
+			open();
+			timer.Dispose();
+			while (input != null && !input.HasExited)
+				Application.DoEvents();
+			Pump();
+		}
+
 		internal static void Pump()
 		{
 			for (int i = 0; i < 20; i++)
