@@ -171,7 +171,7 @@ namespace Janus.Windows.Ribbon
                     }
                      this.Control.Bounds = boundsTextBox;
                     this.AdjustControl(this.Control);
-                    this.Control.Visible = Control.Visible;                      
+                    this.Control.Visible = this.Command.Visible;
                 }
                 this.ml = new Rectangle(left, top, width, itemHeight);
             }

@@ -57,7 +57,8 @@ namespace Janus.Windows.Ribbon.Tests
 			align.Commands.Add(left);
 			align.Commands.Add(new ButtonCommand("right", "Right"));
 			more.Commands.Add(align);
-			more.Commands.Add(new TextBoxCommand("find", "Find"));
+			TextBoxCommand find = new TextBoxCommand("find", "Find");
+			more.Commands.Add(find);
 			more.Commands.Add(new ComboBoxCommand("size", "Size"));
 			ContainerControlCommand host = new ContainerControlCommand("host", "Host");
 			host.Control = new TextBox();
@@ -82,6 +83,10 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Same(view, ribbon.SelectedTab);
 				Click(ribbon, zoom.Bounds);
 				Click(ribbon, left.Bounds);
+				// The text box shows in the group beside its caption and takes what is typed.
+				Click(ribbon, find.Control.Bounds);
+				XDo("type abc");
+				Assert.Equal("abc", find.Control.Text);
 				// The drop-down opens below its button (its menu runs its own message loop); a click on its
 				// entry closes it and runs the entry.
 				Point drop = ribbon.PointToScreen(new Point(layout.Bounds.X + 10, layout.Bounds.Y + 10));
