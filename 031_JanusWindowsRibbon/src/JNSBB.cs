@@ -47,7 +47,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.DDCommand != null && this.DDCommand.Shortcut != Shortcut.None)
+                if (this.ButtonCommand != null && this.ButtonCommand.Shortcut != Shortcut.None)
                 {
                     if (Owner != null)
                     {
@@ -258,16 +258,16 @@ namespace Janus.Windows.Ribbon
 
             textRenderer.LineAlignment = StringAlignment.Center;
             textRenderer.Alignment = StringAlignment.Near;
-            textRenderer.DrawText(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
+            textRenderer.DrawText(g, ButtonCommand.Text, mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
             if (ShowShortcut)
             {
                 textRenderer.Alignment = StringAlignment.Far;
-                textRenderer.DrawText(g, JNSDJ.ShortcutToText(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
+                textRenderer.DrawText(g, JNSDJ.ShortcutToText(ButtonCommand.Shortcut), mm, ButtonCommand.ForegroundStyle, Owner.Font, foreColor, colorScheme.en, Command.IsEnabled);
                 textRenderer.Alignment = StringAlignment.Near;
             }
-            if (DDCommand != null)
+            if (ButtonCommand != null)
             {
-                if (DDCommand.Checked)
+                if (ButtonCommand.Checked)
                 {
                     Rectangle infIma = c;
                     infIma.Inflate(2, 2);
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             if (mv)
-                JNSDJ.CommandButtonDrawImage(g, DDCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.CommandButtonDrawImage(g, ButtonCommand, Owner.GetLargeImageList(this.Command), Owner.GetImageList(this.Command), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
         

@@ -4,7 +4,10 @@
  * (System.Windows.Forms.XplatUI.GrabInfo and UngrabWindow, reached through Mono's embedding functions as UI.c
  * reaches Application.DoEvents), so that a menu opened from a mouse handler gets the clicks that follow; there is
  * no window to focus, IsChild answers no so that the menu walks the controls' parents itself, and AnimateWindow
- * leaves the window to the Hide or Dispose that follows it, without animation. */
+ * leaves the window to the Hide or Dispose that follows it, without animation. Mono paints only the windows it has
+ * shown itself: the Ribbon's .dll.config sends its ShowWindow to RibbonShowWindow, which shows or hides its menus,
+ * key tips and backstage through Mono's toolkit (XplatUI.SetVisible, without activation), and any other window as
+ * win32.c's ShowWindow does. */
 #include <dlfcn.h>
 
 typedef void *HANDLE;
@@ -50,3 +53,33 @@ HANDLE SetFocus(HANDLE hwnd) { return 0; }
 int IsChild(HANDLE parent, HANDLE hwnd) { return 0; }
 
 int AnimateWindow(HANDLE hwnd, unsigned time, unsigned flags) { return 0; }
+
+int ShowWindow(HANDLE hwnd, int cmd);
+
+int RibbonShowWindow(HANDLE hwnd, int cmd)
+{
+	static void *set_visible;
+	static void *(*invoke)(void *, void *, void **, void **);
+	void *exception = 0;
+	unsigned char visible = cmd != 0, activate = 0;
+	void *args[3];
+	if (!set_visible) {
+		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+		invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+		if (image_loaded && class_from_name && method_from_name && invoke) {
+			void *image = image_loaded("System.Windows.Forms");
+			void *xplatui = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : 0;
+			if (xplatui)
+				set_visible = method_from_name(xplatui, "SetVisible", 3);
+		}
+	}
+	if (!set_visible)
+		return ShowWindow(hwnd, cmd);
+	args[0] = &hwnd;
+	args[1] = &visible;
+	args[2] = &activate;
+	invoke(set_visible, 0, args, &exception);
+	return exception ? ShowWindow(hwnd, cmd) : 0;
+}

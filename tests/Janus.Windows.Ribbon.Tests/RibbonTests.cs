@@ -224,12 +224,27 @@ namespace Janus.Windows.Ribbon.Tests
 				menu.Commands.Add(new ButtonCommand("copy", "Copy"));
 				menu.CommandClick += delegate(object sender, CommandEventArgs e) { events.Add("menu " + e.Command.Key); };
 				Point at = form.PointToScreen(new Point(100, 100));
-				// The menu is shown from the form's message queue, whose timers tick.
+				// The menu is shown from the form's message queue, whose timers tick; it paints its entry's text.
+				int colours = 0;
 				InMenu("mousemove --sync " + (at.X + 30) + " " + (at.Y + 12) + " click 1", delegate
 				{
 					form.BeginInvoke((MethodInvoker)delegate { menu.Show(at); });
 					Pump();
+				}, delegate
+				{
+					Pump();
+					using (Bitmap shot = new Bitmap(40, 14))
+					{
+						using (Graphics g = Graphics.FromImage(shot))
+							g.CopyFromScreen(at.X + 4, at.Y + 4, 0, 0, shot.Size);
+						HashSet<int> seen = new HashSet<int>();
+						for (int x = 0; x < shot.Width; x++)
+							for (int y = 0; y < shot.Height; y++)
+								seen.Add(shot.GetPixel(x, y).ToArgb());
+						colours = seen.Count;
+					}
 				});
+				Assert.True(colours > 4, colours + " colours");
 				Assert.Equal(new[] { "bar zoom", "menu copy" }, events);
 			}
 		}

@@ -25,8 +25,8 @@ namespace Janus.Windows.Ribbon.Tests
 
 		// Gives the input in a menu once it is up. The menu runs its own message loop (JNSO.DoPopMenu) from the
 		// moment its window shows until it closes (open() returns then): a timer that ticks inside that loop gives
-		// the input (or after 10 s).
-		internal static void InMenu(string arguments, System.Action open)
+		// the input (or after 10 s), after shown() if given.
+		internal static void InMenu(string arguments, System.Action open, System.Action shown = null)
 		{
 			Process input = null;
 			int ticks = 0;
@@ -37,6 +37,8 @@ namespace Janus.Windows.Ribbon.Tests
 				if (input == null && (++ticks > 200 || new StackTrace().ToString().Contains("DoPopMenu")))
 				{
 					timer.Stop();
+					if (shown != null)
+						shown();
 					input = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false });
 				}
 			};
