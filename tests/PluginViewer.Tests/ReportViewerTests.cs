@@ -119,14 +119,21 @@ namespace PluginViewer.Tests
 			Assert.Contains("2100,00", text);
 		}
 
-		// The jobs the printers' queue has seen (CI installs a PDF printer).
+		// The id of the last job the printers' queue has seen (CI installs a PDF printer); ids grow by one a job, while
+		// the count of jobs kept stops growing at the server's MaxJobs.
 		private static int PrintJobs()
 		{
 			using (System.Diagnostics.Process lpstat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("lpstat", "-W all -o") { RedirectStandardOutput = true, UseShellExecute = false }))
 			{
 				string jobs = lpstat.StandardOutput.ReadToEnd();
 				lpstat.WaitForExit();
-				return jobs.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+				int last = 0;
+				foreach (string job in jobs.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string id = job.Split(' ')[0];
+					last = Math.Max(last, int.Parse(id.Substring(id.LastIndexOf('-') + 1)));
+				}
+				return last;
 			}
 		}
 
