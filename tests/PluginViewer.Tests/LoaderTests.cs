@@ -86,7 +86,7 @@ namespace PluginViewer.Tests
 		}
 
 		[Fact]
-		public void CardRemittancesOfOneContractDateAndCurrencyAreMerged()
+		public void CardRemittancesOfOneContractDateAndCurrencyAreMerged_ZeroCommissionIncluded()
 		{
 			BkECFonbFile file = LoadCfonb("cfonb240.dcm.xml", "240", Sample("cartes.cfonb240"));
 
@@ -96,7 +96,8 @@ namespace PluginViewer.Tests
 			Assert.Equal(3, first.Body.Count);
 			Assert.Equal("D", first.Body[1].Champ7);
 			Assert.Equal(new[] { "EUR", "05/12/23", "13000,00", "195,00", "12805,00" }, Enumerable.Range(1, 5).Select(i => first.Footer[0].GetRawField(i - 1)));
-			Assert.Equal("USD", file.Blocks[1].Footer[0].Champ1);
+			// a card sale without commission (all zeros) reads as 0
+			Assert.Equal(new[] { "USD", "06/12/23", "1500,00", "0,00", "1500,00" }, Enumerable.Range(1, 5).Select(i => file.Blocks[1].Footer[0].GetRawField(i - 1)));
 		}
 
 		[Fact]

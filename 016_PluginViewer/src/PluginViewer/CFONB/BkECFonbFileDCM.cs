@@ -191,7 +191,7 @@ namespace PluginViewer.CFONB
         int _convertToInt(string s)
         {
             int i = 0;
-            while (i < s.Length && (s[i] == '0' || s[i] == ' '))
+            while (i < s.Length - 1 && (s[i] == '0' || s[i] == ' '))
             {
                 i++;
             }
@@ -202,7 +202,7 @@ namespace PluginViewer.CFONB
         decimal _convertToDecimal(string s)
         {
             int i = 0;
-            while (i < s.Length && (s[i] == '0' || s[i] == ' '))
+            while (i < s.Length - 1 && (s[i] == '0' || s[i] == ' '))
             {
                 i++;
             }
