@@ -73,6 +73,8 @@ namespace Gallanex.Web.Toolkit.Tests
 		private string Request(string page, string body, out Uri at)
 		{
 			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(_root + page);
+			// the first request of a page compiles it, which takes long on a loaded machine
+			request.Timeout = 300000;
 			if (body != null)
 			{
 				request.Method = "POST";
