@@ -107,6 +107,25 @@ namespace Janus.Windows.Schedule.Tests
 			}
 		}
 
+		// Takes the messages until the condition holds, for at most ten seconds (a loaded machine handles
+		// input late).
+		private static void Until(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		// The text in the open in-place editor, or null when none is open.
+		private static string EditorText(Schedule schedule)
+		{
+			object editor = Field(schedule, "textEditor");
+			return editor == null ? null : ((TextBox)editor.GetType().GetField("textBox").GetValue(editor)).Text;
+		}
+
 		public void Dispose()
 		{
 			if (form != null)
@@ -232,10 +251,12 @@ namespace Janus.Windows.Schedule.Tests
 			Point p = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
-			Wait(800);
+			Until(() => EditorText(schedule) != null);
 			Assert.True(schedule.SelectedAppointments.Contains(nine));
 			XDo("key ctrl+a type Standup");
+			Until(() => EditorText(schedule) == "Standup");
 			XClickSlot(schedule, 14);
+			Until(() => EditorText(schedule) == null);
 			Assert.Equal("Standup", nine.Text);
 		}
 
@@ -284,21 +305,21 @@ namespace Janus.Windows.Schedule.Tests
 			};
 			schedule.Refresh();
 			Pump();
-			ClickAndWait(schedule, nine);
+			ClickAndWait(schedule, nine, () => asked != null);
 			Assert.Same(nine, asked);
 			foreach (Control child in schedule.Controls)
 				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
 		}
 
-		// Clicks the appointment and waits as long as its in-place editor takes to open.
-		private static void ClickAndWait(Schedule schedule, ScheduleAppointment appointment)
+		// Clicks the appointment and waits until its in-place editor opens (or the condition holds).
+		private static void ClickAndWait(Schedule schedule, ScheduleAppointment appointment, Func<bool> opened = null)
 		{
 			Rectangle bounds = DrawnBounds(schedule, appointment);
 			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
 			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
 			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
 			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Wait(800);
+			Until(opened ?? (() => EditorText(schedule) != null));
 		}
 
 		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
@@ -365,9 +386,11 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 10);
 			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
 			// The added appointment is editing until its edit ends.
 			Assert.True(schedule.Appointments[0].IsEditing);
 			XClickSlot(schedule, 12);
+			Until(() => EditorText(schedule) == null);
 			Assert.False(schedule.Appointments[0].IsEditing);
 			Assert.True(asked);
 			Assert.NotNull(added);
@@ -521,6 +544,7 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
 				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			Until(() => nine.StartTime != Day.AddHours(9));
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
@@ -542,6 +566,7 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
 				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			Until(() => nine.EndTime != Day.AddHours(10));
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
 		}
@@ -739,7 +764,9 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 14);
 			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
 			XClickSlot(schedule, 16);
+			Until(() => EditorText(schedule) == null);
 			Assert.Equal(3, table.Rows.Count);
 			Assert.Equal(Day.AddHours(14), table.Rows[2]["Start"]);
 			Assert.Equal("Lunch", table.Rows[2]["Subject"]);
@@ -860,11 +887,15 @@ namespace Janus.Windows.Schedule.Tests
 				}
 				if (dialog == null)
 					return;
+				CheckBox friday = (CheckBox)dialog.GetType().GetField("chcFriday", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 				if (step == 0)
 					XClick(dialog, "chcFriday");
+				// OK once the click on Friday has been taken (a loaded machine takes it late)
+				else if (step == 1 && !friday.Checked)
+					return;
 				else if (step == 1)
 					XClick(dialog, "btnOk");
-				else if (step > 6)
+				else if (step > 20)
 					dialog.Close();
 				step++;
 			};
@@ -1038,7 +1069,7 @@ namespace Janus.Windows.Schedule.Tests
 			Type dialogType = typeof(Schedule).Assembly.GetType("Janus.Windows.Schedule.Design.JNSN");
 			Form dialog = (Form)Activator.CreateInstance(dialogType, true);
 			object shown = null;
-			int step = 0;
+			int step = 0, waited = 0;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 500;
 			timer.Tick += delegate
@@ -1046,6 +1077,13 @@ namespace Janus.Windows.Schedule.Tests
 				if (!dialog.Visible)
 					return;
 				TabControl tabs = FindControl<TabControl>(dialog);
+				// Each click waits for the previous one to be taken (a loaded machine takes it late).
+				if (tabs == null || (step == 1 && tabs.SelectedIndex != 1) || (step == 2 && schedule.Layouts.Count == 0)
+					|| (step == 3 && schedule.CurrentLayout == null))
+				{
+					if (++waited < 40)
+						return;
+				}
 				if (step == 0)
 				{
 					PropertyGrid grid = FindControl<PropertyGrid>(dialog);
@@ -1068,7 +1106,7 @@ namespace Janus.Windows.Schedule.Tests
 				{
 					XClick(dialog, "Button2");
 				}
-				else if (step > 7)
+				else if (step > 7 && dialog.Visible)
 				{
 					dialog.Close();
 				}

@@ -167,6 +167,30 @@ namespace Janus.Windows.TimeLine.Tests
 
 		private static bool inModal;
 
+		// Takes the messages until the condition holds, for at most ten seconds (a loaded machine handles
+		// input late).
+		private static void Until(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		// Whether the in-place editor's text box has the focus.
+		private static bool EditorFocused(TimeLine timeLine)
+		{
+			foreach (Control child in timeLine.Controls)
+			{
+				FieldInfo box = child.GetType().GetField("textBox", BindingFlags.Instance | BindingFlags.NonPublic);
+				if (box != null && ((Control)box.GetValue(child)).Focused)
+					return true;
+			}
+			return false;
+		}
+
 		private static void XDoAsync(string arguments)
 		{
 			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
@@ -319,21 +343,16 @@ namespace Janus.Windows.TimeLine.Tests
 				() => selectedByCtrlClick = timeLine.SelectedItems.Count,
 				() => XClick(timeLine, Center(planning)),
 				() => XDo("key F2"),
+				() => Until(() => EditorFocused(timeLine)),
 				() => XDo("key ctrl+a"),
 				() => XDo("type Kickoff"),
 				() => XDo("key Return"),
+				() => Until(() => !EditorFocused(timeLine)),
 				// A drag from the middle of the bar moves the item by one day (84 pixels).
 				// The drag runs in the control's own drag loop, so xdotool gives the whole gesture at once.
 				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
 					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { });
+				() => Until(() => build.StartTime != start));
 			Assert.Equal(1, selectedByClick);
 			Assert.Equal(2, selectedByCtrlClick);
 			Assert.Equal("Kickoff", planning.Text);
@@ -555,13 +574,19 @@ namespace Janus.Windows.TimeLine.Tests
 				() => XDo("windowfocus " + form.Handle.ToInt64()),
 				// A click on the upper tier opens the drop-down calendar at the click.
 				() => XClick(timeLine, new Point(40, 8)),
+				() => Until(() => timeLine.DropDownCalendar.Visible && Near(timeLine.DropDownCalendar.PointToScreen(Point.Empty), click)),
 				() => { dropped = timeLine.DropDownCalendar.Visible; shown = timeLine.DropDownCalendar.PointToScreen(Point.Empty); },
 				() => XClick(timeLine.DropDownCalendar, DayCell(timeLine.DropDownCalendar, target)),
-				() => { });
+				() => Until(() => !timeLine.DropDownCalendar.Visible));
 			Assert.True(dropped);
-			Assert.True(Math.Abs(shown.X - click.X) <= 3 && Math.Abs(shown.Y - click.Y) <= 3, "the calendar shows at " + shown + ", the click was at " + click);
+			Assert.True(Near(shown, click), "the calendar shows at " + shown + ", the click was at " + click);
 			Assert.False(timeLine.DropDownCalendar.Visible);
 			Assert.Equal(target, timeLine.FirstDate.Date);
+		}
+
+		private static bool Near(Point a, Point b)
+		{
+			return Math.Abs(a.X - b.X) <= 3 && Math.Abs(a.Y - b.Y) <= 3;
 		}
 
 		// The centre of a day's cell in the calendar's month grid.
