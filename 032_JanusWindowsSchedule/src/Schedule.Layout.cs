@@ -439,7 +439,8 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// A moved appointment of the schedule starts at the slot it is dropped on (in a month or
 		/// week cell, on that day at its time of day), keeps its duration and is laid out there.
-		/// A resized one starts at that slot, or ends with it, and keeps its other end.
+		/// A resized one starts at that slot, or ends with it, and keeps its other end. Dropped in an
+		/// owner's column, a moved appointment takes that owner.
 		/// </summary>
 		protected override void OnDragDrop(DragEventArgs e)
 		{
@@ -451,6 +452,7 @@ namespace Janus.Windows.Schedule
 				Point point = this.PointToClient(new Point(e.X, e.Y));
 				DateTime start = DateTime.MinValue;
 				DateTime end = DateTime.MinValue;
+				ScheduleAppointmentOwner owner = null;
 				foreach (ScheduleDay day in this.helper3)
 				{
 					if (this.previousView == ScheduleView.DayView || this.previousView == ScheduleView.WorkWeek)
@@ -461,6 +463,7 @@ namespace Janus.Windows.Schedule
 							{
 								start = slot.GetIntervalStartTime();
 								end = start.AddMinutes(this.MinuteInterval);
+								owner = day.Owner;
 							}
 						}
 					}
@@ -476,12 +479,15 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 				// The drag ends with the drop, so the changed appointment is written to its bound row.
-				if (this.dragType == DragType.Move && start != this.lt.StartTime)
+				bool ownerChanged = owner != null && !object.Equals(owner.Value, this.lt.Owner);
+				if (this.dragType == DragType.Move && (start != this.lt.StartTime || ownerChanged))
 				{
 					this.gz = false;
 					TimeSpan duration = this.lt.Duration;
 					this.lt.StartTime = start;
 					this.lt.Duration = duration;
+					if (ownerChanged)
+						this.lt.Owner = owner.Value;
 				}
 				else if (this.dragType == DragType.ResizeLeft && start < this.lt.EndTime && start != this.lt.StartTime)
 				{

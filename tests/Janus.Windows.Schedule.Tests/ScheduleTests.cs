@@ -368,6 +368,13 @@ namespace Janus.Windows.Schedule.Tests
 			return Rectangle.Empty;
 		}
 
+		// A drag through the X server from one screen point to another, in the steps a user's hand takes.
+		private static void XDrag(Point from, Point to)
+		{
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+		}
+
 		private static void XClickSlot(Schedule schedule, int hour)
 		{
 			Rectangle slot = SlotBounds(schedule, hour);
@@ -542,8 +549,7 @@ namespace Janus.Windows.Schedule.Tests
 			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height / 2));
 			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height / 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
-				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			XDrag(from, to);
 			Until(() => nine.StartTime != Day.AddHours(9));
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
@@ -564,8 +570,7 @@ namespace Janus.Windows.Schedule.Tests
 			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2));
 			Point to = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
-				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			XDrag(from, to);
 			Until(() => nine.EndTime != Day.AddHours(10));
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
@@ -720,6 +725,13 @@ namespace Janus.Windows.Schedule.Tests
 			Rectangle bobBounds = DrawnBounds(schedule, bob);
 			Assert.True(columns["anne"].Contains(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top), anneBounds + " in " + columns["anne"]);
 			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
+			// Dragged into Bob's column at the same time, Anne's appointment becomes Bob's.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top + 5)),
+				schedule.PointToScreen(new Point(columns["bob"].Left + columns["bob"].Width / 2, anneBounds.Top + 5)));
+			Until(() => "bob".Equals(anne.Owner));
+			Assert.Equal("bob", anne.Owner);
+			Assert.Equal(Day.AddHours(9), anne.StartTime);
 		}
 
 		[Fact]
