@@ -585,11 +585,17 @@ namespace Janus.Windows.Schedule
 			return !e.Cancel;
 		}
 
+		// How far after the dragged appointment's start the slot it was taken by begins: the dropped
+		// appointment starts as far before the slot it is let go over.
+		private TimeSpan grabOffset;
+
 		/// <summary>
 		/// Starts dragging an appointment, grabbed at a time of day at a point of the screen.
 		/// </summary>
 		internal void a(ScheduleAppointment appointment, DateTime grabbedTime, Point screenPoint)
 		{
+			AppointmentView grabbed = this.SlotAt(this.PointToClient(screenPoint));
+			this.grabOffset = grabbed != null ? grabbed.GetIntervalStartTime() - appointment.StartTime : TimeSpan.Zero;
 			ScheduleUtility.SetAllowDrop(this, true);
 			this.lw = new ON(appointment, appointment.Text);
 			try

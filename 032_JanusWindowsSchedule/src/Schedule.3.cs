@@ -166,9 +166,9 @@ namespace Janus.Windows.Schedule
           Rectangle rectangle = new Rectangle(num4, num5, num10, this.lj);
           cell.Header = new StorageInfo(val, rectangle);
         }
-        // Dates before pa or after oz are flagged false through f, and dates inside that range are
-        // flagged true.
-        if (val < this.pa || val > this.oz)
+        // Dates before MinDate or after MaxDate are flagged false through f, and dates inside that
+        // range are flagged true.
+        if (val < this.minDate || val > this.maxDate)
         {
           cell.InRange = false;
         }
@@ -634,7 +634,7 @@ namespace Janus.Windows.Schedule
         {
           num3 += num11;
         }
-        if (current < this.pa || current > this.oz)
+        if (current < this.minDate || current > this.maxDate)
         {
           cell.InRange = false;
         }

@@ -155,12 +155,12 @@ namespace Janus.Windows.Schedule
 				areDatesAdded = true;
 			}
 			
-			// Dates before pa's date or after oz are dropped. The i-- after RemoveAt keeps the
+			// Dates before MinDate's date or after MaxDate are dropped. The i-- after RemoveAt keeps the
 			// loop from skipping the element that slides into the freed index.
 			for(int i=0;i<this.dates.Count;i++)
 			{
 				DateTime day = (DateTime)this.dates[i];
-				if (day.Date < this.pa.Date || day.Date > this.oz)
+				if (day.Date < this.minDate.Date || day.Date > this.maxDate)
 				{
 					this.dates.RemoveAt(i);
 					areDatesAdded = true;
@@ -191,10 +191,10 @@ namespace Janus.Windows.Schedule
 
 			if (areDatesAdded)
 			{
-				// ri is true only while OnDatesChanged runs. mr makes the loops below request hour
+				// ri is true only while OnDatesChanged runs. hourLayoutChanged makes the loops below request hour
 				// ranges again for every day.
 				ri = true;
-				mr = true;
+				hourLayoutChanged = true;
 				OnDatesChanged(System.EventArgs.Empty);
 				ri = false;
 				SetHourRanges();
@@ -202,9 +202,9 @@ namespace Janus.Windows.Schedule
 
 			ArrayList oldList = null;
 
-			// When mr is false the old ScheduleDay objects are kept so their hour ranges can be
+			// When hourLayoutChanged is false the old ScheduleDay objects are kept so their hour ranges can be
 			// copied onto the rebuilt days instead of being queried again.
-			if (!mr)
+			if (!hourLayoutChanged)
 			{
 				oldList = new ArrayList();
 				foreach (ScheduleDay d in helper3)
@@ -222,7 +222,7 @@ namespace Janus.Windows.Schedule
 					foreach (ScheduleAppointmentOwner ownerAdded in jk)
 					{
 						ScheduleDay appView = new ScheduleDay(day,ownerAdded);
-						if (mr)
+						if (hourLayoutChanged)
 						{
 							// Fresh ranges for the span from day to day+1 are passed through
 							// OnQueryHourRange. Handlers may replace e.HourRanges before they are
@@ -247,7 +247,7 @@ namespace Janus.Windows.Schedule
 				foreach (DateTime day in this.dates)
 				{
 					ScheduleDay appView = new ScheduleDay(day);
-					if (mr)
+					if (hourLayoutChanged)
 					{
 						DateRange dayRange = new DateRange(day, day.AddDays(1));
 						ScheduleHourRangeCollection hourRanges = GetWorkingHours(dayRange, null);
@@ -265,8 +265,8 @@ namespace Janus.Windows.Schedule
 			}
 
 			oldList = null;
-			// Clearing mr makes the next layout reuse the existing hour ranges.
-			mr = false;
+			// Clearing hourLayoutChanged makes the next layout reuse the existing hour ranges.
+			hourLayoutChanged = false;
 
 			//set the primary offset
 			if(mm != null)

@@ -765,7 +765,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void RefreshWorkingHours()
 		{
-			this.mr = true;
+			this.hourLayoutChanged = true;
 			this.RedrawControls();
 		}
 

@@ -437,8 +437,9 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// A moved appointment of the schedule starts at the slot it is dropped on (in a month or
-		/// week cell, on that day at its time of day), keeps its duration and is laid out there.
+		/// A moved appointment of the schedule starts at the slot it is dropped on, less the part of it
+		/// above the slot it was taken by (in a month or week cell, on that day at its time of day),
+		/// keeps its duration and is laid out there.
 		/// A resized one starts at that slot, or ends with it, and keeps its other end. Dropped in an
 		/// owner's column, a moved appointment takes that owner.
 		/// </summary>
@@ -479,6 +480,8 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 				// The drag ends with the drop, so the changed appointment is written to its bound row.
+				if (this.dragType == DragType.Move)
+					start -= this.grabOffset;
 				bool ownerChanged = owner != null && !object.Equals(owner.Value, this.lt.Owner);
 				if (this.dragType == DragType.Move && (start != this.lt.StartTime || ownerChanged))
 				{

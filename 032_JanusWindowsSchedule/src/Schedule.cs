@@ -416,7 +416,6 @@ namespace Janus.Windows.Schedule
 		internal int ml;
 		internal int ms;
 		internal int rg;
-		internal bool mr;
 		internal bool ld = true;
 		internal ArrayList jx;
 		internal ImageList pw;
@@ -486,9 +485,6 @@ namespace Janus.Windows.Schedule
 		internal int ga;
 		internal DateTime jp;
 		internal Rectangle ks;
-		// the first and last date of the month being shown
-		internal DateTime pa;
-		internal DateTime oz;
 		internal Font ku;
 		internal TimeSpan lz = new TimeSpan(8, 0, 0);
 		internal IList nc;

@@ -140,7 +140,7 @@ namespace Janus.Windows.Schedule
         {
             if (this.Schedule != null)
             {
-                this.Schedule.mr = true;
+                this.Schedule.hourLayoutChanged = true;
                 this.Schedule.RedrawControls();
             }
         }

@@ -475,8 +475,9 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void SetViewDates()
 		{
-			// Other days are shown: their appointments are fetched again.
+			// Other days are shown: their appointments and hour ranges are fetched again.
 			this.jy = true;
+			this.hourLayoutChanged = true;
 			this.jp = this._displayDate;
 			this.dates.ClearDates();
 			if (this.previousView == ScheduleView.WorkWeek)

@@ -473,7 +473,7 @@ namespace Janus.Windows.Schedule.Tests
 				schedule.DrawToBitmap(bitmap, new Rectangle(0, 0, schedule.Width, schedule.Height));
 				// Five pixels above an hour's slot: the top of the frame over the selected appointment, the slot above
 				// elsewhere.
-				Func<int, Color> above = hour => bitmap.GetPixel(SlotBounds(schedule, hour).Left + 100, SlotBounds(schedule, hour).Top - 5);
+				Func<int, Color> above = hour => bitmap.GetPixel(SlotBounds(schedule, hour).Left + SlotBounds(schedule, hour).Width / 2, SlotBounds(schedule, hour).Top - 5);
 				Assert.NotEqual(above(14), above(9));
 				Assert.Equal(above(14), above(11));
 				// The appointment not selected still shows its text: dark pixels inside its borders.
@@ -536,7 +536,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void ADraggedAppointmentStartsAtTheSlotUnderThePointer()
+		public void ADraggedAppointmentMovesByTheSlotsThePointerMoved()
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
@@ -545,9 +545,9 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			Rectangle bounds = DrawnBounds(schedule, nine);
 			Rectangle eleven = SlotBounds(schedule, 11);
-			// Taken by its first slot and let go over the slot of 11:00.
-			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height / 2));
-			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height / 2));
+			// Taken by its second slot (9:30) and let go over the slot of 11:30.
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height * 3 / 2));
+			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height * 3 / 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDrag(from, to);
 			Until(() => nine.StartTime != Day.AddHours(9));
@@ -565,6 +565,9 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
+			// The work-week view shows the working days of the date's week, Monday to Friday.
+			Assert.Equal(5, schedule.Dates.Count);
+			Assert.Equal(Day.AddDays(4), schedule.Dates[4]);
 			Rectangle bounds = DrawnBounds(schedule, nine);
 			Rectangle twelve = SlotBounds(schedule, 12);
 			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2));
