@@ -934,9 +934,9 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void NavigateRows(Keys keyData)
 		{
-			if (focusedRow == null && focusedItem != null)
+			if (focusedRow == null && currentItem != null)
 			{
-				focusedRow = _RowAtPoint((int)focusedItem.itemBounds.Location.X, (int)focusedItem.itemBounds.Location.Y);
+				focusedRow = _RowAtPoint((int)currentItem.itemBounds.Location.X, (int)currentItem.itemBounds.Location.Y);
 			}
 			if (focusedRow == null)
 			{
@@ -989,7 +989,7 @@ namespace Janus.Windows.TimeLine
 					{
 						b(row);
 						focusedRow = row;
-						focusedItem = null;
+						currentItem = null;
 						if (row.RowIndex < base.VerticalScrollingBar.Value)
 						{
 							base.VerticalScrollingBar.Value = row.RowIndex;
@@ -999,19 +999,19 @@ namespace Janus.Windows.TimeLine
 				}
 				else if (focusedRow.GroupRow != null)
 				{
-					if (focusedItem != null)
+					if (currentItem != null)
 					{
-						a(focusedRow, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
+						a(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
 						a(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
-				else if (focusedItem != null)
+				else if (currentItem != null)
 				{
 					row = GetPreviousGroupRow();
-					a(row, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex());
+					a(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Up:
@@ -1020,7 +1020,7 @@ namespace Janus.Windows.TimeLine
 				{
 					b(row);
 					focusedRow = row;
-					focusedItem = null;
+					currentItem = null;
 					if (row.RowIndex < base.VerticalScrollingBar.Value)
 					{
 						base.VerticalScrollingBar.Value = row.RowIndex;
@@ -1050,7 +1050,7 @@ namespace Janus.Windows.TimeLine
 					{
 						b(row);
 						focusedRow = row;
-						focusedItem = null;
+						currentItem = null;
 						// Bottom-edge check: with Value at 10, LargeChange at 5 and the row at index 15, 16
 						// exceeds 15, so 11 is passed to e() and rows 11 through 15 remain in
 						// view.
@@ -1063,19 +1063,19 @@ namespace Janus.Windows.TimeLine
 				}
 				else if (focusedRow.GroupRow != null)
 				{
-					if (focusedItem != null)
+					if (currentItem != null)
 					{
-						b(focusedRow, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
+						b(focusedRow, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
 						b(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
-				else if (focusedItem != null)
+				else if (currentItem != null)
 				{
 					row = GetPreviousGroupRow();
-					b(row, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex());
+					b(row, currentItem.StartTime, currentItem.Index, currentItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Down:
@@ -1084,7 +1084,7 @@ namespace Janus.Windows.TimeLine
 				{
 					b(row);
 					focusedRow = row;
-					focusedItem = null;
+					currentItem = null;
 					if (row.RowIndex + 1 > base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange)
 					{
 						base.VerticalScrollingBar.Value = row.RowIndex + 1 - base.VerticalScrollingBar.LargeChange;
@@ -1141,7 +1141,7 @@ namespace Janus.Windows.TimeLine
 			base.OnKeyDown(e);
 			if (!e.Handled)
 			{
-				if (aq() == FocusZone.Items && (focusedRow != null || focusedItem != null))
+				if (aq() == FocusZone.Items && (focusedRow != null || currentItem != null))
 				{
 					NavigateRows(e.KeyData);
 					return;

@@ -328,7 +328,7 @@ namespace Janus.Windows.TimeLine
 		{
 			ClearSelection();
 			focusedRow = null;
-			focusedItem = null;
+			currentItem = null;
 			ags = null;
 		}
 
@@ -395,7 +395,6 @@ namespace Janus.Windows.TimeLine
 		{
 			ClearSelection();
 			currentItem = null;
-			focusedItem = null;
 			hotItem = null;
 		}
 

@@ -402,6 +402,12 @@ namespace Janus.Windows.TimeLine.Tests
 			Repaint(timeLine);
 			Assert.True(timeLine.FirstDate <= later.StartTime && timeLine.LastDate > later.StartTime);
 			Assert.Same(later, timeLine.GetItemAt(Center(later)));
+
+			// A click on an item and the Left key move to the item before it.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClick(timeLine, Center(later));
+			XDo("key Left");
+			Assert.Equal("Build", timeLine.CurrentItem.Text);
 		}
 
 		[Fact]
