@@ -252,7 +252,6 @@ namespace Janus.Windows.TimeLine
 		private System.Drawing.Color adl;
 		private int ade;
 		private string adc;
-		private stv.LayoutRow afp;
 		private stv.LayoutRow ags;
 		private bool aff;
 		private bool afg;

@@ -654,12 +654,12 @@ namespace Janus.Windows.TimeLine
                 if (Groups.Count > 0 && ags != null)
                 {
                     Janus.Windows.TimeLine.Internal.LayoutRow ht = ags;
-                    // When the current row ags is not a group row, it is kept in afp and the next
+                    // When the current row ags is not a group row, it is kept in focusedRow and the next
                     // group row is looked for. With none found, the current row is set from ags's
                     // index.
                     if (ht.RowType != RowType.Group)
                     {
-                        afp = ht;
+                        focusedRow = ht;
                         ht = GetNextGroupRow();
 
                         if (ht == null)
@@ -675,7 +675,7 @@ namespace Janus.Windows.TimeLine
                         }
                     }
                     currentItem = null;
-                    afp = ht;
+                    focusedRow = ht;
                     SetSelection(ht);
                 }
                 else if (ags != null)
@@ -770,7 +770,7 @@ namespace Janus.Windows.TimeLine
                         if (item != null)
                         {
                             this.b(FocusZone.Items);
-                            afp = gr;
+                            focusedRow = gr;
                             this.currentItem = item;
                             SetSelection(item);
                             // The press point is recorded only when the item ended up selected.
@@ -785,7 +785,7 @@ namespace Janus.Windows.TimeLine
                                 this.b(FocusZone.Items);
                                 CurrentItem = null;
                                 currentItem = null;
-                                afp = gr;
+                                focusedRow = gr;
                                 // A group row is selected and returns early. Its expand button
                                 // also toggles expansion and rebuilds the groups.
                                 if (gr.RowType == RowType.Group)

@@ -754,7 +754,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Switching to the same zone does nothing. Otherwise the old zone is cleaned up first (currentItem
-        /// and afp cleared for Items, a(false) on a tier), then focusZone is set, then a(true) is called
+        /// and focusedRow cleared for Items, a(false) on a tier), then focusZone is set, then a(true) is called
         /// on the new tier. Entering Items needs no extra step.
         /// </summary>
         private void b(FocusZone focusZone)
@@ -765,7 +765,7 @@ namespace Janus.Windows.TimeLine
                 {
                     case FocusZone.Items:
                         this.currentItem = null;
-                        this.afp = null;
+                        this.focusedRow = null;
                         break;
 
                     case FocusZone.BottomTierScale:

@@ -343,13 +343,13 @@ namespace Janus.Windows.TimeLine
 				{
 					throw new ArgumentException(global::a.apr("ᒽᓑᓎᒉᓟᓊᓕᓞᓎᒉᓖᓞᓜᓝᒉᓋᓎᒉᓒᓗᒉᓝᓑᓎᒉᒲᓝᓎᓖᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗ"));
 				}
-				// Focus moves to the Items zone and afp is cleared before the new item is stored,
-				// so afp never keeps a value from the previous item.
+				// Focus moves to the Items zone and focusedRow is cleared before the new item is stored,
+				// so focusedRow never keeps a value from the previous item.
 				b(FocusZone.Items);
-				afp = null;
+				focusedRow = null;
 				currentItem = value;
 				// For a non-null item, the control scrolls to it and calls SetSelection(value). Only then is
-				// afp computed from the item's location, with X and Y truncated to int.
+				// focusedRow computed from the item's location, with X and Y truncated to int.
 				if (value != null)
 				{
 					EnsureVisible(value);
@@ -357,7 +357,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (value != null)
 				{
-					afp = _RowAtPoint((int)value.itemBounds.Location.X, (int)value.itemBounds.Location.Y);
+					focusedRow = _RowAtPoint((int)value.itemBounds.Location.X, (int)value.itemBounds.Location.Y);
 					// This early return skips the Invalidate below, so the explicit repaint
 					// happens only when the current item is cleared.
 					return;

@@ -569,7 +569,7 @@ namespace Janus.Windows.TimeLine
                     this.currentItem = item;
                     // The group for the focused item is found from the item's own position through
                     // a(x, y).
-                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -579,10 +579,10 @@ namespace Janus.Windows.TimeLine
             LayoutRow jnsag = this.GetPreviousGroupRow();
             if (jnsag != null)
             {
-                this.afp = jnsag;
+                this.focusedRow = jnsag;
                 this.currentItem = null;
-                this.b(this.afp);
-                this.b(this.afp.Node);
+                this.b(this.focusedRow);
+                this.b(this.focusedRow.Node);
             }
         }
 
@@ -633,7 +633,7 @@ namespace Janus.Windows.TimeLine
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
-                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -641,9 +641,9 @@ namespace Janus.Windows.TimeLine
             if (jnsag != null)
             {
                 this.currentItem = null;
-                this.afp = jnsag;
-                this.b(this.afp);
-                this.b(this.afp.Node);
+                this.focusedRow = jnsag;
+                this.b(this.focusedRow);
+                this.b(this.focusedRow.Node);
             }
         }
 
@@ -698,7 +698,7 @@ namespace Janus.Windows.TimeLine
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
-                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -714,18 +714,18 @@ namespace Janus.Windows.TimeLine
                     this.SetSelection(this.currentItem);
                     this.b(row2);
                     base.Update();
-                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
             // Last fallback: the next group row is focused with no item, and it may be null,
             // which leaves currentItem untouched.
-            this.afp = this.GetNextGroupRow();
-            if (this.afp != null)
+            this.focusedRow = this.GetNextGroupRow();
+            if (this.focusedRow != null)
             {
                 this.currentItem = null;
-                this.b(this.afp);
-                this.b(this.afp.Node);
+                this.b(this.focusedRow);
+                this.b(this.focusedRow.Node);
             }
         }
 
@@ -779,7 +779,7 @@ namespace Janus.Windows.TimeLine
                     // forced paint.
                     if (this.currentItem != null)
                     {
-                        this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                        this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     }
                     return;
                 }
@@ -799,17 +799,17 @@ namespace Janus.Windows.TimeLine
                     this.currentItem = item;
                     if (this.currentItem != null)
                     {
-                        this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                        this.focusedRow = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     }
                     return;
                 }
             }
-            this.afp = this.GetNextGroupRow();
-            if (this.afp != null)
+            this.focusedRow = this.GetNextGroupRow();
+            if (this.focusedRow != null)
             {
                 this.currentItem = null;
-                this.b(this.afp);
-                this.b(this.afp.Node);
+                this.b(this.focusedRow);
+                this.b(this.focusedRow.Node);
             }
         }
 

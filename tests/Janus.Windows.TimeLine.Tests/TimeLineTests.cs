@@ -321,6 +321,13 @@ namespace Janus.Windows.TimeLine.Tests
 			Repaint(timeLine);
 			Assert.True(docs.Expanded);
 			Assert.NotNull(timeLine.GetItemAt(Center(timeLine.Items[0])));
+
+			// A click on the first group row (Dev) and the Left key collapse that group.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClick(timeLine, new Point(20, timeLine.TimeScalesHeight + 8));
+			XDo("key Left");
+			Assert.False(Array.Find(groups, g => "Dev".Equals(g.Value)).Expanded);
+			Assert.True(docs.Expanded);
 		}
 
 		[Fact]
