@@ -1050,12 +1050,9 @@ namespace Janus.Windows.TimeLine
 		{
 			if (aff)
 			{
-				// During the control's own Move drag the Move effect is forced, so the drop is
-				// accepted. Other drag kinds leave the effect as it is.
-				if (dragType == ItemDragType.Move)
-				{
-					e.Effect = DragDropEffects.Move;
-				}
+				// During the control's own drag the Move effect is forced, so the drop is
+				// accepted (a resize drag allows Move alone).
+				e.Effect = DragDropEffects.Move;
 			}
 
 			base.OnDragOver(e);

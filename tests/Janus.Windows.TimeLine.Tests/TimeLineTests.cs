@@ -359,11 +359,22 @@ namespace Janus.Windows.TimeLine.Tests
 				// The drag runs in the control's own drag loop, so xdotool gives the whole gesture at once.
 				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
 					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
-				() => Until(() => build.StartTime != start));
+				() => Until(() => build.StartTime != start),
+				// A drag of the bar's right end lengthens the item by one day.
+				() => XDoAsync("mousemove " + Screen(timeLine, BarEnd(planning)).X + " " + Screen(timeLine, BarEnd(planning)).Y
+					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
+				() => Until(() => planning.EndTime != Day.AddDays(3)));
+			Assert.Equal(Day.AddDays(4), planning.EndTime);
 			Assert.Equal(1, selectedByClick);
 			Assert.Equal(2, selectedByCtrlClick);
 			Assert.Equal("Kickoff", planning.Text);
 			Assert.Equal(start.AddDays(1), build.StartTime);
+		}
+
+		private static Point BarEnd(TimeLineItem item)
+		{
+			Rectangle bar = (Rectangle)typeof(TimeLineItem).GetField("itemDurationBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			return new Point(bar.Right - 2, bar.Top + bar.Height / 2);
 		}
 
 		private static Point BarMiddle(TimeLineItem item)
