@@ -235,7 +235,10 @@ namespace Janus.Windows.Schedule
 			if (this.textEditor != null)
 				this.EndEdit();
 			if (!this.OnEditingAppointment(drawer.Appointment, text))
+			{
+				drawer.Appointment.isEditing = false;
 				return;
+			}
 			AppointmentTextEditor editor = new AppointmentTextEditor(this, drawer.Appointment, this.useDefaultMenu);
 			editor.textBox.Text = text.Length > 0 ? text : drawer.Appointment.Text;
 			this.textEditor = editor;

@@ -309,6 +309,12 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Same(nine, asked);
 			foreach (Control child in schedule.Controls)
 				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
+			// Typed into an empty slot, the added appointment is not left editing either.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 14);
+			XDo("type L");
+			Until(() => schedule.Appointments.Count == 2);
+			Assert.False(schedule.Appointments[1].IsEditing);
 		}
 
 		// Clicks the appointment and waits until its in-place editor opens (or the condition holds).
