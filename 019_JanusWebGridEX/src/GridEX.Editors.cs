@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX
 		// The client method of the grid's element that changes the page.
 		internal const string JNS_PAGENAV_PAGECHANGE = "JNS_PAGENAV_PAGECHANGE";
 
-		// The position of the current page's first row, kept until the page changes (-1 when not yet worked out).
+		// The number of records before the current page, kept until the page changes (-1 when not yet worked out).
 		internal int RetrievedTopIndex = -1;
 
 		/// <summary>
@@ -28,7 +28,7 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// The position of the first row of a page (0 for the first page).
+		/// The number of records before a page (0 for the first page).
 		/// </summary>
 		internal int GetTopIndex(int pageIndex)
 		{
@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX
 				return this.RetrievedTopIndex;
 			int top;
 			if (this.agn != null && pageIndex >= 0 && pageIndex < this.agn.Count)
-				top = (int)((Triplet)this.agn[pageIndex]).First;
+				top = this.GetRowCountBeforePage(pageIndex);
 			else
 				top = Math.Max(pageIndex, 0) * this.GetPageSize();
 			if (current)
@@ -46,12 +46,12 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// The number of the last row of a page (counted from 1).
+		/// The number of the last record of a page (counted from 1).
 		/// </summary>
 		internal int GetLastRowIndex(int pageIndex)
 		{
 			if (this.agn != null && pageIndex >= 0 && pageIndex < this.agn.Count)
-				return (int)((Triplet)this.agn[pageIndex]).Second + 1;
+				return this.GetRowCountThroughPage(pageIndex);
 			return Math.Min((Math.Max(pageIndex, 0) + 1) * this.GetPageSize(), this.PageNavigatorSettings.RowsCount);
 		}
 

@@ -55,6 +55,15 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Matches("3&nbsp;-&nbsp;4</span>&nbsp;of&nbsp;<span[^>]*>6<", html);
 		}
 
+		// Grouped, the panel counts the records, not the group rows: the second page of three holds records 4 to 6.
+		[Fact]
+		public void ItemCountPanelCountsTheRecordsOfGroupedPages()
+		{
+			string html = site.Post("GridEX/Grid.aspx", site.Get("GridEX/Grid.aspx"), "GroupByCategory", "on", "PageSize", "3", "Apply", "Apply");
+			Assert.Matches("1&nbsp;-&nbsp;3</span>&nbsp;of&nbsp;<span[^>]*>6<", html);
+			Assert.Matches("4&nbsp;-&nbsp;6</span>&nbsp;of&nbsp;<span[^>]*>6<", Follow(html, "Show Next Page"));
+		}
+
 		// With automatic paging the navigator stands only while the rows take more than one page.
 		[Fact]
 		public void NavigatorShowsOnlyWhenTheRowsTakeMoreThanOnePage()

@@ -24,6 +24,20 @@ namespace Janus.Web.UI.Tests
 				Thread.Sleep(50);
 		}
 
+		// The page rendered wholly within such a second (a request on a loaded machine can run into the next
+		// second: it is then asked for again in the next such second).
+		string GetInSecond(string page, int remainder)
+		{
+			for (int attempt = 0; ; attempt++)
+			{
+				WaitForSecond(remainder);
+				int second = DateTime.Now.Second;
+				string html = site.Get(page);
+				if ((second % 15 == remainder && DateTime.Now.Second == second) || attempt == 3)
+					return html;
+			}
+		}
+
 		[Fact]
 		public void TrialNoticeIsWrittenIntoThePagesAsTheCodeWritesIt()
 		{
@@ -34,12 +48,9 @@ namespace Janus.Web.UI.Tests
 
 			site.Get("UI/Panels.aspx");
 			site.Get("UI/Commands.aspx");
-			WaitForSecond(0);
-			string panels = site.Get("UI/Panels.aspx"), commands = site.Get("UI/Commands.aspx");
-			Assert.Contains(block, panels);
-			Assert.Contains(block, commands);
-			WaitForSecond(2);
-			Assert.DoesNotContain(guard, site.Get("UI/Panels.aspx"));
+			Assert.Contains(block, GetInSecond("UI/Panels.aspx", 0));
+			Assert.Contains(block, GetInSecond("UI/Commands.aspx", 0));
+			Assert.DoesNotContain(guard, GetInSecond("UI/Panels.aspx", 2));
 		}
 	}
 }
