@@ -448,6 +448,7 @@ namespace Janus.Web.GridEX
                     this.CheckAllRecords();
                 else if (cca == CheckedChangeAction.HeaderUncheck)
                     this.UnCheckAllRecords();
+                this.KeepCheckedStates();
                 geea = new RowCheckedChangedEventArgs(null, cca);
             }
             else if (sa.Length == 3)
@@ -458,6 +459,7 @@ namespace Janus.Web.GridEX
                 GridEXRow checkedRow = this.ahf.GetRow(sa[2]);
                 if (checkedRow != null)
                     checkedRow.IsChecked = cca == CheckedChangeAction.RowCheck;
+                this.KeepCheckedStates();
                 return;
             }
             else

@@ -306,6 +306,7 @@ namespace Janus.Web.GridEX
 			if (this.RootTable != null && this.RootTable.IsSelfReferencing() && this.aeq.RootRow != null)
 				this.aeq.RootRow.Expanded = true;
 			this.RestoreExpandedStates();
+			this.RestoreCheckedStates(this.aeq.RootRow);
 			this.agg = null;
 			this.bab();
 			this.CreateBoundChildControls();

@@ -2,6 +2,8 @@
 // (its index under each of its parents, from the root row) and given back to the rows each time the grid binds,
 // since the rows are made again from the data source on every request. The states hold for the root table's groups
 // and sort keys they were kept under; other groups or sorts put the rows elsewhere, so the states are then dropped.
+// The records checked by check box postbacks are kept and given back in the same way, by their places in their data
+// lists, which no sort or group changes.
 using System.Collections.Generic;
 using Janus.Data;
 
@@ -51,6 +53,47 @@ namespace Janus.Web.GridEX
 				if (row != null && row.Expanded != states[path])
 					this.ToggleRow(row, false);
 			}
+		}
+
+		private const string CheckedRowsKey = "CheckedRows";
+
+		/// <summary>
+		/// Keeps the checked records, by their record paths, once a check box postback changed them.
+		/// </summary>
+		internal void KeepCheckedStates()
+		{
+			List<string> paths = new List<string>();
+			foreach (JanusRow row in this.aeq.GetCheckedRows())
+				paths.Add(GetRecordPath(row));
+			this.ViewState[CheckedRowsKey] = string.Join(";", paths.ToArray());
+		}
+
+		/// <summary>
+		/// Checks again the records kept as checked, and those under them.
+		/// </summary>
+		internal void RestoreCheckedStates(JanusRow row)
+		{
+			string kept = this.ViewState[CheckedRowsKey] as string;
+			if (string.IsNullOrEmpty(kept) || row == null)
+				return;
+			if (row is JanusDataRow && System.Array.IndexOf(kept.Split(';'), GetRecordPath(row)) >= 0)
+				row.IsChecked = true;
+			if (row.ChildrenLoaded)
+				foreach (JanusRow child in row.Rows)
+					RestoreCheckedStates(child);
+		}
+
+		// The record's index in its data list after those of the records above it ("0.2"): the same record under
+		// any sort or grouping.
+		private static string GetRecordPath(JanusRow row)
+		{
+			List<string> indexes = new List<string>();
+			for (JanusRow current = row; current != null; current = current.ParentRow)
+			{
+				if (current is JanusDataRow)
+					indexes.Insert(0, ((JanusDataRow)current).DataRowIndex.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			}
+			return string.Join(".", indexes.ToArray());
 		}
 
 		// The root table's groups and sort keys, by column key and order.

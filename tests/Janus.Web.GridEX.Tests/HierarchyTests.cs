@@ -108,8 +108,8 @@ namespace Janus.Web.GridEX.Tests
 				"__EVENTARGUMENT", HttpUtility.HtmlDecode(box.Groups[2].Value));
 		}
 
-		// A record's check box checks it by postback (GetCheckedRows finds it), and unchecks it again; the header's
-		// check box checks every record.
+		// A record's check box checks it by postback (GetCheckedRows finds it), and unchecks it again; a record checked
+		// before stays checked; the header's check box checks every record.
 		[Fact]
 		public void CheckBoxesCheckTheirRecordsByPostback()
 		{
@@ -117,6 +117,7 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("Checked: <", html);
 			string lighting = Check(html, ":Categories_R1");
 			Assert.Contains("Checked: Lighting<", lighting);
+			Assert.Contains("Checked: Furniture,Lighting<", Check(lighting, ":Categories_R0"));
 			Assert.Contains("Checked: <", Check(lighting, ":Categories_R1"));
 			Assert.Contains("Checked: Furniture,Lighting<", Check(html, ":[0-9]"));
 		}
