@@ -644,10 +644,11 @@ namespace Janus.Web.GridEX
                 if (RowStateMode == RowStateMode.Lite && !adu)
                     DataBind();
 
+                // A page out of range (-1 among them) is the last page; the pages count from 1.
                 if (nextPageIndex <= 0 || nextPageIndex > this.PageCount)
                 {
                     if (this.PageCount > 0)
-                        nextPageIndex = 0;
+                        nextPageIndex = this.PageCount;
                     else
                         throw new IndexOutOfRangeException("Page index can only be between 0 and ");
                 }

@@ -70,6 +70,8 @@ namespace Janus.Web.GridEX.Tests
 		public void SecondPageShowsOnlyItsRows()
 		{
 			Assert.Equal("Lamp,Shelf", Order(Apply("PageSize", "2", "PageNumber", "2")));
+			// A page out of range (GoToPage(-1)) is the last page.
+			Assert.Equal("Bulb,Rug", Order(Apply("PageSize", "2", "PageNumber", "-1")));
 		}
 
 		[Fact]
