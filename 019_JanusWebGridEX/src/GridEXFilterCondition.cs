@@ -20,9 +20,10 @@ namespace Janus.Web.GridEX {
 		private StateBag viewState;
 		private bool isTrackingViewState;
 		internal bool isDirty;
-		// Set on a condition made at run time (not from the page's markup): its collection saves its whole state,
-		// since nothing re-creates it on the next request.
-		internal bool vv;
+		// The condition's dirty state under the name its table and collection set it: a condition made at run time
+		// (not from the page's markup) saves its values, and its collection its whole state, since nothing re-creates
+		// them on the next request.
+		internal bool vv { get { return isDirty; } set { isDirty = value; } }
 		internal string value1Text;
 		internal string value2Text;
 		internal GridEXTable tableOverride;

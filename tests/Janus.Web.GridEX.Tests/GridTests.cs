@@ -79,7 +79,8 @@ namespace Janus.Web.GridEX.Tests
 		{
 			string filtered = Apply("Category", "Lighting");
 			Assert.Equal("Lamp,Bulb", Order(filtered));
-			// The filter is removed on the next postback with no category.
+			// The filter stays over a postback that leaves it, and is removed on the next postback with no category.
+			Assert.Equal("Lamp,Bulb", Order(site.Post("GridEX/Grid.aspx", filtered)));
 			Assert.Equal("Chair,Desk,Lamp,Shelf,Bulb,Rug", Order(site.Post("GridEX/Grid.aspx", filtered, "Category", "", "Apply", "Apply")));
 		}
 
