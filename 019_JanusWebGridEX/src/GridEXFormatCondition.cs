@@ -290,12 +290,16 @@ namespace Janus.Web.GridEX
 
         /// <summary>
         /// Gives a condition without a key one made from its position in its collection, so the condition is
-        /// identified in view state, layouts and client class names.
+        /// identified in view state, layouts and client class names, and marks its settings and style as changed,
+        /// so that a condition made in code before it joined a tracking collection saves them all.
         /// </summary>
         internal void EnsureID()
         {
             if (this.Key.Length == 0)
                 this.Key = string.Format("FormatCondition{0}", ((JanusCollectionElement)this).Index);
+            JNSAW.a(this.ViewState);
+            if (this.formatStyle != null)
+                this.formatStyle.AddStyleAttributesToRenderIfDefined();
         }
         /// <summary>
         /// Gets the FormatConditionCollection collection that contains this FormatCondition object.

@@ -143,7 +143,8 @@ namespace Janus.Web.GridEX.Tests
 			Assert.DoesNotContain("url(url(", html);
 		}
 
-		// The page's format condition writes the Lighting category in red; Furniture keeps its colour.
+		// The page's format condition writes the Lighting category in red; Furniture keeps its colour. The condition,
+		// made in code on the first request, holds over the postbacks.
 		[Fact]
 		public void FormatConditionStylesTheRecordsItHoldsFor()
 		{
@@ -153,6 +154,8 @@ namespace Janus.Web.GridEX.Tests
 			string furniture = Regex.Match(html, "<tr ondblclick=\"[^\"]*Categories_R0[^\"]*\"[^>]*>").Value;
 			Assert.NotEqual("", furniture);
 			Assert.DoesNotContain("color:Red", furniture);
+			string posted = Toggle(html, "Staff_R0");
+			Assert.Contains("color:Red", Regex.Match(posted, "<tr ondblclick=\"[^\"]*Categories_R1[^\"]*\"[^>]*>").Value);
 		}
 
 		// The page's FormattingRow handler writes the people with no manager in bold; the other rows keep the style.
