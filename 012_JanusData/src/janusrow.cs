@@ -438,6 +438,12 @@ namespace Janus.Data
             {
                 if (table == null || object.ReferenceEquals(table, Table))
                 {
+                    // The rows read their sort values again, under the table's sort fields as they are now.
+                    foreach (JanusRow row in childRowCollection)
+                    {
+                        if (row is JanusDataRow)
+                            ((JanusDataRow)row).ResetSortValues();
+                    }
                     if (childRowCollection.IndexAutoSort())
                     {
                         childRowCollection.SortIndex();

@@ -56,6 +56,25 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Equal("Desk,Shelf,Rug,Chair,Lamp,Bulb", Order(Apply("Sort", "PriceDescending")));
 		}
 
+		// Posts the postback of the column's header click, as a browser without the grid's scripts runs its onclick.
+		string ClickHeader(string html, string column)
+		{
+			System.Text.RegularExpressions.Match header = System.Text.RegularExpressions.Regex.Match(html,
+				"<td[^>]*? onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*:Products:" + column + ")&#39;\\)\"");
+			Assert.True(header.Success, "no header postback for " + column);
+			return site.Post("GridEX/Grid.aspx", html, "__EVENTTARGET", header.Groups[1].Value,
+				"__EVENTARGUMENT", System.Web.HttpUtility.HtmlDecode(header.Groups[2].Value));
+		}
+
+		// A click on another column's header sorts by that column (the rows read their sort values again).
+		[Fact]
+		public void HeaderClickOnAnotherColumnSortsByIt()
+		{
+			string byPrice = ClickHeader(site.Get("GridEX/Grid.aspx"), "Price");
+			Assert.Equal("Bulb,Lamp,Chair,Rug,Shelf,Desk", Order(byPrice));
+			Assert.Equal("Bulb,Chair,Desk,Lamp,Rug,Shelf", Order(ClickHeader(byPrice, "Name")));
+		}
+
 		[Fact]
 		public void GroupingByCategoryHeadsEachGroup()
 		{
