@@ -77,6 +77,9 @@ namespace Janus.Data
             else
             {
                 row = new JanusRowCollection(this, RowCollectionType.DataRows);                
+                // Rows loaded under a sorted table take its order.
+                if (((IJanusTable)Table).SortFields.Count > 0)
+                    row.IndexAutoSort(true);
             }
             return row;
         }

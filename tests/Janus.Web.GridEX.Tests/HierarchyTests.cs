@@ -60,6 +60,25 @@ namespace Janus.Web.GridEX.Tests
 			Assert.False(Shows(expanded, "Dan"));
 		}
 
+		// A child table sorted from its header keeps its order over the next postback, which loads its rows again.
+		[Fact]
+		public void ChildTableSortHoldsOverPostbacks()
+		{
+			string html = Toggle(site.Get("GridEX/Hierarchy.aspx"), "Categories_R0");
+			html = ClickHeader(ClickHeader(html, "CategoryProducts:Product"), "CategoryProducts:Product");
+			Assert.True(html.IndexOf(">Desk<", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
+			html = site.Post("GridEX/Hierarchy.aspx", html);
+			Assert.True(html.IndexOf(">Desk<", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
+		}
+
+		string ClickHeader(string html, string tableColumn)
+		{
+			Match header = Regex.Match(html, "<td[^>]*? onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*:" + tableColumn + ")&#39;\\)\"");
+			Assert.True(header.Success, "no header postback for " + tableColumn);
+			return site.Post("GridEX/Hierarchy.aspx", html, "__EVENTTARGET", header.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(header.Groups[2].Value));
+		}
+
 		// The page counts the category records in LoadingRow: on a postback the grid reads its two categories once.
 		[Fact]
 		public void LoadingRowIsRaisedForEachRecordRead()
