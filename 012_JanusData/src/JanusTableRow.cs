@@ -77,10 +77,10 @@ namespace Janus.Data
             else
             {
                 row = new JanusRowCollection(this, RowCollectionType.DataRows);                
-                // Rows loaded under a sorted table take its order.
-                if (((IJanusTable)Table).SortFields.Count > 0)
-                    row.IndexAutoSort(true);
             }
+            // Rows loaded under a sorted table take its order.
+            if (row.RowCollectionType == RowCollectionType.DataRows && ((IJanusTable)Table).SortFields.Count > 0)
+                row.IndexAutoSort(true);
             return row;
         }
 

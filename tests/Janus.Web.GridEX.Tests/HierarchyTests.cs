@@ -60,7 +60,8 @@ namespace Janus.Web.GridEX.Tests
 			Assert.False(Shows(expanded, "Dan"));
 		}
 
-		// A child table sorted from its header keeps its order over the next postback, which loads its rows again.
+		// A child table sorted from its header keeps its order over the next postback, which loads its rows again; so
+		// do the records of a sorted tree loaded when their parent expands.
 		[Fact]
 		public void ChildTableSortHoldsOverPostbacks()
 		{
@@ -69,6 +70,8 @@ namespace Janus.Web.GridEX.Tests
 			Assert.True(html.IndexOf(">Desk<", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
 			html = site.Post("GridEX/Hierarchy.aspx", html);
 			Assert.True(html.IndexOf(">Desk<", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
+			string tree = Toggle(ClickHeader(ClickHeader(html, "Staff:Person"), "Staff:Person"), "Staff_R0");
+			Assert.True(Shows(tree, "Ben") && tree.IndexOf("Cleo<", StringComparison.Ordinal) < tree.IndexOf("Ben<", StringComparison.Ordinal));
 		}
 
 		string ClickHeader(string html, string tableColumn)
