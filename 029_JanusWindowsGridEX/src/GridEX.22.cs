@@ -272,7 +272,8 @@ namespace Janus.Windows.GridEX
 							return true;
 					}
 				}
-				if (aaj == EnterKeyBehavior.None)
+				// NextRow ends the edit as endEdit does: the row is committed and the next row becomes current.
+				if (aaj == EnterKeyBehavior.None || aaj == EnterKeyBehavior.NextRow)
 				{
 					base.OnKeyDown(args);
 					if (!args.Handled)

@@ -295,7 +295,7 @@ namespace Janus.Windows.GridEX
 
 		// When cells show tooltips, and what the Enter key does.
 		private CellToolTip aem = CellToolTip.UseCellToolTipText;
-		private EnterKeyBehavior aaj;
+		private EnterKeyBehavior aaj = EnterKeyBehavior.NextRow;
 
 		// The grid's built-in texts, the images formatted for its columns, its mouse handling and the image drawn
 		// behind its rows.

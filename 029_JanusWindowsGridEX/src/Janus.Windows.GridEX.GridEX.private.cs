@@ -575,7 +575,8 @@ namespace Janus.Windows.GridEX
 			{
 				throw new System.ArgumentNullException();
 			}
-			Janus.Data.JanusRow row = uh.RowManager[position];
+			// Position -2 is the filter row, which the row manager does not hold.
+			Janus.Data.JanusRow row = position == -2 ? uh.FilterRow : uh.RowManager[position];
 			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
 				foreach (GridEXSelectedItem selectedItem in selectedItems)

@@ -124,6 +124,26 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void AValueTypedIntoTheFilterRowFiltersTheRowsWhenEnterIsPressed()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.FilterMode = FilterMode.Automatic;
+			Application.DoEvents();
+			Point filter = Point.Empty;
+			for (int y = 0; y < grid.Height && filter.IsEmpty; y++)
+				if (grid.HitTest(10, y) == GridArea.FilterRow)
+					filter = new Point(10, y + 4);
+			while (grid.ColumnFromPoint(filter.X, filter.Y) != grid.RootTable.Columns["Name"])
+				filter.X++;
+
+			ClickAt(grid, new Point(filter.X + 10, filter.Y), "type Beta");
+			PressInMessageLoop("key Return", delegate { return grid.RowCount == 1; });
+
+			Assert.Equal(1, grid.RowCount);
+			Assert.Equal("Beta", grid.GetRow(0).Cells["Name"].Value);
+		}
+
+		[Fact]
 		public void ChildTableRowsShowUnderTheirParentWhenItIsExpanded()
 		{
 			GridEX grid = CreateShownGrid();

@@ -120,6 +120,12 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(1, tasks.Rows[0]["Owner"]);
+
+			// The closed list leaves the keys to the application: Enter, through its message loop, commits a typed cell.
+			Rectangle count = grid.GetCellBounds(1, grid.RootTable.Columns["Count"]);
+			ClickAt(grid, new Point(count.Left + 10, count.Top + count.Height / 2), "key ctrl+a type 9");
+			PressInMessageLoop("key Return", delegate { return 9.Equals(tasks.Rows[1]["Count"]); });
+			Assert.Equal(9, tasks.Rows[1]["Count"]);
 		}
 
 		[Fact]

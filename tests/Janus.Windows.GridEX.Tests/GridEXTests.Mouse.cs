@@ -32,6 +32,34 @@ namespace Janus.Windows.GridEX.Tests
 			}
 		}
 
+		// Gives keys while the application's message loop runs (under Mono the loop, not DoEvents, hands keys
+		// such as Enter to ProcessDialogKey); the loop ends once done() holds, or after ten seconds.
+		private static void PressInMessageLoop(string keys, Func<bool> done)
+		{
+			ApplicationContext loop = new ApplicationContext();
+			Stopwatch waited = Stopwatch.StartNew();
+			Thread driver = new Thread(delegate ()
+			{
+				ProcessStartInfo info = new ProcessStartInfo("xdotool", keys);
+				info.UseShellExecute = false;
+				using (Process process = Process.Start(info))
+					process.WaitForExit();
+			});
+			using (System.Windows.Forms.Timer check = new System.Windows.Forms.Timer())
+			{
+				check.Interval = 50;
+				check.Tick += delegate
+				{
+					if (!driver.IsAlive && (done() || waited.ElapsedMilliseconds > 10000))
+						loop.ExitThread();
+				};
+				check.Start();
+				driver.Start();
+				Application.Run(loop);
+			}
+			driver.Join();
+		}
+
 		// Presses at one client point of the control, moves the pointer in steps to another and lets go there.
 		private static void Drag(Control control, Point from, Point to)
 		{

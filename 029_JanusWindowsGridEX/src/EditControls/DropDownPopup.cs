@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX.EditControls
 		/// </summary>
 		internal static ToolStripDropDown Show(Control content, Point screenLocation, ToolStripDropDownClosedEventHandler closed)
 		{
-			ToolStripDropDown popup = new ToolStripDropDown();
+			ToolStripDropDown popup = new Popup();
 			popup.AutoSize = false;
 			popup.Padding = Padding.Empty;
 			ToolStripControlHost host = new ToolStripControlHost(content);
@@ -39,13 +39,24 @@ namespace Janus.Windows.GridEX.EditControls
 			if (popup == null)
 				return;
 			popup.Closed -= closed;
-			popup.Close();
+			((Popup)popup).Dismiss();
 			ToolStripItem host = popup.Items.Count > 0 ? popup.Items[0] : null;
 			popup.Items.Clear();
 			popup.Dispose();
 			// A control host left to the finalizer disposes the control it held, there on the finalizer's thread.
 			if (host != null)
 				System.GC.SuppressFinalize(host);
+		}
+
+		// A drop-down that hands the keyboard back as it closes: under Mono a shown drop-down takes the
+		// application's keys until it is dismissed (as by Escape), which Close alone does not do.
+		private sealed class Popup : ToolStripDropDown
+		{
+			internal void Dismiss()
+			{
+				if (!ProcessDialogKey(Keys.Escape))
+					Close();
+			}
 		}
 	}
 }
