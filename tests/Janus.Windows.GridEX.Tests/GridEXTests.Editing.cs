@@ -74,11 +74,13 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(2, tasks.Rows[0]["Kind"]);
 
-			// In the list its button opens, Down moves to Idea and Enter picks it; opened again, Up and Enter pick Task.
+			// In the list its button opens, Down moves to Idea and Enter picks it; opened again, Up and Enter, given
+			// through the application's message loop as a user's keys are, pick Task.
 			ClickAt(grid, CellButton(grid, 0, kind, 0), "key Down Return");
 			grid.UpdateData();
 			Assert.Equal(3, tasks.Rows[0]["Kind"]);
-			ClickAt(grid, CellButton(grid, 0, kind, 2), "key Up Return");
+			ClickAt(grid, CellButton(grid, 0, kind, 2));
+			PressInMessageLoop("key Up Return", delegate { return grid.ContainsFocus; });
 			grid.UpdateData();
 
 			Assert.Equal(2, tasks.Rows[0]["Kind"]);

@@ -54,8 +54,23 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			internal void Dismiss()
 			{
-				if (!ProcessDialogKey(Keys.Escape))
+				if (!base.ProcessDialogKey(Keys.Escape))
 					Close();
+			}
+
+			// While it is shown the popup takes the keys first; the arrow keys go on to the list it holds rather
+			// than moving between the popup's items.
+			protected override bool ProcessDialogKey(Keys keyData)
+			{
+				switch (keyData)
+				{
+					case Keys.Up:
+					case Keys.Down:
+					case Keys.Left:
+					case Keys.Right:
+						return false;
+				}
+				return base.ProcessDialogKey(keyData);
 			}
 		}
 	}
