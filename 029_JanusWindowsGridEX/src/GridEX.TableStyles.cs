@@ -46,14 +46,15 @@ namespace Janus.Windows.GridEX
 			return this.TableHeaderFormatStyle.Merge(table.TableHeaderFormatStyle);
 		}
 
+		// A table's total row and group footers: its rows' style with the total styles over it.
 		internal GridEXFormatStyle GetTotalRowFormatStyle(GridEXTable table)
 		{
-			return this.TotalRowFormatStyle.Merge(table.TotalRowFormatStyle);
+			return this.GetDefaultFormatStyle(table).Merge(this.TotalRowFormatStyle).Merge(table.TotalRowFormatStyle);
 		}
 
 		internal GridEXFormatStyle GetGroupTotalRowFormatStyle(GridEXTable table)
 		{
-			return this.GroupTotalRowFormatStyle.Merge(table.GroupTotalRowFormatStyle);
+			return this.GetDefaultFormatStyle(table).Merge(this.GroupTotalRowFormatStyle).Merge(table.GroupTotalRowFormatStyle);
 		}
 
 		// A card's caption: the root table's rows' style with the grid's card caption style over it.

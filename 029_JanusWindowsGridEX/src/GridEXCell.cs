@@ -86,6 +86,9 @@ namespace Janus.Windows.GridEX
 			get
 			{
 				Janus.Data.JanusRow dataRow = this.row.a();
+				// A total row or group footer shows the column's total over the rows of its parent (all rows, or the group).
+				if (dataRow is Janus.Data.JanusTotalRow)
+					return dataRow.ParentRow.GetTotal(this.column, this.column.AggregateFunction);
 				return dataRow == null ? null : dataRow.GetValue(this.column);
 			}
 			set

@@ -146,6 +146,9 @@ namespace Janus.Windows.GridEX
 			set { this.bottomMargin = value; this.OnSettingsChanged(); }
 		}
 
+		// The total the column's cells show in the total row and the group footers.
+		public AggregateFunction AggregateFunction { get; set; }
+
 		public bool WordWrap
 		{
 			get { return this.wordWrap; }

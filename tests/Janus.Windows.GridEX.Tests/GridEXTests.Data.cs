@@ -56,6 +56,7 @@ namespace Janus.Windows.GridEX.Tests
 		public void GroupingByAColumnMakesGroupRowsThatCollapseAndExpandWithTheirTotals()
 		{
 			GridEX grid = CreateBoundSales();
+			grid.RootTable.Columns["Amount"].AggregateFunction = AggregateFunction.Sum;
 			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
 			Application.DoEvents();
 
@@ -65,6 +66,18 @@ namespace Janus.Windows.GridEX.Tests
 			grid.ExpandGroups();
 			Assert.Equal(5, grid.RowCount);
 			Assert.Equal(60, System.Convert.ToInt32(grid.GetTotal(grid.RootTable.Columns["Amount"], AggregateFunction.Sum)));
+
+			// The total row shows the column's sum, painted in dark text.
+			grid.TotalRow = InheritableBoolean.True;
+			Application.DoEvents();
+			Assert.Equal(60, System.Convert.ToInt32(grid.GetTotalRow().Cells["Amount"].Value));
+			Bitmap shown = Render(grid);
+			int dark = 0;
+			for (int y = 0; y < grid.Height; y++)
+				for (int x = 0; x < grid.Width; x++)
+					if (grid.HitTest(x, y) == GridArea.TotalRow && shown.GetPixel(x, y).GetBrightness() < 0.4f)
+						dark++;
+			Assert.True(dark > 10);
 		}
 
 		[Fact]
