@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX
 	{
 		private GridEX gridEX;
 		private ComboBox tableList;
-		private FieldChooserList fieldList;
+		internal FieldChooserList fieldList;
 
 		public GridEXFieldChooser()
 		{
@@ -24,6 +24,7 @@ namespace Janus.Windows.GridEX
 
 			this.tableList = new ComboBox();
 			this.tableList.DropDownStyle = ComboBoxStyle.DropDownList;
+			this.tableList.DisplayMember = "Caption";
 			this.tableList.Dock = DockStyle.Top;
 			this.tableList.SelectedIndexChanged += new EventHandler(this.TableListSelectedIndexChanged);
 

@@ -143,6 +143,31 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void AColumnHiddenWhileTheFieldChooserIsOpenIsListedThereAndADoubleClickShowsItAgain()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			GridEXFieldChooser chooser = grid.ShowFieldChooser(form);
+			Control list = chooser.Controls[0];
+			// The chooser is shown and settled, with nothing to list, before the column is hidden.
+			for (int i = 0; i < 300 && !(list.IsHandleCreated && list.Visible) || i < 30; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			name.Visible = false;
+			Application.DoEvents();
+
+			// The first entry of the chooser's list, double-clicked.
+			Point first = list.PointToScreen(new Point(20, 8));
+			XDo("mousemove --sync " + first.X + " " + first.Y + " click --repeat 2 --delay 80 1");
+			bool shown = name.Visible;
+			grid.HideFieldChooser();
+
+			Assert.True(shown);
+		}
+
+		[Fact]
 		public void RecordNavigatorButtonsMoveTheCurrentRow()
 		{
 			GridEX grid = CreateBoundCustomers();
