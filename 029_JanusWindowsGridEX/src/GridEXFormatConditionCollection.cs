@@ -52,14 +52,23 @@ namespace Janus.Windows.GridEX
 			return this.InnerList.Contains(condition);
 		}
 
+		// A condition added or removed on a grid shows the grid's rows again in their styles.
 		protected override void OnInsertComplete(int index, object value)
 		{
 			((GridEXFormatCondition)value).SetCollection(this);
+			this.RefreshGrid();
 		}
 
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			((GridEXFormatCondition)value).SetCollection(null);
+			this.RefreshGrid();
+		}
+
+		private void RefreshGrid()
+		{
+			if (this.table.GridEX != null)
+				this.table.GridEX.Refresh();
 		}
 
 		protected override void OnClear()

@@ -30,7 +30,6 @@ namespace Janus.Windows.GridEX.Tests
 			GridEXFormatCondition condition = new GridEXFormatCondition(grid.RootTable.Columns["Name"], ConditionOperator.Equal, "Beta");
 			condition.FormatStyle.BackColor = marker;
 			grid.RootTable.FormatConditions.Add(condition);
-			grid.Refresh();
 			Application.DoEvents();
 
 			Assert.True(CountPixels(Render(grid), marker) > 100);
