@@ -60,7 +60,8 @@ namespace Janus.Data
             {
                 row = new JanusRowCollection(this, RowCollectionType.DataRows);
             }
-            else if (!preventGroups && DataSourceManager.Groups.Count > 0)
+            // The groups are the root table's: a child table's rows under their parent row are not grouped by them.
+            else if (!preventGroups && DataSourceManager.Groups.Count > 0 && Table == DataSourceManager.RootTable)
             {
                 IJanusCustomGroup customGroup = (IJanusCustomGroup)DataSourceManager.Groups[0].CustomGroup;
                 if (customGroup == null || customGroup.CustomGroupType == CustomGroupType.CompositeColumns)

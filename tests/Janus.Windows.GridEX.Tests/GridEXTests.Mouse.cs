@@ -275,6 +275,31 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void ClickingTheExpandBoxOfARecordInAGroupShowsItsChildRows()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure(true);
+			grid.Hierarchical = true;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+
+			// The first expand box down the grid is Alpha's, under its group row.
+			Point box = Point.Empty;
+			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
+				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						box = new Point(x + 4, y + 4);
+			Point screen = grid.PointToScreen(box);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+
+			Assert.True(grid.GetRow(1).Expanded);
+			Assert.Equal(RowType.Record, grid.GetRow(2).RowType);
+			Assert.Equal(10m, grid.GetRow(2).Cells["Amount"].Value);
+		}
+
+		[Fact]
 		public void ClickingTheExpandBoxOfASelfReferencingRowShowsItsChildUnderIt()
 		{
 			// Items whose ParentId names the Id of their parent: Child under Root.
