@@ -167,6 +167,30 @@ namespace Janus.Windows.TimeLine.Tests
 
 		private static bool inModal;
 
+		// Takes the messages until the condition holds, for at most ten seconds (a loaded machine handles
+		// input late).
+		private static void Until(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		// Whether the in-place editor's text box has the focus.
+		private static bool EditorFocused(TimeLine timeLine)
+		{
+			foreach (Control child in timeLine.Controls)
+			{
+				FieldInfo box = child.GetType().GetField("textBox", BindingFlags.Instance | BindingFlags.NonPublic);
+				if (box != null && ((Control)box.GetValue(child)).Focused)
+					return true;
+			}
+			return false;
+		}
+
 		private static void XDoAsync(string arguments)
 		{
 			ProcessStartInfo info = new ProcessStartInfo("xdotool", arguments);
@@ -297,6 +321,13 @@ namespace Janus.Windows.TimeLine.Tests
 			Repaint(timeLine);
 			Assert.True(docs.Expanded);
 			Assert.NotNull(timeLine.GetItemAt(Center(timeLine.Items[0])));
+
+			// A click on the first group row (Dev) and the Left key collapse that group.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClick(timeLine, new Point(20, timeLine.TimeScalesHeight + 8));
+			XDo("key Left");
+			Assert.False(Array.Find(groups, g => "Dev".Equals(g.Value)).Expanded);
+			Assert.True(docs.Expanded);
 		}
 
 		[Fact]
@@ -319,25 +350,31 @@ namespace Janus.Windows.TimeLine.Tests
 				() => selectedByCtrlClick = timeLine.SelectedItems.Count,
 				() => XClick(timeLine, Center(planning)),
 				() => XDo("key F2"),
+				() => Until(() => EditorFocused(timeLine)),
 				() => XDo("key ctrl+a"),
 				() => XDo("type Kickoff"),
 				() => XDo("key Return"),
+				() => Until(() => !EditorFocused(timeLine)),
 				// A drag from the middle of the bar moves the item by one day (84 pixels).
 				// The drag runs in the control's own drag loop, so xdotool gives the whole gesture at once.
 				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
 					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { },
-				() => { });
+				() => Until(() => build.StartTime != start),
+				// A drag of the bar's right end lengthens the item by one day.
+				() => XDoAsync("mousemove " + Screen(timeLine, BarEnd(planning)).X + " " + Screen(timeLine, BarEnd(planning)).Y
+					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
+				() => Until(() => planning.EndTime != Day.AddDays(3)));
+			Assert.Equal(Day.AddDays(4), planning.EndTime);
 			Assert.Equal(1, selectedByClick);
 			Assert.Equal(2, selectedByCtrlClick);
 			Assert.Equal("Kickoff", planning.Text);
 			Assert.Equal(start.AddDays(1), build.StartTime);
+		}
+
+		private static Point BarEnd(TimeLineItem item)
+		{
+			Rectangle bar = (Rectangle)typeof(TimeLineItem).GetField("itemDurationBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			return new Point(bar.Right - 2, bar.Top + bar.Height / 2);
 		}
 
 		private static Point BarMiddle(TimeLineItem item)
@@ -383,6 +420,12 @@ namespace Janus.Windows.TimeLine.Tests
 			Repaint(timeLine);
 			Assert.True(timeLine.FirstDate <= later.StartTime && timeLine.LastDate > later.StartTime);
 			Assert.Same(later, timeLine.GetItemAt(Center(later)));
+
+			// A click on an item and the Left key move to the item before it.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClick(timeLine, Center(later));
+			XDo("key Left");
+			Assert.Equal("Build", timeLine.CurrentItem.Text);
 		}
 
 		[Fact]
@@ -555,13 +598,19 @@ namespace Janus.Windows.TimeLine.Tests
 				() => XDo("windowfocus " + form.Handle.ToInt64()),
 				// A click on the upper tier opens the drop-down calendar at the click.
 				() => XClick(timeLine, new Point(40, 8)),
+				() => Until(() => timeLine.DropDownCalendar.Visible && Near(timeLine.DropDownCalendar.PointToScreen(Point.Empty), click)),
 				() => { dropped = timeLine.DropDownCalendar.Visible; shown = timeLine.DropDownCalendar.PointToScreen(Point.Empty); },
 				() => XClick(timeLine.DropDownCalendar, DayCell(timeLine.DropDownCalendar, target)),
-				() => { });
+				() => Until(() => !timeLine.DropDownCalendar.Visible));
 			Assert.True(dropped);
-			Assert.True(Math.Abs(shown.X - click.X) <= 3 && Math.Abs(shown.Y - click.Y) <= 3, "the calendar shows at " + shown + ", the click was at " + click);
+			Assert.True(Near(shown, click), "the calendar shows at " + shown + ", the click was at " + click);
 			Assert.False(timeLine.DropDownCalendar.Visible);
 			Assert.Equal(target, timeLine.FirstDate.Date);
+		}
+
+		private static bool Near(Point a, Point b)
+		{
+			return Math.Abs(a.X - b.X) <= 3 && Math.Abs(a.Y - b.Y) <= 3;
 		}
 
 		// The centre of a day's cell in the calendar's month grid.
