@@ -56,6 +56,7 @@ namespace Janus.Windows.GridEX.Tests
 		public void GroupingByAColumnMakesGroupRowsThatCollapseAndExpandWithTheirTotals()
 		{
 			GridEX grid = CreateBoundSales();
+			grid.RootTable.Columns["Amount"].AggregateFunction = AggregateFunction.Sum;
 			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
 			Application.DoEvents();
 
@@ -65,6 +66,18 @@ namespace Janus.Windows.GridEX.Tests
 			grid.ExpandGroups();
 			Assert.Equal(5, grid.RowCount);
 			Assert.Equal(60, System.Convert.ToInt32(grid.GetTotal(grid.RootTable.Columns["Amount"], AggregateFunction.Sum)));
+
+			// The total row shows the column's sum, painted in dark text.
+			grid.TotalRow = InheritableBoolean.True;
+			Application.DoEvents();
+			Assert.Equal(60, System.Convert.ToInt32(grid.GetTotalRow().Cells["Amount"].Value));
+			Bitmap shown = Render(grid);
+			int dark = 0;
+			for (int y = 0; y < grid.Height; y++)
+				for (int x = 0; x < grid.Width; x++)
+					if (grid.HitTest(x, y) == GridArea.TotalRow && shown.GetPixel(x, y).GetBrightness() < 0.4f)
+						dark++;
+			Assert.True(dark > 10);
 		}
 
 		[Fact]
@@ -121,6 +134,26 @@ namespace Janus.Windows.GridEX.Tests
 			grid.RemoveFilters();
 			Application.DoEvents();
 			Assert.Equal(3, grid.RowCount);
+		}
+
+		[Fact]
+		public void AValueTypedIntoTheFilterRowFiltersTheRowsWhenEnterIsPressed()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.FilterMode = FilterMode.Automatic;
+			Application.DoEvents();
+			Point filter = Point.Empty;
+			for (int y = 0; y < grid.Height && filter.IsEmpty; y++)
+				if (grid.HitTest(10, y) == GridArea.FilterRow)
+					filter = new Point(10, y + 4);
+			while (grid.ColumnFromPoint(filter.X, filter.Y) != grid.RootTable.Columns["Name"])
+				filter.X++;
+
+			ClickAt(grid, new Point(filter.X + 10, filter.Y), "type Beta");
+			PressInMessageLoop("key Return", delegate { return grid.RowCount == 1; });
+
+			Assert.Equal(1, grid.RowCount);
+			Assert.Equal("Beta", grid.GetRow(0).Cells["Name"].Value);
 		}
 
 		[Fact]

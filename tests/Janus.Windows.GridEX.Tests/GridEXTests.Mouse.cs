@@ -32,6 +32,34 @@ namespace Janus.Windows.GridEX.Tests
 			}
 		}
 
+		// Gives keys while the application's message loop runs (under Mono the loop, not DoEvents, hands keys
+		// such as Enter to ProcessDialogKey); the loop ends once done() holds, or after ten seconds.
+		private static void PressInMessageLoop(string keys, Func<bool> done)
+		{
+			ApplicationContext loop = new ApplicationContext();
+			Stopwatch waited = Stopwatch.StartNew();
+			Thread driver = new Thread(delegate ()
+			{
+				ProcessStartInfo info = new ProcessStartInfo("xdotool", keys);
+				info.UseShellExecute = false;
+				using (Process process = Process.Start(info))
+					process.WaitForExit();
+			});
+			using (System.Windows.Forms.Timer check = new System.Windows.Forms.Timer())
+			{
+				check.Interval = 50;
+				check.Tick += delegate
+				{
+					if (!driver.IsAlive && (done() || waited.ElapsedMilliseconds > 10000))
+						loop.ExitThread();
+				};
+				check.Start();
+				driver.Start();
+				Application.Run(loop);
+			}
+			driver.Join();
+		}
+
 		// Presses at one client point of the control, moves the pointer in steps to another and lets go there.
 		private static void Drag(Control control, Point from, Point to)
 		{
@@ -112,6 +140,31 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.Equal(0, second.Position);
 			Assert.Equal(1, first.Position);
+		}
+
+		[Fact]
+		public void AColumnHiddenWhileTheFieldChooserIsOpenIsListedThereAndADoubleClickShowsItAgain()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXColumn name = grid.RootTable.Columns["Name"];
+			GridEXFieldChooser chooser = grid.ShowFieldChooser(form);
+			Control list = chooser.Controls[0];
+			// The chooser is shown and settled, with nothing to list, before the column is hidden.
+			for (int i = 0; i < 300 && !(list.IsHandleCreated && list.Visible) || i < 30; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			name.Visible = false;
+			Application.DoEvents();
+
+			// The first entry of the chooser's list, double-clicked.
+			Point first = list.PointToScreen(new Point(20, 8));
+			XDo("mousemove --sync " + first.X + " " + first.Y + " click --repeat 2 --delay 80 1");
+			bool shown = name.Visible;
+			grid.HideFieldChooser();
+
+			Assert.True(shown);
 		}
 
 		[Fact]
@@ -219,6 +272,31 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(SameImage(shown, Render(grid)));
 			Assert.False(grid.GetRow(0).Expanded);
 			Assert.Equal(2, grid.RowCount);
+		}
+
+		[Fact]
+		public void ClickingTheExpandBoxOfARecordInAGroupShowsItsChildRows()
+		{
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = CreateCustomers();
+			grid.DataMember = "Customers";
+			grid.RetrieveStructure(true);
+			grid.Hierarchical = true;
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Name"]));
+			Application.DoEvents();
+
+			// The first expand box down the grid is Alpha's, under its group row.
+			Point box = Point.Empty;
+			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
+				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						box = new Point(x + 4, y + 4);
+			Point screen = grid.PointToScreen(box);
+			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
+
+			Assert.True(grid.GetRow(1).Expanded);
+			Assert.Equal(RowType.Record, grid.GetRow(2).RowType);
+			Assert.Equal(10m, grid.GetRow(2).Cells["Amount"].Value);
 		}
 
 		[Fact]
