@@ -21,6 +21,7 @@ typedef struct { int x, y, width, height, border_width, depth; void *visual; XID
 	void *screen; } XWindowAttributes;
 static void *(*pXOpenDisplay)(const char *);
 static int (*pXFlush)(void *);
+static int (*pXSync)(void *, int);
 static int (*pXMapRaised)(void *, XID);
 static int (*pXMapWindow)(void *, XID);
 static int (*pXUnmapWindow)(void *, XID);
@@ -67,7 +68,7 @@ static int init(void)
 		if (!gdip)
 			gdip = dlopen("libgdiplus.so", RTLD_LAZY);
 		if (x11) {
-			LOAD(x11, XOpenDisplay); LOAD(x11, XFlush); LOAD(x11, XMapRaised); LOAD(x11, XMapWindow);
+			LOAD(x11, XOpenDisplay); LOAD(x11, XFlush); LOAD(x11, XSync); LOAD(x11, XMapRaised); LOAD(x11, XMapWindow);
 			LOAD(x11, XUnmapWindow); LOAD(x11, XMoveWindow); LOAD(x11, XResizeWindow); LOAD(x11, XReparentWindow);
 			LOAD(x11, XGetWindowAttributes); LOAD(x11, XTranslateCoordinates); LOAD(x11, XQueryTree);
 			LOAD(x11, XFree); LOAD(x11, XDefaultDepth); LOAD(x11, XDefaultRootWindow);
@@ -311,7 +312,9 @@ HANDLE SetParent(HANDLE child, HANDLE parent)
 		if (pXQueryTree(display, (XID)(uintptr_t)child, &root, &old, &children, &n) && children)
 			pXFree(children);
 		pXReparentWindow(display, (XID)(uintptr_t)child, (XID)(uintptr_t)parent, 0, 0);
-		pXFlush(display);
+		/* Done before the caller places the window through Mono's own connection, whose requests the server
+		 * could otherwise take first. */
+		pXSync(display, 0);
 		return (HANDLE)(uintptr_t)old;
 	}
 	pXReparentWindow(display, top_window((XID)(uintptr_t)child), (XID)(uintptr_t)parent, 0, 0);
