@@ -125,6 +125,22 @@ namespace Janus.Windows.UI.Tests
 			Assert.False(bold.IsChecked);
 		}
 
+		// A menu bar takes its whole row: shown, it is laid out across the row and stays so (its paint laid it out
+		// at its commands' length and its row stretched it again, without end).
+		[Fact]
+		public void AShownMenuBarTakesItsRowAndIsLaidOutOnce()
+		{
+			using (CommandForm other = new CommandForm())
+			{
+				int resizes = 0;
+				other.MenuBar.SizeChanged += delegate { resizes++; };
+				other.Show();
+				Pump();
+				Assert.Equal(other.TopRebar.ClientSize.Width, other.MenuBar.Width);
+				Assert.InRange(resizes, 1, 10);
+			}
+		}
+
 		[Fact]
 		public void MenuDropDownItemClickRaisesCommandClick()
 		{
@@ -181,7 +197,9 @@ namespace Janus.Windows.UI.Tests
 			ClickCommand(form.ToolBar, "cmdZoom");
 			// F4 opens the list, Down twice moves to its second item and Enter picks it: the combo takes these
 			// keys as dialog keys, which only the application's message loop offers.
-			XDoInMessageLoop("key F4 sleep 0.3 key Down Down Return");
+			XDoInMessageLoop("key F4");
+			for (int i = 0; i < 30 && !zoom.GetUIComboBox().DroppedDown; i++) Pump();
+			XDoInMessageLoop("key Down Down Return");
 			Assert.Equal(100, zoom.ControlValue);
 			Assert.Contains("cmdZoom", changed);
 		}

@@ -167,12 +167,15 @@ namespace Janus.Windows.UI.Tests
 			// The arrow at the button's right end drops the picker below the button; its second colour cell
 			// sits under the Automatic button, one cell (18 pixels) in from the left.
 			Point arrow = button.PointToScreen(new Point(button.Width - 8, button.Height / 2));
-			XDo("mousemove --sync " + arrow.X + " " + arrow.Y + " click 1 sleep 0.3");
 			UIColorPicker picker = button.ColorPicker;
+			XDo("mousemove --sync " + arrow.X + " " + arrow.Y + " click 1");
+			for (int i = 0; i < 30 && (picker.Parent == null || !picker.Parent.Visible); i++) Pump();
+			Pump();
 			Assert.True(picker.Parent != null && picker.Parent.Visible && picker.Height > 100, "picker shown: " + picker.Bounds);
 			Assert.True(picker.PointToScreen(Point.Empty).Y >= button.PointToScreen(new Point(0, button.Height)).Y);
 			Point cell = picker.PointToScreen(new Point(3 + 18 + 9, picker.Font.Height + 17 + 9));
-			XDo("mousemove --sync " + cell.X + " " + cell.Y + " click 1 sleep 0.3");
+			XDo("mousemove --sync " + cell.X + " " + cell.Y + " click 1");
+			for (int i = 0; i < 30 && picker.Parent != null; i++) Pump();
 
 			Assert.Equal(Color.Brown, button.SelectedColor);
 			Assert.Equal(1, changes);

@@ -553,6 +553,16 @@ namespace Janus.Windows.UI.CommandBars
                 abg = rowCount;
             }
 
+            // A docked bar that takes its whole row keeps the length its row gives it.
+            if (zn == null && u())
+            {
+                int rowFit = L().GetFittingLength(this);
+                if (horizontal)
+                    barSize.Width = Math.Max(barSize.Width, rowFit);
+                else
+                    barSize.Height = Math.Max(barSize.Height, rowFit);
+            }
+
             if (horizontal)
             {
                 g(barSize.Height);
