@@ -78,6 +78,9 @@ namespace Janus.Data
             {
                 row = new JanusRowCollection(this, RowCollectionType.DataRows);                
             }
+            // Rows loaded under a sorted table take its order.
+            if (row.RowCollectionType == RowCollectionType.DataRows && ((IJanusTable)Table).SortFields.Count > 0)
+                row.IndexAutoSort(true);
             return row;
         }
 

@@ -300,7 +300,9 @@ int SetWindowPos(HANDLE hwnd, HANDLE after, int x, int y, int cx, int cy, unsign
 }
 
 /* A window parented to the desktop (the root window, from GetDesktopWindow) becomes a top-level window
- * itself and the previous parent is returned, so that a second call can put it back. */
+ * itself and the previous parent is returned, so that a second call can put it back. The reparent is done by the
+ * server before the call returns (XSync), so that Mono's next move of the window, sent on its own connection,
+ * comes after it. */
 HANDLE SetParent(HANDLE child, HANDLE parent)
 {
 	XID root, old, *children;
@@ -312,13 +314,11 @@ HANDLE SetParent(HANDLE child, HANDLE parent)
 		if (pXQueryTree(display, (XID)(uintptr_t)child, &root, &old, &children, &n) && children)
 			pXFree(children);
 		pXReparentWindow(display, (XID)(uintptr_t)child, (XID)(uintptr_t)parent, 0, 0);
-		/* Done before the caller places the window through Mono's own connection, whose requests the server
-		 * could otherwise take first. */
 		pXSync(display, 0);
 		return (HANDLE)(uintptr_t)old;
 	}
 	pXReparentWindow(display, top_window((XID)(uintptr_t)child), (XID)(uintptr_t)parent, 0, 0);
-	pXFlush(display);
+	pXSync(display, 0);
 	return NULL;
 }
 

@@ -60,6 +60,28 @@ namespace Janus.Web.GridEX.Tests
 			Assert.False(Shows(expanded, "Dan"));
 		}
 
+		// A child table sorted from its header keeps its order over the next postback, which loads its rows again; so
+		// do the records of a sorted tree loaded when their parent expands.
+		[Fact]
+		public void ChildTableSortHoldsOverPostbacks()
+		{
+			string html = Toggle(site.Get("GridEX/Hierarchy.aspx"), "Categories_R0");
+			html = ClickHeader(ClickHeader(html, "CategoryProducts:Product"), "CategoryProducts:Product");
+			Assert.True(html.IndexOf(">Desk<", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
+			html = site.Post("GridEX/Hierarchy.aspx", html);
+			Assert.True(html.IndexOf(">Desk<", StringComparison.Ordinal) < html.IndexOf(">Chair<", StringComparison.Ordinal));
+			string tree = Toggle(ClickHeader(ClickHeader(html, "Staff:Person"), "Staff:Person"), "Staff_R0");
+			Assert.True(Shows(tree, "Ben") && tree.IndexOf("Cleo<", StringComparison.Ordinal) < tree.IndexOf("Ben<", StringComparison.Ordinal));
+		}
+
+		string ClickHeader(string html, string tableColumn)
+		{
+			Match header = Regex.Match(html, "<td[^>]*? onclick=\"__doPostBack\\(&#39;([^&]*)&#39;,&#39;([^&]*:" + tableColumn + ")&#39;\\)\"");
+			Assert.True(header.Success, "no header postback for " + tableColumn);
+			return site.Post("GridEX/Hierarchy.aspx", html, "__EVENTTARGET", header.Groups[1].Value,
+				"__EVENTARGUMENT", HttpUtility.HtmlDecode(header.Groups[2].Value));
+		}
+
 		// The page counts the category records in LoadingRow: on a postback the grid reads its two categories once.
 		[Fact]
 		public void LoadingRowIsRaisedForEachRecordRead()
@@ -108,8 +130,8 @@ namespace Janus.Web.GridEX.Tests
 				"__EVENTARGUMENT", HttpUtility.HtmlDecode(box.Groups[2].Value));
 		}
 
-		// A record's check box checks it by postback (GetCheckedRows finds it), and unchecks it again; the header's
-		// check box checks every record.
+		// A record's check box checks it by postback (GetCheckedRows finds it), and unchecks it again; a record checked
+		// before stays checked; the header's check box checks every record.
 		[Fact]
 		public void CheckBoxesCheckTheirRecordsByPostback()
 		{
@@ -117,6 +139,7 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("Checked: <", html);
 			string lighting = Check(html, ":Categories_R1");
 			Assert.Contains("Checked: Lighting<", lighting);
+			Assert.Contains("Checked: Furniture,Lighting<", Check(lighting, ":Categories_R0"));
 			Assert.Contains("Checked: <", Check(lighting, ":Categories_R1"));
 			Assert.Contains("Checked: Furniture,Lighting<", Check(html, ":[0-9]"));
 		}
@@ -142,7 +165,8 @@ namespace Janus.Web.GridEX.Tests
 			Assert.DoesNotContain("url(url(", html);
 		}
 
-		// The page's format condition writes the Lighting category in red; Furniture keeps its colour.
+		// The page's format condition writes the Lighting category in red; Furniture keeps its colour. The condition,
+		// made in code on the first request, holds over the postbacks.
 		[Fact]
 		public void FormatConditionStylesTheRecordsItHoldsFor()
 		{
@@ -152,6 +176,8 @@ namespace Janus.Web.GridEX.Tests
 			string furniture = Regex.Match(html, "<tr ondblclick=\"[^\"]*Categories_R0[^\"]*\"[^>]*>").Value;
 			Assert.NotEqual("", furniture);
 			Assert.DoesNotContain("color:Red", furniture);
+			string posted = Toggle(html, "Staff_R0");
+			Assert.Contains("color:Red", Regex.Match(posted, "<tr ondblclick=\"[^\"]*Categories_R1[^\"]*\"[^>]*>").Value);
 		}
 
 		// The page's FormattingRow handler writes the people with no manager in bold; the other rows keep the style.

@@ -107,6 +107,25 @@ namespace Janus.Windows.Schedule.Tests
 			}
 		}
 
+		// Takes the messages until the condition holds, for at most ten seconds (a loaded machine handles
+		// input late).
+		private static void Until(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		// The text in the open in-place editor, or null when none is open.
+		private static string EditorText(Schedule schedule)
+		{
+			object editor = Field(schedule, "textEditor");
+			return editor == null ? null : ((TextBox)editor.GetType().GetField("textBox").GetValue(editor)).Text;
+		}
+
 		public void Dispose()
 		{
 			if (form != null)
@@ -232,10 +251,12 @@ namespace Janus.Windows.Schedule.Tests
 			Point p = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
-			Wait(800);
+			Until(() => EditorText(schedule) != null);
 			Assert.True(schedule.SelectedAppointments.Contains(nine));
 			XDo("key ctrl+a type Standup");
+			Until(() => EditorText(schedule) == "Standup");
 			XClickSlot(schedule, 14);
+			Until(() => EditorText(schedule) == null);
 			Assert.Equal("Standup", nine.Text);
 		}
 
@@ -284,21 +305,27 @@ namespace Janus.Windows.Schedule.Tests
 			};
 			schedule.Refresh();
 			Pump();
-			ClickAndWait(schedule, nine);
+			ClickAndWait(schedule, nine, () => asked != null);
 			Assert.Same(nine, asked);
 			foreach (Control child in schedule.Controls)
 				Assert.NotEqual("AppointmentTextEditor", child.GetType().Name);
+			// Typed into an empty slot, the added appointment is not left editing either.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 14);
+			XDo("type L");
+			Until(() => schedule.Appointments.Count == 2);
+			Assert.False(schedule.Appointments[1].IsEditing);
 		}
 
-		// Clicks the appointment and waits as long as its in-place editor takes to open.
-		private static void ClickAndWait(Schedule schedule, ScheduleAppointment appointment)
+		// Clicks the appointment and waits until its in-place editor opens (or the condition holds).
+		private static void ClickAndWait(Schedule schedule, ScheduleAppointment appointment, Func<bool> opened = null)
 		{
 			Rectangle bounds = DrawnBounds(schedule, appointment);
 			Point p = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
 			Mouse(schedule, "OnMouseMove", p, MouseButtons.None);
 			Mouse(schedule, "OnMouseDown", p, MouseButtons.Left);
 			Mouse(schedule, "OnMouseUp", p, MouseButtons.Left);
-			Wait(800);
+			Until(opened ?? (() => EditorText(schedule) != null));
 		}
 
 		// Clicks the appointment as a user does, waits for its in-place editor, types the text and ends the edit.
@@ -347,6 +374,13 @@ namespace Janus.Windows.Schedule.Tests
 			return Rectangle.Empty;
 		}
 
+		// A drag through the X server from one screen point to another, in the steps a user's hand takes.
+		private static void XDrag(Point from, Point to)
+		{
+			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
+				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+		}
+
 		private static void XClickSlot(Schedule schedule, int hour)
 		{
 			Rectangle slot = SlotBounds(schedule, hour);
@@ -365,9 +399,11 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 10);
 			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
 			// The added appointment is editing until its edit ends.
 			Assert.True(schedule.Appointments[0].IsEditing);
 			XClickSlot(schedule, 12);
+			Until(() => EditorText(schedule) == null);
 			Assert.False(schedule.Appointments[0].IsEditing);
 			Assert.True(asked);
 			Assert.NotNull(added);
@@ -443,7 +479,7 @@ namespace Janus.Windows.Schedule.Tests
 				schedule.DrawToBitmap(bitmap, new Rectangle(0, 0, schedule.Width, schedule.Height));
 				// Five pixels above an hour's slot: the top of the frame over the selected appointment, the slot above
 				// elsewhere.
-				Func<int, Color> above = hour => bitmap.GetPixel(SlotBounds(schedule, hour).Left + 100, SlotBounds(schedule, hour).Top - 5);
+				Func<int, Color> above = hour => bitmap.GetPixel(SlotBounds(schedule, hour).Left + SlotBounds(schedule, hour).Width / 2, SlotBounds(schedule, hour).Top - 5);
 				Assert.NotEqual(above(14), above(9));
 				Assert.Equal(above(14), above(11));
 				// The appointment not selected still shows its text: dark pixels inside its borders.
@@ -506,7 +542,7 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void ADraggedAppointmentStartsAtTheSlotUnderThePointer()
+		public void ADraggedAppointmentMovesByTheSlotsThePointerMoved()
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
@@ -515,12 +551,12 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			Rectangle bounds = DrawnBounds(schedule, nine);
 			Rectangle eleven = SlotBounds(schedule, 11);
-			// Taken by its first slot and let go over the slot of 11:00.
-			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height / 2));
-			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height / 2));
+			// Taken by its second slot (9:30) and let go over the slot of 11:30.
+			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + eleven.Height * 3 / 2));
+			Point to = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, eleven.Top + eleven.Height * 3 / 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
-				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			XDrag(from, to);
+			Until(() => nine.StartTime != Day.AddHours(9));
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
@@ -535,13 +571,16 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(nine);
 			schedule.Refresh();
 			Pump();
+			// The work-week view shows the working days of the date's week, Monday to Friday.
+			Assert.Equal(5, schedule.Dates.Count);
+			Assert.Equal(Day.AddDays(4), schedule.Dates[4]);
 			Rectangle bounds = DrawnBounds(schedule, nine);
 			Rectangle twelve = SlotBounds(schedule, 12);
 			Point from = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2));
 			Point to = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XDo("mousemove --sync " + from.X + " " + from.Y + " sleep 0.3 mousedown 1 sleep 0.2 mousemove --sync " + from.X + " " + (from.Y + 10)
-				+ " sleep 0.5 mousemove --sync " + to.X + " " + (to.Y - 5) + " sleep 0.5 mousemove --sync " + to.X + " " + to.Y + " sleep 1 mouseup 1");
+			XDrag(from, to);
+			Until(() => nine.EndTime != Day.AddHours(10));
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
 		}
@@ -695,6 +734,13 @@ namespace Janus.Windows.Schedule.Tests
 			Rectangle bobBounds = DrawnBounds(schedule, bob);
 			Assert.True(columns["anne"].Contains(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top), anneBounds + " in " + columns["anne"]);
 			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
+			// Dragged into Bob's column at the same time, Anne's appointment becomes Bob's.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top + 5)),
+				schedule.PointToScreen(new Point(columns["bob"].Left + columns["bob"].Width / 2, anneBounds.Top + 5)));
+			Until(() => "bob".Equals(anne.Owner));
+			Assert.Equal("bob", anne.Owner);
+			Assert.Equal(Day.AddHours(9), anne.StartTime);
 		}
 
 		[Fact]
@@ -739,7 +785,9 @@ namespace Janus.Windows.Schedule.Tests
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 14);
 			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
 			XClickSlot(schedule, 16);
+			Until(() => EditorText(schedule) == null);
 			Assert.Equal(3, table.Rows.Count);
 			Assert.Equal(Day.AddHours(14), table.Rows[2]["Start"]);
 			Assert.Equal("Lunch", table.Rows[2]["Subject"]);
@@ -860,11 +908,15 @@ namespace Janus.Windows.Schedule.Tests
 				}
 				if (dialog == null)
 					return;
+				CheckBox friday = (CheckBox)dialog.GetType().GetField("chcFriday", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 				if (step == 0)
 					XClick(dialog, "chcFriday");
+				// OK once the click on Friday has been taken (a loaded machine takes it late)
+				else if (step == 1 && !friday.Checked)
+					return;
 				else if (step == 1)
 					XClick(dialog, "btnOk");
-				else if (step > 6)
+				else if (step > 20)
 					dialog.Close();
 				step++;
 			};
@@ -1038,7 +1090,7 @@ namespace Janus.Windows.Schedule.Tests
 			Type dialogType = typeof(Schedule).Assembly.GetType("Janus.Windows.Schedule.Design.JNSN");
 			Form dialog = (Form)Activator.CreateInstance(dialogType, true);
 			object shown = null;
-			int step = 0;
+			int step = 0, waited = 0;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 500;
 			timer.Tick += delegate
@@ -1046,6 +1098,13 @@ namespace Janus.Windows.Schedule.Tests
 				if (!dialog.Visible)
 					return;
 				TabControl tabs = FindControl<TabControl>(dialog);
+				// Each click waits for the previous one to be taken (a loaded machine takes it late).
+				if (tabs == null || (step == 1 && tabs.SelectedIndex != 1) || (step == 2 && schedule.Layouts.Count == 0)
+					|| (step == 3 && schedule.CurrentLayout == null))
+				{
+					if (++waited < 40)
+						return;
+				}
 				if (step == 0)
 				{
 					PropertyGrid grid = FindControl<PropertyGrid>(dialog);
@@ -1068,7 +1127,7 @@ namespace Janus.Windows.Schedule.Tests
 				{
 					XClick(dialog, "Button2");
 				}
-				else if (step > 7)
+				else if (step > 7 && dialog.Visible)
 				{
 					dialog.Close();
 				}
