@@ -12,28 +12,34 @@
 
 typedef void *HANDLE;
 
+static void *(*invoke)(void *, void *, void **, void **);
+
+/* A static method of Mono's System.Windows.Forms.XplatUI, found through Mono's embedding functions; 0 outside Mono. */
+static void *xplatui_method(const char *name, int count)
+{
+	void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
+	void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
+	void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
+	void *image, *xplatui;
+	invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
+	if (!image_loaded || !class_from_name || !method_from_name || !invoke)
+		return 0;
+	image = image_loaded("System.Windows.Forms");
+	xplatui = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : 0;
+	return xplatui ? method_from_name(xplatui, name, count) : 0;
+}
+
 int ReleaseCapture(void)
 {
 	static void *grab_info, *ungrab_window;
-	static void *(*invoke)(void *, void *, void **, void **);
 	void *exception = 0;
 	HANDLE hwnd = 0;
 	int confined = 0;
 	int area[4];
 	void *args[3];
 	if (!grab_info) {
-		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
-		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
-		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
-		invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-		if (image_loaded && class_from_name && method_from_name && invoke) {
-			void *image = image_loaded("System.Windows.Forms");
-			void *xplatui = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : 0;
-			if (xplatui) {
-				grab_info = method_from_name(xplatui, "GrabInfo", 3);
-				ungrab_window = method_from_name(xplatui, "UngrabWindow", 1);
-			}
-		}
+		grab_info = xplatui_method("GrabInfo", 3);
+		ungrab_window = xplatui_method("UngrabWindow", 1);
 	}
 	if (!grab_info || !ungrab_window)
 		return 0;
@@ -59,22 +65,11 @@ int ShowWindow(HANDLE hwnd, int cmd);
 int RibbonShowWindow(HANDLE hwnd, int cmd)
 {
 	static void *set_visible;
-	static void *(*invoke)(void *, void *, void **, void **);
 	void *exception = 0;
 	unsigned char visible = cmd != 0, activate = 0;
 	void *args[3];
-	if (!set_visible) {
-		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
-		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
-		void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
-		invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-		if (image_loaded && class_from_name && method_from_name && invoke) {
-			void *image = image_loaded("System.Windows.Forms");
-			void *xplatui = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : 0;
-			if (xplatui)
-				set_visible = method_from_name(xplatui, "SetVisible", 3);
-		}
-	}
+	if (!set_visible)
+		set_visible = xplatui_method("SetVisible", 3);
 	if (!set_visible)
 		return ShowWindow(hwnd, cmd);
 	args[0] = &hwnd;
