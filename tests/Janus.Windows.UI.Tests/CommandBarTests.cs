@@ -417,5 +417,37 @@ namespace Janus.Windows.UI.Tests
 			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
 			Assert.Equal("", box.Text);
 		}
+
+		// A popup menu closed by Escape is not disposed: the edit menu, once shown, is finalized as the program exits,
+		// and its Dispose(false) runs on the finalizer thread, where a window call throws once Mono's X connection is
+		// closed and ends the process (when the connection's finalizer ran first). The test runs itself in a runner of
+		// its own, without application domains, as a program runs, and that runner must exit cleanly.
+		[Fact]
+		public void AProgramThatShowedTheEditMenuExitsCleanly()
+		{
+			if (Environment.GetEnvironmentVariable("EDIT_MENU_SHOWN_BY") == null)
+			{
+				string name = typeof(CommandBarTests).FullName + "." + nameof(AProgramThatShowedTheEditMenuExitsCleanly);
+				ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \""
+					+ typeof(CommandBarTests).Assembly.Location + "\" -noshadow -appdomains denied -method " + name);
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				info.EnvironmentVariables["EDIT_MENU_SHOWN_BY"] = "a runner of its own";
+				using (Process child = Process.Start(info))
+				{
+					string output = child.StandardOutput.ReadToEnd();
+					child.WaitForExit();
+					Assert.True(child.ExitCode == 0 && output.Contains("Total: 1, Errors: 0, Failed: 0"), output);
+				}
+				return;
+			}
+			TextBox box = new TextBox { Location = new Point(20, 200) };
+			form.Controls.Add(box);
+			box.BringToFront();
+			form.Manager.EditContextMenu.SetUseJanusEditMenu(box, true);
+			Pump();
+			Point at = box.PointToScreen(new Point(10, 5));
+			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 key Escape");
+		}
 	}
 }

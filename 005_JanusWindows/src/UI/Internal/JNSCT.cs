@@ -327,10 +327,17 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Teardown order matters: timers and tooltips stop first, then the owner's selection is
 		/// cleared, handlers are removed from hosted controls before they are cleared, and the
-		/// child menu is disposed before the components container.
+		/// child menu is disposed before the components container. On the finalizer thread
+		/// (disposing false) only the base class runs: the window and the controls are left alone.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (!disposing)
+			{
+				base.Dispose(disposing);
+				return;
+			}
+			
 			try
 			{
 				AccessibilityNotifyClients(AccessibleEvents.SystemMenuPopupEnd, 0);
