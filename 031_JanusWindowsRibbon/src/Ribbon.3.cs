@@ -618,6 +618,14 @@ namespace Janus.Windows.Ribbon
         #region -- Initializer/Disposer --
         protected override void Dispose(bool disposing)
         {
+            // On the finalizer thread (disposing false) only the base class runs: the tabs, commands and
+            // hosted controls are left alone.
+            if (!disposing)
+            {
+                base.Dispose(disposing);
+                return;
+            }
+
             // Settings are saved first, while tabs and commands still exist; design mode never
             // saves.
             if (bif && !this.DesignMode)

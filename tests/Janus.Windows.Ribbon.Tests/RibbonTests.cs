@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
@@ -466,6 +467,50 @@ namespace Janus.Windows.Ribbon.Tests
 					Pump();
 				Assert.Equal(new[] { "tab Format", "tab View", "tab Home", "supertip" }, events);
 			}
+		}
+
+		// Job 6: a ribbon form still open when the program exits is finalized there; the ribbon's Dispose(false) runs
+		// on the finalizer thread, where disposing its tabs and hosted controls throws and ends the process. The test
+		// runs itself in a runner of its own, without application domains, as a program runs, and that runner must
+		// exit cleanly.
+		[Fact]
+		public void AProgramThatExitsWithARibbonFormOpenExitsCleanly()
+		{
+			if (System.Environment.GetEnvironmentVariable("RIBBON_FORM_LEFT_OPEN_BY") == null)
+			{
+				string name = typeof(RibbonTests).FullName + "." + nameof(AProgramThatExitsWithARibbonFormOpenExitsCleanly);
+				ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + System.Environment.GetCommandLineArgs()[0] + "\" \""
+					+ typeof(RibbonTests).Assembly.Location + "\" -noshadow -appdomains denied -method " + name);
+				info.UseShellExecute = false;
+				info.RedirectStandardOutput = true;
+				info.EnvironmentVariables["RIBBON_FORM_LEFT_OPEN_BY"] = "a runner of its own";
+				using (Process child = Process.Start(info))
+				{
+					string output = child.StandardOutput.ReadToEnd();
+					child.WaitForExit();
+					Assert.True(child.ExitCode == 0 && output.Contains("Total: 1, Errors: 0, Failed: 0"), output);
+				}
+				return;
+			}
+			Ribbon ribbon = new Ribbon();
+			RibbonTab home = new RibbonTab("Home");
+			RibbonGroup group = new RibbonGroup("group", "Group");
+			ContainerControlCommand host = new ContainerControlCommand("host", "Host");
+			host.Control = new TextBox();
+			group.Commands.Add(host);
+			group.Commands.Add(new TextBoxCommand("find", "Find"));
+			group.Commands.Add(new ComboBoxCommand("size", "Size"));
+			home.Groups.Add(group);
+			ribbon.Tabs.Add(home);
+			// The program's main form closes and ends its message loop; the ribbon's form stays open.
+			Form main = new Form();
+			main.Shown += delegate
+			{
+				NewForm(ribbon).Show();
+				Pump();
+				main.Close();
+			};
+			Application.Run(main);
 		}
 	}
 }
