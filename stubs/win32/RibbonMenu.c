@@ -14,6 +14,10 @@ typedef void *HANDLE;
 
 static void *(*invoke)(void *, void *, void **, void **);
 
+/* UI.c's GC-unsafe region, inside which Mono's embedding functions are called. */
+void *enter_mono(void **stackdata);
+void leave_mono(void *cookie, void **stackdata);
+
 /* A static method of Mono's System.Windows.Forms.XplatUI, found through Mono's embedding functions; 0 outside Mono. */
 static void *xplatui_method(const char *name, int count)
 {
@@ -34,24 +38,28 @@ int ReleaseCapture(void)
 	static void *grab_info, *ungrab_window;
 	void *exception = 0;
 	HANDLE hwnd = 0;
-	int confined = 0;
+	int confined = 0, released = 0;
 	int area[4];
 	void *args[3];
+	void *stackdata, *cookie = enter_mono(&stackdata);
 	if (!grab_info) {
 		grab_info = xplatui_method("GrabInfo", 3);
 		ungrab_window = xplatui_method("UngrabWindow", 1);
 	}
-	if (!grab_info || !ungrab_window)
-		return 0;
-	args[0] = &hwnd;
-	args[1] = &confined;
-	args[2] = area;
-	invoke(grab_info, 0, args, &exception);
-	if (exception || hwnd == 0)
-		return 1;
-	args[0] = &hwnd;
-	invoke(ungrab_window, 0, args, &exception);
-	return exception == 0;
+	if (grab_info && ungrab_window) {
+		args[0] = &hwnd;
+		args[1] = &confined;
+		args[2] = area;
+		invoke(grab_info, 0, args, &exception);
+		released = 1;
+		if (!exception && hwnd != 0) {
+			args[0] = &hwnd;
+			invoke(ungrab_window, 0, args, &exception);
+			released = exception == 0;
+		}
+	}
+	leave_mono(cookie, &stackdata);
+	return released;
 }
 
 HANDLE SetFocus(HANDLE hwnd) { return 0; }
@@ -68,13 +76,15 @@ int RibbonShowWindow(HANDLE hwnd, int cmd)
 	void *exception = 0;
 	unsigned char visible = cmd != 0, activate = 0;
 	void *args[3];
+	void *stackdata, *cookie = enter_mono(&stackdata);
 	if (!set_visible)
 		set_visible = xplatui_method("SetVisible", 3);
-	if (!set_visible)
-		return ShowWindow(hwnd, cmd);
-	args[0] = &hwnd;
-	args[1] = &visible;
-	args[2] = &activate;
-	invoke(set_visible, 0, args, &exception);
-	return exception ? ShowWindow(hwnd, cmd) : 0;
+	if (set_visible) {
+		args[0] = &hwnd;
+		args[1] = &visible;
+		args[2] = &activate;
+		invoke(set_visible, 0, args, &exception);
+	}
+	leave_mono(cookie, &stackdata);
+	return !set_visible || exception ? ShowWindow(hwnd, cmd) : 0;
 }

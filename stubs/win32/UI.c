@@ -18,6 +18,26 @@ typedef struct { HANDLE hwnd; unsigned message; void *wparam; void *lparam; unsi
 static void *do_events;
 static void *(*p_mono_runtime_invoke)(void *, void *, void **, void **);
 
+/* A P/Invoke leaves its thread in Mono's GC-safe (blocking) state, in which the embedding functions may not be called
+ * (one that waits for a runtime lock held by another thread aborts the process): the functions here, and those of
+ * RibbonMenu.c, call them inside a GC-unsafe region, entered by enter_mono and left by leave_mono. */
+void *enter_mono(void **stackdata)
+{
+	static void *(*enter)(void **);
+	if (!enter)
+		enter = dlsym(RTLD_DEFAULT, "mono_threads_enter_gc_unsafe_region");
+	return enter ? enter(stackdata) : 0;
+}
+
+void leave_mono(void *cookie, void **stackdata)
+{
+	static void (*leave)(void *, void **);
+	if (!leave)
+		leave = dlsym(RTLD_DEFAULT, "mono_threads_exit_gc_unsafe_region");
+	if (leave)
+		leave(cookie, stackdata);
+}
+
 static void *find_do_events(void)
 {
 	if (!do_events) {
@@ -132,8 +152,10 @@ int WaitMessage(void)
 {
 	MSGAPI msg;
 	unsigned handle;
+	void *stackdata, *cookie;
 	if (held)
 		return 1;
+	cookie = enter_mono(&stackdata);
 	if (!find_xplatui()) {
 		void *exception = 0;
 		void *method = find_do_events();
@@ -144,6 +166,7 @@ int WaitMessage(void)
 			read_message(handle, &msg);
 			if ((msg.message >= 0x100 && msg.message <= 0x105) || (msg.message >= 0x200 && msg.message <= 0x20E)) {
 				held = handle;
+				leave_mono(cookie, &stackdata);
 				return 1;
 			}
 			call_on(x_translate, handle);
@@ -151,6 +174,7 @@ int WaitMessage(void)
 			p_free(handle);
 		}
 	}
+	leave_mono(cookie, &stackdata);
 	usleep(10000);
 	return 1;
 }
@@ -158,8 +182,10 @@ int WaitMessage(void)
 /* The kept input message, left in place or taken (PM_REMOVE); no other message is ever waiting here. */
 int PeekMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove)
 {
+	void *stackdata, *cookie;
 	if (!held)
 		return 0;
+	cookie = enter_mono(&stackdata);
 	if (msg)
 		read_message(held, msg);
 	if (remove & 1) {
@@ -168,6 +194,7 @@ int PeekMessage(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned r
 		taken = held;
 		held = 0;
 	}
+	leave_mono(cookie, &stackdata);
 	return 1;
 }
 int PeekMessageW(MSGAPI *msg, HANDLE hwnd, unsigned min, unsigned max, unsigned remove)
@@ -197,16 +224,21 @@ static int is_taken(MSGAPI *msg)
 
 int TranslateMessage(MSGAPI *msg)
 {
-	return is_taken(msg) && call_on(x_translate, taken) != 0;
+	void *stackdata, *cookie = enter_mono(&stackdata);
+	int translated = is_taken(msg) && call_on(x_translate, taken) != 0;
+	leave_mono(cookie, &stackdata);
+	return translated;
 }
 
 intptr_t DispatchMessage(MSGAPI *msg)
 {
-	if (!is_taken(msg))
-		return 0;
-	call_on(x_dispatch, taken);
-	p_free(taken);
-	taken = 0;
+	void *stackdata, *cookie = enter_mono(&stackdata);
+	if (is_taken(msg)) {
+		call_on(x_dispatch, taken);
+		p_free(taken);
+		taken = 0;
+	}
+	leave_mono(cookie, &stackdata);
 	return 0;
 }
 
@@ -271,6 +303,7 @@ int DestroyWindow(HANDLE hwnd)
 {
 	void *exception = 0;
 	void *args[1];
+	void *stackdata, *cookie = enter_mono(&stackdata);
 	if (!destroy_window) {
 		void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
 		void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
@@ -283,11 +316,12 @@ int DestroyWindow(HANDLE hwnd)
 				destroy_window = method_from_name(xplatui, "DestroyWindow", 1);
 		}
 	}
-	if (!destroy_window || hwnd == 0)
-		return 0;
-	args[0] = &hwnd;
-	p_mono_runtime_invoke(destroy_window, 0, args, &exception);
-	return exception == 0;
+	if (destroy_window && hwnd != 0) {
+		args[0] = &hwnd;
+		p_mono_runtime_invoke(destroy_window, 0, args, &exception);
+	}
+	leave_mono(cookie, &stackdata);
+	return destroy_window && hwnd != 0 && exception == 0;
 }
 
 /* GetKeyboardState for the status bar's toggle-key panels: the X keyboard's lock indicators (Caps Lock, Num Lock and

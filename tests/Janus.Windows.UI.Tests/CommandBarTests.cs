@@ -420,25 +420,13 @@ namespace Janus.Windows.UI.Tests
 
 		// A popup menu closed by Escape is not disposed: the edit menu, once shown, is finalized as the program exits,
 		// and its Dispose(false) runs on the finalizer thread, where a window call throws once Mono's X connection is
-		// closed and ends the process (when the connection's finalizer ran first). The test runs itself in a runner of
-		// its own, without application domains, as a program runs, and that runner must exit cleanly.
+		// closed and ends the process (when the connection's finalizer ran first).
 		[Fact]
 		public void AProgramThatShowedTheEditMenuExitsCleanly()
 		{
-			if (Environment.GetEnvironmentVariable("EDIT_MENU_SHOWN_BY") == null)
+			if (!RunningAlone)
 			{
-				string name = typeof(CommandBarTests).FullName + "." + nameof(AProgramThatShowedTheEditMenuExitsCleanly);
-				ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Environment.GetCommandLineArgs()[0] + "\" \""
-					+ typeof(CommandBarTests).Assembly.Location + "\" -noshadow -appdomains denied -method " + name);
-				info.UseShellExecute = false;
-				info.RedirectStandardOutput = true;
-				info.EnvironmentVariables["EDIT_MENU_SHOWN_BY"] = "a runner of its own";
-				using (Process child = Process.Start(info))
-				{
-					string output = child.StandardOutput.ReadToEnd();
-					child.WaitForExit();
-					Assert.True(child.ExitCode == 0 && output.Contains("Total: 1, Errors: 0, Failed: 0"), output);
-				}
+				RunAlone(GetType(), nameof(AProgramThatShowedTheEditMenuExitsCleanly));
 				return;
 			}
 			TextBox box = new TextBox { Location = new Point(20, 200) };
@@ -448,6 +436,39 @@ namespace Janus.Windows.UI.Tests
 			Pump();
 			Point at = box.PointToScreen(new Point(10, 5));
 			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 key Escape");
+		}
+
+		// The menu's loop (stubs/win32 UI.c) calls into Mono from a P/Invoke; while timers load types on other
+		// threads, a runtime lock it waits for is held there, and outside a GC-unsafe region Mono aborts the process.
+		[Fact]
+		public void TheEditMenuWorksWhileTimersLoadTypes()
+		{
+			if (!RunningAlone)
+			{
+				RunAlone(GetType(), nameof(TheEditMenuWorksWhileTimersLoadTypes));
+				return;
+			}
+			TextBox box = new TextBox { Text = "hello", Location = new Point(20, 200), Width = 200 };
+			form.Controls.Add(box);
+			box.BringToFront();
+			form.Manager.EditContextMenu.SetUseJanusEditMenu(box, true);
+			Type[] types = typeof(object).Assembly.GetExportedTypes().Where(t => t.IsClass && !t.IsGenericTypeDefinition).ToArray();
+			int next = 0;
+			TimerCallback load = delegate
+			{
+				for (int i = 0; i < 20; i++)
+					typeof(List<>).MakeGenericType(types[Interlocked.Increment(ref next) % types.Length]).GetMethods();
+			};
+			using (new System.Threading.Timer(load, null, 0, 1))
+			using (new System.Threading.Timer(load, null, 0, 1))
+			{
+				Pump();
+				box.Focus();
+				box.SelectAll();
+				Point at = box.PointToScreen(new Point(10, 5));
+				XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 1 mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
+			}
+			Assert.Equal("", box.Text);
 		}
 	}
 }
