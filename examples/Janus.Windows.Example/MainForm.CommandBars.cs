@@ -22,6 +22,8 @@ namespace Janus.Windows.Example
         {
             uiCommandManager1 = new UICommandManager(components);
             uiCommandManager1.ContainerControl = this;
+            uiCommandManager1.VisualStyleManager = visualStyleManager1;
+            uiCommandManager1.ColorScheme = "Office2007Blue";
             topRebar1 = new UIRebar();
             topRebar1.CommandManager = uiCommandManager1;
             topRebar1.Dock = DockStyle.Top;

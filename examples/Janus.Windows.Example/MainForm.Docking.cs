@@ -20,6 +20,8 @@ namespace Janus.Windows.Example
         {
             uiPanelManager1 = new UIPanelManager(components);
             uiPanelManager1.ContainerControl = this;
+            uiPanelManager1.VisualStyleManager = visualStyleManager1;
+            uiPanelManager1.ColorScheme = "Office2007Blue";
 
             explorerPanel = new UIPanel("Explorer");
             explorerPanel.Name = "explorerPanel";

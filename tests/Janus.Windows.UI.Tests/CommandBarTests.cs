@@ -246,8 +246,8 @@ namespace Janus.Windows.UI.Tests
 		public void AColourSchemeOfTheVisualStyleManagerPaintsTheBarsAndAButton()
 		{
 			VisualStyleManager styles = new VisualStyleManager(new Container());
-			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red });
-			styles.ColorSchemes.Add(new JanusColorScheme("Blue") { ControlColor = Color.Blue });
+			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red, VisualStyle = Janus.Windows.Common.VisualStyle.Standard });
+			styles.ColorSchemes.Add(new JanusColorScheme("Blue") { ControlColor = Color.Blue, VisualStyle = Janus.Windows.Common.VisualStyle.Standard });
 			UIButton button = new UIButton { Text = "OK", Location = new Point(20, 200), Size = new Size(100, 30) };
 			form.Controls.Add(button);
 			Pump();
@@ -267,6 +267,27 @@ namespace Janus.Windows.UI.Tests
 			Assert.Equal(Color.Blue.ToArgb(), bar[1].ToArgb());
 			Assert.NotEqual(rebar[0], rebar[1]);
 			Assert.True(face[0].R > face[0].B && face[1].B > face[1].R);
+		}
+
+		// Job 11: the bars follow a change of the colour scheme the command manager names: its Office colour (Black
+		// gives the menu bar white text), then its style (Standard).
+		[Fact]
+		public void TheBarsArePaintedAgainWhenTheirColourSchemeChanges()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new Container());
+			JanusColorScheme scheme = new JanusColorScheme("Office") { VisualStyle = Janus.Windows.Common.VisualStyle.Office2007 };
+			styles.ColorSchemes.Add(scheme);
+			form.Manager.VisualStyleManager = styles;
+			form.Manager.ColorScheme = "Office";
+			Pump();
+			string blue = OnScreen(form.TopRebar);
+			scheme.OfficeColorScheme = OfficeColorScheme.Black;
+			Pump();
+			string black = OnScreen(form.TopRebar);
+			scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
+			Pump();
+			Assert.NotEqual(blue, black);
+			Assert.NotEqual(black, OnScreen(form.TopRebar));
 		}
 
 		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on

@@ -341,7 +341,7 @@ namespace Janus.Windows.UI.Tests
 		public void AColourSchemeOfTheVisualStyleManagerPaintsThePanels()
 		{
 			VisualStyleManager styles = new VisualStyleManager(new System.ComponentModel.Container());
-			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red });
+			styles.ColorSchemes.Add(new JanusColorScheme("Red") { ControlColor = Color.Red, VisualStyle = Janus.Windows.Common.VisualStyle.Standard });
 			Color caption = PixelAt(explorer, explorer.Width / 2, 4);
 			Color strip = PixelAt(bottomGroup, 40, bottomGroup.Height - 6);
 			manager.VisualStyleManager = styles;
@@ -351,6 +351,27 @@ namespace Janus.Windows.UI.Tests
 			Assert.Equal(Color.Red.ToArgb(), PixelAt(explorer, explorer.Width / 2, 4).ToArgb());
 			Color redStrip = PixelAt(bottomGroup, 40, bottomGroup.Height - 6);
 			Assert.True(redStrip.R > redStrip.G + 60 && strip.R < strip.G + 30);
+		}
+
+		// Job 11: the panels take the style and the Office colours of the colour scheme the manager names, and
+		// follow its changes: Blue, Black, then the Standard style.
+		[Fact]
+		public void ThePanelsCaptionsFollowTheColourSchemesChanges()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new System.ComponentModel.Container());
+			JanusColorScheme scheme = new JanusColorScheme("Office") { VisualStyle = Janus.Windows.Common.VisualStyle.Office2007 };
+			styles.ColorSchemes.Add(scheme);
+			manager.VisualStyleManager = styles;
+			manager.ColorScheme = "Office";
+			Application.DoEvents();
+			string blue = UserInput.OnScreen(explorer);
+			scheme.OfficeColorScheme = OfficeColorScheme.Black;
+			Application.DoEvents();
+			string black = UserInput.OnScreen(explorer);
+			scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
+			Application.DoEvents();
+			Assert.NotEqual(blue, black);
+			Assert.NotEqual(black, UserInput.OnScreen(explorer));
 		}
 
 		private static Color PixelAt(Control control, int x, int y)

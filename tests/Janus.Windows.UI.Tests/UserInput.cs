@@ -62,6 +62,21 @@ namespace Janus.Windows.UI.Tests
 			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
 		}
 
+		// What the screen shows of a control, pixel by pixel.
+		internal static string OnScreen(Control control)
+		{
+			using (Bitmap image = new Bitmap(control.Width, control.Height))
+			{
+				using (Graphics g = Graphics.FromImage(image))
+					g.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, image.Size);
+				System.Text.StringBuilder pixels = new System.Text.StringBuilder();
+				for (int y = 0; y < image.Height; y++)
+					for (int x = 0; x < image.Width; x++)
+						pixels.Append(image.GetPixel(x, y).ToArgb()).Append(' ');
+				return pixels.ToString();
+			}
+		}
+
 		// The trial notice the licence check opens for a control type without a key, closed as a user closes it.
 		internal static void CloseTrialNotice()
 		{

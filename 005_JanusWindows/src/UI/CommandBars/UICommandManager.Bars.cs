@@ -47,7 +47,7 @@ namespace Janus.Windows.UI.CommandBars
 				if (_colorScheme != value)
 				{
 					_colorScheme = value;
-					InvalidateCommandBars();
+					ApplyColorScheme();
 				}
 			}
 		}
@@ -99,6 +99,32 @@ namespace Janus.Windows.UI.CommandBars
 			if (_visualStyleManager != null)
 				return _visualStyleManager.ColorSchemes[_colorScheme];
 			return null;
+		}
+
+		// The manager, and the bars and rebars that inherit from it, take the style and the Office colours of the
+		// colour scheme, and are painted again.
+		private void ApplyColorScheme()
+		{
+			JanusColorScheme scheme = o();
+			if (scheme != null)
+			{
+				_visualStyle = (VisualStyle)System.Enum.Parse(typeof(VisualStyle), scheme.VisualStyle.ToString());
+				_officeColorScheme = scheme.OfficeColorScheme;
+				_officeCustomColor = scheme.OfficeCustomColor;
+				_office2007ColorScheme = JNSCB.a(scheme.Office2007ColorScheme);
+			}
+			InvalidateCommandBars();
+			foreach (UIRebar rebar in new UIRebar[] { _topRebar, _bottomRebar, _leftRebar, _rightRebar })
+			{
+				if (rebar != null)
+					rebar.Invalidate();
+			}
+		}
+
+		private void VisualStyleManager_ColorSchemeChanged(object sender, ColorSchemeChangedEventArgs e)
+		{
+			if (e.ColorScheme == null || object.ReferenceEquals(e.ColorScheme, o()))
+				ApplyColorScheme();
 		}
 
 		// A bar hot-tracks unless another bar is in menu mode.

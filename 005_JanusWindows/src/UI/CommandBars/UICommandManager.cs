@@ -165,7 +165,19 @@ namespace Janus.Windows.UI.CommandBars
 		public Size LargeImageSize { get { return _largeImageSize; } set { _largeImageSize = value; } }
 		public View View { get { return _view; } set { _view = value; OnInvalidateCommand(); } }
 		public VisualStyle VisualStyle { get { return _visualStyle; } set { _visualStyle = value; InvalidateCommandBars(); } }
-		public VisualStyleManager VisualStyleManager { get { return _visualStyleManager; } set { _visualStyleManager = value; } }
+		public VisualStyleManager VisualStyleManager
+		{
+			get { return _visualStyleManager; }
+			set
+			{
+				if (_visualStyleManager != null)
+					_visualStyleManager.ColorSchemeChanged -= new ColorSchemeChangedEventHandler(VisualStyleManager_ColorSchemeChanged);
+				_visualStyleManager = value;
+				if (_visualStyleManager != null)
+					_visualStyleManager.ColorSchemeChanged += new ColorSchemeChangedEventHandler(VisualStyleManager_ColorSchemeChanged);
+				ApplyColorScheme();
+			}
+		}
 		public Office2007ColorScheme Office2007ColorScheme { get { return _office2007ColorScheme; } set { _office2007ColorScheme = value; } }
 		public Color Office2007CustomColor { get { return _office2007CustomColor; } set { _office2007CustomColor = value; } }
 		public DropDownAnimation MenuAnimation { get { return _menuAnimation; } set { _menuAnimation = value; } }

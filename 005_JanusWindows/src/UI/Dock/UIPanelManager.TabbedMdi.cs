@@ -41,14 +41,44 @@ namespace Janus.Windows.UI.Dock
 		public VisualStyleManager VisualStyleManager
 		{
 			get { return _visualStyleManager; }
-			set { _visualStyleManager = value; _painter = null; _colorTable = null; RefreshPanels(); }
+			set
+			{
+				if (_visualStyleManager != null)
+					_visualStyleManager.ColorSchemeChanged -= new ColorSchemeChangedEventHandler(VisualStyleManager_ColorSchemeChanged);
+				_visualStyleManager = value;
+				if (_visualStyleManager != null)
+					_visualStyleManager.ColorSchemeChanged += new ColorSchemeChangedEventHandler(VisualStyleManager_ColorSchemeChanged);
+				ApplyColorScheme();
+			}
 		}
 
 		[DefaultValue("")]
 		public string ColorScheme
 		{
 			get { return _colorScheme; }
-			set { _colorScheme = value; _painter = null; _colorTable = null; RefreshPanels(); }
+			set { _colorScheme = value; ApplyColorScheme(); }
+		}
+
+		// The panels take the style and the Office colours of the colour scheme; the painter and the colour table
+		// are made again from them.
+		private void ApplyColorScheme()
+		{
+			JanusColorScheme scheme = GetJanusColorScheme();
+			if (scheme != null)
+			{
+				_visualStyle = (PanelVisualStyle)System.Enum.Parse(typeof(PanelVisualStyle), scheme.VisualStyle.ToString());
+				_officeColorScheme = scheme.OfficeColorScheme;
+				_officeCustomColor = scheme.OfficeCustomColor;
+				_office2007ColorScheme = JNSCB.a(scheme.Office2007ColorScheme);
+			}
+			_painter = null; _colorTable = null;
+			RefreshPanels();
+		}
+
+		private void VisualStyleManager_ColorSchemeChanged(object sender, ColorSchemeChangedEventArgs e)
+		{
+			if (e.ColorScheme == null || object.ReferenceEquals(e.ColorScheme, GetJanusColorScheme()))
+				ApplyColorScheme();
 		}
 
 		// Starts or stops the tab groups as TabbedMdi, the container form and its IsMdiContainer allow.
