@@ -15,9 +15,9 @@ namespace Janus.Windows.Example
         private UIContextMenu uiContextMenu1;
 
         // Command bars and menus: a menu bar (File: New, Open, Exit) and a toolbar (Save, a Bold toggle, a disabled
-        // Print, a zoom combo and a find box) in the window's top rebar; Ctrl+N runs New. A right click on the
-        // sample panel opens a context menu, and the text box has the Undo/Cut/Copy/Paste menu. A clicked command
-        // shows its key in the window title.
+        // Print, a zoom combo, a find box and an Align drop-down with Left and Right) in the window's top rebar;
+        // Ctrl+N runs New. A right click on the sample panel opens a context menu, and the text box has the
+        // Undo/Cut/Copy/Paste menu. A clicked command shows its key in the window title.
         private void AddCommandBarsSample()
         {
             uiCommandManager1 = new UICommandManager(components);
@@ -42,6 +42,9 @@ namespace Janus.Windows.Example
             print.Enabled = InheritableBoolean.False;
             UICommand zoom = AddCommand(new UICommand("cmdZoom", "Zoom", CommandType.ComboBoxCommand));
             UICommand find = AddCommand(new UICommand("cmdFind", "Find", CommandType.TextBoxCommand));
+            UICommand align = AddCommand(new UICommand("cmdAlign", "Align"));
+            align.Commands.Add(AddCommand(new UICommand("cmdAlignLeft", "Left")));
+            align.Commands.Add(AddCommand(new UICommand("cmdAlignRight", "Right")));
 
             menuBar1 = new UICommandBar(uiCommandManager1, "MenuBar");
             menuBar1.CommandBarType = CommandBarType.Menu;
@@ -52,6 +55,7 @@ namespace Janus.Windows.Example
             toolBar1.Commands.Add(print);
             toolBar1.Commands.Add(zoom);
             toolBar1.Commands.Add(find);
+            toolBar1.Commands.Add(align);
             menuBar1.DockStyle = BarsDockStyle.Top;
             toolBar1.DockStyle = BarsDockStyle.Top;
 

@@ -154,6 +154,29 @@ namespace Janus.Windows.UI.Tests
 			Assert.Equal(new[] { newFile.Key }, form.Clicked.ToArray());
 		}
 
+		// A toolbar command with child commands drops its menu down on a click; the menu stays open while the
+		// pointer rests on the command, and a click on its second item raises that item's command.
+		[Fact]
+		public void AToolbarDropDownStaysOpenAndItsSecondItemRaisesCommandClick()
+		{
+			UICommand align = new UICommand("cmdAlign", "Align");
+			form.Manager.Commands.Add(align);
+			foreach (string key in new[] { "cmdLeft", "cmdRight" })
+			{
+				UICommand item = new UICommand(key, key.Substring(3));
+				form.Manager.Commands.Add(item);
+				align.Commands.Add(item);
+			}
+			form.ToolBar.Commands.Add(align);
+			Pump();
+			Rectangle r = form.ToolBar.GetCommandBounds(form.ToolBar.Commands["cmdAlign"]);
+			Point title = form.ToolBar.PointToScreen(new Point(r.Left + r.Width / 2, r.Top + r.Height / 2));
+			Point second = form.ToolBar.PointToScreen(new Point(r.Left + r.Width / 2, r.Bottom + 34));
+			// The open menu holds the thread in its own loop: one run of xdotool opens it, rests and picks.
+			XDo("mousemove " + title.X + " " + title.Y + " click 1 sleep 1 mousemove " + second.X + " " + second.Y + " click 1");
+			Assert.Equal(new[] { "cmdRight" }, form.Clicked.ToArray());
+		}
+
 		[Fact]
 		public void KeysInAnOpenMenuPickItsCommand()
 		{

@@ -155,7 +155,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal JNSCT GetActiveMenu() { return this.PopupMenu; }
 		internal void SetActiveMenu(JNSCT menu) { this.PopupMenu = menu; }
 		internal bool CloseActiveMenus(CommandCloseReason reason) { return this.ClosePopup(reason); }
-		internal JNSCL GetSelectedElement() { return this.SelectedElement; }
+		internal JNSCL GetSelectedElement() { return this.FocusedElement; }
 		internal void SetActiveElement(JNSCL element) { this.SetFocusedElement(element); }
 		// The mouse code: the cell held down (S), the cell the tooltip follows (d) and the hot cell (W, set by e).
 		internal JNSCL S() { return this.aae; }

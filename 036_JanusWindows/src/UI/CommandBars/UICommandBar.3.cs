@@ -1359,9 +1359,11 @@ namespace Janus.Windows.UI.CommandBars
             // Nothing opens if the current popup refuses to close. The new popup receives zj and
             // the previous yi (it selects its first item when shown from the keyboard), then yi is overwritten with animateState, so the value passed in
             // applies to the next popup shown, not this one. The popup is placed at the screen
-            // position of the element's cdl location.
+            // position of the element's cdl location. The element becomes the selected one, so that the
+            // pointer resting on it does not close the popup as a move onto another element does.
             if (ClosePopup(CommandCloseReason.CommandFocused))
             {
+                SelectedElement = element;
                 UIPopupSettings popupSettings = GetPopupSettings(element.cdo);
                 Janus.Windows.UI.Internal.JNSCT popupMenu = new Janus.Windows.UI.Internal.JNSCT(element.cdo.Commands, element, this, popupSettings, true);
                 popupMenu.Horizontal = zj;
