@@ -90,6 +90,7 @@ namespace Janus.Windows.UI.Dock
 		private Rectangle _clientRectangleWithoutCaption;
 		private AutoHideContainer _autoHidePanelForm;
 		private bool _autoHideVisible;
+		private System.Windows.Forms.Control _containerNext;
 		private bool _initializing;
 		private IPanelContainer _parentGroup;
 
@@ -1699,8 +1700,18 @@ namespace Janus.Windows.UI.Dock
 						}
 
 						// Any exception from reparenting or from moving focus is swallowed, so the
-						// panel may stay with its old parent.
+						// panel may stay with its old parent. A panel that leaves the manager's container
+						// and comes back (auto-hidden and pinned, floated and docked) goes back in front of
+						// the control that followed it among the container's controls (their docking order).
+						System.Windows.Forms.Control container = PanelManager != null ? PanelManager.ContainerControl : null;
+						if (container != null && base.Parent == container)
+						{
+							int index = container.Controls.GetChildIndex(this);
+							_containerNext = index + 1 < container.Controls.Count ? container.Controls[index + 1] : null;
+						}
 						base.Parent = parent;
+						if (container != null && parent == container && _containerNext != null && _containerNext.Parent == container)
+							container.Controls.SetChildIndex(this, container.Controls.GetChildIndex(_containerNext));
 					}
 					catch
 					{}
