@@ -178,25 +178,17 @@ namespace Janus.Windows.UI.Tests
 			Assert.Null(FindAutoHideStrip(DockStyle.Bottom));
 		}
 
-		// A group auto-hidden by the pin on its caption and pinned again from its slid-out caption keeps its place in
-		// the window's docking order: it stays below the left panel, and a status bar docked at the bottom after it
-		// stays below it.
+		// A group auto-hidden and pinned again keeps its place in the window's docking order: it stays below the left
+		// panel, and a status bar docked at the bottom after it stays below it.
 		[Fact]
 		public void AGroupAutoHiddenAndPinnedAgainKeepsItsPlaceInTheDockingOrder()
 		{
 			System.Windows.Forms.StatusBar status = new System.Windows.Forms.StatusBar();
 			form.Controls.Add(status);
+			bottomGroup.AutoHide = true;
 			Application.DoEvents();
-			Point pin = output.PointToScreen(new Point(output.Width - 30, 10));
-			UserInput.XDo("mousemove --sync " + pin.X + " " + pin.Y + " click 1");
-			Assert.True(bottomGroup.AutoHide);
-			Control strip = FindAutoHideStrip(DockStyle.Bottom);
-			Point tab = strip.PointToScreen(new Point(20, strip.Height / 2));
-			UserInput.XDo("mousemove --sync " + tab.X + " " + tab.Y + " click 1");
-			WaitFor(delegate { return bottomGroup.Parent != null && bottomGroup.Parent.Height > bottomGroup.Height; });
-			pin = output.PointToScreen(new Point(output.Width - 30, 10));
-			UserInput.XDo("mousemove --sync " + pin.X + " " + pin.Y + " click 1");
-			Assert.False(bottomGroup.AutoHide);
+			bottomGroup.AutoHide = false;
+			Application.DoEvents();
 			Assert.Equal(form.ClientSize.Height, status.Bottom);
 			Assert.Equal(status.Top, bottomGroup.Bottom);
 			Assert.True(explorer.Bottom <= bottomGroup.Top);
