@@ -1148,10 +1148,10 @@ namespace Janus.Windows.GridEX
 						this.UpdateButtonsVisibility(cellStyle);
 						this.e(cellStyle);
 					}
-					// The cell rectangle is computed and then the grid lines it draws are left out, on the left
-					// when RightToLeft is Yes.
+					// The editor takes the cell's content rectangle: its grid lines, margins, row selector, expand
+					// box and shown buttons are left out, so a click on them reaches the grid.
 					Rectangle cellRectangle = this.AdjustCalcRectangle(cellStyle.GetBounds(), cellStyle.Scrollable);
-					cellRectangle = cellStyle.ExcludeGridLines(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+					cellRectangle = cellStyle.GetContentRect(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 
 	                Rectangle clientRectangle = ClientRectangle;
 

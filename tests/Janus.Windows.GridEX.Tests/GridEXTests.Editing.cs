@@ -87,6 +87,31 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void TheButtonOfAComboCellInEditOpensItsList()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn kind = grid.RootTable.Columns["Kind"];
+			kind.EditType = EditType.Combo;
+			kind.HasValueList = true;
+			kind.ValueList.Add(1, "Bug");
+			kind.ValueList.Add(2, "Task");
+			kind.ValueList.Add(3, "Idea");
+			Application.DoEvents();
+
+			// A click into the second row's cell edits it; the cell's button beside the editor opens the list, where
+			// Down moves to Idea and Enter picks it.
+			Rectangle cell = grid.GetCellBounds(1, kind);
+			ClickAt(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2));
+			ClickAt(grid, CellButton(grid, 1, kind, 0));
+			Assert.True(grid.CurrentCellDroppedDown);
+			PressInMessageLoop("key Down Return", delegate { return !grid.CurrentCellDroppedDown; });
+			grid.UpdateData();
+
+			Assert.Equal(3, tasks.Rows[1]["Kind"]);
+		}
+
+		[Fact]
 		public void ADropDownGridColumnWritesTheValueOfTheRowPickedInItsList()
 		{
 			DataTable tasks;
