@@ -7,7 +7,8 @@ namespace Janus.Windows.Example
         private Janus.Windows.GridEX.GridEX gridEX1;
 
         // The grid: customers with their orders (a child table through the relation), bound to a small DataSet
-        // and shown in table view with its record navigator; View in the PropertyGrid switches it to cards.
+        // and shown in table view with its record navigator; View in the PropertyGrid switches it to cards. It takes
+        // its look from visualStyleManager1.
         private void AddGridEXSample()
         {
             DataSet data = new DataSet("Shop");
@@ -34,6 +35,7 @@ namespace Janus.Windows.Example
             // The customers' orders show under each customer, behind its expand box.
             gridEX1.Hierarchical = true;
             gridEX1.RecordNavigator = true;
+            gridEX1.VisualStyleManager = visualStyleManager1;
             AddSample(gridEX1);
         }
     }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Janus.Data;
 using Janus.Windows.Common;
@@ -33,6 +35,35 @@ namespace Janus.Windows.GridEX.Tests
 			Application.DoEvents();
 
 			Assert.True(CountPixels(Render(grid), marker) > 100);
+		}
+
+		[Fact]
+		public void TheExamplesGridRepaintsItsHeadersInTheSchemeTheVisualStyleManagerChangesTo()
+		{
+			// The example's window, made while a timer closes the libraries' notices as a user closes them.
+			using (Timer notices = new Timer())
+			{
+				notices.Interval = 100;
+				notices.Tick += delegate
+				{
+					foreach (Form open in new List<Form>(EnumerateForms()))
+						if (open.Modal)
+							FindButton(open).PerformClick();
+				};
+				notices.Start();
+				form = new Janus.Windows.Example.MainForm();
+			}
+			form.Show();
+			Application.DoEvents();
+			GridEX grid = (GridEX)form.Controls.Find("gridEX1", true)[0];
+			VisualStyleManager manager = (VisualStyleManager)form.GetType().GetField("visualStyleManager1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			Point header = FindHeaderRow(grid);
+			Color blue = Render(grid).GetPixel(header.X + 20, header.Y);
+
+			manager.ColorSchemes[0].OfficeColorScheme = OfficeColorScheme.Black;
+			Application.DoEvents();
+
+			Assert.NotEqual(blue, Render(grid).GetPixel(header.X + 20, header.Y));
 		}
 
 		[Fact]
