@@ -569,7 +569,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.editItem != value)
                 {
-                    this.ClearSelection();
+                    this.UnselectAll();
                     // The old item takes the editor's text and is redrawn before the editor is
                     // disposed, so switching items or setting null commits the edit.
                     if (this.editor != null && this.editItem != null)
@@ -722,13 +722,7 @@ namespace Janus.Windows.TimeLine
             if (!ValidateCellEditing())
                 return;
 
-            // The selection is kept for a Ctrl or Shift click when MultiSelect is on, and for a
-            // click on the only selected item, which then starts editing it.
-            TimeLineItem pressedItem = GetItemAt(e.X, e.Y);
-            bool keepSelection = (multiSelect && (Control.ModifierKeys & (Keys.Control | Keys.Shift)) != 0)
-                || (pressedItem != null && pressedItem.Selected && selectedItems.Count == 1);
-            if (!keepSelection)
-                this.ClearSelection();
+            this.UnselectAll();
             TimeLineHelper.FocusControl(this);
 
             if (e.Button == MouseButtons.Left)
