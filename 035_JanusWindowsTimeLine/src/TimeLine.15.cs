@@ -282,6 +282,14 @@ namespace Janus.Windows.TimeLine
 				selectedItems.Remove(groupRow);
 		}
 
+		// Selects the item alone as SetSelection does; an item that already is the only one selected stays so,
+		// without starting an edit.
+		private void k(TimeLineItem item)
+		{
+			if (selectedItems.Count != 1 || selectedItems[0] != item)
+				SetSelection(item);
+		}
+
 		internal void OnSelectedItemCollectionChanged()
 		{
 			isSelectionChanged = true;

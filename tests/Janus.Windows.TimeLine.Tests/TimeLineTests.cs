@@ -371,6 +371,44 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal(start.AddDays(1), build.StartTime);
 		}
 
+		[Fact]
+		public void ASelectedBarIsDragged()
+		{
+			TimeLine timeLine = Create();
+			AddItems(timeLine);
+			TimeLineItem build = timeLine.Items[2];
+			DateTime start = build.StartTime;
+			int drags = 0;
+			timeLine.ItemDrag += delegate { drags++; };
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				() => XClick(timeLine, BarMiddle(build)),
+				() => Until(() => build.Selected),
+				() => Thread.Sleep(SystemInformation.DoubleClickTime),
+				// A drag of 84 pixels moves it by one day.
+				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
+					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
+				() => Until(() => build.StartTime != start));
+			Assert.Equal(1, drags);
+			Assert.Equal(start.AddDays(1), build.StartTime);
+		}
+
+		[Fact]
+		public void MoveFirstOnTheCurrentItemOpensNoEditor()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			Repaint(timeLine);
+			int children = timeLine.Controls.Count;
+			timeLine.MoveFirst();
+			timeLine.MoveFirst();
+			Thread.Sleep(SystemInformation.DoubleClickTime * 2);
+			Pump();
+			Assert.Equal("Planning", timeLine.CurrentItem?.Text);
+			Assert.True(timeLine.Items[0].Selected);
+			Assert.Equal(children, timeLine.Controls.Count);
+		}
+
 		private static Point BarEnd(TimeLineItem item)
 		{
 			Rectangle bar = (Rectangle)typeof(TimeLineItem).GetField("itemDurationBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
