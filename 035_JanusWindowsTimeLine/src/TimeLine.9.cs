@@ -949,6 +949,8 @@ namespace Janus.Windows.TimeLine
 		private void _PerformMoveItem()
 		{
 			s();
+			// A press on the only selected item started its edit: the drag ends it before the editor opens.
+			EditedItem = null;
 
 			dragItem = this.currentItem;
 			afb = new ArrayList();

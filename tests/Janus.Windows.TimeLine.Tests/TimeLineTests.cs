@@ -378,19 +378,24 @@ namespace Janus.Windows.TimeLine.Tests
 			AddItems(timeLine);
 			TimeLineItem build = timeLine.Items[2];
 			DateTime start = build.StartTime;
-			int drags = 0;
+			int drags = 0, children = 0, childrenAfter = -1;
 			timeLine.ItemDrag += delegate { drags++; };
 			RunModal(
 				() => XDo("windowfocus " + form.Handle.ToInt64()),
 				() => XClick(timeLine, BarMiddle(build)),
 				() => Until(() => build.Selected),
+				() => children = timeLine.Controls.Count,
 				() => Thread.Sleep(SystemInformation.DoubleClickTime),
 				// A drag of 84 pixels moves it by one day.
 				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y
 					+ " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 mouseup 1"),
-				() => Until(() => build.StartTime != start));
+				() => Until(() => build.StartTime != start),
+				// No in-place editor opens after the drag.
+				() => Thread.Sleep(SystemInformation.DoubleClickTime),
+				() => childrenAfter = timeLine.Controls.Count);
 			Assert.Equal(1, drags);
 			Assert.Equal(start.AddDays(1), build.StartTime);
+			Assert.Equal(children, childrenAfter);
 		}
 
 		[Fact]
