@@ -40,21 +40,26 @@ namespace Janus.Windows.GridEX.Tests
 		[Fact]
 		public void TheExamplesGridRepaintsItsHeadersInTheSchemeTheVisualStyleManagerChangesTo()
 		{
-			// The example's window, made while a timer closes the libraries' notices as a user closes them.
+			// The example's window, made and shown while a timer closes the libraries' notices (every other window) as
+			// a user closes them.
 			using (Timer notices = new Timer())
 			{
 				notices.Interval = 100;
 				notices.Tick += delegate
 				{
 					foreach (Form open in new List<Form>(EnumerateForms()))
-						if (open.Modal)
+						if (open != form)
 							FindButton(open).PerformClick();
 				};
 				notices.Start();
 				form = new Janus.Windows.Example.MainForm();
+				form.Show();
+				for (int i = 0; i < 200 && Application.OpenForms.Count > 1; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+				}
 			}
-			form.Show();
-			Application.DoEvents();
 			GridEX grid = (GridEX)form.Controls.Find("gridEX1", true)[0];
 			VisualStyleManager manager = (VisualStyleManager)form.GetType().GetField("visualStyleManager1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 			Point header = FindHeaderRow(grid);
