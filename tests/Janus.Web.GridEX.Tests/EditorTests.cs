@@ -32,6 +32,16 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("Phone 555-1234; quantity 7; delivery 2024-06-15; product desk;", result);
 		}
 
+		// The calendar combo's masked text (dd/MM/yyyy) shows each date part once, though its id holds a d and a y.
+		[Fact]
+		public void CalendarComboRendersEachDatePartOnce()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			string text = Regex.Match(html, "id=\"Delivery_TextContainer\"[^>]*>(.*?)</td>").Groups[1].Value;
+			Assert.Equal("01/05/2024", Regex.Replace(text, "<[^>]*>", ""));
+			Assert.Equal(3, Regex.Matches(text, "<span id=\"Delivery_(dd|MM|yyyy)\"").Count);
+		}
+
 		[Fact]
 		public void TrialLicenceAlertsInTheBrowser()
 		{

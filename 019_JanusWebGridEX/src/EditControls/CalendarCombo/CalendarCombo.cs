@@ -2297,23 +2297,25 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 		
 		private void RenderMaskedInput(HtmlTextWriter output)
 		{
-			string maskedFormat=DateFormatString();
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)dddd", this.GetDatePartHtml("dddd", 1, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.DayNames)));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)ddd", this.GetDatePartHtml("ddd", 1, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedDayNames)));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)dd", this.GetDatePartHtml("dd", 1, 2));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)d", this.GetDatePartHtml("d", 1, 1));
+			string maskedFormat=DateFormatString().Replace("{", "{{").Replace("}", "}}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)dddd", "{0}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)ddd", "{1}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)dd", "{2}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%d])|[^\\\\](\\\\\\\\)*)d", "{3}");
 			
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)MMMM", this.GetDatePartHtml("MMMM", 2, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.MonthNames)));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)MMM", this.GetDatePartHtml("MMM", 2, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames)));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)MM", this.GetDatePartHtml("MM", 2, 2));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)M", this.GetDatePartHtml("M", 2, 1));
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)MMMM", "{4}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)MMM", "{5}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)MM", "{6}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%M])|[^\\\\](\\\\\\\\)*)M", "{7}");
 			
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)yyyy", this.GetDatePartHtml("yyyy", 3, 4));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)yyy", this.GetDatePartHtml("yyy", 3, 3));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)yy", this.GetDatePartHtml("yy", 3, 2));
-			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)y", this.GetDatePartHtml("y", 3, 1));
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)yyyy", "{8}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)yyy", "{9}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)yy", "{10}");
+			maskedFormat=System.Text.RegularExpressions.Regex.Replace(maskedFormat,"(?<=^|([^%y])|[^\\\\](\\\\\\\\)*)y", "{11}");
 
-			output.Write(maskedFormat);
+			output.Write(String.Format(maskedFormat, this.GetDatePartHtml("dddd", 1, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.DayNames)), this.GetDatePartHtml("ddd", 1, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedDayNames)), this.GetDatePartHtml("dd", 1, 2), this.GetDatePartHtml("d", 1, 1),
+				this.GetDatePartHtml("MMMM", 2, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.MonthNames)), this.GetDatePartHtml("MMM", 2, this.GetMaxNameLength(CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedMonthNames)), this.GetDatePartHtml("MM", 2, 2), this.GetDatePartHtml("M", 2, 1),
+				this.GetDatePartHtml("yyyy", 3, 4), this.GetDatePartHtml("yyy", 3, 3), this.GetDatePartHtml("yy", 3, 2), this.GetDatePartHtml("y", 3, 1)));
 		}
 
 		protected override void RenderContents(HtmlTextWriter output)
