@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Janus.Web.UI.CommandBars;
@@ -33,6 +35,42 @@ namespace Janus.Web.UI.Designer.Tests
 			Assert.Equal(3, toolbar.Commands.Count);
 			Assert.Equal(CommandType.Separator, toolbar.Commands[2].CommandType);
 			Assert.Equal("separator", toolbar.Commands[2].Key);
+		}
+
+		// The Add Button form refuses an empty key and stays open with what the user typed; the key
+		// typed then adds the command.
+		[Fact]
+		public void AddButtonFormKeepsItsInputAfterAnEmptyKey()
+		{
+			UICommandManager bars = new UICommandManager();
+			bars.ID = "Bars";
+			bars.Site = new DesignSite(bars);
+			UICommandBar toolbar = new UICommandBar();
+			toolbar.Key = "Toolbar";
+			bars.CommandBars.Add(toolbar);
+
+			DialogResult result = Drive(dialog => dialog.ShowCommandDesigner(bars, NewDesigner<UICommandManagerDesigner>()),
+				dialog => SelectNode(dialog, toolbar.Commands),
+				dialog => Click(Find<Button>(dialog, b => b.Name == "btAdd")),
+				dialog =>
+				{
+					Form add = OpenForm(f => f.Text == "Add Button");
+					Find<TextBox>(add, t => t.Name == "txtKey").Text = "";
+					Find<TextBox>(add, t => t.Name == "txtText").Text = "Print";
+					Click(Find<Button>(add, b => b.Name == "btnOk"));
+				},
+				dialog => Find<Button>(OpenForm(f => f.Text == "Error"), b => true).PerformClick(),
+				dialog =>
+				{
+					Form add = OpenForm(f => f.Text == "Add Button");
+					Assert.Null(OpenForm(f => f.Text == "Error"));
+					Find<TextBox>(add, t => t.Name == "txtKey").Text = "Print";
+					Click(Find<Button>(add, b => b.Name == "btnOk"));
+				});
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal("Print", toolbar.Commands[0].Key);
+			Assert.Equal("Print", toolbar.Commands[0].Text);
 		}
 
 		[Fact]
@@ -117,14 +155,19 @@ namespace Janus.Web.UI.Designer.Tests
 
 		/// <summary>
 		/// Opens the dialog and, once it shows, runs each step as a user action on its controls, one
-		/// step a tick (a step that opens a modal form lets the next tick act on that form); then
-		/// closes it with OK, answering Yes when it asks about discarding changes.
+		/// step a tick (a step that opens a modal form lets the next tick act on that form; a step that
+		/// fails runs again on the next tick, for some 10 s, as its window may not be up yet); then,
+		/// with no other form open, clicks OK, which closes it without asking about discarding the changes.
 		/// </summary>
 		static DialogResult Drive(Func<UIBarsDesignerDialog, DialogResult> show, params Action<UIBarsDesignerDialog>[] steps)
 		{
 			List<Action<UIBarsDesignerDialog>> actions = new List<Action<UIBarsDesignerDialog>>(steps);
-			actions.Add(d => Find<Button>(d, b => b.Name == "btnOK").PerformClick());
-			int next = 0;
+			actions.Add(d =>
+			{
+				Assert.Null(OpenForm(f => f != d));
+				Click(Find<Button>(d, b => b.Name == "btnOK"));
+			});
+			int next = 0, tries = 0;
 			Exception failure = null;
 			Timer timer = new Timer { Interval = 300 };
 			using (UIBarsDesignerDialog dialog = new UIBarsDesignerDialog())
@@ -134,22 +177,29 @@ namespace Janus.Web.UI.Designer.Tests
 					Form prompt = OpenForm(f => f.Text == "UI Manager Designer");
 					if (prompt != null)
 					{
+						failure = new Exception("OK asked: Do you want to discard all changes ?");
 						Find<Button>(prompt, b => b.DialogResult == DialogResult.Yes || b.Text.Replace("&", "") == "Yes").PerformClick();
 						return;
 					}
 					if (!dialog.Visible || next >= actions.Count)
 						return;
-					Action<UIBarsDesignerDialog> action = actions[next++];
+					int index = next++;
 					// Run after the tick returns: a step that opens a modal form must not hold the
 					// timer, which fires no more while its handler runs.
 					dialog.BeginInvoke((MethodInvoker)delegate
 					{
 						try
 						{
-							action(dialog);
+							actions[index](dialog);
+							tries = 0;
 						}
 						catch (Exception ex)
 						{
+							if (++tries < 35)
+							{
+								next = index;
+								return;
+							}
 							failure = ex;
 							dialog.Close();
 						}
@@ -162,6 +212,16 @@ namespace Janus.Web.UI.Designer.Tests
 					throw new Exception("A step failed", failure);
 				return result;
 			}
+		}
+
+		/// <summary>
+		/// A click at the control's centre through the X server, taken by the modal loop that runs when
+		/// the step returns.
+		/// </summary>
+		static void Click(Control control)
+		{
+			Point p = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+			Process.Start(new ProcessStartInfo("xdotool", "mousemove " + p.X + " " + p.Y + " click 1") { UseShellExecute = false }).Dispose();
 		}
 
 		static void SelectNode(Control dialog, object tag)

@@ -217,7 +217,6 @@ namespace Janus.Web.UI.Designer.Design
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(124, 121);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(76, 24);
@@ -439,8 +438,7 @@ namespace Janus.Web.UI.Designer.Design
 			{
 				MessageBox.Show(this,"Command key can not be empty","Error",MessageBoxButtons.OK,MessageBoxIcon.Exclamation);		
 				txtKey.Focus();
-				// The button's own DialogResult of OK is applied before Click fires. Resetting it
-				// to None keeps the modal dialog open so the user can correct the key.
+				// A result of None keeps the modal dialog open so the user can correct the key.
 				DialogResult = DialogResult.None;
 			} 
 			else

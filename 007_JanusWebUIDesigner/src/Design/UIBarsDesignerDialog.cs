@@ -122,7 +122,6 @@ namespace Janus.Web.UI.Designer.Design
 			// btnOK
 			// 
 			this.btnOK.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(456, 12);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new System.Drawing.Size(80, 24);
@@ -376,9 +375,9 @@ namespace Janus.Web.UI.Designer.Design
 		{
 			try
 			{
-				// Clearing the flag before Close means an OK close never shows the discard prompt.
+				// Clearing the flag before the result closes the dialog means an OK close never shows the discard prompt.
 				this.isModified = false;
-				Close();
+				this.DialogResult = DialogResult.OK;
 			}
 			catch (Exception exc)
 			{
