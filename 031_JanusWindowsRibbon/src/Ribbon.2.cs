@@ -21,6 +21,7 @@ using System.Runtime.CompilerServices;
 
 namespace Janus.Windows.Ribbon
 {
+    [LicenseProvider(typeof(RibbonLicenseProvider))]
     public partial class Ribbon : System.Windows.Forms.Control, IMessageFilter, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
     {
         #region Private methods

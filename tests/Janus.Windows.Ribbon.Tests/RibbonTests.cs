@@ -467,5 +467,28 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(new[] { "tab Format", "tab View", "tab Home", "supertip" }, events);
 			}
 		}
+
+		// Run in a fresh application domain: at run time the status bar checks the licence once a process.
+		private static void CreateStatusBar()
+		{
+			using (RibbonStatusBar bar = new RibbonStatusBar())
+				System.AppDomain.CurrentDomain.SetData("trial", typeof(RibbonStatusBar).GetMethod("GetValidation", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bar, null) != null);
+		}
+
+		// The status bar checks the licence of the ribbon with the ribbon's provider, which gives it the trial record.
+		[Fact]
+		public void TheStatusBarsLicenceCheckGivesTheRibbonsTrialRecord()
+		{
+			System.AppDomain domain = System.AppDomain.CreateDomain("licence", null, System.AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				domain.DoCallBack(CreateStatusBar);
+				Assert.Equal(true, domain.GetData("trial"));
+			}
+			finally
+			{
+				System.AppDomain.Unload(domain);
+			}
+		}
 	}
 }
