@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
                     return new JNSBZ((DropDownCommand)command, statusBar_, null);
                 case CommandType.LargeButton:
                 case CommandType.SmallButton:
-                    return new JNSBG((ButtonCommand)command, statusBar_, null);
+                    return new JNSX((ButtonCommand)command, statusBar_, null);
                 case CommandType.Label:
                     return new JNSAZ(command as LabelCommand, statusBar_, null);
                 case CommandType.StatusBarPanel:

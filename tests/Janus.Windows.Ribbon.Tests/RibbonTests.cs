@@ -490,5 +490,28 @@ namespace Janus.Windows.Ribbon.Tests
 				System.AppDomain.Unload(domain);
 			}
 		}
+
+		// A button command in the status bar shows there and a click on it raises the bar's CommandClick.
+		[Fact]
+		public void AButtonInTheStatusBarIsClicked()
+		{
+			using (Form form = new Form())
+			{
+				form.StartPosition = FormStartPosition.Manual;
+				form.Location = new Point(0, 0);
+				form.ClientSize = new Size(600, 300);
+				RibbonStatusBar bar = new RibbonStatusBar();
+				bar.Dock = DockStyle.Bottom;
+				ButtonCommand zoom = new ButtonCommand("zoom", "Zoom");
+				bar.LeftPanelCommands.Add(zoom);
+				string clicked = null;
+				bar.CommandClick += delegate(object sender, CommandEventArgs e) { clicked = e.Command.Key; };
+				form.Controls.Add(bar);
+				form.Show();
+				Pump();
+				Click(bar, zoom.Bounds);
+				Assert.Equal("zoom", clicked);
+			}
+		}
 	}
 }
