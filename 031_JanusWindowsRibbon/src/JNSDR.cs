@@ -1633,7 +1633,7 @@ namespace Janus.Windows.Ribbon
             JNSAL item = this.GetItemAt(location.X, location.Y);
             if (item != null && this.ribbon != null && this.ribbon.MinimizeOnDoubleClick)
             {
-                if (item.Tab != null && item.Tab.CommandEnabled)
+                if (item.Tab != null && !(item.Tab is BackstageMenu) && item.Tab.CommandEnabled)
                 {
                     if (!this.ribbon.Minimized)
                     {

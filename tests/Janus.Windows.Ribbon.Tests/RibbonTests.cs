@@ -513,5 +513,24 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal("zoom", clicked);
 			}
 		}
+
+		// A double click on the backstage item (as Mono reports some single clicks on it) opens and closes the
+		// backstage and leaves the ribbon as it is, after the selected tab was pressed twice.
+		[Fact]
+		public void ADoubleClickOnTheBackstageItemDoesNotMinimiseTheRibbon()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			ribbon.ControlBoxMode = ControlBoxMode.BackstageMenu;
+			ribbon.BackstageMenu.Commands.Add(new BackstageTab());
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Rectangle home = ribbon.Tabs[0].Bounds;
+				Point t = ribbon.PointToScreen(new Point(home.X + home.Width / 2, home.Y + home.Height / 2));
+				XDo("mousemove --sync " + t.X + " " + t.Y + " click 1 sleep 0.8 click 1 sleep 0.8 mousemove --sync " + (t.X - home.Width / 2 - 20) + " " + t.Y + " click --repeat 2 --delay 80 1");
+				Assert.False(ribbon.Minimized);
+			}
+		}
 	}
 }
