@@ -87,6 +87,28 @@ namespace Janus.Windows.Ribbon
 			base.OnMouseLeave(e);
 		}
 
+		// Presses and releases on the ribbon's tabs are left to the ribbon: a press on the selected
+		// tab closes the popup (so that a double click there restores the ribbon), a press on
+		// another tab shows that tab's groups here.
+		protected override void OnWMMouseDown(JNSDP.n msg)
+		{
+			if (!this.OverTab())
+				base.OnWMMouseDown(msg);
+		}
+
+		protected override void OnWMMouseUp(JNSDP.n msg)
+		{
+			if (!this.OverTab())
+				base.OnWMMouseUp(msg);
+		}
+
+		private bool OverTab()
+		{
+			Point p = this.Ribbon.PointToClient(Cursor.Position);
+			JNSAL item = this.Ribbon.bek.GetItemAt(p.X, p.Y);
+			return item != null && item.Tab != null && !(item is JNSAN);
+		}
+
 		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
 		{
 			System.Collections.Generic.List<JNSCO> keyTips = new System.Collections.Generic.List<JNSCO>();

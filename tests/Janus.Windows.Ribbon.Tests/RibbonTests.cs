@@ -532,5 +532,30 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.False(ribbon.Minimized);
 			}
 		}
+
+		// A double click on the tab of a minimised ribbon restores it: the first click opens the tab's popup
+		// (with its groups' commands and check box), the second closes it and the double click restores the ribbon.
+		[Fact]
+		public void ADoubleClickOnATabRestoresTheMinimisedRibbon()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"), new CheckBoxCommand("bold", "Bold"));
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Rectangle home = ribbon.Tabs[0].Bounds;
+				Point t = ribbon.PointToScreen(new Point(home.X + home.Width / 2, home.Y + home.Height / 2));
+				XDo("mousemove --sync " + t.X + " " + t.Y + " click --repeat 2 --delay 80 1");
+				Assert.True(ribbon.Minimized);
+				// Should the popup stay open, Escape closes it after a while.
+				Timer escape = new Timer();
+				escape.Interval = 5000;
+				escape.Tick += delegate { escape.Stop(); if (ribbon.Minimized) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", "key Escape") { UseShellExecute = false }); };
+				escape.Start();
+				XDo("sleep 0.8 click --repeat 2 --delay 80 1");
+				escape.Dispose();
+				Assert.False(ribbon.Minimized);
+			}
+		}
 	}
 }
