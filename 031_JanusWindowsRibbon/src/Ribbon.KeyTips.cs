@@ -193,6 +193,11 @@ namespace Janus.Windows.Ribbon
             if (tab != null && !(tab is BackstageMenu))
             {
                 SelectedTab = tab;
+                // The new tab is laid out at once, so that its tips stand at its own commands.
+                using (Graphics g = CreateGraphics())
+                {
+                    this.a(g, true);
+                }
                 if (Minimized && item is IDropDownCommand)
                 {
                     ((IDropDownCommand)item).DropDown(true);

@@ -557,5 +557,32 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.False(ribbon.Minimized);
 			}
 		}
+
+		// Alt and a tab's key tip select the tab and show its commands' tips, whose keys run them.
+		[Fact]
+		public void KeyTipsOfATabSelectedByItsKeyTipRunItsCommands()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("paste", "Paste"));
+			RibbonTab view = new RibbonTab("View");
+			view.KeyTip = "W";
+			RibbonGroup design = new RibbonGroup("design", "Design");
+			ButtonCommand about = new ButtonCommand("about", "About");
+			about.KeyTip = "A";
+			design.Commands.Add(about);
+			view.Groups.Add(design);
+			ribbon.Tabs.Add(view);
+			string clicked = null;
+			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { clicked = e.Command.Key; };
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				XDo("windowfocus --sync " + form.Handle.ToInt64());
+				XDo("key alt sleep 1.2 key w sleep 0.5 key a");
+				Pump();
+				Assert.Same(view, ribbon.SelectedTab);
+				Assert.Equal("about", clicked);
+			}
+		}
 	}
 }
