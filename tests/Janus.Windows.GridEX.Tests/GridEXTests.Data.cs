@@ -81,6 +81,20 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void ATotalRowTurnedOnOnAShownGridIsLaidOutAtOnce()
+		{
+			GridEX grid = CreateBoundSales();
+
+			grid.TotalRow = InheritableBoolean.True;
+			Application.DoEvents();
+
+			bool shown = false;
+			for (int y = 0; y < grid.Height && !shown; y++)
+				shown = grid.HitTest(60, y) == GridArea.TotalRow;
+			Assert.True(shown);
+		}
+
+		[Fact]
 		public void DraggingAColumnHeaderIntoTheGroupByBoxGroupsByThatColumn()
 		{
 			GridEX grid = CreateBoundSales();

@@ -184,6 +184,18 @@ namespace Janus.Windows.GridEX.Data
             this.grid.n();
         }
 
+        // The manager's rows were made again (a total row, group footers or the new row shown or hidden, rows
+        // expanded or hidden): the grid lays its rows out again and repaints.
+        protected override void OnRowManagerChange()
+        {
+            this.grid.n();
+        }
+
+        protected override void OnNonGroupRowManagerChange()
+        {
+            this.grid.n();
+        }
+
         protected override JanusTableBase CreateJanusTable()
         {
             return new GridEXTable();
