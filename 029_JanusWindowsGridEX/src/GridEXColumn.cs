@@ -7,7 +7,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEXColumn : JanusFieldBase
+	public partial class GridEXColumn : JanusFieldBase, Internal.IFormatStyleOwner
 	{
 		private bool visible = true;
 		private int width = 100;
@@ -23,10 +23,12 @@ namespace Janus.Windows.GridEX
 
 		public GridEXColumn()
 		{
+			this.CellStyle.Owner = this.HeaderStyle.Owner = this;
 		}
 
 		public GridEXColumn(string dataMember) : base(dataMember)
 		{
+			this.CellStyle.Owner = this.HeaderStyle.Owner = this;
 		}
 
 		// The custom group whose rows the column stands for; null for a column of a field.
@@ -183,6 +185,17 @@ namespace Janus.Windows.GridEX
 		protected override void OnDisplayNameChanged()
 		{
 			this.OnSettingsChanged();
+		}
+
+		// A setting of the column's cell or header style changed.
+		void Internal.IFormatStyleOwner.InvalidateFormatStyleLayout()
+		{
+			this.OnSettingsChanged();
+		}
+
+		GridEX Internal.IFormatStyleOwner.GridEX
+		{
+			get { return this.GridEX; }
 		}
 
 		/// <summary>

@@ -11,6 +11,8 @@ namespace Janus.Windows.GridEX
 		private PredefinedStyle predefinedStyle;
 		private Font cachedFont;
 		private Font cachedBaseFont;
+		// Set on a copy of a style (a merged or printed style): its changes tell no owner.
+		private bool copy;
 
 		public GridEXFormatStyle()
 		{
@@ -18,6 +20,7 @@ namespace Janus.Windows.GridEX
 
 		public GridEXFormatStyle(GridEXFormatStyle style)
 		{
+			this.copy = true;
 			if (style != null)
 			{
 				this.owner = style.owner;
@@ -47,29 +50,36 @@ namespace Janus.Windows.GridEX
 		public GridEX GridEX { get; set; }
 		public GridEXTable GridEXTable { get; set; }
 
-		public Color BackColor { get; set; } = Color.Empty;
-		public Color BackColorGradient { get; set; } = Color.Empty;
-		public Color ForeColor { get; set; } = Color.Empty;
-		public Color GridLineColor { get; set; } = Color.Empty;
-		public AlphaMode BackColorAlphaMode { get; set; }
-		public AlphaMode ForeColorAlphaMode { get; set; }
-		public int Alpha { get; set; } = 255;
-		public Image BackgroundImage { get; set; }
-		public BackgroundImageDrawMode BackgroundImageDrawMode { get; set; }
-		public Appearance Appearance { get; set; }
+		public Color BackColor { get; set { field = value; this.OnChanged(); } } = Color.Empty;
+		public Color BackColorGradient { get; set { field = value; this.OnChanged(); } } = Color.Empty;
+		public Color ForeColor { get; set { field = value; this.OnChanged(); } } = Color.Empty;
+		public Color GridLineColor { get; set { field = value; this.OnChanged(); } } = Color.Empty;
+		public AlphaMode BackColorAlphaMode { get; set { field = value; this.OnChanged(); } }
+		public AlphaMode ForeColorAlphaMode { get; set { field = value; this.OnChanged(); } }
+		public int Alpha { get; set { field = value; this.OnChanged(); } } = 255;
+		public Image BackgroundImage { get; set { field = value; this.OnChanged(); } }
+		public BackgroundImageDrawMode BackgroundImageDrawMode { get; set { field = value; this.OnChanged(); } }
+		public Appearance Appearance { get; set { field = value; this.OnChanged(); } }
 
-		public Font Font { get; set; }
-		public string FontName { get; set; } = "";
-		public float FontSize { get; set; }
-		public TriState FontBold { get; set; }
-		public TriState FontItalic { get; set; }
-		public TriState FontUnderline { get; set; }
-		public TriState FontStrikeout { get; set; }
+		public Font Font { get; set { field = value; this.OnChanged(); } }
+		public string FontName { get; set { field = value; this.OnChanged(); } } = "";
+		public float FontSize { get; set { field = value; this.OnChanged(); } }
+		public TriState FontBold { get; set { field = value; this.OnChanged(); } }
+		public TriState FontItalic { get; set { field = value; this.OnChanged(); } }
+		public TriState FontUnderline { get; set { field = value; this.OnChanged(); } }
+		public TriState FontStrikeout { get; set { field = value; this.OnChanged(); } }
 
-		public TextAlignment TextAlignment { get; set; }
-		public TextAlignment LineAlignment { get; set; }
-		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set; }
-		public ImageVerticalAlignment ImageVerticalAlignment { get; set; }
+		public TextAlignment TextAlignment { get; set { field = value; this.OnChanged(); } }
+		public TextAlignment LineAlignment { get; set { field = value; this.OnChanged(); } }
+		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set { field = value; this.OnChanged(); } }
+		public ImageVerticalAlignment ImageVerticalAlignment { get; set { field = value; this.OnChanged(); } }
+
+		// A setting changed on a style that a grid, table or column holds lays the grid out again and repaints it.
+		private void OnChanged()
+		{
+			if (this.owner != null && !this.copy)
+				this.owner.InvalidateFormatStyleLayout();
+		}
 
 		internal bool IsPredefinedFormatStyle()
 		{

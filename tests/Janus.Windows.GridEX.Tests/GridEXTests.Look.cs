@@ -36,6 +36,18 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void AColumnsCellBackColorSetOnAShownGridIsPaintedAtOnce()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Color marker = Color.FromArgb(250, 10, 20);
+
+			grid.RootTable.Columns["Name"].CellStyle.BackColor = marker;
+			Application.DoEvents();
+
+			Assert.True(CountPixels(Render(grid), marker) > 100);
+		}
+
+		[Fact]
 		public void AnOfficeVisualStylePaintsTheGridOtherwiseThanTheStandardOne()
 		{
 			GridEX grid = CreateBoundCustomers();
