@@ -205,6 +205,25 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void ALayoutFileSavedWithASortKeyAndAGroupLoadsThemBack()
+		{
+			GridEX grid = CreateBoundSales();
+			grid.RootTable.SortKeys.Add(grid.RootTable.Columns["Amount"], Janus.Windows.GridEX.SortOrder.Descending);
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
+			MemoryStream file = new MemoryStream();
+			grid.SaveLayoutFile(file);
+
+			grid.RootTable.SortKeys.Clear();
+			grid.RootTable.Groups.Clear();
+			file.Position = 0;
+			grid.LoadLayoutFile(file);
+
+			Assert.Equal(grid.RootTable.Columns["Region"], grid.RootTable.Groups[0].Column);
+			Assert.Equal(Janus.Windows.GridEX.SortOrder.Descending, grid.RootTable.SortKeys[0].SortOrder);
+			Assert.Equal(30, grid.GetRow(1).Cells["Amount"].Value);
+		}
+
+		[Fact]
 		public void AGridThatSavesItsSettingsGetsItsColumnWidthsBackWhenMadeAgain()
 		{
 			// The grid saves its layout under its settings key when it is disposed and loads it when its
