@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
 		public EditType EditType
 		{
 			get { return this.editType; }
-			set { this.editType = value; }
+			set { this.editType = value; this.OnSettingsChanged(); }
 		}
 
 		public int LeftMargin

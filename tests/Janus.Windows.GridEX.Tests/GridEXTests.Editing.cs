@@ -11,7 +11,8 @@ namespace Janus.Windows.GridEX.Tests
 	// up-down buttons, its check box.
 	public partial class GridEXTests
 	{
-		// Two tasks with a kind and an owner (ids), a due date, a count and a done flag, bound to a shown grid.
+		// Two tasks with a kind and an owner (ids), a due date, a count and a done flag, bound to a shown grid and
+		// painted before the tests set their columns' editors.
 		private GridEX CreateBoundTasks(out DataTable tasks)
 		{
 			tasks = new DataTable("Tasks");
@@ -27,6 +28,7 @@ namespace Janus.Windows.GridEX.Tests
 			grid.RetrieveStructure();
 			foreach (GridEXColumn column in grid.RootTable.Columns)
 				column.Width = 75;
+			Application.DoEvents();
 			return grid;
 		}
 
@@ -178,6 +180,20 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(new DateTime(2024, 3, 12), tasks.Rows[0]["Due"]);
+		}
+
+		[Fact]
+		public void ACalendarCellSetOnAShownGridDropsItsCalendarAtTheFirstClickOnItsButton()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn due = grid.RootTable.Columns["Due"];
+			due.EditType = EditType.CalendarCombo;
+			Application.DoEvents();
+
+			ClickAt(grid, CellButton(grid, 1, due, 0));
+
+			Assert.True(grid.CurrentCellDroppedDown);
 		}
 
 		[Fact]
