@@ -19,6 +19,7 @@ namespace Janus.Windows.GridEX
 		private int bottomMargin;
 		private bool wordWrap;
 		private bool actAsSelector;
+		private bool showRowSelector;
 		private Size boundImageSize = Size.Empty;
 
 		public GridEXColumn()
@@ -320,7 +321,11 @@ namespace Janus.Windows.GridEX
 		public SelectableCells SelectableCells { get; set; } = SelectableCells.All;
 		public bool ShowInFieldChooser { get; set; } = true;
 		public bool ShowWhenGrouped { get; set; }
-		public bool ShowRowSelector { get; set; }
+		public bool ShowRowSelector
+		{
+			get { return this.showRowSelector; }
+			set { this.showRowSelector = value; this.OnSettingsChanged(); }
+		}
 		public bool UseHeaderSelector { get; set; }
 
 		// Data and comparison.

@@ -306,10 +306,7 @@ namespace Janus.Windows.GridEX.Tests
 		[Fact]
 		public void ClickingARowsCheckBoxChecksTheRow()
 		{
-			GridEX grid = CreateShownGrid();
-			grid.DataSource = CreateCustomers();
-			grid.DataMember = "Customers";
-			grid.RetrieveStructure();
+			GridEX grid = CreateBoundCustomers();
 			grid.RootTable.Columns["Id"].ShowRowSelector = true;
 			Application.DoEvents();
 			Point header = FindHeaderRow(grid);
