@@ -236,12 +236,14 @@ namespace Janus.Windows.Schedule
 			}
 			if (drawer == null)
 			{
-				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, this.View, date, this, this.UseCompatibleTextRendering);
+				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, ScheduleView.WorkWeek, date, this, this.UseCompatibleTextRendering);
 				drawer.Owner = day.Owner;
 				drawer.TextFont = this.DayFont;
 				drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
 				this.list6.Add(drawer);
 			}
+			// In every day view the drawer of a day column takes the grips and look of the work-week view.
+			drawer.View = ScheduleView.WorkWeek;
 			int slotMinutes = this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 ? 1 : this.jj;
 			drawer.VisibleStart = TimeSpan.FromMinutes(startSlot * slotMinutes);
 			drawer.VisibleEnd = TimeSpan.FromMinutes((startSlot + slots) * slotMinutes);
@@ -1225,6 +1227,7 @@ namespace Janus.Windows.Schedule
 				this.list6.Add(drawer);
 			}
 			drawer.Date = day.Date;
+			drawer.View = this.View;
 			drawer.TextFont = font;
 			drawer.RowTop = top;
 			drawer.ShowClocks = this.ClockStyle != ClockStyle.None;

@@ -586,6 +586,27 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void InTheDayViewAnAppointmentDraggedByItsBottomEdgeIsLengthened()
+		{
+			// Shown in the week view first, as from the property grid, then in the day view.
+			Schedule schedule = CreateShown(s => s.View = ScheduleView.WeekView);
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			schedule.View = ScheduleView.DayView;
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Rectangle twelve = SlotBounds(schedule, 12);
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2)), schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2)));
+			Until(() => nine.EndTime != Day.AddHours(10));
+			Assert.Equal(Day.AddHours(9), nine.StartTime);
+			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
+		}
+
+		[Fact]
 		public void SavedAppointmentsLoadIntoAnotherSchedule()
 		{
 			Schedule source = CreateShown();
