@@ -3322,7 +3322,7 @@ namespace Janus.Windows.Schedule
                     }
                 }
             }
-            else if (appointment.ShowClocks)
+            else if (appointment.OmitTimeText)
             {
                 if (schedule.ClockStyle != ClockStyle.None)
                 {

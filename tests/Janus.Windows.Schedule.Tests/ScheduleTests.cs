@@ -1062,8 +1062,11 @@ namespace Janus.Windows.Schedule.Tests
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment meeting = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
-			foreach (ScheduleView view in new[] { ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
+			foreach (ScheduleView view in new[] { ScheduleView.WeekView, ScheduleView.MonthView, ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
 			{
+				// From the day page on without clocks, as the example shows the schedule.
+				if (view == ScheduleView.DayView)
+					schedule.ClockStyle = ClockStyle.None;
 				schedule.View = view;
 				Bitmap empty = PrintedPage(schedule);
 				schedule.Appointments.Add(meeting);
@@ -1079,7 +1082,7 @@ namespace Janus.Windows.Schedule.Tests
 							changed++;
 					}
 				}
-				Assert.True(changed > 100, view + ": " + changed);
+				Assert.True(changed > 100, view + ", " + schedule.ClockStyle + ": " + changed);
 			}
 		}
 
