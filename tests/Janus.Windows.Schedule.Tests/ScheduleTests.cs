@@ -446,7 +446,7 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void InTheStandardStyleOnlyTheSelectedAppointmentTakesTheSelectionColours()
 		{
-			Schedule schedule = CreateShown();
+			Schedule schedule = CreateShown(s => s.View = ScheduleView.WeekView);
 			schedule.VisualStyle = VisualStyle.Standard;
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
 			ScheduleAppointment eleven = new ScheduleAppointment(Day.AddHours(11), Day.AddHours(12), "Review");
@@ -560,7 +560,8 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
-			Assert.Equal(eleven.Top, DrawnBounds(schedule, nine).Top);
+			// The selected appointment's bounds take its 5-pixel grips above and below.
+			Assert.Equal(eleven.Top - 5, DrawnBounds(schedule, nine).Top);
 		}
 
 		[Fact]
@@ -757,8 +758,8 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
 			// Dragged into Bob's column at the same time, Anne's appointment becomes Bob's.
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XDrag(schedule.PointToScreen(new Point(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top + 5)),
-				schedule.PointToScreen(new Point(columns["bob"].Left + columns["bob"].Width / 2, anneBounds.Top + 5)));
+			XDrag(schedule.PointToScreen(new Point(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top + 15)),
+				schedule.PointToScreen(new Point(columns["bob"].Left + columns["bob"].Width / 2, anneBounds.Top + 15)));
 			Until(() => "bob".Equals(anne.Owner));
 			Assert.Equal("bob", anne.Owner);
 			Assert.Equal(Day.AddHours(9), anne.StartTime);
@@ -775,7 +776,7 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal("Design review", table.Rows[0]["Subject"]);
 			// Dropped two slots further down.
 			Rectangle bounds = DrawnBounds(schedule, review);
-			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 2 * (int)Field(schedule, "lj") + 2));
+			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, SlotBounds(schedule, 10).Top + 2));
 			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
 			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, review);
 			DragEventArgs args = new DragEventArgs(new DataObject(review), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
