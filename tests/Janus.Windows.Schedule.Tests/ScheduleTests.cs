@@ -446,12 +446,16 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void InTheStandardStyleOnlyTheSelectedAppointmentTakesTheSelectionColours()
 		{
-			Schedule schedule = CreateShown(s => s.View = ScheduleView.WeekView);
+			Schedule schedule = CreateShown();
 			schedule.VisualStyle = VisualStyle.Standard;
 			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
 			ScheduleAppointment eleven = new ScheduleAppointment(Day.AddHours(11), Day.AddHours(12), "Review");
 			schedule.Appointments.Add(nine);
 			schedule.Appointments.Add(eleven);
+			schedule.Refresh();
+			Pump();
+			// Laid out in the day view first, then in the week view, whose cells keep the bar look.
+			schedule.View = ScheduleView.WeekView;
 			schedule.Refresh();
 			Pump();
 			Color unselected = PaintedColour(schedule, nine);
