@@ -45,7 +45,7 @@ namespace Janus.Windows.Ribbon.Tests
 		}
 
 		// Job 9: the ribbon designer lists the ribbon's tabs; on the Tabs page, New adds a tab, which OK keeps
-		// (under Mono OK asks first whether to save the changes: Yes).
+		// without asking whether to save the changes.
 		[Fact]
 		public void RibbonDesignerAddsATab()
 		{
@@ -59,6 +59,7 @@ namespace Janus.Windows.Ribbon.Tests
 				form.Show();
 				Pump();
 				DialogResult result = DialogResult.None;
+				bool asked = false;
 				OnDialog(delegate { result = DesignHelper.ShowRibbonDesigner(ribbon); }, delegate(Form dialog)
 				{
 					TreeView tree = (TreeView)Find(dialog, c => c is TreeView);
@@ -68,8 +69,9 @@ namespace Janus.Windows.Ribbon.Tests
 					Click(tools, tools.Items[0].Bounds);
 					Button ok = (Button)Find(dialog, c => c.Text == "OK");
 					Point at = ok.PointToScreen(new Point(40, 12));
-					OnDialog(delegate { XDo("mousemove --sync " + at.X + " " + at.Y + " click 1"); }, delegate(Form box) { Click(box, Find(box, c => c.Text == "Yes").Bounds); }, dialog);
+					OnDialog(delegate { XDo("mousemove --sync " + at.X + " " + at.Y + " click 1"); }, delegate(Form box) { asked = true; Click(box, Find(box, c => c.Text == "Yes").Bounds); }, dialog);
 				});
+				Assert.False(asked);
 				Assert.Equal(DialogResult.OK, result);
 				Assert.Equal(2, ribbon.Tabs.Count);
 			}

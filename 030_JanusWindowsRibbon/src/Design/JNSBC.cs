@@ -73,7 +73,6 @@ namespace Janus.Windows.Ribbon.Design
             // okButton
             // 
             this.okButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
-            this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.okButton.Location = new System.Drawing.Point(456, 12);
             this.okButton.Name = "Janus.Windows.Ribbon.RibbonEditor.RibbonDesigner.okButton";
             this.okButton.Size = new System.Drawing.Size(80, 24);
@@ -330,7 +329,7 @@ namespace Janus.Windows.Ribbon.Design
             try
             {
                 this.dataChanged = false;
-                this.Close();
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
             }
             catch (Exception exception)
             {
