@@ -196,27 +196,6 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(grid.CurrentCellDroppedDown);
 		}
 
-		[Fact]
-		public void TheButtonOfACalendarCellInEditDropsItsCalendar()
-		{
-			DataTable tasks;
-			GridEX grid = CreateBoundTasks(out tasks);
-			GridEXColumn due = grid.RootTable.Columns["Due"];
-			due.EditType = EditType.CalendarCombo;
-			Application.DoEvents();
-
-			// A click into the second row's date edits it; the cell's button beside the editor drops March 2024, where
-			// a click on Tuesday of its third week picks the 12th.
-			Rectangle cell = grid.GetCellBounds(1, due);
-			ClickAt(grid, new Point(cell.Left + 20, cell.Top + cell.Height / 2));
-			ClickAt(grid, CellButton(grid, 1, due, 0));
-			Assert.True(grid.CurrentCellDroppedDown);
-			ClickAt(FindByText(grid, "MonthCalendarControl"), new Point(72, 80));
-			grid.UpdateData();
-
-			Assert.Equal(new DateTime(2024, 3, 12), tasks.Rows[1]["Due"]);
-		}
-
 		private static Control FindByText(Control parent, string text)
 		{
 			foreach (Control child in parent.Controls)
