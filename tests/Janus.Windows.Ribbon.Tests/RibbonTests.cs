@@ -467,5 +467,122 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(new[] { "tab Format", "tab View", "tab Home", "supertip" }, events);
 			}
 		}
+
+		// Run in a fresh application domain: at run time the status bar checks the licence once a process.
+		private static void CreateStatusBar()
+		{
+			using (RibbonStatusBar bar = new RibbonStatusBar())
+				System.AppDomain.CurrentDomain.SetData("trial", typeof(RibbonStatusBar).GetMethod("GetValidation", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(bar, null) != null);
+		}
+
+		// The status bar checks the licence of the ribbon with the ribbon's provider, which gives it the trial record.
+		[Fact]
+		public void TheStatusBarsLicenceCheckGivesTheRibbonsTrialRecord()
+		{
+			System.AppDomain domain = System.AppDomain.CreateDomain("licence", null, System.AppDomain.CurrentDomain.SetupInformation);
+			try
+			{
+				domain.DoCallBack(CreateStatusBar);
+				Assert.Equal(true, domain.GetData("trial"));
+			}
+			finally
+			{
+				System.AppDomain.Unload(domain);
+			}
+		}
+
+		// A button command in the status bar shows there and a click on it raises the bar's CommandClick.
+		[Fact]
+		public void AButtonInTheStatusBarIsClicked()
+		{
+			using (Form form = new Form())
+			{
+				form.StartPosition = FormStartPosition.Manual;
+				form.Location = new Point(0, 0);
+				form.ClientSize = new Size(600, 300);
+				RibbonStatusBar bar = new RibbonStatusBar();
+				bar.Dock = DockStyle.Bottom;
+				ButtonCommand zoom = new ButtonCommand("zoom", "Zoom");
+				bar.LeftPanelCommands.Add(zoom);
+				string clicked = null;
+				bar.CommandClick += delegate(object sender, CommandEventArgs e) { clicked = e.Command.Key; };
+				form.Controls.Add(bar);
+				form.Show();
+				Pump();
+				Click(bar, zoom.Bounds);
+				Assert.Equal("zoom", clicked);
+			}
+		}
+
+		// A double click on the backstage item (as Mono reports some single clicks on it) opens and closes the
+		// backstage and leaves the ribbon as it is, after the selected tab was pressed twice.
+		[Fact]
+		public void ADoubleClickOnTheBackstageItemDoesNotMinimiseTheRibbon()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			ribbon.ControlBoxMode = ControlBoxMode.BackstageMenu;
+			ribbon.BackstageMenu.Commands.Add(new BackstageTab());
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Rectangle home = ribbon.Tabs[0].Bounds;
+				Point t = ribbon.PointToScreen(new Point(home.X + home.Width / 2, home.Y + home.Height / 2));
+				XDo("mousemove --sync " + t.X + " " + t.Y + " click 1 sleep 0.8 click 1 sleep 0.8 mousemove --sync " + (t.X - home.Width / 2 - 20) + " " + t.Y + " click --repeat 2 --delay 80 1");
+				Assert.False(ribbon.Minimized);
+			}
+		}
+
+		// A double click on the tab of a minimised ribbon restores it: the first click opens the tab's popup
+		// (with its groups' commands and check box), the second closes it and the double click restores the ribbon.
+		[Fact]
+		public void ADoubleClickOnATabRestoresTheMinimisedRibbon()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"), new CheckBoxCommand("bold", "Bold"));
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				Rectangle home = ribbon.Tabs[0].Bounds;
+				Point t = ribbon.PointToScreen(new Point(home.X + home.Width / 2, home.Y + home.Height / 2));
+				XDo("mousemove --sync " + t.X + " " + t.Y + " click --repeat 2 --delay 80 1");
+				Assert.True(ribbon.Minimized);
+				// Should the popup stay open, Escape closes it after a while.
+				Timer escape = new Timer();
+				escape.Interval = 5000;
+				escape.Tick += delegate { escape.Stop(); if (ribbon.Minimized) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", "key Escape") { UseShellExecute = false }); };
+				escape.Start();
+				XDo("sleep 0.8 click --repeat 2 --delay 80 1");
+				escape.Dispose();
+				Assert.False(ribbon.Minimized);
+			}
+		}
+
+		// Alt and a tab's key tip select the tab and show its commands' tips, whose keys run them.
+		[Fact]
+		public void KeyTipsOfATabSelectedByItsKeyTipRunItsCommands()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("paste", "Paste"));
+			RibbonTab view = new RibbonTab("View");
+			view.KeyTip = "W";
+			RibbonGroup design = new RibbonGroup("design", "Design");
+			ButtonCommand about = new ButtonCommand("about", "About");
+			about.KeyTip = "A";
+			design.Commands.Add(about);
+			view.Groups.Add(design);
+			ribbon.Tabs.Add(view);
+			string clicked = null;
+			ribbon.CommandClick += delegate(object sender, CommandEventArgs e) { clicked = e.Command.Key; };
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				XDo("windowfocus --sync " + form.Handle.ToInt64());
+				XDo("key alt sleep 1.2 key w sleep 0.5 key a");
+				Pump();
+				Assert.Same(view, ribbon.SelectedTab);
+				Assert.Equal("about", clicked);
+			}
+		}
 	}
 }

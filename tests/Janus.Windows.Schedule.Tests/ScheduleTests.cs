@@ -454,6 +454,10 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Appointments.Add(eleven);
 			schedule.Refresh();
 			Pump();
+			// Laid out in the day view first, then in the week view, whose cells keep the bar look.
+			schedule.View = ScheduleView.WeekView;
+			schedule.Refresh();
+			Pump();
 			Color unselected = PaintedColour(schedule, nine);
 			Assert.Equal(unselected, PaintedColour(schedule, eleven));
 			schedule.SelectedAppointments.Add(nine);
@@ -560,7 +564,8 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(Day.AddHours(11), nine.StartTime);
 			Assert.Equal(Day.AddHours(12), nine.EndTime);
 			Pump();
-			Assert.Equal(eleven.Top, DrawnBounds(schedule, nine).Top);
+			// The selected appointment's bounds take its 5-pixel grips above and below.
+			Assert.Equal(eleven.Top - 5, DrawnBounds(schedule, nine).Top);
 		}
 
 		[Fact]
@@ -580,6 +585,27 @@ namespace Janus.Windows.Schedule.Tests
 			Point to = schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDrag(from, to);
+			Until(() => nine.EndTime != Day.AddHours(10));
+			Assert.Equal(Day.AddHours(9), nine.StartTime);
+			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
+		}
+
+		[Fact]
+		public void InTheDayViewAnAppointmentDraggedByItsBottomEdgeIsLengthened()
+		{
+			// Shown in the week view first, as from the property grid, then in the day view.
+			Schedule schedule = CreateShown(s => s.View = ScheduleView.WeekView);
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			schedule.View = ScheduleView.DayView;
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Rectangle twelve = SlotBounds(schedule, 12);
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2)), schedule.PointToScreen(new Point(twelve.Left + 10, twelve.Top + 2)));
 			Until(() => nine.EndTime != Day.AddHours(10));
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
@@ -736,8 +762,8 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(columns["bob"].Contains(bobBounds.Left + bobBounds.Width / 2, bobBounds.Top), bobBounds + " in " + columns["bob"]);
 			// Dragged into Bob's column at the same time, Anne's appointment becomes Bob's.
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
-			XDrag(schedule.PointToScreen(new Point(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top + 5)),
-				schedule.PointToScreen(new Point(columns["bob"].Left + columns["bob"].Width / 2, anneBounds.Top + 5)));
+			XDrag(schedule.PointToScreen(new Point(anneBounds.Left + anneBounds.Width / 2, anneBounds.Top + 15)),
+				schedule.PointToScreen(new Point(columns["bob"].Left + columns["bob"].Width / 2, anneBounds.Top + 15)));
 			Until(() => "bob".Equals(anne.Owner));
 			Assert.Equal("bob", anne.Owner);
 			Assert.Equal(Day.AddHours(9), anne.StartTime);
@@ -754,7 +780,7 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal("Design review", table.Rows[0]["Subject"]);
 			// Dropped two slots further down.
 			Rectangle bounds = DrawnBounds(schedule, review);
-			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, bounds.Top + 2 * (int)Field(schedule, "lj") + 2));
+			Point target = schedule.PointToScreen(new Point(bounds.Left + 10, SlotBounds(schedule, 10).Top + 2));
 			typeof(Schedule).GetField("gz", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, true);
 			typeof(Schedule).GetField("lt", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(schedule, review);
 			DragEventArgs args = new DragEventArgs(new DataObject(review), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
@@ -1041,8 +1067,11 @@ namespace Janus.Windows.Schedule.Tests
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment meeting = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
-			foreach (ScheduleView view in new[] { ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
+			foreach (ScheduleView view in new[] { ScheduleView.WeekView, ScheduleView.MonthView, ScheduleView.DayView, ScheduleView.WeekView, ScheduleView.MonthView })
 			{
+				// From the day page on without clocks, as the example shows the schedule.
+				if (view == ScheduleView.DayView)
+					schedule.ClockStyle = ClockStyle.None;
 				schedule.View = view;
 				Bitmap empty = PrintedPage(schedule);
 				schedule.Appointments.Add(meeting);
@@ -1058,7 +1087,7 @@ namespace Janus.Windows.Schedule.Tests
 							changed++;
 					}
 				}
-				Assert.True(changed > 100, view + ": " + changed);
+				Assert.True(changed > 100, view + ", " + schedule.ClockStyle + ": " + changed);
 			}
 		}
 
