@@ -7,7 +7,7 @@ using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEXColumn : JanusFieldBase
+	public partial class GridEXColumn : JanusFieldBase, Internal.IFormatStyleOwner
 	{
 		private bool visible = true;
 		private int width = 100;
@@ -19,14 +19,17 @@ namespace Janus.Windows.GridEX
 		private int bottomMargin;
 		private bool wordWrap;
 		private bool actAsSelector;
+		private bool showRowSelector;
 		private Size boundImageSize = Size.Empty;
 
 		public GridEXColumn()
 		{
+			this.CellStyle.Owner = this.HeaderStyle.Owner = this;
 		}
 
 		public GridEXColumn(string dataMember) : base(dataMember)
 		{
+			this.CellStyle.Owner = this.HeaderStyle.Owner = this;
 		}
 
 		// The custom group whose rows the column stands for; null for a column of a field.
@@ -119,7 +122,7 @@ namespace Janus.Windows.GridEX
 		public EditType EditType
 		{
 			get { return this.editType; }
-			set { this.editType = value; }
+			set { this.editType = value; this.OnSettingsChanged(); }
 		}
 
 		public int LeftMargin
@@ -183,6 +186,17 @@ namespace Janus.Windows.GridEX
 		protected override void OnDisplayNameChanged()
 		{
 			this.OnSettingsChanged();
+		}
+
+		// A setting of the column's cell or header style changed.
+		void Internal.IFormatStyleOwner.InvalidateFormatStyleLayout()
+		{
+			this.OnSettingsChanged();
+		}
+
+		GridEX Internal.IFormatStyleOwner.GridEX
+		{
+			get { return this.GridEX; }
 		}
 
 		/// <summary>
@@ -307,7 +321,11 @@ namespace Janus.Windows.GridEX
 		public SelectableCells SelectableCells { get; set; } = SelectableCells.All;
 		public bool ShowInFieldChooser { get; set; } = true;
 		public bool ShowWhenGrouped { get; set; }
-		public bool ShowRowSelector { get; set; }
+		public bool ShowRowSelector
+		{
+			get { return this.showRowSelector; }
+			set { this.showRowSelector = value; this.OnSettingsChanged(); }
+		}
 		public bool UseHeaderSelector { get; set; }
 
 		// Data and comparison.

@@ -81,6 +81,20 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void ATotalRowTurnedOnOnAShownGridIsLaidOutAtOnce()
+		{
+			GridEX grid = CreateBoundSales();
+
+			grid.TotalRow = InheritableBoolean.True;
+			Application.DoEvents();
+
+			bool shown = false;
+			for (int y = 0; y < grid.Height && !shown; y++)
+				shown = grid.HitTest(60, y) == GridArea.TotalRow;
+			Assert.True(shown);
+		}
+
+		[Fact]
 		public void DraggingAColumnHeaderIntoTheGroupByBoxGroupsByThatColumn()
 		{
 			GridEX grid = CreateBoundSales();
@@ -188,6 +202,25 @@ namespace Janus.Windows.GridEX.Tests
 			grid.LoadLayoutFile(file);
 
 			Assert.Equal(140, grid.RootTable.Columns["Name"].Width);
+		}
+
+		[Fact]
+		public void ALayoutFileSavedWithASortKeyAndAGroupLoadsThemBack()
+		{
+			GridEX grid = CreateBoundSales();
+			grid.RootTable.SortKeys.Add(grid.RootTable.Columns["Amount"], Janus.Windows.GridEX.SortOrder.Descending);
+			grid.RootTable.Groups.Add(new GridEXGroup(grid.RootTable.Columns["Region"]));
+			MemoryStream file = new MemoryStream();
+			grid.SaveLayoutFile(file);
+
+			grid.RootTable.SortKeys.Clear();
+			grid.RootTable.Groups.Clear();
+			file.Position = 0;
+			grid.LoadLayoutFile(file);
+
+			Assert.Equal(grid.RootTable.Columns["Region"], grid.RootTable.Groups[0].Column);
+			Assert.Equal(Janus.Windows.GridEX.SortOrder.Descending, grid.RootTable.SortKeys[0].SortOrder);
+			Assert.Equal(30, grid.GetRow(1).Cells["Amount"].Value);
 		}
 
 		[Fact]

@@ -11,7 +11,8 @@ namespace Janus.Windows.GridEX.Tests
 	// up-down buttons, its check box.
 	public partial class GridEXTests
 	{
-		// Two tasks with a kind and an owner (ids), a due date, a count and a done flag, bound to a shown grid.
+		// Two tasks with a kind and an owner (ids), a due date, a count and a done flag, bound to a shown grid and
+		// painted before the tests set their columns' editors.
 		private GridEX CreateBoundTasks(out DataTable tasks)
 		{
 			tasks = new DataTable("Tasks");
@@ -27,6 +28,7 @@ namespace Janus.Windows.GridEX.Tests
 			grid.RetrieveStructure();
 			foreach (GridEXColumn column in grid.RootTable.Columns)
 				column.Width = 75;
+			Application.DoEvents();
 			return grid;
 		}
 
@@ -84,6 +86,31 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(2, tasks.Rows[0]["Kind"]);
+		}
+
+		[Fact]
+		public void TheButtonOfAComboCellInEditOpensItsList()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn kind = grid.RootTable.Columns["Kind"];
+			kind.EditType = EditType.Combo;
+			kind.HasValueList = true;
+			kind.ValueList.Add(1, "Bug");
+			kind.ValueList.Add(2, "Task");
+			kind.ValueList.Add(3, "Idea");
+			Application.DoEvents();
+
+			// A click into the second row's cell edits it; the cell's button beside the editor opens the list, where
+			// Down moves to Idea and Enter picks it.
+			Rectangle cell = grid.GetCellBounds(1, kind);
+			ClickAt(grid, new Point(cell.Left + 10, cell.Top + cell.Height / 2));
+			ClickAt(grid, CellButton(grid, 1, kind, 0));
+			Assert.True(grid.CurrentCellDroppedDown);
+			PressInMessageLoop("key Down Return", delegate { return !grid.CurrentCellDroppedDown; });
+			grid.UpdateData();
+
+			Assert.Equal(3, tasks.Rows[1]["Kind"]);
 		}
 
 		[Fact]
@@ -153,6 +180,20 @@ namespace Janus.Windows.GridEX.Tests
 			grid.UpdateData();
 
 			Assert.Equal(new DateTime(2024, 3, 12), tasks.Rows[0]["Due"]);
+		}
+
+		[Fact]
+		public void ACalendarCellSetOnAShownGridDropsItsCalendarAtTheFirstClickOnItsButton()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn due = grid.RootTable.Columns["Due"];
+			due.EditType = EditType.CalendarCombo;
+			Application.DoEvents();
+
+			ClickAt(grid, CellButton(grid, 1, due, 0));
+
+			Assert.True(grid.CurrentCellDroppedDown);
 		}
 
 		private static Control FindByText(Control parent, string text)
@@ -244,10 +285,7 @@ namespace Janus.Windows.GridEX.Tests
 		[Fact]
 		public void ClickingARowsCheckBoxChecksTheRow()
 		{
-			GridEX grid = CreateShownGrid();
-			grid.DataSource = CreateCustomers();
-			grid.DataMember = "Customers";
-			grid.RetrieveStructure();
+			GridEX grid = CreateBoundCustomers();
 			grid.RootTable.Columns["Id"].ShowRowSelector = true;
 			Application.DoEvents();
 			Point header = FindHeaderRow(grid);
@@ -257,6 +295,11 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.False(grid.GetRow(0).IsChecked);
 			Assert.True(grid.GetRow(1).IsChecked);
+
+			// The third row's check box beside its cell in edit.
+			ClickAt(grid, new Point(header.X + 40, header.Y + 52));
+			ClickAt(grid, new Point(header.X + 8, header.Y + 52));
+			Assert.True(grid.GetRow(2).IsChecked);
 		}
 	}
 }

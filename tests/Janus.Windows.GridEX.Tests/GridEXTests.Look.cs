@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Janus.Data;
 using Janus.Windows.Common;
@@ -30,6 +32,52 @@ namespace Janus.Windows.GridEX.Tests
 			GridEXFormatCondition condition = new GridEXFormatCondition(grid.RootTable.Columns["Name"], ConditionOperator.Equal, "Beta");
 			condition.FormatStyle.BackColor = marker;
 			grid.RootTable.FormatConditions.Add(condition);
+			Application.DoEvents();
+
+			Assert.True(CountPixels(Render(grid), marker) > 100);
+		}
+
+		[Fact]
+		public void TheExamplesGridRepaintsItsHeadersInTheSchemeTheVisualStyleManagerChangesTo()
+		{
+			// The example's window, made and shown while a timer closes the libraries' notices (every other window) as
+			// a user closes them.
+			using (Timer notices = new Timer())
+			{
+				notices.Interval = 100;
+				notices.Tick += delegate
+				{
+					foreach (Form open in new List<Form>(EnumerateForms()))
+						if (open != form)
+							FindButton(open).PerformClick();
+				};
+				notices.Start();
+				form = new Janus.Windows.Example.MainForm();
+				form.Show();
+				for (int i = 0; i < 200 && Application.OpenForms.Count > 1; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+				}
+			}
+			GridEX grid = (GridEX)form.Controls.Find("gridEX1", true)[0];
+			VisualStyleManager manager = (VisualStyleManager)form.GetType().GetField("visualStyleManager1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+			Point header = FindHeaderRow(grid);
+			Color blue = Render(grid).GetPixel(header.X + 20, header.Y);
+
+			manager.ColorSchemes[0].OfficeColorScheme = OfficeColorScheme.Black;
+			Application.DoEvents();
+
+			Assert.NotEqual(blue, Render(grid).GetPixel(header.X + 20, header.Y));
+		}
+
+		[Fact]
+		public void AColumnsCellBackColorSetOnAShownGridIsPaintedAtOnce()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Color marker = Color.FromArgb(250, 10, 20);
+
+			grid.RootTable.Columns["Name"].CellStyle.BackColor = marker;
 			Application.DoEvents();
 
 			Assert.True(CountPixels(Render(grid), marker) > 100);
