@@ -482,14 +482,14 @@ namespace Janus.Windows.UI.Tests
 			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 key Escape");
 		}
 
-		// The menu's loop (stubs/win32 UI.c) calls into Mono from a P/Invoke; while timers load types on other
-		// threads, a runtime lock it waits for is held there, and outside a GC-unsafe region Mono aborts the process.
+		// The menu's loop (stubs/win32 UI.c) calls into Mono from a P/Invoke; while background work loads types on
+		// other threads, a runtime lock it waits for is held there, and outside a GC-unsafe region Mono aborts.
 		[Fact]
-		public void TheEditMenuWorksWhileTimersLoadTypes()
+		public void TheEditMenuWorksWhileOtherThreadsLoadTypes()
 		{
 			if (!RunningAlone)
 			{
-				RunAlone(GetType(), nameof(TheEditMenuWorksWhileTimersLoadTypes));
+				RunAlone(GetType(), nameof(TheEditMenuWorksWhileOtherThreadsLoadTypes));
 				return;
 			}
 			TextBox box = new TextBox { Text = "hello", Location = new Point(20, 200), Width = 200 };
@@ -497,21 +497,24 @@ namespace Janus.Windows.UI.Tests
 			box.BringToFront();
 			form.Manager.EditContextMenu.SetUseJanusEditMenu(box, true);
 			Type[] types = typeof(object).Assembly.GetExportedTypes().Where(t => t.IsClass && !t.IsGenericTypeDefinition).ToArray();
-			int next = 0;
-			TimerCallback load = delegate
+			bool done = false;
+			ThreadStart load = delegate
 			{
-				for (int i = 0; i < 20; i++)
-					typeof(List<>).MakeGenericType(types[Interlocked.Increment(ref next) % types.Length]).GetMethods();
+				for (int i = 0; !done; i++)
+				{
+					typeof(List<>).MakeGenericType(types[i % types.Length]).GetMethods();
+					if (i % 10 == 0)
+						Thread.Sleep(1);
+				}
 			};
-			using (new System.Threading.Timer(load, null, 0, 1))
-			using (new System.Threading.Timer(load, null, 0, 1))
-			{
-				Pump();
-				box.Focus();
-				box.SelectAll();
-				Point at = box.PointToScreen(new Point(10, 5));
-				XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 1 mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
-			}
+			new Thread(load) { IsBackground = true }.Start();
+			new Thread(load) { IsBackground = true }.Start();
+			Pump();
+			box.Focus();
+			box.SelectAll();
+			Point at = box.PointToScreen(new Point(10, 5));
+			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 1 mousemove " + (at.X + 20) + " " + (at.Y + 36) + " click 1");
+			done = true;
 			Assert.Equal("", box.Text);
 		}
 	}
