@@ -78,9 +78,13 @@ namespace Janus.Windows.Ribbon.Tests
 			info.EnvironmentVariables["MONO_DEBUG"] = "no-gdb-backtrace";
 			using (Process child = Process.Start(info))
 			{
-				// A runner that hangs (a deadlock of the runtime) is ended after two minutes.
+				// This runner answers its own windows' messages (the clipboard's among them) while it waits; a runner
+				// that hangs (a deadlock of the runtime) is ended after two minutes.
 				System.Threading.Tasks.Task<string> output = child.StandardOutput.ReadToEndAsync();
-				bool exited = child.WaitForExit(120000);
+				Stopwatch waited = Stopwatch.StartNew();
+				while (!child.WaitForExit(20) && waited.ElapsedMilliseconds < 120000)
+					Application.DoEvents();
+				bool exited = child.HasExited;
 				if (!exited)
 					child.Kill();
 				Xunit.Assert.True(exited && child.ExitCode == 0 && output.Result.Contains("Total: 1, Errors: 0, Failed: 0"), output.Result);
