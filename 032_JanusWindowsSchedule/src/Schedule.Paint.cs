@@ -175,9 +175,14 @@ namespace Janus.Windows.Schedule
 			{
 				drawer.OnMouseDown(e);
 			}
-			else if (this.textEditor != null)
+			else
 			{
-				this.EndEdit();
+				// A click where no appointment lies drops the in-place edit that a click on an
+				// appointment left pending.
+				foreach (AppointmentDrawer pending in this.list6)
+					pending.Stop();
+				if (this.textEditor != null)
+					this.EndEdit();
 			}
 		}
 

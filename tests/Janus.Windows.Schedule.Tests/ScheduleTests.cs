@@ -413,6 +413,29 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TextTypedIntoAnEmptySlotClickedRightAfterAnAppointmentStaysInTheNewAppointment()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment nine = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting");
+			schedule.Appointments.Add(nine);
+			schedule.Refresh();
+			Pump();
+			// The appointment and then the empty slot clicked at once: the appointment's pending
+			// in-place edit must not take the editor from the text typed into the slot.
+			Rectangle bounds = DrawnBounds(schedule, nine);
+			Point p = schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2));
+			Rectangle slot = SlotBounds(schedule, 12);
+			Point q = schedule.PointToScreen(new Point(slot.Left + slot.Width / 2, slot.Top + slot.Height / 2));
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1 mousemove --sync " + q.X + " " + q.Y + " click 1");
+			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
+			Wait(1000);
+			Assert.Equal("Lunch", EditorText(schedule));
+			Assert.False(nine.IsEditing);
+		}
+
+		[Fact]
 		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
 		{
 			Schedule schedule = CreateShown();
