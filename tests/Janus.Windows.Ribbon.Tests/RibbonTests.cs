@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 using static Janus.Windows.Ribbon.Tests.UserInput;
+using static Janus.Windows.Tests.AloneRunner;
 
 namespace Janus.Windows.Ribbon.Tests
 {

@@ -13,6 +13,7 @@ using Janus.Windows.UI;
 using Janus.Windows.UI.CommandBars;
 using Xunit;
 using static Janus.Windows.UI.Tests.UserInput;
+using static Janus.Windows.Tests.AloneRunner;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
