@@ -660,6 +660,8 @@ namespace Janus.Web.UI.Designer.Design
 		{
 			JNSH fm = new JNSH();
             UICommand com = fm.Run(Manager);
+            // The form is disposed here, not by the finalizer (under Mono its Dispose there throws and ends the process).
+            fm.Dispose();
 			if (com != null)
 			{
                 Commands.Add(com);
