@@ -67,6 +67,15 @@ namespace Janus.Windows.Schedule
 					}
 				}
 			}
+			// Office 2007 marks a week or month cell that hides appointments with an arrow at its bottom right.
+			if (this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
+			{
+				foreach (ScheduleDay cell in this.helper3)
+				{
+					if (cell.DatesHeaderScrollDown != null)
+						this.GetOffice2007Colors().PaintExpandArrow(g, cell.DatesHeaderScrollDown.storeBounds, 1, cell.DatesHeaderScrollDown.getHot());
+				}
+			}
 			if (this.dragImage != null && (this.mj == null || !this.mj.Bounds.Contains(this.dragImage.ayg)))
 			{
 				this.dragImage.b(g);
@@ -169,6 +178,27 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnMouseDown(e);
 			this.md = null;
+			// A click on a cell's Office 2007 arrow does what the mark of hidden appointments (JNSZ) does.
+			if (this.helper3 != null && this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
+			{
+				foreach (ScheduleDay cell in this.helper3)
+				{
+					if (cell.DatesHeaderScrollDown != null && cell.DatesHeaderScrollDown.storeBounds.Contains(e.Location))
+					{
+						if (this.hiddenAppointmentMode == HiddenAppointmentMode.Day)
+						{
+							this.View = ScheduleView.DayView;
+							this.Date = cell.Date;
+							this.showingAppointment = true;
+						}
+						else
+						{
+							this.EnsureVisible(cell.Date, null);
+						}
+						return;
+					}
+				}
+			}
 			AppointmentDrawer drawer = this.DrawerAt(e.Location);
 			this.clickedSlot = drawer == null ? this.SlotAt(e.Location) : null;
 			if (drawer != null)

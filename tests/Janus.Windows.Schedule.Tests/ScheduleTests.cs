@@ -222,6 +222,53 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(cell.Contains(bounds));
 		}
 
+		[Theory]
+		[InlineData(ScheduleView.WeekView)]
+		[InlineData(ScheduleView.MonthView)]
+		public void AnOffice2007CellWithMoreAppointmentsThanFitShowsAnArrowThatGoesToTheDay(ScheduleView view)
+		{
+			Schedule schedule = CreateShown(s =>
+			{
+				s.VisualStyle = VisualStyle.Office2007;
+				s.View = view;
+				s.HiddenAppointmentMode = HiddenAppointmentMode.Day;
+				// Office 2007 times are drawn with hidden formats: no clocks, as in the example.
+				s.ClockStyle = ClockStyle.None;
+				for (int hour = 8; hour < 18; hour++)
+					s.Appointments.Add(new ScheduleAppointment(Day.AddHours(hour), Day.AddHours(hour + 1), "Meeting"));
+				s.Date = Day.AddDays(1);
+			});
+			Rectangle arrow = Rectangle.Empty;
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				object stored = day.GetType().GetField("DatesHeaderScrollDown", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day);
+				if ((DateTime)day.GetType().GetProperty("Date").GetValue(day, null) == Day && stored != null)
+					arrow = schedule.RectangleToScreen((Rectangle)stored.GetType().GetField("storeBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stored));
+			}
+			Assert.False(arrow.IsEmpty);
+			// The arrow in the renderer's grey on the screen.
+			Func<int> grey = () =>
+			{
+				int count = 0;
+				using (Bitmap shot = new Bitmap(arrow.Width, arrow.Height))
+				{
+					using (Graphics g = Graphics.FromImage(shot))
+						g.CopyFromScreen(arrow.Location, Point.Empty, arrow.Size);
+					for (int y = 0; y < arrow.Height; y++)
+						for (int x = 0; x < arrow.Width; x++)
+							if (shot.GetPixel(x, y).ToArgb() == Color.FromArgb(190, 190, 190).ToArgb())
+								count++;
+				}
+				return count;
+			};
+			Until(() => grey() > 20);
+			Assert.True(grey() > 20, grey() + " grey pixels");
+			XDo("mousemove --sync " + (arrow.X + 6) + " " + (arrow.Y + 5) + " click 1");
+			Until(() => schedule.View == ScheduleView.DayView);
+			Assert.Equal(ScheduleView.DayView, schedule.View);
+			Assert.Equal(Day, schedule.Date);
+		}
+
 		[Fact]
 		public void AnUnboundAppointmentIsPlacedAtItsTimeInTheDayView()
 		{
