@@ -1047,8 +1047,9 @@ namespace Janus.Windows.GridEX
 			wp = Rectangle.Empty;
 
 			// The rest of the press handling runs only when the grid holds focus, is in design
-			// mode, or is a GridEXDropDown.
-			if (!this.ContainsFocus && !(this is GridEXDropDown))
+			// mode, or is a GridEXDropDown. A shown editor takes the focus back (under Mono the press has selected
+			// the grid itself, out of its editor).
+			if ((!this.ContainsFocus || base.Focused) && !(this is GridEXDropDown))
 				FocusGridOrEditor();
 
 			if (xz != null)

@@ -183,7 +183,7 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
-		public void ACalendarCellSetOnAShownGridDropsItsCalendarAtTheFirstClickOnItsButton()
+		public void ACalendarCellSetOnAShownGridDropsItsCalendarAtTheFirstClickOnItsButtonAndItTakesTheKeys()
 		{
 			DataTable tasks;
 			GridEX grid = CreateBoundTasks(out tasks);
@@ -194,6 +194,31 @@ namespace Janus.Windows.GridEX.Tests
 			ClickAt(grid, CellButton(grid, 1, due, 0));
 
 			Assert.True(grid.CurrentCellDroppedDown);
+
+			// In the calendar, open on the 9th, Right moves to the 10th and Enter picks it.
+			PressInMessageLoop("key Right Return", delegate { return !grid.CurrentCellDroppedDown; });
+			grid.UpdateData();
+			Assert.Equal(new DateTime(2024, 3, 10), tasks.Rows[1]["Due"]);
+		}
+
+		[Fact]
+		public void TheCalendarDroppedStraightAfterTypingIntoItsCellTakesTheKeys()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			GridEXColumn due = grid.RootTable.Columns["Due"];
+			due.EditType = EditType.CalendarCombo;
+			Application.DoEvents();
+			Rectangle cell = grid.GetCellBounds(0, due);
+
+			// The 7th typed into the cell; the button beside its editor drops the calendar, where Right moves to the 8th
+			// and Enter picks it (the arrows moved the grid's current cell).
+			ClickAt(grid, new Point(cell.Left + 20, cell.Top + cell.Height / 2), "key ctrl+a type 03/07/2024");
+			ClickAt(grid, CellButton(grid, 0, due, 0));
+			PressInMessageLoop("key Right Return", delegate { return !grid.CurrentCellDroppedDown; });
+			grid.UpdateData();
+
+			Assert.Equal(new DateTime(2024, 3, 8), tasks.Rows[0]["Due"]);
 		}
 
 		private static Control FindByText(Control parent, string text)

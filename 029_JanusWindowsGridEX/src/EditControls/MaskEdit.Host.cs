@@ -32,12 +32,13 @@ namespace Janus.Windows.GridEX.EditControls
 		internal bool dropDown;
 
 		/// <summary>
-		/// Whether the host's drop-down is closed (the inverse of dropDown).
+		/// Whether the host's drop-down is closed (the inverse of dropDown); while it is open the box passes its
+		/// navigation keys on to the host.
 		/// </summary>
 		internal bool ph
 		{
 			get { return !this.dropDown; }
-			set { this.dropDown = !value; }
+			set { this.dropDown = this.passNavigationKeys = !value; }
 		}
 
 		/// <summary>
