@@ -1226,17 +1226,19 @@ namespace Janus.Windows.TimeLine
             Janus.Windows.TimeLine.Internal.LayoutRow gr = _RowAtPoint(p.X, p.Y);
             if (gr != null)
             {
-                if (gr.RowType == RowType.Group || gr.ParentRow != null)
+                // The row's parent group; a row of a time line with no groups has none (its parent is the source row).
+                Janus.Windows.TimeLine.Internal.LayoutRow parentGroup = gr.ParentRow != null && gr.ParentRow.RowType == RowType.Group ? gr.ParentRow : null;
+                if (gr.RowType == RowType.Group || parentGroup != null)
                 {
                     Rectangle recExpand = gr.ExpandGlyphBounds;
                     // A record row has no button of its own, so its parent group's button is used
                     // for the check.
-                    if (recExpand.IsEmpty && gr.ParentRow != null)
-                        recExpand = gr.ParentRow.ExpandGlyphBounds;
+                    if (recExpand.IsEmpty && parentGroup != null)
+                        recExpand = parentGroup.ExpandGlyphBounds;
 
                     if (!recExpand.Contains(p.X, p.Y))
                     {
-                        if (gr.ParentRow != null)
+                        if (parentGroup != null)
                         {
                             if (this.AllowExpandRowHeader)
                             {
@@ -1247,7 +1249,7 @@ namespace Janus.Windows.TimeLine
                                 int x = ClientRectangle.Left + this.agp * gr.Indent;
                                 if (p.X > x && p.X < x + RowHeaderWidth)
                                 {
-                                    gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;
+                                    parentGroup.GroupRow.Expanded = !parentGroup.GroupRow.Expanded;
                                     this.UpdateFilterRow();
                                 }
                             }

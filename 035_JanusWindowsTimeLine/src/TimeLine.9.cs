@@ -949,8 +949,9 @@ namespace Janus.Windows.TimeLine
 		private void _PerformMoveItem()
 		{
 			s();
-			// A press on the only selected item started its edit: the drag ends it before the editor opens.
+			// A press on the only selected item started its edit and its timer: the drag ends both before the editor opens.
 			EditedItem = null;
+			ar();
 
 			dragItem = this.currentItem;
 			afb = new ArrayList();

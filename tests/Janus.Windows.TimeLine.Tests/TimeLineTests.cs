@@ -399,6 +399,40 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void AfterACancelledDragTheNextDragOpensNoEditor()
+		{
+			TimeLine timeLine = Create();
+			AddItems(timeLine);
+			TimeLineItem build = timeLine.Items[2], design = timeLine.Items[1];
+			DateTime start = design.StartTime;
+			int drags = 0, editors = 0, ticks = 0;
+			timeLine.ItemDrag += delegate { drags++; };
+			timeLine.ControlAdded += delegate { editors++; };
+			// The control's edit timer, watched so that the next press falls between two of its ticks while it runs.
+			System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)typeof(TimeLine).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(timeLine);
+			timer.Tick += delegate { ticks++; };
+			string drag = " mousedown 1 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 30 0 sleep 0.3 mousemove_relative -- 24 0 sleep 0.3 ";
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				() => XClick(timeLine, BarMiddle(build)),
+				() => Until(() => build.Selected),
+				() => Thread.Sleep(SystemInformation.DoubleClickTime),
+				// A drag of the selected bar, cancelled with Escape.
+				() => XDoAsync("mousemove " + Screen(timeLine, BarMiddle(build)).X + " " + Screen(timeLine, BarMiddle(build)).Y + drag + "key Escape sleep 0.3 mouseup 1"),
+				() => Until(() => drags == 1 && Control.MouseButtons == MouseButtons.None),
+				() => XClick(timeLine, BarMiddle(design)),
+				() => Until(() => design.Selected),
+				() => Thread.Sleep(SystemInformation.DoubleClickTime),
+				// A drag of the next bar, pressed 150 ms before a tick of the timer if it was left running, moves it by one day.
+				() => { int t = ticks; Until(() => ticks > t || !timer.Enabled); Thread.Sleep(SystemInformation.DoubleClickTime - 150);
+					XDoAsync("mousemove " + Screen(timeLine, BarMiddle(design)).X + " " + Screen(timeLine, BarMiddle(design)).Y + drag + "mouseup 1"); },
+				() => Until(() => design.StartTime != start));
+			Assert.Equal(Day.AddDays(4), build.StartTime);
+			Assert.Equal(start.AddDays(1), design.StartTime);
+			Assert.Equal(0, editors);
+		}
+
+		[Fact]
 		public void MoveFirstOnTheCurrentItemOpensNoEditor()
 		{
 			TimeLine timeLine = CreateShown();
@@ -412,6 +446,35 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal("Planning", timeLine.CurrentItem?.Text);
 			Assert.True(timeLine.Items[0].Selected);
 			Assert.Equal(children, timeLine.Controls.Count);
+		}
+
+		[Fact]
+		public void ADoubleClickOnAnItemOfAnUngroupedTimeLineRaisesDoubleClick()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			Repaint(timeLine);
+			TimeLineItem planning = timeLine.Items[0];
+			int doubleClicks = 0;
+			timeLine.DoubleClick += delegate { doubleClicks++; };
+			List<Exception> errors = new List<Exception>();
+			ThreadExceptionEventHandler handler = delegate(object sender, ThreadExceptionEventArgs e) { errors.Add(e.Exception); };
+			Application.ThreadException += handler;
+			try
+			{
+				// Within the row header band, where a double click on a grouped time line toggles the item's group.
+				Point p = Screen(timeLine, new Point(BoundsOf(planning).Left + 8, Center(planning).Y));
+				XDo("windowfocus --sync " + form.Handle.ToInt64());
+				XDo("mousemove --sync " + p.X + " " + p.Y + " click --repeat 2 --delay 80 1");
+				Until(() => doubleClicks > 0 || errors.Count > 0);
+			}
+			finally
+			{
+				Application.ThreadException -= handler;
+			}
+			Assert.Empty(errors);
+			Assert.Equal(1, doubleClicks);
+			Assert.True(planning.Selected);
 		}
 
 		private static Point BarEnd(TimeLineItem item)
