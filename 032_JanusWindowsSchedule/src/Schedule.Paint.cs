@@ -241,7 +241,8 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnMouseMove(e);
 			AppointmentDrawer drawer = e.Button != MouseButtons.None ? this.md : this.DrawerAt(e.Location);
-			if (drawer != null)
+			// While the schedule drags its own appointment (gz), no hover changes the drag type.
+			if (drawer != null && !this.gz)
 			{
 				drawer.OnMouseMove(e);
 			}

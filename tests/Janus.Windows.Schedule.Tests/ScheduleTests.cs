@@ -635,6 +635,25 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnAppointmentResizedOntoAnotherAppointmentIsLengthened()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment noon = new ScheduleAppointment(Day.AddHours(12), Day.AddHours(13.5), "Lunch");
+			schedule.Appointments.Add(noon);
+			schedule.Appointments.Add(new ScheduleAppointment(Day.AddHours(14), Day.AddHours(15), "Review"));
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, noon);
+			Rectangle two = SlotBounds(schedule, 14);
+			// The bottom edge dragged down two slots and let go over the other appointment.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2)), schedule.PointToScreen(new Point(two.Left + two.Width / 4, two.Top + two.Height / 2)));
+			Until(() => noon.EndTime != Day.AddHours(13.5));
+			Assert.Equal(Day.AddHours(12), noon.StartTime);
+			Assert.Equal(Day.AddHours(14.5), noon.EndTime);
+		}
+
+		[Fact]
 		public void SavedAppointmentsLoadIntoAnotherSchedule()
 		{
 			Schedule source = CreateShown();
