@@ -339,10 +339,13 @@ namespace Janus.Windows.Schedule
 				}
 
 				// The drawers of appointments the days no longer hold (read again, filtered out or
-				// removed) are dropped, so the pass below does not place them.
+				// removed) are dropped, so the pass below does not place them. Out of the owner view
+				// the days hold the entries of CurrentOwner only, or those of every owner.
 				Hashtable shownApps = new Hashtable();
 				foreach (DayAppointments entry in this.helper5)
 				{
+					if (!IsOwnerView() && entry.Owner != CurrentOwner)
+						continue;
 					foreach (ScheduleAppointment shownApp in entry.Appointments)
 						shownApps[shownApp] = null;
 				}

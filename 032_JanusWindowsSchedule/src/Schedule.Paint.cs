@@ -206,8 +206,8 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// A character typed into the clicked empty slot adds a one-slot appointment there (for the
-		/// slot's owner), unless an AddingAppointment handler cancels, and edits its text in place
-		/// starting with that character.
+		/// owner the view shows: the slot's, or CurrentOwner), unless an AddingAppointment handler
+		/// cancels, and edits its text in place starting with that character.
 		/// </summary>
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
@@ -218,8 +218,9 @@ namespace Janus.Windows.Schedule
 			this.clickedSlot = null;
 			DateTime start = slot.GetIntervalStartTime();
 			ScheduleAppointment appointment = this.CreateAppointment(start, start.AddMinutes(this.MinuteInterval), "");
-			if (slot.GetDay().Owner != null)
-				appointment.Owner = slot.GetDay().Owner.Value;
+			ScheduleAppointmentOwner owner = this.IsOwnerView() ? slot.GetDay().Owner : this.CurrentOwner;
+			if (owner != null)
+				appointment.Owner = owner.Value;
 			this.Appointments.Add(appointment);
 			if (appointment.owningCollection == null)
 				return;

@@ -436,6 +436,34 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TextTypedIntoAnEmptySlotAddsAnAppointmentOfTheCurrentOwner()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
+			bob.Owner = "bob";
+			schedule.Appointments.Add(bob);
+			schedule.Refresh();
+			Pump();
+			// Anne's appointments alone are shown from now on.
+			schedule.CurrentOwner = schedule.Owners[0];
+			schedule.Refresh();
+			Pump();
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 12);
+			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
+			XClickSlot(schedule, 15);
+			Until(() => EditorText(schedule) == null);
+			ScheduleAppointment added = schedule.Appointments[1];
+			Assert.Equal("Lunch", added.Text);
+			Assert.Equal("anne", added.Owner);
+			Assert.NotEqual(Rectangle.Empty, DrawnBounds(schedule, added));
+			Assert.Equal(Rectangle.Empty, DrawnBounds(schedule, bob));
+		}
+
+		[Fact]
 		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
 		{
 			Schedule schedule = CreateShown();
