@@ -436,6 +436,34 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TextTypedIntoAnEmptySlotAddsAnAppointmentOfTheCurrentOwner()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
+			bob.Owner = "bob";
+			schedule.Appointments.Add(bob);
+			schedule.Refresh();
+			Pump();
+			// Anne's appointments alone are shown from now on.
+			schedule.CurrentOwner = schedule.Owners[0];
+			schedule.Refresh();
+			Pump();
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 12);
+			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
+			XClickSlot(schedule, 15);
+			Until(() => EditorText(schedule) == null);
+			ScheduleAppointment added = schedule.Appointments[1];
+			Assert.Equal("Lunch", added.Text);
+			Assert.Equal("anne", added.Owner);
+			Assert.NotEqual(Rectangle.Empty, DrawnBounds(schedule, added));
+			Assert.Equal(Rectangle.Empty, DrawnBounds(schedule, bob));
+		}
+
+		[Fact]
 		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
 		{
 			Schedule schedule = CreateShown();
@@ -632,6 +660,25 @@ namespace Janus.Windows.Schedule.Tests
 			Until(() => nine.EndTime != Day.AddHours(10));
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
+		}
+
+		[Fact]
+		public void AnAppointmentResizedOntoAnotherAppointmentIsLengthened()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment noon = new ScheduleAppointment(Day.AddHours(12), Day.AddHours(13.5), "Lunch");
+			schedule.Appointments.Add(noon);
+			schedule.Appointments.Add(new ScheduleAppointment(Day.AddHours(14), Day.AddHours(15), "Review"));
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, noon);
+			Rectangle two = SlotBounds(schedule, 14);
+			// The bottom edge dragged down two slots and let go over the other appointment.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2)), schedule.PointToScreen(new Point(two.Left + two.Width / 4, two.Top + two.Height / 2)));
+			Until(() => noon.EndTime != Day.AddHours(13.5));
+			Assert.Equal(Day.AddHours(12), noon.StartTime);
+			Assert.Equal(Day.AddHours(14.5), noon.EndTime);
 		}
 
 		[Fact]
