@@ -314,6 +314,35 @@ namespace Janus.Windows.UI.Tests
 			Assert.NotEqual(black, OnScreen(form.TopRebar));
 		}
 
+		// Job 11: under Office 2007 the rebar takes the band colour of the Office scheme (light blue under Blue, dark
+		// grey under Black, where the menu text turns white) and the toolbar a light strip behind its dark text.
+		[Fact]
+		public void TheOffice2007SchemesGiveTheRebarAndTheToolbarTheirColours()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new Container());
+			JanusColorScheme scheme = new JanusColorScheme("Office") { VisualStyle = Janus.Windows.Common.VisualStyle.Office2007 };
+			styles.ColorSchemes.Add(scheme);
+			form.Manager.VisualStyleManager = styles;
+			form.Manager.ColorScheme = "Office";
+			XDo("mousemove 1200 1000");
+			Rectangle file = form.MenuBar.GetCommandBounds(form.MenuBar.Commands["cmdFile"]);
+			foreach (OfficeColorScheme office in new[] { OfficeColorScheme.Blue, OfficeColorScheme.Black })
+			{
+				scheme.OfficeColorScheme = office;
+				Pump();
+				Color band = PixelAt(form.TopRebar, form.TopRebar.Width - 5, form.TopRebar.Height - 5);
+				Assert.Equal(office == OfficeColorScheme.Blue ? Color.FromArgb(191, 219, 255).ToArgb() : Color.FromArgb(83, 83, 83).ToArgb(), band.ToArgb());
+				Assert.True(PixelAt(form.ToolBar, form.ToolBar.Width - 5, form.ToolBar.Height / 2).GetBrightness() > 0.5f);
+				// The menu title's text stands out from the band it lies on.
+				int[] menu = OnScreen(form.MenuBar).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+				float contrast = 0;
+				for (int y = file.Top; y < file.Bottom; y++)
+					for (int x = file.Left; x < file.Right; x++)
+						contrast = Math.Max(contrast, Math.Abs(Color.FromArgb(menu[y * form.MenuBar.Width + x]).GetBrightness() - band.GetBrightness()));
+				Assert.True(contrast > 0.5f, office + ": " + contrast);
+			}
+		}
+
 		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
 		// its Bars page, and its Rename button opens the name form, which renames the bar.
 		[Fact]

@@ -121,9 +121,9 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal bool ThemesAvailable() { return this.s(); }
 		// Whether the bar really draws with the system theme (its theme setting, and visual styles on), and
-		// whether it paints in the Office 2003 style, which the theme tests check for the blue and silver schemes.
+		// whether it paints in the Office 2003 or 2007 style (the Office look of grips, strips and menu titles).
 		internal bool t() { return this.s() && JNSAT.VisualStyles(); }
-		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003; }
+		internal bool w() { return this.InheritsVisualStyle == VisualStyle.Office2003 || this.InheritsVisualStyle == VisualStyle.Office2007; }
 
 		// The bar's container and its commands and layout items, made before anything else.
 		private void InitializeComponent()

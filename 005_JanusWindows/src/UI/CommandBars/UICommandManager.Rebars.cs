@@ -59,7 +59,8 @@ namespace Janus.Windows.UI.CommandBars
 		}
 
 		// The style a rebar (PredefinedStyle.Rebar) or a toolbar (PredefinedStyle.CommandBar) starts from in
-		// the manager's visual style and the colours of its colour scheme: the light and dark ends of its background.
+		// the manager's visual style and the colours of its colour scheme (under Office 2007, of its Office scheme): the
+		// light and dark ends of its background.
 		internal UIFormatStyle GetFormatStyle(PredefinedStyle style)
 		{
 			UIFormatStyle result = new UIFormatStyle();
@@ -69,6 +70,13 @@ namespace Janus.Windows.UI.CommandBars
 			colors.UpdateColors(this.VisualStyle, this.o());
 			Color light = colors.SelectedBackColor.IsEmpty ? SystemColors.Control : colors.SelectedBackColor;
 			Color dark = colors.ControlLightColor.IsEmpty ? SystemColors.Control : colors.ControlLightColor;
+			if (this.VisualStyle == VisualStyle.Office2007)
+			{
+				// The Office 2007 scheme's band (rebar) and toolbar strip colours.
+				Internal.JNSBP office = new Internal.JNSBP(string.Empty, VisualStyle.Office2007, this.Office2007ColorScheme, this.Office2007CustomColor);
+				light = style == PredefinedStyle.Rebar ? office.r : office.s;
+				dark = style == PredefinedStyle.Rebar ? office.q : office.t;
+			}
 			result.BackColor = light;
 			result.BackColorGradient = dark;
 			return result;
