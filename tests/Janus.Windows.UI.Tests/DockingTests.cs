@@ -370,7 +370,8 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		// Job 11: the panels take the style and the Office colours of the colour scheme the manager names, and
-		// follow its changes: Blue, Black, then the Standard style.
+		// follow its changes: under Blue and Black the caption runs between the Office 2007 panel colours of the
+		// scheme (light blue; dark grey with white text), then the Standard style.
 		[Fact]
 		public void ThePanelsCaptionsFollowTheColourSchemesChanges()
 		{
@@ -380,14 +381,25 @@ namespace Janus.Windows.UI.Tests
 			manager.VisualStyleManager = styles;
 			manager.ColorScheme = "Office";
 			Application.DoEvents();
-			string blue = UserInput.OnScreen(explorer);
+			AssertBetween(PixelAt(explorer, explorer.Width / 2, 8), Color.FromArgb(227, 239, 255), Color.FromArgb(192, 219, 255));
 			scheme.OfficeColorScheme = OfficeColorScheme.Black;
 			Application.DoEvents();
+			AssertBetween(PixelAt(explorer, explorer.Width / 2, 8), Color.FromArgb(76, 83, 92), Color.FromArgb(53, 58, 65));
+			float text = 0;
+			for (int x = 4; x < 40; x++)
+				text = Math.Max(text, PixelAt(explorer, x, 8).GetBrightness());
+			Assert.True(text > 0.9f);
 			string black = UserInput.OnScreen(explorer);
 			scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
 			Application.DoEvents();
-			Assert.NotEqual(blue, black);
 			Assert.NotEqual(black, UserInput.OnScreen(explorer));
+		}
+
+		private static void AssertBetween(Color pixel, Color top, Color bottom)
+		{
+			Assert.InRange(pixel.R, Math.Min(top.R, bottom.R), Math.Max(top.R, bottom.R));
+			Assert.InRange(pixel.G, Math.Min(top.G, bottom.G), Math.Max(top.G, bottom.G));
+			Assert.InRange(pixel.B, Math.Min(top.B, bottom.B), Math.Max(top.B, bottom.B));
 		}
 
 		private static Color PixelAt(Control control, int x, int y)

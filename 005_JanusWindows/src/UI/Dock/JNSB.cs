@@ -19,6 +19,13 @@ namespace Janus.Windows.UI.Dock
 			this.UseThemes = useThemes;
 			this.VisualStyle = visualStyle;
 			this.Refresh();
+			if (this.b())
+			{
+				// The captions take the Office 2007 panel colours of the scheme.
+				Janus.Windows.UI.Internal.JNSBP office = new Janus.Windows.UI.Internal.JNSBP(string.Empty, visualStyle, (Office2007ColorScheme)(int)officeColorScheme, officeCustomColor);
+				colors[(int)PanelColors.Caption] = office.V;
+				colors[(int)PanelColors.CaptionGradient] = office.Y;
+			}
 		}
 
 		/// <summary>

@@ -10,7 +10,7 @@ namespace Janus.Windows.UI.Dock
 
         private PanelVisualStyle visualStyle;
         private bool useThemes;
-        private Color[] colors = new Color[ColorCount];
+        protected Color[] colors = new Color[ColorCount];
         private bool isOliveTheme;
 
         // The colour scheme whose colours the palette mixes; without one, the system colours.

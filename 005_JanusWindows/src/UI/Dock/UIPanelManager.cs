@@ -338,11 +338,7 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (_colorTable == null)
 			{
-				_colorTable = new PanelColorTable();
-				_colorTable.UseThemes = _useThemes;
-				_colorTable.VisualStyle = _visualStyle;
-				_colorTable.ColorScheme = GetJanusColorScheme();
-				_colorTable.Refresh();
+				_colorTable = new JNSB(_visualStyle, _useThemes, GetJanusColorScheme(), _officeColorScheme, _officeCustomColor);
 			}
 			return _colorTable[color];
 		}
@@ -862,7 +858,8 @@ namespace Janus.Windows.UI.Dock
 					default:
 						back = PanelColors.Caption;
 						gradient = PanelColors.CaptionGradient;
-						text = PanelColors.CaptionText;
+						// A dark Office 2007 caption (Black) takes the light text of its buttons.
+						text = _visualStyle == PanelVisualStyle.Office2007 && PanelLayoutStyle.GetPanelStyles().f() ? PanelColors.DarkCaptionText : PanelColors.CaptionText;
 						settings = _defaultPanelSettings.CaptionFormatStyle;
 						break;
 				}
