@@ -266,8 +266,8 @@ namespace Janus.Windows.GridEX
 		public TextAlignment TextAlignment { get; set; }
 		public TextAlignment LineAlignment { get; set; }
 		public TextAlignment HeaderAlignment { get; set; }
-		public GridEXFormatStyle CellStyle { get; set; } = new GridEXFormatStyle();
-		public GridEXFormatStyle HeaderStyle { get; set; } = new GridEXFormatStyle();
+		public GridEXFormatStyle CellStyle { get; set { field = value ?? new GridEXFormatStyle(); field.Owner = this; this.OnSettingsChanged(); } } = new GridEXFormatStyle();
+		public GridEXFormatStyle HeaderStyle { get; set { field = value ?? new GridEXFormatStyle(); field.Owner = this; this.OnSettingsChanged(); } } = new GridEXFormatStyle();
 		public string FormatString { get; set; } = "";
 		public int MaxLines { get; set; } = 1;
 		public int MinLines { get; set; } = 1;

@@ -84,6 +84,22 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void ANewStyleSetToAColumnOfAShownGridIsPaintedAndSoAreItsLaterChanges()
+		{
+			GridEX grid = CreateBoundCustomers();
+			GridEXFormatStyle style = new GridEXFormatStyle();
+			style.BackColor = Color.FromArgb(250, 10, 20);
+
+			grid.RootTable.Columns["Name"].CellStyle = style;
+			Application.DoEvents();
+			Assert.True(CountPixels(Render(grid), style.BackColor) > 100);
+
+			style.BackColor = Color.FromArgb(10, 20, 250);
+			Application.DoEvents();
+			Assert.True(CountPixels(Render(grid), style.BackColor) > 100);
+		}
+
+		[Fact]
 		public void AnOfficeVisualStylePaintsTheGridOtherwiseThanTheStandardOne()
 		{
 			GridEX grid = CreateBoundCustomers();
