@@ -18,49 +18,49 @@ namespace Janus.Windows.GridEX
 		public string ParentDataMember
 		{
 			get { return this.BaseParentMember; }
-			set { this.BaseParentMember = value; }
+			set { this.BaseParentMember = value; this.Table.OnChanged(); }
 		}
 
 		public string ChildDataMember
 		{
 			get { return this.BaseChildMember; }
-			set { this.BaseChildMember = value; }
+			set { this.BaseChildMember = value; this.Table.OnChanged(); }
 		}
 
 		public string ChildListMember
 		{
 			get { return this.BaseChildListMember; }
-			set { this.BaseChildListMember = value; }
+			set { this.BaseChildListMember = value; this.Table.OnChanged(); }
 		}
 
 		public object ParentRootValue
 		{
 			get { return this.BaseParentRootValue; }
-			set { this.BaseParentRootValue = value; }
+			set { this.BaseParentRootValue = value; this.Table.OnChanged(); }
 		}
 
 		public bool TreatOrphanRowsAsRoot
 		{
 			get { return this.BaseTreatOrphanRowsAsRoot; }
-			set { this.BaseTreatOrphanRowsAsRoot = value; }
+			set { this.BaseTreatOrphanRowsAsRoot = value; this.Table.OnChanged(); }
 		}
 
 		public ParentRootMode ParentRootMode
 		{
 			get { return DataEnumConverter.Convert(this.BaseParentRootMode); }
-			set { this.BaseParentRootMode = DataEnumConverter.Convert(value); }
+			set { this.BaseParentRootMode = DataEnumConverter.Convert(value); this.Table.OnChanged(); }
 		}
 
 		// Whether the expand column is sized again to fit its cells when a row is expanded.
 		public bool AutoSizeColumnOnExpand { get; set; }
 
 		// The column that shows the expand boxes and tree lines of the self-referencing rows.
-		public GridEXColumn ExpandColumn { get; set; }
+		public GridEXColumn ExpandColumn { get; set { field = value; this.Table.OnChanged(); } }
 
 		public HierarchicalGroupMode HierarchicalGroupMode
 		{
 			get { return DataEnumConverter.Convert(this.BaseHierarchicalGroupMode); }
-			set { this.BaseHierarchicalGroupMode = DataEnumConverter.Convert(value); }
+			set { this.BaseHierarchicalGroupMode = DataEnumConverter.Convert(value); this.Table.OnChanged(); }
 		}
 
 		// Whether any setting differs from its default: the table then stores the settings in its layout.

@@ -500,7 +500,7 @@ namespace Janus.Windows.GridEX
 		public HierarchicalMode HierarchicalMode
 		{
 			get { return Janus.Windows.GridEX.Data.DataEnumConverter.Convert(BaseHierarchicalMode); }
-			set { BaseHierarchicalMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); }
+			set { BaseHierarchicalMode = Janus.Windows.GridEX.Data.DataEnumConverter.Convert(value); this.OnChanged(); }
 		}
 
 		/// <summary>

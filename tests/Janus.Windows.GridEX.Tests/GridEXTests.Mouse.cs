@@ -286,11 +286,7 @@ namespace Janus.Windows.GridEX.Tests
 			Application.DoEvents();
 
 			// The first expand box down the grid is Alpha's, under its group row.
-			Point box = Point.Empty;
-			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
-				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
-					if (grid.HitTest(x, y) == GridArea.ExpandBox)
-						box = new Point(x + 4, y + 4);
+			Point box = FindExpandBox(grid);
 			Point screen = grid.PointToScreen(box);
 			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
 
@@ -313,18 +309,17 @@ namespace Janus.Windows.GridEX.Tests
 			GridEX grid = CreateShownGrid();
 			grid.DataSource = items;
 			grid.RetrieveStructure();
+			Application.DoEvents();
+			// The tree is set up on the shown grid, its child member last.
 			grid.RootTable.HierarchicalMode = HierarchicalMode.SelfReferencing;
 			grid.RootTable.SelfReferencingSettings.ParentDataMember = "Id";
+			Application.DoEvents();
 			grid.RootTable.SelfReferencingSettings.ChildDataMember = "ParentId";
 			Application.DoEvents();
 			Assert.Equal(2, grid.RowCount);
 
 			// The one expand box is Root's, in its first cell.
-			Point box = Point.Empty;
-			for (int y = 0; y < grid.Height && box.IsEmpty; y++)
-				for (int x = 0; x < grid.Width && box.IsEmpty; x++)
-					if (grid.HitTest(x, y) == GridArea.ExpandBox)
-						box = new Point(x + 4, y + 4);
+			Point box = FindExpandBox(grid);
 			Assert.False(box.IsEmpty);
 			Point screen = grid.PointToScreen(box);
 			XDo("mousemove --sync " + screen.X + " " + screen.Y + " click 1");
@@ -332,6 +327,20 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(3, grid.RowCount);
 			Assert.Equal("Child", grid.GetRow(1).Cells["Name"].Value);
 			Assert.Equal("Other", grid.GetRow(2).Cells["Name"].Value);
+
+			// The tree turned off leaves plain rows with no expand box.
+			grid.RootTable.HierarchicalMode = HierarchicalMode.UseChildTables;
+			Application.DoEvents();
+			Assert.True(FindExpandBox(grid).IsEmpty);
+		}
+
+		private static Point FindExpandBox(GridEX grid)
+		{
+			for (int y = 0; y < grid.Height; y++)
+				for (int x = 0; x < grid.Width; x++)
+					if (grid.HitTest(x, y) == GridArea.ExpandBox)
+						return new Point(x + 4, y + 4);
+			return Point.Empty;
 		}
 
 		[Fact]
