@@ -315,15 +315,18 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
-		// its Bars page, and its Rename button opens the name form, which renames the bar.
+		// its Bars page, and its Rename button opens the name form, which renames the bar. The name form and the
+		// keyboard form, each closed, are disposed (left to the finalizer, one ended the process under Mono).
 		[Fact]
-		public void TheCustomiseDialogHidesABarByItsCheckBoxAndRenamesIt()
+		public void TheCustomiseDialogHidesABarByItsCheckBoxAndRenamesItAndDisposesItsForms()
 		{
 			form.ToolBar.AllowRename = true;
 			form.Manager.ShowCustomizeDialog();
 			Pump();
 			CloseTrialNotice();
 			CustomizeForm dialog = Application.OpenForms.OfType<CustomizeForm>().Single();
+			List<Form> forms = new List<Form>();
+			form.Manager.DialogCreated += delegate(object sender, DialogEventArgs e) { forms.Add(e.Dialog); };
 			try
 			{
 				ListViewItem item = dialog.lvwToolbars.Items.Cast<ListViewItem>().First(i => i.Tag == form.ToolBar);
@@ -335,6 +338,23 @@ namespace Janus.Windows.UI.Tests
 				Point rename = dialog.btnRename.PointToScreen(new Point(dialog.btnRename.Width / 2, dialog.btnRename.Height / 2));
 				XDo("mousemove " + rename.X + " " + rename.Y + " click 1 sleep 0.8 key ctrl+a t o o l s Return");
 				Assert.Equal("tools", form.ToolBar.Key);
+				// The keyboard form, opened by its button, is closed by its Close button while its loop holds the thread.
+				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+				{
+					timer.Tick += delegate
+					{
+						CustomizeKeyboardForm keyboard = forms.OfType<CustomizeKeyboardForm>().FirstOrDefault();
+						if (keyboard == null || !keyboard.Visible)
+							return;
+						timer.Stop();
+						Point close = keyboard.btnClose.PointToScreen(new Point(keyboard.btnClose.Width / 2, keyboard.btnClose.Height / 2));
+						Process.Start("xdotool", "mousemove " + close.X + " " + close.Y + " click 1").Dispose();
+					};
+					timer.Start();
+					ClickCentre(dialog.btnKeyboard);
+				}
+				Assert.Equal(2, forms.Count);
+				Assert.All(forms, f => Assert.True(f.IsDisposed));
 			}
 			finally
 			{

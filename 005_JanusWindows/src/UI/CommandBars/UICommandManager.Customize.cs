@@ -77,7 +77,8 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			Form dialog = CreateDialog(DialogType.Keyboard);
 			if (dialog != null)
-				dialog.ShowDialog(Form);
+				using (dialog)
+					dialog.ShowDialog(Form);
 		}
 
 		// Opens the name form for a new bar (bar null) or to rename the bar.
@@ -88,7 +89,8 @@ namespace Janus.Windows.UI.CommandBars
 			if (nameForm != null)
 				nameForm.CommandBar = bar;
 			if (dialog != null)
-				dialog.ShowDialog(Form);
+				using (dialog)
+					dialog.ShowDialog(Form);
 		}
 
 		// A bar's name (its key) must be set and taken by no other bar.
