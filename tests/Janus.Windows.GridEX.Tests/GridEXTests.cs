@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
 using Xunit;
+using static Janus.Windows.Tests.AloneRunner;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -14,6 +15,7 @@ namespace Janus.Windows.GridEX.Tests
 	public partial class GridEXTests : IDisposable
 	{
 		private Form form;
+		private static Form closedNotice;
 
 		// The licence check runs with no key: the trial notice (JNSDM) that the first grid of the process shows
 		// is closed here as a user closes it, with its button.
@@ -23,6 +25,7 @@ namespace Janus.Windows.GridEX.Tests
 			{
 				if (open.GetType().Name != "JNSDM")
 					continue;
+				closedNotice = open;
 				Button button = FindButton(open);
 				if (button != null)
 					button.PerformClick();
@@ -150,6 +153,20 @@ namespace Janus.Windows.GridEX.Tests
 			Application.DoEvents();
 			Assert.Equal(-1, FindHeaderRightEdge(grid, id, header.Y));
 			Assert.Equal(nameEdge + 50 - id.Width, FindHeaderRightEdge(grid, name, header.Y));
+		}
+
+		// The trial notice, closed, is disposed: left to the finalizer, Mono could dispose it as the program exits
+		// and abort the process.
+		[Fact]
+		public void TheTrialNoticeOfTheFirstGridIsDisposedOnceClosed()
+		{
+			if (!RunningAlone)
+			{
+				RunAlone(GetType(), nameof(TheTrialNoticeOfTheFirstGridIsDisposedOnceClosed));
+				return;
+			}
+			CreateShownGrid();
+			Assert.True(closedNotice.IsDisposed);
 		}
 
 		public void Dispose()

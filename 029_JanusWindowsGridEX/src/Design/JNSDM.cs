@@ -339,6 +339,7 @@ namespace Janus.Windows.GridEX.Design
 			registrationPanel.Visible = false;
 			ClientSize = new System.Drawing.Size( ClientSize.Width, ClientSize.Height - this.registrationPanel.Height );
 			this.ShowDialog();
+			this.Dispose();
 		}
 
 		private void OkButtonClick( object sender, System.EventArgs args )
