@@ -29,6 +29,7 @@ namespace Janus.Windows.CalendarCombo.Tests
 		// The licence check runs with no key: the first control of the process shows the trial notice, which is
 		// closed here as a user closes it, with its button.
 		private static int noticesClosed;
+		private static Form closedNotice;
 		private Form form;
 
 		private static KeyedCombo Create()
@@ -45,6 +46,7 @@ namespace Janus.Windows.CalendarCombo.Tests
 					Button button = FindButton(open);
 					button.PerformClick();
 					noticesClosed++;
+					closedNotice = open;
 				}
 			};
 			timer.Start();
@@ -178,6 +180,8 @@ namespace Janus.Windows.CalendarCombo.Tests
 			KeyedCombo first = Create();
 			KeyedCombo second = Create();
 			Assert.Equal(1, noticesClosed);
+			// Closed, the notice is disposed (left to the finalizer, Mono could dispose it at exit and abort).
+			Assert.True(closedNotice.IsDisposed);
 			second.Value = new DateTime(2024, 3, 15);
 			Assert.Equal(new DateTime(2024, 3, 15), second.Value);
 		}
