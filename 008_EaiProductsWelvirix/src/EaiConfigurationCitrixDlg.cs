@@ -190,6 +190,7 @@ public class EaiConfigurationCitrixDlg : Form
 			if (confDlg.ShowDialog() !=DialogResult.OK)
 				System.Environment.Exit(-1);  
 		}
+		confDlg.Dispose();
 	}
 
 	//copie tous les fichiers d'un répertoire dans un autre

@@ -33,13 +33,14 @@ namespace Eai.Products.Welvirix.Tests
 			File.WriteAllText(Path.Combine(old, "settings.xml"), "<settings />");
 			File.WriteAllText(Path.Combine(old, "Banques", "b.txt"), "b");
 
-			bool chosen = false, mainWindow = false;
+			bool mainWindow = false;
+			EaiConfigurationCitrixDlg chosen = null;
 			RunMain(top =>
 			{
 				EaiConfigurationCitrixDlg dlg = top as EaiConfigurationCitrixDlg;
-				if (dlg != null && !chosen)
+				if (dlg != null && chosen == null)
 				{
-					chosen = true;
+					chosen = dlg;
 					Field<RadioButton>(dlg, "_rdoUserLocale").PerformClick();
 					Field<CheckBox>(dlg, "_chkRecup").Checked = true;
 					Field<TextBox>(dlg, "_txtOldData").Text = old;
@@ -55,6 +56,8 @@ namespace Eai.Products.Welvirix.Tests
 			});
 
 			Assert.True(mainWindow);
+			// Closed, the dialog is disposed (left to the finalizer, Mono could dispose it at exit and abort).
+			Assert.True(chosen.IsDisposed);
 			string target = Path.Combine(AppData, "Norvane", "Direct");
 			Assert.True(File.Exists(Path.Combine(target, "WelviRix.sdf")));
 			Assert.True(File.Exists(Path.Combine(target, "Banques", "b.txt")));
