@@ -30,6 +30,7 @@ namespace Janus.Windows.UI.Design
                     {
                         value = dialog.Value;
                     }
+                    dialog.Dispose();
                 }
             }
             return value;

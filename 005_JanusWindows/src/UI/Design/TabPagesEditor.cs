@@ -59,6 +59,7 @@ namespace Janus.Windows.UI.Design
                     transaction.Cancel();
                 }
             }
+            form.Dispose();
             // The dialog edits the control directly, so the same value is returned.
             return value;
         }
