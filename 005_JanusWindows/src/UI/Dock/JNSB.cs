@@ -1,4 +1,4 @@
-// The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) read their colours from, under the name
+// The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) and the manager read their colours from, under the name
 // they use: PanelColorTable, the panel palette of this part, built for the painter's visual style and colour scheme.
 using System;
 using System.Drawing;
@@ -19,6 +19,13 @@ namespace Janus.Windows.UI.Dock
 			this.UseThemes = useThemes;
 			this.VisualStyle = visualStyle;
 			this.Refresh();
+			if (this.b())
+			{
+				// The captions take the Office 2007 panel colours of the scheme.
+				Janus.Windows.UI.Internal.JNSBP office = new Janus.Windows.UI.Internal.JNSBP(string.Empty, visualStyle, (Office2007ColorScheme)(int)officeColorScheme, officeCustomColor);
+				colors[(int)PanelColors.Caption] = office.V;
+				colors[(int)PanelColors.CaptionGradient] = office.Y;
+			}
 		}
 
 		/// <summary>
