@@ -14,8 +14,8 @@ namespace Janus.Windows.GridEX.Tests
 	public partial class GridEXTests
 	{
 		// The PropertyGrid's side of an edit: the property being edited and the service that shows the editor's
-		// drop-down list, where the user picks an entry, and its dialog, which is shown and then closed with Cancel
-		// as a user closes it.
+		// drop-down list, where the user picks an entry, and its dialog, which is shown modally and then closed as a
+		// user closes it.
 		private class PropertyEdit : ITypeDescriptorContext, IWindowsFormsEditorService
 		{
 			private readonly object instance;
@@ -34,7 +34,10 @@ namespace Janus.Windows.GridEX.Tests
 			{
 				UITypeEditor editor = (UITypeEditor)this.property.GetEditor(typeof(UITypeEditor));
 				Assert.NotNull(editor);
-				return editor.EditValue(this, this, this.property.GetValue(this.instance));
+				object value = null;
+				CloseOnceShown(dialog => dialog == this.ShownDialog,
+					delegate { value = editor.EditValue(this, this, this.property.GetValue(this.instance)); });
+				return value;
 			}
 
 			public IContainer Container { get { return null; } }
@@ -59,12 +62,38 @@ namespace Janus.Windows.GridEX.Tests
 			public DialogResult ShowDialog(Form dialog)
 			{
 				this.ShownDialog = dialog;
-				dialog.Show();
-				Application.DoEvents();
+				DialogResult result = dialog.ShowDialog();
 				this.ShownDialogControls = dialog.Controls.Count;
-				dialog.Close();
-				return DialogResult.Cancel;
+				return result;
 			}
+		}
+
+		// Runs open, which shows a dialog modally, and closes the dialog once shown, as a user closes its window (and
+		// the trial notices that licensed controls show on the way); returns the dialog.
+		private static Form CloseOnceShown(Func<Form, bool> isDialog, Action open)
+		{
+			Form shown = null;
+			using (Timer timer = new Timer())
+			{
+				timer.Interval = 100;
+				timer.Tick += delegate
+				{
+					foreach (Form candidate in new System.Collections.Generic.List<Form>(EnumerateForms()))
+						if (isDialog(candidate) && candidate.Visible && shown == null)
+							shown = candidate;
+					if (shown == null)
+					{
+						CloseOpenNotices();
+						return;
+					}
+					timer.Stop();
+					shown.Close();
+				};
+				timer.Start();
+				open();
+			}
+			Assert.NotNull(shown);
+			return shown;
 		}
 
 		[Fact]
@@ -78,6 +107,7 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.NotNull(edit.ShownDialog);
 			Assert.True(edit.ShownDialogControls > 0);
 			Assert.Same(grid.RootTable.RowFormatStyle, value);
+			Assert.True(edit.ShownDialog.IsDisposed);
 		}
 
 		[Fact]
@@ -91,7 +121,28 @@ namespace Janus.Windows.GridEX.Tests
 
 			Assert.NotNull(edit.ShownDialog);
 			Assert.True(edit.ShownDialogControls > 0);
+			Assert.True(edit.ShownDialog.IsDisposed);
 		}
+
+		// The dialogs of an edit control's editor and of the grid designer's About verb (on a grid of a design surface,
+		// as a form designer holds it), closed, are disposed: left to the finalizer, Mono could dispose one as the
+		// program exits and abort the process.
+		[Fact]
+		public void TheDialogsOfAnEditorAndOfTheGridDesignerAreDisposedOnceClosed()
+		{
+			EditControls.ValueListUpDown upDown = null;
+			ShowWithNoticesClosed(delegate { return upDown = new EditControls.ValueListUpDown(); }, delegate { return new GridEX(); });
+			PropertyEdit edit = new PropertyEdit(upDown, "ValueList");
+			edit.Edit();
+			Assert.True(edit.ShownDialog.IsDisposed);
+			using (DesignSurface surface = new DesignSurface(typeof(Form)))
+			{
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				DesignerVerb about = ((ComponentDesigner)host.GetDesigner(host.CreateComponent(typeof(GridEX)))).Verbs[4];
+				Assert.True(CloseOnceShown(dialog => dialog.GetType().Name == "JNSDM", about.Invoke).IsDisposed);
+			}
+		}
+
 			[Fact]
 		public void TheValueListDesignerListsTheItemsOfAColumnsValueList()
 		{

@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.Design
 
                 if (this.editorService != null)
                 {
-                    FormatStyleForm fmtStyleForm = new FormatStyleForm();
+                    using FormatStyleForm fmtStyleForm = new FormatStyleForm();
                     fmtStyleForm.CreateControl();
 
                     object owner = context.Instance;

@@ -58,6 +58,7 @@ namespace Janus.Windows.GridEX.Design {
                             if (this.srv.ShowDialog(dialog) == DialogResult.OK) {
                                 value = dialog.FilterCondition;
                             }
+                            dialog.Dispose();
                         } else {
                             value = ((GridEXValueListItem)box.SelectedItem).Value;
                         }

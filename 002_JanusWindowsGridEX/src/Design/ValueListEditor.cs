@@ -26,6 +26,7 @@ namespace Janus.Windows.GridEX.Design
 					ValueListUpDown ctrl = (ValueListUpDown) context.Instance;
 					designer.SetValues(ctrl.ValueList, null, ctrl.ImageList);
 					this.editorService.ShowDialog(designer);
+					designer.Dispose();
 					context.OnComponentChanging();
 					context.OnComponentChanged();
 				}

@@ -330,6 +330,7 @@ namespace Janus.Windows.GridEX.Design
 			}
 
 			this.ShowDialog();
+			this.Dispose();
 		}
 
 		internal void a(string text)
