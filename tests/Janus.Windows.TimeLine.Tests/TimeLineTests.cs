@@ -782,6 +782,69 @@ namespace Janus.Windows.TimeLine.Tests
 			return buttons;
 		}
 
+		// The filter, drop-down calendar and recurrence editors, opened by the button of a PropertyGrid (as the example's
+		// grid opens them) and closed by their buttons, are disposed (left to the finalizer, Mono could dispose one at
+		// exit and abort the process).
+		[Fact]
+		public void EditorsOpenedFromAPropertyGridAreDisposedOnceClosed()
+		{
+			TimeLine timeLine = CreateShown();
+			Assert.True(EditInPropertyGrid(timeLine, "FilterCondition", "FilterConditionEditorForm").IsDisposed);
+			Assert.True(EditInPropertyGrid(timeLine, "DropDownCalendar", "DropDownDesigner").IsDisposed);
+			Assert.True(EditInPropertyGrid(new TimeLineHourRange(), "RecurrencePattern", "RecurrenceForm").IsDisposed);
+		}
+
+		// Clicks the button of a property in a PropertyGrid and the Cancel or Close button of the editor it opens;
+		// returns the editor.
+		private static Form EditInPropertyGrid(object selected, string property, string editorType)
+		{
+			using (Form host = new Form())
+			{
+				host.ClientSize = new Size(400, 400);
+				PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = selected };
+				host.Controls.Add(grid);
+				host.Show();
+				Pump();
+				GridItem item = grid.SelectedGridItem;
+				while (item.Parent != null)
+					item = item.Parent;
+				grid.SelectedGridItem = FindGridItem(item, property);
+				Until(() => FindButtons(grid).Exists(b => b.Visible));
+				Form editor = null;
+				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+				{
+					timer.Tick += delegate
+					{
+						foreach (Form open in EnumerateForms())
+							if (open.GetType().Name == editorType && open.Visible)
+								editor = open;
+						if (editor == null)
+							return;
+						timer.Stop();
+						Button close = FindButtons(editor).Find(b => b.DialogResult == DialogResult.Cancel || b.Text == "Close");
+						Point at = Screen(close, new Point(close.Width / 2, close.Height / 2));
+						XDoAsync("mousemove " + at.X + " " + at.Y + " click 1");
+					};
+					timer.Start();
+					Button open = FindButtons(grid).Find(b => b.Visible);
+					XClick(open, new Point(open.Width / 2, open.Height / 2));
+					Until(() => editor != null && !editor.Visible);
+				}
+				return editor;
+			}
+		}
+
+		private static GridItem FindGridItem(GridItem parent, string label)
+		{
+			foreach (GridItem child in parent.GridItems)
+			{
+				GridItem found = child.Label == label ? child : FindGridItem(child, label);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
 		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{

@@ -30,6 +30,7 @@ namespace Janus.Windows.TimeLine.Design
                     DropDownDesigner designer = new DropDownDesigner();                   
                     designer.Calendar = ((TimeLine)context.Instance).DropDownCalendar;
                     this.self.ShowDialog(designer);                   
+                    designer.Dispose();
                     IComponentChangeService service = (IComponentChangeService)provider.GetService(typeof(IComponentChangeService));
                     if (service != null)
                     {

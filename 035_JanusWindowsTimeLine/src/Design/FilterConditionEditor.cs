@@ -50,6 +50,7 @@ namespace Janus.Windows.TimeLine.Design
                 {
                     value = dialog.Filter;
                 }
+                dialog.Dispose();
             }
             return value;
         }

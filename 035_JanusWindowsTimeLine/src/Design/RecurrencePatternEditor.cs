@@ -27,6 +27,7 @@ namespace Janus.Windows.TimeLine.Design
 				{
 					value = recurrenceForm.RecurrencePattern;
 				}
+				recurrenceForm.Dispose();
 			}
 			return value;
 		}
