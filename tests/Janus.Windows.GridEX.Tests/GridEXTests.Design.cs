@@ -140,6 +140,7 @@ namespace Janus.Windows.GridEX.Tests
 				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
 				DesignerVerb about = ((ComponentDesigner)host.GetDesigner(host.CreateComponent(typeof(GridEX)))).Verbs[4];
 				Assert.True(CloseOnceShown(dialog => dialog.GetType().Name == "JNSDM", about.Invoke).IsDisposed);
+				host.RootComponent.Dispose();
 			}
 		}
 
