@@ -1228,20 +1228,24 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void TheDesignerDialogShowsTheSchedulesPropertiesAndAddsALayoutOnItsLayoutPage()
+		public void TheDesignerDialogShowsTheSchedulesPropertiesAndAddsALayoutOnItsLayoutPageAndIsDisposed()
 		{
-			Schedule schedule = CreateShown();
-			// The dialog the designer's Edit verb opens (Mono's control designer cannot be initialized
-			// outside a design host).
-			Type dialogType = typeof(Schedule).Assembly.GetType("Janus.Windows.Schedule.Design.JNSN");
-			Form dialog = (Form)Activator.CreateInstance(dialogType, true);
+			// The dialog the designer's Edit verb opens, on a schedule of a design surface as a form designer holds it.
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			System.ComponentModel.Design.DesignSurface surface = new System.ComponentModel.Design.DesignSurface(typeof(Form));
+			System.ComponentModel.Design.IDesignerHost host = (System.ComponentModel.Design.IDesignerHost)surface.GetService(typeof(System.ComponentModel.Design.IDesignerHost));
+			Schedule schedule = WhileClosingNotice(() => (Schedule)host.CreateComponent(typeof(Schedule)));
+			Form dialog = null;
 			object shown = null;
 			int step = 0, waited = 0;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 500;
 			timer.Tick += delegate
 			{
-				if (!dialog.Visible)
+				foreach (Form open in OpenForms())
+					if (open.GetType().Name == "JNSN")
+						dialog = open;
+				if (dialog == null || !dialog.Visible)
 					return;
 				TabControl tabs = FindControl<TabControl>(dialog);
 				// Each click waits for the previous one to be taken (a loaded machine takes it late).
@@ -1282,16 +1286,18 @@ namespace Janus.Windows.Schedule.Tests
 			timer.Start();
 			try
 			{
-				dialogType.GetMethod("EditSchedule", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { schedule });
+				((System.ComponentModel.Design.ComponentDesigner)host.GetDesigner(schedule)).Verbs[0].Invoke();
 			}
 			finally
 			{
 				timer.Stop();
 			}
+			Assert.True(dialog.IsDisposed);
 			Assert.Same(schedule, shown);
 			Assert.Equal(1, schedule.Layouts.Count);
 			Assert.Equal("Layout1", schedule.Layouts[0].Key);
 			Assert.Same(schedule.Layouts[0], schedule.CurrentLayout);
+			surface.Dispose();
 		}
 
 		private static Button FindButton(Control parent, string text)

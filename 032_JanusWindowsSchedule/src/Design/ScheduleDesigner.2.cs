@@ -70,6 +70,7 @@ namespace Janus.Windows.Schedule.Design {
 				if(dlg.DialogResult == DialogResult.OK) {
 					Refresh();
 				}
+				dlg.Dispose();
 			}
 			catch(Exception ex) {
 				// Shows the full exception text so a failure inside the editor does not escape
