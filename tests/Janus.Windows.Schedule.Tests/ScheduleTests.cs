@@ -1037,8 +1037,9 @@ namespace Janus.Windows.Schedule.Tests
 			pattern.StartTime = TimeSpan.FromHours(8);
 			pattern.Duration = TimeSpan.FromHours(4);
 			pattern.EndEdit();
-			// The user ticks Friday in the open form and presses OK, with real clicks.
+			// The user ticks Friday in the open form and presses OK, with real clicks; the closed form is disposed.
 			int step = 0;
+			Form shown = null;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timer.Interval = 500;
 			timer.Tick += delegate
@@ -1047,7 +1048,7 @@ namespace Janus.Windows.Schedule.Tests
 				foreach (Form open in OpenForms())
 				{
 					if (open is RecurrenceForm && open.Visible)
-						dialog = open;
+						dialog = shown = open;
 				}
 				if (dialog == null)
 					return;
@@ -1073,6 +1074,7 @@ namespace Janus.Windows.Schedule.Tests
 			{
 				timer.Stop();
 			}
+			Assert.True(shown.IsDisposed);
 			Assert.Same(pattern, edited);
 			Assert.Equal(ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Friday, pattern.DayOfWeek);
 			Assert.Equal(RecurrenceType.Weekly, pattern.RecurrenceType);

@@ -27,6 +27,7 @@ namespace Janus.Windows.Schedule.Design
 				{
 					value = recurrenceForm.Pattern;
 				}
+				recurrenceForm.Dispose();
 			}
 			return value;
 		}
