@@ -76,5 +76,47 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal(2, ribbon.Tabs.Count);
 			}
 		}
+
+		// A contextual tab's Controls and a layout's Tag, edited by their buttons in a PropertyGrid, open dialogs that are
+		// disposed once closed by their buttons (left to the finalizer, Mono could dispose one at exit and abort the process).
+		[Fact]
+		public void EditorsOpenedFromAPropertyGridAreDisposedOnceClosed()
+		{
+			Ribbon ribbon = new Ribbon();
+			RibbonContextualTab picture = new RibbonContextualTab("Picture Tools");
+			ribbon.ContextualTabs.Add(picture);
+			using (Form form = new Form())
+			{
+				form.ClientSize = new Size(400, 500);
+				ribbon.Dock = DockStyle.Top;
+				PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill };
+				form.Controls.Add(grid);
+				form.Controls.Add(ribbon);
+				form.Show();
+				Pump();
+				Assert.True(EditInGrid(grid, picture, "Controls", "OK").IsDisposed);
+				Assert.True(EditInGrid(grid, ribbon.GetLayout(), "Tag", "Cancel").IsDisposed);
+			}
+		}
+
+		// Clicks the button of the object's property in the grid, then the button of the dialog it opens; returns the dialog.
+		private static Form EditInGrid(PropertyGrid grid, object selected, string property, string button)
+		{
+			grid.SelectedObject = selected;
+			foreach (GridItem category in grid.SelectedGridItem.Parent.Parent.GridItems)
+				foreach (GridItem item in category.GridItems)
+					if (item.Label == property)
+						grid.SelectedGridItem = item;
+			Pump();
+			Form editor = null;
+			Control edit = Find(grid, c => c is Button && c.Visible);
+			OnDialog(delegate { Click(edit, edit.ClientRectangle); }, delegate(Form dialog)
+			{
+				editor = dialog;
+				Control close = Find(dialog, c => c is Button && c.Text == button);
+				Click(close, close.ClientRectangle);
+			}, grid.FindForm());
+			return editor;
+		}
 	}
 }

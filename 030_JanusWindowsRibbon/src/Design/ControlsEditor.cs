@@ -46,6 +46,7 @@ namespace Janus.Windows.Ribbon.Design
                             trans.Cancel();
                         }
                     }
+                    f.Dispose();
 
                 }
             }

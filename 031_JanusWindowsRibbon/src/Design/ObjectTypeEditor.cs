@@ -40,6 +40,7 @@ namespace Janus.Windows.Ribbon.Design
                     {
                         value = dialog.Value;
                     }
+                    dialog.Dispose();
                 }
             }
             return value;
