@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Janus.Data;
+using Janus.Windows.Common;
 using Janus.Windows.GridEX;
 using Xunit;
 
@@ -113,6 +114,44 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(1, grid.RootTable.Groups.Count);
 			Assert.Equal(region, grid.RootTable.Groups[0].Column);
 			Assert.Equal(RowType.GroupHeader, grid.GetRow(0).RowType);
+		}
+
+		// In an office style the pressed header is painted hot at once, by a paint that lays the rows out again. The
+		// header of Name is pressed apart from the clicks before, so that no press makes a double click.
+		private Point PressableOfficeHeader(GridEX grid)
+		{
+			grid.VisualStyle = VisualStyle.Office2007;
+			Application.DoEvents();
+			Point header = FindHeaderRow(grid);
+			int x = header.X;
+			while (x < grid.Width && grid.ColumnFromPoint(x, header.Y) != grid.RootTable.Columns["Name"])
+				x++;
+			System.Threading.Thread.Sleep(SystemInformation.DoubleClickTime + 100);
+			return new Point(x + 5, header.Y);
+		}
+
+		[Fact]
+		public void InAnOfficeStyleAHeaderClickSorts()
+		{
+			GridEX grid = CreateBoundCustomers();
+			Point click = grid.PointToScreen(PressableOfficeHeader(grid));
+
+			// Twice (a pixel apart, so that the two make no double click): descending.
+			XDo("mousemove --sync " + click.X + " " + click.Y + " click 1");
+			XDo("mousemove --sync " + (click.X + 1) + " " + click.Y + " click 1");
+
+			Assert.Equal("Gamma", grid.GetRow(0).Cells["Name"].Value);
+		}
+
+		[Fact]
+		public void InAnOfficeStyleAHeaderDraggedIntoTheGroupByBoxGroups()
+		{
+			GridEX grid = CreateBoundCustomers();
+
+			Drag(grid, PressableOfficeHeader(grid), new Point(grid.Width - 20, 6));
+
+			Assert.Equal(1, grid.RootTable.Groups.Count);
+			Assert.Equal(grid.RootTable.Columns["Name"], grid.RootTable.Groups[0].Column);
 		}
 
 		[Fact]

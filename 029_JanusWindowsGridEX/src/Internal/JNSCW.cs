@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					foreach(LayoutItem cell in layoutRow.Items)
 					{
-						cell.Release();
+						cell.BoundRow = null;
 					}
 					layoutRow.Items.Clear();
 				}
