@@ -67,6 +67,15 @@ namespace Janus.Windows.Schedule
 					}
 				}
 			}
+			// Office 2007 marks a week or month cell that hides appointments with an arrow at its bottom right.
+			if (this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
+			{
+				foreach (ScheduleDay cell in this.helper3)
+				{
+					if (cell.DatesHeaderScrollDown != null)
+						this.GetOffice2007Colors().PaintExpandArrow(g, cell.DatesHeaderScrollDown.storeBounds, 1, cell.DatesHeaderScrollDown.getHot());
+				}
+			}
 			if (this.dragImage != null && (this.mj == null || !this.mj.Bounds.Contains(this.dragImage.ayg)))
 			{
 				this.dragImage.b(g);
@@ -169,6 +178,27 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnMouseDown(e);
 			this.md = null;
+			// A click on a cell's Office 2007 arrow does what the mark of hidden appointments (JNSZ) does.
+			if (this.helper3 != null && this.previousView != ScheduleView.DayView && this.previousView != ScheduleView.WorkWeek)
+			{
+				foreach (ScheduleDay cell in this.helper3)
+				{
+					if (cell.DatesHeaderScrollDown != null && cell.DatesHeaderScrollDown.storeBounds.Contains(e.Location))
+					{
+						if (this.hiddenAppointmentMode == HiddenAppointmentMode.Day)
+						{
+							this.View = ScheduleView.DayView;
+							this.Date = cell.Date;
+							this.showingAppointment = true;
+						}
+						else
+						{
+							this.EnsureVisible(cell.Date, null);
+						}
+						return;
+					}
+				}
+			}
 			AppointmentDrawer drawer = this.DrawerAt(e.Location);
 			this.clickedSlot = drawer == null ? this.SlotAt(e.Location) : null;
 			if (drawer != null)
@@ -206,8 +236,8 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// A character typed into the clicked empty slot adds a one-slot appointment there (for the
-		/// slot's owner), unless an AddingAppointment handler cancels, and edits its text in place
-		/// starting with that character.
+		/// owner the view shows: the slot's, or CurrentOwner), unless an AddingAppointment handler
+		/// cancels, and edits its text in place starting with that character.
 		/// </summary>
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
@@ -218,8 +248,9 @@ namespace Janus.Windows.Schedule
 			this.clickedSlot = null;
 			DateTime start = slot.GetIntervalStartTime();
 			ScheduleAppointment appointment = this.CreateAppointment(start, start.AddMinutes(this.MinuteInterval), "");
-			if (slot.GetDay().Owner != null)
-				appointment.Owner = slot.GetDay().Owner.Value;
+			ScheduleAppointmentOwner owner = this.IsOwnerView() ? slot.GetDay().Owner : this.CurrentOwner;
+			if (owner != null)
+				appointment.Owner = owner.Value;
 			this.Appointments.Add(appointment);
 			if (appointment.owningCollection == null)
 				return;
@@ -241,7 +272,8 @@ namespace Janus.Windows.Schedule
 		{
 			base.OnMouseMove(e);
 			AppointmentDrawer drawer = e.Button != MouseButtons.None ? this.md : this.DrawerAt(e.Location);
-			if (drawer != null)
+			// While the schedule drags its own appointment (gz), no hover changes the drag type.
+			if (drawer != null && !this.gz)
 			{
 				drawer.OnMouseMove(e);
 			}

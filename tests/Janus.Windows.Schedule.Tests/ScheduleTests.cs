@@ -222,6 +222,53 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.True(cell.Contains(bounds));
 		}
 
+		[Theory]
+		[InlineData(ScheduleView.WeekView)]
+		[InlineData(ScheduleView.MonthView)]
+		public void AnOffice2007CellWithMoreAppointmentsThanFitShowsAnArrowThatGoesToTheDay(ScheduleView view)
+		{
+			Schedule schedule = CreateShown(s =>
+			{
+				s.VisualStyle = VisualStyle.Office2007;
+				s.View = view;
+				s.HiddenAppointmentMode = HiddenAppointmentMode.Day;
+				// Office 2007 times are drawn with hidden formats: no clocks, as in the example.
+				s.ClockStyle = ClockStyle.None;
+				for (int hour = 8; hour < 18; hour++)
+					s.Appointments.Add(new ScheduleAppointment(Day.AddHours(hour), Day.AddHours(hour + 1), "Meeting"));
+				s.Date = Day.AddDays(1);
+			});
+			Rectangle arrow = Rectangle.Empty;
+			foreach (object day in (IEnumerable)Field(schedule, "helper3"))
+			{
+				object stored = day.GetType().GetField("DatesHeaderScrollDown", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(day);
+				if ((DateTime)day.GetType().GetProperty("Date").GetValue(day, null) == Day && stored != null)
+					arrow = schedule.RectangleToScreen((Rectangle)stored.GetType().GetField("storeBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stored));
+			}
+			Assert.False(arrow.IsEmpty);
+			// The arrow in the renderer's grey on the screen.
+			Func<int> grey = () =>
+			{
+				int count = 0;
+				using (Bitmap shot = new Bitmap(arrow.Width, arrow.Height))
+				{
+					using (Graphics g = Graphics.FromImage(shot))
+						g.CopyFromScreen(arrow.Location, Point.Empty, arrow.Size);
+					for (int y = 0; y < arrow.Height; y++)
+						for (int x = 0; x < arrow.Width; x++)
+							if (shot.GetPixel(x, y).ToArgb() == Color.FromArgb(190, 190, 190).ToArgb())
+								count++;
+				}
+				return count;
+			};
+			Until(() => grey() > 20);
+			Assert.True(grey() > 20, grey() + " grey pixels");
+			XDo("mousemove --sync " + (arrow.X + 6) + " " + (arrow.Y + 5) + " click 1");
+			Until(() => schedule.View == ScheduleView.DayView);
+			Assert.Equal(ScheduleView.DayView, schedule.View);
+			Assert.Equal(Day, schedule.Date);
+		}
+
 		[Fact]
 		public void AnUnboundAppointmentIsPlacedAtItsTimeInTheDayView()
 		{
@@ -436,6 +483,34 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void TextTypedIntoAnEmptySlotAddsAnAppointmentOfTheCurrentOwner()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add("anne", "Anne");
+			schedule.Owners.Add("bob", "Bob");
+			ScheduleAppointment bob = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Bob's");
+			bob.Owner = "bob";
+			schedule.Appointments.Add(bob);
+			schedule.Refresh();
+			Pump();
+			// Anne's appointments alone are shown from now on.
+			schedule.CurrentOwner = schedule.Owners[0];
+			schedule.Refresh();
+			Pump();
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XClickSlot(schedule, 12);
+			XDo("type Lunch");
+			Until(() => EditorText(schedule) == "Lunch");
+			XClickSlot(schedule, 15);
+			Until(() => EditorText(schedule) == null);
+			ScheduleAppointment added = schedule.Appointments[1];
+			Assert.Equal("Lunch", added.Text);
+			Assert.Equal("anne", added.Owner);
+			Assert.NotEqual(Rectangle.Empty, DrawnBounds(schedule, added));
+			Assert.Equal(Rectangle.Empty, DrawnBounds(schedule, bob));
+		}
+
+		[Fact]
 		public void AnOccurrenceEditedInPlaceBecomesAnExceptionWithTheNewText()
 		{
 			Schedule schedule = CreateShown();
@@ -632,6 +707,25 @@ namespace Janus.Windows.Schedule.Tests
 			Until(() => nine.EndTime != Day.AddHours(10));
 			Assert.Equal(Day.AddHours(9), nine.StartTime);
 			Assert.Equal(Day.AddHours(12.5), nine.EndTime);
+		}
+
+		[Fact]
+		public void AnAppointmentResizedOntoAnotherAppointmentIsLengthened()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleAppointment noon = new ScheduleAppointment(Day.AddHours(12), Day.AddHours(13.5), "Lunch");
+			schedule.Appointments.Add(noon);
+			schedule.Appointments.Add(new ScheduleAppointment(Day.AddHours(14), Day.AddHours(15), "Review"));
+			schedule.Refresh();
+			Pump();
+			Rectangle bounds = DrawnBounds(schedule, noon);
+			Rectangle two = SlotBounds(schedule, 14);
+			// The bottom edge dragged down two slots and let go over the other appointment.
+			XDo("windowfocus --sync " + form.Handle.ToInt64());
+			XDrag(schedule.PointToScreen(new Point(bounds.Left + bounds.Width / 2, bounds.Bottom - 2)), schedule.PointToScreen(new Point(two.Left + two.Width / 4, two.Top + two.Height / 2)));
+			Until(() => noon.EndTime != Day.AddHours(13.5));
+			Assert.Equal(Day.AddHours(12), noon.StartTime);
+			Assert.Equal(Day.AddHours(14.5), noon.EndTime);
 		}
 
 		[Fact]

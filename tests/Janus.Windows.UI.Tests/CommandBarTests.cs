@@ -314,16 +314,48 @@ namespace Janus.Windows.UI.Tests
 			Assert.NotEqual(black, OnScreen(form.TopRebar));
 		}
 
-		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
-		// its Bars page, and its Rename button opens the name form, which renames the bar.
+		// Job 11: under Office 2007 the rebar takes the band colour of the Office scheme (light blue under Blue, dark
+		// grey under Black, where the menu text turns white) and the toolbar a light strip behind its dark text.
 		[Fact]
-		public void TheCustomiseDialogHidesABarByItsCheckBoxAndRenamesIt()
+		public void TheOffice2007SchemesGiveTheRebarAndTheToolbarTheirColours()
+		{
+			VisualStyleManager styles = new VisualStyleManager(new Container());
+			JanusColorScheme scheme = new JanusColorScheme("Office") { VisualStyle = Janus.Windows.Common.VisualStyle.Office2007 };
+			styles.ColorSchemes.Add(scheme);
+			form.Manager.VisualStyleManager = styles;
+			form.Manager.ColorScheme = "Office";
+			XDo("mousemove 1200 1000");
+			Rectangle file = form.MenuBar.GetCommandBounds(form.MenuBar.Commands["cmdFile"]);
+			foreach (OfficeColorScheme office in new[] { OfficeColorScheme.Blue, OfficeColorScheme.Black })
+			{
+				scheme.OfficeColorScheme = office;
+				Pump();
+				Color band = PixelAt(form.TopRebar, form.TopRebar.Width - 5, form.TopRebar.Height - 5);
+				Assert.Equal(office == OfficeColorScheme.Blue ? Color.FromArgb(191, 219, 255).ToArgb() : Color.FromArgb(83, 83, 83).ToArgb(), band.ToArgb());
+				Assert.True(PixelAt(form.ToolBar, form.ToolBar.Width - 5, form.ToolBar.Height / 2).GetBrightness() > 0.5f);
+				// The menu title's text stands out from the band it lies on.
+				int[] menu = OnScreen(form.MenuBar).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+				float contrast = 0;
+				for (int y = file.Top; y < file.Bottom; y++)
+					for (int x = file.Left; x < file.Right; x++)
+						contrast = Math.Max(contrast, Math.Abs(Color.FromArgb(menu[y * form.MenuBar.Width + x]).GetBrightness() - band.GetBrightness()));
+				Assert.True(contrast > 0.5f, office + ": " + contrast);
+			}
+		}
+
+		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
+		// its Bars page, and its Rename button opens the name form, which renames the bar. The name form and the
+		// keyboard form, each closed, are disposed (left to the finalizer, one ended the process under Mono).
+		[Fact]
+		public void TheCustomiseDialogHidesABarByItsCheckBoxAndRenamesItAndDisposesItsForms()
 		{
 			form.ToolBar.AllowRename = true;
 			form.Manager.ShowCustomizeDialog();
 			Pump();
 			CloseTrialNotice();
 			CustomizeForm dialog = Application.OpenForms.OfType<CustomizeForm>().Single();
+			List<Form> forms = new List<Form>();
+			form.Manager.DialogCreated += delegate(object sender, DialogEventArgs e) { forms.Add(e.Dialog); };
 			try
 			{
 				ListViewItem item = dialog.lvwToolbars.Items.Cast<ListViewItem>().First(i => i.Tag == form.ToolBar);
@@ -335,6 +367,23 @@ namespace Janus.Windows.UI.Tests
 				Point rename = dialog.btnRename.PointToScreen(new Point(dialog.btnRename.Width / 2, dialog.btnRename.Height / 2));
 				XDo("mousemove " + rename.X + " " + rename.Y + " click 1 sleep 0.8 key ctrl+a t o o l s Return");
 				Assert.Equal("tools", form.ToolBar.Key);
+				// The keyboard form, opened by its button, is closed by its Close button while its loop holds the thread.
+				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+				{
+					timer.Tick += delegate
+					{
+						CustomizeKeyboardForm keyboard = forms.OfType<CustomizeKeyboardForm>().FirstOrDefault();
+						if (keyboard == null || !keyboard.Visible)
+							return;
+						timer.Stop();
+						Point close = keyboard.btnClose.PointToScreen(new Point(keyboard.btnClose.Width / 2, keyboard.btnClose.Height / 2));
+						Process.Start("xdotool", "mousemove " + close.X + " " + close.Y + " click 1").Dispose();
+					};
+					timer.Start();
+					ClickCentre(dialog.btnKeyboard);
+				}
+				Assert.Equal(2, forms.Count);
+				Assert.All(forms, f => Assert.True(f.IsDisposed));
 			}
 			finally
 			{
