@@ -51,16 +51,16 @@ namespace Janus.Windows.TimeLine
 						continue;
 					if (!IsRowShown(row))
 						continue;
-					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
-						continue;
-					row.RowIndex = list.Count;
-					row.Indent = GetRowLevel(row);
 					JanusGroupRow groupRow = row.Node as JanusGroupRow;
 					if (row.RowType == RowType.Group && groupRow != null)
 					{
 						row.GroupRow = dataManager.GetTimeLineGroupRow(groupRow);
 						row.Text = row.GroupRow.GroupCaption;
 					}
+					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
+						continue;
+					row.RowIndex = list.Count;
+					row.Indent = GetRowLevel(row);
 					list.Add(row);
 				}
 			}
@@ -90,13 +90,14 @@ namespace Janus.Windows.TimeLine
 			layoutPending = true;
 		}
 
-		// A row is shown when none of the group rows above it is collapsed.
+		// A row is shown when none of the group rows above it is collapsed; a collapsed row header
+		// keeps its row, with all its items on it.
 		private bool IsRowShown(LayoutRow row)
 		{
 			LayoutRow parent = row.ParentRow;
 			while (parent != null)
 			{
-				if (parent.RowType == RowType.Group && !parent.Expanded)
+				if (parent.RowType == RowType.Group && !parent.Expanded && !(ShowLastGroupAsRowHeader && parent.GroupIndex == Groups.Count - 1))
 					return false;
 				parent = parent.ParentRow;
 			}

@@ -457,24 +457,47 @@ namespace Janus.Windows.TimeLine.Tests
 			TimeLineItem planning = timeLine.Items[0];
 			int doubleClicks = 0;
 			timeLine.DoubleClick += delegate { doubleClicks++; };
+			// Within the row header band, where a double click on a grouped time line toggles the item's group.
+			Assert.Empty(XDoubleClick(timeLine, new Point(BoundsOf(planning).Left + 8, Center(planning).Y), () => doubleClicks > 0));
+			Assert.Equal(1, doubleClicks);
+			Assert.True(planning.Selected);
+		}
+
+		// Double clicks at p with real input until done holds, and returns the exceptions the control threw.
+		private List<Exception> XDoubleClick(TimeLine timeLine, Point p, Func<bool> done)
+		{
 			List<Exception> errors = new List<Exception>();
 			ThreadExceptionEventHandler handler = delegate(object sender, ThreadExceptionEventArgs e) { errors.Add(e.Exception); };
 			Application.ThreadException += handler;
 			try
 			{
-				// Within the row header band, where a double click on a grouped time line toggles the item's group.
-				Point p = Screen(timeLine, new Point(BoundsOf(planning).Left + 8, Center(planning).Y));
+				Point s = Screen(timeLine, p);
 				XDo("windowfocus --sync " + form.Handle.ToInt64());
-				XDo("mousemove --sync " + p.X + " " + p.Y + " click --repeat 2 --delay 80 1");
-				Until(() => doubleClicks > 0 || errors.Count > 0);
+				XDo("mousemove --sync " + s.X + " " + s.Y + " click --repeat 2 --delay 80 1");
+				Until(() => done() || errors.Count > 0);
 			}
 			finally
 			{
 				Application.ThreadException -= handler;
 			}
-			Assert.Empty(errors);
-			Assert.Equal(1, doubleClicks);
-			Assert.True(planning.Selected);
+			return errors;
+		}
+
+		[Fact]
+		public void ADoubleClickInARowHeaderTogglesItsGroup()
+		{
+			TimeLine timeLine = CreateShown();
+			Bind(timeLine, Tasks());
+			timeLine.ShowLastGroupAsRowHeader = true;
+			timeLine.Groups.Add(new TimeLineGroup(timeLine.Fields["Team"]));
+			Repaint(timeLine);
+			TimeLineGroupRow dev = Array.Find(timeLine.GetGroupRows(), g => "Dev".Equals(g.Value));
+			// Within the header of Dev's row, right of its expand box.
+			Assert.Empty(XDoubleClick(timeLine, new Point(60, Center(FindItem(timeLine, "Code")).Y), () => !dev.Expanded));
+			Assert.False(dev.Expanded);
+			// The collapsed header keeps its row and its items.
+			Repaint(timeLine);
+			Assert.Equal("Code", timeLine.GetItemAt(Center(FindItem(timeLine, "Code")))?.Text);
 		}
 
 		private static Point BarEnd(TimeLineItem item)
