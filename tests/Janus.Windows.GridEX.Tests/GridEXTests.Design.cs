@@ -144,6 +144,19 @@ namespace Janus.Windows.GridEX.Tests
 			}
 		}
 
+		// The grid designer's Layout verb opens the layouts dialog on the grid; closed, it is disposed.
+		[Fact]
+		public void TheGridDesignersLayoutVerbOpensTheLayoutsDialog()
+		{
+			using (DesignSurface surface = new DesignSurface(typeof(Form)))
+			{
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				Assert.True(CloseOnceShown(dialog => dialog.GetType().Name == "GridEXLayoutsDialog", delegate
+					{ ((ComponentDesigner)host.GetDesigner(host.CreateComponent(typeof(GridEX)))).Verbs[0].Invoke(); }).IsDisposed);
+				host.RootComponent.Dispose();
+			}
+		}
+
 			[Fact]
 		public void TheValueListDesignerListsTheItemsOfAColumnsValueList()
 		{

@@ -120,7 +120,7 @@ namespace Janus.Windows.GridEX.Design
 		
 		private void EditLayouts(object s, EventArgs e)
 		{
-			GridEXLayoutsDialog d = new GridEXLayoutsDialog();
+			using GridEXLayoutsDialog d = new GridEXLayoutsDialog();
 			d.Show((GridEX)Control);
 			if (d.DialogResult == DialogResult.OK)
 			{

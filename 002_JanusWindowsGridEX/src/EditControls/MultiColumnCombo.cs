@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX.EditControls
     /// </summary>
 	[ToolboxItem(true), DefaultProperty("DataSource"), 
 	Designer(typeof(Design.MultiColumnComboDesigner)), LicenseProvider(typeof(GridEXLicenseProvider))]
-	public class MultiColumnCombo : ComboBase, IDropListOwner
+	public class MultiColumnCombo : ComboBase, IDropListOwner, ISupportInitialize
 	{
 		private GridEXDropDown dropDownList;
 		private bool autoComplete = true;
@@ -581,6 +581,16 @@ namespace Janus.Windows.GridEX.EditControls
 		void IDropListOwner.OnComputeRows()
 		{
 			UpdateText();
+		}
+
+		void ISupportInitialize.BeginInit()
+		{
+			((ISupportInitialize)dropDownList).BeginInit();
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			((ISupportInitialize)dropDownList).EndInit();
 		}
 
 		/// <summary>

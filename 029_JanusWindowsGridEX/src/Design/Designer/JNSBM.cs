@@ -301,6 +301,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                             this.propertyGrid1.SelectedObject = (this.selectedObject);
                             this.OnDataChanged(EventArgs.Empty);
                         }
+                        hierarchicalSettingsDialog.Dispose();
                         break;
                 }
             }
@@ -328,7 +329,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             {
                 return;
             }
-            DataSourceDialog dataSourceDialog = new DataSourceDialog();
+            using DataSourceDialog dataSourceDialog = new DataSourceDialog();
             dataSourceDialog.Owner = this.ParentForm;
 
             if (dropDown.DropDownCollection != null)

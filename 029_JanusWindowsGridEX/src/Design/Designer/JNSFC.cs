@@ -882,7 +882,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void EditValueListClick()
 		{
 			GridEXColumn column = (GridEXColumn)((GridEXValueListItem)this.listBox.SelectedItem).Value;
-			ValueListDesigner dlg = new ValueListDesigner();
+			using ValueListDesigner dlg = new ValueListDesigner();
 			dlg.SetValues(column.ValueList, column.Type, column.GridEX.ImageList);
 			dlg.ShowDialog();
 		}
@@ -1030,7 +1030,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		private void AddColumn()
 		{
-			ColumnWizardForm dlg = new ColumnWizardForm();
+			using ColumnWizardForm dlg = new ColumnWizardForm();
 			GridEXTable table = ((GridEXColumnCollection)collection).Table;
 			GridEXColumn element = dlg.ShowWizard(table, CreateDefaultKey(typeof(GridEXColumn), "Column", 1), FindForm());
 
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 				element.Key = CreateDefaultKey(typeof(GridEXDropDown), "DropDown", 1);
 				((IList)this.collection).Add(element);
 
-				DropDownDesigner dlg = new DropDownDesigner();
+				using DropDownDesigner dlg = new DropDownDesigner();
 
 				GridEX gridEX = ((GridEXDropDownCollection)this.collection).GridEX;
 
