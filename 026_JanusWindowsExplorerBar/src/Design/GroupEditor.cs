@@ -20,6 +20,7 @@ namespace Janus.Windows.ExplorerBar.Design
 					GroupsDesigner gc = new GroupsDesigner();
 					gc.ExplorerBar = (ExplorerBar)context.Instance;
 					this.editorService.ShowDialog(gc);
+					gc.Dispose();
 					IComponentChangeService service = (IComponentChangeService)provider.GetService(typeof(IComponentChangeService) );
 					if( service != null) 
 					{
