@@ -530,4 +530,59 @@ namespace Janus.Windows.ButtonBar.Tests
 			}
 		}
 	}
+
+	public class DesignerTests
+	{
+		// The groups designer as DesignHelper.ShowGroupsDesigner opens it, driven with real clicks: a group added with
+		// its New button lands in the bar once OK is clicked.
+		[Fact]
+		public void TheGroupsDesignerAddsAGroup()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				Form designer = null;
+				int step = 0;
+				using (Timer timer = new Timer { Interval = 100 })
+				{
+					// Each tick takes the next click once the designer shows the previous one's effect.
+					timer.Tick += delegate
+					{
+						foreach (Form open in Application.OpenForms)
+							if (open.GetType().Name == "GroupsDesigner" && open.Visible)
+								designer = open;
+						if (designer == null || designer.IsDisposed)
+							return;
+						TreeView tree = (TreeView)Field(designer, "treeView");
+						ToolBar tools = (ToolBar)Field(designer, "toolBar");
+						TreeNode groups = (TreeNode)Field(designer, "groupsNode");
+						if (step == 0)
+							XClick(tree, BarFixture.Center(groups.Bounds));
+						else if (step == 1 && tree.SelectedNode == groups)
+							XClick(tools, BarFixture.Center(tools.Buttons[0].Rectangle));
+						else if (step == 2 && groups.Nodes.Count == 3)
+							XClick((Control)Field(designer, "okButton"), new Point(10, 10));
+						else
+							return;
+						step++;
+					};
+					timer.Start();
+					Assert.Equal(DialogResult.OK, Janus.Windows.ButtonBar.Design.DesignHelper.ShowGroupsDesigner(bar));
+				}
+				Assert.Equal(3, bar.Groups.Count);
+			}
+		}
+
+		private static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		// A real click through the X server (xdotool), left to the window's message loop.
+		private static void XClick(Control control, Point p)
+		{
+			Point at = control.PointToScreen(p);
+			System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").Dispose();
+		}
+	}
 }
