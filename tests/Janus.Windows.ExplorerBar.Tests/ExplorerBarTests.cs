@@ -355,9 +355,11 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Until(() => FindVisibleButton(grid) != null);
 				Form designer = null;
 				int step = 0;
+				DateTime end = DateTime.Now.AddSeconds(30);
 				using (Timer timer = new Timer { Interval = 100 })
 				{
-					// Each tick takes the next click once the designer shows the previous one's effect.
+					// Each tick takes the next click once the designer shows the previous one's effect; a designer
+					// that does not follow is closed, and the test fails.
 					timer.Tick += delegate
 					{
 						foreach (Form open in Application.OpenForms)
@@ -368,7 +370,9 @@ namespace Janus.Windows.ExplorerBar.Tests
 						TreeView tree = (TreeView)Field(designer, "treeView1");
 						ToolBar tools = (ToolBar)Field(designer, "toolBar1");
 						TreeNode groups = tree.Nodes[0].Nodes[0];
-						if (step == 0)
+						if (DateTime.Now > end)
+							designer.Close();
+						else if (step == 0)
 							XClick(tree, BarFixture.Center(groups.Bounds));
 						else if (step == 1 && tree.SelectedNode == groups)
 							XClick(tools, BarFixture.Center(tools.Buttons[0].Rectangle));
