@@ -795,7 +795,7 @@ namespace Janus.Windows.TimeLine
                                 }
                                 // Clicking a parent group's button from one of its record rows
                                 // toggles that parent and refreshes through UpdateFilterRow.
-                                if (gr.ParentRow != null && gr.ParentRow.ExpandGlyphBounds.Contains(e.X, e.Y))
+                                if (gr.ParentRow != null && (gr.ExpandGlyphBounds.IsEmpty ? gr.ParentRow.ExpandGlyphBounds : gr.ExpandGlyphBounds).Contains(e.X, e.Y))
                                 {
                                     gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;
                                     this.UpdateFilterRow();

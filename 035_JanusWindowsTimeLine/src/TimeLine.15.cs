@@ -104,14 +104,14 @@ namespace Janus.Windows.TimeLine
 			return true;
 		}
 
-		// The number of group rows above the row.
+		// The number of group rows above the row; a row header's hidden group row is not one.
 		private int GetRowLevel(LayoutRow row)
 		{
 			int level = 0;
 			LayoutRow parent = row.ParentRow;
 			while (parent != null)
 			{
-				if (parent.RowType == RowType.Group)
+				if (parent.RowType == RowType.Group && !(ShowLastGroupAsRowHeader && parent.GroupIndex == Groups.Count - 1))
 					level++;
 				parent = parent.ParentRow;
 			}

@@ -885,7 +885,7 @@ namespace Janus.Windows.TimeLine
 				// deeper groups are counted only beneath an expanded group.
 				bool foundGroup = true;
 				int lastGroupIndex = 0;
-				foreach (LayoutRow row in Items)
+				foreach (LayoutRow row in layoutEngine)
 				{
 					if (row.RowType == RowType.Group)
 					{

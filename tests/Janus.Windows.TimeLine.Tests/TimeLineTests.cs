@@ -483,14 +483,21 @@ namespace Janus.Windows.TimeLine.Tests
 			return errors;
 		}
 
-		[Fact]
-		public void ADoubleClickInARowHeaderTogglesItsGroup()
+		// A shown time line grouped by team, with the team shown as row headers.
+		private TimeLine CreateWithRowHeaders()
 		{
 			TimeLine timeLine = CreateShown();
 			Bind(timeLine, Tasks());
 			timeLine.ShowLastGroupAsRowHeader = true;
 			timeLine.Groups.Add(new TimeLineGroup(timeLine.Fields["Team"]));
 			Repaint(timeLine);
+			return timeLine;
+		}
+
+		[Fact]
+		public void ADoubleClickInARowHeaderTogglesItsGroup()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
 			TimeLineGroupRow dev = Array.Find(timeLine.GetGroupRows(), g => "Dev".Equals(g.Value));
 			// Within the header of Dev's row, right of its expand box.
 			Assert.Empty(XDoubleClick(timeLine, new Point(60, Center(FindItem(timeLine, "Code")).Y), () => !dev.Expanded));
@@ -498,6 +505,34 @@ namespace Janus.Windows.TimeLine.Tests
 			// The collapsed header keeps its row and its items.
 			Repaint(timeLine);
 			Assert.Equal("Code", timeLine.GetItemAt(Center(FindItem(timeLine, "Code")))?.Text);
+		}
+
+		[Fact]
+		public void AClickOnARowHeadersExpandBoxTogglesItsGroup()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			TimeLineGroupRow dev = Array.Find(timeLine.GetGroupRows(), g => "Dev".Equals(g.Value));
+			// On the expand box at the left of Dev's header.
+			XClick(timeLine, new Point(9, Center(FindItem(timeLine, "Code")).Y));
+			Until(() => !dev.Expanded);
+			Assert.False(dev.Expanded);
+		}
+
+		[Fact]
+		public void ARowHeaderIsDrawnLeftOfTheItemArea()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			Bitmap shot = Shot(timeLine);
+			// Just right of the header, in Dev's row before its bar, the item area shows as it does below the rows.
+			int x = timeLine.RowHeaderWidth + 8;
+			Assert.Equal(shot.GetPixel(x, timeLine.Height * 3 / 4), shot.GetPixel(x, Center(FindItem(timeLine, "Code")).Y));
+		}
+
+		[Fact]
+		public void DesiredHeightCoversTheRowsOfARowHeader()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			Assert.True(timeLine.DesiredHeight >= BoundsOf(FindItem(timeLine, "Write")).Bottom);
 		}
 
 		private static Point BarEnd(TimeLineItem item)
