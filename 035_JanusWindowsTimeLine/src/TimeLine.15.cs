@@ -49,14 +49,14 @@ namespace Janus.Windows.TimeLine
 					row.RowIndex = -1;
 					if (row.RowType == RowType.SourceRow)
 						continue;
-					if (!IsRowShown(row))
-						continue;
 					JanusGroupRow groupRow = row.Node as JanusGroupRow;
 					if (row.RowType == RowType.Group && groupRow != null)
 					{
 						row.GroupRow = dataManager.GetTimeLineGroupRow(groupRow);
 						row.Text = row.GroupRow.GroupCaption;
 					}
+					if (!IsRowShown(row))
+						continue;
 					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
 						continue;
 					row.RowIndex = list.Count;

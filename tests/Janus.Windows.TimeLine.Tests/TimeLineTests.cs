@@ -529,10 +529,17 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
-		public void DesiredHeightCoversTheRowsOfARowHeader()
+		public void DesiredHeightFollowsCollapsedGroups()
 		{
 			TimeLine timeLine = CreateWithRowHeaders();
-			Assert.True(timeLine.DesiredHeight >= BoundsOf(FindItem(timeLine, "Write")).Bottom);
+			timeLine.Groups.Insert(0, new TimeLineGroup(timeLine.Fields["Hours"]));
+			Repaint(timeLine);
+			int expanded = timeLine.DesiredHeight;
+			Assert.True(expanded >= BoundsOf(FindItem(timeLine, "Write")).Bottom);
+			// Collapsed, the outer groups hide the row headers under them.
+			timeLine.CollapseGroup(timeLine.Groups[0]);
+			Repaint(timeLine);
+			Assert.True(timeLine.DesiredHeight < expanded);
 		}
 
 		private static Point BarEnd(TimeLineItem item)
