@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Janus.Windows.ButtonBar;
 using Janus.Windows.Common;
 using Xunit;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -541,52 +542,18 @@ namespace Janus.Windows.ButtonBar.Tests
 			using (Form form = new Form())
 			{
 				TestBar bar = BarFixture.Create(form, 2, 1);
-				Form designer = null;
-				int step = 0;
-				DateTime end = DateTime.Now.AddSeconds(30);
-				using (Timer timer = new Timer { Interval = 100 })
-				{
-					// Each tick takes the next click once the designer shows the previous one's effect; a designer
-					// that does not follow is closed, and the test fails.
-					timer.Tick += delegate
-					{
-						foreach (Form open in Application.OpenForms)
-							if (open.GetType().Name == "GroupsDesigner" && open.Visible)
-								designer = open;
-						if (designer == null || designer.IsDisposed)
-							return;
-						TreeView tree = (TreeView)Field(designer, "treeView");
-						ToolBar tools = (ToolBar)Field(designer, "toolBar");
-						TreeNode groups = (TreeNode)Field(designer, "groupsNode");
-						if (DateTime.Now > end)
-							designer.Close();
-						else if (step == 0)
-							XClick(tree, BarFixture.Center(groups.Bounds));
-						else if (step == 1 && tree.SelectedNode == groups)
-							XClick(tools, BarFixture.Center(tools.Buttons[0].Rectangle));
-						else if (step == 2 && groups.Nodes.Count == 3)
-							XClick((Control)Field(designer, "okButton"), new Point(10, 10));
-						else
-							return;
-						step++;
-					};
-					timer.Start();
-					Assert.Equal(DialogResult.OK, Janus.Windows.ButtonBar.Design.DesignHelper.ShowGroupsDesigner(bar));
-				}
+				DialogResult result = DialogResult.None;
+				TreeView tree = null;
+				TreeNode groups = null;
+				ToolBar tools = null;
+				// Each click once the designer shows the previous one's effect.
+				OnEditor("GroupsDesigner", () => result = Janus.Windows.ButtonBar.Design.DesignHelper.ShowGroupsDesigner(bar),
+					d => XClick(tree = (TreeView)Field(d, "treeView"), BarFixture.Center((groups = (TreeNode)Field(d, "groupsNode")).Bounds)),
+					d => tree.SelectedNode == groups && XClick(tools = (ToolBar)Field(d, "toolBar"), BarFixture.Center(tools.Buttons[0].Rectangle)),
+					d => groups.Nodes.Count == 3 && XClick((Control)Field(d, "okButton"), new Point(10, 10)));
+				Assert.Equal(DialogResult.OK, result);
 				Assert.Equal(3, bar.Groups.Count);
 			}
-		}
-
-		private static object Field(object owner, string name)
-		{
-			return owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
-		}
-
-		// A real click through the X server (xdotool), left to the window's message loop.
-		private static void XClick(Control control, Point p)
-		{
-			Point at = control.PointToScreen(p);
-			System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").Dispose();
 		}
 	}
 }

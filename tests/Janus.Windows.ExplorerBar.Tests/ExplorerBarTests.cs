@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using Janus.Windows.ExplorerBar;
 using Xunit;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -342,98 +343,18 @@ namespace Janus.Windows.ExplorerBar.Tests
 		public void TheGroupsDesignerOpenedFromAPropertyGridAddsAGroup()
 		{
 			using (Form form = new Form())
-			using (Form host = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(600, 0), ClientSize = new Size(400, 600) })
 			{
 				TestBar bar = BarFixture.Create(form, 2, 1);
-				PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = bar };
-				host.Controls.Add(grid);
-				host.Show();
-				GridItem root = grid.SelectedGridItem;
-				while (root.Parent != null)
-					root = root.Parent;
-				grid.SelectedGridItem = FindGridItem(root, "Groups");
-				Until(() => FindVisibleButton(grid) != null);
-				Form designer = null;
-				int step = 0;
-				DateTime end = DateTime.Now.AddSeconds(30);
-				using (Timer timer = new Timer { Interval = 100 })
-				{
-					// Each tick takes the next click once the designer shows the previous one's effect; a designer
-					// that does not follow is closed, and the test fails.
-					timer.Tick += delegate
-					{
-						foreach (Form open in Application.OpenForms)
-							if (open.GetType().Name == "GroupsDesigner" && open.Visible)
-								designer = open;
-						if (designer == null || designer.IsDisposed)
-							return;
-						TreeView tree = (TreeView)Field(designer, "treeView1");
-						ToolBar tools = (ToolBar)Field(designer, "toolBar1");
-						TreeNode groups = tree.Nodes[0].Nodes[0];
-						if (DateTime.Now > end)
-							designer.Close();
-						else if (step == 0)
-							XClick(tree, BarFixture.Center(groups.Bounds));
-						else if (step == 1 && tree.SelectedNode == groups)
-							XClick(tools, BarFixture.Center(tools.Buttons[0].Rectangle));
-						else if (step == 2 && groups.Nodes.Count == 3)
-							XClick((Control)Field(designer, "btnOk"), new Point(10, 10));
-						else
-							return;
-						step++;
-					};
-					timer.Start();
-					Button open = FindVisibleButton(grid);
-					XClick(open, new Point(open.Width / 2, open.Height / 2));
-					Until(() => step == 3 && !designer.Visible);
-				}
+				TreeView tree = null;
+				TreeNode groups = null;
+				ToolBar tools = null;
+				// Each click once the designer shows the previous one's effect.
+				Form designer = EditInPropertyGrid(bar, "Groups", "GroupsDesigner",
+					d => XClick(tree = (TreeView)Field(d, "treeView1"), BarFixture.Center((groups = tree.Nodes[0].Nodes[0]).Bounds)),
+					d => tree.SelectedNode == groups && XClick(tools = (ToolBar)Field(d, "toolBar1"), BarFixture.Center(tools.Buttons[0].Rectangle)),
+					d => groups.Nodes.Count == 3 && XClick((Control)Field(d, "btnOk"), new Point(10, 10)));
 				Assert.Equal(3, bar.Groups.Count);
 				Assert.True(designer.IsDisposed);
-			}
-		}
-
-		private static object Field(object owner, string name)
-		{
-			return owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(owner);
-		}
-
-		private static GridItem FindGridItem(GridItem parent, string label)
-		{
-			foreach (GridItem child in parent.GridItems)
-			{
-				GridItem found = child.Label == label ? child : FindGridItem(child, label);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
-		private static Button FindVisibleButton(Control parent)
-		{
-			foreach (Control child in parent.Controls)
-			{
-				Button found = child is Button && child.Visible ? (Button)child : FindVisibleButton(child);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
-		// A real click through the X server (xdotool), left to the window's message loop.
-		private static void XClick(Control control, Point p)
-		{
-			Point at = control.PointToScreen(p);
-			System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").Dispose();
-		}
-
-		// Takes the messages until the condition holds, for at most twenty seconds (a loaded machine is slow).
-		private static void Until(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(20);
-			while (!condition() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
 			}
 		}
 

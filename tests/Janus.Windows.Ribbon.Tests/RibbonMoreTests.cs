@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Janus.Windows.Ribbon.Design;
 using Xunit;
 using static Janus.Windows.Ribbon.Tests.UserInput;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 // The tests give real input to windows on one X display: one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -87,36 +88,13 @@ namespace Janus.Windows.Ribbon.Tests
 			ribbon.ContextualTabs.Add(picture);
 			using (Form form = new Form())
 			{
-				form.ClientSize = new Size(400, 500);
 				ribbon.Dock = DockStyle.Top;
-				PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill };
-				form.Controls.Add(grid);
 				form.Controls.Add(ribbon);
 				form.Show();
 				Pump();
-				Assert.True(EditInGrid(grid, picture, "Controls", "OK").IsDisposed);
-				Assert.True(EditInGrid(grid, ribbon.GetLayout(), "Tag", "Cancel").IsDisposed);
+				Assert.True(EditInPropertyGrid(picture, "Controls", "OfficeFormDesignerMock", d => XClick(FindButton(d, b => b.Text == "OK"))).IsDisposed);
+				Assert.True(EditInPropertyGrid(ribbon.GetLayout(), "Tag", "ObjectTypeDialog", d => XClick(FindButton(d, b => b.Text == "Cancel"))).IsDisposed);
 			}
-		}
-
-		// Clicks the button of the object's property in the grid, then the button of the dialog it opens; returns the dialog.
-		private static Form EditInGrid(PropertyGrid grid, object selected, string property, string button)
-		{
-			grid.SelectedObject = selected;
-			foreach (GridItem category in grid.SelectedGridItem.Parent.Parent.GridItems)
-				foreach (GridItem item in category.GridItems)
-					if (item.Label == property)
-						grid.SelectedGridItem = item;
-			Pump();
-			Form editor = null;
-			Control edit = Find(grid, c => c is Button && c.Visible);
-			OnDialog(delegate { Click(edit, edit.ClientRectangle); }, delegate(Form dialog)
-			{
-				editor = dialog;
-				Control close = Find(dialog, c => c is Button && c.Text == button);
-				Click(close, close.ClientRectangle);
-			}, grid.FindForm());
-			return editor;
 		}
 	}
 }

@@ -12,6 +12,8 @@ using System.Windows.Forms;
 using Janus.Windows.TimeLine;
 using Janus.Windows.TimeLine.Design;
 using Xunit;
+using Janus.Windows.Tests;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -166,18 +168,6 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		private static bool inModal;
-
-		// Takes the messages until the condition holds, for at most ten seconds (a loaded machine handles
-		// input late).
-		private static void Until(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!condition() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-		}
 
 		// Whether the in-place editor's text box has the focus.
 		private static bool EditorFocused(TimeLine timeLine)
@@ -854,60 +844,15 @@ namespace Janus.Windows.TimeLine.Tests
 		public void EditorsOpenedFromAPropertyGridAreDisposedOnceClosed()
 		{
 			TimeLine timeLine = CreateShown();
-			Assert.True(EditInPropertyGrid(timeLine, "FilterCondition", "FilterConditionEditorForm").IsDisposed);
-			Assert.True(EditInPropertyGrid(timeLine, "DropDownCalendar", "DropDownDesigner").IsDisposed);
-			Assert.True(EditInPropertyGrid(new TimeLineHourRange(), "RecurrencePattern", "RecurrenceForm").IsDisposed);
+			Assert.True(EditInPropertyGrid(timeLine, "FilterCondition", "FilterConditionEditorForm", Close).IsDisposed);
+			Assert.True(EditInPropertyGrid(timeLine, "DropDownCalendar", "DropDownDesigner", Close).IsDisposed);
+			Assert.True(EditInPropertyGrid(new TimeLineHourRange(), "RecurrencePattern", "RecurrenceForm", Close).IsDisposed);
 		}
 
-		// Clicks the button of a property in a PropertyGrid and the Cancel or Close button of the editor it opens;
-		// returns the editor.
-		private static Form EditInPropertyGrid(object selected, string property, string editorType)
+		// Clicks the Cancel or Close button of the editor.
+		private static bool Close(Form editor)
 		{
-			using (Form host = new Form())
-			{
-				host.ClientSize = new Size(400, 400);
-				PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = selected };
-				host.Controls.Add(grid);
-				host.Show();
-				Pump();
-				GridItem item = grid.SelectedGridItem;
-				while (item.Parent != null)
-					item = item.Parent;
-				grid.SelectedGridItem = FindGridItem(item, property);
-				Until(() => FindButtons(grid).Exists(b => b.Visible));
-				Form editor = null;
-				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
-				{
-					timer.Tick += delegate
-					{
-						foreach (Form open in EnumerateForms())
-							if (open.GetType().Name == editorType && open.Visible)
-								editor = open;
-						if (editor == null)
-							return;
-						timer.Stop();
-						Button close = FindButtons(editor).Find(b => b.DialogResult == DialogResult.Cancel || b.Text == "Close");
-						Point at = Screen(close, new Point(close.Width / 2, close.Height / 2));
-						XDoAsync("mousemove " + at.X + " " + at.Y + " click 1");
-					};
-					timer.Start();
-					Button open = FindButtons(grid).Find(b => b.Visible);
-					XClick(open, new Point(open.Width / 2, open.Height / 2));
-					Until(() => editor != null && !editor.Visible);
-				}
-				return editor;
-			}
-		}
-
-		private static GridItem FindGridItem(GridItem parent, string label)
-		{
-			foreach (GridItem child in parent.GridItems)
-			{
-				GridItem found = child.Label == label ? child : FindGridItem(child, label);
-				if (found != null)
-					return found;
-			}
-			return null;
+			return PropertyGridEditor.XClick(FindButtons(editor).Find(b => b.DialogResult == DialogResult.Cancel || b.Text == "Close"));
 		}
 
 		[Fact]

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI.Tab;
 using Xunit;
 using static Janus.Windows.UI.Tests.UserInput;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 namespace Janus.Windows.UI.Tests
 {
@@ -104,70 +105,12 @@ namespace Janus.Windows.UI.Tests
 		[Fact]
 		public void EditorsOpenedFromAPropertyGridAreDisposedOnceClosed()
 		{
-			Assert.True(EditInPropertyGrid(new UITab(), "TabPages", "TabEditorWindow",
-				f => (Control)f.GetType().GetField("closeButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f)).IsDisposed);
-			Assert.True(EditInPropertyGrid(new CommandBars.UICommand("cmdSave", "Save"), "Tag", "ObjectTypeDialog",
-				f => (Control)f.CancelButton).IsDisposed);
-		}
-
-		// Clicks the button of a property in a PropertyGrid and the button of the editor it opens; returns the editor.
-		private static Form EditInPropertyGrid(object selected, string property, string editorType, System.Func<Form, Control> button)
-		{
-			using (Form form = new Form())
-			{
-				form.ClientSize = new Size(400, 400);
-				PropertyGrid grid = new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = selected };
-				CloseTrialNotice();
-				form.Controls.Add(grid);
-				form.Show();
-				Pump();
-				GridItem item = grid.SelectedGridItem;
-				while (item.Parent != null)
-					item = item.Parent;
-				grid.SelectedGridItem = FindItem(item, property);
-				Pump();
-				Form editor = null;
-				using (Timer timer = new Timer { Interval = 100 })
-				{
-					timer.Tick += delegate
-					{
-						foreach (Form open in Application.OpenForms)
-							if (open.GetType().Name == editorType && open.Visible)
-								editor = open;
-						if (editor == null)
-							return;
-						timer.Stop();
-						Control close = button(editor);
-						Point at = close.PointToScreen(new Point(close.Width / 2, close.Height / 2));
-						System.Diagnostics.Process.Start("xdotool", "mousemove " + at.X + " " + at.Y + " click 1").Dispose();
-					};
-					timer.Start();
-					ClickCentre(FindVisibleButton(grid));
-				}
-				return editor;
-			}
-		}
-
-		private static GridItem FindItem(GridItem parent, string label)
-		{
-			foreach (GridItem child in parent.GridItems)
-			{
-				GridItem found = child.Label == label ? child : FindItem(child, label);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
-		private static Button FindVisibleButton(Control parent)
-		{
-			foreach (Control child in parent.Controls)
-			{
-				Button found = child is Button && child.Visible ? (Button)child : FindVisibleButton(child);
-				if (found != null)
-					return found;
-			}
-			return null;
+			UITab tab = new UITab();
+			CloseTrialNotice();
+			Assert.True(EditInPropertyGrid(tab, "TabPages", "TabEditorWindow", f => XClick((Control)Field(f, "closeButton"))).IsDisposed);
+			CommandBars.UICommand save = new CommandBars.UICommand("cmdSave", "Save");
+			CloseTrialNotice();
+			Assert.True(EditInPropertyGrid(save, "Tag", "ObjectTypeDialog", f => XClick((Control)f.CancelButton)).IsDisposed);
 		}
 	}
 }
