@@ -240,6 +240,8 @@ namespace Janus.Windows.Schedule
 				drawer.Owner = day.Owner;
 				drawer.TextFont = this.DayFont;
 				drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+				// The state is taken before the drawer has bounds: in the work-week look a change of state moves them.
+				drawer.State = appointment.Selected ? AppointmentState.Normal : AppointmentState.Focus;
 				this.list6.Add(drawer);
 			}
 			// In every day view the drawer of a day column takes the grips and look of the work-week view.

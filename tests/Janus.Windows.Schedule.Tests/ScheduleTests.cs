@@ -729,6 +729,34 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AnOccurrenceLaidOutAgainInTheOffice2007DayViewFillsItsSlot()
+		{
+			Schedule schedule = CreateShown(s =>
+			{
+				s.VisualStyle = VisualStyle.Office2007;
+				s.ClockStyle = ClockStyle.None;
+			});
+			ScheduleAppointment daily = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(9.5), "Stand-up");
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = 2;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromMinutes(30);
+			pattern.EndEdit();
+			daily.RecurrencePattern = pattern;
+			schedule.Appointments.Add(daily);
+			// To the month view and back, as from the property grid: the day view lays out a new occurrence once.
+			schedule.View = ScheduleView.MonthView;
+			Pump();
+			schedule.View = ScheduleView.DayView;
+			Pump();
+			// kd: the occurrences of the day laid out last
+			Assert.Equal(SlotBounds(schedule, 9).Height, DrawnBounds(schedule, (ScheduleAppointment)((IList)Field(schedule, "kd"))[0]).Height);
+		}
+
+		[Fact]
 		public void SavedAppointmentsLoadIntoAnotherSchedule()
 		{
 			Schedule source = CreateShown();
