@@ -49,18 +49,18 @@ namespace Janus.Windows.TimeLine
 					row.RowIndex = -1;
 					if (row.RowType == RowType.SourceRow)
 						continue;
-					if (!IsRowShown(row))
-						continue;
-					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
-						continue;
-					row.RowIndex = list.Count;
-					row.Indent = GetRowLevel(row);
 					JanusGroupRow groupRow = row.Node as JanusGroupRow;
 					if (row.RowType == RowType.Group && groupRow != null)
 					{
 						row.GroupRow = dataManager.GetTimeLineGroupRow(groupRow);
 						row.Text = row.GroupRow.GroupCaption;
 					}
+					if (!IsRowShown(row))
+						continue;
+					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
+						continue;
+					row.RowIndex = list.Count;
+					row.Indent = GetRowLevel(row);
 					list.Add(row);
 				}
 			}
@@ -90,27 +90,28 @@ namespace Janus.Windows.TimeLine
 			layoutPending = true;
 		}
 
-		// A row is shown when none of the group rows above it is collapsed.
+		// A row is shown when none of the group rows above it is collapsed; a collapsed row header
+		// keeps its row, with all its items on it.
 		private bool IsRowShown(LayoutRow row)
 		{
 			LayoutRow parent = row.ParentRow;
 			while (parent != null)
 			{
-				if (parent.RowType == RowType.Group && !parent.Expanded)
+				if (parent.RowType == RowType.Group && !parent.Expanded && !(ShowLastGroupAsRowHeader && parent.GroupIndex == Groups.Count - 1))
 					return false;
 				parent = parent.ParentRow;
 			}
 			return true;
 		}
 
-		// The number of group rows above the row.
+		// The number of group rows above the row; a row header's hidden group row is not one.
 		private int GetRowLevel(LayoutRow row)
 		{
 			int level = 0;
 			LayoutRow parent = row.ParentRow;
 			while (parent != null)
 			{
-				if (parent.RowType == RowType.Group)
+				if (parent.RowType == RowType.Group && !(ShowLastGroupAsRowHeader && parent.GroupIndex == Groups.Count - 1))
 					level++;
 				parent = parent.ParentRow;
 			}

@@ -457,24 +457,89 @@ namespace Janus.Windows.TimeLine.Tests
 			TimeLineItem planning = timeLine.Items[0];
 			int doubleClicks = 0;
 			timeLine.DoubleClick += delegate { doubleClicks++; };
+			// Within the row header band, where a double click on a grouped time line toggles the item's group.
+			Assert.Empty(XDoubleClick(timeLine, new Point(BoundsOf(planning).Left + 8, Center(planning).Y), () => doubleClicks > 0));
+			Assert.Equal(1, doubleClicks);
+			Assert.True(planning.Selected);
+		}
+
+		// Double clicks at p with real input until done holds, and returns the exceptions the control threw.
+		private List<Exception> XDoubleClick(TimeLine timeLine, Point p, Func<bool> done)
+		{
 			List<Exception> errors = new List<Exception>();
 			ThreadExceptionEventHandler handler = delegate(object sender, ThreadExceptionEventArgs e) { errors.Add(e.Exception); };
 			Application.ThreadException += handler;
 			try
 			{
-				// Within the row header band, where a double click on a grouped time line toggles the item's group.
-				Point p = Screen(timeLine, new Point(BoundsOf(planning).Left + 8, Center(planning).Y));
+				Point s = Screen(timeLine, p);
 				XDo("windowfocus --sync " + form.Handle.ToInt64());
-				XDo("mousemove --sync " + p.X + " " + p.Y + " click --repeat 2 --delay 80 1");
-				Until(() => doubleClicks > 0 || errors.Count > 0);
+				XDo("mousemove --sync " + s.X + " " + s.Y + " click --repeat 2 --delay 80 1");
+				Until(() => done() || errors.Count > 0);
 			}
 			finally
 			{
 				Application.ThreadException -= handler;
 			}
-			Assert.Empty(errors);
-			Assert.Equal(1, doubleClicks);
-			Assert.True(planning.Selected);
+			return errors;
+		}
+
+		// A shown time line grouped by team, with the team shown as row headers.
+		private TimeLine CreateWithRowHeaders()
+		{
+			TimeLine timeLine = CreateShown();
+			Bind(timeLine, Tasks());
+			timeLine.ShowLastGroupAsRowHeader = true;
+			timeLine.Groups.Add(new TimeLineGroup(timeLine.Fields["Team"]));
+			Repaint(timeLine);
+			return timeLine;
+		}
+
+		[Fact]
+		public void ADoubleClickInARowHeaderTogglesItsGroup()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			TimeLineGroupRow dev = Array.Find(timeLine.GetGroupRows(), g => "Dev".Equals(g.Value));
+			// Within the header of Dev's row, right of its expand box.
+			Assert.Empty(XDoubleClick(timeLine, new Point(60, Center(FindItem(timeLine, "Code")).Y), () => !dev.Expanded));
+			Assert.False(dev.Expanded);
+			// The collapsed header keeps its row and its items.
+			Repaint(timeLine);
+			Assert.Equal("Code", timeLine.GetItemAt(Center(FindItem(timeLine, "Code")))?.Text);
+		}
+
+		[Fact]
+		public void AClickOnARowHeadersExpandBoxTogglesItsGroup()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			TimeLineGroupRow dev = Array.Find(timeLine.GetGroupRows(), g => "Dev".Equals(g.Value));
+			// On the expand box at the left of Dev's header.
+			XClick(timeLine, new Point(9, Center(FindItem(timeLine, "Code")).Y));
+			Until(() => !dev.Expanded);
+			Assert.False(dev.Expanded);
+		}
+
+		[Fact]
+		public void ARowHeaderIsDrawnLeftOfTheItemArea()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			Bitmap shot = Shot(timeLine);
+			// Just right of the header, in Dev's row before its bar, the item area shows as it does below the rows.
+			int x = timeLine.RowHeaderWidth + 8;
+			Assert.Equal(shot.GetPixel(x, timeLine.Height * 3 / 4), shot.GetPixel(x, Center(FindItem(timeLine, "Code")).Y));
+		}
+
+		[Fact]
+		public void DesiredHeightFollowsCollapsedGroups()
+		{
+			TimeLine timeLine = CreateWithRowHeaders();
+			timeLine.Groups.Insert(0, new TimeLineGroup(timeLine.Fields["Hours"]));
+			Repaint(timeLine);
+			int expanded = timeLine.DesiredHeight;
+			Assert.True(expanded >= BoundsOf(FindItem(timeLine, "Write")).Bottom);
+			// Collapsed, the outer groups hide the row headers under them.
+			timeLine.CollapseGroup(timeLine.Groups[0]);
+			Repaint(timeLine);
+			Assert.True(timeLine.DesiredHeight < expanded);
 		}
 
 		private static Point BarEnd(TimeLineItem item)
