@@ -86,10 +86,8 @@ namespace Janus.Windows.Ribbon.Tests
 			Ribbon ribbon = new Ribbon();
 			RibbonContextualTab picture = new RibbonContextualTab("Picture Tools");
 			ribbon.ContextualTabs.Add(picture);
-			using (Form form = new Form())
+			using (Form form = RibbonTests.NewForm(ribbon))
 			{
-				ribbon.Dock = DockStyle.Top;
-				form.Controls.Add(ribbon);
 				form.Show();
 				Pump();
 				Assert.True(EditInPropertyGrid(picture, "Controls", "OfficeFormDesignerMock", d => XClick(FindButton(d, b => b.Text == "OK"))).IsDisposed);

@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon.Tests
 	public class RibbonTests
 	{
 		// A form at the screen's corner with a ribbon docked at its top.
-		private static Form NewForm(Ribbon ribbon)
+		internal static Form NewForm(Ribbon ribbon)
 		{
 			Form form = new Form();
 			form.StartPosition = FormStartPosition.Manual;
