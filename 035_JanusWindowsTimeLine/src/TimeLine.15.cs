@@ -49,14 +49,14 @@ namespace Janus.Windows.TimeLine
 					row.RowIndex = -1;
 					if (row.RowType == RowType.SourceRow)
 						continue;
-					if (!IsRowShown(row))
-						continue;
 					JanusGroupRow groupRow = row.Node as JanusGroupRow;
 					if (row.RowType == RowType.Group && groupRow != null)
 					{
 						row.GroupRow = dataManager.GetTimeLineGroupRow(groupRow);
 						row.Text = row.GroupRow.GroupCaption;
 					}
+					if (!IsRowShown(row))
+						continue;
 					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
 						continue;
 					row.RowIndex = list.Count;
@@ -104,14 +104,14 @@ namespace Janus.Windows.TimeLine
 			return true;
 		}
 
-		// The number of group rows above the row.
+		// The number of group rows above the row; a row header's hidden group row is not one.
 		private int GetRowLevel(LayoutRow row)
 		{
 			int level = 0;
 			LayoutRow parent = row.ParentRow;
 			while (parent != null)
 			{
-				if (parent.RowType == RowType.Group)
+				if (parent.RowType == RowType.Group && !(ShowLastGroupAsRowHeader && parent.GroupIndex == Groups.Count - 1))
 					level++;
 				parent = parent.ParentRow;
 			}

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Janus.Windows.ButtonBar;
 using Janus.Windows.Common;
 using Xunit;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -527,6 +528,31 @@ namespace Janus.Windows.ButtonBar.Tests
 					copy.LoadComponentSettings();
 					Assert.Equal("Saved", copy.Groups[0].Text);
 				}
+			}
+		}
+	}
+
+	public class DesignerTests
+	{
+		// The groups designer as DesignHelper.ShowGroupsDesigner opens it, driven with real clicks: a group added with
+		// its New button lands in the bar once OK is clicked.
+		[Fact]
+		public void TheGroupsDesignerAddsAGroup()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				DialogResult result = DialogResult.None;
+				TreeView tree = null;
+				TreeNode groups = null;
+				ToolBar tools = null;
+				// Each click once the designer shows the previous one's effect.
+				OnEditor("GroupsDesigner", () => result = Janus.Windows.ButtonBar.Design.DesignHelper.ShowGroupsDesigner(bar),
+					d => XClick(tree = (TreeView)Field(d, "treeView"), BarFixture.Center((groups = (TreeNode)Field(d, "groupsNode")).Bounds)),
+					d => tree.SelectedNode == groups && XClick(tools = (ToolBar)Field(d, "toolBar"), BarFixture.Center(tools.Buttons[0].Rectangle)),
+					d => groups.Nodes.Count == 3 && XClick((Control)Field(d, "okButton"), new Point(10, 10)));
+				Assert.Equal(DialogResult.OK, result);
+				Assert.Equal(3, bar.Groups.Count);
 			}
 		}
 	}

@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using Janus.Windows.ExplorerBar;
 using Xunit;
+using static Janus.Windows.Tests.PropertyGridEditor;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -333,6 +334,27 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Assert.Equal(office.ToArgb(), bar.Snapshot().GetPixel(header.X - 40, header.Y).ToArgb());
 				scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
 				Assert.Equal(standard.ToArgb(), bar.Snapshot().GetPixel(header.X - 40, header.Y).ToArgb());
+			}
+		}
+
+		// Job 6: the groups designer, opened by the Groups button of a PropertyGrid as in the example: a group added
+		// with its New button lands in the bar once OK is clicked, and the designer is disposed once closed.
+		[Fact]
+		public void TheGroupsDesignerOpenedFromAPropertyGridAddsAGroup()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				TreeView tree = null;
+				TreeNode groups = null;
+				ToolBar tools = null;
+				// Each click once the designer shows the previous one's effect.
+				Form designer = EditInPropertyGrid(bar, "Groups", "GroupsDesigner",
+					d => XClick(tree = (TreeView)Field(d, "treeView1"), BarFixture.Center((groups = tree.Nodes[0].Nodes[0]).Bounds)),
+					d => tree.SelectedNode == groups && XClick(tools = (ToolBar)Field(d, "toolBar1"), BarFixture.Center(tools.Buttons[0].Rectangle)),
+					d => groups.Nodes.Count == 3 && XClick((Control)Field(d, "btnOk"), new Point(10, 10)));
+				Assert.Equal(3, bar.Groups.Count);
+				Assert.True(designer.IsDisposed);
 			}
 		}
 
