@@ -144,6 +144,22 @@ namespace Janus.Windows.GridEX.Tests
 			}
 		}
 
+		// The verbs of the combos' designers on a design surface open the columns dialog and the drop-down designer,
+		// which are disposed once closed.
+		[Fact]
+		public void TheCombosDesignerVerbsOpenTheirDialogs()
+		{
+			ShowWithNoticesClosed(delegate { return new EditControls.MultiColumnCombo(); }, delegate { return new EditControls.CheckedComboBox(); });
+			using (DesignSurface surface = new DesignSurface(typeof(Form)))
+			{
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				foreach (Type combo in new Type[] { typeof(EditControls.MultiColumnCombo), typeof(EditControls.CheckedComboBox) })
+					foreach (DesignerVerb verb in ((ComponentDesigner)host.GetDesigner(host.CreateComponent(combo))).Verbs)
+						Assert.True(CloseOnceShown(dialog => dialog.Modal && dialog.GetType().Name != "JNSDM", verb.Invoke).IsDisposed);
+				host.RootComponent.Dispose();
+			}
+		}
+
 			[Fact]
 		public void TheValueListDesignerListsTheItemsOfAColumnsValueList()
 		{

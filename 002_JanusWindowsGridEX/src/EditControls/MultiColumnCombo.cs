@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX.EditControls
     /// </summary>
 	[ToolboxItem(true), DefaultProperty("DataSource"), 
 	Designer(typeof(Design.MultiColumnComboDesigner)), LicenseProvider(typeof(GridEXLicenseProvider))]
-	public class MultiColumnCombo : ComboBase, IDropListOwner
+	public class MultiColumnCombo : ComboBase, IDropListOwner, ISupportInitialize
 	{
 		private GridEXDropDown dropDownList;
 		private bool autoComplete = true;
@@ -29,6 +29,10 @@ namespace Janus.Windows.GridEX.EditControls
 			Init();
 		}
 		
+		// Designer code initializes the combo as it does its drop-down grid.
+		void ISupportInitialize.BeginInit() { ((ISupportInitialize)dropDownList).BeginInit(); }
+		void ISupportInitialize.EndInit() { ((ISupportInitialize)dropDownList).EndInit(); }
+
 		private void Init()
 		{
 			dropDownList = new GridEXDropDown();

@@ -709,6 +709,7 @@ namespace Janus.Windows.GridEX.Design
                     ckComboColumns.ValueItemDataMember = cbValueItemDataMember.Text;
                 }
 			}
+			Dispose();
 			return result;
 		}
 

@@ -52,6 +52,7 @@ namespace Janus.Windows.GridEX.Design
 		{
 			this.panel.SelectedObject = dropDown.Columns;
 			this.ShowDialog();
+			this.Dispose();
 		}
 
 		/// <summary>

@@ -9,7 +9,9 @@ namespace Janus.Windows.GridEX.Design
     {
         public EditBaseDesigner()
         {
-            this.AutoResizeHandles = true;
+            // Mono's ControlDesigner throws NotImplementedException for AutoResizeHandles; its handles stay as they are.
+            if (System.Type.GetType("Mono.Runtime") == null)
+                this.AutoResizeHandles = true;
         }
 
         public override IList SnapLines
