@@ -29,10 +29,6 @@ namespace Janus.Windows.GridEX.EditControls
 			Init();
 		}
 		
-		// Designer code initializes the combo as it does its drop-down grid.
-		void ISupportInitialize.BeginInit() { ((ISupportInitialize)dropDownList).BeginInit(); }
-		void ISupportInitialize.EndInit() { ((ISupportInitialize)dropDownList).EndInit(); }
-
 		private void Init()
 		{
 			dropDownList = new GridEXDropDown();
@@ -585,6 +581,16 @@ namespace Janus.Windows.GridEX.EditControls
 		void IDropListOwner.OnComputeRows()
 		{
 			UpdateText();
+		}
+
+		void ISupportInitialize.BeginInit()
+		{
+			((ISupportInitialize)dropDownList).BeginInit();
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			((ISupportInitialize)dropDownList).EndInit();
 		}
 
 		/// <summary>
