@@ -144,22 +144,6 @@ namespace Janus.Windows.GridEX.Tests
 			}
 		}
 
-		// The verbs of the combos' designers on a design surface open the columns dialog and the drop-down designer,
-		// which are disposed once closed.
-		[Fact]
-		public void TheCombosDesignerVerbsOpenTheirDialogs()
-		{
-			ShowWithNoticesClosed(delegate { return new EditControls.MultiColumnCombo(); }, delegate { return new EditControls.CheckedComboBox(); });
-			using (DesignSurface surface = new DesignSurface(typeof(Form)))
-			{
-				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-				foreach (Type combo in new Type[] { typeof(EditControls.MultiColumnCombo), typeof(EditControls.CheckedComboBox) })
-					foreach (DesignerVerb verb in ((ComponentDesigner)host.GetDesigner(host.CreateComponent(combo))).Verbs)
-						Assert.True(CloseOnceShown(dialog => dialog.Modal && dialog.GetType().Name != "JNSDM", verb.Invoke).IsDisposed);
-				host.RootComponent.Dispose();
-			}
-		}
-
 			[Fact]
 		public void TheValueListDesignerListsTheItemsOfAColumnsValueList()
 		{
@@ -189,6 +173,22 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Equal(1, grid.RootTable.Columns["Text"].Position);
 			Assert.Equal("Two", grid.GetRow(1).Cells["Text"].Text);
 			designer.Close();
+		}
+
+		// The verbs of the combos' designers on a design surface open the columns dialog and the drop-down designer,
+		// which are disposed once closed.
+		[Fact]
+		public void TheCombosDesignerVerbsOpenTheirDialogs()
+		{
+			ShowWithNoticesClosed(delegate { return new EditControls.MultiColumnCombo(); }, delegate { return new EditControls.CheckedComboBox(); });
+			using (DesignSurface surface = new DesignSurface(typeof(Form)))
+			{
+				IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+				foreach (Type combo in new Type[] { typeof(EditControls.MultiColumnCombo), typeof(EditControls.CheckedComboBox) })
+					foreach (DesignerVerb verb in ((ComponentDesigner)host.GetDesigner(host.CreateComponent(combo))).Verbs)
+						Assert.True(CloseOnceShown(dialog => dialog.Modal && dialog.GetType().Name != "JNSDM", verb.Invoke).IsDisposed);
+				host.RootComponent.Dispose();
+			}
 		}
 	}
 }
