@@ -109,6 +109,20 @@ namespace Janus.Windows.Schedule.Tests
 
 		// Takes the messages until the condition holds, for at most ten seconds (a loaded machine handles
 		// input late).
+		// A daily pattern from Day, at an hour, with a number of occurrences.
+		private static RecurrencePattern Daily(int occurrences, int hour, TimeSpan duration)
+		{
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Daily;
+			pattern.Occurrences = occurrences;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(hour);
+			pattern.Duration = duration;
+			pattern.EndEdit();
+			return pattern;
+		}
+
 		private static void Until(Func<bool> condition)
 		{
 			DateTime end = DateTime.Now.AddSeconds(10);
@@ -516,14 +530,7 @@ namespace Janus.Windows.Schedule.Tests
 			Schedule schedule = CreateShown();
 			schedule.Date = Day.AddDays(1);
 			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
-			RecurrencePattern pattern = new RecurrencePattern();
-			pattern.BeginEdit();
-			pattern.RecurrenceType = RecurrenceType.Daily;
-			pattern.Occurrences = 3;
-			pattern.PatternStartDate = Day;
-			pattern.StartTime = TimeSpan.FromHours(9);
-			pattern.Duration = TimeSpan.FromHours(1);
-			pattern.EndEdit();
+			RecurrencePattern pattern = Daily(3, 9, TimeSpan.FromHours(1));
 			master.RecurrencePattern = pattern;
 			schedule.Appointments.Add(master);
 			schedule.Refresh();
@@ -737,14 +744,7 @@ namespace Janus.Windows.Schedule.Tests
 				s.ClockStyle = ClockStyle.None;
 			});
 			ScheduleAppointment daily = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(9.5), "Stand-up");
-			RecurrencePattern pattern = new RecurrencePattern();
-			pattern.BeginEdit();
-			pattern.RecurrenceType = RecurrenceType.Daily;
-			pattern.Occurrences = 2;
-			pattern.PatternStartDate = Day;
-			pattern.StartTime = TimeSpan.FromHours(9);
-			pattern.Duration = TimeSpan.FromMinutes(30);
-			pattern.EndEdit();
+			RecurrencePattern pattern = Daily(2, 9, TimeSpan.FromMinutes(30));
 			daily.RecurrencePattern = pattern;
 			schedule.Appointments.Add(daily);
 			// To the month view and back, as from the property grid: the day view lays out a new occurrence once.
@@ -763,14 +763,7 @@ namespace Janus.Windows.Schedule.Tests
 			Form first = form;
 			source.Appointments.Add(new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Team meeting"));
 			ScheduleAppointment daily = new ScheduleAppointment(Day.AddHours(8), Day.AddHours(8.5), "Stand-up");
-			RecurrencePattern pattern = new RecurrencePattern();
-			pattern.BeginEdit();
-			pattern.RecurrenceType = RecurrenceType.Daily;
-			pattern.Occurrences = 2;
-			pattern.PatternStartDate = Day;
-			pattern.StartTime = TimeSpan.FromHours(8);
-			pattern.Duration = TimeSpan.FromMinutes(30);
-			pattern.EndEdit();
+			RecurrencePattern pattern = Daily(2, 8, TimeSpan.FromMinutes(30));
 			daily.RecurrencePattern = pattern;
 			daily.Reminder.Enabled = true;
 			source.Appointments.Add(daily);
@@ -795,14 +788,7 @@ namespace Janus.Windows.Schedule.Tests
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
-			RecurrencePattern pattern = new RecurrencePattern();
-			pattern.BeginEdit();
-			pattern.RecurrenceType = RecurrenceType.Daily;
-			pattern.Occurrences = 3;
-			pattern.PatternStartDate = Day;
-			pattern.StartTime = TimeSpan.FromHours(9);
-			pattern.Duration = TimeSpan.FromHours(1);
-			pattern.EndEdit();
+			RecurrencePattern pattern = Daily(3, 9, TimeSpan.FromHours(1));
 			master.RecurrencePattern = pattern;
 			schedule.Appointments.Add(master);
 			schedule.View = ScheduleView.WeekView;
@@ -823,14 +809,7 @@ namespace Janus.Windows.Schedule.Tests
 		[Fact]
 		public void ABoundRowsRecurrenceInfoShowsItsOccurrences()
 		{
-			RecurrencePattern pattern = new RecurrencePattern();
-			pattern.BeginEdit();
-			pattern.RecurrenceType = RecurrenceType.Daily;
-			pattern.Occurrences = 3;
-			pattern.PatternStartDate = Day;
-			pattern.StartTime = TimeSpan.FromHours(9);
-			pattern.Duration = TimeSpan.FromHours(1);
-			pattern.EndEdit();
+			RecurrencePattern pattern = Daily(3, 9, TimeSpan.FromHours(1));
 			Schedule schedule = CreateShown();
 			System.Data.DataTable table = new System.Data.DataTable();
 			table.Columns.Add("Start", typeof(DateTime));
@@ -854,14 +833,7 @@ namespace Janus.Windows.Schedule.Tests
 		{
 			Schedule schedule = CreateShown();
 			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Daily");
-			RecurrencePattern pattern = new RecurrencePattern();
-			pattern.BeginEdit();
-			pattern.RecurrenceType = RecurrenceType.Daily;
-			pattern.Occurrences = 3;
-			pattern.PatternStartDate = Day;
-			pattern.StartTime = TimeSpan.FromHours(9);
-			pattern.Duration = TimeSpan.FromHours(1);
-			pattern.EndEdit();
+			RecurrencePattern pattern = Daily(3, 9, TimeSpan.FromHours(1));
 			master.RecurrencePattern = pattern;
 			schedule.Appointments.Add(master);
 			List<ScheduleAppointment> asked = new List<ScheduleAppointment>();

@@ -293,29 +293,9 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(face[0].R > face[0].B && face[1].B > face[1].R);
 		}
 
-		// Job 11: the bars follow a change of the colour scheme the command manager names: its Office colour (Black
-		// gives the menu bar white text), then its style (Standard).
-		[Fact]
-		public void TheBarsArePaintedAgainWhenTheirColourSchemeChanges()
-		{
-			VisualStyleManager styles = new VisualStyleManager(new Container());
-			JanusColorScheme scheme = new JanusColorScheme("Office") { VisualStyle = Janus.Windows.Common.VisualStyle.Office2007 };
-			styles.ColorSchemes.Add(scheme);
-			form.Manager.VisualStyleManager = styles;
-			form.Manager.ColorScheme = "Office";
-			Pump();
-			string blue = OnScreen(form.TopRebar);
-			scheme.OfficeColorScheme = OfficeColorScheme.Black;
-			Pump();
-			string black = OnScreen(form.TopRebar);
-			scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
-			Pump();
-			Assert.NotEqual(blue, black);
-			Assert.NotEqual(black, OnScreen(form.TopRebar));
-		}
-
-		// Job 11: under Office 2007 the rebar takes the band colour of the Office scheme (light blue under Blue, dark
-		// grey under Black, where the menu text turns white) and the toolbar a light strip behind its dark text.
+		// Job 11: the bars follow a change of the colour scheme the command manager names. Under Office 2007 the rebar
+		// takes the band colour of the Office scheme (light blue under Blue, dark grey under Black, where the menu text
+		// turns white) and the toolbar a light strip behind its dark text; then the scheme's style (Standard).
 		[Fact]
 		public void TheOffice2007SchemesGiveTheRebarAndTheToolbarTheirColours()
 		{
@@ -341,6 +321,10 @@ namespace Janus.Windows.UI.Tests
 						contrast = Math.Max(contrast, Math.Abs(Color.FromArgb(menu[y * form.MenuBar.Width + x]).GetBrightness() - band.GetBrightness()));
 				Assert.True(contrast > 0.5f, office + ": " + contrast);
 			}
+			string black = OnScreen(form.TopRebar);
+			scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
+			Pump();
+			Assert.NotEqual(black, OnScreen(form.TopRebar));
 		}
 
 		// Job 8: the customise dialog opened from the command manager hides a bar whose check box is cleared on
