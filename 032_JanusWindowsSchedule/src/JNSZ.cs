@@ -101,23 +101,27 @@ namespace Janus.Windows.Schedule
 			base.OnMouseUp(e);
 
 			if(!ShowingDescription)
+				a(schedule, day, this.mode, ClientRectangle.Contains(e.X, e.Y));
+		}
+
+		// What a click on a mark of hidden appointments does (also on a week or month cell's Office 2007 arrow).
+		internal static void a(Schedule schedule, DateTime day, HiddenAppointmentMode mode, bool inside)
+		{
+			if (mode == HiddenAppointmentMode.Day)
 			{
-				if (this.mode == HiddenAppointmentMode.Day)
+				if (inside)
 				{
-					if (ClientRectangle.Contains(e.X, e.Y))
-					{
-						// View is set before Date so that the date is applied to the day view.
-						schedule.View = ScheduleView.DayView;
-						schedule.Date = day;
+					// View is set before Date so that the date is applied to the day view.
+					schedule.View = ScheduleView.DayView;
+					schedule.Date = day;
 
-                        schedule.showingAppointment = true;
+					schedule.showingAppointment = true;
 
-					}
 				}
-				else
-				{
-					schedule.EnsureVisible(day, null);
-				}
+			}
+			else
+			{
+				schedule.EnsureVisible(day, null);
 			}
 		}
 

@@ -185,16 +185,7 @@ namespace Janus.Windows.Schedule
 				{
 					if (cell.DatesHeaderScrollDown != null && cell.DatesHeaderScrollDown.storeBounds.Contains(e.Location))
 					{
-						if (this.hiddenAppointmentMode == HiddenAppointmentMode.Day)
-						{
-							this.View = ScheduleView.DayView;
-							this.Date = cell.Date;
-							this.showingAppointment = true;
-						}
-						else
-						{
-							this.EnsureVisible(cell.Date, null);
-						}
+						JNSZ.a(this, cell.Date, this.hiddenAppointmentMode, true);
 						return;
 					}
 				}
