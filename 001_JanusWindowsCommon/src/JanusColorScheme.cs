@@ -565,6 +565,11 @@ namespace Janus.Windows.Common
 			return highlightTextColor != SystemColors.HighlightText;  
 		}
 
+		private bool ShouldSerializeHighlightTextColor()
+		{
+			return ShouldSerializeHighlighTextColor();
+		}
+
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetHighlightTextColor() 
 		{ 
