@@ -131,7 +131,7 @@ namespace Janus.Windows.Common
 				// empty, the first scheme is returned, or null when the collection is empty.
 				if (colorSchemeName == null)
 				{
-					colorSchemeName = vsmOwner.DefaultColorScheme;
+					colorSchemeName = vsmOwner != null ? vsmOwner.DefaultColorScheme : null;
 					if (colorSchemeName == null || colorSchemeName.Length == 0)
 					{
 						if (this.Count > 0) 
