@@ -211,7 +211,7 @@ namespace Janus.Windows.Common
         /// <summary>
         /// Amount of time in milliseconds in which the tooltip is automatically hidden
         /// </summary>
-        [DefaultValue(5000)]
+        [DefaultValue(2000)]
         public int AutoPopDelay
         {
             get { return autoPopDelay; }
@@ -895,6 +895,8 @@ namespace Janus.Windows.Common
             // differ.
             if (owner == toolTipAreaOwner && toolTipArea == this.toolTipArea)
                 return;
+
+            this.ClearToolTipArea();
 
             this.toolTipArea = toolTipArea;
             this.toolTipAreaOwner = owner;
