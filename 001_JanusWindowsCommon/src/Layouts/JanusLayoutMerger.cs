@@ -432,7 +432,7 @@ namespace Janus.Windows.Common.Layouts
 
         private bool MatchNodes(XmlNode n1, XmlNode n2)
         {
-            bool matches = string.Compare(n1.OuterXml, n2.OuterXml, true, System.Globalization.CultureInfo.InvariantCulture) == 0;
+            bool matches = string.Equals(n1.OuterXml, n2.OuterXml, StringComparison.Ordinal);
             return matches;
         }
 
@@ -702,6 +702,7 @@ namespace Janus.Windows.Common.Layouts
                                 else
                                 {
                                     newNode = CreateNodeCopy(mergedNode.OwnerDocument, node, keyPrefix + keyIndex);
+                                    keyIndex++;
                                 }
                                 mergedNode.AppendChild(newNode);
                             }
