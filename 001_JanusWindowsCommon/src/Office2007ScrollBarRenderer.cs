@@ -221,6 +221,8 @@ namespace Janus.Windows.Common
             g.DrawLine(p1, x, n, x + 7, n);
             g.DrawLine(p2, x, n + 1, x + 7, n + 1);
           }
+          p1.Dispose();
+          p2.Dispose();
         }
       }
       else
@@ -237,6 +239,8 @@ namespace Janus.Windows.Common
             g.DrawLine(p1, n, y, n, y + 7);
             g.DrawLine(p2, n + 1, y, n + 1, y + 7);
           }
+          p1.Dispose();
+          p2.Dispose();
         }
       }
     }
