@@ -558,6 +558,7 @@ namespace Janus.Windows.Common
 
             Brush backBrush = new SolidBrush(this.PressedLightColor);
             g.FillRectangle(backBrush, rectangle);
+            backBrush.Dispose();
         }
 
         protected override void DrawEditButtonHot(Graphics g, Rectangle r)
@@ -572,6 +573,7 @@ namespace Janus.Windows.Common
 
             Brush backBrush = new SolidBrush(this.HotLightColor);
             g.FillRectangle(backBrush, rectangle);
+            backBrush.Dispose();
 
             this.DrawLightSpotGlow(g, rectangle, this.HotLightSpotColor);
         }
@@ -593,6 +595,8 @@ namespace Janus.Windows.Common
             pb.SurroundColors = new Color[] { Color.FromArgb(10, Color.White) };
             pb.CenterPoint = new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
             gr.FillRectangle(pb, bounds);
+            p.Dispose();
+            pb.Dispose();
             r = new Rectangle(bounds.X - bounds.Width / 3, bounds.Top + bounds.Height - 9, bounds.Width + bounds.Width / 3 * 2, 18);
             if (r.Width <= 0 || r.Height <= 0) return;
             p = new GraphicsPath();
@@ -616,8 +620,10 @@ namespace Janus.Windows.Common
             pb.SurroundColors = new Color[] { Color.Transparent };
             pb.CenterPoint = new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
             gr.FillPath(pb, p);
+            p.Dispose();
             pb.Dispose();
             gr.Clip = oldClip;
+            oldClip.Dispose();
             newClip.Dispose();
             gr.SmoothingMode = oldMode;
         }
