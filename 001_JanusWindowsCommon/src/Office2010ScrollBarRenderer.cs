@@ -45,7 +45,7 @@ namespace Janus.Windows.Common
             get { return rendererOverrideType; }
             set
             {
-                if (rendererOverrideType != null && rendererOverrideType.IsAssignableFrom(typeof(Office2010ScrollBarRenderer)))
+                if (value != null && !typeof(Office2010ScrollBarRenderer).IsAssignableFrom(value))
                 {
                     throw new ArgumentOutOfRangeException(global::a.iq("ᒻᓎᓗᓍᓎᓛᓎᓛᒸᓟᓎᓛᓛᓒᓍᓎᒽᓢᓙᓎᒉᓖᓞᓜᓝᒉᓋᓎᒉᓊᓜᓜᓒᓐᓗᓊᓋᓕᓎᒉᓏᓛᓘᓖᒉᒐᒸᓏᓏᓒᓌᓎᒛᒙᒚᒙᒼᓌᓛᓘᓕᓕᒫᓊᓛᒻᓎᓗᓍᓎᓛᓎᓛᒐᒉᒽᓢᓙᓎ"));
                 }
@@ -516,6 +516,8 @@ namespace Janus.Windows.Common
                         g.DrawLine(pen, cx, y, cx + 7, y);
                         g.DrawLine(pen2, cx + 2, y + 1, cx + 7, y + 1);
                     }
+                    pen.Dispose();
+                    pen2.Dispose();
                 }
                 return;
             }
@@ -532,8 +534,10 @@ namespace Janus.Windows.Common
                 {
                     int cx1 = x + j*2;
                     g.DrawLine(pen, cx1, y, cx1, y + 7);
-                    g.DrawLine(pen2, cx1 + 2, y - 1, cx1 + 1, y + 6);
+                    g.DrawLine(pen2, cx1 + 1, y + 2, cx1 + 1, y + 7);
                 }
+                pen.Dispose();
+                pen2.Dispose();
             }
         }
 
@@ -652,6 +656,7 @@ namespace Janus.Windows.Common
             g.FillRectangle(bgs, new Rectangle(r.Right - 1, r.Y, 2, 2));
             g.FillRectangle(bgs, new Rectangle(r.Right - 1, r.Bottom - 1, 2, 2));
             g.FillRectangle(bgs, new Rectangle(r.X, r.Bottom - 1, 2, 2));
+            bgs.Dispose();
             g.SmoothingMode = smoothingMode;
         }
 
@@ -709,6 +714,7 @@ namespace Janus.Windows.Common
             g.FillRectangle(bgs, new Rectangle(r.Right - 1, r.Y, 2, 2));
             g.FillRectangle(bgs, new Rectangle(r.Right - 1, r.Bottom - 1, 2, 2));
             g.FillRectangle(bgs, new Rectangle(r.X, r.Bottom - 1, 2, 2));
+            bgs.Dispose();
             g.SmoothingMode = smoothingMode;
         }
 
@@ -753,6 +759,7 @@ namespace Janus.Windows.Common
             g.FillRectangle(bgs, new Rectangle(r.Right - 1, r.Y, 2, 2));
             g.FillRectangle(bgs, new Rectangle(r.Right - 1, r.Bottom - 1, 2, 2));
             g.FillRectangle(bgs, new Rectangle(r.X, r.Bottom - 1, 2, 2));
+            bgs.Dispose();
             g.SmoothingMode = smoothingMode;
         }
     }
