@@ -52,7 +52,7 @@ namespace Janus.Windows.Common
         public string Text
         {
             get { return this.text; }
-            set { this.text = value; }
+            set { this.text = value == null ? "" : value; }
         }
 
         public IImageListProvider ImageListProvider
@@ -82,7 +82,7 @@ namespace Janus.Windows.Common
         public string HeaderText
         {
             get { return this.headerText; }
-            set { this.headerText = value; }
+            set { this.headerText = value == null ? "" : value; }
         }
         /// <summary>
         /// Gets or sets the text displayed as the footer in a tool tip.
@@ -91,7 +91,7 @@ namespace Janus.Windows.Common
         public string FooterText
         {
             get { return this.footerText; }
-            set { this.footerText = value; }
+            set { this.footerText = value == null ? "" : value; }
         }
 
         private bool IsImageEmpty()
