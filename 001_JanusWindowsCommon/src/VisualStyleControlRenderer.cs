@@ -705,6 +705,7 @@ namespace Janus.Windows.Common
 			Pen borderPen = new Pen(borderGradient);
 			DrawButtonBorderPath(g, r, borderPen, roundLeftSide, roundRightSide);
 			borderPen.Dispose();
+			borderGradient.Dispose();
 		}
 
 		public virtual void DrawBorderPressed(Graphics g, Rectangle r)
@@ -957,6 +958,7 @@ namespace Janus.Windows.Common
 
 				innerGradient = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), CheckBoxPressedInnerColor1, CheckBoxPressedInnerColor2, LinearGradientMode.ForwardDiagonal);
 				outlineColor = CheckBoxPressedBorder;
+				innerGradient.Dispose();
 
 				if (checkState == CheckState.Indeterminate)
 				{
@@ -1150,6 +1152,7 @@ namespace Janus.Windows.Common
 
 			g.FillPath(bkgBrush, path1);
 			bkgBrush.Dispose();
+			path1.Dispose();
 
 			// Merge the strange circle gradient and the main background
 			rect2.Inflate(-1, -1);
@@ -1178,6 +1181,7 @@ namespace Janus.Windows.Common
 
 			g.FillPath(linearBrush, path2);
 			linearBrush.Dispose();
+			path2.Dispose();
 
 			// Draw the very bottom part of the background (when the control interface is very big)
 			if (r.Height > rect.Height)
