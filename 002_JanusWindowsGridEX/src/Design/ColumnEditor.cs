@@ -108,6 +108,9 @@ namespace Janus.Windows.GridEX.Design
 					{
 						value = ((GridEXValueListItem) list.SelectedItem).Value;
 					}
+
+					list.MouseUp -= new MouseEventHandler(this.OnListMouseUp);
+					list.Dispose();
 				}
 			}
 

@@ -104,6 +104,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				value = ((Item)list.SelectedItem).Column;
 			}
+			list.Dispose();
 			return value;
 		}
 
