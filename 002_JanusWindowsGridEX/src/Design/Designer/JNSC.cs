@@ -711,12 +711,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void EditValueList()
 		{
 			GridEXColumn column = (GridEXColumn)((GridEXValueListItem)listBox.SelectedItem).Value;
-			ValueListDesigner editor = new ValueListDesigner();
-			editor.SetObjects(
-				column.ValueList,
-				column.Type,
-				column.GridEX.HasNames());
-			editor.ShowDialog();
+			using (ValueListDesigner editor = new ValueListDesigner())
+			{
+				editor.SetObjects(
+					column.ValueList,
+					column.Type,
+					column.GridEX.HasNames());
+				editor.ShowDialog();
+			}
 		}
 
 		private void RemoveAll()
@@ -914,6 +916,10 @@ namespace Janus.Windows.GridEX.Design.Designer
 				CommitDropDowns();
 				OnRefreshTree(EventArgs.Empty);
 				OnSelectedObjectChanged(EventArgs.Empty);
+			}
+			else
+			{
+				list.Remove( item );
 			}
 		}
 

@@ -1118,6 +1118,10 @@ namespace Janus.Windows.GridEX.Design.Designer
 					OnRefreshTree(EventArgs.Empty);
 					OnSelectedObjectChanged(EventArgs.Empty);
 				}
+				else
+				{
+					((IList)this.collection).Remove(element);
+				}
 			}
 			catch (Exception ex)
 			{
