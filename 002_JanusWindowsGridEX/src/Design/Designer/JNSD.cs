@@ -164,12 +164,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 			base.OnClosing(e);
 			try
 			{
-				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software\\Janus\\GridEX\\Editor");
+				using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software\\Janus\\GridEX\\Editor"))
+				{
 				registryKey.SetValue("Width", (object)((Control)this).Width);
 				registryKey.SetValue("Height", (object)((Control)this).Height);
 				registryKey.SetValue("Top", (object)((Control)this).Top);
 				registryKey.SetValue("Left", (object)((Control)this).Left);
 				registryKey.SetValue("WindowState", (object)(int)((Form)this).WindowState);
+				}
 			}
 			catch
 			{
@@ -181,7 +183,8 @@ namespace Janus.Windows.GridEX.Design.Designer
 			base.OnLoad(e);
 			try
 			{
-				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software\\Janus\\GridEX\\Editor");
+				using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey("Software\\Janus\\GridEX\\Editor"))
+				{
 				Rectangle bounds = Rectangle.Empty;
 				bounds.Width = (int)registryKey.GetValue("Width", (object)((Control)this).Width);
 				bounds.Height = (int)registryKey.GetValue("Height", (object)((Control)this).Height);
@@ -189,6 +192,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 				bounds.X = (int)registryKey.GetValue("Left", (object)((Control)this).Left);
 				((Control)this).Bounds = bounds;
 				((Form)this).WindowState = (FormWindowState)registryKey.GetValue("WindowState", (object)FormWindowState.Normal);
+				}
 			}
 			catch
 			{
