@@ -309,7 +309,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			catch (Exception ex)
 			{
 				MessageBox.Show(ex.ToString());
-				return null;
+				return new TreeNode(ex.Message, 3, 3);
 			}
 		}
 		
