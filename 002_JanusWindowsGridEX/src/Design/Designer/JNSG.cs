@@ -281,12 +281,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 
             try
             {
-                RegistryKey r = Registry.CurrentUser.CreateSubKey("Software\\Janus\\Janus Windows GridEX Designer");
-                r.SetValue("Width", Width);
-                r.SetValue("Height", Height);
-                r.SetValue("Top", Top);
-                r.SetValue("Left", Left);
-                r.SetValue("WindowState", (int)WindowState);
+                using (RegistryKey r = Registry.CurrentUser.CreateSubKey("Software\\Janus\\Janus Windows GridEX Designer"))
+                {
+                    r.SetValue("Width", Width);
+                    r.SetValue("Height", Height);
+                    r.SetValue("Top", Top);
+                    r.SetValue("Left", Left);
+                    r.SetValue("WindowState", (int)WindowState);
+                }
             }
             catch
             {
@@ -299,14 +301,16 @@ namespace Janus.Windows.GridEX.Design.Designer
 
             try
             {
-                RegistryKey r = Registry.CurrentUser.CreateSubKey("Software\\Janus\\Janus Windows GridEX Designer");
-                Rectangle q = Rectangle.Empty;
-                q.Width = (int)r.GetValue("Width", Width);
-                q.Height = (int)r.GetValue("Height", Height);
-                q.Y = (int)r.GetValue("Top", Top);
-                q.X = (int)r.GetValue("Left", Left);
-                Bounds = q;
-                WindowState = (FormWindowState)r.GetValue("WindowState", FormWindowState.Normal);
+                using (RegistryKey r = Registry.CurrentUser.CreateSubKey("Software\\Janus\\Janus Windows GridEX Designer"))
+                {
+                    Rectangle q = Rectangle.Empty;
+                    q.Width = (int)r.GetValue("Width", Width);
+                    q.Height = (int)r.GetValue("Height", Height);
+                    q.Y = (int)r.GetValue("Top", Top);
+                    q.X = (int)r.GetValue("Left", Left);
+                    Bounds = q;
+                    WindowState = (FormWindowState)r.GetValue("WindowState", FormWindowState.Normal);
+                }
             }
             catch { }
         }
