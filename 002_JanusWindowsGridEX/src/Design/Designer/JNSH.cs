@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			this.CloneButton.Name = "CloneButton";
 			this.CloneButton.Size = new System.Drawing.Size(124, 24);
 			this.CloneButton.TabIndex = 24;
-			this.CloneButton.Text = "Add Child Format";
+			this.CloneButton.Text = "Clone Format";
 			this.CloneButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.CloneButton.Click += new System.EventHandler(this.clone);
 			// 
@@ -232,7 +232,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 			this.AddChildButton.Name = "AddChildButton";
 			this.AddChildButton.Size = new System.Drawing.Size(124, 24);
 			this.AddChildButton.TabIndex = 29;
-			this.AddChildButton.Text = "Clone Format";
+			this.AddChildButton.Text = "Add Child Format";
 			this.AddChildButton.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.AddChildButton.Click += new System.EventHandler(this.clone2);
 			// 
@@ -492,8 +492,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 				if ( this.openFileDialog1.ShowDialog(this) == DialogResult.OK) 
 				{
 					Stream s = this.openFileDialog1.OpenFile();
-					this.grid.LoadLayoutFile( s );
-					s.Close();
+					try
+					{
+						this.grid.LoadLayoutFile( s );
+					}
+					finally
+					{
+						s.Close();
+					}
 					this.LoadLayouts();
 					this.OnDataChanged(EventArgs.Empty);
 				}
@@ -503,8 +509,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 				if ( this.saveFileDialog1.ShowDialog ( this) == DialogResult.OK ) 
 				{
 					Stream s = saveFileDialog1.OpenFile();
-					this.grid.SaveLayoutFile(s);
-					s.Close();
+					try
+					{
+						this.grid.SaveLayoutFile(s);
+					}
+					finally
+					{
+						s.Close();
+					}
 					this.OnDataChanged(EventArgs.Empty);
 				}
 			}
