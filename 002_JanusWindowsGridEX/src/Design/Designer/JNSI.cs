@@ -260,7 +260,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 					OnDataChanged( EventArgs.Empty );
 					break;
 				case "New_empty_child":
-					( ( GridEXTable )selectedObject ).GridEX.RootTable = null;
+					( ( GridEXTable )selectedObject ).ChildTables.Add( new GridEXTable() );
 					OnDataChanged( EventArgs.Empty );
 					RequestRefreshTree();
 					break;
