@@ -84,6 +84,7 @@ namespace Janus.Windows.GridEX.Design
 
                     edSvc.DropDownControl(lb);
                     value = ((GridEXValueListItem)lb.SelectedItem).Value;
+                    lb.Dispose();
                 }
             }
 
@@ -166,6 +167,7 @@ namespace Janus.Windows.GridEX.Design
                 italicBrush.Dispose();
                 italicBrush = null;
                 italicTextFont.Dispose();
+                strformatItalicText.Dispose();
             }
 
         }
