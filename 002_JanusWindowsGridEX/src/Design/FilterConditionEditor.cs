@@ -44,7 +44,8 @@ namespace Janus.Windows.GridEX.Design
 					{
 						fcValue = (GridEXFilterCondition)fcValue.Clone();
 					}
-					EditExpressionDialog editExpressionDialog = new EditExpressionDialog();
+					using (EditExpressionDialog editExpressionDialog = new EditExpressionDialog())
+					{
 					editExpressionDialog.SetFilter(fcValue);
 					editExpressionDialog.SetColumnsSource((GridEXDesigner)context.Instance);
 					editExpressionDialog.Text = context.PropertyDescriptor.Name;
@@ -52,6 +53,7 @@ namespace Janus.Windows.GridEX.Design
 					if (editExpressionDialog.DialogResult == System.Windows.Forms.DialogResult.OK)
 					{
 						value = editExpressionDialog.GetFilter();
+					}
 					}
 				}
 				catch (System.Exception ex)

@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.Design
 					GridEXFilterCondition filterCondition = (GridEXFilterCondition)value;
 					if (filterCondition != null)
 						filterCondition = filterCondition.Clone();
-					JNSFE segmentForm = new JNSFE();
+					using JNSFE segmentForm = new JNSFE();
 					segmentForm.FilterCondition = filterCondition;
 					// the table whose columns the condition may read: a custom group row's is its collection's;
 					// totals, stored filters and format conditions give theirs as condition owners
