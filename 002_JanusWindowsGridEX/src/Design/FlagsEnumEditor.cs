@@ -109,6 +109,8 @@ namespace Janus.Windows.GridEX.Design
                         }
                         value = result;
                     }
+                    clb.ItemCheck -= new ItemCheckEventHandler(clb_ItemCheck);
+                    clb.Dispose();
                 }
             }
 

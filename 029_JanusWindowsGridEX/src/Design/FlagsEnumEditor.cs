@@ -65,6 +65,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				result |= Convert.ToInt64(member);
 			}
+			list.Dispose();
 			return Enum.ToObject(enumType, result);
 		}
 
