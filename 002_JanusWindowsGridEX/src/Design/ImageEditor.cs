@@ -23,7 +23,8 @@ namespace Janus.Windows.GridEX.Design
 		{
 			if (context != null && context.Instance != null && provider != null) 
 			{	
-				OpenFileDialog dlgOpenImage = new OpenFileDialog();
+				using (OpenFileDialog dlgOpenImage = new OpenFileDialog())
+				{
 
 				dlgOpenImage.Filter = "Icon (*.ico)|*.ico|Bitmap (*.bmp)|*.bmp|Metafile (*.wmf)|*.wmf|GIF (*.gif)|*.gif|JPEG (*.jpg, *.jpeg)|*.jpg;*.jpeg|TIFF (*.tif)|*.tif|PNG (*.png)|*.png|Icon (*.ico)|*.ico|Bitmap (*.bmp)|*.bmp|Metafile (*.wmf)|*.wmf|GIF (*.gif)|*.gif|JPEG (*.jpg, *.jpeg)|*.jpg;*.jpeg|TIFF (*.tif)|*.tif|PNG (*.png)|*.png|All images (*.ico, *.bmp, *.wmf, *.gif, *.jpeg, *.jpg, *.tiff, *.tif, *.png)|*.ico;*.bmp;*.wmf;*.gif;*.jpeg;*.jpg;*.tiff;*.tif;*.png|Icon (*.ico)|*.ico|Bitmap (*.bmp)|*.bmp|Metafile (*.wmf)|*.wmf|GIF (*.gif)|*.gif|JPEG (*.jpg, *.jpeg)|*.jpg;*.jpeg|TIFF (*.tif)|*.tif|PNG (*.png)|*.png";
 				DialogResult res = dlgOpenImage.ShowDialog();
@@ -42,6 +43,7 @@ namespace Janus.Windows.GridEX.Design
                             throw new ArgumentException();
                         }
                     }
+				}
 				}
 			}
 
