@@ -51,7 +51,7 @@ namespace Janus.Windows.GridEX.Design
             }
             if (selectedIndex == -1)
             {
-                lb.SelectedIndex = 0;
+                lb.SelectedIndex = (index == -1 && imageNone != null) ? 1 : 0;
             }
             else
             {
@@ -102,6 +102,9 @@ namespace Janus.Windows.GridEX.Design
 
                     this._editorService.DropDownControl(lb);
                     value = ((GridEXValueListItem)lb.SelectedItem).Value;
+                    lb.Dispose();
+                    if (imageNone != null)
+                        imageNone.Dispose();
                 }
             }
             return value;
@@ -193,6 +196,7 @@ namespace Janus.Windows.GridEX.Design
                     Image imgNone = _imageHeaderContextMenu;
                     if (imgNone != null)
                         e.Graphics.DrawImage(imgNone, e.Bounds, 0, 0, imgNone.Width, imgNone.Height, GraphicsUnit.Pixel);
+                    _imageHeaderContextMenu.Dispose();
                 }
             }
         }
@@ -232,6 +236,7 @@ namespace Janus.Windows.GridEX.Design
                 brush.Dispose();
                 brush = null;
                 font.Dispose();
+                format.Dispose();
             }
         }
 

@@ -143,6 +143,7 @@ namespace Janus.Windows.GridEX.Design
 			{
 				value = ((Item)list.SelectedItem).Value;
 			}
+			list.Dispose();
 			return value;
 		}
 
