@@ -126,7 +126,7 @@ namespace Janus.Windows.GridEX.Design
             this.clearColumnSetsButton.Size = new System.Drawing.Size(104, 24);
             this.clearColumnSetsButton.TabIndex = 1;
             this.clearColumnSetsButton.Text = "Add Column Set";
-            this.clearColumnSetsButton.Click += new System.EventHandler(this.ClearColumnSetsButton_Click);
+            this.clearColumnSetsButton.Click += new System.EventHandler(this.AddColumnSetButton_Click);
 
             // 
             // jsnbAddColumn
