@@ -1146,6 +1146,7 @@ namespace Janus.Windows.GridEX.Design
 					if (column.Bound && column.DataMember.Length > 0)
 					{
 						displayItems.Add(new GridEXValueListItem(column.DataMember, column.DataMember));
+						valueItems.Add(new GridEXValueListItem(column.DataMember, column.DataMember));
 					}
 				}
 			}
@@ -1187,7 +1188,7 @@ namespace Janus.Windows.GridEX.Design
 			this.comboValueMember.DataSource = valueItems;
 			if (ln.ValueMember == "")
 			{
-				this.comboValueMember.SelectedIndex = -1;
+				this.comboValueMember.SelectedIndex = 0;
 			}
 			else
 			{
