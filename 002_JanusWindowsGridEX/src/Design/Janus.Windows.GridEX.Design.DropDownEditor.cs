@@ -59,6 +59,7 @@ namespace Janus.Windows.GridEX.Design
 					this.FillList((GridEXColumn)context.Instance, listBox);
 					this.editorService.DropDownControl(listBox);
 					value = ((GridEXValueListItem)listBox.SelectedItem).Value;
+					listBox.Dispose();
 				}
 			}
 			return value;
