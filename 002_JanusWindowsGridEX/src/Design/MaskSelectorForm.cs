@@ -321,7 +321,7 @@ namespace Janus.Windows.GridEX.Design
             this.button15.Text = "#";
             this.toolTip1.SetToolTip(this.button15, "جای کارکتر فاصله یا بدون هر عملگری در هنگام وارد کردن داده ها و برای عدد ها به م" +
     "عنی جای کاراکتر عدد می باشد");
-            this.button15.Click += new System.EventHandler(this.button15_Click);
+            this.button15.Click += new System.EventHandler(this.button16_Click);
             this.button15.Enter += new System.EventHandler(this.button16_Enter);
             // 
             // button14
@@ -790,6 +790,7 @@ namespace Janus.Windows.GridEX.Design
             {
                 if (allowNumericMasks && Janus.Windows.GridEX.Internal.JNSBA.a(value))
                 {
+                    mask = value;
                     IsNumeric = true;
                 }
                 else
