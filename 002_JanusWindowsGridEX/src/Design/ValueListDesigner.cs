@@ -75,7 +75,7 @@ namespace Janus.Windows.GridEX.Design
                         gridEX1.ExternalImageList = imageList;
                         column.ValueList.Add(new GridEXValueListItem(-1, "None", -1));
                         for (int i = 0; i < imageList.Images.Count; i++)
-                            column.ValueList.Add(new GridEXValueListItem(i, "ImageIndex" + i + "]", i));
+                            column.ValueList.Add(new GridEXValueListItem(i, "ImageIndex[" + i + "]", i));
                         
                         column.ColumnType = ColumnType.ImageAndText;
                         column.EditType = EditType.DropDownList;
@@ -142,7 +142,7 @@ namespace Janus.Windows.GridEX.Design
             // openFileDialog1
             // 
             this.openFileDialog1.AddExtension = false;
-            this.openFileDialog1.Filter = "Images (*.bmp, *.jpg, *.gif, *.ico, *.png)|*.bmp;*.jpg;** *.ico;*.gif;*.png|All f" +
+            this.openFileDialog1.Filter = "Images (*.bmp, *.jpg, *.gif, *.ico, *.png)|*.bmp;*.jpg;*.gif;*.ico;*.png|All f" +
                 "iles (*.*)|*.*";
             this.openFileDialog1.Title = "Select picture";
             // 
@@ -239,6 +239,8 @@ namespace Janus.Windows.GridEX.Design
 
 		private void button1_Click(object sender, System.EventArgs e)
 		{
+			if (_valueList != null)
+				_valueList.ReplaceValues = cbReplaceValues.Checked;
 			Close();
 		}
 
