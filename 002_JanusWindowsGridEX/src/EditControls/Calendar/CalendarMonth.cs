@@ -135,7 +135,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				return false;
 			}
-			if (JNSBA.a(o, this.range.Start) > 0 && JNSBA.a(o, this.range.End) < 0)
+			if (JNSBA.a(o, this.range.Start) >= 0 && JNSBA.a(o, this.range.End) <= 0)
 			{
 				return true;
 			}
@@ -175,11 +175,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			CalendarDay firstDay = this.days[0, 0];
 			CalendarDay lastDay = this.days[5, 6];
-			if (y < firstDay.Bounds.Top || y > lastDay.Bounds.Bottom)
+			if (y < firstDay.Bounds.Top || y >= lastDay.Bounds.Bottom)
 			{
 				return null;
 			}
-			if (x < firstDay.Bounds.Left || x > lastDay.Bounds.Right)
+			if (x < firstDay.Bounds.Left || x >= lastDay.Bounds.Right)
 			{
 				return null;
 			}
