@@ -549,21 +549,27 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		graphics.FillRectangle(rx.f(), rectangle);
 		if (monthColumns > 0 && monthRows > 0)
 		{
-			JNSZ month = months[0, 0];
-			DrawMonthHeader(graphics, month);
-			DrawDays(graphics, month);
-			int num = month.a(5, 0).a().Bottom + 2;
-			int left = month.a(5, 0).a().X;
-			int right = month.a(5, 6).a().Right;
-			if (visualSettings.ajv)
+			for (int row = 0; row < monthRows; row++)
 			{
-				Pen pen = new Pen(visualSettings.a().a(GridColors.Gridline));
-				graphics.DrawLine(pen, left, num, right, num);
-				pen.Dispose();
-			}
-			else
-			{
-				graphics.DrawLine(rx.g(), left, num, right, num);
+				for (int column = 0; column < monthColumns; column++)
+				{
+					JNSZ month = months[row, column];
+					DrawMonthHeader(graphics, month);
+					DrawDays(graphics, month);
+					int num = month.a(5, 0).a().Bottom + 2;
+					int left = month.a(5, 0).a().X;
+					int right = month.a(5, 6).a().Right;
+					if (visualSettings.ajv)
+					{
+						Pen pen = new Pen(visualSettings.a().a(GridColors.Gridline));
+						graphics.DrawLine(pen, left, num, right, num);
+						pen.Dispose();
+					}
+					else
+					{
+						graphics.DrawLine(rx.g(), left, num, right, num);
+					}
+				}
 			}
 		}
 		if (visualSettings.aju == VisualStyle.Office2003)
@@ -855,6 +861,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		Rectangle clientRectangle = ClientRectangle;
 		Region region = new Region(clientRectangle);
 		Invalidate(region);
+		region.Dispose();
 	}
 
 	/// <summary>
@@ -930,7 +937,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				sizeF = graphics.MeasureString(dayNames[i], Font);
 				if ((int)sizeF.Width + 4 > dayWidth)
 				{
-					dayWidth = (int)sizeF.Width + 2;
+					dayWidth = (int)sizeF.Width + 4;
 				}
 			}
 			sideMargin = dayWidth;
@@ -1355,6 +1362,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 	{
 		Region region = new Region(bounds);
 		Invalidate(region);
+		region.Dispose();
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
@@ -1455,9 +1463,9 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			if (rangeAnchor == null)
 			{
-				range.b(((DateTime)range.a()).AddDays(maxSelectionCount));
+				range.b(((DateTime)range.a()).AddDays(maxSelectionCount - 1));
 			}
-			else if (JNSBA.a(rangeAnchor, range.a()) < 0)
+			else if (JNSBA.a(rangeAnchor, range.a()) > 0)
 			{
 				range.a(((DateTime)rangeAnchor).AddDays(-maxSelectionCount + 1));
 			}

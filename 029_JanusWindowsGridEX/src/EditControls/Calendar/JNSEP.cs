@@ -834,7 +834,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					sizeF = graphics.MeasureString(this.dayNames[i], this.Font);
 					
 					if (((int) sizeF.Width) + 4 > this.dayWidth)
-						this.dayWidth = (int) sizeF.Width + 2;
+						this.dayWidth = (int) sizeF.Width + 4;
 				}
 				this.monthMargin = this.dayWidth;
 				System.Drawing.Rectangle rc = new Rectangle(1, 1, this.monthMargin * 2 + this.dayWidth * 7, (int) this.headerHeight);
