@@ -248,11 +248,11 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                 {
                     try
                     {
-                        currentValue = System.DateTime.ParseExact(base.Text, i(), System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.AllowWhiteSpaces | System.Globalization.DateTimeStyles.NoCurrentDateDefault);
+                        currentValue = System.DateTime.ParseExact(base.Text, i(), formatProvider, System.Globalization.DateTimeStyles.AllowWhiteSpaces | System.Globalization.DateTimeStyles.NoCurrentDateDefault);
                     }
                     catch
                     {
-                        currentValue = System.DateTime.Parse(base.Text, null, System.Globalization.DateTimeStyles.AllowWhiteSpaces | System.Globalization.DateTimeStyles.NoCurrentDateDefault);
+                        currentValue = System.DateTime.Parse(base.Text, formatProvider, System.Globalization.DateTimeStyles.AllowWhiteSpaces | System.Globalization.DateTimeStyles.NoCurrentDateDefault);
                     }
                 }
             }
