@@ -113,6 +113,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			brush = null;
 			brush2.Dispose();
 			brush2 = null;
+			stringFormat.Dispose();
 			JNSBA.a(e.Graphics, SystemPens.WindowFrame, base.ClientRectangle);
 		}
 
@@ -141,6 +142,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			Region region = new Region(base.ClientRectangle);
 			base.Invalidate(region);
+			region.Dispose();
 		}
 
 		internal DateTime FirstMonth
@@ -185,6 +187,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal void ClosePopup(bool cancel)
 		{
+			this.scrollTimer.Enabled = false;
+			this.scrollDirection = 0;
 			JNSDJ.cif(base.Handle, this.previousParent);
 			this.previousParent = IntPtr.Zero;
 			this.owner.a(this.SelectedMonth);

@@ -212,6 +212,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
 		internal void ClosePopup()
 		{
+			scrollTimer.Enabled = false;
 			JNSCV.SetParent(Handle, previousHandle);
 			previousHandle = IntPtr.Zero;
 			owner.a(SelectedValue);
