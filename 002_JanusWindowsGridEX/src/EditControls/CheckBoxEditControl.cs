@@ -253,7 +253,7 @@ namespace Janus.Windows.GridEX.EditControls
 				if (this.hot != value)
 				{
 					this.hot = value;
-					this.Invalidate(this.hotBounds);
+					this.Invalidate();
 				}
 			}
 		}
@@ -269,7 +269,7 @@ namespace Janus.Windows.GridEX.EditControls
 				if (this.pressed != value)
 				{
 					this.pressed = value;
-					this.Invalidate(this.hotBounds);
+					this.Invalidate();
 				}
 			}
 		}
@@ -558,6 +558,7 @@ namespace Janus.Windows.GridEX.EditControls
 				}
 			}
 			graphics.Clip = clip;
+			clip.Dispose();
 			region.Dispose();
 			region = null;
 		}
@@ -759,6 +760,7 @@ namespace Janus.Windows.GridEX.EditControls
 				}
 			}
 			graphics.Clip = clip;
+			clip.Dispose();
 			region.Dispose();
 			region = null;
 		}
