@@ -266,7 +266,8 @@ namespace Janus.Windows.GridEX.EditControls
 
                     updatingText = false;
 
-                    OnChange(EventArgs.Empty);
+                    if (!settingInitialValue)
+                        OnChange(EventArgs.Empty);
                 }
             }
         }

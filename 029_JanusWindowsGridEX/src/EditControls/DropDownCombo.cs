@@ -321,7 +321,8 @@ namespace Janus.Windows.GridEX.EditControls
                         this.Text = JNSCK.ToStringOrEmpty(value);
                     }
                     this.updatingValue = false;
-                    this.OnChange(EventArgs.Empty);
+                    if (!this.isSettingValue)
+                        this.OnChange(EventArgs.Empty);
                 }
             }
         }
