@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX.EditControls
             this.conditionsPanel.SourceTable = null;
             this.conditionsPanel.Text = "editBoxDesignerControl";
             this.conditionsPanel.ThemedAreas = ThemedArea.None;
-            this.conditionsPanel.ConditionsChanged += new System.EventHandler(this.OnSelectedConditionChanged);
+            this.conditionsPanel.ConditionsChanged += new System.EventHandler(this.OnTableChanged);
             this.conditionsPanel.TableChanged += new System.EventHandler(this.OnTableChanged);
             // 
             // button1
