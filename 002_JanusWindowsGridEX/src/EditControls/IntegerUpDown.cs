@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (this.nullBehavior == NumericEditNullBehavior.NoNulls && this.isNull)
                     {
                         this.IsNull = false;
-                        this.Value = 0;
+                        this.Value = Math.Min(Math.Max(0, this.minimum), this.maximum);
                     }
                 }
             }
