@@ -302,6 +302,7 @@ namespace Janus.Windows.GridEX.EditControls
                         this.parentControl.Controls.Add(c);
                     else
                         this.Controls.Remove(c);
+                    this.parentControl = null;
                     this.editControl = null;
                 }
                 catch { }
