@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.EditControls
             dataList.Images = Images;
             dataList.SelectedItem = SelectedItem;
             dataList.RightToLeft = RightToLeft;
-            dataList.ForeColor = dataList.ForeColor;
+            dataList.ForeColor = ForeColor;
             dataList.BackColor = VisualStyleManager.WindowColor;
             dataList.ShowImages = ShouldShowImage();
 
@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (item != null)
                     {
                         SelectedItem = item;
-                        Select(item.Text.Length, text.Length);
+                        Select(text.Length, Text.Length - text.Length);
                     }
                 }
             }
@@ -391,7 +391,7 @@ namespace Janus.Windows.GridEX.EditControls
                         {
                             try
                             {
-                                SelectedItem = ValueList[(string)value];
+                                SelectedItem = ValueList[ControlHelper.ValueToString(value)];
                             }
                             catch{}
 
