@@ -353,7 +353,7 @@ namespace Janus.Windows.GridEX.EditControls
 	                DrawValue(graphics, i, lineRect);
 					y += lineHeight;
 					if (y >= rctBounds.Bottom)
-						return;
+						break;
 				}
 			}
 			else
