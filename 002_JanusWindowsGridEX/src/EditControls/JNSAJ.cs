@@ -57,6 +57,7 @@ namespace Janus.Windows.GridEX.EditControls
 					brush = new SolidBrush(ForeColor);
 					e.Graphics.DrawString(s, Font, brush, rect, format);
 					brush.Dispose();
+					format.Dispose();
 				}
 				else
 				{
@@ -80,8 +81,13 @@ namespace Janus.Windows.GridEX.EditControls
 						e.Graphics.Clip = r[0];
 						e.Graphics.DrawString(s, Font, SystemBrushes.HighlightText, rectangle, format1);
 						format1.Dispose();
-						e.Graphics.Clip = new Region();
+						using (Region clip = new Region())
+							e.Graphics.Clip = clip;
+						foreach (Region region in r)
+							region.Dispose();
                     }
+					else
+						format1.Dispose();
 				}
 			}
 			else
@@ -93,6 +99,7 @@ namespace Janus.Windows.GridEX.EditControls
 				brush = new SolidBrush(ForeColor);
 				e.Graphics.DrawString(s, Font, brush, rect, format);
 				brush.Dispose();
+				format.Dispose();
 			}
 		}
 	}
