@@ -600,6 +600,7 @@ namespace Janus.Windows.GridEX.EditControls
             // The total shown is ButtonCount formatted in the current culture.
             string text = ButtonCount.ToString(Application.CurrentCulture);
             g.DrawString(text, font, theme.b(), this.recordNoTextRect, format);
+            format.Dispose();
             JNSBH style = theme.a().d();
             for (int i = 0; i < 5; i++) {
                 DrawButton(g, i, style);
@@ -874,7 +875,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (rect.Height < image.Height)
             {
                 int height = rect.Height;
-                if ((height & 2) != 0)
+                if ((height & 1) != 0)
                 {
                     height--;
                 }

@@ -956,7 +956,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (bounds.Height < PictureDraw.Height)
             {
                 int newHeight = bounds.Height;
-                if ((newHeight & 2) != 0)
+                if ((newHeight & 1) != 0)
                     newHeight--;
                 Rectangle r = new Rectangle(bounds.X + (bounds.Width - PictureDraw.Width) / 2,
                     bounds.Y,
