@@ -767,8 +767,8 @@ namespace Janus.Windows.GridEX.EditControls
                 this.operatorCombo.Value = this.filterCondition.ConditionOperator;
                 this.valueColumn1Combo.Value = this.filterCondition.ValueColumn1;
                 this.valueColumn2Combo.Value = this.filterCondition.ValueColumn2;
-                this.value1TextBox.Text = this.filterCondition.Value1 + "";
-                this.value2TextBox.Text = this.filterCondition.Value2 + "";
+                this.value1TextBox.Text = (this.filterCondition.Value1 as string) == "" ? "\"\"" : this.filterCondition.Value1 + "";
+                this.value2TextBox.Text = (this.filterCondition.Value2 as string) == "" ? "\"\"" : this.filterCondition.Value2 + "";
                 if (filterCondition.Negation)
                     this.negationButton.a(1);
                 else
@@ -963,12 +963,14 @@ namespace Janus.Windows.GridEX.EditControls
                     JNSAU FCC = (JNSAU)control;
                     FCC.FilterChanged -= new EventHandler(this.ChildCondition_FilterChanged);
                     this.Controls.Remove(FCC);
+                    FCC.Dispose();
                 }
                 else if (control is JNSAP)
                 {
                     JNSAP operatorButton = (JNSAP)control;
                     operatorButton.b(new EventHandler(this.LogicalOperatorButton_ValueChanged));
                     this.Controls.Remove(operatorButton);
+                    operatorButton.Dispose();
                 }
             }
         }
@@ -1005,8 +1007,8 @@ namespace Janus.Windows.GridEX.EditControls
                     bool show = co == ConditionOperator.Between || co == ConditionOperator.NotBetween;
                     show &= this.showConditionName;
                     this.value2ModeButton.Visible = show;
-                    this.value2TextBox.Visible = show;
-                    this.valueColumn2Combo.Visible = show;
+                    this.value2TextBox.Visible = show && value2ModeButton.c() == 0;
+                    this.valueColumn2Combo.Visible = show && value2ModeButton.c() == 1;
                 }
             }
         }
