@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 				editBox.BorderStyle = BorderStyle.None;
 				ApplyTextAlignment();
-				editBox.Font = new Font(Font, Font.Style);
+				editBox.Font = Font;
 				editBox.ForeColor = ForeColor;
 				editBox.BackColor = BackColor;
 				editBox.PasswordChar = passwordChar;
@@ -739,7 +739,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			if (editBox != null)
 			{
-				if (numericEditing)
+				if (editBox is NumericEdit)
 				{
 					((NumericEdit)editBox).a(keyChar);
 				}
@@ -845,7 +845,7 @@ namespace Janus.Windows.GridEX.EditControls
 				case Keys.Escape:
 					if (editStyle != EditStyle.Combo && droppedDown)
 					{
-						OnDropHide(false);
+						OnDropHide(true);
 						return true;
 					}
 					break;

@@ -688,7 +688,7 @@ namespace Janus.Windows.GridEX.EditControls
 				this.textBoxControl.BorderStyle = System.Windows.Forms.BorderStyle.None;
 				this.SetTextboxControlTextAlignment();
 
-				this.textBoxControl.Font = new Font(this.Font, this.Font.Style);
+				this.textBoxControl.Font = this.Font;
 				this.textBoxControl.ForeColor = this.ForeColor;
 				this.textBoxControl.BackColor = this.BackColor;
                 this.textBoxControl.PasswordChar = this.passwordChar;
@@ -886,7 +886,7 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			if (this.textBoxControl != null)
 			{
-				if (this.formatNumeric)
+				if (this.textBoxControl is NumericEdit)
 				{
 					((NumericEdit)this.textBoxControl).ProcessKey(keyChar);
 				}
@@ -1015,7 +1015,7 @@ namespace Janus.Windows.GridEX.EditControls
 				case Keys.Escape:
 					if (this.editStyle != EditStyle.DropDownList && this.dropDownVisible)
 					{
-						this.OnDropHide(false);
+						this.OnDropHide(true);
 						return true;
 					}
 					break;
