@@ -353,6 +353,7 @@ namespace Janus.Windows.GridEX.EditControls
                 graphics.FillRectangle(SystemBrushes.Control, cbBounds);
             }
             graphics.Clip = oldRegion;
+            oldRegion.Dispose();
             r.Dispose();
             r = null;
         }
@@ -479,6 +480,7 @@ namespace Janus.Windows.GridEX.EditControls
                 b.Dispose();
             }
             graphics.Clip = oldRegion;
+            oldRegion.Dispose();
             r.Dispose();
             r = null;
         }
