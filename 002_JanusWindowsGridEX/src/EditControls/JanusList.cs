@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX.EditControls
                 else if (item != _SelectedItem)
                 {
                     _SelectedItem = item;
-                    _Value = item.Value;
+                    _Value = Items.ReplaceValues ? item.Value : item.Text;
                     this.Invalidate();
                 }
             }
@@ -337,7 +337,8 @@ namespace Janus.Windows.GridEX.EditControls
                                     SelectedItem = Items[(string)value];
                                 }
                                 catch
-                                {                                        
+                                {
+                                    SelectedItem = null;
                                 }
                             }
                             if (_SelectedItem == null)
