@@ -473,6 +473,9 @@ namespace Janus.Windows.GridEX.EditControls
 					focusBoundsPen.Dispose();
 				}
 			}
+
+			font.Dispose();
+			stringFormat.Dispose();
 		}
 
 		private void SetButtonState(int buttonNr, bool enabled)

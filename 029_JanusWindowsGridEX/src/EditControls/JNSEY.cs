@@ -698,6 +698,8 @@ namespace Janus.Windows.GridEX.EditControls
 
             string spin = this.ItemCount.ToString("D1", Application.CurrentCulture);
             stringLayout.DrawText(g, spin, this.m_CurrentLabelRect, navigatorFont, textColor);
+            navigatorFont.Dispose();
+            stringLayout.Dispose();
 
             DrawingStyle visualProperties = this.cStyle.Stylers.EditControls;
 
