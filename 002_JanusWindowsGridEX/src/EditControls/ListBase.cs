@@ -15,6 +15,7 @@ namespace Janus.Windows.GridEX.EditControls
 		private bool hasFocus;
 		private bool hasMouse;
 		private bool showBorder = false;
+		private ContextMenu dropDownMenu;
 
         /// <summary>
         /// Constructor
@@ -96,7 +97,7 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 			set
 			{
-				if (selectedIndex < -1 || this.items != null && selectedIndex > this.items.Length-1)
+				if (value < -1 || this.items != null && value > this.items.Length-1)
 					throw new ArgumentOutOfRangeException();
 
 				if (selectedIndex != value)
@@ -138,7 +139,7 @@ namespace Janus.Windows.GridEX.EditControls
 			set
 			{
 				if (value == null)
-					this.selectedIndex = -1;
+					this.SelectedIndex = -1;
 				else
 				{
 					if (items != null)
@@ -147,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls
 						{
 							if (GridUtils.CompareObjects(items[i], value, null, true) == 0)
 							{
-								selectedIndex = i;
+								SelectedIndex = i;
 								break;
 							}
 						}
@@ -184,6 +185,7 @@ namespace Janus.Windows.GridEX.EditControls
 				e.Graphics.DrawString(GridUtils.ObjectToString(this.SelectedItem), this.Font, brush, r, format);				
 
 				brush.Dispose();
+				format.Dispose();
 			}
 		}
 
@@ -242,7 +244,10 @@ namespace Janus.Windows.GridEX.EditControls
 					
 				if (items != null)
 				{	
+					if (this.dropDownMenu != null)
+						this.dropDownMenu.Dispose();
 					ContextMenu contextMenu = new ContextMenu();
+					this.dropDownMenu = contextMenu;
 					for (int i = 0; i < items.Length; i++)
 					{
 						MenuItem item = new MenuItem(GridUtils.ObjectToString(items[i]), new EventHandler(OnMenuItemClick));
@@ -254,6 +259,16 @@ namespace Janus.Windows.GridEX.EditControls
 					contextMenu.Show(this, new Point(0, this.Height));
 				}
 			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.dropDownMenu != null)
+			{
+				this.dropDownMenu.Dispose();
+				this.dropDownMenu = null;
+			}
+			base.Dispose(disposing);
 		}
 
 		private void OnMenuItemClick(object sender, EventArgs e)
