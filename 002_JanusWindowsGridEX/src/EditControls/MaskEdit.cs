@@ -372,6 +372,10 @@ namespace Janus.Windows.GridEX.EditControls
 				case WM_COPY:
 					if (m_blnIsMaskStored)
 					{
+						if (CopyMask())
+						{
+							break;
+						}
 						if (m_blnIncludeLiterals) 
 						{
 							Clipboard.SetDataObject(RemoveMask(false));
@@ -707,9 +711,11 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				if (m_blnIsMaskStored == true)
 				{
+					bool blnIncludeLiterals = IncludeLiterals;
 					IncludeLiterals = false;
 								
 					string strValue = UnmaskedText;
+					IncludeLiterals = blnIncludeLiterals;
 							
 					// an empty field is also ok
 					if (strValue.Length == 0) 
@@ -1783,12 +1789,12 @@ namespace Janus.Windows.GridEX.EditControls
 							{
 								strClip = strClip + m_tokens[i].mString;
 							}
-
-							ClearPosition(i);
 						}
 					}
 
 					Clipboard.SetDataObject(strClip);
+
+					ClearArea(iRestorePoint, SelectionLength);
 
 					SetText(RemoveMask(true));
 
@@ -1919,7 +1925,7 @@ namespace Janus.Windows.GridEX.EditControls
 		
 		internal void UpdateSelectionStart (int pos, int maxLen)
 		{
-			JNSDJ.a(Handle, 0xb1, (IntPtr)pos, (IntPtr)maxLen); // EM_SETSEL
+			JNSDJ.a(Handle, 0xb1, (IntPtr)pos, (IntPtr)(pos + maxLen)); // EM_SETSEL
 			ScrollToCaret();
 		}
 		#endregion

@@ -1386,10 +1386,10 @@ System.Windows.Forms.TextBox
                             {
                                 text += this.maskPositions[i].Value;
                             }
-                            this.ClearMaskChar(i);
                         }
                     }
                     Clipboard.SetDataObject(text);
+                    this.ClearMaskRange(selectionStart, this.SelectionLength);
                     SetBaseText(GetDisplayText(true));
                     this.SetCaret(selectionStart);
                     result = true;
