@@ -829,7 +829,7 @@ namespace Janus.Windows.GridEX.EditControls
         {
             if (msg.Msg == 0x20a)
             {
-                int i = (int)msg.WParam >> 16;
+                int i = unchecked((int)(long)msg.WParam) >> 16;
                 OnMouseWheelEvent(i);
             }
             else
