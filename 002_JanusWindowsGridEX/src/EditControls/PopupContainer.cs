@@ -36,7 +36,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (location.Y < SystemInformation.VirtualScreen.Top)
                     {
                         location.Y = SystemInformation.VirtualScreen.Top;
-                        Height = bounds.Y;
+                        Height = bounds.Y - SystemInformation.VirtualScreen.Top;
                     }
                 }
                 else

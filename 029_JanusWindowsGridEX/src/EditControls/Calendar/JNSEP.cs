@@ -1656,7 +1656,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					{ 
 						/* not over the top */
 						p.Y = screenRect.Top;
-						this.Height = bounds.Y;
+						this.Height = bounds.Y - screenRect.Top;
 					}
 				}
 				else
