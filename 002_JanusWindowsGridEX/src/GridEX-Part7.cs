@@ -145,6 +145,7 @@ namespace Janus.Windows.GridEX
                     // gridlines are still painted after the handler.
                     if (e.Handled)
                         handled = true;
+                    font.Dispose();
                 }
 
                 if (!handled)
