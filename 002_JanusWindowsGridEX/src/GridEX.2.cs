@@ -569,6 +569,7 @@ namespace Janus.Windows.GridEX
 					}
 					catch (Exception e)
 					{
+						this.initializingAll = false;
 						if (DesignMode)
 						{
 							this.ShowInitializingMessage(new Exception("Error initializing GridEX data source" + "\n" + e.Message, e), true);							
