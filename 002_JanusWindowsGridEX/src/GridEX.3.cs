@@ -32,11 +32,11 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public void Reset()
         {
-            // An empty reader with PersistenceMode's default value resets the settings; the data
+            // An empty reader with PersistenceMode.All resets every persisted part; the data
             // source and member are then detached, and Redraw marks the layout stale for the next
             // paint.
             JanusLayoutReader json = new JanusLayoutReader();
-            this.LoadLayoutData(json, default(PersistenceMode));
+            this.LoadLayoutData(json, PersistenceMode.All);
             this.SetDataBinding(null, "");
             this.Redraw();
         }
