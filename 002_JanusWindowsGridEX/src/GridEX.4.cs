@@ -442,8 +442,10 @@ namespace Janus.Windows.GridEX
                                 cellInheritStyle.Dispose();
                             if (cellStyle != tmpStyle)
                                 cellStyle.Dispose();
-                            if (tmpStyle != rowInheritStyle)
+                            if (tmpStyle != tmpOldStyle)
                                 tmpStyle.Dispose();
+                            if (tmpOldStyle != rowInheritStyle)
+                                tmpOldStyle.Dispose();
                         }
                         else
                             this.PaintCell(g, rowCell, rowInheritStyle);
@@ -523,6 +525,7 @@ namespace Janus.Windows.GridEX
 			// The original clip is restored after the border, because the border is drawn under
 			// the card clip.
 			g.Clip = initialclip;
+			initialclip.Dispose();
 			r.Dispose();
 			r = null;
 		}

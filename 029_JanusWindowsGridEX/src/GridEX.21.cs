@@ -403,6 +403,7 @@ namespace Janus.Windows.GridEX
 				if (useClip)
 				{
 					graphics.Clip = oldClip;
+					oldClip.Dispose();
 					clipRegion.Dispose();
 					clipRegion = null;
 				}

@@ -1086,6 +1086,7 @@ namespace Janus.Windows.GridEX
          }
 
          gi.Clip = oldClip;
+         oldClip.Dispose();
          region.Dispose();
       }
 

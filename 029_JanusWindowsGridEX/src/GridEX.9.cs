@@ -138,8 +138,10 @@ namespace Janus.Windows.GridEX
                                     formatting.Dispose();
                                 if (rowCellStyle != columnStyle)
                                     rowCellStyle.Dispose();
-                                if (columnStyle != formatStyle2)
+                                if (columnStyle != baseStyle)
                                     columnStyle.Dispose();
+                                if (baseStyle != formatStyle2)
+                                    baseStyle.Dispose();
                             }
                             else
                             {
@@ -263,6 +265,7 @@ namespace Janus.Windows.GridEX
                 g.Clip = originalClip;
 
                 clipRegion.Dispose();
+                originalClip.Dispose();
             }
         }
 
