@@ -91,13 +91,13 @@ namespace Janus.Windows.GridEX
                 {
 
                     // The +1 counts the release pixel as part of the column. Right to left,
-                    // releasing left of the right edge makes x - rect.Right negative, so
-                    // subtracting it widens the column.
+                    // growth is measured from the left edge, so releasing left of it widens the
+                    // column.
                     int newWidth = 0;
                     if (RightToLeft == RightToLeft.No)
                         newWidth = aza.Column.Width + (x - rect.Right + 1);
                     else
-                        newWidth = aza.Column.Width - (x - rect.Right);
+                        newWidth = aza.Column.Width + (rect.Left - x + 1);
 
                     // SizingColumn handlers may cancel or change ProposedWidth, so the width
                     // applied is always read back from the event args, never from newWidth.
