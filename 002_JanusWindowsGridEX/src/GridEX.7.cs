@@ -1221,11 +1221,11 @@ namespace Janus.Windows.GridEX
 								DateTime dd = ((DateTime)value);
 								TimeSpan dt = dd.TimeOfDay;
 								// A date with no time part matches the whole day through Between,
-								// from midnight to that date plus 23 h 59 min 59 s 59 ms. A date
+								// from midnight to the last tick of that date. A date
 								// with a time part falls through to Equal.
 								if (dt.TotalMilliseconds == 0)
 								{
-									GridEXFilterCondition cond = new GridEXFilterCondition(cell.Column, ConditionOperator.Between, value, ((DateTime)value).Add(new TimeSpan(0,23,59,59,59)));
+									GridEXFilterCondition cond = new GridEXFilterCondition(cell.Column, ConditionOperator.Between, value, ((DateTime)value).AddDays(1).AddTicks(-1));
 									tFilter.AddCondition(LogicalOperator.And, cond);
 									continue;
 								}

@@ -946,12 +946,12 @@ namespace Janus.Windows.GridEX
                         {
                             if (cell.Column.FilterRowComparison == ConditionOperator.Equal)
                             {
-                                c = new GridEXFilterCondition(cell.Column, ConditionOperator.Between, value, ((DateTime)value).Add(new TimeSpan(0, 23, 59, 59, 59)));
+                                c = new GridEXFilterCondition(cell.Column, ConditionOperator.Between, value, ((DateTime)value).AddDays(1).AddTicks(-1));
                                 cond.AddCondition(LogicalOperator.And, c);
                             }
                             else if (cell.Column.FilterRowComparison == ConditionOperator.NotEqual)
                             {
-                                c = new GridEXFilterCondition(cell.Column, ConditionOperator.NotBetween, value, ((DateTime)value).Add(new TimeSpan(0, 23, 59, 59, 59)));
+                                c = new GridEXFilterCondition(cell.Column, ConditionOperator.NotBetween, value, ((DateTime)value).AddDays(1).AddTicks(-1));
                                 cond.AddCondition(LogicalOperator.And, c);
                             }
                             else
