@@ -717,6 +717,7 @@ namespace Janus.Windows.GridEX
 				}
 			}
 			y += 2;
+			g.Dispose();
 			// Handlers of the sizing event can cancel, which leaves the column width unchanged, or
 			// replace the proposed width.
 			if (raiseEvent)
@@ -746,7 +747,7 @@ namespace Janus.Windows.GridEX
 			}
 			else if (column.ColumnType == ColumnType.BoundImage)
 			{
-				if (column.BoundImageSize.IsEmpty)
+				if (!column.BoundImageSize.IsEmpty)
 					return column.BoundImageSize.Width;
 				try
 				{

@@ -842,6 +842,7 @@ namespace Janus.Windows.GridEX
                 maxWidth += 2;
             }
             maxWidth += 2;
+            graph.Dispose();
 
 			// A visible hierarchy column of RootTable with a row span of 1 is widened to at least
 			// the client width, minus the row header width when row headers are shown. For
@@ -896,7 +897,7 @@ namespace Janus.Windows.GridEX
 
         /// <summary>
         /// Measures one record cell. CheckBox columns are a fixed 18 pixels. A BoundImage column
-        /// with a fixed size uses the cell image's width plus the margins plus 2, or 0 when the
+        /// without a fixed size uses the cell image's width plus the margins plus 2, or 0 when the
         /// value is null or the cast to Image throws. Other columns build a style and measure
         /// either the value or the text.
         /// </summary>
@@ -907,7 +908,7 @@ namespace Janus.Windows.GridEX
 			{
 				return 18;
 			}
-			else if (column.ColumnType == ColumnType.BoundImage && !column.BoundImageSize.IsEmpty)
+			else if (column.ColumnType == ColumnType.BoundImage && column.BoundImageSize.IsEmpty)
 			{
 				try
 				{
@@ -922,7 +923,7 @@ namespace Janus.Windows.GridEX
 					return 0;
 				}
 			}
-			else if (column.ColumnType == ColumnType.BoundImage && column.BoundImageSize.IsEmpty)
+			else if (column.ColumnType == ColumnType.BoundImage && !column.BoundImageSize.IsEmpty)
 			{
 				return column.BoundImageSize.Width;
 			}
