@@ -538,8 +538,8 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Sets Row.Loading for the handler call, then clears DataChanged on every changed cell and
         /// on the row, so values written by handlers while the row loads do not leave it marked as
-        /// changed. The final reset of Loading sits inside the try, after the handlers. With no
-        /// subscribers nothing here runs.
+        /// changed. The final reset of Loading sits in a finally block, so it runs even when a
+        /// handler throws. With no subscribers nothing here runs.
         /// </summary>
         protected virtual void OnLoadingRow(RowLoadEventArgs e)
         {
@@ -549,7 +549,12 @@ namespace Janus.Windows.GridEX
                 try
                 {
                     e.Row.Loading = true;
-                    eh(this, e);
+                    try
+                    {
+                        eh(this, e);
+                    }
+                    catch
+                    {}
                     // Only cells whose DataChanged is true are reset; the row flag is reset
                     // unconditionally afterwards.
                     foreach (GridEXCell c in e.Row.Cells)
@@ -558,10 +563,13 @@ namespace Janus.Windows.GridEX
                             c.SetDataChanged(false);
                     }
                     e.Row.SetDataChanged(false);
-                    e.Row.Loading = false;
                 }
                 catch
                 {}
+                finally
+                {
+                    e.Row.Loading = false;
+                }
             }
         }
 

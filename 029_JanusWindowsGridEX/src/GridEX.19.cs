@@ -260,11 +260,14 @@ namespace Janus.Windows.GridEX
 			    {
 				    e.Row.isLoading = true;
 				    handler(this, e);
-				    e.Row.isLoading = false;
 			    }
 			    catch
 			    {
 				    // ignored
+			    }
+			    finally
+			    {
+				    e.Row.isLoading = false;
 			    }
 		    }
 	    }
