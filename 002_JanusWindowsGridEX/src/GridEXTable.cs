@@ -695,6 +695,7 @@ namespace Janus.Windows.GridEX
               ((GridEXFilterCondition)(this.filterCondition)).bnv = null;
           else
               ((GridEXStoredFilter)(this.filterCondition)).a(false);
+          this.filterCondition = null;
       }
   }
 
@@ -2368,7 +2369,7 @@ namespace Janus.Windows.GridEX
   }
 
   [
-   DefaultValue(InheritableBoolean.True)
+   DefaultValue(InheritableBoolean.Default)
   ]
   public InheritableBoolean DynamicFiltering
   {
@@ -3578,7 +3579,7 @@ namespace Janus.Windows.GridEX
 
         if (vcc == 1)
         {
-            column.Width = pw;
+            column.Width = ch;
             return;
         }
 
@@ -3769,7 +3770,7 @@ namespace Janus.Windows.GridEX
             }
         }
 
-        if (totalColumnSetsSize == 0 || totalColumnSetsSize == availableWidth)
+        if (totalColumnSetsSize == 0 || (totalColumnSetsSize + parentTablesWidth) == availableWidth)
             return;
 
         minimumColumnsSetsSize += parentTablesWidth;
@@ -3802,7 +3803,7 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         sw += (set.ColumnCount*8) - set.Width;
-                        set.Width = 8;
+                        set.Width = set.ColumnCount*8;
                     }
                 }
             }

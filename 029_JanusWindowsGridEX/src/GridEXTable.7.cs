@@ -436,7 +436,7 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			if (totalWidth == 0 || totalWidth == width)
+			if (totalWidth == 0 || totalWidth + indentWidth == width)
 			{
 				return;
 			}
