@@ -42,7 +42,10 @@ namespace Janus.Windows.GridEX
 				this.value = JanusLayoutReader.GetPropertyValue(info, "Value", typeof(string), null);
 				try
 				{
-					this.value = PropertyValue.ConvertValue((string)this.value, Type.GetType(typeValue));
+					Type type = Type.GetType(typeValue);
+					foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+						if (type == null) type = assembly.GetType(typeValue);
+					this.value = PropertyValue.ConvertValue((string)this.value, type);
 				}
 				catch { }
 			}

@@ -59,7 +59,10 @@ namespace Janus.Windows.GridEX
                 Value = JanusLayoutReader.GetPropertyValue(info, "Value", typeof(string), null);
                 try
                 {
-                    Value = PropertyValue.ConvertValue((string)Value, System.Type.GetType(str));
+                    System.Type type = System.Type.GetType(str);
+                    foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+                        if (type == null) type = assembly.GetType(str);
+                    Value = PropertyValue.ConvertValue((string)Value, type);
                 }
                 catch { }
             }
