@@ -198,7 +198,10 @@ namespace Janus.Windows.GridEX {
                             stream.Position = 0;
                                 try
                                 {
-                                    image = Image.FromStream(stream);
+                                    using (Image loaded = Image.FromStream(stream))
+                                    {
+                                        image = new Bitmap(loaded);
+                                    }
                                 }
                                 catch
                                 {
@@ -231,7 +234,7 @@ namespace Janus.Windows.GridEX {
                 }
                 
                 
-                if (image != null && !imageSize.IsEmpty && !imageMaskColor.IsEmpty) {
+                if (image != null && (!imageSize.IsEmpty || !imageMaskColor.IsEmpty)) {
                     // ReSize (if necessary)
                     Bitmap newImage;
                     if (imageSize != Size.Empty) {
@@ -243,7 +246,7 @@ namespace Janus.Windows.GridEX {
                     // Transparency
                     if (!imageMaskColor.IsEmpty) newImage.MakeTransparent(imageMaskColor);
 
-                    image.Dispose();
+                    if (imageProperty.PropertyType == typeof(byte[])) image.Dispose();
                     image = newImage;
                 }
 
@@ -280,6 +283,12 @@ namespace Janus.Windows.GridEX {
 
         public void AddRange(GridEXValueListItem[] items) {
             foreach (GridEXValueListItem item in items) {
+                if (item == null) {
+                    throw new ArgumentNullException("items");
+                }
+                if (item.a() != null) {
+                    throw new InvalidOperationException(JanusGridEX.GetString("GridEXItemList_ForOtherGridEX"));
+                }
                 base.InnerList.Add(item);
                 item.a(this);
             }

@@ -294,7 +294,10 @@ namespace Janus.Data
 							stream.Position = 0;
 							try
 							{
-								image = Image.FromStream(stream);
+								using (Image loaded = Image.FromStream(stream))
+								{
+									image = new Bitmap(loaded);
+								}
 							}
 							catch
 							{
