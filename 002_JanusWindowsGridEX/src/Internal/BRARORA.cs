@@ -74,6 +74,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				catch
 				{
+					this.InitCurrencyEventHandler();
 					return null;
 				}
 			else
@@ -589,7 +590,6 @@ namespace Janus.Windows.GridEX.Internal
 							this.currentRowList.e(operation);
 								
 							this.GetRowManager().cdx();
-							operation.cbv();
 						}
 						else
 						{
