@@ -96,7 +96,10 @@ namespace Janus.Windows.GridEX.Internal
 				for (int i = 0; i < array.Length; i++)
 				{
 					Janusaq janusaq = array[i];
-					janusaq.p();
+					if (janusaq != null)
+					{
+						janusaq.p();
+					}
 				}
 				this.lists = null;
 			}
