@@ -47,6 +47,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal void UpdateColors()
 		{
+			this.isOliveGreen = false;
 			if (this.visualStyle == VisualStyle.Office2003)
 			{
 				if (this.useThemes && LoadThemedOffice2003Colors())
