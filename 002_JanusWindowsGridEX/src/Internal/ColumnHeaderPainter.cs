@@ -55,6 +55,7 @@ namespace Janus.Windows.GridEX.Internal
 						{
 							x += 2 - item.anf;
 						}
+						rectangle.X = x;
 						rectangle.Width = image.Width;
 					}
 					else

@@ -142,6 +142,7 @@ namespace Janus.Windows.GridEX.Internal
 					{
 						x += 2 - item.RightMargin;
 					}
+					rect2.X = x;
 					rect2.Width = image.Width;
 				}
 				else
