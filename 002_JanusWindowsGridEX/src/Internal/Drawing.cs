@@ -279,6 +279,7 @@ namespace Janus.Windows.GridEX.Internal
 							}
 
 							g.DrawString(item.a(),ajy.DefaultFont,controlStyle.b(),rect,textsf);
+							textsf.Dispose();
 						}
 						break;
 					case ButtonStyle.DownArrow:
@@ -596,6 +597,16 @@ namespace Janus.Windows.GridEX.Internal
 		{
 		}
 
+		internal override void OnDispose()
+		{
+			if (treelinePen!=null)
+			{
+				treelinePen.Dispose();
+				treelinePen=null;
+			}
+			base.OnDispose();
+		}
+
 		internal Pen GetTreelinePen()
 		{
 			if (treelinePen==null)
@@ -695,6 +706,8 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				iconExpanded.Dispose();
 			}
+
+			base.OnDispose();
 		}
 
 		internal ExpandButtonPainter(JNSBI owner, JNSBH drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)

@@ -15,6 +15,7 @@ namespace Janus.Windows.GridEX.Internal
 				this.collapsedImage.Dispose();
 			if (this.expandedImage != null)
 				this.expandedImage.Dispose();
+			base.OnDispose();
 		}
 
 		internal ExpandBoxPainter(IRenderContext owner, DrawingStyle drawingStyle, Color treelineColor, bool treelines) : base(owner, drawingStyle, treelineColor, treelines)

@@ -55,6 +55,15 @@ namespace Janus.Windows.GridEX.Internal
 		{
 		}
 
+		internal override void OnDispose()
+		{
+			if (this.treeLinePen != null)
+			{
+				this.treeLinePen.Dispose();
+				this.treeLinePen = null;
+			}
+		}
+
 		#region "Tree lines painters"
 
 		internal Pen GetTreeLinePen()

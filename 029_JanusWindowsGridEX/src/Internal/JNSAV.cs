@@ -345,6 +345,7 @@ namespace Janus.Windows.GridEX.Internal
                             color = ds.GetOffice2007Renderer().GlyphColor;
 
                         stringFormat.DrawText(g, item.Text, rect, owner.DefaultFont, color);
+                        stringFormat.Dispose();
                     }
                     break;
 
