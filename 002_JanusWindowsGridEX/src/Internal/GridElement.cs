@@ -293,6 +293,7 @@ namespace Janus.Windows.GridEX.Internal
 				sf.LineAlignment = StringAlignment.Center;
 				sf.FormatFlags |= StringFormatFlags.NoWrap;
 				num = (int)graphics.MeasureString(text, font, 0, sf).Width;
+				sf.Dispose();
 				num += 6;
 			}
             else if (styleHandler.adw == VisualStyle.Office2003)
