@@ -247,6 +247,7 @@ namespace Janus.Windows.GridEX.Internal
                    0, 0, image.Width, image.Height,
                    GraphicsUnit.Pixel, attrs);
             }
+            attrs.Dispose();
         }
         /// <summary>
         /// Paints the 3D borders around cells using the various 3d appearances

@@ -338,6 +338,7 @@ namespace Janus.Windows.GridEX.Internal
 				    {				        
 				    }
 				}
+				colorMode.Dispose();
 			}
 		}
 
