@@ -122,7 +122,11 @@ namespace Janus.Windows.GridEX.Internal
             }
 
             if (rect.Width < 0)
+            {
+                if (brush != null)
+                    brush.Dispose();
                 return;
+            }
 
             Image groupImage = null;
             if (row.GroupImage != null)
@@ -144,7 +148,11 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 rect.Width -= (groupImage.Width + 2);
                 if (rect.Width < 0)
+                {
+                    if (brush != null)
+                        brush.Dispose();
                     return;
+                }
             }
 
             string groupText = row.GroupCaption;

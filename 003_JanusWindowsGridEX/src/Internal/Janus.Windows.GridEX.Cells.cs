@@ -665,6 +665,9 @@ namespace Janus.Windows.GridEX.Internal
 		rect.Width -= prefixWidth;
 	    }
 	    if (rect.Width < 0) {
+		if (brush != null) {
+		    brush.Dispose();
+		}
 		return;
 	    }
 	    Image image = null;
@@ -684,6 +687,9 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		rect.Width -= image.Width + 2;
 		if (rect.Width < 0) {
+		    if (brush != null) {
+			brush.Dispose();
+		    }
 		    return;
 		}
 	    }
