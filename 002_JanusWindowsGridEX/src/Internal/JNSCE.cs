@@ -223,6 +223,8 @@ namespace Janus.Windows.GridEX.Internal
 					InitAnimationTimer();
 					TmrAnimation.Start();
 				}
+				else if (m_OwnerDrawn)
+					DrawTip(m_Location);
 			}
 			finally
 			{
@@ -312,7 +314,10 @@ namespace Janus.Windows.GridEX.Internal
 
 			// Close when a form is deactivated
 			if (ActiveControl is Form)
+			{
+				((Form)ActiveControl).Deactivate -= OnParentFormChanged;
 				((Form)ActiveControl).Deactivate += OnParentFormChanged;
+			}
 
 			jnsczFilter = new JNSCZ(this);
 			SecurityPermission FullTrust = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);

@@ -294,6 +294,8 @@ namespace Janus.Windows.GridEX.Internal
                     EnsureFadeTimer();
                     fadeTimer.Start();
                 }
+                else if (layered)
+                    UpdateLayered(location);
             }
             finally
             {
