@@ -264,6 +264,7 @@ namespace Janus.Windows.GridEX.Internal
 				sf.LineAlignment = StringAlignment.Center;
 				sf.FormatFlags |= StringFormatFlags.NoWrap;
 				w = (int)gx.MeasureString(ButtonText, gridFont, 0, sf).Width;
+				sf.Dispose();
 				w += 6;
 			}
 			else if (grid.VisualStyle == VisualStyle.Office2003)

@@ -504,6 +504,7 @@ internal class LayoutItem
                 stringAlignment.Alignment = StringAlignment.Center;
                 stringAlignment.LineAlignment = StringAlignment.Center;
                 width = (int) stringAlignment.MeasureString(graphics, text, font, 0).Width;
+                stringAlignment.Dispose();
                 width += 6;
             }
             else if (painter.UseThemes)
