@@ -45,9 +45,19 @@ namespace Janus.Windows.GridEX.Internal
 
         internal object Find(object value)
         {
-            int i = SearchInsertIndex(value, 0, Count - 1);
-            if (i != -1)
-                return this[i];
+            int first = 0;
+            int last = Count - 1;
+            while (first <= last)
+            {
+                int mid = first + (last - first) / 2;
+                int result = Compare(value, this[mid]);
+                if (result == 0)
+                    return this[mid];
+                if (result > 0)
+                    first = mid + 1;
+                else
+                    last = mid - 1;
+            }
             return null;
         }
 
