@@ -31,6 +31,7 @@ namespace Janus.Windows.GridEX.Internal
 			IntPtr tempGlyphDC = IntPtr.Zero;
 			IntPtr hSavedDraggingBitmap = IntPtr.Zero;
 			IntPtr tempGlyphDCHandle = IntPtr.Zero;
+			IntPtr hSavedGlyphBitmap = IntPtr.Zero;
 			IntPtr hCursorPosGlyph = this.ate.GetHbitmap();
 			int x, y;
 
@@ -66,7 +67,7 @@ namespace Janus.Windows.GridEX.Internal
 				tempGlyphDCHandle = this.a(hScreenDC, point.X, point.Y, this.atd.Width, this.atd.Height);
 
 				tempGlyphDC = JNSDJ.d(hScreenDC);
-				JNSDJ.b(tempGlyphDC, tempGlyphDCHandle);
+				hSavedGlyphBitmap = JNSDJ.b(tempGlyphDC, tempGlyphDCHandle);
 
 				// Copy the saved background to the temporary glyph
 				JNSDJ.a(tempGlyphDC, tempX, tempY, this.atd.Width, this.atd.Height, destinationBitmapDCHandle, 0, 0, 0x00CC0020);
@@ -100,6 +101,10 @@ namespace Janus.Windows.GridEX.Internal
 				if (screenDC != IntPtr.Zero)
 				{
 					JNSDJ.b(screenDC);
+				}
+				if (tempGlyphDC != IntPtr.Zero && hSavedGlyphBitmap != IntPtr.Zero)
+				{
+					JNSDJ.b(tempGlyphDC, hSavedGlyphBitmap);
 				}
 				if (tempGlyphDCHandle != IntPtr.Zero)
 				{

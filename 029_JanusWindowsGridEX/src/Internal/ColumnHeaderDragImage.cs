@@ -93,13 +93,13 @@ namespace Janus.Windows.GridEX.Internal
                     JNSCV.SelectObject(backgroundDC, oldBitmap);
                     JNSCV.DeleteDC(backgroundDC);
                 }
-                if (bufferBitmap != IntPtr.Zero)
-                {
-                    JNSCV.DeleteObject(bufferBitmap);
-                }
                 if (bufferDC != IntPtr.Zero)
                 {
                     JNSCV.DeleteDC(bufferDC);
+                }
+                if (bufferBitmap != IntPtr.Zero)
+                {
+                    JNSCV.DeleteObject(bufferBitmap);
                 }
                 if (headerBitmap != IntPtr.Zero)
                 {
