@@ -61,6 +61,7 @@ namespace Janus.Windows.GridEX.Internal
 						// agt 0 shifts it 2 pixels.
 						if(cell.agt<2)
 							imageX+=(2-cell.agt);
+						imageBounds.X=imageX;
 						imageBounds.Width=sortImage.Width;
 					}
 					else
