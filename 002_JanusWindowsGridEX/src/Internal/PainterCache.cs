@@ -153,6 +153,7 @@ namespace Janus.Windows.GridEX.Internal
 			this.groupByBoxStyle = null;
 			this.selectedStyle = null;
 			this.checkBoxStyle = null;
+			this.newRowStyle = null;
 			this.ResetPainters();
 		}
 		internal void ResetPainters()
