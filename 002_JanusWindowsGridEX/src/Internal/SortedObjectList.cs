@@ -44,10 +44,24 @@ namespace Janus.Windows.GridEX.Internal
 
         internal object Find(object item)
         {
-            int num = FindInsertIndex(item, 0, base.Count - 1);
-            if (num != -1)
+            int low = 0;
+            int high = base.Count - 1;
+            while (low <= high)
             {
-                return this[num];
+                int mid = low + (high - low) / 2;
+                int num = Compare(item, this[mid]);
+                if (num == 0)
+                {
+                    return this[mid];
+                }
+                if (num > 0)
+                {
+                    low = mid + 1;
+                }
+                else
+                {
+                    high = mid - 1;
+                }
             }
             return null;
         }
