@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.Internal
 
                 keyData = keyData.Substring(text2.Length);
             }
-            else if (keyData.StartsWith(text3))
+            else if (keyData.StartsWith(text3) && !keyData.StartsWith(text4))
             {
                 if (keyData == text3)
                     return true;
@@ -124,7 +124,7 @@ namespace Janus.Windows.GridEX.Internal
 					{
 						if ( op == null )
 						{
-							op = op.Parent.GetNextControl( null, false );
+							op = c.Parent.GetNextControl( null, false );
 							if ( op == null )
 								break;
 						}
@@ -466,9 +466,10 @@ namespace Janus.Windows.GridEX.Internal
 
         public static Image LoadIcon(string resourceName)
         {
-            Icon i = new Icon(typeof(GridEX), resourceName);
-
-            return i.ToBitmap();
+            using (Icon i = new Icon(typeof(GridEX), resourceName))
+            {
+                return i.ToBitmap();
+            }
         }
 
         public static Cursor GetDropCopyCursor()
@@ -741,7 +742,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 rect.X += imageSize.Width + 2;
                                 rect.Width -= imageSize.Width + 2;
-                                return rect.X;
+                                return rect.X - imageSize.Width - 2;
                             }
                             else
                             {
@@ -1376,7 +1377,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     strSiteName = "GridEX.RootTable";
                     if (t.Key.Length > 0)
-                        strSiteName += " (\"" + t.Key;
+                        strSiteName += " (\"" + t.Key + "\")";
                 }
                 else
                     strSiteName += " (\"" + t.Key + "\")";

@@ -373,8 +373,8 @@ namespace Janus.Windows.GridEX.Internal
 
         public static Image LoadIconImage(string resourceName)
         {
-            Icon icon = new Icon(typeof(GridEX), resourceName);
-            return icon.ToBitmap();
+            using (Icon icon = new Icon(typeof(GridEX), resourceName))
+                return icon.ToBitmap();
         }
 
         public static Cursor GetCursor()
@@ -576,7 +576,7 @@ namespace Janus.Windows.GridEX.Internal
                         {
                             contentBounds.X += imageSize.Width + 2;
                             contentBounds.Width -= imageSize.Width + 2;
-                            return contentBounds.X;
+                            return contentBounds.X - imageSize.Width - 2;
                         }
                         contentBounds.Width -= imageSize.Width + 2;
                         return contentBounds.Right + 2;
