@@ -34,6 +34,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		internal void UpdateColors()
 		{
+			this.isOliveScheme = false;
 			if (this.visualStyle == VisualStyle.Office2003)
 			{
 				if (this.useThemes && this.LoadOffice2003ThemedColors())
@@ -153,7 +154,7 @@ namespace Janus.Windows.GridEX.Internal
 			this.colors[30] = SystemColors.ControlText;
 			this.colors[22] = Janusu.a(SystemColors.Window, SystemColors.Control, 0.67f);
 			this.colors[23] = SystemColors.Control;
-			this.colors[24] = this.colors[7];
+			this.colors[24] = SystemColors.ControlText;
 			this.colors[32] = Janusu.a(SystemColors.Control, SystemColors.Window, 0.21f);
 			this.colors[31] = SystemColors.ControlDark;
 			this.colors[9] = SystemColors.ControlDark;
