@@ -172,7 +172,10 @@ namespace Janus.Windows.GridEX
                     if (!IsChildTableColumn(pd)) continue;
                     if (typeof(ITypedList).IsAssignableFrom(cm.List.GetType()))
                     {
-                        CreateChildTable(tbl, cm, null, pd, false, parentTable);
+                        PropertyDescriptor[] props = null;
+                        if (owner.DataSource as ITypedList != null)
+                            props = GetItemPropertiesDataSource((ITypedList)owner.DataSource, owner.DataMember);
+                        CreateChildTable(tbl, cm, props, pd, false, parentTable);
                     }
                 }
             }
@@ -367,7 +370,7 @@ namespace Janus.Windows.GridEX
 						col.EditType = EditType.CalendarCombo;
 						col.FormatString = "d";
 					}
-					else if (pdc.PropertyType == typeof(byte[]))
+					else if (pdc.PropertyType == typeof(byte[]) || typeof(System.Drawing.Image).IsAssignableFrom(pdc.PropertyType) || pdc.PropertyType == typeof(Icon))
 					{
 						col.ColumnType = ColumnType.BoundImage;
 						col.EditType = EditType.NoEdit;
