@@ -557,6 +557,7 @@ namespace Janus.Windows.GridEX
 						GridEXFormatStyle emptyGridTextStyle = GetRowFormatStyle(rootTable);
                         g.DrawString(BuiltInTexts[GridEXBuiltInText.EmptyGridInfo], emptyGridTextStyle.GetFont(Font), emptyGridTextStyle.GetForeColorBrush(), emptyTextBounds, sf);
                         emptyGridTextStyle.ResetAllCachedStyles();
+                        sf.Dispose();
                     }
                 }
             }
