@@ -41,8 +41,10 @@ namespace Janus.Windows.GridEX
 		[DllImport("user32", EntryPoint = "SendMessage")]
 		internal static extern int SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
-		[DllImport("user32", EntryPoint = "GET_WHEEL_DELTA_WPARAM")]
-		internal static extern short GetWheelDeltaWParam(IntPtr wParam);
+		internal static short GetWheelDeltaWParam(IntPtr wParam)
+		{
+			return unchecked((short)((wParam.ToInt64() >> 16) & 0xFFFF));
+		}
 
 		[DllImport("gdi32", EntryPoint = "CreateCompatibleBitmap")]
 		internal static extern IntPtr CreateCompatibleBitmap(IntPtr hDC, int width, int height);
@@ -51,7 +53,12 @@ namespace Janus.Windows.GridEX
 		internal static extern IntPtr OpenThemeData(IntPtr hWnd, string classList);
 
 		[DllImport("uxtheme.dll", EntryPoint = "CloseThemeData")]
-		internal static extern IntPtr CloseThemeData(ref IntPtr hTheme);
+		private static extern IntPtr CloseThemeDataHandle(IntPtr hTheme);
+
+		internal static IntPtr CloseThemeData(ref IntPtr hTheme)
+		{
+			return CloseThemeDataHandle(hTheme);
+		}
 
 		[DllImport("uxtheme.dll", EntryPoint = "DrawThemeBackground")]
 		internal static extern IntPtr DrawThemeBackground(IntPtr hTheme, IntPtr hDC, int partId, int stateId, NativeMethods.RectRef rect, NativeMethods.RectRef clipRect);
