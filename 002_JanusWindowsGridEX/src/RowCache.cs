@@ -85,7 +85,7 @@ namespace Janus.Windows.GridEX
 
     public void CopyTo(Array array, int index)
     {
-      this.rows.CopyTo(array, index);
+      this.rows.Values.CopyTo(array, index);
     } // CopyTo
 
     public int Count

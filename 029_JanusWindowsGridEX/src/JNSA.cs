@@ -77,7 +77,7 @@ namespace Janus.Windows.GridEX
 
 		public void CopyTo(Array array, int index)
 		{		
-			this.rowTable.CopyTo(array, index);
+			this.rowTable.Values.CopyTo(array, index);
 		}
 
 		public IEnumerator GetEnumerator()
