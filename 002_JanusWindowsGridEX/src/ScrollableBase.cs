@@ -1042,7 +1042,11 @@ namespace Janus.Windows.GridEX
 			Point currentPos = Cursor.Position;
 			currentPos = this.PointToClient(currentPos);
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.None, 0, currentPos.X, currentPos.Y, change);
-			OnMouseWheel(e);	
+			if (UseHScroll && change != 0)
+			{
+				int step = this.hscrollBar.LineSize * SystemInformation.MouseWheelScrollLines;
+				this.HBar.Position = this.HBar.Position + (change > 0 ? step : -step);
+			}
 		}
 		#endregion
     }
