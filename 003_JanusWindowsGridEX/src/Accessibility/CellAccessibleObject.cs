@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX.Accessibility
 
 		public override void Select(AccessibleSelection flags)
 		{
-			if (flags == AccessibleSelection.None && this.column != null)
+			if ((flags & (AccessibleSelection.TakeFocus | AccessibleSelection.TakeSelection)) != AccessibleSelection.None && this.column != null)
 			{
 				GridEX g = this.column.GridEX;
 				if (g != null)
@@ -135,6 +135,8 @@ namespace Janus.Windows.GridEX.Accessibility
 					GridEXCell cell = this.GetCell();
 					if (cell != null)
 					{
+						g.MoveTo(cell.Row);
+						g.CurrentColumn = this.column;
 						g.EnsureVisible(cell.Row.Position, this.column);
 						return;
 					}
