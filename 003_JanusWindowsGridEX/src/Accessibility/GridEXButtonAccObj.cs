@@ -67,7 +67,7 @@ namespace Janus.Windows.GridEX.Accessibility
         {
             get
             {
-                return (this.column.Caption + global::a.cli("ᒉᒫᓞᓝᓝᓘᓗ"));
+                return (((this.column != null) ? this.column.Caption : null) + global::a.cli("ᒉᒫᓞᓝᓝᓘᓗ"));
             }
         }
 
