@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX.Data
 		{
 			if ( selected )
 			{
-				if ( this.IsCellSelected ( column ) )
+				if ( this.IsCellSelected ( column ) || ( this.status == CellSelectionStatus.AllCellsAreSelected ) || this.ContainsColumn ( column ) )
 				{
 					return ;
 				}
