@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX.Design
 					{
 						this.EnsureChildProperties(descriptor);
 					}
-					this.column.Caption = Regex.Replace(descriptor.DisplayName, "((?<=(\\D))(\\d+)|(?<=(\\d))(\\D+)|(?<=(\\d))$|(?<=(\\D|\\d))$)", " ");
+					this.column.Caption = Regex.Replace(descriptor.DisplayName, "(?<=[^\\d\\s])(?=\\d)|(?<=\\d)(?=[^\\d\\s])", " ");
 				}
 				else
 				{
