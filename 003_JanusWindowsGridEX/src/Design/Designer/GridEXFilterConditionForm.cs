@@ -192,6 +192,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                 key.SetValue("Top", this.Top);
                 key.SetValue("Left", this.Left);
                 key.SetValue(global::a.cli("ᓀᓒᓗᓍᓘᓠᒉᒼᓝᓊᓝᓎ"), base.WindowState);
+                key.Close();
             }
             catch
             {
@@ -242,6 +243,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                     }
                     this.Bounds = bounds;
                 }
+                key.Close();
             }
             catch
             {
