@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                 }
                 if (value == DBNull.Value)
                     value = null;
-                if (value != this.value)
+                if (!object.Equals(value, this.value))
                 {
                     this.value = value;
                     SetValueChanged(true);

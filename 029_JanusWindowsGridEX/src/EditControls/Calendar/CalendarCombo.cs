@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					value = null;
 				}
-				if (value != this.currentValue)
+				if (!object.Equals(value, this.currentValue))
 				{
 					this.currentValue = value;
 					this.IsModified = true;
