@@ -605,7 +605,10 @@ namespace Janus.Windows.GridEX.EditControls
 
 			Pen normalColor = new Pen(Color.FromKnownColor(KnownColor.WindowFrame));
 			if (!enabled)
+			{
+				normalColor.Dispose();
 				normalColor = new Pen(Color.Silver);
+			}
 
 
 			r = JNSCK.DrawBorder(g, normalColor, r);
