@@ -144,7 +144,14 @@ namespace Janus.Windows.GridEX.EditControls
                         "d/M/yyyy hh:mm:ss tt",
                         System.Globalization.CultureInfo.InvariantCulture);
                 }
-                catch { }
+                catch
+                {
+                    DateTime parsed;
+                    if (DateTime.TryParse(value, out parsed))
+                    {
+                        dateValue = parsed;
+                    }
+                }
 				if (dateValue.HasValue)
 				{
                     Calendar.a((object)dateValue.Value);
