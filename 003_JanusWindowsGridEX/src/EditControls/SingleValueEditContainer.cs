@@ -114,7 +114,7 @@ namespace Janus.Windows.GridEX.EditControls
             SingleValueEditorControl control2 = this._Editor();
             control2.Enabled = cell.Enabled;
             control2.PasswordChar = column.PasswordChar;
-            if (column.TextAlignment != TextAlignment.Default)
+            if (column.TextAlignment != TextAlignment.Empty)
             {
                 control2.TextAlignment = column.TextAlignment;
             }
