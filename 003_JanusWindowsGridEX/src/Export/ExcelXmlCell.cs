@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX.Export
 					this.style.a("Currency");
 					return;
 				}
-				if (this.formatString.StartsWith("P") || this.formatString.StartsWith("0"))
+				if (this.formatString.StartsWith("P") || (this.formatString.StartsWith("0") && this.formatString.Contains("%")))
 				{
 					this.style.a("Percent");
 					return;
