@@ -94,6 +94,7 @@ namespace Janus.Windows.GridEX.Internal
 					g.DrawPolygon(Pens.Black, points);
 					g.SmoothingMode = oldSmoothingMode;
 				}
+				path.Dispose();
 			}
 		}
 
