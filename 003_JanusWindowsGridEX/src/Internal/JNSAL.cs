@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (flag && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
                 {
-                    g.DrawLine(pen, rect.Right + 1, rect.Top, rect.Right + 1, rect.Bottom - 1);
+                    g.DrawLine(pen, rect.Right, rect.Top, rect.Right, rect.Bottom - 1);
                 }
                 if (flag2)
                 {
