@@ -140,14 +140,15 @@ namespace Janus.Windows.UI.CommandBars
     {
       if (this.commandBar != bar)
       {
-        this.commandBar = bar;
-        if (this.commandBar != null)
+        if (bar != null)
         {
+          this.commandBar = bar;
           if (!this.Controls.Contains(this.commandBar)) this.Controls.Add(this.commandBar);
         }
         else
         {
           this.Dispose();
+          this.commandBar = null;
         }
       }
     }
@@ -813,6 +814,10 @@ namespace Janus.Windows.UI.CommandBars
           right -= captionHeight;
         }
       }
+      else
+      {
+        this.closeButton = null;
+      }
       if (this.commandBar.n())
       {
         if (dropDownButton == null)
@@ -840,7 +845,7 @@ namespace Janus.Windows.UI.CommandBars
         this.dropDownButton = null;
       }
       // The text width is trimmed to end at the leftmost right-side button.
-      this.ns.azn.Width = right - this.ns.azp.Left;
+      this.ns.azn.Width = right + captionHeight - this.ns.azn.X;
       if (ownsGraphics)
       {
         graphics.Dispose();
@@ -901,6 +906,7 @@ namespace Janus.Windows.UI.CommandBars
       else if (this.commandBar.t())
       {
         this.PaintThemed(e.Graphics);
+        styles.FormatStyle.dgz();
         return;
       }
 
@@ -920,6 +926,7 @@ namespace Janus.Windows.UI.CommandBars
           e.Graphics.DrawLine(borderPen, bounds.Right - 1, bounds.Top, bounds.Right, bounds.Top + 1);
           e.Graphics.DrawLine(borderPen, bounds.Right - 1, bounds.Bottom - 1, bounds.Right, bounds.Bottom);
         }
+        borderPen.Dispose();
       }
       else
       {
