@@ -262,6 +262,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (m.Msg == WM_MOUSEACTIVATE)
 			{
 				m.Result = (IntPtr) MA_NOACTIVATE;
+				return;
 			}
 			base.WndProc(ref m);
 		}
