@@ -557,9 +557,9 @@ namespace Janus.Windows.UI.Dock.Internal
             if (r.IsEmpty) return false;
             if (isSelected)
             {
-                // Compares dy with the literal 3, not with r.Y + 3.
+                // Compares dy with r.Y + 3, the bottom of the excluded top band.
                 if (!r.Contains(dx, dy)) return false;
-                else if (dy < 3) return false;
+                else if (dy < r.Y + 3) return false;
                 else
                 {
                     Rectangle r1 = r;
