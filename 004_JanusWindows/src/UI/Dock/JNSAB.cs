@@ -584,6 +584,7 @@ namespace Janus.Windows.UI.Dock
                 lgb = null;
             }
             g.Clip = clip;
+            clip.Dispose();
             region.Dispose();
             region = null;
         }
