@@ -755,6 +755,8 @@ namespace Janus.Windows.UI.Dock
 
 					region2.Dispose();
 
+					path2.Dispose();
+
 				}
 
 			}
