@@ -594,6 +594,7 @@ namespace Janus.Windows.UI.Dock
 
 						g.Clip = oldClip;
 						newClip.Dispose();
+						oldClip.Dispose();
 					}
 					else if (state == ButtonState.Hot)
 					{
