@@ -273,6 +273,8 @@ namespace Janus.Windows.UI.Dock
                 buttons.Add(but);
             }
 
+            lastCaptionButtonIndex = visibleButtons - 1;
+
             if (caption != null)
             {
                 buttons.Add(caption);
@@ -808,7 +810,10 @@ namespace Janus.Windows.UI.Dock
             {
                 menu.CommandClick += new Janus.Windows.UI.CommandBars.CommandEventHandler(OnMenuCommandClick);
                 menu.Show(fs, new Point(button.a().Right, button.a().Y + button.a().Height / 2));
+                menu.CommandClick -= new Janus.Windows.UI.CommandBars.CommandEventHandler(OnMenuCommandClick);
             }
+            menu.Dispose();
+            manager.Dispose();
         }
 
         private void OnMenuCommandClick(object sender, Janus.Windows.UI.CommandBars.CommandEventArgs args)

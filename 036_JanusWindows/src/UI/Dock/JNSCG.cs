@@ -264,6 +264,7 @@ namespace Janus.Windows.UI.Dock
                 button.Selected = (this.FirstNonEmptyPanel == panel);
                 this.items.Add(button);
             }
+            this.lastSmallButtonIndex = visButtons - 1;
 
             if (outlookNavBar != null)
             {
@@ -796,7 +797,10 @@ namespace Janus.Windows.UI.Dock
             {
                 menu.CommandClick += new CommandEventHandler(OutlookNavigatorContextMenu_Command);
                 menu.Show(this.SupergroupOwner, new Point(item.Rectangle.Right, item.Rectangle.Y + item.Rectangle.Height / 2));
+                menu.CommandClick -= new CommandEventHandler(OutlookNavigatorContextMenu_Command);
             }
+            menu.Dispose();
+            cmdMgr.Dispose();
         }
 
         private void OutlookNavigatorContextMenu_Command(object sender, CommandEventArgs e)
