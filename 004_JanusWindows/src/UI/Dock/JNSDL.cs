@@ -138,6 +138,8 @@ namespace Janus.Windows.UI.Dock
         }
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                this.StopScrolling();
             if (disposing && this.components != null)
             {
                 this.components.Dispose();
