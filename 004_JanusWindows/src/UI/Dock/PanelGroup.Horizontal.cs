@@ -268,13 +268,13 @@ namespace Janus.Windows.UI.Dock
 				tabBounds.X = tabBounds.Right;
 
 				// dont let the tab go beyond the bounds
-				if (tabBounds.Right > tabs.Bounds.Right)
+				if (tabBounds.Right > tabs.Bounds.Width)
 				{
 					// When it would overflow the strip, it is shown at half width against the
 					// strip's right edge.
 					tabBounds.Width = tabBounds.Width / 2;
 					Rectangle tabsBounds = tabs.Bounds;
-					tabBounds.X = tabsBounds.Right - tabBounds.Width;
+					tabBounds.X = tabsBounds.Width - tabBounds.Width;
 				}
 
 				// translate to group's client coordinates
