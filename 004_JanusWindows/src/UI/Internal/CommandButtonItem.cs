@@ -191,6 +191,10 @@ namespace Janus.Windows.UI.Internal
                 }
                 // Reached only when no image is set; a checked command counts as having an image,
                 // likely for room to draw the check mark.
+                if (this.Command == null)
+                {
+                    return false;
+                }
                 if (this.Command.IsChecked)
                 {
                     return true;

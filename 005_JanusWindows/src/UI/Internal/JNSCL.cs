@@ -303,15 +303,12 @@ namespace Janus.Windows.UI.Internal
 
         public System.Drawing.Rectangle CheckBounds = Rectangle.Empty;
 
-        /// <summary>
-        /// Needs Command to be set whenever SubImage is null; a command-less item with no sub image
-        /// fails here.
-        /// </summary>
         public bool HasIcon
         {
             get
             {
                 if (this.SubImage != null) return true;
+                if (this.Command == null) return false;
                 if (this.Command.IsChecked) return true;
                 if (this.Command.Icon != null) return true;
 
