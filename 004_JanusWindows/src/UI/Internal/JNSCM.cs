@@ -1482,14 +1482,18 @@ namespace Janus.Windows.UI.Internal
             }
         }
         /// <summary>
-        /// In visual-style mode a new pen is created on every call, replacing the cached one
-        /// without disposing it. Otherwise one pen in bru is cached and shared, so callers must not
-        /// dispose the returned pen; b() disposes it.
+        /// In visual-style mode a new pen is created on every call, replacing the cached one,
+        /// which is disposed first. Otherwise one pen in bru is cached and shared, so callers must
+        /// not dispose the returned pen; b() disposes it.
         /// </summary>
         public Pen a()
         {
             if (this.bsf)
             {
+                if (this.borderPen != null)
+                {
+                    this.borderPen.Dispose();
+                }
                 this.borderPen = new Pen(this.comboBorderColor);
             }
             if (this.borderPen == null)
@@ -3029,7 +3033,7 @@ namespace Janus.Windows.UI.Internal
             int num = azp.Left + (azp.Width - azp.Width / 2) / 2;
             Brush brush2 = new SolidBrush(this.P);
             Brush brush3 = new SolidBrush(this.Q);
-            // brush3 is never disposed, unlike brush2.
+            // brush2 and brush3 are disposed after the loop.
             for (int i = azp.Width / 2; i >= 4; i -= 4)
             {
                 Rectangle rectangle = new Rectangle(num, azp.Top + 2, 2, 2);
@@ -3040,6 +3044,7 @@ namespace Janus.Windows.UI.Internal
             }
             brush2.Dispose();
             brush2 = null;
+            brush3.Dispose();
         }
         /// <summary>
         /// Fills one toolbar band. av selects a horizontal band with a vertical gradient. aw draws
@@ -3355,9 +3360,8 @@ namespace Janus.Windows.UI.Internal
             // gives a 10-pixel band at Y+1 to Y+10 and rect2 below it.
             int num = (int)((float)au.Height * 0.4f);
             Rectangle rect = new Rectangle(au.X, au.Y + 1, au.Width, num);
-            // rect2's height is computed from rect.Bottom, an absolute coordinate, so it depends
-            // on au.Y.
-            Rectangle rect2 = new Rectangle(au.X, rect.Bottom, au.Width, au.Height - rect.Bottom);
+            // rect2's height runs from rect.Bottom to au.Bottom, both absolute coordinates.
+            Rectangle rect2 = new Rectangle(au.X, rect.Bottom, au.Width, au.Bottom - rect.Bottom);
             if (rect.Height <= 0 || rect.Width <= 0)
             {
                 return;
@@ -4143,8 +4147,8 @@ namespace Janus.Windows.UI.Internal
             rect = au;
             rect.Y = au.Bottom - 3;
             rect.Height = 3;
-            // The bottom edge is drawn with the SmallFrameRight element.
-            element = VisualStyleElement.Window.SmallFrameRight.Active;
+            // The bottom edge is drawn with the SmallFrameBottom element.
+            element = VisualStyleElement.Window.SmallFrameBottom.Active;
             if (this.SetElement(element))
             {
                 this.renderer.DrawBackground(at, rect);
@@ -4682,7 +4686,7 @@ namespace Janus.Windows.UI.Internal
                 this.b(at, au, Color.Empty, true, false, true, true);
             }
             Color color = this.glyphColor;
-            // This pen is never disposed.
+            // This pen is disposed after the glyph is drawn.
             Pen pen = new Pen(Color.FromArgb(160, color));
             au.Inflate(-2, -2);
             using (Pen pen2 = new Pen(color))
@@ -4692,6 +4696,7 @@ namespace Janus.Windows.UI.Internal
                     this.DrawMinimizeGlyph(at, pen, pen2, brush, au);
                 }
             }
+            pen.Dispose();
         }
         private void DrawMinimizeGlyph(Graphics at, Pen au, Pen av, Brush aw, Rectangle ax)
         {
@@ -4705,6 +4710,7 @@ namespace Janus.Windows.UI.Internal
             // The shadow sits one pixel down and right and fades vertically from 96 to 16 alpha.
             Brush brush = new Drawing.LinearGradientBrush(new Rectangle(rect.X, rect.Y - 1, rect.Width, rect.Height + 1), Color.FromArgb(96, 0, 0, 0), Color.FromArgb(16, 0, 0, 0), 90f);
             at.FillRectangle(brush, rect);
+            brush.Dispose();
             at.DrawRectangle(au, rectangle);
             at.DrawLines(av, new Point[]
 			{
@@ -4809,6 +4815,7 @@ namespace Janus.Windows.UI.Internal
                     this.DrawCloseGlyph(at, pen, pen2, brush, au);
                 }
             }
+            pen.Dispose();
         }
         /// <summary>
         /// Builds the X from an 8 by 6 grid of offsets. num is the glyph height, and num2 is the
