@@ -35,8 +35,8 @@ namespace Janus.Windows.UI.Internal
         /// </summary>
         internal JNSDN(UICommandManager commandManager)
         {
+            this.colorScheme = commandManager.ColorScheme;
             this.CommandManager = commandManager;
-            this.colorScheme = this.CommandManager.ColorScheme;
             if (this.colorScheme != null)
             {
                 if (!this.useThemes)
@@ -117,7 +117,7 @@ namespace Janus.Windows.UI.Internal
                 }
             }
             else
-                h = this.commandManager.SmallImageSize.Height + 2;
+                h = Math.Max(h, this.commandManager.SmallImageSize.Height + 2);
             // The two CommandType tests can never both be true, so this branch never returns 0.
             if (c.Control != null && c.CommandType == CommandType.ControlPopup && c.CommandType == CommandType.ColorPickerCommand)
                 return 0;
@@ -319,7 +319,7 @@ namespace Janus.Windows.UI.Internal
                 ca.EditBounds = new Rectangle(ca.TextBounds.Right, rect.Y + 1, wr, rect.Height - 2);
             }
             else
-                ca.TextBounds = new Rectangle(rect.X + l + 6, rect.Y, rect.Width - l - 2, rect.Height);
+                ca.TextBounds = new Rectangle(rect.X + l + 6, rect.Y, rect.Width - l - 8, rect.Height);
         }
 
         public void Dispose()
