@@ -396,6 +396,7 @@ namespace Janus.Windows.UI
 
 			toColor.Dispose();
 			pen.Dispose();
+			path.Dispose();
 
 			g.SmoothingMode = mode;
 		}
@@ -561,6 +562,9 @@ namespace Janus.Windows.UI
 			Pen pen = new Pen( this.TabPageLine );
 			g.DrawPath( pen, originalPath );
 			pen.Dispose();
+			originalPath.Dispose();
+			glossPath2.Dispose();
+			eallipsePath.Dispose();
 			g.SmoothingMode = oldSmoothing;
 		}
 		/// <summary>
@@ -690,7 +694,7 @@ namespace Janus.Windows.UI
 				// FadeColor. Lines at offsets -1 and +1 are fainter, so the shadow fades outward.
 				drawGradientVerticalLine( g, bounds.Right, bounds.Y + 3, bounds.Bottom - 2, Color.FromArgb( 120, highlightColor ), Color.FromArgb( 150, highlightColor ) );
 				drawGradientVerticalLine( g, bounds.Right + 1, bounds.Y + 5, bounds.Bottom - 1, Color.FromArgb( 50, highlightColor ), Color.FromArgb( 100, highlightColor ) );
-				drawGradientVerticalLine( g, bounds.X, bounds.Y + 3, bounds.Bottom - 2, Color.FromArgb( 50, highlightColor ), Color.FromArgb( 100, highlightColor ) );
+				drawGradientVerticalLine( g, bounds.X, bounds.Y + 3, bounds.Bottom - 2, Color.FromArgb( 120, highlightColor ), Color.FromArgb( 150, highlightColor ) );
 				drawGradientVerticalLine( g, bounds.X - 1, bounds.Y + 5, bounds.Bottom - 1, Color.FromArgb( 50, highlightColor ), Color.FromArgb( 100, highlightColor ) );
 
 				tabRect = new Rectangle( bounds.Right, bounds.Y + 4, 2, bounds.Height - 5 );
