@@ -260,6 +260,7 @@ namespace Janus.Windows.UI
 			bounds2.Inflate(-1, -1);
 			Brush b = new SolidBrush(this.backgroundButtonSelected1);
 			g.FillRectangle(b, bounds2);
+			b.Dispose();
 			
 			DrawGlossBackground(g, bounds2, this.backgroundButtonSelected2);
 
@@ -302,6 +303,7 @@ namespace Janus.Windows.UI
 			bounds2.Inflate(-1, -1);
 			Brush b = new SolidBrush(this.lightColorDroppedDown);
 			g.FillRectangle(b, bounds2);
+			b.Dispose();
 
 			SmoothingMode sms = g.SmoothingMode;
 
@@ -345,6 +347,7 @@ namespace Janus.Windows.UI
 			bounds2.Inflate(-1, -1);
 			Brush b = new SolidBrush(this.lightColorHot);
 			g.FillRectangle(b, bounds2);
+			b.Dispose();
 			DrawOuterGlowBackground(g, bounds2, this.lightSpotHot);
 
 			SmoothingMode sms = g.SmoothingMode;
@@ -388,6 +391,7 @@ namespace Janus.Windows.UI
 			bounds2.Inflate(-1, -1);
 			Brush b = new SolidBrush(this.lighpotPressed);
 			g.FillRectangle(b, bounds2);
+			b.Dispose();
 
 			SmoothingMode sms = g.SmoothingMode;
 			int height = 67;
@@ -504,6 +508,7 @@ namespace Janus.Windows.UI
 			brush.SurroundColors = new Color[]{Color.Transparent};
 			brush.CenterPoint = new Point(bounds.X + (bounds.Width / 2), bounds.Y + (bounds.Height / 2));
 			g.FillPath(brush, path);
+			path.Dispose();
 			brush.Dispose();
 			g.Clip = region;
 			iregion.Dispose();
@@ -539,6 +544,8 @@ namespace Janus.Windows.UI
 			brush.SurroundColors = new Color[]{Color.FromArgb(10, System.Drawing.Color.White)};
 			brush.CenterPoint = new Point(bounds.X + (bounds.Width / 2), bounds.Y + (bounds.Height / 2));
 			g.FillRectangle(brush, rect);
+			path.Dispose();
+			brush.Dispose();
 			bounds = new Rectangle(rect.X - (rect.Width / 3), rect.Top + rect.Height - 9, rect.Width + ((rect.Width / 3) * 2), 18);
 			// This return leaves the changed clip and smoothing mode on g.
 			if (bounds.Width <= 0 || bounds.Height <= 0)
@@ -565,6 +572,7 @@ namespace Janus.Windows.UI
 			brush.SurroundColors = new Color[] { System.Drawing.Color.Transparent };
 			brush.CenterPoint = new Point(bounds.X + (bounds.Width / 2), bounds.Y + (bounds.Height / 2));
 			g.FillPath(brush, path);
+			path.Dispose();
 			brush.Dispose();
 			g.Clip = region;
 			iregion.Dispose();
@@ -655,6 +663,7 @@ namespace Janus.Windows.UI
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(bounds);
+			path.Dispose();
 			PathGradientBrush brush = null;
 			// The brush rectangle is one pixel taller on each side than the filled strip. This
 			// keeps GDI+ from wrapping the gradient onto the edge rows.
@@ -738,6 +747,7 @@ namespace Janus.Windows.UI
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 			GraphicsPath path = new GraphicsPath();
 			path.AddRectangle(bounds);
+			path.Dispose();
 			PathGradientBrush brush = null;
 			using (Brush b1 = new LinearGradientBrush(Rectangle.Inflate(new Rectangle(
 				rect.X, rect.Y + (rect.Height / 2), rect.Width, (rect.Height / 2)), 
@@ -786,6 +796,7 @@ namespace Janus.Windows.UI
 				brush.CenterPoint = new Point(bounds.X + (bounds.Width / 2),
 					bounds.Y + (bounds.Height / 2));
 				g.FillPath(brush, path);
+				brush.Dispose();
 			}
 			g.Clip = oldClip;
 			iregion.Dispose();
@@ -887,6 +898,7 @@ namespace Janus.Windows.UI
 					g.DrawPath(p2, path);
 					path.Dispose();
 				}
+				br.Dispose();
 			}
 			g.SmoothingMode = sms;
 		}
@@ -901,6 +913,7 @@ namespace Janus.Windows.UI
 			r.Inflate(-1, -1);
 			Brush b = new SolidBrush(this.lightColorHot);
 			g.FillRectangle(b, r);
+			b.Dispose();
 			DrawOuterGlowBackground(g, r, this.lightSpotHot);
 
 			SmoothingMode sms = g.SmoothingMode;
@@ -977,9 +990,10 @@ namespace Janus.Windows.UI
 			}
 
             Blend blend = new Blend(5);
-            // Default has no case here, so it keeps the evenly spread positions of a new Blend(5).
+            // Default uses the same curve as Blue, as it shares Blue's colours.
             switch (colorScheme)
             {
+                case OfficeColorScheme.Default:
                 case OfficeColorScheme.Blue:
                     blend.Positions = new float[] { 0.0f, 0.15f, 0.65f, 0.66f, 1.0f };
                     blend.Factors = new float[] { 0.0f, 0.28f, 0.88f, 0.9f, 1.0f };
