@@ -42,7 +42,7 @@ namespace Janus.Windows.EditControls.Design
                 // Return an instance descriptor with this constructor info
                 // and the related parameters.
                 return new InstanceDescriptor(
-                  ci, new object[] { });                
+                  ci, new object[] { }, false);                
 			}
 			return base.ConvertTo(context, culture, value, destinationType);
 		}
@@ -77,6 +77,15 @@ namespace Janus.Windows.EditControls.Design
             // Mark the control as "dirty" so the CodeDOM updates the code.
             //
             RaiseComponentChanged(null, null, null);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Control != null)
+            {
+                Control.Resize -= new EventHandler(OnControlResize);
+            }
+            base.Dispose(disposing);
         }
    }
 }
