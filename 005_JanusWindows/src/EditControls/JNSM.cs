@@ -39,7 +39,8 @@ namespace Janus.Windows.EditControls
 				{
 					String name = label.AccessibilityObject.Name;
 				
-						name += comboBox.Text;
+					if (comboBox.Text != null && comboBox.Text.Length > 0)
+						name += " " + comboBox.Text;
 					return name;
 				}
 				return base.Name;
