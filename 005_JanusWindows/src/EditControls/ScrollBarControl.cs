@@ -64,6 +64,17 @@ namespace Janus.Windows.EditControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (this.pressTimer != null)
+                {
+                    this.pressTimer.Dispose();
+                }
+                if (this.hoverTimer != null)
+                {
+                    this.hoverTimer.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 
@@ -147,6 +158,10 @@ namespace Janus.Windows.EditControls
                 if (value != this.largeChange)
                 {
                     this.largeChange = value;
+                    if (this.value > this.MaximumValue)
+                    {
+                        this.Value = this.MaximumValue;
+                    }
                     this.Repaint();
                 }
             }
@@ -494,7 +509,7 @@ namespace Janus.Windows.EditControls
         }
         private void TrackMouse(bool outOfRange, int x, int y)
         {
-            if (!this.Appearance.RequireScrollBarComputation(this.Shadowed && Janus.Windows.UI.Internal.ShadowOptions.IsShadowRequested()))
+            if (this.Appearance == null || !this.Appearance.RequireScrollBarComputation(this.Shadowed && Janus.Windows.UI.Internal.ShadowOptions.IsShadowRequested()))
                 return;
             if (outOfRange)
             {
@@ -636,6 +651,11 @@ namespace Janus.Windows.EditControls
         {
             base.OnEnabledChanged(e);
             SetHot(this.hotIndex, false);
+            if (this.hotIndex != -1)
+            {
+                this.parts[this.hotIndex].IsHot = false;
+                this.hotIndex = -1;
+            }
             SetPressed(this.pressedIndex, false);
             this.Repaint();
         }
