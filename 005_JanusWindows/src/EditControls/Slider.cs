@@ -124,7 +124,7 @@ namespace Janus.Windows.EditControls
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            timer = new System.Windows.Forms.Timer();
+            timer = new System.Windows.Forms.Timer(this.components);
             timer.Tick += new EventHandler(autorepeat);
         }
         #endregion
@@ -696,6 +696,7 @@ namespace Janus.Windows.EditControls
                         gp.AddLine(rcChanThumbThere.Left, rcChanThumbThere.Bottom - 6, rcChanThumbThere.Left, rcChanThumbThere.Top);
 
                         g.FillPath(fillColorBrush, gp);
+                        gp.Dispose();
 
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Top, rcChanThumbThere.Right - 1, rcChanThumbThere.Top);
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Top, rcChanThumbThere.Left, rcChanThumbThere.Bottom - 6);
@@ -734,6 +735,7 @@ namespace Janus.Windows.EditControls
                             rcChanThumbThere.Bottom - 1);
 
                         g.FillPath(fillColorBrush, gp);
+                        gp.Dispose();
                         // outside
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Bottom - 1, rcChanThumbThere.Left, rcChanThumbThere.Top + 5);
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Top + 5, rcChanThumbThere.Left + 5, rcChanThumbThere.Top);
@@ -804,6 +806,7 @@ namespace Janus.Windows.EditControls
                             rcChanThumbThere.Bottom - 1);
 
                         g.FillPath(fillColorBrush, gp);
+                        gp.Dispose();
                         // outside
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Bottom - 1, rcChanThumbThere.Left, rcChanThumbThere.Top);
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Top, rcChanThumbThere.Right - 6, rcChanThumbThere.Top);
@@ -839,6 +842,7 @@ namespace Janus.Windows.EditControls
                         gp.AddLine(rcChanThumbThere.Left + 5, rcChanThumbThere.Bottom - 1, rcChanThumbThere.Left, rcChanThumbThere.Top + 5);
 
                         g.FillPath(fillColorBrush, gp);
+                        gp.Dispose();
 
                         // outside
                         g.DrawLine(pen_LightLight, rcChanThumbThere.Left, rcChanThumbThere.Top + 5, rcChanThumbThere.Left + 5, rcChanThumbThere.Top);
