@@ -1235,7 +1235,7 @@ namespace Janus.Windows.EditControls {
         	var controlStates = GetParentUIStateStyles();
         	
 			if (GetAssociatedCommand() != null)
-				controlStates.a(GetAssociatedCommand().StateStyles);
+				controlStates = controlStates.a(GetAssociatedCommand().StateStyles);
 			
 			// Starts from a copy of the normal style. Focus layers ActiveFormatStyle on top, then
 			// exactly one state style is applied in priority order: disabled, then hot and
@@ -1673,6 +1673,7 @@ namespace Janus.Windows.EditControls {
                 
                 var pen = new Pen(format.a());
                 JNSCH.b(g, 11, rectDropDown, 1, pen);
+                formatDropDown.ctw();
 
                 pen.Dispose();
             }
@@ -1796,7 +1797,7 @@ namespace Janus.Windows.EditControls {
 		private void DrawComponentBorder(Graphics g, Rectangle rect, UIFormatStyle style, bool hot, bool pressed) {
 			// The default-button frame is drawn around the whole client area, whatever rectangle
 			// was passed in.
-			if (_isActive && _highlightActiveButton) {
+			if (_isActive && _highlightActiveButton && Enabled) {
 				JNSCH.a(g, Pens.Black, this.ClientRectangle);
 			}
 			// FlatBorderless matches no case and gets no border here.

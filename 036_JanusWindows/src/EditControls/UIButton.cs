@@ -1899,7 +1899,7 @@ namespace Janus.Windows.EditControls
         {
             UIStateStyles s = GetDefaultStateStyles();
             if (AssociatedCommand != null)
-                s.a(AssociatedCommand.StateStyles);
+                s = s.a(AssociatedCommand.StateStyles);
 
             UIFormatStyle c = new UIFormatStyle(s.FormatStyle);
 
@@ -2286,6 +2286,7 @@ namespace Janus.Windows.EditControls
 					}
                     Pen myPen = new Pen(ufs.GetForeColorWithAlpha());
                     JNSCB.b(e.Graphics, 11, dropDownArea, 1, myPen);
+                    ufsDown.czo();
                     myPen.Dispose();
                     myPen = null;
                 }
@@ -2447,7 +2448,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         private void DrawBorder(Graphics g, Rectangle bounds, UIFormatStyle style, bool isHot, bool isPressed)
         {
-            if (isDefault && highlightActiveButton)
+            if (isDefault && highlightActiveButton && Enabled)
                 JNSCB.a(g, Pens.Black, ClientRectangle);
 
             switch (appearance)
