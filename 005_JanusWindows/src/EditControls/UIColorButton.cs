@@ -309,8 +309,8 @@ namespace Janus.Windows.EditControls
 					// With no image or icon, a swatch of the selected color with a black outline
 					// is drawn. Color.Empty has zero alpha, so an empty selection shows only the
 					// outline.
-					Brush brush = new SolidBrush(selectedColor);
-					g.FillRectangle(brush, ImageRectangle);
+					using (Brush brush = new SolidBrush(selectedColor))
+						g.FillRectangle(brush, ImageRectangle);
 
 					UIHelper.DrawRectangle(g, System.Drawing.Pens.Black, ImageRectangle);
 				}
