@@ -223,6 +223,28 @@ namespace Janus.Windows.EditControls
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				if (_oneFlatBorderPen != null)
+				{
+					_oneFlatBorderPen.Dispose();
+					_oneFlatBorderPen = null;
+				}
+				if (_stringFormat != null)
+				{
+					_stringFormat.Dispose();
+					_stringFormat = null;
+				}
+				if (_contextMenu != null)
+				{
+					if (textBox != null && textBox.ContextMenu == _contextMenu)
+						textBox.ContextMenu = null;
+					_contextMenu.Dispose();
+					_contextMenu = null;
+				}
+				if (dropTreeListControl != null)
+					dropTreeListControl.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 
@@ -388,10 +410,9 @@ namespace Janus.Windows.EditControls
 		protected override void OnResize(EventArgs re)
 		{
 			base.OnResize(re);
-			// Every resize forces the text box to centred alignment, replacing the value set by
-			// setTextAlignment.
+			// Every resize re-applies the text box alignment through setTextAlignment.
 			if (this.textBox != null)
-				this.textBox.TextAlign = HorizontalAlignment.Center;
+				setTextAlignment();
 			invalidateLayout();
 		}
 
@@ -2524,11 +2545,11 @@ namespace Janus.Windows.EditControls
 			// MouseWheel event is not raised for them.
 			if (msg.Msg == 0x020A) //WM_MOUSEWHEEL
 			{
-				// The high word of WParam carries the signed wheel delta, and dividing by 65536
-				// moves it down. Dividing again by 120 turns it into notches. For example, a delta
+				// The high word of WParam carries the signed wheel delta, which is taken as a
+				// 16-bit value. Dividing by 120 turns it into notches. For example, a delta
 				// of 240 in the high word gives 240 / 120 = 2.
-				Int32 p = (Int32)msg.WParam;
-				int foo = p / 65536 / 120;
+				Int32 p = unchecked((Int32)msg.WParam.ToInt64());
+				int foo = unchecked((short)(p >> 16)) / 120;
 				this.OnDoMouseWheel(foo);
 			}
             else
