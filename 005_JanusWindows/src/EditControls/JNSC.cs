@@ -103,7 +103,9 @@ namespace Janus.Windows.EditControls
             }
             else if (msg.Msg == WM_MOUSEACTIVATE)
             {
+                base.WndProc(ref msg);
                 msg.Result = new IntPtr(MA_NOACTIVATE);
+                return;
             }
             base.WndProc(ref msg);
         }
@@ -919,8 +921,8 @@ namespace Janus.Windows.EditControls
                     selected = value;
                     if (selected != null)
                     {
-                        // Scrolls just enough that the new pick shows; 7 is one less than the
-                        // default visible count.
+                        // Scrolls just enough that the new pick shows: as the top row going up, as the last
+                        // visible row going down.
                         int itemIndex = Items.IndexOf(selected);
                         if (itemIndex < firstItemIndex)
                         {
@@ -928,7 +930,7 @@ namespace Janus.Windows.EditControls
                         }
                         else if (itemIndex > lastVisibleItemIndex)
                         {
-                            FirstItemIndex = itemIndex - 7;
+                            FirstItemIndex = itemIndex - (itemVisibleCount - 1);
                         }
                         
                         if (this.isOpen)

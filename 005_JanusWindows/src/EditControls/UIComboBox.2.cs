@@ -51,8 +51,8 @@ namespace Janus.Windows.EditControls
 				if (m.Msg == 33)
 				{
 					// Don't activate on click event
-					m.Result = (IntPtr)3;
 					base.WndProc(ref m);
+					m.Result = (IntPtr)3;
 				}
 				else
 				{
@@ -710,7 +710,7 @@ namespace Janus.Windows.EditControls
 						}
 						else if (index > this._LastIndex)
 						{
-							this.TopItemIndex = index - 7;
+							this.TopItemIndex = index - (DropDownListVisibleItemCount - 1);
 						}
 					}
 
