@@ -136,7 +136,7 @@ namespace Janus.Windows.EditControls
                 this._dropList.UpdateSelectedItemFormatStyle(this.SelectedItemFormatStyle);
                 this._dropList.UpdateItemFormatStyle(this.ItemsFormatStyle);
                 this._dropList.PopupSelectedItem = this.SelectedItem;
-                this._dropList.ForeColor = this._dropList.ForeColor;
+                this._dropList.ForeColor = this.ForeColor;
                 this._dropList.SetBackgroundColor(this.ColorScheme().WindowColor);
                 this._dropList.MaxDropDownItems = this.MaxDropDownItems;
                 this._dropList.MaxDropDownWidth = this.MaxDropDownWidth;
@@ -705,9 +705,8 @@ namespace Janus.Windows.EditControls
         }
 
         /// <summary>
-        /// True only for an IBindingList that raises change notifications. Wire and Unwire both
-        /// test this, so the list must not change between them, or a ListChanged handler is left
-        /// attached.
+        /// True only for an IBindingList that raises change notifications. Wire tests this, and
+        /// Unwire removes the ListChanged handler from the list that Wire recorded.
         /// </summary>
         internal bool IsSimpleBinding
         {
@@ -1033,8 +1032,9 @@ namespace Janus.Windows.EditControls
         {
             if (this.listCm != null)
             {
-                if (this.IsSimpleBinding)
-                    ((IBindingList) this.ListCurrencyManager.List).ListChanged -= new ListChangedEventHandler(this.ListChangedHandler);
+                IBindingList recordedList = this.currentList as IBindingList;
+                if (recordedList != null)
+                    recordedList.ListChanged -= new ListChangedEventHandler(this.ListChangedHandler);
                 this.ListCurrencyManager.ItemChanged -= new ItemChangedEventHandler(this.ListChangedHandler);
                 ((BindingManagerBase) this.ListCurrencyManager).PositionChanged -= new EventHandler(this.PositionChangedHandler);
             }

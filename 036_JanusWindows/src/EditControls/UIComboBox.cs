@@ -1017,10 +1017,10 @@ namespace Janus.Windows.EditControls
 		{
 			if (this._DataManager != null)
 			{
-				// The ListChanged unhook uses the same test as the hook in
-				// RegisterNewManagerEvents, so a handler added there is removed here.
-				if (this.SupportsBindingChangedNotification())
-					((IBindingList)this.DataManager.List).ListChanged -= new System.ComponentModel.ListChangedEventHandler(this.datamanagerListChanged);
+				// The ListChanged handler is removed from the list RegisterNewManagerEvents recorded,
+				// even when the manager's list has been replaced since.
+				if (this.finalBaseItems is IBindingList)
+					((IBindingList)this.finalBaseItems).ListChanged -= new System.ComponentModel.ListChangedEventHandler(this.datamanagerListChanged);
 				this.DataManager.ItemChanged -= new System.Windows.Forms.ItemChangedEventHandler(this.handleItemChanged);
 				this.DataManager.PositionChanged -= new EventHandler(this.handleCurrentItemChanged);
 			}
