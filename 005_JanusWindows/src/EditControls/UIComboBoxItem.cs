@@ -741,7 +741,7 @@ namespace Janus.Windows.EditControls
 			if (isSorted)
 			{
 				ItemTextComparer comp = new ItemTextComparer();
-				item.innerListIndex = List.Count - 1;
+				item.innerListIndex = List.Count;
 				int index = GetInsertIndex(item, 0, List.Count - 1, comp, 0);
 				List.Insert(index, item);
 
@@ -774,6 +774,7 @@ namespace Janus.Windows.EditControls
                 List.Insert(index, item);
             }
     
+            item.SetItemCollection(this);
             UpdateIndexes();
         }
 
@@ -856,7 +857,7 @@ namespace Janus.Windows.EditControls
             if (isSorted)
             {
                 ItemTextComparer comp = new ItemTextComparer();
-                item.innerListIndex = List.Count - 1;
+                item.innerListIndex = List.Count;
                 int index = GetInsertIndex(item, 0, List.Count - 1, comp, 0);
                 List.Insert(index, item);
 
@@ -1117,7 +1118,7 @@ namespace Janus.Windows.EditControls
 
 		/// <summary>
 		/// The target index counts positions after the item has been removed. The index fields of
-		/// other items are not renumbered afterwards.
+		/// other items are renumbered afterwards.
 		/// </summary>
 		internal void ChangeIndex(UIComboBoxItem item, int index)
 		{
@@ -1125,6 +1126,7 @@ namespace Janus.Windows.EditControls
 			item.index = index;
 			InnerList.Insert(index, item);
 			item.SetItemCollection( this );
+			UpdateIndexes();
 		}
 
 		#endregion
