@@ -150,9 +150,9 @@ using Janus.Windows.UI;
 		/// </summary>
 		public void ResetDropListFont()
 		{
-			// Only clears the font the getter created; after that fontDisposed is true so later
-			// Font changes rebuild the default.
-			if (fontDisposed && dropListFont != null)
+			// Clears the current font, whether created by the getter or set; after that
+			// fontDisposed is true so later Font changes rebuild the default.
+			if (dropListFont != null)
 			{
 				dropListFont = null;
 			}
@@ -189,7 +189,7 @@ using Janus.Windows.UI;
 				dropList.ItemsFormatStyle = this.ItemsFormatStyle;
 				// Highlights the current selection before the list is shown.
 				dropList.SelectItem(SelectedItem);
-				dropList.ForeColor = dropList.ForeColor;
+				dropList.ForeColor = this.ForeColor;
 				dropList.BackColor = this.ColorTable.WindowColor;
 				dropList.ImageListFinal = this.ImageListFinal;
 				dropList.MaxDropDownItemsLink = MaxDropDownItems;
@@ -719,12 +719,12 @@ using Janus.Windows.UI;
 		{
 			CultureInfo ci = CultureInfo.InvariantCulture;
 			
-			// Starts at recentItems.Length-1, one short of the separator index, so the search
-			// lands on the full list rather than the recent block; the separator check keeps the
-			// item at the start index from matching.
+			// Starts at recentItems.Length, the separator index, so the search lands on the full
+			// list rather than the recent block; the separator check keeps the item at the start
+			// index from matching.
 			int skipping = 0;
 			if (recentItems != null && recentItems.Length > 0)
-				skipping = recentItems.Length-1;
+				skipping = recentItems.Length;
 
 			// Uses the field rather than UIComboBoxItems, so items must already be created;
 			// LoadItems creates them before calling this.
@@ -1023,6 +1023,12 @@ using Janus.Windows.UI;
 			// full entries and a new family the oldest one is dropped.
 			if (newCount > maxRecentItems)
 				newCount = maxRecentItems;
+
+			if (newCount <= 0)
+			{
+				RecentItems = new FontFamily[0];
+				return;
+			}
 
 			FontFamily[] newOne = new FontFamily[newCount];
 			newOne.SetValue(family, 0);
