@@ -948,13 +948,15 @@ namespace Janus.Windows.EditControls
             if (visualStyle != null || this.VisualStyle == PanelVisualStyle.Office2003)
 			{
 				Pen pen = null;
+				Brush frameBrush = null;
 				// An explicit BorderColor overrides the theme or system frame colour.
 				if (this.borderColor.IsEmpty)
 				{
                     if (visualStyle != null)
                     {
-                        pen = new Pen(visualStyle.GetBrush(Enabled,
-                            VisualStyle == PanelVisualStyle.Office2003));
+                        frameBrush = visualStyle.GetBrush(Enabled,
+                            VisualStyle == PanelVisualStyle.Office2003);
+                        pen = new Pen(frameBrush);
                     }
                     else 
                         pen = new Pen(SystemColors.ControlDark);
@@ -997,6 +999,9 @@ namespace Janus.Windows.EditControls
 
                     g.DrawLine(pen, rec.X, rec.Y + 2, rec.X, rec.Bottom - 4);
                 }
+                pen.Dispose();
+                if (frameBrush != null)
+                    frameBrush.Dispose();
 			}
 			// 3D
 			else
@@ -1068,6 +1073,8 @@ namespace Janus.Windows.EditControls
                     g.DrawLine(outDarkPen, rec.Right - 1, rec.Bottom - 1,
                         rec.Right - 1, rec.Y);
                 }
+                outDarkPen.Dispose();
+                inLightPen.Dispose();
 			}
 		}
 
