@@ -578,7 +578,7 @@ namespace Janus.Windows.EditControls
                     // gives 200, and Value 30 in 0..100 gives 200*30/100 = 60. An empty range
                     // gives no fill.
                     if (_Maximum - _Minimum > 0)
-                        progressBounds.Width = (progressBounds.Width * (value - _Minimum)) / (_Maximum - _Minimum);
+                        progressBounds.Width = (int)(((long)progressBounds.Width * ((long)value - _Minimum)) / ((long)_Maximum - _Minimum));
                     else
                         progressBounds.Width = 0;
                     if (progressBounds.Width > 0)

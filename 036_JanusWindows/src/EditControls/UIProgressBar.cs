@@ -909,7 +909,7 @@ namespace Janus.Windows.EditControls
                     Rectangle pRect = ClientRectangle;
                     pRect.Inflate(-3, -3);
                     if ((maximum - minimum) > 0)
-                        pRect.Width = pRect.Width * (value - minimum) / (maximum - minimum);
+                        pRect.Width = (int)((long)pRect.Width * ((long)value - minimum) / ((long)maximum - minimum));
                     else
                         pRect.Width = 0;
                     
