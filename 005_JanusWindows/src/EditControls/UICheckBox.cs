@@ -767,6 +767,7 @@ namespace Janus.Windows.EditControls
                 }
 
                 g.FillRectangle(brush, checkRectangle);
+                brush.Dispose();
 
                 // OfficeXP gets a one-pixel line border; every other style on this path gets a
                 // sunken 3D border.

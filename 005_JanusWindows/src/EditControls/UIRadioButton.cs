@@ -117,7 +117,10 @@ namespace Janus.Windows.EditControls
                 if (customCheckedValue != value)
                 {
                     customCheckedValue = value;
-                    Update();
+                    if (Checked)
+                        BindableValue = BindableValue;
+                    else
+                        Update();
                 }
             }
         }
@@ -447,6 +450,7 @@ namespace Janus.Windows.EditControls
             buttonRectangle.Height -= 2;
             buttonRectangle.Width -= 2;
             graphics.FillEllipse(backBrush, buttonRectangle);
+            backBrush.Dispose();
             graphics.DrawEllipse(pen, buttonRectangle);
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             if (this.Checked)
@@ -665,9 +669,9 @@ namespace Janus.Windows.EditControls
         {
             get
             {
-                // Focused is always reported, whether or not the control has focus. Checked is
+                // Focused is reported only while the control has focus. Checked is
                 // added only while the button is checked.
-                AccessibleStates s = (AccessibleStates.Focused);
+                AccessibleStates s = this.uiRadioButton.Focused ? AccessibleStates.Focused : AccessibleStates.None;
                 if (this.uiRadioButton.Checked)
                 {
                     s |= AccessibleStates.Checked;
