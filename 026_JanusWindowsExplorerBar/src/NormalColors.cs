@@ -86,7 +86,7 @@ namespace Janus.Windows.ExplorerBar
                     IntPtr hTheme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "button");
                     int color = UxThemeNativeMethods.GetThemeSysColor(hTheme, 13);
                     Color buttonFace = ColorTranslator.FromOle(color);
-                    UxThemeNativeMethods.CloseThemeData(ref hTheme);
+                    UxThemeNativeMethods.CloseThemeData(hTheme);
                     hTheme = IntPtr.Zero;
                     if (buttonFace.R == 49  && buttonFace.G == 106 && buttonFace.B == 197)
                         return true;
@@ -113,7 +113,7 @@ namespace Janus.Windows.ExplorerBar
             this.ContManag_HotShadingColor = ColorTranslator.FromOle(color);
             this.HeaderGradientLight_VS2005 = SystemColors.ControlDark;
             this.HeaderGradientDark_VS2005 = SystemColors.ControlDarkDark;
-            UxThemeNativeMethods.CloseThemeData(ref hTheme);
+            UxThemeNativeMethods.CloseThemeData(hTheme);
 
             if (IsVisualStylesEnabled(false))
             {

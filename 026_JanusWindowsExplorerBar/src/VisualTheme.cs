@@ -32,7 +32,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			if (this.hTheme != IntPtr.Zero)
 			{
-				UxThemeNativeMethods.CloseThemeData(ref this.hTheme);
+				UxThemeNativeMethods.CloseThemeData(this.hTheme);
 				this.hTheme = IntPtr.Zero;
 			}
 		}

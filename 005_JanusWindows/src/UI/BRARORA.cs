@@ -292,12 +292,16 @@ namespace Janus.Windows.UI
         [SuppressUnmanagedCodeSecurity]
         [ComVisible(false)]
         public static extern IntPtr OpenThemeData(IntPtr hWnd, string classes);
-        // The handle is passed by reference, so native code gets the address of the variable, not
-        // the theme handle itself.
-        [DllImport("uxtheme.dll")]
+        // The handle is taken by reference, and the value it holds is handed to native code as
+        // the theme handle.
+        public static IntPtr CloseThemeData(ref IntPtr hwnd)
+        {
+            return CloseThemeDataNative(hwnd);
+        }
+        [DllImport("uxtheme.dll", EntryPoint = "CloseThemeData")]
         [SuppressUnmanagedCodeSecurity]
         [ComVisible(false)]
-        public static extern IntPtr CloseThemeData(ref IntPtr hwnd);
+        private static extern IntPtr CloseThemeDataNative(IntPtr hTheme);
         [DllImport("uxtheme.dll")]
         [SuppressUnmanagedCodeSecurity]
         [ComVisible(false)]
@@ -326,12 +330,10 @@ namespace Janus.Windows.UI
         [SuppressUnmanagedCodeSecurity]
         [ComVisible(false)]
         public static extern IntPtr DrawThemeEdge(IntPtr hTheme, IntPtr hdc, int part, int state, BRARORA.Rect rectangle, int edgeStyle, int edgeFormat, BRARORA.Rect rectangle2);
-        // RECT is a struct passed here by value, not by pointer, so nothing written to contentRect
-        // comes back to the caller.
         [DllImport("uxtheme.dll")]
         [SuppressUnmanagedCodeSecurity]
         [ComVisible(false)]
-        public static extern IntPtr GetThemeBackgroundContentRect(IntPtr hTheme, IntPtr hdc, int part, int state, BRARORA.RECT pBoundingRect, BRARORA.RECT contentRect);
+        public static extern IntPtr GetThemeBackgroundContentRect(IntPtr hTheme, IntPtr hdc, int part, int state, ref BRARORA.RECT pBoundingRect, ref BRARORA.RECT contentRect);
         [DllImport("uxtheme.dll")]
         [SuppressUnmanagedCodeSecurity]
         [ComVisible(false)]

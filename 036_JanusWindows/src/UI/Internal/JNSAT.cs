@@ -51,7 +51,7 @@ namespace Janus.Windows.UI.Internal
                     
                     Color color = System.Drawing.ColorTranslator.FromOle(colorCode);
 
-                    NativeMethods.CloseThemeData(ref hDC);
+                    NativeMethods.CloseThemeData(hDC);
                     hDC = IntPtr.Zero;
 
                     if (color.R == 49 && color.G == 106 && color.B == 197) // blue
