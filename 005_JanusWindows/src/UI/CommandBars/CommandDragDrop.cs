@@ -146,13 +146,14 @@ namespace Janus.Windows.UI.CommandBars
                                 doNothing = true;
                                 break;
 
-                            // A button released in a non-client area cancels the drop, but the
-                            // loop keeps running until a later message ends it.
+                            // A button released in a non-client area cancels the drop and ends
+                            // the loop.
                             case NativeMethods.WM_NCLBUTTONUP:
                             case NativeMethods.WM_NCRBUTTONUP:
                             case NativeMethods.WM_NCMBUTTONUP:
                             case NativeMethods.WM_NCXBUTTONUP:
                                 this.Finish(true);
+                                finish = true;
                                 doNothing = true;
                                 break;
 
@@ -197,7 +198,7 @@ namespace Janus.Windows.UI.CommandBars
                                 }
                                 else if ((int) msg.wParam == (int) Keys.ControlKey)
                                 {
-                                    this.copy = true;
+                                    this.copy = dragCommand.CommandType != CommandType.ControlContainer;
                                     this.MoveTo(System.Windows.Forms.Cursor.Position);
                                 }
                                 doNothing = true;

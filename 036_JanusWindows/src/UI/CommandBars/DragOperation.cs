@@ -189,6 +189,7 @@ namespace Janus.Windows.UI.CommandBars
                         case WM_NCXBUTTONUP:
                             {
                                 OnEndDragging(true);
+                                end = true;
                                 handle = true;
                                 break;
                             }
@@ -234,7 +235,7 @@ namespace Janus.Windows.UI.CommandBars
                                 }
                                 else if ((int)msg.b == (int)Keys.ControlKey)
                                 {
-                                    ctrlCopy = true;
+                                    ctrlCopy = dragCommand.CommandType != CommandType.ControlContainer;
                                     OnDragMove(Cursor.Position);
                                 }
                                 handle = true;
