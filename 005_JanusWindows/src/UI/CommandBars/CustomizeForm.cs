@@ -82,10 +82,20 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			killFloatingThread = true;
 			if (disposing)
+			{
+				if(uiCommandManager != null)
+				{
+					uiCommandManager.UICommandChanged -= new EventHandler(uiManager_CommandChanged);
+					uiCommandManager.CommandBarAdded -= new CommandBarEventHandler(CommandManager_CommandBarAdded);
+					uiCommandManager.CommandBarRemoved -= new CommandBarEventHandler(CommandManager_CommandBarRemoved);
+					foreach(UICommandBar bar in uiCommandManager.CommandBars)
+						bar.VisibleChanged -= new EventHandler(onCommandBarVisibleChanged);
+				}
 				if (components != null)
 				{
 					components.Dispose();
 				}
+			}
 			base.Dispose(disposing);
 		}
 		#region Component Designer generated code
@@ -1001,9 +1011,12 @@ namespace Janus.Windows.UI.CommandBars
 
 		private void chkShowAfterDelay_CheckedChanged(object sender, EventArgs e)
 		{
-			// Checked means a delay of 5000, in the manager's units; unchecked stores -1.
+			// Checked means a delay of 5000, in the manager's units, unless a delay is already set; unchecked stores -1.
 			if(chkShowAfterDelay.Checked)
-				CommandManager.ShowFullMenuDelay = 5000;
+			{
+				if(CommandManager.ShowFullMenuDelay < 0)
+					CommandManager.ShowFullMenuDelay = 5000;
+			}
 			else
 				CommandManager.ShowFullMenuDelay = -1;
 		
@@ -1141,10 +1154,12 @@ namespace Janus.Windows.UI.CommandBars
 		/// </summary>
 		private void lbCommands_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
 		{
+			Bitmap offscreen = null;
+			System.Drawing.Graphics g = null;
 			try
 			{
-				Bitmap offscreen = new Bitmap(e.Bounds.Width,e.Bounds.Height);
-				System.Drawing.Graphics g = Graphics.FromImage(offscreen);
+				offscreen = new Bitmap(e.Bounds.Width,e.Bounds.Height);
+				g = Graphics.FromImage(offscreen);
 
 				// Assumes lsmItems holds the entries in the same order as lbCommands. Both are
 				// cleared together in PersonalizeCategory and refilled from MeasureItem.
@@ -1160,6 +1175,13 @@ namespace Janus.Windows.UI.CommandBars
 				offscreen = null;
 			}
 			catch{}
+			finally
+			{
+				if(g != null)
+					g.Dispose();
+				if(offscreen != null)
+					offscreen.Dispose();
+			}
 			
 		}
 
@@ -1318,6 +1340,7 @@ namespace Janus.Windows.UI.CommandBars
 					while( !killFloatingThread && BRARORA.synchPeekMessage(ref _msg,0,0,0,0) )
 					{
 						bool shouldTakeNoAction = false;
+						bool messageAlreadyRemoved = false;
 						// Messages for windows outside this dialog, its children, the animation
 						// drop-down and the manager's popup forms are mostly swallowed, so the
 						// rest of the application cannot be clicked or typed into while
@@ -1497,6 +1520,7 @@ namespace Janus.Windows.UI.CommandBars
 												// handled a second time once the bar's own
 												// processing starts.
 												BRARORA.synchRemoveMessage(ref dummyMsgToEat1, IntPtr.Zero,0,0);
+												messageAlreadyRemoved = true;
 												this.BarToReceivedDragEvents.ProcessRButtonDown(Cursor.Position);
 
 												JNSCH.SetFormForeground(this,true);
@@ -1511,6 +1535,7 @@ namespace Janus.Windows.UI.CommandBars
                                                     BRARORA.MSG dummyMsgToEat2;
 													dummyMsgToEat2  = new BRARORA.MSG();
 													BRARORA.synchRemoveMessage(ref dummyMsgToEat2, IntPtr.Zero,0,0);
+													messageAlreadyRemoved = true;
 
 													this.SetBarToReceivedDragEvents(bar);
 													this.BarToReceivedDragEvents.ProcessRButtonDown(pt);
@@ -1584,7 +1609,8 @@ namespace Janus.Windows.UI.CommandBars
 							{
                                 BRARORA.MSG FSUnWantedMessage;
 								FSUnWantedMessage	= new BRARORA.MSG();
-								BRARORA.synchRemoveMessage(ref FSUnWantedMessage, IntPtr.Zero,0,0);
+								if(!messageAlreadyRemoved)
+									BRARORA.synchRemoveMessage(ref FSUnWantedMessage, IntPtr.Zero,0,0);
 							}
 							else if(BRARORA.synchRemoveMessage(ref _msg,IntPtr.Zero,0,0))
 							{
