@@ -524,6 +524,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 			graphics.DrawString(this.CommandBar.Text, this.CommandBar.Font, SystemBrushes.ActiveCaptionText, textBounds, stringFormat);
+			stringFormat.Dispose();
 			Janus.Windows.UI.Internal.Janust janust = new Janus.Windows.UI.Internal.Janust("Rebar", false);
 			System.Drawing.Rectangle clientRectangle = base.ClientRectangle;
 			clientRectangle.Y += this.captionElement.agp.Height;
@@ -754,7 +755,7 @@ namespace Janus.Windows.UI.CommandBars
 					this.shadowWindow.ain = childMenu.ahs;
 					this.shadowWindow.a(bounds, this.CommandBar.CanUseThemes, this.CommandBar.RealStyle);
 				}
-				else
+				else if (this.shadowWindow != null)
 				{
 					this.shadowWindow.a(bounds);
 				}
