@@ -57,7 +57,7 @@ namespace Janus.Windows.UI.CommandBars
 						if (  bItem.BarLocation.X < barItem.BarLocation.X ||
 							  (bItem.BarLocation.X == barItem.BarLocation.X &&
 							  (bItem.Location.X < barItem.Location.X ||
-							  (bItem.Location.X == barItem.Location.X && bItem.OrderIndex > barItem.OrderIndex))) )
+							  (bItem.Location.X == barItem.Location.X && bItem.OrderIndex < barItem.OrderIndex))) )
 							diff += bItem.FullWidth;
 					}
 				}
@@ -124,7 +124,7 @@ namespace Janus.Windows.UI.CommandBars
 						if (  bItem.BarLocation.Y < barItem.BarLocation.Y ||
 							  (bItem.BarLocation.Y == barItem.BarLocation.Y &&
 							  (bItem.Location.Y < barItem.Location.Y ||
-							  (bItem.Location.X == barItem.Location.X && bItem.OrderIndex < barItem.OrderIndex))) )
+							  (bItem.Location.Y == barItem.Location.Y && bItem.OrderIndex < barItem.OrderIndex))) )
 							diff += bItem.PartialWidth;
 						else 
 							otherDiff += bItem.FullWidth;
@@ -489,7 +489,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					if (Bounds.Height > maxWidth)
 						RightBubble();
-					else if (Bounds.Height < maxWidth)
+					else if (Bounds.Height < minWidth)
 						LeftBubble();
 				}
 			}
@@ -1339,7 +1339,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				totalSize = CalculateBarItemsW();
 				// When the row is too narrow for the bars' partial widths, the row is reflowed and
-				// the method returns early; the new bar may already have moved elsewhere.
+				// the method returns early if the new bar has moved elsewhere.
 				if (this.Bounds.Width > 0 && this.Bounds.Width < totalSize)
 				{
 					LeftBubble();
@@ -1348,8 +1348,9 @@ namespace Janus.Windows.UI.CommandBars
 						RecalculateWidth();
 						if (this.IsFullWidth)
 							FixItemsSizes();
+						commandBar.m_IsBarItemCollectionLoader = false;
+						return;
 					}
-					return;
 				}
 				else
 				{
