@@ -223,14 +223,14 @@ namespace Janus.Windows.UI.CommandBars
         {
             if (this.hostedBar != value)
             {
+                if (value == null)
+                    this.Dispose();
                 this.hostedBar = value;
                 if (this.hostedBar != null)
                 {
                     if (!base.Controls.Contains(this.hostedBar))
                         this.Controls.Add(this.hostedBar);
                 }
-                else
-                    this.Dispose();
             }
         }
 
@@ -740,6 +740,7 @@ namespace Janus.Windows.UI.CommandBars
                 textBounds.Width = this.closeButton.bol.Left;
 
             g.DrawString(this.c().Text, this.c().Font, SystemBrushes.ActiveCaptionText, textBounds, stringFormat);
+            stringFormat.Dispose();
 
             JNSCX renderer = new JNSCX(global::b.a("ᒻᓎᓋᓊᓛ"), false);
             Rectangle clientBounds = base.ClientRectangle;
@@ -1012,7 +1013,7 @@ namespace Janus.Windows.UI.CommandBars
                     this.popupShadow.cbc = commandBarPopup.byv;
                     this.popupShadow.a(bounds, this.c().r(), this.c().w());
                 }
-                else
+                else if (this.popupShadow != null)
                     this.popupShadow.a(bounds);
 
                 pen.Dispose();
