@@ -677,7 +677,7 @@ namespace Janus.Windows.UI.CommandBars
 
                                     case System.Windows.Forms.DockStyle.Right:
                                         {
-                                            if (ptMousePos.X < bandInfo.Bounds.X + DragBorder)
+                                            if (ptMousePos.X > bandInfo.Bounds.X + DragBorder)
                                                 rowIndex = dragBar.RowIndex;
                                         }
                                         break;
