@@ -472,7 +472,7 @@ namespace Janus.Windows.UI.CommandBars
 								}
 								case DockStyle.Right:
 								{
-									if (point.X < janusi.alo.X + 5)
+									if (point.X > janusi.alo.X + 5)
 									{
 										num = this.commandBar.RowIndex;
 									}
