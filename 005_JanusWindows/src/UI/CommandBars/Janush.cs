@@ -78,6 +78,7 @@ namespace Janus.Windows.UI.CommandBars
 							case 172:
 							{
 								this.a(true);
+								flag = true;
 								flag2 = true;
 								break;
 							}
