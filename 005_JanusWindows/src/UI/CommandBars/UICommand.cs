@@ -417,15 +417,15 @@ namespace Janus.Windows.UI.CommandBars
 
         internal bool Contains(UICommand command)
         {
-            if (ReferenceEquals(command.Commands.owner, this))
+            if (ReferenceEquals(command.ContainerCommand, this))
             {
                 return true;
             }
-            else if (command.Commands.owner is UICommand)
+            else if (command.ContainerCommand is UICommand)
             {
-                UICommand p = (UICommand)command.Commands.owner;
+                UICommand p = (UICommand)command.ContainerCommand;
 
-                return p.Contains(command);
+                return Contains(p);
             }
 
             return false;
@@ -1338,8 +1338,8 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Tears this command and its children out of the container without raising the disposing
-        /// event. The base link is dropped before Perform, so this command's handlers stay attached
-        /// to the base command's events.
+        /// event. The base link is dropped after Perform, so this command's handlers are removed
+        /// from the base command's events.
         /// </summary>
         internal void DetachContainerCommand()
         {
@@ -1355,9 +1355,9 @@ namespace Janus.Windows.UI.CommandBars
                 }
             }
 
-            _currentBoundCommand = null;
-
             Perform();
+
+            _currentBoundCommand = null;
 
             CmdManager = null;
             base.Events.Dispose();
@@ -1807,12 +1807,10 @@ namespace Janus.Windows.UI.CommandBars
                             _isEditableControl = InheritableBoolean.True;
                             break;
                     }
-                    // Applies _controlWidth directly, so a value of -1 is passed as is rather than
-                    // the 100 fallback of ControlWidth.
                     if (HasControl || (this.CommandType == CommandType.ControlPopup))
                         if (Control != null)
                         {
-                            Control.Width = _controlWidth;
+                            Control.Width = ControlWidth;
                         }
 
                     InvalidateCommand();
@@ -3252,7 +3250,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (HasControl || this.CommandType == CommandType.ControlPopup)
                         if (Control != null)
                         {
-                            Control.Width = _controlWidth;
+                            Control.Width = ControlWidth;
                         }
                     InvalidateCommand();
                 }
@@ -4598,6 +4596,8 @@ namespace Janus.Windows.UI.CommandBars
             // Assigning through the setter marks _hasShortcut only when the value differs from the
             // current field.
             Shortcut = (Shortcut)JanusLayoutReader.GetPropertyValue(reader, "Shortcut", typeof(Shortcut), Shortcut.None);
+            if (reader["Shortcut"] != null)
+                _hasShortcut = true;
 
             // Discards any existing styles so the StateStyles getter creates a fresh object for
             // the saved values to fill.
@@ -4832,7 +4832,7 @@ namespace Janus.Windows.UI.CommandBars
             if (_clickCount >= 0)
                 info.AddValue("ClickCount", ClickCount);
 
-            if (_shortcut != Shortcut.None)
+            if (_hasShortcut)
                 info.AddValue("Shortcut", _shortcut);
 
             if (_showTextInContainers != InheritableBoolean.Default)
