@@ -289,12 +289,14 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         public void Clear()
         {
-            // The i--, i++ pair leaves i at zero, so each pass removes the first bar. If the
-            // manager cancels a removal, the loop keeps retrying the same bar and never ends.
-            for (int i = 0; i < List.Count; i--, i++)
+            // Each pass removes the bar at i. If the manager cancels a removal, the bar is kept
+            // and the loop moves on to the next one.
+            for (int i = 0; i < List.Count; )
             {
                 UICommandBar item = (UICommandBar)this.List[i];
                 this.Remove(item);
+                if (this.List.Contains(item))
+                    i++;
             }
         }
 
@@ -377,7 +379,8 @@ namespace Janus.Windows.UI.CommandBars
                         }
                         // Steps back because Remove shifted the following bars down one index.
                         // Without this the next bar would be skipped.
-                        i--;//required because the item was removed.
+                        if (!this.List.Contains(bar))
+                            i--;//required because the item was removed.
                     }
                 }
                 else

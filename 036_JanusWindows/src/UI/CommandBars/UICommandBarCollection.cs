@@ -256,10 +256,12 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         public void Clear()
         {
-            for (int i = 0; i < this.List.Count; i--, i++)
+            for (int i = 0; i < this.List.Count; )
             {
                 UICommandBar commandBar = (UICommandBar)this.List[i];
                 this.Remove(commandBar);
+                if (this.List.Contains(commandBar))
+                    i++;
             }
         }
 
