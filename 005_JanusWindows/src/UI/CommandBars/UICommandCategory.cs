@@ -51,6 +51,8 @@ namespace Janus.Windows.UI.CommandBars
 						// If the type cannot be resolved or the text does not convert, the catch
 						// keeps the raw text as the tag and does not fail the load.
 						System.Type controlValueType = System.Type.GetType(controlValueTypeFullName);
+						foreach (System.Reflection.Assembly assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+							if (controlValueType == null) controlValueType = assembly.GetType(controlValueTypeFullName);
                         tag = Janus.Windows.Common.Layouts.PropertyValue.ConvertValue(singleLineText, controlValueType);
 					}
 					catch  {

@@ -90,6 +90,8 @@ namespace Janus.Windows.UI.CommandBars
                     try
                     {
                         Type type = Type.GetType(tagTypeValue);
+                        foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+                            if (type == null) type = assembly.GetType(tagTypeValue);
                         tag = PropertyValue.ConvertValue(tagValue, type);
                     }
                     catch
