@@ -429,6 +429,7 @@ namespace Janus.Windows.UI.CommandBars
 
 			JNSCR sortComparer = new JNSCR(this);
 			this.InnerList.Sort(sortComparer);
+			RecalcIndex();
 		}
 
 		internal void InnerListSort()
@@ -508,7 +509,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 			}
 
-			result.addCommands = false;
+			result.addCommands = true;
 			// The advanced commands are shared with the result, not copied.
 			result.advancedCommandCollection = this.advancedCommandCollection;
 
