@@ -1178,13 +1178,13 @@ namespace Janus.Windows.UI.CommandBars
         }
 
         /// <summary>
-        /// Converts to screen once here, then calls Show(Control, Point), which converts again.
+        /// Converts to screen once here, then shows the menu at that point.
         /// </summary>
         public void Show(Control control, int x, int y)
         {
             Point p = new Point(x, y);
             p = control.PointToScreen(p);
-            Show(control, p);
+            ShowInternal(control, p, 0);
         }
 
         public void Close()
