@@ -596,7 +596,7 @@ namespace Janus.Windows.UI.Design
 			else
 			{
 				cboDynamicPanel.Enabled = false;
-				btnCancel.Enabled = true;
+				btnCancel.Enabled = _CurrentPageIndex != _pageCount - 1;
 			}
 		}
 
