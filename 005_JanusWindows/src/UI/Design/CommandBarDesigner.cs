@@ -47,6 +47,19 @@ namespace Janus.Windows.UI.Design
 				s.SelectionChanged+=new EventHandler(OnSelectionChanged);
 			}
 		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				ISelectionService s = (ISelectionService)GetService(typeof(ISelectionService));
+				if (s != null)
+				{
+					s.SelectionChanged-=new EventHandler(OnSelectionChanged);
+				}
+			}
+			base.Dispose (disposing);
+		}
 		
 		private void OnSelectionChanged(object sender, EventArgs e)
 		{
