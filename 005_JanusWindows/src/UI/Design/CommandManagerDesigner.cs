@@ -11,6 +11,8 @@ namespace Janus.Windows.UI.Design
 	/// </summary>
 	public class CommandManagerDesigner : System.ComponentModel.Design.ComponentDesigner
 	{
+		private IDesignerHost designerHost;
+
 		public CommandManagerDesigner()
 		{
 			
@@ -27,6 +29,7 @@ namespace Janus.Windows.UI.Design
 				// and this raises a change notice on Commands so the form is marked dirty and
 				// serialized again.
 				cmdManager.AddNeedSaveHandler(new EventHandler(OnNeedSave));
+				designerHost = host;
 				host.Deactivated+=new EventHandler(OnFormDeactivate);
 				host.Activated+=new EventHandler(OnFormActivate);
 				// An existing ContainerControl is kept. It is set only when the root component is
@@ -38,6 +41,17 @@ namespace Janus.Windows.UI.Design
 			}
 		}
 		
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && designerHost != null)
+			{
+				designerHost.Deactivated-=new EventHandler(OnFormDeactivate);
+				designerHost.Activated-=new EventHandler(OnFormActivate);
+				designerHost = null;
+			}
+			base.Dispose(disposing);
+		}
+
 		public override System.ComponentModel.Design.DesignerVerbCollection Verbs
 		{
 			get
