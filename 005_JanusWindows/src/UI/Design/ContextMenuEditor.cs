@@ -123,6 +123,7 @@ namespace Janus.Windows.UI.Design
 								{
 									value = ((ON) listBox.SelectedItem).Object;
 								}
+								listBox.Dispose();
 							}
 
 							}
