@@ -140,6 +140,7 @@ namespace Janus.Windows.UI.Design
 						// other commands null is returned and no drop-down is shown.
 						if(cmd.CommandType != Janus.Windows.UI.CommandBars.CommandType.ControlContainer && cmd.CommandType != Janus.Windows.UI.CommandBars.CommandType.ControlPopup )
 						{
+							listBox.Dispose();
 							return null;
 						}
 						FillList(cmd, listBox);
@@ -156,7 +157,11 @@ namespace Janus.Windows.UI.Design
 					win.DropDownControl(listBox);
 					// The value is read after the drop-down closes, so a mouse-up in the list both
 					// closes it and commits the choice.
-					value = ((ON) listBox.SelectedItem).Object;
+					if (listBox.SelectedItem != null)
+					{
+						value = ((ON) listBox.SelectedItem).Object;
+					}
+					listBox.Dispose();
 				}
 			} 
 			return value;
