@@ -286,7 +286,7 @@ namespace Janus.Windows.UI.Design
 						commandBar.ChildMenu = null;
 					}
 				}
-				RegistryKey mo=Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\CommandManager Control");
+				using(RegistryKey mo=Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\CommandManager Control")){
 				// Size and position are saved only in the Normal state, so a maximized window
 				// keeps the last normal bounds.
 				if(this.WindowState == FormWindowState.Normal)
@@ -297,6 +297,7 @@ namespace Janus.Windows.UI.Design
 					mo.SetValue("Left",this.Left);
 				}
 				mo.SetValue("Window State",this.WindowState);
+				}
 			}
 			catch{}
 		}
@@ -309,7 +310,7 @@ namespace Janus.Windows.UI.Design
 		{
 			base.OnLoad(e);
 			try{
-				RegistryKey fm=Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\CommandManager Control");
+				using(RegistryKey fm=Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\CommandManager Control")){
 				Rectangle uw=Rectangle.Empty;
 				string wState=(string)fm.GetValue("Window State",FormWindowState.Normal);
 				if(wState == "Normal")
@@ -323,6 +324,7 @@ namespace Janus.Windows.UI.Design
 				else if(wState == "Maximized")
 				{
 					this.WindowState = FormWindowState.Maximized;
+				}
 				}
 			}
 			catch{}
