@@ -553,6 +553,10 @@ namespace Janus.Windows.UI.Design
 		{
 			if (this.selObject != selObject)
 			{
+				if (this.selEditor != null && !this.selEditor.CanContinue())
+				{
+					return;
+				}
 				this.selObject = selObject;
 				if (this.selObject == null)
 				{
