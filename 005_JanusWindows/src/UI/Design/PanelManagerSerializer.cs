@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.Design
 		{
 			try
 			{
-				MethodInfo mi = obj.GetType().GetMethod(methodName, BindingFlags.NonPublic);
+				MethodInfo mi = obj.GetType().GetMethod(methodName, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
 				return mi.Invoke(obj, args);
 			}
 			catch
