@@ -380,6 +380,7 @@ namespace Janus.Windows.UI.Design
                         UIPanelLayout layout = (UIPanelLayout)tn.Tag;
                         if (layout.LayoutCollection == null) {
                             OnLayoutLoaded(EventArgs.Empty);
+                            return;
                         }
                         else
                         {
@@ -435,17 +436,21 @@ namespace Janus.Windows.UI.Design
             }
             
             UIPanelManager tempManager = new UIPanelManager();
-            tempManager.LoadLayout(layout);
-            ArrayList tempPanels = tempManager.AllPanels;
-            ArrayList currentPanels = currentManager.AllPanels;
+            try {
+                tempManager.LoadLayout(layout);
+                ArrayList tempPanels = tempManager.AllPanels;
+                ArrayList currentPanels = currentManager.AllPanels;
 
-            //Check if the control has the same UIPanels as the layout.
-            foreach (UIPanelBase panel in currentPanels) {
-                if (this.HasChildControls(panel) && GetByID(tempPanels, panel.Id) == null) {
-                    return true;
+                //Check if the control has the same UIPanels as the layout.
+                foreach (UIPanelBase panel in currentPanels) {
+                    if (this.HasChildControls(panel) && GetByID(tempPanels, panel.Id) == null) {
+                        return true;
+                    }
                 }
+                return false;
+            } finally {
+                tempManager.Dispose();
             }
-            return false;
         }
 
         private bool HasChildControls(UIPanelBase panel) {
@@ -493,18 +498,25 @@ namespace Janus.Windows.UI.Design
                 if (this.openFileDialog1.ShowDialog(this) == DialogResult.OK)
                 {
                     Stream streamOne = this.openFileDialog1.OpenFile();
-                    if (commandManager != null)
+                    try
                     {
-                        commandManager.LoadLayoutFile(streamOne);
-                    }
-                    else
-                    {
-                        if (this.panelManager.Panels.Count > 0 && MessageBox.Show("When the layout is loaded, controls contained by the panels will be disposed.\n\n" +
-                                "Do you want to load the layout and lose the child controls?", "PanelManager", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.No)
+                        if (commandManager != null)
                         {
-                            return;
+                            commandManager.LoadLayoutFile(streamOne);
                         }
-                        this.panelManager.LoadLayoutFile(streamOne);
+                        else
+                        {
+                            if (this.panelManager.Panels.Count > 0 && MessageBox.Show("When the layout is loaded, controls contained by the panels will be disposed.\n\n" +
+                                    "Do you want to load the layout and lose the child controls?", "PanelManager", MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2) == DialogResult.No)
+                            {
+                                return;
+                            }
+                            this.panelManager.LoadLayoutFile(streamOne);
+                        }
+                    }
+                    finally
+                    {
+                        streamOne.Close();
                     }
 
                     LoadLayouts();
