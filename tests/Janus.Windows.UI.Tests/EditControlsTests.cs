@@ -86,6 +86,28 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void ARadioButtonStaysCheckedWhenItsCheckedValueIsSetAfterChecked()
+		{
+			UIRadioButton small = Add(new UIRadioButton(), new Rectangle(10, 90, 150, 24));
+			small.Checked = true;
+			small.CheckedValue = "S";
+
+			Assert.True(small.Checked);
+			Assert.Equal("S", small.BindableValue);
+		}
+
+		[Fact]
+		public void AComboBoxKeepsItsTextAlignmentWhenResized()
+		{
+			UIComboBox combo = Add(new UIComboBox(), new Rectangle(250, 70, 150, 24));
+			combo.TextAlignment = TextAlignment.Far;
+			combo.Width = 180;
+			Pump();
+
+			Assert.Equal(HorizontalAlignment.Right, ((Janus.Windows.Common.ITextBoxOwner)combo).TextBoxControl.TextAlign);
+		}
+
+		[Fact]
 		public void AComboBoxMovesToTheNextItemOnTheDownKey()
 		{
 			UIComboBox combo = Add(new UIComboBox(), new Rectangle(250, 10, 150, 24));
@@ -201,6 +223,19 @@ namespace Janus.Windows.UI.Tests
 
 			Assert.Equal(families[1].Name, ((FontFamily)picker.SelectedValue).Name);
 			Assert.Equal(1, changes);
+		}
+
+		[Fact]
+		public void AFontPickerWithoutRecentItemsTakesTheFamilyChosen()
+		{
+			UIFontPicker picker = Add(new UIFontPicker(), new Rectangle(250, 180, 180, 24));
+			FontFamily[] families = { FontFamily.GenericSansSerif, FontFamily.GenericSerif, FontFamily.GenericMonospace };
+			picker.SetFamilies(families);
+			picker.MaxRecentItems = 0;
+
+			picker.SelectedValue = families[1];
+
+			Assert.Equal(families[1].Name, picker.Text);
 		}
 
 		[Fact]
