@@ -203,5 +203,42 @@ namespace Janus.Windows.GridEX.Tests
 				host.RootComponent.Dispose();
 			}
 		}
+
+		// The value list designer's Replace Display Values box, checked and confirmed with OK, is stored in the list.
+		[Fact]
+		public void TheValueListDesignerStoresItsReplaceValuesBoxOnOk()
+		{
+			CreateShownGrid();
+			GridEXValueListItemCollection list = new GridEXValueListItemCollection();
+			list.Add(new GridEXValueListItem(1, "One"));
+			list.ReplaceValues = false;
+			Type designerType = typeof(GridEX).Assembly.GetType("Janus.Windows.GridEX.Design.ValueListDesigner");
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			using (Form designer = (Form)Activator.CreateInstance(designerType, true))
+			{
+				designerType.GetMethod("SetValues", flags).Invoke(designer, new object[] { list, typeof(int), null });
+				designer.Show();
+				Application.DoEvents();
+				((CheckBox)designerType.GetField("cbReplaceValues", flags).GetValue(designer)).Checked = true;
+				((Button)designerType.GetField("button1", flags).GetValue(designer)).PerformClick();
+			}
+			Assert.True(list.ReplaceValues);
+		}
+
+		// On the grid designer's drop-downs page, a drop-down added and then cancelled in its designer is not left in
+		// the grid's drop-downs.
+		[Fact]
+		public void ADropDownCancelledInItsDesignerIsNotAddedToTheGrid()
+		{
+			GridEX grid = CreateShownGrid();
+			Type pageType = typeof(GridEX).Assembly.GetType("Janus.Windows.GridEX.Design.Designer.JNSFC");
+			using (Control page = (Control)Activator.CreateInstance(pageType, true))
+			{
+				Array.Find(pageType.GetInterfaces(), type => type.Name == "IDesignerPage").GetProperty("SelectedObject").SetValue(page, grid.DropDowns);
+				CloseOnceShown(dialog => dialog.GetType().Name == "DropDownDesigner", delegate
+					{ pageType.GetMethod("ToolBarClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(page, null); });
+			}
+			Assert.Equal(0, grid.DropDowns.Count);
+		}
 	}
 }
