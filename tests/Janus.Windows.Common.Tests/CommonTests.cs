@@ -236,6 +236,21 @@ namespace Janus.Windows.Common.Tests
         }
 
         [Fact]
+        public void IncrementalLayoutKeepsAChangeOfCaseOnly()
+        {
+            Layout parent = Store("SuperTip", Settings("Header", "Total"));
+            Layout child = Store("SuperTip", Settings("Header", "TOTAL"));
+            Layout incremental = new Layout();
+            Layout merged = new Layout();
+
+            new JanusLayoutMerger().CreateIncrementalLayout(incremental, parent, child);
+            new JanusLayoutMerger().MergeLayouts(merged, parent, incremental);
+            SuperTipSettings read = Read(JanusLayoutReader.FromLayout(merged)["Root"].GetLayoutReader());
+
+            Assert.Equal("TOTAL", read.Text);
+        }
+
+        [Fact]
         public void CustomPropertiesKeepTheirOrderAndOwnerThroughALayout()
         {
             JanusCustomPropertyCollection properties = new JanusCustomPropertyCollection();
