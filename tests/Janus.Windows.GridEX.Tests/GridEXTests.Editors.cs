@@ -114,6 +114,23 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.DoesNotContain("Gamma", xml);
 		}
 
+		// A custom number format without a percent sign: the spreadsheet shows the plain number.
+		[Fact]
+		public void ExporterKeepsANumberWithACustomFormatOutOfThePercentStyle()
+		{
+			GridEX grid = CreateBoundCustomers();
+			grid.RootTable.Columns["Id"].FormatString = "0.00";
+
+			GridEXExporter exporter = new GridEXExporter();
+			exporter.GridEX = grid;
+			MemoryStream stream = new MemoryStream();
+			exporter.Export(stream);
+			string xml = Encoding.UTF8.GetString(stream.ToArray());
+
+			Assert.Contains("NumberFormat", xml);
+			Assert.DoesNotContain("Percent", xml);
+		}
+
 		[Fact]
 		public void GetClipStringGivesTheSelectedRowUnderItsColumnHeaders()
 		{
