@@ -375,6 +375,63 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		// Opening the customise dialog shows the manager's settings and changes none of them.
+		[Fact]
+		public void OpeningTheCustomiseDialogKeepsTheFullMenuDelay()
+		{
+			form.Manager.ShowFullMenuDelay = 400;
+			CustomizeForm dialog = OpenCustomiseDialog();
+			dialog.Close();
+			Assert.Equal(400, form.Manager.ShowFullMenuDelay);
+		}
+
+		// A name another bar has, typed into the new-bar form, is refused with an error; the form stays open, and the
+		// next name makes the bar. Each step waits for the window it acts on while the modal loops hold the thread.
+		[Fact]
+		public void TheNewBarFormStaysOpenAfterARefusedNameAndMakesTheBarWithTheNext()
+		{
+			CustomizeForm dialog = OpenCustomiseDialog();
+			NameCommandBarForm nameForm = null;
+			Form[] open = Application.OpenForms.Cast<Form>().ToArray();
+			form.Manager.DialogCreated += delegate(object sender, DialogEventArgs e) { nameForm = e.Dialog as NameCommandBarForm ?? nameForm; };
+			try
+			{
+				int step = 0;
+				using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 })
+				{
+					timer.Tick += delegate
+					{
+						bool named = nameForm != null && !nameForm.IsDisposed && nameForm.Visible;
+						Form errorForm = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !open.Contains(f) && f != nameForm && f.Visible);
+						bool error = errorForm != null;
+						string keys = null;
+						if (step == 0 && named && !error)
+							keys = "key ctrl+a type ToolBar";
+						else if (step == 1 && named && !error && nameForm.txtName.Text == "ToolBar")
+							keys = "key Return";
+						else if (step == 2 && error)
+							keys = "key Return";
+						else if (step == 3 && named && !error)
+							keys = "key ctrl+a type Tools2";
+						else if (step == 4 && named && !error && nameForm.txtName.Text == "Tools2")
+							keys = "key Return";
+						if (keys == null)
+							return;
+						step++;
+						Process.Start("xdotool", "mousemove --window " + (error ? errorForm : nameForm).Handle.ToInt64() + " 20 20 " + keys).WaitForExit();
+					};
+					timer.Start();
+					ClickCentre(dialog.btnNew);
+				}
+				Assert.Equal(5, step);
+				Assert.Equal(new[] { "MenuBar", "ToolBar", "Tools2" }, form.Manager.CommandBars.Cast<UICommandBar>().Select(b => b.Key).ToArray());
+			}
+			finally
+			{
+				dialog.Close();
+			}
+		}
+
 		// Presses a command of a bar and lets it go over the right end of a command of a bar, in customise mode
 		// (the drag holds the thread in its own loop until the button is let go; Escape ends a drag left hanging).
 		private void DragCommand(UICommandBar bar, string key, UICommandBar target, string targetKey)
@@ -475,6 +532,36 @@ namespace Janus.Windows.UI.Tests
 			timer.Dispose();
 			Assert.Equal(new[] { "cmdCopy" }, form.Clicked.ToArray());
 			Assert.True(dark > 20, "the open menu shows its items' text");
+		}
+
+		// A menu shown at the point of a control's click, given as x and y, opens at that point on the screen.
+		[Fact]
+		public void AContextMenuShownAtAPointOfAControlOpensThere()
+		{
+			UIContextMenu menu = new UIContextMenu(form.Manager, "Menu");
+			menu.Commands.Add(new UICommand("cmdCopy", "Copy"));
+			Panel panel = new Panel { Dock = DockStyle.Fill };
+			form.Controls.Add(panel);
+			panel.BringToFront();
+			panel.MouseUp += delegate(object sender, MouseEventArgs e)
+			{
+				if (e.Button == MouseButtons.Right)
+					menu.Show(panel, e.X, e.Y);
+			};
+			Point opened = Point.Empty;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Control popup = (Control)typeof(UIContextMenu).GetProperty("ParentMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu, null);
+				if (popup != null && popup.Visible && opened.IsEmpty)
+					opened = popup.Location;
+			};
+			Pump();
+			timer.Start();
+			Point at = panel.PointToScreen(new Point(100, 60));
+			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 mousemove " + (at.X + 20) + " " + (at.Y + 12) + " click 1");
+			timer.Dispose();
+			Assert.Equal(at, opened);
 		}
 
 		[Fact]
