@@ -142,6 +142,27 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		// A floating bar that may no longer be closed drops its close button when its window is laid out again
+		// (here by a new caption), so a click at the caption's end leaves the bar open.
+		[Fact]
+		public void AFloatingBarThatMayNoLongerBeClosedStaysOpenOnAClickAtItsCaptionsEnd()
+		{
+			form.ToolBar.DockStyle = BarsDockStyle.Floating;
+			Pump();
+			Form floater = form.ToolBar.FindForm();
+			Assert.NotSame(form, floater);
+			form.ToolBar.AllowClose = InheritableBoolean.False;
+			form.ToolBar.Text = "Tools";
+			Pump();
+			int caption = (int)form.ToolBar.Font.GetHeight() + 5;
+			Point p = floater.PointToScreen(new Point(floater.ClientSize.Width - 3 - caption / 2, 3 + caption / 2));
+			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1");
+			bool open = form.ToolBar.Visible;
+			// Docked again, the bar is disposed with the form.
+			form.ToolBar.DockStyle = BarsDockStyle.Top;
+			Assert.True(open);
+		}
+
 		[Fact]
 		public void MenuDropDownItemClickRaisesCommandClick()
 		{
