@@ -316,6 +316,32 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(tasks.Visible);
 		}
 
+		// An Outlook-style group without its button resizer that shows all its panels as buttons offers none of
+		// them as hidden in its configure menu: below its one item the menu holds no panel to pick.
+		[Fact]
+		public void TheConfigureMenuOfAnOutlookGroupShowingAllItsPanelsOffersNoneAsHidden()
+		{
+			UIPanelGroup outlook = new UIPanelGroup(PanelGroupStyle.OutlookNavigator);
+			outlook.AllowOutlookButtonsResize = false;
+			outlook.Size = new Size(200, 400);
+			UIPanel mail = new UIPanel("Mail");
+			outlook.Panels.Add(mail);
+			outlook.Panels.Add(new UIPanel("Calendar"));
+			outlook.Panels.Add(new UIPanel("Contacts"));
+			manager.Panels.Add(outlook);
+			outlook.DockStyle = PanelDockStyle.Right;
+			Application.DoEvents();
+			Assert.Same(mail, outlook.SelectedPanel);
+
+			// The configure button sits at the right end of the last button, at the group's bottom; its menu opens
+			// beside it, and a panel offered as hidden would be its third row, under the first item and a separator.
+			// The menu holds the thread in its own loop: one run of xdotool opens it, picks and clicks away.
+			Point p = outlook.PointToScreen(new Point(outlook.Width - 12, outlook.Height - 12));
+			Point document = form.PointToScreen(new Point(300, 300));
+			UserInput.XDo("mousemove " + p.X + " " + p.Y + " mousedown 1 sleep 0.5 mousemove " + (p.X + 30) + " " + (p.Y + 33) + " sleep 0.3 mouseup 1 sleep 0.3 mousemove " + document.X + " " + document.Y + " click 1");
+			Assert.Same(mail, outlook.SelectedPanel);
+		}
+
 		[Fact]
 		public void TiledPanelsLieSideBySideAndTheSplitterBetweenThemMovesTheirEdge()
 		{
