@@ -52,6 +52,14 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Throws<ArgumentOutOfRangeException>(delegate { upDown.Value = 11; });
 			Assert.Equal(5, upDown.Value);
 			Assert.Equal(12.5m, Convert.ToDecimal(numeric.Value));
+
+			// An empty list up-down whose range leaves zero out takes a value within its range when nulls are turned off.
+			upDown.UpDownStyle = UpDownStyle.UpDownList;
+			upDown.Minimum = 5;
+			upDown.NullBehavior = NumericEditNullBehavior.AllowNull;
+			upDown.BindableValue = null;
+			upDown.NullBehavior = NumericEditNullBehavior.NoNulls;
+			Assert.Equal(5, upDown.Value);
 		}
 
 		[Fact]
