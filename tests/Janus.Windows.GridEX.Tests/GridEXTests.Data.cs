@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
@@ -194,19 +195,41 @@ namespace Janus.Windows.GridEX.Tests
 		{
 			GridEX grid = CreateBoundCustomers();
 			grid.FilterMode = FilterMode.Automatic;
-			Application.DoEvents();
-			Point filter = Point.Empty;
-			for (int y = 0; y < grid.Height && filter.IsEmpty; y++)
-				if (grid.HitTest(10, y) == GridArea.FilterRow)
-					filter = new Point(10, y + 4);
-			while (grid.ColumnFromPoint(filter.X, filter.Y) != grid.RootTable.Columns["Name"])
-				filter.X++;
+			Point filter = FilterRowPoint(grid, "Name");
 
 			ClickAt(grid, new Point(filter.X + 10, filter.Y), "type Beta");
 			PressInMessageLoop("key Return", delegate { return grid.RowCount == 1; });
 
 			Assert.Equal(1, grid.RowCount);
 			Assert.Equal("Beta", grid.GetRow(0).Cells["Name"].Value);
+		}
+
+		// The left end of a column's cell in the filter row.
+		private static Point FilterRowPoint(GridEX grid, string column)
+		{
+			Application.DoEvents();
+			Point filter = Point.Empty;
+			for (int y = 0; y < grid.Height && filter.IsEmpty; y++)
+				if (grid.HitTest(10, y) == GridArea.FilterRow)
+					filter = new Point(10, y + 4);
+			while (grid.ColumnFromPoint(filter.X, filter.Y) != grid.RootTable.Columns[column])
+				filter.X++;
+			return filter;
+		}
+
+		[Fact]
+		public void ADateTypedIntoTheFilterRowKeepsTheRowsOfThatWholeDay()
+		{
+			DataTable tasks;
+			GridEX grid = CreateBoundTasks(out tasks);
+			tasks.Rows.Add(3, 3, new DateTime(2024, 3, 5, 23, 59, 59, 500), 1, false);
+			grid.FilterMode = FilterMode.Automatic;
+			Point filter = FilterRowPoint(grid, "Due");
+
+			ClickAt(grid, new Point(filter.X + 20, filter.Y), "key ctrl+a type 03/05/2024");
+			PressInMessageLoop("key Return", delegate { return grid.RowCount == 2; });
+
+			Assert.Equal(2, grid.RowCount);
 		}
 
 		[Fact]
