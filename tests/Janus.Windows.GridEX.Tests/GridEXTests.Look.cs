@@ -23,6 +23,26 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void AnAutoSizedImageColumnIsWideEnoughForItsImages()
+		{
+			System.Data.DataTable pictures = new System.Data.DataTable("Pictures");
+			pictures.Columns.Add("Name", typeof(string));
+			pictures.Columns.Add("Picture", typeof(Image));
+			pictures.Rows.Add("Wide", new Bitmap(150, 10));
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = pictures;
+			grid.RetrieveStructure();
+			GridEXColumn column = grid.RootTable.Columns["Picture"];
+			column.ColumnType = ColumnType.BoundImage;
+			column.Width = 40;
+			Application.DoEvents();
+
+			column.AutoSize();
+
+			Assert.True(column.Width >= 150);
+		}
+
+		[Fact]
 		public void AFormatConditionPaintsTheMatchingRowWithItsStyle()
 		{
 			GridEX grid = CreateBoundCustomers();
