@@ -90,6 +90,8 @@ namespace Janus.Windows.GridEX.Tests
 			grid.DataSource = CreateCustomers();
 			grid.DataMember = "Customers";
 			grid.RetrieveStructure();
+			// A custom number format without a percent sign: the spreadsheet shows the plain number.
+			grid.RootTable.Columns["Id"].FormatString = "0.00";
 			Application.DoEvents();
 
 			GridEXExporter exporter = new GridEXExporter();
@@ -102,6 +104,8 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Contains("Name", xml);
 			Assert.Contains("Alpha", xml);
 			Assert.Contains("Gamma", xml);
+			Assert.Contains("NumberFormat", xml);
+			Assert.DoesNotContain("Percent", xml);
 		}
 
 		[Fact]
@@ -122,22 +126,6 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.DoesNotContain("Gamma", xml);
 		}
 
-		// A custom number format without a percent sign: the spreadsheet shows the plain number.
-		[Fact]
-		public void ExporterKeepsANumberWithACustomFormatOutOfThePercentStyle()
-		{
-			GridEX grid = CreateBoundCustomers();
-			grid.RootTable.Columns["Id"].FormatString = "0.00";
-
-			GridEXExporter exporter = new GridEXExporter();
-			exporter.GridEX = grid;
-			MemoryStream stream = new MemoryStream();
-			exporter.Export(stream);
-			string xml = Encoding.UTF8.GetString(stream.ToArray());
-
-			Assert.Contains("NumberFormat", xml);
-			Assert.DoesNotContain("Percent", xml);
-		}
 
 		[Fact]
 		public void GetClipStringGivesTheSelectedRowUnderItsColumnHeaders()

@@ -526,16 +526,19 @@ namespace Janus.Windows.UI.Tests
 			panel.MouseUp += delegate(object sender, MouseEventArgs e)
 			{
 				if (e.Button == MouseButtons.Right)
-					menu.Show(panel, e.Location);
+					menu.Show(panel, e.X, e.Y);
 			};
-			// While the menu is open, its window is drawn into a bitmap: the items' text shows inside its frame.
+			// While the menu is open, its window is drawn into a bitmap: the items' text shows inside its frame; the menu
+			// opens at the point of the click.
 			int dark = -1;
+			Point opened = Point.Empty;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 			timer.Tick += delegate
 			{
 				Control popup = (Control)typeof(UIContextMenu).GetProperty("ParentMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu, null);
 				if (popup == null || !popup.Visible || dark >= 0)
 					return;
+				opened = popup.Location;
 				using (Bitmap image = new Bitmap(popup.Width, popup.Height))
 				{
 					popup.DrawToBitmap(image, new Rectangle(Point.Empty, image.Size));
@@ -553,35 +556,6 @@ namespace Janus.Windows.UI.Tests
 			timer.Dispose();
 			Assert.Equal(new[] { "cmdCopy" }, form.Clicked.ToArray());
 			Assert.True(dark > 20, "the open menu shows its items' text");
-		}
-
-		// A menu shown at the point of a control's click, given as x and y, opens at that point on the screen.
-		[Fact]
-		public void AContextMenuShownAtAPointOfAControlOpensThere()
-		{
-			UIContextMenu menu = new UIContextMenu(form.Manager, "Menu");
-			menu.Commands.Add(new UICommand("cmdCopy", "Copy"));
-			Panel panel = new Panel { Dock = DockStyle.Fill };
-			form.Controls.Add(panel);
-			panel.BringToFront();
-			panel.MouseUp += delegate(object sender, MouseEventArgs e)
-			{
-				if (e.Button == MouseButtons.Right)
-					menu.Show(panel, e.X, e.Y);
-			};
-			Point opened = Point.Empty;
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-			timer.Tick += delegate
-			{
-				Control popup = (Control)typeof(UIContextMenu).GetProperty("ParentMenu", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu, null);
-				if (popup != null && popup.Visible && opened.IsEmpty)
-					opened = popup.Location;
-			};
-			Pump();
-			timer.Start();
-			Point at = panel.PointToScreen(new Point(100, 60));
-			XDo("mousemove " + at.X + " " + at.Y + " click 3 sleep 0.5 mousemove " + (at.X + 20) + " " + (at.Y + 12) + " click 1");
-			timer.Dispose();
 			Assert.Equal(at, opened);
 		}
 
