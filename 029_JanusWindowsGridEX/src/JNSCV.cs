@@ -59,7 +59,7 @@ namespace Janus.Windows.GridEX
 		internal static extern IntPtr OpenThemeData(IntPtr hWnd, string text);
 
 		[DllImport("uxtheme.dll", EntryPoint="CloseThemeData")]
-		internal static extern IntPtr CloseThemeData(IntPtr handle);
+		internal static extern IntPtr CloseThemeData(ref IntPtr handle);
 
 		[DllImport("uxtheme.dll", EntryPoint="DrawThemeBackground")]
 		internal static extern IntPtr DrawThemeBackground(IntPtr handle, IntPtr hdc, int state, int text, RECT rect, RECT clipRect);

@@ -373,8 +373,8 @@ namespace Janus.Windows.GridEX.Internal
 
         public static Image LoadIconImage(string resourceName)
         {
-            using (Icon icon = new Icon(typeof(GridEX), resourceName))
-                return icon.ToBitmap();
+            Icon icon = new Icon(typeof(GridEX), resourceName);
+            return icon.ToBitmap();
         }
 
         public static Cursor GetCursor()
