@@ -402,7 +402,7 @@ namespace Janus.Windows.UI
 
 
 		[DllImport("uxtheme.dll")]
-		public static extern IntPtr GetThemeBackgroundContentRect(IntPtr hTheme, IntPtr hDc, int iPartId, int iStateId, ref NativeMethods.RECT pBoundingRect, ref NativeMethods.RECT pContentRect);
+		public static extern IntPtr GetThemeBackgroundContentRect(IntPtr hTheme, IntPtr hDc, int iPartId, int iStateId, NativeMethods.RECT pBoundingRect, NativeMethods.RECT pContentRect);
 
 
 		[DllImport("uxtheme.dll")]
