@@ -201,6 +201,7 @@ namespace Janus.Windows.UI.Dock
 				{
 					DestroyHideTimer();
 					hide(false);
+					return;
 				}
 
                 var mustHide = true;
