@@ -155,6 +155,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (ctl == dockCtl)
 				return;
 
+            JNSBB prev = dockCtl;
             dockCtl = ctl;
 
             if (m_ctl != null)
@@ -172,8 +173,12 @@ namespace Janus.Windows.UI.Dock.Internal
                 {
                     IntPtr hWnd = m_ctl.Handle;
                     int val = BRARORA.GetWindowLong(hWnd, (int)BRARORA.WindowLongFlag.GWL_EXSTYLE);
-                    // Saved before the client edge is removed so it can be restored exactly.
-                    origLong = val;
+                    // Both styles are saved before the client edge is removed so they can be restored exactly.
+                    if (prev == null)
+                    {
+                        origLong = val;
+                        old_value = BRARORA.GetWindowLong(hWnd, (int)BRARORA.WindowLongFlag.GWL_STYLE);
+                    }
 
                     if ((val & (int)BRARORA.WindowStyle.WS_EX_CLIENTEDGE) ==
                         (int)BRARORA.WindowStyle.WS_EX_CLIENTEDGE)
@@ -183,7 +188,6 @@ namespace Janus.Windows.UI.Dock.Internal
                         BRARORA.SetWindowLong(hWnd,
                             (int)BRARORA.WindowLongFlag.GWL_EXSTYLE, val);
                         val = BRARORA.GetWindowLong(hWnd, (int)BRARORA.WindowLongFlag.GWL_STYLE);
-                        old_value = val;
 
                         // A thin WS_BORDER replaces the sunken edge; the nonclient area is then
                         // painted by DrawBorder.
@@ -202,14 +206,13 @@ namespace Janus.Windows.UI.Dock.Internal
         internal void Destroy()
         {
             ReleaseHandle();
-            // VisibleChanged is not unhooked here; its handler checks m_ctl for null.
+            m_ctl.VisibleChanged -= new EventHandler(this.MdiClient_VisibleChanged);
             m_ctl.Resize -= new EventHandler(this.MdiClient_Resized);
             m_ctl.HandleCreated -= new EventHandler(this.MdiClient_HandleCreated);
             m_ctl.HandleDestroyed -= new EventHandler(this.MdiClient_HandleDestroyed);
-            m_ctl = null;
-            // Runs after m_ctl is cleared, so only dockCtl is reset and the styles are left as
-            // they are.
+            // Runs before m_ctl is cleared, so dockCtl is reset and the saved styles are restored.
             Register((JNSBB)null);
+            m_ctl = null;
         }
 
         private void MdiClient_Resized(object sender, EventArgs e)
@@ -275,9 +278,8 @@ namespace Janus.Windows.UI.Dock.Internal
                     Rectangle useRect = m_ctl.ClientRectangle;
                     if (dockCtl.Visualizer.BackgroundImage != null)
                     {
-                        // The test reads the visualizer's image, but the image drawn is the
-                        // control's own.
-                        JNSCH.DrawImage(g,m_ctl.BackgroundImage,useRect);
+                        // The visualizer's image is drawn over the client area.
+                        JNSCH.DrawImage(g,dockCtl.Visualizer.BackgroundImage,useRect);
                     }
                     else
                     {
