@@ -114,7 +114,8 @@ namespace Janus.Windows.UI.Dock.Internal
 				if (drawCaptions)
 				{
 
-					StringFormat sf = new StringFormat();
+					using (StringFormat sf = new StringFormat())
+					{
 					sf.LineAlignment = StringAlignment.Center;
 					sf.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
 					if (orientation == ItemOrientation.Vertical)
@@ -123,6 +124,7 @@ namespace Janus.Windows.UI.Dock.Internal
 					// +1 rounds the truncated float size up so the text is not clipped.
 					SizeF textF = g.MeasureString(_text, borderFont, 0, sf);
 					textSize = new Size((int) textF.Width + 1, (int) textF.Height + 1);
+					}
 				}
 				Size gripSize = Size.Empty;
 				if (_showGripper && Panel.PanelManager != null)
