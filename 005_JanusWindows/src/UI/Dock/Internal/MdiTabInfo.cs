@@ -160,6 +160,7 @@ namespace Janus.Windows.UI.Dock.Internal
                 sf.FormatFlags |= StringFormatFlags.DirectionVertical;
 
             SizeF sizeF = graph.MeasureString(text, textFont, 0, sf);
+            sf.Dispose();
 
             size = new Size((int)sizeF.Width + 1, (int)sizeF.Height + 1);
 
@@ -215,6 +216,7 @@ namespace Janus.Windows.UI.Dock.Internal
                     sf.FormatFlags |= StringFormatFlags.DirectionVertical;
 
                 SizeF sizeF = graph.MeasureString(text, textFont, 0, sf);
+                sf.Dispose();
 
                 size = new Size((int)sizeF.Width + 1, (int)sizeF.Height + 1);
             }
