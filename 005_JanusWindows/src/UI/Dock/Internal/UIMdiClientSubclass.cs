@@ -32,6 +32,7 @@ namespace Janus.Windows.UI.Dock.Internal
 
             retv = Janus.Windows.UI.NativeMethods.GetWindowLong(this.mdiClient.Handle, GWL_EXSTYLE);
             this.normalExStyle = retv;
+            this.normalStyle = Janus.Windows.UI.NativeMethods.GetWindowLong(this.mdiClient.Handle, GWL_STYLE);
 
             if ((retv & WS_EX_CLIENTEDGE) == WS_EX_CLIENTEDGE)
             {
