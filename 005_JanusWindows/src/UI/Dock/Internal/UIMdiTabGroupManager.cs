@@ -580,7 +580,7 @@ namespace Janus.Windows.UI.Dock.Internal
             this.SetMdiClient(null);
             if (client != null)
             {
-                foreach (Form f in client.Controls)
+                foreach (Form f in new ArrayList(client.Controls))
                 {
                     f.Close();
                 }
