@@ -339,7 +339,7 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (dropInfo.g)
 			{
-				if ((dropInfo.e != PanelGroupStyle.VerticalTiles) && (dropInfo.e != PanelGroupStyle.VerticalTiles))
+				if ((dropInfo.e != PanelGroupStyle.VerticalTiles) && (dropInfo.e != PanelGroupStyle.Tab))
 				{
 					dropInfo.g = false;
 					dropInfo.f = t().Count;
