@@ -226,7 +226,7 @@ namespace Janus.Windows.UI.Dock
 					Color backColor = style.BackColor;
 					if (style.RealBlend != 0f)
 					{
-						backColor = Janusf.a(backColor, Color.White, style.Blend);
+						backColor = Janusf.a(backColor, Color.White, style.RealBlend);
 					}
 					Color backColorGradient = style.BackColorGradient;
 					if (style.RealBlendGradient != 0f)
@@ -491,6 +491,7 @@ namespace Janus.Windows.UI.Dock
 				brush = null;
 			}
 			g.Clip = clip;
+			clip.Dispose();
 			region.Dispose();
 		}
 
