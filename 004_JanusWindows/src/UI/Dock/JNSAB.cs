@@ -312,7 +312,7 @@ namespace Janus.Windows.UI.Dock
                     return;
                 }
                 // Non-normal states use the format style colours without gloss and a hot-element
-                // border. For bottom strips the colours are swapped as well as the angle.
+                // border. For bottom strips the colours are swapped, so the gradient mirrors the top strip's.
                 LinearGradientBrush linearGradientBrush2;
                 if (isTopStrip)
                 {
@@ -320,7 +320,7 @@ namespace Janus.Windows.UI.Dock
                 }
                 else
                 {
-                    linearGradientBrush2 = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), formatStyle.BackColorGradient, formatStyle.BackColor, 270f);
+                    linearGradientBrush2 = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), formatStyle.BackColorGradient, formatStyle.BackColor, 90f);
                 }
                 g.FillRectangle(linearGradientBrush2, bounds);
                 linearGradientBrush2.Dispose();

@@ -332,13 +332,13 @@ namespace Janus.Windows.UI.Dock
                 }
                 else
                 {
-                    // The bottom strip swaps the colours and runs the angle the other way, so the
-                    // gradient mirrors the top strip toward the panel edge.
+                    // The bottom strip swaps the colours, so the gradient mirrors the top strip
+                    // toward the panel edge.
                     brush = new LinearGradientBrush(
                         Rectangle.Inflate(bounds, 1, 1),
                         formatStyle.BackColorGradient,
                         formatStyle.BackColor,
-                        270f);
+                        90f);
                 }
                 g.FillRectangle(brush, bounds);
                 brush.Dispose();
