@@ -312,6 +312,7 @@ namespace Janus.Windows.UI.Dock
                     format.FormatFlags = StringFormatFlags.NoWrap;
 
                     graphics.DrawString(text, font, formatStyle.ForeBrush, textBounds, format);
+                    format.Dispose();
                 }
             }
         }
@@ -404,6 +405,7 @@ namespace Janus.Windows.UI.Dock
                     format.FormatFlags = StringFormatFlags.NoWrap;
 
                     graphics.DrawString(panel.Text, font, formatStyle.ForeBrush, textBounds, format);
+                    format.Dispose();
                 }
             }
         }
@@ -586,6 +588,8 @@ namespace Janus.Windows.UI.Dock
                     }
                 }
             }
+
+            format.Dispose();
         }
 
         /// <summary>
@@ -983,6 +987,7 @@ namespace Janus.Windows.UI.Dock
                     format.FormatFlags = StringFormatFlags.NoWrap;
 
                     graphics.DrawString(panel.Text, font, formatStyle.ForeBrush, textBounds, format);
+                    format.Dispose();
                 }
             }
         }
@@ -1044,6 +1049,7 @@ namespace Janus.Windows.UI.Dock
                     format.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.DirectionVertical;
 
                     graphics.DrawString(panel.Text, font, formatStyle.ForeBrush, textBounds, format);
+                    format.Dispose();
                 }
             }
         }
