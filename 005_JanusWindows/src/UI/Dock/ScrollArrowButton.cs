@@ -109,6 +109,10 @@ namespace Janus.Windows.UI.Dock
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				this.StopTimer();
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
