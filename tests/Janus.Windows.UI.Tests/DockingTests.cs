@@ -302,6 +302,15 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		// The property grid shows a panel's large image index through its converter as it shows its image index: no
+		// image reads the same.
+		[Fact]
+		public void APropertyGridShowsAPanelsLargeImageIndexLikeItsImageIndex()
+		{
+			System.ComponentModel.PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(explorer);
+			Assert.Equal(properties["ImageIndex"].Converter.ConvertToString(explorer.ImageIndex), properties["LargeImageIndex"].Converter.ConvertToString(explorer.LargeImageIndex));
+		}
+
 		[Fact]
 		public void AClickOnAGroupTabSelectsItsPanel()
 		{

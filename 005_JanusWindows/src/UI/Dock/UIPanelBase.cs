@@ -964,7 +964,7 @@ namespace Janus.Windows.UI.Dock
 		Description("The index of the image in the image list that is displayed on the button representing the panel in an OutlookNavigator group."),
 		Localizable(true),
 		DefaultValue(-1),
-		TypeConverterAttribute(typeof(Janus.Windows.UI.Design.LargeImageIndexEditor)),
+		TypeConverterAttribute(typeof(Janus.Windows.UI.Design.ImageIndexConverter)),
 		Editor(typeof(Janus.Windows.UI.Design.LargeImageIndexEditor), typeof(UITypeEditor))
 		]
 		public int LargeImageIndex
@@ -1683,7 +1683,7 @@ namespace Janus.Windows.UI.Dock
 								{
 									if (PanelManager.ContainerControl.FindForm() == form)
 									{
-										if (form.IsMdiChild && form.ActiveMdiChild != null)
+										if (form.IsMdiContainer && form.ActiveMdiChild != null)
 											form.ActiveMdiChild.Focus();
 										else
 											PanelManager.FocusNearestControl();
@@ -2394,20 +2394,20 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// Returns true for a disabled panel, inherits from the group otherwise, and false at the
+		/// Returns false for a disabled panel, inherits from the group otherwise, and true at the
 		/// top level when enabled.
 		/// </summary>
 		internal bool IsCaptionButtonEnabled()
 		{
 			if (!base.Enabled)
-				return true;
+				return false;
 
 			if (ParentGroup != null)
 			{
 				return ParentGroup.IsCaptionButtonEnabled();
 			}
 			
-			return false;
+			return true;
 		}
 		internal bool IsFloating()
 		{
@@ -3807,13 +3807,13 @@ namespace Janus.Windows.UI.Dock
 		}
 
         /// <summary>
-        /// Grows a client size to an outer size: splitter strip for a floating top-level panel, 2
+        /// Grows a client size to an outer size: splitter strip for a docked top-level panel, 2
         /// pixels for a border, caption height minus 1.
         /// </summary>
         public virtual Size CalculateSize(Size clientSize)
         {
             Size size = clientSize;
-            if (ParentGroup == null && IsFloating())
+            if (ParentGroup == null && !IsFloating())
             {
                 switch (DockStyle)
                 {
