@@ -180,6 +180,7 @@ namespace Janus.Windows.UI.Internal
 			if (Restore.IsMouseDown)
 			{
 				Restore.IsMouseDown = false;
+				Restore.IsPressed = false;
 				if (Restore.Bounds.Contains(e.X, e.Y))
 					m_CommandBar.RestoreForm();
 			}
@@ -187,6 +188,7 @@ namespace Janus.Windows.UI.Internal
 			if (Minimize.IsMouseDown)
 			{
 				Minimize.IsMouseDown = false;
+				Minimize.IsPressed = false;
 				if (Minimize.Bounds.Contains(e.X, e.Y))
 					m_CommandBar.MinimizeForm();
 			}
@@ -194,6 +196,7 @@ namespace Janus.Windows.UI.Internal
 			if (Close.IsMouseDown)
 			{
 				Close.IsMouseDown = false;
+				Close.IsPressed = false;
 				if (Close.Bounds.Contains(e.X, e.Y))
 					m_CommandBar.CloseForm();
 			}

@@ -126,18 +126,21 @@ namespace Janus.Windows.UI.Internal
 			if(this.restoreButton.MouseDown)
 			{
 				this.restoreButton.MouseDown = false;
+				this.restoreButton.Pushed = false;
 				if(this.restoreButton.Bounds.Contains(e.X,e.Y))
 					ownerCommandBar.aI();
 			}
 			if(this.minimizeButton.MouseDown)
 			{
 				this.minimizeButton.MouseDown = false;
+				this.minimizeButton.Pushed = false;
 				if(this.minimizeButton.Bounds.Contains(e.X,e.Y))
 					ownerCommandBar.aJ();
 			}
 			if(this.closeButton.MouseDown)
 			{
 				this.closeButton.MouseDown = false;
+				this.closeButton.Pushed = false;
 				if(this.closeButton.Bounds.Contains(e.X,e.Y))
 					ownerCommandBar.aH();
 			}
