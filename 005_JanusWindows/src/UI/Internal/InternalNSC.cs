@@ -487,7 +487,7 @@ namespace Janus.Windows.UI.Internal
             {
                 // With bIncludeSilver set, the answer depends on the color match alone and not
                 // only on whether theming is enabled.
-                if (bIncludeSilver) return IsLunaColorScheme();
+                if (bIncludeSilver) return IsLunaColorScheme(true);
 
                 if (!System.Windows.Forms.OSFeature.Feature.IsPresent(System.Windows.Forms.OSFeature.Themes))
                 {
