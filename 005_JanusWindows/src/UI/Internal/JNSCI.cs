@@ -66,7 +66,7 @@ namespace Janus.Windows.UI.Internal
                 Image img = null;
                 if (this.Image != null)
                 {
-                    g.DrawImage(this.Image, r);
+                    img = this.Image;
                 }
                 else if (this.ImageList != null && this.ImageIndex >= 0 &&
                     this.ImageIndex < this.ImageList.Images.Count)
@@ -75,7 +75,7 @@ namespace Janus.Windows.UI.Internal
                 }
                 if (img != null)
                 {
-                    // The list image is first scaled to the target size, because DrawImageDisabled
+                    // The image is first scaled to the target size, because DrawImageDisabled
                     // takes only a position and would otherwise draw at the image's own size.
                     Bitmap bmDisabled = new Bitmap(img, r.Width, r.Height);
                     ControlPaint.DrawImageDisabled(g, bmDisabled, r.X, r.Y, SystemColors.Control);
