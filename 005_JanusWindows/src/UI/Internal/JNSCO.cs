@@ -110,8 +110,7 @@ namespace Janus.Windows.UI.Internal
                     result = index1.CompareTo(insertPosition);
                     if (result == 0)
                     {
-                        // Returns 1 whichever argument is placed, so swapping the arguments still
-                        // gives 1 and the ordering is not symmetric for this tie.
+                        // The placed X sorts after the unplaced Y on this tie.
                         return 1;
                     }
                 }
@@ -121,7 +120,7 @@ namespace Janus.Windows.UI.Internal
                 result = cmdX.GetInsertPosition().CompareTo(index2);
                 if (result == 0)
                 {
-                    return 1;
+                    return -1;
                 }
             }
 
@@ -254,7 +253,7 @@ namespace Janus.Windows.UI.Internal
                 }
                 else if (result > 0 && index4 < index2)
                 {
-                    return 1;
+                    return -1;
                 }
             }
 
