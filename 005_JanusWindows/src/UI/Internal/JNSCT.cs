@@ -401,6 +401,7 @@ namespace Janus.Windows.UI.Internal
 			
 			b();
 			B();
+			C();
 			D();
 			A();
 			
@@ -1585,9 +1586,11 @@ namespace Janus.Windows.UI.Internal
 										
 										// Passing cae by reference means a release on a hosted
 										// drop-down window closes the menu.
-										UICommand upCommand = a(upControl, ref cae);
+										// A native child window, with no control of its own, belongs to a
+										// hosted control all the same.
+										UICommand upCommand = upControl != null ? a(upControl, ref cae) : null;
 										
-										if (upCommand != null)
+										if (upControl == null || upCommand != null)
 										{
 											break;
 										}
@@ -3293,6 +3296,8 @@ namespace Janus.Windows.UI.Internal
 			if (backBrush != null)
 			{
 				graphics.FillRectangle(backBrush, bounds);
+				backBrush.Dispose();
+				backBrush = null;
 			}
 			
 			if (item == caw || item.c())
@@ -3507,7 +3512,7 @@ namespace Janus.Windows.UI.Internal
 							if (restBrush != null)
 							{
 								gradientBounds.X = gradientBounds.Right;
-								gradientBounds.Width = bza.Right - gradientBounds.Width;
+								gradientBounds.Width = bza.Right - gradientBounds.X;
 								graphics.FillRectangle(restBrush, gradientBounds);
 								restBrush.Dispose();
 								restBrush = null;
