@@ -371,12 +371,13 @@ namespace Janus.Windows.UI.Internal
 			else if (owner is UICommandBar && am().FloatingBar != null)
 				am().FloatingBar.a((Januso)null);
 
-			// Marks the menu closed, unhooks command events and releases both timers so that no
+			// Marks the menu closed, unhooks command events and releases the timers so that no
 			// tick can reach the disposed control.
 			isClosed = true;
 			DetachCommandEvents();
 			StopExpandTimer();
 			StopFunctionTimer();
+			StopAnimationTimer();
 
 			// Setting ChildMenu to null disposes the child, which repeats this method one level
 			// down, so disposing one menu tears down every menu below it.
@@ -1395,7 +1396,7 @@ namespace Janus.Windows.UI.Internal
 				// Moving down within the same list subtracts 1, because removing the original
 				// shifted later items up. Example: item 1 dropped below item 4 gives index 5, then
 				// 4, which is right after the old item 4.
-				if (previousIndex > 0 && previousIndex < index) index--;
+				if (previousIndex >= 0 && previousIndex < index) index--;
 
 				// A command without a base command is copied; a copy that comes from another
 				// manager is marked as a merged, added command.
@@ -2416,7 +2417,14 @@ namespace Janus.Windows.UI.Internal
 			}
 
 			if (b != null)
+			{
 				pGraphics.FillRectangle(b, r);
+				if (RealStyle == VisualStyle.Office2003 && theme != null)
+				{
+					b.Dispose();
+					b = null;
+				}
+			}
 
 			// Selected or hot items get an outline in every style except Standard.
 			if (o == selectedItem || o.m())
