@@ -293,7 +293,12 @@ namespace Janus.Windows.UI.Internal
             {
                 if (IsStandardView)
                 {
-                    _borderPen = new Pen(standardBorderColor);
+                    if (_borderPen == null || _borderPen.Color != standardBorderColor)
+                    {
+                        if (_borderPen != null)
+                            _borderPen.Dispose();
+                        _borderPen = new Pen(standardBorderColor);
+                    }
                 }
 
                 if (_borderPen == null)
@@ -1167,7 +1172,7 @@ namespace Janus.Windows.UI.Internal
         {
             int state = 1;
 
-            if (IsEnabled)
+            if (!IsEnabled)
                 state = 4;
             else if (IsMouseDown)
                 state = 3;
@@ -1198,7 +1203,7 @@ namespace Janus.Windows.UI.Internal
         {
             int state = 1;
 
-            if (IsEnabled)
+            if (!IsEnabled)
                 state = 4;
             else if (IsMouseDown)
                 state = 3;
@@ -1287,7 +1292,7 @@ namespace Janus.Windows.UI.Internal
         {
             int state = 1;
 
-            if (IsEnabled)
+            if (!IsEnabled)
                 state = 4;
             else if (IsMouseDown)
                 state = 3;
@@ -1318,7 +1323,7 @@ namespace Janus.Windows.UI.Internal
         {
             int state = 1;
 
-            if (IsEnabled)
+            if (!IsEnabled)
                 state = 4;
             else if (IsMouseDown)
                 state = 3;
