@@ -327,7 +327,7 @@ namespace Janus.Windows.UI.Internal
                     JNSCH.a(loGraphics, new Point(loPaintRect.X + 4, loPaintRect.Bottom), 24, 24, Color.Empty);
 
                 if (_Smooth || _AllowShadowsTransparencyBottom)
-                    JNSCH.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Bottom), 92, -24, Color.Empty);
+                    JNSCH.b(loGraphics, new Point(loPaintRect.Right, loPaintRect.Bottom), 96, -24, Color.Empty);
 
             }
             else

@@ -182,7 +182,7 @@ Janusf.b(A_0, new Point(A_1.X + 4, A_1.Bottom), 24, 24, Color.Empty);
 }
 if ((this.g || this.aim))
 {
-Janusf.a(A_0, new Point(A_1.Right, A_1.Bottom), 92, -24, Color.Empty);
+Janusf.a(A_0, new Point(A_1.Right, A_1.Bottom), 96, -24, Color.Empty);
 }
 }
 else
