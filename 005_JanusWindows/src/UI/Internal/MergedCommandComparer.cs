@@ -41,7 +41,7 @@ namespace Janus.Windows.UI.Internal
 					result = uICommand.Index.CompareTo(num2);
 					if (result == 0)
 					{
-						return 1;
+						return -1;
 					}
 				}
 			}
