@@ -51,7 +51,7 @@ namespace Janus.Windows.UI.Internal
 					}
 					if (result > 0 && index2 < position2)
 					{
-						return 1;
+						return -1;
 					}
 				}
 			}
