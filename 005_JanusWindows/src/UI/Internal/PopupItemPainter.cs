@@ -140,6 +140,11 @@ namespace Janus.Windows.UI.Internal
 				if (this.commandManager != value)
 				{
 					this.commandManager = value;
+					if (this.hotBorderPen != null)
+					{
+						this.hotBorderPen.Dispose();
+						this.hotBorderPen = null;
+					}
 					if (this.commandManager != null)
 					{
 						this.visualStyle = this.commandManager.VisualStyle;
