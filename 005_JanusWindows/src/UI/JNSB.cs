@@ -317,7 +317,7 @@ namespace Janus.Windows.UI
             vScrollHeight = area.Height - hScrollHeight;
 
             if (this.RightToLeft == RightToLeft.Yes)
-                this.vScrollBar.Location = new Point(bounds.X, area.Top);
+                this.vScrollBar.Location = new Point(area.Left, area.Top);
             else
                 this.vScrollBar.Location = new Point(area.Right - vScrollWidth, area.Top);
 
@@ -589,7 +589,7 @@ namespace Janus.Windows.UI
                 // notches. For example, WParam 0x00780000 gives 7864320 / 65536 = 120, then 120 /
                 // 120 = 1 notch up. A delta under 120, as from some touchpads, truncates to 0 and
                 // scrolls nothing.
-                int scrollvalue = ((int)(long)msg.WParam) / 65536 / 120;
+                int scrollvalue = (((int)(long)msg.WParam) >> 16) / 120;
                 this.ScrollByWheel(scrollvalue);
             }
             else
