@@ -625,7 +625,7 @@ namespace Janus.Windows.UI
 										if (drawNextToSelected)
 										{
 														rightDarkness += 1;
-														if (rcTab.X == rcControl.Left)
+														if (rcTab.Y == rcControl.Top)
 														{
 																		rightDarkness -= 1;
 														}
@@ -764,8 +764,11 @@ namespace Janus.Windows.UI
 						RcIcon.Offset(1, 1);						
 						if (icon != null)
 						{
-										Bitmap Pic = new Bitmap(icon.ToBitmap(), RcIcon.Size);
+										Bitmap iconBitmap = icon.ToBitmap();
+										Bitmap Pic = new Bitmap(iconBitmap, RcIcon.Size);
+										iconBitmap.Dispose();
 										g.DrawImage(Pic, RcIcon, 1, 1, RcIcon.Width, RcIcon.Height, GraphicsUnit.Pixel, Ia);
+										Pic.Dispose();
 										RcIcon.Offset(-2, -2);
 										JNSCH.DrawIcon(g, icon, RcIcon, false, Color.Empty);
 						}
@@ -804,8 +807,11 @@ namespace Janus.Windows.UI
     
 				// is it a 32 bit bitmap?
 				if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
+				{
+					bmp.Dispose();
 					// no, so return what we've got
 					return iconToConvert.ToBitmap();
+				}
 					
 				// we've got a 32 bit image, but are there pixels with alpha?
 				// find out by locking pixel data
@@ -840,12 +846,16 @@ namespace Janus.Windows.UI
 						break;
 				}
 
+				// protect returned image from lost its content after this method returns
+				Bitmap alphaCopy = bPerPixelAlpha ? new Bitmap(dstBitmap) : null;
+
 				// cleanup...
 				bmp.UnlockBits(bmData);
+				dstBitmap.Dispose();
+				bmp.Dispose();
     
 				if (bPerPixelAlpha)
-					// protect returned image from lost its content after this method returns
-					return new Bitmap(dstBitmap);
+					return alphaCopy;
 				else 
 					// creates a copy of the icon bitmap, so it is not dependent on the icon
 					// the icon MIGHT not be available as long as the returned bitmap has to live
@@ -898,7 +908,11 @@ namespace Janus.Windows.UI
 				// The disabled image is first scaled to the rectangle because DrawImageDisabled
 				// draws at the image's own size.
 				if (i.Size != rcIcon.Size )
-					i = new Bitmap(i, rcIcon.Size);
+				{
+					Bitmap scaled = new Bitmap(i, rcIcon.Size);
+					i.Dispose();
+					i = scaled;
+				}
 
 				ControlPaint.DrawImageDisabled(g, i, rcIcon.X, rcIcon.Y, BackColor);
 				i.Dispose();
@@ -1493,6 +1507,11 @@ namespace Janus.Windows.UI
 			if (rcIntersect.Width == 0 || rcIntersect.Height == 0)
 				return;
 
+			// Paint the background
+			Brush br = renderOs.a(rcPaint);
+			if (br != null)
+				g.FillRectangle(br, rcIntersect);
+
 			if (renderOs.BackgroundImage != null)
 			{
 				switch (renderOs.BackgroundImageDrawMode)
@@ -1510,11 +1529,6 @@ namespace Janus.Windows.UI
 						break;
 				}
 			} 
-
-			// Paint the background
-			Brush br = renderOs.a(rcPaint);
-			if (br != null)
-				g.FillRectangle(br, rcIntersect);
 		}
 		#endregion
 
@@ -1994,9 +2008,10 @@ namespace Janus.Windows.UI
 										switch (TabPosition)
 										{
 														case TabStripAlignment.Bottom:
+																		rcTmp = new Rectangle(0, 0, r.Width, r.Height);
 																		sbi = new Bitmap(r.Width, r.Height);
 																		gImage = Graphics.FromImage(sbi);
-																		JNSCX.b(gImage, r, saveBitmapMemory);
+																		JNSCX.b(gImage, rcTmp, saveBitmapMemory);
 																		sbi.RotateFlip(RotateFlipType.Rotate180FlipX);
 																		break;
 
