@@ -303,6 +303,8 @@ namespace Janus.Windows.UI.StatusBar
 				resizeGripClip = null;
 				// Restoring the old clip lets the grip paint the area the panels were kept out of.
 				e.Graphics.Clip = oldClip;
+				oldClip.Dispose();
+				oldClip = null;
 			}
 
 			if (_resizeGrip != null)
