@@ -60,6 +60,10 @@ namespace Janus.Windows.UI.Tests
 				bar.Refresh();
 				Application.DoEvents();
 				Assert.True(text.Bounds.Width >= textWidth + 100);
+
+				// A minimum raised above the progress value brings the value up to it.
+				progress.ProgressBarMinValue = 50;
+				Assert.Equal(50, progress.ProgressBarValue);
 				CloseTrialNotice();
 			}
 		}

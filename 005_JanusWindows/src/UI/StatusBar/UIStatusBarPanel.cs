@@ -137,7 +137,7 @@ namespace Janus.Windows.UI.StatusBar
 				{
 					// A custom on-text takes precedence over the built-in abbreviation for the
 					// monitored key.
-					if (toggleKeyOnText.Length > 0)
+					if (!string.IsNullOrEmpty(toggleKeyOnText))
 					{
 						return toggleKeyOnText;
 					}
@@ -489,11 +489,14 @@ namespace Janus.Windows.UI.StatusBar
 					// never exceeds max.
 					if (value > this.progressBarMaxValue)
 					{
-						// The current value is not clamped here, so it may fall below the new
-						// minimum.
 						this.progressBarMaxValue = value;
 					}
 					this.progressBarMinValue = value;
+					// A current value below the new minimum is raised to it.
+					if (this.progressBarValue < value)
+					{
+						this.progressBarValue = value;
+					}
 					if (panels != null)
 					{
 						panels.bar.Invalidate(bounds);
