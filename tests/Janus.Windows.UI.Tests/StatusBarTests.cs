@@ -64,6 +64,11 @@ namespace Janus.Windows.UI.Tests
 				// A minimum raised above the progress value brings the value up to it.
 				progress.ProgressBarMinValue = 50;
 				Assert.Equal(50, progress.ProgressBarValue);
+
+				// Panels cleared through the collection's list interface, as a collection editor clears them,
+				// take their control off the bar.
+				((System.Collections.IList)bar.Panels).Clear();
+				Assert.Null(box.Parent);
 				CloseTrialNotice();
 			}
 		}

@@ -143,7 +143,7 @@ namespace Janus.Windows.UI.StatusBar
 					}
 				}
 				// An unknown key throws rather than returning null.
-				throw new ArgumentOutOfRangeException("The specified key '" + key + "' does not exist in the collection");
+				throw new ArgumentOutOfRangeException("key", "The specified key '" + key + "' does not exist in the collection");
 			}
 		}
 
@@ -166,7 +166,15 @@ namespace Janus.Windows.UI.StatusBar
         protected override void OnClear()
         {
             // OnClear runs before the list is emptied, and the base clear skips per-item removal
-            // hooks, so panels are not detached here.
+            // hooks, so panels are detached here.
+            foreach (UIStatusBarPanel panel in InnerList)
+            {
+                if (panel.Control != null)
+                {
+                    bar.UpdateControl(panel);
+                }
+                panel.panels = null;
+            }
             InvalidateBounds();
         }
 
