@@ -100,6 +100,28 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		// Marking a layout not current leaves the tab's current layout when that was another; a child of a layout on no
+		// tab keeps the flag.
+		[Fact]
+		public void ALayoutMarkedNotCurrentLeavesAnotherCurrentLayoutInPlace()
+		{
+			UITab tab = new UITab();
+			CloseTrialNotice();
+			UITabLayout first = tab.GetLayout();
+			UITabLayout second = tab.GetLayout();
+			second.Key = "second";
+			tab.Layouts.Add(first);
+			tab.Layouts.Add(second);
+			first.IsCurrentLayout = true;
+			second.IsCurrentLayout = false;
+			Assert.Same(first, tab.CurrentLayout);
+
+			UITabLayout child = new UITabLayout();
+			tab.GetLayout().ChildLayouts.Add(child);
+			child.IsCurrentLayout = true;
+			Assert.True(child.IsCurrentLayout);
+		}
+
 		// The tab pages and object editors, opened by the button of a PropertyGrid (as the example's grid opens them), are
 		// disposed once closed by their buttons (left to the finalizer, Mono could dispose one at exit and abort the process).
 		[Fact]

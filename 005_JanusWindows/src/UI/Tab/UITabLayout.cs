@@ -197,14 +197,14 @@ namespace Janus.Windows.UI.Tab
 
             set
             {
-                // An attached layout changes the current layout on the control found through its
-                // collection; a detached one only stores the flag.
-                if (parentCollection != null)
+                // A layout that reaches a control changes the current layout on that control;
+                // otherwise it only stores the flag.
+                if (GetControl() != null)
                 {
                     if (value)
-                        parentCollection.ParentCurrent.CurrentLayout = this;
-                    else
-                        parentCollection.ParentCurrent.CurrentLayout = null;
+                        GetControl().CurrentLayout = this;
+                    else if (GetControl().CurrentLayout == this)
+                        GetControl().CurrentLayout = null;
                 }
                 else
                     isCurrentLayout = value;
