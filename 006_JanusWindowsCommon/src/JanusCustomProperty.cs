@@ -90,11 +90,25 @@ namespace Janus.Windows.Common
             value = JanusLayoutReader.GetPropertyValue(reader, "Value", typeof(string), null);
             try
             {
-                value = PropertyValue.ConvertValue((string)value, Type.GetType(valueType));
+                value = PropertyValue.ConvertValue((string)value, ResolveType(valueType));
             }
             catch
             {
             }
+        }
+
+        private static Type ResolveType(string typeName)
+        {
+            Type type = Type.GetType(typeName);
+            if (type != null)
+                return type;
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                type = assembly.GetType(typeName);
+                if (type != null)
+                    return type;
+            }
+            return null;
         }
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)

@@ -256,6 +256,7 @@ namespace Janus.Windows.Common.Tests
             JanusCustomPropertyCollection properties = new JanusCustomPropertyCollection();
             properties.Add("Width", 120);
             properties.Add("Title", "Orders");
+            properties.Add("Back", Color.Red);
             MemoryStream stream = new MemoryStream();
             JanusLayoutWriter writer = new JanusLayoutWriter();
             writer.AddValue("Properties", properties);
@@ -265,8 +266,9 @@ namespace Janus.Windows.Common.Tests
             JanusCustomPropertyCollection read = new JanusCustomPropertyCollection();
             JanusLayoutReader.FromStream(stream).DeserializeObject("Properties", read);
 
-            Assert.Equal(2, read.Count);
+            Assert.Equal(3, read.Count);
             Assert.Equal("Title", ((JanusCustomProperty)read[1]).Name);
+            Assert.Equal(Color.Red, ((JanusCustomProperty)read[2]).Value);
             Assert.Throws<InvalidOperationException>(() => read.Add("Width", 1));
         }
     }
