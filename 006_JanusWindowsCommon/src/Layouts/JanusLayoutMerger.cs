@@ -334,7 +334,7 @@ namespace Janus.Windows.Common.Layouts{
                                 }
                                 else
                                 {
-                                    XmlNode newChild = incrementalChild.OwnerDocument.ImportNode(child, false);
+                                    XmlNode newChild = incrementalChild.OwnerDocument.ImportNode(child, true);
                                     incrementalChild.AppendChild(newChild);
                                 }
                             }
@@ -445,7 +445,7 @@ namespace Janus.Windows.Common.Layouts{
 
         private bool MatchLayouts(XmlNode parentNode, XmlNode childNode)
         {
-            bool matches = (String.Compare(parentNode.OuterXml, childNode.OuterXml, true, CultureInfo.InvariantCulture) == 0);
+            bool matches = (String.CompareOrdinal(parentNode.OuterXml, childNode.OuterXml) == 0);
             return matches;
         }
 
