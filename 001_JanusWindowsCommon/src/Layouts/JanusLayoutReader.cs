@@ -214,7 +214,10 @@ namespace Janus.Windows.Common.Layouts
 		/// <returns>The value stored in the Xml converted to the specified type.</returns>
 		public object GetValue(string name, Type destinationType)
         {
-            return this[name].GetValue(destinationType);
+            PropertyValue pv = this[name];
+            if (pv == null)
+                throw new ArgumentException("Property '" + name + "' was not found in the layout.", "name");
+            return pv.GetValue(destinationType);
         }
 
 		/// <summary>

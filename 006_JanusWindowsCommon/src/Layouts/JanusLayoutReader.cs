@@ -114,7 +114,10 @@ namespace Janus.Windows.Common.Layouts {
 		/// <remarks>Use a StreamReader to access more complex data</remarks>
 		public object GetValue(string name, Type destinationType) 
 		{
-			return this[name].GetValue(destinationType);
+			PropertyValue prop = this[name];
+			if(prop == null)
+				throw new ArgumentException("Property '" + name + "' was not found in the layout.", "name");
+			return prop.GetValue(destinationType);
 		}
 		
 		
