@@ -200,14 +200,13 @@ namespace Janus.Windows.Common.Layouts
 						}
 						else if (this.serializable && this.Value is Icon)
 						{
-							xmlWriter.WriteStartAttribute("StreamType", "");
-							xmlWriter.WriteString("Icon");
-							xmlWriter.WriteEndAttribute();
-
 						    MemoryStream iMemStr = new MemoryStream();
 							try
 							{
 								((Icon) this.Value).Save(iMemStr);
+								xmlWriter.WriteStartAttribute("StreamType", "");
+								xmlWriter.WriteString("Icon");
+								xmlWriter.WriteEndAttribute();
 								xmlWriter.WriteBase64(iMemStr.ToArray(), 0, (int) iMemStr.Length);
 								iMemStr.Flush();
 								iMemStr.Close();
@@ -627,7 +626,7 @@ namespace Janus.Windows.Common.Layouts
 			}
 			catch
 			{
-				cIcon = (Icon)GetSerializable(value);
+				cIcon = GetSerializable(value) as Icon;
 			}
 			finally
 			{
@@ -669,7 +668,7 @@ namespace Janus.Windows.Common.Layouts
             }
             catch
             {
-                return (Image)GetSerializable(node.FirstChild.Value);
+                return GetSerializable(node.FirstChild.Value) as Image;
             }
 			
 		}
@@ -731,7 +730,7 @@ namespace Janus.Windows.Common.Layouts
         /// <filterpriority>2</filterpriority>
         public override int GetHashCode()
         {
-            return xml.GetHashCode();
+            return xml == null ? 0 : xml.GetHashCode();
         }
 
         /// <summary>
@@ -744,6 +743,8 @@ namespace Janus.Windows.Common.Layouts
         /// <filterpriority>2</filterpriority>
         public override bool Equals(object obj)
         {
+            if (!(obj is RawXML))
+                return false;
             return ((RawXML) obj).xml == this.xml;
         }
 

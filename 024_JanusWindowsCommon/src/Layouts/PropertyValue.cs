@@ -279,13 +279,13 @@ namespace Janus.Windows.Common.Layouts
                     }
                     else if (this.serializing && this.val is Icon)
                     {
-                        writer.WriteStartAttribute("serialization", null);
-                        writer.WriteString("icon");
-                        writer.WriteEndAttribute();
                         MemoryStream iconStr = new MemoryStream();
                         try
                         {
                             ((Icon)this.val).Save(iconStr);
+                            writer.WriteStartAttribute("serialization", null);
+                            writer.WriteString("icon");
+                            writer.WriteEndAttribute();
                             writer.WriteBase64(iconStr.ToArray(), 0, (int)iconStr.Length);
                             iconStr.Flush();
                             iconStr.Close();
@@ -706,7 +706,7 @@ namespace Janus.Windows.Common.Layouts
             }
             catch
             {
-                val = (Icon)GetObjectFromBase64String(content);
+                val = GetObjectFromBase64String(content) as Icon;
             }
             finally
             {
@@ -751,7 +751,7 @@ namespace Janus.Windows.Common.Layouts
             }
             catch
             {
-                return (Image)GetObjectFromBase64String(node.FirstChild.Value);
+                return GetObjectFromBase64String(node.FirstChild.Value) as Image;
             }
         }
         private static object GetObjectFromBase64String(string content)
