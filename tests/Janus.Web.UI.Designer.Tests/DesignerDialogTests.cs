@@ -26,12 +26,15 @@ namespace Janus.Web.UI.Designer.Tests
 			bars.CommandBars.Add(toolbar);
 			toolbar.Commands.Add(new UICommand("Save", "Save", CommandType.Command));
 			toolbar.Commands.Add(new UICommand("Bold", "Bold", CommandType.ToggleButton));
+			int selected = -1;
 
 			DialogResult result = Drive(dialog => dialog.ShowCommandDesigner(bars, NewDesigner<UICommandManagerDesigner>()),
 				dialog => SelectNode(dialog, toolbar.Commands),
-				dialog => Find<Button>(dialog, b => b.Name == "btAddSeparator").PerformClick());
+				dialog => Find<Button>(dialog, b => b.Name == "btAddSeparator").PerformClick(),
+				dialog => selected = Find<ListBox>(dialog, l => l.Name == "lbCommand").SelectedIndex);
 
 			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(2, selected);
 			Assert.Equal(3, toolbar.Commands.Count);
 			Assert.Equal(CommandType.Separator, toolbar.Commands[2].CommandType);
 			Assert.Equal("separator", toolbar.Commands[2].Key);

@@ -565,7 +565,7 @@ namespace Janus.Web.UI.Designer.Design
                             bMustSupport = false;
                         break;
                     case ToolbarOptions.MoveDown:
-                        if (lbCommand.SelectedIndex == lbCommand.Items.Count - 1)
+                        if (lbCommand.SelectedIndex < 0 || lbCommand.SelectedIndex == lbCommand.Items.Count - 1)
                             bMustSupport = false;
                         break;
                     case ToolbarOptions.MoveUp:
@@ -623,7 +623,9 @@ namespace Janus.Web.UI.Designer.Design
 			// refresh the list of commands
 			RefreshMenuList();
 			// select the new command
-            lbCommand.SelectedItem = sep;
+            for (int i = 0; i < lbCommand.Items.Count; ++i)
+                if (((ON)lbCommand.Items[i]).Object == sep)
+                    lbCommand.SelectedIndex = i;
 
 			OnRefreshTree(EventArgs.Empty);
 		}
