@@ -190,6 +190,8 @@ namespace Janus.Web.UI.Designer.Design
 					collectionType = CollectionType.Commands;
 					tbVerb.Buttons[0].ImageIndex = 6;
 				}
+				else
+					collectionType = CollectionType.None;
 				
 			// The copy lets reorders happen without touching the real collection; the capacity is
 			// preset to the current count.
