@@ -412,9 +412,9 @@ namespace Janus.Web.UI.Designer.Design
 		}
 
 		/// <summary>
-		/// Returns false when any command directly on a bar, other than cmd, has a key equal to
-		/// command under an invariant, case-insensitive comparison; it returns true otherwise, so
-		/// true means the key is free. Nested commands are not inspected here.
+		/// Returns false when any command on a bar or nested under one, other than cmd, has a key
+		/// equal to command under an invariant, case-insensitive comparison; it returns true
+		/// otherwise, so true means the key is free.
 		/// </summary>
 		bool IsCommandKeyExist(UICommand cmd, string command)
 		{
@@ -426,7 +426,21 @@ namespace Janus.Web.UI.Designer.Design
 				{
 					if (_command != cmd && string.Compare(_command.Key,command,true,ConvInvariant)==0)
 						return false;
+					if (!IsNestedKeyFree(cmd, command, _command.Commands, ConvInvariant))
+						return false;
 				}
+			}
+			return true;
+		}
+
+		private bool IsNestedKeyFree(UICommand cmd, string command, UICommandCollection commands, System.Globalization.CultureInfo culture)
+		{
+			foreach (UICommand _command in commands)
+			{
+				if (_command != cmd && string.Compare(_command.Key,command,true,culture)==0)
+					return false;
+				if (!IsNestedKeyFree(cmd, command, _command.Commands, culture))
+					return false;
 			}
 			return true;
 		}
