@@ -96,6 +96,25 @@ namespace Janus.Web.UI.Designer.Tests
 		}
 
 		[Fact]
+		public void LayoutPickedOnTheDesignPageOfTheCommandDesignerBecomesCurrent()
+		{
+			UICommandManager bars = new UICommandManager();
+			bars.ID = "Bars";
+			bars.Site = new DesignSite(bars);
+			UICommandBarsLayout layout = new UICommandBarsLayout();
+			layout.Key = "Main";
+			bars.Layouts.Add(layout);
+			Exception thrown = null;
+
+			DialogResult result = Drive(dialog => dialog.ShowCommandDesigner(bars, NewDesigner<UICommandManagerDesigner>()),
+				dialog => thrown = Record.Exception(() => Find<ComboBox>(dialog, c => c.Name == "jnsa").SelectedIndex = 1));
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Null(thrown);
+			Assert.Same(layout, bars.CurrentLayout);
+		}
+
+		[Fact]
 		public void LayoutMadeOnTheLayoutsPageIsShownAsCurrentOnTheDesignPage()
 		{
 			UIPanelManager panels = new UIPanelManager();

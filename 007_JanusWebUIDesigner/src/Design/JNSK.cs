@@ -905,9 +905,9 @@ namespace Janus.Web.UI.Designer.Design {
                 // setter with nothing to change and the editor stays.
                 this.SelectNode(current);
                 if (this.treeView.SelectedNode == null) {
-                    // If the object is no longer in the tree, the panel manager root is selected
+                    // If the object is no longer in the tree, the manager root is selected
                     // instead, which changes SelectedObject and replaces the editor.
-                    this.SelectNode(this.panelManager);
+                    this.SelectNode(this.commandManager != null ? (object)this.commandManager : this.panelManager);
                 }
             }
         }
@@ -939,7 +939,11 @@ namespace Janus.Web.UI.Designer.Design {
                     // Reloads after the switch so the tree and editor show the new current layout,
                     // then tells the host designer and the DataChanged subscribers.
                     this.ReloadTree();
-                    this.NotifyPanelManagerChanged();
+                    IComponentChangeService changeService =
+                        (IComponentChangeService)this.commandManager.Site.GetService(typeof(IComponentChangeService));
+                    if (changeService != null) {
+                        changeService.OnComponentChanged(this.commandManager, null, null, null);
+                    }
                     this.OnDataChanged(System.EventArgs.Empty);
                 }
             }
