@@ -75,6 +75,7 @@ namespace Janus.Web.UI.Designer.Design
 					components.Dispose();
 				}
 			}
+			AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(_ResolveAssembly);
 			base.Dispose( disposing );
 		}
 
@@ -435,6 +436,7 @@ namespace Janus.Web.UI.Designer.Design
 				// An enum value is stored as its name in string form, which OnLoad compares with
 				// "Normal" and "Maximized".
 				registryKey.SetValue("WindowState"	,	this.WindowState);
+				registryKey.Close();
 			}
 			catch
 			{
@@ -465,6 +467,7 @@ namespace Janus.Web.UI.Designer.Design
 				{
 					this.WindowState	= FormWindowState.Maximized;
 				}
+				registryKey.Close();
 			
 			}
 			catch
