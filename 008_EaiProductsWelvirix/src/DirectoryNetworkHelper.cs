@@ -141,7 +141,7 @@ namespace Eai.Products.Welvirix
 
                 // The buffer starts with the structure's pointer field. The name's characters are
                 // read from just after it and cut at the first null.
-                result = Marshal.PtrToStringAuto(new IntPtr(buffer.ToInt64() + IntPtr.Size), bufferSize);
+                result = Marshal.PtrToStringAuto(new IntPtr(buffer.ToInt64() + IntPtr.Size), (bufferSize - IntPtr.Size) / Marshal.SystemDefaultCharSize);
                 result = result.Substring(0, result.IndexOf('\0'));
             }
             finally
