@@ -140,14 +140,17 @@ public class EaiConfigurationCitrixDlg : Form
 
 	private void _btnMultiUser_Click(object sender, System.EventArgs e)
 	{
-		// _openFolder returns null on cancel, and the TextBox turns that into an empty string, so
-		// cancelling clears the shared path.
-		_txtMultiUser.Text=_openFolder(_txtMultiUser.Text);
+		// _openFolder returns null on cancel, in which case the shared path is kept.
+		string strChemin = _openFolder(_txtMultiUser.Text);
+		if (strChemin != null)
+			_txtMultiUser.Text = strChemin;
 	}
 
 	private void _btnOldData_Click(object sender, System.EventArgs e)
 	{
-		_txtOldData.Text=_openFolder(_txtMultiUser.Text);
+		string strChemin = _openFolder(_txtMultiUser.Text);
+		if (strChemin != null)
+			_txtOldData.Text = strChemin;
 	}
 
 	private void _showUserMulti(bool vrai)
@@ -256,6 +259,10 @@ public class EaiConfigurationCitrixDlg : Form
                                     
         } catch (Exception exc) {
             System.Console.WriteLine(exc.Message);
+        }
+        try {
+            File.Delete(strTmpFile);
+        } catch {
         }
 
 
@@ -428,16 +435,32 @@ public class EaiConfigurationCitrixDlg : Form
             DirectoryNetworkHelper.AnalyseFileName(_txtMultiUser.Text, out bNetwork, out strURL, out strParent);
             if (bNetwork) {
                 _txtMultiUser.Text = strURL;
-                DirectorySecurity directorySecurity = Directory.GetAccessControl(strURL);
+                DirectorySecurity directorySecurity;
+                try {
+                    directorySecurity = Directory.GetAccessControl(strURL);
+                } catch {
+                    MessageBox.Show("Vous devez choisir un emplacement accessible en lecture/écriture.", "Norvane direct",
+                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    DialogResult = DialogResult.None;
+                    return;
+                }
                 bool bIsWrite = false;
+                bool bIsDeny = false;
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
 
-                // The flag is set by any access rule, explicit or inherited, whose rights include
-                // a Write bit. The rule's type and identity are not checked.
-                foreach (FileSystemAccessRule rule in directorySecurity.GetAccessRules(true, true, typeof(NTAccount))) {
-                    if ((rule.FileSystemRights & FileSystemRights.Write) != 0) {
+                // The flag is set by any Allow rule, explicit or inherited, for the current user or
+                // one of its groups whose rights include a Write bit; a matching Deny rule clears it.
+                foreach (FileSystemAccessRule rule in directorySecurity.GetAccessRules(true, true, typeof(SecurityIdentifier))) {
+                    if ((rule.FileSystemRights & FileSystemRights.Write) == 0) continue;
+                    if (!rule.IdentityReference.Equals(identity.User) &&
+                        (identity.Groups == null || !identity.Groups.Contains(rule.IdentityReference))) continue;
+                    if (rule.AccessControlType == AccessControlType.Deny) {
+                        bIsDeny = true;
+                    } else {
                         bIsWrite = true;
                     }
                 }
+                if (bIsDeny) bIsWrite = false;
 
                 if (bIsWrite == false) {
                     MessageBox.Show("Vous devez choisir un emplacement accessible en lecture/écriture.", "Norvane direct",

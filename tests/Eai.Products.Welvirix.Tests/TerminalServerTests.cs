@@ -89,6 +89,14 @@ namespace Eai.Products.Welvirix.Tests
 			}, dlg => { });
 			Assert.Single(messages);
 			Assert.Contains("sur une unité de disque local", messages[0]);
+
+			// a shared folder that does not exist yet
+			messages = Choose(dlg =>
+			{
+				Field<RadioButton>(dlg, "_rdoMultiUser").PerformClick();
+				Field<TextBox>(dlg, "_txtMultiUser").Text = Path.Combine(Home, "partage");
+			}, dlg => { });
+			Assert.Contains("accessible en lecture/écriture", Assert.Single(messages));
 			Assert.False(File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("RDPNeverAsk"));
 		}
 
