@@ -252,10 +252,9 @@ public class EaiConfigurationCitrixDlg : Form
             sr.Close();
         }
         try {
-            // The original is deleted before the filtered temp copy replaces it; failures here are
-            // only written to the console and validation continues.
-            File.Delete(strFile);
-            File.Copy(strTmpFile, strFile);
+            // The original is overwritten in one step, so it stays in place if the copy fails;
+            // failures here are only written to the console and validation continues.
+            File.Copy(strTmpFile, strFile, true);
                                     
         } catch (Exception exc) {
             System.Console.WriteLine(exc.Message);

@@ -93,11 +93,9 @@ namespace Eai.Products.Welvirix
             }
             try
             {
-                // The original is deleted first because File.Copy without overwrite fails on an
-                // existing target. A failure here is only written to the console, and the method
-                // carries on.
-                File.Delete(cheminSageSdExe);
-                File.Copy(tempConfigSd, cheminSageSdExe);
+                // The original is overwritten in one step, so it stays in place if the copy fails.
+                // A failure here is only written to the console, and the method carries on.
+                File.Copy(tempConfigSd, cheminSageSdExe, true);
             }
             catch (Exception e) { System.Console.WriteLine(e.Message); }
 
