@@ -42,7 +42,7 @@ namespace Janus.Data.Pivot
             }
             set
             {
-                if (this.value != value)
+                if (!object.Equals(this.value, value))
                 {
                     this.value = value;
                     OnPropertyChanged();
