@@ -375,7 +375,7 @@ namespace Gallanex.Web.Toolkit
 
                 CustomEntityFieldDescriptor[] oCol = EntityManager.GetCustomEntityFieldDescriptors();
 
-                for (int i = 0; i < oCol.Length; i++)
+                for (int i = 0; EntityList != null && i < oCol.Length; i++)
                 {
                     CustomEntityFieldDescriptor cCustomEntityFieldDescriptor = (CustomEntityFieldDescriptor)(oCol[i]);
                     EntityList.FieldDescriptors.Add(cCustomEntityFieldDescriptor);
@@ -456,7 +456,8 @@ namespace Gallanex.Web.Toolkit
                     cCol.DataMember = "CONTACT CONTACT";
                     cCol.ColumnType = ColumnType.Text;
                     cCol.CellStyle.ForeColor = System.Drawing.Color.Blue;
-                    GridEX1.RootTable.Columns.Add(cCol);
+                    if (!GridEX1.RootTable.Columns.Contains("Contact"))
+                        GridEX1.RootTable.Columns.Add(cCol);
                     GridEX1.RootTable.Columns[cCol.Caption].Position = 1;
 
 
@@ -470,7 +471,8 @@ namespace Gallanex.Web.Toolkit
                     cIDCol.Key = "ContactID";
                     cIDCol.DataMember = "CONTACT ContactID";
                     cIDCol.Visible = false;
-                    GridEX1.RootTable.Columns.Add(cIDCol);
+                    if (!GridEX1.RootTable.Columns.Contains("ContactID"))
+                        GridEX1.RootTable.Columns.Add(cIDCol);
                     GridEX1.RootTable.Columns[cIDCol.Caption].Position = 2;
                 }
 
@@ -497,6 +499,7 @@ namespace Gallanex.Web.Toolkit
 
                     bool ERR = true;
 
+                    if (EntityList != null)
                     foreach (CustomSubEntityGallanex cSubEntityItem in EntityList)
                     {
                         try
@@ -595,7 +598,7 @@ namespace Gallanex.Web.Toolkit
                         }
                         else
                         {
-                            if (oCol.DataMember.StartsWith(EntityName.ToUpper() + " "))
+                            if (oCol.DataMember.ToUpper().StartsWith(EntityName.ToUpper() + " "))
                             {
                                 if (oCol.DataMember.ToUpper().StartsWith(EntityName.ToUpper() + " ") | oCol.DataMember.ToUpper().StartsWith(JoinTableName.ToUpper() + " "))
                                 {
@@ -693,6 +696,8 @@ namespace Gallanex.Web.Toolkit
             catch (Exception ex)
             {
                 lblError.Text = "PopulateCustomSubEntityGallanexRowGridEx: " + ex.Message;
+                lblError.Visible = true;
+                throw;
             }
         }
 
