@@ -363,7 +363,10 @@ namespace Gallanex.Web.Toolkit
 
                         if (cControl is Gallanex.Common.Classes.CustomControlsWeb.RichTextBoxGallanex)
                         {
-                            strCode = Gallanex.Common.Classes.RTF.ConvertRTFtoTXT(Conversions.ToString(lvalue), new System.Windows.Forms.RichTextBox());
+                            using (System.Windows.Forms.RichTextBox oRichTextBox = new System.Windows.Forms.RichTextBox())
+                            {
+                                strCode = Gallanex.Common.Classes.RTF.ConvertRTFtoTXT(Conversions.ToString(lvalue), oRichTextBox);
+                            }
                             TypeDescriptor.GetProperties(cControl)["TextASC"].SetValue(cControl, strCode);
                             base.Page.ClientScript.RegisterExpandoAttribute(cControl.ID, "ACTField", Conversions.ToString(TypeDescriptor.GetProperties(cControl)["ACTField"].GetValue(cControl)));
                         }
@@ -651,7 +654,7 @@ namespace Gallanex.Web.Toolkit
                 if (cControl.HasControls())
                 {
                     foreach (WebControl ctl in cControl.Controls)
-                        BindControl(ctl, cSessionManager);
+                        BindControlNew(ctl, cSessionManager);
                 }
 
             }
