@@ -89,6 +89,8 @@ namespace Gallanex.Web.Toolkit
                             {
                                 string roleFile = "";
                                 roleFile = session.Framework.SupplementalFileManager.Workgroup.Path.ToString() + "\\Gallanex\\Impact\\Users\\" + session.CurrentContactID.ToString() + ".xml";
+                                if (!File.Exists(roleFile))
+                                    break;
                                 DataSet xmldoc1 = new DataSet();
                                 using (XmlReader reader = XmlReader.Create(roleFile, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
                                     xmldoc1.ReadXml(reader);
@@ -161,12 +163,37 @@ namespace Gallanex.Web.Toolkit
                     {
                         if (customEnt.Name != "GALLANEX_RELATION" && customEnt.Name != "TOOLKITEXTENDED_ACTV")
                         {
-                            session.LayoutTabs.AddCustomTabProvider(Act.Web.Framework.Core.Layouts.LayoutType.PersonTabsLayoutControl, new CustomTabProvider(delegate (ACTSessionManager ACTsession, ref string tabName, ref string tabURL)
-                            {
-                                tabName = customEnt.DisplayName;
-                                tabURL = ACTsession.AppPath + "Plugins/GallanexCustomTableTab.aspx?tbl=" + customEnt.Name + "&type=Single";
-                                return true;
-                            }));
+                            if ((customEnt.ParentEntity & TableEntityParentEntity.PERSON) == TableEntityParentEntity.PERSON)
+                                session.LayoutTabs.AddCustomTabProvider(Act.Web.Framework.Core.Layouts.LayoutType.PersonTabsLayoutControl, new CustomTabProvider(delegate (ACTSessionManager ACTsession, ref string tabName, ref string tabURL)
+                                {
+                                    tabName = customEnt.DisplayName;
+                                    tabURL = ACTsession.AppPath + "Plugins/GallanexCustomTableTab.aspx?tbl=" + customEnt.Name + "&type=Single";
+                                    return true;
+                                }));
+
+                            if ((customEnt.ParentEntity & TableEntityParentEntity.ORGANIZATION) == TableEntityParentEntity.ORGANIZATION)
+                                session.LayoutTabs.AddCustomTabProvider(Act.Web.Framework.Core.Layouts.LayoutType.OrganizationTabsLayoutControl, new CustomTabProvider(delegate (ACTSessionManager ACTsession, ref string tabName, ref string tabURL)
+                                {
+                                    tabName = customEnt.DisplayName;
+                                    tabURL = ACTsession.AppPath + "Plugins/GallanexCustomTableTab.aspx?tbl=" + customEnt.Name + "&type=Single";
+                                    return true;
+                                }));
+
+                            if ((customEnt.ParentEntity & TableEntityParentEntity.GROUP) == TableEntityParentEntity.GROUP)
+                                session.LayoutTabs.AddCustomTabProvider(Act.Web.Framework.Core.Layouts.LayoutType.GroupTabsLayoutControl, new CustomTabProvider(delegate (ACTSessionManager ACTsession, ref string tabName, ref string tabURL)
+                                {
+                                    tabName = customEnt.DisplayName;
+                                    tabURL = ACTsession.AppPath + "Plugins/GallanexCustomTableTab.aspx?tbl=" + customEnt.Name + "&type=Single";
+                                    return true;
+                                }));
+
+                            if ((customEnt.ParentEntity & TableEntityParentEntity.OPPORTUNITY) == TableEntityParentEntity.OPPORTUNITY)
+                                session.LayoutTabs.AddCustomTabProvider(Act.Web.Framework.Core.Layouts.LayoutType.OpportunityTabsLayoutControl, new CustomTabProvider(delegate (ACTSessionManager ACTsession, ref string tabName, ref string tabURL)
+                                {
+                                    tabName = customEnt.DisplayName;
+                                    tabURL = ACTsession.AppPath + "Plugins/GallanexCustomTableTab.aspx?tbl=" + customEnt.Name + "&type=Single";
+                                    return true;
+                                }));
                             session.NavBar.AddCustomNavBarItemProvider(new CustomNavBarItemProvider(delegate (ACTSessionManager ACTsession, out string id, out string action, out string cssclass, out string imgUrl, out string width, out string height, out string caption)
                             {
                                 id = "GallanexNav" + customEnt.Name;

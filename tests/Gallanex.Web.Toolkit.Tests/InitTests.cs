@@ -50,12 +50,12 @@ namespace Gallanex.Web.Toolkit.Tests
 		}
 
 		[Fact]
-		public void WithoutUsersFileEachCustomTableGetsAContactTabAndANavBarItem()
+		public void WithoutUsersFileEachCustomTableGetsATabInItsParentsLayoutsAndANavBarItem()
 		{
 			new WebToolkitPlugin().Init(_session);
 
 			Assert.Equal(new[] { "Orders /crm/Plugins/GallanexCustomTableTab.aspx?tbl=ORDERS&type=Single" }, Tabs(LayoutType.PersonTabsLayoutControl));
-			Assert.Empty(Tabs(LayoutType.GroupTabsLayoutControl));
+			Assert.Equal(new[] { "Orders /crm/Plugins/GallanexCustomTableTab.aspx?tbl=ORDERS&type=Single" }, Tabs(LayoutType.GroupTabsLayoutControl));
 			CustomItem item = Assert.Single(_session.NavBar.GetItems(_session));
 			Assert.Equal("GallanexNavORDERS", item.Id);
 			Assert.Equal("SaveAndNavigate(\"/crm/Plugins/GallanexCustomTableTab.aspx?tbl=ORDERS&type=All\")", item.Url);
@@ -76,6 +76,12 @@ namespace Gallanex.Web.Toolkit.Tests
 			new WebToolkitPlugin().Init(bypassed);
 			Assert.Empty(bypassed.LayoutTabs.GetTabs(bypassed, LayoutType.PersonTabsLayoutControl));
 			Assert.Empty(bypassed.NavBar.GetItems(bypassed));
+
+			// runtime mode without the user's own file: no tabs
+			SessionManager runtime = new SessionManager(_session.Framework, "/crm/") { CurrentContactID = _session.CurrentContactID };
+			WriteUsersFile(1);
+			new WebToolkitPlugin().Init(runtime);
+			Assert.Empty(runtime.LayoutTabs.GetTabs(runtime, LayoutType.PersonTabsLayoutControl));
 		}
 	}
 }
