@@ -23,5 +23,13 @@ namespace Janus.Web.UI.Tests
 			Assert.Contains("<span id=\"Requests\">Rendered by a callback.</span>", result);
 			Assert.DoesNotContain("<form", result);
 		}
+
+		[Fact]
+		public void AScriptingBrowserGetsThePageWithTheCallbackScript()
+		{
+			string html = site.PostAs("Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)", "UI/Callback.aspx", site.Get("UI/Callback.aspx"), "Name", "Ann");
+			Assert.Contains("generateLoadingImage(\"Callbacks\", ", html);
+			Assert.Contains("new CallbackManager(\"Callbacks_CallbackManager;", html);
+		}
 	}
 }

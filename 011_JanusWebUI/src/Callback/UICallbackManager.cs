@@ -172,8 +172,8 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
             {
                 get
                 {
-                    string data = string.Format(_CallbackClientScriptBlock, _ClientLoadingImage, CallBackLoadingText);
-                    return (HttpUtility.HtmlEncode(data));
+                    string data = string.Format(_CallbackClientScriptBlock, ClientID, _CallbackInstanceClientScriptToRun, ((IJanusClient)ClientEvents).ClientDefinition, _ClientLoadingImage, CallBackLoadingText);
+                    return (data);
                 }
             }
 
@@ -277,7 +277,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                                          {0}_CallbackManager.LoadingImage = ""{5}"";
                                          function InitializeControlEvents() {{ {3}.Initialize(); }}
                                          {6}
-                                         ", ClientID, UniqueID, _FormName, _ClientScript, ((IJanusClient)ClientEvents).ClientDefinition, _CallbackInstanceClientScriptToRun);
+                                         ", ClientID, UniqueID, _FormName, ClientID, ((IJanusClient)ClientEvents).ClientDefinition, _CallbackInstanceClientScriptToRun, _ClientScript);
                     return (builder.ToString());
                 }
             }
@@ -563,7 +563,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                     methodInfo.Invoke(page.ClientScript, new object[] { textWriter });
 
                     string str = scriptBuilder.ToString();
-                    Regex regex = new Regex(@"<SCRIPT\b[^>]*>([\s\S]*?)<\/SCRIPT\s*>", RegexOptions.IgnoreCase);
+                    Regex regex = new Regex(@"<SCRIPT\b(?:[^>]*?\bid\s*=\s*[""']?([^""'\s>]*))?[^>]*>([\s\S]*?)<\/SCRIPT\s*>", RegexOptions.IgnoreCase);
 
                     if (regex.IsMatch(str))
                     {
@@ -602,7 +602,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                     methodInfo.Invoke(page.ClientScript, new object[] { textWriter });
 
                     string str = scriptBuilder.ToString();
-                    Regex regex = new Regex(@"<SCRIPT\b[^>]*>([\s\S]*?)<\/SCRIPT\s*>");
+                    Regex regex = new Regex(@"<SCRIPT\b(?:[^>]*?\bid\s*=\s*[""']?([^""'\s>]*))?[^>]*>([\s\S]*?)<\/SCRIPT\s*>", RegexOptions.IgnoreCase);
                     if (regex.IsMatch(str))
                     {
                         XmlNode pbeReference = xmlDoc.CreateNode(XmlNodeType.Element, "clientPBEScripts", string.Empty);
@@ -638,13 +638,13 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                 methodInfo = typeof(ClientScriptManager).GetMethod("GetRegisteredClientScriptBlocks", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 if (methodInfo != null)
                 {
-                    UICallbackManager._GetScriptContent(page, methodInfo, startupScripts, externalScripts);
+                    UICallbackManager._GetScriptContent(page, methodInfo, externalScripts, startupScripts);
                 }
 
                 methodInfo = typeof(ClientScriptManager).GetMethod("GetRegisteredStartupScriptBlocks", BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic);
                 if (methodInfo != null)
                 {
-                    UICallbackManager._GetScriptContent(page, methodInfo, startupScripts, externalScripts);
+                    UICallbackManager._GetScriptContent(page, methodInfo, externalScripts, startupScripts);
                 }
 
                 if (startupScripts.Count > 0)
