@@ -430,7 +430,7 @@ namespace Janus.Web.UI.CommandBars
                     }
                     else
                     {
-                        mCommandKey = string.Format("SG{0}G{1}", GetCommandManagerFromCommand().ClientID, GetCommandBar().Index, Index);
+                        mCommandKey = string.Format("SG{0}G{1}M{2}", GetCommandManagerFromCommand().ClientID, GetCommandBar().Index, Index);
                     }
                 }
                 return mCommandKey;
@@ -1859,7 +1859,7 @@ namespace Janus.Web.UI.CommandBars
         {
             // Skipped during deserialization, when no manager is reachable, for non-Custom
             // commands, and when the template was cleared to null.
-            if (!mInitializing && GetCommandManager() != null && this.CommandType == CommandType.Custom && CommandTemplate != null)
+            if (!mInitializing && mCommandCollection != null && GetCommandManager() != null && this.CommandType == CommandType.Custom && CommandTemplate != null)
             {
                 GetCommandManager().ReCreateControls();
             }
@@ -2755,7 +2755,7 @@ namespace Janus.Web.UI.CommandBars
                 commandFilter = this.GetCommandBarOwnerFilterValue(Commands);
             }
 
-            return string.Format("Array(TK('{0}'),{1},{2},{3},'{4}',{5},'{6}',{7},{8},{9},'{10}',TK('{11}'),{12},{13})",
+            return string.Format("Array(TK('{0}'),{1},{2},'{3}','{4}',{5},'{6}',{7},{8},{9},'{10}',TK('{11}'),{12},{13})",
                 Key,
                 this.IsEnabled ? "1" : "0",
                 this.IsVisible ? "1" : "0",
