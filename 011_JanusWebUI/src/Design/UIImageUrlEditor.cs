@@ -69,7 +69,7 @@ namespace Janus.Web.UI.Design
                 // A null value is passed as an empty string, so the builder opens with no URL
                 // preselected. Its result is returned as the new property value.
                 string url = UrlBuilder.BuildUrl(currentWebControl, (System.Windows.Forms.Control) null, 
-                    value == null ? String.Empty : (string) value, @"png|jpg|gif|bmp", String.Empty, UrlBuilderOptions.NoAbsolute);
+                    value == null ? String.Empty : (string) value, @"Select Image", @"Image Files (*.png;*.jpg;*.gif;*.bmp)|*.png;*.jpg;*.gif;*.bmp", UrlBuilderOptions.NoAbsolute);
 
                 return url;
             }
