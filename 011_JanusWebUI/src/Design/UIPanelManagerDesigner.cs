@@ -377,6 +377,7 @@ namespace Janus.Web.UI.Design
                 }
                 catch
                 {
+                    throw;
                 }
                 finally
                 {
