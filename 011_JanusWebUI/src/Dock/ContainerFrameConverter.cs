@@ -54,7 +54,7 @@ namespace Janus.Web.UI.Dock
                 return null;
             }
 
-            if (context.Instance == null)
+            if (context == null || context.Instance == null)
             {
                 return null;
             }
