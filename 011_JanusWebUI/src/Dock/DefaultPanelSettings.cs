@@ -683,7 +683,7 @@ namespace Janus.Web.UI.Dock
 
 		/// <summary>
 		/// Replaces the matching child with a fresh style owned by this object, tracking it when
-		/// needed, and merges the parsed values into it. Names other than the four listed are
+		/// needed, and merges the parsed values into it. Names other than the five listed are
 		/// ignored.
 		/// </summary>
 		private void AddFormatStyle(UIFormatStyle formatStyle)
@@ -713,6 +713,12 @@ namespace Janus.Web.UI.Dock
 					if (_isTrackingViewState) 
 						((IStateManager) _lightCaptionFormatStyle).TrackViewState();
 					_lightCaptionFormatStyle.MergeWith(formatStyle);
+					break;
+				case "InfoTextFormatStyle":
+					_infoTextFormatStyle = new UIFormatStyle(this);
+					if (_isTrackingViewState) 
+						((IStateManager) _infoTextFormatStyle).TrackViewState();
+					_infoTextFormatStyle.MergeWith(formatStyle);
 					break;
 			}
 		}
