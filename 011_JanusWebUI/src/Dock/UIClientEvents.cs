@@ -576,6 +576,14 @@ namespace Janus.Web.UI.Dock
             {
                 writer.AddValue("OutlookBarChanged", this.OutlookBarChanged);
             }
+            if (!string.IsNullOrEmpty(this.OutlookBarStartResize))
+            {
+                writer.AddValue("OutlookBarStartResize", this.OutlookBarStartResize);
+            }
+            if (!string.IsNullOrEmpty(this.OutlookBarEndResize))
+            {
+                writer.AddValue("OutlookBarEndResize", this.OutlookBarEndResize);
+            }
             if (!string.IsNullOrEmpty(this.ResizeManager))
             {
                 writer.AddValue("ResizeManager", this.ResizeManager);
