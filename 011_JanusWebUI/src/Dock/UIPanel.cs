@@ -1185,8 +1185,8 @@ namespace Janus.Web.UI.Dock
                         // same order on each request therefore gives the same IDs.
                         this._innerContainer.ID = string.Format("innercontainer{0}", this.PanelManager.Controls.Count + 1);
                         // Loads the control from the resolved path. If loading fails, the
-                        // exception is swallowed and _innerContainer is left set but without the
-                        // control.
+                        // exception is swallowed and _innerContainer is cleared, so a later call
+                        // tries again.
                         Control ctl = this.PanelManager.Page.LoadControl(this.InnerContainerUserControlUrlForClient);
                         ctl.ID = string.Format("{0}innercontainerusercontrol", this._innerContainer.ID);//Need to set this to allow view-state..
                         
@@ -1204,6 +1204,7 @@ namespace Janus.Web.UI.Dock
                     
                 }catch
                 {
+                    this._innerContainer = null;
                 }
                 
             }
@@ -1271,7 +1272,7 @@ namespace Janus.Web.UI.Dock
             {
                 try
                 {
-                    this._innerContainerFrame = this._innerContainerFrames [int.Parse((string)this.ViewState["CurrentInnerContainerFrame"])];
+                    this._innerContainerFrame = this._innerContainerFrames [Convert.ToInt32(this.ViewState["CurrentInnerContainerFrame"])];
                 }
                 catch
                 {
