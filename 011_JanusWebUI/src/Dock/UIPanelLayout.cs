@@ -156,6 +156,7 @@ namespace Janus.Web.UI.Dock
 			set
 			{
 				isCurrentLayoutField = value ;
+				IsCurrentLayout = value ;
 			}
 		}
 
