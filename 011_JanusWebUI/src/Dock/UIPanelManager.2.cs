@@ -1876,10 +1876,17 @@ namespace Janus.Web.UI.Dock
 					fileName = string.Format(global::a.lh("ᓓᓞᓒᓝᓤᒙᓦᒗᓊᓜᓌᓡ"), Page.Session.SessionID);
 					filePath = string.Format(global::a.lh("ᓤᒙᓦᓅᓤᒚᓦ"), Page.MapPath(global::a.lh("ᒗ")), fileName);
 					writer = new System.IO.StreamWriter(filePath, false);
-					writer.Write(BuildTemplateSource(template));
-					writer.Close();
-					result = Page.LoadTemplate(TemplateSourceDirectory + global::a.lh("ᒘ") + fileName);
-					System.IO.File.Delete(filePath);
+					try
+					{
+						writer.Write(BuildTemplateSource(template));
+						writer.Close();
+						result = Page.LoadTemplate(TemplateSourceDirectory + global::a.lh("ᒘ") + fileName);
+					}
+					finally
+					{
+						writer.Close();
+						System.IO.File.Delete(filePath);
+					}
 				}
 			}
 			catch
@@ -1891,7 +1898,7 @@ namespace Janus.Web.UI.Dock
 			
 		private void RestoreCurrentLayout()
 		{		
-			UIPanelLayout layout = layouts.FindLayout(CurrentLayoutID);
+			UIPanelLayout layout = layouts != null ? layouts.FindLayout(CurrentLayoutID) : null;
 			if(layout != null)
 			{
 				applyingLayout = true;

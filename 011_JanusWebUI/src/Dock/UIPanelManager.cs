@@ -523,16 +523,22 @@ namespace Janus.Web.UI.Dock
                     // The file goes into the folder that Page.MapPath("/") returns, and is
                     // overwritten if it already exists.
                     StreamWriter sw = new StreamWriter(tmpFile, false);
-                    sw.Write(WrapTemplate(s));
-                    sw.Close();                    
+                    try
+                    {
+                        sw.Write(WrapTemplate(s));
+                        sw.Close();                    
                     
-                    // The template is loaded from TemplateSourceDirectory with the same file name
-                    // that was written above.
-                    t = Page.LoadTemplate(TemplateSourceDirectory + @"/" + fileName);
-
-                    // The file is removed only after LoadTemplate has returned; if LoadTemplate
-                    // throws, the catch below returns null.
-                    File.Delete(tmpFile);
+                        // The template is loaded from TemplateSourceDirectory with the same file name
+                        // that was written above.
+                        t = Page.LoadTemplate(TemplateSourceDirectory + @"/" + fileName);
+                    }
+                    finally
+                    {
+                        // The file is removed after LoadTemplate, also when writing or loading
+                        // throws; the catch below then returns null.
+                        sw.Close();
+                        File.Delete(tmpFile);
+                    }
                 }
             }
             catch
@@ -553,7 +559,7 @@ namespace Janus.Web.UI.Dock
         /// ApplyCurrentLayout. Nothing happens when layouts.FindLayout returns null.
         /// </summary>
         private void RestoreCurrentLayout() {
-            UIPanelLayout layout = layouts.FindLayout(GetCurrentLayoutKey());
+            UIPanelLayout layout = layouts != null ? layouts.FindLayout(GetCurrentLayoutKey()) : null;
             if (layout != null) {
                 loadingLayout = true;
                 CurrentLayout = layout;
