@@ -81,7 +81,7 @@ namespace Janus.Web.UI.Internal
             }
             if (!string.IsNullOrEmpty(str))
             {
-                str = string.Format(str, fileName[index - 3], stateNames[((int) element) - 15]);
+                str = string.Format(str + "{0}{1}", fileName[index - 3], stateNames[((int) element) - 15]);
                 str = str + ".png";
             }
             return str;
