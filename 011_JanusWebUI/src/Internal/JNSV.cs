@@ -158,7 +158,7 @@ namespace Janus.Web.UI.Internal
                 case CommandsBarSchemeElement.ToolBarSelectedItem:
                 {
                     string str = string.Empty;
-                    format.BackgroundImage = this.a("SilverStan/toolbutton_bg_selected.gif");
+                    format.BackgroundImage = this.a("toolbutton_bg_selected.gif");
                     format.BackgroundImageDrawMode = BackgroundImageDrawMode.UseBackgroundRepeat;
                     format.BackgroundRepeat = ImageRepeat.RepeatX;
                     // The border colour is a fixed hex value for each Office 2003 style. For any
