@@ -46,7 +46,7 @@ namespace Janus.Web.UI.Internal
 		public static byte[] ReadFile(string path)
 		{
 			// read in file
-			System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
+			System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 			byte[] bytes = new byte[(int)fs.Length];
 			fs.Read(bytes, 0, bytes.Length);
 			fs.Close();
