@@ -1485,7 +1485,7 @@ namespace Janus.Web.UI
 							{
 								case TabStateStyle.FormatStyle:
 									{
-										ctrl = this.mOwner.Control;
+										ctrl = (this.mOwner != null) ? this.mOwner.Control : null;
 										if (ctrl is UIPanelManager)
 										{
 											this.BackgroundImage = (ctrl as UIPanelManager).GetThemeFormatStyleElement(this.panelVisualStyle, "Janus.Web.UI.PanelManager.TabPressed.BackgroundImage");
@@ -1495,7 +1495,7 @@ namespace Janus.Web.UI
 									}
 								case TabStateStyle.HotFormatStyle:
 									{
-										ctrl = this.mOwner.Control;
+										ctrl = (this.mOwner != null) ? this.mOwner.Control : null;
 										if (ctrl is UIPanelManager)
 										{
 											this.BackgroundImage = (ctrl as UIPanelManager).GetThemeFormatStyleElement(this.panelVisualStyle, "Janus.Web.UI.PanelManager.TabLight.BackgroundImage");
@@ -1504,7 +1504,7 @@ namespace Janus.Web.UI
 									}
 								case TabStateStyle.SelectedFormatStyle:
 									{
-										ctrl = this.mOwner.Control;
+										ctrl = (this.mOwner != null) ? this.mOwner.Control : null;
 										if (ctrl is UIPanelManager)
 										{
 											this.BackgroundImage = (ctrl as UIPanelManager).GetThemeFormatStyleElement(this.panelVisualStyle, "Janus.Web.UI.PanelManager.TabPressed.BackgroundImage");
@@ -1513,7 +1513,7 @@ namespace Janus.Web.UI
 									}
 								case TabStateStyle.PressedFormatStyle:
 									{
-										ctrl = this.mOwner.Control;
+										ctrl = (this.mOwner != null) ? this.mOwner.Control : null;
 										if (ctrl is UIPanelManager)
 										{
 											this.BackgroundImage = (ctrl as UIPanelManager).GetThemeFormatStyleElement(this.panelVisualStyle, "Janus.Web.UI.PanelManager.TabNormal.BackgroundImage");
@@ -1627,7 +1627,7 @@ namespace Janus.Web.UI
                     {
                         if (Changed(panelVisualStyle))
                         {
-                            WebControl ctrl = mOwner.Control;
+                            WebControl ctrl = (mOwner != null) ? mOwner.Control : null;
                             if (ctrl is UIPanelManager)
                                 BackgroundImage = ((UIPanelManager)ctrl).GetThemeFormatStyleElement(panelVisualStyle, "Janus.Web.UI.PanelManager.PaneCaptionDark.BackgroundImage");
 
@@ -1648,7 +1648,7 @@ namespace Janus.Web.UI
                     {
                         if (Changed(panelVisualStyle))
                         {
-                            WebControl ctrl = mOwner.Control;
+                            WebControl ctrl = (mOwner != null) ? mOwner.Control : null;
                             if (ctrl is UIPanelManager)
                                 BackgroundImage = ((UIPanelManager)ctrl).GetThemeFormatStyleElement(panelVisualStyle, "Janus.Web.UI.PanelManager.PaneCaptionLight.BackgroundImage");
 
@@ -1665,7 +1665,7 @@ namespace Janus.Web.UI
                     {
                         if (Changed(panelVisualStyle))
                         {
-                            WebControl ctrl = mOwner.Control;
+                            WebControl ctrl = (mOwner != null) ? mOwner.Control : null;
                             if (ctrl is UIPanelManager)
                                 BackgroundImage = ((UIPanelManager)ctrl).GetThemeFormatStyleElement(panelVisualStyle, "Janus.Web.UI.PanelManager.TabLight.BackgroundImage");
 
@@ -1796,9 +1796,12 @@ namespace Janus.Web.UI
 				writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, Font.Size.ToString());
 			if (FontBold == TriState.True)
 				writer.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, "bold");
-			if ((FontStrikeout == TriState.True) || ((FontStrikeout == TriState.False) && (Font.Strikeout) && writeName))
+			bool strikeout = (FontStrikeout == TriState.True) || ((FontStrikeout == TriState.False) && (Font.Strikeout) && writeName);
+			if (strikeout && (FontUnderline == TriState.True))
+				writer.AddStyleAttribute(HtmlTextWriterStyle.TextDecoration, "line-through underline");
+			else if (strikeout)
 				writer.AddStyleAttribute(HtmlTextWriterStyle.TextDecoration, "line-through");
-			if (FontUnderline == TriState.True)
+			else if (FontUnderline == TriState.True)
 				writer.AddStyleAttribute(HtmlTextWriterStyle.TextDecoration, "underline");
 			if (FontItalic == TriState.True)
 				writer.AddStyleAttribute(HtmlTextWriterStyle.FontStyle, "italic");
@@ -1912,6 +1915,7 @@ namespace Janus.Web.UI
                 FontStrikeout = toCopy.FontStrikeout;
                 FontUnderline = toCopy.FontUnderline;
                 BackgroundImage = toCopy.BackgroundImage;
+                BackgroundImageDrawMode = toCopy.BackgroundImageDrawMode;
                 BackgroundPosition = toCopy.BackgroundPosition;
                 BackgroundRepeat = toCopy.BackgroundRepeat;
                 this.Cursor = toCopy.Cursor;
