@@ -100,7 +100,7 @@ namespace Janus.Data
 			if (list == null)
 				return new PropertyDescriptorCollection(new PropertyDescriptor[] { });
 
-			if (list.Count > 0 && typeof(ICustomTypeDescriptor).IsAssignableFrom(list[0].GetType()))
+			if (list.Count > 0 && list[0] != null && typeof(ICustomTypeDescriptor).IsAssignableFrom(list[0].GetType()))
 				return GetItemProperties(list[0], listAccessorsIndex, listAccessors);
 
 			PropertyDescriptorCollection ret = GetItemPropertiesFromType(list.GetType(), listAccessorsIndex, listAccessors);
