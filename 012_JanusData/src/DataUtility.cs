@@ -130,10 +130,9 @@ namespace Janus.Data
                 {
                     return value;
                 }
-                if (value != null && value.GetType().IsEnum && (object) Enum.GetUnderlyingType(value.GetType()) == (object) value.GetType())
+                if (value != null && targetType.IsEnum && (object) Enum.GetUnderlyingType(targetType) == (object) value.GetType())
                 {
-                    EnumConverter enumConverter = new EnumConverter(targetType);
-                    return enumConverter.ConvertFrom(value);
+                    return Enum.ToObject(targetType, value);
                 }
                 object result = DataUtility.ConvertWithTypeConverter(culture, value, targetType);
                 if (result == null)

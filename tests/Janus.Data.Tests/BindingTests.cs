@@ -13,6 +13,11 @@ namespace Janus.Data.Tests
 			public string Name { get; set; }
 		}
 
+		public class Share
+		{
+			public System.IO.FileAttributes Attributes { get; set; }
+		}
+
 		class Watched : DataSourceManager
 		{
 			public List<RowChangeType> Changes = new List<RowChangeType>();
@@ -55,6 +60,21 @@ namespace Janus.Data.Tests
 
 			Assert.Equal(2, manager.RootTable.Fields.Count);
 			Assert.Equal("z,b", Sources.Column(Sources.Rows(manager), "Name"));
+		}
+
+		[Fact]
+		public void EditSetsAFlagsEnumFromItsNumber()
+		{
+			BindingList<Share> list = new BindingList<Share>();
+			list.Add(new Share());
+			DataSourceManager manager = Sources.Bind(list);
+
+			JanusRow row = Sources.Rows(manager)[0];
+			row.BeginEdit();
+			row.SetValue(Sources.Field(manager, "Attributes"), 3);
+			row.EndEdit();
+
+			Assert.Equal(System.IO.FileAttributes.ReadOnly | System.IO.FileAttributes.Hidden, list[0].Attributes);
 		}
 
 		[Fact]
