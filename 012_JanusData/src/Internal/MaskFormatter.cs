@@ -255,6 +255,8 @@ namespace Janus.Data.Internal
                     }
                 }
             }
+            if (this.leftToRight ? textIndex < text.Length : textIndex != -1)
+                return false;
             return this.IsComplete();
         }
 
