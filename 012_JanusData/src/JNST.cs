@@ -139,7 +139,8 @@ namespace Janus.Data
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return this._rows.GetEnumerator();
+            foreach (ChildRowManager row in this._rows)
+                yield return row.RowView;
         }
 
         #endregion
@@ -187,12 +188,17 @@ namespace Janus.Data
 
         bool System.Collections.IList.Contains(object value)
         {
-            return this._rows.Contains(value);
+            return ((System.Collections.IList)this).IndexOf(value) >= 0;
         }
 
         int System.Collections.IList.IndexOf(object value)
         {
-            return this._rows.IndexOf(value);
+            for (int i = 0; i < this._rows.Count; i++)
+            {
+                if (object.Equals(((ChildRowManager)this._rows[i]).RowView, value))
+                    return i;
+            }
+            return -1;
         }
 
         void System.Collections.IList.Insert(int index, object value)
