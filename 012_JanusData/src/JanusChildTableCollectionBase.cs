@@ -78,7 +78,10 @@ namespace Janus.Data
 		protected void BaseRemove(string key)
 		{
 			int index = this.BaseIndexOf(key);
-			this.List.RemoveAt(index);
+			if (index != -1)
+			{
+				this.List.RemoveAt(index);
+			}
 		}
 
 		protected void BaseRemoveAt(int index)
