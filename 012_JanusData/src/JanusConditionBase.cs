@@ -646,7 +646,7 @@ namespace Janus.Data
 		private static bool checkInClause(CultureInfo culture, object value, object conditionValue, System.Collections.IComparer comparer, bool ignoreCase)
 		{
 			System.Collections.IEnumerable values = conditionValue as System.Collections.IEnumerable;
-			if (values != null)
+			if (values != null && !(conditionValue is string))
 			{
 				foreach (object v in values)
 				{

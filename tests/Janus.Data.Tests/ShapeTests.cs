@@ -88,6 +88,16 @@ namespace Janus.Data.Tests
 		}
 
 		[Fact]
+		public void InWithOneTextMatchesTheWholeText()
+		{
+			DataSourceManager manager = Sources.Bind(Sources.Orders());
+
+			manager.RootTable.FilterCondition = new JanusConditionBase(Sources.Field(manager, "Customer"), ConditionOperator.In, "Bob");
+
+			Assert.Equal(2, manager.RowManager.Count);
+		}
+
+		[Fact]
 		public void RowAddedUnderAFilterIsFilteredToo()
 		{
 			DataTable orders = Sources.Orders();
