@@ -94,6 +94,12 @@ namespace Janus.Data
 		protected override void OnInsertComplete(int index, object value)
 		{
 			base.OnInsertComplete(index, value);
+			JanusCustomGroupRowBase inserted = value as JanusCustomGroupRowBase;
+			if (inserted != null && inserted.showRemainingRows)
+			{
+				this.SetRemainingRowsGroup(inserted);
+				return;
+			}
 			this.UpdateRemainingRowsGroup();
 		}
 
