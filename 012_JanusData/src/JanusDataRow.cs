@@ -270,7 +270,7 @@ namespace Janus.Data
 				if(this.sortValues == null && jdr.sortValues != null)
 					return 1;
 				else if(this.sortValues != null && jdr.sortValues == null)
-					return 1;
+					return -1;
 
 				IJanusTable table = this.TableInterface;
 
