@@ -490,9 +490,9 @@ namespace Janus.Data
 
 			set
 			{
-				if( this._mask == null )
+				if( value == null )
 				{
-					this._mask = "";
+					value = "";
 				}
 				
 				if( this._mask != value )
@@ -770,7 +770,10 @@ namespace Janus.Data
 				
 				try
 				{
-					image = Image.FromStream( stream );
+					using( Image streamImage = Image.FromStream( stream ) )
+					{
+						image = new Bitmap( streamImage );
+					}
 				}
 				catch
 				{
@@ -958,9 +961,14 @@ namespace Janus.Data
 		{
 			this.finishedLoading = true;
 			
-			this.InternalBaseSetMultipleValuesList( row, value );
-			
-			this.finishedLoading = false;
+			try
+			{
+				this.InternalBaseSetMultipleValuesList( row, value );
+			}
+			finally
+			{
+				this.finishedLoading = false;
+			}
 		}
 		
 		private void InternalBaseSetMultipleValuesList( JanusRow row, object value )
@@ -1479,8 +1487,8 @@ namespace Janus.Data
 					{
 						throw new InvalidOperationException( "The specified custom group must belong to the same table." );
 					}
-					this._customGroup = value;
 				}
+				this._customGroup = value;
 			}
 		}
 		
