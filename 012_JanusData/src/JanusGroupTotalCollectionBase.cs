@@ -119,7 +119,10 @@ namespace Janus.Data
     protected void BaseRemove(string key)
     {
       int index = IndexOf(key);
-      List.RemoveAt(index);
+      if (index != -1)
+      {
+        List.RemoveAt(index);
+      }
     }
 
     protected void BaseInsert(int index, JanusGroupTotalBase groupTotal)
