@@ -185,6 +185,7 @@ namespace Janus.Data
 		{
 			this.OnClear();
 			this._arr.Clear();
+			this.hashCodes = null;
 			this.OnClearComplete();
 		}
 
@@ -222,7 +223,9 @@ namespace Janus.Data
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1011:ConsiderPassingBaseTypesAsParameters")]
 		public void Remove(JanusRow row)
 		{
-			this.RemoveAt(this.IndexOf(row));
+			int index = this.IndexOf(row);
+			if (index >= 0)
+				this.RemoveAt(index);
 		}
 
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1011:ConsiderPassingBaseTypesAsParameters")]
@@ -601,8 +604,8 @@ namespace Janus.Data
 					{
 						index = -index;
 						index--;
-						this._arr.Insert(index, newRow);
 					}
+					this._arr.Insert(index, newRow);
 					// Now Hash is done
 					// Support Keys
 					if (newRow is JanusDataRow)
@@ -837,7 +840,7 @@ namespace Janus.Data
 
 		object System.Collections.ICollection.SyncRoot
 		{
-			get { return new object(); }
+			get { return this; }
 		}
 
 		#endregion
