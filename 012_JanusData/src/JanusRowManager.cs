@@ -97,7 +97,7 @@ namespace Janus.Data
 
 		IEnumerator IEnumerable.GetEnumerator()
 		{
-			return _rows.GetEnumerator();
+			return (_rows ?? new List<JanusRow>()).GetEnumerator();
 		}
 
 		#endregion
@@ -186,6 +186,7 @@ namespace Janus.Data
 					{
 						if (this[index] != row && !this[index].IsDescendentOf(row))
 							break;
+						_rows[index].SetRowManagerPosition(-1);
 						_rows.RemoveAt(index);
 					}
 					this.IndexChanges(false);
