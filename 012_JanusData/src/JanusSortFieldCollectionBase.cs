@@ -99,7 +99,10 @@ namespace Janus.Data
     protected void BaseRemove(string fieldKey)
     {
       int index = BaseIndexOf(fieldKey);
-      List.RemoveAt(index);
+      if (index != -1)
+      {
+        List.RemoveAt(index);
+      }
     }
 
     protected void BaseRemoveAt(int index)
