@@ -100,7 +100,10 @@ namespace Janus.Data
     protected void BaseRemove(string key)
     {
       int index = BaseIndexOf(key);
-      List.RemoveAt(index);
+      if (index != -1)
+      {
+        List.RemoveAt(index);
+      }
     }
 
     protected void BaseInsert(int index, JanusStoredFilterBase storedFilter)
