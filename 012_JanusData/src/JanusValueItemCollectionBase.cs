@@ -343,6 +343,10 @@ namespace Janus.Data
 						{
 							bmp.MakeTransparent(imageMaskColor);
 						}
+						if (propI.PropertyType == typeof(byte[]))
+						{
+							image.Dispose();
+						}
 						image = bmp;
 					}
 				}
