@@ -47,9 +47,19 @@ namespace Janus.Data
 
         internal object Find(object value)
         {
-            int index = this.Search(value, 0, base.Count - 1);
-            if (index != -1)
-                return this[index];
+            int low = 0;
+            int high = base.Count - 1;
+            while (low <= high)
+            {
+                int middle = low + ((high - low) / 2);
+                int result = this.Compare(value, this[middle]);
+                if (result == 0)
+                    return this[middle];
+                if (result > 0)
+                    low = middle + 1;
+                else
+                    high = middle - 1;
+            }
             return null;
         }
 
