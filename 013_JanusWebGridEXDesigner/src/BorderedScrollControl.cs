@@ -445,12 +445,11 @@ namespace Janus.Web.GridEX.Designer
 			verticalScrollBar.Visible = verticalVisible;
 
 			// With right-to-left reading the client area starts just right of the vertical bar;
-			// otherwise the bar's width is taken off the right side.
+			// in both cases the bar's width is taken off the client width.
 			if(verticalVisible) {
 				if(RightToLeft == RightToLeft. Yes)
 					bounds.X = verticalScrollBar.Bounds.Right;
-				else
-					bounds.Width -= verticalScrollBar.Width;
+				bounds.Width -= verticalScrollBar.Width;
 			}
 
 			// ResumeLayout(true) runs any pending child layout before the new client rectangle is
@@ -727,6 +726,7 @@ namespace Janus.Web.GridEX.Designer
             {
                 themedAreas = value;
                 OnThemedAreasChanged();
+                UpdateLayout();
                 Invalidate(true);
             }
         }
