@@ -197,8 +197,8 @@ namespace Janus.Web.GridEX.Designer
 		public void Reset()
 		{
 			this.appearance = ButtonAppearance.Regular;
-			this.flatBorderOpacity = 0.667f;
-			this.invertedButtonOpacity = 0.5f;
+			this.FlatBorderOpacity = 0.667f;
+			this.InvertedButtonOpacity = 0.5f;
 			this.ResetControl();
 			this.ResetControlText();
 			this.ResetHighlight();
@@ -817,7 +817,7 @@ namespace Janus.Web.GridEX.Designer
 
 		public void ResetHighlightText()
 		{
-			highlightText = SystemColors.Window;
+			HighlightText = SystemColors.Window;
 		}
 
 		public bool ShouldSerializeHighlightText()
