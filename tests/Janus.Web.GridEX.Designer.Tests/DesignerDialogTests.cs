@@ -33,6 +33,20 @@ namespace Janus.Web.GridEX.Designer.Tests
 		}
 
 		/// <summary>
+		/// A table whose column set row count the dialog's spinner cannot show is not opened, and keeps its layout mode.
+		/// </summary>
+		[Fact]
+		public void ColumnSetDesignerThatCannotOpenKeepsTheLayoutMode()
+		{
+			GridEX grid = NewGrid();
+			CellLayoutMode mode = grid.RootTable.CellLayoutMode;
+			grid.RootTable.ColumnSetRowCount = 300;
+			using (ColumnSetDesignerForm dialog = new ColumnSetDesignerForm())
+				Assert.Equal(DialogResult.Abort, dialog.ShowDesigner(grid, grid.RootTable, null));
+			Assert.Equal(mode, grid.RootTable.CellLayoutMode);
+		}
+
+		/// <summary>
 		/// The grid's own editor of a format condition's FilterCondition, taken as the property grid takes it,
 		/// opens the designer assembly's filter dialog.
 		/// </summary>

@@ -261,6 +261,7 @@ namespace Janus.Web.GridEX.Designer.Design
             cmbColSetHeader.Size = new System.Drawing.Size(80, 21);
             cmbColSetHeader.TabIndex = 21;
             cmbColSetHeader.SelectedIndexChanged += new EventHandler(this.cmbColumnSetHeaders_SelectedIndexChanged);
+            cmbColSetHeader.SelectedIndexChanged += new EventHandler(this.cmbColSetHeader_SelectedIndexChanged);
             // 
             // cmbColHeader
             // 
@@ -270,6 +271,7 @@ namespace Janus.Web.GridEX.Designer.Design
             cmbColHeader.Size = new System.Drawing.Size(80, 21);
             cmbColHeader.TabIndex = 22;
             cmbColHeader.SelectedIndexChanged += new EventHandler(this.cmbColumnHeaders_SelectedIndexChanged);
+            cmbColHeader.SelectedIndexChanged += new EventHandler(this.cmbColHeader_SelectedIndexChanged);
             // 
             // numRowCount
             // 
@@ -299,7 +301,7 @@ namespace Janus.Web.GridEX.Designer.Design
             cmdAddColHeaders.Name = "cmdAddColHeaders";
             cmdAddColHeaders.Size = new System.Drawing.Size(96, 24);
             cmdAddColHeaders.TabIndex = 12;
-            cmdAddColHeaders.Text = "Add Row";
+            cmdAddColHeaders.Text = "Remove Selected";
             cmdAddColHeaders.Click += new EventHandler(this.cmdAddColHeaders_Click);
             // 
             // cmdAddColSetHeaders
@@ -396,13 +398,14 @@ namespace Janus.Web.GridEX.Designer.Design
 
 		internal DialogResult ShowDialog(GridEX grid, GridEXTable table, System.Windows.Forms.IWin32Window windowOwner)
 		{
+            CellLayoutMode? cellLayoutMode = null;
             try
             {
                 _table = table;
                 // The current mode is saved and UseColumnSets is forced for the life of the
                 // dialog. Afterwards the saved mode comes back on Cancel, and UseColumnSets is
                 // kept on OK.
-                CellLayoutMode cellLayoutMode = table.CellLayoutMode;
+                cellLayoutMode = table.CellLayoutMode;
                 table.CellLayoutMode = CellLayoutMode.UseColumnSets;
                 _grid = grid;
 
@@ -443,7 +446,7 @@ namespace Janus.Web.GridEX.Designer.Design
                 this.ShowDialog();
                 // Only the cell layout mode is put back here. Edits made to sets and columns
                 // during the dialog stay on the table either way.
-                table.CellLayoutMode = cellLayoutMode;
+                table.CellLayoutMode = cellLayoutMode.Value;
                 if (this.DialogResult == System.Windows.Forms.DialogResult.OK) 
                 {
                     table.CellLayoutMode = CellLayoutMode.UseColumnSets;
@@ -452,6 +455,10 @@ namespace Janus.Web.GridEX.Designer.Design
             }
             catch 
             {
+                if (cellLayoutMode.HasValue)
+                {
+                    table.CellLayoutMode = cellLayoutMode.Value;
+                }
             }
             return System.Windows.Forms.DialogResult.Abort;
 		}
