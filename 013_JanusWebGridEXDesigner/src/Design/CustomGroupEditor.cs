@@ -148,6 +148,7 @@ namespace Janus.Web.GridEX.Designer.Design
 						GridEXValueListItem item = (GridEXValueListItem)control.SelectedItem;
 						value = item.Value;
 					}
+					control.Dispose();
 				}
 			}
 			return value;
