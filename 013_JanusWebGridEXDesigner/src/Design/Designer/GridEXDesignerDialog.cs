@@ -48,7 +48,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		public GridEXDesignerDialog(Assembly[] assembliesToUse)
 		{
 			this.assembliesToUse = assembliesToUse;
-			// From now on, every failed assembly load in the app domain consults this dialog's
+			// Until Dispose, every failed assembly load in the app domain consults this dialog's
 			// list.
 			AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(this.OnAssemblyResolve);
 			this.InitializeComponent();
@@ -100,6 +100,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			{
 				this.components.Dispose();
 			}
+			AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(this.OnAssemblyResolve);
 			base.Dispose( disposing );
 		}
 
@@ -367,12 +368,14 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			{
 				// Geometry is written on every close attempt, even a cancelled one. Registry
 				// errors are ignored.
-				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(global::a.adj("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒰᓛᓒᓍᒮᓁᒉᓀᓎᓋᒉᒬᓘᓗᓝᓛᓘᓕ"));
-				registryKey.SetValue(global::a.adj("ᓀᓒᓍᓝᓑ"), this.Width);
-				registryKey.SetValue(global::a.adj("ᒱᓎᓒᓐᓑᓝ"), this.Height);
-				registryKey.SetValue(global::a.adj("ᒽᓘᓙ"), this.Top);
-				registryKey.SetValue(global::a.adj("ᒵᓎᓏᓝ"), this.Left);
-				registryKey.SetValue(global::a.adj("ᓀᓒᓗᓍᓘᓠᒉᒼᓝᓊᓝᓎ"), (int)this.WindowState);
+				using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(global::a.adj("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒰᓛᓒᓍᒮᓁᒉᓀᓎᓋᒉᒬᓘᓗᓝᓛᓘᓕ")))
+				{
+					registryKey.SetValue(global::a.adj("ᓀᓒᓍᓝᓑ"), this.Width);
+					registryKey.SetValue(global::a.adj("ᒱᓎᓒᓐᓑᓝ"), this.Height);
+					registryKey.SetValue(global::a.adj("ᒽᓘᓙ"), this.Top);
+					registryKey.SetValue(global::a.adj("ᒵᓎᓏᓝ"), this.Left);
+					registryKey.SetValue(global::a.adj("ᓀᓒᓗᓍᓘᓠᒉᒼᓝᓊᓝᓎ"), (int)this.WindowState);
+				}
 			}
 			catch
 			{
@@ -384,16 +387,18 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 			base.OnLoad(e);
 			try
 			{
-				RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(global::a.adj("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒰᓛᓒᓍᒮᓁᒉᓀᓎᓋᒉᒬᓘᓗᓝᓛᓘᓕ"));
-				Rectangle empty = Rectangle.Empty;
-				// Each missing value falls back to the current one. WindowState is applied after
-				// Bounds.
-				empty.Width = (int)registryKey.GetValue(global::a.adj("ᓀᓒᓍᓝᓑ"), this.Width);
-				empty.Height = (int)registryKey.GetValue(global::a.adj("ᒱᓎᓒᓐᓑᓝ"), this.Height);
-				empty.Y = (int)registryKey.GetValue(global::a.adj("ᒽᓘᓙ"), this.Top);
-				empty.X = (int)registryKey.GetValue(global::a.adj("ᒵᓎᓏᓝ"), this.Left);
-				this.Bounds = empty;
-				this.WindowState = (FormWindowState)(int)registryKey.GetValue(global::a.adj("ᓀᓒᓗᓍᓘᓠᒉᒼᓝᓊᓝᓎ"), (int)FormWindowState.Normal);
+				using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(global::a.adj("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒰᓛᓒᓍᒮᓁᒉᓀᓎᓋᒉᒬᓘᓗᓝᓛᓘᓕ")))
+				{
+					Rectangle empty = Rectangle.Empty;
+					// Each missing value falls back to the current one. WindowState is applied after
+					// Bounds.
+					empty.Width = (int)registryKey.GetValue(global::a.adj("ᓀᓒᓍᓝᓑ"), this.Width);
+					empty.Height = (int)registryKey.GetValue(global::a.adj("ᒱᓎᓒᓐᓑᓝ"), this.Height);
+					empty.Y = (int)registryKey.GetValue(global::a.adj("ᒽᓘᓙ"), this.Top);
+					empty.X = (int)registryKey.GetValue(global::a.adj("ᒵᓎᓏᓝ"), this.Left);
+					this.Bounds = empty;
+					this.WindowState = (FormWindowState)(int)registryKey.GetValue(global::a.adj("ᓀᓒᓗᓍᓘᓠᒉᒼᓝᓊᓝᓎ"), (int)FormWindowState.Normal);
+				}
 			}
 			catch
 			{
