@@ -39,6 +39,7 @@ namespace Janus.Web.GridEX.Designer.Design.Designer
 		{
 			if( disposing )
 			{
+				AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(this.Resolve_Assembly);
 				if(components != null)
 				{
 					components.Dispose();
