@@ -28,6 +28,7 @@ namespace Janus.Web.GridEX.Designer.Design
         {
             if (context != null && context.Instance != null && provider != null)
             {
+                PRIREREL prirerel = null;
                 try
                 {
                     GridEXFilterCondition condition = (GridEXFilterCondition) value;
@@ -37,7 +38,7 @@ namespace Janus.Web.GridEX.Designer.Design
                         // original object untouched.
                         condition = (GridEXFilterCondition) condition.Clone();
                     }
-                    PRIREREL prirerel = new PRIREREL();
+                    prirerel = new PRIREREL();
                     prirerel.a(condition);
 
                     // The cases are tried in order: custom group row, group header total, stored
@@ -77,6 +78,13 @@ namespace Janus.Web.GridEX.Designer.Design
                 catch (Exception exception1)
                 {
                     MessageBox.Show(exception1.ToString());
+                }
+                finally
+                {
+                    if (prirerel != null)
+                    {
+                        prirerel.Dispose();
+                    }
                 }
             }
             return value;
