@@ -477,7 +477,7 @@ namespace Janus.Web.GridEX.Designer.Design
 			this.rbSelector.Name = "rbBound";
 			this.rbSelector.Size = new Size(64, 17);
 			this.rbSelector.TabIndex = 2;
-			this.rbSelector.Text = "Bound";
+			this.rbSelector.Text = "Selector";
 			this.rbSelector.UseVisualStyleBackColor = true;
 			this.rbSelector.CheckedChanged += new EventHandler(this.Option_CheckedChanged);
 			this.cmbDataMember.FormattingEnabled = true;
