@@ -223,6 +223,8 @@ namespace Janus.Web.GridEX.Designer.Design
         /// </summary>
         private void OK_Click(object sender, System.EventArgs e)
         {
+            if (_vlc != null)
+                _vlc.ReplaceValues = this.chkValList.Checked;
             this.Close();           
         }
 
