@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 			}
 			set
 			{
-				if (this.selectedIndex < -1 || (this.items != null && this.selectedIndex > this.items.Length - 1))
+				if (value < -1 || (this.items != null && value > this.items.Length - 1))
 				{
 					throw new ArgumentOutOfRangeException();
 				}
@@ -187,6 +187,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				stringFormat.FormatFlags = StringFormatFlags.NoWrap;
 				e.Graphics.DrawString(this.SelectedItem.ToString(), this.Font, brush, clientRectangle, stringFormat);
 				brush.Dispose();
+				stringFormat.Dispose();
 			}
 		}
 
