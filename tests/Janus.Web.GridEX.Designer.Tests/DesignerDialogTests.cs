@@ -78,6 +78,29 @@ namespace Janus.Web.GridEX.Designer.Tests
 			Assert.Equal("3", Convert.ToString(condition.Value1));
 		}
 
+		/// <summary>
+		/// A Between condition whose second value is a column shows that column in the filter dialog.
+		/// </summary>
+		[Fact]
+		public void FilterDialogShowsTheSecondValueColumnOfABetweenCondition()
+		{
+			GridEX grid = NewGrid();
+			GridEXFormatCondition format = new GridEXFormatCondition();
+			GridEXFilterCondition condition = new GridEXFilterCondition(grid.RootTable.Columns["ID"], ConditionOperator.Between, 1);
+			condition.ValueColumn2 = grid.RootTable.Columns["Price"];
+			format.FilterCondition = condition;
+			grid.RootTable.FormatConditions.Add(format);
+			bool shown = false;
+			Drive(() =>
+				{
+					new FilterConditionEditor().EditValue(new Context(format, "FilterCondition"), new Services(), format.FilterCondition);
+					return DialogResult.OK;
+				},
+				f => shown = Find<ComboBox>(f, c => c.Name == "cmbColumn2").Visible);
+
+			Assert.True(shown);
+		}
+
 		[Fact]
 		public void CustomGroupRowsEditorAddsARow()
 		{

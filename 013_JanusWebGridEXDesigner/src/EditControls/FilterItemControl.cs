@@ -445,11 +445,14 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				}
 
 				// Column mode is chosen only when a value column is set and no literal value is;
-				// otherwise the toggle keeps its current index.
-				if (condition.ValueColumn1 != null && condition.Value1 == null)
-				{
-					this.b_UseColumn1.SelectedIndex = 1;
-				}
+				// otherwise the toggle is set to literal mode.
+				this.b_UseColumn1.SelectedIndex = (condition.ValueColumn1 != null && condition.Value1 == null) ? 1 : 0;
+				this.b_UseColumn2.SelectedIndex = (condition.ValueColumn2 != null && condition.Value2 == null) ? 1 : 0;
+				this.txtValue1.Visible = itemVisible && b_UseColumn1.SelectedIndex == 0;
+				this.cmbColumn1.Visible = itemVisible && b_UseColumn1.SelectedIndex == 1;
+				bool between = condition.ConditionOperator == ConditionOperator.Between || condition.ConditionOperator == ConditionOperator.NotBetween;
+				this.txtValue2.Visible = itemVisible && between && b_UseColumn2.SelectedIndex == 0;
+				this.cmbColumn2.Visible = itemVisible && between && b_UseColumn2.SelectedIndex == 1;
 			}
 			else
 			{
@@ -664,12 +667,14 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					FilterItemControl item = (FilterItemControl) c;
 					item.FilterChanged -= new EventHandler(item_FilterChanged);
 					this.Controls.Remove(item);
+					item.Dispose();
 				}
 				else if (c is JanusGridEXButton)
 				{
 					JanusGridEXButton b = (JanusGridEXButton) c;
 					b.ValueChanged -= new EventHandler(bOperator_ValueChanged);
 					this.Controls.Remove(b);
+					b.Dispose();
 				}
 			}
 			
