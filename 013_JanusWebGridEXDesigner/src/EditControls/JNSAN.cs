@@ -84,6 +84,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 					b = new SolidBrush(this.ForeColor);
 					e.Graphics.DrawString(s, this.Font, b, r, f);
 					b.Dispose();
+					f.Dispose();
 				}
 				else
 				{
@@ -106,12 +107,14 @@ namespace Janus.Web.GridEX.Designer.EditControls
 						// it.
 						f.SetMeasurableCharacterRanges(new CharacterRange[] {new CharacterRange(left.Length, def.Length)});
 						Region[] regions = e.Graphics.MeasureCharacterRanges(s, this.Font, rf, f);
-						f.Dispose();
 						e.Graphics.FillRegion(SystemBrushes.Highlight, regions[0]);
 						e.Graphics.Clip = regions[0];
 						e.Graphics.DrawString(s, this.Font, SystemBrushes.HighlightText, rf, f);
-						e.Graphics.Clip = new Region();
+						e.Graphics.ResetClip();
+						foreach (Region region in regions)
+							region.Dispose();
 					}
+					f.Dispose();
 				}
 			}
 			else
@@ -124,6 +127,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
 				b = new SolidBrush(this.ForeColor);
 				e.Graphics.DrawString(s, this.Font, b, r, f);
 				b.Dispose();
+				f.Dispose();
 			}
 		}
 
