@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX.Designer.EditControls
             goDownButton.Click += new EventHandler(goDownButton_Click);
             addButton.FlatStyle = FlatStyle.Popup; addButton.Location = new Point(4, 0); addButton.Name = "addButton";
             addButton.Size = new System.Drawing.Size(120, 24); addButton.TabIndex = 6;
-            addButton.Text = "Group With next";
+            addButton.Text = "Add condition";
             addButton.Click += new EventHandler(addButton_Click);
             Control.ControlCollection controls = this.Controls;
             Control[] controlArray = new Control[]
