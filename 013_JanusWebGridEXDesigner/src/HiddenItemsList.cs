@@ -338,6 +338,7 @@ namespace Janus.Web.GridEX.Designer
 				base.SetVerticalScrollRequired(itemCount > visibleItemCount);
 			}
 			this.Invalidate();
+			SetTopIndex(topIndex);
 			}
 		}
 
