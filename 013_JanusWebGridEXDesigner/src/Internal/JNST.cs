@@ -227,7 +227,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 					g.Clip = clip;
 					region.Dispose();
 					region = null;
-					bounds.X += imageList.ImageSize.Width + 2;
+					contentRect.pa += imageList.ImageSize.Width + 2;
 					bounds.Width -= imageList.ImageSize.Width + 2;
 					hdc = g.GetHdc();
 				}
@@ -298,15 +298,12 @@ namespace Janus.Web.GridEX.Designer.Internal
 			ab.pa += 4;
 			if (imageList != null && imageIndex != -1)
 			{
-				// A non-zero result returns at once, so the text is not drawn. A zero result falls
-				// through to the text.
+				// A zero result (S_OK) means the image was drawn and moves the text start past it.
+				// Either way the text is drawn next.
 				IntPtr drawn = JNSX.a(theme, hdc, part, state, ab, imageList.Handle, imageIndex);
-				if (drawn != IntPtr.Zero)
+				if (drawn == IntPtr.Zero)
 				{
 					ab.pa += imageList.ImageSize.Width + 2;
-					g.ReleaseHdc(hdc);
-					JNSX.b(theme);
-					return true;
 				}
 			}
 			if (text != null && text.Length > 0)
