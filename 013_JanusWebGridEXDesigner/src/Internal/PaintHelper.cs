@@ -204,6 +204,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 			Brush br = new SolidBrush(Color.FromArgb(255, backColor));
 			gr.FillRectangle(br, 0, 0, 8, 8);
 			br.Dispose(); br = null;
+			gr.Dispose(); gr = null;
 			Color dotColor = Color.FromArgb(255, foreColor);
 	        
 			int x;
@@ -500,7 +501,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 						{
 							bounds.X += imageSize.Width + 2;
 							bounds.Width -= (imageSize.Width + 2);
-							return bounds.X;
+							return bounds.X - (imageSize.Width + 2);
 						}
 						else
 						{
@@ -615,7 +616,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 				{
 					reference = "GetOwner() is GridEXInvisibleRootTable";
 					if (table.Key.Length > 0)
-						reference += " AND Key=\"" + table.Key;
+						reference += " AND Key=\"" + table.Key + "\"";
 				}
 				else
 				{
