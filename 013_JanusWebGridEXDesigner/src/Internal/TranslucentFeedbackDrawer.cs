@@ -60,6 +60,7 @@ namespace Janus.Web.GridEX.Designer.Internal
 
 			// Create an offscreen header
 			IntPtr hdc = NativeMethods.GetDC(IntPtr.Zero);
+			feedbackBitmap.Dispose();
 			feedbackBitmap = new System.Drawing.Bitmap(width, height);
 			// The saved-background bitmap is created compatible with the screen DC and has the
 			// same size as the feedback image.
@@ -153,14 +154,14 @@ namespace Janus.Web.GridEX.Designer.Internal
 					NativeMethods.DeleteDC(header);
 				}
 
-				if (hbitmap != IntPtr.Zero)
-				{
-					NativeMethods.DeleteObject(hbitmap);
-				}
-
 				if (targetDC != IntPtr.Zero) 
 				{
 					NativeMethods.DeleteDC(targetDC);
+				}
+
+				if (hbitmap != IntPtr.Zero)
+				{
+					NativeMethods.DeleteObject(hbitmap);
 				}
 
 				if (hBitmapTemp != IntPtr.Zero)
