@@ -543,6 +543,10 @@ namespace Janus.Web.GridEX.Designer
             // returns.
             if (formatStyle.font != null)
             {
+                if (result.font != null)
+                {
+                    result.font.Dispose();
+                }
                 result.font = ((Font)(formatStyle.font.Clone()));
             }
             else
@@ -871,7 +875,13 @@ namespace Janus.Web.GridEX.Designer
                 font = f;
                 return;
             }
+            Font old = font;
             font = new Font(f.FontFamily, f.Size * fontScale);
+            if (old != null && !fontAssigned)
+            {
+                old.Dispose();
+            }
+            fontAssigned = false;
         }
 
         /// <summary>
@@ -1034,8 +1044,8 @@ namespace Janus.Web.GridEX.Designer
         /// Rebuilds the current font with the separate attributes applied, and does nothing when
         /// there is no font. Name and size come from the attributes when they are set and otherwise
         /// from the current font, and each TriState flag falls back to the current font when Empty.
-        /// The size is then multiplied by fontScale, and the current font is disposed before the
-        /// new one replaces it.
+        /// The size is then multiplied by fontScale, and the current font, unless it was assigned,
+        /// is disposed before the new one replaces it.
         /// </summary>
         private void CreateStyleFont()
         {
@@ -1131,9 +1141,13 @@ namespace Janus.Web.GridEX.Designer
                     num *= fontScale;
                 }
 
-                // The old font is released here, which is why GetFont and Merge hand this method a
-                // clone rather than a shared font.
-                font.Dispose();
+                // An old font built by this style is released here, which is why GetFont and Merge
+                // hand this method a clone rather than a shared font; an assigned font is kept.
+                if (!fontAssigned)
+                {
+                    font.Dispose();
+                }
+                fontAssigned = false;
                 font = null;
                 font = new Font(text, num, fontStyle);
 

@@ -101,6 +101,22 @@ namespace Janus.Web.GridEX.Designer.Tests
 			Assert.True(shown);
 		}
 
+		/// <summary>
+		/// A font given to a paint style stays usable when the style makes its own bold copy of it.
+		/// </summary>
+		[Fact]
+		public void PaintStyleKeepsTheFontItIsGiven()
+		{
+			PaintGridEXFormatStyle style = (PaintGridEXFormatStyle)Activator.CreateInstance(typeof(PaintGridEXFormatStyle), true);
+			using (Font font = new Font(FontFamily.GenericSansSerif, 10))
+			{
+				style.Font = font;
+				style.FontBold = TriState.True;
+				Assert.True(style.Font.Bold);
+				Assert.True(font.GetHeight() > 0);
+			}
+		}
+
 		[Fact]
 		public void CustomGroupRowsEditorAddsARow()
 		{
