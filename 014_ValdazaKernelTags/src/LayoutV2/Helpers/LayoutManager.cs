@@ -50,6 +50,8 @@ namespace Valdaza.Kernel.Tags.LayoutV2.Helpers
             if (this._layoutStack.Count > 0)
             {
                 this._currentLayoutInfo     = (LayoutRenderingInfo)this._layoutStack.Peek();
+                if (this._currentLayoutInfo.layout != null)
+                    this._currentDeviceLayout   = (IDeviceLayout)this._ctx.RenderEngine.GetDeviceLayout(this._ctx, this._currentLayoutInfo.layout.LayoutType);
             }
             else
             {
