@@ -221,6 +221,10 @@ namespace Valdaza.Kernel.Tags.LayoutV2
 						{
 							result.hitCode=14;
 						}
+						if (!keepCellHit)
+						{
+							result.hitObject=table;
+						}
 					}
 					else
 					{
