@@ -6,6 +6,7 @@ using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags.Datasource;
 using Valdaza.Kernel.Tags.Dictionaries;
+using Valdaza.Kernel.Tags.List.Helpers;
 using Valdaza.Kernel.Tags.Render;
 using Valdaza.Kernel.Tags.Render.Helpers;
 using Valdaza.Kernel.Tags.Style;
@@ -84,6 +85,16 @@ namespace Valdaza.Kernel.Tags.Tests
 			ListHelper.ListData data = ListHelper.InitListData(ctx, grid, false);
 			Assert.Equal(1, data.ListState.CurrentPage);
 			Assert.Equal(1, data.LastIndex);
+		}
+
+		[Fact]
+		public void SortColumn_ClickedAgain_ReversesItsOrder()
+		{
+			ValdazaListState state = new ValdazaListState("townsGrid");
+			state.DefaultSortColumn = 0;
+			bool order = state.CurrentSortOrder;
+			state.CurrentSortColumn = 0;
+			Assert.NotEqual(order, state.CurrentSortOrder);
 		}
 
 		private static TextImageBuilder Builder(string name, string imageKey)

@@ -129,7 +129,7 @@ namespace Valdaza.Kernel.Tags.List.Helpers
 
                     if (currentOrder == null)
                     {
-                        currentOrder = UbiBoolean.False;
+                        currentOrder = UbiBoolean.True;
                     }
                     else if( currentOrder == UbiBoolean.True )
                     {
