@@ -235,7 +235,7 @@ namespace Valdaza.Kernel.Tags.List
             if (_headingVisibleCol == null)
                 return true;
 
-            return UbiBoolean.Unbox(_headingVisibleCol);
+            return UbiBoolean.Unbox(GetValue(_headingVisibleCol, evalCtx));
         }
 
         /* ACTIONHEADING */
@@ -391,6 +391,7 @@ namespace Valdaza.Kernel.Tags.List
 
             _heading = Compile("ValdazaColumn@heading", _heading, compileContext);
             _headingColspan = Compile("ValdazaColumn@headingColspan", _headingColspan, compileContext);
+            _headingVisibleCol = Compile("ValdazaColumn@headingVisibleCol", _headingVisibleCol is string ? ValdazaElement.Parse((string)_headingVisibleCol) : _headingVisibleCol, compileContext);
             _actionHeading = Compile("ValdazaColumn@actionHeading", _actionHeading, compileContext);
             _footer = Compile("ValdazaColumn@footer", _footer, compileContext);
             _value = Compile("ValdazaColumn@value", _value, compileContext);
@@ -403,6 +404,8 @@ namespace Valdaza.Kernel.Tags.List
 
             result = result && base.PropagateOperationToExpression(operation, parameter);
             result = result && operation.ApplyTo(GetExpression(this._heading), parameter);
+            result = result && operation.ApplyTo(GetExpression(this._headingColspan), parameter);
+            result = result && operation.ApplyTo(GetExpression(this._headingVisibleCol), parameter);
             result = result && operation.ApplyTo(GetExpression(this._actionHeading), parameter);
             result = result && operation.ApplyTo(GetExpression(this._footer), parameter);
             result = result && operation.ApplyTo(GetExpression(this._value), parameter);
