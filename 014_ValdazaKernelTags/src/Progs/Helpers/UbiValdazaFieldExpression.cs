@@ -67,6 +67,9 @@ namespace Valdaza.Kernel.Tags.Progs.Helpers
         protected internal override void SetValue(SbfContext context, object thisObj, object val, bool isInitialAssign)
 		{
 			UbiExpression exp = _getExpression(context, thisObj);
+			if (exp == null) {
+				return;
+			}
 			exp.SetValue(context, thisObj, val, isInitialAssign);
 		}
 
