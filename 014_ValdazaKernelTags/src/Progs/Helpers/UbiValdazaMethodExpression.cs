@@ -58,6 +58,7 @@ namespace Valdaza.Kernel.Tags.Progs.Helpers
         public UbiValdazaMethodExpression(MethodDeclaration method, UbiExpression[] args)
         {
             _methodDeclaration = method;
+            _methodName = ValdazaElement.MakeString(method.Name);
             _domain = method.Domain;
             _args = args;
         }
