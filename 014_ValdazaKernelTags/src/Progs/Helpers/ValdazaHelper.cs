@@ -125,7 +125,7 @@ namespace Valdaza.Kernel.Tags.Progs.Helpers {
             }
             if ((allGroup + depth) != 0)
             {
-                throw new UbiException("inconsistent filter nesting, check GroupControl settings: final balance = " + allGroup + depth);
+                throw new UbiException("inconsistent filter nesting, check GroupControl settings: final balance = " + (allGroup + depth));
             }
             if (depth < 0)
             {
