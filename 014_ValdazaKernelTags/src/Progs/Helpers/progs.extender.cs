@@ -75,7 +75,7 @@ namespace Valdaza.Kernel.Tags.Progs.Helpers
                     }
                 }
 
-                if (m == null)
+                if (m == null || !(m is MethodDeclaration))
                 {
                     throw new UbiException(UbiString.Format(EngineLocalizedStringsBase.ERR_NAME_NOT_DEFINE_IN_CONTEXT, name, target));
                 }
