@@ -205,7 +205,7 @@ namespace Valdaza.Kernel.Tags.Progs.Scripting
         {
             string s = _name + "(";
             for (int i = 0; i < _parameters.Count; i++)
-                s += (i > 0 ? ", " : "") + GetParameter(i);
+                s += (i > 0 ? ", " : "") + GetParameter(i).Domain.Name + " " + GetParameter(i).Name;
             return s + ")";
         }
 
