@@ -409,7 +409,7 @@ namespace Valdaza.Kernel.Tags.Progs.Scripting
 		public bool IsPropertyEditable(string propertyName)
 		{
 			// check for local properties first
-			Property property = (Property)_propertiesMap[propertyName];
+			Property property = _propertiesMap[propertyName] as Property;
 			if (property == null)
 				return true;
 
