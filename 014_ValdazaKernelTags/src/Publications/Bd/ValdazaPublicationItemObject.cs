@@ -74,7 +74,7 @@ namespace Valdaza.Kernel.Tags.Publications.Bd
 
             public override bool IsAbstract
             {
-                get { return (GetType() == typeof(ValdazaPublicationItemObject)); }
+                get { return (GetType() == typeof(Factory)); }
             }
 
         }
