@@ -49,7 +49,10 @@ namespace Valdaza.Kernel.Tags.Publications.Bd
 
         public UbiCollection GetItemsFor(string diffKey)
         {
-            return GetAllInstances(_getFactory().ColPubObject, "DiffKey='test'", "", "");
+            UbiCollection items = new UbiCollection();
+            foreach (ValdazaPublicationItemObject item in AllItems)
+                if (diffKey == (string) item[((ValdazaPublicationItemObject.Factory) item.GetFactory()).DiffKey]) items.Add(item);
+            return items;
         }
 
         public ValdazaPublicationItemObject GetItemsById(string itemId)
