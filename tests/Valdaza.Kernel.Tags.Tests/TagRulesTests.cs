@@ -62,6 +62,10 @@ namespace Valdaza.Kernel.Tags.Tests
 			Assert.True(File.Exists(withDefault.GetDefaultPath(ctx)));
 
 			Assert.Throws<UbiException>(() => Builder("nomode", "images/none").GetDefaultUrl(ctx));
+
+			TextImageBuilder none = Builder("none", "images/none");
+			none.MissMode = "none";
+			Assert.False(File.Exists(none.GetDefaultPath(ctx)), "no image is made");
 		}
 
 		[Fact]

@@ -19,6 +19,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 		}
 		protected override void CreateImage(RenderingContext context, String stateKey, String stateKeyBis, String outputFile) {
 			BgGetResult res = _getStdBased(context, stateKey, stateKeyBis);
+			if (res == null) return;
 			_bgFilePath = res.BgFilePath;
 			_bgFileKey = res.BgFileKey;
 			using (Image bgimg = UbiImageHelper.ImageFromFile(_bgFilePath)) {
@@ -32,8 +33,8 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 				int endy = _height - 1 - rbt;
 				Color lumiere = ImageHelper.GetColor("#ffffff");
 				Color ombre = ImageHelper.GetColor("#808080");
-				Pen penL = new Pen(lumiere, 1);
-				Pen penO = new Pen(ombre, 1);
+				using (Pen penL = new Pen(lumiere, 1))
+				using (Pen penO = new Pen(ombre, 1))
 				using (Image b = new Bitmap(bgimg, _width, _height))
 				{
 					using (Graphics g = Graphics.FromImage(b))

@@ -298,6 +298,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 			{
 				bgGetResult = _getStdBased(context, stateKey, stateKeyBis);
 			}
+			if (bgGetResult == null) return;
 
 			_bgFilePath = bgGetResult.BgFilePath;
 			_bgFileKey = bgGetResult.BgFileKey;
