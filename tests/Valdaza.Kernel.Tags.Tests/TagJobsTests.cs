@@ -141,6 +141,11 @@ namespace Valdaza.Kernel.Tags.Tests
 			ListHelper.RenderList(second, ctx, grid, false, data);
 			Assert.Equal(new[] { "Cadiz" }, second.Rows.ToArray());
 
+			RowRecorder failing = new RowRecorder { FailFirst = true }; // a row that fails leaves the next row its own item
+			ctx = Site.NewContext();
+			Assert.Throws<UbiException>(() => ListHelper.RenderList(failing, ctx, grid, false, ListHelper.InitListData(ctx, grid, false)));
+			Assert.Equal(new[] { "Arles", "Bruges" }, failing.Rows.ToArray());
+
 			ValdazaMenu menu = Site.Resource<ValdazaMenu>(ValdazaResourceStrings.MENU_RESOURCE, "main");
 			Tree tree = MenuTreeBuilder.InitTree(ctx, menu, new Node("main", "main"));
 			Assert.Equal("main(Home,Towns(Arles,Bruges))", Describe(tree.RootNode));
@@ -209,8 +214,9 @@ namespace Valdaza.Kernel.Tags.Tests
 		private class RowRecorder : ListHelper.ListRenderer
 		{
 			public readonly List<string> Rows = new List<string>();
+			public bool FailFirst;
 
-			public void RenderRowStart(RenderingContext ctx, ListHelper.RowData rowData, ListHelper.ListData data) { Rows.Add(((XmlElement) ctx.EvalContext.ThisObj).GetAttribute("name")); }
+			public void RenderRowStart(RenderingContext ctx, ListHelper.RowData rowData, ListHelper.ListData data) { Rows.Add(((XmlElement) ctx.EvalContext.ThisObj).GetAttribute("name")); if (FailFirst && Rows.Count == 1) throw new InvalidOperationException("the row fails"); }
 			public void RenderListStart(RenderingContext ctx, ListHelper.ListData data) { }
 			public void RenderListEnd(RenderingContext ctx, ListHelper.ListData data) { }
 			public void RenderDefaultRow(RenderingContext ctx, ListHelper.ListData data) { }

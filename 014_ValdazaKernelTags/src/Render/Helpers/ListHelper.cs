@@ -161,7 +161,7 @@ else
 if(v_loop != null)
 {
 v_nextedElement = v_loop.GetCell(v_i); //tag=cell 
-string v_colspan = v_nextedElement.GetColSpan();
+string v_colspan = v_nextedElement != null ? v_nextedElement.GetColSpan() : null;
 if(v_colspan == null || v_colspan.Length==0)
 {
 v_colcount += 1;
@@ -366,9 +366,6 @@ while(v_firstToRender < v_lastToRender)
   {
    ctx.EvalContext.PopThis();
    ctx.CompileContext.PopThisType();
-   if ( data.DataSourceIterator != null) {
-    data.DataSourceIterator.MoveNext();
-   }
   }
   else
   if(data.isIntBound)
@@ -382,6 +379,9 @@ while(v_firstToRender < v_lastToRender)
  {
   if(error == null) error = e;
   ctx.RestoreContext();
+ }
+ if(data.isDataBound && data.DataSourceIterator != null) {
+  data.DataSourceIterator.MoveNext();
  }
  v_firstToRender++;
  rowCount++;
