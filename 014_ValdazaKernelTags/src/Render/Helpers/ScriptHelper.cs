@@ -124,7 +124,9 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
                 return null;
 
             Valdaza.Kernel.Tags.Progs.Scripting.MethodDeclaration method = 
-                (Valdaza.Kernel.Tags.Progs.Scripting.MethodDeclaration) ResolveSubName((ProgCompileContext) compileContext, name);
+                ResolveSubName((ProgCompileContext) compileContext, name) as Valdaza.Kernel.Tags.Progs.Scripting.MethodDeclaration;
+            if (method == null)
+                return null;
             return new UbiValdazaMethodExpression(method, args);
         }
         #endregion
