@@ -40,6 +40,8 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
         protected internal override void SetValue(Ubiquis.Kernel.Meta.SbfContext context, object thisObj, object val)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
+            if (val == null)
+                throw ErrorHelper.GetValdazaError(null, EngineLocalizedStringsBase.ERR_INVALID_EVALUATION_SOURCE);
             pCtx.Session.SetProperties(_pName, val.ToString());
         }
 
