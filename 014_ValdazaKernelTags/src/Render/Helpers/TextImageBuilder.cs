@@ -222,9 +222,10 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 
 		private FontStyle _getFontStyle()
 		{
-			if (_fontStyle.ToLower().Equals("italic")) return System.Drawing.FontStyle.Italic;
-			if (_fontWeight.ToLower().Equals("bold")) return System.Drawing.FontStyle.Bold;
-			return System.Drawing.FontStyle.Regular;
+			FontStyle style = System.Drawing.FontStyle.Regular;
+			if (_fontStyle.ToLower().Equals("italic")) style |= System.Drawing.FontStyle.Italic;
+			if (_fontWeight.ToLower().Equals("bold")) style |= System.Drawing.FontStyle.Bold;
+			return style;
 		}
 
 		private int _getX(int w, ImageHelper.TextMetrics textMetrics)
@@ -278,7 +279,8 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 
 			FontStyle fontStyle = _getFontStyle();
 			int fsize = UbiInteger.Parse(ValdazaElement.StripFontSize(_fontSize));
-			Font f = new Font(_fontFamily, fsize, fontStyle, GraphicsUnit.Point);
+			using (Font f = new Font(_fontFamily, fsize, fontStyle, GraphicsUnit.Point))
+			{
 			ImageHelper.TextMetrics textMetrics = new ImageHelper.TextMetrics(f, _prompt);
 
 			int len = _prompt == null ? 0 : _prompt.Length;
@@ -340,7 +342,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 						}
 						float x = _getX(w, textMetrics);
 						float y = _getY(h, textMetrics);
-                        Brush brush = new SolidBrush(ImageHelper.GetColor(fontColor));
+                        using (Brush brush = new SolidBrush(ImageHelper.GetColor(fontColor)))
 						using (Graphics graphic = Graphics.FromImage(img))
 						{
 							graphic.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
@@ -355,6 +357,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 					_height = h;
 					SaveToFile(context, img, outputFile);
 				}
+			}
 			}
 		}
 	}
