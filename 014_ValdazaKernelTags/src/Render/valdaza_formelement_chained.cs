@@ -312,7 +312,7 @@ namespace Valdaza.Kernel.Tags.Render
                     if (!ValdazaServer.IsDesignModeS) throw new UbiException(e, "can't compile binding for : " + fullname);
                 }
             }
-            else _bindingObject = _binding;
+            else if (_binding != null) _bindingObject = _binding;
         }
 
         // Optimisation
