@@ -102,7 +102,7 @@ namespace Valdaza.Kernel.Tags.Render
 					}
 				}
 
-				if (result == null) throw new UbiException(UbiString.Format(RenderLocalizedStringsBase.ERR_IMAGE_FILE_NOT_FOUND, ValdazaElement.GetStringValue(_image, evalCtx)));
+				if (result == null) throw new UbiException(UbiString.Format(RenderLocalizedStringsBase.ERR_IMAGE_FILE_NOT_FOUND, ValdazaElement.GetStringValue(img, evalCtx)));
 			}
 			return result;
 		}
