@@ -131,18 +131,24 @@ namespace Valdaza.Kernel.Tags.Render
                     string oldDevice = c.Device;
                     c.Device = _subDevice;
                     ctx.DeviceName = _subDevice;
-                    ctx.RenderEngine.RenderMainResource(ctx, s);
-                    c.Device = oldDevice;
+                    try
+                    {
+                        ctx.RenderEngine.RenderMainResource(ctx, s);
+                    }
+                    finally
+                    {
+                        c.Device = oldDevice;
+                    }
                 }
                 else
                 {
+                    String str = c.Device;
                     session.PushContext();
                     try
                     {
                         session.LoadDeviceCaps(_subDevice);
                         session.InitSubDeviceContext(_subDevice);
                         RenderingContext renderingContext = session.RenderingContext;
-                        String str = c.Device;
                         c.Device = _subDevice;
                         c.SubRenderMode = true;
                         renderingContext.BeginRender();
@@ -159,6 +165,7 @@ namespace Valdaza.Kernel.Tags.Render
                     finally
                     {
                         c.SubRenderMode = false;
+                        c.Device = str;
                         session.PopContext();
                     }
                 }
@@ -214,7 +221,10 @@ namespace Valdaza.Kernel.Tags.Render
             }
             if (GetIncludeMode() == ValdazaIncludeModeEnum.STANDARD)
             {
-                s.BeginRefresh(ctx, elm, hostControl, parentHostContainer, firstRefresh);
+                if (s != null)
+                {
+                    s.BeginRefresh(ctx, elm, hostControl, parentHostContainer, firstRefresh);
+                }
                 return s;
             }
             else
@@ -237,7 +247,10 @@ namespace Valdaza.Kernel.Tags.Render
             }
             if (GetIncludeMode() == ValdazaIncludeModeEnum.STANDARD)
             {
-                s.EndRefresh(ctx, elm, hostControl, parentHostContainer, firstRefresh);
+                if (s != null)
+                {
+                    s.EndRefresh(ctx, elm, hostControl, parentHostContainer, firstRefresh);
+                }
                 return s;
             }
             else
