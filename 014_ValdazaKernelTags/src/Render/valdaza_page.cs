@@ -499,6 +499,7 @@ namespace Valdaza.Kernel.Tags.Render
             flag = flag && operation.ApplyTo(ValdazaElement.GetExpression(_onLoad), parameter);
             flag = flag && operation.ApplyTo(ValdazaElement.GetExpression(_externalSource), parameter);
             flag = flag && operation.ApplyTo(ValdazaElement.GetExpression(_favicon), parameter);
+            flag = flag && operation.ApplyTo(ValdazaElement.GetExpression(_appleTouchIcon), parameter);
             flag = flag && operation.ApplyTo(ValdazaElement.GetExpression(_onLoadCondition), parameter);
             return flag;
         }
