@@ -74,7 +74,7 @@ namespace Valdaza.Kernel.Tags.Style.Helpers
 
       page.ThemeName  = style.ThemeName;
       page.ThemeColor = style.ThemeColor;
-      page.CssStyle   = "background-color:e0e0e0;";
+      page.CssStyle   = "background-color:#e0e0e0;";
       page.Title      = "stylePreview";
       page.StyleResource = style.GetNameOrId(ProgEvalContext.Ctx);
       page.Name       = "stylePreview";
