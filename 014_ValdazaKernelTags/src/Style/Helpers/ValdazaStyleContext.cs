@@ -67,6 +67,8 @@ namespace Valdaza.Kernel.Tags.Style.Helpers
 				if (page == null)
 				{
 					page = (valdaza_page) _ctx.CompileContext.GetResource(ValdazaResourceStrings.PAGE_RESOURCE, "index");
+
+					if (page != null) valdazaStyle = (ValdazaStyle) page.GetStyleResource(_ctx);
 				}
 
 				if (valdazaStyle != null)
