@@ -97,6 +97,10 @@ namespace Janus.RunWebControls
 			}
 			catch
 			{
+				// Do nothing...
+			}
+			finally
+			{
 				if (key != null)
 				{
 					key.Close();
