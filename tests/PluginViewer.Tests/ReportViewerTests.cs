@@ -165,6 +165,13 @@ namespace PluginViewer.Tests
 
 			Assert.True(PdfText.IsLandscape(wide));
 			Assert.False(PdfText.IsLandscape(narrow));
+
+			// a definition written without whitespace, its width after its body
+			string app = Path.Combine(Path.GetTempPath(), "pv-compact");
+			Directory.CreateDirectory(Path.Combine(app, "rdlc"));
+			string rdlc = File.ReadAllText(Path.Combine(AppFolder, "rdlc", "divers.rdlc")).Replace("<Width>19cm</Width>", "").Replace("</Body>", "</Body><Width>27cm</Width>");
+			File.WriteAllText(Path.Combine(app, "rdlc", "divers.rdlc"), System.Text.RegularExpressions.Regex.Replace(rdlc, ">\\s+<", "><"));
+			Assert.True(PdfText.IsLandscape(Viewer.LoadDocument(app, "B", "S", Sample("notes.txt"), "DIVERS", "t", "DIVERS", "", "", "", Color.Black, Color.Black, Color.Black, "")));
 		}
 
 		[Fact]

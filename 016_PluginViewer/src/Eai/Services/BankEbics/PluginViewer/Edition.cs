@@ -240,10 +240,11 @@ namespace Eai.Services.BankEbics.PluginViewer
         private void PrintPage(object sender, PrintPageEventArgs ev)
         {
 
-           Metafile pageImage = new
-              Metafile(m_streams[m_currentPageIndex]);
-
-           ev.Graphics.DrawImage(pageImage, ev.PageBounds);
+           using (Metafile pageImage = new
+              Metafile(m_streams[m_currentPageIndex]))
+           {
+               ev.Graphics.DrawImage(pageImage, ev.PageBounds);
+           }
 
            m_currentPageIndex++;
            ev.HasMorePages = (m_currentPageIndex < m_streams.Count);
@@ -311,7 +312,8 @@ namespace Eai.Services.BankEbics.PluginViewer
                 XmlReader xmlReader = XmlReader.Create(r);
                 if (xmlReader.ReadToFollowing("Report"))
                 {
-                    while (xmlReader.Read())
+                    xmlReader.Read();
+                    while (!xmlReader.EOF)
                     {
                         if (xmlReader.NodeType == XmlNodeType.Element)
                         {
@@ -344,6 +346,10 @@ namespace Eai.Services.BankEbics.PluginViewer
                             {
                                 xmlReader.Skip();
                             }
+                        }
+                        else
+                        {
+                            xmlReader.Read();
                         }
                     }
                 }
