@@ -50,6 +50,18 @@ namespace PluginViewer.Tests
 			Assert.Equal(debit, block.Body[0].Champ5);
 		}
 
+		[Fact]
+		public void TransferDateWithOneYearDigitFallsInTheCurrentDecade()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "pv-annee.cfonb160");
+			byte[] file = File.ReadAllBytes(Sample("virements.cfonb160"));
+			file[29] = (byte)('0' + System.DateTime.Now.Year % 10);
+			File.WriteAllBytes(path, file);
+
+			BkECFonbBlock block = LoadCfonb("cfonb160.vir.xml", "160", path).Blocks[0];
+			Assert.Equal("18/12/" + (System.DateTime.Now.Year % 100).ToString("00"), block.Header[0].Champ2);
+		}
+
 		// a CFONB 120 record: code, bank, branch, currency, number of decimals, account, date, amount (positions 91-104)
 		private static string Record120(string code, char decimals, string date, string amount)
 		{

@@ -289,26 +289,13 @@ namespace PluginViewer.CFONB
             Vsortie[5] = '/';
 
             //{ l'annee est sur un caratère }
-            if (Vs[4] >= '7')
+            VlAnnee = DateTime.Now.Year - DateTime.Now.Year / 100 * 100;
+            int VlDecennie = VlAnnee / 10;
+            if (Vs[4] - '0' > VlAnnee % 10)
             {
-                VlAnnee = DateTime.Now.Year - DateTime.Now.Year / 100 * 100;
-                if (VlAnnee > 89 && VlAnnee < 100)
-                {
-                    Vsortie[6] = '9';
-                }
-                else if (VlAnnee >= 0 && VlAnnee <= 10)
-                {
-                    Vsortie[6] = '0';
-                }
-                else
-                {
-                    Vsortie[6] = '1';
-                }
+                VlDecennie = (VlDecennie + 9) % 10;
             }
-            else
-            {
-                Vsortie[6] = '1';
-            }
+            Vsortie[6] = (char)('0' + VlDecennie);
             Vsortie[7] = Vs[4];
 
             if (Vsortie[0] == '0' && Vsortie[1] == '0')
@@ -536,7 +523,7 @@ namespace PluginViewer.CFONB
 
             StringBuilder Vsortie = new StringBuilder(line.SourceLine.Substring(def.PositionDepart, nSize) + " ");
 
-            if (line.SourceLine[nIndexDec] != ' ')
+            if (line.SourceLine.Length > nIndexEndDec + 2 && line.SourceLine[nIndexDec] != ' ')
             {
                 if ((line.SourceLine[nIndexEndDec] == ' ') || (line.SourceLine[nIndexEndDec + 1] == ' ') || (line.SourceLine[nIndexEndDec + 2] == ' '))
                 {
