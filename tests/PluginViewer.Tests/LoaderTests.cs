@@ -127,6 +127,11 @@ namespace PluginViewer.Tests
 			Assert.Equal("Date d'exécution demandée):", remise.SubLines[0].Champ3);
 			Assert.Equal("Transaction exécutée", remise.SubLines[0].Champ10);
 			Assert.Equal("Transaction rejetée", remise.SubLines[1].Champ10);
+
+			// a request code past the labels' list shows alone
+			string path = Path.Combine(Path.GetTempPath(), "pv-a60.cfonb320");
+			File.WriteAllText(path, File.ReadAllText(Sample("compterendu.cfonb320")).Replace("B20  ", "A60  "));
+			Assert.Equal("A60 ", Assert.Single(LoadCfonb("cfonb320.crpc.xml", "320", path).Blocks[0].Body).Champ1);
 		}
 
 		[Fact]

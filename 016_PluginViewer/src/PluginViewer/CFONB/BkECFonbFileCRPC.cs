@@ -74,7 +74,7 @@ namespace PluginViewer.CFONB
             {
                 if (string.Equals(_tabCode3[i], pE.Substring(0, 3)))
                 {
-                    pS = _labels1[i];
+                    pS = i < _labels1.Length ? _labels1[i] : "";
                     iCas = 0;
                     break;
                 }
@@ -87,7 +87,7 @@ namespace PluginViewer.CFONB
                 {
                     if (string.Equals(_tabCode5[i], pE.Substring(0, 5)))
                     {
-                        pS = _labels1[i];
+                        pS = i < _labels1.Length ? _labels1[i] : "";
                         iCas = 1;
                         break;
                     }
