@@ -107,6 +107,8 @@ namespace PluginViewer.Tests
 			BkECFonbBlock first = file.Blocks[0];
 			Assert.Equal(3, first.Body.Count);
 			Assert.Equal("D", first.Body[1].Champ7);
+			// the merged remittances' value dates give the block's period
+			Assert.Equal(new[] { "05/12/23", "07/12/23" }, new[] { first.Header[0].GetRawField(1), first.Header[0].GetRawField(2) });
 			Assert.Equal(new[] { "EUR", "05/12/23", "13000,00", "195,00", "12805,00" }, Enumerable.Range(1, 5).Select(i => first.Footer[0].GetRawField(i - 1)));
 			// a card sale without commission (all zeros) reads as 0
 			Assert.Equal(new[] { "USD", "06/12/23", "1500,00", "0,00", "1500,00" }, Enumerable.Range(1, 5).Select(i => file.Blocks[1].Footer[0].GetRawField(i - 1)));

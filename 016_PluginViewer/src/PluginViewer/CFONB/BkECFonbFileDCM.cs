@@ -326,6 +326,9 @@ namespace PluginViewer.CFONB
                         _previousGroup.MergeTransaction(_currentGroup);
                         _currentGroup = _previousGroup;
 
+                        _currentBlock.Header[0].SetRawField(1, this._formatDate(_currentGroup.DebutPeriod));
+                        _currentBlock.Header[0].SetRawField(2, this._formatDate(_currentGroup.FinPeriod));
+
                         _updateLine(_currentGroup, _currentBlock);
                         _updateFooter(_currentGroup, _currentBlock);
                     }
