@@ -152,7 +152,7 @@ namespace PluginViewer.CFONB
             {
                 if (_parentLine != null)
                 {
-                    return _parentLine.Id + _posInParentLine;
+                    return _parentLine.Id + _posInParentLine + 1;
                 }
                 else
                 {
