@@ -41,6 +41,7 @@ namespace PluginViewer.DIVERS
             }
             catch(Exception)
             {
+                throw;
             }
         }
    }
