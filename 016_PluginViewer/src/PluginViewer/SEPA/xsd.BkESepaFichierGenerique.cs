@@ -38,6 +38,7 @@ namespace PluginViewer.SEPA
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
