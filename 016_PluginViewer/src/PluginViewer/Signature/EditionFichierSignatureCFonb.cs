@@ -27,7 +27,7 @@ namespace PluginViewer.Signature
         {
             if (_services == null)
             {
-                _services = new Dictionary<string, BkECServiceType>(StringComparer.CurrentCultureIgnoreCase);
+                Dictionary<string, BkECServiceType> services = new Dictionary<string, BkECServiceType>(StringComparer.CurrentCultureIgnoreCase);
                 string[] fichiers = Directory.GetFiles(path, "*.xml");
                 foreach (string fichier in fichiers)
                 {
@@ -52,10 +52,12 @@ namespace PluginViewer.Signature
                                     service.Longueur = reader.ReadString();
                                 reader.Skip();
                             }
-                            _services.Add(service.TypeMDP, service);
+                            if (service.TypeMDP != null && !services.ContainsKey(service.TypeMDP))
+                                services.Add(service.TypeMDP, service);
                         }
                     }
                 }
+                _services = services;
             }
 
             BkECServiceType returnValue=null;

@@ -17,7 +17,8 @@ namespace PluginViewer.Signature
 
             
             BkESepaLoader loader = new BkESepaLoader(typeMDP, banque, service);
-            loader.CreateDatasource(Path.Combine(subFolder, fileData));
+            if (fileData != null)
+                loader.CreateDatasource(Path.Combine(subFolder, fileData));
             LoadReport(Path.Combine(subFolder, "signature.rdlc"));
 
             List<BkESepaLine> _resultList = new List<BkESepaLine>();
@@ -37,7 +38,7 @@ namespace PluginViewer.Signature
 
             BkESignatureRens[] listEntry = null;
 
-            ResumeSignature res = (ResumeSignature)ResumeSignature.GetResumeByType(typeMDP);
+            ResumeSignature res = typeMDP == null ? null : (ResumeSignature)ResumeSignature.GetResumeByType(typeMDP);
             if (res != null)
             {
                 res.AnalyseFileSepa(fileData, file, ref listEntry);
@@ -67,7 +68,7 @@ namespace PluginViewer.Signature
             if (_services == null)
             {
 
-                _services = new Dictionary<string, BkECServiceType>(StringComparer.CurrentCultureIgnoreCase);
+                var services = new Dictionary<string, BkECServiceType>(StringComparer.CurrentCultureIgnoreCase);
 
                 String[] listFiles = System.IO.Directory.GetFiles(path, "*.xml");
 
@@ -109,10 +110,12 @@ namespace PluginViewer.Signature
                                 xmlReader.Skip();
                             }
 
-                            _services.Add(service.TypeMDP, service);
+                            if (service.TypeMDP != null && !services.ContainsKey(service.TypeMDP))
+                                services.Add(service.TypeMDP, service);
                         }
                     }
                 }
+                _services = services;
             }
             BkECServiceType lse;
             _services.TryGetValue(typeMDP, out lse);
