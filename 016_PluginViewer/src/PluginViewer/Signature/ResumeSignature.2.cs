@@ -30,7 +30,9 @@ namespace PluginViewer.Signature
                     foreach (BkECFonbLine l in bk.Body)
                     {
                         string[] str = l.Champ12.Split(c);
-                        decimal montantLigne = decimal.Parse(str[0].Trim());
+                        decimal montantLigne;
+                        if (!decimal.TryParse(str[0].Trim(), out montantLigne))
+                            continue;
                         if (montantMax < montantLigne)
                             montantMax = montantLigne;
                         if (montantMin < 0 || montantMin > montantLigne)
