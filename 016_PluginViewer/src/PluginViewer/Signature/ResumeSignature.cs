@@ -102,6 +102,7 @@ namespace PluginViewer.Signature
                     }
                     catch
                     {
+                        throw;
                     }
                 }
                 return tempFile;
