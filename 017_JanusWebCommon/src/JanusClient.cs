@@ -51,7 +51,7 @@ namespace Janus.Web.Common
 
                         control.Page.Header.Controls.Add(head);
                     }
-                    head.InnerText = css;
+                    head.InnerHtml = css;
                     registered = true;
                 }
                 catch { registered = false; }

@@ -62,6 +62,7 @@ void Page_Load(object sender, EventArgs e)
 {
 	JanusClient.RegisterCSSDefinition(Box, "".box { color: red }"", ""BoxStyle"");
 	JanusClient.RegisterCSSDefinition(Box, "".box { color: blue }"", ""BoxStyle"");
+	JanusClient.RegisterCSSDefinition(Box, "".box > b { color: green }"", ""ChildStyle"");
 	JanusClient.RegisterColorSchemeFile(Box, ""scheme/Blue.css"");
 	JanusClient.RegisterColorSchemeFile(Box, ""SCHEME/blue.css"");
 	Box.Text = ""ajax="" + JanusCommon.IsAJAXCallback(Box) + "";form="" + JanusCommon.GetParentForm(Box).ID;
@@ -125,6 +126,7 @@ void Page_Load(object sender, EventArgs e)
 
 			Assert.Equal(1, Count(head, "<style id=\"BoxStyle\" type=\"text/css\">.box { color: blue }</style>"));
 			Assert.DoesNotContain("color: red", html);
+			Assert.Contains("<style id=\"ChildStyle\" type=\"text/css\">.box > b { color: green }</style>", head);
 		}
 
 		[Fact]
