@@ -132,7 +132,7 @@ namespace Janus.Web.Common
 
         public static Object GetScriptControlManager(object manager)
         {
-            PropertyInfo pinfo = manager.GetType().GetProperty("scriptControlManager", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            PropertyInfo pinfo = manager.GetType().GetProperty("ScriptControlManager", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (pinfo != null)
             {
                 return pinfo.GetValue(manager, null);
@@ -356,7 +356,7 @@ namespace Janus.Web.Common
 							      if(theform['context_artifacts']==null){ var eleCBS = document.createElement('input'); eleCBS.setAttribute('name', 'context_artifacts'); eleCBS.setAttribute('value', encodeURIComponent($R('contextArtifacts')) ); eleCBS.setAttribute('type', 'hidden');           
 							         theform.appendChild(eleCBS);}else{theform['context_artifacts'].value = encodeURIComponent($R('contextArtifacts')); }
 							         var hiddenField = document.getElementById('__VALIDATION_SCRIPT');
-                           if (hiddenField != null ) hiddenField.value += '\\n ' + eventArgument ;else hiddenField.value = eventArgument;							      
+                           if (hiddenField != null && hiddenField.value) hiddenField.value += '\\n ' + eventArgument ;else if (hiddenField != null) hiddenField.value = eventArgument;							      
 							      theform.submit();}}
 							if (typeof(JanusCodeStore) === 'undefined') {
 							var JanusCodeStore = {};	
@@ -377,7 +377,7 @@ namespace Janus.Web.Common
 							//--------------------------------------------------------------
 							function ScriptLoadedController ()
 							{
-							  	Sys._ScriptLoaderTask.prototype.dispose();	
+							  	Sys._ScriptLoaderTask.prototype._dispose.call(this);	
 							}							
 							//--------------------------------------------------------------
 							//the google map decompression code
@@ -412,6 +412,8 @@ namespace Janus.Web.Common
 							}												                                                    
 							";
             _script = _script.Replace("%SCRIPTS_KEY%", key);
+            _script = _script.Replace("%SCRIPTS_URL%", string.Format("'{0}'", scriptsToLoad.ToString()));
+            _script = _script.Replace("%FORM_NAME%", control.Page.Form != null ? control.Page.Form.UniqueID : string.Empty);
             _script += string.Format("JanusClientScriptsLoaderInstance.startScriptsLoading('{0}');", scriptsToLoad.ToString());
             RegisterAJAXClientScriptBlock(manager, control, type, key, string.Format("<script type=\"text/javascript\">{0}</script>", _script));
         }
@@ -423,9 +425,9 @@ namespace Janus.Web.Common
             if (manager != null)
             {                
                 Type _manager = manager.GetType();
-                MethodInfo pInfo = _manager.GetMethod("registerClientScriptBlock", new Type[] { typeof(System.Web.UI.Control),typeof(Type) ,typeof(string), typeof(string),typeof(Boolean) });
+                MethodInfo pInfo = _manager.GetMethod("RegisterClientScriptBlock", new Type[] { typeof(System.Web.UI.Control),typeof(Type) ,typeof(string), typeof(string),typeof(Boolean) });
                 if (pInfo == null)
-                    pInfo = _manager.GetMethod("registerClientScriptBlock", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy, null, new Type[] { typeof(System.Web.UI.Control), typeof(Type), typeof(string), typeof(string), typeof(Boolean) }, null);
+                    pInfo = _manager.GetMethod("RegisterClientScriptBlock", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy, null, new Type[] { typeof(System.Web.UI.Control), typeof(Type), typeof(string), typeof(string), typeof(Boolean) }, null);
                 if (pInfo != null)
                 {
 										pInfo.Invoke(manager, new object[] { control, type,key, script, false });									
@@ -439,20 +441,20 @@ namespace Janus.Web.Common
         {
             if (manager != null)
             {
-				string _script = "__JAJX_MANAGER__CLIENT_SCRIPTS_LOADER__LOADER(); function ___JAJX_MANAGER____________MO______________ScriptLoaded(){";
+				string _script = "___JAJX_MANAGER__CLIENT_SCRIPTS_LOADER__LOADER(); function ___JAJX_MANAGER____________MO______________ScriptLoaded(){try{";
 				_script += "{$R('globalReload',true);} $('#__VALIDATION_SCRIPT').val('');";
 				_script += @"		//---------------------------------------------
 							function ___JAJX_MANAGER() {	var ___JAJX_MANAGER = getScriptManager();return ___JAJX_MANAGER;}
 							function ___JAJX_MANAGER__CLIENT_SCRIPTS_LOADER() {var scriptLoader = new JanusClientScriptsLoader();return scriptLoader;}
 							function ___JAJX_MANAGER__CLIENT_SCRIPTS_LOADER__LOADER() { var clientLoader__manager = new JanusClientScriptsLoader(); clientLoader__manager.initialize();}
 							//-----Add Load Function-----------";
-					_script += "if (Sys._ScriptLoaderTask.prototype.dispose !== ScriptLoadedController)\n{";
+					_script += "\nif (Sys._ScriptLoaderTask.prototype.dispose !== ScriptLoadedController)\n{";
 					_script += "    Sys._ScriptLoaderTask.prototype.dispose = ScriptLoadedController;\n}";
 					_script += "try{$('#__VALIDATION_SCRIPT').val($('#__VALIDATION_SCRIPT').val() + '\\n ___JAJX_MANAGER____________MO______________ScriptLoaded();');}catch(e){ document.getElementById('__VALIDATION_SCRIPT').value +=  '\\n ___JAJX_MANAGER____________MO______________ScriptLoaded();'; }";
-					_script += "__doPostBack('__VALIDATION_SCRIPT', '')}().catch(e)";
+					_script += "__doPostBack('__VALIDATION_SCRIPT', '')}catch(e)";
 					_script += "{if (Sys._ScriptLoaderTask.prototype.dispose !== ScriptLoadedController)\n{";
 					_script += "		Sys._ScriptLoaderTask.prototype.dispose = ScriptLoadedController;\n}";
-					_script +="__doPostBack('__VALIDATION_SCRIPT', '');}";
+					_script +="__doPostBack('__VALIDATION_SCRIPT', '');}}";
                 _script += string.Format("___JAJX_MANAGER____________MO______________ScriptLoaded('{0}');", script);
                 _script = _script.Replace("%UPS_ELEMENT%", id);
                 _script = _script.Replace("%UPS_KEY%", key);
@@ -465,9 +467,9 @@ namespace Janus.Web.Common
             if (manager != null)
             {
                 Type _manager = manager.GetType();
-                MethodInfo pInfo = _manager.GetMethod("registerStartupScript", new Type[] { typeof(Control), typeof(Type),typeof(string), typeof(string), typeof(Boolean) });
+                MethodInfo pInfo = _manager.GetMethod("RegisterStartupScript", new Type[] { typeof(Control), typeof(Type),typeof(string), typeof(string), typeof(Boolean) });
                 if (pInfo == null)
-                    pInfo = _manager.GetMethod("registerStartupScript", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy, null, new Type[] { typeof(Control), typeof(Type), typeof(string), typeof(string), typeof(bool) }, null);
+                    pInfo = _manager.GetMethod("RegisterStartupScript", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy, null, new Type[] { typeof(Control), typeof(Type), typeof(string), typeof(string), typeof(bool) }, null);
                 if (pInfo != null)
                 {
                         pInfo.Invoke(manager, new object[] { control, type, key, script, false });
@@ -479,7 +481,7 @@ namespace Janus.Web.Common
         {
             if (manager != null)
             {                
-                string _script = @"(function(){__JAJX_MANAGER__CLIENT_SCRIPTS_LOADER__LOADER();
+                string _script = @"try{(function(){___JAJX_MANAGER__CLIENT_SCRIPTS_LOADER__LOADER();
                                     function ___JAJX_MANAGER____________MO______________ScriptLoaded() {
                                         {$R('globalReload', true);}
 			                                              $('#__VALIDATION_SCRIPT').val('');
@@ -491,13 +493,14 @@ namespace Janus.Web.Common
 			                                         }            
 			                                         $('#__VALIDATION_SCRIPT').val($('#__VALIDATION_SCRIPT').val().length > 0 ? ('\n' + ('%ON_COMPLETE%' + parseInt(null))) : '%ON_COMPLETE%' + null);
 			                                         __doPostBack('__VALIDATION_SCRIPT', '');
-			                                 })().catch(function (e) {
+			                                 })();} catch (e) {
 			                                        if (Sys._ScriptLoaderTask.prototype.dispose !== ScriptLoadedController) {
 			                                                Sys._ScriptLoaderTask.prototype.dispose = ScriptLoadedController;
 			                                        }
 			                                        __doPostBack('__VALIDATION_SCRIPT', '');
-			                                 });";
+			                                 }";
                 _script += string.Format("var clientScript = (function () {{return {0}}});$janus.invoker.begin(function () {{ eval(clientScript.toString());}});", script);
+                _script = _script.Replace("%REMOVE_SCRIPT_LOAD_CONSTRAINT%", string.Empty);
                 _script = _script.Replace("%UPS_ELEMENT%", id);
                 _script = _script.Replace("%UPS_KEY%", key);
                 RegisterAJAXStartupScript(manager, control, type, key, string.Format("<script type=\"text/javascript\">{0}</script>", _script));
@@ -528,7 +531,7 @@ namespace Janus.Web.Common
             info.Invoke(page.ClientScript, new object[] { hw });
             //----------------------------
             string _html = sb.ToString();
-            Regex _reg = new Regex(@"<script(.*?)src(.*?)=(.*?)([^""']+)/>", RegexOptions.Singleline);
+            Regex _reg = new Regex(@"<script([^>]*?)src\s*=\s*[""']([^""']+)[""']", RegexOptions.Singleline);
             if (_reg.IsMatch(_html))
             {
                 
@@ -540,7 +543,7 @@ namespace Janus.Web.Common
                 }
 
             }
-            _reg = new Regex(@"<script(.*?)>(.*?)<(.*?)[/script]", RegexOptions.Singleline);
+            _reg = new Regex(@"<script[^>]*>(.*?)</script>", RegexOptions.Singleline);
             if (_reg.IsMatch(_html))
             {
                 MatchCollection _allMatches = _reg.Matches(_html);

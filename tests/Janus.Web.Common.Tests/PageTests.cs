@@ -88,6 +88,16 @@ void Page_Load(object sender, EventArgs e)
 }
 </script>
 <html><body><form id=""MainForm"" runat=""server""><asp:Label ID=""Box"" runat=""server"" /></form></body></html>");
+			File.WriteAllText(Path.Combine(site, "Ajax.aspx"), @"<%@ Page Language=""C#"" %>
+<%@ Import Namespace=""Janus.Web.Common"" %>
+<script runat=""server"">
+void Page_Load(object sender, EventArgs e)
+{
+	JanusCommon.RegisterAJAXClientScriptBlock(JanusCommon.GetScriptManager(Box), Box, typeof(Label), ""Block"", ""var block = 1;"");
+	JanusCommon.RegisterAJAXStartupScript(JanusCommon.GetScriptManager(Box), Box, typeof(Label), ""Startup"", ""var startup = 2;"");
+}
+</script>
+<html><body><form id=""MainForm"" runat=""server""><asp:ScriptManager ID=""Manager"" runat=""server"" /><asp:Label ID=""Box"" runat=""server"" /></form></body></html>");
 			File.WriteAllText(Path.Combine(site, "web.config"), @"<?xml version=""1.0""?>
 <configuration>
 	<configSections>
@@ -154,6 +164,15 @@ void Page_Load(object sender, EventArgs e)
 		{
 			Assert.Contains("ajax=False;form=MainForm", host.Get("Head.aspx", null));
 			Assert.Contains("ajax=True;form=MainForm", host.Get("Head.aspx", new[] { new[] { "janusAJAXCallback", "false, true" } }));
+		}
+
+		[Fact]
+		public void ScriptBlocksAndStartupScriptsRegisterThroughTheScriptManager()
+		{
+			string html = host.Get("Ajax.aspx", null);
+
+			Assert.Contains("var block = 1;", html);
+			Assert.Contains("var startup = 2;", html);
 		}
 
 		[Fact]
