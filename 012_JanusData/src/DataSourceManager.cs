@@ -1361,7 +1361,7 @@ namespace Janus.Data
             bool canRead = false;
             if (table  != null && table.IsChildTable())
                 canRead = true;
-            if (((IJanusTable)table).ParentTable != null)
+            if (table != null && ((IJanusTable)table).ParentTable != null)
                 canRead = true;
             JanusRow[] rows = rootRow.GetDataRowsCore(table, canRead, includeFilteredRows,true);
             bool seekNext = start == null;
@@ -1407,6 +1407,8 @@ namespace Janus.Data
             JanusTableBase table = condition._GetTable();
             if (start == null)
             {
+                if (rootRow == null)
+                    return null;
                 current = rootRow.FirstChild;
             }
             else if (start is JanusDataRow)

@@ -240,7 +240,7 @@ namespace Janus.Web.Data {
 		}
 
 		public JanusDataRow AddItem(int index) {
-			if (this.boundMode == Janus.Web.Data.BoundMode.Unbound)
+			if (this.boundMode != Janus.Web.Data.BoundMode.Unbound)
 				throw new InvalidOperationException();
 
 			if (this.rootRow != null)
@@ -292,7 +292,7 @@ namespace Janus.Web.Data {
 				}
 			}
 
-			if (tableRow.Rows != null)
+			if (tableRow != null && tableRow.Rows != null)
 				return (JanusDataRow) tableRow.Add(index);
 
 			return null;
@@ -1090,7 +1090,7 @@ namespace Janus.Web.Data {
 			bool doGroupSortForTheTable = false;
 			if (rootTable != null && rootTable.IsHierarchical())
 				doGroupSortForTheTable = true;
-			if (((IJanusTable) rootTable).ParentTable != null)
+			if (rootTable != null && ((IJanusTable) rootTable).ParentTable != null)
 				doGroupSortForTheTable = true;
 			JanusRow[] allRows = this.rootRow.CreateRowEnumerator(rootTable, doGroupSortForTheTable, includeFilteredRows, true);
 
@@ -1126,6 +1126,8 @@ namespace Janus.Web.Data {
 
 			JanusTableBase rt = condition.GetTable();
 			if (start == null) {
+				if (this.rootRow == null)
+					return null;
 				result = this.rootRow.FirstChild;
 			} else {
 				if (start is JanusDataRow) {
@@ -1243,6 +1245,13 @@ namespace Janus.Web.Data {
 				JanusRowCache rootRow2 = (JanusRowCache) treeRows[0];
 
 				LoadCacheLight(treeRows, rootRow2, 1, 0);
+
+				if (this.rm != null)
+					this.rm.Dispose(true);
+				if (this.rootRow != null)
+					this.rootRow.Dispose();
+				if (this.jnsa != null)
+					this.jnsa.Dispose();
 
 				this.jnsa = new JNSA(this, this.rootTable);
 

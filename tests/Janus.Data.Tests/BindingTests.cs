@@ -78,6 +78,12 @@ namespace Janus.Data.Tests
 		}
 
 		[Fact]
+		public void FindAllBeforeAnyDataFindsNothing()
+		{
+			Assert.Empty(new DataSourceManager().FindAll(new JanusConditionBase()));
+		}
+
+		[Fact]
 		public void AddEditDeleteReachTheSourceAndRaiseChanges()
 		{
 			DataTable orders = Sources.Orders();
