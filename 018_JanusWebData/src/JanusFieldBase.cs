@@ -95,7 +95,7 @@ namespace Janus.Web.Data
 		{
 			f_UnboundName = dataMember;
 			f_DataMember = dataMember;
-			f_DisplayName = Regex.Replace(dataMember, "((?<lower>[a-z])(?<upper>[A-Z]))|((?<alpha>[a-zA-Z])(?<digit>[0-9]))", @"${alpha} ${lower}");
+			f_DisplayName = Regex.Replace(dataMember, "((?<lower>[a-z])(?<upper>[A-Z]))|((?<alpha>[a-zA-Z])(?<digit>[0-9]))", @"${lower}${alpha} ${upper}${digit}");
 		}
 
 		protected virtual void Initialize(PropertyDescriptor propertyDescriptor)
@@ -400,9 +400,9 @@ namespace Janus.Web.Data
 			}
 			set
 			{
-				if (f_Mask == null)
+				if (value == null)
 				{
-					f_Mask = "";
+					value = "";
 				}
 				
 				if (f_Mask != value)
@@ -612,7 +612,10 @@ namespace Janus.Web.Data
                     image = null;
                 }
 
-				stream.Close();
+				if (image == null)
+				{
+					stream.Close();
+				}
 				stream = null;
             }
 			
@@ -1170,9 +1173,9 @@ namespace Janus.Web.Data
 					{
 						throw new InvalidOperationException("Cannot set field's CustomGroup to a CustomGroup object that does not belong to the field's GroupDescriptors.");
 					}
-
-					m_oCustomGroup = value;
 				}
+
+				m_oCustomGroup = value;
 			}
 		}
 
