@@ -41,7 +41,7 @@ namespace Janus.Web.GridEX.Data
 			this.table = table;
 			object[] fieldValues = null ;
                                          
-			if (item.GetType().IsAssignableFrom(typeof(DataRow)))
+			if (typeof(DataRow).IsAssignableFrom(item.GetType()))
 			{
 				DataRow row = (DataRow)item;
 				fieldValues = new object[table.Columns.Count];
