@@ -53,7 +53,7 @@ namespace Janus.Web.GridEX.Design {
 
             if (context.Instance is GridEXGroup) {
                 table = ((GridEXGroup)context.Instance).Table;
-                idx = (int)converter.ConvertFromString(context, culture, val.Substring(x + 1, y - x));
+                idx = (int)converter.ConvertFromString(context, culture, val.Substring(x + 1, y - x - 1));
                 column = table.Columns[idx];
             }
 			return column;
