@@ -72,7 +72,7 @@ namespace Janus.Web.GridEX.Design {
 
 			if (selectedIndex == -1) {
 				if (addNullLabel)
-					listBox.SelectedIndex = listBox.Items.Count - 1;
+					listBox.SelectedIndex = 0;
 			} else {
 				listBox.SelectedIndex = selectedIndex;
 			}
