@@ -341,9 +341,20 @@ namespace Janus.Web.GridEX.Design {
                     path = new PropertyDescriptor[pathIndex.Length + 1];
                     pathIndex.CopyTo(path, 0);
                     path[path.Length - 1] = property;
-                    this.BuildPath(node.Nodes, typedList, path);
+                    if (!this.InPath(pathIndex, property)) {
+                        this.BuildPath(node.Nodes, typedList, path);
+                    }
                 }
             }
+        }
+
+        private bool InPath(PropertyDescriptor[] pathIndex, PropertyDescriptor property) {
+            foreach (PropertyDescriptor p in pathIndex) {
+                if (p.Name == property.Name) {
+                    return true;
+                }
+            }
+            return false;
         }
 
         internal object DataSource {
