@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX.Design {
 				return value.ToString();
 			}
 			if (destinationType == typeof(InstanceDescriptor)) {
-                ConstructorInfo ctor = typeof(object).GetConstructor(new Type[] { typeof(string) });
+                MemberInfo ctor = typeof(Convert).GetMethod("ToString", new Type[] { typeof(string) });
                 string[] args = new string[] { value.ToString() };
                 return new InstanceDescriptor(ctor, args);
 			}
