@@ -163,7 +163,7 @@ namespace Janus.Web.GridEX.Design {
                     } else {
                         search = string.Format("<Lyt{0}>\r\n</Lyt{0}>", layout.Key);
                         if (!string.IsNullOrEmpty(layout.DesignDataSource)) {
-                            replace = string.Format("<Lyt{0}>\r\n<DataSource><asp:Parameter Name=\"CollectionDataSource\" DefaultValue=NULL /></DataSource>\r\n</Lyt{0}>", layout.DesignDataSource);
+                            replace = string.Format("<Lyt{0}>\r\n<DataSource><asp:Parameter Name=\"CollectionDataSource\" DefaultValue=NULL /></DataSource>\r\n</Lyt{0}>", layout.Key);
                         } else
                             replace = string.Empty;
                         html = html.Replace(search, replace);
