@@ -69,6 +69,9 @@ namespace Janus.Web.GridEX.Design
 		/// <returns>If the <see cref="T:System.Drawing.Design.UITypeEditor"/> supports modal dialog editing by calling either the <see cref="M:System.Drawing.Design.UITypeEditor.GetEditStyle"/> method or the <see cref="P:System.Drawing.Design.UITypeEditorEditStyle.Modal"/> property of the style, the method returns the new value; otherwise, returns the original <paramref name="value"/> object.</returns>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
+			if( editor == null )
+				return base.EditValue(context, provider, value);
+
 			MethodInfo mi = editor.GetType().GetMethod(Res.str("28647469627F336C2D7529771D776B"), BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
 			if( mi != null )
 			{
@@ -85,6 +88,9 @@ namespace Janus.Web.GridEX.Design
 		/// <returns>A <see cref="T:System.Drawing.Design.UITypeEditorEditStyle"/> value that indicates the style of editor used by the <see cref="M:System.Drawing.Design.UITypeEditor.EditValue"/> method. If the <see cref="T:System.Drawing.Design.UITypeEditor"/> does not support this method, <see cref="M:System.Drawing.Design.UITypeEditor.GetEditStyle"/> returns <paramref name="None"/>.</returns>
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 		{
+			if( editor == null )
+				return base.GetEditStyle(context);
+
 			MethodInfo mi = editor.GetType().GetMethod(Res.str("27707E6C3F17775D2C5F296330667B"), BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public);
 			if( mi != null )
 			{
