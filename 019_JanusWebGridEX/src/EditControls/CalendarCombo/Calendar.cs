@@ -1053,7 +1053,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				case CalendarDayOfWeek.Wednesday:
 					return DayOfWeek.Wednesday;
 				case CalendarDayOfWeek.Thursday:
-					return DayOfWeek.Tuesday;
+					return DayOfWeek.Thursday;
 				case CalendarDayOfWeek.Friday:
 					return DayOfWeek.Friday;
 				case CalendarDayOfWeek.Saturday:
@@ -1346,7 +1346,10 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 				}
 				else
 				{
-					throw new NotSupportedException();
+					CalendarFormatStyle tempStyle = new CalendarFormatStyle();
+					tempStyle.MergeWith(this._calendarCombo.ControlStyle);
+					this._calendarCombo.InternalColorScheme.ApplyDefaultStyle(tempStyle, Internal.CalendarSchemeElement.ScrollableMonths);
+					tempStyle.AddAttributesToRender(writer);
 				}
 			}
 			else
