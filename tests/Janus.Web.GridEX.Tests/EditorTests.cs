@@ -85,5 +85,15 @@ namespace Janus.Web.GridEX.Tests
 			string result = site.Post("GridEX/Editors.aspx", html, "Colours_Value", list + "_0," + list + "_2", "Send", "Send");
 			Assert.Contains("colours red,blue", result);
 		}
+
+		// The checked combo closes the div it opens, so the page's next paragraph stays outside the control.
+		[Fact]
+		public void CheckedComboClosesItsDiv()
+		{
+			string html = site.Get("GridEX/Editors.aspx");
+			string combo = Regex.Match(html, "Colours: (.*?)<p>Shade:", RegexOptions.Singleline).Groups[1].Value;
+			Assert.NotEqual("", combo);
+			Assert.Equal(Regex.Matches(combo, "<div[ >]").Count, Regex.Matches(combo, "</div>").Count);
+		}
 	}
 }

@@ -895,6 +895,8 @@ namespace Janus.Web.GridEX.EditControls
 
                 if(!this.IsInDesignMode)
                     base.RenderContents(writer);
+
+                writer.RenderEndTag(); //Div
             }
             catch (Exception ex)
             {
