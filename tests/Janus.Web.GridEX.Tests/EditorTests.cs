@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using Janus.Web.GridEX.EditControls;
 using Janus.Web.UI.Tests;
 using Xunit;
 
@@ -64,6 +65,19 @@ namespace Janus.Web.GridEX.Tests
 			string html = site.Get("GridEX/Editors.aspx");
 			Assert.Contains("quantity 99;", site.Post("GridEX/Editors.aspx", html, "Quantity_edit", "150", "Send", "Send"));
 			Assert.Contains("quantity 0;", site.Post("GridEX/Editors.aspx", html, "Quantity_edit", "-5", "Send", "Send"));
+		}
+
+		// An item that is not in the list, chosen after a list item, becomes the selected item.
+		[Fact]
+		public void ComboTakesAnItemOutsideItsList()
+		{
+			ComboBox combo = new ComboBox();
+			combo.Items.Add(new ComboBoxItem("Chair", "chair"));
+			combo.Items.Add(new ComboBoxItem("Desk", "desk"));
+			combo.SelectedIndex = 1;
+			ComboBoxItem other = new ComboBoxItem("Lamp", "lamp");
+			combo.SelectedItem = other;
+			Assert.Same(other, combo.SelectedItem);
 		}
 
 		// A combo bound to a data source takes back the item the client chose (by its position) once the page binds it.

@@ -305,8 +305,8 @@ namespace Janus.Web.GridEX.EditControls
 		{
 			string[] result = new string[0];
 
-			string[] arguments = eventArgument.Split(':');
-			string argument = arguments[1];
+			int separatorIndex = eventArgument.IndexOf(':');
+			string argument = separatorIndex >= 0 ? eventArgument.Substring(separatorIndex + 1) : string.Empty;
 
 			OnCustomCallBack(new CustomCallBackEventArgs(argument, m_ajaxClientStateForCallBack));
 
@@ -886,7 +886,10 @@ namespace Janus.Web.GridEX.EditControls
 					{
 						int index = Items.IndexOf(value);
 						if (index == -1)
+						{
 							selectedItem = value;
+							ViewState["SelectedIndex"] = null;
+						}
 						else
 							ViewState["SelectedIndex"] = index;
 						ViewState["SelectedValue"] = value.Value;
@@ -1386,7 +1389,7 @@ namespace Janus.Web.GridEX.EditControls
 		internal void VerifyUpdateItems()
 		{
 			if (SelectedItem != null && JNSBQ.IsDifferent(SelectedValue, SelectedItem.Value))
-				this.ViewState["SelectedValue"] = SelectedValue;
+				this.ViewState["SelectedValue"] = SelectedItem.Value;
 		}
 
 		private string GetCSSClassName(string key)
@@ -1407,7 +1410,7 @@ namespace Janus.Web.GridEX.EditControls
 		private string GetClientProperties()
 		{
 			StringBuilder properties = new StringBuilder();
-			properties.AppendFormat("'{0}'", SelectedValue == null ? "" : PropertyValue.ConvertObjectToString(SelectedValue));
+			properties.AppendFormat("'{0}'", SelectedValue == null ? "" : HttpUtility.JavaScriptStringEncode(PropertyValue.ConvertObjectToString(SelectedValue)));
 			properties.Append("");
 			properties.AppendFormat("{0}", SelectedIndex);
 			properties.Append("");
