@@ -307,7 +307,7 @@ namespace Janus.Web.GridEX.EditControls
 
 		private ComboBox _GetParentControl()
 		{
-			return this._Owner._OwnerCombo;
+			return (this._Owner == null) ? null : this._Owner._OwnerCombo;
 		}
 
 		internal int GetIndentWidth()
