@@ -269,6 +269,10 @@ namespace Janus.Web.GridEX.EditControls
 		void IStateManager.TrackViewState()
 		{
 			_tracking = true;
+			if( _viewState != null )
+			{
+				((IStateManager)_viewState).TrackViewState();
+			}
 		}
 
 		object IStateManager.SaveViewState()
