@@ -27,11 +27,11 @@ namespace Janus.Web.GridEX.EditControls.Design
                 
 				if (EditorService != null)
 				{                        
-					ObjectTypeDialog objectTypeDlg = new ObjectTypeDialog();
-                    objectTypeDlg.Value = value;
-                    if (EditorService.ShowDialog(objectTypeDlg) == DialogResult.OK)
+					using (ObjectTypeDialog objectTypeDlg = new ObjectTypeDialog())
                     {
-                        value = objectTypeDlg.Value;
+                        objectTypeDlg.Value = value;
+                        if (EditorService.ShowDialog(objectTypeDlg) == DialogResult.OK)
+                            value = objectTypeDlg.Value;
                     }                    
 				}
 			}
