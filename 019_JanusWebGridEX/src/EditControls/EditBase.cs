@@ -285,7 +285,7 @@ namespace Janus.Web.GridEX.EditControls
 		/// Gets or sets a value specifying after which appearance style the control will be formatted.
 		/// </summary>
 		[Description("Gets or sets a value specifying after which appearance style the control will be formatted.")]
-		[DefaultValue(VisualStyle.Default)]
+		[DefaultValue(VisualStyle.Office2003Blue)]
 		public VisualStyle VisualStyle
 		{
 			get
