@@ -187,7 +187,7 @@ namespace Janus.Web.GridEX.EditControls
             }
         }
 
-        [ DefaultValue(VisualStyle.Default)]
+        [ DefaultValue(VisualStyle.Office2003Blue)]
         [ Description("Gets or sets a value specifying after which appearance style the control will be formatted.")]
         public VisualStyle VisualStyle
         {
