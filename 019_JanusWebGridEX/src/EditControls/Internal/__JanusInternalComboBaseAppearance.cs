@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX.EditControls.Internal
 			if (comboBaseSchemeElement == ComboBaseSchemeElement.General ||
 				comboBaseSchemeElement == ComboBaseSchemeElement.DropDownButton)
 			{
-				style.Cursor = @"window.status=''";
+				style.Cursor = "default";
 				// CSS shorthand order: 2px top, 4px right, 2px bottom, 3px left.
 				style.Padding = "2px 4px 2px 3px";
 
