@@ -43,6 +43,44 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Equal(3, Regex.Matches(text, "<span id=\"Delivery_(dd|MM|yyyy)\"").Count);
 		}
 
+		// For a browser that runs the scripts, the masked box's client definition stands in a script block of its own.
+		[Fact]
+		public void MaskedEditBoxDefinitionIsOneScriptBlock()
+		{
+			string html = site.PostAs("Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)", "GridEX/Editors.aspx", site.Get("GridEX/Editors.aspx"), "Send", "Send");
+			Assert.Contains("<script language=\"javascript\" id=\"Phone\">", html);
+			Assert.DoesNotMatch("<script[^>]*>\\s*<script", html);
+		}
+
+		// A masked box whose view state goes out and comes back, as over a postback.
+		class PostedMaskedEditBox : MaskedEditBox
+		{
+			public object Save()
+			{
+				TrackViewState();
+				Mask = "AAA";
+				Text = "123";
+				return SaveViewState();
+			}
+
+			public void Load(object state)
+			{
+				TrackViewState();
+				LoadViewState(state);
+			}
+		}
+
+		// A mask set in code comes back with the view state, and the text is checked against it after the postback.
+		[Fact]
+		public void MaskSetInCodeChecksTheTextAfterAPostback()
+		{
+			object state = new PostedMaskedEditBox().Save();
+			PostedMaskedEditBox box = new PostedMaskedEditBox();
+			box.Load(state);
+			Assert.Equal("123", box.Text);
+			Assert.True(box.IsTextValid());
+		}
+
 		[Fact]
 		public void TrialLicenceAlertsInTheBrowser()
 		{

@@ -38,7 +38,7 @@ namespace Janus.Web.GridEX.EditControls
     /// Checked edit control, maintains a list of selected items.
     /// </summary>
     [ToolboxData("<{0}:CheckedComboBox runat=server></{0}:CheckedComboBox>")]
-    [ToolboxBitmap(typeof(Bitmap), "ComboBox.bmp")]
+    [ToolboxBitmap(typeof(CheckedComboBox), "ComboBox.bmp")]
     [LicenseProvider(typeof(JNSBR))]
     [Designer(typeof(System.Web.UI.Design.WebControls.DataBoundControlDesigner))]
     public class CheckedComboBox : ComboBase

@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX.EditControls
 	/// Combo Box control implementation.
 	/// </summary>
 	[
-	ToolboxBitmap(typeof(Bitmap), "ComboBox.bmp"),
+	ToolboxBitmap(typeof(ComboBox), "ComboBox.bmp"),
 	ValidationProperty("SelectedValue"),
 	LicenseProvider(typeof(Janus.Web.GridEX.JNSBR)),
 	Designer(typeof(System.Web.UI.Design.WebControls.DataBoundControlDesigner)),

@@ -29,7 +29,7 @@ namespace Janus.Web.GridEX.EditControls
 	ValidationProperty("Value"),
 	ToolboxData("<{0}:IntegerUpDown runat=server></{0}:IntegerUpDown>"),
 	Designer(typeof(IntegerUpDownDesigner)),
-	ToolboxBitmap(typeof(Bitmap), "IntegerUpDown.bmp"),
+	ToolboxBitmap(typeof(IntegerUpDown), "IntegerUpDown.bmp"),
 	ControlBuilderAttribute(typeof(JNSBO))]
 	public class IntegerUpDown : EditBase, JNSA
 	{

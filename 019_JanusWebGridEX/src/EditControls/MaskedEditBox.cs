@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX.EditControls
 	/// </summary>
 	[ToolboxData("<{0}:MaskedEditBox runat=server></{0}:MaskedEditBox>")]
 	[ValidationProperty("Text")]
-	[ToolboxBitmap(typeof(Bitmap), "MaskedEditBox.bmp")]	
+	[ToolboxBitmap(typeof(MaskedEditBox), "MaskedEditBox.bmp")]	
 	[LicenseProvider(typeof(JNSBR))]
 	public class MaskedEditBox : EditBox
 	{
@@ -248,7 +248,6 @@ namespace Janus.Web.GridEX.EditControls
 					{
 						if (AssignText(value, true))
 						{
-							DefineText(CreateDefaultTextContent(ShowPromptChar) + "|");
 							DefineText(CreateDefaultTextContent(ShowPromptChar));
 						}
 						else
@@ -396,7 +395,7 @@ namespace Janus.Web.GridEX.EditControls
 		{										        
 			StringBuilder sb = new StringBuilder();
 			sb.AppendFormat(
-				"<script language=\"javascript\" type=\"text/javascript\">{0}</script>"
+				"{0}"
 				, GetClientRegister() );
 			   
 			if (this.IsAJAXCallback)            
@@ -413,7 +412,7 @@ namespace Janus.Web.GridEX.EditControls
 
 		private void ResetDefault(int elementIndex)
 		{
-			if (hasMask && (elementIndex >= 0) && (elementIndex <= maskElements.Length))
+			if (hasMask && (elementIndex >= 0) && (elementIndex < maskElements.Length))
 			{
 				if (maskElements[elementIndex].isLiteral == false)
 				{
@@ -962,6 +961,7 @@ namespace Janus.Web.GridEX.EditControls
 		protected override void LoadViewState(object state)
 		{
 			base.LoadViewState(state);
+			ParseMask();
 
 			string baseText = (string) this.ViewState["rawText"];
 			
