@@ -46,6 +46,17 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Contains("<data ss:type=\"dateTime\">2024-03-21T00:00:00</data>", xml);
 		}
 
+		// With the format styles asked for, the export writes every row, though the grid's rendering in the click
+		// (which gathers the styles) stops at its column headers.
+		[Fact]
+		public void ExportWithTheFormatStylesWritesEveryRow()
+		{
+			string html = site.Get("GridEX/Export.aspx");
+			string xml = site.Post("GridEX/Export.aspx", html, "Mode", "AllRows", "FormatStyles", "on", "Export", "Export to a spreadsheet");
+			Assert.Contains("urn:schemas-microsoft-com:office:spreadsheet", xml);
+			Assert.Contains(">Shelf</data>", xml);
+		}
+
 		[Fact]
 		public void ExportOfCheckedRowsLeavesTheOthersOut()
 		{

@@ -160,11 +160,13 @@ namespace Janus.Web.GridEX.Export
 						HtmlTextWriter writer = new HtmlTextWriter(sw);
 
 						GridEX.RenderControl(writer);
-
-						GridEX.ahp = false;
 					}
 					catch
 					{
+					}
+					finally
+					{
+						GridEX.ahp = false;
 					}
 				}
 
