@@ -245,7 +245,7 @@ namespace Janus.Web.GridEX.Export
                 }
                 if (includeFormat)
                 {
-                    if (!backColor.IsEmpty && (Format(backColor) != "000000"))
+                    if (!backColor.IsEmpty && (Format(backColor) != "#000000"))
                     {
                         writer.WriteStartElement(prefix, "", ns);
                         writer.WriteAttributeString(prefix, "", ns, Format(backColor));
