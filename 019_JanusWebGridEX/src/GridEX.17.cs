@@ -367,7 +367,7 @@ namespace Janus.Web.GridEX
 					callbackName = "ColumnsCollapsed";
 					renderResult = true;
 				}
-				else if (eventArgument.IndexOf("DropDownPopup", 0) == 0)
+				else if (eventArgument.IndexOf("DropDownPopup", 0) == 0 && eventArgument.IndexOf("DropDownPopupContent", 0) != 0)
 				{
 					this.ProcessDropDownPopupCallback(eventArgument);
 					callbackName = "DropDownPopup";
@@ -385,7 +385,7 @@ namespace Janus.Web.GridEX
 					callbackName = "DoubleClick";
 					renderResult = true;
 				}
-				else if (eventArgument.IndexOf("DropDownPopupContent", 0) == 0)
+				else if (eventArgument.IndexOf("DropDownPopupContent", 0) == 0 && eventArgument.IndexOf("DropDownPopupContentByItem", 0) != 0)
 				{
 					result = this.RenderDropDownPopupContent();
 					callbackName = "DropDownPopupContent";

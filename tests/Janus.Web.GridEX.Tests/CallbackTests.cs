@@ -44,5 +44,16 @@ namespace Janus.Web.GridEX.Tests
 			Assert.DoesNotContain("<tr", answer);
 			Assert.DoesNotContain("Chair", answer);
 		}
+
+		// The content of a drop-down that the grid does not hold comes back empty: the content callback reaches its
+		// own handler, not the popup's, which answers with the grid.
+		[Fact]
+		public void DropDownContentCallbackForNoDropDownAnswersEmpty()
+		{
+			string html = site.Get("GridEX/Grid.aspx");
+			string answer = site.Post("GridEX/Grid.aspx", html, "__CALLBACKID", "Grid", "__CALLBACKPARAM", "DropDownPopupContent:Products");
+			Assert.DoesNotContain("Exception", answer);
+			Assert.DoesNotContain("Chair", answer);
+		}
 	}
 }
