@@ -196,6 +196,9 @@ namespace Janus.Web.GridEX {
                 if(_currentRow is Janus.Data.JanusDataRow) {
                     Janus.Data.JanusDataRow dataRow = _currentRow as Janus.Data.JanusDataRow;
                     object[] dataRowValues = dataRow.DataRowKeys;
+                    if(dataRowValues == null) {
+                        continue;
+                    }
                     bool match = true;
                     for(int j = 0; j < dataRowValues.Length && match != false; j++) {
                         if(Janus.Web.GridEX.Internal.JNSBQ.a(dataRowValues[j], values[j], null, true) != 0) {
