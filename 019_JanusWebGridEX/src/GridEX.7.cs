@@ -26,6 +26,7 @@ namespace Janus.Web.GridEX
 		public bool UpdateData()
 		{
 			bool updated = false;
+			GridEXRow editRow = null;
 			try
 			{
 				if (ahc == null || ahc.Items().Count == 0)
@@ -38,6 +39,7 @@ namespace Janus.Web.GridEX
 					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.IsDirty)
 					{
 						row.BeginEdit();
+						editRow = row;
 						bool canUpdate = bbb(row);
 						if (canUpdate)
 						{
@@ -57,17 +59,21 @@ namespace Janus.Web.GridEX
 							}
 							h(row);
 							row.EndEdit();
+							editRow = null;
 							updated = true;
 						}
 						else
 						{
 							row.CancelEdit();
+							editRow = null;
 						}
 					}
 				}
 			}
 			catch (Exception)
 			{
+				if (editRow != null)
+					editRow.CancelEdit();
 				updated = false;
 			}
 			return updated;
@@ -229,9 +235,13 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							childProperties = TypeDescriptor.GetProperties(property.GetValue(source));
-							PropertyDescriptorCollection result = FindChildListProperties(source, childProperties, name);
-							return result;
+							object childValue = property.GetValue(source);
+							childProperties = TypeDescriptor.GetProperties(childValue);
+							if (string.Compare(property.Name, name, true) == 0)
+								return childProperties;
+							PropertyDescriptorCollection result = FindChildListProperties(childValue, childProperties, name);
+							if (result != null)
+								return result;
 						}
 					}
 				}
@@ -449,7 +459,7 @@ namespace Janus.Web.GridEX
 						}
 						do
 						{
-							if (current != -1 && counter < i())
+							if (current != -1 && (counter < i() || rowsInPage == 0))
 							{
 								if (current - firstIndex + 1 < (rows.Length - firstIndex))
 									current++;
@@ -462,7 +472,7 @@ namespace Janus.Web.GridEX
 								counter++;
 							}
 						}
-						while (current != -1 && counter < i());
+						while (current != -1 && (counter < i() || rowsInPage == 0));
 
 						if (current == -1)
 							done = true;
