@@ -164,7 +164,7 @@ namespace Janus.Web.GridEX
 			string attName = string.Empty;
 			int jindex = 0, jlimit = (columnKeyDataType == 2? row.Table.CompositeDataKeyMembers.Count : -1);
 			bool foundComposite = (columnKeyDataType == 2);
-			while (enumer.MoveNext() && found == false)
+			while (found == false && enumer.MoveNext())
 			{
 				propCol = TypeDescriptor.GetProperties(enumer.Current);
 				if (columnKeyDataType == 1)
@@ -253,7 +253,7 @@ namespace Janus.Web.GridEX
 					if (agt[e] is Pair)
 					{
 						Janus.Data.JanusGroupRow current = p as Janus.Data.JanusGroupRow;                        						
-						if ((agt[e] as Pair).First == current.Group && (agt[e] as Pair).Second == current.GroupValue)
+						if ((agt[e] as Pair).First == current.Group && object.Equals((agt[e] as Pair).Second, current.GroupValue))
 							e++;
 						else return false;
 					}
@@ -625,11 +625,23 @@ namespace Janus.Web.GridEX
 				{
 					string filename = string.Format(global::a.asl("ᓓᓐᓝᓤᒙᓦᒗᓊᓜᓌᓡ"), Page.Session.SessionID);
                     string path = string.Format(global::a.asl("ᓤᒙᓦᓅᓤᒚᓦ"), Page.MapPath(TemplateSourceDirectory), filename);                  
-					StreamWriter sw = new StreamWriter(path, false);
-					sw.Write(a(value, templateType));
-					sw.Close();
-					template = Page.LoadTemplate(TemplateSourceDirectory + global::a.asl("ᒘ") + filename);
-					System.IO.File.Delete(path);
+					try
+					{
+						StreamWriter sw = new StreamWriter(path, false);
+						try
+						{
+							sw.Write(a(value, templateType));
+						}
+						finally
+						{
+							sw.Close();
+						}
+						template = Page.LoadTemplate(TemplateSourceDirectory + global::a.asl("ᒘ") + filename);
+					}
+					finally
+					{
+						System.IO.File.Delete(path);
+					}
 				}
 			}
 			catch (Exception)

@@ -1383,11 +1383,18 @@ namespace Janus.Web.UI.CommandBars
 					string physicalFile = String.Format("{0}/{1}",this.Page.MapPath("/"),tempFile);
 
 					StreamWriter sw = new System.IO.StreamWriter(physicalFile,false);
-					sw.Write(this.GetTemplateContent(temp));
-					sw.Close();
+					try
+					{
+						sw.Write(this.GetTemplateContent(temp));
+						sw.Close();
 
-					template = this.Page.LoadTemplate(this.TemplateSourceDirectory + "/" + tempFile);
-					System.IO.File.Delete(physicalFile);
+						template = this.Page.LoadTemplate(this.TemplateSourceDirectory + "/" + tempFile);
+					}
+					finally
+					{
+						sw.Close();
+						System.IO.File.Delete(physicalFile);
+					}
 				}
 			}
 			catch
