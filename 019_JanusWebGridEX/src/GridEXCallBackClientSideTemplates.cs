@@ -132,7 +132,7 @@ namespace Janus.Web.GridEX
                     content.RenderControl(textWriter);
                     s = stringBuilder.ToString();
                 }
-                catch { }
+                catch { throw; }
             }
             return s;
         }
