@@ -250,10 +250,10 @@ namespace Janus.Web.GridEX
 		object IStateManager.SaveViewState()
 		{
 			//
-			// No items, so there is nothing to change
+			// No items, so there is nothing to change unless the collection was cleared
 			//
 			if ((this.Count == 0))
-				return null;
+				return this._clearedState ? new object[0] : null;
 
 			//
 			// Save the state for the collection

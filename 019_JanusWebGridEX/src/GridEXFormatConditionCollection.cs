@@ -300,12 +300,12 @@ namespace Janus.Web.GridEX
 		}
 
 		/// <summary>
-		/// Returns null for an empty list or when no condition has state to save.
+		/// Returns null for an empty list that was not cleared or when no condition has state to save.
 		/// </summary>
 		object IStateManager.SaveViewState()
 		{
 			if (Count == 0)
-				return null;
+				return _isDirty ? new object[0] : null;
 
 			// After a remove or clear, positions would no longer match, so every item's state is
 			// written in order.
