@@ -940,6 +940,8 @@ namespace Janus.Web.GridEX
             writer.AddValue("DeletingRecords", this.DeletingRecords);
         if (!string.IsNullOrEmpty(this.DoubleClick))
             writer.AddValue("DoubleClick", this.DoubleClick);
+        if (!string.IsNullOrEmpty(this.DropDown))
+            writer.AddValue("DropDown", this.DropDown);
         if (!string.IsNullOrEmpty(this.EditingCell))
             writer.AddValue("EditingCell", this.EditingCell);
         if (!string.IsNullOrEmpty(this.EditingKeyDown))
@@ -954,6 +956,8 @@ namespace Janus.Web.GridEX
             writer.AddValue("GridEXLoad", this.GridEXLoad);
         if (!string.IsNullOrEmpty(this.KeyDown))
             writer.AddValue("KeyDown", this.KeyDown);
+        if (!string.IsNullOrEmpty(this.MovingColumn))
+            writer.AddValue("MovingColumn", this.MovingColumn);
         if (!string.IsNullOrEmpty(this.ParseEditValue))
             writer.AddValue("ParseEditValue", this.ParseEditValue);
         if (!string.IsNullOrEmpty(this.RowCheckedChanged))
@@ -992,6 +996,7 @@ namespace Janus.Web.GridEX
         this.Click = (string)JanusLayoutReader.GetPropertyValue(info, "Click", typeof(string), string.Empty);
         this.DeletingRecords = (string)JanusLayoutReader.GetPropertyValue(info, "DeletingRecords", typeof(string), string.Empty);
         this.DoubleClick = (string)JanusLayoutReader.GetPropertyValue(info, "DoubleClick", typeof(string), string.Empty);
+        this.DropDown = (string)JanusLayoutReader.GetPropertyValue(info, "DropDown", typeof(string), string.Empty);
         this.EditingCell = (string)JanusLayoutReader.GetPropertyValue(info, "EditingCell", typeof(string), string.Empty);
         this.EditingKeyDown = (string)JanusLayoutReader.GetPropertyValue(info, "EditingKeyDown", typeof(string), string.Empty);
         this.EditingKeyUp = (string)JanusLayoutReader.GetPropertyValue(info, "EditingKeyUp", typeof(string), string.Empty);
@@ -999,6 +1004,7 @@ namespace Janus.Web.GridEX
         this.GroupsChanging = (string)JanusLayoutReader.GetPropertyValue(info, "GroupsChanging", typeof(string), string.Empty);
         this.GridEXLoad = (string)JanusLayoutReader.GetPropertyValue(info, "GridEXLoad", typeof(string), string.Empty);
         this.KeyDown = (string)JanusLayoutReader.GetPropertyValue(info, "KeyDown", typeof(string), string.Empty);
+        this.MovingColumn = (string)JanusLayoutReader.GetPropertyValue(info, "MovingColumn", typeof(string), string.Empty);
         this.ParseEditValue = (string)JanusLayoutReader.GetPropertyValue(info, "ParseEditValue", typeof(string), string.Empty);
         this.RowCheckedChanged = (string)JanusLayoutReader.GetPropertyValue(info, "RowCheckedChanged", typeof(string), string.Empty);
         this.RowCollapsed = (string)JanusLayoutReader.GetPropertyValue(info, "RowCollapsed", typeof(string), string.Empty);
