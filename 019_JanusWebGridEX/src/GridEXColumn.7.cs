@@ -47,13 +47,13 @@ namespace Janus.Web.GridEX
 				try
 				{					
           //Parse the Template string from layout and convert into object
+          ke = this.GridEX.bch( HttpUtility.HtmlDecode( cellTemplateStr ), TemplateType.Cell );
           cellTemplateHtml = cellTemplateStr;
-          cellTemplateStr = HttpUtility.HtmlDecode( cellTemplateStr );
-          ke = this.GridEX.bch( cellTemplateStr, TemplateType.Cell );
 					
 				}
 				catch
 				{
+					ke = null;
 				}
 			}
 
