@@ -168,6 +168,10 @@ namespace Janus.Web.GridEX
                 ViewState["MultipleValues"] = MultipleValues;
             else
                 ViewState["MultipleValues"] = null;
+            if (!string.IsNullOrEmpty(MultipleValueDataMember))
+                ViewState["MultipleValueDataMember"] = MultipleValueDataMember;
+            else
+                ViewState["MultipleValueDataMember"] = null;
             if (NullText != string.Empty)
                 ViewState["NullText"] = NullText;
             else
