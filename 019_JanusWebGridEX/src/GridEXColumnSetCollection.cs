@@ -164,7 +164,7 @@ namespace Janus.Web.GridEX
                         for (int n = 0; n < Count; n++)
                         {
                             GridEXColumnSet set3 = setArray[n];
-                            for (int num7 = 0; num7 < table.ColumnSetRowCount; num7++)
+                            for (int num7 = 0; (set3 != null) && (num7 < table.ColumnSetRowCount); num7++)
                             {
                                 for (int num8 = 0; num8 < set3.ColumnCount; num8++)
                                 {
@@ -543,6 +543,10 @@ namespace Janus.Web.GridEX
                 foreach (GridEXColumnSet set in List)
                 {
                     list.Add(((IStateManager) set).SaveViewState());
+                }
+                if (list.Count == 0)
+                {
+                    return list;
                 }
                 for (int j = 0; j < list.Count; j++)
                 {
