@@ -71,12 +71,14 @@ namespace Janus.Web.GridEX
 		internal void init() {
 			if (!string.IsNullOrEmpty(this.uses_CompositeColumns)) {
 				string[] sColumns = this.uses_CompositeColumns.Split(new char[] {','});
-				GridEXColumn[] columns = new GridEXColumn[sColumns.Length];
+				System.Collections.ArrayList columns = new System.Collections.ArrayList();
 				for(int i = 0; i < sColumns.Length; i++)
 					try {
-						columns[i] = this.GetTable().Columns[int.Parse(sColumns[i])];
+						GridEXColumn column = this.GetTable().Columns[int.Parse(sColumns[i])];
+						if (column != null)
+							columns.Add(column);
 					} catch {}
-				this.CompositeColumns = columns;
+				this.CompositeColumns = (GridEXColumn[]) columns.ToArray(typeof(GridEXColumn));
 			}
 			if (this.uses_GroupRows != null)
 				for(int i = 0; i < this.uses_GroupRows.Count; i++) {
