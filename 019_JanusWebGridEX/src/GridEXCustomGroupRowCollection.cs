@@ -161,7 +161,7 @@ using Janus.Windows.Common.Layouts;
                 }
                 if (!flag)
                 {
-                    return null;
+                    return objArray2;
                 }
                 return objArray2;
             }
@@ -192,6 +192,7 @@ using Janus.Windows.Common.Layouts;
                 if (state is object[])
                 {
                     object[] objArray = (object[]) state;
+                    Clear();
                     for (int i = 0; i < objArray.Length; i++)
                     {
                         GridEXCustomGroupRow item = new GridEXCustomGroupRow();
