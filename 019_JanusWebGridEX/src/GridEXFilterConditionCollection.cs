@@ -225,6 +225,7 @@ namespace Janus.Web.GridEX
             }
             else if (savedState is object[])
             {
+                ((IList) this).Clear();
                 this.hasUndefinedObjects = true;
                 object[] states = (object[])savedState;
                 GridEXFilterCondition condition = null;
