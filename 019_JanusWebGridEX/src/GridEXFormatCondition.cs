@@ -376,7 +376,7 @@ namespace Janus.Web.GridEX
             }
             set
             {
-                if (this.column != null && this.column.Table != Table)
+                if (value != null && Table != null && value.Table != Table)
                     throw new InvalidOperationException();
                 this.column = value;
                 // The target's position is stored as TargetColumnIndex so ApplyViewStateValues can
@@ -384,7 +384,7 @@ namespace Janus.Web.GridEX
                 if (this.column != null)
                     this.ViewState["TargetColumnIndex"] = ((JanusCollectionElement)this.column).Index;
                 else
-                    this.ViewState["TargetColumnIndex"] = -1;
+                    this.ViewState["TargetColumnIndex"] = null;
             }
         }
         [DefaultValue(-1)]
@@ -719,8 +719,17 @@ namespace Janus.Web.GridEX
             if (savedStates[1] != null)
                 ((IStateManager)this.FormatStyle).LoadViewState(savedStates[1]);
             // Slot 2 is non-null only when a filter condition existed at save time.
-            if (savedStates[2] != null)
+            if (savedStates[2] != null && this.FilterCondition != null)
                 ((IStateManager)this.FilterCondition).LoadViewState(savedStates[2]);
+            else if (savedStates[2] != null)
+            {
+                // A filter condition made in code is not made again by the page: it is read with this table, then attached.
+                GridEXFilterCondition condition = new GridEXFilterCondition();
+                condition.tableOverride = this.Table;
+                ((IStateManager)condition).LoadViewState(savedStates[2]);
+                condition.tableOverride = null;
+                this.FilterCondition = condition;
+            }
         }
         object IStateManager.SaveViewState()
         {
@@ -747,6 +756,8 @@ namespace Janus.Web.GridEX
             }
             if (formatStyle != null)
                 ((IStateManager)this.formatStyle).TrackViewState();
+            if (m_filterCondition != null)
+                ((IStateManager)this.m_filterCondition).TrackViewState();
         }
     }
 }
