@@ -1401,7 +1401,7 @@ namespace Janus.Web.GridEX
 
                 if (value == TriState.Empty)
                 {
-                    this.ViewState["font-strikeout"] = value;
+                    this.ViewState["font-strikeout"] = null;
                 }
                 else
                 {
@@ -2571,6 +2571,7 @@ namespace Janus.Web.GridEX
                         this.FontItalic = hfs.FontItalic;
                         this.FontStrikeout = hfs.FontStrikeout;
                         this.Overflow = hfs.Overflow;
+                        this.TextOverflow = hfs.TextOverflow;
                         this.Padding = hfs.Padding;
                         // Copies the kind without running the defaults that the seeding
                         // constructor applies.
@@ -3458,9 +3459,9 @@ namespace Janus.Web.GridEX
             {
                 writer.AddStyleAttribute("vertical-align", this.VerticalAlign);
             }
-            // The cursor is added only when no explicit entry exists, so the value written is the
+            // The cursor is always added: the explicit entry when one exists, otherwise the
             // getter's fallback "default".
-            if (this.ViewState["Cursor"] == null)
+            if (this.Cursor.Length > 0)
             {
                 writer.AddStyleAttribute("cursor", this.Cursor);
             }
@@ -4686,7 +4687,7 @@ namespace Janus.Web.GridEX
             this.CssClass = (string)JanusLayoutReader.GetPropertyValue(info, "CssClass", typeof(string), string.Empty);
             this.Cursor = (String)JanusLayoutReader.GetPropertyValue(info, "Cursor", typeof(string), "default");
             this.Font.Bold = (bool)JanusLayoutReader.GetPropertyValue(info, "Font.Bold", typeof(bool), false);
-            this.Font.Italic = (bool)JanusLayoutReader.GetPropertyValue(info, "Font.Italic", typeof(string), false);
+            this.Font.Italic = (bool)JanusLayoutReader.GetPropertyValue(info, "Font.Italic", typeof(bool), false);
             this.Font.Name = (String)JanusLayoutReader.GetPropertyValue(info, "Font.Name", typeof(string), string.Empty);
 
             PropertyValue propName = info["Font.Names"];            

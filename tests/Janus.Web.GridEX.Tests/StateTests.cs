@@ -1,0 +1,44 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Web.UI;
+using Xunit;
+
+namespace Janus.Web.GridEX.Tests
+{
+	// A grid made in code over a small DataTable, as a page makes it: its layout file loaded into a new grid, and the
+	// state of its format styles and layouts carried to the grid of the next request as the page's view state carries
+	// it (the collections made again as the page's markup makes them, then their saved state loaded).
+	[Collection("Site")]
+	public class StateTests
+	{
+		static GridEX Grid()
+		{
+			DataTable table = new DataTable("Products");
+			table.Columns.Add("Name", typeof(string));
+			table.Columns.Add("Category", typeof(string));
+			table.Rows.Add("Chair", "Furniture");
+			table.Rows.Add("Lamp", "Lighting");
+			GridEX grid = new GridEX();
+			grid.DataSource = table;
+			grid.RetrieveStructure();
+			return grid;
+		}
+
+		// A format condition whose style writes its text in italics, saved to a layout file and loaded back.
+		[Fact]
+		public void LayoutFileLoadsAFormatConditionsItalicStyle()
+		{
+			GridEX grid = Grid();
+			GridEXFormatCondition lighting = new GridEXFormatCondition(grid.RootTable.Columns["Category"], ConditionOperator.Equal, "Lighting");
+			lighting.FormatStyle.Font.Italic = true;
+			grid.RootTable.FormatConditions.Add(lighting);
+			MemoryStream file = new MemoryStream();
+			grid.SaveLayoutFile(file);
+			GridEX loaded = Grid();
+			loaded.LoadLayoutFile(new MemoryStream(file.ToArray()));
+			Assert.True(loaded.RootTable.FormatConditions[0].FormatStyle.Font.Italic);
+		}
+	}
+}
