@@ -312,17 +312,13 @@ namespace Janus.Web.GridEX
                 object[] states = new object[this.Count];
                 for (int i = 0; (i < this.Count); i++)
                 {
+                    // Every setting of the style is saved, since LoadViewState makes each style anew.
+                    this[i].AddStyleAttributesToRenderIfDefined();
                     states[i] = ((IStateManager)this[i]).SaveViewState();
                 }
-                // The full array is returned only if at least one style has state; if all are
-                // null, the method falls through and returns null.
-                for (int i = 0; (i < states.Length); i++)
-                {
-                    if ((states[i] != null))
-                    {
-                        return states;
-                    }
-                }
+                // The full array is returned even if the list is empty, so the structural change
+                // still reaches LoadViewState.
+                return states;
             }
             else
             {

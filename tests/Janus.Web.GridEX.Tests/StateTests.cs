@@ -40,5 +40,31 @@ namespace Janus.Web.GridEX.Tests
 			loaded.LoadLayoutFile(new MemoryStream(file.ToArray()));
 			Assert.True(loaded.RootTable.FormatConditions[0].FormatStyle.Font.Italic);
 		}
+
+		static GridEX GridWithStyles()
+		{
+			GridEX grid = Grid();
+			GridEXFormatStyle red = new GridEXFormatStyle();
+			red.ForeColor = Color.Red;
+			GridEXFormatStyle blue = new GridEXFormatStyle();
+			blue.ForeColor = Color.Blue;
+			grid.FormatStyles.Add(red);
+			grid.FormatStyles.Add(blue);
+			return grid;
+		}
+
+		// A format style removed in code stays removed on the next request, and the style left keeps its colour.
+		[Fact]
+		public void RemovedFormatStyleStaysRemoved()
+		{
+			GridEX grid = GridWithStyles();
+			((IStateManager)grid.FormatStyles).TrackViewState();
+			grid.FormatStyles.Remove(grid.FormatStyles[1]);
+			object state = ((IStateManager)grid.FormatStyles).SaveViewState();
+			GridEX next = GridWithStyles();
+			((IStateManager)next.FormatStyles).LoadViewState(state);
+			Assert.Equal(1, next.FormatStyles.Count);
+			Assert.Equal(Color.Red, next.FormatStyles[0].ForeColor);
+		}
 	}
 }
