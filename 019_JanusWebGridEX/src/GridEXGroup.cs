@@ -684,9 +684,14 @@ namespace Janus.Web.GridEX
             // restored column's default prefix.
             this.GroupPrefix = (string)JanusLayoutReader.GetPropertyValue(info, "GroupPrefix", typeof(string), string.Empty);
 			PropertyValue property = info["UseCustomGroup"];
-			// The index is used directly on the table's CustomGroups collection.
+			// The index is looked up in the table's CustomGroups collection, and an index out of
+			// range is skipped.
 			if (property != null && table!=null)
-				this.CustomGroup =  table.CustomGroups[(int)property.GetValue(typeof(int))];
+			{
+				int customGroupIndex = (int)property.GetValue(typeof(int));
+				if (customGroupIndex >= 0 && customGroupIndex < table.CustomGroups.Count)
+					this.CustomGroup =  table.CustomGroups[customGroupIndex];
+			}
 
 			property = info["GridEXCustomGroup"];
 			if(property !=null)
@@ -818,6 +823,8 @@ namespace Janus.Web.GridEX
                 else
                     State["UseCustomGroup"] = null;
             }
+            else
+                State["UseCustomGroup"] = null;
 			// The bag's StateBag.SaveViewState returns only entries marked dirty, so untouched
 			// defaults add nothing.
 			result.First = ((IStateManager)this.State).SaveViewState();
