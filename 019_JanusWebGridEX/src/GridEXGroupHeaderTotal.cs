@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX
         }
 
         [Description("The text displayed before the total value.")]
-        [DefaultValue("(")]
+        [DefaultValue(" (")]
         public string TotalPrefix
         {
             get
