@@ -153,7 +153,7 @@ namespace Janus.Web.GridEX
                     string v = (string)this.Row.Table.GroupFooterStyle["cellStyle"];
 
                     if (v != null)
-                        writer.AddStyleAttribute("style", v);
+                        writer.AddAttribute(HtmlTextWriterAttribute.Style, v);
                 }
             }
             writer.RenderBeginTag(HtmlTextWriterTag.Td);			
@@ -399,9 +399,12 @@ namespace Janus.Web.GridEX
                             writer.RenderEndTag();
                         }
                     }
-                    writer.RenderEndTag();
-                    writer.RenderEndTag();
-                    writer.RenderEndTag();
+                    if (this.Row.Table.DefaultGroupRowExpanded)
+                    {
+                        writer.RenderEndTag();
+                        writer.RenderEndTag();
+                        writer.RenderEndTag();
+                    }
                 }
             }
             else
