@@ -149,8 +149,8 @@ namespace Janus.Web.GridEX
 
         object IStateManager.SaveViewState() 
         {
-            // Every layout is written in order, nulls included; null is returned only if all
-            // entries are null.
+            // Every layout is written in order with all its values; the array is returned even if
+            // the collection is empty.
             if ( this.m_remove )
             {
                 object[] states = new object[ this.Count ];
@@ -158,12 +158,11 @@ namespace Janus.Web.GridEX
                 for( int i = 0; i < this.Count; i++ )
                 {
                     GridEXLayout l = (GridEXLayout)this.InnerList[ i ];
+                    // Every value is saved, since LoadViewState makes each layout anew.
+                    l.OnChanging();
                     states[ i ] = ((IStateManager)l).SaveViewState() ;
                 }
-                for( int i = 0; i < states.Length; i++ )
-                    if ( states[ i ] != null )
-                        return states;
-                return null;
+                return states;
             }
 
             // For example, three layouts where only the second has state give Pair([1], [state]).
@@ -267,6 +266,11 @@ namespace Janus.Web.GridEX
 		#endregion
 
 		#region Overrides for events
+		protected override void OnClear()
+		{
+			for( int i = this.Count - 1; i >= 0; i-- )
+				this.OnRemoveComplete( i, this.InnerList[ i ] );
+		}
 		protected override void OnInsert( int index, object value )
 		{
 			if ( value == null )

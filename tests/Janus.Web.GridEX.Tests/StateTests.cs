@@ -66,5 +66,42 @@ namespace Janus.Web.GridEX.Tests
 			Assert.Equal(1, next.FormatStyles.Count);
 			Assert.Equal(Color.Red, next.FormatStyles[0].ForeColor);
 		}
+
+		static GridEX GridWithLayouts()
+		{
+			GridEX grid = Grid();
+			GridEXLayout products = new GridEXLayout();
+			products.Key = "Products";
+			GridEXLayout categories = new GridEXLayout();
+			categories.Key = "Categories";
+			grid.Layouts.Add(products);
+			grid.Layouts.Add(categories);
+			return grid;
+		}
+
+		// A layout removed in code stays removed on the next request, and the layout left keeps its key.
+		[Fact]
+		public void RemovedLayoutStaysRemoved()
+		{
+			GridEX grid = GridWithLayouts();
+			((IStateManager)grid.Layouts).TrackViewState();
+			grid.Layouts.Remove(grid.Layouts["Categories"]);
+			object state = ((IStateManager)grid.Layouts).SaveViewState();
+			GridEX next = GridWithLayouts();
+			((IStateManager)next.Layouts).LoadViewState(state);
+			Assert.Equal(1, next.Layouts.Count);
+			Assert.Equal("Products", next.Layouts[0].Key);
+		}
+
+		// The layouts cleared from the grid can be added to it again.
+		[Fact]
+		public void ClearedLayoutsCanBeAddedAgain()
+		{
+			GridEX grid = GridWithLayouts();
+			GridEXLayout products = grid.Layouts["Products"];
+			grid.Layouts.Clear();
+			grid.Layouts.Add(products);
+			Assert.Equal(1, grid.Layouts.Count);
+		}
 	}
 }
