@@ -170,13 +170,11 @@ namespace Janus.Web.GridEX
 		{
 			string script = @"var obj = this.children[0].children[{0}].style;" +
 							"obj.backgroundImage = 'url({1})';" +
-							"obj.backgroundRepeat = '{2}';" +
-							"obj.backgroundPosition = '{3}';";
+							"obj.backgroundRepeat = 'no-repeat';" +
+							"obj.backgroundPosition = 'center';";
 			return String.Format(script,
 									(isActive) ? 1 : 0,
-									NextBlockBlueImageInternalValue,
-									NextBlockHotImageInternalValue,
-									NextBlockPressedImageInternalValue);
+									(isActive) ? NextBlockHotImageInternalValue : NextBlockBlueImageInternalValue);
 		}
 
 		private string JNMDHV(bool isActive)
@@ -184,11 +182,10 @@ namespace Janus.Web.GridEX
 			string script = @"var obj = this.children[0].children[{0}].style;" +
 							"obj.backgroundImage = 'url({1})';" +
 							"obj.backgroundRepeat = 'no-repeat';" +
-							"obj.backgroundPosition = '{2}';";
+							"obj.backgroundPosition = 'center';";
 			return String.Format(script,
 									(isActive) ? 1 : 0,
-									NextBlockBlueImageInternalValue,
-									NextBlockPressedImageInternalValue);
+									(isActive) ? NextBlockPressedImageInternalValue : NextBlockHotImageInternalValue);
 		}
 
 		#endregion
