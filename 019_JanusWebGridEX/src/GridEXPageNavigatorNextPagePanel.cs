@@ -142,7 +142,7 @@ namespace Janus.Web.GridEX
 		}
 		private string GetImageOnMouseOver(bool isDown)
 		{
-			return String.Format("nav_HandleImageNetscape(\"Btn_GEXPN_{0}_1_0\", {1});", isDown ? "true" : "false", NextPageEffectivePressedImage);
+			return String.Format("nav_HandleImageNetscape(\"Btn_GEXPN_{0}_1_0\", {1});", isDown ? "true" : "false", isDown ? NextPageEffectivePressedImage : NextPageEffectiveHotImage);
 		}
 		protected override void Render(System.Web.UI.HtmlTextWriter output, GridEXFormatStyle style)
 		{
