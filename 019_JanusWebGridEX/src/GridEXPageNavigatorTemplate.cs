@@ -187,6 +187,8 @@ namespace Janus.Web.GridEX
 				if (methodInfo2 != null)
 				{
 					methodInfo2.Invoke( this, null );
+					m_prendered = true;
+					return;
 				}
 			}
 			this.OnPreRender(EventArgs.Empty);
