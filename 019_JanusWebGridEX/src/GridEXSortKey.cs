@@ -16,7 +16,7 @@ namespace Janus.Web.GridEX
 		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		private bool _fIsTrackingViewState;
 		private StateBag _objViewState;
-		internal int _oColumnIndex;
+		internal int _oColumnIndex = -1;
 		internal GridEXTable _oTable;
 
 		public GridEXSortKey() : this(null)
@@ -192,7 +192,7 @@ namespace Janus.Web.GridEX
 
 		private void Initialize()
 		{
-			if(Column == null && ViewState["_oColumnIndex"] != null)
+			if(Column == null && EffectiveColumnIndex != -1)
 				Column = Table.Columns[(int)ViewState["_oColumnIndex"]];
 
 			if(ViewState["_oSortOrder"] != null)
