@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX
 
         object IStateManager.SaveViewState()
         {
-            if (this.Count == 0)
+            if (this.Count == 0 && !_collectionChanged)
                 return null;
 
             if (_collectionChanged)
@@ -243,6 +243,7 @@ namespace Janus.Web.GridEX
                 for (int i = 0; i < allItemsStates.Length; i++)
                     if (allItemsStates[i] != null)
                         return allItemsStates;
+                return allItemsStates;
             }
             else
             {
