@@ -539,7 +539,7 @@ namespace Janus.Web.GridEX
 			{
 				if (value != RowHeaderWidth)
 				{
-					if (JNSAW.ayq(value) && JNSAW.ayr(value) == Unit.Pixel(18))
+					if (JNSAW.ayq(value) && JNSAW.ayr(value) == Unit.Pixel(18) && ResolveRowHeaderContent() == RowHeaderContent.RowHeaderText)
 					{
 						GetStateBag()[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓀᓒᓍᓝᓑ")] = null;
 					}
