@@ -490,7 +490,7 @@ namespace Janus.Web.GridEX
 
             if (ParentColumn != "")
 
-                info.AddValue("ParentColumn", "");
+                info.AddValue("ParentColumn", ParentColumn);
 
             if (PreviewRow)
 
