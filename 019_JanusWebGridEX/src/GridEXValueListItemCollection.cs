@@ -161,6 +161,7 @@ namespace Janus.Web.GridEX
 		{
 			foreach (GridEXValueListItem item in items)
 			{
+                this.SetItemStateTracking(item);
                 base.BaseAdd(item);
 			}
 		}
