@@ -564,8 +564,9 @@ namespace Janus.Web.GridEX
 				string[] arr = userAgent.Split(';');
 				foreach (string s in arr)
 				{
-					if (s.IndexOf("MSIE ") >= 0)
-						return double.Parse(s.Substring(11));
+					int msieIndex = s.IndexOf("MSIE ");
+					if (msieIndex >= 0)
+						return double.Parse(s.Substring(msieIndex + 5));
 				}
 			}
 
