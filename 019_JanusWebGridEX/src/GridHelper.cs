@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX {
             string prefix = global::a.asl("ᓈᓈᓍᓘᒹᓘᓜᓝᒫᓊᓌᓔᒑ");
             if (s.IndexOf(prefix) == 0) {
                 s = s.Remove(0, prefix.Length);
-                if (s.LastIndexOf(global::a.asl("ᒒ")) == s.Length - 1)
+                if (s.Length > 0 && s.LastIndexOf(global::a.asl("ᒒ")) == s.Length - 1)
                     s = s.Remove(s.Length - 1, 1);
             }
             return s;
@@ -131,7 +131,7 @@ namespace Janus.Web.GridEX {
                 return null;
             if (JNSBQ.a(o))
                 return null;
-            if (o.GetType().IsAssignableFrom(typeof(DataRow))) {
+            if (typeof(DataRow).IsAssignableFrom(o.GetType())) {
                 DataRow dr = (DataRow) o;
                 if (dr.Table.Columns.IndexOf(s) < 0)
                     throw new ArgumentOutOfRangeException(s, global::a.asl("ᓞᓗᓊᓋᓕᓎᒉᓝᓘᒉᓏᓒᓗᓍᒉᓝᓑᓎᒉᓏᓒᓎᓕᓍᒉᓒᓗᒉᓝᓑᓎᒉᓜᓙᓎᓌᓒᓏᓒᓎᓍᒉᓜᓘᓞᓛᓌᓎ"));
