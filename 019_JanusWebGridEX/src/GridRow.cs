@@ -337,12 +337,12 @@ namespace Janus.Web.GridEX
 					case Appearance.Sunken :
 						writer.AddStyleAttribute( "border-Style" , string.Format( "Solid" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.Window ) ) );
 						writer.AddStyleAttribute( "border-width" , string.Format( "1px" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.Window ) ) );
-						writer.AddStyleAttribute( "border-BottomColor" , string.Format( "1px" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.ControlDarkDark ) ) );
-						writer.AddStyleAttribute( "border-RightColor" , string.Format( "1px" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.ControlDarkDark ) ) );
+						writer.AddStyleAttribute( "border-BottomColor" , string.Format( "{0}" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.ControlDarkDark ) ) );
+						writer.AddStyleAttribute( "border-RightColor" , string.Format( "{0}" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.ControlDarkDark ) ) );
 						writer.AddStyleAttribute( "border-Width" , "0px 0px 1px 1px" );
 						break;
 					case Appearance.SunkenLight :
-						writer.AddStyleAttribute( "border-BottomColor" , string.Format( "1px" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.GrayText ) ) );
+						writer.AddStyleAttribute( "border-BottomColor" , string.Format( "{0}" , System.Drawing.ColorTranslator.ToHtml( System.Drawing.SystemColors.GrayText ) ) );
 						writer.AddStyleAttribute( "border-width" , "0px 0px 1px 1px" );
 						break;
 					default:
