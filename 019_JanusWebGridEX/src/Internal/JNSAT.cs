@@ -132,6 +132,10 @@ namespace Janus.Web.GridEX.Internal
 			array[6] = new OutlookDateRange(dateTime, dateTime2, DateRangeType.DateRange, this.GetOutlookDateName(6));
 			dateTime = dateTime3.AddDays(-1.0);
 			array[7] = new OutlookDateRange(dateTime, dateTime, DateRangeType.DateRange, this.GetOutlookDateName(7));
+			if (array[6].max == dateTime)
+			{
+				array[6].max = dateTime.AddDays(-1.0);
+			}
 			array[8] = new OutlookDateRange(null, DateRangeType.Empty, string.Empty);
 			dateTime = dateTime3.AddDays(1.0);
 			array[16] = new OutlookDateRange(dateTime, dateTime, DateRangeType.DateRange, this.GetOutlookDateName(16));

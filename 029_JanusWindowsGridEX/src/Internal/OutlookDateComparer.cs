@@ -135,6 +135,10 @@ namespace Janus.Windows.GridEX.Internal
             this.ranges[6] = new DateRangeItem(minValue, maxValue, DateRangeType.DateRange, this.GetRangeText(6));
             minValue = date.AddDays(-1.0);
             this.ranges[7] = new DateRangeItem(minValue, minValue, DateRangeType.DateRange, this.GetRangeText(7));
+            if (this.ranges[6].Maximum == minValue)
+            {
+                this.ranges[6].Maximum = minValue.AddDays(-1.0);
+            }
             this.ranges[8] = new DateRangeItem(null, DateRangeType.Empty, global::a.ciu(""));
             minValue = date.AddDays(1.0);
             this.ranges[0x10] = new DateRangeItem(minValue, minValue, DateRangeType.DateRange, this.GetRangeText(0x10));
