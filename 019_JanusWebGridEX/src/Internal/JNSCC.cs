@@ -159,10 +159,10 @@ namespace Janus.Web.GridEX.Internal
 			writer.AddStyleAttribute("width",this.indent.ToString());
 			writer.AddStyleAttribute("color","transparent");
 			writer.AddStyleAttribute("background-color",ColorTranslator.ToHtml(this.mstyle.BackColor));
-			writer.AddStyleAttribute("border-left-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(Color.FromName("ControlDark"))));
-			writer.AddStyleAttribute("border-top-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(Color.FromName("ControlDark"))));
-			writer.AddStyleAttribute("border-right-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText)));
-			writer.AddStyleAttribute("border-bottom-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText)));
+			writer.AddStyleAttribute("border-left-color",ColorTranslator.ToHtml(Color.FromName("ControlDark")));
+			writer.AddStyleAttribute("border-top-color",ColorTranslator.ToHtml(Color.FromName("ControlDark")));
+			writer.AddStyleAttribute("border-right-color",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+			writer.AddStyleAttribute("border-bottom-color",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
 		}
 
         public void addAltTextStyleAttributes(System.Web.UI.HtmlTextWriter writer)
@@ -170,7 +170,7 @@ namespace Janus.Web.GridEX.Internal
 			writer.AddStyleAttribute("background-color","transparent");
 			writer.AddStyleAttribute("display","none");
 			writer.AddStyleAttribute("height","14px");
-			writer.AddStyleAttribute("color",(- 100).ToString()+"px");
+			writer.AddStyleAttribute("left",(- 100).ToString()+"px");
 			writer.AddStyleAttribute("top","0px");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow,"hidden");
 			writer.AddStyleAttribute("padding","0px 2px 0px 2px");
@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX.Internal
 			writer.AddStyleAttribute("background-color","transparent");
 			writer.AddStyleAttribute("display","none");
 			writer.AddStyleAttribute("height","14px");
-			writer.AddStyleAttribute("color",(- 100).ToString()+"px");
+			writer.AddStyleAttribute("left",(- 100).ToString()+"px");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow,"hidden");
 			writer.AddStyleAttribute("padding","0px 2px 0px 2px");
 			writer.AddStyleAttribute("position","absolute");
@@ -240,7 +240,7 @@ namespace Janus.Web.GridEX.Internal
 						}
 						else
 						{
-							style.SetStyleAttribute("background-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(style.BackColor)));
+							style.SetStyleAttribute("background-color",ColorTranslator.ToHtml(style.BackColor));
 						}
 					}
 					style.SetStyleAttribute("border-style","solid none none none");
@@ -274,17 +274,17 @@ namespace Janus.Web.GridEX.Internal
 			switch(style.Appearance)
 			{
 				case Appearance.Sunken:
-					style.SetStyleAttribute("background-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.Window)));
-					style.SetStyleAttribute("border-left-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
-					style.SetStyleAttribute("border-top-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
+					style.SetStyleAttribute("background-color",ColorTranslator.ToHtml(SystemColors.Window));
+					style.SetStyleAttribute("border-left-color",ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
+					style.SetStyleAttribute("border-top-color",ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
 					style.SetStyleAttribute("border-style","outset inset inset outset");
 					break;
 				case Appearance.SunkenLight:
-					style.SetStyleAttribute("border-left-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.GrayText)));
+					style.SetStyleAttribute("border-left-color",ColorTranslator.ToHtml(SystemColors.GrayText));
 					style.SetStyleAttribute("border-style","outset inset inset outset");
 					break;
 				case Appearance.Raised:
-					style.SetStyleAttribute("background-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.GrayText)));
+					style.SetStyleAttribute("background-color",ColorTranslator.ToHtml(SystemColors.GrayText));
 					style.SetStyleAttribute("border-style","outset inset inset outset");
 					break;
 				case Appearance.RaisedLight:
@@ -305,35 +305,35 @@ namespace Janus.Web.GridEX.Internal
 			style.SetStyleAttribute("border-style","none");
 			if(style.BorderTopColor.IsEmpty == true)
 			{
-				style.SetStyleAttribute("border-top-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(Color.FromName("ControlDark"))));
+				style.SetStyleAttribute("border-top-color",ColorTranslator.ToHtml(Color.FromName("ControlDark")));
 			}
 			else
 			{
-				style.SetStyleAttribute("border-top-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(style.BorderTopColor)));
+				style.SetStyleAttribute("border-top-color",ColorTranslator.ToHtml(style.BorderTopColor));
 			}
 			if(style.BorderLeftColor.IsEmpty == true)
 			{
-				style.SetStyleAttribute("border-left-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(Color.FromName("ControlDark"))));
+				style.SetStyleAttribute("border-left-color",ColorTranslator.ToHtml(Color.FromName("ControlDark")));
 			}
 			else
 			{
-				style.SetStyleAttribute("border-left-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(style.BorderLeftColor)));
+				style.SetStyleAttribute("border-left-color",ColorTranslator.ToHtml(style.BorderLeftColor));
 			}
 			if(style.BorderRightColor.IsEmpty == true)
 			{
-				style.SetStyleAttribute("border-right-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText)));
+				style.SetStyleAttribute("border-right-color",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
 			}
 			else
 			{
-				style.SetStyleAttribute("border-right-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(style.BorderRightColor)));
+				style.SetStyleAttribute("border-right-color",ColorTranslator.ToHtml(style.BorderRightColor));
 			}
 			if(style.BorderBottomColor.IsEmpty == true)
 			{
-				style.SetStyleAttribute("border-bottom-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText)));
+				style.SetStyleAttribute("border-bottom-color",ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
 			}
 			else
 			{
-				style.SetStyleAttribute("border-bottom-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(style.BorderBottomColor)));
+				style.SetStyleAttribute("border-bottom-color",ColorTranslator.ToHtml(style.BorderBottomColor));
 			}
 		}
 
@@ -379,6 +379,7 @@ namespace Janus.Web.GridEX.Internal
 			style.Cursor = "left";
 			if(this.controlStyle.Appearance != Appearance.Custom)
 			{
+				style.Appearance = this.controlStyle.Appearance;
 				this.addGroupCaptionExpandingControlStyle(style);
 			}
 		}
@@ -406,8 +407,8 @@ namespace Janus.Web.GridEX.Internal
 						style.SetStyleAttribute("border-style","solid none solid none");
 						break;
 					case Appearance.Sunken:
-						style.SetStyleAttribute("border-left-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.Window)));
-						style.SetStyleAttribute("border-top-color",string.Format("#{0:X4}",ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
+						style.SetStyleAttribute("border-left-color",ColorTranslator.ToHtml(SystemColors.Window));
+						style.SetStyleAttribute("border-top-color",ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
 						style.SetStyleAttribute("border-style","solid none solid none");
 						break;
 					default:
@@ -531,7 +532,7 @@ namespace Janus.Web.GridEX.Internal
             tmpColor = this.mstyle.ForeColor;
             if (!tmpColor.IsEmpty)
             {
-                styledefinitioncsstext.AppendFormat("color:#{0:X4};", ColorTranslator.ToHtml(this.mstyle.ForeColor));
+                styledefinitioncsstext.AppendFormat("color:{0};", ColorTranslator.ToHtml(this.mstyle.ForeColor));
             }
 			else
 			{
@@ -555,7 +556,7 @@ namespace Janus.Web.GridEX.Internal
             tmpColor = this.mstyle.ForeColor;
             if (!tmpColor.IsEmpty)
             {
-                styledefinitioncsstext.AppendFormat("color:#{0:X4};", ColorTranslator.ToHtml(this.mstyle.ForeColor));
+                styledefinitioncsstext.AppendFormat("color:{0};", ColorTranslator.ToHtml(this.mstyle.ForeColor));
             }
 			else
 			{
@@ -579,7 +580,7 @@ namespace Janus.Web.GridEX.Internal
             tmpColor = this.mstyle.ForeColor;
             if (!tmpColor.IsEmpty)
             {
-                styledefinitioncsstext.AppendFormat("color:#{0:X4};", ColorTranslator.ToHtml(this.mstyle.ForeColor));
+                styledefinitioncsstext.AppendFormat("color:{0};", ColorTranslator.ToHtml(this.mstyle.ForeColor));
             }
 			else
 			{
