@@ -334,9 +334,8 @@ namespace Janus.Web.GridEX.Internal
 					}
 				}
 
-				// The StyleSheet null check above does not cover this line, so a slot with no
-				// format style fails here.
-				if (this.StyleSheet.IsCssClass)
+				// A slot with no format style falls back to the generated name here.
+				if (this.StyleSheet != null && this.StyleSheet.IsCssClass)
 				{
 					return this.StyleSheet.CssClass;
 				}
@@ -702,6 +701,9 @@ namespace Janus.Web.GridEX.Internal
 					case Appearance.Sunken:
 					case Appearance.Raised:
 
+						// For Sunken and Raised the right edge starts as BorderColor, so the
+						// trailing-border branch below can replace it with the light colour.
+						styleClone.SetStyleAttribute("border-right-color", styleClone.BorderColor);
 						styleClone.SetStyleAttribute("border-top-color", styleClone.DarkenColor);
 
 						if (!addTrailingBorder)
@@ -713,9 +715,6 @@ namespace Janus.Web.GridEX.Internal
 							styleClone.SetStyleAttribute("border-right-color", styleClone.LightenColor);
 						}
 
-						// For Sunken and Raised this runs after the trailing-border branch, so
-						// border-right ends up as BorderColor even when addTrailingBorder is true.
-						styleClone.SetStyleAttribute("border-right-color", styleClone.BorderColor);
 						styleClone.SetStyleAttribute("border-bottom-style", "solid");
 
 						break;
@@ -863,7 +862,7 @@ namespace Janus.Web.GridEX.Internal
 						// The gradient rule lists a plain background first, then vendor-prefixed
 						// gradients, so a browser that ignores the gradient forms still shows the
 						// solid colour.
-						styledefinition.AppendFormat(".GridEXCnt1 .{0}{{background: {1} !important; background: -moz-linear-gradient(top, #ffffff 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: -webkit-gradient(linear, left top, left bottom, color-stop(0%, #ffffff), color-stop(50%, {1}), color-stop(50%, {1}), color-stop(100%, #{1})) !important; background: -webkit-linear-gradient(top, #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: -o-linear-gradient(top, #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: -ms-linear-gradient(top, #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: linear-gradient(top,  #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; filter: progid:DXImageTransform.Microsoft.gradient( startColorstr=#ffffff, endColorstr=#{1}, GradientType=0 ) !important;}}", this.styleClassName, backcolor1);
+						styledefinition.AppendFormat(".GridEXCnt1 .{0}{{background: {1} !important; background: -moz-linear-gradient(top, #ffffff 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: -webkit-gradient(linear, left top, left bottom, color-stop(0%, #ffffff), color-stop(50%, {1}), color-stop(50%, {1}), color-stop(100%, {1})) !important; background: -webkit-linear-gradient(top, {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: -o-linear-gradient(top, {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: -ms-linear-gradient(top, {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: linear-gradient(top,  {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; filter: progid:DXImageTransform.Microsoft.gradient( startColorstr=#ffffff, endColorstr={1}, GradientType=0 ) !important;}}", this.styleClassName, backcolor1);
 
 						break;
 					}
@@ -917,7 +916,7 @@ namespace Janus.Web.GridEX.Internal
 							break;
 						}
 
-						styledefinition.AppendFormat(".GridEXCnt1 .{0}{{background: {1} !important; background: -moz-linear-gradient(top, #ffffff 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: -webkit-gradient(linear, left top, left bottom, color-stop(0%, #ffffff), color-stop(50%, {1}), color-stop(50%, {1}), color-stop(100%, #{1})) !important; background: -webkit-linear-gradient(top, #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: -o-linear-gradient(top, #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: -ms-linear-gradient(top, #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; background: linear-gradient(top,  #{1} 0%, {1} 37%, {1} 88%, #{1} 100%) !important; filter: progid:DXImageTransform.Microsoft.gradient( startColorstr=#ffffff, endColorstr=#{1}, GradientType=0 ) !important;}}", this.styleClassName, backcolor);
+						styledefinition.AppendFormat(".GridEXCnt1 .{0}{{background: {1} !important; background: -moz-linear-gradient(top, #ffffff 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: -webkit-gradient(linear, left top, left bottom, color-stop(0%, #ffffff), color-stop(50%, {1}), color-stop(50%, {1}), color-stop(100%, {1})) !important; background: -webkit-linear-gradient(top, {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: -o-linear-gradient(top, {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: -ms-linear-gradient(top, {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; background: linear-gradient(top,  {1} 0%, {1} 37%, {1} 88%, {1} 100%) !important; filter: progid:DXImageTransform.Microsoft.gradient( startColorstr=#ffffff, endColorstr={1}, GradientType=0 ) !important;}}", this.styleClassName, backcolor);
 
 						break;
 					}
@@ -1526,7 +1525,7 @@ namespace Janus.Web.GridEX.Internal
 										// The selector nests the column class under the
 										// selected-row class, so the border colours reach only
 										// cells of selected rows.
-										styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{ {2}}}", this.styleClassName, string.Format(".{0}", syc.ColumnIDFS), _bstr.ToString());
+										styledefinition.AppendFormat(".GridEXCnt1 .{0} .{1}{{ {2}}}", this.styleClassName, syc.ColumnIDFS, _bstr.ToString());
 									}
 								}
 							}
@@ -1660,7 +1659,7 @@ namespace Janus.Web.GridEX.Internal
 					// as an HTML colour string.
 					borderies = string.Format("border-top-color:{0};border-left-color:{0};border-bottom-color:{0};border-right-color:{0};border-top-style:dotted;border-left-style:dotted;border-bottom-style:dotted;border-right-style:dotted;", System.Drawing.ColorTranslator.ToHtml(this.formatStyle.BorderColor));
 
-					borderies = "border: " + borderies + ";";
+					borderies = borderies + ";";
 
 					styledefinition.AppendFormat(".GridEXCnt1 .{0}{{ {1}}}", this.styleClassName, borderies);
 
