@@ -118,7 +118,7 @@ namespace Janus.Web.GridEX.Internal
 			StringBuilder stylevalues = new StringBuilder();
 			// NORMAL
 			stylevalues.Append( "{");
-			stylevalues.AppendFormat( "background-color:{0}", ColorTranslator.ToHtml( SystemColors.Window ) );
+			stylevalues.AppendFormat( "background-color:{0};", ColorTranslator.ToHtml( SystemColors.Window ) );
 			stylevalues.Append( "border-collapse:collapse;" );
 			stylevalues.Append( "height:16px;" );
 			stylevalues.Append( "padding:0px 0px 0px 0px;" );
@@ -127,7 +127,7 @@ namespace Janus.Web.GridEX.Internal
 			stylevalues.AppendFormat( "left:0 -16px -16px -16px;color:{0}", ColorTranslator.ToHtml( SystemColors.GrayText ) );
 			stylevalues.Append( "}");
 			m_normalID = JNSAW.b( this.Layout.BasePath + "_exNormal" );
-			styledefinition.AppendFormat( ".{0}{{{1}}}" , m_normalID, stylevalues.ToString() );
+			styledefinition.AppendFormat( ".{0}{1}" , m_normalID, stylevalues.ToString() );
 						
 			// CRAWLER
 			stylevalues.Remove( 0, stylevalues.Length );
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX.Internal
 			stylevalues.Append( "cursor:none;" );
 			stylevalues.Append( "}");
 			m_crawlerID = JNSAW.b( this.Layout.BasePath + "_exCrawler" );
-			styledefinition.AppendFormat( ".{0}{{{1}}}" , m_crawlerID, stylevalues.ToString()); 
+			styledefinition.AppendFormat( ".{0}{1}" , m_crawlerID, stylevalues.ToString()); 
 						
 			// COLLAPSE
 			stylevalues.Remove( 0, stylevalues.Length );
@@ -159,7 +159,7 @@ namespace Janus.Web.GridEX.Internal
 			stylevalues.Append( "cursor:none;" );
 			stylevalues.Append( "}");
 			m_collapseID = this.Layout.BasePath + "_exCollapse";
-			styledefinition.AppendFormat( ".{0}{{{1}}}" , m_collapseID, stylevalues.ToString()); 
+			styledefinition.AppendFormat( ".{0}{1}" , m_collapseID, stylevalues.ToString()); 
 						
 			// EXPAND
 			stylevalues.Remove( 0, stylevalues.Length );
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX.Internal
 			stylevalues.Append( "cursor:none;" );
 			stylevalues.Append( "}");
 			m_expandID = this.Layout.BasePath + "_exExpand";
-			styledefinition.AppendFormat( ".{0}{{{1}}}" , m_expandID, stylevalues.ToString()); 
+			styledefinition.AppendFormat( ".{0}{1}" , m_expandID, stylevalues.ToString()); 
 		}
 	}
 }
