@@ -275,7 +275,7 @@ namespace Janus.Web.GridEX
 
             writer.AddAttribute(HtmlTextWriterAttribute.Id, column_.GetClientID());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));			
-			writer.AddStyleAttribute(HtmlTextWriterStyle.BorderColor, string.Format("#{0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.WindowFrame)));
+			writer.AddStyleAttribute(HtmlTextWriterStyle.BorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.WindowFrame));
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Cursor, "default");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
@@ -576,7 +576,10 @@ namespace Janus.Web.GridEX
                     }
                 }
 
-                writer_.AddAttribute(HtmlTextWriterAttribute.Value, item_.Value.ToString(), true);
+                if (JNSBQ.IsEmpty(item_.Value) == false)
+                {
+                    writer_.AddAttribute(HtmlTextWriterAttribute.Value, item_.Value.ToString(), true);
+                }
 
                 writer_.RenderBeginTag(HtmlTextWriterTag.Tr);
                 writer_.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");

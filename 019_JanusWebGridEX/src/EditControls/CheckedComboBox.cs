@@ -1289,7 +1289,7 @@ namespace Janus.Web.GridEX.EditControls
             else
             {
                 writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
-                writer.AddStyleAttribute("border", string.Format("1px solid #{0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.WindowFrame)));
+                writer.AddStyleAttribute("border", string.Format("1px solid {0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.WindowFrame)));
             }
             // Fixed 30-pixel bar spanning the full width, containing a one-row, one-cell table
             // that centres the two buttons.
