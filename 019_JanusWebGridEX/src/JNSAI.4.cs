@@ -21,7 +21,7 @@ namespace Janus.Web.GridEX
 
             if (ParentGrid.ChildLoadingMode == ChildLoadingMode.OnPageLoad &&
                 ((ParentGrid.ParentRow.Table != row.Table && row.IsVisible == false) ||
-                (ParentGrid.ParentRow.Table == row.Table && row.IsVisible == true) ||
+                (ParentGrid.ParentRow.Table == row.Table && row.IsVisible == false) ||
                 (ParentGrid.ParentRow.RowType == RowType.GroupHeader && ParentGrid.ParentRow.Table == row.Table && row.RowType == RowType.GroupFooter && row.IsVisible == false) ||
                 (ParentGrid.ParentRow.Table == row.Table && ParentGrid.ParentRow == row.ParentRow && ParentGrid.ParentRow.RowType == RowType.GroupHeader && ParentGrid.ParentRow.Expanded == false)))
             {
