@@ -33,7 +33,7 @@ namespace Janus.Web.GridEX
                         if (totalGroupIndent != -1)
                         {
                             Unit columnWidth = cell.Column.Width;
-                            if (!columnWidth.IsEmpty && WidthHelper.IsPercentage(cell.Column.Width))
+                            if (!columnWidth.IsEmpty && !WidthHelper.IsPercentage(cell.Column.Width))
                             {
                                 totalGroupIndent += WidthHelper.GetWidthValue(cell.Column.Width);
                             }
