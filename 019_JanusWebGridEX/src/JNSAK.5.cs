@@ -37,7 +37,7 @@ namespace Janus.Web.GridEX
 						z.AddStyleAttribute("table-layout", "fixed");
 						if (!this.GridEX.IsIE && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
-							z.AddStyleAttribute(HtmlTextWriterStyle.Width, this.d().ToString());
+							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
 						}
 					}
 					z.RenderBeginTag(HtmlTextWriterTag.Table);
