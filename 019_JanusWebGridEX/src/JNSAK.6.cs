@@ -47,7 +47,7 @@ namespace Janus.Web.GridEX
 						{
 							width += JNSAW.ayr(this.GridEX.Indent);
 						}
-						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(width).ToString());
 					}
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
