@@ -80,7 +80,7 @@ namespace Janus.Web.GridEX
 			writer.RenderEndTag ();
 			writer.RenderEndTag ();
 			writer.Write (" ");
-			writer.AddAttribute (HtmlTextWriterAttribute.Href, string.Format ("javascript: {0}", this.BuildToogleRowScript (String.Format("0", this.GetProxyRow().ChildRowList))));
+			writer.AddAttribute (HtmlTextWriterAttribute.Href, string.Format ("javascript: {0}", this.BuildToogleRowScript (String.Format("0,{0}", this.GetProxyRow().ChildRowList))));
 			writer.RenderBeginTag (HtmlTextWriterTag.A);
 			writer.AddAttribute (HtmlTextWriterAttribute.Align, "center");
 			writer.AddAttribute (HtmlTextWriterAttribute.Border, "0");
