@@ -170,7 +170,7 @@ namespace Janus.Web.GridEX
 
             // In callback mode (S) the block is only stored here and Render writes it. Otherwise it is
             // registered under a key that includes ClientID, so each instance adds its own block
-            // once, and the calendar script is registered as well.
+            // once, and the calendar and culture scripts are registered as well.
             if (Owner != null && Owner.S)
             {
                 _scriptST = new StringBuilder();
@@ -182,6 +182,7 @@ namespace Janus.Web.GridEX
                 GetType(),
                 string.Format(a.ase(@"ᓤᒙᓦᓈᓜᓝᓢᓕᓎᓜᓑᓎᓎᓝ"), ClientID), sb.ToString());
                 RegisterCalendarScript();
+                RegisterCultureScripts();
             }
             // Marks pre-render as done, so Render does not build and register the styles a second
             // time.
@@ -538,8 +539,8 @@ namespace Janus.Web.GridEX
             writer.RenderEndTag();
             writer.RenderEndTag();
             // base.Render writes the outer element with the attributes from AddAttributesToRender
-            // and then calls RenderContents. The header, the day grid, the footer and the culture
-            // script registration all happen inside that call.
+            // and then calls RenderContents. The header, the day grid, the footer and, in callback
+            // mode (S), the culture script registration all happen inside that call.
             base.Render(writer);
         }
 
@@ -971,10 +972,10 @@ namespace Janus.Web.GridEX
                 writer.RenderEndTag();
                 writer.RenderEndTag();
             }
-            // Culture data is registered after the calendar markup, in the same pass. Every path
-            // through RenderContents therefore publishes the month names and first weekday the
-            // calendar's layout uses.
-            RegisterCultureScripts();
+            // In callback mode (S) culture data is registered after the calendar markup, in the same
+            // pass. Otherwise it is registered from OnPreRender, so the page can still emit it.
+            if (Owner != null && Owner.S)
+                RegisterCultureScripts();
         }
     }
 }
