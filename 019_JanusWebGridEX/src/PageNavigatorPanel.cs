@@ -169,7 +169,7 @@ namespace Janus.Web.GridEX {
         }
 
         private string GetImageSwapScript(bool active) {
-            string jsValue = "StubFor{0}(this, '', {1}, '{2}', '{3}');";
+            string jsValue = "StubFor{0}(this, '', '{1}', '{2}', '{3}');";
             return string.Format(jsValue, active ? 1 : 0, this.GetPreviousBlockImageUrl(), this.GetPreviousBlockHotImageUrl(), this.GetPreviousBlockPressedImageUrl());
         }
         private string GetPressedImageScript(bool active) {
