@@ -60,7 +60,7 @@ namespace Janus.Web.GridEX
 						case RowHeaderType.ColumnHeader:
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "8 7 8 7");
 							writer.AddStyleAttribute("border-left-style", string.Format("solid", ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
-							writer.AddStyleAttribute("border-left-color", string.Format("solid", ColorTranslator.ToHtml(SystemColors.Window)));
+							writer.AddStyleAttribute("border-left-color", ColorTranslator.ToHtml(SystemColors.Window));
 							break;
 						case RowHeaderType.TotalRow:
 						case RowHeaderType.FilterRow:
@@ -68,7 +68,7 @@ namespace Janus.Web.GridEX
 							if (rowHeaderType == RowHeaderType.TotalRow)
 							{
 								writer.AddStyleAttribute("border-left-style", string.Format("solid", ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
-								writer.AddStyleAttribute("border-left-color", string.Format("solid", ColorTranslator.ToHtml(SystemColors.Window)));
+								writer.AddStyleAttribute("border-left-color", ColorTranslator.ToHtml(SystemColors.Window));
 							}
 							break;
 						case RowHeaderType.RowWithPreview:
@@ -77,7 +77,7 @@ namespace Janus.Web.GridEX
 							break;
 						case RowHeaderType.RowPreview:
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "8 7 8 7");
-							writer.AddStyleAttribute("border-left-color", string.Format("solid", ColorTranslator.ToHtml(SystemColors.Window)));
+							writer.AddStyleAttribute("border-left-color", ColorTranslator.ToHtml(SystemColors.Window));
 							break;
 					}
 					break;
@@ -99,14 +99,14 @@ namespace Janus.Web.GridEX
 						case RowHeaderType.Row:
 						case RowHeaderType.ColumnHeader:
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "8 7 8 7");
-							writer.AddStyleAttribute("border-left-color", string.Format("solid", ColorTranslator.ToHtml(SystemColors.GrayText)));
+							writer.AddStyleAttribute("border-left-color", ColorTranslator.ToHtml(SystemColors.GrayText));
 							break;
 						case RowHeaderType.TotalRow:
 						case RowHeaderType.FilterRow:
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "8 7 8 7");
 							if (rowHeaderType == RowHeaderType.TotalRow)
 							{
-								writer.AddStyleAttribute("border-left-color", string.Format("solid", ColorTranslator.ToHtml(SystemColors.GrayText)));
+								writer.AddStyleAttribute("border-left-color", ColorTranslator.ToHtml(SystemColors.GrayText));
 							}
 							break;
 						case RowHeaderType.RowWithPreview:
@@ -114,7 +114,7 @@ namespace Janus.Web.GridEX
 							break;
 						case RowHeaderType.RowPreview:
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "8 7 8 7");
-							writer.AddStyleAttribute("border-left-color", string.Format("solid", ColorTranslator.ToHtml(SystemColors.GrayText)));
+							writer.AddStyleAttribute("border-left-color", ColorTranslator.ToHtml(SystemColors.GrayText));
 							break;
 					}
 					break;
