@@ -179,6 +179,8 @@ namespace Janus.Web.GridEX
 										ci = Thread.CurrentThread.CurrentUICulture;
 									v = PropertyValue.ConvertValue(ue.Value.ToString(), c.Type, ci);
 								}
+								else
+									v = ue.Value;
 							}
 							catch (Exception e2)
 							{
@@ -268,6 +270,7 @@ namespace Janus.Web.GridEX
 				}
 				catch
 				{
+					throw;
 				}
 				finally
 				{
@@ -649,7 +652,7 @@ namespace Janus.Web.GridEX
                         sv = Boolean.TrueString;
                     }
                 }
-                else if (sv == "0" || sv.Length == 0)
+                else if (sv == "0" || String.IsNullOrEmpty(sv))
                 {
                     try
                     {
