@@ -78,7 +78,7 @@ namespace Janus.Windows.ButtonBar.Design
 			IComponentChangeService cs = 
 				(IComponentChangeService)Control.Site.GetService(typeof(IComponentChangeService));
 			if (cs != null)
-				cs.OnComponentChanged(this.Control, pd, AlphaMode.Empty, AlphaMode.Opaque);
+				cs.OnComponentChanged(this.Control, pd, null, null);
 
 		}
 
