@@ -171,7 +171,10 @@ namespace Janus.Windows.ButtonBar
 				JNSI.DeleteObject(iconInfo.hbmMask);
 
 				if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
+				{
+					bmp.Dispose();
 					return ico.ToBitmap();
+				}
 
 				BitmapData bmData;
 				Rectangle bmBounds = new Rectangle(0, 0, bmp.Width, bmp.Height);
@@ -196,10 +199,17 @@ namespace Janus.Windows.ButtonBar
 				}
 				bmp.UnlockBits(bmData);
 
+				Bitmap result;
 				if (isAlphaBitmap)
-					return new Bitmap(rbmp);
+					result = new Bitmap(rbmp);
 				else
-					return new Bitmap(ico.ToBitmap());
+				{
+					using (Bitmap icoBmp = ico.ToBitmap())
+						result = new Bitmap(icoBmp);
+				}
+				rbmp.Dispose();
+				bmp.Dispose();
+				return result;
 			}
 			finally
 			{
@@ -230,7 +240,11 @@ namespace Janus.Windows.ButtonBar
 			{
 				Bitmap bmp = JNSF.IconToAlphaBitmap(ico);
 				if (bmp.Size != bounds.Size)
-					bmp = new Bitmap(bmp, bounds.Size);
+				{
+					Bitmap sizedBmp = new Bitmap(bmp, bounds.Size);
+					bmp.Dispose();
+					bmp = sizedBmp;
+				}
 				ControlPaint.DrawImageDisabled(g, bmp, bounds.X, bounds.Y, mask);
 				bmp.Dispose();
 				bmp = null;
@@ -290,8 +304,11 @@ namespace Janus.Windows.ButtonBar
 			bounds.Offset(1, 1);
 			if (icon != null)
 			{
-				Bitmap bmp = new Bitmap(icon.ToBitmap(), bounds.Size);
+				Bitmap iconBmp = icon.ToBitmap();
+				Bitmap bmp = new Bitmap(iconBmp, bounds.Size);
+				iconBmp.Dispose();
 				g.DrawImage(bmp, bounds, 1, 1, bounds.Width, bounds.Height, GraphicsUnit.Pixel, ia);
+				bmp.Dispose();
 				bounds.Offset(-2, -2);
 				g.DrawIcon(icon, bounds);
 			}

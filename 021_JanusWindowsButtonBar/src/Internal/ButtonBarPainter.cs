@@ -1101,7 +1101,9 @@ namespace Janus.Windows.ButtonBar.Internal
 				}
 				else
 				{
-					System.Drawing.Bitmap disabledImage = new System.Drawing.Bitmap(icon.ToBitmap(), imageRectangle.Size);
+					System.Drawing.Bitmap iconImage = icon.ToBitmap();
+					System.Drawing.Bitmap disabledImage = new System.Drawing.Bitmap(iconImage, imageRectangle.Size);
+					iconImage.Dispose();
 					ControlPaint.DrawImageDisabled(gd, disabledImage, imageRectangle.X, imageRectangle.Y, this._controlColor);
 					disabledImage.Dispose();
 					disabledImage = null;
