@@ -65,7 +65,7 @@ namespace Janus.Windows.ButtonBar
             value = reader[@"DefaultFormatStyleDisabledFormatStyle"];
             if (value != null)
             {
-                value.DeserializeObject(this.itemsStateStyles.HotFormatStyle);
+                value.DeserializeObject(this.itemsStateStyles.DisabledFormatStyle);
             }
 
             value = reader[@"DefaultFormatStyleSelectedFormatStyle"];
