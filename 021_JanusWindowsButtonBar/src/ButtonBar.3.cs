@@ -512,7 +512,7 @@ namespace Janus.Windows.ButtonBar
                     // df advances only while it still comes before the last visible item. In
                     // horizontal orientation it becomes the item one pixel inside bo's top-left
                     // corner instead.
-                    if (df.Index < item.itemIndex)
+                    if (item != null && df.Index < item.itemIndex)
                     {
                         if (!isHorizontal)
                             df = firstItem;
@@ -521,7 +521,7 @@ namespace Janus.Windows.ButtonBar
                     }
 
                     // ak is shown as soon as df is past item 0.
-                    if (df.Index > 0 && !ak.IsVisible)
+                    if (df != null && df.Index > 0 && !ak.IsVisible)
                         ak.IsVisible = true;
 
                     if (!isHorizontal)
@@ -830,7 +830,10 @@ namespace Janus.Windows.ButtonBar
 
             // Nothing is placed when no visible item exists.
             if (df == null)
+            {
+                stringFormat.Dispose();
                 return;
+            }
 
             if (bbg.View == ButtonBarView.LargeIcons)
             {
@@ -1257,6 +1260,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 #endregion
             }
+            stringFormat.Dispose();
         }
     }
 }
