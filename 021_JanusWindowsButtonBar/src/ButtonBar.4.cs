@@ -588,11 +588,13 @@ namespace Janus.Windows.ButtonBar
 
 		/// <summary>
 		/// Scans forward from dp.Index for the first visible group and falls back to dp. Callers
-		/// compare the result with dp to tell whether dp is the last visible group. dp must be set,
-		/// because its Index is read first.
+		/// compare the result with dp to tell whether dp is the last visible group. With dp null
+		/// it returns null.
 		/// </summary>
 		private ButtonBarGroup GetVisibleGroupAfter()
 		{
+			if (dp == null)
+				return null;
 			for (int i = dp.Index + 1; i < da.Count; i++)
 			{
 				if (da[i].Visible)
