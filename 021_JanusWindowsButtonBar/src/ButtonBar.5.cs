@@ -550,7 +550,7 @@ namespace Janus.Windows.ButtonBar
 		#region Group Insert Indicator
 
 		/// <summary>
-		/// Moves the header highlight. The highlight at index cd is removed first: when headers are
+		/// Moves the header highlight. The highlight at index cd is removed first: when items are
 		/// not themed, the reversible fill is drawn again, and when themed the area is repainted
 		/// and updated at once. Then dropInsertionPoint is highlighted and its index stored in cd,
 		/// or cd is cleared when it is null. A null graphics gets a temporary one that is disposed
@@ -571,7 +571,7 @@ namespace Janus.Windows.ButtonBar
 				// FillReversibleRectangle inverts screen pixels, so drawing the same rectangle
 				// twice restores it; the translucent themed fill can only be removed by
 				// repainting.
-				if (!this.IsAreaThemed(ThemedArea.Groups))
+				if (!this.IsAreaThemed(ThemedArea.Items))
 					UpdateDropTarget(graphics, rectangle);
 				else
 				{
@@ -745,7 +745,8 @@ namespace Janus.Windows.ButtonBar
 				graphics.FillPolygon(arrowBrush, arrowHead);
 				// The line joins the two triangle tips, so its length is bn's height minus the
 				// 5-pixel margins and the 8-pixel arrow depths.
-				graphics.DrawLine(new Pen(arrowBrush), arrowHead[2], arrowTail[2]);
+				using (Pen linePen = new Pen(arrowBrush))
+					graphics.DrawLine(linePen, arrowHead[2], arrowTail[2]);
 				graphics.FillPolygon(arrowBrush, arrowTail);
 			}
 
@@ -902,7 +903,8 @@ namespace Janus.Windows.ButtonBar
 				if (arrowBrush != null)
 				{
 					graphics.FillPolygon(arrowBrush, arrowHead);
-					graphics.DrawLine(new Pen(arrowBrush), arrowHead[2], arrowTail[2]);
+					using (Pen linePen = new Pen(arrowBrush))
+						graphics.DrawLine(linePen, arrowHead[2], arrowTail[2]);
 					graphics.FillPolygon(arrowBrush, arrowTail);
 
 				}
