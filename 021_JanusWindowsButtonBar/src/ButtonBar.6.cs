@@ -479,7 +479,7 @@ namespace Janus.Windows.ButtonBar
             }
             else if (this.dv == ButtonBarOrientation.Horizontal)
             {
-                this.CreateGraphics();
+                this.CreateGraphics().Dispose();
             }
             // Shrinks by 2 on every side. For example, 100x20 at (10,40) becomes 96x16 at (12,42),
             // keeping the editor inside the item's frame.
@@ -981,11 +981,17 @@ namespace Janus.Windows.ButtonBar
                 // painting. A normal paint shows the new selection.
                 if (this.cy.Width <= 0 || this.cy.Height <= 0)
                 {
+                    this.dp = group;
+                    this.an.Visible = true;
+                    this.ak.Visible = true;
+                    graphics.Dispose();
                     this.cz = false;
+                    this.a(true);
                     return;
                 }
                 this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
-                Graphics imageGraphics = Graphics.FromImage(this.cw);
+                Graphics bitmapGraphics = Graphics.FromImage(this.cw);
+                Graphics imageGraphics = bitmapGraphics;
                 bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 if (!horizontal)
@@ -1011,18 +1017,26 @@ namespace Janus.Windows.ButtonBar
                 {
                     this.a(true);
                     bufferedGraphics.Dispose();
+                    bitmapGraphics.Dispose();
+                    graphics.Dispose();
+                    this.cw.Dispose();
+                    this.an.Visible = true;
+                    this.ak.Visible = true;
                     this.cz = false;
                     return;
                 }
                 this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 imageGraphics.Dispose();
+                bufferedGraphics.Dispose();
+                bitmapGraphics.Dispose();
                 this.bm = new SolidBrush(this.P());
-                imageGraphics = Graphics.FromImage(this.cx);
-                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
+                bitmapGraphics = Graphics.FromImage(this.cx);
+                bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 this.a(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 imageGraphics.Dispose();
+                bitmapGraphics.Dispose();
                 graphics.Clip = new Region(clipBounds);
                 // Each frame moves 10 pixels more than the previous one, so the slide accelerates:
                 // 10, 20, 30 and so on, giving cumulative offsets 10, 30, 60, 100.
@@ -1085,7 +1099,12 @@ namespace Janus.Windows.ButtonBar
                 // (or comes in from the right), clipped to clipBounds.
                 if (this.cy.Width <= 0 || this.cy.Height <= 0)
                 {
+                    this.dp = group;
+                    this.an.Visible = true;
+                    this.ak.Visible = true;
+                    graphics.Dispose();
                     this.cz = false;
+                    this.a(true);
                     return;
                 }
                 int bottom = this.bo.Bottom;
@@ -1093,9 +1112,9 @@ namespace Janus.Windows.ButtonBar
                 int sourceBottom = this.dp.Bounds.Bottom;
                 int sourceRight = this.dp.Bounds.Right;
                 this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
-                Graphics imageGraphics = Graphics.FromImage(this.cw);
-                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
-                imageGraphics = bufferedGraphics.Graphics;
+                Graphics bitmapGraphics = Graphics.FromImage(this.cw);
+                bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
+                Graphics imageGraphics = bufferedGraphics.Graphics;
                 this.a(imageGraphics, clipBounds, true);
                 bufferedGraphics.Render();
                 this.r();
@@ -1109,17 +1128,25 @@ namespace Janus.Windows.ButtonBar
                 {
                     this.a(true);
                     bufferedGraphics.Dispose();
+                    bitmapGraphics.Dispose();
+                    graphics.Dispose();
+                    this.cw.Dispose();
+                    this.an.Visible = true;
+                    this.ak.Visible = true;
                     this.cz = false;
                     return;
                 }
                 this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
                 imageGraphics.Dispose();
-                imageGraphics = Graphics.FromImage(this.cx);
-                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
+                bufferedGraphics.Dispose();
+                bitmapGraphics.Dispose();
+                bitmapGraphics = Graphics.FromImage(this.cx);
+                bufferedGraphics = context.Allocate(bitmapGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
                 imageGraphics = bufferedGraphics.Graphics;
                 this.a(imageGraphics, this.bn, true);
                 bufferedGraphics.Render();
                 imageGraphics.Dispose();
+                bitmapGraphics.Dispose();
                 graphics.Clip = new Region(clipBounds);
                 this.cy.X = 0;
                 this.cy.Y = 0;
