@@ -570,6 +570,7 @@ namespace Janus.Windows.ButtonBar
             g.Clip = originalClip;
             itemsRegion.Dispose();
             itemsRegion = null;
+            itemsFormatStyle.ReleaseGraphicsResources();
         }
 
         /// <summary>
