@@ -574,7 +574,7 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Groups are scanned in collection order and the first match wins. A group's header is
 		/// tested before its items, and hidden or disabled groups are skipped together with all
-		/// their items. The key is compared with the lower-cased mnemonic; it returns true when
+		/// their items. The key and the mnemonic are compared lower-cased; it returns true when
 		/// handled, and otherwise the base control decides.
 		/// </summary>
 		[UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
@@ -589,7 +589,7 @@ namespace Janus.Windows.ButtonBar
 						if (HasMnemonic(group.Text))
 						{
 							char groupMnemonic = char.ToLower(GetMnemonic(group.Text));
-							if (charCode == groupMnemonic)
+							if (char.ToLower(charCode) == groupMnemonic)
 							{
 								GroupEventArgs e = new GroupEventArgs(group);
 								// SelectedGroup changes before OnGroupClick is raised, so handlers
@@ -606,7 +606,7 @@ namespace Janus.Windows.ButtonBar
 							if (item.Enabled && item.Group.Enabled && item.Visible && HasMnemonic(item.Text))
 							{
 								char itemMnemonic = char.ToLower(GetMnemonic(item.Text));
-								if (charCode == itemMnemonic)
+								if (char.ToLower(charCode) == itemMnemonic)
 								{
 									// The item's click runs before it becomes SelectedItem.
 									item.InvokeOnClick();
@@ -636,12 +636,12 @@ namespace Janus.Windows.ButtonBar
 		/// <summary>
 		/// Returns the character after the first ampersand, so "&amp;File" gives 'F', which
 		/// ProcessMnemonic lowers to 'f'. When the ampersand is the last character, as in
-		/// "Save&amp;", the result is '0'.
+		/// "Save&amp;", the result is the null character, which no key produces.
 		/// </summary>
 		private char GetMnemonic(string text)
 		{
 			int index = text.IndexOf('&');
-			char mnemonic = '0';
+			char mnemonic = '\0';
 			if (index != -1 && index < text.Length - 1)
 				mnemonic = text[index + 1];
 			return mnemonic;

@@ -39,6 +39,11 @@ namespace Janus.Windows.ButtonBar.Tests
 			return this.ProcessDialogKey(key);
 		}
 
+		public bool Mnemonic(char c)
+		{
+			return this.ProcessMnemonic(c);
+		}
+
 		/// <summary>
 		/// The bar as its paint handler draws it.
 		/// </summary>
@@ -290,6 +295,25 @@ namespace Janus.Windows.ButtonBar.Tests
 				bar.Key(Keys.Return);
 				Assert.Equal("Archive", group.Text);
 				Assert.Same(group, renamed);
+			}
+		}
+
+		// Alt+Shift+M reaches the bar as 'M'; a trailing ampersand gives no mnemonic, so '0' clicks nothing.
+		[Fact]
+		public void AMnemonicSelectsItsGroupWhateverTheCaseOfTheKey()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				bar.Groups[1].Text = "&Mail";
+				bar.Groups[0].Items[0].Text = "Save&";
+				ButtonBarItem clicked = null;
+				bar.ItemClick += (s, e) => clicked = e.Item;
+
+				Assert.False(bar.Mnemonic('0'));
+				Assert.Null(clicked);
+				Assert.True(bar.Mnemonic('M'));
+				Assert.Same(bar.Groups[1], bar.SelectedGroup);
 			}
 		}
 
