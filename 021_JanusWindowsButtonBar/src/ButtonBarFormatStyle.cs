@@ -36,7 +36,7 @@ namespace Janus.Windows.ButtonBar
 		this.alpha = (int)JanusLayoutReader.GetPropertyValue(info, "Alpha", typeof(int), -1);		
 		this.backColor = (Color)JanusLayoutReader.GetPropertyValue(info, "BackColor", typeof(Color), Color.Empty);		
 		this.backColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(info, "BackColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty);		
-		this.backColorGradient = (Color)JanusLayoutReader.GetPropertyValue(info, "BackColorGradient", typeof(Color), this.backColorGradient);		
+		this.backColorGradient = (Color)JanusLayoutReader.GetPropertyValue(info, "BackColorGradient", typeof(Color), Color.Empty);		
 		this.backColorGradientAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(info, "BackColorGradientAlphaMode", typeof(AlphaMode), AlphaMode.Empty);		
 		this.backgroundGradientMode = (BackgroundGradientMode)JanusLayoutReader.GetPropertyValue(info, "BackgroundGradientMode", typeof(BackgroundGradientMode), BackgroundGradientMode.Empty);		
 		this.blend = (float)JanusLayoutReader.GetPropertyValue(info, "Blend", typeof(float), -1f);		
@@ -159,6 +159,7 @@ namespace Janus.Windows.ButtonBar
         AlphaMode backColorGradientAlphaMode = AlphaMode.Empty;
         AlphaMode foreColorAlphaMode = AlphaMode.Empty;
         Font font = null;
+        bool ownsFont = false;
         TriState fontBold = TriState.Empty;
         TriState fontItalic = TriState.Empty;
         TriState fontUnderline = TriState.Empty;
@@ -328,6 +329,7 @@ namespace Janus.Windows.ButtonBar
             if (baseStyle.font != null)
             {
                 this.font = (Font)baseStyle.font.Clone();
+                this.ownsFont = true;
                 this.fontBold = TriState.Empty;
                 this.fontItalic = TriState.Empty;
                 this.fontSize = 0;
@@ -407,7 +409,7 @@ namespace Janus.Windows.ButtonBar
             if (cloneInfo.owner != null)
             {
                 formatStyle.owner = cloneInfo.owner;
-                this.notifyChanges = false;
+                formatStyle.notifyChanges = false;
             }
 
             if (cloneInfo.font != null)			
@@ -599,6 +601,7 @@ namespace Janus.Windows.ButtonBar
                 if (value != this.font)
                 {
                     font = value;
+                    this.ownsFont = false;
                     InvalidateButtonBar();
                 }
             }
@@ -618,6 +621,7 @@ namespace Janus.Windows.ButtonBar
             else
             {
                 this.font = (Font)defaultFont.Clone();
+                this.ownsFont = true;
                 this.CreateFont();
 
                 return this.font;
@@ -683,9 +687,11 @@ namespace Janus.Windows.ButtonBar
                     regular |= FontStyle.Underline;
                 }
 
-                this.font.Dispose();
+                if (this.ownsFont)
+                    this.font.Dispose();
                 this.font = null;
                 this.font = new System.Drawing.Font(str, emSize, regular);
+                this.ownsFont = true;
             }
         }
 
@@ -794,6 +800,10 @@ namespace Janus.Windows.ButtonBar
                 if (value != this.fontName)
                 {
                     this.fontName = value;
+                    if (this.font != null)
+                    {
+                        this.CreateFont();
+                    }
                     this.RefreshButtonBar();
                 }
             }
@@ -816,6 +826,10 @@ namespace Janus.Windows.ButtonBar
                 if (value != this.fontSize)
                 {
                     this.fontSize = value;
+                    if (this.font != null)
+                    {
+                        this.CreateFont();
+                    }
                     this.RefreshButtonBar();
                 }
             }
@@ -977,11 +991,11 @@ namespace Janus.Windows.ButtonBar
                     return System.Drawing.Color.Transparent;
 
                 case Janus.Windows.ButtonBar.AlphaMode.UseAlpha:
-                    if (this.alpha == -1)
+                    if (alpha == -1)
                     {
-                        this.alpha = 0xff;
+                        alpha = 0xff;
                     }
-                    return System.Drawing.Color.FromArgb(this.alpha, num2, num3, num4);
+                    return System.Drawing.Color.FromArgb(alpha, num2, num3, num4);
             }
             return System.Drawing.Color.FromArgb(num2, num3, num4);
         }

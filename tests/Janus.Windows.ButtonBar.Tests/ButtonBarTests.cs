@@ -383,6 +383,27 @@ namespace Janus.Windows.ButtonBar.Tests
 			}
 		}
 
+		// The style builds its own font from the one it was given; the given font stays the caller's.
+		[Fact]
+		public void AStyleGivenAFontAppliesSizeAndBoldToItsOwnCopy()
+		{
+			using (Form form = new Form())
+			using (Font given = new Font(FontFamily.GenericSansSerif, 10f))
+			{
+				TestBar bar = BarFixture.Create(form, 1, 1);
+				ButtonBarFormatStyle style = bar.Groups[0].Items[0].StateStyles.FormatStyle;
+				style.Font = given;
+				style.FontSize = 20f;
+				Assert.Equal(20f, style.Font.SizeInPoints);
+				style.FontBold = TriState.True;
+				Assert.True(style.Font.Bold);
+				Assert.True(given.GetHeight() > 0);
+				using (Bitmap picture = bar.Snapshot())
+				using (Graphics g = Graphics.FromImage(picture))
+					g.DrawString("Given", given, Brushes.Black, 0, 0);
+			}
+		}
+
 		[Fact]
 		public void AColorSchemeFromTheVisualStyleManagerColorsTheBar()
 		{
