@@ -89,7 +89,7 @@ namespace Janus.Windows.ButtonBar
 			this.stateStyles.Reset();
 			info.DeserializeObject("ItemsFormatStyle", this.itemsStateStyles);
 			info.DeserializeObject("FormatStyle", this.stateStyles);
-			PropertyValue pv = info["BackgroundFormatStyle"];
+			PropertyValue pv = info["FormatStyle.FormatStyle"];
 			if (pv != null)
 			{
 				pv.DeserializeObject(this.stateStyles.FormatStyle);
@@ -231,7 +231,7 @@ namespace Janus.Windows.ButtonBar
 			}
 			if (this.tag != null)
 			{
-				if (this.tag.GetType() != typeof(string))
+				if (this.tag.GetType().IsEnum)
 				{
 					info.AddValue("Tag" + ".Type", this.tag.GetType().FullName);
 				}

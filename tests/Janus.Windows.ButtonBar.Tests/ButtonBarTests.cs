@@ -554,6 +554,27 @@ namespace Janus.Windows.ButtonBar.Tests
 		}
 
 		[Fact]
+		public void AGroupsBackgroundStyleLoadsBackWithoutTakingOverItsHeaderStyle()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 1, 1);
+				bar.Groups[0].StateStyles.FormatStyle.BackColor = Color.Blue;
+				bar.Groups[0].BackgroundFormatStyle.BackColor = Color.Red;
+				MemoryStream stream = new MemoryStream();
+				bar.SaveLayoutFile(stream);
+
+				using (Form other = new Form())
+				{
+					TestBar copy = BarFixture.Create(other, 0, 0);
+					copy.LoadLayoutFile(new MemoryStream(stream.ToArray()));
+					Assert.Equal(Color.Blue.ToArgb(), copy.Groups[0].StateStyles.FormatStyle.BackColor.ToArgb());
+					Assert.Equal(Color.Red.ToArgb(), copy.Groups[0].BackgroundFormatStyle.BackColor.ToArgb());
+				}
+			}
+		}
+
+		[Fact]
 		public void SavedSettingsComeBackUnderTheSameKey()
 		{
 			using (Form form = new Form())
