@@ -371,7 +371,7 @@ namespace Janus.Windows.ButtonBar
             {
                 if (dirty) return true; 
                 ButtonBarLayout newLayout = this.buttonBarInternal.GetLayout();
-                return (!this.SimpleCompare(this.BuildLayout()));
+                return (!newLayout.SimpleCompare(this.BuildLayout()));
             }
             return false;
         }

@@ -575,6 +575,23 @@ namespace Janus.Windows.ButtonBar.Tests
 		}
 
 		[Fact]
+		public void TheCurrentLayoutIsDirtyOnceTheBarChanges()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				ButtonBarLayout saved = bar.GetLayout();
+				saved.Key = "Two groups";
+				bar.Layouts.Add(saved);
+				bar.CurrentLayout = saved;
+				saved.Update();
+				Assert.False(saved.IsDirty());
+				bar.Groups[0].Text = "Changed";
+				Assert.True(saved.IsDirty());
+			}
+		}
+
+		[Fact]
 		public void SavedSettingsComeBackUnderTheSameKey()
 		{
 			using (Form form = new Form())
