@@ -48,7 +48,7 @@ namespace Janus.Windows.ButtonBar
             foreach( ButtonBarLayout layout in this)
             {
                 if( layout.CurrentLayout )
-                    CollectionItemBar.CurrentLayout = layout;
+                    Root.CurrentLayout = layout;
             }
 		}
 
