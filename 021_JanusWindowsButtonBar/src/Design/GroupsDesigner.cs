@@ -667,9 +667,9 @@ namespace Janus.Windows.ButtonBar.Design {
 
 		private void GroupsDesigner_Load(object sender, System.EventArgs e) {
 			try {
-				RegistryKey crtKey = Registry.CurrentUser.CreateSubKey(@"Software\SampleVendor\GroupDesigner" );
+				using (RegistryKey crtKey = Registry.CurrentUser.CreateSubKey(@"Software\SampleVendor\GroupDesigner" )) {
 				Rectangle tmpBounds = Rectangle.Empty;
-				string tmpState = (string) crtKey.GetValue("ViewState", FormWindowState.Normal);
+				string tmpState = (string) crtKey.GetValue("ViewState", FormWindowState.Normal.ToString());
 				if (tmpState == "Normal") {
 					this.WindowState = FormWindowState.Normal;
 				} else if (tmpState == "Maximized") {
@@ -702,6 +702,7 @@ namespace Janus.Windows.ButtonBar.Design {
 					}
 					Bounds = tmpBounds;
 				}
+				}
 			} catch {
 				// do nothing
 			}
@@ -715,12 +716,13 @@ namespace Janus.Windows.ButtonBar.Design {
 
 		private void GroupsDesigner_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
 			try {
-				RegistryKey crtKey = Registry.CurrentUser.CreateSubKey(@"Software\SampleVendor\GroupDesigner" );
+				using (RegistryKey crtKey = Registry.CurrentUser.CreateSubKey(@"Software\SampleVendor\GroupDesigner" )) {
 				crtKey.SetValue("Width", Width);
 				crtKey.SetValue("Height", Height);
 				crtKey.SetValue("Top", Top);
 				crtKey.SetValue("Left", Left);
 				crtKey.SetValue("ViewState", WindowState);
+				}
 			} catch {
 				// do nothing
 			}
