@@ -76,6 +76,7 @@ namespace Janus.Windows.ButtonBar.Design
 					this.AddList(buttonBar, (int) value, list);
 					editor.DropDownControl(list);
 					value = ((ObjectName) list.SelectedItem).Object;
+					list.Dispose();
 				}
 			}
 			
@@ -186,6 +187,7 @@ namespace Janus.Windows.ButtonBar.Design
 				brush.Dispose();
 				brush = null;
 				f.Dispose();
+				format.Dispose();
 			}
 		}
 		
