@@ -77,6 +77,7 @@ namespace Janus.Windows.ButtonBar.Design
 					this.AddList(buttonBar, (string) value, list);
 					editor.DropDownControl(list);
 					value = ((ObjectName) list.SelectedItem).Object;
+					list.Dispose();
 				}
 			}
 			
@@ -187,6 +188,7 @@ namespace Janus.Windows.ButtonBar.Design
 				brush.Dispose();
 				brush = null;
 				f.Dispose();
+				format.Dispose();
 			}
 		}
 		
