@@ -357,10 +357,10 @@ namespace Janus.Windows.ButtonBar.Design
 		{
 			TreeNode node = treeView1.SelectedNode;
 
-			copyButton.Enabled = (node != null);
+			copyButton.Enabled = (node != null) && (((ButtonBarLayout)node.Tag).Parent != null);
 			selectButton.Enabled = (node != null);
 			deleteButton.Enabled = (node != null) && (((ButtonBarLayout)treeView1.SelectedNode.Tag).Parent != null);
-			addChildButton.Enabled = (node != null);
+			addChildButton.Enabled = (node != null) && (((ButtonBarLayout)node.Tag).Parent != null);
 		}
 
 		private void addChildButton_Click(object sender, System.EventArgs e)
@@ -423,6 +423,7 @@ namespace Janus.Windows.ButtonBar.Design
 				{
 					System.IO.Stream st = openFileDialog1.OpenFile();
 					buttonBar.LoadLayoutFile(st);
+					st.Close();
 					Fill();
 				}
 			}
