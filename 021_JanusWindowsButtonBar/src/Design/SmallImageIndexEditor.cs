@@ -80,6 +80,7 @@ namespace Janus.Windows.ButtonBar.Design
 					this.AddList(buttonBar, (int) value, list);
 					editor.DropDownControl(list);
 					value = ((ObjectName) list.SelectedItem).Object;
+					list.Dispose();
 				}
 			}
 			
@@ -206,6 +207,7 @@ namespace Janus.Windows.ButtonBar.Design
 				e.DrawString(s, f, brush, r1, format);
 				brush.Dispose();
 				brush = null;
+				format.Dispose();
 				f.Dispose();
 			}
 		}
