@@ -91,6 +91,7 @@ namespace Janus.Windows.ButtonBar.Design
 					this.AddList(buttonBar, (string) value, list);
 					editor.DropDownControl(list);
 					value = ((ObjectName) list.SelectedItem).Object;
+					list.Dispose();
 				}
 			}
 			
@@ -217,6 +218,7 @@ namespace Janus.Windows.ButtonBar.Design
 				e.DrawString(s, f, brush, r1, format);
 				brush.Dispose();
 				brush = null;
+				format.Dispose();
 				f.Dispose();
 			}
 		}
