@@ -1128,6 +1128,7 @@ namespace Janus.Windows.ButtonBar.Internal
 				}
 
 				gd.Clip = oldRegion;
+				oldRegion.Dispose();
 				imageRegion.Dispose();
 				imageRegion = null;
 			}
@@ -1180,7 +1181,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			// Back color
 			if (visualStyle == VisualStyle.Office2003 || visualStyle == VisualStyle.VS2005)
 			{
-				if (isMouseOver)
+				if (isMouseOver && !isPressed)
 				{
 					backBrush = new LinearGradientBrush(r, this._hotColor1,
 						this._hotColor3, angle);
@@ -1525,6 +1526,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			r2.Inflate(-1, -1);
 			Brush brush = new SolidBrush(this._pressedColor1);
 			gd.FillRectangle(brush, r2);
+			brush.Dispose();
 
 			if (drawBorder)
 			{
@@ -1538,7 +1540,7 @@ namespace Janus.Windows.ButtonBar.Internal
 				}
 
 				insideRectangle = new Rectangle(r.X, r.Top - 1, r.Width, bottom);
-				LinearGradientBrush gradientBrush = new LinearGradientBrush(insideRectangle, this._pressedBorderColor, this._pressedBorderColor, LinearGradientMode.Vertical);
+				LinearGradientBrush gradientBrush = new LinearGradientBrush(insideRectangle, this._pressedBorderColor, this._pressedBorderColor2, LinearGradientMode.Vertical);
 				gd.SmoothingMode = SmoothingMode.AntiAlias;
 
 				using (Pen pen = new Pen(gradientBrush))
@@ -1583,6 +1585,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			r2.Inflate(-1, -1);
 			Brush brush = new SolidBrush(this._checkedColor1);
 			gd.FillRectangle(brush, r2);
+			brush.Dispose();
 
 			DrawGlossyImageRectangle(gd, r2, this._checkedGlossColor);
 
@@ -1624,6 +1627,7 @@ namespace Janus.Windows.ButtonBar.Internal
 			r2.Inflate(-1, -1);
 			Brush brush = new SolidBrush(this._hotColor1);
 			gd.FillRectangle(brush, r2);
+			brush.Dispose();
 
 			this.DrawGlossyImageRectangleWindowsVista(gd, r2, Color.White);
 
@@ -1677,9 +1681,9 @@ namespace Janus.Windows.ButtonBar.Internal
 			System.Drawing.Region oldRegion = gd.Clip;
 			System.Drawing.Region newRegion = new System.Drawing.Region(r);
 
-			if (gd.Clip != null)
+			if (oldRegion != null)
 			{
-				newRegion.Intersect(gd.Clip);
+				newRegion.Intersect(oldRegion);
 			}
 
 			gd.Clip = newRegion;
@@ -1734,6 +1738,7 @@ namespace Janus.Windows.ButtonBar.Internal
 
 			gd.Clip = oldRegion;
 			newRegion.Dispose();
+			oldRegion.Dispose();
 
 			gd.SmoothingMode = oldSmoothing;
 		}
@@ -1823,6 +1828,7 @@ namespace Janus.Windows.ButtonBar.Internal
 
 			gd.Clip = oldRegion;
 			newRegion.Dispose();
+			oldRegion.Dispose();
 
 			gd.SmoothingMode = oldSmoothing;
 		}
