@@ -415,6 +415,11 @@ namespace Janus.Windows.ButtonBar
 				JNSS.a(Handle, 0);
 				DestroyHandle();
 			}
+			if (removeFilterTimer != null)
+			{
+				removeFilterTimer.Stop();
+				removeFilterTimer.Dispose();
+			}
 			removeFilterTimer = new Timer();
 			removeFilterTimer.Tick += RemoveFilterTimer_Tick;
 			removeFilterTimer.Interval = 10;
@@ -444,11 +449,11 @@ namespace Janus.Windows.ButtonBar
 			}
 			opacity = 20;
 			autoPopPending = false;
+			Application.RemoveMessageFilter(this);
 			if (shown)
 			{
 				JNSS.a(Handle, 0);
 				DestroyHandle();
-				Application.RemoveMessageFilter(this);
 				if (removeFilterTimer != null)
 				{
 					try
