@@ -66,7 +66,7 @@ namespace Janus.Windows.ButtonBar
 						stringFormat.Alignment = alignment;
 						return;
 					}
-					if (!flagsDirty)
+					if (!flagsDirty || stringFormat != null)
 					{
 						ResetFormat();
 					}
@@ -149,6 +149,7 @@ namespace Janus.Windows.ButtonBar
 				if (verticalText != value)
 				{
 					verticalText = value;
+					ResetFormat();
 					if (value)
 					{
 						useTextRenderer = false;
