@@ -1991,7 +1991,7 @@ namespace Janus.Windows.CalendarCombo
                 brush = new SolidBrush(DisabledBackColor);
             }
 
-            box = ControlHelper.DrawRectangle(graphics, FlatBorderPen, box);
+            box = ControlHelper.DrawRectangle(graphics, pen, box);
             graphics.FillRectangle(brush, box);
 
             if (checkedForm)
@@ -2003,11 +2003,12 @@ namespace Janus.Windows.CalendarCombo
 
         private void DrawCheckMark(Graphics graphics, Rectangle bounds, Pen pen)
         {
+            Pen createdPen = null;
             if (pen == null)
             {
                 pen = SystemPens.WindowText;
                 if (!Enabled)
-                    pen = new Pen(DisabledForeColor);
+                    pen = createdPen = new Pen(DisabledForeColor);
             }
 
             bounds.Inflate(-1, -1);
@@ -2022,6 +2023,8 @@ namespace Janus.Windows.CalendarCombo
                     y--;
                 x++;
             }
+            if (createdPen != null)
+                createdPen.Dispose();
         }
         #endregion
 
@@ -4204,9 +4207,8 @@ namespace Janus.Windows.CalendarCombo
 				// Creates the inner TextBox.
 				textBox = new System.Windows.Forms.TextBox();
 
-                // Assigns the default menu to the TextBox unless the default menu is disabled
-                // and already assigned.
-            	if (!allowUserMenu && textBox.ContextMenu == DefaultContextMenu)
+                // Assigns the default menu to the TextBox unless the default menu is disabled.
+            	if (!allowUserMenu)
 					textBox.ContextMenu = null;
 				else
 					textBox.ContextMenu =DefaultContextMenu;

@@ -219,6 +219,15 @@ namespace Janus.Windows.CalendarCombo.Tests
 		}
 
 		[Fact]
+		public void TextBoxMadeWhileTheDefaultMenuIsOffGetsNoMenu()
+		{
+			KeyedCombo combo = CreateShown();
+			((ITextBoxOwner)combo).UseDefaultMenu = false;
+			combo.EditStyle = EditStyle.Free;
+			Assert.Null(combo.TextBox.ContextMenu);
+		}
+
+		[Fact]
 		public void ValueStaysWithinMinDateAndMaxDate()
 		{
 			KeyedCombo combo = Create();

@@ -707,7 +707,7 @@ namespace Janus.Windows.EditControls
 				if (textBox == null)
 				{
 					textBox = new TextBox();
-					if (!_useDefaultMenu && textBox.ContextMenu == OwnContextMenu)
+					if (!_useDefaultMenu)
 						textBox.ContextMenu = null;
 					else
 						textBox.ContextMenu = this.OwnContextMenu;
