@@ -623,6 +623,11 @@ namespace Janus.Windows.Common
             return this._highlightTextColor != SystemColors.HighlightText;
         }
 
+        private bool ShouldSerializeHighlightTextColor()
+        {
+            return this.ShouldSerializeHighlighTextColor();
+        }
+
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ResetHighlightTextColor()
         {
