@@ -52,6 +52,7 @@ namespace Janus.Windows.Common.Design {
 							value = ((System.Collections.DictionaryEntry)lb.SelectedItem).Value;
 						} else
 							value = "";
+						lb.Dispose();
 					}
 				} catch (Exception ex) {
 					MessageBox.Show(ex.ToString());

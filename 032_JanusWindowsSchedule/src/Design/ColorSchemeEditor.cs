@@ -72,9 +72,11 @@ namespace Janus.Windows.Schedule.Design
 						listBox.MouseUp += new MouseEventHandler(listBox_MouseUp);
 						this.InitializeListBox(manager, listBox, value);
 						edSvc.DropDownControl(listBox);
-						if (listBox.SelectedItem != null)
+						object selected = listBox.SelectedItem;
+						listBox.Dispose();
+						if (selected != null)
 						{
-							value = ((DictionaryEntry)listBox.SelectedItem).Value;
+							value = ((DictionaryEntry)selected).Value;
 						}
 						else
 						{
