@@ -173,6 +173,7 @@ namespace Janus.Windows.Common.Design
             text = label + ": " + text;
             e.Graphics.DrawString(text, this.Font, textBrush, bounds, format);
             textBrush.Dispose();
+            format.Dispose();
 
             // Set draw Rectangle
             bounds = this.ClientRectangle;
