@@ -65,7 +65,7 @@ namespace Janus.Windows.Common.Design
             this.btnRemove.ImageTransparentColor = Color.Magenta;
             this.btnRemove.Name = "btnNewConsiderRoot";
             this.btnRemove.Size = new Size(0x42, 20);
-            this.btnRemove.Text = "Nueva raíz";
+            this.btnRemove.Text = "Quitar";
             this.btnRemove.Click += new EventHandler(this.btnRemove_Click);
             this.btnClear.Image = (Image)resources.GetObject("btnDelete.Image");
             this.btnClear.ImageTransparentColor = Color.Magenta;
