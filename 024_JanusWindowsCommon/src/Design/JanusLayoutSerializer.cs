@@ -49,7 +49,7 @@ namespace Janus.Windows.Common.Design
 						for (int index = 0; index < layout.LayoutReferences.Count; index++)
 						{
 							JanusLayoutReference reference = layout.LayoutReferences[index];
-							manager.SetName(reference, parentName + ".LayoutReferences[" + index);
+							manager.SetName(reference, parentName + ".LayoutReferences[" + index + "]");
 						}
 					}
 				}
