@@ -173,6 +173,7 @@ namespace Janus.Windows.Common.Design
 			format.LineAlignment = StringAlignment.Near;
 			format.FormatFlags = StringFormatFlags.NoWrap;
 			e.Graphics.DrawString(value, e.Font, b, rText, format);
+			format.Dispose();
 			b.Dispose();
 		}
 
