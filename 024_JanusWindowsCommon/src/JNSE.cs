@@ -719,6 +719,12 @@ namespace Janus.Windows.Common
                     }
 
                 if (!(this.showAlways)) {
+                        if (this.fadeTimer == null) {
+                                this.fadeTimer = new Timer();
+                                this.fadeTimer.Interval = 70;
+                                this.fadeTimer.Tick += new EventHandler (OnFadeTimerTick);
+                            }
+
                         this.fadeTimer.Start();
 
                         return;
