@@ -407,14 +407,22 @@ namespace Janus.Windows.Common
         {
             if (headerFont != null)
                 return headerFont;
-            return new Font(this.GetActualToolTipFont(), FontStyle.Bold);
+            Font baseFont = this.GetActualToolTipFont();
+            Font bold = new Font(baseFont, FontStyle.Bold);
+            if (this.font == null)
+                baseFont.Dispose();
+            return bold;
         }
 
         internal Font GetActuFooterFont()
         {
             if (footerFont != null)
                 return footerFont;
-            return new Font(this.GetActualToolTipFont(), FontStyle.Bold);
+            Font baseFont = this.GetActualToolTipFont();
+            Font bold = new Font(baseFont, FontStyle.Bold);
+            if (this.font == null)
+                baseFont.Dispose();
+            return bold;
         }
 
         /// <summary>

@@ -135,7 +135,7 @@ namespace Janus.Windows.Common {
     /// <summary>
     /// The Show overloads that take no duration pass this value as the tooltip's lifetime.
     /// </summary>
-    [DefaultValue(5000)]
+    [DefaultValue(2000)]
     public int AutoPopDelay
     {
         get { return m_AutoPopDelay; }
@@ -322,7 +322,13 @@ namespace Janus.Windows.Common {
             return this.m_HeaderFont;
         }
         else
-           return new Font(GetFont(), FontStyle.Bold);
+        {
+            Font baseFont = GetFont();
+            Font bold = new Font(baseFont, FontStyle.Bold);
+            if (m_Font == null)
+                baseFont.Dispose();
+            return bold;
+        }
     }
     /// <summary>
     /// Follows the same rule as GetHeaderFont, but uses FooterFont.
@@ -334,7 +340,13 @@ namespace Janus.Windows.Common {
             return this.m_FooterFont;
         }
         else
-            return new Font(GetFont(), FontStyle.Bold);
+        {
+            Font baseFont = GetFont();
+            Font bold = new Font(baseFont, FontStyle.Bold);
+            if (m_Font == null)
+                baseFont.Dispose();
+            return bold;
+        }
     }
     /// <summary>
     /// Without an explicit Font, this returns a clone of the current control's font. When no
@@ -750,6 +762,8 @@ namespace Janus.Windows.Common {
         if (owner == _owner && toolTipArea == _area)
             return;
 
+        if (_owner != null || _mouseFilter != null)
+            ClearToolTipArea();
         _area = toolTipArea;
         _owner = owner;
         _settings = settings;
