@@ -458,7 +458,7 @@ namespace Janus.Windows.Common.Layouts
         
         private bool NodesAreEqual(XmlNode parentNode, XmlNode childNode)
         {
-            bool equalNodes = (String.Compare(parentNode.OuterXml, childNode.OuterXml, true, CultureInfo.InvariantCulture) == 0);
+            bool equalNodes = (String.Compare(parentNode.OuterXml, childNode.OuterXml, false, CultureInfo.InvariantCulture) == 0);
             return equalNodes;
         }
 
