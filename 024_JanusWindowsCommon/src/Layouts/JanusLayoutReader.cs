@@ -123,6 +123,8 @@ namespace Janus.Windows.Common.Layouts
 		public object GetValue(string name, Type destinationType)
 		{
 			PropertyValue value = this[name];			
+			if (value == null)
+				return null;
 			return value.GetValue(destinationType);
 		}
 		
