@@ -648,6 +648,7 @@ namespace Janus.Windows.Common
                 backgroundBrush = new SolidBrush(this.CheckBoxPressedBackground);
                 gradientBrush = new LinearGradientBrush(Rectangle.Inflate(outerRect, 1, 1), this.CheckBoxPressedInnerColor1, this.CheckBoxPressedInnerColor2, LinearGradientMode.ForwardDiagonal);
                 outer1 = this.CheckBoxPressedBorder;
+                gradientBrush.Dispose();
                 if (checkState == CheckState.Indeterminate)
                 {
                     inner1 = Blend(this.CheckBoxPressedBorder, Color.Black, 50);
@@ -801,6 +802,7 @@ namespace Janus.Windows.Common
             ellPath.AddEllipse(ellipse3);
             ellPath.AddEllipse(ellipse1);
             g.FillPath(ellBrush, ellPath);
+            ellPath.Dispose();
             ellBrush.Dispose();
             
             //draw the rect on top of the ellipses
@@ -829,6 +831,7 @@ namespace Janus.Windows.Common
             blend.Factors = new float[] { 0F, 1F, 1F };
             lb.Blend = blend;
             g.FillPath(lb, gp);
+            gp.Dispose();
             lb.Dispose();
 
             if (r.Height > ell.Height)
