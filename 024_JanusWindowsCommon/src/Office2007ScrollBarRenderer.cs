@@ -365,6 +365,8 @@ namespace Janus.Windows.Common
 						g.DrawLine(borderPen, X, currentY, X + 7, currentY);
 						g.DrawLine(shadowPen, X, currentY + 1, X + 7, currentY + 1);
 					}
+					borderPen.Dispose();
+					shadowPen.Dispose();
 				}
 			}
 			else
@@ -382,6 +384,8 @@ namespace Janus.Windows.Common
 						g.DrawLine(borderPen, currentX, Y, currentX, Y + 7);
 						g.DrawLine(shadowPen, currentX + 1, Y, currentX + 1, Y + 7);
 					}
+					borderPen.Dispose();
+					shadowPen.Dispose();
 				}
 			}
 		}
