@@ -390,6 +390,7 @@ namespace Janus.Windows.Common
             settings.text = this.text;
             settings.toolTipStyle = this.toolTipStyle;
             settings.wordWrap = this.wordWrap;
+            settings.imageListProvider = this.imageListProvider;
             return settings;
         }
 

@@ -347,6 +347,7 @@ namespace Janus.Windows.Common {
 			st._Text = _Text;
 			st._ToolTipStyle = _ToolTipStyle;
 			st._WordWrap = _WordWrap;
+			st._ImageListProvider = _ImageListProvider;
 			return st;
 		}
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter janusWriter)
@@ -357,7 +358,7 @@ namespace Janus.Windows.Common {
 				janusWriter.AddValue("FooterImageIndex", this._FooterImageIndex);
 			if (this._FooterImageKey.Length > 0)
 				janusWriter.AddValue("FooterImageKey", this._FooterImageKey);
-			if (this._FooterText.Length > 0)
+			if (!string.IsNullOrEmpty(this._FooterText))
 				janusWriter.AddValue("FooterText", this._FooterText);
 			if (this._HeaderImage != null)
 				janusWriter.AddValue("HeaderImage", this._HeaderImage);
@@ -365,7 +366,7 @@ namespace Janus.Windows.Common {
 				janusWriter.AddValue("HeaderImageIndex", this._HeaderImageIndex);
 			if (this._HeaderImageKey.Length > 0)
 				janusWriter.AddValue("HeaderImageKey", this._HeaderImageKey);
-			if (this._HeaderText.Length > 0)
+			if (!string.IsNullOrEmpty(this._HeaderText))
 				janusWriter.AddValue("HeaderText", this._HeaderText);
 			if (this._Image != null)
 				janusWriter.AddValue("Image", this._Image);
@@ -373,7 +374,7 @@ namespace Janus.Windows.Common {
 				janusWriter.AddValue("ImageIndex", this._ImageIndex);
 			if (this._ImageKey.Length > 0)
 				janusWriter.AddValue("ImageKey", this._ImageKey);
-			if (this._Text.Length > 0)
+			if (!string.IsNullOrEmpty(this._Text))
 				janusWriter.AddValue("Text", this._Text);
 			if (this._ToolTipStyle != ToolTipStyle.Office2007)
 				janusWriter.AddValue("ToolTipStyle", this._ToolTipStyle);
