@@ -667,6 +667,12 @@ namespace Janus.Windows.Common
 				}
 				else
 				{
+					if (fadeTimer == null)
+					{
+						fadeTimer = new System.Windows.Forms.Timer();
+						fadeTimer.Interval = 70;
+						fadeTimer.Tick += this.HandleAnimateTimer;
+					}
 					fadeTimer.Start();
 				}
 			}
