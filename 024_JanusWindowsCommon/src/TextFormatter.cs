@@ -80,7 +80,7 @@ namespace Janus.Windows.Common
                     alignment = value;
                     if (useTextRenderer)
                     {
-                        if (!formatFlagsDirty)
+                        if (!formatFlagsDirty || stringFormat != null)
                         {
                             ResetFormat();
                             return;
@@ -169,6 +169,7 @@ namespace Janus.Windows.Common
                 if (verticalText != value)
                 {
                     verticalText = value;
+                    ResetFormat();
                     if (value)
                     {
                         useTextRenderer = false;

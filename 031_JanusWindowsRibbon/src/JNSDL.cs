@@ -86,13 +86,13 @@ namespace Janus.Windows.Ribbon
 					return;
 				}
 
-				// With TextRenderer, only clean flags need a reset, because dirty ones are rebuilt
-				// anyway. With GDI+, an existing StringFormat is updated in place instead of being
-				// disposed.
+				// With TextRenderer, clean flags or a cached StringFormat need a reset, because dirty
+				// flags alone are rebuilt anyway. With GDI+, an existing StringFormat is updated in
+				// place instead of being disposed.
 				alignment = value;
 				if (useTextRenderer)
 				{
-					if (!flagsDirty)
+					if (!flagsDirty || stringFormat != null)
 					{
 						ResetFormat();
 					}
@@ -179,6 +179,7 @@ namespace Janus.Windows.Ribbon
 				if (verticalText != value)
 				{
 					verticalText = value;
+					ResetFormat();
 					// TextFormatFlags has no vertical direction, so vertical text forces the
 					// DrawString path.
 					if (value)

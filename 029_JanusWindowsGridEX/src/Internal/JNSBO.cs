@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX.Internal
 					this._Alignment = value;
 					if (this.UseTextRenderer)
 					{
-						if (!this._RenderingChanged)
+						if (!this._RenderingChanged || this._StringFormat != null)
 						{
 							this.UpdateStringDrawer();
 							return;
@@ -203,6 +203,7 @@ namespace Janus.Windows.GridEX.Internal
 				if (this._VerticalText != value)
 				{
 					this._VerticalText = value;
+					this.UpdateStringDrawer();
 					if (value)
 					{
 						this.UseTextRenderer = false;
