@@ -180,7 +180,7 @@ namespace Janus.Windows.ExplorerBar
                 explorerBar.Update();
             }
 
-            if (this.ContainsFocus)
+            if (this.ContainsFocus && explorerBar != null)
             {
                 explorerBar.Focus();
             }

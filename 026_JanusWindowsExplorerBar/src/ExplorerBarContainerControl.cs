@@ -259,7 +259,7 @@ namespace Janus.Windows.ExplorerBar
                 this.explorerBar.Update();
                 this.explorerBarGroup = null;
             }
-            if ( this.ContainsFocus )
+            if ( this.ContainsFocus && this.explorerBar != null )
                 this.explorerBar.Focus();
             
             this.explorerBar = null;

@@ -271,7 +271,7 @@ namespace Janus.Windows.ExplorerBar
                 this.lh = null;
             }
 
-            if (this.ContainsFocus)
+            if (this.ContainsFocus && this.lg != null)
             {
                 JNSV.a(this.lg);
             }
