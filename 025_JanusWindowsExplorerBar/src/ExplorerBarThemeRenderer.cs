@@ -122,6 +122,16 @@ namespace Janus.Windows.ExplorerBar
                 chevron_border_pen.Dispose();
                 chevron_border_pen = null;
             }
+            if(back_brush != null)
+            {
+                back_brush.Dispose();
+                back_brush = null;
+            }
+            if(panel_back_brush != null)
+            {
+                panel_back_brush.Dispose();
+                panel_back_brush = null;
+            }
         }
 
 		public Brush BackgroundBrush
@@ -446,6 +456,7 @@ namespace Janus.Windows.ExplorerBar
                 attributes.SetRemapTable(remapTable);
                 Rectangle destination = new System.Drawing.Rectangle(bounds.Left + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2, image.Width, image.Height);
                 g.DrawImage(image, destination, 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
+                attributes.Dispose();
             }
 
             return true;
@@ -465,6 +476,7 @@ namespace Janus.Windows.ExplorerBar
             attributes.SetRemapTable(remapTable);
             Rectangle destination = new System.Drawing.Rectangle(bounds.Left + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2, image.Width, image.Height);
             g.DrawImage(image, destination, 0, 0, image.Width, image.Height, System.Drawing.GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
         }
 
         #endregion
