@@ -477,9 +477,11 @@ namespace Janus.Windows.ExplorerBar.Design
 			{
 				if (openFileDialog.ShowDialog(this) == DialogResult.OK)
 				{
-					Stream stream = openFileDialog.OpenFile();
-					explorerBar.LoadLayoutFile(stream);
-					stream.Close();
+					using (Stream stream = openFileDialog.OpenFile())
+					{
+						explorerBar.LoadLayoutFile(stream);
+						stream.Close();
+					}
 					RefreshTree();
 				}
 			}
