@@ -147,6 +147,7 @@ namespace Janus.Windows.ExplorerBar
             Rectangle rectangle = new Rectangle((int) ef.Left, (int) ef.Top, (int) ef.Width, (int) ef.Height);
             if ((rectangle.Height == 0) || (rectangle.Width == 0))
             {
+                path.Dispose();
                 return;
             }
 
@@ -166,6 +167,7 @@ namespace Janus.Windows.ExplorerBar
             if (roundCorners == HeaderRoundCorners.None)
             {
                 graphics.FillRectangle(brush, clientRect);
+                path.Dispose();
             }
             else
             {
