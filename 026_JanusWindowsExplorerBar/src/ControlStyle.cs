@@ -183,7 +183,7 @@ namespace Janus.Windows.ExplorerBar
 
         internal bool ShouldSerialize()
         {
-            if (buttonAppearance != ScrollBarAppearance.Regular) return true;
+            if (buttonAppearance != ScrollBarAppearance.Light3D) return true;
             if (hoverBlend != .667f) return true;
             if (hoverSelectedBlend != .5f) return true;
 
@@ -201,7 +201,7 @@ namespace Janus.Windows.ExplorerBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void Reset()
         {
-            buttonAppearance = ScrollBarAppearance.Regular;
+            buttonAppearance = ScrollBarAppearance.Light3D;
 
             hoverBlend = .667f;
             hoverSelectedBlend = .5f;
@@ -677,6 +677,12 @@ namespace Janus.Windows.ExplorerBar
             {
                 controlDarkPen.Dispose();
                 controlDarkPen = null;
+            }
+
+            if (controlDarkBrush != null)
+            {
+                controlDarkBrush.Dispose();
+                controlDarkBrush = null;
             }
 
             InvalidateOwner();

@@ -94,6 +94,12 @@ namespace Janus.Windows.ExplorerBar.Tests
 		}
 	}
 
+	public enum Shade : byte
+	{
+		Light,
+		Dark
+	}
+
 	public class ExplorerBarTests
 	{
 		[Fact]
@@ -133,6 +139,24 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Assert.False(first.Expanded);
 				Assert.Equal(new[] { "collapsing Group 0", "collapsed Group 0" }, events);
 				Assert.True(bar.Groups[1].HeaderBounds.Top < first.HeaderBounds.Bottom + 20);
+			}
+		}
+
+		// Item rows are measured with the group's items style, as they are painted, not with its header style.
+		[Fact]
+		public void ItemRowsAreMeasuredWithTheItemsStyle()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 1, 2);
+				ExplorerBarGroup group = bar.Groups[0];
+				int height = group.Items[0].Bounds.Height;
+				group.StateStyles.FormatStyle.FontSize = 30;
+				bar.Refresh();
+				Assert.Equal(height, group.Items[0].Bounds.Height);
+				group.ItemsStateStyles.FormatStyle.FontSize = 30;
+				bar.Refresh();
+				Assert.True(group.Items[0].Bounds.Height > height);
 			}
 		}
 
@@ -217,6 +241,25 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Assert.InRange(last.Bounds.Bottom, 0, bar.ClientSize.Height);
 				bar.EnsureVisible(first);
 				Assert.InRange(first.HeaderBounds.Top, 0, bar.ClientSize.Height);
+			}
+		}
+
+		// Groups laid out in columns leave room for the scroll bar that their height brings up.
+		[Fact]
+		public void ColumnsLeaveRoomForTheScrollBar()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 4, 6, 1000);
+				bar.Columns = 2;
+				form.ClientSize = new Size(200, 150);
+				Application.DoEvents();
+				Control scrollBar = null;
+				foreach (Control c in bar.Controls)
+					if (c.GetType().Name == "ExplorerBarScrollBar") scrollBar = c;
+				Assert.True(scrollBar.Visible);
+				foreach (ExplorerBarGroup group in bar.Groups)
+					Assert.True(group.HeaderBounds.Right <= scrollBar.Left);
 			}
 		}
 
@@ -305,6 +348,35 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Color owned = bar.Snapshot().GetPixel(header.X - 40, header.Y);
 				Assert.Contains(ExplorerBarArea.GroupHeader, drawn);
 				Assert.Equal(Color.Lime.ToArgb(), owned.ToArgb());
+
+				// Owner-drawn headers leave the items areas to the bar; owner-drawn items hand them to the handler.
+				Assert.DoesNotContain(ExplorerBarArea.Items, drawn);
+				bar.OwnerDrawnArea = OwnerDrawnArea.Item;
+				List<ExplorerBarGroup> itemAreas = new List<ExplorerBarGroup>();
+				bar.DrawExplorerBarArea += (s, e) =>
+				{
+					if (e.Area == ExplorerBarArea.Items && e.Item == null)
+						itemAreas.Add(e.Group);
+				};
+				bar.Snapshot();
+				Assert.Contains(bar.Groups[0], itemAreas);
+			}
+		}
+
+		// A style's Blend mixes that share of the bar's BlendColor into its BackColor.
+		[Fact]
+		public void StyleBlendMixesTheBlendColorIntoTheBackColor()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 1, 2);
+				bar.BlendColor = Color.White;
+				ExplorerBarFormatStyle style = bar.Groups[0].ItemsStateStyles.FormatStyle;
+				style.BackColor = Color.Red;
+				style.Blend = 0.25f;
+				Rectangle item = bar.Groups[0].Items[0].Bounds;
+				Color back = bar.Snapshot().GetPixel(item.Right - 3, item.Top + item.Height / 2);
+				Assert.Equal(Color.FromArgb(255, 64, 64).ToArgb(), back.ToArgb());
 			}
 		}
 
@@ -337,8 +409,8 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
-		// Job 6: the groups designer, opened by the Groups button of a PropertyGrid as in the example: a group added
-		// with its New button lands in the bar once OK is clicked, and the designer is disposed once closed.
+		// Job 6: the groups designer, opened by the Groups button of a PropertyGrid as in the example: groups added
+		// with its New button land in the bar once OK is clicked, and the designer is disposed once closed.
 		[Fact]
 		public void TheGroupsDesignerOpenedFromAPropertyGridAddsAGroup()
 		{
@@ -352,8 +424,11 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Form designer = EditInPropertyGrid(bar, "Groups", "GroupsDesigner",
 					d => XClick(tree = (TreeView)Field(d, "treeView1"), BarFixture.Center((groups = tree.Nodes[0].Nodes[0]).Bounds)),
 					d => tree.SelectedNode == groups && XClick(tools = (ToolBar)Field(d, "toolBar1"), BarFixture.Center(tools.Buttons[0].Rectangle)),
-					d => groups.Nodes.Count == 3 && XClick((Control)Field(d, "btnOk"), new Point(10, 10)));
-				Assert.Equal(3, bar.Groups.Count);
+					d => groups.Nodes.Count == 3 && XClick(tools, BarFixture.Center(tools.Buttons[0].Rectangle)),
+					d => groups.Nodes.Count == 4 && XClick((Control)Field(d, "btnOk"), new Point(10, 10)));
+				Assert.Equal(4, bar.Groups.Count);
+				// Each new group gets a key of its own.
+				Assert.NotEqual(bar.Groups[2].Key, bar.Groups[3].Key);
 				Assert.True(designer.IsDisposed);
 			}
 		}
@@ -367,16 +442,41 @@ namespace Janus.Windows.ExplorerBar.Tests
 				TestBar bar = BarFixture.Create(form, 2, 2);
 				bar.VisualStyle = VisualStyle.Office2003;
 				bar.Groups[1].Expanded = false;
+				bar.VisualStyleAreas.HoverItemStyle = VisualStyle.Office2007;
+				bar.VisualStyleAreas.SelectedItemStyle = VisualStyle.VS2005;
+				// An item tagged with an enum over another type than int keeps its properties in the layout.
+				bar.Groups[0].Items[0].Tag = Shade.Dark;
 				MemoryStream stream = new MemoryStream();
 				bar.SaveLayoutFile(stream);
 
 				bar.VisualStyle = VisualStyle.Standard;
 				bar.Groups[1].Expanded = true;
+				bar.VisualStyleAreas.HoverItemStyle = VisualStyle.Default;
+				bar.VisualStyleAreas.SelectedItemStyle = VisualStyle.Default;
 				stream.Position = 0;
 				bar.LoadLayoutFile(stream);
 				Assert.Equal(VisualStyle.Office2003, bar.VisualStyle);
 				Assert.False(bar.Groups[1].Expanded);
+				Assert.Equal(VisualStyle.Office2007, bar.VisualStyleAreas.HoverItemStyle);
+				Assert.Equal(VisualStyle.VS2005, bar.VisualStyleAreas.SelectedItemStyle);
+				Assert.Equal("Item 0.0", bar.Groups[0].Items[0].Text);
 				Assert.Equal(2, bar.Groups.Count);
+			}
+		}
+
+		// Job 5: the current layout reports the bar's changes made after it was applied.
+		[Fact]
+		public void CurrentLayoutIsDirtyOnceTheBarChanges()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 2);
+				ExplorerBarLayout layout = bar.GetLayout();
+				bar.Layouts.Add(layout);
+				bar.CurrentLayout = layout;
+				Assert.False(layout.IsDirty());
+				bar.Groups[1].Expanded = false;
+				Assert.True(layout.IsDirty());
 			}
 		}
 
