@@ -61,10 +61,13 @@ namespace Janus.Windows.ExplorerBar.Design
 						lb.MouseUp += new MouseEventHandler(EditorListBox_MouseUp);
 						FillList(vsm, lb, value);
 						editorService.DropDownControl(lb);
+						object selectedItem = lb.SelectedItem;
+						lb.MouseUp -= new MouseEventHandler(EditorListBox_MouseUp);
+						lb.Dispose();
 						
 						//see if there were any changes from the drop down
-						if (lb.SelectedItem != null)
-							value = ((DictionaryEntry)lb.SelectedItem).Value;
+						if (selectedItem != null)
+							value = ((DictionaryEntry)selectedItem).Value;
 						else
 							return null;
 					}
