@@ -36,12 +36,14 @@ namespace Janus.Windows.ExplorerBar.Design
         {
             try
             {
-                GroupsDesigner dlg = new GroupsDesigner();
-                dlg.ExplorerBar = (ExplorerBar) Control;
-                dlg.ShowDialog();
-                if (dlg.DialogResult == DialogResult.OK)
+                using (GroupsDesigner dlg = new GroupsDesigner())
                 {
-                    RaiseComponentChanged();
+                    dlg.ExplorerBar = (ExplorerBar) Control;
+                    dlg.ShowDialog();
+                    if (dlg.DialogResult == DialogResult.OK)
+                    {
+                        RaiseComponentChanged();
+                    }
                 }
             }
             catch (Exception ex)
@@ -57,7 +59,7 @@ namespace Janus.Windows.ExplorerBar.Design
             IComponentChangeService srv = Control.Site.GetService(typeof (IComponentChangeService)) as IComponentChangeService;
             if (srv != null)
             {
-                srv.OnComponentChanged(Control, prop, AlphaMode.Empty, AlphaMode.Opaque);
+                srv.OnComponentChanged(Control, prop, null, null);
             }
         }
         private void ShowIdentity(object sender, EventArgs e)
