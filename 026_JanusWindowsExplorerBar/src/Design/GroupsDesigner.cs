@@ -538,7 +538,7 @@ namespace Janus.Windows.ExplorerBar.Design
 		{
 
 			string previousElementName = "" ;
-			System.ComponentModel.PropertyDescriptor enumValues =  System.ComponentModel.TypeDescriptor.GetProperties(TheEnum).Find("Text", true);
+			System.ComponentModel.PropertyDescriptor enumValues =  System.ComponentModel.TypeDescriptor.GetProperties(TheEnum).Find("Key", true);
 			if (enumValues != null)
 			{
 				previousElementName = textName + (index);
@@ -627,11 +627,14 @@ namespace Janus.Windows.ExplorerBar.Design
 
 		private void removeControlsNotInCollection (ExplorerBarGroup group)
 		{
+			System.Collections.ArrayList removed = new System.Collections.ArrayList();
 			foreach (ExplorerBarItem item in group.Items)
 			{
 				if (item.OwnerCollection == null)
-					group.Items.Remove (item);
+					removed.Add (item);
 			}
+			foreach (ExplorerBarItem item in removed)
+				group.Items.Remove (item);
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
@@ -772,7 +775,7 @@ namespace Janus.Windows.ExplorerBar.Design
 
 		private void propertyGrid_PropertyValueChanged(object s, System.Windows.Forms.PropertyValueChangedEventArgs e)
 		{
-			if (e.ChangedItem.PropertyDescriptor.Name == "Text")
+			if (e.ChangedItem.PropertyDescriptor.Name == "Key")
 			{
 				TreeNode node = this.treeView1.SelectedNode;
 				node.Text = "[" + this.treeView1.SelectedNode.Index + "] " + e.ChangedItem.Value.ToString();
@@ -781,9 +784,10 @@ namespace Janus.Windows.ExplorerBar.Design
 
 		private void GroupsDesigner_Load(object sender, System.EventArgs e)
 		{
+			Microsoft.Win32.RegistryKey key = null;
 			try
 			{
-				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Example\\GroupsDesigner");
+				key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Example\\GroupsDesigner");
 				Rectangle bounds = Rectangle.Empty;
 				bounds.Width = (int)key.GetValue("Width", 538);
 				bounds.Height = (int)key.GetValue("Height", 352);
@@ -815,6 +819,11 @@ namespace Janus.Windows.ExplorerBar.Design
 			catch
 			{
 			}
+			finally
+			{
+				if (key != null)
+					key.Close();
+			}
 			this.propertyGrid.CommandsVisibleIfAvailable = false;
 			this.propertyGrid.PropertySort = PropertySort.Alphabetical;
 			this.propertyGrid.ToolbarVisible = true;
@@ -832,6 +841,7 @@ namespace Janus.Windows.ExplorerBar.Design
 				key.SetValue("Top", this.Top);
 				key.SetValue("Left", this.Left);
 				key.SetValue("WindowState", this.WindowState);
+				key.Close();
 			}
 			catch
 			{
