@@ -26,6 +26,7 @@ namespace Janus.Windows.ExplorerBar.Design
 						value = Image.FromFile(openFileDialog.FileName);
 					}
 				}
+				openFileDialog.Dispose();
 			}
 			return value;
 		}
