@@ -76,6 +76,7 @@ namespace Janus.Windows.ExplorerBar.Design
 					this.FillListBox(explorerBar, (int) value, listBox);
 					this.editorService.DropDownControl(listBox);
 					value = ((ON) listBox.SelectedItem).Object;
+					listBox.Dispose();
 				}
 			}
 			return value;
@@ -154,6 +155,7 @@ namespace Janus.Windows.ExplorerBar.Design
 						{
 							Image image = explorerBar.ImageList.Images[num];
 							e.Graphics.DrawImage(image, e.Bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+							image.Dispose();
 						}
 						catch
 						{
@@ -183,7 +185,10 @@ namespace Janus.Windows.ExplorerBar.Design
 			{
 				if (il != null)
 				{
-					g.DrawImage(il.Images[imageIndex], rect, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+					using (Image image = il.Images[imageIndex])
+					{
+						g.DrawImage(image, rect, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+					}
 				}
 				text = "(Image Index " + imageIndex + ")";
 			}
@@ -199,6 +204,7 @@ namespace Janus.Windows.ExplorerBar.Design
 				g.DrawString(text, font, brush, rect, stringFormat);
 				brush.Dispose();
 				brush = null;
+				stringFormat.Dispose();
 				font.Dispose();
 			}
 		}
