@@ -75,6 +75,7 @@ namespace Janus.Windows.ExplorerBar.Design
 					this.FillListBox(explorerBar, (string) value, listBox);
 					this.editorService.DropDownControl(listBox);
 					value = ((ON) listBox.SelectedItem).Object;
+					listBox.Dispose();
 				}
 			}
 			return value;
@@ -150,6 +151,7 @@ namespace Janus.Windows.ExplorerBar.Design
 						{
 							Image image = explorerBar.ImageList.Images[text];
 							e.Graphics.DrawImage(image, e.Bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+							image.Dispose();
 						}
 						catch
 						{
@@ -179,7 +181,10 @@ namespace Janus.Windows.ExplorerBar.Design
 			{
 				if (il != null)
 				{
-					g.DrawImage(il.Images[imageKey], rect, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+					using (Image image = il.Images[imageKey])
+					{
+						g.DrawImage(image, rect, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+					}
 				}
 				text = imageKey;
 			}
@@ -196,6 +201,7 @@ namespace Janus.Windows.ExplorerBar.Design
 				brush.Dispose();
 				brush = null;
 				font.Dispose();
+				stringFormat.Dispose();
 			}
 		}
 		private void ListBox_DrawItem(object sender, DrawItemEventArgs e)
