@@ -233,7 +233,7 @@ namespace Janus.Windows.ExplorerBar
 						if (this.HasMnemonic(group.Text))
 						{
 							char hotChar = char.ToLower(this.GetMnemonicChar(group.Text));
-							if (charCode == hotChar)
+							if (char.ToLower(charCode) == hotChar)
 							{
 								GroupEventArgs args = new GroupEventArgs(group);
 								if (group.Expandable)
@@ -247,7 +247,7 @@ namespace Janus.Windows.ExplorerBar
 							if (item.Enabled && item.Group.Enabled && item.Visible && this.HasMnemonic(item.Text))
 							{
 								char hotChar = char.ToLower(this.GetMnemonicChar(item.Text));
-								if (charCode == hotChar)
+								if (char.ToLower(charCode) == hotChar)
 								{
 									item.InvokeOnClick();
 									return true;
@@ -525,6 +525,7 @@ namespace Janus.Windows.ExplorerBar
 			// Heights are counted in 8-pixel lines. Example: a viewport 400 high with top 0 and
 			// content 650 high gives 50 visible lines and 650 / 8 - 1 = 80 total, so jr is
 			// enabled.
+			mh = false;
 			int visibleYLines = this.lf.Height / 8;
 			int totalYLines = h / 8 - 1;
 			// Example: bottom 400 and content 408 gives 51 - 1 = 50 lines, which equals the 50
@@ -556,6 +557,7 @@ namespace Janus.Windows.ExplorerBar
 			// not set.
 			if (! jr.Enabled && this.VerticalScrollBar == VerticalScrollBar.Automatic)
 			{
+				ml = 0;
 					if (jr.Visible)
 					{
 						jr.Visible = false;
