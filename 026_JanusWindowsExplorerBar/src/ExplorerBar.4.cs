@@ -306,7 +306,7 @@ namespace Janus.Windows.ExplorerBar
             bool themedItems = this.a(ThemedArea.Items);
             Color borderColor = Color.Empty;
             bool ownerDrawHeaders = this.a(OwnerDrawnArea.GroupHeader);
-            this.a(OwnerDrawnArea.Item);
+            bool ownerDrawItems = this.a(OwnerDrawnArea.Item);
             bool handled = false;
             // mn is created here whenever na is set, so the themed drawing below has an instance
             // even if ApplyContainerFormatStyle never made one.
@@ -338,6 +338,7 @@ namespace Janus.Windows.ExplorerBar
                     {
                         // With owner-drawn headers, the DrawExplorerBarArea handler runs first and
                         // can set Handled to suppress the built-in header painting.
+                        handled = false;
                         if (ownerDrawHeaders)
                         {
                             DrawExplorerBarAreaEventArgs headerArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.GroupHeader, @group.c(), @group);
@@ -393,7 +394,8 @@ namespace Janus.Windows.ExplorerBar
                             // group's items styles, as in ApplyContainerFormatStyle.
                             ExplorerBarStateStyles itemsStyles = new ExplorerBarStateStyles(kl);                            
                             itemsStyles = itemsStyles.a(@group.ItemsStateStyles);
-                            if (ownerDrawHeaders)
+                            handled = false;
+                            if (ownerDrawItems)
                             {
                                 DrawExplorerBarAreaEventArgs itemsArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.Items, @group.d(), @group);
                                 OnDrawExplorerBarArea(itemsArgs);
@@ -650,6 +652,7 @@ namespace Janus.Windows.ExplorerBar
             Rectangle target = new Rectangle(bounds.Left + (bounds.Width - glyph.Width) / 2,
                     bounds.Top + (bounds.Height - glyph.Height) / 2, glyph.Width, glyph.Height);
             graphics.DrawImage(glyph, target, 0, 0, glyph.Width, glyph.Height, GraphicsUnit.Pixel, attributes);
+            attributes.Dispose();
 
         }
         private void PaintCloseButton(Graphics graphics, ExplorerBarGroup group, ExplorerBarFormatStyle style)
