@@ -43,7 +43,7 @@ namespace Janus.Windows.ExplorerBar
         {
             this.predefinedStyle = (PredefinedStyle)JanusLayoutReader.GetPropertyValue(info, "PredefinedStyle", typeof(PredefinedStyle), PredefinedStyle.None);
             this.alpha = (int)JanusLayoutReader.GetPropertyValue(info, "Alpha", typeof(int), -1);
-            this.backColor = (Color)JanusLayoutReader.GetPropertyValue(info, "BackColor", typeof(Color), this.GetDefaultBackColor());
+            this.backColor = (Color)JanusLayoutReader.GetPropertyValue(info, "BackColor", typeof(Color), Color.Empty);
             this.backColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(info, "BackColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
             this.backColorGradient = (Color)JanusLayoutReader.GetPropertyValue(info, "BackColorGradient", typeof(Color), this.backColorGradient);
             this.backColorGradientAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(info, "BackColorGradientAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
@@ -58,7 +58,7 @@ namespace Janus.Windows.ExplorerBar
             this.fontSize = (float)JanusLayoutReader.GetPropertyValue(info, "FontSize", typeof(float), 0.0F);
             this.fontStrikeout = (TriState)JanusLayoutReader.GetPropertyValue(info, "FontStrikeout", typeof(TriState), TriState.Empty);
             this.fontUnderline = (TriState)JanusLayoutReader.GetPropertyValue(info, "FontUnderline", typeof(TriState), TriState.Empty);
-            this.foreColor = (Color)JanusLayoutReader.GetPropertyValue(info, "ForeColor", typeof(Color), this.GetDefaultForeColor());
+            this.foreColor = (Color)JanusLayoutReader.GetPropertyValue(info, "ForeColor", typeof(Color), Color.Empty);
             this.foreColorAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(info, "ForeColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
             this.foregroundThemeStyle = (ForegroundThemeStyle)JanusLayoutReader.GetPropertyValue(info, "ForegroundThemeStyle", typeof(ForegroundThemeStyle), this.GetDefaultForegroundThemeStyle());
         }
@@ -141,8 +141,8 @@ namespace Janus.Windows.ExplorerBar
 
         internal ExplorerBarFormatStyle(PredefinedStyle predefinedStyle)
         {
-            this.Reset();
             this.predefinedStyle = predefinedStyle;
+            this.Reset();
         }
 
         internal ExplorerBarFormatStyle(ExplorerBarElement owner, PredefinedStyle predefinedStyle)
@@ -219,6 +219,10 @@ namespace Janus.Windows.ExplorerBar
                 return true;
             if (this.fontStrikeout != TriState.Empty)
                 return true;
+            if (this.fontName != "")
+                return true;
+            if (this.fontSize != 0)
+                return true;
             if (!this.foreColor.IsEmpty)
                 return true;
             if (this.foreColorAlphaMode != AlphaMode.Empty)
@@ -267,6 +271,8 @@ namespace Janus.Windows.ExplorerBar
             if (this.foreColorAlphaMode != AlphaMode.Empty)
                 return false;
             if (this.blend != -1)
+                return false;
+            if (this.alpha != -1)
                 return false;
             if (this.backgroundThemeStyle != this.GetDefaultBackgroundThemeStyle())
                 return false;
@@ -365,7 +371,7 @@ namespace Janus.Windows.ExplorerBar
             if (style.owner != null)
             {
                 updatedStyle.owner = style.owner;
-                this.canRaiseEvents = false;
+                updatedStyle.canRaiseEvents = false;
             }
             if (style.backgroundThemeStyle != BackgroundThemeStyle.Empty)
                 updatedStyle.backgroundThemeStyle = style.backgroundThemeStyle;
@@ -904,6 +910,8 @@ namespace Janus.Windows.ExplorerBar
                 if (value != this.fontName)
                 {
                     this.fontName = value;
+                    if (this.font != null)
+                        this.UpdateFont();
                     this.InvalidateStyle();
                 }
             }
@@ -930,6 +938,8 @@ namespace Janus.Windows.ExplorerBar
                 if (value != this.fontSize)
                 {
                     this.fontSize = value;
+                    if (this.font != null)
+                        this.UpdateFont();
                     this.InvalidateStyle();
                 }
             }
@@ -994,7 +1004,7 @@ namespace Janus.Windows.ExplorerBar
             else
             {
                 if (this.GetBlend() != 0f && !this.BackColor.IsEmpty)
-                    b = new SolidBrush(this.GetBlendColor(this.BackColor, this.BlendBackColor, this.GetBlend(), this.alpha, this.backColorAlphaMode));
+                    b = new SolidBrush(this.GetBlendColor(this.BlendBackColor, this.BackColor, this.GetBlend(), this.alpha, this.backColorAlphaMode));
                 else if (this.BackColor.IsEmpty)
                     return null;
                 else
@@ -1076,9 +1086,9 @@ namespace Janus.Windows.ExplorerBar
                 case AlphaMode.Transparent:
                     return Color.Transparent;
                 case AlphaMode.UseAlpha:
-                    if (this.alpha == -1 || this.alpha > 255)
-                        this.alpha = 255;
-                    return Color.FromArgb(this.alpha, r, g, b);
+                    if (alpha == -1 || alpha > 255)
+                        alpha = 255;
+                    return Color.FromArgb(alpha, r, g, b);
                 default:
                     return Color.FromArgb(r, g, b);
             }
