@@ -278,7 +278,7 @@ namespace Janus.Windows.ExplorerBar
 
             if (this.tag != null)
             {
-                if (tag.GetType() != typeof(string))
+                if (tag.GetType().IsEnum)
                 {
                     info.AddValue("TagType", this.tag.GetType().FullName);
                 }

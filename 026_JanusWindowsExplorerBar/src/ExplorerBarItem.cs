@@ -140,7 +140,7 @@ namespace Janus.Windows.ExplorerBar
                 info.AddValue("ContainerHeight", _containerHeight);
             if (_tag != null)
             {
-                if (_tag.GetType() != typeof(string))
+                if (_tag.GetType().IsEnum)
                     info.AddValue("TagType", _tag.GetType().FullName);
                 if (_tag.GetType().IsEnum)
                 {
