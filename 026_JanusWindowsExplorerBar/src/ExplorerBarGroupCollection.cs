@@ -72,6 +72,10 @@ namespace Janus.Windows.ExplorerBar
             group.pv = index;
 			this.InnerList.Insert(index, group);
             group.pk = this;
+            if (group.Container)
+			{
+				this.AddContainerGroup(group);
+			}
             Sort();
 		}
 
