@@ -144,7 +144,7 @@ namespace Janus.Windows.ExplorerBar
                     info.AddValue("TagType", _tag.GetType().FullName);
                 if (_tag.GetType().IsEnum)
                 {
-                    int ret = (int)_tag;
+                    object ret = Convert.ChangeType(_tag, Enum.GetUnderlyingType(_tag.GetType()));
                     info.AddValue("Tag", _tag);
                 }
                 else
