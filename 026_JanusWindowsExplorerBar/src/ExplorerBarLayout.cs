@@ -359,8 +359,8 @@ namespace Janus.Windows.ExplorerBar
             {
                 if (layoutChanged)
                     return true;
-                explorerBar.GetLayout();
-                return !CompareLayouts(GetFullLayout());
+                ExplorerBarLayout cl = explorerBar.GetLayout();
+                return !cl.CompareLayouts(GetFullLayout());
             }
             return false;
         }
