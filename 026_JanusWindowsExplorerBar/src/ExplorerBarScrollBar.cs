@@ -65,6 +65,11 @@ namespace Janus.Windows.ExplorerBar
 		}
 		protected override void Dispose( bool disposing )
 		{
+			if ( disposing )
+			{
+				this.repeatTimer.Dispose();
+				this.hoverTimer.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 		public ScrollBarType ScrollBarType
@@ -981,7 +986,7 @@ namespace Janus.Windows.ExplorerBar
 							mousepos=newPosRange;
 						}
 						float de=(float) mousepos/(float) newPosRange;
-						int v = minimum + (int)((maximum-minimum)*de);
+						int v = minimum + (int)((maximum-minimum+1)*de);
 						if ( v < this.minimum )
 						{
 							v=this.minimum;
