@@ -55,6 +55,8 @@ namespace Janus.Windows.ExplorerBar
 
             this.groupHeaderStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue( info, "GroupHeaderStyle", typeof( VisualStyle ), VisualStyle.Default );
             this.itemsStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue( info, "ItemsStyle", typeof( VisualStyle ), VisualStyle.Default );
+            this.hoverItemStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue( info, "HoverItemStyle", typeof( VisualStyle ), VisualStyle.Default );
+            this.selectedItemStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue( info, "SelectedItemStyle", typeof( VisualStyle ), VisualStyle.Default );
         }
 
         void IJanusXmlLayoutsSupport.Serialize( JanusLayoutWriter info )
@@ -67,6 +69,10 @@ namespace Janus.Windows.ExplorerBar
                 info.AddValue("GroupHeaderStyle", this.groupHeaderStyle);
             if (this.itemsStyle != VisualStyle.Default)
                 info.AddValue("ItemsStyle", this.itemsStyle);
+            if (this.hoverItemStyle != VisualStyle.Default)
+                info.AddValue("HoverItemStyle", this.hoverItemStyle);
+            if (this.selectedItemStyle != VisualStyle.Default)
+                info.AddValue("SelectedItemStyle", this.selectedItemStyle);
         }
 
         #endregion
@@ -82,6 +88,10 @@ namespace Janus.Windows.ExplorerBar
                 if ( this.groupHeaderStyle != VisualStyle.Default )
                     return true;
                 if ( this.itemsStyle != VisualStyle.Default )
+                    return true;
+                if ( this.hoverItemStyle != VisualStyle.Default )
+                    return true;
+                if ( this.selectedItemStyle != VisualStyle.Default )
                     return true;
                 return false;
             }
