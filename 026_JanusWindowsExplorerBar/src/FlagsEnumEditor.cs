@@ -75,6 +75,7 @@ namespace Janus.Windows.ExplorerBar
 							resultEnum = resultEnum | (OwnerDrawnArea)clbox.CheckedItems[i];
 						value = resultEnum;
 					}
+					clbox.Dispose();
 				}
 			}
 			return value;
