@@ -53,7 +53,7 @@ namespace Janus.Windows.ExplorerBar
 		{
 			Rectangle rect = this.ClientRectangle;
 			Region region = new Region(rect);
-			rect.Inflate(this.BorderWidth, this.BorderWidth);
+			rect.Inflate(-this.BorderWidth, -this.BorderWidth);
 			region.Exclude(rect);
 			this.Region = region;
 		}
