@@ -113,7 +113,10 @@ namespace Janus.Windows.ExplorerBar
 
                 // If not 32bpp, we're done:
                 if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
+                {
+                    bmp.Dispose();
                     return icon.ToBitmap();
+                }
 
                 BitmapData bmpData;
                 Rectangle rect = new Rectangle(0, 0, bmp.Width, bmp.Height);
@@ -134,12 +137,16 @@ namespace Janus.Windows.ExplorerBar
                     if (hasAlpha)
                         break;
                 }
+                Bitmap alphaBitmap = hasAlpha ? new Bitmap(dstBitmap) : null;
+                dstBitmap.Dispose();
                 bmp.UnlockBits(bmpData);
+                bmp.Dispose();
 
                 if (hasAlpha)
-                    return new Bitmap(dstBitmap);
+                    return alphaBitmap;
                 else
-                    return new Bitmap(icon.ToBitmap());
+                    using (Bitmap iconBitmap = icon.ToBitmap())
+                        return new Bitmap(iconBitmap);
             }
             finally
 			{
@@ -180,8 +187,9 @@ namespace Janus.Windows.ExplorerBar
                 
                 if (bmp.Size != bounds.Size)
                 {
-                    bmp = new Bitmap(bmp, bounds.Size);
-
+                    Bitmap resized = new Bitmap(bmp, bounds.Size);
+                    bmp.Dispose();
+                    bmp = resized;
                 }
                 ControlPaint.DrawImageDisabled(g, bmp, bounds.X, bounds.Y, transparentColor);
                 bmp.Dispose();
