@@ -171,7 +171,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     imageBounds = new System.Drawing.Rectangle(captionBounds.X + 5, imageTop, imageWidth, imageHeight);
                     textBounds.X = imageBounds.Right + 6;
-                    textBounds.Width -= imageBounds.Width + 6;
+                    textBounds.Width -= imageBounds.Width + 9;
                 }
                 else if (imageAlignment == Janus.Windows.ExplorerBar.Alignment.Far)
                 {
@@ -180,7 +180,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 else
                 {
-                    imageBounds = new System.Drawing.Rectangle(centeredLeft, imageTop, imageWidth, imageHeight);
+                    imageBounds = new System.Drawing.Rectangle(captionBounds.X + centeredLeft, imageTop, imageWidth, imageHeight);
                 }
                 // Unthemed images are drawn here; the themed path repeats the same choice after
                 // its background is painted so the background does not cover the image.
@@ -197,7 +197,10 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            disabledIcon = new System.Drawing.Bitmap(group.Icon.ToBitmap(), imageBounds.Size);
+                            using (System.Drawing.Bitmap iconBitmap = group.Icon.ToBitmap())
+                            {
+                                disabledIcon = new System.Drawing.Bitmap(iconBitmap, imageBounds.Size);
+                            }
                             System.Windows.Forms.ControlPaint.DrawImageDisabled(graphics, disabledIcon, imageBounds.X, imageBounds.Y, style.BackColor);
                             disabledIcon.Dispose();
                             disabledIcon = null;
@@ -299,7 +302,10 @@ namespace Janus.Windows.ExplorerBar
                     }
                     else
                     {
-                        themedDisabledIcon = new System.Drawing.Bitmap(group.Icon.ToBitmap(), imageBounds.Size);
+                        using (System.Drawing.Bitmap themedIconBitmap = group.Icon.ToBitmap())
+                        {
+                            themedDisabledIcon = new System.Drawing.Bitmap(themedIconBitmap, imageBounds.Size);
+                        }
                         System.Windows.Forms.ControlPaint.DrawImageDisabled(graphics, themedDisabledIcon, imageBounds.X, imageBounds.Y, style.BackColor);
                         themedDisabledIcon.Dispose();
                         themedDisabledIcon = null;
@@ -376,6 +382,8 @@ namespace Janus.Windows.ExplorerBar
             System.Drawing.Rectangle previousBounds = default(System.Drawing.Rectangle);
             System.Drawing.Graphics contentGraphics = null;
             System.Drawing.Graphics frameGraphics = null;
+            System.Drawing.Graphics contentBitmapGraphics = null;
+            System.Drawing.Graphics frameBitmapGraphics = null;
             System.Drawing.Graphics screenGraphics = null;
             System.Drawing.BufferedGraphicsContext bufferContext = null;
             System.Drawing.BufferedGraphics contentBuffer = null;
@@ -439,25 +447,27 @@ namespace Janus.Windows.ExplorerBar
                 {
                     PaintCloseButton(screenGraphics, group, headerStyle);
                 }
-                // Returns without animating only when the client area has neither width nor
-                // height, clearing rb first.
-                if (this.lf.Width <= 0 && this.lf.Height <= 0)
+                // Returns without animating when the client area has no width or no height,
+                // clearing rb first.
+                if (this.lf.Width <= 0 || this.lf.Height <= 0)
                 {
                     group.rb = false;
+                    this.mp = false;
+                    screenGraphics.Dispose();
                     return;
                 }
                 // Both bitmaps are as tall as the client area plus the group's d() height, leaving
                 // room for the whole slide distance.
                 contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
                 frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
-                frameGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
+                frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
                 // Each bitmap gets a BufferedGraphics over it; drawing goes to the buffer's
                 // Graphics and Render() copies the buffer into the bitmap, which is why Render
                 // runs before MakeTransparent and before any frame uses the bitmaps.
-                frameBuffer = bufferContext.Allocate(frameGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
                 frameGraphics = frameBuffer.Graphics;
-                contentGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
                 contentGraphics = contentBuffer.Graphics;
                 // Antialiased text for the content image in every style except Office2003, and
                 // except Standard when the items area is themed.
@@ -561,15 +571,17 @@ namespace Janus.Windows.ExplorerBar
                 {
                     PaintCloseButton(screenGraphics, group, headerStyle);
                 }
-                if (this.lf.Width <= 0 && this.lf.Height <= 0)
+                if (this.lf.Width <= 0 || this.lf.Height <= 0)
                 {
+                    this.mp = false;
+                    screenGraphics.Dispose();
                     return;
                 }
                 // In this branch the bitmaps are as tall as lf plus the bottom of d(), while the
                 // buffers over them cover lf plus d()'s height.
                 contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
-                contentGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
-                contentBuffer = bufferContext.Allocate(contentGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentBitmapGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
+                contentBuffer = bufferContext.Allocate(contentBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
                 contentGraphics = contentBuffer.Graphics;
                 if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
                 {
@@ -579,8 +591,8 @@ namespace Janus.Windows.ExplorerBar
                     }
                 }
                 frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
-                frameGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
-                frameBuffer = bufferContext.Allocate(frameGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameBitmapGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
+                frameBuffer = bufferContext.Allocate(frameBitmapGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
                 frameGraphics = frameBuffer.Graphics;
                 expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.lf.Height + group.d().Bottom);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
@@ -658,6 +670,14 @@ namespace Janus.Windows.ExplorerBar
             if (frameGraphics != null)
             {
                 frameGraphics.Dispose();
+            }
+            if (frameBitmapGraphics != null)
+            {
+                frameBitmapGraphics.Dispose();
+            }
+            if (contentBitmapGraphics != null)
+            {
+                contentBitmapGraphics.Dispose();
             }
             if (contentBitmap != null)
             {
