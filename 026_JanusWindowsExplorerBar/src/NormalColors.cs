@@ -209,6 +209,16 @@ namespace Janus.Windows.ExplorerBar
                 this.brushGroupText.Dispose();
                 this.brushGroupText = null;
             }
+            if (this.brushGroupTextDisabled != null)
+            {
+                this.brushGroupTextDisabled.Dispose();
+                this.brushGroupTextDisabled = null;
+            }
+            if (this.backgroundBrush != null)
+            {
+                this.backgroundBrush.Dispose();
+                this.backgroundBrush = null;
+            }
         }
 
         public Brush BackgroundBrush
@@ -564,11 +574,11 @@ namespace Janus.Windows.ExplorerBar
 
                         graphics.SmoothingMode = smoothing;
                         p.Dispose();
-                        path.Dispose();
 
                     }
                     brush.Dispose();
                 }
+                path.Dispose();
             }
             else
             {
@@ -725,6 +735,7 @@ namespace Janus.Windows.ExplorerBar
 
             Rectangle r = new Rectangle(bounds.Left + (bounds.Width - img.Width) / 2, bounds.Top + (bounds.Height - img.Height) / 2, img.Width, img.Height);
             graphics.DrawImage(img, r, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, imageAtt);
+            imageAtt.Dispose();
         }
     }
 }
