@@ -831,12 +831,13 @@ namespace Janus.Windows.ExplorerBar
         internal Janus.Windows.ExplorerBar.BorderStyle GetExplorerBarBorderStyle()
         {
             // A border of None is kept as None. Otherwise any area border style other than
-            // Standard, including Default, yields Flat, and only a Standard area style keeps the
-            // chosen border. For example, SunkenLight3D with an Office2007 area style draws Flat.
+            // Standard or Default yields Flat; Default follows the control's visual style, and only
+            // a Standard style keeps the chosen border. For example, SunkenLight3D with an Office2007 area style draws Flat.
             if (this.BorderStyle == Janus.Windows.ExplorerBar.BorderStyle.None)
                 return this.exBarBorderStyle;
             else 
-                if (VisualStyleAreas.BorderStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard ||
+                if ((VisualStyleAreas.BorderStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard &&
+                    VisualStyleAreas.BorderStyle != Janus.Windows.ExplorerBar.VisualStyle.Default) ||
                     (VisualStyleAreas.BorderStyle == Janus.Windows.ExplorerBar.VisualStyle.Default &&
                     this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard))
             {
