@@ -78,11 +78,11 @@ namespace Janus.Windows.ExplorerBar
 				System.Drawing.Color color2 = System.Drawing.Color.FromArgb(opacity, explorerBarFormatStyle.BackColorGradient);
 				// A gradient across ie is tried first. A solid brush is the fallback, and when
 				// neither is built nothing is filled.
-				if (!color2.IsEmpty)
+				if (!explorerBarFormatStyle.BackColorGradient.IsEmpty)
 				{
 					backgroundBrush = UtilitiesGDI.CreateGradientBrush(color, color2, this.ie, explorerBarFormatStyle.BackgroundGradientMode);
 				}
-				else if (!color.IsEmpty)
+				else if (!explorerBarFormatStyle.BackColor.IsEmpty)
 				{
 					backgroundBrush = new SolidBrush(Color.FromArgb(opacity, color));
 				}
@@ -871,7 +871,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				int num3 = rectangle.Bottom;
 				int num4 = this.jn;
-				while (num3 > this.ie.Bottom || this.jn == this.gl.Maximum)
+				while (num3 > this.ie.Bottom && num4 < this.gl.Maximum)
 				{
 					num3 -= 8;
 					num4++;
@@ -935,7 +935,7 @@ namespace Janus.Windows.ExplorerBar
 			{
 				int num3 = item.Bounds.Bottom;
 				int num4 = this.jn;
-				while (num3 > this.ie.Bottom || this.jn == this.gl.Maximum)
+				while (num3 > this.ie.Bottom && num4 < this.gl.Maximum)
 				{
 					num3 -= 8;
 					num4++;
