@@ -459,6 +459,7 @@ namespace Janus.Windows.ExplorerBar
 	                                        colWidth - descWidthDelta, itemheight);
 	                                    item.c(itemRectangle);
 	                                    h += itemheight;
+	                                    if (thisGstyle != tempGstyle) thisGstyle.th();
 	                                    tempGstyle.th();
 	                                }
 	                            }
@@ -506,7 +507,7 @@ namespace Janus.Windows.ExplorerBar
 	            }
 	        }
             // The content height is the tallest column.
-            maxH = 0;
+            maxH = columnHeigts[0];
             for (int ww = 0; ww < columns; ww++)
 			{
 				h = columnHeigts[ww];
@@ -515,6 +516,7 @@ namespace Janus.Windows.ExplorerBar
 			lm = 30;
 			h = maxH;
 			standarGstyle.th();
+			itemsGstyle.th();
 			ll = true;
 
 			// Removes the Spacing added after the last group and undoes the ml * 8 shift.
@@ -810,6 +812,7 @@ namespace Janus.Windows.ExplorerBar
                                     var itemRectangle = new Rectangle(colY + itemXIndent, h + itemYIndent, width - descWidthDelta, itemheight);
                                     item.c(itemRectangle);
 									h += itemheight;
+									if (thisGstyle != tempGstyle) thisGstyle.th();
 									tempGstyle.th();
 								}
 							}
@@ -853,6 +856,7 @@ namespace Janus.Windows.ExplorerBar
 			// past the bottom.
 			lm = 30;
 			standarGstyle.th();
+			itemsGstyle.th();
 			ll = true;
 			h = h - Spacing;
 			h = h + ml * 8;

@@ -911,6 +911,10 @@ namespace Janus.Windows.ExplorerBar
                                     Rectangle itemBounds = new Rectangle(x + paddingLeft, y + paddingTop, columnWidth - paddingHorizontal, itemHeight);
                                     item.c(itemBounds);
                                     y += itemHeight;
+                                    if (!ReferenceEquals(itemFormatStyle, groupItemStyle))
+                                    {
+                                        itemFormatStyle.un();
+                                    }
                                     groupItemStyle.un();
                                 }
                             }
@@ -968,7 +972,7 @@ namespace Janus.Windows.ExplorerBar
             // The overall bottom is the bottom of the deepest column. The trailing s() after the
             // last group is removed and the jn * 8 shift is undone. The result is stored in ji,
             // which InnerHeight returns, and il marks the figure as computed.
-            maxBottom = 0;
+            maxBottom = columnBottoms[0];
             for (int k = 0; k < columnCount; k++)
             {
                 y = columnBottoms[k];
@@ -980,6 +984,7 @@ namespace Janus.Windows.ExplorerBar
             im = 30;
             y = maxBottom;
             groupStyle.un();
+            itemStyle.un();
             il = true;
             y -= s();
             y += jn * 8;

@@ -95,7 +95,7 @@ namespace Janus.Windows.ExplorerBar
 				this.jj = false;
 				return;
 			}
-			// Both are copies of the control-level styles; groupFormatStyle is released by un()
+			// Both are copies of the control-level styles; both are released by un()
 			// after the loop, and each merged header style is released once measured.
 			ExplorerBarFormatStyle groupFormatStyle = new ExplorerBarFormatStyle(this.hi.FormatStyle);
 			ExplorerBarFormatStyle groupHidenFormatStyle = new ExplorerBarFormatStyle(this.hh.FormatStyle);
@@ -277,6 +277,10 @@ namespace Janus.Windows.ExplorerBar
 									Rectangle itemBounds = new Rectangle(x + itemsLeftOffset, top + itemsTopOffset, width - itemsWidthReduction, itemHeight);
 									item.c(itemBounds);
 									top += itemHeight;
+									if (itemFormatStyle != groupItemsFormatStyle)
+									{
+										itemFormatStyle.un();
+									}
 									groupItemsFormatStyle.un();
 								}
 							}
@@ -333,6 +337,7 @@ namespace Janus.Windows.ExplorerBar
 			}
 			this.im = 30;
 			groupFormatStyle.un();
+			groupHidenFormatStyle.un();
 			this.il = true;
 			// Removing the last group's trailing gap and adding back the scroll offset gives the
 			// content's bottom as if unscrolled; ji keeps it.
