@@ -448,7 +448,7 @@ namespace Janus.Windows.ExplorerBar
 	                                    h += contHeight;
 	                                }
 	                                else {
-	                                    ExplorerBarFormatStyle tempGstyle = itemsGstyle.a(group.StateStyles.FormatStyle);
+	                                    ExplorerBarFormatStyle tempGstyle = itemsGstyle.a(group.ItemsStateStyles.FormatStyle);
 	                                    ExplorerBarFormatStyle thisGstyle = tempGstyle.a(item.StateStyles.FormatStyle);
 
 	                                    // A negative item Height is measured against the column
@@ -803,7 +803,7 @@ namespace Janus.Windows.ExplorerBar
 								}
 								else
 								{
-									ExplorerBarFormatStyle tempGstyle = itemsGstyle.a(group.StateStyles.FormatStyle);
+									ExplorerBarFormatStyle tempGstyle = itemsGstyle.a(group.ItemsStateStyles.FormatStyle);
 									ExplorerBarFormatStyle thisGstyle = tempGstyle.a(item.StateStyles.FormatStyle);
 
 									int itemheight = item.Height;

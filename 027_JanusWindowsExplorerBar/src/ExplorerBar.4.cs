@@ -897,11 +897,11 @@ namespace Janus.Windows.ExplorerBar
                                 }
                                 else
                                 {
-                                    // The item style layers the group's state style and then the
+                                    // The item style layers the group's items style and then the
                                     // item's own state style over the base item style; a negative
                                     // Height is measured with that style and the group's column
                                     // width.
-                                    ExplorerBarFormatStyle groupItemStyle = itemStyle.a(group.StateStyles.FormatStyle);
+                                    ExplorerBarFormatStyle groupItemStyle = itemStyle.a(group.ItemsStateStyles.FormatStyle);
                                     itemFormatStyle = groupItemStyle.a(item.StateStyles.FormatStyle);
                                     int itemHeight = item.Height;
                                     if (itemHeight < 0)

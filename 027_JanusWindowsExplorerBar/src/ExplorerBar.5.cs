@@ -265,9 +265,9 @@ namespace Janus.Windows.ExplorerBar
 								else
 								{
 									// Item style merges the control's item style, the group's
-									// state style and the item's own style. It is used to measure
+									// items style and the item's own style. It is used to measure
 									// a negative item Height.
-									ExplorerBarFormatStyle groupItemsFormatStyle = groupHidenFormatStyle.a(group.StateStyles.FormatStyle);
+									ExplorerBarFormatStyle groupItemsFormatStyle = groupHidenFormatStyle.a(group.ItemsStateStyles.FormatStyle);
 									ExplorerBarFormatStyle itemFormatStyle = groupItemsFormatStyle.a(item.StateStyles.FormatStyle);
 									int itemHeight = item.Height;
 									if (itemHeight < 0)
@@ -1063,6 +1063,7 @@ namespace Janus.Windows.ExplorerBar
 			imageAttributes.SetRemapTable(remapTable);
 			Rectangle destination = new Rectangle(bounds.Left + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2, image.Width, image.Height);
 			g.DrawImage(image, destination, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttributes);
+			imageAttributes.Dispose();
 		}
 
 		private void DrawCloseButton(Graphics g, ExplorerBarGroup group, ExplorerBarFormatStyle formatStyle)
