@@ -454,6 +454,8 @@ namespace Janus.Windows.ExplorerBar
                     group.rb = false;
                     this.mp = false;
                     screenGraphics.Dispose();
+                    headerStyle.th();
+                    groupStyle.th();
                     return;
                 }
                 // Both bitmaps are as tall as the client area plus the group's d() height, leaving
@@ -575,6 +577,8 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.mp = false;
                     screenGraphics.Dispose();
+                    headerStyle.th();
+                    groupStyle.th();
                     return;
                 }
                 // In this branch the bitmaps are as tall as lf plus the bottom of d(), while the

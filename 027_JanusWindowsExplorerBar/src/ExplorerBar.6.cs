@@ -113,6 +113,7 @@ namespace Janus.Windows.ExplorerBar
                     g.DrawPolygon(System.Drawing.Pens.Black, poly);
                     g.SmoothingMode = sm;
                 }
+                path.Dispose();
 
             }
 		}
@@ -625,9 +626,9 @@ namespace Janus.Windows.ExplorerBar
                     topLeftY = (itemRect.Bottom - 2) - imageHeight;
                 }
                 
-				// Half of the spare width in bounds; a width of 176 with a 16 pixel image gives
-				// 80.
-				int topLeftX = (bounds.Width - imageWidth) / 2;
+				// bounds.X plus half of the spare width in bounds; a width of 176 with a 16 pixel
+				// image adds 80.
+				int topLeftX = bounds.X + (bounds.Width - imageWidth) / 2;
 
                 Alignment imgAlign = RightImageAlignment(group.ImageAlignment);
 				
@@ -868,6 +869,8 @@ namespace Janus.Windows.ExplorerBar
 
 			System.Drawing.Graphics bitmapGraphics = null;
 			System.Drawing.Graphics bufferGraphics = null;
+			System.Drawing.Graphics bgImageGraphics = null;
+			System.Drawing.Graphics animImageGraphics = null;
 			System.Drawing.Graphics graph = this.CreateGraphics();
 			BufferedGraphics bGraph = null;
 			BufferedGraphics bgGraph = null;
@@ -912,9 +915,13 @@ namespace Janus.Windows.ExplorerBar
                     this.RenderCloseButton(graph, group, bgRStyle);
                 }
 
-				if (ie.Width <= 0 && ie.Height <= 0)
+				if (ie.Width <= 0 || ie.Height <= 0)
 				{
 					group.anim = false;
+					jr = false;
+					graph.Dispose();
+					bgRStyle.un();
+					renderStyle.un();
 					return;
 				}
 
@@ -926,12 +933,14 @@ namespace Janus.Windows.ExplorerBar
 				bgBitmap = new System.Drawing.Bitmap(ie.Width, ie.Height + group.Bounds.Height, graph);
 
 				bitmapGraphics = System.Drawing.Graphics.FromImage(bgBitmap);
+				bgImageGraphics = bitmapGraphics;
 				// Each bitmap is wrapped in a BufferedGraphics from the current context; drawing
 				// goes to the buffer, and Render copies the buffer into the bitmap's Graphics.
 				bgGraph = current.Allocate(bitmapGraphics, new Rectangle(0,0,ie.Width, ie.Height + group.Bounds.Height));
 				bitmapGraphics = bgGraph.Graphics;
 
 				bufferGraphics = System.Drawing.Graphics.FromImage(animatedBitmap);
+				animImageGraphics = bufferGraphics;
 				bGraph = current.Allocate(bufferGraphics, new Rectangle(0,0, ie.Width, ie.Height + group.Bounds.Height));
 				bufferGraphics = bGraph.Graphics;
 
@@ -1041,13 +1050,18 @@ namespace Janus.Windows.ExplorerBar
 				{
 					RenderCloseButton(graph, group, bgRStyle);
 				}
-                if (ie.Width <= 0 && ie.Height <= 0)
+                if (ie.Width <= 0 || ie.Height <= 0)
                 {
+                    jr = false;
+                    graph.Dispose();
+                    bgRStyle.un();
+                    renderStyle.un();
                     return;
                 }
 
 				animatedBitmap = new System.Drawing.Bitmap(ie.Width, ie.Height + group.Bounds.Bottom, graph); 
 				bufferGraphics = System.Drawing.Graphics.FromImage(animatedBitmap);
+				animImageGraphics = bufferGraphics;
 				bGraph = current.Allocate(bufferGraphics,new Rectangle(0,0,ie.Width, ie.Height + group.Bounds.Height));
 				bufferGraphics = bGraph.Graphics;
 
@@ -1059,6 +1073,7 @@ namespace Janus.Windows.ExplorerBar
 
 				bgBitmap = new System.Drawing.Bitmap(ie.Width, ie.Height + group.Bounds.Bottom, graph); 
 				bitmapGraphics = System.Drawing.Graphics.FromImage(bgBitmap);
+				bgImageGraphics = bitmapGraphics;
 				bgGraph = current.Allocate(bitmapGraphics,new Rectangle(0,0,ie.Width, ie.Height + group.Bounds.Height));
 				bitmapGraphics = bgGraph.Graphics;
 
@@ -1128,7 +1143,7 @@ namespace Janus.Windows.ExplorerBar
                 this.Update();
 			}
 
-			// The buffers, the bitmap Graphics objects, animatedBitmap and the screen Graphics are
+			// The buffers, the bitmap Graphics objects, both bitmaps and the screen Graphics are
 			// disposed, and un is called on both format styles.
 			if (bGraph != null)
 				bGraph.Dispose();
@@ -1136,6 +1151,12 @@ namespace Janus.Windows.ExplorerBar
 				bgGraph.Dispose();
 			if (bitmapGraphics != null)
 				bitmapGraphics.Dispose();
+			if (bgImageGraphics != null)
+				bgImageGraphics.Dispose();
+			if (animImageGraphics != null)
+				animImageGraphics.Dispose();
+			if (bgBitmap != null)
+				bgBitmap.Dispose();
 			if (animatedBitmap != null)
 				animatedBitmap.Dispose();
 			if (bufferGraphics != null)
