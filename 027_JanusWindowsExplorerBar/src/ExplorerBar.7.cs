@@ -1267,7 +1267,7 @@ namespace Janus.Windows.ExplorerBar
             else
             {
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(hh);
-                hh = stateStyles.a(item.Group.ItemsStateStyles);
+                stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
                 // The single item is painted with drawText false, so no label or focus rectangle
                 // is drawn.
                 ExplorerBarFormatStyle itemStyle = this.a(item, stateStyles);
