@@ -1595,7 +1595,7 @@ namespace Janus.Windows.ExplorerBar
 					info.AddValue("TagType", this._tag.GetType().FullName);
 				if ( this._tag.GetType().IsEnum)
 				{
-					int i = (int)this._tag;
+					object i = Convert.ChangeType(this._tag, Enum.GetUnderlyingType(this._tag.GetType()));
 					info.AddValue("Tag", this._tag);
 				}
 				else

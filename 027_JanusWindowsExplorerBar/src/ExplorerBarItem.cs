@@ -72,7 +72,7 @@ namespace Janus.Windows.ExplorerBar
                     info.AddValue("TagType", tag.GetType().FullName);
                 if (tag.GetType().IsEnum)
                 {
-                    int i = (int)tag;
+                    object i = Convert.ChangeType(tag, Enum.GetUnderlyingType(tag.GetType()));
                     info.AddValue("Tag", tag);
                 }
                 else
