@@ -50,9 +50,9 @@ if(roundCorners==HeaderRoundCorners.Left||roundCorners==HeaderRoundCorners.Both)
 {graphics.DrawLine(pen,bounds.Left+1,bounds.Top+radius,bounds.Left+radius,bounds.Top+1);}
 if(roundCorners==HeaderRoundCorners.Right||roundCorners==HeaderRoundCorners.Both)
 {graphics.DrawLine(pen,bounds.Right-radius-1,bounds.Top+1,bounds.Right-2,bounds.Top+radius);}
-graphics.SmoothingMode=smoothingMode;
+graphics.SmoothingMode=smoothingMode;}
 pen.Dispose();
-path.Dispose();}
+path.Dispose();
 brush.Dispose();}
 public virtual void PaintGroupBackground(Graphics g,Rectangle layoutRect,Rectangle rect,bool enabled,bool hot,bool selected){if(rect.Height<=0||rect.Width<=0){return;}
 var innerRect=Rectangle.Inflate(rect,-1,-1);
