@@ -1048,6 +1048,7 @@ namespace Janus.Windows.ExplorerBar
             groupClip.Dispose();
             groupClip = null;
             graphics.Clip = previousClip;
+            previousClip.Dispose();
         }
 
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
@@ -1095,6 +1096,7 @@ namespace Janus.Windows.ExplorerBar
             contentClip.Dispose();
             contentClip = null;
             e.Graphics.Clip = previousClip;
+            previousClip.Dispose();
 
             // The border is drawn last, after the clip is restored, so content cannot paint over
             // it.

@@ -1331,6 +1331,7 @@ namespace Janus.Windows.ExplorerBar
             newClip.Dispose();
             newClip = null;
             graphics.Clip = oldClip;
+            oldClip.Dispose();
         }
     }
 }

@@ -148,6 +148,7 @@ namespace Janus.Windows.ExplorerBar
 			clip2.Dispose();
 			clip2 = null;
 			e.Graphics.Clip = clip;
+			clip.Dispose();
 			// DrawBorder runs after the contents so the border paints over any edge pixels; it
 			// also reassigns ie from the border routines' results.
 			this.DrawBorder(e.Graphics);

@@ -113,7 +113,7 @@ if(gradientRect.Height<=0){return;}
 var fillRect=bounds;
 fillRect.Inflate(-1 ,-1 );
 Brush fillBrush=new SolidBrush(this.f);
-graphics.FillRectangle(fillBrush,fillRect);
+graphics.FillRectangle(fillBrush,fillRect);fillBrush.Dispose();
 var smoothingMode=graphics.SmoothingMode;
 var gradientHeight=67;
 if(bounds.Height+1>gradientHeight){gradientHeight=bounds.Height+1;}
@@ -136,7 +136,7 @@ if(gradientRect.Height<=0){return;}
 var fillRect=bounds;
 fillRect.Inflate(-1,-1);
 Brush fillBrush=new SolidBrush(this.k);
-graphics.FillRectangle(fillBrush,fillRect);
+graphics.FillRectangle(fillBrush,fillRect);fillBrush.Dispose();
 this.PaintSelectedGlow(graphics,fillRect,this.l);
 var smoothingMode=graphics.SmoothingMode;
 var gradientHeight=67;
@@ -154,7 +154,7 @@ if(gradientRect.Height<=0){return;}
 var fillRect=bounds;
 fillRect.Inflate(-1 ,-1 );
 Brush fillBrush=new SolidBrush(base.g);
-graphics.FillRectangle(fillBrush,fillRect);
+graphics.FillRectangle(fillBrush,fillRect);fillBrush.Dispose();
 this.PaintHotGlow(graphics,fillRect,this.hotGlowColor);
 var smoothingMode=graphics.SmoothingMode;
 var innerRect=Rectangle.Inflate(bounds,-1 ,-1 );
@@ -208,7 +208,7 @@ topBrush.CenterPoint=new Point(ellipseRect.X+ellipseRect.Width/2 ,ellipseRect.Y+
 topBrush.SetSigmaBellShape(0.5f);
 graphics.FillPath(topBrush,topPath);
 topBrush.Dispose();}
-graphics.Clip=oldClip;clipRegion.Dispose();graphics.SmoothingMode=smoothingMode;}
+graphics.Clip=oldClip;oldClip.Dispose();clipRegion.Dispose();graphics.SmoothingMode=smoothingMode;}
 void PaintHotGlow(Graphics graphics,Rectangle bounds,Color glowColor){var ellipseRect=Rectangle.Empty;
 ellipseRect=bounds;
 if(ellipseRect.Width<=0||ellipseRect.Height<=0){return;}
@@ -223,7 +223,7 @@ var brush=new PathGradientBrush(path);
 brush.CenterColor=Color.Empty;
 brush.SurroundColors=new[]{Color.FromArgb(10,Color.White)};
 brush.CenterPoint=new Point(ellipseRect.X+ellipseRect.Width/2 ,ellipseRect.Y+ellipseRect.Height/2 );
-graphics.FillRectangle(brush,bounds);
+graphics.FillRectangle(brush,bounds);path.Dispose();brush.Dispose();
 ellipseRect=new Rectangle(bounds.X-bounds.Width/3,bounds.Top+bounds.Height-9,bounds.Width+bounds.Width/3*2,18);
 if(ellipseRect.Width<=0||ellipseRect.Height<=0){return;}
 path=new GraphicsPath();
@@ -243,5 +243,5 @@ brush.CenterColor=glowColor;
 brush.SurroundColors=new[]{Color.Transparent};
 brush.CenterPoint=new Point(ellipseRect.X+ellipseRect.Width/2 ,ellipseRect.Y+ellipseRect.Height/2);
 graphics.FillPath(brush,path);
-brush.Dispose();
-graphics.Clip=oldClip;clipRegion.Dispose();graphics.SmoothingMode=smoothingMode;}}}
+path.Dispose();brush.Dispose();
+graphics.Clip=oldClip;oldClip.Dispose();clipRegion.Dispose();graphics.SmoothingMode=smoothingMode;}}}
