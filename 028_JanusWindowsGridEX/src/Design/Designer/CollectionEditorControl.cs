@@ -537,6 +537,7 @@ namespace Janus.Windows.GridEX.Design.Designer {
             ValueListDesigner valueListDesigner = new ValueListDesigner();
             valueListDesigner.a(col.ValueList, col.PropertyDescriptor, col.GridEX.br());
             valueListDesigner.ShowDialog();
+            valueListDesigner.Dispose();
         }
 
         private void ClearItems() {
