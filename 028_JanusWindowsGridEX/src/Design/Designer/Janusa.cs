@@ -170,13 +170,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Janus Systems\MultiColumnCombo Control");
-
-                key.SetValue("Width", this.Width);
-                key.SetValue("Height", this.Height);
-                key.SetValue("Top", this.Top);
-                key.SetValue("Left", this.Left);
-                key.SetValue("Window State", (int)this.WindowState);
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Janus Systems\MultiColumnCombo Control"))
+                {
+                    key.SetValue("Width", this.Width);
+                    key.SetValue("Height", this.Height);
+                    key.SetValue("Top", this.Top);
+                    key.SetValue("Left", this.Left);
+                    key.SetValue("Window State", (int)this.WindowState);
+                }
             }
             catch {}
         }
@@ -186,15 +187,16 @@ namespace Janus.Windows.GridEX.Design.Designer
             base.OnLoad(e);
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Janus Systems\MultiColumnCombo Control");
-
-                Rectangle rectangle = Rectangle.Empty;
-                rectangle.Width = (int)key.GetValue("Width", this.Width);
-                rectangle.Height = (int)key.GetValue("Height", this.Height);
-                rectangle.Y = (int)key.GetValue("Top", this.Top);
-                rectangle.X = (int)key.GetValue("Left", this.Left);
-                this.Bounds = rectangle;
-                this.WindowState = (FormWindowState)key.GetValue("Window State", FormWindowState.Normal);
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Janus Systems\MultiColumnCombo Control"))
+                {
+                    Rectangle rectangle = Rectangle.Empty;
+                    rectangle.Width = (int)key.GetValue("Width", this.Width);
+                    rectangle.Height = (int)key.GetValue("Height", this.Height);
+                    rectangle.Y = (int)key.GetValue("Top", this.Top);
+                    rectangle.X = (int)key.GetValue("Left", this.Left);
+                    this.Bounds = rectangle;
+                    this.WindowState = (FormWindowState)key.GetValue("Window State", FormWindowState.Normal);
+                }
             }
             catch {}
         }
