@@ -257,8 +257,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 				if (this.openFileDialog1.ShowDialog(this) == DialogResult.OK)
 				{
 					Stream file = this.openFileDialog1.OpenFile();
-					grid.LoadLayoutFile(file);
-					file.Close();
+					try
+					{
+						grid.LoadLayoutFile(file);
+					}
+					finally
+					{
+						file.Close();
+					}
 					UpdateControl();
 					OnDataChanged(EventArgs.Empty);
 				}
@@ -268,8 +274,14 @@ namespace Janus.Windows.GridEX.Design.Designer
 				if (this.saveFileDialog1.ShowDialog(this) == DialogResult.OK)
 				{
 					Stream file = this.saveFileDialog1.OpenFile();
-					grid.SaveLayoutFile(file);
-					file.Close();
+					try
+					{
+						grid.SaveLayoutFile(file);
+					}
+					finally
+					{
+						file.Close();
+					}
 					OnDataChanged(EventArgs.Empty);
 				}
 			}
