@@ -169,7 +169,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 				}
 			}
 			
-			if (_dirty)
+			if (_dirty && !e.Cancel)
 			{
 				DialogResult dr =  System.Windows.Forms.MessageBox.Show("Save Changes?", "GridEX Designer", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 				if (dr ==  DialogResult.Cancel)
@@ -184,13 +184,15 @@ namespace Janus.Windows.GridEX.Design.Designer
 			}
 		 	try
 			{
-				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\GridEX Control");
-				Rectangle rect = Rectangle.Empty;
-				key.SetValue("Width", this.Width);
-				key.SetValue("Height", this.Height);
-				key.SetValue("Top", this.Top);
-				key.SetValue("Left", this.Left);
-				key.SetValue("Window State", (int) this.WindowState);
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\GridEX Control"))
+				{
+					Rectangle rect = Rectangle.Empty;
+					key.SetValue("Width", this.Width);
+					key.SetValue("Height", this.Height);
+					key.SetValue("Top", this.Top);
+					key.SetValue("Left", this.Left);
+					key.SetValue("Window State", (int) this.WindowState);
+				}
 			} 
 			catch {}
 		}
@@ -201,14 +203,16 @@ namespace Janus.Windows.GridEX.Design.Designer
 			
 		 	try
 			{
-				Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\GridEX Control");
-				Rectangle rect = Rectangle.Empty;
-				rect.Width = (int) key.GetValue("Width", this.Size.Width);
-				rect.Height = (int) key.GetValue("Height", this.Size.Height);
-				rect.Y = (int) key.GetValue("Top", this.Location.Y);
-				rect.X = (int) key.GetValue("Left", this.Location.X);
-				this.Bounds= rect;
-				this.WindowState = (FormWindowState)key.GetValue("Window State", FormWindowState.Normal);
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Janus Systems\\GridEX Control"))
+				{
+					Rectangle rect = Rectangle.Empty;
+					rect.Width = (int) key.GetValue("Width", this.Size.Width);
+					rect.Height = (int) key.GetValue("Height", this.Size.Height);
+					rect.Y = (int) key.GetValue("Top", this.Location.Y);
+					rect.X = (int) key.GetValue("Left", this.Location.X);
+					this.Bounds= rect;
+					this.WindowState = (FormWindowState)key.GetValue("Window State", FormWindowState.Normal);
+				}
 			} 
 			catch {}
 		}
