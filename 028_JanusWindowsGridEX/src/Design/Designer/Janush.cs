@@ -464,6 +464,11 @@ namespace Janus.Windows.GridEX.Design.Designer
             {
                 if (this.selectedObject != value)
                 {
+                    if ((this.editor != null) && !this.editor.IsDocumentValid())
+                    {
+                        return;
+                    }
+
                     this.selectedObject = value;
                     if (this.selectedObject == null)
                     {
@@ -478,6 +483,12 @@ namespace Janus.Windows.GridEX.Design.Designer
                         this.Editor = new Januse();
                     }
                     this.ShowEditor();
+
+                    EventHandler handler = (EventHandler)this.Events[selectedObjectChangedKey];
+                    if (handler != null)
+                    {
+                        handler(this, EventArgs.Empty);
+                    }
                 }
             }
         }
