@@ -219,6 +219,7 @@ namespace Janus.Windows.GridEX.Design
 					uiColumnsData.k();
 				}
 				uiGridEXColumnSetList.f();
+				ProcessSize();
 				uiGridEXColumnSetList.a(null);
 			}
 			catch (Exception ex)
