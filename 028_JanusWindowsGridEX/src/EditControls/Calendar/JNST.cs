@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                     value = null;
                 }
                 
-                if (value != _value)
+                if (!Object.Equals(value, _value))
                 {
                     _value = value;
                     ValueComplete = true;
@@ -298,6 +298,23 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         }
 
         /// <summary>
+        /// Parses text using the same format and provider used to display it.
+        /// </summary>
+        private DateTime ParseText(string text)
+        {
+            System.Globalization.DateTimeStyles styles = System.Globalization.DateTimeStyles.NoCurrentDateDefault | System.Globalization.DateTimeStyles.AllowInnerWhite | System.Globalization.DateTimeStyles.AllowWhiteSpaces;
+            try
+            {
+                if (_dateTimeFormat.Length > 0)
+                    return DateTime.ParseExact(text, _dateTimeFormat, _provider, styles);
+            }
+            catch (FormatException)
+            {
+            }
+            return DateTime.Parse(text, _provider, styles);
+        }
+
+        /// <summary>
         /// FormatProvider property.
         /// </summary>
         public IFormatProvider FormatProvider
@@ -340,7 +357,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                     base.Text = value;
                     try
                     {
-                        _value = DateTime.Parse(base.Text, (System.Globalization.CultureInfo) null, System.Globalization.DateTimeStyles.NoCurrentDateDefault | System.Globalization.DateTimeStyles.AllowInnerWhite | System.Globalization.DateTimeStyles.AllowWhiteSpaces);
+                        _value = ParseText(base.Text);
                     }
                     catch
                     {
@@ -365,7 +382,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                 }
                 else
                 {
-                    _value = DateTime.Parse(base.Text, (System.Globalization.CultureInfo) null, System.Globalization.DateTimeStyles.NoCurrentDateDefault | System.Globalization.DateTimeStyles.AllowInnerWhite | System.Globalization.DateTimeStyles.AllowWhiteSpaces);
+                    _value = ParseText(base.Text);
                 }
             }
             catch

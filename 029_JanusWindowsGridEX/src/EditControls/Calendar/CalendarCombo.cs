@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					base.Text = value;
 					DateTime dateTime = DateTime.MinValue;
-					if (DateTime.TryParse(base.Text, null, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault, out dateTime))
+					if (DateTime.TryParse(base.Text, this.formatProvider, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault, out dateTime))
 					{
 						this.currentValue = dateTime;
 					}
@@ -289,25 +289,25 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					if (this.customFormat != null && this.customFormat.Length > 0)
 					{
 						DateTime dateTime = DateTime.Today;
-						if (DateTime.TryParseExact(base.Text, this.customFormat, null, DateTimeStyles.NoCurrentDateDefault, out dateTime))
+						if (DateTime.TryParseExact(base.Text, this.customFormat, this.formatProvider, DateTimeStyles.NoCurrentDateDefault, out dateTime))
 						{
 							this.currentValue = dateTime;
 						}
 						else
 						{
-							if (DateTime.TryParseExact(base.Text, this.customFormat, null, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault, out dateTime))
+							if (DateTime.TryParseExact(base.Text, this.customFormat, this.formatProvider, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault, out dateTime))
 							{
 								this.currentValue = dateTime;
 							}
 							else
 							{
-								this.currentValue = DateTime.Parse(base.Text, null, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
+								this.currentValue = DateTime.Parse(base.Text, this.formatProvider, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
 							}
 						}
 					}
 					else
 					{
-						this.currentValue = DateTime.Parse(base.Text, null, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
+						this.currentValue = DateTime.Parse(base.Text, this.formatProvider, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
 					}
 				}
 			}
