@@ -613,6 +613,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if(cancelButton.pushed&&controlStyle.BoldPushedText)
 					rect.Offset(1,1);
 				gfx.DrawString(cancelText,this.LabelFont,controlStyle.GetLabelTextBrush(),rect,strFormat);
+				strFormat.Dispose();
 			}
 		}
 
@@ -715,6 +716,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			Rectangle rect=ClientRectangle;
 			Region region=new Region(rect);
 			Invalidate(region);
+			region.Dispose();
 		}
 
 		private void DrawDayBackground(Graphics gfx,XDayLabel dayLabel,Rectangle rect)
@@ -770,7 +772,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				{
 					size=gfx.MeasureString(days[i],base.Font);
 					if((int)size.Width+4>labelWidth)
-						labelWidth=(int)size.Width+2;
+						labelWidth=(int)size.Width+4;
 				}
 				dayHeaderWidth=labelWidth;
 				// A page spans two day header widths plus seven cells, so a cell width of 22 gives
@@ -1187,10 +1189,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				if(rangeStart==null)
 				{
-					aux.End=((DateTime)aux.Start).AddDays(this._maxIntervalSelection);
+					aux.End=((DateTime)aux.Start).AddDays(this._maxIntervalSelection-1);
 				}
 				else
-					if(GridEXUtility.Compare(rangeStart,aux.Start)<0)
+					if(GridEXUtility.Compare(rangeStart,aux.Start)>0)
 					aux.Start=((DateTime)rangeStart).AddDays(-(this._maxIntervalSelection-1));
 				else
 					aux.End=((DateTime)rangeStart).AddDays(this._maxIntervalSelection-1);

@@ -1360,10 +1360,10 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if (this.rangeAnchor == null)
 				{
 					System.DateTime max = (System.DateTime) range.Start;
-					range.End = max.AddDays(maxSelectionDays);
+					range.End = max.AddDays(maxSelectionDays - 1);
 				}
 				else
-					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(this.rangeAnchor, range.Start) < 0)
+					if (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(this.rangeAnchor, range.Start) > 0)
 					{
 						System.DateTime min = (System.DateTime)this.rangeAnchor;
 						range.Start = min.AddDays((-maxSelectionDays + 1));
