@@ -556,7 +556,7 @@ namespace Janus.Windows.GridEX.EditControls
 					if (location.Y < SystemInformation.VirtualScreen.Top)
 					{
 						location.Y = SystemInformation.VirtualScreen.Top;
-						Height = rectangle.Y;
+						Height = rectangle.Y - SystemInformation.VirtualScreen.Top;
 					}
 				}
 				else

@@ -781,7 +781,7 @@ namespace Janus.Windows.EditControls
                     if (point.Y < SystemInformation.VirtualScreen.Top)
                     {
                        point.Y = SystemInformation.VirtualScreen.Top;
-                       Height = bounds.Y;
+                       Height = bounds.Y - SystemInformation.VirtualScreen.Top;
                     }
                 }
                 //otherwise show below

@@ -601,7 +601,7 @@ namespace Janus.Windows.EditControls
 					if (rootPoint.Y < SystemInformation.VirtualScreen.Top)
 					{
 						rootPoint.Y = SystemInformation.VirtualScreen.Top;
-						Height = rect.Y;
+						Height = rect.Y - SystemInformation.VirtualScreen.Top;
 					}
 				}
 				else

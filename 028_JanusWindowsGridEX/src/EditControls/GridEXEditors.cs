@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX.EditControls
 					if (x.Y < SystemInformation.VirtualScreen.Top)
 					{
 						x.Y = SystemInformation.VirtualScreen.Top;
-						this.Height = A_0.Y;
+						this.Height = A_0.Y - SystemInformation.VirtualScreen.Top;
 					}
 				}
 				else
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override void OnMouseDown(MouseEventArgs include)
 		{
-			if (this.ClientRectangle.Contains(include.X, include.Y))
+			if (this.ClientRectangle.Contains(include.X, include.Y) && this.GetChildAtPoint(new Point(include.X, include.Y)) != this.VerticalScroll)
 			{
 				base.OnMouseDown(include);
 				return;

@@ -430,7 +430,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (newLocation.Y < SystemInformation.VirtualScreen.Top)
                     {
                         newLocation.Y = SystemInformation.VirtualScreen.Top;
-                        Height = rect.Y;
+                        Height = rect.Y - SystemInformation.VirtualScreen.Top;
                     }
                 }
                 else

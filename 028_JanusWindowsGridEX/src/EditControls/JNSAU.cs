@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.EditControls
           if (point.Y < SystemInformation.VirtualScreen.Top)
           {
             point.Y = SystemInformation.VirtualScreen.Top;
-            Height = rect.Y;
+            Height = rect.Y - SystemInformation.VirtualScreen.Top;
           }
         }
         else

@@ -461,7 +461,7 @@ internal class Janusr : ScrollableBase
 				if (location.Y < SystemInformation.VirtualScreen.Top)
 				{
 					location.Y = SystemInformation.VirtualScreen.Top;
-					Height = bounds.Y;
+					Height = bounds.Y - SystemInformation.VirtualScreen.Top;
 				}
 			}
 			else

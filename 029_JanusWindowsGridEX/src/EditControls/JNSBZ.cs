@@ -244,7 +244,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (location.Y < SystemInformation.VirtualScreen.Top)
                     {
                         location.Y = SystemInformation.VirtualScreen.Top;
-                        Height = dropBounds.Y;
+                        Height = dropBounds.Y - SystemInformation.VirtualScreen.Top;
                     }
                 }
                 else
@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (location.Y < SystemInformation.VirtualScreen.Top)
                     {
                         location.Y = SystemInformation.VirtualScreen.Top;
-                        Height = bounds.Y;
+                        Height = bounds.Y - SystemInformation.VirtualScreen.Top;
                     }
                 }
                 else

@@ -1753,7 +1753,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				if (point.Y < SystemInformation.VirtualScreen.Top)
 				{
 					point.Y = SystemInformation.VirtualScreen.Top;
-					Height = ownerBounds.Y;
+					Height = ownerBounds.Y - SystemInformation.VirtualScreen.Top;
 				}
 			}
 			else

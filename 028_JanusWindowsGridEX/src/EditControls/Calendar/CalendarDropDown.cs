@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					if (pt.Y < SystemInformation.VirtualScreen.Top)
 					{
 						pt.Y = SystemInformation.VirtualScreen.Top;
-						Height = rect.Y;
+						Height = rect.Y - SystemInformation.VirtualScreen.Top;
 					}
 				}
 				else

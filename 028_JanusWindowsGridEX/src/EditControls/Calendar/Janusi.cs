@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                     if (point.Y < SystemInformation.VirtualScreen.Top)
                     {
                         point.Y = SystemInformation.VirtualScreen.Top;
-                        Height = A_0.Y;
+                        Height = A_0.Y - SystemInformation.VirtualScreen.Top;
                     }
                 }
                 else
