@@ -221,6 +221,8 @@ namespace Janus.Windows.GridEX.EditControls
 		private void btnClear_Click(object sender, System.EventArgs e)
 		{
 			GridEXFilterCondition condition = this.Filter;
+			if (condition == null)
+				return;
 			condition.Clear();
 			this.filterEditor.FilterCondition = condition;
 		}
