@@ -418,6 +418,7 @@ namespace Janus.Windows.GridEX.EditControls
                     if (this.customEditorParent != null)
                     {
                         this.customEditorParent.Controls.Add(oldEditControl);
+                        this.customEditorParent = null;
                     }
                     else
                     {
@@ -598,7 +599,7 @@ namespace Janus.Windows.GridEX.EditControls
                 objsf.FormatFlags |= System.Drawing.StringFormatFlags.DirectionRightToLeft;
             }
 
-            ((JNSS)textEditor).a(column.a(style));
+            ((JNSS)textEditor).a(objsf);
             ((JNSS)textEditor).a(style.ImageHorizontalAlignment);
             ((JNSS)textEditor).a(style.ImageVerticalAlignment);
             textEditor.nq = gridEX.SelectedFormatStyle;
