@@ -278,7 +278,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 rect = checkRectangle;
                 rect.Inflate(2, 2);
-                rect.Location.Offset(2, 2);
+                rect.Offset(2, 2);
                 if (!useDefaultValueAsImage)
                 {
                     rect.X -= 1;
