@@ -56,6 +56,7 @@ internal class Janusa : Control
 				brush = new SolidBrush(ForeColor);
 				e.Graphics.DrawString(text, Font, brush, bounds, format);
 				brush.Dispose();
+				format.Dispose();
 				return;
 			}
 			else
@@ -72,12 +73,16 @@ internal class Janusa : Control
 					string selectedText = selectedCondition.ToString();
 					format.SetMeasurableCharacterRanges(new CharacterRange[] { new CharacterRange(prefix.Length, selectedText.Length) });
 					Region[] regions = e.Graphics.MeasureCharacterRanges(text, Font, layout, format);
-					format.Dispose();
 					e.Graphics.FillRegion(SystemBrushes.Highlight, regions[0]);
 					e.Graphics.Clip = regions[0];
 					e.Graphics.DrawString(text, Font, SystemBrushes.HighlightText, layout, format);
-					e.Graphics.Clip = new Region();
+					e.Graphics.ResetClip();
+					foreach (Region region in regions)
+					{
+						region.Dispose();
+					}
 				}
+				format.Dispose();
 			}
 		}
 		else
@@ -89,6 +94,7 @@ internal class Janusa : Control
 			brush = new SolidBrush(ForeColor);
 			e.Graphics.DrawString(text, Font, brush, bounds, emptyFormat);
 			brush.Dispose();
+			emptyFormat.Dispose();
 		}
 	}
 }
