@@ -322,7 +322,7 @@ comboPopup.ThemedAreas = ThemedArea.None;
 				if (item != null)
 				{
 					SelectedItem = item;
-					SelectText(item.Text.Length, text.Length);
+					SelectText(text.Length, item.Text.Length - text.Length);
 				}
 			}
 		}
@@ -392,7 +392,10 @@ comboPopup.ThemedAreas = ThemedArea.None;
 							{
 								SelectedItem = valueList[(string)value];
 							}
-							catch {}
+							catch
+							{
+								SelectedItem = null;
+							}
 						}
 
 						if (SelectedItem == null)
