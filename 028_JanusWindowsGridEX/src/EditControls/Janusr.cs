@@ -351,7 +351,7 @@ internal class Janusr : ScrollableBase
 				top += itemHeight;
 				if (top >= bounds.Bottom)
 				{
-					return;
+					break;
 				}
 			}
 		}
@@ -650,11 +650,11 @@ internal class Janusr : ScrollableBase
 				SelectIndex(index);
 				break;
 			case Keys.Down:
-				index = items.IndexOf(selectedItem) + 1;
+				index = (items == null) ? 0 : items.IndexOf(selectedItem) + 1;
 				SelectIndex(index);
 				break;
 			case Keys.Up:
-				index = items.IndexOf(selectedItem) - 1;
+				index = (items == null) ? 0 : items.IndexOf(selectedItem) - 1;
 				SelectIndex(index);
 				break;
 			case Keys.Home:
