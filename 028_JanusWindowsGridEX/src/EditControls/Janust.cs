@@ -249,7 +249,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				Rectangle r1 = checkRect;
 				r1.Inflate(2, 2);
-				r1.Location.Offset(2, 2);
+				r1.Offset(2, 2);
 				if (!drawCheckCue) 
 					r1.X--;
 
