@@ -14,6 +14,7 @@ namespace Janus.Windows.GridEX.EditControls
 		bool pressed;
 		int selectedIndex;
 		bool focusIndicator;
+		ContextMenu popupMenu;
 
 		
 		public ControlStyle ComboControlStyle
@@ -89,7 +90,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				if (value == null)
 				{
-					this.selectedIndex = -1;
+					this.SelectedIndex = -1;
 					return;
 				}
 
@@ -99,7 +100,7 @@ namespace Janus.Windows.GridEX.EditControls
 					{
 						if (Janus.Windows.GridEX.Internal.Formatter.Compare(this.comboItems[i], value, null, true) == 0)
 						{
-							this.selectedIndex = i;
+							this.SelectedIndex = i;
 							return;
 						}
 					}
@@ -133,6 +134,7 @@ namespace Janus.Windows.GridEX.EditControls
 				format.FormatFlags = StringFormatFlags.NoWrap;
 				e.Graphics.DrawString(Janus.Windows.GridEX.Internal.Formatter.FormattedString(this.SelectedItem), this.Font, foreBrush, buttonRectangle, format);
 				foreBrush.Dispose();
+				format.Dispose();
 			}
 		}
 
@@ -183,7 +185,10 @@ namespace Janus.Windows.GridEX.EditControls
 
 				if (this.comboItems != null)
 				{
+					if (this.popupMenu != null)
+						this.popupMenu.Dispose();
 					ContextMenu popup = new ContextMenu();
+					this.popupMenu = popup;
 					for (int i = 0; i < this.comboItems.Length; i++)
 					{
 						MenuItem mi = new MenuItem(Janus.Windows.GridEX.Internal.Formatter.FormattedString(this.comboItems[i]), new EventHandler(this.OnItemSelected));
@@ -226,6 +231,16 @@ namespace Janus.Windows.GridEX.EditControls
 		{
 			base.OnMouseLeave (e);
 			this.Hot = false;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.popupMenu != null)
+			{
+				this.popupMenu.Dispose();
+				this.popupMenu = null;
+			}
+			base.Dispose(disposing);
 		}
 
 	}

@@ -14,6 +14,7 @@ namespace Janus.Windows.GridEX.EditControls
         private bool highlighted;
         private bool hot;
         private bool pressed;
+        private ContextMenu popupMenu;
 
         public event EventHandler SelectedIndexChanged;
 
@@ -107,7 +108,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 if (value == null)
                 {
-                    this.selectedIndex = -1;
+                    this.SelectedIndex = -1;
                     return;
                 }
                 if (this.items != null)
@@ -116,7 +117,7 @@ namespace Janus.Windows.GridEX.EditControls
                     {
                         if (Internal.JNSCK.CompareValues(this.items[i], value, null, true) == 0)
                         {
-                            this.selectedIndex = i;
+                            this.SelectedIndex = i;
                             return;
                         }
                     }
@@ -193,7 +194,10 @@ namespace Janus.Windows.GridEX.EditControls
                 }
                 if (this.items != null)
                 {
+                    if (this.popupMenu != null)
+                        this.popupMenu.Dispose();
                     ContextMenu menu = new ContextMenu();
+                    this.popupMenu = menu;
                     for (int i = 0; i < this.items.Length; i++)
                     {
                         MenuItem item = new MenuItem(Internal.JNSCK.ToStringOrEmpty(this.items[i]), new EventHandler(this.MenuItem_Click));
@@ -230,6 +234,16 @@ namespace Janus.Windows.GridEX.EditControls
         {
             base.OnMouseLeave(e);
             this.Hot = false;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.popupMenu != null)
+            {
+                this.popupMenu.Dispose();
+                this.popupMenu = null;
+            }
+            base.Dispose(disposing);
         }
     }
 }
