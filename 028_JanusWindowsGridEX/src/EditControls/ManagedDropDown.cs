@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX.EditControls
 			get { return this.selectedValue; }
 			set
 			{
-				if (value != this.selectedValue)
+				if (!object.Equals(value, this.selectedValue))
 				{
 					this.valueChanged = true;
 					this.selectedValue = value;

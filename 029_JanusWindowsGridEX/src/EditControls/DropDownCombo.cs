@@ -298,7 +298,7 @@ namespace Janus.Windows.GridEX.EditControls
             get { return this._Value; }
             set
             {
-                if (value != _Value)
+                if (!object.Equals(value, _Value))
                 {
                     this.valueChanged = true;
                     this._Value = value;
