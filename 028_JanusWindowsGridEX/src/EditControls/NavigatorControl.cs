@@ -226,7 +226,6 @@ namespace Janus.Windows.GridEX.EditControls
 						SetButtonEnabled(i, true);
 					}
 				}
-				else
 				{
 					SetButtonEnabled(0, (count > 0));
 					if (readOnly)
@@ -363,6 +362,8 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				DrawButton(g, temp2);
 			}
+			font.Dispose();
+			temp.Dispose();
 		}
 		private void SetButtonEnabled(int index, bool enabled)
 		{
