@@ -67,19 +67,24 @@ namespace Janus.Windows.GridEX.Tests
 		{
 			IntegerUpDown upDown = null;
 			NumericEditBox numeric = null;
+			NumericEditBox negative = null;
 			EditBox edit = null;
 			ShowWithNoticesClosed(
 				delegate { upDown = new IntegerUpDown(); upDown.Value = 5; return upDown; },
 				delegate { numeric = new NumericEditBox(); return numeric; },
+				delegate { negative = new NumericEditBox(); negative.AllowParentheses = TriState.True; return negative; },
 				delegate { edit = new EditBox(); return edit; });
 
 			// The up button is the upper half of the buttons at the up-down's right end.
 			ClickAt(upDown, new Point(upDown.Width - 6, 4));
 			ClickAt(numeric, new Point(10, numeric.Height / 2), "key ctrl+a type 42.5");
 			ClickAt(edit, new Point(10, edit.Height / 2), "type hello");
+			// A number box that takes parentheses reads a number typed in them as negative.
+			ClickAt(negative, new Point(10, negative.Height / 2), "key ctrl+a type (12)");
 
 			Assert.Equal(6, upDown.Value);
 			Assert.Equal(42.5m, Convert.ToDecimal(numeric.Value));
+			Assert.Equal(-12m, Convert.ToDecimal(negative.Value));
 			Assert.Equal("hello", edit.Text);
 		}
 

@@ -651,7 +651,7 @@ namespace Janus.Windows.GridEX.EditControls
 					try
 					{
                         object newValue = ConvertString(Text);
-						if (newValue != valueObject)
+						if (!object.Equals(newValue, valueObject))
 						{
 							OnValueChanged(EventArgs.Empty);
 						}
@@ -712,6 +712,8 @@ namespace Janus.Windows.GridEX.EditControls
 					formatMask = NumberStyles.Number;
 					break;
 			}
+			if (ConvertToParentheses())
+				formatMask |= NumberStyles.AllowParentheses;
 			object nValue = (int)0;
 
 			if (valueString.Length == 0)
