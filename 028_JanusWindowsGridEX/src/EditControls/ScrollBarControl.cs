@@ -52,6 +52,11 @@ namespace Janus.Windows.GridEX.EditControls
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				if (repeatTimer != null) repeatTimer.Dispose();
+				if (hoverTimer != null) hoverTimer.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 		public Janusm Orientation
