@@ -377,7 +377,10 @@ namespace Janus.Windows.GridEX
                 {
                     this.a(graphics, item, drawStyle);
                 }
-                drawStyle.bvf();
+                if (drawStyle != formatStyle)
+                {
+                    drawStyle.bvf();
+                }
             }
             formatStyle.bvf();
             rowStyle.bvf();
@@ -741,6 +744,7 @@ namespace Janus.Windows.GridEX
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, layoutRow.agx.Y, ClientRectangle.Width, layoutRow.agu);
             if (Rectangle.Intersect(arl, rowBounds).IsEmpty)
             {
+                filterRowStyle.bvf();
                 return;
             }
 
@@ -845,6 +849,7 @@ namespace Janus.Windows.GridEX
             }
 
             DrawFilterRowInfoText(graphics, layoutRow);
+            filterRowStyle.bvf();
         }
 
         /// <summary>
