@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
             if (groupRow != null)
             {
                 rowFormatStyle = groupFormatStyle.GetFormatStyle(groupRow.RowStyle);
-                stateFormatStyle = groupFormatStyle.GetFormatStyle(groupRow.GetStateFormatStyle());
+                stateFormatStyle = rowFormatStyle.GetFormatStyle(groupRow.GetStateFormatStyle());
             }
             else
             {
@@ -819,8 +819,8 @@ namespace Janus.Windows.GridEX
                     {
                         ThemePainter.DrawGlyph(g, this.GetGlyph(15), rImage, asg.BaseColor);
                     }
-                    else if (info.Owner.GridEXRow != null && info.Owner.GridEXRow.GetTable() != null && atq != null
-                        && info.Owner.GridEXRow.GetTable() == atq.GetTable())
+                    else if (info.Owner.GridEXRow != null && atq != null
+                        && info.Owner.GridEXRow == atq)
                     {
                         if (info.Owner.GridEXRow.RowType != RowType.FilterRow && info.Owner.GridEXRow.CanEdit())
                         {
