@@ -165,10 +165,13 @@ namespace Janus.Windows.GridEX
                 {
                     e.Row.Loading = true;
                     eh(this, e);
-                    e.Row.Loading = false;
                 }
                 catch
                 {
+                }
+                finally
+                {
+                    e.Row.Loading = false;
                 }
             }
         }
