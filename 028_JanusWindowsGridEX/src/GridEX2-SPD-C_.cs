@@ -321,8 +321,9 @@ namespace Janus.Windows.GridEX
 			}
 			if ( this.ask.d != -1 ) {
 				foreach ( Rectangle _Rectangle in this.aul ) {
-					Point Point1 = this.PointToScreen (_Rectangle.Location);
-					Point Point2 = this.PointToScreen (new Point (_Rectangle.Left, _Rectangle.Bottom));
+					Rectangle tmpRect = a (_Rectangle, false);
+					Point Point1 = this.PointToScreen (tmpRect.Location);
+					Point Point2 = this.PointToScreen (new Point (tmpRect.Left, tmpRect.Bottom));
 					
 					ControlPaint.DrawReversibleLine (Point1, Point2, Color.Black);
 				}
