@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Janus.Windows.Common;
@@ -248,6 +249,35 @@ namespace Janus.Windows.Common.Tests
             SuperTipSettings read = Read(JanusLayoutReader.FromLayout(merged)["Root"].GetLayoutReader());
 
             Assert.Equal("TOTAL", read.Text);
+        }
+
+        private class NotSerializable { }
+
+        [Serializable]
+        private class Holder : ISerializable
+        {
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                info.AddValue("Member", new NotSerializable());
+            }
+        }
+
+        [Fact]
+        public void ReferenceWhoseValueCannotBeSerializedIsReadBackWithoutIt()
+        {
+            JanusLayoutReferenceCollection items = new JanusLayoutReferenceCollection();
+            items.Add("A", new Holder());
+            MemoryStream stream = new MemoryStream();
+            JanusLayoutWriter writer = new JanusLayoutWriter();
+            writer.AddValue("Items", items);
+            writer.FillStream(stream);
+
+            stream.Position = 0;
+            JanusLayoutReferenceCollection read = new JanusLayoutReferenceCollection();
+            JanusLayoutReader.FromStream(stream).DeserializeObject("Items", read);
+
+            Assert.Equal("A", read[0].ReferenceId);
+            Assert.Null(read[0].Instance);
         }
 
         [Fact]

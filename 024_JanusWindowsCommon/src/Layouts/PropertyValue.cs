@@ -302,9 +302,6 @@ namespace Janus.Windows.Common.Layouts
                         {
                             if (this.val is ISerializable)
                             {
-                                writer.WriteStartAttribute("serialization", null);
-                                writer.WriteString("bin64");
-                                writer.WriteEndAttribute();
                                 SecurityPermission sp = new SecurityPermission(SecurityPermissionFlag.SerializationFormatter);
                                 try
                                 {
@@ -313,12 +310,18 @@ namespace Janus.Windows.Common.Layouts
                                     MemoryStream memObj = new MemoryStream();
                                     binFormatter.Serialize(memObj, this.val);
                                     memObj.Flush();
+                                    writer.WriteStartAttribute("serialization", null);
+                                    writer.WriteString("bin64");
+                                    writer.WriteEndAttribute();
                                     writer.WriteBase64(memObj.ToArray(), 0, (int)memObj.Length);
                                     memObj.Close();
-                                    CodeAccessPermission.RevertAssert();
                                     memObj = null;
                                 }
                                 catch { }
+                                finally
+                                {
+                                    CodeAccessPermission.RevertAssert();
+                                }
                             }
                         }
                         else
