@@ -89,6 +89,18 @@ namespace Janus.Windows.GridEX.Tests
 		}
 
 		[Fact]
+		public void MaskEditGivesTheSelectedPartOfAPartlyFilledMask()
+		{
+			MaskEdit mask = null;
+			ShowWithNoticesClosed(delegate { mask = new MaskEdit(); mask.Mask = "|||-|||"; return mask; });
+
+			ClickAt(mask, new Point(10, mask.Height / 2), "key Home type 1");
+			mask.Select(0, 5);
+
+			Assert.Equal("1__-_", mask.SelectedText);
+		}
+
+		[Fact]
 		public void ExporterWritesTheGridsColumnsAndRowsAsSpreadsheetXml()
 		{
 			GridEX grid = CreateShownGrid();

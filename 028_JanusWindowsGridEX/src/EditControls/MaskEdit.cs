@@ -1170,7 +1170,7 @@ System.Windows.Forms.TextBox
                 {
                     return "";
                 }
-                return this.Text.Substring(selectionStart, num);
+                return base.Text.Substring(selectionStart, num);
             }
             set
             {
