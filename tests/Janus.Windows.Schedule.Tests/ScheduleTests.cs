@@ -459,7 +459,9 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.AppointmentAdded += delegate(object sender, AppointmentEventArgs e) { added = e.Appointment; };
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 10);
-			XDo("type Lunch");
+			XDo("type L");
+			Until(() => EditorText(schedule) == "L");
+			XDo("type unch");
 			Until(() => EditorText(schedule) == "Lunch");
 			// The added appointment is editing until its edit ends.
 			Assert.True(schedule.Appointments[0].IsEditing);
@@ -489,7 +491,9 @@ namespace Janus.Windows.Schedule.Tests
 			Point q = schedule.PointToScreen(new Point(slot.Left + slot.Width / 2, slot.Top + slot.Height / 2));
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XDo("mousemove --sync " + p.X + " " + p.Y + " click 1 mousemove --sync " + q.X + " " + q.Y + " click 1");
-			XDo("type Lunch");
+			XDo("type L");
+			Until(() => EditorText(schedule) == "L");
+			XDo("type unch");
 			Until(() => EditorText(schedule) == "Lunch");
 			Wait(1000);
 			Assert.Equal("Lunch", EditorText(schedule));
@@ -513,7 +517,9 @@ namespace Janus.Windows.Schedule.Tests
 			Pump();
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 12);
-			XDo("type Lunch");
+			XDo("type L");
+			Until(() => EditorText(schedule) == "L");
+			XDo("type unch");
 			Until(() => EditorText(schedule) == "Lunch");
 			XClickSlot(schedule, 15);
 			Until(() => EditorText(schedule) == null);
@@ -927,7 +933,9 @@ namespace Janus.Windows.Schedule.Tests
 			System.Data.DataTable table = (System.Data.DataTable)schedule.DataSource;
 			XDo("windowfocus --sync " + form.Handle.ToInt64());
 			XClickSlot(schedule, 14);
-			XDo("type Lunch");
+			XDo("type L");
+			Until(() => EditorText(schedule) == "L");
+			XDo("type unch");
 			Until(() => EditorText(schedule) == "Lunch");
 			XClickSlot(schedule, 16);
 			Until(() => EditorText(schedule) == null);
