@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX
 
 		public void CopyTo(Array array, int index)
 		{
-			rows.CopyTo(array, index);
+			rows.Values.CopyTo(array, index);
 		}
 
 		public int Count
