@@ -349,7 +349,7 @@ namespace Janus.Windows.GridEX
 						gridEXColumn.EditType = EditType.CalendarCombo;
 						gridEXColumn.FormatString = "d";
 					}
-					else if (propertyDescriptor.PropertyType == typeof(byte[]))
+					else if (propertyDescriptor.PropertyType == typeof(byte[]) || typeof(Image).IsAssignableFrom(propertyDescriptor.PropertyType) || propertyDescriptor.PropertyType == typeof(Icon))
 					{
 						gridEXColumn.ColumnType = ColumnType.BoundImage;
 						gridEXColumn.EditType = EditType.NoEdit;
