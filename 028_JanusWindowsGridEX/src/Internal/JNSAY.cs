@@ -82,6 +82,8 @@ namespace Janus.Windows.GridEX.Internal
           else
           {
             object childRows = childTable.Field.GetValue(row.Data);
+            if (childRows == null)
+              childRows = new ArrayList();
             if (childRows is IListSource)
               childRows = ((IListSource) childRows).GetList();
             CurrencyManager currencyManager = (CurrencyManager) this.GetGridEX().BindingContext[childRows];
