@@ -64,6 +64,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 catch
                 {
+                   BindListChangedHandler();
                    return null; 
                 }
             }
