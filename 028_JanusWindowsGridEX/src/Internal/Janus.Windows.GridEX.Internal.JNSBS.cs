@@ -52,10 +52,20 @@ namespace Janus.Windows.GridEX.Internal
 
 		internal object Find(object item)
 		{
-			int index = Search(item, 0, base.Count - 1);
-			if (index != -1)
+			int first = 0;
+			int last = base.Count - 1;
+			while (first <= last)
 			{
-				return this[index];
+				int middle = first + ((last - first) / 2);
+				int result = Compare(item, this[middle]);
+				if (result == 0)
+				{
+					return this[middle];
+				}
+				if (result > 0)
+					first = middle + 1;
+				else
+					last = middle - 1;
 			}
 			return null;
 		}
