@@ -201,7 +201,7 @@ namespace Janus.Windows.GridEX.Internal
                     graphics.Clip = oldClip;
                     clipRegion.Dispose();
                     clipRegion = null;
-                    rectangle.X += imgList.ImageSize.Width + 2;
+                    contentBounds.bpu += imgList.ImageSize.Width + 2;
                     rectangle.Width -= imgList.ImageSize.Width + 2;
                     hdc = graphics.GetHdc();
                 }
@@ -276,12 +276,9 @@ namespace Janus.Windows.GridEX.Internal
             contentBounds.bpu += 4;
             if ((imgList != null) && (imgIndex != -1))
             {
-                if (JNSCP.a(theme, hdc, part, state, contentBounds, imgList.Handle, imgIndex) != System.IntPtr.Zero)
+                if (JNSCP.a(theme, hdc, part, state, contentBounds, imgList.Handle, imgIndex) == System.IntPtr.Zero)
                 {
                     contentBounds.bpu += imgList.ImageSize.Width + 2;
-                    graphics.ReleaseHdc(hdc);
-                    JNSCP.a(ref theme);
-                    return true;
                 }
             }
             if ((text != null) && (text.Length > 0))

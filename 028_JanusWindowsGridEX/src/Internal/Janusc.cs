@@ -326,7 +326,7 @@ namespace Janus.Windows.GridEX.Internal
 					graphics.Clip = clip;
 					region.Dispose();
 					region = null;
-					bounds.X += imageList.ImageSize.Width + 2;
+					contentRect.zc += imageList.ImageSize.Width + 2;
 					bounds.Width -= imageList.ImageSize.Width + 2;
 					hdc = graphics.GetHdc();
 				}
@@ -385,10 +385,9 @@ namespace Janus.Windows.GridEX.Internal
 			Janus.Windows.GridEX.Januse.DrawThemeBackground(themeData, hdc, part, partId, rect, rect);
 			Janus.Windows.GridEX.Januse.l textRect = rect;
 			textRect.zc += 4;
-			if (imageList != null && imageIndex != -1 && Janus.Windows.GridEX.Januse.DrawThemeIcon(themeData, hdc, part, partId, textRect, imageList.Handle, imageIndex) != IntPtr.Zero)
+			if (imageList != null && imageIndex != -1 && Janus.Windows.GridEX.Januse.DrawThemeIcon(themeData, hdc, part, partId, textRect, imageList.Handle, imageIndex) == IntPtr.Zero)
 			{
 				textRect.zc += imageList.ImageSize.Width + 2;
-				return true;
 			}
 			if (text != null && text.Length > 0)
 			{
