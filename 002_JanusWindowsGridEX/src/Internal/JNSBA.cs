@@ -1521,6 +1521,10 @@ namespace Janus.Windows.GridEX.Internal
 					if ((num == 0) && (num2 == 0))
 					{
 						num2 = group.Column.a(group, row1.aiy[i], row2.aiy[i], false);
+						if (group.SortOrder == SortOrder.Descending)
+						{
+							num2 = -num2;
+						}
 					}
 				}
 				if (num != 0)

@@ -132,6 +132,10 @@ namespace Janus.Windows.GridEX.Internal
                             number2 = item.Column.Compare(item, rowx.Cells[item.Column.ordinal].Value,
                                 rowy.Cells[item.Column.ordinal].Value, false);
                         }
+                        if (item.SortOrder == SortOrder.Descending)
+                        {
+                            number2 = -number2;
+                        }
                     }
                 }
 
