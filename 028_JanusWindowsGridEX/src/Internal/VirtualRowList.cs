@@ -187,6 +187,10 @@ namespace Janus.Windows.GridEX.Internal
             get
             {
                 RowList list = this.rootNode.GetChildNode(0);
+                if (list == null)
+                {
+                    return null;
+                }
                 return list.TotalRow;
             }
         }
