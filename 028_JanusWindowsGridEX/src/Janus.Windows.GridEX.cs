@@ -401,6 +401,8 @@ namespace Internal
 				this.CreateFadeInTimer();
 				this.fadeTimer.Start();
 			}
+			else if (layered)
+				this.UpdateLayeredToolTip(this.location);
 		}
 
 		#region Managing ToolTip popup
@@ -528,6 +530,7 @@ namespace Internal
 				this.delayTimer.Stop();
 				this.location = popupPoint;
 				this.ShowToolTip();
+				this.fadeIn = true;
 				return;
 			}
 
@@ -686,7 +689,7 @@ namespace Internal
 
 		private void UpdateLayeredToolTip(System.Drawing.Point popupPoint)
 		{
-			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(measuredSize.Width, measuredSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+			using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(measuredSize.Width, measuredSize.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
 
 			using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
 			{
@@ -770,6 +773,7 @@ namespace Internal
 					}
 				} // bitmapGraphics
 				visibleGraphics.DrawImageUnscaled(visibleBitmap, 0, 0);
+				visibleBitmap.Dispose();
 			} // visibleGraphics
 
 			NativeMethods.EndPaint(m.HWnd, ref ps);
