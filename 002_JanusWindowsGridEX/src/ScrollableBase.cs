@@ -286,7 +286,7 @@ namespace Janus.Windows.GridEX
 				Size currentBorderSize = new Size(value.Width + borderSize * 2, value.Height + borderSize * 2);
 				LayoutSubscrBand(new Rectangle(0, 0, currentBorderSize.Width, currentBorderSize.Height));
 
-				if (this.useHS)
+				if (this.useHS || this.recordNav)
 				{
 					currentBorderSize.Height += this.mainBand.Height;
 				}

@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX
 				Size size = new Size(value.Width + BorderWidth * 2, value.Height + BorderWidth * 2);
 				UpdateLayout(new Rectangle(0, 0, size.Width, size.Height));
 
-				if (hScrollVisible)
+				if (hScrollVisible || this.showRecordNavigator)
 					size.Height += this.Bottom.Height;
 
 				if (vScrollVisible)
