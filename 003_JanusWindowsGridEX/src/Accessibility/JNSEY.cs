@@ -1,5 +1,5 @@
 /*
- * Children are cached in one array sized from the column count on first request, with slot 0 for
+ * Children are cached in one array sized from the column count (grown as columns are added), with slot 0 for
  * the leading child and every other slot keyed by the column's Index plus one, not by its
  * on-screen position.
  */
@@ -39,6 +39,10 @@ namespace Janus.Windows.GridEX.Accessibility
             if (_GridHeaderObject == null)
             {
                 _GridHeaderObject = new AccessibleObject[Gx.Columns.Count + 1];
+            }
+            else if (_GridHeaderObject.Length < Gx.Columns.Count + 1)
+            {
+                Array.Resize(ref _GridHeaderObject, Gx.Columns.Count + 1);
             }
 
             if (index >= 0 && index < _GridHeaderObject.Length)

@@ -62,6 +62,10 @@ namespace Janus.Windows.GridEX.Accessibility
 			{
 				this.cellObjects = new AccessibleObject[this.c().Columns.Count + 1];
 			}
+			else if (this.cellObjects.Length < this.c().Columns.Count + 1)
+			{
+				Array.Resize(ref this.cellObjects, this.c().Columns.Count + 1);
+			}
 			if (index >= 0 && index < this.cellObjects.Length)
 			{
 				GridEXColumn columnInPosition = null;

@@ -37,6 +37,10 @@ namespace Janus.Windows.GridEX.Accessibility
             {
                 _children = new AccessibleObject[GridEX.Columns.Count + 1];
             }
+            else if (_children.Length < GridEX.Columns.Count + 1)
+            {
+                Array.Resize(ref _children, GridEX.Columns.Count + 1);
+            }
             if (index >= 0 && index < _children.Length)
             {
                 GridEXColumn column = null;
