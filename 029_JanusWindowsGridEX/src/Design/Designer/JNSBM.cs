@@ -283,9 +283,14 @@ namespace Janus.Windows.GridEX.Design.Designer
                         break;
 
                     case "RemoveDataSourceBinding":
-                        this.GetTable().GridEX.RootTable = null;
-                        this.OnDataChanged(EventArgs.Empty);
-                        this.RaiseRefreshTree();
+                        using (GridEXHierarchicalSettingsDialog tableSettingsDialog = new GridEXHierarchicalSettingsDialog())
+                        {
+                            if (tableSettingsDialog.EditSettings(this.GetTable().SelfReferencingSettings) == DialogResult.OK)
+                            {
+                                this.OnDataChanged(EventArgs.Empty);
+                                this.RaiseRefreshTree();
+                            }
+                        }
                         break;
 
                     case "Binding":
