@@ -23,9 +23,9 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			this.FillData();
 			gridEX1.ColumnButtonClick += new Janus.Windows.GridEX.ColumnActionEventHandler(this._onColumnButtonClick);
-            gridEX1.RootTable.Columns["cmd"].AllowSize = false;
-            gridEX1.RootTable.Columns["cmd"].Width = 45;
-            gridEX1.RootTable.Columns["cmd"].TextAlignment = TextAlignment.Center;
+            gridEX1.RootTable.Columns["column3Name0"].AllowSize = false;
+            gridEX1.RootTable.Columns["column3Name0"].Width = 45;
+            gridEX1.RootTable.Columns["column3Name0"].TextAlignment = TextAlignment.Center;
             gridEX1.RootTable.Columns[0].Width = 100;
 	        // (the original also drew this list's edit controls in the Office 2003 style through per-area visual
 	        // styles, which 029's grid does not hold)
@@ -100,10 +100,10 @@ namespace Janus.Windows.GridEX.Design.Designer
 			// 
 			this.gridEX1.ColumnAutoResize = true;
 			gridEXLayout1.LayoutString = "<GridEXLayoutData><RootTable><Columns Collection=\"true\"><Column0><AllowSize>Fal" +
-				"se</AllowSize><AllowSort>False</AllowSort><DataMember>value</DataMember><SortInd" +
+				"se</AllowSize><AllowSort>False</AllowSort><DataMember>Name</DataMember><SortInd" +
 				"ex>-1</SortIndex><AutoSizeMode>None</AutoSizeMode><HorizontalAlignment>Left</Hor" +
 				"izontalAlignment><Caption>Name</Caption><Key>column0Name0</Key><Position>1</Posi" +
-				"tion></Column0><Column1><AllowEdit>False</AllowEdit><DataMember>value</DataMembe" +
+				"tion></Column0><Column1><AllowEdit>False</AllowEdit><DataMember>DefaultValue</DataMembe" +
 				"r><ErrorMessage /><SortIndex>-1</SortIndex><CellStyle><BackColor>STRC:White</Bac" +
 				"kColor><BorderColor>STRC:DimGray</BorderColor><FontSize>8.25</FontSize></CellStyl" +
 				"e><CellToolTip>DefaultValue</CellToolTip><Caption>DefaultValue</Caption><Key>col" +
