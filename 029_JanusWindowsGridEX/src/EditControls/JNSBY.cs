@@ -137,10 +137,12 @@ namespace Janus.Windows.GridEX.EditControls
 
 				barAreas = null;
 				this.style = null;
-				this.Events.Dispose();
 			}
 
 			base.Dispose(disposing);
+
+			if (disposing)
+				this.Events.Dispose();
 		}
 		#endregion
 
