@@ -214,7 +214,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (this._isHot != value)
             {
                 this._isHot = value;
-                this.Invalidate(this._checkBoxRect);
+                this.Invalidate();
             }
         }
         private void SetPress(bool value)
@@ -222,7 +222,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (this._isPressed != value)
             {
                 this._isPressed = value;
-                this.Invalidate(this._checkBoxRect);
+                this.Invalidate();
             }
         }
         private void DrawCheckBox(Graphics g, object value)
