@@ -631,7 +631,7 @@ namespace Janus.Windows.GridEX.EditControls
 			if (rectangle.Height < image.Height)
 			{                
                 int height = rectangle.Height;
-                if ((height & 2) != 0)
+                if ((height & 1) != 0)
                     height--;
                 rlcBounds = new Rectangle(rectangle.X + (rectangle.Width - image.Width) / 2, rectangle.Y, image.Width, height);
                 rlcBitmap = new Bitmap(image, image.Width, height);

@@ -350,7 +350,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
         }
         private JNSV CreateMeasuringRenderer() {
-            JNSV renderer = new JNSV(!this.AlternateTextRendering);
+            JNSV renderer = new JNSV(this.AlternateTextRendering);
             renderer.a(StringAlignment.Near);
             renderer.b(StringAlignment.Center);
             return renderer;
@@ -523,6 +523,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
             string countText = this.NavigationItemCount.ToString(Application.CurrentCulture);
             renderer.a(graphics, countText, this.itemCountBounds, font, this.navigatorStyle.ControlTextColor);
+            font.Dispose();
             JNSDF visualStyle = this.navigatorStyle.a().d();
             for (int i = 0; i < 5; i++) {
                 this.PaintButton(graphics, i, visualStyle);
@@ -746,7 +747,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (bounds.Height < image.Height)
             {
                 int height = bounds.Height;
-                if ((height & 2) != 0) {
+                if ((height & 1) != 0) {
                     height--;
                 }
                 rectangle = new Rectangle(bounds.X + (bounds.Width - image.Width) / 2, bounds.Y, image.Width, height);
