@@ -125,6 +125,23 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.DoesNotContain("Percent", xml);
 		}
 
+		// The spreadsheet holds a named worksheet with the rows in its table.
+		[Fact]
+		public void ExporterWritesTheRowsInATableOfANamedWorksheet()
+		{
+			GridEXExporter exporter = new GridEXExporter();
+			exporter.GridEX = CreateBoundCustomers();
+			MemoryStream stream = new MemoryStream();
+			exporter.Export(stream);
+			string xml = Encoding.UTF8.GetString(stream.ToArray());
+
+			int sheet = xml.IndexOf("<o:Worksheet o:Name=\"");
+			int table = xml.IndexOf("<Table>");
+			Assert.True(sheet >= 0 && sheet < table);
+			Assert.True(table < xml.IndexOf("Alpha") && xml.IndexOf("Alpha") < xml.IndexOf("</Table>"));
+			Assert.True(xml.IndexOf("</Table>") < xml.IndexOf("</o:Worksheet>"));
+		}
+
 		[Fact]
 		public void ExporterInCheckedRowsModeWritesOnlyTheCheckedRows()
 		{

@@ -120,7 +120,7 @@ namespace Janus.Windows.GridEX.Export
 		private void WriteSheet(XmlTextWriter writer, string sheetName)
 		{
 			WriteStyles(writer);
-			writer.WriteStartElement(prefix, "Table", namespaceUri);
+			writer.WriteStartElement(prefix, "Worksheet", namespaceUri);
 			writer.WriteStartAttribute(prefix, "Name", namespaceUri);
 			writer.WriteString(sheetName);
 			writer.WriteEndAttribute();
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX.Export
 		{
 			if (rows.Count > 0)
 			{
-				writer.WriteStartElement("Worksheet");
+				writer.WriteStartElement("Table");
 				foreach (JNSDT column in columns)
 				{
 					column.a(writer, prefix, namespaceUri);
