@@ -538,7 +538,7 @@ namespace Janus.Windows.GridEX
          // Reads layout settings from a new, empty reader and then unbinds the data, which also
          // repaints.
          JanusLayoutReader reader = new JanusLayoutReader();
-         ReadXmlLayout(reader, default(PersistenceMode));
+         ReadXmlLayout(reader, PersistenceMode.All);
          SetDataBinding(null, string.Empty);
          RepaintControl();
       }
@@ -1061,6 +1061,8 @@ namespace Janus.Windows.GridEX
             OnDrawGridArea(args);
             if (args.Handled)
             {
+               gi.Clip = oldClip;
+               region.Dispose();
                return;
             }
          }
@@ -1396,7 +1398,7 @@ namespace Janus.Windows.GridEX
          get { return horizontalScrollIncrement; }
          set 
          { 
-            if (horizontalScrollIncrement < -1)
+            if (value < -1)
             {
                throw new ArgumentOutOfRangeException(); 
             }
