@@ -129,9 +129,9 @@ namespace Janus.Windows.GridEX.Internal
 								break;
 						}
 
-						op = op.Parent.GetNextControl( op, false );
 						if ( op.CanSelect )
 							break;
+						op = op.Parent.GetNextControl( op, false );
 					}
 					return op;
 				}

@@ -82,9 +82,9 @@ namespace Janus.Windows.GridEX.Internal
 							break;
 					}
 					
-					next = next.Parent.GetNextControl(next,false);
 					if(next != null && next.CanSelect == true)
 						break;
+					next = next.Parent.GetNextControl(next,false);
 				}
 				return next;
 			}

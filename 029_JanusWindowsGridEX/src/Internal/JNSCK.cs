@@ -177,11 +177,11 @@ namespace Janus.Windows.GridEX.Internal
                                 break;
                             }
                         }
-                        control = control.Parent.GetNextControl(control, false);
                         if (control != null && control.CanSelect)
                         {
                             break;
                         }
+                        control = control.Parent.GetNextControl(control, false);
                     }
                     return control;
                 }
@@ -373,8 +373,10 @@ namespace Janus.Windows.GridEX.Internal
 
         public static Image LoadIconImage(string resourceName)
         {
-            Icon icon = new Icon(typeof(GridEX), resourceName);
-            return icon.ToBitmap();
+            using (Icon icon = new Icon(typeof(GridEX), resourceName))
+            {
+                return icon.ToBitmap();
+            }
         }
 
         public static Cursor GetCursor()
@@ -702,6 +704,10 @@ namespace Janus.Windows.GridEX.Internal
                     format.DrawText(g, text, contentBounds, font, brush);
                 }
                 g.Clip = region3;
+                if (region3 != null)
+                {
+                    region3.Dispose();
+                }
                 region.Dispose();
                 region = null;
                 if (clip != null)
