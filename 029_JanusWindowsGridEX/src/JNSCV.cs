@@ -59,7 +59,12 @@ namespace Janus.Windows.GridEX
 		internal static extern IntPtr OpenThemeData(IntPtr hWnd, string text);
 
 		[DllImport("uxtheme.dll", EntryPoint="CloseThemeData")]
-		internal static extern IntPtr CloseThemeData(ref IntPtr handle);
+		private static extern IntPtr CloseThemeDataNative(IntPtr handle);
+
+		internal static IntPtr CloseThemeData(ref IntPtr handle)
+		{
+			return CloseThemeDataNative(handle);
+		}
 
 		[DllImport("uxtheme.dll", EntryPoint="DrawThemeBackground")]
 		internal static extern IntPtr DrawThemeBackground(IntPtr handle, IntPtr hdc, int state, int text, RECT rect, RECT clipRect);
