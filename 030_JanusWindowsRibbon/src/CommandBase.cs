@@ -158,8 +158,8 @@ namespace Janus.Windows.Ribbon
 				if (serv != null)
 				{
 					if (serv.GetInheritanceAttribute(this) == InheritanceAttribute.InheritedReadOnly)
-						return false;
-					return true;
+						return true;
+					return false;
 				}
 				return false;
 			}
@@ -411,7 +411,7 @@ namespace Janus.Windows.Ribbon
 				base.Site = value;
 				if (Site != null)
 				{
-					if (this.xmlIdentifier == null) this.xmlIdentifier = Site.Name;
+					if (string.IsNullOrEmpty(this.xmlIdentifier)) this.xmlIdentifier = Site.Name;
 					if (Site.Name != null)
 						this.Name = Site.Name;
 				}
@@ -868,12 +868,14 @@ namespace Janus.Windows.Ribbon
 					this.owner.CommandDisposed(new CommandEventArgs(this));
 				}
 
-				Events.Dispose();
 			}
 			// GC optimization.
 			this.instanceRibbonOwner = null;
 			
 			base.Dispose(disposing);
+
+			if (disposing)
+				Events.Dispose();
 		}
 
 		private System.ComponentModel.IContainer components;
