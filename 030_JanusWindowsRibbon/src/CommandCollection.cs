@@ -688,7 +688,7 @@ namespace Janus.Windows.Ribbon
                 }
 
 
-                c._ownerRibbon = _parent.Ribbon;
+                c._ownerRibbon = _parent != null ? _parent.Ribbon : null;
 
                 switch (mergeType)
                 {
