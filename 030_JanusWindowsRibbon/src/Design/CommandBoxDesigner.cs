@@ -27,7 +27,8 @@ namespace Janus.Windows.Ribbon.Design
         {
             get
             {
-                DesignerVerbCollection myVerbs = base.Verbs;
+                DesignerVerbCollection myVerbs = new DesignerVerbCollection();
+                myVerbs.AddRange(base.Verbs);
 
                 myVerbs.Add(new DesignerVerb("Add Button", new System.EventHandler(this.OnInsertButton)));
                 myVerbs.Add(new DesignerVerb("Add ButtonGroup", new System.EventHandler(this.OnInsertButtonGroup)));
@@ -159,9 +160,9 @@ namespace Janus.Windows.Ribbon.Design
             IComponentChangeService svcChange = (IComponentChangeService)GetService(typeof(IComponentChangeService));
             if (svcChange != null)
             {
-                svcChange.OnComponentChanging(this, TypeDescriptor.GetProperties(this)["Controls"]);
+                svcChange.OnComponentChanging(Component, TypeDescriptor.GetProperties(Component)["Commands"]);
 
-                svcChange.OnComponentChanged(this, TypeDescriptor.GetProperties(this)["Controls"], null, null);
+                svcChange.OnComponentChanged(Component, TypeDescriptor.GetProperties(Component)["Commands"], null, null);
                 
                 
             }
