@@ -94,24 +94,27 @@ namespace Janus.Windows.Ribbon.Design
 
 				if (_iWindowsFormsEditorService != null)
 				{
-					ListBox listbox = new ListBox();
-					listbox.DisplayMember = "Key";
-					listbox.ValueMember = "Value";
-					listbox.MouseUp += new MouseEventHandler(listbox_MouseUp);
-					if (context.Instance is ContainerControlCommand)
+					using (ListBox listbox = new ListBox())
 					{
-						ContainerControlCommand command = (ContainerControlCommand)context.Instance;
-						this.FilterControls(command, listbox);
-					}
-					else
-					{
-						throw new InvalidOperationException();
-					}
-					_iWindowsFormsEditorService.DropDownControl(listbox);
-				
-					if (listbox.SelectedItem != null)
-					{
-						value = ((DictionaryEntry)listbox.SelectedItem).Value;
+						listbox.DisplayMember = "Key";
+						listbox.ValueMember = "Value";
+						listbox.MouseUp += new MouseEventHandler(listbox_MouseUp);
+						if (context.Instance is ContainerControlCommand)
+						{
+							ContainerControlCommand command = (ContainerControlCommand)context.Instance;
+							this.FilterControls(command, listbox);
+						}
+						else
+						{
+							throw new InvalidOperationException();
+						}
+						_iWindowsFormsEditorService.DropDownControl(listbox);
+					
+						if (listbox.SelectedItem != null)
+						{
+							value = ((DictionaryEntry)listbox.SelectedItem).Value;
+						}
+						listbox.MouseUp -= new MouseEventHandler(listbox_MouseUp);
 					}
 				}
 			}
