@@ -123,6 +123,7 @@ namespace Janus.Windows.Ribbon.Design
             CommandCollection col = objCollection as CommandCollection;
             if (col != null)
             {
+                dropDownButton1.DropDownItems.Clear();
                 if (col.parent.CanBeParentTo(CommandType.StatusBarPanel) && ribbonStatusBar != null)
                 {
                     ToolStripMenuItem AddCommand = new ToolStripMenuItem("NewStatusBarPanelCommand");
