@@ -18,7 +18,8 @@ namespace Janus.Windows.Ribbon.Design
 
             if (context != null && context.Instance != null && provider != null)
             {
-                   OpenFileDialog openFileDialog1 = new OpenFileDialog();
+                   using (OpenFileDialog openFileDialog1 = new OpenFileDialog())
+                   {
                     openFileDialog1.Filter =
                         @"All files|*.*|" +
                          @"Image Files (*.bmp,*.jpg,*.gif)|*.bmp;*.jpg;*.gif|" +
@@ -34,6 +35,7 @@ namespace Janus.Windows.Ribbon.Design
                             value = Image.FromFile(openFileDialog1.FileName);
                         }
                     }
+                   }
                 
             }
             
