@@ -124,6 +124,7 @@ namespace Janus.Windows.Ribbon.Design
           FillListBox(images, (int)value, lb);
           edSvc.DropDownControl((Control)lb);
           value = ((DictionaryEntry)lb.SelectedItem).Value;
+          lb.Dispose();
         }
       }
       return value;
@@ -241,6 +242,7 @@ namespace Janus.Windows.Ribbon.Design
             {
               Image image = images.Images[valueindex];
               e.Graphics.DrawImage(image, e.Bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+              image.Dispose();
             }
             catch
             {
@@ -280,7 +282,8 @@ namespace Janus.Windows.Ribbon.Design
       {
         if (imageList != null)
         {
-          g.DrawImage(imageList.Images[indexValue], imageBounds, 0, 0, imageList.ImageSize.Width, imageList.ImageSize.Height, GraphicsUnit.Pixel);
+          using (Image rowImage = imageList.Images[indexValue])
+            g.DrawImage(rowImage, imageBounds, 0, 0, imageList.ImageSize.Width, imageList.ImageSize.Height, GraphicsUnit.Pixel);
         }
         indexString = "Image Index [" + indexValue + "]";
       }
@@ -298,6 +301,7 @@ namespace Janus.Windows.Ribbon.Design
         brush.Dispose();
         brush = null;
         font.Dispose();
+        format.Dispose();
       }
     }
   }
