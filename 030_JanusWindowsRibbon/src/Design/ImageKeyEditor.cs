@@ -126,6 +126,7 @@ namespace Janus.Windows.Ribbon.Design
                     this.edSvc.DropDownControl(list);
 
                     value = ((System.Collections.DictionaryEntry)list.SelectedItem).Value;
+                    list.Dispose();
                 }
             }
 
