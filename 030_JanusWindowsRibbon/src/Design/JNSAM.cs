@@ -94,6 +94,7 @@ namespace Janus.Windows.Ribbon.Design
             this.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((Byte)(0)));
 
             this.ResumeLayout(false);
+            this.ResumeLayout(false);
         }
 
         private void Clos(object sender, EventArgs e)
