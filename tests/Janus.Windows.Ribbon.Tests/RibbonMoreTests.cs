@@ -45,8 +45,8 @@ namespace Janus.Windows.Ribbon.Tests
 			return null;
 		}
 
-		// Job 9: the ribbon designer lists the ribbon's tabs; on the Tabs page, New adds a tab, which OK keeps
-		// without asking whether to save the changes.
+		// Job 9: the ribbon designer lists the ribbon's tabs and, for a ribbon without layouts, shows the default layout;
+		// on the Tabs page, New adds a tab, which OK keeps without asking whether to save the changes.
 		[Fact]
 		public void RibbonDesignerAddsATab()
 		{
@@ -61,8 +61,10 @@ namespace Janus.Windows.Ribbon.Tests
 				Pump();
 				DialogResult result = DialogResult.None;
 				bool asked = false;
+				string layout = null;
 				OnDialog(delegate { result = DesignHelper.ShowRibbonDesigner(ribbon); }, delegate(Form dialog)
 				{
+					layout = Find(dialog, c => c is ComboBox && c.Name == "comboBox1").Text;
 					TreeView tree = (TreeView)Find(dialog, c => c is TreeView);
 					Assert.Same(home, tree.Nodes[0].Nodes[0].Nodes[0].Tag);
 					Click(tree, tree.Nodes[0].Nodes[0].Bounds);
@@ -72,6 +74,7 @@ namespace Janus.Windows.Ribbon.Tests
 					Point at = ok.PointToScreen(new Point(40, 12));
 					OnDialog(delegate { XDo("mousemove --sync " + at.X + " " + at.Y + " click 1"); }, delegate(Form box) { asked = true; Click(box, Find(box, c => c.Text == "Yes").Bounds); }, dialog);
 				});
+				Assert.Equal("<Default>", layout);
 				Assert.False(asked);
 				Assert.Equal(DialogResult.OK, result);
 				Assert.Equal(2, ribbon.Tabs.Count);

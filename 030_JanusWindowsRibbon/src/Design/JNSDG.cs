@@ -264,7 +264,7 @@ namespace Janus.Windows.Ribbon.Design
             }
             else
             {
-                this.comboBox1.SelectedIndex = -1;
+                this.comboBox1.SelectedIndex = 0;
             }
         }
 
@@ -759,7 +759,7 @@ namespace Janus.Windows.Ribbon.Design
                     ((System.Windows.Forms.Control)this.editor).Dock = System.Windows.Forms.DockStyle.Fill;
                     try
                     {
-                        this.editor.ItemImage = this.imageList1.Images[this.treeView1.SelectedNode.ImageIndex + 1];
+                        this.editor.ItemImage = this.imageList1.Images[this.treeView1.SelectedNode.ImageIndex];
                     }
                     catch
                     {
