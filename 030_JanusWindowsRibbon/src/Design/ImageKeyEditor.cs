@@ -320,6 +320,7 @@ namespace Janus.Windows.Ribbon.Design
                 foreBrush.Dispose();
                 foreBrush = null;
                 txtFont.Dispose();
+                sf.Dispose();
             }
         }
 

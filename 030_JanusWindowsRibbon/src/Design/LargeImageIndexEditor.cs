@@ -109,6 +109,7 @@ namespace Janus.Windows.Ribbon.Design
                     this.edSvc.DropDownControl(list);
 
                     value = ((System.Collections.DictionaryEntry)list.SelectedItem).Value;
+                    list.Dispose();
                 }
             }
 
@@ -285,6 +286,7 @@ namespace Janus.Windows.Ribbon.Design
                 foreBrush.Dispose();
                 foreBrush = null;
                 txtFont.Dispose();
+                sf.Dispose();
             }
         }
 
