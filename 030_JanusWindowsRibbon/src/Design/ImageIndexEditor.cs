@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon.Design
             }
             else
             {
-              throw new InvalidOperationException();
+              return value;
             }
             if (ribbon != null)
             { images = ribbon.ImageList; }

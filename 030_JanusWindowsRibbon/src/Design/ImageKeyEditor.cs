@@ -103,7 +103,7 @@ namespace Janus.Windows.Ribbon.Design
                         else if (inst is RibbonContextualTab)
                             ribbon = ((RibbonContextualTab)inst).Ribbon;
                         else
-                            throw new InvalidOperationException();
+                            return value;
 
                         if (ribbon != null)
                             il = ribbon.ImageList;
@@ -263,6 +263,7 @@ namespace Janus.Windows.Ribbon.Design
                                                  sourceImage.Width,
                                                  sourceImage.Height,
                                                  GraphicsUnit.Pixel);
+                            sourceImage.Dispose();
                             return;
                         }
                         catch
@@ -295,8 +296,9 @@ namespace Janus.Windows.Ribbon.Design
             else
             {
                 if (il != null)
-                    gr.DrawImage(il.Images[keyName],
-                        r, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+                    using (Image rowImage = il.Images[keyName])
+                        gr.DrawImage(rowImage,
+                            r, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
                 txt = keyName;
             }
 

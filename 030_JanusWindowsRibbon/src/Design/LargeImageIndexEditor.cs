@@ -91,7 +91,7 @@ namespace Janus.Windows.Ribbon.Design
                     if (inst is CommandBase)
                         ribbon = ((CommandBase)inst).Ribbon;
                     else
-                        throw new InvalidOperationException();
+                        return value;
 
                     if (ribbon != null)
                         il = ribbon.LargeImageList;
@@ -229,6 +229,7 @@ namespace Janus.Windows.Ribbon.Design
                                                  sourceImage.Width,
                                                  sourceImage.Height,
                                                  GraphicsUnit.Pixel);
+                            sourceImage.Dispose();
                             return;
                         }
                         catch
@@ -261,8 +262,9 @@ namespace Janus.Windows.Ribbon.Design
             else
             {
                 if (il != null)
-                    gr.DrawImage(il.Images[key],
-                        r, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+                    using (Image rowImage = il.Images[key])
+                        gr.DrawImage(rowImage,
+                            r, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
                 txt = "Index:" + key + "";
             }
 

@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon.Design
                     if (inst is CommandBase)
                         ribbon = ((CommandBase)inst).Ribbon;
                     else
-                        throw new InvalidOperationException();
+                        return value;
 
                     if (ribbon != null)
                         il = ribbon.LargeImageList;
@@ -111,6 +111,7 @@ namespace Janus.Windows.Ribbon.Design
                     this.edSvc.DropDownControl(list);
 
                     value = ((System.Collections.DictionaryEntry)list.SelectedItem).Value;
+                    list.Dispose();
                 }
             }
 
@@ -204,7 +205,7 @@ namespace Janus.Windows.Ribbon.Design
                 if (inst is CommandBase)
                     ribbon = ((CommandBase)inst).Ribbon;
                 else
-                    throw new InvalidOperationException();
+                    return;
 
                 if (ribbon != null)
                     il = ribbon.LargeImageList;
@@ -231,6 +232,7 @@ namespace Janus.Windows.Ribbon.Design
                                                  sourceImage.Width,
                                                  sourceImage.Height,
                                                  GraphicsUnit.Pixel);
+                            sourceImage.Dispose();
                             return;
                         }
                         catch
@@ -263,8 +265,9 @@ namespace Janus.Windows.Ribbon.Design
             else
             {
                 if (il != null)
-                    gr.DrawImage(il.Images[keyName],
-                        r, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
+                    using (Image rowImage = il.Images[keyName])
+                        gr.DrawImage(rowImage,
+                            r, 0, 0, il.ImageSize.Width, il.ImageSize.Height, GraphicsUnit.Pixel);
                 txt = keyName;
             }
 
@@ -288,6 +291,7 @@ namespace Janus.Windows.Ribbon.Design
                 foreBrush.Dispose();
                 foreBrush = null;
                 txtFont.Dispose();
+                sf.Dispose();
             }
         }
 
