@@ -22,11 +22,13 @@ namespace Janus.Windows.Ribbon.Design
                 this.editorService = ((IWindowsFormsEditorService)(provider.GetService(typeof(IWindowsFormsEditorService))));
                 if ((this.editorService != null))
                 {
-                    ObjectTypeDialog objectTypeDialog = new ObjectTypeDialog();
-                    objectTypeDialog.Value = value;
-                    if ((this.editorService.ShowDialog(objectTypeDialog) == DialogResult.OK))
+                    using (ObjectTypeDialog objectTypeDialog = new ObjectTypeDialog())
                     {
-                        value = objectTypeDialog.Value;
+                        objectTypeDialog.Value = value;
+                        if ((this.editorService.ShowDialog(objectTypeDialog) == DialogResult.OK))
+                        {
+                            value = objectTypeDialog.Value;
+                        }
                     }
                 }
             }
