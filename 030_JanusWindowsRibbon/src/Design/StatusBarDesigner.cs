@@ -353,8 +353,8 @@ namespace Janus.Windows.Ribbon.Design
             IComponentChangeService service = (IComponentChangeService)GetService(typeof(IComponentChangeService));
             if (service != null)
             {
-                service.OnComponentChanging(this, TypeDescriptor.GetProperties(this)[("Items")]);
-                service.OnComponentChanged(this, TypeDescriptor.GetProperties(this)[("Items")], null, null);
+                service.OnComponentChanging(this.statusBar, TypeDescriptor.GetProperties(this.statusBar)[("Items")]);
+                service.OnComponentChanged(this.statusBar, TypeDescriptor.GetProperties(this.statusBar)[("Items")], null, null);
             }
 
         }
