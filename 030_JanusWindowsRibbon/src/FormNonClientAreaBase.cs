@@ -1,5 +1,6 @@
 using System;
 using System.Security.Permissions;
+using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -486,6 +487,14 @@ namespace Janus.Windows.Ribbon
 			ownerForm.ControlAdded -= OnControlAdded;
 			ownerForm.ControlRemoved -= this.OnControlRemoved;
 
+			if (statusBar != null)
+			{
+				statusBar.VisibleChanged -= OnStatusBarVisibleChanged;
+				statusBar.d(OnStatusBarChanged);
+			}
+
+			DisposeBuffers();
+
 			this.ReleaseHandle();
 		}
 
@@ -594,7 +603,7 @@ namespace Janus.Windows.Ribbon
 			{
 				trackMouseEvent = new JNSCN.en();
 				trackMouseEvent.b = 19;
-				trackMouseEvent.a = 12 + IntPtr.Size;
+				trackMouseEvent.a = Marshal.SizeOf(typeof(JNSCN.en));
 				trackMouseEvent.azo = ownerForm.Handle;
 
 				isTrackingMouse = JNSCN.a(ref trackMouseEvent);
@@ -1029,6 +1038,7 @@ namespace Janus.Windows.Ribbon
 
 			p = new Pen(topColor);
 			g.DrawLine(p, bounds.X + 1, bounds.Bottom - 2, bounds.Right - 2, bounds.Bottom - 2);
+			p.Dispose();
 		}
 
 		internal virtual void PaintFormBorder(Graphics g, bool drawCaption, Rectangle rect)

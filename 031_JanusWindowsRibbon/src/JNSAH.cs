@@ -690,7 +690,7 @@ namespace Janus.Windows.Ribbon
 				this.compositionData = new JNSDP.fe
 							  {
 								  b = 0x13,
-                                  a = 12 + IntPtr.Size,
+                                  a = System.Runtime.InteropServices.Marshal.SizeOf(typeof(JNSDP.fe)),
                                   bao = this.form.Handle
 							  };
 			    this.compositionApplied = JNSDP.a(ref this.compositionData);
