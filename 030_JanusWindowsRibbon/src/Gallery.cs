@@ -553,6 +553,10 @@ namespace Janus.Windows.Ribbon
 			c.ImageIndex = ImageIndex;
 			c.ItemsHeight = ItemsHeight;
 			c.ItemsWidth = ItemsWidth;
+			c._itemsStyle = _itemsStyle;
+			c._itemsBackColor = _itemsBackColor;
+			c._imageList = _imageList;
+			c._imageSize = _imageSize;
 			c.Key = Key;
 			c.KeyTip = KeyTip;
 			c.LargeIcon = LargeIcon;

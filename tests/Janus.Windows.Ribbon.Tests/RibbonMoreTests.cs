@@ -81,6 +81,22 @@ namespace Janus.Windows.Ribbon.Tests
 			}
 		}
 
+		// A copied tab's gallery keeps its items' style and back colour.
+		[Fact]
+		public void ACopiedTabKeepsItsGallerysItemSettings()
+		{
+			Gallery gallery = new Gallery("styles");
+			gallery.ItemsStyle = CommandStyle.Text;
+			gallery.ItemsBackColor = Color.Yellow;
+			RibbonGroup group = new RibbonGroup("styles", "Styles");
+			group.Commands.Add(gallery);
+			RibbonTab home = new RibbonTab("Home");
+			home.Groups.Add(group);
+			Gallery copy = (Gallery)home.Clone().Groups[0].Commands[0];
+			Assert.Equal(CommandStyle.Text, copy.ItemsStyle);
+			Assert.Equal(Color.Yellow, copy.ItemsBackColor);
+		}
+
 		// A contextual tab's Controls and a layout's Tag, edited by their buttons in a PropertyGrid, open dialogs that are
 		// disposed once closed by their buttons (left to the finalizer, Mono could dispose one at exit and abort the process).
 		[Fact]
