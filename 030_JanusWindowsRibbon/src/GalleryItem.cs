@@ -456,6 +456,10 @@ namespace Janus.Windows.Ribbon
             item.Key = this.Key;
             item.Style = this.style;
             item.isChecked = this.isChecked;
+            item.color = this.color;
+            item.imgIndex = this.imgIndex;
+            item.imgKey = this.imgKey;
+            item.icon = this.icon;
             if (this.superTipSettings != null)
             {
                 item.superTipSettings = this.superTipSettings.Clone();
@@ -663,7 +667,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Occurs when the mouse pointer is over the item and the left button is pressed.
         /// </summary>
-        [DefaultValue("Occurs when the mouse pointer is over the item and the left button is pressed.")]
+        [Description("Occurs when the mouse pointer is over the item and the left button is pressed.")]
         public event MouseEventHandler MouseDown
         {
             add { Events.AddHandler(mouseDownEvent, value); }
