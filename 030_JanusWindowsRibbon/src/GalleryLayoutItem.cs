@@ -662,6 +662,7 @@ namespace Janus.Windows.Ribbon
                 }
                 clipRegion.Dispose();
                 g.Clip = oldClip;
+                oldClip.Dispose();
                 this.scrollUpButton.c(g, colorScheme);
                 this.scrollDownButton.c(g, colorScheme);
                 this.expandButton.c(g, colorScheme);
