@@ -1136,6 +1136,7 @@ namespace Janus.Windows.Ribbon
                     this.InvalidateNonClientArea();
                     break;
                 case WM_WINDOWPOSCHANGING:
+                    base.WndProc(ref m);
                     if (!form.IsMdiChild)
                         break;
                     bool maximized = (form.WindowState == FormWindowState.Maximized);
