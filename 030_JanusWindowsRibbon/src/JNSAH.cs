@@ -52,6 +52,7 @@ namespace Janus.Windows.Ribbon
             pathGradientBrush.SurroundColors = new Color[] { Color.Transparent };
             graphics.FillPath(pathGradientBrush, graphicsPath);
             pathGradientBrush.Dispose();
+            graphicsPath.Dispose();
             var brush = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), Color.FromArgb(255, scheme.bC), Color.FromArgb(128, scheme.bC), 90f);
             brush.SetSigmaBellShape(0.5f);
             pen2 = new Pen(brush);
@@ -117,6 +118,7 @@ namespace Janus.Windows.Ribbon
             pathGradientBrush.SurroundColors = new Color[] { Color.Transparent };
             graphics.FillPath(pathGradientBrush, graphicsPath);
             pathGradientBrush.Dispose();
+            graphicsPath.Dispose();
             graphicsPen = new Pen(Color.FromArgb(alpha, scheme.bI));
             graphics.DrawEllipse(graphicsPen, bounds);
             graphicsPen.Dispose();
@@ -185,6 +187,7 @@ namespace Janus.Windows.Ribbon
             pathGradientBrush.SurroundColors = new System.Drawing.Color[] { System.Drawing.Color.FromArgb(0, System.Drawing.Color.White) };
             graphics.FillPath(pathGradientBrush, graphicsPath);
             pathGradientBrush.Dispose();
+            graphicsPath.Dispose();
             pen3 = new Pen(scheme.bO);
             graphics.DrawEllipse(pen3, System.Drawing.Rectangle.Inflate(bounds, -1, -1));
             pen3.Dispose();
@@ -326,6 +329,8 @@ namespace Janus.Windows.Ribbon
             pathGradientBrush.Dispose();
             graphics.Clip = clip;
             region2.Dispose();
+            clip.Dispose();
+            graphicsPath.Dispose();
         }
         internal static void a(Graphics graphics, Rectangle bounds, JNSAT scheme, bool flat)
         {
@@ -1047,7 +1052,7 @@ namespace Janus.Windows.Ribbon
         }
         private static void FillShrinkingRows(Graphics graphics, Rectangle area, Color color)
         {
-            int step = (area.Height - 2) / 8;
+            int step = Math.Max(1, (area.Height - 2) / 8);
             Brush brush = new SolidBrush(color);
             Rectangle rectangle = area;
             while (rectangle.Height > 0)
@@ -1593,6 +1598,8 @@ namespace Janus.Windows.Ribbon
             graphics.Clip = region;
             DrawWindowShape(graphics, new Rectangle(x + (width / 2), (bounds.Y + ((bounds.Height - height) / 2)) - (height / 8), size, height), width, height, titleColor, startColor, endColor, shadowColor);
             graphics.Clip = clip;
+            region.Dispose();
+            clip.Dispose();
             DrawWindowShape(graphics, rect, width, height, titleColor, startColor, endColor, shadowColor);
         }
     }
