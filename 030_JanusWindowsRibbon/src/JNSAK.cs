@@ -227,7 +227,7 @@ namespace Janus.Windows.Ribbon
             int tipTextWidth = 0;
             int rowPosition = mr;
 
-            if (mr > 3)
+            if (mr >= 3)
                 rowPosition = mr % 3;
 
             tipTextWidth = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;

@@ -108,8 +108,7 @@ namespace Janus.Windows.Ribbon {
         /// <summary>
         /// Large style centers the key tip horizontally in me and places it 6 px above the bottom.
         /// Small style puts it 11 px from me.X and picks a row from mr, which is reduced modulo 3
-        /// when above 3: mr 4 gives 1, mr 6 gives 0, and mr 3 stays 3 and falls to the default
-        /// bottom row.
+        /// from 3 on: mr 3 and 6 give 0, mr 4 gives 1.
         /// </summary>
         public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip) {
             int x = 0;
@@ -120,7 +119,7 @@ namespace Janus.Windows.Ribbon {
                 y = base.ml.Bottom - 6;
             } else {
                 int keyTipPosition = base.rowIndex;
-                if (base.rowIndex > 3) {
+                if (base.rowIndex >= 3) {
                     keyTipPosition = base.rowIndex % 3;
                 }
                 x = base.ml.X + 11;

@@ -238,7 +238,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // Where the key tip goes on the item: 0 above it, 1 in its middle, otherwise below it
-        // (counted modulo 3 past 3).
+        // (counted modulo 3 from 3 on).
         internal int KeyTipAttempt { get; set; }
 
         public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
@@ -260,7 +260,7 @@ namespace Janus.Windows.Ribbon
 
             int iAttempt = this.KeyTipAttempt;
 
-            if (this.KeyTipAttempt > 3)
+            if (this.KeyTipAttempt >= 3)
             {
                 iAttempt = this.KeyTipAttempt % 3;
             }
