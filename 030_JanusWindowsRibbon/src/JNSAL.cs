@@ -184,6 +184,7 @@ namespace Janus.Windows.Ribbon
             g.DrawPath(borderPen, path);
 
             borderPen.Dispose();
+            path.Dispose();
             g.SmoothingMode = oldMode;
 
             if (!drawImage)
