@@ -213,7 +213,7 @@ namespace Janus.Windows.Ribbon
 			this.cX = colors[184];
 			this.cY = colors[185];
 			this.cZ = colors[186];
-			this.da = colors[189];
+			this.da = colors[187];
 			this.db = colors[188];
 			this.dc = colors[189];
 			this.dd = colors[196];
