@@ -86,7 +86,17 @@ namespace Janus.Windows.Ribbon
 				{
 					img = this.contextualTab.Icon.ToBitmap();
 				}
-				JNSBH.a(g, null, img, this.contextualTab.ImageIndex, this.contextualTab.ImageKey, base.a().GetImageList(base.a()), ((JNSH)this).c, this.contextualTab.d(), false);
+				try
+				{
+					JNSBH.a(g, null, img, this.contextualTab.ImageIndex, this.contextualTab.ImageKey, base.a().GetImageList(base.a()), ((JNSH)this).c, this.contextualTab.d(), false);
+				}
+				finally
+				{
+					if (img != null && !object.ReferenceEquals(img, this.contextualTab.Image))
+					{
+						img.Dispose();
+					}
+				}
 			}
 		}
 

@@ -175,6 +175,8 @@ namespace Janus.Windows.Ribbon
 
 
                     JNSDJ.DrawButtonImage(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(this.Command), this.c,this.ContextualTab.IsRibbonVisible(), false, colorScheme);
+                    if (im != this.ContextualTab.Image)
+                        im.Dispose();
 
                 }
                 if(setbold==true)
