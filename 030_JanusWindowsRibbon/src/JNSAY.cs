@@ -856,6 +856,8 @@ internal class JNSAY
         Region region = new Region(borderPath);
         Rectangle contentBounds = aee;
         contentBounds.Inflate(-1, -1);
+        region.Dispose();
+        borderPath.Dispose();
         region = new Region(contentBounds);
         Region clip = graphics.Clip;
         graphics.Clip = region;
@@ -896,6 +898,7 @@ internal class JNSAY
         clipPath.AddLine(bounds.Right - 1, bounds.Bottom - 1, bounds.Right - 1, bounds.Y);
         Region clip = graphics.Clip;
         Region region = new Region(clipPath);
+        clipPath.Dispose();
         graphics.Clip = region;
         Rectangle topRect = bounds;
         topRect.Height = (int)(bounds.Height * 0.2);
@@ -997,6 +1000,7 @@ internal class JNSAY
         clipPath.AddLine(bounds.X, bounds.Bottom - 1, bounds.X, bounds.Y);
         Region clip = graphics.Clip;
         Region region = new Region(clipPath);
+        clipPath.Dispose();
         graphics.Clip = region;
         Rectangle topRect = bounds;
         topRect.Height = (int)(bounds.Height * 0.2);
