@@ -354,7 +354,11 @@ namespace Janus.Windows.Ribbon
             {
                 Bitmap bmp = a(iconScaled1);
                 if ((bmp.Size) != (rect.Size))
-                    bmp = new Bitmap(bmp, rect.Size);
+                {
+                    Bitmap scaledBmp = new Bitmap(bmp, rect.Size);
+                    bmp.Dispose();
+                    bmp = scaledBmp;
+                }
                 ControlPaint.DrawImageDisabled(g, bmp, rect.X, rect.Y, colorBackground);
                 bmp.Dispose();
                 bmp = null;
@@ -391,6 +395,7 @@ namespace Janus.Windows.Ribbon
                 }
                 g.DrawImage(srcImage, rect);
             }
+            attributes.Dispose();
         }
 
         public static void a(Graphics g, System.Drawing.Icon icon, System.Drawing.Image image, int imageIndex, string imageKey, System.Windows.Forms.ImageList imageList, Rectangle rect, bool drawEnabled, bool drawIcon)
@@ -638,7 +643,10 @@ namespace Janus.Windows.Ribbon
                 JNSCN.a(icinfo.azq);
 
                 if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
+                {
+                    bmp.Dispose();
                     return icon.ToBitmap();
+                }
 
                 Rectangle bmpData = new Rectangle(0, 0,
                     bmp.Width, bmp.Height);
@@ -667,10 +675,15 @@ namespace Janus.Windows.Ribbon
                 }
 
                 bmp.UnlockBits(data);
+                Bitmap result;
                 if (hasAlpha)
-                    return new Bitmap(newBmp);
+                    result = new Bitmap(newBmp);
                 else
-                    return new Bitmap(icon.ToBitmap());
+                    using (Bitmap iconBmp = icon.ToBitmap())
+                        result = new Bitmap(iconBmp);
+                newBmp.Dispose();
+                bmp.Dispose();
+                return result;
             }
             finally
             {
@@ -728,7 +741,9 @@ namespace Janus.Windows.Ribbon
                     if (hdibitmap != IntPtr.Zero)
                     {
                         hdcOld = JNSCN.a(hdcDest, hdibitmap);
-                        IntPtr hImage1 = ((Font)font.Clone()).ToHfont();
+                        Font fontClone = (Font)font.Clone();
+                        IntPtr hImage1 = fontClone.ToHfont();
+                        fontClone.Dispose();
                         hImage = JNSCN.a(hdcDest, hImage1);
                         try
                         {
@@ -738,8 +753,15 @@ namespace Janus.Windows.Ribbon
                             options.b = 10240u;
                             options.g = (int)extraLayoutWidth;
                             IntPtr pString = Marshal.StringToBSTR(text);
-                            JNSCN.a(renderer.Handle, hdcDest, 0,
-                                0, pString, -1, (int)textFormatFlags, ref rect2, ref options);
+                            try
+                            {
+                                JNSCN.a(renderer.Handle, hdcDest, 0,
+                                    0, pString, -1, (int)textFormatFlags, ref rect2, ref options);
+                            }
+                            finally
+                            {
+                                Marshal.FreeBSTR(pString);
+                            }
                             JNSCN.a(dc, rect1.a, rect1.b, rect1.c - rect1.a, rect1.d - rect1.b, hdcDest, 0, 0, 0xCC0020);
                         }
                         catch { }
@@ -828,7 +850,11 @@ namespace Janus.Windows.Ribbon
             format.SetMeasurableCharacterRanges(characterRanges);
             Region[] rgns = g.MeasureCharacterRanges(
                 text, font, rect, format);
-            return rgns[0].GetBounds(g);
+            format.Dispose();
+            RectangleF bounds = rgns[0].GetBounds(g);
+            foreach (Region rgn in rgns)
+                rgn.Dispose();
+            return bounds;
         }
 
         public static Rectangle
@@ -869,6 +895,9 @@ namespace Janus.Windows.Ribbon
                 if (textFormatFlags.rh)
                     fontHeight = ((int)font.SizeInPoints) - (((int)font.SizeInPoints) / 4);
                 RectangleF measureRect = rgns[0].GetBounds(g);
+                format.Dispose();
+                foreach (Region rgn in rgns)
+                    rgn.Dispose();
                 if (measureRect.Y <= rect.Y + 5)
                 {
                     return new Rectangle(rect.Left + ((rect.Width - minWidth) / 2),

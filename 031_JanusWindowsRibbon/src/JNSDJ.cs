@@ -489,7 +489,11 @@ namespace Janus.Windows.Ribbon
 				Bitmap b = JNSDJ.ObtainBitmap(originalIcon);
 
 				if (b.Size != r.Size)
-					b = new Bitmap(b, r.Size);
+				{
+					Bitmap scaled = new Bitmap(b, r.Size);
+					b.Dispose();
+					b = scaled;
+				}
 
 				ControlPaint.DrawImageDisabled(g, b, r.X, r.Y, transparent);
 				b.Dispose();
@@ -530,6 +534,7 @@ namespace Janus.Windows.Ribbon
 
 				g.DrawImage(b, r);
 			}
+			imageAttributes.Dispose();
 		}
 
 		public static void DrawButtonImage(Graphics g, Icon icon, Image image, int imageIndex, string imageKey,
@@ -769,7 +774,10 @@ namespace Janus.Windows.Ribbon
 
 				// Fewer than 32 bits per pixel: return the icon as it is.
 				if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)
+				{
+					bmp.Dispose();
 					return icon.ToBitmap();
+				}
 
 				// Look for partially transparent pixels; without them the icon is returned as it is.
 				BitmapData bmpData;
@@ -793,10 +801,15 @@ namespace Janus.Windows.Ribbon
 				}
 				bmp.UnlockBits(bmpData);
 
+				Bitmap result;
 				if (hasAlpha)
-					return new Bitmap(dstBmp);
+					result = new Bitmap(dstBmp);
 				else
-					return new Bitmap(icon.ToBitmap());
+					using (Bitmap iconBmp = icon.ToBitmap())
+						result = new Bitmap(iconBmp);
+				dstBmp.Dispose();
+				bmp.Dispose();
+				return result;
 			}
 			finally
 			{
@@ -865,7 +878,9 @@ namespace Janus.Windows.Ribbon
 				{
 					oldHdcBmp = JNSDP.SelectObject(hdc, paintedBitmap);
 
-					hFont = ((Font)font.Clone()).ToHfont();
+					Font fontClone = (Font)font.Clone();
+					hFont = fontClone.ToHfont();
+					fontClone.Dispose();
 					IntPtr oldHdcFont;
 					oldHdcFont = JNSDP.SelectObject(hdc, hFont);
 					try
@@ -877,7 +892,14 @@ namespace Janus.Windows.Ribbon
 						op.iGlowSize = margin;
 
 						IntPtr bstr = Marshal.StringToBSTR(text);
-						JNSDP.DrawThemeTextEx(wr.Handle, hdc, 0, 0, bstr, -1, DT_CENTER | DT_SINGLELINE | DT_VCENTER | DT_NOPREFIX, ref rcPaint, ref op);
+						try
+						{
+							JNSDP.DrawThemeTextEx(wr.Handle, hdc, 0, 0, bstr, -1, DT_CENTER | DT_SINGLELINE | DT_VCENTER | DT_NOPREFIX, ref rcPaint, ref op);
+						}
+						finally
+						{
+							Marshal.FreeBSTR(bstr);
+						}
 
 						JNSDP.BitBlt(srcDc, rcText.Left, rcText.Top, rcText.Right - rcText.Left, rcText.Bottom - rcText.Top, hdc, 0, 0, SRCCOPY);
 					}
@@ -943,7 +965,11 @@ namespace Janus.Windows.Ribbon
 			sf.SetMeasurableCharacterRanges(characterRanges);
 
 			Region[] regions = g.MeasureCharacterRanges(text, font, bounds, sf);
-			return regions[0].GetBounds(g);
+			sf.Dispose();
+			RectangleF result = regions[0].GetBounds(g);
+			foreach (Region region in regions)
+				region.Dispose();
+			return result;
 		}
 
 		public static Rectangle CalculateBaseLineRectangle(Graphics g, JNSDL ribbonLayoutAlgorithm,
@@ -978,6 +1004,9 @@ namespace Janus.Windows.Ribbon
 			int f1 = (int)(font.SizeInPoints / 2);
 
 			RectangleF tRect = regions[0].GetBounds(g);
+			sf.Dispose();
+			foreach (Region region in regions)
+				region.Dispose();
 			if (tRect.Y <= rect.Y + 5)
 				return new Rectangle(rect.Left + (rect.Width - width) / 2, rect.Top + height - 1, width, height);
 			else
