@@ -471,6 +471,7 @@ using Janus.Windows.Ribbon.Design;
       // Shrinking by 1 on each side puts the highlight outline just inside the outer one, with the
       // same shape rebuilt.
       borderRect.Inflate(-1, -1);
+      path.Dispose();
       path = new GraphicsPath();
       path.AddArc(borderRect.X, borderRect.Y, 4, 4, -180, 90);
       path.AddLine(borderRect.X + 2, borderRect.Y, borderRect.Right - 3, borderRect.Y);
@@ -488,6 +489,7 @@ using Janus.Windows.Ribbon.Design;
       pen1.Dispose();
       brush2.Dispose();
       pen2.Dispose();
+      path.Dispose();
 
       return borderRect;
     }
