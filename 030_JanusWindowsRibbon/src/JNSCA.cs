@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
 
 		private void DrawGradientLine(Graphics g, int x, int top, int bottom, Color startColor, Color endColor)
 		{
-			Rectangle rectangle = new Rectangle(x, top - 1, 1, bottom + 1);
+			Rectangle rectangle = new Rectangle(x, top - 1, 1, bottom - top + 2);
 			if (rectangle.Width <= 0 || rectangle.Height <= 0)
 			{
 				return;
@@ -324,7 +324,7 @@ namespace Janus.Windows.Ribbon
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			g.SmoothingMode = SmoothingMode.AntiAlias;
-			GraphicsPath path = CreateTabPath(bounds);
+			using GraphicsPath path = CreateTabPath(bounds);
 			using (Brush brush = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), Color.FromArgb(48, Color.White), Color.FromArgb(48, baseColor), LinearGradientMode.Vertical))
 			{
 				g.FillPath(brush, path);
@@ -333,7 +333,7 @@ namespace Janus.Windows.Ribbon
 			halfRect.Width--;
 			halfRect.Height /= 2;
 			LinearGradientBrush linearGradientBrush = new LinearGradientBrush(Rectangle.Inflate(halfRect, 1, 1), Color.FromArgb(80, Color.White), Color.FromArgb(0, Color.White), LinearGradientMode.Vertical);
-			GraphicsPath graphicsPath = new GraphicsPath();
+			using GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.AddArc(halfRect.X, halfRect.Y, halfRect.Height, halfRect.Height, 90f, 180f);
 			graphicsPath.AddLine(halfRect.X + halfRect.Height / 2, halfRect.Y, halfRect.Right - halfRect.Height / 2, halfRect.Y);
 			graphicsPath.AddArc(halfRect.Right - halfRect.Height, halfRect.Y, halfRect.Height, halfRect.Height, 270f, 180f);
@@ -341,9 +341,9 @@ namespace Janus.Windows.Ribbon
 			g.FillPath(linearGradientBrush, graphicsPath);
 			linearGradientBrush.Dispose();
 			halfRect = new Rectangle(bounds.X - bounds.Width / 8, bounds.Bottom - bounds.Height / 3, bounds.Width + bounds.Width / 4, 2 * bounds.Height / 3);
-			GraphicsPath graphicsPath2 = new GraphicsPath();
+			using GraphicsPath graphicsPath2 = new GraphicsPath();
 			graphicsPath2.AddEllipse(halfRect);
-			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath2);
+			using PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath2);
 			pathGradientBrush.CenterPoint = new PointF(halfRect.X + halfRect.Width / 2, halfRect.Y + halfRect.Height / 2);
 			pathGradientBrush.CenterColor = Color.FromArgb(255, baseColor);
 			Color[] surroundColors = new Color[1] { Color.Transparent };
@@ -369,15 +369,15 @@ namespace Janus.Windows.Ribbon
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			g.SmoothingMode = SmoothingMode.AntiAlias;
-			GraphicsPath path = CreateTabPath(bounds);
+			using GraphicsPath path = CreateTabPath(bounds);
 			Rectangle rect = bounds;
 			Rectangle rect2 = new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 2, rect.Height - 1);
-			GraphicsPath graphicsPath = CreateTabPath(rect2);
+			using GraphicsPath graphicsPath = CreateTabPath(rect2);
 			using (Brush brush = new LinearGradientBrush(rect, Color.FromArgb(64, Lighten(baseColor, 0.7f)), Color.FromArgb(160, Lighten(baseColor, 0.6f)), LinearGradientMode.Vertical))
 			{
 				g.FillPath(brush, graphicsPath);
 			}
-			GraphicsPath graphicsPath2 = new GraphicsPath();
+			using GraphicsPath graphicsPath2 = new GraphicsPath();
 			graphicsPath2.AddEllipse(bounds.X + 4, bounds.Y - bounds.Height, bounds.Width - 8, bounds.Height * 2);
 			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath2);
 			pathGradientBrush.CenterColor = glowColor;
@@ -424,7 +424,7 @@ namespace Janus.Windows.Ribbon
 		{
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			g.SmoothingMode = SmoothingMode.AntiAlias;
-			GraphicsPath path = CreateFlaredTabPath(bounds);
+			using GraphicsPath path = CreateFlaredTabPath(bounds);
 			Rectangle rect = bounds;
 			rect.Height++;
 			rect.Inflate(-1, 0);
