@@ -173,17 +173,20 @@ namespace Janus.Windows.Ribbon
             this.BuildItemList();
             hh += bottomHeight;
             width += cq.Width;
-            if (fh)
+            if (fh && hh > ff)
                 width += SystemInformation.VerticalScrollBarWidth;
             Size s = new Size(width, hh);
             Point p = GetPosition(s);
             if (s.Height > ff)
             {
                 s.Height = ff;
-                s.Width += SystemInformation.VerticalScrollBarWidth;
+                if (!this.fh)
+                    s.Width += SystemInformation.VerticalScrollBarWidth;
                 p = GetPosition(s);
                 this.fh = true;
             }
+            else
+                this.fh = false;
             this.b_ = Math.Max(h, h2);
             Bounds = new Rectangle(p, s);
             this.ComputeLayout(g, textRenderer);
@@ -346,7 +349,7 @@ namespace Janus.Windows.Ribbon
                 {
                     int j = 0;
 
-                    if (this.leftPanel.c.Contains(i))
+                    if (this.leftPanel != null && this.leftPanel.c.Contains(i))
                     {
                         j = this.leftPanel.c.IndexOf(i);
                         if (controlBoxMenu.LeftCommands.Contains(z.Item.Command))
@@ -358,7 +361,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                     else
-                        if (this.rightPanel.c.Contains(i))
+                        if (this.rightPanel != null && this.rightPanel.c.Contains(i))
                         {
                             j = this.rightPanel.c.IndexOf(i);
                             if (controlBoxMenu.RightCommands.Contains(z.Item.Command))
@@ -370,7 +373,7 @@ namespace Janus.Windows.Ribbon
                             }
                         }
                         else
-                            if (this.bottomPanel.c.Contains(i))
+                            if (this.bottomPanel != null && this.bottomPanel.c.Contains(i))
                             {
                                 j = this.bottomPanel.c.IndexOf(i);
                                 if (controlBoxMenu.BottomCommands.Contains(z.Item.Command))

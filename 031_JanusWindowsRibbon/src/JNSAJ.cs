@@ -217,7 +217,7 @@ namespace Janus.Windows.Ribbon
 			BuildItemList();
 			height = height + bottomAreaHeight;
 			num += menuMargins.Width;
-			if (ownsVerticalScroll)
+			if (ownsVerticalScroll && height > mostHeightFreeSpace)
 			{
 				num += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
 			}
@@ -226,9 +226,16 @@ namespace Janus.Windows.Ribbon
 			if (size.Height > mostHeightFreeSpace)
 			{
 				size.Height = mostHeightFreeSpace;
-				size.Width += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+				if (!ownsVerticalScroll)
+				{
+					size.Width += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+				}
 				position = GetPosition(size);
 				ownsVerticalScroll = true;
+			}
+			else
+			{
+				ownsVerticalScroll = false;
 			}
 			currentRowsHeight = System.Math.Max(num2, num3);
 			Bounds = new System.Drawing.Rectangle(position, size);
@@ -461,7 +468,7 @@ namespace Janus.Windows.Ribbon
 				if (jNSW != null && jNSW != jNSCQ.JNSW)
 				{
 					int num = 0;
-					if (leftPanel.items.Contains(jNSW))
+					if (leftPanel != null && leftPanel.items.Contains(jNSW))
 					{
 						num = leftPanel.items.IndexOf(jNSW);
 						if (menu.LeftCommands.Contains(jNSCQ.JNSW.Command))
@@ -474,7 +481,7 @@ namespace Janus.Windows.Ribbon
 							menu.LeftCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
-					else if (rightPanel.items.Contains(jNSW))
+					else if (rightPanel != null && rightPanel.items.Contains(jNSW))
 					{
 						num = rightPanel.items.IndexOf(jNSW);
 						if (menu.RightCommands.Contains(jNSCQ.JNSW.Command))
@@ -487,7 +494,7 @@ namespace Janus.Windows.Ribbon
 							menu.RightCommands.Insert(num, jNSCQ.JNSW.Command);
 						}
 					}
-					else if (bottomPanel.items.Contains(jNSW))
+					else if (bottomPanel != null && bottomPanel.items.Contains(jNSW))
 					{
 						num = bottomPanel.items.IndexOf(jNSW);
 						if (menu.BottomCommands.Contains(jNSCQ.JNSW.Command))
