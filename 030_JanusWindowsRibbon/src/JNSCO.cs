@@ -298,6 +298,7 @@ namespace Janus.Windows.Ribbon
             {
                 Brush brush = new LinearGradientBrush(this.baz, colorScheme.ai, colorScheme.aj, LinearGradientMode.Vertical);
                 g.FillRectangle(brush, this.baz);
+                brush.Dispose();
                 SmoothingMode smoothingMode = g.SmoothingMode;
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 this.DrawFrame(g, colorScheme);
@@ -421,6 +422,7 @@ namespace Janus.Windows.Ribbon
             path.AddArc(r.X, r.Bottom - 7, 6, 6, 90f, 90f);
             path.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
             g.DrawPath(pen2, path);
+            path.Dispose();
             r.Offset(-1, -1);
             path = new GraphicsPath();
             path.AddArc(r.X, r.Y, 6, 6, -180f, 90f);
@@ -432,6 +434,7 @@ namespace Janus.Windows.Ribbon
             path.AddArc(r.X, r.Bottom - 7, 6, 6, 90f, 90f);
             path.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
             g.DrawPath(pen, path);
+            path.Dispose();
             g.SmoothingMode = smoothingMode;
             brush.Dispose();
             pen2.Dispose();
@@ -755,7 +758,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach(JNSI enumerator in this.bbb)
                 {
-                    if(enumerator.me.Contains(x, y))
+                    if(enumerator.mf && enumerator.me.Contains(x, y))
                     {
                         return enumerator.a();
                     }

@@ -637,6 +637,7 @@ namespace Janus.Windows.Ribbon
             outerBorderPath.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
 
             g.DrawPath(lPen, outerBorderPath);
+            outerBorderPath.Dispose();
 
             #region Inner Border
             // Inner border
@@ -655,6 +656,7 @@ namespace Janus.Windows.Ribbon
             outerBorderPath.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
 
             g.DrawPath(pen1, outerBorderPath);
+            outerBorderPath.Dispose();
             #endregion
 
             g.SmoothingMode = mode;
@@ -1041,7 +1043,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW layout in this.items)
                 {
-                    if (layout.ml.Contains(x, y))
+                    if (layout.mn && layout.ml.Contains(x, y))
                     {
                         return layout.Command;
                     }

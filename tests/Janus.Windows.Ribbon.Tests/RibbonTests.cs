@@ -616,5 +616,44 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.Equal("about", clicked);
 			}
 		}
+
+		// A layout saved while the second tab is selected selects that tab again when it is loaded.
+		[Fact]
+		public void ALoadedLayoutSelectsTheTabItWasSavedWith()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			ribbon.Tabs.Add(NewRibbon("View", new ButtonCommand("zoom", "Zoom")).Tabs[0].Clone());
+			using (Form form = NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				ribbon.SelectedTab = ribbon.Tabs[1];
+				System.IO.MemoryStream stream = new System.IO.MemoryStream();
+				ribbon.SaveLayoutFile(stream);
+				ribbon.SelectedTab = ribbon.Tabs[0];
+				stream.Position = 0;
+				ribbon.LoadLayoutFile(stream);
+				Pump();
+				Assert.Equal("View", ribbon.SelectedTab.Text);
+			}
+		}
+
+		// On a narrow form the quick access toolbar shows the commands it has room for (five at 240 pixels)
+		// and hides the others behind its overflow button: a hidden one is not found where it stood.
+		[Fact]
+		public void QuickAccessCommandsHiddenForLackOfRoomAreNotFoundOnTheRibbon()
+		{
+			Ribbon ribbon = NewRibbon("Home", new ButtonCommand("cut", "Cut"));
+			for (int i = 0; i < 12; i++)
+				ribbon.QuickAccessCommands.Add(new ButtonCommand("q" + i, "Q" + i));
+			using (Form form = NewForm(ribbon))
+			{
+				form.ClientSize = new Size(240, 400);
+				form.Show();
+				Pump();
+				Assert.False(Find(ribbon, ribbon.QuickAccessCommands[4]).IsEmpty);
+				Assert.True(Find(ribbon, ribbon.QuickAccessCommands[5]).IsEmpty);
+			}
+		}
 	}
 }
