@@ -213,6 +213,7 @@ namespace Janus.Windows.Ribbon
                     rect.Width--;
                     g.DrawPath(pen, path2);
                     pen.Dispose();
+                    path2.Dispose();
                     rect = this.itemsBounds;
                     rect.Height--;
                     path = this.CreateItemsPath(rect, this.itemsBounds.X);
@@ -240,6 +241,10 @@ namespace Janus.Windows.Ribbon
                     Brush brush2 = new LinearGradientBrush(this.itemsBounds, colorScheme.ac, colorScheme.ad, LinearGradientMode.Vertical);
                     Pen pen2 = new Pen(brush2);
                     g.DrawPath(pen2, path);
+                    pen2.Dispose();
+                    brush2.Dispose();
+                    brush.Dispose();
+                    path.Dispose();
                     g.SmoothingMode = smoothingMode;
                     JNST textRenderer = new JNST(!this.bba.UseCompatibleTextRendering);
                     foreach(JNSI enumerator2 in this.bbb)
