@@ -150,7 +150,13 @@ namespace Janus.Windows.Ribbon
 			path.AddArc(r.X, r.Bottom - 5, 4, 4, 90, 90);
 			path.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
 			
+			Region oldRegion = this.Region;
 			this.Region = new Region(path);
+			path.Dispose();
+			if (oldRegion != null)
+			{
+				oldRegion.Dispose();
+			}
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)
@@ -262,6 +268,7 @@ namespace Janus.Windows.Ribbon
 			
 			g.DrawPath(pen, path);
 			
+			path.Dispose();
 			pen.Dispose();
 			g.SmoothingMode = oldMode;	
 		}
@@ -280,6 +287,8 @@ namespace Janus.Windows.Ribbon
 			JNSAG keyTip;
 			foreach (JNSI item in ribbon.PopupItems)
 			{
+				if (topLevelFinished && tipCount >= topLevelString.Length)
+					break;
 				if (layoutItems.Contains(item))
 				{
 					if (!topLevelFinished)
@@ -301,7 +310,11 @@ namespace Janus.Windows.Ribbon
 				if (!topLevelFinished && baseString.Length > 0)
 				{
 					tipCount--;
-					if (tipCount <= 0) topLevelFinished = true;
+					if (tipCount <= 0)
+					{
+						topLevelFinished = true;
+						tipCount = 9;
+					}
 				}
 				else
 				{
