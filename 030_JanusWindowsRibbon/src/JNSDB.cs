@@ -128,6 +128,8 @@ namespace Janus.Windows.Ribbon
 			}
 			g.DrawPath(pen, graphicsPath);
 			pen.Dispose();
+			brush.Dispose();
+			graphicsPath.Dispose();
 		}
 
 		public override void OnMouseDown(MouseEventArgs e)
