@@ -33,7 +33,8 @@ namespace Janus.Windows.Ribbon
             menuOwner = null;
             base.a((JNSC)null);
 
-            commandItems.Clear();
+            if (commandItems != null)
+                commandItems.Clear();
         }
 
         bool PRIREREL.CanAddCommand(CommandType commandType)
