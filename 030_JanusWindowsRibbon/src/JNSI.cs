@@ -330,7 +330,7 @@ namespace Janus.Windows.Ribbon
                 Rectangle rectangle = Rectangle.Inflate(this.Renderer, 1, 0);
                 rectangle.Height -= 1;
                 rectangle.Width -= 1;
-                JNSAH.a(g, this.Renderer, colorScheme, false, true);
+                JNSAH.a(g, rectangle, colorScheme, false, true);
             }
             else if (selected)
 			{
@@ -339,11 +339,11 @@ namespace Janus.Windows.Ribbon
                 rectangle.Width -= 1;
 				if (hot)
 				{
-                    JNSAH.a(g, this.Renderer, colorScheme, true, false);
+                    JNSAH.a(g, rectangle, colorScheme, true, false);
                 }
                 else
 				{
-                    JNSAH.a(g, this.Renderer, colorScheme, false, false);
+                    JNSAH.a(g, rectangle, colorScheme, false, false);
                 }
             }
             else if (hot)
