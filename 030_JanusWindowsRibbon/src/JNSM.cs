@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
 
 
 
-                        JNSI lastItem = col.a()[col.ToParam.Count - 1];
+                        JNSI lastItem = col.ToParam[col.ToParam.Count - 1];
                         JNSBA inf = new JNSBA();
                         // The after-last marker starts 10 pixels inside the last item's right
                         // edge.
@@ -335,7 +335,7 @@ namespace Janus.Windows.Ribbon
                 }
                 // Adds one gap between each pair of items. For example, three items with
                 // ItemsSpace 2 add 4.
-                totalWidth += (this.ToParam.Count - 1) * itemSpace;
+                totalWidth += Math.Max(this.ToParam.Count - 1, 0) * itemSpace;
             }
 
             // In design mode an empty box is given the column budget as its width, so it still has

@@ -231,7 +231,7 @@ namespace Janus.Windows.Ribbon
                         totalWidth += item.Width;
                     }
                 }
-                totalWidth += (CommandLayoutItems.Count - 1) * space;
+                totalWidth += Math.Max(CommandLayoutItems.Count - 1, 0) * space;
             }
 
             if (totalWidth == 0 && Ribbon.IsInDesignMode)
