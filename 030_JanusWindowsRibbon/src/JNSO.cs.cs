@@ -1197,9 +1197,9 @@ namespace Janus.Windows.Ribbon
                         p.Y = subMenuBounds.Top - winSize.Height;
                     else
                         p.Y = subMenuBounds.Top - winSize.Height - ownerSize.Height;
-                    if (p.Y < 0)
+                    if (p.Y < fits.Top)
                     {
-                        p.Y = 0;
+                        p.Y = fits.Top;
                     }
                     if (p.Y < fits.Top)
                         p.Y = fits.Top;
@@ -3523,7 +3523,7 @@ namespace Janus.Windows.Ribbon
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
                     DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
                 else if (this.Ribbon != null)
-                    this.Ribbon.a((Component)ownerRibbon, "DropDown");
+                    this.Ribbon.a((Component)this.Ribbon, "DropDown");
 
                 collection.Add(command);
                 RemeasureItems();
@@ -3548,7 +3548,7 @@ namespace Janus.Windows.Ribbon
                 if (DropDownItem != null && DropDownItem.Ribbon != null)
                     DropDownItem.Ribbon.a((Component)DropDownItem, "DropDown");
                 else if (Ribbon != null)
-                    Ribbon.a((Component)ownerRibbon, "DropDown");
+                    Ribbon.a((Component)Ribbon, "DropDown");
 
                 dcc.Commands.Add(command);
                 RemeasureItems();
