@@ -355,6 +355,7 @@ namespace Janus.Windows.Ribbon
                 base.DrawButtonBackground(g, colorScheme, CommandSizeStyle.Small, hot, selected, pushed);
 
                 g.Clip = oldClip;
+                oldClip.Dispose();
                 leftRegion.Dispose();
             }
             else if (hot)
@@ -377,6 +378,7 @@ namespace Janus.Windows.Ribbon
                 base.DrawButtonBackground(g, colorScheme, CommandSizeStyle.Small, true, false, false);
 
                 g.Clip = oldClip;
+                oldClip.Dispose();
                 leftRegion.Dispose();
 
             }
