@@ -157,6 +157,7 @@ namespace Janus.Windows.Ribbon
                     this.showAsVertical = value;
                     if (value)
                         this.UseTextRenderer = false;
+                    this.SetFormatDirty();
                 }
             }
         }
