@@ -82,6 +82,7 @@ namespace Janus.Windows.Ribbon
             path.AddArc((int) clientRectangle.X, (int) (clientRectangle.Bottom - 7), 6, 6, 90f, 90f);
             path.AddLine((int) clientRectangle.X, (int) (clientRectangle.Bottom - 3), (int) clientRectangle.X, (int) (clientRectangle.Y + 2));
             base.Region = new Region(path);
+            path.Dispose();
         }
 
         public override void DropCommand(DropDownCommand cmd)
@@ -89,7 +90,7 @@ namespace Janus.Windows.Ribbon
             DropDownCommand command = base.SelectedCommand.Data as DropDownCommand;
             if ((command != null) && (command != this.Command))
             {
-                this.DropCommand(command);
+                base.DropCommand(command);
                 if (base.popup != null)
                 {
                     base.popup.DropCommand(cmd);
@@ -228,7 +229,7 @@ namespace Janus.Windows.Ribbon
             Rectangle rect = bounds;
             bounds.Height++;
             LinearGradientBrush brush = new LinearGradientBrush(rect, topRightColor, bottomRightColor, LinearGradientMode.Vertical);
-            new Pen(brush);
+            new Pen(brush).Dispose();
             LinearGradientBrush brush2 = new LinearGradientBrush(bounds, Color.FromArgb(10, separatorColor), Color.FromArgb(0xff, separatorColor), LinearGradientMode.Vertical);
             Pen pen2 = new Pen(brush2);
             SmoothingMode aaMode = g.SmoothingMode;
@@ -251,6 +252,10 @@ namespace Janus.Windows.Ribbon
             g.DrawArc(pen2, (int) (bounds2.Right - 5), (int) (bounds2.Bottom - 5), 4, 4, 90, -90);
             g.DrawArc(pen2, (int) bounds2.X, (int) (bounds2.Bottom - 5), 4, 4, 180, -90);
             g.SmoothingMode = aaMode;
+            path.Dispose();
+            pen2.Dispose();
+            brush2.Dispose();
+            brush.Dispose();
         }
 
         private void PaintCornerGradient(Graphics g, Rectangle bounds, JNSAT colorScheme)
