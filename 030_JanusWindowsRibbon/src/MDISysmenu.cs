@@ -13,6 +13,7 @@ namespace Janus.Windows.Ribbon
     internal class MDISysmenu : JNSO
     {
         JNSAY dropDownContent;
+        int clippedHeight;
         public MDISysmenu(Ribbon ribbon)
             : base(ribbon, null, null, null)
         {
@@ -60,7 +61,7 @@ namespace Janus.Windows.Ribbon
                         winLocation.Y = control.Top - winSize.Height - mainMenuStrip.Height;
                     if (winLocation.Y < 0)
                     {
-                        winSize.Height = winLocation.Y;
+                        clippedHeight = winSize.Height + winLocation.Y;
                         winLocation.Y = 0;
                     }
                     if (winLocation.Y < workingArea.Top)
@@ -112,7 +113,9 @@ namespace Janus.Windows.Ribbon
             }
 
             Size winSize = new Size(width, winHeight);
+            clippedHeight = winHeight;
             Point winLocation = GetPosition(winSize);
+            winSize.Height = clippedHeight;
             this.Bounds = new Rectangle(winLocation, winSize);
             ComputeLayout(g, null);
         }
