@@ -747,7 +747,7 @@ namespace Janus.Windows.Ribbon
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString());
+                System.Diagnostics.Debug.WriteLine(ex.ToString());
             }
             base.OnPaint(e);
             this.painting = false;
@@ -858,7 +858,12 @@ namespace Janus.Windows.Ribbon
                     bounds.Height -= this.captionHeight;
                     Region = new Region(bounds);
                     if (!Minimized)
-                        this.FindParentForm().Invalidate(new Region(bounds));
+                    {
+                        using (Region invalidRegion = new Region(bounds))
+                        {
+                            this.FindParentForm().Invalidate(invalidRegion);
+                        }
+                    }
                     else
                         this.FindParentForm().Invalidate();
                     return;
