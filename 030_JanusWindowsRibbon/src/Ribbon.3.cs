@@ -804,10 +804,10 @@ namespace Janus.Windows.Ribbon
 
         private void OnControlAdded()
         {
-            updatingLayout = true;
-
             if (DesignMode)
                 return;
+
+            updatingLayout = true;
 
             if (GetHostForm() != null)
             {
@@ -816,11 +816,13 @@ namespace Janus.Windows.Ribbon
                     if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHostForm().Width)
                     {
                         Visible = false;
+                        updatingLayout = false;
                         return;
                     }
                     if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHostForm().Height)
                     {
                         Visible = false;
+                        updatingLayout = false;
                         return;
                     }
 
@@ -1478,7 +1480,7 @@ namespace Janus.Windows.Ribbon
                             (withcontrol && Char.IsLetterOrDigit((char)(int)message.WParam)))
 						{
 							int kval = message.LParam.ToInt32();
-							if ((kval & 0x400000) != 0x400000)
+							if ((kval & 0x40000000) != 0x40000000)
 							{
 								char character = ((char)(int)message.WParam);
 								if (Char.IsLetterOrDigit(character))

@@ -78,8 +78,8 @@ namespace Janus.Windows.Ribbon
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
-            // While bhb is set (the ribbon is hidden for a small form), the visibility change is
-            // not saved, so those changes do not replace the requested state in bhc.
+            // While bhb is set (the ribbon is hidden or shown for the form's size), the visibility
+            // change is not saved, so those changes do not replace the requested state in bhc.
             if (!bhb)
                 bhc = Visible;
             // The title bar lays out again, and so re-checks whether its application button

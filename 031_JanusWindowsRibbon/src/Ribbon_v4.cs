@@ -677,25 +677,27 @@ namespace Janus.Windows.Ribbon
         /// Sets Visible from the form size. With MinimumFormSize 500x0, a form 500 wide hides the
         /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to bhc. A
         /// zero width or height turns off the check for that axis. Minimized or hidden forms leave
-        /// Visible untouched. bhb is set true at the start.
+        /// Visible untouched. bhb is set true while Visible is changed here.
         /// </summary>
         private void UpdateVisibilityForFormSize()
         {
-            bhb = true;
             if (DesignMode)
             {
                 return;
             }
+            bhb = true;
             if (GetHookForm() != null && GetHookForm().Visible && GetHookForm().WindowState != FormWindowState.Minimized)
             {
                 if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= GetHookForm().Width)
                 {
                     Visible = false;
+                    bhb = false;
                     return;
                 }
                 if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= GetHookForm().Height)
                 {
                     Visible = false;
+                    bhb = false;
                     return;
                 }
                 // Restores bhc rather than true, so the result follows whatever bhc holds.
@@ -1680,8 +1682,8 @@ namespace Janus.Windows.Ribbon
                     // Runs only when m() is false and bhv is true. F10 is cast through GetKeyData,
                     // and any other key is cast as Keys.Alt plus wParam. Only letters and digits
                     // get through, whether or not they form a defined Alt shortcut; they cause
-                    // a(true) and then ProcessKeyTipChar. A key whose lParam has bit 4194304 set
-                    // is skipped. handled stays false in every case.
+                    // a(true) and then ProcessKeyTipChar. A repeat (lParam bit 30, the previous
+                    // key state, set) is skipped. handled stays false in every case.
                     if (!m() && bhv)
                     {
                         bool isAltKey = false;
@@ -1698,7 +1700,7 @@ namespace Janus.Windows.Ribbon
                         if (!Enum.IsDefined(typeof(Shortcut), shortcut) || isAltKey && char.IsLetterOrDigit((char)(int)msg.WParam))
                         {
                             int lParam = msg.LParam.ToInt32();
-                            if ((lParam & 4194304) != 4194304)
+                            if ((lParam & 1073741824) != 1073741824)
                             {
                                 char keyChar = (char)(int)msg.WParam;
                                 if (char.IsLetterOrDigit(keyChar))

@@ -113,5 +113,76 @@ namespace Janus.Windows.Ribbon.Tests
 				Assert.True(EditInPropertyGrid(ribbon.GetLayout(), "Tag", "ObjectTypeDialog", d => XClick(FindButton(d, b => b.Text == "Cancel"))).IsDisposed);
 			}
 		}
+
+		// A command and a tab that a designer sites take their site's name as their key, a key the setter allows.
+		[Fact]
+		public void SitedCommandsAndTabsTakeTheirSiteNameAsKey()
+		{
+			using (System.ComponentModel.Container container = new System.ComponentModel.Container())
+			{
+				ButtonCommand cut = new ButtonCommand();
+				RibbonTab home = new RibbonTab();
+				container.Add(cut, "cutCommand");
+				container.Add(home, "homeTab");
+				Assert.Equal("cutCommand", cut.Key);
+				Assert.Equal("homeTab", home.Key);
+			}
+		}
+
+		// A ribbon hidden while its form is narrower than MinimumFormSize shows again when the form grows; one that the
+		// program hid and then showed again while the form was small stays shown when the form grows.
+		[Fact]
+		public void ARibbonShownWhileItsFormIsSmallStaysShownWhenTheFormGrows()
+		{
+			Ribbon ribbon = new Ribbon();
+			ribbon.Tabs.Add(new RibbonTab("Home"));
+			ribbon.MinimumFormSize = new Size(500, 0);
+			using (Form form = RibbonTests.NewForm(ribbon))
+			{
+				form.Show();
+				Pump();
+				form.Width = 400;
+				Pump();
+				Assert.False(ribbon.Visible);
+				form.Width = 800;
+				Pump();
+				Assert.True(ribbon.Visible);
+				ribbon.Visible = false;
+				form.Width = 400;
+				Pump();
+				ribbon.Visible = true;
+				form.Width = 800;
+				Pump();
+				Assert.True(ribbon.Visible);
+			}
+		}
+		// ChangingSelectedTab of the backstage names the tab about to be selected, which a handler may refuse.
+		[Fact]
+		public void ChangingTheBackstageTabNamesTheTabAboutToBeSelected()
+		{
+			Ribbon ribbon = new Ribbon();
+			BackstageTab info = new BackstageTab("info", "Info");
+			BackstageTab print = new BackstageTab("print", "Print");
+			ribbon.BackstageMenu.Commands.Add(info);
+			ribbon.BackstageMenu.Commands.Add(print);
+			ribbon.BackstageMenu.SelectedTab = info;
+			ribbon.BackstageMenu.ChangingSelectedTab += delegate(object sender, CommandCancelEventArgs e) { e.Cancel = e.Command == print; };
+			ribbon.BackstageMenu.SelectedTab = print;
+			Assert.Same(info, ribbon.BackstageMenu.SelectedTab);
+		}
+
+		// Disposing a command or a context menu raises its Disposed event.
+		[Fact]
+		public void DisposingACommandOrAContextMenuRaisesDisposed()
+		{
+			int disposed = 0;
+			ButtonCommand cut = new ButtonCommand("cut", "Cut");
+			RibbonContextMenu menu = new RibbonContextMenu();
+			cut.Disposed += delegate { disposed++; };
+			menu.Disposed += delegate { disposed++; };
+			cut.Dispose();
+			menu.Dispose();
+			Assert.Equal(2, disposed);
+		}
 	}
 }
