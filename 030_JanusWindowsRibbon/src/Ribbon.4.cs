@@ -162,6 +162,8 @@ namespace Janus.Windows.Ribbon
 
         #region InvalidateOptimized
 
+        private Graphics irGraphics;
+
         private void InitInvalidateOptimized(Rectangle bounds)
         {
             if (it)
@@ -188,12 +190,18 @@ namespace Janus.Windows.Ribbon
                 ir.Dispose();
                 ir = null;
             }
+            if (irGraphics != null)
+            {
+                irGraphics.Dispose();
+                irGraphics = null;
+            }
             Rectangle b = Bounds;
             if (b.Width <= 0 || b.Height <= 0)
                 return;
             BufferedGraphicsManager.Current.MaximumBuffer = new System.Drawing.Size(Bounds.Width + 1, Bounds.Height + 1);
             b.Location = new Point(0, 0);
             Graphics g = CreateGraphics();
+            irGraphics = g;
             ir = BufferedGraphicsManager.Current.Allocate(g, b);
             it = false;
         }
