@@ -399,12 +399,12 @@ namespace Janus.Windows.Ribbon
             {
                 if (jh != value)
                 {
-                    jh = value;
-
                     if ((fy != null) && (!this.DesignMode))
                     {
                         throw new InvalidOperationException("The VistaStyle property should be set only at design time or before the parent form has been created.");
                     }
+
+                    jh = value;
 
                     if (fy != null)
                     {
@@ -552,6 +552,7 @@ namespace Janus.Windows.Ribbon
                         return;
                     }
 
+                    RibbonTab previousTab = fs;
                     if (fs == null || value == null)
                     {
                         if (fs != null)
@@ -570,7 +571,7 @@ namespace Janus.Windows.Ribbon
                         fs.SetSelected(false);
                     }
 
-                    TabEventArgs changedArgs = new TabEventArgs(fs, value);
+                    TabEventArgs changedArgs = new TabEventArgs(previousTab, value);
                     fs = value;
                     Invalidate(true);
                     UpdateTabsLayout(false);
