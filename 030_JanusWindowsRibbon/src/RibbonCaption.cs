@@ -354,10 +354,14 @@ namespace Janus.Windows.Ribbon {
 				}
 				if (this.ribbon.TitleBarFont != null)
 				{
-					this.captionFont = new Font(this.ribbon.TitleBarFont.FontFamily, SystemFonts.CaptionFont.Size, this.ribbon.TitleBarFont.Style);
+					using (Font systemFont = SystemFonts.CaptionFont)
+					{
+						this.captionFont = new Font(this.ribbon.TitleBarFont.FontFamily, systemFont.Size, this.ribbon.TitleBarFont.Style);
+					}
 					return this.captionFont;
 				}
-				return SystemFonts.CaptionFont;
+				this.captionFont = SystemFonts.CaptionFont;
+				return this.captionFont;
 			}
 		}
 
@@ -746,11 +750,11 @@ namespace Janus.Windows.Ribbon {
 							availableWidth = remainingWidth;
 							if (this.quickAccessBar.baz.Width > 0)
 							{
-								left += this.quickAccessBar.baz.Width + 20;
+								left = this.layoutBounds.X + 10 + buttonWidth + this.borderSize.Width + this.quickAccessBar.baz.Width + 20;
 							}
 							else
 							{
-								left += 10;
+								left = this.layoutBounds.X + 10 + buttonWidth + this.borderSize.Width + 10;
 							}
 						}
 						else

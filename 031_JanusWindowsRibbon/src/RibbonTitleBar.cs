@@ -361,10 +361,14 @@ namespace Janus.Windows.Ribbon
                 }
                 if (this.ribbon.TitleBarFont != null)
                 {
-                    this.captionFont = new Font(this.ribbon.TitleBarFont.FontFamily, SystemFonts.CaptionFont.Size, this.ribbon.TitleBarFont.Style);
+                    using (Font systemFont = SystemFonts.CaptionFont)
+                    {
+                        this.captionFont = new Font(this.ribbon.TitleBarFont.FontFamily, systemFont.Size, this.ribbon.TitleBarFont.Style);
+                    }
                     return this.captionFont;
                 }
-                return SystemFonts.CaptionFont;
+                this.captionFont = SystemFonts.CaptionFont;
+                return this.captionFont;
             }
         }
         public bool HandleMouseMove(Point point)
@@ -676,6 +680,7 @@ namespace Janus.Windows.Ribbon
             {
                 availableWidth -= HelpButton.ml.Width;
             }
+            int quickAccessLeft = left;
             if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == QuickAccessPosition.AboveRibbon)
             {
                 if (this.quickAccessToolbar == null)
@@ -766,11 +771,11 @@ namespace Janus.Windows.Ribbon
                                 availableWidth = remaining;
                                 if (this.quickAccessToolbar.bounds.Width > 0)
                                 {
-                                    left += this.quickAccessToolbar.bounds.Width + 20;
+                                    left = quickAccessLeft + this.quickAccessToolbar.bounds.Width + 20;
                                 }
                                 else
                                 {
-                                    left += 10;
+                                    left = quickAccessLeft + 10;
                                 }
                             }
                             else
