@@ -854,6 +854,7 @@ namespace Janus.Windows.Ribbon
             gp.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
 
             g.DrawPath(borderPen, gp);
+            gp.Dispose();
             r.Inflate(-1, -1);
 
             g.SmoothingMode = oldMode;
@@ -1005,6 +1006,7 @@ namespace Janus.Windows.Ribbon
             po.AddLine(outerBorder.X, outerBorder.Bottom - 3, outerBorder.X, outerBorder.Y + 2);
 
             g.DrawPath(borderPen, po);
+            po.Dispose();
 
             outerBorder.Inflate(-1, -1);
 
@@ -1058,6 +1060,7 @@ namespace Janus.Windows.Ribbon
             g.DrawArc(p, r.X, r.Bottom - 7, 6, 6, 90, 90);
             g.DrawLine(p, r.X, r.Bottom - 3 - titleContentBounds.Height, r.X, r.Y + 2);
             g.DrawPath(p, gp2);
+            gp2.Dispose();
 
             r.Offset(-1, -1);
 
@@ -1072,6 +1075,7 @@ namespace Janus.Windows.Ribbon
             gp2.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
 
             g.DrawPath(p2, gp2);
+            gp2.Dispose();
             g.SmoothingMode = mode;
 
             b.Dispose();
@@ -1098,6 +1102,7 @@ namespace Janus.Windows.Ribbon
             sr.Inflate(-1, -1);
             Brush brushDrag = new LinearGradientBrush(sr, Color.FromArgb(80, Color.White), Color.FromArgb(160, Color.White), LinearGradientMode.Vertical);
             g.FillRectangle(brushDrag, sr);
+            brushDrag.Dispose();
 
             int pushHeight = (int)(r.Height * 0.2) + 1;
 
@@ -1115,6 +1120,7 @@ namespace Janus.Windows.Ribbon
                 g.DrawPath(linePen, gp);
                 g.SmoothingMode = mode;
             }
+            gp.Dispose();
         }
 
         private Region CreateTabRegion()
