@@ -113,6 +113,15 @@ namespace Janus.Windows.Ribbon
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                this.repeatTimer.Enabled = false;
+                this.repeatTimer.Tick -= new EventHandler(this.OnRepeatTimerTick);
+                this.repeatTimer.Dispose();
+                this.hotTrackTimer.Enabled = false;
+                this.hotTrackTimer.Tick -= new EventHandler(this.OnHotTrackTimerTick);
+                this.hotTrackTimer.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -539,6 +548,10 @@ namespace Janus.Windows.Ribbon
                 thumb = new Rectangle(thumbLeft, this.ClientRectangle.Top, thumbSize, this.ClientRectangle.Height);
             }
             area.Bounds = thumb;
+            if (this.pressedArea == 2)
+            {
+                area.Pressed = true;
+            }
             this.areas[2] = area;
             if (area.Visible)
             {
@@ -1349,7 +1362,12 @@ namespace Janus.Windows.Ribbon
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            this.OnMouseLeave(new EventArgs());
+            if (!this.ClientRectangle.Contains(e.X, e.Y))
+            {
+                this.OnMouseLeave(new EventArgs());
+                return;
+            }
+            this.ReleaseMouse();
         }
 
         private int HitTest(int x, int y)
@@ -1397,6 +1415,12 @@ namespace Janus.Windows.Ribbon
         {
             base.OnMouseLeave(EventArgs.Empty);
             this.IsMouseOver = false;
+            this.UpdateHotArea(true, 0, 0);
+            this.ReleaseMouse();
+        }
+
+        private void ReleaseMouse()
+        {
             if (this.draggingThumb)
             {
                 this.draggingThumb = false;
@@ -1406,7 +1430,6 @@ namespace Janus.Windows.Ribbon
                     this.OnValueChanged(new EventArgs());
                 }
             }
-            this.UpdateHotArea(true, 0, 0);
             this.SetAreaPressed(this.pressedArea, false);
             this.pressedArea = -1;
             this.repeatTimer.Enabled = false;
