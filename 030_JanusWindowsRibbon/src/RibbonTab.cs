@@ -812,7 +812,7 @@ namespace Janus.Windows.Ribbon
         private void _Init()
         {
             groups = new RibbonGroupCollection(this);
-            key = "";
+            key = null;
             keyTip = "";
             text = "";
             visible = true;
@@ -899,6 +899,11 @@ namespace Janus.Windows.Ribbon
             copy.icon = icon;
             copy.image = image;
             copy.imageIndex = imageIndex;
+            copy.imageKey = imageKey;
+            copy.mergeOrder = mergeOrder;
+            copy.mergeType = mergeType;
+            copy.allowMerge = allowMerge;
+            copy.name = name;
 
             copy.key = key;
             copy.keyTip = keyTip;
