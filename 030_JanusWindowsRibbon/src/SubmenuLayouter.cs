@@ -140,7 +140,7 @@ namespace Janus.Windows.Ribbon
 
             // Only the left button shows a child as pushed; other buttons still record the press
             // and forward it.
-            if (item != null && e.Button == MouseButtons.Left)
+            if (item != null && item.CommandType != CommandType.Separator && e.Button == MouseButtons.Left)
                 item.Pushed = true;
 
             if (item != null)
@@ -192,7 +192,7 @@ namespace Janus.Windows.Ribbon
         {
             // Nothing is removed unless the owning item has a parent control. Hosted controls are
             // detached from that parent, and command boxes pass the call on to their own children.
-            if (this.LayoutableItem != null && this.LayoutableItem.ParentControl != null)
+            if (this.LayoutableItem != null && this.LayoutableItem.ParentControl != null && layouters != null)
             {
                 Control control;
                 foreach (Layouter layouter in layouters)
