@@ -414,15 +414,23 @@ namespace Janus.Windows.Ribbon
                         break;
                     }
                 }
-                if (num > tabLayouts.Count - 1)
+                for (int step = 0; step < tabLayouts.Count; step++)
                 {
-                    if (!wrap)
+                    if (num > tabLayouts.Count - 1)
                     {
+                        if (!wrap)
+                        {
+                            return;
+                        }
+                        num = 0;
+                    }
+                    if (tabLayouts[num].mg)
+                    {
+                        ribbon.SelectedTab = tabLayouts[num].a();
                         return;
                     }
-                    num = 0;
+                    num++;
                 }
-                ribbon.SelectedTab = tabLayouts[num].a();
             }
         }
         // <summary>
@@ -442,15 +450,23 @@ namespace Janus.Windows.Ribbon
                         break;
                     }
                 }
-                if (num < 0)
+                for (int step = 0; step < tabLayouts.Count; step++)
                 {
-                    if (!wrap)
+                    if (num < 0)
                     {
+                        if (!wrap)
+                        {
+                            return;
+                        }
+                        num = tabLayouts.Count - 1;
+                    }
+                    if (tabLayouts[num].mg)
+                    {
+                        ribbon.SelectedTab = tabLayouts[num].a();
                         return;
                     }
-                    num = tabLayouts.Count - 1;
+                    num--;
                 }
-                ribbon.SelectedTab = tabLayouts[num].a();
             }
         }
         // <summary>
@@ -931,6 +947,7 @@ namespace Janus.Windows.Ribbon
                 graphics.Clip = clip;
                 region.Dispose();
             }
+            clip.Dispose();
             if (zoomButtons != null)
             {
                 zoomButtons.a(graphics);
@@ -983,6 +1000,8 @@ namespace Janus.Windows.Ribbon
             }
             graphics.Clip = clip2;
             region.Dispose();
+            clip2.Dispose();
+            path.Dispose();
             Rectangle rect3 = clip;
             rect3.Height = ribbon.u().Height;
             if (rect3.Height == 0)
@@ -1093,6 +1112,8 @@ namespace Janus.Windows.Ribbon
             }
             graphics.Clip = clip2;
             region.Dispose();
+            clip2.Dispose();
+            path.Dispose();
             Rectangle rect3 = clip;
             rect3.Height = ribbon.u().Height;
             if (rect3.Height == 0)
