@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
                 if (this.selectedTab != value)
                 {
                     if (value == null) { throw new ArgumentNullException(); }
-                    CommandCancelEventArgs args = new CommandCancelEventArgs(this.selectedTab);
+                    CommandCancelEventArgs args = new CommandCancelEventArgs(value);
                     this.OnChangingSelectedTab(args);
                     if (args.Cancel && selectedTab != null && value != null) return;
 
@@ -311,7 +311,7 @@ namespace Janus.Windows.Ribbon
             if (this.Image != null) return true;
             if (this.ImageIndex != -1) return true;
             if (this.ImageKey != null) return true;
-            if (this.Key != null) return true;
+            if (this.Key != null && this.Key.Length > 0) return true;
             if (this.KeyTip.Length > 0) return true;
             if (this.MergeType != CommandMergeType.MergeItems) return true;
             if (this.MergeOrder != -1) return true;
