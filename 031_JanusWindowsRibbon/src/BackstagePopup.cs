@@ -154,7 +154,10 @@ namespace Janus.Windows.Ribbon
 		protected override void OnMouseCaptureChanged(EventArgs e)
 		{
 			base.OnMouseCaptureChanged(e);
-			TryShow(tabBounds);
+			if (ribbon != null && Visible)
+			{
+				TryShow(tabBounds);
+			}
 		}
 
 		[System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.LinkDemand, UnmanagedCode = true)]
@@ -162,8 +165,8 @@ namespace Janus.Windows.Ribbon
 		{
 			if (msg.Msg == 33)
 			{
-				msg.Result = (IntPtr)3;
 				base.WndProc(ref msg);
+				msg.Result = (IntPtr)3;
 			}
 			else if (msg.Msg == 522 && forwardMouseWheel)
 			{
@@ -268,6 +271,7 @@ namespace Janus.Windows.Ribbon
 				Graphics graphics = CreateGraphics();
 				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
 				LayoutContent(graphics, textRenderer);
+				graphics.Dispose();
 				Show();
 				JNSDJ.SetFocus(this);
 				JNSDP.brm(Handle, 4);
