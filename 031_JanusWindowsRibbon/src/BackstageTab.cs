@@ -651,7 +651,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Occurs when the mouse pointer is over the command and the left button is pressed.
         /// </summary>
-        [DefaultValue("Occurs when the mouse pointer is over the command and the left button is pressed.")]
+        [Description("Occurs when the mouse pointer is over the command and the left button is pressed.")]
         public event MouseEventHandler MouseDown
         {
             add { this.Events.AddHandler(EventMouseDown, value); }

@@ -133,6 +133,10 @@ namespace Janus.Windows.Ribbon
                             HasMnemonic = true;
                             _mnemonic = _Text[i + 1];
                         }
+                        else
+                        {
+                            HasMnemonic = false;
+                        }
                     }
                     else
                     {
@@ -693,6 +697,8 @@ namespace Janus.Windows.Ribbon
                 ret._superTipSettings.ImageListProvider = ret;
             }
             ret._Text = _Text;
+            ret._mnemonic = _mnemonic;
+            ret.HasMnemonic = HasMnemonic;
             ret.Visible = Visible;
             ret._ForegroundStyle = _ForegroundStyle.Clone(ret);
             ret._DescriptionNormalForegroundStyle = _DescriptionNormalForegroundStyle.Clone(ret);
@@ -921,7 +927,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Occurs when the mouse pointer is over the command and the left button is pressed.
         /// </summary>        
-        [DefaultValue("Occurs when the mouse pointer is over the command and the left button is pressed.")]
+        [Description("Occurs when the mouse pointer is over the command and the left button is pressed.")]
         public event MouseEventHandler MouseDown
         {
             add { Events.AddHandler(EventMouseDown, value); }
