@@ -638,7 +638,7 @@ namespace Janus.Windows.Ribbon
 
                 if (this.Site != null)
                 {
-                    if (this.key == null)
+                    if (string.IsNullOrEmpty(this.key))
                         this.key = this.Site.Name;
                     if (base.Site.Name != null)
                         this.Name = base.Site.Name;
@@ -1132,14 +1132,15 @@ namespace Janus.Windows.Ribbon
                 {
                     this.ParentCommand.CommandDisposed(new CommandEventArgs(this));
                 }
-
-                Events.Dispose();
             }
 
             disableLayoutFromRibbon = null;
             ribbon=null;
 
             base.Dispose( disposing );
+
+            if (disposing)
+                Events.Dispose();
         }
 
         /// <summary>

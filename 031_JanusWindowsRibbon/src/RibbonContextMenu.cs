@@ -1818,12 +1818,12 @@ namespace Janus.Windows.Ribbon
 					this.Commands[i].Dispose();
 				}
 			}
-			Events.Dispose();
 
 			// Call the base class's Dispose method so that garbage collection
 			// of the component can take place.
 
 			base.Dispose(disposing);
+			Events.Dispose();
 		}
 		#endregion
 	}
