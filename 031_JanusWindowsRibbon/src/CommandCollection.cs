@@ -582,7 +582,7 @@ namespace Janus.Windows.Ribbon
                 {
                     newCommand.SetIsRibbonOperation(true);
                 }
-                newCommand.loadLayoutTo = parent.Ribbon;
+                newCommand.loadLayoutTo = (parent != null) ? parent.Ribbon : null;
 
                 switch (mergeType)
                 {
