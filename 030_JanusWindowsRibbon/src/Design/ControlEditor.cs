@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon.Design
 
 			if (control != null)
 			{
-				this.AddControl(command.Control, control, listBox, null);
+				this.AddControl(command.Control, control, listBox, command.Ribbon);
 				if (command.Control == null)
 				{
 					listBox.SelectedIndex = 0;

@@ -67,7 +67,7 @@ namespace Janus.Windows.Ribbon.Design
 
             if (ribbonsContainer != null)
             {
-                AddNonEmptyControl(contrCommand.Control, ribbonsContainer, comp, null);
+                AddNonEmptyControl(contrCommand.Control, ribbonsContainer, comp, contrCommand.Ribbon);
 
                 if (contrCommand.Control == null)
                 {
@@ -119,6 +119,8 @@ namespace Janus.Windows.Ribbon.Design
                     {
                         value = ((DictionaryEntry)lb.SelectedItem).Value;
                     }
+                    lb.MouseUp -= new MouseEventHandler(this.MouseUp);
+                    lb.Dispose();
                 }
             }
             return value;
