@@ -503,6 +503,10 @@ namespace Janus.Windows.Ribbon
             item.description = this.description;
             item.Enabled = this.Enabled;
             item.Image = this.image;
+            item.icon = this.icon;
+            item.backcolor = this.backcolor;
+            item.imageIndex = this.imageIndex;
+            item.imageKey = this.imageKey;
             item.ItemType = this.itemType;
             item.Key = this.Key;
             item.Style = this.style;
@@ -719,7 +723,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        [DefaultValue("Occurs when the mouse pointer is over the item and the left button is pressed.")]
+        [Description("Occurs when the mouse pointer is over the item and the left button is pressed.")]
         public event MouseEventHandler MouseDown
         {
             add
