@@ -176,6 +176,7 @@ namespace Janus.Windows.Ribbon
             graphicsPath.AddLine(right, num2 + 1f, num5 + 1f, num3);
             graphicsPath.AddLine(num5 + 1f, num3, right, num4 - 1f);
             g.FillPath(System.Drawing.Brushes.White, graphicsPath);
+            graphicsPath.Dispose();
         }
 
         internal void DrawGlow(System.Drawing.Graphics g, System.Drawing.Rectangle bounds, System.Drawing.Color baseColor)
@@ -208,6 +209,8 @@ namespace Janus.Windows.Ribbon
             pathGradientBrush.SurroundColors = array;
             pathGradientBrush.CenterPoint = new System.Drawing.Point(glowBounds.X + glowBounds.Width / 2, glowBounds.Y + glowBounds.Height / 2);
             g.FillRectangle(pathGradientBrush, bounds);
+            pathGradientBrush.Dispose();
+            graphicsPath.Dispose();
             double num2 = 2.0;
             double num3 = 2.0;
             double num4 = 2.0;
@@ -245,6 +248,7 @@ namespace Janus.Windows.Ribbon
             pathGradientBrush.CenterPoint = new System.Drawing.Point(glowBounds.X + glowBounds.Width / 2, glowBounds.Y + glowBounds.Height / 2);
             g.FillPath(pathGradientBrush, graphicsPath);
             pathGradientBrush.Dispose();
+            graphicsPath.Dispose();
             g.Clip = clip;
             region.Dispose();
             g.SmoothingMode = smoothingMode;
