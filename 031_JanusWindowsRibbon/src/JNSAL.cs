@@ -719,6 +719,7 @@ namespace Janus.Windows.Ribbon
 
                     LinearGradientBrush linearGradientBrush = new LinearGradientBrush(r2, Color.FromArgb(192, JNSDJ.GetGrayColor(cntxBackColor, 0.8f)), Color.Transparent, LinearGradientMode.Vertical);
                     g.FillRectangle(linearGradientBrush, rect2);
+                    linearGradientBrush.Dispose();
                     color = Color.FromArgb(100, color);
                 }
 
@@ -795,7 +796,7 @@ namespace Janus.Windows.Ribbon
 
         private void DrawGradientLine(Graphics g, int x, int top, int bottom, Color startColor, Color endColor)
         {
-            Rectangle lineRect = new Rectangle(x, top - 1, 1, bottom + 1);
+            Rectangle lineRect = new Rectangle(x, top - 1, 1, bottom - top + 2);
             if (lineRect.Width <= 0 || lineRect.Height <= 0)
             {
                 return;
@@ -937,6 +938,7 @@ namespace Janus.Windows.Ribbon
             gp.AddLine(gr.Right - gr.Height / 2, gr.Bottom - 1, gr.X + gr.Height / 2, gr.Bottom - 1);
             g.FillPath(brush2, gp);
             brush2.Dispose();
+            gp.Dispose();
 
             gr = new Rectangle(
                 rect.X - rect.Width / 8,
@@ -958,6 +960,8 @@ namespace Janus.Windows.Ribbon
 
             g.SmoothingMode = SmoothingMode.None;
             g.FillRectangle(brush3, rect);
+            brush3.Dispose();
+            p2.Dispose();
             g.SmoothingMode = SmoothingMode.AntiAlias;
             //highlight
             brush = new LinearGradientBrush(
@@ -970,6 +974,7 @@ namespace Janus.Windows.Ribbon
             g.DrawPath(pen, path);
             pen.Dispose();
             brush.Dispose();
+            path.Dispose();
 
             g.SmoothingMode = oldMode;
         }
@@ -1104,6 +1109,7 @@ namespace Janus.Windows.Ribbon
             pen = new Pen(borderColor);
             g.DrawPath(pen, path1);
             pen.Dispose();
+            path1.Dispose();
 
             g.SmoothingMode = oldMode;
         }
