@@ -1104,6 +1104,7 @@ namespace Janus.Windows.Ribbon
 
             innerBrush.Dispose();
             innerPen.Dispose();
+            path.Dispose();
             brush.Dispose();
             pen1.Dispose();
         }
@@ -1260,6 +1261,7 @@ namespace Janus.Windows.Ribbon
             brush.Dispose();
             pen1.Dispose();
             innerBrush.Dispose();
+            path.Dispose();
         }
 
         #endregion
@@ -1414,6 +1416,7 @@ namespace Janus.Windows.Ribbon
             g.DrawLine(bottomPen, r.X, r.Bottom - 3 - titleRectangle.Height, r.X, r.Y + 2);
 
             g.DrawPath(bottomPen, path);
+            path.Dispose();
 
             r.Offset(-1, -1);
 
@@ -1434,6 +1437,7 @@ namespace Janus.Windows.Ribbon
             path.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
 
             g.DrawPath(topPen, path);
+            path.Dispose();
             g.SmoothingMode = oldMode;
 
             brush.Dispose();
@@ -1467,6 +1471,7 @@ namespace Janus.Windows.Ribbon
 
             Brush brush = new LinearGradientBrush(inflatedRect, Color.FromArgb(80, Color.White), Color.FromArgb(160, Color.White), LinearGradientMode.Vertical);
             g.FillRectangle(brush, inflatedRect);
+            brush.Dispose();
 
             int height = (int)(r1.Height * 0.2) + 1;
 
@@ -1483,6 +1488,7 @@ namespace Janus.Windows.Ribbon
 
             g.SmoothingMode = oldMode;
             pen.Dispose();
+            path.Dispose();
         }
 
         private void DrawHotTrackedVerticalImage(Graphics g, JNSDF colorScheme)
@@ -1509,6 +1515,7 @@ namespace Janus.Windows.Ribbon
 
             Brush brush2 = new LinearGradientBrush(inflatedRect, colorScheme.RibbonGroupNormalTopGradientStart, colorScheme.RibbonGroupNormalTopGradientEnd, LinearGradientMode.Vertical);
             g.FillRectangle(brush2, inflatedRect);
+            brush2.Dispose();
 
             Brush borderBrush = new LinearGradientBrush(r, colorScheme.RibbonGroupHotTrakedBoder1, colorScheme.RibbonGroupHotTrakedBoder2, LinearGradientMode.Vertical);
             Pen pen = new Pen(borderBrush);
@@ -1520,6 +1527,7 @@ namespace Janus.Windows.Ribbon
 
             pen.Dispose();
             borderBrush.Dispose();
+            path.Dispose();
         }
 
 
