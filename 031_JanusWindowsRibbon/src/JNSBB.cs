@@ -302,6 +302,7 @@ namespace Janus.Windows.Ribbon
             g.DrawPath(checkBorderPen, path);
 
             checkBorderPen.Dispose();
+            path.Dispose();
 
             g.SmoothingMode = prevSmooth;
 
