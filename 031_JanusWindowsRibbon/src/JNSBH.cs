@@ -165,7 +165,11 @@ namespace Janus.Windows.Ribbon
                 gp.AddArc(rect.X, rect.Bottom - 5, 4, 4, 90, 90);
                 gp.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
 
+                Region oldRegion = this.Region;
                 this.Region = new Region(gp);
+                gp.Dispose();
+                if (oldRegion != null)
+                    oldRegion.Dispose();
             }
 
         }
@@ -280,6 +284,7 @@ namespace Janus.Windows.Ribbon
             Rectangle rect3 = rect;
             System.Drawing.Brush brush6 = new SolidBrush(profile.MenuPanelBackColor3);
             g.FillRectangle(brush6, rect3);
+            brush6.Dispose();
 
 #region OuterBorder
             // Draw lines
@@ -342,6 +347,7 @@ namespace Janus.Windows.Ribbon
                 g.FillPath(brush, outerBorderPath);
             }
             g.DrawPath(pen1, outerBorderPath);
+            outerBorderPath.Dispose();
 
             pen1.Dispose();
 
