@@ -173,6 +173,7 @@ namespace Janus.Windows.Ribbon
 			};
 			graphics.FillPath(pathGradientBrush, graphicsPath);
 			pathGradientBrush.Dispose();
+			graphicsPath.Dispose();
 			linearGradientBrush2 = new LinearGradientBrush(Rectangle.Inflate(bounds, 1, 1), Color.FromArgb(255, colors.bH), Color.FromArgb(128, colors.bH), 90f);
 			linearGradientBrush2.SetSigmaBellShape(0.5f);
 			pen = new Pen(linearGradientBrush2);
@@ -278,6 +279,7 @@ namespace Janus.Windows.Ribbon
 			};
 			graphics.FillPath(pathGradientBrush, graphicsPath);
 			pathGradientBrush.Dispose();
+			graphicsPath.Dispose();
 			pen = new Pen(Color.FromArgb(alpha, colors.bN));
 			graphics.DrawEllipse(pen, bounds);
 			pen.Dispose();
@@ -334,6 +336,7 @@ namespace Janus.Windows.Ribbon
 			graphicsPath.Dispose();
 			graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(bounds);
+			graphicsPath.Dispose();
 			graphicsPath = new GraphicsPath();
 			graphicsPath.AddEllipse(bounds);
 			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath);
@@ -382,6 +385,7 @@ namespace Janus.Windows.Ribbon
 			};
 			graphics.FillPath(pathGradientBrush, graphicsPath);
 			pathGradientBrush.Dispose();
+			graphicsPath.Dispose();
 			pen = new Pen(colors.bT);
 			graphics.DrawEllipse(pen, Rectangle.Inflate(bounds, -1, -1));
 			pen.Dispose();
@@ -509,6 +513,7 @@ namespace Janus.Windows.Ribbon
 				brush.CenterPoint = new Point(rectangle.X + rectangle.Width / 2, bounds.Y);
 				graphics.FillRectangle(brush, rectangle);
 				brush.Dispose();
+				graphicsPath.Dispose();
 				graphics.SmoothingMode = smoothingMode;
 			}
 		}
@@ -533,6 +538,8 @@ namespace Janus.Windows.Ribbon
 				brush.Dispose();
 				graphics.Clip = clip;
 				region.Dispose();
+				clip.Dispose();
+				graphicsPath.Dispose();
 				graphics.SmoothingMode = smoothingMode;
 			}
 		}
@@ -557,6 +564,8 @@ namespace Janus.Windows.Ribbon
 				brush.Dispose();
 				graphics.Clip = clip;
 				region.Dispose();
+				clip.Dispose();
+				graphicsPath.Dispose();
 				graphics.SmoothingMode = smoothingMode;
 			}
 		}
@@ -619,6 +628,8 @@ namespace Janus.Windows.Ribbon
 				brush.SurroundColors = new Color[] { Color.FromArgb(10, Color.White) };
 				brush.CenterPoint = new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
 				graphics.FillRectangle(brush, bounds);
+				brush.Dispose();
+				graphicsPath.Dispose();
 				rectangle = new Rectangle(bounds.X - bounds.Width / 3, bounds.Top + bounds.Height - 9, bounds.Width + bounds.Width / 3 * 2, 18);
 				if (rectangle.Width > 0 && rectangle.Height > 0)
 				{
@@ -726,6 +737,8 @@ namespace Janus.Windows.Ribbon
 				brush.Dispose();
 				graphics.Clip = clip;
 				region.Dispose();
+				clip.Dispose();
+				graphicsPath.Dispose();
 			}
 		}
 
@@ -863,6 +876,7 @@ namespace Janus.Windows.Ribbon
 			rect.Inflate(-1, -1);
 			Brush brush = new SolidBrush(Color.FromArgb(alpha, colors.aM));
 			graphics.FillRectangle(brush, rect);
+			brush.Dispose();
 			e(graphics, rect, Color.FromArgb(alpha, Color.FromArgb(alpha, colors.aS)));
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			Rectangle rectangle2 = Rectangle.Inflate(bounds, -1, -1);
@@ -1093,6 +1107,7 @@ namespace Janus.Windows.Ribbon
 			rect.Inflate(-1, -1);
 			Brush brush = new SolidBrush(colors.bu);
 			graphics.FillRectangle(brush, rect);
+			brush.Dispose();
 			SmoothingMode sm = graphics.SmoothingMode;
 			Rectangle rectangle2 = Rectangle.Inflate(bounds, -1, -1);
 			using (Pen pen = new Pen(colors.bA))
@@ -1129,6 +1144,7 @@ namespace Janus.Windows.Ribbon
 			rect.Inflate(-1, -1);
 			Brush brush = new SolidBrush(colors.bk);
 			graphics.FillRectangle(brush, rect);
+			brush.Dispose();
 			f(graphics, rect, colors.bm);
 			SmoothingMode sm = graphics.SmoothingMode;
 			int height = 67;
@@ -1486,6 +1502,7 @@ namespace Janus.Windows.Ribbon
 				graphics.DrawPath(pen, graphicsPath);
 				graphicsPath.Dispose();
 			}
+			linearGradientBrush.Dispose();
 			graphics.SmoothingMode = smoothingMode;
 		}
 
@@ -1495,6 +1512,7 @@ namespace Janus.Windows.Ribbon
 			rect.Inflate(-1, -1);
 			Brush brush = new SolidBrush(colors.aM);
 			graphics.FillRectangle(brush, rect);
+			brush.Dispose();
 			e(graphics, rect, colors.aS);
 			SmoothingMode smoothingMode = graphics.SmoothingMode;
 			Rectangle rectangle = rect;
@@ -2304,6 +2322,7 @@ namespace Janus.Windows.Ribbon
 			DrawCloseGlyph(graphics, pen4, pen5, brush3, bounds);
 			brush3.Dispose();
 			pen5.Dispose();
+			pen4.Dispose();
 		}
 		internal static void f(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot)
 		{
@@ -2604,6 +2623,8 @@ namespace Janus.Windows.Ribbon
 			outer += (float)unit;
 			graphics.FillRectangle(solidBrush, left - outer, (float)top, outer, (float)rows[10]);
 			graphics.FillRectangle(solidBrush, (float)(right + unit), (float)top, outer, (float)rows[10]);
+			solidBrush.Dispose();
+			linearGradientBrush.Dispose();
 		}
 
 		internal static void a(Graphics graphics, Rectangle bounds, JNSDF colors, bool active, bool pressed, bool hot, bool enabled)
@@ -2864,6 +2885,8 @@ namespace Janus.Windows.Ribbon
 			DrawWindowGlyph(graphics, new Rectangle(x + width / 2, bounds.Y + (bounds.Height - height) / 2 - height / 8, size, height), width, height, topColor, frameStart, frameEnd, shadowColor);
 			graphics.Clip = clip;
 			DrawWindowGlyph(graphics, rectangle, width, height, topColor, frameStart, frameEnd, shadowColor);
+			region.Dispose();
+			clip.Dispose();
 		}
 	}
 }
