@@ -336,6 +336,7 @@ namespace Janus.Windows.Ribbon
                 base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed);
                 g.Clip = oldClip;
                 left.Dispose();
+                oldClip.Dispose();
             }
             else
                 if (hot)
@@ -350,6 +351,7 @@ namespace Janus.Windows.Ribbon
                     base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, true, false, false);
                     g.Clip = oldClip;
                     left.Dispose();
+                    oldClip.Dispose();
                 }
                 else
                 {

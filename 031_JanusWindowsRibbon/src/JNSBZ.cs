@@ -211,7 +211,7 @@ namespace Janus.Windows.Ribbon
 				{
 					this.SetArrowPressed(true);
 					this.DropDown(false);
-					this.SetArrowPressed(true);
+					this.SetArrowPressed(false);
 				}
 			}
 		}
@@ -312,6 +312,7 @@ namespace Janus.Windows.Ribbon
 				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
 				g.Clip = oldClip;
 				clip.Dispose();
+				oldClip.Dispose();
 			}
 			else if (hot)
 			{
@@ -326,6 +327,7 @@ namespace Janus.Windows.Ribbon
 				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, true, false, false);
 				g.Clip = oldClip;
 				clip.Dispose();
+				oldClip.Dispose();
 			}
 			else
 			{
@@ -396,8 +398,8 @@ namespace Janus.Windows.Ribbon
 			}
 			if (this.GetArrowHovering())
 			{
-				LinearGradientBrush brush2 = new LinearGradientBrush(arrowRectangle
-					, Color.FromArgb(200, Color.White), Color.FromArgb(50, Color.White), LinearGradientMode.Vertical);
+				using (LinearGradientBrush brush2 = new LinearGradientBrush(arrowRectangle
+					, Color.FromArgb(200, Color.White), Color.FromArgb(50, Color.White), LinearGradientMode.Vertical))
 				using (Pen pen1 = new Pen(brush2))
 				{
 					g.DrawLine(pen1, arrowRectangle.X - 1, arrowRectangle.Y + 1, arrowRectangle.Right, arrowRectangle.Y + 1);
@@ -449,6 +451,7 @@ namespace Janus.Windows.Ribbon
 				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
 				g.Clip = oldClip;
 				clip.Dispose();
+				oldClip.Dispose();
 			}
 			else if (hot)
 			{
@@ -462,6 +465,7 @@ namespace Janus.Windows.Ribbon
 				base.DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, true, false, false);
 				g.Clip = oldClip;
 				clip.Dispose();
+				oldClip.Dispose();
 			}
 			else
 			{
