@@ -57,6 +57,7 @@ namespace Janus.Windows.Ribbon
 			if (ctl.Visible)
 			{
 				AssignHandle(ctl.Handle);
+				this.handleCreated = true;
 			}
 			ctl.VisibleChanged += new EventHandler(OnClientVisibleChanged);
 			ctl.HandleDestroyed += new EventHandler(OnClientHandleDestroyed);
@@ -68,6 +69,7 @@ namespace Janus.Windows.Ribbon
 			if (this.mdiClient != null && this.mdiClient.Visible && !this.handleCreated)
 			{
 				AssignHandle(this.mdiClient.Handle);
+				this.handleCreated = true;
 			}
 		}
 
