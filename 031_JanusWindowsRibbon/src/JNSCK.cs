@@ -123,6 +123,7 @@ namespace Janus.Windows.Ribbon {
                     innerBounds.Inflate(-1, -1);
                     Brush fillBrush = new SolidBrush(colors.aZ);
                     graphics.FillRectangle(fillBrush, innerBounds);
+                    fillBrush.Dispose();
 
                     //Draw the initial rectangle to give a darker hue
                     LinearGradientBrush gradientBrush = new LinearGradientBrush(bounds,
@@ -165,6 +166,7 @@ namespace Janus.Windows.Ribbon {
                     bounds.Inflate(-1, -1);
                     Brush fillBrush = new SolidBrush(colors.aM);
                     graphics.FillRectangle(fillBrush, bounds);
+                    fillBrush.Dispose();
                     JNSBY.e(graphics, bounds, colors.aS);
 
                     Rectangle borderBounds = Rectangle.Inflate(this.ml, -1, -1);
