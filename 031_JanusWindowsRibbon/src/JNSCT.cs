@@ -224,6 +224,7 @@ namespace Janus.Windows.Ribbon
                 g.FillPath(backFill, path);
             }
             g.DrawPath(pen, path);
+            path.Dispose();
             pen.Dispose();
             g.SmoothingMode = oldMode;
             // Draws a check mark.
