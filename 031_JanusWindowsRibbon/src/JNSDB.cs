@@ -281,6 +281,7 @@ namespace Janus.Windows.Ribbon
             innerPen.Dispose();
             blackPen.Dispose();
             blackBr.Dispose();
+            innerBr.Dispose();
         }
 
         private void PaintTabHeaderBackground(Graphics g, JNSDF  colorScheme)
@@ -303,6 +304,7 @@ namespace Janus.Windows.Ribbon
                 rectHeader.Width -= 1;
                 g.DrawPath(borderPen, backPath);
                 borderPen.Dispose();
+                backPath.Dispose();
 
                 rectHeader = _tabsBackRect;
                 rectHeader.Height -= 1;
@@ -344,6 +346,9 @@ namespace Janus.Windows.Ribbon
                 Brush  brush = new LinearGradientBrush(_tabsBackRect, colorScheme.ag, colorScheme.ah, LinearGradientMode.Vertical);     
                 Pen pen = new Pen(brush);              
                 g.DrawPath(pen, backPath);
+                pen.Dispose();
+                brush.Dispose();
+                backPath.Dispose();
                 g.SmoothingMode = mode;
                 
             }
