@@ -83,7 +83,11 @@ namespace Janus.Windows.Ribbon
                 ph.AddLine(rec.Right - 2, rec.Bottom - 1, rec.X + 2, rec.Bottom - 1);
                 ph.AddArc(rec.X, rec.Bottom - 7, 6, 6, 90, 90);
                 ph.AddLine(rec.X, rec.Bottom - 3, rec.X, rec.Y + 2);
+                Region oldRegion = this.Region;
                 this.Region = new Region(ph);
+                ph.Dispose();
+                if (oldRegion != null)
+                    oldRegion.Dispose();
             }
         }
 
@@ -233,6 +237,8 @@ namespace Janus.Windows.Ribbon
             LinearGradientBrush borderBrush = new LinearGradientBrush(recWidth, topC, bottomC,
                                                                       LinearGradientMode.Vertical);
             Pen borderPen = new Pen(borderBrush);
+            borderPen.Dispose();
+            borderBrush.Dispose();
             borderBrush = new LinearGradientBrush(rec, Color.FromArgb(10, borderC), Color.FromArgb(255, borderC),
                                                   LinearGradientMode.Vertical);
             borderPen = new Pen(borderBrush);
@@ -262,6 +268,9 @@ namespace Janus.Windows.Ribbon
             g.DrawArc(borderPen, recInner.X, recInner.Bottom - 5, 4, 4, 180, -90);
 
             g.SmoothingMode = mode;
+            path.Dispose();
+            borderPen.Dispose();
+            borderBrush.Dispose();
         }
 
         private static void PaintPopupBackground(Graphics g, Rectangle rec, JNSDF  colorScheme)
