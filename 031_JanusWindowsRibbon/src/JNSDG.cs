@@ -541,6 +541,7 @@ namespace Janus.Windows.Ribbon
 			path.AddArc(region.X, region.Bottom - 5, 4, 4, 90, 90);
 			path.AddLine(region.X, region.Bottom - 3, region.X, region.Y + 2);
 			g.DrawPath(pen, path);
+			path.Dispose();
 
 			region.Inflate(-1, -1);
 			path = new GraphicsPath();
@@ -553,6 +554,7 @@ namespace Janus.Windows.Ribbon
 			path.AddArc(region.X, region.Bottom - 5, 4, 4, 90, 90);
 			path.AddLine(region.X, region.Bottom - 3, region.X, region.Y + 2);
 			g.DrawPath(penS, path);
+			path.Dispose();
 
 			g.SmoothingMode = mode;
 			brush.Dispose();
