@@ -1196,6 +1196,7 @@ namespace Janus.Windows.Ribbon
             }
             region2.Dispose();
             g.Clip = region;
+            region.Dispose();
         }
 
         private void DrawDesignerSelection(Graphics g)
