@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
         public override void ComputeLayout(Graphics g, JNST textRenderer, int left, int top, int width, int itemHeight)
         {
             this.me = new System.Drawing.Rectangle(left, top, width, itemHeight);
-            ((JNSH)this).b = new Rectangle(left + 10, top, width - 7, itemHeight);
+            ((JNSH)this).b = new Rectangle(left + 10, top, width - 10, itemHeight);
         }
         public override void Paint(Graphics g, JNST textRenderer, JNSAT colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {

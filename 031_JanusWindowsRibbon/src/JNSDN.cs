@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
 			ml = new Rectangle(left, top, width, itemHeight);
 
 			// mm, which Paint uses as the text area, starts 10 pixels in from the left.
-			mm = new Rectangle(left + 10, top, width - 7, itemHeight);
+			mm = new Rectangle(left + 10, top, width - 10, itemHeight);
 		}
 
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
