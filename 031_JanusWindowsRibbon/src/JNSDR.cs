@@ -1064,6 +1064,10 @@ namespace Janus.Windows.Ribbon
                         graphics.DrawLine(highlightPen, item.ml.Right + 2, item.ml.Top, item.ml.Right + 2, item.ml.Bottom - 1);
                         highlightBrush.Dispose();
                         highlightPen.Dispose();
+                        separatorPen.Dispose();
+                        separatorBrush.Dispose();
+                        separatorPen = null;
+                        separatorBrush = null;
                     }
                     else
                     {
@@ -1094,6 +1098,7 @@ namespace Janus.Windows.Ribbon
                 graphics.Clip = clip;
                 region.Dispose();
             }
+            clip.Dispose();
             if (this.controlBox != null)
             {
                 if (this.CurrentVisualStyle == VisualStyle.Office2007)
@@ -1135,6 +1140,7 @@ namespace Janus.Windows.Ribbon
                     {
                         graphics.DrawLine(pen, groupBounds.Right - 1, this.Bounds.Y, groupBounds.Right - 1, this.Bounds.Bottom - 1);
                     }
+                    pen.Dispose();
                     brush.Dispose();
                     continue;
                 }
@@ -1300,6 +1306,7 @@ namespace Janus.Windows.Ribbon
                     rect.Inflate(-1, -1);
                     System.Drawing.Brush brush = new SolidBrush(colors.aZ);
                     graphics.FillRectangle(brush, rect);
+                    brush.Dispose();
                     LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rectangle, colors.aX, colors.aY, LinearGradientMode.Vertical);
                     Pen pen = new Pen(linearGradientBrush);
                     JNSBY.a(graphics, rectangle, pen, flag);
@@ -1338,6 +1345,7 @@ namespace Janus.Windows.Ribbon
                     rect2.Inflate(-1, -1);
                     System.Drawing.Brush brush2 = new SolidBrush(colors.aM);
                     graphics.FillRectangle(brush2, rect2);
+                    brush2.Dispose();
                     JNSBY.e(graphics, rect2, colors.aS);
                     System.Drawing.Rectangle rectangle4 = System.Drawing.Rectangle.Inflate(rectangle, -1, -1);
                     using (Pen pen = new Pen(colors.aQ))
@@ -1400,6 +1408,7 @@ namespace Janus.Windows.Ribbon
             graphicsPath.AddLine(bounds.X, bounds.Bottom - 1, bounds.X, bounds.Y);
             Region clip = graphics.Clip;
             Region region = new Region(graphicsPath);
+            graphicsPath.Dispose();
             graphics.Clip = region;
             System.Drawing.Rectangle rect = bounds;
             rect.Height = (int)(bounds.Height * 0.35);
@@ -1426,6 +1435,7 @@ namespace Janus.Windows.Ribbon
             }
             graphics.Clip = clip;
             region.Dispose();
+            clip.Dispose();
             System.Drawing.Rectangle topBoundsRect = bounds;
             topBoundsRect.Height = this.ribbon.BodyBounds.Height;
             if (topBoundsRect.Height == 0)
@@ -1506,6 +1516,7 @@ namespace Janus.Windows.Ribbon
             graphicsPath.AddLine(bounds.Right - 1, bounds.Bottom - 1, bounds.Right - 1, bounds.Y);
             Region clip = graphics.Clip;
             Region region = new Region(graphicsPath);
+            graphicsPath.Dispose();
             graphics.Clip = region;
             System.Drawing.Rectangle rect = bounds;
             rect.Height = (int)(bounds.Height * 0.35);
@@ -1534,6 +1545,7 @@ namespace Janus.Windows.Ribbon
             }
             graphics.Clip = clip;
             region.Dispose();
+            clip.Dispose();
             System.Drawing.Rectangle topBoundsRect = bounds;
             topBoundsRect.Height = this.ribbon.BodyBounds.Height;
             if (topBoundsRect.Height == 0)
