@@ -251,11 +251,11 @@ namespace Janus.Windows.Ribbon
             {
                 if (enableGlassEffect != value)
                 {
-                    enableGlassEffect = value;
                     // At runtime with a Form set, the setter throws InvalidOperationException; in
                     // design mode the change is allowed.
                     if (form!=null && !this.DesignMode)
                         throw new System.InvalidOperationException("Cannot change the EnableGlassEffect while a Form is set for this OfficeFormAdorner.");
+                    enableGlassEffect = value;
                 }
             }
         }
@@ -292,6 +292,7 @@ namespace Janus.Windows.Ribbon
             // one is attached without the initial invalidate.
             if (akw!=null) {
                 akw.Dispose();
+                akw = null;
                 AttachPainter(false);
             } else
                 AttachPainter(true);

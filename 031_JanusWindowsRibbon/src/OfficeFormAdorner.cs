@@ -275,8 +275,6 @@ namespace Janus.Windows.Ribbon
 			{
 				if(enableGlassEffect != value)
 				{
-					enableGlassEffect = value;
-
 					// If we try to change EnableGlassEffect at runtime when there is
                     // already a form, throw an exception.
 				    if(form != null && !this.DesignMode)
@@ -284,6 +282,7 @@ namespace Janus.Windows.Ribbon
 						throw new InvalidOperationException("EnableGlassEffect property must be " + 
 							"set before attaching the ReBarManager to the form.");
 					}
+					enableGlassEffect = value;
 				}
 			}
 		}
@@ -337,6 +336,7 @@ namespace Janus.Windows.Ribbon
 				// instead.
 				if (!DesignMode) {
 					formAdorner.Dispose();
+					formAdorner = null;
 					invalidate = false;
 				}
 				else {
