@@ -102,6 +102,11 @@ namespace Janus.Windows.Ribbon
                 fs.SetChecked(false);
             fs = null;
             int selectedIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "SelectedTabIndex", typeof(int), -1);
+            if (selectedIndex >= 0 && selectedIndex < fb.Count)
+            {
+                fs = fb[selectedIndex];
+                fs.SetSelected(true);
+            }
 
             ComputeLayout();
             CalculateTabGroupsLayout();

@@ -151,6 +151,11 @@ namespace Janus.Windows.Ribbon
             ber = null;
             
             int selTabIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "SelectedTabIndex", typeof(int), -1);
+            if (selTabIndex >= 0 && selTabIndex < Tabs.Count)
+            {
+                ber = Tabs[selTabIndex];
+                ber.SetSelected(true);
+            }
 
             // Selection, relayout and redraw run once, only after every property and collection
             // has been restored.
