@@ -812,7 +812,7 @@ namespace Janus.Windows.Ribbon
         private void _Init()
         {
             groups = new RibbonGroupCollection(this);
-            key = null;
+            key = "";
             keyTip = "";
             text = "";
             visible = true;
@@ -970,7 +970,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.Site != null)
             {
-                if (key == null)
+                if (string.IsNullOrEmpty(key))
                     key = Site.Name;
 
                 if (this.Site.Name != null)
@@ -981,7 +981,7 @@ namespace Janus.Windows.Ribbon
 
             if (this.Site != null)
             {
-                if (key == null)
+                if (string.IsNullOrEmpty(key))
                     key = Site.Name;
 
                 if (this.Site.Name != null)

@@ -848,6 +848,11 @@ namespace Janus.Windows.Ribbon
       tab.icon = this.icon;
       tab.image = this.image;
       tab.imageIndex = this.imageIndex;
+      tab.imageKey = this.imageKey;
+      tab.mergeOrder = this.mergeOrder;
+      tab.mergeType = this.mergeType;
+      tab.allowMerge = this.allowMerge;
+      tab.uniqueName = this.uniqueName;
       tab.key = this.key;
       tab.keyTip = this.keyTip;
       tab.tag = this.tag;
@@ -904,12 +909,12 @@ namespace Janus.Windows.Ribbon
     {
       if (Site != null)
       {
-        if (this.key == null) this.key = this.Site.Name;
+        if (string.IsNullOrEmpty(this.key)) this.key = this.Site.Name;
         if (this.Site.Name != null) this.Name = this.Site.Name;
       }
       if (Site != null)
       {
-        if (this.key == null) this.key = this.Site.Name;
+        if (string.IsNullOrEmpty(this.key)) this.key = this.Site.Name;
         if (this.Site.Name != null) this.Name = this.Site.Name;
       }
     }
