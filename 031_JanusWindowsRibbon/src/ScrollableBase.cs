@@ -524,6 +524,10 @@ namespace Janus.Windows.Ribbon
 
         private void OnColorSchemeChanged()
         {
+            this.vScrollBar.a(this.OfficeColorScheme);
+            this.vScrollBar.a(this.OfficeCustomColor);
+            this.hScrollBar.a(this.OfficeColorScheme);
+            this.hScrollBar.a(this.OfficeCustomColor);
             this.Invalidate(true);
         }
 
