@@ -41,8 +41,8 @@ namespace Janus.Windows.Schedule
         /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing)
         {
-            // The TextBox is disposed even on the finalizer path, where disposing is false.
-            if (this.textBox != null)
+            // The TextBox is disposed only when disposing is true, not on the finalizer path.
+            if (disposing && this.textBox != null)
             {
                 this.textBox.Dispose();
                 textBox = null;
