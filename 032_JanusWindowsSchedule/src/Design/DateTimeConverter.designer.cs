@@ -32,7 +32,7 @@ namespace Janus.Windows.Schedule.Design
 			{
 				return ((DateTime)value).ToShortDateString();
 			}
-			if (value.GetType() == typeof(string))
+			if (value.GetType() == typeof(string) && destinationType == typeof(DateTime))
 			{
 				string dateValue = (string)value;
 				return DateTime.Parse(dateValue, culture.DateTimeFormat);
