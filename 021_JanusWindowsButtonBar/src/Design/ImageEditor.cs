@@ -25,6 +25,7 @@ namespace Janus.Windows.ButtonBar.Design
 						value = Image.FromFile(openFileDialog.FileName);
 					}
 				}
+				openFileDialog.Dispose();
 			}
 			return value;
 		}

@@ -35,6 +35,7 @@ namespace Janus.Windows.Schedule.Design
 						value = System.Drawing.Image.FromFile(dialog.FileName);
 					}
 				}
+				dialog.Dispose();
 			}
 
 			return value;

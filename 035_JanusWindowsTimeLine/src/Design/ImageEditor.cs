@@ -29,6 +29,7 @@ namespace Janus.Windows.TimeLine.Design
                         value = Image.FromFile(dialog.FileName);
                     }
                 }
+                dialog.Dispose();
             }
             return value;
         }

@@ -44,6 +44,7 @@ namespace Janus.Windows.UI.Design
 					if(fi.Exists)
 						value=Image.FromFile(openFile.FileName);
 				}
+				openFile.Dispose();
 			}
 			return value;
 		}
