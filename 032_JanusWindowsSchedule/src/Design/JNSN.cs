@@ -239,11 +239,12 @@ namespace Janus.Windows.Schedule.Design
             {
                 e.Cancel = true;
             }
+            RegistryKey key = null;
             try
             {
                 // Registry failures are swallowed, so the dialog never fails because its placement
                 // could not be saved.
-                RegistryKey key = Registry.CurrentUser.CreateSubKey(global::a.bck("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒼᓌᓑᓎᓍᓞᓕᓎᒉᒬᓘᓗᓝᓛᓘᓕ"));
+                key = Registry.CurrentUser.CreateSubKey(global::a.bck("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒼᓌᓑᓎᓍᓞᓕᓎᒉᒬᓘᓗᓝᓛᓘᓕ"));
                 key.SetValue(global::a.bck("ᓀᓒᓍᓝᓑ"), this.Width);
                 key.SetValue(global::a.bck("ᒱᓎᓒᓐᓑᓝ"), this.Height);
                 key.SetValue(global::a.bck("ᒽᓘᓙ"), this.Top);
@@ -255,14 +256,22 @@ namespace Janus.Windows.Schedule.Design
             catch
             {
             }
+            finally
+            {
+                if (key != null)
+                {
+                    key.Close();
+                }
+            }
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            RegistryKey key = null;
             try
             {
-                RegistryKey key = Registry.CurrentUser.CreateSubKey(global::a.bck("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒼᓌᓑᓎᓍᓞᓕᓎᒉᒬᓘᓗᓝᓛᓘᓕ"));
+                key = Registry.CurrentUser.CreateSubKey(global::a.bck("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒼᓌᓑᓎᓍᓞᓕᓎᒉᒬᓘᓗᓝᓛᓘᓕ"));
                 // A minimized state, or any text other than the two names checked below, leaves
                 // WindowState unchanged. A value that is not a string makes the cast throw, and
                 // the catch then skips restoring.
@@ -313,6 +322,13 @@ namespace Janus.Windows.Schedule.Design
             }
             catch
             {
+            }
+            finally
+            {
+                if (key != null)
+                {
+                    key.Close();
+                }
             }
         }
 
