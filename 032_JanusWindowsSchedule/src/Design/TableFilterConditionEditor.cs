@@ -77,6 +77,7 @@ namespace Janus.Windows.Schedule.Design
 						{
 							value = advancedFilterForm.FilterCondition;
 						}
+						advancedFilterForm.Dispose();
 					}
 					else
 					{
