@@ -107,6 +107,10 @@ namespace Janus.Windows.Schedule.Design
         // Splits on the first character of the culture's list separator, e.g. "1/1/2000, 1/2/2000"
         // under a culture using "," as separator; the leading space is left to the DateTime
         // converter.
+        if (culture == null)
+        {
+          culture = CultureInfo.CurrentCulture;
+        }
         char ch = culture.TextInfo.ListSeparator[0];
         char[] separator = new[] { ch };
         string[] strArray = text.Split(separator);
