@@ -64,6 +64,7 @@ namespace Janus.Windows.Schedule.EditControls
                     brush = new SolidBrush(ForeColor);
                     e.Graphics.DrawString(text, this.Font, brush, rect, sf);
                     brush.Dispose();
+                    sf.Dispose();
                     return;
                 }
                 // Drawn with a default StringFormat, not centered, so that the character ranges
@@ -86,18 +87,21 @@ namespace Janus.Windows.Schedule.EditControls
                     // full text are measured and shaded.
                     s.SetMeasurableCharacterRanges(new CharacterRange[] { new CharacterRange(h1.Length, h2.Length) });
                     Region[] regions = e.Graphics.MeasureCharacterRanges(text, Font, r, s);
-                    s.Dispose();
                     e.Graphics.FillRegion(SystemBrushes.Highlight, regions[0]);
                     // Drawing the same text again, clipped to the highlighted region, turns only
                     // those characters to HighlightText.
                     e.Graphics.Clip = regions[0];                    
                     e.Graphics.DrawString(text, this.Font, SystemBrushes.HighlightText, r, s);
+                    s.Dispose();
+                    regions[0].Dispose();
                     // A new Region is infinite, so this lifts the clip for any painting after this
                     // point.
-                    e.Graphics.Clip = new Region();                    
+                    using (Region whole = new Region())
+                        e.Graphics.Clip = whole;
                     brush.Dispose();
                     return;
                 }
+                s.Dispose();
             }
             else
             {
@@ -107,6 +111,7 @@ namespace Janus.Windows.Schedule.EditControls
                 string text = "[Click to edit filter condition]";
                 brush = new SolidBrush(ForeColor);
                 e.Graphics.DrawString(text, this.Font, brush, rect, s);
+                s.Dispose();
                 brush.Dispose();
             }            
         }
