@@ -233,9 +233,9 @@ namespace Janus.Windows.Schedule
             set
             {
                 // A value is accepted only if all seven shown months stay within MinDate/MaxDate,
-                // with some slack; otherwise it is silently ignored, which stops the timer scroll
-                // at the ends.
-                if (((this.firstMonth != value) && (value.AddMonths(6) <= this.MaxDate)) && (value.AddMonths(3) >= this.MinDate))
+                // or if it moves forward toward MinDate; otherwise it is silently ignored, which
+                // stops the timer scroll at the ends.
+                if (((this.firstMonth != value) && (value.AddMonths(6) <= this.MaxDate)) && ((value >= this.MinDate) || (value > this.firstMonth)))
                 {
                     this.firstMonth = value;
                     base.Invalidate();
