@@ -174,7 +174,7 @@ namespace Janus.Windows.Schedule
 			// shifts the grid twice.
 			titleBounds.Offset(location);
 			int top = titleBounds.Bottom;
-			int left = location.X + tw + titleBounds.Left;
+			int left = tw + titleBounds.Left;
 			int day;
 			for (day = 0; day < 7; day++)
 			{
@@ -187,7 +187,7 @@ namespace Janus.Windows.Schedule
 			for (int week = 0; week < 6; week++)
 			{
 				top += dayHeight;
-				left = location.X + tw + titleBounds.Left;
+				left = tw + titleBounds.Left;
 				for (day = 0; day < 7; day++)
 				{
 					days[week, day].Bounds = new Rectangle(left, top, dayWidth, dayHeight);
@@ -197,7 +197,7 @@ namespace Janus.Windows.Schedule
 			// Size is taken from the bottom-right cell, days[5, 6], so it covers the whole grid
 			// plus the right strip.
 			MonthSize = new Size(days[5, 6].Bounds.Right + tw, days[5, 6].Bounds.Bottom);
-			leftBounds = new Rectangle(location.X + titleBounds.Left, titleBounds.Bottom, tw, MonthSize.Height - titleBounds.Height);
+			leftBounds = new Rectangle(titleBounds.Left, titleBounds.Bottom, tw, MonthSize.Height - titleBounds.Height);
 			rightBounds = new Rectangle(dayHeaders[6].Bounds.Right, titleBounds.Bottom, tw, leftBounds.Height);
 		}
 		/// <summary>
@@ -520,9 +520,8 @@ namespace Janus.Windows.Schedule
 			}
 			catch
 			{
-				// The retry uses coordinates already made relative to the grid, and a persistent
-				// failure recurses again.
-				result = this.HitTest(mouseX, mouseY, valid);
+				// Failures are passed on to the caller.
+				throw;
 			}
 			return result;
 		}
