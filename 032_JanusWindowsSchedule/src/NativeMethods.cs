@@ -168,10 +168,14 @@ namespace Janus.Windows.Schedule
     [DllImport("uxtheme.dll", CharSet = CharSet.Unicode, ExactSpelling = true)]
     public static extern IntPtr OpenThemeData(IntPtr hwnd, string classes);
     /// <summary>
-    /// The handle is passed by reference here, whereas OpenThemeData returns it by value.
+    /// Callers pass the handle by reference; the native function takes it by value.
     /// </summary>
-    [DllImport("uxtheme.dll")]
-    public static extern IntPtr CloseThemeData(ref IntPtr hTheme);
+    public static IntPtr CloseThemeData(ref IntPtr hTheme)
+    {
+      return CloseThemeDataNative(hTheme);
+    }
+    [DllImport("uxtheme.dll", EntryPoint = "CloseThemeData")]
+    private static extern IntPtr CloseThemeDataNative(IntPtr hTheme);
     [DllImport("uxtheme.dll")]
     public static extern IntPtr DrawThemeBackground(IntPtr hTheme, IntPtr hdc, int partId, int stateId, [In] RECT pRect, [In] RECT pClipRect);
     [DllImport("uxtheme.dll")]

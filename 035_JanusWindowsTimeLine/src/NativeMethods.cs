@@ -102,8 +102,13 @@ namespace Janus.Windows.TimeLine
     [DllImport("uxtheme.dll", ExactSpelling = true, CharSet = CharSet.Unicode)]
     public static extern IntPtr OpenThemeData(IntPtr hWnd, string classList);
 
-    [DllImport("uxtheme.dll")]
-    public static extern IntPtr CloseThemeData(ref IntPtr hTheme);
+    public static IntPtr CloseThemeData(ref IntPtr hTheme)
+    {
+      return CloseThemeDataNative(hTheme);
+    }
+
+    [DllImport("uxtheme.dll", EntryPoint = "CloseThemeData")]
+    private static extern IntPtr CloseThemeDataNative(IntPtr hTheme);
 
     [DllImport("uxtheme.dll")]
     public static extern IntPtr DrawThemeBackground(
