@@ -513,7 +513,10 @@ namespace Janus.Windows.Schedule
 		    // LinearGradientBrush throws on an empty rectangle, so the method returns before any
 		    // brush is created. The path from GetTagPath is already allocated at this point.
 		    if (r.Width <= 0 || r.Height <= 0)
+		    {
+		        path.Dispose();
 		        return;
+		    }
 
 			if (paintBackground)
 			    brush = new LinearGradientBrush(r, backgroundNormal, backgroundNormalGradient, LinearGradientMode.Vertical);
@@ -549,6 +552,7 @@ namespace Janus.Windows.Schedule
 						g.FillRectangle(flag, r.X + 1, r.Y + 1, 4, r.Height - 2);
 
 					g.Clip = oldRegion;
+					oldRegion.Dispose();
 					tagRegion.Dispose();
 				}
 				paintedFlag = true;
@@ -914,6 +918,7 @@ namespace Janus.Windows.Schedule
                 g.FillPath(brush, path);
 
             g.DrawPath(Pens.White, path);
+            path.Dispose();
 
             g.SmoothingMode = smoothingMode;
         }
@@ -1024,6 +1029,7 @@ namespace Janus.Windows.Schedule
             }
             borderPen.Dispose();
             buttonBrush.Dispose();
+            path.Dispose();
         }
 
         /// <summary>
