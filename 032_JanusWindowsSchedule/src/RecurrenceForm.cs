@@ -692,7 +692,7 @@ namespace Janus.Windows.Schedule
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.btnOk.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.btnOk.Location = new System.Drawing.Point(93, 308);
 			this.btnOk.Name = "btnOk";
@@ -1011,8 +1011,8 @@ namespace Janus.Windows.Schedule
 						break;
 
 					case RecurrenceType.MontNth:
-						// rbtMont is checked first so that pnlMonth becomes visible and its
-						// defaults are applied. Only after that is the "The …" sub-option
+						// rbtMont is checked first so that pnlMonth becomes visible and is
+						// filled from the pattern. Only after that is the "The …" sub-option
 						// selected.
 						this.rbtMont.Checked = true;
 						this.rbtDayof2m.Checked = true;
@@ -1023,8 +1023,8 @@ namespace Janus.Windows.Schedule
 						break;
 
 					case RecurrenceType.YearNth:
-						// Same order as the monthly case: rbtRecYear shows pnlYear and applies
-						// defaults, then rbt2ndDay selects the nth-weekday form.
+						// Same order as the monthly case: rbtRecYear shows and fills pnlYear,
+						// then rbt2ndDay selects the nth-weekday form.
 						this.rbtRecYear.Checked = true;
 						this.rbt2ndDay.Checked = true;
 						break;
@@ -1158,8 +1158,9 @@ namespace Janus.Windows.Schedule
 		//----------------------  Get fields values from controls
 		private bool GetFormValues()
 		{
-			// EndEdit is reached only when every field parsed. When parsing throws, the method
-			// returns false without calling EndEdit.
+			// When parsing throws, the values read so far are put back from the layout saved here
+			// before the edit ends.
+			string savedPattern = this.recurrencePattern.ToString();
 			this.recurrencePattern.BeginEdit();
 			try 
 			{
@@ -1181,9 +1182,13 @@ namespace Janus.Windows.Schedule
 					this.recurrencePattern.RecurrenceType = RecurrenceType.Daily;
 					//	Interval Pattern
 					this.recurrencePattern.Interval = int.Parse(this.txtDailyRecurrenceInterval.Text);
-					// When rbtDaily1 ("Every n") is checked, DailyRecurrenceMode is left as it
-					// already was on the pattern.
-					if (this.rbtDaily2.Checked)
+					// When rbtDaily1 ("Every n") is checked, DailyRecurrenceMode is set to
+					// UseInterval.
+					if (this.rbtDaily1.Checked)
+					{
+						this.recurrencePattern.DailyRecurrenceMode = DailyRecurrenceMode.UseInterval;
+					}
+					else if (this.rbtDaily2.Checked)
 					{
 						this.recurrencePattern.DailyRecurrenceMode = DailyRecurrenceMode.WeekDays;
 					}
@@ -1269,6 +1274,8 @@ namespace Janus.Windows.Schedule
 			{
 				// Any exception while reading the controls ends up here, including parse failures,
 				// overflow and an empty combo selection.
+				Janus.Windows.Common.Layouts.JanusLayoutReader.FromString(savedPattern).DeserializeObject("RecurrencePattern", this.recurrencePattern);
+				this.recurrencePattern.EndEdit();
 				MessageBox.Show(this, "A problem occurred when reading from pattern editor.", 
 					"Recurrence pattern editor", MessageBoxButtons.OK,
 					MessageBoxIcon.Exclamation);
@@ -1288,6 +1295,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (GetFormValues())
 				{
+					this.DialogResult = System.Windows.Forms.DialogResult.OK;
 					this.Close();
 				}
 			}
@@ -1370,7 +1378,9 @@ namespace Janus.Windows.Schedule
 			if (rbtMont.Checked)
 			{
 				// Both monthly forms share Interval, so txtDOP1 and txtDOP2 get the same value.
-				this.recurrencePattern.SetDefaultValuesForDate(this.dtpPattern2.Value);
+				if (this.recurrencePattern.RecurrenceType != RecurrenceType.Monthly &&
+					this.recurrencePattern.RecurrenceType != RecurrenceType.MontNth)
+					this.recurrencePattern.SetDefaultValuesForDate(this.dtpPattern2.Value);
 				this.txtDayof.Text = this.recurrencePattern.DayOfMonth.ToString();
 				SetItem(this.cboDayOfWeek, recurrencePattern.DayOfWeek);
 				this.cboInterval.SelectedItem = this.recurrencePattern.OccurrenceInMonth;
@@ -1385,7 +1395,9 @@ namespace Janus.Windows.Schedule
 			this.pnlYear.Visible = rbtRecYear.Checked;
 			if (this.rbtRecYear.Checked)
 			{
-				this.recurrencePattern.SetDefaultValuesForDate(this.dtpPattern2.Value);
+				if (this.recurrencePattern.RecurrenceType != RecurrenceType.Yearly &&
+					this.recurrencePattern.RecurrenceType != RecurrenceType.YearNth)
+					this.recurrencePattern.SetDefaultValuesForDate(this.dtpPattern2.Value);
 				this.txtDayof2y.Text = this.recurrencePattern.DayOfMonth.ToString();
 				SetItem(this.cboMonthly, this.recurrencePattern.DayOfWeek);
 				SetItem(this.cboMonth, recurrencePattern.MonthOfYear);

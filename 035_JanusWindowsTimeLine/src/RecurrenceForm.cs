@@ -694,7 +694,7 @@ namespace Janus.Windows.TimeLine
         	// 
         	// okButton
         	// 
-        	this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+        	this.okButton.DialogResult = System.Windows.Forms.DialogResult.None;
         	this.okButton.FlatStyle = System.Windows.Forms.FlatStyle.System;
         	this.okButton.Location = new System.Drawing.Point(93, 308);
         	this.okButton.Name = "okButton";
@@ -1124,6 +1124,7 @@ namespace Janus.Windows.TimeLine
 
         private bool GetPatternValues()
 		{
+            string savedPattern = recurrencePattern.GetLayoutXml();
             recurrencePattern.BeginEdit();
 			try
 			{
@@ -1142,7 +1143,11 @@ namespace Janus.Windows.TimeLine
 				{
                     recurrencePattern.RecurrenceType				= RecurrenceType.Daily;
                     recurrencePattern.Interval						= int.Parse(dailyIntervalTextBox.Text);
-					if(dailyWeekDaysRadioButton.Checked)
+					if(dailyEveryRadioButton.Checked)
+					{
+                        recurrencePattern.DailyRecurrenceMode= DailyRecurrenceMode.UseInterval;
+					}
+					else if(dailyWeekDaysRadioButton.Checked)
 					{
                         recurrencePattern.DailyRecurrenceMode= DailyRecurrenceMode.WeekDays;
 					}
@@ -1208,6 +1213,9 @@ namespace Janus.Windows.TimeLine
             }
             catch
             {
+                // The values read so far are put back as they were before the edit.
+                Janus.Windows.Common.Layouts.JanusLayoutReader.FromString(savedPattern).DeserializeObject("RecurrencePattern", recurrencePattern);
+                recurrencePattern.EndEdit();
                 MessageBox.Show(this, "の╲腹毹~Τキ妓Aぃ干㏑タ氨Аいだ", "Janus Systems", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
@@ -1235,6 +1243,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.GetPatternValues())
                 {
+                    this.DialogResult = System.Windows.Forms.DialogResult.OK;
                     this.Close();
                 }
             }
@@ -1273,7 +1282,7 @@ namespace Janus.Windows.TimeLine
         private void weeklyRadioButton_CheckedChanged(object sender, System.EventArgs e)
         {
             weeklyRecurrenceGroupBox.Visible = weeklyRadioButton.Checked;
-            if (recurrencePattern != null && weeklyRadioButton != null)
+            if (recurrencePattern != null && weeklyRadioButton.Checked)
 			{
 				recurrencePattern.SetDefaultValuesForDate(patternStartDateTimePicker.Value);
                 weeklyRecurEveryWeekTextBox.Text = recurrencePattern.Interval.ToString();
@@ -1287,7 +1296,9 @@ namespace Janus.Windows.TimeLine
             monthlyRecurrenceGroupBox.Visible = monthlyRadioButton.Checked;
 			if(monthlyRadioButton.Checked)
 			{
-				recurrencePattern.SetDefaultValuesForDate(patternStartDateTimePicker.Value);
+				if (recurrencePattern.RecurrenceType != RecurrenceType.Monthly &&
+					recurrencePattern.RecurrenceType != RecurrenceType.MontNth)
+					recurrencePattern.SetDefaultValuesForDate(patternStartDateTimePicker.Value);
 				this.monthlyTheDayTextBox.Text = recurrencePattern.DayOfMonth.ToString();
 				SetComboIndex(monthlyWeekDayComboBox,	(Object)	recurrencePattern.DayOfWeek);
                 monthlyTheComboBox.SelectedItem = recurrencePattern.OccurrenceInMonth;
@@ -1301,7 +1312,9 @@ namespace Janus.Windows.TimeLine
             yearlyRecurrenceGroupBox.Visible = yearlyRadioButton.Checked;
             if (yearlyRadioButton.Checked)
 			{
-                recurrencePattern.SetDefaultValuesForDate(patternStartDateTimePicker.Value);
+                if (recurrencePattern.RecurrenceType != RecurrenceType.Yearly &&
+                    recurrencePattern.RecurrenceType != RecurrenceType.YearNth)
+                    recurrencePattern.SetDefaultValuesForDate(patternStartDateTimePicker.Value);
                 this.yearlyDayTextBox.Text = recurrencePattern.DayOfMonth.ToString();
                 SetComboIndex(monthlyTheComboBox4, (Object)recurrencePattern.DayOfWeek);
                 SetComboIndex(monthlyTheComboBox2, (Object)recurrencePattern.MonthOfYear);

@@ -1088,6 +1088,77 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(RecurrenceType.Weekly, pattern.RecurrenceType);
 		}
 
+		[Fact]
+		public void TheRecurrenceFormKeepsAMonthlyPatternWhenItsValuesCannotBeRead()
+		{
+			Schedule schedule = CreateShown();
+			ScheduleHourRange range = new ScheduleHourRange(ScheduleDayOfWeek.Monday, TimeSpan.FromHours(8), TimeSpan.FromHours(12));
+			WorkingHourRecurrencePattern pattern = new WorkingHourRecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.Monthly;
+			pattern.DayOfMonth = 20;
+			pattern.Interval = 2;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(8);
+			pattern.Duration = TimeSpan.FromHours(4);
+			pattern.EndEdit();
+			// The user picks Daily, types an interval that is no number and presses OK; the message is
+			// closed, and the form, still open, is cancelled.
+			int step = 0;
+			bool told = false, cancelled = false;
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 500;
+			timer.Tick += delegate
+			{
+				Form dialog = null;
+				foreach (Form open in new List<Form>(OpenForms()))
+				{
+					if (open.GetType().Name.IndexOf("MessageBox", StringComparison.Ordinal) >= 0)
+					{
+						told = true;
+						open.Close();
+						return;
+					}
+					if (open is RecurrenceForm && open.Visible)
+						dialog = open;
+				}
+				if (dialog == null)
+					return;
+				RadioButton daily = (RadioButton)dialog.GetType().GetField("rbtDaily", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+				if (step == 0)
+					XClick(dialog, "rbtDaily");
+				else if (step == 1 && !daily.Checked)
+					return;
+				else if (step == 1)
+				{
+					((TextBox)dialog.GetType().GetField("txtDailyRecurrenceInterval", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = "x";
+					XClick(dialog, "btnOk");
+				}
+				else if (told && !cancelled)
+				{
+					cancelled = true;
+					XClick(dialog, "btnCancel");
+				}
+				else if (step > 20)
+					dialog.Close();
+				step++;
+			};
+			timer.Start();
+			try
+			{
+				new Design.RecurrencePatternEditor().EditValue(new EditContext(range), new EditContext(range), pattern);
+			}
+			finally
+			{
+				timer.Stop();
+			}
+			Assert.True(told);
+			Assert.True(cancelled);
+			Assert.Equal(RecurrenceType.Monthly, pattern.RecurrenceType);
+			Assert.Equal(20, pattern.DayOfMonth);
+			Assert.Equal(2, pattern.Interval);
+		}
+
 		// A click through the X server on the centre of a form's control.
 		private static void XClick(Form form, string controlName)
 		{
