@@ -123,7 +123,7 @@ namespace Janus.Windows.Schedule
 			// The public constructor gives the copy a new ID, so the clone's PatternId differs
 			// from this pattern's.
 			RecurrencePattern recurrencePattern = new RecurrencePattern();
-			this.ul = true;
+			recurrencePattern.ul = true;
 			recurrencePattern.masterAppointment = e;
 			recurrencePattern.DailyRecurrenceMode = this.DailyRecurrenceMode;
 			recurrencePattern.DayOfMonth = base.DayOfMonth;
@@ -150,7 +150,7 @@ namespace Janus.Windows.Schedule
 					recurrencePattern.exceptions.Add(copiedException);
 				}
 			}
-			this.ul = false;
+			recurrencePattern.ul = false;
 			return recurrencePattern;
 		}
 		internal Guid PatternId
