@@ -143,6 +143,7 @@ namespace Janus.Windows.Schedule
             if (persistence != 0)
             {
                 loadFields = (persistence & PersistenceMode.Fields) != 0;
+                loadOwners = (persistence & PersistenceMode.Owners) != 0;
                 loadImageList = (persistence & PersistenceMode.InternalImageList) != 0;
                 loadFormatConditions = (persistence & PersistenceMode.FormatConditions) != 0;
                 loadAppearance = (persistence & PersistenceMode.AppearanceProperties) != 0;

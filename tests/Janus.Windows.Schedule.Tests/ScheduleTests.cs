@@ -657,6 +657,18 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void InRightToLeftLayoutTheDayViewEndsAtTheRightBorder()
+		{
+			Schedule schedule = CreateShown();
+			Rectangle leftToRight = schedule.ClientRectangle;
+			schedule.RightToLeft = RightToLeft.Yes;
+			Pump();
+			// The vertical bar moves to the left; the area beside it keeps its width.
+			Assert.Equal(leftToRight.Width, schedule.ClientRectangle.Width);
+			Assert.True(schedule.ClientRectangle.Right <= schedule.Width);
+		}
+
+		[Fact]
 		public void ADraggedAppointmentMovesByTheSlotsThePointerMoved()
 		{
 			Schedule schedule = CreateShown();
@@ -832,6 +844,28 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Assert.Equal(new[] { Day.AddHours(9), Day.AddDays(1).AddHours(9), Day.AddDays(2).AddHours(9) }, DrawnStarts(schedule, "Daily").ToArray());
+		}
+
+		[Fact]
+		public void AYearlyPatternOnTheSecondMondayOfMarchEndingAfterTwoOccurrencesHasTwo()
+		{
+			Schedule schedule = CreateShown();
+			RecurrencePattern pattern = new RecurrencePattern();
+			pattern.BeginEdit();
+			pattern.RecurrenceType = RecurrenceType.YearNth;
+			pattern.MonthOfYear = 3;
+			pattern.DayOfWeek = ScheduleDayOfWeek.Monday;
+			pattern.OccurrenceInMonth = OccurrenceInMonth.Second;
+			pattern.Occurrences = 2;
+			pattern.PatternStartDate = Day;
+			pattern.StartTime = TimeSpan.FromHours(9);
+			pattern.Duration = TimeSpan.FromHours(1);
+			pattern.EndEdit();
+			ScheduleAppointment master = new ScheduleAppointment(Day.AddHours(9), Day.AddHours(10), "Yearly");
+			master.RecurrencePattern = pattern;
+			schedule.Appointments.Add(master);
+			ScheduleAppointment[] occurrences = pattern.GetOccurrences(new DateRange(Day, Day.AddYears(5)));
+			Assert.Equal(new[] { Day.AddHours(9), new DateTime(2025, 3, 10, 9, 0, 0) }, Array.ConvertAll(occurrences, a => a.StartTime));
 		}
 
 		[Fact]
@@ -1425,6 +1459,48 @@ namespace Janus.Windows.Schedule.Tests
 			schedule.Refresh();
 			Pump();
 			Assert.Equal(new[] { "Dentist" }, DrawnTexts(schedule));
+		}
+
+		[Fact]
+		public void ANegatedFilterShowsTheBoundRowsThatDoNotMeetIt()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			ScheduleFilterCondition notHome = new ScheduleFilterCondition(schedule.Fields["Kind"], ConditionOperator.Equal, "home");
+			notHome.Negation = true;
+			schedule.FilterCondition = notHome;
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Review" }, DrawnTexts(schedule));
+		}
+
+		[Fact]
+		public void LayoutDataSetAfterTheOwnersKeepsTheOwners()
+		{
+			Schedule source = CreateShown();
+			string layout = source.LayoutData;
+			form.Dispose();
+			// As a form's InitializeComponent does: the owners first, then the layout data, which holds no owners.
+			Schedule schedule = CreateShown(s =>
+			{
+				s.Owners.Add(new ScheduleAppointmentOwner("anna", "Anna"));
+				s.LayoutData = layout;
+			});
+			Assert.Equal(1, schedule.Owners.Count);
+			Assert.Equal("Anna", schedule.Owners[0].Text);
+		}
+
+		[Fact]
+		public void AnOwnerTaggedWithAByteEnumIsSavedInTheLayoutAndLoadsBack()
+		{
+			Schedule schedule = CreateShown();
+			schedule.Owners.Add(new ScheduleAppointmentOwner("anna", "Anna"));
+			// AceFlags is an enum over byte.
+			schedule.Owners[0].Tag = System.Security.AccessControl.AceFlags.Inherited;
+			ScheduleLayout layout = schedule.GetLayout();
+			schedule.Owners[0].Tag = null;
+			schedule.LoadLayout(layout);
+			Assert.Equal(System.Security.AccessControl.AceFlags.Inherited, schedule.Owners[0].Tag);
 		}
 
 		// The start times of the appointments with this text that the view lays out, in order.
