@@ -98,7 +98,7 @@ namespace Janus.Windows.Schedule
 		void IList.Remove(object obj)
 		{
 			if (collection.Contains(obj))
-				collection.Remove(obj);
+				this.Remove((ScheduleAppointment) obj);
 		}
 		void IList.Insert(int index, object obj)
 		{
@@ -893,6 +893,8 @@ namespace Janus.Windows.Schedule
 				{
 					foreach (ScheduleAppointment app2 in apps)
 					{
+						if (app2.EndTime < period.Start || app2.StartTime.Date > period.End)
+							continue;
 						if (app2.EndTime >= period.Start)
 						{
 							if (app2.StartTime.Date <= period.End)
