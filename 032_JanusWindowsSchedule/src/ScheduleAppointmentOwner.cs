@@ -114,7 +114,7 @@ namespace Janus.Windows.Schedule
                 info.AddValue("bImageKey", imageKey);
             if (key != string.Empty)
                 info.AddValue("cKey", key);
-            if (text.Length > 0)
+            if (!string.IsNullOrEmpty(text))
                 info.AddValue("mText", text);
             if (!visible)
                 info.AddValue("mVisible", visible);
@@ -134,7 +134,7 @@ namespace Janus.Windows.Schedule
                 // name lets Deserialize convert the text back to the enum.
                 if (tag.GetType().IsEnum)
                 {
-                    int temp = (int)tag;
+                    object temp = tag;
                     info.AddValue("mTag", tag);
                 }
                 else
