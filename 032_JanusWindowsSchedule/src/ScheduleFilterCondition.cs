@@ -364,9 +364,9 @@ namespace Janus.Windows.Schedule
 					text = valueField1.index.ToString();
 				else
 					text = valueField1.Key;
-				// When the compared value is another field, its key or index is written followed
-				// by ")"; the closing ")" added after this then completes the group.
-				text2 = text2 + "," + text + ")";
+				// When the compared value is another field, its key or index is written in place
+				// of a value; the closing ")" added after this then completes the group.
+				text2 += text;
 			}
 			if ((filterOperator == ConditionOperator.Between) || (filterOperator == ConditionOperator.NotBetween))
 			{
@@ -376,7 +376,7 @@ namespace Janus.Windows.Schedule
 						text = valueField2.index.ToString();
 					else
 						text = valueField2.Key;
-					text2 = text2 + " AND " + text + ")";
+					text2 = text2 + " AND " + text;
 				}
 				else
 					text2 = text2 + " AND " + PropertyValue.ConvertObjectToString(compareValue2);
@@ -639,7 +639,7 @@ namespace Janus.Windows.Schedule
 			// AND C means (A OR B) AND C.
 			var flag = EvaluateOwn(appointment);
 			if (conditions.Count == 0)
-				return flag;
+				return negation ? !flag : flag;
 			// When this node has no field or no schedule, its own result is a placeholder true, so
 			// the first child replaces it instead of being combined with it; after the first child
 			// the flag is cleared and later children combine normally.
