@@ -116,6 +116,8 @@ namespace Janus.Windows.Schedule
 		private PredefinedStyle predefinedStyle;
 		private BackgroundGradientMode defaultBackgroundGradientMode;
 		private float fontScale = 1;
+		// Scale already included in the size of font.
+		private float fontScaleApplied = 1;
 		private string key;
 		internal string name = "";
 		private bool invalidateOwnerOnAmbientChanges = true;
@@ -308,6 +310,7 @@ namespace Janus.Windows.Schedule
 			if (baseStyle.font != null)
 			{
 				this.font = (Font)baseStyle.font.Clone();
+				this.fontScaleApplied = baseStyle.fontScaleApplied;
 				this.bold = TriState.Empty;
 				this.italic = TriState.Empty;
 				this.strikeout = TriState.Empty;
@@ -353,6 +356,7 @@ namespace Janus.Windows.Schedule
 			if (this.font != null)
 			{
 				style.font = (Font)this.font.Clone();
+				style.fontScaleApplied = this.fontScaleApplied;
 				style.bold = TriState.Empty;
 				style.italic = TriState.Empty;
 				style.strikeout = TriState.Empty;
@@ -393,7 +397,7 @@ namespace Janus.Windows.Schedule
 					throw new ArgumentOutOfRangeException();
 				this.fontScale = value;
 				if (this.font != null)
-					ScaleFont(this.font);
+					ApplyBoldItalicEtc();
 			}
 		}
 
@@ -441,6 +445,7 @@ namespace Janus.Windows.Schedule
 			if (parentStyle.font != null)
 			{
 				style.font = parentStyle.font;
+				style.fontScaleApplied = parentStyle.fontScaleApplied;
 			}
 			else
 			{
@@ -645,6 +650,7 @@ namespace Janus.Windows.Schedule
 				if (value != this.font)
 				{
 					this.font = value;
+					this.fontScaleApplied = 1;
 					InvalidateFormatStyleLayout();
 				}
 			}
@@ -660,7 +666,10 @@ namespace Janus.Windows.Schedule
                 this.font = windowsFont;
             else
             {
+                Font oldFont = this.font;
                 this.font = new Font(windowsFont.FontFamily, windowsFont.Size * this.fontScale);
+                if (oldFont != null)
+                    oldFont.Dispose();
             }
         }
 
@@ -681,6 +690,7 @@ namespace Janus.Windows.Schedule
 				// need to return adjusted version.
 				if (this.fontScale == 1)
 					return windowsFont;
+				this.fontScaleApplied = 1;
 
 				this.font = (Font)windowsFont.Clone();
 				ApplyBoldItalicEtc();
@@ -690,6 +700,7 @@ namespace Janus.Windows.Schedule
 			// The passed font is cloned before ApplyBoldItalicEtc disposes it. Without the clone,
 			// the caller's font would be disposed.
 			this.font = (Font)windowsFont.Clone();
+			this.fontScaleApplied = 1;
 			ApplyBoldItalicEtc();
 			return this.font;
 		}
@@ -749,9 +760,9 @@ namespace Janus.Windows.Schedule
 				if (newUnderline)
 					newFontStyle |= FontStyle.Underline;
 
-				// Adjust size for fontScale not 1 - we want this version of the font to include it
-				if (this.fontScale != 1)
-					baseSize *= this.fontScale;
+				// Adjust size from the scale already in the font to fontScale - we want this version of the font to include it
+				if (this.fontScale != this.fontScaleApplied)
+					baseSize = baseSize / this.fontScaleApplied * this.fontScale;
 
 				// Clear old font that has already been cloned.
 				this.font.Dispose();
@@ -759,6 +770,7 @@ namespace Janus.Windows.Schedule
 
 				// Create a Font instance with the Scaled and adjusted font size
 				this.font = new Font(baseName, baseSize, newFontStyle);
+				this.fontScaleApplied = this.fontScale;
 			}
 		}
 
