@@ -122,7 +122,7 @@ namespace Janus.Windows.Schedule
                 {
                     if (value)
                         parentCollection.Schedule.CurrentLayout = this;
-                    else
+                    else if (parentCollection.Schedule.CurrentLayout == this)
                         parentCollection.Schedule.CurrentLayout = null;
                 }
                 else
