@@ -36,16 +36,17 @@ namespace Janus.Windows.Schedule
         /// <returns></returns>
         internal ScheduleAppointment GetReminderOccurrence()
         {
-            // The search window starts at the later of the pattern start and end dates. It spans
+            // The search window starts at the later of the pattern start date and the current time
+            // less the reminder interval. It spans
             // about one repeat interval plus a margin, so at least one occurrence with a reminder
             // should fall inside it.
             DateTime now = DateTime.Now;
-            now.Subtract(this.Pattern.MasterAppointment.Reminder.ReminderInterval);
+            now = now.Subtract(this.Pattern.MasterAppointment.Reminder.ReminderInterval);
 
             DateTime startDate = this.Pattern.PatternStartDate;
 
-            if (this.Pattern.PatternEndDate > startDate)
-                startDate = this.Pattern.PatternEndDate;
+            if (now > startDate)
+                startDate = now;
 
             DateTime endDate = startDate;
 
@@ -79,7 +80,8 @@ namespace Janus.Windows.Schedule
             if (occurrences != null)
             {
                 // Deleted exceptions are skipped. The first occurrence in array order whose
-                // enabled reminder falls after the pattern start is taken, and the loop stops
+                // enabled reminder falls after the current time less the reminder interval is
+                // taken, and the loop stops
                 // there. Later entries are not compared against it.
                 foreach (ScheduleAppointment occ in occurrences)
                 {
@@ -94,7 +96,7 @@ namespace Janus.Windows.Schedule
                         if (occ.Reminder.Enabled && occ.Reminder.Active)
                         {
                             DateTime reminderDateTime = occ.Reminder.GetReminderDateTime();
-                            if (reminderDateTime < minDateTime && reminderDateTime > this.Pattern.PatternStartDate)
+                            if (reminderDateTime < minDateTime && reminderDateTime > now)
                             {
                                 minDateTime = reminderDateTime;
                                 occurrence = occ;
@@ -314,9 +316,9 @@ namespace Janus.Windows.Schedule
                     break;
             }
 
-            // minDateTime starts at startDate, so when nothing was generated only exceptions on or
-            // after startDate can be returned.
-            DateTime minDateTime = startDate;
+            // minDateTime starts at the maximum date, so when nothing was generated any exception
+            // on or after startDate can be returned.
+            DateTime minDateTime = DateTime.MaxValue;
 
             if (occurrence != null)
             {
@@ -538,17 +540,17 @@ namespace Janus.Windows.Schedule
                     break;
             }
 
-            // A generated occurrence that falls on the pattern start date is returned directly.
+            // A generated occurrence that falls on the date of the bound is returned directly.
             DateTime minDateTime = startDate;
 
             if (occurrence != null)
             {
                 DateTime occurrenceDateTime = occurrence.StartTime;
                 minDateTime = occurrenceDateTime.Date;
+                occurrence.SetMasterAppointment(this.Pattern.MasterAppointment);
 
-                if (minDateTime == startDate)
+                if (minDateTime == endDate.Date)
                 {
-                    occurrence.SetMasterAppointment(this.Pattern.MasterAppointment);
                     return occurrence;
                 }
             }
