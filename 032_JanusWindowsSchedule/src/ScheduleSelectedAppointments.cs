@@ -107,6 +107,7 @@ namespace Janus.Windows.Schedule
         public void Replace(int oldIndex, ScheduleAppointment newApp)
         {
             // Overwrites the slot in place; an out-of-range index throws from the ArrayList.
+            ((ScheduleAppointment)this.items[oldIndex]).selected = false;
             this.items[oldIndex] = newApp;
             newApp.selected = true;
         }

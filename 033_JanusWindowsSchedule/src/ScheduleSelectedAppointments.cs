@@ -114,6 +114,7 @@ namespace Janus.Windows.Schedule
 
 		public void Replace( int oldIndex, ScheduleAppointment newApp)
 		{
+			((ScheduleAppointment)list[oldIndex]).isSelected = false;
 			list[oldIndex]= newApp;
 			newApp.isSelected = true;
 		}
