@@ -536,7 +536,7 @@ namespace Janus.Windows.Schedule
                     case RecurrenceType.Monthly:
                         if (pattern.Interval <= 1)
                         {
-                            str = str + "Day " + pattern.DayOfMonth + " of every ";
+                            str = str + "Day " + pattern.DayOfMonth + " of every month";
                         }
                         else
                         {
