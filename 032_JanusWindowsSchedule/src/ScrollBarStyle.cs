@@ -655,8 +655,7 @@ namespace Janus.Windows.Schedule
         }
 
         /// <summary>
-        /// Only the shadow pen is cleared here. The cached ButtonShadowBrush is released only in
-        /// Dispose.
+        /// The shadow pen and the cached ButtonShadowBrush are cleared here.
         /// </summary>
         private void InvalidateButtonShadowObjects()
         {
@@ -664,6 +663,12 @@ namespace Janus.Windows.Schedule
             {
                 this.buttonShadowPen.Dispose();
                 this.buttonShadowPen = null;
+            }
+
+            if (this.buttonShadowSolidBrush != null)
+            {
+                this.buttonShadowSolidBrush.Dispose();
+                this.buttonShadowSolidBrush = null;
             }
 
             this.OnVisualStyleChanged();
