@@ -609,7 +609,10 @@ namespace Janus.Windows.Schedule
                 // In right-to-left layout the vertical bar sits on the left, so the client area
                 // starts at its right edge. Otherwise the client area narrows from the right.
                 if (IsRightToLeft())
+                {
                     rect.X = verticalScroll.Bounds.Right;
+                    rect.Width = rect.Width - verticalScroll.Width;
+                }
                 else
                     rect.Width = rect.Width - verticalScroll.Width;
             }
@@ -897,9 +900,9 @@ namespace Janus.Windows.Schedule
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeThemedAreas()
         {
-            // This compares the effective property, so a value supplied by a scheme can be
-            // serialized as well.
-            return ThemedAreas != ThemedArea.All;
+            // This compares the stored field rather than the property, so a value supplied by a
+            // scheme is never serialized.
+            return themedAreas != ThemedArea.All;
         }
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ResetThemedAreas()

@@ -820,6 +820,7 @@ namespace Janus.Windows.Schedule
                 if (rightLayout())
                 {
                     rect.X = _vScroll.Bounds.Right;
+                    rect.Width -= VScrollBarWidth;
                 }
                 else
                 {
@@ -1167,7 +1168,7 @@ namespace Janus.Windows.Schedule
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeThemedAreas()
         {
-            return (ThemedAreas != ThemedArea.All);
+            return (_ThemedAreas != ThemedArea.All);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
