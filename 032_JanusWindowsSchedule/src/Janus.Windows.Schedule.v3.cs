@@ -393,11 +393,11 @@ namespace Janus.Windows.Schedule
             {
                 // A type name is stored only for non-string tags, so on load a tag without a type
                 // name is taken as a plain string.
-                if (this.tag.GetType() != typeof(string))
+                if (this.tag.GetType().IsEnum)
                     info.AddValue(global::a.bck("ᒽᓊᓐᒽᓢᓙᓎᒷᓊᓖᓎ"), (object)this.tag.GetType().FullName);
                 if (this.tag.GetType().IsEnum)
                 {
-                    ((int)this.tag).GetType();
+                    ((Enum)this.tag).GetType();
                     info.AddValue(global::a.bck("ᒽᓊᓐ"), this.tag);
                 }
                 else

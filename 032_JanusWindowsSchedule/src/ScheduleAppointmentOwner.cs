@@ -128,7 +128,7 @@ namespace Janus.Windows.Schedule
             }
             if (tag != null)
             {
-                if (tag.GetType() != typeof(string))
+                if (tag.GetType().IsEnum)
                     info.AddValue("mTagType", tag.GetType().FullName);
                 // Enum tags are written through the same calls as other non-string tags; the type
                 // name lets Deserialize convert the text back to the enum.

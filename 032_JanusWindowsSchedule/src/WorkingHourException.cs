@@ -39,6 +39,7 @@ namespace Janus.Windows.Schedule
             // A new hour range is created even when the layout has none, so HourRange is never
             // null after loading.
             this.hourRange = new ScheduleHourRange();
+            this.hourRange.Owner = this;
             if (mHourRange != null)
                 mHourRange.DeserializeObject(this.hourRange);
 
@@ -85,13 +86,13 @@ namespace Janus.Windows.Schedule
             #region Tag serialization
             if (tag != null)
             {
-                if (tag.GetType() != typeof(string))
+                if (tag.GetType().IsEnum)
                     info.AddValue("mTagType", tag.GetType().FullName);
                 // For enum tags the method returns right after writing, so nothing placed after
                 // the tag block would run for them.
                 if (tag.GetType().IsEnum)
                 {
-                    int temp = (int)tag;
+                    Enum temp = (Enum)tag;
 
                     info.AddValue("mTag", tag);
                     return;
