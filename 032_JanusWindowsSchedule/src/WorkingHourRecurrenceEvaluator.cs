@@ -54,7 +54,7 @@ namespace Janus.Windows.Schedule
       }
       // Day count rounds partial days up, e.g. a range of 2.25 days gives 3 iterations, each from
       // midnight of the start day.
-      TimeSpan timeSpan2 = g.End - g.Start;
+      TimeSpan timeSpan2 = g.End - g.Start.Date;
       double iterationCount = timeSpan2.TotalDays;
       if (iterationCount > (int)iterationCount)
       {
