@@ -62,11 +62,14 @@ namespace Janus.Windows.Schedule
 		public ScheduleHourRange[] GetOccurrences(DateRange range)
 		{
 			// Fallbacks used when there is no hour range or calendar component: weeks start on
-			// Sunday and only Monday and Tuesday are working days.
+			// Sunday and Monday to Friday are working days.
 			ScheduleDayOfWeek firstDayOfWeek=ScheduleDayOfWeek.Sunday;
 			ScheduleDayOfWeek workingDays=
 				ScheduleDayOfWeek.Monday | 
-				ScheduleDayOfWeek.Tuesday;
+				ScheduleDayOfWeek.Tuesday |
+				ScheduleDayOfWeek.Wednesday |
+				ScheduleDayOfWeek.Thursday |
+				ScheduleDayOfWeek.Friday;
 
 			if(this.hourRange != null && this.hourRange.Owner != null)			
 			{
