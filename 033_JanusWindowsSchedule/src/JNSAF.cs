@@ -421,7 +421,7 @@ namespace Janus.Windows.Schedule
             OccurrenceInMonth wnum = 0;
             DateTime monthStart = new DateTime(d.Year, d.Month, 1);
             int daysOfMonth = DateTime.DaysInMonth(d.Year, d.Month);
-            for (int i = 0; i <= daysOfMonth; i++)
+            for (int i = 0; i < daysOfMonth; i++)
             {
                 DateTime currentDayofMonth = monthStart.AddDays(i);
                 if ((GetDOW(currentDayofMonth.DayOfWeek) & dayValue) != (ScheduleDayOfWeek)0)
@@ -487,9 +487,9 @@ namespace Janus.Windows.Schedule
                 if (totDayDiff < 1)// If the appointment doesn't go further than the next day 
                 {
                     TimeSpan apptEnd = period.End.TimeOfDay;
-                    if (apptEnd == TimeSpan.Zero && period.End.Date > period.Start.Date)
-                        apptEnd = new TimeSpan(1, 0, 0, 0);//24:00
-                    if (period.Start.TimeOfDay >= sStart && apptEnd <= sEnd) // If the time of appointment falls within the workday shift
+                    if (period.End.Date > period.Start.Date)
+                        apptEnd = apptEnd.Add(new TimeSpan(1, 0, 0, 0));//24:00 and later
+                    if (period.Start.TimeOfDay < sEnd && apptEnd > sStart) // If the time of appointment overlaps the workday shift
                         return true;
                 }
                 else
