@@ -438,6 +438,7 @@ namespace Janus.Windows.Schedule
             Brush brush = null;
             if ((rect.Width <= 0) || (rect.Height <= 0))
             {
+                path.Dispose();
                 return;
             }
             if (fillBackground)
@@ -817,6 +818,7 @@ namespace Janus.Windows.Schedule
                 }
             }
             g.DrawPath(Pens.White, path);
+            path.Dispose();
             g.SmoothingMode = smoothingMode;
         }
 
@@ -901,6 +903,7 @@ namespace Janus.Windows.Schedule
             }
             pen.Dispose();
             brush.Dispose();
+            path.Dispose();
         }
 
         private void DrawButtonArrow(Graphics graphics, JNSAE button)
