@@ -233,7 +233,10 @@ namespace Janus.Windows.Schedule
 
             Brush barFillBrush = null;
             if (rect.Width <= 0 || rect.Height <= 0)
+            {
+                path.Dispose();
                 return;
+            }
 
             if (fillBackground)
                 barFillBrush = new LinearGradientBrush(rect, color, color2, LinearGradientMode.Vertical);
@@ -407,6 +410,7 @@ namespace Janus.Windows.Schedule
                 Rectangle r1 = bounds;
                 Brush brush1 = new SolidBrush(this.w);
                 g.FillRectangle(brush1, r1);
+                brush1.Dispose();
                 DrawHighlightGlow(g, r1, this.A);
 
                 pen = new Pen(this.p);
