@@ -231,7 +231,11 @@ namespace Janus.Windows.Schedule
 
                             }
                         case RecurrenceType.YearNth:
-                            endDate = new DateTime(endDate.Year, endDate.Month, 1).AddYears(this.rpBase.Occurrences * this.rpBase.Interval);
+                            DateTime yearStart = new DateTime(endDate.Year, this.rpBase.MonthOfYear, 1);
+                            if (JNSAF.GetSomeDayOfMonth(yearStart, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Date >= this.rpBase.PatternStartDate.Date)
+                                endDate = yearStart.AddYears((this.rpBase.Occurrences - 1) * this.rpBase.Interval);
+                            else
+                                endDate = yearStart.AddYears(this.rpBase.Occurrences * this.rpBase.Interval);
                             return JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                         case RecurrenceType.Yearly:
                             int condition1 = 0;
@@ -244,7 +248,7 @@ namespace Janus.Windows.Schedule
                             }
                             if (DateTime.DaysInMonth(endDate.Year, this.rpBase.MonthOfYear) < this.rpBase.DayOfMonth)
                             {
-                                return new DateTime(endDate.Year, this.rpBase.MonthOfYear, DateTime.DaysInMonth(endDate.Year, endDate.Month));
+                                return new DateTime(endDate.Year, this.rpBase.MonthOfYear, DateTime.DaysInMonth(endDate.Year, this.rpBase.MonthOfYear));
                             }
                             else
                             {
@@ -282,9 +286,9 @@ namespace Janus.Windows.Schedule
                                         return endDate.AddDays(i);
                                 }
                                 modifiedPatternDayNumber++;
-                                if (patternDayNumber > 6)
+                                if (modifiedPatternDayNumber > 6)
                                 {
-                                    patternDayNumber = 0;
+                                    modifiedPatternDayNumber = 0;
                                 }
                             }
 
