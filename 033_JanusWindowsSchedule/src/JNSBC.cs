@@ -138,7 +138,7 @@ namespace Janus.Windows.Schedule
                     HighlightedDarkBorderColor = Color.FromArgb(193, 210, 237);
                     HighlightSelectedBackColorDark = HighlightSelectedBackColorLight;
                     HighlightedLightBorderColor = HighlightedDarkBorderColor;
-                    HighlightedGradientBackColor = HighlightedBackColor;
+                    HighlightedBackColor = HighlightedGradientBackColor;
                     CaptionBackColor = HighlightedDarkBorderColor;
                 }
                 else
@@ -243,7 +243,7 @@ namespace Janus.Windows.Schedule
             HighlightedDarkBorderColor = Color.FromArgb(193, 210, 237);
             HighlightSelectedBackColorDark = HighlightSelectedBackColorLight;
             HighlightedLightBorderColor = HighlightedDarkBorderColor;
-            HighlightedGradientBackColor = HighlightedBackColor;
+            HighlightedBackColor = HighlightedGradientBackColor;
             CaptionBackColor = HighlightedDarkBorderColor;
         }
 
