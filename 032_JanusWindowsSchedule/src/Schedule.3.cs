@@ -557,7 +557,7 @@ namespace Janus.Windows.Schedule
       int num4 = this.ClientRectangle.Width / 2;
       int num5 = this.ClientRectangle.Width % 2;
       // The leftover height, plus one, is added to the last cell in each column.
-      int num6 = this.ClientRectangle.Height % 3;
+      int num6 = (this.ClientRectangle.Height - (num - this.ClientRectangle.Top)) % 3;
       num5++;
       num6++;
       this.helper3.Clear();

@@ -603,7 +603,7 @@ namespace Janus.Windows.Schedule
             // num6 = 1 + 1 = 2.
             int width = (ClientRectangle.Width) / 2;
             int num5 = (ClientRectangle.Width) % 2;
-            int num6 = (ClientRectangle.Height) % 3;
+            int num6 = ((ClientRectangle.Height) - (top - ClientRectangle.Top)) % 3;
             num5++;
             num6++;
             aiq.Clear();
