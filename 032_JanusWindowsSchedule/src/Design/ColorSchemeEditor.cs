@@ -67,8 +67,8 @@ namespace Janus.Windows.Schedule.Design
 							manager = ((ISupportVisualStyles)context.Instance).VisualStyleManager;
 						}
 						ListBox listBox = new ListBox();
-						listBox.ValueMember = "Key";
-						listBox.DisplayMember = "Value";
+						listBox.ValueMember = "Value";
+						listBox.DisplayMember = "Key";
 						listBox.MouseUp += new MouseEventHandler(listBox_MouseUp);
 						this.InitializeListBox(manager, listBox, value);
 						edSvc.DropDownControl(listBox);
