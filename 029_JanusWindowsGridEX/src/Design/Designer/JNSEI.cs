@@ -81,6 +81,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             this.AddListItemForLayout(listItems, gridEX.Layouts, 0);
             this.cboLayouts.ValueMember = "Layout";
             this.cboLayouts.DisplayMember = "LayoutDisplay";
+            this.cboLayouts.DropDownList.Columns.Clear();
             this.cboLayouts.DropDownList.Columns.Add("LayoutDisplay");
             this.cboLayouts.DropDownList.GridLines = GridLines.None;
             this.cboLayouts.DropDownList.SetDataBinding(listItems, "");
