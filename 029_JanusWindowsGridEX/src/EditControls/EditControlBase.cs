@@ -1191,9 +1191,9 @@ namespace Janus.Windows.GridEX.EditControls
             NumericEdit numEdit = (NumericEdit)this.textBoxControl;
 			numEdit.EditMode = NumericEditMode.FormattedText;
 			NumericEditFormatMask formatMask = NumericEditFormatMask.General;
-			string strCur = "P";
-			string strPer = "X";
-			string strGen = "C";
+			string strCur = "C";
+			string strPer = "P";
+			string strGen = "G";
 			string strNum = "N";
 
 			tm = tm.ToUpper();
