@@ -792,7 +792,7 @@ namespace Janus.Windows.GridEX
             {
 				int neededWidth = column.BoundImageSize.Width + column.LeftMargin + column.RightMargin + 2;
                 if (maxWidth < neededWidth)
-                    column.Width = neededWidth;
+                    maxWidth = neededWidth;
             }
             else
             {

@@ -42,6 +42,26 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.True(column.Width >= 150);
 		}
 
+		// A fixed BoundImageSize sets the width that auto-size gives the column.
+		[Fact]
+		public void AnAutoSizedImageColumnIsWideEnoughForItsFixedImageSize()
+		{
+			System.Data.DataTable pictures = new System.Data.DataTable("Pictures");
+			pictures.Columns.Add("Picture", typeof(Image));
+			pictures.Rows.Add(new Bitmap(10, 10));
+			GridEX grid = CreateShownGrid();
+			grid.DataSource = pictures;
+			grid.RetrieveStructure();
+			GridEXColumn column = grid.RootTable.Columns["Picture"];
+			column.ColumnType = ColumnType.BoundImage;
+			column.BoundImageSize = new Size(150, 10);
+			Application.DoEvents();
+
+			column.AutoSize();
+
+			Assert.True(column.Width >= 150);
+		}
+
 		[Fact]
 		public void AFormatConditionPaintsTheMatchingRowWithItsStyle()
 		{
