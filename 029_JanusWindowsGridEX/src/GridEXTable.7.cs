@@ -612,7 +612,7 @@ namespace Janus.Windows.GridEX
 							}
 							if (cellHeight > rowHeights[i])
 							{
-								rowHeights[i] = cellHeight + 4;
+								rowHeights[i] = cellHeight;
 							}
 							k += cell.ColumnSpan - 1;
 						}
