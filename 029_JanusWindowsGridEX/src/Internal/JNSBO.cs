@@ -417,7 +417,7 @@ namespace Janus.Windows.GridEX.Internal
 			});
 			System.Drawing.SizeF sizeF = new SizeF(0f, 0f);
 			bool wordWrap = this._WordWrap;
-			this._WordWrap = false;
+			this.WordWrap = false;
 			if (array == null || array.Length == 1)
 			{
 				sizeF = this.MeasureString(g, text, font, width);
@@ -437,7 +437,7 @@ namespace Janus.Windows.GridEX.Internal
 					}
 				}
 			}
-			this._WordWrap = wordWrap;
+			this.WordWrap = wordWrap;
 			return sizeF;
 		}
 	}
