@@ -727,6 +727,7 @@ namespace Janus.Windows.Schedule
 			// decides the length of both buttons.
 			int textHeightPrev = (int)format.a(graphics, PreviousAppointmentText, DayFont, 0).Width+1;
 			int textHeightNext = (int)format.a(graphics, NextAppointmentText, DayFont, 0).Width+1;
+			format.bdi();
 			int maxTextHeight =textHeightPrev;
 
 			if (textHeightNext>textHeightPrev)

@@ -566,6 +566,7 @@ namespace Janus.Windows.Schedule
 			helper.UseCompatibleTextRendering = true;
 			int prevTextWidth = (int)helper.GetCharLengths(g, PreviousAppointmentText, DayFont, 0).Width + 1;
 			int nextTextWidth = (int)helper.GetCharLengths(g, NextAppointmentText, DayFont, 0).Width + 1;
+			helper.Dispose();
 			int maxTextWidth = prevTextWidth;
 
 			if (nextTextWidth > prevTextWidth)
