@@ -101,11 +101,11 @@ namespace Janus.Windows.Schedule
         }
         /// <summary>
         /// Loads a layout, limiting which sections are read by persistenceMode. The data member
-        /// names, MultiOwner, owners, hour ranges and working hours schema are read under every
+        /// names, MultiOwner, hour ranges and working hours schema are read under every
         /// mode. PersistenceMode.None means load everything, because the flags start true and are
         /// only narrowed when some bit is set. For example, Fields | Dates leaves flag and flag6
-        /// true and clears flag2, flag3, flag4, flag5, flag7 and flag9. As a result, appearance,
-        /// stored filters, the filter condition, format conditions and the image list keep their
+        /// true and clears flag2, flag3, flag4, flag5, flag7, flag8 and flag9. As a result, appearance,
+        /// owners, stored filters, the filter condition, format conditions and the image list keep their
         /// current values.
         /// </summary>
         internal void XmlLayoutLoadLayout(JanusLayoutReader reader , PersistenceMode persistenceMode)
@@ -145,7 +145,7 @@ namespace Janus.Windows.Schedule
             bool flag5 = true;
             bool flag6 = true;
             bool flag7 = true;
-            // flag8 is never cleared below, so owners are rebuilt under every mode.
+            // flag8 is cleared below when the Owners bit is absent, matching the save.
             bool flag8 = true;
             bool flag9 = true;
             if (persistence != PersistenceMode.None)
@@ -158,6 +158,7 @@ namespace Janus.Windows.Schedule
                 flag5 = (persistence & PersistenceMode.StoredFilters) != PersistenceMode.None;
                 flag6 = (persistence & PersistenceMode.Dates) != PersistenceMode.None;
                 flag9 = (persistence & PersistenceMode.FilterCondition) != PersistenceMode.None;
+                flag8 = (persistence & PersistenceMode.Owners) != PersistenceMode.None;
             }
             if (flag)
             {
