@@ -141,7 +141,7 @@ namespace Janus.Windows.Schedule
 			{
 				foreach (ScheduleField item in base.List)
 				{
-					if (item.Key == key)
+					if (string.Compare(item.Key, key, ignoreCase: true) == 0)
 					{
 						return item;
 					}

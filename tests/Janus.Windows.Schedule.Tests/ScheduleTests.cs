@@ -1475,6 +1475,18 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void AFieldThatTheScheduleContainsIsFoundByItsKeyInAnyCase()
+		{
+			Schedule schedule = CreateShown();
+			BindReviewAndDentist(schedule);
+			Assert.True(schedule.Fields.Contains("kind"));
+			schedule.FilterCondition = new ScheduleFilterCondition(schedule.Fields["kind"], ConditionOperator.Equal, "home");
+			schedule.Refresh();
+			Pump();
+			Assert.Equal(new[] { "Dentist" }, DrawnTexts(schedule));
+		}
+
+		[Fact]
 		public void LayoutDataSetAfterTheOwnersKeepsTheOwners()
 		{
 			Schedule source = CreateShown();
