@@ -322,6 +322,14 @@ namespace Janus.Windows.Schedule
             {
                 return false;
             }
+            if (this.font != null)
+            {
+                return false;
+            }
+            if (this.fontScale != 1.0f)
+            {
+                return false;
+            }
             if (this.fontBold != TriState.Empty)
             {
                 return false;
@@ -553,7 +561,11 @@ namespace Janus.Windows.Schedule
 
             if (anotherStyle.font != null)
             {
-                newFormatStyle.font = anotherStyle.font;
+                if (newFormatStyle.font != null)
+                {
+                    newFormatStyle.font.Dispose();
+                }
+                newFormatStyle.font = (Font)anotherStyle.font.Clone();
             }
             else
             {
@@ -754,7 +766,12 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                this.font = new Font(f.FontFamily, f.Size * this.fontScale);
+                Font old = this.font;
+                this.font = new Font(f.FontFamily, f.Size * this.fontScale, f.Style);
+                if (old != null)
+                {
+                    old.Dispose();
+                }
             }
         }
 
@@ -773,10 +790,12 @@ namespace Janus.Windows.Schedule
                 }
 
                 this.font = (Font)f.Clone();
+                this.ApplyFontScale(this.font);
                 this.UpdateFont();
                 return this.font;
             }
             this.font = (Font)f.Clone();
+            this.ApplyFontScale(this.font);
             this.UpdateFont();
             return this.font;
         }
@@ -858,11 +877,6 @@ namespace Janus.Windows.Schedule
                 if (u)
                 {
                     fontStyle |= FontStyle.Underline;
-                }
-
-                if (this.fontScale != 1.0)
-                {
-                    size = size * this.fontScale;
                 }
 
                 this.font.Dispose();
@@ -1189,11 +1203,8 @@ namespace Janus.Windows.Schedule
 
             if (this.ForeColorAlphaMode == AlphaMode.UseAlpha)
             {
-                if (this.alpha == -1)
-                {
-                    this.alpha = 255;
-                }
-                return Color.FromArgb(this.alpha, foreColor);
+                int a = this.alpha == -1 ? 255 : this.alpha;
+                return Color.FromArgb(a, foreColor);
             }
 
             return foreColor;
@@ -1567,8 +1578,8 @@ namespace Janus.Windows.Schedule
                     this.defaultBackColor = Color.FromArgb(70, 90, 125);
                     break;
                 case PredefinedStyle.TimeNavigator:
-                    this.backColor = Color.FromArgb(247, 248, 249);
-                    this.backColorGradient = Color.FromArgb(206, 212, 223);
+                    this.defaultBackColor = Color.FromArgb(247, 248, 249);
+                    this.defaultBackColorGradient = Color.FromArgb(206, 212, 223);
 
                     this.defaultForeColor = Color.Black;
                     break;

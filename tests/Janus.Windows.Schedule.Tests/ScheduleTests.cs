@@ -628,6 +628,20 @@ namespace Janus.Windows.Schedule.Tests
 			Assert.Equal(Color.FromArgb(192, 192, 0).ToArgb(), evening().ToArgb());
 		}
 
+		[Fact]
+		public void TheTimeNavigatorKeepsTheBackColourAUserGaveItInTheVS2010Style()
+		{
+			Schedule schedule = CreateShown(s => s.VisualStyle = VisualStyle.VS2010);
+			// Left as it is, the time navigator shows the style's colour and writes nothing into the layout.
+			Assert.Equal(Color.FromArgb(247, 248, 249), schedule.TimeNavigatorFormatStyle.BackColor);
+			Assert.False(schedule.ShouldSerializeTimeNavigatorFormatStyle());
+			schedule.TimeNavigatorFormatStyle.BackColor = Color.Red;
+			schedule.VisualStyle = VisualStyle.Office2007;
+			schedule.VisualStyle = VisualStyle.VS2010;
+			Pump();
+			Assert.Equal(Color.Red, schedule.TimeNavigatorFormatStyle.BackColor);
+		}
+
 		// The colour the schedule paints near the right end of an appointment, clear of its text.
 		private static Color PaintedColour(Schedule schedule, ScheduleAppointment appointment)
 		{
