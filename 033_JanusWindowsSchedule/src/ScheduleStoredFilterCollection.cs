@@ -155,6 +155,7 @@ namespace Janus.Windows.Schedule
 		{
 			(value as ScheduleStoredFilter).SetStoredFilterCollection(this);
 			(value as ScheduleStoredFilter).index = this.List.Count - 1;
+			updateIndexes();
 			
 		}
 		
