@@ -244,9 +244,9 @@ namespace Janus.Windows.TimeLine
 								imageIndex = conditionalIndex;
 							}
 
-							f = f.Merge(condition.FormatStyle);
-							i = i.Merge(condition.ItemsBarFormatStyle);
-							q = q.Merge(condition.ItemsEstimatedBarFormatStyle);
+							f = MergeAndRelease(f, formatStyle, condition.FormatStyle);
+							i = MergeAndRelease(i, itemBarFormatStyle, condition.ItemsBarFormatStyle);
+							q = MergeAndRelease(q, itemEstimatedBarFormatStyle, condition.ItemsEstimatedBarFormatStyle);
 
 						} else {
 							imageIndex = conditionalIndex;
@@ -313,9 +313,9 @@ namespace Janus.Windows.TimeLine
 									imageIndex = conditionalIndex;
 								}
 
-								fx = fx.Merge(condition.FormatStyle);
-								ix = ix.Merge(condition.ItemsBarFormatStyle);
-								qx = qx.Merge(condition.ItemsEstimatedBarFormatStyle);
+								fx = MergeAndRelease(fx, formatStyle, condition.FormatStyle);
+								ix = MergeAndRelease(ix, itemBarFormatStyle, condition.ItemsBarFormatStyle);
+								qx = MergeAndRelease(qx, itemEstimatedBarFormatStyle, condition.ItemsEstimatedBarFormatStyle);
 
 							} else {
 								imageIndex = conditionalIndex;
@@ -361,6 +361,12 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 			areaInfo.SetStringAlignment(StringAlignment.Center);
+		}
+		private static TimeLineFormatStyle MergeAndRelease(TimeLineFormatStyle current, TimeLineFormatStyle baseStyle, TimeLineFormatStyle other) {
+			TimeLineFormatStyle merged = current.Merge(other);
+			if (current != baseStyle && current != merged)
+				current.Dispose();
+			return merged;
 		}
 		private void DrawTierHeaderBackground(Graphics g, Rectangle r, TimeLineFormatStyle f, Rectangle clipRect, Rectangle clientRect, bool adjustForClientRect) {
 			Brush brush = f.GetBackgroundBrush(r);
@@ -493,6 +499,7 @@ namespace Janus.Windows.TimeLine
 			
             if (theme)
             {
+				pen.Dispose();
 				pen = xw.GetBorderPen(style);
             }
 			if (this.GridLineStyle == Janus.Windows.TimeLine.GridLineStyle.Dot) {
@@ -562,6 +569,7 @@ namespace Janus.Windows.TimeLine
 							DrawGroupHeader(g, r2, area, row, areaInfo, previousArea, useGroupThemes, vs, tlf, r, true);
 						}
 					} else {
+						handled = false;
 						if (area.Caption != null) {
 							Rectangle headerBounds = area.HeaderBounds;
 
@@ -599,7 +607,7 @@ namespace Janus.Windows.TimeLine
 							OnDrawArea(de);
 
 							if (!de.Handled)
-								DrawRowHeader(g, y2, area, area.Caption, previousArea, areaInfo, useRowThemes, vs2, tlf, r, true);
+								DrawRowHeader(g, y2, area, area.Caption, previousArea, areaInfo, useRowThemes, vs2, tlf2, r, true);
 						}
 					}
 				}
@@ -618,6 +626,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 			tlf.Dispose();
+			tlf2.Dispose();
 
 		}
 		internal void DrawRowItemsHeader(Graphics g, Rectangle r, TimeLineArea area, int y, int rowNumber, bool useThemes, TimeLineFormatStyle f, bool drawAsHeader) {
@@ -670,6 +679,7 @@ namespace Janus.Windows.TimeLine
 						this.DrawBackgroundImage(g, copy, fCopy.BackgroundImage, fCopy.BackgroundImageDrawMode, rowRect);
 
 						g.Clip = clip;
+						clip.Dispose();
 						oldRegion.Dispose();
 						oldRegion = null;
 					}
@@ -692,6 +702,7 @@ namespace Janus.Windows.TimeLine
 			if (rowNumber > 0) {
 				g.DrawLine(p, r.Left + actualColumns, y, r.Left + actualColumns, bottom - 1);
 			}
+			p.Dispose();
 
 		}
 		#endregion

@@ -1039,6 +1039,7 @@ namespace Janus.Windows.TimeLine
             VisualStyle style = this.GetVisualStyle(ThemedArea.GridLines);
             if (useThemedPen)
             {
+                pen.Dispose();
                 pen = painter.a(style);
             }
 

@@ -197,6 +197,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else
 					{
+						handled = false;
 						if (row.GroupRow != null)
 						{
 							Rectangle headerBounds = row.TextBounds;
@@ -245,7 +246,7 @@ namespace Janus.Windows.TimeLine
 							this.RaiseDrawTimeLineArea(partialArgs);
 							if (!partialArgs.Handled)
 							{
-								this.DrawRowHeader(g, headerTop, row, row.GroupRow, previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, groupRowStyle, clipRectangle, true);
+								this.DrawRowHeader(g, headerTop, row, row.GroupRow, previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, rowHeaderStyle, clipRectangle, true);
 							}
 						}
 					}
@@ -270,6 +271,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 			groupRowStyle.DisposeStyleCachedData();
+			rowHeaderStyle.DisposeStyleCachedData();
 		}
 
 		/// <summary>
@@ -336,6 +338,7 @@ namespace Janus.Windows.TimeLine
 						g.Clip = region;
 						this.a(g, brushBounds, groupStyle.BackgroundImage, groupStyle.BackgroundImageDrawMode, indentBounds);
 						g.Clip = oldClip;
+						oldClip.Dispose();
 						region.Dispose();
 					}
 					groupStyle.DisposeStyleCachedData();
@@ -368,6 +371,7 @@ namespace Janus.Windows.TimeLine
 			{
 				g.DrawLine(pen, bounds.Left + indentWidth, top, bounds.Left + indentWidth, bottom - 1);
 			}
+			pen.Dispose();
 		}
 
 		internal Image GetExpandImage(Color startColor, Color endColor, Color borderColor, bool useBitmaps)
