@@ -1277,6 +1277,10 @@ namespace Janus.Windows.TimeLine
 							ctrlFont = null;
 						}
 					}
+					if (current && this.UsesOfficeRendering && officeScheme != null && standardBrush != null)
+						standardBrush.Dispose();
+					if (!day.CurrEnabled && foreBrush != null)
+						foreBrush.Dispose();
 					if (i == 5)
 					{
 						if (this.showNoneButton || this.showTodayButton)
@@ -2251,8 +2255,6 @@ namespace Janus.Windows.TimeLine
 						dayCtrl.SetAppointmentBold(true);
 						boldedDateCtrls.Add(item.StartTime.Date);
 					}
-
-					iterTime = iterTime.AddDays(1);
 				}
 				if (iterTime > visibleTimeLineRange.End)
 					break;
@@ -2356,6 +2358,8 @@ namespace Janus.Windows.TimeLine
 						for (my = 0; my <= calCtrl.GetUpperBound(1); my++)
 						{
 							calDate = calCtrl[mx, my];
+							if (sWorkDate.Day > DateTime.DaysInMonth(calDate.Year, sWorkDate.Month))
+								continue;
 							aux = new DateTime(calDate.Year, sWorkDate.Month, sWorkDate.Day);
 							if(aux > calDate.Range.Start)
 							{

@@ -782,6 +782,41 @@ namespace Janus.Windows.TimeLine.Tests
 			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
 		}
 
+		// Whether the calendar shows the day in bold.
+		private static bool IsBold(Control calendar, DateTime date)
+		{
+			object cell = calendar.GetType().GetMethod("GetDateControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(calendar, new object[] { date });
+			return (bool)cell.GetType().GetProperty("IsBold", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(cell, null);
+		}
+
+		// The drop-down calendar shows in bold each day that has items, in the order they were added (the working days
+		// of two weeks, then a day of the week before), and the annual dates, a 29 February among them, in a year with none.
+		[Fact]
+		public void DropDownCalendarBoldsTheDaysWithItemsAndTheAnnualDates()
+		{
+			TimeLine timeLine = Create();
+			DateTime monday = new DateTime(2025, 3, 3);
+			timeLine.FirstDate = monday;
+			List<DateTime> days = new List<DateTime>();
+			for (int week = 1; week <= 2; week++)
+				for (int day = 0; day < 5; day++)
+					days.Add(monday.AddDays(7 * week + day));
+			days.Add(monday);
+			foreach (DateTime day in days)
+				timeLine.Items.Add(new TimeLineItem(day.AddHours(9), day.AddHours(17), "Task"));
+			timeLine.DropDownCalendar.AnnuallyBoldedDates = new DateTime[] { new DateTime(2024, 2, 29), new DateTime(2024, 3, 26) };
+			RunModal(
+				() => XDo("windowfocus " + form.Handle.ToInt64()),
+				() => XClick(timeLine, new Point(40, 8)),
+				() => Until(() => timeLine.DropDownCalendar.Visible),
+				() => XDo("key Escape"),
+				() => Until(() => !timeLine.DropDownCalendar.Visible));
+			foreach (DateTime day in days)
+				Assert.True(IsBold(timeLine.DropDownCalendar, day), day.ToShortDateString() + " is not bold");
+			Assert.False(IsBold(timeLine.DropDownCalendar, monday.AddDays(5)));
+			Assert.True(IsBold(timeLine.DropDownCalendar, new DateTime(2025, 3, 26)));
+		}
+
 		[Fact]
 		public void DesignerOpensWithItsPages()
 		{
