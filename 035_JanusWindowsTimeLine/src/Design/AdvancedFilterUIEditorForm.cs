@@ -127,7 +127,7 @@ namespace Janus.Windows.TimeLine.Design
             this.button3.Size = new Size(120, 0x18);
             this.button3.TabIndex = 7;
             this.button3.Text = "Remove Expression";
-            this.button3.Click += new System.EventHandler(this.OnAddInnerClick);
+            this.button3.Click += new System.EventHandler(this.OnRemoveClick);
             this.button4.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.button4.Location = new Point(4, 0);
             this.button4.Name = "btnAddExpression";
