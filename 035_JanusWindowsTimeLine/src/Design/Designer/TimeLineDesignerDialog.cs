@@ -277,12 +277,14 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 			try 
 			{
-				RegistryKey key = Registry.CurrentUser.CreateSubKey( "Software\\Janus\\TimeLine Designer" );
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey( "Software\\Janus\\TimeLine Designer" ))
+				{
 				key.SetValue("Width", this.Width);
 				key.SetValue("Height", this.Height);
 				key.SetValue("Top", this.Top);
 				key.SetValue("Left", this.Left);
 				key.SetValue("WindowState", this.WindowState);
+				}
 			}
 			catch {}
 		}
@@ -292,7 +294,8 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			base.OnLoad (e);
 			try 
 			{
-				RegistryKey key = Registry.CurrentUser.CreateSubKey( "Software\\Janus\\TimeLine Designer" );
+				using (RegistryKey key = Registry.CurrentUser.CreateSubKey( "Software\\Janus\\TimeLine Designer" ))
+				{
 				string str = (string)key.GetValue("WindowState", FormWindowState.Normal);
 				if (str == "Normal")
 				{
@@ -321,6 +324,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 
 					this.Bounds = rcBounds;
 				} 
+				}
 			}
 			catch {}
 		}
