@@ -22,7 +22,19 @@ namespace Janus.Windows.TimeLine.Design
 
         private bool pressed;
 
+        private ContextMenu lastContextMenu;
+
         public event EventHandler SelectedIndexChanged;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.lastContextMenu != null)
+            {
+                this.lastContextMenu.Dispose();
+                this.lastContextMenu = null;
+            }
+            base.Dispose(disposing);
+        }
 
         public DropDownSelector()
         {
@@ -165,6 +177,7 @@ namespace Janus.Windows.TimeLine.Design
                 format.FormatFlags = StringFormatFlags.NoWrap;
                 e.Graphics.DrawString(this.SelectedItem.ToString(), this.Font, brush, clientRectangle, format);
                 brush.Dispose();
+                format.Dispose();
             }
         }
 
@@ -225,7 +238,12 @@ namespace Janus.Windows.TimeLine.Design
                 }
                 if (this.items != null)
                 {
+                    if (this.lastContextMenu != null)
+                    {
+                        this.lastContextMenu.Dispose();
+                    }
                     ContextMenu contextMenu = new ContextMenu();
+                    this.lastContextMenu = contextMenu;
                     for (int i = 0; i < this.items.Length; i++)
                     {
                         MenuItem menuItem = new MenuItem(this.items[i].ToString(), new EventHandler(this.MenuItem_Click));
