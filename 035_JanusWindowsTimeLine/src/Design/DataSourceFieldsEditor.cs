@@ -49,11 +49,9 @@ namespace Janus.Windows.TimeLine.Design
 			listBox.Items.Add("(None)");
 			listBox.SelectedIndex = selectedIndex == -1 ? listBox.Items.Count - 1 : selectedIndex;
 			win.DropDownControl(listBox);
-			if (listBox.SelectedIndex == listBox.Items.Count - 1)
-			{
-				return "";
-			}
-			return listBox.SelectedItem;
+			object selected = listBox.SelectedIndex == listBox.Items.Count - 1 ? "" : listBox.SelectedItem;
+			listBox.Dispose();
+			return selected;
 		}
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)

@@ -95,6 +95,7 @@ namespace Janus.Windows.TimeLine.Design
                     {
                         value = ((ObjectName)listBox.SelectedItem).Object;
                     }
+                    listBox.Dispose();
                 }
             }            
             return value;
