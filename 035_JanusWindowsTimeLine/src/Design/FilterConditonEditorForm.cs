@@ -198,6 +198,7 @@ namespace Janus.Windows.TimeLine.Design
                     backBrush = new SolidBrush(this.ForeColor);
                     pevent.Graphics.DrawString(text, this.Font, backBrush, r, format);
                     backBrush.Dispose();
+                    format.Dispose();
                     return;
                 }
                 RectangleF area = new RectangleF(r.Left, r.Top, r.Width, r.Height);
@@ -216,9 +217,11 @@ namespace Janus.Windows.TimeLine.Design
                     pevent.Graphics.FillRegion(System.Drawing.SystemBrushes.Highlight, regions[0]);
                     pevent.Graphics.Clip = regions[0];
                     pevent.Graphics.DrawString(text, this.Font, System.Drawing.SystemBrushes.HighlightText, area, format1);
-                    format1.Dispose();
-                    pevent.Graphics.Clip = new Region();
+                    foreach (Region region in regions)
+                        region.Dispose();
+                    pevent.Graphics.ResetClip();
                 }
+                format1.Dispose();
             }
             else
             {
@@ -229,6 +232,7 @@ namespace Janus.Windows.TimeLine.Design
                 backBrush = new SolidBrush(this.ForeColor);
                 pevent.Graphics.DrawString(text, this.Font, backBrush, r, format);
                 backBrush.Dispose();
+                format.Dispose();
             }
         }
     }
