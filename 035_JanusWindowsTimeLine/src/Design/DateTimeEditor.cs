@@ -29,7 +29,9 @@ namespace Janus.Windows.TimeLine.Design
 			calendar.SetDate((DateTime)value);
 			calendar.DateSelected += new DateRangeEventHandler(OnDateSelected);
 			win.DropDownControl(calendar);
-			return calendar.SelectionStart.Date.Add(((DateTime)value).TimeOfDay);
+			DateTime date = calendar.SelectionStart.Date;
+			calendar.Dispose();
+			return date.Add(((DateTime)value).TimeOfDay);
 		}
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)

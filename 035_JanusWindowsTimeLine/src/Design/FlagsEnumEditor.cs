@@ -138,6 +138,7 @@ namespace Janus.Windows.TimeLine.Design
                             }
                             value = checkedValues;
                         }
+                        checkListBox.Dispose();
                     }
                 }
                 return value;
