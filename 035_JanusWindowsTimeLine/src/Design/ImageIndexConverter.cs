@@ -26,6 +26,10 @@ namespace Janus.Windows.TimeLine.Design
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
+            if (destinationType != typeof(string) || !(value is int))
+            {
+                return base.ConvertTo(context, culture, value, destinationType);
+            }
             if ((int)value == -1)
             {
                 return global::a.apr("ᒑᓗᓘᓗᓎᒒ");

@@ -26,6 +26,10 @@ namespace Janus.Windows.TimeLine.Design
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
+            if (destinationType != typeof(string))
+            {
+                return base.ConvertTo(context, culture, value, destinationType);
+            }
             if (value == null || (string)value == global::a.apr(""))
             {
                 return global::a.apr("ᒑᓗᓘᓗᓎᒒ");
