@@ -104,6 +104,7 @@ namespace Janus.Windows.TimeLine.Design
                     this.FillListBox(timeLine, (int)value, lb);
                     this.editorService.DropDownControl(lb);
                     value = ((TimeLineValueListItem)lb.SelectedItem).Value;
+                    lb.Dispose();
                 }
             }
             return value;
@@ -214,6 +215,7 @@ namespace Janus.Windows.TimeLine.Design
                 brush.Dispose();
                 brush = null;
                 font.Dispose();
+                format.Dispose();
             }
         }
 

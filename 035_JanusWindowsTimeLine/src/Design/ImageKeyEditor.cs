@@ -216,6 +216,7 @@ namespace Janus.Windows.TimeLine.Design
                 brush.Dispose();
                 brush = null;
                 font.Dispose();
+                format.Dispose();
             }
         }
 
