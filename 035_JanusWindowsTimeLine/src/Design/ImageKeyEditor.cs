@@ -103,6 +103,7 @@ namespace Janus.Windows.TimeLine.Design
                     this.FillListBox(timeLine, (string)value, lb);
                     this.editorService.DropDownControl(lb);
                     value = ((TimeLineValueListItem)lb.SelectedItem).Value;
+                    lb.Dispose();
                 }
             }
             return value;
@@ -170,7 +171,7 @@ namespace Janus.Windows.TimeLine.Design
                 {
                     string text = (string)e.Value;
                     ImageList imageList = context.GetImageList();
-                    if (imageList != null && text.Length > 0 && imageList.Images.ContainsKey(text))
+                    if (imageList != null && !string.IsNullOrEmpty(text) && imageList.Images.ContainsKey(text))
                     {
                         e.Graphics.DrawImage(imageList.Images[text], e.Bounds, 0, 0, imageList.ImageSize.Width, imageList.ImageSize.Height, GraphicsUnit.Pixel);
                     }
