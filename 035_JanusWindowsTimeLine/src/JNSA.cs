@@ -357,6 +357,9 @@ namespace Janus.Windows.TimeLine
             tfc._key = this._key;
             tfc._imageIndex = this._imageIndex;
             tfc._imageKey = this._imageKey;
+            tfc.allowMerge = this.allowMerge;
+            if (this._filterCondition != null)
+                tfc.FilterCondition = (TimeLineFilterCondition)this._filterCondition.Clone();
             return tfc;
         }
 

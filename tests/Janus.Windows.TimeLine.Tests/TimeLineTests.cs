@@ -632,6 +632,20 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal("Write", timeLine.GetItemAt(Center(write)).Text);
 		}
 
+		// A copy of a format condition that matches through its filter condition keeps that filter.
+		[Fact]
+		public void AClonedFormatConditionKeepsItsFilterCondition()
+		{
+			TimeLine timeLine = CreateShown();
+			Bind(timeLine, Tasks());
+			TimeLineFormatCondition condition = new TimeLineFormatCondition(timeLine.Fields["Name"], ConditionOperator.Equal, "Write");
+			condition.FilterCondition = new TimeLineFilterCondition(timeLine.Fields["Team"], ConditionOperator.Equal, "Dev");
+			timeLine.FormatConditions.Add(condition);
+			TimeLineFormatCondition copy = (TimeLineFormatCondition)condition.Clone();
+			Assert.True(copy.EvaluateItem(FindItem(timeLine, "Code")));
+			Assert.False(copy.EvaluateItem(FindItem(timeLine, "Write")));
+		}
+
 		private static TimeLineItem FindItem(TimeLine timeLine, string text)
 		{
 			foreach (TimeLineItem item in timeLine.Items)
