@@ -146,6 +146,7 @@ namespace Janus.Windows.TimeLine
                     verticalText = value;
                     if (value)
                         useTextRenderer = false;
+                    ResetFormat();
                 }
             }
         }
