@@ -938,6 +938,7 @@ namespace Janus.Windows.TimeLine
             rectangle2.Inflate(-1, -1);
             Brush brush = new SolidBrush(this.t);
             g.FillRectangle(brush, rectangle2);
+            brush.Dispose();
             this.DrawGlow(g, rectangle2, this.H);
             Drawing2D.SmoothingMode smoothingMode = g.SmoothingMode;
             Rectangle rect2 = Rectangle.Inflate(rect, -1, -1);
@@ -978,6 +979,7 @@ namespace Janus.Windows.TimeLine
             rectangle2.Inflate(-1, -1);
             Brush brush = new SolidBrush(this.v);
             g.FillRectangle(brush, rectangle2);
+            brush.Dispose();
             Drawing2D.SmoothingMode smoothingMode = g.SmoothingMode;
 
             int height = 0x43;
@@ -1045,6 +1047,8 @@ namespace Janus.Windows.TimeLine
                 brush2.SurroundColors = colorArray1;
                 brush.CenterPoint = new System.Drawing.Point(empty.X + (empty.Width / 2), empty.Y + (empty.Height / 2));
                 g.FillRectangle(brush, rect);
+                path.Dispose();
+                brush.Dispose();
                 empty = new Rectangle(rect.X - (rect.Width / 3), ((rect.Top + rect.Height) - 9), rect.Width + ((rect.Width / 3) * 2), 0x12);
                 if ((empty.Width <= 0) || (empty.Height <= 0))
                 {
@@ -1075,7 +1079,9 @@ namespace Janus.Windows.TimeLine
                 brush.CenterPoint = new System.Drawing.Point(empty.X + (empty.Width / 2), empty.Y + (empty.Height / 2));
                 g.FillPath(brush, path);
                 brush.Dispose();
+                path.Dispose();
                 g.Clip = clip;
+                clip.Dispose();
                 region3.Dispose();
                 g.SmoothingMode = smoothingMode;
             }
