@@ -392,6 +392,7 @@ namespace Janus.Windows.TimeLine
 				// Otherwise, lets find the earlier cell
 				do
 				{
+					if (i < 0) { --row; i = 6; }
 					jnse1 = dateCells[row, i];
 					--i;
 				}
