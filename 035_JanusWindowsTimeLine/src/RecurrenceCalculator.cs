@@ -12,7 +12,7 @@ namespace Janus.Windows.TimeLine
     {
       this.pattern = pattern;
       this.firstDayOfWeek = DayOfWeek.Sunday;
-      this.weekDays = DayOfWeek.Sunday | DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday | DayOfWeek.Saturday;
+      this.weekDays = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
     }
 
     internal DateTime GetOccurrenceFrom(DateTime start)
@@ -191,11 +191,11 @@ namespace Janus.Windows.TimeLine
             {
               ++found;
               if (found == this.pattern.Occurrences)
-                return add.AddDays((double) (index - dayOfWeek));
+                return add.AddDays((double) index);
             }
             ++day;
-            if (dayOfWeek > 6)
-              dayOfWeek = 0;
+            if (day > 6)
+              day = 0;
           }
           DateTime weekStart = add;
           while (found < this.pattern.Occurrences)
@@ -240,7 +240,7 @@ namespace Janus.Windows.TimeLine
 
     internal bool IsMonthlyOccurrence(DateTime date, DateTime endDate)
     {
-      if (date >= this.pattern.PatternStartDate && date <= endDate && (date.Day == this.pattern.DayOfMonth || this.pattern.DayOfMonth > 28 && DateTime.DaysInMonth(date.Year, date.Month) == date.Day && DateTime.DaysInMonth(date.Year, date.Month) <= 29))
+      if (date >= this.pattern.PatternStartDate && date <= endDate && (date.Day == this.pattern.DayOfMonth || this.pattern.DayOfMonth > 28 && DateTime.DaysInMonth(date.Year, date.Month) == date.Day && DateTime.DaysInMonth(date.Year, date.Month) < this.pattern.DayOfMonth))
       {
         DateTime dateTime;
         int months = 0;

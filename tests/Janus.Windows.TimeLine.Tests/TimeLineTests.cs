@@ -632,6 +632,38 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal("Write", timeLine.GetItemAt(Center(write)).Text);
 		}
 
+		// Working hours that recur: weekly on Monday and Wednesday for two occurrences from Monday the 11th (the second
+		// is Wednesday the 13th), and monthly on the 31st, which in a 30-day month falls on its last day.
+		[Fact]
+		public void RecurringWorkingHoursFallOnTheirOccurrences()
+		{
+			TimeLine timeLine = CreateShown();
+			TimeLineHourRange weekly = new TimeLineHourRange(DayOfWeek.Monday, new TimeSpan(9, 0, 0), new TimeSpan(17, 0, 0));
+			timeLine.WorkingHourSchema.WorkingHoursRange.Add(weekly);
+			WorkingHourRecurrencePattern pattern = new WorkingHourRecurrencePattern();
+			pattern.RecurrenceType = RecurrenceType.Weekly;
+			pattern.DayOfWeek = DayOfWeek.Monday | DayOfWeek.Wednesday;
+			pattern.PatternStartDate = Day;
+			pattern.RecurrenceEndMode = RecurrenceEndMode.Occurrences;
+			pattern.Occurrences = 2;
+			weekly.RecurrencePattern = pattern;
+			Assert.True(timeLine.IsWorkingTime(Day.AddDays(2).AddHours(10), Day.AddDays(2).AddHours(11)));
+			Assert.False(timeLine.IsWorkingTime(Day.AddDays(7).AddHours(10), Day.AddDays(7).AddHours(11)));
+
+			timeLine.WorkingHourSchema.WorkingHoursRange.Remove(weekly);
+			TimeLineHourRange monthly = new TimeLineHourRange(DayOfWeek.Wednesday, new TimeSpan(9, 0, 0), new TimeSpan(17, 0, 0));
+			timeLine.WorkingHourSchema.WorkingHoursRange.Add(monthly);
+			pattern = new WorkingHourRecurrencePattern();
+			pattern.RecurrenceType = RecurrenceType.Monthly;
+			pattern.DayOfMonth = 31;
+			pattern.PatternStartDate = new DateTime(2024, 1, 31);
+			pattern.RecurrenceEndMode = RecurrenceEndMode.NoEndDate;
+			monthly.RecurrencePattern = pattern;
+			DateTime april30 = new DateTime(2024, 4, 30);
+			Assert.True(timeLine.IsWorkingTime(april30.AddHours(10), april30.AddHours(11)));
+			Assert.False(timeLine.IsWorkingTime(april30.AddDays(-1).AddHours(10), april30.AddDays(-1).AddHours(11)));
+		}
+
 		// A copy of a format condition that matches through its filter condition keeps that filter.
 		[Fact]
 		public void AClonedFormatConditionKeepsItsFilterCondition()
