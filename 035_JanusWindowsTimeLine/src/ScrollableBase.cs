@@ -699,7 +699,10 @@ namespace Janus.Windows.TimeLine
 			if (this.verticalScrollbarVisible)
 			{
 				if (IsRightToLeft())
+				{
 					rect.X = this.verticalScrollingBar.Bounds.Right;
+					rect.Width = rect.Width - this.VScrollWidth;
+				}
 				else
 					rect.Width = rect.Width - this.VScrollWidth;
 			}
