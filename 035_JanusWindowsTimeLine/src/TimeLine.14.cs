@@ -159,6 +159,7 @@ namespace Janus.Windows.TimeLine
             }
             // This closing line runs along the last pixel row of bounds, below all the ticks.
             graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+            pen.Dispose();
         }
 
         /// <summary>
@@ -653,6 +654,7 @@ namespace Janus.Windows.TimeLine
                                 graphics.DrawImage(image, new Rectangle(x, y, image.Width, image.Height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
                                 graphics.Clip = previousClip;
                                 clipRegion.Dispose();
+                                previousClip.Dispose();
                                 return;
                             }
                     }
