@@ -199,9 +199,8 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), watermarkImage);
 			}
-			// Font is compared by value with DefaultFont. On load, the current Font is the
-			// fallback, so a layout without this entry keeps the font already set rather than
-			// resetting it.
+			// Font is compared by value with DefaultFont. On load, DefaultFont is the
+			// fallback, so a layout without this entry resets the font to the default.
 			if (!Font.Equals(DefaultFont))
 			{
 				writer.AddValue(global::a.apr("ᒯᓘᓗᓝ"), Font);
@@ -289,7 +288,7 @@ namespace Janus.Windows.TimeLine
 			FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			showLabel = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), typeof(bool), true);
 			ThemedAreas = (ThemedArea)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), typeof(ThemedArea), ThemedArea.All);
-			Font = (Font)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓘᓗᓝ"), typeof(Font), Font);
+			Font = (Font)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓘᓗᓝ"), typeof(Font), DefaultFont);
 			// The scroll bar style and watermark image are reset and then filled in place, like
 			// the format styles above.
 			ScrollBarStyle.Reset();

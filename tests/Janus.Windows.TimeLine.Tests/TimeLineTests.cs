@@ -729,6 +729,26 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.False(other.MultiSelect);
 		}
 
+		// A layout stored with the default font brings the default font back when it is applied again.
+		[Fact]
+		public void ALayoutWithTheDefaultFontResetsAChangedFont()
+		{
+			TimeLine timeLine = CreateShown();
+			TimeLineLayout plain = new TimeLineLayout();
+			plain.Key = "Plain";
+			timeLine.Layouts.Add(plain);
+			plain.Update();
+			timeLine.Font = new Font(FontFamily.GenericSansSerif, 14f);
+			TimeLineLayout large = new TimeLineLayout();
+			large.Key = "Large";
+			timeLine.Layouts.Add(large);
+			large.Update();
+			timeLine.CurrentLayout = plain;
+			Assert.Equal(Control.DefaultFont, timeLine.Font);
+			timeLine.CurrentLayout = large;
+			Assert.Equal(14f, timeLine.Font.Size);
+		}
+
 		[Fact]
 		public void TakesItsLookFromAVisualStyleManager()
 		{
