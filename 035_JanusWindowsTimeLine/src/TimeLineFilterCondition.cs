@@ -469,7 +469,7 @@ namespace Janus.Windows.TimeLine
 					fieldStr = this.ValueField1.Key;
 				}
 
-				str += " " + fieldStr + "]";
+				str += " " + fieldStr;
 			}
 
 			if (this.ConditionOperator == ConditionOperator.Between || this.ConditionOperator == ConditionOperator.NotBetween)
@@ -485,7 +485,7 @@ namespace Janus.Windows.TimeLine
 						fieldStr = this.ValueField2.Key;
 					}
 
-					str += " AND " + fieldStr + "]";
+					str += " AND " + fieldStr;
 				}
 				else
 				{

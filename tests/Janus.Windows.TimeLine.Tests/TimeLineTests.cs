@@ -678,6 +678,20 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.False(copy.EvaluateItem(FindItem(timeLine, "Write")));
 		}
 
+		// A condition that compares a field with another field reads "[If Start = End]".
+		[Fact]
+		public void AFilterConditionOnAnotherFieldReadsAsOneBracket()
+		{
+			TimeLine timeLine = CreateShown();
+			Bind(timeLine, Tasks());
+			TimeLineFilterCondition condition = new TimeLineFilterCondition(timeLine.Fields["Start"], ConditionOperator.Equal, null);
+			condition.ValueField1 = timeLine.Fields["End"];
+			string text = condition.ToString();
+			Assert.StartsWith("[If Start", text);
+			Assert.EndsWith("End]", text);
+			Assert.DoesNotContain("]]", text);
+		}
+
 		private static TimeLineItem FindItem(TimeLine timeLine, string text)
 		{
 			foreach (TimeLineItem item in timeLine.Items)
