@@ -493,6 +493,7 @@ namespace Janus.Windows.TimeLine
 			style.predefinedStyle = PredefinedStyle.None;
 			style.alpha = this.Alpha;
 			style.backColorAlphaMode = this.BackColorAlphaMode;
+			style.foreColorAlphaMode = this.ForeColorAlphaMode;
 			style.backColor = this.BackColor;
 			if (this.font != null)
 			{
@@ -537,10 +538,11 @@ namespace Janus.Windows.TimeLine
 		{
 			if (value < 0f || value > 2)
 				throw new ArgumentOutOfRangeException();
+			float oldRatio = this.sizeRatio;
 			this.sizeRatio = value;
 
 			if (this.font != null)
-                FontResize(this.font);
+                FontResize(oldRatio == 1 || oldRatio == 0 ? this.font : new Font(this.font.FontFamily, this.font.Size / oldRatio, this.font.Style));
 		}
 
 		internal TimeLineFormatStyle ApplyStyle(TimeLineFormatStyle defaultStyle)
@@ -787,7 +789,7 @@ namespace Janus.Windows.TimeLine
 				this.font = font;
 				return;
 			}
-			this.font = new Font(font.FontFamily, font.Size * this.sizeRatio);
+			this.font = new Font(font.FontFamily, font.Size * this.sizeRatio, font.Style);
 		}
 
 		internal Font GetFont(Font fontDefault)
@@ -805,10 +807,12 @@ namespace Janus.Windows.TimeLine
 					return fontDefault;
 				this.font = (Font)fontDefault.Clone();
 				FontChanged();
+				FontResize(this.font);
 				return this.font;
 			}
 			this.font = (Font)fontDefault.Clone();
 			FontChanged();
+			FontResize(this.font);
 			return this.font;
 		}
 
@@ -858,9 +862,6 @@ namespace Janus.Windows.TimeLine
 				if (isUnderline)
 					fontStyle |= FontStyle.Underline;
 
-				if (this.sizeRatio != 1)
-					fontSize *= this.sizeRatio;
-				
 				this.font.Dispose();
 				this.font = null;
 				this.font = new Font(fontName, fontSize, fontStyle);
@@ -1063,9 +1064,8 @@ namespace Janus.Windows.TimeLine
 				return Color.Empty;
 			if (ForeColorAlphaMode == AlphaMode.UseAlpha)
 			{
-				if (this.alpha == -1)
-					this.alpha = 255;
-				return Color.FromArgb(this.alpha, clr);
+				int foreAlpha = this.alpha == -1 ? 255 : this.alpha;
+				return Color.FromArgb(foreAlpha, clr);
 			}
 			return clr;
 		}
@@ -1126,9 +1126,8 @@ namespace Janus.Windows.TimeLine
 					if (mode == AlphaMode.Empty)
 						mode = this.TimeLineControl.DefaultAlphaMode;
 				}
-				return 255;
 			}
-			else if (mode == AlphaMode.Transparent)
+			if (mode == AlphaMode.Transparent)
 				return 0;
 			else if (mode == AlphaMode.UseAlpha)
 			{
