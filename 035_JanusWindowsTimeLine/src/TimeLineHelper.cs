@@ -231,7 +231,10 @@ namespace Janus.Windows.TimeLine
 			{
 				text += global::a.apr("ᒼᓞᓗᓍᓊᓢᒕᒉ");
 			}
-			text = text.Remove(text.Length - 2, 2);
+			if (text.Length >= 2)
+			{
+				text = text.Remove(text.Length - 2, 2);
+			}
 			return text;
 		}
 
@@ -1106,6 +1109,7 @@ namespace Janus.Windows.TimeLine
 			Brush brush = new SolidBrush(Color.FromArgb(255, c2));
 			graphics.FillRectangle(brush, 0, 0, 8, 8);
 			brush.Dispose();
+			graphics.Dispose();
 			brush = null;
 			Color color = Color.FromArgb(255, c1);
 			for (int i = 0; i < 8; i++)
