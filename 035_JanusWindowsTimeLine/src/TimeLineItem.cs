@@ -145,8 +145,8 @@ namespace Janus.Windows.TimeLine
             imageIndex = (int)JanusLayoutReader.GetPropertyValue(info, "ImageIndex", typeof(int), -1);
             imageKey = (string)JanusLayoutReader.GetPropertyValue(info, "ImageKey", typeof(string), "");
             comments = (string)JanusLayoutReader.GetPropertyValue(info, "Comments", typeof(string), "");
-            info.DeserializeObject("ItemBarFormatStyle", itemBarFormatStyle);
-            info.DeserializeObject("ItemEstimatedBarFormatStyle", itemEstimatedBarFormatStyle);
+            info.DeserializeObject("ItemBarFormatStyle", this.ItemBarFomatStyle);
+            info.DeserializeObject("ItemEstimatedBarFormatStyle", this.ItemEstimatedBarFormatStyle);
             this.key = (string)JanusLayoutReader.GetPropertyValue(info, "Key", typeof(string), "");
             StartTime = (DateTime)JanusLayoutReader.GetPropertyValue(info, "StartTime", typeof(DateTime), System.DateTime.MinValue);
             EstimatedEndTime = (DateTime)JanusLayoutReader.GetPropertyValue(info, "EstimatedEndTime", typeof(DateTime), DateTime.MinValue);
@@ -648,7 +648,7 @@ namespace Janus.Windows.TimeLine
             }
             set
             {
-                if (duration != value)
+                if (this.Duration != value)
                 {
                     duration = value;
                     this.EndTime = StartTime.AddTicks(duration.Ticks);
@@ -750,7 +750,7 @@ namespace Janus.Windows.TimeLine
             }
             set
             {
-                if (estimatedStartTime != value)
+                if (this.EstimatedStartTime != value)
                 {
                     ItemChangeCancelEventArgs arg = new ItemChangeCancelEventArgs(this, ItemChange.EstimatedStartTime, value);
                     OnItemChanging(arg);
@@ -813,7 +813,7 @@ namespace Janus.Windows.TimeLine
             }
             set
             {
-                if (estimatedEndTime != value)
+                if (this.EstimatedEndTime != value)
                 {
                     ItemChangeCancelEventArgs arg = new ItemChangeCancelEventArgs(this, ItemChange.EstimatedEndTime, value);
                     OnItemChanging(arg);

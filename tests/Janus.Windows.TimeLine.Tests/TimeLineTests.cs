@@ -764,6 +764,18 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void SettingTheDurationMovesTheEndTime()
+		{
+			TimeLine timeLine = CreateShown();
+			TimeLineItem item = new TimeLineItem(Day, Day.AddDays(2), "Plan");
+			timeLine.Items.Add(item);
+			Assert.Equal(TimeSpan.FromDays(2), item.Duration);
+			item.EndTime = Day.AddDays(5);
+			item.Duration = TimeSpan.FromDays(2);
+			Assert.Equal(Day.AddDays(2), item.EndTime);
+		}
+
+		[Fact]
 		public void TakesItsLookFromAVisualStyleManager()
 		{
 			TimeLine timeLine = CreateShown();
