@@ -201,10 +201,13 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		public void Clear()
 		{
-			for (int i = 0; i < List.Count; i--, i++)
+			for (int i = 0; i < List.Count; i++)
 			{
                 TimeLineItem item = (TimeLineItem)List[i];
+				int count = List.Count;
 				Remove(item);
+				if (List.Count < count)
+					i--;
 			}
 		}
 
@@ -317,7 +320,7 @@ namespace Janus.Windows.TimeLine
         int IList.Add(object item)
         {
             Add((TimeLineItem)item);
-            return Count;
+            return IndexOf((TimeLineItem)item);
         }
         bool IList.Contains(object item)
         {
