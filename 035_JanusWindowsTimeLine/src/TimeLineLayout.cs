@@ -388,8 +388,8 @@ namespace Janus.Windows.TimeLine
             if (timeLine != null)
             {
                 if (isModified == true) return true;
-                timeLine.GetLayout();
-                bool isDirty = !this.IsSameAs(this.GetMergedLayout());
+                TimeLineLayout current = timeLine.GetLayout();
+                bool isDirty = !current.IsSameAs(this.GetMergedLayout());
                 return isDirty;
             }
             return false;

@@ -764,6 +764,20 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void TheCurrentLayoutIsDirtyOnceTheTimeLineChanges()
+		{
+			TimeLine timeLine = CreateShown();
+			TimeLineLayout layout = new TimeLineLayout();
+			layout.Key = "Current";
+			timeLine.Layouts.Add(layout);
+			timeLine.CurrentLayout = layout;
+			layout.Update();
+			Assert.False(layout.IsDirty());
+			timeLine.TimescaleTiers = TimescaleTiers.ThreeTiers;
+			Assert.True(layout.IsDirty());
+		}
+
+		[Fact]
 		public void SettingTheDurationMovesTheEndTime()
 		{
 			TimeLine timeLine = CreateShown();
