@@ -46,7 +46,7 @@ namespace Janus.Windows.TimeLine
 			{
 				try
 				{
-					Type = System.Type.GetType(typeFullName);
+					Type = TimeLineStoredFilter.FindTagType(typeFullName);
 				}
 				catch
 				{

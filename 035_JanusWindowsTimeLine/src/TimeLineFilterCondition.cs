@@ -68,7 +68,7 @@ namespace Janus.Windows.TimeLine
 				{
 					try
 					{
-						this.Value1 = PropertyValue.ConvertValue(valueStr, Type.GetType(typeStr));
+						this.Value1 = PropertyValue.ConvertValue(valueStr, TimeLineStoredFilter.FindTagType(typeStr));
 					}
 					catch
 					{
@@ -89,7 +89,7 @@ namespace Janus.Windows.TimeLine
 				{
 					try
 					{
-						this.Value2 = PropertyValue.ConvertValue(valueStr, Type.GetType(typeStr));
+						this.Value2 = PropertyValue.ConvertValue(valueStr, TimeLineStoredFilter.FindTagType(typeStr));
 					}
 					catch
 					{

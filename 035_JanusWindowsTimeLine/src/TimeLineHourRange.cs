@@ -111,7 +111,7 @@ namespace Janus.Windows.TimeLine
                 {
                     try
                     {
-                        Type objectType = Type.GetType(tagType);
+                        Type objectType = TimeLineStoredFilter.FindTagType(tagType);
                         Tag = PropertyValue.ConvertValue(stringTag, objectType);
                     }
                     catch

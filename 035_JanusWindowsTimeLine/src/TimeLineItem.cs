@@ -161,7 +161,7 @@ namespace Janus.Windows.TimeLine
                 {
                     try
                     {
-                        Type t = Type.GetType(valueType);
+                        Type t = TimeLineStoredFilter.FindTagType(valueType);
                         tag = PropertyValue.ConvertValue((string)tagval, t);
                     }
                     catch { tag = tagval; }

@@ -447,7 +447,7 @@ namespace Janus.Windows.TimeLine
                 {
                     try
                     {
-                        tag = Janus.Windows.Common.Layouts.PropertyValue.ConvertValue(tagValue, Type.GetType(tagType));
+                        tag = Janus.Windows.Common.Layouts.PropertyValue.ConvertValue(tagValue, TimeLineStoredFilter.FindTagType(tagType));
                     }
                     catch
                     {

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Reflection;
 using Janus.Data;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.TimeLine.Data;
@@ -51,7 +52,7 @@ namespace Janus.Windows.TimeLine
 				{
 					try
 					{
-						Type tagType = Type.GetType(tagTypeName);
+						Type tagType = FindTagType(tagTypeName);
 						this.Tag = PropertyValue.ConvertValue(tagString, tagType);
 					}
 					catch
@@ -68,6 +69,18 @@ namespace Janus.Windows.TimeLine
 				this.FilterCondition.BaseOwner = this;
 				cond.DeserializeObject(this.FilterCondition);
 			}
+		}
+
+		internal static Type FindTagType(string typeName)
+		{
+			Type type = Type.GetType(typeName);
+			if (type != null) return type;
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				type = assembly.GetType(typeName);
+				if (type != null) return type;
+			}
+			return null;
 		}
 
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)

@@ -184,7 +184,7 @@ namespace Janus.Windows.TimeLine
                 {
                     try
                     {
-                        Type t = Type.GetType(typeFullName);
+                        Type t = TimeLineStoredFilter.FindTagType(typeFullName);
                         this.tag = PropertyValue.ConvertValue(typeName, t);
                     }
                     catch {

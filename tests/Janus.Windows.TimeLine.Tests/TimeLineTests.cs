@@ -778,6 +778,22 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void AnItemsTagKeepsItsTypeWhenTheItemsAreLoaded()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			timeLine.Items[0].Tag = DockStyle.Fill;
+			MemoryStream items = new MemoryStream();
+			timeLine.SaveItems(items);
+
+			form.Dispose();
+			TimeLine other = CreateShown();
+			items.Position = 0;
+			other.LoadItems(items);
+			Assert.Equal(DockStyle.Fill, FindItem(other, "Planning").Tag);
+		}
+
+		[Fact]
 		public void SettingTheDurationMovesTheEndTime()
 		{
 			TimeLine timeLine = CreateShown();
