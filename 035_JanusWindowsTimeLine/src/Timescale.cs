@@ -85,7 +85,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (customFormat!=value)
 				{
-					customFormat = value;
+					customFormat = value ?? "";
 					InvalidateTier();
 				}
 			}

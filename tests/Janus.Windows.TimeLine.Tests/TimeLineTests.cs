@@ -794,6 +794,17 @@ namespace Janus.Windows.TimeLine.Tests
 		}
 
 		[Fact]
+		public void ATierWhoseCustomFormatIsClearedIsDrawnAndSaved()
+		{
+			TimeLine timeLine = CreateShown();
+			AddItems(timeLine);
+			timeLine.BottomTier.CustomFormat = "dd";
+			timeLine.BottomTier.CustomFormat = null;
+			Shot(timeLine).Dispose();
+			timeLine.SaveLayoutFile(new MemoryStream());
+		}
+
+		[Fact]
 		public void SettingTheDurationMovesTheEndTime()
 		{
 			TimeLine timeLine = CreateShown();
