@@ -174,6 +174,7 @@ namespace Janus.Windows.TimeLine
             this.dateRange.End = (DateTime)JanusLayoutReader.GetPropertyValue(info, "DateRange.End", typeof(DateTime), DateTime.MinValue);
             PropertyValue p = info["HourRange"];
             this.range = new TimeLineHourRange();
+            range._container = this;
             if (p != null)
                 p.DeserializeObject(this.range);
             string typeName = (string)JanusLayoutReader.GetPropertyValue(info, "Tag", typeof(string), null);
