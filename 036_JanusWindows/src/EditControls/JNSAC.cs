@@ -33,7 +33,7 @@ namespace Janus.Windows.EditControls
         {
             get
             {
-                AccessibleStates state = AccessibleStates.Focused;
+                AccessibleStates state = base.State;
 
                 if (this._radioButton.Checked)
                 {
