@@ -37,7 +37,7 @@ namespace Janus.Windows.EditControls
 				if (_item.ParentLine != null)
 				{
 					if (_item.ParentLine.ParentCombo.SelectedItem == _item)
-						result = System.Windows.Forms.AccessibleStates.Focused;
+						result |= System.Windows.Forms.AccessibleStates.Focused;
 					if (!_item.ParentLine.ParentCombo.DroppedDown)
 						result |= System.Windows.Forms.AccessibleStates.Invisible;
 				}
