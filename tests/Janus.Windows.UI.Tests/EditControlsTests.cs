@@ -52,6 +52,24 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void AButtonClickedInCodeIsDrawnAsBeforeOnceTheClickIsDone()
+		{
+			UIButton button = Add(new UIButton(), new Rectangle(10, 10, 100, 30));
+			button.Text = "OK";
+			button.VisualStyle = VisualStyle.Office2003;
+			int clicks = 0;
+			button.Click += delegate { clicks++; };
+			XDo("mousemove --sync 700 700");
+			string before = OnScreen(button);
+
+			button.PerformClick();
+			Pump();
+
+			Assert.Equal(1, clicks);
+			Assert.True(before == OnScreen(button), "the button is drawn pressed");
+		}
+
+		[Fact]
 		public void ACheckBoxTogglesOnAClickAndOnTheSpaceKey()
 		{
 			UICheckBox check = Add(new UICheckBox(), new Rectangle(10, 50, 150, 24));

@@ -236,8 +236,10 @@ namespace Janus.Windows.EditControls
 			if (EffectiveButtonStyle == ButtonStyle.DropDown && dropDownContextMenu != null)
 				DropDown();
 
+            bool wasPressed = pressed;
 			IsPressed = true;
             OnClick(EventArgs.Empty);
+            IsPressed = wasPressed;
         }
 
         private void InitializeComponent()
@@ -1516,6 +1518,8 @@ namespace Janus.Windows.EditControls
                     size = imageList.ImageSize;
             }
 
+            ReleaseListImage(currentImage);
+
             if (!size.IsEmpty && !imageSize.IsEmpty)
                 return imageSize;
 
@@ -1734,8 +1738,8 @@ namespace Janus.Windows.EditControls
                 }
                 if (dropDownContextMenu != null && dropDownContextMenu.s() != null)
                 {
-                    this.PointToScreen(new Point(x, y));
-                    if (dropDownContextMenu.s().Bounds.Contains(x, y))
+                    Point screenPoint = this.PointToScreen(new Point(x, y));
+                    if (dropDownContextMenu.s().Bounds.Contains(screenPoint))
                     {
                         return ButtonHitTest.DropDownMenu;
                     }
@@ -2371,7 +2375,17 @@ namespace Janus.Windows.EditControls
                     currentIcon = AssociatedCommand.Icon;
 
                 JNSCB.a(g, currentIcon, currentImage, index, imageList, imageBounds, Enabled, false, false, style.BackColor, VisualStyle, UseThemes, null);
+                ReleaseListImage(currentImage);
             }
+        }
+
+        /// <summary>
+        /// Disposes an image that was copied from the image list.
+        /// </summary>
+        internal void ReleaseListImage(Image img)
+        {
+            if (img != null && img != image && (AssociatedCommand == null || img != AssociatedCommand.Image))
+                img.Dispose();
         }
 
         /// <summary>
@@ -2439,7 +2453,7 @@ namespace Janus.Windows.EditControls
             {
                 JNSCB.a(g, style, clip, bounds);
                 if (drawBorder)
-                    DrawBorder(g, bounds, style, isHot, pressed);
+                    DrawBorder(g, bounds, style, isHot, isActive);
             }
         }
 

@@ -353,6 +353,7 @@ namespace Janus.Windows.EditControls
                     JNSCB.DrawImage(g, this.Icon, image, index, this.ImageList,
                        this.imageBounds, this.Enabled, false, false, style.BackColor,
                        this.VisualStyle, this.UseThemes, imgAttrs);
+                    this.ReleaseListImage(image);
                     if (imgAttrs != null)
                     {
                         imgAttrs.Dispose();
