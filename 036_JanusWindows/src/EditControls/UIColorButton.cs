@@ -20,6 +20,7 @@ namespace Janus.Windows.EditControls
 	public partial class UIColorButton : UIButton
 	{
 		private UIColorPicker colorPicker;
+		private UIContextMenu ownContextMenu;
 		private bool hasImage = true;
         private string emptyColorText = "(none)";
         private System.Drawing.Color selectedColor = System.Drawing.Color.Empty;
@@ -53,6 +54,7 @@ namespace Janus.Windows.EditControls
 			uiCommand.CommandType = CommandType.ControlPopup;
 			uiCommand.Control = colorPicker;
 			uiContextMenu.Commands.Add(uiCommand);
+			ownContextMenu = uiContextMenu;
 			this.DropDownContextMenu = uiContextMenu;
 		}
 
@@ -72,6 +74,11 @@ namespace Janus.Windows.EditControls
 			}
 			
 			this.DropDownContextMenu = null;
+			if (disposing && ownContextMenu != null)
+			{
+				ownContextMenu.Dispose();
+				ownContextMenu = null;
+			}
 			base.Dispose(disposing);
 		}
 
