@@ -226,7 +226,7 @@ namespace Janus.Windows.UI.CommandBars
                     break;
 
                 case ResizeMode.Right:
-                    _tempGetScreenPoint = _commandBar.PointToScreen(new Point(_commandBar.Right, _commandBar.Top));
+                    _tempGetScreenPoint = _commandBar.PointToScreen(new Point(_commandBar.Width, 0));
                     if (p.X > getOriginalPoint.X)
                     {
                         if (p.X > _tempGetScreenPoint.X)
