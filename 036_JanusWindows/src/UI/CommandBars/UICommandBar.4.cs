@@ -715,15 +715,15 @@ namespace Janus.Windows.UI.CommandBars
                     return;
             }
 
-            // Here the upper clamp at L().c(this) is applied without checking it against the lower
-            // bound.
+            // The upper bound L().c(this) is used only when it is not below the lower bound
+            // L().b(this), so the lower bound wins when the two cross.
             int left = L().b(this);
             if (locationY < left)
                 locationY = left;
             else
             {
                 int right = L().c(this);
-                if (locationY > right)
+                if (locationY > right && right >= left)
                     locationY = right;
             }
             // newHeight holds the vertical shift and is reported to L().b(this, newHeight) at the
