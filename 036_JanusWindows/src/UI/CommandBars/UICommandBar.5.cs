@@ -85,6 +85,8 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private UICommand CreateControlBoxCommand()
         {
+            if (abt != null && abt.Icon != null)
+                abt.Icon.Dispose();
             abt = new UICommand();
 
             // Use the icon of the active MDI child, or the form's own icon otherwise.
