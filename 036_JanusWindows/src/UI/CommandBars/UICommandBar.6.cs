@@ -220,17 +220,17 @@ namespace Janus.Windows.UI.CommandBars
                     if (this.ye.Count>0)
                     {
                         // With commands placed, the caption may be pushed right toward
-                        // L().f(this), leaving barHeight plus a 2-pixel gap. For example,
-                        // startOffset 120, barHeight 26 and addOffset 200 give 148 < 200, so
-                        // startOffset becomes 172. It is never pulled left.
+                        // L().f(this), leaving startCaption plus a 2-pixel gap. For example,
+                        // startOffset 120, startCaption 13 and addOffset 200 give 135 < 200, so
+                        // startOffset becomes 185. It is never pulled left.
                         if (L()!=null)
                         {
                             int addOffset = L().f(this);
                         
                             int minOffsetDist = 2;
-                            if (startOffset + barHeight + minOffsetDist < addOffset)
+                            if (startOffset + startCaption + minOffsetDist < addOffset)
                             {
-                                startOffset = addOffset - barHeight - minOffsetDist;
+                                startOffset = addOffset - startCaption - minOffsetDist;
                             }
                         }
                     }
@@ -412,6 +412,10 @@ namespace Janus.Windows.UI.CommandBars
                                         this.abm.a((JNSCK)comData);
                                     }
                                     go = false;
+                                    if (comData.cdo.Y())
+                                    {
+                                        this.DisplayCommand(comData.cdo);
+                                    }
                                     continue;
                                 }
                             }
@@ -437,6 +441,13 @@ namespace Janus.Windows.UI.CommandBars
                             }
                         }
                         saveStyle.czo();
+                    }
+                    else
+                    {
+                        if (comm.Y())
+                        {
+                            this.DisplayCommand(comm);
+                        }
                     }
                 }   
 
@@ -1223,6 +1234,8 @@ namespace Janus.Windows.UI.CommandBars
             // When abn is set, no bar painting happens.
             if (this.abn)
             {
+                drawStates.a();
+                clip.cyt();
                 base.OnPaint(e);
                 return;
             }
@@ -1328,6 +1341,7 @@ namespace Janus.Windows.UI.CommandBars
                             e.Graphics.Clip = cms;
                             this.a(e.Graphics, this.yg, rb, drawStates, clip, e.ClipRectangle);
                             e.Graphics.Clip = oldcms;
+                            oldcms.Dispose();
                             cms.Dispose();
                             cms = null;
                         }
@@ -1340,6 +1354,7 @@ namespace Janus.Windows.UI.CommandBars
             if (clipRegion!=null)
             {
                 e.Graphics.Clip=opldSaveRegion;
+                opldSaveRegion.Dispose();
                 clipRegion.Dispose();
                 clipRegion = null;
             }
