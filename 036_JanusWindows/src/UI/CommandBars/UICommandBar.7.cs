@@ -291,6 +291,7 @@ namespace Janus.Windows.UI.CommandBars
 							pen.Dispose();
 							pen = null;
 						}
+						style.czo();
 					}
 					else if (shapeBounds.Width > 0 && shapeBounds.Height > 0)
 					{
@@ -827,6 +828,7 @@ namespace Janus.Windows.UI.CommandBars
 			if (command.cdo.ag())
 			{
 				a(g, command, style, !zj);
+				style.czo();
 				return;
 			}
 			a(ref format, command.cdo);
