@@ -276,6 +276,21 @@ namespace Janus.Windows.UI.Tests
 			}
 		}
 
+		[Fact]
+		public void ALayoutKeepsACommandWhoseCategoryHasNoName()
+		{
+			UICommand save = form.Manager.Commands["cmdSave"];
+			save.Category = new UICommandCategory(null) { Tag = 5 };
+			using (MemoryStream stream = new MemoryStream())
+			{
+				form.Manager.SaveLayoutFile(stream);
+				stream.Position = 0;
+				form.Manager.LoadLayoutFile(stream);
+			}
+			Assert.Equal("Save", save.Text);
+			Assert.Equal(5, save.Category.Tag);
+		}
+
 		private static Color PixelAt(Control control, int x, int y)
 		{
 			using (Bitmap bitmap = new Bitmap(control.Width, control.Height))

@@ -4714,7 +4714,7 @@ namespace Janus.Windows.UI.CommandBars
             if (_category != null)
                 info.AddValue("Category", _category);
 
-            if (_categoryName.Length > 0)
+            if (!string.IsNullOrEmpty(_categoryName))
                 info.AddValue("CategoryName", _categoryName);
 
             if (_checked != InheritableBoolean.Default)

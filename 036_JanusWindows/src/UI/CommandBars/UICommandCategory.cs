@@ -115,7 +115,7 @@ namespace Janus.Windows.UI.CommandBars
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
         {
-            if (this._categoryName.Length > 0)
+            if (!string.IsNullOrEmpty(this._categoryName))
             {
                 info.AddValue("CategoryName", this._categoryName);
             }
