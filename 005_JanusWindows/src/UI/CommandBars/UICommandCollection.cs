@@ -1190,9 +1190,9 @@ namespace Janus.Windows.UI.CommandBars
 				{
 				}
 	            
-				// This also requires the name to be unique across the command manager, and it
-				// relies on that manager being present.
-				while (!this.owner.GetCommandManager().ValidateCommandName(command, newName))
+				// This also requires the name to be unique across the command manager, when the
+				// owner has one.
+				while (this.owner.GetCommandManager() != null && !this.owner.GetCommandManager().ValidateCommandName(command, newName))
 				{
 					index++;
 					newName = name + index.ToString();

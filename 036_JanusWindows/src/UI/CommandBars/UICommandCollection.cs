@@ -1224,7 +1224,7 @@ namespace Janus.Windows.UI.CommandBars
                     //ignore
                 }
 
-				while (!_owner.GetCommandManager().IsValidKey(command, nameSeed))
+				while (_owner.GetCommandManager() != null && !_owner.GetCommandManager().IsValidKey(command, nameSeed))
 				{
 					count++;
 					nameSeed = baseName + count.ToString();
