@@ -106,5 +106,19 @@ namespace Janus.Windows.UI.Design
 		{
             this.NotifyComponentChanged();
 		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				System.ComponentModel.Design.IDesignerHost service = (System.ComponentModel.Design.IDesignerHost)this.GetService(typeof(System.ComponentModel.Design.IDesignerHost));
+				if (service != null)
+				{
+					service.Deactivated -= new System.EventHandler(this.host_Deactivated);
+					service.Activated -= new System.EventHandler(this.host_Activated);
+				}
+			}
+			base.Dispose( disposing );
+		}
 	}
 }
