@@ -165,7 +165,7 @@ namespace Janus.Windows.UI.Design
 
 		private string GetLayoutKeyText(int index, string text)
 		{
-			return index + " - " + text + " )";
+			return index + " - (" + text + ")";
 		}
 
 		private void InitData()
