@@ -96,6 +96,7 @@ namespace Janus.Windows.UI.Design
             this.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular,
                                                 System.Drawing.GraphicsUnit.Point, ((Byte) (0)));
             this.ResumeLayout(false);
+            this.ResumeLayout(false);
 
         }
 
