@@ -797,17 +797,23 @@ namespace Janus.Windows.UI.Design
 				{
 					Stream stream;
 					stream = saveFileDialog.OpenFile();
-					if(commandManager != null)
+					try
 					{
-						commandManager.SaveLayoutFile(stream);
+						if(commandManager != null)
+						{
+							commandManager.SaveLayoutFile(stream);
+						}
+						else
+						{
+							panelManager.SaveLayoutFile(stream);
+						}
+						stream.Flush();
+						stream.Position = 0;
 					}
-					else
+					finally
 					{
-						panelManager.SaveLayoutFile(stream);
+						stream.Close();
 					}
-					stream.Flush();
-					stream.Position = 0;
-					stream.Close();
 					OnDataChanged(EventArgs.Empty);
 				}
 			}
