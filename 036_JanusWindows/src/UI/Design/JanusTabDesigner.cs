@@ -38,25 +38,27 @@ namespace Janus.Windows.UI.Design
 
         private void AddTabPage(object sender, EventArgs e)
         {
-            RefreshDesigner();
+            RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["ColumnHeaders"]);
             if (Control is UITab)
             {
                 UITab tab = (UITab) Control;
                 tab.TabPages.Add(new UITabPage("Tab Page"));
             }
+            RefreshDesigner();
         }
 
         private void RemoveCurrentTabpage(object sender, EventArgs e)
         {
             try
             {
-                RefreshDesigner();
+                RaiseComponentChanging(TypeDescriptor.GetProperties(Control)["ColumnHeaders"]);
                 if (Control is UITab)
                 {
                     UITab tab = (UITab) Control;
                     if (tab.SelectedTab != null)
                         tab.TabPages.Remove(tab.SelectedTab);
                 }
+                RefreshDesigner();
             }
             catch (Exception ex)
             {
@@ -114,7 +116,6 @@ namespace Janus.Windows.UI.Design
         private void RefreshDesigner()
         {
             PropertyDescriptor propdesc = TypeDescriptor.GetProperties(Control)["ColumnHeaders"];
-            RaiseComponentChanging(propdesc);
             RaiseComponentChanged(propdesc, Color.Empty, Control.BackColor);
         }
 
