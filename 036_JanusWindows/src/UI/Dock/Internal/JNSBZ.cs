@@ -360,7 +360,7 @@ namespace Janus.Windows.UI.Dock.Internal
                     return false;
                 }
                                
-                if (y < 3)
+                if (y < rect.Y + 3)
                 {
                     return false;
                 }
