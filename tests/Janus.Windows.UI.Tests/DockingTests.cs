@@ -386,6 +386,34 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(first.Right < second.Left);
 		}
 
+		// A task pane's caption is the selector of its panels, drawn after the close button with the caption's font:
+		// with a bold caption the selector still shows the panel's name in dark text.
+		[Fact]
+		public void ATaskPaneWithABoldCaptionShowsItsPanelsNameOnTheSelector()
+		{
+			UIPanelGroup pane = new UIPanelGroup(PanelGroupStyle.OfficeTaskPane);
+			pane.Size = new Size(220, 300);
+			UIPanel search = new UIPanel("Search");
+			search.CaptionFormatStyle.FontBold = TriState.True;
+			pane.Panels.Add(search);
+			pane.Panels.Add(new UIPanel("Clipboard"));
+			manager.Panels.Add(pane);
+			pane.DockStyle = PanelDockStyle.Right;
+			Application.DoEvents();
+			Assert.Same(search, pane.SelectedPanel);
+
+			int dark = 0;
+			using (Bitmap bitmap = new Bitmap(search.Width, search.Height))
+			{
+				search.DrawToBitmap(bitmap, new Rectangle(Point.Empty, search.Size));
+				for (int x = 8; x < 60; x++)
+					for (int y = 2; y < 18; y++)
+						if (bitmap.GetPixel(x, y).GetBrightness() < 0.3f)
+							dark++;
+			}
+			Assert.True(dark > 10, dark + " dark pixels");
+		}
+
 		// Job 11: the colour scheme of the manager's visual style manager gives the panels their colours in
 		// place of the system ones: the caption and the tab strip of a group take the scheme's control colour.
 		[Fact]

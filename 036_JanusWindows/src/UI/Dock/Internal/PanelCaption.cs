@@ -136,7 +136,8 @@ namespace Janus.Windows.UI.Dock.Internal
 					buttonStyle = captionStyle;
 				}
 				m_parentPanel.PanelManager.Renderer.DrawPanelButton(g, this.captionStyle, m_parentPanel, button.ButtonType, button.ButtonRectangle, buttonState, captionFont, buttonStyle, icon);
-				buttonStyle.Dispose();
+				if (buttonStyle != captionStyle)
+					buttonStyle.Dispose();
 			}
 		}
 
@@ -333,6 +334,10 @@ namespace Janus.Windows.UI.Dock.Internal
 				m_closeButton.ButtonRectangle.Offset(x, y);
 			if (m_autoHideButton != null)
 				m_autoHideButton.ButtonRectangle.Offset(x, y);
+			if (m_captionListButton != null)
+				m_captionListButton.ButtonRectangle.Offset(x, y);
+			if (m_sizeHandle != null)
+				m_sizeHandle.ButtonRectangle.Offset(x, y);
 
 			if (m_captionListButton == null)
 			{
@@ -399,6 +404,10 @@ namespace Janus.Windows.UI.Dock.Internal
 				m_closeButton.ButtonRectangle.Offset(-x, -y);
 			if (m_autoHideButton != null)
 				m_autoHideButton.ButtonRectangle.Offset(-x, -y);
+			if (m_captionListButton != null)
+				m_captionListButton.ButtonRectangle.Offset(-x, -y);
+			if (m_sizeHandle != null)
+				m_sizeHandle.ButtonRectangle.Offset(-x, -y);
 
 		}
 
