@@ -83,7 +83,7 @@ namespace Janus.Windows.UI.Internal
 				System.Drawing.Image source = null;
 				if (this.image != null)
 				{
-					graphics.DrawImage(this.image, bounds);
+					source = this.image;
 				}
 				else if (this.imageList != null)
 				{
