@@ -53,7 +53,7 @@ namespace Janus.Windows.UI.Internal
                 int iAlignmentIndexX = commandX.GetInsertPosition();
                 iResult = iAlignmentIndexX.CompareTo(iAlignmentY);
                 if(iResult == 0) return -1;
-                if((iResult > 0) && (iIndexY < iAlignmentY)) return 1;
+                if((iResult > 0) && (iIndexY < iAlignmentY)) return -1;
             }
 
             if (iResult == 0)
