@@ -285,6 +285,11 @@ namespace Janus.Windows.UI.Internal
 					this.minimizeButton.Visible = false;
 					this.restoreButton.Visible = false;
 				}
+				else
+				{
+					this.minimizeButton.Visible = true;
+					this.restoreButton.Visible = true;
+				}
 			}
 		}
 
