@@ -341,6 +341,12 @@ namespace Janus.Windows.UI.Internal
 			
 			NativeMethods.ShowWindow(this.Handle, NativeMethods.SW_SHOWNA);
             OnShown(EventArgs.Empty);
+            if (layered && floatNeedUpdate && steppingTimer == null)
+            {
+                steppingTimer = new System.Windows.Forms.Timer();
+                steppingTimer.Interval = 70;
+                steppingTimer.Tick += new EventHandler(Animation);
+            }
             if (layered && floatNeedUpdate && steppingTimer != null)
                 steppingTimer.Start();
 		}
@@ -380,7 +386,8 @@ namespace Janus.Windows.UI.Internal
             if (Showing)
             {
                 Text = theText;
-                Redraw();
+                if (created)
+                    Show(theText);
                 return;
             }
             Showing = true;
