@@ -867,7 +867,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			get
 			{
-	            if (bie)
+	            if (bie && cachedBorderPen == null)
 	                cachedBorderPen = new Pen(themeBorderColor);
 	            if (cachedBorderPen == null)
 	                cachedBorderPen = new Pen(bhv);
@@ -1666,7 +1666,7 @@ namespace Janus.Windows.UI.Internal
 			}
 			int mHeiht = (int)(r.Height * 0.4f);
 			Rectangle r1 = new Rectangle(r.X, r.Y + 1, r.Width, mHeiht);
-			Rectangle r2 = new Rectangle(r.X, r1.Bottom, r.Width, r.Height - r1.Bottom);
+			Rectangle r2 = new Rectangle(r.X, r1.Bottom, r.Width, r.Bottom - r1.Bottom);
 			if (r1.Height <= 0 || r1.Width <= 0)
 				return;
 			if (r2.Height <= 0 || r1.Width <= 0)
@@ -1956,9 +1956,9 @@ namespace Janus.Windows.UI.Internal
 				statee = VisualStyleElement.TrackBar.ThumbBottom.Disabled.State;
 			else if (focused && pressed != false)
 				statee = VisualStyleElement.TrackBar.ThumbBottom.Pressed.State;
-			else if (pressed || focused)
+			else if (pressed || hot)
 				statee = VisualStyleElement.TrackBar.ThumbBottom.Hot.State;
-			else if (hot)
+			else if (focused)
 				statee = VisualStyleElement.TrackBar.ThumbBottom.Focused.State;
 			int partt = 0;
 			switch (ticks)
@@ -2176,7 +2176,7 @@ namespace Janus.Windows.UI.Internal
 			leftR = clientR;
 			leftR.Y = clientR.Bottom - 3;
 			leftR.Height = 3;
-			vse = VisualStyleElement.Window.SmallFrameRight.Active;
+			vse = VisualStyleElement.Window.SmallFrameBottom.Active;
 			if (TrySetElement(vse))
 				renderer.DrawBackground(g, leftR);
 			if (dso != null)
