@@ -285,8 +285,8 @@ namespace Janus.Windows.UI.Internal
 
 			int mWidth = 0;
 
-			// With no fixed image size the row grows to fit the icon or image plus 2 pixels; with
-			// a fixed size the row height comes from that size alone, even if the text is taller.
+			// The row grows to fit the icon or image plus 2 pixels, or the fixed image size when
+			// one is set; the image area widens to that size.
 			if (iCommandManager.SmallImageSize.IsEmpty)
 			{
 				if (command.RuntimeIcon != null)
@@ -310,7 +310,9 @@ namespace Janus.Windows.UI.Internal
 			}
 			else
 			{
-				height = iCommandManager.SmallImageSize.Height + 2;
+				mWidth = iCommandManager.SmallImageSize.Width + padding;
+				if (iCommandManager.SmallImageSize.Height + 2 > height)
+					height = iCommandManager.SmallImageSize.Height + 2;
 			}
 
 			if (command.Control != null && command.CommandType == CommandType.ControlPopup && command.CommandType == CommandType.ColorPickerCommand)

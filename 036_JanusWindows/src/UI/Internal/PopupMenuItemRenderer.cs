@@ -116,9 +116,13 @@ namespace Janus.Windows.UI.Internal
 			}
 			else
 			{
-				height = this.commandManager.SmallImageSize.Height + 2;
+				imageWidth = smallImageSize.Width + imageMargin;
+				if (smallImageSize.Height + 2 > height)
+				{
+					height = smallImageSize.Height + 2;
+				}
 			}
-			if (command.Control != null && command.CommandType == CommandType.ControlPopup && command.CommandType == CommandType.ColorPickerCommand)
+			if (command.Control != null && (command.CommandType == CommandType.ControlPopup || command.CommandType == CommandType.ColorPickerCommand))
 			{
 				return 0;
 			}
