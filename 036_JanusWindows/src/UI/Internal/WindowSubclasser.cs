@@ -29,6 +29,8 @@ namespace Janus.Windows.UI.Internal
         {
             if (!ControlHandle.Equals(value))
             {
+                Release();
+                if (value == IntPtr.Zero) return;
                 ControlHandle = value;
                 _implDelegate = SubclassProc;
                 prevWndProc = JNSBV.a(ControlHandle, -4, _implDelegate);
