@@ -410,7 +410,7 @@ namespace Janus.Windows.UI
             height = client.Height - horizontalWidth;
             if (RightToLeft == RightToLeft.Yes)
             {
-                jnspV.Location = new Point(rectangle.X, client.Top);
+                jnspV.Location = new Point(client.Left, client.Top);
             }
             else
             {
