@@ -957,7 +957,7 @@ namespace Janus.Windows.UI.StatusBar
 				return panel.MinWidth;
 			}
 			
-			if (panel.MinWidth > panel.hx)
+			if (panel.MinWidth > panel.Width)
 			{
 				return panel.MinWidth;
 			}
@@ -1128,7 +1128,7 @@ namespace Janus.Windows.UI.StatusBar
 					{
 						springPanels.Add(panel);
 					}
-					availableWidth -= panel.Width;
+					availableWidth -= panel.hx;
 				}
 				#endregion
 				
