@@ -122,7 +122,7 @@ namespace Janus.Windows.UI.StatusBar {
                         return m_Text;
                     case StatusBarPanelType.ToggleKeyState:
                         if (_checked) {
-                            if (_toggleKeyOnText.Length > 0)
+                            if (!string.IsNullOrEmpty(_toggleKeyOnText))
                                 return _toggleKeyOnText;
 
                             ToggleKeyValue tk = this.ToggleKeyValue;
@@ -438,6 +438,8 @@ namespace Janus.Windows.UI.StatusBar {
                     if (value > _progressBarMaxValue)
                         _progressBarMaxValue = value;
                     _progressBarMinValue = value;
+                    if (_progressBarValue < _progressBarMinValue)
+                        _progressBarValue = _progressBarMinValue;
                     if (Collection != null) {
                         Collection.ownerCtrl.Invalidate(bounds);
                         Collection.ownerCtrl.Update();
