@@ -133,6 +133,19 @@ namespace Janus.Windows.UI.StatusBar
 
         protected override void OnClear()
         {
+            foreach (UIStatusBarPanel panel in this.InnerList)
+            {
+                if (panel.Control != null)
+                {
+                    this._statusBar.RemovePanel(panel);
+                }
+
+                panel.Collection = null;
+            }
+        }
+
+        protected override void OnClearComplete()
+        {
             this.Changed();
         }
 
