@@ -687,6 +687,8 @@ namespace Janus.Windows.UI.Tab
                         TabControl.HeaderSize = TabControl.ItemSize.Height;
                         headerSize = TabControl.ItemSize;
                         measure = false;
+                        if (dispose)
+                            g.Dispose();
                         return;
                     }
                 }
@@ -697,6 +699,8 @@ namespace Janus.Windows.UI.Tab
                         TabControl.HeaderSize = TabControl.ItemSize.Width;
                         headerSize = TabControl.ItemSize;
                         measure = false;
+                        if (dispose)
+                            g.Dispose();
                         return;
                     }      
                 }
