@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Janus.Windows.UI.Tab;
@@ -120,6 +121,38 @@ namespace Janus.Windows.UI.Tests
 			tab.GetLayout().ChildLayouts.Add(child);
 			child.IsCurrentLayout = true;
 			Assert.True(child.IsCurrentLayout);
+		}
+
+		// A panel style's font size with a fraction comes back whole from the tab's layout file.
+		[Fact]
+		public void ALayoutFileKeepsTheFractionalFontSizeOfThePanelStyle()
+		{
+			UITab tab = new UITab();
+			CloseTrialNotice();
+			tab.PanelFormatStyle.FontSize = 9.75f;
+			UITab loaded = new UITab();
+			using (MemoryStream stream = new MemoryStream())
+			{
+				tab.SaveLayoutFile(stream);
+				stream.Position = 0;
+				loaded.LoadLayoutFile(stream);
+			}
+			Assert.Equal(9.75f, loaded.PanelFormatStyle.FontSize);
+		}
+
+		// A font given to the panel style stays usable by its other users when the style turns it bold.
+		[Fact]
+		public void APanelStyleTurnedBoldLeavesTheFontItWasGivenUsable()
+		{
+			UITab tab = new UITab();
+			CloseTrialNotice();
+			using (Font shared = new Font(FontFamily.GenericSansSerif, 10f))
+			{
+				tab.PanelFormatStyle.Font = shared;
+				tab.PanelFormatStyle.FontBold = TriState.True;
+				Assert.True(tab.PanelFormatStyle.Font.Bold);
+				Assert.True(shared.GetHeight() > 0);
+			}
 		}
 
 		// The tab pages and object editors, opened by the button of a PropertyGrid (as the example's grid opens them), are

@@ -66,8 +66,8 @@ namespace Janus.Windows.UI
                 TriState.Empty);
             this.fontName = (string)JanusLayoutReader.GetPropertyValue(info, nameof(FontName), typeof(string),
                 string.Empty);
-            this.fontSize = (int)JanusLayoutReader.GetPropertyValue(info, nameof(FontSize), typeof(int),
-                0);
+            this.fontSize = (float)JanusLayoutReader.GetPropertyValue(info, nameof(FontSize), typeof(float),
+                0f);
             this.fontStrikeout = (TriState)JanusLayoutReader.GetPropertyValue(info, nameof(FontStrikeout), typeof(TriState),
                 TriState.Empty);
             this.fontUnderline = (TriState)JanusLayoutReader.GetPropertyValue(info, nameof(FontUnderline), typeof(TriState),
@@ -202,8 +202,8 @@ namespace Janus.Windows.UI
 
 		internal UIFormatStyle(IFormatStyleOwner owner)
 		{
-			this.owner = owner;
             this.Reset();
+			this.owner = owner;
 		}
         #endregion
 
@@ -249,6 +249,11 @@ namespace Janus.Windows.UI
             this.blendGradient = -1;
             this.backColorGradient = Color.Empty;
             this.backgroundGradientMode = BackgroundGradientMode.Empty;
+            this.empty = true;
+            if (this.owner != null)
+            {
+                this.owner.PropertyChange();
+            }
         }
 
         internal bool IsEmpty()
@@ -387,10 +392,13 @@ namespace Janus.Windows.UI
                 {
                     throw new ArgumentOutOfRangeException();
                 }
+                float previousScale = fontScale;
                 fontScale = value; // negative font's scale is not allowed
                 if (font != null)
                 {
+                    fontScale = value / previousScale;
                     this.ScaleFont(font);
+                    fontScale = value;
                 }
             }
         }
@@ -860,7 +868,7 @@ namespace Janus.Windows.UI
             }
             else
             {
-                this.font = new Font(baseFont.FontFamily, baseFont.Size * fontScale);
+                this.font = new Font(baseFont.FontFamily, baseFont.Size * fontScale, baseFont.Style, baseFont.Unit);
             }
         }
         internal Font GetRenderingFont(Font inheritedFont)
@@ -882,11 +890,11 @@ namespace Janus.Windows.UI
                 {
                     return inheritedFont;
                 }
-                this.font = (Font)inheritedFont.Clone(); // font needs to be modified.
+                this.font = new Font(inheritedFont.FontFamily, inheritedFont.Size * fontScale, inheritedFont.Style, inheritedFont.Unit); // font needs to be modified.
                 this.UpdateFontObject();
                 return this.font;
             }
-            this.font = (Font)inheritedFont.Clone();
+            this.font = new Font(inheritedFont.FontFamily, inheritedFont.Size * fontScale, inheritedFont.Style, inheritedFont.Unit);
             this.UpdateFontObject();
             return this.font;
         }
@@ -1017,12 +1025,15 @@ namespace Janus.Windows.UI
                 }
 
                 //account for ScaleRatio
-                if (fontScale != 1)
+                if (fontScale != 1 && this.fontSize > 0.0f)
                 {
                     fontSize *= fontScale;
                 }
 
-                this.font.Dispose();
+                if (!this.fontInitialized)
+                {
+                    this.font.Dispose();
+                }
                 this.font = null;
                 this.font = new Font(fontName, fontSize, fontStyle);
             }
@@ -1287,11 +1298,7 @@ namespace Janus.Windows.UI
             }
             if (this.ForeColorAlphaMode == AlphaMode.UseAlpha)
             {
-                if (this.alpha == -1)
-                {
-                    this.alpha = 255;
-                }
-                return Color.FromArgb(this.alpha, this.ForeColor);
+                return Color.FromArgb(this.alpha == -1 ? 255 : this.alpha, this.ForeColor);
             }
             return this.ForeColor;
         }
