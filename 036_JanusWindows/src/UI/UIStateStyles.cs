@@ -325,6 +325,10 @@ namespace Janus.Windows.UI
             {
                 this._disabledFormatStyle.Detach();
             }
+            if (this._pressedFormatStyle != null)
+            {
+                this._pressedFormatStyle.Detach();
+            }
         }
         #endregion
     }
