@@ -227,7 +227,7 @@ namespace nsoftware.core
             int start = 0;
             int pos = start;
             int length = 0;
-            if (quoted && bytes[start] == 34)
+            if (quoted && bytes.Length > 0 && bytes[start] == 34)
             {
                 pos++;
                 start++;
@@ -261,7 +261,7 @@ namespace nsoftware.core
                 {
                     continue;
                 }
-                if (pos > oe.a())
+                if (pos >= oe.a())
                 {
                     ibp31d message = ibp31d.a("Truncated response from Gateway.");
                     throw new ibp31cz(512, message);
