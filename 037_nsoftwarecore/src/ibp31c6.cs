@@ -367,7 +367,7 @@ namespace nsoftware.core {
 					d(0);
 					return ;
 				case 50:
-					x(nsoftware.core.j2cs.ibp31d.a("https://epaysecure.transfirst.com/eLink /checkcreditpd.asp"));
+					x(nsoftware.core.j2cs.ibp31d.a("https://epaysecure.transfirst.com/eLink/checkcreditpd.asp"));
 					f(A_0);
 					j(A_1);
 					g();
