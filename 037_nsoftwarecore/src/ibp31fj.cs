@@ -497,7 +497,7 @@ namespace nsoftware.core
                 char[] nameBuffer = new char[1001];
                 fixed(char* namePointer = &nameBuffer[0])
                 {
-                    if (ibp31ef.CertNameToStr((*ak).a, ref (*(*ak).d).g, 536870915U, namePointer, 2000) != 0)
+                    if (ibp31ef.CertNameToStr((*ak).a, ref (*(*ak).d).g, 536870915U, namePointer, nameBuffer.Length) != 0)
                     {
                         af = new string(namePointer);
                     }
@@ -559,7 +559,7 @@ namespace nsoftware.core
         {
             ibp31ci certificate;
             byte[] encoded;
-            if (bi() != null)
+            if ((IntPtr)bi() != IntPtr.Zero)
             {
                 certificate = new ibp31ci(null, base.s);
                 certificate.a(bi());
@@ -1224,7 +1224,7 @@ namespace nsoftware.core
                         {
                             OnTunnelEstablished();
                         }
-                        else if (httpStatusLine[9] == 52)
+                        else
                         {
                             throw new ibp31c3(118, nsoftware.core.j2cs.ibp31d.a(nsoftware.core.j2cs.ibp31d.a(nsoftware.core.j2cs.ibp31d.a("Firewall error. "), ibp31au.e(httpStatusLine)), nsoftware.core.j2cs.ibp31d.a(".")));
                         }
