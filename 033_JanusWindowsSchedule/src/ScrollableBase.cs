@@ -775,7 +775,7 @@ namespace Janus.Windows.Schedule
 
             if (rightLayout())
             {
-                _vScroll.Location = rect.Location;
+                _vScroll.Location = new Point(rect.Left, rect.Top + this._barWidth);
             }
             else
             {

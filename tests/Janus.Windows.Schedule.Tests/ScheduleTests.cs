@@ -683,6 +683,19 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
+		public void InRightToLeftLayoutTheVerticalScrollBarStaysBelowTheDayHeader()
+		{
+			Schedule schedule = CreateShown();
+			Control bar = (Control)typeof(Schedule).GetProperty("VertScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(schedule, null);
+			Rectangle leftToRight = bar.Bounds;
+			schedule.RightToLeft = RightToLeft.Yes;
+			Pump();
+			// The bar moves to the left border; it starts below the day header as before.
+			Assert.Equal(leftToRight.Top, bar.Top);
+			Assert.Equal(leftToRight.Height, bar.Height);
+		}
+
+		[Fact]
 		public void ADraggedAppointmentMovesByTheSlotsThePointerMoved()
 		{
 			Schedule schedule = CreateShown();
