@@ -974,6 +974,7 @@ namespace Janus.Windows.Schedule
 			if (pattern != null)
 			{
 				this.btnClear.Enabled = true;
+				this.dtpPattern2.Value = pattern.PatternStartDate;
 
 				// DateTime.MaxValue on PatternEndDate means there is no end date. In that case the
 				// picker keeps whatever value it already holds, since MaxValue lies outside the
@@ -982,7 +983,6 @@ namespace Janus.Windows.Schedule
 				{
 					this.dtpPattern.Value = pattern.PatternEndDate;
 				}
-				this.dtpPattern2.Value = pattern.PatternStartDate;
 				// Both time pickers hold the pattern start date plus a time of day. Only TimeOfDay
 				// is read back in GetFormValues, so the date part carries no meaning.
 				this.dtpStart.Value = this.dtpPattern2.Value.Date.Add(pattern.StartTime);

@@ -941,12 +941,11 @@ namespace Janus.Windows.TimeLine
             if (pattern != null)
             {
                 this.removeRecurrenceButton.Enabled = true;
+                this.patternStartDateTimePicker.Value = pattern.PatternStartDate;
                 if (pattern.PatternEndDate != DateTime.MaxValue)
                 {
                     this.patternEndDateTimePicker.Value = pattern.PatternEndDate;
                 }
-
-                this.patternStartDateTimePicker.Value = pattern.PatternStartDate;
 
                 startTimeDateTimePicker.Value = patternStartDateTimePicker.Value.Date.Add(pattern.StartTime);
 
