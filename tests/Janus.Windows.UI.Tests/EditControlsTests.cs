@@ -198,6 +198,28 @@ namespace Janus.Windows.UI.Tests
 		}
 
 		[Fact]
+		public void ARightToLeftProgressBarIsTheLeftToRightOneMirrored()
+		{
+			UIProgressBar ltr = Add(new UIProgressBar(), new Rectangle(250, 100, 200, 20));
+			UIProgressBar rtl = Add(new UIProgressBar(), new Rectangle(250, 130, 200, 20));
+			foreach (UIProgressBar bar in new[] { ltr, rtl })
+			{
+				bar.VisualStyle = VisualStyle.Office2007;
+				bar.Value = 30;
+			}
+			rtl.RightToLeft = RightToLeft.Yes;
+
+			using (Bitmap left = new Bitmap(200, 20), right = new Bitmap(200, 20))
+			{
+				ltr.DrawToBitmap(left, new Rectangle(0, 0, 200, 20));
+				rtl.DrawToBitmap(right, new Rectangle(0, 0, 200, 20));
+				for (int y = 0; y < 20; y++)
+					for (int x = 0; x < 200; x++)
+						Assert.True(left.GetPixel(x, y) == right.GetPixel(199 - x, y), "pixel " + x + ", " + y);
+			}
+		}
+
+		[Fact]
 		public void AColourButtonsDropArrowOpensItsPickerAndTakesTheColourClickedThere()
 		{
 			UIColorButton button = Add(new UIColorButton(), new Rectangle(250, 140, 120, 30));

@@ -283,14 +283,14 @@ namespace Janus.Windows.EditControls
             // returned as it is, even when a scheme is attached or the control is disabled.
             if (ForeColor == SystemColors.ControlText)
             {
-                if (CurrentColorScheme != null)
-                    return CurrentColorScheme.ControlTextColor;
-                else if (Enabled == false)
+                if (Enabled == false)
                 {
                     if (CurrentColorScheme != null)
                         return CurrentColorScheme.GrayTextColor;
                     return SystemColors.GrayText;
                 }
+                else if (CurrentColorScheme != null)
+                    return CurrentColorScheme.ControlTextColor;
             }
             return base.ForeColor;
         }
@@ -999,11 +999,12 @@ namespace Janus.Windows.EditControls
                 }
 
             }
-            // Rotating by 180 degrees puts the filled part at the right edge. It also flips the
-            // image vertically.
+            // Mirroring the image horizontally puts the filled part at the right edge. Two quarter
+            // turns and a vertical flip mirror it (libgdiplus flips a drawn image only with a turn).
             if (RightToLeft == RightToLeft.Yes)
             {
-                tempBitmap.RotateFlip(RotateFlipType.Rotate180FlipNone);
+                tempBitmap.RotateFlip(RotateFlipType.Rotate90FlipNone);
+                tempBitmap.RotateFlip(RotateFlipType.Rotate90FlipY);
             }
             e.Graphics.DrawImage(tempBitmap, ClientRectangle);
 
