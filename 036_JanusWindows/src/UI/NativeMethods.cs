@@ -449,8 +449,10 @@ namespace Janus.Windows.UI
 		public static extern IntPtr RedrawWindow(IntPtr hwnd, ref NativeMethods.RECT rect, IntPtr hrgnUpdate, int flags);
 
 
-		[DllImport("user32.dll")]
-		public static extern IntPtr GET_WHEEL_DELTA_WPARAM(IntPtr wParam);
+		public static IntPtr GET_WHEEL_DELTA_WPARAM(IntPtr wParam)
+		{
+			return new IntPtr(unchecked((short)((long)wParam >> 16)));
+		}
 
 
 		[DllImport("user32.dll", CharSet = CharSet.Unicode, ExactSpelling = true)]
