@@ -414,6 +414,27 @@ namespace Janus.Windows.UI.Tests
 			Assert.True(dark > 10, dark + " dark pixels");
 		}
 
+		// The task pane's caption opens a menu of its panels; the menu stays live while it is open, so the entry
+		// clicked selects its panel.
+		[Fact]
+		public void AClickOnAnEntryOfATaskPanesSelectorMenuSelectsItsPanel()
+		{
+			UIPanelGroup pane = new UIPanelGroup(PanelGroupStyle.OfficeTaskPane);
+			pane.Size = new Size(220, 300);
+			UIPanel search = new UIPanel("Search");
+			UIPanel clipboard = new UIPanel("Clipboard");
+			pane.Panels.Add(search);
+			pane.Panels.Add(clipboard);
+			manager.Panels.Add(pane);
+			pane.DockStyle = PanelDockStyle.Right;
+			Application.DoEvents();
+			Point caption = search.PointToScreen(new Point(40, 10));
+			Point second = search.PointToScreen(new Point(150, 52));
+			UserInput.XDo("mousemove " + caption.X + " " + caption.Y + " click 1 sleep 0.5 mousemove " + second.X + " "
+				+ second.Y + " sleep 0.3 click 1 sleep 0.5");
+			Assert.Same(clipboard, pane.SelectedPanel);
+		}
+
 		// Job 11: the colour scheme of the manager's visual style manager gives the panels their colours in
 		// place of the system ones: the caption and the tab strip of a group take the scheme's control colour.
 		[Fact]

@@ -175,9 +175,6 @@ namespace Janus.Windows.UI.Dock
                 menu.Commands.Add(command);
             }
             menu.Show(x(), new Point(buttonBounds.X, buttonBounds.Bottom + 1));
-            menu.CommandClick -= new Janus.Windows.UI.CommandBars.CommandEventHandler(a);
-            menu.Dispose();
-            manager.Dispose();
         }
 
         internal override bool a(Graphics graphics, Janusn painter)

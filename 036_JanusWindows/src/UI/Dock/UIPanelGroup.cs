@@ -388,8 +388,6 @@ namespace Janus.Windows.UI.Dock
             }
             contextMenu.cub = true;
             contextMenu.Show(SelectedPanel, new Point(buttonBounds.Right, buttonBounds.Bottom + 1));
-            contextMenu.Dispose();
-            commandManager.Dispose();
         }
 
         internal override bool PaintChildCaptionBar(Graphics g, PanelCaption captionBar)
