@@ -181,9 +181,9 @@ namespace Janus.Windows.TimeLine
           int firstDay = (int) TimeLineHelper.ToSystemDayOfWeek(this.firstDayOfWeek);
           int daysLeft = 6;
           if (dayOfWeek < firstDay)
-            daysLeft = 7 - (7 - (firstDay - dayOfWeek));
+            daysLeft = firstDay - dayOfWeek - 1;
           else if (dayOfWeek > firstDay)
-            daysLeft = 7 - dayOfWeek;
+            daysLeft = 6 - (dayOfWeek - firstDay);
           int day = dayOfWeek;
           for (int index = 0; index <= daysLeft; ++index)
           {

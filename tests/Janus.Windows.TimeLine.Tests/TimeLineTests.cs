@@ -649,6 +649,10 @@ namespace Janus.Windows.TimeLine.Tests
 			weekly.RecurrencePattern = pattern;
 			Assert.True(timeLine.IsWorkingTime(Day.AddDays(2).AddHours(10), Day.AddDays(2).AddHours(11)));
 			Assert.False(timeLine.IsWorkingTime(Day.AddDays(7).AddHours(10), Day.AddDays(7).AddHours(11)));
+			// The week starts on Sunday: the third of Monday, Sunday, Monday is the next Monday.
+			pattern.DayOfWeek = DayOfWeek.Sunday | DayOfWeek.Monday;
+			pattern.Occurrences = 3;
+			Assert.True(timeLine.IsWorkingTime(Day.AddDays(7).AddHours(10), Day.AddDays(7).AddHours(11)));
 
 			timeLine.WorkingHourSchema.WorkingHoursRange.Remove(weekly);
 			TimeLineHourRange monthly = new TimeLineHourRange(DayOfWeek.Wednesday, new TimeSpan(9, 0, 0), new TimeSpan(17, 0, 0));
