@@ -1021,6 +1021,24 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.True(EditInPropertyGrid(new TimeLineHourRange(), "RecurrencePattern", "RecurrenceForm", Close).IsDisposed);
 		}
 
+		// The recurrence form opened from the property grid shows the hour range's pattern, and OK keeps it with the day
+		// the user ticks.
+		[Fact]
+		public void TheRecurrenceFormAddsTheDayAUserTicksToTheHourRangesPattern()
+		{
+			CreateShown();
+			TimeLineHourRange range = new TimeLineHourRange(DayOfWeek.Monday, new TimeSpan(8, 0, 0), new TimeSpan(12, 0, 0));
+			WorkingHourRecurrencePattern pattern = new WorkingHourRecurrencePattern();
+			pattern.RecurrenceType = RecurrenceType.Weekly;
+			pattern.DayOfWeek = DayOfWeek.Monday;
+			pattern.PatternStartDate = Day;
+			range.RecurrencePattern = pattern;
+			EditInPropertyGrid(range, "RecurrencePattern", "RecurrenceForm", f => PropertyGridEditor.XClick((Control)Field(f, "fridayCheckBox")),
+				f => ((CheckBox)Field(f, "fridayCheckBox")).Checked && PropertyGridEditor.XClick((Control)Field(f, "okButton")));
+			Assert.Equal(DayOfWeek.Monday | DayOfWeek.Friday, range.RecurrencePattern.DayOfWeek);
+			Assert.Equal(RecurrenceType.Weekly, range.RecurrencePattern.RecurrenceType);
+		}
+
 		// Clicks the Cancel or Close button of the editor.
 		private static bool Close(Form editor)
 		{

@@ -21,9 +21,10 @@ namespace Janus.Windows.TimeLine.Design
 				WorkingHourRecurrencePattern pattern = value as WorkingHourRecurrencePattern;
 				RecurrenceForm recurrenceForm = new RecurrenceForm();
 				recurrenceForm.RecurrencePattern = pattern;
-				// The dialog is shown directly rather than through the editor service, and the
-				// value changes only on OK.
-				if (recurrenceForm.ShowDialog() == DialogResult.OK)
+				// The dialog loads the pattern's values and is shown directly rather than through the
+				// editor service; the value changes only on OK.
+				recurrenceForm.ShowPattern(pattern);
+				if (recurrenceForm.DialogResult == DialogResult.OK)
 				{
 					value = recurrenceForm.RecurrencePattern;
 				}
