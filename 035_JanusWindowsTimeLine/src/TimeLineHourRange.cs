@@ -166,14 +166,14 @@ namespace Janus.Windows.TimeLine
 
             if (Tag != null)
             {
-                if (Tag.GetType() != typeof(string))
+                if (Tag.GetType().IsEnum)
                 {
                     info.AddValue("TagType", Tag.GetType().FullName);
                 }
 
                 if (Tag.GetType().IsEnum)
                 {
-                    int intValue = (int)Tag;
+                    Enum intValue = (Enum)Tag;
                     info.AddValue("Tag", Tag);
                 }
                 else

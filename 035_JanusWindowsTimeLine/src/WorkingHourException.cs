@@ -212,11 +212,11 @@ namespace Janus.Windows.TimeLine
             info.AddValue("HourRange", this.range);
             if (this.tag != null)
             {
-                if (this.tag.GetType() != typeof(string))
+                if (this.tag.GetType().IsEnum)
                     info.AddValue("Tag.TypeFullName", this.tag.GetType().FullName);
                 if (this.tag.GetType().IsEnum)
                 {
-                    int value = (int)this.tag;
+                    Enum value = (Enum)this.tag;
                     info.AddValue("Tag", this.tag);
                     return;
                 }

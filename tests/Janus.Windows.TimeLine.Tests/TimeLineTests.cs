@@ -632,6 +632,24 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal("Write", timeLine.GetItemAt(Center(write)).Text);
 		}
 
+		// A working hour range tagged with an enum over byte (AceFlags) is saved in the layout file and loads back with it.
+		[Fact]
+		public void AWorkingHourRangeTaggedWithAByteEnumIsSavedInTheLayoutAndLoadsBack()
+		{
+			TimeLine timeLine = CreateShown();
+			TimeLineHourRange range = new TimeLineHourRange(DayOfWeek.Monday, new TimeSpan(9, 0, 0), new TimeSpan(17, 0, 0));
+			range.Tag = System.Security.AccessControl.AceFlags.Inherited;
+			timeLine.WorkingHourSchema.WorkingHoursRange.Add(range);
+			MemoryStream layoutFile = new MemoryStream();
+			timeLine.SaveLayoutFile(layoutFile);
+
+			form.Dispose();
+			TimeLine other = CreateShown();
+			layoutFile.Position = 0;
+			other.LoadLayoutFile(layoutFile);
+			Assert.Equal(System.Security.AccessControl.AceFlags.Inherited, other.WorkingHourSchema.WorkingHoursRange[0].Tag);
+		}
+
 		// Working hours that recur: weekly on Monday and Wednesday for two occurrences from Monday the 11th (the second
 		// is Wednesday the 13th), and monthly on the 31st, which in a 30-day month falls on its last day.
 		[Fact]
