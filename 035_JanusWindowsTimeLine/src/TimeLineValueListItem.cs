@@ -55,7 +55,7 @@ namespace Janus.Windows.TimeLine
 				{
 					try
 					{
-						Type valueType = FindValueType(valueTypeName);
+						Type valueType = TimeLineStoredFilter.FindTagType(valueTypeName);
 						this.Value = PropertyValue.ConvertValue(valueString, valueType);
 					}
 					catch
@@ -65,18 +65,6 @@ namespace Janus.Windows.TimeLine
 				}
 				else this.Value = valueString;
 			}
-		}
-
-		private static Type FindValueType(string typeName)
-		{
-			Type type = Type.GetType(typeName);
-			if (type != null) return type;
-			foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				type = assembly.GetType(typeName);
-				if (type != null) return type;
-			}
-			return null;
 		}
 
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
