@@ -12,7 +12,9 @@ server="$place/common/Microsoft Shared/DevServer/9.0/WebDev.WebServer.exe"
 mkbundle --simple --machine-config /etc/mono/4.5/machine.config --config /etc/mono/config -o "$place/server.tmp" "$root/stubs/WebDevServer/bin/Debug/WebDev.WebServer.exe" >/dev/null
 mv -f "$place/server.tmp" "$server"; }
 cp "$root/stubs/Browser/bin/Debug/browser.exe" "$place/browser.exe"
-csharp -e "Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Janus Systems\\ASP.NET Server Controls\\Suite v3\", \"SamplePath\", \"$root/examples/JanusWebSuite\");
-Microsoft.Win32.Registry.SetValue(@\"HKEY_CLASSES_ROOT\\HTTP\\shell\\open\\command\", \"\", \"\\\"$place/browser.exe\\\" \\\"%1\\\"\");" 
+keys="Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Janus Systems\\ASP.NET Server Controls\\Suite v3\", \"SamplePath\", \"$root/examples/JanusWebSuite\");
+Microsoft.Win32.Registry.SetValue(@\"HKEY_CLASSES_ROOT\\HTTP\\shell\\open\\command\", \"\", \"\\\"$place/browser.exe\\\" \\\"%1\\\"\");"
+# Mono now and then aborts a timer thread as csharp exits (after it wrote the values), which fails it: it is run once more.
+csharp -e "$keys" || csharp -e "$keys"
 export CommonProgramFiles="$place/common" MONO_IOMAP=all
 exec mono "$root/projects/Janus.RunWebControls/bin/Debug/Janus.RunWebControls.exe"

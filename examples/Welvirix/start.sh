@@ -6,6 +6,8 @@
 set -eu
 root=$(cd "$(dirname "$0")/../.." && pwd)
 exe="$root/projects/Eai.Products.Welvirix/bin/Debug/Eai.Products.Welvirix.exe"
-csharp -e "Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\Eai.Products.Welvirix.exe\", \"\", \"$exe\");"
+key="Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\Eai.Products.Welvirix.exe\", \"\", \"$exe\");"
+# Mono now and then aborts a timer thread as csharp exits (after it wrote the values), which fails it: it is run once more.
+csharp -e "$key" || csharp -e "$key"
 export MONO_IOMAP=all
 exec mono "$exe" "$@"
