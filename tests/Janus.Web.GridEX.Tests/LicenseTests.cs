@@ -8,7 +8,9 @@ using Xunit;
 namespace Janus.Web.GridEX.Tests
 {
 	// A user whose trial began long ago: the trial record in the registry is that of an old trial, then the grid's
-	// licence is asked for as the designer and the run time ask for it.
+	// licence is asked for as the designer and the run time ask for it. The licence context is the process's own, and a
+	// grid made at run time locks it while it asks for its licence: it runs beside no test that makes a grid.
+	[Collection("Site")]
 	public class LicenseTests
 	{
 		class DesignContext : DesigntimeLicenseContext
