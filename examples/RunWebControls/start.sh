@@ -9,7 +9,9 @@ mkdir -p "$place/common/Microsoft Shared/DevServer/9.0"
 # A native bundle, so that the running server shows under its own process name, as the program checks.
 server="$place/common/Microsoft Shared/DevServer/9.0/WebDev.WebServer.exe"
 [ "$server" -nt "$root/stubs/WebDevServer/bin/Debug/WebDev.WebServer.exe" ] || {
-mkbundle --simple --machine-config /etc/mono/4.5/machine.config --config /etc/mono/config -o "$place/server.tmp" "$root/stubs/WebDevServer/bin/Debug/WebDev.WebServer.exe" >/dev/null
+bundle=(--simple --machine-config /etc/mono/4.5/machine.config --config /etc/mono/config -o "$place/server.tmp" "$root/stubs/WebDevServer/bin/Debug/WebDev.WebServer.exe")
+# mkbundle runs on Mono too: as csharp below, once more when its timer thread is aborted as it exits.
+mkbundle "${bundle[@]}" >/dev/null || mkbundle "${bundle[@]}" >/dev/null
 mv -f "$place/server.tmp" "$server"; }
 cp "$root/stubs/Browser/bin/Debug/browser.exe" "$place/browser.exe"
 keys="Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Janus Systems\\ASP.NET Server Controls\\Suite v3\", \"SamplePath\", \"$root/examples/JanusWebSuite\");
