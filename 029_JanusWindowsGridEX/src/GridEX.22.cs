@@ -805,8 +805,6 @@ namespace Janus.Windows.GridEX
 			memoryStream = null;
 		}
 
-		private Graphics bufferTargetGraphics;
-
 		/// <summary>
 		/// Turns off the built-in double buffering and allocates a BufferedGraphics the size of the
 		/// control, after disposing any earlier one. Without a window handle the old buffer is
@@ -824,18 +822,14 @@ namespace Janus.Windows.GridEX
 				aft.Dispose();
 				aft = null;
 			}
-			if (bufferTargetGraphics != null)
-			{
-				bufferTargetGraphics.Dispose();
-				bufferTargetGraphics = null;
-			}
 			Rectangle client = Bounds;
 			if (client.Width <= 0 || client.Height <= 0)
 				return;
 			BufferedGraphicsManager.Current.MaximumBuffer = new Size(Bounds.Width + 1, Bounds.Height + 1);
 			client.Location = new Point(0, 0);
-			bufferTargetGraphics = CreateGraphics();
-			aft = BufferedGraphicsManager.Current.Allocate(bufferTargetGraphics, client);
+			Graphics graphics = CreateGraphics();
+			aft = BufferedGraphicsManager.Current.Allocate(graphics, client);
+			graphics.Dispose();
 			afu = false;
 			b(new Rectangle(0, 0, Width, Height));
 		}

@@ -59,12 +59,7 @@ namespace Janus.Windows.GridEX
 		internal static extern IntPtr OpenThemeData(IntPtr hWnd, string text);
 
 		[DllImport("uxtheme.dll", EntryPoint="CloseThemeData")]
-		private static extern IntPtr CloseThemeDataNative(IntPtr handle);
-
-		internal static IntPtr CloseThemeData(ref IntPtr handle)
-		{
-			return CloseThemeDataNative(handle);
-		}
+		internal static extern IntPtr CloseThemeData(ref IntPtr handle);
 
 		[DllImport("uxtheme.dll", EntryPoint="DrawThemeBackground")]
 		internal static extern IntPtr DrawThemeBackground(IntPtr handle, IntPtr hdc, int state, int text, RECT rect, RECT clipRect);

@@ -1198,10 +1198,6 @@ namespace Janus.Windows.Ribbon
                     else
                         p.Y = subMenuBounds.Top - winSize.Height - ownerSize.Height;
                     if (p.Y < fits.Top)
-                    {
-                        p.Y = fits.Top;
-                    }
-                    if (p.Y < fits.Top)
                         p.Y = fits.Top;
 
                     mostHeightFreeSpace = subMenuBounds.Top - fits.Top;

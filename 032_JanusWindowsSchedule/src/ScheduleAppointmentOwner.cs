@@ -134,7 +134,6 @@ namespace Janus.Windows.Schedule
                 // name lets Deserialize convert the text back to the enum.
                 if (tag.GetType().IsEnum)
                 {
-                    object temp = tag;
                     info.AddValue("mTag", tag);
                 }
                 else

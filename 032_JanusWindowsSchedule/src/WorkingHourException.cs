@@ -92,8 +92,6 @@ namespace Janus.Windows.Schedule
                 // the tag block would run for them.
                 if (tag.GetType().IsEnum)
                 {
-                    Enum temp = (Enum)tag;
-
                     info.AddValue("mTag", tag);
                     return;
                 }

@@ -1277,9 +1277,9 @@ namespace Janus.Windows.TimeLine
 							ctrlFont = null;
 						}
 					}
-					if (current && this.UsesOfficeRendering && officeScheme != null && standardBrush != null)
+					if (current && this.UsesOfficeRendering && officeScheme != null)
 						standardBrush.Dispose();
-					if (!day.CurrEnabled && foreBrush != null)
+					if (!day.CurrEnabled)
 						foreBrush.Dispose();
 					if (i == 5)
 					{

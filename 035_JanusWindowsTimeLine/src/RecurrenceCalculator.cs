@@ -12,7 +12,7 @@ namespace Janus.Windows.TimeLine
     {
       this.pattern = pattern;
       this.firstDayOfWeek = DayOfWeek.Sunday;
-      this.weekDays = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
+      this.weekDays = DayOfWeek.Sunday | DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday | DayOfWeek.Saturday;
     }
 
     internal DateTime GetOccurrenceFrom(DateTime start)

@@ -538,11 +538,10 @@ namespace Janus.Windows.TimeLine
 		{
 			if (value < 0f || value > 2)
 				throw new ArgumentOutOfRangeException();
-			float oldRatio = this.sizeRatio;
 			this.sizeRatio = value;
 
 			if (this.font != null)
-                FontResize(oldRatio == 1 || oldRatio == 0 ? this.font : new Font(this.font.FontFamily, this.font.Size / oldRatio, this.font.Style));
+                FontResize(this.font);
 		}
 
 		internal TimeLineFormatStyle ApplyStyle(TimeLineFormatStyle defaultStyle)

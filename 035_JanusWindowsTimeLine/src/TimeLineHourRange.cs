@@ -173,7 +173,6 @@ namespace Janus.Windows.TimeLine
 
                 if (Tag.GetType().IsEnum)
                 {
-                    Enum intValue = (Enum)Tag;
                     info.AddValue("Tag", Tag);
                 }
                 else

@@ -216,7 +216,6 @@ namespace Janus.Windows.TimeLine
                     info.AddValue("Tag.TypeFullName", this.tag.GetType().FullName);
                 if (this.tag.GetType().IsEnum)
                 {
-                    Enum value = (Enum)this.tag;
                     info.AddValue("Tag", this.tag);
                     return;
                 }

@@ -123,18 +123,7 @@ namespace Janus.Windows.GridEX.Tests
 			Assert.Contains("Gamma", xml);
 			Assert.Contains("NumberFormat", xml);
 			Assert.DoesNotContain("Percent", xml);
-		}
-
-		// The spreadsheet holds a named worksheet with the rows in its table.
-		[Fact]
-		public void ExporterWritesTheRowsInATableOfANamedWorksheet()
-		{
-			GridEXExporter exporter = new GridEXExporter();
-			exporter.GridEX = CreateBoundCustomers();
-			MemoryStream stream = new MemoryStream();
-			exporter.Export(stream);
-			string xml = Encoding.UTF8.GetString(stream.ToArray());
-
+			// The spreadsheet holds a named worksheet with the rows in its table.
 			int sheet = xml.IndexOf("<o:Worksheet o:Name=\"");
 			int table = xml.IndexOf("<Table>");
 			Assert.True(sheet >= 0 && sheet < table);

@@ -671,28 +671,20 @@ namespace Janus.Windows.Schedule.Tests
 		}
 
 		[Fact]
-		public void InRightToLeftLayoutTheDayViewEndsAtTheRightBorder()
+		public void InRightToLeftLayoutTheDayViewEndsAtTheRightBorderAndTheVerticalScrollBarStaysBelowTheDayHeader()
 		{
 			Schedule schedule = CreateShown();
 			Rectangle leftToRight = schedule.ClientRectangle;
+			Control bar = (Control)typeof(Schedule).GetProperty("VertScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(schedule, null);
+			Rectangle barLeftToRight = bar.Bounds;
 			schedule.RightToLeft = RightToLeft.Yes;
 			Pump();
 			// The vertical bar moves to the left; the area beside it keeps its width.
 			Assert.Equal(leftToRight.Width, schedule.ClientRectangle.Width);
 			Assert.True(schedule.ClientRectangle.Right <= schedule.Width);
-		}
-
-		[Fact]
-		public void InRightToLeftLayoutTheVerticalScrollBarStaysBelowTheDayHeader()
-		{
-			Schedule schedule = CreateShown();
-			Control bar = (Control)typeof(Schedule).GetProperty("VertScrollBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(schedule, null);
-			Rectangle leftToRight = bar.Bounds;
-			schedule.RightToLeft = RightToLeft.Yes;
-			Pump();
-			// The bar moves to the left border; it starts below the day header as before.
-			Assert.Equal(leftToRight.Top, bar.Top);
-			Assert.Equal(leftToRight.Height, bar.Height);
+			// The bar starts below the day header as before.
+			Assert.Equal(barLeftToRight.Top, bar.Top);
+			Assert.Equal(barLeftToRight.Height, bar.Height);
 		}
 
 		[Fact]

@@ -177,11 +177,11 @@ namespace Janus.Windows.GridEX.Internal
                                 break;
                             }
                         }
+                        control = control.Parent.GetNextControl(control, false);
                         if (control != null && control.CanSelect)
                         {
                             break;
                         }
-                        control = control.Parent.GetNextControl(control, false);
                     }
                     return control;
                 }
@@ -373,10 +373,8 @@ namespace Janus.Windows.GridEX.Internal
 
         public static Image LoadIconImage(string resourceName)
         {
-            using (Icon icon = new Icon(typeof(GridEX), resourceName))
-            {
-                return icon.ToBitmap();
-            }
+            Icon icon = new Icon(typeof(GridEX), resourceName);
+            return icon.ToBitmap();
         }
 
         public static Cursor GetCursor()

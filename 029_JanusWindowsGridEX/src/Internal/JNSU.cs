@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.Internal
         internal bool a(JNSCJ card)
         {
             if (this.startTop > this.baseTop &&
-                (this.startTop - this.baseTop + card.c() > this.rc))
+                (this.startTop + card.c() > this.rc))
             {
                 this.depth++;
                 this.left += card.d() + this.cardSpace;

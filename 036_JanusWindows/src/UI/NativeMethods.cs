@@ -451,7 +451,7 @@ namespace Janus.Windows.UI
 
 		public static IntPtr GET_WHEEL_DELTA_WPARAM(IntPtr wParam)
 		{
-			return new IntPtr(unchecked((short)((long)wParam >> 16)));
+			return BRARORA.GET_WHEEL_DELTA_WPARAM(wParam);
 		}
 
 
