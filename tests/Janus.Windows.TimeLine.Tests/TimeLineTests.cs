@@ -727,6 +727,7 @@ namespace Janus.Windows.TimeLine.Tests
 		{
 			TimeLine timeLine = CreateShown();
 			AddItems(timeLine);
+			timeLine.Items[0].Tag = DockStyle.Fill;
 			MemoryStream items = new MemoryStream();
 			timeLine.SaveItems(items);
 			timeLine.TimescaleTiers = TimescaleTiers.ThreeTiers;
@@ -739,14 +740,18 @@ namespace Janus.Windows.TimeLine.Tests
 			timeLine.Layouts.Add(wide);
 			wide.Update();
 			timeLine.TimescaleTiers = TimescaleTiers.OneTier;
+			timeLine.Font = new Font(FontFamily.GenericSansSerif, 14f);
 			TimeLineLayout narrow = new TimeLineLayout();
 			narrow.Key = "Narrow";
 			timeLine.Layouts.Add(narrow);
 			narrow.Update();
 			timeLine.CurrentLayout = wide;
 			Assert.Equal(TimescaleTiers.ThreeTiers, timeLine.TimescaleTiers);
+			// A layout stored with the default font brings the default font back.
+			Assert.Equal(Control.DefaultFont, timeLine.Font);
 			timeLine.CurrentLayout = narrow;
 			Assert.Equal(TimescaleTiers.OneTier, timeLine.TimescaleTiers);
+			Assert.Equal(14f, timeLine.Font.Size);
 
 			form.Dispose();
 			TimeLine other = CreateShown();
@@ -758,31 +763,12 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.Equal(Day.AddDays(2), design.StartTime);
 			Assert.Equal(Day.AddDays(5), design.EndTime);
 			Assert.Same(design, other.GetItemAt(Center(design)));
+			Assert.Equal(DockStyle.Fill, FindItem(other, "Planning").Tag);
 
 			layoutFile.Position = 0;
 			other.LoadLayoutFile(layoutFile);
 			Assert.Equal(TimescaleTiers.ThreeTiers, other.TimescaleTiers);
 			Assert.False(other.MultiSelect);
-		}
-
-		// A layout stored with the default font brings the default font back when it is applied again.
-		[Fact]
-		public void ALayoutWithTheDefaultFontResetsAChangedFont()
-		{
-			TimeLine timeLine = CreateShown();
-			TimeLineLayout plain = new TimeLineLayout();
-			plain.Key = "Plain";
-			timeLine.Layouts.Add(plain);
-			plain.Update();
-			timeLine.Font = new Font(FontFamily.GenericSansSerif, 14f);
-			TimeLineLayout large = new TimeLineLayout();
-			large.Key = "Large";
-			timeLine.Layouts.Add(large);
-			large.Update();
-			timeLine.CurrentLayout = plain;
-			Assert.Equal(Control.DefaultFont, timeLine.Font);
-			timeLine.CurrentLayout = large;
-			Assert.Equal(14f, timeLine.Font.Size);
 		}
 
 		[Fact]
@@ -797,22 +783,6 @@ namespace Janus.Windows.TimeLine.Tests
 			Assert.False(layout.IsDirty());
 			timeLine.TimescaleTiers = TimescaleTiers.ThreeTiers;
 			Assert.True(layout.IsDirty());
-		}
-
-		[Fact]
-		public void AnItemsTagKeepsItsTypeWhenTheItemsAreLoaded()
-		{
-			TimeLine timeLine = CreateShown();
-			AddItems(timeLine);
-			timeLine.Items[0].Tag = DockStyle.Fill;
-			MemoryStream items = new MemoryStream();
-			timeLine.SaveItems(items);
-
-			form.Dispose();
-			TimeLine other = CreateShown();
-			items.Position = 0;
-			other.LoadItems(items);
-			Assert.Equal(DockStyle.Fill, FindItem(other, "Planning").Tag);
 		}
 
 		[Fact]
