@@ -7,7 +7,7 @@ namespace Janus.Windows.Example
 {
     public partial class MainForm
     {
-        // Edit controls (job 7 of issue 15): a button, a check box in a group box, two radio buttons, a combo box, a
+        // Edit controls: a button, a check box in a group box, two radio buttons, a combo box, a
         // font picker, a colour button and a progress bar that the button advances.
         private void AddEditControlsSample()
         {

@@ -11,8 +11,8 @@ namespace Janus.Windows.Example
         private UITab uiTab1;
         private UIStatusBar uiStatusBar1;
 
-        // Tab control (job 5): three pages, the selected one closed from the strip's close button; status bar
-        // (job 6): a text panel that springs, a progress panel and a panel holding a check box, along the
+        // Tab control: three pages, the selected one closed from the strip's close button; status bar:
+        // a text panel that springs, a progress panel and a panel holding a check box, along the
         // window's bottom. A click on a status bar panel shows its name in the text panel.
         private void AddTabStatusBarSample()
         {
