@@ -18,7 +18,7 @@ namespace Janus.Web.UI.Callback{
 	/// Represents an Ajax/Javascript callback instance.
 	/// </summary>
 	/// <seealso cref="UpdatableControls"/>
-	[ControlBuilder(typeof(Janus.Web.UI.Design.JNSI))]
+	[ControlBuilder(typeof(Janus.Web.UI.Design.UICallbackInstanceBuilder))]
 	public class UICallbackInstance : IStateManager, IParserAccessor
 	{
 		/// <summary>

@@ -32,7 +32,7 @@ namespace Janus.Web.UI.Callback
     /// <br />
     /// The UICallbackManager control allows you to update the content of other controls independently, without making a post to the server.
     /// </summary>
-    [ControlBuilder(typeof(JNSR))]
+    [ControlBuilder(typeof(UICallbackManagerBuilder))]
 	[ToolboxBitmap(typeof(Bitmap), "UICallbackManager.bmp")]
     [Designer(typeof(UICallbackManagerDesigner)), LicenseProvider(typeof(UIBarsLicenseProvider))]
     [ToolboxData("<{0}:uiCallbackManager runat=server></{0}:uiCallbackManager>")]

@@ -29,7 +29,7 @@ namespace Janus.Web.UI.CommandBars
     /// Represents a UICommand object that contains a command along with its associated display properties.
     /// </summary>
     [ParseChildren(false)]
-    [ControlBuilder(typeof(Janus.Web.UI.Design.JNSL))]
+    [ControlBuilder(typeof(Janus.Web.UI.Design.UICommandBuilder))]
     [PersistChildren(true)]
     public class UICommand : IStateManager, IParserAccessor, ICommandManagerProvider, IJanusXmlLayoutsSupport, IWebControlOwner
     {

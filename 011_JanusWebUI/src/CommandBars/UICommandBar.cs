@@ -15,7 +15,7 @@ namespace Janus.Web.UI.CommandBars
 {
 	[ParseChildren(false)]
 	[PersistChildren(false)]
-	[ControlBuilder(typeof(Janus.Web.UI.Design.JNSK))]
+	[ControlBuilder(typeof(Janus.Web.UI.Design.UICommandBarBuilder))]
 	public class UICommandBar : IStateManager, IParserAccessor, IJanusXmlLayoutsSupport, IWebControlOwner, ICommandManagerProvider
 	{
 		private StateBag viewState;

@@ -1,7 +1,7 @@
 /*
  * Template container of a custom command:
  * the command instantiates its CommandTemplate into it and adds it to the command manager's controls;
- * parsed from markup (the CommandBars child of JNSL), it carries the template the command takes.
+ * parsed from markup (the CommandBars child of UICommandBuilder), it carries the template the command takes.
  */
 using System.ComponentModel;
 using System.Web.UI;

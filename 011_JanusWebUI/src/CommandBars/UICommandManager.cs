@@ -41,7 +41,7 @@ namespace Janus.Web.UI.CommandBars
 	[
 		ToolboxData("<{0}:uiCommandManager runat=server></{0}:uiCommandManager>"),
 		System.ComponentModel.LicenseProvider(typeof(UIBarsLicenseProvider)),
-		ControlBuilder(typeof(Janus.Web.UI.Design.JNSH)),
+		ControlBuilder(typeof(Janus.Web.UI.Design.UICommandManagerBuilder)),
 		System.Drawing.ToolboxBitmap(typeof(System.Drawing.Bitmap), "UICommandManager.bmp"),
 		ParseChildren(false),
 		Designer(typeof(Janus.Web.UI.Design.UICommandManagerDesigner)),

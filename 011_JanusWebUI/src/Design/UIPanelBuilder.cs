@@ -9,7 +9,7 @@ using Janus.Web.UI.Callback;
 using Janus.Web.UI.Dock;
 namespace Janus.Web.UI.Design
 {
-    public class UIPanelBuilder : JNSG
+    public class UIPanelBuilder : FilteredPropertiesBuilder
     {
         public UIPanelBuilder() : base()
         {

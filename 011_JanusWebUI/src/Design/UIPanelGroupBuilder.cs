@@ -11,7 +11,7 @@ namespace Janus.Web.UI.Design
     /// <summary>
     /// UIPanelGroupBuilder builder class.
     /// </summary>
-    public class UIPanelGroupBuilder : JNSG
+    public class UIPanelGroupBuilder : FilteredPropertiesBuilder
     {
         /// <summary>
         /// Constructor.

@@ -4,7 +4,7 @@
  */
 namespace Janus.Web.UI.Design
 {
-	internal class UIPanelLayoutBuilder : JNSG
+	internal class UIPanelLayoutBuilder : FilteredPropertiesBuilder
 	{
 		public UIPanelLayoutBuilder() : base()
 		{

@@ -5,7 +5,7 @@
  */
 namespace Janus.Web.UI.Design
 {
-    internal class UIPanelManagerPropertiesFilter : JNSG
+    internal class UIPanelManagerPropertiesFilter : FilteredPropertiesBuilder
     {
         public UIPanelManagerPropertiesFilter()
         {

@@ -13,9 +13,9 @@ namespace Janus.Web.UI.Design
 	///	Provides a base implementation of <see cref="ControlBuilder" /> that indicates whether a property can be persisted
 	///	as a child control or as an attribute.
 	///	</summary>
-	internal class JNSH: JNSG
+	internal class UICommandManagerBuilder: FilteredPropertiesBuilder
 	{
-		public JNSH(): base()
+		public UICommandManagerBuilder(): base()
 		{
 		}
 

@@ -1,5 +1,5 @@
 /*
- * Subclasses JNSG and, after the base entries, adds CommandBars, Command, PopupSettings and
+ * Subclasses FilteredPropertiesBuilder and, after the base entries, adds CommandBars, Command, PopupSettings and
  * StateStyles with their types to the inherited filteredProperties table.
  */
 using System.Windows.Forms;
@@ -9,9 +9,9 @@ using Janus.Web.UI.CommandBars;
 
 namespace Janus.Web.UI.Design
 {
-	internal class JNSL : JNSG
+	internal class UICommandBuilder : FilteredPropertiesBuilder
 	{
-		public JNSL( )
+		public UICommandBuilder( )
 		{
 		}
 

@@ -11,9 +11,9 @@ namespace Janus.Web.UI.Design
 	///	Provides a base implementation of <see cref="ControlBuilder" /> that indicates whether a property can be persisted
 	///	as a child control or as an attribute.
 	///	</summary>
-	internal class JNSI: JNSG
+	internal class UICallbackInstanceBuilder: FilteredPropertiesBuilder
 	{
-		public JNSI(): base()
+		public UICallbackInstanceBuilder(): base()
 		{
 		}
 

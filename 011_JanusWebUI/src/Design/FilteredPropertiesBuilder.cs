@@ -16,14 +16,14 @@ namespace Janus.Web.UI.Design
 	///	Provides a base implementation of <see cref="ControlBuilder" /> that indicates whether a property can be persisted
 	///	as a child control or as an attribute.
 	///	</summary>
-	public class JNSG: ControlBuilder
+	public class FilteredPropertiesBuilder: ControlBuilder
 	{
 		/// <summary>
 		/// Empty here; filled only by overrides of FillFilteredProperties during Init.
 		/// </summary>
 		protected Hashtable filteredProperties;
 		
-		public JNSG():base()
+		public FilteredPropertiesBuilder():base()
 		{
 			 this.filteredProperties = new Hashtable();
 		}

@@ -1,12 +1,12 @@
 /*
- * Subclasses JNSG and adds StateStyles and Command, with their types, to the inherited
+ * Subclasses FilteredPropertiesBuilder and adds StateStyles and Command, with their types, to the inherited
  * filteredProperties table.
  */
 namespace Janus.Web.UI.Design
 {
-	internal class JNSK : JNSG
+	internal class UICommandBarBuilder : FilteredPropertiesBuilder
 	{
-		public JNSK( ) : base( )
+		public UICommandBarBuilder( ) : base( )
 		{
 		}
 

@@ -4,9 +4,9 @@
  */
 namespace Janus.Web.UI.Design
 {
-    internal class JNSR : JNSG
+    internal class UICallbackManagerBuilder : FilteredPropertiesBuilder
     {
-        public JNSR()
+        public UICallbackManagerBuilder()
         {
 
         }
