@@ -1,7 +1,7 @@
 /*
  * Gives the property grid a drop-down list for choosing one of a panel's inner container frames,
  * and converts such a frame to and from text. EditValue gets the host's drop-down service and has
- * FillListbox build a ListBox of JNSW entries: one per frame, plus a trailing entry that
+ * FillListbox build a ListBox of ContainerFrameListItem entries: one per frame, plus a trailing entry that
  * wraps null. It shows the list and returns the Value of whatever entry is selected when the
  * drop-down closes; a mouse-up in the list closes it. The editorService field is set during
  * EditValue and read by the mouse-up handler, so closing only works while an edit is open.
@@ -53,7 +53,7 @@ namespace Janus.Web.UI.Design
 		#region Private methods
 
 		/// <summary>
-		/// Adds one JNSW per frame of the panel in collection order, then optionally a final
+		/// Adds one ContainerFrameListItem per frame of the panel in collection order, then optionally a final
 		/// entry whose value is null, and selects the entry whose frame is defaultFrame. Matching
 		/// is by reference, so a different object with the same key is not selected. When nothing
 		/// matches and the null entry exists, the null entry is selected; with no match and no null
@@ -81,7 +81,7 @@ namespace Janus.Web.UI.Design
 					}
 
 					// create list item
-					list.Items.Add(new JNSW(containerFrame, string.Format("{0}{1}{2}{3}{4}", StringHelper.Decrypt("ᓄ"), index, StringHelper.Decrypt("ᓆᒉᒖᒉ"), containerFrame.Key, StringHelper.Decrypt("ᒐ"))));
+					list.Items.Add(new ContainerFrameListItem(containerFrame, string.Format("{0}{1}{2}{3}{4}", StringHelper.Decrypt("ᓄ"), index, StringHelper.Decrypt("ᓆᒉᒖᒉ"), containerFrame.Key, StringHelper.Decrypt("ᒐ"))));
 
 					//see whether or not this was the default frame
 					if (containerFrame == defaultFrame)
@@ -96,7 +96,7 @@ namespace Janus.Web.UI.Design
 			if (addDefaultFrame)
 			{
 				//add the item
-				list.Items.Add(new JNSW(null, StringHelper.Decrypt("ᒑᓗᓘᓗᓎᒒ")));
+				list.Items.Add(new ContainerFrameListItem(null, StringHelper.Decrypt("ᒑᓗᓘᓗᓎᒒ")));
 			}
 
 			//see whether or no there was a specified default
@@ -171,7 +171,7 @@ namespace Janus.Web.UI.Design
 					else
 					{
 						// selected
-						value = ((JNSW)list.SelectedItem).Value;
+						value = ((ContainerFrameListItem)list.SelectedItem).Value;
 					}
 				}
 			}

@@ -4,12 +4,12 @@
  */
 namespace Janus.Web.UI.Design
 {
-    internal class JNSW
+    internal class ContainerFrameListItem
     {
         private object value;
         private string name;
 
-        internal JNSW(object obj, string name)
+        internal ContainerFrameListItem(object obj, string name)
         {
             this.value = obj;
             this.name = name;
