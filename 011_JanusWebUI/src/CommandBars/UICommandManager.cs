@@ -730,15 +730,15 @@ namespace Janus.Web.UI.CommandBars
 			}
 		}
 
-		private JNSV m_SchemeManager;
+		private CommandBarSchemeManager m_SchemeManager;
 
 		/// <summary>
 		/// Built on first use from the current VisualStyle and cached until VisualStyle changes.
 		/// </summary>
-		internal JNSV GetSchemeManager()
+		internal CommandBarSchemeManager GetSchemeManager()
 		{
 			if(m_SchemeManager == null)
-				m_SchemeManager = new JNSV(this,this.VisualStyle);
+				m_SchemeManager = new CommandBarSchemeManager(this,this.VisualStyle);
 			return m_SchemeManager;
 		}
 

@@ -1300,9 +1300,9 @@ namespace Janus.Web.UI.Dock
         /// Created once with the style in force at the first call, and reused for the rest of this
         /// control's lifetime.
         /// </summary>
-        internal JNSU GetSchemeProvider() {
+        internal PanelSchemeProvider GetSchemeProvider() {
             if (schemeProvider == null) {
-                schemeProvider = new JNSU(this, VisualStyle);
+                schemeProvider = new PanelSchemeProvider(this, VisualStyle);
             }
             return schemeProvider;
         }
@@ -3629,7 +3629,7 @@ namespace Janus.Web.UI.Dock
         /// Cached by GetParentForm.
         /// </summary>
         private Control parentForm;
-        private JNSU schemeProvider;
+        private PanelSchemeProvider schemeProvider;
         private UIPanelBase rootPanel;
         private TabSettings tabSettings;
         private UIFormatStyle tabStripFormatStyle;

@@ -1,5 +1,5 @@
 /*
- * Colour helpers of the scheme tables JNSU and JNSV: a system colour as an HTML colour, and darkened or blended HTML colours. The tables pass
+ * Colour helpers of the scheme tables PanelSchemeProvider and CommandBarSchemeManager: a system colour as an HTML colour, and darkened or blended HTML colours. The tables pass
  * the results through string.Format, so no result holds a brace.
  */
 using System;

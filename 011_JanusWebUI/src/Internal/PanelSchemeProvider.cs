@@ -12,7 +12,7 @@ namespace Janus.Web.UI.Internal
     using System;
     using System.Drawing;
 
-    internal class JNSU
+    internal class PanelSchemeProvider
     {
         private UIPanelManager manager;
         /// <summary>
@@ -22,7 +22,7 @@ namespace Janus.Web.UI.Internal
         protected PanelVisualStyle kp;
         private string[] schemeValues;
 
-        public JNSU(UIPanelManager manager, PanelVisualStyle visualStyle)
+        public PanelSchemeProvider(UIPanelManager manager, PanelVisualStyle visualStyle)
         {
             this.manager = manager;
             this.kp = visualStyle;

@@ -12,13 +12,13 @@ namespace Janus.Web.UI.Internal
     using System;
     using System.Drawing;
 
-    internal class JNSV
+    internal class CommandBarSchemeManager
     {
         protected VisualStyle kw;
         private UICommandManager manager;
         private string[] schemeValues;
 
-        public JNSV(UICommandManager manager, VisualStyle visualStyle)
+        public CommandBarSchemeManager(UICommandManager manager, VisualStyle visualStyle)
         {
             this.manager = manager;
             this.kw = visualStyle;
