@@ -604,7 +604,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		private void btnRemoveLayout_Click(object sender, System.EventArgs e)
 		{
-			PRIREREL dlg = new PRIREREL();
+			InsertTextForm dlg = new InsertTextForm();
 			dlg.InputText = "";
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{

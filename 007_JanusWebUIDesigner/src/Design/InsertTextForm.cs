@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Janus.Web.UI.Designer.Design
 {
-  internal class PRIREREL : Form
+  internal class InsertTextForm : Form
   {
     private TextBox txtText;
     private Label labelText;
@@ -19,7 +19,7 @@ namespace Janus.Web.UI.Designer.Design
     /// Lays out the controls by hand: the label on top, the text box below it, and Ok and Cancel
     /// side by side at the bottom.
     /// </summary>
-    public PRIREREL()
+    public InsertTextForm()
     {
       this.txtText = new TextBox();
       this.labelText = new Label();
