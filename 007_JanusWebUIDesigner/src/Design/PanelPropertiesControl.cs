@@ -3,7 +3,7 @@
  * between categorized, alphabetical and unsorted views. Assigning UIPanel and clicking a toolbar
  * button both go through SelectButton. SelectButton pushes the matching button and writes its tag
  * to PropertyFilter. That setter picks the sort order and calls Setup, which wraps the panel and
- * the filter string in a new JNSE. The stored panel and filter are shared by these
+ * the filter string in a new FilteredPanelDescriptor. The stored panel and filter are shared by these
  * steps, and the UIPanel setter stores the panel before it selects a button, so Setup always sees
  * the new panel.
  */
@@ -77,7 +77,7 @@ namespace Janus.Web.UI.Designer.Design
 		{
 			if (_uiPanel != null)
 			{
-				this.propertyGrid.SelectedObject = new JNSE(_uiPanel, _propertyFilter);
+				this.propertyGrid.SelectedObject = new FilteredPanelDescriptor(_uiPanel, _propertyFilter);
 				if (this.propertyGrid.PropertySort == PropertySort.Categorized)
 				{
 					this.propertyGrid.CollapseAllGridItems();

@@ -11,7 +11,7 @@ using Janus.Web.UI.Dock;
 
 namespace Janus.Web.UI.Designer.Design
 {
-    internal class JNSE : ICustomTypeDescriptor
+    internal class FilteredPanelDescriptor : ICustomTypeDescriptor
     {
         /// <summary>
         /// Source of every forwarded call and of the full property collection that gets filtered.
@@ -23,7 +23,7 @@ namespace Janus.Web.UI.Designer.Design
         /// </summary>
         private string mFilter;
 
-        internal JNSE(UIPanelBase panel, string filter)
+        internal FilteredPanelDescriptor(UIPanelBase panel, string filter)
         {
             this.mOwnerPanel = panel;
             this.mFilter = filter;
