@@ -469,7 +469,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// </summary>
         private System.Windows.Forms.TreeNode CreateCommandBarsNode(UICommandBarCollection commandBars) {
             System.Windows.Forms.TreeNode node = new System.Windows.Forms.TreeNode(
-                JNSI.GetDisplayName(this.commandManager, commandBars), 1, 1);
+                CommandNames.GetDisplayName(this.commandManager, commandBars), 1, 1);
             foreach (UICommandBar commandBar in commandBars) {
                 node.Nodes.Add(this.CreateNode(commandBar));
             }
@@ -478,7 +478,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         private TreeNode CreateCommandBarNode(UICommandBar commandBar) {
             TreeNode node = new TreeNode(
-                JNSI.GetDisplayName(this.commandManager, commandBar), 2, 2);
+                CommandNames.GetDisplayName(this.commandManager, commandBar), 2, 2);
             // Every bar gets exactly one child holding its Commands collection, even when that
             // collection is empty.
             node.Nodes.Add(this.CreateNode(commandBar.Commands));
@@ -487,7 +487,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         private TreeNode CreateCommandNode(UICommand command) {
             TreeNode node = new TreeNode(
-                JNSI.GetDisplayName(this.commandManager, command), 4, 4);
+                CommandNames.GetDisplayName(this.commandManager, command), 4, 4);
             // Makes the tree recursive: command, its commands collection, each command in it, and
             // so on until a collection is empty.
             node.Nodes.Add(this.CreateNode(command.Commands));
@@ -496,7 +496,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         private TreeNode CreateCommandsNode(UICommandCollection commands) {
             TreeNode node = new TreeNode(
-                JNSI.GetDisplayName(this.commandManager, commands), 3, 3);
+                CommandNames.GetDisplayName(this.commandManager, commands), 3, 3);
             foreach (Janus.Web.UI.CommandBars.UICommand command in commands) {
                 node.Nodes.Add(this.CreateNode(command));
             }

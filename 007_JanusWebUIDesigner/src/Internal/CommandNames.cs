@@ -9,7 +9,7 @@ using Janus.Web.UI.Designer;
 
 namespace Janus.Web.UI.Designer.Internal
 {
-  internal class JNSI
+  internal class CommandNames
   {
     public static string GetDisplayName(UICommandManager manager, object value)
     {
